@@ -1,0 +1,256 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Data.SqlClient;
+using Ingress.Device;
+using Ingress.Attendance;
+using AppLib.IngressLib;
+using AppLib.lib;
+using System.Data.OleDb;
+using DevExpress.Xpf.Core;
+using Ingress.Mobile;
+namespace Ingress.Attendance
+{
+    /// <summary>
+    /// Interaction logic for winNewSchedule.xaml
+    /// </summary>
+    public partial class winNewSchedule : DXWindow
+    {
+        #region Callback
+
+        /// <summary>
+        /// Save runs in two phases on one button. While the simple header panel is showing (Height
+        /// 250), it checks the header and opens the detail panel. Otherwise it takes the values
+        /// from that panel. "C" selects the schedule path. Any other mode is treated as a roster.
+        /// </summary>
+        private void BtnSave_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                // BtnRefresh_Click tests for "Normal Schedule", not "C", so the two buttons can
+                // pick different paths for the same mode value.
+                if (edLHEp3Pb4E == "C")
+                {
+                    // Height 250 is the only sign in this handler that the header step is active.
+                    // Any other height is handled as the detail step.
+                    if (winNewSimpleSchedule.Height == 250)
+                    {
+                        sName = x9ZHEGlFyu9.txtName.Text.Trim();
+                        sDesc = x9ZHEGlFyu9.txtDesc.Text.Trim();
+                        sID = x9ZHEGlFyu9.txtID.Text.Trim();
+                        // iType is read from the same combo value that is compared below as text
+                        // such as "Weekly".
+                        iType = clsCommon.ToInt(x9ZHEGlFyu9.cboWork.EditValue);
+
+                        // The checks run in order and stop at the first failure. Blank fields are
+                        // rejected before any database lookup runs.
+                        if (sName == "" || sID == "")
+                        {
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Name or ID cannot be blank!"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                        }
+                        else if (sID == "0")
+                        {
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("INVALID: 0 is not allowed."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                        }
+                        else if (clsSQL.Schedule_CheckExisted(sID))
+                        {
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("This ID existed!"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                        }
+                        else if (clsSQL.Schedule_CheckNameExisted(sName))
+                        {
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("This Name existed!"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                        }
+                        else
+                        {
+                            // The expand flag is set only after every check passes, so LoadUI
+                            // opens a detail panel only for a new, unique ID and name.
+                            fDmHENKBivl = true;
+
+                            // A work type that matches none of these strings sets no expand flag,
+                            // but LoadUI still runs.
+                            if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Weekly") isExpandWeekly = true;
+                            else if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Task Work") isExpandDaily = true;
+                            else if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Flexi Time") isExpandFlexi = true;
+
+                            LoadUI(iD);
+                        }
+                    }
+                    else
+                    {
+                        // Here sID is the value stored during the header step. It is not read
+                        // again from the header text box.
+                        if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Weekly")
+                        {
+                            // The expand flag is cleared before saving, so the following LoadUI
+                            // falls back to the header view even if the save is only partial.
+                            isExpandWeekly = false; sName = QuxHTwcd8yp.txtName.Text.Trim(); sDesc = QuxHTwcd8yp.txtDesc.Text.Trim();
+                            Save_Expand_Weekly(sID);
+                        }
+                        else if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Task Work")
+                        {
+                            // The task work panel has no description field here, so sDesc keeps
+                            // its value from the header step.
+                            isExpandDaily = false; sName = fi1HTDX9hsH.txtName1.Text.Trim();
+                            Save_Expand_Daily(sID);
+                        }
+                        else if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Flexi Time")
+                        {
+                            isExpandFlexi = false; sName = uhuHToOxnbq.txtName.Text.Trim(); sDesc = uhuHToOxnbq.txtDesc.Text.Trim();
+                            Save_Expand_Flexi(sID);
+                        }
+
+                        // This runs for every work type, including one that matched no branch
+                        // above.
+                        fDmHENKBivl = false;
+                        LoadUI(iD);
+                    }
+                }
+                else
+                {
+                    // The roster path repeats the schedule checks but uses the roster tables, so
+                    // the uniqueness of an ID or name applies only within each table.
+                    if (winNewSimpleSchedule.Height == 250)
+                    {
+                        sName = x9ZHEGlFyu9.txtName.Text.Trim();
+                        sDesc = x9ZHEGlFyu9.txtDesc.Text.Trim();
+                        sID = x9ZHEGlFyu9.txtID.Text.Trim();
+                        iType = clsCommon.ToInt(x9ZHEGlFyu9.cboWork.EditValue);
+
+                        if (sName == "" || sID == "")
+                        {
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Name or ID cannot be blank!"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                        }
+                        else if (sID == "0")
+                        {
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("INVALID: 0 is not allowed."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                        }
+                        else if (clsSQL.Roster_CheckExisted(sID))
+                        {
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("This ID existed!"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                        }
+                        else if (clsSQL.Roster_CheckNameExisted(sName))
+                        {
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("This Name existed!"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                        }
+                        else
+                        {
+                            fDmHENKBivl = true;
+
+                            if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Weekly") abBHtAhOryd = true;
+                            else if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Shift") ybxHtMjwfJH = true;
+
+                            LoadUI(iD);
+                        }
+                    }
+                    else
+                    {
+                        // The roster detail step stores no data here. It only clears the panel
+                        // state and returns to the header view. A work type other than "Weekly" or
+                        // "Shift" leaves the window unchanged.
+                        if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Weekly")
+                        {
+                            sName = tWOHtqBrFM6.txtName.Text.Trim(); sDesc = tWOHtqBrFM6.txtDesc.Text.Trim();
+                            abBHtAhOryd = false; fDmHENKBivl = false;
+                            R_ClearR1();
+                            LoadUI(iD);
+                        }
+                        else if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Shift")
+                        {
+                            sName = ylIHtuOdnGN.txtName.Text.Trim(); sDesc = ylIHtuOdnGN.txtDesc.Text.Trim();
+                            ybxHtMjwfJH = false; fDmHENKBivl = false;
+                            R_ClearR2();
+                            LoadUI(iD);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // Errors are logged and not shown, so a failed save gives the user no message.
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "BtnSave_Click", System.AppDomain.CurrentDomain.BaseDirectory, ex.ToString());
+            }
+            
+        }
+
+        private void BtnRefresh_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (edLHEp3Pb4E == "Normal Schedule")
+                {
+                    // EditValue.ToString() throws when nothing is selected, and the exception is
+                    // only logged.
+                    if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Weekly")
+                    {
+                        sName = QuxHTwcd8yp.txtName.Text.Trim(); sDesc = QuxHTwcd8yp.txtDesc.Text.Trim();
+                    }
+                    else if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Task Work")
+                    {
+                        sName = fi1HTDX9hsH.txtName1.Text.Trim(); sD_Name2 = fi1HTDX9hsH.txtName2.Text.Trim();
+                        // The stored value is the zero-based index, so the first shift is "0" and
+                        // an empty selection is "-1".
+                        sD_Name3 = fi1HTDX9hsH.txtName3.Text.Trim(); sD_shiftNo = fi1HTDX9hsH.cboShiftNo.SelectedIndex.ToString();
+                    }
+                    else if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Flexi Time")
+                    {
+                        sName = uhuHToOxnbq.txtName.Text.Trim(); sDesc = uhuHToOxnbq.txtDesc.Text.Trim();
+                    }
+                }
+                else
+                {
+                    if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Weekly")
+                    {
+                        R_ClearR1();
+                    }
+                    else if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Shift")
+                    {
+                        R_ClearR2();
+                    }
+                }
+
+
+                // This reloads in both modes, even when the work type matched no branch.
+                LoadUI(iD);
+            }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "BtnRefresh_Click", System.AppDomain.CurrentDomain.BaseDirectory, ex.ToString());
+            }
+        }
+
+
+        #endregion
+
+        //Roster Clear
+        void R_ClearR1()
+        {
+            try
+            {
+                // The name and description are taken from the panel before the fields are cleared,
+                // so they survive the reset.
+                sName = tWOHtqBrFM6.txtName.Text.Trim(); sDesc = tWOHtqBrFM6.txtDesc.Text.Trim();
+                // Each field is reset to an empty string, not null.
+                riCHt5jejhn = ""; z4XHtIoAD5s = ""; XOaHtllvkjW = ""; Gg9HtOOPFGg = ""; jZyHtP1Noej = ""; yHaHtsWovw0 = ""; JlvHtdJuoP7 = ""; cMaHtyMII4l = ""; JX1HtgMewtg = ""; sDayType = ""; jNNHtX3A2TA = "";
+            }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "R_ClearR1", System.AppDomain.CurrentDomain.BaseDirectory, ex.ToString());
+            }
+        }
+        void R_ClearR2()
+        {
+            try
+            {
+                sName = ylIHtuOdnGN.txtName.Text.Trim(); sDesc = ylIHtuOdnGN.txtDesc.Text.Trim();
+                // The counter goes back to 1, not 0, and the list is emptied together with it.
+                F2GHtzFjuLQ = 1; UsQHE0VBPpn.Clear();
+            }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "R_ClearR2", System.AppDomain.CurrentDomain.BaseDirectory, ex.ToString());
+            }
+        }
+    }
+
+
+}

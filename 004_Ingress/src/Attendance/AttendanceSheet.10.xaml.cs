@@ -1,0 +1,427 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+using System.Windows.Input;
+using System.Web.Script.Serialization;
+
+using AppLib.Data;
+using AppLib.IngressLib;
+using AppLib.lib;
+
+using DevExpress;
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Grid;
+using DevExpress.XtraPrinting;
+
+using DevExpress.XtraCharts;
+using DevExpress.Xpf.Charts;
+
+using FarsiLibrary.Win;
+using FarsiLibrary.Win.Controls;
+using DevExpress.XtraEditors;
+using Newtonsoft.Json;
+
+namespace Ingress.Attendance
+{
+    /// <summary>
+    /// Interaction logic for AttendanceSheet.xaml
+    /// </summary>    
+    public partial class AttendanceSheet : UserControl
+    {
+        #region Method    
+        /// <summary>
+        /// Opens the user picker and shows the chosen users as text. The tooltip lists the names,
+        /// and is null when all users are chosen.
+        /// </summary>
+        private void btnBrowseClicked(object sender, RoutedEventArgs e)
+        {
+            try
+            {                                
+                string sResult = "";
+                string sUser = "";
+
+                List<string> strUserNameList = new List<string>();
+
+                Ingress.reports.popup.wUser winUser = new Ingress.reports.popup.wUser(dtUser, txtUser.Text.Trim(), bAllUser, true, true, false);
+                if (winUser.ShowDialog() == true)
+                {
+                    bAllUser = winUser.AllSelected;
+                    dtUser = winUser.UserInfo;
+                    // Clears the stored tag so the next view refresh uses the new user selection.
+                    SANHaQin8p5 = "";
+
+                    if (bAllUser)
+                    {
+                        sResult = clsFuncs.PopulateMultilangual("ppBatch_AllUser");
+                        sUser = null;
+                    }
+                    else
+                    {
+                        strUserNameList = winUser.UserName;
+                        // If the list is empty, both the text and the tooltip are set to "".
+                        if (strUserNameList.Count > 0)
+                        {
+                            sResult = Function.Report_tbDisplayFormat_Text(strUserNameList);
+                            sUser = Function.Report_tbDisplayFormat_List(strUserNameList);
+                        }   
+                    }
+
+                    txtUser.Text = sResult;
+                    txtUser.ToolTip = sUser;
+                    // The sheet is reloaded for the new set of users.
+                    GetSheetIndex();
+                }
+            }
+            catch ( Exception x )
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "btnBrowseClicked", "1", x.ToString() );
+            }
+        }
+
+        /// <summary>
+        /// Copies the leave rows picked in the import window into the sheet grid. Missing leave
+        /// types are created first so the type list is current before any row is matched.
+        /// </summary>
+        private void AddClick(object sender, RoutedEventArgs e)
+        {
+            DataRow drNewLeave;
+            
+            bool bNewLeave = false;
+
+            try
+            {
+                using (DataTable dtblSelected = ((DataControlBase)fb9Hac4Z4b1.gridControl1 as GridControl).ItemsSource as DataTable)
+                {
+                    // An empty import selection leaves the window open. Nothing is written and
+                    // Close is never reached.
+                    if (dtblSelected.Rows.Count <= 0)
+                    {
+                        return;
+                    }
+                
+                    if (fb9Hac4Z4b1.dTableNewLeave.Rows.Count > 0)
+                    {
+                        foreach (DataRow dr in fb9Hac4Z4b1.dTableNewLeave.Rows)
+                        {
+                            // A nonzero result from LeaveType_Create counts as a new type. A
+                            // single new type is enough to trigger a reload.
+                            long l = clsSQL.LeaveType_Create(dr["menuA0"].ToString(), string.Empty);
+                            if (l != 0)
+                            {
+                                bNewLeave = true;
+                            }
+                        }
+                    }
+
+                    if (bNewLeave)
+                    {
+                        // The leave list is reloaded only when a type was created. Rows matched by
+                        // name below depend on this list.
+                        LoadLeaveType();
+                    }
+
+                    using (DataTable dt = clsSQL.LeaveType_Get())
+                    using (DataTable dtSheet = ((DataControlBase)gridControl1 as GridControl).ItemsSource as DataTable)
+                    {
+                        foreach (DataRow dr in dtblSelected.Rows)
+                        {
+                            uc ucT = new uc();
+                            ucT.dRowLeave = dr;
+
+                            // A sheet row is matched on person and day. The date is normalised to
+                            // yyyy-MM-dd so it compares with fSheetsDate whatever format the
+                            // import row carries.
+                            DataRow[] foundPerson = dtSheet.Select("fPersonSystemID = " + ucT.dRowLeave["PersonSystemID"].ToString() + " AND fSheetsDate = '" + clsCommon.ToDateTime(ucT.dRowLeave["Date"].ToString()).ToString("yyyy-MM-dd") + "'");
+                            if (foundPerson.Length > 0)
+                            {
+                                // A nonzero SystemLeaveTypeID means the import row already carries
+                                // a known type, so its LeaveTypeID is used directly. Otherwise the
+                                // type is looked up through ucT.Find.
+                                if (clsCommon.ToInt(ucT.dRowLeave["SystemLeaveTypeID"]) != 0)
+                                {
+                                    foundPerson[0]["fLeave"] = clsCommon.ToInt(ucT.dRowLeave["LeaveTypeID"]);
+                                    foundPerson[0]["fLeaveHour"] = clsFuncs.Hour_Format(ucT.dRowLeave["Hour"].ToString());
+                                } 
+                                else
+                                {
+                                    LeaveType _tmp = _leaveCollection.Find(ucT.Find);
+                                    if(_tmp != null)
+                                    {
+                                        foundPerson[0]["fLeave"] = _tmp.iLeave;
+                                        foundPerson[0]["fLeaveHour"] = clsFuncs.Hour_Format(ucT.dRowLeave["Hour"].ToString());
+                                    }
+                                    else
+                                        foundPerson[0]["fLeave"] = 0;
+                                }
+
+                                foundPerson[0]["fShift"] = ucT.dRowLeave["Shift"].ToString();
+                                
+                                // Skips the person once a record with the same person, leave and
+                                // hour exists. Importing twice does not add duplicate rows.
+                                DataRow[] drPersonLeave = IOwHmvP0BIy.Select("PersonSystemID = " + foundPerson[0]["fPersonSystemID"].ToString() + " AND LeaveSystemID = " + foundPerson[0]["fLeave"].ToString() + " AND AdditionalLeaveSystemID = " + foundPerson[0]["fLeaveHour"].ToString() + "");
+                                if (drPersonLeave.Length != 0)
+                                {
+                                    continue;
+                                }
+
+                                FMkHa1YZCGs            = IOwHmvP0BIy.NewRow();
+                                FMkHa1YZCGs["PersonSystemID"]                  = foundPerson[0]["fPersonSystemID"].ToString();
+                                FMkHa1YZCGs["LeaveSystemID"]                   = foundPerson[0]["fLeave"].ToString();
+                                FMkHa1YZCGs["AdditionalLeaveSystemID"]           = foundPerson[0]["fLeaveHour"].ToString();
+
+                                IOwHmvP0BIy.Rows.Add(FMkHa1YZCGs);
+
+                                // Only one detail row is kept per person and day. If the day
+                                // already has a row, the new leave is not recorded here.
+                                DataRow[] drFoundLeave = pRiHa0IoWNL.Select("PersonSystemID = " + foundPerson[0]["fPersonSystemID"].ToString() + " AND LeaveDate = '" + foundPerson[0]["fSheetsDate"].ToString() + "'");
+                                
+                                if (drFoundLeave.Length == 0)
+                                {
+                                    drNewLeave = pRiHa0IoWNL.NewRow();
+                                    drNewLeave["PersonSystemID"]    = foundPerson[0]["fPersonSystemID"].ToString();
+                                    drNewLeave["LeaveDate"]         = ucT.dRowLeave["Date"].ToString();
+
+                                    // An empty LeaveType name falls back to the name looked up by
+                                    // LeaveTypeID. It becomes "" when that ID is unknown too.
+                                    if (ucT.dRowLeave["LeaveType"].ToString() != "")
+                                    {
+                                        drNewLeave["LeaveType"] = ucT.dRowLeave["LeaveType"].ToString();
+                                    }
+                                    else
+                                    {
+                                        DataRow[] drFoundType = dt.Select("LeaveTypeID = '" + ucT.dRowLeave["LeaveTypeID"].ToString() + "'");
+                                        if (drFoundType.Length > 0)
+                                            drNewLeave["LeaveType"] = drFoundType[0]["LeaveTypeName"].ToString();
+                                        else
+                                            drNewLeave["LeaveType"] = "";
+                                    }
+
+                                    drNewLeave["LeaveHour"]         = ucT.dRowLeave["Hour"].ToString();
+                                    drNewLeave["Remark"]            = ucT.dRowLeave["Remark"].ToString();
+                                    drNewLeave["Shift"]             = ucT.dRowLeave["Shift"].ToString();
+
+                                    pRiHa0IoWNL.Rows.Add(drNewLeave);
+                                }
+                            }
+                        }
+                        
+                        ((DataControlBase)gridControl1 as GridControl).ItemsSource = dtSheet;
+                    }
+                }
+                
+                // Close runs only on success. After an exception the import window stays open.
+                fb9Hac4Z4b1.Close();
+            }
+            catch (Exception x)
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "AddClick", "1", x.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Handles a preset date choice, such as a named period. "SelectDate" opens the custom
+        /// range dialog, and every other tag is applied at once and saved.
+        /// </summary>
+        private void RadioButton_Click(object sender, MouseButtonEventArgs e)
+        {
+            // No view change is allowed while the server configuration is being changed.
+            if (MainWindow.IsServerConfigurationChange())
+            {
+                return;
+            }
+
+            string sDate = string.Empty;
+
+            try            
+            {
+                DevExpress.Xpf.Editors.ComboBoxEditItem chk = sender as DevExpress.Xpf.Editors.ComboBoxEditItem;
+                sDate = chk.Tag.ToString();
+
+                // Clears the stored tag before a new user choice is applied.
+                SANHaQin8p5 = "";
+
+                if (sDate != "SelectDate")
+                {                    
+                    List<string> lstValue = new List<string>();
+                    List<string> lstValueDesc = new List<string>();
+
+                    // "8" is the key the date view choice is saved under, together with a readable
+                    // description of the period and users.
+                    lstValue.Add("8");
+                    lstValueDesc.Add(cbDescription(sDate).ToString() + ": " + cbUserInfomation(dtUser));
+                    
+                    // A user ID of 0 under Egui_User is saved under user 1. Otherwise the
+                    // signed-in operator's ID is used.
+                    int tmp_UserSystemId = SystemSettings.SystemUserID == 0 && SystemSettings.SoftwareType == TypeOfSoftware.Egui_User ? 1 : SystemSettings.SystemUserID;
+                    clsSQL.SystemUser_UpdateRecord(tmp_UserSystemId, lstValue[0], lstValueDesc[0]);
+                    
+                    ShowPanel(sDate, false, false);
+                }
+                else
+                {                   
+                    rKrHaFEMgIL = new WinSelectDateRange();
+                    // The handler is detached before it is attached, so btnOK_Click is registered
+                    // once even if the same dialog instance is reused.
+                    rKrHaFEMgIL.btnOK.Click -= new RoutedEventHandler(btnOK_Click);
+                    rKrHaFEMgIL.btnOK.Click += new RoutedEventHandler(btnOK_Click);
+                    rKrHaFEMgIL.ShowDialog();
+                }
+            }
+            catch (Exception x)
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "RadioButton_Click", "1", x.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Restores a saved view when the screen loads. Unlike RadioButton_Click, nothing is
+        /// written back to the user settings.
+        /// </summary>
+        private void RadioButton_LoadClick(object sender, MouseButtonEventArgs e)
+        {
+            if (MainWindow.IsServerConfigurationChange())
+            {
+                return;
+            }
+            
+            try
+            {
+                DevExpress.Xpf.Editors.ComboBoxEditItem chk = sender as DevExpress.Xpf.Editors.ComboBoxEditItem;
+                SANHaQin8p5 = chk.Tag.ToString();
+
+                // A saved custom range is shown from its stored start and end dates, not from a
+                // dialog.
+                if (kiiHaVOo3SD != "SelectDate")
+                {
+                    ShowPanel(kiiHaVOo3SD, false, false);
+                }
+                else
+                {
+                    ShowPanelDateRange("FromLoad", gDeHmIiSGUR, ywpHmlj5kdl, false, false);
+                }
+            }
+            catch (Exception x)
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "RadioButton_LoadClick", "1", x.ToString());
+            }
+        }
+
+        private void btnOK_Click(object sender, RoutedEventArgs e)
+        {
+            if (MainWindow.IsServerConfigurationChange())
+            {
+                return;
+            }
+            
+            DateTime _tempDateFrom = DateTime.Now;
+            DateTime _tempDateTo = DateTime.Now;
+
+            try
+            {
+                _tempDateFrom = rKrHaFEMgIL.datStart.DateTime;
+                _tempDateTo = rKrHaFEMgIL.datEnd.DateTime;
+
+                // Equal start and end dates are allowed, which gives a one-day range. A reversed
+                // range keeps the dialog open.
+                if (_tempDateFrom > _tempDateTo )
+                {
+                    MainWindow.ShowMessageBox( (clsFuncs.PopulateMultilangual("Function_InvalidDateRange")),
+                    SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+
+                    return;
+                }
+
+                List<string> lstValue = new List<string>();
+                List<string> lstValueDesc = new List<string>();
+
+                lstValue.Add("8");                  
+                // For example, 2024-01-01 to 2024-01-31 is stored as "<description> 2024-01-01 -
+                // 2024-01-31: <users>".
+                lstValueDesc.Add(cbDescription("SelectDate").ToString() + " " + _tempDateFrom.ToString("yyyy-MM-dd") + " - " + _tempDateTo.ToString("yyyy-MM-dd") + ": " + cbUserInfomation(dtUser));
+
+                int tmp_UserSystemId = SystemSettings.SystemUserID == 0 && SystemSettings.SoftwareType == TypeOfSoftware.Egui_User ? 1 : SystemSettings.SystemUserID;
+                clsSQL.SystemUser_UpdateRecord(tmp_UserSystemId, lstValue[0], lstValueDesc[0]);
+
+                ShowPanelDateRange("SelectDate", _tempDateFrom, _tempDateTo, false, false);
+                
+                // The dialog is closed only after the range was saved and shown.
+                rKrHaFEMgIL.Close();
+            }
+            catch (Exception x)
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "btnOK_Click", "1", x.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Writes the checked clock-in time into the sheet cell that was chosen when the clocking
+        /// window opened.
+        /// </summary>
+        private void ClockingClick(object sender, RoutedEventArgs e)
+        {
+            if (MainWindow.IsServerConfigurationChange())
+            {
+                return;
+            }
+            
+            string _time = string.Empty;
+            string _timeDisplay = string.Empty;            
+
+            try
+            {
+                // When several items are checked, the last one in the collection wins.
+                foreach (Clocking ch in VcgHamLjxwW._clockCollection)
+                {
+                    if (ch.bIsChecked == true)
+                    {
+                        _time = ch.sClocking;
+                        _timeDisplay = ch.dtClocking;
+                    }
+                }
+
+                // With nothing checked the window stays open so the operator can pick a time.
+                if (_time == string.Empty && _timeDisplay == string.Empty)
+                {
+                    MainWindow.ShowMessageBox( (clsFuncs.PopulateMultilangual("Function_ErrorNoClockingSelected")),
+                    SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+
+                    return;
+                }
+
+                string currentValue = gridControl1.GetCellValue(
+                    luUHa6qimkB, o9sHmMOrFIu).ToString();
+
+                // Picking the value already in the cell closes the window without marking the
+                // sheet as changed.
+                if (currentValue == _timeDisplay)
+                {
+                    VcgHamLjxwW.Close();
+                    return;
+                }
+
+                // Set before the cell is written so the change is flagged for later handling.
+                HjjHmsdxcPE = true;
+
+                // The write is wrapped in Begin and EndDataUpdate so the grid refreshes once.
+                gridControl1.BeginDataUpdate();
+                gridControl1.SetCellValue(luUHa6qimkB, o9sHmMOrFIu, _timeDisplay);
+                gridControl1.EndDataUpdate();
+
+                VcgHamLjxwW.Close();
+
+                // Focus goes back to the grid so the operator can keep editing after the window
+                // closes.
+                gridControl1.Focus();
+            }
+            catch (Exception x)
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "ClockingClick", "1", x.ToString());
+            }
+        }        
+        #endregion
+    }
+}

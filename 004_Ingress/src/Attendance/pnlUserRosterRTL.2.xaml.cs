@@ -1,0 +1,356 @@
+using AppLib;
+using AppLib.Data;
+using AppLib.lib;
+using AppLib.model;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Data.SqlClient;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Media;
+using DevExpress.Xpf.Grid;
+
+
+namespace Ingress.Attendance
+{
+    /// <summary>
+    /// Interaction logic for pnlUserRosterRTL.xaml
+    /// </summary>
+    public partial class pnlUserRosterRTL : UserControl
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        void PopulateXML_Translation(int dutyGroup, int dutyType)
+        {
+            try
+            {
+                string AA = string.Empty;
+                using (DataTable dtRosterTypeData = clsSQL.Roster_GetAllInfo(dutyGroup.ToString()))
+                {
+                    // When the duty group has no row, AA stays empty and the switch below falls to
+                    // its default, enabling only the first shift.
+                    if (dtRosterTypeData.Rows.Count > 0)
+                    {
+                        AA = dtRosterTypeData.Rows[0]["Days"].ToString();
+                        cGCHZiUeXZ5 = dtRosterTypeData.Rows[0]["bgStart"].ToString();
+                        xWFHZ2m8g2b = dtRosterTypeData.Rows[0]["bgThis"].ToString();
+                        fdZHZ7sLA5G = dtRosterTypeData.Rows[0]["bgStartNext"].ToString();
+                        T0sHZZMx6fy = dtRosterTypeData.Rows[0]["bgDayBeforeRest"].ToString();
+                        z7AHZCegstb = dtRosterTypeData.Rows[0]["bgStartBeforeDay"].ToString();
+                    }
+                }
+
+
+                // Duty type 0 shows no shift choice: the row shrinks and shift 1 is checked and
+                // hidden so one shift is always selected. Other duty types besides 0 and 1 leave
+                // the shift controls unchanged.
+                if (dutyType == 0)
+                {
+                    this.rowShift.Height = new GridLength(10.0);
+                    rdbShift_1.IsChecked = true;
+                    rdbShift_1.Visibility = Visibility.Hidden;
+                    rdbShift_2.Visibility = Visibility.Hidden;
+                    rdbShift_3.Visibility = Visibility.Hidden;
+                    resHZb0REI5 = clsConstants.Roster_1 + usFlowDirectionRTL;
+                }
+                else if (dutyType == 1)
+                {
+                    this.rowShift.Height = new GridLength(35.0);
+                    rdbShift_1.IsChecked = true;
+                    // The value in Days decides how many shift buttons can be picked, from one up
+                    // to three; any other value behaves like one.
+                    switch (AA)
+                    {
+                        case clsConstants.Number_1:
+                            rdbShift_1.IsEnabled = true;
+                            rdbShift_2.IsEnabled = false;
+                            rdbShift_3.IsEnabled = false;
+                            break;
+                        case clsConstants.Number_2:
+                            rdbShift_1.IsEnabled = true;
+                            rdbShift_2.IsEnabled = true;
+                            rdbShift_3.IsEnabled = false;
+                            break;
+                        case clsConstants.Number_3:
+                            rdbShift_1.IsEnabled = true;
+                            rdbShift_2.IsEnabled = true;
+                            rdbShift_3.IsEnabled = true;
+                            break;
+                        default:
+                            rdbShift_1.IsEnabled = true;
+                            rdbShift_2.IsEnabled = false;
+                            rdbShift_3.IsEnabled = false;
+                            break;
+                    }
+                    rdbShift_1.Visibility = Visibility.Visible;
+                    rdbShift_2.Visibility = Visibility.Visible;
+                    rdbShift_3.Visibility = Visibility.Visible;
+                    resHZb0REI5 = clsConstants.Roster_2 + usFlowDirectionRTL;
+                }
+
+                #region Population User name:
+                if(IngressLib.SystemSettings.ShowPayClass == clsConstants.GlobalValue_True)
+                {
+                    tblPayClass.Visibility = Visibility.Visible;
+                    cboPayClass.Visibility = Visibility.Visible;
+                    List<Schedule> lstPayClass = new List<Schedule>();
+                    // The first entry has ID 0 and empty text, so a pay class can be left
+                    // unselected.
+                    lstPayClass.Add(new Schedule { sSchedule = "", iSchedule = 0 });
+                    using (DataTable dt = clsSQL.PayClass_Get())
+                    {
+                        if (dt != null && dt.Rows.Count > 0)
+                        {
+                            foreach (DataRow row in dt.Rows)
+                            {
+                                // The display text is the pay class ID, then GlobalValue_DotSpace,
+                                // then its name; the ID alone is the value.
+                                lstPayClass.Add(new Schedule {
+                                    sSchedule = clsCommon.ToInt(row[clsConstants.Field_psPayClass_ID]) + clsConstants.GlobalValue_DotSpace + row[clsConstants.Field_cName] ,
+                                    iSchedule = clsCommon.ToInt(row[clsConstants.Field_psPayClass_ID])
+                                });
+                            }
+                        }
+                    }
+                    cboPayClass.ItemsSource = lstPayClass;
+                    cboPayClass.DisplayMember = clsConstants.GlobalValue_sSchedule;
+                    cboPayClass.ValueMember = clsConstants.GlobalValue_iSchedule;
+                }
+                else
+                {
+                    tblPayClass.Visibility = Visibility.Hidden;
+                    cboPayClass.Visibility = Visibility.Hidden;
+                }
+
+                // The user list is rebuilt only when the stored mode text differs from the current
+                // SystemUserIDMode.
+                if (FjxHZRDRKyE != IngressLib.SystemSettings.SystemUserIDMode.ToString())
+                {
+                    oduH7u8VSBY = new List<UserID>();
+                    using (DataTable dt = clsSQL.User_GetTransferList_New(string.Empty))
+                    {
+                        if (dt != null && dt.Rows.Count > 0)
+                        {
+                            foreach (DataRow Dr in dt.Rows)
+                            {
+                                oduH7u8VSBY.Add(new UserID
+                                {
+                                    sUserName = IngressLib.SystemSettings.SystemUserIDMode == SystemUserIDMode.Username ? Dr[clsConstants.Field_User_CName].ToString() + clsConstants.GlobalValue_DotSpace + Dr[clsConstants.Field_User_UserName].ToString() 
+                                    : Dr[clsConstants.Field_User_UserName].ToString() + clsConstants.GlobalValue_SpaceDash + Dr[clsConstants.Field_User_CName].ToString(),
+                                    sUserID = Dr[clsConstants.DatabaseValue_sUserID].ToString()
+                                });
+                            }
+                        }
+                    }
+                    cboUserID.ItemsSource = oduH7u8VSBY;
+                    cboUserID.DisplayMember = clsConstants.GlobalValue_sUserName;
+                    cboUserID.ValueMember = clsConstants.DatabaseValue_sUserID;
+                }
+                tblUserID.Text = IngressLib.SystemSettings.SystemUserIDMode == SystemUserIDMode.Username ? clsFuncs.PopulateMultilangual(clsConstants.Language_PersonNameRTL) : clsFuncs.PopulateMultilangual(clsConstants.Language_UserID);
+                #endregion
+
+                #region Update Color:
+                Holiday.Glyph = MainWindow.gColorHoliday.ToImageSource();
+                LeaveType.Glyph = MainWindow.gColorLeaveType.ToImageSource();
+                Offday.Glyph = MainWindow.gColorOffday.ToImageSource();
+                Restday.Glyph = MainWindow.gColorRestday.ToImageSource();
+                Workday.Glyph = MainWindow.gColorWorkday.ToImageSource();
+                #endregion
+
+            }
+            catch (Exception ExceptionErrorLog)
+            {
+                // Errors are logged and not rethrown, so controls set up before the failure keep
+                // their new state.
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, clsConstants.Header_Roster_Code, clsConstants.Errorlog_PopulateXML_Translation, ExceptionErrorLog.ToString());
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ShowPanel(string sUserID, string sEmployeeID, string sName, string sLastName, string sUsername, string sDutyGroup, int iDutyGroup, int iDutyType, int iYear, bool isFromUserList, DateTime dTimeIssue, DateTime dTimeExpiry)
+        {
+            DateTime dTimeStart = System.DateTime.Now;
+            DateTime dTimeEnd = System.DateTime.Now;
+            DataTable dtRoster = new DataTable();
+            bool isLeapYear = false;
+
+            int iStartYear = 0;
+            int iStartMonth = 0;
+            int iStartDay = 0;
+            int iEndYear = 0;
+            int iEndMonth = 0;
+            int iEndDay = 0;
+            // This two-column table is created fresh on every call, so codes from an earlier user
+            // do not carry over.
+            fKcH7I9jiLW = new DataTable();
+            fKcH7I9jiLW.Columns.Add(clsConstants.Field_CodeText);
+            fKcH7I9jiLW.Columns.Add(clsConstants.Field_sCode);
+
+            try
+            {
+                // Both language passes run only when the language code differs from the one last
+                // applied, so repeated calls with the same language skip them.
+                if (Bq8HZkj7ZxF != IngressLib.SystemSettings.LanguageCode)
+                {
+                    Bq8HZkj7ZxF = IngressLib.SystemSettings.LanguageCode;
+                    PopulateStaticLanguage();
+                    PopulateDynamicLanguage(iDutyType);
+                }
+                // Day, month and year lists are rebuilt only when the calendar setting has changed
+                // since the last call.
+                if (MFvHZxlMGJ5 != IngressLib.SystemSettings.Calendar.ToString())
+                {
+                    MFvHZxlMGJ5 = IngressLib.SystemSettings.Calendar.ToString();
+                    PopulateDayYearMonth();
+                }
+
+                // The year shown always comes from cboYear, so the iYear passed in is replaced
+                // here, and everything below (holidays, year start and end, stored year) uses the
+                // combo value.
+                iYear = clsCommon.ToInt(cboYear.EditValue);
+                // Edit is enabled only for users with the EditUserDutyPlanner privilege; Back and
+                // View Changes are always enabled.
+                btnEdit.IsEnabled = IngressLib.UserPrivilege.Attendance.EditUserDutyPlanner;
+                btnBack.IsEnabled = true;
+                btnViewChanges.IsEnabled = true;
+                J7hHZpqHPq1 = isFromUserList;
+
+                PopulateXML_Translation(iDutyGroup, iDutyType);
+
+                // Translation, shift buttons, pay classes and colours are set up before this
+                // check, so the panel is prepared even when no user is selected; only the
+                // user-specific loading is skipped.
+                if (sUserID == clsConstants.GlobalValue_Blank)
+                    return;
+
+                txtName.Text = sName;
+                txtLName.Text = sLastName;
+                txtDutyGroup.Text = sDutyGroup;
+
+                aZZH7v961fC = iDutyGroup;
+                NdyHZJR2UWS = sEmployeeID;
+                HVnHZmX1Fus = sName;
+                YfXHZaiKtQu = sLastName;
+                i6HHZYPKxfi = sUsername;
+                wwXHZcb5M6C = sUserID;
+                nsxHZ0JdG0h = iYear;
+                f5KHZ6gQUHM = sDutyGroup;
+                tnuH7zx7MiH = iDutyType;
+                LoDHZeH26YL = dTimeIssue;
+                wCJHZWjArhW = dTimeExpiry;
+
+                // Title text is the user ID, then the username, then the roster title.
+                mttHZFWP8of = sUserID + clsConstants.GlobalValue_DotSpace + sUsername + clsConstants.GlobalValue_SpaceDash + clsConstants.Header_Roster_Title;
+
+
+                // Holidays and leave types are stored in clsRosterGlobal for the chosen year
+                // before the background load, so the worker and completion handler see data for
+                // the same year.
+                clsRosterGlobal.gHoliday = Function.Attendance_GetHoliday(iYear.ToString());
+                clsRosterGlobal.gLeavetype = clsFuncs.GetAllLeaveType();
+                // dTimeStart, dTimeEnd and isLeapYear must be filled before the worker starts,
+                // because the lambdas below capture these locals and read them when they run.
+                clsFuncs.Get_CurrentYearStartEnd(iYear, ref dTimeStart, ref dTimeEnd, ref isLeapYear);
+
+                // The grid is cleared and shows its loading panel until the background load
+                // finishes, so rows from the previous user or year are not shown meanwhile.
+                gridControl1.ItemsSource = null;
+                this.gridControl1.ShowLoadingPanel = true;
+                SwitchGridRowCellMenu();
+
+                using (BackgroundWorker worker = new BackgroundWorker())
+                {
+                    // The iStart and iEnd values are still zero here; any values the worker works
+                    // out for them are not seen by the completion handler through these locals.
+                    worker.DoWork += (sender1, e1) => worker_Load_Setting_Data(sender1, e1, dTimeStart, dTimeEnd, iStartYear, iStartMonth, iStartDay, iEndYear, iEndMonth, iEndDay, isLeapYear);
+                    worker.RunWorkerCompleted += (sender1, e1) => worker_Completed(sender1, e1, dTimeStart, dTimeEnd, iStartYear, iStartMonth, iStartDay, iEndYear, iEndMonth, iEndDay, isLeapYear);
+                    worker.RunWorkerAsync();
+                }
+
+            }
+            catch (Exception ExceptionErrorLog)
+            {
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, clsConstants.Header_Roster_Code, clsConstants.Errorlog_ShowPanel, ExceptionErrorLog.ToString());
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void EnabledController()
+        {
+            // Each call toggles between edit and view mode and copies the new mode into the global
+            // IsEditState flag.
+            if (hAsHZQRuWem)
+            {
+                EnabledController(false);
+                hAsHZQRuWem = false;
+                IngressLib.SystemSettings.IsEditState = false;
+
+            }
+            else
+            {
+                EnabledController(true);
+                hAsHZQRuWem = true;
+                IngressLib.SystemSettings.IsEditState = true;
+
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected void EnabledController(bool isEnabled)
+        {
+            // In edit mode the user and year choices are locked so the plan being edited cannot
+            // switch, while the pay class and row cell menu are unlocked; view mode reverses this.
+            cboUserID.IsEnabled = !isEnabled;
+
+            cboYear.IsEnabled = !isEnabled;
+            cboPayClass.IsEnabled = isEnabled;
+
+            this.tableView1.IsRowCellMenuEnabled = isEnabled;
+
+            if (isEnabled)
+            {
+                btnDefault.Visibility = Visibility.Visible;
+                btnAuto.Visibility = Visibility.Visible;
+                btnBack.Visibility = Visibility.Hidden;
+                btnViewChanges.Visibility = Visibility.Hidden;
+                btnEdit.Visibility = Visibility.Hidden;
+                btnApply.Visibility = Visibility.Visible;
+                btnCancel.Visibility = Visibility.Visible;
+            }
+            else
+            {
+                btnDefault.Visibility = Visibility.Hidden;
+                btnAuto.Visibility = Visibility.Hidden;
+                btnBack.Visibility = Visibility.Visible;
+                btnViewChanges.Visibility = Visibility.Visible;
+                btnEdit.Visibility = Visibility.Visible;
+                btnApply.Visibility = Visibility.Hidden;
+                btnCancel.Visibility = Visibility.Hidden;
+            }
+        }
+
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected void TemporaryDisableControl(bool isEnabled)
+        {
+            // Sets every listed control to the same flag, unlike EnabledController; visibility,
+            // cboPayClass and the row cell menu are left as they are.
+            cboUserID.IsEnabled = isEnabled;
+            cboYear.IsEnabled = isEnabled;
+
+            btnAuto.IsEnabled = isEnabled;
+            btnDefault.IsEnabled = isEnabled;
+
+            btnBack.IsEnabled = isEnabled;
+            btnViewChanges.IsEnabled = isEnabled;
+            btnEdit.IsEnabled = isEnabled;
+            btnApply.IsEnabled = isEnabled;
+            btnCancel.IsEnabled = isEnabled;
+        }
+
+
+    }
+}

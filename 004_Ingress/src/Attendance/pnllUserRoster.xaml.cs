@@ -1,0 +1,369 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+using AppLib;
+using AppLib.lib;
+using AppLib.IngressLib;
+using AppLib.lib.CrypText;
+
+using System.Data;
+using System.Data.Linq;
+using System.Globalization;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using System.Net.Mail;
+
+using System.Windows.Controls.Primitives;
+using System.Windows.Media.Animation;
+
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Docking;
+using DevExpress.Xpf.Bars;
+using DevExpress.Xpf.LayoutControl;
+using DevExpress.Xpf.Printing;
+using DevExpress.Xpf.Grid;
+using DevExpress.Xpf.Editors;
+using DevExpress.Xpf.Editors.Settings;
+using DevExpress.Xpf.DataPager;
+using DevExpress.Xpf.DataPager.Internal;
+using DevExpress.Xpf.Editors.Filtering;
+using DevExpress.Xpf.Editors.Helpers;
+
+namespace Ingress.Attendance
+{
+	/// <summary>
+	/// Interaction logic for pnlUserRoster.xaml
+	/// </summary>
+	public partial class pnlUserRoster : UserControl
+	{
+		private void GridColumn_BestFitMode0()
+		{
+			int ID = 0;
+			DevExpress.Xpf.Grid.GridColumn gridColumn = new DevExpress.Xpf.Grid.GridColumn();
+
+			try
+			{
+				gridColumn = gridControl1.CurrentColumn as DevExpress.Xpf.Grid.GridColumn;
+
+				// Returns early when the current cell is not a schedule cell, as decided by
+				// RosterHelper.IsSchedule for the focused row and column.
+				if (!RosterHelper.IsSchedule(gridColumn, fUdH2B6Btos, pmDH2TtyIDu))
+					return;
+
+				// The header caption is expected to hold the day number after an underscore, for
+				// example "X_15" gives day "15". A caption without an underscore throws at index
+				// 1, and the exception is logged below.
+				string[] col_caption = gridColumn.HeaderCaption.ToString().Split('_');
+
+				// When the day's WorkDays value is "0", the shift dialog is not opened.
+				if (gridControl1.GetCellValue(fUdH2B6Btos, "WorkDays_" + col_caption[1]).ToString() == "0") //Work Days
+				{
+					return;
+				}
+
+
+				// An empty cell leaves ID at 0. Otherwise the cell value must convert to an
+				// integer.
+				if (gridControl1.GetCellValue(fUdH2B6Btos, gridColumn).ToString() != "") ID = Convert.ToInt32(gridControl1.GetCellValue(fUdH2B6Btos, gridColumn));
+
+				// The last argument to winSchedule is "N" when KsbH2N7waKA is 0, and "Y"
+				// otherwise.
+				if (KsbH2N7waKA == 0)
+					hlPH2cvcui3 = new winSchedule(ID, fUdH2B6Btos, gridColumn, "N");
+				else
+					hlPH2cvcui3 = new winSchedule(ID, fUdH2B6Btos, gridColumn, "Y");
+
+				hlPH2cvcui3.btnOK.Click += winSchedule_btn_Click;
+
+				hlPH2cvcui3.ShowDialog();
+			}
+			catch (Exception ex)
+			{
+				clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "pnlUserRoster", "GridColumn_BestFitMode0()", ex.ToString());
+			}
+
+		}
+
+		private void GridColumn_MouseDoubleClickError()
+		{
+			int ID = 0;
+			DevExpress.Xpf.Grid.GridColumn gridColumn = new DevExpress.Xpf.Grid.GridColumn();
+			string[] col_caption;
+			string DayID = String.Empty;
+			string Remark = String.Empty;
+			string Remark1 = String.Empty;
+
+			try
+			{
+				gridColumn = gridControl1.CurrentColumn as DevExpress.Xpf.Grid.GridColumn;
+
+				if (!RosterHelper.IsSchedule(gridColumn, fUdH2B6Btos, pmDH2TtyIDu))
+					return;
+
+				col_caption = gridColumn.HeaderCaption.ToString().Split('_');
+
+				DayID = "Schedule_" + col_caption[1];
+
+				if (gridControl1.GetCellValue(fUdH2B6Btos, DayID).ToString() != "")
+					Remark = gridControl1.GetCellValue(fUdH2B6Btos, DayID).ToString();
+
+				// The schedule cell is split on '|'. The first part is read as the leave ID and
+				// the second, when present, as the remark. An empty cell gives a single empty
+				// part, so ToInt receives an empty string.
+				string[] Schedule = Remark.Split('|');
+
+				ID = AppLib.lib.clsCommon.ToInt(Schedule[0]);
+
+				Remark1 = Schedule.Length > 1 ? Schedule[1] : string.Empty;
+
+				MjtH2JP9HM0 = new winLeaveType();
+				MjtH2JP9HM0.LoadUI(ID, fUdH2B6Btos, YXcH2pHUPRv, gridColumn, Remark1, true);
+				MjtH2JP9HM0.btnOK.Click += new RoutedEventHandler(winLeaveType_btn_Click);
+				MjtH2JP9HM0.ShowDialog();
+			}
+			catch (Exception ex)
+			{
+				clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "pnlUserRoster", "GridColumn_MouseDoubleClickError()", ex.ToString());
+			}
+		}
+
+		private void GridColumn_MouseDoubleClick1()
+		{
+			DevExpress.Xpf.Grid.GridColumn gridColumn = new DevExpress.Xpf.Grid.GridColumn();
+			string[] col_caption;
+			string WorkDays = String.Empty;
+			string ScheduleVariable = String.Empty;
+			string Remark = String.Empty;
+			string sca = String.Empty;
+			string T90 = String.Empty;
+			string strSchedule = string.Empty;
+
+			try
+			{
+
+				gridColumn = gridControl1.CurrentColumn as DevExpress.Xpf.Grid.GridColumn;
+
+				if (!RosterHelper.IsSchedule(gridColumn, fUdH2B6Btos, pmDH2TtyIDu))
+					return;
+
+				col_caption = gridColumn.HeaderCaption.ToString().Split('_');
+
+				WorkDays = "WorkDays_" + col_caption[1];
+
+				Remark = gridControl1.GetCellValue(fUdH2B6Btos, WorkDays).ToString();
+
+				ScheduleVariable = "Schedule_" + col_caption[1];
+
+				string[] Schedule = gridControl1.GetCellValue(fUdH2B6Btos, ScheduleVariable).ToString().Split('|');
+
+				// The row index plus one is passed as the month and the caption's day number as
+				// the day, matching the row-per-month layout used by the reset.
+				DateTime WordingDate = clsFuncs.Convert_ToActualDateTime(YXcH2pHUPRv, fUdH2B6Btos + 1, AppLib.lib.clsCommon.ToInt(col_caption[1]));
+
+				// A cell with four parts begins with a remark, followed by sca, T90 and the
+				// schedule. With three parts there is no remark, so the WorkDays value read above
+				// is kept as the remark. Any other count passes empty strings for all three.
+				if (Schedule.Length == 4)
+				{
+					Remark = Schedule[0];
+					sca = Schedule[1];
+					T90 = Schedule[2];
+					strSchedule = Schedule[3];
+				}
+
+				else if (Schedule.Length == 3)
+				{
+					sca = Schedule[0];
+					T90 = Schedule[1];
+					strSchedule = Schedule[2];
+				}
+
+				LiOH26A6Cpv = new winWages(sca, T90, strSchedule, Remark, WordingDate);
+
+				// The handler is removed before it is added, so this dialog instance holds the OK
+				// handler only once.
+				LiOH26A6Cpv.btnOK.Click -= new RoutedEventHandler(winWages_btnOK_Click);
+				LiOH26A6Cpv.btnOK.Click += new RoutedEventHandler(winWages_btnOK_Click);
+
+				LiOH26A6Cpv.ShowDialog();
+			}
+			catch (Exception ex)
+			{
+				clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "pnlUserRoster", "GridColumn_MouseDoubleClick1()", ex.ToString());
+			}
+		}
+
+		private void KeyBinding_MouseDoubleClick()
+		{
+			DevExpress.Xpf.Grid.GridColumn gridColumn = new DevExpress.Xpf.Grid.GridColumn();
+			string[] col_caption;
+			string WorkDays = String.Empty;
+			string ScheculeID = String.Empty;
+			string WorkDayValue = String.Empty;
+
+			try
+			{
+				gridColumn = gridControl1.CurrentColumn as DevExpress.Xpf.Grid.GridColumn;
+
+				if (!RosterHelper.IsSchedule(gridColumn, fUdH2B6Btos, pmDH2TtyIDu))
+					return;
+
+				col_caption = gridColumn.HeaderCaption.ToString().Split('_');
+
+				WorkDays = "WorkDays_" + col_caption[1];
+
+				WorkDayValue = gridControl1.GetCellValue(fUdH2B6Btos, WorkDays).ToString();
+
+				ScheculeID = "Schedule_" + col_caption[1];
+
+				string Remark = gridControl1.GetCellValue(fUdH2B6Btos, ScheculeID).ToString();
+
+				DateTime WordingDate = clsFuncs.Convert_ToActualDateTime(YXcH2pHUPRv, fUdH2B6Btos + 1, AppLib.lib.clsCommon.ToInt(col_caption[1]));
+
+				wx5H2bOVQk1 = new winRemark();
+				wx5H2bOVQk1.LoadUI(Remark, WordingDate);
+				wx5H2bOVQk1.btnOK.Click -= new RoutedEventHandler(winRemark_btnOK_Click);
+				wx5H2bOVQk1.btnOK.Click += new RoutedEventHandler(winRemark_btnOK_Click);
+
+				wx5H2bOVQk1.ShowDialog();
+			}
+			catch (Exception ex)
+			{
+				clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "pnlUserRoster", "KeyBinding_MouseDoubleClick()", ex.ToString());
+			}
+		}
+
+		/// <summary>
+		/// Reset Default Calendar
+		/// </summary>
+		public void ResetDefaultCalendar()
+		{
+			string ScheduleColumn = string.Empty;
+			string TimeFromColumn = string.Empty;
+			string TimeToColumn = string.Empty;
+			string T90Column = string.Empty;
+			string sType = string.Empty;
+
+			int intEmployeeIDSchedule = 0;
+			int intYear = 0;
+			int intMonth = 0;
+			int intDay = 0;
+
+			try
+			{
+				// Row updates are batched between BeginDataUpdate and EndDataUpdate. If an
+				// exception is thrown in between, it is caught below and EndDataUpdate is not
+				// reached.
+				gridControl1.BeginDataUpdate();
+
+				using (DataTable dt = clsSQL.Planner_Get(OvcH2ZrO7vJ, EpyH2A5sNYC, JJ4H2Mp27ND))
+				{
+					foreach (DataRow dr in dt.Rows)
+					{
+						DateTime SelDateFrom = Convert.ToDateTime(dr["CurrentDate"]);
+
+						clsFuncs.DateTime_GetYearMonthDay(SelDateFrom, ref intYear, ref intMonth, ref intDay);
+
+						// The month from the planner date, minus one, is used as the grid row
+						// index. For example, a CurrentDate in March gives row 2, and the day of
+						// the month picks the day's columns.
+						intEmployeeIDSchedule = (intMonth - 1);
+
+						resetDefaultCalendarSub(intEmployeeIDSchedule, intDay);
+					}
+				}
+
+
+				// A second pass restores cells listed in MtfH2mpryxS by their EmployeeID and
+				// DayID. This runs after the planner pass, so where both touch the same cell, the
+				// later write stands.
+				foreach (DataRow dr in MtfH2mpryxS.Rows)
+				{
+					intEmployeeIDSchedule = Convert.ToInt32(dr["EmployeeID"]);
+					intDay = Convert.ToInt32(dr["DayID"]);
+
+					resetDefaultCalendarSub(intEmployeeIDSchedule, intDay);
+				}
+
+				gridControl1.EndDataUpdate();
+			}
+			catch (Exception ex)
+			{
+				clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "pnlUserRoster", "ResetDefaultCalendar()", ex.ToString());
+			}
+
+
+		}
+
+		private void resetDefaultCalendarSub(int intEmployeeIDSchedule, int intDay)
+		{
+
+			string ScheduleColumn = string.Empty;
+			string TimeFromColumn = string.Empty;
+			string TimeToColumn = string.Empty;
+			string T90Column = string.Empty;
+			string sType = string.Empty;
+			string Remark = string.Empty;
+			string Wages = string.Empty;
+
+			try
+			{
+				ScheduleColumn = "Schedule_" + intDay.ToString();
+				TimeFromColumn = "TimeFrom_" + intDay.ToString();
+				TimeToColumn = "TimeTo_" + intDay.ToString();
+				T90Column = "T90_" + intDay.ToString();
+				sType = "sType_" + intDay.ToString();
+				Remark = "Remark_" + intDay.ToString();
+				Wages = "Wages_" + intDay.ToString();
+
+				// Each branch reads the saved value for this day from ad5H2l8Bxd7 and writes it
+				// into the same grid row. An empty saved value clears the cell to null. Any
+				// exception, such as a row index past the end, is swallowed here, so one bad cell
+				// leaves the rest of the reset for this row undone.
+				if (ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][T90Column].ToString() == string.Empty)
+					gridControl1.SetCellValue(intEmployeeIDSchedule, T90Column, null);
+				else
+					gridControl1.SetCellValue(intEmployeeIDSchedule, T90Column, ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][T90Column].ToString());
+
+				if (ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][sType].ToString() == string.Empty)
+					gridControl1.SetCellValue(intEmployeeIDSchedule, sType, null);
+				else
+					gridControl1.SetCellValue(intEmployeeIDSchedule, sType, AppLib.lib.clsCommon.ToInt(ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][sType].ToString()));
+
+				if (ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][ScheduleColumn].ToString() == string.Empty)
+					gridControl1.SetCellValue(intEmployeeIDSchedule, ScheduleColumn, null);
+				else
+					gridControl1.SetCellValue(intEmployeeIDSchedule, ScheduleColumn, AppLib.lib.clsCommon.ToInt(ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][ScheduleColumn].ToString()));
+
+				if (ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][TimeFromColumn].ToString() == string.Empty)
+					gridControl1.SetCellValue(intEmployeeIDSchedule, TimeFromColumn, null);
+				else
+					gridControl1.SetCellValue(intEmployeeIDSchedule, TimeFromColumn, AppLib.lib.clsCommon.ToInt(ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][TimeFromColumn].ToString()));
+
+				if (ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][TimeToColumn].ToString() == string.Empty)
+					gridControl1.SetCellValue(intEmployeeIDSchedule, TimeToColumn, null);
+				else
+					gridControl1.SetCellValue(intEmployeeIDSchedule, TimeToColumn, AppLib.lib.clsCommon.ToInt(ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][TimeToColumn].ToString()));
+
+				// Unlike the other columns, an empty remark is restored as an empty string rather
+				// than null.
+				if (ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][Remark].ToString() == string.Empty)
+					gridControl1.SetCellValue(intEmployeeIDSchedule, Remark, string.Empty);
+				else
+					gridControl1.SetCellValue(intEmployeeIDSchedule, Remark, AppLib.lib.clsCommon.ToInt(ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][Remark].ToString()));
+
+				if (ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][Wages].ToString() == string.Empty)
+					gridControl1.SetCellValue(intEmployeeIDSchedule, Wages, null);
+				else
+					gridControl1.SetCellValue(intEmployeeIDSchedule, Wages, ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][Wages].ToString());
+			}
+			catch
+			{
+			}
+
+		}
+	}
+}

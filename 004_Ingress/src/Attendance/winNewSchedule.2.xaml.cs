@@ -1,0 +1,456 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using AppLib.lib;
+
+namespace Ingress.Attendance
+{
+    public partial class winNewSchedule : DevExpress.Xpf.Core.DXWindow
+    {
+        #region UserInterface
+
+        /// <summary>
+        /// Sizes, centres and fills the dialog for the current mode, then makes OK the default
+        /// button. Any exception is written to the error log and the window stays open as built so
+        /// far. iID is not read here; the panel is built from the field iD.
+        /// </summary>
+        public void LoadUI(int iID)
+        {
+            string sErrMsg = string.Empty;
+
+            try
+            {
+                // Simple mode is a fixed 500x200 window with neither Expand nor Reset, and it
+                // never reaches the centring code used by the other modes.
+                if (edLHEp3Pb4E == nameof(gc.en_frmUI.frmSimpleSchedule))
+                {
+                    this.winNewSimpleSchedule.Height = 200;
+                    this.winNewSimpleSchedule.Width = 500;
+
+                    this.btnExpand.Visibility = System.Windows.Visibility.Collapsed;  // 2018-01-02, remove the expand button
+                    this.btnReset.Visibility = System.Windows.Visibility.Collapsed;
+
+                    fExpand();
+                }
+                else
+                {
+                    if (edLHEp3Pb4E == nameof(gc.en_frmUI.frmSchedule) || edLHEp3Pb4E == nameof(gc.en_frmUI.frmCopySchedule))
+                    {
+                        // The true branch builds the large layout with a Cancel-Change toggle and
+                        // Reset; the false branch builds the compact 500x250 layout with an
+                        // Expand-Change toggle and no Reset.
+                        if (fDmHENKBivl == true)
+                        {
+                            if (edLHEp3Pb4E == nameof(gc.en_frmUI.frmCopySchedule))
+                            { 
+                                this.winNewSimpleSchedule.Height = 650;
+                                this.winNewSimpleSchedule.Width = 1030;
+                            }
+                            else
+                            {
+                                // Reads the work type from the panel already on screen, so
+                                // x9ZHEGlFyu9 must be built and its combo must have a value before
+                                // LoadUI runs in expanded mode, or ToString throws and the error
+                                // is only logged.
+                                if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Roaster_Fixed_Schedule).ToString())
+                                {
+                                    this.winNewSimpleSchedule.Height = 610;
+                                    this.winNewSimpleSchedule.Width = 630;
+                                }
+                                else
+                                {
+                                    this.winNewSimpleSchedule.Height = 535;
+                                    this.winNewSimpleSchedule.Width = 630;
+                                }
+                            }
+
+                            // Centres on the primary screen. For example, a 1080 px tall screen
+                            // and a 610 px window give Top = (1080 - 610) / 2 = 235.
+                            double height = SystemParameters.PrimaryScreenHeight;
+                            this.winNewSimpleSchedule.Top = (height - this.winNewSimpleSchedule.Height) / 2;
+
+                            double width = SystemParameters.PrimaryScreenWidth;
+                            this.winNewSimpleSchedule.Left = (width - this.winNewSimpleSchedule.Width) / 2;
+
+                            this.btnExpand.Visibility = System.Windows.Visibility.Visible;
+                            this.btnExpand.Content = clsFuncs.PopulateMultilangual("Cancel-Change");
+                            this.btnReset.Visibility = System.Windows.Visibility.Visible;
+
+                            fExpand();
+                        }
+                        else
+                        {
+                            this.winNewSimpleSchedule.Height = 250;
+                            this.winNewSimpleSchedule.Width = 500;
+
+                            double height = SystemParameters.PrimaryScreenHeight;
+                            this.winNewSimpleSchedule.Top = (height - this.winNewSimpleSchedule.Height) / 2;
+
+                            double width = SystemParameters.PrimaryScreenWidth;
+                            this.winNewSimpleSchedule.Left = (width - this.winNewSimpleSchedule.Width) / 2;
+
+                            this.btnExpand.Visibility = System.Windows.Visibility.Visible;
+                            this.btnExpand.Content = clsFuncs.PopulateMultilangual("Expand-Change");
+
+                            this.btnReset.Visibility = System.Windows.Visibility.Collapsed;  // 2018-01-02, remove the reset button
+
+                            fExpand();
+                        }
+                    }
+                }
+
+                btnOK.IsDefault = true;
+            }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, this.Name, "LoadUI", ex.ToString());
+            }
+        }
+
+        #region ExpandInformation
+
+        /// <summary>
+        /// Replaces the content of stackPanel1 with one panel. The expanded panel is chosen only
+        /// when its flag is set and the combo matches its schedule type; in every other case the
+        /// basic pnlNewSchedule is built again.
+        /// </summary>
+        private void fExpand()
+        {
+            try
+            {
+                if (edLHEp3Pb4E == nameof(gc.en_frmUI.frmSchedule))
+                {
+                    // Each expanded branch sets iType to the panel's type before building it, so a
+                    // later fallback to the basic panel preselects the same entry in the combo.
+                    if (isExpandWeekly == true &&
+                        x9ZHEGlFyu9.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Fixed_Shift_Weekly).ToString())
+                    {
+                        iType = (int)gc.out_sD.eSche.Fixed_Shift_Weekly;
+
+                        this.Cursor = Cursors.Wait;
+
+                        // The panel is cleared first so that exactly one child panel is ever
+                        // shown.
+                        this.stackPanel1.Children.Clear();
+
+                        QuxHTwcd8yp = new pnlScheExpandWeekly(x9ZHEGlFyu9.txtID.Text, x9ZHEGlFyu9.cboWork.EditValue.ToString(), sDesc, sName);
+                        this.stackPanel1.Children.Add(QuxHTwcd8yp);
+
+                        this.Cursor = Cursors.Arrow;
+
+                        // The isCallSche flags record that an expanded panel was opened; BtnOk
+                        // checks isCallScheDaily before calling SaveSettings.
+                        isCallScheWeekly = true;
+                    }
+                    else if (isExpandDaily == true &&
+                        x9ZHEGlFyu9.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Daily_Fixed_Schedule).ToString())
+                    {
+                        iType = (int)gc.out_sD.eSche.Daily_Fixed_Schedule;
+
+                        this.Cursor = Cursors.Wait;
+
+                        this.stackPanel1.Children.Clear();
+
+                        fi1HTDX9hsH = new pnlScheExpandDaily(x9ZHEGlFyu9.txtID.Text, x9ZHEGlFyu9.cboWork.EditValue.ToString(), sName, sD_Name2, sD_Name3);
+                        this.stackPanel1.Children.Add(fi1HTDX9hsH);
+
+                        this.Cursor = Cursors.Arrow;
+
+                        isCallScheDaily = true;
+                    }
+                    else if (isExpandFlexi == true &&
+                        x9ZHEGlFyu9.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Flexi_Shift).ToString())
+                    {
+                        iType = (int)gc.out_sD.eSche.Flexi_Shift;
+
+                        this.Cursor = Cursors.Wait;
+
+                        this.stackPanel1.Children.Clear();
+
+                        uhuHToOxnbq = new pnlScheExpandFlexi(x9ZHEGlFyu9.txtID.Text, x9ZHEGlFyu9.cboWork.EditValue.ToString(), sDesc, sName);
+                        this.stackPanel1.Children.Add(uhuHToOxnbq);
+
+                        this.Cursor = Cursors.Arrow;
+
+                        isCallScheFlexi = true; //2021-03-02, added Flexi
+                    }
+                    else
+                    {
+                        this.Cursor = Cursors.Wait;
+
+                        this.stackPanel1.Children.Clear();
+
+                        x9ZHEGlFyu9 = new pnlNewSchedule(edLHEp3Pb4E, iD);
+                        // Keeps a non-empty sName that differs from the panel's default. Otherwise
+                        // the trimmed default is kept, so an empty sName never clears the name
+                        // box.
+                        x9ZHEGlFyu9.txtName.Text = (sName != "" && sName != x9ZHEGlFyu9.txtName.Text.Trim()) ? sName : x9ZHEGlFyu9.txtName.Text.Trim();
+                        x9ZHEGlFyu9.txtDesc.Text = sDesc;
+                        // A negative iType means no type was chosen yet, so the default combo
+                        // index depends on the configured country; a non-negative value is used
+                        // directly as the combo index.
+                        x9ZHEGlFyu9.cboWork.SelectedIndex = (iType < 0) ? ((AppLib.IngressLib.SystemSettings.CountryName.ToUpper().Trim() == "MALAYSIA") ? 2 : 0) : iType;
+                    
+                        this.stackPanel1.Children.Add(x9ZHEGlFyu9);
+
+                        this.Cursor = Cursors.Arrow;
+                    }
+                }
+                else if (edLHEp3Pb4E == nameof(gc.en_frmUI.frmCopySchedule))
+                {
+                    // This branch matches the combo against Weekly_Fixed_Schedule but sets iType
+                    // to Fixed_Shift_Weekly, so the value passed to pnlRosterExpandWeekly is
+                    // Fixed_Shift_Weekly.
+                    if (abBHtAhOryd == true && x9ZHEGlFyu9.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Weekly_Fixed_Schedule).ToString())
+                    {
+                        iType = (int)gc.out_sD.eSche.Fixed_Shift_Weekly;
+
+                        this.Cursor = Cursors.Wait;
+
+                        this.stackPanel1.Children.Clear();
+
+                        tWOHtqBrFM6 = new pnlRosterExpandWeekly(sID, iType, sDesc, sName, 
+                          riCHt5jejhn, z4XHtIoAD5s, XOaHtllvkjW, Gg9HtOOPFGg, jZyHtP1Noej, yHaHtsWovw0,
+                          JlvHtdJuoP7, sDayType, jNNHtX3A2TA, cMaHtyMII4l, JX1HtgMewtg);
+                        
+                        this.stackPanel1.Children.Add(tWOHtqBrFM6);
+
+                        this.Cursor = Cursors.Arrow;
+                    }
+                    else if (ybxHtMjwfJH == true && x9ZHEGlFyu9.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Roaster_Fixed_Schedule).ToString()) 
+                    {
+                        iType = (int)gc.out_sD.eSche.Roaster_Fixed_Schedule;
+
+                        this.Cursor = Cursors.Wait;
+
+                        this.stackPanel1.Children.Clear();
+
+                        ylIHtuOdnGN = new pnlRosterExpandShift(sID, iType, sDesc, sName);
+                        this.stackPanel1.Children.Add(ylIHtuOdnGN);
+
+                        this.Cursor = Cursors.Arrow;
+                    }
+                    else
+                    {
+                        this.Cursor = Cursors.Wait;
+
+                        this.stackPanel1.Children.Clear();
+
+                        x9ZHEGlFyu9 = new pnlNewSchedule(edLHEp3Pb4E, iD);
+                        x9ZHEGlFyu9.txtName.Text = (sName != "" && sName != x9ZHEGlFyu9.txtName.Text.Trim()) ? sName : x9ZHEGlFyu9.txtName.Text.Trim();
+                        x9ZHEGlFyu9.txtDesc.Text = sDesc;
+                        // In copy mode the index falls back to 0 for both zero and negative iType,
+                        // and there is no country-based default.
+                        x9ZHEGlFyu9.cboWork.SelectedIndex = (iType > 0) ? iType : 0;
+
+                        this.stackPanel1.Children.Add(x9ZHEGlFyu9);
+
+                        this.Cursor = Cursors.Arrow;
+                    }
+                }
+                else // general
+                {
+                    this.Cursor = Cursors.Wait;
+
+                    this.stackPanel1.Children.Clear();
+
+                    x9ZHEGlFyu9 = new pnlNewSchedule(edLHEp3Pb4E, iD);
+                    x9ZHEGlFyu9.txtName.Text = (sName != "" && sName != x9ZHEGlFyu9.txtName.Text.Trim()) ? sName : x9ZHEGlFyu9.txtName.Text.Trim();
+                    x9ZHEGlFyu9.txtDesc.Text = sDesc;
+
+                    this.stackPanel1.Children.Add(x9ZHEGlFyu9);
+
+                    this.Cursor = Cursors.Arrow;
+                }
+            }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, this.Name, "fExpand", ex.ToString());
+            }
+        }
+
+        #endregion
+
+        #endregion UserInterface
+
+        #region Validation
+
+        /// <summary>
+        /// Trims and reads every field from the basic panel, checks that name and ID are filled in,
+        /// non-zero and unused for the current mode, then saves. The dialog closes with
+        /// DialogResult true only when the save reports success; every rejection returns and leaves
+        /// the window open.
+        /// </summary>
+        private void BtnOk(object sender, RoutedEventArgs e)
+        {
+            // Returns before any validation when the server configuration has changed.
+            if (MainWindow.IsServerConfigurationChange()) return;
+
+            Boolean isSaved = false;
+
+            try
+            {
+                sName = x9ZHEGlFyu9.txtName.Text.Trim();
+                sID = x9ZHEGlFyu9.txtID.Text.Trim();
+                iType = AppLib.lib.clsCommon.ToInt(x9ZHEGlFyu9.cboWork.EditValue);
+                sDesc = x9ZHEGlFyu9.txtDesc.Text.Trim();
+
+                if (sName == "" || sID == "")
+                {
+                    if (edLHEp3Pb4E == nameof(gc.en_frmUI.frmSchedule))
+                        MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Please input 'Schedule Name' and 'Tag ID'."), AppLib.IngressLib.SystemSettings.SoftwareName,
+                                                  MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    else if (edLHEp3Pb4E == nameof(gc.en_frmUI.frmCopySchedule))
+                        MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Please input 'Roster Name' and 'Tag ID'."), AppLib.IngressLib.SystemSettings.SoftwareName,
+                                                  MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    else
+                        MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Please input 'Name' and 'Tag ID'."), AppLib.IngressLib.SystemSettings.SoftwareName,
+                                                  MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    return;
+                }
+
+                // "0" is compared as text after trimming, so an entry such as "00" does not match
+                // this check.
+                if (sID == "0")
+                {
+                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("ID cannot be 0."), AppLib.IngressLib.SystemSettings.SoftwareName,
+                                              MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    return;
+                }
+                
+                switch (edLHEp3Pb4E)
+                {
+                    case nameof(gc.en_frmUI.frmSchedule):
+                        if (AppLib.lib.clsSQL.Schedule_CheckExisted(sID) == true)
+                        {
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("This ID has been used."), AppLib.IngressLib.SystemSettings.SoftwareName,
+                                                      MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            return;
+                        }
+
+                        // For frmSchedule the name is checked with PayClass_CheckNameExisted,
+                        // while copy mode uses Schedule_CheckNameExisted.
+                        if (AppLib.lib.clsSQL.PayClass_CheckNameExisted(sName) == true)
+                        {
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("This schedule name has existed. Please use another name."), AppLib.IngressLib.SystemSettings.SoftwareName,
+                                                      MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            return;
+                        }
+
+                        // In frmSchedule mode the type passed to fAdd is always 3, whatever the
+                        // combo holds.
+                        isSaved = fAdd(sID, sName, 3); 
+                        break;
+                    case nameof(gc.en_frmUI.frmCopySchedule):
+                        // The literals 0, 1 and 2 are compared against iType, which holds the
+                        // combo value. A non-empty name typed in the matching expanded panel
+                        // replaces the basic panel's name before the uniqueness checks.
+                        if (iType == 0 && isExpandWeekly == true)
+                            sName = (QuxHTwcd8yp.txtName.Text.Trim() != sName && QuxHTwcd8yp.txtName.Text.Trim() != "")
+                                ? QuxHTwcd8yp.txtName.Text.Trim() : sName;
+                        else if (iType == 2 && isExpandFlexi == true)
+                            sName = (uhuHToOxnbq.txtName.Text.Trim() != sName && uhuHToOxnbq.txtName.Text.Trim() != "")
+                            ? uhuHToOxnbq.txtName.Text.Trim() : sName;
+                        else if (iType == 1 && isExpandDaily == true)
+                        {
+                            // Only daily schedules carry names 2 and 3; each is taken from the
+                            // panel when it is non-empty and differs from the stored value.
+                            sName = (fi1HTDX9hsH.txtName1.Text.Trim() != sName && fi1HTDX9hsH.txtName1.Text.Trim() != "")
+                                ? fi1HTDX9hsH.txtName1.Text.Trim() : sName;
+                            sName2 = (fi1HTDX9hsH.txtName2.Text.Trim() != sName2 && fi1HTDX9hsH.txtName2.Text.Trim() != "")
+                                ? fi1HTDX9hsH.txtName2.Text.Trim() : sName2;
+                            sName3 = (fi1HTDX9hsH.txtName3.Text.Trim() != sName3 && fi1HTDX9hsH.txtName3.Text.Trim() != "")
+                                ? fi1HTDX9hsH.txtName3.Text.Trim() : sName3;
+                        }
+
+                        if (AppLib.lib.clsSQL.Schedule_CheckExisted(sID) == true)
+                        {
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("This ID has been used."), AppLib.IngressLib.SystemSettings.SoftwareName,
+                                                      MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            return;
+                        }
+
+                        if (AppLib.lib.clsSQL.Schedule_CheckNameExisted(sName) == true)
+                        {
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("This schedule name has existed. Please use another name."), AppLib.IngressLib.SystemSettings.SoftwareName,
+                                                      MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            return;
+                        }
+
+                        if (iType == 1 && isExpandDaily == true)
+                        {
+                            // Names 2 and 3 are optional. When given, each must be new in the
+                            // database and must differ from the other two names, so duplicates
+                            // within one entry are rejected as well.
+                            if (sName2 != "" && 
+                                ((AppLib.lib.clsSQL.Schedule_CheckNameExisted(sName2) == true || sName2 == sName) || sName2 == sName3))
+                            {
+                                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Schedule Name 2 is existed! Please use another."), AppLib.IngressLib.SystemSettings.SoftwareName,
+                                                  MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                                return;
+                            }
+
+                            if (sName3 != "" &&
+                                ((AppLib.lib.clsSQL.Schedule_CheckNameExisted(sName3) == true || sName3 == sName) || sName3 == sName2))
+                            {
+                                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Schedule Name 3 is existed! Please use another."), AppLib.IngressLib.SystemSettings.SoftwareName,
+                                                  MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                                return;
+                            }
+                        }
+
+                        // SaveSettings runs before fAdd; when it returns false nothing is added
+                        // and the dialog stays open.
+                        if (isCallScheDaily == true && iType == 1) // 2017-12-04
+                        {
+                            if (SaveSettings() == false) return;
+                        }
+
+                        isSaved = fAdd(sID, sName, iType);
+                        break;
+                    case nameof(gc.en_frmUI.frmRoster):
+                        if (AppLib.lib.clsSQL.Roster_CheckExisted(sID) == true)
+                        {
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("This ID has been used."), AppLib.IngressLib.SystemSettings.SoftwareName,
+                                                      MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            return;
+                        }
+
+                        if (AppLib.lib.clsSQL.Roster_CheckNameExisted(sName) == true)
+                        {
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("This roster name has existed. Please use another name."), AppLib.IngressLib.SystemSettings.SoftwareName,
+                                                      MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                            return;
+                        }
+
+                        isSaved = fAddRoster(sID, sName, iType);
+                        break;
+                }
+
+                // If the mode matches no case, isSaved stays false and the dialog remains open
+                // without showing any message.
+                if (isSaved == true)
+                {
+                    this.DialogResult = true;
+                    this.Close();
+                }
+            }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, this.Name, "BtnOK", ex.ToString());
+            }
+        }
+
+        #endregion Validation
+
+        /// <summary>
+        /// Closes with DialogResult false and saves nothing.
+        /// </summary>
+        private void BtnCancel(object sender, RoutedEventArgs e)
+        {
+            DialogResult = false;
+            this.Close();
+        }
+    }
+}

@@ -1,0 +1,5 @@
+namespace Ingress {
+    public class EpicPhotoURL {
+        public string photo { get; set; }
+    }
+}

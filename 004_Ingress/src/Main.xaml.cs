@@ -1,0 +1,279 @@
+using AppLib;
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Security;
+using System.Security.Cryptography;
+using System.Security.Principal;
+using System.Text;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Media;
+using System.Windows.Media.Animation;
+using System.Windows.Threading;
+using VideoOS.Platform;
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Docking;
+using Newtonsoft.Json;
+using Ingress.SplashScreen;
+using VideoOS.Platform.Client;
+using System.Windows.Forms;
+using DevExpress.Xpf.Printing;
+using DevExpress.XtraPrinting;
+using VideoOS.Platform.Data;
+using DevExpress.Xpf.Data;
+using AppLib.lib;
+using AppLib.litedb;
+using AppLib.lib.Model.Setting;
+using AppLib.lib.Model.System;
+using DevExpress.XtraBars.Alerter;
+using AppLib.lib.Model.Report;
+using AppLib.lib.Model.Access;
+using System.Drawing;
+using AppLib.lib.Model.Time;
+using AppLib.lib.Model.User;
+using AppLib.lib.Model.Patrol;
+using DevExpress.XtraReports;
+using DevExpress.XtraReports.UI;
+using AppLib.lib.MapTool;
+using AppLib.lib.Model.Visitor;
+using AppLib.lib.Model.Event;
+using System.Web.Script.Serialization;
+using AppLib.lib.LoginDevice;
+using CommandDeviceLib.Models;
+using CommandDeviceLib;
+using Ingress.CommandDeviceLib;
+using AppLib.lib.Model.ReportDesigner;
+using AppLib.lib.Model.ReportDesigner.SimpleElement;
+using VideoOS.Platform.Admin;
+using Builder = AppLib.lib.Model.Report.Builder;
+using ExcelElement = AppLib.lib.Model.ReportDesigner.SimpleElement.ExcelElement;
+using System.Net.NetworkInformation;
+using Ke.Bee.Mjpg;
+using System.Windows.Automation;
+using System.Diagnostics.Eventing.Reader;
+using DevExpress.XtraCharts.Native;
+using AppLib.lib.PlateRecognition;
+using DevExpress.XtraCharts;
+using DevExpress.Xpf.Charts;
+using Ke.Bee.Mjpg.MjpegProcessor;
+using System.Drawing.Text;
+using AppLib.lib.Model.MonitorManagement;
+using System.Windows.Interop;
+using FormVideo.ViewItemPlugins.FormVideo;
+using AppLib.lib.Entity.Monitor;
+using System.Windows.Documents.DocumentStructures;
+using Ingress.FormAccessGroup;
+using Ingress.FormAutomation;
+using Ingress.FormMonitor;
+using Ingress.FormNetwork;
+using Ingress.FormSettings;
+using Ingress.FormEvent;
+using Ingress.FormDataArchive;
+using AppLib.lib.PrintService;
+using AppLib.lib.PrintService.Models;
+using AppLib.lib.PrintService.Enums;
+using DevExpress.Xpf.Carousel;
+using System.Net.WebSockets;
+using System.Net.Security;
+
+namespace Ingress
+{
+    /// <summary>
+    /// Interaction logic for Main.xaml
+    /// </summary>
+    public partial class MainWindow : DXRibbonWindow
+    {
+        protected void InitEventActivityAlertControl()
+        {
+            try
+            {
+                // Builds the activity alert once; the show method does nothing while this is null,
+                // for example when setup threw.
+                GVRBB9AFnZ = new AlertControl();
+                // Limits the control to a single alert window at a time.
+                GVRBB9AFnZ.FormMaxCount = 1;
+                GVRBB9AFnZ.FormShowingEffect = AlertFormShowingEffect.FadeIn;
+
+                // Right-to-left languages get the alert in the bottom-right corner, others in the
+                // bottom-left.
+                GVRBB9AFnZ.FormLocation = clsFuncs.IsRightToLeftLanguage() ? AlertFormLocation.BottomRight : AlertFormLocation.BottomLeft;
+                GVRBB9AFnZ.AutoFormDelay = clsLangRenderDesign.Alert_ShowTime();
+                GVRBB9AFnZ.AppearanceCaption.Font = new Font("Segoe UI", 11.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+                GVRBB9AFnZ.AppearanceCaption.Options.UseFont = true;
+                GVRBB9AFnZ.AppearanceCaption.Options.UseTextOptions = true;
+                GVRBB9AFnZ.AppearanceCaption.TextOptions.WordWrap = DevExpress.Utils.WordWrap.NoWrap;
+                GVRBB9AFnZ.AppearanceHotTrackedText.Font = new Font("Segoe UI", 12F, System.Drawing.FontStyle.Underline, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+                GVRBB9AFnZ.AppearanceHotTrackedText.Options.UseFont = true;
+                GVRBB9AFnZ.AppearanceText.Font = new Font("Segoe UI", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+                GVRBB9AFnZ.AppearanceText.Options.UseFont = true;
+
+                GVRBB9AFnZ.AlertClick += new AlertClickEventHandler(activity_notify_AlertClick);
+                GVRBB9AFnZ.FormLoad += new AlertFormLoadEventHandler(activity_notify_FormLoad);
+
+                // The same AlertInfo is reused for every pop-up, so each alert shows the same
+                // caption, text and image.
+                SOOB4J6SWn = new AlertInfo(clsConst.Application_Name, AMdBXcSYS1, clsLib.GetStream_image("Activity.png"));
+            }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog("MainWin", "InitEventActivityAlertControl", "Error", ex.Message);
+            }
+        }
+        protected void ShowEventActivityAlertControl()
+        {
+            try
+            {
+                // Shows the alert only when none is on screen, so a burst of events gives one
+                // pop-up, not a stack of them.
+                if (GVRBB9AFnZ != null)
+                    if (GVRBB9AFnZ.AlertFormList.Count < 1)
+                        GVRBB9AFnZ.Show((Form)null, SOOB4J6SWn);
+            }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog("MainWin", "ShowEventActivityAlertControl", "Error", ex.Message);
+            }
+        }
+        /// <summary>
+        /// Clicking the alert opens the activity log.
+        /// </summary>
+        void activity_notify_AlertClick(object sender, AlertClickEventArgs e)
+        {
+            ShowActivityLog(true);
+        }
+
+        protected bool ConnectServer(StartupSplash sp)
+        {
+            // Element 0 is the server address and element 1 the port text; an empty address means
+            // no server is configured.
+            String[] serverInfoByIP = IngressLib.GetIPAddress_ServerPortFromDataBase();
+            String strServer = serverInfoByIP[0];
+            Int32 Server_Port = clsCommon.ToInt(serverInfoByIP[1]);
+
+            try
+            {
+                sp.Status(clsFuncs.PopulateMultilangual_Original("Str_Connecting", "Connecting Server"));
+                if (strServer != "")
+                {
+                    String IP_Server = "";
+                    // A host name is resolved to an address first, because IPAddress.Parse below
+                    // only accepts literal IP text.
+                    if (clsCommon.IsIP(strServer))
+                        IP_Server = strServer;
+                    else
+                        IP_Server = clsCommon.GetIpAddressByURL(strServer);
+
+                    // The ping check only runs when this flag is set; a host that blocks ping then
+                    // fails here even if its port is reachable.
+                    if (WrlB8MkoTE)
+                        if (!clsFuncs.IsDeviceConnected_ping(IP_Server)) //check if the ip address is responding
+                        {
+                            clsFuncs.WriteErrorDebugFile("[Ping Fail] Server IP Address Not Responded!!");
+                            return false;
+                        }
+                    FQ1B2KxA6A = new TcpClient();
+                    var ep = new IPEndPoint(IPAddress.Parse(IP_Server), Server_Port);
+                    FQ1B2KxA6A.Connect(ep);
+                    ADYB7YZ1pl = FQ1B2KxA6A.GetStream();
+
+                    // Publishes the connected client and stream on IngressLib so other code can
+                    // use the same socket after this point.
+                    IngressLib.Client = FQ1B2KxA6A;
+                    IngressLib.ClientStream = ADYB7YZ1pl;
+
+                    // The socket stays open and published even when the login is rejected; only
+                    // the returned false tells the caller it failed.
+                    if (IsCurrentSystemUserSuccessLogin())
+                    {
+                        sp.Status(clsFuncs.PopulateMultilangual_Original("Str_Connection_Successful", "Connection Successful"));
+                        return true;
+                    }
+                    else
+                        sp.Status(clsFuncs.PopulateMultilangual_Original("Str_Connection_Fail", "Connection Fail"));
+                }
+                else
+                    sp.Status(clsFuncs.PopulateMultilangual_Original("Str_Not_Found_Server", "Not Found Server"));
+            }
+            catch
+            {
+                sp.Status(clsFuncs.PopulateMultilangual_Original("Str_Connection_Fail", "Connection Fail"));
+                clsFuncs.WriteErrorDebugFile("Call NET Socket fail!! " + 
+                  "Server Address :" + strServer + " ; Port:"+ Server_Port.ToString());
+            }
+            return false;
+        }
+        protected bool IsCurrentSystemUserSuccessLogin()
+        {
+            try
+            {
+                if (ADYB7YZ1pl != null)
+                {
+                    // The login message is sent as ASCII, so any character outside that range is
+                    // written as '?'.
+                    ASCIIEncoding asen = new ASCIIEncoding();
+                    byte[] ba = asen.GetBytes(AppLib.core.Client.Client_Login());
+
+                    ADYB7YZ1pl.Write(ba, 0, ba.Length);
+                    ADYB7YZ1pl.Flush();
+                    if (ADYB7YZ1pl.CanRead)
+                    {
+                        byte[] myReadBuffer = new byte[1024];
+                        StringBuilder myCompleteMessage = new StringBuilder();
+                        int numberOfBytesRead = 0;
+
+                        // Reads until no more bytes are queued, so a reply split across packets is
+                        // joined; a reply still in transit after a pause is not waited for and
+                        // gets cut short.
+                        do
+                        {
+                            // Bounds each read to 30 seconds so a silent server cannot hang
+                            // startup; a timeout throws, and the empty catch turns it into a
+                            // failed login.
+                            ADYB7YZ1pl.ReadTimeout = 30000;
+                            numberOfBytesRead = ADYB7YZ1pl.Read(myReadBuffer, 0, myReadBuffer.Length);
+                            myCompleteMessage.AppendFormat("{0}", Encoding.ASCII.GetString(myReadBuffer, 0, numberOfBytesRead));
+                        }
+                        while (ADYB7YZ1pl.DataAvailable);
+                        // Puts back the infinite timeout so later blocking reads on this shared
+                        // stream, such as the listener thread, are not cut off after 30 seconds.
+                        ADYB7YZ1pl.ReadTimeout = -1;
+                        if (!String.IsNullOrEmpty(myCompleteMessage.ToString()))
+                            if (clsCommon.ToInt(myCompleteMessage.ToString()) == 11)
+                                return true;
+                    }
+                }
+            }
+            catch { }
+            // Runs on every failure path too, so the stream never keeps the 30-second timeout; if
+            // the stream field is null this line throws out of the method instead of returning
+            // false.
+            ADYB7YZ1pl.ReadTimeout = -1;
+            return false;
+        }
+
+        protected void ConnectServer_ListenServerSignal()
+        {
+            try
+            {
+                qJvBZiDZTc = new Thread(new ThreadStart(ListenServerSignal_RunningThread));
+                // The listener runs in its own STA thread and is a background thread, so it does
+                // not keep the process alive when the window closes.
+                qJvBZiDZTc.SetApartmentState(ApartmentState.STA);
+                qJvBZiDZTc.IsBackground = true;
+                qJvBZiDZTc.Name = "ListenServerSignalLine";
+                qJvBZiDZTc.Start();
+            }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorDebugFile(ex.ToString());
+            }
+        }
+    }
+}

@@ -1,0 +1,370 @@
+using AppLib;
+using AppLib.lib;
+using DevExpress.Xpf.Bars;
+using DevExpress.Xpf.Ribbon;
+using Ingress.systemsetting;
+using System.Diagnostics;
+using System.Windows;
+namespace Ingress
+{
+    public partial class MainWindow : DXRibbonWindow
+    {
+        /// <summary>
+        /// Each panel handler passes one fixed number to LyRNwLyGj6.ShowPanelDetails. The numbers
+        /// are not consecutive, and several values between 3 and 23 have no button here. Adding a
+        /// button means choosing the number that ShowPanelDetails expects for that panel.
+        /// </summary>
+        private void OnShowPanel10Click(object a, ItemClickEventArgs b)
+        {
+            // Both event arguments are ignored. The handler acts the same whichever ribbon item
+            // raised it, so one item can be rewired to another handler without other changes.
+            LyRNwLyGj6.ShowPanelDetails(10);
+        }
+        private void OnShowPanel3Click(object a, ItemClickEventArgs b)
+        {
+            LyRNwLyGj6.ShowPanelDetails(3);
+        }
+        private void OnShowPanel7Click(object a, ItemClickEventArgs b)
+        {
+            LyRNwLyGj6.ShowPanelDetails(7);
+        }
+        private void OnShowPanel6Click(object a, ItemClickEventArgs b)
+        {
+            LyRNwLyGj6.ShowPanelDetails(6);
+        }
+        private void OnShowPanel14Click(object a, ItemClickEventArgs b)
+        {
+            LyRNwLyGj6.ShowPanelDetails(14);
+        }
+        private void OnShowPanel15Click(object a, ItemClickEventArgs b)
+        {
+            LyRNwLyGj6.ShowPanelDetails(15);
+        }
+        private void OnShowPanel17Click(object a, ItemClickEventArgs b)
+        {
+            LyRNwLyGj6.ShowPanelDetails(17);
+        }
+        private void OnShowPanel18Click(object a, ItemClickEventArgs b)
+        {
+            LyRNwLyGj6.ShowPanelDetails(18);
+        }
+        private void OnShowPanel19Click(object a, ItemClickEventArgs b)
+        {
+            LyRNwLyGj6.ShowPanelDetails(19);
+        }
+        private void OnShowPanel20Click(object a, ItemClickEventArgs b)
+        {
+            LyRNwLyGj6.ShowPanelDetails(20);
+        }
+        private void OnShowPanel22Click(object a, ItemClickEventArgs b)
+        {
+            LyRNwLyGj6.ShowPanelDetails(22);
+        }
+        private void OnShowPanel23Click(object a, ItemClickEventArgs b)
+        {
+            LyRNwLyGj6.ShowPanelDetails(23);
+        }
+        /// <summary>
+        /// Report handlers share a single field, so the most recent click decides which report name
+        /// is current. Two handlers that assign the same string would open the same report.
+        /// </summary>
+        private void OnActiveLogReportClick(object a, ItemClickEventArgs b)
+        {
+            // Every report handler below follows this order: set u8VBExEE3T to the report's name,
+            // then call LoadUI_Report. The field must be set first, because each handler passes no
+            // argument to LoadUI_Report, and LoadUI_Report runs right after the field is set.
+            u8VBExEE3T = "ActiveLog";
+            LoadUI_Report();
+        }
+        private void OnActNotFinishedReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "ActNotFinished";
+            LoadUI_Report();
+        }
+        private void OnAccessStatisticalReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "AccessStatistical";
+            LoadUI_Report();
+        }
+        private void OnActivityReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "ActivityReport";
+            LoadUI_Report();
+        }
+        private void OnAttendanceStatusesReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "AttendanceStatuses";
+            LoadUI_Report();
+        }
+        private void OnTimesReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "Times";
+            LoadUI_Report();
+        }
+        private void OnItemsRequestReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "ItemsRequest";
+            LoadUI_Report();
+        }
+        private void OnMonthRequestReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "MonthRequest";
+            LoadUI_Report();
+        }
+        private void OnRemRequestReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "RemRequest";
+            LoadUI_Report();
+        }
+        private void OnWorkBreakReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "WorkBreak";
+            LoadUI_Report();
+        }
+        private void OnAllPresentReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "AllPresent";
+            LoadUI_Report();
+        }
+        private void OnFinalReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "Final";
+            LoadUI_Report();
+        }
+        private void OnActualStatementReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "ActualStatement";
+            LoadUI_Report();
+        }
+        private void OnAttendanceDeputyReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "AttendanceDeputy";
+            LoadUI_Report();
+        }
+        private void OnFingerprintReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "Fingerprint";
+            LoadUI_Report();
+        }
+        private void OnIntegratedStatementReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "IntegratedStatement";
+            LoadUI_Report();
+        }
+        private void OnListUsersReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "ListUsers";
+            LoadUI_Report();
+        }
+        private void OnLateReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "Late";
+            LoadUI_Report();
+        }
+        private void OnMonthsListsReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "MonthsLists";
+            LoadUI_Report();
+        }
+        private void OnLeaveObligationReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "LeaveObligation";
+            LoadUI_Report();
+        }
+        private void OnMonthlyTotalReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "MonthlyTotal";
+            LoadUI_Report();
+        }
+        private void OnPrtOverTimeReportClick(object a, ItemClickEventArgs b)
+        {
+            // The lowercase prefix in this name is written as it stands, and it is a separate
+            // value from "OverTime" assigned by OnOverTimeReportClick.
+            u8VBExEE3T = "prtOverTime";
+            LoadUI_Report();
+        }
+        private void OnLeaveStatisticsReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "LeaveStatistics";
+            LoadUI_Report();
+        }
+        private void OnWeekOfferingsReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "WeekOfferings";
+            LoadUI_Report();
+        }
+        private void OnSummaryWeeklyReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "SummaryWeekly";
+            LoadUI_Report();
+        }
+        private void OnEmployeeAttendanceReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "EmployeeAttendance";
+            LoadUI_Report();
+        }
+        private void OnOverWorkingReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "OverWorking";
+            LoadUI_Report();
+        }
+        private void OnLateSheetReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "LateSheet";
+            LoadUI_Report();
+        }
+        private void OnMobilityReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "MobilityReport";
+            LoadUI_Report();
+        }
+        private void OnWeeklyReportsClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "WeeklyReports";
+            LoadUI_Report();
+        }
+        private void OnMonthlySummaryReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "MonthlySummary";
+            LoadUI_Report();
+        }
+        private void OnOverTimeReportClick(object a, ItemClickEventArgs b)
+        {
+            // "OverTime" differs from "prtOverTime" above. The two buttons select different report
+            // names even though both mention overtime.
+            u8VBExEE3T = "OverTime";
+            LoadUI_Report();
+        }
+        /// <summary>
+        /// Starts the service program; which target is started depends only on
+        /// AppLib.IngressLib.SoftwareType, and any failure to start it is reported to the user
+        /// instead of being thrown.
+        /// </summary>
+        private void OnOpenServicesClick(object a, ItemClickEventArgs b)
+        {
+            try
+            {
+                // When SoftwareType is WebSo, the address is handed to Process.Start, which on
+                // .NET Framework opens it through the shell, normally in the default browser,
+                // rather than running a local executable.
+                if (AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.WebSo)
+                {
+                    Process.Start("http://Ingress");
+                }
+                else
+                {
+                    // The executable is named without a path, so Process.Start resolves it through
+                    // the shell's usual search rules. It can fail when the file is not found where
+                    // the application runs.
+                    Process.Start("IngressServices.exe");
+                }
+            }
+            catch
+            {
+                // The title comes from the configured software name, and the text is the
+                // application name followed directly by the fixed message, with no separator added
+                // between them.
+                ShowMessageBox(AppLib.lib.clsConst.Application_Name + "نسخه سرویس این نرم افزار بر روی سیستم شما نصب نمی باشد", AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+            }
+        }
+        private void OnWageHourlyFactoryReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "WageHourlyFactory";
+            LoadUI_Report();
+        }
+        private void OnMonthSwitchReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "MonthSwitch";
+            LoadUI_Report();
+        }
+        private void OnOverTantiemanReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "OverTantieman";
+            LoadUI_Report();
+        }
+        private void OnSummaryReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "SummaryReport";
+            LoadUI_Report();
+        }
+        private void OnEmployeeExListReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "EmployeeExList";
+            LoadUI_Report();
+        }
+        private void OnListOngoingReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "ListOngoing";
+            LoadUI_Report();
+        }
+        private void OnNotLateReportClick(object a, ItemClickEventArgs b)
+        {
+            // The lowercase "l" here differs from the handler name's casing. The value is assigned
+            // exactly as written.
+            u8VBExEE3T = "Notlate";
+            LoadUI_Report();
+        }
+        private void OnCashNachozirReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "CashNachozir";
+            LoadUI_Report();
+        }
+        private void OnAbsenceOfficialReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "AbsenceOfficial";
+            LoadUI_Report();
+        }
+        private void OnExecutiveTimeReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "ExecutiveTime";
+            LoadUI_Report();
+        }
+        private void OnSalCashNaReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "SalCashNa";
+            LoadUI_Report();
+        }
+        private void OnFulltimeOvertimeSummaryReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "FulltimeOvertimeSummary";
+            LoadUI_Report();
+        }
+        private void OnLastRegisterAccessReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "LastRegisterAccess";
+            LoadUI_Report();
+        }
+        private void OnCountOfAttendanceReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "CountOfAttendance";
+            LoadUI_Report();
+        }
+        private void OnModerateWorkReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "ModerateWork";
+            LoadUI_Report();
+        }
+        private void OnClassificationLogReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "ClassificationLog";
+            LoadUI_Report();
+        }
+        private void OnPeriodicalReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "PeriodicalReport";
+            LoadUI_Report();
+        }
+        private void OnWagesReviewReportClick(object a, ItemClickEventArgs b)
+        {
+            // This name contains an underscore, unlike the handler name. It is kept exactly as
+            // written.
+            u8VBExEE3T = "Wages_review";
+            LoadUI_Report();
+        }
+        private void OnHistoryStatusReportClick(object a, ItemClickEventArgs b)
+        {
+            u8VBExEE3T = "HistoryStatus";
+            LoadUI_Report();
+        }
+    }
+}

@@ -1,0 +1,81 @@
+using AppLib;
+using AppLib.Data;
+using AppLib.Manager;
+using Communication.Manager;
+using DevExpress.Mvvm.UI;
+using DevExpress.Printing.Core;
+using DevExpress.Xpf.Charts;
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Ribbon;
+using DevExpress.XtraBars;
+using Ingress.Communication;
+using Ingress.Communication.Access;
+using Ingress.Communication.WDMS;
+using Ingress.Config;
+using Ingress.Controller;
+using Ingress.Data;
+using Ingress.Database;
+using Ingress.Database.Access;
+using Ingress.Logic;
+using Ingress.Loop;
+using Ingress.BRASARIX;
+using Ingress.Printing;
+using Ingress.SDK;
+using Ingress.Threads;
+using Ingress.View;
+using Ingress.VMS;
+using System.ServiceModel;
+using System.Windows;
+using System.Windows.Input;
+using System.Xml.Serialization;
+using Ingressus.First2D.Firebase;
+using Ingressus.Preview;
+using DevExpress.Xpf.Bars;
+
+namespace Ingress
+{
+    public partial class MainWindow : DXRibbonWindow
+    {
+        #region Event
+        private void MainWindowGrid_PreviewMouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+        }
+        /// <summary>
+        /// Handles a left click on the ribbon while the device connection is closed. It clears
+        /// SDKClose and raises IsReset so the connection restarts. Any other mouse button leaves
+        /// both flags unchanged.
+        /// </summary>
+        private void RibbonControl1_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                if (Common.SDKClose == true)
+                {
+                    if (e.LeftButton == MouseButtonState.Pressed)
+                    {
+                        // SDKClose is cleared before IsReset is set, so a second click does
+                        // nothing more until SDKClose is raised again.
+                        Common.SDKClose = false;
+                        Common.IsReset = true;
+                    }
+                }
+            }
+            catch { }
+        }
+        private void bbiShutDown_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
+        {
+            ShutDown();
+        }
+        private void bbiAboutUs_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
+        {
+            AboutUsWindow window = new AboutUsWindow();
+            // ShowDialog blocks input to the main window until the about box closes.
+            window.ShowDialog();
+        }
+        private void bbiLogOff_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
+        {
+            LogOff();
+        }
+        #endregion Event
+    }
+}

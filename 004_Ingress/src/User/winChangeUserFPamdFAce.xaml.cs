@@ -1,0 +1,251 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+
+using DevExpress.Xpf.Core;
+using AppLib;
+using AppLib.lib;
+using AppLib.model;
+using AppLib.Data.api;
+using AppLib.Data;
+using AppLib.Data.model;
+
+namespace Ingress.User
+{
+    public partial class winChangeUserID : DXWindow
+    {
+        /// <summary>
+        /// hikvision 에 사용자 등록과 지문 등록
+        /// </summary>
+        public async Task SetDeviceUser(ObjUserInfo obj, DataTable dtFP10, DataTable dtFace, string sSerialno)
+        {
+            bool blnUpdateCnoFace = false;
+            bool blnUpdateCnoFp = false;
+            bool blnUpdateCno = false;
+
+            int iFpUpdateCnt = 0;
+            int iFpAddCnt = 0;
+            int iFpFailCnt = 0;
+
+            string loginID = String.Empty;
+            string loginPassword = String.Empty;
+            string pin = String.Empty;
+            bool resultLogin = false;
+
+            iFpAddCnt = clsCommon.ToInt(clsSQL.UserInfo_GetSingleRecord(obj.sUserID, ConfigSet.clsConfig.USER_ID));
+            // The name is converted to device form here because the create branch below sends it
+            // as emp_name.
+            obj.sUsername = Function.ToDeviceUsername(obj.sUsername);
+
+            string sSite = String.Empty;
+
+            DataTable dtDevice = await WDMSapi.GetDevice(sSerialno);
+
+            try
+            {
+                if (dtDevice != null && dtDevice.Rows.Count > 0)
+                {
+                    sSite = dtDevice.Rows[0]["site"].ToString();
+                }
+            }
+            finally { dtDevice?.Dispose(); dtDevice = null; }
+
+            // users 등록 부분
+
+            List<WDMS_User_Info_Model> lstUsers = await WDMSapi.GetUserInfoAsync_list(this.obj.sUserID, 100);
+
+            if (lstUsers.Count > 0)
+            {
+                WDMS_User_Update_Model objUser = new WDMS_User_Update_Model();
+
+                // When the card is empty or equals NONE_CARD, the user ID plus "R" is sent as the
+                // card, e.g. user "1001" gets card "1001R". The create branch below applies the
+                // same rule.
+                objUser.card = obj.sCardNo != ConfigSet.clsConfig.NONE_CARD && obj.sCardNo != "" ? obj.sCardNo : obj.sUserID + "R";
+                // An empty server-side name falls back to the user ID. Password, verify and
+                // privilege are copied from the server record, not from obj.
+                objUser.emp_name = (lstUsers[0].emp_name == String.Empty) ? obj.sUserID : lstUsers[0].emp_name;
+                objUser.password = lstUsers[0].password;
+                objUser.verify = lstUsers[0].verify;
+                objUser.privilege = lstUsers[0].privilege;
+
+                int sDevSite = clsCommon.ToInt(sSite);
+
+                // The area merge and SetUserInfo only happen when the device reported a site. With
+                // an empty site the existing server record is left as it is.
+                if (!sSite.Equals(string.Empty))
+                {
+                    if (lstUsers[0].area.Contains(sDevSite))
+                    {
+                        objUser.area = lstUsers[0].area;
+                    }
+                    else
+                    {
+                        // This is the same List instance as lstUsers[0].area, so adding the device
+                        // site also changes the fetched record's list.
+                        List<int> list_area = lstUsers[0].area;
+                        list_area.Add(sDevSite);
+                        objUser.area = list_area;
+                    }
+
+                    bool isSuccess = await WDMSapi.SetUserInfo(lstUsers[0].id.ToString(), objUser);
+
+                } // 유저 사이트 정보가 있는경우
+
+                objUser = null;
+            }
+            else
+            {
+                // model만든다.
+                WDMS_User_Create_Model objCreate = new WDMS_User_Create_Model();
+
+                objCreate.pin = obj.sUserID;
+                objCreate.card = obj.sCardNo != ConfigSet.clsConfig.NONE_CARD && obj.sCardNo != "" ? obj.sCardNo : obj.sUserID + "R";
+                objCreate.password = obj.sPassword;
+                objCreate.emp_name = (obj.sUsername == String.Empty) ? obj.sUserID : obj.sUsername;
+                objCreate.department = "-";
+                objCreate.privilege = obj.iPrivilege.ToString();
+                objCreate.verify = obj.UserVerifyType.ToString();
+
+                // object params area = 지문이나 얼글기를 등록할때와 같은 곳에 등록한다.
+                List<int> list_area = new List<int>();
+                // A new user is placed only in the device's site area, the same area used for
+                // fingerprint and face registration.
+                list_area.Add(clsCommon.ToInt(sSite));
+                objCreate.area = list_area;
+
+                bool isCreatedUser = await WDMSapi.AddUser(objCreate);
+
+                objCreate = null;
+                list_area = null;
+            }
+
+            if (blnUpdateCnoFp)
+            {
+                string sEmployee = "n_";
+
+                // 데이터 테이블의 row 갯수만큼 넣어준다.
+                for (int i = 0; i < dtFP10.Rows.Count; i++)
+                {
+                    // The employee key is fetched again on every row. If the lookup returns
+                    // nothing, sEmployee keeps its previous value, starting at "n_".
+                    DataTable dtFpUser = await WDMSapi.GetUserInfoAsync(this.sUserID, 100);
+
+                    try
+                    {
+                        if (dtFpUser != null && dtFpUser.Rows.Count > 0)
+                        {
+                            sEmployee = dtFpUser.Rows[0]["employee"].ToString();
+                        }
+                    }
+                    finally { dtFpUser?.Dispose(); dtFpUser = null; }
+
+                    bool blnFpExist = false;
+                    DataTable dtFPCheck = await WDMSapi.GetFpTemplateAsync(this.sUserID, 100);
+                    // Any existing template for the user skips the upload. Once one fingerprint is
+                    // on the server, later rows in this loop add nothing.
+                    try { blnFpExist = dtFPCheck != null && dtFPCheck.Rows.Count > 0 ? true : false; }
+                    finally { dtFPCheck?.Dispose(); dtFPCheck = null; }
+
+                    if (blnFpExist == false)
+                    {
+                        // model을 만든다.
+                        WDMS_User_FP_Create_Model objFP = new WDMS_User_FP_Create_Model();
+
+                        // Index i reads obj.objFP10, so that list needs at least as many entries
+                        // as dtFP10 has rows.
+                        objFP.template = this.obj.objFP10[i].sTmpData;                        
+                        objFP.template_id = this.obj.objFP10[i].idwFingerIndex.ToString();
+                        objFP.size = GetOriginalLengthInBytes(this.obj.objFP10[i].sTmpData).ToString();
+                        objFP.employee = sEmployee;
+                        objFP.valid = "1";
+
+                        bool isInsertedUserPW = await WDMSapi.AddUserFp(objFP);
+
+                        // resultLogin only reflects the last row's outcome. An earlier failure is
+                        // overwritten.
+                        resultLogin = isInsertedUserPW;
+
+                        objFP = null;
+                    }
+                    else
+                    {
+                        resultLogin = true;
+                    }
+                }
+            }
+
+            // 얼굴 인식 넣기
+            if (blnUpdateCnoFace)
+            {
+                string sEmployee = "n_";
+
+                foreach (DataRow drFace in dtFace.Rows)
+                {
+                    DataTable dtFaceUser = await WDMSapi.GetUserInfoAsync(this.obj.sUserID, 100);
+
+                    try
+                    {
+                        if (dtFaceUser != null && dtFaceUser.Rows.Count > 0)
+                        {
+                            sEmployee = dtFaceUser.Rows[0]["employee"].ToString();
+                        }
+                    }
+                    finally { dtFaceUser?.Dispose(); dtFaceUser = null; }
+
+                    bool blnFaceExist = false;
+                    // Faces are checked by the server employee key, not by user ID, so a failed
+                    // lookup searches under "n_".
+                    DataTable dtFaceCheck = await WDMSapi.GetFaceTemplateAsync(sEmployee, 100);
+
+                    try { blnFaceExist = dtFaceCheck != null && dtFaceCheck.Rows.Count > 0 ? true : false; }
+                    finally { dtFaceCheck?.Dispose(); dtFaceCheck = null; }
+
+                    if (blnFaceExist == false)
+                    {
+                        // Only the first face entry is used, whatever drFace is. Its data is split
+                        // into several templates, and each one is uploaded separately.
+                        ObjFace objFace = this.obj.objFace[0];
+                        List<User_WDMS_Face_Model> lst_face_models = Function.WDMSFaceList(objFace.sTmpData);
+
+                        int intCreateSuccessCount = 0;
+
+                        for (int i = 0; i < lst_face_models.Count; i++)
+                        {
+                            WDMS_User_Face_Create_Model objFace_Model = new WDMS_User_Face_Create_Model();
+
+                            objFace_Model.template = lst_face_models[i].sTemplateData;
+                            objFace_Model.template_id = clsCommon.ToInt(lst_face_models[i].sTemplateId); 
+                            objFace_Model.size = lst_face_models[i].iTmpLength;
+                            objFace_Model.employee = sEmployee;
+                            objFace_Model.valid = 1;
+                            bool isInserted = await WDMSapi.AddUserFace(objFace_Model);
+
+                            // resultLogin is overwritten by each template, so it shows only
+                            // whether the last upload succeeded.
+                            resultLogin = isInserted;
+
+                            if(isInserted)
+                            {
+                                // This counts successful uploads only. A failure does not stop the
+                                // remaining templates.
+                                intCreateSuccessCount++;
+                            }
+
+                            objFace_Model = null;
+                        }
+
+                        objFace = null;
+                        lst_face_models = null;
+                    }
+                }
+            }
+            
+        }
+    }
+}

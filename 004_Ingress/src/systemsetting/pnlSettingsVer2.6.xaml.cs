@@ -1,0 +1,449 @@
+using System;
+using System.Data;
+using System.Windows;
+using System.Windows.Controls;
+using AppLib;
+using AppLib.lib;
+using AppLib.Printing;
+using System.ServiceModel;
+using VideoOS.Platform;
+using AppLib.Data;
+using Ingress.CheckUpdate;
+using Ingress.DataScript;
+using FarsiLibrary.FX.Utils;
+using System.Diagnostics;
+using DevExpress.Xpf.Charts;
+using DevExpress.Xpf.Editors;
+using AppLib.IngressPrint;
+using System.Windows.Automation.Peers;
+using System.Runtime.CompilerServices;
+using static AppLib.IngressLib;
+
+namespace Ingress.systemsetting
+{
+    /// <summary>
+    /// Interaction logic for pnlSettingsVer2.xaml
+    /// </summary>
+    public partial class pnlSettingsVer2 : UserControl
+    {
+        /// <summary>
+        /// Saves each changed setting to the store, audits it and updates the in-memory copy.
+        /// Returns false at the first failed store write, so settings after that point keep their
+        /// old values while earlier ones stay saved. Returns true when nothing failed, including
+        /// when nothing changed.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        protected bool Store_Setting(ref bool bResetAutoDownloadOrGenerate)
+        {
+            // Set only when the language really changes, so the calendar step below can skip a
+            // Farsi control refresh that the language reload already covers.
+            bool bIsChangeLanguageAndReload = false;
+
+            ComboBoxEditItem selectedLanguageItem = cboLanguage.SelectedItem as ComboBoxEditItem;
+            if (selectedLanguageItem != null)
+            {
+                // The combo item Tag must be an object array whose first element is the language
+                // code; any other Tag shape throws here.
+                string sLanguageCode = (((object[])selectedLanguageItem.Tag)[0]).ToString();
+                // An empty code or the current language causes no reload.
+                if (!(string.IsNullOrEmpty(sLanguageCode)) && sLanguageCode != SystemSettings.LanguageCode)
+                {
+                    bIsChangeLanguageAndReload = true;
+
+                    SystemSettings.LanguageCode = sLanguageCode;
+                    mhr5ksV9N7.SystemReload_ChangeLanguage();
+                }
+            }
+
+            // The stored date format carries a trailing " 24" part, so only the text before the
+            // first space is compared with the newly built format.
+            string[] dateFormat = iCq5tulHSk.Split(' ');
+            string oldDateFormat = dateFormat[0].ToString();
+
+            var sDateFormat = GetDateFormat();
+
+            if (oldDateFormat != sDateFormat)
+            {
+                // The " 24" suffix is written back so the stored value keeps the shape that the
+                // split above expects.
+                if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.DateFormat, (sDateFormat + " 24")))
+                {
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(), ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(),
+                            AndroidUIMultilangual.GetString("DateFormat"), oldDateFormat.ToUpper(), sDateFormat.ToUpper(), "Update Completed !");
+                    // This flag makes the block after the first-day-of-week step push the new
+                    // formats into memory and refresh the grids.
+                    SIl5CSEjhq = true;
+                }
+                else
+                    return false;
+            }
+
+            // sTimeFormat is the .NET pattern used in the combined format; sTimeFormatEN is the
+            // label written to the store and passed to GetEnum_TimeFormat.
+            string sTimeFormat = "", sTimeFormatEN = "";
+
+            if (((cboTimeFormat.SelectedItem).ToString()) == "12 Hours")
+            {
+                sTimeFormatEN = "12 Hours";
+                sTimeFormat = "hh:mm:ss";
+
+                // Written only on a real switch from 24 hours, so saving with no change leaves the
+                // store and audit trail alone.
+                if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Time_24H)
+                {
+                    if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.TimeFormat, sTimeFormatEN))
+                    {
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
+                                ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("TimeFormat"),
+                                "24 Hours", "12 Hours", "Update Completed !");
+                        SIl5CSEjhq = true;
+                    }
+                    else
+                        return false;
+                }
+            }
+            else
+            {
+                sTimeFormatEN = "24 Hours";
+                sTimeFormat = "HH:mm:ss";
+
+                // Same rule the other way round: written only when the stored format was 12 hours.
+                if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Time_12H)
+                {
+                    if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.TimeFormat, sTimeFormatEN))
+                    {
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
+                                ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("TimeFormat"),
+                                "12 Hours", "24 Hours", "Update Completed !");
+                        SIl5CSEjhq = true;
+                    }
+                    else
+                        return false;
+                }
+            }
+            // End Time Format
+
+            if (!(clsFuncs.GetEnum_HourFormat(((cboHourFormat.SelectedItem).ToString())) == iAw5762uox))
+            {
+                // The hour format is written when the selected text maps to a different enum than
+                // the current one; the selection is stored as text, not as the enum.
+                if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.HourFormat, (cboHourFormat.SelectedItem).ToString()))
+                {
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
+                           ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("HourFormat"),
+                           clsFuncs.GetEnumValue_HourFormat(iAw5762uox), (cboHourFormat.SelectedItem).ToString(), "Update Completed !");
+                    SIl5CSEjhq = true;
+                }
+                else
+                    return false;
+            }
+
+            // Save DateTime Format
+            string sDateTimeFormat = sDateFormat + " 24" + " " + sTimeFormat;
+            // Always rewritten, even when nothing changed, because it is built from the date and
+            // time parts above. Example: a date part "dd/MM/yyyy" with 12 hours gives "dd/MM/yyyy
+            // 24 hh:mm:ss".
+            if (!clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.HourDateFormat, sDateTimeFormat))
+                return false;
+            // End Save DateTime Format
+
+            int iIndexCalendarType = cboCalendarType.SelectedIndex;
+
+            // The calendar type is stored as the combo index, so the item order in the combo must
+            // match the values the date mask helper expects.
+            if (NswI73vZEB != iIndexCalendarType)
+            {
+                // The date mask helper is switched before the store write, so it keeps the new
+                // type even if the write fails and the method returns false.
+                clsDateMaskHelper.Instance.SetCalendarType(iIndexCalendarType.ToString());
+
+                if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.CalendarType, iIndexCalendarType.ToString()))
+                {
+                    // After a language change the reload has already repopulated these controls.
+                    if (!bIsChangeLanguageAndReload)
+                        mhr5ksV9N7.PopulateMultilangual_FarsiControl();
+
+                    clsFuncs.WriteAuditTrail(
+                        clsConst.ClientLog_TableName.AT_SystemSetting.ToString(),
+                        MainWindow.GetClientPcName(),
+                        MainWindow.userName.ToString(),
+                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(),
+                        AndroidUIMultilangual.GetString("CalendarType"),
+                        NswI73vZEB.ToString(),
+                        iIndexCalendarType.ToString(),
+                        "Update Completed !");
+                }
+                else
+                    return false;
+            }
+
+            // The first-day combo index is used as a DayOfWeek value, so index 0 must be Sunday
+            // through 6 for Saturday.
+            if (!(RXbIiNPEQa == cboFirstDayWork.SelectedIndex))
+            {
+                if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.FirstDayOfWeek, (cboFirstDayWork.SelectedIndex).ToString()))
+                {
+                    // Parsing the index as a number string gives that numeric DayOfWeek; an index
+                    // of -1 (no selection) would not fall inside the defined days.
+                    SystemSettings.FirstDayOfWeek = (DayOfWeek)System.Enum.Parse(typeof(DayOfWeek), (cboFirstDayWork.SelectedIndex).ToString());
+                    CultureHelper.DayOfWeek = SystemSettings.FirstDayOfWeek;
+                    // Tells the caller that the week start changed, so the auto download or
+                    // generate schedule must be reset.
+                    bResetAutoDownloadOrGenerate = true;
+
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
+                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("FirstDayOfWeek"),
+                        clsFuncs.GetWeekdayNameByIndex(RXbIiNPEQa, SystemSettings.LanguageCode),
+                        clsFuncs.GetWeekdayNameByIndex(cboFirstDayWork.SelectedIndex, SystemSettings.LanguageCode),
+                        "Update Completed !");
+                }
+                else
+                    return false;
+            }
+
+            // Runs only after every format write above has succeeded, so memory is never updated
+            // with formats the store rejected.
+            if (SIl5CSEjhq)
+            {
+                SystemSettings.DateFormat = sDateFormat + " 24";
+                SystemSettings.TimeFormat = clsFuncs.GetEnum_TimeFormat(sTimeFormatEN);
+                SystemSettings.HourFormat = clsFuncs.GetEnum_HourFormat((cboHourFormat.SelectedItem).ToString());
+
+                SystemSettings.DateTimeFormat = sDateTimeFormat;
+                // The SQL format is derived from the same combined string, so both stay in step.
+                SystemSettings.DateTimeFormat_SQL = clsCommon.GetSQLDateTimeFormat(sDateTimeFormat);
+
+                MainWindow.objMainWindow.DateMaskType = clsDateMaskHelper.Instance.GetDateMaskType();
+                MainWindow.objMainWindow.SystemDateFormat = clsFuncs.GetSystemDateFormat_Regex();
+                MainWindow.objMainWindow.SystemTimeFormat = clsFuncs.GetSystemTimeFormat();
+
+                // Done last, once the mask and formats on the main window are current, so the
+                // grids pick up the new formats.
+                MainWindow.RefreshGridDateTimeFormat();
+            }
+            else if (!(NswI73vZEB == iIndexCalendarType))
+            {
+                // When only the calendar type changed, the date mask and date regex still have to
+                // follow it; the time format is unchanged.
+                MainWindow.objMainWindow.DateMaskType = clsDateMaskHelper.Instance.GetDateMaskType();
+                MainWindow.objMainWindow.SystemDateFormat = clsFuncs.GetSystemDateFormat_Regex();
+            }
+
+            // Compares text with text; the combo item is trimmed for the compare but stored
+            // untrimmed.
+            if (YSpIVWpXNr.ToString() != (cboMiniMapCount.SelectedItem).ToString().Trim())
+            {
+                if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.HourMiniMapCount, cboMiniMapCount.SelectedItem.ToString()))
+                {
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
+                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("MiniMapCount"),
+                        YSpIVWpXNr.ToString(), (cboMiniMapCount.SelectedItem).ToString(), "Update Completed !");
+                }
+                else
+                    return false;
+            }
+
+            // The log-off box holds minutes and is compared against that same unit; the store
+            // takes seconds.
+            if (!(BoIIULq2HP.ToString() == (txtClientLogOff.Text).Trim()))
+            {
+                // Minutes become seconds, for example 15 gives 900. Text that is not a number goes
+                // through clsCommon.ToInt.
+                int dBufferTime = clsCommon.ToInt(txtClientLogOff.Text) * 60;
+
+                if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.ClientBufferTime, dBufferTime.ToString()))
+                {
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
+                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("ClientLogOffTime"),
+                        BoIIULq2HP.ToString(), (txtClientLogOff.Text).Trim(), "Update Completed !");
+
+                    // Restarts the idle countdown with the new value at once, rather than leaving
+                    // the old count running.
+                    MainWindow._gminuteCounter = dBufferTime;
+                    MainWindow._gsecondCounter = 0;
+                }
+                else
+                    return false;
+            }
+
+            // Convert.ToInt32 on a nullable bool: checked gives "1", unchecked gives "0", and null
+            // gives "0".
+            string enableCheckUpdateChk = (Convert.ToInt32(chkAutoCheckUpdate.IsChecked)).ToString();
+
+            if (!(enableCheckUpdateChk == UqE5qQ0XOK))
+            {
+                if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.IsEnableCheckUpdate, enableCheckUpdateChk))
+                {
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
+                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("IsEnableCheckUpdate"),
+                        GetYesNoDesc(UqE5qQ0XOK), GetYesNoDesc(enableCheckUpdateChk), "Update Completed !");
+                }
+                else
+                    return false;
+            }
+
+            string enableTroubleshootLogChk = (Convert.ToInt32(chkEnableTroubleshootLog.IsChecked)).ToString();
+
+            if (!(enableTroubleshootLogChk == Lug5IcD4Fu))
+            {
+                if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.IsEnableTroubleshootLog, enableTroubleshootLogChk))
+                {
+                    // Only the flag in memory changes; the audit note says debug logging needs a
+                    // restart to take effect.
+                    SystemSettings.IsWriteDebugLog = chkEnableTroubleshootLog.IsChecked == true;
+
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
+                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("EnableTroubleshootLog"),
+                        GetYesNoDesc(Lug5IcD4Fu), GetYesNoDesc(enableTroubleshootLogChk),
+                        " Update Completed ! \r\n Current changes will not affect to Debug log. \r\n Please restart Ingress Software.");
+                }
+                else
+                    return false;
+            }
+
+            if (SoftwareType == TypeOfSoftware.INGRESS)
+            {
+                // Only system user IDs 0 and 1 may change the sign-in mode. For anyone else the
+                // box is ignored without a message.
+                if (SystemSettings.SystemUserID == 1 || SystemSettings.SystemUserID == 0)
+                {
+                    string enableAuthenticationChk = (Convert.ToInt32(chkEnableAuthentication.IsChecked)).ToString();
+                    if (!(enableAuthenticationChk == lDW5lMgopd))
+                    {
+                        if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.IsEnableAuthentication, enableAuthenticationChk))
+                        {
+                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
+                                ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("EnableAuthentication"),
+                                GetYesNoDesc(lDW5lMgopd), GetYesNoDesc(enableAuthenticationChk), "Update Completed !");
+                        }
+                        else
+                            return false;
+                    }
+                }
+            }
+
+            // Stored as "Yes"/"No" text, unlike the "1"/"0" flags above; the value is compared
+            // against whatever text is in the store.
+            string countTreeViewChk = chkTotalCount.IsChecked == true ? "Yes" : "No";
+
+            if (!(countTreeViewChk == l0Q55l8bgH))
+            {
+                if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.IsDisplayCountTreeView, countTreeViewChk))
+                {
+                    // The second test repeats the first, so this is true exactly when the box is
+                    // checked.
+                    SystemSettings.IsDisplayCountTreeView = (countTreeViewChk == "Yes" && (bool)chkTotalCount.IsChecked == true);
+
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
+                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("DisplayCountTreeView"),
+                        GetYesNoDesc(l0Q55l8bgH), GetYesNoDesc(countTreeViewChk), "Update Completed !");
+                }
+                else
+                    return false;
+            }
+
+            // Trimmed text is compared, stored and audited, so surrounding spaces alone never
+            // cause a save.
+            if ((txtCurrency.Text).Trim() != t4j5P5hmt6)
+            {
+                if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.CurrencySymbol, (txtCurrency.Text).Trim()))
+                {
+                    SystemSettings.CurrencySymbol = (txtCurrency.Text).Trim();
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
+                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("CurrencySymbol"),
+                        t4j5P5hmt6, (txtCurrency.Text).Trim(), "Update Completed !");
+                }
+                else
+                    return false;
+            }
+
+            string isShowWorkCodeChk = (chkShowWorkCode.IsChecked == true) ? "Yes" : "No";
+
+            if (nE65LBvPWq != isShowWorkCodeChk)
+            {
+                if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.IsShowWorkCode, isShowWorkCodeChk))
+                {
+                    // Only the flag in memory changes here; the audit note tells the user to log
+                    // out and in again for it to apply.
+                    SystemSettings.IsShowWorkCode = isShowWorkCodeChk == "Yes";
+
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
+                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("IsShowWorkCode"),
+                        GetYesNoDesc(nE65LBvPWq), GetYesNoDesc(isShowWorkCodeChk),
+                        "Update Completed ! Please logout and login to apply this change.");
+                }
+                else
+                    return false;
+            }
+
+            if (!(VR2IBQ3IOB == cboCsvFormat.SelectedIndex))
+            {
+                if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.CsvFormat, (cboCsvFormat.SelectedIndex).ToString()))
+                {
+                    SystemSettings.CSVFormat = cboCsvFormat.SelectedIndex;
+                    // Asks for a service restart at the end, once every later setting has also
+                    // been saved.
+                    f8K5nD72jq = true;
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
+                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("CsvFormat"),
+                        VR2IBQ3IOB.ToString(), (cboCsvFormat.SelectedIndex).ToString(),
+                        "Update Completed !");
+                }
+                else
+                    return false;
+            }
+
+            // With no selection this becomes an empty string, which is stored as is; the in-memory
+            // value falls back to the default.
+            string sPasswordExpiryDay = (cboPasswordExpiryDay.SelectedItem ?? string.Empty).ToString();
+            if (!(de1I4FZJan == clsCommon.ToInt(sPasswordExpiryDay)))
+            {
+                if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.PasswordExpiryDays, sPasswordExpiryDay))
+                {
+                    MainWindow.sPasswordExpiryDay = string.IsNullOrWhiteSpace(sPasswordExpiryDay) ? clsConst.sPasswordExpiryDaysDefaultValue : sPasswordExpiryDay;
+
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
+                       ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("PasswordExpiryDays"), de1I4FZJan.ToString(),
+                       sPasswordExpiryDay, "Update Completed !");
+                }
+                else
+                    return false;
+            }
+
+            if (SoftwareType == TypeOfSoftware.INGRESS)
+            {
+                // "{0:0}" rounds to a whole number, for example "37.6" gives "38", so only
+                // whole-degree changes are compared and stored.
+                string sTemperatureThreshold = string.Format("{0:0}", clsCommon.ToDouble((txtTemperatureV3.Text).Trim()));
+                if (sTemperatureThreshold != o3eI1vguuQ)
+                {
+                    // Memory is updated before the store write, so a failed write leaves memory
+                    // ahead of the store.
+                    MainWindow.gTempThreshold = clsCommon.ToDouble(sTemperatureThreshold);
+                    SystemSettings.TemperatureThreshold = clsCommon.ToDouble(sTemperatureThreshold);
+
+                    if (!(clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.TemperatureThreshold, sTemperatureThreshold)))
+                        return false;
+                    else
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
+                            ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("TemperatureThreshold"),
+                            o3eI1vguuQ, sTemperatureThreshold, "Update Completed !");
+                }
+            }
+
+            // The prompt comes last so that a Yes restarts services only after all other settings
+            // are stored.
+            if (f8K5nD72jq)
+            {
+                if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Ingress needs to refresh text import list before logging out." + Environment.NewLine + "Do you want to restart services?"),
+                    SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                {
+                    Function.restartServices();
+                }
+            }
+
+            return true;
+        }
+
+    }
+}

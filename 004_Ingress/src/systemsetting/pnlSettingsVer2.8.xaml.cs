@@ -1,0 +1,395 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using DevExpress.Xpf.Editors;
+using AppLib;
+using AppLib.data;
+using AppLib.data.translate;
+using AppLib.lib;
+using AppLib.core;
+using AppLib.Media;
+using DevExpress.Xpf.Grid;
+using AppLib.lib.thread;
+using AppLib.lic;
+namespace Ingress.systemsetting
+{
+    public partial class pnlSettingsVer2 : UserControl
+    {
+        /// <summary>
+        /// Saves each device option in a fixed order and stops at the first store that fails,
+        /// returning false. Options saved before the failure stay saved and audit-logged, so a
+        /// false result can leave the settings partly written. Each option is written only when the
+        /// control differs from the value held in a field, so a save with no changes writes and
+        /// logs nothing.
+        /// </summary>
+        protected bool Store_Device()
+        {
+            // The stored timeout is compared as text against the trimmed box. The raw, untrimmed
+            // box text is what gets stored, while the trimmed text goes to the audit log and the
+            // in-memory setting.
+            if (HmIINvU7oO.ToString() != txtConnectionTimeOut.Text.Trim())
+            {
+                if (clsFuncs.UpdateSystemSettings(clsGlobal.TIMEOUTKEYNAME, txtConnectionTimeOut.Text))
+                {
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                            clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.ConnectionTimeOut,
+                            HmIINvU7oO.ToString(), txtConnectionTimeOut.Text.Trim(), clsLanguage.SetGeneralSetting);
+
+                    // The in-memory timeout is updated only after the store succeeds, so a failed
+                    // store leaves the running value unchanged.
+                    IngressLib.SystemSettings.DeviceConnectionTimeout
+                        = clsCommon.ToInt(txtConnectionTimeOut.Text.Trim());
+
+                    // Only a server install is told to reset its connection timeout. Other
+                    // software types only change the stored and in-memory values here.
+                    if (IngressLib.SoftwareType == TypeOfSoftware.Server)
+                    {
+                        MainWindow.SendCommandToServer(Client.Client_ResetConnectionTimeout());
+                    }
+                }
+                else
+                {
+                    return false;
+                }
+            }
+            // The checkbox is nullable, so an indeterminate state is treated like unchecked and
+            // can switch the option off.
+            if (chkSyncUserTerminal.IsChecked == true)
+            {
+                // Each flag is stored as "0" or "1". A held value other than these makes neither
+                // branch write anything.
+                if (EAE5rdg5l1 == "0")
+                {
+                    if (clsFuncs.UpdateSystemSettings(clsGlobal.ALLOWSYNCTERMINALKEYNAME, "1"))
+                    {
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                                clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.SyncUserTerminal,
+                                clsLanguage.YesNo_No, clsLanguage.YesNo_Yes, clsLanguage.SetGeneralSetting);
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+            }
+            else
+            {
+                if (EAE5rdg5l1 == "1")
+                {
+                    if (clsFuncs.UpdateSystemSettings(clsGlobal.ALLOWSYNCTERMINALKEYNAME, "0"))
+                    {
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                                clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.SyncUserTerminal,
+                                clsLanguage.YesNo_Yes, clsLanguage.YesNo_No, clsLanguage.SetGeneralSetting);
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+            }
+
+            //Allow WiegandSettings
+            if (chkAllowWiegandSettings.IsChecked == true)
+            {
+                if (qW15SL2Xc0 == "0")
+                {
+                    if (clsFuncs.UpdateSystemSettings(clsGlobal.WIEGANDPROPERTYKEYNAME, "1"))
+                    {
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                                clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.WG26WG34Settings,
+                                clsLanguage.YesNo_No, clsLanguage.YesNo_Yes, clsLanguage.SetGeneralSetting);
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+            }
+            else
+            {
+                if (qW15SL2Xc0 == "1")
+                {
+                    if (clsFuncs.UpdateSystemSettings(clsGlobal.WIEGANDPROPERTYKEYNAME, "0"))
+                    {
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                                clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.WG26WG34Settings,
+                                clsLanguage.YesNo_Yes, clsLanguage.YesNo_No, clsLanguage.SetGeneralSetting);
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+            }
+
+            //Device Working Status
+            if (chkEnableDeviceWorkingStatus.IsChecked == true)
+            {
+                if (aqdIaIk3B0 == "0")
+                {
+                    if (clsFuncs.UpdateSystemSettings(clsGlobal.DEVICEWORKINGSTATUS, "1"))
+                    {
+                        // The in-memory flag is set only after the store succeeds, keeping it in
+                        // step with what was saved.
+                        IngressLib.SystemSettings.IsEnableDeviceWorkingStatus = true;
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                               clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.EnableDeviceWorkingStatus,
+                               clsLanguage.YesNo_No, clsLanguage.YesNo_Yes, clsLanguage.SetGeneralSetting);
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+            }
+            else
+            {
+                if (aqdIaIk3B0 == "1")
+                {
+                    if (clsFuncs.UpdateSystemSettings(clsGlobal.DEVICEWORKINGSTATUS, "0"))
+                    {
+                        IngressLib.SystemSettings.IsEnableDeviceWorkingStatus = false;
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                                clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.EnableDeviceWorkingStatus,
+                                clsLanguage.YesNo_Yes, clsLanguage.YesNo_No, clsLanguage.SetGeneralSetting);
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+            }
+
+            //Timezones Setting
+            if (chkEnableTimezoneSettings.IsChecked == true)
+            {
+                if (vVuIm86RRd == "0")
+                {
+                    if (clsFuncs.UpdateSystemSettings(clsGlobal.ENABLETIMEZONESKEYNAME, "1"))
+                    {
+                        IngressLib.SystemSettings.IsEnableTimezone = true;
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                               clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.EnableTimezoneSettings,
+                               clsLanguage.YesNo_No, clsLanguage.YesNo_Yes, clsLanguage.SetGeneralSetting);
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+            }
+            else
+            {
+                if (vVuIm86RRd == "1")
+                {
+                    if (clsFuncs.UpdateSystemSettings(clsGlobal.ENABLETIMEZONESKEYNAME, "0"))
+                    {
+                        IngressLib.SystemSettings.IsEnableTimezone = false;
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                                clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.EnableTimezoneSettings,
+                                clsLanguage.YesNo_Yes, clsLanguage.YesNo_No, clsLanguage.SetGeneralSetting);
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+            }
+
+            //Remove Terminals Offline
+            if (chkRemoveTerminalOffline.IsChecked == true)
+            {
+                if (eCy5sQPlWb == "0")
+                {
+                    if (clsFuncs.UpdateSystemSettings(clsGlobal.REMOVETERMINALSOFFLINEKEYNAME, "1"))
+                    {
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                               clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.RemoveTerminalsOffline,
+                               clsLanguage.YesNo_No, clsLanguage.YesNo_Yes, clsLanguage.SetGeneralSetting);
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+            }
+            else
+            {
+                if (eCy5sQPlWb == "1")
+                {
+                    if (clsFuncs.UpdateSystemSettings(clsGlobal.REMOVETERMINALSOFFLINEKEYNAME, "0"))
+                    {
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                                clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.RemoveTerminalsOffline,
+                                clsLanguage.YesNo_Yes, clsLanguage.YesNo_No, clsLanguage.SetGeneralSetting);
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+            }
+
+            //Enable/Disable Real Time Animation
+            if (chkDisableRealTime.IsChecked == true)
+            {
+                // This checkbox maps to the animation key, not a name about real-time events.
+                // Checked stores "1" and sets DisableRealTimeEvents to true.
+                if (YbJ5gaNQPb == "0")
+                {
+                    if (clsFuncs.UpdateSystemSettings(WindowRecentRecordAnimationControl.ENABLEANIMATIONKEYHASH, "1"))
+                    {
+                        IngressLib.SystemSettings.DisableRealTimeEvents = true;
+
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                                clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.DisableRealtimeEvents,
+                                clsLanguage.YesNo_No, clsLanguage.YesNo_Yes, clsLanguage.SetGeneralSetting);
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+
+                // The monitoring centre is shown on every save while checked, even when nothing
+                // changed or the option was already on.
+                MainWindow.ShowMonitoringCentreControl(true);
+            }
+            else
+            {
+                if (YbJ5gaNQPb == "1")
+                {
+                    if (clsFuncs.UpdateSystemSettings(WindowRecentRecordAnimationControl.ENABLEANIMATIONKEYHASH, "0"))
+                    {
+                        IngressLib.SystemSettings.DisableRealTimeEvents = false;
+
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                                clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.DisableRealtimeEvents,
+                                clsLanguage.YesNo_Yes, clsLanguage.YesNo_No, clsLanguage.SetGeneralSetting);
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+
+                // The monitoring centre is hidden on every save while unchecked, whether or not
+                // the stored value changed.
+                MainWindow.ShowMonitoringCentreControl(false);
+            }
+
+            //Disable offline events
+            if (chkDisableOffline.IsChecked == true)
+            {
+                if (xsg5ye6arf == "0")
+                {
+                    if (clsFuncs.UpdateSystemSettings(clsGlobal.DISABLEOFFLINEEVENTS, "1"))
+                    {
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                               clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.DisableOfflineEvents,
+                               clsLanguage.YesNo_No, clsLanguage.YesNo_Yes, clsLanguage.SetGeneralSetting);
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+            }
+            else
+            {
+                if (xsg5ye6arf == "1")
+                {
+                    if (clsFuncs.UpdateSystemSettings(clsGlobal.DISABLEOFFLINEEVENTS, "0"))
+                    {
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                                clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.DisableOfflineEvents,
+                                clsLanguage.YesNo_Yes, clsLanguage.YesNo_No, clsLanguage.SetGeneralSetting);
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+            }
+
+            //Auto Sync Time
+            string tmpAutoSyncTime = clsFuncs.ProcessDateTimeFormat(txtAutoSyncTime.Text.Trim(), true);
+            // The box is normalised by ProcessDateTimeFormat before comparing, so a change only in
+            // formatting of the same time is not saved again.
+            if (tmpAutoSyncTime != dU9IHWam1S)
+            {
+                if (clsFuncs.UpdateSystemSettings(clsGlobal.AUTOSYNCTIME, tmpAutoSyncTime))
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                             clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.AutoSyncTime,
+                             dU9IHWam1S, tmpAutoSyncTime, clsLanguage.SetGeneralSetting);
+                else
+                    return false;
+            }
+
+            //Temperature Threshold
+            string tmpTemperatureThreshold = string.Format("{0:0.00}", clsCommon.ToDouble(txtTemperatureThreshold.Text.Trim()));
+            if (tmpTemperatureThreshold != o3eI1vguuQ)
+            {
+                // Both in-memory thresholds are set before the store. If the store fails, the
+                // method returns false but the new threshold stays in effect in memory.
+                MainWindow.gTempThreshold = clsCommon.ToDouble(tmpTemperatureThreshold);
+                IngressLib.SystemSettings.TemperatureThreshold = clsCommon.ToDouble(tmpTemperatureThreshold);
+
+                if (clsFuncs.UpdateSystemSettings(clsGlobal.TEMPERATURE_THRESHOLD, tmpTemperatureThreshold))
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                             clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.TemperatureThreshold,
+                             o3eI1vguuQ, tmpTemperatureThreshold, clsLanguage.SetGeneralSetting);
+                else
+                    return false;
+            }
+
+
+            // Disable ADMS Realtime events
+            if(chkDisableRealTimeADMS.IsChecked == true)
+            {
+                // The key name comes from a MainWindow field rather than clsGlobal, so it must be
+                // set before this runs.
+                if (a3IIQGgiaP == "0")
+                {
+                    if(clsFuncs.UpdateSystemSettings(MainWindow.sADMSDisableRealTimeEvents, "1"))
+                    {
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                               clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.ADMSDisableRealTimeEvents,
+                               clsLanguage.YesNo_No, clsLanguage.YesNo_Yes, clsLanguage.SetGeneralSetting);
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                        
+                }
+                
+            }
+            else
+            {
+                if (a3IIQGgiaP == "1")
+                {
+                    if(clsFuncs.UpdateSystemSettings(MainWindow.sADMSDisableRealTimeEvents, "0"))
+                    {
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
+                                clsLanguage.Alert, MainWindow.strUserName, ((object[])(MainWindow.AppBarControlBar.Tag))[1].ToString(), clsLanguage.ADMSDisableRealTimeEvents,
+                                clsLanguage.YesNo_Yes, clsLanguage.YesNo_No, clsLanguage.SetGeneralSetting);
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                        
+                }
+                
+            }
+
+            // Reached only when every changed option was stored. Stores are not done in one
+            // transaction, so returning true does not undo earlier partial saves from a previous
+            // failed attempt.
+            return true;
+        }
+
+    }
+}
