@@ -310,7 +310,7 @@ namespace IngressCheckUpdates
                         {
                             StringBuilder strBuild = new StringBuilder();
                             strBuild.AppendLine("Version=" + version);
-                            strBuild.Append("InstalledPath=" + installPath);
+                            strBuild.Append("Path=" + installPath);
                             sw.WriteLine(strBuild.ToString());
                             sw.Close();
                         }
