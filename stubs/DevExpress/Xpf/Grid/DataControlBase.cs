@@ -1,0 +1,339 @@
+// Stand-in for DevExpress WPF grid: DevExpress.Xpf.Grid.DataControlBase, the bound rows, focused row
+// and selection that GridControl and TreeListControl share. Rows are the items of ItemsSource (a
+// DataTable or DataView gives its DataRowViews); a row handle is the row's index among them.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Data;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace DevExpress.Xpf.Grid
+{
+    public abstract class DataControlBase : Control
+    {
+        public const int InvalidRowHandle = int.MinValue;
+        public const int NewItemRowHandle = -2147483647;
+        public const int AutoFilterRowHandle = -2147483646;
+
+        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register("ItemsSource", typeof(object), typeof(DataControlBase), new PropertyMetadata(null, (d, e) => ((DataControlBase)d).OnItemsSourceChanged()));
+
+        private int focusedRowHandle = InvalidRowHandle;
+        private int dataUpdateLock;
+
+        protected DataControlBase()
+        {
+            SelectedItems = new ObservableCollection<object>();
+        }
+
+        public event SelectedItemChangedEventHandler SelectedItemChanged;
+
+        public object ItemsSource
+        {
+            get { return GetValue(ItemsSourceProperty); }
+            set { SetValue(ItemsSourceProperty, value); }
+        }
+
+        public MultiSelectMode SelectionMode { get; set; }
+
+        public bool AutoGenerateColumns { get; set; }
+
+        public bool ShowLoadingPanel { get; set; }
+
+        public IList SelectedItems { get; set; }
+
+        public object SelectedItem
+        {
+            get { return SelectedItems.Count > 0 ? SelectedItems[0] : null; }
+            set
+            {
+                SelectedItems.Clear();
+                if (value != null)
+                    SelectedItems.Add(value);
+            }
+        }
+
+        public object CurrentItem
+        {
+            get { return GetRow(focusedRowHandle); }
+        }
+
+        public ColumnBase CurrentColumn { get; set; }
+
+        internal int FocusedRowHandle
+        {
+            get { return focusedRowHandle; }
+            set
+            {
+                if (!IsValidRowHandle(value))
+                    value = InvalidRowHandle;
+                if (value == focusedRowHandle)
+                    return;
+                int oldHandle = focusedRowHandle;
+                object oldRow = GetRow(oldHandle);
+                focusedRowHandle = value;
+                object newRow = GetRow(value);
+                if (SelectionMode == MultiSelectMode.None || SelectionMode == MultiSelectMode.Row)
+                    SelectedItem = newRow;
+                OnFocusedRowChanged(oldHandle, oldRow, value, newRow);
+                if (SelectedItemChanged != null)
+                    SelectedItemChanged(this, new SelectedItemChangedEventArgs(oldRow, newRow));
+            }
+        }
+
+        internal abstract void OnFocusedRowChanged(int oldHandle, object oldRow, int newHandle, object newRow);
+
+        // The rows of ItemsSource, in their order.
+        protected IList Rows
+        {
+            get
+            {
+                object source = ItemsSource;
+                if (source is DataTable table)
+                    return table.DefaultView;
+                if (source is IListSource listSource)
+                    return listSource.GetList();
+                if (source is IList list)
+                    return list;
+                if (source is IEnumerable items)
+                    return items.Cast<object>().ToList();
+                return new object[0];
+            }
+        }
+
+        public int VisibleRowCount
+        {
+            get { return Rows.Count; }
+        }
+
+        public bool IsValidRowHandle(int rowHandle)
+        {
+            return rowHandle >= 0 && rowHandle < Rows.Count;
+        }
+
+        public bool IsGroupRowHandle(int rowHandle)
+        {
+            return rowHandle < 0 && rowHandle > AutoFilterRowHandle;
+        }
+
+        public int GetRowHandleByVisibleIndex(int visibleIndex)
+        {
+            return IsValidRowHandle(visibleIndex) ? visibleIndex : InvalidRowHandle;
+        }
+
+        public int GetRowVisibleIndexByHandle(int rowHandle)
+        {
+            return IsValidRowHandle(rowHandle) ? rowHandle : -1;
+        }
+
+        public int GetRowHandleByListIndex(int listIndex)
+        {
+            return GetRowHandleByVisibleIndex(listIndex);
+        }
+
+        public int GetListIndexByRowHandle(int rowHandle)
+        {
+            return GetRowVisibleIndexByHandle(rowHandle);
+        }
+
+        public int GetRowHandleByRow(object row)
+        {
+            int index = Rows.IndexOf(row);
+            return index >= 0 ? index : InvalidRowHandle;
+        }
+
+        public object GetRow(int rowHandle)
+        {
+            IList rows = Rows;
+            return rowHandle >= 0 && rowHandle < rows.Count ? rows[rowHandle] : null;
+        }
+
+        public object GetFocusedRow()
+        {
+            return GetRow(focusedRowHandle);
+        }
+
+        public object GetCellValue(int rowHandle, string fieldName)
+        {
+            return GetRowValue(GetRow(rowHandle), fieldName);
+        }
+
+        public object GetCellValue(int rowHandle, ColumnBase column)
+        {
+            return GetCellValue(rowHandle, column.FieldName);
+        }
+
+        public object GetCellValueByListIndex(int listIndex, string fieldName)
+        {
+            return GetCellValue(GetRowHandleByListIndex(listIndex), fieldName);
+        }
+
+        public object GetFocusedRowCellValue(string fieldName)
+        {
+            return GetCellValue(focusedRowHandle, fieldName);
+        }
+
+        public object GetFocusedRowCellValue(ColumnBase column)
+        {
+            return GetCellValue(focusedRowHandle, column);
+        }
+
+        public void SetCellValue(int rowHandle, string fieldName, object value)
+        {
+            SetRowValue(GetRow(rowHandle), fieldName, value);
+        }
+
+        public void SetCellValue(int rowHandle, ColumnBase column, object value)
+        {
+            SetCellValue(rowHandle, column.FieldName, value);
+        }
+
+        public void SetFocusedRowCellValue(string fieldName, object value)
+        {
+            SetCellValue(focusedRowHandle, fieldName, value);
+        }
+
+        public void SetFocusedRowCellValue(ColumnBase column, object value)
+        {
+            SetCellValue(focusedRowHandle, column, value);
+        }
+
+        public string GetCellDisplayText(int rowHandle, string fieldName)
+        {
+            return GetDisplayText(rowHandle, fieldName, GetCellValue(rowHandle, fieldName));
+        }
+
+        public string GetCellDisplayText(int rowHandle, ColumnBase column)
+        {
+            return GetCellDisplayText(rowHandle, column.FieldName);
+        }
+
+        public string GetFocusedRowCellDisplayText(string fieldName)
+        {
+            return GetCellDisplayText(focusedRowHandle, fieldName);
+        }
+
+        public string GetFocusedRowCellDisplayText(ColumnBase column)
+        {
+            return GetCellDisplayText(focusedRowHandle, column);
+        }
+
+        internal abstract string GetDisplayText(int rowHandle, string fieldName, object value);
+
+        // A field of a row: a DataRowView's column, else the object's property.
+        internal virtual object GetRowValue(object row, string fieldName)
+        {
+            if (row == null || fieldName == null)
+                return null;
+            if (row is DataRowView view)
+                return view.Row.Table.Columns.Contains(fieldName) ? view.Row[fieldName] : null;
+            PropertyDescriptor property = TypeDescriptor.GetProperties(row).Find(fieldName, false);
+            return property == null ? null : property.GetValue(row);
+        }
+
+        internal virtual void SetRowValue(object row, string fieldName, object value)
+        {
+            if (row == null || fieldName == null)
+                return;
+            if (row is DataRowView view)
+            {
+                view.Row[fieldName] = value ?? DBNull.Value;
+                return;
+            }
+            PropertyDescriptor property = TypeDescriptor.GetProperties(row).Find(fieldName, false);
+            if (property == null || property.IsReadOnly)
+                return;
+            if (value != null && !property.PropertyType.IsInstanceOfType(value))
+                value = Convert.ChangeType(value, Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType);
+            property.SetValue(row, value);
+        }
+
+        public void BeginDataUpdate()
+        {
+            dataUpdateLock++;
+        }
+
+        public void EndDataUpdate()
+        {
+            if (dataUpdateLock > 0 && --dataUpdateLock == 0)
+                RefreshData();
+        }
+
+        // Keeps the focused row on a row that still exists.
+        public void RefreshData()
+        {
+            if (dataUpdateLock > 0)
+                return;
+            int count = Rows.Count;
+            if (focusedRowHandle >= count)
+                FocusedRowHandle = count - 1;
+            else if (focusedRowHandle == InvalidRowHandle && count > 0)
+                FocusedRowHandle = 0;
+        }
+
+        protected virtual void OnItemsSourceChanged()
+        {
+            SelectedItems.Clear();
+            focusedRowHandle = InvalidRowHandle;
+            FocusedRowHandle = Rows.Count > 0 ? 0 : InvalidRowHandle;
+        }
+
+        public void SelectAll()
+        {
+            SelectedItems.Clear();
+            foreach (object row in Rows)
+                SelectedItems.Add(row);
+        }
+
+        public void UnselectAll()
+        {
+            SelectedItems.Clear();
+        }
+
+        public void SelectItem(int rowHandle)
+        {
+            object row = GetRow(rowHandle);
+            if (row != null && !SelectedItems.Contains(row))
+                SelectedItems.Add(row);
+        }
+
+        public void UnselectItem(int rowHandle)
+        {
+            SelectedItems.Remove(GetRow(rowHandle));
+        }
+
+        public void SelectRange(int startRowHandle, int endRowHandle)
+        {
+            for (int handle = Math.Min(startRowHandle, endRowHandle); handle <= Math.Max(startRowHandle, endRowHandle); handle++)
+                SelectItem(handle);
+        }
+
+        public int[] GetSelectedRowHandles()
+        {
+            IList rows = Rows;
+            List<int> handles = new List<int>();
+            foreach (object item in SelectedItems)
+            {
+                int handle = rows.IndexOf(item);
+                if (handle >= 0)
+                    handles.Add(handle);
+            }
+            handles.Sort();
+            return handles.ToArray();
+        }
+
+        public int FindRowByValue(string fieldName, object value)
+        {
+            int count = Rows.Count;
+            for (int handle = 0; handle < count; handle++)
+            {
+                if (Equals(GetCellValue(handle, fieldName), value))
+                    return handle;
+            }
+            return InvalidRowHandle;
+        }
+    }
+}

@@ -1,0 +1,74 @@
+// Stand-in for DevExpress WPF grid: DevExpress.Xpf.Grid.DataViewBase, the view that shows a grid's
+// rows and holds its focused row.
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+
+namespace DevExpress.Xpf.Grid
+{
+    public abstract class DataViewBase : Control
+    {
+        public static readonly DependencyProperty FocusedRowHandleProperty = DependencyProperty.Register("FocusedRowHandle", typeof(int), typeof(DataViewBase), new PropertyMetadata(DataControlBase.InvalidRowHandle, (d, e) => ((DataViewBase)d).OnFocusedRowHandleChanged((int)e.NewValue)));
+
+        public event FocusedRowChangedEventHandler FocusedRowChanged;
+
+        public event CellValueChangedEventHandler CellValueChanged;
+
+        public DataControlBase DataControl { get; internal set; }
+
+        public bool AllowEditing { get; set; } = true;
+
+        public bool AllowSorting { get; set; } = true;
+
+        public int FocusedRowHandle
+        {
+            get { return (int)GetValue(FocusedRowHandleProperty); }
+            set { SetValue(FocusedRowHandleProperty, value); }
+        }
+
+        private void OnFocusedRowHandleChanged(int rowHandle)
+        {
+            if (DataControl != null)
+            {
+                DataControl.FocusedRowHandle = rowHandle;
+                if (DataControl.FocusedRowHandle != rowHandle)
+                    FocusedRowHandle = DataControl.FocusedRowHandle;
+            }
+        }
+
+        internal void RaiseFocusedRowChanged(object oldRow, object newRow)
+        {
+            FocusedRowHandle = DataControl.FocusedRowHandle;
+            if (FocusedRowChanged != null)
+                FocusedRowChanged(this, new FocusedRowChangedEventArgs(oldRow, newRow));
+        }
+
+        // No cell editor is left open by this view, so there is no pending value to post.
+        public bool CommitEditing()
+        {
+            return true;
+        }
+
+        // The row of the element the mouse is over: the first element up the tree whose data context
+        // is one of the grid's rows.
+        public int GetRowHandleByMouseEventArgs(MouseEventArgs e)
+        {
+            return GetRowHandleByTreeElement(e.OriginalSource as DependencyObject);
+        }
+
+        public int GetRowHandleByTreeElement(DependencyObject element)
+        {
+            for (DependencyObject current = element; current != null && current != this && DataControl != null; current = current is Visual ? VisualTreeHelper.GetParent(current) : LogicalTreeHelper.GetParent(current))
+            {
+                if (current is FrameworkElement fe && fe.DataContext != null)
+                {
+                    int handle = DataControl.GetRowHandleByRow(fe.DataContext);
+                    if (handle != DataControlBase.InvalidRowHandle)
+                        return handle;
+                }
+            }
+            return DataControlBase.InvalidRowHandle;
+        }
+    }
+}
