@@ -178,7 +178,7 @@ namespace IngressCheckUpdates
                             }
                             else if (obj.FileName.ToUpper().Trim() == Settings.ServerName)
                             {
-                                WriteInstallVersion(UpdateHelper.GetDataFilePath(), obj.Version, obj.InstalledPath);
+                                WriteInstallVersion(UpdateHelper.GetDataFilePath() + Settings.ManifestFileName, obj.Version, obj.InstalledPath);
                             }
                             ShowCurrentSoftwareStatus(obj.FileName, Settings.ExtraSettingQ);
                         }

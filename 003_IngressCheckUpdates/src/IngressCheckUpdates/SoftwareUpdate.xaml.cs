@@ -346,7 +346,7 @@ namespace IngressCheckUpdates
             string strInstClientVer = Settings.ExtraSettingD;
             try
             {
-                string fileName = UpdateHelper.GetDataFilePath();
+                string fileName = UpdateHelper.GetDataFilePath() + Settings.ManifestFileName;
                 if (File.Exists(fileName))
                 {
                     // FileShare.ReadWrite lets the file be read while another process holds it

@@ -48,8 +48,8 @@ namespace UpdateChecker
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string GetDataFilePath()
         {//GetDataFilePath
-            // The result names the version file itself (for example "INGRESS4"); callers open it as is.
-            return System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + "\\" + AppSettings.Settings.InstallFolder;
+            // The result ends with a separator, so callers append a bare file name.
+            return System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + "\\" + AppSettings.Settings.InstallFolder + "\\";
         }//end GetDataFilePath 
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -71,9 +71,9 @@ public class UpdateHelperTests
         Assert.Equal("http://127.0.0.1:8000/updates.xml", AppSettings.Settings.PrimaryUrl);
         // A missing name stops the rewriting: the later names keep their text.
         Assert.Equal("SetupPROD", AppSettings.Settings.SetupFileName);
-        // The client's version file and the server's, beside it, are files named after the folder.
+        // The client's version file sits in the folder named after the edition, the server's beside it.
         string common = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-        Assert.Equal(common + "\\INGRESS4", UpdateHelper.GetDataFilePath());
-        Assert.Equal(UpdateHelper.GetDataFilePath() + "3", UpdateHelper.GetBackupFilePath());
+        Assert.Equal(common + "\\INGRESS4\\", UpdateHelper.GetDataFilePath());
+        Assert.Equal(common + "\\INGRESS43", UpdateHelper.GetBackupFilePath());
     }
 }
