@@ -22,6 +22,8 @@ namespace IngressCheckUpdates
             InitializeComponent();
             Title = MainWindow.sTitle;
             wc.DownloadStringCompleted += new DownloadStringCompletedEventHandler(wc_DownloadStringCompleted);
+            // Cancel, or closing the dialog otherwise, stops the fetch.
+            Closed += delegate { wc.CancelAsync(); };
             Loaded += delegate
             {
                 try
@@ -63,11 +65,6 @@ namespace IngressCheckUpdates
         {
             MessageBox.Show(message, MainWindow.sTitle, MessageBoxButton.OK, MessageBoxImage.Warning);
             DialogResult = false;
-        }
-
-        private void btnCancel_Click(object sender, RoutedEventArgs e)
-        {
-            wc.CancelAsync();
         }
     }
 }
