@@ -14,7 +14,7 @@ public class UpdateHelperTests
     [Theory]
     [InlineData("4.1.0", "4.2.0", true)]
     [InlineData("4.2.0", "4.1.9", false)]
-    // The version written after an install, read back, keeps the same package off the list.
+    // Once installed (the version file holds the listed version) the package is off the list.
     [InlineData("4.2.0", "4.2.0", false)]
     [InlineData("v4.2", "4.2.0.1", true)]
     [InlineData("4.2.x", "4.2.0", false)]
