@@ -10,6 +10,7 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using DevExpress.Data.Filtering;
 
 namespace DevExpress.Xpf.Grid
 {
@@ -23,6 +24,8 @@ namespace DevExpress.Xpf.Grid
 
         private int focusedRowHandle = InvalidRowHandle;
         private int dataUpdateLock;
+        private CriteriaOperator filterCriteria;
+        private DataView filteredRows;
 
         protected DataControlBase()
         {
@@ -39,7 +42,7 @@ namespace DevExpress.Xpf.Grid
 
         public MultiSelectMode SelectionMode { get; set; }
 
-        public bool AutoGenerateColumns { get; set; }
+        public AutoGenerateColumnsMode AutoGenerateColumns { get; set; }
 
         public bool ShowLoadingPanel { get; set; }
 
@@ -87,7 +90,7 @@ namespace DevExpress.Xpf.Grid
         internal abstract void OnFocusedRowChanged(int oldHandle, object oldRow, int newHandle, object newRow);
 
         // The rows of ItemsSource, in their order.
-        protected IList Rows
+        protected IList SourceRows
         {
             get
             {
@@ -101,6 +104,33 @@ namespace DevExpress.Xpf.Grid
                 if (source is IEnumerable items)
                     return items.Cast<object>().ToList();
                 return new object[0];
+            }
+        }
+
+        // The rows that pass FilterCriteria (a DataTable's or DataView's rows filtered by it).
+        protected IList Rows
+        {
+            get
+            {
+                if (filterCriteria == null || string.IsNullOrEmpty(filterCriteria.ToString()))
+                    return SourceRows;
+                DataView source = SourceRows as DataView;
+                if (source == null)
+                    return SourceRows;
+                if (filteredRows == null)
+                    filteredRows = new DataView(source.Table, filterCriteria.ToString(), source.Sort, DataViewRowState.CurrentRows);
+                return filteredRows;
+            }
+        }
+
+        public CriteriaOperator FilterCriteria
+        {
+            get { return filterCriteria; }
+            set
+            {
+                filterCriteria = value;
+                filteredRows = null;
+                RefreshData();
             }
         }
 
@@ -131,12 +161,25 @@ namespace DevExpress.Xpf.Grid
 
         public int GetRowHandleByListIndex(int listIndex)
         {
-            return GetRowHandleByVisibleIndex(listIndex);
+            IList source = SourceRows;
+            return listIndex >= 0 && listIndex < source.Count ? GetRowHandleByRow(source[listIndex]) : InvalidRowHandle;
         }
 
         public int GetListIndexByRowHandle(int rowHandle)
         {
-            return GetRowVisibleIndexByHandle(rowHandle);
+            object row = GetRow(rowHandle);
+            return row == null ? -1 : SourceRows.IndexOf(row);
+        }
+
+        // Rows are not grouped here, so a data row stands at level 0 and is its own data row.
+        public int GetDataRowHandleByGroupRowHandle(int groupRowHandle)
+        {
+            return IsGroupRowHandle(groupRowHandle) ? InvalidRowHandle : groupRowHandle;
+        }
+
+        public int GetRowLevelByRowHandle(int rowHandle)
+        {
+            return 0;
         }
 
         public int GetRowHandleByRow(object row)
@@ -169,6 +212,11 @@ namespace DevExpress.Xpf.Grid
         public object GetCellValueByListIndex(int listIndex, string fieldName)
         {
             return GetCellValue(GetRowHandleByListIndex(listIndex), fieldName);
+        }
+
+        public object GetFocusedValue()
+        {
+            return CurrentColumn == null ? null : GetCellValue(focusedRowHandle, CurrentColumn);
         }
 
         public object GetFocusedRowCellValue(string fieldName)
@@ -276,6 +324,7 @@ namespace DevExpress.Xpf.Grid
 
         protected virtual void OnItemsSourceChanged()
         {
+            filteredRows = null;
             SelectedItems.Clear();
             focusedRowHandle = InvalidRowHandle;
             FocusedRowHandle = Rows.Count > 0 ? 0 : InvalidRowHandle;

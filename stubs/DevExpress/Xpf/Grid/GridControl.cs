@@ -1,18 +1,32 @@
 // Stand-in for DevExpress WPF grid: DevExpress.Xpf.Grid.GridControl, a grid over the rows of its
 // ItemsSource, shown through its View (a TableView).
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Windows;
 
 namespace DevExpress.Xpf.Grid
 {
     public class GridControl : DataControlBase
     {
+        private readonly HashSet<int> expandedMasterRows = new HashSet<int>();
+        private readonly Dictionary<KeyValuePair<object, string>, object> unboundValues = new Dictionary<KeyValuePair<object, string>, object>();
         private DataViewBase view;
 
         public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
 
         public event CustomColumnSortEventHandler CustomColumnSort;
 
+        public event GridColumnDataEventHandler CustomUnboundColumnData;
+
         public GridColumnCollection Columns { get; } = new GridColumnCollection();
+
+        public ObservableCollection<GridControlBand> Bands { get; } = new ObservableCollection<GridControlBand>();
+
+        public ObservableCollection<GridSummaryItem> GroupSummary { get; } = new ObservableCollection<GridSummaryItem>();
+
+        public DetailDescriptorBase DetailDescriptor { get; set; }
+
+        public bool ShowBorder { get; set; } = true;
 
         public DataViewBase View
         {
@@ -42,6 +56,87 @@ namespace DevExpress.Xpf.Grid
             CustomColumnDisplayTextEventArgs e = new CustomColumnDisplayTextEventArgs(Columns.GetColumnByFieldName(fieldName), rowHandle, GetListIndexByRowHandle(rowHandle), value, text);
             CustomColumnDisplayText(this, e);
             return e.DisplayText;
+        }
+
+        // An unbound column's value comes from CustomUnboundColumnData, else from what was set.
+        internal override object GetRowValue(object row, string fieldName)
+        {
+            GridColumn column = UnboundColumn(fieldName);
+            if (row == null || column == null)
+                return base.GetRowValue(row, fieldName);
+            object value;
+            unboundValues.TryGetValue(new KeyValuePair<object, string>(row, fieldName), out value);
+            if (CustomUnboundColumnData == null)
+                return value;
+            GridColumnDataEventArgs e = new GridColumnDataEventArgs(column, SourceRows.IndexOf(row), true, value, field => base.GetRowValue(row, field));
+            CustomUnboundColumnData(this, e);
+            return e.Value;
+        }
+
+        internal override void SetRowValue(object row, string fieldName, object value)
+        {
+            GridColumn column = UnboundColumn(fieldName);
+            if (row == null || column == null)
+            {
+                base.SetRowValue(row, fieldName, value);
+                return;
+            }
+            unboundValues[new KeyValuePair<object, string>(row, fieldName)] = value;
+            if (CustomUnboundColumnData != null)
+                CustomUnboundColumnData(this, new GridColumnDataEventArgs(column, SourceRows.IndexOf(row), false, value, field => base.GetRowValue(row, field)));
+        }
+
+        private GridColumn UnboundColumn(string fieldName)
+        {
+            GridColumn column = Columns.GetColumnByFieldName(fieldName);
+            return column != null && column.UnboundType != DevExpress.Data.UnboundColumnType.Bound ? column : null;
+        }
+
+        public void GroupBy(string fieldName)
+        {
+            GroupBy(fieldName, false);
+        }
+
+        public void GroupBy(string fieldName, bool append)
+        {
+            if (!append)
+                ClearGrouping();
+            GridColumn column = Columns.GetColumnByFieldName(fieldName);
+            if (column == null)
+                return;
+            int index = 0;
+            foreach (GridColumn other in Columns)
+                index = System.Math.Max(index, other.GroupIndex + 1);
+            column.GroupIndex = index;
+        }
+
+        public void ClearGrouping()
+        {
+            foreach (GridColumn column in Columns)
+                column.GroupIndex = -1;
+        }
+
+        public void ExpandMasterRow(int rowHandle, string detailName = null)
+        {
+            if (IsValidRowHandle(rowHandle))
+                expandedMasterRows.Add(rowHandle);
+        }
+
+        public void CollapseMasterRow(int rowHandle, string detailName = null)
+        {
+            expandedMasterRows.Remove(rowHandle);
+        }
+
+        public bool IsMasterRowExpanded(int rowHandle, string detailName = null)
+        {
+            return expandedMasterRows.Contains(rowHandle);
+        }
+
+        protected override void OnItemsSourceChanged()
+        {
+            expandedMasterRows.Clear();
+            unboundValues.Clear();
+            base.OnItemsSourceChanged();
         }
     }
 }
