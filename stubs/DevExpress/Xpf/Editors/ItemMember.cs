@@ -1,0 +1,35 @@
+// Stand-in for DevExpress WPF: reads the display or value member of a list editor's item
+// (a property of an object, a column of a DataRowView, or the content of an editor item).
+using System.Collections;
+using System.ComponentModel;
+using System.Windows.Controls;
+
+namespace DevExpress.Xpf.Editors
+{
+    internal static class ItemMember
+    {
+        public static object Get(object item, string member)
+        {
+            if (item == null)
+                return null;
+            if (string.IsNullOrEmpty(member))
+                return item is ContentControl content ? content.Content : item;
+            PropertyDescriptor property = TypeDescriptor.GetProperties(item).Find(member, true);
+            return property == null ? null : property.GetValue(item);
+        }
+
+        public static IList List(object itemsSource, IList items)
+        {
+            if (itemsSource == null)
+                return items;
+            if (itemsSource is IListSource source)
+                return source.GetList();
+            if (itemsSource is IList list)
+                return list;
+            ArrayList copy = new ArrayList();
+            foreach (object item in (IEnumerable)itemsSource)
+                copy.Add(item);
+            return copy;
+        }
+    }
+}
