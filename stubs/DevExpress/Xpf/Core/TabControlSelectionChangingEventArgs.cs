@@ -1,0 +1,15 @@
+// Stand-in for DevExpress WPF (DevExpress.Xpf.Core.TabControlSelectionChangingEventArgs): a tab change that a handler may cancel.
+using System.Windows;
+
+namespace DevExpress.Xpf.Core
+{
+    public class TabControlSelectionChangingEventArgs : TabControlSelectionChangedEventArgs
+    {
+        public TabControlSelectionChangingEventArgs(RoutedEvent routedEvent, int oldSelectedIndex, int newSelectedIndex, object oldSelectedItem, object newSelectedItem)
+            : base(routedEvent, oldSelectedIndex, newSelectedIndex, oldSelectedItem, newSelectedItem)
+        {
+        }
+
+        public bool Cancel { get; set; }
+    }
+}
