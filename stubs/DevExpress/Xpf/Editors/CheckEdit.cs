@@ -3,9 +3,11 @@
 using System.Windows;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
+using System.Windows.Markup;
 
 namespace DevExpress.Xpf.Editors
 {
+    [ContentProperty("Content")]
     public class CheckEdit : BaseEdit
     {
         public static readonly DependencyProperty IsCheckedProperty = DependencyProperty.Register(
