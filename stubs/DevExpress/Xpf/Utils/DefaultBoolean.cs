@@ -1,4 +1,4 @@
-// Stand-in for DevExpress (DevExpress.Utils.DefaultBoolean): true, false or the control's default.
+// Stand-in for DevExpress: DevExpress.Utils.DefaultBoolean, the three-state flag of the grid columns.
 namespace DevExpress.Utils
 {
     public enum DefaultBoolean
