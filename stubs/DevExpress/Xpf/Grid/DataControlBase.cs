@@ -330,6 +330,19 @@ namespace DevExpress.Xpf.Grid
             FocusedRowHandle = Rows.Count > 0 ? 0 : InvalidRowHandle;
         }
 
+        internal void DeleteRow(int rowHandle)
+        {
+            object row = GetRow(rowHandle);
+            if (row == null)
+                return;
+            if (row is DataRowView view)
+                view.Delete();
+            else
+                SourceRows.Remove(row);
+            SelectedItems.Remove(row);
+            RefreshData();
+        }
+
         public void SelectAll()
         {
             SelectedItems.Clear();

@@ -15,11 +15,31 @@ namespace DevExpress.Xpf.Grid
 
         public event CellValueChangedEventHandler CellValueChanged;
 
+        public event EditorEventHandler HiddenEditor;
+
+        public static bool DisableOptimizedModeVerification { get; set; }
+
         public DataControlBase DataControl { get; internal set; }
 
         public bool AllowEditing { get; set; } = true;
 
         public bool AllowSorting { get; set; } = true;
+
+        public ShowSearchPanelMode ShowSearchPanelMode { get; set; }
+
+        public string SearchColumns { get; set; }
+
+        public string SearchString { get; set; }
+
+        public object FocusedRow
+        {
+            get { return DataControl == null ? null : DataControl.GetFocusedRow(); }
+            set
+            {
+                if (DataControl != null)
+                    FocusedRowHandle = DataControl.GetRowHandleByRow(value);
+            }
+        }
 
         public int FocusedRowHandle
         {

@@ -18,6 +18,10 @@ namespace DevExpress.Xpf.Grid
 
         public event GridColumnDataEventHandler CustomUnboundColumnData;
 
+        public event CustomColumnSortEventHandler CustomColumnGroup;
+
+        public event CustomGroupDisplayTextEventHandler CustomGroupDisplayText;
+
         public GridColumnCollection Columns { get; } = new GridColumnCollection();
 
         public ObservableCollection<GridControlBand> Bands { get; } = new ObservableCollection<GridControlBand>();

@@ -1,14 +1,67 @@
-// Stand-in for DevExpress WPF grid: DevExpress.Xpf.Grid.TableView, the table layout of a GridControl.
+// Stand-in for DevExpress WPF grid: DevExpress.Xpf.Grid.TableView, the table layout of a GridControl,
+// with its selected rows and cells.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+
 namespace DevExpress.Xpf.Grid
 {
-    public class TableView : DataViewBase
+    public class TableView : GridViewBase
     {
-        public bool AutoWidth { get; set; }
+        private readonly List<TableCell> selectedCells = new List<TableCell>();
 
-        public bool ShowGroupPanel { get; set; } = true;
+        public bool AutoWidth { get; set; }
 
         public bool ShowIndicator { get; set; } = true;
 
+        public bool AllowMasterDetail { get; set; } = true;
+
         public GridViewNavigationStyle NavigationStyle { get; set; }
+
+        public Style RowStyle { get; set; }
+
+        public IList SelectedRows
+        {
+            get { return DataControl == null ? new object[0] : DataControl.SelectedItems; }
+        }
+
+        public IList<TableCell> SelectedCells
+        {
+            get { return selectedCells; }
+        }
+
+        public TableCell FocusedCell
+        {
+            get { return DataControl == null || Grid == null ? null : new TableCell(FocusedRowHandle, DataControl.CurrentColumn as GridColumn); }
+        }
+
+        public void SelectCell(int rowHandle, GridColumn column)
+        {
+            if (!selectedCells.Any(c => c.RowHandle == rowHandle && c.Column == column))
+                selectedCells.Add(new TableCell(rowHandle, column));
+        }
+
+        public void UnselectCell(int rowHandle, GridColumn column)
+        {
+            selectedCells.RemoveAll(c => c.RowHandle == rowHandle && c.Column == column);
+        }
+
+        public TableViewHitInfo CalcHitInfo(DependencyObject element)
+        {
+            return new TableViewHitInfo(GetRowHandleByTreeElement(element), null);
+        }
+
+        // Removes the row from the grid's ItemsSource.
+        public void DeleteRow(int rowHandle)
+        {
+            if (DataControl != null)
+                DataControl.DeleteRow(rowHandle);
+        }
+
+        // Columns have no measured content here, so their widths stay as set.
+        public void BestFitColumns()
+        {
+        }
     }
 }

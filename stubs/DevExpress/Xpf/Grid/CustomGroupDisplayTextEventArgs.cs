@@ -1,0 +1,25 @@
+// Stand-in for DevExpress WPF grid: DevExpress.Xpf.Grid.CustomGroupDisplayTextEventArgs, a group row's
+// value and the text that the handler gives it.
+using System;
+
+namespace DevExpress.Xpf.Grid
+{
+    public class CustomGroupDisplayTextEventArgs : EventArgs
+    {
+        public CustomGroupDisplayTextEventArgs(GridColumn column, int rowHandle, object value, string displayText)
+        {
+            Column = column;
+            RowHandle = rowHandle;
+            Value = value;
+            DisplayText = displayText;
+        }
+
+        public GridColumn Column { get; private set; }
+
+        public int RowHandle { get; private set; }
+
+        public object Value { get; private set; }
+
+        public string DisplayText { get; set; }
+    }
+}

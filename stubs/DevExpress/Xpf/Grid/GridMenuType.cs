@@ -1,0 +1,12 @@
+// Stand-in for DevExpress WPF grid: DevExpress.Xpf.Grid.GridMenuType, where a view's context menu opens.
+namespace DevExpress.Xpf.Grid
+{
+    public enum GridMenuType
+    {
+        Column,
+        GroupPanel,
+        TotalSummary,
+        RowCell,
+        GroupRow
+    }
+}
