@@ -1,6 +1,7 @@
 // Stand-in for DevExpress WPF grid: DevExpress.Xpf.Grid.ColumnBase, a column of a grid or tree list.
 using System.Windows;
 using DevExpress.Utils;
+using DevExpress.Xpf.Editors.Settings;
 
 namespace DevExpress.Xpf.Grid
 {
@@ -19,6 +20,13 @@ namespace DevExpress.Xpf.Grid
         public DataTemplate CellTemplate { get; set; }
 
         public System.Windows.Controls.DataTemplateSelector CellTemplateSelector { get; set; }
+
+        public BaseEditSettings EditSettings { get; set; }
+
+        public BaseEditSettings ActualEditSettings
+        {
+            get { return EditSettings; }
+        }
 
         public bool FixedWidth { get; set; }
 
