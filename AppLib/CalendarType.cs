@@ -7,6 +7,9 @@ namespace AppLib
     {
         Gregorian,
         Nepali,
-        Ethiopian
+        Ethiopian,
+        Persian,
+        Hijri,
+        Minguo
     }
 }

@@ -106,8 +106,16 @@ namespace AppLib.lib
         public static string ToDateTimeFormatByCalendarType(DateTime value, string format)
         {
             if (string.IsNullOrEmpty(format)) format = "G";
-            if (SystemSettings.Calendar != CalendarType.Ethiopian) return value.ToString(format);
-            ToEthiopian(value, out int y, out int m, out int d);
+            int y, m, d;
+            switch (SystemSettings.Calendar)
+            {
+                case CalendarType.Ethiopian: ToEthiopian(value, out y, out m, out d); break;
+                case CalendarType.Persian: FromCalendar(new PersianCalendar(), value, out y, out m, out d); break;
+                case CalendarType.Hijri: FromCalendar(new HijriCalendar(), value, out y, out m, out d); break;
+                case CalendarType.Minguo: FromCalendar(new TaiwanCalendar(), value, out y, out m, out d); break;
+                // Gregorian, and Nepali, which has no calendar here, keep the Gregorian date.
+                default: return value.ToString(format);
+            }
             // Date tokens outside quotes become quoted literals of the calendar's numbers.
             string pattern = Regex.Replace(format, "'[^']*'|yyyy|yy|MM|M(?!M)|dd(?!d)|(?<!d)d(?!d)", t =>
             {
@@ -123,6 +131,13 @@ namespace AppLib.lib
                 }
             });
             return value.ToString(pattern);
+        }
+
+        private static void FromCalendar(Calendar calendar, DateTime value, out int year, out int month, out int day)
+        {
+            year = calendar.GetYear(value);
+            month = calendar.GetMonth(value);
+            day = calendar.GetDayOfMonth(value);
         }
 
         /// <summary>Ethiopian year, month (1-13) and day of a Gregorian date, by day numbers.</summary>

@@ -1,0 +1,11 @@
+namespace AppLib
+{
+    /// <summary>
+    /// The file format of time attendance exports.
+    /// </summary>
+    public enum TAExportFormat
+    {
+        Excel,
+        PDF
+    }
+}
