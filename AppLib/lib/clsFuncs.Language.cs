@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using AppLib.IngressLib;
+
+namespace AppLib.lib
+{
+    public static partial class clsFuncs
+    {
+        /// <summary>The language whose file holds the texts when the chosen language has no text for a key.</summary>
+        public const string DefaultLanguageCode = "en-US";
+
+        private static readonly object objLanguageLock = new object();
+        private static readonly Dictionary<string, Dictionary<string, string>> dictLanguageTexts = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// The folder beside the program that holds one text file a language, named by its code
+        /// (Language\en-US.txt). Each line is "key=text"; the key ends at the first '=', lines
+        /// starting with '#' and lines without '=' are skipped, and "\n" in a text stands for a
+        /// line break.
+        /// </summary>
+        public static string GetLanguageFolder()
+        {
+            string sStartupPath = string.IsNullOrEmpty(SystemSettings.StartupPath) ? AppDomain.CurrentDomain.BaseDirectory : SystemSettings.StartupPath;
+            return Path.Combine(sStartupPath, "Language");
+        }
+
+        /// <summary>The texts of one language, read from its file once; a missing file gives no texts.</summary>
+        private static Dictionary<string, string> GetLanguageTexts(string sLanguageCode)
+        {
+            sLanguageCode = sLanguageCode ?? string.Empty;
+            lock (objLanguageLock)
+            {
+                Dictionary<string, string> dictTexts;
+                if (dictLanguageTexts.TryGetValue(sLanguageCode, out dictTexts))
+                    return dictTexts;
+
+                dictTexts = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                try
+                {
+                    string sFile = Path.Combine(GetLanguageFolder(), sLanguageCode + ".txt");
+                    if (sLanguageCode != string.Empty && sLanguageCode.IndexOfAny(Path.GetInvalidFileNameChars()) < 0 && File.Exists(sFile))
+                    {
+                        foreach (string sLine in File.ReadAllLines(sFile))
+                        {
+                            int iPos = sLine.IndexOf('=');
+                            if (sLine.StartsWith("#") || iPos <= 0)
+                                continue;
+                            dictTexts[sLine.Substring(0, iPos).Trim()] = sLine.Substring(iPos + 1).Replace("\\n", Environment.NewLine);
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    WriteErrorDebugFile("Language file " + sLanguageCode + Environment.NewLine + ex.ToString());
+                }
+                dictLanguageTexts[sLanguageCode] = dictTexts;
+                return dictTexts;
+            }
+        }
+
+        /// <summary>The text of the key in the given language, else in the default language, else null.</summary>
+        private static string FindMultilangual(string sKey, string sLanguageCode)
+        {
+            if (string.IsNullOrEmpty(sKey))
+                return null;
+
+            string sText;
+            if (GetLanguageTexts(sLanguageCode).TryGetValue(sKey.Trim(), out sText))
+                return sText;
+            if (GetLanguageTexts(DefaultLanguageCode).TryGetValue(sKey.Trim(), out sText))
+                return sText;
+            return null;
+        }
+
+        /// <summary>Sets the language chosen at start and reads its texts afresh.</summary>
+        public static void SetLanguageCode_Startup(string sLanguageCode)
+        {
+            SystemSettings.LanguageCode = sLanguageCode ?? string.Empty;
+            lock (objLanguageLock)
+                dictLanguageTexts.Clear();
+        }
+
+        /// <summary>The text of the key in the chosen language; the key itself when no language has it.</summary>
+        public static string PopulateMultilangual(string sKey)
+        {
+            return FindMultilangual(sKey, SystemSettings.LanguageCode) ?? sKey ?? string.Empty;
+        }
+
+        /// <summary>The text of the key in the chosen language; the given default text when no language has it.</summary>
+        public static string PopulateMultilangual_Original(string sKey, string sDefaultText)
+        {
+            return FindMultilangual(sKey, SystemSettings.LanguageCode) ?? sDefaultText ?? string.Empty;
+        }
+
+        /// <summary>The text of the key in the chosen language; the key itself when no language has it.</summary>
+        public static string PopulateMultilangual_Original(string sKey)
+        {
+            return PopulateMultilangual_Original(sKey, sKey);
+        }
+
+        /// <summary>
+        /// The name of the weekday (0 = Sunday, as DayOfWeek counts) in the given language: the
+        /// text whose key is its English name, else that name.
+        /// </summary>
+        public static string GetWeekdayNameByIndex(int iIndex, string sLanguageCode)
+        {
+            string sName = ((DayOfWeek)(((iIndex % 7) + 7) % 7)).ToString();
+            return FindMultilangual(sName, sLanguageCode) ?? sName;
+        }
+
+        /// <summary>The text of the key in the chosen language; empty when no language has it.</summary>
+        public static string GetMultilangual(string sKey)
+        {
+            return FindMultilangual(sKey, SystemSettings.LanguageCode) ?? string.Empty;
+        }
+    }
+}

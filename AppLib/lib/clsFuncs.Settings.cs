@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using AppLib.IngressLib;
+
+namespace AppLib.lib
+{
+    public static partial class clsFuncs
+    {
+        private const string SettingsTimeStampFormat = "yyyy-MM-dd HH:mm:ss";
+
+        /// <summary>Every system setting as rows of name (column 0, fdSettingName) and value (column 1, fdSettingValue).</summary>
+        public static DataTable GetAllSystemSettings()
+        {
+            return clsCommon.SQLDataTable("SELECT Code AS fdSettingName, Value AS fdSettingValue FROM systemsettings");
+        }
+
+        /// <summary>
+        /// The value (column 1) of the row whose name (column 0) is the given one, in any table
+        /// of name and value rows; empty when there is no such row.
+        /// </summary>
+        public static string GetDataTableValue_Settings(DataTable dt, string sSettingName)
+        {
+            if (dt == null || dt.Columns.Count < 2)
+                return string.Empty;
+            foreach (DataRow dr in dt.Rows)
+            {
+                if (string.Equals(dr[0].ToString(), sSettingName, StringComparison.OrdinalIgnoreCase))
+                    return dr[1].ToString();
+            }
+            return string.Empty;
+        }
+
+        /// <summary>The value of one system setting; empty when it is not set.</summary>
+        public static string GetSystemSettingsValue(string sSettingName)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT Value FROM systemsettings WHERE Code = @code",
+                new Dictionary<string, object> { { "@code", sSettingName } });
+        }
+
+        /// <summary>Stores the value of one system setting, adding the setting when it is not there yet.</summary>
+        public static bool UpdateSystemSettings(string sSettingName, string sValue)
+        {
+            Dictionary<string, object> dictParams = new Dictionary<string, object> { { "@code", sSettingName }, { "@value", sValue ?? string.Empty } };
+            if (clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM systemsettings WHERE Code = @code", dictParams) == "0")
+                return clsCommon.SQLUpdateCommand("INSERT INTO systemsettings (Code, Value) VALUES (@code, @value)", dictParams);
+            return clsCommon.SQLUpdateCommand("UPDATE systemsettings SET Value = @value WHERE Code = @code", dictParams);
+        }
+
+        /// <summary>
+        /// Records in the setting "AppLastUpdatedTime" when this program (its build time) last took
+        /// the database. Returns true, writing nothing, when the database holds a later time (a
+        /// newer program has updated it), and true when the time cannot be written; false when
+        /// this program may use the database. SystemSettings.AppLastUpdatedTime holds the stored value.
+        /// </summary>
+        public static bool WriteSystemLastUpdatedTime()
+        {
+            try
+            {
+                Assembly asmProgram = Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly();
+                DateTime dtProgram = File.GetLastWriteTime(asmProgram.Location);
+                dtProgram = new DateTime(dtProgram.Year, dtProgram.Month, dtProgram.Day, dtProgram.Hour, dtProgram.Minute, dtProgram.Second);
+
+                DateTime dtStored;
+                if (DateTime.TryParseExact(SystemSettings.AppLastUpdatedTime, SettingsTimeStampFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out dtStored))
+                {
+                    if (dtStored > dtProgram)
+                        return true;
+                    if (dtStored == dtProgram)
+                        return false;
+                }
+
+                string sProgramTime = dtProgram.ToString(SettingsTimeStampFormat, CultureInfo.InvariantCulture);
+                if (!UpdateSystemSettings("AppLastUpdatedTime", sProgramTime))
+                    return true;
+                SystemSettings.AppLastUpdatedTime = sProgramTime;
+                return false;
+            }
+            catch (Exception ex)
+            {
+                WriteErrorLog(SystemSettings.ModuleName, "clsFuncs", "WriteSystemLastUpdatedTime", ex.Message);
+                return true;
+            }
+        }
+
+        /// <summary>The time format that the setting text names: "12 Hours" (or "12") is the 12-hour clock, else 24 hours.</summary>
+        public static DateTimeFormat_TimeFormat GetEnum_TimeFormat(string sValue)
+        {
+            string sText = (sValue ?? string.Empty).Trim();
+            if (sText.StartsWith("12"))
+                return DateTimeFormat_TimeFormat.Hour12;
+            return DateTimeFormat_TimeFormat.Hour24;
+        }
+
+        /// <summary>The first day of the week that the setting holds (its number, 0 = Sunday, or its name); Sunday when unreadable.</summary>
+        public static DayOfWeek GetEnum_DayOfWeek(string sValue)
+        {
+            DayOfWeek day;
+            if (Enum.TryParse((sValue ?? string.Empty).Trim(), true, out day) && Enum.IsDefined(typeof(DayOfWeek), day))
+                return day;
+            return DayOfWeek.Sunday;
+        }
+
+        /// <summary>The payroll cycle that the setting holds: its place in the list counted from 1, or its name; monthly when unreadable.</summary>
+        public static PayrollCycle GetEnum_PayrollCycle(string sValue)
+        {
+            string sText = (sValue ?? string.Empty).Trim();
+            int iValue;
+            PayrollCycle cycle;
+            if (int.TryParse(sText, out iValue))
+                return Enum.IsDefined(typeof(PayrollCycle), iValue - 1) ? (PayrollCycle)(iValue - 1) : PayrollCycle.Monthly;
+            if (Enum.TryParse(sText, true, out cycle))
+                return cycle;
+            return PayrollCycle.Monthly;
+        }
+    }
+}
