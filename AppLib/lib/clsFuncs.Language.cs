@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
 using System.IO;
 using AppLib.IngressLib;
 
@@ -107,6 +109,92 @@ namespace AppLib.lib
         {
             string sName = ((DayOfWeek)(((iIndex % 7) + 7) % 7)).ToString();
             return FindMultilangual(sName, sLanguageCode) ?? sName;
+        }
+
+        /// <summary>The text of the key in the given language; the key itself when no language has it.</summary>
+        public static string PopulateMultilangual(string sLanguageCode, string sKey)
+        {
+            return FindMultilangual(sKey, sLanguageCode) ?? sKey ?? string.Empty;
+        }
+
+        /// <summary>The texts of the three keys in the chosen language, joined by spaces.</summary>
+        public static string PopulateMultilangual(string sKey1, string sKey2, string sKey3)
+        {
+            return PopulateMultilangual(sKey1) + " " + PopulateMultilangual(sKey2) + " " + PopulateMultilangual(sKey3);
+        }
+
+        /// <summary>
+        /// The text of the key in the chosen language, else the given default text, with the
+        /// placeholder {ApplicationName} replaced by the program's name.
+        /// </summary>
+        public static string PopulateMultilangual_ReplaceApplicationName(string sKey, string sDefaultText)
+        {
+            return PopulateMultilangual_Original(sKey, sDefaultText).Replace("{ApplicationName}", clsConst.Application_Name);
+        }
+
+        /// <summary>Replaces the key in the column of every row by its text in the chosen language.</summary>
+        public static DataTable PopulateMultilangual_DataTable(DataTable dt, string sColumnName)
+        {
+            if (dt != null && dt.Columns.Contains(sColumnName))
+            {
+                foreach (DataRow dr in dt.Rows)
+                {
+                    if (dr[sColumnName] != DBNull.Value)
+                        dr[sColumnName] = PopulateMultilangual(dr[sColumnName].ToString());
+                }
+            }
+            return dt;
+        }
+
+        /// <summary>Uses the texts of the given language from now on, read afresh from its file.</summary>
+        public static void SetUsedLanguageFile(string sLanguageCode)
+        {
+            SetLanguageCode_Startup(sLanguageCode);
+        }
+
+        /// <summary>Whether the chosen language is written from right to left.</summary>
+        public static bool IsRightToLeftLanguage()
+        {
+            return IsRightToLeftLanguage(SystemSettings.LanguageCode);
+        }
+
+        /// <summary>Whether the language (Arabic, Persian, Hebrew, Urdu, Kurdish) is written from right to left.</summary>
+        public static bool IsRightToLeftLanguage(string sLanguageCode)
+        {
+            string sLanguage = (sLanguageCode ?? string.Empty).Trim().ToLowerInvariant().Split('-')[0];
+            return sLanguage == "ar" || sLanguage == "fa" || sLanguage == "he" || sLanguage == "iw" || sLanguage == "ur" || sLanguage == "ku";
+        }
+
+        /// <summary>The name of the month (1 = January) in the given language: the text whose key is its English name, else that name.</summary>
+        public static string GetMultilangualMonth(int iMonth, string sLanguageCode)
+        {
+            if (iMonth < 1 || iMonth > 13)
+                return string.Empty;
+            string sName = CultureInfo.InvariantCulture.DateTimeFormat.GetMonthName(iMonth);
+            return FindMultilangual(sName, sLanguageCode) ?? sName;
+        }
+
+        /// <summary>The name of the weekday (0 = Sunday) in the given language.</summary>
+        public static string GetMultilangualWeekday(int iIndex, string sLanguageCode)
+        {
+            return GetWeekdayNameByIndex(iIndex, sLanguageCode);
+        }
+
+        /// <summary>The seven weekday names in the chosen language, starting with the given first day of the week.</summary>
+        public static string[] TimeZone_GetLanguageDayOfWeek(DayOfWeek firstDayOfWeek)
+        {
+            string[] arrDays = new string[7];
+            for (int i = 0; i < 7; i++)
+                arrDays[i] = GetWeekdayNameByIndex((int)firstDayOfWeek + i, SystemSettings.LanguageCode);
+            return arrDays;
+        }
+
+        /// <summary>Stores the user's own text for a key of the group (as the system setting "group.key") and hands it to the caller.</summary>
+        public static void SavePriLangFromStr(string sText, string sKey, ref string sTarget, string sGroup)
+        {
+            string sValue = (sText ?? string.Empty).Trim();
+            if (UpdateSystemSettings(sGroup + "." + sKey, sValue))
+                sTarget = sValue;
         }
 
         /// <summary>The text of the key in the chosen language; empty when no language has it.</summary>

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using AppLib.IngressLib;
 
 namespace AppLib.lib
 {
@@ -35,9 +36,40 @@ namespace AppLib.lib
         }
 
         /// <summary>Writes an error with where it happened to the error log file.</summary>
-        public static void WriteErrorLog(string sModule, string sClass, string sMethod, string sMessage)
+        public static void WriteErrorLog(string strModule, string strClass, string strMethod, string strMsg)
         {
-            AppendLogFile("ErrorLog", sModule + "\t" + sClass + "\t" + sMethod + "\t" + sMessage);
+            AppendLogFile("ErrorLog", strModule + "\t" + strClass + "\t" + strMethod + "\t" + strMsg);
+        }
+
+        /// <summary>Writes an error with the class it happened in to the error log file.</summary>
+        public static void WriteErrorLog(string strModule, string strClass, string strMsg)
+        {
+            WriteErrorLog(strModule, strClass, string.Empty, strMsg);
+        }
+
+        /// <summary>Writes an error of a module, sub-module and function to the error log file.</summary>
+        public static void WriteErrorLog_(object objModule, object objSubModule, object objFunction, string strMsg)
+        {
+            WriteErrorLog(Convert.ToString(objModule), Convert.ToString(objSubModule), Convert.ToString(objFunction), strMsg);
+        }
+
+        /// <summary>Writes a message to the debug file when the setting "WriteDebugLog" is on.</summary>
+        public static void WriteErrorDebugLog(string sMessage)
+        {
+            if (SystemSettings.IsWriteDebugLog)
+                AppendLogFile("Debug", sMessage);
+        }
+
+        /// <summary>Writes what a download found wrong, or a licence limit that was reached (isLicense), to its log file.</summary>
+        public static void WriteLogDownloadOrLicense(string sModule, object objType, string sMessage, bool isLicense)
+        {
+            AppendLogFile(isLicense ? "LicenseLog" : "DownloadLog", sModule + "\t" + Convert.ToString(objType) + "\t" + sMessage);
+        }
+
+        /// <summary>Records that data of the given kind changed and must go to the devices (or came from them).</summary>
+        public static void WriteUpdateSyncLog(string sCommand, bool isDevice, bool isDone)
+        {
+            AppendLogFile("SyncLog", sCommand + "\t" + (isDevice ? "Device" : "Data") + "\t" + (isDone ? "Done" : "Pending"));
         }
 
         /// <summary>Writes a message to the debug file, used where no database may be reached yet.</summary>
