@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Editors;
-using AppLib.calendar.helper;
 using AppLib.Data;
 using AppLib.lib;
 using AppLib.IngressLib;

@@ -17,7 +17,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
 using AppLib;
-using AppLib.data;
 using AppLib.lib;
 using AppLib.model;
 using Ingress.Monitoring;
@@ -25,10 +24,7 @@ using System.Media;
 using System.Net.Security;
 using System.Security.Authentication;
 using System.Security.Cryptography.X509Certificates;
-using AppLib.model.Custom;
-using AppLib.Custom.lib;
 using AppLib.IngressLib;
-using AppLib.Email;
 using System.Security.Policy;
 using Ingress.DoorGroup;
 

@@ -17,7 +17,6 @@ using Ingress.Door;
 using System.Threading;
 using System.Windows.Controls;
 using Ingress.Monitoring;
-using AppLib.lib.SQLite;
 using VideoOS.Platform.Util;
 using VideoOS.Platform;
 using System.Net.Sockets;

@@ -7,9 +7,6 @@ using System.Windows.Media;
 using DevExpress.Xpf.Ribbon;
 
 using AppLib.IngressLib;
-using AppLib.IngressLib.Users;
-using AppLib.IngressLib.Scheduler;
-using AppLib.IngressLib.Doors;
 
 
 using System.Net.Sockets;

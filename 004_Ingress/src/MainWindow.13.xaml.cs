@@ -17,9 +17,7 @@ using AppLib;
 using AppLib.lib;
 using AppLib.IngressLib;
 using AppLib.core;
-using AppLib.MobileData;
 using AppLib.Trial;
-using AppLib.Cypher;
 
 using DevExpress;
 using DevExpress.Xpf;

@@ -1,10 +1,4 @@
-using AppLib.database;
 using AppLib.lib;
-using AppLib.lib.Misc;
-using AppLib.lib.Error_Log;
-using AppLib.lib.Scheduler;
-using AppLibData;
-using AppLib.lib.Login;
 using Ingress.Elements;
 using MapLib.Models;
 using MapLib.ViewModels;
@@ -31,17 +25,14 @@ using Ingress.reports;
 using AppLib.IngressLib;
 using DevExpress.XtraReports.UI;
 using DevExpress.Xpf.Docking;
-using AppLib.Helper;
 using Ingress.map;
 using Item = VideoOS.Platform.Item;
-using AppLib.lib.Common;
 using IngressLoadBalancer;
 using LBCommunicationManager;
 using System.Data.SqlClient;
 using System.Windows.Threading;
 using Ingress.Language;
 using VideoOS.Platform.UI;
-using AppLib.lib.ETC.OTControl;
 using System.ServiceModel;
 using UniLib;
 

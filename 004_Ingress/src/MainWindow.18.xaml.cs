@@ -2,7 +2,6 @@ using AppLib;
 using AppLib.core;
 using AppLib.lib;
 using AppLib.model;
-using AppLib.msg;
 using AppLib.Data;
 using DevExpress.XtraBars.Alerter;
 using Ingress.Access;

@@ -1,6 +1,5 @@
 using AppLib;
 using AppLib.Data;
-using AppLib.Manager;
 using Communication.Manager;
 using DevExpress.Mvvm.UI;
 using DevExpress.Printing.Core;

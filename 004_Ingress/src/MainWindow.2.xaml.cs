@@ -20,7 +20,6 @@ using static AppLib.IngressLib;
 using AppLib.core;
 using AppLib.lib;
 using AppLib.model;
-using AppLib.data;
 
 using Ingress.CloudZone;
 using Ingress.Login;

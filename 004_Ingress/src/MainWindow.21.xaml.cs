@@ -2,7 +2,6 @@ using AppLib;
 using AppLib.Data;
 using AppLib.Data.api;
 using AppLib.IngressLib;
-using AppLib.IngressLib.Extensions;
 using AppLib.lib;
 using AppLib.model;
 using DevExpress.Mvvm.DataAnnotations;
@@ -46,7 +45,6 @@ using Ingress.Widget.IngressMonitoring;
 using Ingress.Forms.Event;
 using Ingress.Widget.Ribbon;
 using DevExpress.Xpf.Bars;
-using AppLib.Data.api.Model;
 using Microsoft.VisualBasic;
 using Ingress.Forms.Visitor;
 

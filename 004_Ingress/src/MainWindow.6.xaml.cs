@@ -44,7 +44,6 @@ using Ingress.Monitoring;
 using System.Runtime.CompilerServices;
 using Ingress.Device;
 using Ingress.Report;
-using AppLib.Data.Report;
 using AppLib;
 
 namespace Ingress

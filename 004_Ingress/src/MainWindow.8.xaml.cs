@@ -10,13 +10,7 @@ using System.Net.NetworkInformation;
 using AppLib;
 using AppLib.lib;
 using AppLib.Data;
-using AppLib.WCF.Client;
-using AppLib.WCF.Contract;
-using AppLib.WCF.Data;
-using AppLib.WCF.Message;
 using AppLib.IngressLib;
-using AppLib.IngressLib.Device;
-using AppLib.IngressLib.Device.Zone;
 using Ingress.Reports;
 
 using VideoOS.Platform;

@@ -28,11 +28,7 @@ using System.Windows.Threading;
 using Ingress.Door;
 using DevExpress.Mvvm;
 using Ingress.CustomizeMessageBoxClass;
-using AppLib.Data.Printer;
 using System.Windows.Controls;
-using AppLib.lib.Data.Function;
-using AppLib.lib.Data.Procedure;
-using AppLib.lib.FileDialog;
 using System.Threading;
 
 namespace Ingress

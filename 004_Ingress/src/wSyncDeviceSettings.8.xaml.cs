@@ -2,7 +2,6 @@ using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.model;
-using AppLib.windows;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,6 +1,5 @@
 using AppLib;
 using AppLib.lib;
-using AppLib.Resources;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors.Helpers;
 using System;

@@ -1,13 +1,6 @@
 using AppLib;
 using AppLib.core;
-using AppLib.data;
-using AppLib.encrypt;
-using AppLib.events;
-using AppLib.file;
-using AppLib.Inter;
 using AppLib.lib;
-using AppLib.logic;
-using AppLib.update;
 using Ingress.core;
 using Ingressus;
 using System;

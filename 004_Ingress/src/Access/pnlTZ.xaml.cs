@@ -7,7 +7,6 @@ using System.Windows.Input;
 using AppLib;
 using AppLib.lib;
 using AppLib.IngressLib;
-using AppLib.IngressLib.Definition;
 using DevExpress.Xpf.Grid;
 using VideoOS.Platform;
 using VideoOS.Platform.UI;

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using AppLib.IngressLib;
 using Ingress.Business;
 using AppLib.lib;
-using AppLib.DB;
 using AppLib;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;

@@ -1,6 +1,5 @@
 using AppLib;
 using AppLib.lib;
-using AppLib.Media;
 using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Editors;
 using System;

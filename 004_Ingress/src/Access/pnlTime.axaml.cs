@@ -6,7 +6,6 @@ namespace Ingress.Access
 
   using AppLib;
   using AppLib.lib;
-  using AppLib.lib.Data;
 
   using DevExpress.Xpf.Grid;
   using Ingressus;

@@ -13,7 +13,6 @@ using AppLib.lib;
 using AppLib.IngressLib;
 
 using DevExpress.Xpf.Editors.Settings;
-using AppLib.IngressLib.net;
 using Ingress.configuration;
 using Ingress.Common;
 

@@ -11,7 +11,6 @@ using System.Windows.Documents;
 using AppLib.IngressLib;
 using DevExpress.Xpf.Editors;
 using AppLib.Data;
-using AppLib.ViewModel;
 
 namespace Ingress.Access
 {

@@ -9,7 +9,6 @@ using AppLib;
 using AppLib.lib;
 using AppLib.model;
 using AppLib.core;
-using AppLib.data;
 using System.Data;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;

@@ -28,10 +28,7 @@ using Ingressus.Payroll.US;
 
 using AppLib.lib;
 using AppLib.core;
-using AppLib.DatabaseLib;
 using AppLib.IngressLib;
-using AppLib.ObjLib;
-using AppLib.BusinessLib;
 using Newtonsoft.Json;
 using AppLib;
 using AppLib.model;

@@ -10,7 +10,6 @@ using System.Data;
 
 using AppLib;
 using AppLib.Data;
-using AppLib.Extension;
 using AppLib.IngressLib;
 using AppLib.lib;
 using System.Windows.Threading;

@@ -9,7 +9,6 @@ using System.ServiceModel;
 using AppLib;
 using AppLib.model;
 using AppLib.lib;
-using AppLib.ServiceRef;
 using static AppLib.IngressLib;
 
 using DevExpress.XtraPrinting.Preview;

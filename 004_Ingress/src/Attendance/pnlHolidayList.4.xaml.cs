@@ -7,7 +7,6 @@ using AppLib.lib;
 using System.Windows.Input;
 using AppLib;
 using AppLib.model;
-using AppLib.db;
 using DevExpress.Xpf.Grid;
 using static AppLib.IngressLib;
 

@@ -12,7 +12,6 @@ namespace Ingress.Attendance
     using System.Windows.Input;
     using System.Windows.Media;
 
-    using AppLib.data;
     using AppLib.lib;
     using AppLib;
     using DevExpress.Xpf.Core.Native;

@@ -18,7 +18,6 @@ using System.Data.OleDb;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors.Settings;
 using Ingress.Access;
-using AppLib.SDK;
 using Ingress;
 using AppLib.Data;
 using AppLib.IngressLib;

@@ -4,7 +4,6 @@ using DevExpress.Xpf.Core;
 using System;
 using AppLib;
 using AppLib.lib;
-using AppLib.lib.Constants;
 using AppLib.IngressLib;
 using System.Data;
 using System.Windows;

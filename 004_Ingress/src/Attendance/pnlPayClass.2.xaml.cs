@@ -4,7 +4,6 @@ using AppLib;
 using AppLib.lib;
 using AppLib.IngressLib;
 using System.Data;
-using AppLib.data;
 using System.Windows;
 using Ingress.common;
 using DevExpress.Xpf.Editors;

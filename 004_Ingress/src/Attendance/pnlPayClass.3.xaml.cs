@@ -1,7 +1,6 @@
 using AppLib;
 using AppLib.Data;
 using AppLib.lib;
-using AppLib.User;
 using DevExpress.Spreadsheet;
 using DevExpress.Utils;
 using DevExpress.Xpf.Bars;

@@ -9,7 +9,6 @@ using DevExpress.Xpf.Editors;
 
 using AppLib;
 using AppLib.lib;
-using AppLib.models;
 using System.Windows.Markup;
 using DevExpress.Xpf.Core.ServerMode;
 using DevExpress.Xpf.Grid;

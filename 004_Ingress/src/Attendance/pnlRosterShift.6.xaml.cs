@@ -7,13 +7,9 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
 using System.Windows.Threading;
 using AppLib.lib;
-using AppLib.lib.Data;
 using System.Windows.Media.Animation;
 using AppLib;
-using AppLib.SmartCardLib;
 using DevExpress.Xpf.Core;
-using AppLib.Client;
-using AppLib.Client.ClientService;
 using AppLib.IngressLib;
 
 namespace Ingress.Attendance

@@ -11,7 +11,6 @@ using AppLib.model;
 using AppLib.lib;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
-using AppLib.libraries;
 
 namespace Ingress.Attendance
 {

@@ -19,7 +19,6 @@ using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.Data.lib;
-using AppLib.MasterData;
 #endregion
 
 namespace Ingress.Attendance

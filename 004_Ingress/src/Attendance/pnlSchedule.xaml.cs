@@ -12,7 +12,6 @@ using DevExpress.Xpf.Editors.Settings;
 using System.Windows.Shell;
 using System.Web.Script.Serialization;
 using DevExpress.Xpf.Docking;
-using AppLib.lib.Objects;
 
 namespace Ingress.Attendance
 {

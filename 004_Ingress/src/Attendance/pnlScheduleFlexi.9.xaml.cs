@@ -4,10 +4,8 @@ using System.Windows.Controls;
 using AppLib;
 using AppLib.model;
 using AppLib.lib;
-using AppLib.ViewModel;
 using System.Data;
 using System.Windows.Threading;
-using AppLib.Farsi;
 
 namespace Ingress.Attendance
 {

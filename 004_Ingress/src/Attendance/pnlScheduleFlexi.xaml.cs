@@ -8,7 +8,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
 
 using AppLib;
-using AppLib.API;
 using System.Diagnostics;
 
 namespace Ingress.Attendance

@@ -21,7 +21,6 @@ using AppLib.lib;
 using AppLib.model;
 using AppLib.Data;
 using AppLib.IngressLib;
-using AppLibController;
 using VideoOS.Platform;
 using VideoOS.Platform.Client;
 using System.Security.Cryptography;

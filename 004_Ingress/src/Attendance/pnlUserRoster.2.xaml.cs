@@ -10,7 +10,6 @@ using System.Windows.Interop;
 using AppLib.core;
 using AppLib.IngressLib;
 using AppLib.lib;
-using AppLib.models;
 using System.Web.Script.Serialization;
 using AppLib.Data;
 using AppLib;

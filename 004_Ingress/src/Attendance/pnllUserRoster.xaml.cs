@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using AppLib;
 using AppLib.lib;
 using AppLib.IngressLib;
-using AppLib.lib.CrypText;
 
 using System.Data;
 using System.Data.Linq;

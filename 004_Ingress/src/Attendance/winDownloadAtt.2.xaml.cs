@@ -10,7 +10,6 @@ using AppLib.lib;
 using DevExpress.Xpf.Core;
 using System.IO;
 using AppLib.Data.model;
-using AppLib.Data.model.Attendance;
 using AppLib.IngressLib;
 using System.Threading;
 using System.Timers;

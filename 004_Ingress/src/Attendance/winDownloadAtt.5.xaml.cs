@@ -8,7 +8,6 @@ using System.Windows.Input;
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
-using AppLib.lib.connection;
 using AppLib.core;
 using AppLib.Data.model;
 using AppLib.Data.api;

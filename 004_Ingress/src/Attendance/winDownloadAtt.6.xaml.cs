@@ -1,7 +1,6 @@
 using AppLib.Data.api;
 using AppLib.Data.model;
 using AppLib.lib;
-using AppLib.WDMS;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -12,7 +12,6 @@ using AppLib.lib;
 using AppLib.Data;
 using System.Text;
 using AppLib.Data.api;
-using AppLib.lib.SystemExceptions;
 using AppLib.IngressLib;
 
 namespace Ingress.Attendance

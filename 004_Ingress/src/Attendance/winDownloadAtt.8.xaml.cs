@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Threading;
 using AppLib.Data;
 using AppLib.Data.api;
-using AppLib.Data.class2;
 using AppLib.Data.model;
 using AppLib.IngressLib;
 using AppLib.lib;

@@ -1,9 +1,7 @@
 using AppLib;
-using AppLib.Attendance;
 using AppLib.Data;
 using AppLib.IngressLib;
 using AppLib.lib;
-using AppLib.Model;
 using DevExpress.XtraEditors.Repository;
 using Ingress.LogicLayer;
 using System;

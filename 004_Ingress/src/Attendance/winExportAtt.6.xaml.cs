@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows;
-using AppLib.CustomControls;
 using AppLib;
 using AppLib.lib;
 using AppLib.Data;

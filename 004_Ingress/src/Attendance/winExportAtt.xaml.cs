@@ -10,12 +10,9 @@ using DevExpress.Xpf.Popup;
 using DevExpress.Xpf.Editors.Settings;
 using AppLib;
 using AppLib.lib;
-using AppLib.message;
 using AppLib.model;
 using AppLib.Data;
 using AppLib.Data.model;
-using AppLib.Data.Attn;
-using AppLib.Data.Attn.Audit;
 using SystemSettings = AppLib.IngressLib.SystemSettings;
 
 namespace Ingress.Attendance

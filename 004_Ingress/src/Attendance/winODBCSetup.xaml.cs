@@ -1,7 +1,6 @@
 #region using directives
 
 using AppLib.Data;
-using AppLib.Data.core;
 using AppLib.lib;
 using DevExpress.Xpf.Grid;
 using System;

@@ -13,7 +13,6 @@ using DevExpress.Utils;
 using DevExpress.Xpf.Grid;
 using System.Windows.Threading;
 using AppLib;
-using AppLib.Attendance;
 using AppLib.lib;
 using AppLib.model;
 using DevExpress.Xpf.Editors;

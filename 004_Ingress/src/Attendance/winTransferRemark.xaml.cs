@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using AppLib;
 using AppLib.lib;
 using AppLib.IngressLib;
-using AppLib.Stream;
 using System.Web;
 using System.Net.NetworkInformation;
 using zkemkeeper;

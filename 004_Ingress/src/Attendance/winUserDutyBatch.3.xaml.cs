@@ -13,7 +13,6 @@ using System.Windows.Threading;
 using DevExpress.Data;
 using AppLib;
 using AppLib.lib;
-using AppLib.Security;
 using AppLib.IngressLib;
 
 namespace Ingress.Attendance

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using AppLib.model;
-using AppLib.data;
 using AppLib.lib;
 
 namespace Ingress.Device

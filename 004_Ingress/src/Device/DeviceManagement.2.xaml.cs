@@ -5,11 +5,8 @@ using DevExpress.Mvvm;
 using Newtonsoft.Json;
 using AppLib;
 using AppLib.lib;
-using AppLib.ServerDataAccess;
 using AppLib.IngressLib;
 using Ingress.Device.ViewModel;
-using AppLib.ServerDataAccess.Entity;
-using AppLib.ServerDataAccess.Enum;
 
 namespace Ingress.Device
 {

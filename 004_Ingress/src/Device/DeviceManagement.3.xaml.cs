@@ -14,7 +14,6 @@ using System.Windows.Controls.Primitives;
 using Ingress.Device;
 using System.Windows.Media.Animation;
 using Microsoft.Win32;
-using AppLib.Encryption;
 using AppLib.Data;
 
 

@@ -13,7 +13,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Runtime.CompilerServices;
 using VideoOS.Platform;
-using AppLib.IngressLib.DataAccess;
 using DevExpress.Xpf.Docking;
 using Ingress.Camera;
 using DevExpress.Xpf.Bars;

@@ -19,7 +19,6 @@ using Ingress.SystemSettings;
 using Ingress.Head_Office;
 using Ingress.Personnel;
 using MessageBox = System.Windows.MessageBox;
-using AppLib.lib.swat.xpf;
 using static Ingress.setting.Setting;
 using AppLib.IngressLib;
 using System.Runtime.CompilerServices;

@@ -2,7 +2,6 @@ using AppLib;
 using AppLib.Data;
 using AppLib.IngressLib;
 using AppLib.lib;
-using AppLib.Window;
 using DevExpress.Xpf.WindowsUI;
 using Ingress.Door.zone;
 using System.Windows;

@@ -1,6 +1,5 @@
 using AppLib;
 using AppLib.core;
-using AppLib.core.Security;
 using AppLib.lib;
 using Ingress.Setting.UserSetting.BDIoT;
 using System;

@@ -1,9 +1,7 @@
 using AppLib;
 using AppLib.Data;
 using AppLib.Data.model;
-using AppLib.encryption;
 using AppLib.IngressLib;
-using AppLib.IngressLib.devices;
 using AppLib.lib;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;

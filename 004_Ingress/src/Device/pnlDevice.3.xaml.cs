@@ -9,7 +9,6 @@ using DevExpress.Xpf.Editors.Validation;
 using AppLib.IngressLib;
 using DevExpress.Xpf.Docking;
 using System.Runtime.CompilerServices;
-using AppLib.DataJsonClass;
 
 namespace Ingress.Device
 {

@@ -8,11 +8,8 @@ using System.Data;
 using AppLib;
 using AppLib.lib;
 using AppLib.model;
-using AppLib.model.core;
 using core = AppLib.core;
-using AppLib.core.generics;
 using AppLib.Data;
-using AppLib.Reports;
 using DevExpress.Xpf.Editors;
 
 namespace Ingress.Device

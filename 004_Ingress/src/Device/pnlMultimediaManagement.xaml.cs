@@ -1,4 +1,3 @@
-using AppLib.CrossLibrary.Algorithm;
 using AppLib.Data;
 using AppLib.IngressLib;
 using AppLib.Data.model;

@@ -1,8 +1,5 @@
-using AppLib.Domain;
 using AppLib.IngressLib;
 using AppLib.lib;
-using AppLib.Services;
-using AppLib.Utils;
 using DevExpress.Mvvm.Native;
 using Ingress.IngressDataSetTableAdapters;
 using System;

@@ -15,7 +15,6 @@ using System.Threading;
 using AppLib.core;
 using AppLib.IngressLib;
 using AppLib.Data.api;
-using AppLib.Data.sql;
 using AppLib.model;
 using AppLib.lib;
 using System.Windows.Input;

@@ -17,7 +17,6 @@ using DevExpress.Xpf.Printing;
 using Ingress.Panel;
 using Ingress.Setting;
 using System.Timers;
-using AppLib.Communication;
 using System.Data.SqlClient;
 using DevExpress.DataProcessing;
 

@@ -16,7 +16,6 @@ using System.IO;
 using System.ServiceModel;
 using AppLib;
 using AppLib.lib;
-using AppLib.lib.Controls;
 using AppLib.core;
 using AppLib.model;
 using AppLib.Data;

@@ -1,7 +1,5 @@
-using AppLib.DataSet;
 using AppLib.IngressLib;
 using AppLib.lib;
-using AppLib.pi;
 using DevExpress.Xpf.Carousel;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;

@@ -1,4 +1,3 @@
-using AppLib.Data.Ingress;
 using AppLib.IngressLib;
 using AppLib.lib;
 using DevExpress.Xpf.Core;

@@ -1,4 +1,3 @@
-using AppLib.Generator;
 using DevExpress.Xpf.Carousel;
 using DevExpress.Xpf.Editors;
 using System.Windows;

@@ -5,12 +5,8 @@ using Ingress;
 using Ingress.Class;
 using DevExpress.Xpf.Editors;
 using AppLib.IngressLib;
-using AppLib.IngressLib.API;
-using AppLib.IngressLib.Class;
 using AppLib.lib;
-using AppLib.lib.ClassType;
 using AppLib.Data;
-using AppLib.IngressLib.Class.lib;
 using System.Runtime.CompilerServices;
 
 namespace Ingress.Door

@@ -9,7 +9,6 @@ using System.Threading;
 using System.Windows.Threading;
 using AppLib.lib;
 using AppLib.core;
-using AppLib.core.AccessHardware;
 using Ingress;
 using DevExpress.Xpf;
 using Ingress.Monitoring;

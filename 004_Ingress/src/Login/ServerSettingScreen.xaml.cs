@@ -1,6 +1,5 @@
 using AppLib.lib;
 using AppLib.IngressLib;
-using AppLib.lib.log;
 using DevExpress.Xpf.Core;
 using System;
 using System.Windows;

@@ -1,5 +1,4 @@
 using AppLib.lib;
-using AppLib.lib.core;
 using System;
 using System.Collections;
 using System.Data;

@@ -2,7 +2,6 @@ using AppLib;
 using AppLib.lib;
 using AppLib.Data;
 using AppLib.Data.model;
-using AppLib.Data.Propertise;
 using Ingress.DH.Classes;
 using Ingress.DH.Controls;
 using Ingress.Monitoring.Classes;

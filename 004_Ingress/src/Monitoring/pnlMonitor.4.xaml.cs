@@ -1,7 +1,6 @@
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
-using AppLib.Resource;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Editors;

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using AppLib.IngressLib;
-using AppLib.IngressLib.modelbase;
 using AppLib.model;
 using AppLib.lib;
 using System.Timers;

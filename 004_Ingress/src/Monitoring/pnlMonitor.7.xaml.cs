@@ -1,5 +1,4 @@
 using AppLib;
-using AppLib.Class;
 using AppLib.helper;
 using AppLib.lib;
 using AppLib.model;

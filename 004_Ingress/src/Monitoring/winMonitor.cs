@@ -14,7 +14,6 @@ using AppLib;
 using AppLib.lib;
 using AppLib.model;
 using AppLib.IngressLib;
-using AppLib.Objects;
 using VideoOS.Platform;
 using Keepers.Kernal.Enums;
 using System.Threading.Tasks;

@@ -13,7 +13,6 @@ using System.Threading;
 using AppLib;
 using AppLib.Data;
 using AppLib.IngressLib;
-using AppLib.Framework;
 using Ingressus;
 using VideoOS;
 using VideoOS.Platform;

@@ -9,18 +9,13 @@ using System.Windows.Input;
 using AppLib.Data;
 using AppLib.Data.model;
 using AppLib.IngressLib;
-using AppLib.IngressLib.Device;
-using AppLib.Interface;
 using AppLib.lib;
 using DevExpress.Xpf.Core;
-using AppLib.IngressLib.WinDevice;
 using System.IO;
 using System.Diagnostics;
-using AppLib.IngressLib.Command;
 using System.Linq.Expressions;
 using Brushes = System.Windows.Media.Brushes;
 using System.Runtime.Remoting.Messaging;
-using AppLib.IngressLib.User;
 using TreeViewHelpers;
 using WpfApp8;
 

@@ -1,7 +1,6 @@
 using AppLib;
 using AppLib.Data.api;
 using AppLib.IngressLib;
-using AppLib.IngressLib.WPF;
 using AppLib.lib;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Printing;

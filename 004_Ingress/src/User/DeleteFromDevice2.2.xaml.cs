@@ -1,6 +1,5 @@
 using AppLib;
 using AppLib.core;
-using AppLib.data;
 using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.model;

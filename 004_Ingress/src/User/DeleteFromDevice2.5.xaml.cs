@@ -17,7 +17,6 @@ using System.IO;
 using static AppLib.MyDelegate;
 using System.Windows.Input;
 using System.Timers;
-using AppLib.Properties;
 using TreeViewHelpers;
 
 namespace Ingress.User

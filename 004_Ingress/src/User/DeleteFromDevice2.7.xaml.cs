@@ -1,5 +1,4 @@
 using AppLib;
-using AppLib.BLL;
 using AppLib.Data;
 using AppLib.Data.api;
 using AppLib.IngressLib;

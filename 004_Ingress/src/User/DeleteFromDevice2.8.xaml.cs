@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Interop;
 using AppLib;
-using AppLib.api;
 using AppLib.model;
 using DevExpress.Xpf.Core;
 using Ingress.Core;

@@ -1,7 +1,6 @@
 using AppLib.Data.api;
 using AppLib.IngressLib;
 using AppLib.lib;
-using AppLib.Security;
 using System;
 using System.Collections.Generic;
 using System.Data;

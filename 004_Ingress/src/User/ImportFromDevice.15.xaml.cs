@@ -16,7 +16,6 @@ using AppLib;
 using AppLib.Data;
 using AppLib.Data.api;
 using AppLib.lib;
-using AppLib.Resources;
 
 namespace Ingress.User
 {

@@ -8,8 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Threading;
-using AppLib.DataService;
-using AppLib.Enum;
 using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.model;

@@ -21,7 +21,6 @@ using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting;
 using AppLib.Data;
 using AppLib.Data.api;
-using AppLib.Data.Entities;
 using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.core;

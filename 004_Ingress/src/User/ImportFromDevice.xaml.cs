@@ -10,11 +10,7 @@ using System.Windows.Documents;
 using Ingress.Admin;
 using AppLib.Data;
 using static AppLib.IngressLib;
-using AppLib.Dto.Ingress;
-using AppLib.Dto.Device;
-using AppLib.Dto;
 using DevExpress.Xpf.Grid;
-using AppLib.Data.CentralizedSystem;
 using System.Windows.Media.Animation;
 using DevExpress.Xpf.Core;
 #pragma warning disable CS8618

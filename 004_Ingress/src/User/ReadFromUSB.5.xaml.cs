@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using AppLib;
 using AppLib.Data;
-using AppLib.Data.Query;
 using AppLib.lib;
 using DevExpress.Mvvm.UI;
 using DevExpress.Xpf.Grid;

@@ -6,7 +6,6 @@ using System.Windows.Input;
 
 using AppLib;
 using AppLib.lib;
-using AppLib.Configuration;
 using AppLib.IngressLib;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;

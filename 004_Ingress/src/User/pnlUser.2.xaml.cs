@@ -8,7 +8,6 @@ using AppLib.Data;
 using AppLib.model;
 using AppLib.lib;
 using AppLib;
-using AppLib.Data.Device;
 using System.ServiceModel;
 
 namespace Ingress.User

@@ -1,4 +1,3 @@
-using AppLib.data;
 using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.model;

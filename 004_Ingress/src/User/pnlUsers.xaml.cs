@@ -1,7 +1,6 @@
 using AppLib;
 using AppLib.lib;
 using AppLib.model;
-using AppLib.nm;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
 using Ingress.SmartCard;

@@ -8,8 +8,6 @@ using AppLib.Data;
 using AppLib.model;
 using AppLib.lib;
 using DevExpress.Xpf.Editors;
-using AppLib.BioTimeClasses;
-using AppLib.Biotme;
 namespace Ingress.User
 {
     public partial class winAddDetails : DevExpress.Xpf.Core.DXWindow

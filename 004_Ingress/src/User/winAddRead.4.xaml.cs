@@ -3,7 +3,6 @@ using System.Linq;
 using System.Data;
 using DevExpress.Xpf.Core;
 using AppLib.lib;
-using AppLib.Functions;
 using AppLib.IngressLib;
 using Ingress.AppPassPoint;
 using Newtonsoft.Json;

@@ -19,8 +19,6 @@ using AppLib.lib;
 using AppLib.Data;
 using Ingressus;
 using Ingress.Properties;
-using AppLib.Data.Log.Entries;
-using AppLib.lib.Sdk;
 using DevExpress.Mvvm.Native;
 using DevExpress.Xpo;
 using DevExpress.Xpo.DB;

@@ -8,7 +8,6 @@ using Ingress.Classes;
 using AppLib.lib;
 using AppLib.Data;
 using VideoOS.Platform;
-using AppLib.Classes;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 

@@ -11,7 +11,6 @@ using AppLib.Data;
 using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.model;
-using AppLib.user;
 using DevExpress.Xpf.Core;
 using zkemkeeper;
 

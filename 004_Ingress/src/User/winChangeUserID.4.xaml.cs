@@ -10,7 +10,6 @@ using System.Windows.Documents;
 using AppLib.lib;
 using AppLib;
 using AppLib.IngressLib;
-using AppLib.win;
 using AppLib.Data;
 using AppLib.model;
 using zkemkeeper;

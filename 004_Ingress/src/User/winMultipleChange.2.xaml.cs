@@ -11,7 +11,6 @@ using Newtonsoft.Json;
 using AppLib;
 using AppLib.lib;
 using AppLib.model;
-using AppLib.model.json;
 using AppLib.Data;
 using DevExpress.Xpf.Grid;
 using Ingress.model;

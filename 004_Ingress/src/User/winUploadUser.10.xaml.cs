@@ -22,8 +22,6 @@ using AppLib.lib;
 using System.Threading.Tasks;
 using AppLib.model;
 using AppLib.IngressLib;
-using AppLib.ExcelLib;
-using AppLib.UserControlLib;
 
 namespace Ingress.User
 {

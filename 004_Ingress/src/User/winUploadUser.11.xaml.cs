@@ -12,8 +12,6 @@ using DevExpress.Xpf.Core;
 using AppLib.Data.api;
 using System.Windows.Controls;
 using Newtonsoft.Json;
-using AppLib.Data.WCF_ADMS;
-using AppLib.Data.WCF_AMS;
 
 namespace Ingress.User
 {

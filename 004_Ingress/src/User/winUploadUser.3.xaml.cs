@@ -2,7 +2,6 @@ using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.Data;
-using AppLib.zkemkeeper;
 using DevExpress.Xpf.Core;
 using Ingress.Setup;
 using System;

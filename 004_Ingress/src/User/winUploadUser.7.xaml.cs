@@ -8,7 +8,6 @@ using AppLib.Data;
 using AppLib.model;
 using System.Windows.Threading;
 using System.Data;
-using AppLib.DeviceConfigLib;
 using AppLib.Data.api;
 using AppLib.Data.model;
 using System.Threading.Tasks;

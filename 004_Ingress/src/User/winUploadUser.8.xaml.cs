@@ -13,7 +13,6 @@ using AppLib.IngressLib;
 using DevExpress.Xpf.Core;
 using System.Windows.Threading;
 using System.Linq;
-using AppLib.Data.table;
 using DevExpress.XtraEditors.Internal;
 using DevExpress.XtraPrinting.DataNodes;
 using DevExpress.Mvvm.Native;

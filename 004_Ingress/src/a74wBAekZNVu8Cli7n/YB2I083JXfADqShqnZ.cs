@@ -1,7 +1,6 @@
 using AppLib;
 using AppLib.Data;
 using AppLib.lib;
-using AppLib.lib.MVVM;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.Printing;

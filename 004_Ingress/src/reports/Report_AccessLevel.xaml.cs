@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using DevExpress.Xpf.Grid;
 using AppLib.Data.model;
-using AppLib.Data.IngressRepository;
 using AppLib.IngressLib;
 using System.Data;
 using AppLib.lib;
@@ -15,7 +14,6 @@ using AppLib.lib;
 using System.Threading;
 using System.Globalization;
 using System.Windows.Threading;
-using AppLib.Data.IngressRepository;
 
 namespace Ingress.reports
 {

@@ -9,9 +9,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 
 using AppLib.lib;
-using AppLib.Mvvm;
 using AppLib.model;
-using AppLib.enums;
 using AppLib.IngressLib;
 using AppLib.Data;
 using AppLib.Data.model;

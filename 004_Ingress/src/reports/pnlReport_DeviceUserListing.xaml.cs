@@ -3,7 +3,6 @@ using AppLib.Data.model;
 using AppLib.Data.reports;
 using AppLib.IngressLib;
 using AppLib.lib;
-using AppLib.Lib;
 using AppLib.model;
 using System;
 using System.Collections.Generic;

@@ -18,7 +18,6 @@ using AppLib.Data.reports;
 using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.model;
-using AppLib.wpfctrl;
 using DevExpress.Xpf.Editors;
 using Ingress.reports;
 

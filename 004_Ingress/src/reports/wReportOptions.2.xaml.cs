@@ -1,14 +1,11 @@
 using System.Windows;
 using AppLib;
 using AppLib.lib;
-using AppLib.data;
-using AppLib.util;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using Ingress.Common;
 using static AppLib.IngressLib;
 using DevExpress.XtraReports.UI;
-using AppLib.form.xpf;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraCharts;
 using DevExpress.XtraCharts.Printing;

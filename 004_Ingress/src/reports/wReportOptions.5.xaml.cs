@@ -15,9 +15,7 @@ using DevExpress.Xpf.Editors;
 using static DevExpress.Utils.ArrayHelper;
 using AppLib.Data.model;
 using Ingressus.Setting;
-using AppLib.Data.config;
 using Newtonsoft.Json;
-using AppLib.SqlServer;
 
 namespace Ingress.reports
 {

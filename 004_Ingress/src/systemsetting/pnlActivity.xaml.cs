@@ -12,7 +12,6 @@ namespace Ingress.systemsetting {
     using AppLib.IngressLib;
     using Ingress.Common;
     using AppLib;
-    using AppLib.Language;
     using DevExpress.Xpf.Editors.Settings;
     using DevExpress.Xpf.Core;
     using global::Ingress.helper;

@@ -4,11 +4,7 @@ using System.Windows.Ink;
 using System.Windows.Controls;
 using System.Windows.Input;
 using AppLib.lib;
-using AppLib.IngressLib.VOS;
-using AppLib.IngressLib.clsIngress;
 using AppLib.IngressLib;
-using AppLib.IngressLib.clsCommandSetOff;
-using AppLib.upgrade;
 
 namespace Ingress.systemsetting
 {

@@ -2,8 +2,6 @@ using AppLib;
 using AppLib.core;
 using AppLib.IngressLib;
 using AppLib.lib;
-using AppLib.lib.DAL.dsSystemTableAdapters;
-using AppLib.lib.logger;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using KellermanSoftware.SharpZipWrapper;

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using AppLib;
 using AppLib.IngressLib;
-using AppLib.Data.core;
 
 namespace Ingress.systemsetting
 {

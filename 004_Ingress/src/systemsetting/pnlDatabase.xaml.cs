@@ -10,7 +10,6 @@ using System.IO;
 using System.Data.Common;
 using AppLib.lib;
 using System.Windows.Threading;
-using AppLib.classes;
 using AppLib.IngressLib;
 using AppLib.core;
 using AppLib.Data;

@@ -1,8 +1,5 @@
 using AppLib;
-using AppLib.data;
-using AppLib.IngressSystemSettings;
 using AppLib.lib;
-using AppLib.properties;
 using Ingress.systemsetting.Popup;
 using System;
 using System.Windows;

@@ -3,14 +3,9 @@ using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Editors;
 using AppLib;
-using AppLib.data;
-using AppLib.data.translate;
 using AppLib.lib;
 using AppLib.core;
-using AppLib.Media;
 using DevExpress.Xpf.Grid;
-using AppLib.lib.thread;
-using AppLib.lic;
 namespace Ingress.systemsetting
 {
     public partial class pnlSettingsVer2 : UserControl

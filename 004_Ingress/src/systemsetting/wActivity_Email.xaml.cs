@@ -5,7 +5,6 @@ namespace Ingress.systemsetting
     using AppLib;
     using AppLib.Data;
     using AppLib.lib;
-    using AppLib.Entity;
     using AppLib.IngressLib;
     using DevExpress.Xpf.Core;
     using DevExpress.Xpf.Editors;

@@ -13,7 +13,6 @@ using System.Windows.Markup;
 using AppLib;
 using AppLib.core;
 using AppLib.Data;
-using AppLib.Data.core;
 using AppLib.lib;
 using KellermanSoftware.SharpZipWrapper;
 using DevExpress.Xpf.Core;

@@ -1,6 +1,5 @@
 using AppLib;
 using AppLib.lib;
-using AppLib.Properties;
 using System;
 using System.Data;
 using System.Linq;

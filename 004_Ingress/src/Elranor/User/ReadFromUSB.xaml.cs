@@ -19,7 +19,6 @@ namespace Elranor.User
     using AppLib.Data;
     using System.Windows.Threading;
     using AppLib.model;
-    using AppLib.Data.SqlEntities;
 
     public partial class ReadFromUSB : UserControl
     {

@@ -1,5 +1,4 @@
 using AppLib;
-using AppLib.Classes;
 using AppLib.Data;
 using AppLib.IngressLib;
 using AppLib.lib;
