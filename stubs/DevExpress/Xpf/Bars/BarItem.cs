@@ -1,0 +1,28 @@
+// Stand-in for DevExpress WPF (DevExpress.Xpf.Bars.BarItem): a command item of a bar or ribbon with
+// its content, hint and visibility; a click on it raises ItemClick.
+using System.Windows;
+
+namespace DevExpress.Xpf.Bars
+{
+    public class BarItem : FrameworkContentElement
+    {
+        public static readonly DependencyProperty ContentProperty = DependencyProperty.Register("Content", typeof(object), typeof(BarItem));
+        public static readonly DependencyProperty ContentTemplateProperty = DependencyProperty.Register("ContentTemplate", typeof(DataTemplate), typeof(BarItem));
+        public static readonly DependencyProperty HintProperty = DependencyProperty.Register("Hint", typeof(object), typeof(BarItem));
+        public static readonly DependencyProperty IsVisibleProperty = DependencyProperty.Register("IsVisible", typeof(bool), typeof(BarItem), new PropertyMetadata(true));
+
+        public object Content { get { return GetValue(ContentProperty); } set { SetValue(ContentProperty, value); } }
+        public DataTemplate ContentTemplate { get { return (DataTemplate)GetValue(ContentTemplateProperty); } set { SetValue(ContentTemplateProperty, value); } }
+        public object Hint { get { return GetValue(HintProperty); } set { SetValue(HintProperty, value); } }
+        public bool IsVisible { get { return (bool)GetValue(IsVisibleProperty); } set { SetValue(IsVisibleProperty, value); } }
+
+        public event ItemClickEventHandler ItemClick;
+
+        // What a click on one of the item's links does: raises ItemClick while the item is enabled.
+        public void PerformClick()
+        {
+            if (IsEnabled && ItemClick != null)
+                ItemClick(this, new ItemClickEventArgs(this));
+        }
+    }
+}
