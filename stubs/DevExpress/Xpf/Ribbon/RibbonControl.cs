@@ -1,0 +1,39 @@
+// Stand-in for DevExpress WPF (DevExpress.Xpf.Ribbon.RibbonControl): the ribbon, holding its pages
+// and the selected page; a minimized ribbon can be expanded again.
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+
+namespace DevExpress.Xpf.Ribbon
+{
+    [ContentProperty("Pages")]
+    public class RibbonControl : Control
+    {
+        public static readonly DependencyProperty SelectedPageProperty = DependencyProperty.Register(
+            "SelectedPage", typeof(RibbonPage), typeof(RibbonControl), new FrameworkPropertyMetadata(null, OnSelectedPageChanged));
+        public static readonly DependencyProperty IsMinimizedRibbonCollapsedProperty = DependencyProperty.Register(
+            "IsMinimizedRibbonCollapsed", typeof(bool), typeof(RibbonControl), new PropertyMetadata(true));
+
+        public RibbonControl()
+        {
+            Pages = new ObservableCollection<RibbonPage>();
+        }
+
+        public ObservableCollection<RibbonPage> Pages { get; }
+
+        public RibbonPage SelectedPage { get { return (RibbonPage)GetValue(SelectedPageProperty); } set { SetValue(SelectedPageProperty, value); } }
+        public bool IsMinimizedRibbonCollapsed { get { return (bool)GetValue(IsMinimizedRibbonCollapsedProperty); } set { SetValue(IsMinimizedRibbonCollapsedProperty, value); } }
+
+        public void ExpandMinimizedRibbon()
+        {
+            IsMinimizedRibbonCollapsed = false;
+        }
+
+        private static void OnSelectedPageChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            foreach (RibbonPage page in ((RibbonControl)d).Pages)
+                page.IsSelected = page == e.NewValue;
+        }
+    }
+}

@@ -1,0 +1,26 @@
+// Stand-in for DevExpress WPF (DevExpress.Xpf.Ribbon.RibbonPage): a ribbon page holding its groups.
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Markup;
+
+namespace DevExpress.Xpf.Ribbon
+{
+    [ContentProperty("Groups")]
+    public class RibbonPage : FrameworkContentElement
+    {
+        public static readonly DependencyProperty CaptionProperty = DependencyProperty.Register("Caption", typeof(object), typeof(RibbonPage));
+        public static readonly DependencyProperty IsSelectedProperty = DependencyProperty.Register("IsSelected", typeof(bool), typeof(RibbonPage));
+        public static readonly DependencyProperty IsVisibleProperty = DependencyProperty.Register("IsVisible", typeof(bool), typeof(RibbonPage), new PropertyMetadata(true));
+
+        public RibbonPage()
+        {
+            Groups = new ObservableCollection<RibbonPageGroup>();
+        }
+
+        public ObservableCollection<RibbonPageGroup> Groups { get; }
+
+        public object Caption { get { return GetValue(CaptionProperty); } set { SetValue(CaptionProperty, value); } }
+        public bool IsSelected { get { return (bool)GetValue(IsSelectedProperty); } set { SetValue(IsSelectedProperty, value); } }
+        public bool IsVisible { get { return (bool)GetValue(IsVisibleProperty); } set { SetValue(IsVisibleProperty, value); } }
+    }
+}
