@@ -48,6 +48,11 @@ namespace DevExpress.Xpf.Editors
             get { return SelectedItem != null ? System.Convert.ToString(ItemMember.Get(SelectedItem, DisplayMember)) : base.DisplayText; }
         }
 
+        // The stand-in draws no item containers, so there is nothing to scroll.
+        public void ScrollIntoView(object item)
+        {
+        }
+
         private IList ItemsList
         {
             get { return ItemMember.List(ItemsSource, Items); }
