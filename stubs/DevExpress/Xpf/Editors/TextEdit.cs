@@ -35,6 +35,16 @@ namespace DevExpress.Xpf.Editors
 
         public int SelectionLength { get; set; }
 
+        public string SelectedText
+        {
+            get
+            {
+                string text = Text ?? string.Empty;
+                int start = Math.Min(Math.Max(SelectionStart, 0), text.Length);
+                return text.Substring(start, Math.Min(Math.Max(SelectionLength, 0), text.Length - start));
+            }
+        }
+
         public override string DisplayText
         {
             get
