@@ -107,7 +107,6 @@ namespace DevExpress.Xpf.Editors
         protected override void OnEditValueChanged(object oldValue, object newValue)
         {
             SelectByValue(newValue);
-            base.OnEditValueChanged(oldValue, newValue);
         }
 
         private void SelectByValue(object value)
@@ -123,6 +122,7 @@ namespace DevExpress.Xpf.Editors
                 SelectedIndex = index;
             }
             finally { selecting = false; }
+            UpdateText();
         }
 
         private void Select(int index, object item)
@@ -137,7 +137,7 @@ namespace DevExpress.Xpf.Editors
                 EditValue = ItemMember.Get(item, ValueMember);
             }
             finally { selecting = false; }
-            Text = DisplayText;
+            UpdateText();
         }
 
         private static void OnItemsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

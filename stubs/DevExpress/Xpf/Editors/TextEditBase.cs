@@ -26,6 +26,12 @@ namespace DevExpress.Xpf.Editors
 
         protected override void OnEditValueChanged(object oldValue, object newValue)
         {
+            UpdateText();
+        }
+
+        // Shows DisplayText in Text without reading a value back from it.
+        protected void UpdateText()
+        {
             if (syncing)
                 return;
             syncing = true;
