@@ -9,6 +9,7 @@ namespace DevExpress.Xpf.Ribbon
     public class RibbonPage : FrameworkContentElement
     {
         public static readonly DependencyProperty CaptionProperty = DependencyProperty.Register("Caption", typeof(object), typeof(RibbonPage));
+        public static readonly DependencyProperty CaptionMinWidthProperty = DependencyProperty.Register("CaptionMinWidth", typeof(double), typeof(RibbonPage));
         public static readonly DependencyProperty IsSelectedProperty = DependencyProperty.Register("IsSelected", typeof(bool), typeof(RibbonPage));
         public static readonly DependencyProperty IsVisibleProperty = DependencyProperty.Register("IsVisible", typeof(bool), typeof(RibbonPage), new PropertyMetadata(true));
 
@@ -20,6 +21,7 @@ namespace DevExpress.Xpf.Ribbon
         public ObservableCollection<RibbonPageGroup> Groups { get; }
 
         public object Caption { get { return GetValue(CaptionProperty); } set { SetValue(CaptionProperty, value); } }
+        public double CaptionMinWidth { get { return (double)GetValue(CaptionMinWidthProperty); } set { SetValue(CaptionMinWidthProperty, value); } }
         public bool IsSelected { get { return (bool)GetValue(IsSelectedProperty); } set { SetValue(IsSelectedProperty, value); } }
         public bool IsVisible { get { return (bool)GetValue(IsVisibleProperty); } set { SetValue(IsVisibleProperty, value); } }
     }
