@@ -90,14 +90,20 @@ namespace DevExpress.Xpf.Editors
 
         protected override void OnEditValueChanged(object oldValue, object newValue)
         {
-            IsChecked = newValue == null ? (bool?)null : newValue is bool b ? b : (bool?)(newValue.ToString() == bool.TrueString);
+            IsChecked = ToChecked(newValue);
+        }
+
+        private static bool? ToChecked(object value)
+        {
+            return value == null ? (bool?)null : value is bool b ? b : (bool?)(value.ToString() == bool.TrueString);
         }
 
         private static void OnIsCheckedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             CheckEdit edit = (CheckEdit)d;
             bool? value = (bool?)e.NewValue;
-            edit.EditValue = value;
+            if (ToChecked(edit.EditValue) != value)
+                edit.EditValue = value;
             edit.RaiseEvent(new RoutedEventArgs(value == true ? CheckedEvent : value == false ? UncheckedEvent : IndeterminateEvent, edit));
         }
     }

@@ -24,7 +24,9 @@ namespace DevExpress.Xpf.Editors
 
         protected override void OnEditValueChanged(object oldValue, object newValue)
         {
-            Value = newValue == null ? Minimum : Convert.ToDouble(newValue);
+            double value = newValue == null ? Minimum : Convert.ToDouble(newValue);
+            if (Value != value)
+                Value = value;
         }
 
         private static object CoerceValue(DependencyObject d, object baseValue)
@@ -40,7 +42,9 @@ namespace DevExpress.Xpf.Editors
 
         private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            ((RangeBaseEdit)d).EditValue = e.NewValue;
+            RangeBaseEdit edit = (RangeBaseEdit)d;
+            if (edit.EditValue == null || Convert.ToDouble(edit.EditValue) != (double)e.NewValue)
+                edit.EditValue = e.NewValue;
         }
     }
 }
