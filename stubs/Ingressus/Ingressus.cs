@@ -31,9 +31,9 @@ namespace Ingressus
         public bool SetHolidayData(string date, int isFixed, int type) => false;
 
         public bool SetTimezoneData(int timezoneId,
-            int sun1, int sun2, int sun3, int mon1, int mon2, int mon3, int tue1, int tue2, int tue3,
-            int wed1, int wed2, int wed3, int thu1, int thu2, int thu3, int fri1, int fri2, int fri3,
-            int sat1, int sat2, int sat3, int hol1a, int hol1b, int hol1c, int hol2a, int hol2b, int hol2c,
-            int hol3a, int hol3b, int hol3c) => false;
+            long sun1, long sun2, long sun3, long mon1, long mon2, long mon3, long tue1, long tue2, long tue3,
+            long wed1, long wed2, long wed3, long thu1, long thu2, long thu3, long fri1, long fri2, long fri3,
+            long sat1, long sat2, long sat3, long hol1a, long hol1b, long hol1c, long hol2a, long hol2b, long hol2c,
+            long hol3a, long hol3b, long hol3c) => false;
     }
 }

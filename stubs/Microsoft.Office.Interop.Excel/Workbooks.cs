@@ -5,9 +5,10 @@ namespace Microsoft.Office.Interop.Excel
     {
         public Workbook Add(object template) => new Workbook();
 
-        public Workbook Open(object filename, object updateLinks, object readOnly, object format, object password,
-            object writeResPassword, object ignoreReadOnlyRecommended, object origin, object delimiter, object editable,
-            object notify, object converter, object addToMru, object local, object corruptLoad) => new Workbook();
+        public Workbook Open(object filename, object updateLinks = null, object readOnly = null, object format = null,
+            object password = null, object writeResPassword = null, object ignoreReadOnlyRecommended = null,
+            object origin = null, object delimiter = null, object editable = null, object notify = null,
+            object converter = null, object addToMru = null, object local = null, object corruptLoad = null) => new Workbook();
 
         public void Close()
         {

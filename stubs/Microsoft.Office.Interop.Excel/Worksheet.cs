@@ -3,6 +3,8 @@ namespace Microsoft.Office.Interop.Excel
 {
     public class Worksheet
     {
+        public string Name { get; set; }
+
         public Range Cells { get; } = new Range();
 
         public Range Columns { get; } = new Range();
