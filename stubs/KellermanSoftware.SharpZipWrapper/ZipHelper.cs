@@ -7,7 +7,8 @@ namespace KellermanSoftware.SharpZipWrapper
 {
     public class ZipHelper
     {
-        /// <summary>Extracts every entry of zipFileName into folder; false when there is no such zip.</summary>
+        /// <summary>Extracts every entry of zipFileName into folder; false when there is no such zip
+        /// or it cannot be read (damaged, or a wrong password).</summary>
         public bool ExtractFilesFromZip(string zipFileName, string folder, string password)
         {
             if (!File.Exists(zipFileName))
@@ -15,7 +16,14 @@ namespace KellermanSoftware.SharpZipWrapper
             FastZip fastZip = new FastZip();
             if (!string.IsNullOrEmpty(password))
                 fastZip.Password = password;
-            fastZip.ExtractZip(zipFileName, folder, null);
+            try
+            {
+                fastZip.ExtractZip(zipFileName, folder, null);
+            }
+            catch (ZipException)
+            {
+                return false;
+            }
             return true;
         }
 
