@@ -7,8 +7,9 @@ namespace DevExpress.Xpf.Grid
 {
     public class CustomColumnSortEventArgs : EventArgs
     {
-        public CustomColumnSortEventArgs(GridColumn column, int listSourceRowIndex1, int listSourceRowIndex2, object value1, object value2, ColumnSortOrder sortOrder)
+        public CustomColumnSortEventArgs(DataControlBase source, GridColumn column, int listSourceRowIndex1, int listSourceRowIndex2, object value1, object value2, ColumnSortOrder sortOrder)
         {
+            Source = source;
             Column = column;
             ListSourceRowIndex1 = listSourceRowIndex1;
             ListSourceRowIndex2 = listSourceRowIndex2;
@@ -16,6 +17,8 @@ namespace DevExpress.Xpf.Grid
             Value2 = value2;
             SortOrder = sortOrder;
         }
+
+        public DataControlBase Source { get; private set; }
 
         public GridColumn Column { get; private set; }
 

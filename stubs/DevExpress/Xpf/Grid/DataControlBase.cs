@@ -59,11 +59,6 @@ namespace DevExpress.Xpf.Grid
             }
         }
 
-        public object CurrentItem
-        {
-            get { return GetRow(focusedRowHandle); }
-        }
-
         public ColumnBase CurrentColumn { get; set; }
 
         internal int FocusedRowHandle
@@ -139,7 +134,7 @@ namespace DevExpress.Xpf.Grid
             get { return Rows.Count; }
         }
 
-        public bool IsValidRowHandle(int rowHandle)
+        internal bool IsValidRowHandle(int rowHandle)
         {
             return rowHandle >= 0 && rowHandle < Rows.Count;
         }
@@ -154,18 +149,13 @@ namespace DevExpress.Xpf.Grid
             return IsValidRowHandle(visibleIndex) ? visibleIndex : InvalidRowHandle;
         }
 
-        public int GetRowVisibleIndexByHandle(int rowHandle)
-        {
-            return IsValidRowHandle(rowHandle) ? rowHandle : -1;
-        }
-
-        public int GetRowHandleByListIndex(int listIndex)
+        internal int GetRowHandleByListIndex(int listIndex)
         {
             IList source = SourceRows;
             return listIndex >= 0 && listIndex < source.Count ? GetRowHandleByRow(source[listIndex]) : InvalidRowHandle;
         }
 
-        public int GetListIndexByRowHandle(int rowHandle)
+        internal int GetListIndexByRowHandle(int rowHandle)
         {
             object row = GetRow(rowHandle);
             return row == null ? -1 : SourceRows.IndexOf(row);
@@ -182,7 +172,7 @@ namespace DevExpress.Xpf.Grid
             return 0;
         }
 
-        public int GetRowHandleByRow(object row)
+        internal int GetRowHandleByRow(object row)
         {
             int index = Rows.IndexOf(row);
             return index >= 0 ? index : InvalidRowHandle;
@@ -360,17 +350,6 @@ namespace DevExpress.Xpf.Grid
             object row = GetRow(rowHandle);
             if (row != null && !SelectedItems.Contains(row))
                 SelectedItems.Add(row);
-        }
-
-        public void UnselectItem(int rowHandle)
-        {
-            SelectedItems.Remove(GetRow(rowHandle));
-        }
-
-        public void SelectRange(int startRowHandle, int endRowHandle)
-        {
-            for (int handle = Math.Min(startRowHandle, endRowHandle); handle <= Math.Max(startRowHandle, endRowHandle); handle++)
-                SelectItem(handle);
         }
 
         public int[] GetSelectedRowHandles()

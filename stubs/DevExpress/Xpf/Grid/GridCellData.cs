@@ -7,5 +7,7 @@ namespace DevExpress.Xpf.Grid
         public ColumnBase Column { get; set; }
 
         public object Value { get; set; }
+
+        public RowData RowData { get; set; }
     }
 }

@@ -4,12 +4,12 @@ namespace DevExpress.Xpf.Grid
 {
     public class GridCellMenuInfo : GridMenuInfo
     {
-        public GridCellMenuInfo(ColumnBase column, int rowHandle)
+        public GridCellMenuInfo(ColumnBase column, RowData row)
             : base(GridMenuType.RowCell, column)
         {
-            RowHandle = rowHandle;
+            Row = row;
         }
 
-        public int RowHandle { get; private set; }
+        public RowData Row { get; private set; }
     }
 }

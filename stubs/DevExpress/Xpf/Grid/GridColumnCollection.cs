@@ -12,14 +12,10 @@ namespace DevExpress.Xpf.Grid
             get { return this.FirstOrDefault(c => c.FieldName == fieldName) ?? this.FirstOrDefault(c => c.Name == fieldName); }
         }
 
-        public GridColumn GetColumnByFieldName(string fieldName)
+        internal GridColumn GetColumnByFieldName(string fieldName)
         {
             return this.FirstOrDefault(c => c.FieldName == fieldName);
         }
 
-        public GridColumn GetColumnByName(string name)
-        {
-            return this.FirstOrDefault(c => c.Name == name);
-        }
     }
 }

@@ -8,7 +8,6 @@ namespace DevExpress.Xpf.Grid
 {
     public class GridControl : DataControlBase
     {
-        private readonly HashSet<int> expandedMasterRows = new HashSet<int>();
         private readonly Dictionary<KeyValuePair<object, string>, object> unboundValues = new Dictionary<KeyValuePair<object, string>, object>();
         private DataViewBase view;
 
@@ -31,6 +30,11 @@ namespace DevExpress.Xpf.Grid
         public DetailDescriptorBase DetailDescriptor { get; set; }
 
         public bool ShowBorder { get; set; } = true;
+
+        public System.Collections.Generic.IList<TableCell> SelectedCells
+        {
+            get { return view is TableView table ? table.SelectedCells : new TableCell[0]; }
+        }
 
         public DataViewBase View
         {
@@ -120,25 +124,17 @@ namespace DevExpress.Xpf.Grid
                 column.GroupIndex = -1;
         }
 
+        // Detail rows are not drawn here, so expanding or collapsing a master row changes nothing.
         public void ExpandMasterRow(int rowHandle, string detailName = null)
         {
-            if (IsValidRowHandle(rowHandle))
-                expandedMasterRows.Add(rowHandle);
         }
 
         public void CollapseMasterRow(int rowHandle, string detailName = null)
         {
-            expandedMasterRows.Remove(rowHandle);
-        }
-
-        public bool IsMasterRowExpanded(int rowHandle, string detailName = null)
-        {
-            return expandedMasterRows.Contains(rowHandle);
         }
 
         protected override void OnItemsSourceChanged()
         {
-            expandedMasterRows.Clear();
             unboundValues.Clear();
             base.OnItemsSourceChanged();
         }

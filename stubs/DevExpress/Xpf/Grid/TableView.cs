@@ -2,7 +2,6 @@
 // with its selected rows and cells.
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
 
 namespace DevExpress.Xpf.Grid
@@ -33,18 +32,12 @@ namespace DevExpress.Xpf.Grid
 
         public TableCell FocusedCell
         {
-            get { return DataControl == null || Grid == null ? null : new TableCell(FocusedRowHandle, DataControl.CurrentColumn as GridColumn); }
+            get { return Grid == null ? null : NewCell(FocusedRowHandle, Grid.CurrentColumn as GridColumn); }
         }
 
-        public void SelectCell(int rowHandle, GridColumn column)
+        private TableCell NewCell(int rowHandle, GridColumn column)
         {
-            if (!selectedCells.Any(c => c.RowHandle == rowHandle && c.Column == column))
-                selectedCells.Add(new TableCell(rowHandle, column));
-        }
-
-        public void UnselectCell(int rowHandle, GridColumn column)
-        {
-            selectedCells.RemoveAll(c => c.RowHandle == rowHandle && c.Column == column);
+            return new TableCell(rowHandle, column, Grid.GetRow(rowHandle), column == null ? null : Grid.GetCellValue(rowHandle, column));
         }
 
         public TableViewHitInfo CalcHitInfo(DependencyObject element)
