@@ -7,6 +7,7 @@ using System.Data.SqlClient;
 using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Text.RegularExpressions;
 using AppLib.IngressLib;
 using MySqlConnector;
@@ -53,6 +54,211 @@ namespace AppLib.lib
             if (DateTime.TryParse(s, CultureInfo.CurrentCulture, DateTimeStyles.None, out dt)) return dt;
             if (DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.None, out dt)) return dt;
             return DateTime.MinValue;
+        }
+
+        /// <summary>Any value as text; null and DBNull give empty text.</summary>
+        public static string ToString(object value)
+        {
+            return value == null || value == DBNull.Value ? string.Empty : value.ToString();
+        }
+
+        /// <summary>Any value as double (current culture, then invariant); else 0.</summary>
+        public static double ToDouble(this object value)
+        {
+            if (value == null || value == DBNull.Value) return 0;
+            string s = value.ToString().Trim();
+            if (double.TryParse(s, NumberStyles.Float, CultureInfo.CurrentCulture, out double d)) return d;
+            return double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0;
+        }
+
+        /// <summary>Any value as long; else 0.</summary>
+        public static long ToLong(object value)
+        {
+            if (value == null || value == DBNull.Value) return 0;
+            return long.TryParse(value.ToString().Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out long l) ? l : (long)ToDouble(value);
+        }
+
+        /// <summary>Any value as decimal (current culture, then invariant); else 0.</summary>
+        public static decimal ToDecimal(object value)
+        {
+            if (value == null || value == DBNull.Value) return 0;
+            string s = value.ToString().Trim();
+            if (decimal.TryParse(s, NumberStyles.Number, CultureInfo.CurrentCulture, out decimal d)) return d;
+            return decimal.TryParse(s, NumberStyles.Number, CultureInfo.InvariantCulture, out d) ? d : 0;
+        }
+
+        /// <summary>1 for true, 0 for false or unset.</summary>
+        public static int ConvertBoolToInt(bool? value)
+        {
+            return value == true ? 1 : 0;
+        }
+
+        /// <summary>The date part as yyyy-MM-dd; empty when the value is no date.</summary>
+        public static string ToDate(object value)
+        {
+            DateTime dt = ToDateTime(value);
+            return dt == DateTime.MinValue ? string.Empty : dt.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>The value as a date in <paramref name="format"/>; empty when it is no date.</summary>
+        public static string ToDateFormat(object value, string format)
+        {
+            DateTime dt = ToDateTime(value);
+            return dt == DateTime.MinValue ? string.Empty : dt.ToString(format);
+        }
+
+        /// <summary>The value as yyyy-MM-dd HH:mm:ss (24-hour); empty when it is no date.</summary>
+        public static string ToDateFormat_24Hour(object value)
+        {
+            return ToDateFormat(value, "yyyy-MM-dd HH:mm:ss");
+        }
+
+        /// <summary>The value in SystemSettings.DateTimeFormat and calendar, without the weekday (ddd, dddd).</summary>
+        public static string ToDateFormatByCalendarType_NoDDD(object value)
+        {
+            DateTime dt = ToDateTime(value);
+            if (dt == DateTime.MinValue) return string.Empty;
+            string format = Regex.Replace(SystemSettings.DateTimeFormat ?? string.Empty, @"d{3,}[\s,]*", string.Empty).Trim();
+            return ToDateTimeFormatByCalendarType(dt, format);
+        }
+
+        /// <summary>The time as hours and minutes, in the 12- or 24-hour form of SystemSettings.TimeFormat.</summary>
+        public static string ToTimeFormat_NoSeconds(DateTime value)
+        {
+            return value.ToString(SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "hh:mm tt" : "HH:mm");
+        }
+
+        /// <summary>Now.</summary>
+        public static DateTime GetDateTime()
+        {
+            return DateTime.Now;
+        }
+
+        /// <summary>Now as yyyy-MM-dd HH:mm:ss.</summary>
+        public static string GetCurrentDateTime()
+        {
+            return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Today as yyyy-MM-dd.</summary>
+        public static string GetCurrentDate()
+        {
+            return DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>The time now as HH:mm:ss.</summary>
+        public static string GetCurrentTime()
+        {
+            return DateTime.Now.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Now in the settings' date-time format and calendar, for report and progress lines.</summary>
+        public static string GetCurrentDateTime_ReportFormat()
+        {
+            return ToDateTimeFormatByCalendarType(DateTime.Now);
+        }
+
+        /// <summary>The time now as HH:mm:ss, for status lines.</summary>
+        public static string GetCurrentTime_StatusFormat()
+        {
+            return DateTime.Now.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>The date-time format in which values are exchanged as text.</summary>
+        public static string All_DateTime_Format()
+        {
+            return "yyyy-MM-dd HH:mm:ss";
+        }
+
+        /// <summary>
+        /// A .NET date-time pattern (dd/MM/yyyy HH:mm:ss) as the database's pattern: DATE_FORMAT
+        /// codes for MySQL, the same pattern (FORMAT) for SQL Server and the rest.
+        /// </summary>
+        public static string GetSQLDateTimeFormat(string format)
+        {
+            if (SystemSettings.Database != DatabaseType.MySQL) return format;
+            return Regex.Replace(format ?? string.Empty, "yyyy|yy|MMMM|MMM|MM|M|dddd|ddd|dd|d|HH|H|hh|h|mm|ss|tt", t =>
+            {
+                switch (t.Value)
+                {
+                    case "yyyy": return "%Y";
+                    case "yy": return "%y";
+                    case "MMMM": return "%M";
+                    case "MMM": return "%b";
+                    case "MM": return "%m";
+                    case "M": return "%c";
+                    case "dddd": return "%W";
+                    case "ddd": return "%a";
+                    case "dd": return "%d";
+                    case "d": return "%e";
+                    case "HH": return "%H";
+                    case "H": return "%k";
+                    case "hh": return "%h";
+                    case "h": return "%l";
+                    case "mm": return "%i";
+                    case "ss": return "%s";
+                    default: return "%p";
+                }
+            });
+        }
+
+        /// <summary>The last day of the month of <paramref name="value"/>, in the chosen calendar.</summary>
+        public static DateTime GetLastDayOfMonthByCalendarType(DateTime value)
+        {
+            Calendar calendar = GetCalendar();
+            int y = calendar.GetYear(value), m = calendar.GetMonth(value);
+            return calendar.ToDateTime(y, m, calendar.GetDaysInMonth(y, m), 0, 0, 0, 0);
+        }
+
+        /// <summary>The first day of the month of <paramref name="value"/>, in the chosen calendar.</summary>
+        public static DateTime GetFirstDayOfMonthByCalendarType(DateTime value)
+        {
+            Calendar calendar = GetCalendar();
+            return calendar.ToDateTime(calendar.GetYear(value), calendar.GetMonth(value), 1, 0, 0, 0, 0);
+        }
+
+        /// <summary>The last day of the (Gregorian) month of <paramref name="value"/>.</summary>
+        public static DateTime GetLastDayOfMonth(DateTime value)
+        {
+            return new DateTime(value.Year, value.Month, DateTime.DaysInMonth(value.Year, value.Month));
+        }
+
+        // The .NET calendar of SystemSettings.Calendar; Gregorian where .NET has none.
+        private static Calendar GetCalendar()
+        {
+            switch (SystemSettings.Calendar)
+            {
+                case CalendarType.Persian: return new PersianCalendar();
+                case CalendarType.Hijri: return new HijriCalendar();
+                case CalendarType.Minguo: return new TaiwanCalendar();
+                default: return new GregorianCalendar();
+            }
+        }
+
+        /// <summary>Compares two texts as dates (for grid sorting); texts that are no dates sort first.</summary>
+        public static int DateCompare(string value1, string value2)
+        {
+            return ToDateTime(value1).CompareTo(ToDateTime(value2));
+        }
+
+        /// <summary>Compares two texts with runs of digits compared as numbers ("A2" before "A10").</summary>
+        public static int SortAlphaNumeric(string value1, string value2)
+        {
+            return CompareNatural(value1, value2);
+        }
+
+        /// <summary>Compares two texts with runs of digits compared as numbers ("A2" before "A10").</summary>
+        public static int CompareNatural(string value1, string value2)
+        {
+            string[] a = Regex.Split(value1 ?? string.Empty, @"(\d+)"), b = Regex.Split(value2 ?? string.Empty, @"(\d+)");
+            for (int i = 0; i < a.Length && i < b.Length; i++)
+            {
+                int c = (i % 2 == 1 && a[i].Length < 19 && b[i].Length < 19)
+                    ? long.Parse(a[i]).CompareTo(long.Parse(b[i]))
+                    : string.Compare(a[i], b[i], StringComparison.CurrentCultureIgnoreCase);
+                if (c != 0) return c;
+            }
+            return a.Length.CompareTo(b.Length);
         }
 
         /// <summary>Drops the last <paramref name="count"/> characters; a shorter text becomes empty.</summary>
@@ -150,6 +356,241 @@ namespace AppLib.lib
             year = 4 * ((jdn - 1723856) / 1461) + r / 365 - r / 1460;
             month = n / 30 + 1;
             day = n % 30 + 1;
+        }
+
+        #endregion
+
+        #region Texts
+
+        /// <summary>A backslash before each backslash and single quote, for a value inside a quoted SQL literal.</summary>
+        public static string AddSlashToSpecialChar(string value)
+        {
+            return (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'");
+        }
+
+        /// <summary>The text without any white space.</summary>
+        public static string RemoveWhiteSpace(string value)
+        {
+            return Regex.Replace(value ?? string.Empty, @"\s+", string.Empty);
+        }
+
+        /// <summary>Only the digits of the text.</summary>
+        public static string FilterNumbers(string value)
+        {
+            return Regex.Replace(value ?? string.Empty, @"[^0-9]", string.Empty);
+        }
+
+        /// <summary>True when the text is not empty and holds digits only.</summary>
+        public static bool String_IsDigitsOnly(string value)
+        {
+            return !string.IsNullOrEmpty(value) && Regex.IsMatch(value, "^[0-9]+$");
+        }
+
+        /// <summary>True when the text is a number.</summary>
+        public static bool IsNumber(string value)
+        {
+            return double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out _);
+        }
+
+        /// <summary>True for odd numbers.</summary>
+        public static bool IsOddNumber(int value)
+        {
+            return value % 2 != 0;
+        }
+
+        /// <summary>True when the text is a literal IPv4 address.</summary>
+        public static bool IsIPAddress(string value)
+        {
+            return IsIP(value);
+        }
+
+        /// <summary>True when the text holds a character other than letters, digits and white space.</summary>
+        public static bool IsContainSpecialChar(string value)
+        {
+            return Regex.IsMatch(value ?? string.Empty, @"[^\p{L}\p{Nd}\s]");
+        }
+
+        /// <summary>Only the printable ASCII characters of the text.</summary>
+        public static string RemoveNonEngChar(string value)
+        {
+            return Regex.Replace(value ?? string.Empty, @"[^\x20-\x7E]", string.Empty);
+        }
+
+        /// <summary>The text in double quotes.</summary>
+        public static string WrapWithQuotes(string value)
+        {
+            return "\"" + value + "\"";
+        }
+
+        /// <summary>The text as a quoted SQL literal (single quotes doubled).</summary>
+        public static string AddQuote(string value)
+        {
+            return "'" + (value ?? string.Empty).Replace("'", "''") + "'";
+        }
+
+        /// <summary>The text with the wildcards of a DataTable LIKE filter ([, ], *, %) bracketed and quotes doubled.</summary>
+        public static string EscapeLikeValue(string value)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (char c in value ?? string.Empty)
+            {
+                if (c == ']' || c == '[' || c == '*' || c == '%') sb.Append('[').Append(c).Append(']');
+                else if (c == '\'') sb.Append("''");
+                else sb.Append(c);
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>The lines joined with new lines.</summary>
+        public static string JoinStringWithEnter(params string[] lines)
+        {
+            return string.Join(Environment.NewLine, lines);
+        }
+
+        /// <summary>Base64 of the UTF-8 text.</summary>
+        public static string EncodeTo64String(string value)
+        {
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(value ?? string.Empty));
+        }
+
+        /// <summary>The text that EncodeTo64String made; empty for what is not Base64.</summary>
+        public static string DecodeFrom64String(string value)
+        {
+            try { return Encoding.UTF8.GetString(Convert.FromBase64String(value ?? string.Empty)); }
+            catch (FormatException) { return string.Empty; }
+        }
+
+        /// <summary>A message text with the written "\n" turned into new lines.</summary>
+        public static string ReplaceStringMessageSlash(string value)
+        {
+            return (value ?? string.Empty).Replace("\\r\\n", Environment.NewLine).Replace("\\n", Environment.NewLine);
+        }
+
+        /// <summary>The message with the item's name: in place of {0}, else after it in brackets.</summary>
+        public static string ShowStringMessage_AddItemName(string message, string itemName)
+        {
+            return message.Contains("{0}") ? message.Replace("{0}", itemName) : message + " [" + itemName + "]";
+        }
+
+        /// <summary>The message with the item's name: in place of {0}, else after it.</summary>
+        public static string ShowStringMessage_AddItemName_NoBorder(string message, string itemName)
+        {
+            return message.Contains("{0}") ? message.Replace("{0}", itemName) : message + " " + itemName;
+        }
+
+        /// <summary>A confirmation with the tree node's name, as ShowStringMessage_AddItemName.</summary>
+        public static string ReplaceStringMessage_AddConfirmNodeName(string message, string nodeName)
+        {
+            return ShowStringMessage_AddItemName(message, nodeName);
+        }
+
+        /// <summary>Hex text with the order of its bytes (pairs of digits) reversed.</summary>
+        public static string ReverseHexOrder(string value)
+        {
+            StringBuilder sb = new StringBuilder();
+            for (int i = (value ?? string.Empty).Length - 2; i >= 0; i -= 2) sb.Append(value, i, 2);
+            return sb.ToString();
+        }
+
+        /// <summary>The Data entries of an exception, one "key: value" a line.</summary>
+        public static string GetExceptionData(Exception ex)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (System.Collections.DictionaryEntry e in ex.Data) sb.AppendLine(e.Key + ": " + e.Value);
+            return sb.ToString();
+        }
+
+        /// <summary>The class and method that called this one, as Class.Method.</summary>
+        public static string GetCurrentClassAndMethod(int offset)
+        {
+            System.Reflection.MethodBase m = new System.Diagnostics.StackFrame(1).GetMethod();
+            return m == null ? string.Empty : m.DeclaringType?.Name + "." + m.Name;
+        }
+
+        /// <summary>The pattern with {CLS} and {METHOD} replaced by the caller's class and method.</summary>
+        public static string GetCurrentRuntime(string pattern)
+        {
+            System.Reflection.MethodBase m = new System.Diagnostics.StackFrame(1).GetMethod();
+            return (pattern ?? string.Empty).Replace("{CLS}", m?.DeclaringType?.Name).Replace("{METHOD}", m?.Name);
+        }
+
+        /// <summary>The values of one column, joined with commas (for an IN list).</summary>
+        public static string GetQueryString(DataTable table, int column)
+        {
+            List<string> values = new List<string>();
+            foreach (DataRow row in table.Rows) values.Add(row[column].ToString());
+            return string.Join(",", values);
+        }
+
+        /// <summary>All bytes of a stream, from its start.</summary>
+        public static byte[] ToByteArray(System.IO.Stream stream)
+        {
+            if (stream.CanSeek) stream.Position = 0;
+            using (System.IO.MemoryStream ms = new System.IO.MemoryStream())
+            {
+                stream.CopyTo(ms);
+                return ms.ToArray();
+            }
+        }
+
+        #endregion
+
+        #region Names that the screens share
+
+        public const bool FALSE = false;
+        public const string MY_TRUE = "1";
+        public const string MY_FALSE = "0";
+        public const string RecordSeparator = "\u001e";
+        public const string GroupSeparator = "\u001d";
+        public const string DateFormatOdbc = "yyyy-MM-dd HH:mm:ss";
+        public static readonly string SOFTWARE_PATH = AppDomain.CurrentDomain.BaseDirectory;
+        public const string REST_ENTRY = "REST_ENTRY";
+        public const string SAM_USER_ID = "SAM_USER_ID";
+        public const string SAM_USER_NAME = "SAM_USER_NAME";
+        public const string SAM_USER_FIRST_NAME = "SAM_USER_FIRST_NAME";
+        public const string E_EMPLOYEE_ID = "E_EMPLOYEE_ID";
+        public const string REPORT_ID = "REPORT_ID";
+        public const string REPORT_NAME = "REPORT_NAME";
+        public const string REPORT_EXPORT = "REPORT_EXPORT";
+        public const string REPORT_EXPORT_AMANO = "REPORT_EXPORT_AMANO";
+        public const string REPORT_EXPORT_MILLION_SG = "REPORT_EXPORT_MILLION_SG";
+        public const string REPORT_UPDATE_BY = "REPORT_UPDATE_BY";
+        public const string REPORT_LOCATION = "REPORT_LOCATION";
+        public const string REPORT_FILENAME = "REPORT_FILENAME";
+        public const string REPORT_COMPANY_CODE = "REPORT_COMPANY_CODE";
+        public const string REPORT_ATT_T3 = "REPORT_ATT_T3";
+        public const string REPORT_ATT_T4 = "REPORT_ATT_T4";
+        public const string EXPORT_ID = "EXPORT_ID";
+        public const string EXPORT_RULE = "EXPORT_RULE";
+        public const string EXPORT_LOADING = "EXPORT_LOADING";
+        public const string ATTENDANCE_ALL_USER = "ATTENDANCE_ALL_USER";
+        public const string SYSTEM_WIDE = "SYSTEM_WIDE";
+        public const string ContentName_DoorListing = "ContentName_DoorListing";
+        public const string ReportNameKey = "ReportNameKey";
+        public const string IDFilterKey = "IDFilterKey";
+        public const string DimensionIDKey = "DimensionIDKey";
+        public const string SortOrderByKey = "SortOrderByKey";
+        public const string SortOrderByDirectionKey = "SortOrderByDirectionKey";
+        public const string DoorIDKey = "DoorIDKey";
+        public const string DoorNameKey = "DoorNameKey";
+        public const string CenterNameKey = "CenterNameKey";
+        public const string Door_All = "Door_All";
+        public const string ExceptionCaption = "ExceptionCaption";
+        public const string sPresence_In = "sPresence_In";
+        public const string sPresence_Out = "sPresence_Out";
+        public const string sAuditVerificationNumber = "sAuditVerificationNumber";
+        public const string iAutoSchedule = "iAutoSchedule";
+        public const string sSW_ERROR_CODE = "sSW_ERROR_CODE";
+        public const string PUB = "PUB";
+        public const string WATERMARKDISPLAY_SINGLE = "WATERMARKDISPLAY_SINGLE";
+        public const string WATERMARKDISPLAY_MULTIPLE = "WATERMARKDISPLAY_MULTIPLE";
+        public const string WATERMARKDISPLAY_MOVE = "WATERMARKDISPLAY_MOVE";
+
+        /// <summary>Kinds of biometric templates.</summary>
+        public enum BioType
+        {
+            Fingerprint,
+            Face
         }
 
         #endregion
@@ -261,6 +702,50 @@ namespace AppLib.lib
             }
             catch { }
             return false;
+        }
+
+        /// <summary>Runs each statement of a ";"-separated batch; true when all ran.</summary>
+        public static bool SQLUpdateCommand_Split(string sql)
+        {
+            bool ok = true;
+            foreach (string statement in (sql ?? string.Empty).Split(';'))
+            {
+                if (statement.Trim() != string.Empty && !SQLUpdateCommand(statement)) ok = false;
+            }
+            return ok;
+        }
+
+        /// <summary>As SQLUpdateCommand_Split.</summary>
+        public static bool SQLUpdateCommand_Split_NoErrorLog(string sql)
+        {
+            return SQLUpdateCommand_Split(sql);
+        }
+
+        /// <summary>True when the query returns a row.</summary>
+        public static bool SQLCheckRowExistCommand(string sql)
+        {
+            return SQLDataTable(sql).Rows.Count > 0;
+        }
+
+        /// <summary>A query on the push-device (ADMS) tables, which live in the same database.</summary>
+        public static DataTable SQLDataTable_Awdms(string sql)
+        {
+            return SQLDataTable(sql);
+        }
+
+        /// <summary>A statement on the push-device (ADMS) tables, which live in the same database.</summary>
+        public static bool SQLUpdateCommand_Awdms(string sql)
+        {
+            return SQLUpdateCommand(sql);
+        }
+
+        /// <summary>The OleDb connection string of an Excel workbook (.xls: Jet, else ACE), first row as header or not.</summary>
+        public static string Excel_ConnectionString(string fileName, bool hasHeader)
+        {
+            string hdr = hasHeader ? "YES" : "NO";
+            if (System.IO.Path.GetExtension(fileName).Equals(".xls", StringComparison.OrdinalIgnoreCase))
+                return "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + fileName + ";Extended Properties=\"Excel 8.0;HDR=" + hdr + ";IMEX=1\"";
+            return "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + fileName + ";Extended Properties=\"Excel 12.0 Xml;HDR=" + hdr + ";IMEX=1\"";
         }
 
         #endregion
