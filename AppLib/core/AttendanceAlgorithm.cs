@@ -4,7 +4,7 @@ using System.Globalization;
 namespace AppLib.core
 {
     /// <summary>
-    /// The rules of attendance records.
+    /// The rules of attendance records and pay periods.
     /// </summary>
     public static class AttendanceAlgorithm
     {
@@ -16,6 +16,35 @@ namespace AppLib.core
         {
             return FTEncryption.MD5_Hash(dateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture)
                 + "|" + (userID ?? string.Empty).Trim() + "|" + (serialNo ?? string.Empty).Trim() + "|" + key);
+        }
+
+        /// <summary>True when the record's checksum is the one AuditData_GetCheckSum gives for its values.</summary>
+        public static bool AuditData_IsValidCheckSum(DateTime dateTime, string checkSum, string userID, string serialNo, string key)
+        {
+            return string.Equals(checkSum, AuditData_GetCheckSum(dateTime, userID, serialNo, key), StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// The pay period that holds <paramref name="date"/>. Weekly: from the last
+        /// <paramref name="firstDayOfWeek"/> on or before the date, seven days. Monthly: from the
+        /// payroll day (<paramref name="payrollDate"/>, day of the month; 1 when empty, the month's
+        /// last day when the month is shorter) on or before the date, to the day before the next.
+        /// </summary>
+        public static void GetNextAndLastPaymentDate(string payrollDate, DateTime date, PaymentFrequency frequency, DayOfWeek firstDayOfWeek,
+            ref DateTime startDate, ref DateTime endDate)
+        {
+            date = date.Date;
+            if (frequency == PaymentFrequency.Weekly)
+            {
+                startDate = date.AddDays(-(((int)date.DayOfWeek - (int)firstDayOfWeek + 7) % 7));
+                endDate = startDate.AddDays(6);
+                return;
+            }
+            int day = int.TryParse(payrollDate, out int d) && d >= 1 && d <= 31 ? d : 1;
+            DateTime PayDay(DateTime month) => new DateTime(month.Year, month.Month, Math.Min(day, DateTime.DaysInMonth(month.Year, month.Month)));
+            startDate = PayDay(date);
+            if (startDate > date) startDate = PayDay(date.AddMonths(-1));
+            endDate = PayDay(startDate.AddMonths(1)).AddDays(-1);
         }
     }
 }

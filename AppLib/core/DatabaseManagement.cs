@@ -111,5 +111,28 @@ namespace AppLib.core
                 Get("Port")
             };
         }
+        /// <summary>The pattern of date-time literals in Access (Jet) SQL, e.g. #2024-01-31 08:00:00#.</summary>
+        public const string c_JetDateTimeFormat = "#yyyy-MM-dd HH:mm:ss#";
+
+        /// <summary>
+        /// Runs a batch of ";"-separated statements (the programs collect many inserts or updates
+        /// and write them at once); true when all ran.
+        /// </summary>
+        public static bool DAOBatchUpdate_Split(string sql)
+        {
+            return clsCommon.SQLUpdateCommand_Split(sql);
+        }
+
+        /// <summary>A table or column name quoted for the database in use: `name` for MySQL, [name] for the rest.</summary>
+        public static string SQL_ReservedWord(string name)
+        {
+            return SystemSettings.Database == DatabaseType.MySQL ? "`" + name.Replace("`", "``") + "`" : "[" + name.Replace("]", "]]") + "]";
+        }
+
+        /// <summary>The last error that a query or statement met; null when none did.</summary>
+        public static Exception GetLastExceptionInfo()
+        {
+            return clsCommon.LastException;
+        }
     }
 }

@@ -23,6 +23,12 @@ namespace AppLib.core
             }
         }
 
+        /// <summary>The one-way form in which passwords are kept: MD5 as 32 lower-case hex digits.</summary>
+        public static string MD5_Encryption(string value)
+        {
+            return MD5_Hash(value);
+        }
+
         /// <summary>Encrypts <paramref name="data"/> with <paramref name="key"/>; Base64 of IV and cipher text.</summary>
         public static string Mobile_GetEncryptedRequestData(string data, string key)
         {

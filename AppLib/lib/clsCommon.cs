@@ -597,6 +597,9 @@ namespace AppLib.lib
 
         #region Data access
 
+        /// <summary>The last error that a query or statement here met (DatabaseManagement.GetLastExceptionInfo).</summary>
+        internal static Exception LastException;
+
         /// <summary>A new, closed connection of the provider that SystemSettings.Database names (to SystemSettings.ConnectionString unless given).</summary>
         internal static DbConnection CreateConnection(string connectionString = null)
         {
@@ -651,7 +654,7 @@ namespace AppLib.lib
                     }
                 }
             }
-            catch { }
+            catch (Exception ex) { LastException = ex; }
             return dt;
         }
 
@@ -675,7 +678,7 @@ namespace AppLib.lib
                     }
                 }
             }
-            catch { }
+            catch (Exception ex) { LastException = ex; }
             return string.Empty;
         }
 
@@ -700,7 +703,7 @@ namespace AppLib.lib
                     }
                 }
             }
-            catch { }
+            catch (Exception ex) { LastException = ex; }
             return false;
         }
 
