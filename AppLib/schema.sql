@@ -32,16 +32,58 @@ CREATE TABLE IF NOT EXISTS users (
   UserID VARCHAR(50) NOT NULL PRIMARY KEY,
   Name VARCHAR(200) NOT NULL DEFAULT '',
   Photo LONGTEXT NULL,
-  IsTerminated VARCHAR(1) NOT NULL DEFAULT '0'
+  IsTerminated VARCHAR(1) NOT NULL DEFAULT '0',
+  CardNo VARCHAR(50) NOT NULL DEFAULT '',
+  Password VARCHAR(100) NOT NULL DEFAULT '',
+  Privilege INT NOT NULL DEFAULT 0,
+  Enabled TINYINT NOT NULL DEFAULT 1,
+  DepartmentID INT NOT NULL DEFAULT 0,
+  DutyGroup VARCHAR(50) NOT NULL DEFAULT '',
+  IsSuspended TINYINT NOT NULL DEFAULT 0,
+  SuspendedDate DATETIME NULL,
+  KEY ix_users_cardno (CardNo)
 );
 
--- Fingerprint templates of the employees.
+-- Further details of the employees (one row each, added when first set).
+CREATE TABLE IF NOT EXISTS userinfo (
+  UserID VARCHAR(50) NOT NULL PRIMARY KEY,
+  PayClass VARCHAR(50) NULL,
+  PayClassID VARCHAR(50) NULL,
+  SchedulePair_ID VARCHAR(50) NULL,
+  LastUpdate VARCHAR(50) NULL
+);
+
+-- Cards reported lost or stolen.
+CREATE TABLE IF NOT EXISTS cardloss (
+  CardNo VARCHAR(50) NOT NULL PRIMARY KEY,
+  ReportedDate DATETIME NULL
+);
+
+-- Fingerprint templates of the employees (Version 10, or 9 for the older format).
 CREATE TABLE IF NOT EXISTS usertemplate (
   id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   UserID VARCHAR(50) NOT NULL,
   FingerIndex INT NOT NULL DEFAULT 0,
   Template LONGTEXT NOT NULL,
+  Version INT NOT NULL DEFAULT 10,
   KEY ix_usertemplate_userid (UserID)
+);
+
+-- Face templates of the employees.
+CREATE TABLE IF NOT EXISTS userface (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  UserID VARCHAR(50) NOT NULL,
+  FaceIndex INT NOT NULL DEFAULT 0,
+  Template LONGTEXT NOT NULL,
+  Length INT NOT NULL DEFAULT 0,
+  KEY ix_userface_userid (UserID)
+);
+
+-- Members of the access groups.
+CREATE TABLE IF NOT EXISTS accessgroup_user (
+  AccessGroupID INT NOT NULL,
+  UserID VARCHAR(50) NOT NULL,
+  PRIMARY KEY (AccessGroupID, UserID)
 );
 
 -- Attendance records (punches) with their checksums.

@@ -691,6 +691,12 @@ namespace AppLib.lib
         /// <summary>Runs a statement with named parameters (@name); true when it ran.</summary>
         internal static bool SQLUpdateCommand(string sql, IDictionary<string, object> parameters)
         {
+            return SQLExecute(sql, parameters) >= 0;
+        }
+
+        /// <summary>Runs a statement with named parameters (@name); the rows it touched, -1 when it failed.</summary>
+        internal static int SQLExecute(string sql, IDictionary<string, object> parameters)
+        {
             try
             {
                 using (DbConnection con = CreateConnection())
@@ -698,13 +704,12 @@ namespace AppLib.lib
                     con.Open();
                     using (DbCommand cmd = CreateCommand(con, sql, parameters))
                     {
-                        cmd.ExecuteNonQuery();
-                        return true;
+                        return cmd.ExecuteNonQuery();
                     }
                 }
             }
             catch (Exception ex) { LastException = ex; }
-            return false;
+            return -1;
         }
 
         /// <summary>Runs each statement of a ";"-separated batch; true when all ran.</summary>

@@ -1,0 +1,195 @@
+using System;
+using System.Data;
+
+namespace AppLib.lib
+{
+    public static partial class clsSQL
+    {
+        /// <summary>Sets one column of a user; the text "NULL" clears it. True when it ran.</summary>
+        public static bool User_UpdateSingleRecord(string userID, string column, string caption, string value, DbType dbType)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE users SET " + Col(column) + " = @value WHERE UserID = @userid",
+                P("@value", value == "NULL" ? null : value, "@userid", userID));
+        }
+
+        /// <summary>Sets one column of a user's details, adding the details row when it is missing. True when it ran.</summary>
+        public static bool UserInfo_UpdateSingleRecord(string userID, string column, string caption, string value, DbType dbType)
+        {
+            object v = value == "NULL" ? null : value;
+            int n = clsCommon.SQLExecute("UPDATE userinfo SET " + Col(column) + " = @value WHERE UserID = @userid", P("@value", v, "@userid", userID));
+            if (n == 0)
+                n = clsCommon.SQLExecute("INSERT INTO userinfo (UserID, " + Col(column) + ") VALUES (@userid, @value)", P("@value", v, "@userid", userID));
+            return n >= 0;
+        }
+
+        /// <summary>One column of a user's details; empty when there is none.</summary>
+        public static string UserInfo_GetSingleRecord(string userID, string column)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT " + Col(column) + " FROM userinfo WHERE UserID = @userid", P("@userid", userID));
+        }
+
+        /// <summary>One column of a user; empty when there is none.</summary>
+        public static string User_GetSingleRecord(string userID, string column)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT " + Col(column) + " FROM users WHERE UserID = @userid", P("@userid", userID));
+        }
+
+        /// <summary>True when a user of this ID exists.</summary>
+        public static bool User_CheckUserExisted(string userID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM users WHERE UserID = @userid", P("@userid", userID)).ToInt() > 0;
+        }
+
+        /// <summary>The number of users.</summary>
+        public static int User_GetTotalCount()
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM users").ToInt();
+        }
+
+        /// <summary>True when another user holds the card; <paramref name="ownerID"/> is then that user.</summary>
+        public static bool User_CheckCardNoExisted(string userID, string cardNo, ref string ownerID)
+        {
+            if (string.IsNullOrEmpty(cardNo)) return false;
+            string owner = clsCommon.SQLGetSingleRecord("SELECT UserID FROM users WHERE CardNo = @cardno AND UserID <> @userid",
+                P("@cardno", cardNo, "@userid", userID));
+            if (owner == string.Empty) return false;
+            ownerID = owner;
+            return true;
+        }
+
+        /// <summary>True when the card is listed as lost or stolen.</summary>
+        public static bool User_CheckCardLossStolen(string cardNo)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM cardloss WHERE CardNo = @cardno", P("@cardno", cardNo)).ToInt() > 0;
+        }
+
+        /// <summary>Gives the user the card.</summary>
+        public static bool User_UpdateCardNo(string userID, string cardNo)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE users SET CardNo = @cardno WHERE UserID = @userid", P("@cardno", cardNo, "@userid", userID));
+        }
+
+        /// <summary>Takes the user's card away.</summary>
+        public static bool User_RemoveCardNo(string userID)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE users SET CardNo = '' WHERE UserID = @userid", P("@userid", userID));
+        }
+
+        /// <summary>Sets the user's photo (Base64).</summary>
+        public static bool User_UpdatePhoto(string userID, string photo)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE users SET Photo = @photo WHERE UserID = @userid", P("@photo", photo, "@userid", userID));
+        }
+
+        /// <summary>Removes the user's photo.</summary>
+        public static bool User_RemovePhoto(string userID)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE users SET Photo = NULL WHERE UserID = @userid", P("@userid", userID));
+        }
+
+        /// <summary>Suspends the user from the date, or lifts the suspension.</summary>
+        public static bool User_UpdateSuspendedDate(string userID, bool suspended, object date)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE users SET IsSuspended = @suspended, SuspendedDate = @date WHERE UserID = @userid",
+                P("@suspended", suspended ? 1 : 0, "@date", suspended ? (object)clsCommon.ToDateTime(date) : null, "@userid", userID));
+        }
+
+        /// <summary>Takes the user out of every access group.</summary>
+        public static bool User_RemoveAccessGroup(string userID)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE UserID = @userid", P("@userid", userID));
+        }
+
+        /// <summary>ID and full name of every user.</summary>
+        public static DataTable User_GetFullName()
+        {
+            return clsCommon.SQLDataTable("SELECT UserID, Name AS FullName FROM users ORDER BY UserID");
+        }
+
+        /// <summary>Every user.</summary>
+        public static DataTable User_GetUser()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM users ORDER BY UserID");
+        }
+
+        /// <summary>Every user with the details.</summary>
+        public static DataTable User_GetUserInfo()
+        {
+            return clsCommon.SQLDataTable("SELECT u.*, i.* FROM users u LEFT JOIN userinfo i ON i.UserID = u.UserID ORDER BY u.UserID");
+        }
+
+        /// <summary>One user with the details.</summary>
+        public static DataTable User_GetUserInfo(string userID)
+        {
+            return clsCommon.SQLDataTable("SELECT u.*, i.* FROM users u LEFT JOIN userinfo i ON i.UserID = u.UserID WHERE u.UserID = @userid",
+                P("@userid", userID));
+        }
+
+        /// <summary>Adds a user (name, password, device privilege, enabled, department, duty group). True when added.</summary>
+        public static bool User_InsertUserInfo(string userID, string name, string password, int privilege, bool enabled, string departmentID, string dutyGroup)
+        {
+            return clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, Password, Privilege, Enabled, DepartmentID, DutyGroup) " +
+                "VALUES (@userid, @name, @password, @privilege, @enabled, @department, @dutygroup)",
+                P("@userid", userID, "@name", name, "@password", password, "@privilege", privilege, "@enabled", enabled ? 1 : 0,
+                  "@department", departmentID.ToInt(), "@dutygroup", dutyGroup));
+        }
+
+        /// <summary>The fingerprint templates of every user, of the version-10 or the older format.</summary>
+        public static DataTable User_GetFPTemplate(bool isVersion10)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM usertemplate WHERE Version = @version ORDER BY UserID, FingerIndex", P("@version", isVersion10 ? 10 : 9));
+        }
+
+        /// <summary>The fingerprint templates of one user, version 10.</summary>
+        public static DataTable User_GetFPTemplate(string userID)
+        {
+            return User_GetFPTemplate(userID, true);
+        }
+
+        /// <summary>The fingerprint templates of one user, of the version-10 or the older format.</summary>
+        public static DataTable User_GetFPTemplate(string userID, bool isVersion10)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM usertemplate WHERE UserID = @userid AND Version = @version ORDER BY FingerIndex",
+                P("@userid", userID, "@version", isVersion10 ? 10 : 9));
+        }
+
+        /// <summary>Removes the user's fingerprint templates of the version-10 or the older format.</summary>
+        public static bool User_RemoveFPTemplate(string userID, bool isVersion10)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = @userid AND Version = @version",
+                P("@userid", userID, "@version", isVersion10 ? 10 : 9));
+        }
+
+        /// <summary>True when the user has a template of this finger in the version-10 or the older format.</summary>
+        public static bool User_CheckFPFingerIndexExisted(string userID, int fingerIndex, bool isVersion10)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM usertemplate WHERE UserID = @userid AND FingerIndex = @finger AND Version = @version",
+                P("@userid", userID, "@finger", fingerIndex, "@version", isVersion10 ? 10 : 9)).ToInt() > 0;
+        }
+
+        /// <summary>Adds one face template of the user.</summary>
+        public static bool User_InsertFaceTemplate(string userID, string template, int faceIndex, int length)
+        {
+            return clsCommon.SQLUpdateCommand("INSERT INTO userface (UserID, FaceIndex, Template, Length) VALUES (@userid, @index, @template, @length)",
+                P("@userid", userID, "@index", faceIndex, "@template", template, "@length", length));
+        }
+
+        /// <summary>Removes the user's face templates.</summary>
+        public static bool User_RemoveFaceTemplate(string userID)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM userface WHERE UserID = @userid", P("@userid", userID));
+        }
+
+        /// <summary>The user's face templates.</summary>
+        public static DataTable User_GetFaceTemplate(string userID)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM userface WHERE UserID = @userid ORDER BY FaceIndex", P("@userid", userID));
+        }
+
+        /// <summary>True when the user has a face template.</summary>
+        public static bool User_CheckFaceTemplateExisted(string userID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM userface WHERE UserID = @userid", P("@userid", userID)).ToInt() > 0;
+        }
+    }
+}
