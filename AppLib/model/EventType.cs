@@ -1,0 +1,8 @@
+namespace AppLib.model
+{
+    public class EventType
+    {
+        public string sEventType { get; set; }
+        public string sName { get; set; }
+    }
+}

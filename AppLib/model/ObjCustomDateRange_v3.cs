@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace AppLib.model
+{
+    public class ObjCustomDateRange_v3
+    {
+        public List<string> objDataRange { get; set; }
+    }
+}

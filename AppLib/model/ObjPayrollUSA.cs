@@ -1,0 +1,69 @@
+namespace AppLib.model
+{
+    public class ObjPayrollUSA
+    {
+        public string absent { get; set; }
+        public string add_amount { get; set; }
+        public string export_department { get; set; }
+        public string export_detail { get; set; }
+        public string export_empty { get; set; }
+        public string export_type { get; set; }
+        public string hd_diffot { get; set; }
+        public string hd_ot { get; set; }
+        public string hd_work { get; set; }
+        public string holiday_code { get; set; }
+        public string holiday_hours { get; set; }
+        public string holiday_pay_non { get; set; }
+        public string include_no_hours { get; set; }
+        public string leave_1 { get; set; }
+        public string leave_10 { get; set; }
+        public string leave_11 { get; set; }
+        public string leave_12 { get; set; }
+        public string leave_13 { get; set; }
+        public string leave_14 { get; set; }
+        public string leave_15 { get; set; }
+        public string leave_16 { get; set; }
+        public string leave_17 { get; set; }
+        public string leave_18 { get; set; }
+        public string leave_19 { get; set; }
+        public string leave_2 { get; set; }
+        public string leave_20 { get; set; }
+        public string leave_21 { get; set; }
+        public string leave_22 { get; set; }
+        public string leave_23 { get; set; }
+        public string leave_24 { get; set; }
+        public string leave_25 { get; set; }
+        public string leave_26 { get; set; }
+        public string leave_27 { get; set; }
+        public string leave_28 { get; set; }
+        public string leave_29 { get; set; }
+        public string leave_3 { get; set; }
+        public string leave_30 { get; set; }
+        public string leave_4 { get; set; }
+        public string leave_5 { get; set; }
+        public string leave_6 { get; set; }
+        public string leave_7 { get; set; }
+        public string leave_8 { get; set; }
+        public string leave_9 { get; set; }
+        public string od_diffot { get; set; }
+        public string od_ot { get; set; }
+        public string od_work { get; set; }
+        public string path { get; set; }
+        public string pay_period { get; set; }
+        public string rd_diffot { get; set; }
+        public string rd_ot { get; set; }
+        public string rd_work { get; set; }
+        public string salary_code { get; set; }
+        public string salary_column { get; set; }
+        public string salary_include { get; set; }
+        public string separate_file { get; set; }
+        public string sort_order { get; set; }
+        public int template_id { get; set; }
+        public string template_name { get; set; }
+        public string warn_data_download { get; set; }
+        public string warn_miss_punch { get; set; }
+        public string wd_diffot { get; set; }
+        public string wd_ot { get; set; }
+        public string wd_work { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace AppLib.model
+{
+    public class PerDayVerType
+    {
+        public string VerTypeName { get; set; }
+    }
+}

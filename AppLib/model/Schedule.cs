@@ -1,0 +1,9 @@
+namespace AppLib.model
+{
+    public class Schedule
+    {
+        public bool bIsChecked { get; set; }
+        public int iSchedule { get; set; }
+        public string sSchedule { get; set; }
+    }
+}
