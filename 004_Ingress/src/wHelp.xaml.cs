@@ -31,7 +31,7 @@ namespace Ingress
             public wHelp()
             {
                 InitializeComponent();
-                Ingress.Global.ResourceIcon(this);
+                Ingress.Helpers.AppHelper.SetWindowIcon(this);
 
                 this.Title = AppLib.lib.clsFuncs.PopulateMultilangual("Help");
             }

@@ -1,5 +1,4 @@
 using AppLib.lib;
-using DevExpress.Xpf.DocumentViewer;
 using FarsiLibrary.FX.Utils;
 using System;
 using System.CodeDom.Compiler;

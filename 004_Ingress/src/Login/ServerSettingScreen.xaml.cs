@@ -5,7 +5,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using static DevExpress.Xpf.Docking.VisualElements.PanelControl;
 
 namespace Ingress.Login
 {

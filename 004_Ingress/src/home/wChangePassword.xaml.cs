@@ -34,10 +34,12 @@ namespace Ingress.home
         {
             InitializeComponent();
 
-            this.Icon = Global.ResourceIcon;
-            lib.clsFuncs.InitLeftTopPopUpDialog(this);
+            Helpers.AppHelper.SetWindowIcon(this);
+            this.WindowStartupLocation = WindowStartupLocation.Manual;
+            this.Left = SystemParameters.WorkArea.Left;
+            this.Top = SystemParameters.WorkArea.Top;
 
-            DevExpress.Xpf.Core.ThemeManager.SetThemeName(prgPasswordStrength, MultilangProd.Theme.FormTheme_n1);
+            DevExpress.Xpf.Core.ThemeManager.SetThemeName(prgPasswordStrength, SystemSettings.ThemeName);
 
             bTempLogin = tempLogin;
 
