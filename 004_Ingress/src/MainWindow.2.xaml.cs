@@ -256,6 +256,8 @@ Please check your network connection then start the application again", SystemSe
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetupExceptionHandler_SetLogFileContent(Exception ex)
         {
+            // ex is null when what was thrown is not an Exception (App.SetupExceptionHandler).
+            AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "MainWindow", "UnhandledException", ex == null ? "Unknown error" : ex.ToString());
         }
 
         // Screen Connection Server
