@@ -13,7 +13,7 @@ using AppLib.lib;
 using AppLib.model;
 using Ingress.lib;
 
-namespace Ingress
+namespace Ingress.Utilities
 {
     partial class clsFuncs
     {
