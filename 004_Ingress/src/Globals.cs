@@ -94,7 +94,7 @@ namespace Ingress
         /// <summary>[0] this PC's address, [1] the saved server port.</summary>
         public static string[] GetCurrentPCIPAddress_WithPort()
         {
-            return new string[] { clsFuncs.GetCurrentPCIPAddress()[0], Helper.ReadServerConfig()[1] ?? "" };
+            return new string[] { AppLib.lib.clsFuncs.GetCurrentPCIPAddress()[0], Helper.ReadServerConfig()[1] ?? "" };
         }
 
         public static bool ServerExternalAvailable(string serverAddress, int port)
