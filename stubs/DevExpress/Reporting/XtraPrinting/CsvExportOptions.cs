@@ -1,0 +1,12 @@
+// Stand-in for DevExpress printing: DevExpress.XtraPrinting.CsvExportOptions.
+using System.Text;
+
+namespace DevExpress.XtraPrinting
+{
+    public class CsvExportOptions : ExportOptionsBase
+    {
+        public Encoding Encoding { get; set; } = Encoding.UTF8;
+
+        public string Separator { get; set; } = ",";
+    }
+}
