@@ -7,7 +7,7 @@ using System.Windows.Media;
 
 namespace DevExpress.Xpf.Grid
 {
-    public abstract class DataViewBase : Control
+    public abstract class DataViewBase : Control, DevExpress.Xpf.Printing.IPrintableControl
     {
         public static readonly DependencyProperty FocusedRowHandleProperty = DependencyProperty.Register("FocusedRowHandle", typeof(int), typeof(DataViewBase), new PropertyMetadata(DataControlBase.InvalidRowHandle, (d, e) => ((DataViewBase)d).OnFocusedRowHandleChanged((int)e.NewValue)));
 
