@@ -1,8 +1,11 @@
 // Stand-in for DevExpress reporting: DevExpress.XtraReports.UI.XRControl, a control of a report with its
 // text, size, place and child controls. Its lines in a report's document are its text, then its children's.
+using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Data;
 using System.Drawing;
+using System.Linq;
 using DevExpress.Utils;
 
 namespace DevExpress.XtraReports.UI
@@ -59,6 +62,22 @@ namespace DevExpress.XtraReports.UI
                 foreach (XRControl child in control.AllChildren())
                     yield return child;
             }
+        }
+
+        // The rows of a data source (a DataSet's DataMember table, a table, a view or a list).
+        internal static IEnumerable<string[]> DataLines(object source, string dataMember)
+        {
+            if (source is DataSet set)
+                source = string.IsNullOrEmpty(dataMember) ? (set.Tables.Count > 0 ? set.Tables[0] : null) : set.Tables[dataMember];
+            if (source is IListSource listSource)
+                source = listSource.GetList();
+            IList rows = source as IList;
+            if (rows == null)
+                yield break;
+            PropertyDescriptorCollection fields = rows is ITypedList typed ? typed.GetItemProperties(null) : rows.Count > 0 ? TypeDescriptor.GetProperties(rows[0]) : PropertyDescriptorCollection.Empty;
+            yield return fields.Cast<PropertyDescriptor>().Select(field => field.Name).ToArray();
+            foreach (object row in rows)
+                yield return fields.Cast<PropertyDescriptor>().Select(field => System.Convert.ToString(field.GetValue(row))).ToArray();
         }
     }
 }

@@ -1,10 +1,7 @@
 // Stand-in for DevExpress reporting: DevExpress.XtraReports.UI.XtraReport, a report over its DataSource.
 // Its document is the text of its bands' controls followed by its data rows (a header of field names,
 // then one line a row); exports write that document.
-using System.Collections;
 using System.Collections.Generic;
-using System.ComponentModel;
-using System.Data;
 using System.Drawing.Printing;
 using System.Linq;
 using DevExpress.XtraPrinting;
@@ -48,30 +45,13 @@ namespace DevExpress.XtraReports.UI
             PrintingSystem.Lines.Clear();
             foreach (Band band in Bands)
                 PrintingSystem.Lines.AddRange(band.DocumentLines());
-            PrintingSystem.Lines.AddRange(DataLines());
+            PrintingSystem.Lines.AddRange(DataLines(DataSource, DataMember));
         }
 
         public void ExportToPdf(string path)
         {
             CreateDocument();
             PrintingSystem.ExportToPdf(path);
-        }
-
-        // The rows of DataSource (a DataSet's DataMember table, a table, a view or a list).
-        private IEnumerable<string[]> DataLines()
-        {
-            object source = DataSource;
-            if (source is DataSet set)
-                source = string.IsNullOrEmpty(DataMember) ? (set.Tables.Count > 0 ? set.Tables[0] : null) : set.Tables[DataMember];
-            if (source is IListSource listSource)
-                source = listSource.GetList();
-            IList rows = source as IList;
-            if (rows == null)
-                yield break;
-            PropertyDescriptorCollection fields = rows is ITypedList typed ? typed.GetItemProperties(null) : rows.Count > 0 ? TypeDescriptor.GetProperties(rows[0]) : PropertyDescriptorCollection.Empty;
-            yield return fields.Cast<PropertyDescriptor>().Select(field => field.Name).ToArray();
-            foreach (object row in rows)
-                yield return fields.Cast<PropertyDescriptor>().Select(field => System.Convert.ToString(field.GetValue(row))).ToArray();
         }
     }
 }
