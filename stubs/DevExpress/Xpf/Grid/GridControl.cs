@@ -31,6 +31,10 @@ namespace DevExpress.Xpf.Grid
 
         public bool ShowBorder { get; set; } = true;
 
+        public double RowHeight { get; set; } = double.NaN;
+
+        public System.Windows.Media.Brush ItemForeground { get; set; }
+
         public System.Collections.Generic.IList<TableCell> SelectedCells
         {
             get { return view is TableView table ? table.SelectedCells : new TableCell[0]; }

@@ -3,6 +3,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows;
+using System.Windows.Controls;
 
 namespace DevExpress.Xpf.Grid
 {
@@ -19,6 +20,64 @@ namespace DevExpress.Xpf.Grid
         public GridViewNavigationStyle NavigationStyle { get; set; }
 
         public Style RowStyle { get; set; }
+
+        public Style RowCellStyle { get; set; }
+
+        public MultiSelectMode SelectionMode { get; set; }
+
+        public CellSelectionMode CellSelectionMode { get; set; }
+
+        public bool ShowColumnHeaders { get; set; } = true;
+
+        public bool ShowTotalSummary { get; set; }
+
+        public TotalSummaryPosition TotalSummaryPosition { get; set; }
+
+        public bool ShowGroupedColumns { get; set; }
+
+        public bool AllowColumnMoving { get; set; } = true;
+
+        public bool AllowColumnResizing { get; set; } = true;
+
+        public bool AllowDragDrop { get; set; }
+
+        public bool AllowEditIndicator { get; set; } = true;
+
+        public bool AllowLiveDataShaping { get; set; }
+
+        public bool AllowPerPixelScrolling { get; set; }
+
+        public bool ShowPerPixelHorizontalScrollAnimation { get; set; }
+
+        public bool EnableRowAnimation { get; set; }
+
+        public bool FadeSelectionOnLostFocus { get; set; } = true;
+
+        public bool UseLightweightKeyboardHandling { get; set; }
+
+        public bool ColumnMemberwiseLayout { get; set; }
+
+        public bool SupportMouseActions { get; set; } = true;
+
+        public bool SearchPanelFocusToEditor { get; set; }
+
+        public string SearchPanelNullText { get; set; }
+
+        public int DetailDataChangedDelay { get; set; }
+
+        public ScrollBarVisibility VerticalScrollbarVisibility { get; set; }
+
+        public ScrollBarVisibility HorizontalScrollbarVisibility { get; set; }
+
+        public AutoFitColumnsMode AutoFitColumnsMode { get; set; }
+
+        public ColumnHeaderClickMode ColumnHeaderClickMode { get; set; }
+
+        public AutoFilterRowClickMode AutoFilterRowClickMode { get; set; }
+
+        public ColumnFilterClickMode ColumnFilterClickMode { get; set; }
+
+        public ColumnFilterPopupMode ColumnFilterPopupMode { get; set; }
 
         public IList SelectedRows
         {
