@@ -278,7 +278,8 @@ namespace DevExpress.Xpf.Grid
                 return;
             if (row is DataRowView view)
             {
-                view.Row[fieldName] = value ?? DBNull.Value;
+                if (view.Row.Table.Columns.Contains(fieldName))
+                    view.Row[fieldName] = value ?? DBNull.Value;
                 return;
             }
             PropertyDescriptor property = TypeDescriptor.GetProperties(row).Find(fieldName, false);

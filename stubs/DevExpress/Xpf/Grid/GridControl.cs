@@ -1,8 +1,12 @@
 // Stand-in for DevExpress WPF grid: DevExpress.Xpf.Grid.GridControl, a grid over the rows of its
 // ItemsSource, shown through its View (a TableView).
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Windows;
+using System.ComponentModel;
+using System.Linq;
+using DevExpress.Xpf.Editors.Settings;
 
 namespace DevExpress.Xpf.Grid
 {
@@ -49,7 +53,10 @@ namespace DevExpress.Xpf.Grid
                     view.DataControl = null;
                 view = value;
                 if (view != null)
+                {
                     view.DataControl = this;
+                    view.FocusedRowHandle = FocusedRowHandle;
+                }
             }
         }
 
@@ -59,13 +66,23 @@ namespace DevExpress.Xpf.Grid
                 view.RaiseFocusedRowChanged(oldRow, newRow);
         }
 
-        // The value's text, as the grid's CustomColumnDisplayText handler makes it.
+        // The value's text: a combo box column's display member for the value, else the value; then
+        // as the grid's CustomColumnDisplayText handler makes it.
         internal override string GetDisplayText(int rowHandle, string fieldName, object value)
         {
-            string text = value == null ? string.Empty : value.ToString();
+            GridColumn column = Columns.GetColumnByFieldName(fieldName);
+            object shown = value;
+            if (column != null && column.EditSettings is ComboBoxEditSettings combo && combo.ItemsSource != null && !string.IsNullOrEmpty(combo.ValueMember))
+            {
+                IList items = combo.ItemsSource is IListSource source ? source.GetList() : combo.ItemsSource as IList;
+                object item = items == null ? null : items.Cast<object>().FirstOrDefault(i => Equals(Convert.ToString(GetRowValue(i, combo.ValueMember)), Convert.ToString(value)));
+                if (item != null)
+                    shown = string.IsNullOrEmpty(combo.DisplayMember) ? item : GetRowValue(item, combo.DisplayMember);
+            }
+            string text = shown == null ? string.Empty : shown.ToString();
             if (CustomColumnDisplayText == null)
                 return text;
-            CustomColumnDisplayTextEventArgs e = new CustomColumnDisplayTextEventArgs(Columns.GetColumnByFieldName(fieldName), rowHandle, GetListIndexByRowHandle(rowHandle), value, text);
+            CustomColumnDisplayTextEventArgs e = new CustomColumnDisplayTextEventArgs(column, rowHandle, GetListIndexByRowHandle(rowHandle), value, text);
             CustomColumnDisplayText(this, e);
             return e.DisplayText;
         }
