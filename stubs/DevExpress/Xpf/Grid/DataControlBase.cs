@@ -1,6 +1,6 @@
 // Stand-in for DevExpress WPF grid: DevExpress.Xpf.Grid.DataControlBase, the bound rows, focused row
-// and selection that GridControl and TreeListControl share. Rows are the items of ItemsSource (a
-// DataTable or DataView gives its DataRowViews); a row handle is the row's index among them.
+// and selection of a grid. Rows are the items of ItemsSource (a DataTable or DataView gives its
+// DataRowViews); a row handle is the row's index among them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
