@@ -86,6 +86,103 @@ CREATE TABLE IF NOT EXISTS accessgroup_user (
   PRIMARY KEY (AccessGroupID, UserID)
 );
 
+-- Departments (a tree by ParentID; 0 is the top).
+CREATE TABLE IF NOT EXISTS department (
+  DepartmentID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DepartmentName VARCHAR(200) NOT NULL,
+  ParentID INT NOT NULL DEFAULT 0,
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  Color VARCHAR(20) NOT NULL DEFAULT ''
+);
+
+-- Leave types.
+CREATE TABLE IF NOT EXISTS leavetype (
+  LeaveTypeID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(100) NOT NULL,
+  Description VARCHAR(500) NOT NULL DEFAULT ''
+);
+
+-- Remarks and the work codes that the terminals send.
+CREATE TABLE IF NOT EXISTS remark (
+  RemarkID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Remark VARCHAR(200) NOT NULL,
+  WorkCode VARCHAR(50) NOT NULL DEFAULT '',
+  Description VARCHAR(500) NOT NULL DEFAULT ''
+);
+
+-- Pay rates of the remarks.
+CREATE TABLE IF NOT EXISTS remarkrate (
+  RemarkID INT NOT NULL,
+  RateName VARCHAR(100) NOT NULL,
+  RateValue VARCHAR(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (RemarkID, RateName)
+);
+
+-- Pay classes.
+CREATE TABLE IF NOT EXISTS payclass (
+  PayClassID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(100) NOT NULL,
+  Description VARCHAR(500) NOT NULL DEFAULT ''
+);
+
+-- Day types (workday, rest day, off day, holiday ...).
+CREATE TABLE IF NOT EXISTS daytype (
+  DayTypeID INT NOT NULL PRIMARY KEY,
+  Name VARCHAR(100) NOT NULL,
+  Color VARCHAR(20) NOT NULL DEFAULT '',
+  IsCalculate TINYINT NOT NULL DEFAULT 1
+);
+
+-- Devices (terminals and door controllers).
+CREATE TABLE IF NOT EXISTS device (
+  DeviceID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DeviceName VARCHAR(200) NOT NULL DEFAULT '',
+  IPAddress VARCHAR(100) NOT NULL DEFAULT '',
+  Port INT NOT NULL DEFAULT 4370,
+  CommKey VARCHAR(20) NOT NULL DEFAULT '0',
+  MachineNo INT NOT NULL DEFAULT 1,
+  SerialNo VARCHAR(50) NOT NULL DEFAULT '',
+  Model VARCHAR(100) NOT NULL DEFAULT '',
+  ClassNum INT NOT NULL DEFAULT 0,
+  KeyLock VARCHAR(100) NOT NULL DEFAULT '',
+  ConnectionStatus VARCHAR(1) NOT NULL DEFAULT '0',
+  Enabled TINYINT NOT NULL DEFAULT 1,
+  LastDownloadTime DATETIME NULL
+);
+
+-- Door groups and doors.
+CREATE TABLE IF NOT EXISTS doorgroup (
+  DoorGroupID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  ParentID INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS door (
+  DoorID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DoorName VARCHAR(200) NOT NULL DEFAULT '',
+  DoorType VARCHAR(50) NOT NULL DEFAULT '',
+  DoorNo INT NOT NULL DEFAULT 1,
+  DeviceID INT NOT NULL DEFAULT 0,
+  DoorGroupID INT NOT NULL DEFAULT 0
+);
+
+-- Doors of the access groups.
+CREATE TABLE IF NOT EXISTS accessgroup_door (
+  AccessGroupID INT NOT NULL,
+  DoorID INT NOT NULL,
+  PRIMARY KEY (AccessGroupID, DoorID)
+);
+
+-- Commands queued for the application server and their results.
+CREATE TABLE IF NOT EXISTS clientcmd (
+  CmdID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DeviceID INT NOT NULL DEFAULT 0,
+  Command TEXT NOT NULL,
+  Status INT NOT NULL DEFAULT 0,
+  ErrorCode VARCHAR(50) NOT NULL DEFAULT '',
+  CreatedTime DATETIME NULL
+);
+
 -- Attendance records (punches) with their checksums.
 CREATE TABLE IF NOT EXISTS auditdata (
   id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,

@@ -27,6 +27,35 @@ namespace AppLib.lib
             return DatabaseManagement.SQL_ReservedWord(name);
         }
 
+        /// <summary>"@prefix0, @prefix1, ..." for the comma-separated values of a list, added to the parameters.</summary>
+        private static string InList(string list, Dictionary<string, object> parameters, string prefix)
+        {
+            List<string> names = new List<string>();
+            foreach (string item in (list ?? string.Empty).Split(','))
+            {
+                string v = item.Trim().Trim('\'');
+                if (v == string.Empty) continue;
+                string name = "@" + prefix + names.Count;
+                parameters[name] = v;
+                names.Add(name);
+            }
+            return names.Count == 0 ? "NULL" : string.Join(", ", names);
+        }
+
+        /// <summary>Sets one column of the row whose key column holds the ID; "NULL" clears it; the old value goes to <paramref name="oldValue"/>.</summary>
+        private static bool UpdateColumn(string table, string keyColumn, string id, string column, string value, ref string oldValue)
+        {
+            oldValue = clsCommon.SQLGetSingleRecord("SELECT " + Col(column) + " FROM " + table + " WHERE " + keyColumn + " = @id", P("@id", id));
+            return clsCommon.SQLUpdateCommand("UPDATE " + table + " SET " + Col(column) + " = @value WHERE " + keyColumn + " = @id",
+                P("@value", value == "NULL" ? null : value, "@id", id));
+        }
+
+        /// <summary>One column of the row whose key column holds the ID; empty when there is none.</summary>
+        private static string GetColumn(string table, string keyColumn, string id, string column)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT " + Col(column) + " FROM " + table + " WHERE " + keyColumn + " = @id", P("@id", id));
+        }
+
         /// <summary>A value as an SQL literal, for the statements that callers collect into batches.</summary>
         private static string Lit(object value)
         {

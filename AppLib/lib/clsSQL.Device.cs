@@ -1,0 +1,149 @@
+using System.Collections.Generic;
+using System.Data;
+
+namespace AppLib.lib
+{
+    public static partial class clsSQL
+    {
+        #region Devices and doors
+
+        /// <summary>The enabled devices to which data can be sent.</summary>
+        public static DataTable Device_GetTransferList()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM device WHERE Enabled = 1 ORDER BY DeviceName");
+        }
+
+        /// <summary>The devices of a comma-separated list of IDs.</summary>
+        public static DataTable Device_Get(string deviceIDs)
+        {
+            Dictionary<string, object> p = P();
+            return clsCommon.SQLDataTable("SELECT * FROM device WHERE DeviceID IN (" + InList(deviceIDs, p, "d") + ") ORDER BY DeviceName", p);
+        }
+
+        /// <summary>True when the device was last seen connected.</summary>
+        public static bool Device_GetConnectionStatus(string deviceID)
+        {
+            return GetColumn("device", "DeviceID", deviceID, "ConnectionStatus") == "1";
+        }
+
+        /// <summary>The serial numbers of the devices.</summary>
+        public static DataTable Device_GetSerialNo()
+        {
+            return clsCommon.SQLDataTable("SELECT DeviceID, SerialNo FROM device ORDER BY DeviceID");
+        }
+
+        /// <summary>Model and serial number of each device.</summary>
+        public static DataTable Device_GetModelDevice()
+        {
+            return clsCommon.SQLDataTable("SELECT Model AS device_model_name, SerialNo AS device_serial_number FROM device ORDER BY DeviceID");
+        }
+
+        /// <summary>ID and name of the device with this serial number.</summary>
+        public static DataTable Device_GetDeviceIDName(string serialNo)
+        {
+            return clsCommon.SQLDataTable("SELECT DeviceID AS device_id, DeviceName AS device_name FROM device WHERE SerialNo = @serial", P("@serial", serialNo));
+        }
+
+        /// <summary>The devices of a device class.</summary>
+        public static DataTable Device_GetDeviceByClassnum2(object classNum)
+        {
+            return clsCommon.SQLDataTable("SELECT DeviceID AS device_id, Model AS device_model_name FROM device WHERE ClassNum = @classnum", P("@classnum", classNum.ToInt()));
+        }
+
+        /// <summary>The ID of the device registered under this key lock; 0 when there is none.</summary>
+        public static int Device_GetKeyLock(string keyLock)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT DeviceID FROM device WHERE KeyLock = @key", P("@key", keyLock)).ToInt();
+        }
+
+        /// <summary>One column of a device.</summary>
+        public static string Device_Door_GetSingleRecord(string deviceID, string column)
+        {
+            return GetColumn("device", "DeviceID", deviceID, column);
+        }
+
+        /// <summary>True when one of the device's doors is in an access group.</summary>
+        public static bool Device_CheckExistedAccessGroup(string deviceID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM accessgroup_door g INNER JOIN door d ON d.DoorID = g.DoorID WHERE d.DeviceID = @id",
+                P("@id", deviceID.ToInt())).ToInt() > 0;
+        }
+
+        /// <summary>Every door with its group (sDoorGroupName, iDoorGroupUID, iParentDoorGrpUID).</summary>
+        public static DataTable Door_Get()
+        {
+            return clsCommon.SQLDataTable("SELECT d.*, g.Name AS sDoorGroupName, g.DoorGroupID AS iDoorGroupUID, g.ParentID AS iParentDoorGrpUID " +
+                "FROM door d LEFT JOIN doorgroup g ON g.DoorGroupID = d.DoorGroupID ORDER BY d.DoorName");
+        }
+
+        /// <summary>The door groups (sDoorGroupName, iDoorGroupUID, iParentDoorGrpUID).</summary>
+        public static DataTable Door_GetDoorGroup()
+        {
+            return clsCommon.SQLDataTable("SELECT Name AS sDoorGroupName, DoorGroupID AS iDoorGroupUID, ParentID AS iParentDoorGrpUID FROM doorgroup ORDER BY Name");
+        }
+
+        /// <summary>The doors of a comma-separated list of IDs, with their devices.</summary>
+        public static DataTable Door_GetList(string doorIDs)
+        {
+            Dictionary<string, object> p = P();
+            return clsCommon.SQLDataTable("SELECT d.DoorID AS door_id, d.DoorName AS door_name, d.DoorType AS door_type, v.DeviceID AS iddevice, v.DeviceName AS devicename, " +
+                "v.IPAddress AS device_ipaddr, v.Model AS device_model, v.SerialNo AS device_serial FROM door d INNER JOIN device v ON v.DeviceID = d.DeviceID " +
+                "WHERE d.DoorID IN (" + InList(doorIDs, p, "d") + ")", p);
+        }
+
+        /// <summary>Every door with its device.</summary>
+        public static DataTable Door_GetDevice()
+        {
+            return clsCommon.SQLDataTable("SELECT d.*, v.DeviceName, v.IPAddress, v.SerialNo FROM door d INNER JOIN device v ON v.DeviceID = d.DeviceID ORDER BY d.DoorName");
+        }
+
+        /// <summary>The doors with their groups and devices.</summary>
+        public static DataTable DoorDevice_Get()
+        {
+            return Door_Get();
+        }
+
+        /// <summary>One column of a door.</summary>
+        public static string Door_GetSingleRecord(string doorID, string column)
+        {
+            return GetColumn("door", "DoorID", doorID, column);
+        }
+
+        /// <summary>The access groups (WGIndexID) that hold doors of the device under a door group.</summary>
+        public static DataTable Door_GetAccessGroup(string doorGroupID, string deviceID)
+        {
+            return clsCommon.SQLDataTable("SELECT DISTINCT g.AccessGroupID AS WGIndexID FROM accessgroup_door g INNER JOIN door d ON d.DoorID = g.DoorID " +
+                "WHERE d.DoorGroupID = @group AND d.DeviceID = @device", P("@group", doorGroupID.ToInt(), "@device", deviceID.ToInt()));
+        }
+
+        #endregion
+
+        #region Commands queued for the application server
+
+        /// <summary>The status of a queued command (0 waiting, above 0 done, below 0 failed); 0 when unknown.</summary>
+        public static int ClientCmd_GetStatus(object cmdID)
+        {
+            return GetColumn("clientcmd", "CmdID", cmdID.ToString(), "Status").ToInt();
+        }
+
+        /// <summary>The command text of a queued command.</summary>
+        public static string ClientCmd_GetCmdCommand(object cmdID)
+        {
+            return GetColumn("clientcmd", "CmdID", cmdID.ToString(), "Command");
+        }
+
+        /// <summary>The error code that the server gave a queued command.</summary>
+        public static string ClientCmd_GetErrorCode(object cmdID)
+        {
+            return GetColumn("clientcmd", "CmdID", cmdID.ToString(), "ErrorCode");
+        }
+
+        /// <summary>A queued command with its details.</summary>
+        public static DataTable ClientCmd_GetCmdCommandDetails(object cmdID)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM clientcmd WHERE CmdID = @id", P("@id", cmdID.ToInt()));
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,228 @@
+using System.Collections.Generic;
+using System.Data;
+
+namespace AppLib.lib
+{
+    public static partial class clsSQL
+    {
+        #region Departments
+
+        /// <summary>Every department.</summary>
+        public static DataTable Department_Get()
+        {
+            return clsCommon.SQLDataTable("SELECT DepartmentID, DepartmentName, ParentID, Description, Color FROM department ORDER BY DepartmentName");
+        }
+
+        /// <summary>The departments under a parent.</summary>
+        public static DataTable Department_Get(string parentID)
+        {
+            return clsCommon.SQLDataTable("SELECT DepartmentID, DepartmentName, ParentID, Description, Color FROM department WHERE ParentID = @parent ORDER BY DepartmentName",
+                P("@parent", parentID.ToInt()));
+        }
+
+        /// <summary>Adds a department under a parent; its new ID, 0 when it was not added.</summary>
+        public static int Department_Create(string name, string parentID, string description)
+        {
+            Dictionary<string, object> p = P("@name", name, "@parent", parentID.ToInt(), "@description", description);
+            if (!clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID, Description) VALUES (@name, @parent, @description)", p))
+                return 0;
+            return clsCommon.SQLGetSingleRecord("SELECT MAX(DepartmentID) FROM department WHERE DepartmentName = @name AND ParentID = @parent", p).ToInt();
+        }
+
+        /// <summary>Renames a department.</summary>
+        public static bool Department_Update(string departmentID, string name, string oldName, string hierarchy = "")
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE department SET DepartmentName = @name WHERE DepartmentID = @id", P("@name", name, "@id", departmentID.ToInt()));
+        }
+
+        /// <summary>Sets one column of a department.</summary>
+        public static bool Department_UpdateSingleRecord(string departmentID, string column, string caption, string value, DbType dbType)
+        {
+            string old = null;
+            return UpdateColumn("department", "DepartmentID", departmentID, column, value, ref old);
+        }
+
+        /// <summary>One column of a department.</summary>
+        public static string Department_GetSingleRecord(string departmentID, string column)
+        {
+            return GetColumn("department", "DepartmentID", departmentID, column);
+        }
+
+        /// <summary>Removes the departments of a comma-separated list of IDs.</summary>
+        public static bool Department_Remove(string departmentIDs)
+        {
+            Dictionary<string, object> p = P();
+            return clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID IN (" + InList(departmentIDs, p, "id") + ")", p);
+        }
+
+        /// <summary>True when the parent already has a department of this name.</summary>
+        public static bool Department_CheckDepartmentExisted_SameLevel(string name, string parentID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM department WHERE DepartmentName = @name AND ParentID = @parent",
+                P("@name", name, "@parent", parentID.ToInt())).ToInt() > 0;
+        }
+
+        /// <summary>True when a department of this name exists.</summary>
+        public static bool Department_CheckDepartmentExisted(string name)
+        {
+            return Department_GetDeptID(name) > 0;
+        }
+
+        /// <summary>The ID of the department of this name; 0 when there is none.</summary>
+        public static int Department_GetDeptID(string name)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT MIN(DepartmentID) FROM department WHERE DepartmentName = @name", P("@name", name)).ToInt();
+        }
+
+        /// <summary>
+        /// True when the role's departments (SystemSettings.UserRoleDepartment: "0", "A" or "*" for
+        /// all, else a comma-separated list of IDs) hold the department.
+        /// </summary>
+        public static bool Department_CheckUserRight(int departmentID, string roleDepartments)
+        {
+            string r = (roleDepartments ?? string.Empty).Trim();
+            if (r == "0" || r == "A" || r == "*" || r == string.Empty) return true;
+            foreach (string id in r.Split(','))
+                if (id.Trim() == departmentID.ToString()) return true;
+            return false;
+        }
+
+        /// <summary>The departments of the users of a comma-separated list of IDs.</summary>
+        public static DataTable Department_GetSelected(string userIDs)
+        {
+            Dictionary<string, object> p = P();
+            return clsCommon.SQLDataTable("SELECT DISTINCT d.DepartmentID, d.DepartmentName, d.ParentID FROM department d INNER JOIN users u ON u.DepartmentID = d.DepartmentID " +
+                "WHERE u.UserID IN (" + InList(userIDs, p, "u") + ")", p);
+        }
+
+        #endregion
+
+        #region Leave types, remarks (work codes), pay classes, day types
+
+        /// <summary>Every leave type (also as iID and sName).</summary>
+        public static DataTable LeaveType_Get()
+        {
+            return clsCommon.SQLDataTable("SELECT LeaveTypeID, Name, Description, LeaveTypeID AS iID, Name AS sName FROM leavetype ORDER BY LeaveTypeID");
+        }
+
+        /// <summary>Adds a leave type.</summary>
+        public static bool LeaveType_Create(string name, string description)
+        {
+            return clsCommon.SQLUpdateCommand("INSERT INTO leavetype (Name, Description) VALUES (@name, @description)", P("@name", name, "@description", description));
+        }
+
+        /// <summary>Sets one column of a leave type; the old value goes to <paramref name="oldValue"/>.</summary>
+        public static bool LeaveType_UpdateSingleRecord(string id, string column, string value, ref string oldValue)
+        {
+            return UpdateColumn("leavetype", "LeaveTypeID", id, column, value, ref oldValue);
+        }
+
+        /// <summary>One column of a leave type.</summary>
+        public static string LeaveType_GetSingleRecord(string id, string column)
+        {
+            return GetColumn("leavetype", "LeaveTypeID", id, column);
+        }
+
+        /// <summary>The number of leave types.</summary>
+        public static int LeaveType_GetTotalCount()
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM leavetype").ToInt();
+        }
+
+        /// <summary>Removes a leave type.</summary>
+        public static bool LeaveType_Remove(string id)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM leavetype WHERE LeaveTypeID = @id", P("@id", id));
+        }
+
+        /// <summary>Every remark (work code), also as iID and sRemark.</summary>
+        public static DataTable Remark_Get()
+        {
+            return clsCommon.SQLDataTable("SELECT RemarkID, Remark, WorkCode, Description, RemarkID AS iID, Remark AS sRemark FROM remark ORDER BY RemarkID");
+        }
+
+        /// <summary>Adds a remark with its work code; its new ID, 0 when it was not added.</summary>
+        public static int Remark_Create(string remark, string workCode, string description)
+        {
+            Dictionary<string, object> p = P("@remark", remark, "@workcode", workCode, "@description", description);
+            if (!clsCommon.SQLUpdateCommand("INSERT INTO remark (Remark, WorkCode, Description) VALUES (@remark, @workcode, @description)", p)) return 0;
+            return clsCommon.SQLGetSingleRecord("SELECT MAX(RemarkID) FROM remark WHERE WorkCode = @workcode", p).ToInt();
+        }
+
+        /// <summary>Sets one column of a remark; the old value goes to <paramref name="oldValue"/>.</summary>
+        public static bool Remark_UpdateSingleRecord(string id, string column, string value, ref string oldValue)
+        {
+            return UpdateColumn("remark", "RemarkID", id, column, value, ref oldValue);
+        }
+
+        /// <summary>One column of the remark of a work code.</summary>
+        public static string Remark_GetSingleRecord_ByWorkCode(string workCode, string column)
+        {
+            return GetColumn("remark", "WorkCode", workCode, column);
+        }
+
+        /// <summary>The number of remarks.</summary>
+        public static int Remark_GetTotalCount()
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM remark").ToInt();
+        }
+
+        /// <summary>Removes a remark and its rates.</summary>
+        public static bool Remark_Remove(string id)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM remarkrate WHERE RemarkID = @id", P("@id", id))
+                && clsCommon.SQLUpdateCommand("DELETE FROM remark WHERE RemarkID = @id", P("@id", id));
+        }
+
+        /// <summary>Adds a rate of a remark.</summary>
+        public static bool Remark_Rate_Create(string remarkID, string rateName, string rateValue)
+        {
+            return clsCommon.SQLUpdateCommand("INSERT INTO remarkrate (RemarkID, RateName, RateValue) VALUES (@id, @name, @value)",
+                P("@id", remarkID, "@name", rateName, "@value", rateValue));
+        }
+
+        /// <summary>Every pay class.</summary>
+        public static DataTable PayClass_Get()
+        {
+            return clsCommon.SQLDataTable("SELECT PayClassID, Name, Description FROM payclass ORDER BY Name");
+        }
+
+        /// <summary>The users with their pay classes.</summary>
+        public static DataTable PayClass_GetUser()
+        {
+            return clsCommon.SQLDataTable("SELECT u.UserID, u.Name, i.PayClassID FROM users u LEFT JOIN userinfo i ON i.UserID = u.UserID ORDER BY u.UserID");
+        }
+
+        /// <summary>Takes the user out of its pay class.</summary>
+        public static bool PayClass_RemoveUser(string userID)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE userinfo SET PayClassID = NULL WHERE UserID = @userid", P("@userid", userID));
+        }
+
+        /// <summary>Removes a pay class.</summary>
+        public static bool PayClass_Remove(string id)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM payclass WHERE PayClassID = @id", P("@id", id));
+        }
+
+        /// <summary>True when a pay class of this name exists.</summary>
+        public static bool PayClass_CheckNameExisted(string name)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM payclass WHERE Name = @name", P("@name", name)).ToInt() > 0;
+        }
+
+        /// <summary>True when a user is in the pay class.</summary>
+        public static bool PayClass_CheckInUsed(string id)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM userinfo WHERE PayClassID = @id", P("@id", id)).ToInt() > 0;
+        }
+
+        /// <summary>Every day type.</summary>
+        public static DataTable DayType_Get()
+        {
+            return clsCommon.SQLDataTable("SELECT DayTypeID, Name, Color, IsCalculate FROM daytype ORDER BY DayTypeID");
+        }
+
+        #endregion
+    }
+}
