@@ -183,6 +183,77 @@ CREATE TABLE IF NOT EXISTS clientcmd (
   CreatedTime DATETIME NULL
 );
 
+-- Schedules, with their settings and week days kept as named fields.
+CREATE TABLE IF NOT EXISTS schedule (
+  ScheduleID VARCHAR(50) NOT NULL PRIMARY KEY,
+  ScheduleName VARCHAR(200) NOT NULL DEFAULT '',
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  ScheduleType INT NOT NULL DEFAULT 0,
+  PayClass VARCHAR(50) NOT NULL DEFAULT '',
+  WorkMode VARCHAR(50) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE IF NOT EXISTS schedulesetting (
+  ScheduleID VARCHAR(50) NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Value TEXT NULL,
+  PRIMARY KEY (ScheduleID, Name)
+);
+
+CREATE TABLE IF NOT EXISTS scheduleweekday (
+  ScheduleID VARCHAR(50) NOT NULL,
+  Weekday INT NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Value TEXT NULL,
+  PRIMARY KEY (ScheduleID, Weekday, Name)
+);
+
+-- Rosters and the fields of their calendar days.
+CREATE TABLE IF NOT EXISTS roster (
+  RosterID VARCHAR(50) NOT NULL PRIMARY KEY,
+  RosterName VARCHAR(200) NOT NULL DEFAULT '',
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  RosterType INT NOT NULL DEFAULT 0,
+  DutyGroup VARCHAR(50) NOT NULL DEFAULT '',
+  DuplicateTime VARCHAR(50) NULL,
+  OpenScheduleDate VARCHAR(50) NULL,
+  OpenSchedCode VARCHAR(50) NULL
+);
+
+CREATE TABLE IF NOT EXISTS rostercalendar (
+  RosterID VARCHAR(50) NOT NULL,
+  WorkDate DATE NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Value TEXT NULL,
+  PRIMARY KEY (RosterID, WorkDate, Name)
+);
+
+-- Planner: the code (schedule, leave, day type) of each user's day (user "" for all users),
+-- and further fields of the day.
+CREATE TABLE IF NOT EXISTS planner (
+  UserID VARCHAR(50) NOT NULL,
+  WorkDate DATE NOT NULL,
+  Code VARCHAR(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (UserID, WorkDate)
+);
+
+CREATE TABLE IF NOT EXISTS plannerfield (
+  UserID VARCHAR(50) NOT NULL,
+  WorkDate DATE NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Value TEXT NULL,
+  PRIMARY KEY (UserID, WorkDate, Name)
+);
+
+-- Attendance sheet: the worked-out fields of each user's day.
+CREATE TABLE IF NOT EXISTS attendancesheet (
+  UserID VARCHAR(50) NOT NULL,
+  WorkDate DATE NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Value TEXT NULL,
+  PRIMARY KEY (UserID, WorkDate, Name)
+);
+
 -- Attendance records (punches) with their checksums.
 CREATE TABLE IF NOT EXISTS auditdata (
   id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Text.RegularExpressions;
 using AppLib.core;
 
@@ -54,6 +55,47 @@ namespace AppLib.lib
         private static string GetColumn(string table, string keyColumn, string id, string column)
         {
             return clsCommon.SQLGetSingleRecord("SELECT " + Col(column) + " FROM " + table + " WHERE " + keyColumn + " = @id", P("@id", id));
+        }
+
+        /// <summary>
+        /// Rows of (key columns, Name, Value) turned into one row per key with a column per Name,
+        /// for the records whose fields the screens name freely (schedule, roster, planner and
+        /// attendance sheet fields).
+        /// </summary>
+        private static DataTable Pivot(DataTable source, params string[] keyColumns)
+        {
+            DataTable result = new DataTable();
+            foreach (string k in keyColumns) result.Columns.Add(k, source.Columns.Contains(k) ? source.Columns[k].DataType : typeof(string));
+            Dictionary<string, DataRow> rows = new Dictionary<string, DataRow>();
+            foreach (DataRow r in source.Rows)
+            {
+                string name = r["Name"].ToString();
+                if (!result.Columns.Contains(name)) result.Columns.Add(name, typeof(string));
+                string key = string.Join("\u001f", Array.ConvertAll(keyColumns, k => r[k].ToString()));
+                if (!rows.TryGetValue(key, out DataRow row))
+                {
+                    row = result.NewRow();
+                    foreach (string k in keyColumns) row[k] = r[k];
+                    result.Rows.Add(row);
+                    rows[key] = row;
+                }
+                row[name] = r["Value"] == DBNull.Value ? null : r["Value"].ToString();
+            }
+            return result;
+        }
+
+        /// <summary>Sets named fields of a record kept as (key, Name, Value) rows: each pair replaced. True when all were written.</summary>
+        private static bool SetFields(string table, string keyWhere, Dictionary<string, object> keys, IList<string> names, IList<string> values)
+        {
+            bool ok = true;
+            for (int i = 0; i < names.Count && i < values.Count; i++)
+            {
+                Dictionary<string, object> p = new Dictionary<string, object>(keys) { { "@name", names[i] }, { "@value", values[i] } };
+                string keyNames = string.Join(", ", keys.Keys).Replace("@", string.Empty);
+                ok &= clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE " + keyWhere + " AND Name = @name", p)
+                   && clsCommon.SQLUpdateCommand("INSERT INTO " + table + " (" + keyNames + ", Name, Value) VALUES (" + string.Join(", ", keys.Keys) + ", @name, @value)", p);
+            }
+            return ok;
         }
 
         /// <summary>A value as an SQL literal, for the statements that callers collect into batches.</summary>

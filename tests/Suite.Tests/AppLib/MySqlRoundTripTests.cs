@@ -41,5 +41,33 @@ namespace Suite.Tests.AppLibTests
             SystemSettings.Database = DatabaseType.MySQL;
             Assert.False(DatabaseManagement.IsConnectionValid_ConnectionString(Connection.Replace("Password=ingress", "Password=wrong")));
         }
+        [Fact]
+        public void NamedFieldsOfSchedulesAndPlannerDaysReadBackAsColumns()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string id = "S" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var day = new DateTime(2026, 3, 5);
+            try
+            {
+                Assert.True(clsSQL.Schedule_Create(id, "Day shift", "", 0));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(id, new[] { "InTime", "OutTime" }, new[] { "08:00", "17:00" }));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(id, new[] { "OutTime" }, new[] { "18:00" }));
+                DataTable settings = clsSQL.Schedule_GetScheduleSettings(id);
+                Assert.Equal("08:00", settings.Rows[0]["InTime"]);
+                Assert.Equal("18:00", settings.Rows[0]["OutTime"]);
+
+                Assert.True(clsSQL.Planner_Create(id, day, id));
+                Assert.True(clsSQL.Planner_UpdateMultiRecord(id, day, new[] { "Remark" }, new[] { "late" }));
+                DataTable planner = clsSQL.Planner_Get(id, day, day);
+                Assert.Equal(id, planner.Rows[0]["Code"]);
+                Assert.Equal("late", planner.Rows[0]["Remark"]);
+            }
+            finally
+            {
+                clsSQL.Planner_Remove(id, day);
+                clsSQL.Schedule_Remove(id);
+            }
+        }
     }
 }

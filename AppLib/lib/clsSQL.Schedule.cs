@@ -1,0 +1,340 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace AppLib.lib
+{
+    public static partial class clsSQL
+    {
+        #region Schedules
+
+        /// <summary>Every schedule.</summary>
+        public static DataTable Sche_Get()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM schedule ORDER BY ScheduleID");
+        }
+
+        /// <summary>One schedule.</summary>
+        public static DataTable Sche_Get(string scheduleID)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM schedule WHERE ScheduleID = @id", P("@id", scheduleID));
+        }
+
+        /// <summary>Every schedule.</summary>
+        public static DataTable Sche_All_Get()
+        {
+            return Sche_Get();
+        }
+
+        /// <summary>Every schedule.</summary>
+        public static DataTable Schedule_Get()
+        {
+            return Sche_Get();
+        }
+
+        /// <summary>True when a schedule of this ID exists.</summary>
+        public static bool Schedule_CheckExisted(string scheduleID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM schedule WHERE ScheduleID = @id", P("@id", scheduleID)).ToInt() > 0;
+        }
+
+        /// <summary>True when a schedule of this name exists.</summary>
+        public static bool Schedule_CheckNameExisted(string name)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM schedule WHERE ScheduleName = @name", P("@name", name)).ToInt() > 0;
+        }
+
+        /// <summary>True when a roster or a user uses the schedule.</summary>
+        public static bool Schedule_CheckInUsed(string scheduleID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM rostercalendar WHERE Value = @id", P("@id", scheduleID)).ToInt() > 0
+                || clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM planner WHERE Code = @id", P("@id", scheduleID)).ToInt() > 0;
+        }
+
+        /// <summary>Adds a schedule (ID, name, description, type).</summary>
+        public static bool Schedule_Create(string scheduleID, string name, string description, object scheduleType)
+        {
+            return clsCommon.SQLUpdateCommand("INSERT INTO schedule (ScheduleID, ScheduleName, Description, ScheduleType) VALUES (@id, @name, @description, @type)",
+                P("@id", scheduleID, "@name", name, "@description", description, "@type", scheduleType.ToInt()));
+        }
+
+        /// <summary>Sets one column of a schedule.</summary>
+        public static bool Schedule_UpdateSingleRecord(string scheduleID, string column, string value)
+        {
+            string old = null;
+            return UpdateColumn("schedule", "ScheduleID", scheduleID, column, value, ref old);
+        }
+
+        /// <summary>One column of a schedule.</summary>
+        public static string Schedule_GetSingleRecord(string scheduleID, string column)
+        {
+            return GetColumn("schedule", "ScheduleID", scheduleID, column);
+        }
+
+        /// <summary>Gives a schedule a new ID, with its settings and week days.</summary>
+        public static bool Schedule_UpdateScheduleID(string newID, string oldID)
+        {
+            Dictionary<string, object> p = P("@new", newID, "@old", oldID);
+            return clsCommon.SQLUpdateCommand("UPDATE schedule SET ScheduleID = @new WHERE ScheduleID = @old", p)
+                && clsCommon.SQLUpdateCommand("UPDATE schedulesetting SET ScheduleID = @new WHERE ScheduleID = @old", p)
+                && clsCommon.SQLUpdateCommand("UPDATE scheduleweekday SET ScheduleID = @new WHERE ScheduleID = @old", p);
+        }
+
+        /// <summary>Removes a schedule with its settings and week days.</summary>
+        public static bool Schedule_Remove(string scheduleID)
+        {
+            Dictionary<string, object> p = P("@id", scheduleID);
+            return clsCommon.SQLUpdateCommand("DELETE FROM schedulesetting WHERE ScheduleID = @id", p)
+                && clsCommon.SQLUpdateCommand("DELETE FROM scheduleweekday WHERE ScheduleID = @id", p)
+                && clsCommon.SQLUpdateCommand("DELETE FROM schedule WHERE ScheduleID = @id", p);
+        }
+
+        /// <summary>The number of schedules.</summary>
+        public static int Schedule_GetTotalCount()
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM schedule").ToInt();
+        }
+
+        /// <summary>The settings of a schedule as one row (ScheduleID and a column per setting); no row when it has none.</summary>
+        public static DataTable Schedule_GetScheduleSettings(string scheduleID)
+        {
+            return Pivot(clsCommon.SQLDataTable("SELECT ScheduleID, Name, Value FROM schedulesetting WHERE ScheduleID = @scheduleid", P("@scheduleid", scheduleID)), "ScheduleID");
+        }
+
+        /// <summary>Sets settings of a schedule, field by field.</summary>
+        public static bool Schedule_Settings_UpdateMultiRecord(string scheduleID, IList<string> fields, IList<string> values)
+        {
+            return SetFields("schedulesetting", "ScheduleID = @scheduleid", P("@scheduleid", scheduleID), fields, values);
+        }
+
+        /// <summary>One setting of a schedule; empty when it has none.</summary>
+        public static string Schedule_Settings_GetSingleRecord(string scheduleID, string name)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT Value FROM schedulesetting WHERE ScheduleID = @id AND Name = @name", P("@id", scheduleID, "@name", name));
+        }
+
+        /// <summary>The week days of a schedule, one row per day (ScheduleID, Weekday and a column per field).</summary>
+        public static DataTable Schedule_GetScheduleWeekday(string scheduleID)
+        {
+            return Pivot(clsCommon.SQLDataTable("SELECT ScheduleID, Weekday, Name, Value FROM scheduleweekday WHERE ScheduleID = @id ORDER BY Weekday",
+                P("@id", scheduleID)), "ScheduleID", "Weekday");
+        }
+
+        /// <summary>Sets fields of one week day of a schedule.</summary>
+        public static bool Schedule_Weekday_UpdateMultiRecord(string scheduleID, string weekday, IList<string> fields, IList<string> values)
+        {
+            return SetFields("scheduleweekday", "ScheduleID = @scheduleid AND Weekday = @weekday", P("@scheduleid", scheduleID, "@weekday", weekday.ToInt()), fields, values);
+        }
+
+        #endregion
+
+        #region Rosters
+
+        /// <summary>Every roster.</summary>
+        public static DataTable Roster_All_Get()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM roster ORDER BY RosterID");
+        }
+
+        /// <summary>The rosters of a duty group.</summary>
+        public static DataTable Roster_All_Get(string dutyGroup)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM roster WHERE DutyGroup = @group ORDER BY RosterID", P("@group", dutyGroup));
+        }
+
+        /// <summary>ID and name of every roster.</summary>
+        public static DataTable Roster_All_Get_IDName()
+        {
+            return clsCommon.SQLDataTable("SELECT RosterID, RosterName FROM roster ORDER BY RosterID");
+        }
+
+        /// <summary>True when a roster of this ID exists.</summary>
+        public static bool Roster_CheckExisted(string rosterID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM roster WHERE RosterID = @id", P("@id", rosterID)).ToInt() > 0;
+        }
+
+        /// <summary>True when a roster of this name exists.</summary>
+        public static bool Roster_CheckNameExisted(string name)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM roster WHERE RosterName = @name", P("@name", name)).ToInt() > 0;
+        }
+
+        /// <summary>Adds a roster (ID, name, description, type).</summary>
+        public static bool Roster_Create(string rosterID, string name, string description, int rosterType)
+        {
+            return clsCommon.SQLUpdateCommand("INSERT INTO roster (RosterID, RosterName, Description, RosterType) VALUES (@id, @name, @description, @type)",
+                P("@id", rosterID, "@name", name, "@description", description, "@type", rosterType));
+        }
+
+        /// <summary>Sets one column of a roster.</summary>
+        public static bool Roster_UpdateSingleRecord(string rosterID, string column, string value)
+        {
+            string old = null;
+            return UpdateColumn("roster", "RosterID", rosterID, column, value, ref old);
+        }
+
+        /// <summary>Clears one column of a roster.</summary>
+        public static bool Roster_UpdateSingleRecord_ToNull(string rosterID, string column)
+        {
+            return Roster_UpdateSingleRecord(rosterID, column, "NULL");
+        }
+
+        /// <summary>One column of a roster.</summary>
+        public static string Roster_GetSingleRecord(string rosterID, string column)
+        {
+            return GetColumn("roster", "RosterID", rosterID, column);
+        }
+
+        /// <summary>Gives a roster a new ID, with its calendar.</summary>
+        public static bool Roster_UpdateRosterID(string newID, string oldID)
+        {
+            Dictionary<string, object> p = P("@new", newID, "@old", oldID);
+            return clsCommon.SQLUpdateCommand("UPDATE roster SET RosterID = @new WHERE RosterID = @old", p)
+                && clsCommon.SQLUpdateCommand("UPDATE rostercalendar SET RosterID = @new WHERE RosterID = @old", p);
+        }
+
+        /// <summary>Removes a roster with its calendar.</summary>
+        public static bool Roster_Remove(string rosterID)
+        {
+            Dictionary<string, object> p = P("@id", rosterID);
+            return clsCommon.SQLUpdateCommand("DELETE FROM rostercalendar WHERE RosterID = @id", p)
+                && clsCommon.SQLUpdateCommand("DELETE FROM roster WHERE RosterID = @id", p);
+        }
+
+        /// <summary>True when a user is on the roster.</summary>
+        public static bool Roster_CheckInUsed(string rosterID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM users WHERE DutyGroup = @id", P("@id", rosterID)).ToInt() > 0;
+        }
+
+        /// <summary>True when the roster has calendar days in the year.</summary>
+        public static bool Roster_CheckCalendarExisted(string rosterID, int year)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM rostercalendar WHERE RosterID = @id AND WorkDate BETWEEN @from AND @to",
+                P("@id", rosterID, "@from", new DateTime(year, 1, 1), "@to", new DateTime(year, 12, 31))).ToInt() > 0;
+        }
+
+        /// <summary>The roster's calendar from one date to another, one row per day (RosterID, WorkDate and a column per field).</summary>
+        public static DataTable Roster_GetRosterCalendarDisplay(string rosterID, DateTime from, DateTime to)
+        {
+            return Pivot(clsCommon.SQLDataTable("SELECT RosterID, WorkDate, Name, Value FROM rostercalendar WHERE RosterID = @id AND WorkDate BETWEEN @from AND @to ORDER BY WorkDate",
+                P("@id", rosterID, "@from", from.Date, "@to", to.Date)), "RosterID", "WorkDate");
+        }
+
+        /// <summary>The roster's calendar of one month.</summary>
+        public static DataTable Roster_Calendar_Get(string rosterID, int year, int month)
+        {
+            DateTime from = new DateTime(year, month, 1);
+            return Roster_GetRosterCalendarDisplay(rosterID, from, from.AddMonths(1).AddDays(-1));
+        }
+
+        /// <summary>Sets fields of one day of the roster's calendar.</summary>
+        public static bool Roster_Calendar_UpdateMultiRecord(string rosterID, DateTime workDate, IList<string> fields, IList<string> values)
+        {
+            return SetFields("rostercalendar", "RosterID = @rosterid AND WorkDate = @workdate", P("@rosterid", rosterID, "@workdate", workDate.Date), fields, values);
+        }
+
+        /// <summary>Sets one field of one day of the roster's calendar.</summary>
+        public static bool Roster_Calendar_UpdateSingleRecord(string rosterID, DateTime workDate, string field, string value)
+        {
+            return Roster_Calendar_UpdateMultiRecord(rosterID, workDate, new[] { field }, new[] { value });
+        }
+
+        #endregion
+
+        #region Planner and attendance sheet
+
+        /// <summary>The user's planner days (UserID, WorkDate, Code and a column per field) from one date to another.</summary>
+        public static DataTable Planner_Get(string userID, DateTime from, DateTime to)
+        {
+            return PlannerRows("WHERE p.UserID = @userid AND p.WorkDate BETWEEN @from AND @to", P("@userid", userID, "@from", from.Date, "@to", to.Date));
+        }
+
+        /// <summary>Every user's planner days from one date to another.</summary>
+        public static DataTable Planner_Get(DateTime from, DateTime to)
+        {
+            return PlannerRows("WHERE p.WorkDate BETWEEN @from AND @to", P("@from", from.Date, "@to", to.Date));
+        }
+
+        /// <summary>The public (all users') planner days: the rows of user ID "".</summary>
+        public static DataTable Planner_GetPublic()
+        {
+            return PlannerRows("WHERE p.UserID = ''", P());
+        }
+
+        /// <summary>The public planner day of a date.</summary>
+        public static DataTable Planner_GetPublic(DateTime date)
+        {
+            return PlannerRows("WHERE p.UserID = '' AND p.WorkDate = @date", P("@date", date.Date));
+        }
+
+        private static DataTable PlannerRows(string where, Dictionary<string, object> p)
+        {
+            DataTable days = clsCommon.SQLDataTable("SELECT p.UserID, p.WorkDate, p.Code FROM planner p " + where + " ORDER BY p.UserID, p.WorkDate", p);
+            DataTable fields = Pivot(clsCommon.SQLDataTable("SELECT f.UserID, f.WorkDate, f.Name, f.Value FROM plannerfield f INNER JOIN planner p ON p.UserID = f.UserID AND p.WorkDate = f.WorkDate " + where, p),
+                "UserID", "WorkDate");
+            days.PrimaryKey = new[] { days.Columns["UserID"], days.Columns["WorkDate"] };
+            days.Merge(fields, false, MissingSchemaAction.Add);
+            return days;
+        }
+
+        /// <summary>Puts a code (schedule, leave or day type) on the user's planner day.</summary>
+        public static bool Planner_Create(string userID, DateTime workDate, string code)
+        {
+            Dictionary<string, object> p = P("@userid", userID, "@workdate", workDate.Date, "@code", code);
+            return clsCommon.SQLUpdateCommand("DELETE FROM planner WHERE UserID = @userid AND WorkDate = @workdate", p)
+                && clsCommon.SQLUpdateCommand("INSERT INTO planner (UserID, WorkDate, Code) VALUES (@userid, @workdate, @code)", p);
+        }
+
+        /// <summary>Sets fields of the user's planner day.</summary>
+        public static bool Planner_UpdateMultiRecord(string userID, DateTime workDate, IList<string> fields, IList<string> values)
+        {
+            return SetFields("plannerfield", "UserID = @userid AND WorkDate = @workdate", P("@userid", userID, "@workdate", workDate.Date), fields, values);
+        }
+
+        /// <summary>Removes the user's planner day.</summary>
+        public static bool Planner_Remove(string userID, DateTime workDate)
+        {
+            Dictionary<string, object> p = P("@userid", userID, "@workdate", workDate.Date);
+            return clsCommon.SQLUpdateCommand("DELETE FROM plannerfield WHERE UserID = @userid AND WorkDate = @workdate", p)
+                && clsCommon.SQLUpdateCommand("DELETE FROM planner WHERE UserID = @userid AND WorkDate = @workdate", p);
+        }
+
+        /// <summary>Sets one field of the user's attendance sheet day (as the planner gives it).</summary>
+        public static bool Attendance_Sheet_UpdateSingleRecord_FromPlanner(string userID, DateTime workDate, string field, string value)
+        {
+            return SetFields("attendancesheet", "UserID = @userid AND WorkDate = @workdate", P("@userid", userID, "@workdate", workDate.Date), new[] { field }, new[] { value });
+        }
+
+        /// <summary>The user's attendance sheet days (UserID, WorkDate and a column per field) from one date to another.</summary>
+        public static DataTable Attn_Get(string userID, DateTime from, DateTime to)
+        {
+            return Pivot(clsCommon.SQLDataTable("SELECT UserID, WorkDate, Name, Value FROM attendancesheet WHERE UserID = @userid AND WorkDate BETWEEN @from AND @to ORDER BY WorkDate",
+                P("@userid", userID, "@from", from.Date, "@to", to.Date)), "UserID", "WorkDate");
+        }
+
+        /// <summary>Every user's attendance sheet days from one date to another.</summary>
+        public static DataTable Attn_Get_Sche(DateTime from, DateTime to)
+        {
+            return Pivot(clsCommon.SQLDataTable("SELECT UserID, WorkDate, Name, Value FROM attendancesheet WHERE WorkDate BETWEEN @from AND @to ORDER BY UserID, WorkDate",
+                P("@from", from.Date, "@to", to.Date)), "UserID", "WorkDate");
+        }
+
+        /// <summary>The user's attendance records (punches) from the start of one date to the end of another.</summary>
+        public static DataTable AttnSheet_GetAuditData(string userID, DateTime from, DateTime to)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM auditdata WHERE userid = @userid AND checktime >= @from AND checktime < @to ORDER BY checktime",
+                P("@userid", userID, "@from", from.Date, "@to", to.Date.AddDays(1)));
+        }
+
+        /// <summary>Removes the user's attendance sheet from a date on (or before it when <paramref name="after"/> is false).</summary>
+        public static bool Attn_Sheet_Remove(string userID, DateTime date, bool after)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = @userid AND WorkDate " + (after ? ">=" : "<") + " @date",
+                P("@userid", userID, "@date", date.Date));
+        }
+
+        #endregion
+    }
+}
