@@ -254,6 +254,22 @@ CREATE TABLE IF NOT EXISTS attendancesheet (
   PRIMARY KEY (UserID, WorkDate, Name)
 );
 
+-- Export settings and the fields of the export templates, as named values.
+CREATE TABLE IF NOT EXISTS exportsetting (
+  Code VARCHAR(100) NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Value TEXT NULL,
+  PRIMARY KEY (Code, Name)
+);
+
+CREATE TABLE IF NOT EXISTS exporttemplatefield (
+  Kind VARCHAR(20) NOT NULL,
+  TemplateID VARCHAR(50) NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Value TEXT NULL,
+  PRIMARY KEY (Kind, TemplateID, Name)
+);
+
 -- Attendance records (punches) with their checksums.
 CREATE TABLE IF NOT EXISTS auditdata (
   id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
@@ -281,7 +297,8 @@ CREATE TABLE IF NOT EXISTS devicetransactionlog (
   checktype INT NOT NULL DEFAULT 0,
   workcode INT NOT NULL DEFAULT 0,
   description VARCHAR(200) NOT NULL DEFAULT '',
-  status INT NOT NULL DEFAULT 0
+  status INT NOT NULL DEFAULT 0,
+  cardno VARCHAR(50) NULL
 );
 
 -- Audit trail of what the system users did.

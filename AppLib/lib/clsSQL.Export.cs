@@ -1,0 +1,131 @@
+using System.Collections.Generic;
+using System.Data;
+
+namespace AppLib.lib
+{
+    public static partial class clsSQL
+    {
+        // Export settings and the export templates keep their fields as named values (exportsetting,
+        // exporttemplatefield); each template kind (Payroll, Summary, Details, USPayroll) reads and
+        // writes its own.
+
+        /// <summary>The settings of an export (one row, a column per setting; none when it has none).</summary>
+        public static DataTable Export_Settings_Get(object code)
+        {
+            return Pivot(clsCommon.SQLDataTable("SELECT Code, Name, Value FROM exportsetting WHERE Code = @code", P("@code", code.ToString())), "Code");
+        }
+
+        /// <summary>True when the export has settings.</summary>
+        public static bool Export_Settings_CheckExisted(string code)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM exportsetting WHERE Code = @code", P("@code", code)).ToInt() > 0;
+        }
+
+        /// <summary>Adds a setting of an export.</summary>
+        public static bool Export_Settings_Create(string code, string name, string value)
+        {
+            return SetFields("exportsetting", "Code = @code", P("@code", code), new[] { name }, new[] { value });
+        }
+
+        /// <summary>Sets settings of an export, field by field.</summary>
+        public static bool Export_Settings_UpdateMultiRecord(string code, IList<string> names, IList<string> values)
+        {
+            return SetFields("exportsetting", "Code = @code", P("@code", code), names, values);
+        }
+
+        private static DataTable TemplateFields(string kind, string templateID)
+        {
+            return Pivot(clsCommon.SQLDataTable("SELECT TemplateID, Name, Value FROM exporttemplatefield WHERE Kind = @kind AND TemplateID = @templateid",
+                P("@kind", kind, "@templateid", templateID)), "TemplateID");
+        }
+
+        private static bool SetTemplateFields(string kind, string templateID, IList<string> names, IList<string> values)
+        {
+            return SetFields("exporttemplatefield", "Kind = @kind AND TemplateID = @templateid", P("@kind", kind, "@templateid", templateID), names, values);
+        }
+
+        private static string TemplateField(string kind, string templateID, string name)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT Value FROM exporttemplatefield WHERE Kind = @kind AND TemplateID = @templateid AND Name = @name",
+                P("@kind", kind, "@templateid", templateID, "@name", name));
+        }
+
+        /// <summary>The fields of a payroll export template.</summary>
+        public static DataTable ExportAttn_Payroll_Get(string templateID)
+        {
+            return TemplateFields("Payroll", templateID);
+        }
+
+        /// <summary>Sets one field of a payroll export template.</summary>
+        public static bool ExportAttn_Payroll_UpdateSingleRecord(string templateID, string name, string value)
+        {
+            return SetTemplateFields("Payroll", templateID, new[] { name }, new[] { value });
+        }
+
+        /// <summary>The fields of a summary export template.</summary>
+        public static DataTable ExportAttn_Summary_Get(string templateID)
+        {
+            return TemplateFields("Summary", templateID);
+        }
+
+        /// <summary>Sets one field of a summary export template.</summary>
+        public static bool ExportAttn_Summary_UpdateSingleRecord(string templateID, string name, string value)
+        {
+            return SetTemplateFields("Summary", templateID, new[] { name }, new[] { value });
+        }
+
+        /// <summary>Sets one field of a summary export template.</summary>
+        public static bool ExportAttn_Summary_UpdateSingleRecord_NoParams(string templateID, string name, string value)
+        {
+            return ExportAttn_Summary_UpdateSingleRecord(templateID, name, value);
+        }
+
+        /// <summary>Sets fields of a summary export template.</summary>
+        public static bool ExportAttn_Summary_UpdateMultiRecord(string templateID, IList<string> names, IList<string> values)
+        {
+            return SetTemplateFields("Summary", templateID, names, values);
+        }
+
+        /// <summary>One field of a summary export template.</summary>
+        public static string ExportAttn_Summary_GetSingleRecord(string templateID, string name)
+        {
+            return TemplateField("Summary", templateID, name);
+        }
+
+        /// <summary>The fields of a details export template.</summary>
+        public static DataTable ExportAttn_Details_Get(string templateID)
+        {
+            return TemplateFields("Details", templateID);
+        }
+
+        /// <summary>Sets one field of a details export template.</summary>
+        public static bool ExportAttn_Details_UpdateSingleRecord(string templateID, string name, string value)
+        {
+            return SetTemplateFields("Details", templateID, new[] { name }, new[] { value });
+        }
+
+        /// <summary>Sets fields of a details export template.</summary>
+        public static bool ExportAttn_Details_UpdateMultiRecord(string templateID, IList<string> names, IList<string> values)
+        {
+            return SetTemplateFields("Details", templateID, names, values);
+        }
+
+        /// <summary>One field of a details export template.</summary>
+        public static string ExportAttn_Details_GetSingleRecord(string templateID, string name)
+        {
+            return TemplateField("Details", templateID, name);
+        }
+
+        /// <summary>The fields of a US payroll export template.</summary>
+        public static DataTable ExportAttn_USPayroll_Get(string templateID)
+        {
+            return TemplateFields("USPayroll", templateID);
+        }
+
+        /// <summary>Sets one field of a US payroll export template.</summary>
+        public static bool ExportAttn_USPayroll_UpdateSingleRecord(string templateID, string name, string value)
+        {
+            return SetTemplateFields("USPayroll", templateID, new[] { name }, new[] { value });
+        }
+    }
+}
