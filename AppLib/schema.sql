@@ -79,6 +79,51 @@ CREATE TABLE IF NOT EXISTS userface (
   KEY ix_userface_userid (UserID)
 );
 
+-- Access control: time zones (time spans; holiday time zones too), time sets of up to three
+-- time zones, holidays, verify types with the verify mode of each week day, access groups.
+CREATE TABLE IF NOT EXISTS timezone (
+  TimeZoneID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  TimeSpans VARCHAR(500) NOT NULL DEFAULT '',
+  IsHoliday TINYINT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS timeset (
+  TimeSetID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  Zone1 INT NOT NULL DEFAULT 0,
+  Zone2 INT NOT NULL DEFAULT 0,
+  Zone3 INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS holiday (
+  HolidayID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL DEFAULT '',
+  HolidayDate DATE NOT NULL,
+  TimeZoneID INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS verify (
+  VerifyID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS verifyday (
+  VerifyID INT NOT NULL,
+  Weekday INT NOT NULL,
+  VerifyMode VARCHAR(50) NOT NULL DEFAULT '',
+  TimeSpan VARCHAR(100) NOT NULL DEFAULT '',
+  PRIMARY KEY (VerifyID, Weekday)
+);
+
+CREATE TABLE IF NOT EXISTS accessgroup (
+  AccessGroupID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  UserGroup INT NOT NULL DEFAULT 0,
+  TimeSetID INT NOT NULL DEFAULT 0
+);
+
 -- Members of the access groups.
 CREATE TABLE IF NOT EXISTS accessgroup_user (
   AccessGroupID INT NOT NULL,
@@ -163,7 +208,8 @@ CREATE TABLE IF NOT EXISTS door (
   DoorType VARCHAR(50) NOT NULL DEFAULT '',
   DoorNo INT NOT NULL DEFAULT 1,
   DeviceID INT NOT NULL DEFAULT 0,
-  DoorGroupID INT NOT NULL DEFAULT 0
+  DoorGroupID INT NOT NULL DEFAULT 0,
+  VerifyID INT NOT NULL DEFAULT 0
 );
 
 -- Doors of the access groups.

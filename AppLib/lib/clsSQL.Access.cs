@@ -1,0 +1,325 @@
+using System.Collections.Generic;
+using System.Data;
+
+namespace AppLib.lib
+{
+    public static partial class clsSQL
+    {
+        // Access control: time zones (time spans), time sets (up to three time zones), holiday
+        // time zones and holidays, verify types (the verify mode of each week day), and access
+        // groups (a time set, their users and doors).
+
+        private static int InsertAndGetID(string table, string idColumn, string name, string extraColumns = "", string extraValues = "", Dictionary<string, object> extra = null)
+        {
+            Dictionary<string, object> p = extra ?? P();
+            p["@name"] = name;
+            if (!clsCommon.SQLUpdateCommand("INSERT INTO " + table + " (Name" + extraColumns + ") VALUES (@name" + extraValues + ")", p)) return 0;
+            return clsCommon.SQLGetSingleRecord("SELECT MAX(" + idColumn + ") FROM " + table + " WHERE Name = @name", p).ToInt();
+        }
+
+        private static int Count(string sql, Dictionary<string, object> p)
+        {
+            return clsCommon.SQLGetSingleRecord(sql, p).ToInt();
+        }
+
+        /// <summary>Every time set.</summary>
+        public static DataTable Access_GetTimeSet()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM timeset ORDER BY TimeSetID");
+        }
+
+        /// <summary>One time set.</summary>
+        public static DataTable Access_GetTimeSet(string timeSetID)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM timeset WHERE TimeSetID = @id", P("@id", timeSetID.ToInt()));
+        }
+
+        /// <summary>Adds a time set; its new ID, 0 when it was not added.</summary>
+        public static int Access_CreateTimeSet(string name)
+        {
+            return InsertAndGetID("timeset", "TimeSetID", name);
+        }
+
+        /// <summary>Sets the first time zone of a time set.</summary>
+        public static bool Access_TimeSet_UpdateTimeZone_1(string timeSetID, string timeZoneID)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE timeset SET Zone1 = @zone WHERE TimeSetID = @id", P("@zone", timeZoneID.ToInt(), "@id", timeSetID.ToInt()));
+        }
+
+        /// <summary>Sets the second time zone of a time set.</summary>
+        public static bool Access_TimeSet_UpdateTimeZone_2(string timeSetID, string timeZoneID)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE timeset SET Zone2 = @zone WHERE TimeSetID = @id", P("@zone", timeZoneID.ToInt(), "@id", timeSetID.ToInt()));
+        }
+
+        /// <summary>Sets the third time zone of a time set.</summary>
+        public static bool Access_TimeSet_UpdateTimeZone_3(string timeSetID, string timeZoneID)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE timeset SET Zone3 = @zone WHERE TimeSetID = @id", P("@zone", timeZoneID.ToInt(), "@id", timeSetID.ToInt()));
+        }
+
+        /// <summary>Removes a time set.</summary>
+        public static bool Access_RemoveTimeSet(string timeSetID)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM timeset WHERE TimeSetID = @id", P("@id", timeSetID.ToInt()));
+        }
+
+        /// <summary>True when an access group uses the time set.</summary>
+        public static bool Access_CheckTimeSetUsed_AccessGroup(string timeSetID)
+        {
+            return Count("SELECT COUNT(*) FROM accessgroup WHERE TimeSetID = @id", P("@id", timeSetID.ToInt())) > 0;
+        }
+
+        /// <summary>True when a time set uses the time zone.</summary>
+        public static bool Access_CheckTimeSetUsed_Zone(string timeZoneID)
+        {
+            return Count("SELECT COUNT(*) FROM timeset WHERE Zone1 = @id OR Zone2 = @id OR Zone3 = @id", P("@id", timeZoneID.ToInt())) > 0;
+        }
+
+        /// <summary>True when there is a time set.</summary>
+        public static bool Access_GetTimeSetCount()
+        {
+            return Count("SELECT COUNT(*) FROM timeset", P()) > 0;
+        }
+
+        /// <summary>Every time zone.</summary>
+        public static DataTable Access_GetTimeZone()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM timezone ORDER BY TimeZoneID");
+        }
+
+        /// <summary>One time zone.</summary>
+        public static DataTable Access_GetTimeZone(string timeZoneID)
+        {
+            return Access_GetTimeZone_ByTimeZoneID(timeZoneID);
+        }
+
+        /// <summary>One time zone.</summary>
+        public static DataTable Access_GetTimeZone_ByTimeZoneID(string timeZoneID)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM timezone WHERE TimeZoneID = @id", P("@id", timeZoneID.ToInt()));
+        }
+
+        /// <summary>One time zone.</summary>
+        public static DataTable Access_GetTimeZone_ByTZIndex(string timeZoneID)
+        {
+            return Access_GetTimeZone_ByTimeZoneID(timeZoneID);
+        }
+
+        /// <summary>The time zones of a time set, in its order.</summary>
+        public static DataTable Access_GetTimeZone_ByTimeSetID(string timeSetID)
+        {
+            return clsCommon.SQLDataTable("SELECT z.* FROM timeset s INNER JOIN timezone z ON z.TimeZoneID IN (s.Zone1, s.Zone2, s.Zone3) " +
+                "WHERE s.TimeSetID = @id ORDER BY CASE z.TimeZoneID WHEN s.Zone1 THEN 1 WHEN s.Zone2 THEN 2 ELSE 3 END", P("@id", timeSetID.ToInt()));
+        }
+
+        /// <summary>The time zones that are not holiday time zones.</summary>
+        public static DataTable Access_GetTimeZone_WithoutHolidayTZ()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM timezone WHERE IsHoliday = 0 ORDER BY TimeZoneID");
+        }
+
+        /// <summary>The holiday time zones among the time zones.</summary>
+        public static DataTable Access_GetTimeZone_Holiday()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM timezone WHERE IsHoliday = 1 ORDER BY TimeZoneID");
+        }
+
+        /// <summary>Sets the time spans of a time zone.</summary>
+        public static bool Access_TimeZone_UpdateTimeZone(string timeZoneID, string timeSpans)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE timezone SET TimeSpans = @spans WHERE TimeZoneID = @id", P("@spans", timeSpans, "@id", timeZoneID.ToInt()));
+        }
+
+        /// <summary>Sets the time spans of a time zone.</summary>
+        public static bool Access_TimeZone_UpdateTimeZone_ByTZIndex(string timeZoneID, string timeSpans)
+        {
+            return Access_TimeZone_UpdateTimeZone(timeZoneID, timeSpans);
+        }
+
+        /// <summary>Every holiday time zone.</summary>
+        public static DataTable Access_GetHolidayTimeZone()
+        {
+            return Access_GetTimeZone_Holiday();
+        }
+
+        /// <summary>One holiday time zone.</summary>
+        public static DataTable Access_GetHolidayTimeZone(string timeZoneID)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM timezone WHERE IsHoliday = 1 AND TimeZoneID = @id", P("@id", timeZoneID.ToInt()));
+        }
+
+        /// <summary>Adds a holiday time zone; its new ID, 0 when it was not added.</summary>
+        public static int Access_CreateHolidayTimeSet(string name)
+        {
+            return InsertAndGetID("timezone", "TimeZoneID", name, ", IsHoliday", ", 1");
+        }
+
+        /// <summary>Removes a holiday time zone.</summary>
+        public static bool Access_RemoveHolidayTimeZone(string timeZoneID)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE TimeZoneID = @id AND IsHoliday = 1", P("@id", timeZoneID.ToInt()));
+        }
+
+        /// <summary>True when a holiday uses the holiday time zone.</summary>
+        public static bool Access_CheckHolidayTimeZoneUsed(string timeZoneID)
+        {
+            return Count("SELECT COUNT(*) FROM holiday WHERE TimeZoneID = @id", P("@id", timeZoneID.ToInt())) > 0;
+        }
+
+        /// <summary>The number of holiday time zones.</summary>
+        public static int Access_GetHolidayTZCount()
+        {
+            return Count("SELECT COUNT(*) FROM timezone WHERE IsHoliday = 1", P());
+        }
+
+        /// <summary>Every holiday.</summary>
+        public static DataTable Access_GetHoliday()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM holiday ORDER BY HolidayDate");
+        }
+
+        /// <summary>The holidays of the years from one to another.</summary>
+        public static DataTable Access_GetHoliday(int startYear, int endYear)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM holiday WHERE HolidayDate BETWEEN @from AND @to ORDER BY HolidayDate",
+                P("@from", new System.DateTime(startYear, 1, 1), "@to", new System.DateTime(endYear, 12, 31)));
+        }
+
+        /// <summary>Every verify type.</summary>
+        public static DataTable Access_GetVerify()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM verify ORDER BY VerifyID");
+        }
+
+        /// <summary>One verify type.</summary>
+        public static DataTable Access_GetVerify(string verifyID)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM verify WHERE VerifyID = @id", P("@id", verifyID.ToInt()));
+        }
+
+        /// <summary>One verify type.</summary>
+        public static DataTable Access_GetVerify_Single(string verifyID)
+        {
+            return Access_GetVerify(verifyID);
+        }
+
+        /// <summary>The verify modes of each week day of a verify type.</summary>
+        public static DataTable Access_GetVerify_TimeZone(string verifyID)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM verifyday WHERE VerifyID = @id ORDER BY Weekday", P("@id", verifyID.ToInt()));
+        }
+
+        /// <summary>The verify mode of one week day of a verify type.</summary>
+        public static DataTable Access_GetVerify_TimeZone(string verifyID, string weekday)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM verifyday WHERE VerifyID = @id AND Weekday = @day", P("@id", verifyID.ToInt(), "@day", weekday.ToInt()));
+        }
+
+        /// <summary>Sets the verify mode of one week day of a verify type.</summary>
+        public static bool Access_Verify_UpdateVerifyType(string verifyID, string weekday, string verifyMode, string timeSpan)
+        {
+            Dictionary<string, object> p = P("@id", verifyID.ToInt(), "@day", weekday.ToInt(), "@mode", verifyMode, "@span", timeSpan);
+            return clsCommon.SQLUpdateCommand("DELETE FROM verifyday WHERE VerifyID = @id AND Weekday = @day", p)
+                && clsCommon.SQLUpdateCommand("INSERT INTO verifyday (VerifyID, Weekday, VerifyMode, TimeSpan) VALUES (@id, @day, @mode, @span)", p);
+        }
+
+        /// <summary>Adds a verify type; its new ID, 0 when it was not added.</summary>
+        public static int Access_CreateVerify(string name)
+        {
+            return InsertAndGetID("verify", "VerifyID", name);
+        }
+
+        /// <summary>Removes a verify type with its week days.</summary>
+        public static bool Access_RemoveVerifyType(string verifyID)
+        {
+            Dictionary<string, object> p = P("@id", verifyID.ToInt());
+            return clsCommon.SQLUpdateCommand("DELETE FROM verifyday WHERE VerifyID = @id", p)
+                && clsCommon.SQLUpdateCommand("DELETE FROM verify WHERE VerifyID = @id", p);
+        }
+
+        /// <summary>The number of doors that use the verify type.</summary>
+        public static int Access_GetVerifyCount(string verifyID)
+        {
+            return Count("SELECT COUNT(*) FROM door WHERE VerifyID = @id", P("@id", verifyID.ToInt()));
+        }
+
+        /// <summary>Every access group.</summary>
+        public static DataTable Access_Get()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM accessgroup ORDER BY AccessGroupID");
+        }
+
+        /// <summary>ID and name of every access group.</summary>
+        public static DataTable Access_All_Get_IDName()
+        {
+            return clsCommon.SQLDataTable("SELECT AccessGroupID, Name FROM accessgroup ORDER BY AccessGroupID");
+        }
+
+        /// <summary>One column of an access group.</summary>
+        public static string Access_AccessGroup_GetSingleRecord(string accessGroupID, string column)
+        {
+            return GetColumn("accessgroup", "AccessGroupID", accessGroupID, column);
+        }
+
+        /// <summary>Adds an access group for a user group; its new ID, 0 when it was not added.</summary>
+        public static int Access_CreateAccessGroup(string name, int userGroup)
+        {
+            return InsertAndGetID("accessgroup", "AccessGroupID", name, ", UserGroup", ", @usergroup", P("@usergroup", userGroup));
+        }
+
+        /// <summary>Removes an access group with its users and doors.</summary>
+        public static bool Access_RemoveAccessGroup(string accessGroupID)
+        {
+            Dictionary<string, object> p = P("@id", accessGroupID.ToInt());
+            return clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE AccessGroupID = @id", p)
+                && clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_door WHERE AccessGroupID = @id", p)
+                && clsCommon.SQLUpdateCommand("DELETE FROM accessgroup WHERE AccessGroupID = @id", p);
+        }
+
+        /// <summary>The users of every access group.</summary>
+        public static DataTable Access_GetAccess_User()
+        {
+            return clsCommon.SQLDataTable("SELECT g.AccessGroupID, u.* FROM accessgroup_user g INNER JOIN users u ON u.UserID = g.UserID ORDER BY g.AccessGroupID, u.UserID");
+        }
+
+        /// <summary>The users of an access group.</summary>
+        public static DataTable Access_GetAccess_User(string accessGroupID)
+        {
+            return clsCommon.SQLDataTable("SELECT g.AccessGroupID, u.* FROM accessgroup_user g INNER JOIN users u ON u.UserID = g.UserID WHERE g.AccessGroupID = @id ORDER BY u.UserID",
+                P("@id", accessGroupID.ToInt()));
+        }
+
+        /// <summary>Puts the user in the access group.</summary>
+        public static bool Access_CreateAccessGroup_User(string accessGroupID, string groupName, string userID)
+        {
+            Dictionary<string, object> p = P("@id", accessGroupID.ToInt(), "@userid", userID);
+            return clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE AccessGroupID = @id AND UserID = @userid", p)
+                && clsCommon.SQLUpdateCommand("INSERT INTO accessgroup_user (AccessGroupID, UserID) VALUES (@id, @userid)", p);
+        }
+
+        /// <summary>Takes the user out of every access group.</summary>
+        public static bool Access_RemoveAccessGroup_User(string userID)
+        {
+            return User_RemoveAccessGroup(userID);
+        }
+
+        /// <summary>True when an access group has a user.</summary>
+        public static bool AccessUser_GetRowExisted()
+        {
+            return Count("SELECT COUNT(*) FROM accessgroup_user", P()) > 0;
+        }
+
+        /// <summary>The number of users in the access group.</summary>
+        public static int Access_GetAccessGroup_UserCount(string accessGroupID)
+        {
+            return Count("SELECT COUNT(*) FROM accessgroup_user WHERE AccessGroupID = @id", P("@id", accessGroupID.ToInt()));
+        }
+
+        /// <summary>The number of doors in the access group.</summary>
+        public static int Access_GetAccessGroup_DoorCount(string accessGroupID)
+        {
+            return Count("SELECT COUNT(*) FROM accessgroup_door WHERE AccessGroupID = @id", P("@id", accessGroupID.ToInt()));
+        }
+    }
+}
