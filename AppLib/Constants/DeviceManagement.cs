@@ -1,0 +1,9 @@
+namespace AppLib.Constants
+{
+    /// <summary>Names used by the device management screens.</summary>
+    public static class DeviceManagement
+    {
+        public const string COL_EVENT_TYPE = "EventType";
+        public const string OBJECT_RDO = "rdo";
+    }
+}
