@@ -53,6 +53,9 @@ namespace AppLib.lib
             return lstAddress.ToArray();
         }
 
+        /// <summary>The reasons IsDeviceActivationValid_TrailCheck and the activation calls give for refusing.</summary>
+        private const int ACTIVATION_NO_SERIAL = 1, ACTIVATION_BAD_KEY_FORM = 2, ACTIVATION_NOT_VERIFIED = 3, ACTIVATION_SERVER_REFUSED = 4;
+
         /// <summary>
         /// Checks a device's activation key against its serial number: 0 when valid, else the
         /// reason it is refused (1 no serial number, 2 a key not of three parts "xxx-xxx-xxx",
@@ -63,11 +66,85 @@ namespace AppLib.lib
         {
             isTrial = false;
             if (string.IsNullOrWhiteSpace(sSerialNo))
-                return 1;
+                return ACTIVATION_NO_SERIAL;
             string[] arrKey = (sActivationKey ?? string.Empty).Split('-');
             if (arrKey.Length != 3 || Array.Exists(arrKey, s => s.Trim() == string.Empty))
-                return 2;
-            return 3;
+                return ACTIVATION_BAD_KEY_FORM;
+            return ACTIVATION_NOT_VERIFIED;
+        }
+
+        /// <summary>Whether the activation key is valid for the serial number (IsDeviceActivationValid_TrailCheck gives 0).</summary>
+        public static bool IsDeviceActivationValid(string sSerialNo, string sActivationKey)
+        {
+            bool isTrial = false;
+            return IsDeviceActivationValid_TrailCheck(sSerialNo, sActivationKey, string.Empty, false, ref isTrial) == 0;
+        }
+
+        /// <summary>Whether the activation key stored for the device is valid for its serial number.</summary>
+        public static bool IsDeviceActivationValid(int iDeviceID, string sSerialNo)
+        {
+            return IsDeviceActivationValid(sSerialNo, GetDeviceActivationKey(iDeviceID.ToString()));
+        }
+
+        /// <summary>Whether the activation key of the device's row (iddevice, ActivationKey) in the table is valid for its serial number.</summary>
+        public static bool IsDeviceActivationValid(DataTable dtActivation, object objDeviceID, string sSerialNo)
+        {
+            if (dtActivation == null || !dtActivation.Columns.Contains("iddevice") || !dtActivation.Columns.Contains("ActivationKey"))
+                return false;
+            foreach (DataRow dr in dtActivation.Rows)
+            {
+                if (dr["iddevice"].ToString() == Convert.ToString(objDeviceID))
+                    return IsDeviceActivationValid(sSerialNo, dr["ActivationKey"].ToString());
+            }
+            return false;
+        }
+
+        /// <summary>Whether the device is activated: its stored key is valid for its stored serial number.</summary>
+        public static bool IsValidDevice(int iDeviceID)
+        {
+            return IsDeviceActivationValid(iDeviceID, GetSerialNoByIdDevice(iDeviceID.ToString()));
+        }
+
+        /// <summary>
+        /// Activates a device with the licence server. No licence server answers here, so the
+        /// activation is refused: false, with the reason in iResult.
+        /// </summary>
+        public static bool ActivateDevice(int iDeviceID, string sSerialNo, string sConnectionType, string sMacAddress, string sFeatures, string sBrand, ref int iResult)
+        {
+            iResult = string.IsNullOrWhiteSpace(sSerialNo) ? ACTIVATION_NO_SERIAL : ACTIVATION_SERVER_REFUSED;
+            return false;
+        }
+
+        /// <summary>
+        /// Activates a device online with the licence server. No licence server answers here, so
+        /// the activation is refused: false, with the reason in iErrorCode.
+        /// </summary>
+        public static bool OnlineActivateDevice(int iDeviceID, ref int iErrorCode)
+        {
+            iErrorCode = ACTIVATION_SERVER_REFUSED;
+            return false;
+        }
+
+        /// <summary>The message of a device activation result (0 activated, else why it was refused).</summary>
+        public static string GetActivationErrorCodeMsg(int iErrorCode)
+        {
+            switch (iErrorCode)
+            {
+                case 0: return PopulateMultilangual("Device has been successfully activated.");
+                case ACTIVATION_NO_SERIAL: return PopulateMultilangual("The device has no serial number.");
+                case ACTIVATION_BAD_KEY_FORM: return PopulateMultilangual("Invalid activation key.");
+                case ACTIVATION_NOT_VERIFIED: return PopulateMultilangual("The activation key could not be verified.");
+                case ACTIVATION_SERVER_REFUSED: return PopulateMultilangual("The activation server refused the activation.");
+                default: return PopulateMultilangual("Activation failed.") + " (" + iErrorCode + ")";
+            }
+        }
+
+        /// <summary>The message of a software activation result (0 activated, else why it was refused).</summary>
+        public static string GetSoftwareActivationErrorCodeMsg(int iErrorCode)
+        {
+            if (iErrorCode == 0)
+                return PopulateMultilangual("Software has been successfully activated.");
+            return GetActivationErrorCodeMsg(iErrorCode);
         }
 
         /// <summary>

@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Text.RegularExpressions;
+
+namespace AppLib.lib
+{
+    public static partial class clsFuncs
+    {
+        /// <summary>The status text of a device whose settings have not been sent to it yet.</summary>
+        public const string DEVICESTATUS_NOTSYNC = "DEVICESTATUS_NOTSYNC";
+
+        private static Dictionary<string, object> DeviceIDParam(string sDeviceID)
+        {
+            return new Dictionary<string, object> { { "@iddevice", clsCommon.ToInt(sDeviceID) } };
+        }
+
+        /// <summary>The serial number of the device; empty when there is no such device.</summary>
+        public static string GetSerialNoByIdDevice(string sDeviceID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT SerialNo FROM device WHERE iddevice = @iddevice", DeviceIDParam(sDeviceID));
+        }
+
+        /// <summary>The ID of the device with the serial number (or, for devices known by address, that address); empty when there is none.</summary>
+        public static string GetIDDeviceBySerialNo(string sSerialNo)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT iddevice FROM device WHERE SerialNo = @serialno",
+                new Dictionary<string, object> { { "@serialno", (sSerialNo ?? string.Empty).Trim() } });
+        }
+
+        /// <summary>The name of the device; empty when there is no such device.</summary>
+        public static string GetDeviceNameByIIDDevice(int iDeviceID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT DeviceName FROM device WHERE iddevice = @iddevice", DeviceIDParam(iDeviceID.ToString()));
+        }
+
+        /// <summary>The activation key stored for the device; empty when it has none.</summary>
+        public static string GetDeviceActivationKey(string sDeviceID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT ActivationKey FROM device WHERE iddevice = @iddevice", DeviceIDParam(sDeviceID));
+        }
+
+        /// <summary>Stores the activation key and serial number (or address) of the device.</summary>
+        public static bool UpdateDeviceActivationInfo(int iDeviceID, string sActivationKey, string sSerialNo)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE device SET ActivationKey = @key, SerialNo = @serialno WHERE iddevice = @iddevice",
+                new Dictionary<string, object> { { "@key", sActivationKey ?? string.Empty }, { "@serialno", sSerialNo ?? string.Empty }, { "@iddevice", iDeviceID } });
+        }
+
+        /// <summary>Turns the device on or off for the programs.</summary>
+        public static bool EnableDevice(int iDeviceID, bool isEnabled)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE device SET IsEnabled = @enabled WHERE iddevice = @iddevice",
+                new Dictionary<string, object> { { "@enabled", isEnabled ? 1 : 0 }, { "@iddevice", iDeviceID } });
+        }
+
+        /// <summary>
+        /// Stores one setting of the device: the value in the device's column of that name. A
+        /// name that is not a plain column name (letters, digits, '_') is refused.
+        /// </summary>
+        public static bool UpdateDeviceSettingByIDDevice(string sDeviceID, string sColumnName, string sValue)
+        {
+            if (!Regex.IsMatch(sColumnName ?? string.Empty, "^[A-Za-z_][A-Za-z0-9_]*$"))
+                return false;
+            Dictionary<string, object> dictParams = DeviceIDParam(sDeviceID);
+            dictParams.Add("@value", sValue ?? string.Empty);
+            return clsCommon.SQLUpdateCommand("UPDATE device SET " + sColumnName + " = @value WHERE iddevice = @iddevice", dictParams);
+        }
+
+        /// <summary>The COM port ("COM3") of a serial port given as its number or its name; empty when none.</summary>
+        public static string GetDeviceComPortBySerialPort(string sSerialPort)
+        {
+            string sText = (sSerialPort ?? string.Empty).Trim();
+            if (sText == string.Empty)
+                return string.Empty;
+            if (sText.StartsWith("COM", StringComparison.OrdinalIgnoreCase))
+                return sText.ToUpperInvariant();
+            return "COM" + sText;
+        }
+
+        /// <summary>The address to reach a device at: its IP address, else the address its host name resolves to.</summary>
+        public static string ResolveDeviceIPAddress(string sIPAddress, string sHostName)
+        {
+            string sIP = (sIPAddress ?? string.Empty).Trim();
+            string sHost = (sHostName ?? string.Empty).Trim();
+            if (clsCommon.IsIP(sIP))
+                return sIP;
+            if (clsCommon.IsIP(sHost))
+                return sHost;
+            string sResolved = clsCommon.GetIpAddressByURL(sIP != string.Empty ? sIP : sHost);
+            return sResolved != string.Empty ? sResolved : sIP;
+        }
+    }
+}
