@@ -1,30 +1,113 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Text.RegularExpressions;
+using AppLib.core;
 
 namespace AppLib.lib
 {
     /// <summary>
     /// The SQL of the records that the programs write and read, run through clsCommon with the
-    /// values as parameters.
+    /// values as parameters. Its members stand in several files by subject.
     /// </summary>
-    public static class clsSQL
+    public static partial class clsSQL
     {
-        /// <summary>
-        /// Writes one attendance record (a punch): device serial number, user, verify type, time
-        /// (text in the database's date-time format), check type, work code, user name, checksum
-        /// and memo. True when it was written.
-        /// </summary>
-        public static bool AuditData_Create(string serialNo, string userID, string verifyType, string checkTime, string checkType,
-            string workCode, string userName, string checkSum, string memo)
+        /// <summary>Parameters from name/value pairs: P("@id", 1, "@name", "x").</summary>
+        private static Dictionary<string, object> P(params object[] pairs)
         {
-            return clsCommon.SQLUpdateCommand(
-                "INSERT INTO auditdata (serialno, userid, verifytype, checktime, checktype, workcode, username, checksum, memo) " +
-                "VALUES (@serialno, @userid, @verifytype, @checktime, @checktype, @workcode, @username, @checksum, @memo)",
-                new Dictionary<string, object>
+            Dictionary<string, object> d = new Dictionary<string, object>();
+            for (int i = 0; i + 1 < pairs.Length; i += 2) d[(string)pairs[i]] = pairs[i + 1];
+            return d;
+        }
+
+        /// <summary>A column name that a caller gives, quoted; anything but letters, digits and _ is refused.</summary>
+        private static string Col(string name)
+        {
+            if (string.IsNullOrEmpty(name) || !Regex.IsMatch(name, @"^[\p{L}\p{Nd}_]+$"))
+                throw new ArgumentException("Invalid column name: " + name);
+            return DatabaseManagement.SQL_ReservedWord(name);
+        }
+
+        /// <summary>"@prefix0, @prefix1, ..." for the comma-separated values of a list, added to the parameters.</summary>
+        private static string InList(string list, Dictionary<string, object> parameters, string prefix)
+        {
+            List<string> names = new List<string>();
+            foreach (string item in (list ?? string.Empty).Split(','))
+            {
+                string v = item.Trim().Trim('\'');
+                if (v == string.Empty) continue;
+                string name = "@" + prefix + names.Count;
+                parameters[name] = v;
+                names.Add(name);
+            }
+            return names.Count == 0 ? "NULL" : string.Join(", ", names);
+        }
+
+        /// <summary>Sets one column of the row whose key column holds the ID; "NULL" clears it; the old value goes to <paramref name="oldValue"/>.</summary>
+        private static bool UpdateColumn(string table, string keyColumn, string id, string column, string value, ref string oldValue)
+        {
+            oldValue = clsCommon.SQLGetSingleRecord("SELECT " + Col(column) + " FROM " + table + " WHERE " + keyColumn + " = @id", P("@id", id));
+            return clsCommon.SQLUpdateCommand("UPDATE " + table + " SET " + Col(column) + " = @value WHERE " + keyColumn + " = @id",
+                P("@value", value == "NULL" ? null : value, "@id", id));
+        }
+
+        /// <summary>One column of the row whose key column holds the ID; empty when there is none.</summary>
+        private static string GetColumn(string table, string keyColumn, string id, string column)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT " + Col(column) + " FROM " + table + " WHERE " + keyColumn + " = @id", P("@id", id));
+        }
+
+        /// <summary>
+        /// Rows of (key columns, Name, Value) turned into one row per key with a column per Name,
+        /// for the records whose fields the screens name freely (schedule, roster, planner and
+        /// attendance sheet fields).
+        /// </summary>
+        private static DataTable Pivot(DataTable source, params string[] keyColumns)
+        {
+            DataTable result = new DataTable();
+            foreach (string k in keyColumns) result.Columns.Add(k, source.Columns.Contains(k) ? source.Columns[k].DataType : typeof(string));
+            Dictionary<string, DataRow> rows = new Dictionary<string, DataRow>();
+            foreach (DataRow r in source.Rows)
+            {
+                string name = r["Name"].ToString();
+                if (!result.Columns.Contains(name)) result.Columns.Add(name, typeof(string));
+                string key = string.Join("\u001f", Array.ConvertAll(keyColumns, k => r[k].ToString()));
+                if (!rows.TryGetValue(key, out DataRow row))
                 {
-                    { "@serialno", serialNo }, { "@userid", userID }, { "@verifytype", verifyType },
-                    { "@checktime", clsCommon.ToDateTime(checkTime) }, { "@checktype", checkType }, { "@workcode", workCode },
-                    { "@username", userName }, { "@checksum", checkSum }, { "@memo", memo }
-                });
+                    row = result.NewRow();
+                    foreach (string k in keyColumns) row[k] = r[k];
+                    result.Rows.Add(row);
+                    rows[key] = row;
+                }
+                row[name] = r["Value"] == DBNull.Value ? null : r["Value"].ToString();
+            }
+            return result;
+        }
+
+        /// <summary>Sets named fields of a record kept as (key, Name, Value) rows: each pair replaced. True when all were written.</summary>
+        private static bool SetFields(string table, string keyWhere, Dictionary<string, object> keys, IList<string> names, IList<string> values)
+        {
+            bool ok = true;
+            for (int i = 0; i < names.Count && i < values.Count; i++)
+            {
+                Dictionary<string, object> p = new Dictionary<string, object>(keys) { { "@name", names[i] }, { "@value", values[i] } };
+                string keyNames = string.Join(", ", keys.Keys).Replace("@", string.Empty);
+                ok &= clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE " + keyWhere + " AND Name = @name", p)
+                   && clsCommon.SQLUpdateCommand("INSERT INTO " + table + " (" + keyNames + ", Name, Value) VALUES (" + string.Join(", ", keys.Keys) + ", @name, @value)", p);
+            }
+            return ok;
+        }
+
+        /// <summary>A value as an SQL literal, for the statements that callers collect into batches.</summary>
+        private static string Lit(object value)
+        {
+            if (value == null || value == DBNull.Value) return "NULL";
+            if (value is DateTime dt) return "'" + dt.ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            if (value is bool b) return b ? "1" : "0";
+            if (value is int || value is long || value is short || value is byte) return value.ToString();
+            string s = value.ToString().Replace("'", "''");
+            if (IngressLib.SystemSettings.Database == DatabaseType.MySQL) s = s.Replace("\\", "\\\\");
+            return "'" + s + "'";
         }
     }
 }
