@@ -89,10 +89,78 @@ namespace AppLib.Data
             return name.Length > 24 ? name.Substring(0, 24) : name;
         }
 
-        /// <summary>First and last name as one display name.</summary>
+        /// <summary>First and last name as one display name, last name first when the settings say so.</summary>
         public static string GetNameOrder(string firstName, string lastName)
         {
-            return ((firstName ?? string.Empty).Trim() + " " + (lastName ?? string.Empty).Trim()).Trim();
+            firstName = (firstName ?? string.Empty).Trim();
+            lastName = (lastName ?? string.Empty).Trim();
+            return (SystemSettings.IsLastNameFirst ? lastName + " " + firstName : firstName + " " + lastName).Trim();
+        }
+
+        /// <summary>A caption and its value as one display text.</summary>
+        public static string StringDisplay(string caption, string value)
+        {
+            return (caption ?? string.Empty) + (value ?? string.Empty);
+        }
+
+        /// <summary>
+        /// A yes/no flag of the database ("1", "True", "Yes", "Password1" / "0", "False", "No",
+        /// "Password0") as Yes or No in the chosen language; other text is looked up as it is.
+        /// </summary>
+        public static string ReturnStringStatus(string value)
+        {
+            switch ((value ?? string.Empty).Trim().ToLowerInvariant())
+            {
+                case "1":
+                case "true":
+                case "yes":
+                case "password1":
+                    return clsFuncs.PopulateMultilangual("Yes");
+                case "":
+                case "0":
+                case "false":
+                case "no":
+                case "password0":
+                    return clsFuncs.PopulateMultilangual("No");
+                default:
+                    return clsFuncs.PopulateMultilangual(value);
+            }
+        }
+
+        /// <summary>An error message of the cloud API in the chosen language (the message itself when no language has it).</summary>
+        public static string MultiLang_WelbeRixCloudAPIError(string message)
+        {
+            return clsFuncs.PopulateMultilangual_Original(message ?? string.Empty);
+        }
+
+        /// <summary>True when users are identified by their employee ID.</summary>
+        public static bool SystemUserIDModeIsEmployeeID()
+        {
+            return SystemSettings.SystemUserIDMode == SystemUserIDMode.EmployeeID;
+        }
+
+        /// <summary>The caption, in the chosen language, of the identifier that the settings show users by.</summary>
+        public static string GetSystemUserIDModeLanguage()
+        {
+            switch (SystemSettings.SystemUserIDMode)
+            {
+                case SystemUserIDMode.EmployeeID: return clsFuncs.PopulateMultilangual("Employee ID");
+                case SystemUserIDMode.CardNumber: return clsFuncs.PopulateMultilangual("Card Number");
+                case SystemUserIDMode.Username: return clsFuncs.PopulateMultilangual("User Name");
+                default: return clsFuncs.PopulateMultilangual("User ID");
+            }
+        }
+
+        /// <summary>The caption, in the chosen language, of the user ID column.</summary>
+        public static string GetSystemUserIDModeValue()
+        {
+            return clsFuncs.PopulateMultilangual("User ID");
+        }
+
+        /// <summary>The caption, in the chosen language, of the employee ID column.</summary>
+        public static string GetSystemUserIDModeValue_employeeidversion()
+        {
+            return clsFuncs.PopulateMultilangual("Employee ID");
         }
 
         /// <summary>
