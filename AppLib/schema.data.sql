@@ -8,3 +8,30 @@ CREATE TABLE IF NOT EXISTS reportsetting (
   SelectedField TEXT NULL,
   PRIMARY KEY (SystemUserID, ReportName)
 );
+
+-- Device groups (a tree: ParentID 0 is the top level).
+CREATE TABLE IF NOT EXISTS devicegroup (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  ParentID INT NOT NULL DEFAULT 0,
+  FullName VARCHAR(500) NOT NULL DEFAULT ''
+);
+
+-- Devices (terminals and controllers) and the group each belongs to.
+CREATE TABLE IF NOT EXISTS device (
+  iDeviceID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  strDeviceName VARCHAR(200) NOT NULL DEFAULT '',
+  strIPAddress VARCHAR(100) NOT NULL DEFAULT '',
+  strURL VARCHAR(300) NOT NULL DEFAULT '',
+  iPort INT NOT NULL DEFAULT 4370,
+  strSerialPort VARCHAR(50) NOT NULL DEFAULT '',
+  strSerialNo VARCHAR(100) NOT NULL DEFAULT '',
+  iBaudrate INT NOT NULL DEFAULT 0,
+  iCommMode INT NOT NULL DEFAULT 0,
+  strCommKey VARCHAR(50) NOT NULL DEFAULT '',
+  iMachineNo INT NOT NULL DEFAULT 1,
+  iEnabled INT NOT NULL DEFAULT 1,
+  strRemark VARCHAR(500) NOT NULL DEFAULT '',
+  iDeviceGroupID INT NOT NULL DEFAULT 0,
+  KEY ix_device_serialno (strSerialNo)
+);

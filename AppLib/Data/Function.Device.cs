@@ -1,0 +1,112 @@
+using System.Data;
+using AppLib.lib;
+
+namespace AppLib.Data
+{
+    public static partial class Function
+    {
+        /// <summary>All device groups (ID, Name, ParentID, FullName), by name.</summary>
+        public static DataTable GetAllDeviceGroup()
+        {
+            return clsCommon.SQLDataTable("SELECT ID, Name, ParentID, FullName FROM devicegroup ORDER BY Name");
+        }
+
+        /// <summary>Adds a device group under <paramref name="parentID"/> (empty or "0": top level) and returns its ID; 0 when it failed.</summary>
+        public static long DeviceGroup_Create(string name, string parentID, string fullName)
+        {
+            if (!clsCommon.SQLUpdateCommand("INSERT INTO devicegroup (Name, ParentID, FullName) VALUES (@name, @parent, @full)",
+                P("@name", name, "@parent", clsCommon.ToInt(parentID), "@full", fullName)))
+                return 0;
+            return clsCommon.ToLong(clsCommon.SQLGetSingleRecord("SELECT MAX(ID) FROM devicegroup WHERE Name = @name", P("@name", name)));
+        }
+
+        /// <summary>Renames a device group.</summary>
+        public static bool UpdateDeviceGroupNameByID(string name, string groupID)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE devicegroup SET Name = @name WHERE ID = @id",
+                P("@name", name, "@id", clsCommon.ToInt(groupID)));
+        }
+
+        /// <summary>Removes a device group.</summary>
+        public static bool DeleteDeviceGroupByID(string groupID)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM devicegroup WHERE ID = @id", P("@id", clsCommon.ToInt(groupID)));
+        }
+
+        /// <summary>The ID of the device group of that name; 0 when there is none.</summary>
+        public static int GetDeviceGroupIdByDeviceGroupName(string name)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT ID FROM devicegroup WHERE Name = @name", P("@name", name)));
+        }
+
+        /// <summary>The devices of a device group (iDeviceID, strDeviceName, strSerialNo, ...).</summary>
+        public static DataTable GetDeviceDataByDeviceGroup(string groupID)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM device WHERE iDeviceGroupID = @group ORDER BY strDeviceName",
+                P("@group", clsCommon.ToInt(groupID)));
+        }
+
+        /// <summary>All devices, by name.</summary>
+        public static DataTable Device()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM device ORDER BY strDeviceName");
+        }
+
+        /// <summary>The devices whose IDs are listed (comma-separated); all devices when the list is empty.</summary>
+        public static DataTable Device(string deviceIDs)
+        {
+            if (string.IsNullOrWhiteSpace(deviceIDs)) return Device();
+            System.Collections.Generic.Dictionary<string, object> parameters = new System.Collections.Generic.Dictionary<string, object>();
+            System.Text.StringBuilder names = new System.Text.StringBuilder();
+            string[] ids = deviceIDs.Split(',');
+            for (int i = 0; i < ids.Length; i++)
+            {
+                if (i > 0) names.Append(',');
+                names.Append("@id").Append(i);
+                parameters["@id" + i] = clsCommon.ToInt(ids[i].Trim());
+            }
+            return clsCommon.SQLDataTable("SELECT * FROM device WHERE iDeviceID IN (" + names + ") ORDER BY strDeviceName", parameters);
+        }
+
+        /// <summary>The number of devices.</summary>
+        public static int Device_Count()
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM device"));
+        }
+
+        /// <summary>The name of the device with that serial number; empty when there is none.</summary>
+        public static string GetDeviceName(string serialNo)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT strDeviceName FROM device WHERE strSerialNo = @sn", P("@sn", serialNo));
+        }
+
+        /// <summary>The IP address of a device; empty when there is none.</summary>
+        public static string GetDeviceIpByDeviceId(string deviceID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT strIPAddress FROM device WHERE iDeviceID = @id", P("@id", clsCommon.ToInt(deviceID)));
+        }
+
+        /// <summary>The communication mode of a device (as text); empty when there is none.</summary>
+        public static string GetDeviceCommModeById(string deviceID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT iCommMode FROM device WHERE iDeviceID = @id", P("@id", clsCommon.ToInt(deviceID)));
+        }
+
+        /// <summary>
+        /// Stores a new device in a device group and returns its ID; 0 when it failed.
+        /// <paramref name="isEnabled"/> 1 marks a device of the first type (terminal).
+        /// </summary>
+        public static long InsertDevice_WithDeviceGroup(string ip, string url, int port, string serialNo, string baudrate, string deviceName,
+            int commMode, string commKey, string machineNo, int isEnabled, string remark, int deviceGroupID)
+        {
+            if (!clsCommon.SQLUpdateCommand(
+                "INSERT INTO device (strDeviceName, strIPAddress, strURL, iPort, strSerialNo, iBaudrate, iCommMode, strCommKey, iMachineNo, iEnabled, strRemark, iDeviceGroupID) " +
+                "VALUES (@name, @ip, @url, @port, @sn, @baud, @mode, @key, @machine, @enabled, @remark, @group)",
+                P("@name", deviceName, "@ip", ip, "@url", url, "@port", port, "@sn", serialNo, "@baud", clsCommon.ToInt(baudrate),
+                  "@mode", commMode, "@key", commKey, "@machine", clsCommon.ToInt(machineNo) == 0 ? 1 : clsCommon.ToInt(machineNo),
+                  "@enabled", isEnabled, "@remark", remark, "@group", deviceGroupID)))
+                return 0;
+            return clsCommon.ToLong(clsCommon.SQLGetSingleRecord("SELECT MAX(iDeviceID) FROM device WHERE strDeviceName = @name", P("@name", deviceName)));
+        }
+    }
+}
