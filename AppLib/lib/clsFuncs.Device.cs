@@ -86,14 +86,15 @@ namespace AppLib.lib
             return IsDeviceActivationValid(sSerialNo, GetDeviceActivationKey(iDeviceID.ToString()));
         }
 
-        /// <summary>Whether the activation key of the device's row (iddevice, ActivationKey) in the table is valid for its serial number.</summary>
+        /// <summary>Whether the activation key of the device's row (DeviceID or iddevice, ActivationKey) in the table is valid for its serial number.</summary>
         public static bool IsDeviceActivationValid(DataTable dtActivation, object objDeviceID, string sSerialNo)
         {
-            if (dtActivation == null || !dtActivation.Columns.Contains("iddevice") || !dtActivation.Columns.Contains("ActivationKey"))
+            string sIDColumn = dtActivation == null ? null : dtActivation.Columns.Contains("DeviceID") ? "DeviceID" : dtActivation.Columns.Contains("iddevice") ? "iddevice" : null;
+            if (sIDColumn == null || !dtActivation.Columns.Contains("ActivationKey"))
                 return false;
             foreach (DataRow dr in dtActivation.Rows)
             {
-                if (dr["iddevice"].ToString() == Convert.ToString(objDeviceID))
+                if (dr[sIDColumn].ToString() == Convert.ToString(objDeviceID))
                     return IsDeviceActivationValid(sSerialNo, dr["ActivationKey"].ToString());
             }
             return false;

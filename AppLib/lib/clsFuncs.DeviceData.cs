@@ -18,39 +18,39 @@ namespace AppLib.lib
         /// <summary>The serial number of the device; empty when there is no such device.</summary>
         public static string GetSerialNoByIdDevice(string sDeviceID)
         {
-            return clsCommon.SQLGetSingleRecord("SELECT SerialNo FROM device WHERE iddevice = @iddevice", DeviceIDParam(sDeviceID));
+            return clsCommon.SQLGetSingleRecord("SELECT SerialNo FROM device WHERE DeviceID = @iddevice", DeviceIDParam(sDeviceID));
         }
 
         /// <summary>The ID of the device with the serial number (or, for devices known by address, that address); empty when there is none.</summary>
         public static string GetIDDeviceBySerialNo(string sSerialNo)
         {
-            return clsCommon.SQLGetSingleRecord("SELECT iddevice FROM device WHERE SerialNo = @serialno",
+            return clsCommon.SQLGetSingleRecord("SELECT DeviceID FROM device WHERE SerialNo = @serialno",
                 new Dictionary<string, object> { { "@serialno", (sSerialNo ?? string.Empty).Trim() } });
         }
 
         /// <summary>The name of the device; empty when there is no such device.</summary>
         public static string GetDeviceNameByIIDDevice(int iDeviceID)
         {
-            return clsCommon.SQLGetSingleRecord("SELECT DeviceName FROM device WHERE iddevice = @iddevice", DeviceIDParam(iDeviceID.ToString()));
+            return clsCommon.SQLGetSingleRecord("SELECT DeviceName FROM device WHERE DeviceID = @iddevice", DeviceIDParam(iDeviceID.ToString()));
         }
 
         /// <summary>The activation key stored for the device; empty when it has none.</summary>
         public static string GetDeviceActivationKey(string sDeviceID)
         {
-            return clsCommon.SQLGetSingleRecord("SELECT ActivationKey FROM device WHERE iddevice = @iddevice", DeviceIDParam(sDeviceID));
+            return clsCommon.SQLGetSingleRecord("SELECT ActivationKey FROM device WHERE DeviceID = @iddevice", DeviceIDParam(sDeviceID));
         }
 
         /// <summary>Stores the activation key and serial number (or address) of the device.</summary>
         public static bool UpdateDeviceActivationInfo(int iDeviceID, string sActivationKey, string sSerialNo)
         {
-            return clsCommon.SQLUpdateCommand("UPDATE device SET ActivationKey = @key, SerialNo = @serialno WHERE iddevice = @iddevice",
+            return clsCommon.SQLUpdateCommand("UPDATE device SET ActivationKey = @key, SerialNo = @serialno WHERE DeviceID = @iddevice",
                 new Dictionary<string, object> { { "@key", sActivationKey ?? string.Empty }, { "@serialno", sSerialNo ?? string.Empty }, { "@iddevice", iDeviceID } });
         }
 
         /// <summary>Turns the device on or off for the programs.</summary>
         public static bool EnableDevice(int iDeviceID, bool isEnabled)
         {
-            return clsCommon.SQLUpdateCommand("UPDATE device SET IsEnabled = @enabled WHERE iddevice = @iddevice",
+            return clsCommon.SQLUpdateCommand("UPDATE device SET Enabled = @enabled WHERE DeviceID = @iddevice",
                 new Dictionary<string, object> { { "@enabled", isEnabled ? 1 : 0 }, { "@iddevice", iDeviceID } });
         }
 
@@ -64,7 +64,7 @@ namespace AppLib.lib
                 return false;
             Dictionary<string, object> dictParams = DeviceIDParam(sDeviceID);
             dictParams.Add("@value", sValue ?? string.Empty);
-            return clsCommon.SQLUpdateCommand("UPDATE device SET " + sColumnName + " = @value WHERE iddevice = @iddevice", dictParams);
+            return clsCommon.SQLUpdateCommand("UPDATE device SET " + sColumnName + " = @value WHERE DeviceID = @iddevice", dictParams);
         }
 
         /// <summary>The COM port ("COM3") of a serial port given as its number or its name; empty when none.</summary>

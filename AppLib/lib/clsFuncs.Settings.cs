@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
-using System.IO;
-using System.Reflection;
 using AppLib.IngressLib;
 
 namespace AppLib.lib
@@ -51,39 +49,13 @@ namespace AppLib.lib
         }
 
         /// <summary>
-        /// Records in the setting "AppLastUpdatedTime" when this program (its build time) last took
-        /// the database. Returns true, writing nothing, when the database holds a later time (a
-        /// newer program has updated it), and true when the time cannot be written; false when
-        /// this program may use the database. SystemSettings.AppLastUpdatedTime holds the stored value.
+        /// Records now as the time the system was last updated (setting "AppLastUpdatedTime");
+        /// SystemSettings.AppLastUpdatedTime keeps the time read before. Returns true when the
+        /// time cannot be written (the database does not take the program's writes).
         /// </summary>
         public static bool WriteSystemLastUpdatedTime()
         {
-            try
-            {
-                Assembly asmProgram = Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly();
-                DateTime dtProgram = File.GetLastWriteTime(asmProgram.Location);
-                dtProgram = new DateTime(dtProgram.Year, dtProgram.Month, dtProgram.Day, dtProgram.Hour, dtProgram.Minute, dtProgram.Second);
-
-                DateTime dtStored;
-                if (DateTime.TryParseExact(SystemSettings.AppLastUpdatedTime, SettingsTimeStampFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out dtStored))
-                {
-                    if (dtStored > dtProgram)
-                        return true;
-                    if (dtStored == dtProgram)
-                        return false;
-                }
-
-                string sProgramTime = dtProgram.ToString(SettingsTimeStampFormat, CultureInfo.InvariantCulture);
-                if (!UpdateSystemSettings("AppLastUpdatedTime", sProgramTime))
-                    return true;
-                SystemSettings.AppLastUpdatedTime = sProgramTime;
-                return false;
-            }
-            catch (Exception ex)
-            {
-                WriteErrorLog(SystemSettings.ModuleName, "clsFuncs", "WriteSystemLastUpdatedTime", ex.Message);
-                return true;
-            }
+            return !UpdateSystemSettings("AppLastUpdatedTime", DateTime.Now.ToString(SettingsTimeStampFormat, CultureInfo.InvariantCulture));
         }
 
         /// <summary>The time format that the setting text names: "12 Hours" (or "12") is the 12-hour clock, else 24 hours.</summary>

@@ -66,7 +66,7 @@ namespace AppLib.lib
         public static DataTable GetAllUserTemplate10()
         {
             return clsCommon.SQLDataTable("SELECT u.UserID, t.Template, u.Name, u.Photo FROM users u" +
-                                          " INNER JOIN usertemplate t ON t.UserID = u.UserID WHERE t.Template <> ''");
+                                          " INNER JOIN usertemplate t ON t.UserID = u.UserID WHERE t.Version = 10 AND t.Template <> ''");
         }
 
         /// <summary>The company's tax ID (system setting "TaxID").</summary>

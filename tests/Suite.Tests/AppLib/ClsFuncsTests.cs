@@ -1,5 +1,7 @@
 using System;
+using System.Data;
 using System.IO;
+using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
 using Xunit;
@@ -59,6 +61,22 @@ namespace Suite.Tests.AppLibTests
             Assert.Equal("14:30", clsFuncs.ProcessDateTimeFormat("02:30 PM", true));
             Assert.Equal("1430", clsFuncs.ProcessDateTimeFormat("14:30", false));
             Assert.Equal(870, "14:30".GetTotalMinute());
+        }
+        [Fact]
+        public void AnAuditTrailEntryIsWrittenAndReadBackFromMariaDB()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string sID = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+            clsFuncs.WriteAuditTrail("SystemSetting", "Update", sID, "tester", "FirstDayOfWeek", "Sunday", "Monday", "Update Completed !");
+
+            DataTable dt = clsCommon.SQLDataTable("SELECT tablename, remark, oldvalue, newvalue, description FROM audittrail WHERE userid = '" + sID + "'");
+            Assert.Equal(1, dt.Rows.Count);
+            Assert.Equal("FirstDayOfWeek", dt.Rows[0]["remark"].ToString());
+            Assert.Equal("Sunday", dt.Rows[0]["oldvalue"].ToString());
+            Assert.Equal("Monday", dt.Rows[0]["newvalue"].ToString());
+            clsCommon.SQLUpdateCommand("DELETE FROM audittrail WHERE userid = '" + sID + "'");
         }
     }
 }
