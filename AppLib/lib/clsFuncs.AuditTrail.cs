@@ -124,5 +124,16 @@ namespace AppLib.lib
         {
             return WriteClientLog("ClientSystemLog", objAction, objContent, objCategory, objOperation, objTable, objField, objOldValue, objNewValue);
         }
+        /// <summary>Records the card number given to a user (user ID, name, card number, remark).</summary>
+        public static bool InsertCardClientLog(object objUserID, object objUserName, object objCardNo, object objRemark)
+        {
+            return InsertAuditTrail("ClientCardLog", "Card", objUserID, objUserName, string.Empty, objCardNo, string.Empty, objRemark);
+        }
+
+        /// <summary>Records what was done to a user (user ID, name, what was done).</summary>
+        public static bool InsertUserClientLog(object objUserID, object objUserName, object objAction)
+        {
+            return InsertAuditTrail("ClientUserLog", objAction, objUserID, objUserName, string.Empty, string.Empty, string.Empty, string.Empty);
+        }
     }
 }

@@ -90,5 +90,16 @@ namespace AppLib.lib
             string sResolved = clsCommon.GetIpAddressByURL(sIP != string.Empty ? sIP : sHost);
             return sResolved != string.Empty ? sResolved : sIP;
         }
+        /// <summary>Whether any device has been added.</summary>
+        public static bool HasAtLeastOneDevice()
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM device")) > 0;
+        }
+
+        /// <summary>The names of all devices (first column), with their IDs.</summary>
+        public static DataTable GetAllDeviceName()
+        {
+            return clsCommon.SQLDataTable("SELECT DeviceName, DeviceID FROM device ORDER BY DeviceName");
+        }
     }
 }

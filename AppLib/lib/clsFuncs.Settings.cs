@@ -88,5 +88,16 @@ namespace AppLib.lib
                 return cycle;
             return PayrollCycle.Monthly;
         }
+        /// <summary>The hour format that the setting holds as its display text: "DECIMAL" is hours with decimals, else hours and minutes ("ACTUAL").</summary>
+        public static DateTimeFormat_HourFormat GetEnum_HourFormat(string sValue)
+        {
+            return string.Equals((sValue ?? string.Empty).Trim(), "DECIMAL", StringComparison.OrdinalIgnoreCase) ? DateTimeFormat_HourFormat.Decimal : DateTimeFormat_HourFormat.HourMinute;
+        }
+
+        /// <summary>The display text of an hour format, as the setting stores it: "DECIMAL" or "ACTUAL".</summary>
+        public static string GetEnumValue_HourFormat(DateTimeFormat_HourFormat hourFormat)
+        {
+            return hourFormat == DateTimeFormat_HourFormat.Decimal ? "DECIMAL" : "ACTUAL";
+        }
     }
 }

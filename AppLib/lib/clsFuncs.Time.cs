@@ -162,5 +162,17 @@ namespace AppLib.lib
                 return 0;
             return ((long)clsCommon.ToInt(sText.Substring(0, 4)) << 16) + clsCommon.ToInt(sText.Substring(4, 4));
         }
+        /// <summary>A number of minutes as "HH:mm".</summary>
+        public static string GetTotalHourByMinut(int iMinutes)
+        {
+            return FormatHourMinute(iMinutes);
+        }
+
+        /// <summary>The pattern of a date in the system's date format (its first part, e.g. "dd/MM/yyyy"); "yyyy-MM-dd" when none is set.</summary>
+        public static string GetToStringDateFormat()
+        {
+            string sFormat = (SystemSettings.DateFormat ?? string.Empty).Trim().Split(' ')[0];
+            return sFormat == string.Empty ? "yyyy-MM-dd" : sFormat;
+        }
     }
 }

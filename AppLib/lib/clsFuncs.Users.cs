@@ -80,5 +80,11 @@ namespace AppLib.lib
         {
             get { return GetSystemSettingsValue("Shortname"); }
         }
+        /// <summary>The name of the user (employee); empty when there is no such user.</summary>
+        public static string GetUserNameByUserID(string sUserID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT Name FROM users WHERE UserID = @userid",
+                new Dictionary<string, object> { { "@userid", (sUserID ?? string.Empty).Trim() } });
+        }
     }
 }

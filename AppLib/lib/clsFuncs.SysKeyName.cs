@@ -1,0 +1,14 @@
+namespace AppLib.lib
+{
+    public static partial class clsFuncs
+    {
+        /// <summary>Codes of system settings (GetSystemSettingsValue, UpdateSystemSettings).</summary>
+        public static class SysKeyName
+        {
+            public const string CalendarTypeBetweenDate = "CalendarTypeBetweenDate";
+            public const string DateFormat = "DateFormat";
+            public const string DayStartWork = "DayStartWork";
+            public const string HourFormat = "HourFormat";
+        }
+    }
+}
