@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Text.RegularExpressions;
+
+namespace AppLib.lib
+{
+    public static partial class clsFuncs
+    {
+        /// <summary>Column names that callers pass: letters, digits and '_' only, so they can stand in the SQL.</summary>
+        private static bool IsPlainColumnName(string sColumnName)
+        {
+            return Regex.IsMatch(sColumnName ?? string.Empty, "^[A-Za-z_][A-Za-z0-9_]*$");
+        }
+
+        /// <summary>Stores the value in the named column of the row whose key column holds the key; false for a name that is not a plain column name.</summary>
+        private static bool UpdateColumnByKey(string sTable, string sKeyColumn, object objKey, string sColumnName, object objValue)
+        {
+            if (!IsPlainColumnName(sColumnName))
+                return false;
+            return clsCommon.SQLUpdateCommand("UPDATE " + sTable + " SET " + sColumnName + " = @value WHERE " + sKeyColumn + " = @key",
+                new Dictionary<string, object> { { "@value", objValue ?? string.Empty }, { "@key", objKey } });
+        }
+
+        /// <summary>The company's details: one row, a column a field.</summary>
+        public static DataTable GetAllCompanyInfo()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM companyinfo WHERE CompanyInfoID = 1");
+        }
+
+        /// <summary>Stores one field of the company's details (the row is added the first time).</summary>
+        public static bool UpdateSystemCompanyInfo(string sFieldName, string sValue)
+        {
+            if (!IsPlainColumnName(sFieldName))
+                return false;
+            if (clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM companyinfo WHERE CompanyInfoID = 1") == "0")
+                clsCommon.SQLUpdateCommand("INSERT INTO companyinfo (CompanyInfoID) VALUES (1)");
+            return UpdateColumnByKey("companyinfo", "CompanyInfoID", 1, sFieldName, sValue);
+        }
+
+        /// <summary>The settings of the IP cameras, as name and value rows (they are system settings).</summary>
+        public static DataTable GetAllIPCameraSettings()
+        {
+            return GetAllSystemSettings();
+        }
+
+        /// <summary>Stores one setting of the IP cameras (a system setting).</summary>
+        public static bool UpdateCameraInfo(string sSettingName, string sValue)
+        {
+            return UpdateSystemSettings(sSettingName, sValue);
+        }
+
+        /// <summary>Stores one field of a system user.</summary>
+        public static bool UpdateSystemUser(string sSystemUserID, string sFieldName, object objValue)
+        {
+            return UpdateColumnByKey("systemuser", "SystemUserID", clsCommon.ToInt(sSystemUserID), sFieldName, objValue);
+        }
+
+        /// <summary>Stores one field of a system role.</summary>
+        public static bool UpdateSystemUserRolesDetails(string sSystemRoleID, string sFieldName, string sValue)
+        {
+            return UpdateColumnByKey("systemrole", "SystemRoleID", clsCommon.ToInt(sSystemRoleID), sFieldName, sValue);
+        }
+
+        /// <summary>Stores one field of the day type of the given name.</summary>
+        public static bool UpdateSystemDayType(string sDayTypeName, string sFieldName, string sValue)
+        {
+            return UpdateColumnByKey("daytype", "Name", sDayTypeName ?? string.Empty, sFieldName, sValue);
+        }
+
+        /// <summary>Stores one setting of a door (its column of that name).</summary>
+        public static bool UpdateDoorSettingsByID(string sDoorID, string sFieldName, object objValue)
+        {
+            return UpdateColumnByKey("door", "DoorID", clsCommon.ToInt(sDoorID), sFieldName, objValue);
+        }
+    }
+}
