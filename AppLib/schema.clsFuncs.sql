@@ -45,7 +45,6 @@ CREATE TABLE IF NOT EXISTS companyinfo (
   D_city TEXT NULL,
   D_state TEXT NULL,
   TimeZone TEXT NULL,
-  Timezone TEXT NULL,
   DisplayWatermark TEXT NULL,
   WatermarkToggle TEXT NULL,
   ImageFileSQLBase64 TEXT NULL,
