@@ -35,3 +35,27 @@ CREATE TABLE IF NOT EXISTS device (
   iDeviceGroupID INT NOT NULL DEFAULT 0,
   KEY ix_device_serialno (strSerialNo)
 );
+
+-- The sign-ins of the cloud services and servers (one row each: ADMS, WDMS, Webster, WelbeRix,
+-- and the WelbeRixCloudSolutions names).
+CREATE TABLE IF NOT EXISTS cloudlogin (
+  Name VARCHAR(50) NOT NULL PRIMARY KEY,
+  sServer VARCHAR(300) NULL,
+  iPort VARCHAR(10) NULL,
+  port VARCHAR(10) NULL,
+  URL VARCHAR(300) NULL,
+  adminUrl VARCHAR(300) NULL,
+  CompanyName VARCHAR(200) NULL,
+  username VARCHAR(200) NULL,
+  password VARCHAR(200) NULL,
+  token TEXT NULL,
+  remark VARCHAR(500) NULL,
+  last_upload VARCHAR(50) NULL,
+  licenseKey VARCHAR(200) NULL,
+  version VARCHAR(50) NULL,
+  enabled VARCHAR(10) NULL,
+  softwareTypes VARCHAR(200) NULL,
+  appId VARCHAR(200) NULL,
+  Email VARCHAR(200) NULL,
+  txnId VARCHAR(100) NULL
+);
