@@ -17,24 +17,13 @@ CREATE TABLE IF NOT EXISTS devicegroup (
   FullName VARCHAR(500) NOT NULL DEFAULT ''
 );
 
--- Devices (terminals and controllers) and the group each belongs to.
-CREATE TABLE IF NOT EXISTS device (
-  iDeviceID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
-  strDeviceName VARCHAR(200) NOT NULL DEFAULT '',
-  strIPAddress VARCHAR(100) NOT NULL DEFAULT '',
-  strURL VARCHAR(300) NOT NULL DEFAULT '',
-  iPort INT NOT NULL DEFAULT 4370,
-  strSerialPort VARCHAR(50) NOT NULL DEFAULT '',
-  strSerialNo VARCHAR(100) NOT NULL DEFAULT '',
-  iBaudrate INT NOT NULL DEFAULT 0,
-  iCommMode INT NOT NULL DEFAULT 0,
-  strCommKey VARCHAR(50) NOT NULL DEFAULT '',
-  iMachineNo INT NOT NULL DEFAULT 1,
-  iEnabled INT NOT NULL DEFAULT 1,
-  strRemark VARCHAR(500) NOT NULL DEFAULT '',
-  iDeviceGroupID INT NOT NULL DEFAULT 0,
-  KEY ix_device_serialno (strSerialNo)
-);
+-- The device columns that AppLib.Data's device calls add to schema.sql's device table.
+ALTER TABLE device
+  ADD COLUMN IF NOT EXISTS URL VARCHAR(300) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Baudrate INT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS CommMode INT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS Remark VARCHAR(500) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS DeviceGroupID INT NOT NULL DEFAULT 0;
 
 -- The sign-ins of the cloud services and servers (one row each: ADMS, WDMS, Webster, WelbeRix,
 -- and the WelbeRixCloudSolutions names).

@@ -39,17 +39,17 @@ namespace AppLib.Data
             return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT ID FROM devicegroup WHERE Name = @name", P("@name", name)));
         }
 
-        /// <summary>The devices of a device group (iDeviceID, strDeviceName, strSerialNo, ...).</summary>
+        /// <summary>The devices of a device group (the device columns, with iDeviceID and strDeviceName).</summary>
         public static DataTable GetDeviceDataByDeviceGroup(string groupID)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM device WHERE iDeviceGroupID = @group ORDER BY strDeviceName",
+            return clsCommon.SQLDataTable("SELECT d.*, d.DeviceID AS iDeviceID, d.DeviceName AS strDeviceName FROM device d WHERE d.DeviceGroupID = @group ORDER BY d.DeviceName",
                 P("@group", clsCommon.ToInt(groupID)));
         }
 
         /// <summary>All devices, by name.</summary>
         public static DataTable Device()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM device ORDER BY strDeviceName");
+            return clsCommon.SQLDataTable("SELECT * FROM device ORDER BY DeviceName");
         }
 
         /// <summary>The devices whose IDs are listed (comma-separated); all devices when the list is empty.</summary>
@@ -65,7 +65,7 @@ namespace AppLib.Data
                 names.Append("@id").Append(i);
                 parameters["@id" + i] = clsCommon.ToInt(ids[i].Trim());
             }
-            return clsCommon.SQLDataTable("SELECT * FROM device WHERE iDeviceID IN (" + names + ") ORDER BY strDeviceName", parameters);
+            return clsCommon.SQLDataTable("SELECT * FROM device WHERE DeviceID IN (" + names + ") ORDER BY DeviceName", parameters);
         }
 
         /// <summary>The number of devices.</summary>
@@ -77,19 +77,19 @@ namespace AppLib.Data
         /// <summary>The name of the device with that serial number; empty when there is none.</summary>
         public static string GetDeviceName(string serialNo)
         {
-            return clsCommon.SQLGetSingleRecord("SELECT strDeviceName FROM device WHERE strSerialNo = @sn", P("@sn", serialNo));
+            return clsCommon.SQLGetSingleRecord("SELECT DeviceName FROM device WHERE SerialNo = @sn", P("@sn", serialNo));
         }
 
         /// <summary>The IP address of a device; empty when there is none.</summary>
         public static string GetDeviceIpByDeviceId(string deviceID)
         {
-            return clsCommon.SQLGetSingleRecord("SELECT strIPAddress FROM device WHERE iDeviceID = @id", P("@id", clsCommon.ToInt(deviceID)));
+            return clsCommon.SQLGetSingleRecord("SELECT IPAddress FROM device WHERE DeviceID = @id", P("@id", clsCommon.ToInt(deviceID)));
         }
 
         /// <summary>The communication mode of a device (as text); empty when there is none.</summary>
         public static string GetDeviceCommModeById(string deviceID)
         {
-            return clsCommon.SQLGetSingleRecord("SELECT iCommMode FROM device WHERE iDeviceID = @id", P("@id", clsCommon.ToInt(deviceID)));
+            return clsCommon.SQLGetSingleRecord("SELECT CommMode FROM device WHERE DeviceID = @id", P("@id", clsCommon.ToInt(deviceID)));
         }
 
         /// <summary>
@@ -100,13 +100,13 @@ namespace AppLib.Data
             int commMode, string commKey, string machineNo, int isEnabled, string remark, int deviceGroupID)
         {
             if (!clsCommon.SQLUpdateCommand(
-                "INSERT INTO device (strDeviceName, strIPAddress, strURL, iPort, strSerialNo, iBaudrate, iCommMode, strCommKey, iMachineNo, iEnabled, strRemark, iDeviceGroupID) " +
+                "INSERT INTO device (DeviceName, IPAddress, URL, Port, SerialNo, Baudrate, CommMode, CommKey, MachineNo, Enabled, Remark, DeviceGroupID) " +
                 "VALUES (@name, @ip, @url, @port, @sn, @baud, @mode, @key, @machine, @enabled, @remark, @group)",
                 P("@name", deviceName, "@ip", ip, "@url", url, "@port", port, "@sn", serialNo, "@baud", clsCommon.ToInt(baudrate),
                   "@mode", commMode, "@key", commKey, "@machine", clsCommon.ToInt(machineNo) == 0 ? 1 : clsCommon.ToInt(machineNo),
                   "@enabled", isEnabled, "@remark", remark, "@group", deviceGroupID)))
                 return 0;
-            return clsCommon.ToLong(clsCommon.SQLGetSingleRecord("SELECT MAX(iDeviceID) FROM device WHERE strDeviceName = @name", P("@name", deviceName)));
+            return clsCommon.ToLong(clsCommon.SQLGetSingleRecord("SELECT MAX(DeviceID) FROM device WHERE DeviceName = @name", P("@name", deviceName)));
         }
     }
 }
