@@ -1,0 +1,61 @@
+using System;
+using AppLib;
+using AppLib.Data;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.AppLibTests.Data
+{
+    /// <summary>The rules of AppLib.Data.Function that the report and download screens rest on.</summary>
+    [Collection("SystemSettings")]
+    public class FunctionTests
+    {
+        private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+
+        [Fact]
+        public void ReportOptionsAreInsertedOnceThenReplaced()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            int user = new Random().Next(100000, 999999);
+
+            Assert.False(Function.CheckReportExisted(user, "DutyCalendar"));
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0;a", "DutyCalendar"));
+            Assert.True(Function.CheckReportExisted(user, "DutyCalendar"));
+            Assert.True(Function.SaveReportSettingsSelectedField(user, "1;b", "DutyCalendar"));
+            Assert.Equal("1;b", clsCommon.SQLGetSingleRecord("SELECT SelectedField FROM reportsetting WHERE SystemUserID = " + user));
+            clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = " + user);
+        }
+
+        [Fact]
+        public void ABatchOfInsertsBecomesOneMultiRowInsert()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            string batch = "INSERT INTO auditdata (userid, memo) VALUES ('1', 'a;b');INSERT INTO auditdata (userid, memo) VALUES ('2', 'c');";
+
+            Assert.Equal("INSERT IGNORE INTO auditdata (userid, memo) VALUES ('1', 'a;b'),('2', 'c');", Function.ProcessQuery(batch));
+            Assert.Equal("INSERT INTO auditdata (userid, memo) VALUES ('1', 'a;b'),('2', 'c');", Function.ProcessQuery(batch, false));
+        }
+
+        [Fact]
+        public void LastWeekStartsOnTheConfiguredFirstDay()
+        {
+            SystemSettings.FirstDayOfWeek = DayOfWeek.Monday;
+            DateTime from = DateTime.MinValue, to = DateTime.MinValue;
+
+            Function.GetDateSelection(DateSelection.LastWeek, ref from, ref to);
+
+            Assert.Equal(DayOfWeek.Monday, from.DayOfWeek);
+            Assert.Equal(from.AddDays(6), to);
+            Assert.True(to < DateTime.Today && DateTime.Today <= to.AddDays(7));
+        }
+
+        [Fact]
+        public void DurationsAddUpPastADay()
+        {
+            Assert.Equal("25:10", Function.AddTwoStringTime("23:45", "1:25", false));
+            Assert.Equal("1", Function.CalculateRows(Function.CalculateRows("0", "0:15", false), "", false));
+        }
+    }
+}
