@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using System.Data;
+using AppLib.lib;
+using AppLib.model;
+
+namespace AppLib.Data
+{
+    public static partial class Function
+    {
+        /// <summary>All departments, by name.</summary>
+        public static List<Department> List_GetDepartment()
+        {
+            List<Department> list = new List<Department>();
+            using (DataTable dt = clsCommon.SQLDataTable("SELECT DepartmentID, DepartmentName, ParentID FROM department ORDER BY DepartmentName"))
+            {
+                foreach (DataRow row in dt.Rows)
+                    list.Add(new Department { DEPT_NO = clsCommon.ToInt(row["DepartmentID"]), DEPT_Name = row["DepartmentName"].ToString(), ParentID = clsCommon.ToInt(row["ParentID"]) });
+            }
+            return list;
+        }
+
+        /// <summary>True when some department stands under another, so the department tree is needed.</summary>
+        public static bool IsDepartmentHaveSubChild()
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM department WHERE ParentID <> 0")) > 0;
+        }
+
+        /// <summary>The departments (DepartmentID, DepartmentName) whose IDs are listed, comma-separated.</summary>
+        public static DataTable GetDepartmentNameByDepartmentId(string departmentIDs)
+        {
+            Dictionary<string, object> parameters = new Dictionary<string, object>();
+            List<string> names = new List<string>();
+            foreach (string id in (departmentIDs ?? string.Empty).Split(','))
+            {
+                if (id.Trim().Length == 0) continue;
+                names.Add("@id" + names.Count);
+                parameters[names[names.Count - 1]] = clsCommon.ToInt(id.Trim());
+            }
+            if (names.Count == 0) return new DataTable();
+            return clsCommon.SQLDataTable("SELECT DepartmentID, DepartmentName FROM department WHERE DepartmentID IN (" + string.Join(",", names) + ") ORDER BY DepartmentName", parameters);
+        }
+    }
+}
