@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Text.RegularExpressions;
 using AppLib.core;
 
@@ -27,6 +28,76 @@ namespace AppLib.lib
             return DatabaseManagement.SQL_ReservedWord(name);
         }
 
+        /// <summary>"@prefix0, @prefix1, ..." for the comma-separated values of a list, added to the parameters.</summary>
+        private static string InList(string list, Dictionary<string, object> parameters, string prefix)
+        {
+            List<string> names = new List<string>();
+            foreach (string item in (list ?? string.Empty).Split(','))
+            {
+                string v = item.Trim().Trim('\'');
+                if (v == string.Empty) continue;
+                string name = "@" + prefix + names.Count;
+                parameters[name] = v;
+                names.Add(name);
+            }
+            return names.Count == 0 ? "NULL" : string.Join(", ", names);
+        }
+
+        /// <summary>Sets one column of the row whose key column holds the ID; "NULL" clears it; the old value goes to <paramref name="oldValue"/>.</summary>
+        private static bool UpdateColumn(string table, string keyColumn, string id, string column, string value, ref string oldValue)
+        {
+            oldValue = clsCommon.SQLGetSingleRecord("SELECT " + Col(column) + " FROM " + table + " WHERE " + keyColumn + " = @id", P("@id", id));
+            return clsCommon.SQLUpdateCommand("UPDATE " + table + " SET " + Col(column) + " = @value WHERE " + keyColumn + " = @id",
+                P("@value", value == "NULL" ? null : value, "@id", id));
+        }
+
+        /// <summary>One column of the row whose key column holds the ID; empty when there is none.</summary>
+        private static string GetColumn(string table, string keyColumn, string id, string column)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT " + Col(column) + " FROM " + table + " WHERE " + keyColumn + " = @id", P("@id", id));
+        }
+
+        /// <summary>
+        /// Rows of (key columns, Name, Value) turned into one row per key with a column per Name,
+        /// for the records whose fields the screens name freely (schedule, roster, planner and
+        /// attendance sheet fields).
+        /// </summary>
+        private static DataTable Pivot(DataTable source, params string[] keyColumns)
+        {
+            DataTable result = new DataTable();
+            foreach (string k in keyColumns) result.Columns.Add(k, source.Columns.Contains(k) ? source.Columns[k].DataType : typeof(string));
+            Dictionary<string, DataRow> rows = new Dictionary<string, DataRow>();
+            foreach (DataRow r in source.Rows)
+            {
+                string name = r["Name"].ToString();
+                if (!result.Columns.Contains(name)) result.Columns.Add(name, typeof(string));
+                string key = string.Join("\u001f", Array.ConvertAll(keyColumns, k => r[k].ToString()));
+                if (!rows.TryGetValue(key, out DataRow row))
+                {
+                    row = result.NewRow();
+                    foreach (string k in keyColumns) row[k] = r[k];
+                    result.Rows.Add(row);
+                    rows[key] = row;
+                }
+                row[name] = r["Value"] == DBNull.Value ? null : r["Value"].ToString();
+            }
+            return result;
+        }
+
+        /// <summary>Sets named fields of a record kept as (key, Name, Value) rows: each pair replaced. True when all were written.</summary>
+        private static bool SetFields(string table, string keyWhere, Dictionary<string, object> keys, IList<string> names, IList<string> values)
+        {
+            bool ok = true;
+            for (int i = 0; i < names.Count && i < values.Count; i++)
+            {
+                Dictionary<string, object> p = new Dictionary<string, object>(keys) { { "@name", names[i] }, { "@value", values[i] } };
+                string keyNames = string.Join(", ", keys.Keys).Replace("@", string.Empty);
+                ok &= clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE " + keyWhere + " AND Name = @name", p)
+                   && clsCommon.SQLUpdateCommand("INSERT INTO " + table + " (" + keyNames + ", Name, Value) VALUES (" + string.Join(", ", keys.Keys) + ", @name, @value)", p);
+            }
+            return ok;
+        }
+
         /// <summary>A value as an SQL literal, for the statements that callers collect into batches.</summary>
         private static string Lit(object value)
         {
@@ -37,25 +108,6 @@ namespace AppLib.lib
             string s = value.ToString().Replace("'", "''");
             if (IngressLib.SystemSettings.Database == DatabaseType.MySQL) s = s.Replace("\\", "\\\\");
             return "'" + s + "'";
-        }
-
-        /// <summary>
-        /// Writes one attendance record (a punch): device serial number, user, verify type, time
-        /// (text in the database's date-time format), check type, work code, user name, checksum
-        /// and memo. True when it was written.
-        /// </summary>
-        public static bool AuditData_Create(string serialNo, string userID, string verifyType, string checkTime, string checkType,
-            string workCode, string userName, string checkSum, string memo)
-        {
-            return clsCommon.SQLUpdateCommand(
-                "INSERT INTO auditdata (serialno, userid, verifytype, checktime, checktype, workcode, username, checksum, memo) " +
-                "VALUES (@serialno, @userid, @verifytype, @checktime, @checktype, @workcode, @username, @checksum, @memo)",
-                new Dictionary<string, object>
-                {
-                    { "@serialno", serialNo }, { "@userid", userID }, { "@verifytype", verifyType },
-                    { "@checktime", clsCommon.ToDateTime(checkTime) }, { "@checktype", checkType }, { "@workcode", workCode },
-                    { "@username", userName }, { "@checksum", checkSum }, { "@memo", memo }
-                });
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for DevExpress WPF grid: DevExpress.Xpf.Grid.DataControlBase, the bound rows, focused row
-// and selection that GridControl and TreeListControl share. Rows are the items of ItemsSource (a
-// DataTable or DataView gives its DataRowViews); a row handle is the row's index among them.
+// and selection of a grid. Rows are the items of ItemsSource (a DataTable or DataView gives its
+// DataRowViews); a row handle is the row's index among them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -278,7 +278,8 @@ namespace DevExpress.Xpf.Grid
                 return;
             if (row is DataRowView view)
             {
-                view.Row[fieldName] = value ?? DBNull.Value;
+                if (view.Row.Table.Columns.Contains(fieldName))
+                    view.Row[fieldName] = value ?? DBNull.Value;
                 return;
             }
             PropertyDescriptor property = TypeDescriptor.GetProperties(row).Find(fieldName, false);
