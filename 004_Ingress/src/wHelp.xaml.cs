@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using AppLib;
 using AppLib.IngressLib;
 using VideoOS.Platform;
-using VideoOS.Platform.Util;
 using VideoOS.Platform.UI;
 using System.ServiceModel;
 using System.Net.NetworkInformation;
