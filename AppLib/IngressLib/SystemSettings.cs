@@ -164,6 +164,7 @@ namespace AppLib.IngressLib
         public const string FunctionName_SaveSchedule = "SaveSchedule";
         public const string LogUpdate = "Update";
         public const string LogScheduleID = "ScheduleID";
+        public const string Name_SynchronizeTerminalUser = "SynchronizeTerminalUser";
 
         /// <summary>Where a real-time event is shown on the map.</summary>
         public enum ShowMapMode

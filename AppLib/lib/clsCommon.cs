@@ -107,6 +107,12 @@ namespace AppLib.lib
             return dt == DateTime.MinValue ? string.Empty : dt.ToString(format);
         }
 
+        /// <summary>The value as a date in SystemSettings.DateFormat; empty when it is no date.</summary>
+        public static string ToDateFormat(object value)
+        {
+            return ToDateFormat(value, SystemSettings.DateFormat);
+        }
+
         /// <summary>The value as yyyy-MM-dd HH:mm:ss (24-hour); empty when it is no date.</summary>
         public static string ToDateFormat_24Hour(object value)
         {
@@ -299,7 +305,7 @@ namespace AppLib.lib
         }
 
         /// <summary>The date/time in SystemSettings.DateTimeFormat and the chosen calendar.</summary>
-        public static string ToDateTimeFormatByCalendarType(DateTime value)
+        public static string ToDateTimeFormatByCalendarType(this DateTime value)
         {
             return ToDateTimeFormatByCalendarType(value, SystemSettings.DateTimeFormat);
         }
@@ -520,6 +526,18 @@ namespace AppLib.lib
             List<string> values = new List<string>();
             foreach (DataRow row in table.Rows) values.Add(row[column].ToString());
             return string.Join(",", values);
+        }
+
+        /// <summary>The values of the first column, joined with commas (for an IN list).</summary>
+        public static string GetQueryString(DataTable table)
+        {
+            return GetQueryString(table, 0);
+        }
+
+        /// <summary>The keys of the dictionary, joined with commas (for an IN list).</summary>
+        public static string GetQueryString<TValue>(IDictionary<string, TValue> values)
+        {
+            return string.Join(",", values.Keys);
         }
 
         /// <summary>All bytes of a stream, from its start.</summary>

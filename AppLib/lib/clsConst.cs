@@ -836,10 +836,6 @@ namespace AppLib.lib
             public const string TimeFormat = "TimeFormat";
         }
 
-        public static class SystemSettings
-        {
-            public const string Name_SynchronizeTerminalUser = "Name_SynchronizeTerminalUser";
-        }
 
         public enum SystemType
         {

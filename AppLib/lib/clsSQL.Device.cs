@@ -13,6 +13,12 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT * FROM device WHERE Enabled = 1 ORDER BY DeviceName");
         }
 
+        /// <summary>Every device.</summary>
+        public static DataTable Device_Get()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM device ORDER BY DeviceName");
+        }
+
         /// <summary>The devices of a comma-separated list of IDs.</summary>
         public static DataTable Device_Get(string deviceIDs)
         {

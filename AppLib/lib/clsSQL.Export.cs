@@ -39,6 +39,11 @@ namespace AppLib.lib
                 P("@kind", kind, "@templateid", templateID)), "TemplateID");
         }
 
+        private static DataTable AllTemplateFields(string kind)
+        {
+            return Pivot(clsCommon.SQLDataTable("SELECT TemplateID, Name, Value FROM exporttemplatefield WHERE Kind = @kind ORDER BY TemplateID", P("@kind", kind)), "TemplateID");
+        }
+
         private static bool SetTemplateFields(string kind, string templateID, IList<string> names, IList<string> values)
         {
             return SetFields("exporttemplatefield", "Kind = @kind AND TemplateID = @templateid", P("@kind", kind, "@templateid", templateID), names, values);
@@ -60,6 +65,12 @@ namespace AppLib.lib
         public static bool ExportAttn_Payroll_UpdateSingleRecord(string templateID, string name, string value)
         {
             return SetTemplateFields("Payroll", templateID, new[] { name }, new[] { value });
+        }
+
+        /// <summary>The fields of every summary export template.</summary>
+        public static DataTable ExportAttn_Summary_Get()
+        {
+            return AllTemplateFields("Summary");
         }
 
         /// <summary>The fields of a summary export template.</summary>
@@ -114,6 +125,12 @@ namespace AppLib.lib
         public static string ExportAttn_Details_GetSingleRecord(string templateID, string name)
         {
             return TemplateField("Details", templateID, name);
+        }
+
+        /// <summary>The fields of every US payroll export template.</summary>
+        public static DataTable ExportAttn_USPayroll_Get()
+        {
+            return AllTemplateFields("USPayroll");
         }
 
         /// <summary>The fields of a US payroll export template.</summary>
