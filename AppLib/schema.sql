@@ -18,7 +18,15 @@ CREATE TABLE IF NOT EXISTS systemuser (
 CREATE TABLE IF NOT EXISTS systemrole (
   SystemRoleID INT NOT NULL PRIMARY KEY,
   RoleName VARCHAR(100) NOT NULL,
-  CanLoginBRASARIX VARCHAR(1) NOT NULL DEFAULT '0'
+  CanLoginBRASARIX VARCHAR(1) NOT NULL DEFAULT '0',
+  IsAdministrator TINYINT NOT NULL DEFAULT 0
+);
+
+-- The privileges (keys such as "User.View") granted to each role; an administrator role holds all.
+CREATE TABLE IF NOT EXISTS systemroleprivilege (
+  SystemRoleID INT NOT NULL,
+  Privilege VARCHAR(100) NOT NULL,
+  PRIMARY KEY (SystemRoleID, Privilege)
 );
 
 -- System settings: one value for each code (SETTINGS_CODE_n, "DateTimeFormat", ...).
@@ -360,6 +368,9 @@ CREATE TABLE IF NOT EXISTS audittrail (
   remark TEXT NULL,
   description TEXT NULL
 );
+
+-- The administrator role.
+INSERT IGNORE INTO systemrole (SystemRoleID, RoleName, CanLoginBRASARIX, IsAdministrator) VALUES (1, 'Administrator', '1', 1);
 
 -- Defaults that the programs read at start.
 INSERT IGNORE INTO systemsettings (Code, Value) VALUES

@@ -69,5 +69,27 @@ namespace Suite.Tests.AppLibTests
                 clsSQL.Schedule_Remove(id);
             }
         }
+        [Fact]
+        public void PrivilegesFollowTheSignedInRole()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            clsCommon.SQLUpdateCommand("REPLACE INTO systemrole (SystemRoleID, RoleName) VALUES (901, 'Clerk')");
+            clsCommon.SQLUpdateCommand("REPLACE INTO systemroleprivilege (SystemRoleID, Privilege) VALUES (901, 'User.View')");
+            try
+            {
+                SystemSettings.UserRolesID = "901";
+                Assert.True(UserPrivilege.User.View);
+                Assert.False(UserPrivilege.Device.View);
+                SystemSettings.UserRolesID = "1";
+                Assert.True(UserPrivilege.Device.View);
+            }
+            finally
+            {
+                SystemSettings.UserRolesID = string.Empty;
+                clsCommon.SQLUpdateCommand("DELETE FROM systemroleprivilege WHERE SystemRoleID = 901");
+                clsCommon.SQLUpdateCommand("DELETE FROM systemrole WHERE SystemRoleID = 901");
+            }
+        }
     }
 }
