@@ -44,7 +44,7 @@ namespace AppLib.core
                 Configuration configuration = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
                 string connection = configuration.AppSettings.Settings["ConnectionString"]?.Value ?? string.Empty;
                 string type = configuration.AppSettings.Settings["DatabaseType"]?.Value ?? string.Empty;
-                if (Enum.TryParse(type, true, out DatabaseType database) && database != DatabaseType.None)
+                if (System.Enum.TryParse(type, true, out DatabaseType database) && database != DatabaseType.None)
                 {
                     SystemSettings.Database = database;
                     SystemSettings.ConnectionString = connection;
