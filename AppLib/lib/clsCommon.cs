@@ -613,6 +613,75 @@ namespace AppLib.lib
 
         #endregion
 
+        #region Screens and the machine
+
+        /// <summary>
+        /// Sets the thread's culture to en-US, in which the screens build and read their date and
+        /// number texts; the culture of the PC is kept in SystemSettings.CulturePC the first time.
+        /// </summary>
+        public static void SetLocale()
+        {
+            if (!pcCultureKept)
+            {
+                SystemSettings.CulturePC = System.Threading.Thread.CurrentThread.CurrentCulture;
+                pcCultureKept = true;
+            }
+            System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+        }
+
+        private static bool pcCultureKept;
+
+        /// <summary>A grid column header template that shows the text.</summary>
+        public static System.Windows.DataTemplate StringToDataTemplate(string text)
+        {
+            System.Windows.FrameworkElementFactory block = new System.Windows.FrameworkElementFactory(typeof(System.Windows.Controls.TextBlock));
+            block.SetValue(System.Windows.Controls.TextBlock.TextProperty, text);
+            return new System.Windows.DataTemplate { VisualTree = block };
+        }
+
+        /// <summary>A tree item that shows an image (a pack or site-of-origin path) before its text.</summary>
+        public static System.Windows.Controls.TreeViewItem CreateMenuItem(string text, string imagePath, bool isExpanded, bool isSelected)
+        {
+            System.Windows.Controls.StackPanel panel = new System.Windows.Controls.StackPanel { Orientation = System.Windows.Controls.Orientation.Horizontal };
+            System.Windows.Controls.Image image = new System.Windows.Controls.Image { Width = 16, Height = 16, Margin = new System.Windows.Thickness(0, 0, 4, 0) };
+            try { image.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(imagePath, UriKind.RelativeOrAbsolute)); }
+            catch (Exception) { }
+            panel.Children.Add(image);
+            panel.Children.Add(new System.Windows.Controls.TextBlock { Text = text });
+            return new System.Windows.Controls.TreeViewItem { Header = panel, IsExpanded = isExpanded, IsSelected = isSelected };
+        }
+
+        /// <summary>
+        /// The COM port of a terminal attached by USB (a serial device whose name holds "USB" and
+        /// "(COMn)") and the baud rate to use with it; false when there is none.
+        /// </summary>
+        public static bool GetZkem_USBCommPortInfo(ref int baudRate, ref int commPort)
+        {
+            try
+            {
+                using (System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher(
+                    "SELECT Name FROM Win32_PnPEntity WHERE Name LIKE '%(COM%'"))
+                {
+                    foreach (System.Management.ManagementBaseObject device in searcher.Get())
+                    {
+                        string name = device["Name"]?.ToString() ?? string.Empty;
+                        Match m = Regex.Match(name, @"\(COM(\d+)\)");
+                        if (m.Success && name.IndexOf("USB", StringComparison.OrdinalIgnoreCase) >= 0)
+                        {
+                            commPort = int.Parse(m.Groups[1].Value);
+                            baudRate = 115200;
+                            return true;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex) { LastException = ex; }
+            return false;
+        }
+
+        #endregion
+
         #region Data access
 
         /// <summary>The last error that a query or statement here met (DatabaseManagement.GetLastExceptionInfo).</summary>
