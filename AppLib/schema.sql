@@ -47,6 +47,10 @@ CREATE TABLE IF NOT EXISTS users (
   Enabled TINYINT NOT NULL DEFAULT 1,
   DepartmentID INT NOT NULL DEFAULT 0,
   DutyGroup VARCHAR(50) NOT NULL DEFAULT '',
+  FirstName VARCHAR(100) NOT NULL DEFAULT '',
+  LastName VARCHAR(100) NOT NULL DEFAULT '',
+  EmployeeID VARCHAR(50) NOT NULL DEFAULT '',
+  IssueDate DATETIME NULL,
   IsSuspended TINYINT NOT NULL DEFAULT 0,
   SuspendedDate DATETIME NULL,
   KEY ix_users_cardno (CardNo)
@@ -59,6 +63,27 @@ CREATE TABLE IF NOT EXISTS userinfo (
   PayClassID VARCHAR(50) NULL,
   SchedulePair_ID VARCHAR(50) NULL,
   LastUpdate VARCHAR(50) NULL
+);
+
+-- Fields that the users' records define beyond the standard ones.
+CREATE TABLE IF NOT EXISTS userdefinedfield (
+  XTypeNo INT NOT NULL PRIMARY KEY,
+  XTitle VARCHAR(100) NOT NULL DEFAULT '',
+  XType VARCHAR(20) NOT NULL DEFAULT '',
+  Alias VARCHAR(100) NOT NULL DEFAULT ''
+);
+
+-- Visitor roles and vehicle types.
+CREATE TABLE IF NOT EXISTS visitorrole (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  `Desc` VARCHAR(500) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE IF NOT EXISTS visitorvehicle (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  `Desc` VARCHAR(500) NOT NULL DEFAULT ''
 );
 
 -- Cards reported lost or stolen.

@@ -310,6 +310,13 @@ namespace AppLib.lib
             return ToDateTimeFormatByCalendarType(value, SystemSettings.DateTimeFormat);
         }
 
+        /// <summary>A date-time text in SystemSettings.DateTimeFormat and the chosen calendar; empty when it is no date.</summary>
+        public static string ToDateTimeFormatByCalendarType(this string value)
+        {
+            DateTime dt = ToDateTime(value);
+            return dt == DateTime.MinValue ? string.Empty : ToDateTimeFormatByCalendarType(dt);
+        }
+
         /// <summary>
         /// The date/time in <paramref name="format"/>, with year, month and day taken from the
         /// calendar that SystemSettings.Calendar names; time parts and the rest of the pattern are
