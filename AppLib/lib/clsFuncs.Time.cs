@@ -174,5 +174,25 @@ namespace AppLib.lib
             string sFormat = (SystemSettings.DateFormat ?? string.Empty).Trim().Split(' ')[0];
             return sFormat == string.Empty ? "yyyy-MM-dd" : sFormat;
         }
+        /// <summary>A shortfall in minutes as "HH:mm"; "00:00" when there is none (zero or less).</summary>
+        public static string GetTotalShort(int iMinutes)
+        {
+            return FormatHourMinute(Math.Max(iMinutes, 0));
+        }
+
+        /// <summary>
+        /// The date in the system's date format and calendar, with its time in the system's time
+        /// format (isShowTime) and the given detail, such as who made the change, after a hyphen
+        /// (isShowDetail, when there is one).
+        /// </summary>
+        public static string Process_DateTime(DateTime dtValue, string sDetail, bool isShowTime, bool isShowDetail)
+        {
+            string sText = clsCommon.ToDateTimeFormatByCalendarType(dtValue, GetToStringDateFormat());
+            if (isShowTime)
+                sText += " " + dtValue.ToString(GetToStringTimeFormat());
+            if (isShowDetail && !string.IsNullOrWhiteSpace(sDetail))
+                sText += " - " + sDetail.Trim();
+            return sText;
+        }
     }
 }
