@@ -66,5 +66,46 @@ namespace AppLib.lib
                 Tree_Collapse(objChild as TreeViewItem);
             item.IsExpanded = false;
         }
+        /// <summary>A menu item with the header that runs the handler when clicked, enabled or not.</summary>
+        public static MenuItem CreateMenuItem(string sHeader, RoutedEventHandler clickHandler, bool isEnabled)
+        {
+            MenuItem item = new MenuItem { Header = sHeader, IsEnabled = isEnabled };
+            if (clickHandler != null)
+                item.Click += clickHandler;
+            return item;
+        }
+
+        /// <summary>A menu item with the header, enabled or not, with no handler.</summary>
+        public static MenuItem CreateMenuItem(string sHeader, bool isEnabled)
+        {
+            return CreateMenuItem(sHeader, null, isEnabled);
+        }
+
+        /// <summary>A menu item with the header that runs the handler when clicked, shown or collapsed.</summary>
+        public static MenuItem CreateMenuItemWithIconAndVisibility(string sHeader, RoutedEventHandler clickHandler, bool isVisible)
+        {
+            MenuItem item = CreateMenuItem(sHeader, clickHandler, true);
+            item.Visibility = isVisible ? Visibility.Visible : Visibility.Collapsed;
+            return item;
+        }
+
+        /// <summary>A menu item with the header, shown or collapsed, with no handler.</summary>
+        public static MenuItem CreateMenuItemWithIconAndVisibility(string sHeader, bool isVisible)
+        {
+            return CreateMenuItemWithIconAndVisibility(sHeader, null, isVisible);
+        }
+
+        /// <summary>A caption text of the given font size, bold or normal.</summary>
+        public static TextBlock CreateHeader(string sText, double dFontSize, bool isBold)
+        {
+            return new TextBlock { Text = sText, FontSize = dFontSize, FontWeight = isBold ? FontWeights.Bold : FontWeights.Normal };
+        }
+
+        /// <summary>Lays the element out from right to left when the chosen language is written so, else from left to right.</summary>
+        public static void HeaderChangeRegion(FrameworkElement element)
+        {
+            if (element != null)
+                element.FlowDirection = IsRightToLeftLanguage() ? FlowDirection.RightToLeft : FlowDirection.LeftToRight;
+        }
     }
 }
