@@ -52,3 +52,11 @@ CREATE TABLE IF NOT EXISTS companyinfo (
   report_schedular_output TEXT NULL,
   strSystemCompany_MachineLogo TEXT NULL
 );
+
+-- How many fingerprints and faces a user has (clsFuncs.CountFPFaceUser).
+ALTER TABLE users ADD COLUMN IF NOT EXISTS FPCount INT NOT NULL DEFAULT 0;
+ALTER TABLE users ADD COLUMN IF NOT EXISTS FaceCount INT NOT NULL DEFAULT 0;
+
+-- The fingers of a system user's two fingerprints (clsFuncs.UpdateSystemUserTemplate).
+ALTER TABLE systemuser ADD COLUMN IF NOT EXISTS PrimaryFingerID VARCHAR(10) NOT NULL DEFAULT '';
+ALTER TABLE systemuser ADD COLUMN IF NOT EXISTS SecondaryFingerID VARCHAR(10) NOT NULL DEFAULT '';

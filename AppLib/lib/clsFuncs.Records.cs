@@ -72,5 +72,18 @@ namespace AppLib.lib
         {
             return UpdateColumnByKey("door", "DoorID", clsCommon.ToInt(sDoorID), sFieldName, objValue);
         }
+        /// <summary>
+        /// Renames an access control item (stores the new text in the value column of its row in
+        /// the table) and records the change in the client access log.
+        /// </summary>
+        public static bool Update_AccessInformation(string sNewValue, string sOldValue, string sTable, string sIDColumn, string sValueColumn, object objID, string sLogTitle, string sAction, string sLogCategory)
+        {
+            if (!IsPlainColumnName(sTable) || !IsPlainColumnName(sIDColumn))
+                return false;
+            if (!UpdateColumnByKey(sTable, sIDColumn, objID, sValueColumn, sNewValue))
+                return false;
+            WriteClientAccessLog(sAction, sLogTitle, sLogCategory, sValueColumn, sOldValue, sNewValue);
+            return true;
+        }
     }
 }

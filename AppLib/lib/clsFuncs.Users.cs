@@ -86,5 +86,73 @@ namespace AppLib.lib
             return clsCommon.SQLGetSingleRecord("SELECT Name FROM users WHERE UserID = @userid",
                 new Dictionary<string, object> { { "@userid", (sUserID ?? string.Empty).Trim() } });
         }
+        private static Dictionary<string, object> UserIDParam(string sUserID)
+        {
+            return new Dictionary<string, object> { { "@userid", (sUserID ?? string.Empty).Trim() } };
+        }
+
+        /// <summary>Stores on the user how many fingerprints and faces are enrolled for them.</summary>
+        public static bool CountFPFaceUser(string sUserID)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE users SET FPCount = (SELECT COUNT(*) FROM usertemplate WHERE UserID = @userid)," +
+                                              " FaceCount = (SELECT COUNT(*) FROM userface WHERE UserID = @userid) WHERE UserID = @userid", UserIDParam(sUserID));
+        }
+
+        /// <summary>Removes all fingerprint templates of the user (before they are enrolled again).</summary>
+        public static bool Migration_ClearAllUserTemplate(string sUserID)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = @userid", UserIDParam(sUserID));
+        }
+
+        /// <summary>Adds a face (photo, base64) of the user as their next face.</summary>
+        public static bool InsertUserFace(string sUserID, string sFace)
+        {
+            Dictionary<string, object> dictParams = UserIDParam(sUserID);
+            dictParams.Add("@template", sFace ?? string.Empty);
+            dictParams.Add("@length", (sFace ?? string.Empty).Length);
+            int iIndex = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM userface WHERE UserID = @userid", dictParams));
+            dictParams.Add("@index", iIndex);
+            return clsCommon.SQLUpdateCommand("INSERT INTO userface (UserID, FaceIndex, Template, Length) VALUES (@userid, @index, @template, @length)", dictParams);
+        }
+
+        /// <summary>Removes the user with their templates, faces and access groups.</summary>
+        public static bool RemoveSingleUserAllInfo(string sUserIID, string sUserID)
+        {
+            Dictionary<string, object> dictParams = UserIDParam(sUserID);
+            bool isRemoved = clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = @userid", dictParams);
+            isRemoved &= clsCommon.SQLUpdateCommand("DELETE FROM userface WHERE UserID = @userid", dictParams);
+            isRemoved &= clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE UserID = @userid", dictParams);
+            return isRemoved & clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @userid", dictParams);
+        }
+
+        /// <summary>Stores a fingerprint of a system user: the first (1) or second (2) template with its finger.</summary>
+        public static bool UpdateSystemUserTemplate(string sSystemUserID, int iIndex, string sTemplate, string sFingerID)
+        {
+            string sColumn = iIndex == 2 ? "Secondary" : "Primary";
+            return clsCommon.SQLUpdateCommand("UPDATE systemuser SET " + sColumn + "FingerPrint = @template, " + sColumn + "FingerID = @fid WHERE SystemUserID = @id",
+                new Dictionary<string, object> { { "@template", sTemplate ?? string.Empty }, { "@fid", sFingerID ?? string.Empty }, { "@id", clsCommon.ToInt(sSystemUserID) } });
+        }
+
+        /// <summary>Removes the first (1) or second (2) fingerprint of a system user.</summary>
+        public static bool RemoveSystemUserTemplate(string sSystemUserID, int iIndex)
+        {
+            return UpdateSystemUserTemplate(sSystemUserID, iIndex, string.Empty, string.Empty);
+        }
+
+        /// <summary>
+        /// Adds a department under its parent (the parent's ID, or its name; none or a negative ID
+        /// is the top) and gives its new ID; 0 when it can't be added.
+        /// </summary>
+        public static long InsertDepartment(string sName, string sParent, int iLevel, string sPath)
+        {
+            int iParentID;
+            if (!int.TryParse((sParent ?? string.Empty).Trim(), out iParentID))
+                iParentID = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = @name",
+                    new Dictionary<string, object> { { "@name", (sParent ?? string.Empty).Trim() } }));
+            Dictionary<string, object> dictParams = new Dictionary<string, object> { { "@name", (sName ?? string.Empty).Trim() }, { "@parent", Math.Max(iParentID, 0) } };
+            if (!clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID) VALUES (@name, @parent)", dictParams))
+                return 0;
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT MAX(DepartmentID) FROM department WHERE DepartmentName = @name AND ParentID = @parent", dictParams));
+        }
     }
 }
