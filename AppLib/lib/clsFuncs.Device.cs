@@ -174,5 +174,45 @@ namespace AppLib.lib
         {
             return InsertDeviceTransactionLog(sSerialNo, sUserID, iVerifyMethod, sDateTime, iAttState, iWorkCode, sDescription, null, iTAType);
         }
+        /// <summary>
+        /// Whether the serial number is one of the trial serials that register without a key.
+        /// No serial is known here as a trial serial, so none is: the activation check stays in force.
+        /// </summary>
+        public static bool IsTrialSerialNo(string sSerialNo)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Activates the health check with the licence server. No licence server answers here, so
+        /// the activation is refused: false, with the reason in iErrorCode.
+        /// </summary>
+        public static bool ActivateHealthCheck(string sHardwareID, string sProductKey, ref int iErrorCode)
+        {
+            iErrorCode = string.IsNullOrWhiteSpace(sProductKey) ? ACTIVATION_BAD_KEY_FORM : ACTIVATION_SERVER_REFUSED;
+            return false;
+        }
+
+        /// <summary>This PC's hardware ID: the MD5 (upper case) of its name and the address of its first network card.</summary>
+        public static string HealthCheck_GetHardwareID()
+        {
+            string sMac = string.Empty;
+            try
+            {
+                foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
+                {
+                    if (nic.NetworkInterfaceType != NetworkInterfaceType.Loopback && nic.GetPhysicalAddress().GetAddressBytes().Length > 0)
+                    {
+                        sMac = nic.GetPhysicalAddress().ToString();
+                        break;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                WriteErrorDebugFile("HealthCheck_GetHardwareID" + Environment.NewLine + ex.Message);
+            }
+            return core.FTEncryption.MD5_Hash(Environment.MachineName + sMac).ToUpperInvariant();
+        }
     }
 }

@@ -10,6 +10,9 @@ namespace AppLib.lib
         /// <summary>The status text of a device whose settings have not been sent to it yet.</summary>
         public const string DEVICESTATUS_NOTSYNC = "DEVICESTATUS_NOTSYNC";
 
+        /// <summary>The status text of a device that could not be reached or updated (callers test the start of a status with it).</summary>
+        public const string DEVICESTATUS_FAILED = "DEVICESTATUS_FAILED";
+
         private static Dictionary<string, object> DeviceIDParam(string sDeviceID)
         {
             return new Dictionary<string, object> { { "@iddevice", clsCommon.ToInt(sDeviceID) } };

@@ -94,5 +94,13 @@ namespace AppLib.lib
             string sIP = clsCommon.GetIpAddressByURL(sText);
             return sIP != string.Empty ? sIP : sText;
         }
+        /// <summary>A column name quoted for the database in use: `name` for MySQL, [name] for the others.</summary>
+        public static string SQLEscape(string sColumnName)
+        {
+            string sName = sColumnName ?? string.Empty;
+            if (SystemSettings.Database == DatabaseType.MySQL)
+                return "`" + sName.Replace("`", "``") + "`";
+            return "[" + sName.Replace("]", "]]") + "]";
+        }
     }
 }

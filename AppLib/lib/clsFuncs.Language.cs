@@ -202,5 +202,10 @@ namespace AppLib.lib
         {
             return FindMultilangual(sKey, SystemSettings.LanguageCode) ?? string.Empty;
         }
+        /// <summary>The name of the month (1 = January) in the chosen language.</summary>
+        public static string ReturnStringMonth(int iMonth)
+        {
+            return GetMultilangualMonth(iMonth, SystemSettings.LanguageCode);
+        }
     }
 }

@@ -194,5 +194,10 @@ namespace AppLib.lib
                 sText += " - " + sDetail.Trim();
             return sText;
         }
+        /// <summary>The pattern of a time in the system's time format (as GetToStringTimeFormat).</summary>
+        public static string GetSystemTimeFormat()
+        {
+            return GetToStringTimeFormat();
+        }
     }
 }
