@@ -30,8 +30,8 @@ namespace AppLib.lib
             string sText = (sValue ?? string.Empty).Trim();
             SystemUserIDMode mode;
             if (int.TryParse(sText, out int iValue))
-                return Enum.IsDefined(typeof(SystemUserIDMode), iValue) ? (SystemUserIDMode)iValue : SystemUserIDMode.UserID;
-            return Enum.TryParse(sText, true, out mode) ? mode : SystemUserIDMode.UserID;
+                return System.Enum.IsDefined(typeof(SystemUserIDMode), iValue) ? (SystemUserIDMode)iValue : SystemUserIDMode.UserID;
+            return System.Enum.TryParse(sText, true, out mode) ? mode : SystemUserIDMode.UserID;
         }
 
         /// <summary>1 when the device is turned on for the programs, else 0 (also when there is no such device).</summary>

@@ -71,7 +71,7 @@ namespace AppLib.lib
         public static DayOfWeek GetEnum_DayOfWeek(string sValue)
         {
             DayOfWeek day;
-            if (Enum.TryParse((sValue ?? string.Empty).Trim(), true, out day) && Enum.IsDefined(typeof(DayOfWeek), day))
+            if (System.Enum.TryParse((sValue ?? string.Empty).Trim(), true, out day) && System.Enum.IsDefined(typeof(DayOfWeek), day))
                 return day;
             return DayOfWeek.Sunday;
         }
@@ -83,8 +83,8 @@ namespace AppLib.lib
             int iValue;
             PayrollCycle cycle;
             if (int.TryParse(sText, out iValue))
-                return Enum.IsDefined(typeof(PayrollCycle), iValue - 1) ? (PayrollCycle)(iValue - 1) : PayrollCycle.Monthly;
-            if (Enum.TryParse(sText, true, out cycle))
+                return System.Enum.IsDefined(typeof(PayrollCycle), iValue - 1) ? (PayrollCycle)(iValue - 1) : PayrollCycle.Monthly;
+            if (System.Enum.TryParse(sText, true, out cycle))
                 return cycle;
             return PayrollCycle.Monthly;
         }
