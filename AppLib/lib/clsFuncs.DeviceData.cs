@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Text.RegularExpressions;
+using AppLib.model;
 
 namespace AppLib.lib
 {
@@ -103,6 +104,36 @@ namespace AppLib.lib
         public static DataTable GetAllDeviceName()
         {
             return clsCommon.SQLDataTable("SELECT DeviceName, DeviceID FROM device ORDER BY DeviceName");
+        }
+        /// <summary>The device's details from its row (columns named as the device table's); an empty one for no row.</summary>
+        private static DeviceInfo ToDeviceInfo(DataRow dr)
+        {
+            DeviceInfo info = new DeviceInfo();
+            if (dr == null)
+                return info;
+            DataColumnCollection cols = dr.Table.Columns;
+            if (cols.Contains("DeviceID")) info.DeviceID = info.IdDevice = clsCommon.ToInt(dr["DeviceID"]);
+            if (cols.Contains("DeviceName")) info.DeviceName = dr["DeviceName"].ToString();
+            if (cols.Contains("IPAddress")) info.IPAddress = info.IpAddress = info.IP = dr["IPAddress"].ToString();
+            if (cols.Contains("Port")) info.Port = info.PortNo = clsCommon.ToInt(dr["Port"]);
+            if (cols.Contains("CommKey")) info.CommKey = dr["CommKey"].ToString();
+            if (cols.Contains("MachineNo")) info.MachineNo = clsCommon.ToInt(dr["MachineNo"]);
+            if (cols.Contains("SerialNo")) info.SerialNo = dr["SerialNo"].ToString();
+            if (cols.Contains("Enabled")) info.Enabled = clsCommon.ToInt(dr["Enabled"]) == 1;
+            return info;
+        }
+
+        /// <summary>The details of the device (address, port, key, serial number, whether on).</summary>
+        public static DeviceInfo GetDeviceInfo(int iDeviceID)
+        {
+            using (DataTable dt = clsCommon.SQLDataTable("SELECT * FROM device WHERE DeviceID = @iddevice", DeviceIDParam(iDeviceID.ToString())))
+                return ToDeviceInfo(dt.Rows.Count > 0 ? dt.Rows[0] : null);
+        }
+
+        /// <summary>The details of the device of the first of the rows (device table rows).</summary>
+        public static DeviceInfo GetDeviceInfo(DataRow[] arrRows)
+        {
+            return ToDeviceInfo(arrRows != null && arrRows.Length > 0 ? arrRows[0] : null);
         }
     }
 }
