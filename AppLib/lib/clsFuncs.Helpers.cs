@@ -102,5 +102,29 @@ namespace AppLib.lib
                 return "`" + sName.Replace("`", "``") + "`";
             return "[" + sName.Replace("]", "]]") + "]";
         }
+        /// <summary>A user ID as read from a file or device, cleaned: the NUL padding and all white space removed.</summary>
+        public static string UserID_AutoCorrection(string sUserID)
+        {
+            StringBuilderRemove(ref sUserID, c => c == '\0' || char.IsWhiteSpace(c));
+            return sUserID;
+        }
+
+        /// <summary>A name or number as read from a file or device, cleaned: the NUL padding and control characters removed, then trimmed.</summary>
+        public static string Username_AutoCorrection(string sUsername)
+        {
+            StringBuilderRemove(ref sUsername, char.IsControl);
+            return sUsername.Trim();
+        }
+
+        private static void StringBuilderRemove(ref string sText, Func<char, bool> isRemoved)
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            foreach (char c in sText ?? string.Empty)
+            {
+                if (!isRemoved(c))
+                    sb.Append(c);
+            }
+            sText = sb.ToString();
+        }
     }
 }
