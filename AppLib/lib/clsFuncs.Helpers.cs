@@ -105,18 +105,16 @@ namespace AppLib.lib
         /// <summary>A user ID as read from a file or device, cleaned: the NUL padding and all white space removed.</summary>
         public static string UserID_AutoCorrection(string sUserID)
         {
-            StringBuilderRemove(ref sUserID, c => c == '\0' || char.IsWhiteSpace(c));
-            return sUserID;
+            return RemoveChars(sUserID, c => c == '\0' || char.IsWhiteSpace(c));
         }
 
         /// <summary>A name or number as read from a file or device, cleaned: the NUL padding and control characters removed, then trimmed.</summary>
         public static string Username_AutoCorrection(string sUsername)
         {
-            StringBuilderRemove(ref sUsername, char.IsControl);
-            return sUsername.Trim();
+            return RemoveChars(sUsername, char.IsControl).Trim();
         }
 
-        private static void StringBuilderRemove(ref string sText, Func<char, bool> isRemoved)
+        private static string RemoveChars(string sText, Func<char, bool> isRemoved)
         {
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             foreach (char c in sText ?? string.Empty)
@@ -124,7 +122,7 @@ namespace AppLib.lib
                 if (!isRemoved(c))
                     sb.Append(c);
             }
-            sText = sb.ToString();
+            return sb.ToString();
         }
     }
 }
