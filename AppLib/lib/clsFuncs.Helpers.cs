@@ -124,5 +124,94 @@ namespace AppLib.lib
             }
             return sb.ToString();
         }
+        /// <summary>Whether the text is an e-mail address (name@domain.tld).</summary>
+        public static bool IsValidEmail(string sEmail)
+        {
+            return System.Text.RegularExpressions.Regex.IsMatch((sEmail ?? string.Empty).Trim(), @"^[^@\s]+@[^@\s]+\.[^@\s]+$");
+        }
+
+        /// <summary>Whether the address answers a ping (as IsDeviceConnected_ping).</summary>
+        public static bool IsPingeable(string sIPAddress)
+        {
+            return IsDeviceConnected_ping(sIPAddress);
+        }
+
+        /// <summary>The number rounded to the given decimal places, as text with exactly that many.</summary>
+        public static string Convert_DBLToTwoDP(double dValue, int iDecimals)
+        {
+            return Math.Round(dValue, iDecimals, MidpointRounding.AwayFromZero).ToString("F" + iDecimals);
+        }
+
+        /// <summary>The text cut to at most the given number of characters.</summary>
+        public static string cutString(string sText, int iLength)
+        {
+            sText = sText ?? string.Empty;
+            return iLength >= 0 && sText.Length > iLength ? sText.Substring(0, iLength) : sText;
+        }
+
+        /// <summary>The two texts on two lines.</summary>
+        public static string CombineString(string sFirst, string sSecond)
+        {
+            return sFirst + Environment.NewLine + sSecond;
+        }
+
+        /// <summary>Records an error in the error log (as WriteErrorLog).</summary>
+        public static void InsertErrorLog(string sModule, string sMethod, string sType, string sMessage)
+        {
+            WriteErrorLog(sModule, sMethod, sType, sMessage);
+        }
+
+        /// <summary>The copyright line of the program (its assembly's copyright).</summary>
+        public static string GetCopyright()
+        {
+            System.Reflection.Assembly asm = System.Reflection.Assembly.GetEntryAssembly() ?? System.Reflection.Assembly.GetExecutingAssembly();
+            object[] arrAttributes = asm.GetCustomAttributes(typeof(System.Reflection.AssemblyCopyrightAttribute), false);
+            return arrAttributes.Length > 0 ? ((System.Reflection.AssemblyCopyrightAttribute)arrAttributes[0]).Copyright : string.Empty;
+        }
+
+        /// <summary>A setting of the program's configuration file (appSettings); empty when it is not there.</summary>
+        public static string GetConfigValue(string sKey)
+        {
+            return System.Configuration.ConfigurationManager.AppSettings[sKey] ?? string.Empty;
+        }
+
+        /// <summary>A setting of the program's configuration file (appSettings); empty when it is not there.</summary>
+        public static string GetValueCONFIGs(string sKey)
+        {
+            return GetConfigValue(sKey);
+        }
+
+        private static string GetConnectionPart(params string[] arrKeys)
+        {
+            try
+            {
+                System.Data.Common.DbConnectionStringBuilder builder = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = SystemSettings.ConnectionString };
+                foreach (string sKey in arrKeys)
+                {
+                    if (builder.TryGetValue(sKey, out object objValue))
+                        return Convert.ToString(objValue);
+                }
+            }
+            catch (ArgumentException) { /*Not a connection string*/ }
+            return string.Empty;
+        }
+
+        /// <summary>The database server that the connection names.</summary>
+        public static string GetDatabaseServerName()
+        {
+            return GetConnectionPart("Server", "Data Source", "Host");
+        }
+
+        /// <summary>The server the program works with (the database server that the connection names).</summary>
+        public static string GetServerName()
+        {
+            return GetDatabaseServerName();
+        }
+
+        /// <summary>The database that the connection names.</summary>
+        public static string GetDatabaseName()
+        {
+            return GetConnectionPart("Database", "Initial Catalog");
+        }
     }
 }

@@ -207,5 +207,22 @@ namespace AppLib.lib
         {
             return GetMultilangualMonth(iMonth, SystemSettings.LanguageCode);
         }
+        /// <summary>The text of a numbered key in the chosen language; the given default text when no language has it.</summary>
+        public static string PopulateMultilangual(int iKey, string sDefaultText)
+        {
+            return PopulateMultilangual_Original(iKey.ToString(), sDefaultText);
+        }
+
+        /// <summary>The name of a payroll cycle (counted from 1, as the setting stores it) in the chosen language.</summary>
+        public static string GetPayrollCycleNameByIndex(int iIndex)
+        {
+            return PopulateMultilangual(GetEnum_PayrollCycle(iIndex.ToString()).ToString());
+        }
+
+        /// <summary>"True" for 1 (or "1"), else "False", in the chosen language.</summary>
+        public static string ReturnStringTrueFalseByInt(object objValue)
+        {
+            return PopulateMultilangual(clsCommon.ToInt(objValue) == 1 ? "True" : "False");
+        }
     }
 }

@@ -83,5 +83,55 @@ namespace AppLib.lib
         {
             return clsCommon.SQLDataTable("SELECT UserID FROM users ORDER BY UserID");
         }
+        /// <summary>Names of the user tree's relation and columns, and of its root item.</summary>
+        public const string const_UserChildRows = "const_UserChildRows";
+        public const string const_Memo0 = "Memo0";
+        public const string const_DepartmentName = "DepartmentName";
+        public const string const_ImageNameDepartment = "Department";
+        public const string const_Object_Root = "Root";
+        public const string const_TxtIndex0 = "const_TxtIndex0";
+        public const string const_TxtIndex0Value_UserSchedular = "const_TxtIndex0Value_UserSchedular";
+
+        /// <summary>The status text of a device whose settings have been sent to it.</summary>
+        public const string DEVICESTATUS_SYNC = "DEVICESTATUS_SYNC";
+
+        /// <summary>The name of the department; empty when there is no such department.</summary>
+        public static string GetDepartmentNameByID(string sDepartmentID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT DepartmentName FROM department WHERE DepartmentID = @id",
+                new Dictionary<string, object> { { "@id", clsCommon.ToInt(sDepartmentID) } });
+        }
+
+        /// <summary>The name of the door group; empty when there is no such group.</summary>
+        public static string GetDoorGroupNameByID(string sDoorGroupID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT Name FROM doorgroup WHERE DoorGroupID = @id",
+                new Dictionary<string, object> { { "@id", clsCommon.ToInt(sDoorGroupID) } });
+        }
+
+        /// <summary>All departments.</summary>
+        public static DataTable GetAllDepartment()
+        {
+            return GetTable_Department();
+        }
+
+        /// <summary>All remarks (with their work codes).</summary>
+        public static DataTable GetAllRemark()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM remark ORDER BY Remark");
+        }
+
+        /// <summary>All pay rates of the remarks.</summary>
+        public static DataTable GetAllRemarkRate()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM remarkrate ORDER BY RemarkID, RateName");
+        }
+
+        /// <summary>Renames the leave type.</summary>
+        public static bool UpdateLeaveTypeName(string sLeaveTypeID, string sName)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE leavetype SET Name = @name WHERE LeaveTypeID = @id",
+                new Dictionary<string, object> { { "@name", (sName ?? string.Empty).Trim() }, { "@id", clsCommon.ToInt(sLeaveTypeID) } });
+        }
     }
 }

@@ -85,5 +85,28 @@ namespace AppLib.lib
             WriteClientAccessLog(sAction, sLogTitle, sLogCategory, sValueColumn, sOldValue, sNewValue);
             return true;
         }
+        private static string GetCompanyInfoField(string sFieldName)
+        {
+            using (DataTable dt = GetAllCompanyInfo())
+                return dt.Rows.Count > 0 && dt.Columns.Contains(sFieldName) ? dt.Rows[0][sFieldName].ToString() : string.Empty;
+        }
+
+        /// <summary>The company's name.</summary>
+        public static string GetCompanyName()
+        {
+            return GetCompanyInfoField("Company");
+        }
+
+        /// <summary>The company's country.</summary>
+        public static string GetCountryName()
+        {
+            return GetCompanyInfoField("country_name");
+        }
+
+        /// <summary>The company's time zone.</summary>
+        public static string GetCompanyTimezone()
+        {
+            return GetCompanyInfoField("TimeZone");
+        }
     }
 }

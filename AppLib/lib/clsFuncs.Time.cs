@@ -199,5 +199,29 @@ namespace AppLib.lib
         {
             return GetToStringTimeFormat();
         }
+        /// <summary>The pattern of a date and time in the system's formats (date, then time).</summary>
+        public static string GetToStringDateTimeFormat()
+        {
+            return GetToStringDateFormat() + " " + GetToStringTimeFormat();
+        }
+
+        /// <summary>The pattern of a date and time with seconds in the system's formats.</summary>
+        public static string GetToStringDateTimeFormatWithSecond()
+        {
+            return GetToStringDateFormat() + " " + (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "hh:mm:ss tt" : "HH:mm:ss");
+        }
+
+        /// <summary>The name of the date's weekday in the chosen language.</summary>
+        public static string DateTime_GetDayOfWeek(DateTime dtValue)
+        {
+            return GetWeekdayNameByIndex((int)dtValue.DayOfWeek, SystemSettings.LanguageCode);
+        }
+
+        /// <summary>The time in milliseconds that the devices are given to answer (the setting; 5000 when unset or not a number).</summary>
+        public static int GetDeviceConnectionTimeout(string sValue)
+        {
+            int iMilliseconds = clsCommon.ToInt(sValue);
+            return iMilliseconds > 0 ? iMilliseconds : 5000;
+        }
     }
 }

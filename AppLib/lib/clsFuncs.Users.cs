@@ -154,5 +154,64 @@ namespace AppLib.lib
                 return 0;
             return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT MAX(DepartmentID) FROM department WHERE DepartmentName = @name AND ParentID = @parent", dictParams));
         }
+        /// <summary>The stored password (FTEncryption.MD5_Hash of it) of the system user; empty when there is no such user.</summary>
+        public static string GetSystemUserPassword(string sSystemUserID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT Password FROM systemuser WHERE SystemUserID = @id",
+                new Dictionary<string, object> { { "@id", clsCommon.ToInt(sSystemUserID) } });
+        }
+
+        /// <summary>Stores a new password of the system user (as FTEncryption.MD5_Hash of it).</summary>
+        public static bool UpdateSystemUserPassword(string sSystemUserID, string sNewPassword)
+        {
+            return UpdateSystemUser(sSystemUserID, "Password", FTEncryption.MD5_Hash(sNewPassword ?? string.Empty));
+        }
+
+        /// <summary>Renames the system user.</summary>
+        public static bool UpdateSystemUserName(string sSystemUserID, string sUsername)
+        {
+            return UpdateSystemUser(sSystemUserID, "Username", (sUsername ?? string.Empty).Trim());
+        }
+
+        /// <summary>The ID of the system user with the name; empty when there is none.</summary>
+        public static string GetSystemUserIDByUserName(string sUsername)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT SystemUserID FROM systemuser WHERE Username = @username",
+                new Dictionary<string, object> { { "@username", (sUsername ?? string.Empty).Trim() } });
+        }
+
+        /// <summary>Removes the system user.</summary>
+        public static bool RemoveSystemUser(string sSystemUserID)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE SystemUserID = @id",
+                new Dictionary<string, object> { { "@id", clsCommon.ToInt(sSystemUserID) } });
+        }
+
+        /// <summary>All system users.</summary>
+        public static DataTable GetAllSystemUser()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM systemuser ORDER BY Username");
+        }
+
+        /// <summary>All users (employees); only those still employed when isActiveOnly.</summary>
+        public static DataTable GetAllUser(bool isActiveOnly)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM users" + (isActiveOnly ? " WHERE IsTerminated <> '1'" : string.Empty) + " ORDER BY UserID");
+        }
+
+        /// <summary>The card number of the user; empty when there is none.</summary>
+        public static string GetUserCardNumByUserID(string sUserID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT CardNo FROM users WHERE UserID = @userid", UserIDParam(sUserID));
+        }
+
+        /// <summary>Whether the card has been reported lost or stolen.</summary>
+        public static bool IsLostStolenCardNumber(string sCardNo)
+        {
+            if (string.IsNullOrWhiteSpace(sCardNo))
+                return false;
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM cardloss WHERE CardNo = @cardno",
+                new Dictionary<string, object> { { "@cardno", sCardNo.Trim() } })) > 0;
+        }
     }
 }
