@@ -1,0 +1,7 @@
+namespace AppLib.Data.api
+{
+    public class AdmsAccDeviceConnectState
+    {
+        public string connectState { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace AppLib.Data.api
+{
+    public class AdmsAccTransaction
+    {
+    }
+}

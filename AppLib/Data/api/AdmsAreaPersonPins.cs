@@ -1,0 +1,7 @@
+namespace AppLib.Data.api
+{
+    public class AdmsAreaPersonPins
+    {
+        public string pins { get; set; }
+    }
+}

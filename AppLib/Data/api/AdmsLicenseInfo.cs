@@ -1,0 +1,7 @@
+namespace AppLib.Data.api
+{
+    public class AdmsLicenseInfo
+    {
+        public string company { get; set; }
+    }
+}

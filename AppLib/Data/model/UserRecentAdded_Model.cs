@@ -1,0 +1,8 @@
+namespace AppLib.Data.model
+{
+    public class UserRecentAdded_Model
+    {
+        public string Selection { get; set; }
+        public int Time { get; set; }
+    }
+}
