@@ -1,73 +1,30 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Net.Http;
-using System.Net.Http.Headers;
-using System.Text;
 using System.Threading.Tasks;
 using AppLib.Data.model;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace AppLib.Data.api
 {
     /// <summary>
-    /// The client of the ADMS cloud server: JSON over HTTP to the address given at sign-in
-    /// (the ADMS server setting). Each reply is {code, message, data}; a code other than 0, an
-    /// HTTP error or no answer is a failure, kept in <see cref="LastError"/> as "code;message".
+    /// The client of the ADMS cloud server, at the address given at sign-in (the ADMS server
+    /// setting). Failures return false, null, an empty list or an empty ID, and leave
+    /// "code;message" in <see cref="LastError"/>.
     /// </summary>
     public static class ADMSapi
     {
-        private static readonly HttpClient Http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-        private static string baseUrl = string.Empty;
-        private static string token = string.Empty;
+        private static readonly JsonApi Api = new JsonApi();
 
         public static string CompanyId = string.Empty;
-        public static string ApiKey = string.Empty;
-        public static string LastError = string.Empty;
+        public static string ApiKey { get { return Api.ApiKey; } set { Api.ApiKey = value ?? string.Empty; } }
+        public static string LastError { get { return Api.LastError; } }
         public static string Wdms_UserId = string.Empty;
         public static bool Connected = false;
 
-        private static async Task<JToken> Send(HttpMethod method, string path, object body)
-        {
-            LastError = string.Empty;
-            if (string.IsNullOrEmpty(baseUrl))
-            {
-                LastError = "-1;not signed in";
-                return null;
-            }
-            try
-            {
-                using (HttpRequestMessage request = new HttpRequestMessage(method, baseUrl.TrimEnd('/') + "/" + path))
-                {
-                    if (!string.IsNullOrEmpty(token)) request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token);
-                    if (!string.IsNullOrEmpty(ApiKey)) request.Headers.Add("X-Api-Key", ApiKey);
-                    if (body != null) request.Content = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
-                    using (HttpResponseMessage response = await Http.SendAsync(request).ConfigureAwait(false))
-                    {
-                        string text = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-                        JToken json = string.IsNullOrWhiteSpace(text) ? null : JToken.Parse(text);
-                        int code = json is JObject o && o["code"] != null ? o["code"].Value<int>() : (response.IsSuccessStatusCode ? 0 : (int)response.StatusCode);
-                        if (!response.IsSuccessStatusCode || code != 0)
-                        {
-                            LastError = code + ";" + (json is JObject e ? (string)e["message"] : response.ReasonPhrase);
-                            return null;
-                        }
-                        JToken data = json is JObject d && d["data"] != null ? d["data"] : json;
-                        return data ?? JValue.CreateNull();
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                LastError = "-1;" + ex.Message;
-                return null;
-            }
-        }
-
-        private static Task<JToken> Get(string path) { return Send(HttpMethod.Get, path, null); }
-        private static Task<JToken> Post(string path, object body) { return Send(HttpMethod.Post, path, body ?? new object()); }
-        private static Task<JToken> Delete(string path) { return Send(HttpMethod.Delete, path, null); }
+        private static Task<JToken> Get(string path) { return Api.Get(path); }
+        private static Task<JToken> Post(string path, object body) { return Api.Post(path, body); }
+        private static Task<JToken> Delete(string path) { return Api.Delete(path); }
 
         private static async Task<bool> Ok(Task<JToken> call) { return await call.ConfigureAwait(false) != null; }
 
@@ -91,20 +48,20 @@ namespace AppLib.Data.api
             return data is JObject o && o["id"] != null ? (string)o["id"] : data.ToString();
         }
 
-        private static string Q(string value) { return Uri.EscapeDataString(value ?? string.Empty); }
+        private static string Q(string value) { return JsonApi.Q(value); }
 
         #region Sign-in
 
         /// <summary>Signs in at the server; keeps its address, the token and the company for the other calls.</summary>
         public static async Task<bool> LoginAsync(string username, string password, string domainUrl)
         {
-            baseUrl = domainUrl ?? string.Empty;
-            token = string.Empty;
+            Api.BaseUrl = domainUrl ?? string.Empty;
+            Api.Token = string.Empty;
             JToken data = await Post("api/login", new { username, password }).ConfigureAwait(false);
             Connected = data is JObject;
             if (Connected)
             {
-                token = (string)data["token"] ?? string.Empty;
+                Api.Token = (string)data["token"] ?? string.Empty;
                 CompanyId = (string)data["companyId"] ?? CompanyId;
             }
             return Connected;
@@ -113,17 +70,16 @@ namespace AppLib.Data.api
         /// <summary>True when the server at <paramref name="domainUrl"/> accepts the sign-in; the current session stays as it was.</summary>
         public static async Task<bool> TestingServer(string username, string password, string domainUrl)
         {
-            string keepUrl = baseUrl, keepToken = token, keepCompany = CompanyId;
+            string keepUrl = Api.BaseUrl, keepToken = Api.Token, keepCompany = CompanyId;
             bool keepConnected = Connected;
             bool ok = await LoginAsync(username, password, domainUrl).ConfigureAwait(false);
-            baseUrl = keepUrl; token = keepToken; CompanyId = keepCompany; Connected = keepConnected;
+            Api.BaseUrl = keepUrl; Api.Token = keepToken; CompanyId = keepCompany; Connected = keepConnected;
             return ok;
         }
 
         public static Task<DataTable> GetCompany(string companyId)
         {
-            return Get("api/company?id=" + Q(companyId)).ContinueWith(t =>
-                t.Result is JArray a ? a.ToObject<DataTable>() : t.Result is JObject o ? new JArray(o).ToObject<DataTable>() : new DataTable());
+            return Get("api/company?id=" + Q(companyId)).ContinueWith(t => JsonApi.ToTable(t.Result));
         }
 
         public static Task<AdmsLicenseInfo> GetLicenseInfo() { return One<AdmsLicenseInfo>(Get("api/license")); }
@@ -170,17 +126,8 @@ namespace AppLib.Data.api
         /// <summary>A photo the server keeps, as Base64 text; empty when it cannot be fetched.</summary>
         public static string GetPhoto(string url)
         {
-            try
-            {
-                if (string.IsNullOrEmpty(url)) return string.Empty;
-                string address = url.StartsWith("http", StringComparison.OrdinalIgnoreCase) ? url : baseUrl.TrimEnd('/') + "/" + url.TrimStart('/');
-                return Convert.ToBase64String(Http.GetByteArrayAsync(address).GetAwaiter().GetResult());
-            }
-            catch (Exception ex)
-            {
-                LastError = "-1;" + ex.Message;
-                return string.Empty;
-            }
+            byte[] bytes = Api.GetBytes(url);
+            return bytes == null ? string.Empty : Convert.ToBase64String(bytes);
         }
 
         #endregion
