@@ -575,18 +575,18 @@ namespace Ingress
         {
             // A new monitor window is made only when there is none or the current one is closing;
             // otherwise the open one is brought to the front, so at most one is live.
-            if (yva4GU8q7H == null || bIsClosingWinMonitoringCentre)
+            if (winmonitor == null || bIsClosingWinMonitoringCentre)
             {
                 // The flag is cleared before the new window is created, so a monitor window that
                 // is still closing does not block opening a new one.
                 bIsClosingWinMonitoringCentre = false;  //flag : closing monitor window when pnlMonitor App Event is running RemoteOpenDoor() RemoteCloseDoor() to UI Dispatcher
-                yva4GU8q7H = new winMonitor();
-                yva4GU8q7H.LoadUI();
-                yva4GU8q7H.Show();
+                winmonitor = new winMonitor();
+                winmonitor.LoadUI();
+                winmonitor.Show();
             }
             else
             {
-                yva4GU8q7H.SendWindowToFront();
+                winmonitor.SendWindowToFront();
             }
         }
 

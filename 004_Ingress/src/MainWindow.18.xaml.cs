@@ -392,8 +392,8 @@ namespace Ingress
                     #endregion
 
                     #region Timer
-                    IotBnSVDZJ = Stopwatch.StartNew();
-                    NsDBjf3oAC = Stopwatch.StartNew();
+                    stopWatchIdleTime = Stopwatch.StartNew();
+                    stopWatchIdleNow = Stopwatch.StartNew();
                     #endregion
 
                     SetStatusBarItemDetails();

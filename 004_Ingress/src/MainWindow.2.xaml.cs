@@ -16,7 +16,7 @@ using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.Docking.Base;
 
 using AppLib;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using AppLib.core;
 using AppLib.lib;
 using AppLib.model;
@@ -60,8 +60,8 @@ namespace Ingress
         public MainWindow()
             : base()
         {
-            IotBnSVDZJ = null;
-            NsDBjf3oAC = null;
+            stopWatchIdleTime = null;
+            stopWatchIdleNow = null;
 
             B3nBhUv3gf = false;
             EYaB3exIB0 = false;
@@ -74,7 +74,7 @@ namespace Ingress
 
             Vgj4NPWqPE = null;
             f2P4puIrF1 = null;
-            yva4GU8q7H = null;
+            winmonitor = null;
 
             SplashScreen.StartupSplash sp = null;
 
@@ -82,13 +82,13 @@ namespace Ingress
             {
                 Globals.AppInitSettings();
 
-                SystemSettings.Database = DatabaseType.SQLServer;
+                SystemSettings.Database = DatabaseType.MSSQLServer;
                 SystemSettings.StartupPath = AppDomain.CurrentDomain.BaseDirectory;
                 SystemSettings.ServerPath = Globals.ServerPath();
 
                 // Keep the user's own culture in CulturePC before the thread is switched to the US
                 // culture, because after the switch it can no longer be read.
-                IngressLib.CulturePC = System.Threading.Thread.CurrentThread.CurrentCulture;
+                SystemSettings.CulturePC = System.Threading.Thread.CurrentThread.CurrentCulture;
                 System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo(clsConst.CultureCode_USA);
                 System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo(clsConst.CultureCode_USA);
 
@@ -150,7 +150,7 @@ namespace Ingress
                                     // showing.
                                     sp.Close();
 
-                                    if (SystemSettings.Database == DatabaseType.OleDB_MDB)
+                                    if (SystemSettings.Database == DatabaseType.MDB)
                                     {
                                         //*GET LOCAL OLE MDB FILE FROM SERVER
                                         DatabaseManagement.GetMDBPath();
@@ -319,7 +319,7 @@ Please check your network connection then start the application again", SystemSe
 
                             if (SystemSettings.ConnectionString != "" && DatabaseManagement.IsConnectionValid_ConnectionString())
                             {
-                                if (SystemSettings.Database == DatabaseType.OleDB_MDB)
+                                if (SystemSettings.Database == DatabaseType.MDB)
                                 {
                                     //*GET LOCAL OLE MDB FILE FROM SERVER
                                     DatabaseManagement.GetMDBPath();
@@ -728,35 +728,35 @@ Please check your network connection then start the application again", SystemSe
         {
             // The UTC offset is read once, when this runs. A later change of offset is not
             // reflected until it runs again.
-            wifBM24w1A.gCurrentOffset = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
+            cameraSettings.gCurrentOffset = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
 
             using (DataTable dtCameraSettings = clsFuncs.GetAllIPCameraSettings())
             {
                 if (dtCameraSettings.Rows.Count > 0)
                 {
-                    wifBM24w1A.Milestone_ServerIP = clsFuncs.GetDataTableValue_Settings(dtCameraSettings, "Milestone_ServerIP");
-                    wifBM24w1A.Milestone_ServerPort = clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtCameraSettings, "Milestone_ServerPort"));
-                    wifBM24w1A.Milestone_Username = clsFuncs.GetDataTableValue_Settings(dtCameraSettings, "Milestone_Username");
+                    cameraSettings.Milestone_ServerIP = clsFuncs.GetDataTableValue_Settings(dtCameraSettings, "Milestone_ServerIP");
+                    cameraSettings.Milestone_ServerPort = clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtCameraSettings, "Milestone_ServerPort"));
+                    cameraSettings.Milestone_Username = clsFuncs.GetDataTableValue_Settings(dtCameraSettings, "Milestone_Username");
                     // Passwords are stored Base64-encoded in the settings table and decoded here,
                     // so the fields hold the plain values.
-                    wifBM24w1A.Milestone_Password = clsCommon.DecodeFrom64String(clsFuncs.GetDataTableValue_Settings(dtCameraSettings, "Milestone_Password"));
-                    wifBM24w1A.Milestone_VideoStorage = clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtCameraSettings, "Milestone_VideoStorage"));
-                    wifBM24w1A.EpiCamera_Username = clsFuncs.GetDataTableValue_Settings(dtCameraSettings, "EpiCamera_Username");
-                    wifBM24w1A.EpiCamera_Password = clsCommon.DecodeFrom64String(clsFuncs.GetDataTableValue_Settings(dtCameraSettings, "EpiCamera_Password"));
-                    wifBM24w1A.EpiCamera_Interval = clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtCameraSettings, "EpiCamera_Interval"));
+                    cameraSettings.Milestone_Password = clsCommon.DecodeFrom64String(clsFuncs.GetDataTableValue_Settings(dtCameraSettings, "Milestone_Password"));
+                    cameraSettings.Milestone_VideoStorage = clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtCameraSettings, "Milestone_VideoStorage"));
+                    cameraSettings.EpiCamera_Username = clsFuncs.GetDataTableValue_Settings(dtCameraSettings, "EpiCamera_Username");
+                    cameraSettings.EpiCamera_Password = clsCommon.DecodeFrom64String(clsFuncs.GetDataTableValue_Settings(dtCameraSettings, "EpiCamera_Password"));
+                    cameraSettings.EpiCamera_Interval = clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtCameraSettings, "EpiCamera_Interval"));
                 }
                 else
                 {
                     // Defaults used when no camera settings rows exist: local Milestone server on
                     // port 80, empty credentials, storage 1 and an interval of 5.
-                    wifBM24w1A.Milestone_ServerIP = "127.0.0.1";
-                    wifBM24w1A.Milestone_ServerPort = 80;
-                    wifBM24w1A.Milestone_Username = string.Empty;
-                    wifBM24w1A.Milestone_Password = string.Empty;
-                    wifBM24w1A.Milestone_VideoStorage = 1;
-                    wifBM24w1A.EpiCamera_Username = string.Empty;
-                    wifBM24w1A.EpiCamera_Password = string.Empty;
-                    wifBM24w1A.EpiCamera_Interval = 5;
+                    cameraSettings.Milestone_ServerIP = "127.0.0.1";
+                    cameraSettings.Milestone_ServerPort = 80;
+                    cameraSettings.Milestone_Username = string.Empty;
+                    cameraSettings.Milestone_Password = string.Empty;
+                    cameraSettings.Milestone_VideoStorage = 1;
+                    cameraSettings.EpiCamera_Username = string.Empty;
+                    cameraSettings.EpiCamera_Password = string.Empty;
+                    cameraSettings.EpiCamera_Interval = 5;
                 }
             }
         }

@@ -153,7 +153,7 @@ namespace Ingress
                 bbiLoginInfo.Content = AppLib.Data.Function.StringDisplay(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1961410) + OTRBvVB3CF + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1961418), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1961428));
                 return;
             }
-            TimeSpan elapsed = IotBnSVDZJ.Elapsed;
+            TimeSpan elapsed = stopWatchIdleTime.Elapsed;
             // The non-short-circuit & evaluates both flags, which has no effect here because they
             // are plain bools.
             if (IsV3 & IsWithoutLogin)

@@ -31,19 +31,19 @@ namespace Ingress
                 {
                     win.Cursor = System.Windows.Input.Cursors.Wait;
                     // The overlay is sized to the window's rendered size and centred on it, so it
-                    // covers the whole window. Each show call replaces mkT4UIMvaV, so only the
+                    // covers the whole window. Each show call replaces loadingSplash, so only the
                     // latest overlay is closed by a later hide.
-                    mkT4UIMvaV = new SplashScreen.LoadingSplash() { Owner = win, WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner, Height = win.ActualHeight, Width = win.ActualWidth };
-                    mkT4UIMvaV.SetLoadingText();
-                    mkT4UIMvaV.Show();
+                    loadingSplash = new SplashScreen.LoadingSplash() { Owner = win, WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner, Height = win.ActualHeight, Width = win.ActualWidth };
+                    loadingSplash.SetLoadingText();
+                    loadingSplash.Show();
                 }
                 else
                 {
                     // Hiding resets the cursor even if no overlay was shown.
                     win.Cursor = System.Windows.Input.Cursors.Arrow;
-                    if (mkT4UIMvaV != null)
+                    if (loadingSplash != null)
                     {
-                        mkT4UIMvaV.Close();
+                        loadingSplash.Close();
                     }
                 }
             }
@@ -52,12 +52,12 @@ namespace Ingress
                 // On any failure the overlay is closed and the field cleared, so the next hide
                 // call does not close it twice. If win is null here, setting the cursor throws out
                 // of the catch.
-                if (mkT4UIMvaV != null)
+                if (loadingSplash != null)
                 {
-                    mkT4UIMvaV.Close();
+                    loadingSplash.Close();
                 }
 
-                mkT4UIMvaV = null;
+                loadingSplash = null;
                 win.Cursor = System.Windows.Input.Cursors.Arrow;
             }
         }

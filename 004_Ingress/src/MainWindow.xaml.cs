@@ -463,7 +463,7 @@ namespace Ingress
 
         internal static LanguageReload language;
 
-        internal static CameraSettings cameraSettings;
+        internal static CameraSettings cameraSettings = new CameraSettings();
 
         internal static TreeView _treeViewObj;
         internal static TreeViewItem _DeviceTreeView;
@@ -523,5 +523,20 @@ namespace Ingress
         System.Timers.Timer batteryCheckTimer;
         System.Timers.Timer batteryStatusSocketTimer;
         winMonitor winmonitor;
+
+        #region Start-up
+        // Used by the pieces under these names and declared nowhere else.
+        private static bool vTPBexYehn;                 // the start-up (StartMainWindow) is running
+        private static string jwqBy3fsWp = "Database server is currently unavailable.";
+        private bool WrlB8MkoTE;                        // ping the server before connecting (ConnectServer)
+        private bool mcRBDJSI7P;                        // the logout has been recorded
+        private bool B3nBhUv3gf;
+        private bool EYaB3exIB0;
+        private string frBBdfycDY;
+        private string lbZBt1Bl7R;                      // name of the selected ribbon page
+        private string u8VBExEE3T;                      // name of the open screen or report
+        private System.Timers.Timer Vgj4NPWqPE;
+        private System.Timers.Timer f2P4puIrF1;
+        #endregion
     }
 }
