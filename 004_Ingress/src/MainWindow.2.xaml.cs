@@ -359,6 +359,12 @@ Please check your network connection then start the application again", SystemSe
         }
 
 
+        /// <summary>The saved application server: [0] its address, [1] its port.</summary>
+        public static string[] GetServerConfig()
+        {
+            return Utilities.Helper.ReadServerConfig();
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected static bool ReadServerPath()
         {

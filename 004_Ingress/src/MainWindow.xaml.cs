@@ -537,6 +537,7 @@ namespace Ingress
         private string u8VBExEE3T;                      // name of the open screen or report
         private System.Timers.Timer Vgj4NPWqPE;
         private System.Timers.Timer f2P4puIrF1;
+        internal static TreeViewItem YPMBulAOhq;        // the selected node of the module's tree
         #endregion
     }
 }
