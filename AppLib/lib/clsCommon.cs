@@ -229,6 +229,12 @@ namespace AppLib.lib
             return new DateTime(value.Year, value.Month, DateTime.DaysInMonth(value.Year, value.Month));
         }
 
+        /// <summary>The last day of a (Gregorian) month of a year.</summary>
+        public static DateTime GetLastDayOfMonth(int month, int year)
+        {
+            return new DateTime(year, month, DateTime.DaysInMonth(year, month));
+        }
+
         // The .NET calendar of SystemSettings.Calendar; Gregorian where .NET has none.
         private static Calendar GetCalendar()
         {
@@ -308,6 +314,13 @@ namespace AppLib.lib
         public static string ToDateTimeFormatByCalendarType(this DateTime value)
         {
             return ToDateTimeFormatByCalendarType(value, SystemSettings.DateTimeFormat);
+        }
+
+        /// <summary>A date-time text in <paramref name="format"/> and the chosen calendar; empty when it is no date.</summary>
+        public static string ToDateTimeFormatByCalendarType(string value, string format)
+        {
+            DateTime dt = ToDateTime(value);
+            return dt == DateTime.MinValue ? string.Empty : ToDateTimeFormatByCalendarType(dt, format);
         }
 
         /// <summary>A date-time text in SystemSettings.DateTimeFormat and the chosen calendar; empty when it is no date.</summary>

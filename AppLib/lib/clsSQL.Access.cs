@@ -76,10 +76,10 @@ namespace AppLib.lib
             return Count("SELECT COUNT(*) FROM timeset WHERE Zone1 = @id OR Zone2 = @id OR Zone3 = @id", P("@id", timeZoneID.ToInt())) > 0;
         }
 
-        /// <summary>True when there is a time set.</summary>
-        public static bool Access_GetTimeSetCount()
+        /// <summary>The number of time sets.</summary>
+        public static int Access_GetTimeSetCount()
         {
-            return Count("SELECT COUNT(*) FROM timeset", P()) > 0;
+            return Count("SELECT COUNT(*) FROM timeset", P());
         }
 
         /// <summary>Every time zone.</summary>

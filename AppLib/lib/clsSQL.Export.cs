@@ -28,9 +28,9 @@ namespace AppLib.lib
         }
 
         /// <summary>Sets settings of an export, field by field.</summary>
-        public static bool Export_Settings_UpdateMultiRecord(string code, IList<string> names, IList<string> values)
+        public static bool Export_Settings_UpdateMultiRecord(object code, System.Collections.IList names, System.Collections.IList values)
         {
-            return SetFields("exportsetting", "Code = @code", P("@code", code), names, values);
+            return SetFields("exportsetting", "Code = @code", P("@code", code.ToString()), names, values);
         }
 
         private static DataTable TemplateFields(string kind, string templateID)
@@ -44,7 +44,7 @@ namespace AppLib.lib
             return Pivot(clsCommon.SQLDataTable("SELECT TemplateID, Name, Value FROM exporttemplatefield WHERE Kind = @kind ORDER BY TemplateID", P("@kind", kind)), "TemplateID");
         }
 
-        private static bool SetTemplateFields(string kind, string templateID, IList<string> names, IList<string> values)
+        private static bool SetTemplateFields(string kind, string templateID, System.Collections.IList names, System.Collections.IList values)
         {
             return SetFields("exporttemplatefield", "Kind = @kind AND TemplateID = @templateid", P("@kind", kind, "@templateid", templateID), names, values);
         }
@@ -92,7 +92,7 @@ namespace AppLib.lib
         }
 
         /// <summary>Sets fields of a summary export template.</summary>
-        public static bool ExportAttn_Summary_UpdateMultiRecord(string templateID, IList<string> names, IList<string> values)
+        public static bool ExportAttn_Summary_UpdateMultiRecord(string templateID, System.Collections.IList names, System.Collections.IList values)
         {
             return SetTemplateFields("Summary", templateID, names, values);
         }
@@ -116,7 +116,7 @@ namespace AppLib.lib
         }
 
         /// <summary>Sets fields of a details export template.</summary>
-        public static bool ExportAttn_Details_UpdateMultiRecord(string templateID, IList<string> names, IList<string> values)
+        public static bool ExportAttn_Details_UpdateMultiRecord(string templateID, System.Collections.IList names, System.Collections.IList values)
         {
             return SetTemplateFields("Details", templateID, names, values);
         }

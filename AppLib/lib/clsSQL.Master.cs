@@ -105,10 +105,12 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT LeaveTypeID, Name, Description, LeaveTypeID AS iID, Name AS sName FROM leavetype ORDER BY LeaveTypeID");
         }
 
-        /// <summary>Adds a leave type.</summary>
-        public static bool LeaveType_Create(string name, string description)
+        /// <summary>Adds a leave type; its new ID, 0 when it was not added.</summary>
+        public static long LeaveType_Create(string name, string description)
         {
-            return clsCommon.SQLUpdateCommand("INSERT INTO leavetype (Name, Description) VALUES (@name, @description)", P("@name", name, "@description", description));
+            Dictionary<string, object> p = P("@name", name, "@description", description);
+            if (!clsCommon.SQLUpdateCommand("INSERT INTO leavetype (Name, Description) VALUES (@name, @description)", p)) return 0;
+            return clsCommon.ToLong(clsCommon.SQLGetSingleRecord("SELECT MAX(LeaveTypeID) FROM leavetype WHERE Name = @name", p));
         }
 
         /// <summary>Sets one column of a leave type; the old value goes to <paramref name="oldValue"/>.</summary>

@@ -102,7 +102,7 @@ namespace AppLib.lib
         }
 
         /// <summary>Sets settings of a schedule, field by field.</summary>
-        public static bool Schedule_Settings_UpdateMultiRecord(string scheduleID, IList<string> fields, IList<string> values)
+        public static bool Schedule_Settings_UpdateMultiRecord(string scheduleID, System.Collections.IList fields, System.Collections.IList values)
         {
             return SetFields("schedulesetting", "ScheduleID = @scheduleid", P("@scheduleid", scheduleID), fields, values);
         }
@@ -120,8 +120,14 @@ namespace AppLib.lib
                 P("@id", scheduleID)), "ScheduleID", "Weekday");
         }
 
+        /// <summary>The week days of a schedule (the day-name format is the screen's concern).</summary>
+        public static DataTable Schedule_GetScheduleWeekday(string scheduleID, string format)
+        {
+            return Schedule_GetScheduleWeekday(scheduleID);
+        }
+
         /// <summary>Sets fields of one week day of a schedule.</summary>
-        public static bool Schedule_Weekday_UpdateMultiRecord(string scheduleID, string weekday, IList<string> fields, IList<string> values)
+        public static bool Schedule_Weekday_UpdateMultiRecord(string scheduleID, string weekday, System.Collections.IList fields, System.Collections.IList values)
         {
             return SetFields("scheduleweekday", "ScheduleID = @scheduleid AND Weekday = @weekday", P("@scheduleid", scheduleID, "@weekday", weekday.ToInt()), fields, values);
         }
@@ -230,7 +236,7 @@ namespace AppLib.lib
         }
 
         /// <summary>Sets fields of one day of the roster's calendar.</summary>
-        public static bool Roster_Calendar_UpdateMultiRecord(string rosterID, DateTime workDate, IList<string> fields, IList<string> values)
+        public static bool Roster_Calendar_UpdateMultiRecord(string rosterID, DateTime workDate, System.Collections.IList fields, System.Collections.IList values)
         {
             return SetFields("rostercalendar", "RosterID = @rosterid AND WorkDate = @workdate", P("@rosterid", rosterID, "@workdate", workDate.Date), fields, values);
         }
@@ -288,7 +294,7 @@ namespace AppLib.lib
         }
 
         /// <summary>Sets fields of the user's planner day.</summary>
-        public static bool Planner_UpdateMultiRecord(string userID, DateTime workDate, IList<string> fields, IList<string> values)
+        public static bool Planner_UpdateMultiRecord(string userID, DateTime workDate, System.Collections.IList fields, System.Collections.IList values)
         {
             return SetFields("plannerfield", "UserID = @userid AND WorkDate = @workdate", P("@userid", userID, "@workdate", workDate.Date), fields, values);
         }

@@ -160,6 +160,13 @@ namespace AppLib.lib
                 P("@userid", userID, "@version", isVersion10 ? 10 : 9));
         }
 
+        /// <summary>Removes the user's template of one finger, of the version-10 or the older format.</summary>
+        public static bool User_RemoveFPTemplate(string userID, bool isVersion10, int fingerIndex)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = @userid AND Version = @version AND FingerIndex = @finger",
+                P("@userid", userID, "@version", isVersion10 ? 10 : 9, "@finger", fingerIndex));
+        }
+
         /// <summary>True when the user has a template of this finger in the version-10 or the older format.</summary>
         public static bool User_CheckFPFingerIndexExisted(string userID, int fingerIndex, bool isVersion10)
         {

@@ -188,10 +188,10 @@ namespace AppLib.lib
         #region System users, rosters, visitors
 
         /// <summary>Sets one column of a system user.</summary>
-        public static bool SystemUser_UpdateRecord(string systemUserID, string column, string value)
+        public static bool SystemUser_UpdateRecord(object systemUserID, string column, string value)
         {
             string old = null;
-            return UpdateColumn("systemuser", "SystemUserID", systemUserID, column, value, ref old);
+            return UpdateColumn("systemuser", "SystemUserID", systemUserID.ToString(), column, value, ref old);
         }
 
         /// <summary>Every roster.</summary>

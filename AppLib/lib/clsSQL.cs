@@ -85,12 +85,12 @@ namespace AppLib.lib
         }
 
         /// <summary>Sets named fields of a record kept as (key, Name, Value) rows: each pair replaced. True when all were written.</summary>
-        private static bool SetFields(string table, string keyWhere, Dictionary<string, object> keys, IList<string> names, IList<string> values)
+        private static bool SetFields(string table, string keyWhere, Dictionary<string, object> keys, System.Collections.IList names, System.Collections.IList values)
         {
             bool ok = true;
             for (int i = 0; i < names.Count && i < values.Count; i++)
             {
-                Dictionary<string, object> p = new Dictionary<string, object>(keys) { { "@name", names[i] }, { "@value", values[i] } };
+                Dictionary<string, object> p = new Dictionary<string, object>(keys) { { "@name", names[i]?.ToString() }, { "@value", values[i]?.ToString() } };
                 string keyNames = string.Join(", ", keys.Keys).Replace("@", string.Empty);
                 ok &= clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE " + keyWhere + " AND Name = @name", p)
                    && clsCommon.SQLUpdateCommand("INSERT INTO " + table + " (" + keyNames + ", Name, Value) VALUES (" + string.Join(", ", keys.Keys) + ", @name, @value)", p);
