@@ -28,9 +28,9 @@ namespace AppLib.lib
         }
 
         /// <summary>Sets settings of an export, field by field.</summary>
-        public static bool Export_Settings_UpdateMultiRecord(string code, IList<string> names, IList<string> values)
+        public static bool Export_Settings_UpdateMultiRecord(object code, System.Collections.IList names, System.Collections.IList values)
         {
-            return SetFields("exportsetting", "Code = @code", P("@code", code), names, values);
+            return SetFields("exportsetting", "Code = @code", P("@code", code.ToString()), names, values);
         }
 
         private static DataTable TemplateFields(string kind, string templateID)
@@ -39,7 +39,12 @@ namespace AppLib.lib
                 P("@kind", kind, "@templateid", templateID)), "TemplateID");
         }
 
-        private static bool SetTemplateFields(string kind, string templateID, IList<string> names, IList<string> values)
+        private static DataTable AllTemplateFields(string kind)
+        {
+            return Pivot(clsCommon.SQLDataTable("SELECT TemplateID, Name, Value FROM exporttemplatefield WHERE Kind = @kind ORDER BY TemplateID", P("@kind", kind)), "TemplateID");
+        }
+
+        private static bool SetTemplateFields(string kind, string templateID, System.Collections.IList names, System.Collections.IList values)
         {
             return SetFields("exporttemplatefield", "Kind = @kind AND TemplateID = @templateid", P("@kind", kind, "@templateid", templateID), names, values);
         }
@@ -62,6 +67,12 @@ namespace AppLib.lib
             return SetTemplateFields("Payroll", templateID, new[] { name }, new[] { value });
         }
 
+        /// <summary>The fields of every summary export template.</summary>
+        public static DataTable ExportAttn_Summary_Get()
+        {
+            return AllTemplateFields("Summary");
+        }
+
         /// <summary>The fields of a summary export template.</summary>
         public static DataTable ExportAttn_Summary_Get(string templateID)
         {
@@ -81,7 +92,7 @@ namespace AppLib.lib
         }
 
         /// <summary>Sets fields of a summary export template.</summary>
-        public static bool ExportAttn_Summary_UpdateMultiRecord(string templateID, IList<string> names, IList<string> values)
+        public static bool ExportAttn_Summary_UpdateMultiRecord(string templateID, System.Collections.IList names, System.Collections.IList values)
         {
             return SetTemplateFields("Summary", templateID, names, values);
         }
@@ -105,7 +116,7 @@ namespace AppLib.lib
         }
 
         /// <summary>Sets fields of a details export template.</summary>
-        public static bool ExportAttn_Details_UpdateMultiRecord(string templateID, IList<string> names, IList<string> values)
+        public static bool ExportAttn_Details_UpdateMultiRecord(string templateID, System.Collections.IList names, System.Collections.IList values)
         {
             return SetTemplateFields("Details", templateID, names, values);
         }
@@ -114,6 +125,12 @@ namespace AppLib.lib
         public static string ExportAttn_Details_GetSingleRecord(string templateID, string name)
         {
             return TemplateField("Details", templateID, name);
+        }
+
+        /// <summary>The fields of every US payroll export template.</summary>
+        public static DataTable ExportAttn_USPayroll_Get()
+        {
+            return AllTemplateFields("USPayroll");
         }
 
         /// <summary>The fields of a US payroll export template.</summary>
