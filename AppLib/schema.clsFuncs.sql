@@ -60,3 +60,6 @@ ALTER TABLE users ADD COLUMN IF NOT EXISTS FaceCount INT NOT NULL DEFAULT 0;
 -- The fingers of a system user's two fingerprints (clsFuncs.UpdateSystemUserTemplate).
 ALTER TABLE systemuser ADD COLUMN IF NOT EXISTS PrimaryFingerID VARCHAR(10) NOT NULL DEFAULT '';
 ALTER TABLE systemuser ADD COLUMN IF NOT EXISTS SecondaryFingerID VARCHAR(10) NOT NULL DEFAULT '';
+
+-- The description of a door (clsFuncs.UpdateDoorDescriptionByID).
+ALTER TABLE door ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NOT NULL DEFAULT '';
