@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
 
 namespace AppLib.lib
 {
@@ -153,6 +156,56 @@ namespace AppLib.lib
         public static DataTable GetAllDayTypeNameAndColor()
         {
             return clsCommon.SQLDataTable("SELECT Name, Color FROM daytype ORDER BY DayTypeID");
+        }
+        /// <summary>Whether any access group holds the door.</summary>
+        public static bool IsDoorUsedInAccessGroup(string sDoorID)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM accessgroup_door WHERE DoorID = @id", Params("@id", clsCommon.ToInt(sDoorID)))) > 0;
+        }
+
+        /// <summary>The device that serves the door (its device row).</summary>
+        public static DataTable GetAllDeviceUnderDoor(string sDoorID)
+        {
+            return clsCommon.SQLDataTable("SELECT d.* FROM device d INNER JOIN door o ON o.DeviceID = d.DeviceID WHERE o.DoorID = @id", Params("@id", clsCommon.ToInt(sDoorID)));
+        }
+
+        /// <summary>The device that serves the door (its device row).</summary>
+        public static DataTable GetAllDeviceUnderDoor(int iDoorID)
+        {
+            return GetAllDeviceUnderDoor(iDoorID.ToString());
+        }
+
+        /// <summary>Whether the device is a key lock (it has a key lock code).</summary>
+        public static bool IsKeylock(int iDeviceID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT KeyLock FROM device WHERE DeviceID = @iddevice", DeviceIDParam(iDeviceID.ToString())).Trim() != string.Empty;
+        }
+
+        /// <summary>Whether the device is turned on for the programs and answers a ping at its address.</summary>
+        public static bool IsDeviceEnabledAndConnected(string sDeviceID)
+        {
+            return GetDeviceEnabledFlagByIdDevice(sDeviceID) == 1 &&
+                   IsDeviceConnected_ping(clsCommon.SQLGetSingleRecord("SELECT IPAddress FROM device WHERE DeviceID = @iddevice", DeviceIDParam(sDeviceID)));
+        }
+
+        /// <summary>The activation key and serial number stored for the device (one row, in that order).</summary>
+        public static DataTable GetDeviceActivationInfo(string sDeviceID)
+        {
+            return clsCommon.SQLDataTable("SELECT ActivationKey, SerialNo FROM device WHERE DeviceID = @iddevice", DeviceIDParam(sDeviceID));
+        }
+
+        /// <summary>The image at the path or pack URI ("/Ingress;component/Resources/x.png"); null when it can't be loaded.</summary>
+        public static ImageSource GetImageSource(string sPath)
+        {
+            try
+            {
+                return new BitmapImage(new Uri(sPath, UriKind.RelativeOrAbsolute));
+            }
+            catch (Exception ex)
+            {
+                WriteErrorDebugFile("GetImageSource " + sPath + Environment.NewLine + ex.Message);
+                return null;
+            }
         }
     }
 }

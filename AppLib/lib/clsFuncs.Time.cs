@@ -223,5 +223,14 @@ namespace AppLib.lib
             int iMilliseconds = clsCommon.ToInt(sValue);
             return iMilliseconds > 0 ? iMilliseconds : 5000;
         }
+        /// <summary>A time of day as entered, as the 24-hour text "HH:mm:ss" that is stored (isWithColon), or "HHmmss"; empty when it is not a time.</summary>
+        public static string ProcessDateTimeFormat_Second(string sTime, bool isWithColon)
+        {
+            TimeSpan? tsTime = ParseTimeOfDay(sTime);
+            if (!tsTime.HasValue)
+                return string.Empty;
+            string sSeparator = isWithColon ? ":" : string.Empty;
+            return tsTime.Value.Hours.ToString("00") + sSeparator + tsTime.Value.Minutes.ToString("00") + sSeparator + tsTime.Value.Seconds.ToString("00");
+        }
     }
 }
