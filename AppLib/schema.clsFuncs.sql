@@ -63,3 +63,20 @@ ALTER TABLE systemuser ADD COLUMN IF NOT EXISTS SecondaryFingerID VARCHAR(10) NO
 
 -- The description of a door (clsFuncs.UpdateDoorDescriptionByID).
 ALTER TABLE door ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NOT NULL DEFAULT '';
+
+-- Settings of a user (employee) by name (clsFuncs.UpdateUserSettings).
+CREATE TABLE IF NOT EXISTS usersetting (
+  UserID VARCHAR(50) NOT NULL,
+  SettingName VARCHAR(100) NOT NULL,
+  Value VARCHAR(1000) NOT NULL DEFAULT '',
+  PRIMARY KEY (UserID, SettingName)
+);
+
+-- How the events of each priority are announced (clsFuncs.UpdateSystemEventPriority).
+CREATE TABLE IF NOT EXISTS systemeventpriority (
+  Priority INT NOT NULL PRIMARY KEY,
+  SoundID VARCHAR(50) NOT NULL DEFAULT '',
+  `Loop` VARCHAR(10) NOT NULL DEFAULT '',
+  ColorID VARCHAR(50) NOT NULL DEFAULT '',
+  PushNotification VARCHAR(10) NOT NULL DEFAULT ''
+);

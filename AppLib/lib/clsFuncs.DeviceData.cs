@@ -68,7 +68,7 @@ namespace AppLib.lib
                 return false;
             Dictionary<string, object> dictParams = DeviceIDParam(sDeviceID);
             dictParams.Add("@value", sValue ?? string.Empty);
-            return clsCommon.SQLUpdateCommand("UPDATE device SET " + sColumnName + " = @value WHERE DeviceID = @iddevice", dictParams);
+            return clsCommon.SQLUpdateCommand("UPDATE device SET " + SQLEscape(sColumnName) + " = @value WHERE DeviceID = @iddevice", dictParams);
         }
 
         /// <summary>The COM port ("COM3") of a serial port given as its number or its name; empty when none.</summary>

@@ -17,7 +17,7 @@ namespace AppLib.lib
         {
             if (!IsPlainColumnName(sColumnName))
                 return false;
-            return clsCommon.SQLUpdateCommand("UPDATE " + sTable + " SET " + sColumnName + " = @value WHERE " + sKeyColumn + " = @key",
+            return clsCommon.SQLUpdateCommand("UPDATE " + sTable + " SET " + SQLEscape(sColumnName) + " = @value WHERE " + sKeyColumn + " = @key",
                 new Dictionary<string, object> { { "@value", objValue ?? string.Empty }, { "@key", objKey } });
         }
 
@@ -107,6 +107,27 @@ namespace AppLib.lib
         public static string GetCompanyTimezone()
         {
             return GetCompanyInfoField("TimeZone");
+        }
+        /// <summary>Stores one setting of a user (employee), adding it the first time.</summary>
+        public static bool UpdateUserSettings(string sUserID, object objSettingName, string sValue)
+        {
+            Dictionary<string, object> dictParams = new Dictionary<string, object>
+            {
+                { "@userid", (sUserID ?? string.Empty).Trim() }, { "@name", System.Convert.ToString(objSettingName) }, { "@value", sValue ?? string.Empty }
+            };
+            if (clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM usersetting WHERE UserID = @userid AND SettingName = @name", dictParams) == "0")
+                return clsCommon.SQLUpdateCommand("INSERT INTO usersetting (UserID, SettingName, Value) VALUES (@userid, @name, @value)", dictParams);
+            return clsCommon.SQLUpdateCommand("UPDATE usersetting SET Value = @value WHERE UserID = @userid AND SettingName = @name", dictParams);
+        }
+
+        /// <summary>Stores one field (sound, loop count, colour, push notification) of an event priority, adding the priority the first time.</summary>
+        public static bool UpdateSystemEventPriority(string sPriority, string sFieldName, object objValue)
+        {
+            int iPriority = clsCommon.ToInt(sPriority);
+            Dictionary<string, object> dictParams = new Dictionary<string, object> { { "@priority", iPriority } };
+            if (clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM systemeventpriority WHERE Priority = @priority", dictParams) == "0")
+                clsCommon.SQLUpdateCommand("INSERT INTO systemeventpriority (Priority) VALUES (@priority)", dictParams);
+            return UpdateColumnByKey("systemeventpriority", "Priority", iPriority, sFieldName, objValue);
         }
     }
 }
