@@ -17,7 +17,7 @@ namespace AppLib.lib
         {
             if (!IsPlainColumnName(sColumnName))
                 return false;
-            return clsCommon.SQLUpdateCommand("UPDATE " + sTable + " SET " + sColumnName + " = @value WHERE " + sKeyColumn + " = @key",
+            return clsCommon.SQLUpdateCommand("UPDATE " + sTable + " SET " + SQLEscape(sColumnName) + " = @value WHERE " + sKeyColumn + " = @key",
                 new Dictionary<string, object> { { "@value", objValue ?? string.Empty }, { "@key", objKey } });
         }
 
@@ -71,6 +71,63 @@ namespace AppLib.lib
         public static bool UpdateDoorSettingsByID(string sDoorID, string sFieldName, object objValue)
         {
             return UpdateColumnByKey("door", "DoorID", clsCommon.ToInt(sDoorID), sFieldName, objValue);
+        }
+        /// <summary>
+        /// Renames an access control item (stores the new text in the value column of its row in
+        /// the table) and records the change in the client access log.
+        /// </summary>
+        public static bool Update_AccessInformation(string sNewValue, string sOldValue, string sTable, string sIDColumn, string sValueColumn, object objID, string sLogTitle, string sAction, string sLogCategory)
+        {
+            if (!IsPlainColumnName(sTable) || !IsPlainColumnName(sIDColumn))
+                return false;
+            if (!UpdateColumnByKey(sTable, sIDColumn, objID, sValueColumn, sNewValue))
+                return false;
+            WriteClientAccessLog(sAction, sLogTitle, sLogCategory, sValueColumn, sOldValue, sNewValue);
+            return true;
+        }
+        private static string GetCompanyInfoField(string sFieldName)
+        {
+            using (DataTable dt = GetAllCompanyInfo())
+                return dt.Rows.Count > 0 && dt.Columns.Contains(sFieldName) ? dt.Rows[0][sFieldName].ToString() : string.Empty;
+        }
+
+        /// <summary>The company's name.</summary>
+        public static string GetCompanyName()
+        {
+            return GetCompanyInfoField("Company");
+        }
+
+        /// <summary>The company's country.</summary>
+        public static string GetCountryName()
+        {
+            return GetCompanyInfoField("country_name");
+        }
+
+        /// <summary>The company's time zone.</summary>
+        public static string GetCompanyTimezone()
+        {
+            return GetCompanyInfoField("TimeZone");
+        }
+        /// <summary>Stores one setting of a user (employee), adding it the first time.</summary>
+        public static bool UpdateUserSettings(string sUserID, object objSettingName, string sValue)
+        {
+            Dictionary<string, object> dictParams = new Dictionary<string, object>
+            {
+                { "@userid", (sUserID ?? string.Empty).Trim() }, { "@name", System.Convert.ToString(objSettingName) }, { "@value", sValue ?? string.Empty }
+            };
+            if (clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM usersetting WHERE UserID = @userid AND SettingName = @name", dictParams) == "0")
+                return clsCommon.SQLUpdateCommand("INSERT INTO usersetting (UserID, SettingName, Value) VALUES (@userid, @name, @value)", dictParams);
+            return clsCommon.SQLUpdateCommand("UPDATE usersetting SET Value = @value WHERE UserID = @userid AND SettingName = @name", dictParams);
+        }
+
+        /// <summary>Stores one field (sound, loop count, colour, push notification) of an event priority, adding the priority the first time.</summary>
+        public static bool UpdateSystemEventPriority(string sPriority, string sFieldName, object objValue)
+        {
+            int iPriority = clsCommon.ToInt(sPriority);
+            Dictionary<string, object> dictParams = new Dictionary<string, object> { { "@priority", iPriority } };
+            if (clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM systemeventpriority WHERE Priority = @priority", dictParams) == "0")
+                clsCommon.SQLUpdateCommand("INSERT INTO systemeventpriority (Priority) VALUES (@priority)", dictParams);
+            return UpdateColumnByKey("systemeventpriority", "Priority", iPriority, sFieldName, objValue);
         }
     }
 }
