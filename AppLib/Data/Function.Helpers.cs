@@ -384,6 +384,24 @@ namespace AppLib.Data
             return sb.ToString();
         }
 
+        /// <summary>A batch of photo inserts joined as <see cref="ProcessQuery"/> does.</summary>
+        public static string ProcessQuery_Photo(string batch)
+        {
+            return ProcessQuery(batch, false);
+        }
+
+        /// <summary>A batch of the door controllers' event inserts joined as <see cref="ProcessQuery"/> does.</summary>
+        public static string ProcessQuery_Controller(string batch, bool ignoreDuplicates = true)
+        {
+            return ProcessQuery(batch, ignoreDuplicates);
+        }
+
+        /// <summary>A batch of downloaded punches joined as <see cref="ProcessQuery"/> does, skipping those already stored.</summary>
+        public static string ProcessQuery_Hep(string batch)
+        {
+            return ProcessQuery(batch, true);
+        }
+
         /// <summary>Splits SQL text at the semicolons that stand outside quotes.</summary>
         private static List<string> SplitStatements(string sql)
         {
