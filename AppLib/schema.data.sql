@@ -48,3 +48,12 @@ CREATE TABLE IF NOT EXISTS cloudlogin (
   Email VARCHAR(200) NULL,
   txnId VARCHAR(100) NULL
 );
+
+-- Public holidays (a day or a span of days).
+CREATE TABLE IF NOT EXISTS holiday (
+  HolidayID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL DEFAULT '',
+  StartDate DATE NOT NULL,
+  EndDate DATE NOT NULL,
+  Description VARCHAR(500) NOT NULL DEFAULT ''
+);
