@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Data;
 using AppLib.lib;
 
@@ -56,7 +58,7 @@ namespace AppLib.Data
         public static DataTable Device(string deviceIDs)
         {
             if (string.IsNullOrWhiteSpace(deviceIDs)) return Device();
-            System.Collections.Generic.Dictionary<string, object> parameters = new System.Collections.Generic.Dictionary<string, object>();
+            Dictionary<string, object> parameters = new Dictionary<string, object>();
             System.Text.StringBuilder names = new System.Text.StringBuilder();
             string[] ids = deviceIDs.Split(',');
             for (int i = 0; i < ids.Length; i++)
@@ -107,6 +109,57 @@ namespace AppLib.Data
                   "@enabled", isEnabled, "@remark", remark, "@group", deviceGroupID)))
                 return 0;
             return clsCommon.ToLong(clsCommon.SQLGetSingleRecord("SELECT MAX(DeviceID) FROM device WHERE DeviceName = @name", P("@name", deviceName)));
+        }
+        // The device fields that Device_UpdateSingleRecord may set, by the names the screens use.
+        private static readonly Dictionary<string, string> DeviceFields = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "iDeviceGroupID", "DeviceGroupID" }, { "DeviceGrp", "DeviceGroupID" }, { "DeviceGroupID", "DeviceGroupID" },
+            { "iZoneID", "ZoneID" }, { "ZoneID", "ZoneID" }, { "DeviceName", "DeviceName" }, { "sName", "DeviceName" },
+            { "IPAddress", "IPAddress" }, { "Port", "Port" }, { "CommKey", "CommKey" }, { "MachineNo", "MachineNo" },
+            { "Enabled", "Enabled" }, { "Baudrate", "Baudrate" }, { "CommMode", "CommMode" }, { "URL", "URL" }
+        };
+
+        /// <summary>
+        /// Sets one field of a device: <paramref name="tableOrField"/> names the field, or the
+        /// table when <paramref name="field"/> is given. False for a field that is not kept.
+        /// </summary>
+        public static bool Device_UpdateSingleRecord(string deviceID, string tableOrField, string field, string value, DbType type)
+        {
+            if (!DeviceFields.TryGetValue(field ?? tableOrField ?? string.Empty, out string column)) return false;
+            object typed = type == DbType.Int32 || type == DbType.Int16 || type == DbType.Int64 ? (object)clsCommon.ToInt(value) : value;
+            return clsCommon.SQLUpdateCommand("UPDATE device SET " + column + " = @value WHERE DeviceID = @id",
+                P("@value", typed, "@id", clsCommon.ToInt(deviceID)));
+        }
+
+        /// <summary>Marks whether a device is being watched in real time.</summary>
+        public static bool UpdateDeviceRealTimeFlag(string deviceID, bool isRealTime)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE device SET RealTimeFlag = @flag WHERE DeviceID = @id",
+                P("@flag", isRealTime ? 1 : 0, "@id", clsCommon.ToInt(deviceID)));
+        }
+
+        /// <summary>The serial numbers of the devices whose IDs are listed (comma-separated).</summary>
+        public static List<string> GetListDeviceSerialNoByMultipleDeviceID(string deviceIDs)
+        {
+            List<string> list = new List<string>();
+            using (DataTable dt = Device(deviceIDs))
+            {
+                foreach (DataRow row in dt.Rows)
+                    list.Add(row["SerialNo"].ToString());
+            }
+            return list;
+        }
+
+        /// <summary>The number of schedules.</summary>
+        public static int Schedule_Count()
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM schedule"));
+        }
+
+        /// <summary>The IDs and names of all schedules.</summary>
+        public static DataTable Schedule_GetScheduleID()
+        {
+            return clsCommon.SQLDataTable("SELECT ScheduleID, ScheduleName FROM schedule ORDER BY ScheduleID");
         }
     }
 }
