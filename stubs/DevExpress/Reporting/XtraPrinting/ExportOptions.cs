@@ -14,5 +14,13 @@ namespace DevExpress.XtraPrinting
         public XlsExportOptions Xls { get; } = new XlsExportOptions();
 
         public XlsxExportOptions Xlsx { get; } = new XlsxExportOptions();
+
+        public PdfExportOptions Pdf { get; } = new PdfExportOptions();
+
+        public MhtExportOptions Mht { get; } = new MhtExportOptions();
+
+        public RtfExportOptions Rtf { get; } = new RtfExportOptions();
+
+        public ImageExportOptions Image { get; } = new ImageExportOptions();
     }
 }

@@ -6,5 +6,7 @@ namespace DevExpress.XtraPrinting
         public string DefaultDirectory { get; set; } = string.Empty;
 
         public SaveMode SaveMode { get; set; }
+
+        public PrintingSystemCommand DefaultExportFormat { get; set; }
     }
 }

@@ -19,7 +19,7 @@ namespace DevExpress.XtraPrinting
         public void ExportToCsv(string path, CsvExportOptions options)
         {
             string separator = string.IsNullOrEmpty(options.Separator) ? "," : options.Separator;
-            WriteLines(path, Lines.Select(line => string.Join(separator, line.Select(cell => CsvCell(cell, separator)))), options.Encoding);
+            WriteLines(path, Lines.Select(line => string.Join(separator, line.Select(cell => CsvCell(cell, separator, options.QuoteStringsWithSeparators)))), options.Encoding);
         }
 
         public void ExportToXls(string path, XlsExportOptions options)
@@ -47,10 +47,10 @@ namespace DevExpress.XtraPrinting
             File.WriteAllLines(path, lines, encoding ?? Encoding.UTF8);
         }
 
-        private static string CsvCell(string cell, string separator)
+        private static string CsvCell(string cell, string separator, bool quote)
         {
             cell = cell ?? string.Empty;
-            if (cell.Contains(separator) || cell.Contains("\"") || cell.Contains("\n") || cell.Contains("\r"))
+            if (quote && cell.Contains(separator) || cell.Contains("\"") || cell.Contains("\n") || cell.Contains("\r"))
                 return "\"" + cell.Replace("\"", "\"\"") + "\"";
             return cell;
         }

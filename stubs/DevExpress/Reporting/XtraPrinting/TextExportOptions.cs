@@ -7,6 +7,10 @@ namespace DevExpress.XtraPrinting
     {
         public Encoding Encoding { get; set; } = Encoding.UTF8;
 
+        public TextExportMode TextExportMode { get; set; }
+
+        public bool QuoteStringsWithSeparators { get; set; }
+
         public string Separator { get; set; } = "\t";
     }
 }
