@@ -7,6 +7,7 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using DevExpress.Utils;
+using DevExpress.XtraPrinting;
 
 namespace DevExpress.XtraReports.UI
 {
@@ -42,6 +43,10 @@ namespace DevExpress.XtraReports.UI
         }
 
         public PointFloat LocationF { get; set; }
+
+        public BorderSide Borders { get; set; }
+
+        public PaddingInfo Padding { get; set; }
 
         public XRControlCollection Controls { get; private set; }
 

@@ -18,6 +18,13 @@ namespace DevExpress.XtraReports.UI
         {
         }
 
+        // Sizes the table to its rows: the widest row's cells side by side, the rows one under another.
+        public void AdjustSize()
+        {
+            WidthF = Rows.Count == 0 ? 0 : Rows.Max(row => row.Cells.Sum(cell => cell.WidthF));
+            HeightF = Rows.Sum(row => row.HeightF);
+        }
+
         internal override IEnumerable<string[]> DocumentLines()
         {
             return Rows.Select(row => row.Cells.Select(cell => cell.Text).ToArray());
