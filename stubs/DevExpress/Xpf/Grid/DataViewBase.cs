@@ -21,6 +21,11 @@ namespace DevExpress.Xpf.Grid
 
         public DataControlBase DataControl { get; internal set; }
 
+        public MasterRootRowsContainer MasterRootRowsContainer
+        {
+            get { return new MasterRootRowsContainer(this); }
+        }
+
         public bool AllowEditing { get; set; } = true;
 
         public bool AllowSorting { get; set; } = true;

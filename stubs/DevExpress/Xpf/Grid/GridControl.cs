@@ -145,6 +145,12 @@ namespace DevExpress.Xpf.Grid
                 column.GroupIndex = -1;
         }
 
+        // The master row of a detail grid; this grid is shown as no master row's detail.
+        public int GetMasterRowHandle()
+        {
+            return InvalidRowHandle;
+        }
+
         // Detail rows are not drawn here, so expanding or collapsing a master row changes nothing.
         public void ExpandMasterRow(int rowHandle, string detailName = null)
         {
