@@ -29,7 +29,7 @@ namespace DevExpress.XtraReports.UI
                 {
                     float y = e.MarginBounds.Top;
                     float height = report.Font.GetHeight(e.Graphics);
-                    while (next < report.PrintingSystem.Lines.Count && y + height <= e.MarginBounds.Bottom)
+                    while (next < report.PrintingSystem.Lines.Count && (y == e.MarginBounds.Top || y + height <= e.MarginBounds.Bottom))
                     {
                         e.Graphics.DrawString(string.Join("\t", report.PrintingSystem.Lines[next]), report.Font, Brushes.Black, e.MarginBounds.Left, y);
                         y += height;
