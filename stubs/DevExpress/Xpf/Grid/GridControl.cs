@@ -39,7 +39,7 @@ namespace DevExpress.Xpf.Grid
 
         public System.Windows.Media.Brush ItemForeground { get; set; }
 
-        public System.Collections.Generic.IList<TableCell> SelectedCells
+        public IList<TableCell> SelectedCells
         {
             get { return view is TableView table ? table.SelectedCells : new TableCell[0]; }
         }
@@ -135,7 +135,7 @@ namespace DevExpress.Xpf.Grid
                 return;
             int index = 0;
             foreach (GridColumn other in Columns)
-                index = System.Math.Max(index, other.GroupIndex + 1);
+                index = Math.Max(index, other.GroupIndex + 1);
             column.GroupIndex = index;
         }
 

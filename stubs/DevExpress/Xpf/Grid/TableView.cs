@@ -4,13 +4,12 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
 
 namespace DevExpress.Xpf.Grid
 {
     public class TableView : GridViewBase
     {
-        private readonly List<TableCell> selectedCells = new List<TableCell>();
-
         public bool AutoWidth { get; set; }
 
         public bool ShowIndicator { get; set; } = true;
@@ -84,24 +83,27 @@ namespace DevExpress.Xpf.Grid
             get { return DataControl == null ? new object[0] : DataControl.SelectedItems; }
         }
 
-        public IList<TableCell> SelectedCells
-        {
-            get { return selectedCells; }
-        }
+        // Cells are selected by the user in the shown table; none is shown here.
+        public IList<TableCell> SelectedCells { get; } = new List<TableCell>();
 
         public TableCell FocusedCell
         {
-            get { return Grid == null ? null : NewCell(FocusedRowHandle, Grid.CurrentColumn as GridColumn); }
+            get
+            {
+                if (Grid == null)
+                    return null;
+                GridColumn column = Grid.CurrentColumn as GridColumn;
+                return new TableCell(FocusedRowHandle, column, Grid.GetRow(FocusedRowHandle), column == null ? null : Grid.GetCellValue(FocusedRowHandle, column));
+            }
         }
 
-        private TableCell NewCell(int rowHandle, GridColumn column)
-        {
-            return new TableCell(rowHandle, column, Grid.GetRow(rowHandle), column == null ? null : Grid.GetCellValue(rowHandle, column));
-        }
-
+        // The row and the column of the cell that holds the element.
         public TableViewHitInfo CalcHitInfo(DependencyObject element)
         {
-            return new TableViewHitInfo(GetRowHandleByTreeElement(element), null);
+            ColumnBase column = null;
+            for (DependencyObject current = element; current != null && column == null; current = current is Visual ? VisualTreeHelper.GetParent(current) : LogicalTreeHelper.GetParent(current))
+                column = (current as GridCellContentPresenter)?.Column;
+            return new TableViewHitInfo(GetRowHandleByTreeElement(element), column);
         }
 
         // Removes the row from the grid's ItemsSource.
