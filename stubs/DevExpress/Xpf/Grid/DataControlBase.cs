@@ -34,6 +34,9 @@ namespace DevExpress.Xpf.Grid
 
         public event SelectedItemChangedEventHandler SelectedItemChanged;
 
+        // Raised when the grid takes new rows (ItemsSource) or refreshes them.
+        public event RoutedEventHandler DataChanged;
+
         public object ItemsSource
         {
             get { return GetValue(ItemsSourceProperty); }
@@ -311,14 +314,16 @@ namespace DevExpress.Xpf.Grid
                 FocusedRowHandle = count - 1;
             else if (focusedRowHandle == InvalidRowHandle && count > 0)
                 FocusedRowHandle = 0;
+            if (DataChanged != null)
+                DataChanged(this, new RoutedEventArgs());
         }
 
         protected virtual void OnItemsSourceChanged()
         {
             filteredRows = null;
             SelectedItems.Clear();
-            focusedRowHandle = InvalidRowHandle;
-            FocusedRowHandle = Rows.Count > 0 ? 0 : InvalidRowHandle;
+            FocusedRowHandle = InvalidRowHandle;
+            RefreshData();
         }
 
         internal void DeleteRow(int rowHandle)
