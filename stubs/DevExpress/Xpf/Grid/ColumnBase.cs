@@ -1,4 +1,4 @@
-// Stand-in for DevExpress WPF grid: DevExpress.Xpf.Grid.ColumnBase, a column of a grid or tree list.
+// Stand-in for DevExpress WPF grid: DevExpress.Xpf.Grid.ColumnBase, a column of a grid.
 using System.Windows;
 using DevExpress.Utils;
 using DevExpress.Xpf.Editors.Settings;
