@@ -1,6 +1,5 @@
 using AppLib.IngressLib;
 using AppLib.lib;
-using Ingress.Common;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -8,13 +8,10 @@ using DevExpress.Xpf.Grid;
 
 using DevExpress.Xpf.Editors;
 using AppLib.model;
-using Ingress.Configuration;
 using AppLib.lib;
 using AppLib.IngressLib;
 
 using DevExpress.Xpf.Editors.Settings;
-using Ingress.configuration;
-using Ingress.Common;
 
 namespace Ingress.Access
 {

@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
-using DevExpress.Export;
 
 namespace Ingress.Monitoring
 {

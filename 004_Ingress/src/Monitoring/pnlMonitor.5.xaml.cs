@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Text.RegularExpressions;
 using DevExpress.Xpf.Grid;
 using System.Data;
-using Ingress.fingerprint;
 using System.ServiceModel;
 using AppLib.lib;
 using AppLib.IngressLib;
@@ -16,16 +15,14 @@ using AppLib;
 using Ingress.reports.popup;
 using AppLib.Data;
 using System.Net.Security;
-using VideoOS.Platform.ConfigurationItems;
 using VideoOS.Platform.Client;
-using Ingress.Monitoring.Report;
 using Ingress;
 
 namespace Ingress.Monitoring
 {
     public partial class pnlMonitor : UserControl
     {
-        private void grdMonitor_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        private void grdHealthMonitor_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             // Block action if server changed but not restart apps yet
             if (MainWindow.IsServerConfigurationChange())
@@ -33,13 +30,13 @@ namespace Ingress.Monitoring
 
             try
             {
-                int rowHandle = grdMonitor.View.GetRowHandleByMouseEventArgs(e);
+                int rowHandle = grdHealthMonitor.View.GetRowHandleByMouseEventArgs(e);
                 // Double-clicking outside any row gives an invalid handle, and there is nothing to
                 // open.
                 if (rowHandle == GridControl.InvalidRowHandle)
                     return;
                 // Group header rows carry no cell values, so they are skipped.
-                if (grdMonitor.IsGroupRowHandle(rowHandle))
+                if (grdHealthMonitor.IsGroupRowHandle(rowHandle))
                     return;
 
                 var userid = grdHealthMonitor.GetCellValue(rowHandle, "userid").ToString();

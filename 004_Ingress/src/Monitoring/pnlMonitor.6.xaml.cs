@@ -16,7 +16,6 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Printing;
 using System.Drawing;
 using System.Text.RegularExpressions;
-using VideoOS.Platform.Util;
 
 namespace Ingress.Monitoring
 {
