@@ -129,6 +129,7 @@ namespace AppLib.IngressLib
         public static string DefaultTeam = string.Empty;
         public static string CompanyName = string.Empty;
         public static string CountryName = string.Empty;
+        public static string CompanyTimeZone = string.Empty;
         public static int SoundPriority = 0;
         public static int DayType_Holiday = 2;
 
@@ -166,10 +167,20 @@ namespace AppLib.IngressLib
         public const string LogScheduleID = "ScheduleID";
         public const string Name_SynchronizeTerminalUser = "SynchronizeTerminalUser";
 
+        /// <summary>
+        /// A system message by its number, handed out like the program's other numbered texts: the
+        /// number as text (the messages themselves are not part of the library).
+        /// </summary>
+        public static string GetMessageSystem(int id)
+        {
+            return id.ToString();
+        }
+
         /// <summary>Where a real-time event is shown on the map.</summary>
         public enum ShowMapMode
         {
-            INGRESSUS_EVENT
+            INGRESSUS_EVENT,
+            STANDALONE_TRANSACTION_EVENT
         }
 
         /// <summary>Where the rows of a real-time refresh of the monitoring grid come from.</summary>
