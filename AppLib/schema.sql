@@ -366,6 +366,16 @@ CREATE TABLE IF NOT EXISTS auditdata (
   KEY ix_auditdata_user_time (userid, checktime)
 );
 
+-- Photos that the terminals took with the punches.
+CREATE TABLE IF NOT EXISTS attnphoto (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  serialno VARCHAR(50) NOT NULL DEFAULT '',
+  userid VARCHAR(50) NOT NULL DEFAULT '',
+  checktime DATETIME NOT NULL,
+  flag VARCHAR(20) NOT NULL DEFAULT '',
+  photo LONGTEXT NULL
+);
+
 -- Transactions reported by devices and terminals.
 CREATE TABLE IF NOT EXISTS devicetransactionlog (
   id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,

@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace AppLib.lib
+{
+    public static partial class clsSQL
+    {
+        #region Attendance photos and downloads
+
+        /// <summary>The highest attendance photo ID; empty when there is none.</summary>
+        public static string AttnPhoto_GetLatestID()
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT MAX(id) FROM attnphoto");
+        }
+
+        /// <summary>The highest attendance photo ID of a device (of its successful or failed captures); empty when there is none.</summary>
+        public static string AttnPhoto_GetLatestID(string serialNo, bool isFailed)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT MAX(id) FROM attnphoto WHERE serialno = @serial AND flag " + (isFailed ? "<>" : "=") + " 'photo'",
+                P("@serial", serialNo));
+        }
+
+        /// <summary>The number of a device's attendance photos after an ID (the ones a download added).</summary>
+        public static string AttnPhoto_GetCountLatestDownload(string lastID, string serialNo)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM attnphoto WHERE id > @id AND serialno = @serial",
+                P("@id", clsCommon.ToLong(lastID), "@serial", serialNo));
+        }
+
+        /// <summary>One attendance photo (also as Photo1).</summary>
+        public static DataTable AttnPhoto_GetById(string id)
+        {
+            return clsCommon.SQLDataTable("SELECT id, serialno, userid, checktime, flag, photo AS Photo, photo AS Photo1 FROM attnphoto WHERE id = @id",
+                P("@id", clsCommon.ToLong(id)));
+        }
+
+        /// <summary>The INSERT of one attendance photo, values written in, for the batches that callers collect.</summary>
+        public static string AuditDataPhoto_CreateQuery(string serialNo, string userID, string checkTime, string flag, string photo)
+        {
+            return "INSERT INTO attnphoto (serialno, userid, checktime, flag, photo) VALUES (" + Lit(serialNo) + ", " + Lit(userID) + ", " +
+                Lit(clsCommon.ToDateTime(checkTime)) + ", " + Lit(flag) + ", " + Lit(photo) + ");";
+        }
+
+        /// <summary>Forgets when the device of this serial number was last downloaded.</summary>
+        public static bool AuditData_ResetLastDownload(string serialNo)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE device SET LastDownloadTime = NULL WHERE SerialNo = @serial", P("@serial", serialNo));
+        }
+
+        /// <summary>When the device of this serial number was last downloaded (empty when never).</summary>
+        public static DataTable AuditData_GetLastDownload(string serialNo)
+        {
+            return clsCommon.SQLDataTable("SELECT LastDownloadTime FROM device WHERE SerialNo = @serial", P("@serial", serialNo));
+        }
+
+        /// <summary>True when the user has an attendance record at this time.</summary>
+        public static bool AuditData_CheckExisted(string userID, DateTime checkTime)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM auditdata WHERE userid = @userid AND checktime = @time",
+                P("@userid", userID, "@time", checkTime)).ToInt() > 0;
+        }
+
+        /// <summary>The user's attendance records, newest first.</summary>
+        public static DataTable User_GetAuditData(string userID)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM auditdata WHERE userid = @userid ORDER BY checktime DESC", P("@userid", userID));
+        }
+
+        /// <summary>The user's device transactions from one time to another.</summary>
+        public static DataTable User_GetEventLog(string userID, object from, object to)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM devicetransactionlog WHERE userid = @userid AND logtime BETWEEN @from AND @to ORDER BY logtime",
+                P("@userid", userID, "@from", clsCommon.ToDateTime(from), "@to", clsCommon.ToDateTime(to)));
+        }
+
+        /// <summary>The cards that the user's transactions were made with.</summary>
+        public static DataTable User_GetCardLog(string userID)
+        {
+            return clsCommon.SQLDataTable("SELECT DISTINCT cardno AS CardNo FROM devicetransactionlog WHERE userid = @userid AND cardno IS NOT NULL", P("@userid", userID));
+        }
+
+        /// <summary>True when a device has this serial number.</summary>
+        public static bool Controller_GetControllerBySerialNo(string serialNo)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM device WHERE SerialNo = @serial", P("@serial", serialNo)).ToInt() > 0;
+        }
+
+        #endregion
+
+        #region Access control (further)
+
+        /// <summary>Sets the name or description of a time zone; true when it changed.</summary>
+        public static bool Access_UpdateTimeZone(string timeZoneID, string column, string oldValue, string newValue, string changedBy, string action)
+        {
+            if (oldValue == newValue) return false;
+            string old = null;
+            return UpdateColumn("timezone", "TimeZoneID", timeZoneID, column.Equals("NAME", StringComparison.OrdinalIgnoreCase) ? "Name" : "Description", newValue, ref old);
+        }
+
+        /// <summary>Adds a time zone for a new time set (named after it), as its first time zone.</summary>
+        public static bool Access_CreateTimeZone(string timeSetID)
+        {
+            int zone = InsertAndGetID("timezone", "TimeZoneID", "TS" + timeSetID);
+            return zone > 0 && Access_TimeSet_UpdateTimeZone_1(timeSetID, zone.ToString());
+        }
+
+        /// <summary>The user group of an access group.</summary>
+        public static int Access_GetUserGroup(int accessGroupID)
+        {
+            return GetColumn("accessgroup", "AccessGroupID", accessGroupID.ToString(), "UserGroup").ToInt();
+        }
+
+        /// <summary>The members of the access groups.</summary>
+        public static DataTable Access_GetAccessGroup_User()
+        {
+            return Access_GetAccess_User();
+        }
+
+        /// <summary>The members of the access groups.</summary>
+        public static DataTable Access_User()
+        {
+            return Access_GetAccess_User();
+        }
+
+        /// <summary>The access groups of the listed users.</summary>
+        public static DataTable Access_GetAccess_SelectByUser(string userIDs)
+        {
+            Dictionary<string, object> p = P();
+            return clsCommon.SQLDataTable("SELECT u.UserID, g.* FROM accessgroup_user u INNER JOIN accessgroup g ON g.AccessGroupID = u.AccessGroupID " +
+                "WHERE u.UserID IN (" + InList(userIDs, p, "u") + ") ORDER BY u.UserID", p);
+        }
+
+        /// <summary>The verify types with the modes of their week days.</summary>
+        public static DataTable Access_VerifyType()
+        {
+            return clsCommon.SQLDataTable("SELECT v.VerifyID, v.Name, d.Weekday, d.VerifyMode, d.TimeSpan FROM verify v LEFT JOIN verifyday d ON d.VerifyID = v.VerifyID ORDER BY v.VerifyID, d.Weekday");
+        }
+
+        /// <summary>Gives the door the verify type.</summary>
+        public static bool Access_Verify_UpdateDoor(string verifyID, string doorID)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE door SET VerifyID = @verify WHERE DoorID = @door", P("@verify", verifyID.ToInt(), "@door", doorID.ToInt()));
+        }
+
+        /// <summary>Takes the verify type from the door.</summary>
+        public static bool Access_RemoveVerifyType_Door(string doorID)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE door SET VerifyID = 0 WHERE DoorID = @door", P("@door", doorID.ToInt()));
+        }
+
+        /// <summary>The number of doors that use the verify type.</summary>
+        public static int Access_GetVerifyType_DoorCount(string verifyID)
+        {
+            return Access_GetVerifyCount(verifyID);
+        }
+
+        /// <summary>The doors that use the verify type.</summary>
+        public static DataTable Access_GetVerifyType_Door(string verifyID)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM door WHERE VerifyID = @id ORDER BY DoorName", P("@id", verifyID.ToInt()));
+        }
+
+        /// <summary>The lowest holiday ID; 0 when there is none.</summary>
+        public static int Access_GetHolidayID()
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT MIN(HolidayID) FROM holiday").ToInt();
+        }
+
+        /// <summary>The first holiday time zone; 0 when there is none.</summary>
+        public static int Access_GetFirstHolidayTZ()
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT MIN(TimeZoneID) FROM timezone WHERE IsHoliday = 1").ToInt();
+        }
+
+        /// <summary>Takes every user out of every access group.</summary>
+        public static bool Access_ResetAccessLevel()
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user");
+        }
+
+        #endregion
+
+        #region Planner and rosters (further)
+
+        /// <summary>True when the user has a planner day on the date.</summary>
+        public static bool Planner_CheckExisted(string userID, DateTime date)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM planner WHERE UserID = @userid AND WorkDate = @date",
+                P("@userid", userID, "@date", date.Date)).ToInt() > 0;
+        }
+
+        /// <summary>The users that have planner days.</summary>
+        public static DataTable Planner_GetUser()
+        {
+            return clsCommon.SQLDataTable("SELECT DISTINCT u.UserID, u.Name FROM planner p INNER JOIN users u ON u.UserID = p.UserID ORDER BY u.UserID");
+        }
+
+        /// <summary>All planner days of the user.</summary>
+        public static DataTable Planner_GetUserAll(string userID)
+        {
+            return PlannerRows("WHERE p.UserID = @userid", P("@userid", userID));
+        }
+
+        /// <summary>The users' own (not public) planner days.</summary>
+        public static DataTable Planner_GetPrivate()
+        {
+            return PlannerRows("WHERE p.UserID <> ''", P());
+        }
+
+        /// <summary>The users on a roster.</summary>
+        public static DataTable Roster_GetUser(string rosterID)
+        {
+            return clsCommon.SQLDataTable("SELECT UserID, Name FROM users WHERE DutyGroup = @id ORDER BY UserID", P("@id", rosterID));
+        }
+
+        /// <summary>The number of users on a roster.</summary>
+        public static int Roster_GetUserTotalCount(string rosterID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM users WHERE DutyGroup = @id", P("@id", rosterID)).ToInt();
+        }
+
+        /// <summary>The rosters of a comma-separated list of IDs (RosterNo, RosterName).</summary>
+        public static DataTable Roster_GetSelected(string rosterIDs)
+        {
+            Dictionary<string, object> p = P();
+            return clsCommon.SQLDataTable("SELECT RosterID AS RosterNo, RosterName FROM roster WHERE RosterID IN (" + InList(rosterIDs, p, "r") + ") ORDER BY RosterID", p);
+        }
+
+        /// <summary>Sets columns of a roster.</summary>
+        public static bool Roster_UpdateMultiRecord(string rosterID, System.Collections.IList columns, System.Collections.IList values)
+        {
+            bool ok = true;
+            for (int i = 0; i < columns.Count && i < values.Count; i++)
+                ok &= Roster_UpdateSingleRecord(rosterID, columns[i]?.ToString(), values[i]?.ToString());
+            return ok;
+        }
+
+        #endregion
+    }
+}
