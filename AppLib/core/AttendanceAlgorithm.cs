@@ -8,6 +8,22 @@ namespace AppLib.core
     /// </summary>
     public static class AttendanceAlgorithm
     {
+        /// <summary>The date-time format of times exchanged with the server.</summary>
+        public const string c_ServerDateFormat = "yyyy-MM-dd HH:mm:ss";
+
+        /// <summary>The work codes that the payslip of the Sollevia layout counts as paid work.</summary>
+        public static System.Collections.Generic.List<string> WorkCodeSollevia = new System.Collections.Generic.List<string>();
+
+        /// <summary>
+        /// The minutes from a start time to an end time of day; an end before the start is taken
+        /// to be on the next day (a shift over midnight).
+        /// </summary>
+        public static int GetTotalHour(DateTime start, DateTime end)
+        {
+            int minutes = (int)(end.TimeOfDay - start.TimeOfDay).TotalMinutes;
+            return minutes < 0 ? minutes + 24 * 60 : minutes;
+        }
+
         /// <summary>
         /// The checksum stored with an attendance record: MD5 of its time (to the second), user,
         /// device serial number and the caller's key, so a changed record no longer matches.
