@@ -324,13 +324,14 @@ CREATE TABLE IF NOT EXISTS plannerfield (
   PRIMARY KEY (UserID, WorkDate, Name)
 );
 
--- Attendance sheet: the worked-out fields of each user's day.
+-- Attendance sheet: the worked-out fields of each user's day, by shift (0: the day as a whole).
 CREATE TABLE IF NOT EXISTS attendancesheet (
   UserID VARCHAR(50) NOT NULL,
   WorkDate DATE NOT NULL,
+  ShiftNo INT NOT NULL DEFAULT 0,
   Name VARCHAR(100) NOT NULL,
   Value TEXT NULL,
-  PRIMARY KEY (UserID, WorkDate, Name)
+  PRIMARY KEY (UserID, WorkDate, ShiftNo, Name)
 );
 
 -- Export settings and the fields of the export templates, as named values.

@@ -307,24 +307,25 @@ namespace AppLib.lib
                 && clsCommon.SQLUpdateCommand("DELETE FROM planner WHERE UserID = @userid AND WorkDate = @workdate", p);
         }
 
-        /// <summary>Sets one field of the user's attendance sheet day (as the planner gives it).</summary>
+        /// <summary>Sets one field of the user's attendance sheet day as a whole (shift 0), as the planner gives it.</summary>
         public static bool Attendance_Sheet_UpdateSingleRecord_FromPlanner(string userID, DateTime workDate, string field, string value)
         {
-            return SetFields("attendancesheet", "UserID = @userid AND WorkDate = @workdate", P("@userid", userID, "@workdate", workDate.Date), new[] { field }, new[] { value });
+            return SetFields("attendancesheet", "UserID = @userid AND WorkDate = @workdate AND ShiftNo = @shiftno",
+                P("@userid", userID, "@workdate", workDate.Date, "@shiftno", 0), new[] { field }, new[] { value });
         }
 
-        /// <summary>The user's attendance sheet days (UserID, WorkDate and a column per field) from one date to another.</summary>
+        /// <summary>The user's attendance sheet days (UserID, WorkDate, ShiftNo and a column per field) from one date to another.</summary>
         public static DataTable Attn_Get(string userID, DateTime from, DateTime to)
         {
-            return Pivot(clsCommon.SQLDataTable("SELECT UserID, WorkDate, Name, Value FROM attendancesheet WHERE UserID = @userid AND WorkDate BETWEEN @from AND @to ORDER BY WorkDate",
-                P("@userid", userID, "@from", from.Date, "@to", to.Date)), "UserID", "WorkDate");
+            return Pivot(clsCommon.SQLDataTable("SELECT UserID, WorkDate, ShiftNo, Name, Value FROM attendancesheet WHERE UserID = @userid AND WorkDate BETWEEN @from AND @to ORDER BY WorkDate, ShiftNo",
+                P("@userid", userID, "@from", from.Date, "@to", to.Date)), "UserID", "WorkDate", "ShiftNo");
         }
 
         /// <summary>Every user's attendance sheet days from one date to another.</summary>
         public static DataTable Attn_Get_Sche(DateTime from, DateTime to)
         {
-            return Pivot(clsCommon.SQLDataTable("SELECT UserID, WorkDate, Name, Value FROM attendancesheet WHERE WorkDate BETWEEN @from AND @to ORDER BY UserID, WorkDate",
-                P("@from", from.Date, "@to", to.Date)), "UserID", "WorkDate");
+            return Pivot(clsCommon.SQLDataTable("SELECT UserID, WorkDate, ShiftNo, Name, Value FROM attendancesheet WHERE WorkDate BETWEEN @from AND @to ORDER BY UserID, WorkDate, ShiftNo",
+                P("@from", from.Date, "@to", to.Date)), "UserID", "WorkDate", "ShiftNo");
         }
 
         /// <summary>The user's attendance records (punches) from the start of one date to the end of another.</summary>
@@ -334,11 +335,65 @@ namespace AppLib.lib
                 P("@userid", userID, "@from", from.Date, "@to", to.Date.AddDays(1)));
         }
 
-        /// <summary>Removes the user's attendance sheet from a date on (or before it when <paramref name="after"/> is false).</summary>
-        public static bool Attn_Sheet_Remove(string userID, DateTime date, bool after)
+        /// <summary>
+        /// Removes the user's attendance sheet days outside the user's period: before the issue
+        /// date (<paramref name="isIssueDate"/> true) or after the expiry date (false).
+        /// </summary>
+        public static bool Attn_Sheet_Remove(string userID, DateTime date, bool isIssueDate)
         {
-            return clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = @userid AND WorkDate " + (after ? ">=" : "<") + " @date",
+            return clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = @userid AND WorkDate " + (isIssueDate ? "<" : ">") + " @date",
                 P("@userid", userID, "@date", date.Date));
+        }
+
+        /// <summary>As Attn_Sheet_Remove, for the users of a comma-separated list of IDs.</summary>
+        public static bool Attn_Sheet_Remove_UserLists(string userIDs, DateTime date, bool isIssueDate)
+        {
+            Dictionary<string, object> p = P("@date", date.Date);
+            return clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE WorkDate " + (isIssueDate ? "<" : ">") + " @date AND UserID IN (" +
+                InList(userIDs, p, "u") + ")", p);
+        }
+
+        /// <summary>Sets fields of one shift of the user's attendance sheet day.</summary>
+        public static bool Attn_Sheet_UpdateMultiRecord(string userID, DateTime workDate, string shiftNo, System.Collections.IList fields, System.Collections.IList values)
+        {
+            return SetFields("attendancesheet", "UserID = @userid AND WorkDate = @workdate AND ShiftNo = @shiftno",
+                P("@userid", userID, "@workdate", workDate.Date, "@shiftno", shiftNo.ToInt()), fields, values);
+        }
+
+        /// <summary>Sets one field of one shift of the user's attendance sheet day.</summary>
+        public static bool Attn_Sheet_UpdateSingleRecord(string userID, DateTime workDate, string shiftNo, string field, string value)
+        {
+            return Attn_Sheet_UpdateMultiRecord(userID, workDate, shiftNo, new[] { field }, new[] { value });
+        }
+
+        /// <summary>
+        /// Removes the user's planner days outside the user's period: before the issue date when
+        /// <paramref name="beforeDate"/>, after the expiry date when <paramref name="afterDate"/>.
+        /// </summary>
+        public static bool Planner_Remove_OutOfRange(string userID, DateTime date, bool beforeDate, bool afterDate)
+        {
+            Dictionary<string, object> p = P("@userid", userID, "@date", date.Date);
+            bool ok = true;
+            foreach (string table in new[] { "plannerfield", "planner" })
+            {
+                if (beforeDate) ok &= clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @userid AND WorkDate < @date", p);
+                if (afterDate) ok &= clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @userid AND WorkDate > @date", p);
+            }
+            return ok;
+        }
+
+        /// <summary>Removes the listed users' planner days before the issue date and/or after the expiry date.</summary>
+        public static bool Planner_Remove_OutOfRange_UserLists(string userIDs, DateTime issueDate, DateTime expiryDate, bool byIssueDate, bool byExpiryDate)
+        {
+            bool ok = true;
+            foreach (string id in (userIDs ?? string.Empty).Split(','))
+            {
+                string userID = id.Trim().Trim('\'');
+                if (userID == string.Empty) continue;
+                if (byIssueDate) ok &= Planner_Remove_OutOfRange(userID, issueDate, true, false);
+                if (byExpiryDate) ok &= Planner_Remove_OutOfRange(userID, expiryDate, false, true);
+            }
+            return ok;
         }
 
         #endregion
