@@ -144,5 +144,45 @@ namespace AppLib.lib
         {
             return SetTemplateFields("USPayroll", templateID, new[] { name }, new[] { value });
         }
+        // The export templates themselves: ID, name, type and when and by whom they were last changed.
+
+        /// <summary>Adds an export template of a type; its new ID, 0 when it was not added.</summary>
+        public static long ExportAttn_Template_Create(object templateType, string name)
+        {
+            Dictionary<string, object> p = P("@type", templateType.ToString(), "@name", name, "@user", IngressLib.SystemSettings.SystemUserName, "@now", System.DateTime.Now);
+            if (!clsCommon.SQLUpdateCommand("INSERT INTO exporttemplate (TemplateName, TemplateType, LastUpdateUser, LastUpdateTime) VALUES (@name, @type, @user, @now)", p))
+                return 0;
+            return clsCommon.ToLong(clsCommon.SQLGetSingleRecord("SELECT MAX(TemplateID) FROM exporttemplate WHERE TemplateName = @name AND TemplateType = @type", p));
+        }
+
+        /// <summary>One export template; every template when the ID is empty.</summary>
+        public static DataTable ExportAttn_Template_Get(string templateID)
+        {
+            if (string.IsNullOrWhiteSpace(templateID))
+                return clsCommon.SQLDataTable("SELECT * FROM exporttemplate ORDER BY TemplateID");
+            return clsCommon.SQLDataTable("SELECT * FROM exporttemplate WHERE TemplateID = @id", P("@id", clsCommon.ToLong(templateID)));
+        }
+
+        /// <summary>One export template (the second value is the caller's view of it and does not narrow the result).</summary>
+        public static DataTable ExportAttn_Template_Get(string templateID, string view)
+        {
+            return ExportAttn_Template_Get(templateID);
+        }
+
+        /// <summary>The export templates of either of two types (TemplateID, TemplateName).</summary>
+        public static DataTable ExportAttn_GetTemplate_Check(string templateType, string otherType)
+        {
+            return clsCommon.SQLDataTable("SELECT TemplateID, TemplateName, TemplateType FROM exporttemplate WHERE TemplateType IN (@type1, @type2) ORDER BY TemplateName",
+                P("@type1", templateType, "@type2", otherType));
+        }
+
+        /// <summary>Sets one column of an export template and notes who changed it when.</summary>
+        public static bool ExportAttn_Template_UpdateSingleRecord(string templateID, string table, string column, string value)
+        {
+            string old = null;
+            return UpdateColumn("exporttemplate", "TemplateID", templateID, column, value, ref old)
+                && clsCommon.SQLUpdateCommand("UPDATE exporttemplate SET LastUpdateUser = @user, LastUpdateTime = @now WHERE TemplateID = @id",
+                       P("@user", IngressLib.SystemSettings.SystemUserName, "@now", System.DateTime.Now, "@id", clsCommon.ToLong(templateID)));
+        }
     }
 }
