@@ -107,6 +107,21 @@ namespace AppLib.lib
             return SetFields("schedulesetting", "ScheduleID = @scheduleid", P("@scheduleid", scheduleID), fields, values);
         }
 
+        /// <summary>
+        /// Sets settings of a schedule from the list that the pay class screens build:
+        /// "Name = 'value', Name2 = 'value2'" (quotes in values doubled).
+        /// </summary>
+        public static bool Schedule_Settings_UpdateSingleRecord(string scheduleID, string setList)
+        {
+            List<string> names = new List<string>(), values = new List<string>();
+            foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(setList ?? string.Empty, @"(\w+)\s*=\s*'((?:[^']|'')*)'"))
+            {
+                names.Add(m.Groups[1].Value);
+                values.Add(m.Groups[2].Value.Replace("''", "'"));
+            }
+            return SetFields("schedulesetting", "ScheduleID = @scheduleid", P("@scheduleid", scheduleID), names, values);
+        }
+
         /// <summary>One setting of a schedule; empty when it has none.</summary>
         public static string Schedule_Settings_GetSingleRecord(string scheduleID, string name)
         {

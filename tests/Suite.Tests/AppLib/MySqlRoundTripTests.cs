@@ -52,10 +52,11 @@ namespace Suite.Tests.AppLibTests
             {
                 Assert.True(clsSQL.Schedule_Create(id, "Day shift", "", 0));
                 Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(id, new[] { "InTime", "OutTime" }, new[] { "08:00", "17:00" }));
-                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(id, new[] { "OutTime" }, new[] { "18:00" }));
+                Assert.True(clsSQL.Schedule_Settings_UpdateSingleRecord(id, "OutTime = '18:00', Note = 'it''s late', "));
                 DataTable settings = clsSQL.Schedule_GetScheduleSettings(id);
                 Assert.Equal("08:00", settings.Rows[0]["InTime"]);
                 Assert.Equal("18:00", settings.Rows[0]["OutTime"]);
+                Assert.Equal("it's late", settings.Rows[0]["Note"]);
 
                 Assert.True(clsSQL.Planner_Create(id, day, id));
                 Assert.True(clsSQL.Planner_UpdateMultiRecord(id, day, new[] { "Remark" }, new[] { "late" }));
