@@ -672,6 +672,45 @@ namespace AppLib.lib
             return new System.Windows.Controls.TreeViewItem { Header = panel, IsExpanded = isExpanded, IsSelected = isSelected };
         }
 
+        /// <summary>Compares two texts by their time of day (for grid sorting); texts that are no times sort first.</summary>
+        public static int CompareTime(string value1, string value2)
+        {
+            DateTime a = ToDateTime(value1), b = ToDateTime(value2);
+            if (a == DateTime.MinValue || b == DateTime.MinValue) return a.CompareTo(b);
+            return a.TimeOfDay.CompareTo(b.TimeOfDay);
+        }
+
+        /// <summary>True when the point (relative to the control) lies on a vertical scroll bar inside it.</summary>
+        public static bool IsVerticalScrollBar(object sender, System.Windows.Point position)
+        {
+            System.Windows.Controls.Primitives.ScrollBar bar = HitAncestor<System.Windows.Controls.Primitives.ScrollBar>(sender, position);
+            return bar != null && bar.Orientation == System.Windows.Controls.Orientation.Vertical;
+        }
+
+        /// <summary>True when the point (relative to the tree) lies on the header of a tree item, not on its children.</summary>
+        public static bool IsHeaderItem(object sender, System.Windows.Point position)
+        {
+            System.Windows.Media.Visual visual = sender as System.Windows.Media.Visual;
+            if (visual == null) return false;
+            System.Windows.DependencyObject hit = System.Windows.Media.VisualTreeHelper.HitTest(visual, position)?.VisualHit;
+            for (System.Windows.DependencyObject d = hit; d != null; d = System.Windows.Media.VisualTreeHelper.GetParent(d))
+            {
+                if (d is System.Windows.Controls.ItemsPresenter) return false;
+                if (d is System.Windows.Controls.TreeViewItem) return true;
+            }
+            return false;
+        }
+
+        private static T HitAncestor<T>(object sender, System.Windows.Point position) where T : System.Windows.DependencyObject
+        {
+            System.Windows.Media.Visual visual = sender as System.Windows.Media.Visual;
+            if (visual == null) return null;
+            System.Windows.DependencyObject hit = System.Windows.Media.VisualTreeHelper.HitTest(visual, position)?.VisualHit;
+            for (System.Windows.DependencyObject d = hit; d != null; d = System.Windows.Media.VisualTreeHelper.GetParent(d))
+                if (d is T found) return found;
+            return null;
+        }
+
         /// <summary>
         /// The COM port of a terminal attached by USB (a serial device whose name holds "USB" and
         /// "(COMn)") and the baud rate to use with it; false when there is none.
@@ -861,6 +900,23 @@ namespace AppLib.lib
             if (System.IO.Path.GetExtension(fileName).Equals(".xls", StringComparison.OrdinalIgnoreCase))
                 return "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + fileName + ";Extended Properties=\"Excel 8.0;HDR=" + hdr + ";IMEX=1\"";
             return "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + fileName + ";Extended Properties=\"Excel 12.0 Xml;HDR=" + hdr + ";IMEX=1\"";
+        }
+
+        /// <summary>The rows of a dBase (.dbf) file, read through the Jet dBase driver; an empty table when it fails.</summary>
+        public static DataTable DBFDataTable(string fileName)
+        {
+            DataTable dt = new DataTable();
+            try
+            {
+                string folder = System.IO.Path.GetDirectoryName(fileName);
+                using (OleDbConnection con = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + folder + ";Extended Properties=dBASE IV;"))
+                using (OleDbDataAdapter adapter = new OleDbDataAdapter("SELECT * FROM [" + System.IO.Path.GetFileName(fileName) + "]", con))
+                {
+                    adapter.Fill(dt);
+                }
+            }
+            catch (Exception ex) { LastException = ex; }
+            return dt;
         }
 
         #endregion
