@@ -63,5 +63,57 @@ namespace AppLib.lib
             iStartYear = dtStart.Year; iStartMonth = dtStart.Month; iStartDay = dtStart.Day;
             iEndYear = dtEnd.Year; iEndMonth = dtEnd.Month; iEndDay = dtEnd.Day;
         }
+        /// <summary>The weekday numbers counted from 1 (1 = Sunday) of the seven days in a week that starts on the given first day.</summary>
+        public static int[] TimeZone_GetValueDayOfWeek(DayOfWeek firstDayOfWeek)
+        {
+            int[] arrValues = new int[7];
+            for (int i = 0; i < 7; i++)
+                arrValues[i] = ((int)firstDayOfWeek + i) % 7 + 1;
+            return arrValues;
+        }
+
+        /// <summary>
+        /// Where each day's start and end time stand in a time zone string, which holds the
+        /// seven days as "HHmmHHmm" from the given first day: fourteen offsets in the order
+        /// Sunday start, Sunday end, Monday start, ... Saturday end.
+        /// </summary>
+        public static int[] TimeZone_GetTimeZoneDayOfWeek(DayOfWeek firstDayOfWeek)
+        {
+            int[] arrOffsets = new int[14];
+            for (int iDay = 0; iDay < 7; iDay++)
+            {
+                int iPlace = (iDay - (int)firstDayOfWeek + 7) % 7;
+                arrOffsets[iDay * 2] = iPlace * 8;
+                arrOffsets[iDay * 2 + 1] = iPlace * 8 + 4;
+            }
+            return arrOffsets;
+        }
+
+        /// <summary>The weekday (0 = Sunday) at the given place of a week that starts on the given first day.</summary>
+        public static int Verify_ActualDayOfWeek(DayOfWeek firstDayOfWeek, int iIndex)
+        {
+            return (((int)firstDayOfWeek + iIndex) % 7 + 7) % 7;
+        }
+
+        /// <summary>The year, month and day, in the system's calendar, of a date given as text; all 0 when it is not a date.</summary>
+        public static void SplitSpecialDate(string sDate, out int iYear, out int iMonth, out int iDay)
+        {
+            iYear = iMonth = iDay = 0;
+            DateTime dtValue = clsCommon.ToDateTime(sDate);
+            if (dtValue != DateTime.MinValue)
+                DateTime_GetYearMonthDay(dtValue, ref iYear, ref iMonth, ref iDay);
+        }
+
+        /// <summary>The last day of the pay period (SystemSettings.PayrollCycle) that starts on the date.</summary>
+        public static DateTime GetEndDatePayPeriod(DateTime dtStart)
+        {
+            switch (SystemSettings.PayrollCycle)
+            {
+                case PayrollCycle.Weekly: return dtStart.Date.AddDays(6);
+                case PayrollCycle.BiWeekly: return dtStart.Date.AddDays(13);
+                case PayrollCycle.SemiMonthly: return dtStart.Day <= 15 ? new DateTime(dtStart.Year, dtStart.Month, 15) : new DateTime(dtStart.Year, dtStart.Month, DateTime.DaysInMonth(dtStart.Year, dtStart.Month));
+                default: return dtStart.Date.AddMonths(1).AddDays(-1);
+            }
+        }
     }
 }

@@ -213,5 +213,49 @@ namespace AppLib.lib
         {
             return GetConnectionPart("Database", "Initial Catalog");
         }
+        /// <summary>The database value as T; T's default for DBNull, null or a value that does not convert.</summary>
+        public static T GetValue<T>(object objValue)
+        {
+            if (objValue == null || objValue == DBNull.Value)
+                return default(T);
+            try
+            {
+                return (T)Convert.ChangeType(objValue, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+            }
+            catch (Exception ex) when (ex is InvalidCastException || ex is FormatException || ex is OverflowException)
+            {
+                return default(T);
+            }
+        }
+
+        /// <summary>Compares two numbers written in Western or Arabic-Indic digits by their value (text compares when either is not a number).</summary>
+        public static int CompareArabicNumbers(string sFirst, string sSecond)
+        {
+            decimal? dFirst = ReadAnyDigits(sFirst), dSecond = ReadAnyDigits(sSecond);
+            if (dFirst.HasValue && dSecond.HasValue)
+                return dFirst.Value.CompareTo(dSecond.Value);
+            return string.Compare(sFirst, sSecond, StringComparison.CurrentCulture);
+        }
+
+        private static decimal? ReadAnyDigits(string sText)
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            foreach (char c in (sText ?? string.Empty).Trim())
+            {
+                if (char.IsDigit(c))
+                    sb.Append((int)char.GetNumericValue(c));
+                else if (c == '.' || c == '\u066B' || c == '-')
+                    sb.Append(c == '\u066B' ? '.' : c);
+                else
+                    return null;
+            }
+            return decimal.TryParse(sb.ToString(), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out decimal dValue) ? dValue : (decimal?)null;
+        }
+
+        /// <summary>Shows a message box with the text, caption, buttons and icon, and gives the button pressed.</summary>
+        public static MessageBoxResult ShowMessageBox(string sText, string sCaption, MessageBoxButton buttons, MessageBoxImage image)
+        {
+            return MessageBox.Show(sText, sCaption, buttons, image);
+        }
     }
 }

@@ -224,5 +224,10 @@ namespace AppLib.lib
         {
             return PopulateMultilangual(clsCommon.ToInt(objValue) == 1 ? "True" : "False");
         }
+        /// <summary>The seven weekday names in the chosen language, starting with the given first day (as TimeZone_GetLanguageDayOfWeek).</summary>
+        public static string[] TimeZone_GetLanDayOfWeek(DayOfWeek firstDayOfWeek)
+        {
+            return TimeZone_GetLanguageDayOfWeek(firstDayOfWeek);
+        }
     }
 }

@@ -133,5 +133,11 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("UPDATE leavetype SET Name = @name WHERE LeaveTypeID = @id",
                 new Dictionary<string, object> { { "@name", (sName ?? string.Empty).Trim() }, { "@id", clsCommon.ToInt(sLeaveTypeID) } });
         }
+        /// <summary>Whether the schedule exists.</summary>
+        public static bool IsScheduleExist(string sScheduleID)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM schedule WHERE ScheduleID = @id",
+                new Dictionary<string, object> { { "@id", (sScheduleID ?? string.Empty).Trim() } })) > 0;
+        }
     }
 }
