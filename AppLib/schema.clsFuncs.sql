@@ -80,3 +80,10 @@ CREATE TABLE IF NOT EXISTS systemeventpriority (
   ColorID VARCHAR(50) NOT NULL DEFAULT '',
   PushNotification VARCHAR(10) NOT NULL DEFAULT ''
 );
+
+-- E-mail recipients of the system's messages (clsFuncs.GetAllSystemEmail and the rest).
+CREATE TABLE IF NOT EXISTS systememail (
+  RecipientID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL DEFAULT '',
+  Email VARCHAR(200) NOT NULL DEFAULT ''
+);

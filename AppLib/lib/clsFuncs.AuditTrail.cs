@@ -135,5 +135,10 @@ namespace AppLib.lib
         {
             return InsertAuditTrail("ClientUserLog", objAction, objUserID, objUserName, string.Empty, string.Empty, string.Empty, string.Empty);
         }
+        /// <summary>Records a card given to (or taken from) a user in the card log: user, card number, by whom, when, status.</summary>
+        public static bool SQLInsertCardLog(string sUserID, string sCardNo, string sInputBy, DateTime dtInputTime, int iStatus)
+        {
+            return InsertAuditTrail("CardLog", "Card", sUserID, sInputBy, string.Empty, sCardNo, dtInputTime.ToString("yyyy-MM-dd HH:mm:ss"), iStatus);
+        }
     }
 }

@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Data;
+
+namespace AppLib.lib
+{
+    public static partial class clsFuncs
+    {
+        /// <summary>All e-mail recipients of the system's messages (ID, name, address).</summary>
+        public static DataTable GetAllSystemEmail()
+        {
+            return clsCommon.SQLDataTable("SELECT RecipientID, Name, Email FROM systememail ORDER BY Name");
+        }
+
+        /// <summary>Adds an e-mail recipient.</summary>
+        public static bool InsertSystemEmailRecipient(string sName, string sEmail)
+        {
+            return clsCommon.SQLUpdateCommand("INSERT INTO systememail (Name, Email) VALUES (@name, @email)",
+                Params("@name", (sName ?? string.Empty).Trim(), "@email", (sEmail ?? string.Empty).Trim()));
+        }
+
+        /// <summary>Changes the name and address of an e-mail recipient.</summary>
+        public static bool UpdateSystemEmailRecipient(string sRecipientID, string sName, string sEmail)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE systememail SET Name = @name, Email = @email WHERE RecipientID = @id",
+                Params("@name", (sName ?? string.Empty).Trim(), "@email", (sEmail ?? string.Empty).Trim(), "@id", clsCommon.ToInt(sRecipientID)));
+        }
+
+        /// <summary>Removes the e-mail recipients whose IDs the comma-separated list holds.</summary>
+        public static bool RemoveSystemEmailByID(string sRecipientIDList)
+        {
+            List<string> lstNames = new List<string>();
+            Dictionary<string, object> dictParams = new Dictionary<string, object>();
+            foreach (string sID in (sRecipientIDList ?? string.Empty).Split(','))
+            {
+                if (sID.Trim() == string.Empty)
+                    continue;
+                string sName = "@id" + lstNames.Count;
+                lstNames.Add(sName);
+                dictParams.Add(sName, clsCommon.ToInt(sID));
+            }
+            if (lstNames.Count == 0)
+                return true;
+            return clsCommon.SQLUpdateCommand("DELETE FROM systememail WHERE RecipientID IN (" + string.Join(", ", lstNames) + ")", dictParams);
+        }
+
+        /// <summary>Removes all e-mail recipients.</summary>
+        public static bool RemoveAllSystemEmail()
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM systememail");
+        }
+
+        /// <summary>The ID of the recipient with the address; empty when there is none.</summary>
+        public static string GetSystemEventRecipientIDByEmail(string sEmail)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT RecipientID FROM systememail WHERE Email = @email", Params("@email", (sEmail ?? string.Empty).Trim()));
+        }
+    }
+}
