@@ -10,7 +10,7 @@ namespace AppLib.lib
     public static partial class clsFuncs
     {
         /// <summary>The language whose file holds the texts when the chosen language has no text for a key.</summary>
-        public const string DefaultLanguageCode = "en-US";
+        private const string DefaultLanguageCode = "en-US";
 
         private static readonly object objLanguageLock = new object();
         private static readonly Dictionary<string, Dictionary<string, string>> dictLanguageTexts = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
@@ -21,7 +21,7 @@ namespace AppLib.lib
         /// starting with '#' and lines without '=' are skipped, and "\n" in a text stands for a
         /// line break.
         /// </summary>
-        public static string GetLanguageFolder()
+        private static string GetLanguageFolder()
         {
             string sStartupPath = string.IsNullOrEmpty(SystemSettings.StartupPath) ? AppDomain.CurrentDomain.BaseDirectory : SystemSettings.StartupPath;
             return Path.Combine(sStartupPath, "Language");

@@ -13,7 +13,7 @@ namespace AppLib.lib
         private static readonly object objLogLock = new object();
 
         /// <summary>The folder beside the program that holds the log files.</summary>
-        public static string GetLogFolder()
+        private static string GetLogFolder()
         {
             string sFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log");
             if (!Directory.Exists(sFolder))
