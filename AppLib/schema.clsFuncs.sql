@@ -87,3 +87,43 @@ CREATE TABLE IF NOT EXISTS systememail (
   Name VARCHAR(200) NOT NULL DEFAULT '',
   Email VARCHAR(200) NOT NULL DEFAULT ''
 );
+
+-- The devices of a zone with their modes and fire alarm (clsFuncs.GetDeviceInfoFromZone and the rest).
+CREATE TABLE IF NOT EXISTS zonedevice (
+  ZoneID INT NOT NULL,
+  DeviceID INT NOT NULL,
+  ModeAntipassback VARCHAR(50) NOT NULL DEFAULT '',
+  ModeInterlocking VARCHAR(50) NOT NULL DEFAULT '',
+  IsFireAlarMode VARCHAR(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (ZoneID, DeviceID)
+);
+
+-- Fire alarms of the zones (clsFuncs.InsertNewFireAlarm and the rest; columns as AppLib.Constants.Database.ZFireAlarm).
+CREATE TABLE IF NOT EXISTS zonefirealarm (
+  FireAlarmID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  EventType VARCHAR(50) NOT NULL DEFAULT '',
+  InAddress VARCHAR(50) NOT NULL DEFAULT '',
+  OutType VARCHAR(50) NOT NULL DEFAULT '',
+  OutAddress VARCHAR(50) NOT NULL DEFAULT '',
+  OutTime VARCHAR(50) NOT NULL DEFAULT '',
+  IsEnabled VARCHAR(1) NOT NULL DEFAULT '0',
+  IsActionConfirmationEnabled VARCHAR(1) NOT NULL DEFAULT '0',
+  QueryString TEXT NULL,
+  ActionDoorOnceAlarmTriggeredType VARCHAR(10) NOT NULL DEFAULT '',
+  ActionDoorOnceAlarmTriggeredDelay VARCHAR(10) NOT NULL DEFAULT ''
+);
+
+-- Burglar alarms of the zones, each with the ID of its fire alarm (columns as AppLib.Constants.Database.ZBurglarAlarm).
+CREATE TABLE IF NOT EXISTS zoneburglaralarm (
+  BurglarAlarmID INT NOT NULL PRIMARY KEY,
+  EventType VARCHAR(50) NOT NULL DEFAULT '',
+  InAddress VARCHAR(50) NOT NULL DEFAULT '',
+  OutType VARCHAR(50) NOT NULL DEFAULT '',
+  OutAddress VARCHAR(50) NOT NULL DEFAULT '',
+  OutTime VARCHAR(50) NOT NULL DEFAULT '',
+  IsEnabled VARCHAR(1) NOT NULL DEFAULT '0',
+  TimeZone VARCHAR(100) NOT NULL DEFAULT '',
+  IsAllDay VARCHAR(50) NOT NULL DEFAULT '',
+  IsManualSyncEnabled VARCHAR(1) NOT NULL DEFAULT '0',
+  IsActionConfirmationEnabled VARCHAR(1) NOT NULL DEFAULT '0'
+);
