@@ -127,3 +127,14 @@ CREATE TABLE IF NOT EXISTS zoneburglaralarm (
   IsManualSyncEnabled VARCHAR(1) NOT NULL DEFAULT '0',
   IsActionConfirmationEnabled VARCHAR(1) NOT NULL DEFAULT '0'
 );
+
+-- Zone types and zones (clsFuncs.GetAllZone and the rest).
+CREATE TABLE IF NOT EXISTS zonetype (
+  ZoneTypeID INT NOT NULL PRIMARY KEY,
+  ZoneTypeName VARCHAR(100) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS zone (
+  ZoneID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  ZoneName VARCHAR(200) NOT NULL DEFAULT '',
+  ZoneTypeID INT NOT NULL DEFAULT 0
+);

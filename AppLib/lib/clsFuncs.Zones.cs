@@ -129,5 +129,116 @@ namespace AppLib.lib
             }
             return isRemoved && clsCommon.SQLUpdateCommand("UPDATE zonedevice SET " + ZoneDevice.column_IsFireAlarMode + " = '' WHERE DeviceID = @device", Params("@device", clsCommon.ToInt(sDeviceID)));
         }
+        /// <summary>All zones (ID, name, type).</summary>
+        public static DataTable GetAllZone()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM zone ORDER BY ZoneName");
+        }
+
+        /// <summary>All zone types (ID, name).</summary>
+        public static DataTable GetAllZoneTypeName()
+        {
+            return clsCommon.SQLDataTable("SELECT ZoneTypeID, ZoneTypeName FROM zonetype ORDER BY ZoneTypeID");
+        }
+
+        /// <summary>All zone types with their names in the chosen language.</summary>
+        public static DataTable GetAllZoneType_Multilangual()
+        {
+            return PopulateMultilangual_DataTable(GetAllZoneTypeName(), "ZoneTypeName");
+        }
+
+        /// <summary>The zones of a type (given as its ID or its name).</summary>
+        public static DataTable GetAllZoneNameByZoneType(string sZoneType)
+        {
+            return clsCommon.SQLDataTable("SELECT z.ZoneID, z.ZoneName FROM zone z INNER JOIN zonetype t ON t.ZoneTypeID = z.ZoneTypeID" +
+                                          " WHERE t.ZoneTypeID = @type OR t.ZoneTypeName = @type ORDER BY z.ZoneName", Params("@type", (sZoneType ?? string.Empty).Trim()));
+        }
+
+        /// <summary>The ID of the zone of that name (of the given type name, when given); 0 when there is none.</summary>
+        public static int GetZoneIDByZoneName(string sName, string sZoneTypeName = null)
+        {
+            if (sZoneTypeName == null)
+                return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT ZoneID FROM zone WHERE ZoneName = @name", Params("@name", (sName ?? string.Empty).Trim())));
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT z.ZoneID FROM zone z INNER JOIN zonetype t ON t.ZoneTypeID = z.ZoneTypeID WHERE z.ZoneName = @name AND t.ZoneTypeName = @type",
+                Params("@name", (sName ?? string.Empty).Trim(), "@type", sZoneTypeName)));
+        }
+
+        /// <summary>The ID of the zone type of that name; empty when there is none.</summary>
+        public static string GetZoneTypeIDByZoneTypeName(string sZoneTypeName)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT ZoneTypeID FROM zonetype WHERE ZoneTypeName = @name", Params("@name", (sZoneTypeName ?? string.Empty).Trim()));
+        }
+
+        /// <summary>The type ID of the zone; empty when there is no such zone.</summary>
+        public static string GetZoneTypeIDByZoneID(string sZoneID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT ZoneTypeID FROM zone WHERE ZoneID = @id", Params("@id", clsCommon.ToInt(sZoneID)));
+        }
+
+        /// <summary>The type name of the zone; empty when there is no such zone.</summary>
+        public static string GetZoneTypeByZoneID(string sZoneID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT t.ZoneTypeName FROM zone z INNER JOIN zonetype t ON t.ZoneTypeID = z.ZoneTypeID WHERE z.ZoneID = @id", Params("@id", clsCommon.ToInt(sZoneID)));
+        }
+
+        /// <summary>Adds a zone of the type and gives its new ID; 0 when it can't be added.</summary>
+        public static long InsertNewZone(string sName, string sZoneTypeID)
+        {
+            Dictionary<string, object> dictParams = Params("@name", (sName ?? string.Empty).Trim(), "@type", clsCommon.ToInt(sZoneTypeID));
+            if (!clsCommon.SQLUpdateCommand("INSERT INTO zone (ZoneName, ZoneTypeID) VALUES (@name, @type)", dictParams))
+                return 0;
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT MAX(ZoneID) FROM zone WHERE ZoneName = @name AND ZoneTypeID = @type", dictParams));
+        }
+
+        /// <summary>Renames the zone.</summary>
+        public static bool UpdateZoneName(string sZoneID, string sName)
+        {
+            return UpdateColumnByKey("zone", "ZoneID", clsCommon.ToInt(sZoneID), "ZoneName", (sName ?? string.Empty).Trim());
+        }
+
+        /// <summary>Removes the zone with its devices' settings in it.</summary>
+        public static bool RemoveZone(string sZoneID)
+        {
+            Dictionary<string, object> dictParams = Params("@id", clsCommon.ToInt(sZoneID));
+            clsCommon.SQLUpdateCommand("DELETE FROM zonedevice WHERE ZoneID = @id", dictParams);
+            return clsCommon.SQLUpdateCommand("DELETE FROM zone WHERE ZoneID = @id", dictParams);
+        }
+
+        /// <summary>All devices of all zones with their settings.</summary>
+        public static DataTable GetAllZoneDevice()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM zonedevice");
+        }
+
+        /// <summary>Adds the device to the zone.</summary>
+        public static bool AddDeviceToZone(string sZoneID, string sDeviceID)
+        {
+            return clsCommon.SQLUpdateCommand("INSERT INTO zonedevice (ZoneID, DeviceID) VALUES (@zone, @device)", ZoneDeviceParams(sDeviceID, sZoneID));
+        }
+
+        /// <summary>Takes the device out of the zone.</summary>
+        public static bool RemoveDeviceFromZone(string sZoneID, string sDeviceID)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM zonedevice WHERE ZoneID = @zone AND DeviceID = @device", ZoneDeviceParams(sDeviceID, sZoneID));
+        }
+
+        /// <summary>The devices of the zone (device rows).</summary>
+        public static DataTable GetAllDeviceUnderZone(string sZoneID)
+        {
+            return clsCommon.SQLDataTable("SELECT d.* FROM device d INNER JOIN zonedevice z ON z.DeviceID = d.DeviceID WHERE z.ZoneID = @zone ORDER BY d.DeviceName",
+                Params("@zone", clsCommon.ToInt(sZoneID)));
+        }
+
+        /// <summary>Whether the device is in any zone.</summary>
+        public static bool IsDeviceUsedInZone(int iDeviceID)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM zonedevice WHERE DeviceID = @device", Params("@device", iDeviceID))) > 0;
+        }
+
+        /// <summary>Whether the device serves any door.</summary>
+        public static bool IsDeviceUsedInDoor(int iDeviceID)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM door WHERE DeviceID = @device", Params("@device", iDeviceID))) > 0;
+        }
     }
 }
