@@ -138,3 +138,26 @@ CREATE TABLE IF NOT EXISTS zone (
   ZoneName VARCHAR(200) NOT NULL DEFAULT '',
   ZoneTypeID INT NOT NULL DEFAULT 0
 );
+
+-- Visual maps, their doors and what each system user last viewed (clsFuncs.GetAllVisualMapIDAndName and the rest).
+CREATE TABLE IF NOT EXISTS visualmap (
+  VisualMapID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  VisualMapName VARCHAR(200) NOT NULL DEFAULT '',
+  VisualMapDescription VARCHAR(500) NOT NULL DEFAULT '',
+  VisualMapBackgroundLocation VARCHAR(20) NOT NULL DEFAULT '',
+  ImageFile LONGBLOB NULL
+);
+CREATE TABLE IF NOT EXISTS visualmapdoor (
+  VisualMapID INT NOT NULL,
+  iddoor INT NOT NULL,
+  location_x VARCHAR(20) NOT NULL DEFAULT '0',
+  location_y VARCHAR(20) NOT NULL DEFAULT '0',
+  width VARCHAR(20) NOT NULL DEFAULT '0',
+  height VARCHAR(20) NOT NULL DEFAULT '0',
+  PRIMARY KEY (VisualMapID, iddoor)
+);
+CREATE TABLE IF NOT EXISTS visualmaplastview (
+  SystemUserID INT NOT NULL,
+  VisualMapID INT NOT NULL,
+  PRIMARY KEY (SystemUserID, VisualMapID)
+);
