@@ -161,3 +161,16 @@ CREATE TABLE IF NOT EXISTS visualmaplastview (
   VisualMapID INT NOT NULL,
   PRIMARY KEY (SystemUserID, VisualMapID)
 );
+
+-- Remarks of system users; remark, departments, door groups and type of roles; the modules a role may use.
+ALTER TABLE systemuser ADD COLUMN IF NOT EXISTS Remark VARCHAR(500) NOT NULL DEFAULT '';
+ALTER TABLE systemrole ADD COLUMN IF NOT EXISTS Remark VARCHAR(500) NOT NULL DEFAULT '';
+ALTER TABLE systemrole ADD COLUMN IF NOT EXISTS Departments TEXT NULL;
+ALTER TABLE systemrole ADD COLUMN IF NOT EXISTS DoorGroups TEXT NULL;
+ALTER TABLE systemrole ADD COLUMN IF NOT EXISTS RolesType VARCHAR(20) NOT NULL DEFAULT '';
+CREATE TABLE IF NOT EXISTS systemrolemodule (
+  SystemRoleID INT NOT NULL,
+  ModuleID VARCHAR(50) NOT NULL,
+  Status INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (SystemRoleID, ModuleID)
+);
