@@ -174,3 +174,16 @@ CREATE TABLE IF NOT EXISTS systemrolemodule (
   Status INT NOT NULL DEFAULT 0,
   PRIMARY KEY (SystemRoleID, ModuleID)
 );
+
+-- Sounds of the events (clsFuncs.GetAllSystemMedia and the rest) and the users' custom fields (clsFuncs.GetAllFieldCustomization and the rest).
+CREATE TABLE IF NOT EXISTS systemmedia (
+  MediaID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  MediaName VARCHAR(200) NOT NULL DEFAULT '',
+  Media LONGTEXT NULL
+);
+CREATE TABLE IF NOT EXISTS fieldcustomization (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  ItemName VARCHAR(200) NOT NULL DEFAULT '',
+  ItemData TEXT NULL,
+  ItemType VARCHAR(20) NOT NULL DEFAULT ''
+);

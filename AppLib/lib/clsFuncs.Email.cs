@@ -28,19 +28,9 @@ namespace AppLib.lib
         /// <summary>Removes the e-mail recipients whose IDs the comma-separated list holds.</summary>
         public static bool RemoveSystemEmailByID(string sRecipientIDList)
         {
-            List<string> lstNames = new List<string>();
             Dictionary<string, object> dictParams = new Dictionary<string, object>();
-            foreach (string sID in (sRecipientIDList ?? string.Empty).Split(','))
-            {
-                if (sID.Trim() == string.Empty)
-                    continue;
-                string sName = "@id" + lstNames.Count;
-                lstNames.Add(sName);
-                dictParams.Add(sName, clsCommon.ToInt(sID));
-            }
-            if (lstNames.Count == 0)
-                return true;
-            return clsCommon.SQLUpdateCommand("DELETE FROM systememail WHERE RecipientID IN (" + string.Join(", ", lstNames) + ")", dictParams);
+            string sIn = InListOfIDs(sRecipientIDList, dictParams);
+            return sIn == null || clsCommon.SQLUpdateCommand("DELETE FROM systememail WHERE RecipientID " + sIn, dictParams);
         }
 
         /// <summary>Removes all e-mail recipients.</summary>
