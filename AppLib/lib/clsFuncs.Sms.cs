@@ -1,0 +1,57 @@
+using System.Data;
+
+namespace AppLib.lib
+{
+    public static partial class clsFuncs
+    {
+        /// <summary>All short messages for the terminals (row number, message ID, text, start and end, user type).</summary>
+        public static DataTable GetAllSMS()
+        {
+            return clsCommon.SQLDataTable("SELECT nNo, nSMSID, sSMSID, sSMS, sStartDate, sEndDate, nUserType FROM sms ORDER BY nNo");
+        }
+
+        /// <summary>The short messages for all users of the terminals (user type 0).</summary>
+        public static DataTable GetAllTerminalSMS()
+        {
+            return clsCommon.SQLDataTable("SELECT nNo, nSMSID, sSMSID, sSMS, sStartDate, sEndDate, nUserType FROM sms WHERE nUserType = 0 ORDER BY nNo");
+        }
+
+        /// <summary>The short messages for single users (user type other than 0).</summary>
+        public static DataTable GetAllUserSMS()
+        {
+            return clsCommon.SQLDataTable("SELECT nNo, nSMSID, sSMSID, sSMS, sStartDate, sEndDate, nUserType FROM sms WHERE nUserType <> 0 ORDER BY nNo");
+        }
+
+        /// <summary>The terminals that can show short messages (the enabled devices) with their status.</summary>
+        public static DataTable GetSMSTerminalList()
+        {
+            return clsCommon.SQLDataTable("SELECT DeviceID, DeviceName, IPAddress, SerialNo, ConnectionStatus AS DeviceStatus FROM device WHERE Enabled = 1 ORDER BY DeviceName");
+        }
+
+        /// <summary>Adds a short message (its ID, text, start, end and user type).</summary>
+        public static bool InsertSMS(string sSMSID, string sSMS, string sStartDate, string sEndDate, object objUserType)
+        {
+            return clsCommon.SQLUpdateCommand("INSERT INTO sms (nSMSID, sSMSID, sSMS, sStartDate, sEndDate, nUserType) VALUES (@id, @sid, @text, @start, @end, @type)",
+                Params("@id", clsCommon.ToInt(sSMSID), "@sid", sSMSID ?? string.Empty, "@text", sSMS ?? string.Empty, "@start", sStartDate ?? string.Empty,
+                       "@end", sEndDate ?? string.Empty, "@type", clsCommon.ToInt(objUserType)));
+        }
+
+        /// <summary>Removes the short message with the message ID.</summary>
+        public static bool RemoveSMS(string sSMSID)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM sms WHERE nSMSID = @id", Params("@id", clsCommon.ToInt(sSMSID)));
+        }
+
+        /// <summary>Stores one field of the short message (row number given).</summary>
+        public static bool UpdateSMSByID(string sNo, string sFieldName, string sValue)
+        {
+            return UpdateColumnByKey("sms", "nNo", clsCommon.ToInt(sNo), sFieldName, sValue);
+        }
+
+        /// <summary>Stores one date field of the short message (row number given).</summary>
+        public static bool UpdateSMSDateByID(string sNo, string sFieldName, string sValue)
+        {
+            return UpdateSMSByID(sNo, sFieldName, sValue);
+        }
+    }
+}
