@@ -1,0 +1,9 @@
+namespace AppLib
+{
+    /// <summary>Yes/no flags as the settings store them ("Y" / "N").</summary>
+    public enum Flag
+    {
+        N,
+        Y
+    }
+}
