@@ -59,3 +59,19 @@ CREATE TABLE IF NOT EXISTS holiday (
   EndDate DATE NOT NULL,
   Description VARCHAR(500) NOT NULL DEFAULT ''
 );
+
+-- Designations (job titles), a tree: Root is the parent's ID, 0 at the top.
+CREATE TABLE IF NOT EXISTS designation (
+  nDesignationID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  sDsgDesignation VARCHAR(200) NOT NULL,
+  Root INT NOT NULL DEFAULT 0,
+  nCreatedBy INT NOT NULL DEFAULT 0
+);
+
+-- The entries of the user-detail selection lists (Nationality, Race, Details/EducationInstitute, ...).
+CREATE TABLE IF NOT EXISTS hrselection (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  SelectionType VARCHAR(50) NOT NULL,
+  Category VARCHAR(50) NOT NULL DEFAULT '',
+  Name VARCHAR(200) NOT NULL
+);
