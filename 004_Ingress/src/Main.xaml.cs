@@ -158,15 +158,15 @@ namespace Ingress
                             clsFuncs.WriteErrorDebugFile("[Ping Fail] Server IP Address Not Responded!!");
                             return false;
                         }
-                    FQ1B2KxA6A = new TcpClient();
+                    tcpClient = new TcpClient();
                     var ep = new IPEndPoint(IPAddress.Parse(IP_Server), Server_Port);
-                    FQ1B2KxA6A.Connect(ep);
-                    ADYB7YZ1pl = FQ1B2KxA6A.GetStream();
+                    tcpClient.Connect(ep);
+                    networkStream = tcpClient.GetStream();
 
                     // Publishes the connected client and stream on IngressLib so other code can
                     // use the same socket after this point.
-                    IngressLib.Client = FQ1B2KxA6A;
-                    IngressLib.ClientStream = ADYB7YZ1pl;
+                    IngressLib.Client = tcpClient;
+                    IngressLib.ClientStream = networkStream;
 
                     // The socket stays open and published even when the login is rejected; only
                     // the returned false tells the caller it failed.
@@ -193,16 +193,16 @@ namespace Ingress
         {
             try
             {
-                if (ADYB7YZ1pl != null)
+                if (networkStream != null)
                 {
                     // The login message is sent as ASCII, so any character outside that range is
                     // written as '?'.
                     ASCIIEncoding asen = new ASCIIEncoding();
                     byte[] ba = asen.GetBytes(AppLib.core.Client.Client_Login());
 
-                    ADYB7YZ1pl.Write(ba, 0, ba.Length);
-                    ADYB7YZ1pl.Flush();
-                    if (ADYB7YZ1pl.CanRead)
+                    networkStream.Write(ba, 0, ba.Length);
+                    networkStream.Flush();
+                    if (networkStream.CanRead)
                     {
                         byte[] myReadBuffer = new byte[1024];
                         StringBuilder myCompleteMessage = new StringBuilder();
@@ -216,14 +216,14 @@ namespace Ingress
                             // Bounds each read to 30 seconds so a silent server cannot hang
                             // startup; a timeout throws, and the empty catch turns it into a
                             // failed login.
-                            ADYB7YZ1pl.ReadTimeout = 30000;
-                            numberOfBytesRead = ADYB7YZ1pl.Read(myReadBuffer, 0, myReadBuffer.Length);
+                            networkStream.ReadTimeout = 30000;
+                            numberOfBytesRead = networkStream.Read(myReadBuffer, 0, myReadBuffer.Length);
                             myCompleteMessage.AppendFormat("{0}", Encoding.ASCII.GetString(myReadBuffer, 0, numberOfBytesRead));
                         }
-                        while (ADYB7YZ1pl.DataAvailable);
+                        while (networkStream.DataAvailable);
                         // Puts back the infinite timeout so later blocking reads on this shared
                         // stream, such as the listener thread, are not cut off after 30 seconds.
-                        ADYB7YZ1pl.ReadTimeout = -1;
+                        networkStream.ReadTimeout = -1;
                         if (!String.IsNullOrEmpty(myCompleteMessage.ToString()))
                             if (clsCommon.ToInt(myCompleteMessage.ToString()) == 11)
                                 return true;
@@ -234,7 +234,7 @@ namespace Ingress
             // Runs on every failure path too, so the stream never keeps the 30-second timeout; if
             // the stream field is null this line throws out of the method instead of returning
             // false.
-            ADYB7YZ1pl.ReadTimeout = -1;
+            networkStream.ReadTimeout = -1;
             return false;
         }
 

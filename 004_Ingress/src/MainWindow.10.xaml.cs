@@ -109,7 +109,7 @@ namespace Ingress
                     // A single Read may return part of a server message or several messages at
                     // once, and each read chunk is handed on as one message. Zero bytes means the
                     // server closed the stream, so the loop ends and a reconnect follows.
-                    int bytesRead = ADYB7YZ1pl.Read(bytesFrom, 0, (int)bytesFrom.Length);
+                    int bytesRead = networkStream.Read(bytesFrom, 0, (int)bytesFrom.Length);
                     if (bytesRead == 0)
                     {
                         break;
@@ -123,8 +123,8 @@ namespace Ingress
                     if (SystemSettings.IsServerConfigChange || SystemSettings.IsServerDBChange)
                     {
                         isMustBreak = true;
-                        ADYB7YZ1pl.Close();
-                        FQ1B2KxA6A.Close();
+                        networkStream.Close();
+                        tcpClient.Close();
                         break;
                     }
                     // Each message is handled on its own task so the read loop keeps draining the
@@ -246,7 +246,7 @@ namespace Ingress
         /// </summary>
         protected void Client_TurnOffAlarm(string returndata)
         {
-            if (AwmBxKLyNJ == null) return;
+            if (pnlMonitoring == null) return;
 
             try
             {
@@ -258,7 +258,7 @@ namespace Ingress
 
                     lib.clsCommon.AddLogFile(log.eventType, "EventTypeTurnOff");
 
-                    AwmBxKLyNJ.RealTimeRefreshGrid(log, (int)MonitorType.NotResponding);
+                    pnlMonitoring.RealTimeRefreshGrid(log, (int)MonitorType.NotResponding);
                     // The alarm thread for this door is stopped before the thread count is checked
                     // just below. In the other order the last alarm would keep the sound and its
                     // priority running.
@@ -291,7 +291,7 @@ namespace Ingress
 
         protected void Client_TurnOnAlarm(string returndata)
         {
-            if (AwmBxKLyNJ == null) return;
+            if (pnlMonitoring == null) return;
 
             try
             {
@@ -306,7 +306,7 @@ namespace Ingress
                     {
                         RefreshAllDoorsStatus(log.iddoor);
 
-                        AwmBxKLyNJ.RealTimeRefreshGrid(log, (int)MonitorType.EventIn);
+                        pnlMonitoring.RealTimeRefreshGrid(log, (int)MonitorType.EventIn);
 
                         // to check any controller door
                         int idVisualMap = clsFuncs.GetVisualMapIDByDoorID(log.iddoor);
@@ -346,7 +346,7 @@ namespace Ingress
 
         protected void Client_UserVerify(string returndata)
         {
-            if (AwmBxKLyNJ == null) return;
+            if (pnlMonitoring == null) return;
 
             try
             {
@@ -363,7 +363,7 @@ namespace Ingress
                         {
                             return;
                         }
-                        AwmBxKLyNJ.RealTimeRefreshGrid(log, (int)MonitorType.Transaction);
+                        pnlMonitoring.RealTimeRefreshGrid(log, (int)MonitorType.Transaction);
 
                         ShowMapRealtimeEvent(log, (int)MonitorType.Transaction, false, 0);
 
@@ -383,7 +383,7 @@ namespace Ingress
         {
             try
             {
-                if (AwmBxKLyNJ == null)
+                if (pnlMonitoring == null)
                 {
                     return;
                 }
@@ -399,7 +399,7 @@ namespace Ingress
 
                     lib.clsCommon.AddLogFile(log.eventType, "EventTypeRemote");
 
-                    AwmBxKLyNJ.RealTimeRefreshGrid(log, (int)MonitorType.RemoteOpenClose);
+                    pnlMonitoring.RealTimeRefreshGrid(log, (int)MonitorType.RemoteOpenClose);
                     ShowMapRealtimeEvent(log, (int)MonitorType.RemoteOpenClose, false, 0);
                     if(clsFuncs.IsControllerDoor(log.iddoor))
                     {
@@ -422,7 +422,7 @@ namespace Ingress
         protected void Client_RefreshDoorStatus(string idDevice)
         {
 
-            if (AwmBxKLyNJ == null) return;
+            if (pnlMonitoring == null) return;
 
             if (SystemSettings.IsMonitoring)
             {
@@ -450,7 +450,7 @@ namespace Ingress
 
         protected void Client_DoorEventLog(string returndata)
         {
-            if (AwmBxKLyNJ == null) return;
+            if (pnlMonitoring == null) return;
 
             try
             {
@@ -464,7 +464,7 @@ namespace Ingress
                         if (log.iddoor != "")
                         {
                             // refresh realtime grid 
-                            AwmBxKLyNJ.RealTimeRefreshGrid(log, (int)MonitorType.DoorEvent);
+                            pnlMonitoring.RealTimeRefreshGrid(log, (int)MonitorType.DoorEvent);
                             ShowMapRealtimeEvent(log, (int)MonitorType.DoorEvent, false, 0);
                             RefreshAllDoorsStatus(log.iddoor);
                         }
@@ -483,7 +483,7 @@ namespace Ingress
         {
             try
             {
-                if (AwmBxKLyNJ == null)
+                if (pnlMonitoring == null)
                 {
                     return;
                 }
@@ -501,7 +501,7 @@ namespace Ingress
                     {
 
                         // refresh realtime grid 
-                        AwmBxKLyNJ.RealTimeRefreshGrid(log, (int)MonitorType.DoorEvent);
+                        pnlMonitoring.RealTimeRefreshGrid(log, (int)MonitorType.DoorEvent);
 
                         ShowMapRealtimeEvent(log, (int)MonitorType.DoorEvent, false, 0);
                     }
@@ -520,7 +520,7 @@ namespace Ingress
         {
             try
             {
-                if (AwmBxKLyNJ == null) return;
+                if (pnlMonitoring == null) return;
 
                 if (SystemSettings.IsMonitoring)
                 {
@@ -576,7 +576,7 @@ namespace Ingress
                                     doorname = clsFuncs.GetDoorNameByDoorId(doorTable.Rows[i][0].ToString()),
                                     iddoor = doorTable.Rows[i][0].ToString(),
                                 };
-                                AwmBxKLyNJ.RealTimeRefreshGrid(log, -1);
+                                pnlMonitoring.RealTimeRefreshGrid(log, -1);
                                 // The main map window is updated only in module "IN-MM-F01" with
                                 // the "MON" view. KoEB5fXsgN 0 chooses mapGp, any other value
                                 // chooses map.
@@ -584,11 +584,11 @@ namespace Ingress
                                 {
                                     if (KoEB5fXsgN == 0)
                                     {
-                                        if (BotNjELktx.mapGp != null) BotNjELktx.mapGp.RealTimeRefreshGrid(log, -1);
+                                        if (objMonitorManagement.mapGp != null) objMonitorManagement.mapGp.RealTimeRefreshGrid(log, -1);
                                     }
                                     else
                                     {
-                                        if (BotNjELktx.map != null) BotNjELktx.map.RealTimeRefreshGrid(log, -1);
+                                        if (objMonitorManagement.map != null) objMonitorManagement.map.RealTimeRefreshGrid(log, -1);
                                     }
                                 }
 
@@ -631,7 +631,7 @@ namespace Ingress
                                 doorname = "",
                                 iddoor = ""
                             };
-                            AwmBxKLyNJ.RealTimeRefreshGrid(log, -1);
+                            pnlMonitoring.RealTimeRefreshGrid(log, -1);
 
                             SystemEvents_PlaySound(0, log.eventType);
                         }
@@ -653,16 +653,16 @@ namespace Ingress
             {
                 if (KoEB5fXsgN == 0)
                 {
-                    if (BotNjELktx.mapGp != null)
+                    if (objMonitorManagement.mapGp != null)
                     {
-                        BotNjELktx.mapGp.RealTimeRefreshGrid(log, type);
+                        objMonitorManagement.mapGp.RealTimeRefreshGrid(log, type);
                     }
                 }
                 else
                 {
-                    if (BotNjELktx.map != null)
+                    if (objMonitorManagement.map != null)
                     {
-                        BotNjELktx.map.RealTimeRefreshGrid(log, type);
+                        objMonitorManagement.map.RealTimeRefreshGrid(log, type);
                     }
                 }
             }
@@ -682,16 +682,16 @@ namespace Ingress
             {
                 if (KoEB5fXsgN == 0)
                 {
-                    if (BotNjELktx.mapGp != null)
+                    if (objMonitorManagement.mapGp != null)
                     {
-                        BotNjELktx.mapGp.RealTimeRefreshGrid(listLog, type);
+                        objMonitorManagement.mapGp.RealTimeRefreshGrid(listLog, type);
                     }
                 }
                 else
                 {
-                    if (BotNjELktx.map != null)
+                    if (objMonitorManagement.map != null)
                     {
-                        BotNjELktx.map.RealTimeRefreshGrid(listLog, type);
+                        objMonitorManagement.map.RealTimeRefreshGrid(listLog, type);
                     }
                 }
             }
@@ -755,16 +755,16 @@ namespace Ingress
                 {
                     if (KoEB5fXsgN == 0)
                     {
-                        if (BotNjELktx.mapGp != null)
+                        if (objMonitorManagement.mapGp != null)
                         {
-                            BotNjELktx.mapGp.StopAlarm(idVisualMap.ToString(), log.iddoor);
+                            objMonitorManagement.mapGp.StopAlarm(idVisualMap.ToString(), log.iddoor);
                         }
                     }
                     else if (KoEB5fXsgN == idVisualMap)
                     {
-                        if (BotNjELktx.map != null)
+                        if (objMonitorManagement.map != null)
                         {
-                            BotNjELktx.map.StopAlarm(log.iddoor);
+                            objMonitorManagement.map.StopAlarm(log.iddoor);
                         }
                     }
                 }

@@ -440,9 +440,9 @@ namespace Ingress
         {
             try
             {
-                if (_monitoringManagement.mapGp != null)
+                if (objMonitorManagement.mapGp != null)
                 {
-                    _monitoringManagement.mapGp.AlarmControl(iddoor);
+                    objMonitorManagement.mapGp.AlarmControl(iddoor);
                 }
             }
             catch
@@ -454,9 +454,9 @@ namespace Ingress
         {
             try
             {
-                if (_monitoringManagement.map != null)
+                if (objMonitorManagement.map != null)
                 {
-                    _monitoringManagement.map.AlarmControl(iddoor);
+                    objMonitorManagement.map.AlarmControl(iddoor);
                 }
             }
             catch
@@ -690,9 +690,9 @@ namespace Ingress
         {
             try
             {
-                if (_monitoringManagement.mapGp != null)
+                if (objMonitorManagement.mapGp != null)
                 {
-                    _monitoringManagement.mapGp.RefreshDoorStatus(idDoor);
+                    objMonitorManagement.mapGp.RefreshDoorStatus(idDoor);
                 }
             }
             catch { }
@@ -702,9 +702,9 @@ namespace Ingress
         {
             try
             {
-                if (_monitoringManagement.map != null)
+                if (objMonitorManagement.map != null)
                 {
-                    _monitoringManagement.map.RefreshDoorStatus(idDoor);
+                    objMonitorManagement.map.RefreshDoorStatus(idDoor);
                 }
             }
             catch { }

@@ -42,8 +42,8 @@ namespace Ingress
                 isCloseReconnectServerWindow = false;
 
                 qJvBZiDZTc = null;
-                FQ1B2KxA6A = null;
-                ADYB7YZ1pl = null;
+                tcpClient = null;
+                networkStream = null;
 
                 // A count of zero or less makes no attempt; the window opens and closes at once.
                 int ser_count = clsFuncs.GetReconnectServerCount();

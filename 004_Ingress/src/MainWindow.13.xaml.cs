@@ -472,7 +472,7 @@ namespace Ingress
         {
             try
             {
-                Grid grdDoor = AwmBxKLyNJ.GetSelectedDoor();
+                Grid grdDoor = pnlMonitoring.GetSelectedDoor();
                 if (grdDoor != null)
                 {
                     // The grid Tag is an object array: index 0 holds the door ID and index 2 a
@@ -485,12 +485,12 @@ namespace Ingress
                         RemoteOpenDoor(doorID);
                         // The door buttons and bar items are refreshed only after open or close;
                         // stop-alarm changes no door state here.
-                        AwmBxKLyNJ.UpdateDoorEventButtonAndBarItem(doorID, clsCommon.ToBoolean(((object[])grdDoor.Tag)[2].ToString()), doorNameString);
+                        pnlMonitoring.UpdateDoorEventButtonAndBarItem(doorID, clsCommon.ToBoolean(((object[])grdDoor.Tag)[2].ToString()), doorNameString);
                     }
                     else if (remoteFunctionID == (int)clsConst.MonitoringDoorRemoteAction.CLOSE_DOOR)
                     {
                         RemoteCloseDoor(doorID);
-                        AwmBxKLyNJ.UpdateDoorEventButtonAndBarItem(doorID, clsCommon.ToBoolean(((object[])grdDoor.Tag)[2].ToString()), doorNameString);
+                        pnlMonitoring.UpdateDoorEventButtonAndBarItem(doorID, clsCommon.ToBoolean(((object[])grdDoor.Tag)[2].ToString()), doorNameString);
                     }
                     else if (remoteFunctionID == (int)clsConst.MonitoringDoorRemoteAction.STOP_ALARM)
                         RemoteStopAlarm(doorID);
@@ -502,12 +502,12 @@ namespace Ingress
                     if (remoteFunctionID == (int)clsConst.MonitoringDoorRemoteAction.OPEN_DOOR)
                     {
                         RemoteOpenDoor("");
-                        AwmBxKLyNJ.UpdateDoorEventButtonAndBarItem("", false, "");
+                        pnlMonitoring.UpdateDoorEventButtonAndBarItem("", false, "");
                     }
                     else if (remoteFunctionID == (int)clsConst.MonitoringDoorRemoteAction.CLOSE_DOOR)
                     {
                         RemoteCloseDoor("");
-                        AwmBxKLyNJ.UpdateDoorEventButtonAndBarItem("", false, "");
+                        pnlMonitoring.UpdateDoorEventButtonAndBarItem("", false, "");
                     }
                     else if (remoteFunctionID == (int)clsConst.MonitoringDoorRemoteAction.STOP_ALARM)
                         RemoteStopAlarm("");
@@ -530,7 +530,7 @@ namespace Ingress
                 this.Cursor = Cursors.Wait;
                 // Monitoring is switched on before the audit entry and the full door refresh, so
                 // the refreshed statuses arrive while monitoring is active.
-                AwmBxKLyNJ.SetMonitoringStatus(true);
+                pnlMonitoring.SetMonitoringStatus(true);
                 clsFuncs.WriteAuditTrail_NoHyphen(clsConst.ClientLog_TableName.G_ProgramAccessMonitoringCentre.ToString(), "", "", "", "In-App Event Monitoring Centre - Start Monitoring With All Doors Refresh Status");
                 RefreshAllDoorsStatus("");
             }
@@ -544,7 +544,7 @@ namespace Ingress
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void bbiMonitor_Stop_ItemClick(object sender, ItemClickEventArgs e)
         {
-            AwmBxKLyNJ.SetMonitoringStatus(false);
+            pnlMonitoring.SetMonitoringStatus(false);
             clsFuncs.WriteAuditTrail_NoHyphen(clsConst.ClientLog_TableName.G_ProgramAccessMonitoringCentre.ToString(), "", "", "", "In-App Event Monitoring Centre - Stop Monitoring");
         }
 
@@ -567,7 +567,7 @@ namespace Ingress
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void bbiLiveView_ItemClick(object sender, ItemClickEventArgs e)
         {
-            AwmBxKLyNJ.ShowLiveView();
+            pnlMonitoring.ShowLiveView();
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
@@ -692,7 +692,7 @@ namespace Ingress
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void bbiDevice_Add_ItemClick(object sender, ItemClickEventArgs e)
         {
-            x2vNx6c9r2.DisplayAddDeviceWindow();
+            objDeviceManagement.DisplayAddDeviceWindow();
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
@@ -700,11 +700,11 @@ namespace Ingress
         {
             if (IsServerConfigurationChange()) return;
             // Leaves early when the removing-state check fails.
-            if (!x2vNx6c9r2.IsInRemovingStateCheck()) return;
+            if (!objDeviceManagement.IsInRemovingStateCheck()) return;
 
             // Reloading is refused when there are no devices, so the select-first calls below
             // never run on an empty table.
-            if (x2vNx6c9r2.tblDevice.Rows.Count == 0)
+            if (objDeviceManagement.tblDevice.Rows.Count == 0)
             {
                 ShowMessageBox(clsFuncs.PopulateMultilangual("No Device exists"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return;
@@ -716,42 +716,42 @@ namespace Ingress
             if (clsWphyPoll.RTThreadStarted && clsWphyPoll.Result_RT_Latest != null && clsWphyPoll.Result_RT_Latest.Any())
                 await clsMLTADatabase.MySql_Buffer_Clear(clsMLTADatabase.GetValidOpenedSqlCon());
 
-            x2vNx6c9r2.ReloadAllDevices(false);
-            x2vNx6c9r2.Devices_ClearFilter();
-            x2vNx6c9r2.Doors_ClearFilter();
-            x2vNx6c9r2.SettingsBind();
-            x2vNx6c9r2.RepopulateUploadDataDetailsFromDB();
+            objDeviceManagement.ReloadAllDevices(false);
+            objDeviceManagement.Devices_ClearFilter();
+            objDeviceManagement.Doors_ClearFilter();
+            objDeviceManagement.SettingsBind();
+            objDeviceManagement.RepopulateUploadDataDetailsFromDB();
             // Detail trees are cleared so they do not keep showing data from the device that was
             // selected before the reload.
-            x2vNx6c9r2.trvAdmsDetails.ItemsSource = null;
-            x2vNx6c9r2.trvDataDetails.ItemsSource = null;
+            objDeviceManagement.trvAdmsDetails.ItemsSource = null;
+            objDeviceManagement.trvDataDetails.ItemsSource = null;
 
-            x2vNx6c9r2.Widget_trvDevice_SetDefaultGrouping();
-            x2vNx6c9r2.Widget_trvDoor_SetDefaultGrouping();
-            x2vNx6c9r2.UpdateTreeViewItemCountTitle();
-            x2vNx6c9r2.SelectFirstDevTreeViewItem();
-            x2vNx6c9r2.SelectFirstDoorTreeViewItem();
-            x2vNx6c9r2.SelectIlimScanModel_TreeViewItem();
-            x2vNx6c9r2.SelectCx7xModel_TreeViewItem();
+            objDeviceManagement.Widget_trvDevice_SetDefaultGrouping();
+            objDeviceManagement.Widget_trvDoor_SetDefaultGrouping();
+            objDeviceManagement.UpdateTreeViewItemCountTitle();
+            objDeviceManagement.SelectFirstDevTreeViewItem();
+            objDeviceManagement.SelectFirstDoorTreeViewItem();
+            objDeviceManagement.SelectIlimScanModel_TreeViewItem();
+            objDeviceManagement.SelectCx7xModel_TreeViewItem();
             // Must finish before the update below, which acts on the selection this call makes.
-            await x2vNx6c9r2.SelectTprxModel_TreeViewItem();
-            x2vNx6c9r2.SelectTprxModel_TreeViewItem_Update_ScanModalByDoor();
-            x2vNx6c9r2.pnlDv.ShowDeviceEnabledState(false);
+            await objDeviceManagement.SelectTprxModel_TreeViewItem();
+            objDeviceManagement.SelectTprxModel_TreeViewItem_Update_ScanModalByDoor();
+            objDeviceManagement.pnlDv.ShowDeviceEnabledState(false);
             // The search window reference is dropped so a later search starts fresh after the
             // reload.
-            x2vNx6c9r2.fmSearchTreeView = null;
+            objDeviceManagement.fmSearchTreeView = null;
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void bbiDevice_Search_ItemClick(object sender, ItemClickEventArgs e)
         {
-            x2vNx6c9r2.DisplaySearchDeviceWindow();
+            objDeviceManagement.DisplaySearchDeviceWindow();
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void bbiDevice_Activate_ItemClick(object sender, ItemClickEventArgs e)
         {
-            x2vNx6c9r2.pnlDv.ActivateDevice();
+            objDeviceManagement.pnlDv.ActivateDevice();
             // Modules that depend on having a device are enabled again after activation.
             EnableModules_HasDevice();
         }
@@ -759,13 +759,13 @@ namespace Ingress
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void bbiDevice_Download_ItemClick(object sender, ItemClickEventArgs e)
         {
-            x2vNx6c9r2.pnlDv.DownloadDeviceSettings();
+            objDeviceManagement.pnlDv.DownloadDeviceSettings();
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void bbiDevice_Upload_ItemClick(object sender, ItemClickEventArgs e)
         {
-            x2vNx6c9r2.pnlDv.UploadDeviceInfo();
+            objDeviceManagement.pnlDv.UploadDeviceInfo();
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
@@ -777,12 +777,12 @@ namespace Ingress
                 // and the user is told.
                 if (clsFuncs.GetDeviceEnabledFlagByIdDevice(KoEB5fXsgN.ToString()) == 1)
                 {
-                    x2vNx6c9r2.pnlDv.ShowDeviceEnabledState(true);
+                    objDeviceManagement.pnlDv.ShowDeviceEnabledState(true);
                     ShowMessageBox(clsFuncs.PopulateMultilangual("Selected device is currently Enabled"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Exclamation);
                     return;
                 }
 
-                x2vNx6c9r2.pnlDv.EnabledDevice_Server(true);
+                objDeviceManagement.pnlDv.EnabledDevice_Server(true);
             }
             catch { }
         }
@@ -790,19 +790,19 @@ namespace Ingress
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void bbiDevice_Disabled_ItemClick(object sender, ItemClickEventArgs e)
         {
-            x2vNx6c9r2.pnlDv.EnabledDevice_Server(false);
+            objDeviceManagement.pnlDv.EnabledDevice_Server(false);
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void bbiDevice_Export_ItemClick(object sender, ItemClickEventArgs e)
         {
-            x2vNx6c9r2.pnlDv.ExportDeviceInfo();
+            objDeviceManagement.pnlDv.ExportDeviceInfo();
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void bbiDevice_Batch_ItemClick(object sender, ItemClickEventArgs e)
         {
-            x2vNx6c9r2.pnlDv.BatchDeviceUpdate();
+            objDeviceManagement.pnlDv.BatchDeviceUpdate();
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
@@ -815,7 +815,7 @@ namespace Ingress
 
             try
             {
-                x2vNx6c9r2.DeviceCommandQueue();
+                objDeviceManagement.DeviceCommandQueue();
             }
             catch (Exception ex)
             {
@@ -831,7 +831,7 @@ namespace Ingress
 
             try
             {
-                x2vNx6c9r2.DeviceSearch();
+                objDeviceManagement.DeviceSearch();
             }
             catch (Exception ex)
             {
@@ -847,7 +847,7 @@ namespace Ingress
 
             try
             {
-                x2vNx6c9r2.ImportDeviceFromWDMS();
+                objDeviceManagement.ImportDeviceFromWDMS();
             }
             catch (Exception ex)
             {
@@ -863,7 +863,7 @@ namespace Ingress
 
             try
             {
-                x2vNx6c9r2.UploadDeviceToTA();
+                objDeviceManagement.UploadDeviceToTA();
             }
             catch (Exception ex)
             {
@@ -878,13 +878,13 @@ namespace Ingress
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void bbiDoor_Add_ItemClick(object sender, ItemClickEventArgs e)
         {
-            e20NnaNe13.BindAddNewDoorGroup();
+            objDoorManagement.BindAddNewDoorGroup();
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void bbiDoor_Delete_ItemClick(object sender, ItemClickEventArgs e)
         {
-            e20NnaNe13.RemoveDoorGroup();
+            objDoorManagement.RemoveDoorGroup();
         }
         #endregion
 
@@ -894,19 +894,19 @@ namespace Ingress
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void bbiDoor_Creation_Add_ItemClick(object sender, ItemClickEventArgs e)
         {
-            e20NnaNe13.BindAddNewDoor();
+            objDoorManagement.BindAddNewDoor();
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void bbiDoor_Creation_Delete_ItemClick(object sender, ItemClickEventArgs e)
         {
-            e20NnaNe13.RemoveDoor();
+            objDoorManagement.RemoveDoor();
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void bbiDoor_Creation_Monitoring_Add_ItemClick(object sender, ItemClickEventArgs e)
         {
-            e20NnaNe13.BindAddNewDevice();
+            objDoorManagement.BindAddNewDevice();
         }
         #endregion
     }

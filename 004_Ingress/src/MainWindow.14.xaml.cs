@@ -38,47 +38,47 @@ namespace Ingress
     {
         private void DoorManagementCreator_IngressToolbarUnlinkDeviceFromDoor(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            doorManagement.RemoveDeviceFromDoor();
+            objDoorManagement.RemoveDeviceFromDoor();
         }
 
         private void DoorManagementCreator_IngressToolbarLinkCCTVToDoor(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            doorManagement.BindAddNewCCTV();
+            objDoorManagement.BindAddNewCCTV();
         }
 
         private void DoorManagementCreator_IngressToolbarUnlinkCCTVFromDoor(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            doorManagement.RemoveCCTVFromDoor();
+            objDoorManagement.RemoveCCTVFromDoor();
         }
 
         private void DoorManagementCreator_IngressToolbarAddDoorTimezone(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            doorManagement.AddDoorTimeZone();
+            objDoorManagement.AddDoorTimeZone();
         }
 
         private void DoorManagementCreator_IngressToolbarRemoveDoorTimezone(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            doorManagement.RemoveDoorTimezone();
+            objDoorManagement.RemoveDoorTimezone();
         }
 
         private void DoorManagementCreator_IngressToolbarAddDoorHolidayTimezone(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            doorManagement.AddDoorTimeZone_Holiday();
+            objDoorManagement.AddDoorTimeZone_Holiday();
         }
 
         private void DoorManagementCreator_IngressToolbarRemoveDoorHolidayTimezone(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            doorManagement.RemoveDoorTimezone_Holiday();
+            objDoorManagement.RemoveDoorTimezone_Holiday();
         }
 
         private void monitoringManagementCreator_IngressToolbarImportVisualMap(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            monitoringManagement.BindAddNewVisualMap();
+            objMonitorManagement.BindAddNewVisualMap();
         }
 
         private void monitoringManagementCreator_IngressToolbarRemoveVisualMap(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            monitoringManagement.RemoveVisualMap();
+            objMonitorManagement.RemoveVisualMap();
         }
 
         private void DeviceManagementCreator_IngressToolbarAddZone(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
@@ -94,16 +94,16 @@ namespace Ingress
                     //Add Zone
                     if (((object[])selectedTreeViewItem.Tag)[4].ToString() == "Unknown")
                     {
-                        devManagement.ZoneAddZoneByZoneType();
+                        objDeviceManagement.ZoneAddZoneByZoneType();
                     }
                     else
                     {
-                        devManagement.ZoneAddZone();
+                        objDeviceManagement.ZoneAddZone();
                     }
                 }
                 else
                 {
-                    devManagement.ZoneAddZoneByZoneType();
+                    objDeviceManagement.ZoneAddZoneByZoneType();
                 }
             }
             catch
@@ -113,34 +113,34 @@ namespace Ingress
 
         private void DeviceManagementCreator_IngressToolbarRemoveZone(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            devManagement.RemoveZone();
+            objDeviceManagement.RemoveZone();
         }
 
         private void DeviceManagementCreator_IngressToolbarAddDeviceToZone(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            devManagement.ZoneAddDevice();
+            objDeviceManagement.ZoneAddDevice();
         }
 
         private void DeviceManagementCreator_IngressToolbarUnlinkZoneFromDevice(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            devManagement.ZoneDeleteDevice();
+            objDeviceManagement.ZoneDeleteDevice();
         }
 
         private void DeviceManagementCreator_IngressToolbarAddMulticardUserGroup(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            devManagement.AddMulticardUserGroup();
+            objDeviceManagement.AddMulticardUserGroup();
         }
         private void DeviceManagementCreator_IngressToolbarRemoveMulticardUserGroup(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            devManagement.RemoveMulticardUserGroup();
+            objDeviceManagement.RemoveMulticardUserGroup();
         }
         private void DeviceManagementCreator_IngressToolbarAddMulticardCombinationGroup(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            devManagement.AddMulticardCombinationGroup();
+            objDeviceManagement.AddMulticardCombinationGroup();
         }
         private void DeviceManagementCreator_IngressToolbarRemoveMulticardCombinationGroup(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            devManagement.RemoveMulticardCombinationGroup();
+            objDeviceManagement.RemoveMulticardCombinationGroup();
         }
 
         private void IngressToolbarAddDepartment(object sender, ItemClickEventArgs e)
@@ -155,7 +155,7 @@ namespace Ingress
 
             try
             {
-                user.AddNewDepartment();
+                objUserManagement.AddNewDepartment();
             }
             catch (Exception ex)
             {
@@ -174,7 +174,7 @@ namespace Ingress
             {
                 // The status bar is refreshed only after a successful removal. If the removal
                 // throws, the refresh is skipped.
-                user.RemoveDepartment();
+                objUserManagement.RemoveDepartment();
                 UpdateStatusBarItemDetails();
             }
             catch (Exception ex)
@@ -268,8 +268,8 @@ namespace Ingress
             {
                 // Any in-progress name edit is cancelled before the scheduler node is selected
                 // again.
-                user.CancelEditName();
-                user.SelectedUserSchedulerTreeNode();
+                objUserManagement.CancelEditName();
+                objUserManagement.SelectedUserSchedulerTreeNode();
             }
             catch (Exception ex)
             {
@@ -309,7 +309,7 @@ namespace Ingress
             try
             {
                 // Any pending name edit is cancelled before a dialog opens.
-                user.CancelEditName();
+                objUserManagement.CancelEditName();
 
                 // This snapshot is taken before the dialog opens. The add and cancel handlers
                 // compare against it to decide whether the user panel must be rebuilt.
@@ -343,7 +343,7 @@ namespace Ingress
 
             try
             {
-                user.CancelEditName();
+                objUserManagement.CancelEditName();
                 // This count is the baseline that winAddRead_Closed compares against once the
                 // window closes.
                 UserTotalCount = clsSQL.User_GetTotalCount();
@@ -422,7 +422,7 @@ namespace Ingress
             try
 
             {
-                user.CancelEditName();
+                objUserManagement.CancelEditName();
                 // This count is the baseline that winDelete_Closed uses to decide whether to
                 // rebuild the user panel.
                 UserTotalCount = clsSQL.User_GetTotalCount();
@@ -460,7 +460,7 @@ namespace Ingress
 
             try
             {
-                user.CancelEditName();
+                objUserManagement.CancelEditName();
                 // Local delete records no count and attaches no close handler, so the user panel
                 // is not rebuilt, and only the status bar is refreshed.
                 DeleteFromDevice2 deleteFromDevice = new DeleteFromDevice2();
@@ -514,7 +514,7 @@ namespace Ingress
 
             try
             {
-                user.CancelEditName();
+                objUserManagement.CancelEditName();
                 winExportUser winExportUser = new winExportUser();
                 winExportUser.LoadUI(cmd);
                 winExportUser.ShowDialog();
@@ -534,7 +534,7 @@ namespace Ingress
 
             try
             {
-                user.CancelEditName();
+                objUserManagement.CancelEditName();
                 winUploadUser winUploadUser = new winUploadUser();
                 winUploadUser.LoadUI();
                 winUploadUser.ShowDialog();
@@ -555,7 +555,7 @@ namespace Ingress
 
             try
             {
-                user.CancelEditName();
+                objUserManagement.CancelEditName();
                 winUploadCloudUser winUploadUser = new winUploadCloudUser();
                 winUploadUser.LoadUI();
                 winUploadUser.ShowDialog();
@@ -593,14 +593,14 @@ namespace Ingress
                     {
                         // Only a dialog result of true leads to a follow-up. An unknown device
                         // node reopens the department panel, and any other node loads fingerprints
-                        // for the new user.
+                        // for the new objUserManagement.
                         if (nodeType == "UnknownDevice")
                         {
-                            user.newDepartment.ShowPanel();
+                            objUserManagement.newDepartment.ShowPanel();
                         }
                         else
                         {
-                            user.newUser.LoadFP();
+                            objUserManagement.newUser.LoadFP();
                         }
                     }
                 }
@@ -680,7 +680,7 @@ namespace Ingress
 
             try
             {
-                accessManagement.AddNewAccess();
+                objAccessManagement.AddNewAccess();
             }
             catch (Exception ex)
             {

@@ -10,7 +10,7 @@ namespace Ingress
     public partial class MainWindow : DXRibbonWindow
     {
         /// <summary>
-        /// Each panel handler passes one fixed number to LyRNwLyGj6.ShowPanelDetails. The numbers
+        /// Each panel handler passes one fixed number to objSystemManagement.ShowPanelDetails. The numbers
         /// are not consecutive, and several values between 3 and 23 have no button here. Adding a
         /// button means choosing the number that ShowPanelDetails expects for that panel.
         /// </summary>
@@ -18,51 +18,51 @@ namespace Ingress
         {
             // Both event arguments are ignored. The handler acts the same whichever ribbon item
             // raised it, so one item can be rewired to another handler without other changes.
-            LyRNwLyGj6.ShowPanelDetails(10);
+            objSystemManagement.ShowPanelDetails(10);
         }
         private void OnShowPanel3Click(object a, ItemClickEventArgs b)
         {
-            LyRNwLyGj6.ShowPanelDetails(3);
+            objSystemManagement.ShowPanelDetails(3);
         }
         private void OnShowPanel7Click(object a, ItemClickEventArgs b)
         {
-            LyRNwLyGj6.ShowPanelDetails(7);
+            objSystemManagement.ShowPanelDetails(7);
         }
         private void OnShowPanel6Click(object a, ItemClickEventArgs b)
         {
-            LyRNwLyGj6.ShowPanelDetails(6);
+            objSystemManagement.ShowPanelDetails(6);
         }
         private void OnShowPanel14Click(object a, ItemClickEventArgs b)
         {
-            LyRNwLyGj6.ShowPanelDetails(14);
+            objSystemManagement.ShowPanelDetails(14);
         }
         private void OnShowPanel15Click(object a, ItemClickEventArgs b)
         {
-            LyRNwLyGj6.ShowPanelDetails(15);
+            objSystemManagement.ShowPanelDetails(15);
         }
         private void OnShowPanel17Click(object a, ItemClickEventArgs b)
         {
-            LyRNwLyGj6.ShowPanelDetails(17);
+            objSystemManagement.ShowPanelDetails(17);
         }
         private void OnShowPanel18Click(object a, ItemClickEventArgs b)
         {
-            LyRNwLyGj6.ShowPanelDetails(18);
+            objSystemManagement.ShowPanelDetails(18);
         }
         private void OnShowPanel19Click(object a, ItemClickEventArgs b)
         {
-            LyRNwLyGj6.ShowPanelDetails(19);
+            objSystemManagement.ShowPanelDetails(19);
         }
         private void OnShowPanel20Click(object a, ItemClickEventArgs b)
         {
-            LyRNwLyGj6.ShowPanelDetails(20);
+            objSystemManagement.ShowPanelDetails(20);
         }
         private void OnShowPanel22Click(object a, ItemClickEventArgs b)
         {
-            LyRNwLyGj6.ShowPanelDetails(22);
+            objSystemManagement.ShowPanelDetails(22);
         }
         private void OnShowPanel23Click(object a, ItemClickEventArgs b)
         {
-            LyRNwLyGj6.ShowPanelDetails(23);
+            objSystemManagement.ShowPanelDetails(23);
         }
         /// <summary>
         /// Report handlers share a single field, so the most recent click decides which report name

@@ -434,7 +434,7 @@ namespace Ingress
 
       EventProcessManager.ProcessRealTimeAlarm(data.eventType, iControllerFlag.ToString());
 
-      AwmBxKLyNJ.RealTimeRefreshGrid(data, 0);
+      pnlMonitoring.RealTimeRefreshGrid(data, 0);
 
       if (SystemSettings.ModuleName == AppLib.GlobalConstants.ModuleIntegriti)
       {
@@ -442,11 +442,11 @@ namespace Ingress
         {
           if (KoEB5fXsgN == 0)
           {
-            BotNjELktx.mapGp.RealTimeRefreshGrid(data, 0);
+            objMonitorManagement.mapGp.RealTimeRefreshGrid(data, 0);
           }
           else
           {
-            BotNjELktx.map.RealTimeRefreshGrid(data, 0);
+            objMonitorManagement.map.RealTimeRefreshGrid(data, 0);
           }
         }
       }

@@ -373,8 +373,8 @@ namespace Ingress
                 // already null and sends the restart into the fatal-error path.
                 qJvBZiDZTc.Abort();
                 qJvBZiDZTc = null;
-                FQ1B2KxA6A.Close();
-                ADYB7YZ1pl.Close();
+                tcpClient.Close();
+                networkStream.Close();
                
                 if (ConnectServer(gSplashScreen) == true)
                 {
@@ -552,8 +552,8 @@ namespace Ingress
                 {
                     case clsConst.Module_Access:
                         wqlBkleKmU.Caption = HbM4mcY6yL;
-                        x2vNx6c9r2.ReloadTreeView_AfterStoreDetails(true);
-                        Tool.Content = x2vNx6c9r2;
+                        objDeviceManagement.ReloadTreeView_AfterStoreDetails(true);
+                        Tool.Content = objDeviceManagement;
                         break;
                     case clsConst.Module_Master:
                         wqlBkleKmU.Caption = F2o4Y3JMll;
@@ -562,24 +562,24 @@ namespace Ingress
                         break;
                     case clsConst.Module_Monitoring:
                         wqlBkleKmU.Caption = urT4aLkpIk;
-                        e20NnaNe13.RefreshTreeView(true);
-                        Tool.Content = e20NnaNe13;
+                        objDoorManagement.RefreshTreeView(true);
+                        Tool.Content = objDoorManagement;
                         break;
                     case clsConst.Module_User:
                         wqlBkleKmU.Caption = NNG4JS8giA;
-                        aljND1oWul.RefreshTreeView();
-                        Tool.Content = aljND1oWul;
+                        objAccessManagement.RefreshTreeView();
+                        Tool.Content = objAccessManagement;
                         break;
                     case clsConst.Module_Event:
                         wqlBkleKmU.Caption = zlt4FcrU7I;
-                        BotNjELktx.LoadUI();
-                        Tool.Content = BotNjELktx;
+                        objMonitorManagement.LoadUI();
+                        Tool.Content = objMonitorManagement;
                         break;
                     // The setting module sets no wqlBkleKmU caption, and the report module handles
                     // its caption inside LoadUI_Report.
                     case clsConst.Module_Setting:
-                        LyRNwLyGj6.LoadUI(false);
-                        Tool.Content = LyRNwLyGj6;
+                        objSystemManagement.LoadUI(false);
+                        Tool.Content = objSystemManagement;
                         break;
                     case clsConst.Module_Report:
                         LoadUI_Report();
@@ -591,13 +591,13 @@ namespace Ingress
                         // is logged.
                         if (((object[])YPMBulAOhq.Tag)[0].ToString() != clsConst.TreeView_All)
                         {
-                            wWcNecrTNZ.StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])YPMBulAOhq.Tag)[0].ToString()));
+                            objAttendanceManagement.StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])YPMBulAOhq.Tag)[0].ToString()));
                         }
                         else
                         {
-                            wWcNecrTNZ.CallTreeView(true);
+                            objAttendanceManagement.CallTreeView(true);
                         }
-                        Tool.Content = wWcNecrTNZ;
+                        Tool.Content = objAttendanceManagement;
                         break;
                 }
             }

@@ -164,7 +164,7 @@ namespace Ingress
 
         private async void bbiRemoveDevice_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            await x2vNx6c9r2.RemoveDevice();
+            await objDeviceManagement.RemoveDevice();
         }
 
         private delegate void NoArgDelegate();

@@ -222,7 +222,7 @@ namespace Ingress
             try
             {
                 // Hiding every page first means a module with no View privilege stays hidden even
-                // if this runs again for another user.
+                // if this runs again for another objUserManagement.
                 InitRibbonPage();
                 if (clsFuncs.AssignSystemUserRoles())
                 {

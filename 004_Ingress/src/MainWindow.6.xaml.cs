@@ -279,9 +279,9 @@ namespace Ingress
                 ShowToolBar(true);
                 // The door module's Epi object is released on every module switch, even when the
                 // door module is loaded again.
-                if (doorManagement != null)
+                if (objDoorManagement != null)
                 {
-                    doorManagement.DisposeEpiObject();
+                    objDoorManagement.DisposeEpiObject();
                 }
                 SelectedANo = null;
                 vpbCount = 0;
@@ -307,33 +307,33 @@ namespace Ingress
                 {
                     case clsConst.Ingress_Module_Monitoring:
                         ModuleCaptionPanel.Caption = strCaptionMonitoring;
-                        monitoringManagement.LoadUI();
-                        Tool.Content = monitoringManagement;
+                        objMonitorManagement.LoadUI();
+                        Tool.Content = objMonitorManagement;
                         break;
                     case clsConst.Ingress_Module_Device:
                         ModuleCaptionPanel.Caption = strCaptionDevice;
-                        deviceManagement.LoadUI();
-                        Tool.Content = deviceManagement;
+                        objDeviceManagement.LoadUI();
+                        Tool.Content = objDeviceManagement;
                         break;
                     case clsConst.Ingress_Module_User:
                         ModuleCaptionPanel.Caption = strCaptionUser;
-                        userManagement.CallTreeView();
-                        Tool.Content = userManagement;
+                        objUserManagement.CallTreeView();
+                        Tool.Content = objUserManagement;
                         break;
                     case clsConst.Ingress_Module_Door:
                         ModuleCaptionPanel.Caption = strCaptionDoor;
-                        doorManagement.LoadUI();
-                        Tool.Content = doorManagement;
+                        objDoorManagement.LoadUI();
+                        Tool.Content = objDoorManagement;
                         break;
                     case clsConst.Ingress_Module_AccessLevels:
                         ModuleCaptionPanel.Caption = strCaptionAccessLevels;
-                        accessManagement.LoadUI(true);
-                        Tool.Content = accessManagement;
+                        objAccessManagement.LoadUI(true);
+                        Tool.Content = objAccessManagement;
                         break;
                     case clsConst.Ingress_Module_Attendance:
                         ModuleCaptionPanel.Caption = strCaptionAttendance;
-                        attendanceManagement.LoadUI(true);
-                        Tool.Content = attendanceManagement;
+                        objAttendanceManagement.LoadUI(true);
+                        Tool.Content = objAttendanceManagement;
                         break;
                     case clsConst.Ingress_Module_Report:
                         ModuleCaptionPanel.Caption = strCaptionReport;
@@ -344,8 +344,8 @@ namespace Ingress
                         // module at the start of LoadUI.
                         ShowToolBar(false);
                         ModuleCaptionPanel.Caption = strCaptionSystemManage;
-                        systemManagement.LoadUI(true);
-                        Tool.Content = systemManagement;
+                        objSystemManagement.LoadUI(true);
+                        Tool.Content = objSystemManagement;
                         break;
                     default:
                         break;
@@ -374,9 +374,9 @@ namespace Ingress
                     {
                         // Each module is created once and then reused. DoEvents lets the UI redraw
                         // after each heavy constructor.
-                        if (monitoringManagement == null)
+                        if (objMonitorManagement == null)
                         {
-                            monitoringManagement = new Ingress.Monitoring.MonitoringManagement();
+                            objMonitorManagement = new Ingress.Monitoring.MonitoringManagement();
                             DoEvents();
                             // The event sounds are set up only when the monitoring module is first
                             // created.
@@ -389,9 +389,9 @@ namespace Ingress
                     #region "Device"
                     if (IngressLib.UserPrivilege.Device.View)
                     {
-                        if (deviceManagement == null)
+                        if (objDeviceManagement == null)
                         {
-                            deviceManagement = new Ingress.Device.DeviceManagement();
+                            objDeviceManagement = new Ingress.Device.DeviceManagement();
                             DoEvents();
                         }
                     }
@@ -401,9 +401,9 @@ namespace Ingress
                     #region "User"
                     if (IngressLib.UserPrivilege.User.View)
                     {
-                        if (userManagement == null)
+                        if (objUserManagement == null)
                         {
-                            userManagement = new Ingress.User.UserManagement();
+                            objUserManagement = new Ingress.User.UserManagement();
                             DoEvents();
                         }
                     }
@@ -424,9 +424,9 @@ namespace Ingress
                     #region "Door"
                     if (IngressLib.UserPrivilege.Door.View)
                     {
-                        if (doorManagement == null)
+                        if (objDoorManagement == null)
                         {
-                            doorManagement = new Ingress.Door.DoorManagement();
+                            objDoorManagement = new Ingress.Door.DoorManagement();
                             DoEvents();
                         }
                     }
@@ -436,9 +436,9 @@ namespace Ingress
                     #region "AccessLevels"
                     if (IngressLib.UserPrivilege.AccessLevel.View)
                     {
-                        if (accessManagement == null)
+                        if (objAccessManagement == null)
                         {
-                            accessManagement = new Ingress.Access.AccessManagement();
+                            objAccessManagement = new Ingress.Access.AccessManagement();
                             DoEvents();
                         }
                     };
@@ -448,9 +448,9 @@ namespace Ingress
                     #region "Attendance"
                     if (IngressLib.UserPrivilege.Attendance.View)
                     {
-                        if (attendanceManagement == null)
+                        if (objAttendanceManagement == null)
                         {
-                            attendanceManagement = new Ingress.Attendance.AttendanceManagement();
+                            objAttendanceManagement = new Ingress.Attendance.AttendanceManagement();
                             DoEvents();
                         }
                     }
@@ -500,9 +500,9 @@ namespace Ingress
                     #region "SystemManage"
                     if (IngressLib.UserPrivilege.SystemSettings.View)
                     {
-                        if (systemManagement == null)
+                        if (objSystemManagement == null)
                         {
-                            systemManagement = new Ingress.systemsetting.SystemManagement(this);
+                            objSystemManagement = new Ingress.systemsetting.SystemManagement(this);
                             DoEvents();
                         }
 
@@ -645,9 +645,9 @@ namespace Ingress
                 {
                     scheduledReportOptions.DisposeReportOptions();
                 }
-                if (attendanceManagement != null)
+                if (objAttendanceManagement != null)
                 {
-                    attendanceManagement.DisposeExportScheduler();
+                    objAttendanceManagement.DisposeExportScheduler();
                 }
 
                 // Aborting the tracked threads and then closing the child, popup and dialog
@@ -731,12 +731,12 @@ namespace Ingress
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void StoreViewedMiniMap()
         {
-            if (monitoringManagement != null)
+            if (objMonitorManagement != null)
             {
                 // The mini map is saved only when the monitoring module was created and has a map.
-                if (monitoringManagement.mapGp != null)
+                if (objMonitorManagement.mapGp != null)
                 {
-                    monitoringManagement.mapGp.StoreViewedMap();
+                    objMonitorManagement.mapGp.StoreViewedMap();
                 }
             }
         }

@@ -30,20 +30,20 @@ namespace Ingress
 			{
 				// Ends any pending name edit before the dialog opens, so the removal does not run
 				// against a half-edited name.
-				aljND1oWul.CancelEditName();
+				objAccessManagement.CancelEditName();
 				// The prompt text is localized first, then one placeholder is replaced with a
 				// prefix plus element [1] of YPMBulAOhq.Tag. The cast assumes Tag holds an object
 				// array of at least two entries; any other shape throws and lands in the catch
 				// below.
 				if (ShowMessageBox(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(271968)).Replace(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(272016), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(272024) + ((object[])YPMBulAOhq.Tag)[1].ToString()) + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(272030), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
 				{
-					aljND1oWul.RemoveAccess();
+					objAccessManagement.RemoveAccess();
 				}
 			}
 			catch (Exception exception)
 			{
 				// Errors are logged, not shown, so a failed removal leaves the window as it was
-				// with no message to the user.
+				// with no message to the objUserManagement.
 				clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(272036), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(272130), exception.ToString());
 			}
 		}
@@ -57,7 +57,7 @@ namespace Ingress
 			}
 			try
 			{
-				aljND1oWul.AddNewTimeZone();
+				objAccessManagement.AddNewTimeZone();
 			}
 			catch (Exception exception)
 			{
@@ -74,7 +74,7 @@ namespace Ingress
 			}
 			try
 			{
-				aljND1oWul.CancelEditName();
+				objAccessManagement.CancelEditName();
 				ShowRemoveAccessUser();
 			}
 			catch (Exception exception)
@@ -92,7 +92,7 @@ namespace Ingress
 			}
 			try
 			{
-				aljND1oWul.CancelEditName();
+				objAccessManagement.CancelEditName();
 				ShowTransferTimeSet();
 			}
 			catch (Exception exception)
@@ -110,7 +110,7 @@ namespace Ingress
 			}
 			try
 			{
-				aljND1oWul.CancelEditName();
+				objAccessManagement.CancelEditName();
 				ShowTransferHoliday();
 			}
 			catch (Exception exception)
@@ -128,7 +128,7 @@ namespace Ingress
 			}
 			try
 			{
-				aljND1oWul.CancelEditName();
+				objAccessManagement.CancelEditName();
 				ShowVerifyTransferStatus();
 			}
 			catch (Exception exception)
@@ -162,7 +162,7 @@ namespace Ingress
 			}
 			try
 			{
-				aljND1oWul.CancelEditName();
+				objAccessManagement.CancelEditName();
 				winWarningSync winWarningSync = new winWarningSync();
 				winWarningSync.ShowDialog();
 			}
@@ -181,7 +181,7 @@ namespace Ingress
 			}
 			try
 			{
-				aljND1oWul.CancelEditName();
+				objAccessManagement.CancelEditName();
 				winSearchAccess winSearchAccess = new winSearchAccess();
 				winSearchAccess.ShowDialog();
 			}
@@ -424,7 +424,7 @@ namespace Ingress
 		{
 			try
 			{
-				wWcNecrTNZ.StoreAttendanceDetailsCallPanel(0);
+				objAttendanceManagement.StoreAttendanceDetailsCallPanel(0);
 			}
 			catch (Exception exception)
 			{
@@ -480,7 +480,7 @@ namespace Ingress
 			}
 			try
 			{
-				wWcNecrTNZ.AddAttendance();
+				objAttendanceManagement.AddAttendance();
 			}
 			catch (Exception exception)
 			{
@@ -497,12 +497,12 @@ namespace Ingress
 			}
 			try
 			{
-				wWcNecrTNZ.CancelEditName();
+				objAttendanceManagement.CancelEditName();
 				// Same confirm-then-act pattern as removing access, using element [1] of the Tag
 				// in the prompt. Nothing is removed unless the user answers Yes.
 				if (ShowMessageBox(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(275358)).Replace(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(275406), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(275414) + ((object[])YPMBulAOhq.Tag)[1].ToString()) + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(275420), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
 				{
-					wWcNecrTNZ.RemoveAttendance();
+					objAttendanceManagement.RemoveAttendance();
 				}
 			}
 			catch (Exception exception)
@@ -573,43 +573,43 @@ namespace Ingress
 		}
 
 		/// <summary>
-		/// The number picks which settings panel LyRNwLyGj6 shows. The System panel handlers skip
+		/// The number picks which settings panel objSystemManagement shows. The System panel handlers skip
 		/// the guard and the try/catch, so an exception here reaches the WPF dispatcher.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btnSystemPanel9_ItemClick(object sender, ItemClickEventArgs e)
 		{
-			LyRNwLyGj6.ShowPanelDetails(9);
+			objSystemManagement.ShowPanelDetails(9);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btnSystemPanel2_ItemClick(object sender, ItemClickEventArgs e)
 		{
-			LyRNwLyGj6.ShowPanelDetails(2);
+			objSystemManagement.ShowPanelDetails(2);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btnSystemPanel12_ItemClick(object sender, ItemClickEventArgs e)
 		{
-			LyRNwLyGj6.ShowPanelDetails(12);
+			objSystemManagement.ShowPanelDetails(12);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btnSystemPanel11_ItemClick(object sender, ItemClickEventArgs e)
 		{
-			LyRNwLyGj6.ShowPanelDetails(11);
+			objSystemManagement.ShowPanelDetails(11);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btnSystemPanel21_ItemClick(object sender, ItemClickEventArgs e)
 		{
-			LyRNwLyGj6.ShowPanelDetails(21);
+			objSystemManagement.ShowPanelDetails(21);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void btnSystemPanel4_ItemClick(object sender, ItemClickEventArgs e)
 		{
-			LyRNwLyGj6.ShowPanelDetails(4);
+			objSystemManagement.ShowPanelDetails(4);
 		}
 	}
 }
