@@ -242,13 +242,13 @@ namespace Ingress
         {
             try
             {
-                qJvBZiDZTc = new Thread(new ThreadStart(ListenServerSignal_RunningThread));
+                tcpReadingThread = new Thread(new ThreadStart(ListenServerSignal_RunningThread));
                 // The listener runs in its own STA thread and is a background thread, so it does
                 // not keep the process alive when the window closes.
-                qJvBZiDZTc.SetApartmentState(ApartmentState.STA);
-                qJvBZiDZTc.IsBackground = true;
-                qJvBZiDZTc.Name = "ListenServerSignalLine";
-                qJvBZiDZTc.Start();
+                tcpReadingThread.SetApartmentState(ApartmentState.STA);
+                tcpReadingThread.IsBackground = true;
+                tcpReadingThread.Name = "ListenServerSignalLine";
+                tcpReadingThread.Start();
             }
             catch (Exception ex)
             {

@@ -268,7 +268,7 @@ namespace Ingress
                     if (BGeBUAtiP2.Count == 0)
                     {
                         SystemSettings.SoundPriority = 0;
-                        AKCBColZYD.Stop();
+                        gAlertSound_Current.Stop();
                     }
                     // The first argument of PlaySound is 1 for a controller door and 0 for any
                     // other door. The same rule is used in the remote open/close handler.

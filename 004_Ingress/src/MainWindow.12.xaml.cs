@@ -41,7 +41,7 @@ namespace Ingress
                 qxBBTVtUUm = true;
                 isCloseReconnectServerWindow = false;
 
-                qJvBZiDZTc = null;
+                tcpReadingThread = null;
                 tcpClient = null;
                 networkStream = null;
 

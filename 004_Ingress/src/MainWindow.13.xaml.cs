@@ -556,7 +556,7 @@ namespace Ingress
                 // The priority is reset before the sound stops, so any later alarm of any priority
                 // can play again.
                 SystemSettings.SoundPriority = (int)clsConst.SoundPriority.UNASSIGN;
-                AKCBColZYD.Stop();
+                gAlertSound_Current.Stop();
             }
             catch
             {

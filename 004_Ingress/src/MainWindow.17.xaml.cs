@@ -552,7 +552,7 @@ namespace Ingress
         if (BGeBUAtiP2.Count == 0)
         {
           SystemSettings.SoundPriority = 0;
-          AKCBColZYD.Stop();
+          gAlertSound_Current.Stop();
         }
       }
       catch (Exception ex)

@@ -53,7 +53,7 @@ namespace Ingress
                 // Otherwise a looping alarm would keep its priority and block every sound loaded
                 // afterwards.
                 SoundPriority = 0;
-                AKCBColZYD.Stop();
+                gAlertSound_Current.Stop();
                 
 
                 // Both lists are cleared so a reload replaces the entries rather than appending
@@ -148,12 +148,12 @@ namespace Ingress
                             if (GetPlayingAlarmSoundStatus(e.Priority) == true)
                             {
                                 //Set memory stream to SoundPlayer - loop is due to None playing sound
-                                AKCBColZYD.Stream = null;
+                                gAlertSound_Current.Stream = null;
                                 // The same MemoryStream is reused for every play of this sound ID.
                                 // The position must be rewound, or the player would read from the
                                 // end of a stream that has already been consumed.
                                 sound.Position = 0;
-                                AKCBColZYD.Stream = sound;
+                                gAlertSound_Current.Stream = sound;
                                 int playedTime = e.PlayCount;
                                 DateTime startTime = DateTime.Now;
                                 // A PlayCount of 0 means loop until stopped. SoundPriority stays
@@ -161,7 +161,7 @@ namespace Ingress
                                 // InitializeEventsSound or another reset sets it back to 0.
                                 if (playedTime == 0)
                                 {
-                                    AKCBColZYD.PlayLooping();
+                                    gAlertSound_Current.PlayLooping();
                                 }
                                 else
                                 {
@@ -171,7 +171,7 @@ namespace Ingress
                                     // blocks its thread for that whole time.
                                     while (true)
                                     {
-                                        AKCBColZYD.Play();
+                                        gAlertSound_Current.Play();
                                         System.Threading.Thread.Sleep(500);
                                         // SoundPriority is polled here so another caller that
                                         // resets it to 0 can cut the timed loop short.
@@ -369,10 +369,10 @@ namespace Ingress
             try
             {
                 // The existing listener and both connections are torn down before ConnectServer
-                // opens new ones. qJvBZiDZTc is set to null afterwards, which throws here if it is
+                // opens new ones. tcpReadingThread is set to null afterwards, which throws here if it is
                 // already null and sends the restart into the fatal-error path.
-                qJvBZiDZTc.Abort();
-                qJvBZiDZTc = null;
+                tcpReadingThread.Abort();
+                tcpReadingThread = null;
                 tcpClient.Close();
                 networkStream.Close();
                
@@ -459,15 +459,15 @@ namespace Ingress
             this.Cursor = System.Windows.Input.Cursors.Wait;
             // Every module is flagged to rebuild its captions on its next load, so modules not
             // visible now also pick up the new language.
-            atWBAQZjOb.gLanguage_Reload_Device = true;
-            atWBAQZjOb.gLanguage_Reload_User = true;
-            atWBAQZjOb.gLanguage_Reload_Door = true;
-            atWBAQZjOb.gLanguage_Reload_AccessLevels = true;
-            atWBAQZjOb.gLanguage_Reload_Monitoring = true;
-            atWBAQZjOb.gLanguage_Reload_Attendance = true;
-            atWBAQZjOb.gLanguage_Reload_Personnel = true;
-            atWBAQZjOb.gLanguage_Reload_SystemManage = true;
-            atWBAQZjOb.gLangauge_Reload_Report = true;
+            language.gLanguage_Reload_Device = true;
+            language.gLanguage_Reload_User = true;
+            language.gLanguage_Reload_Door = true;
+            language.gLanguage_Reload_AccessLevels = true;
+            language.gLanguage_Reload_Monitoring = true;
+            language.gLanguage_Reload_Attendance = true;
+            language.gLanguage_Reload_Personnel = true;
+            language.gLanguage_Reload_SystemManage = true;
+            language.gLangauge_Reload_Report = true;
 
             // The language file and flow direction must be switched before the captions are
             // repopulated, or the text would be read from the old language.

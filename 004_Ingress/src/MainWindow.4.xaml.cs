@@ -37,7 +37,7 @@ namespace Ingress
                 // The flag stops repeated calls from re-labelling a module whose text is already
                 // current. A caller must set it to true after a language switch, or the labels
                 // here stay in the old language.
-                if (CbLocaleSpecificStorageExWrapper.gLanguage_Reload_Monitoring == true)
+                if (language.gLanguage_Reload_Monitoring == true)
                 {
                     this.pReal_Remote.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240452));
                     this.pReal_Monitor.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240486));
@@ -77,14 +77,14 @@ namespace Ingress
                     // The flag is cleared last. If any lookup or assignment above throws, the flag
                     // stays true and the whole block runs again on the next call, so partly
                     // updated labels are completed then.
-                    CbLocaleSpecificStorageExWrapper.gLanguage_Reload_Monitoring = false;
+                    language.gLanguage_Reload_Monitoring = false;
                 }
             }
             else if (moduleName == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240306))
             {
                 // This flag covers both the device page and the device-zone groups below. Both
                 // sets are re-labelled together and cleared by one flag.
-                if (CbLocaleSpecificStorageExWrapper.gLanguage_Reload_Device == true)
+                if (language.gLanguage_Reload_Device == true)
                 {
                     this.pDevice.ToolTip = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241328));
                     // DeviceCaption is shared with pDeviceZone_Device and pDoor_Device, so
@@ -148,14 +148,14 @@ namespace Ingress
                     this.barZoneItem7.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243042));
                     this.barZoneItem8.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243088));
                     // Clearing the flag here marks both the device and zone labels as current.
-                    CbLocaleSpecificStorageExWrapper.gLanguage_Reload_Device = false;
+                    language.gLanguage_Reload_Device = false;
                 }
             }
             else if (moduleName == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240322))
             {
                 // The user module has no page-level tooltip here, only group captions, one split
                 // button and the bar items.
-                if (CbLocaleSpecificStorageExWrapper.gLanguage_Reload_User == true)
+                if (language.gLanguage_Reload_User == true)
                 {
                     this.pUser_Department.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243140));
                     this.pUser_AddUser.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243164));
@@ -209,14 +209,14 @@ namespace Ingress
                     this.barUserUploadUserCloud.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(244556));
                     // The flag is cleared only after all twenty-one user items have both content
                     // and hint.
-                    CbLocaleSpecificStorageExWrapper.gLanguage_Reload_User = false;
+                    language.gLanguage_Reload_User = false;
                 }
             }
             else if (moduleName == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240334))
             {
                 // Door captions pDoor_Door and pDoor_Device come from window properties. The other
                 // three use PopulateMultilangual.
-                if (CbLocaleSpecificStorageExWrapper.gLanguage_Reload_Door == true)
+                if (language.gLanguage_Reload_Door == true)
                 {
                     this.pDoor_DoorGroup.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(244598));
                     this.pDoor_Door.Caption = this.DoorCaption;
@@ -251,14 +251,14 @@ namespace Ingress
                     this.barDoorItem11.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(245346));
                     this.barDoorItem12.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(245398));
                     // The flag is cleared after all twelve door items have content and hint.
-                    CbLocaleSpecificStorageExWrapper.gLanguage_Reload_Door = false;
+                    language.gLanguage_Reload_Door = false;
                 }
             }
             else if (moduleName == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240348))
             {
                 // The access-level page takes its first caption from AccessLevelCaption and the
                 // rest from PopulateMultilangual.
-                if (CbLocaleSpecificStorageExWrapper.gLanguage_Reload_AccessLevels == true)
+                if (language.gLanguage_Reload_AccessLevels == true)
                 {
                     this.pAL_AccessLevel.Caption = this.AccessLevelCaption;
                     this.pAL_Holiday.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(245456));
@@ -304,14 +304,14 @@ namespace Ingress
                     this.barAccessLevelItem16.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(246938));
                     this.bbiAL_Help.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(246970));
                     // The flag is cleared after all sixteen items and the help button are done.
-                    CbLocaleSpecificStorageExWrapper.gLanguage_Reload_AccessLevels = false;
+                    language.gLanguage_Reload_AccessLevels = false;
                 }
             }
             else if (moduleName == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240376))
             {
                 // Every attendance item gets both content and hint. No attendance label comes from
                 // a window property.
-                if (CbLocaleSpecificStorageExWrapper.gLanguage_Reload_Attendance == true)
+                if (language.gLanguage_Reload_Attendance == true)
                 {
                     this.pAttendance_Sheet.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(246984));
                     this.pAttendance_Schedule.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(247018));
@@ -348,14 +348,14 @@ namespace Ingress
                     this.barAttendanceItem13.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(248120));
                     this.barAttendanceItem14.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(248158));
                     // The flag is cleared after all fourteen attendance items are set.
-                    CbLocaleSpecificStorageExWrapper.gLanguage_Reload_Attendance = false;
+                    language.gLanguage_Reload_Attendance = false;
                 }
             }
             else if (moduleName == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240400))
             {
                 // The report flag is spelled gLangauge_Reload_Report. Any code that raises it must
                 // use that exact member name.
-                if (CbLocaleSpecificStorageExWrapper.gLangauge_Reload_Report == true)
+                if (language.gLangauge_Reload_Report == true)
                 {
                     this.pReport_report_List.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(248204));
                     // The help and scheduler group captions are always set to empty strings,
@@ -485,14 +485,14 @@ namespace Ingress
                     // The flag is cleared after every report button is labelled. A failure
                     // part-way through leaves it raised, and the whole block runs again on the
                     // next call.
-                    CbLocaleSpecificStorageExWrapper.gLangauge_Reload_Report = false;
+                    language.gLangauge_Reload_Report = false;
                 }
             }
             else if (moduleName == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240418))
             {
                 // System settings uses SettingsCaption for its first group. Everything else here
                 // goes through PopulateMultilangual.
-                if (CbLocaleSpecificStorageExWrapper.gLanguage_Reload_SystemManage == true)
+                if (language.gLanguage_Reload_SystemManage == true)
                 {
                     this.pSystemSettings_Settings.Caption = this.SettingsCaption;
                     this.pSystemSettings_SystemUser.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(252542));
@@ -539,7 +539,7 @@ namespace Ingress
                     this.barSystemItem16.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(253728));
                     this.barSystemItem17.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(253754));
                     // The flag is cleared after all seventeen system items have content and hint.
-                    CbLocaleSpecificStorageExWrapper.gLanguage_Reload_SystemManage = false;
+                    language.gLanguage_Reload_SystemManage = false;
                 }
             }
         }

@@ -59,15 +59,15 @@ namespace Ingress
             {
                 // Every module is marked to reload its language strings, so each one refreshes its
                 // captions when it is next shown.
-                GlobalVars.gLanguage_Reload_Device = true;
-                GlobalVars.gLanguage_Reload_User = true;
-                GlobalVars.gLanguage_Reload_Door = true;
-                GlobalVars.gLanguage_Reload_AccessLevels = true;
-                GlobalVars.gLanguage_Reload_Monitoring = true;
-                GlobalVars.gLanguage_Reload_Attendance = true;
-                GlobalVars.gLanguage_Reload_Personnel = true;
-                GlobalVars.gLanguage_Reload_SystemManage = true;
-                GlobalVars.gLangauge_Reload_Report = true;
+                language.gLanguage_Reload_Device = true;
+                language.gLanguage_Reload_User = true;
+                language.gLanguage_Reload_Door = true;
+                language.gLanguage_Reload_AccessLevels = true;
+                language.gLanguage_Reload_Monitoring = true;
+                language.gLanguage_Reload_Attendance = true;
+                language.gLanguage_Reload_Personnel = true;
+                language.gLanguage_Reload_SystemManage = true;
+                language.gLangauge_Reload_Report = true;
 
                 //Load window and panel size to previous saved go
                 if (Ingress.Properties.Settings.Default.WindowState != WindowState.Maximized)

@@ -461,7 +461,7 @@ namespace Ingress
         public static string gAdmsUsername = "";
         public static string gAdmsPassword = "";
 
-        internal static LanguageReload language;
+        internal static LanguageReload language = new LanguageReload();
 
         internal static CameraSettings cameraSettings = new CameraSettings();
 
