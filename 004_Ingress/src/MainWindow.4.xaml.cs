@@ -47,8 +47,8 @@ namespace Ingress
                     this.barMonitorItem1.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240528));
                     this.barMonitorItem2.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240548));
                     this.barMonitorItem3.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240570));
-                    this.barMonitorStart.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240602));
-                    this.barMonitorPause.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240638));
+                    barMonitorStart.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240602));
+                    barMonitorPause.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240638));
                     this.barMonitorItem4.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240674));
                     this.barMonitorItem5.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240708));
                     this.barMonitorItem6.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240738));
@@ -61,8 +61,8 @@ namespace Ingress
                     this.barMonitorItem1.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240888));
                     this.barMonitorItem2.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240912));
                     this.barMonitorItem3.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240938));
-                    this.barMonitorStart.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240974));
-                    this.barMonitorPause.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241012));
+                    barMonitorStart.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240974));
+                    barMonitorPause.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241012));
                     this.barMonitorItem4.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241050));
                     this.barMonitorItem5.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241086));
                     this.barMonitorItem6.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241118));
@@ -94,35 +94,35 @@ namespace Ingress
                     this.pDevice_Enabled.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241384));
                     this.pDevice_USBManagement.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241420));
                     this.barDeviceItem1.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241450));
-                    this.barImportFromWDMS.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241472));
+                    barImportFromWDMS.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241472));
                     this.barDeviceItem2.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241500));
                     this.barDeviceItem3.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241530));
                     this.barDeviceItem4.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241558));
                     this.barDeviceItem5.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241592));
                     this.barDeviceItem6.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241624));
-                    this.barDeviceEnable.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241664));
-                    this.barDeviceDisable.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241694));
-                    this.barDeviceExportDeviceInfo.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241728));
-                    this.barDeviceBatchUpdateDevice.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241764));
-                    this.barDeviceCommandQueue.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241808));
-                    this.barDeviceSearch.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241838));
-                    this.barDeviceUploadTA.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241868));
+                    barDeviceEnable.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241664));
+                    barDeviceDisable.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241694));
+                    barDeviceExportDeviceInfo.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241728));
+                    barDeviceBatchUpdateDevice.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241764));
+                    barDeviceCommandQueue.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241808));
+                    barDeviceSearch.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241838));
+                    barDeviceUploadTA.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241868));
                     this.barDeviceItem1.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241904));
-                    this.barImportFromWDMS.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241942));
+                    barImportFromWDMS.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241942));
                     this.barDeviceItem2.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241978));
                     this.barDeviceItem3.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242022));
                     this.barDeviceItem4.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242062));
                     this.barDeviceItem5.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242110));
                     this.barDeviceItem6.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242170));
-                    this.barDeviceEnable.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242234));
-                    this.barDeviceDisable.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242266));
-                    this.barDeviceExportDeviceInfo.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242300));
-                    this.barDeviceBatchUpdateDevice.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242340));
-                    this.barDeviceCommandQueue.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242382));
+                    barDeviceEnable.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242234));
+                    barDeviceDisable.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242266));
+                    barDeviceExportDeviceInfo.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242300));
+                    barDeviceBatchUpdateDevice.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242340));
+                    barDeviceCommandQueue.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242382));
                     // This hint is set on bbiDeviceSearch, which is a different element from
                     // barDeviceSearch, whose content is set above.
                     this.bbiDeviceSearch.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242414));
-                    this.barDeviceUploadTA.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242446));
+                    barDeviceUploadTA.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242446));
 
                     // The zone groups below are refreshed under the device flag. There is no
                     // separate zone flag in this method.
@@ -184,7 +184,7 @@ namespace Ingress
                     this.barUserItem18.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243768));
                     this.barUserItem19.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243802));
                     this.barUserItem20.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243830));
-                    this.barUserUploadUserCloud.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243858));
+                    barUserUploadUserCloud.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243858));
 
                     this.barUserItem1.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243896));
                     this.barUserItem2.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243930));
@@ -206,7 +206,7 @@ namespace Ingress
                     this.barUserItem18.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(244450));
                     this.barUserItem19.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(244488));
                     this.barUserItem20.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(244524));
-                    this.barUserUploadUserCloud.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(244556));
+                    barUserUploadUserCloud.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(244556));
                     // The flag is cleared only after all twenty-one user items have both content
                     // and hint.
                     language.gLanguage_Reload_User = false;

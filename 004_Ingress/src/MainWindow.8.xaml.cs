@@ -61,7 +61,7 @@ namespace Ingress
                             barImportFromWDMS.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.AddDevice;
                             barDeviceRemove.IsEnabled = false;
                             barDeviceScan.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.ScanDevice;
-                            barDeviceActivate.IsEnabled = false;
+                            _bbiDeviceActivate.IsEnabled = false;
                             barDeviceUploadSetting.IsEnabled = false;
                             barDeviceDownloadSetting.IsEnabled = false;
                             barDeviceEnable.IsEnabled = false;
@@ -87,7 +87,7 @@ namespace Ingress
                             barImportFromWDMS.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.AddDevice;
                             barDeviceRemove.IsEnabled = false;
                             barDeviceScan.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.ScanDevice;
-                            barDeviceActivate.IsEnabled = false;
+                            _bbiDeviceActivate.IsEnabled = false;
                             barDeviceUploadSetting.IsEnabled = false;
                             barDeviceDownloadSetting.IsEnabled = false;
                             barDeviceEnable.IsEnabled = false;
@@ -110,7 +110,7 @@ namespace Ingress
                             // scanning is only offered on nodes "11" and "12".
                             barDeviceRemove.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.DeleteDevice;
                             barDeviceScan.IsEnabled = false;
-                            barDeviceActivate.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.ActivateDevice;
+                            _bbiDeviceActivate.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.ActivateDevice;
                             barDeviceUploadSetting.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.UploadDeviceSetting;
                             barDeviceDownloadSetting.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.DownloadDeviceSetting;
                             barDeviceExportDeviceInfo.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.ExportDeviceInfo;
@@ -411,10 +411,10 @@ namespace Ingress
                             // Node id 0 is the root door group; it can never be removed, even with
                             // the privilege.
                             barDoorRemoveDoorGroup.IsEnabled = (selectedNodeId != 0) && AppLib.IngressLib.UserPrivilege.Door.RemoveDoorGroup;
-                            barDoorAddDoor.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.AddDoor;
-                            barDoorRemoveDoor.IsEnabled = false;
-                            barDoorAddDevice.IsEnabled = false;
-                            barDoorRemoveDevice.IsEnabled = false;
+                            _bbiDoorAddDoor.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.AddDoor;
+                            _bbiDoorRemoveDoor.IsEnabled = false;
+                            _bbiDoorAddDevice.IsEnabled = false;
+                            _bbiDoorRemoveDevice.IsEnabled = false;
                             barDoorAddIPCamera.IsEnabled = false;
                             barDoorRemoveIPCamera.IsEnabled = false;
                             barDoorDoorOpenedCloseTimeCycleAdd.IsEnabled = false;
@@ -428,18 +428,18 @@ namespace Ingress
                         {
                             barDoorAddDoorGroup.IsEnabled = false;
                             barDoorRemoveDoorGroup.IsEnabled = false;
-                            barDoorAddDoor.IsEnabled = false;
+                            _bbiDoorAddDoor.IsEnabled = false;
                             barDoorDoorOpenedCloseTimeCycleAdd.IsEnabled = false;
                             barDoorDoorOpenedCloseTimeCycleRemove.IsEnabled = false;
                             barDoorDoorOpenedCloseHolidayTimeCycleAdd.IsEnabled = false;
                             barDoorDoorOpenedCloseHolidayTimeCycleRemove.IsEnabled = false;
                             // Removing a door or adding a device needs both the privilege and a
                             // per-door check by clsFuncs on the selected node id.
-                            barDoorRemoveDoor.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.RemoveDoor && clsFuncs.IsDoorAbleToRemove(selectedNodeId.ToString());
-                            barDoorAddDevice.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.AddDevice && clsFuncs.IsDoorAvailableAddDevice(selectedNodeId.ToString());
+                            _bbiDoorRemoveDoor.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.RemoveDoor && clsFuncs.IsDoorAbleToRemove(selectedNodeId.ToString());
+                            _bbiDoorAddDevice.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.AddDevice && clsFuncs.IsDoorAvailableAddDevice(selectedNodeId.ToString());
                             barDoorAddIPCamera.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.AddIPCamera;
                             barDoorRemoveIPCamera.IsEnabled = false;
-                            barDoorRemoveDevice.IsEnabled = false;
+                            _bbiDoorRemoveDevice.IsEnabled = false;
                             break;
                         }
 
@@ -447,9 +447,9 @@ namespace Ingress
                         {
                             barDoorAddDoorGroup.IsEnabled = false;
                             barDoorRemoveDoorGroup.IsEnabled = false;
-                            barDoorAddDoor.IsEnabled = false;
-                            barDoorRemoveDoor.IsEnabled = false;
-                            barDoorAddDevice.IsEnabled = false;
+                            _bbiDoorAddDoor.IsEnabled = false;
+                            _bbiDoorRemoveDoor.IsEnabled = false;
+                            _bbiDoorAddDevice.IsEnabled = false;
                             barDoorAddIPCamera.IsEnabled = false;
                             barDoorRemoveIPCamera.IsEnabled = false;
                             barDoorDoorOpenedCloseTimeCycleAdd.IsEnabled = false;
@@ -465,12 +465,12 @@ namespace Ingress
                             {
                                 // Devices on controller doors or keylock doors are never removable
                                 // from here, whatever the privilege.
-                                barDoorRemoveDevice.IsEnabled = !clsFuncs.IsControllerDoor(((object[])p33id14.Tag)[0].ToString()) && !clsFuncs.IsKeylockDoor(((object[])p33id14.Tag)[0].ToString())
+                                _bbiDoorRemoveDevice.IsEnabled = !clsFuncs.IsControllerDoor(((object[])p33id14.Tag)[0].ToString()) && !clsFuncs.IsKeylockDoor(((object[])p33id14.Tag)[0].ToString())
                                     && AppLib.IngressLib.UserPrivilege.Door.RemoveDevice;
                             }
                             else 
                             { 
-                                barDoorRemoveDevice.IsEnabled = false;
+                                _bbiDoorRemoveDevice.IsEnabled = false;
                             }
 
                             break;
@@ -480,16 +480,16 @@ namespace Ingress
                         {
                             barDoorAddDoorGroup.IsEnabled = false;
                             barDoorRemoveDoorGroup.IsEnabled = false;
-                            barDoorAddDoor.IsEnabled = false;
-                            barDoorRemoveDoor.IsEnabled = false;
-                            barDoorAddDevice.IsEnabled = false;
+                            _bbiDoorAddDoor.IsEnabled = false;
+                            _bbiDoorRemoveDoor.IsEnabled = false;
+                            _bbiDoorAddDevice.IsEnabled = false;
                             barDoorAddIPCamera.IsEnabled = false;
                             barDoorRemoveIPCamera.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.RemoveIPCamera;
                             barDoorDoorOpenedCloseTimeCycleAdd.IsEnabled = false;
                             barDoorDoorOpenedCloseTimeCycleRemove.IsEnabled = false;
                             barDoorDoorOpenedCloseHolidayTimeCycleAdd.IsEnabled = false;
                             barDoorDoorOpenedCloseHolidayTimeCycleRemove.IsEnabled = false;
-                            barDoorRemoveDevice.IsEnabled = false;
+                            _bbiDoorRemoveDevice.IsEnabled = false;
                             break;
                         }
 
@@ -497,10 +497,10 @@ namespace Ingress
                         {
                             barDoorAddDoorGroup.IsEnabled = false;
                             barDoorRemoveDoorGroup.IsEnabled = false;
-                            barDoorAddDoor.IsEnabled = false;
-                            barDoorRemoveDoor.IsEnabled = false;
-                            barDoorAddDevice.IsEnabled = false;
-                            barDoorRemoveDevice.IsEnabled = false;
+                            _bbiDoorAddDoor.IsEnabled = false;
+                            _bbiDoorRemoveDoor.IsEnabled = false;
+                            _bbiDoorAddDevice.IsEnabled = false;
+                            _bbiDoorRemoveDevice.IsEnabled = false;
                             barDoorAddIPCamera.IsEnabled = false;
                             barDoorRemoveIPCamera.IsEnabled = false;
                             // Permanent open/close timezones and holiday timezones can both be
@@ -517,10 +517,10 @@ namespace Ingress
                         {
                             barDoorAddDoorGroup.IsEnabled = false;
                             barDoorRemoveDoorGroup.IsEnabled = false;
-                            barDoorAddDoor.IsEnabled = false;
-                            barDoorRemoveDoor.IsEnabled = false;
-                            barDoorAddDevice.IsEnabled = false;
-                            barDoorRemoveDevice.IsEnabled = false;
+                            _bbiDoorAddDoor.IsEnabled = false;
+                            _bbiDoorRemoveDoor.IsEnabled = false;
+                            _bbiDoorAddDevice.IsEnabled = false;
+                            _bbiDoorRemoveDevice.IsEnabled = false;
                             barDoorAddIPCamera.IsEnabled = false;
                             barDoorRemoveIPCamera.IsEnabled = false;
                             barDoorDoorOpenedCloseTimeCycleAdd.IsEnabled = false;
@@ -534,10 +534,10 @@ namespace Ingress
                         {
                             barDoorAddDoorGroup.IsEnabled = false;
                             barDoorRemoveDoorGroup.IsEnabled = false;
-                            barDoorAddDoor.IsEnabled = false;
-                            barDoorRemoveDoor.IsEnabled = false;
-                            barDoorAddDevice.IsEnabled = false;
-                            barDoorRemoveDevice.IsEnabled = false;
+                            _bbiDoorAddDoor.IsEnabled = false;
+                            _bbiDoorRemoveDoor.IsEnabled = false;
+                            _bbiDoorAddDevice.IsEnabled = false;
+                            _bbiDoorRemoveDevice.IsEnabled = false;
                             barDoorAddIPCamera.IsEnabled = false;
                             barDoorRemoveIPCamera.IsEnabled = false;
                             barDoorDoorOpenedCloseTimeCycleAdd.IsEnabled = false;
@@ -749,7 +749,7 @@ namespace Ingress
                             barUserSearch.IsEnabled = AppLib.IngressLib.UserPrivilege.User.Search;
                             barUserUserSchedular.IsEnabled = AppLib.IngressLib.UserPrivilege.User.UserSchedular;
                             barUserView.IsEnabled = AppLib.IngressLib.UserPrivilege.User.View;
-                            barUserBatchUpdateUser.IsEnabled = AppLib.IngressLib.UserPrivilege.User.BatchUpdateUser;
+                            _bbiBatchUpdateUser.IsEnabled = AppLib.IngressLib.UserPrivilege.User.BatchUpdateUser;
                             // The finger template menu is on when either register or verify is
                             // allowed; its two sub-items follow their own privilege.
                             barUserFingerTemplate.IsEnabled = AppLib.IngressLib.UserPrivilege.User.RegisterFP || AppLib.IngressLib.UserPrivilege.User.VerifyFP;
@@ -783,7 +783,7 @@ namespace Ingress
                             barUserSearch.IsEnabled = AppLib.IngressLib.UserPrivilege.User.Search;
                             barUserUserSchedular.IsEnabled = AppLib.IngressLib.UserPrivilege.User.UserSchedular;
                             barUserView.IsEnabled = AppLib.IngressLib.UserPrivilege.User.View;
-                            barUserBatchUpdateUser.IsEnabled = AppLib.IngressLib.UserPrivilege.User.BatchUpdateUser;
+                            _bbiBatchUpdateUser.IsEnabled = AppLib.IngressLib.UserPrivilege.User.BatchUpdateUser;
                             barUserFingerTemplate.IsEnabled = AppLib.IngressLib.UserPrivilege.User.RegisterFP || AppLib.IngressLib.UserPrivilege.User.VerifyFP;
                             barUserRegisterFingerTemplate.IsEnabled= AppLib.IngressLib.UserPrivilege.User.RegisterFP;
                             barUserVerifyFingerTemplate.IsEnabled = AppLib.IngressLib.UserPrivilege.User.VerifyFP;
@@ -814,7 +814,7 @@ namespace Ingress
                             // privilege.
                             barUserUserSchedular.IsEnabled = AppLib.IngressLib.UserPrivilege.User.UserSchedular;
                             barUserView.IsEnabled = AppLib.IngressLib.UserPrivilege.User.View;
-                            barUserBatchUpdateUser.IsEnabled = false;
+                            _bbiBatchUpdateUser.IsEnabled = false;
                             barUserFingerTemplate.IsEnabled = false;
                             barUserRegisterFingerTemplate.IsEnabled = false;
                             barUserVerifyFingerTemplate.IsEnabled = false;

@@ -258,6 +258,31 @@ namespace Ingress
 
         public static BarButtonItem barReports_MonthlyPayClasss;
 
+        // Ribbon groups and items that InitBarButtonItem keeps and that are declared nowhere else.
+        private RibbonPageGroup rpgDevice_Enabled;
+        private RibbonPageGroup rpgDevice_Update;
+        private RibbonPageGroup rpgDevice_CommandQueue;
+        private RibbonPageGroup rpgDevice_Search;
+        private RibbonPageGroup rpgDeviceZone_Zone;
+        private RibbonPageGroup rpgDeviceZone_Device;
+        private RibbonPageGroup rpgDeviceZone_UserGroup;
+        private RibbonPageGroup rpgDeviceZone_Combination;
+        private RibbonPageGroup rpgReal_VisualMap;
+        private RibbonPageGroup rpgAttendance_PayClass;
+        private BarButtonItem barQuickSetupWizard;
+        private BarSplitButtonItem barUser_BRASARIX;
+        private BarSplitButtonItem barUser_USBManagement;
+        private BarButtonItem barDoorAddDoorGroup;
+        private BarButtonItem barDoorRemoveDoorGroup;
+        private BarButtonItem barDoorAddTimezoneHoliday;
+        private BarButtonItem barDoorRemoveTimezoneHoliday;
+        private BarButtonItem barZoneMulticard_AddUserGroup;
+        private BarButtonItem barZoneMulticard_RemoveUserGroup;
+        private BarButtonItem barZoneMulticard_AddCombinationGroup;
+        private BarButtonItem barZoneMulticard_RemoveCombinationGroup;
+        private BarButtonItem barTAconfiguration;
+        private BarButtonItem barVMSconfiguration;
+
         /// <summary>
         /// All of these shared collections are created when the type loads, so callers can use them
         /// without a null check. List and Dictionary are not synchronized. Any code that touches
