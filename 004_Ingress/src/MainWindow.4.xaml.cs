@@ -37,7 +37,7 @@ namespace Ingress
                 // The flag stops repeated calls from re-labelling a module whose text is already
                 // current. A caller must set it to true after a language switch, or the labels
                 // here stay in the old language.
-                if (CbLocaleSpecificStorageExWrapper.gLanguage_Reload_Monitoring == true)
+                if (language.gLanguage_Reload_Monitoring == true)
                 {
                     this.pReal_Remote.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240452));
                     this.pReal_Monitor.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240486));
@@ -47,8 +47,8 @@ namespace Ingress
                     this.barMonitorItem1.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240528));
                     this.barMonitorItem2.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240548));
                     this.barMonitorItem3.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240570));
-                    this.barMonitorStart.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240602));
-                    this.barMonitorPause.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240638));
+                    barMonitorStart.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240602));
+                    barMonitorPause.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240638));
                     this.barMonitorItem4.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240674));
                     this.barMonitorItem5.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240708));
                     this.barMonitorItem6.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240738));
@@ -61,8 +61,8 @@ namespace Ingress
                     this.barMonitorItem1.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240888));
                     this.barMonitorItem2.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240912));
                     this.barMonitorItem3.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240938));
-                    this.barMonitorStart.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240974));
-                    this.barMonitorPause.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241012));
+                    barMonitorStart.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240974));
+                    barMonitorPause.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241012));
                     this.barMonitorItem4.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241050));
                     this.barMonitorItem5.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241086));
                     this.barMonitorItem6.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241118));
@@ -77,14 +77,14 @@ namespace Ingress
                     // The flag is cleared last. If any lookup or assignment above throws, the flag
                     // stays true and the whole block runs again on the next call, so partly
                     // updated labels are completed then.
-                    CbLocaleSpecificStorageExWrapper.gLanguage_Reload_Monitoring = false;
+                    language.gLanguage_Reload_Monitoring = false;
                 }
             }
             else if (moduleName == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240306))
             {
                 // This flag covers both the device page and the device-zone groups below. Both
                 // sets are re-labelled together and cleared by one flag.
-                if (CbLocaleSpecificStorageExWrapper.gLanguage_Reload_Device == true)
+                if (language.gLanguage_Reload_Device == true)
                 {
                     this.pDevice.ToolTip = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241328));
                     // DeviceCaption is shared with pDeviceZone_Device and pDoor_Device, so
@@ -94,35 +94,35 @@ namespace Ingress
                     this.pDevice_Enabled.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241384));
                     this.pDevice_USBManagement.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241420));
                     this.barDeviceItem1.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241450));
-                    this.barImportFromWDMS.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241472));
+                    barImportFromWDMS.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241472));
                     this.barDeviceItem2.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241500));
                     this.barDeviceItem3.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241530));
                     this.barDeviceItem4.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241558));
                     this.barDeviceItem5.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241592));
                     this.barDeviceItem6.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241624));
-                    this.barDeviceEnable.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241664));
-                    this.barDeviceDisable.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241694));
-                    this.barDeviceExportDeviceInfo.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241728));
-                    this.barDeviceBatchUpdateDevice.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241764));
-                    this.barDeviceCommandQueue.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241808));
-                    this.barDeviceSearch.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241838));
-                    this.barDeviceUploadTA.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241868));
+                    barDeviceEnable.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241664));
+                    barDeviceDisable.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241694));
+                    barDeviceExportDeviceInfo.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241728));
+                    barDeviceBatchUpdateDevice.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241764));
+                    barDeviceCommandQueue.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241808));
+                    barDeviceSearch.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241838));
+                    barDeviceUploadTA.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241868));
                     this.barDeviceItem1.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241904));
-                    this.barImportFromWDMS.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241942));
+                    barImportFromWDMS.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241942));
                     this.barDeviceItem2.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(241978));
                     this.barDeviceItem3.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242022));
                     this.barDeviceItem4.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242062));
                     this.barDeviceItem5.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242110));
                     this.barDeviceItem6.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242170));
-                    this.barDeviceEnable.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242234));
-                    this.barDeviceDisable.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242266));
-                    this.barDeviceExportDeviceInfo.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242300));
-                    this.barDeviceBatchUpdateDevice.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242340));
-                    this.barDeviceCommandQueue.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242382));
+                    barDeviceEnable.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242234));
+                    barDeviceDisable.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242266));
+                    barDeviceExportDeviceInfo.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242300));
+                    barDeviceBatchUpdateDevice.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242340));
+                    barDeviceCommandQueue.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242382));
                     // This hint is set on bbiDeviceSearch, which is a different element from
                     // barDeviceSearch, whose content is set above.
                     this.bbiDeviceSearch.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242414));
-                    this.barDeviceUploadTA.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242446));
+                    barDeviceUploadTA.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(242446));
 
                     // The zone groups below are refreshed under the device flag. There is no
                     // separate zone flag in this method.
@@ -148,14 +148,14 @@ namespace Ingress
                     this.barZoneItem7.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243042));
                     this.barZoneItem8.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243088));
                     // Clearing the flag here marks both the device and zone labels as current.
-                    CbLocaleSpecificStorageExWrapper.gLanguage_Reload_Device = false;
+                    language.gLanguage_Reload_Device = false;
                 }
             }
             else if (moduleName == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240322))
             {
                 // The user module has no page-level tooltip here, only group captions, one split
                 // button and the bar items.
-                if (CbLocaleSpecificStorageExWrapper.gLanguage_Reload_User == true)
+                if (language.gLanguage_Reload_User == true)
                 {
                     this.pUser_Department.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243140));
                     this.pUser_AddUser.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243164));
@@ -184,7 +184,7 @@ namespace Ingress
                     this.barUserItem18.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243768));
                     this.barUserItem19.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243802));
                     this.barUserItem20.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243830));
-                    this.barUserUploadUserCloud.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243858));
+                    barUserUploadUserCloud.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243858));
 
                     this.barUserItem1.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243896));
                     this.barUserItem2.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(243930));
@@ -206,17 +206,17 @@ namespace Ingress
                     this.barUserItem18.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(244450));
                     this.barUserItem19.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(244488));
                     this.barUserItem20.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(244524));
-                    this.barUserUploadUserCloud.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(244556));
+                    barUserUploadUserCloud.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(244556));
                     // The flag is cleared only after all twenty-one user items have both content
                     // and hint.
-                    CbLocaleSpecificStorageExWrapper.gLanguage_Reload_User = false;
+                    language.gLanguage_Reload_User = false;
                 }
             }
             else if (moduleName == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240334))
             {
                 // Door captions pDoor_Door and pDoor_Device come from window properties. The other
                 // three use PopulateMultilangual.
-                if (CbLocaleSpecificStorageExWrapper.gLanguage_Reload_Door == true)
+                if (language.gLanguage_Reload_Door == true)
                 {
                     this.pDoor_DoorGroup.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(244598));
                     this.pDoor_Door.Caption = this.DoorCaption;
@@ -251,14 +251,14 @@ namespace Ingress
                     this.barDoorItem11.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(245346));
                     this.barDoorItem12.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(245398));
                     // The flag is cleared after all twelve door items have content and hint.
-                    CbLocaleSpecificStorageExWrapper.gLanguage_Reload_Door = false;
+                    language.gLanguage_Reload_Door = false;
                 }
             }
             else if (moduleName == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240348))
             {
                 // The access-level page takes its first caption from AccessLevelCaption and the
                 // rest from PopulateMultilangual.
-                if (CbLocaleSpecificStorageExWrapper.gLanguage_Reload_AccessLevels == true)
+                if (language.gLanguage_Reload_AccessLevels == true)
                 {
                     this.pAL_AccessLevel.Caption = this.AccessLevelCaption;
                     this.pAL_Holiday.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(245456));
@@ -304,14 +304,14 @@ namespace Ingress
                     this.barAccessLevelItem16.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(246938));
                     this.bbiAL_Help.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(246970));
                     // The flag is cleared after all sixteen items and the help button are done.
-                    CbLocaleSpecificStorageExWrapper.gLanguage_Reload_AccessLevels = false;
+                    language.gLanguage_Reload_AccessLevels = false;
                 }
             }
             else if (moduleName == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240376))
             {
                 // Every attendance item gets both content and hint. No attendance label comes from
                 // a window property.
-                if (CbLocaleSpecificStorageExWrapper.gLanguage_Reload_Attendance == true)
+                if (language.gLanguage_Reload_Attendance == true)
                 {
                     this.pAttendance_Sheet.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(246984));
                     this.pAttendance_Schedule.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(247018));
@@ -348,14 +348,14 @@ namespace Ingress
                     this.barAttendanceItem13.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(248120));
                     this.barAttendanceItem14.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(248158));
                     // The flag is cleared after all fourteen attendance items are set.
-                    CbLocaleSpecificStorageExWrapper.gLanguage_Reload_Attendance = false;
+                    language.gLanguage_Reload_Attendance = false;
                 }
             }
             else if (moduleName == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240400))
             {
                 // The report flag is spelled gLangauge_Reload_Report. Any code that raises it must
                 // use that exact member name.
-                if (CbLocaleSpecificStorageExWrapper.gLangauge_Reload_Report == true)
+                if (language.gLangauge_Reload_Report == true)
                 {
                     this.pReport_report_List.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(248204));
                     // The help and scheduler group captions are always set to empty strings,
@@ -485,14 +485,14 @@ namespace Ingress
                     // The flag is cleared after every report button is labelled. A failure
                     // part-way through leaves it raised, and the whole block runs again on the
                     // next call.
-                    CbLocaleSpecificStorageExWrapper.gLangauge_Reload_Report = false;
+                    language.gLangauge_Reload_Report = false;
                 }
             }
             else if (moduleName == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(240418))
             {
                 // System settings uses SettingsCaption for its first group. Everything else here
                 // goes through PopulateMultilangual.
-                if (CbLocaleSpecificStorageExWrapper.gLanguage_Reload_SystemManage == true)
+                if (language.gLanguage_Reload_SystemManage == true)
                 {
                     this.pSystemSettings_Settings.Caption = this.SettingsCaption;
                     this.pSystemSettings_SystemUser.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(252542));
@@ -539,7 +539,7 @@ namespace Ingress
                     this.barSystemItem16.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(253728));
                     this.barSystemItem17.Hint = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(253754));
                     // The flag is cleared after all seventeen system items have content and hint.
-                    CbLocaleSpecificStorageExWrapper.gLanguage_Reload_SystemManage = false;
+                    language.gLanguage_Reload_SystemManage = false;
                 }
             }
         }
