@@ -42,6 +42,6 @@ namespace AppLib.model
         public string userid { get; set; }
         public string username { get; set; }
         public string verifycode { get; set; }
-        public string VerifyCode { get; set; }
+        public int VerifyCode { get; set; }
     }
 }

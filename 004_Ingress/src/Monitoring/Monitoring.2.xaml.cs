@@ -20,6 +20,7 @@ using AppLib.model;
 using System.Security.Principal;
 using AppLib.Data;
 using AppLib.IngressLib;
+using Enum = System.Enum;
 using System.Runtime.CompilerServices;
 using System.Media;
 using System.Windows.Threading;
@@ -502,7 +503,7 @@ namespace Ingress.Monitoring
             // once, before the refresh has run.
             if (!this.Dispatcher.CheckAccess())
             {
-                this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new refreshDoorImageEventHandler(RefreshDoor_Image));
+                this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new RefreshDelegate(RefreshDoor_Image));
             }
             else
             {
@@ -544,7 +545,7 @@ namespace Ingress.Monitoring
         {
             if (!this.Dispatcher.CheckAccess())
             {
-                this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new refreshSingleDoorImageEventHandler(RefreshSingleDoor_Image), idDoor);
+                this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new DoorStatusDelegate(RefreshSingleDoor_Image), idDoor);
             }
             else
             {

@@ -89,7 +89,7 @@ namespace Ingress.Monitoring
             // search.
             if (!Dispatcher.CheckAccess())
             {
-                return (Grid)Dispatcher.Invoke(DispatcherPriority.Normal, new GetDoorByDoorIDDelegate(GetDoorByDoorID), idDoor);
+                return (Grid)Dispatcher.Invoke(DispatcherPriority.Normal, new GetDoorGridDelegate(GetDoorByDoorID), idDoor);
             }
             else
             {
@@ -118,7 +118,7 @@ namespace Ingress.Monitoring
             // worker's one-second sleeps start only after each image change is done.
             if (!Dispatcher.CheckAccess())
             {
-                Dispatcher.Invoke(DispatcherPriority.Normal, new DoorSetAlarmDelegate(DoorSetAlarm), grd, border);
+                Dispatcher.Invoke(DispatcherPriority.Normal, new GridBorderDelegate(DoorSetAlarm), grd, border);
             }
             else
             {

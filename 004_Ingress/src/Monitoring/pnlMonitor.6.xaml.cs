@@ -366,11 +366,11 @@ namespace Ingress.Monitoring
         }
         protected void RealTimeRefreshHealthCheckGridView(List<AppLib.model.EventLog> list)
         {
-            // The reload starts from a pool thread, and LoadGridHealthMonitor then re-posts itself
-            // to the UI thread.
+            // The rows are inserted on a pool thread (oi.InsertHealthRows), which then reloads the
+            // grid; LoadGridHealthMonitor re-posts itself to the UI thread.
             Task.Factory.StartNew(() =>
             {
-                LoadGridHealthMonitor();
+                new oi { dys = this, list = list }.InsertHealthRows();
             });
         }
         // Conver Byte in Image

@@ -32,7 +32,7 @@ namespace Ingress.Monitoring
                     // Tag[0] identifies the door, Tag[2] is read as a boolean and Tag[3] is passed
                     // on as is. The same layout is read by the right-click handler and the live
                     // view.
-                    UpdateDoorEventButtonAndBarItem(((object[])gCurrentSelectedDoor.Tag)[0], clsCommon.ToBoolean(((object[])gCurrentSelectedDoor.Tag)[2]), ((object[])gCurrentSelectedDoor.Tag)[3]);
+                    UpdateDoorEventButtonAndBarItem(((object[])gCurrentSelectedDoor.Tag)[0].ToString(), clsCommon.ToBoolean(((object[])gCurrentSelectedDoor.Tag)[2]), ((object[])gCurrentSelectedDoor.Tag)[3].ToString());
                     // SetDoorSelected has just reset the previous tile to scale 1. Clicking the
                     // tile that is already selected resets it as well, so the 1.1 scale is applied
                     // again here.
@@ -62,7 +62,7 @@ namespace Ingress.Monitoring
                 if (door != null)
                 {
                     SetDoorSelected(door);
-                    UpdateDoorEventButtonAndBarItem(((object[])gCurrentSelectedDoor.Tag)[0], clsCommon.ToBoolean(((object[])gCurrentSelectedDoor.Tag)[2]), ((object[])gCurrentSelectedDoor.Tag)[3]);
+                    UpdateDoorEventButtonAndBarItem(((object[])gCurrentSelectedDoor.Tag)[0].ToString(), clsCommon.ToBoolean(((object[])gCurrentSelectedDoor.Tag)[2]), ((object[])gCurrentSelectedDoor.Tag)[3].ToString());
                     var myScaleTransform = new ScaleTransform();
                     myScaleTransform.ScaleX = 1.1;
                     myScaleTransform.ScaleY = 1.1;

@@ -118,20 +118,17 @@ namespace Ingress.Monitoring
 
 
                 Wql19AkPoL0.Columns.Clear();
-                Wql19AkPoL0.Columns.Add("ID");
-                Wql19AkPoL0.Columns.Add("Date");
-                Wql19AkPoL0.Columns.Add("MonitoringType");
-                Wql19AkPoL0.Columns.Add("SerialNumber");
-                Wql19AkPoL0.Columns.Add("Column5");
-                Wql19AkPoL0.Columns.Add("Column6");
-                Wql19AkPoL0.Columns.Add("Column7");
-                Wql19AkPoL0.Columns.Add("Column8");
-                Wql19AkPoL0.Columns.Add("Column9");
-                Wql19AkPoL0.Columns.Add("Name", typeof(double));
-                Wql19AkPoL0.Columns.Add("CheckStatus");
-                Wql19AkPoL0.Columns.Add("CheckMessage");
-                Wql19AkPoL0.Columns.Add("CheckDescription");
-                Wql19AkPoL0.Columns.Add("DateCreated");
+                Wql19AkPoL0.Columns.Add("id");
+                Wql19AkPoL0.Columns.Add("checkin");
+                Wql19AkPoL0.Columns.Add("doorid");
+                Wql19AkPoL0.Columns.Add("doorname");
+                Wql19AkPoL0.Columns.Add("userid");
+                Wql19AkPoL0.Columns.Add("username");
+                Wql19AkPoL0.Columns.Add("temperature");
+                Wql19AkPoL0.Columns.Add("sensor", typeof(double));
+                Wql19AkPoL0.Columns.Add("mask");
+                Wql19AkPoL0.Columns.Add("verification", typeof(int));
+                Wql19AkPoL0.Columns.Add("LOGPHOTOA15877BF4D4DAG5D02EG485BGA79E1B0F78");
 
                 CreateDataTableRealTimeMonitor();
 
@@ -149,15 +146,15 @@ namespace Ingress.Monitoring
 
                 // Both date editors share one handler, so an edit to either end of the range
                 // triggers the same reload.
-                txtDateFrom.textEdit1.EditValueChanged += textEdit1_EditValueChanged;
-                txtDateTo.textEdit1.EditValueChanged += textEdit1_EditValueChanged;
+                txtDateFrom.textEdit1.EditValueChanged += txtDateFrom_SelectedIndexChanged;
+                txtDateTo.textEdit1.EditValueChanged += txtDateFrom_SelectedIndexChanged;
 
                 // Created disabled: it only starts in LoadUI and stops in ExitPage, so checks run
                 // only while the screen is open. AutoReset makes it fire repeatedly at the
                 // configured delay rather than once.
                 Kux1KnKuUHM = new System.Timers.Timer();
                 Kux1KnKuUHM.AutoReset = true;
-                Kux1KnKuUHM.Elapsed += aTimer_Elapsed;
+                Kux1KnKuUHM.Elapsed += _HealthCheck_MonitorTimer_Elapsed;
                 // The interval comes from the monitoring delay in system settings, read once here;
                 // a later change to that setting does not affect this timer until the control is
                 // rebuilt.

@@ -1,0 +1,26 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace a74wBAekZNVu8Cli7n
+{
+    /// <summary>
+    /// The header builders that the monitoring panel (pnlMonitor) calls.
+    /// </summary>
+    internal partial class YB2I083JXfADqShqnZ
+    {
+        /// <summary>A grid column's header template: the caption as text.</summary>
+        public static DataTemplate J2w1O6ZvFCS(string caption)
+        {
+            FrameworkElementFactory text = new FrameworkElementFactory(typeof(TextBlock));
+            text.SetValue(TextBlock.TextProperty, caption);
+            text.SetValue(TextBlock.TextWrappingProperty, TextWrapping.Wrap);
+            return new DataTemplate { VisualTree = text };
+        }
+
+        /// <summary>A tab's header: its caption, at most maxWidth wide, and its description as tool tip.</summary>
+        public static TextBlock LmO1dIxYtkS(string caption, double maxWidth, string description)
+        {
+            return new TextBlock { Text = caption, MaxWidth = maxWidth, TextTrimming = TextTrimming.CharacterEllipsis, ToolTip = description };
+        }
+    }
+}

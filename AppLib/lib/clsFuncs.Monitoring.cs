@@ -1,0 +1,275 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows.Controls;
+using AppLib.IngressLib;
+using AppLib.model;
+
+namespace AppLib.lib
+{
+    /// <summary>
+    /// What the monitoring screens read: the doors with their state and cameras, the event logs
+    /// of a date range, the health-screening log (tables in schema.monitoring.sql).
+    /// </summary>
+    public static partial class clsFuncs
+    {
+        /// <summary>
+        /// A screen's list of selected IDs ("'-1',\n3,\n5", the form the monitor builds; empty
+        /// means all) as a condition on the column, its values bound as parameters.
+        /// </summary>
+        private static string MonitorInList(string sColumn, string sList, Dictionary<string, object> dictParams, string sPrefix)
+        {
+            if (string.IsNullOrWhiteSpace(sList)) return "1=1";
+            List<string> names = new List<string>();
+            foreach (string raw in sList.Split(','))
+            {
+                string value = raw.Trim().Trim('\'').Replace("''", "'");
+                if (value == string.Empty) continue;
+                string name = "@" + sPrefix + names.Count;
+                dictParams[name] = value;
+                names.Add(name);
+            }
+            return names.Count == 0 ? "1=1" : sColumn + " IN (" + string.Join(", ", names) + ")";
+        }
+
+        /// <summary>
+        /// Every door with the columns the door screens read: id, doorid, name, description,
+        /// parentgroup (its door group), doortype and waccess (its type), ioaddress (the ID its
+        /// cameras name), status (its state code, 255 when normal), doorstatus (its state) and
+        /// hascamera. The door list holds no per-role list, so isMaster gives the same doors.
+        /// </summary>
+        public static DataTable GetAllDoor(bool isMaster)
+        {
+            return clsCommon.SQLDataTable("SELECT d.DoorID AS id, d.DoorID AS doorid, d.DoorName AS name, d.DoorName AS description, d.DoorGroupID AS parentgroup, " +
+                "d.DoorType AS doortype, d.DoorType AS waccess, d.DoorID AS ioaddress, COALESCE(s.StatusCode, 255) AS status, COALESCE(s.Status, '') AS doorstatus, " +
+                "CASE WHEN EXISTS (SELECT 1 FROM camera c WHERE c.doorid = d.DoorID) THEN 'True' ELSE 'False' END AS hascamera " +
+                "FROM door d LEFT JOIN doorstate s ON s.DoorID = d.DoorID ORDER BY d.DoorName");
+        }
+
+        /// <summary>
+        /// The door groups as a tree: id, parentid (null for a top group), name, description and
+        /// permission ("1": shown under the user's door-group role).
+        /// </summary>
+        public static DataTable GetAllDoorGroup(bool isMaster)
+        {
+            return clsCommon.SQLDataTable("SELECT DoorGroupID AS id, CASE WHEN ParentID = 0 THEN NULL ELSE ParentID END AS parentid, Name AS name, Name AS description, '1' AS permission " +
+                "FROM doorgroup ORDER BY Name");
+        }
+
+        /// <summary>Every camera (id, name, the door it watches, its type, stream and login).</summary>
+        public static DataTable GetAllCamera()
+        {
+            return clsCommon.SQLDataTable("SELECT id, name, doorid, cameratype, camid, videourl, snapshoturl, cameralogin, camerapassword FROM camera ORDER BY name");
+        }
+
+        /// <summary>The first camera of the door; false when the door has none.</summary>
+        public static bool GetDoorFirstCameraInfo(string sDoorID, ref Camera camera)
+        {
+            using (DataTable dt = clsCommon.SQLDataTable("SELECT id, name, cameratype, camid, videourl, snapshoturl, cameralogin, camerapassword FROM camera WHERE doorid = @door ORDER BY id",
+                Params("@door", clsCommon.ToInt(sDoorID))))
+            {
+                if (dt == null || dt.Rows.Count == 0) return false;
+                DataRow row = dt.Rows[0];
+                camera = new Camera
+                {
+                    id = row["id"].ToString(),
+                    name = row["name"].ToString(),
+                    cameratype = row["cameratype"].ToString(),
+                    camid = row["camid"].ToString(),
+                    videourl = row["videourl"].ToString(),
+                    snapshoturl = row["snapshoturl"].ToString(),
+                    cameralogin = row["cameralogin"].ToString(),
+                    camerapassword = row["camerapassword"].ToString()
+                };
+                return true;
+            }
+        }
+
+        /// <summary>The door's current state (its last state event); empty when none is known.</summary>
+        public static string GetDoorStatusByDoorID(string sDoorID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT Status FROM doorstate WHERE DoorID = @door", Params("@door", clsCommon.ToInt(sDoorID))) ?? string.Empty;
+        }
+
+        /// <summary>The image of a door tile (its first Image), or null.</summary>
+        public static Image GetDoorImageForDockManager(Grid grdDoor)
+        {
+            return grdDoor == null ? null : grdDoor.Children.OfType<Image>().FirstOrDefault();
+        }
+
+        /// <summary>The door controllers' event types, keyed by their code: EventID, Value.</summary>
+        public static DataTable GetEventType_Controller()
+        {
+            return EventTypes("controller");
+        }
+
+        /// <summary>The standalone terminals' event types, keyed by their code: EventID, Value.</summary>
+        public static DataTable GetEventType_Stand()
+        {
+            return EventTypes("stand");
+        }
+
+        private static DataTable EventTypes(string sKind)
+        {
+            DataTable dt = clsCommon.SQLDataTable("SELECT EventID, Value FROM eventtype WHERE Kind = @kind ORDER BY EventID", Params("@kind", sKind));
+            dt.PrimaryKey = new[] { dt.Columns["EventID"] };
+            return dt;
+        }
+
+        /// <summary>
+        /// In or out: for a standalone terminal (serial number given) its record at that time,
+        /// else the last event of the controller door; empty when unknown.
+        /// </summary>
+        public static string GetDeviceInOutState(string sDeviceID, string sFlag, string sSerialNo, string sTime)
+        {
+            string sState = !string.IsNullOrEmpty(sSerialNo)
+                ? clsCommon.SQLGetSingleRecord("SELECT checktype FROM devicetransactionlog WHERE serialno = @sn AND logtime = @time", Params("@sn", sSerialNo, "@time", clsCommon.ToDateTime(sTime)))
+                : clsCommon.SQLGetSingleRecord("SELECT inoutstate FROM eventlog WHERE deviceid = @device AND eventtime = (SELECT MAX(eventtime) FROM eventlog WHERE deviceid = @device)",
+                    Params("@device", clsCommon.ToInt(sDeviceID)));
+            switch ((sState ?? string.Empty).Trim())
+            {
+                case "0": return clsLanguage.InOut_In;
+                case "1": return PopulateMultilangual("&&Out;");
+                default: return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Events of one source in [dateFrom, dateTo), newest first, in the columns of the log
+        /// grid: rowNumber, Time, Times, RealTime, Flag, DeviceID, Bit5, InOut, Description,
+        /// Event Type, UserID, CardNo, CameraID, Cam.
+        /// </summary>
+        private static DataTable MonitoringEventLog(string sSource, string dateFrom, string dateTo, string sDevices, string sEvents, string sCards)
+        {
+            Dictionary<string, object> p = Params("@source", sSource, "@from", clsCommon.ToDateTime(dateFrom), "@to", clsCommon.ToDateTime(dateTo));
+            DataTable dt = clsCommon.SQLDataTable("SELECT '' AS rowNumber, e.eventtime AS Time, '' AS Times, '' AS RealTime, e.flag AS Flag, e.deviceid AS DeviceID, e.bit5 AS Bit5, " +
+                "'' AS InOut, e.description AS Description, e.description AS EventType, e.userid AS UserID, e.cardno AS CardNo, e.cameraid AS CameraID, '' AS Cam " +
+                "FROM eventlog e WHERE e.source = @source AND e.eventtime >= @from AND e.eventtime < @to AND " + MonitorInList("e.deviceid", sDevices, p, "d") +
+                " AND " + MonitorInList("e.eventtype", sEvents, p, "e") + " AND " + MonitorInList("e.cardno", sCards, p, "c") + " ORDER BY e.eventtime DESC", p);
+            dt.Columns["EventType"].ColumnName = "Event Type";
+            return dt;
+        }
+
+        /// <summary>The door controllers' events of the range (devices, event types and cards as the screen selected them).</summary>
+        public static DataTable GetMonitoringIngressusEventLog(string dateFrom, string dateTo, string sDevices, string sEvents, string sCards)
+        {
+            return MonitoringEventLog("controller", dateFrom, dateTo, sDevices, sEvents, sCards);
+        }
+
+        /// <summary>The standalone terminals' door events of the range.</summary>
+        public static DataTable GetMonitoringStandAloneDoorEventLog(string dateFrom, string dateTo, string sDevices, string sEvents)
+        {
+            return MonitoringEventLog("door", dateFrom, dateTo, sDevices, sEvents, string.Empty);
+        }
+
+        /// <summary>The remote door openings and closings sent to standalone terminals in the range.</summary>
+        public static DataTable GetMonitoringStandAloneDoorRemoteLog(string dateFrom, string dateTo, string sDevices, string sEvents)
+        {
+            return MonitoringEventLog("remote", dateFrom, dateTo, sDevices, sEvents, string.Empty);
+        }
+
+        /// <summary>The state changes of standalone terminals in the range.</summary>
+        internal static DataTable GetMonitoringStandAloneStatusLog(string dateFrom, string dateTo, string sDevices, string sEvents)
+        {
+            return MonitoringEventLog("status", dateFrom, dateTo, sDevices, sEvents, string.Empty);
+        }
+
+        /// <summary>
+        /// The standalone terminals' transactions of the range, in the log grid's columns plus
+        /// "Reader. ID" (the terminal), VerifyMode and SN.
+        /// </summary>
+        public static DataTable GetMonitoringStandAloneTransaction(string dateFrom, string dateTo, string sDevices, string sEvents, string sCards)
+        {
+            Dictionary<string, object> p = Params("@from", clsCommon.ToDateTime(dateFrom), "@to", clsCommon.ToDateTime(dateTo));
+            DataTable dt = clsCommon.SQLDataTable("SELECT '' AS rowNumber, t.logtime AS Time, '' AS Times, '' AS RealTime, 'S' AS Flag, d.DeviceID AS DeviceID, d.DeviceID AS ReaderID, " +
+                "t.verifytype AS VerifyMode, t.serialno AS SN, '' AS InOut, t.description AS Description, t.description AS EventType, t.userid AS UserID, t.cardno AS CardNo, '' AS CameraID, '' AS Cam " +
+                "FROM devicetransactionlog t LEFT JOIN device d ON d.SerialNo = t.serialno WHERE t.logtime >= @from AND t.logtime < @to AND " + MonitorInList("d.DeviceID", sDevices, p, "d") +
+                " AND " + MonitorInList("t.status", sEvents, p, "e") + " AND " + MonitorInList("t.cardno", sCards, p, "c") + " ORDER BY t.logtime DESC", p);
+            dt.Columns["ReaderID"].ColumnName = "Reader. ID";
+            dt.Columns["EventType"].ColumnName = "Event Type";
+            return dt;
+        }
+
+        /// <summary>The clock-in terminals' records of the range (the attendance records), in the log grid's columns.</summary>
+        public static DataTable GetMonitoringBRASARIXTransaction(string dateFrom, string dateTo, string sEvents, string sCards)
+        {
+            Dictionary<string, object> p = Params("@from", clsCommon.ToDateTime(dateFrom), "@to", clsCommon.ToDateTime(dateTo));
+            DataTable dt = clsCommon.SQLDataTable("SELECT '' AS rowNumber, a.checktime AS Time, '' AS Times, '' AS RealTime, 'B' AS Flag, '' AS DeviceID, a.serialno AS SN, '' AS InOut, " +
+                "a.memo AS Description, a.checktype AS EventType, a.userid AS UserID, u.CardNo AS CardNo, '' AS CameraID, '' AS Cam " +
+                "FROM auditdata a LEFT JOIN users u ON u.UserID = a.userid WHERE a.checktime >= @from AND a.checktime < @to AND " + MonitorInList("u.CardNo", sCards, p, "c") +
+                " ORDER BY a.checktime DESC", p);
+            dt.Columns["EventType"].ColumnName = "Event Type";
+            return dt;
+        }
+
+        /// <summary>Whether the signed-in user's role may see that user's records (by the user's department).</summary>
+        public static bool IsTranctionValidToView(string sUserID)
+        {
+            string sRole = SystemSettings.UserRoleDepartment;
+            if (clsSQL.Department_CheckUserRight(-1, sRole)) return true;
+            int iDept = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM users WHERE UserID = @user", Params("@user", sUserID ?? string.Empty)));
+            return clsSQL.Department_CheckUserRight(iDept, sRole);
+        }
+
+        /// <summary>The highest ID of the health-screening log (0 when empty): the monitor shows what comes after it.</summary>
+        public static long GetMaxHealthMonitoringLogID()
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COALESCE(MAX(id), 0) FROM healthlog"));
+        }
+
+        /// <summary>
+        /// The health-screening records after lLastID, oldest first; lLastID moves on to the last
+        /// one read.
+        /// </summary>
+        public static List<EventLog> GetListHealthEventLog(ref long lLastID)
+        {
+            List<EventLog> list = new List<EventLog>();
+            using (DataTable dt = clsCommon.SQLDataTable("SELECT h.id, h.checkin, h.doorid, d.DoorName, h.userid, u.Name, h.temperature, h.mask, h.photo FROM healthlog h " +
+                "LEFT JOIN door d ON d.DoorID = h.doorid LEFT JOIN users u ON u.UserID = h.userid WHERE h.id > @last ORDER BY h.id", Params("@last", lLastID)))
+            {
+                foreach (DataRow row in dt.Rows)
+                {
+                    list.Add(new EventLog
+                    {
+                        ID = row["id"].ToString(),
+                        Time = row["checkin"].ToString(),
+                        DoorId = row["doorid"].ToString(),
+                        DoorName = row["DoorName"].ToString(),
+                        userid = row["userid"].ToString(),
+                        username = row["Name"].ToString(),
+                        description = row["temperature"].ToString(),
+                        Flag = row["mask"].ToString(),
+                        PersonImagePath = row["photo"].ToString()
+                    });
+                    lLastID = Math.Max(lLastID, clsCommon.ToInt(row["id"]));
+                }
+            }
+            return list;
+        }
+
+        /// <summary>Fills a row of the health monitor's table from one health-screening record.</summary>
+        public static DataRow GetMonitoringHealthDataRow(DataRow row, EventLog log)
+        {
+            row["id"] = log.ID;
+            row["checkin"] = clsCommon.ToDateTimeFormatByCalendarType(log.Time, SystemSettings.DateTimeFormat);
+            row["doorid"] = log.DoorId;
+            row["doorname"] = log.DoorName;
+            row["userid"] = log.userid;
+            row["username"] = log.username;
+            row["temperature"] = log.description;
+            double dTemperature;
+            row["sensor"] = double.TryParse(log.description, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dTemperature) ? (object)dTemperature : DBNull.Value;
+            row["mask"] = log.Flag;
+            row["verification"] = clsCommon.ToInt(log.Flag);
+            row["LOGPHOTOA15877BF4D4DAG5D02EG485BGA79E1B0F78"] = log.PersonImagePath;
+            return row;
+        }
+
+        /// <summary>The device's name by its ID given as text.</summary>
+        public static string GetDeviceNameByDeviceID(string sDeviceID)
+        {
+            return GetDeviceNameByDeviceID(clsCommon.ToInt(sDeviceID));
+        }
+    }
+}
