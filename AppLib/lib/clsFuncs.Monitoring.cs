@@ -271,5 +271,22 @@ namespace AppLib.lib
         {
             return GetDeviceNameByDeviceID(clsCommon.ToInt(sDeviceID));
         }
+
+        /// <summary>Adds a visual map of that name (no background yet) and gives its ID; 0 when it can't be added.</summary>
+        public static int InsertNewVisualMap(string sName)
+        {
+            Dictionary<string, object> dictParams = Params("@name", (sName ?? string.Empty).Trim());
+            if (!clsCommon.SQLUpdateCommand("INSERT INTO visualmap (VisualMapName) VALUES (@name)", dictParams))
+                return 0;
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT MAX(VisualMapID) FROM visualmap WHERE VisualMapName = @name", dictParams));
+        }
+
+        /// <summary>Removes the visual map and the doors placed on it.</summary>
+        public static bool DeleteVisualMap(string sVisualMapID)
+        {
+            Dictionary<string, object> dictParams = Params("@map", clsCommon.ToInt(sVisualMapID));
+            return clsCommon.SQLUpdateCommand("DELETE FROM visualmapdoor WHERE VisualMapID = @map", dictParams)
+                && clsCommon.SQLUpdateCommand("DELETE FROM visualmap WHERE VisualMapID = @map", dictParams);
+        }
     }
 }

@@ -25,7 +25,7 @@ namespace Ingress.Monitoring {
             // The window binds to the main window's data context, so any XAML bindings resolve
             // against it rather than against this record.
             this.DataContext = MainWindow.objMainWindow;
-            id = lib.clsCommon.ToLong(idPhoto);
+            id = AppLib.lib.clsCommon.ToLong(idPhoto);
             Init();
 
             GetData(user);
@@ -34,13 +34,13 @@ namespace Ingress.Monitoring {
         #region Method
 
         void Init() {
-            tblUserId.Text = lib.clsFuncs.PopulateMultilangual("user_id");
-            tblUsername.Text = lib.clsFuncs.PopulateMultilangual("user_name");
-            tblDoorname.Text = lib.clsFuncs.PopulateMultilangual("door_name");
-            tblDate.Text = lib.clsFuncs.PopulateMultilangual("datetime");
-            tblTemperature.Text = lib.clsFuncs.PopulateMultilangual("temperature");
-            tblMask.Text = lib.clsFuncs.PopulateMultilangual("mask");
-            tblSearch.Text = lib.clsFuncs.PopulateMultilangual("attendance_record") + " (" + lib.clsFuncs.PopulateMultilangual("record_keeping");
+            tblUserId.Text = AppLib.lib.clsFuncs.PopulateMultilangual("user_id");
+            tblUsername.Text = AppLib.lib.clsFuncs.PopulateMultilangual("user_name");
+            tblDoorname.Text = AppLib.lib.clsFuncs.PopulateMultilangual("door_name");
+            tblDate.Text = AppLib.lib.clsFuncs.PopulateMultilangual("datetime");
+            tblTemperature.Text = AppLib.lib.clsFuncs.PopulateMultilangual("temperature");
+            tblMask.Text = AppLib.lib.clsFuncs.PopulateMultilangual("mask");
+            tblSearch.Text = AppLib.lib.clsFuncs.PopulateMultilangual("attendance_record") + " (" + AppLib.lib.clsFuncs.PopulateMultilangual("record_keeping");
         }
 
         void GetData(UserTemperature a) {
@@ -53,9 +53,9 @@ namespace Ingress.Monitoring {
                 txtTemperature.Text = a.temperature;
                 // Mask codes "00" and "1F" are shown as without mask; any other value, including
                 // null, is shown as with mask.
-                string mask = a.mask == "00" || a.mask == "1F" ? lib.clsFuncs.PopulateMultilangual("without_mask") :
-                                                                 lib.clsFuncs.PopulateMultilangual("with_mask");
-                tblMask.Text = lib.clsFuncs.PopulateMultilangual("mask") + " : " + mask;
+                string mask = a.mask == "00" || a.mask == "1F" ? AppLib.lib.clsFuncs.PopulateMultilangual("without_mask") :
+                                                                 AppLib.lib.clsFuncs.PopulateMultilangual("with_mask");
+                tblMask.Text = AppLib.lib.clsFuncs.PopulateMultilangual("mask") + " : " + mask;
 
                 // Fills remark through the ref argument as well as returning the Base64 photo, so
                 // the remark box is set before the image is decoded and still shows if decoding
@@ -88,7 +88,7 @@ namespace Ingress.Monitoring {
                     imgProfile.Source = bitImage;
                 }                
             } catch (Exception ex) {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, System.Reflection.MethodInfo.GetCurrentMethod().Name, "TFChrqBVe96", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, System.Reflection.MethodInfo.GetCurrentMethod().Name, "TFChrqBVe96", ex.ToString());
             }
         }
 
@@ -122,7 +122,7 @@ namespace Ingress.Monitoring {
                 UpdateRemark();
                 this.Close();
             } catch (Exception ex) {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, System.Reflection.MethodInfo.GetCurrentMethod().Name, "X/aiZCI7eLhb3o6umDzsP1SWj/wKyUmi", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, System.Reflection.MethodInfo.GetCurrentMethod().Name, "X/aiZCI7eLhb3o6umDzsP1SWj/wKyUmi", ex.ToString());
             }
         }
         #endregion
