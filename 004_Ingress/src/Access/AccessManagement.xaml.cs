@@ -37,7 +37,7 @@ namespace Ingress.Access
         pnlAccess PanelAccess;
         pnlAccessDetail PanelAccessDetail;
         pnlTime PanelAccessTimeDetail;
-        pnlHoliday PanelAccessHolidayDetail;
+        Attendance.pnlHolidayList PanelAccessHolidayDetail;
         pnlTimeZone PanelAccessTimeZoneDetail;
         pnlTZ PanelAccessTZDetail;
         pnlVerify PanelAccessVerifyDetail;
@@ -564,7 +564,7 @@ namespace Ingress.Access
             MainWindow.contentItem.Caption = clsFuncs.PopulateMultilangual(10359);
             if (PanelAccessHolidayDetail == null)
             {
-                PanelAccessHolidayDetail = new pnlHoliday();
+                PanelAccessHolidayDetail = new Attendance.pnlHolidayList();
             }
 
             // The holiday panel is the only one given an argument here.

@@ -22,7 +22,7 @@ namespace Ingress.Access
         private pnlAccessDetail fAccess;
         private pnlTime fTime;
         private pnlTimeZone fTimeZone;
-        private pnlHoliday fHoliday;
+        private Attendance.pnlHolidayList fHoliday;
         private pnlVerify fVerify;
         private pnlTZ fnlTimeZone;
 
@@ -31,7 +31,7 @@ namespace Ingress.Access
             InitializeComponent();
         }
 
-        public void ShowPanel(string status, pnlAccessDetail pAccess, pnlTime pTime, pnlTimeZone pTZ, pnlHoliday pHol, pnlVerify pVer, pnlTZ pTimeZone)
+        public void ShowPanel(string status, pnlAccessDetail pAccess, pnlTime pTime, pnlTimeZone pTZ, Attendance.pnlHolidayList pHol, pnlVerify pVer, pnlTZ pTimeZone)
         {
             // Headers are rebuilt only when the language code has changed since the last call.
             // This avoids re-translating them on every view switch.
@@ -567,7 +567,7 @@ namespace Ingress.Access
                         tv = MainWindow.tvMain.Items[3] as TreeViewItem;
                         TreeView_SelectItem((gridControl1.GetFocusedRowCellValue("Time_ID")).ToString(), tv);
                         if (fHoliday == null)
-                            fHoliday = new pnlHoliday();
+                            fHoliday = new Attendance.pnlHolidayList();
                         fHoliday.ShowPanel(false);
                         ((DevExpress.Xpf.Docking.ContentItem)MainWindow.doclayFuncPanel).Content = fHoliday;
                         break;

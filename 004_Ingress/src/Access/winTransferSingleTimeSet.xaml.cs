@@ -23,7 +23,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using AppLib.core;
 using zkemkeeper;
-using static Ingress.Multilang.Variable;
 using static Framework.MULTILANG;
 using AppLib.Data.api;
 using AppLib.lib;
