@@ -130,10 +130,13 @@ CREATE TABLE IF NOT EXISTS timeset (
   Zone3 INT NOT NULL DEFAULT 0
 );
 
+-- Public holidays (a day or a span of days), with the holiday time zone of the doors on them.
 CREATE TABLE IF NOT EXISTS holiday (
   HolidayID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   Name VARCHAR(200) NOT NULL DEFAULT '',
-  HolidayDate DATE NOT NULL,
+  StartDate DATE NOT NULL,
+  EndDate DATE NOT NULL,
+  Description VARCHAR(500) NOT NULL DEFAULT '',
   TimeZoneID INT NOT NULL DEFAULT 0
 );
 

@@ -176,13 +176,13 @@ namespace AppLib.lib
         /// <summary>Every holiday.</summary>
         public static DataTable Access_GetHoliday()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM holiday ORDER BY HolidayDate");
+            return clsCommon.SQLDataTable("SELECT * FROM holiday ORDER BY StartDate");
         }
 
-        /// <summary>The holidays of the years from one to another.</summary>
+        /// <summary>The holidays that fall in the years from one to another.</summary>
         public static DataTable Access_GetHoliday(int startYear, int endYear)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM holiday WHERE HolidayDate BETWEEN @from AND @to ORDER BY HolidayDate",
+            return clsCommon.SQLDataTable("SELECT * FROM holiday WHERE StartDate <= @to AND EndDate >= @from ORDER BY StartDate",
                 P("@from", new System.DateTime(startYear, 1, 1), "@to", new System.DateTime(endYear, 12, 31)));
         }
 
