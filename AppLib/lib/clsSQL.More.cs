@@ -237,5 +237,73 @@ namespace AppLib.lib
         }
 
         #endregion
+        #region Access groups by door and device
+
+        /// <summary>The doors of the access groups (AccessGroupID, door_id and the door).</summary>
+        public static DataTable Access_GetAccessGroup_Door()
+        {
+            return clsCommon.SQLDataTable("SELECT g.AccessGroupID, d.DoorID AS door_id, d.* FROM accessgroup_door g INNER JOIN door d ON d.DoorID = g.DoorID ORDER BY g.AccessGroupID, d.DoorID");
+        }
+
+        /// <summary>The access groups that hold doors of the device.</summary>
+        public static DataTable Access_GetAccessGroup_Door(string deviceID)
+        {
+            return clsCommon.SQLDataTable("SELECT g.AccessGroupID, d.DoorID AS door_id, d.* FROM accessgroup_door g INNER JOIN door d ON d.DoorID = g.DoorID " +
+                "WHERE d.DeviceID = @device ORDER BY g.AccessGroupID, d.DoorID", P("@device", deviceID.ToInt()));
+        }
+
+        /// <summary>The doors of an access group (door_id and the door).</summary>
+        public static DataTable Access_GetDoorDisplay(string accessGroupID)
+        {
+            return clsCommon.SQLDataTable("SELECT d.DoorID AS door_id, d.* FROM accessgroup_door g INNER JOIN door d ON d.DoorID = g.DoorID WHERE g.AccessGroupID = @id ORDER BY d.DoorName",
+                P("@id", accessGroupID.ToInt()));
+        }
+
+        /// <summary>The doors of an access group on a device, with the group's time set and user group.</summary>
+        public static DataTable Access_GetAccessGroup_Device(string accessGroupID, string deviceID)
+        {
+            return clsCommon.SQLDataTable("SELECT d.DoorNo AS door_no, a.TimeSetID AS FLD_INT_ACCESS_TZ, a.UserGroup AS user_group, d.* FROM accessgroup a " +
+                "INNER JOIN accessgroup_door g ON g.AccessGroupID = a.AccessGroupID INNER JOIN door d ON d.DoorID = g.DoorID " +
+                "WHERE a.AccessGroupID = @id AND d.DeviceID = @device ORDER BY d.DoorNo", P("@id", accessGroupID.ToInt(), "@device", deviceID.ToInt()));
+        }
+
+        /// <summary>The doors of the user's access groups (door_id and the door).</summary>
+        public static DataTable User_GetAllAccessInfo(string accessGroupID)
+        {
+            return Access_GetDoorDisplay(accessGroupID);
+        }
+
+        #endregion
+
+        #region Job costing and further user reads
+
+        /// <summary>The user's punches of a day, for choosing the job of each.</summary>
+        public static DataTable JobList_Get(string userID, DateTime day)
+        {
+            return clsCommon.SQLDataTable("SELECT a.*, v.DeviceName AS sDeviceName FROM auditdata a LEFT JOIN device v ON v.SerialNo = a.serialno " +
+                "WHERE a.userid = @userid AND a.checktime >= @from AND a.checktime < @to ORDER BY a.checktime",
+                P("@userid", userID, "@from", day.Date, "@to", day.Date.AddDays(1)));
+        }
+
+        /// <summary>The user's planner days from one date to another.</summary>
+        public static DataTable Roster_GetUserPlanner(string userID, DateTime from, DateTime to)
+        {
+            return Planner_Get(userID, from, to);
+        }
+
+        /// <summary>One column of a department (the users' group).</summary>
+        public static string User_GetSingleRecord_ByUserGroup(string departmentID, string column)
+        {
+            return Department_GetSingleRecord(departmentID, column);
+        }
+
+        /// <summary>The number of face templates of the listed users.</summary>
+        public static int User_GetFaceTotalCount(string userIDs)
+        {
+            Dictionary<string, object> p = P();
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM userface WHERE UserID IN (" + InList(userIDs, p, "u") + ")", p).ToInt();
+        }
+
+        #endregion
     }
 }
