@@ -2,15 +2,14 @@
 // with its selected rows and cells.
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
 
 namespace DevExpress.Xpf.Grid
 {
     public class TableView : GridViewBase
     {
-        private readonly List<TableCell> selectedCells = new List<TableCell>();
-
         public bool AutoWidth { get; set; }
 
         public bool ShowIndicator { get; set; } = true;
@@ -21,35 +20,90 @@ namespace DevExpress.Xpf.Grid
 
         public Style RowStyle { get; set; }
 
+        public Style RowCellStyle { get; set; }
+
+        public MultiSelectMode SelectionMode { get; set; }
+
+        public CellSelectionMode CellSelectionMode { get; set; }
+
+        public bool ShowColumnHeaders { get; set; } = true;
+
+        public bool ShowTotalSummary { get; set; }
+
+        public TotalSummaryPosition TotalSummaryPosition { get; set; }
+
+        public bool ShowGroupedColumns { get; set; }
+
+        public bool AllowColumnMoving { get; set; } = true;
+
+        public bool AllowColumnResizing { get; set; } = true;
+
+        public bool AllowDragDrop { get; set; }
+
+        public bool AllowEditIndicator { get; set; } = true;
+
+        public bool AllowLiveDataShaping { get; set; }
+
+        public bool AllowPerPixelScrolling { get; set; }
+
+        public bool ShowPerPixelHorizontalScrollAnimation { get; set; }
+
+        public bool EnableRowAnimation { get; set; }
+
+        public bool FadeSelectionOnLostFocus { get; set; } = true;
+
+        public bool UseLightweightKeyboardHandling { get; set; }
+
+        public bool ColumnMemberwiseLayout { get; set; }
+
+        public bool SupportMouseActions { get; set; } = true;
+
+        public bool SearchPanelFocusToEditor { get; set; }
+
+        public string SearchPanelNullText { get; set; }
+
+        public int DetailDataChangedDelay { get; set; }
+
+        public ScrollBarVisibility VerticalScrollbarVisibility { get; set; }
+
+        public ScrollBarVisibility HorizontalScrollbarVisibility { get; set; }
+
+        public AutoFitColumnsMode AutoFitColumnsMode { get; set; }
+
+        public ColumnHeaderClickMode ColumnHeaderClickMode { get; set; }
+
+        public AutoFilterRowClickMode AutoFilterRowClickMode { get; set; }
+
+        public ColumnFilterClickMode ColumnFilterClickMode { get; set; }
+
+        public ColumnFilterPopupMode ColumnFilterPopupMode { get; set; }
+
         public IList SelectedRows
         {
             get { return DataControl == null ? new object[0] : DataControl.SelectedItems; }
         }
 
-        public IList<TableCell> SelectedCells
-        {
-            get { return selectedCells; }
-        }
+        // Cells are selected by the user in the shown table; none is shown here.
+        public IList<TableCell> SelectedCells { get; } = new List<TableCell>();
 
         public TableCell FocusedCell
         {
-            get { return DataControl == null || Grid == null ? null : new TableCell(FocusedRowHandle, DataControl.CurrentColumn as GridColumn); }
+            get
+            {
+                if (Grid == null)
+                    return null;
+                GridColumn column = Grid.CurrentColumn as GridColumn;
+                return new TableCell(FocusedRowHandle, column, Grid.GetRow(FocusedRowHandle), column == null ? null : Grid.GetCellValue(FocusedRowHandle, column));
+            }
         }
 
-        public void SelectCell(int rowHandle, GridColumn column)
-        {
-            if (!selectedCells.Any(c => c.RowHandle == rowHandle && c.Column == column))
-                selectedCells.Add(new TableCell(rowHandle, column));
-        }
-
-        public void UnselectCell(int rowHandle, GridColumn column)
-        {
-            selectedCells.RemoveAll(c => c.RowHandle == rowHandle && c.Column == column);
-        }
-
+        // The row and the column of the cell that holds the element.
         public TableViewHitInfo CalcHitInfo(DependencyObject element)
         {
-            return new TableViewHitInfo(GetRowHandleByTreeElement(element), null);
+            ColumnBase column = null;
+            for (DependencyObject current = element; current != null && column == null; current = current is Visual ? VisualTreeHelper.GetParent(current) : LogicalTreeHelper.GetParent(current))
+                column = (current as GridCellContentPresenter)?.Column;
+            return new TableViewHitInfo(GetRowHandleByTreeElement(element), column);
         }
 
         // Removes the row from the grid's ItemsSource.
