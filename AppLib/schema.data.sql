@@ -8,3 +8,70 @@ CREATE TABLE IF NOT EXISTS reportsetting (
   SelectedField TEXT NULL,
   PRIMARY KEY (SystemUserID, ReportName)
 );
+
+-- Device groups (a tree: ParentID 0 is the top level).
+CREATE TABLE IF NOT EXISTS devicegroup (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  ParentID INT NOT NULL DEFAULT 0,
+  FullName VARCHAR(500) NOT NULL DEFAULT ''
+);
+
+-- The device columns that AppLib.Data's device calls add to schema.sql's device table.
+ALTER TABLE device
+  ADD COLUMN IF NOT EXISTS URL VARCHAR(300) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Baudrate INT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS CommMode INT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS Remark VARCHAR(500) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS DeviceGroupID INT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS ZoneID INT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS RealTimeFlag TINYINT NOT NULL DEFAULT 0;
+
+-- The sign-ins of the cloud services and servers (one row each: ADMS, WDMS, Webster, WelbeRix,
+-- and the WelbeRixCloudSolutions names).
+CREATE TABLE IF NOT EXISTS cloudlogin (
+  Name VARCHAR(50) NOT NULL PRIMARY KEY,
+  sServer VARCHAR(300) NULL,
+  iPort VARCHAR(10) NULL,
+  port VARCHAR(10) NULL,
+  URL VARCHAR(300) NULL,
+  adminUrl VARCHAR(300) NULL,
+  CompanyName VARCHAR(200) NULL,
+  username VARCHAR(200) NULL,
+  password VARCHAR(200) NULL,
+  token TEXT NULL,
+  remark VARCHAR(500) NULL,
+  last_upload VARCHAR(50) NULL,
+  licenseKey VARCHAR(200) NULL,
+  version VARCHAR(50) NULL,
+  enabled VARCHAR(10) NULL,
+  softwareTypes VARCHAR(200) NULL,
+  appId VARCHAR(200) NULL,
+  Email VARCHAR(200) NULL,
+  txnId VARCHAR(100) NULL
+);
+
+-- Public holidays (a day or a span of days).
+CREATE TABLE IF NOT EXISTS holiday (
+  HolidayID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL DEFAULT '',
+  StartDate DATE NOT NULL,
+  EndDate DATE NOT NULL,
+  Description VARCHAR(500) NOT NULL DEFAULT ''
+);
+
+-- Designations (job titles), a tree: Root is the parent's ID, 0 at the top.
+CREATE TABLE IF NOT EXISTS designation (
+  nDesignationID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  sDsgDesignation VARCHAR(200) NOT NULL,
+  Root INT NOT NULL DEFAULT 0,
+  nCreatedBy INT NOT NULL DEFAULT 0
+);
+
+-- The entries of the user-detail selection lists (Nationality, Race, Details/EducationInstitute, ...).
+CREATE TABLE IF NOT EXISTS hrselection (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  SelectionType VARCHAR(50) NOT NULL,
+  Category VARCHAR(50) NOT NULL DEFAULT '',
+  Name VARCHAR(200) NOT NULL
+);

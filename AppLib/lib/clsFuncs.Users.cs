@@ -66,7 +66,7 @@ namespace AppLib.lib
         public static DataTable GetAllUserTemplate10()
         {
             return clsCommon.SQLDataTable("SELECT u.UserID, t.Template, u.Name, u.Photo FROM users u" +
-                                          " INNER JOIN usertemplate t ON t.UserID = u.UserID WHERE t.Template <> ''");
+                                          " INNER JOIN usertemplate t ON t.UserID = u.UserID WHERE t.Version = 10 AND t.Template <> ''");
         }
 
         /// <summary>The company's tax ID (system setting "TaxID").</summary>
@@ -79,6 +79,139 @@ namespace AppLib.lib
         public static string Shortname
         {
             get { return GetSystemSettingsValue("Shortname"); }
+        }
+        /// <summary>The name of the user (employee); empty when there is no such user.</summary>
+        public static string GetUserNameByUserID(string sUserID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT Name FROM users WHERE UserID = @userid",
+                new Dictionary<string, object> { { "@userid", (sUserID ?? string.Empty).Trim() } });
+        }
+        private static Dictionary<string, object> UserIDParam(string sUserID)
+        {
+            return new Dictionary<string, object> { { "@userid", (sUserID ?? string.Empty).Trim() } };
+        }
+
+        /// <summary>Stores on the user how many fingerprints and faces are enrolled for them.</summary>
+        public static bool CountFPFaceUser(string sUserID)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE users SET FPCount = (SELECT COUNT(*) FROM usertemplate WHERE UserID = @userid)," +
+                                              " FaceCount = (SELECT COUNT(*) FROM userface WHERE UserID = @userid) WHERE UserID = @userid", UserIDParam(sUserID));
+        }
+
+        /// <summary>Removes all fingerprint templates of the user (before they are enrolled again).</summary>
+        public static bool Migration_ClearAllUserTemplate(string sUserID)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = @userid", UserIDParam(sUserID));
+        }
+
+        /// <summary>Adds a face (photo, base64) of the user as their next face.</summary>
+        public static bool InsertUserFace(string sUserID, string sFace)
+        {
+            Dictionary<string, object> dictParams = UserIDParam(sUserID);
+            dictParams.Add("@template", sFace ?? string.Empty);
+            dictParams.Add("@length", (sFace ?? string.Empty).Length);
+            int iIndex = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM userface WHERE UserID = @userid", dictParams));
+            dictParams.Add("@index", iIndex);
+            return clsCommon.SQLUpdateCommand("INSERT INTO userface (UserID, FaceIndex, Template, Length) VALUES (@userid, @index, @template, @length)", dictParams);
+        }
+
+        /// <summary>Removes the user with their templates, faces and access groups.</summary>
+        public static bool RemoveSingleUserAllInfo(string sUserIID, string sUserID)
+        {
+            Dictionary<string, object> dictParams = UserIDParam(sUserID);
+            bool isRemoved = clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = @userid", dictParams);
+            isRemoved &= clsCommon.SQLUpdateCommand("DELETE FROM userface WHERE UserID = @userid", dictParams);
+            isRemoved &= clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE UserID = @userid", dictParams);
+            return isRemoved & clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @userid", dictParams);
+        }
+
+        /// <summary>Stores a fingerprint of a system user: the first (1) or second (2) template with its finger.</summary>
+        public static bool UpdateSystemUserTemplate(string sSystemUserID, int iIndex, string sTemplate, string sFingerID)
+        {
+            string sColumn = iIndex == 2 ? "Secondary" : "Primary";
+            return clsCommon.SQLUpdateCommand("UPDATE systemuser SET " + sColumn + "FingerPrint = @template, " + sColumn + "FingerID = @fid WHERE SystemUserID = @id",
+                new Dictionary<string, object> { { "@template", sTemplate ?? string.Empty }, { "@fid", sFingerID ?? string.Empty }, { "@id", clsCommon.ToInt(sSystemUserID) } });
+        }
+
+        /// <summary>Removes the first (1) or second (2) fingerprint of a system user.</summary>
+        public static bool RemoveSystemUserTemplate(string sSystemUserID, int iIndex)
+        {
+            return UpdateSystemUserTemplate(sSystemUserID, iIndex, string.Empty, string.Empty);
+        }
+
+        /// <summary>
+        /// Adds a department under its parent (the parent's ID, or its name; none or a negative ID
+        /// is the top) and gives its new ID; 0 when it can't be added.
+        /// </summary>
+        public static long InsertDepartment(string sName, string sParent, int iLevel, string sPath)
+        {
+            int iParentID;
+            if (!int.TryParse((sParent ?? string.Empty).Trim(), out iParentID))
+                iParentID = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = @name",
+                    new Dictionary<string, object> { { "@name", (sParent ?? string.Empty).Trim() } }));
+            Dictionary<string, object> dictParams = new Dictionary<string, object> { { "@name", (sName ?? string.Empty).Trim() }, { "@parent", Math.Max(iParentID, 0) } };
+            if (!clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID) VALUES (@name, @parent)", dictParams))
+                return 0;
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT MAX(DepartmentID) FROM department WHERE DepartmentName = @name AND ParentID = @parent", dictParams));
+        }
+        /// <summary>The stored password (FTEncryption.MD5_Hash of it) of the system user; empty when there is no such user.</summary>
+        public static string GetSystemUserPassword(string sSystemUserID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT Password FROM systemuser WHERE SystemUserID = @id",
+                new Dictionary<string, object> { { "@id", clsCommon.ToInt(sSystemUserID) } });
+        }
+
+        /// <summary>Stores a new password of the system user (as FTEncryption.MD5_Hash of it).</summary>
+        public static bool UpdateSystemUserPassword(string sSystemUserID, string sNewPassword)
+        {
+            return UpdateSystemUser(sSystemUserID, "Password", FTEncryption.MD5_Hash(sNewPassword ?? string.Empty));
+        }
+
+        /// <summary>Renames the system user.</summary>
+        public static bool UpdateSystemUserName(string sSystemUserID, string sUsername)
+        {
+            return UpdateSystemUser(sSystemUserID, "Username", (sUsername ?? string.Empty).Trim());
+        }
+
+        /// <summary>The ID of the system user with the name; empty when there is none.</summary>
+        public static string GetSystemUserIDByUserName(string sUsername)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT SystemUserID FROM systemuser WHERE Username = @username",
+                new Dictionary<string, object> { { "@username", (sUsername ?? string.Empty).Trim() } });
+        }
+
+        /// <summary>Removes the system user.</summary>
+        public static bool RemoveSystemUser(string sSystemUserID)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE SystemUserID = @id",
+                new Dictionary<string, object> { { "@id", clsCommon.ToInt(sSystemUserID) } });
+        }
+
+        /// <summary>All system users.</summary>
+        public static DataTable GetAllSystemUser()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM systemuser ORDER BY Username");
+        }
+
+        /// <summary>All users (employees); only those still employed when isActiveOnly.</summary>
+        public static DataTable GetAllUser(bool isActiveOnly)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM users" + (isActiveOnly ? " WHERE IsTerminated <> '1'" : string.Empty) + " ORDER BY UserID");
+        }
+
+        /// <summary>The card number of the user; empty when there is none.</summary>
+        public static string GetUserCardNumByUserID(string sUserID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT CardNo FROM users WHERE UserID = @userid", UserIDParam(sUserID));
+        }
+
+        /// <summary>Whether the card has been reported lost or stolen.</summary>
+        public static bool IsLostStolenCardNumber(string sCardNo)
+        {
+            if (string.IsNullOrWhiteSpace(sCardNo))
+                return false;
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM cardloss WHERE CardNo = @cardno",
+                new Dictionary<string, object> { { "@cardno", sCardNo.Trim() } })) > 0;
         }
     }
 }
