@@ -28,5 +28,13 @@ namespace AppLib.Data
                 "INSERT INTO reportsetting (SystemUserID, ReportName, SelectedField) VALUES (@user, @report, @field)",
                 P("@user", systemUserID, "@report", reportName, "@field", selectedField));
         }
+
+        /// <summary>The system user's saved options of the report; empty when none are saved.</summary>
+        internal static string GetReportSettingsSelectedField(int systemUserID, string reportName)
+        {
+            return clsCommon.SQLGetSingleRecord(
+                "SELECT SelectedField FROM reportsetting WHERE SystemUserID = @user AND ReportName = @report",
+                P("@user", systemUserID, "@report", reportName));
+        }
     }
 }

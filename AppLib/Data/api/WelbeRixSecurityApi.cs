@@ -1,5 +1,4 @@
 using System.Data;
-using AppLib.lib;
 using Newtonsoft.Json.Linq;
 
 namespace AppLib.Data.api

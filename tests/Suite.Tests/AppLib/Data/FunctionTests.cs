@@ -29,6 +29,25 @@ namespace Suite.Tests.AppLibTests.Data
         }
 
         [Fact]
+        public void SavedDutyCalendarOptionsAreRestored()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            int user = new Random().Next(100000, 999999);
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0;2026/01/02 08:00;2026/01/09 17:00;[5],,[7];2;1;1", "DutyCalendar"));
+
+            var o = new AppLib.Data.model.DutyCalendarReport(user);
+
+            Assert.Equal("2026/01/02 08:00", o.DateStart);
+            Assert.False(o.bAllDuty);
+            Assert.Equal(2, o.dtDuty.Rows.Count);
+            Assert.Equal("7", o.dtDuty.Rows[1]["DutyRosterID"]);
+            Assert.Equal(2, o.CboOrderBy);
+            Assert.True(o.ChkUser);
+            clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = " + user);
+        }
+
+        [Fact]
         public void ABatchOfInsertsBecomesOneMultiRowInsert()
         {
             SystemSettings.Database = DatabaseType.MySQL;
