@@ -75,3 +75,11 @@ CREATE TABLE IF NOT EXISTS hrselection (
   Category VARCHAR(50) NOT NULL DEFAULT '',
   Name VARCHAR(200) NOT NULL
 );
+
+-- Pay rate of a user for a work code (job costing).
+CREATE TABLE IF NOT EXISTS remarkuserrate (
+  WorkCode INT NOT NULL,
+  UserID INT NOT NULL,
+  Rate VARCHAR(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (WorkCode, UserID)
+);
