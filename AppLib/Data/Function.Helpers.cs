@@ -294,18 +294,13 @@ namespace AppLib.Data
         }
 
         /// <summary>An image loaded wholly into memory, so its file stays free to change or delete.</summary>
-        public static BitmapImage LoadBitmapUnlocked(string fileName)
+        public static System.Drawing.Image LoadBitmapUnlocked(string fileName)
         {
-            BitmapImage image = new BitmapImage();
             using (MemoryStream ms = new MemoryStream(File.ReadAllBytes(fileName)))
+            using (System.Drawing.Image image = System.Drawing.Image.FromStream(ms))
             {
-                image.BeginInit();
-                image.CacheOption = BitmapCacheOption.OnLoad;
-                image.StreamSource = ms;
-                image.EndInit();
+                return new Bitmap(image);
             }
-            image.Freeze();
-            return image;
         }
 
         /// <summary>

@@ -25,6 +25,14 @@ namespace AppLib.Data
                 P("@pwd", password, "@userid", userID)).ToInt() > 0;
         }
 
+        /// <summary>The users whose (non-empty) password another user has too.</summary>
+        public static DataTable CheckUserPassword()
+        {
+            return clsCommon.SQLDataTable(
+                "SELECT u.UserID, u.Name FROM users u WHERE u.Password <> '' AND u.Password IN " +
+                "(SELECT p.Password FROM users p WHERE p.Password <> '' GROUP BY p.Password HAVING COUNT(*) > 1) ORDER BY u.UserID");
+        }
+
         /// <summary>Removes all templates of one kind (clsCommon.BioType: fingerprint or face) of a user.</summary>
         public static bool User_BioTemplate_RemoveAll(string userID, int bioType)
         {

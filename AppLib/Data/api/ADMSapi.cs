@@ -199,7 +199,7 @@ namespace AppLib.Data.api
 
         public static Task<List<AdmsAttWorkCode>> GetAttWorkCode() { return Many<AdmsAttWorkCode>(Get("api/workcode")); }
         public static Task<AdmsAttWorkCode> GetAttWorkCodeByCode(string code) { return One<AdmsAttWorkCode>(Get("api/workcode/" + Q(code))); }
-        public static Task<bool> AddWorkCode(AdmsAttWorkCode workCode) { return Ok(Post("api/workcode", workCode)); }
+        public static Task<bool> AddWorkCode(AdmsAttWorkCodeUpdate workCode) { return Ok(Post("api/workcode", workCode)); }
         public static Task<bool> DeleteAttWorkCodeByCode(string codes) { return Ok(Delete("api/workcode?codes=" + Q(codes))); }
         public static Task<bool> SyncWorkCodeToAwdmsDevice() { return Ok(Post("api/workcode/sync", null)); }
 

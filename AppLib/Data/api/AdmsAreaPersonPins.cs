@@ -2,6 +2,6 @@ namespace AppLib.Data.api
 {
     public class AdmsAreaPersonPins
     {
-        public string pins { get; set; }
+        public string[] pins { get; set; }
     }
 }
