@@ -5,5 +5,7 @@ namespace AppLib.model
         public bool bLeave { get; set; }
         public int iLeave { get; set; }
         public string sLeave { get; set; }
+        public string sLeaveTypeName { get; set; }
+        public int iLeaveTypeCode { get; set; }
     }
 }

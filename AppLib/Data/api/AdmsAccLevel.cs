@@ -4,5 +4,6 @@ namespace AppLib.Data.api
     {
         public string id { get; set; }
         public string name { get; set; }
+        public string level_id { get; set; }
     }
 }

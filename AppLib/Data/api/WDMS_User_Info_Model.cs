@@ -29,5 +29,6 @@ namespace AppLib.Data.api
         public string UserId { get; set; }
         public string verify { get; set; }
         public int WarningType { get; set; }
+        public string pin { get; set; }
     }
 }
