@@ -39,5 +39,29 @@ namespace AppLib.Data
         {
             return int.TryParse(value, out int n) ? n.ToString() : value;
         }
+
+        /// <summary>Restarts the application server's Windows service ("Ingress"), so that it takes up changed settings; false when it cannot.</summary>
+        public static bool restartServices()
+        {
+            try
+            {
+                using (System.ServiceProcess.ServiceController service = new System.ServiceProcess.ServiceController("Ingress"))
+                {
+                    if (service.Status != System.ServiceProcess.ServiceControllerStatus.Stopped)
+                    {
+                        service.Stop();
+                        service.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped, System.TimeSpan.FromSeconds(30));
+                    }
+                    service.Start();
+                    service.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Running, System.TimeSpan.FromSeconds(30));
+                    return true;
+                }
+            }
+            catch (System.Exception ex)
+            {
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, "Function", "restartServices", ex.Message);
+                return false;
+            }
+        }
     }
 }
