@@ -83,3 +83,10 @@ CREATE TABLE IF NOT EXISTS remarkuserrate (
   Rate VARCHAR(50) NOT NULL DEFAULT '',
   PRIMARY KEY (WorkCode, UserID)
 );
+
+-- The database cleaning plan: how long each activity's records are kept, and when cleaning runs.
+CREATE TABLE IF NOT EXISTS dbcleaning (
+  Activity VARCHAR(100) NOT NULL PRIMARY KEY,
+  DBcleaning VARCHAR(50) NOT NULL DEFAULT '',
+  ExecutionTime VARCHAR(20) NOT NULL DEFAULT ''
+);

@@ -63,5 +63,22 @@ namespace AppLib.Data
                 return false;
             }
         }
+
+        /// <summary>The database cleaning plan: for each activity ("Audit Data", "Error Log", ...) how long its records are kept (DBcleaning) and when the cleaning runs (ExecutionTime).</summary>
+        public static System.Data.DataTable GetDbCleaning()
+        {
+            return clsCommon.SQLDataTable("SELECT Activity, DBcleaning, ExecutionTime FROM dbcleaning ORDER BY Activity");
+        }
+
+        /// <summary>Stores how long the records of an activity are kept, when it differs from <paramref name="oldDuration"/>; the row is made when there is none.</summary>
+        public static bool DbCleaningUpdate(string duration, string oldDuration, string activity)
+        {
+            if (duration == oldDuration) return true;
+            if (clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM dbcleaning WHERE Activity = @activity", P("@activity", activity)).ToInt() == 0)
+                return clsCommon.SQLUpdateCommand("INSERT INTO dbcleaning (Activity, DBcleaning) VALUES (@activity, @duration)",
+                    P("@activity", activity, "@duration", duration));
+            return clsCommon.SQLUpdateCommand("UPDATE dbcleaning SET DBcleaning = @duration WHERE Activity = @activity",
+                P("@duration", duration, "@activity", activity));
+        }
     }
 }
