@@ -48,6 +48,20 @@ namespace Suite.Tests.AppLibTests.Data
         }
 
         [Fact]
+        public void PunchesAreCountedAndRemovedForTheListedUsers()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string user = new Random().Next(100000, 999999).ToString();
+            Assert.True(clsSQL.AuditData_Create("SN1", user, "1", "2026-01-02 08:00:00", "0", "0", "t", "c1", "T"));
+            Assert.True(clsSQL.AuditData_Create("SN1", user, "1", "2026-01-03 08:00:00", "0", "0", "t", "c2", "T"));
+
+            Assert.Equal(1, Function.AuditData_Count("2026-01-02 00:00:00", "2026-01-02 23:59:59", "'" + user + "'"));
+            Assert.True(Function.AuditData_RemoveByUserID("(" + user + ")"));
+            Assert.Equal(0, Function.AuditData_Count("2026-01-01 00:00:00", "2026-01-31 23:59:59", user));
+        }
+
+        [Fact]
         public void ABatchOfInsertsBecomesOneMultiRowInsert()
         {
             SystemSettings.Database = DatabaseType.MySQL;
