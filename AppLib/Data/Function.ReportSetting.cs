@@ -36,5 +36,33 @@ namespace AppLib.Data
                 "SELECT SelectedField FROM reportsetting WHERE SystemUserID = @user AND ReportName = @report",
                 P("@user", systemUserID, "@report", reportName));
         }
+
+        // The options a report screen hands to the scheduler when it adds itself as a scheduled report.
+        private static readonly string[] ReportSchedulerColumns =
+        {
+            "AccessLevel", "AddSchedulerType", "CompanyName", "DateGroupBy", "Description", "Direction", "Door",
+            "EMPLOYEE", "Event_DI_Board", "Event_Ingressus", "Extra3", "Extra4", "Extra5", "FormType", "GroupDutyID",
+            "IsAllUser", "IsGroup", "IsShowJobCost", "IsShowWagesRate", "IsShowZeroHourEmployees", "MDesignation",
+            "MRoster_ID", "OU", "OrderBy", "Output", "Param1", "Param2", "Report", "ReportGenerator", "ReportGroup",
+            "ReportId", "ReportName", "ReportOption", "ReportType", "SerialNo", "Setting1", "Setting2", "Setting3",
+            "ShowEmployeeID", "SortBy", "SortField", "SortOrderBy", "SortOrderIndex", "SortType", "TYPE", "User",
+            "UserIDList", "UserName", "access_module", "bHasOther", "bOnOff", "basic_search", "cboDirectionIndex",
+            "cboModuleIndex", "cboOrderByIndex", "company_name", "email_address", "extend_decode1", "full_name",
+            "id_passport_number", "mobile_no", "report_name", "report_param_column", "report_param_sort",
+            "report_type", "sDirection", "sOrderBy", "sReportCode", "selected_fields"
+        };
+
+        /// <summary>
+        /// A one-row table for a report screen to fill with its options (report, sort, users,
+        /// ...) before it opens the scheduler window to schedule that report.
+        /// </summary>
+        public static DataTable GetAddReportScheduler()
+        {
+            DataTable dt = new DataTable("AddReportScheduler");
+            foreach (string column in ReportSchedulerColumns)
+                dt.Columns.Add(column, typeof(string));
+            dt.Rows.Add(dt.NewRow());
+            return dt;
+        }
     }
 }
