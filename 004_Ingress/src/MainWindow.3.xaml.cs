@@ -526,56 +526,6 @@ namespace Ingress
         }
 
         /// <summary>
-        /// Enables the WDMS push server only when a device is activated, the company has WDMS, and
-        /// the stored settings mark this machine as the server. It returns false in every other
-        /// case, including on any exception. The work runs synchronously, and the Task comes back
-        /// already completed.
-        /// </summary>
-        protected static Task<bool> InitWdmsSetting()
-        {
-            var result = false;
-            try
-            {
-                if (IngressLib.IsDeviceActivated && IngressLib.CompanyInformation.WDMS)
-                {
-                    clsVarConfig data = lib.clsConfig_BioDevice.LoadData_BioDeviceWDMSInformation();
-                    if (data.isServer)
-                    {
-                        AppLib.IngressLib.PushData.WDMS.HttpApi wdms = AppLib.IngressLib.PushData.WDMS.HttpApi.Create(data);
-                        result = wdms.EnableServer();
-                    }
-                }
-            }
-            catch
-            { }
-            return Task.FromResult(result);
-        }
-
-        /// <summary>
-        /// The same steps as InitWdmsSetting, but with the ADMS settings and the ADMS API. The gate
-        /// is still the company's WDMS flag.
-        /// </summary>
-        protected static Task<bool> InitAdmsSetting()
-        {
-            var result = false;
-            try
-            {
-                if (IngressLib.IsDeviceActivated && IngressLib.CompanyInformation.WDMS)
-                {
-                    clsVarConfig data = lib.clsConfig_BioDevice.LoadData_BioDeviceADMSInformation();
-                    if (data.isServer)
-                    {
-                        AppLib.IngressLib.PushData.ADMS.HttpApi wdms = AppLib.IngressLib.PushData.ADMS.HttpApi.Create(data);
-                        result = wdms.EnableServer();
-                    }
-                }
-            }
-            catch
-            { }
-            return Task.FromResult(result);
-        }
-
-        /// <summary>
         /// Does nothing if IsServerConfigurationChange returns true. When the dialog is opened from
         /// the alert, the last-viewed event ID is first moved to the newest service event, so those
         /// events count as seen before the log dialog shows.

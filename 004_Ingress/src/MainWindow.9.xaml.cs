@@ -19,7 +19,7 @@ using VideoOS.Platform;
 using Container = VideoOS.Platform.Client.Container;
 using Ingress.Enum;
 using Ingress.zkemkeeper;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using Ingress.CloudConfig;
 using NAudio.Wave;
 using Label = System.Windows.Controls.Label;
