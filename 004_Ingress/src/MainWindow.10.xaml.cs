@@ -26,7 +26,6 @@ using System.Security.Authentication;
 using System.Security.Cryptography.X509Certificates;
 using AppLib.IngressLib;
 using System.Security.Policy;
-using Ingress.DoorGroup;
 
 namespace Ingress
 {

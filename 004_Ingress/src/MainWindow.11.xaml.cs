@@ -8,7 +8,6 @@ using System.Data;
 using System.Diagnostics;
 using System.Linq;
 using AppLib;
-using Ingress.Control;
 using static AppLib.membershipClass;
 using System.Threading.Tasks;
 using System.Timers;
@@ -21,10 +20,7 @@ using VideoOS.Platform.Util;
 using VideoOS.Platform;
 using System.Net.Sockets;
 using System.Text;
-using Ingress.ClientCommand;
-using Hardware;
 using System.Windows.Threading;
-using Ingress.MapViewer;
 using EventLog = AppLib.model.EventLog;
 
 namespace Ingress

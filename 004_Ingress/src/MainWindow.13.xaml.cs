@@ -25,31 +25,9 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.Bars;
 
-using Business.Person;
-using Business.Door;
-using Business.Device;
 
-using Data.Authentication;
-using Data.GroupFunction;
-using Data.Access;
-using Data.Real_Time_Monitoring;
-using Data.VMS_Integration;
-using Data.AccessExclusion;
-using Data.Muster;
-using Data.Person;
-using Data.Attendance;
-using Data.AccessAntipassBack;
-using Data.AccessActivationDeactivation;
-using Data.AccessElevator;
-using Data.WDMS;
-using Data.LobbyMessage;
-using Data.RosterCode;
 
 using Ingress.Device;
-using Ingress.VMS;
-using Ingress.Schedule;
-using Ingress.AccessLevel;
-using Ingress.AccessGroup;
 using Ingress.Door;
 using Ingress.Monitoring;
 using Ingress.Attendance;

@@ -1,8 +1,4 @@
 using AppLib.lib;
-using Ingress.Elements;
-using MapLib.Models;
-using MapLib.ViewModels;
-using MapLib.Views.CustomControls;
 using Microsoft.Win32;
 
 using System;
@@ -25,16 +21,11 @@ using Ingress.reports;
 using AppLib.IngressLib;
 using DevExpress.XtraReports.UI;
 using DevExpress.Xpf.Docking;
-using Ingress.map;
 using Item = VideoOS.Platform.Item;
-using IngressLoadBalancer;
-using LBCommunicationManager;
 using System.Data.SqlClient;
 using System.Windows.Threading;
-using Ingress.Language;
 using VideoOS.Platform.UI;
 using System.ServiceModel;
-using UniLib;
 
 namespace Ingress
 {

@@ -21,18 +21,12 @@ using AppLib.core;
 using AppLib.lib;
 using AppLib.model;
 
-using Ingress.CloudZone;
 using Ingress.Login;
-using Ingress.ReportTemplate;
-using Ingress.Facility;
-using Ingress.FireSafety;
 using Ingress.Monitoring;
 using System.Threading;
-using Ingress.FireSafety.Maintenance;
 using Ingress.Device;
 using Ingress.SplashScreen;
 using System.ServiceModel;
-using Ingress.ServerConfig;
 using Newtonsoft.Json;
 using System.Net.NetworkInformation;
 using System.Windows.Controls.Primitives;
@@ -44,7 +38,6 @@ using ServiceClient;
 using Newtonsoft.Json.Linq;
 using System.Text;
 using System.Web.Script.Serialization;
-using Ingress.UserManagement;
 
 namespace Ingress
 {

@@ -14,12 +14,10 @@ using AppLib.lib;
 using System.Data.SqlClient;
 using AppLib.Data;
 using AppLib.Data.api;
-using Ingress.Setting;
 using DevExpress.Xpf.Grid;
 using DevExpress.XtraEditors;
 using System.Linq;
 using DevExpress.Xpf.Core;
-using Forms;
 
 namespace Ingress
 {

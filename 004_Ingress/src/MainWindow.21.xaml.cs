@@ -14,15 +14,7 @@ using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.XtraCharts;
 using DevExpress.XtraPrinting;
-using Ingress.Forms;
-using Ingress.Forms.Common;
-using Ingress.Theme;
-using Ingress.Widget;
 using Ingressus;
-using Ingressus.deviceLib;
-using Ingressus.lib;
-using Ingressus.lib.DevExpress_Utils;
-using Ingressus.Windows_Api;
 using System;
 using System.Data;
 using System.DirectoryServices;
@@ -35,18 +27,12 @@ using System.Web;
 using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Interop;
-using Ingress.Widget.IngressMap;
 using System.Windows.Threading;
-using Ingress.Models;
 using Ingress.Properties;
 using VideoOS.Platform;
 using System.ServiceModel;
-using Ingress.Widget.IngressMonitoring;
-using Ingress.Forms.Event;
-using Ingress.Widget.Ribbon;
 using DevExpress.Xpf.Bars;
 using Microsoft.VisualBasic;
-using Ingress.Forms.Visitor;
 
 namespace Ingress
 {

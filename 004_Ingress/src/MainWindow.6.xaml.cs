@@ -19,7 +19,6 @@ using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.DocumentViewer;
 using DevExpress.Xpf.DocumentViewer.Themes;
-using Ingress.Map;
 using Timer = System.Timers.Timer;
 using AppLib.lib;
 using AppLib.core;
@@ -37,13 +36,11 @@ using System.Xml.Serialization;
 using System.Web.Script.Serialization;
 using System.ServiceModel;
 using System.Windows.Forms.Integration;
-using EPI.LND.BIOMEC;
 using System.Text;
 using DevExpress.XtraPrinting;
 using Ingress.Monitoring;
 using System.Runtime.CompilerServices;
 using Ingress.Device;
-using Ingress.Report;
 using AppLib;
 
 namespace Ingress

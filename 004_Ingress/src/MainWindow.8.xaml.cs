@@ -11,7 +11,6 @@ using AppLib;
 using AppLib.lib;
 using AppLib.Data;
 using AppLib.IngressLib;
-using Ingress.Reports;
 
 using VideoOS.Platform;
 using VideoOS.Platform.SDK.Livewall;
