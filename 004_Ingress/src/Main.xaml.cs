@@ -20,6 +20,7 @@ using System.Windows.Threading;
 using VideoOS.Platform;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Docking;
+using DevExpress.Xpf.Ribbon;
 using Newtonsoft.Json;
 using Ingress.SplashScreen;
 using VideoOS.Platform.Client;

@@ -101,564 +101,564 @@ namespace Ingress
                             // Most panels are created on first use and kept in their field. Later
                             // selections call LoadUI again on the same instance rather than
                             // building a new one.
-                            if (_pnlReportDevice == null)
+                            if (objReport_Device == null)
                             {
-                                _pnlReportDevice = new Ingress.reports.pnlReport_Device();
+                                objReport_Device = new Ingress.reports.pnlReport_Device();
                             }
 
-                            _pnlReportDevice.LoadUI();
+                            objReport_Device.LoadUI();
 
-                            Tool.Content = _pnlReportDevice;
+                            Tool.Content = objReport_Device;
 
                             break;
                         }
 
                     case "User.Listing_Report":
                         {
-                            if (_pnlReportUser == null)
+                            if (objReport_User == null)
                             {
-                                _pnlReportUser = new Ingress.reports.pnlReport_User();
+                                objReport_User = new Ingress.reports.pnlReport_User();
                             }
 
-                            _pnlReportUser.LoadUI();
+                            objReport_User.LoadUI();
 
-                            Tool.Content = _pnlReportUser;
+                            Tool.Content = objReport_User;
 
                             break;
                         }
 
                     case "Key_Card.Listing_(Personnel)":
                         {
-                            if (_pnlReportQRUser == null)
+                            if (objReport_QRUser == null)
                             {
-                                _pnlReportQRUser = new Ingress.reports.pnlReport_QRUser();
+                                objReport_QRUser = new Ingress.reports.pnlReport_QRUser();
                             }
 
-                            _pnlReportQRUser.LoadUI();
+                            objReport_QRUser.LoadUI();
 
-                            Tool.Content = _pnlReportQRUser;
+                            Tool.Content = objReport_QRUser;
 
                             break;
                         }
 
                     case "Door.Listing_Report":
                         {
-                            if (_pnlReportDoor == null)
+                            if (objReport_Door == null)
                             {
-                                _pnlReportDoor = new Ingress.reports.pnlReport_Door();
+                                objReport_Door = new Ingress.reports.pnlReport_Door();
                             }
 
-                            _pnlReportDoor.LoadUI();
+                            objReport_Door.LoadUI();
 
-                            Tool.Content = _pnlReportDoor;
+                            Tool.Content = objReport_Door;
 
                             break;
                         }
 
                     case "Zone.Listing_Report":
                         {
-                            if (_pnlReportZone == null)
+                            if (objReport_Zone == null)
                             {
-                                _pnlReportZone = new Ingress.reports.pnlReport_Zone();
+                                objReport_Zone = new Ingress.reports.pnlReport_Zone();
                             }
 
-                            _pnlReportZone.LoadUI();
+                            objReport_Zone.LoadUI();
 
-                            Tool.Content = _pnlReportZone;
+                            Tool.Content = objReport_Zone;
 
                             break;
                         }
 
                     case "Access_Level.Listing_Report":
                         {
-                            if (_pnlReportAccessLevel == null)
+                            if (objReport_AccessLevel == null)
                             {
-                                _pnlReportAccessLevel = new Ingress.reports.pnlReport_AccessLevel();
+                                objReport_AccessLevel = new Ingress.reports.pnlReport_AccessLevel();
                             }
 
-                            _pnlReportAccessLevel.LoadUI();
+                            objReport_AccessLevel.LoadUI();
 
-                            Tool.Content = _pnlReportAccessLevel;
+                            Tool.Content = objReport_AccessLevel;
 
                             break;
                         }
 
                     case "Holiday.Listing_Report":
                         {
-                            if (_pnlReportHoliday == null)
+                            if (objReport_Holiday == null)
                             {
-                                _pnlReportHoliday = new Ingress.reports.pnlReport_Holiday();
+                                objReport_Holiday = new Ingress.reports.pnlReport_Holiday();
                             }
 
-                            _pnlReportHoliday.LoadUI();
+                            objReport_Holiday.LoadUI();
 
-                            Tool.Content = _pnlReportHoliday;
+                            Tool.Content = objReport_Holiday;
 
                             break;
                         }
 
                     case "Timeset.Listing_Report":
                         {
-                            if (_pnlReportTimeset == null)
+                            if (objReport_Timeset == null)
                             {
-                                _pnlReportTimeset = new Ingress.reports.pnlReport_Timeset();
+                                objReport_Timeset = new Ingress.reports.pnlReport_Timeset();
                             }
 
-                            _pnlReportTimeset.LoadUI();
+                            objReport_Timeset.LoadUI();
 
-                            Tool.Content = _pnlReportTimeset;
+                            Tool.Content = objReport_Timeset;
 
                             break;
                         }
 
                     case "Access Control - Event.Report":
                         {
-                            if (_pnlReportAccessControlEvent == null)
+                            if (objReport_AccessControlEvent == null)
                             {
-                                _pnlReportAccessControlEvent = new Ingress.reports.pnlReport_AccessControl_Event();
+                                objReport_AccessControlEvent = new Ingress.reports.pnlReport_AccessControl_Event();
                             }
 
-                            _pnlReportAccessControlEvent.LoadUI();
+                            objReport_AccessControlEvent.LoadUI();
 
-                            Tool.Content = _pnlReportAccessControlEvent;
+                            Tool.Content = objReport_AccessControlEvent;
 
                             break;
                         }
 
                     case "User - Movement.Report":
                         {
-                            if (_pnlReportUserMovement == null)
+                            if (objReport_UserMovement == null)
                             {
-                                _pnlReportUserMovement = new Ingress.reports.pnlReport_UserMovement();
+                                objReport_UserMovement = new Ingress.reports.pnlReport_UserMovement();
                             }
 
-                            _pnlReportUserMovement.LoadUI();
+                            objReport_UserMovement.LoadUI();
 
-                            Tool.Content = _pnlReportUserMovement;
+                            Tool.Content = objReport_UserMovement;
 
                             break;
                         }
 
                     case "Device_Activity_Report":
                         {
-                            if (_pnlReportDeviceActivity == null)
+                            if (objReport_DeviceActivity == null)
                             {
-                                _pnlReportDeviceActivity = new Ingress.reports.pnlReport_DeviceActivity();
+                                objReport_DeviceActivity = new Ingress.reports.pnlReport_DeviceActivity();
                             }
 
-                            _pnlReportDeviceActivity.LoadUI();
+                            objReport_DeviceActivity.LoadUI();
 
-                            Tool.Content = _pnlReportDeviceActivity;
+                            Tool.Content = objReport_DeviceActivity;
 
                             break;
                         }
 
                     case "Transaction_Listing":
                         {
-                            if (_pnlReportTransactionListing == null)
+                            if (objReport_TransactionListing == null)
                             {
-                                _pnlReportTransactionListing = new Ingress.reports.pnlReport_TransactionListing();
+                                objReport_TransactionListing = new Ingress.reports.pnlReport_TransactionListing();
                             }
 
-                            _pnlReportTransactionListing.LoadUI();
+                            objReport_TransactionListing.LoadUI();
 
-                            Tool.Content = _pnlReportTransactionListing;
+                            Tool.Content = objReport_TransactionListing;
 
                             break;
                         }
 
                     case "Device_User_Listing":
                         {
-                            if (_pnlReportDeviceUserListing == null)
+                            if (objReport_DeviceUserListing == null)
                             {
-                                _pnlReportDeviceUserListing = new Ingress.reports.pnlReport_DeviceUserListing();
+                                objReport_DeviceUserListing = new Ingress.reports.pnlReport_DeviceUserListing();
                             }
 
-                            _pnlReportDeviceUserListing.LoadUI();
+                            objReport_DeviceUserListing.LoadUI();
 
-                            Tool.Content = _pnlReportDeviceUserListing;
+                            Tool.Content = objReport_DeviceUserListing;
 
                             break;
                         }
 
                     case "Entry_Exit":
                         {
-                            if (_pnlReportEntryExit == null)
+                            if (objReport_DeviceEntryExit == null)
                             {
-                                _pnlReportEntryExit = new Ingress.reports.pnlReport_EntryExit();
+                                objReport_DeviceEntryExit = new Ingress.reports.pnlReport_EntryExit();
                             }
 
-                            _pnlReportEntryExit.LoadUI();
+                            objReport_DeviceEntryExit.LoadUI();
 
-                            Tool.Content = _pnlReportEntryExit;
+                            Tool.Content = objReport_DeviceEntryExit;
 
                             break;
                         }
 
                     case "Device_Connectivity_Status":
                         {
-                            if (_pnlReportDeviceConnectivity == null)
+                            if (objReport_DeviceConnectivity == null)
                             {
-                                _pnlReportDeviceConnectivity = new Ingress.reports.pnlReport_DeviceConnectivity();
+                                objReport_DeviceConnectivity = new Ingress.reports.pnlReport_DeviceConnectivity();
                             }
 
-                            _pnlReportDeviceConnectivity.LoadUI();
+                            objReport_DeviceConnectivity.LoadUI();
 
-                            Tool.Content = _pnlReportDeviceConnectivity;
+                            Tool.Content = objReport_DeviceConnectivity;
 
                             break;
                         }
 
                     case "Daily_Attendance_Sheet":
                         {
-                            if (_pnlReportAttendanceSheet == null)
+                            if (objReport_AttendanceSheet == null)
                             {
-                                _pnlReportAttendanceSheet = new Ingress.reports.pnlReport_AttendanceSheet();
+                                objReport_AttendanceSheet = new Ingress.reports.pnlReport_AttendanceSheet();
                             }
 
                             // One attendance sheet panel is shared by the daily, weekly, monthly
                             // and tabular cases. The mode string passed to LoadUI is the only
                             // difference, so each selection reloads the same instance in a new
                             // mode.
-                            _pnlReportAttendanceSheet.LoadUI("DAILY");
-                            Tool.Content = _pnlReportAttendanceSheet;
+                            objReport_AttendanceSheet.LoadUI("DAILY");
+                            Tool.Content = objReport_AttendanceSheet;
                             break;
                         }
 
                     case "Weekly_Attendance_Sheet":
                         {
-                            if (_pnlReportAttendanceSheet == null)
+                            if (objReport_AttendanceSheet == null)
                             {
-                                _pnlReportAttendanceSheet = new Ingress.reports.pnlReport_AttendanceSheet();
+                                objReport_AttendanceSheet = new Ingress.reports.pnlReport_AttendanceSheet();
                             }
 
-                            _pnlReportAttendanceSheet.LoadUI("WEEKLY");
-                            Tool.Content = _pnlReportAttendanceSheet;
+                            objReport_AttendanceSheet.LoadUI("WEEKLY");
+                            Tool.Content = objReport_AttendanceSheet;
                             break;
                         }
 
                     case "Monthly_Attendance_Sheet":
                         {
-                            if (_pnlReportAttendanceSheet == null)
+                            if (objReport_AttendanceSheet == null)
                             {
-                                _pnlReportAttendanceSheet = new Ingress.reports.pnlReport_AttendanceSheet();
+                                objReport_AttendanceSheet = new Ingress.reports.pnlReport_AttendanceSheet();
                             }
 
-                            _pnlReportAttendanceSheet.LoadUI("MONTHLY");
-                            Tool.Content = _pnlReportAttendanceSheet;
+                            objReport_AttendanceSheet.LoadUI("MONTHLY");
+                            Tool.Content = objReport_AttendanceSheet;
                             break;
                         }
                     case "Tabular_Attendance_Sheet":
                         {
-                            if (_pnlReportAttendanceSheet == null)
+                            if (objReport_AttendanceSheet == null)
                             {
-                                _pnlReportAttendanceSheet = new Ingress.reports.pnlReport_AttendanceSheet();
+                                objReport_AttendanceSheet = new Ingress.reports.pnlReport_AttendanceSheet();
                             }
 
-                            _pnlReportAttendanceSheet.LoadUI("TABULAR");
-                            Tool.Content = _pnlReportAttendanceSheet;
+                            objReport_AttendanceSheet.LoadUI("TABULAR");
+                            Tool.Content = objReport_AttendanceSheet;
                             break;
                         }
 
                     case "Clocking_Chronology":
                         {
-                            if (_pnlReportTardiness == null)
+                            if (objReport_Tardiness == null)
                             {
-                                _pnlReportTardiness = new Ingress.reports.pnlReport_Tardiness();
+                                objReport_Tardiness = new Ingress.reports.pnlReport_Tardiness();
                             }
 
-                            _pnlReportTardiness.LoadUI();
+                            objReport_Tardiness.LoadUI();
 
-                            Tool.Content = _pnlReportTardiness;
+                            Tool.Content = objReport_Tardiness;
 
                             break;
                         }
 
                     case "On_Leave_Listing":
                         {
-                            if (_pnlReportOnLeaveListing == null)
+                            if (objReport_OnLeaveListing == null)
                             {
-                                _pnlReportOnLeaveListing = new Ingress.reports.pnlReport_OnLeaveListing();
+                                objReport_OnLeaveListing = new Ingress.reports.pnlReport_OnLeaveListing();
                             }
 
-                            _pnlReportOnLeaveListing.LoadUI();
+                            objReport_OnLeaveListing.LoadUI();
 
-                            Tool.Content = _pnlReportOnLeaveListing;
+                            Tool.Content = objReport_OnLeaveListing;
 
                             break;
                         }
 
                     case "Error_Log.Listing_Report":
                         {
-                            if (_pnlReportLogError == null)
+                            if (objReport_Log_Error == null)
                             {
-                                _pnlReportLogError = new Ingress.reports.pnlReport_Log_Error();
+                                objReport_Log_Error = new Ingress.reports.pnlReport_Log_Error();
                             }
 
-                            _pnlReportLogError.LoadUI();
+                            objReport_Log_Error.LoadUI();
 
-                            Tool.Content = _pnlReportLogError;
+                            Tool.Content = objReport_Log_Error;
 
                             break;
                         }
 
                     case "Client_Log.Listing_Report":
                         {
-                            if (_pnlReportLogClient == null)
+                            if (objReport_Log_Client == null)
                             {
-                                _pnlReportLogClient = new Ingress.reports.pnlReport_Log_Client();
+                                objReport_Log_Client = new Ingress.reports.pnlReport_Log_Client();
                             }
 
-                            _pnlReportLogClient.LoadUI();
+                            objReport_Log_Client.LoadUI();
 
-                            Tool.Content = _pnlReportLogClient;
+                            Tool.Content = objReport_Log_Client;
 
                             break;
                         }
 
                     case "Clocking_Schedule":
                         {
-                            if (_pnlReportClockingSchedule == null)
+                            if (objReport_ClockingSchedule == null)
                             {
-                                _pnlReportClockingSchedule = new Ingress.reports.pnlReport_ClockingSchedule();
+                                objReport_ClockingSchedule = new Ingress.reports.pnlReport_ClockingSchedule();
                             }
 
-                            _pnlReportClockingSchedule.LoadUI("");
-                            Tool.Content = _pnlReportClockingSchedule;
+                            objReport_ClockingSchedule.LoadUI("");
+                            Tool.Content = objReport_ClockingSchedule;
 
                             break;
                         }
 
                     case "Duty_Calendar":
                         {
-                            if (_pnlReportDutyCalendar == null)
+                            if (objReport_DutyCalendar == null)
                             {
-                                _pnlReportDutyCalendar = new Ingress.reports.pnlReport_DutyCalendar();
+                                objReport_DutyCalendar = new Ingress.reports.pnlReport_DutyCalendar();
                             }
 
-                            _pnlReportDutyCalendar.LoadUI();
+                            objReport_DutyCalendar.LoadUI();
 
-                            Tool.Content = _pnlReportDutyCalendar;
+                            Tool.Content = objReport_DutyCalendar;
 
                             break;
                         }
 
                     case "Daily_Attendance_Summary":
                         {
-                            if (_pnlReportAttendanceSummary == null)
+                            if (objReport_AttendanceSummary == null)
                             {
-                                _pnlReportAttendanceSummary = new Ingress.reports.pnlReport_AttendanceSummary();
+                                objReport_AttendanceSummary = new Ingress.reports.pnlReport_AttendanceSummary();
                             }
 
                             // One summary panel is shared by six cases. The DAILY, WEEKLY,
                             // MONTHLY, PERIOD, DAILY_COMPACT and WEEKLY_COMPACT strings pick the
                             // layout on the same instance.
-                            _pnlReportAttendanceSummary.LoadUI("DAILY");
-                            Tool.Content = _pnlReportAttendanceSummary;
+                            objReport_AttendanceSummary.LoadUI("DAILY");
+                            Tool.Content = objReport_AttendanceSummary;
 
                             break;
                         }
 
                     case "Weekly_Attendance_Summary":
                         {
-                            if (_pnlReportAttendanceSummary == null)
+                            if (objReport_AttendanceSummary == null)
                             {
-                                _pnlReportAttendanceSummary = new Ingress.reports.pnlReport_AttendanceSummary();
+                                objReport_AttendanceSummary = new Ingress.reports.pnlReport_AttendanceSummary();
                             }
 
-                            _pnlReportAttendanceSummary.LoadUI("WEEKLY");
-                            Tool.Content = _pnlReportAttendanceSummary;
+                            objReport_AttendanceSummary.LoadUI("WEEKLY");
+                            Tool.Content = objReport_AttendanceSummary;
 
                             break;
                         }
 
                     case "Monthly_Attendance_Summary":
                         {
-                            if (_pnlReportAttendanceSummary == null)
+                            if (objReport_AttendanceSummary == null)
                             {
-                                _pnlReportAttendanceSummary = new Ingress.reports.pnlReport_AttendanceSummary();
+                                objReport_AttendanceSummary = new Ingress.reports.pnlReport_AttendanceSummary();
                             }
 
-                            _pnlReportAttendanceSummary.LoadUI("MONTHLY");
-                            Tool.Content = _pnlReportAttendanceSummary;
+                            objReport_AttendanceSummary.LoadUI("MONTHLY");
+                            Tool.Content = objReport_AttendanceSummary;
 
                             break;
                         }
 
                     case "Period_Attendance_Summary":
                         {
-                            if (_pnlReportAttendanceSummary == null)
+                            if (objReport_AttendanceSummary == null)
                             {
-                                _pnlReportAttendanceSummary = new Ingress.reports.pnlReport_AttendanceSummary();
+                                objReport_AttendanceSummary = new Ingress.reports.pnlReport_AttendanceSummary();
                             }
 
-                            _pnlReportAttendanceSummary.LoadUI("PERIOD");
-                            Tool.Content = _pnlReportAttendanceSummary;
+                            objReport_AttendanceSummary.LoadUI("PERIOD");
+                            Tool.Content = objReport_AttendanceSummary;
 
                             break;
                         }
 
                     case "Daily_Attendance_Summary_(Compact)":
                         {
-                            if (_pnlReportAttendanceSummary == null)
+                            if (objReport_AttendanceSummary == null)
                             {
-                                _pnlReportAttendanceSummary = new Ingress.reports.pnlReport_AttendanceSummary();
+                                objReport_AttendanceSummary = new Ingress.reports.pnlReport_AttendanceSummary();
                             }
 
-                            _pnlReportAttendanceSummary.LoadUI("DAILY_COMPACT");
-                            Tool.Content = _pnlReportAttendanceSummary;
+                            objReport_AttendanceSummary.LoadUI("DAILY_COMPACT");
+                            Tool.Content = objReport_AttendanceSummary;
 
                             break;
                         }
 
                     case "Weekly_Attendance_Summary_(Compact)":
                         {
-                            if (_pnlReportAttendanceSummary == null)
+                            if (objReport_AttendanceSummary == null)
                             {
-                                _pnlReportAttendanceSummary = new Ingress.reports.pnlReport_AttendanceSummary();
+                                objReport_AttendanceSummary = new Ingress.reports.pnlReport_AttendanceSummary();
                             }
 
-                            _pnlReportAttendanceSummary.LoadUI("WEEKLY_COMPACT");
-                            Tool.Content = _pnlReportAttendanceSummary;
+                            objReport_AttendanceSummary.LoadUI("WEEKLY_COMPACT");
+                            Tool.Content = objReport_AttendanceSummary;
 
                             break;
                         }
 
                     case "Gross_Wages_(Overall)":
                         {
-                            if (_pnlReportGrossWages == null)
+                            if (objReport_GrossWages == null)
                             {
-                                _pnlReportGrossWages = new Ingress.reports.pnlReport_GrossWages();
+                                objReport_GrossWages = new Ingress.reports.pnlReport_GrossWages();
                             }
 
                             // The overall and compact gross wage cases share one panel. False is
                             // passed for the overall report and true for the compact one.
-                            _pnlReportGrossWages.LoadUI(false);
-                            Tool.Content = _pnlReportGrossWages;
+                            objReport_GrossWages.LoadUI(false);
+                            Tool.Content = objReport_GrossWages;
 
                             break;
                         }
 
                     case "Gross_Wages_(Compact)":
                         {
-                            if (_pnlReportGrossWages == null)
+                            if (objReport_GrossWages == null)
                             {
-                                _pnlReportGrossWages = new Ingress.reports.pnlReport_GrossWages();
+                                objReport_GrossWages = new Ingress.reports.pnlReport_GrossWages();
                             }
 
-                            _pnlReportGrossWages.LoadUI(true);
-                            Tool.Content = _pnlReportGrossWages;
+                            objReport_GrossWages.LoadUI(true);
+                            Tool.Content = objReport_GrossWages;
 
                             break;
                         }
 
                     case "Department_Listing":
                         {
-                            if (_pnlReportDepartmentListing == null)
+                            if (objReport_DepartmentListing == null)
                             {
-                                _pnlReportDepartmentListing = new Ingress.reports.pnlReport_DepartmentListing();
+                                objReport_DepartmentListing = new Ingress.reports.pnlReport_DepartmentListing();
                             }
 
-                            _pnlReportDepartmentListing.LoadUI();
+                            objReport_DepartmentListing.LoadUI();
 
-                            Tool.Content = _pnlReportDepartmentListing;
+                            Tool.Content = objReport_DepartmentListing;
 
                             break;
                         }
 
                     case "Remark_Listing":
                         {
-                            if (_pnlReportRemarkListing == null)
+                            if (objReport_RemarkListing == null)
                             {
-                                _pnlReportRemarkListing = new Ingress.reports.pnlReport_RemarkListing();
+                                objReport_RemarkListing = new Ingress.reports.pnlReport_RemarkListing();
                             }
 
-                            _pnlReportRemarkListing.LoadUI();
+                            objReport_RemarkListing.LoadUI();
 
-                            Tool.Content = _pnlReportRemarkListing;
+                            Tool.Content = objReport_RemarkListing;
 
                             break;
                         }
                     case "Job_Cost_Analysis":
                         {
-                            if (_pnlReportJobCostAnalysis == null)
+                            if (objReport_JobCostAnalysis == null)
                             {
-                                _pnlReportJobCostAnalysis = new Ingress.reports.pnlReport_JobCostAnalysis();
+                                objReport_JobCostAnalysis = new Ingress.reports.pnlReport_JobCostAnalysis();
                             }
 
-                            _pnlReportJobCostAnalysis.LoadUI();
+                            objReport_JobCostAnalysis.LoadUI();
 
-                            Tool.Content = _pnlReportJobCostAnalysis;
+                            Tool.Content = objReport_JobCostAnalysis;
 
                             break;
                         }
 
                     case "Detailed_ETC_Report":
                         {
-                            if (_pnlReportDetailedETC == null)
+                            if (objReport_DetailedETC == null)
                             {
-                                _pnlReportDetailedETC = new Ingress.reports.pnlReport_DetailedETC();
+                                objReport_DetailedETC = new Ingress.reports.pnlReport_DetailedETC();
                             }
 
-                            _pnlReportDetailedETC.LoadUI();
+                            objReport_DetailedETC.LoadUI();
 
-                            Tool.Content = _pnlReportDetailedETC;
+                            Tool.Content = objReport_DetailedETC;
 
                             break;
                         }
 
                     case "Weekly_Staff_Roster":
                         {
-                            if (_pnlReportWeeklyStaffRoster == null)
+                            if (objReport_WeeklyStaffRoster == null)
                             {
-                                _pnlReportWeeklyStaffRoster = new Ingress.reports.pnlReport_WeeklyStaffRoster();
+                                objReport_WeeklyStaffRoster = new Ingress.reports.pnlReport_WeeklyStaffRoster();
                             }
 
-                            _pnlReportWeeklyStaffRoster.LoadUI();
+                            objReport_WeeklyStaffRoster.LoadUI();
 
-                            Tool.Content = _pnlReportWeeklyStaffRoster;
+                            Tool.Content = objReport_WeeklyStaffRoster;
 
                             break;
                         }
 
                     case "Monthly_Staff_Roster":
                         {
-                            if (_pnlReportMonthlyStaffRoster == null)
+                            if (objReport_MonthlyStaffRoster == null)
                             {
-                                _pnlReportMonthlyStaffRoster = new Ingress.reports.pnlReport_MonthlyStaffRoster();
+                                objReport_MonthlyStaffRoster = new Ingress.reports.pnlReport_MonthlyStaffRoster();
                             }
 
-                            _pnlReportMonthlyStaffRoster.LoadUI();
+                            objReport_MonthlyStaffRoster.LoadUI();
 
-                            Tool.Content = _pnlReportMonthlyStaffRoster;
+                            Tool.Content = objReport_MonthlyStaffRoster;
 
                             break;
                         }
 
                     case "MonthlyPayClass.Listing_Report":
                         {
-                            if (_pnlReportMonthlyPayClass == null)
+                            if (objReport_MonthlyPayClass == null)
                             {
-                                _pnlReportMonthlyPayClass = new Ingress.reports.pnlReport_MonthlyPayClass();
+                                objReport_MonthlyPayClass = new Ingress.reports.pnlReport_MonthlyPayClass();
                             }
 
-                            _pnlReportMonthlyPayClass.LoadUI();
+                            objReport_MonthlyPayClass.LoadUI();
 
-                            Tool.Content = _pnlReportMonthlyPayClass;
+                            Tool.Content = objReport_MonthlyPayClass;
 
                             break;
                         }
 
                     case "FireRollCall": 
                         {
-                            if (_pnlReportFireRollCall == null)
+                            if (objReport_FireRollCall == null)
                             {
-                                _pnlReportFireRollCall = new Ingress.reports.pnlReport_FireRollCall();
+                                objReport_FireRollCall = new Ingress.reports.pnlReport_FireRollCall();
                             }
 
-                            _pnlReportFireRollCall.LoadUI();
+                            objReport_FireRollCall.LoadUI();
 
-                            Tool.Content = _pnlReportFireRollCall;
+                            Tool.Content = objReport_FireRollCall;
 
                             break;
                         }
@@ -669,54 +669,54 @@ namespace Ingress
                         {
                             // Because a new instance replaces the field each time, any state the
                             // previous VMS panel held is not carried over.
-                            _pnlReportVMS = new Ingress.reports.pnlReport_VMS();
-                            _pnlReportVMS.LoadUI(1);
+                            objReport_VMS = new Ingress.reports.pnlReport_VMS();
+                            objReport_VMS.LoadUI(1);
 
-                            Tool.Content = _pnlReportVMS;
+                            Tool.Content = objReport_VMS;
 
                             break;
                         }
 
                     case "VMS_Carpark_Parking_Count":
                         {
-                            _pnlReportVMS = new Ingress.reports.pnlReport_VMS();
-                            _pnlReportVMS.LoadUI(2);
+                            objReport_VMS = new Ingress.reports.pnlReport_VMS();
+                            objReport_VMS.LoadUI(2);
 
-                            Tool.Content = _pnlReportVMS;
+                            Tool.Content = objReport_VMS;
 
                             break;
                         }
 
                     case "VMS_Report_3":
                         {
-                            _pnlReportVMS = new Ingress.reports.pnlReport_VMS();
-                            _pnlReportVMS.LoadUI(3);
+                            objReport_VMS = new Ingress.reports.pnlReport_VMS();
+                            objReport_VMS.LoadUI(3);
 
-                            Tool.Content = _pnlReportVMS;
+                            Tool.Content = objReport_VMS;
 
                             break;
                         }
 
                     case "VMS_Report_4":
                         {
-                            _pnlReportVMS = new Ingress.reports.pnlReport_VMS();
-                            _pnlReportVMS.LoadUI(4);
+                            objReport_VMS = new Ingress.reports.pnlReport_VMS();
+                            objReport_VMS.LoadUI(4);
 
-                            Tool.Content = _pnlReportVMS;
+                            Tool.Content = objReport_VMS;
 
                             break;
                         }
 
                     case "VMS_Statistical_Report":
                         {
-                            if (_pnlReportVMSStatistical == null)
+                            if (objReport_VMS_Statistical == null)
                             {
-                                _pnlReportVMSStatistical = new Ingress.reports.pnlReport_VMS_Statistical();
+                                objReport_VMS_Statistical = new Ingress.reports.pnlReport_VMS_Statistical();
                             }
 
-                            _pnlReportVMSStatistical.LoadUI();
+                            objReport_VMS_Statistical.LoadUI();
 
-                            Tool.Content = _pnlReportVMSStatistical;
+                            Tool.Content = objReport_VMS_Statistical;
 
                             break;
                         }
@@ -726,76 +726,76 @@ namespace Ingress
                     // Tool.
                     case "Export_Report":
                         {
-                            if (_pnlExportScheduler == null)
+                            if (objExportScheduler == null)
                             {
-                                _pnlExportScheduler = new Ingress.reports.pnlExportScheduler();
+                                objExportScheduler = new Ingress.reports.pnlExportScheduler();
                             }
 
                             // The toolbar is hidden before LoadUI, so the scheduler panel loads
                             // with the toolbar already off.
                             ShowToolBar(false);
 
-                            _pnlExportScheduler.LoadUI();
+                            objExportScheduler.LoadUI();
 
-                            Tool1.Content = _pnlExportScheduler;
+                            Tool1.Content = objExportScheduler;
 
                             break;
                         }
 
                     case "Report_Schedular":
                         {
-                            if (_pnlReportScheduler == null)
+                            if (objReport_Scheduller == null)
                             {
-                                _pnlReportScheduler = new Ingress.reports.pnlReportScheduler();
+                                objReport_Scheduller = new Ingress.reports.pnlReportScheduler();
                             }
 
                             ShowToolBar(false);
 
-                            _pnlReportScheduler.LoadUI();
+                            objReport_Scheduller.LoadUI();
 
-                            Tool1.Content = _pnlReportScheduler;
+                            Tool1.Content = objReport_Scheduller;
 
                             break;
                         }
 
                     case "HealthScreenListing":
                         {
-                            if (_pnlReportHealthScreenListing == null)
+                            if (objReport_HealthScreenListing == null)
                             {
-                                _pnlReportHealthScreenListing = new Ingress.reports.pnlReport_HealthScreenListing();
+                                objReport_HealthScreenListing = new Ingress.reports.pnlReport_HealthScreenListing();
                             }
 
-                            _pnlReportHealthScreenListing.LoadUI();
+                            objReport_HealthScreenListing.LoadUI();
 
-                            Tool.Content = _pnlReportHealthScreenListing;
+                            Tool.Content = objReport_HealthScreenListing;
 
                             break;
                         }
 
                     case "HealthScreenSummary":
                         {
-                            if (_pnlReportHealthScreenSummary == null)
+                            if (objReport_HealthScreenSummary == null)
                             {
-                                _pnlReportHealthScreenSummary = new Ingress.reports.pnlReport_HealthScreenSummary();
+                                objReport_HealthScreenSummary = new Ingress.reports.pnlReport_HealthScreenSummary();
                             }
 
-                            _pnlReportHealthScreenSummary.LoadUI();
+                            objReport_HealthScreenSummary.LoadUI();
 
-                            Tool.Content = _pnlReportHealthScreenSummary;
+                            Tool.Content = objReport_HealthScreenSummary;
 
                             break;
                         }
 
                     case "HealthScreenVisitor":
                         {
-                            if (_pnlReportHealthScreenVisitor == null)
+                            if (objReport_HealthScreenVisitor == null)
                             {
-                                _pnlReportHealthScreenVisitor = new Ingress.reports.pnlReport_HealthScreenVisitor();
+                                objReport_HealthScreenVisitor = new Ingress.reports.pnlReport_HealthScreenVisitor();
                             }
 
-                            _pnlReportHealthScreenVisitor.LoadUI();
+                            objReport_HealthScreenVisitor.LoadUI();
 
-                            Tool.Content = _pnlReportHealthScreenVisitor;
+                            Tool.Content = objReport_HealthScreenVisitor;
 
                             break;
                         }
