@@ -563,6 +563,11 @@ namespace Ingress
         private System.Timers.Timer Vgj4NPWqPE;
         private System.Timers.Timer f2P4puIrF1;
         internal static TreeViewItem YPMBulAOhq;        // the selected node of the module's tree
+        private AlertControl GVRBB9AFnZ;                // the alert of new events and activities
+        private AlertInfo SOOB4J6SWn;
+        private string AMdBXcSYS1;
+        private bool IHIBoxGVxj;                        // logged off: the status bar shows the short caption
+        private string OTRBvVB3CF;
         #endregion
     }
 }
