@@ -264,7 +264,7 @@ namespace Ingress
                     Client_StopAlarm_KillThread(log, true);
                     // The alarm sound and its priority are cleared only when no door alarm thread
                     // is left. Other doors that still have alarms keep it playing.
-                    if (BGeBUAtiP2.Count == 0)
+                    if (gTempThreadListOfFloatingWindow.Count == 0)
                     {
                         SystemSettings.SoundPriority = 0;
                         gAlertSound_Current.Stop();
@@ -593,9 +593,9 @@ namespace Ingress
 
                                 // Access to the popup map list is locked because other pool tasks
                                 // can run these handlers at the same time.
-                                lock (Gn1BRLgIof)
+                                lock (gTempListOfVisualMapForm)
                                 {
-                                    foreach (Door.PopupVisualMap dr in Gn1BRLgIof)
+                                    foreach (Door.PopupVisualMap dr in gTempListOfVisualMapForm)
                                     {
                                         dr.RealTimeRefreshGrid(log, -1);
                                     }
@@ -666,9 +666,9 @@ namespace Ingress
                 }
             }
 
-            lock (Gn1BRLgIof)
+            lock (gTempListOfVisualMapForm)
             {
-                foreach (Ingress.Door.PopupVisualMap frm in Gn1BRLgIof)
+                foreach (Ingress.Door.PopupVisualMap frm in gTempListOfVisualMapForm)
                 {
                     frm.RealTimeRefreshGrid(log, type);
                 }
@@ -695,9 +695,9 @@ namespace Ingress
                 }
             }
 
-            lock (Gn1BRLgIof)
+            lock (gTempListOfVisualMapForm)
             {
-                foreach (Ingress.Door.PopupVisualMap frm in Gn1BRLgIof)
+                foreach (Ingress.Door.PopupVisualMap frm in gTempListOfVisualMapForm)
                 {
                     frm.RealTimeRefreshGrid(listLog, type);
                 }
@@ -709,18 +709,18 @@ namespace Ingress
         protected void Client_StopAlarm_KillThread(EventLog log, bool showMapEvent)
         {
             // kill thread
-            lock (BGeBUAtiP2)
+            lock (gTempThreadListOfFloatingWindow)
             {
                 // Only the first thread whose name equals the door id is stopped. The break is
                 // also needed because RemoveAt shifts the indexes and the loop counts upward.
-                for (int i = 0; i <= BGeBUAtiP2.Count - 1; i++)
+                for (int i = 0; i <= gTempThreadListOfFloatingWindow.Count - 1; i++)
                 {
-                    if (BGeBUAtiP2[i].Name == log.iddoor)
+                    if (gTempThreadListOfFloatingWindow[i].Name == log.iddoor)
                     {
                         // Thread.Abort raises ThreadAbortException inside the alarm thread, which
                         // can stop it at any point in its work.
-                        BGeBUAtiP2[i].Abort();
-                        BGeBUAtiP2.RemoveAt(i);
+                        gTempThreadListOfFloatingWindow[i].Abort();
+                        gTempThreadListOfFloatingWindow.RemoveAt(i);
                         break;
                     }
                 }
@@ -737,9 +737,9 @@ namespace Ingress
                     ShowMapRealtimeEvent(log, (int)MonitorType.NotResponding, false, 0);
                 }
 
-                lock (Gn1BRLgIof)
+                lock (gTempListOfVisualMapForm)
                 {
-                    foreach (Ingress.Door.PopupVisualMap frm in Gn1BRLgIof)
+                    foreach (Ingress.Door.PopupVisualMap frm in gTempListOfVisualMapForm)
                     {
                         // Only the first popup showing this map is told to stop. Further popups of
                         // the same map keep the alarm.

@@ -454,9 +454,9 @@ namespace Ingress
 
       // The popup list is locked here because other threads may change it while it is being
       // iterated.
-      lock (Gn1BRLgIof)
+      lock (gTempListOfVisualMapForm)
       {
-        foreach (Door.PopupVisualMap pw in Gn1BRLgIof)
+        foreach (Door.PopupVisualMap pw in gTempListOfVisualMapForm)
         {
           pw.RealTimeRefreshGrid(data, 0);
         }
@@ -481,9 +481,9 @@ namespace Ingress
         string sCommClient = string.Empty;
         if (string.IsNullOrEmpty(idDoor))
         {
-          lock (BGeBUAtiP2)
+          lock (gTempThreadListOfFloatingWindow)
           {
-            foreach(Thread t in BGeBUAtiP2)
+            foreach(Thread t in gTempThreadListOfFloatingWindow)
             {
               t.Abort();
               // Each piece ends with the delimiter. For two doors the string is "msgA;msgB;" (if
@@ -491,7 +491,7 @@ namespace Ingress
               // sending.
               sCommClient += GetStopAlarmSendServerMsg(t.Name);
             }
-            BGeBUAtiP2.Clear();
+            gTempThreadListOfFloatingWindow.Clear();
           }
 
           if (sCommClient != string.Empty)
@@ -499,7 +499,7 @@ namespace Ingress
             SendCommandToServer(clsCommon.RemoveLastChar(sCommClient, 1));
           }
 
-          foreach (Door.PopupVisualMap pw in Gn1BRLgIof)
+          foreach (Door.PopupVisualMap pw in gTempListOfVisualMapForm)
           {
             pw.StopAlarm("");
           }
@@ -509,9 +509,9 @@ namespace Ingress
           string visualmapid = clsFuncs.GetVisualMapIDByDoorID(idDoor).ToString();
           if ((visualmapid != "-1") && (visualmapid != string.Empty))
           {
-            lock (BGeBUAtiP2)
+            lock (gTempThreadListOfFloatingWindow)
             {
-              foreach (Thread t in BGeBUAtiP2)
+              foreach (Thread t in gTempThreadListOfFloatingWindow)
               {
                 if (t.Name == idDoor)
                 {
@@ -519,7 +519,7 @@ namespace Ingress
                   sCommClient = GetStopAlarmSendServerMsg(idDoor);
                   // Removing an item during foreach is allowed here only because break follows at
                   // once, so the enumerator is never advanced again.
-                  BGeBUAtiP2.Remove(t);
+                  gTempThreadListOfFloatingWindow.Remove(t);
                   break;
                 }
               }
@@ -537,7 +537,7 @@ namespace Ingress
 
           SendCommandToServer(clsCommon.RemoveLastChar(sCommClient, 1));
 
-          foreach (Door.PopupVisualMap pw in Gn1BRLgIof)
+          foreach (Door.PopupVisualMap pw in gTempListOfVisualMapForm)
           {
             if (pw.IdVisualMap == visualmapid)
             {
@@ -549,7 +549,7 @@ namespace Ingress
 
         // The alarm sound and its priority are reset only after no alarm threads remain, so
         // stopping one door keeps the sound for the others.
-        if (BGeBUAtiP2.Count == 0)
+        if (gTempThreadListOfFloatingWindow.Count == 0)
         {
           SystemSettings.SoundPriority = 0;
           gAlertSound_Current.Stop();

@@ -563,6 +563,7 @@ namespace Ingress
         private System.Timers.Timer Vgj4NPWqPE;
         private System.Timers.Timer f2P4puIrF1;
         internal static TreeViewItem YPMBulAOhq;        // the selected node of the module's tree
+        internal static int KoEB5fXsgN;                 // the ID of the selected node
         private AlertControl GVRBB9AFnZ;                // the alert of new events and activities
         private AlertInfo SOOB4J6SWn;
         private string AMdBXcSYS1;
