@@ -13,7 +13,6 @@ using System.Windows.Threading;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Ribbon;
-using DevExpress.Xpf.Docking.Base;
 
 using AppLib;
 using AppLib.IngressLib;
