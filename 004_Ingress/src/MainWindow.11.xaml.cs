@@ -78,7 +78,7 @@ namespace Ingress
                 {
                     return;
                 }
-                _pagePanelMonitoring.RealTimeRefreshGrid(log, SystemSettings.GridRefreshMode.INGRESSUS);
+                pnlMonitoring.RealTimeRefreshGrid(log, SystemSettings.GridRefreshMode.INGRESSUS);
 
                 // A door id of "5000" or an empty id is treated as an event for the whole
                 // controller. Such an event is matched to the controller's doors through the
@@ -129,7 +129,7 @@ namespace Ingress
         {
             try
             {
-                if (_pagePanelMonitoring == null)
+                if (pnlMonitoring == null)
                 {
                     return;
                 }
@@ -224,7 +224,7 @@ namespace Ingress
         /// <param name="listLog">Card Transaction Logs</param>
         protected void ProcessingStandAloneReturnEvent(List<EventLog> listLog)
         {
-            if (_pagePanelMonitoring == null) return;
+            if (pnlMonitoring == null) return;
             if (listLog == null) return;
 
             try
@@ -256,7 +256,7 @@ namespace Ingress
                 }
 
                 //Monitoring Mode
-                _pagePanelMonitoring.RealTimeRefreshGrid(listNewLog, SystemSettings.GridRefreshMode.STANDALONE);
+                pnlMonitoring.RealTimeRefreshGrid(listNewLog, SystemSettings.GridRefreshMode.STANDALONE);
 
                 //Show Map relavent doors and sound event
                 ShowMapRealtimeEvent(listNewLog, (int)SystemSettings.ShowMapMode.STANDALONE_TRANSACTION_EVENT, false);                    
@@ -285,21 +285,21 @@ namespace Ingress
                     {
                         // A node id of 0 means no map node is selected, so the mini map handles
                         // the alarm.
-                        if (_nodeId == 0)
+                        if (KoEB5fXsgN == 0)
                         {
-                            CreateMainUIMapThread(idDoor, _nodeId);
+                            CreateMainUIMapThread(idDoor, KoEB5fXsgN);
                         }
                         else
                         {
                             // The main map handles the door only when it already shows this visual
                             // map and is not being edited. isSameMap then keeps a second popup of
                             // the same map from opening.
-                            if (_nodeId.ToString() == idVisualMap)
+                            if (KoEB5fXsgN.ToString() == idVisualMap)
                             {
                                 if (!SystemSettings.IsEditState) 
                                 {
                                     isSameMap = true;
-                                    CreateMainUIMapThread(idDoor, _nodeId);
+                                    CreateMainUIMapThread(idDoor, KoEB5fXsgN);
                                 }
                             }
                         }
@@ -368,9 +368,9 @@ namespace Ingress
                     // The door id is used as the thread name. IsDoorThreadExist matches on this
                     // name, so there is at most one such thread per door.
                     t.Name = idDoor;
-                    // This add does not take the _threadList lock, while IsDoorThreadExist reads
+                    // This add does not take the gTempThreadListOfFloatingWindow lock, while IsDoorThreadExist reads
                     // the list under that lock.
-                    _threadList.Add(t);
+                    gTempThreadListOfFloatingWindow.Add(t);
                     t.Start(idDoor);
                 }
             }
@@ -401,7 +401,7 @@ namespace Ingress
                     t.SetApartmentState(ApartmentState.STA);
                     t.IsBackground = true;
                     t.Name = idDoor;
-                    _threadList.Add(t);
+                    gTempThreadListOfFloatingWindow.Add(t);
                     t.Start(idDoor);
                 }
             }
@@ -419,7 +419,7 @@ namespace Ingress
                 {
                     NewWindowThread(idDoor, idVisualMap);
                 };
-                // Popup threads are not added to _threadList, so the same door can open several
+                // Popup threads are not added to gTempThreadListOfFloatingWindow, so the same door can open several
                 // popups.
                 Thread t = new Thread(entryPoint);
                 t.SetApartmentState(ApartmentState.STA);
@@ -464,7 +464,7 @@ namespace Ingress
         {
             try
             {
-                _pagePanelMonitoring.AlarmControl(iddoor);
+                pnlMonitoring.AlarmControl(iddoor);
             }
             catch
             {
@@ -487,9 +487,9 @@ namespace Ingress
                     Ingress.Door.PopupVisualMap NewTempWin = new Ingress.Door.PopupVisualMap(idVisualMap, iddoor);
                     // The list is locked because timer threads and refresh threads read it at the
                     // same time.
-                    lock (_winMapThreadList)
+                    lock (gTempListOfVisualMapForm)
                     {
-                        _winMapThreadList.Add(NewTempWin);
+                        gTempListOfVisualMapForm.Add(NewTempWin);
                     }
                     NewTempWin.Show();
 
@@ -504,9 +504,9 @@ namespace Ingress
 
         protected bool IsDoorThreadExist(string idDoor)
         {
-            lock (_threadList)
+            lock (gTempThreadListOfFloatingWindow)
             {
-                foreach (Thread tTemp in _threadList)
+                foreach (Thread tTemp in gTempThreadListOfFloatingWindow)
                 {
                     if (tTemp.Name == idDoor)
                     {
@@ -519,9 +519,9 @@ namespace Ingress
 
         protected bool IsMapInAlarmState(string idVisualMap, string idDoor)
         {
-            lock (_winMapThreadList)
+            lock (gTempListOfVisualMapForm)
             {
-                foreach (PopupVisualMap tempWin in _winMapThreadList)
+                foreach (PopupVisualMap tempWin in gTempListOfVisualMapForm)
                 {
                     if (tempWin.IdVisualMap == idVisualMap)
                     {
@@ -537,9 +537,9 @@ namespace Ingress
 
         protected bool IsWinMapAlreadyPopup(string idVisualMap)
         {
-            lock (_winMapThreadList)
+            lock (gTempListOfVisualMapForm)
             {
-                foreach (PopupVisualMap tempWin in _winMapThreadList)
+                foreach (PopupVisualMap tempWin in gTempListOfVisualMapForm)
                 {
                     if (tempWin.IdVisualMap == idVisualMap)
                     {
@@ -618,7 +618,7 @@ namespace Ingress
             {
                 if (_pageType == "Monitoring")
                 {
-                    if (_nodeId == 0)
+                    if (KoEB5fXsgN == 0)
                     {
                         ThreadStart entryPointMini = delegate ()
                         {
@@ -671,9 +671,9 @@ namespace Ingress
         {
             try
             {
-                lock (_winMapThreadList)
+                lock (gTempListOfVisualMapForm)
                 {
-                    foreach (PopupVisualMap tPopUpMap in _winMapThreadList)
+                    foreach (PopupVisualMap tPopUpMap in gTempListOfVisualMapForm)
                     {
                         tPopUpMap.RefreshDoorStatus(idDoor);
                     }
@@ -710,7 +710,7 @@ namespace Ingress
         {
             try
             {
-                _pagePanelMonitoring.RefreshDoorStatus(idDoor);
+                pnlMonitoring.RefreshDoorStatus(idDoor);
             }
             catch { }
         }
@@ -723,14 +723,14 @@ namespace Ingress
                 {
                     if (msg != "")
                     {
-                        if (_serverStream != null)
+                        if (networkStream != null)
                         {
                             ASCIIEncoding encoder = new ASCIIEncoding();
                             // Messages sent this way end with CRLF, which the server uses as the
                             // line terminator.
                             byte[] mybytearray = encoder.GetBytes(msg + "\r\n");
-                            _serverStream.Write(mybytearray, 0, mybytearray.Length);
-                            _serverStream.Flush();
+                            networkStream.Write(mybytearray, 0, mybytearray.Length);
+                            networkStream.Flush();
                         }
                         else
                         {
@@ -759,15 +759,15 @@ namespace Ingress
                 {
                     if (msg != "")
                     {
-                        if (_serverStream != null)
+                        if (networkStream != null)
                         {
                             ASCIIEncoding encoder = new ASCIIEncoding();
                             // No line terminator is added here. The plain SendCommandToServer
                             // appends "\r\n", so the two forms do not frame the message the same
                             // way.
                             byte[] mybytearray = encoder.GetBytes(msg);
-                            _serverStream.Write(mybytearray, 0, mybytearray.Length);
-                            _serverStream.Flush();
+                            networkStream.Write(mybytearray, 0, mybytearray.Length);
+                            networkStream.Flush();
 
                             int cnt = 0;
                             // The first wait is 2000 ms, then 1500 ms for each later try. After
@@ -823,12 +823,12 @@ namespace Ingress
                 {
                     if (msg != "")
                     {
-                        if (_serverStream != null)
+                        if (networkStream != null)
                         {
                             ASCIIEncoding encoder = new ASCIIEncoding();
                             byte[] mybytearray = encoder.GetBytes(msg);
-                            _serverStream.Write(mybytearray, 0, mybytearray.Length);
-                            _serverStream.Flush();
+                            networkStream.Write(mybytearray, 0, mybytearray.Length);
+                            networkStream.Flush();
 
                             int cnt = 0;
                             int iWait_mSec = 2000;
@@ -875,7 +875,7 @@ namespace Ingress
         {
             //For Client close but workstation still alive 
             //No Show, No Notification pop up window
-            if (_serverStream == null)
+            if (networkStream == null)
             {
                 // A message can hold several comma-separated ids. Each one is marked separately,
                 // so "3,4" updates commands 3 and 4.

@@ -90,7 +90,7 @@ namespace Ingress
                 if (bSelectedDeviceDoorIndex == 0)
                 {
                     //Add Zone
-                    if (((object[])selectedTreeViewItem.Tag)[4].ToString() == "Unknown")
+                    if (((object[])YPMBulAOhq.Tag)[4].ToString() == "Unknown")
                     {
                         objDeviceManagement.ZoneAddZoneByZoneType();
                     }
@@ -313,15 +313,15 @@ namespace Ingress
                 // compare against it to decide whether the user panel must be rebuilt.
                 UserTotalCount = clsSQL.User_GetTotalCount();
 
-                // The window is built from the currently selected tree node. winNew is kept in a
+                // The window is built from the currently selected tree node. winAddNewUser is kept in a
                 // field because the cancel handler reads its added-user count.
-                winNew = new winAddNew(selectedTreeViewItem);
+                winAddNewUser = new winAddNew(YPMBulAOhq);
                 // Handlers must be attached before ShowDialog, because ShowDialog blocks until the
                 // window closes.
-                winNew.btnAdd.Click += new RoutedEventHandler(winNew_btnAdd_Click);
-                winNew.btnCancel.Click += new RoutedEventHandler(winNew_btnCancel_Click);
-                winNew.LoadUI();
-                winNew.ShowDialog();
+                winAddNewUser.btnAdd.Click += new RoutedEventHandler(winNew_btnAdd_Click);
+                winAddNewUser.btnCancel.Click += new RoutedEventHandler(winNew_btnCancel_Click);
+                winAddNewUser.LoadUI();
+                winAddNewUser.ShowDialog();
 
                 // The status bar totals are refreshed after the modal dialog returns.
                 UpdateStatusBarItemDetails();
@@ -357,12 +357,12 @@ namespace Ingress
                 }
                 else
                 {
-                    winUser = new winAddUser();
+                    winBatchAddUser = new winAddUser();
                     // Both windows share one close handler, so it relies on UserTotalCount having
                     // been captured just above.
-                    winUser.Closed += new EventHandler(winAddRead_Closed);
-                    winUser.LoadUI(priv);
-                    winUser.ShowDialog();
+                    winBatchAddUser.Closed += new EventHandler(winAddRead_Closed);
+                    winBatchAddUser.LoadUI(priv);
+                    winBatchAddUser.ShowDialog();
                 }
 
                 UpdateStatusBarItemDetails();
@@ -402,7 +402,7 @@ namespace Ingress
         {
             // The cancel button is checked by the number of users the window reports as added, not
             // by the total count. Users may have been saved before cancelling.
-            if (winNew.iTotalAddedUser != 0)
+            if (winAddNewUser.iTotalAddedUser != 0)
             {
                 Ingress.User.UserManagement User = new Ingress.User.UserManagement();
                 User.StoreDepartmentDetailsCallPanel(CallPanelDepartmentID);
@@ -428,13 +428,13 @@ namespace Ingress
                 // Element 3 of the Tag holds the node type. Department and User nodes open the
                 // same delete window. Any other node type opens nothing, but the status bar is
                 // still updated.
-                if (((object[])selectedTreeViewItem.Tag)[3].ToString() == "Department")
+                if (((object[])YPMBulAOhq.Tag)[3].ToString() == "Department")
                 {
                     DeleteFromDevice deleteFromDevice = new DeleteFromDevice();
                     deleteFromDevice.Closed += new EventHandler(winDelete_Closed);
                     deleteFromDevice.ShowDialog();
                 }
-                else if (((object[])selectedTreeViewItem.Tag)[3].ToString() == "User")
+                else if (((object[])YPMBulAOhq.Tag)[3].ToString() == "User")
                 {
                     DeleteFromDevice deleteFromDevice = new DeleteFromDevice();
                     deleteFromDevice.Closed += new EventHandler(winDelete_Closed);
@@ -577,7 +577,7 @@ namespace Ingress
             {
                 string sURL = "/ofis/hr/employee/employee/employeeManagement";
 
-                string nodeType = ((object[])selectedTreeViewItem.Tag)[3].ToString();
+                string nodeType = ((object[])YPMBulAOhq.Tag)[3].ToString();
                 // The static flag is set before the window is constructed, so the new window sees
                 // the value for this node. Unknown device nodes are shown without user details.
                 Ingress.User.winOFIS.showUser = nodeType != "UnknownDevice"; // Unknown Device
@@ -629,7 +629,7 @@ namespace Ingress
 
                 // The static flag has to be set before the verify window is constructed, as with
                 // the employee window above.
-                Ingress.User.winOFISVerify.showUser = ((object[])selectedTreeViewItem.Tag)[3].ToString() != "UnknownDevice"; // Unknown Device
+                Ingress.User.winOFISVerify.showUser = ((object[])YPMBulAOhq.Tag)[3].ToString() != "UnknownDevice"; // Unknown Device
 
                 Ingress.User.winOFISVerify callOFIS = new Ingress.User.winOFISVerify(sURL);
 

@@ -55,8 +55,8 @@ namespace Ingress
                 // Both lists are cleared so a reload replaces the entries rather than appending
                 // duplicates. Lookups return the first match, so stale duplicates would shadow the
                 // new rows.
-                JnPBbhtmIm.Clear();
-                mRQB6rQqTJ.Clear();
+                gUserStopAlarmCommandList.Clear();
+                gUserAlarmSoundList.Clear();
 
                 //Load Media Sound
                 using (DataTable gTable = clsFuncs.GetAllEventSound())
@@ -73,7 +73,7 @@ namespace Ingress
                         // The stream is rewound so the first play starts at the beginning of the
                         // data.
                         stream.Position = 0;
-                        mRQB6rQqTJ.Add(new EventSound() { SoundID = SoundID, Media = stream });
+                        gUserAlarmSoundList.Add(new EventSound() { SoundID = SoundID, Media = stream });
                     }
                 }
 
@@ -85,7 +85,7 @@ namespace Ingress
                         // Each row maps a pair of controller flag and event type ID to a priority,
                         // a sound and a play duration. SystemEvents_PlaySound matches on that
                         // pair.
-                        JnPBbhtmIm.Add(new EventAlarm()
+                        gUserStopAlarmCommandList.Add(new EventAlarm()
                         {
                             Priority = clsCommon.ToInt(dr["EventAlarmPriority"]),
                             EventType_ControllerFlag = clsCommon.ToInt(dr["EventTypeFlag"]),
@@ -119,7 +119,7 @@ namespace Ingress
 
             try
             {
-                foreach (EventAlarm e in JnPBbhtmIm)
+                foreach (EventAlarm e in gUserStopAlarmCommandList)
                 {
                     //Play Sound
                     if (e.EventType_ControllerFlag == EventType_ControllerFlag && e.EventTypeID == eventTypeID)
@@ -227,7 +227,7 @@ namespace Ingress
         {
             try
             {
-                foreach (EventSound e in mRQB6rQqTJ)
+                foreach (EventSound e in gUserAlarmSoundList)
                 {
                     if (e.SoundID == soundID)
                     {
@@ -547,31 +547,31 @@ namespace Ingress
                 switch (ModuleName)
                 {
                     case clsConst.Module_Access:
-                        wqlBkleKmU.Caption = HbM4mcY6yL;
+                        ModuleCaptionPanel.Caption = HbM4mcY6yL;
                         objDeviceManagement.ReloadTreeView_AfterStoreDetails(true);
                         Tool.Content = objDeviceManagement;
                         break;
                     case clsConst.Module_Master:
-                        wqlBkleKmU.Caption = F2o4Y3JMll;
+                        ModuleCaptionPanel.Caption = F2o4Y3JMll;
                         eJeNoZsOac.RefreshTreeView();
                         Tool.Content = eJeNoZsOac;
                         break;
                     case clsConst.Module_Monitoring:
-                        wqlBkleKmU.Caption = urT4aLkpIk;
+                        ModuleCaptionPanel.Caption = urT4aLkpIk;
                         objDoorManagement.RefreshTreeView(true);
                         Tool.Content = objDoorManagement;
                         break;
                     case clsConst.Module_User:
-                        wqlBkleKmU.Caption = NNG4JS8giA;
+                        ModuleCaptionPanel.Caption = NNG4JS8giA;
                         objAccessManagement.RefreshTreeView();
                         Tool.Content = objAccessManagement;
                         break;
                     case clsConst.Module_Event:
-                        wqlBkleKmU.Caption = zlt4FcrU7I;
+                        ModuleCaptionPanel.Caption = zlt4FcrU7I;
                         objMonitorManagement.LoadUI();
                         Tool.Content = objMonitorManagement;
                         break;
-                    // The setting module sets no wqlBkleKmU caption, and the report module handles
+                    // The setting module sets no ModuleCaptionPanel caption, and the report module handles
                     // its caption inside LoadUI_Report.
                     case clsConst.Module_Setting:
                         objSystemManagement.LoadUI(false);
@@ -581,7 +581,7 @@ namespace Ingress
                         LoadUI_Report();
                         break;
                     case clsConst.Module_Attendance:
-                        wqlBkleKmU.Caption = q8j46fphYL;
+                        ModuleCaptionPanel.Caption = q8j46fphYL;
                         // The first element of YPMBulAOhq.Tag holds either the all-items marker or
                         // a numeric ID. Any other value makes Convert.ToInt32 throw, and the error
                         // is logged.

@@ -48,11 +48,11 @@ namespace Ingress
                 // node; a command a case never sets stays off from this reset.
                 DisableAllBarItem();
                 // Captured once so the Tag lookups in the "17" case all read the same item.
-                var treeViewItem = selectedTreeViewItem;
+                var treeViewItem = YPMBulAOhq;
                 // The node kind is read from element 3 of the selected item's Tag, which must be
                 // an object[] of at least four entries; a null Tag, a shorter array or a null
                 // entry throws and lands in the catch, leaving every command disabled.
-                switch (((object[])selectedTreeViewItem.Tag)[3].ToString())
+                switch (((object[])YPMBulAOhq.Tag)[3].ToString())
                 {
                     case "11":
                         {                            
@@ -120,7 +120,7 @@ namespace Ingress
                             // A keylock device never gets settings upload, settings download or TA
                             // upload, whatever the privileges; this overrides the values set just
                             // above.
-                            if (clsFuncs.IsKeylock(selectedNodeId))
+                            if (clsFuncs.IsKeylock(KoEB5fXsgN))
                             {
                                 barDeviceUploadSetting.IsEnabled = false;
                                 barDeviceDownloadSetting.IsEnabled = false;
@@ -140,7 +140,7 @@ namespace Ingress
                             {
                                 // The flag is looked up by the selected node id as a string, so
                                 // each selection costs one lookup.
-                                if (clsFuncs.GetDeviceEnabledFlagByIdDevice(selectedNodeId.ToString()) == 1)
+                                if (clsFuncs.GetDeviceEnabledFlagByIdDevice(KoEB5fXsgN.ToString()) == 1)
                                 {
                                     barDeviceEnable.IsEnabled = false;
                                     barDeviceDisable.IsEnabled = true;
@@ -366,7 +366,7 @@ namespace Ingress
                             // read from the parent node's element 4. A parent that is not a
                             // TreeViewItem gives null here and the Tag access throws into the
                             // catch.
-                            var p4id15 = selectedTreeViewItem.Parent as TreeViewItem;
+                            var p4id15 = YPMBulAOhq.Parent as TreeViewItem;
                             if (((object[])p4id15.Tag)[4].ToString() == "ZoneDevice_Delete_Fire")
                             {
                                 // Only fire, antipassback and interlocking zones allow removing
@@ -409,7 +409,7 @@ namespace Ingress
                             barDoorAddDoorGroup.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.AddDoorGroup;
                             // Node id 0 is the root door group; it can never be removed, even with
                             // the privilege.
-                            barDoorRemoveDoorGroup.IsEnabled = (selectedNodeId != 0) && AppLib.IngressLib.UserPrivilege.Door.RemoveDoorGroup;
+                            barDoorRemoveDoorGroup.IsEnabled = (KoEB5fXsgN != 0) && AppLib.IngressLib.UserPrivilege.Door.RemoveDoorGroup;
                             _bbiDoorAddDoor.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.AddDoor;
                             _bbiDoorRemoveDoor.IsEnabled = false;
                             _bbiDoorAddDevice.IsEnabled = false;
@@ -434,8 +434,8 @@ namespace Ingress
                             barDoorDoorOpenedCloseHolidayTimeCycleRemove.IsEnabled = false;
                             // Removing a door or adding a device needs both the privilege and a
                             // per-door check by clsFuncs on the selected node id.
-                            _bbiDoorRemoveDoor.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.RemoveDoor && clsFuncs.IsDoorAbleToRemove(selectedNodeId.ToString());
-                            _bbiDoorAddDevice.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.AddDevice && clsFuncs.IsDoorAvailableAddDevice(selectedNodeId.ToString());
+                            _bbiDoorRemoveDoor.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.RemoveDoor && clsFuncs.IsDoorAbleToRemove(KoEB5fXsgN.ToString());
+                            _bbiDoorAddDevice.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.AddDevice && clsFuncs.IsDoorAvailableAddDevice(KoEB5fXsgN.ToString());
                             barDoorAddIPCamera.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.AddIPCamera;
                             barDoorRemoveIPCamera.IsEnabled = false;
                             _bbiDoorRemoveDevice.IsEnabled = false;
@@ -459,7 +459,7 @@ namespace Ingress
                             // As with zone devices, the decision uses the parent node: only a
                             // parent of kind "35" allows Remove Device, and its element 0 is the
                             // id passed to the door checks.
-                            var p33id14 = selectedTreeViewItem.Parent as TreeViewItem;
+                            var p33id14 = YPMBulAOhq.Parent as TreeViewItem;
                             if (((object[])p33id14.Tag)[3].ToString() == "35")
                             {
                                 // Devices on controller doors or keylock doors are never removable
@@ -849,7 +849,7 @@ namespace Ingress
                                 // Selected node id 0 is the list root, where only Add is offered;
                                 // any other id is one entry, where only Remove is offered. The
                                 // same rule is used in "81", "83", "84", "103", "104" and "106".
-                                if (selectedNodeId == 0)
+                                if (KoEB5fXsgN == 0)
                                 {
                                     barAccessLevelAddAccessGroup.IsEnabled = AppLib.IngressLib.UserPrivilege.AccessLevel.AddAccessGroup;
                                     barAccessLevelRemoveAccessGroup.IsEnabled = false;
@@ -884,7 +884,7 @@ namespace Ingress
                                 barTransferVerifyType.IsEnabled = false;
                                 barDataSynchronize.IsEnabled = AppLib.IngressLib.UserPrivilege.DataSynchronize;
                                 barAPIExport.IsEnabled = false;
-                                if (selectedNodeId == 0)
+                                if (KoEB5fXsgN == 0)
                                 {
                                     barAccessLevelAddTimset.IsEnabled = AppLib.IngressLib.UserPrivilege.AccessLevel.AddTimeset;
                                     // Holiday timesets are added from node "81" and removed from
@@ -952,7 +952,7 @@ namespace Ingress
                                 barTransferVerifyType.IsEnabled = false;
                                 barDataSynchronize.IsEnabled = AppLib.IngressLib.UserPrivilege.DataSynchronize;
                                 barAPIExport.IsEnabled = false;
-                                if (selectedNodeId == 0)
+                                if (KoEB5fXsgN == 0)
                                 {
                                     barAccessLevelAddHoliday.IsEnabled = AppLib.IngressLib.UserPrivilege.AccessLevel.AddHoliday;
                                     barAccessLevelRemoveHoliday.IsEnabled = false;
@@ -988,7 +988,7 @@ namespace Ingress
                                 barTransferVerifyType.IsEnabled = AppLib.IngressLib.UserPrivilege.AccessLevel.TransferVerifyType;
                                 barDataSynchronize.IsEnabled = AppLib.IngressLib.UserPrivilege.DataSynchronize;
                                 barAPIExport.IsEnabled = false;
-                                if (selectedNodeId == 0)
+                                if (KoEB5fXsgN == 0)
                                 {
                                     barAccessLevelAddVerifyType.IsEnabled = AppLib.IngressLib.UserPrivilege.AccessLevel.AddVerifyType;
                                     barAccessLevelRemoveVerifyType.IsEnabled = false;
@@ -1035,7 +1035,7 @@ namespace Ingress
                     case "103":
                         {
                             DisableAllBarItemByModules("103");
-                            if (selectedNodeId == 0)
+                            if (KoEB5fXsgN == 0)
                             {
                                 // The public holiday commands check the clocking-schedule
                                 // privileges, not a holiday privilege.
@@ -1056,7 +1056,7 @@ namespace Ingress
                             // Batch roster update is offered at the root and on single rosters
                             // alike.
                             barAttendanceRosterUpdate.IsEnabled = AppLib.IngressLib.UserPrivilege.Attendance.BatchUpdateRoster;
-                            if (selectedNodeId == 0)
+                            if (KoEB5fXsgN == 0)
                             {
                                 barAttendanceRosterAdd.IsEnabled = AppLib.IngressLib.UserPrivilege.Attendance.AddRoster;
                                 barAttendanceRosterRemove.IsEnabled = false;
@@ -1080,7 +1080,7 @@ namespace Ingress
                     case "106":
                         {
                             DisableAllBarItemByModules("106");
-                            if (selectedNodeId == 0)
+                            if (KoEB5fXsgN == 0)
                             {
                                 barAttendancePayClassAdd.IsEnabled = AppLib.IngressLib.UserPrivilege.Attendance.AddPayClass;
                                 barAttendancePayClassRemove.IsEnabled = false;

@@ -742,16 +742,16 @@ namespace Ingress
                     Go_NavBarFormUser.RefreshGridDateTimeFormat();
                 }
 
-                if (Go_NavBarFormTeam != null)
+                if (objMonitorManagement != null)
                 {
-                    if (Go_NavBarFormTeam.mapGp != null)
+                    if (objMonitorManagement.mapGp != null)
                     {
-                        Go_NavBarFormTeam.mapGp.RefreshGridDateTimeFormat();
+                        objMonitorManagement.mapGp.RefreshGridDateTimeFormat();
                     }
 
-                    if (Go_NavBarFormTeam.map != null)
+                    if (objMonitorManagement.map != null)
                     {
-                        Go_NavBarFormTeam.map.RefreshGridDateTimeFormat();
+                        objMonitorManagement.map.RefreshGridDateTimeFormat();
                     }
                 }
 

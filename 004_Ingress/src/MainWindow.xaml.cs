@@ -570,5 +570,13 @@ namespace Ingress
         private bool IHIBoxGVxj;                        // logged off: the status bar shows the short caption
         private string OTRBvVB3CF;
         #endregion
+
+        // Used by the pieces under these names and declared nowhere else.
+        public static string gAdmsServerPort = "";
+        private static bool _mapwait;                   // a map refresh is running
+        private static bool _standalonewait;            // a stand-alone refresh is running
+        private static int UserTotalCount;              // users when the user module last loaded
+        private static string frmName = "MainWindow";   // the module name of this window's error log lines
+        private static string Dx5BI6DSLe;
     }
 }
