@@ -456,7 +456,7 @@ namespace Ingress
                 case clsConst.Ingress_Module_Report:
                     #region "Report"
                     // The visitor report group is hidden on MS SQL Server databases.
-                    if (IngressLib.SystemSettings.Database == DatabaseType.MS_SQL_SERVER)
+                    if (IngressLib.SystemSettings.Database == DatabaseType.MSSQLServer)
                     {
                         sbVisitorManagement.IsVisible = false;
                     }
@@ -505,7 +505,7 @@ namespace Ingress
 
                         // System setup is hidden on MS SQL Server databases and shown for other
                         // database types.
-                        if (IngressLib.SystemSettings.Database == DatabaseType.MS_SQL_SERVER)
+                        if (IngressLib.SystemSettings.Database == DatabaseType.MSSQLServer)
                         {
                             bbiSystemMange_sysinfo_SystemSetup.IsVisible = false;
                         }
