@@ -9,29 +9,20 @@ using System.Windows;
 using System.Windows.Forms;
 using AppLib.lib;
 using AppLib.IngressLib;
-using Ingress.Attendance.Dialogs;
-using Ingress.Attendance.Overrides;
-using Ingress.Config;
 using DevExpress.Xpf.Ribbon;
 using System.Data.SqlClient;
 using System.Windows.Media;
 using System.Diagnostics.PerformanceData;
 using System.Windows.Documents;
 using AppLib.Data;
-using Ingress.QuickSetup.torraNia.Dialogs;
 using AppLib.IngressLib.PushData;
-using Ingress.Report.Dialogs;
 using DevExpress.XtraPrinting.Export.Pdf;
-using Ingress.ReportViewer;
 using DevExpress.Data.IntervalFormat;
 using DevExpress.XtraPrinting.Drawing;
 using System.Windows.Threading;
-using Ingress.Map;
 using DevExpress.XtraBars.Alerter;
 using System.Diagnostics.Eventing.Reader;
 using Newtonsoft.Json;
-using Ingress.Cctv;
-using Ingress.Monitoring.Windows;
 using Ingress.SplashScreen;
 
 namespace Ingress
@@ -523,56 +514,6 @@ namespace Ingress
             }
             catch
             { }
-        }
-
-        /// <summary>
-        /// Enables the WDMS push server only when a device is activated, the company has WDMS, and
-        /// the stored settings mark this machine as the server. It returns false in every other
-        /// case, including on any exception. The work runs synchronously, and the Task comes back
-        /// already completed.
-        /// </summary>
-        protected static Task<bool> InitWdmsSetting()
-        {
-            var result = false;
-            try
-            {
-                if (IngressLib.IsDeviceActivated && IngressLib.CompanyInformation.WDMS)
-                {
-                    clsVarConfig data = lib.clsConfig_BioDevice.LoadData_BioDeviceWDMSInformation();
-                    if (data.isServer)
-                    {
-                        AppLib.IngressLib.PushData.WDMS.HttpApi wdms = AppLib.IngressLib.PushData.WDMS.HttpApi.Create(data);
-                        result = wdms.EnableServer();
-                    }
-                }
-            }
-            catch
-            { }
-            return Task.FromResult(result);
-        }
-
-        /// <summary>
-        /// The same steps as InitWdmsSetting, but with the ADMS settings and the ADMS API. The gate
-        /// is still the company's WDMS flag.
-        /// </summary>
-        protected static Task<bool> InitAdmsSetting()
-        {
-            var result = false;
-            try
-            {
-                if (IngressLib.IsDeviceActivated && IngressLib.CompanyInformation.WDMS)
-                {
-                    clsVarConfig data = lib.clsConfig_BioDevice.LoadData_BioDeviceADMSInformation();
-                    if (data.isServer)
-                    {
-                        AppLib.IngressLib.PushData.ADMS.HttpApi wdms = AppLib.IngressLib.PushData.ADMS.HttpApi.Create(data);
-                        result = wdms.EnableServer();
-                    }
-                }
-            }
-            catch
-            { }
-            return Task.FromResult(result);
         }
 
         /// <summary>

@@ -19,7 +19,6 @@ using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.DocumentViewer;
 using DevExpress.Xpf.DocumentViewer.Themes;
-using Ingress.Map;
 using Timer = System.Timers.Timer;
 using AppLib.lib;
 using AppLib.core;
@@ -37,13 +36,11 @@ using System.Xml.Serialization;
 using System.Web.Script.Serialization;
 using System.ServiceModel;
 using System.Windows.Forms.Integration;
-using EPI.LND.BIOMEC;
 using System.Text;
 using DevExpress.XtraPrinting;
 using Ingress.Monitoring;
 using System.Runtime.CompilerServices;
 using Ingress.Device;
-using Ingress.Report;
 using AppLib;
 
 namespace Ingress
@@ -459,7 +456,7 @@ namespace Ingress
                 case clsConst.Ingress_Module_Report:
                     #region "Report"
                     // The visitor report group is hidden on MS SQL Server databases.
-                    if (IngressLib.SystemSettings.Database == DatabaseType.MS_SQL_SERVER)
+                    if (IngressLib.SystemSettings.Database == DatabaseType.MSSQLServer)
                     {
                         sbVisitorManagement.IsVisible = false;
                     }
@@ -508,7 +505,7 @@ namespace Ingress
 
                         // System setup is hidden on MS SQL Server databases and shown for other
                         // database types.
-                        if (IngressLib.SystemSettings.Database == DatabaseType.MS_SQL_SERVER)
+                        if (IngressLib.SystemSettings.Database == DatabaseType.MSSQLServer)
                         {
                             bbiSystemMange_sysinfo_SystemSetup.IsVisible = false;
                         }

@@ -13,21 +13,14 @@ using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Ribbon;
-using Ingress.CommandQueueScheduler;
-using Ingress.mac;
 using VideoOS.Platform;
 using Container = VideoOS.Platform.Client.Container;
-using Ingress.Enum;
-using Ingress.zkemkeeper;
-using static AppLib.IngressLib;
-using Ingress.CloudConfig;
+using AppLib.IngressLib;
 using NAudio.Wave;
 using Label = System.Windows.Controls.Label;
-using Ingress.ticket;
 using System.Windows.Threading;
 using Ingress.Door;
 using DevExpress.Mvvm;
-using Ingress.CustomizeMessageBoxClass;
 using System.Windows.Controls;
 using System.Threading;
 
@@ -749,16 +742,16 @@ namespace Ingress
                     Go_NavBarFormUser.RefreshGridDateTimeFormat();
                 }
 
-                if (Go_NavBarFormTeam != null)
+                if (objMonitorManagement != null)
                 {
-                    if (Go_NavBarFormTeam.mapGp != null)
+                    if (objMonitorManagement.mapGp != null)
                     {
-                        Go_NavBarFormTeam.mapGp.RefreshGridDateTimeFormat();
+                        objMonitorManagement.mapGp.RefreshGridDateTimeFormat();
                     }
 
-                    if (Go_NavBarFormTeam.map != null)
+                    if (objMonitorManagement.map != null)
                     {
-                        Go_NavBarFormTeam.map.RefreshGridDateTimeFormat();
+                        objMonitorManagement.map.RefreshGridDateTimeFormat();
                     }
                 }
 

@@ -563,6 +563,20 @@ namespace Ingress
         private System.Timers.Timer Vgj4NPWqPE;
         private System.Timers.Timer f2P4puIrF1;
         internal static TreeViewItem YPMBulAOhq;        // the selected node of the module's tree
+        internal static int KoEB5fXsgN;                 // the ID of the selected node
+        private AlertControl GVRBB9AFnZ;                // the alert of new events and activities
+        private AlertInfo SOOB4J6SWn;
+        private string AMdBXcSYS1;
+        private bool IHIBoxGVxj;                        // logged off: the status bar shows the short caption
+        private string OTRBvVB3CF;
         #endregion
+
+        // Used by the pieces under these names and declared nowhere else.
+        public static string gAdmsServerPort = "";
+        private static bool _mapwait;                   // a map refresh is running
+        private static bool _standalonewait;            // a stand-alone refresh is running
+        private static int UserTotalCount;              // users when the user module last loaded
+        private static string frmName = "MainWindow";   // the module name of this window's error log lines
+        private static string Dx5BI6DSLe;
     }
 }
