@@ -45,7 +45,7 @@ namespace Ingress.Access
                 cboTimeSet.ValueMember = "TimeSetID";
                 cboTimeSet.ItemsSource = clsSQL.Access_GetTimeSet().DefaultView;
                 cboTimeSet.EditValue = clsCommon.ToInt(clsSQL.Access_AccessGroup_GetSingleRecord(accessGroupID, "TimeSetID"));
-                grdDoor.ItemsSource = clsSQL.Access_GetAccessGroup_Door(accessGroupID).DefaultView;
+                grdDoor.ItemsSource = clsSQL.Access_GetDoorDisplay(accessGroupID).DefaultView;
                 grdUser.ItemsSource = clsSQL.Access_GetAccess_User(accessGroupID).DefaultView;
 
                 isEditing = false;
