@@ -29,7 +29,7 @@ namespace Ingress.Access
         }
 
         /// <summary>A menu item with its click handler, enabled or not.</summary>
-        public static MenuItem CreateMenu(string header, RoutedEventHandler click, bool isEnabled)
+        public static MenuItem CreateMenu(string header, RoutedEventHandler click, bool isEnabled = true)
         {
             MenuItem item = new MenuItem { Header = header, IsEnabled = isEnabled };
             item.Click += click;

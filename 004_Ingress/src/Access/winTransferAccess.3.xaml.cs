@@ -348,13 +348,13 @@ namespace Ingress.Access
 			return _dtUserList;
 		}
 
-		private void ShowProgressBar(UpdateBarProgressDelegate updatePbDelegate, int progress)
+		private void ShowProgressBar(SetPropertyHandler updatePbDelegate, int progress)
 		{
 			try
 			{
 				// The passed-in delegate is overwritten, so the argument that is passed has no
 				// effect.
-				updatePbDelegate = new UpdateBarProgressDelegate(barProgress.SetValue);
+				updatePbDelegate = new SetPropertyHandler(barProgress.SetValue);
 				Dispatcher.Invoke(updatePbDelegate,
 								   System.Windows.Threading.DispatcherPriority.Background,
 								   new object[] { RangeBaseEdit.ValueProperty, Convert.ToDouble(progress) });

@@ -3,7 +3,6 @@ namespace Ingress.Access
     using AppLib;
     using AppLib.lib;
     using AppLib.model;
-    using DevExpress.Mvvm.Native;
     using DevExpress.Xpf.Core;
     using DevExpress.Xpf.Docking;
     using DevExpress.Xpf.Grid;

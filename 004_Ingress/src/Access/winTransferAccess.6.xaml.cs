@@ -1,9 +1,6 @@
 using AppLib.Data.api;
 using AppLib.lib;
 using AppLib.model;
-using Ingress.Data;
-using Ingress.UserControlModule_Access;
-using Ingress.UserControlModule_Device;
 using System.Data;
 using System.Windows;
 

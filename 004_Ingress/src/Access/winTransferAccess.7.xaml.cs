@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Ingress.Properties;
 using AppLib.lib;
 using Ingress;
-using Ingress.Class;
 using Ingress.Access;
 
 using AppLib.Data.api;
