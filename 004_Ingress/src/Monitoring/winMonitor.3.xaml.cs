@@ -24,7 +24,6 @@ using zkemkeeper;
 using System.Runtime.ExceptionServices;
 using AppLib;
 using AppLib.model;
-using FarsiLibrary.Resources;
 using System.Windows.Media.Effects;
 using System.Media;
 using NAudio.Wave;
@@ -120,11 +119,6 @@ namespace Ingress.Monitoring
             }
             catch { }
 
-        }
-
-        private void ShowLiveView_Click(object sender, RoutedEventArgs e)
-        {
-            ShowLiveView();
         }
 
         #endregion

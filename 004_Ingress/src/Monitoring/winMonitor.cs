@@ -15,7 +15,6 @@ using AppLib.lib;
 using AppLib.model;
 using AppLib.IngressLib;
 using VideoOS.Platform;
-using Keepers.Kernal.Enums;
 using System.Threading.Tasks;
 using System.Data;
 

@@ -16,13 +16,10 @@ using AppLib.IngressLib;
 using Ingressus;
 using VideoOS;
 using VideoOS.Platform;
-using DevExpress.Utils.Svg;
-using DevExpress.Xpf.Core.ConditionalFormatting;
 using DevExpress.Xpf.Core.Native;
 using System.Windows.Controls.Primitives;
 using AppLib.lib;
 using DevExpress.Data;
-using DevExpress.Mvvm.Native;
 
 namespace Ingress.Monitoring
 {
@@ -103,7 +100,6 @@ namespace Ingress.Monitoring
         #region " VMS Integration "
         
         private readonly object Lock_VMS = new object();
-        private Dictionary<string, VmsCameraItem> objVMSCameraItem = new Dictionary<string, VmsCameraItem>();
         private Dictionary<string, Grid> objDoorDevice = new Dictionary<string, Grid>();
         private Dictionary<string, TreeViewItem> objTreeDevice = new Dictionary<string, TreeViewItem>();
         #endregion
