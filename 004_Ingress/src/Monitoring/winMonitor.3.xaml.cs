@@ -121,6 +121,11 @@ namespace Ingress.Monitoring
 
         }
 
+        private void OnShowLiveViewClick(object sender, RoutedEventArgs e)
+        {
+            ShowLiveView();
+        }
+
         #endregion
 
         #region Private Method
