@@ -144,10 +144,11 @@ namespace AppLib.lib
         {
             Dictionary<string, object> p = Params("@source", sSource, "@from", clsCommon.ToDateTime(dateFrom), "@to", clsCommon.ToDateTime(dateTo));
             DataTable dt = clsCommon.SQLDataTable("SELECT '' AS rowNumber, e.eventtime AS Time, '' AS Times, '' AS RealTime, e.flag AS Flag, e.deviceid AS DeviceID, e.bit5 AS Bit5, " +
-                "'' AS InOut, e.description AS Description, e.description AS EventType, e.userid AS UserID, e.cardno AS CardNo, e.cameraid AS CameraID, '' AS Cam " +
+                "'' AS InOutState, e.description AS Description, e.description AS EventType, e.userid AS UserID, e.cardno AS CardNo, e.cameraid AS CameraID, '' AS Cam " +
                 "FROM eventlog e WHERE e.source = @source AND e.eventtime >= @from AND e.eventtime < @to AND " + MonitorInList("e.deviceid", sDevices, p, "d") +
                 " AND " + MonitorInList("e.eventtype", sEvents, p, "e") + " AND " + MonitorInList("e.cardno", sCards, p, "c") + " ORDER BY e.eventtime DESC", p);
             dt.Columns["EventType"].ColumnName = "Event Type";
+            dt.Columns["InOutState"].ColumnName = "InOut";
             return dt;
         }
 
@@ -183,11 +184,12 @@ namespace AppLib.lib
         {
             Dictionary<string, object> p = Params("@from", clsCommon.ToDateTime(dateFrom), "@to", clsCommon.ToDateTime(dateTo));
             DataTable dt = clsCommon.SQLDataTable("SELECT '' AS rowNumber, t.logtime AS Time, '' AS Times, '' AS RealTime, 'S' AS Flag, d.DeviceID AS DeviceID, d.DeviceID AS ReaderID, " +
-                "t.verifytype AS VerifyMode, t.serialno AS SN, '' AS InOut, t.description AS Description, t.description AS EventType, t.userid AS UserID, t.cardno AS CardNo, '' AS CameraID, '' AS Cam " +
+                "t.verifytype AS VerifyMode, t.serialno AS SN, '' AS InOutState, t.description AS Description, t.description AS EventType, t.userid AS UserID, t.cardno AS CardNo, '' AS CameraID, '' AS Cam " +
                 "FROM devicetransactionlog t LEFT JOIN device d ON d.SerialNo = t.serialno WHERE t.logtime >= @from AND t.logtime < @to AND " + MonitorInList("d.DeviceID", sDevices, p, "d") +
                 " AND " + MonitorInList("t.status", sEvents, p, "e") + " AND " + MonitorInList("t.cardno", sCards, p, "c") + " ORDER BY t.logtime DESC", p);
             dt.Columns["ReaderID"].ColumnName = "Reader. ID";
             dt.Columns["EventType"].ColumnName = "Event Type";
+            dt.Columns["InOutState"].ColumnName = "InOut";
             return dt;
         }
 
@@ -195,11 +197,12 @@ namespace AppLib.lib
         public static DataTable GetMonitoringBRASARIXTransaction(string dateFrom, string dateTo, string sEvents, string sCards)
         {
             Dictionary<string, object> p = Params("@from", clsCommon.ToDateTime(dateFrom), "@to", clsCommon.ToDateTime(dateTo));
-            DataTable dt = clsCommon.SQLDataTable("SELECT '' AS rowNumber, a.checktime AS Time, '' AS Times, '' AS RealTime, 'B' AS Flag, '' AS DeviceID, a.serialno AS SN, '' AS InOut, " +
+            DataTable dt = clsCommon.SQLDataTable("SELECT '' AS rowNumber, a.checktime AS Time, '' AS Times, '' AS RealTime, 'B' AS Flag, '' AS DeviceID, a.serialno AS SN, '' AS InOutState, " +
                 "a.memo AS Description, a.checktype AS EventType, a.userid AS UserID, u.CardNo AS CardNo, '' AS CameraID, '' AS Cam " +
                 "FROM auditdata a LEFT JOIN users u ON u.UserID = a.userid WHERE a.checktime >= @from AND a.checktime < @to AND " + MonitorInList("u.CardNo", sCards, p, "c") +
                 " ORDER BY a.checktime DESC", p);
             dt.Columns["EventType"].ColumnName = "Event Type";
+            dt.Columns["InOutState"].ColumnName = "InOut";
             return dt;
         }
 

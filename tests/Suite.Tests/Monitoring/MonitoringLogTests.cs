@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using AppLib.model;
+using Xunit;
+
+namespace Suite.Tests.Monitoring
+{
+    /// <summary>The reads under the monitoring screens: the event log of a range and the health-screening feed.</summary>
+    [Collection("SystemSettings")]
+    public class MonitoringLogTests
+    {
+        private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+
+        [Fact]
+        public void EventLogKeepsTheRangeAndTheSelectedDevices()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            int device = new Random().Next(100000, 999999);
+            string insert = "INSERT INTO eventlog (source, eventtime, deviceid, eventtype, description) VALUES ('controller', '{0}', {1}, '7', 'Opened')";
+            clsCommon.SQLUpdateCommand(string.Format(insert, "2026-03-01 10:00:00", device));
+            clsCommon.SQLUpdateCommand(string.Format(insert, "2026-03-05 10:00:00", device));
+            clsCommon.SQLUpdateCommand(string.Format(insert, "2026-03-01 11:00:00", device + 1));
+
+            // The screen's list of selected doors: "'-1'," then one ID a line; empty means every door.
+            string selected = "'-1'," + Environment.NewLine + device + Environment.NewLine;
+            using (DataTable dt = clsFuncs.GetMonitoringIngressusEventLog("2026-03-01", "2026-03-02", selected, string.Empty, string.Empty))
+            {
+                Assert.Equal(1, dt.Rows.Count);
+                Assert.Equal(device.ToString(), dt.Rows[0]["DeviceID"].ToString());
+                Assert.Equal("Opened", dt.Rows[0]["Event Type"].ToString());
+            }
+            using (DataTable dt = clsFuncs.GetMonitoringIngressusEventLog("2026-03-01", "2026-03-02", string.Empty, string.Empty, string.Empty))
+                Assert.True(dt.Select("DeviceID = " + (device + 1)).Length == 1);
+
+            clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE deviceid IN (" + device + ", " + (device + 1) + ")");
+        }
+
+        [Fact]
+        public void HealthFeedGivesOnlyNewRecordsAndMovesOn()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string user = "H" + new Random().Next(100000, 999999);
+            long last = clsFuncs.GetMaxHealthMonitoringLogID();
+            clsCommon.SQLUpdateCommand("INSERT INTO healthlog (checkin, userid, temperature, mask) VALUES ('2026-03-01 08:00:00', '" + user + "', '36.6', '1')");
+
+            List<EventLog> logs = clsFuncs.GetListHealthEventLog(ref last);
+
+            Assert.Single(logs);
+            Assert.Equal(user, logs[0].userid);
+            Assert.Equal(clsFuncs.GetMaxHealthMonitoringLogID(), last);
+            Assert.Empty(clsFuncs.GetListHealthEventLog(ref last));
+            clsCommon.SQLUpdateCommand("DELETE FROM healthlog WHERE userid = '" + user + "'");
+        }
+    }
+}
