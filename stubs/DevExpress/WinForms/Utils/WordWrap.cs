@@ -1,0 +1,10 @@
+// Stand-in for DevExpress Windows Forms (DevExpress.Utils.WordWrap).
+namespace DevExpress.Utils
+{
+    public enum WordWrap
+    {
+        Default,
+        Wrap,
+        NoWrap
+    }
+}
