@@ -255,6 +255,18 @@ namespace AppBootstrap
             return xTemp;
         }
 
+        /// <summary>
+        /// True when the fingerprint reader of this terminal starts and its serial number is
+        /// activated (BRASARIX.Form1.IsBRASARIXActivated); false without a reader.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal static bool IsDeviceActivationValid()
+        {
+            ZKFPEngXControl.ZKFPEngX clsSensor = new ZKFPEngXControl.ZKFPEngX();
+            try { return clsSensor.InitEngine() == 0 && BRASARIX.Form1.IsBRASARIXActivated(clsSensor.SensorSN, clsSensor.ProduceName); }
+            finally { clsSensor.EndEngine(); }
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static string GetDefaultText()
         {

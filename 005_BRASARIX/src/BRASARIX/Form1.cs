@@ -176,9 +176,9 @@ namespace BRASARIX
                     }
 
                     if (sDecryptedCommandLine[3].Equals("Brasarix", StringComparison.InvariantCultureIgnoreCase))
-                        AppLib.IngressLib.SoftwareType = TypeOfSoftware.Brasarix;
+                        AppLib.IngressLib.SystemSettings.SoftwareType = TypeOfSoftware.Brasarix;
                     else
-                        AppLib.IngressLib.SoftwareType = TypeOfSoftware.Biometric;
+                        AppLib.IngressLib.SystemSettings.SoftwareType = TypeOfSoftware.Biometric;
 
                     GetSystemDateTimeFormat(sDecryptedCommandLine[4]);
                     AppLib.IngressLib.SystemSettings.LanguageCode = sDecryptedCommandLine[5];
@@ -253,7 +253,7 @@ namespace BRASARIX
             {
                 if (System.IO.File.Exists(Application.StartupPath + clsConst.STRING_VALUE_63))
                 {
-                    AppLib.IngressLib.SoftwareType = TypeOfSoftware.Brasarix;
+                    AppLib.IngressLib.SystemSettings.SoftwareType = TypeOfSoftware.Brasarix;
                 }
             }
             return true;
@@ -295,6 +295,9 @@ namespace BRASARIX
         protected void StartBRASARIX()
         {
             InitializeComponent();
+            FP_Sensor = new ZKFPEngX();
+            FP_Sensor.OnCapture += OnCapture; FP_Sensor.OnImageReceived += OnImageReceived; FP_Sensor.OnFeatureInfo += OnFeatureInfo;
+            FP_Sensor.InitEngine();
             lblTerminated.Visible = false;
             lblError.Visible = false;
             lblUserInfo.Visible = false;
@@ -614,7 +617,7 @@ namespace BRASARIX
 
             cboLanguage.SelectedIndex = BRASARIX.Properties.Settings.Default.Language;
             AppLib.IngressLib.SystemSettings.LanguageCode = StartupHelper.GetNameByCode(BRASARIX.Properties.Settings.Default.Language);
-            AppLib.IngressLib.IsWindowServices = true;
+            AppLib.IngressLib.SystemSettings.IsWindowServices = true;
         }
 
         public static string GetBRASARIXSerialNumber(string str, string model = "")
@@ -1022,7 +1025,7 @@ namespace BRASARIX
             if (boolInit)
             {
                 AppLib.IngressLib.SystemSettings.LanguageCode = StartupHelper.GetNameByCode(BRASARIX.Properties.Settings.Default.Language);
-                AppLib.IngressLib.IsWindowServices = true;
+                AppLib.IngressLib.SystemSettings.IsWindowServices = true;
                 LoadLanguageText();
                 LoadLanguages();
             }

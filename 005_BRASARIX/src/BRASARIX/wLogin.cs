@@ -313,6 +313,21 @@ namespace BRASARIX
             Check();
         }
 
+        /// <summary>
+        /// Starts the fingerprint reader the first time a fingerprint login is asked for; each
+        /// capture then reaches fpcHandler_OnCapture. A reader that fails to start is reported.
+        /// </summary>
+        private void Check()
+        {
+            if (bInitialized)
+                return;
+            fpcHandler = new ZKFPEngX();
+            fpcHandler.OnCapture += fpcHandler_OnCapture;
+            int iStatus = fpcHandler.InitEngine();
+            bInitialized = iStatus == 0;
+            ShowSensorMessage(iStatus);
+        }
+
     }
 
 }
