@@ -620,6 +620,14 @@ namespace BRASARIX
             AppLib.IngressLib.SystemSettings.IsWindowServices = true;
         }
 
+        /// <summary>
+        /// Sets the language of the texts to the one chosen in the settings.
+        /// </summary>
+        protected void SetLanguageCode()
+        {
+            AppLib.IngressLib.SystemSettings.LanguageCode = StartupHelper.GetNameByCode(BRASARIX.Properties.Settings.Default.Language);
+        }
+
         public static string GetBRASARIXSerialNumber(string str, string model = "")
         {
             int iLength = str.Length;
