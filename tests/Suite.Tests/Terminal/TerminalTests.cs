@@ -1,0 +1,140 @@
+using System;
+using System.Data;
+using System.Reflection;
+using System.Windows.Forms;
+using AppLib;
+using AppLib.core;
+using AppLib.IngressLib;
+using AppLib.lib;
+using BRASARIX;
+using MySqlConnector;
+using Xunit;
+
+namespace Suite.Tests.Terminal
+{
+    /// <summary>
+    /// The jobs of the clock-in terminal (005_BRASARIX) through its own forms, against the MariaDB
+    /// that .ci/db starts; each test writes the rows it needs.
+    /// </summary>
+    [Collection("SystemSettings")]
+    public class TerminalTests
+    {
+        private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+        private const int RoleID = 9005;
+        private const string LoginName = "terminal_test";
+        private const string LoginPassword = "s3cret";
+        private const string EmployeeID = "T9005";
+        private const string EmployeeName = "Terminal Tester";
+        private const string Template = "TEMPLATE-T9005";
+
+        public TerminalTests()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            SystemSettings.SystemUserID = 0;
+            Sql("DELETE FROM systemuser WHERE Username = @name", "@name", LoginName);
+            Sql("DELETE FROM usertemplate WHERE UserID = @id", "@id", EmployeeID);
+            Sql("DELETE FROM users WHERE UserID = @id", "@id", EmployeeID);
+            Sql("DELETE FROM auditdata WHERE userid = @id", "@id", EmployeeID);
+            Sql("REPLACE INTO systemrole (SystemRoleID, RoleName, CanLoginBRASARIX) VALUES (@role, 'Terminal test', '1')", "@role", RoleID);
+            Sql("INSERT INTO systemuser (Username, Password, SystemRoleID, AllowLogin) VALUES (@name, @pwd, @role, '1')",
+                "@name", LoginName, "@pwd", FTEncryption.MD5_Hash(LoginPassword), "@role", RoleID);
+            Sql("INSERT INTO users (UserID, Name) VALUES (@id, @name)", "@id", EmployeeID, "@name", EmployeeName);
+            Sql("INSERT INTO usertemplate (UserID, Template) VALUES (@id, @tpl)", "@id", EmployeeID, "@tpl", Template);
+        }
+
+        private static DataTable Sql(string sql, params object[] pairs)
+        {
+            using (var con = new MySqlConnection(Connection))
+            using (var cmd = new MySqlCommand(sql, con))
+            {
+                for (int i = 0; i < pairs.Length; i += 2)
+                    cmd.Parameters.AddWithValue((string)pairs[i], pairs[i + 1]);
+                con.Open();
+                var dt = new DataTable();
+                using (var reader = cmd.ExecuteReader())
+                    dt.Load(reader);
+                return dt;
+            }
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        private static void Call(object owner, string name, params object[] args)
+        {
+            owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
+        }
+
+        private static DialogResult LogIn(string user, string password, bool rememberMe)
+        {
+            using (var closer = new MessageBoxCloser())
+            using (var login = new wLogin())
+            {
+                Field<TextBox>(login, "txtUser").Text = user;
+                Field<TextBox>(login, "txtPswd").Text = password;
+                Field<CheckBox>(login, "chkRememberMe").Checked = rememberMe;
+                Call(login, "btnLogin_Click", login, EventArgs.Empty);
+                return login.DialogResult;
+            }
+        }
+
+        [Fact]
+        public void LoginWithTheRightPasswordIsAcceptedAndTheNameKept()
+        {
+            Assert.Equal(DialogResult.OK, LogIn(LoginName, LoginPassword, true));
+            Assert.Equal(clsCommon.ToInt(Sql("SELECT SystemUserID FROM systemuser WHERE Username = @name", "@name", LoginName).Rows[0][0]),
+                SystemSettings.SystemUserID);
+
+            using (var again = new wLogin())
+            {
+                Assert.Equal(LoginName, Field<TextBox>(again, "txtUser").Text);
+                Assert.True(Field<CheckBox>(again, "chkRememberMe").Checked);
+            }
+        }
+
+        [Fact]
+        public void LoginWithAWrongPasswordIsRefused()
+        {
+            Assert.NotEqual(DialogResult.OK, LogIn(LoginName, "wrong", false));
+            Assert.Equal(0, SystemSettings.SystemUserID);
+        }
+
+        /// <summary>The terminal as the main program starts it: the encrypted request of a signed-in user.</summary>
+        private static Form1 StartTerminal()
+        {
+            string serverTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            string userID = "1";
+            string request = string.Join(clsConst.STRING_VALUE_56, Connection, "MySQL", userID, "Brasarix", "dd/MM/yyyy HH:mm:ss", "en-US", serverTime,
+                FTEncryption.MD5_Hash(serverTime + clsConst.STRING_VALUE_57 + userID + clsConst.STRING_VALUE_59));
+            return new Form1(new[] { FTEncryption.Mobile_GetEncryptedRequestData(request, clsConst.ENCRYPTION_STANDARD_68) });
+        }
+
+        [Fact]
+        public void APunchWritesItsRecordWithTheChecksumAndShowsWhoPunched()
+        {
+            using (var closer = new MessageBoxCloser())
+            using (Form1 terminal = StartTerminal())
+            {
+                terminal.Show();
+                Call(terminal, "SelectMode2");
+                Call(terminal, "VerifyUser", Template);
+
+                Assert.Empty(closer.Shown);
+                Label info = Field<Label>(terminal, "lblUserInfo");
+                Assert.True(info.Visible);
+                Assert.Contains(EmployeeID, info.Text);
+                Assert.Contains(EmployeeName, info.Text);
+            }
+
+            DataTable dt = Sql("SELECT serialno, checktime, checktype, checksum FROM auditdata WHERE userid = @id", "@id", EmployeeID);
+            Assert.Equal(1, dt.Rows.Count);
+            Assert.Equal("1", dt.Rows[0]["checktype"].ToString());
+            DateTime checkTime = clsCommon.ToDateTime(dt.Rows[0]["checktime"]);
+            Assert.Equal(AttendanceAlgorithm.AuditData_GetCheckSum(checkTime, EmployeeID, dt.Rows[0]["serialno"].ToString(), clsConst.DATABASE_LOG_82),
+                dt.Rows[0]["checksum"].ToString());
+        }
+    }
+}
