@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using AppLib;
@@ -135,6 +136,33 @@ namespace Suite.Tests.Terminal
             DateTime checkTime = clsCommon.ToDateTime(dt.Rows[0]["checktime"]);
             Assert.Equal(AttendanceAlgorithm.AuditData_GetCheckSum(checkTime, EmployeeID, dt.Rows[0]["serialno"].ToString(), clsConst.DATABASE_LOG_82),
                 dt.Rows[0]["checksum"].ToString());
+        }
+
+        [Fact]
+        public void F12OpensTheListOfTodaysEntriesOfWhoPunched()
+        {
+            string listedFor = null;
+            using (var closer = new MessageBoxCloser())
+            using (Form1 terminal = StartTerminal())
+            using (var timer = new Timer { Interval = 100 })
+            {
+                terminal.Show();
+                Call(terminal, "VerifyUser", Template);
+                timer.Tick += (s, e) =>
+                {
+                    foreach (AuditData list in Application.OpenForms.OfType<AuditData>().ToList())
+                    {
+                        listedFor = Field<Label>(list, "lblEmployee").Text;
+                        list.Close();
+                    }
+                };
+                timer.Start();
+                Call(terminal, "Form1_KeyDown", terminal, new KeyEventArgs(Keys.F12));
+            }
+
+            Assert.NotNull(listedFor);
+            Assert.Contains(EmployeeID, listedFor);
+            Assert.Contains(EmployeeName, listedFor);
         }
     }
 }
