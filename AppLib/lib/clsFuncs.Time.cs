@@ -162,5 +162,75 @@ namespace AppLib.lib
                 return 0;
             return ((long)clsCommon.ToInt(sText.Substring(0, 4)) << 16) + clsCommon.ToInt(sText.Substring(4, 4));
         }
+        /// <summary>A number of minutes as "HH:mm".</summary>
+        public static string GetTotalHourByMinut(int iMinutes)
+        {
+            return FormatHourMinute(iMinutes);
+        }
+
+        /// <summary>The pattern of a date in the system's date format (its first part, e.g. "dd/MM/yyyy"); "yyyy-MM-dd" when none is set.</summary>
+        public static string GetToStringDateFormat()
+        {
+            string sFormat = (SystemSettings.DateFormat ?? string.Empty).Trim().Split(' ')[0];
+            return sFormat == string.Empty ? "yyyy-MM-dd" : sFormat;
+        }
+        /// <summary>A shortfall in minutes as "HH:mm"; "00:00" when there is none (zero or less).</summary>
+        public static string GetTotalShort(int iMinutes)
+        {
+            return FormatHourMinute(Math.Max(iMinutes, 0));
+        }
+
+        /// <summary>
+        /// The date in the system's date format and calendar, with its time in the system's time
+        /// format (isShowTime) and the given detail, such as who made the change, after a hyphen
+        /// (isShowDetail, when there is one).
+        /// </summary>
+        public static string Process_DateTime(DateTime dtValue, string sDetail, bool isShowTime, bool isShowDetail)
+        {
+            string sText = clsCommon.ToDateTimeFormatByCalendarType(dtValue, GetToStringDateFormat());
+            if (isShowTime)
+                sText += " " + dtValue.ToString(GetToStringTimeFormat());
+            if (isShowDetail && !string.IsNullOrWhiteSpace(sDetail))
+                sText += " - " + sDetail.Trim();
+            return sText;
+        }
+        /// <summary>The pattern of a time in the system's time format (as GetToStringTimeFormat).</summary>
+        public static string GetSystemTimeFormat()
+        {
+            return GetToStringTimeFormat();
+        }
+        /// <summary>The pattern of a date and time in the system's formats (date, then time).</summary>
+        public static string GetToStringDateTimeFormat()
+        {
+            return GetToStringDateFormat() + " " + GetToStringTimeFormat();
+        }
+
+        /// <summary>The pattern of a date and time with seconds in the system's formats.</summary>
+        public static string GetToStringDateTimeFormatWithSecond()
+        {
+            return GetToStringDateFormat() + " " + (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "hh:mm:ss tt" : "HH:mm:ss");
+        }
+
+        /// <summary>The name of the date's weekday in the chosen language.</summary>
+        public static string DateTime_GetDayOfWeek(DateTime dtValue)
+        {
+            return GetWeekdayNameByIndex((int)dtValue.DayOfWeek, SystemSettings.LanguageCode);
+        }
+
+        /// <summary>The time in milliseconds that the devices are given to answer (the setting; 5000 when unset or not a number).</summary>
+        public static int GetDeviceConnectionTimeout(string sValue)
+        {
+            int iMilliseconds = clsCommon.ToInt(sValue);
+            return iMilliseconds > 0 ? iMilliseconds : 5000;
+        }
+        /// <summary>A time of day as entered, as the 24-hour text "HH:mm:ss" that is stored (isWithColon), or "HHmmss"; empty when it is not a time.</summary>
+        public static string ProcessDateTimeFormat_Second(string sTime, bool isWithColon)
+        {
+            TimeSpan? tsTime = ParseTimeOfDay(sTime);
+            if (!tsTime.HasValue)
+                return string.Empty;
+            string sSeparator = isWithColon ? ":" : string.Empty;
+            return tsTime.Value.Hours.ToString("00") + sSeparator + tsTime.Value.Minutes.ToString("00") + sSeparator + tsTime.Value.Seconds.ToString("00");
+        }
     }
 }
