@@ -103,6 +103,14 @@ namespace Suite.Tests.Terminal
             Assert.Equal(0, SystemSettings.SystemUserID);
         }
 
+        [Fact]
+        public void LoginOfAUserWhoseRoleMayNotUseTheTerminalIsRefused()
+        {
+            Sql("UPDATE systemrole SET CanLoginBRASARIX = '0' WHERE SystemRoleID = @role", "@role", RoleID);
+            Assert.NotEqual(DialogResult.OK, LogIn(LoginName, LoginPassword, false));
+            Assert.Equal(0, SystemSettings.SystemUserID);
+        }
+
         /// <summary>The terminal as the main program starts it: the encrypted request of a signed-in user.</summary>
         private static Form1 StartTerminal()
         {
@@ -136,6 +144,21 @@ namespace Suite.Tests.Terminal
             DateTime checkTime = clsCommon.ToDateTime(dt.Rows[0]["checktime"]);
             Assert.Equal(AttendanceAlgorithm.AuditData_GetCheckSum(checkTime, EmployeeID, dt.Rows[0]["serialno"].ToString(), clsConst.DATABASE_LOG_82),
                 dt.Rows[0]["checksum"].ToString());
+        }
+
+        [Fact]
+        public void AnUnknownFingerWritesNoRecordAndAsksToTryAgain()
+        {
+            using (var closer = new MessageBoxCloser())
+            using (Form1 terminal = StartTerminal())
+            {
+                terminal.Show();
+                Call(terminal, "VerifyUser", "TEMPLATE-OF-NOBODY");
+
+                Assert.True(Field<Label>(terminal, "lblError").Visible);
+                Assert.False(Field<Label>(terminal, "lblUserInfo").Visible);
+            }
+            Assert.Equal(0, Sql("SELECT id FROM auditdata WHERE userid = @id", "@id", EmployeeID).Rows.Count);
         }
 
         [Fact]
