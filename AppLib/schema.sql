@@ -130,10 +130,13 @@ CREATE TABLE IF NOT EXISTS timeset (
   Zone3 INT NOT NULL DEFAULT 0
 );
 
+-- Public holidays (a day or a span of days), with the holiday time zone of the doors on them.
 CREATE TABLE IF NOT EXISTS holiday (
   HolidayID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   Name VARCHAR(200) NOT NULL DEFAULT '',
-  HolidayDate DATE NOT NULL,
+  StartDate DATE NOT NULL,
+  EndDate DATE NOT NULL,
+  Description VARCHAR(500) NOT NULL DEFAULT '',
   TimeZoneID INT NOT NULL DEFAULT 0
 );
 
@@ -324,13 +327,14 @@ CREATE TABLE IF NOT EXISTS plannerfield (
   PRIMARY KEY (UserID, WorkDate, Name)
 );
 
--- Attendance sheet: the worked-out fields of each user's day.
+-- Attendance sheet: the worked-out fields of each user's day, by shift (0: the day as a whole).
 CREATE TABLE IF NOT EXISTS attendancesheet (
   UserID VARCHAR(50) NOT NULL,
   WorkDate DATE NOT NULL,
+  ShiftNo INT NOT NULL DEFAULT 0,
   Name VARCHAR(100) NOT NULL,
   Value TEXT NULL,
-  PRIMARY KEY (UserID, WorkDate, Name)
+  PRIMARY KEY (UserID, WorkDate, ShiftNo, Name)
 );
 
 -- Export settings and the fields of the export templates, as named values.
@@ -339,6 +343,14 @@ CREATE TABLE IF NOT EXISTS exportsetting (
   Name VARCHAR(100) NOT NULL,
   Value TEXT NULL,
   PRIMARY KEY (Code, Name)
+);
+
+CREATE TABLE IF NOT EXISTS exporttemplate (
+  TemplateID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  TemplateName VARCHAR(200) NOT NULL DEFAULT '',
+  TemplateType VARCHAR(50) NOT NULL DEFAULT '',
+  LastUpdateUser VARCHAR(100) NOT NULL DEFAULT '',
+  LastUpdateTime DATETIME NULL
 );
 
 CREATE TABLE IF NOT EXISTS exporttemplatefield (
@@ -364,6 +376,16 @@ CREATE TABLE IF NOT EXISTS auditdata (
   attn_date DATE NULL,
   attn_slot INT NULL,
   KEY ix_auditdata_user_time (userid, checktime)
+);
+
+-- Photos that the terminals took with the punches.
+CREATE TABLE IF NOT EXISTS attnphoto (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  serialno VARCHAR(50) NOT NULL DEFAULT '',
+  userid VARCHAR(50) NOT NULL DEFAULT '',
+  checktime DATETIME NOT NULL,
+  flag VARCHAR(20) NOT NULL DEFAULT '',
+  photo LONGTEXT NULL
 );
 
 -- Transactions reported by devices and terminals.

@@ -1,0 +1,169 @@
+// Stand-in for DevExpress WPF grid: DevExpress.Xpf.Grid.GridControl, a grid over the rows of its
+// ItemsSource, shown through its View (a TableView).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
+using DevExpress.Xpf.Editors.Settings;
+
+namespace DevExpress.Xpf.Grid
+{
+    public class GridControl : DataControlBase
+    {
+        private readonly Dictionary<KeyValuePair<object, string>, object> unboundValues = new Dictionary<KeyValuePair<object, string>, object>();
+        private DataViewBase view;
+
+        public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
+
+        public event CustomColumnSortEventHandler CustomColumnSort;
+
+        public event GridColumnDataEventHandler CustomUnboundColumnData;
+
+        public event CustomColumnSortEventHandler CustomColumnGroup;
+
+        public event CustomGroupDisplayTextEventHandler CustomGroupDisplayText;
+
+        public GridColumnCollection Columns { get; } = new GridColumnCollection();
+
+        public ObservableCollection<GridControlBand> Bands { get; } = new ObservableCollection<GridControlBand>();
+
+        public ObservableCollection<GridSummaryItem> GroupSummary { get; } = new ObservableCollection<GridSummaryItem>();
+
+        public DetailDescriptorBase DetailDescriptor { get; set; }
+
+        public bool ShowBorder { get; set; } = true;
+
+        public double RowHeight { get; set; } = double.NaN;
+
+        public System.Windows.Media.Brush ItemForeground { get; set; }
+
+        public IList<TableCell> SelectedCells
+        {
+            get { return view is TableView table ? table.SelectedCells : new TableCell[0]; }
+        }
+
+        public DataViewBase View
+        {
+            get { return view; }
+            set
+            {
+                if (view != null)
+                    view.DataControl = null;
+                view = value;
+                if (view != null)
+                {
+                    view.DataControl = this;
+                    view.FocusedRowHandle = FocusedRowHandle;
+                }
+            }
+        }
+
+        internal override void OnFocusedRowChanged(int oldHandle, object oldRow, int newHandle, object newRow)
+        {
+            if (view != null)
+                view.RaiseFocusedRowChanged(oldRow, newRow);
+        }
+
+        // The value's text: a combo box column's display member for the value, else the value; then
+        // as the grid's CustomColumnDisplayText handler makes it.
+        internal override string GetDisplayText(int rowHandle, string fieldName, object value)
+        {
+            GridColumn column = Columns.GetColumnByFieldName(fieldName);
+            object shown = value;
+            if (column != null && column.EditSettings is ComboBoxEditSettings combo && combo.ItemsSource != null && !string.IsNullOrEmpty(combo.ValueMember))
+            {
+                IList items = combo.ItemsSource is IListSource source ? source.GetList() : combo.ItemsSource as IList;
+                object item = items == null ? null : items.Cast<object>().FirstOrDefault(i => Equals(Convert.ToString(GetRowValue(i, combo.ValueMember)), Convert.ToString(value)));
+                if (item != null)
+                    shown = string.IsNullOrEmpty(combo.DisplayMember) ? item : GetRowValue(item, combo.DisplayMember);
+            }
+            string text = shown == null ? string.Empty : shown.ToString();
+            if (CustomColumnDisplayText == null)
+                return text;
+            CustomColumnDisplayTextEventArgs e = new CustomColumnDisplayTextEventArgs(column, rowHandle, GetListIndexByRowHandle(rowHandle), value, text);
+            CustomColumnDisplayText(this, e);
+            return e.DisplayText;
+        }
+
+        // An unbound column's value comes from CustomUnboundColumnData, else from what was set.
+        internal override object GetRowValue(object row, string fieldName)
+        {
+            GridColumn column = UnboundColumn(fieldName);
+            if (row == null || column == null)
+                return base.GetRowValue(row, fieldName);
+            object value;
+            unboundValues.TryGetValue(new KeyValuePair<object, string>(row, fieldName), out value);
+            if (CustomUnboundColumnData == null)
+                return value;
+            GridColumnDataEventArgs e = new GridColumnDataEventArgs(column, SourceRows.IndexOf(row), true, value, field => base.GetRowValue(row, field));
+            CustomUnboundColumnData(this, e);
+            return e.Value;
+        }
+
+        internal override void SetRowValue(object row, string fieldName, object value)
+        {
+            GridColumn column = UnboundColumn(fieldName);
+            if (row == null || column == null)
+            {
+                base.SetRowValue(row, fieldName, value);
+                return;
+            }
+            unboundValues[new KeyValuePair<object, string>(row, fieldName)] = value;
+            if (CustomUnboundColumnData != null)
+                CustomUnboundColumnData(this, new GridColumnDataEventArgs(column, SourceRows.IndexOf(row), false, value, field => base.GetRowValue(row, field)));
+        }
+
+        private GridColumn UnboundColumn(string fieldName)
+        {
+            GridColumn column = Columns.GetColumnByFieldName(fieldName);
+            return column != null && column.UnboundType != DevExpress.Data.UnboundColumnType.Bound ? column : null;
+        }
+
+        public void GroupBy(string fieldName)
+        {
+            GroupBy(fieldName, false);
+        }
+
+        public void GroupBy(string fieldName, bool append)
+        {
+            if (!append)
+                ClearGrouping();
+            GridColumn column = Columns.GetColumnByFieldName(fieldName);
+            if (column == null)
+                return;
+            int index = 0;
+            foreach (GridColumn other in Columns)
+                index = Math.Max(index, other.GroupIndex + 1);
+            column.GroupIndex = index;
+        }
+
+        public void ClearGrouping()
+        {
+            foreach (GridColumn column in Columns)
+                column.GroupIndex = -1;
+        }
+
+        // The master row of a detail grid; this grid is shown as no master row's detail.
+        public int GetMasterRowHandle()
+        {
+            return InvalidRowHandle;
+        }
+
+        // Detail rows are not drawn here, so expanding or collapsing a master row changes nothing.
+        public void ExpandMasterRow(int rowHandle, string detailName = null)
+        {
+        }
+
+        public void CollapseMasterRow(int rowHandle, string detailName = null)
+        {
+        }
+
+        protected override void OnItemsSourceChanged()
+        {
+            unboundValues.Clear();
+            base.OnItemsSourceChanged();
+        }
+    }
+}
