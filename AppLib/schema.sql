@@ -18,7 +18,15 @@ CREATE TABLE IF NOT EXISTS systemuser (
 CREATE TABLE IF NOT EXISTS systemrole (
   SystemRoleID INT NOT NULL PRIMARY KEY,
   RoleName VARCHAR(100) NOT NULL,
-  CanLoginBRASARIX VARCHAR(1) NOT NULL DEFAULT '0'
+  CanLoginBRASARIX VARCHAR(1) NOT NULL DEFAULT '0',
+  IsAdministrator TINYINT NOT NULL DEFAULT 0
+);
+
+-- The privileges (keys such as "User.View") granted to each role; an administrator role holds all.
+CREATE TABLE IF NOT EXISTS systemroleprivilege (
+  SystemRoleID INT NOT NULL,
+  Privilege VARCHAR(100) NOT NULL,
+  PRIMARY KEY (SystemRoleID, Privilege)
 );
 
 -- System settings: one value for each code (SETTINGS_CODE_n, "DateTimeFormat", ...).
@@ -39,6 +47,10 @@ CREATE TABLE IF NOT EXISTS users (
   Enabled TINYINT NOT NULL DEFAULT 1,
   DepartmentID INT NOT NULL DEFAULT 0,
   DutyGroup VARCHAR(50) NOT NULL DEFAULT '',
+  FirstName VARCHAR(100) NOT NULL DEFAULT '',
+  LastName VARCHAR(100) NOT NULL DEFAULT '',
+  EmployeeID VARCHAR(50) NOT NULL DEFAULT '',
+  IssueDate DATETIME NULL,
   IsSuspended TINYINT NOT NULL DEFAULT 0,
   SuspendedDate DATETIME NULL,
   KEY ix_users_cardno (CardNo)
@@ -51,6 +63,27 @@ CREATE TABLE IF NOT EXISTS userinfo (
   PayClassID VARCHAR(50) NULL,
   SchedulePair_ID VARCHAR(50) NULL,
   LastUpdate VARCHAR(50) NULL
+);
+
+-- Fields that the users' records define beyond the standard ones.
+CREATE TABLE IF NOT EXISTS userdefinedfield (
+  XTypeNo INT NOT NULL PRIMARY KEY,
+  XTitle VARCHAR(100) NOT NULL DEFAULT '',
+  XType VARCHAR(20) NOT NULL DEFAULT '',
+  Alias VARCHAR(100) NOT NULL DEFAULT ''
+);
+
+-- Visitor roles and vehicle types.
+CREATE TABLE IF NOT EXISTS visitorrole (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  `Desc` VARCHAR(500) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE IF NOT EXISTS visitorvehicle (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  `Desc` VARCHAR(500) NOT NULL DEFAULT ''
 );
 
 -- Cards reported lost or stolen.
@@ -77,6 +110,54 @@ CREATE TABLE IF NOT EXISTS userface (
   Template LONGTEXT NOT NULL,
   Length INT NOT NULL DEFAULT 0,
   KEY ix_userface_userid (UserID)
+);
+
+-- Access control: time zones (time spans; holiday time zones too), time sets of up to three
+-- time zones, holidays, verify types with the verify mode of each week day, access groups.
+CREATE TABLE IF NOT EXISTS timezone (
+  TimeZoneID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  TimeSpans VARCHAR(500) NOT NULL DEFAULT '',
+  IsHoliday TINYINT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS timeset (
+  TimeSetID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  Zone1 INT NOT NULL DEFAULT 0,
+  Zone2 INT NOT NULL DEFAULT 0,
+  Zone3 INT NOT NULL DEFAULT 0
+);
+
+-- Public holidays (a day or a span of days), with the holiday time zone of the doors on them.
+CREATE TABLE IF NOT EXISTS holiday (
+  HolidayID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL DEFAULT '',
+  StartDate DATE NOT NULL,
+  EndDate DATE NOT NULL,
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  TimeZoneID INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS verify (
+  VerifyID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS verifyday (
+  VerifyID INT NOT NULL,
+  Weekday INT NOT NULL,
+  VerifyMode VARCHAR(50) NOT NULL DEFAULT '',
+  TimeSpan VARCHAR(100) NOT NULL DEFAULT '',
+  PRIMARY KEY (VerifyID, Weekday)
+);
+
+CREATE TABLE IF NOT EXISTS accessgroup (
+  AccessGroupID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  UserGroup INT NOT NULL DEFAULT 0,
+  TimeSetID INT NOT NULL DEFAULT 0
 );
 
 -- Members of the access groups.
@@ -163,7 +244,8 @@ CREATE TABLE IF NOT EXISTS door (
   DoorType VARCHAR(50) NOT NULL DEFAULT '',
   DoorNo INT NOT NULL DEFAULT 1,
   DeviceID INT NOT NULL DEFAULT 0,
-  DoorGroupID INT NOT NULL DEFAULT 0
+  DoorGroupID INT NOT NULL DEFAULT 0,
+  VerifyID INT NOT NULL DEFAULT 0
 );
 
 -- Doors of the access groups.
@@ -245,13 +327,14 @@ CREATE TABLE IF NOT EXISTS plannerfield (
   PRIMARY KEY (UserID, WorkDate, Name)
 );
 
--- Attendance sheet: the worked-out fields of each user's day.
+-- Attendance sheet: the worked-out fields of each user's day, by shift (0: the day as a whole).
 CREATE TABLE IF NOT EXISTS attendancesheet (
   UserID VARCHAR(50) NOT NULL,
   WorkDate DATE NOT NULL,
+  ShiftNo INT NOT NULL DEFAULT 0,
   Name VARCHAR(100) NOT NULL,
   Value TEXT NULL,
-  PRIMARY KEY (UserID, WorkDate, Name)
+  PRIMARY KEY (UserID, WorkDate, ShiftNo, Name)
 );
 
 -- Export settings and the fields of the export templates, as named values.
@@ -260,6 +343,14 @@ CREATE TABLE IF NOT EXISTS exportsetting (
   Name VARCHAR(100) NOT NULL,
   Value TEXT NULL,
   PRIMARY KEY (Code, Name)
+);
+
+CREATE TABLE IF NOT EXISTS exporttemplate (
+  TemplateID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  TemplateName VARCHAR(200) NOT NULL DEFAULT '',
+  TemplateType VARCHAR(50) NOT NULL DEFAULT '',
+  LastUpdateUser VARCHAR(100) NOT NULL DEFAULT '',
+  LastUpdateTime DATETIME NULL
 );
 
 CREATE TABLE IF NOT EXISTS exporttemplatefield (
@@ -285,6 +376,16 @@ CREATE TABLE IF NOT EXISTS auditdata (
   attn_date DATE NULL,
   attn_slot INT NULL,
   KEY ix_auditdata_user_time (userid, checktime)
+);
+
+-- Photos that the terminals took with the punches.
+CREATE TABLE IF NOT EXISTS attnphoto (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  serialno VARCHAR(50) NOT NULL DEFAULT '',
+  userid VARCHAR(50) NOT NULL DEFAULT '',
+  checktime DATETIME NOT NULL,
+  flag VARCHAR(20) NOT NULL DEFAULT '',
+  photo LONGTEXT NULL
 );
 
 -- Transactions reported by devices and terminals.
@@ -314,6 +415,9 @@ CREATE TABLE IF NOT EXISTS audittrail (
   remark TEXT NULL,
   description TEXT NULL
 );
+
+-- The administrator role.
+INSERT IGNORE INTO systemrole (SystemRoleID, RoleName, CanLoginBRASARIX, IsAdministrator) VALUES (1, 'Administrator', '1', 1);
 
 -- Defaults that the programs read at start.
 INSERT IGNORE INTO systemsettings (Code, Value) VALUES

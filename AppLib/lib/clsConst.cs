@@ -573,6 +573,7 @@ namespace AppLib.lib
             Device,
             DeviceGroup,
             DeviceHoliday,
+            DeviceMapping,
             DeviceSetting,
             DisplayName,
             Door,
@@ -583,6 +584,7 @@ namespace AppLib.lib
             G_ProgramAccessMonitoringCentre,
             Ingress_Devices,
             Interlocking,
+            Log_Sync,
             MasterData,
             MultiCardUserGroupDevice,
             Peripheral,
@@ -609,6 +611,9 @@ namespace AppLib.lib
             Terminal,
             TurnstileLift,
             UPLOAD_USER_AUTH,
+            USER_SCHEDULER,
+            USER_SCHEDULER_DELETE,
+            USER_SCHEDULER_OPTION,
             Unit,
             VisualsMap,
             Zone,
@@ -836,10 +841,6 @@ namespace AppLib.lib
             public const string TimeFormat = "TimeFormat";
         }
 
-        public static class SystemSettings
-        {
-            public const string Name_SynchronizeTerminalUser = "Name_SynchronizeTerminalUser";
-        }
 
         public enum SystemType
         {

@@ -86,14 +86,15 @@ namespace AppLib.lib
             return IsDeviceActivationValid(sSerialNo, GetDeviceActivationKey(iDeviceID.ToString()));
         }
 
-        /// <summary>Whether the activation key of the device's row (iddevice, ActivationKey) in the table is valid for its serial number.</summary>
+        /// <summary>Whether the activation key of the device's row (DeviceID or iddevice, ActivationKey) in the table is valid for its serial number.</summary>
         public static bool IsDeviceActivationValid(DataTable dtActivation, object objDeviceID, string sSerialNo)
         {
-            if (dtActivation == null || !dtActivation.Columns.Contains("iddevice") || !dtActivation.Columns.Contains("ActivationKey"))
+            string sIDColumn = dtActivation == null ? null : dtActivation.Columns.Contains("DeviceID") ? "DeviceID" : dtActivation.Columns.Contains("iddevice") ? "iddevice" : null;
+            if (sIDColumn == null || !dtActivation.Columns.Contains("ActivationKey"))
                 return false;
             foreach (DataRow dr in dtActivation.Rows)
             {
-                if (dr["iddevice"].ToString() == Convert.ToString(objDeviceID))
+                if (dr[sIDColumn].ToString() == Convert.ToString(objDeviceID))
                     return IsDeviceActivationValid(sSerialNo, dr["ActivationKey"].ToString());
             }
             return false;
@@ -172,6 +173,46 @@ namespace AppLib.lib
         public static bool InsertDeviceTransactionLog(string sSerialNo, string sUserID, int iVerifyMethod, string sDateTime, int iAttState, int iWorkCode, string sDescription, int iTAType)
         {
             return InsertDeviceTransactionLog(sSerialNo, sUserID, iVerifyMethod, sDateTime, iAttState, iWorkCode, sDescription, null, iTAType);
+        }
+        /// <summary>
+        /// Whether the serial number is one of the trial serials that register without a key.
+        /// No serial is known here as a trial serial, so none is: the activation check stays in force.
+        /// </summary>
+        public static bool IsTrialSerialNo(string sSerialNo)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Activates the health check with the licence server. No licence server answers here, so
+        /// the activation is refused: false, with the reason in iErrorCode.
+        /// </summary>
+        public static bool ActivateHealthCheck(string sHardwareID, string sProductKey, ref int iErrorCode)
+        {
+            iErrorCode = string.IsNullOrWhiteSpace(sProductKey) ? ACTIVATION_BAD_KEY_FORM : ACTIVATION_SERVER_REFUSED;
+            return false;
+        }
+
+        /// <summary>This PC's hardware ID: the MD5 (upper case) of its name and the address of its first network card.</summary>
+        public static string HealthCheck_GetHardwareID()
+        {
+            string sMac = string.Empty;
+            try
+            {
+                foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
+                {
+                    if (nic.NetworkInterfaceType != NetworkInterfaceType.Loopback && nic.GetPhysicalAddress().GetAddressBytes().Length > 0)
+                    {
+                        sMac = nic.GetPhysicalAddress().ToString();
+                        break;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                WriteErrorDebugFile("HealthCheck_GetHardwareID" + Environment.NewLine + ex.Message);
+            }
+            return core.FTEncryption.MD5_Hash(Environment.MachineName + sMac).ToUpperInvariant();
         }
     }
 }

@@ -28,9 +28,9 @@ namespace AppLib.lib
         }
 
         /// <summary>Sets settings of an export, field by field.</summary>
-        public static bool Export_Settings_UpdateMultiRecord(string code, IList<string> names, IList<string> values)
+        public static bool Export_Settings_UpdateMultiRecord(object code, System.Collections.IList names, System.Collections.IList values)
         {
-            return SetFields("exportsetting", "Code = @code", P("@code", code), names, values);
+            return SetFields("exportsetting", "Code = @code", P("@code", code.ToString()), names, values);
         }
 
         private static DataTable TemplateFields(string kind, string templateID)
@@ -39,7 +39,12 @@ namespace AppLib.lib
                 P("@kind", kind, "@templateid", templateID)), "TemplateID");
         }
 
-        private static bool SetTemplateFields(string kind, string templateID, IList<string> names, IList<string> values)
+        private static DataTable AllTemplateFields(string kind)
+        {
+            return Pivot(clsCommon.SQLDataTable("SELECT TemplateID, Name, Value FROM exporttemplatefield WHERE Kind = @kind ORDER BY TemplateID", P("@kind", kind)), "TemplateID");
+        }
+
+        private static bool SetTemplateFields(string kind, string templateID, System.Collections.IList names, System.Collections.IList values)
         {
             return SetFields("exporttemplatefield", "Kind = @kind AND TemplateID = @templateid", P("@kind", kind, "@templateid", templateID), names, values);
         }
@@ -62,6 +67,12 @@ namespace AppLib.lib
             return SetTemplateFields("Payroll", templateID, new[] { name }, new[] { value });
         }
 
+        /// <summary>The fields of every summary export template.</summary>
+        public static DataTable ExportAttn_Summary_Get()
+        {
+            return AllTemplateFields("Summary");
+        }
+
         /// <summary>The fields of a summary export template.</summary>
         public static DataTable ExportAttn_Summary_Get(string templateID)
         {
@@ -81,7 +92,7 @@ namespace AppLib.lib
         }
 
         /// <summary>Sets fields of a summary export template.</summary>
-        public static bool ExportAttn_Summary_UpdateMultiRecord(string templateID, IList<string> names, IList<string> values)
+        public static bool ExportAttn_Summary_UpdateMultiRecord(string templateID, System.Collections.IList names, System.Collections.IList values)
         {
             return SetTemplateFields("Summary", templateID, names, values);
         }
@@ -105,7 +116,7 @@ namespace AppLib.lib
         }
 
         /// <summary>Sets fields of a details export template.</summary>
-        public static bool ExportAttn_Details_UpdateMultiRecord(string templateID, IList<string> names, IList<string> values)
+        public static bool ExportAttn_Details_UpdateMultiRecord(string templateID, System.Collections.IList names, System.Collections.IList values)
         {
             return SetTemplateFields("Details", templateID, names, values);
         }
@@ -114,6 +125,12 @@ namespace AppLib.lib
         public static string ExportAttn_Details_GetSingleRecord(string templateID, string name)
         {
             return TemplateField("Details", templateID, name);
+        }
+
+        /// <summary>The fields of every US payroll export template.</summary>
+        public static DataTable ExportAttn_USPayroll_Get()
+        {
+            return AllTemplateFields("USPayroll");
         }
 
         /// <summary>The fields of a US payroll export template.</summary>
@@ -126,6 +143,46 @@ namespace AppLib.lib
         public static bool ExportAttn_USPayroll_UpdateSingleRecord(string templateID, string name, string value)
         {
             return SetTemplateFields("USPayroll", templateID, new[] { name }, new[] { value });
+        }
+        // The export templates themselves: ID, name, type and when and by whom they were last changed.
+
+        /// <summary>Adds an export template of a type; its new ID, 0 when it was not added.</summary>
+        public static long ExportAttn_Template_Create(object templateType, string name)
+        {
+            Dictionary<string, object> p = P("@type", templateType.ToString(), "@name", name, "@user", IngressLib.SystemSettings.SystemUserName, "@now", System.DateTime.Now);
+            if (!clsCommon.SQLUpdateCommand("INSERT INTO exporttemplate (TemplateName, TemplateType, LastUpdateUser, LastUpdateTime) VALUES (@name, @type, @user, @now)", p))
+                return 0;
+            return clsCommon.ToLong(clsCommon.SQLGetSingleRecord("SELECT MAX(TemplateID) FROM exporttemplate WHERE TemplateName = @name AND TemplateType = @type", p));
+        }
+
+        /// <summary>One export template; every template when the ID is empty.</summary>
+        public static DataTable ExportAttn_Template_Get(string templateID)
+        {
+            if (string.IsNullOrWhiteSpace(templateID))
+                return clsCommon.SQLDataTable("SELECT * FROM exporttemplate ORDER BY TemplateID");
+            return clsCommon.SQLDataTable("SELECT * FROM exporttemplate WHERE TemplateID = @id", P("@id", clsCommon.ToLong(templateID)));
+        }
+
+        /// <summary>One export template (the second value is the caller's view of it and does not narrow the result).</summary>
+        public static DataTable ExportAttn_Template_Get(string templateID, string view)
+        {
+            return ExportAttn_Template_Get(templateID);
+        }
+
+        /// <summary>The export templates of either of two types (TemplateID, TemplateName).</summary>
+        public static DataTable ExportAttn_GetTemplate_Check(string templateType, string otherType)
+        {
+            return clsCommon.SQLDataTable("SELECT TemplateID, TemplateName, TemplateType FROM exporttemplate WHERE TemplateType IN (@type1, @type2) ORDER BY TemplateName",
+                P("@type1", templateType, "@type2", otherType));
+        }
+
+        /// <summary>Sets one column of an export template and notes who changed it when.</summary>
+        public static bool ExportAttn_Template_UpdateSingleRecord(string templateID, string table, string column, string value)
+        {
+            string old = null;
+            return UpdateColumn("exporttemplate", "TemplateID", templateID, column, value, ref old)
+                && clsCommon.SQLUpdateCommand("UPDATE exporttemplate SET LastUpdateUser = @user, LastUpdateTime = @now WHERE TemplateID = @id",
+                       P("@user", IngressLib.SystemSettings.SystemUserName, "@now", System.DateTime.Now, "@id", clsCommon.ToLong(templateID)));
         }
     }
 }

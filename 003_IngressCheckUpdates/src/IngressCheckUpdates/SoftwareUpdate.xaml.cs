@@ -76,7 +76,7 @@ namespace IngressCheckUpdates
                 panel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
                 panel.AppendChild(checkbox);
                 template.VisualTree = panel;
-                grdSoftware.Columns["Select1"].HeaderTemplate = template;
+                grdSoftware.Columns["Select"].HeaderTemplate = template;
                 headerChecked = status;
             }
             catch { }
@@ -346,7 +346,7 @@ namespace IngressCheckUpdates
             string strInstClientVer = Settings.ExtraSettingD;
             try
             {
-                string fileName = UpdateHelper.GetDataFilePath();
+                string fileName = UpdateHelper.GetDataFilePath() + Settings.ManifestFileName;
                 if (File.Exists(fileName))
                 {
                     // FileShare.ReadWrite lets the file be read while another process holds it

@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Windows;
+using System.Windows.Media;
+
+namespace AppLib.lib
+{
+    public static partial class clsFuncs
+    {
+        /// <summary>Columns of the department tree rows, and the kinds of tree items and user groups.</summary>
+        public const string const_ChildRows_DepartmentName = "DepartmentName";
+        public const string const_ChildRows_Level = "Level";
+        public const string const_ChildRows_Memo0 = "Memo0";
+        public const string const_ChildRows_ParentLevel = "ParentLevel";
+        public const string const_Object_Department = "Department";
+        public const string const_UserGroup_AllUsers = "const_UserGroup_AllUsers";
+
+        /// <summary>The nearest element of type T that holds the element (the element itself or an ancestor); null when there is none.</summary>
+        public static T FindAnchestor<T>(DependencyObject current) where T : DependencyObject
+        {
+            while (current != null && !(current is T))
+                current = current is Visual ? VisualTreeHelper.GetParent(current) : LogicalTreeHelper.GetParent(current);
+            return current as T;
+        }
+
+        /// <summary>The user ID mode that the setting holds, as its number or its name; the user ID when unreadable.</summary>
+        public static SystemUserIDMode GetEnum_SystemUserIDMode(string sValue)
+        {
+            string sText = (sValue ?? string.Empty).Trim();
+            SystemUserIDMode mode;
+            if (int.TryParse(sText, out int iValue))
+                return System.Enum.IsDefined(typeof(SystemUserIDMode), iValue) ? (SystemUserIDMode)iValue : SystemUserIDMode.UserID;
+            return System.Enum.TryParse(sText, true, out mode) ? mode : SystemUserIDMode.UserID;
+        }
+
+        /// <summary>1 when the device is turned on for the programs, else 0 (also when there is no such device).</summary>
+        public static int GetDeviceEnabledFlagByIdDevice(string sDeviceID)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT Enabled FROM device WHERE DeviceID = @iddevice", DeviceIDParam(sDeviceID))) == 1 ? 1 : 0;
+        }
+
+        /// <summary>The ID of the device at the IP address; 0 when there is none.</summary>
+        public static int GetDeviceIDByIpAddress(string sIPAddress)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT DeviceID FROM device WHERE IPAddress = @ip",
+                new Dictionary<string, object> { { "@ip", (sIPAddress ?? string.Empty).Trim() } }));
+        }
+
+        /// <summary>The name of the device; empty when there is no such device.</summary>
+        public static string GetDeviceNameByDeviceID(int iDeviceID)
+        {
+            return GetDeviceNameByIIDDevice(iDeviceID);
+        }
+
+        /// <summary>The name of the door; empty when there is no such door.</summary>
+        public static string GetDoorNameByDoorId(string sDoorID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT DoorName FROM door WHERE DoorID = @doorid",
+                new Dictionary<string, object> { { "@doorid", clsCommon.ToInt(sDoorID) } });
+        }
+
+        /// <summary>All leave types.</summary>
+        public static DataTable GetAllLeaveType()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM leavetype ORDER BY Name");
+        }
+
+        /// <summary>All departments.</summary>
+        public static DataTable GetTable_Department()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM department ORDER BY DepartmentName");
+        }
+
+        /// <summary>All door groups.</summary>
+        public static DataTable GetTable_DoorGroup()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM doorgroup ORDER BY Name");
+        }
+
+        /// <summary>The IDs of all users (employees).</summary>
+        public static DataTable GetAllUserID()
+        {
+            return clsCommon.SQLDataTable("SELECT UserID FROM users ORDER BY UserID");
+        }
+        /// <summary>Names of the user tree's relation and columns, and of its root item.</summary>
+        public const string const_UserChildRows = "const_UserChildRows";
+        public const string const_Memo0 = "Memo0";
+        public const string const_DepartmentName = "DepartmentName";
+        public const string const_ImageNameDepartment = "Department";
+        public const string const_Object_Root = "Root";
+        public const string const_TxtIndex0 = "const_TxtIndex0";
+        public const string const_TxtIndex0Value_UserSchedular = "const_TxtIndex0Value_UserSchedular";
+
+        /// <summary>The status text of a device whose settings have been sent to it.</summary>
+        public const string DEVICESTATUS_SYNC = "DEVICESTATUS_SYNC";
+
+        /// <summary>The name of the department; empty when there is no such department.</summary>
+        public static string GetDepartmentNameByID(string sDepartmentID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT DepartmentName FROM department WHERE DepartmentID = @id",
+                new Dictionary<string, object> { { "@id", clsCommon.ToInt(sDepartmentID) } });
+        }
+
+        /// <summary>The name of the door group; empty when there is no such group.</summary>
+        public static string GetDoorGroupNameByID(string sDoorGroupID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT Name FROM doorgroup WHERE DoorGroupID = @id",
+                new Dictionary<string, object> { { "@id", clsCommon.ToInt(sDoorGroupID) } });
+        }
+
+        /// <summary>All departments.</summary>
+        public static DataTable GetAllDepartment()
+        {
+            return GetTable_Department();
+        }
+
+        /// <summary>All remarks (with their work codes).</summary>
+        public static DataTable GetAllRemark()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM remark ORDER BY Remark");
+        }
+
+        /// <summary>All pay rates of the remarks.</summary>
+        public static DataTable GetAllRemarkRate()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM remarkrate ORDER BY RemarkID, RateName");
+        }
+
+        /// <summary>Renames the leave type.</summary>
+        public static bool UpdateLeaveTypeName(string sLeaveTypeID, string sName)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE leavetype SET Name = @name WHERE LeaveTypeID = @id",
+                new Dictionary<string, object> { { "@name", (sName ?? string.Empty).Trim() }, { "@id", clsCommon.ToInt(sLeaveTypeID) } });
+        }
+        /// <summary>Whether the schedule exists.</summary>
+        public static bool IsScheduleExist(string sScheduleID)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM schedule WHERE ScheduleID = @id",
+                new Dictionary<string, object> { { "@id", (sScheduleID ?? string.Empty).Trim() } })) > 0;
+        }
+    }
+}
