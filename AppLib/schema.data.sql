@@ -51,15 +51,6 @@ CREATE TABLE IF NOT EXISTS cloudlogin (
   txnId VARCHAR(100) NULL
 );
 
--- Public holidays (a day or a span of days).
-CREATE TABLE IF NOT EXISTS holiday (
-  HolidayID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
-  Name VARCHAR(200) NOT NULL DEFAULT '',
-  StartDate DATE NOT NULL,
-  EndDate DATE NOT NULL,
-  Description VARCHAR(500) NOT NULL DEFAULT ''
-);
-
 -- Designations (job titles), a tree: Root is the parent's ID, 0 at the top.
 CREATE TABLE IF NOT EXISTS designation (
   nDesignationID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
