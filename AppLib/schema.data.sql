@@ -81,3 +81,6 @@ CREATE TABLE IF NOT EXISTS dbcleaning (
   DBcleaning VARCHAR(50) NOT NULL DEFAULT '',
   ExecutionTime VARCHAR(20) NOT NULL DEFAULT ''
 );
+
+-- The e-mail address of a user (checked for duplicates when a user is saved).
+ALTER TABLE users ADD COLUMN IF NOT EXISTS Email VARCHAR(200) NOT NULL DEFAULT '';

@@ -39,5 +39,27 @@ namespace AppLib.Data
             string table = bioType == (int)clsCommon.BioType.Face ? "userface" : "usertemplate";
             return clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @userid", P("@userid", userID));
         }
+
+        /// <summary>True when another user already has this (non-empty) employee ID.</summary>
+        public static bool CheckEmployeeID(string employeeID, string userID)
+        {
+            if (string.IsNullOrEmpty(employeeID)) return false;
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM users WHERE EmployeeID = @emp AND UserID <> @userid",
+                P("@emp", employeeID, "@userid", userID)).ToInt() > 0;
+        }
+
+        /// <summary>True when another user already has this (non-empty) e-mail address.</summary>
+        public static bool CheckEmail(string email, string userID)
+        {
+            if (string.IsNullOrEmpty(email)) return false;
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM users WHERE Email = @email AND UserID <> @userid",
+                P("@email", email, "@userid", userID)).ToInt() > 0;
+        }
+
+        /// <summary>The user IDs with their employee IDs.</summary>
+        public static DataTable User_GetEmployeeID()
+        {
+            return clsCommon.SQLDataTable("SELECT UserID, EmployeeID FROM users ORDER BY UserID");
+        }
     }
 }
