@@ -84,3 +84,6 @@ CREATE TABLE IF NOT EXISTS dbcleaning (
 
 -- The e-mail address of a user (checked for duplicates when a user is saved).
 ALTER TABLE users ADD COLUMN IF NOT EXISTS Email VARCHAR(200) NOT NULL DEFAULT '';
+
+-- The ID of the user's person record on the ADMS server.
+ALTER TABLE users ADD COLUMN IF NOT EXISTS IdAdms VARCHAR(100) NOT NULL DEFAULT '';

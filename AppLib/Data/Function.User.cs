@@ -61,5 +61,17 @@ namespace AppLib.Data
         {
             return clsCommon.SQLDataTable("SELECT UserID, EmployeeID FROM users ORDER BY UserID");
         }
+
+        /// <summary>Sets a user's card number.</summary>
+        public static bool User_UpdateCardNo(string userID, string userName, string cardNo, string oldCardNo)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE users SET CardNo = @card WHERE UserID = @userid", P("@card", cardNo ?? string.Empty, "@userid", userID));
+        }
+
+        /// <summary>Keeps the ID that the ADMS server gave the user's person record.</summary>
+        public static bool User_UpdateIdAdms(string userID, string userName, string admsID, string oldAdmsID)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE users SET IdAdms = @adms WHERE UserID = @userid", P("@adms", admsID ?? string.Empty, "@userid", userID));
+        }
     }
 }
