@@ -87,3 +87,18 @@ ALTER TABLE users ADD COLUMN IF NOT EXISTS Email VARCHAR(200) NOT NULL DEFAULT '
 
 -- The ID of the user's person record on the ADMS server.
 ALTER TABLE users ADD COLUMN IF NOT EXISTS IdAdms VARCHAR(100) NOT NULL DEFAULT '';
+
+-- Health screening records (temperature and mask checks) of users and visitors.
+CREATE TABLE IF NOT EXISTS healthscreening (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  UserId VARCHAR(50) NOT NULL DEFAULT '',
+  LogDate DATE NOT NULL,
+  Time VARCHAR(8) NOT NULL DEFAULT '',
+  Temperature VARCHAR(10) NOT NULL DEFAULT '',
+  Mask VARCHAR(10) NOT NULL DEFAULT '',
+  Remark VARCHAR(500) NOT NULL DEFAULT '',
+  Door VARCHAR(100) NOT NULL DEFAULT '',
+  Visitor VARCHAR(3) NOT NULL DEFAULT 'No',
+  Photo LONGTEXT NULL,
+  KEY ix_healthscreening_date (LogDate)
+);
