@@ -102,3 +102,7 @@ CREATE TABLE IF NOT EXISTS healthscreening (
   Photo LONGTEXT NULL,
   KEY ix_healthscreening_date (LogDate)
 );
+
+-- The IDs that the ADMS server gave time sets and doors' access levels.
+ALTER TABLE timeset ADD COLUMN IF NOT EXISTS AdmsID VARCHAR(100) NOT NULL DEFAULT '';
+ALTER TABLE door ADD COLUMN IF NOT EXISTS AdmsID VARCHAR(100) NOT NULL DEFAULT '';
