@@ -90,5 +90,37 @@ namespace AppLib.Data
             int step = Math.Max(1, total / 100);
             return current >= total || current % step == 0;
         }
+
+        // The export file types that the save dialogs offer, as "Name (*.ext)" and its pattern.
+        private static readonly string[][] ExportFilters =
+        {
+            new[] { "Excel Workbook (*.xlsx)", "*.xlsx" }, new[] { "Excel 97-2003 (*.xls)", "*.xls" }, new[] { "PDF (*.pdf)", "*.pdf" },
+            new[] { "CSV (*.csv)", "*.csv" }, new[] { "Text (*.txt)", "*.txt" }, new[] { "HTML (*.html)", "*.html" },
+            new[] { "Rich Text (*.rtf)", "*.rtf" }, new[] { "MHT (*.mht)", "*.mht" }
+        };
+
+        /// <summary>The save dialog filter of the export file types, the default export format's type first.</summary>
+        public static string GetExtensionFilterOrder()
+        {
+            string preferred = IngressLib.SystemSettings.DefaultExportFormat.ToString().ToLowerInvariant() == "pdf" ? "*.pdf" : "*.xlsx";
+            return string.Join("|", ExportFilters.OrderBy(f => f[1] == preferred ? 0 : 1).Select(f => f[0] + "|" + f[1]));
+        }
+
+        /// <summary>The image format of an export by its name (Png, Jpeg, Bmp, Gif, Tiff, Emf, Wmf); Png for other names.</summary>
+        public static ImageFormat GetImageFormat(string name)
+        {
+            switch ((name ?? string.Empty).Trim().ToLowerInvariant())
+            {
+                case "jpeg":
+                case "jpg": return ImageFormat.Jpeg;
+                case "bmp": return ImageFormat.Bmp;
+                case "gif": return ImageFormat.Gif;
+                case "tiff":
+                case "tif": return ImageFormat.Tiff;
+                case "emf": return ImageFormat.Emf;
+                case "wmf": return ImageFormat.Wmf;
+                default: return ImageFormat.Png;
+            }
+        }
     }
 }
