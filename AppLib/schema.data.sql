@@ -106,3 +106,30 @@ CREATE TABLE IF NOT EXISTS healthscreening (
 -- The IDs that the ADMS server gave time sets and doors' access levels.
 ALTER TABLE timeset ADD COLUMN IF NOT EXISTS AdmsID VARCHAR(100) NOT NULL DEFAULT '';
 ALTER TABLE door ADD COLUMN IF NOT EXISTS AdmsID VARCHAR(100) NOT NULL DEFAULT '';
+
+-- Alert settings of the event activities (item key, value, e-mail recipients, message).
+CREATE TABLE IF NOT EXISTS eventactivity (
+  item VARCHAR(100) NOT NULL PRIMARY KEY,
+  value VARCHAR(500) NOT NULL DEFAULT '',
+  email VARCHAR(1000) NOT NULL DEFAULT '',
+  content TEXT NULL
+);
+
+-- Events of the server's services (downloads, reports, backups ...), and the last one viewed.
+CREATE TABLE IF NOT EXISTS servicesevent (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  eventtype INT NOT NULL DEFAULT 0,
+  eventname VARCHAR(200) NOT NULL DEFAULT '',
+  subject VARCHAR(500) NOT NULL DEFAULT '',
+  description TEXT NULL,
+  metadata TEXT NULL,
+  metadata_other TEXT NULL,
+  starttime DATETIME NULL,
+  endtime DATETIME NULL,
+  flag INT NOT NULL DEFAULT 1
+);
+
+CREATE TABLE IF NOT EXISTS eventlastview (
+  id INT NOT NULL PRIMARY KEY,
+  LastID INT NOT NULL DEFAULT 0
+);
