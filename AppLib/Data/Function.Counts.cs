@@ -99,5 +99,27 @@ namespace AppLib.Data
             info.userFP10Count = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(DISTINCT UserID) FROM usertemplate WHERE Version = 10"));
             return info;
         }
+
+        /// <summary>
+        /// The names that an export schedule covers, for its list: the listed users' names, or
+        /// when no users are listed the listed departments' names (comma-separated).
+        /// </summary>
+        public static string GetExportSchedulerName(string userIDs, string departmentIDs)
+        {
+            Dictionary<string, object> parameters = new Dictionary<string, object>();
+            DataTable dt;
+            if (ListParameters(userIDs, parameters, out string names))
+                dt = clsCommon.SQLDataTable("SELECT Name FROM users WHERE UserID IN (" + names + ") ORDER BY Name", parameters);
+            else if (ListParameters(departmentIDs, parameters, out names))
+                dt = clsCommon.SQLDataTable("SELECT DepartmentName FROM department WHERE DepartmentID IN (" + names + ") ORDER BY DepartmentName", parameters);
+            else
+                return string.Empty;
+            using (dt)
+            {
+                List<string> list = new List<string>();
+                foreach (DataRow row in dt.Rows) list.Add(row[0].ToString());
+                return string.Join(", ", list);
+            }
+        }
     }
 }
