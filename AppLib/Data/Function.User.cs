@@ -73,5 +73,36 @@ namespace AppLib.Data
         {
             return clsCommon.SQLUpdateCommand("UPDATE users SET IdAdms = @adms WHERE UserID = @userid", P("@adms", admsID ?? string.Empty, "@userid", userID));
         }
+
+        /// <summary>True when the user is marked as terminated.</summary>
+        public static bool IsTerminateUser(string userID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT IsTerminated FROM users WHERE UserID = @userid", P("@userid", userID)) == "1";
+        }
+
+        /// <summary>
+        /// The punches between two times (text in the database's date format) that also meet the
+        /// caller's condition <paramref name="sqlCondition"/> (appended as given, e.g. " AND ...").
+        /// </summary>
+        public static DataTable AuditData_Getlight(string dateFrom, string dateTo, string sqlCondition)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM auditdata WHERE checktime >= @from AND checktime <= @to" + (sqlCondition ?? string.Empty) + " ORDER BY checktime",
+                P("@from", clsCommon.ToDateTime(dateFrom), "@to", clsCommon.ToDateTime(dateTo)));
+        }
+
+        /// <summary>The name of a punch's check type (1 in, 2 break, 3 resume, 4 out, 5 overtime, 6 done) as the settings name it; empty for others.</summary>
+        public static string CheckTypeDesc(string checkType)
+        {
+            switch (clsCommon.ToInt(checkType))
+            {
+                case 1: return IngressLib.SystemSettings.ContentInName;
+                case 2: return IngressLib.SystemSettings.ContentBreakName;
+                case 3: return IngressLib.SystemSettings.ContentResumeName;
+                case 4: return IngressLib.SystemSettings.ContentOutName;
+                case 5: return IngressLib.SystemSettings.ContentOTName;
+                case 6: return IngressLib.SystemSettings.ContentDoneName;
+                default: return string.Empty;
+            }
+        }
     }
 }
