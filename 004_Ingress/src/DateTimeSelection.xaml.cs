@@ -66,7 +66,7 @@ namespace Ingress
 
             // Runs on every call and resets the time boxes to a whole day in the current time
             // format, discarding any times typed before.
-            if (AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.HM)
+            if (AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24)
             {
                 txtDateTimeFrom.Text = "00:00";
                 txtDateTimeTo.Text = "23:59";

@@ -112,7 +112,7 @@ namespace Ingress
 		public static void SetAttendanceTimeMasks(DevExpress.Xpf.Editors.TextEdit txtDailyEntryDateAttendanceTimeIn, DevExpress.Xpf.Editors.TextEdit txtDailyEntryDateAttendanceTimeOut)
 		{
 			// Both editors get the same mask, so In and Out always share one format.
-			if (AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.TwelveHour)
+			if (AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour12)
 			{
 				txtDailyEntryDateAttendanceTimeIn.MaskType = DevExpress.Xpf.Editors.MaskType.DateTimeAdvancingCaret;
 				txtDailyEntryDateAttendanceTimeIn.DisplayFormatString = "hh_mm_ss_tt";

@@ -289,7 +289,7 @@ namespace Ingress
                     objDate = new DateTime(iYear, iMonth, iDay, CultureHelper.CurrentCalendar);
                     month = objDate.Month;
 
-                    if (CultureHelper.CalendarType == CalendarType.Shamsi)
+                    if (CultureHelper.CalendarType == CalendarType.Persian)
                     {
                         year = objDate.Year;
                         // For Shamsi, a day from 21 to 24 moves the shown month on by one, unless

@@ -256,7 +256,7 @@ namespace Ingress
                 if (clsFuncs.GetEventLog_DoorRemote(idEvenEventLog, log))
                 {
 
-                    lib.clsCommon.AddLogFile(log.eventType, "EventTypeTurnOff");
+                    AppLib.lib.clsCommon.AddLogFile(log.eventType, "EventTypeTurnOff");
 
                     AwmBxKLyNJ.RealTimeRefreshGrid(log, (int)MonitorType.NotResponding);
                     // The alarm thread for this door is stopped before the thread count is checked
@@ -299,7 +299,7 @@ namespace Ingress
                 EventLog log = new EventLog();
                 if (clsFuncs.GetEventLog_DoorEvent(idEvenEventLog, log))
                 {
-                    lib.clsCommon.AddLogFile(log.eventType, "EventTypeTurnOn");
+                    AppLib.lib.clsCommon.AddLogFile(log.eventType, "EventTypeTurnOn");
                     // An empty iddoor means the event has no door, so all grid, map and
                     // door-status updates are skipped and only the sound plays.
                     if (log.iddoor != "")
@@ -356,7 +356,7 @@ namespace Ingress
                     EventLog log = new EventLog();
                     if (clsFuncs.GetEventLog_Transaction(idEvenEventLog, log))
                     {
-                        lib.clsCommon.AddLogFile(log.eventType, "EventTypeVerify");
+                        AppLib.lib.clsCommon.AddLogFile(log.eventType, "EventTypeVerify");
                         // A transaction the current user may not view stops here, before the grid
                         // is refreshed and the sound plays.
                         if (!clsFuncs.IsTranctionValidToView(log.userid))
@@ -397,7 +397,7 @@ namespace Ingress
                     // skips that case.
                     clsFuncs.GetEventLog_DoorRemote(idEvenEventLog, log);
 
-                    lib.clsCommon.AddLogFile(log.eventType, "EventTypeRemote");
+                    AppLib.lib.clsCommon.AddLogFile(log.eventType, "EventTypeRemote");
 
                     AwmBxKLyNJ.RealTimeRefreshGrid(log, (int)MonitorType.RemoteOpenClose);
                     ShowMapRealtimeEvent(log, (int)MonitorType.RemoteOpenClose, false, 0);
@@ -460,7 +460,7 @@ namespace Ingress
                     EventLog log = new EventLog();
                     if (clsFuncs.GetEventLog_DoorEvent(idEvenEventLog, log))
                     {
-                        lib.clsCommon.AddLogFile(log.eventType, "EventTypeDoorEvent");
+                        AppLib.lib.clsCommon.AddLogFile(log.eventType, "EventTypeDoorEvent");
                         if (log.iddoor != "")
                         {
                             // refresh realtime grid 
@@ -496,7 +496,7 @@ namespace Ingress
                     // path also never refreshes door status, which is the difference from
                     // Client_DoorEventLog.
                     clsFuncs.GetEventLog_DoorEvent(idEvenEventLog, log);
-                    lib.clsCommon.AddLogFile(log.eventType, "EventTypeDoorEvent");
+                    AppLib.lib.clsCommon.AddLogFile(log.eventType, "EventTypeDoorEvent");
                     if (log.iddoor != "")
                     {
 
@@ -788,7 +788,7 @@ namespace Ingress
 
                 if (UserPrivilege.Monitoring.View)
                 {
-                    int interval = lib.clsCommon.GetReloadIntervalOfRealtimeMonitoring();
+                    int interval = AppLib.lib.clsCommon.GetReloadIntervalOfRealtimeMonitoring();
                     if (interval > 0)
                     {
                         if (Vgj4NPWqPE == null) Vgj4NPWqPE = new System.Timers.Timer();

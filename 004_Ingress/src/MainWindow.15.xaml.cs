@@ -237,7 +237,7 @@ namespace Ingress
         }
         /// <summary>
         /// Starts the service program; which target is started depends only on
-        /// AppLib.IngressLib.SoftwareType, and any failure to start it is reported to the user
+        /// AppLib.IngressLib.SystemSettings.SoftwareType, and any failure to start it is reported to the user
         /// instead of being thrown.
         /// </summary>
         private void OnOpenServicesClick(object a, ItemClickEventArgs b)
@@ -247,7 +247,7 @@ namespace Ingress
                 // When SoftwareType is WebSo, the address is handed to Process.Start, which on
                 // .NET Framework opens it through the shell, normally in the default browser,
                 // rather than running a local executable.
-                if (AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.WebSo)
+                if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.WebSo)
                 {
                     Process.Start("http://Ingress");
                 }

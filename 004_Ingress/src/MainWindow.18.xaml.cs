@@ -32,7 +32,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using static AppLib.IngressLib.SystemSettings;
 
 namespace Ingress

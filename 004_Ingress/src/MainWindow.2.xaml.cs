@@ -16,7 +16,7 @@ using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.Docking.Base;
 
 using AppLib;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using AppLib.core;
 using AppLib.lib;
 using AppLib.model;
@@ -82,13 +82,13 @@ namespace Ingress
             {
                 Globals.AppInitSettings();
 
-                SystemSettings.Database = DatabaseType.SQLServer;
+                SystemSettings.Database = DatabaseType.MSSQLServer;
                 SystemSettings.StartupPath = AppDomain.CurrentDomain.BaseDirectory;
                 SystemSettings.ServerPath = Globals.ServerPath();
 
                 // Keep the user's own culture in CulturePC before the thread is switched to the US
                 // culture, because after the switch it can no longer be read.
-                IngressLib.CulturePC = System.Threading.Thread.CurrentThread.CurrentCulture;
+                IngressLib.SystemSettings.CulturePC = System.Threading.Thread.CurrentThread.CurrentCulture;
                 System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo(clsConst.CultureCode_USA);
                 System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo(clsConst.CultureCode_USA);
 
@@ -150,7 +150,7 @@ namespace Ingress
                                     // showing.
                                     sp.Close();
 
-                                    if (SystemSettings.Database == DatabaseType.OleDB_MDB)
+                                    if (SystemSettings.Database == DatabaseType.MDB)
                                     {
                                         //*GET LOCAL OLE MDB FILE FROM SERVER
                                         DatabaseManagement.GetMDBPath();
@@ -317,7 +317,7 @@ Please check your network connection then start the application again", SystemSe
 
                             if (SystemSettings.ConnectionString != "" && DatabaseManagement.IsConnectionValid_ConnectionString())
                             {
-                                if (SystemSettings.Database == DatabaseType.OleDB_MDB)
+                                if (SystemSettings.Database == DatabaseType.MDB)
                                 {
                                     //*GET LOCAL OLE MDB FILE FROM SERVER
                                     DatabaseManagement.GetMDBPath();

@@ -33,7 +33,7 @@ namespace Ingress
                 strSchedule = clsFuncs.PopulateMultilangual(StringTable.Get(253858));
                 // The Standard software type uses a different alarm output text from every other
                 // type, so both table entries must stay in place.
-                strAlarmOutput = IngressLib.SoftwareType == TypeOfSoftware.Standard
+                strAlarmOutput = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Standard
                     ? clsFuncs.PopulateMultilangual(StringTable.Get(253910))
                     : clsFuncs.PopulateMultilangual(StringTable.Get(253886));
                 strBtnTest = clsFuncs.PopulateMultilangual(StringTable.Get(253942));

@@ -139,7 +139,7 @@ namespace Ingress
             {
                 // The software type and login-screen setting are read on the timer thread. Only
                 // the captured values are used inside the dispatched action.
-                bool v3 = IngressLib.SoftwareType == TypeOfSoftware.V3;
+                bool v3 = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.V3;
                 bool isWithoutLogin = !IngressLib.SystemSettings.IsEnableLoginScreen;
                 bbiLoginInfo.Dispatcher.BeginInvoke(new Action(() =>
                 {
@@ -191,7 +191,7 @@ namespace Ingress
             bbiSDKVersion.ContentTemplate = CreateStatusBarTemplate(bbiSDKVersion_DataTemplate, clsFuncs.GetSDKVersion());
 
             #region "Software connection"
-            if (IngressLib.SoftwareType == TypeOfSoftware.V3)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.V3)
             {
                 // The V3 software type has no Ingress server connection, so that status item is
                 // hidden instead of filled.
@@ -459,7 +459,7 @@ namespace Ingress
                 case clsConst.Ingress_Module_Report:
                     #region "Report"
                     // The visitor report group is hidden on MS SQL Server databases.
-                    if (IngressLib.SystemSettings.Database == DatabaseType.MS_SQL_SERVER)
+                    if (IngressLib.SystemSettings.Database == DatabaseType.MSSQLServer)
                     {
                         sbVisitorManagement.IsVisible = false;
                     }
@@ -508,7 +508,7 @@ namespace Ingress
 
                         // System setup is hidden on MS SQL Server databases and shown for other
                         // database types.
-                        if (IngressLib.SystemSettings.Database == DatabaseType.MS_SQL_SERVER)
+                        if (IngressLib.SystemSettings.Database == DatabaseType.MSSQLServer)
                         {
                             bbiSystemMange_sysinfo_SystemSetup.IsVisible = false;
                         }

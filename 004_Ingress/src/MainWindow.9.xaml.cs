@@ -19,7 +19,7 @@ using VideoOS.Platform;
 using Container = VideoOS.Platform.Client.Container;
 using Ingress.Enum;
 using Ingress.zkemkeeper;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using Ingress.CloudConfig;
 using NAudio.Wave;
 using Label = System.Windows.Controls.Label;
@@ -467,7 +467,7 @@ namespace Ingress
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ShowDeviceCommandQueue()
         {
-            bool isCloud = IngressLib.SoftwareType == TypeOfSoftware.Cloud;
+            bool isCloud = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Cloud;
             // This reads every device row on each call just to test whether any exist.
             bool hasDevice = Function.GetDeviceIngressusAll().Rows.Count > 0;
             // The group's visibility and the button's enabled state use the same condition, so

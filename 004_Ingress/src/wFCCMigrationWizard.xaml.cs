@@ -828,7 +828,7 @@ namespace Ingress
                 // near 800. For example, 5000 rows advance it by 0.05 each. It is only called when
                 // the table has at least one row.
                 double dProgressValue = 250.0 / dtAudit.Rows.Count;
-                if (SystemSettings.Database == DatabaseType.Postgres)
+                if (SystemSettings.Database == DatabaseType.PostgreSQL)
                 {
                     string sCmdAudImport = "INSERT INTO auddata(cardno, inoutst, pistamp, attst, tmid, presence, aud_chk_sum) VALUES";
                     string sCmdRawImport = "INSERT INTO RawData(UserID, TA_InOut, TimeStamp, TA_Status, DeviceID, TA_Presence) VALUES";

@@ -23,7 +23,7 @@ using static AppLib.Data.Function;
 using static AppLib.lib.clsFuncs;
 using static AppLib.lib.clsCommon;
 using static AppLib.lib.clsSQL;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using Res = StringResources.StringResources;
 
 namespace Ingress
@@ -122,7 +122,7 @@ namespace Ingress
             dtFingerData.Columns.Add("dwFingerIndex");
             dtFingerData.Columns.Add("EMPLOYEEID");
 
-            if (AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.Skybiometry)
+            if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.Skybiometry)
             {
                 textBlock6.Foreground = System.Windows.Media.Brushes.Red;
                 textBlock7.Foreground = System.Windows.Media.Brushes.Black;
@@ -1159,7 +1159,7 @@ namespace Ingress
             {
                 DoEvents();
 
-                if (SystemSettings.Database == AppLib.DatabaseType.MSSQL)
+                if (SystemSettings.Database == AppLib.DatabaseType.MSSQLServer)
                 {
                     string strAttLogSQL = "INSERT INTO `att_punchcard` (pin,logtime,status,verify,DEVICE_SERIAL_NO,EmpID) VALUES ";
                     string strIStorm_VstLogSQL = "INSERT INTO `station_visitor_log` (EMPLOYEE_NUMBER,LOG_TIME,INOUT_MODE,CHECKIN,DEVICE_SERIAL) VALUES ";

@@ -12,7 +12,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
 using DevExpress.Xpf.Core;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 
 namespace Ingress
 {
@@ -319,7 +319,7 @@ namespace Ingress
         {
             try
             {
-                if (IngressLib.SoftwareType == TypeOfSoftware.IM)
+                if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.IM)
                 {
                     textBlock1.Foreground = new SolidColorBrush(Colors.White);
                     textBlock2.Foreground = new SolidColorBrush(Colors.White);
@@ -650,7 +650,7 @@ namespace Ingress
                     }
                     else
                     {
-                        if (IngressLib.SoftwareType == TypeOfSoftware.IM)
+                        if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.IM)
                             MainWindow.ShowMessageBox(this, clsCommon.ReplaceStringMessageSlash(clsFuncs.PopulateMultilangual(m_strLanguageCode, clsLanguage.SetupWizard_CancelWizardYouDevice)),
                                                             SystemSettings.SoftwareName, MessageBoxButton.OK,
                                                             MessageBoxImage.Information, MessageBoxResult.OK);

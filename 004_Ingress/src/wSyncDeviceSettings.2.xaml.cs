@@ -47,7 +47,7 @@ namespace Ingress
                 prgScanDevice.Value = 0;
                 DoEvents();
 
-                Yt7bMNjQmL.IsSynchronizeTerminalUser = (AppLib.lib.clsFuncs.GetSystemSettingsValue(AppLib.lib.clsConst.SystemSettings.Name_SynchronizeTerminalUser) == AppLib.lib.clsConst.True);
+                Yt7bMNjQmL.IsSynchronizeTerminalUser = (AppLib.lib.clsFuncs.GetSystemSettingsValue(AppLib.IngressLib.SystemSettings.Name_SynchronizeTerminalUser) == AppLib.lib.clsConst.True);
 
                 #region "Sync Device"
                 //*Sync Device*//

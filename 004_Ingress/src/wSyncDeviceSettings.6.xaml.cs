@@ -57,7 +57,7 @@ namespace Ingress
             foreach (DataRow dr in dt.Rows)
             {
                 string userCode = dr["UserID"].ToString();
-                int PIN2 = lib.clsCommon.ToInt(dr["PIN2"].ToString());
+                int PIN2 = AppLib.lib.clsCommon.ToInt(dr["PIN2"].ToString());
                 // Rows whose PIN2 is zero, or does not convert to a number, are skipped entirely:
                 // no user, card, template, photo or log line is written for them.
                 if (PIN2 == 0) continue;
@@ -65,8 +65,8 @@ namespace Ingress
                 string Password = dr["Password"].ToString();
                 string CardNumber = dr["CardNo"].ToString();
                 string Pass = dr["Pass"].ToString().Trim();
-                int Level = lib.clsCommon.ToInt(dr["Level"].ToString());
-                bool Enabled = lib.clsCommon.ToBoolean(dr["Enabled"]);
+                int Level = AppLib.lib.clsCommon.ToInt(dr["Level"].ToString());
+                bool Enabled = AppLib.lib.clsCommon.ToBoolean(dr["Enabled"]);
                 // The card number is staged on the SDK object before the user record is written,
                 // so this call must stay ahead of SSR_SetUserInfo or SetUserInfo for the card to
                 // be attached to that user.
@@ -82,7 +82,7 @@ namespace Ingress
                         DataRow[] rows = devMgnt.DBUserFP10.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
                         foreach (DataRow row in rows)
                         {
-                            int FingerID = lib.clsCommon.ToInt(row["FID"].ToString());
+                            int FingerID = AppLib.lib.clsCommon.ToInt(row["FID"].ToString());
                             string TmplData = row["Template"].ToString();
                             axCZKEM1.SetUserTmpExStr(m.MachineNo, userCode, FingerID, 1, TmplData);
                         }
@@ -92,7 +92,7 @@ namespace Ingress
                         DataRow[] rows = devMgnt.DBUserFP9.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
                         foreach (DataRow row in rows)
                         {
-                            int FingerID = lib.clsCommon.ToInt(row["FID"].ToString());
+                            int FingerID = AppLib.lib.clsCommon.ToInt(row["FID"].ToString());
                             string TmplData = row["Template"].ToString();
                             axCZKEM1.SSR_SetUserTmpStr(m.MachineNo, userCode, FingerID, TmplData);
                         }
@@ -139,7 +139,7 @@ namespace Ingress
                         DataRow[] rows = devMgnt.DBUserFP10.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
                         foreach (DataRow row in rows)
                         {
-                            int FingerID = lib.clsCommon.ToInt(row["FID"].ToString());
+                            int FingerID = AppLib.lib.clsCommon.ToInt(row["FID"].ToString());
                             string TmplData = row["Template"].ToString();
                             axCZKEM1.SetUserTmpExStr(m.MachineNo, userCode, FingerID, 1, TmplData);
                         }
@@ -149,7 +149,7 @@ namespace Ingress
                         DataRow[] rows = devMgnt.DBUserFP9.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
                         foreach (DataRow row in rows)
                         {
-                            int FingerID = lib.clsCommon.ToInt(row["FID"].ToString());
+                            int FingerID = AppLib.lib.clsCommon.ToInt(row["FID"].ToString());
                             string TmplData = row["Template"].ToString();
                             // Non-TFT devices key the template by the numeric PIN2, while the TFT
                             // branch keys it by the string userCode; both must match the key the
@@ -187,7 +187,7 @@ namespace Ingress
                 foreach (DataRow dr in dt.Rows)
                 {
                     string userCode = dr["UserID"].ToString();
-                    int PIN2 = lib.clsCommon.ToInt(dr["PIN2"].ToString());
+                    int PIN2 = AppLib.lib.clsCommon.ToInt(dr["PIN2"].ToString());
                     if (PIN2 == 0) continue;
 
                     DataRow[] rows = devMgnt.DBUserFace.Select("userCode = '" + userCode.Replace("'", "''") + "'");
@@ -209,25 +209,25 @@ namespace Ingress
                             byte[] data = Convert.FromBase64String(rows[i]["Template"].ToString());
                             if (i == 0)
                                 axCZKEM1.SetUserFace(m.MachineNo, userCode, faceDataOrder, ref data[0],
-                                lib.clsCommon.ToInt(rows[i]["Size"])); //set user face
+                                AppLib.lib.clsCommon.ToInt(rows[i]["Size"])); //set user face
 
                             if (i == 1)
                             {
                                 if (sysAdvAlgorithm == "1" || sys1vAlgorithm == "1" || sys1v2Algorithm == "1")
                                     axCZKEM1.SetUserFace(m.MachineNo, userCode, faceDataOrder, ref data[0],
-                                    lib.clsCommon.ToInt(rows[i]["Size"])); //set user face
+                                    AppLib.lib.clsCommon.ToInt(rows[i]["Size"])); //set user face
                             }
                         }
                         else
                         {
                             if (i == 0)
                                 axCZKEM1.SetUserFaceStr(m.MachineNo, userCode, faceDataOrder, rows[i]["Template"].ToString(),
-                                    lib.clsCommon.ToInt(rows[i]["Size"])); //set user face
+                                    AppLib.lib.clsCommon.ToInt(rows[i]["Size"])); //set user face
                             if (i == 1)
                             {
                                 if (sysAdvAlgorithm == "1" || sys1vAlgorithm == "1" || sys1v2Algorithm == "1")
                                     axCZKEM1.SetUserFaceStr(m.MachineNo, userCode, faceDataOrder, rows[i]["Template"].ToString(),
-                                    lib.clsCommon.ToInt(rows[i]["Size"])); //set user face
+                                    AppLib.lib.clsCommon.ToInt(rows[i]["Size"])); //set user face
                             }
                         }
                     }
@@ -275,7 +275,7 @@ namespace Ingress
             foreach (DataRow dr in dt.Rows)
             {
                 string userCode = dr["UserID"].ToString();
-                int PIN2 = lib.clsCommon.ToInt(dr["PIN2"].ToString());
+                int PIN2 = AppLib.lib.clsCommon.ToInt(dr["PIN2"].ToString());
                 if (PIN2 == 0) continue;
                 // Unlike the other overload, the name is not passed through
                 // Function.ToDeviceUsername, so TFT devices get the database name exactly as
@@ -284,8 +284,8 @@ namespace Ingress
                 string Password = dr["Password"].ToString();
                 string CardNumber = dr["CardNo"].ToString();
                 string Pass = dr["Pass"].ToString().Trim();
-                int Level = lib.clsCommon.ToInt(dr["Level"].ToString());
-                bool Enabled = lib.clsCommon.ToBoolean(dr["Enabled"]);
+                int Level = AppLib.lib.clsCommon.ToInt(dr["Level"].ToString());
+                bool Enabled = AppLib.lib.clsCommon.ToBoolean(dr["Enabled"]);
                 axCZKEM1.SetStrCardNumber(CardNumber);
                 if (m.TFTMachine)
                 {
@@ -295,7 +295,7 @@ namespace Ingress
                         DataRow[] rows = devMgnt.DBUserFP10.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
                         foreach (DataRow row in rows)
                         {
-                            int FingerID = lib.clsCommon.ToInt(row["FID"].ToString());
+                            int FingerID = AppLib.lib.clsCommon.ToInt(row["FID"].ToString());
                             string TmplData = row["Template"].ToString();
                             axCZKEM1.SetUserTmpExStr(m.MachineNo, userCode, FingerID, 1, TmplData);
                         }
@@ -305,7 +305,7 @@ namespace Ingress
                         DataRow[] rows = devMgnt.DBUserFP9.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
                         foreach (DataRow row in rows)
                         {
-                            int FingerID = lib.clsCommon.ToInt(row["FID"].ToString());
+                            int FingerID = AppLib.lib.clsCommon.ToInt(row["FID"].ToString());
                             string TmplData = row["Template"].ToString();
                             axCZKEM1.SSR_SetUserTmpStr(m.MachineNo, userCode, FingerID, TmplData);
                         }
@@ -323,12 +323,12 @@ namespace Ingress
                             {
                                 if (i == 0)
                                 {
-                                    axCZKEM1.SetUserFaceStr(m.MachineNo, userCode, faceDataOrder, rows[i]["Template"].ToString(), lib.clsCommon.ToInt(rows[i]["Size"])); //set user face
+                                    axCZKEM1.SetUserFaceStr(m.MachineNo, userCode, faceDataOrder, rows[i]["Template"].ToString(), AppLib.lib.clsCommon.ToInt(rows[i]["Size"])); //set user face
                                 }
                                 if (i == 1)
                                 {
                                     if (sysAdvAlgorithm == "1" || sys1vAlgorithm == "1" || sys1v2Algorithm == "1")
-                                        axCZKEM1.SetUserFaceStr(m.MachineNo, userCode, faceDataOrder, rows[i]["Template"].ToString(), lib.clsCommon.ToInt(rows[i]["Size"])); //set user face
+                                        axCZKEM1.SetUserFaceStr(m.MachineNo, userCode, faceDataOrder, rows[i]["Template"].ToString(), AppLib.lib.clsCommon.ToInt(rows[i]["Size"])); //set user face
                                 }
                             }
                         }
@@ -369,7 +369,7 @@ namespace Ingress
                         DataRow[] rows = devMgnt.DBUserFP10.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
                         foreach (DataRow row in rows)
                         {
-                            int FingerID = lib.clsCommon.ToInt(row["FID"].ToString());
+                            int FingerID = AppLib.lib.clsCommon.ToInt(row["FID"].ToString());
                             string TmplData = row["Template"].ToString();
                             axCZKEM1.SetUserTmpExStr(m.MachineNo, userCode, FingerID, 1, TmplData);
                         }
@@ -379,7 +379,7 @@ namespace Ingress
                         DataRow[] rows = devMgnt.DBUserFP9.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
                         foreach (DataRow row in rows)
                         {
-                            int FingerID = lib.clsCommon.ToInt(row["FID"].ToString());
+                            int FingerID = AppLib.lib.clsCommon.ToInt(row["FID"].ToString());
                             string TmplData = row["Template"].ToString();
                             // Non-TFT template uploads use PIN2 to match the SetUserInfo call just
                             // above.

@@ -46,7 +46,7 @@ namespace Ingress
             }
             // Only the DuplicateTime column is affected. When the PC uses "." as the decimal
             // separator, "1.30" becomes "1:30".
-            if (sColumn == "DuplicateTime" && IngressLib.CulturePC.NumberFormat.NumberDecimalSeparator == ".")
+            if (sColumn == "DuplicateTime" && IngressLib.SystemSettings.CulturePC.NumberFormat.NumberDecimalSeparator == ".")
                 sValue = sValue.Replace(".", ":");
             return sColumn + " = '" + SqlEscape(sValue.Trim()) + "'";
         }

@@ -255,7 +255,7 @@ namespace Ingress
                         oSQLInsertString.Clear(); //initial value
                         double dCounter = 80d / rdr.RecordsAffected;
 
-                        if (AppLib.IngressLib.SystemSettings.Database == DatabaseType.MYSQL)
+                        if (AppLib.IngressLib.SystemSettings.Database == DatabaseType.MySQL)
                         {
                             while (rdr.Read())
                             {

@@ -62,7 +62,7 @@ namespace Ingress {
             this.SetViewHeaderChecked(false, true);
             this.PopulateMultilangual();
             this.LoadDefault();
-            if ((AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.Ingress)) {
+            if ((AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.Ingress)) {
                 this.textBlockInfo1.Foreground = System.Windows.Media.Brushes.Yellow;
                 this.textBlockInfo2.Foreground = System.Windows.Media.Brushes.Yellow;
                 this.textBlockInfo3.Foreground = System.Windows.Media.Brushes.White;

@@ -76,7 +76,7 @@ namespace Ingress
 
             // The archive prefix depends on the running product type, so each product produces a
             // differently named archive.
-            string dialogFileName = AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.WelbeRix ? "WelbeRixTa9" : "Ingress";
+            string dialogFileName = AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.WelbeRix ? "WelbeRixTa9" : "Ingress";
             // All tables go into this one archive path. The name is the folder, then the prefix,
             // then the ten-character yyyy-MM-dd date, then "_.zip", for example "D:\Out\Ingress" +
             // date + "_.zip". Two exports to the same folder on the same day use the same archive

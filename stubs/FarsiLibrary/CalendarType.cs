@@ -6,15 +6,6 @@ namespace FarsiLibrary.FX.Utils
     {
         Gregorian,
         Persian,
-        Hijri,
-
-        // The other names the files use for the same two calendars.
-        Shamsi = Persian,
-        ShamsiCalendar = Persian,
-        Hijri_Shamsi = Persian,
-        Arabic = Hijri,
-        Islamic = Hijri,
-        QamariCalendar = Hijri,
-        Hijri_Ghamari = Hijri
+        Hijri
     }
 }

@@ -129,7 +129,7 @@ namespace Ingress.Access
                             // Only the first device row for the door decides whether it has
                             // sub-devices.
                             if (drevice.Length != 0)
-                                iCtr = lib.clsCommon.ToInt(drevice[0]["SubDevice"]);
+                                iCtr = AppLib.lib.clsCommon.ToInt(drevice[0]["SubDevice"]);
                             else
                                 iCtr = 0;
 
@@ -225,7 +225,7 @@ namespace Ingress.Access
             int iChildCnt = 0; int iTotal = 0;
             int iSubModulecountevent = 0;
 
-            AddSubDoors(parentItem, lib.clsCommon.ToInt(drGroup["iDoorGroupUID"]), isControllerFlag, dtDoors, dtDevice);
+            AddSubDoors(parentItem, AppLib.lib.clsCommon.ToInt(drGroup["iDoorGroupUID"]), isControllerFlag, dtDoors, dtDevice);
 
             foreach (DataRow Dr in drGroup.GetChildRows("D_DG"))
             {
@@ -273,7 +273,7 @@ namespace Ingress.Access
                 DataRow[] drTT = grdTable.Select("iDoorUID= '" + Doorrow["iDoorUID"].ToString() + "'");
                 DataRow[] drevice = dtDevice.Select("iDoorUID= '" + Doorrow["iDoorUID"].ToString() + "'");
                 if (drevice.Length != 0)
-                    iSubDevice = lib.clsCommon.ToInt(drevice[0]["SubDevice"]);
+                    iSubDevice = AppLib.lib.clsCommon.ToInt(drevice[0]["SubDevice"]);
                 else
                     iSubDevice = 0;
 
@@ -375,9 +375,9 @@ namespace Ingress.Access
                     // at least one match whenever the text is bold.
                     if (txtBlock.FontWeight == FontWeights.Bold)
                     {
-                        drNew["bIsEntry"] = lib.clsCommon.ToInt(drr[0]["bIsEntry"]);
-                        drNew["bIsExit"] = lib.clsCommon.ToInt(drr[0]["bIsExit"]);
-                        drNew["iTimeSetUID"] = lib.clsCommon.ToInt(drr[0]["iTimeSetUID"]);
+                        drNew["bIsEntry"] = AppLib.lib.clsCommon.ToInt(drr[0]["bIsEntry"]);
+                        drNew["bIsExit"] = AppLib.lib.clsCommon.ToInt(drr[0]["bIsExit"]);
+                        drNew["iTimeSetUID"] = AppLib.lib.clsCommon.ToInt(drr[0]["iTimeSetUID"]);
                         drNew["sTimeSetName"] = drr[0]["sTimeSetName"].ToString();
                     }
                     else

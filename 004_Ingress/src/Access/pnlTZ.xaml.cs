@@ -226,7 +226,7 @@ namespace Ingress.Access
 
             // In 24-hour mode the fields start as a blank mask; otherwise as a 12-hour mask with
             // AM. The key filter in AppTime_PreviewTextInput only applies to the 24-hour form.
-            if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.hr24)
+            if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24)
             {
                 GeneralFunction.TimeZone_SetDefaultValue(SunStartTime1, "   :   ");
                 GeneralFunction.TimeZone_SetDefaultValue(SunEndTime1, "   :   ");
@@ -786,7 +786,7 @@ namespace Ingress.Access
         private void AppTime_PreviewTextInput(object sender, KeyEventArgs e)
         {
             //Restrict user to access when H24 mode is on.
-            if (SystemSettings.TimeFormat != DateTimeFormat_TimeFormat.hr24) return;
+            if (SystemSettings.TimeFormat != DateTimeFormat_TimeFormat.Hour24) return;
 
             GeneralFunction.TimeZone_CheckInput(e.Key.ToString(), sender);
         }

@@ -161,7 +161,7 @@ namespace Ingress.Access
             {
                 // The mask follows the global clock setting. The key handler and the "No Access"
                 // values have to use the same format.
-                if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Twelve_HourClock)
+                if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                 {
                     SunStartTime1.MaskType = MaskType.DateTimeAdvancingCaret;
                     SunStartTime1.Mask = "hh:mm tt";
@@ -433,7 +433,7 @@ namespace Ingress.Access
 
             try
             {
-                if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Twelve_HourClock)
+                if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                 {
                     starttime = "12:00 AM";
                     endtime = "12:00 AM";
@@ -497,7 +497,7 @@ namespace Ingress.Access
             }
 
             // Extra key validation only applies to the 12-hour mask.
-            if (SystemSettings.TimeFormat != DateTimeFormat_TimeFormat.Twelve_HourClock)
+            if (SystemSettings.TimeFormat != DateTimeFormat_TimeFormat.Hour12)
             {
                 return;
             }

@@ -410,7 +410,7 @@ namespace Ingress.Attendance
                 {
                     // The absent column is cast to an integer before comparing, and the cast
                     // syntax depends on the database type, so that "> 0" is a numeric test.
-                    if (SystemSettings.Database == DatabaseType.MsSQL)
+                    if (SystemSettings.Database == DatabaseType.MSSQLServer)
                         sFillter.Append(sFillter.Length == 0 ? "Convert(absent,'System.Int32') > 0" : " OR Convert(absent,'System.Int32') > 0");
                     else
                         sFillter.Append(sFillter.Length == 0 ? "CAST(absent AS INTEGER) > 0" : " OR CAST(absent AS INTEGER) > 0");

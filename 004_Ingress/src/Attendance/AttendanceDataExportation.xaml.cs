@@ -174,7 +174,7 @@ namespace Ingress.Attendance
                                 // When the system hour format is HH_MM, the work-hour text is
                                 // converted with ConvertHHTOHM before it is compared and stored.
                                 // In any other format it is kept as typed.
-                                string sWorkHour = (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HH_MM ? AppLib.lib.clsFuncs.ConvertHHTOHM(payrollPanel.txtWorkHour.Text.Trim()) : payrollPanel.txtWorkHour.Text.Trim());
+                                string sWorkHour = (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute ? AppLib.lib.clsFuncs.ConvertHHTOHM(payrollPanel.txtWorkHour.Text.Trim()) : payrollPanel.txtWorkHour.Text.Trim());
                                 string MealAllowance = (payrollPanel.chkMealAllowance.IsChecked == true ? "Y" : "N");
                                 string ShiftAllowance = (payrollPanel.chkShiftAllowance.IsChecked == true ? "Y" : "N");
                                 string ShortHour = (payrollPanel.chkShortHour.IsChecked == true ? "Y" : "N");

@@ -98,9 +98,9 @@ namespace Ingress.Attendance
                                 // after a completed pair, it is the minute of the last OUT row.
                                 // The double-punch window below is measured from this minute.
                                 if (isIn == false && list_index != 0)
-                                    total = clsFuncs.GetTotalMinute(SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.HOUR24 ? clsFuncs.ConvertAMPMTo2400(dt.Rows[list_index - 1]["time"].ToString()) : dt.Rows[list_index - 1]["time_24"].ToString());
+                                    total = clsFuncs.GetTotalMinute(SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24 ? clsFuncs.ConvertAMPMTo2400(dt.Rows[list_index - 1]["time"].ToString()) : dt.Rows[list_index - 1]["time_24"].ToString());
                                 else if (isIn)
-                                    total = clsFuncs.GetTotalMinute(SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.HOUR24 ? clsFuncs.ConvertAMPMTo2400(dt.Rows[list_index]["time"].ToString()) : dt.Rows[list_index]["time_24"].ToString());
+                                    total = clsFuncs.GetTotalMinute(SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24 ? clsFuncs.ConvertAMPMTo2400(dt.Rows[list_index]["time"].ToString()) : dt.Rows[list_index]["time_24"].ToString());
 
                                 if (isIn == false)
                                 {
@@ -263,14 +263,14 @@ namespace Ingress.Attendance
 
                                 if (round_in != 0 && round_in_min != 0)
                                 {
-                                    round_min = clsFuncs.GetTotalMinute(SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.HOUR24 ? clsFuncs.ConvertAMPMTo2400(dt.Rows[0]["time"].ToString()) : dt.Rows[0]["time_24"].ToString());
+                                    round_min = clsFuncs.GetTotalMinute(SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24 ? clsFuncs.ConvertAMPMTo2400(dt.Rows[0]["time"].ToString()) : dt.Rows[0]["time_24"].ToString());
                                     AttendanceAlgorithm.Get_Rounding_Audit(objSche, round_in, round_in_min, round_min, clsFuncs.ConvertAMPMTo2400(dt.Rows[0]["time"].ToString()), ref round_index, ref strTime);
 
                                     // When the 24-hour format is in use, the rounded 24-hour
                                     // result is converted back to AM/PM before it is stored in
                                     // "time", because this branch reads "time" through
                                     // ConvertAMPMTo2400.
-                                    dt.Rows[0]["time"] = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.HOUR24 ? clsFuncs.Convert2400ToAMPM(strTime) : strTime;
+                                    dt.Rows[0]["time"] = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24 ? clsFuncs.Convert2400ToAMPM(strTime) : strTime;
                                 }
                             }
 
@@ -283,10 +283,10 @@ namespace Ingress.Attendance
 
                                 if (round_in != 0 && round_in_min != 0)
                                 {
-                                    round_min = clsFuncs.GetTotalMinute(SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.HOUR24 ? clsFuncs.ConvertAMPMTo2400(dt.Rows[dt.Rows.Count - 1]["time"].ToString()) : dt.Rows[dt.Rows.Count - 1]["time_24"].ToString());
+                                    round_min = clsFuncs.GetTotalMinute(SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24 ? clsFuncs.ConvertAMPMTo2400(dt.Rows[dt.Rows.Count - 1]["time"].ToString()) : dt.Rows[dt.Rows.Count - 1]["time_24"].ToString());
                                     AttendanceAlgorithm.Get_Rounding_Audit(objSche, round_in, round_in_min, round_min, clsFuncs.ConvertAMPMTo2400(dt.Rows[dt.Rows.Count - 1]["time"].ToString()), ref round_index, ref strTime);
 
-                                    dt.Rows[dt.Rows.Count - 1]["time"] = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.HOUR24 ? clsFuncs.Convert2400ToAMPM(strTime) : strTime;
+                                    dt.Rows[dt.Rows.Count - 1]["time"] = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24 ? clsFuncs.Convert2400ToAMPM(strTime) : strTime;
                                 }
                             }
                         }
@@ -405,7 +405,7 @@ namespace Ingress.Attendance
         {
             // Key-driven hour/minute input formatting is applied only when the 24-hour format is
             // in use.
-            if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.HOUR24)
+            if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24)
                 TimeInput.ConvertToHourMinute(e.Key.ToString(), sender);
         }
 

@@ -326,7 +326,7 @@ namespace Ingress.Attendance
                         }
                         if (objRoster.Seventh_Day_OT != 0)
                         {
-                            AttendanceAlgorithm.GetNextAndLastPaymentDate(IngressLib.SystemSettings.PayrollDate, cDate, PaymentFrequency.WEEK, firstDayOfWeek, ref StartDate, ref EndDate);
+                            AttendanceAlgorithm.GetNextAndLastPaymentDate(IngressLib.SystemSettings.PayrollDate, cDate, PaymentFrequency.Weekly, firstDayOfWeek, ref StartDate, ref EndDate);
                             // Seventh-day overtime is applied only when the edited date is the
                             // last day of its payroll week.
                             if (cDate.ToString("yyyy-MM-dd") == EndDate.ToString("yyyy-MM-dd"))
@@ -487,7 +487,7 @@ namespace Ingress.Attendance
                         }
                         if (objRoster.Seventh_Day_OT != 0)
                         {
-                            AttendanceAlgorithm.GetNextAndLastPaymentDate(IngressLib.SystemSettings.PayrollDate, cDate, PaymentFrequency.WEEK, firstDayOfWeek, ref StartDate, ref EndDate);
+                            AttendanceAlgorithm.GetNextAndLastPaymentDate(IngressLib.SystemSettings.PayrollDate, cDate, PaymentFrequency.Weekly, firstDayOfWeek, ref StartDate, ref EndDate);
                             if (cDate.ToString("yyyy-MM-dd") == EndDate.ToString("yyyy-MM-dd"))
                                 SetTravelBonus(ItemsSource, StartDate, EndDate, userid);
                         }

@@ -105,10 +105,10 @@ namespace Ingress.Attendance
                         // The separator rewrite below only happens with the SAP database and a
                         // client culture that uses "." for decimals. Without the decimal
                         // condition, the time rewrite is skipped too, because it is nested inside.
-                        if (AppLib.IngressLib.SystemSettings.Database == DatabaseType.SAP)
+                        if (AppLib.IngressLib.SystemSettings.Database == DatabaseType.MDB)
                         {
-                            if (AppLib.IngressLib.CulturePC.NumberFormat.NumberDecimalSeparator == ".") isCheckingDecimal = true;
-                            if (AppLib.IngressLib.CulturePC.DateTimeFormat.TimeSeparator == ":") isCheckingTime = true;
+                            if (AppLib.IngressLib.SystemSettings.CulturePC.NumberFormat.NumberDecimalSeparator == ".") isCheckingDecimal = true;
+                            if (AppLib.IngressLib.SystemSettings.CulturePC.DateTimeFormat.TimeSeparator == ":") isCheckingTime = true;
                         }
 
                         if (isCheckingDecimal)
@@ -145,7 +145,7 @@ namespace Ingress.Attendance
                             dtAttnSheet.EndInit();
                         }
 
-                        if (AppLib.IngressLib.SystemSettings.Calendar == CalendarType.PersianSolar || AppLib.IngressLib.SystemSettings.Calendar == CalendarType.PersianLunar)
+                        if (AppLib.IngressLib.SystemSettings.Calendar == CalendarType.Persian || AppLib.IngressLib.SystemSettings.Calendar == CalendarType.Hijri)
                         {
                             for (int i = 0; i < dtAttnSheet.Rows.Count; i++)
                             {
@@ -194,10 +194,10 @@ namespace Ingress.Attendance
                 isCheckingDecimal = false;
                 isCheckingTime = false;
 
-                if (AppLib.IngressLib.SystemSettings.Database == DatabaseType.SAP)
+                if (AppLib.IngressLib.SystemSettings.Database == DatabaseType.MDB)
                 {
-                    if (AppLib.IngressLib.CulturePC.NumberFormat.NumberDecimalSeparator == ".") isCheckingDecimal = true;
-                    if (AppLib.IngressLib.CulturePC.DateTimeFormat.TimeSeparator == ":") isCheckingTime = true;
+                    if (AppLib.IngressLib.SystemSettings.CulturePC.NumberFormat.NumberDecimalSeparator == ".") isCheckingDecimal = true;
+                    if (AppLib.IngressLib.SystemSettings.CulturePC.DateTimeFormat.TimeSeparator == ":") isCheckingTime = true;
                 }
 
                 GetJobCostData(dtAttnSheet, dTimeStart, dTimeEnd, isCheckingDecimal, isCheckingTime);
@@ -249,7 +249,7 @@ namespace Ingress.Attendance
                         // With SAP, users are calculated one after another on this thread and
                         // progress is reported directly. No tasks are queued, so the wait loop
                         // below exits at once.
-                        if (AppLib.IngressLib.SystemSettings.Database == DatabaseType.SAP)
+                        if (AppLib.IngressLib.SystemSettings.Database == DatabaseType.MDB)
                         {
                             CalculateUserAttendance(dRows, isRowExisted, dTableSche, dTableRoster, dTableU, dTablePlanner, dTableAttn);
                             worker.ReportProgress(iCount);

@@ -164,7 +164,7 @@ namespace Ingress.Attendance {
 				using (DataTable dt = lib.clsSQL.LeaveType_Get()) {
 					if (dt != null && dt.Rows.Count > 0) {
 						for (int i = 0, iRowCount = dt.Rows.Count; i < iRowCount; i++) {
-							_leaveCollection.Add(new LeaveType() { iLeave = lib.clsCommon.ToInt(dt.Rows[i]["iID"]), sLeave = dt.Rows[i]["sName"].ToString(), bLeave = false });
+							_leaveCollection.Add(new LeaveType() { iLeave = AppLib.lib.clsCommon.ToInt(dt.Rows[i]["iID"]), sLeave = dt.Rows[i]["sName"].ToString(), bLeave = false });
 						}
 					}
 				}
@@ -179,10 +179,10 @@ namespace Ingress.Attendance {
 
 							// When ShowPayClass is "0", schedules of iType 3 are left out of the
 							// list.
-							if (InUS.SystemSettings.ShowPayClass == "0" && lib.clsCommon.ToInt(dt.Rows[i]["iType"]) == 3) continue;
+							if (InUS.SystemSettings.ShowPayClass == "0" && AppLib.lib.clsCommon.ToInt(dt.Rows[i]["iType"]) == 3) continue;
 
 							_scheCollection.Add(new Schedule() {
-								iSchedule           = lib.clsCommon.ToInt(dt.Rows[i]["iID"]),
+								iSchedule           = AppLib.lib.clsCommon.ToInt(dt.Rows[i]["iID"]),
 								sSchedule           = dt.Rows[i]["sName"] + " ["+ dt.Rows[i]["sCode"],
 								bIsChecked          = false
 							});
@@ -202,7 +202,7 @@ namespace Ingress.Attendance {
 				using (DataTable dt = lib.clsSQL.Remark_Get()) {
 					if (dt != null && dt.Rows.Count > 0) {
 						for (int i = 0, iRowCount = dt.Rows.Count; i < iRowCount; i++) {
-							int iRemarkID       = lib.clsCommon.ToInt(dt.Rows[i]["iID"].ToString());
+							int iRemarkID       = AppLib.lib.clsCommon.ToInt(dt.Rows[i]["iID"].ToString());
 							string sRemarkDesc  = dt.Rows[i]["sRemark"].ToString();
 
 							_remarkCollection   .Add(new Remark() { iRemark = iRemarkID, sRemark = sRemarkDesc, bRemark = false });

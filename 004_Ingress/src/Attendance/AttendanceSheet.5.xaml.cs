@@ -273,7 +273,7 @@ namespace Ingress.Attendance
                 sUser = user;
                 // SQL Server gets dates as yyyy-MM-dd. Other databases get the culture-dependent
                 // default text, which relies on SetLocale having been called first.
-                if (AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.eMSSQL)
+                if (AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.MSSQLServer)
                 {
                     var dt1 = AppLib.lib.clsCommon.ToDateTime(dateStart.ToString());
                     var dt2 = AppLib.lib.clsCommon.ToDateTime(dateEnd.ToString());

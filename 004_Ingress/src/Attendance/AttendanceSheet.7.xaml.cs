@@ -109,7 +109,7 @@ namespace Ingress.Attendance
                                 str_change_out = clsFuncs.ProcessDateTimeFormat(str_change_out, true);
                                 str_change_ot = clsFuncs.ProcessDateTimeFormat(str_change_ot, true);
                                 str_change_done = clsFuncs.ProcessDateTimeFormat(str_change_done, true);
-                                if(AppLib.IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat._24Hr)
+                                if(AppLib.IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
                                     wosLeave = clsFuncs.ConvertHHTOHM(wosLeave);
 
                                 //--------calculate total minute of timerecord
@@ -162,7 +162,7 @@ namespace Ingress.Attendance
                                 // In 24-hour mode a null result becomes "00:00" and is kept as is.
                                 // Any other value is converted. A null is therefore written as
                                 // "00:00" rather than cleared below.
-                                if (AppLib.IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat._24Hr)
+                                if (AppLib.IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
                                 {
                                     if (TimerecordStatus_Summery[0] == null) TimerecordStatus_Summery[0] = "00:00";
                                     if (TimerecordStatus_Summery[2] == null) TimerecordStatus_Summery[2] = "00:00";
@@ -281,7 +281,7 @@ namespace Ingress.Attendance
 
                         // The values are converted back from the 24-hour form before
                         // GetTotalMinuteByHour reads them in the pay code step.
-                        if (AppLib.IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat._24Hr)
+                        if (AppLib.IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
                         {
                             str_change_reg = clsFuncs.ConvertHHTOHM(str_change_reg);
                             str_change_break = clsFuncs.ConvertHHTOHM(str_change_break);

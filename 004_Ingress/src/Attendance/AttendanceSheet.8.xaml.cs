@@ -8,7 +8,7 @@ using System.Windows.Controls;
 using AppLib;
 using AppLib.Data;
 using AppLib.lib;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 
 #endregion
 
@@ -131,7 +131,7 @@ namespace Ingress.Attendance
                 // The absent filter has two forms, one using ISNULL for SQL Server and one using
                 // explicit IS NULL tests; both treat a row as absent only when in, out and leave
                 // type are all blank.
-                string absentFilter = SystemSettings.Database == DatabaseType.SQLServer
+                string absentFilter = SystemSettings.Database == DatabaseType.MSSQLServer
                     ? "ISNULL(InTime, '') = '' AND ISNULL(OutTime, '') = '' AND ISNULL(LeaveType, '') = ''"
                     : "(InTime IS NULL OR InTime = '') AND (OutTime IS NULL OR OutTime = '') AND (LeaveType IS NULL OR LeaveType = '')";
                 absentCount = Convert.ToString(QPeHmzH3C1g.Select(absentFilter, "DateValue").Length);

@@ -117,7 +117,7 @@ namespace Ingress.Attendance
                 // With MySQL on a PC whose decimal separator is a comma, decimal points are
                 // swapped for commas so numeric strings match the local format. Time-format fields
                 // such as "08:30" are unaffected.
-                if (SystemSettings.Database == DatabaseType.MySql && CulturePC.NumberFormat.NumberDecimalSeparator == ",")
+                if (SystemSettings.Database == DatabaseType.MySQL && CulturePC.NumberFormat.NumberDecimalSeparator == ",")
                 {
                     att_total = att_total.Replace('.', ',');
                     late_in = late_in.Replace('.', ',');
@@ -138,7 +138,7 @@ namespace Ingress.Attendance
                 }
 				// Only nw is converted in HH:mm mode; the other hour fields are saved in whatever
 				// form the grid holds.
-				if(SystemSettings.HourFormat== DateTimeFormat_HourFormat.HH_mm)
+				if(SystemSettings.HourFormat== DateTimeFormat_HourFormat.HourMinute)
 				{
 					nw = clsFuncs.ConvertHHTOHM(nw);
 				}
@@ -396,7 +396,7 @@ namespace Ingress.Attendance
                             // In HH:mm mode each hours value is cut to its first four characters
                             // before conversion, e.g. "12:305" becomes "12:3". Conversion runs
                             // after empty values have already been replaced by "00:00".
-                            if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HH_mm)
+                            if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                             {
                                 if (hoursA.Length>4) hoursA = hoursA.Substring(0, 4);
                                 if (hoursB.Length > 4) hoursB = hoursB.Substring(0, 4);

@@ -102,7 +102,7 @@ namespace Ingress.Attendance
 
                     // The calendar conversion runs for any database and after the separator fixes.
                     // A converted column is therefore never touched by the replacements.
-                    if (SystemSettings.Calendar == CalendarType.SolarHijri || SystemSettings.Calendar == CalendarType.SolarHijri_Tamime)
+                    if (SystemSettings.Calendar == CalendarType.Persian || SystemSettings.Calendar == CalendarType.Persian)
                     {
                         for (int i = 0; i < QPeHmzH3C1g.Rows.Count; i++)
                         {

@@ -65,7 +65,7 @@ namespace Ingress.Attendance
                         // being zero turns rounding off for this end.
                         if ((roundIn != 0) && (roundInMin != 0))
                         {
-                            dt.Rows[0]["TimeIn"] = ((AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat._12_hr) ?
+                            dt.Rows[0]["TimeIn"] = ((AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12) ?
                                 clsFuncs.Convert2400ToAMPM(dt.Rows[0]["TimeIn"].ToString()) : dt.Rows[0]["TimeIn"].ToString());
                         }
                     }
@@ -80,7 +80,7 @@ namespace Ingress.Attendance
 
                         if ((roundOut != 0) && (roundOutMin != 0))
                         {
-                            dt.Rows[x - 1]["TimeOut"] = ((AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat._12_hr) ?
+                            dt.Rows[x - 1]["TimeOut"] = ((AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12) ?
                                 clsFuncs.Convert2400ToAMPM(dt.Rows[x - 1]["TimeOut"].ToString()) : dt.Rows[x - 1]["TimeOut"].ToString());
                         }
                     }
@@ -244,14 +244,14 @@ namespace Ingress.Attendance
                                 {
                                     // GetTotalMinute needs a 24-hour string, so a 12-hour display
                                     // value is converted first.
-                                    sub_i = clsFuncs.GetTotalMinute((AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat._12_hr) ?
+                                    sub_i = clsFuncs.GetTotalMinute((AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12) ?
                                         clsFuncs.ConvertAMPMTo2400(dt.Rows[0]["TimeIn"].ToString()) : dt.Rows[0]["TimeIn"].ToString());
 
                                     // round_sub_i and newTime are written by the call. newTime is
                                     // a 24-hour time that is converted back for display in 12-hour
                                     // mode.
                                     AttendanceAlgorithm.Get_Rounding_Audit(tmp, roundIn, roundInMin, sub_i, clsFuncs.ConvertAMPMTo2400(dt.Rows[0]["TimeIn"].ToString()), ref round_sub_i, ref newTime);
-                                    dt.Rows[0]["edited_dt"] = (AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat._12_hr) ?
+                                    dt.Rows[0]["edited_dt"] = (AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12) ?
                                        clsFuncs.Convert2400ToAMPM(newTime) : newTime;
                                 }
                             }
@@ -275,11 +275,11 @@ namespace Ingress.Attendance
                                 {
                                     // The minute count for the last row is taken from its TimeIn
                                     // column, as in the test above.
-                                    sub_i = clsFuncs.GetTotalMinute((AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat._12_hr) ?
+                                    sub_i = clsFuncs.GetTotalMinute((AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12) ?
                                         clsFuncs.ConvertAMPMTo2400(dt.Rows[x - 1]["TimeIn"].ToString()) : dt.Rows[x - 1]["TimeIn"].ToString());
 
                                     AttendanceAlgorithm.Get_Rounding_Audit(tmp, roundOut, roundOutMin, sub_i, clsFuncs.ConvertAMPMTo2400(dt.Rows[x - 1]["TimeIn"].ToString()), ref round_sub_i, ref newTime);
-                                    dt.Rows[x - 1]["edited_dt"] = (AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat._12_hr) ?
+                                    dt.Rows[x - 1]["edited_dt"] = (AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12) ?
                                        clsFuncs.Convert2400ToAMPM(newTime) : newTime;
                                 }
                             }
@@ -313,7 +313,7 @@ namespace Ingress.Attendance
                     if (dt.Rows[i]["TimeIn"].ToString() != String.Empty && dt.Rows[i]["IO"].ToString() == "1" && dt.Rows[i]["ps_id"].ToString() != String.Empty)
                         _job.Add(new JobCosting()
                         {
-                            att = (AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat._12_hr) ?
+                            att = (AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12) ?
                                      clsFuncs.Convert2400ToAMPM(dt.Rows[i]["TimeIn"].ToString()) : dt.Rows[i]["TimeIn"].ToString(),
                             att_o = dt.Rows[i]["TimeIn"].ToString(),
                             att_c = Convert.ToInt32(dt.Rows[i]["c"]),
@@ -327,7 +327,7 @@ namespace Ingress.Attendance
                     if (dt.Rows[i]["TimeOut"].ToString() != String.Empty && dt.Rows[i]["IO"].ToString() == "2" && dt.Rows[i]["ps_id"].ToString() != String.Empty)
                         _job.Add(new JobCosting()
                         {
-                            att = (AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat._12_hr) ?
+                            att = (AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12) ?
                                      clsFuncs.Convert2400ToAMPM(dt.Rows[i]["TimeOut"].ToString()) : dt.Rows[i]["TimeOut"].ToString(),
                             att_o = dt.Rows[i]["TimeOut"].ToString(),
                             att_c = Convert.ToInt32(dt.Rows[i]["c"]),

@@ -146,7 +146,7 @@ namespace Ingress.Attendance
 
                     // In 24-hour mode every time is converted, but "00:00" is left as it is. It
                     // serves as the "no value" marker checked below.
-                    if (AppLib.IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.format_24)
+                    if (AppLib.IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.Decimal)
                     {
                         foreach (DataRow item in workSheet.Rows)
                         {

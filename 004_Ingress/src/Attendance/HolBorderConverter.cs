@@ -38,7 +38,7 @@ namespace Ingress.Attendance
                     // Today is worked out in the configured calendar so it can be compared with
                     // the cell's numbers. For example, a Persian cell showing 1/1 is compared
                     // against today's Persian month and day, not the Gregorian ones.
-                    if (SystemSettings.Calendar == CalendarType.Arabic)
+                    if (SystemSettings.Calendar == CalendarType.Hijri)
                     {
                         System.Globalization.UmAlQuraCalendar ToDayallenderhir = new System.Globalization.UmAlQuraCalendar();
                         strYear = ToDayallenderhir.GetYear(DateTime.Now).ToString();

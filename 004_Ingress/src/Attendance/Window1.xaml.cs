@@ -551,7 +551,7 @@ namespace Ingress.Attendance
                 MainWindow.uiContent.Content = attSheet;
 
                 // A system user id of 0 on the Normal software type is read as user 1.
-                int iUserSystemID = (AppLib.IngressLib.SystemSettings.SystemUserID == 0 && AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.Normal ? 1 : AppLib.IngressLib.SystemSettings.SystemUserID);
+                int iUserSystemID = (AppLib.IngressLib.SystemSettings.SystemUserID == 0 && AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.Normal ? 1 : AppLib.IngressLib.SystemSettings.SystemUserID);
                 using (DataTable data = lib.clsSQL.SystemUser_GetSelectedView(iUserSystemID))
                 {
                     if (data != null && data.Rows.Count > 0)
@@ -604,8 +604,8 @@ namespace Ingress.Attendance
                                 // current time.
                                 if (sCoditional[1] != "" && sCoditional[2] != "")
                                 {
-                                    dtStart = lib.clsCommon.ToDateTime(sCoditional[1]);
-                                    dtEnd = lib.clsCommon.ToDateTime(sCoditional[2]);
+                                    dtStart = AppLib.lib.clsCommon.ToDateTime(sCoditional[1]);
+                                    dtEnd = AppLib.lib.clsCommon.ToDateTime(sCoditional[2]);
                                 }
                                 break;
                             case "ATTENDANCELASTYEAR":
@@ -1076,7 +1076,7 @@ namespace Ingress.Attendance
                     if (oPayclass.ShowDialog() == true)
                     {
                         sName = oPayclass.sName;
-                        lID = lib.clsCommon.ToInt(oPayclass.sID);
+                        lID = AppLib.lib.clsCommon.ToInt(oPayclass.sID);
                     }
                     else return;
                     // An id of 0 after the dialog adds nothing to the tree and leaves the
@@ -1091,12 +1091,12 @@ namespace Ingress.Attendance
 
                         // add in display UI information and expiry period
 
-                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "PayClass");
+                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "PayClass");
                         // The group header above was drawn with the count plus one before Tag[4]
                         // is incremented below, so the header and the stored count end up equal.
                         TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_PayClass, lID.ToString(), "PayClass");
 
-                        ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
+                        ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
 
                         // GroupTreeViewItem moves to the new node before IsSelected is set.
                         // Setting IsSelected raises the Selected handler, which then sees no
@@ -1116,7 +1116,7 @@ namespace Ingress.Attendance
                     if (oSchedule.ShowDialog() == true)
                     {
                         sName = oSchedule.sName;
-                        lID = lib.clsCommon.ToInt(oSchedule.sID);
+                        lID = AppLib.lib.clsCommon.ToInt(oSchedule.sID);
                         iType = oSchedule.iType;
                         // A compressed traditional schedule (iType 0) also gets a second node,
                         // whose id is the first id plus one and whose name ends in "-After2". For
@@ -1124,21 +1124,21 @@ namespace Ingress.Attendance
                         if (oSchedule.iType == 0 && oSchedule.isCompressedSchedule)
                         {
                             sNameShift2 = sName + "-After2";
-                            lIDShift2 = lib.clsCommon.ToInt(oSchedule.sID) + 1;
+                            lIDShift2 = AppLib.lib.clsCommon.ToInt(oSchedule.sID) + 1;
                         }
                         // Type 1 dialogs return the extra shifts' names and ids themselves. Shift2
                         // adds one extra node and Shift3 adds two.
                         if (oSchedule.iType == 1 && oSchedule.sD_shiftNo == "Shift2")
                         {
                             sNameShift2 = oSchedule.sD_Name2;
-                            lIDShift2 = lib.clsCommon.ToInt(oSchedule.sD_sID2);
+                            lIDShift2 = AppLib.lib.clsCommon.ToInt(oSchedule.sD_sID2);
                         }
                         else if (oSchedule.iType == 1 && oSchedule.sD_shiftNo == "Shift3")
                         {
                             sNameShift2 = oSchedule.sD_Name2;
-                            lIDShift2 = lib.clsCommon.ToInt(oSchedule.sD_sID2);
+                            lIDShift2 = AppLib.lib.clsCommon.ToInt(oSchedule.sD_sID2);
                             sNameShift3 = oSchedule.sD_Name3;
-                            lIDShift3 = lib.clsCommon.ToInt(oSchedule.sD_sID3);
+                            lIDShift3 = AppLib.lib.clsCommon.ToInt(oSchedule.sD_sID3);
                         }
                     }
                     else return;
@@ -1152,10 +1152,10 @@ namespace Ingress.Attendance
 
                         // add in display UI information and expiry period
 
-                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "Schedule");
+                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "Schedule");
                         TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_Schedule, lID.ToString(), "Schedule");
 
-                        ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
+                        ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
 
                         // Each extra shift node raises the group's count by one, so a Shift3
                         // schedule adds three to Tag[4] in total.
@@ -1168,10 +1168,10 @@ namespace Ingress.Attendance
                             MainWindow.GroupTreeViewItem.IsExpanded = true;
                             // add in display UI information and expiry period
 
-                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "Schedule");
+                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "Schedule");
                             TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_ScheduleShift2, lIDShift2.ToString(), "Schedule");
 
-                            ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
+                            ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
                         }
 
                         if (lIDShift3 != 0)
@@ -1183,10 +1183,10 @@ namespace Ingress.Attendance
                             MainWindow.GroupTreeViewItem.IsExpanded = true;
                             // add in display UI information and expiry period
 
-                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "Schedule");
+                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "Schedule");
                             TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_ScheduleShift3, lIDShift3.ToString(), "Schedule");
 
-                            ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
+                            ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
                         }
 
                         // As with the pay class, the new first schedule node becomes
@@ -1207,7 +1207,7 @@ namespace Ingress.Attendance
                     if (oRoster.ShowDialog() == true)
                     {
                         sName = oRoster.sName;
-                        lID = lib.clsCommon.ToInt(oRoster.sID);
+                        lID = AppLib.lib.clsCommon.ToInt(oRoster.sID);
                         iType = oRoster.iType;
                     }
                     else return;
@@ -1221,10 +1221,10 @@ namespace Ingress.Attendance
 
                         // add in display UI information and expiry period
 
-                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "Roster");
+                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "Roster");
                         TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_Roster, lID.ToString(), "Roster");
 
-                        ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
+                        ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
                         // The roster node becomes GroupTreeViewItem before IsSelected is set, for
                         // the same reason as the other branches. No CallDetailPanel call is made
                         // here, unlike the pay-class and schedule branches.
@@ -1315,8 +1315,8 @@ namespace Ingress.Attendance
             TreeViewItem oTV = (TreeViewItem)MainWindow.GroupTreeViewItem.Parent;
             oTV.Items.Remove(MainWindow.GroupTreeViewItem);
             oTV.IsSelected = true;
-            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV, lib.clsCommon.ToInt(((object[])oTV.Tag)[4]) - 1, ((object[])oTV.Tag)[3].ToString());
-            ((object[])oTV.Tag)[4] = lib.clsCommon.ToInt(((object[])oTV.Tag)[4]) - 1;
+            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV, AppLib.lib.clsCommon.ToInt(((object[])oTV.Tag)[4]) - 1, ((object[])oTV.Tag)[3].ToString());
+            ((object[])oTV.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])oTV.Tag)[4]) - 1;
         }
 
         /// <summary>
@@ -1670,7 +1670,7 @@ namespace Ingress.Attendance
                     // GroupTreeViewItem is set before IsSelected so that the Selected handler
                     // finds no change of node and does not prompt a second time.
                     MainWindow.GroupTreeViewItem = oTV_Clicked;
-                    MainWindow.lCurrentGroupID = lib.clsCommon.ToInt(((object[])oTV_Clicked.Tag)[0].ToString());
+                    MainWindow.lCurrentGroupID = AppLib.lib.clsCommon.ToInt(((object[])oTV_Clicked.Tag)[0].ToString());
                     oTV_Clicked.Focus();
                     oTV_Clicked.IsSelected = true;
                     // The press is marked handled so it is not routed further.

@@ -141,7 +141,7 @@ namespace Ingress.Attendance
             {
                 // A null cell becomes an empty string before conversion to a boolean.
                 object value = (gridControl1.GetCellValueByListIndex(e.ListSourceRowIndex, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818386))) ?? string.Empty;
-                if (lib.clsCommon.ToBoolean(value))
+                if (AppLib.lib.clsCommon.ToBoolean(value))
                 {
                     e.Visible = true;
                     e.Handled = true;

@@ -83,7 +83,7 @@ namespace Ingress.Attendance
                                     continue;
                                 }
 
-                                if (IngressLib.SoftwareType == TypeOfSoftware.ENM)
+                                if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.ENM)
                                     sLocation = App.DEVICE_DISABLE_IMG;
                                 else
                                     sLocation = (dr["connection_status"].ToString() != "1" && dr["device_status"].ToString() != "1") ? App.DEVICE_DISABLE_IMG : App.DEVICE_ENABLE_IMG;
@@ -97,7 +97,7 @@ namespace Ingress.Attendance
                                     ImagePath = sLocation,
                                     ImagePath2 = sImage,
                                     ToolTipText = WpfHelp.ToUnitDateTimeStr(dr["device_sn"].ToString(), dr["device_type"].ToString(), dr["device_lastsync_time"].ToString(), sLocation),
-                                    isBold = ((IngressLib.SoftwareType == TypeOfSoftware.ENM) ? FontWeights.Normal : FontWeights.Bold)
+                                    isBold = ((IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.ENM) ? FontWeights.Normal : FontWeights.Bold)
                                 });
                             }
                         }

@@ -164,7 +164,7 @@ namespace Ingress.Attendance
                         // With the HM hour format, the leave hours go through ConvertHHTOHM before
                         // being stored as a double. Otherwise the entered value is stored as a
                         // double directly.
-                        if (AppLib.IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.HM) lstData.Add(AppLib.lib.clsCommon.ToDouble(AppLib.lib.clsFuncs.ConvertHHTOHM(ucPlanner.LeaveHour)));
+                        if (AppLib.IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.HourMinute) lstData.Add(AppLib.lib.clsCommon.ToDouble(AppLib.lib.clsFuncs.ConvertHHTOHM(ucPlanner.LeaveHour)));
                         else lstData.Add(AppLib.lib.clsCommon.ToDouble(ucPlanner.LeaveHour));
                     }
                     else if (ucPlanner.IsDayType)

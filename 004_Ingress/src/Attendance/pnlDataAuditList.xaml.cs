@@ -282,7 +282,7 @@ namespace Ingress.Attendance
                                     {
                                         dtAudit.Rows[i]["MarkerID"] = "";
                                     }
-                                    if (AppLib.IngressLib.SystemSettings.Calendar == AppLib.CalendarType.Farsi || AppLib.IngressLib.SystemSettings.Calendar == AppLib.CalendarType.Minguo)
+                                    if (AppLib.IngressLib.SystemSettings.Calendar == AppLib.CalendarType.Persian || AppLib.IngressLib.SystemSettings.Calendar == AppLib.CalendarType.Minguo)
                                     {
                                         dtAudit.Rows[i]["timestamp"] = AppLib.Data.Function.ToDateTimeFormatByCalendarType(dtAudit.Rows[i]["timestamp"].ToString());
                                         dtAudit.Rows[i]["createddate"] = AppLib.Data.Function.ToDateFormatByCalendarType(dtAudit.Rows[i]["createddate"].ToString());
@@ -470,7 +470,7 @@ namespace Ingress.Attendance
                                         // For Farsi or Minguo calendars, timestamp and createddate
                                         // are converted to display text. Sorting therefore reads
                                         // the raw dTimeStamp column instead of timestamp.
-                                        if (AppLib.IngressLib.SystemSettings.Calendar == AppLib.CalendarType.Farsi || AppLib.IngressLib.SystemSettings.Calendar == AppLib.CalendarType.Minguo)
+                                        if (AppLib.IngressLib.SystemSettings.Calendar == AppLib.CalendarType.Persian || AppLib.IngressLib.SystemSettings.Calendar == AppLib.CalendarType.Minguo)
                                         {
                                             dtLog.Rows[i]["timestamp"] = AppLib.Data.Function.ToDateTimeFormatByCalendarType(dtLog.Rows[i]["timestamp"].ToString());
                                             dtLog.Rows[i]["createddate"] = AppLib.Data.Function.ToDateFormatByCalendarType(dtLog.Rows[i]["createddate"].ToString());
@@ -591,7 +591,7 @@ namespace Ingress.Attendance
                                             // A remark of "0" is shown as "-" in the work code
                                             // column, but only in the recent-log view.
                                             dtLog.Rows[i]["workcode"] = dtLog.Rows[i]["remark"].ToString() == "0" ? "-" : dtLog.Rows[i]["workcode"];
-                                            if (AppLib.IngressLib.SystemSettings.Calendar == AppLib.CalendarType.Farsi || AppLib.IngressLib.SystemSettings.Calendar == AppLib.CalendarType.Minguo)
+                                            if (AppLib.IngressLib.SystemSettings.Calendar == AppLib.CalendarType.Persian || AppLib.IngressLib.SystemSettings.Calendar == AppLib.CalendarType.Minguo)
                                             {
                                                 dtLog.Rows[i]["timestamp"] = AppLib.Data.Function.ToDateTimeFormatByCalendarType(dtLog.Rows[i]["timestamp"].ToString());
                                                 dtLog.Rows[i]["createddate"] = AppLib.Data.Function.ToDateFormatByCalendarType(dtLog.Rows[i]["createddate"].ToString());
@@ -732,7 +732,7 @@ namespace Ingress.Attendance
             {
                 if (dt.Rows.Count > 0)
                 {
-                    if (AppLib.IngressLib.SystemSettings.Calendar == AppLib.CalendarType.Farsi || AppLib.IngressLib.SystemSettings.Calendar == AppLib.CalendarType.Minguo)
+                    if (AppLib.IngressLib.SystemSettings.Calendar == AppLib.CalendarType.Persian || AppLib.IngressLib.SystemSettings.Calendar == AppLib.CalendarType.Minguo)
                         oldTimeStamp = AppLib.Data.Function.ToDateTimeFormatByCalendarType(dt.Rows[0]["timestamp"].ToString());
                     else
                         oldTimeStamp = dt.Rows[0]["timestamp"].ToString();

@@ -9,7 +9,7 @@ using System.ServiceModel;
 using AppLib;
 using AppLib.model;
 using AppLib.lib;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 
 using DevExpress.XtraPrinting.Preview;
 using DevExpress.XtraEditors;
@@ -382,7 +382,7 @@ namespace Ingress.Attendance
             // other types. Nothing is saved when the count is over the limit.
             iCount = CountTotalHolidayInList(false);
 
-            if (IngressLib.SoftwareType == TypeOfSoftware.IngressusProV2)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.IngressusProV2)
             {
                if (iCount > 50)
                {
@@ -433,7 +433,7 @@ namespace Ingress.Attendance
 
             ShowPanel(true);
 
-            if (IngressLib.SoftwareType != TypeOfSoftware.IngressusProV2) 
+            if (IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.IngressusProV2) 
                MainWindow.ShowAlertControl();
          }
          catch (Exception ex)

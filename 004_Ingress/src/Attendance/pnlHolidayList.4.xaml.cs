@@ -8,7 +8,7 @@ using System.Windows.Input;
 using AppLib;
 using AppLib.model;
 using DevExpress.Xpf.Grid;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 
 namespace Ingress.Attendance
 {

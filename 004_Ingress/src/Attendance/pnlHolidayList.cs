@@ -114,7 +114,7 @@ namespace Ingress.Attendance
                     }
                     else
                     {
-                        if (IngressLib.SoftwareType == TypeOfSoftware.Demo)
+                        if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Demo)
                             MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(
                                 IngressLib.SystemSettings.SoftwareName,
                                 "@@@n@DGG1D&1&VD'V=!HDG'FõD==HD====ID=dD==!D&'VD%%D$ÒVV&)=D*A@VD$VD===$'D==%D'VEDD1D'VD.D9D1D,D=,A'D$*I'D@VD===$'D==L$-1@)~D=|@==='=D@VD==D||ADH'D=L=VN=D;D1,1D@=D=7=%=X=='=D?D@7@V~DQ=ID=|&D==HD'D=,B(A,2D|V7V,''N|'DCõD¢DÒ·D%Ã\"Ã%ÒÄD%=&==D@4=VD=D@3=Ò@D%__!=%jD@=D1'A'2A¢DË,A$=|DA~'1A*'|ADG'$=VDH'D'6DBBDÒ¬D%Ì\"Ì%ÒÄD%=&==D@4=VD=D@3=Ò@D%_Î#=$jD@==D=õ==Dytd==DAB@@@VDH'D3=@2'H'VD===së!Å")
@@ -311,7 +311,7 @@ namespace Ingress.Attendance
                 }
                 else
                 {
-                    if (IngressLib.SoftwareType == TypeOfSoftware.Demo)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Demo)
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(
                             IngressLib.SystemSettings.SoftwareName,
                             "O·@ NCB1±r@·;´½åÈÜà£¾QóÐÞÏâ æÜÚãМÃ=®;°ñ¢ç&½®æÈòñÒÑÒÜåëµÅÖÑÎ[ ÒèÆÅÒ¶SãæßÜçDjxÍüÖè .@ ïÚQ×¾Ï× Ö±Júiönört æ¥,' ×¤¼Ô Ìä¨¶<ÔÙ·Ûë~S¿·³À»ÏÅÇã Ìëçî¿¶¡Ï¤­óÜÄâã ê¨±¾º« ¿¢É½»²Íðìíx¾ÇÓÑÚԵ ×ÚÛ¼áÓ Æñè⬰k ÅúÁ¯·Ý¸¿êË­£¹«Ï­¼x³Â²¸¿ÏºLÖ¶ê ÌýíÃ¥/Ôò¦¸© ? «Î;·ÎÏÛÜÇÃ¿ýõóñ» À pÔÍÛäúéõ¤Ëòû°ߤæ±Óêâ § ×¤ÛÔù¯ «Ã¬ÕåͺþìøIîãô¥¼°»¥º±Ï®®»ÚÚƯÊÀ» ì­·±àô \"¼¥²·±¯«©ÞƱÆÅæ ºÛ¶ÛÑ©»¤²²¶«½çöõ þÀ¶ó³Ó¶¼³±³¸á [6©ºÈ®Ô(«´Ãú§«ÉÑçùÓÕú ïÙÑÅ¥±È¶òê ö¿ûñÊÁ­²±½|´ öý¤·¹ èßé®ûæÝÛð¨Ê \" »²ÆÈñÌðù´®®áÝÔÐÞÖ ÏÙâæä÷ÿ½°¼¨ÖÚÆ·»ÛÆâãÚ Ô ´³ÐÓÔÓ« 3Äí¶ÚÄ¾ÌÎí¶Õ¶ô­±·íÏè¹ðÌö»Ûåâåë¨êû³Ôäâ©Ê¼ û²â·äö¯GÞßù©íÉóêáÜßÕÌÙó®Ð»ÞÛÙêìšëÑÐ½ñº³õçõàÑèÏâÀýÀ¥¦¥Ø´å¹¶£¼×îá·ÄÓßǤý úåÛìÚößãû¿á¦Ðù´Ù×òðø.·º¼ýøùýÚÐêý®þû¹ÜõÞ!ÌúÓðÙÝ¡¤ªÃÇÿÈ·ÿô÷û÷íë'ðÞÓæ±¨ß½¤BÜ ýÞÎÏýæÀÐúþÌÁÊ¢©»#ðéîýúûÿôÒôð,»ìªÄÊïÜÖíîêó åìêÄèù³¦·,")

@@ -187,8 +187,8 @@ namespace Ingress.Attendance
                         // Both values are turned into total minutes so the check compares like
                         // units; in HH:MM hour format the text is first converted with
                         // ConvertHHTOHM before parsing.
-                        int work = clsFuncs.GetTotalMinuteByHour(SystemSettings.HourFormat == DateTimeFormat_HourFormat.HH_MM ? clsFuncs.ConvertHHTOHM(txtWorkExceeds.Text.Trim()) : txtWorkExceeds.Text.Trim());
-                        int last = clsFuncs.GetTotalMinuteByHour(SystemSettings.HourFormat == DateTimeFormat_HourFormat.HH_MM ? clsFuncs.ConvertHHTOHM(txtDifferentialOvertime.Text.Trim()) : txtDifferentialOvertime.Text.Trim());
+                        int work = clsFuncs.GetTotalMinuteByHour(SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute ? clsFuncs.ConvertHHTOHM(txtWorkExceeds.Text.Trim()) : txtWorkExceeds.Text.Trim());
+                        int last = clsFuncs.GetTotalMinuteByHour(SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute ? clsFuncs.ConvertHHTOHM(txtDifferentialOvertime.Text.Trim()) : txtDifferentialOvertime.Text.Trim());
                         // When the differential overtime point is below the work-exceeds point the
                         // save stops here without any message, so nothing at all is written and
                         // the panel stays in its current mode.
@@ -353,7 +353,7 @@ namespace Ingress.Attendance
                 sSepHours = txtSeparationHours.Text.Trim() == string.Empty ? "00:00" : txtSeparationHours.Text.Trim();
                 // Only the hour-length fields are converted in HH:MM mode; LastOut is a time of
                 // day and goes through ProcessDateTimeFormat instead.
-                if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HH_MM)
+                if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                 {
                     sMaxWork = 
                         clsFuncs.ConvertHHTOHM(sMaxWork);

@@ -169,7 +169,7 @@ namespace Ingress.Attendance
 
       // In the HH2 hour format the hour part gets up to three digits before the colon; otherwise
       // the masks put a short part before the colon and four digits after it.
-      if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HH2)
+      if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
       {
         txtMaxWorkHours.Mask = "000:00";
         txtSeparationHours.Mask = "000:00";

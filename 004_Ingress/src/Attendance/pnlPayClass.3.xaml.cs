@@ -41,7 +41,7 @@ namespace Ingress.Attendance
                 // The masks are set before any text is assigned, so each time value is parsed
                 // against the format that matches the conversion applied below. Any format other
                 // than 24-hour falls to the 12-hour mask.
-                if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.S24h)
+                if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24)
                 {
                     txtLastOut.Mask = "HH:mm";
                     txtFirstRoundFrom.Mask = "HH:mm";
@@ -94,7 +94,7 @@ namespace Ingress.Attendance
                         // when the system uses 12-hour time. The test is against S12h explicitly,
                         // while the mask choice above tests S24h, so the two must stay in step if
                         // another format is added.
-                        if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.S12h)
+                        if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                             LastOutTime = clsFuncs.Convert2400ToAMPM(LastOutTime);
                         txtLastOut.Text = LastOutTime;
 
@@ -117,7 +117,7 @@ namespace Ingress.Attendance
                         LastHeader = dt.Rows[0]["LastHeader"].ToString();
                         LastFooter = dt.Rows[0]["LastFooter"].ToString();
 
-                        if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.S12h)
+                        if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                         {
                             header = clsFuncs.Convert2400ToAMPM(header);
                             footer = clsFuncs.Convert2400ToAMPM(footer);
@@ -133,7 +133,7 @@ namespace Ingress.Attendance
                         string FHeader = dt.Rows[0]["FirstReportHeader"].ToString();
                         string LHeader = dt.Rows[0]["LastReportHeader"].ToString();
 
-                        if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.S12h)
+                        if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                         {
                             FHeader = clsFuncs.Convert2400ToAMPM(FHeader);
                             LHeader = clsFuncs.Convert2400ToAMPM(LHeader);

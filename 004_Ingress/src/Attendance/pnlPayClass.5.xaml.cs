@@ -86,7 +86,7 @@ namespace Ingress.Attendance
 
 
                 // Change to HM format when user require
-                if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HM)
+                if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                 {
                     deductBreakTimeFromOT = clsFuncs.ConvertHHTOHM(deductBreakTimeFromOT);
                     deductBreakTime = clsFuncs.ConvertHHTOHM(deductBreakTime);

@@ -14,7 +14,7 @@ using DevExpress.Xpf.Core.ServerMode;
 using DevExpress.Xpf.Grid;
 using System.Threading;
 using System.Windows.Threading;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 
 namespace Ingress.Attendance
 {

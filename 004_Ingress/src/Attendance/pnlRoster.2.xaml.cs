@@ -72,13 +72,13 @@ namespace Ingress.Attendance
                 // The 24-hour mask accepts hours 00 to 23, for example "17:45:00". The 12-hour
                 // mask accepts hours 00 to 12 followed by one of the listed suffixes, for example
                 // "05:45:00 PM". Each of minutes and seconds is limited to 00 to 59.
-                txtOvertime.Mask = SystemSettings.HourFormat == DateTimeFormat_HourFormat.fmt24h ? "(0[0-9]|1[0-9]|2[0-3]):([0-5][0-9]):([0-5][0-9])" : "(0[0-9]|1[0-2]):[0-5][0-9]:[0-5][0-9] (AM|PM|An|Sh)";
+                txtOvertime.Mask = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? "(0[0-9]|1[0-9]|2[0-3]):([0-5][0-9]):([0-5][0-9])" : "(0[0-9]|1[0-2]):[0-5][0-9]:[0-5][0-9] (AM|PM|An|Sh)";
                 // The mask also formats the displayed value, and optimistic auto-complete fills in
                 // the rest of a partly typed time.
                 txtOvertime.MaskUseAsDisplayFormat = true;
                 txtOvertime.MaskAutoComplete = DevExpress.Xpf.Editors.AutoCompleteType.Optimistic;
                 txtDiffOT.MaskType = DevExpress.Xpf.Editors.MaskType.RegEx;
-                txtDiffOT.Mask = SystemSettings.HourFormat == DateTimeFormat_HourFormat.fmt24h ? "(0[0-9]|1[0-9]|2[0-3]):([0-5][0-9]):([0-5][0-9])" : "(0[0-9]|1[0-2]):[0-5][0-9]:[0-5][0-9] (AM|PM|An|Sh)";
+                txtDiffOT.Mask = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? "(0[0-9]|1[0-9]|2[0-3]):([0-5][0-9]):([0-5][0-9])" : "(0[0-9]|1[0-2]):[0-5][0-9]:[0-5][0-9] (AM|PM|An|Sh)";
                 txtDiffOT.MaskUseAsDisplayFormat = true;
                 txtDiffOT.MaskAutoComplete = DevExpress.Xpf.Editors.AutoCompleteType.Optimistic;
 

@@ -333,7 +333,7 @@ namespace Ingress.Attendance
                     // With an MS Access database, each dt row is processed inline on the calling
                     // thread and advances progress immediately, with no task created. Other
                     // databases get one task per row.
-                    if (SystemSettings.Database == DatabaseType.MSAccess)
+                    if (SystemSettings.Database == DatabaseType.MDB)
                     {
                         eWgH1fZQ3D4(dRowObject);
                         i8lH1VsvqWs(timer, progressCounter);
@@ -375,7 +375,7 @@ namespace Ingress.Attendance
 
                 // All generated statements are sent in a single batch only after every task has
                 // completed, so nothing is written while strB is still being filled.
-                if (SystemSettings.Database == DatabaseType.MSAccess)
+                if (SystemSettings.Database == DatabaseType.MDB)
                 {
                     DatabaseManagement.DAOBatchUpdate_Split(strB.ToString());
                 }

@@ -64,7 +64,7 @@ namespace Ingress.Attendance
                     {
                         switch (CultureHelper.CalendarType)
                         {
-                            case CalendarType.Shamsi:
+                            case CalendarType.Persian:
 
                                 // In Shamsi mode, month indexes 0, 2, 4, 6, 8 and 10 have no day
                                 // 31. Only that column gets a plain header, and the Sunday styling

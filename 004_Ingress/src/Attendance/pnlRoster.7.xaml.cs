@@ -154,7 +154,7 @@ namespace Ingress.Attendance
 
                     switch (CultureHelper.CalendarType)
                     {
-                        case CalendarType.Arabic:
+                        case CalendarType.Hijri:
                             // The count test matches the branches above, which left the re-read
                             // calendar in dTableBackUp; the else branch uses dt as loaded.
                             if (dt.Rows.Count == 0 || dt.Rows.Count < 12)
@@ -216,10 +216,10 @@ namespace Ingress.Attendance
 
                 // A stored value of "0" shows as an empty box; other values are shown as stored in
                 // HH:MM mode, or converted with ConvertHMToHH otherwise.
-                txtOvertime.Text = sOTOnlyAfter_old == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.HH_MM ? sOTOnlyAfter_old : clsFuncs.ConvertHMToHH(sOTOnlyAfter_old);
+                txtOvertime.Text = sOTOnlyAfter_old == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute ? sOTOnlyAfter_old : clsFuncs.ConvertHMToHH(sOTOnlyAfter_old);
                 cboOvertime.EditValue = clsCommon.ToInt(sOTOnlyAfterIf_old);
                 
-                txtDiffOT.Text = sDiffOTOnlyAfter_old == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.HH_MM ? sDiffOTOnlyAfter_old : clsFuncs.ConvertHMToHH(sDiffOTOnlyAfter_old);
+                txtDiffOT.Text = sDiffOTOnlyAfter_old == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute ? sDiffOTOnlyAfter_old : clsFuncs.ConvertHMToHH(sDiffOTOnlyAfter_old);
                 cboDiffOT.EditValue = clsCommon.ToInt(sDiffOTOnlyAfterIf_old);
                 
                 // Only the exact text "Y" checks the box; any other value, including empty, leaves

@@ -378,7 +378,7 @@ namespace Ingress.Attendance
                 // per row instead.
                 foreach (DataRow row in dtImportData.Rows)
                 {
-                    if (SystemSettings.Database == DatabaseType.DAO)
+                    if (SystemSettings.Database == DatabaseType.MDB)
                     {
                         psy1zWPNauu(row);
                         nvG1zrrqXs1(myProgressBarTextEdit, wprogress);
@@ -438,7 +438,7 @@ namespace Ingress.Attendance
                 #region Commit strB
                 // All statements collected by the tasks are sent as one batch, so the per-day
                 // shift and holiday updates are applied together after the wait.
-                if (SystemSettings.Database == DatabaseType.DAO)
+                if (SystemSettings.Database == DatabaseType.MDB)
                 {
                     DatabaseManagement.DAOBatchUpdate_Split(strB.ToString());
                 }

@@ -130,7 +130,7 @@ namespace Ingress.Attendance
                                 // Any Persian row not listed, including handles above 11, keeps
                                 // all 31 columns on the weekday templates.
                                 break;
-                            case FarsiLibrary.FX.Utils.CalendarType.Islamic:
+                            case FarsiLibrary.FX.Utils.CalendarType.Hijri:
                                 // In the Islamic branch, rows 6 to 10 lose only column 31. Rows 0
                                 // to 5 are not matched and keep all 31 columns.
                                 if ((rowHandle.Equals(6) || rowHandle.Equals(7) || rowHandle.Equals(8) || rowHandle.Equals(9) || rowHandle.Equals(10)) && i > 30)

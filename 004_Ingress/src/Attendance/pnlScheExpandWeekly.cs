@@ -74,10 +74,10 @@ namespace Ingress.Attendance
                         {
                             // Each default is written in the system time format, for example
                             // "1:00:00 PM" against "13:00:00", so it matches what the grid shows.
-                            dr["in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.hh_mm_ss_tt ? "4:00:00 AM" : "04:00:00";
-                            dr["break_in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.hh_mm_ss_tt ? "12:00:00 PM" : "12:00:00";
-                            dr["resume_in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.hh_mm_ss_tt ? "1:00:00 PM" : "13:00:00";
-                            dr["out"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.hh_mm_ss_tt ? "7:00:00 PM" : "19:00:00";
+                            dr["in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "4:00:00 AM" : "04:00:00";
+                            dr["break_in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "12:00:00 PM" : "12:00:00";
+                            dr["resume_in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "1:00:00 PM" : "13:00:00";
+                            dr["out"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "7:00:00 PM" : "19:00:00";
                         }
                         else
                         {
@@ -107,10 +107,10 @@ namespace Ingress.Attendance
                         // taken at any time.
                         if (dr["gross"].ToString() != "00:00:00" && dr["gross"].ToString() != "00:00" && dr["gross"].ToString() != "00:00:00.0000000")
                         {
-                            dr["in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.hh_mm_ss_tt ? "12:00:00 AM" : "00:00:00";
+                            dr["in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "12:00:00 AM" : "00:00:00";
                             dr["break_in"] = "";
                             dr["resume_in"] = "";
-                            dr["out"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.hh_mm_ss_tt ? "5:00:00 PM" : "17:00:00";
+                            dr["out"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "5:00:00 PM" : "17:00:00";
                         }
                         else
                         {
@@ -139,17 +139,17 @@ namespace Ingress.Attendance
                         // break (9:00 to 15:00). Any other day is off.
                         if (dr["gross"].ToString() != "00:00:00" && dr["gross"].ToString() != "00:00")
                         {
-                            dr["in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.hh_mm_ss_tt ? "9:00:00 AM" : "09:00:00";
-                            dr["break_in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.hh_mm_ss_tt ? "1:00:00 PM" : "13:00:00";
-                            dr["resume_in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.hh_mm_ss_tt ? "2:00:00 PM" : "14:00:00";
-                            dr["out"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.hh_mm_ss_tt ? "6:00:00 PM" : "18:00:00";
+                            dr["in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "9:00:00 AM" : "09:00:00";
+                            dr["break_in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "1:00:00 PM" : "13:00:00";
+                            dr["resume_in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "2:00:00 PM" : "14:00:00";
+                            dr["out"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "6:00:00 PM" : "18:00:00";
                         }
                         else if (dr["gross_in"].ToString() != "00:00:00" && dr["gross"].ToString() == "00:00:00")
                         {
-                            dr["in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.hh_mm_ss_tt ? "9:00:00 AM" : "09:00:00";
+                            dr["in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "9:00:00 AM" : "09:00:00";
                             dr["break_in"] = "";
                             dr["resume_in"] = "";
-                            dr["out"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.hh_mm_ss_tt ? "3:00:00 PM" : "15:00:00";
+                            dr["out"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "3:00:00 PM" : "15:00:00";
                         }
                         else
                         {
@@ -179,10 +179,10 @@ namespace Ingress.Attendance
 
                         if (dr["gross"].ToString() != "00:00:00" && dr["gross"].ToString() != "00:00" && dr["gross"].ToString() != "00:00:00.0000000")
                         {
-                            dr["in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.hh_mm_ss_tt ? "12:00:00 AM" : "00:00:00";
+                            dr["in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "12:00:00 AM" : "00:00:00";
                             dr["break_in"] = "";
                             dr["resume_in"] = "";
-                            dr["out"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.hh_mm_ss_tt ? "5:00:00 PM" : "17:00:00";
+                            dr["out"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "5:00:00 PM" : "17:00:00";
                         }
                         else
                         {

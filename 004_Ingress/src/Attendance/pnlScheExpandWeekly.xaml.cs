@@ -34,7 +34,7 @@ namespace Ingress.Attendance
                 
                 // The max-OT editor mask follows the system clock setting. "hh" is used for the
                 // 12-hour format and "HH" for the 24-hour format.
-                if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Hour12)
+                if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                     txtMaxOT.Mask = "hh:mm";
                 else txtMaxOT.Mask = "HH:mm";
 

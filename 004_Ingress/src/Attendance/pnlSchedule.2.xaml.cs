@@ -99,7 +99,7 @@ namespace Ingress.Attendance
             // Nine duration boxes get a 24-hour mask or a 12-hour mask with AM/PM, depending on
             // the system hour format. Optimistic auto-complete is set only on the late-in deduct
             // box, and only for the 24-hour format.
-            if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.TwentyFourHour)
+            if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
             {
                 txtLateInDeduct.Mask = "00:00";
                 txtLateInExceed.Mask = "00:00";

@@ -35,7 +35,7 @@ namespace Ingress.Attendance
                 // Watermarks are set before any data is read. They show whenever a box is left
                 // empty, including the zero values blanked out below, and they hint at the time
                 // format the user should type.
-                if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.AMPM)
+                if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                 {
                     this.txtDiffOT_Start.NullText = "FormLabel_WatermarkTextAMPM";
                     this.txtDiffOT_End.NullText = "FormLabel_WatermarkTextAMPM";
@@ -195,22 +195,22 @@ namespace Ingress.Attendance
                         // before display; otherwise the stored text is shown unchanged. All six
                         // follow the same rule, so the zero checks below apply to whichever form
                         // was chosen.
-                        _lateInDeduct = SystemSettings.HourFormat == DateTimeFormat_HourFormat.UA24
+                        _lateInDeduct = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal
                             ? clsFuncs.ConvertHMToHH(_result.Rows[0]["LateIn_Deduct"].ToString())
                             : _result.Rows[0]["LateIn_Deduct"].ToString();
-                        _lateInExceed = SystemSettings.HourFormat == DateTimeFormat_HourFormat.UA24
+                        _lateInExceed = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal
                             ? clsFuncs.ConvertHMToHH(_result.Rows[0]["LateIn_Exceed"].ToString())
                             : _result.Rows[0]["LateIn_Exceed"].ToString();
-                        _lateInHour = SystemSettings.HourFormat == DateTimeFormat_HourFormat.UA24
+                        _lateInHour = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal
                             ? clsFuncs.ConvertHMToHH(_result.Rows[0]["LateIn_Hrs"].ToString())
                             : _result.Rows[0]["LateIn_Hrs"].ToString();
-                        _leaveEarlyOut = SystemSettings.HourFormat == DateTimeFormat_HourFormat.UA24
+                        _leaveEarlyOut = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal
                             ? clsFuncs.ConvertHMToHH(_result.Rows[0]["EarlyOut_Deduct"].ToString())
                             : _result.Rows[0]["EarlyOut_Deduct"].ToString();
-                        _earlyOutExceed = SystemSettings.HourFormat == DateTimeFormat_HourFormat.UA24
+                        _earlyOutExceed = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal
                             ? clsFuncs.ConvertHMToHH(_result.Rows[0]["EarlyOut_Exceed"].ToString())
                             : _result.Rows[0]["EarlyOut_Exceed"].ToString();
-                        _earlyOutHour = SystemSettings.HourFormat == DateTimeFormat_HourFormat.UA24
+                        _earlyOutHour = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal
                             ? clsFuncs.ConvertHMToHH(_result.Rows[0]["EarlyOut_Hrs"].ToString())
                             : _result.Rows[0]["EarlyOut_Hrs"].ToString();
 
@@ -239,13 +239,13 @@ namespace Ingress.Attendance
                         // In AMPM mode the time comes from the *_12Hour column and passes through
                         // Convert2400ToAMPM. In 24-hour mode the plain column is shown as stored,
                         // so each box reads one of two different columns depending on the setting.
-                        this.txtFirstRoundFrom.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.AMPM ? clsFuncs.Convert2400ToAMPM(_result.Rows[0]["LB_Start_12Hour"].ToString()) : _result.Rows[0]["LB_Start"].ToString();
-                        this.txtFirstRoundTo.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.AMPM ? clsFuncs.Convert2400ToAMPM(_result.Rows[0]["LB_End_12Hour"].ToString()) : _result.Rows[0]["LB_End"].ToString();
-                        this.txtFirstRound.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.AMPM ? clsFuncs.Convert2400ToAMPM(_result.Rows[0]["LB_Round_Round_12Hour"].ToString()) : _result.Rows[0]["LB_Round"].ToString();
+                        this.txtFirstRoundFrom.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.Convert2400ToAMPM(_result.Rows[0]["LB_Start_12Hour"].ToString()) : _result.Rows[0]["LB_Start"].ToString();
+                        this.txtFirstRoundTo.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.Convert2400ToAMPM(_result.Rows[0]["LB_End_12Hour"].ToString()) : _result.Rows[0]["LB_End"].ToString();
+                        this.txtFirstRound.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.Convert2400ToAMPM(_result.Rows[0]["LB_Round_Round_12Hour"].ToString()) : _result.Rows[0]["LB_Round"].ToString();
 
-                        this.txtLastRoundFrom.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.AMPM ? clsFuncs.Convert2400ToAMPM(_result.Rows[0]["SLB_Start_12Hour"].ToString()) : _result.Rows[0]["SLB_Start"].ToString();
-                        this.txtLastRoundTo.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.AMPM ? clsFuncs.Convert2400ToAMPM(_result.Rows[0]["SLB_End_12Hour"].ToString()) : _result.Rows[0]["SLB_End"].ToString();
-                        this.txtLastRound.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.AMPM ? clsFuncs.Convert2400ToAMPM(_result.Rows[0]["SLB_Round_Round_12Hour"].ToString()) : _result.Rows[0]["SLB_Round"].ToString();
+                        this.txtLastRoundFrom.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.Convert2400ToAMPM(_result.Rows[0]["SLB_Start_12Hour"].ToString()) : _result.Rows[0]["SLB_Start"].ToString();
+                        this.txtLastRoundTo.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.Convert2400ToAMPM(_result.Rows[0]["SLB_End_12Hour"].ToString()) : _result.Rows[0]["SLB_End"].ToString();
+                        this.txtLastRound.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.Convert2400ToAMPM(_result.Rows[0]["SLB_Round_Round_12Hour"].ToString()) : _result.Rows[0]["SLB_Round"].ToString();
 
                         this.chkDeductLunchHalfDay.IsChecked = _result.Rows[0]["IncludeLunch_ND_Half"].ToString() == "1" ? true : false;
                         this.chkAutoAddBreak.IsChecked = _result.Rows[0]["Auto_Add_Break"].ToString() == "1" ? true : false;
@@ -268,8 +268,8 @@ namespace Ingress.Attendance
                         // Zero is tested on the raw stored value before any conversion, unlike the
                         // late-in and early-out fields. So "0" stays empty whatever ConvertHMToHH
                         // would return for it.
-                        this.txtNoofHours.Text = _result.Rows[0]["N_Hrs"].ToString() == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.UA24 ? clsFuncs.ConvertHMToHH(_result.Rows[0]["N_Hrs"].ToString()) : _result.Rows[0]["N_Hrs"].ToString();
-                        this.txtOvertimeExceed.Text = _result.Rows[0]["OT_Exceed"].ToString() == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.UA24 ? clsFuncs.ConvertHMToHH(_result.Rows[0]["OT_Exceed"].ToString()) : _result.Rows[0]["OT_Exceed"].ToString();
+                        this.txtNoofHours.Text = _result.Rows[0]["N_Hrs"].ToString() == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? clsFuncs.ConvertHMToHH(_result.Rows[0]["N_Hrs"].ToString()) : _result.Rows[0]["N_Hrs"].ToString();
+                        this.txtOvertimeExceed.Text = _result.Rows[0]["OT_Exceed"].ToString() == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? clsFuncs.ConvertHMToHH(_result.Rows[0]["OT_Exceed"].ToString()) : _result.Rows[0]["OT_Exceed"].ToString();
                         // Minimum OT is shown as stored, with no hour-format conversion. Only "0"
                         // is blanked.
                         this.txtMinOT.Text = _result.Rows[0]["OT_Min"].ToString() == "0" ? string.Empty : _result.Rows[0]["OT_Min"].ToString();
@@ -280,21 +280,21 @@ namespace Ingress.Attendance
                         // throws; the catch below logs it, and every field after this point keeps
                         // its previous value.
                         _MaxOT = _MaxOT.Remove(_MaxOT.Length - 1, 1);
-                        if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.UA24)
+                        if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
                             _MaxOT = clsFuncs.ConvertHMToHH(_MaxOT);
                         // The check runs after the trimming and the optional conversion, so only a
                         // result of exactly "0" shows as empty.
                         this.txtMaxOT.Text = _MaxOT == "0" ? string.Empty : _MaxOT;
 
-                        this.txtDiffOT_Start.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.AMPM ? clsFuncs.Convert2400ToAMPM(_result.Rows[0]["OT_Early_Start_12Hour"].ToString()) : _result.Rows[0]["OT_Early_Start"].ToString();
-                        this.txtDiffOT_End.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.AMPM ? clsFuncs.Convert2400ToAMPM(_result.Rows[0]["OT_Early_End_12Hour"].ToString()) : _result.Rows[0]["OT_Early_End"].ToString();
+                        this.txtDiffOT_Start.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.Convert2400ToAMPM(_result.Rows[0]["OT_Early_Start_12Hour"].ToString()) : _result.Rows[0]["OT_Early_Start"].ToString();
+                        this.txtDiffOT_End.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.Convert2400ToAMPM(_result.Rows[0]["OT_Early_End_12Hour"].ToString()) : _result.Rows[0]["OT_Early_End"].ToString();
                         this.chkInTime.IsChecked = _result.Rows[0]["Use_Scheduled_In_Hrs"].ToString() == "1" ? true : false;
                         // The early-time exceed value is also shown without hour-format
                         // conversion.
                         this.txtEarlyTimeExceed.Text = _result.Rows[0]["OT_Early_Exceed"].ToString() == "0" ? string.Empty : _result.Rows[0]["OT_Early_Exceed"].ToString();
                         this.chkDeductShort.IsChecked = _result.Rows[0]["Deduct_Short_If_Exceed_Hrs"].ToString() == "1" ? true : false;
-                        this.txtAddOT.Text = _result.Rows[0]["OT_Add"].ToString() == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.UA24 ? clsFuncs.ConvertHMToHH(_result.Rows[0]["OT_Add"].ToString()) : _result.Rows[0]["OT_Add"].ToString();
-                        this.txtAddOTExceed.Text = _result.Rows[0]["OT_Add_Exceed"].ToString() == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.UA24 ? clsFuncs.ConvertHMToHH(_result.Rows[0]["OT_Add_Exceed"].ToString()) : _result.Rows[0]["OT_Add_Exceed"].ToString();
+                        this.txtAddOT.Text = _result.Rows[0]["OT_Add"].ToString() == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? clsFuncs.ConvertHMToHH(_result.Rows[0]["OT_Add"].ToString()) : _result.Rows[0]["OT_Add"].ToString();
+                        this.txtAddOTExceed.Text = _result.Rows[0]["OT_Add_Exceed"].ToString() == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? clsFuncs.ConvertHMToHH(_result.Rows[0]["OT_Add_Exceed"].ToString()) : _result.Rows[0]["OT_Add_Exceed"].ToString();
                         this.chkDoubleTime.IsChecked = _result.Rows[0]["DT"].ToString() == "1" ? true : false;
                         this.chkDoubleTime_O.IsChecked = _result.Rows[0]["DT_Overtime"].ToString() == "1" ? true : false;
                         this.chkDoubleTime_H.IsChecked = _result.Rows[0]["DT_Holiday"].ToString() == "1" ? true : false;

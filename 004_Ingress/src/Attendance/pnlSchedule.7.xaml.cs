@@ -197,7 +197,7 @@ namespace Ingress.Attendance
 
                 // The conversion runs only in HMFormat, so the stored value follows the company
                 // time format. Any other format saves the typed hours text unchanged.
-                if (AppLib.IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.HMFormat) // change to company chosen time format
+                if (AppLib.IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.HourMinute) // change to company chosen time format
                 {
                     // convert hours to hh:mm
                     NoOfHours = clsFuncs.ConvertHHTOHM(NoOfHours);

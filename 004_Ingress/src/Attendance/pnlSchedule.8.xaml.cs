@@ -75,14 +75,14 @@ namespace Ingress.Attendance
 
                 // Only the maximum value is converted for the hour format. The minimum is compared
                 // and saved exactly as typed.
-                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.Hour)
+                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
                 {
                     sBreakInterval_Max = clsFuncs.ConvertHHTOHM(sBreakInterval_Max);
                 }
 
                 // The separator swap depends on the PC culture's decimal separator. It also runs
                 // after the hour conversion, so it acts on the converted text.
-                if (IngressLib.CulturePC.NumberFormat.NumberDecimalSeparator == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1520406))
+                if (IngressLib.SystemSettings.CulturePC.NumberFormat.NumberDecimalSeparator == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1520406))
                 {
                     sBreakInterval_Max = sBreakInterval_Max.Replace(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1520412), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1520418));
                 }

@@ -55,9 +55,9 @@ namespace Ingress.Attendance
                         txtFirstRound.SelectAll();
                         // The format string follows the system time setting, so the range is
                         // written in the same form the rest of the editor uses.
-                        txtFirstRoundFrom.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.HHmm ? clsCommon.ToDateFormat(dateIn, Language.Find(3745)) : clsCommon.ToDateFormat(dateIn, Language.Find(3731));
+                        txtFirstRoundFrom.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24 ? clsCommon.ToDateFormat(dateIn, Language.Find(3745)) : clsCommon.ToDateFormat(dateIn, Language.Find(3731));
                         txtFirstRoundFrom.SelectAll();
-                        txtFirstRoundTo.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.HHmm ? clsCommon.ToDateFormat(dateOut, Language.Find(3779)) : clsCommon.ToDateFormat(dateOut, Language.Find(3765));
+                        txtFirstRoundTo.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24 ? clsCommon.ToDateFormat(dateOut, Language.Find(3779)) : clsCommon.ToDateFormat(dateOut, Language.Find(3765));
                         txtFirstRoundTo.SelectAll();
                         break;
                     }
@@ -98,9 +98,9 @@ namespace Ingress.Attendance
                         txtLastRound.Text = itm.sche_out;
                         txtLastRound.Focus();
                         txtLastRound.SelectAll();
-                        txtLastRoundFrom.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.HHmm ? clsCommon.ToDateFormat(dateIn, Language.Find(4045)) : clsCommon.ToDateFormat(dateIn, Language.Find(4031));
+                        txtLastRoundFrom.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24 ? clsCommon.ToDateFormat(dateIn, Language.Find(4045)) : clsCommon.ToDateFormat(dateIn, Language.Find(4031));
                         txtLastRoundFrom.SelectAll();
-                        txtLastRoundTo.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.HHmm ? clsCommon.ToDateFormat(dateOut, Language.Find(4079)) : clsCommon.ToDateFormat(dateOut, Language.Find(4065));
+                        txtLastRoundTo.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24 ? clsCommon.ToDateFormat(dateOut, Language.Find(4079)) : clsCommon.ToDateFormat(dateOut, Language.Find(4065));
                         txtLastRoundTo.SelectAll();
                         break;
                     }

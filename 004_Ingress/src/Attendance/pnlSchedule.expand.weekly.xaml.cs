@@ -34,7 +34,7 @@ namespace Ingress.Attendance
             {
                 // The 12-hour and 24-hour branches must stay paired: start and end always get
                 // masks from the same format.
-                if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Format_12H)
+                if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                 {
                     MaskManager.SetDateTimeAdvancingCaretMask(this.txtDiffOT_Start, "DIB093");
                     MaskManager.SetDateTimeAdvancingCaretMask(this.txtDiffOT_End, "DIB094");
@@ -77,7 +77,7 @@ namespace Ingress.Attendance
         /// </summary>
         private void PreviewKeyDownCheckTimePeriod(object target, KeyEventArgs e)
         {
-            if (SystemSettings.TimeFormat != DateTimeFormat_TimeFormat.Format_12H)
+            if (SystemSettings.TimeFormat != DateTimeFormat_TimeFormat.Hour12)
                 return;
 
             MaskManager.CheckTimePeriod(e.Key.ToString(), target);
@@ -273,10 +273,10 @@ namespace Ingress.Attendance
 
                 // The 12-hour format is turned into 24-hour text first, because the next line
                 // strips the colon and leading zeros from an HH:MM string.
-                string maxOT = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Format_12H ? clsFuncs.ConvertAMPMTo2400(clsFuncs.Convert_ProperHourMinute(_objScheSettings[index].max_ot)) : clsFuncs.Convert_ProperHourMinute(_objScheSettings[index].max_ot);
+                string maxOT = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.ConvertAMPMTo2400(clsFuncs.Convert_ProperHourMinute(_objScheSettings[index].max_ot)) : clsFuncs.Convert_ProperHourMinute(_objScheSettings[index].max_ot);
                 // A zero maximum OT shows as "00:00". Otherwise "01:30" becomes "130", kept as is
                 // under the 24-hour hour format and passed to ConvertHMToHH under the other one.
-                txtMaxOT.Text = _objScheSettings[index].max_ot == 0 ? "00:00" : SystemSettings.HourFormat == DateTimeFormat_HourFormat.Format_24H ? maxOT.Replace(":", "").TrimStart(new char[] { '0' }) : clsFuncs.ConvertHMToHH(maxOT.Replace(":", "").TrimStart(new char[] { '0' }));
+                txtMaxOT.Text = _objScheSettings[index].max_ot == 0 ? "00:00" : SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? maxOT.Replace(":", "").TrimStart(new char[] { '0' }) : clsFuncs.ConvertHMToHH(maxOT.Replace(":", "").TrimStart(new char[] { '0' }));
 
                 txtDiffOT_Start.Text = _objScheSettings[index].diff_ot_in != "" ? _objScheSettings[index].diff_ot_in : "";
                 txtDiffOT_End.Text = _objScheSettings[index].diff_ot_out != "" ? _objScheSettings[index].diff_ot_out : "";

@@ -223,8 +223,8 @@ namespace Ingress.Attendance
             {
                 // Only values containing '.' are rewritten, for example "08.30" becomes "08:30".
                 // Values without a dot are written back unchanged.
-                if (AppLib.IngressLib.SoftwareType == TypeOfSoftware.Professional
-                    && SystemSettings.Database == DatabaseType.MS_Access)
+                if (AppLib.IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Professional
+                    && SystemSettings.Database == DatabaseType.MDB)
                 {
                     for (int i = SystemSettings.ZERO; i < dt.Rows.Count; i++)
                     {
@@ -252,7 +252,7 @@ namespace Ingress.Attendance
         {
             try
             {
-                if (SystemSettings.Database == DatabaseType.MS_Access)
+                if (SystemSettings.Database == DatabaseType.MDB)
                 {
                     for (int i = SystemSettings.ZERO; i < dt.Rows.Count; i++)
                     {

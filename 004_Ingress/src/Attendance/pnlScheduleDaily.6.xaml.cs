@@ -202,7 +202,7 @@ namespace Ingress.Attendance
 
                 // The two durations are converted only when the system hour format is HM. In other
                 // formats the typed text is compared and stored as entered.
-                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HM)
+                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                 {
                     // The conversion must come after the blank-to-"00:00" default, so the
                     // converter never receives an empty string.

@@ -71,9 +71,9 @@ namespace Ingress.Attendance
                 // MaxOT is converted only when the 12-hour setting is on, and then it takes the
                 // locale's decimal separator. Both steps must stay before the comparison, or every
                 // save would show MaxOT as changed.
-                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.Hour_12)
+                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                     strMaxOT = clsFuncs.ConvertHHTOHM(strMaxOT);
-                if (IngressLib.CulturePC.NumberFormat.NumberDecimalSeparator == ".")
+                if (IngressLib.SystemSettings.CulturePC.NumberFormat.NumberDecimalSeparator == ".")
                 {
                     strMaxOT = strMaxOT.Replace(":", ".");
                 }
@@ -328,7 +328,7 @@ namespace Ingress.Attendance
         private void txtTime_PreviewKeyUp(object sender, KeyEventArgs e)
         {
             // Key filtering is applied only when the 12-hour time format is active.
-            if (IngressLib.SystemSettings.TimeFormat != DateTimeFormat_TimeFormat.Hour_12) return;
+            if (IngressLib.SystemSettings.TimeFormat != DateTimeFormat_TimeFormat.Hour12) return;
                     clsXCommon.DisableMiddleKeyForHourFormat(e.Key.ToString(), sender);
         }
 
@@ -371,10 +371,10 @@ namespace Ingress.Attendance
                             txtFirstRound.Text = time.sche_in;
                             txtFirstRound.Focus();
                             txtFirstRound.SelectAll();
-                            txtFirstRoundFrom.Text = (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour_12 ? clsCommon.ToDateFormat(dtPreIn, "hh:mm tt") : clsCommon.ToDateFormat(dtPreIn, "HH:mm"));
+                            txtFirstRoundFrom.Text = (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsCommon.ToDateFormat(dtPreIn, "hh:mm tt") : clsCommon.ToDateFormat(dtPreIn, "HH:mm"));
                             txtFirstRoundFrom.SelectAll();
 
-							txtFirstRoundTo.Text = (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour_12 ? clsCommon.ToDateFormat(dtNextOut, "hh:mm tt") : clsCommon.ToDateFormat(dtNextOut, "HH:mm"));
+							txtFirstRoundTo.Text = (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsCommon.ToDateFormat(dtNextOut, "hh:mm tt") : clsCommon.ToDateFormat(dtNextOut, "HH:mm"));
                             txtFirstRoundTo.SelectAll();
                             break;
                         }

@@ -61,10 +61,10 @@ namespace Ingress.Attendance
                             txtLastRound.Focus();
                             txtLastRound.SelectAll();
 
-                            txtLastRoundFrom.Text = AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.h24 ? AppLib.lib.clsCommon.ToDateFormat(dtFrom, "H:mm") : AppLib.lib.clsCommon.ToDateFormat(dtFrom, "h:mmtt");
+                            txtLastRoundFrom.Text = AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24 ? AppLib.lib.clsCommon.ToDateFormat(dtFrom, "H:mm") : AppLib.lib.clsCommon.ToDateFormat(dtFrom, "h:mmtt");
                             txtLastRoundFrom.SelectAll();
 
-                            txtLastRoundTo.Text = AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.h24 ? AppLib.lib.clsCommon.ToDateFormat(dtTo, "H:mm") : AppLib.lib.clsCommon.ToDateFormat(dtTo, "h:mmtt");
+                            txtLastRoundTo.Text = AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24 ? AppLib.lib.clsCommon.ToDateFormat(dtTo, "H:mm") : AppLib.lib.clsCommon.ToDateFormat(dtTo, "h:mmtt");
                             txtLastRoundTo.SelectAll();
                             // Only the first group is used. Substring never returns null, so this
                             // is always the most frequent name.

@@ -212,7 +212,7 @@ namespace Ingress.Attendance
             this.BindLeaveTypeList(this.cboLeaveEarlyOut);
             // The three hour fields take one mask when the hour format is HH_mm and another for
             // any other format. The three always switch together.
-            if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HH_mm) {
+            if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute) {
                 this.txtNoofHours.Mask = Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1527474);
                 this.txtOvertimeExceed.Mask = Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1527550);
                 this.txtMaxOT.Mask = Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1527626);

@@ -30,7 +30,7 @@ namespace Ingress.Attendance
 
             // Both texts are converted only after the blank defaults are applied, so the default
             // strings go through the same conversion as typed values.
-            if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.Hour12)
+            if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
             {
                 maxWorkHours = maxWorkHours.ConvertHHTOHM();
                 separationHours = separationHours.ConvertHHTOHM();
@@ -105,7 +105,7 @@ namespace Ingress.Attendance
             // In 12-hour mode each text is converted with ConvertHHTOHM before
             // GetTotalMinuteByHour. Removing this step would parse the 12-hour text with the other
             // format and store different minutes.
-            if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.Hour12)
+            if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
             {
                 breakTime = breakTime.ConvertHHTOHM();
                 deductBreakFromOT = deductBreakFromOT.ConvertHHTOHM();
@@ -132,7 +132,7 @@ namespace Ingress.Attendance
 
             // Only the start, differential and maximum overtime values are converted here. The
             // minimum overtime value is left as entered.
-            if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.Hour12)
+            if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
             {
                 otstart = otstart.ConvertHHTOHM();
                 diffOt = diffOt.ConvertHHTOHM();

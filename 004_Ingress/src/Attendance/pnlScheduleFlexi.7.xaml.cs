@@ -58,7 +58,7 @@ namespace Ingress.Attendance
                 // In HH:MM mode the two hour values are converted with ConvertHHTOHM before
                 // comparison, so the stored value and the one compared here are in the converted
                 // form. The double-punch value is not converted.
-                if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Format_HHMM)
+                if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                 {
                     l_s_MaxWorkHours = clsFuncs.ConvertHHTOHM(l_s_MaxWorkHours);
                     l_s_SeparationHours = clsFuncs.ConvertHHTOHM(l_s_SeparationHours);

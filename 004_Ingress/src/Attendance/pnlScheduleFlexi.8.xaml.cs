@@ -57,7 +57,7 @@ namespace Ingress.Attendance
 
                 // In HH_MM mode the field text is converted before it is compared with the stored
                 // value, so the stored setting is compared in the converted form.
-                if (AppLib.IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.HH_MM)
+                if (AppLib.IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.HourMinute)
                 {
                     TxtBreakTime = AppLib.lib.clsFuncs.ConvertHHTOHM(TxtBreakTime);
                     TxtDeductBreak = AppLib.lib.clsFuncs.ConvertHHTOHM(TxtDeductBreak);
@@ -127,7 +127,7 @@ namespace Ingress.Attendance
                 strMinOT = txtMinOT.Text.Trim() == "" ? "0.00" : txtMinOT.Text.Trim();
                 strMaxOT = txtMaxOT.Text.Trim() == "" ? "0.00" : txtMaxOT.Text.Trim();
 
-                if (AppLib.IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.HH_MM)
+                if (AppLib.IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.HourMinute)
                 {
                     strAWorkExceeds = AppLib.lib.clsFuncs.ConvertHHTOHM(strAWorkExceeds);
                     strDifferOT = AppLib.lib.clsFuncs.ConvertHHTOHM(strDifferOT);
@@ -136,7 +136,7 @@ namespace Ingress.Attendance
 
                 // Only Max_OT has its decimal comma swapped for a period, and this happens after
                 // the HH_MM conversion has run. The other values keep the culture separator.
-                if (AppLib.IngressLib.CulturePC.NumberFormat.NumberDecimalSeparator == ",")
+                if (AppLib.IngressLib.SystemSettings.CulturePC.NumberFormat.NumberDecimalSeparator == ",")
                     strMaxOT = strMaxOT.Replace(",", ".");
 
                 chkDtAfter = chkDoubleTime.IsChecked == true ? AppLib.Flag.Y.ToString() : AppLib.Flag.N.ToString();

@@ -117,7 +117,7 @@ namespace Ingress.Attendance
                 // final text is exactly "00:00" is shown empty.
                 string MaxWorkHours = clsFuncs.GetTotalShort(getPayClassList[index].objPayClass.same_day);
                 string SeparationHours = clsFuncs.GetTotalShort(getPayClassList[index].objPayClass.next_day);
-                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.hh_mm)
+                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                 {
                     MaxWorkHours = clsFuncs.ConvertHMToHH(MaxWorkHours);
                     SeparationHours = clsFuncs.ConvertHMToHH(SeparationHours);
@@ -128,7 +128,7 @@ namespace Ingress.Attendance
                 // count turned into a clock time, then into AM/PM when the 12-hour clock is
                 // chosen.
                 string LastOut = getPayClassList[index].objPayClass.last_out == -1 ? "" : clsFuncs.GetTotalHourByMinut(getPayClassList[index].objPayClass.last_out);
-                if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat._12hr)
+                if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                     LastOut = clsFuncs.Convert2400ToAMPM(LastOut);
                 txtLastOut.Text = LastOut;
                 txtDoublePunch.Text = getPayClassList[index].objPayClass.double_punch.ToString() == "0" ? "" : getPayClassList[index].objPayClass.double_punch.ToString();
@@ -153,7 +153,7 @@ namespace Ingress.Attendance
                 FirstRoundTo = getPayClassList[index].objPayClass.first_rounding_to == -1 ? "" : clsFuncs.GetTotalHourByMinut(getPayClassList[index].objPayClass.first_rounding_to);
                 LastRoundFrom = getPayClassList[index].objPayClass.last_rounding_from == -1 ? "" : clsFuncs.GetTotalHourByMinut(getPayClassList[index].objPayClass.last_rounding_from);
                 LastRoundTo = getPayClassList[index].objPayClass.last_rounding_to == -1 ? "" : clsFuncs.GetTotalHourByMinut(getPayClassList[index].objPayClass.last_rounding_to);
-                if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat._12hr)
+                if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                 {
                     FirstRoundFrom = clsFuncs.Convert2400ToAMPM(FirstRoundFrom);
                     FirstRoundTo = clsFuncs.Convert2400ToAMPM(FirstRoundTo);
@@ -167,7 +167,7 @@ namespace Ingress.Attendance
 
                 string FirstRound = getPayClassList[index].objPayClass.first_rounding == -1 ? "" : clsFuncs.GetTotalHourByMinut(getPayClassList[index].objPayClass.first_rounding);
                 string LastRound = getPayClassList[index].objPayClass.last_rounding == -1 ? "" : clsFuncs.GetTotalHourByMinut(getPayClassList[index].objPayClass.last_rounding);
-                if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat._12hr)
+                if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                 {
                     FirstRound = clsFuncs.Convert2400ToAMPM(FirstRound);
                     LastRound = clsFuncs.Convert2400ToAMPM(LastRound);
@@ -226,7 +226,7 @@ namespace Ingress.Attendance
                 string TotalWorkExceed = getPayClassList[index].objPayClassSettings.work_exceeded == 0 ? "00:00" : clsFuncs.GetTotalShort(getPayClassList[index].objPayClassSettings.work_exceeded);
                 string AutoAddTime = getPayClassList[index].objPayClassSettings.auto_add_time == 0 ? "00:00" : clsFuncs.GetTotalShort(getPayClassList[index].objPayClassSettings.auto_add_time);
                 string WorkSurpassed = getPayClassList[index].objPayClassSettings.work_surpassed == 0 ? "00:00" : clsFuncs.GetTotalShort(getPayClassList[index].objPayClassSettings.work_surpassed);
-                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.hh_mm)
+                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                 {
                     BreakTime = clsFuncs.ConvertHMToHH(BreakTime);
                     DeductBreakFromOT = clsFuncs.ConvertHMToHH(DeductBreakFromOT);
@@ -250,7 +250,7 @@ namespace Ingress.Attendance
                 string MaxOT = clsFuncs.GetTotalShort(getPayClassList[index].objPayClassSettings.max_ot);
                 string DifferentialOvertime = clsFuncs.GetTotalShort(getPayClassList[index].objPayClassSettings.diff_ot);
                 string workexceeds = clsFuncs.GetTotalShort(getPayClassList[index].objPayClassSettings.ot_start);
-                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.hh_mm)
+                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                 {
                     MaxOT = clsFuncs.ConvertHMToHH(MaxOT);
                     DifferentialOvertime = clsFuncs.ConvertHMToHH(DifferentialOvertime);
@@ -371,7 +371,7 @@ namespace Ingress.Attendance
 
                         string MaxWorkHours = oDataTable.Rows[0]["MaxWorkHours"].ToString();
                         string SeparationHours = oDataTable.Rows[0]["SeparationHours"].ToString();
-                        if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.hh_mm)
+                        if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                         {   
                             MaxWorkHours = clsFuncs.ConvertHMToHH(MaxWorkHours);
                             SeparationHours = clsFuncs.ConvertHMToHH(SeparationHours);
@@ -382,7 +382,7 @@ namespace Ingress.Attendance
                         // The stored LastOut text is shown as read, with no -1 test. The 12-hour
                         // conversion is applied to whatever string the column holds.
                         string LastOut = oDataTable.Rows[0]["LastOut"].ToString();
-                        if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat._12hr)
+                        if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                             LastOut = clsFuncs.Convert2400ToAMPM(LastOut);
                         txtLastOut.Text = LastOut;
                         txtDoublePunch.Text = oDataTable.Rows[0]["DoublePunch"].ToString() == "0" ? "" : oDataTable.Rows[0]["DoublePunch"].ToString();
@@ -403,7 +403,7 @@ namespace Ingress.Attendance
                         string FirstRoundTo = oDataTable.Rows[0]["FirstRoundTo"].ToString();
                         string LastRoundFrom = oDataTable.Rows[0]["LastRoundFrom"].ToString();
                         string LastRoundTo = oDataTable.Rows[0]["LastRoundTo"].ToString();
-                        if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat._12hr)
+                        if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                         {
                             FirstRoundFrom = clsFuncs.Convert2400ToAMPM(FirstRoundFrom);
                             FirstRoundTo = clsFuncs.Convert2400ToAMPM(FirstRoundTo);
@@ -418,7 +418,7 @@ namespace Ingress.Attendance
 
                         string FirstRound = oDataTable.Rows[0]["FirstRound"].ToString();
                         string LastRound = oDataTable.Rows[0]["LastRound"].ToString();
-                        if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat._12hr)
+                        if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                         {
                             FirstRound = clsFuncs.Convert2400ToAMPM(FirstRound);
                             LastRound = clsFuncs.Convert2400ToAMPM(LastRound);
@@ -489,7 +489,7 @@ namespace Ingress.Attendance
                         string TotalWorkExceed = oDataTable.Rows[0]["TotalWorkExceed"].ToString();
                         string AutoAddTime = oDataTable.Rows[0]["AutoAddTime"].ToString();
                         string WorkSurpassed = oDataTable.Rows[0]["WorkSurpassed"].ToString();
-                        if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.hh_mm)
+                        if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                         {
                             BreakTime = clsFuncs.ConvertHMToHH(BreakTime);
                             DeductBreakFromOT = clsFuncs.ConvertHMToHH(DeductBreakFromOT);
@@ -522,7 +522,7 @@ namespace Ingress.Attendance
 
                         // All three values share one conversion step, so they always appear in the
                         // same hour format.
-                        if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.hh_mm)
+                        if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                         {
                             MaxOT = clsFuncs.ConvertHMToHH(MaxOT);
                             DifferentialOvertime = clsFuncs.ConvertHMToHH(DifferentialOvertime);

@@ -220,7 +220,7 @@ namespace Ingress.Attendance
 
             // The example in the label is rewritten for the system hour format. In the decimal
             // format, "(ex: 8:30 = 8.5)" is shown as "(ex: 8:30 = 0:30)".
-            if (SystemSettings.HourFormat == DateTimeFormat_HourFormat._Decimal)
+            if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
                 this.tblShowHourFormat.Text = clsFuncs.PopulateMultilangual("Show in decimal format ? (ex: 8:30 = 8.5)").Replace("separator", ".").Replace("(ex: 8:30 = 8.5)", "(ex: 8:30 = 0:30)");
             else
                 this.tblShowHourFormat.Text = clsFuncs.PopulateMultilangual("Show in standard format ? (ex: 8.5 = 8:30)").Replace("separator", ":").Replace("(ex: 8.5 = 8:30)", "(ex: 8.5 = 0:510)");
@@ -492,19 +492,19 @@ namespace Ingress.Attendance
                 switch (cboHourFormat.SelectedIndex)
                 {
                     case 0:
-                        if (SystemSettings.HourFormat == DateTimeFormat_HourFormat._Decimal)
+                        if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
                             this.tblShowHourFormat.Text = clsFuncs.PopulateMultilangual("Show in decimal format ? (ex: 8:30 = 8.5)").Replace("separator", ".").Replace("(ex: 8:30 = 8.5)", "(ex: 8:30 = 0:30)");
                         else
                             this.tblShowHourFormat.Text = clsFuncs.PopulateMultilangual("Show in standard format ? (ex: 8.5 = 8:30)").Replace("separator", ":").Replace("(ex: 8.5 = 8:30)", "(ex: 8.5 = 0:510)");
                         break;
                     case 1:
-                        if (SystemSettings.HourFormat == DateTimeFormat_HourFormat._Decimal)
+                        if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
                             this.tblShowHourFormat.Text = clsFuncs.PopulateMultilangual("Show in decimal format ? (ex: 8.5 = 8:30)").Replace("separator", ".").Replace("(ex: 8.5 = 8:30)", "(ex: 8.5 = 8:30)");
                         else
                             this.tblShowHourFormat.Text = clsFuncs.PopulateMultilangual("Show in standard format ? (ex: 8:30 = 8.5)").Replace("separator", ":").Replace("(ex: 8:30 = 8.5)", "(ex: 8:30 = 0:510)");
                         break;
                     case 2:
-                        if (SystemSettings.HourFormat == DateTimeFormat_HourFormat._Decimal)
+                        if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
                             this.tblShowHourFormat.Text = clsFuncs.PopulateMultilangual("Show in decimal format ? (ex: 510 = 8:30)").Replace("separator", ".").Replace("(ex: 510 = 8:30)", "(ex: 510 = 8:30)");
                         else
                             this.tblShowHourFormat.Text = clsFuncs.PopulateMultilangual("Show in standard format ? (ex: 8:30 = 510)").Replace("separator", ":").Replace("(ex: 8:30 = 510)", "(ex: 8:30 = 510)");
@@ -1772,19 +1772,19 @@ namespace Ingress.Attendance
                 switch (cboHourFormat.SelectedIndex)
                 {
                     case 0:
-                        if (SystemSettings.HourFormat == DateTimeFormat_HourFormat._Decimal)
+                        if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
                             this.tblShowHourFormat.Text = clsFuncs.PopulateMultilangual("Show in decimal format ? (ex: 8:30 = 8.5)").Replace("separator", ".").Replace("(ex: 8:30 = 8.5)", "(ex: 8:30 = 0:30)");
                         else
                             this.tblShowHourFormat.Text = clsFuncs.PopulateMultilangual("Show in standard format ? (ex: 8.5 = 8:30)").Replace("separator", ":").Replace("(ex: 8.5 = 8:30)", "(ex: 8.5 = 0:510)");
                         break;
                     case 1:
-                        if (SystemSettings.HourFormat == DateTimeFormat_HourFormat._Decimal)
+                        if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
                             this.tblShowHourFormat.Text = clsFuncs.PopulateMultilangual("Show in decimal format ? (ex: 8.5 = 8:30)").Replace("separator", ".").Replace("(ex: 8.5 = 8:30)", "(ex: 8.5 = 8:30)");
                         else
                             this.tblShowHourFormat.Text = clsFuncs.PopulateMultilangual("Show in standard format ? (ex: 8:30 = 8.5)").Replace("separator", ":").Replace("(ex: 8:30 = 8.5)", "(ex: 8:30 = 0:510)");
                         break;
                     case 2:
-                        if (SystemSettings.HourFormat == DateTimeFormat_HourFormat._Decimal)
+                        if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
                             this.tblShowHourFormat.Text = clsFuncs.PopulateMultilangual("Show in decimal format ? (ex: 510 = 8:30)").Replace("separator", ".").Replace("(ex: 510 = 8:30)", "(ex: 510 = 8:30)");
                         else
                             this.tblShowHourFormat.Text = clsFuncs.PopulateMultilangual("Show in standard format ? (ex: 8:30 = 510)").Replace("separator", ":").Replace("(ex: 8:30 = 510)", "(ex: 8:30 = 510)");

@@ -65,7 +65,7 @@ namespace Ingress.Attendance
             lstrTemplateID = clsCommon.ToInt(((object[])winTemplate.mySelectedItem.Tag)[0]);
             // The mask follows the hour format: a colon separator for HH, a dot otherwise, with up
             // to two digits before and exactly two after.
-            if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HH) txtWorkHour.Mask = "\\[0-9]{0,2}\\:[0-9]{2}"; else txtWorkHour.Mask = "\\[0-9]{0,2}\\.[0-9]{2}";
+            if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal) txtWorkHour.Mask = "\\[0-9]{0,2}\\:[0-9]{2}"; else txtWorkHour.Mask = "\\[0-9]{0,2}\\.[0-9]{2}";
             Process_GetData();
         }
 
@@ -237,7 +237,7 @@ namespace Ingress.Attendance
                 oldoptions = gta1 + "|" + meal + "|" + shift + "|" + half + "|" + late + "|" + exportpayroll + "|" + options;
                 // The work hour is stored in one form and shown converted when the hour format is
                 // HH, matching the mask chosen in ShowPanel.
-                if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HH) gta1 = clsFuncs.ConvertHMToHH(gta1);
+                if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal) gta1 = clsFuncs.ConvertHMToHH(gta1);
                 txtWorkHour.Text = gta1;
                 // Each '|' segment of export_ot becomes one grid row: the code before the comma
                 // and the day type after it, numbered from 1.

@@ -63,7 +63,7 @@ namespace Ingress.Attendance
         {
             // The first element of the selected item's Tag array is the template id.
             lstrTemplateID = clsCommon.ToInt(((object[])winTemplate.mySelectedItem.Tag)[0]);
-            if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourHour)
+            if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
             {
                 // The mask follows the system hour format: "99.99" for HourHour, "00:00"
                 // otherwise.
@@ -180,7 +180,7 @@ namespace Ingress.Attendance
 
                 // In HourHour format the stored value is converted before it is kept. sHour_old
                 // therefore holds the converted value, in the same form the user sees and edits.
-                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourHour)
+                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
                     UD = clsFuncs.ConvertHMToHH(UD);
                 sHour_old = UD;
                 // "0" and "0.00" show as an empty box. Any other value is shown with two decimals,

@@ -276,7 +276,7 @@ namespace Ingress.Attendance
                             sAbsent = dtRow["Absent"].ToString();
                             sDescp = dtRow["Descp"].ToString();
 
-                            sOverTime = SystemSettings.HourFormat == DateTimeFormat_HourFormat.hour_24 ? clsFuncs.ConvertHMToHH(sOverTime) : sOverTime;
+                            sOverTime = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? clsFuncs.ConvertHMToHH(sOverTime) : sOverTime;
                             // The check is against the "0.00" text, so it must run after any
                             // hour-format conversion: a converted zero that is not written as
                             // "0.00" would still be added under the description.
@@ -436,7 +436,7 @@ namespace Ingress.Attendance
                             sAbsent = dtRow["Absent"].ToString();
                             sDescp = dtRow["Descp"].ToString();
 
-                            sOverTime = SystemSettings.HourFormat == DateTimeFormat_HourFormat.hour_24 ? clsFuncs.ConvertHMToHH(sOverTime) : sOverTime;
+                            sOverTime = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? clsFuncs.ConvertHMToHH(sOverTime) : sOverTime;
                             // The check is against the "0.00" text, so it must run after any
                             // hour-format conversion: a converted zero that is not written as
                             // "0.00" would still be added under the description.

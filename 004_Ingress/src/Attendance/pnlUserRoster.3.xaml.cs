@@ -53,7 +53,7 @@ namespace Ingress.Attendance
                 {
                     // With the Access database, days are processed one at a time on the UI thread.
                     // Every other database gets one task per day, started without waiting.
-                    if (AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.MS_Access)
+                    if (AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.MDB)
                     {
                         // Each grid row gives one day. MONTH_ID is zero-based, so it is used as is
                         // for the grid row handle and plus one as the calendar month.
@@ -352,7 +352,7 @@ namespace Ingress.Attendance
                     lstColumn.Add("SCHE_TYPE");
                     // In HH_MM mode the second part is converted from hours before it is stored as
                     // a double.
-                    if (AppLib.IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.HH_MM) lstValues.Add(AppLib.lib.clsCommon.ToDouble(AppLib.lib.clsFuncs.ConvertHHTOHM(sNewSche[1])));
+                    if (AppLib.IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.HourMinute) lstValues.Add(AppLib.lib.clsCommon.ToDouble(AppLib.lib.clsFuncs.ConvertHHTOHM(sNewSche[1])));
                     else lstValues.Add(AppLib.lib.clsCommon.ToDouble(sNewSche[1]));
                 }
 

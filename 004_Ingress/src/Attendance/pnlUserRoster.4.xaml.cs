@@ -98,7 +98,7 @@ namespace Ingress.Attendance
                     // last-month check below, which overrides intElement4 either way.
                     if (intDayTo < intDayFrom)
                     {
-                        intElement4 = AppLib.IngressLib.CurrentCalendar.GetDaysInMonth(intYear, (i + 1));
+                        intElement4 = AppLib.IngressLib.SystemSettings.CurrentCalendar.GetDaysInMonth(intYear, (i + 1));
                     }
 
                     if (!(i == intElement1))
@@ -113,7 +113,7 @@ namespace Ingress.Attendance
 
                     else
                     {
-                        intElement4 = AppLib.IngressLib.CurrentCalendar.GetDaysInMonth(intYear, (i + 1));
+                        intElement4 = AppLib.IngressLib.SystemSettings.CurrentCalendar.GetDaysInMonth(intYear, (i + 1));
                     }
 
                     // Row positions of each weekday in the auto-schedule dialog's grid depend on
@@ -570,7 +570,7 @@ namespace Ingress.Attendance
 
                     if (intFreeDayTo < intFreeDayFrom)
                     {
-                        intElement4 = AppLib.IngressLib.CurrentCalendar.GetDaysInMonth(intYear, (i + 1));
+                        intElement4 = AppLib.IngressLib.SystemSettings.CurrentCalendar.GetDaysInMonth(intYear, (i + 1));
                     }
 
                     if (!(i == intElement1))
@@ -585,7 +585,7 @@ namespace Ingress.Attendance
 
                     else
                     {
-                        intElement4 = AppLib.IngressLib.CurrentCalendar.GetDaysInMonth(intYear, (i + 1));
+                        intElement4 = AppLib.IngressLib.SystemSettings.CurrentCalendar.GetDaysInMonth(intYear, (i + 1));
                     }
 
                     for (int j = intElement3; j <= intElement4; j++)

@@ -49,7 +49,7 @@ namespace Ingress.Attendance
                     FarsiLibrary.FX.Utils.CalendarType cT = FarsiLibrary.FX.Utils.CultureHelper.CalendarType;
                     // Lunar Hijri months. Even rows (0 to 10) have 30 days, odd rows (1 to 9) have
                     // 29, and row 11 depends on yearIsLeap.
-                    if (cT == FarsiLibrary.FX.Utils.CalendarType.QamariCalendar)
+                    if (cT == FarsiLibrary.FX.Utils.CalendarType.Hijri)
                     {
                         // A 30-day month: only day 31 is past the end. Its three headers get the
                         // end-of-month templates, and the weekday switch is skipped for it.
@@ -93,7 +93,7 @@ namespace Ingress.Attendance
                             }
                         }
                     }
-                    else if (cT == FarsiLibrary.FX.Utils.CalendarType.ShamsiCalendar)
+                    else if (cT == FarsiLibrary.FX.Utils.CalendarType.Persian)
                     {
                         // Only day 31 is past the end for these rows. Its headers get the end
                         // templates and the weekday switch is skipped.

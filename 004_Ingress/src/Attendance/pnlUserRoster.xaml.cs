@@ -148,7 +148,7 @@ namespace Ingress.Attendance
                                 yKVH2F1qYnW
                                     .Add(new UserID
                                     {
-                                        sUserName = SystemSettings.SystemUserIDMode == SystemUserIDMode.Ingress ? row["IngressUserUsername"].ToString() + " : " + row["IngressUserName"].ToString() : row["NetworkUserUsername"].ToString() + " : " + row["NetworkUserName"].ToString(),
+                                        sUserName = SystemSettings.SystemUserIDMode == SystemUserIDMode.UserID ? row["IngressUserUsername"].ToString() + " : " + row["IngressUserName"].ToString() : row["NetworkUserUsername"].ToString() + " : " + row["NetworkUserName"].ToString(),
                                         sUserID = row["iUserID"].ToString()
                                     });
                             }
@@ -160,7 +160,7 @@ namespace Ingress.Attendance
                     cboUserID.ValueMember = "sUserID";
                 }
 
-                tblUserID.Text = SystemSettings.SystemUserIDMode == SystemUserIDMode.Ingress ? clsFuncs.PopulateMultilangual("IngressUserAccount") : clsFuncs.PopulateMultilangual("NetworkUserAccount");
+                tblUserID.Text = SystemSettings.SystemUserIDMode == SystemUserIDMode.UserID ? clsFuncs.PopulateMultilangual("IngressUserAccount") : clsFuncs.PopulateMultilangual("NetworkUserAccount");
 
                 // Legend
                 Holiday.Glyph = pnlDashBoard.GetColorGlyph(MainWindow.gColorHoliday);

@@ -402,7 +402,7 @@ namespace Ingress.Attendance
 
                 // Sqlite saves run one by one on the UI thread; every other database type runs the
                 // saves as parallel tasks.
-                if (SystemSettings.Database == DatabaseType.Sqlite)
+                if (SystemSettings.Database == DatabaseType.SQLite)
                 {
                     foreach (DataRow row in JRpH7556MKR.Rows)
                     {

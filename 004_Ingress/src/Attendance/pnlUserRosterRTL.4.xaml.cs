@@ -146,7 +146,7 @@ namespace Ingress.Attendance
 					listFld.Add("ScheduleHours");
 					// In HH:MM mode the hours part is converted before parsing, so a value like
 					// "07:30" is not read directly as a double.
-					if (IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.HH_MM)
+					if (IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.HourMinute)
 						listVal.Add(clsCommon.ToDouble(clsFuncs.ConvertHHTOHM(tmpScheduleHCode[1])));
 					else
 						listVal.Add(clsCommon.ToDouble(tmpScheduleHCode[1]));

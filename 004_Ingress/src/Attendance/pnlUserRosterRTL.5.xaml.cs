@@ -88,7 +88,7 @@ namespace Ingress.Attendance
                     // each row.
                     if (toDay < fromDay)
                     {
-                        endDay = AppLib.IngressLib.CurrentCalendar.GetDaysInMonth(_year, row + 1);
+                        endDay = AppLib.IngressLib.SystemSettings.CurrentCalendar.GetDaysInMonth(_year, row + 1);
                     }
 
                     // Only the first month starts at fromDay. Every later month starts at day 1.
@@ -99,7 +99,7 @@ namespace Ingress.Attendance
                     if (row == toMonth - 1) endDay = toDay;
                     else
                     {
-                        endDay = AppLib.IngressLib.CurrentCalendar.GetDaysInMonth(_year, row + 1);
+                        endDay = AppLib.IngressLib.SystemSettings.CurrentCalendar.GetDaysInMonth(_year, row + 1);
                     }
 
                     // Each indexN is the row position in the AutoSchedule dialog grid for one
@@ -355,11 +355,11 @@ namespace Ingress.Attendance
                 {
                     day = fromDay;
                     endDay = toDay;
-                    if (toDay < fromDay) endDay = AppLib.IngressLib.CurrentCalendar.GetDaysInMonth(_year, row + 1);
+                    if (toDay < fromDay) endDay = AppLib.IngressLib.SystemSettings.CurrentCalendar.GetDaysInMonth(_year, row + 1);
 
                     if(row != fromMonth -1) day = 1;
                     if(row == toMonth -1) endDay = toDay;
-                    else endDay = AppLib.IngressLib.CurrentCalendar.GetDaysInMonth(_year, row + 1);
+                    else endDay = AppLib.IngressLib.SystemSettings.CurrentCalendar.GetDaysInMonth(_year, row + 1);
 
                     for(int d = day; d <= endDay; d++)
                     {

@@ -88,7 +88,7 @@ namespace Ingress.Attendance
             _photopath = a.Rows[b]["temp_col1"].ToString();
             _attdate = a.Rows[b]["att_datetime"].ToString();
 
-            if (IngressLib.SystemSettings.Calendar == CalendarType.Islamic || IngressLib.SystemSettings.Calendar == CalendarType.Persian)
+            if (IngressLib.SystemSettings.Calendar == CalendarType.Hijri || IngressLib.SystemSettings.Calendar == CalendarType.Persian)
                 _attdate = AppLib.Data.Function.ToDateTimeFormatByCalendarType(_attdate);
             //GregorianDateType
             else

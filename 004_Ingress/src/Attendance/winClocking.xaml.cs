@@ -114,7 +114,7 @@ namespace Ingress.Attendance
 
             try
             {
-                actualClocking = AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat._24Hours ? AppLib.lib.clsFuncs.Convert2400ToAMPM(originalClocking) : originalClocking;
+                actualClocking = AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24 ? AppLib.lib.clsFuncs.Convert2400ToAMPM(originalClocking) : originalClocking;
 
                 ObjSche iSche = new ObjSche();
                 ObjScheSettings iScheSettings = new ObjScheSettings();
@@ -262,14 +262,14 @@ namespace Ingress.Attendance
                         }
                         else
                         {
-                            actualClockingToMinute = AppLib.lib.clsFuncs.GetTotalMinute(AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat._24Hours ? AppLib.lib.clsFuncs.ConvertAMPMTo2400(dr["CLOCKINGTIME"].ToString()) : dr["CLOCKINGTIME"].ToString());
+                            actualClockingToMinute = AppLib.lib.clsFuncs.GetTotalMinute(AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24 ? AppLib.lib.clsFuncs.ConvertAMPMTo2400(dr["CLOCKINGTIME"].ToString()) : dr["CLOCKINGTIME"].ToString());
 
                             // newClockingToMinute and newClocking are shared across rows and
                             // overwritten by each call.
                             AppLib.core.AttendanceAlgorithm.Get_Rounding_Audit(iSche, roundInOut, roundInOutMin, actualClockingToMinute, dr["CLOCKINGDATE"].ToString(), ref newClockingToMinute, ref newClocking);
                             // This converts the rounded time back into the display form, the
                             // reverse of the conversion applied to the punch above.
-                            newClocking = AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat._24Hours ? AppLib.lib.clsFuncs.Convert2400ToAMPM(newClocking) : newClocking;
+                            newClocking = AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24 ? AppLib.lib.clsFuncs.Convert2400ToAMPM(newClocking) : newClocking;
 
                             _clockCollection.Add(new Clocking()
                             {

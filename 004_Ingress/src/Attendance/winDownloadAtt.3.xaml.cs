@@ -204,7 +204,7 @@ namespace Ingress.Attendance
                             // Function.ProcessQuery. The counter resets only after a flush.
                             if (nTotalCount == 2000)
                             {
-                                if (IngressLib.SystemSettings.Database == DatabaseType.Sqlserver)
+                                if (IngressLib.SystemSettings.Database == DatabaseType.MSSQLServer)
                                 {
                                     DatabaseManagement.DAOBatchUpdate_Split(sbAD.ToString());
                                     DatabaseManagement.DAOBatchUpdate_Split(sbATD.ToString());
@@ -323,7 +323,7 @@ namespace Ingress.Attendance
 
                             if (nTotalCount == 2000)
                             {
-                                if (IngressLib.SystemSettings.Database == DatabaseType.Sqlserver)
+                                if (IngressLib.SystemSettings.Database == DatabaseType.MSSQLServer)
                                 {
                                     DatabaseManagement.DAOBatchUpdate_Split(sbAD.ToString());
                                     DatabaseManagement.DAOBatchUpdate_Split(sbATD.ToString());
@@ -351,7 +351,7 @@ namespace Ingress.Attendance
                 // because both get one entry per record.
                 if (sbAD.Length > 0)
                 {
-                    if (IngressLib.SystemSettings.Database == DatabaseType.Sqlserver)
+                    if (IngressLib.SystemSettings.Database == DatabaseType.MSSQLServer)
                     {
                         DatabaseManagement.DAOBatchUpdate_Split(sbAD.ToString());
                         DatabaseManagement.DAOBatchUpdate_Split(sbATD.ToString());

@@ -65,7 +65,7 @@ namespace Ingress.Attendance
                 // Devices are processed in parallel only when the concurrency setting allows more
                 // than one SDK connection and the database is not Access. Otherwise they are
                 // processed one by one.
-                if (SystemSettings.ConcurrentConnectSDK > 1 && SystemSettings.Database != DatabaseType.MSAccess)
+                if (SystemSettings.ConcurrentConnectSDK > 1 && SystemSettings.Database != DatabaseType.MDB)
                 {
                     var sbQueryDoneTask = ProcessDevicesParallel(_device, options, dTableDone);
                     sbQueryDone = await sbQueryDoneTask;
@@ -156,7 +156,7 @@ namespace Ingress.Attendance
                         // starts empty.
                         if (iCount == 25)
                         {
-                            if (SystemSettings.Database == DatabaseType.MSAccess)
+                            if (SystemSettings.Database == DatabaseType.MDB)
                             {
                                 DatabaseManagement.DAOBatchUpdate_Split(sbQuery.ToString());
                                 sbQuery.Clear();
@@ -178,7 +178,7 @@ namespace Ingress.Attendance
                 // through and returns false.
                 if (sbQuery.Length > 0)
                 {
-                    if (SystemSettings.Database == DatabaseType.MSAccess)
+                    if (SystemSettings.Database == DatabaseType.MDB)
                     {
                         return DatabaseManagement.DAOBatchUpdate_Split(sbQuery.ToString());
                     }

@@ -13,7 +13,7 @@ using DevExpress.Xpf.Editors;
 using AppLib.Data.model;
 using AppLib;
 using AppLib.lib;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 
 namespace Ingress.Attendance
 {

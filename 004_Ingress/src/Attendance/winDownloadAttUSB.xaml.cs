@@ -1170,7 +1170,7 @@ namespace Ingress.Attendance
 
                                 if (num1 == 25)
                                 {
-                                    if (SystemSettings.Database == DatabaseType.Embedded)
+                                    if (SystemSettings.Database == DatabaseType.MDB)
                                     {
                                         AppLib.core.DatabaseManagement.DAOBatchUpdate_Split(query.ToString());
                                         query.Clear();
@@ -1187,7 +1187,7 @@ namespace Ingress.Attendance
                             }
                             if (query.Length > 0)
                             {
-                                if (SystemSettings.Database == DatabaseType.Embedded)
+                                if (SystemSettings.Database == DatabaseType.MDB)
                                 {
                                     AppLib.core.DatabaseManagement.DAOBatchUpdate_Split(query.ToString());
                                 }
@@ -1269,7 +1269,7 @@ namespace Ingress.Attendance
                     num++;
                     if (num == 2000)
                     {
-                        if (SystemSettings.Database == DatabaseType.Embedded)
+                        if (SystemSettings.Database == DatabaseType.MDB)
                         {
                             AppLib.core.DatabaseManagement.DAOBatchUpdate_Split(query.ToString());
                             AppLib.core.DatabaseManagement.DAOBatchUpdate_Split(query1.ToString());
@@ -1298,7 +1298,7 @@ namespace Ingress.Attendance
 
                 if (query.Length > 0)
                 {
-                    if (SystemSettings.Database == DatabaseType.Embedded)
+                    if (SystemSettings.Database == DatabaseType.MDB)
                     {
                         AppLib.core.DatabaseManagement.DAOBatchUpdate_Split(query.ToString());
                         AppLib.core.DatabaseManagement.DAOBatchUpdate_Split(query1.ToString());
@@ -1369,7 +1369,7 @@ namespace Ingress.Attendance
                                                         {
                                                             DataRow[] dRows = dTable.Select("deviceserialno = '" + drowFirstLog["DeviceSerialNo"].ToString() + "'");
 
-                                                            if (SystemSettings.Database == DatabaseType.Embedded)
+                                                            if (SystemSettings.Database == DatabaseType.MDB)
                                                             {
                                                                 ProcessAuditRows(dRows, isRowExisted, dTableSche, dTableRoster, dTableU, dTablePlanner, dTableAttn);
 

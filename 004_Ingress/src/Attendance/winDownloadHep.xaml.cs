@@ -215,7 +215,7 @@ namespace Ingress.Attendance
 		{
 			string img_name = string.Empty;
 			bool isDisabledDevice = dRowDevice["isdisabled"].ToString () == "1";
-			bool isCheckboxEnabled = AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.Standalone || dRowDevice["commkey"].ToString () != "0";
+			bool isCheckboxEnabled = AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.Standalone || dRowDevice["commkey"].ToString () != "0";
 			bool isChecked = false;
 
 			TreeViewItem newNode = new TreeViewItem ();
@@ -224,7 +224,7 @@ namespace Ingress.Attendance
 			isCheckParent = isChecked = dRowDevice["LastActivity"].ToString () == "K" ? true : false;
 
 			#region "// Feature"
-			if (AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.Standalone)
+			if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.Standalone)
 				img_name = dRowDevice["fld_transfer"].ToString () == "False" ? "UNTICK" : "TICK";
 			else
 				img_name = (dRowDevice["fld_transfer"].ToString () == "False" || dRowDevice["is_transfer"].ToString () == "False") ? "UNTICK" :
@@ -244,7 +244,7 @@ namespace Ingress.Attendance
 					newNode.Header = ControlInvoker.CreateCheckBoxPanel ("LinePortInfo", dRowDevice["name"].ToString (), true, false, new RoutedEventHandler (treeCheckbox_TreeViewControl_Click));
 				}
 			}
-			else if (AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.Standalone)
+			else if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.Standalone)
 			{
 				if (AppLib.lib.clsCommon.ToInt (dRowDevice["type"]) == 2 ||
 					AppLib.lib.clsCommon.ToInt (dRowDevice["type"]) == 6 ||
@@ -710,7 +710,7 @@ namespace Ingress.Attendance
 					// out as 2000, 2000 and then 500 after the loop.
 					if (_rowCount == 2000)
 					{
-						if (AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.Access)
+						if (AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.MDB)
 						{
 							AppLib.core.DatabaseManagement.DAOBatchUpdate_Split (_batch);
 						}
@@ -728,7 +728,7 @@ namespace Ingress.Attendance
 				// multiple of 2000 would be lost.
 				if (_batch != string.Empty)
 				{
-					if (AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.Access)
+					if (AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.MDB)
 					{
 						AppLib.core.DatabaseManagement.DAOBatchUpdate_Split (_batch);
 					}

@@ -255,7 +255,7 @@ namespace Ingress.Attendance
             rdbOdbcPath.IsTabStop = rdbOdbcPath.IsEnabled = false;
             rdbOutputPath.IsChecked = true;
             rdbOdbcPath.IsChecked = false;
-            if (SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Extended24)
+            if (SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24)
                 txtEndTime.Text = "23:59:00";
             else
                 txtEndTime.Text = "12:00:00 AM";
@@ -269,7 +269,7 @@ namespace Ingress.Attendance
             datStart.DisplayDate(DateTime.Now);
             datEnd.DisplayDate(DateTime.Now.AddDays(1));
             rdbOdbcPath.IsTabStop = rdbOdbcPath.IsEnabled = true;
-            if (SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Extended24)
+            if (SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24)
                 txtEndTime.Text = "07:30:00";
             else
                 txtEndTime.Text = "07:30:00 AM";

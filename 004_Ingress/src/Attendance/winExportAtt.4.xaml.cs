@@ -453,7 +453,7 @@ namespace Ingress.Attendance
                     int handle = gridControl1.GetRowHandleByVisibleIndex(i);
                     if (!gridControl1.IsGroupRowHandle(handle))
                     {
-                        bool ss = lib.clsCommon.ToBoolean(gridControl1.GetCellValue(handle, "User_Flags"));
+                        bool ss = AppLib.lib.clsCommon.ToBoolean(gridControl1.GetCellValue(handle, "User_Flags"));
                         if (ss)
                         {
                             flagcount++;

@@ -36,7 +36,7 @@ namespace Ingress.Attendance
                 workSheet.Cells[1, 1].Font.Bold = true;
                 workSheet.Cells[1, 1].Font.Size = 15;
 
-                if (SystemSettings.Calendar == CalendarType.Shamsi || SystemSettings.Calendar == CalendarType.Arabi)
+                if (SystemSettings.Calendar == CalendarType.Persian || SystemSettings.Calendar == CalendarType.Hijri)
                     workSheet.Cells[3, 1] = clsFuncs.PopulateMultilangual("از تاریخ") + " : " +
                                                      datStart.DateTime.ToString("yyyy/MM/dd").ToDateFormatByCalendarType() +
                                                      " " + clsFuncs.PopulateMultilangual("تا تاریخ") + " : " +
@@ -85,7 +85,7 @@ d/M";
                         // Text format keeps Excel from turning a value like 3/14 into a real date
                         // or a number.
                         workSheet.Cells[6, iter + 1].NumberFormat = "@";
-                        if (SystemSettings.Calendar == CalendarType.Shamsi || SystemSettings.Calendar == CalendarType.Arabi)
+                        if (SystemSettings.Calendar == CalendarType.Persian || SystemSettings.Calendar == CalendarType.Hijri)
                         {
                             string dateFormat = dateValue.ToString("yyyy/MM/dd").ToDateFormatByCalendarType();
                             // The calendar-converted date is split on '-'. Which parts are kept

@@ -108,7 +108,7 @@ namespace Ingress.Attendance
 
             // Only one identifier column is shown: the employee ID column in ZKAccessEmpID mode
             // and the user ID column otherwise.
-            if (SystemSettings.SystemUserIDMode == SystemUserIDMode.ZKAccessEmpID)
+            if (SystemSettings.SystemUserIDMode == SystemUserIDMode.EmployeeID)
                 grcUserID.Visible = false;
             else
                 grcEmployeeID.Visible = false;

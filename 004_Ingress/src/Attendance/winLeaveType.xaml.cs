@@ -54,7 +54,7 @@ namespace Ingress.Attendance
 
                 // The mask follows the system hour setting: "hh:mm" for 24-hour and "hh:mm tt" for
                 // 12-hour with AM/PM.
-                if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Format_24Hours)
+                if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
                     txtLeaveHour.Mask = "hh:mm";
                 else
                     txtLeaveHour.Mask = "hh:mm tt";

@@ -75,7 +75,7 @@ namespace Ingress.Attendance
 
                     // The empty-field defaults are filled in before this step, so a blank entry
                     // also passes through ConvertHHTOHM as "00:00".
-                    if(AppLib.IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat._12)
+                    if(AppLib.IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.HourMinute)
                     {
                         sMaxWorkHours = AppLib.lib.clsFuncs.ConvertHHTOHM(sMaxWorkHours);
                         sSeparationHours = AppLib.lib.clsFuncs.ConvertHHTOHM(sSeparationHours);
@@ -98,7 +98,7 @@ namespace Ingress.Attendance
 
                     // These fields were read and defaulted just above. They must be converted
                     // here, after that read, so each converted value is the final one.
-                    if (AppLib.IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat._12)
+                    if (AppLib.IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.HourMinute)
                     {
                         sBreakTime = AppLib.lib.clsFuncs.ConvertHHTOHM(sBreakTime);
                         sDeductBreakFromOT = AppLib.lib.clsFuncs.ConvertHHTOHM(sDeductBreakFromOT);
@@ -117,7 +117,7 @@ namespace Ingress.Attendance
 
                     // Only the fields named in this block are converted in 12-hour mode. Any other
                     // time field keeps the text exactly as it was entered.
-                    if (AppLib.IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat._12)
+                    if (AppLib.IngressLib.SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.HourMinute)
                     {
                         sWorkExceeds = AppLib.lib.clsFuncs.ConvertHHTOHM(sWorkExceeds);
                         sDifferentialOvertime = AppLib.lib.clsFuncs.ConvertHHTOHM(sDifferentialOvertime);                        

@@ -201,7 +201,7 @@ namespace Ingress.Attendance
                 sD_maxot_3 = ucSchedule.txtMaxOT_3.Text.Trim() == "" ? "0" : ucSchedule.txtMaxOT_3.Text.Trim();
                 // Only the maximum overtime values are converted, and only under the 24-hour
                 // hour-minute setting. Minimum overtime is stored as typed in either format.
-                if (SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.HourMinute24)
+                if (SystemSettings.HourFormat == AppLib.DateTimeFormat_HourFormat.HourMinute)
                 {
                     sD_maxot_1 = clsFuncs.ConvertHHTOHM(sD_maxot_1);
                     sD_maxot_2 = clsFuncs.ConvertHHTOHM(sD_maxot_2);

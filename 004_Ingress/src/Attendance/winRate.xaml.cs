@@ -217,7 +217,7 @@ namespace Ingress.Attendance
             btnClose.Content = clsFuncs.PopulateMultilangual("Close");
 
             // Only one identifier column is shown, chosen by the system-wide user ID mode.
-            if (SystemSettings.SystemUserIDMode == SystemUserIDMode.Employee) grcUserID.Visible = false;
+            if (SystemSettings.SystemUserIDMode == SystemUserIDMode.EmployeeID) grcUserID.Visible = false;
             else grcEmployeeID.Visible = false;
         }
 

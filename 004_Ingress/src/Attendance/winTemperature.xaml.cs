@@ -71,7 +71,7 @@ namespace Ingress.Attendance
                         // The eLite edition reads the licence from a local file. Other editions
                         // ask the server, and a non-zero reply code yields "", which counts as no
                         // licence.
-                        if (AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.eLite)
+                        if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.eLite)
                         {
                             e.Result = GetHealthLicenseDetails();
                         }
@@ -227,7 +227,7 @@ namespace Ingress.Attendance
                 // True only for an Excel database whose PC time separator is "."; the data layer
                 // receives it as a flag.
                 bool blnNepal = false;
-                if (AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.Excel && AppLib.IngressLib.CulturePC.DateTimeFormat.TimeSeparator == ".")
+                if (AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.MDB && AppLib.IngressLib.SystemSettings.CulturePC.DateTimeFormat.TimeSeparator == ".")
                     blnNepal = true;
 
                 DataRow DR;
@@ -302,7 +302,7 @@ namespace Ingress.Attendance
                 if (oEditableDataTable.Rows.Count > 0 || oEditableDataVisitor.Rows.Count > 0)
                 {
                     bool blnNepal = false;
-                    if (AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.Excel && AppLib.IngressLib.CulturePC.DateTimeFormat.TimeSeparator == ".")
+                    if (AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.MDB && AppLib.IngressLib.SystemSettings.CulturePC.DateTimeFormat.TimeSeparator == ".")
                         blnNepal = true;
 
                     using (DataTable dtAllPerson = AppLib.Data.Function.HealthScreening_Get(issue_date, blnNepal))
@@ -443,7 +443,7 @@ namespace Ingress.Attendance
                         if (dtLogs != null)
                         {
                             string time;
-                            if (AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.TimeFormat24)
+                            if (AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24)
                                 time = DateTime.Now.ToString("HH:mm");
                             else
                                 time = DateTime.Now.ToString("hh:mm tt");
@@ -465,7 +465,7 @@ namespace Ingress.Attendance
                     {
                         DataTable dt = gridControlVisitor.ItemsSource as DataTable;
                         string time;
-                        if (AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.TimeFormat24)
+                        if (AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24)
                             time = DateTime.Now.ToString("HH:mm");
                         else
                             time = DateTime.Now.ToString("hh:mm tt");
@@ -585,7 +585,7 @@ namespace Ingress.Attendance
         private void TextEdit_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             // Time-key handling only applies in 24-hour mode.
-            if (AppLib.IngressLib.SystemSettings.TimeFormat != AppLib.DateTimeFormat_TimeFormat.TimeFormat24)
+            if (AppLib.IngressLib.SystemSettings.TimeFormat != AppLib.DateTimeFormat_TimeFormat.Hour24)
                 return;
             TreeViewHelpers.ControlInvoker.HandleTimeInputKey(e.Key.ToString(), sender);
         }

@@ -62,7 +62,7 @@ namespace Ingress.Attendance
                 if (t4aHMxqyfP9.txtHour.Text.Trim() == "") t4aHMxqyfP9.txtHour.Text = "0.0";
                 // In HH:MM mode the hour text is replaced by the result of ConvertHHTOHM before
                 // saving, so the box and the stored value both hold the converted form.
-                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HHMM)
+                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                     t4aHMxqyfP9.txtHour.Text = AppLib.lib.clsFuncs.ConvertHHTOHM(t4aHMxqyfP9.txtHour.Text);
                 Field.Add("sHour"); Data.Add(t4aHMxqyfP9.txtHour.Text.Trim());
             }

@@ -159,7 +159,7 @@ namespace Ingress.Attendance {
                         // The Access path uses an update without parameters, and its log entry
                         // passes an empty old value where the other paths pass the previous
                         // SelectedFields.
-                        if (AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.Access) {
+                        if (AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.MDB) {
                             if (AppLib.lib.clsSQL.ExportAttn_Summary_UpdateSingleRecord_NoParams(TDPHM7pUdBF.lstrTemplateID.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791228), selectedFields)) {
                                 AppLib.lib.clsFuncs.WriteClientAttendanceLog(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791260), TDPHM7pUdBF.sTargetID, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791298), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791338), "", fieldNames);
                             }

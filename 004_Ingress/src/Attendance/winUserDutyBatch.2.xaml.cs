@@ -150,7 +150,7 @@ namespace Ingress.Attendance
                 // The sort key follows the system setting. In Int mode rows are ordered by UserID,
                 // otherwise by NationalCode. As DataView sorts by column type, string UserIDs
                 // order as text, for example "10" before "9".
-                dView.Sort = IngressLib.SystemSettings.SystemUserIDMode == SystemUserIDMode.Int ? "UserID ASC" : "NationalCode ASC";
+                dView.Sort = IngressLib.SystemSettings.SystemUserIDMode == SystemUserIDMode.UserID ? "UserID ASC" : "NationalCode ASC";
                 // ToTable builds a new table in view order, so the grid is bound to a sorted copy
                 // rather than to dt.
                 DataTable dt2 = dView.ToTable();

@@ -228,12 +228,12 @@ namespace Ingress.Attendance
 
                 // In 12-hour display mode the formatted value is converted to 24-hour form. Empty
                 // values are left empty so the converter never sees them.
-                firstrfrom = firstrfrom == "" ? "" : IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Time12Hour ? clsFuncs.ConvertAMPMTo2400(firstrfrom) : firstrfrom;
-                firstrto = firstrto == "" ? "" : IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Time12Hour ? clsFuncs.ConvertAMPMTo2400(firstrto) : firstrto;
-                firstr = firstr == "" ? "" : IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Time12Hour ? clsFuncs.ConvertAMPMTo2400(firstr) : firstr;
-                lastfrom = lastfrom == "" ? "" : IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Time12Hour ? clsFuncs.ConvertAMPMTo2400(lastfrom) : lastfrom;
-                lastto = lastto == "" ? "" : IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Time12Hour ? clsFuncs.ConvertAMPMTo2400(lastto) : lastto;
-                lastr = lastr == "" ? "" : IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Time12Hour ? clsFuncs.ConvertAMPMTo2400(lastr) : lastr;
+                firstrfrom = firstrfrom == "" ? "" : IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.ConvertAMPMTo2400(firstrfrom) : firstrfrom;
+                firstrto = firstrto == "" ? "" : IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.ConvertAMPMTo2400(firstrto) : firstrto;
+                firstr = firstr == "" ? "" : IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.ConvertAMPMTo2400(firstr) : firstr;
+                lastfrom = lastfrom == "" ? "" : IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.ConvertAMPMTo2400(lastfrom) : lastfrom;
+                lastto = lastto == "" ? "" : IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.ConvertAMPMTo2400(lastto) : lastto;
+                lastr = lastr == "" ? "" : IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.ConvertAMPMTo2400(lastr) : lastr;
 
                 ODApprovedHours = _objScheSettings[iIndex].diff_ot;
                 rotational_qualify_min = _objSche[iIndex].rotational_qualify_min;
@@ -244,8 +244,8 @@ namespace Ingress.Attendance
 
                 ot_exceeded_value = _objScheSettings[iIndex].ot_exceeded != 0 ? clsFuncs.Convert_ProperHourMinute(_objScheSettings[iIndex].ot_exceeded) : "11:11";
 
-                deduct_break_from_ot_value = deduct_break_from_ot_value == "11:11" ? "00:00" : IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Time12Hour ? clsFuncs.ConvertAMPMTo2400(deduct_break_from_ot_value) : deduct_break_from_ot_value;
-                ot_exceeded_value = ot_exceeded_value == "11:11" ? "00:00" : IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Time12Hour ? clsFuncs.ConvertAMPMTo2400(ot_exceeded_value) : ot_exceeded_value;
+                deduct_break_from_ot_value = deduct_break_from_ot_value == "11:11" ? "00:00" : IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.ConvertAMPMTo2400(deduct_break_from_ot_value) : deduct_break_from_ot_value;
+                ot_exceeded_value = ot_exceeded_value == "11:11" ? "00:00" : IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.ConvertAMPMTo2400(ot_exceeded_value) : ot_exceeded_value;
 
                 // Strips "00" pairs and any leading zero from the converted time, for example
                 // "01:30" becomes "1:30". The "11:11" check repeats the one above, and "00:00"
@@ -269,7 +269,7 @@ namespace Ingress.Attendance
                 // A blank maximum is treated as "00:00". In HHMM_64 hour format the text is
                 // converted before parsing to a double; otherwise it is parsed as entered.
                 string nutxt = txtMaxOT.Text.Trim() == "" ? "00:00" : txtMaxOT.Text.Trim();
-                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HHMM_64)
+                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                     maxdur = clsCommon.ToDouble(clsFuncs.ConvertHHTOHM(nutxt));
                 else
                     maxdur = clsCommon.ToDouble(nutxt);

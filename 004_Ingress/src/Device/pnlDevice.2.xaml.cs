@@ -265,7 +265,7 @@ namespace Ingress.Device
 
             // The default search window runs over the whole day, written in the operator's clock
             // format so the time editors can parse it.
-            if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Time24Hour)
+            if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24)
             {
                 txtDateFromTime.Text = "00:00";
                 txtDateToTime.Text = "23:59";

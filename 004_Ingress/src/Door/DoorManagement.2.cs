@@ -250,7 +250,7 @@ namespace Ingress.Door
             TreeViewItem parent = (TreeViewItem)MainWindow.CurrentTreeViewItem.Parent;
             parent.Items.Remove(MainWindow.CurrentTreeViewItem);
             MainWindow.CurrentTreeViewItem = parent;
-            MainWindow.iCurrent_SelectedNode_ID = lib.clsCommon.ToInt(((object[])parent.Tag)[0].ToString());
+            MainWindow.iCurrent_SelectedNode_ID = AppLib.lib.clsCommon.ToInt(((object[])parent.Tag)[0].ToString());
             parent.IsSelected = true;
 
             // Runs only after CurrentTreeViewItem and iCurrent_SelectedNode_ID point at the
@@ -645,7 +645,7 @@ namespace Ingress.Door
 
                     AppLib.IngressLib.SystemSettings.IsEditState = false;
                     MainWindow.CurrentTreeViewItem = item;
-                    MainWindow.iCurrent_SelectedNode_ID = lib.clsCommon.ToInt(((object[])item.Tag)[0].ToString());
+                    MainWindow.iCurrent_SelectedNode_ID = AppLib.lib.clsCommon.ToInt(((object[])item.Tag)[0].ToString());
 
                     MainWindow.CurrentTreeViewItem.IsSelected = true;
                     MainWindow.CurrentTreeViewItem.Focus();
@@ -703,7 +703,7 @@ namespace Ingress.Door
 
                 AppLib.IngressLib.SystemSettings.IsEditState = false;
                 MainWindow.CurrentTreeViewItem = item;
-                MainWindow.iCurrent_SelectedNode_ID = lib.clsCommon.ToInt(((object[])item.Tag)[0].ToString());
+                MainWindow.iCurrent_SelectedNode_ID = AppLib.lib.clsCommon.ToInt(((object[])item.Tag)[0].ToString());
                 item.Focus();
                 MainWindow.CurrentTreeViewItem.IsSelected = true;
 

@@ -63,7 +63,7 @@ namespace Ingress.Door
         // == common purpose
         private Camera l_Camera = null;
         private string l_ErrMsg_LoopWhenViewingPlaybackOfEpicamera = string.Empty;
-        private DateTimeFormat_TimeFormat l_TimeFormatCurrent = DateTimeFormat_TimeFormat.GENERAL;
+        private DateTimeFormat_TimeFormat l_TimeFormatCurrent = DateTimeFormat_TimeFormat.Hour24;
         private string currentLanguageCode = "";
         private string l_NoSnapshotImage = string.Empty;
         private string l_SnapshotFailed = string.Empty;

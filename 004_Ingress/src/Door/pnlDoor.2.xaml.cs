@@ -24,7 +24,7 @@ namespace Ingress.Door {
             // The default time-of-day bounds follow the user's format, so the range covers the
             // whole day in either notation. "12:00 AM" to "11:59 PM" in 12-hour form and "00:00"
             // to "23:59" in 24-hour form.
-            if (AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.e12)
+            if (AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour12)
             {
                 this.txtDateFromTime.Text = "12:00 AM";
                 this.txtDateToTime.Text = "11:59 PM";

@@ -126,8 +126,8 @@ namespace Ingress.Door {
             {
                 // Slot 1 is filled with the format pattern strings, not with times. The first call
                 // writes tf1 and the second writes tf2.
-                tf1 = (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.HHmm) ? "HHmm" : "hh:mm tt";
-                tf2 = (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.HHmm) ? "HHmm" : "hh:mm: tt";
+                tf1 = (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24) ? "HHmm" : "hh:mm tt";
+                tf2 = (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24) ? "HHmm" : "hh:mm: tt";
 
                 // On tab 0, the day comes from j9e1F12G0le, so Save still works from the overview
                 // tab. Load has no such fallback and does nothing on tab 0.

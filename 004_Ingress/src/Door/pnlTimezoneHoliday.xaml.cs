@@ -91,7 +91,7 @@ namespace Ingress.Door
             // Any time format other than 24 hours gets the 12-hour masks. The mask is used both as
             // the edit mask and as the display format, so DisplayText, which StoreTimezoneDetails
             // parses, follows the same pattern.
-            if (AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.TimeFormat_24Hours)
+            if (AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24)
             {
                 SetTimeMask(FirstStartTime1, IngressSupport.ParseIMULanguageResource(769960));
                 SetTimeMask(FirstEndTime1, IngressSupport.ParseIMULanguageResource(769980));

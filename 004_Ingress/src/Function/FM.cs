@@ -316,7 +316,7 @@ namespace Ingress.Function
             {
                 // The Lite edition always uses black for false logs; other editions read row 5 of
                 // the day-type table.
-                if (IngressLib.SoftwareType == TypeOfSoftware.Lite)
+                if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Lite)
                 {
                     MainWindow.gColorFalseLog = GetBrushFromString("Black");
                 }

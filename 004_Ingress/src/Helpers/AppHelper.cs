@@ -15,7 +15,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using FarsiLibrary.FX.Utils;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 
 namespace Ingress.Helpers
 {
@@ -55,7 +55,7 @@ namespace Ingress.Helpers
         }
         public static void SetDateTimeMask(TextEdit textEdit, DateTime dtValue)
         {
-            if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.H24)
+            if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24)
             {
                 textEdit.MaskType = MaskType.DateTimeAdvancingCaret;
                 textEdit.DisplayFormatString = StringTable.Get(1201748);
@@ -72,7 +72,7 @@ namespace Ingress.Helpers
         }
         public static string GetDateString(DateTime dtValue)
         {
-            if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.H24)
+            if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24)
                 return dtValue.ToString(StringTable.Get(1201850));
             else
                 return dtValue.ToString(StringTable.Get(1201870));
@@ -549,11 +549,11 @@ namespace Ingress.Helpers
                 string strName = string.Empty;
                 switch (SystemSettings.Database)
                 {
-                    case DatabaseType.MySql:
+                    case DatabaseType.MySQL:
                         string[] strMysqlParts = DatabaseManagement.MYSQL_SplitConnectionStringDetails(SystemSettings.ConnectionString);
                         strName = strMysqlParts[0];
                         break;
-                    case DatabaseType.MsSql:
+                    case DatabaseType.MSSQLServer:
                         string[] strMssqlParts = SystemSettings.ConnectionString.Split('=');
                         strName = strMssqlParts[1].TrimEnd(';');
                         break;

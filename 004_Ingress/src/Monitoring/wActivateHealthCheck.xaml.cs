@@ -10,7 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 
 using AppLib;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.Data;
 

@@ -25,7 +25,7 @@ namespace Ingress.Monitoring {
             // The window binds to the main window's data context, so any XAML bindings resolve
             // against it rather than against this record.
             this.DataContext = MainWindow.objMainWindow;
-            id = lib.clsCommon.ToLong(idPhoto);
+            id = AppLib.lib.clsCommon.ToLong(idPhoto);
             Init();
 
             GetData(user);

@@ -140,7 +140,7 @@ namespace Ingress.User
                 // removed from its old parent before it is added to the new one, because a WPF
                 // element can have only one logical parent. Add would throw if the control were
                 // still in the other grid.
-                if (AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.Hostel)
+                if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.Hostel)
                 {
                     // Hidden, unlike Collapsed, keeps the column space, so the controls moved into
                     // this row land in columns that already have a size.
@@ -338,7 +338,7 @@ namespace Ingress.User
         {
             List<AppLib.model.VerifyType> ListVerifyType = new List<AppLib.model.VerifyType>();
 
-            if (AppLib.IngressLib.SoftwareType != AppLib.TypeOfSoftware.Hostel)
+            if (AppLib.IngressLib.SystemSettings.SoftwareType != AppLib.TypeOfSoftware.Hostel)
             {
                 ListVerifyType.Add(new AppLib.model.VerifyType()
                 {
@@ -549,7 +549,7 @@ namespace Ingress.User
             {
                 for (int t = 1; t <= 9; t++)
                 {
-                    SQL = AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.MSSQL
+                    SQL = AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.MSSQLServer
                                            ? "SELECT UserID FROM dbo.USERINFO_" + t.ToString() + " WHERE UserID > "
                                            : "SELECT UserID FROM USERINFO_" + t.ToString() + " WHERE UserID > ";
 
@@ -565,7 +565,7 @@ namespace Ingress.User
                     }
                 }
 
-                SQL = AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.MSSQL
+                SQL = AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.MSSQLServer
                                        ? "SELECT UserID FROM dbo.USERINFO_" + maxT.ToString() + " ORDER BY UserID"
                                        : "SELECT UserID FROM USERINFO_" + maxT.ToString() + " ORDER BY UserID";
 

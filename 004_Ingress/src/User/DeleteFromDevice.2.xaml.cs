@@ -477,7 +477,7 @@ namespace Ingress.User
                         IsChecked_card = (chkCardID.IsChecked == true);
                         IsChecked_access = (chkAccessGroup.IsChecked == true);
 
-                        if (SystemSettings.Database == AppLib.DatabaseType.MSSQL)
+                        if (SystemSettings.Database == AppLib.DatabaseType.MSSQLServer)
                         {
                             EASendAsync(_deviceID, _deviceName, IsChecked_userinfo, IsChecked_face, IsChecked_fingerprint, IsChecked_card, IsChecked_access, Uu0h5pOaWD);
                         }

@@ -64,10 +64,10 @@ namespace Ingress.User
             chkSelectData.Content = clsFuncs.PopulateMultilangual(8978);
             // For eWin the fingerprint label is a single text; for other software types two texts
             // are joined with " / ".
-            tblFingerprint.Text = IngressLib.SoftwareType == TypeOfSoftware.eWin ? clsFuncs.PopulateMultilangual(9056) : clsFuncs.PopulateMultilangual(9004) + " / " + clsFuncs.PopulateMultilangual(9051);
+            tblFingerprint.Text = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.eWin ? clsFuncs.PopulateMultilangual(9056) : clsFuncs.PopulateMultilangual(9004) + " / " + clsFuncs.PopulateMultilangual(9051);
             tblFaceID.Text = clsFuncs.PopulateMultilangual(9082);
             tblCardID.Text = clsFuncs.PopulateMultilangual(9094);
-            tblAccessGroup.Text = IngressLib.SoftwareType == TypeOfSoftware.eWin ? clsFuncs.PopulateMultilangual(9154) : clsFuncs.PopulateMultilangual(9112);
+            tblAccessGroup.Text = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.eWin ? clsFuncs.PopulateMultilangual(9154) : clsFuncs.PopulateMultilangual(9112);
             tblUserInfo.Text = clsFuncs.PopulateMultilangual(9170);
 
             grcNo.Header = clsFuncs.PopulateMultilangual(8994);
@@ -85,7 +85,7 @@ namespace Ingress.User
             tblSearch.Text = clsFuncs.PopulateMultilangual(9416);
             // The access-group option is enabled by a different privilege depending on the
             // software type: UploadUser for eWin and TransferAccessGroup otherwise.
-            chkAccessGroup.IsEnabled = chkAccessGroup.IsTabStop = (IngressLib.SoftwareType == TypeOfSoftware.eWin) ? IngressLib.UserPrivilege.User.UploadUser : IngressLib.UserPrivilege.AccessLevel.TransferAccessGroup;
+            chkAccessGroup.IsEnabled = chkAccessGroup.IsTabStop = (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.eWin) ? IngressLib.UserPrivilege.User.UploadUser : IngressLib.UserPrivilege.AccessLevel.TransferAccessGroup;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

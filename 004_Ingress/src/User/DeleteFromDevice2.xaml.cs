@@ -59,10 +59,10 @@ namespace Ingress.User
             tblTitle1.Text = clsFuncs.PopulateMultilangual(ModContext.VideoOSModuleID.MenuItemID.ToString() + "-Title") + " ";
             chkSearch.Content = clsFuncs.PopulateMultilangual(ConstValue.mc_strCheckAll);
             chkSelectData.Content = clsFuncs.PopulateMultilangual(ConstValue.mc_strDeleteDataFromDevice);
-            tblFingerprint.Text = IngressLib.SoftwareType == TypeOfSoftware.ZKAccess ? clsFuncs.PopulateMultilangual(ConstValue.mc_strFingerPrint) : clsFuncs.PopulateMultilangual(ConstValue.mc_strFingerPrint) + "/" + clsFuncs.PopulateMultilangual(ConstValue.mc_strPassword);
+            tblFingerprint.Text = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.ZKAccess ? clsFuncs.PopulateMultilangual(ConstValue.mc_strFingerPrint) : clsFuncs.PopulateMultilangual(ConstValue.mc_strFingerPrint) + "/" + clsFuncs.PopulateMultilangual(ConstValue.mc_strPassword);
             tblFaceID.Text = clsFuncs.PopulateMultilangual(ConstValue.mc_strFaceID);
             tblCardID.Text = clsFuncs.PopulateMultilangual(ConstValue.mc_strCardID);
-            tblAccessGroup.Text = IngressLib.SoftwareType == TypeOfSoftware.ZKAccess ? clsFuncs.PopulateMultilangual(ConstValue.mc_strAccessLevel) : clsFuncs.PopulateMultilangual(ConstValue.mc_strUserAccessGroup);
+            tblAccessGroup.Text = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.ZKAccess ? clsFuncs.PopulateMultilangual(ConstValue.mc_strAccessLevel) : clsFuncs.PopulateMultilangual(ConstValue.mc_strUserAccessGroup);
             tblUserInfo.Text = clsFuncs.PopulateMultilangual(ConstValue.mc_strUserInfo);
             grcNo.Header = clsFuncs.PopulateMultilangual(ConstValue.mc_strNo);
             grcUserID.Header = clsFuncs.PopulateMultilangual(ConstValue.mc_strUserID);
@@ -76,7 +76,7 @@ namespace Ingress.User
             // Under ZKAccess the access-group box follows the upload-user right, otherwise the
             // transfer-access-group right; IsTabStop matches IsEnabled so a disabled box is
             // skipped by Tab.
-            chkAccessGroup.IsEnabled = chkAccessGroup.IsTabStop = IngressLib.SoftwareType == TypeOfSoftware.ZKAccess ? IngressLib.UserPrivilege.User.UploadUser : IngressLib.UserPrivilege.AccessLevel.TransferAccessGroup;
+            chkAccessGroup.IsEnabled = chkAccessGroup.IsTabStop = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.ZKAccess ? IngressLib.UserPrivilege.User.UploadUser : IngressLib.UserPrivilege.AccessLevel.TransferAccessGroup;
         }
         #endregion
 
@@ -110,7 +110,7 @@ namespace Ingress.User
 
                             // Under ZKAccess the icon shows only online or offline from the single
                             // status column.
-                            if (IngressLib.SoftwareType == TypeOfSoftware.ZKAccess)
+                            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.ZKAccess)
                                 strImgPath = dr[ConstValue.mc_strStatus].ToString() != ConstValue.mc_strStatus0 ? ConstValue.mc_strImgCamOnline : ConstValue.mc_strImgCamOffline;
                             else
                             {
@@ -142,7 +142,7 @@ namespace Ingress.User
                                 ImagePath = strImgPath,
                                 ImagePath2 = strImgPath2,
                                 ToolTipText = clsHelper.GetDevStatus(dr[ConstValue.mc_strIPAddress].ToString(), dr[ConstValue.mc_strWsPort].ToString(), dr[ConstValue.mc_strStatus].ToString(), strImgPath),
-                                isBold = IngressLib.SoftwareType == TypeOfSoftware.ZKAccess ? FontWeights.Normal : FontWeights.Bold
+                                isBold = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.ZKAccess ? FontWeights.Normal : FontWeights.Bold
                             });
                         }
                     }

@@ -73,14 +73,14 @@ namespace Ingress.User
             tblUserInfo.Text = clsFuncs.PopulateMultilangual("DataTransfer_userinfo");
             // The ternary binds looser than +, so the " / " and palm-vein text is only appended in
             // the non-ATTAnyplace branch.
-            tblFingerprint.Text = (IngressLib.SoftwareType ==  TypeOfSoftware.ATTAnyplace ? 
+            tblFingerprint.Text = (IngressLib.SystemSettings.SoftwareType ==  TypeOfSoftware.ATTAnyplace ? 
                 clsFuncs.PopulateMultilangual("Fingerprint") : clsFuncs.PopulateMultilangual("DataTransfer_fingerprint") 
                 + " / " + clsFuncs.PopulateMultilangual("PalmVeins"));
             tblFaceID.Text = clsFuncs.PopulateMultilangual("FaceID");
             tblCardID.Text = clsFuncs.PopulateMultilangual("DataTransfer_cardid");
             tblPhoto.Text = clsFuncs.PopulateMultilangual("DataTransfer_PhotoSenior");
 
-            tblAccess.Text = (IngressLib.SoftwareType == TypeOfSoftware.ATTAnyplace?
+            tblAccess.Text = (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.ATTAnyplace?
                     clsFuncs.PopulateMultilangual("ataUpload_label_UploadAccessGroup"):
                     clsFuncs.PopulateMultilangual("Transfer_accessGroupAccessControl"));
 
@@ -105,7 +105,7 @@ namespace Ingress.User
                 GenerateTreeView();
                 // The Access box is enabled by a privilege that depends on the software type: user
                 // upload for ATTAnyplace, transfer access group otherwise.
-                chkAccess.IsEnabled = chkAccess.IsTabStop = IngressLib.SoftwareType == TypeOfSoftware.ATTAnyplace ?
+                chkAccess.IsEnabled = chkAccess.IsTabStop = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.ATTAnyplace ?
                     IngressLib.UserPrivilege.User.UploadUser :
                     IngressLib.UserPrivilege.AccessLevel.TransferAccessGroup;
             }

@@ -43,7 +43,7 @@ namespace Ingress.User
             // Sized by edition: the Lite edition has one fixed column fewer because it has no "21"
             // (Payment Rule) entry. fillTemplate replaces this array once user-defined fields are
             // counted.
-            arrSelected = IngressLib.SoftwareType == TypeOfSoftware.Lite ? new bool[32] : new bool[33];
+            arrSelected = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Lite ? new bool[32] : new bool[33];
             actualArrayCount = 0;
 
             dTableGlobal = new DataTable();
@@ -59,7 +59,7 @@ namespace Ingress.User
             // DeptID.
             dTableGlobal.Columns.Add("UserGroupID", typeof(int), "ISNULL(DeptID,0)");
 
-            actualArrayCount = (IngressLib.SoftwareType == TypeOfSoftware.Lite ? 32 : 33);
+            actualArrayCount = (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Lite ? 32 : 33);
 
             InitializeLanguage();
             // Must run before the department table is read. It builds arraySource and arrSelected,
@@ -259,7 +259,7 @@ namespace Ingress.User
             arraySource.Add(new DefaultColumnName() { Header = clsFuncs.PopulateMultilangual("Special Duty"), ActualHeader = "19" });
             arraySource.Add(new DefaultColumnName() { Header = clsFuncs.PopulateMultilangual("Flex Time"), ActualHeader = "20" });
 
-            if (IngressLib.SoftwareType == TypeOfSoftware.Lite)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Lite)
             {
                 arraySource.Add(new DefaultColumnName() { Header = clsFuncs.PopulateMultilangual("Flag"), ActualHeader = "22" });
                 arraySource.Add(new DefaultColumnName() { Header = clsFuncs.PopulateMultilangual("Remarks"), ActualHeader = "23" });
@@ -856,7 +856,7 @@ namespace Ingress.User
             // shift one further. Example: in Lite, "22" maps to slot 20, where Flag sits in
             // arraySource; in the full edition it maps to slot 21. User fields follow the same
             // rule: in Lite, "34" maps to slot 32.
-            if (IngressLib.SoftwareType == TypeOfSoftware.Lite && clsCommon.ToInt(en) >20)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Lite && clsCommon.ToInt(en) >20)
                 arrSelected[clsCommon.ToInt(en) - 2] = ss;
             else
                 arrSelected[clsCommon.ToInt(en) - 1] = ss;

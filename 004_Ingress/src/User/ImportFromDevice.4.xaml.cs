@@ -130,13 +130,13 @@ namespace Ingress.User
                             foreach (DataRow dataRow in selectTemps)
                             {
                                 strUserID = dataRow["UserID"].ToString();
-                                iIndexNo = lib.clsCommon.ToInt(dataRow["FingerIndex"].ToString());
+                                iIndexNo = AppLib.lib.clsCommon.ToInt(dataRow["FingerIndex"].ToString());
                                 // The TemplateLength field becomes the second argument and the
                                 // Template text becomes the third. The variable names do not match
                                 // the data they carry.
-                                iTempValidTag = lib.clsCommon.ToInt(dataRow["TemplateLength"].ToString());
+                                iTempValidTag = AppLib.lib.clsCommon.ToInt(dataRow["TemplateLength"].ToString());
                                 strUserName = dataRow["Template"].ToString();
-                                iRecordType = lib.clsCommon.ToInt(dataRow["Flag"].ToString());
+                                iRecordType = AppLib.lib.clsCommon.ToInt(dataRow["Flag"].ToString());
 
                                 // The stored template is keyed by user and finger index. The
                                 // existence check picks insert or update so the same finger does

@@ -9,7 +9,7 @@ using System.Collections.ObjectModel;
 using System.Windows.Documents;
 using Ingress.Admin;
 using AppLib.Data;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using DevExpress.Xpf.Grid;
 using System.Windows.Media.Animation;
 using DevExpress.Xpf.Core;

@@ -47,7 +47,7 @@ namespace Ingress.User
             // In user-management mode, row 13 (rdf13, access level) is collapsed to zero height.
             // Group roster moves to the left column of the same row 11 it already shares with pay
             // type and pay rate.
-            if (IngressLib.SoftwareType == TypeOfSoftware.UserManagement)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.UserManagement)
             {
                 // rdf13 is left out of the height resets in txtFileName_EditValueChanging, so this
                 // collapse survives a file change.

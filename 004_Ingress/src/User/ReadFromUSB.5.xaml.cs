@@ -196,7 +196,7 @@ namespace Ingress.User
 
                 // The department id is read back from the shared current-department item after the
                 // dialog closes, so it holds whatever the dialog left there.
-                eHlnxSrJNX = lib.clsCommon.ToInt(((object[])MainWindow.CurrentDepartmentItem.Tag)[0].ToString());
+                eHlnxSrJNX = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.CurrentDepartmentItem.Tag)[0].ToString());
             }
             catch (Exception ex)
             {
@@ -210,8 +210,8 @@ namespace Ingress.User
         {
             if (!hXvnCDu1EM) return;
             txtDepartment.Text = cboDeptNoChild.GetDisplayValue(cboDeptNoChild.SelectedIndex).ToString();
-            ((object[])MainWindow.CurrentDepartmentItem.Tag)[0] = lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
-            eHlnxSrJNX = lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
+            ((object[])MainWindow.CurrentDepartmentItem.Tag)[0] = AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
+            eHlnxSrJNX = AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
         }
 
         #endregion

@@ -157,7 +157,7 @@ namespace Ingress.User
                 IntPtr windowHandle = presentationSource.Handle;
                 Graphics g = Graphics.FromHwnd(windowHandle);
 
-                axZKFPEngX1.PrintImageAt(g.GetHdc().ToInt32(), 115, 138, lib.clsCommon.ToInt(recFingerprintInner.Width), lib.clsCommon.ToInt(recFingerprintInner.Height));
+                axZKFPEngX1.PrintImageAt(g.GetHdc().ToInt32(), 115, 138, AppLib.lib.clsCommon.ToInt(recFingerprintInner.Width), AppLib.lib.clsCommon.ToInt(recFingerprintInner.Height));
                 g.Dispose();
                 tblPressFinger.Text = lib.clsFuncs.PopulateMultilangual("finger is ready to scan!");
             }

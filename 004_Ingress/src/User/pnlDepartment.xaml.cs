@@ -1,5 +1,5 @@
 using AppLib;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using AppLib.lib;
 using DevExpress.Xpf.Grid;
 using System;

@@ -324,7 +324,7 @@ namespace Ingress.User
                                         // In HHMM mode the text is converted before it is parsed
                                         // as a double. An empty value passes through here as an
                                         // empty string.
-                                        if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HHMM) s3 = clsFuncs.ConvertHHTOHM(s3);
+                                        if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute) s3 = clsFuncs.ConvertHHTOHM(s3);
                                         IsChanged = true;
                                         lstKey.Add("dHourLeave");
                                         lstValue.Add(clsCommon.ToDouble(s3));

@@ -54,7 +54,7 @@ namespace Ingress.User
             ltVerifyType = new List<VerifyType>();
                 // Value "1" is left out of the verify list only for this software type, so a
                 // stored record holding "1" would have no matching item to show there.
-                if (IngressLib.SoftwareType != TypeOfSoftware.BSS247_FACE_AlCATCH)
+                if (IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.BSS247_FACE_AlCATCH)
                     ltVerifyType.Add(new VerifyType { valueVerifyType = "1", displayVerifyType = clsFuncs.PopulateMultilangual("U001_LBL0037") });
                 ltVerifyType.Add(new VerifyType { valueVerifyType = "2", displayVerifyType = clsFuncs.PopulateMultilangual("U001_LBL0017") + " /" + clsFuncs.PopulateMultilangual("U001_LBL0019") + " /" + clsFuncs.PopulateMultilangual("U001_LBL0021") + " /" + clsFuncs.PopulateMultilangual("U001_LBL0023") });
                 ltVerifyType.Add(new VerifyType { valueVerifyType = "3", displayVerifyType = clsFuncs.PopulateMultilangual("U001_LBL0018") });
@@ -134,7 +134,7 @@ namespace Ingress.User
                 // The leave-hour mask follows the system clock setting; a value typed under one
                 // format will not match the other mask, so both masks must accept what the rest of
                 // the panel writes into this field.
-                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.TWELVE_HOUR)
+                if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                 {
                     // Twelve-hour form: hour 1 to 12 with optional leading zero, optional ":mm",
                     // optional space, then A/P with optional M in either case. Both "9am" and

@@ -22,7 +22,7 @@ using DevExpress.XtraExport.Implementation;
 
 using AppLib.lib;
 
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 
 
 namespace Ingress.User

@@ -31,7 +31,7 @@ namespace Ingress.User
         /// </summary>
         void LoadTimeFormat()
         {
-            if (SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.H24)
+            if (SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24)
             {
                 txtStartTime.MaskType = MaskType.DateTimeAdvancingCaret;
                 txtStartTime.DisplayFormatString = @"hh\:mm";

@@ -13,7 +13,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 
 namespace Ingress.User
 {
@@ -130,7 +130,7 @@ namespace Ingress.User
 
                     // The hour is converted to the configured clock format before it is shown and
                     // stored.
-                    if (SystemSettings.HourFormat == DateTimeFormat_HourFormat._24)
+                    if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
                         sLeaveHour = clsFuncs.ConvertHMToHH(sLeaveHour);
                     else
                         sLeaveHour = string.Format("{0:0.00}", clsCommon.ToDouble(sLeaveHour));

@@ -171,7 +171,7 @@ namespace Ingress.User
         {
             // In the CCC edition both buttons are hidden and the profile column collapses to zero
             // pixels, regardless of privilege.
-            if (AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.CCC)
+            if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.CCC)
             {
                 btnCardQR.Visibility = Visibility.Hidden;
                 btnProfileDetails.Visibility = Visibility.Hidden;

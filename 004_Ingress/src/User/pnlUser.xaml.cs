@@ -133,7 +133,7 @@ namespace Ingress.User
             tblVerifyType.Text = AppLib.lib.clsFuncs.PopulateMultilangual(StringTable.Get(515270));
             tblCard.Text = AppLib.lib.clsFuncs.PopulateMultilangual(StringTable.Get(515302));
             // The fingerprint label text depends on the software type as well as the language.
-            tblFP9.Text = AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.Ingress
+            tblFP9.Text = AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.Ingress
                 ? AppLib.lib.clsFuncs.PopulateMultilangual(StringTable.Get(515344))
                 : AppLib.lib.clsFuncs.PopulateMultilangual(StringTable.Get(515320));
             tblFace.Text = AppLib.lib.clsFuncs.PopulateMultilangual(StringTable.Get(515376));

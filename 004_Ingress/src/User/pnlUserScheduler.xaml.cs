@@ -18,7 +18,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 
 namespace Ingress.User
 {

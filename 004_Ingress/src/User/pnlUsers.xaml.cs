@@ -28,7 +28,7 @@ namespace Ingress.User
             {
                 // The bound value is ignored; the result is a time format string chosen only from
                 // the system time setting.
-                if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.h12)
+                if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                     return "hh:mm tt";
                 else
                     return "HH:mm tt";

@@ -141,8 +141,8 @@ namespace Ingress.User
             // This must follow EnableDisableControl(true), which enables the access boxes
             // unconditionally. Attendance builds gate access on the upload-user right; other
             // builds gate it on the transfer-access-group right.
-            chkAccessUpload.IsEnabled = chkAccessUpload.IsTabStop = IngressLib.SoftwareType == TypeOfSoftware.PCATTENDANCE ? IngressLib.UserPrivilege.User.UploadUser : IngressLib.UserPrivilege.AccessLevel.TransferAccessGroup;
-            chkAccessDelete.IsEnabled = chkAccessDelete.IsTabStop = IngressLib.SoftwareType == TypeOfSoftware.PCATTENDANCE ? IngressLib.UserPrivilege.User.UploadUser : IngressLib.UserPrivilege.AccessLevel.TransferAccessGroup;
+            chkAccessUpload.IsEnabled = chkAccessUpload.IsTabStop = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.PCATTENDANCE ? IngressLib.UserPrivilege.User.UploadUser : IngressLib.UserPrivilege.AccessLevel.TransferAccessGroup;
+            chkAccessDelete.IsEnabled = chkAccessDelete.IsTabStop = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.PCATTENDANCE ? IngressLib.UserPrivilege.User.UploadUser : IngressLib.UserPrivilege.AccessLevel.TransferAccessGroup;
             // Checking the headers fires the select-all handler, which ticks every option and
             // skips an access box that is disabled.
             chkSelectDataUpload.IsChecked = true;
@@ -199,24 +199,24 @@ namespace Ingress.User
             lblUserDataUpload.Content = clsFuncs.PopulateMultilangual(nameof(LanguageKey.upload));
             chkSelectDataUpload.Content = clsFuncs.PopulateMultilangual(nameof(LanguageKey.select_all));
             tblUserInfoUpload.Text = clsFuncs.PopulateMultilangual(nameof(LanguageKey.biodata));
-            tblFingerprintUpload.Text = IngressLib.SoftwareType == TypeOfSoftware.PCATTENDANCE
+            tblFingerprintUpload.Text = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.PCATTENDANCE
                                       ? clsFuncs.PopulateMultilangual(nameof(LanguageKey.fingerprint))
                                       : clsFuncs.PopulateMultilangual(nameof(LanguageKey.fingerprint)) + Constructor.Text.BracketLeft + clsFuncs.PopulateMultilangual(nameof(LanguageKey.biometric));
             tblFaceIDUpload.Text = clsFuncs.PopulateMultilangual(nameof(LanguageKey.face));
             tblCardIDUpload.Text = clsFuncs.PopulateMultilangual(nameof(LanguageKey.cardno));
             tblPhotoUpload.Text = clsFuncs.PopulateMultilangual(nameof(LanguageKey.photo));
-            tblAccessUpload.Text = IngressLib.SoftwareType == TypeOfSoftware.PCATTENDANCE
+            tblAccessUpload.Text = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.PCATTENDANCE
                                  ? clsFuncs.PopulateMultilangual(nameof(LanguageKey.transfer_access_group))
                                  : clsFuncs.PopulateMultilangual(nameof(LanguageKey.access_level));
 
             lblUserDataDelete.Content = clsFuncs.PopulateMultilangual(nameof(LanguageKey.delete));
             chkSelectDataDelete.Content = clsFuncs.PopulateMultilangual(nameof(LanguageKey.select_all));
-            tblFingerprintDelete.Text = IngressLib.SoftwareType == TypeOfSoftware.PCATTENDANCE
+            tblFingerprintDelete.Text = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.PCATTENDANCE
                                       ? clsFuncs.PopulateMultilangual(nameof(LanguageKey.fingerprint))
                                       : clsFuncs.PopulateMultilangual(nameof(LanguageKey.fingerprint)) + Constructor.Text.BracketLeft + clsFuncs.PopulateMultilangual(nameof(LanguageKey.biometric));
             tblFaceIDDelete.Text = clsFuncs.PopulateMultilangual(nameof(LanguageKey.face));
             tblCardIDDelete.Text = clsFuncs.PopulateMultilangual(nameof(LanguageKey.cardno));
-            tblAccessDelete.Text = IngressLib.SoftwareType == TypeOfSoftware.PCATTENDANCE
+            tblAccessDelete.Text = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.PCATTENDANCE
                                  ? clsFuncs.PopulateMultilangual(nameof(LanguageKey.transfer_access_group))
                                  : clsFuncs.PopulateMultilangual(nameof(LanguageKey.access_level));
             tblUserInfoDelete.Text = clsFuncs.PopulateMultilangual(nameof(LanguageKey.biodata));
@@ -600,7 +600,7 @@ namespace Ingress.User
         {
             // Twelve-hour settings mask input as "hh:mm tt" (for example, "09:30 PM"); otherwise
             // the mask is "HH:mm" (for example, "21:30").
-            string strFormat = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.TwelveHour ? "hh:mm tt" : "HH:mm";
+            string strFormat = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "hh:mm tt" : "HH:mm";
             ControlInvoker.MaskTime(txtActionTime, strFormat);
         }
 

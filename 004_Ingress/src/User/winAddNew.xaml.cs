@@ -10,7 +10,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using Data = AppLib.Data;
 
 namespace Ingress.User

@@ -311,7 +311,7 @@ namespace Ingress.User
 
                 // For Persian and Islamic the parts are read as dates in that calendar and handed
                 // over for conversion. Otherwise they are used as Gregorian parts directly.
-                if (SystemSettings.Calendar == CalendarType.Persian || SystemSettings.Calendar == CalendarType.Islamic)
+                if (SystemSettings.Calendar == CalendarType.Persian || SystemSettings.Calendar == CalendarType.Hijri)
                 {
                     return clsFuncs.Convert_ToActualDateTime(clsCommon.ToInt(year), clsCommon.ToInt(month), clsCommon.ToInt(day));
                 }
@@ -336,7 +336,7 @@ namespace Ingress.User
             {
                 switch (SystemSettings.Calendar)
                 {
-                    case CalendarType.NotSelected:
+                    case CalendarType.Gregorian:
                         // The text is first parsed directly. ToDateOnly is used only when that
                         // yields 1900-01-01.
                         DateTime dt1 = clsCommon.ToDateTime(spd);
@@ -356,7 +356,7 @@ namespace Ingress.User
                         dt2 = ToDateOnly(spd);
                         return (DateTime.Now != dt2) ? SetYearMonthDay(year, month, day, chrDateSeparator0) : string.Empty;
 
-                    case CalendarType.Islamic:
+                    case CalendarType.Hijri:
                         GetYearMonthDay(spd, ref year, ref month, ref day, ref chrDateSeparator0);
                         DateTime dt3 = new DateTime(year, month, day, SystemSettings.CurrentCalendar);
                         if (dtNull != dt3)

@@ -8,7 +8,7 @@ using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.Editors;
 using AppLib;
 using AppLib.lib;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using Ingressus.ProjectCode.Classes;
 using Ingressus.ProjectCode.Classes.ObjClass;
 using Ingressus.ProjectCode.Classes.Download;

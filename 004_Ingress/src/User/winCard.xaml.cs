@@ -33,7 +33,7 @@ namespace Ingress.User
                     this.Title = clsFuncs.PopulateMultilangual("افزودن ") + " " + clsFuncs.PopulateMultilangual("کارت"); //Add Card
                     btnSave2.Content = clsFuncs.PopulateMultilangual("افزودن"); //Add
                     datIssueDate.IsTabStop = datIssueDate.IsHitTestVisible = txtCardNo.IsTabStop = txtCardNo.IsHitTestVisible = true;
-                    if (AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.Time5000)
+                    if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.Time5000)
                     {
                         // Time5000 hides the reader button, so the box keeps only the plain 10
                         // right margin and fills the freed space.

@@ -184,7 +184,7 @@ namespace Ingress.User
                                         {
                                             #region Query Execution
 
-                                            if (SystemSettings.Database == DatabaseType.MYSQL)
+                                            if (SystemSettings.Database == DatabaseType.MySQL)
                                             {
                                                 DatabaseManagement.DAOBatchUpdate_Split(sbAudit.ToString());
                                                 DatabaseManagement.DAOBatchUpdate_Split(sbLog.ToString());
@@ -212,7 +212,7 @@ namespace Ingress.User
                                     if (sbAudit.Length != 0)
                                     {
                                         #region Query Execution
-                                        if (SystemSettings.Database == DatabaseType.MYSQL)
+                                        if (SystemSettings.Database == DatabaseType.MySQL)
                                         {
                                             DatabaseManagement.DAOBatchUpdate_Split(sbAudit.ToString());
                                             DatabaseManagement.DAOBatchUpdate_Split(sbLog.ToString());

@@ -274,7 +274,7 @@ namespace Ingress.User
                                     if (_numofsend == 2000)
                                     {
                                         //cater for multidb
-                                        if (AppLib.IngressLib.SystemSettings.Database == DatabaseType.MULTIDB)
+                                        if (AppLib.IngressLib.SystemSettings.Database == DatabaseType.MDB)
                                         {
                                             // On a multi-database setup, the raw batch goes to the
                                             // split updater instead of being processed into a
@@ -309,7 +309,7 @@ namespace Ingress.User
                         if (strQuery.Length > 0)
                         {
                             //cater for multidb
-                            if (AppLib.IngressLib.SystemSettings.Database == DatabaseType.MULTIDB)
+                            if (AppLib.IngressLib.SystemSettings.Database == DatabaseType.MDB)
                             {
                                 AppLib.core.DatabaseManagement.DAOBatchUpdate_Split(strQuery.ToString());
                                 AppLib.core.DatabaseManagement.DAOBatchUpdate_Split(strTrnsQuery.ToString());

@@ -169,7 +169,7 @@ namespace Ingress.User
 
                                                 if (i_query_record == 2000)
                                                 {
-                                                    if (SystemSettings.Database == DatabaseType.SqlServer)
+                                                    if (SystemSettings.Database == DatabaseType.MSSQLServer)
                                                     {
                                                         DatabaseManagement.DAOBatchUpdate_Split(sQuery);
                                                         DatabaseManagement.DAOBatchUpdate_Split(sQuery2);
@@ -220,7 +220,7 @@ namespace Ingress.User
 
                                                         if (i_photo_record == 25)
                                                         {
-                                                            if (SystemSettings.Database == DatabaseType.SqlServer)
+                                                            if (SystemSettings.Database == DatabaseType.MSSQLServer)
                                                             {
                                                                 DatabaseManagement.DAOBatchUpdate_Split(sbPhotoLog.ToString());
                                                                 sbPhotoLog.Clear();
@@ -243,7 +243,7 @@ namespace Ingress.User
                                     // if Skiped
                                     if (sQuery != string.Empty)
                                     {
-                                        if (SystemSettings.Database == DatabaseType.SqlServer)
+                                        if (SystemSettings.Database == DatabaseType.MSSQLServer)
                                         {
                                             DatabaseManagement.DAOBatchUpdate_Split(sQuery);
                                             DatabaseManagement.DAOBatchUpdate_Split(sQuery2);
@@ -266,7 +266,7 @@ namespace Ingress.User
                                     // if skip, then update
                                     if (sbPhotoLog.Length > 0)
                                     {
-                                        if (SystemSettings.Database == DatabaseType.SqlServer)
+                                        if (SystemSettings.Database == DatabaseType.MSSQLServer)
                                         {
                                             DatabaseManagement.DAOBatchUpdate_Split(sbPhotoLog.ToString());
                                         }
@@ -314,7 +314,7 @@ namespace Ingress.User
 
             try
             {
-                if (AppLib.IngressLib.SystemSettings.DomainPc.Length > 1 && AppLib.IngressLib.SystemSettings.Database == DatabaseType.SqlServer)
+                if (AppLib.IngressLib.SystemSettings.DomainPc.Length > 1 && AppLib.IngressLib.SystemSettings.Database == DatabaseType.MSSQLServer)
                 {
                     DevExpress.Xpf.Core.ThemedWindow.CloseSplashScreenWindow();
                     System.Windows.MessageBox.Show("Please switch to Mysql Database before Sync WDMS.");

@@ -373,7 +373,7 @@ namespace Ingress.User
             // and the transaction batch false.
             void SaveBatch()
             {
-                if (SystemSettings.Database == AppLib.DatabaseType.MSSQL)
+                if (SystemSettings.Database == AppLib.DatabaseType.MSSQLServer)
                 {
                     AppLib.core.DatabaseManagement.DAOBatchUpdate_Split(sBuilderQuery.ToString());
                     AppLib.core.DatabaseManagement.DAOBatchUpdate_Split(sBuilderTrans.ToString());

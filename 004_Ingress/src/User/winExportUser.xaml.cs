@@ -364,7 +364,7 @@ namespace Ingress.User
                     {
                         // Dates are reformatted only for the Gregorian and Arabic calendars. Any
                         // other calendar leaves the stored text as it is.
-                        if (SystemSettings.Calendar == AppLib.CalendarType.Gregorian || SystemSettings.Calendar == AppLib.CalendarType.Arabic)
+                        if (SystemSettings.Calendar == AppLib.CalendarType.Gregorian || SystemSettings.Calendar == AppLib.CalendarType.Hijri)
                         {
                             rows["To_Date"] = !string.IsNullOrEmpty(rows["To_Date"].ToString()) ? AppLib.Data.Function.ToDateFormatByCalendarType(rows["To_Date"].ToString()) : "";
                             rows["From_Date"] = !string.IsNullOrEmpty(rows["From_Date"].ToString()) ? AppLib.Data.Function.ToDateFormatByCalendarType(rows["From_Date"].ToString()) : "";
@@ -398,7 +398,7 @@ namespace Ingress.User
                                         // On the Native database, a numeric gender column gets 1
                                         // for "M" and 0 otherwise. Every other case gets text, and
                                         // anything not "M" becomes "Female".
-                                        if (AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.Native)
+                                        if (AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.MDB)
                                         {
                                             if (source.Columns[Array[0]].DataType == typeof(double))
                                                 rows[Array[0]] = (gender == "M") ? 1 : 0;
@@ -409,7 +409,7 @@ namespace Ingress.User
                                             rows[Array[0]] = (gender == "M") ? "Male" : "Female";
                                         break;
                                     case "7":
-                                        if (SystemSettings.Calendar == AppLib.CalendarType.Gregorian || SystemSettings.Calendar == AppLib.CalendarType.Arabic)
+                                        if (SystemSettings.Calendar == AppLib.CalendarType.Gregorian || SystemSettings.Calendar == AppLib.CalendarType.Hijri)
                                         {
                                             rows[Array[0]] = !string.IsNullOrEmpty(rows[Array[0]].ToString()) ? AppLib.Data.Function.ToDateFormatByCalendarType(rows[Array[0]].ToString()) : "";
                                         }

@@ -46,7 +46,7 @@ namespace Ingress.User
 
             // The "-1" entry is added only outside the Lite edition, so in Lite index 0 is the
             // all-cards filter instead of the everything option.
-            if (IngressLib.SoftwareType != TypeOfSoftware.Lite)
+            if (IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.Lite)
                 lstVerifyType.Add(new VerifyType { valueVerifyType = "-1", displayVerifyType = clsFuncs.PopulateMultilangual(ResourcesLib.Resources.STR_ALL) });
 
             // Each value is an XPath predicate on FVERIFY rather than a plain code; the all-cards

@@ -171,7 +171,7 @@ namespace Ingress.User
 				// ePass has no access groups, so those controls are hidden and the rows below are
 				// moved up to close the gap. Hidden controls still keep their layout space, which
 				// is why the rows are reassigned.
-				if (IngressLib.SoftwareType == TypeOfSoftware.ePass)
+				if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.ePass)
 				{
 					chkAccessGroup.Visibility = Visibility.Hidden;
 					tblAccessGroup.Visibility = Visibility.Hidden;
@@ -207,7 +207,7 @@ namespace Ingress.User
                 {
                     // On ePass, pay class takes column 0 of row 6, which was freed by moving
                     // controls up in the block above, so this block must run after it.
-                    if (IngressLib.SoftwareType == TypeOfSoftware.ePass)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.ePass)
                     {
                         rdfVerifyType.Height = new GridLength(35, GridUnitType.Star);
                         Grid.SetColumn(chkPayClass, 0);

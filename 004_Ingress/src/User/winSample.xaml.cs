@@ -46,7 +46,7 @@ namespace Ingress.User
             // empty stays true unless the software is VMS, and payclass stays true only when
             // ShowPayClass is "1". Both flags feed the Remark row rule below.
             bool empty = true, payclass = true;
-            if (IngressLib.SoftwareType == TypeOfSoftware.VMS)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.VMS)
             {
                 // Setting the height to zero hides the Access Level row on page 2 without removing
                 // it, so the Grid.Row indexes of the rows below do not shift.

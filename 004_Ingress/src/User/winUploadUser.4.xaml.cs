@@ -11,7 +11,7 @@ using VideoOS.Platform;
 using System.Data;
 using zkemkeeper;
 using System.Security.Principal;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 
 namespace Ingress.User
 {

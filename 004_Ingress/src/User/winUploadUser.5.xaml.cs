@@ -430,7 +430,7 @@ namespace Ingress.User
                         // shown. Only the summary of successful and skipped uploads is shown.
                         if (is_Access)
                         {
-                            if (AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.ACCESS)
+                            if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.ACCESS)
                             {
                                 UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1174"), false, isFromAuto);
                             }
@@ -439,7 +439,7 @@ namespace Ingress.User
                                 UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("MT033"), false, isFromAuto);
                             }
                             accessResult = Get_UploadPersonalAccessInfo_SDKDB(_user, objDevice, deviceSysInfo, dTableAccess, zkDevice, ref userAccessInUploadCount, ref objectAccessAlreadyHaveCount, ref userAccessSuccessUploadCount, ref objectAccessDoNotUpload);
-                            if (AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.ACCESS)
+                            if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.ACCESS)
                             {
                                 UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2746"), false, isFromAuto);
                             }
@@ -449,7 +449,7 @@ namespace Ingress.User
                             }
                             if (accessResult)
                             {
-                                if (AppLib.IngressLib.SoftwareType != AppLib.TypeOfSoftware.ACCESS)
+                                if (AppLib.IngressLib.SystemSettings.SoftwareType != AppLib.TypeOfSoftware.ACCESS)
                                 {
                                     statusText = ((objectAccessAlreadyHaveCount == 0) ? AppLib.lib.clsFuncs.PopulateMultilangual("DE2690").Replace("%%N%%", userAccessInUploadCount.ToString()) : (AppLib.lib.clsFuncs.PopulateMultilangual("DE1020").Replace("%%N%%", userAccessInUploadCount.ToString()) + " " + AppLib.lib.clsFuncs.PopulateMultilangual("DE2221").Replace("%%N%%", objectAccessAlreadyHaveCount.ToString())));
                                     UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, statusText, false, isFromAuto);
@@ -457,7 +457,7 @@ namespace Ingress.User
                                 statusText = ((objectAccessDoNotUpload != 0) ? (AppLib.lib.clsFuncs.PopulateMultilangual("MT009").Replace("%%N%%", userAccessSuccessUploadCount.ToString()) + " " + AppLib.lib.clsFuncs.PopulateMultilangual("DE2221").Replace("%%N%%", objectAccessDoNotUpload.ToString())) : AppLib.lib.clsFuncs.PopulateMultilangual("MT028").Replace("%%N%%", userAccessSuccessUploadCount.ToString()));
                                 UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, statusText, false, isFromAuto);
                             }
-                            else if (AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.ACCESS)
+                            else if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.ACCESS)
                             {
                                 UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, isFromAuto);
                             }

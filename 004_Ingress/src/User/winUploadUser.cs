@@ -56,7 +56,7 @@ namespace Ingress.User
                 // one or fewer, or when the database is SQLite; every other setup takes the
                 // parallel path.
                 if (AppLib.IngressLib.SystemSettings.ConcurrentConnectSDK <= 1
-                    || AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.SQLITE)
+                    || AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.SQLite)
                     await Upload_SequentialAsync(_user, _device, dTableDevAct, dTableAccess,
                         is_FP, is_Face, is_Card, is_UserInfo, is_Photo, is_Access, updatePbDelegate, isKeep, isWDMSConnected);
                 else

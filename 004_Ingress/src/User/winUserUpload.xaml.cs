@@ -57,7 +57,7 @@ namespace Ingress.User
                     int iUserId = clsCommon.ToInt(_user[y].sUserID);
 
                     //IF SOFTEWARE IS BIO ACCESS
-                    if (IngressLib.SoftwareType == TypeOfSoftware.BioAccess)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.BioAccess)
                     {
                         // In BioAccess mode only the user info record is sent, and the group and
                         // time-zone steps are never run.

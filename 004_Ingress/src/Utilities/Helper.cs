@@ -305,7 +305,7 @@ namespace Ingress.Utilities
                         if (AppLib.lib.clsCommon.ToInt(myCompleteMessage.ToString()) == 13)
                         {
                             AppLib.IngressLib.SystemSettings.ConnectionString = 13.ToString();
-                            AppLib.IngressLib.SystemSettings.Database = AppLib.DatabaseType.NULL;
+                            AppLib.IngressLib.SystemSettings.Database = AppLib.DatabaseType.None;
                         }
                         else
                         {
@@ -319,21 +319,21 @@ namespace Ingress.Utilities
                             string databaseName = spData[1];
                             // Names are compared exactly, so case matters.
                             if (databaseName == Ingressus.Properties.Strings.ZuD8bx57DKm)
-                                AppLib.IngressLib.SystemSettings.Database = AppLib.DatabaseType.MSSQL;
+                                AppLib.IngressLib.SystemSettings.Database = AppLib.DatabaseType.MSSQLServer;
                             else if (databaseName == Ingressus.Properties.Strings.dceeO9nJuddUC)
-                                AppLib.IngressLib.SystemSettings.Database = AppLib.DatabaseType.MYSQL;
+                                AppLib.IngressLib.SystemSettings.Database = AppLib.DatabaseType.MySQL;
                             else if (databaseName == Ingressus.Properties.Strings.q70z1ypoR4X)
-                                AppLib.IngressLib.SystemSettings.Database = AppLib.DatabaseType.POSTGRESQL;
+                                AppLib.IngressLib.SystemSettings.Database = AppLib.DatabaseType.PostgreSQL;
                             else if (databaseName == Ingressus.Properties.Strings.N7ArRwzinyGVasaeOiM)
-                                AppLib.IngressLib.SystemSettings.Database = AppLib.DatabaseType.ORACLE;
+                                AppLib.IngressLib.SystemSettings.Database = AppLib.DatabaseType.Oracle;
                             else if (databaseName == Ingressus.Properties.Strings.KbYTHBh8svP)
-                                AppLib.IngressLib.SystemSettings.Database = AppLib.DatabaseType.MSSQLLOCALDB;
+                                AppLib.IngressLib.SystemSettings.Database = AppLib.DatabaseType.MSSQLServer;
                             else
                             {
                                 // An unknown database name clears both settings, so a connection
                                 // string is never kept without a type it belongs to.
                                 AppLib.IngressLib.SystemSettings.ConnectionString = "";
-                                AppLib.IngressLib.SystemSettings.Database = AppLib.DatabaseType.NULL;
+                                AppLib.IngressLib.SystemSettings.Database = AppLib.DatabaseType.None;
                             }
                         }
                     }

@@ -37,7 +37,7 @@ namespace Ingress.Wizard
             // applied leave the row heights and clock-out mask as declared in XAML.
             isInitialized = true;
 
-            if (IngressLib.SoftwareType == TypeOfSoftware.FlexiTime)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.FlexiTime)
             {
                 tblScheDesc.Foreground =
                 tblStep1.Foreground =
@@ -365,7 +365,7 @@ namespace Ingress.Wizard
             tblSpecifyClockOut.Text = PopulateMultilangual("3684");
             // This branch tests HourFormat, while the "Yes" handler tests TimeFormat; the two
             // settings are separate.
-            if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.Hour12)
+            if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                 TextEditChangeSimpleMask(txtClockOut, "{0\\:99} {LongTime}");
             else
                 TextEditChangeSimpleMask(txtClockOut, "{0-29}{0-9}\\:99 {ShortTime}");
@@ -624,7 +624,7 @@ namespace Ingress.Wizard
 
                 // On PCs using a comma as the decimal separator, any comma in the maximum overtime
                 // text is replaced by a point before it is stored.
-                if (IngressLib.CulturePC.NumberFormat.NumberDecimalSeparator == ",")
+                if (IngressLib.SystemSettings.CulturePC.NumberFormat.NumberDecimalSeparator == ",")
                     maxOT = maxOT.Replace(",", ".");
                 SetColor_Progress(setValue, 4);
 

@@ -265,7 +265,7 @@ namespace a74wBAekZNVu8Cli7n
             grid.RowDefinitions.Add(rowDefinition3);
             // The Demography software type hides the gender row; the same test guards both the row
             // and its two text blocks so the grid never gets children for a missing row.
-            if (IngressLib.SoftwareType != TypeOfSoftware.TypeOfSoftwares1_Demography)
+            if (IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.TypeOfSoftwares1_Demography)
             {
                 grid.RowDefinitions.Add(rowDefinition4);
             }
@@ -282,14 +282,14 @@ namespace a74wBAekZNVu8Cli7n
             grid.Children.Add(textBlock);
             grid.Children.Add(textBlock3);
             grid.Children.Add(textBlock5);
-            if (IngressLib.SoftwareType != TypeOfSoftware.TypeOfSoftwares1_Demography)
+            if (IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.TypeOfSoftwares1_Demography)
             {
                 grid.Children.Add(textBlock7);
             }
             grid.Children.Add(textBlock2);
             grid.Children.Add(textBlock4);
             grid.Children.Add(textBlock6);
-            if (IngressLib.SoftwareType != TypeOfSoftware.TypeOfSoftwares1_Demography)
+            if (IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.TypeOfSoftwares1_Demography)
             {
                 grid.Children.Add(textBlock8);
             }

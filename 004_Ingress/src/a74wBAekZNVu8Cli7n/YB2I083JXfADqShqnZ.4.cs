@@ -20,7 +20,7 @@ namespace a74wBAekZNVu8Cli7n
             string str = string.Empty;
             TreeViewItem trv_node = new TreeViewItem();
 
-            if (IngressLib.SoftwareType == TypeOfSoftware.BadwanCampus)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.BadwanCampus)
             {
                 // This path feeds only the tooltip. KindOfLearning "1" gives the online icon and
                 // any other value gives my-course.
@@ -62,7 +62,7 @@ namespace a74wBAekZNVu8Cli7n
             {
                 // A non-empty LeadTeacherName sets the last flag. The icon stays the same either
                 // way.
-                if (IngressLib.SoftwareType == TypeOfSoftware.BadwanCampus)
+                if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.BadwanCampus)
                     trv_node.Header = row["LeadTeacherName"].ToString() != "" ? MakeTreeViewItemContent(@"Lib/Resources/my-course.png", row["Title"].ToString(), true, true) : MakeTreeViewItemContent(@"Lib/Resources/my-course.png", row["Title"].ToString(), true, false);
                 else
                 {
@@ -109,7 +109,7 @@ namespace a74wBAekZNVu8Cli7n
             string str = string.Empty;
             TreeViewItem trv_node = new TreeViewItem();
 
-            if (IngressLib.SoftwareType == TypeOfSoftware.BadwanCampus)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.BadwanCampus)
             {
                 str = row["KindOfLearning"].ToString() != "1" ? "Lib/Resources/my-course.png" : "Lib/Resources/online-course.png";
             }
@@ -143,7 +143,7 @@ namespace a74wBAekZNVu8Cli7n
             }
             else
             {
-                if (IngressLib.SoftwareType == TypeOfSoftware.BadwanCampus)
+                if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.BadwanCampus)
                     trv_node.Header = row["LeadTeacherName"].ToString() != "" ? MakeTreeViewItemContent(@"Lib/Resources/my-course.png", row["Title"].ToString(), true, true) : MakeTreeViewItemContent(@"Lib/Resources/my-course.png", row["Title"].ToString(), true, false);
                 else
                 {

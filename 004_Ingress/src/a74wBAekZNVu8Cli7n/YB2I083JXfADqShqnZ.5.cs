@@ -81,7 +81,7 @@ namespace a74wBAekZNVu8Cli7n
         public static void SetTimeEditFormat(TextEdit timeText, DateTime dateText)
         {
             // Convert the date and time to text using AM or PM depending
-            if (AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat._24Hr)
+            if (AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24)
             {
                 // Both branches use the same advancing-caret date mask and differ only in the hour
                 // and AM/PM parts.

@@ -285,7 +285,7 @@ namespace a74wBAekZNVu8Cli7n
             mygrid.RowDefinitions.Add(RowDefinition2);
             // In the IngressLive edition the third row and the usage label and value are left out,
             // so the tooltip shows only the two version rows.
-            if (IngressLib.SoftwareType != TypeOfSoftware.IngressLive) mygrid.RowDefinitions.Add(RowDefinition3);
+            if (IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.IngressLive) mygrid.RowDefinitions.Add(RowDefinition3);
 
             var tkDevi1 = qMF1OMYdH2Q(AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.toolTip_DI.DeviceVersion1"), 0, 0);
             var tvDevi1 = qMF1OMYdH2Q("- " + a, 0, 1);
@@ -296,11 +296,11 @@ namespace a74wBAekZNVu8Cli7n
 
             mygrid.Children.Add(tkDevi1);
             mygrid.Children.Add(tkDevi2);
-            if (IngressLib.SoftwareType != TypeOfSoftware.IngressLive) mygrid.Children.Add(tkDevi3);
+            if (IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.IngressLive) mygrid.Children.Add(tkDevi3);
 
             mygrid.Children.Add(tvDevi1);
             mygrid.Children.Add(tvDev2);
-            if (IngressLib.SoftwareType != TypeOfSoftware.IngressLive) mygrid.Children.Add(tvDev3);
+            if (IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.IngressLive) mygrid.Children.Add(tvDev3);
 
             return mygrid;
         }

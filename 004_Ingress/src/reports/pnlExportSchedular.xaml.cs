@@ -201,7 +201,7 @@ namespace Ingress.reports
                 {
                     // On Workforce installs without a login screen, the View All checkbox is
                     // ignored and the per-user list is always loaded.
-                    if (IngressLib.SoftwareType == TypeOfSoftware.Workforce && IngressLib.SystemSettings.IsEnableLoginScreen == false)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Workforce && IngressLib.SystemSettings.IsEnableLoginScreen == false)
                     {
                         grcUsername.Visible = false;
 
@@ -220,7 +220,7 @@ namespace Ingress.reports
 
                                 // runtime is reformatted only for the Solar Hijri and Jalali
                                 // calendars. Other calendars show the stored value.
-                                if (IngressLib.SystemSettings.Calendar == CalendarType.SolarHijri || IngressLib.SystemSettings.Calendar == CalendarType.Jalali)
+                                if (IngressLib.SystemSettings.Calendar == CalendarType.Persian || IngressLib.SystemSettings.Calendar == CalendarType.Persian)
                                     dr["runtime"] = Function.ToDateTimeFormatByCalendarType(dr["runtime"].ToString());
                             }
                             grdReport.ItemsSource = dt;
@@ -244,7 +244,7 @@ namespace Ingress.reports
                                     dr["data"] = GetDataDescription(dr["data"].ToString(), dr["ExportType"].ToString(), dr["ReportTemplateType"].ToString());
                                     dr["LastRun"] = dr["LastRun"].ToString() != "" ? clsCommon.ToDateFormatByCalendarType_NoDDD(dr["LastRun"].ToString()) : "";
 
-                                    if (IngressLib.SystemSettings.Calendar == CalendarType.SolarHijri ||  IngressLib.SystemSettings.Calendar == CalendarType.Jalali)
+                                    if (IngressLib.SystemSettings.Calendar == CalendarType.Persian ||  IngressLib.SystemSettings.Calendar == CalendarType.Persian)
                                         dr["runtime"] = Function.ToDateTimeFormatByCalendarType(dr["runtime"].ToString());
                                 }
                                 grdReport.ItemsSource = dt;
@@ -264,7 +264,7 @@ namespace Ingress.reports
                                     dr["data"] = GetDataDescription(dr["data"].ToString(), dr["ExportType"].ToString(), dr["ReportTemplateType"].ToString());
                                     dr["LastRun"] = dr["LastRun"].ToString() != "" ? clsCommon.ToDateFormatByCalendarType_NoDDD(dr["LastRun"].ToString()) : "";
 
-                                    if (IngressLib.SystemSettings.Calendar == CalendarType.SolarHijri || IngressLib.SystemSettings.Calendar == CalendarType.Jalali)
+                                    if (IngressLib.SystemSettings.Calendar == CalendarType.Persian || IngressLib.SystemSettings.Calendar == CalendarType.Persian)
                                         dr["runtime"] = Function.ToDateTimeFormatByCalendarType(dr["runtime"].ToString());
                                 }
                                 grdReport.ItemsSource = dt;
@@ -332,7 +332,7 @@ namespace Ingress.reports
                     dr["every"] = GetEveryDescription(dr["every"].ToString(), dr["ExportType"].ToString(), dr["ReportTemplateType"].ToString());
                     dr["data"] = GetDataDescription(dr["data"].ToString(), dr["ExportType"].ToString(), dr["ReportTemplateType"].ToString());
                     dr["startRun"] = dr["startRun"].ToString() != "" ? clsCommon.ToDateFormatByCalendarType_NoDDD(dr["startRun"].ToString()) : "";
-                    if (IngressLib.SystemSettings.Calendar == CalendarType.SolarHijri || IngressLib.SystemSettings.Calendar == CalendarType.Jalali)
+                    if (IngressLib.SystemSettings.Calendar == CalendarType.Persian || IngressLib.SystemSettings.Calendar == CalendarType.Persian)
                         dr["createdate"] = Function.ToDateTimeFormatByCalendarType(dr["createdate"].ToString());
                 }
                 if (dt != null)
@@ -420,7 +420,7 @@ namespace Ingress.reports
                         dr["every"] = GetEveryDescription(dr["every"].ToString(), dr["ExportType"].ToString(), dr["ReportTemplateType"].ToString());
                         dr["data"] = GetDataDescription(dr["data"].ToString(), dr["ExportType"].ToString(), dr["ReportTemplateType"].ToString());
                         dr["startRun"] = dr["startRun"].ToString() != "" ? clsCommon.ToDateFormatByCalendarType_NoDDD(dr["startRun"].ToString()) : "";
-                        if (IngressLib.SystemSettings.Calendar == CalendarType.SolarHijri || IngressLib.SystemSettings.Calendar == CalendarType.Jalali)
+                        if (IngressLib.SystemSettings.Calendar == CalendarType.Persian || IngressLib.SystemSettings.Calendar == CalendarType.Persian)
                             dr["createdate"] = Function.ToDateTimeFormatByCalendarType(dr["createdate"].ToString());
                     }
                     if (dt != null)
@@ -534,7 +534,7 @@ namespace Ingress.reports
 
                 // desOuput is true only when the path was saved. A change to the job checkbox
                 // alone never prompts for a restart.
-                if (IngressLib.SoftwareType == TypeOfSoftware.Template & desOuput == true)
+                if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Template & desOuput == true)
                 {
                     if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Software will be restarted. Continue?"), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                     {
@@ -542,7 +542,7 @@ namespace Ingress.reports
                     }
                 }
 
-                if (desOuput == true && IngressLib.SoftwareType == TypeOfSoftware.Workforce)
+                if (desOuput == true && IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Workforce)
                 {
                     if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Change will be reflected after restart Software. Continue?"), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                     {

@@ -7,7 +7,7 @@ using DevExpress.Data;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using AppLib;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using Ingress.reports.scheduler;
 using Ingress.Resources;
 using AppLib.Data;

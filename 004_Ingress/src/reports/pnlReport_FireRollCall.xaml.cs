@@ -207,7 +207,7 @@ namespace Ingress.reports
                     }
                     // Each ID is followed by a separator, so the single trailing separator is
                     // removed after the loop. For example, IDs 3 and 7 produce "3<sep>7".
-                    devList = lib.clsCommon.RemoveLastChar(devList, 1);
+                    devList = AppLib.lib.clsCommon.RemoveLastChar(devList, 1);
                 }
 
                 if (EmgDoorSel.bAllEmgDoor)
@@ -221,7 +221,7 @@ namespace Ingress.reports
                         string DoorID = dr[Config.SW.xQ4DZzYjji(4495)].ToString();
                         doorList = doorList + DoorID + Config.SW.xQ4DZzYjji(4521);
                     }
-                    doorList = lib.clsCommon.RemoveLastChar(doorList, 1);
+                    doorList = AppLib.lib.clsCommon.RemoveLastChar(doorList, 1);
                 }
             }
             else
@@ -355,7 +355,7 @@ namespace Ingress.reports
                 DataTable dtReport = new DataTable();
                 if (bExpand == true)
                 {
-                    dtReport = Data.Function.Report_GetFireRollAdvance(lib.clsCommon.ToDate(dateFrom), lib.clsCommon.ToDate(dateTo), deptList, doorList);
+                    dtReport = Data.Function.Report_GetFireRollAdvance(AppLib.lib.clsCommon.ToDate(dateFrom), AppLib.lib.clsCommon.ToDate(dateTo), deptList, doorList);
                 }
                 else
                 {

@@ -63,7 +63,7 @@ namespace Ingress.reports
 
                 iUserID = IngressLib.SystemSettings.SystemUserID;
                 
-                if (IngressLib.SoftwareType == AppLib.TypeOfSoftware.NET)
+                if (IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.NET)
                 {
                     DoorSel.init();
                     rdfDoor.Height = new GridLength(1, GridUnitType.Auto);
@@ -85,7 +85,7 @@ namespace Ingress.reports
 
                 // The Ingress type hides door selection and the group-by-door option together. The
                 // saved and scheduled values for them are still written.
-                if (IngressLib.SoftwareType == AppLib.TypeOfSoftware.Ingress)
+                if (IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.Ingress)
                 {
                     DoorSel.Visibility = Visibility.Collapsed;
                     gbOptions.Visibility = Visibility.Collapsed;
@@ -167,7 +167,7 @@ namespace Ingress.reports
                 DateSel.cboDate.SelectedIndex = oHealthScreenVisitor.CboDateSelectedIndex;
             }
 
-            if (IngressLib.SoftwareType == AppLib.TypeOfSoftware.NET)
+            if (IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.NET)
             {
                 // Doors are restored only for the NET type. For the other types the door row is
                 // hidden.
@@ -209,7 +209,7 @@ namespace Ingress.reports
             iRbAll = rbAll.IsChecked == true ? 0 : 1;
 
             // Begin: For Door Only.
-            if (IngressLib.SoftwareType == AppLib.TypeOfSoftware.NET)
+            if (IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.NET)
             {
                 // Under all doors a single marker is saved instead of a list. Otherwise each door
                 // row contributes one wrapped ID.
@@ -367,7 +367,7 @@ namespace Ingress.reports
 
                 // The door filter is used only for the NET software type. Every other type passes
                 // an empty door string.
-                List<AppLib.Data.model.RptHealthScreenVisitor_obj> entries = IngressLib.SoftwareType == AppLib.TypeOfSoftware.NET ? AppLib.Data.Function.Report_GetHealthScreenVisitor(dDateFrom, dDateTo, DoorSel.GetDoor(), bAll, bTemperature, bMask, MainWindow.gTempThreshold) : AppLib.Data.Function.Report_GetHealthScreenVisitor(dDateFrom, dDateTo, "", bAll, bTemperature, bMask, MainWindow.gTempThreshold);
+                List<AppLib.Data.model.RptHealthScreenVisitor_obj> entries = IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.NET ? AppLib.Data.Function.Report_GetHealthScreenVisitor(dDateFrom, dDateTo, DoorSel.GetDoor(), bAll, bTemperature, bMask, MainWindow.gTempThreshold) : AppLib.Data.Function.Report_GetHealthScreenVisitor(dDateFrom, dDateTo, "", bAll, bTemperature, bMask, MainWindow.gTempThreshold);
 
                 if (entries == null || entries.Count == 0)
                 {
@@ -476,7 +476,7 @@ namespace Ingress.reports
                 dt.Rows[0][Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("16EB425825E218E583300DA50325496C")] = Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("398E760E0239423990019A5EFE3A2B4074621C731730EBE7B1A9B32CDA95B17F");
 
                 // Begin: For Door Only.
-                if (IngressLib.SoftwareType == AppLib.TypeOfSoftware.NET)
+                if (IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.NET)
                 {
                     if (DoorSel.bAllDoor)
                     {

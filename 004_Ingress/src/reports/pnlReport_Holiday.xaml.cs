@@ -68,7 +68,7 @@ namespace Ingress.reports
                 LoadPreviouslyEntered();
                 MainWindow.dockFilter.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("EN:Filter            |AR:الفلتر            |TR:Filtrele ");
                 MainWindow.dockFilter.Content = pnl;
-                if (AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.SecurityGuard)
+                if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.SecurityGuard)
                 {
                     // For the SecurityGuard software type the Group By row is collapsed to zero
                     // height.

@@ -293,7 +293,7 @@ namespace Ingress.reports
 
                 DataSet ds = new DataSet();
 
-                ds = AppLib.Data.Function.Report_GetAuditTrail(lib.clsCommon.ToDate(startdate), lib.clsCommon.ToDate(enddate),
+                ds = AppLib.Data.Function.Report_GetAuditTrail(AppLib.lib.clsCommon.ToDate(startdate), AppLib.lib.clsCommon.ToDate(enddate),
                                                  iModule.ToString(), "", cboOrderBy, cboDirection.ToString(), AppLib.IngressLib.SystemSettings.UserRoleDepartment, AppLib.IngressLib.SystemSettings.LanguageCode);
 
                 // A result with no tables and a first table with no rows are both handled as no

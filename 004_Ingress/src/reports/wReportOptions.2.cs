@@ -1026,7 +1026,7 @@ namespace Ingress.reports
 		protected void LoadDateControl()
 		{
 			// The default runtime text depends on the system's 24-hour or 12-hour setting.
-			if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.f2324hrs)
+			if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24)
 			{
 				this.txtRuntime.Text = Encoding.UTF8.GetString((byte[])(object)new byte[40]
 				{

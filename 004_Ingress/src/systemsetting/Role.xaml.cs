@@ -59,7 +59,7 @@ namespace Ingress.systemsetting
                 PopulatedMultilangual();
                 LoadDefault();
 
-                if (IngressLib.SoftwareType == TypeOfSoftware.IngressTimeAttendance)
+                if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.IngressTimeAttendance)
                 {
                     // The door group row is collapsed to zero height as well as hidden, so no
                     // 30-pixel gap remains in the time-attendance edition.
@@ -195,7 +195,7 @@ namespace Ingress.systemsetting
                     TreeViewItem masterNode2 = CreateMasterNode("13", "Attendance", style);
                     CreateSubNode(dtDefault, masterNode2, style, "44");
 
-                    if (IngressLib.SoftwareType == TypeOfSoftware.Ingress)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
                     {
                         TreeViewItem masterNode3 = CreateMasterNode("1", "Database", style);
                         CreateSubNode(dtDefault, masterNode3, style, "36");
@@ -203,7 +203,7 @@ namespace Ingress.systemsetting
 
                     TreeViewItem masterNode4 = CreateMasterNode("15", "Device", style);
                     CreateSubNode(dtDefault, masterNode4, style, "38");
-                    if (IngressLib.SoftwareType == TypeOfSoftware.Ingress)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
                     {
                         TreeViewItem masterNode5 = CreateMasterNode("16", "E-Mail", style);
                         CreateSubNode(dtDefault, masterNode5, style, "45");
@@ -211,7 +211,7 @@ namespace Ingress.systemsetting
 
                     TreeViewItem masterNode6 = CreateMasterNode("14", "Leave Balances", style);
                     CreateSubNode(dtDefault, masterNode6, style, "46");
-                    if (IngressLib.SoftwareType == TypeOfSoftware.Ingress)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
                     {
                         TreeViewItem masterNode7 = CreateMasterNode("17", "Multilingual", style);
                         CreateSubNode(dtDefault, masterNode7, style, "50");
@@ -229,7 +229,7 @@ namespace Ingress.systemsetting
                     TreeViewItem masterNode11 = CreateMasterNode("23", "Roles", style);
                     CreateSubNode(dtDefault, masterNode11, style, "56");
 
-                    if (!(IngressLib.SystemSettings.Database == DatabaseType.MicrosoftAccess))
+                    if (!(IngressLib.SystemSettings.Database == DatabaseType.MDB))
                     {
                         TreeViewItem masterNode12 = CreateMasterNode("24", "Server Administration", style);
                         CreateSubNode(dtDefault, masterNode12, style, "598");
@@ -237,7 +237,7 @@ namespace Ingress.systemsetting
 
                     // Nodes built with the table overload have no children. Their enabled flag
                     // comes from that table's IsEnabled column.
-                    if (IngressLib.SoftwareType == TypeOfSoftware.Ingress)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
                         CreateMasterNode("40", "Shift Plan", style, dtDefault);
                     CreateMasterNode("25", "Software Settings", style, dtDefault);
                     CreateMasterNode("29", "SMS", style, dtDefault);
@@ -517,7 +517,7 @@ namespace Ingress.systemsetting
             // IsVisibleStandardVersion, except modules 4, 22 and 106.
             if (sID == "171")
             {
-                if (IngressLib.SystemSettings.Database == DatabaseType.MicrosoftAccess)
+                if (IngressLib.SystemSettings.Database == DatabaseType.MDB)
                 {
                     DataRow[] drModuleSubItem = dtData.Select("ModuleRelatedID=" + sID);
 
@@ -687,7 +687,7 @@ namespace Ingress.systemsetting
 
                         // Under Access, the dispatcher is pumped after each master node so the
                         // window stays responsive during the insert loop.
-                        if (IngressLib.SystemSettings.Database == DatabaseType.MicrosoftAccess)
+                        if (IngressLib.SystemSettings.Database == DatabaseType.MDB)
                         {
                             DoEvents();
                         }
@@ -815,7 +815,7 @@ namespace Ingress.systemsetting
                                 }
                             }
 
-                            if (IngressLib.SystemSettings.Database == DatabaseType.MicrosoftAccess)
+                            if (IngressLib.SystemSettings.Database == DatabaseType.MDB)
                             {
                                 DoEvents();
                             }
@@ -1298,7 +1298,7 @@ namespace Ingress.systemsetting
                     }
                 }
 
-                if (IngressLib.SoftwareType == TypeOfSoftware.Ingress)
+                if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
                 {
                     if (bMaster3Checked && bMaster7Checked && bMaster4Checked && bMaster8Checked)
                     {

@@ -157,7 +157,7 @@ namespace Ingress.systemsetting
                         {
                             // When the setting is _24_Hours, the stored value passes through
                             // Convert2400ToAMPM. Otherwise it is shown exactly as stored.
-                            xHazK3gTDL = AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat._24_Hours ?
+                            xHazK3gTDL = AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24 ?
                                 AppLib.lib.clsFuncs.Convert2400ToAMPM(dt.Rows[i]["ExecutionTime"].ToString()) :
                                 dt.Rows[i]["ExecutionTime"].ToString();
                         }

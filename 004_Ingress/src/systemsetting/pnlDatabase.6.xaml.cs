@@ -523,7 +523,7 @@ namespace Ingress.systemsetting
         {
             if (MainWindow.IsServerConfigurationChange())
                 return;
-            if (SystemSettings.Database == DatabaseType.MsSql)
+            if (SystemSettings.Database == DatabaseType.MSSQLServer)
                 RestoreDatabase_Sql();
         }
 
@@ -581,7 +581,7 @@ namespace Ingress.systemsetting
         {
             if (MainWindow.IsServerConfigurationChange())
                 return;
-            if (SystemSettings.Database == DatabaseType.MsSql)
+            if (SystemSettings.Database == DatabaseType.MSSQLServer)
                 DiagnosDatabase();
 
         }

@@ -194,7 +194,7 @@ namespace Ingress.systemsetting
                     // The stored timer is held as "HH:mm"; in AM/PM mode it is reformatted, e.g.
                     // "14:30" shows as "02:30 PM". A value without a colon throws on time[1] and
                     // aborts the rest of the load.
-                    if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.AMPM)
+                    if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                     {
                         string[] time = strTimer.Split(':');
                         TimeSpan ts = new TimeSpan(time[0].ToInt(), time[1].ToInt(), 0);
@@ -218,7 +218,7 @@ namespace Ingress.systemsetting
 
                 if (strTimer1 != string.Empty)
                 {
-                    if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.AMPM)
+                    if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                     {
                         string[] time = strTimer1.Split(':');
                         TimeSpan ts = new TimeSpan(time[0].ToInt(), time[1].ToInt(), 0);

@@ -201,7 +201,7 @@ namespace Ingress.systemsetting
                     SMTPServer = txtServer.Text.Trim();
                     // The port text is converted through ToInt before the send, so a value that
                     // cannot be converted reaches SmtpClient as whatever ToInt returns.
-                    SMTPPort = lib.clsCommon.ToInt(txtPort.Text.Trim()); 
+                    SMTPPort = AppLib.lib.clsCommon.ToInt(txtPort.Text.Trim()); 
                     EmailUserName = txtUserName.Text.Trim();
                     EmailPassword = txtPassword.Text.Trim();
                     EmailSSLRequired = sSSLframe;
@@ -210,7 +210,7 @@ namespace Ingress.systemsetting
                     EmailRecipient = txtUserName.Text.Trim();
                     EmailHRRecipient = txtUserName.Text.Trim();
 
-                    if (IngressLib.SoftwareType == TypeOfSoftware.Limited)  //Limited
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Limited)  //Limited
                     {
                         EmailBody = "Email testing from ICC...";
                         EmailSubject = "Test Mail";
@@ -460,13 +460,13 @@ namespace Ingress.systemsetting
             StringBuilder sbNewInfo = new StringBuilder();
             // Build server information send to server
             sbNewInfo.AppendLine("ServerIPAddress=" + sServer + "\n" + "NewServerIPAddress="
-                + lib.clsCommon.AddSlashToSpecialChar(txtServer.Text.Trim()));
+                + AppLib.lib.clsCommon.AddSlashToSpecialChar(txtServer.Text.Trim()));
             sbNewInfo.AppendLine("ServerPort=" + sPort + "\n" + "NewServerPort="
-                + lib.clsCommon.AddSlashToSpecialChar(txtPort.Text.Trim()));
+                + AppLib.lib.clsCommon.AddSlashToSpecialChar(txtPort.Text.Trim()));
             sbNewInfo.AppendLine("Username=" + sUsername + "\n" + "NewUsername="
-                + lib.clsCommon.AddSlashToSpecialChar(txtUserName.Text.Trim()));
+                + AppLib.lib.clsCommon.AddSlashToSpecialChar(txtUserName.Text.Trim()));
             sbNewInfo.AppendLine("Password=" + sPassword + "\n" + "NewPassword="
-                + lib.clsCommon.AddSlashToSpecialChar(txtPassword.Text.Trim()));
+                + AppLib.lib.clsCommon.AddSlashToSpecialChar(txtPassword.Text.Trim()));
 
             // Each setting is written and audited only when its trimmed value differs from the
             // stored one. The first failed write returns false, and settings written before it
@@ -475,7 +475,7 @@ namespace Ingress.systemsetting
             {
                 if (lib.clsFuncs.UpdateSystemSettings("SMTPServer", txtServer.Text))
                 {
-                    lib.clsFuncs.WriteAuditTrail(lib.clsConst.ClientLog_TableName.Settings.ToString(),
+                    lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Settings.ToString(),
                         "", MainWindow.LoginUserID.ToString(), ((object[])MainWindow.AccountButton.Tag)[1].ToString(),
                         "System Parameters - SMTPServer", sServer, txtServer.Text.Trim(), "");
                 }
@@ -489,7 +489,7 @@ namespace Ingress.systemsetting
             {
                 if (lib.clsFuncs.UpdateSystemSettings("SMTPPort", txtPort.Text))
                 {
-                    lib.clsFuncs.WriteAuditTrail(lib.clsConst.ClientLog_TableName.Settings.ToString(),
+                    lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Settings.ToString(),
                         "", MainWindow.LoginUserID.ToString(), ((object[])MainWindow.AccountButton.Tag)[1].ToString(),
                         "System Parameters - SMTPPort", sPort, txtPort.Text.Trim(), "");
                 }
@@ -503,7 +503,7 @@ namespace Ingress.systemsetting
             {
                 if (lib.clsFuncs.UpdateSystemSettings("SMTPUsername", txtUserName.Text))
                 {
-                    lib.clsFuncs.WriteAuditTrail(lib.clsConst.ClientLog_TableName.Settings.ToString(),
+                    lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Settings.ToString(),
                         "", MainWindow.LoginUserID.ToString(), ((object[])MainWindow.AccountButton.Tag)[1].ToString(),
                         "System Parameters - SMTPUsername", sUsername, txtUserName.Text.Trim(), "");
                 }
@@ -518,7 +518,7 @@ namespace Ingress.systemsetting
                 if (lib.clsFuncs.UpdateSystemSettings("SMTPPassword", txtPassword.Text))
                 {
                     // Passwords are masked in the audit trail
-                    lib.clsFuncs.WriteAuditTrail(lib.clsConst.ClientLog_TableName.Settings.ToString(),
+                    lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Settings.ToString(),
                         "", MainWindow.LoginUserID.ToString(), ((object[])MainWindow.AccountButton.Tag)[1].ToString(),
                         "System Parameters - SMTPPassword", "******", "******", "");
                 }
@@ -538,7 +538,7 @@ namespace Ingress.systemsetting
                 {
                     if (lib.clsFuncs.UpdateSystemSettings("SMTPSSLRequired", "1"))
                     {
-                        lib.clsFuncs.WriteAuditTrail(lib.clsConst.ClientLog_TableName.Settings.ToString(),
+                        lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Settings.ToString(),
                             "", MainWindow.LoginUserID.ToString(), ((object[])MainWindow.AccountButton.Tag)[1].ToString(),
                             "System Parameters - SMTPSSLRequired", "1", "True", "");
                     }
@@ -556,7 +556,7 @@ namespace Ingress.systemsetting
                 {
                     if (lib.clsFuncs.UpdateSystemSettings("SMTPSSLRequired", "0"))
                     {
-                        lib.clsFuncs.WriteAuditTrail(lib.clsConst.ClientLog_TableName.Settings.ToString(),
+                        lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Settings.ToString(),
                             "", MainWindow.LoginUserID.ToString(), ((object[])MainWindow.AccountButton.Tag)[1].ToString(),
                             "System Parameters - SMTPSSLRequired", "0", "False", "");
                     }
@@ -862,7 +862,7 @@ namespace Ingress.systemsetting
                                 if (sRecipientID != null && sRecipientID != "" && sName != null && sEmail != null)
                                 {
                                     // Check whether new or existing recipient
-                                    if (lib.clsCommon.ToInt(sRecipientID) < 0)
+                                    if (AppLib.lib.clsCommon.ToInt(sRecipientID) < 0)
                                     {
                                         string[] c = { grdRecipient.GetCellValue(rowHandle, "Name") as string,
                                                          grdRecipient.GetCellValue(rowHandle, "Email") as string };
@@ -887,7 +887,7 @@ namespace Ingress.systemsetting
                         }
 
                         // Delete missing recipient in database
-                        recipientIDList = lib.clsCommon.RemoveLastChar(recipientIDList, 1);
+                        recipientIDList = AppLib.lib.clsCommon.RemoveLastChar(recipientIDList, 1);
                         // The list holds only stored IDs that are still in the grid, and it is
                         // passed to RemoveSystemEmailByID. If every row is new, the list is empty
                         // after the last character is stripped.
@@ -968,7 +968,7 @@ namespace Ingress.systemsetting
                     foreach (DataRow dr in dtRecipient.Rows)
                     {
                         // This is an existing recipient
-                        if (lib.clsCommon.ToInt(dr[0].ToString()) > 0)
+                        if (AppLib.lib.clsCommon.ToInt(dr[0].ToString()) > 0)
                         {
                             // Flag of recipient still in DB
                             bool isNew = false;
@@ -1024,7 +1024,7 @@ namespace Ingress.systemsetting
                             // Recipient is no longer in DB
                             if (!isNew)
                             {
-                                lib.clsFuncs.WriteAuditTrail_WithChild(lib.clsConst.ClientLog_TableName.Settings.ToString(),
+                                lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Settings.ToString(),
                                 "", MainWindow.LoginUserID.ToString(), ((object[])MainWindow.AccountButton.Tag)[1].ToString(),
                                 "System Event - Recipient email setting", dr[0].ToString(),
                                  dr[1].ToString() + " (" + dr[2].ToString() + ")", "", "", "", "");
@@ -1037,7 +1037,7 @@ namespace Ingress.systemsetting
                     {
                         // These are recipients present only after the update, such as newly
                         // inserted rows, and each is logged once.
-                        lib.clsFuncs.WriteAuditTrail_WithChild(lib.clsConst.ClientLog_TableName.Settings.ToString(),
+                        lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Settings.ToString(),
                                 "", MainWindow.LoginUserID.ToString(), ((object[])MainWindow.AccountButton.Tag)[1].ToString(),
                                 "System Event - Recipient email setting", dr[0].ToString(),
                                  dr[1].ToString() + " (" + dr[2].ToString() + ")", "", "", "", "");
@@ -1046,7 +1046,7 @@ namespace Ingress.systemsetting
                     // Update modification
                     foreach (DataRow dr in dt.Rows)
                     {
-                        lib.clsFuncs.WriteAuditTrail_WithChild(lib.clsConst.ClientLog_TableName.Settings.ToString(),
+                        lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Settings.ToString(),
                                 "", MainWindow.LoginUserID.ToString(), ((object[])MainWindow.AccountButton.Tag)[1].ToString(),
                                 "System Event - Recipient email setting", dr[0].ToString(),
                                  dr[1].ToString(), dr[2].ToString(), dr[3].ToString(), dr[4].ToString(), "");
@@ -1454,7 +1454,7 @@ namespace Ingress.systemsetting
                     int rowHandle = grdRecipient.GetRowHandleByVisibleIndex(i);
                     if (!grdRecipient.IsGroupRowHandle(rowHandle))
                     {
-                        bool state = lib.clsCommon.ToBoolean(grdRecipient.GetCellValue(rowHandle, "Select1"));
+                        bool state = AppLib.lib.clsCommon.ToBoolean(grdRecipient.GetCellValue(rowHandle, "Select1"));
                         if (state == true)
                         {
                             count++;
@@ -1619,7 +1619,7 @@ namespace Ingress.systemsetting
                 {
                     grdRecipient.BeginDataUpdate();
 
-                    bool bCurrentState = lib.clsCommon.ToBoolean(grdRecipient.GetFocusedRowCellValue("Select1"));
+                    bool bCurrentState = AppLib.lib.clsCommon.ToBoolean(grdRecipient.GetFocusedRowCellValue("Select1"));
                     // These are compared against the string form of the key recorded in KeyDown.
                     if (GridKeyPressed == "Space" || GridKeyPressed == "ALT, Space")
                     {

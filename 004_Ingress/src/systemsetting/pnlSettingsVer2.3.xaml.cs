@@ -7,7 +7,7 @@ using System.Windows.Markup;
 using System.Windows.Media.Imaging;
 using AppLib;
 using AppLib.Data;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using AppLib.lib;
 using DevExpress.Xpf.Editors;
 using Microsoft.VisualBasic;
@@ -72,7 +72,7 @@ namespace Ingress.systemsetting
 					MainWindow.bChangeCountry = false;
 				}
 
-				if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.T12Hours)
+				if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
 					ControlHelper.SetDevExpTextEdit(txtAutoSyncTime, "12:00 AM");
 				else
 					ControlHelper.SetDevExpTextEdit(txtAutoSyncTime, "00:00");
@@ -108,12 +108,12 @@ namespace Ingress.systemsetting
 					// any pattern other than these two leaves bTimeFormat at its default.
 					if (strDateFormat[1] == "HH:mm")
 					{
-						bTimeFormat = DateTimeFormat_TimeFormat.T24Hours;
+						bTimeFormat = DateTimeFormat_TimeFormat.Hour24;
 						cboTimeFormat.SelectedItem = "24 hours";
 					}
 					else if (strDateFormat[1] == "h:mmtt")
 					{
-						bTimeFormat = DateTimeFormat_TimeFormat.T12Hours;
+						bTimeFormat = DateTimeFormat_TimeFormat.Hour12;
 						cboTimeFormat.SelectedItem = "12 hours";
 					}
 
@@ -203,7 +203,7 @@ namespace Ingress.systemsetting
 					chkDisableOffline.IsChecked = fdDisableOffline == "Y" ? true : false;
 
 					row = dtTemp.Select("fdSettingName='DeviceWorkingAutoSyncTime'");
-					if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.T12Hours)
+					if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
 						fdAutoSyncTime = clsFuncs.Convert2400ToAMPM(row[0][1].ToString());
 					else
 						fdAutoSyncTime = row[0][1].ToString();
@@ -404,7 +404,7 @@ namespace Ingress.systemsetting
 					// These defaults are written first and overwritten just below by the stored
 					// specify and sync times. The branch follows the format just read from the
 					// database, while the overwrites follow the cached SystemSettings.TimeFormat.
-					if (bTimeFormat == DateTimeFormat_TimeFormat.T12Hours)
+					if (bTimeFormat == DateTimeFormat_TimeFormat.Hour12)
 					{
 						ControlHelper.SetDevExpTextEdit(txtSpecifyFirst, "01:00 AM");
 						ControlHelper.SetDevExpTextEdit(txtSpecifySecond, "02:00 AM");
@@ -418,7 +418,7 @@ namespace Ingress.systemsetting
 					}
 
 					row = dtTemp.Select("fdSettingName='SpecifyTimeFirst'");
-					if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.T12Hours)
+					if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
 					{
 						fdSpecifyTimeFirst = clsFuncs.Convert2400ToAMPM(row[0][1].ToString());
 					}
@@ -430,7 +430,7 @@ namespace Ingress.systemsetting
 					txtSpecifyFirst.Text = fdSpecifyTimeFirst;
 
 					row = dtTemp.Select("fdSettingName='SpecifyTimeSecond'");
-					if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.T12Hours)
+					if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
 					{
 						fdSpecifyTimeSecond = clsFuncs.Convert2400ToAMPM(row[0][1].ToString());
 					}
@@ -579,7 +579,7 @@ namespace Ingress.systemsetting
 				}
 
 				// The visitor tab is removed for Access databases and for the Lite edition.
-				if (SystemSettings.Database == DatabaseType.Access || IngressLib.SoftwareType == TypeOfSoftware.Lite)
+				if (SystemSettings.Database == DatabaseType.MDB || IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Lite)
 				{
 					this.tabVisitor.Visibility = Visibility.Collapsed;
 					this.grpVisitor.Visibility = Visibility.Collapsed;
@@ -587,7 +587,7 @@ namespace Ingress.systemsetting
 
 				// Lite hides server, device-sync, offline, timezone and false-log options by
 				// zeroing row heights or collapsing grids, and it shrinks the containers.
-				if (IngressLib.SoftwareType == TypeOfSoftware.Lite)
+				if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Lite)
 				{
 					btnResetAccess.Visibility = Visibility.Hidden;
 					grdSystem.Height = 300;
@@ -615,7 +615,7 @@ namespace Ingress.systemsetting
 				}
 
 				// Authentication options stay visible only in Lite for system user 0 or 1.
-				if (!(IngressLib.SoftwareType == TypeOfSoftware.Lite && (SystemSettings.SystemUserID == 1 || SystemSettings.SystemUserID == 0)))
+				if (!(IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Lite && (SystemSettings.SystemUserID == 1 || SystemSettings.SystemUserID == 0)))
 				{
 					tblEnableAuthentication.Visibility = Visibility.Hidden;
 					chkEnableAuthentication.Visibility = Visibility.Hidden;
@@ -624,7 +624,7 @@ namespace Ingress.systemsetting
 
 
 				// In Lite, password policy controls are hidden while authentication is off.
-				if (IngressLib.SoftwareType == TypeOfSoftware.Lite && chkEnableAuthentication.IsChecked == false) SetVisiblePasswordPolicy(false);
+				if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Lite && chkEnableAuthentication.IsChecked == false) SetVisiblePasswordPolicy(false);
 
 				// Temperature settings require all three ADMS values to be non-empty.
 				if (MainWindow.gAdmsUsername != string.Empty & MainWindow.gAdmsPassword != string.Empty & MainWindow.gAdmsDomainUrl != string.Empty)
@@ -646,7 +646,7 @@ namespace Ingress.systemsetting
 				}
 
 				// The V3 temperature box is shown only in the Lite edition.
-				if (IngressLib.SoftwareType != TypeOfSoftware.Lite)
+				if (IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.Lite)
 				{
 					tblTemperatureV3.Visibility = Visibility.Hidden;
 					txtTemperatureV3.Visibility = Visibility.Hidden;

@@ -15,7 +15,7 @@ using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Editors;
 using System.Windows.Automation.Peers;
 using System.Runtime.CompilerServices;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 
 namespace Ingress.systemsetting
 {
@@ -87,7 +87,7 @@ namespace Ingress.systemsetting
 
                 // Written only on a real switch from 24 hours, so saving with no change leaves the
                 // store and audit trail alone.
-                if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Time_24H)
+                if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24)
                 {
                     if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.TimeFormat, sTimeFormatEN))
                     {
@@ -106,7 +106,7 @@ namespace Ingress.systemsetting
                 sTimeFormat = "HH:mm:ss";
 
                 // Same rule the other way round: written only when the stored format was 12 hours.
-                if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Time_12H)
+                if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                 {
                     if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.TimeFormat, sTimeFormatEN))
                     {
@@ -299,7 +299,7 @@ namespace Ingress.systemsetting
                     return false;
             }
 
-            if (SoftwareType == TypeOfSoftware.INGRESS)
+            if (SoftwareType == TypeOfSoftware.Ingress)
             {
                 // Only system user IDs 0 and 1 may change the sign-in mode. For anyone else the
                 // box is ignored without a message.
@@ -408,7 +408,7 @@ namespace Ingress.systemsetting
                     return false;
             }
 
-            if (SoftwareType == TypeOfSoftware.INGRESS)
+            if (SoftwareType == TypeOfSoftware.Ingress)
             {
                 // "{0:0}" rounds to a whole number, for example "37.6" gives "38", so only
                 // whole-degree changes are compared and stored.

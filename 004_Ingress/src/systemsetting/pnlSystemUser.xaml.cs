@@ -4,7 +4,7 @@ using System.Windows.Input;
 using System.Data;
 using System.Windows;
 using AppLib;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using AppLib.lib;
 using DevExpress.Xpf.Grid;
 
@@ -81,7 +81,7 @@ namespace Ingress.systemsetting
 
             // Only the Lite software type hides the push notification column; nothing here sets it
             // visible again.
-            if (IngressLib.SoftwareType == TypeOfSoftware.Lite)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Lite)
             {
                 PushNotification.Visible = false;
             }
@@ -247,7 +247,7 @@ namespace Ingress.systemsetting
                 {
                     // The module name is taken from the second element of the object array stored
                     // in the system button's Tag.
-                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.ACCOUNT.ToString(), MainWindow.LOGIN_ID, MainWindow.MODULE_ID.ToString(), ((object[])MainWindow.btnSystem.Tag)[1].ToString(), clsConst.ClientLog_Action.DELETE.ToString(), accountID, accountName);
+                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.ACCOUNT.ToString(), MainWindow.LOGIN_ID, MainWindow.MODULE_ID.ToString(), ((object[])MainWindow.btnSystem.Tag)[1].ToString(), clsConst.ClientLog_Action.Delete.ToString(), accountID, accountName);
                     this.Cursor = Cursors.Arrow;
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(clsLanguage.General_DeleteSuccessfully), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information, MessageBoxResult.OK, MessageBoxOptions.None);
                 }

@@ -132,7 +132,7 @@ namespace Ingress.systemsetting
             SetControlEditable(false, true);
             // The PowerBI group is shown only on PostgreSQL. A zero row height hides it, but the
             // upload timer below is still started.
-            if (SystemSettings.Database == DatabaseType.POSTGRESQL)
+            if (SystemSettings.Database == DatabaseType.PostgreSQL)
             {
                 gridPowerBI.Height = new GridLength(1, GridUnitType.Star); 
 
@@ -319,7 +319,7 @@ namespace Ingress.systemsetting
                     // The edit mask follows the system time format. The stored time goes through
                     // Convert2400ToAMPM only when the 12-hour format is active, so the text fits
                     // the mask.
-                    if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Format_12)
+                    if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                     {
                         this.Dispatcher.Invoke(new Action(delegate()
                         {
@@ -337,7 +337,7 @@ namespace Ingress.systemsetting
                     // dr[0] throws when no 'webimportTime' row exists. The empty catch then leaves
                     // oldLastupload and txtSpecifyFirst as they were.
                     DataRow[] dr = dt.Select("module = 'webimportTime'");
-                    if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Format_12)
+                    if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                     {
                         oldLastupload = clsFuncs.Convert2400ToAMPM(dr[0][1].ToString());
                     }

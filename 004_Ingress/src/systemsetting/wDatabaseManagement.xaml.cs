@@ -17,7 +17,7 @@ using AppLib.lib;
 using KellermanSoftware.SharpZipWrapper;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using static AppLib.IngressLib.SystemSettings;
 using static AppLib.lib.clsConst;
 using static AppLib.lib.clsFuncs;
@@ -707,7 +707,7 @@ namespace Ingress.systemsetting
                             //Reset the setting
                             MainWindow.InitApplicationSettingsAsync(true);
 
-                            if (IngressLib.SoftwareType == TypeOfSoftware.Ingress)
+                            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
                             {
                                 //Start server
                                 MainWindow.SendCommandToServer(Client.Client_AutoStartupServer());

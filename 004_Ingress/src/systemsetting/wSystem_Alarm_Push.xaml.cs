@@ -111,7 +111,7 @@ namespace Ingress.systemsetting
                     {
                         dv["Select"] = dr["Select"];
                     }
-                    if (lib.clsCommon.ToBoolean(dv["Select"].ToString()))
+                    if (AppLib.lib.clsCommon.ToBoolean(dv["Select"].ToString()))
                         cnt++;
                 }
                 if (dtViewOnly.Rows.Count == cnt)
@@ -144,7 +144,7 @@ namespace Ingress.systemsetting
                         row["UserRoleName"] = dr["UserRoleName"];
                         dtTemp.Rows.Add(row);
 
-                        if (lib.clsCommon.ToBoolean(dr["Select"].ToString()))
+                        if (AppLib.lib.clsCommon.ToBoolean(dr["Select"].ToString()))
                             cnt++;
                     }
                 }
@@ -284,7 +284,7 @@ namespace Ingress.systemsetting
                         {
                             if (dv["MobileToken"].ToString() == "")
                             {
-                                if (lib.clsCommon.ToBoolean(dv["Select"].ToString()))
+                                if (AppLib.lib.clsCommon.ToBoolean(dv["Select"].ToString()))
                                 {
                                     lib.clsFuncs.InsertSystemEventAlarmPushNotification(strPriority, dv["UserID"].ToString());
                                     dt.Rows.Add(new string[] { dv["UserID"].ToString() });

@@ -64,7 +64,7 @@ namespace Ingress.Door.zone
 
             // The mask has to be set before Text is assigned below, so the loaded value is read
             // with the same 12- or 24-hour format it is shown in.
-            if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.H_24Hours)
+            if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24)
             {
                 SetTimeMask(SunStartTime1, "HH:mm");
                 SetTimeMask(SunEndTime1, "HH:mm");

@@ -493,7 +493,7 @@ namespace Ingress.Door.zone
                     //data delete
                     if (isPresent == false)
                         AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Device.ToString(),
-                            AppLib.lib.clsConst.ClientLog_Action.Delele.ToString(),
+                            AppLib.lib.clsConst.ClientLog_Action.Delete.ToString(),
                             MainWindow.selectDoorID.ToString(),
                             ((object[])MainWindow.mainWindow.Tag)[1].ToString(),
                             "Combination User Group",
@@ -548,7 +548,7 @@ namespace Ingress.Door.zone
                     //data delete
                     if (isPresent == false)
                         AppLib.lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Device.ToString(),
-                            AppLib.lib.clsConst.ClientLog_Action.Delele.ToString(),
+                            AppLib.lib.clsConst.ClientLog_Action.Delete.ToString(),
                             MainWindow.selectDoorID.ToString(),
                             ((object[])MainWindow.mainWindow.Tag)[1].ToString(),
                             "Combination Group Access Door",

@@ -51,7 +51,7 @@ namespace Ingress.reports.popup
 
                 // In this software type only stand-alone events exist, so the source chooser row
                 // is collapsed to zero height and the stand-alone source is forced.
-                if (AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.TATSendiri)
+                if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.TATSendiri)
                 {
                     // hide area criteria pencarian
                     grdSearchOption.Height = new GridLength(0, GridUnitType.Pixel);
@@ -220,7 +220,7 @@ namespace Ingress.reports.popup
         {
             try
             {
-                if (AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.TATSendiri)
+                if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.TATSendiri)
                 {
                     if (allEvent_Stand)
                     {

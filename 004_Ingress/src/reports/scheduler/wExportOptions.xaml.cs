@@ -949,7 +949,7 @@ namespace Ingress.reports.scheduler
         /// </summary>
         protected void LoadDateControl()
         {
-            if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hours_12)
+            if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
             {
                 ControlInvoker.SetTimeTextEditMask(txtRuntime, clsLanguage.TIME12_HH_MM_PATTERN);
             }
