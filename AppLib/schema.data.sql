@@ -75,3 +75,18 @@ CREATE TABLE IF NOT EXISTS hrselection (
   Category VARCHAR(50) NOT NULL DEFAULT '',
   Name VARCHAR(200) NOT NULL
 );
+
+-- Pay rate of a user for a work code (job costing).
+CREATE TABLE IF NOT EXISTS remarkuserrate (
+  WorkCode INT NOT NULL,
+  UserID INT NOT NULL,
+  Rate VARCHAR(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (WorkCode, UserID)
+);
+
+-- The database cleaning plan: how long each activity's records are kept, and when cleaning runs.
+CREATE TABLE IF NOT EXISTS dbcleaning (
+  Activity VARCHAR(100) NOT NULL PRIMARY KEY,
+  DBcleaning VARCHAR(50) NOT NULL DEFAULT '',
+  ExecutionTime VARCHAR(20) NOT NULL DEFAULT ''
+);
