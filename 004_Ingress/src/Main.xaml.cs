@@ -20,6 +20,7 @@ using System.Windows.Threading;
 using VideoOS.Platform;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Docking;
+using DevExpress.Xpf.Ribbon;
 using Newtonsoft.Json;
 using Ingress.SplashScreen;
 using VideoOS.Platform.Client;
@@ -34,9 +35,6 @@ using System.Drawing;
 using DevExpress.XtraReports;
 using DevExpress.XtraReports.UI;
 using System.Web.Script.Serialization;
-using CommandDeviceLib.Models;
-using CommandDeviceLib;
-using Ingress.CommandDeviceLib;
 using VideoOS.Platform.Admin;
 using Builder = AppLib.lib.Model.Report.Builder;
 using ExcelElement = AppLib.lib.Model.ReportDesigner.SimpleElement.ExcelElement;
@@ -50,15 +48,7 @@ using DevExpress.Xpf.Charts;
 using Ke.Bee.Mjpg.MjpegProcessor;
 using System.Drawing.Text;
 using System.Windows.Interop;
-using FormVideo.ViewItemPlugins.FormVideo;
 using System.Windows.Documents.DocumentStructures;
-using Ingress.FormAccessGroup;
-using Ingress.FormAutomation;
-using Ingress.FormMonitor;
-using Ingress.FormNetwork;
-using Ingress.FormSettings;
-using Ingress.FormEvent;
-using Ingress.FormDataArchive;
 using DevExpress.Xpf.Carousel;
 using System.Net.WebSockets;
 using System.Net.Security;
@@ -158,15 +148,15 @@ namespace Ingress
                             clsFuncs.WriteErrorDebugFile("[Ping Fail] Server IP Address Not Responded!!");
                             return false;
                         }
-                    FQ1B2KxA6A = new TcpClient();
+                    tcpClient = new TcpClient();
                     var ep = new IPEndPoint(IPAddress.Parse(IP_Server), Server_Port);
-                    FQ1B2KxA6A.Connect(ep);
-                    ADYB7YZ1pl = FQ1B2KxA6A.GetStream();
+                    tcpClient.Connect(ep);
+                    networkStream = tcpClient.GetStream();
 
                     // Publishes the connected client and stream on IngressLib so other code can
                     // use the same socket after this point.
-                    IngressLib.Client = FQ1B2KxA6A;
-                    IngressLib.ClientStream = ADYB7YZ1pl;
+                    IngressLib.Client = tcpClient;
+                    IngressLib.ClientStream = networkStream;
 
                     // The socket stays open and published even when the login is rejected; only
                     // the returned false tells the caller it failed.
@@ -193,16 +183,16 @@ namespace Ingress
         {
             try
             {
-                if (ADYB7YZ1pl != null)
+                if (networkStream != null)
                 {
                     // The login message is sent as ASCII, so any character outside that range is
                     // written as '?'.
                     ASCIIEncoding asen = new ASCIIEncoding();
                     byte[] ba = asen.GetBytes(AppLib.core.Client.Client_Login());
 
-                    ADYB7YZ1pl.Write(ba, 0, ba.Length);
-                    ADYB7YZ1pl.Flush();
-                    if (ADYB7YZ1pl.CanRead)
+                    networkStream.Write(ba, 0, ba.Length);
+                    networkStream.Flush();
+                    if (networkStream.CanRead)
                     {
                         byte[] myReadBuffer = new byte[1024];
                         StringBuilder myCompleteMessage = new StringBuilder();
@@ -216,14 +206,14 @@ namespace Ingress
                             // Bounds each read to 30 seconds so a silent server cannot hang
                             // startup; a timeout throws, and the empty catch turns it into a
                             // failed login.
-                            ADYB7YZ1pl.ReadTimeout = 30000;
-                            numberOfBytesRead = ADYB7YZ1pl.Read(myReadBuffer, 0, myReadBuffer.Length);
+                            networkStream.ReadTimeout = 30000;
+                            numberOfBytesRead = networkStream.Read(myReadBuffer, 0, myReadBuffer.Length);
                             myCompleteMessage.AppendFormat("{0}", Encoding.ASCII.GetString(myReadBuffer, 0, numberOfBytesRead));
                         }
-                        while (ADYB7YZ1pl.DataAvailable);
+                        while (networkStream.DataAvailable);
                         // Puts back the infinite timeout so later blocking reads on this shared
                         // stream, such as the listener thread, are not cut off after 30 seconds.
-                        ADYB7YZ1pl.ReadTimeout = -1;
+                        networkStream.ReadTimeout = -1;
                         if (!String.IsNullOrEmpty(myCompleteMessage.ToString()))
                             if (clsCommon.ToInt(myCompleteMessage.ToString()) == 11)
                                 return true;
@@ -234,7 +224,7 @@ namespace Ingress
             // Runs on every failure path too, so the stream never keeps the 30-second timeout; if
             // the stream field is null this line throws out of the method instead of returning
             // false.
-            ADYB7YZ1pl.ReadTimeout = -1;
+            networkStream.ReadTimeout = -1;
             return false;
         }
 
@@ -242,13 +232,13 @@ namespace Ingress
         {
             try
             {
-                qJvBZiDZTc = new Thread(new ThreadStart(ListenServerSignal_RunningThread));
+                tcpReadingThread = new Thread(new ThreadStart(ListenServerSignal_RunningThread));
                 // The listener runs in its own STA thread and is a background thread, so it does
                 // not keep the process alive when the window closes.
-                qJvBZiDZTc.SetApartmentState(ApartmentState.STA);
-                qJvBZiDZTc.IsBackground = true;
-                qJvBZiDZTc.Name = "ListenServerSignalLine";
-                qJvBZiDZTc.Start();
+                tcpReadingThread.SetApartmentState(ApartmentState.STA);
+                tcpReadingThread.IsBackground = true;
+                tcpReadingThread.Name = "ListenServerSignalLine";
+                tcpReadingThread.Start();
             }
             catch (Exception ex)
             {

@@ -41,9 +41,9 @@ namespace Ingress
                 qxBBTVtUUm = true;
                 isCloseReconnectServerWindow = false;
 
-                qJvBZiDZTc = null;
-                FQ1B2KxA6A = null;
-                ADYB7YZ1pl = null;
+                tcpReadingThread = null;
+                tcpClient = null;
+                networkStream = null;
 
                 // A count of zero or less makes no attempt; the window opens and closes at once.
                 int ser_count = clsFuncs.GetReconnectServerCount();

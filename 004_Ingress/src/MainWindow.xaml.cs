@@ -258,6 +258,31 @@ namespace Ingress
 
         public static BarButtonItem barReports_MonthlyPayClasss;
 
+        // Ribbon groups and items that InitBarButtonItem keeps and that are declared nowhere else.
+        private RibbonPageGroup rpgDevice_Enabled;
+        private RibbonPageGroup rpgDevice_Update;
+        private RibbonPageGroup rpgDevice_CommandQueue;
+        private RibbonPageGroup rpgDevice_Search;
+        private RibbonPageGroup rpgDeviceZone_Zone;
+        private RibbonPageGroup rpgDeviceZone_Device;
+        private RibbonPageGroup rpgDeviceZone_UserGroup;
+        private RibbonPageGroup rpgDeviceZone_Combination;
+        private RibbonPageGroup rpgReal_VisualMap;
+        private RibbonPageGroup rpgAttendance_PayClass;
+        private BarButtonItem barQuickSetupWizard;
+        private BarSplitButtonItem barUser_BRASARIX;
+        private BarSplitButtonItem barUser_USBManagement;
+        private BarButtonItem barDoorAddDoorGroup;
+        private BarButtonItem barDoorRemoveDoorGroup;
+        private BarButtonItem barDoorAddTimezoneHoliday;
+        private BarButtonItem barDoorRemoveTimezoneHoliday;
+        private BarButtonItem barZoneMulticard_AddUserGroup;
+        private BarButtonItem barZoneMulticard_RemoveUserGroup;
+        private BarButtonItem barZoneMulticard_AddCombinationGroup;
+        private BarButtonItem barZoneMulticard_RemoveCombinationGroup;
+        private BarButtonItem barTAconfiguration;
+        private BarButtonItem barVMSconfiguration;
+
         /// <summary>
         /// All of these shared collections are created when the type loads, so callers can use them
         /// without a null check. List and Dictionary are not synchronized. Any code that touches
@@ -461,9 +486,9 @@ namespace Ingress
         public static string gAdmsUsername = "";
         public static string gAdmsPassword = "";
 
-        internal static LanguageReload language;
+        internal static LanguageReload language = new LanguageReload();
 
-        internal static CameraSettings cameraSettings;
+        internal static CameraSettings cameraSettings = new CameraSettings();
 
         internal static TreeView _treeViewObj;
         internal static TreeViewItem _DeviceTreeView;
@@ -523,5 +548,35 @@ namespace Ingress
         System.Timers.Timer batteryCheckTimer;
         System.Timers.Timer batteryStatusSocketTimer;
         winMonitor winmonitor;
+
+        #region Start-up
+        // Used by the pieces under these names and declared nowhere else.
+        private static bool vTPBexYehn;                 // the start-up (StartMainWindow) is running
+        private static string jwqBy3fsWp = "Database server is currently unavailable.";
+        private bool WrlB8MkoTE;                        // ping the server before connecting (ConnectServer)
+        private bool mcRBDJSI7P;                        // the logout has been recorded
+        private bool B3nBhUv3gf;
+        private bool EYaB3exIB0;
+        private string frBBdfycDY;
+        private string lbZBt1Bl7R;                      // name of the selected ribbon page
+        private string u8VBExEE3T;                      // name of the open screen or report
+        private System.Timers.Timer Vgj4NPWqPE;
+        private System.Timers.Timer f2P4puIrF1;
+        internal static TreeViewItem YPMBulAOhq;        // the selected node of the module's tree
+        internal static int KoEB5fXsgN;                 // the ID of the selected node
+        private AlertControl GVRBB9AFnZ;                // the alert of new events and activities
+        private AlertInfo SOOB4J6SWn;
+        private string AMdBXcSYS1;
+        private bool IHIBoxGVxj;                        // logged off: the status bar shows the short caption
+        private string OTRBvVB3CF;
+        #endregion
+
+        // Used by the pieces under these names and declared nowhere else.
+        public static string gAdmsServerPort = "";
+        private static bool _mapwait;                   // a map refresh is running
+        private static bool _standalonewait;            // a stand-alone refresh is running
+        private static int UserTotalCount;              // users when the user module last loaded
+        private static string frmName = "MainWindow";   // the module name of this window's error log lines
+        private static string Dx5BI6DSLe;
     }
 }
