@@ -136,7 +136,7 @@ namespace Ingress
             {
                 // The software type and login-screen setting are read on the timer thread. Only
                 // the captured values are used inside the dispatched action.
-                bool v3 = IngressLib.SoftwareType == TypeOfSoftware.V3;
+                bool v3 = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.V3;
                 bool isWithoutLogin = !IngressLib.SystemSettings.IsEnableLoginScreen;
                 bbiLoginInfo.Dispatcher.BeginInvoke(new Action(() =>
                 {
@@ -188,7 +188,7 @@ namespace Ingress
             bbiSDKVersion.ContentTemplate = CreateStatusBarTemplate(bbiSDKVersion_DataTemplate, clsFuncs.GetSDKVersion());
 
             #region "Software connection"
-            if (IngressLib.SoftwareType == TypeOfSoftware.V3)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.V3)
             {
                 // The V3 software type has no Ingress server connection, so that status item is
                 // hidden instead of filled.
