@@ -1,16 +1,17 @@
 -- Tables that the monitoring screens read (AppLib/lib/clsFuncs.Monitoring.cs, Function.Monitoring.cs).
 
--- Cameras and the door each watches.
+-- Cameras and the door each watches (the same table as AppLib's other camera readers use).
 CREATE TABLE IF NOT EXISTS camera (
-  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
-  name VARCHAR(200) NOT NULL DEFAULT '',
-  doorid INT NOT NULL DEFAULT 0,
-  cameratype VARCHAR(50) NOT NULL DEFAULT '',
-  camid VARCHAR(100) NOT NULL DEFAULT '',
-  videourl VARCHAR(500) NOT NULL DEFAULT '',
-  snapshoturl VARCHAR(500) NOT NULL DEFAULT '',
-  cameralogin VARCHAR(100) NOT NULL DEFAULT '',
-  camerapassword VARCHAR(100) NOT NULL DEFAULT ''
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DoorID INT NOT NULL DEFAULT 0,
+  Name VARCHAR(200) NOT NULL DEFAULT '',
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  Type VARCHAR(50) NOT NULL DEFAULT '',
+  CamID VARCHAR(100) NOT NULL DEFAULT '',
+  VideoURL VARCHAR(500) NOT NULL DEFAULT '',
+  SnapshotURL VARCHAR(500) NOT NULL DEFAULT '',
+  CameraLogin VARCHAR(200) NOT NULL DEFAULT '',
+  CameraPassword VARCHAR(200) NOT NULL DEFAULT ''
 );
 
 -- The current state of each door (its last state event): text and code (255 when normal).
@@ -46,14 +47,3 @@ CREATE TABLE IF NOT EXISTS eventlog (
   KEY ix_eventlog_time (eventtime)
 );
 
--- Health-screening records: temperature, mask check, photo (Base64) and the operator's remark.
-CREATE TABLE IF NOT EXISTS healthlog (
-  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
-  checkin DATETIME NOT NULL,
-  doorid INT NOT NULL DEFAULT 0,
-  userid VARCHAR(50) NOT NULL DEFAULT '',
-  temperature VARCHAR(10) NOT NULL DEFAULT '',
-  mask VARCHAR(10) NOT NULL DEFAULT '',
-  photo LONGTEXT NULL,
-  remark VARCHAR(500) NOT NULL DEFAULT ''
-);

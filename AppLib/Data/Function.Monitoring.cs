@@ -40,22 +40,5 @@ namespace AppLib.Data
         {
             return clsFuncs.GetMonitoringStandAloneStatusLog(dateFrom, dateTo, sDevices, sEvents);
         }
-
-        /// <summary>The photo (Base64) of a health-screening record; remark receives its remark.</summary>
-        public static string HealthScreening_GetPhoto(string sID, ref string remark)
-        {
-            using (DataTable dt = clsCommon.SQLDataTable("SELECT photo, remark FROM healthlog WHERE id = @id", P("@id", clsCommon.ToInt(sID))))
-            {
-                if (dt == null || dt.Rows.Count == 0) return string.Empty;
-                remark = dt.Rows[0]["remark"].ToString();
-                return dt.Rows[0]["photo"].ToString();
-            }
-        }
-
-        /// <summary>Saves the remark of a health-screening record.</summary>
-        public static bool HealthScreening_UpdateRemark(string sID, string remark)
-        {
-            return clsCommon.SQLUpdateCommand("UPDATE healthlog SET remark = @remark WHERE id = @id", P("@remark", remark, "@id", clsCommon.ToInt(sID)));
-        }
     }
 }

@@ -43,7 +43,7 @@ namespace AppLib.lib
         {
             return clsCommon.SQLDataTable("SELECT d.DoorID AS id, d.DoorID AS doorid, d.DoorName AS name, d.DoorName AS description, d.DoorGroupID AS parentgroup, " +
                 "d.DoorType AS doortype, d.DoorType AS waccess, d.DoorID AS ioaddress, COALESCE(s.StatusCode, 255) AS status, COALESCE(s.Status, '') AS doorstatus, " +
-                "CASE WHEN EXISTS (SELECT 1 FROM camera c WHERE c.doorid = d.DoorID) THEN 'True' ELSE 'False' END AS hascamera " +
+                "CASE WHEN EXISTS (SELECT 1 FROM camera c WHERE c.DoorID = d.DoorID) THEN 'True' ELSE 'False' END AS hascamera " +
                 "FROM door d LEFT JOIN doorstate s ON s.DoorID = d.DoorID ORDER BY d.DoorName");
         }
 
@@ -60,13 +60,15 @@ namespace AppLib.lib
         /// <summary>Every camera (id, name, the door it watches, its type, stream and login).</summary>
         public static DataTable GetAllCamera()
         {
-            return clsCommon.SQLDataTable("SELECT id, name, doorid, cameratype, camid, videourl, snapshoturl, cameralogin, camerapassword FROM camera ORDER BY name");
+            return clsCommon.SQLDataTable("SELECT ID AS id, Name AS name, DoorID AS doorid, Type AS cameratype, CamID AS camid, VideoURL AS videourl, SnapshotURL AS snapshoturl, " +
+                "CameraLogin AS cameralogin, CameraPassword AS camerapassword FROM camera ORDER BY Name");
         }
 
         /// <summary>The first camera of the door; false when the door has none.</summary>
         public static bool GetDoorFirstCameraInfo(string sDoorID, ref Camera camera)
         {
-            using (DataTable dt = clsCommon.SQLDataTable("SELECT id, name, cameratype, camid, videourl, snapshoturl, cameralogin, camerapassword FROM camera WHERE doorid = @door ORDER BY id",
+            using (DataTable dt = clsCommon.SQLDataTable("SELECT ID AS id, Name AS name, Type AS cameratype, CamID AS camid, VideoURL AS videourl, SnapshotURL AS snapshoturl, CameraLogin AS cameralogin, " +
+                "CameraPassword AS camerapassword FROM camera WHERE DoorID = @door ORDER BY ID",
                 Params("@door", clsCommon.ToInt(sDoorID))))
             {
                 if (dt == null || dt.Rows.Count == 0) return false;
@@ -215,37 +217,36 @@ namespace AppLib.lib
             return clsSQL.Department_CheckUserRight(iDept, sRole);
         }
 
-        /// <summary>The highest ID of the health-screening log (0 when empty): the monitor shows what comes after it.</summary>
+        /// <summary>The highest ID of the health screenings (0 when none): the monitor shows what comes after it.</summary>
         public static long GetMaxHealthMonitoringLogID()
         {
-            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COALESCE(MAX(id), 0) FROM healthlog"));
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COALESCE(MAX(Id), 0) FROM healthscreening"));
         }
 
         /// <summary>
-        /// The health-screening records after lLastID, oldest first; lLastID moves on to the last
+        /// The health screenings after lLastID, oldest first; lLastID moves on to the last
         /// one read.
         /// </summary>
         public static List<EventLog> GetListHealthEventLog(ref long lLastID)
         {
             List<EventLog> list = new List<EventLog>();
-            using (DataTable dt = clsCommon.SQLDataTable("SELECT h.id, h.checkin, h.doorid, d.DoorName, h.userid, u.Name, h.temperature, h.mask, h.photo FROM healthlog h " +
-                "LEFT JOIN door d ON d.DoorID = h.doorid LEFT JOIN users u ON u.UserID = h.userid WHERE h.id > @last ORDER BY h.id", Params("@last", lLastID)))
+            using (DataTable dt = clsCommon.SQLDataTable("SELECT h.Id, h.LogDate, h.Time, h.Door, h.UserId, u.Name, h.Temperature, h.Mask, h.Photo FROM healthscreening h " +
+                "LEFT JOIN users u ON u.UserID = h.UserId WHERE h.Id > @last ORDER BY h.Id", Params("@last", lLastID)))
             {
                 foreach (DataRow row in dt.Rows)
                 {
                     list.Add(new EventLog
                     {
-                        ID = row["id"].ToString(),
-                        Time = row["checkin"].ToString(),
-                        DoorId = row["doorid"].ToString(),
-                        DoorName = row["DoorName"].ToString(),
-                        userid = row["userid"].ToString(),
+                        ID = row["Id"].ToString(),
+                        Time = clsCommon.ToDateTime(row["LogDate"]).ToString("yyyy-MM-dd") + " " + row["Time"],
+                        DoorName = row["Door"].ToString(),
+                        userid = row["UserId"].ToString(),
                         username = row["Name"].ToString(),
-                        description = row["temperature"].ToString(),
-                        Flag = row["mask"].ToString(),
-                        PersonImagePath = row["photo"].ToString()
+                        description = row["Temperature"].ToString(),
+                        Flag = row["Mask"].ToString(),
+                        PersonImagePath = row["Photo"].ToString()
                     });
-                    lLastID = Math.Max(lLastID, clsCommon.ToInt(row["id"]));
+                    lLastID = Math.Max(lLastID, clsCommon.ToInt(row["Id"]));
                 }
             }
             return list;

@@ -47,7 +47,7 @@ namespace Suite.Tests.Monitoring
             SystemSettings.ConnectionString = Connection;
             string user = "H" + new Random().Next(100000, 999999);
             long last = clsFuncs.GetMaxHealthMonitoringLogID();
-            clsCommon.SQLUpdateCommand("INSERT INTO healthlog (checkin, userid, temperature, mask) VALUES ('2026-03-01 08:00:00', '" + user + "', '36.6', '1')");
+            clsCommon.SQLUpdateCommand("INSERT INTO healthscreening (UserId, LogDate, Time, Temperature, Mask) VALUES ('" + user + "', '2026-03-01', '08:00:00', '36.6', '1')");
 
             List<EventLog> logs = clsFuncs.GetListHealthEventLog(ref last);
 
@@ -55,7 +55,7 @@ namespace Suite.Tests.Monitoring
             Assert.Equal(user, logs[0].userid);
             Assert.Equal(clsFuncs.GetMaxHealthMonitoringLogID(), last);
             Assert.Empty(clsFuncs.GetListHealthEventLog(ref last));
-            clsCommon.SQLUpdateCommand("DELETE FROM healthlog WHERE userid = '" + user + "'");
+            clsCommon.SQLUpdateCommand("DELETE FROM healthscreening WHERE UserId = '" + user + "'");
         }
     }
 }
