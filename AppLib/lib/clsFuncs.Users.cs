@@ -66,7 +66,7 @@ namespace AppLib.lib
         public static DataTable GetAllUserTemplate10()
         {
             return clsCommon.SQLDataTable("SELECT u.UserID, t.Template, u.Name, u.Photo FROM users u" +
-                                          " INNER JOIN usertemplate t ON t.UserID = u.UserID WHERE t.Template <> ''");
+                                          " INNER JOIN usertemplate t ON t.UserID = u.UserID WHERE t.Version = 10 AND t.Template <> ''");
         }
 
         /// <summary>The company's tax ID (system setting "TaxID").</summary>
@@ -79,6 +79,12 @@ namespace AppLib.lib
         public static string Shortname
         {
             get { return GetSystemSettingsValue("Shortname"); }
+        }
+        /// <summary>The name of the user (employee); empty when there is no such user.</summary>
+        public static string GetUserNameByUserID(string sUserID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT Name FROM users WHERE UserID = @userid",
+                new Dictionary<string, object> { { "@userid", (sUserID ?? string.Empty).Trim() } });
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for DevExpress WPF grid: DevExpress.Xpf.Grid.DataControlBase, the bound rows, focused row
-// and selection that GridControl and TreeListControl share. Rows are the items of ItemsSource (a
-// DataTable or DataView gives its DataRowViews); a row handle is the row's index among them.
+// and selection of a grid. Rows are the items of ItemsSource (a DataTable or DataView gives its
+// DataRowViews); a row handle is the row's index among them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -57,11 +57,6 @@ namespace DevExpress.Xpf.Grid
                 if (value != null)
                     SelectedItems.Add(value);
             }
-        }
-
-        public object CurrentItem
-        {
-            get { return GetRow(focusedRowHandle); }
         }
 
         public ColumnBase CurrentColumn { get; set; }
@@ -139,7 +134,7 @@ namespace DevExpress.Xpf.Grid
             get { return Rows.Count; }
         }
 
-        public bool IsValidRowHandle(int rowHandle)
+        internal bool IsValidRowHandle(int rowHandle)
         {
             return rowHandle >= 0 && rowHandle < Rows.Count;
         }
@@ -154,18 +149,13 @@ namespace DevExpress.Xpf.Grid
             return IsValidRowHandle(visibleIndex) ? visibleIndex : InvalidRowHandle;
         }
 
-        public int GetRowVisibleIndexByHandle(int rowHandle)
-        {
-            return IsValidRowHandle(rowHandle) ? rowHandle : -1;
-        }
-
-        public int GetRowHandleByListIndex(int listIndex)
+        internal int GetRowHandleByListIndex(int listIndex)
         {
             IList source = SourceRows;
             return listIndex >= 0 && listIndex < source.Count ? GetRowHandleByRow(source[listIndex]) : InvalidRowHandle;
         }
 
-        public int GetListIndexByRowHandle(int rowHandle)
+        internal int GetListIndexByRowHandle(int rowHandle)
         {
             object row = GetRow(rowHandle);
             return row == null ? -1 : SourceRows.IndexOf(row);
@@ -182,7 +172,7 @@ namespace DevExpress.Xpf.Grid
             return 0;
         }
 
-        public int GetRowHandleByRow(object row)
+        internal int GetRowHandleByRow(object row)
         {
             int index = Rows.IndexOf(row);
             return index >= 0 ? index : InvalidRowHandle;
@@ -288,7 +278,8 @@ namespace DevExpress.Xpf.Grid
                 return;
             if (row is DataRowView view)
             {
-                view.Row[fieldName] = value ?? DBNull.Value;
+                if (view.Row.Table.Columns.Contains(fieldName))
+                    view.Row[fieldName] = value ?? DBNull.Value;
                 return;
             }
             PropertyDescriptor property = TypeDescriptor.GetProperties(row).Find(fieldName, false);
@@ -360,17 +351,6 @@ namespace DevExpress.Xpf.Grid
             object row = GetRow(rowHandle);
             if (row != null && !SelectedItems.Contains(row))
                 SelectedItems.Add(row);
-        }
-
-        public void UnselectItem(int rowHandle)
-        {
-            SelectedItems.Remove(GetRow(rowHandle));
-        }
-
-        public void SelectRange(int startRowHandle, int endRowHandle)
-        {
-            for (int handle = Math.Min(startRowHandle, endRowHandle); handle <= Math.Max(startRowHandle, endRowHandle); handle++)
-                SelectItem(handle);
         }
 
         public int[] GetSelectedRowHandles()

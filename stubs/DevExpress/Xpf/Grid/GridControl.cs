@@ -1,14 +1,17 @@
 // Stand-in for DevExpress WPF grid: DevExpress.Xpf.Grid.GridControl, a grid over the rows of its
 // ItemsSource, shown through its View (a TableView).
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Windows;
+using System.ComponentModel;
+using System.Linq;
+using DevExpress.Xpf.Editors.Settings;
 
 namespace DevExpress.Xpf.Grid
 {
     public class GridControl : DataControlBase
     {
-        private readonly HashSet<int> expandedMasterRows = new HashSet<int>();
         private readonly Dictionary<KeyValuePair<object, string>, object> unboundValues = new Dictionary<KeyValuePair<object, string>, object>();
         private DataViewBase view;
 
@@ -32,6 +35,15 @@ namespace DevExpress.Xpf.Grid
 
         public bool ShowBorder { get; set; } = true;
 
+        public double RowHeight { get; set; } = double.NaN;
+
+        public System.Windows.Media.Brush ItemForeground { get; set; }
+
+        public System.Collections.Generic.IList<TableCell> SelectedCells
+        {
+            get { return view is TableView table ? table.SelectedCells : new TableCell[0]; }
+        }
+
         public DataViewBase View
         {
             get { return view; }
@@ -41,7 +53,10 @@ namespace DevExpress.Xpf.Grid
                     view.DataControl = null;
                 view = value;
                 if (view != null)
+                {
                     view.DataControl = this;
+                    view.FocusedRowHandle = FocusedRowHandle;
+                }
             }
         }
 
@@ -51,13 +66,23 @@ namespace DevExpress.Xpf.Grid
                 view.RaiseFocusedRowChanged(oldRow, newRow);
         }
 
-        // The value's text, as the grid's CustomColumnDisplayText handler makes it.
+        // The value's text: a combo box column's display member for the value, else the value; then
+        // as the grid's CustomColumnDisplayText handler makes it.
         internal override string GetDisplayText(int rowHandle, string fieldName, object value)
         {
-            string text = value == null ? string.Empty : value.ToString();
+            GridColumn column = Columns.GetColumnByFieldName(fieldName);
+            object shown = value;
+            if (column != null && column.EditSettings is ComboBoxEditSettings combo && combo.ItemsSource != null && !string.IsNullOrEmpty(combo.ValueMember))
+            {
+                IList items = combo.ItemsSource is IListSource source ? source.GetList() : combo.ItemsSource as IList;
+                object item = items == null ? null : items.Cast<object>().FirstOrDefault(i => Equals(Convert.ToString(GetRowValue(i, combo.ValueMember)), Convert.ToString(value)));
+                if (item != null)
+                    shown = string.IsNullOrEmpty(combo.DisplayMember) ? item : GetRowValue(item, combo.DisplayMember);
+            }
+            string text = shown == null ? string.Empty : shown.ToString();
             if (CustomColumnDisplayText == null)
                 return text;
-            CustomColumnDisplayTextEventArgs e = new CustomColumnDisplayTextEventArgs(Columns.GetColumnByFieldName(fieldName), rowHandle, GetListIndexByRowHandle(rowHandle), value, text);
+            CustomColumnDisplayTextEventArgs e = new CustomColumnDisplayTextEventArgs(column, rowHandle, GetListIndexByRowHandle(rowHandle), value, text);
             CustomColumnDisplayText(this, e);
             return e.DisplayText;
         }
@@ -120,25 +145,17 @@ namespace DevExpress.Xpf.Grid
                 column.GroupIndex = -1;
         }
 
+        // Detail rows are not drawn here, so expanding or collapsing a master row changes nothing.
         public void ExpandMasterRow(int rowHandle, string detailName = null)
         {
-            if (IsValidRowHandle(rowHandle))
-                expandedMasterRows.Add(rowHandle);
         }
 
         public void CollapseMasterRow(int rowHandle, string detailName = null)
         {
-            expandedMasterRows.Remove(rowHandle);
-        }
-
-        public bool IsMasterRowExpanded(int rowHandle, string detailName = null)
-        {
-            return expandedMasterRows.Contains(rowHandle);
         }
 
         protected override void OnItemsSourceChanged()
         {
-            expandedMasterRows.Clear();
             unboundValues.Clear();
             base.OnItemsSourceChanged();
         }

@@ -2,8 +2,8 @@
 // with its selected rows and cells.
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
 
 namespace DevExpress.Xpf.Grid
 {
@@ -21,6 +21,64 @@ namespace DevExpress.Xpf.Grid
 
         public Style RowStyle { get; set; }
 
+        public Style RowCellStyle { get; set; }
+
+        public MultiSelectMode SelectionMode { get; set; }
+
+        public CellSelectionMode CellSelectionMode { get; set; }
+
+        public bool ShowColumnHeaders { get; set; } = true;
+
+        public bool ShowTotalSummary { get; set; }
+
+        public TotalSummaryPosition TotalSummaryPosition { get; set; }
+
+        public bool ShowGroupedColumns { get; set; }
+
+        public bool AllowColumnMoving { get; set; } = true;
+
+        public bool AllowColumnResizing { get; set; } = true;
+
+        public bool AllowDragDrop { get; set; }
+
+        public bool AllowEditIndicator { get; set; } = true;
+
+        public bool AllowLiveDataShaping { get; set; }
+
+        public bool AllowPerPixelScrolling { get; set; }
+
+        public bool ShowPerPixelHorizontalScrollAnimation { get; set; }
+
+        public bool EnableRowAnimation { get; set; }
+
+        public bool FadeSelectionOnLostFocus { get; set; } = true;
+
+        public bool UseLightweightKeyboardHandling { get; set; }
+
+        public bool ColumnMemberwiseLayout { get; set; }
+
+        public bool SupportMouseActions { get; set; } = true;
+
+        public bool SearchPanelFocusToEditor { get; set; }
+
+        public string SearchPanelNullText { get; set; }
+
+        public int DetailDataChangedDelay { get; set; }
+
+        public ScrollBarVisibility VerticalScrollbarVisibility { get; set; }
+
+        public ScrollBarVisibility HorizontalScrollbarVisibility { get; set; }
+
+        public AutoFitColumnsMode AutoFitColumnsMode { get; set; }
+
+        public ColumnHeaderClickMode ColumnHeaderClickMode { get; set; }
+
+        public AutoFilterRowClickMode AutoFilterRowClickMode { get; set; }
+
+        public ColumnFilterClickMode ColumnFilterClickMode { get; set; }
+
+        public ColumnFilterPopupMode ColumnFilterPopupMode { get; set; }
+
         public IList SelectedRows
         {
             get { return DataControl == null ? new object[0] : DataControl.SelectedItems; }
@@ -33,18 +91,12 @@ namespace DevExpress.Xpf.Grid
 
         public TableCell FocusedCell
         {
-            get { return DataControl == null || Grid == null ? null : new TableCell(FocusedRowHandle, DataControl.CurrentColumn as GridColumn); }
+            get { return Grid == null ? null : NewCell(FocusedRowHandle, Grid.CurrentColumn as GridColumn); }
         }
 
-        public void SelectCell(int rowHandle, GridColumn column)
+        private TableCell NewCell(int rowHandle, GridColumn column)
         {
-            if (!selectedCells.Any(c => c.RowHandle == rowHandle && c.Column == column))
-                selectedCells.Add(new TableCell(rowHandle, column));
-        }
-
-        public void UnselectCell(int rowHandle, GridColumn column)
-        {
-            selectedCells.RemoveAll(c => c.RowHandle == rowHandle && c.Column == column);
+            return new TableCell(rowHandle, column, Grid.GetRow(rowHandle), column == null ? null : Grid.GetCellValue(rowHandle, column));
         }
 
         public TableViewHitInfo CalcHitInfo(DependencyObject element)
