@@ -6,7 +6,6 @@ using Newtonsoft.Json;
 using AppLib;
 using AppLib.lib;
 using AppLib.IngressLib;
-using Ingress.Device.ViewModel;
 
 namespace Ingress.Device
 {

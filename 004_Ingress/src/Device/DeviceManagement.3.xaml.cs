@@ -9,7 +9,6 @@ using AppLib.lib;
 using Ingress;
 using DevExpress.Xpf.Core;
 using AppLib.IngressLib;
-using ZkemFunc;
 using System.Windows.Controls.Primitives;
 using Ingress.Device;
 using System.Windows.Media.Animation;

@@ -1,4 +1,3 @@
-using Ingress.Design;
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows;

@@ -1,7 +1,6 @@
 using AppLib.lib;
 using AppLib.IngressLib;
 using Ingress.Door;
-using Ingress.DataAccess;
 using Ingress.Door.zone;
 using System;
 using System.Threading.Tasks;
@@ -14,9 +13,7 @@ using System.Windows.Media;
 using System.Runtime.CompilerServices;
 using VideoOS.Platform;
 using DevExpress.Xpf.Docking;
-using Ingress.Camera;
 using DevExpress.Xpf.Bars;
-using Ingress.Device.MultimediaManagement;
 using System.Data;
 namespace Ingress.Device
 {

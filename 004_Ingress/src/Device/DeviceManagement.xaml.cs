@@ -2,7 +2,6 @@ using AppLib;
 using AppLib.Data;
 using AppLib.IngressLib;
 using AppLib.lib;
-using DevExpress.Xpf.WindowsUI;
 using Ingress.Door.zone;
 using System.Windows;
 using System.Windows.Controls;
@@ -83,9 +82,6 @@ namespace Ingress.Device
         private string strMacMessage = string.Empty;
         private string strDefaultText = "";
         private int imagePointer = 0;
-
-        internal Grid grid;
-        internal TreeView treeView;
 
         public DeviceManagement()
         {

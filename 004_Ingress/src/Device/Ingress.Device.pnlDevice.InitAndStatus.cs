@@ -1,7 +1,6 @@
 using AppLib;
 using AppLib.core;
 using AppLib.lib;
-using Ingress.Setting.UserSetting.BDIoT;
 using System;
 using System.Data;
 using System.Windows;

@@ -18,7 +18,6 @@ using DevExpress.Xpf.Editors;
 using System.Windows.Threading;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors.Settings;
-using TreeViewHelpers;
 
 namespace Ingress.Device
 {

@@ -15,11 +15,6 @@ namespace Ingress.Device
 {
 	public partial class pnlDevice : UserControl
 	{
-		private void cboDate_OP_EditValueChanged(object sender, EditValueChangedEventArgs e)
-		{
-			LoadSelectedDateComboBox();
-		}
-
 		private void txtDateFrom_OP_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
 		{
 		}

@@ -5,7 +5,6 @@ using AppLib.IngressLib;
 using AppLib.lib;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
-using Ingress.IntegrationLib;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using zkemkeeper;
 using DevExpress.Xpf.Editors.Settings;
-using DevExpress.Xpf.Editors.Validation;
 using AppLib.IngressLib;
 using DevExpress.Xpf.Docking;
 using System.Runtime.CompilerServices;

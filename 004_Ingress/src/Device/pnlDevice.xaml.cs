@@ -4,7 +4,6 @@ using AppLib.lib;
 using AppLib.Data.model;
 using AppLib.model;
 using DevExpress.Xpf.Docking;
-using Ingress.Base.Model;
 using System;
 using System.Collections.Generic;
 using System.Windows;

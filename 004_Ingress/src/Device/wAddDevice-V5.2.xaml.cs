@@ -6,7 +6,6 @@ using System.Windows.Input;
 using DevExpress.Xpf.Core;
 using AppLib;
 using AppLib.lib;
-using Brasarix.MVVM.Views.Pages.Settings;
 using System.Threading.Tasks;
 using System.ServiceModel;
 

@@ -1,4 +1,3 @@
-using Ingress.Report;
 using AppLib.lib;
 using AppLib.core;
 using AppLib.IngressLib;

@@ -12,7 +12,6 @@ using AppLib.IngressLib;
 using AppLib.model;
 using System.Threading;
 using System.Runtime.CompilerServices;
-using Jqjn5mRAshI2bvUF4lw = global::Ingress.ohuyoXlg3bDJUHB12P;
 
 namespace Ingress.Device
 {

@@ -8,16 +8,13 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using DevExpress.Xpf.Printing;
-using DevExpress.Xpf.DocumentViewer;
 
 using AppLib;
 using AppLib.lib;
 using AppLib.IngressLib;
 using DevExpress.Xpf.Core;
 using AppLib.Data;
-using DevExpress.Xpf.Data;
 using DevExpress.XtraReports.UI;
-using DevExpress.Mvvm.Native;
 using System.Threading.Tasks;
 using AppLib.Data.api;
 using Newtonsoft.Json;

@@ -1,7 +1,5 @@
 using AppLib.IngressLib;
 using AppLib.lib;
-using DevExpress.Mvvm.Native;
-using Ingress.IngressDataSetTableAdapters;
 using System;
 using System.ComponentModel;
 using System.Data;

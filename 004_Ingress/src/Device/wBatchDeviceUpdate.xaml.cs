@@ -21,7 +21,6 @@ using VideoOS.Platform;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 
-using TreeViewHelpers;
 
 namespace Ingress.Device
 {

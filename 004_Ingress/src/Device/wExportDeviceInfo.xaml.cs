@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
-using DevExpress.XtraEditors.Filtering;
 using System.Diagnostics;
 using AppLib.lib;
 using AppLib.core;

@@ -8,8 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using DevExpress.Xpf.Editors;
-using Ingress.Controller_New;
-using Ingress.View_Management;
 using Newtonsoft.Json.Linq;
 using System.Threading;
 using AppLib.core;

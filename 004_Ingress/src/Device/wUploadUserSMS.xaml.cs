@@ -15,7 +15,6 @@ using System.Text;
 using AppLib;
 using AppLib.lib;
 using AppLib.model;
-using static Ingress.UIHelper;
 
 using E = AppLib.lib.clsLanguage;
 

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Ingress;
-using DevExpress.Data.Extensions;
 
 namespace Ingress.Door
 {
@@ -94,31 +93,5 @@ namespace Ingress.Door
         }
 
         #endregion KeyDown
-
-        /// <summary>
-        /// The guard makes repeat calls no-ops. Running the body again would attach each tree
-        /// handler a second time, so every drop, key press and click would be handled twice.
-        /// </summary>
-        public void InitializeComponent()
-        {
-            if (isInitialized) return;
-            isInitialized = true;
-
-            grid = new Grid();
-
-            treeView = new TreeView();
-            treeView.Drop += OnNodeDrop;
-            treeView.DragOver += AutoScrollOnDragOver;
-            treeView.KeyDown += OnTreeViewKeyDown;
-            treeView.MouseMove += StartNodeDrag;
-            treeView.MouseDown += OnTreeViewMouseDown;
-            treeView.PreviewMouseUp += OnItemMouseUp;
-            treeView.PreviewMouseDown += OnItemMouseDown;
-            treeView.PreviewMouseLeftButtonDown += SelectNodeOnMouseDown;
-            treeView.PreviewMouseRightButtonDown += SelectNodeOnMouseUp;
-
-            grid.Children.Add(treeView);
-            Content = grid;
-        }
     }
 }

@@ -6,7 +6,6 @@ using Ingress;
 using AppLib.Data;
 using System.Data;
 using System.Xml.Serialization;
-using FarsiLibrary.Win;
 using System.Drawing;
 using Ingressus;
 using System.Windows.Threading;
@@ -14,11 +13,8 @@ using VideoOS.Platform.UI;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
-using Ingress.Panel;
-using Ingress.Setting;
 using System.Timers;
 using System.Data.SqlClient;
-using DevExpress.DataProcessing;
 
 namespace Ingress.Door
 {

@@ -16,7 +16,6 @@ using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.model;
 using Ingress.Monitoring;
-using TreeViewHelpers;
 using VideoOS.Platform;
 using VideoOS.Platform.Client;
 using VideoOS.Platform.Messaging;

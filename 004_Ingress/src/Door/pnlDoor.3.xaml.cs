@@ -14,7 +14,6 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using Newtonsoft.Json;
 using System.Windows.Documents;
-using ZipHelper;
 
 namespace Ingress.Door
 {

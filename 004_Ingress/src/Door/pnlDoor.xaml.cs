@@ -12,13 +12,10 @@ using DevExpress.Xpf.Grid;
 using AppLib;
 using AppLib.Data;
 using AppLib.lib;
-using DevExpress.Printing.Core.PdfExport.Metafile;
 using AppLib.Data.model;
-using Ingress.Grid;
 using System.Timers;
 using System.Windows.Threading;
 using DevExpress.Xpf.Editors;
-using Ingress.Resource;
 using System.Xml.Serialization;
 
 

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
-using MapTest;
 using System.Windows.Threading;
 using System.Threading;
 using System.Threading.Tasks;
@@ -24,7 +23,6 @@ using System.Runtime.Remoting.Proxies;
 using System.CodeDom;
 using System.CodeDom.Compiler;
 using DevExpress.Xpf.Editors;
-using Service.ClientService;
 
 namespace Ingress.Door
 {

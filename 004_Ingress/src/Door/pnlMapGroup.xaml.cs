@@ -598,8 +598,8 @@ namespace Ingress.Door
                     cbo.PopupClosed -= combobox_PopupClosed;
                     cbo.Items.Clear();
                     cbo.ItemsSource = listObj;
-                    cbo.DisplayMember = "Name";
-                    cbo.ValueMember = "ID";
+                    cbo.DisplayMember = "sName";
+                    cbo.ValueMember = "sID";
 
                     if (string.IsNullOrEmpty(lastSelectedID))
                     {

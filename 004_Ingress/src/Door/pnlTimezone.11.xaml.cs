@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using Ingress;
-using Ingress.Data;
 using VideoOS.Platform;
 using VideoOS.Platform.UI;
 using AppLib;

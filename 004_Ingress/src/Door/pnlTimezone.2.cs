@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using AppLib.Data;
 using AppLib.lib;
-using jgbYkuFjnRKG2CdiHit5ly8ym81Fno2IJ3.sVs1monYI0VsfeO7P;
 
 namespace Ingress.Door
 {

@@ -3,7 +3,6 @@ using AppLib.lib;
 using DevExpress.Xpf.Carousel;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
-using Ingress.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;

@@ -7,9 +7,7 @@ using DevExpress.Xpf.Editors;
 using AppLib;
 using DevExpress.XtraPrinting;
 using DevExpress.Xpf.Core;
-using Ingress.Access.Reader;
 using static AppLib.lib.clsFuncs;
-using DevExpress.Utils.Serializing;
 
 namespace Ingress.Door
 {

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using VideoOS.Platform.ConfigurationItems;
 
 namespace Ingress.Door
 {

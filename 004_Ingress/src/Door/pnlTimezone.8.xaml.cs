@@ -1,6 +1,5 @@
 using AppLib;
 using DevExpress.Xpf.Grid;
-using Ingress.Ingressus.Fnc;
 using System;
 using System.ComponentModel;
 using System.Linq;

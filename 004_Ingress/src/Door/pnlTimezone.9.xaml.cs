@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Ingress;
-using Ingress.Class;
 using DevExpress.Xpf.Editors;
 using AppLib.IngressLib;
 using AppLib.lib;

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
-using Ingress.Video;
 using DevExpress.Data;
 using DevExpress.Xpf.Grid;
 using System.Configuration;

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using AppLib.IngressLib;
 using AppLib.lib;
 using Ingress.Device;
-using Ingress.Util;
 
 namespace Ingress.Door
 {

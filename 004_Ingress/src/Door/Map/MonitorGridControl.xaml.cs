@@ -12,7 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Markup;
-using static Ingress.MainWindow;
 
 namespace Ingress.Door.Map
 {

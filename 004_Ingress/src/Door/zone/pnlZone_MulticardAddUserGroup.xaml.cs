@@ -21,10 +21,8 @@ using DevExpress.Xpf.Printing;
 
 using DevExpress.XtraPrinting;
 using Ingress.reports;
-using Ingress.reports.ReportPanel;
 using Ingress.reports.popup;
 
-using DevExpress.Xpf.Printing.Native;
 
 namespace Ingress.Door.zone
 {
