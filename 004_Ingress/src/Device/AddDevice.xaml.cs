@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using AppLib.model;
 using AppLib.lib;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.Device
 {

@@ -8,6 +8,7 @@ using DevExpress.Xpf.Editors.Settings;
 using AppLib.IngressLib;
 using DevExpress.Xpf.Docking;
 using System.Runtime.CompilerServices;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.Device
 {

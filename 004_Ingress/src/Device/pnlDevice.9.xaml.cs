@@ -11,6 +11,7 @@ using AppLib.model;
 using core = AppLib.core;
 using AppLib.Data;
 using DevExpress.Xpf.Editors;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.Device
 {

@@ -9,6 +9,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.Device
 {

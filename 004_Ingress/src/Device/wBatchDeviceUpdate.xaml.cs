@@ -20,6 +20,7 @@ using VideoOS.Platform;
 
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
+using IngressLib = AppLib.IngressLib;
 
 
 namespace Ingress.Device

@@ -14,6 +14,7 @@ using AppLib.lib;
 using System.Text;
 using System.Windows.Threading;
 using AppLib;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.Device
 {

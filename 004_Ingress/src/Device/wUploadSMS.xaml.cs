@@ -15,6 +15,7 @@ using DevExpress.Xpf.Core;
 using AppLib;
 using AppLib.lib;
 using zkemkeeper;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.Device
 {

@@ -17,6 +17,7 @@ using AppLib.lib;
 using AppLib.model;
 
 using E = AppLib.lib.clsLanguage;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.Device
 {

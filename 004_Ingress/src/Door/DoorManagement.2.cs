@@ -9,6 +9,7 @@ using System.Linq;
 using System.Data;
 using AppLib;
 using AppLib.lib;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.Door
 {

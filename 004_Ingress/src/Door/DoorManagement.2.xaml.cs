@@ -2,6 +2,7 @@ namespace Ingress.Door
 {
     using System.Windows.Controls;
     using AppLib;
+    using IngressLib = AppLib.IngressLib;
 
     public partial class DoorManagement : UserControl
     {
@@ -73,193 +74,193 @@ namespace Ingress.Door
             // At the root node only adding a door group or a door depends on a privilege.
             // Removing, renaming and the device and camera actions get a fixed flag here, because
             // the root is not itself a group, door, device or camera.
-            cmsInitialNode.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, IngressLib.UserPrivilege.Door.AddDoorGroup));
-            cmsInitialNode.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, flag: false));
+            cmsInitialNode.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, IngressLib.UserPrivilege.Door.AddDoorGroup));
+            cmsInitialNode.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, false));
             cmsInitialNode.Items.Add(new Separator());
-            cmsInitialNode.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault2, AddDoor_Click, IngressLib.UserPrivilege.Door.AddDoor));
-            cmsInitialNode.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, flag: false));
+            cmsInitialNode.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault2, AddDoor_Click, IngressLib.UserPrivilege.Door.AddDoor));
+            cmsInitialNode.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, false));
             cmsInitialNode.Items.Add(new Separator());
-            cmsInitialNode.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault5, AddDevice_Click, flag: false));
-            cmsInitialNode.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, flag: false));
+            cmsInitialNode.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault5, AddDevice_Click, false));
+            cmsInitialNode.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, false));
             cmsInitialNode.Items.Add(new Separator());
-            cmsInitialNode.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault7, AddCCTV_Click, flag: false));
-            cmsInitialNode.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, flag: false));
+            cmsInitialNode.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault7, AddCCTV_Click, false));
+            cmsInitialNode.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, false));
             cmsInitialNode.Items.Add(new Separator());
-            cmsInitialNode.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault9, Rename_Click, flag: false));
+            cmsInitialNode.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault9, Rename_Click, false));
             // Refresh is passed flag: true in every menu, so it never depends on a privilege.
-            cmsInitialNode.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault10, Refresh_Click, flag: true));
+            cmsInitialNode.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault10, Refresh_Click, true));
             // The door group menu ties add and remove group, add door and rename to privileges.
             // Rename uses EditDoorGroup here, while the door menus use EditDoorSetting.
-            cmsDoorGroup.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, IngressLib.UserPrivilege.Door.AddDoorGroup));
-            cmsDoorGroup.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, IngressLib.UserPrivilege.Door.RemoveDoorGroup));
+            cmsDoorGroup.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, IngressLib.UserPrivilege.Door.AddDoorGroup));
+            cmsDoorGroup.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, IngressLib.UserPrivilege.Door.RemoveDoorGroup));
             cmsDoorGroup.Items.Add(new Separator());
-            cmsDoorGroup.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault2, AddDoor_Click, IngressLib.UserPrivilege.Door.AddDoor));
-            cmsDoorGroup.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, flag: false));
+            cmsDoorGroup.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault2, AddDoor_Click, IngressLib.UserPrivilege.Door.AddDoor));
+            cmsDoorGroup.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, false));
             cmsDoorGroup.Items.Add(new Separator());
-            cmsDoorGroup.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault5, AddDevice_Click, flag: false));
-            cmsDoorGroup.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, flag: false));
+            cmsDoorGroup.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault5, AddDevice_Click, false));
+            cmsDoorGroup.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, false));
             cmsDoorGroup.Items.Add(new Separator());
-            cmsDoorGroup.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault7, AddCCTV_Click, flag: false));
-            cmsDoorGroup.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, flag: false));
+            cmsDoorGroup.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault7, AddCCTV_Click, false));
+            cmsDoorGroup.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, false));
             cmsDoorGroup.Items.Add(new Separator());
-            cmsDoorGroup.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault9, Rename_Click, IngressLib.UserPrivilege.Door.EditDoorGroup));
-            cmsDoorGroup.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault10, Refresh_Click, flag: true));
+            cmsDoorGroup.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault9, Rename_Click, IngressLib.UserPrivilege.Door.EditDoorGroup));
+            cmsDoorGroup.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault10, Refresh_Click, true));
             // The door menu ties remove door, add device, add camera and rename to privileges. The
             // group-level actions and adding a door are fixed, because they do not apply to a
             // single door.
-            cmsDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, flag: false));
-            cmsDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, flag: false));
+            cmsDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, false));
+            cmsDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, false));
             cmsDoor.Items.Add(new Separator());
-            cmsDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault2, AddDoor_Click, flag: false));
-            cmsDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, IngressLib.UserPrivilege.Door.RemoveDoor));
+            cmsDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault2, AddDoor_Click, false));
+            cmsDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, IngressLib.UserPrivilege.Door.RemoveDoor));
             cmsDoor.Items.Add(new Separator());
-            cmsDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault5, AddDevice_Click, IngressLib.UserPrivilege.Door.AddDevice));
-            cmsDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, flag: false));
+            cmsDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault5, AddDevice_Click, IngressLib.UserPrivilege.Door.AddDevice));
+            cmsDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, false));
             cmsDoor.Items.Add(new Separator());
-            cmsDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault7, AddCCTV_Click, IngressLib.UserPrivilege.Door.AddIPCamera));
-            cmsDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, flag: false));
+            cmsDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault7, AddCCTV_Click, IngressLib.UserPrivilege.Door.AddIPCamera));
+            cmsDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, false));
             cmsDoor.Items.Add(new Separator());
-            cmsDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault9, Rename_Click, IngressLib.UserPrivilege.Door.EditDoorSetting));
-            cmsDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault10, Refresh_Click, flag: true));
+            cmsDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault9, Rename_Click, IngressLib.UserPrivilege.Door.EditDoorSetting));
+            cmsDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault10, Refresh_Click, true));
             // This menu matches the door menu, except that adding a device is fixed instead of
             // tied to the AddDevice privilege.
-            cmsFullDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, flag: false));
-            cmsFullDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, flag: false));
+            cmsFullDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, false));
+            cmsFullDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, false));
             cmsFullDoor.Items.Add(new Separator());
-            cmsFullDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault2, AddDoor_Click, flag: false));
-            cmsFullDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, IngressLib.UserPrivilege.Door.RemoveDoor));
+            cmsFullDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault2, AddDoor_Click, false));
+            cmsFullDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, IngressLib.UserPrivilege.Door.RemoveDoor));
             cmsFullDoor.Items.Add(new Separator());
-            cmsFullDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault5, AddDevice_Click, flag: false));
-            cmsFullDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, flag: false));
+            cmsFullDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault5, AddDevice_Click, false));
+            cmsFullDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, false));
             cmsFullDoor.Items.Add(new Separator());
-            cmsFullDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault7, AddCCTV_Click, IngressLib.UserPrivilege.Door.AddIPCamera));
-            cmsFullDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, flag: false));
+            cmsFullDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault7, AddCCTV_Click, IngressLib.UserPrivilege.Door.AddIPCamera));
+            cmsFullDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, false));
             cmsFullDoor.Items.Add(new Separator());
-            cmsFullDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault9, Rename_Click, IngressLib.UserPrivilege.Door.EditDoorSetting));
-            cmsFullDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault10, Refresh_Click, flag: true));
+            cmsFullDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault9, Rename_Click, IngressLib.UserPrivilege.Door.EditDoorSetting));
+            cmsFullDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault10, Refresh_Click, true));
             // For this door type only adding a camera and renaming depend on privileges. Even
             // removing the door is fixed.
-            cmsControllerDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, flag: false));
-            cmsControllerDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, flag: false));
+            cmsControllerDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, false));
+            cmsControllerDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, false));
             cmsControllerDoor.Items.Add(new Separator());
-            cmsControllerDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault2, AddDoor_Click, flag: false));
-            cmsControllerDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, flag: false));
+            cmsControllerDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault2, AddDoor_Click, false));
+            cmsControllerDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, false));
             cmsControllerDoor.Items.Add(new Separator());
-            cmsControllerDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault5, AddDevice_Click, flag: false));
-            cmsControllerDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, flag: false));
+            cmsControllerDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault5, AddDevice_Click, false));
+            cmsControllerDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, false));
             cmsControllerDoor.Items.Add(new Separator());
-            cmsControllerDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault7, AddCCTV_Click, IngressLib.UserPrivilege.Door.AddIPCamera));
-            cmsControllerDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, flag: false));
+            cmsControllerDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault7, AddCCTV_Click, IngressLib.UserPrivilege.Door.AddIPCamera));
+            cmsControllerDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, false));
             cmsControllerDoor.Items.Add(new Separator());
-            cmsControllerDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault9, Rename_Click, IngressLib.UserPrivilege.Door.EditDoorSetting));
-            cmsControllerDoor.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault10, Refresh_Click, flag: true));
+            cmsControllerDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault9, Rename_Click, IngressLib.UserPrivilege.Door.EditDoorSetting));
+            cmsControllerDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault10, Refresh_Click, true));
             // For a device only removal depends on a privilege. Renaming is fixed, unlike on the
             // controller and slave device menus.
-            cmsDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, flag: false));
-            cmsDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, flag: false));
+            cmsDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, false));
+            cmsDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, false));
             cmsDevice.Items.Add(new Separator());
-            cmsDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault2, AddDoor_Click, flag: false));
-            cmsDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, flag: false));
+            cmsDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault2, AddDoor_Click, false));
+            cmsDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, false));
             cmsDevice.Items.Add(new Separator());
-            cmsDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault5, AddDevice_Click, flag: false));
-            cmsDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, IngressLib.UserPrivilege.Door.RemoveDevice));
+            cmsDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault5, AddDevice_Click, false));
+            cmsDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, IngressLib.UserPrivilege.Door.RemoveDevice));
             cmsDevice.Items.Add(new Separator());
-            cmsDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault7, AddCCTV_Click, flag: false));
-            cmsDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, flag: false));
+            cmsDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault7, AddCCTV_Click, false));
+            cmsDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, false));
             cmsDevice.Items.Add(new Separator());
-            cmsDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault9, Rename_Click, flag: false));
-            cmsDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault10, Refresh_Click, flag: true));
+            cmsDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault9, Rename_Click, false));
+            cmsDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault10, Refresh_Click, true));
             // The key lock menu ties no action to a privilege. Everything but Refresh is fixed.
-            cmsKeylock.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, flag: false));
-            cmsKeylock.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, flag: false));
+            cmsKeylock.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, false));
+            cmsKeylock.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, false));
             cmsKeylock.Items.Add(new Separator());
-            cmsKeylock.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault2, AddDoor_Click, flag: false));
-            cmsKeylock.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, flag: false));
+            cmsKeylock.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault2, AddDoor_Click, false));
+            cmsKeylock.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, false));
             cmsKeylock.Items.Add(new Separator());
-            cmsKeylock.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault5, AddDevice_Click, flag: false));
-            cmsKeylock.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, flag: false));
+            cmsKeylock.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault5, AddDevice_Click, false));
+            cmsKeylock.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, false));
             cmsKeylock.Items.Add(new Separator());
-            cmsKeylock.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault7, AddCCTV_Click, flag: false));
-            cmsKeylock.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, flag: false));
+            cmsKeylock.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault7, AddCCTV_Click, false));
+            cmsKeylock.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, false));
             cmsKeylock.Items.Add(new Separator());
-            cmsKeylock.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault9, Rename_Click, flag: false));
-            cmsKeylock.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault10, Refresh_Click, flag: true));
+            cmsKeylock.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault9, Rename_Click, false));
+            cmsKeylock.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault10, Refresh_Click, true));
             // For a camera only removal depends on a privilege, through RemoveIPCamera.
-            cmsCCTV.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, flag: false));
-            cmsCCTV.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, flag: false));
+            cmsCCTV.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, false));
+            cmsCCTV.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, false));
             cmsCCTV.Items.Add(new Separator());
-            cmsCCTV.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault2, AddDoor_Click, flag: false));
-            cmsCCTV.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, flag: false));
+            cmsCCTV.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault2, AddDoor_Click, false));
+            cmsCCTV.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, false));
             cmsCCTV.Items.Add(new Separator());
-            cmsCCTV.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault5, AddDevice_Click, flag: false));
-            cmsCCTV.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, flag: false));
+            cmsCCTV.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault5, AddDevice_Click, false));
+            cmsCCTV.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, false));
             cmsCCTV.Items.Add(new Separator());
-            cmsCCTV.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault7, AddCCTV_Click, flag: false));
-            cmsCCTV.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, IngressLib.UserPrivilege.Door.RemoveIPCamera));
+            cmsCCTV.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault7, AddCCTV_Click, false));
+            cmsCCTV.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, IngressLib.UserPrivilege.Door.RemoveIPCamera));
             cmsCCTV.Items.Add(new Separator());
-            cmsCCTV.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault9, Rename_Click, flag: false));
-            cmsCCTV.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault10, Refresh_Click, flag: true));
+            cmsCCTV.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault9, Rename_Click, false));
+            cmsCCTV.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault10, Refresh_Click, true));
             // For this device type only renaming depends on a privilege. Removal is fixed, unlike
             // on the plain device and slave menus.
-            cmsControllerDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, flag: false));
-            cmsControllerDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, flag: false));
+            cmsControllerDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, false));
+            cmsControllerDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, false));
             cmsControllerDevice.Items.Add(new Separator());
-            cmsControllerDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault2, AddDoor_Click, flag: false));
-            cmsControllerDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, flag: false));
+            cmsControllerDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault2, AddDoor_Click, false));
+            cmsControllerDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, false));
             cmsControllerDevice.Items.Add(new Separator());
-            cmsControllerDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault5, AddDevice_Click, flag: false));
-            cmsControllerDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, flag: false));
+            cmsControllerDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault5, AddDevice_Click, false));
+            cmsControllerDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, false));
             cmsControllerDevice.Items.Add(new Separator());
-            cmsControllerDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault7, AddCCTV_Click, flag: false));
-            cmsControllerDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, flag: false));
+            cmsControllerDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault7, AddCCTV_Click, false));
+            cmsControllerDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, false));
             cmsControllerDevice.Items.Add(new Separator());
-            cmsControllerDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault9, Rename_Click, IngressLib.UserPrivilege.Door.EditDoorSetting));
-            cmsControllerDevice.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault10, Refresh_Click, flag: true));
+            cmsControllerDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault9, Rename_Click, IngressLib.UserPrivilege.Door.EditDoorSetting));
+            cmsControllerDevice.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault10, Refresh_Click, true));
             // The slave device menu ties both removal and renaming to privileges.
-            cmsDeviceSlave.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, flag: false));
-            cmsDeviceSlave.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, flag: false));
+            cmsDeviceSlave.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault, AddDoorGroup_Click, false));
+            cmsDeviceSlave.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault3, RemoveDoorGroup_Click, false));
             cmsDeviceSlave.Items.Add(new Separator());
-            cmsDeviceSlave.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault2, AddDoor_Click, flag: false));
-            cmsDeviceSlave.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, flag: false));
+            cmsDeviceSlave.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault2, AddDoor_Click, false));
+            cmsDeviceSlave.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault4, RemoveDoor_Click, false));
             cmsDeviceSlave.Items.Add(new Separator());
-            cmsDeviceSlave.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault5, AddDevice_Click, flag: false));
-            cmsDeviceSlave.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, IngressLib.UserPrivilege.Door.RemoveDevice));
+            cmsDeviceSlave.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault5, AddDevice_Click, false));
+            cmsDeviceSlave.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault6, RemoveDevice_Click, IngressLib.UserPrivilege.Door.RemoveDevice));
             cmsDeviceSlave.Items.Add(new Separator());
-            cmsDeviceSlave.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault7, AddCCTV_Click, flag: false));
-            cmsDeviceSlave.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, flag: false));
+            cmsDeviceSlave.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault7, AddCCTV_Click, false));
+            cmsDeviceSlave.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault8, RemoveCCTV_Click, false));
             cmsDeviceSlave.Items.Add(new Separator());
-            cmsDeviceSlave.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault9, Rename_Click, IngressLib.UserPrivilege.Door.EditDoorSetting));
-            cmsDeviceSlave.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault10, Refresh_Click, flag: true));
+            cmsDeviceSlave.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault9, Rename_Click, IngressLib.UserPrivilege.Door.EditDoorSetting));
+            cmsDeviceSlave.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault10, Refresh_Click, true));
             // The three schedule menus use their own set of actions and drop the door, device and
             // camera ones. At the group node only the two add actions depend on privileges. The
             // privilege names keep the spelling used in UserPrivilege.Door.
-            cmsTimezoneGroup.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault11, AddTimezone_Click, IngressLib.UserPrivilege.Door.AddPermenantDoorOpenCloseTimezone));
-            cmsTimezoneGroup.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault12, RemoveTimezone_Click, flag: false));
+            cmsTimezoneGroup.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault11, AddTimezone_Click, IngressLib.UserPrivilege.Door.AddPermenantDoorOpenCloseTimezone));
+            cmsTimezoneGroup.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault12, RemoveTimezone_Click, false));
             cmsTimezoneGroup.Items.Add(new Separator());
-            cmsTimezoneGroup.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault13, AddHolidayTimezone_Click, IngressLib.UserPrivilege.Door.AddPermenantDoorOpenCloseHolidayTimezone));
-            cmsTimezoneGroup.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault14, RemoveHolidayTimezone_Click, flag: false));
+            cmsTimezoneGroup.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault13, AddHolidayTimezone_Click, IngressLib.UserPrivilege.Door.AddPermenantDoorOpenCloseHolidayTimezone));
+            cmsTimezoneGroup.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault14, RemoveHolidayTimezone_Click, false));
             cmsTimezoneGroup.Items.Add(new Separator());
-            cmsTimezoneGroup.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault9, Rename_Click, flag: false));
-            cmsTimezoneGroup.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault10, Refresh_Click, flag: true));
+            cmsTimezoneGroup.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault9, Rename_Click, false));
+            cmsTimezoneGroup.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault10, Refresh_Click, true));
             // At a schedule node only removing it and renaming it depend on privileges.
-            cmsTimezone.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault11, AddTimezone_Click, flag: false));
-            cmsTimezone.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault12, RemoveTimezone_Click, IngressLib.UserPrivilege.Door.RemovePermenantDoorOpenCloseTimezone));
+            cmsTimezone.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault11, AddTimezone_Click, false));
+            cmsTimezone.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault12, RemoveTimezone_Click, IngressLib.UserPrivilege.Door.RemovePermenantDoorOpenCloseTimezone));
             cmsTimezone.Items.Add(new Separator());
-            cmsTimezone.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault13, AddHolidayTimezone_Click, flag: false));
-            cmsTimezone.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault14, RemoveHolidayTimezone_Click, flag: false));
+            cmsTimezone.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault13, AddHolidayTimezone_Click, false));
+            cmsTimezone.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault14, RemoveHolidayTimezone_Click, false));
             cmsTimezone.Items.Add(new Separator());
-            cmsTimezone.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault9, Rename_Click, IngressLib.UserPrivilege.Door.EditPermenantDoorOpenCloseTimezone));
-            cmsTimezone.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault10, Refresh_Click, flag: true));
+            cmsTimezone.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault9, Rename_Click, IngressLib.UserPrivilege.Door.EditPermenantDoorOpenCloseTimezone));
+            cmsTimezone.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault10, Refresh_Click, true));
             // At a holiday schedule node only removing it and renaming it depend on privileges,
             // through the holiday variants of the schedule privileges.
-            cmsHolidayTimezone.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault11, AddTimezone_Click, flag: false));
-            cmsHolidayTimezone.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault12, RemoveTimezone_Click, flag: false));
+            cmsHolidayTimezone.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault11, AddTimezone_Click, false));
+            cmsHolidayTimezone.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault12, RemoveTimezone_Click, false));
             cmsHolidayTimezone.Items.Add(new Separator());
-            cmsHolidayTimezone.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault13, AddHolidayTimezone_Click, flag: false));
-            cmsHolidayTimezone.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault14, RemoveHolidayTimezone_Click, IngressLib.UserPrivilege.Door.RemovePermenantDoorOpenCloseHolidayTimezone));
+            cmsHolidayTimezone.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault13, AddHolidayTimezone_Click, false));
+            cmsHolidayTimezone.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault14, RemoveHolidayTimezone_Click, IngressLib.UserPrivilege.Door.RemovePermenantDoorOpenCloseHolidayTimezone));
             cmsHolidayTimezone.Items.Add(new Separator());
-            cmsHolidayTimezone.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault9, Rename_Click, IngressLib.UserPrivilege.Door.EditPermenantDoorOpenCloseHolidayTimezone));
-            cmsHolidayTimezone.Items.Add(ContextMenuHelper.CreateMenuItem(valueOrDefault10, Refresh_Click, flag: true));
+            cmsHolidayTimezone.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault9, Rename_Click, IngressLib.UserPrivilege.Door.EditPermenantDoorOpenCloseHolidayTimezone));
+            cmsHolidayTimezone.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(valueOrDefault10, Refresh_Click, true));
         }
     }
 }

@@ -23,6 +23,7 @@ using System.Runtime.Remoting.Proxies;
 using System.CodeDom;
 using System.CodeDom.Compiler;
 using DevExpress.Xpf.Editors;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.Door
 {
@@ -87,40 +88,40 @@ namespace Ingress.Door
             checkNormal2.IsEnabled = true;
             checkFail2.IsEnabled = true;
             cmnuOpenDoor.Items.Clear();
-            cmnuOpenDoor.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strOpenDoor, new RoutedEventHandler(RemoteOpenDoor_Click), false));
-            cmnuOpenDoor.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strCloseDoor, new RoutedEventHandler(RemoteCloseDoor_Click), false));
-            cmnuOpenDoor.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strStopAlarm, new RoutedEventHandler(RemoteStopAlarm_Click), false));
-            cmnuOpenDoor.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strDoorStream, new RoutedEventHandler(ShowLiveView_Click), IngressLib.UserPrivilege.Monitoring.ShowLiveView));
+            cmnuOpenDoor.Items.Add(clsFuncs.CreateMenuItem(strOpenDoor, new RoutedEventHandler(RemoteOpenDoor_Click), false));
+            cmnuOpenDoor.Items.Add(clsFuncs.CreateMenuItem(strCloseDoor, new RoutedEventHandler(RemoteCloseDoor_Click), false));
+            cmnuOpenDoor.Items.Add(clsFuncs.CreateMenuItem(strStopAlarm, new RoutedEventHandler(RemoteStopAlarm_Click), false));
+            cmnuOpenDoor.Items.Add(clsFuncs.CreateMenuItem(strDoorStream, new RoutedEventHandler(ShowLiveView_Click), IngressLib.UserPrivilege.Monitoring.ShowLiveView));
 
             cmnuOpenDoor_NoVideo.Items.Clear();
-            cmnuOpenDoor_NoVideo.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strOpenDoor, new RoutedEventHandler(RemoteOpenDoor_Click), IngressLib.UserPrivilege.Monitoring.RemoteOpenDoor));
-            cmnuOpenDoor_NoVideo.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strCloseDoor, new RoutedEventHandler(RemoteCloseDoor_Click), IngressLib.UserPrivilege.Monitoring.RemoteCloseDoor));
-            cmnuOpenDoor_NoVideo.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strStopAlarm, new RoutedEventHandler(RemoteStopAlarm_Click), false));
-            cmnuOpenDoor_NoVideo.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strDoorStream, new RoutedEventHandler(ShowLiveView_Click), IngressLib.UserPrivilege.Monitoring.ShowLiveView));
+            cmnuOpenDoor_NoVideo.Items.Add(clsFuncs.CreateMenuItem(strOpenDoor, new RoutedEventHandler(RemoteOpenDoor_Click), IngressLib.UserPrivilege.Monitoring.RemoteOpenDoor));
+            cmnuOpenDoor_NoVideo.Items.Add(clsFuncs.CreateMenuItem(strCloseDoor, new RoutedEventHandler(RemoteCloseDoor_Click), IngressLib.UserPrivilege.Monitoring.RemoteCloseDoor));
+            cmnuOpenDoor_NoVideo.Items.Add(clsFuncs.CreateMenuItem(strStopAlarm, new RoutedEventHandler(RemoteStopAlarm_Click), false));
+            cmnuOpenDoor_NoVideo.Items.Add(clsFuncs.CreateMenuItem(strDoorStream, new RoutedEventHandler(ShowLiveView_Click), IngressLib.UserPrivilege.Monitoring.ShowLiveView));
 
             cmnuOpenDoor_StopAlarm.Items.Clear();
-            cmnuOpenDoor_StopAlarm.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strOpenDoor, new RoutedEventHandler(RemoteOpenDoor_Click), false));
-            cmnuOpenDoor_StopAlarm.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strCloseDoor, new RoutedEventHandler(RemoteCloseDoor_Click), false));
-            cmnuOpenDoor_StopAlarm.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strStopAlarm, new RoutedEventHandler(RemoteStopAlarm_Click), IngressLib.UserPrivilege.Monitoring.DoorAlarmReset));
-            cmnuOpenDoor_StopAlarm.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strDoorStream, new RoutedEventHandler(ShowLiveView_Click), IngressLib.UserPrivilege.Monitoring.ShowLiveView));
+            cmnuOpenDoor_StopAlarm.Items.Add(clsFuncs.CreateMenuItem(strOpenDoor, new RoutedEventHandler(RemoteOpenDoor_Click), false));
+            cmnuOpenDoor_StopAlarm.Items.Add(clsFuncs.CreateMenuItem(strCloseDoor, new RoutedEventHandler(RemoteCloseDoor_Click), false));
+            cmnuOpenDoor_StopAlarm.Items.Add(clsFuncs.CreateMenuItem(strStopAlarm, new RoutedEventHandler(RemoteStopAlarm_Click), IngressLib.UserPrivilege.Monitoring.DoorAlarmReset));
+            cmnuOpenDoor_StopAlarm.Items.Add(clsFuncs.CreateMenuItem(strDoorStream, new RoutedEventHandler(ShowLiveView_Click), IngressLib.UserPrivilege.Monitoring.ShowLiveView));
 
             cmnuOpenDoor_StopAlarm_NoVideo.Items.Clear();
-            cmnuOpenDoor_StopAlarm_NoVideo.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strOpenDoor, new RoutedEventHandler(RemoteOpenDoor_Click), false));
-            cmnuOpenDoor_StopAlarm_NoVideo.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strCloseDoor, new RoutedEventHandler(RemoteCloseDoor_Click), false));
-            cmnuOpenDoor_StopAlarm_NoVideo.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strStopAlarm, new RoutedEventHandler(RemoteStopAlarm_Click), false));
-            cmnuOpenDoor_StopAlarm_NoVideo.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strDoorStream, new RoutedEventHandler(ShowLiveView_Click), false));
+            cmnuOpenDoor_StopAlarm_NoVideo.Items.Add(clsFuncs.CreateMenuItem(strOpenDoor, new RoutedEventHandler(RemoteOpenDoor_Click), false));
+            cmnuOpenDoor_StopAlarm_NoVideo.Items.Add(clsFuncs.CreateMenuItem(strCloseDoor, new RoutedEventHandler(RemoteCloseDoor_Click), false));
+            cmnuOpenDoor_StopAlarm_NoVideo.Items.Add(clsFuncs.CreateMenuItem(strStopAlarm, new RoutedEventHandler(RemoteStopAlarm_Click), false));
+            cmnuOpenDoor_StopAlarm_NoVideo.Items.Add(clsFuncs.CreateMenuItem(strDoorStream, new RoutedEventHandler(ShowLiveView_Click), false));
 
             cmnuOpenDoor_CloseDoor_StopAlarm.Items.Clear();
-            cmnuOpenDoor_CloseDoor_StopAlarm.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strOpenDoor, new RoutedEventHandler(RemoteOpenDoor_Click), IngressLib.UserPrivilege.Monitoring.RemoteOpenDoor));
-            cmnuOpenDoor_CloseDoor_StopAlarm.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strCloseDoor, new RoutedEventHandler(RemoteCloseDoor_Click), IngressLib.UserPrivilege.Monitoring.RemoteCloseDoor));
-            cmnuOpenDoor_CloseDoor_StopAlarm.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strStopAlarm, new RoutedEventHandler(RemoteStopAlarm_Click), false));
-            cmnuOpenDoor_CloseDoor_StopAlarm.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strDoorStream, new RoutedEventHandler(ShowLiveView_Click), false));
+            cmnuOpenDoor_CloseDoor_StopAlarm.Items.Add(clsFuncs.CreateMenuItem(strOpenDoor, new RoutedEventHandler(RemoteOpenDoor_Click), IngressLib.UserPrivilege.Monitoring.RemoteOpenDoor));
+            cmnuOpenDoor_CloseDoor_StopAlarm.Items.Add(clsFuncs.CreateMenuItem(strCloseDoor, new RoutedEventHandler(RemoteCloseDoor_Click), IngressLib.UserPrivilege.Monitoring.RemoteCloseDoor));
+            cmnuOpenDoor_CloseDoor_StopAlarm.Items.Add(clsFuncs.CreateMenuItem(strStopAlarm, new RoutedEventHandler(RemoteStopAlarm_Click), false));
+            cmnuOpenDoor_CloseDoor_StopAlarm.Items.Add(clsFuncs.CreateMenuItem(strDoorStream, new RoutedEventHandler(ShowLiveView_Click), false));
 
             cmnuOpenDoor_CloseDoor_StopAlarm_NoVideo.Items.Clear();
-            cmnuOpenDoor_CloseDoor_StopAlarm_NoVideo.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strOpenDoor, new RoutedEventHandler(RemoteOpenDoor_Click), false));
-            cmnuOpenDoor_CloseDoor_StopAlarm_NoVideo.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strCloseDoor, new RoutedEventHandler(RemoteCloseDoor_Click), false));
-            cmnuOpenDoor_CloseDoor_StopAlarm_NoVideo.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strStopAlarm, new RoutedEventHandler(RemoteStopAlarm_Click), IngressLib.UserPrivilege.Monitoring.DoorAlarmReset));
-            cmnuOpenDoor_CloseDoor_StopAlarm_NoVideo.Items.Add(clsGeneralFunction.CreateMenuItemWithIcon(strDoorStream, new RoutedEventHandler(ShowLiveView_Click), false));
+            cmnuOpenDoor_CloseDoor_StopAlarm_NoVideo.Items.Add(clsFuncs.CreateMenuItem(strOpenDoor, new RoutedEventHandler(RemoteOpenDoor_Click), false));
+            cmnuOpenDoor_CloseDoor_StopAlarm_NoVideo.Items.Add(clsFuncs.CreateMenuItem(strCloseDoor, new RoutedEventHandler(RemoteCloseDoor_Click), false));
+            cmnuOpenDoor_CloseDoor_StopAlarm_NoVideo.Items.Add(clsFuncs.CreateMenuItem(strStopAlarm, new RoutedEventHandler(RemoteStopAlarm_Click), IngressLib.UserPrivilege.Monitoring.DoorAlarmReset));
+            cmnuOpenDoor_CloseDoor_StopAlarm_NoVideo.Items.Add(clsFuncs.CreateMenuItem(strDoorStream, new RoutedEventHandler(ShowLiveView_Click), false));
         }
 
         protected void PopulateMultilangual()

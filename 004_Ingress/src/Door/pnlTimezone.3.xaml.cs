@@ -8,6 +8,7 @@ using AppLib;
 using DevExpress.XtraPrinting;
 using DevExpress.Xpf.Core;
 using static AppLib.lib.clsFuncs;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.Door
 {

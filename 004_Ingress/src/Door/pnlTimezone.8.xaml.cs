@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.Door {
     public partial class pnlTimezone : UserControl {

@@ -10,6 +10,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Ingress.Helpers;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.Door
 {

@@ -22,6 +22,7 @@ using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
 using Ingress.reports;
 using Ingress.reports.popup;
+using IngressLib = AppLib.IngressLib;
 
 
 namespace Ingress.Door.zone
