@@ -60,3 +60,104 @@ ALTER TABLE users ADD COLUMN IF NOT EXISTS FaceCount INT NOT NULL DEFAULT 0;
 -- The fingers of a system user's two fingerprints (clsFuncs.UpdateSystemUserTemplate).
 ALTER TABLE systemuser ADD COLUMN IF NOT EXISTS PrimaryFingerID VARCHAR(10) NOT NULL DEFAULT '';
 ALTER TABLE systemuser ADD COLUMN IF NOT EXISTS SecondaryFingerID VARCHAR(10) NOT NULL DEFAULT '';
+
+-- The description of a door (clsFuncs.UpdateDoorDescriptionByID).
+ALTER TABLE door ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NOT NULL DEFAULT '';
+
+-- Settings of a user (employee) by name (clsFuncs.UpdateUserSettings).
+CREATE TABLE IF NOT EXISTS usersetting (
+  UserID VARCHAR(50) NOT NULL,
+  SettingName VARCHAR(100) NOT NULL,
+  Value VARCHAR(1000) NOT NULL DEFAULT '',
+  PRIMARY KEY (UserID, SettingName)
+);
+
+-- How the events of each priority are announced (clsFuncs.UpdateSystemEventPriority).
+CREATE TABLE IF NOT EXISTS systemeventpriority (
+  Priority INT NOT NULL PRIMARY KEY,
+  SoundID VARCHAR(50) NOT NULL DEFAULT '',
+  `Loop` VARCHAR(10) NOT NULL DEFAULT '',
+  ColorID VARCHAR(50) NOT NULL DEFAULT '',
+  PushNotification VARCHAR(10) NOT NULL DEFAULT ''
+);
+
+-- E-mail recipients of the system's messages (clsFuncs.GetAllSystemEmail and the rest).
+CREATE TABLE IF NOT EXISTS systememail (
+  RecipientID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL DEFAULT '',
+  Email VARCHAR(200) NOT NULL DEFAULT ''
+);
+
+-- The devices of a zone with their modes and fire alarm (clsFuncs.GetDeviceInfoFromZone and the rest).
+CREATE TABLE IF NOT EXISTS zonedevice (
+  ZoneID INT NOT NULL,
+  DeviceID INT NOT NULL,
+  ModeAntipassback VARCHAR(50) NOT NULL DEFAULT '',
+  ModeInterlocking VARCHAR(50) NOT NULL DEFAULT '',
+  IsFireAlarMode VARCHAR(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (ZoneID, DeviceID)
+);
+
+-- Fire alarms of the zones (clsFuncs.InsertNewFireAlarm and the rest; columns as AppLib.Constants.Database.ZFireAlarm).
+CREATE TABLE IF NOT EXISTS zonefirealarm (
+  FireAlarmID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  EventType VARCHAR(50) NOT NULL DEFAULT '',
+  InAddress VARCHAR(50) NOT NULL DEFAULT '',
+  OutType VARCHAR(50) NOT NULL DEFAULT '',
+  OutAddress VARCHAR(50) NOT NULL DEFAULT '',
+  OutTime VARCHAR(50) NOT NULL DEFAULT '',
+  IsEnabled VARCHAR(1) NOT NULL DEFAULT '0',
+  IsActionConfirmationEnabled VARCHAR(1) NOT NULL DEFAULT '0',
+  QueryString TEXT NULL,
+  ActionDoorOnceAlarmTriggeredType VARCHAR(10) NOT NULL DEFAULT '',
+  ActionDoorOnceAlarmTriggeredDelay VARCHAR(10) NOT NULL DEFAULT ''
+);
+
+-- Burglar alarms of the zones, each with the ID of its fire alarm (columns as AppLib.Constants.Database.ZBurglarAlarm).
+CREATE TABLE IF NOT EXISTS zoneburglaralarm (
+  BurglarAlarmID INT NOT NULL PRIMARY KEY,
+  EventType VARCHAR(50) NOT NULL DEFAULT '',
+  InAddress VARCHAR(50) NOT NULL DEFAULT '',
+  OutType VARCHAR(50) NOT NULL DEFAULT '',
+  OutAddress VARCHAR(50) NOT NULL DEFAULT '',
+  OutTime VARCHAR(50) NOT NULL DEFAULT '',
+  IsEnabled VARCHAR(1) NOT NULL DEFAULT '0',
+  TimeZone VARCHAR(100) NOT NULL DEFAULT '',
+  IsAllDay VARCHAR(50) NOT NULL DEFAULT '',
+  IsManualSyncEnabled VARCHAR(1) NOT NULL DEFAULT '0',
+  IsActionConfirmationEnabled VARCHAR(1) NOT NULL DEFAULT '0'
+);
+
+-- Zone types and zones (clsFuncs.GetAllZone and the rest).
+CREATE TABLE IF NOT EXISTS zonetype (
+  ZoneTypeID INT NOT NULL PRIMARY KEY,
+  ZoneTypeName VARCHAR(100) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS zone (
+  ZoneID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  ZoneName VARCHAR(200) NOT NULL DEFAULT '',
+  ZoneTypeID INT NOT NULL DEFAULT 0
+);
+
+-- Visual maps, their doors and what each system user last viewed (clsFuncs.GetAllVisualMapIDAndName and the rest).
+CREATE TABLE IF NOT EXISTS visualmap (
+  VisualMapID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  VisualMapName VARCHAR(200) NOT NULL DEFAULT '',
+  VisualMapDescription VARCHAR(500) NOT NULL DEFAULT '',
+  VisualMapBackgroundLocation VARCHAR(20) NOT NULL DEFAULT '',
+  ImageFile LONGBLOB NULL
+);
+CREATE TABLE IF NOT EXISTS visualmapdoor (
+  VisualMapID INT NOT NULL,
+  iddoor INT NOT NULL,
+  location_x VARCHAR(20) NOT NULL DEFAULT '0',
+  location_y VARCHAR(20) NOT NULL DEFAULT '0',
+  width VARCHAR(20) NOT NULL DEFAULT '0',
+  height VARCHAR(20) NOT NULL DEFAULT '0',
+  PRIMARY KEY (VisualMapID, iddoor)
+);
+CREATE TABLE IF NOT EXISTS visualmaplastview (
+  SystemUserID INT NOT NULL,
+  VisualMapID INT NOT NULL,
+  PRIMARY KEY (SystemUserID, VisualMapID)
+);

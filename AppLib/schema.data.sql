@@ -23,7 +23,9 @@ ALTER TABLE device
   ADD COLUMN IF NOT EXISTS Baudrate INT NOT NULL DEFAULT 0,
   ADD COLUMN IF NOT EXISTS CommMode INT NOT NULL DEFAULT 0,
   ADD COLUMN IF NOT EXISTS Remark VARCHAR(500) NOT NULL DEFAULT '',
-  ADD COLUMN IF NOT EXISTS DeviceGroupID INT NOT NULL DEFAULT 0;
+  ADD COLUMN IF NOT EXISTS DeviceGroupID INT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS ZoneID INT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS RealTimeFlag TINYINT NOT NULL DEFAULT 0;
 
 -- The sign-ins of the cloud services and servers (one row each: ADMS, WDMS, Webster, WelbeRix,
 -- and the WelbeRixCloudSolutions names).
@@ -47,4 +49,29 @@ CREATE TABLE IF NOT EXISTS cloudlogin (
   appId VARCHAR(200) NULL,
   Email VARCHAR(200) NULL,
   txnId VARCHAR(100) NULL
+);
+
+-- Public holidays (a day or a span of days).
+CREATE TABLE IF NOT EXISTS holiday (
+  HolidayID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL DEFAULT '',
+  StartDate DATE NOT NULL,
+  EndDate DATE NOT NULL,
+  Description VARCHAR(500) NOT NULL DEFAULT ''
+);
+
+-- Designations (job titles), a tree: Root is the parent's ID, 0 at the top.
+CREATE TABLE IF NOT EXISTS designation (
+  nDesignationID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  sDsgDesignation VARCHAR(200) NOT NULL,
+  Root INT NOT NULL DEFAULT 0,
+  nCreatedBy INT NOT NULL DEFAULT 0
+);
+
+-- The entries of the user-detail selection lists (Nationality, Race, Details/EducationInstitute, ...).
+CREATE TABLE IF NOT EXISTS hrselection (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  SelectionType VARCHAR(50) NOT NULL,
+  Category VARCHAR(50) NOT NULL DEFAULT '',
+  Name VARCHAR(200) NOT NULL
 );
