@@ -15,6 +15,11 @@ namespace Ingress.Device
 {
 	public partial class pnlDevice : UserControl
 	{
+		private void txtDateFrom_EditValueChanged(object sender, EditValueChangedEventArgs e)
+		{
+			LoadSelectedDateComboBox();
+		}
+
 		private void txtDateFrom_OP_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
 		{
 		}

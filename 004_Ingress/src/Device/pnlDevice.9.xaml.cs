@@ -211,7 +211,7 @@ namespace Ingress.Device
         #region 'Button click events'
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void cboDate_OP_EditValueChanged(object sender, EditValueChangedEventArgs e) {
+        private void txtDateFrom_EditValueChanged_OP(object sender, EditValueChangedEventArgs e) {
             LoadSelectedDateComboBoxOP();
         }
 
