@@ -38,45 +38,6 @@ namespace Ingress.Device
 		private int iCounter = 0;
 		private char cStartChar = 'A';
 
-		internal System.Windows.Controls.RowDefinition rdfQC;
-		internal System.Windows.Controls.TextBlock lblDeviceType;
-		internal System.Windows.Controls.TextBlock lblDeviceName;
-		internal System.Windows.Controls.TextBlock lblCommkey;
-		internal System.Windows.Controls.TextBlock lblAutoSynTime;
-		internal System.Windows.Controls.TextBlock lblCommunicationMode;
-		internal System.Windows.Controls.TextBlock lblIPAddress;
-		internal System.Windows.Controls.TextBlock lblQConn;
-		internal System.Windows.Controls.TextBlock lblPort;
-		internal System.Windows.Controls.TextBlock lblOnlineActivate;
-		internal System.Windows.Controls.TextBlock lblProductKey;
-		internal System.Windows.Controls.Label label1;
-		internal System.Windows.Controls.Label label2;
-		internal DevExpress.Xpf.Editors.ComboBoxEdit cboDeviceType;
-		internal DevExpress.Xpf.Editors.TextEdit txtDeviceName;
-		internal DevExpress.Xpf.Editors.TextEdit txtCommkey;
-		internal DevExpress.Xpf.Editors.CheckEdit chkAutoSynTime;
-		internal DevExpress.Xpf.Editors.ComboBoxEdit cboCommunicationMode;
-		internal DevExpress.Xpf.Editors.TextEdit txtIP;
-		internal DevExpress.Xpf.Editors.ComboBoxEdit cboSerialPort;
-		internal System.Windows.Controls.Button btnBrowse;
-		internal System.Windows.Controls.Button btnScanKeylock;
-		internal DevExpress.Xpf.Editors.CheckEdit chkPortForwarding;
-		internal System.Windows.Controls.Label lblHintQCon;
-		internal DevExpress.Xpf.Editors.TextEdit txtPort;
-		internal DevExpress.Xpf.Editors.TextEdit txtSerial;
-		internal DevExpress.Xpf.Editors.ComboBoxEdit cboBaudrate;
-		internal System.Windows.Controls.RadioButton rbOnline;
-		internal System.Windows.Controls.RadioButton rbOffline;
-		internal System.Windows.Controls.Label lblD1;
-		internal System.Windows.Controls.Label lblD2;
-		internal DevExpress.Xpf.Editors.TextEdit txtKey1;
-		internal DevExpress.Xpf.Editors.TextEdit txtKey2;
-		internal DevExpress.Xpf.Editors.TextEdit txtKey3;
-		internal System.Windows.Controls.Button btnOK;
-		internal System.Windows.Controls.Button btnCancel;
-		internal System.Windows.Controls.Button btnContinue;
-		internal System.Windows.Controls.TextBlock txtStatus;
-		internal System.Windows.Controls.TextBlock txtAddDeviceDescription;
 
 		public wAddDevice()
 		{
@@ -100,7 +61,7 @@ namespace Ingress.Device
 
 				// Only txtKey1 gets the paste handler, so a key pasted there can be processed as a
 				// whole rather than typed field by field.
-				DataObject.AddPastingHandler(txtKey1, Event_PasteProtectKey);
+				DataObject.AddPastingHandler(txtKey1, txtKey_OnPaste);
 			}
 			catch
 			{
@@ -124,7 +85,7 @@ namespace Ingress.Device
 				ShowKeylockControl(true);
 				AddShortcuts();
 
-				DataObject.AddPastingHandler(txtKey1, Event_PasteProtectKey);
+				DataObject.AddPastingHandler(txtKey1, txtKey_OnPaste);
 
 				// Only the preset-selection dialog binds Enter to OK and Escape to Cancel.
 				this.btnOK.IsDefault = true;
