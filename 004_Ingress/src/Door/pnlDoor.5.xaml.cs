@@ -308,7 +308,7 @@ namespace Ingress.Door
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void cboDate_EditValueChanged(object sender, EditValueChangedEventArgs e)
+        private void txtDateTime_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
             LoadSelectedDateComboBox();
         }
