@@ -8,7 +8,6 @@ using System.Data;
 using System.Diagnostics;
 using System.Linq;
 using AppLib;
-using Ingress.Control;
 using static AppLib.membershipClass;
 using System.Threading.Tasks;
 using System.Timers;
@@ -21,10 +20,7 @@ using VideoOS.Platform.Util;
 using VideoOS.Platform;
 using System.Net.Sockets;
 using System.Text;
-using Ingress.ClientCommand;
-using Hardware;
 using System.Windows.Threading;
-using Ingress.MapViewer;
 using EventLog = AppLib.model.EventLog;
 
 namespace Ingress
@@ -440,9 +436,9 @@ namespace Ingress
         {
             try
             {
-                if (_monitoringManagement.mapGp != null)
+                if (objMonitorManagement.mapGp != null)
                 {
-                    _monitoringManagement.mapGp.AlarmControl(iddoor);
+                    objMonitorManagement.mapGp.AlarmControl(iddoor);
                 }
             }
             catch
@@ -454,9 +450,9 @@ namespace Ingress
         {
             try
             {
-                if (_monitoringManagement.map != null)
+                if (objMonitorManagement.map != null)
                 {
-                    _monitoringManagement.map.AlarmControl(iddoor);
+                    objMonitorManagement.map.AlarmControl(iddoor);
                 }
             }
             catch
@@ -690,9 +686,9 @@ namespace Ingress
         {
             try
             {
-                if (_monitoringManagement.mapGp != null)
+                if (objMonitorManagement.mapGp != null)
                 {
-                    _monitoringManagement.mapGp.RefreshDoorStatus(idDoor);
+                    objMonitorManagement.mapGp.RefreshDoorStatus(idDoor);
                 }
             }
             catch { }
@@ -702,9 +698,9 @@ namespace Ingress
         {
             try
             {
-                if (_monitoringManagement.map != null)
+                if (objMonitorManagement.map != null)
                 {
-                    _monitoringManagement.map.RefreshDoorStatus(idDoor);
+                    objMonitorManagement.map.RefreshDoorStatus(idDoor);
                 }
             }
             catch { }

@@ -5,16 +5,12 @@ using AppLib.model;
 using AppLib.Data;
 using DevExpress.XtraBars.Alerter;
 using Ingress.Access;
-using Ingress.appcode;
 using Ingress.Attendance;
-using Ingress.Backup;
-using Ingress.Capture;
 using Ingress.Device;
 using Ingress.Door;
 using Ingress.home;
 using Ingress.Login;
 using Ingress.Monitoring;
-using Ingress.Reports;
 using Ingress.SplashScreen;
 using Ingress.systemsetting;
 using Ingress.User;
@@ -32,7 +28,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using static AppLib.IngressLib.SystemSettings;
 
 namespace Ingress
@@ -53,7 +49,7 @@ namespace Ingress
                 // Otherwise a looping alarm would keep its priority and block every sound loaded
                 // afterwards.
                 SoundPriority = 0;
-                AKCBColZYD.Stop();
+                gAlertSound_Current.Stop();
                 
 
                 // Both lists are cleared so a reload replaces the entries rather than appending
@@ -148,12 +144,12 @@ namespace Ingress
                             if (GetPlayingAlarmSoundStatus(e.Priority) == true)
                             {
                                 //Set memory stream to SoundPlayer - loop is due to None playing sound
-                                AKCBColZYD.Stream = null;
+                                gAlertSound_Current.Stream = null;
                                 // The same MemoryStream is reused for every play of this sound ID.
                                 // The position must be rewound, or the player would read from the
                                 // end of a stream that has already been consumed.
                                 sound.Position = 0;
-                                AKCBColZYD.Stream = sound;
+                                gAlertSound_Current.Stream = sound;
                                 int playedTime = e.PlayCount;
                                 DateTime startTime = DateTime.Now;
                                 // A PlayCount of 0 means loop until stopped. SoundPriority stays
@@ -161,7 +157,7 @@ namespace Ingress
                                 // InitializeEventsSound or another reset sets it back to 0.
                                 if (playedTime == 0)
                                 {
-                                    AKCBColZYD.PlayLooping();
+                                    gAlertSound_Current.PlayLooping();
                                 }
                                 else
                                 {
@@ -171,7 +167,7 @@ namespace Ingress
                                     // blocks its thread for that whole time.
                                     while (true)
                                     {
-                                        AKCBColZYD.Play();
+                                        gAlertSound_Current.Play();
                                         System.Threading.Thread.Sleep(500);
                                         // SoundPriority is polled here so another caller that
                                         // resets it to 0 can cut the timed loop short.
@@ -369,12 +365,12 @@ namespace Ingress
             try
             {
                 // The existing listener and both connections are torn down before ConnectServer
-                // opens new ones. qJvBZiDZTc is set to null afterwards, which throws here if it is
+                // opens new ones. tcpReadingThread is set to null afterwards, which throws here if it is
                 // already null and sends the restart into the fatal-error path.
-                qJvBZiDZTc.Abort();
-                qJvBZiDZTc = null;
-                FQ1B2KxA6A.Close();
-                ADYB7YZ1pl.Close();
+                tcpReadingThread.Abort();
+                tcpReadingThread = null;
+                tcpClient.Close();
+                networkStream.Close();
                
                 if (ConnectServer(gSplashScreen) == true)
                 {
@@ -459,15 +455,15 @@ namespace Ingress
             this.Cursor = System.Windows.Input.Cursors.Wait;
             // Every module is flagged to rebuild its captions on its next load, so modules not
             // visible now also pick up the new language.
-            atWBAQZjOb.gLanguage_Reload_Device = true;
-            atWBAQZjOb.gLanguage_Reload_User = true;
-            atWBAQZjOb.gLanguage_Reload_Door = true;
-            atWBAQZjOb.gLanguage_Reload_AccessLevels = true;
-            atWBAQZjOb.gLanguage_Reload_Monitoring = true;
-            atWBAQZjOb.gLanguage_Reload_Attendance = true;
-            atWBAQZjOb.gLanguage_Reload_Personnel = true;
-            atWBAQZjOb.gLanguage_Reload_SystemManage = true;
-            atWBAQZjOb.gLangauge_Reload_Report = true;
+            language.gLanguage_Reload_Device = true;
+            language.gLanguage_Reload_User = true;
+            language.gLanguage_Reload_Door = true;
+            language.gLanguage_Reload_AccessLevels = true;
+            language.gLanguage_Reload_Monitoring = true;
+            language.gLanguage_Reload_Attendance = true;
+            language.gLanguage_Reload_Personnel = true;
+            language.gLanguage_Reload_SystemManage = true;
+            language.gLangauge_Reload_Report = true;
 
             // The language file and flow direction must be switched before the captions are
             // repopulated, or the text would be read from the old language.
@@ -552,8 +548,8 @@ namespace Ingress
                 {
                     case clsConst.Module_Access:
                         wqlBkleKmU.Caption = HbM4mcY6yL;
-                        x2vNx6c9r2.ReloadTreeView_AfterStoreDetails(true);
-                        Tool.Content = x2vNx6c9r2;
+                        objDeviceManagement.ReloadTreeView_AfterStoreDetails(true);
+                        Tool.Content = objDeviceManagement;
                         break;
                     case clsConst.Module_Master:
                         wqlBkleKmU.Caption = F2o4Y3JMll;
@@ -562,24 +558,24 @@ namespace Ingress
                         break;
                     case clsConst.Module_Monitoring:
                         wqlBkleKmU.Caption = urT4aLkpIk;
-                        e20NnaNe13.RefreshTreeView(true);
-                        Tool.Content = e20NnaNe13;
+                        objDoorManagement.RefreshTreeView(true);
+                        Tool.Content = objDoorManagement;
                         break;
                     case clsConst.Module_User:
                         wqlBkleKmU.Caption = NNG4JS8giA;
-                        aljND1oWul.RefreshTreeView();
-                        Tool.Content = aljND1oWul;
+                        objAccessManagement.RefreshTreeView();
+                        Tool.Content = objAccessManagement;
                         break;
                     case clsConst.Module_Event:
                         wqlBkleKmU.Caption = zlt4FcrU7I;
-                        BotNjELktx.LoadUI();
-                        Tool.Content = BotNjELktx;
+                        objMonitorManagement.LoadUI();
+                        Tool.Content = objMonitorManagement;
                         break;
                     // The setting module sets no wqlBkleKmU caption, and the report module handles
                     // its caption inside LoadUI_Report.
                     case clsConst.Module_Setting:
-                        LyRNwLyGj6.LoadUI(false);
-                        Tool.Content = LyRNwLyGj6;
+                        objSystemManagement.LoadUI(false);
+                        Tool.Content = objSystemManagement;
                         break;
                     case clsConst.Module_Report:
                         LoadUI_Report();
@@ -591,13 +587,13 @@ namespace Ingress
                         // is logged.
                         if (((object[])YPMBulAOhq.Tag)[0].ToString() != clsConst.TreeView_All)
                         {
-                            wWcNecrTNZ.StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])YPMBulAOhq.Tag)[0].ToString()));
+                            objAttendanceManagement.StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])YPMBulAOhq.Tag)[0].ToString()));
                         }
                         else
                         {
-                            wWcNecrTNZ.CallTreeView(true);
+                            objAttendanceManagement.CallTreeView(true);
                         }
-                        Tool.Content = wWcNecrTNZ;
+                        Tool.Content = objAttendanceManagement;
                         break;
                 }
             }
