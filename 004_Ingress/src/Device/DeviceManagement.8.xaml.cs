@@ -133,7 +133,7 @@ namespace Ingress.Device {
         protected void WriteAuditTrail_FirstCard(DataTable dtOldDoor, DataTable dtOldUser)
         {
             string id = MainWindow.SelectedID.ToString();
-            string name = ((object[])MainWindow.ItemSelected.Tag)[(int)AppLib.lib.clsConst.TV_Field.Name].ToString();
+            string name = ((object[])MainWindow.YPMBulAOhq.Tag)[(int)AppLib.lib.clsConst.TV_Field.Name].ToString();
 
             foreach (DataRow dr in dtOldDoor.Rows)
             {
@@ -165,9 +165,9 @@ namespace Ingress.Device {
                     clsFuncs.RemoveZoneFireAndBurglarAlarm(dr[clsConst.FA_BA_Device_Field.Device_ID].ToString());
                 }
 
-                WriteAuditTrail_WithChild(((object[])MainWindow.ItemSelected.Tag)[(int)AppLib.lib.clsConst.TV_Field.ZoneType].ToString(),
+                WriteAuditTrail_WithChild(((object[])MainWindow.YPMBulAOhq.Tag)[(int)AppLib.lib.clsConst.TV_Field.ZoneType].ToString(),
                         MainWindow.SelectedID.ToString(),
-                        ((object[])MainWindow.ItemSelected.Tag)[(int)AppLib.lib.clsConst.TV_Field.Name].ToString(),
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[(int)AppLib.lib.clsConst.TV_Field.Name].ToString(),
                         clsMessage.CommonZoneLabel.Device,
                         dr[0].ToString(),
                         dr[1].ToString(),
@@ -219,7 +219,7 @@ namespace Ingress.Device {
         public void RemoveMulticardCombinationGroup()
         {
             // This applies only when the selected node is an SPR group.
-            if (((object[])MainWindow.ItemSelected.Tag)[(int)clsConst.TV_Field.Type].ToString() != "SPR") return;
+            if (((object[])MainWindow.YPMBulAOhq.Tag)[(int)clsConst.TV_Field.Type].ToString() != "SPR") return;
 
             // Deletion is blocked while the server configuration is changing or an edit is in
             // progress.
@@ -231,7 +231,7 @@ namespace Ingress.Device {
             // The current item is saved before the user is asked to confirm.
             SaveOldItem(false, true);
 
-            string oldName = ((object[])MainWindow.ItemSelected.Tag)[(int)AppLib.lib.clsConst.TV_Field.Name].ToString();
+            string oldName = ((object[])MainWindow.YPMBulAOhq.Tag)[(int)AppLib.lib.clsConst.TV_Field.Name].ToString();
 
             if (MainWindow.ShowMessageBox(clsCommon.ShowStringMessage_AddItemName(clsFuncs.PopulateMultilangual(clsMessage.Operation.Delete), oldName), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {

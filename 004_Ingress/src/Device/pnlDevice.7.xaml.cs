@@ -394,7 +394,7 @@ namespace Ingress.Device
             // vendor string, not the item type, so this comparison depends on what the Tag array
             // holds at that position. Any non-Device value returns before the edit-state checks or
             // any prompt.
-            if (((object[])MainWindow.SelectedTreeViewItem.Tag)[3].ToString() !=
+            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() !=
                     clsGeneralFx.TreeViewItemType.Device)
             {
                 //work around by pass this operation

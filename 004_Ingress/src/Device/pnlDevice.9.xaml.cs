@@ -353,7 +353,7 @@ namespace Ingress.Device
                     ShowDeviceEnabledState(true);
                     // The audit entry uses element 1 of the selected tree item's Tag as the device
                     // label.
-                    clsFuncs.WriteAuditTrail("Enabled", "Device", DeviceID, ((object[])MainWindow.SelectedTreeViewItem.Tag)[1].ToString(), "", "", "", "Device is enabled");
+                    clsFuncs.WriteAuditTrail("Enabled", "Device", DeviceID, ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Device is enabled");
                 }
                 else {
                     // Disabling needs no activation or IP checks.
@@ -367,7 +367,7 @@ namespace Ingress.Device
                     }
                     
                     ShowDeviceEnabledState(false);
-                    clsFuncs.WriteAuditTrail("Disabled", "Device", DeviceID, ((object[])MainWindow.SelectedTreeViewItem.Tag)[1].ToString(), "", "", "", "Device is disabled");
+                    clsFuncs.WriteAuditTrail("Disabled", "Device", DeviceID, ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Device is disabled");
                 }
             }
             catch {
@@ -411,11 +411,11 @@ namespace Ingress.Device
             try {
                 // Element 3 of the Tag is the menu type. The device root has no device and returns
                 // 0.
-                if (((object[])MainWindow.SelectedTreeViewItem.Tag)[3].ToString() == MainWindow.DeviceRootMenu) return 0;
+                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == MainWindow.DeviceRootMenu) return 0;
                 // For a device or gateway menu node the ID comes from element 0 of the first
                 // child's Tag. A node with no children falls through to SelectedDeviceID.
-                if (((object[])MainWindow.SelectedTreeViewItem.Tag)[3].ToString() == Global.DeviceMenuType.DeviceMenu | ((object[])MainWindow.SelectedTreeViewItem.Tag)[3].ToString() == Global.DeviceMenuType.GatewayMenu) {
-                    foreach (TreeViewItem item in MainWindow.SelectedTreeViewItem.Items) {
+                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Global.DeviceMenuType.DeviceMenu | ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Global.DeviceMenuType.GatewayMenu) {
+                    foreach (TreeViewItem item in MainWindow.YPMBulAOhq.Items) {
                         return clsCommon.ToInt(((object[])item.Tag)[0].ToString());
                     }
                 }
@@ -438,20 +438,20 @@ namespace Ingress.Device
             try {
                 // Mirrors GetParentItemID: a device or gateway menu node resolves to its first
                 // child, and any other node resolves to itself.
-                if (((object[])MainWindow.SelectedTreeViewItem.Tag)[3].ToString() == Global.DeviceMenuType.DeviceMenu | ((object[])MainWindow.SelectedTreeViewItem.Tag)[3].ToString() == Global.DeviceMenuType.GatewayMenu) {
-                    foreach (System.Windows.Controls.TreeViewItem item in MainWindow.SelectedTreeViewItem.Items) {
+                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Global.DeviceMenuType.DeviceMenu | ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Global.DeviceMenuType.GatewayMenu) {
+                    foreach (System.Windows.Controls.TreeViewItem item in MainWindow.YPMBulAOhq.Items) {
                         return item;
                     }
                 }
                 else {
                     // Device no
-                    return MainWindow.SelectedTreeViewItem;
+                    return MainWindow.YPMBulAOhq;
                 }
 
-                return MainWindow.SelectedTreeViewItem;
+                return MainWindow.YPMBulAOhq;
             }
             catch {
-                return MainWindow.SelectedTreeViewItem;
+                return MainWindow.YPMBulAOhq;
             }
         }
 
@@ -461,7 +461,7 @@ namespace Ingress.Device
             try {
                 // Element 4 of the Tag is the item type. When it cannot be read, the type is taken
                 // as SubDevice.
-                return ((object[])MainWindow.SelectedTreeViewItem.Tag)[4].ToString();
+                return ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString();
             }
             catch {
                 return Global.MenuType.SubDevice;
@@ -473,7 +473,7 @@ namespace Ingress.Device
         public void ExportDeviceInfo() {
             // Export runs only when a device node is selected. It is also blocked during a pending
             // configuration change or while editing.
-            if (((object[])MainWindow.SelectedTreeViewItem.Tag)[3].ToString() != Global.MenuType.Device) return;
+            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != Global.MenuType.Device) return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState()) return;
 

@@ -20,26 +20,26 @@ namespace Ingress.Door
         {
             try
             {
-                if (MainWindow.CurrentTreeViewItem != null)
+                if (MainWindow.YPMBulAOhq != null)
                 {
-                    if (MainWindow.CurrentTreeViewItem.Header is StackPanel)
+                    if (MainWindow.YPMBulAOhq.Header is StackPanel)
                     {
-                        if (((object[])MainWindow.CurrentTreeViewItem.Tag)[0].ToString() != "0")
+                        if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() != "0")
                         {
                             // Returns before the textbox is locked, so isInEditMode and the
                             // textbox keep their edit state; the server check below does the same.
-                            if (((object[])MainWindow.CurrentTreeViewItem.Tag)[3].ToString() == clsConst.Rtree_CCTV &&
-                                ((object[])MainWindow.CurrentTreeViewItem.Tag)[4].ToString() != clsConst.Rtree_Door)    // for Camera only
+                            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.Rtree_CCTV &&
+                                ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() != clsConst.Rtree_Door)    // for Camera only
                             {
                                 return;
                             }
 
-                            if (((object[])MainWindow.CurrentTreeViewItem.Tag)[3].ToString() == clsConst.Rtree_Server)   // not allow for Server type
+                            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.Rtree_Server)   // not allow for Server type
                             {
                                 return;
                             }
 
-                            StackPanel nodePanel = (StackPanel)MainWindow.CurrentTreeViewItem.Header;
+                            StackPanel nodePanel = (StackPanel)MainWindow.YPMBulAOhq.Header;
 
                             TextBox LblChangedNodeName = (TextBox)LogicalTreeHelper.FindLogicalNode(nodePanel, "tbHeaderText");
                             // With hit testing off, clicks on the header reach the tree item
@@ -53,23 +53,23 @@ namespace Ingress.Door
 
                             // A camera that reaches here only gets its read-only look back; its
                             // name is not saved.
-                            if (((object[])MainWindow.CurrentTreeViewItem.Tag)[3].ToString() == clsConst.Rtree_CCTV &&
-                                ((object[])MainWindow.CurrentTreeViewItem.Tag)[4].ToString() != "0")
+                            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.Rtree_CCTV &&
+                                ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() != "0")
                             {
                                 LblChangedNodeName.BorderThickness = new Thickness(0, 0, 0, 0);
                                 LblChangedNodeName.Margin = new Thickness(5, 0, 5, 0);
 
-                                MainWindow.CurrentTreeViewItem.Focus();
+                                MainWindow.YPMBulAOhq.Focus();
 
                                 return;
                             }
 
                             // Slave units likewise return without saving the name.
-                            if (((object[])MainWindow.CurrentTreeViewItem.Tag)[3].ToString() == clsConst.Rtree_SlaveUnit)
+                            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.Rtree_SlaveUnit)
                             {
                                 LblChangedNodeName.BorderThickness = new Thickness(0, 0, 0, 0);
                                 LblChangedNodeName.Margin = new Thickness(5, 0, 5, 0);
-                                MainWindow.CurrentTreeViewItem.Focus();
+                                MainWindow.YPMBulAOhq.Focus();
                                 return;
                             }
 
@@ -83,13 +83,13 @@ namespace Ingress.Door
                             {
                                 // The duplicate check gets the name after AddSlashToSpecialChar,
                                 // while the rename methods get the plain trimmed text.
-                                if (!(TreeNodeExist(MainWindow.CurrentTreeViewItem, clsCommon.AddSlashToSpecialChar(LblChangedNodeName.Text.Trim()))))
+                                if (!(TreeNodeExist(MainWindow.YPMBulAOhq, clsCommon.AddSlashToSpecialChar(LblChangedNodeName.Text.Trim()))))
                                 {
                                     string sNodeName = LblChangedNodeName.Text.Trim();
 
                                     // Types without a case save nothing but still get the
                                     // read-only reset below.
-                                    switch (((object[])MainWindow.CurrentTreeViewItem.Tag)[3].ToString())
+                                    switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
                                     {
                                         case clsConst.Rtree_DoorGroup:
                                             RenameDoorGroupNode(sNodeName, strOriginalText);
@@ -110,8 +110,8 @@ namespace Ingress.Door
                                 }
                                 else
                                 {
-                                    if (((object[])MainWindow.CurrentTreeViewItem.Tag)[3].ToString() == clsConst.Rtree_CCTV &&
-                                        ((object[])MainWindow.CurrentTreeViewItem.Tag)[4].ToString() == clsConst.Rtree_SlaveUnit)
+                                    if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.Rtree_CCTV &&
+                                        ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == clsConst.Rtree_SlaveUnit)
                                     {
                                         RenameSlaveNode(LblChangedNodeName.Text.Trim(), strOriginalText);
                                     }
@@ -131,7 +131,7 @@ namespace Ingress.Door
                             // Runs after a rename, a duplicate or an empty name alike.
                             LblChangedNodeName.BorderThickness = new Thickness(0, 0, 0, 0);
                             LblChangedNodeName.Margin = new Thickness(5, 0, 5, 0);
-                            MainWindow.CurrentTreeViewItem.Focus();
+                            MainWindow.YPMBulAOhq.Focus();
 
                         }                   
                     }
@@ -150,7 +150,7 @@ namespace Ingress.Door
         {
             // CurrentTreeViewItem must be set; this check runs outside the try, so a null item
             // throws to the caller. Only doors accept a camera.
-            if (((object[])MainWindow.CurrentTreeViewItem.Tag)[3].ToString() != clsConst.Rtree_Door)
+            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != clsConst.Rtree_Door)
                 return;
 
             if (MainWindow.IsServerConfigurationChange() ||
@@ -185,7 +185,7 @@ namespace Ingress.Door
         public void RemoveCCTVFromDoor()
         {
             // Same precondition as above; only camera nodes can be removed.
-            if (((object[])MainWindow.CurrentTreeViewItem.Tag)[3].ToString() != clsConst.Rtree_CCTV)
+            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != clsConst.Rtree_CCTV)
                 return;
 
             if (MainWindow.IsServerConfigurationChange() ||
@@ -199,12 +199,12 @@ namespace Ingress.Door
             {
                 // The selected camera's parent; its Tag gives the door id and name for the audit
                 // entry.
-                TreeViewItem CamNode = (TreeViewItem)MainWindow.CurrentTreeViewItem.Parent;
+                TreeViewItem CamNode = (TreeViewItem)MainWindow.YPMBulAOhq.Parent;
                 string sDoorID = ((object[])CamNode.Tag)[0].ToString();
                 string sDoorName = ((object[])CamNode.Tag)[1].ToString();
                 string sNodeType = ((object[])CamNode.Tag)[4].ToString();
 
-                var result = MainWindow.ShowMessageBox(AppLib.lib.clsCommon.ReplaceStringMessage_AddConfirmNodeName(AppLib.lib.clsFuncs.PopulateMultilangual(DoorLib.sMsg_ConfirmRemoveCameraFromDoor), ((object[])MainWindow.CurrentTreeViewItem.Tag)[1].ToString()), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question);
+                var result = MainWindow.ShowMessageBox(AppLib.lib.clsCommon.ReplaceStringMessage_AddConfirmNodeName(AppLib.lib.clsFuncs.PopulateMultilangual(DoorLib.sMsg_ConfirmRemoveCameraFromDoor), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question);
                 if (result == MessageBoxResult.Yes)
                 {
 
@@ -216,7 +216,7 @@ namespace Ingress.Door
                         // The audit reads the camera's id and name from CurrentTreeViewItem, so it
                         // must run before RemoveSelectedNode, which repoints CurrentTreeViewItem
                         // at the door.
-                        lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Door.ToString(), AppLib.lib.clsConst.Licence_Action_Delete, sDoorID, sDoorName, "Camera", ((object[])MainWindow.CurrentTreeViewItem.Tag)[0].ToString(), ((object[])MainWindow.CurrentTreeViewItem.Tag)[1].ToString(), "", "", "", "Remove Camera from Door");
+                        lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Door.ToString(), AppLib.lib.clsConst.Licence_Action_Delete, sDoorID, sDoorName, "Camera", ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Remove Camera from Door");
 
                         RemoveSelectedNode();
 
@@ -248,9 +248,9 @@ namespace Ingress.Door
         {
             // The current item must have a TreeViewItem parent. After removal the parent becomes
             // current and the selected id becomes its Tag[0].
-            TreeViewItem parent = (TreeViewItem)MainWindow.CurrentTreeViewItem.Parent;
-            parent.Items.Remove(MainWindow.CurrentTreeViewItem);
-            MainWindow.CurrentTreeViewItem = parent;
+            TreeViewItem parent = (TreeViewItem)MainWindow.YPMBulAOhq.Parent;
+            parent.Items.Remove(MainWindow.YPMBulAOhq);
+            MainWindow.YPMBulAOhq = parent;
             MainWindow.iCurrent_SelectedNode_ID = lib.clsCommon.ToInt(((object[])parent.Tag)[0].ToString());
             parent.IsSelected = true;
 
@@ -313,7 +313,7 @@ namespace Ingress.Door
                 string sSelectedNodeType;
 
                 // The dragged item is always the current selection, not sender.
-                sSelectedNodeType = ((object[])MainWindow.CurrentTreeViewItem.Tag)[3].ToString();
+                sSelectedNodeType = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
                 // No drag starts when the selected node is a door group, door or camera.
                 if (sSelectedNodeType == clsConst.Rtree_DoorGroup ||
                     sSelectedNodeType == clsConst.Rtree_Door ||
@@ -333,13 +333,13 @@ namespace Ingress.Door
                     if ((Math.Abs(currentPosition.X - wMV1mGpus4B.X) > 10.0) ||
                         (Math.Abs(currentPosition.Y - wMV1mGpus4B.Y) > 10.0))
                     {
-                        if (MainWindow.CurrentTreeViewItem != null && clsCommon.IsHeaderItem(sender, e.GetPosition(sender as IInputElement)))
+                        if (MainWindow.YPMBulAOhq != null && clsCommon.IsHeaderItem(sender, e.GetPosition(sender as IInputElement)))
                         {
                             // canDragNode is true only between OnItemMouseDown and OnItemMouseUp.
                             if (canDragNode == true)
                             {
                                 // DoDragDrop blocks until the drop finishes or is cancelled.
-                                DragDrop.DoDragDrop((DependencyObject)treeView, MainWindow.CurrentTreeViewItem, DragDropEffects.Move);
+                                DragDrop.DoDragDrop((DependencyObject)treeView, MainWindow.YPMBulAOhq, DragDropEffects.Move);
                             }
 
                         }
@@ -618,7 +618,7 @@ namespace Ingress.Door
                 if (item == null) return;
 
                 // Clicking the item that is already current does nothing here.
-                if (item != MainWindow.CurrentTreeViewItem)
+                if (item != MainWindow.YPMBulAOhq)
                 {
                     // Ends the rename on the old item before the selection moves.
                     if (isInEditMode)
@@ -645,11 +645,11 @@ namespace Ingress.Door
                     }
 
                     AppLib.IngressLib.SystemSettings.IsEditState = false;
-                    MainWindow.CurrentTreeViewItem = item;
+                    MainWindow.YPMBulAOhq = item;
                     MainWindow.iCurrent_SelectedNode_ID = lib.clsCommon.ToInt(((object[])item.Tag)[0].ToString());
 
-                    MainWindow.CurrentTreeViewItem.IsSelected = true;
-                    MainWindow.CurrentTreeViewItem.Focus();
+                    MainWindow.YPMBulAOhq.IsSelected = true;
+                    MainWindow.YPMBulAOhq.Focus();
 
                     ShowTreeNodeItem();
                 }
@@ -703,10 +703,10 @@ namespace Ingress.Door
                 }
 
                 AppLib.IngressLib.SystemSettings.IsEditState = false;
-                MainWindow.CurrentTreeViewItem = item;
+                MainWindow.YPMBulAOhq = item;
                 MainWindow.iCurrent_SelectedNode_ID = lib.clsCommon.ToInt(((object[])item.Tag)[0].ToString());
                 item.Focus();
-                MainWindow.CurrentTreeViewItem.IsSelected = true;
+                MainWindow.YPMBulAOhq.IsSelected = true;
 
                 ShowTreeNodeItem();
 

@@ -30,10 +30,10 @@ namespace Ingress.Door
                 // Tag[3] holds the row type. Tag[4] holds a device kind string for doors and door
                 // groups and a count for door groups in the tree walk, so its meaning depends on
                 // the row type.
-                switch (((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[3].ToString())
+                switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
                 {
                     case Glo.RowType.DOORGROUP:
-                        if (((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[4].ToString() == "Keylock")
+                        if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "Keylock")
                         {
                             if (pDevice != null)
                                 return pDevice.StoreDeviceDetails();
@@ -45,7 +45,7 @@ namespace Ingress.Door
                         }
                         break;
                     case Glo.RowType.DOOR:
-                        if (((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[4].ToString() == "ReaderIntegratedKeylock") { }
+                        if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "ReaderIntegratedKeylock") { }
                         else
                         {
                             if (pDevice != null)
@@ -207,7 +207,7 @@ namespace Ingress.Door
 
         protected void ShowTreeNodeItem()
         {
-            if (MainWindow.tviCurrentTreeNodeItem != null)
+            if (MainWindow.YPMBulAOhq != null)
             {
                 MainWindow.ShowTreeNodeBarItem();
                 DisplayTreeNodeDetails();
@@ -218,7 +218,7 @@ namespace Ingress.Door
         {
             try
             {
-                switch (((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[3].ToString())
+                switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
                 {
                     case Glo.RowType.DOORGROUP:
                         // The door-group panel is recreated whenever the flag is set. The flag is
@@ -240,7 +240,7 @@ namespace Ingress.Door
                         {
                             this.pnlDoor = new pnlDoor();
                         }
-                        if (((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[4].ToString() == "ReaderIntegratedKeylock")
+                        if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "ReaderIntegratedKeylock")
                         {
                             ShowKeylockDoorDetails();
                         }
@@ -256,7 +256,7 @@ namespace Ingress.Door
                         {
                             pDevice = new Ingress.Device.pnlDevice();
                         }
-                        if (((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[4].ToString() == "NetworkedKeylock")
+                        if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "NetworkedKeylock")
                         {
                             ShowSlaveReaderDoorDetails();
                         }
@@ -331,13 +331,13 @@ namespace Ingress.Door
             //Show keylock on the treenode
             try
             {
-                TreeViewItem doorItem = MainWindow.tviCurrentTreeNodeItem;
+                TreeViewItem doorItem = MainWindow.YPMBulAOhq;
 
                 foreach (TreeViewItem oItem in doorItem.Items)
                 {
                     // The global current node is changed on each pass. If no keylock child is
                     // found, it is left pointing at the last child that was visited.
-                    MainWindow.tviCurrentTreeNodeItem = oItem;
+                    MainWindow.YPMBulAOhq = oItem;
                     MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(((object[])oItem.Tag)[0].ToString());
 
                     if (((object[])oItem.Tag)[3].ToString() == Glo.RowType.KEYLOCK)
@@ -349,14 +349,14 @@ namespace Ingress.Door
                         pDevice.LoadUI();
                         ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = pDevice;
 
-                        MainWindow.tviCurrentTreeNodeItem = doorItem;
+                        MainWindow.YPMBulAOhq = doorItem;
                         MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(((object[])doorItem.Tag)[0].ToString());
                         break;
                     }
                     else if (((object[])oItem.Tag)[3].ToString() != Glo.RowType.DOORDEVICE)
                     {
-                        MainWindow.tviCurrentTreeNodeItem.IsSelected = true;
-                        MainWindow.tviCurrentTreeNodeItem.BringIntoView();
+                        MainWindow.YPMBulAOhq.IsSelected = true;
+                        MainWindow.YPMBulAOhq.BringIntoView();
                     }
                 }
             }
@@ -371,11 +371,11 @@ namespace Ingress.Door
         {
             try
             {
-                TreeViewItem doorDeviceItem = MainWindow.tviCurrentTreeNodeItem;
+                TreeViewItem doorDeviceItem = MainWindow.YPMBulAOhq;
 
-                TreeViewItem doorParentItem = MainWindow.tviCurrentTreeNodeItem.Parent as TreeViewItem;
+                TreeViewItem doorParentItem = MainWindow.YPMBulAOhq.Parent as TreeViewItem;
 
-                MainWindow.tviCurrentTreeNodeItem = doorParentItem;
+                MainWindow.YPMBulAOhq = doorParentItem;
                 MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(((object[])doorParentItem.Tag)[0].ToString());
 
                 if (((object[])doorParentItem.Tag)[3].ToString() == Glo.RowType.DOOR)
@@ -387,13 +387,13 @@ namespace Ingress.Door
                     this.pnlDoor.LoadUI();
                     ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = this.pnlDoor;
 
-                    MainWindow.tviCurrentTreeNodeItem = doorDeviceItem;
+                    MainWindow.YPMBulAOhq = doorDeviceItem;
                     MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(((object[])doorDeviceItem.Tag)[0].ToString());
                 }
                 else
                 {
-                    MainWindow.tviCurrentTreeNodeItem.IsSelected = true;
-                    MainWindow.tviCurrentTreeNodeItem.BringIntoView();
+                    MainWindow.YPMBulAOhq.IsSelected = true;
+                    MainWindow.YPMBulAOhq.BringIntoView();
                 }
 
             }
@@ -410,48 +410,48 @@ namespace Ingress.Door
         {
             try
             {
-                if (MainWindow.tviCurrentTreeNodeItem == null)
+                if (MainWindow.YPMBulAOhq == null)
                 {//select the default row if there is no previous row
                     TreeViewItem item0 = treeView.Items[0] as TreeViewItem;
-                    MainWindow.tviCurrentTreeNodeItem = item0;
+                    MainWindow.YPMBulAOhq = item0;
                     MainWindow.nCurrentRowID = 0;
-                    MainWindow.tviCurrentTreeNodeItem.IsSelected = true;
-                    MainWindow.tviCurrentTreeNodeItem.Focus();
+                    MainWindow.YPMBulAOhq.IsSelected = true;
+                    MainWindow.YPMBulAOhq.Focus();
                 }
                 else
                 {//return the previous expand row
                     if (MainWindow.nCurrentRowID == 0 || MainWindow.nCurrentRowID == -1)
                     {
-                        if (((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[3].ToString() == Glo.RowType.MANAGEMENTSERVER)
+                        if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Glo.RowType.MANAGEMENTSERVER)
                         {
                             TreeViewItem item0 = treeView.Items[0] as TreeViewItem;
-                            MainWindow.tviCurrentTreeNodeItem = item0;
+                            MainWindow.YPMBulAOhq = item0;
                             MainWindow.nCurrentRowID = 0;
-                            MainWindow.tviCurrentTreeNodeItem.IsSelected = true;
-                            MainWindow.tviCurrentTreeNodeItem.Focus();
+                            MainWindow.YPMBulAOhq.IsSelected = true;
+                            MainWindow.YPMBulAOhq.Focus();
                         }
                         else
                         {
                             TreeViewItem itemDoorGrp = treeView.Items[1] as TreeViewItem;
-                            MainWindow.tviCurrentTreeNodeItem = itemDoorGrp;
+                            MainWindow.YPMBulAOhq = itemDoorGrp;
                             MainWindow.nCurrentRowID = 0;
-                            MainWindow.tviCurrentTreeNodeItem.IsSelected = true;
-                            MainWindow.tviCurrentTreeNodeItem.Focus();
+                            MainWindow.YPMBulAOhq.IsSelected = true;
+                            MainWindow.YPMBulAOhq.Focus();
                         }
                     }
                     else
                     {
-                        if (((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[3].ToString() == Glo.RowType.TIMEZONEGROUP ||
-                            ((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[3].ToString() == Glo.RowType.TIMEZONEHOLIDAY ||
-                             ((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[3].ToString() == Glo.RowType.DOORCYCLE)
+                        if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Glo.RowType.TIMEZONEGROUP ||
+                            ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Glo.RowType.TIMEZONEHOLIDAY ||
+                             ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Glo.RowType.DOORCYCLE)
                         {//timezone group, timezone holiday and door cycle rows are searched under the door timezone node
                             TreeViewItem itemDoorTimezone = treeView.Items[1] as TreeViewItem;
-                            SearchSelectedRowTreeNode_DoorTimezone(itemDoorTimezone, ((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[0].ToString(), ((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[3].ToString());
+                            SearchSelectedRowTreeNode_DoorTimezone(itemDoorTimezone, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString());
                         }
                         else
                         {
                             TreeViewItem itemElements = treeView.Items[0] as TreeViewItem;
-                            SearchSelectedRowTreeNode(itemElements, ((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[0].ToString(), ((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[3].ToString());
+                            SearchSelectedRowTreeNode(itemElements, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString());
                         }
                     }
                 }
@@ -460,10 +460,10 @@ namespace Ingress.Door
             {
                 //If exception occur means will reset to default row
                 TreeViewItem item0 = treeView.Items[0] as TreeViewItem;
-                MainWindow.tviCurrentTreeNodeItem = item0;
+                MainWindow.YPMBulAOhq = item0;
                 MainWindow.nCurrentRowID = 0;
-                MainWindow.tviCurrentTreeNodeItem.IsSelected = true;
-                MainWindow.tviCurrentTreeNodeItem.Focus();
+                MainWindow.YPMBulAOhq.IsSelected = true;
+                MainWindow.YPMBulAOhq.Focus();
 
                 AppLib.lib.clsFuncs.WriteErrorLog(this.GetType().FullName, System.Reflection.MethodInfo.GetCurrentMethod().Name, AppLib.Log.StackTrace(), ex.Message);
             }
@@ -486,7 +486,7 @@ namespace Ingress.Door
                 {
                     if (((object[])item.Tag)[0].ToString().Equals(itemTag0))
                     {
-                        MainWindow.tviCurrentTreeNodeItem = item;
+                        MainWindow.YPMBulAOhq = item;
                         MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(itemTag0);
                         item.IsSelected = true;
                         item.Focus();
@@ -511,7 +511,7 @@ namespace Ingress.Door
                 {
                     if (((object[])item.Tag)[0].ToString().Equals(itemTag0))
                     {
-                        MainWindow.tviCurrentTreeNodeItem = item;
+                        MainWindow.YPMBulAOhq = item;
                         MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(itemTag0);
                         item.IsSelected = true;
                         item.Focus();
@@ -533,7 +533,7 @@ namespace Ingress.Door
         /// </summary>
         public void BindAddNewDoorGroup()
         {
-            if (((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[3].ToString() != "6") return;
+            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != "6") return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState()) return;
 
@@ -543,7 +543,7 @@ namespace Ingress.Door
                 string sNewDoorGroupName = GetAddNewDoorGroupName();
 
                 // Insert new door group to database
-                long nNewId = AppLib.lib.clsFuncs.InsertNewDoorGroup(sNewDoorGroupName, MainWindow.nCurrentRowID.ToString(), Ingress.Helpers.TreeViewHelper.GetNodeLevel(MainWindow.tviCurrentTreeNodeItem).ToString());
+                long nNewId = AppLib.lib.clsFuncs.InsertNewDoorGroup(sNewDoorGroupName, MainWindow.nCurrentRowID.ToString(), Ingress.Helpers.TreeViewHelper.GetNodeLevel(MainWindow.YPMBulAOhq).ToString());
 
                 // The role update is skipped for the root (row id 0) and when the insert returned
                 // id 0.
@@ -561,14 +561,14 @@ namespace Ingress.Door
                 oItem.ContextMenu = cmsDoorGroup;
                 oItem.ItemContainerStyle = this.FindResource("MyStyle") as System.Windows.Style;
 
-                MainWindow.tviCurrentTreeNodeItem.Items.Insert(GetLastIndexOfDoorGroupNode(MainWindow.tviCurrentTreeNodeItem), oItem);
+                MainWindow.YPMBulAOhq.Items.Insert(GetLastIndexOfDoorGroupNode(MainWindow.YPMBulAOhq), oItem);
 
-                MainWindow.tviCurrentTreeNodeItem.IsExpanded = true;
+                MainWindow.YPMBulAOhq.IsExpanded = true;
                 // The current node and row id are moved to the new group before ShowTreeNodeItem,
                 // so the detail panel opens for the new group and not for its parent.
-                MainWindow.tviCurrentTreeNodeItem = oItem;
+                MainWindow.YPMBulAOhq = oItem;
                 MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(nNewId.ToString());
-                MainWindow.tviCurrentTreeNodeItem.IsSelected = true;
+                MainWindow.YPMBulAOhq.IsSelected = true;
                 ShowTreeNodeItem();
 
                 AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.DOORGROUP.ToString(), "TreeView", nNewId.ToString(), sNewDoorGroupName, "", "", "", "New Door Group Added");
@@ -597,7 +597,7 @@ namespace Ingress.Door
                 string sDefault = nI51mQvWds9;
                 ArrayList aGroupName = new ArrayList();
 
-                foreach (TreeViewItem oItem in MainWindow.tviCurrentTreeNodeItem.Items)
+                foreach (TreeViewItem oItem in MainWindow.YPMBulAOhq.Items)
                 {
                     string sTemp = ((object[])oItem.Tag)[1].ToString().Trim();
                     aGroupName.Add(sTemp);

@@ -20,7 +20,7 @@ namespace Ingress.Door
         {
             // Acts only when the selected tree node is a door; the node Tag is an object array
             // whose index 3 holds the node kind.
-            if (((object[])MainWindow.tvDOB.Tag)[3].ToString() != "door")
+            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != "door")
                 return;
 
             // Tree actions are blocked while a server configuration change is pending or an item
@@ -57,7 +57,7 @@ namespace Ingress.Door
         /// </summary>
         public void RemoveDeviceFromDoor()
         {
-            if (((object[])MainWindow.tvDOB.Tag)[3].ToString() != "door")
+            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != "door")
                 return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
@@ -69,11 +69,11 @@ namespace Ingress.Door
             {
                 // The selected node is the device, so its parent tree item is the door; the door
                 // id and name come from that parent's Tag.
-                System.Windows.Controls.TreeViewItem tvsItem = (System.Windows.Controls.TreeViewItem)MainWindow.tvDOB.Parent;
+                System.Windows.Controls.TreeViewItem tvsItem = (System.Windows.Controls.TreeViewItem)MainWindow.YPMBulAOhq.Parent;
                 string strDoorId = ((object[])tvsItem.Tag)[0].ToString();
                 string strDoorName = ((object[])tvsItem.Tag)[1].ToString();
 
-                if (MainWindow.ShowMessageBox(clsCommon.ShowStringMessage_AddItemName(clsFuncs.PopulateMultilangual("Confirm to delete device"), ((object[])MainWindow.tvDOB.Tag)[1].ToString()), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                if (MainWindow.ShowMessageBox(clsCommon.ShowStringMessage_AddItemName(clsFuncs.PopulateMultilangual("Confirm to delete device"), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     int iControlId = 0;
                     bool blnIsDelete = false;
@@ -83,13 +83,13 @@ namespace Ingress.Door
                     // the last master device on the door.
                     int iCount = clsFuncs.CountTotalMasterDeviceUnderDoor(strDoorId);
 
-                    if (((object[])MainWindow.tvDOB.Tag)[4].ToString() == "slave")
+                    if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "slave")
                     {
                         // Slave readers are matched against the entry device column as negated
                         // ids, so id 5 becomes -5. This keeps them from colliding with master
                         // control ids.
-                        iControlId = clsCommon.ToInt(((object[])MainWindow.tvDOB.Tag)[0].ToString()) * -1;
-                        blnIsDelete = clsFuncs.RemoveSlaveReader(strDoorId, ((object[])MainWindow.tvDOB.Tag)[1].ToString());
+                        iControlId = clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) * -1;
+                        blnIsDelete = clsFuncs.RemoveSlaveReader(strDoorId, ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString());
                         strAction = "Delete slave reader";
                     }
                     else
@@ -128,7 +128,7 @@ namespace Ingress.Door
 
                     if (blnIsDelete)
                     {
-                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.ReaderManagement.ToString(), "", strDoorId, strDoorName, strAction, ((object[])MainWindow.tvDOB.Tag)[0].ToString(), ((object[])MainWindow.tvDOB.Tag)[1].ToString(), "", "", "", "");
+                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.ReaderManagement.ToString(), "", strDoorId, strDoorName, strAction, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "");
 
                         using (DataTable dtDoor = clsFuncs.GetDoorFullAccessAndEntryDevice(strDoorId))
                         {
@@ -143,7 +143,7 @@ namespace Ingress.Door
                                     {
                                         if (clsFuncs.RemoveFullAccessDeviceFromDoor(strDoorId))
                                         {
-                                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.ReaderManagement.ToString(), "", strDoorId, strDoorName, "Remove full access device", ((object[])MainWindow.tvDOB.Tag)[1].ToString(), string.Empty, "");
+                                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.ReaderManagement.ToString(), "", strDoorId, strDoorName, "Remove full access device", ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), string.Empty, "");
                                         }
                                     }
 
@@ -154,7 +154,7 @@ namespace Ingress.Door
                                     {
                                         if (clsFuncs.RemoveEntryDeviceFromDoor(strDoorId))
                                         {
-                                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.ReaderManagement.ToString(), "", strDoorId, strDoorName, "Remove entry device", ((object[])MainWindow.tvDOB.Tag)[1].ToString(), string.Empty, "");
+                                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.ReaderManagement.ToString(), "", strDoorId, strDoorName, "Remove entry device", ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), string.Empty, "");
                                         }
                                     }
                                 }
@@ -198,7 +198,7 @@ namespace Ingress.Door
         /// </summary>
         public void AddDoorTimeZone()
         {
-            if (((object[])MainWindow.tvDOB.Tag)[3].ToString() != "door")
+            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != "door")
                 return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
@@ -220,13 +220,13 @@ namespace Ingress.Door
 
                 clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.ReaderManagement.ToString(), "", iDoorOpenId.ToString(), tName, "", "", "", "");
 
-                MainWindow.tvDOB.Items.Add(item);
-                MainWindow.tvDOB.IsExpanded = true;
+                MainWindow.YPMBulAOhq.Items.Add(item);
+                MainWindow.YPMBulAOhq.IsExpanded = true;
                 // The selection and tvDOB are moved to the new child so that the edit mode and
                 // reload that follow act on it, not on the door.
                 MainWindow.SelectedControlId = clsCommon.ToInt(iDoorOpenId.ToString());
-                MainWindow.tvDOB = item;
-                MainWindow.tvDOB.IsSelected = true;
+                MainWindow.YPMBulAOhq = item;
+                MainWindow.YPMBulAOhq.IsSelected = true;
 
                 ShowTreeNodeItem();
                 SetCurrentItemInEditMode(true, false);
@@ -258,7 +258,7 @@ namespace Ingress.Door
                 strTzCaptionOriginal = s0s1mVZOveo;
 
                 //take broad range use count of tree node of reader
-                foreach (System.Windows.Controls.TreeViewItem tvi in MainWindow.tvDOB.Items)
+                foreach (System.Windows.Controls.TreeViewItem tvi in MainWindow.YPMBulAOhq.Items)
                 {
                     string strDeviceName = ((object[])tvi.Tag)[1].ToString().Trim();
                     itemCollection.Add(strDeviceName);
@@ -306,7 +306,7 @@ namespace Ingress.Door
 
         public void RemoveDoorTimezone()
         {
-            if (((object[])MainWindow.tvDOB.Tag)[3].ToString() != "doorTimezone")
+            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != "doorTimezone")
                 return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
@@ -316,7 +316,7 @@ namespace Ingress.Door
 
             try
             {
-                if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Are you sure you want to delete door timezone") + "\n\n" + ((object[])MainWindow.tvDOB.Tag)[1].ToString() + "?", SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Are you sure you want to delete door timezone") + "\n\n" + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() + "?", SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     // A timezone that an area or group still refers to cannot be deleted. This
                     // check runs only after the user has confirmed.
@@ -326,7 +326,7 @@ namespace Ingress.Door
                         return;
                     }
 
-                    if (clsFuncs.RemoveDoorOpenTimezone(MainWindow.SelectedControlId, ((object[])MainWindow.tvDOB.Tag)[1].ToString()))
+                    if (clsFuncs.RemoveDoorOpenTimezone(MainWindow.SelectedControlId, ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()))
                     {
                         RemoveSelectedNode();
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Door timezone deleted successfully"), MessageBoxImage.Asterisk);
@@ -365,7 +365,7 @@ namespace Ingress.Door
         /// </summary>
         public void AddDoorTimeZone_Holiday()
         {
-            if (((object[])MainWindow.tvDOB.Tag)[3].ToString() != "doorHolidayTimezone")
+            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != "doorHolidayTimezone")
                 return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
@@ -385,13 +385,13 @@ namespace Ingress.Door
 
                 clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.ReaderManagement.ToString(), "", iDoorOpenId.ToString(), tName, "", "", "", "");
 
-                MainWindow.tvDOB.Items.Add(item);
-                MainWindow.tvDOB.IsExpanded = true;
+                MainWindow.YPMBulAOhq.Items.Add(item);
+                MainWindow.YPMBulAOhq.IsExpanded = true;
                 MainWindow.SelectedControlId = clsCommon.ToInt(iDoorOpenId.ToString());
                 // As with normal timezones, tvDOB moves to the new node so that the edit mode
                 // applies to it.
-                MainWindow.tvDOB = item;
-                MainWindow.tvDOB.IsSelected = true;
+                MainWindow.YPMBulAOhq = item;
+                MainWindow.YPMBulAOhq.IsSelected = true;
 
                 ShowTreeNodeItem();
                 SetCurrentItemInEditMode(true, false);
@@ -422,7 +422,7 @@ namespace Ingress.Door
                 strTzCaptionOriginal = Cik1mUSDkYG;
 
                 //take broad range use count of tree node of reader
-                foreach (System.Windows.Controls.TreeViewItem tvi in MainWindow.tvDOB.Items)
+                foreach (System.Windows.Controls.TreeViewItem tvi in MainWindow.YPMBulAOhq.Items)
                 {
                     string strDeviceName = ((object[])tvi.Tag)[1].ToString().Trim();
                     itemCollection.Add(strDeviceName);
@@ -469,7 +469,7 @@ namespace Ingress.Door
         /// </summary>
         public void RemoveDoorTimezone_Holiday()
         {
-            if (((object[])MainWindow.tvDOB.Tag)[3].ToString() != "doorHolidayTimezone")
+            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != "doorHolidayTimezone")
                 return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
@@ -479,7 +479,7 @@ namespace Ingress.Door
 
             try
             {
-                if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Are you sure you want to delete door holiday timezone") + "\n\n" + ((object[])MainWindow.tvDOB.Tag)[1].ToString() + "?", SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Are you sure you want to delete door holiday timezone") + "\n\n" + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() + "?", SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     // Uses the same in-use check as normal timezones, keyed by the selected id.
                     if (clsFuncs.IsDoorOpenTimezoneInUsed(MainWindow.SelectedControlId.ToString()))
@@ -488,7 +488,7 @@ namespace Ingress.Door
                         return;
                     }
 
-                    if (clsFuncs.RemoveDoorOpenTimezone(MainWindow.SelectedControlId, ((object[])MainWindow.tvDOB.Tag)[1].ToString()))
+                    if (clsFuncs.RemoveDoorOpenTimezone(MainWindow.SelectedControlId, ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()))
                     {
                         RemoveSelectedNode();
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Door holiday timezone deleted successfully"), MessageBoxImage.Asterisk);

@@ -59,18 +59,18 @@ namespace Ingress.Door
             {
                 // Tag[1] caches the name and is updated so other readers of the Tag see the new
                 // name. Exceptions are swallowed, so a bad Tag leaves the header unchanged.
-                object[] objInfo = MainWindow.trvDoor_SelectedItem.Tag as object[];
+                object[] objInfo = MainWindow.YPMBulAOhq.Tag as object[];
                 if (objInfo != null)
                 {
                     objInfo[1] = txtName.Text.Trim();
                 }
                 if (IsController)
                 {
-                    MainWindow.trvDoor_SelectedItem.Header = string.Format("Lock {0}", txtName.Text.Trim());
+                    MainWindow.YPMBulAOhq.Header = string.Format("Lock {0}", txtName.Text.Trim());
                 }
                 else
                 {
-                    MainWindow.trvDoor_SelectedItem.Header = string.Format("Door {0}", txtName.Text.Trim());
+                    MainWindow.YPMBulAOhq.Header = string.Format("Door {0}", txtName.Text.Trim());
                 }
             }
             catch { }
@@ -174,15 +174,15 @@ namespace Ingress.Door
                 // Tag[3] marks the node kind. A "C" node is its own parent; any other node uses
                 // its TreeViewItem parent. If the Tag is missing or the cast fails, the selected
                 // item itself is returned.
-                if (((object[])MainWindow.trvDoor_SelectedItem.Tag)[3].ToString() == "C")
-                    return MainWindow.trvDoor_SelectedItem;
+                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "C")
+                    return MainWindow.YPMBulAOhq;
 
-                TreeViewItem item = MainWindow.trvDoor_SelectedItem.Parent as TreeViewItem;
+                TreeViewItem item = MainWindow.YPMBulAOhq.Parent as TreeViewItem;
                 return item;
             }
             catch
             {
-                return MainWindow.trvDoor_SelectedItem;
+                return MainWindow.YPMBulAOhq;
             }
         }
 
@@ -193,14 +193,14 @@ namespace Ingress.Door
             {
                 // A "C" or "N" node, or any failure, maps to MainWindow.structureID. Otherwise the
                 // parent's Tag[0] is read as an integer ID.
-                if (((object[])MainWindow.trvDoor_SelectedItem.Tag)[3].ToString() == "C" ||
-                    ((object[])MainWindow.trvDoor_SelectedItem.Tag)[3].ToString() == "N")
+                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "C" ||
+                    ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "N")
                 {
                     return MainWindow.structureID;
                 }
                 else
                 {
-                    TreeViewItem item = MainWindow.trvDoor_SelectedItem.Parent as TreeViewItem;
+                    TreeViewItem item = MainWindow.YPMBulAOhq.Parent as TreeViewItem;
                     return clsCommon.ToInt((((object[])item.Tag)[0].ToString()));
                 }
             }
@@ -492,7 +492,7 @@ namespace Ingress.Door
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.DisplayName.ToString(),
                             "Reset Access Level",
                             GetParentItemID().ToString(),
-                            ((object[])MainWindow.trvDoor_SelectedItem.Tag)[1].ToString(),
+                            ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                             "C", "", "",
                             "All access level for this door has been removed");
 

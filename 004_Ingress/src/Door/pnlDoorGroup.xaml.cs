@@ -287,12 +287,12 @@ namespace Ingress.Door
                 {
                     if (((object[])item.Tag)[0].ToString().Equals(iddoor))
                     {
-                        MainWindow.m_selectedTreeViewItem = item;
+                        MainWindow.YPMBulAOhq = item;
 
                         MainWindow.nowSelectedDoorGroupID = clsCommon.ToInt(iddoor);
-                        MainWindow.m_selectedTreeViewItem.IsSelected = true;
-                        MainWindow.m_selectedTreeViewItem.Focus();
-                        MainWindow.m_selectedTreeViewItem.BringIntoView();
+                        MainWindow.YPMBulAOhq.IsSelected = true;
+                        MainWindow.YPMBulAOhq.Focus();
+                        MainWindow.YPMBulAOhq.BringIntoView();
 
                         MainWindow.ShowTreeNodeBarItem();
                         // pnlDoor comes from LoadUI, so a double-click before LoadUI has run has

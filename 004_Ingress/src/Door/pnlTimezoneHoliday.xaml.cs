@@ -214,7 +214,7 @@ namespace Ingress.Door
                     txtName.Focus();
                     return false;
                 }
-                else if (ControlHelper.IsDuplicateName(MainWindow.CurrentTreeViewItem, txtName.Text.Trim()))
+                else if (ControlHelper.IsDuplicateName(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
                 {
                     MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.TreeNode_DuplicateName, MessageBoxImage.Exclamation);
                     txtName.Focus();
@@ -335,7 +335,7 @@ namespace Ingress.Door
             {
                 if (AppLib.lib.clsFuncs.UpdatePermenantDoorOpenTimezoneName(intUnitIndex, txtName.Text))
                 {
-                    ((object[])MainWindow.CurrentTreeViewItem.Tag)[1] = txtName.Text.Trim(); // Store Tag's Item 2 simultaneously
+                    ((object[])MainWindow.YPMBulAOhq.Tag)[1] = txtName.Text.Trim(); // Store Tag's Item 2 simultaneously
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Unit.ToString(), IngressSupport.ParseIMULanguageResource(770670), intUnitIndex, oldName, IngressSupport.ParseIMULanguageResource(770708), oldName, txtName.Text.Trim(), IngressSupport.ParseIMULanguageResource(770720));
                     ReloadSelectedItem();
                 }
@@ -403,7 +403,7 @@ namespace Ingress.Door
         {
             try
             {
-                TreeViewItem trvMenu = MainWindow.CurrentTreeViewItem;
+                TreeViewItem trvMenu = MainWindow.YPMBulAOhq;
                 trvMenu.Header = ControlHelper.CreateTreeViewHeader(IngressSupport.ParseIMULanguageResource(771064), txtName.Text.Trim());
                 trvMenu.Tag = new object[] { MainWindow.CurrentTreeViewItemID.ToString(), txtName.Text.Trim(), IngressSupport.ParseIMULanguageResource(771178), IngressSupport.ParseIMULanguageResource(771184) };
             }

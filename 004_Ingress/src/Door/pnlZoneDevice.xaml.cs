@@ -154,7 +154,7 @@ namespace Ingress.Door
                 LoadDropdownList();
             }
 
-            System.Windows.Controls.TreeViewItem item = (System.Windows.Controls.TreeViewItem)MainWindow.SelectedTreeItem.Parent;
+            System.Windows.Controls.TreeViewItem item = (System.Windows.Controls.TreeViewItem)MainWindow.YPMBulAOhq.Parent;
             // Slot 4 of the parent tree item's tag holds the zone type name that drives every
             // switch in this panel.
             zoneType = ((object[])item.Tag)[4].ToString();
@@ -202,7 +202,7 @@ namespace Ingress.Door
         {
             try
             {
-                txtName.Text = ((object[])MainWindow.SelectedTreeItem.Tag)[1].ToString();
+                txtName.Text = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
                 txtType.Text = GetZoneTypeModeDescription();
                 LoadDefaultZoneTypeDetails();
             }
@@ -225,7 +225,7 @@ namespace Ingress.Door
             // showed before.
             if (doorCount > 0)
             {
-                System.Windows.Controls.TreeViewItem item = (System.Windows.Controls.TreeViewItem)MainWindow.SelectedTreeItem.Parent;
+                System.Windows.Controls.TreeViewItem item = (System.Windows.Controls.TreeViewItem)MainWindow.YPMBulAOhq.Parent;
                 // Slot 0 of the parent tag is the controller ID.
                 string parentControllerId = ((object[])item.Tag)[0].ToString();
 
@@ -822,13 +822,13 @@ namespace Ingress.Door
         {
             try
             {
-                System.Windows.Controls.TreeViewItem item = (System.Windows.Controls.TreeViewItem)MainWindow.SelectedTreeItem.Parent;
+                System.Windows.Controls.TreeViewItem item = (System.Windows.Controls.TreeViewItem)MainWindow.YPMBulAOhq.Parent;
 
                 string parentControllerId = ((object[])item.Tag)[AppLib.Constants.INTEGER.INT_0].ToString();
                 string parentControllerName = ((object[])item.Tag)[AppLib.Constants.INTEGER.INT_1].ToString();
                 string iZoneId = MainWindow.SelectedItemId.ToString();
                 // Slot 1 of a tree tag is the display name, used in audit entries.
-                string zoneName = ((object[])MainWindow.SelectedTreeItem.Tag)[AppLib.Constants.INTEGER.INT_1].ToString();
+                string zoneName = ((object[])MainWindow.YPMBulAOhq.Tag)[AppLib.Constants.INTEGER.INT_1].ToString();
 
                 bool ret = true;
                 using (DataTable dt = AppLib.lib.clsFuncs.GetAllZoneDeviceInfo(parentControllerId, MainWindow.SelectedItemId.ToString()))

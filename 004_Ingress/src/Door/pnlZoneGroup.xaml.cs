@@ -70,7 +70,7 @@ namespace Ingress.Door
                 // or user-group node gets just its own group table.
                 if (IsMulticardSubGroup())
                 {
-                    string zoneType = ((Object[])MainWindow.SelectedTreeNode.Tag)[3].ToString();
+                    string zoneType = ((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
                     if (zoneType.Equals("MulticardAddCombination")) //multicard combination group
                     {
                         grdZone.ItemsSource = clsFuncs.GetGridViewZoneMulticardCombinationGroup();
@@ -106,7 +106,7 @@ namespace Ingress.Door
                     // slot 3. "0" lists every zone plus both multicard group tables,
                     // "AllUserZonAddtnl" lists only the two group tables, and any other value is
                     // passed to GetGridViewZone as a filter.
-                    string zoneType = ((Object[])MainWindow.SelectedTreeNode.Tag)[4].ToString();
+                    string zoneType = ((Object[])MainWindow.YPMBulAOhq.Tag)[4].ToString();
                     DataTable dt = new DataTable();
 
                     switch (zoneType)
@@ -147,7 +147,7 @@ namespace Ingress.Door
         /// </summary>
         protected Boolean IsMulticardSubGroup()
         {
-            string zoneType = ((Object[])MainWindow.SelectedTreeNode.Tag)[3].ToString();
+            string zoneType = ((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
             if (zoneType.Equals("MulticardAddCombination") || zoneType.Equals("MulticardAddUserGroup"))
             {
                 return true;
@@ -195,13 +195,13 @@ namespace Ingress.Door
                             // Under the "AllUserZonAddtnl" node, zones sit two levels below tree
                             // item 1, so the whole branch is searched instead of only the selected
                             // node's children.
-                            if (((Object[])MainWindow.SelectedTreeNode.Tag)[4].ToString() == "AllUserZonAddtnl")
+                            if (((Object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "AllUserZonAddtnl")
                             {
                                 SearchWholeTreeNode((TreeViewItem)MainWindow.tvMain.Items[1], r_id);
                             }
                             else
                             {
-                                SearchSelectedRowTreeNode(MainWindow.SelectedTreeNode, r_id);
+                                SearchSelectedRowTreeNode(MainWindow.YPMBulAOhq, r_id);
                             }
                         }
 
@@ -286,7 +286,7 @@ namespace Ingress.Door
                     {
                         if (((Object[])tn2.Tag)[0].ToString().Equals(idZone))
                         {
-                            MainWindow.SelectedTreeNode = tn2;
+                            MainWindow.YPMBulAOhq = tn2;
                             MainWindow.SelectedNodeId = clsCommon.ToInt(idZone);
                             tn.IsExpanded = true;
                             tn1.IsExpanded = true;
@@ -337,7 +337,7 @@ namespace Ingress.Door
                     {
                         if (((Object[])tn1.Tag)[0].ToString().Equals(idGroup))
                         {
-                            MainWindow.SelectedTreeNode = tn1;
+                            MainWindow.YPMBulAOhq = tn1;
                             MainWindow.SelectedNodeId = clsCommon.ToInt(idGroup);
                             tn1.IsSelected = true;
                             tnAll.IsExpanded = true;
@@ -357,11 +357,11 @@ namespace Ingress.Door
         /// </summary>
         protected void SearchSelectedRowTreeNode_MulticardByMySelctedItem(string idGroup, string type)
         {
-            foreach (TreeViewItem tn in MainWindow.SelectedTreeNode.Items)
+            foreach (TreeViewItem tn in MainWindow.YPMBulAOhq.Items)
             {
                 if (((Object[])tn.Tag)[0].ToString().Equals(idGroup))
                 {
-                    MainWindow.SelectedTreeNode = tn;
+                    MainWindow.YPMBulAOhq = tn;
                     MainWindow.SelectedNodeId = clsCommon.ToInt(idGroup);
                     tn.IsSelected = true;
                     tn.BringIntoView();
@@ -384,7 +384,7 @@ namespace Ingress.Door
                 {
                     if (((Object[])tn1.Tag)[0].ToString().Equals(idZone))
                     {
-                        MainWindow.SelectedTreeNode = tn1;
+                        MainWindow.YPMBulAOhq = tn1;
                         MainWindow.SelectedNodeId = clsCommon.ToInt(idZone);
                         tn1.IsSelected = true;
                         tn1.BringIntoView();
