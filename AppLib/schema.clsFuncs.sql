@@ -161,3 +161,41 @@ CREATE TABLE IF NOT EXISTS visualmaplastview (
   VisualMapID INT NOT NULL,
   PRIMARY KEY (SystemUserID, VisualMapID)
 );
+
+-- Remarks of system users; remark, departments, door groups and type of roles; the modules a role may use.
+ALTER TABLE systemuser ADD COLUMN IF NOT EXISTS Remark VARCHAR(500) NOT NULL DEFAULT '';
+ALTER TABLE systemrole ADD COLUMN IF NOT EXISTS Remark VARCHAR(500) NOT NULL DEFAULT '';
+ALTER TABLE systemrole ADD COLUMN IF NOT EXISTS Departments TEXT NULL;
+ALTER TABLE systemrole ADD COLUMN IF NOT EXISTS DoorGroups TEXT NULL;
+ALTER TABLE systemrole ADD COLUMN IF NOT EXISTS RolesType VARCHAR(20) NOT NULL DEFAULT '';
+CREATE TABLE IF NOT EXISTS systemrolemodule (
+  SystemRoleID INT NOT NULL,
+  ModuleID VARCHAR(50) NOT NULL,
+  Status INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (SystemRoleID, ModuleID)
+);
+
+-- Sounds of the events (clsFuncs.GetAllSystemMedia and the rest) and the users' custom fields (clsFuncs.GetAllFieldCustomization and the rest).
+CREATE TABLE IF NOT EXISTS systemmedia (
+  MediaID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  MediaName VARCHAR(200) NOT NULL DEFAULT '',
+  Media LONGTEXT NULL
+);
+CREATE TABLE IF NOT EXISTS fieldcustomization (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  ItemName VARCHAR(200) NOT NULL DEFAULT '',
+  ItemData TEXT NULL,
+  ItemType VARCHAR(20) NOT NULL DEFAULT ''
+);
+
+-- Short messages for the terminals (clsFuncs.GetAllSMS and the rest).
+CREATE TABLE IF NOT EXISTS sms (
+  nNo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  nSMSID INT NOT NULL DEFAULT 0,
+  sSMSID VARCHAR(50) NOT NULL DEFAULT '',
+  sSMS VARCHAR(500) NOT NULL DEFAULT '',
+  sStartDate VARCHAR(50) NOT NULL DEFAULT '',
+  sEndDate VARCHAR(50) NOT NULL DEFAULT '',
+  sStartDateFormat VARCHAR(50) NOT NULL DEFAULT '',
+  nUserType INT NOT NULL DEFAULT 0
+);

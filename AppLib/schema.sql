@@ -130,10 +130,13 @@ CREATE TABLE IF NOT EXISTS timeset (
   Zone3 INT NOT NULL DEFAULT 0
 );
 
+-- Public holidays (a day or a span of days), with the holiday time zone of the doors on them.
 CREATE TABLE IF NOT EXISTS holiday (
   HolidayID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   Name VARCHAR(200) NOT NULL DEFAULT '',
-  HolidayDate DATE NOT NULL,
+  StartDate DATE NOT NULL,
+  EndDate DATE NOT NULL,
+  Description VARCHAR(500) NOT NULL DEFAULT '',
   TimeZoneID INT NOT NULL DEFAULT 0
 );
 
@@ -340,6 +343,14 @@ CREATE TABLE IF NOT EXISTS exportsetting (
   Name VARCHAR(100) NOT NULL,
   Value TEXT NULL,
   PRIMARY KEY (Code, Name)
+);
+
+CREATE TABLE IF NOT EXISTS exporttemplate (
+  TemplateID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  TemplateName VARCHAR(200) NOT NULL DEFAULT '',
+  TemplateType VARCHAR(50) NOT NULL DEFAULT '',
+  LastUpdateUser VARCHAR(100) NOT NULL DEFAULT '',
+  LastUpdateTime DATETIME NULL
 );
 
 CREATE TABLE IF NOT EXISTS exporttemplatefield (
