@@ -184,7 +184,7 @@ namespace Ingress.Device
 				// The edition decides the device models offered: five for V999 and four otherwise.
 				// Because ValueMember is sID, EditValue holds the sID string, not the display
 				// text.
-				if (IngressLib.SoftwareType == AppLib.TypeOfSoftware.V999)
+				if (IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.V999)
 				{
 					list = new List<DeviceType>
 					{
@@ -315,7 +315,7 @@ namespace Ingress.Device
 						list.Add(new CommunicationMode() { sID = "3MWzpMl2hjL38hATTwdHxw==", sName = clsFuncs.PopulateMultilangual("ugiTbKzOME4EG8sWrdPDFfOCgOp8PjxIbMoM2aReaWE=") + " (RTU)" });
 					}
 
-					if (clsCommon.ToInt(cboDeviceType.EditValue) == 0 && IngressLib.SoftwareType == AppLib.TypeOfSoftware.V999)
+					if (clsCommon.ToInt(cboDeviceType.EditValue) == 0 && IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.V999)
 					{
 						list.Add(new CommunicationMode() { sID = "Z95LDW5TkVqw3EpujKOf7Q==", sName = clsFuncs.PopulateMultilangual("QUw2SqDYedBhFBkiQrWh+g==") });
 						list.Add(new CommunicationMode() { sID = "zX9No3NgXX1P1CJ8jt5/tQ==", sName = clsFuncs.PopulateMultilangual("Ujw2sbuwKEWguwvzUwWn0A==") + " (RTU)" });

@@ -339,7 +339,7 @@ namespace Ingress.Device
                     // WCF software type enables the device directly in local mode. Otherwise a
                     // connect command is sent to the server, and this method does not wait for it
                     // to finish.
-                    if (IngressLib.SoftwareType == TypeOfSoftware.WCF) {
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.WCF) {
                         // Local mode
                         clsFuncs.EnableDevice(GetParentItemID(), enabled);
                     }
@@ -357,7 +357,7 @@ namespace Ingress.Device
                 }
                 else {
                     // Disabling needs no activation or IP checks.
-                    if (IngressLib.SoftwareType == TypeOfSoftware.WCF) {
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.WCF) {
                         // Local mode
                         clsFuncs.EnableDevice(GetParentItemID(), false);
                     }

@@ -48,7 +48,7 @@ namespace Ingress.Device
             LoadGridViewDevice();
 
             // The Lite edition hides the connection column, and this check runs after every load.
-            if (IngressLib.SoftwareType == TypeOfSoftware.Lite)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Lite)
             {
                 imgHaveConnection.Visible = false;
             }

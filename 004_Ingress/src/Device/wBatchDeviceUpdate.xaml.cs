@@ -226,7 +226,7 @@ namespace Ingress.Device
             // header choices below test it against "0" instead.
             bool bIsUwb = dRowDevice["ControllerFlag"].ToString() == "1";
             // In fingerprint software every device counts as FMM, whatever its UserFlag.
-            bool bIsFMM = IngressLib.SoftwareType == TypeOfSoftware.Fingerprint ||
+            bool bIsFMM = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Fingerprint ||
                           (dRowDevice["UserFlag"].ToString() != "0");
             bool isChecked = false;
             Style childrenItemStyle = this.FindResource("WindowsTreeView_ChildrenItemStyle") as Style;
@@ -236,7 +236,7 @@ namespace Ingress.Device
             isChecked = (dRowDevice["Disable"].ToString() == "0");
 
             #region UWB Image
-            if (IngressLib.SoftwareType == TypeOfSoftware.Fingerprint)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Fingerprint)
                 sImage = (dRowDevice["ControllerFlag"].ToString() != "0")
                     ? ("Images/icons/fingerprint-card-reader.png")
                     : ("Images/icons/fingerprint-reader.png");
@@ -263,7 +263,7 @@ namespace Ingress.Device
             }
             else
             {
-                if (IngressLib.SoftwareType == TypeOfSoftware.Fingerprint)
+                if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Fingerprint)
                     node.Header = (dRowDevice["ControllerFlag"].ToString() != "0")
                         ? ControlInvoker.CreateHeader(sImage, dRowDevice["DeviceName"].ToString(), true, new RoutedEventHandler(chkTreeItem_Checked))
                         : ControlInvoker.CreateHeader(sImage, dRowDevice["DeviceName"].ToString(), false, new RoutedEventHandler(chkTreeItem_Checked));

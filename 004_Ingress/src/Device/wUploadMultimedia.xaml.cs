@@ -140,7 +140,7 @@ namespace Ingress.Device
                     bool bIsUpdated = false;
                     
                     //Free version
-                    if (IngressLib.SoftwareType == TypeOfSoftware.Free)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Free)
                     {
                         //Make the available device only enabled
                         bIsUpdated = true;

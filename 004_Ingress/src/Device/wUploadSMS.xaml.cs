@@ -87,7 +87,7 @@ namespace Ingress.Device
                     // NORMALCHILD.
                     bool isValidName = dr[clsDevice.Field_IsActive].ToString() == clsDefaultValue.Common_Is_Active_Value;
                     bool isValidDevice = false;
-                    if (IngressLib.SoftwareType == TypeOfSoftware.ProfessionalPlus)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.ProfessionalPlus)
                         isValidDevice = true;
                     else
                     {

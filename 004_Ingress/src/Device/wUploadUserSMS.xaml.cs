@@ -120,7 +120,7 @@ namespace Ingress.Device
                             var deviceType = dr["TerminalType"].ToString() == "TCP";
 
                             var isLocal = false;
-                            if (IngressLib.SoftwareType == TypeOfSoftware.Local)
+                            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Local)
                             {
                                 isLocal = true;
                             }

@@ -211,12 +211,12 @@ namespace Ingress.Door
                     this.Cursor = Cursors.Wait;
                     // Removal is keyed by iCurrent_SelectedNode_ID, which must still hold the
                     // camera's id.
-                    if (lib.clsFuncs.RemoveDoorCamera(MainWindow.iCurrent_SelectedNode_ID))
+                    if (AppLib.lib.clsFuncs.RemoveDoorCamera(MainWindow.iCurrent_SelectedNode_ID))
                     {
                         // The audit reads the camera's id and name from CurrentTreeViewItem, so it
                         // must run before RemoveSelectedNode, which repoints CurrentTreeViewItem
                         // at the door.
-                        lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Door.ToString(), AppLib.lib.clsConst.Licence_Action_Delete, sDoorID, sDoorName, "Camera", ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Remove Camera from Door");
+                        AppLib.lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Door.ToString(), AppLib.lib.clsConst.Licence_Action_Delete, sDoorID, sDoorName, "Camera", ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Remove Camera from Door");
 
                         RemoveSelectedNode();
 
@@ -251,7 +251,7 @@ namespace Ingress.Door
             TreeViewItem parent = (TreeViewItem)MainWindow.YPMBulAOhq.Parent;
             parent.Items.Remove(MainWindow.YPMBulAOhq);
             MainWindow.YPMBulAOhq = parent;
-            MainWindow.iCurrent_SelectedNode_ID = lib.clsCommon.ToInt(((object[])parent.Tag)[0].ToString());
+            MainWindow.iCurrent_SelectedNode_ID = AppLib.lib.clsCommon.ToInt(((object[])parent.Tag)[0].ToString());
             parent.IsSelected = true;
 
             // Runs only after CurrentTreeViewItem and iCurrent_SelectedNode_ID point at the
@@ -366,7 +366,7 @@ namespace Ingress.Door
                 // The payload is the TreeViewItem given to DoDragDrop; the target is the nearest
                 // TreeViewItem above the drop source.
                 TreeViewItem droppedItemTobeMove = (TreeViewItem)e.Data.GetData(typeof(TreeViewItem));
-                TreeViewItem mainItem = lib.clsFuncs.FindAnchestor<TreeViewItem>((DependencyObject)e.Source);
+                TreeViewItem mainItem = AppLib.lib.clsFuncs.FindAnchestor<TreeViewItem>((DependencyObject)e.Source);
                 if (droppedItemTobeMove == null || mainItem == null)
                     return;
 
@@ -404,7 +404,7 @@ namespace Ingress.Door
                             // reports.
                             if (BelongToSelfOrAnyChildren(mainItem, droppedItemTobeMove))
                             {
-                                if (MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("Confirm Move Record") + ". Move : [ " + ((object[])droppedItemTobeMove.Tag)[1].ToString() + " ]", IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                                if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("Confirm Move Record") + ". Move : [ " + ((object[])droppedItemTobeMove.Tag)[1].ToString() + " ]", IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                                 {
 
                                     // A false result is reported as a duplicate name and nothing
@@ -487,7 +487,7 @@ namespace Ingress.Door
                             }
                             else
                             {
-                                MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("Cannot move : Door Group to itself or any of its child node"), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                                MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("Cannot move : Door Group to itself or any of its child node"), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Exclamation);
                                 return;
                             }
                         }
@@ -499,7 +499,7 @@ namespace Ingress.Door
             catch (Exception ex)
             {
                 // Logged under the name TreeViewItem_Drop, not this method's name.
-                lib.clsFuncs.WriteErrorLog("DoorManagement", "TreeViewItem_Drop", ex.Source, ex.Message);
+                AppLib.lib.clsFuncs.WriteErrorLog("DoorManagement", "TreeViewItem_Drop", ex.Source, ex.Message);
             }
         }
 
@@ -614,7 +614,7 @@ namespace Ingress.Door
 
             try
             {
-                TreeViewItem item = lib.clsFuncs.FindAnchestor<TreeViewItem>(e.OriginalSource as DependencyObject);
+                TreeViewItem item = AppLib.lib.clsFuncs.FindAnchestor<TreeViewItem>(e.OriginalSource as DependencyObject);
                 if (item == null) return;
 
                 // Clicking the item that is already current does nothing here.
@@ -646,7 +646,7 @@ namespace Ingress.Door
 
                     AppLib.IngressLib.SystemSettings.IsEditState = false;
                     MainWindow.YPMBulAOhq = item;
-                    MainWindow.iCurrent_SelectedNode_ID = lib.clsCommon.ToInt(((object[])item.Tag)[0].ToString());
+                    MainWindow.iCurrent_SelectedNode_ID = AppLib.lib.clsCommon.ToInt(((object[])item.Tag)[0].ToString());
 
                     MainWindow.YPMBulAOhq.IsSelected = true;
                     MainWindow.YPMBulAOhq.Focus();
@@ -657,7 +657,7 @@ namespace Ingress.Door
             catch (Exception ex)
             {
                 // Logged under the name TreeViewItem_PreviewMouseLeftButtonDown.
-                lib.clsFuncs.WriteErrorLog("DoorManagement", "TreeViewItem_PreviewMouseLeftButtonDown", ex.Source, ex.Message);
+                AppLib.lib.clsFuncs.WriteErrorLog("DoorManagement", "TreeViewItem_PreviewMouseLeftButtonDown", ex.Source, ex.Message);
             }
             finally
             {
@@ -674,7 +674,7 @@ namespace Ingress.Door
             // shows it again.
             this.Cursor = Cursors.Wait;
 
-            TreeViewItem item = lib.clsFuncs.FindAnchestor<TreeViewItem>(e.OriginalSource as DependencyObject);
+            TreeViewItem item = AppLib.lib.clsFuncs.FindAnchestor<TreeViewItem>(e.OriginalSource as DependencyObject);
             if (item != null)
             {
                 // Edit mode is ended only when the selected id is not 0.
@@ -704,7 +704,7 @@ namespace Ingress.Door
 
                 AppLib.IngressLib.SystemSettings.IsEditState = false;
                 MainWindow.YPMBulAOhq = item;
-                MainWindow.iCurrent_SelectedNode_ID = lib.clsCommon.ToInt(((object[])item.Tag)[0].ToString());
+                MainWindow.iCurrent_SelectedNode_ID = AppLib.lib.clsCommon.ToInt(((object[])item.Tag)[0].ToString());
                 item.Focus();
                 MainWindow.YPMBulAOhq.IsSelected = true;
 

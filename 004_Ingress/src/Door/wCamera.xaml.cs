@@ -27,7 +27,7 @@ namespace Ingress.Door
         public wCamera()
         {
             InitializeComponent();
-            lib.clsFuncs.GetLogStatus(this);
+            AppLib.lib.clsFuncs.GetLogStatus(this);
             Title = AppLib.lib.clsFuncs.PopulateMultilangual(Constants.TIG_STRING__779928.ToString());
             PopulatedMultilangual();
 
