@@ -42,13 +42,13 @@ namespace Ingress.Device
 
                 // The zone panels are built only once, and only after the register-event flag has
                 // been set. Until then they stay null.
-                if (pnlGp_DoorZone == null && Device_RegisterEvent_Flag)
+                if (pnlZoneGroup == null && Device_RegisterEvent_Flag)
                 {
-                    pnlGp_DoorZone = new pnlZoneGroup();
-                    pnlDv_DoorZone = new pnlZone();
-                    pMulticardAddCombination = new pnlZone_MulticardAddCombination();
-                    pMulticardAddUserGroup = new pnlZone_MulticardAddUserGroup();
-                    pFirstCardUnlock = new pnlZone_FirstCardUnlock();
+                    pnlZoneGroup = new pnlZoneGroup();
+                    pnlZone = new pnlZone();
+                    pnlMulticardAddCombination = new pnlZone_MulticardAddCombination();
+                    pnlMulticardAddUserGroup = new pnlZone_MulticardAddUserGroup();
+                    pnlFirstCardUnlock = new pnlZone_FirstCardUnlock();
                 }
 
                 // The node Tag is an object array: index 0 is the node code, index 1 the stored
@@ -82,27 +82,27 @@ namespace Ingress.Device
                         if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == clsMapping.NodeType_SubGroup)
                         {
                             MainWindow.CP_Content.Caption = currentDeviceNodeTag;
-                            pFirstCardUnlock.LoadUI();
-                            MainWindow.CP_Content.Content = pFirstCardUnlock;
+                            pnlFirstCardUnlock.LoadUI();
+                            MainWindow.CP_Content.Content = pnlFirstCardUnlock;
                         }
                         else
                         {
                             MainWindow.CP_Content.Caption = currentDeviceNodeTag;
-                            pnlDv_DoorZone.LoadUI();
-                            MainWindow.CP_Content.Content = pnlDv_DoorZone;
+                            pnlZone.LoadUI();
+                            MainWindow.CP_Content.Content = pnlZone;
                         }
 
                         break;
                     case clsMapping.NodeType_AddCombinationForMultiCard:
                         MainWindow.CP_Content.Caption = currentDeviceNodeTag;
-                        pMulticardAddCombination.LoadUI();
-                        MainWindow.CP_Content.Content = pMulticardAddCombination;
+                        pnlMulticardAddCombination.LoadUI();
+                        MainWindow.CP_Content.Content = pnlMulticardAddCombination;
 
                         break;
                     case clsMapping.NodeType_AddUserGroupForMultiCard:
                         MainWindow.CP_Content.Caption = currentDeviceNodeTag;
-                        pMulticardAddUserGroup.LoadUI();
-                        MainWindow.CP_Content.Content = pMulticardAddUserGroup;
+                        pnlMulticardAddUserGroup.LoadUI();
+                        MainWindow.CP_Content.Content = pnlMulticardAddUserGroup;
                         break;
                     case clsMapping.NodeType_EventToDeviceZone:
                         MainWindow.CP_Content.Caption = currentDeviceNodeTag;
@@ -124,21 +124,21 @@ namespace Ingress.Device
                         break;
                     case clsMapping.NodeType_MultimediaMgt:
                         MainWindow.CP_Content.Caption = clsLanguage.MenuItem_Device_MultimediaManagement;
-                        if (multimediaMgt == null)
+                        if (pnlMultimediaManagementControl == null)
                         {
-                            multimediaMgt = new pnlMultimediaManagement();
+                            pnlMultimediaManagementControl = new pnlMultimediaManagement();
                         }
-                        multimediaMgt.ShowPanel();
-                        MainWindow.CP_Content.Content = multimediaMgt;
+                        pnlMultimediaManagementControl.ShowPanel();
+                        MainWindow.CP_Content.Content = pnlMultimediaManagementControl;
                         break;
                     case clsMapping.NodeType_SMS:
                         MainWindow.CP_Content.Caption = clsLanguage.MenuItem_Device_SMS;
-                        if (smsUI == null)
+                        if (pnlSMSControl == null)
                         {
-                            smsUI = new pnlSMS();
+                            pnlSMSControl = new pnlSMS();
                         }
-                        smsUI.ShowPanel();
-                        MainWindow.CP_Content.Content = smsUI;
+                        pnlSMSControl.ShowPanel();
+                        MainWindow.CP_Content.Content = pnlSMSControl;
                         break;
                     default:
                         // MultimediaMgt and SMS already have their own cases above, so they never
@@ -157,8 +157,8 @@ namespace Ingress.Device
                         {
                             // The zone group panel is handed the child zone panels so it can work
                             // with them from the group view.
-                            pnlGp_DoorZone.LoadUI(pMulticardAddCombination, pMulticardAddUserGroup, pnlDv_DoorZone, pFirstCardUnlock);
-                            MainWindow.CP_Content.Content = pnlGp_DoorZone;
+                            pnlZoneGroup.LoadUI(pnlMulticardAddCombination, pnlMulticardAddUserGroup, pnlZone, pnlFirstCardUnlock);
+                            MainWindow.CP_Content.Content = pnlZoneGroup;
                            
                         }
                         break;
@@ -379,8 +379,8 @@ namespace Ingress.Device
                             // node, which is the only door-zone node that stores here.
                             if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == clsMapping.NodeType_SubGroup)//FirstCard
                             {
-                                if (pFirstCardUnlock != null)
-                                    pFirstCardUnlock.StoreFirstCardUnlock();
+                                if (pnlFirstCardUnlock != null)
+                                    pnlFirstCardUnlock.StoreFirstCardUnlock();
                             }
                             break;
                         case clsMapping.NodeType_EventToDeviceZone:
@@ -392,20 +392,20 @@ namespace Ingress.Device
                                 pDoor.StoreDoorDetails();
                             break;
                         case clsMapping.NodeType_AddCombinationForMultiCard:
-                            if (pMulticardAddCombination != null)
-                                pMulticardAddCombination.StoreCombinationGroup();
+                            if (pnlMulticardAddCombination != null)
+                                pnlMulticardAddCombination.StoreCombinationGroup();
                             break;
                         case clsMapping.NodeType_AddUserGroupForMultiCard:
-                            if (pMulticardAddUserGroup != null)
-                                pMulticardAddUserGroup.StoreUserGroup();
+                            if (pnlMulticardAddUserGroup != null)
+                                pnlMulticardAddUserGroup.StoreUserGroup();
                             break;
                         case clsMapping.NodeType_MultimediaMgt:
-                            if (multimediaMgt != null)
-                                multimediaMgt.ApplyChanges();
+                            if (pnlMultimediaManagementControl != null)
+                                pnlMultimediaManagementControl.ApplyChanges();
                             break;
                         case clsMapping.NodeType_SMS:
-                            if (smsUI != null)
-                                smsUI.ApplyChanged();
+                            if (pnlSMSControl != null)
+                                pnlSMSControl.ApplyChanged();
                             break;
 
                     }
@@ -418,8 +418,8 @@ namespace Ingress.Device
                 switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
                 {
                     case clsMapping.NodeType_MultimediaMgt:
-                        if (multimediaMgt != null)
-                            multimediaMgt.cancel_Changes();
+                        if (pnlMultimediaManagementControl != null)
+                            pnlMultimediaManagementControl.cancel_Changes();
                         break;
                     default:
                         break;
