@@ -675,7 +675,12 @@ namespace AppLib.lib
 
         public enum CommunicationMode
         {
-            KeyLock
+            KeyLock,
+            ADMS,
+            AdapterType_AW,
+            AdapterType_AWDMS,
+            AdapterType_Ingressus,
+            AdapterType_StandAlone
         }
 
         public static class ConnType

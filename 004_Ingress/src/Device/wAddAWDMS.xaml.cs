@@ -194,7 +194,7 @@ namespace Ingress.Device
                     string timeZone = clsCommon.ToInt(((object[])MainWindow.TimeZoneSource.Tag)[0]).ToString();
 
                     ShowCurrentStatus(m_1010, false);
-                    if (device.CommunicationMode == (int)CommunicationMode.ADMS)
+                    if (device.CommunicationMode == (int)clsConst.CommunicationMode.ADMS)
                     {
                         AdmsAccDeviceQuickCreate accParam = new AdmsAccDeviceQuickCreate() { companyId = ADMSapi.CompanyId, devName = txtDeviceName.Text.Trim(), sn = serialNo, type = "IN" };
                         bool IsAdded = await ADMSapi.AddQuickAccDevice(accParam);

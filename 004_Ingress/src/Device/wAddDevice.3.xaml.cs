@@ -40,7 +40,7 @@ namespace Ingress.Device
             String strDeviceName = txtDeviceName.Text.Trim();
             int iPort = 0;
             int iBaudrate = 4370;
-            int iCommMode = (int)CommunicationMode.AdapterType_AWDMS;
+            int iCommMode = (int)clsConst.CommunicationMode.AdapterType_AWDMS;
             
             ShowCurrentStatus(JaP1IDgVoAw, false);
             // GetKeyLockInfo queries the terminal at this address. A null result means it could
@@ -223,7 +223,7 @@ namespace Ingress.Device
             String strIPAddress = txtIP.Text.Trim();      // 暫時借用序號給ip
             String strMachineNumber = txtPort.Text.Trim();      // 暫時借用machine number給port
             String strDeviceName = txtDeviceName.Text.Trim();
-            int iCommMode = (int)CommunicationMode.AdapterType_AWDMS;
+            int iCommMode = (int)clsConst.CommunicationMode.AdapterType_AWDMS;
                         
             ShowCurrentStatus(JaP1IDgVoAw, false);
             
@@ -340,7 +340,7 @@ namespace Ingress.Device
             String strIPAddress = txtIP.Text.Trim();      // 暫時借用序號給ip
             String strMachineNumber = txtPort.Text.Trim();      // 暫時借用machine number給port
             String strDeviceName = txtDeviceName.Text.Trim();
-            int iCommMode = (int)CommunicationMode.AdapterType_AWDMS;
+            int iCommMode = (int)clsConst.CommunicationMode.AdapterType_AWDMS;
 
             ShowCurrentStatus(JaP1IDgVoAw, false);
 
@@ -447,7 +447,7 @@ namespace Ingress.Device
             String strDeviceName = txtDeviceName.Text.Trim();
             int iPort = 0;
             int iBaudrate = 4370;
-            int iCommMode = (int)CommunicationMode.AdapterType_AWDMS;
+            int iCommMode = (int)clsConst.CommunicationMode.AdapterType_AWDMS;
             // dtDevice stays null and is passed on as is. The storage call receives no device
             // table in this flow.
             System.Data.DataTable dtDevice = null;
@@ -507,7 +507,7 @@ namespace Ingress.Device
                     // ClientUpdateDevice picks its storage call from the device-type box, not from
                     // the mode passed in. If that box holds another type, nothing is stored, and
                     // the not-stored message is shown.
-                    ClientUpdateDevice(indevice_id, strDeviceName, (int)CommunicationMode.AdapterType_AWDMS, dtDevice);   // 這裡是更改本地顯示的資料庫，並存到本地
+                    ClientUpdateDevice(indevice_id, strDeviceName, (int)clsConst.CommunicationMode.AdapterType_AWDMS, dtDevice);   // 這裡是更改本地顯示的資料庫，並存到本地
                     // Unlike the keylock and USB flows, the audit table is written as the enum's
                     // numeric value, and the device type is recorded.
                     clsFuncs.WriteAuditTrail(((int)clsConst.ClientLog_TableName.TableAccessLevel).ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169430), indevice_id.ToString(), strDeviceName, "", arrData.SerialNo, clsConst.Client_DeviceType_IStand.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169446));
@@ -603,7 +603,7 @@ namespace Ingress.Device
             String strDeviceName = txtDeviceName.Text.Trim();
             int iPort = 0;
             int iBaudrate = 4370;
-            int iCommMode = (int)CommunicationMode.AdapterType_AWDMS;
+            int iCommMode = (int)clsConst.CommunicationMode.AdapterType_AWDMS;
             System.Data.DataTable dtDevice = null;
 
             ShowCurrentStatus(clsMLTranslation.TranslateAWDMS, false);
@@ -658,7 +658,7 @@ namespace Ingress.Device
                 {
                     ShowCurrentStatus(clsMLTranslation.TranslateAWDSuccess, false);
 
-                    ClientUpdateDevice(indevice_id, strDeviceName, (int)CommunicationMode.AdapterType_AWDMS, dtDevice);   // 這裡是更改本地顯示的資料庫，並存到本地
+                    ClientUpdateDevice(indevice_id, strDeviceName, (int)clsConst.CommunicationMode.AdapterType_AWDMS, dtDevice);   // 這裡是更改本地顯示的資料庫，並存到本地
                     clsFuncs.WriteAuditTrail(((int)clsConst.ClientLog_TableName.TableAccessLevel).ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169764), indevice_id.ToString(), strDeviceName, "", arrData.SerialNo, clsConst.Client_DeviceType_IStand.ToString(),Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169780));
 
                     if (rbOnline.IsChecked == true)
@@ -750,11 +750,11 @@ namespace Ingress.Device
                 // Ingressus devices are stored with the device name. Stand-alone and AW devices
                 // are stored without it. Any other type leaves stored false, which shows the
                 // failure message.
-                if (clsCommon.ToInt(cboDeviceType.EditValue) == (int)CommunicationMode.AdapterType_Ingressus)
+                if (clsCommon.ToInt(cboDeviceType.EditValue) == (int)clsConst.CommunicationMode.AdapterType_Ingressus)
                 {
                     stored =  AppLib.lib.clsFuncs.StoreIngressusInfoToDB(idDevice, deviceName, communicationmode, true, dtDevice);
                 }
-                else if (clsCommon.ToInt(cboDeviceType.EditValue) == (int)CommunicationMode.AdapterType_StandAlone || clsCommon.ToInt(cboDeviceType.EditValue) == (int)CommunicationMode.AdapterType_AW)
+                else if (clsCommon.ToInt(cboDeviceType.EditValue) == (int)clsConst.CommunicationMode.AdapterType_StandAlone || clsCommon.ToInt(cboDeviceType.EditValue) == (int)clsConst.CommunicationMode.AdapterType_AW)
                 {
                     stored = clsFuncs.StoreDeviceInfoToDB(idDevice, communicationmode, dtDevice);
                 }
@@ -830,7 +830,7 @@ namespace Ingress.Device
         {
             BackgroundWorker worker = new BackgroundWorker();
             // The device type is read once here, on the UI thread, before the worker starts.
-            bool bIsIngressus = clsCommon.ToInt(cboDeviceType.EditValue) == (int)CommunicationMode.AdapterType_Ingressus;
+            bool bIsIngressus = clsCommon.ToInt(cboDeviceType.EditValue) == (int)clsConst.CommunicationMode.AdapterType_Ingressus;
             System.Data.DataTable tmpDataTableSum = null;
             // The worker runs on a thread-pool thread, so its delegate touches no controls.
             // bIsIngressus is read from the combo box beforehand on the UI thread for that reason.
