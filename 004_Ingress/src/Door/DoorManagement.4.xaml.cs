@@ -180,6 +180,15 @@ namespace Ingress.Door
 
         #region --- Generate TreeView ---
         /// <summary>
+        /// Called by the main window each time the module is shown: the menus and texts follow the
+        /// language, then the tree is built again.
+        /// </summary>
+        public void LoadUI()
+        {
+            RefreshTreeView(true);
+        }
+
+        /// <summary>
         /// Called when doing "Add", "Copy" and "Delete" on respective tree node row.
         /// </summary>
         public void RefreshTreeView(bool refreshLanguage)
