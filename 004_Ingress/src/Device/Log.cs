@@ -1,30 +1,31 @@
 using System;
-using System.IO;
-using AppLib.lib;
+using System.Windows.Forms;
 
 namespace Ingress.User
 {
     /// <summary>
-    /// A named log: each message goes on its own line in the day's file of that name in the log folder.
+    /// A log shown on a screen (Win_UploadTADevice hosts it in a WindowsFormsHost): each message
+    /// is added as a line at the end. Messages may come from a worker thread.
     /// </summary>
-    public class Log
+    public class Log : TextBox
     {
-        private static readonly object objLock = new object();
-        private readonly string sName;
-
         public Log(string name)
         {
-            sName = name;
+            Name = name;
+            Multiline = true;
+            ReadOnly = true;
+            ScrollBars = ScrollBars.Vertical;
+            Dock = DockStyle.Fill;
         }
 
         public void WriteMessage(string sMessage)
         {
-            try
+            if (InvokeRequired)
             {
-                lock (objLock)
-                    File.AppendAllText(Path.Combine(clsFuncs.GetLogFolder(), sName + "_" + DateTime.Now.ToString("yyyyMMdd") + ".txt"), sMessage + Environment.NewLine);
+                BeginInvoke(new Action<string>(WriteMessage), sMessage);
+                return;
             }
-            catch { }
+            AppendText(sMessage + Environment.NewLine);
         }
     }
 }
