@@ -41,7 +41,7 @@ namespace Ingress.Door
 						if (doorDetails.Rows.Count > 0 && doorSettings.Rows.Count > 0)
 						{
 							this.tabUC.IsEnabled = true;
-							this.dt_Door2 = doorSettings;
+							this.dtInitial = doorSettings;
 							this.dt_Door = doorDetails;
 							this.txtName.Text = doorDetails.Rows[0]["DoorName"].ToString();
 							this.txtDescription.Text = doorDetails.Rows[0]["Remark"].ToString();
@@ -396,7 +396,7 @@ namespace Ingress.Door
 				fullAccessDevicesList.Add(new FullAccessDevice
 				{
 					sID = "0",
-					sName = this.strNone
+					sName = this.__DoorSensorNone
 				});
 				using (DataTable dt1 = clsFuncs.GetAllDeviceUnderDoor(idDoor.ToString()))
 				{
@@ -442,7 +442,7 @@ namespace Ingress.Door
 				fullAccessDevicesList.Add(new FullAccessDevice
 				{
 					sID = "0",
-					sName = this.strNone
+					sName = this.__DoorSensorNone
 				});
 				if (this.blnControllerDoor)
 				{

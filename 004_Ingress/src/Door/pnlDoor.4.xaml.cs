@@ -58,7 +58,7 @@ namespace Ingress.Door
             string valueStr = string.Empty;
             // Only one verify-mode combo is filled; if neither flag is set, both combos stay as
             // they were.
-            if (n0E1YhOVxRX)
+            if (blnControllerDoor)
             {
                 // In this branch an unlisted code falls back to Card rather than leaving the combo
                 // empty.
@@ -77,7 +77,7 @@ namespace Ingress.Door
                 cboVerifyMode.Text = valueStr;
                 cboVerifyMode.SelectedItem = valueStr;
             }
-            else if (p541Y3lOIHQ)
+            else if (blnAdmsDoor)
             {
                 // Here an unlisted code leaves valueStr empty, so the combo shows no selection.
                 switch (verifyMode)
@@ -164,7 +164,7 @@ namespace Ingress.Door
         protected void EnableDisableControl(int tabIndex, Boolean status)
         {
             // The last tab index passed here is stored, including indexes that enable nothing.
-            FY61YThpOoh = tabIndex;
+            intTabIndex = tabIndex;
 
             switch (tabIndex)
             {

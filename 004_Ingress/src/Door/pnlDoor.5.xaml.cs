@@ -64,7 +64,7 @@ namespace Ingress.Door
                 {
                     objInfo[1] = txtName.Text.Trim();
                 }
-                if (IsController)
+                if (blnControllerDoor)
                 {
                     MainWindow.YPMBulAOhq.Header = string.Format("Lock {0}", txtName.Text.Trim());
                 }
@@ -84,7 +84,7 @@ namespace Ingress.Door
         {
             // The controller maps cboVerifyMode positions 0–6 to fixed strings, and any other
             // index becomes "Card OR FP".
-            if (IsController)
+            if (blnControllerDoor)
             {
                 switch (cboVerifyMode.SelectedIndex)
                 {

@@ -37,6 +37,10 @@ namespace Ingress.Door
         string __EntryId = "";
         string __NetworkDisplayID = "";
         string __DoorSensorNone = string.Empty;
+        bool blnControllerDoor, blnAdmsDoor;
+        int intTabIndex, hiddenTabUCSelectedIndex;
+        string rXH1YLO2c3g, dataType;
+        DataTable dtInitial, dt_Door;
 
         public pnlDoor()
         {

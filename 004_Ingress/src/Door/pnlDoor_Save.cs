@@ -31,7 +31,7 @@ namespace Ingress.Door
 
             // Exactly one of the three controller branches runs. Each reads its own set of
             // controls but writes to the same Client_Door columns.
-            if (this.isAccessClockManager)
+            if (this.blnControllerDoor)
             {
                 if (cboDoorPassageTimezone.SelectedItem != null)
                 {
@@ -306,7 +306,7 @@ namespace Ingress.Door
                     }
                 }
             }
-            else if (this.isAccessClockManagerADMS)
+            else if (this.blnAdmsDoor)
             {
                 // The ADMS branch has its own controls and uses GetTimezoneNameByID rather than
                 // the door timezone lookup, so the audit shows names from that list.
