@@ -295,7 +295,7 @@ namespace Ingress.Door
             if (e.ChangedButton == MouseButton.Left)
             {
                 // Press point in treeView coordinates; StartNodeDrag measures movement from it.
-                wMV1mGpus4B = e.GetPosition((IInputElement)treeView);
+                dragStartPoint = e.GetPosition((IInputElement)treeView);
             }
         }
 
@@ -330,8 +330,8 @@ namespace Ingress.Door
 
                     // Movement of more than 10 units on either axis starts the drag. Example:
                     // pressed at (100, 50), now at (105, 61): Y moved 11, so the drag starts.
-                    if ((Math.Abs(currentPosition.X - wMV1mGpus4B.X) > 10.0) ||
-                        (Math.Abs(currentPosition.Y - wMV1mGpus4B.Y) > 10.0))
+                    if ((Math.Abs(currentPosition.X - dragStartPoint.X) > 10.0) ||
+                        (Math.Abs(currentPosition.Y - dragStartPoint.Y) > 10.0))
                     {
                         if (MainWindow.YPMBulAOhq != null && clsCommon.IsHeaderItem(sender, e.GetPosition(sender as IInputElement)))
                         {

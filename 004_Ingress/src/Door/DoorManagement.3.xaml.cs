@@ -174,7 +174,7 @@ namespace Ingress.Door
 
                         txt.IsHitTestVisible = EditMode;
                         txt.VerticalAlignment = VerticalAlignment.Center;
-                        QxH1mJ5O3eS = EditMode;
+                        isInEditMode = EditMode;
 
                         if (EditMode)
                         {

@@ -53,20 +53,20 @@ namespace Ingress.Door
                         }
                         break;
                     case Glo.RowType.TIMEZONEGROUP:
-                        if (mSB1mFs8ZnA != null)
-                            return mSB1mFs8ZnA.ApplyChanged();
+                        if (timezonePanel != null)
+                            return timezonePanel.ApplyChanged();
                         break;
                     case Glo.RowType.TIMEZONEHOLIDAY:
-                        if (mye1mmm4ewq != null)
-                            return mye1mmm4ewq.StoreTimezoneDetails();
+                        if (timezoneHolidayPanel != null)
+                            return timezoneHolidayPanel.StoreTimezoneDetails();
                         break;
                     case Glo.RowType.CAMERA:
-                        if (WYM1maPnXro != null)
+                        if (cameraPanel != null)
                         {
                             // The camera panel's result is captured before DisposeObject runs, so
                             // the value returned is the save result.
-                            bool b = WYM1maPnXro.StoreCameraDetails();
-                            WYM1maPnXro.DisposeObject();
+                            bool b = cameraPanel.StoreCameraDetails();
+                            cameraPanel.DisposeObject();
                             return b;
                         }
                         break;
@@ -232,17 +232,17 @@ namespace Ingress.Door
                     case Glo.RowType.DOORGROUP:
                         // The door-group panel is recreated whenever the flag is set. The flag is
                         // cleared so that later selections reuse the same instance.
-                        if (U4i1mHikFjp == null || mrY1m6RDPfE)
+                        if (doorGroupPanel == null || mrY1m6RDPfE)
                         {
-                            U4i1mHikFjp = new pnlDoorGroup();
+                            doorGroupPanel = new pnlDoorGroup();
                             mrY1m6RDPfE = false;
                         }
                         if (this.pnlDoor == null)
                         {
                             this.pnlDoor = new pnlDoor();
                         }
-                        U4i1mHikFjp.LoadUI(pnlDoor);
-                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = U4i1mHikFjp;
+                        doorGroupPanel.LoadUI(pnlDoor);
+                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = doorGroupPanel;
                         break;
                     case Glo.RowType.DOOR:
                         if (this.pnlDoor == null)
@@ -277,49 +277,49 @@ namespace Ingress.Door
                         break;
 
                     case Glo.RowType.CAMERA:
-                        if (WYM1maPnXro == null)
+                        if (cameraPanel == null)
                         {
-                            WYM1maPnXro = new pnlCamera();
+                            cameraPanel = new pnlCamera();
                         }
-                        WYM1maPnXro.LoadUI();
-                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = WYM1maPnXro;
+                        cameraPanel.LoadUI();
+                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = cameraPanel;
                         break;
 
                     case Glo.RowType.TIMEZONEGROUP:
                         // The time-zone group panel is recreated under the same flag rule. The
                         // time-zone and holiday panels it hosts are shared with the DOORCYCLE and
                         // TIMEZONEHOLIDAY cases.
-                        if (PCr1mfiZenl == null || AAj1mb0tQtY)
+                        if (timezoneGroupPanel == null || AAj1mb0tQtY)
                         {
-                            PCr1mfiZenl = new pnlTimezoneGroup();
+                            timezoneGroupPanel = new pnlTimezoneGroup();
                             AAj1mb0tQtY = false;
                         }
-                        if (mSB1mFs8ZnA == null)
+                        if (timezonePanel == null)
                         {
-                            mSB1mFs8ZnA = new pnlTimezone();
+                            timezonePanel = new pnlTimezone();
                         }
-                        if (mye1mmm4ewq == null)
+                        if (timezoneHolidayPanel == null)
                         {
-                            mye1mmm4ewq = new pnlTimezoneHoliday();
+                            timezoneHolidayPanel = new pnlTimezoneHoliday();
                         }
-                        PCr1mfiZenl.LoadUI(mSB1mFs8ZnA, mye1mmm4ewq);
-                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = PCr1mfiZenl;
+                        timezoneGroupPanel.LoadUI(timezonePanel, timezoneHolidayPanel);
+                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = timezoneGroupPanel;
                         break;
                     case Glo.RowType.DOORCYCLE:
-                        if (mSB1mFs8ZnA == null)
+                        if (timezonePanel == null)
                         {
-                            mSB1mFs8ZnA = new pnlTimezone();
+                            timezonePanel = new pnlTimezone();
                         }
-                        mSB1mFs8ZnA.ShowPanel();
-                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = mSB1mFs8ZnA;
+                        timezonePanel.ShowPanel();
+                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = timezonePanel;
                         break;
                     case Glo.RowType.TIMEZONEHOLIDAY:
-                        if (mye1mmm4ewq == null)
+                        if (timezoneHolidayPanel == null)
                         {
-                            mye1mmm4ewq = new pnlTimezoneHoliday();
+                            timezoneHolidayPanel = new pnlTimezoneHoliday();
                         }
-                        mye1mmm4ewq.LoadUI();
-                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = mye1mmm4ewq;
+                        timezoneHolidayPanel.LoadUI();
+                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = timezoneHolidayPanel;
                         break;
                 }
             }

@@ -207,24 +207,24 @@ namespace Ingress.Door
         {
             try
             {
-                // kYi1mYTCxer is shared with the access-group check. Clearing rows and columns
+                // dataTable is shared with the access-group check. Clearing rows and columns
                 // first keeps one check's doors from leaking into the other.
-                this.kYi1mYTCxer.Clear();
-                this.kYi1mYTCxer.Columns.Clear();
-                this.kYi1mYTCxer.Columns.Add(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791644));
-                this.kYi1mYTCxer.Columns.Add(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791660));
+                this.dataTable.Clear();
+                this.dataTable.Columns.Clear();
+                this.dataTable.Columns.Add(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791644));
+                this.dataTable.Columns.Add(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791660));
 
                 // Descendant groups' doors are gathered first and the group's own doors are added
                 // after, so every door in the subtree is checked.
                 this.RecursivelyGetDoorByGroup(Ingress.MainWindow.KoEB5fXsgN);
                 this.AddDoorToDataTableAllDoor(Ingress.MainWindow.KoEB5fXsgN.ToString());
 
-                if (this.kYi1mYTCxer.Rows.Count > 0)
+                if (this.dataTable.Rows.Count > 0)
                 {
-                    for (int x = 0; x <= this.kYi1mYTCxer.Rows.Count - 1; x++)
+                    for (int x = 0; x <= this.dataTable.Rows.Count - 1; x++)
                     {
                         //check door on alarm
-                        if (AppLib.lib.clsFuncs.GetDoorStatusByDoorID(this.kYi1mYTCxer.Rows[x][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791672)].ToString()) == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791688))
+                        if (AppLib.lib.clsFuncs.GetDoorStatusByDoorID(this.dataTable.Rows[x][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791672)].ToString()) == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791688))
                         {
                             // Returns on the first door in alarm. The remaining doors are not
                             // queried.
@@ -248,15 +248,15 @@ namespace Ingress.Door
         {
             try
             {
-                this.kYi1mYTCxer.Clear();
-                this.kYi1mYTCxer.Columns.Clear();
-                this.kYi1mYTCxer.Columns.Add(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791712));
-                this.kYi1mYTCxer.Columns.Add(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791728));
+                this.dataTable.Clear();
+                this.dataTable.Columns.Clear();
+                this.dataTable.Columns.Add(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791712));
+                this.dataTable.Columns.Add(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791728));
 
                 this.RecursivelyGetDoorByGroup(Ingress.MainWindow.KoEB5fXsgN);
                 this.AddDoorToDataTableAllDoor(Ingress.MainWindow.KoEB5fXsgN.ToString());
 
-                if (this.kYi1mYTCxer.Rows.Count > 0)
+                if (this.dataTable.Rows.Count > 0)
                 {
                     string msg = AppLib.lib.clsCommon.ReplaceStringMessage_AddConfirmNodeName(AppLib.lib.clsFuncs.PopulateMultilangual
                     (Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791740)), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString())
@@ -275,12 +275,12 @@ namespace Ingress.Door
 
                         // Asks once per door that is in an access group. Answering No to any door
                         // returns false and cancels the whole delete.
-                        for (int x = 0; x <= this.kYi1mYTCxer.Rows.Count - 1; x++)
+                        for (int x = 0; x <= this.dataTable.Rows.Count - 1; x++)
                         {
                             //check door on access gorup
-                            if (AppLib.lib.clsFuncs.IsDoorUsedInAccessGroup(this.kYi1mYTCxer.Rows[x][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791928)].ToString()))
+                            if (AppLib.lib.clsFuncs.IsDoorUsedInAccessGroup(this.dataTable.Rows[x][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791928)].ToString()))
                             {
-                                if (Ingress.MainWindow.ShowMessageBox(AppLib.lib.clsCommon.ReplaceStringMessageSlash(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791944) + this.kYi1mYTCxer.Rows[x][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791950)].ToString() + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791962) + AppLib.lib.clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791970))), AppLib.IngressLib.SystemSettings.SoftwareName, System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question, System.Windows.MessageBoxResult.No) ==  System.Windows.MessageBoxResult.Yes)
+                                if (Ingress.MainWindow.ShowMessageBox(AppLib.lib.clsCommon.ReplaceStringMessageSlash(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791944) + this.dataTable.Rows[x][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791950)].ToString() + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791962) + AppLib.lib.clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791970))), AppLib.IngressLib.SystemSettings.SoftwareName, System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question, System.Windows.MessageBoxResult.No) ==  System.Windows.MessageBoxResult.Yes)
                                 {
                                     isDone = true;
                                 }
@@ -340,7 +340,7 @@ namespace Ingress.Door
         protected void AddDoorToDataTableAllDoor(string iddoor)
         {
             // Despite the parameter name, this takes a door group id. It appends, never clears, so
-            // callers must reset kYi1mYTCxer first.
+            // callers must reset dataTable first.
             using (DataTable alldoor = AppLib.lib.clsFuncs.GetAllDoorByDoorGroup(iddoor, true))
             {
                 for (int i = 0; i <= alldoor.Rows.Count - 1; i++)
@@ -352,7 +352,7 @@ namespace Ingress.Door
 						alldoor.Rows[i][0].ToString(),
 						alldoor.Rows[i][1].ToString()
 					};
-                    this.kYi1mYTCxer.Rows.Add(item);
+                    this.dataTable.Rows.Add(item);
                 }
             }
         }
