@@ -55,7 +55,7 @@ namespace Ingress.Device
 			{
 				if (e.ChangedButton == MouseButton.Left)
 				{
-					VOL1uTeRI0S = e.GetPosition(treeView);
+					dragStartPoint = e.GetPosition(treeView);
 				}
 			}
 			catch
@@ -78,7 +78,7 @@ namespace Ingress.Device
 
 						// Dragging starts only after the pointer has moved more than 10 pixels on
 						// either axis from the point recorded on left-button press.
-						if (Math.Abs(point.X - VOL1uTeRI0S.X) > 10 || Math.Abs(point.Y - VOL1uTeRI0S.Y) > 10)
+						if (Math.Abs(point.X - dragStartPoint.X) > 10 || Math.Abs(point.Y - dragStartPoint.Y) > 10)
 						{
 							if (MainWindow.selDeviceGroup != null &&
 							    TreeViewHelper.IsDropable(sender, e.GetPosition(sender as IInputElement)) && RiB1uLarOT1)
@@ -484,7 +484,7 @@ namespace Ingress.Device
 				wZoneAddDevice wZoneAddDevice = new wZoneAddDevice();
 				if (wZoneAddDevice.ShowDialog() == true)
 				{
-					ahh1uoHbcpw.LoadUI();
+					pDevice.LoadUI();
 				}
 			}
 			else

@@ -29,6 +29,17 @@ namespace Ingress.Device
         /// entry begins.
         /// </summary>
         private Point dragStartPoint;
+        /// <summary>
+        /// The language the texts and menus were last loaded in, the texts PopulatedMultilangual
+        /// keeps, and the state the tree's pieces share (rename in progress, a device zone exists,
+        /// the multicard group count, the node image).
+        /// </summary>
+        private string B2A1uEMoLs5, CurrentCT;
+        private string COM1u8iNJ5u, Rky1u9eihpK, Lb11uKZYHLv, WJa1urSMuGf, CXN1uSYC6iq, BkF1uAqFoBw, er51uMq17Rs, Yd91uqeUGlm,
+                       xvp1uuNTDnZ, CMN1u5QBxQZ, hfJ1uIN4UMO, d3c1ulZyeBc, wxc1uO68YCZ, ox81uPIW5c6, fjs1usu3rUo;
+        private bool r2U1utchPfq, MLy1u3VccIm, AiU1uh1KG2v, RiB1uLarOT1, IsRenaming;
+        private int OwN1uy59Kv2;
+        private string cxo1udABKdU;
 
         /// <summary>
         /// Static, so the value is shared by every instance of this screen rather than kept per
@@ -99,8 +110,8 @@ namespace Ingress.Device
                 treeView.Drop += treeView_Drop;
                 treeView.MouseMove -= treeView_MouseMove;
                 treeView.MouseMove += treeView_MouseMove;
-                treeView.MouseDown -= treeView_MouseDown;
-                treeView.MouseDown += treeView_MouseDown;
+                treeView.MouseDown -= treeView_PreviewMouseLeftButtonDown;
+                treeView.MouseDown += treeView_PreviewMouseLeftButtonDown;
             }
             catch { }
         }
