@@ -36,7 +36,7 @@ namespace Ingress.Device
             }
             // Ids 0 and -1 mark a node with no database record behind it, so there is nothing to
             // delete.
-            if (MainWindow.CurrentNodeID == 0 || MainWindow.CurrentNodeID == -1)
+            if (MainWindow.KoEB5fXsgN == 0 || MainWindow.KoEB5fXsgN == -1)
             {
                 return;
             }
@@ -49,13 +49,13 @@ namespace Ingress.Device
                 // The zone's first-card doors, first-card users and devices are read before the
                 // delete, because once RemoveZone succeeds they can no longer be fetched for the
                 // audit trail or the decision to queue a sync.
-                using (DataTable dtFirstCardDoor = clsFuncs.GetAllZoneFirstCardDoor(MainWindow.CurrentNodeID.ToString()))
+                using (DataTable dtFirstCardDoor = clsFuncs.GetAllZoneFirstCardDoor(MainWindow.KoEB5fXsgN.ToString()))
                 {
-                    using (DataTable dtFirstCardUser = clsFuncs.GetAllZoneFirstCardUser(MainWindow.CurrentNodeID.ToString()))
+                    using (DataTable dtFirstCardUser = clsFuncs.GetAllZoneFirstCardUser(MainWindow.KoEB5fXsgN.ToString()))
                     {
-                        using (DataTable dtZoneDevice = clsFuncs.GetAllZoneDevice(MainWindow.CurrentNodeID.ToString()))
+                        using (DataTable dtZoneDevice = clsFuncs.GetAllZoneDevice(MainWindow.KoEB5fXsgN.ToString()))
                         {
-                            if (clsFuncs.RemoveZone(MainWindow.CurrentNodeID.ToString()))
+                            if (clsFuncs.RemoveZone(MainWindow.KoEB5fXsgN.ToString()))
                             {
                                 string nodeType = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
                                 string zoneType = ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString();
@@ -64,7 +64,7 @@ namespace Ingress.Device
                                 // the four-entry multicard nodes built in this class.
                                 if (nodeType == ConstantVariable.NODETYPEZONE)
                                 {
-                                    WriteAuditTrail(zoneType, MainWindow.CurrentNodeID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", ML("区域已移除"));
+                                    WriteAuditTrail(zoneType, MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", ML("区域已移除"));
                                     // First-card zones audit their door and user lists; every
                                     // other zone type audits its device list instead.
                                     if (zoneType == ConstantVariable.FIRSTDOORGRANTGROUP) // 首卡開門
@@ -85,16 +85,16 @@ namespace Ingress.Device
                                 }
                                 else if (nodeType.Equals(ConstantVariable.MULTICARDDOORCOMBINATIONZONE))
                                 {
-                                    WriteAuditTrail("MultiCardDoorCombinationZone", MainWindow.CurrentNodeID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "多卡开门组合区域已移除");
-                                    if (clsFuncs.IsDoorExistInZoneMulticardCombinationGroup(MainWindow.CurrentNodeID.ToString()))
+                                    WriteAuditTrail("MultiCardDoorCombinationZone", MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "多卡开门组合区域已移除");
+                                    if (clsFuncs.IsDoorExistInZoneMulticardCombinationGroup(MainWindow.KoEB5fXsgN.ToString()))
                                     {
                                         WriteSyncLog(nodeType, "");
                                     }
                                 }
                                 else if (nodeType.Equals(ConstantVariable.MULTICARDZONEUSERGROUP))
                                 {
-                                    WriteAuditTrail("MultiCardZoneUserGroup", MainWindow.CurrentNodeID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "多卡开门用户组区域已移除");
-                                    if (clsFuncs.IsUserExistInZoneMulticardUserGroup(MainWindow.CurrentNodeID.ToString()))
+                                    WriteAuditTrail("MultiCardZoneUserGroup", MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "多卡开门用户组区域已移除");
+                                    if (clsFuncs.IsUserExistInZoneMulticardUserGroup(MainWindow.KoEB5fXsgN.ToString()))
                                     {
                                         WriteSyncLog(nodeType, "");
                                     }
@@ -187,7 +187,7 @@ namespace Ingress.Device
             {
                 return;
             }
-            if (MainWindow.CurrentNodeID == 0 || MainWindow.CurrentNodeID == -1)
+            if (MainWindow.KoEB5fXsgN == 0 || MainWindow.KoEB5fXsgN == -1)
             {
                 return;
             }
@@ -202,18 +202,18 @@ namespace Ingress.Device
                     TreeViewItem selNodeParent = (TreeViewItem)MainWindow.YPMBulAOhq.Parent;
                     string currZoneID = ((object[])selNodeParent.Tag)[0].ToString();
                     string currZoneName = ((object[])selNodeParent.Tag)[1].ToString();
-                    if (clsFuncs.RemoveDeviceFromZone(currZoneID, MainWindow.CurrentNodeID.ToString()))
+                    if (clsFuncs.RemoveDeviceFromZone(currZoneID, MainWindow.KoEB5fXsgN.ToString()))
                     {
                         // The zone type is read from the database after the removal rather than
                         // from the parent node's Tag.
                         string zoneType = clsFuncs.GetZoneTypeByZoneID(currZoneID);
-                        WriteAuditTrail_WithChild(zoneType, currZoneID, currZoneName, ConstantVariable.DEVICEREMOVED, MainWindow.CurrentNodeID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", ConstantVariable.DEVICE);
+                        WriteAuditTrail_WithChild(zoneType, currZoneID, currZoneName, ConstantVariable.DEVICEREMOVED, MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", ConstantVariable.DEVICE);
                         WriteSyncLog(ConstantVariable.DEVICE, zoneType);
                         // Fire-alarm zones also need the server told that the device left, in
                         // addition to the queued sync.
                         if (zoneType == ConstantVariable.ZONENAME_FIREALARM)
                         {
-                            SendCommandToServer_RemoveFireAlarmDevice(MainWindow.CurrentNodeID.ToString());
+                            SendCommandToServer_RemoveFireAlarmDevice(MainWindow.KoEB5fXsgN.ToString());
                         }
                         RemoveSelectedNode();
                         MainWindow.ShowAlertControl();
@@ -247,7 +247,7 @@ namespace Ingress.Device
             MainWindow.YPMBulAOhq = parentTreeViewItemNode;
             // The parent's Tag index 0 must hold a numeric id; the root of a zone type is expected
             // to carry one too.
-            MainWindow.CurrentNodeID = clsCommon.ToInt(((object[])parentTreeViewItemNode.Tag)[0].ToString());
+            MainWindow.KoEB5fXsgN = clsCommon.ToInt(((object[])parentTreeViewItemNode.Tag)[0].ToString());
             parentTreeViewItemNode.IsSelected = true;
         }
 
@@ -295,7 +295,7 @@ namespace Ingress.Device
                     MainWindow.YPMBulAOhq = tviM1Card;
                     // The id is narrowed to int through a string, so ids above int range do not
                     // carry over into CurrentNodeID.
-                    MainWindow.CurrentNodeID = clsCommon.ToInt(newGroupID.ToString());
+                    MainWindow.KoEB5fXsgN = clsCommon.ToInt(newGroupID.ToString());
                     MainWindow.YPMBulAOhq.IsSelected = true;
                     WriteAuditTrail("MultiCardZoneUserGroup", newGroupID.ToString(), groupName, "", "", "", "新增多卡开门用户组");
 
@@ -397,7 +397,7 @@ namespace Ingress.Device
                     selTreeViewItem.Items.Add(tviM1Card);
                     selTreeViewItem.IsExpanded = true;
                     MainWindow.YPMBulAOhq = tviM1Card;
-                    MainWindow.CurrentNodeID = clsCommon.ToInt(newGroupID.ToString());
+                    MainWindow.KoEB5fXsgN = clsCommon.ToInt(newGroupID.ToString());
                     MainWindow.YPMBulAOhq.IsSelected = true;
                     WriteAuditTrail("MultiCardDoorCombinationZone", newGroupID.ToString(), groupName, "", "", "", ConstantVariable.ADDMUTLICARDDOORCOMBINATIONZONE);
 
@@ -473,7 +473,7 @@ namespace Ingress.Device
             {
                 return;
             }
-            if (MainWindow.CurrentNodeID == 0 || MainWindow.CurrentNodeID == -1)
+            if (MainWindow.KoEB5fXsgN == 0 || MainWindow.KoEB5fXsgN == -1)
             {
                 return;
             }
@@ -482,7 +482,7 @@ namespace Ingress.Device
             {
                 // A user group still in use is not removed; the user is told why and nothing is
                 // changed.
-                if (clsFuncs.IsZoneMulticardUserGroupInUsed(MainWindow.CurrentNodeID.ToString()))
+                if (clsFuncs.IsZoneMulticardUserGroupInUsed(MainWindow.KoEB5fXsgN.ToString()))
                 {
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(strIsZoneMulticardUserGroupInUsed), MessageBoxImage.Exclamation);
                 }
@@ -490,17 +490,17 @@ namespace Ingress.Device
                 {
                     // The group's users are read before the delete so each removed membership can
                     // be written to the audit trail afterwards.
-                    using (DataTable dt = clsFuncs.GetAllZoneMulticardUserGroupUser(MainWindow.CurrentNodeID.ToString()))
+                    using (DataTable dt = clsFuncs.GetAllZoneMulticardUserGroupUser(MainWindow.KoEB5fXsgN.ToString()))
                     {
 
-                        if (clsFuncs.RemoveMulticardUserGroup(MainWindow.CurrentNodeID.ToString()))
+                        if (clsFuncs.RemoveMulticardUserGroup(MainWindow.KoEB5fXsgN.ToString()))
                         {
-                            WriteAuditTrail("MultiCardZoneUserGroup", MainWindow.CurrentNodeID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "移除多卡開門用戶組");
+                            WriteAuditTrail("MultiCardZoneUserGroup", MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "移除多卡開門用戶組");
                             // One audit row is written per former member, using column 0 as the
                             // user id and column 1 as the user name.
                             foreach (DataRow dr in dt.Rows)
                             {
-                                clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.MultiCardUserGroupDevice.ToString(), "MultiCardUserGroupUser", MainWindow.CurrentNodeID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User", dr[0].ToString(), dr[1].ToString(), "", "", "", "多卡開門用戶組用戶已移除");
+                                clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.MultiCardUserGroupDevice.ToString(), "MultiCardUserGroupUser", MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User", dr[0].ToString(), dr[1].ToString(), "", "", "", "多卡開門用戶組用戶已移除");
                             }
                             RemoveSelectedNode();
                             MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(strRemoveSuccess), MessageBoxImage.Asterisk);

@@ -132,7 +132,7 @@ namespace Ingress.Device {
         /// </summary>
         protected void WriteAuditTrail_FirstCard(DataTable dtOldDoor, DataTable dtOldUser)
         {
-            string id = MainWindow.SelectedID.ToString();
+            string id = MainWindow.KoEB5fXsgN.ToString();
             string name = ((object[])MainWindow.YPMBulAOhq.Tag)[(int)AppLib.lib.clsConst.TV_Field.Name].ToString();
 
             foreach (DataRow dr in dtOldDoor.Rows)
@@ -166,7 +166,7 @@ namespace Ingress.Device {
                 }
 
                 WriteAuditTrail_WithChild(((object[])MainWindow.YPMBulAOhq.Tag)[(int)AppLib.lib.clsConst.TV_Field.ZoneType].ToString(),
-                        MainWindow.SelectedID.ToString(),
+                        MainWindow.KoEB5fXsgN.ToString(),
                         ((object[])MainWindow.YPMBulAOhq.Tag)[(int)AppLib.lib.clsConst.TV_Field.Name].ToString(),
                         clsMessage.CommonZoneLabel.Device,
                         dr[0].ToString(),
@@ -226,7 +226,7 @@ namespace Ingress.Device {
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState()) { return; }
 
             // An ID of 0 or -1 means there is no stored group to delete.
-            if (MainWindow.SelectedID == 0 || MainWindow.SelectedID == -1) return;
+            if (MainWindow.KoEB5fXsgN == 0 || MainWindow.KoEB5fXsgN == -1) return;
 
             // The current item is saved before the user is asked to confirm.
             SaveOldItem(false, true);
@@ -237,11 +237,11 @@ namespace Ingress.Device {
             {
                 // The door list is read before the group is removed, so each former door can still
                 // be named in the audit trail.
-                using (DataTable dtOldDoor = clsFuncs.GetAllZoneMulticardCombinationDoor(MainWindow.SelectedID.ToString()))
+                using (DataTable dtOldDoor = clsFuncs.GetAllZoneMulticardCombinationDoor(MainWindow.KoEB5fXsgN.ToString()))
                 {
-                    if (clsFuncs.RemoveMulticardCombinationGroup(MainWindow.SelectedID.ToString()) == true)
+                    if (clsFuncs.RemoveMulticardCombinationGroup(MainWindow.KoEB5fXsgN.ToString()) == true)
                     {
-                        WriteAuditTrail(clsConst.ZONE_TYPE.MulticardCombination, MainWindow.SelectedID.ToString(), oldName,
+                        WriteAuditTrail(clsConst.ZONE_TYPE.MulticardCombination, MainWindow.KoEB5fXsgN.ToString(), oldName,
                             "", "", "", clsMessage.AuditTrailRemark.DeleteRecordData);
 
                         if (dtOldDoor.Rows.Count > 0)
@@ -249,7 +249,7 @@ namespace Ingress.Device {
                             foreach (DataRow dr in dtOldDoor.Rows)
                             {
                                 clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.Zone.ToString(), 
-                                    "Multicard Combination (Modified)", MainWindow.SelectedID.ToString(), oldName,
+                                    "Multicard Combination (Modified)", MainWindow.KoEB5fXsgN.ToString(), oldName,
                                     clsMessage.CommonZoneLabel.Door, dr[0].ToString(), dr[1].ToString(), "", "", "", clsMessage.AuditTrailRemark.DeleteRecordData);
                             }
 

@@ -158,7 +158,7 @@ namespace Ingress.Door
                 return;
 
             // Ids 0 and -1 are refused.
-            if (MainWindow.iCurrent_SelectedNode_ID == 0 || MainWindow.iCurrent_SelectedNode_ID == -1)
+            if (MainWindow.KoEB5fXsgN == 0 || MainWindow.KoEB5fXsgN == -1)
                 return;
 
 
@@ -211,7 +211,7 @@ namespace Ingress.Door
                     this.Cursor = Cursors.Wait;
                     // Removal is keyed by iCurrent_SelectedNode_ID, which must still hold the
                     // camera's id.
-                    if (AppLib.lib.clsFuncs.RemoveDoorCamera(MainWindow.iCurrent_SelectedNode_ID))
+                    if (AppLib.lib.clsFuncs.RemoveDoorCamera(MainWindow.KoEB5fXsgN))
                     {
                         // The audit reads the camera's id and name from CurrentTreeViewItem, so it
                         // must run before RemoveSelectedNode, which repoints CurrentTreeViewItem
@@ -251,7 +251,7 @@ namespace Ingress.Door
             TreeViewItem parent = (TreeViewItem)MainWindow.YPMBulAOhq.Parent;
             parent.Items.Remove(MainWindow.YPMBulAOhq);
             MainWindow.YPMBulAOhq = parent;
-            MainWindow.iCurrent_SelectedNode_ID = AppLib.lib.clsCommon.ToInt(((object[])parent.Tag)[0].ToString());
+            MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])parent.Tag)[0].ToString());
             parent.IsSelected = true;
 
             // Runs only after CurrentTreeViewItem and iCurrent_SelectedNode_ID point at the
@@ -646,7 +646,7 @@ namespace Ingress.Door
 
                     AppLib.IngressLib.SystemSettings.IsEditState = false;
                     MainWindow.YPMBulAOhq = item;
-                    MainWindow.iCurrent_SelectedNode_ID = AppLib.lib.clsCommon.ToInt(((object[])item.Tag)[0].ToString());
+                    MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])item.Tag)[0].ToString());
 
                     MainWindow.YPMBulAOhq.IsSelected = true;
                     MainWindow.YPMBulAOhq.Focus();
@@ -678,7 +678,7 @@ namespace Ingress.Door
             if (item != null)
             {
                 // Edit mode is ended only when the selected id is not 0.
-                if (MainWindow.iCurrent_SelectedNode_ID != 0)
+                if (MainWindow.KoEB5fXsgN != 0)
                     if (isInEditMode)
                         SetCurrentItemInEditMode(false, false);
 
@@ -704,7 +704,7 @@ namespace Ingress.Door
 
                 AppLib.IngressLib.SystemSettings.IsEditState = false;
                 MainWindow.YPMBulAOhq = item;
-                MainWindow.iCurrent_SelectedNode_ID = AppLib.lib.clsCommon.ToInt(((object[])item.Tag)[0].ToString());
+                MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])item.Tag)[0].ToString());
                 item.Focus();
                 MainWindow.YPMBulAOhq.IsSelected = true;
 

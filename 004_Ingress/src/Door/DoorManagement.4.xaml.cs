@@ -347,7 +347,7 @@ namespace Ingress.Door
                     // The global current node is changed on each pass. If no keylock child is
                     // found, it is left pointing at the last child that was visited.
                     MainWindow.YPMBulAOhq = oItem;
-                    MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(((object[])oItem.Tag)[0].ToString());
+                    MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])oItem.Tag)[0].ToString());
 
                     if (((object[])oItem.Tag)[3].ToString() == Glo.RowType.KEYLOCK)
                     {
@@ -359,7 +359,7 @@ namespace Ingress.Door
                         ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = pDevice;
 
                         MainWindow.YPMBulAOhq = doorItem;
-                        MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(((object[])doorItem.Tag)[0].ToString());
+                        MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])doorItem.Tag)[0].ToString());
                         break;
                     }
                     else if (((object[])oItem.Tag)[3].ToString() != Glo.RowType.DOORDEVICE)
@@ -385,7 +385,7 @@ namespace Ingress.Door
                 TreeViewItem doorParentItem = MainWindow.YPMBulAOhq.Parent as TreeViewItem;
 
                 MainWindow.YPMBulAOhq = doorParentItem;
-                MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(((object[])doorParentItem.Tag)[0].ToString());
+                MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])doorParentItem.Tag)[0].ToString());
 
                 if (((object[])doorParentItem.Tag)[3].ToString() == Glo.RowType.DOOR)
                 {
@@ -397,7 +397,7 @@ namespace Ingress.Door
                     ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = this.pnlDoor;
 
                     MainWindow.YPMBulAOhq = doorDeviceItem;
-                    MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(((object[])doorDeviceItem.Tag)[0].ToString());
+                    MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])doorDeviceItem.Tag)[0].ToString());
                 }
                 else
                 {
@@ -423,19 +423,19 @@ namespace Ingress.Door
                 {//select the default row if there is no previous row
                     TreeViewItem item0 = treeView.Items[0] as TreeViewItem;
                     MainWindow.YPMBulAOhq = item0;
-                    MainWindow.nCurrentRowID = 0;
+                    MainWindow.KoEB5fXsgN = 0;
                     MainWindow.YPMBulAOhq.IsSelected = true;
                     MainWindow.YPMBulAOhq.Focus();
                 }
                 else
                 {//return the previous expand row
-                    if (MainWindow.nCurrentRowID == 0 || MainWindow.nCurrentRowID == -1)
+                    if (MainWindow.KoEB5fXsgN == 0 || MainWindow.KoEB5fXsgN == -1)
                     {
                         if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Glo.RowType.MANAGEMENTSERVER)
                         {
                             TreeViewItem item0 = treeView.Items[0] as TreeViewItem;
                             MainWindow.YPMBulAOhq = item0;
-                            MainWindow.nCurrentRowID = 0;
+                            MainWindow.KoEB5fXsgN = 0;
                             MainWindow.YPMBulAOhq.IsSelected = true;
                             MainWindow.YPMBulAOhq.Focus();
                         }
@@ -443,7 +443,7 @@ namespace Ingress.Door
                         {
                             TreeViewItem itemDoorGrp = treeView.Items[1] as TreeViewItem;
                             MainWindow.YPMBulAOhq = itemDoorGrp;
-                            MainWindow.nCurrentRowID = 0;
+                            MainWindow.KoEB5fXsgN = 0;
                             MainWindow.YPMBulAOhq.IsSelected = true;
                             MainWindow.YPMBulAOhq.Focus();
                         }
@@ -470,7 +470,7 @@ namespace Ingress.Door
                 //If exception occur means will reset to default row
                 TreeViewItem item0 = treeView.Items[0] as TreeViewItem;
                 MainWindow.YPMBulAOhq = item0;
-                MainWindow.nCurrentRowID = 0;
+                MainWindow.KoEB5fXsgN = 0;
                 MainWindow.YPMBulAOhq.IsSelected = true;
                 MainWindow.YPMBulAOhq.Focus();
 
@@ -496,7 +496,7 @@ namespace Ingress.Door
                     if (((object[])item.Tag)[0].ToString().Equals(itemTag0))
                     {
                         MainWindow.YPMBulAOhq = item;
-                        MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(itemTag0);
+                        MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(itemTag0);
                         item.IsSelected = true;
                         item.Focus();
                         item.BringIntoView();
@@ -521,7 +521,7 @@ namespace Ingress.Door
                     if (((object[])item.Tag)[0].ToString().Equals(itemTag0))
                     {
                         MainWindow.YPMBulAOhq = item;
-                        MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(itemTag0);
+                        MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(itemTag0);
                         item.IsSelected = true;
                         item.Focus();
                         item.BringIntoView();
@@ -552,13 +552,13 @@ namespace Ingress.Door
                 string sNewDoorGroupName = GetAddNewDoorGroupName();
 
                 // Insert new door group to database
-                long nNewId = AppLib.lib.clsFuncs.InsertNewDoorGroup(sNewDoorGroupName, MainWindow.nCurrentRowID.ToString(), Ingress.Helpers.TreeViewHelper.GetNodeLevel(MainWindow.YPMBulAOhq).ToString());
+                long nNewId = AppLib.lib.clsFuncs.InsertNewDoorGroup(sNewDoorGroupName, MainWindow.KoEB5fXsgN.ToString(), Ingress.Helpers.TreeViewHelper.GetNodeLevel(MainWindow.YPMBulAOhq).ToString());
 
                 // The role update is skipped for the root (row id 0) and when the insert returned
                 // id 0.
-                if (MainWindow.nCurrentRowID != 0 && nNewId != 0)
+                if (MainWindow.KoEB5fXsgN != 0 && nNewId != 0)
                 {
-                    AppLib.lib.clsFuncs.Update_UserRoles_DoorGroup(nNewId.ToString(), MainWindow.nCurrentRowID.ToString());
+                    AppLib.lib.clsFuncs.Update_UserRoles_DoorGroup(nNewId.ToString(), MainWindow.KoEB5fXsgN.ToString());
                 }
 
                 // Add new sub-door group to tree view
@@ -566,7 +566,7 @@ namespace Ingress.Door
                 oItem.Header = Ingress.Helpers.TreeViewHelper.CreateItemHeader(Glo.RowType.ICO_DOORGROUPROW, sNewDoorGroupName);
                 // The Tag layout is id, name, parent id, row type, child count. A new group starts
                 // with a count of 0.
-                oItem.Tag = new object[] { nNewId.ToString(), sNewDoorGroupName, MainWindow.nCurrentRowID.ToString(), Glo.RowType.DOORGROUP, 0 };
+                oItem.Tag = new object[] { nNewId.ToString(), sNewDoorGroupName, MainWindow.KoEB5fXsgN.ToString(), Glo.RowType.DOORGROUP, 0 };
                 oItem.ContextMenu = cmsDoorGroup;
                 oItem.ItemContainerStyle = this.FindResource("MyStyle") as System.Windows.Style;
 
@@ -576,7 +576,7 @@ namespace Ingress.Door
                 // The current node and row id are moved to the new group before ShowTreeNodeItem,
                 // so the detail panel opens for the new group and not for its parent.
                 MainWindow.YPMBulAOhq = oItem;
-                MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(nNewId.ToString());
+                MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(nNewId.ToString());
                 MainWindow.YPMBulAOhq.IsSelected = true;
                 ShowTreeNodeItem();
 
@@ -620,7 +620,7 @@ namespace Ingress.Door
                         nId++;
                     }
                 }
-                using (DataTable doorGroup = AppLib.lib.clsFuncs.GetAllDoorGroupInDoorGroup(MainWindow.nCurrentRowID.ToString()))
+                using (DataTable doorGroup = AppLib.lib.clsFuncs.GetAllDoorGroupInDoorGroup(MainWindow.KoEB5fXsgN.ToString()))
                 {
                     for (int j = 0; j <= doorGroup.Rows.Count - 1; j++) aGroupName.Add(doorGroup.Rows[j]["Name"].ToString());
 

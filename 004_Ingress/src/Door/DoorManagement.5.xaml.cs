@@ -30,7 +30,7 @@ namespace Ingress.Door
 
             // 0 and -1 both mean no control is selected, so there is no door to attach a reader
             // to.
-            if (MainWindow.SelectedControlId == 0 || MainWindow.SelectedControlId == -1) //default control none selected
+            if (MainWindow.KoEB5fXsgN == 0 || MainWindow.KoEB5fXsgN == -1) //default control none selected
                 return;
 
             PrepareTreeAction();
@@ -94,7 +94,7 @@ namespace Ingress.Door
                     }
                     else
                     {
-                        iControlId = MainWindow.SelectedControlId;
+                        iControlId = MainWindow.KoEB5fXsgN;
                         // A device with an active alarm cannot be removed until the alarm is
                         // dismissed.
                         if (clsFuncs.IsDeviceOnAlarm(iControlId))
@@ -118,7 +118,7 @@ namespace Ingress.Door
                                     return;
                             }
                         }
-                        blnIsDelete = clsFuncs.RemoveDeviceFromDoor(strDoorId, MainWindow.SelectedControlId.ToString());
+                        blnIsDelete = clsFuncs.RemoveDeviceFromDoor(strDoorId, MainWindow.KoEB5fXsgN.ToString());
                         // The count is lowered only on a successful delete, so a failed delete
                         // never clears the door's access level.
                         if (blnIsDelete)
@@ -224,7 +224,7 @@ namespace Ingress.Door
                 MainWindow.YPMBulAOhq.IsExpanded = true;
                 // The selection and tvDOB are moved to the new child so that the edit mode and
                 // reload that follow act on it, not on the door.
-                MainWindow.SelectedControlId = clsCommon.ToInt(iDoorOpenId.ToString());
+                MainWindow.KoEB5fXsgN = clsCommon.ToInt(iDoorOpenId.ToString());
                 MainWindow.YPMBulAOhq = item;
                 MainWindow.YPMBulAOhq.IsSelected = true;
 
@@ -320,13 +320,13 @@ namespace Ingress.Door
                 {
                     // A timezone that an area or group still refers to cannot be deleted. This
                     // check runs only after the user has confirmed.
-                    if (clsFuncs.IsDoorOpenTimezoneInUsed(MainWindow.SelectedControlId.ToString()))
+                    if (clsFuncs.IsDoorOpenTimezoneInUsed(MainWindow.KoEB5fXsgN.ToString()))
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Timezone is used by area or group"), MessageBoxImage.Warning);
                         return;
                     }
 
-                    if (clsFuncs.RemoveDoorOpenTimezone(MainWindow.SelectedControlId, ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()))
+                    if (clsFuncs.RemoveDoorOpenTimezone(MainWindow.KoEB5fXsgN, ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()))
                     {
                         RemoveSelectedNode();
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Door timezone deleted successfully"), MessageBoxImage.Asterisk);
@@ -387,7 +387,7 @@ namespace Ingress.Door
 
                 MainWindow.YPMBulAOhq.Items.Add(item);
                 MainWindow.YPMBulAOhq.IsExpanded = true;
-                MainWindow.SelectedControlId = clsCommon.ToInt(iDoorOpenId.ToString());
+                MainWindow.KoEB5fXsgN = clsCommon.ToInt(iDoorOpenId.ToString());
                 // As with normal timezones, tvDOB moves to the new node so that the edit mode
                 // applies to it.
                 MainWindow.YPMBulAOhq = item;
@@ -482,13 +482,13 @@ namespace Ingress.Door
                 if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Are you sure you want to delete door holiday timezone") + "\n\n" + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() + "?", SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     // Uses the same in-use check as normal timezones, keyed by the selected id.
-                    if (clsFuncs.IsDoorOpenTimezoneInUsed(MainWindow.SelectedControlId.ToString()))
+                    if (clsFuncs.IsDoorOpenTimezoneInUsed(MainWindow.KoEB5fXsgN.ToString()))
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Holiday timezone is used by area or group"), MessageBoxImage.Warning);
                         return;
                     }
 
-                    if (clsFuncs.RemoveDoorOpenTimezone(MainWindow.SelectedControlId, ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()))
+                    if (clsFuncs.RemoveDoorOpenTimezone(MainWindow.KoEB5fXsgN, ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()))
                     {
                         RemoveSelectedNode();
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Door holiday timezone deleted successfully"), MessageBoxImage.Asterisk);

@@ -20,7 +20,7 @@ namespace Ingress.Door
         }
         protected bool UpdateTimezoneInfo()
         {
-            string itemId = MainWindow.SELECTED_ITEM_ID.ToString();
+            string itemId = MainWindow.KoEB5fXsgN.ToString();
 
             // Both old values are read from the first row of the loaded settings, so that table
             // must hold at least one row before this runs.
@@ -72,7 +72,7 @@ namespace Ingress.Door
                 tr.Header = GENERAL_FUNCS.TreeView.CreateHeaderForControlLogo(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779312), txtName.Text.Trim());
                 tr.Tag = new object[]
                 {
-                    MainWindow.SELECTED_ITEM_ID.ToString(),
+                    MainWindow.KoEB5fXsgN.ToString(),
                 txtName.Text.Trim(),
                 Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779410),
                 Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779416)
@@ -89,7 +89,7 @@ namespace Ingress.Door
         {
             bool change = false;
 
-            string itemId = MainWindow.SELECTED_ITEM_ID.ToString();
+            string itemId = MainWindow.KoEB5fXsgN.ToString();
 
             string itemName = FRG1FfJOFT9.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779446)].ToString();
 
@@ -115,7 +115,7 @@ namespace Ingress.Door
                     clsFuncs.WriteAuditTrail(Convert.ToString(clsConst.ClientLog_TableName.tbl_PermanentDoorOpenTimezoneSettings), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779650), itemId, itemName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779688), Try1FYyfPot, timezone3, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779716));
                 }
 
-                if (clsFuncs.UpdatePermenantDoorOpenTimezoneSettings(MainWindow.SELECTED_ITEM_ID.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779736), newTimezones))
+                if (clsFuncs.UpdatePermenantDoorOpenTimezoneSettings(MainWindow.KoEB5fXsgN.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779736), newTimezones))
                 {
                     change = true;
 
@@ -127,7 +127,7 @@ namespace Ingress.Door
             if (FRG1FfJOFT9.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779756)].ToString() != flag2 + flag3)
             {
                 change = true;
-                clsFuncs.UpdatePermenantDoorOpenTimezoneSettings(MainWindow.SELECTED_ITEM_ID.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779768), flag2 + flag3);
+                clsFuncs.UpdatePermenantDoorOpenTimezoneSettings(MainWindow.KoEB5fXsgN.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779768), flag2 + flag3);
             }
 
             // The controllers are flagged for sync and the alert shown only when something was

@@ -68,7 +68,7 @@ namespace Ingress.Door
         {
             // A count of zero rows disables both group boxes, but the edit button below is still
             // set from the user privilege.
-            _dtTimezone = AppLib.lib.clsFuncs.GetPermenantDoorOpenTimezoneDetails(MainWindow.CurrentTreeViewItemID.ToString());
+            _dtTimezone = AppLib.lib.clsFuncs.GetPermenantDoorOpenTimezoneDetails(MainWindow.KoEB5fXsgN.ToString());
             if (_dtTimezone.Rows.Count > 0)
             {
                 txtName.Text = _dtTimezone.Rows[0][IngressSupport.ParseIMULanguageResource(769902)].ToString();
@@ -324,7 +324,7 @@ namespace Ingress.Door
 
         protected bool UpdateTimezoneInfo()
         {
-            string intUnitIndex = MainWindow.CurrentTreeViewItemID.ToString();
+            string intUnitIndex = MainWindow.KoEB5fXsgN.ToString();
             // This reads row 0 with no count check. It relies on LoadDefault having found a row,
             // because without one the edit button is the only way in and the group boxes are
             // disabled.
@@ -369,7 +369,7 @@ namespace Ingress.Door
             // update reports failure, so that failure never reaches the caller.
             if (_dtTimezone.Rows[0][IngressSupport.ParseIMULanguageResource(770850)].ToString() != timezone)
             {
-                String intUnitIndex = MainWindow.CurrentTreeViewItemID.ToString();
+                String intUnitIndex = MainWindow.KoEB5fXsgN.ToString();
                 String oldname = _dtTimezone.Rows[0][IngressSupport.ParseIMULanguageResource(770870)].ToString();
                 if (AppLib.lib.clsFuncs.UpdatePermenantDoorOpenTimezoneSettings(intUnitIndex, IngressSupport.ParseIMULanguageResource(770882), timezone))
                 {
@@ -405,7 +405,7 @@ namespace Ingress.Door
             {
                 TreeViewItem trvMenu = MainWindow.YPMBulAOhq;
                 trvMenu.Header = ControlHelper.CreateTreeViewHeader(IngressSupport.ParseIMULanguageResource(771064), txtName.Text.Trim());
-                trvMenu.Tag = new object[] { MainWindow.CurrentTreeViewItemID.ToString(), txtName.Text.Trim(), IngressSupport.ParseIMULanguageResource(771178), IngressSupport.ParseIMULanguageResource(771184) };
+                trvMenu.Tag = new object[] { MainWindow.KoEB5fXsgN.ToString(), txtName.Text.Trim(), IngressSupport.ParseIMULanguageResource(771178), IngressSupport.ParseIMULanguageResource(771184) };
             }
             catch
             { }

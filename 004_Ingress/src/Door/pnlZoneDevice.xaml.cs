@@ -158,7 +158,7 @@ namespace Ingress.Door
             // Slot 4 of the parent tree item's tag holds the zone type name that drives every
             // switch in this panel.
             zoneType = ((object[])item.Tag)[4].ToString();
-            doorCount = AppLib.lib.clsFuncs.GetDoorCountByIdDevice(MainWindow.SelectedItemId.ToString());
+            doorCount = AppLib.lib.clsFuncs.GetDoorCountByIdDevice(MainWindow.KoEB5fXsgN.ToString());
             // LoadDefault needs zoneType and doorCount already set, so it has to come after the
             // two lines above.
             LoadDefault();
@@ -229,7 +229,7 @@ namespace Ingress.Door
                 // Slot 0 of the parent tag is the controller ID.
                 string parentControllerId = ((object[])item.Tag)[0].ToString();
 
-                using (DataTable dt = AppLib.lib.clsFuncs.GetDeviceInfoFromZone(parentControllerId, MainWindow.SelectedItemId.ToString()))
+                using (DataTable dt = AppLib.lib.clsFuncs.GetDeviceInfoFromZone(parentControllerId, MainWindow.KoEB5fXsgN.ToString()))
                 {
                     if (dt.Rows.Count > 0)
                     {
@@ -826,12 +826,12 @@ namespace Ingress.Door
 
                 string parentControllerId = ((object[])item.Tag)[AppLib.Constants.INTEGER.INT_0].ToString();
                 string parentControllerName = ((object[])item.Tag)[AppLib.Constants.INTEGER.INT_1].ToString();
-                string iZoneId = MainWindow.SelectedItemId.ToString();
+                string iZoneId = MainWindow.KoEB5fXsgN.ToString();
                 // Slot 1 of a tree tag is the display name, used in audit entries.
                 string zoneName = ((object[])MainWindow.YPMBulAOhq.Tag)[AppLib.Constants.INTEGER.INT_1].ToString();
 
                 bool ret = true;
-                using (DataTable dt = AppLib.lib.clsFuncs.GetAllZoneDeviceInfo(parentControllerId, MainWindow.SelectedItemId.ToString()))
+                using (DataTable dt = AppLib.lib.clsFuncs.GetAllZoneDeviceInfo(parentControllerId, MainWindow.KoEB5fXsgN.ToString()))
                 {
                     if (dt.Rows.Count > 0)
                     {
@@ -845,7 +845,7 @@ namespace Ingress.Door
                                 // Unchanged modes are neither written nor audited.
                                 if (oldAntipassback != newAntipassback)
                                 {
-                                    if (AppLib.lib.clsFuncs.UpdateZoneAntipassback(parentControllerId, MainWindow.SelectedItemId.ToString(), newAntipassback))
+                                    if (AppLib.lib.clsFuncs.UpdateZoneAntipassback(parentControllerId, MainWindow.KoEB5fXsgN.ToString(), newAntipassback))
                                     {
                                         AppLib.lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Peripheral.ToString(), AppLib.lib.clsConst.ClientLog_Action.Edit.ToString(), parentControllerId, parentControllerName, AppLib.lib.clsConst.ClientLog_SubAction.ZoneSetup.ToString(), iZoneId, zoneName, AppLib.lib.clsConst.ClientLog_ChildType_Change.Antipassback.ToString(), AppLib.lib.clsFuncs.GetAntipassbackInterlockingDescriptionByRowID(oldAntipassback), AppLib.lib.clsFuncs.GetAntipassbackInterlockingDescriptionByRowID(newAntipassback), AppLib.Constants.MESSAGES.UPDATE);
                                     }
@@ -860,7 +860,7 @@ namespace Ingress.Door
                                 string newInterlocking = GetSelectedModeID().ToString();
                                 if (oldInterlocking != newInterlocking)
                                 {
-                                    if (AppLib.lib.clsFuncs.UpdateZoneInterlocking(parentControllerId, MainWindow.SelectedItemId.ToString(), newInterlocking))
+                                    if (AppLib.lib.clsFuncs.UpdateZoneInterlocking(parentControllerId, MainWindow.KoEB5fXsgN.ToString(), newInterlocking))
                                     {
                                         AppLib.lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Peripheral.ToString(), AppLib.lib.clsConst.ClientLog_Action.Edit.ToString(), parentControllerId, parentControllerName, AppLib.lib.clsConst.ClientLog_SubAction.ZoneSetup.ToString(), iZoneId, zoneName, AppLib.lib.clsConst.ClientLog_ChildType_Change.Interlocking.ToString(), AppLib.lib.clsFuncs.GetAntipassbackInterlockingDescriptionByRowID(oldInterlocking), AppLib.lib.clsFuncs.GetAntipassbackInterlockingDescriptionByRowID(newInterlocking), AppLib.Constants.MESSAGES.UPDATE);
                                     }

@@ -287,7 +287,7 @@ namespace Ingress.Door
                         if (((Object[])tn2.Tag)[0].ToString().Equals(idZone))
                         {
                             MainWindow.YPMBulAOhq = tn2;
-                            MainWindow.SelectedNodeId = clsCommon.ToInt(idZone);
+                            MainWindow.KoEB5fXsgN = clsCommon.ToInt(idZone);
                             tn.IsExpanded = true;
                             tn1.IsExpanded = true;
                             tn2.IsSelected = true;
@@ -338,7 +338,7 @@ namespace Ingress.Door
                         if (((Object[])tn1.Tag)[0].ToString().Equals(idGroup))
                         {
                             MainWindow.YPMBulAOhq = tn1;
-                            MainWindow.SelectedNodeId = clsCommon.ToInt(idGroup);
+                            MainWindow.KoEB5fXsgN = clsCommon.ToInt(idGroup);
                             tn1.IsSelected = true;
                             tnAll.IsExpanded = true;
                             tnUZAll.IsExpanded = true;
@@ -362,7 +362,7 @@ namespace Ingress.Door
                 if (((Object[])tn.Tag)[0].ToString().Equals(idGroup))
                 {
                     MainWindow.YPMBulAOhq = tn;
-                    MainWindow.SelectedNodeId = clsCommon.ToInt(idGroup);
+                    MainWindow.KoEB5fXsgN = clsCommon.ToInt(idGroup);
                     tn.IsSelected = true;
                     tn.BringIntoView();
                     return;
@@ -385,7 +385,7 @@ namespace Ingress.Door
                     if (((Object[])tn1.Tag)[0].ToString().Equals(idZone))
                     {
                         MainWindow.YPMBulAOhq = tn1;
-                        MainWindow.SelectedNodeId = clsCommon.ToInt(idZone);
+                        MainWindow.KoEB5fXsgN = clsCommon.ToInt(idZone);
                         tn1.IsSelected = true;
                         tn1.BringIntoView();
                         return;

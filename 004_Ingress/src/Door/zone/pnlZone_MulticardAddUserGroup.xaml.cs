@@ -176,7 +176,7 @@ namespace Ingress.Door.zone
 
                 dt.Columns.Add("Select", typeof(System.Boolean));
 
-                var dtTemp = clsFuncs.GetZoneMulticardUserGroupByID(MainWindow.NodeId.ToString());
+                var dtTemp = clsFuncs.GetZoneMulticardUserGroupByID(MainWindow.KoEB5fXsgN.ToString());
 
                 try
                 {
@@ -609,10 +609,10 @@ namespace Ingress.Door.zone
                 // The stored membership is read before the removal so WriteAuditTrail can compare
                 // the old group with the new one. This read must stay ahead of
                 // RemoveZoneMulticardUserGroup, or the snapshot would already be empty.
-                using (DataTable dt3 = clsFuncs.GetAllZoneMulticardUserGroupUser(MainWindow.NodeId.ToString()))
+                using (DataTable dt3 = clsFuncs.GetAllZoneMulticardUserGroupUser(MainWindow.KoEB5fXsgN.ToString()))
                 {
 
-                    if (clsFuncs.RemoveZoneMulticardUserGroup(MainWindow.NodeId.ToString()))
+                    if (clsFuncs.RemoveZoneMulticardUserGroup(MainWindow.KoEB5fXsgN.ToString()))
                     {
                         for (int i = 0; i <= this.grdUser.VisibleRowCount - 1; ++i)
                         {
@@ -626,7 +626,7 @@ namespace Ingress.Door.zone
                                 if (!string.IsNullOrEmpty(st))
                                 {
 
-                                    clsFuncs.InsertZoneMulticardUserGroup(MainWindow.NodeId.ToString(), st);
+                                    clsFuncs.InsertZoneMulticardUserGroup(MainWindow.KoEB5fXsgN.ToString(), st);
 
                                 }
                                 else
@@ -639,7 +639,7 @@ namespace Ingress.Door.zone
 
                                     if (!string.IsNullOrEmpty(st))
 
-                                        clsFuncs.InsertZoneMulticardUserGroup(MainWindow.NodeId.ToString(), st);
+                                        clsFuncs.InsertZoneMulticardUserGroup(MainWindow.KoEB5fXsgN.ToString(), st);
 
                                 }
 
@@ -685,7 +685,7 @@ namespace Ingress.Door.zone
         protected void WriteAuditTrail(DataTable dtOldUser)
         {
 
-            using (DataTable dtNewUser = clsFuncs.GetZoneMulticardUserGroupByID(MainWindow.NodeId.ToString()))
+            using (DataTable dtNewUser = clsFuncs.GetZoneMulticardUserGroupByID(MainWindow.KoEB5fXsgN.ToString()))
             {
 
                 foreach (DataRow row in dtOldUser.Rows)
@@ -708,14 +708,14 @@ namespace Ingress.Door.zone
 
                     if (!status)
 
-                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.Door.ToString(), "WriteAuditTrail", MainWindow.NodeId.ToString(), ((object[])MainWindow.ObjTableName.Tag)[1].ToString(), "Removed Zone A/C Fail Safe User Group wth UserID ", row[0].ToString(), row[1].ToString(), "", "", "", System.Environment.MachineName);
+                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.Door.ToString(), "WriteAuditTrail", MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.ObjTableName.Tag)[1].ToString(), "Removed Zone A/C Fail Safe User Group wth UserID ", row[0].ToString(), row[1].ToString(), "", "", "", System.Environment.MachineName);
 
                 }
 
                 foreach (DataRow row in dtNewUser.Rows)
                 {
 
-                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.Door.ToString(), "WriteAuditTrail", MainWindow.NodeId.ToString(), ((object[])MainWindow.ObjTableName.Tag)[1].ToString(), "Added Zone A/C Fail Safe User Group wth UserID ", row[0].ToString(), row[1].ToString(), "", "", "", System.Environment.MachineName);
+                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.Door.ToString(), "WriteAuditTrail", MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.ObjTableName.Tag)[1].ToString(), "Added Zone A/C Fail Safe User Group wth UserID ", row[0].ToString(), row[1].ToString(), "", "", "", System.Environment.MachineName);
 
                 }
 
