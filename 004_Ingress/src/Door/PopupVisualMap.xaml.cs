@@ -171,45 +171,45 @@ namespace Ingress.Door
 
             /* Door Menu List   */
             ctmDoor.Items.Clear();
-            ctmDoor.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strOpenDoor, this.RemoteOpenDoor_Click, false));
-            ctmDoor.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strCloseDoor, this.RemoteCloseDoor_Click, false));
-            ctmDoor.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strStopAlarm, this.RemoteStopAlarm_Click, false));
-            ctmDoor.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strShowLive, this.ShowLiveView_Click, UserPrivilege.Monitoring.ShowLiveView));
+            ctmDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strOpenDoor, this.RemoteOpenDoor_Click, false));
+            ctmDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strCloseDoor, this.RemoteCloseDoor_Click, false));
+            ctmDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strStopAlarm, this.RemoteStopAlarm_Click, false));
+            ctmDoor.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strShowLive, this.ShowLiveView_Click, UserPrivilege.Monitoring.ShowLiveView));
 
             /* Door with Camera Icon Menu List   */
             ctmDoorCamera.Items.Clear();
-            ctmDoorCamera.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strOpenDoor, this.RemoteOpenDoor_Click, UserPrivilege.Monitoring.RemoteOpenDoor));
-            ctmDoorCamera.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strCloseDoor, this.RemoteCloseDoor_Click, UserPrivilege.Monitoring.RemoteCloseDoor));
-            ctmDoorCamera.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strStopAlarm, this.RemoteStopAlarm_Click, false));
-            ctmDoorCamera.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strShowLive, this.ShowLiveView_Click, UserPrivilege.Monitoring.ShowLiveView));
+            ctmDoorCamera.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strOpenDoor, this.RemoteOpenDoor_Click, UserPrivilege.Monitoring.RemoteOpenDoor));
+            ctmDoorCamera.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strCloseDoor, this.RemoteCloseDoor_Click, UserPrivilege.Monitoring.RemoteCloseDoor));
+            ctmDoorCamera.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strStopAlarm, this.RemoteStopAlarm_Click, false));
+            ctmDoorCamera.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strShowLive, this.ShowLiveView_Click, UserPrivilege.Monitoring.ShowLiveView));
 
             /* Door with Camera Icon (Alarm State) Menu List   */
             ctmDoorCameraAlarm.Items.Clear();
-            ctmDoorCameraAlarm.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strOpenDoor, this.RemoteOpenDoor_Click, false));
-            ctmDoorCameraAlarm.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strCloseDoor, this.RemoteCloseDoor_Click, false));
-            ctmDoorCameraAlarm.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strStopAlarm, this.RemoteStopAlarm_Click, UserPrivilege.Monitoring.DoorAlarmReset));
-            ctmDoorCameraAlarm.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strShowLive, this.ShowLiveView_Click, UserPrivilege.Monitoring.ShowLiveView));
+            ctmDoorCameraAlarm.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strOpenDoor, this.RemoteOpenDoor_Click, false));
+            ctmDoorCameraAlarm.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strCloseDoor, this.RemoteCloseDoor_Click, false));
+            ctmDoorCameraAlarm.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strStopAlarm, this.RemoteStopAlarm_Click, UserPrivilege.Monitoring.DoorAlarmReset));
+            ctmDoorCameraAlarm.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strShowLive, this.ShowLiveView_Click, UserPrivilege.Monitoring.ShowLiveView));
 
             /* Door Alarm Menu List   */
             ctmDoorAlarm.Items.Clear();
-            ctmDoorAlarm.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strOpenDoor, this.RemoteOpenDoor_Click, false));
-            ctmDoorAlarm.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strCloseDoor, this.RemoteCloseDoor_Click, false));
-            ctmDoorAlarm.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strStopAlarm, this.RemoteStopAlarm_Click, false));
-            ctmDoorAlarm.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strShowLive, this.ShowLiveView_Click, false));
+            ctmDoorAlarm.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strOpenDoor, this.RemoteOpenDoor_Click, false));
+            ctmDoorAlarm.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strCloseDoor, this.RemoteCloseDoor_Click, false));
+            ctmDoorAlarm.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strStopAlarm, this.RemoteStopAlarm_Click, false));
+            ctmDoorAlarm.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strShowLive, this.ShowLiveView_Click, false));
 
             /* QR Menu List */
             ctmQR.Items.Clear();
-            ctmQR.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strOpenDoor, this.RemoteOpenDoor_Click, UserPrivilege.Monitoring.RemoteOpenDoor));
-            ctmQR.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strCloseDoor, this.RemoteCloseDoor_Click, UserPrivilege.Monitoring.RemoteCloseDoor));
-            ctmQR.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strStopAlarm, this.RemoteStopAlarm_Click, false));
-            ctmQR.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strShowLive, this.ShowLiveView_Click, false));
+            ctmQR.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strOpenDoor, this.RemoteOpenDoor_Click, UserPrivilege.Monitoring.RemoteOpenDoor));
+            ctmQR.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strCloseDoor, this.RemoteCloseDoor_Click, UserPrivilege.Monitoring.RemoteCloseDoor));
+            ctmQR.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strStopAlarm, this.RemoteStopAlarm_Click, false));
+            ctmQR.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strShowLive, this.ShowLiveView_Click, false));
 
             /* QR With Alarm Menu List */
             ctmQRAlarm.Items.Clear();
-            ctmQRAlarm.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strOpenDoor, this.RemoteOpenDoor_Click, false));
-            ctmQRAlarm.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strCloseDoor, this.RemoteCloseDoor_Click, false));
-            ctmQRAlarm.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strStopAlarm, this.RemoteStopAlarm_Click, UserPrivilege.Monitoring.DoorAlarmReset));
-            ctmQRAlarm.Items.Add(TreeViewHelpers.ControlInvoker.CreateMenuItem(strShowLive, this.ShowLiveView_Click, false));
+            ctmQRAlarm.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strOpenDoor, this.RemoteOpenDoor_Click, false));
+            ctmQRAlarm.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strCloseDoor, this.RemoteCloseDoor_Click, false));
+            ctmQRAlarm.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strStopAlarm, this.RemoteStopAlarm_Click, UserPrivilege.Monitoring.DoorAlarmReset));
+            ctmQRAlarm.Items.Add(AppLib.lib.clsFuncs.CreateMenuItem(strShowLive, this.ShowLiveView_Click, false));
 
             /* Filter ComboBox Door */
             dtFilteredDoor.Columns.Clear();
