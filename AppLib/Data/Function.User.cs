@@ -33,11 +33,34 @@ namespace AppLib.Data
                 "(SELECT p.Password FROM users p WHERE p.Password <> '' GROUP BY p.Password HAVING COUNT(*) > 1) ORDER BY u.UserID");
         }
 
-        /// <summary>Removes all templates of one kind (clsCommon.BioType: fingerprint or face) of a user.</summary>
+        /// <summary>
+        /// Removes all biometric data of one kind of a user, by the devices' bio type code:
+        /// 0 the photo, 1 the fingerprint templates, any other code (face) the face templates.
+        /// </summary>
         public static bool User_BioTemplate_RemoveAll(string userID, int bioType)
         {
-            string table = bioType == (int)clsCommon.BioType.Face ? "userface" : "usertemplate";
+            if (bioType == 0)
+                return clsCommon.SQLUpdateCommand("UPDATE users SET Photo = NULL WHERE UserID = @userid", P("@userid", userID));
+            string table = bioType == 1 ? "usertemplate" : "userface";
             return clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @userid", P("@userid", userID));
+        }
+
+        /// <summary>True when fingerprint templates of the user are stored.</summary>
+        public static bool User_BioTemplate_Check_FP(string userID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM usertemplate WHERE UserID = @userid", P("@userid", userID)).ToInt() > 0;
+        }
+
+        /// <summary>True when face templates of the user are stored.</summary>
+        public static bool User_BioTemplate_Check_Face(string userID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM userface WHERE UserID = @userid", P("@userid", userID)).ToInt() > 0;
+        }
+
+        /// <summary>True when a photo of the user is stored.</summary>
+        public static bool User_BioTemplate_Check_FacePhoto(string userID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM users WHERE UserID = @userid AND Photo IS NOT NULL AND Photo <> ''", P("@userid", userID)).ToInt() > 0;
         }
 
         /// <summary>True when another user already has this (non-empty) employee ID.</summary>
