@@ -36,5 +36,11 @@ namespace AppLib.Data
         {
             return clsCommon.SQLUpdateCommand("UPDATE door SET AdmsID = @adms WHERE DoorID = @id", P("@adms", admsID ?? string.Empty, "@id", clsCommon.ToInt(doorID)));
         }
+
+        /// <summary>The ID of the door group above <paramref name="doorGroupID"/>; empty when there is no such group.</summary>
+        public static string GetDoorGroup_ParentId(string doorGroupID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT ParentID FROM doorgroup WHERE DoorGroupID = @id", P("@id", clsCommon.ToInt(doorGroupID)));
+        }
     }
 }
