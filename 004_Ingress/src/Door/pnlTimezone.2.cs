@@ -24,8 +24,8 @@ namespace Ingress.Door
 
             // Both old values are read from the first row of the loaded settings, so that table
             // must hold at least one row before this runs.
-            string oldName = FRG1FfJOFT9.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779082)].ToString();
-            string oldDesc = FRG1FfJOFT9.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779094)].ToString();
+            string oldName = dtTimezoneDetails.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779082)].ToString();
+            string oldDesc = dtTimezoneDetails.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779094)].ToString();
             // The stored text is compared with the trimmed input, so changes to leading or
             // trailing spaces alone are not saved.
             if (!oldName.Equals(txtName.Text.Trim()))
@@ -91,13 +91,13 @@ namespace Ingress.Door
 
             string itemId = MainWindow.KoEB5fXsgN.ToString();
 
-            string itemName = FRG1FfJOFT9.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779446)].ToString();
+            string itemName = dtTimezoneDetails.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779446)].ToString();
 
             // The three slot values are joined with no separator, so this comparison only detects
             // a change correctly if each slot has a fixed width.
             string newTimezones = timezone1 + timezone2 + timezone3;
 
-            if (FRG1FfJOFT9.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779458)].ToString() != newTimezones)
+            if (dtTimezoneDetails.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779458)].ToString() != newTimezones)
             {
                 // Each slot is audited separately against its cached value, but only when the
                 // joined string differs from the stored one, and before the save is attempted, so
@@ -124,7 +124,7 @@ namespace Ingress.Door
 
             // Any difference in the flags marks a change even if the save below fails, because its
             // result is not checked.
-            if (FRG1FfJOFT9.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779756)].ToString() != flag2 + flag3)
+            if (dtTimezoneDetails.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779756)].ToString() != flag2 + flag3)
             {
                 change = true;
                 clsFuncs.UpdatePermenantDoorOpenTimezoneSettings(MainWindow.KoEB5fXsgN.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779768), flag2 + flag3);

@@ -15,7 +15,7 @@ namespace Ingress.Door
         {
             // The first number passed to ApplyControlChanges is the same day number stored here.
             // Keep the two equal when copying a handler to another day.
-            j9e1F12G0le = 1;
+            editedDay = 1;
             // The handler must be wired only to a DevExpress TextEdit. For any other sender the
             // cast gives null and b.Text throws.
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
@@ -27,14 +27,14 @@ namespace Ingress.Door
 
         private void txtMinStart1_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 1;
+            editedDay = 1;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(1, 3, b.Text.Trim(), true, b.Name.Contains('_'));
 
         }
         private void txtMinStar1t_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 1;
+            editedDay = 1;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(1, 3, b.Text.Trim(), false, b.Name.Contains('_'));
         }
@@ -55,40 +55,40 @@ namespace Ingress.Door
             }
             // From this point on, day 2 handlers set the day value to 2 before applying, in the
             // same way the day 1 handlers set 1.
-            j9e1F12G0le = 2;
+            editedDay = 2;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(2, 1, b.Text.Trim(), true, b.Name.Contains('_'));
         }
 
         private void txtChangeDayShift_EditValueChanged_D(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 2;
+            editedDay = 2;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(2, 1, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtHourStart1_EditValueChanged_D(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 2;
+            editedDay = 2;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(2, 2, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtMinStart1_EditValueChanged_D(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 2;
+            editedDay = 2;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(2, 2, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtMinStar1t_EditValueChanged_D(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 2;
+            editedDay = 2;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(2, 3, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtChangeDayShift_EditValueChanged_C(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 2;
+            editedDay = 2;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(2, 3, b.Text.Trim(), false, b.Name.Contains('_'));
         }
@@ -103,40 +103,40 @@ namespace Ingress.Door
                 sAM1fu7c9QO = !sAM1fu7c9QO;
                 return;
             }
-            j9e1F12G0le = 3;
+            editedDay = 3;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(3, 1, b.Text.Trim(), true, b.Name.Contains('_'));
         }
 
         private void txtChangeDayShift_EditValueChanged_A(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 3;
+            editedDay = 3;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(3, 1, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtHourStart1_EditValueChanged_A(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 3;
+            editedDay = 3;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(3, 2, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtMinStart1_EditValueChanged_A(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 3;
+            editedDay = 3;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(3, 2, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtMinStar1t_EditValueChanged_A(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 3;
+            editedDay = 3;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(3, 3, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtChangeDayShift_EditValueChanged_A_C(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 3;
+            editedDay = 3;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(3, 3, b.Text.Trim(), false, b.Name.Contains('_'));
         }
@@ -150,40 +150,40 @@ namespace Ingress.Door
                 qwK1f5twM1d = !qwK1f5twM1d;
                 return;
             }
-            j9e1F12G0le = 4;
+            editedDay = 4;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(4, 1, b.Text.Trim(), true, b.Name.Contains('_'));
         }
 
         private void txtChangeDayShift_EditValueChanged_W(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 4;
+            editedDay = 4;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(4, 1, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtHourStart1_EditValueChanged_W(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 4;
+            editedDay = 4;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(4, 2, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtMinStart1_EditValueChanged_W(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 4;
+            editedDay = 4;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(4, 2, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtMinStar1t_EditValueChanged_W(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 4;
+            editedDay = 4;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(4, 3, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtChangeDayShift_EditValueChanged_D_E(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 4;
+            editedDay = 4;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(4, 3, b.Text.Trim(), false, b.Name.Contains('_'));
         }
@@ -196,40 +196,40 @@ namespace Ingress.Door
                 aOO1fIAp7K7 = !aOO1fIAp7K7;
                 return;
             }
-            j9e1F12G0le = 5;
+            editedDay = 5;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(5, 1, b.Text.Trim(), true, b.Name.Contains('_'));
         }
 
         private void txtChangeDayShift_EditValueChanged_F(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 5;
+            editedDay = 5;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(5, 1, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtHourStart1_EditValueChanged_V(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 5;
+            editedDay = 5;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(5, 2, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtMinStart1_EditValueChanged_D_F_G(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 5;
+            editedDay = 5;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(5, 2, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtMinStar1t_EditValueChanged_D_F_S(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 5;
+            editedDay = 5;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(5, 3, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtChangeDayShift_EditValueChanged_D_E_F(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 5;
+            editedDay = 5;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(5, 3, b.Text.Trim(), false, b.Name.Contains('_'));
         }
@@ -242,40 +242,40 @@ namespace Ingress.Door
                 xex1fltsqM1 = !xex1fltsqM1;
                 return;
             }
-            j9e1F12G0le = 6;
+            editedDay = 6;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(6, 1, b.Text.Trim(), true, b.Name.Contains('_'));
         }
 
         private void txtChangeDayShift_EditValueChanged_D_X(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 6;
+            editedDay = 6;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(6, 1, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtHourStart1_EditValueChanged_D_S(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 6;
+            editedDay = 6;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(6, 2, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtMinStart1_EditValueChanged_D_Q(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 6;
+            editedDay = 6;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(6, 2, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtMinStar1t_EditValueChanged_D_F_D(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 6;
+            editedDay = 6;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(6, 3, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtChangeDayShift_EditValueChanged_D_D_F(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 6;
+            editedDay = 6;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(6, 3, b.Text.Trim(), false, b.Name.Contains('_'));
         }
@@ -289,40 +289,40 @@ namespace Ingress.Door
                 yYL1fO0O94k = !yYL1fO0O94k;
                 return;
             }
-            j9e1F12G0le = 7;
+            editedDay = 7;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(7, 1, b.Text.Trim(), true, b.Name.Contains('_'));
         }
 
         private void txtChangeDayShift_EditValueChanged_C_Q(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 7;
+            editedDay = 7;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(7, 1, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtHourStart1_EditValueChanged_OL(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 7;
+            editedDay = 7;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(7, 2, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtMinStart1_EditValueChanged_F_D(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 7;
+            editedDay = 7;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(7, 2, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtMinStar1t_EditValueChanged_D_L(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 7;
+            editedDay = 7;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(7, 3, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtChangeDayShift_EditValueChanged_S_O(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            j9e1F12G0le = 7;
+            editedDay = 7;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
             ApplyControlChanges(7, 3, b.Text.Trim(), false, b.Name.Contains('_'));
         }

@@ -129,9 +129,9 @@ namespace Ingress.Door {
                 tf1 = (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.HHmm) ? "HHmm" : "hh:mm tt";
                 tf2 = (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.HHmm) ? "HHmm" : "hh:mm: tt";
 
-                // On tab 0, the day comes from j9e1F12G0le, so Save still works from the overview
+                // On tab 0, the day comes from editedDay, so Save still works from the overview
                 // tab. Load has no such fallback and does nothing on tab 0.
-                int comDev = dXTabControl1.SelectedIndex == 0 ? j9e1F12G0le : dXTabControl1.SelectedIndex;
+                int comDev = dXTabControl1.SelectedIndex == 0 ? editedDay : dXTabControl1.SelectedIndex;
 
                 switch (comDev)
                 {
