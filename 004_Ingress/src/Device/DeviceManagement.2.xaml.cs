@@ -37,42 +37,42 @@ namespace Ingress.Device
             // The null check on cmsInitialNodeZone stands for all fourteen menus, since they are
             // only ever created together in this block. A later call reuses the same menu objects,
             // so anything already holding them sees the rebuilt items.
-            if (this.cmsInitialNodeZone == null)
+            if (cmsInitialNodeZone == null)
             {
-                this.cmsInitialNodeZone = new ContextMenu();
-                this.cmsZone_Parent_Add = new ContextMenu();
-                this.cmsZone_Parent_DisableAdd = new ContextMenu();
-                this.cmsZone_Antipassback = new ContextMenu();
-                this.cmsZone_FireAlarm = new ContextMenu();
-                this.cmsZone_Interlocking = new ContextMenu();
-                this.cmsDevice_Remove = new ContextMenu();
-                this.cmsDevice_DisableRemove = new ContextMenu();
-                this.cmsZone_Multicard = new ContextMenu();
-                this.cmsZone_Multicard_UserGroupParent = new ContextMenu();
-                this.cmsZone_Multicard_CombinationParent = new ContextMenu();
-                this.cmsZone_Multicard_UserGroup = new ContextMenu();
-                this.cmsZone_Multicard_Combination = new ContextMenu();
-                this.cmsZone_FirstCardUnlock = new ContextMenu();
+                cmsInitialNodeZone = new ContextMenu();
+                cmsZone_Parent_Add = new ContextMenu();
+                cmsZone_Parent_DisableAdd = new ContextMenu();
+                cmsZone_Antipassback = new ContextMenu();
+                cmsZone_FireAlarm = new ContextMenu();
+                cmsZone_Interlocking = new ContextMenu();
+                cmsDevice_Remove = new ContextMenu();
+                cmsDevice_DisableRemove = new ContextMenu();
+                cmsZone_Multicard = new ContextMenu();
+                cmsZone_Multicard_UserGroupParent = new ContextMenu();
+                cmsZone_Multicard_CombinationParent = new ContextMenu();
+                cmsZone_Multicard_UserGroup = new ContextMenu();
+                cmsZone_Multicard_Combination = new ContextMenu();
+                cmsZone_FirstCardUnlock = new ContextMenu();
             }
             else
             {
                 // Items must be cleared before refilling; otherwise each rebuild appends a second
                 // full set. Rebuilding is also how changed privilege flags and language texts get
                 // picked up.
-                this.cmsInitialNodeZone.Items.Clear();
-                this.cmsZone_Parent_Add.Items.Clear();
-                this.cmsZone_Parent_DisableAdd.Items.Clear();
-                this.cmsZone_Antipassback.Items.Clear();
-                this.cmsZone_FireAlarm.Items.Clear();
-                this.cmsZone_Interlocking.Items.Clear();
-                this.cmsDevice_Remove.Items.Clear();
-                this.cmsDevice_DisableRemove.Items.Clear();
-                this.cmsZone_Multicard.Items.Clear();
-                this.cmsZone_Multicard_UserGroupParent.Items.Clear();
-                this.cmsZone_Multicard_CombinationParent.Items.Clear();
-                this.cmsZone_Multicard_UserGroup.Items.Clear();
-                this.cmsZone_Multicard_Combination.Items.Clear();
-                this.cmsZone_FirstCardUnlock.Items.Clear();
+                cmsInitialNodeZone.Items.Clear();
+                cmsZone_Parent_Add.Items.Clear();
+                cmsZone_Parent_DisableAdd.Items.Clear();
+                cmsZone_Antipassback.Items.Clear();
+                cmsZone_FireAlarm.Items.Clear();
+                cmsZone_Interlocking.Items.Clear();
+                cmsDevice_Remove.Items.Clear();
+                cmsDevice_DisableRemove.Items.Clear();
+                cmsZone_Multicard.Items.Clear();
+                cmsZone_Multicard_UserGroupParent.Items.Clear();
+                cmsZone_Multicard_CombinationParent.Items.Clear();
+                cmsZone_Multicard_UserGroup.Items.Clear();
+                cmsZone_Multicard_Combination.Items.Clear();
+                cmsZone_FirstCardUnlock.Items.Clear();
             }
 
             // Add Zone on the root node is enabled if the operator may add any of the four zone
