@@ -21,5 +21,6 @@ namespace Ingress.Door
         private DayOfWeek Wrv1FFV0iTp;
         private int lstrTSID;
         private DataTable dtTimezoneDetails;
+        private string txtDateTimeStart, txtDateTimeEnd, txtSelectedStartDate, txtSelectedEndDate, txtSelected_TimezoneID;
     }
 }
