@@ -1,7 +1,6 @@
 using AppLib.lib;
 using AppLib.IngressLib;
 using Ingress.Door;
-using Ingress.DataAccess;
 using Ingress.Door.zone;
 using System;
 using System.Threading.Tasks;
@@ -14,9 +13,7 @@ using System.Windows.Media;
 using System.Runtime.CompilerServices;
 using VideoOS.Platform;
 using DevExpress.Xpf.Docking;
-using Ingress.Camera;
 using DevExpress.Xpf.Bars;
-using Ingress.Device.MultimediaManagement;
 using System.Data;
 namespace Ingress.Device
 {
@@ -45,20 +42,20 @@ namespace Ingress.Device
 
                 // The zone panels are built only once, and only after the register-event flag has
                 // been set. Until then they stay null.
-                if (pnlGp_DoorZone == null && Device_RegisterEvent_Flag)
+                if (pnlZoneGroup == null && Device_RegisterEvent_Flag)
                 {
-                    pnlGp_DoorZone = new pnlZoneGroup();
-                    pnlDv_DoorZone = new pnlZone();
-                    pMulticardAddCombination = new pnlZone_MulticardAddCombination();
-                    pMulticardAddUserGroup = new pnlZone_MulticardAddUserGroup();
-                    pFirstCardUnlock = new pnlZone_FirstCardUnlock();
+                    pnlZoneGroup = new pnlZoneGroup();
+                    pnlZone = new pnlZone();
+                    pnlMulticardAddCombination = new pnlZone_MulticardAddCombination();
+                    pnlMulticardAddUserGroup = new pnlZone_MulticardAddUserGroup();
+                    pnlFirstCardUnlock = new pnlZone_FirstCardUnlock();
                 }
 
                 // The node Tag is an object array: index 0 is the node code, index 1 the stored
                 // name, index 3 the node type, and index 4 a type-specific extra value. A node
                 // whose Tag is not an object array, or is shorter than this, throws here and is
                 // logged by the catch below.
-                string nodeType = ((object[])MainWindow.CurrentTreeNode.Tag)[3].ToString();
+                string nodeType = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
                 switch (nodeType)
                 {
                     case clsMapping.NodeType_SubGroup:
@@ -82,30 +79,30 @@ namespace Ingress.Device
                         // A door-zone node whose index 4 holds the SubGroup type is the
                         // first-card-unlock node. Every other door-zone node opens the plain zone
                         // panel.
-                        if (((object[])MainWindow.CurrentTreeNode.Tag)[4].ToString() == clsMapping.NodeType_SubGroup)
+                        if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == clsMapping.NodeType_SubGroup)
                         {
                             MainWindow.CP_Content.Caption = currentDeviceNodeTag;
-                            pFirstCardUnlock.LoadUI();
-                            MainWindow.CP_Content.Content = pFirstCardUnlock;
+                            pnlFirstCardUnlock.LoadUI();
+                            MainWindow.CP_Content.Content = pnlFirstCardUnlock;
                         }
                         else
                         {
                             MainWindow.CP_Content.Caption = currentDeviceNodeTag;
-                            pnlDv_DoorZone.LoadUI();
-                            MainWindow.CP_Content.Content = pnlDv_DoorZone;
+                            pnlZone.LoadUI();
+                            MainWindow.CP_Content.Content = pnlZone;
                         }
 
                         break;
                     case clsMapping.NodeType_AddCombinationForMultiCard:
                         MainWindow.CP_Content.Caption = currentDeviceNodeTag;
-                        pMulticardAddCombination.LoadUI();
-                        MainWindow.CP_Content.Content = pMulticardAddCombination;
+                        pnlMulticardAddCombination.LoadUI();
+                        MainWindow.CP_Content.Content = pnlMulticardAddCombination;
 
                         break;
                     case clsMapping.NodeType_AddUserGroupForMultiCard:
                         MainWindow.CP_Content.Caption = currentDeviceNodeTag;
-                        pMulticardAddUserGroup.LoadUI();
-                        MainWindow.CP_Content.Content = pMulticardAddUserGroup;
+                        pnlMulticardAddUserGroup.LoadUI();
+                        MainWindow.CP_Content.Content = pnlMulticardAddUserGroup;
                         break;
                     case clsMapping.NodeType_EventToDeviceZone:
                         MainWindow.CP_Content.Caption = currentDeviceNodeTag;
@@ -127,21 +124,21 @@ namespace Ingress.Device
                         break;
                     case clsMapping.NodeType_MultimediaMgt:
                         MainWindow.CP_Content.Caption = clsLanguage.MenuItem_Device_MultimediaManagement;
-                        if (multimediaMgt == null)
+                        if (pnlMultimediaManagementControl == null)
                         {
-                            multimediaMgt = new pnlMultimediaManagement();
+                            pnlMultimediaManagementControl = new pnlMultimediaManagement();
                         }
-                        multimediaMgt.ShowPanel();
-                        MainWindow.CP_Content.Content = multimediaMgt;
+                        pnlMultimediaManagementControl.ShowPanel();
+                        MainWindow.CP_Content.Content = pnlMultimediaManagementControl;
                         break;
                     case clsMapping.NodeType_SMS:
                         MainWindow.CP_Content.Caption = clsLanguage.MenuItem_Device_SMS;
-                        if (smsUI == null)
+                        if (pnlSMSControl == null)
                         {
-                            smsUI = new pnlSMS();
+                            pnlSMSControl = new pnlSMS();
                         }
-                        smsUI.ShowPanel();
-                        MainWindow.CP_Content.Content = smsUI;
+                        pnlSMSControl.ShowPanel();
+                        MainWindow.CP_Content.Content = pnlSMSControl;
                         break;
                     default:
                         // MultimediaMgt and SMS already have their own cases above, so they never
@@ -160,8 +157,8 @@ namespace Ingress.Device
                         {
                             // The zone group panel is handed the child zone panels so it can work
                             // with them from the group view.
-                            pnlGp_DoorZone.LoadUI(pMulticardAddCombination, pMulticardAddUserGroup, pnlDv_DoorZone, pFirstCardUnlock);
-                            MainWindow.CP_Content.Content = pnlGp_DoorZone;
+                            pnlZoneGroup.LoadUI(pnlMulticardAddCombination, pnlMulticardAddUserGroup, pnlZone, pnlFirstCardUnlock);
+                            MainWindow.CP_Content.Content = pnlZoneGroup;
                            
                         }
                         break;
@@ -182,7 +179,7 @@ namespace Ingress.Device
             // Devices can be added only while a subgroup or device node is selected. Any other
             // node type returns without opening the dialog.
             bool CanAdd = false;
-            switch (((object[])MainWindow.CurrentTreeNode.Tag)[3].ToString())
+            switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
             {
                 case clsMapping.NodeType_SubGroup:
 
@@ -352,7 +349,7 @@ namespace Ingress.Device
         {
             // With no node selected, there is nothing to show and the bar items are left as they
             // are.
-            if (MainWindow.CurrentTreeNode != null)
+            if (MainWindow.YPMBulAOhq != null)
             {
                 MainWindow.ShowTreeNodeBarItem();
                 DisplayTreeNodeDetails();
@@ -371,7 +368,7 @@ namespace Ingress.Device
                 if (MainWindow.ShowMessageBox(clsLanguage.Msg_ConfirmSaveDataModified, SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     this.Cursor = System.Windows.Input.Cursors.Wait;
-                    switch (((object[])MainWindow.CurrentTreeNode.Tag)[3].ToString())
+                    switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
                     {
                         case clsMapping.NodeType_Device:
                             if (pnlDv != null)
@@ -380,10 +377,10 @@ namespace Ingress.Device
                         case clsMapping.NodeType_DoorZone:
                             // Index 4 equal to SubGroup marks the first-card-unlock door-zone
                             // node, which is the only door-zone node that stores here.
-                            if (((object[])MainWindow.CurrentTreeNode.Tag)[4].ToString() == clsMapping.NodeType_SubGroup)//FirstCard
+                            if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == clsMapping.NodeType_SubGroup)//FirstCard
                             {
-                                if (pFirstCardUnlock != null)
-                                    pFirstCardUnlock.StoreFirstCardUnlock();
+                                if (pnlFirstCardUnlock != null)
+                                    pnlFirstCardUnlock.StoreFirstCardUnlock();
                             }
                             break;
                         case clsMapping.NodeType_EventToDeviceZone:
@@ -395,20 +392,20 @@ namespace Ingress.Device
                                 pDoor.StoreDoorDetails();
                             break;
                         case clsMapping.NodeType_AddCombinationForMultiCard:
-                            if (pMulticardAddCombination != null)
-                                pMulticardAddCombination.StoreCombinationGroup();
+                            if (pnlMulticardAddCombination != null)
+                                pnlMulticardAddCombination.StoreCombinationGroup();
                             break;
                         case clsMapping.NodeType_AddUserGroupForMultiCard:
-                            if (pMulticardAddUserGroup != null)
-                                pMulticardAddUserGroup.StoreUserGroup();
+                            if (pnlMulticardAddUserGroup != null)
+                                pnlMulticardAddUserGroup.StoreUserGroup();
                             break;
                         case clsMapping.NodeType_MultimediaMgt:
-                            if (multimediaMgt != null)
-                                multimediaMgt.ApplyChanges();
+                            if (pnlMultimediaManagementControl != null)
+                                pnlMultimediaManagementControl.ApplyChanges();
                             break;
                         case clsMapping.NodeType_SMS:
-                            if (smsUI != null)
-                                smsUI.ApplyChanged();
+                            if (pnlSMSControl != null)
+                                pnlSMSControl.ApplyChanged();
                             break;
 
                     }
@@ -418,11 +415,11 @@ namespace Ingress.Device
             {
                 // Without an edit state, only the multimedia panel has changes to discard, so its
                 // pending changes are cancelled.
-                switch (((object[])MainWindow.CurrentTreeNode.Tag)[3].ToString())
+                switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
                 {
                     case clsMapping.NodeType_MultimediaMgt:
-                        if (multimediaMgt != null)
-                            multimediaMgt.cancel_Changes();
+                        if (pnlMultimediaManagementControl != null)
+                            pnlMultimediaManagementControl.cancel_Changes();
                         break;
                     default:
                         break;
@@ -549,14 +546,14 @@ namespace Ingress.Device
         {
             try
             {
-                if (MainWindow.CurrentTreeNode != null && MainWindow.CurrentTreeNode != null)
+                if (MainWindow.YPMBulAOhq != null && MainWindow.YPMBulAOhq != null)
                 {
                     // The root node can never be renamed.
-                    if (((object[])MainWindow.CurrentTreeNode.Tag)[0].ToString() == clsMapping.NodeCode_Root)
+                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == clsMapping.NodeCode_Root)
                         return;
 
                     //no privilege
-                    switch (((object[])MainWindow.CurrentTreeNode.Tag)[3].ToString())
+                    switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
                     {
                         case clsMapping.NodeType_SubGroup:
                             if (!UserPrivilege.Device.EditDeviceSetting)
@@ -572,9 +569,9 @@ namespace Ingress.Device
 
                     // Renaming works only on headers built as a StackPanel that hold both the text
                     // box and the text block.
-                    if (MainWindow.CurrentTreeNode.Header is StackPanel)
+                    if (MainWindow.YPMBulAOhq.Header is StackPanel)
                     {
-                        StackPanel stackPanel = MainWindow.CurrentTreeNode.Header as StackPanel;
+                        StackPanel stackPanel = MainWindow.YPMBulAOhq.Header as StackPanel;
                         TextBox texBox = (TextBox)LogicalTreeHelper.FindLogicalNode(stackPanel, "txtCurrentTreeNodeName");
                         TextBlock txtCurrentTreeNodeName = (TextBlock)LogicalTreeHelper.FindLogicalNode(stackPanel, "txtCurrentTreeNodeEDIT");
 
@@ -583,7 +580,7 @@ namespace Ingress.Device
                             IsEditingDeviceName = true;
                             // Group names may be up to 200 characters and other node names up to
                             // 26, matching the length check applied on commit.
-                            texBox.MaxLength = ((object[])MainWindow.CurrentTreeNode.Tag)[3].ToString() == clsMapping.NodeType_SubGroup ? 200 : 26;
+                            texBox.MaxLength = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsMapping.NodeType_SubGroup ? 200 : 26;
                             texBox.Visibility = Visibility.Visible;
                             txtCurrentTreeNodeName.Visibility = Visibility.Collapsed;
                             texBox.SelectAll();
@@ -606,18 +603,18 @@ namespace Ingress.Device
                             IsEditingDeviceName = false;
                             // Index 1 holds the stored name, which is what the fields revert to
                             // when an edit is rejected or left blank.
-                            string oriName = ((object[])MainWindow.CurrentTreeNode.Tag)[1].ToString();
+                            string oriName = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
 
                             // A blank or whitespace-only name is not accepted, and both fields
                             // fall back to the stored name.
                             if (texBox.Text.Trim().Length > 0)
                             {
-                                if (((object[])MainWindow.CurrentTreeNode.Tag)[3].ToString() == clsMapping.NodeType_SubGroup)
+                                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsMapping.NodeType_SubGroup)
                                 {
                                     // A false result from RenameNode means the name is already
                                     // used, so the repeat message is shown and the old name is
                                     // restored.
-                                    if (clsxXmlTreeview.RenameNode(MainWindow.CurrentTreeNode, texBox.Text.Trim()))
+                                    if (clsxXmlTreeview.RenameNode(MainWindow.YPMBulAOhq, texBox.Text.Trim()))
                                     {
                                         this.RenameDeviceGroupNode(texBox.Text, GetRenameNodeOriginalName());
                                         txtCurrentTreeNodeName.Text = texBox.Text.Trim();
@@ -653,7 +650,7 @@ namespace Ingress.Device
                             // focus back and its bar items are refreshed.
                             texBox.Visibility = Visibility.Collapsed;
                             txtCurrentTreeNodeName.Visibility = Visibility.Visible;
-                            MainWindow.CurrentTreeNode.Focus();
+                            MainWindow.YPMBulAOhq.Focus();
                             MainWindow.ShowTreeNodeBarItem();
                         }
                     }

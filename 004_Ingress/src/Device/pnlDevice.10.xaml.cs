@@ -15,7 +15,7 @@ namespace Ingress.Device
 {
 	public partial class pnlDevice : UserControl
 	{
-		private void cboDate_OP_EditValueChanged(object sender, EditValueChangedEventArgs e)
+		private void txtDateFrom_EditValueChanged(object sender, EditValueChangedEventArgs e)
 		{
 			LoadSelectedDateComboBox();
 		}

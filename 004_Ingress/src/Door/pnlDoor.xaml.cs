@@ -12,13 +12,10 @@ using DevExpress.Xpf.Grid;
 using AppLib;
 using AppLib.Data;
 using AppLib.lib;
-using DevExpress.Printing.Core.PdfExport.Metafile;
 using AppLib.Data.model;
-using Ingress.Grid;
 using System.Timers;
 using System.Windows.Threading;
 using DevExpress.Xpf.Editors;
-using Ingress.Resource;
 using System.Xml.Serialization;
 
 
@@ -40,6 +37,10 @@ namespace Ingress.Door
         string __EntryId = "";
         string __NetworkDisplayID = "";
         string __DoorSensorNone = string.Empty;
+        bool blnControllerDoor, blnAdmsDoor;
+        int intTabIndex, hiddenTabUCSelectedIndex;
+        string rXH1YLO2c3g, dataType;
+        DataTable dtInitial, dt_Door;
 
         public pnlDoor()
         {

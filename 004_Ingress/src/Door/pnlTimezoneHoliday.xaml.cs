@@ -68,7 +68,7 @@ namespace Ingress.Door
         {
             // A count of zero rows disables both group boxes, but the edit button below is still
             // set from the user privilege.
-            _dtTimezone = AppLib.lib.clsFuncs.GetPermenantDoorOpenTimezoneDetails(MainWindow.CurrentTreeViewItemID.ToString());
+            _dtTimezone = AppLib.lib.clsFuncs.GetPermenantDoorOpenTimezoneDetails(MainWindow.KoEB5fXsgN.ToString());
             if (_dtTimezone.Rows.Count > 0)
             {
                 txtName.Text = _dtTimezone.Rows[0][IngressSupport.ParseIMULanguageResource(769902)].ToString();
@@ -214,7 +214,7 @@ namespace Ingress.Door
                     txtName.Focus();
                     return false;
                 }
-                else if (ControlHelper.IsDuplicateName(MainWindow.CurrentTreeViewItem, txtName.Text.Trim()))
+                else if (ControlHelper.IsDuplicateName(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
                 {
                     MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.TreeNode_DuplicateName, MessageBoxImage.Exclamation);
                     txtName.Focus();
@@ -324,7 +324,7 @@ namespace Ingress.Door
 
         protected bool UpdateTimezoneInfo()
         {
-            string intUnitIndex = MainWindow.CurrentTreeViewItemID.ToString();
+            string intUnitIndex = MainWindow.KoEB5fXsgN.ToString();
             // This reads row 0 with no count check. It relies on LoadDefault having found a row,
             // because without one the edit button is the only way in and the group boxes are
             // disabled.
@@ -335,7 +335,7 @@ namespace Ingress.Door
             {
                 if (AppLib.lib.clsFuncs.UpdatePermenantDoorOpenTimezoneName(intUnitIndex, txtName.Text))
                 {
-                    ((object[])MainWindow.CurrentTreeViewItem.Tag)[1] = txtName.Text.Trim(); // Store Tag's Item 2 simultaneously
+                    ((object[])MainWindow.YPMBulAOhq.Tag)[1] = txtName.Text.Trim(); // Store Tag's Item 2 simultaneously
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Unit.ToString(), IngressSupport.ParseIMULanguageResource(770670), intUnitIndex, oldName, IngressSupport.ParseIMULanguageResource(770708), oldName, txtName.Text.Trim(), IngressSupport.ParseIMULanguageResource(770720));
                     ReloadSelectedItem();
                 }
@@ -369,7 +369,7 @@ namespace Ingress.Door
             // update reports failure, so that failure never reaches the caller.
             if (_dtTimezone.Rows[0][IngressSupport.ParseIMULanguageResource(770850)].ToString() != timezone)
             {
-                String intUnitIndex = MainWindow.CurrentTreeViewItemID.ToString();
+                String intUnitIndex = MainWindow.KoEB5fXsgN.ToString();
                 String oldname = _dtTimezone.Rows[0][IngressSupport.ParseIMULanguageResource(770870)].ToString();
                 if (AppLib.lib.clsFuncs.UpdatePermenantDoorOpenTimezoneSettings(intUnitIndex, IngressSupport.ParseIMULanguageResource(770882), timezone))
                 {
@@ -403,9 +403,9 @@ namespace Ingress.Door
         {
             try
             {
-                TreeViewItem trvMenu = MainWindow.CurrentTreeViewItem;
+                TreeViewItem trvMenu = MainWindow.YPMBulAOhq;
                 trvMenu.Header = ControlHelper.CreateTreeViewHeader(IngressSupport.ParseIMULanguageResource(771064), txtName.Text.Trim());
-                trvMenu.Tag = new object[] { MainWindow.CurrentTreeViewItemID.ToString(), txtName.Text.Trim(), IngressSupport.ParseIMULanguageResource(771178), IngressSupport.ParseIMULanguageResource(771184) };
+                trvMenu.Tag = new object[] { MainWindow.KoEB5fXsgN.ToString(), txtName.Text.Trim(), IngressSupport.ParseIMULanguageResource(771178), IngressSupport.ParseIMULanguageResource(771184) };
             }
             catch
             { }
