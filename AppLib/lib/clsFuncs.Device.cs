@@ -193,6 +193,19 @@ namespace AppLib.lib
             return false;
         }
 
+        /// <summary>
+        /// Checks a health-check licence: 0 when valid, else the reason it is refused (2 a key not
+        /// of three parts, 3 a key that can't be verified). No key can be verified here, so every
+        /// key is refused.
+        /// </summary>
+        public static int HealthCheck_IsValidActivationKey(string sProductKey, string sActivationKey, string sHardwareID, string sEdition, string sType)
+        {
+            string[] arrKey = (sActivationKey ?? string.Empty).Split('-');
+            if (arrKey.Length != 3 || Array.Exists(arrKey, s => s.Trim() == string.Empty))
+                return ACTIVATION_BAD_KEY_FORM;
+            return ACTIVATION_NOT_VERIFIED;
+        }
+
         /// <summary>This PC's hardware ID: the MD5 (upper case) of its name and the address of its first network card.</summary>
         public static string HealthCheck_GetHardwareID()
         {
