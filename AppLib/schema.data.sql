@@ -133,13 +133,3 @@ CREATE TABLE IF NOT EXISTS eventlastview (
   id INT NOT NULL PRIMARY KEY,
   LastID INT NOT NULL DEFAULT 0
 );
-
--- When a system user's password was last changed, and the passwords used before (hashed).
-ALTER TABLE systemuser ADD COLUMN IF NOT EXISTS PasswordUpdatedOn DATETIME NULL;
-CREATE TABLE IF NOT EXISTS systemuserpasswordhistory (
-  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
-  SystemUserID INT NOT NULL,
-  Password VARCHAR(200) NOT NULL,
-  CreatedOn DATETIME NOT NULL,
-  KEY ix_pwdhistory_user (SystemUserID)
-);

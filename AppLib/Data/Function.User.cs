@@ -127,5 +127,11 @@ namespace AppLib.Data
                 default: return string.Empty;
             }
         }
+
+        /// <summary>Clears the device password of a user.</summary>
+        public static bool ResetUserPassword(string userID)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE users SET Password = '' WHERE UserID = @id", P("@id", userID));
+        }
     }
 }

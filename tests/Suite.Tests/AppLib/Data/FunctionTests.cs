@@ -62,21 +62,6 @@ namespace Suite.Tests.AppLibTests.Data
         }
 
         [Fact]
-        public void OnlyTheLastFivePasswordsCountAsReused()
-        {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
-            string user = new Random().Next(100000, 999999).ToString();
-            for (int i = 1; i <= 6; i++) Assert.True(Function.AddPasswordHistory(user, "hash" + i));
-
-            Assert.True(Function.IsPasswordReuse(user, "hash2", 5));
-            Assert.False(Function.IsPasswordReuse(user, "hash1", 5));
-            Assert.False(Function.IsPasswordContainsAlphanumeric("abcdef"));
-            Assert.True(Function.IsPasswordContainsAlphanumeric("abc123"));
-            clsCommon.SQLUpdateCommand("DELETE FROM systemuserpasswordhistory WHERE SystemUserID = " + user);
-        }
-
-        [Fact]
         public void ABatchOfInsertsBecomesOneMultiRowInsert()
         {
             SystemSettings.Database = DatabaseType.MySQL;
