@@ -9,29 +9,20 @@ using System.Windows;
 using System.Windows.Forms;
 using AppLib.lib;
 using AppLib.IngressLib;
-using Ingress.Attendance.Dialogs;
-using Ingress.Attendance.Overrides;
-using Ingress.Config;
 using DevExpress.Xpf.Ribbon;
 using System.Data.SqlClient;
 using System.Windows.Media;
 using System.Diagnostics.PerformanceData;
 using System.Windows.Documents;
 using AppLib.Data;
-using Ingress.QuickSetup.torraNia.Dialogs;
 using AppLib.IngressLib.PushData;
-using Ingress.Report.Dialogs;
 using DevExpress.XtraPrinting.Export.Pdf;
-using Ingress.ReportViewer;
 using DevExpress.Data.IntervalFormat;
 using DevExpress.XtraPrinting.Drawing;
 using System.Windows.Threading;
-using Ingress.Map;
 using DevExpress.XtraBars.Alerter;
 using System.Diagnostics.Eventing.Reader;
 using Newtonsoft.Json;
-using Ingress.Cctv;
-using Ingress.Monitoring.Windows;
 using Ingress.SplashScreen;
 
 namespace Ingress
@@ -49,13 +40,13 @@ namespace Ingress
             {
                 
                 #region ***** Main menu and RibbonPageGroup ID *****
-                this.rpgTool1 = Tool1;
-                this.rpgTool = Tool;
-                this.rpgSystemSettings_Settings = pSystemSettings_Settings;
-                this.rpgSystemSettings_VMS = pSystemSettings_VMS;
-                this.rpgDevice_Device = pDevice_Device;
-                this.rpgDevice_Settings = pDevice_Settings;
-                this.rpgDevice_USBManagement = pDevice_USBManagement;
+                layoutPanel_Inner = Tool1;
+                layoutPanel_Outer = Tool;
+                group_System_Settings = pSystemSettings_Settings;
+                group_System_VMS = pSystemSettings_VMS;
+                rpgDevice_Device = pDevice_Device;
+                rpgDevice_Settings = pDevice_Settings;
+                rpgDevice_USBManagement = pDevice_USBManagement;
                 this.rpgDevice_Enabled = pDevice_Enabled;
                 this.rpgDevice_Update = pDeviceUpdate;
                 this.rpgDevice_CommandQueue = pDevice_CommandQueue;
@@ -65,128 +56,128 @@ namespace Ingress
                 this.rpgDeviceZone_UserGroup = pDeviceZone_UserGroup;
                 this.rpgDeviceZone_Combination = pDeviceZone_Combination;
                 this.rpgReal_VisualMap = pReal_VisualMap;
-                this.rpgDevice_Export = pDevice_ExportDevice;
+                rpgDevice_Export = pDevice_ExportDevice;
                 this.rpgAttendance_PayClass = pAttendance_PayClass;
                 #endregion
                 #region ***** Ribbon Pages Button Item ID *****
                 this.barQuickSetupWizard = bbiQuickSetupWizard;
-                this.barUserAddDepartment = bbiAddDepartment;
-                this.barUserRemoveDepartment = bbiRemoveDepartment;
-                this.barUserAddUser1 = bbiAddUser1;
-                this.barUserAddUser2 = bbiAddUser2;
-                this.barUserAddUser3 = bbiAddUser3;
-                this.barUserAddUser4 = bbiAddUser4;
-                this.barUserAddUser5 = bbiAddUser5;
-                this.barUserAddUser6 = bbiAddUser6;
-                this.barUserAddUser7 = bbiAddUser7;
-                this.barUserRemoveUser1 = bbiRemoveUser1;
-                this.barUserRemoveUser2 = bbiRemoveUser2;
-                this.barUserUploadUser = bbiUploadUser;
-                this.barUserExportUser = bbiExportUser;
-                this.barUserExportUser2 = bbiExportUser2;
-                this.barUserSearchUser = bbiSearchUser;
-                this.barUserScheduler = bbiUserScheduler;
-                this.barUserInformation = bbiUserInformation;
-                this.barUserBatchUpdateUser = bbiBatchUpdateUser;
-                this.barUserRegisterUser = bbiRegisterUser;
-                this.barUserVerifyUser = bbiVerifyUser;
-                this.barUserUploadUserCloud = bbiUploadCloudUser;
+                _bbiAddDepartment = bbiAddDepartment;
+                _bbiRemoveDepartment = bbiRemoveDepartment;
+                _bbiAddUser1 = bbiAddUser1;
+                _bbiAddUser2 = bbiAddUser2;
+                _bbiAddUser3 = bbiAddUser3;
+                _bbiAddUser4 = bbiAddUser4;
+                _bbiAddUser5 = bbiAddUser5;
+                _bbiAddUser6 = bbiAddUser6;
+                _bbiAddUser7 = bbiAddUser7;
+                _bbiRemoveUser1 = bbiRemoveUser1;
+                _bbiRemoveUser2 = bbiRemoveUser2;
+                _bbiUploadUser = bbiUploadUser;
+                _bbiExportUser = bbiExportUser;
+                _bbiExportUser2 = bbiExportUser2;
+                _bbiSearchUser = bbiSearchUser;
+                _bbiUserScheduler = bbiUserScheduler;
+                _bbiUserInformation = bbiUserInformation;
+                _bbiBatchUpdateUser = bbiBatchUpdateUser;
+                _bbiRegisterUser = bbiRegisterUser;
+                _bbiVerifyUser = bbiVerifyUser;
+                barUserUploadUserCloud = bbiUploadCloudUser;
                 this.barUser_BRASARIX = sbUser_BRASARIX;
                 this.barUser_USBManagement = sbUser_USBManagement;
-                this.barALAddAccessLevel = bbiALAddAccessLevel;
-                this.barALRemoveAccessLevel = bbiALRemoveAccessLevel;
-                this.barALAddTimeset = bbiALAddTimeset;
-                this.barALRemoveTimeset = bbiALRemoveTimeset;
-                this.barALAddHolidayTimezone = bbiALAddHolidayTimezone;
-                this.barALRemoveHolidayTimezone = bbiALRemoveHolidayTimezone;
-                this.barALAddHoliday = bbiALAddHoliday;
-                this.barALRemoveHoliday = bbiALRemoveHoliday;
-                this.barALAddVerifyType = bbiALAddVerifyType;
-                this.barALRemoveVerifyType = bbiALRemoveVerifyType;
-                this.barALTransferAccessLevel = bbiALTransferAccessLevel;
-                this.barALTransferTimeSet = bbiALTransferTimeSet;
-                this.barALTransferHoliday = bbiALTransferHoliday;
-                this.barALTransferVerify = bbiALTransferVerify;
-                this.barALSyncAllAccess = bbiALSyncAllAccess;
-                this.barALSearchAccess = bbiALSearchAccess;
-                this.barAttendanceExportAttendance = bbiAttendanceExportAttendance;
-                this.barAttendanceExportPayroll = bbiAttendanceExportPayroll;
-                this.barAttendanceTemplateConfiguration = bbiAttendanceTemplateConfiguration;
-                this.barAttendanceImportTransactionLog = bbiAttendanceImportTransactionLog;
-                this.barAttendanceAddPayClass = bbiAttendanceAddPayClass;
-                this.barAttendanceRemovePayClass = bbiAttendanceRemovePayClass;
-                this.barAttendanceAddSchedule = bbiAttendanceAddSchedule;
-                this.barAttendanceRemoveSchedule = bbiAttendanceRemoveSchedule;
-                this.barAttendanceAddRoster = bbiAttendanceAddRoster;
-                this.barAttendanceRemoveRoster = bbiAttendanceRemoveRoster;
-                this.barAttendanceBatchUpdateRoster = bbiAttendanceBatchUpdateRoster;
-                this.barAttendanceBatchUpdatePlanner = bbiAttendanceBatchUpdatePlanner;
-                this.barAttendancePurgeDataAudit = bbiAttendancePurgeDataAudit;
-                this.barAttendanceExportDataAudit = bbiAttendanceExportDataAudit;
-                this.barDeviceAddDevice = bbiDeviceAddDevice;
-                this.barImportFromWDMS = bbiImportFromWDMS;
-                this.barDeviceRemoveDevice = bbiDeviceRemoveDevice;
-                this.barDeviceSearchDevice = bbiDeviceSearchDevice;
-                this.barDeviceActivate = bbiDeviceActivate;
-                this.barDeviceUploadInfo = bbiDeviceUploadInfo;
-                this.barDeviceDownloadInfo = bbiDeviceDownloadInfo;
-                this.barDeviceDisable = bbiDeviceDisable;
-                this.barDeviceEnable = bbiDeviceEnable;
-                this.barDeviceExportDeviceInfo = bbiDeviceExportDeviceInfo;
-                this.barDeviceBatchUpdateDevice = bbiDeviceBatchUpdate;
-                this.barDeviceCommandQueue = bbiDeviceCommandQueue;
-                this.barDeviceSearch = bbiDeviceSearch;
-                this.barDeviceUploadTA = bbiDeviceUploadTA;
+                _bbiALAddAccessLevel = bbiALAddAccessLevel;
+                _bbiALRemoveAccessLevel = bbiALRemoveAccessLevel;
+                _bbiALAddTimeset = bbiALAddTimeset;
+                _bbiALRemoveTimeset = bbiALRemoveTimeset;
+                _bbiALAddHolidayTimezone = bbiALAddHolidayTimezone;
+                _bbiALRemoveHolidayTimezone = bbiALRemoveHolidayTimezone;
+                _bbiALAddHoliday = bbiALAddHoliday;
+                _bbiALRemoveHoliday = bbiALRemoveHoliday;
+                _bbiALAddVerifyType = bbiALAddVerifyType;
+                _bbiALRemoveVerifyType = bbiALRemoveVerifyType;
+                _bbiALTransferAccessLevel = bbiALTransferAccessLevel;
+                _bbiALTransferTimeSet = bbiALTransferTimeSet;
+                _bbiALTransferHoliday = bbiALTransferHoliday;
+                _bbiALTransferVerify = bbiALTransferVerify;
+                _bbiALSyncAllAccess = bbiALSyncAllAccess;
+                _bbiALSearchAccess = bbiALSearchAccess;
+                _bbiAttendanceExportAttendance = bbiAttendanceExportAttendance;
+                _bbiAttendanceExportPayroll = bbiAttendanceExportPayroll;
+                _bbiAttendanceTemplateConfiguration = bbiAttendanceTemplateConfiguration;
+                _bbiAttendanceImportTransactionLog = bbiAttendanceImportTransactionLog;
+                _bbiAttendanceAddPayClass = bbiAttendanceAddPayClass;
+                _bbiAttendanceRemovePayClass = bbiAttendanceRemovePayClass;
+                _bbiAttendanceAddSchedule = bbiAttendanceAddSchedule;
+                _bbiAttendanceRemoveSchedule = bbiAttendanceRemoveSchedule;
+                _bbiAttendanceAddRoster = bbiAttendanceAddRoster;
+                _bbiAttendanceRemoveRoster = bbiAttendanceRemoveRoster;
+                _bbiAttendanceBatchUpdateRoster = bbiAttendanceBatchUpdateRoster;
+                _bbiAttendanceBatchUpdatePlanner = bbiAttendanceBatchUpdatePlanner;
+                _bbiAttendancePurgeDataAudit = bbiAttendancePurgeDataAudit;
+                _bbiAttendanceExportDataAudit = bbiAttendanceExportDataAudit;
+                _bbiDeviceAddDevice = bbiDeviceAddDevice;
+                barImportFromWDMS = bbiImportFromWDMS;
+                _bbiDeviceRemoveDevice = bbiDeviceRemoveDevice;
+                _bbiDeviceSearchDevice = bbiDeviceSearchDevice;
+                _bbiDeviceActivate = bbiDeviceActivate;
+                _bbiDeviceUploadInfo = bbiDeviceUploadInfo;
+                _bbiDeviceDownloadInfo = bbiDeviceDownloadInfo;
+                barDeviceDisable = bbiDeviceDisable;
+                barDeviceEnable = bbiDeviceEnable;
+                barDeviceExportDeviceInfo = bbiDeviceExportDeviceInfo;
+                barDeviceBatchUpdateDevice = bbiDeviceBatchUpdate;
+                barDeviceCommandQueue = bbiDeviceCommandQueue;
+                barDeviceSearch = bbiDeviceSearch;
+                barDeviceUploadTA = bbiDeviceUploadTA;
                 this.barDoorAddDoorGroup = bbiDoorAddDoorGroup;
                 this.barDoorRemoveDoorGroup = bbiDoorRemoveDoorGroup;
-                this.barDoorAddDoor = bbiDoorAddDoor;
-                this.barDoorRemoveDoor = bbiDoorRemoveDoor;
-                this.barDoorAddDevice = bbiDoorAddDevice;
-                this.barDoorAddCCTV = bbiDoorAddCCTV;
-                this.barDoorRemoveCCTV = bbiDoorRemoveCCTV;
-                this.barDoorRemoveDevice = bbiDoorRemoveDevice;
-                this.barDoorAddTimezone = bbiDoorAddTimezone;
-                this.barDoorRemoveTimezone = bbiDoorRemoveTimezone;
+                _bbiDoorAddDoor = bbiDoorAddDoor;
+                _bbiDoorRemoveDoor = bbiDoorRemoveDoor;
+                _bbiDoorAddDevice = bbiDoorAddDevice;
+                _bbiDoorAddCCTV = bbiDoorAddCCTV;
+                _bbiDoorRemoveCCTV = bbiDoorRemoveCCTV;
+                _bbiDoorRemoveDevice = bbiDoorRemoveDevice;
+                _bbiDoorAddTimezone = bbiDoorAddTimezone;
+                _bbiDoorRemoveTimezone = bbiDoorRemoveTimezone;
                 this.barDoorAddTimezoneHoliday = bbiDoorAddTimezoneHoliday;
                 this.barDoorRemoveTimezoneHoliday = bbiDoorRemoveTimezoneHoliday;
-                this.barMapAddMap = bbiMapAddMap;
-                this.barMapRemoveMap = bbiMapRemoveMap;
-                this.barZoneAddZone = bbiZoneAddZone;
-                this.barZoneRemoveZone = bbiZoneRemoveZone;
-                this.barZoneAddDevice = bbiZoneAddDevice;
-                this.barZoneRemoveDevice = bbiZoneRemoveDevice;
+                _bbiMapAddMap = bbiMapAddMap;
+                _bbiMapRemoveMap = bbiMapRemoveMap;
+                _bbiZoneAddZone = bbiZoneAddZone;
+                _bbiZoneRemoveZone = bbiZoneRemoveZone;
+                _bbiZoneAddDevice = bbiZoneAddDevice;
+                _bbiZoneRemoveDevice = bbiZoneRemoveDevice;
                 this.barZoneMulticard_AddUserGroup = bbiZoneMulticard_AddUserGroup;
                 this.barZoneMulticard_RemoveUserGroup = bbiZoneMulticard_RemoveUserGroup;
                 this.barZoneMulticard_AddCombinationGroup = bbiZoneMulticard_AddCombinationGroup;
                 this.barZoneMulticard_RemoveCombinationGroup = bbiZoneMulticard_RemoveCombinationGroup;
-                this.barMonitorOpenDoor = bbiMonitorOpenDoor;
-                this.barMonitorCloseDoor = bbiMonitorCloseDoor;
-                this.barMonitorStopAlarm = bbiMonitorStopAlarm;
-                this.barMonitorStart = bbiMonitorStart;
-                this.barMonitorPause = bbiMonitorPause;
-                this.barMonitorStopAlarmSound = bbiMonitorStopAlarmSound;
-                this.barMonitorShowLiveView = bbiMonitorShowLiveView;
-                this.barMonitorBRASARIX = bbiMonitorBRASARIX;
-                this.barMonitorMonitoringCentre = bbiMonitorMonitoringCentre;
-                this.barMonitorHealthScreening = bbiMonitorHealthScreening;
-                this.barSystemSetting_Events_Alarm = bbiSystemSetting_Events_Alarm;
-                this.barSystemSetting_Database = bbiSystemSetting_Database;
-                this.barSystemSetting_CustomFieldsManagement = bbiSystemSetting_CustomFieldsManagement;
-                this.barSystemSetting_Events_Email = bbiSystemSetting_Events_Email;
-                this.barSystemSetting_Events_Activity = bbiSystemSetting_Events_Activity;
-                this.barSystemSetting_Company = bbiSystemSetting_Company;
-                this.barSystemSetting_LicenseInfo = bbiSystemSetting_LicenseInfo;
-                this.barSystemSetting_Events_Sound = bbiSystemSetting_Events_Sound;
-                this.barSystemSetting_Settings = bbiSystemSetting_Settings;
-                this.barSystemSetting_Account = bbiSystemSetting_Account;
-                this.barSystemSetting_Roles = bbiSystemSetting_Roles;
-                this.barSystemMilestone = bbiSystemMilestone;
-                this.barSystemVisitorRole = bbiSystemVisitorRole;
-                this.barSystemVisitorVehicle = bbiSystemVisitorVehicle;
-                this.barWDMSconfiguration = bbiWDMSconfiguration;
+                _bbiMonitorOpenDoor = bbiMonitorOpenDoor;
+                _bbiMonitorCloseDoor = bbiMonitorCloseDoor;
+                _bbiMonitorStopAlarm = bbiMonitorStopAlarm;
+                barMonitorStart = bbiMonitorStart;
+                barMonitorPause = bbiMonitorPause;
+                _bbiMonitorStopAlarmSound = bbiMonitorStopAlarmSound;
+                _bbiMonitorShowLiveView = bbiMonitorShowLiveView;
+                _bbiMonitorBRASARIX = bbiMonitorBRASARIX;
+                _bbiMonitorMonitoringCentre = bbiMonitorMonitoringCentre;
+                _bbiMonitorHealthScreening = bbiMonitorHealthScreening;
+                _bbiSystemSetting_Events_Alarm = bbiSystemSetting_Events_Alarm;
+                _bbiSystemSetting_Database = bbiSystemSetting_Database;
+                _bbiSystemSetting_CustomFieldsManagement = bbiSystemSetting_CustomFieldsManagement;
+                _bbiSystemSetting_Events_Email = bbiSystemSetting_Events_Email;
+                _bbiSystemSetting_Events_Activity = bbiSystemSetting_Events_Activity;
+                _bbiSystemSetting_Company = bbiSystemSetting_Company;
+                _bbiSystemSetting_LicenseInfo = bbiSystemSetting_LicenseInfo;
+                _bbiSystemSetting_Events_Sound = bbiSystemSetting_Events_Sound;
+                _bbiSystemSetting_Settings = bbiSystemSetting_Settings;
+                _bbiSystemSetting_Account = bbiSystemSetting_Account;
+                _bbiSystemSetting_Roles = bbiSystemSetting_Roles;
+                _bbiSystemMilestone = bbiSystemMilestone;
+                _bbiSystemVisitorRole = bbiSystemVisitorRole;
+                _bbiSystemVisitorVehicle = bbiSystemVisitorVehicle;
+                _bbiWDMSconfiguration = bbiWDMSconfiguration;
                 this.barTAconfiguration = bbiTAconfiguration;
                 this.barVMSconfiguration = bbiVMSconfiguration;
-                this.barReports_MonthlyPayClasss = bbiReport_MonthlyPayClass;
+                barReports_MonthlyPayClasss = bbiReport_MonthlyPayClass;
                 #endregion
             }
             catch
@@ -222,7 +213,7 @@ namespace Ingress
             try
             {
                 // Hiding every page first means a module with no View privilege stays hidden even
-                // if this runs again for another user.
+                // if this runs again for another objUserManagement.
                 InitRibbonPage();
                 if (clsFuncs.AssignSystemUserRoles())
                 {
@@ -523,56 +514,6 @@ namespace Ingress
             }
             catch
             { }
-        }
-
-        /// <summary>
-        /// Enables the WDMS push server only when a device is activated, the company has WDMS, and
-        /// the stored settings mark this machine as the server. It returns false in every other
-        /// case, including on any exception. The work runs synchronously, and the Task comes back
-        /// already completed.
-        /// </summary>
-        protected static Task<bool> InitWdmsSetting()
-        {
-            var result = false;
-            try
-            {
-                if (IngressLib.IsDeviceActivated && IngressLib.CompanyInformation.WDMS)
-                {
-                    clsVarConfig data = lib.clsConfig_BioDevice.LoadData_BioDeviceWDMSInformation();
-                    if (data.isServer)
-                    {
-                        AppLib.IngressLib.PushData.WDMS.HttpApi wdms = AppLib.IngressLib.PushData.WDMS.HttpApi.Create(data);
-                        result = wdms.EnableServer();
-                    }
-                }
-            }
-            catch
-            { }
-            return Task.FromResult(result);
-        }
-
-        /// <summary>
-        /// The same steps as InitWdmsSetting, but with the ADMS settings and the ADMS API. The gate
-        /// is still the company's WDMS flag.
-        /// </summary>
-        protected static Task<bool> InitAdmsSetting()
-        {
-            var result = false;
-            try
-            {
-                if (IngressLib.IsDeviceActivated && IngressLib.CompanyInformation.WDMS)
-                {
-                    clsVarConfig data = lib.clsConfig_BioDevice.LoadData_BioDeviceADMSInformation();
-                    if (data.isServer)
-                    {
-                        AppLib.IngressLib.PushData.ADMS.HttpApi wdms = AppLib.IngressLib.PushData.ADMS.HttpApi.Create(data);
-                        result = wdms.EnableServer();
-                    }
-                }
-            }
-            catch
-            { }
-            return Task.FromResult(result);
         }
 
         /// <summary>
