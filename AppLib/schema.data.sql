@@ -133,3 +133,12 @@ CREATE TABLE IF NOT EXISTS eventlastview (
   id INT NOT NULL PRIMARY KEY,
   LastID INT NOT NULL DEFAULT 0
 );
+
+-- Devices that were removed, with when.
+CREATE TABLE IF NOT EXISTS deleteddevice (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DeviceID INT NOT NULL,
+  SerialNo VARCHAR(100) NOT NULL DEFAULT '',
+  DeviceName VARCHAR(200) NOT NULL DEFAULT '',
+  DeletedOn DATETIME NOT NULL
+);

@@ -161,5 +161,31 @@ namespace AppLib.Data
         {
             return clsCommon.SQLDataTable("SELECT ScheduleID, ScheduleName FROM schedule ORDER BY ScheduleID");
         }
+
+        /// <summary>
+        /// The devices whose machine number, name, serial number and model contain the given
+        /// texts (empty: any), with a running count: count, DeviceID, MachineID, DeviceName,
+        /// SerialNo, Model.
+        /// </summary>
+        public static DataTable Device_Search(string machine, string deviceName, string serialNo, string model)
+        {
+            string sql = "SELECT DeviceID, MachineNo AS MachineID, DeviceName, SerialNo, Model FROM device WHERE 1 = 1";
+            Dictionary<string, object> parameters = new Dictionary<string, object>();
+            if (!string.IsNullOrEmpty(machine)) { sql += " AND CAST(MachineNo AS CHAR(10)) LIKE @machine"; parameters["@machine"] = "%" + machine + "%"; }
+            if (!string.IsNullOrEmpty(deviceName)) { sql += " AND DeviceName LIKE @name"; parameters["@name"] = "%" + deviceName + "%"; }
+            if (!string.IsNullOrEmpty(serialNo)) { sql += " AND SerialNo LIKE @sn"; parameters["@sn"] = "%" + serialNo + "%"; }
+            if (!string.IsNullOrEmpty(model)) { sql += " AND Model LIKE @model"; parameters["@model"] = "%" + model + "%"; }
+            DataTable dt = clsCommon.SQLDataTable(sql + " ORDER BY DeviceName", parameters);
+            dt.Columns.Add("count", typeof(int)).SetOrdinal(0);
+            for (int i = 0; i < dt.Rows.Count; i++) dt.Rows[i]["count"] = i + 1;
+            return dt;
+        }
+
+        /// <summary>Records a device that was removed, with when.</summary>
+        public static bool InsertDeletedDevice(string deviceID, string serialNo, string deviceName)
+        {
+            return clsCommon.SQLUpdateCommand("INSERT INTO deleteddevice (DeviceID, SerialNo, DeviceName, DeletedOn) VALUES (@id, @sn, @name, @on)",
+                P("@id", clsCommon.ToInt(deviceID), "@sn", serialNo, "@name", deviceName, "@on", DateTime.Now));
+        }
     }
 }
