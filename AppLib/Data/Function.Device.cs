@@ -187,5 +187,14 @@ namespace AppLib.Data
             return clsCommon.SQLUpdateCommand("INSERT INTO deleteddevice (DeviceID, SerialNo, DeviceName, DeletedOn) VALUES (@id, @sn, @name, @on)",
                 P("@id", clsCommon.ToInt(deviceID), "@sn", serialNo, "@name", deviceName, "@on", DateTime.Now));
         }
+
+        /// <summary>The connection details of a device under the names the device screens read (device_id, ipaddress, device_port, ...).</summary>
+        public static DataTable GetDeviceInfo(string deviceID)
+        {
+            return clsCommon.SQLDataTable(
+                "SELECT DeviceID AS device_id, DeviceName AS device_name, IPAddress AS ipaddress, Port AS device_port, URL AS url, " +
+                "CommKey AS communication_key, CommKey AS commpassword, CommMode AS communicationmode, MachineNo AS machine_no, " +
+                "SerialNo AS serialno, SerialPort AS serialport, Baudrate AS baudrate FROM device WHERE DeviceID = @id", P("@id", clsCommon.ToInt(deviceID)));
+        }
     }
 }
