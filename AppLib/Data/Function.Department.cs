@@ -39,5 +39,20 @@ namespace AppLib.Data
             if (names.Count == 0) return new DataTable();
             return clsCommon.SQLDataTable("SELECT DepartmentID, DepartmentName FROM department WHERE DepartmentID IN (" + string.Join(",", names) + ") ORDER BY DepartmentName", parameters);
         }
+
+        /// <summary>
+        /// All departments with their colours and the department above each, under the names the
+        /// department screens read: DepartmentNumber / DepartmentID, Name / DepartmentName,
+        /// DesColor, Fk_Department (parent, 0 at the top), GroupDepartmentID (parent, null at the
+        /// top) and GroupDeptName (the parent's name).
+        /// </summary>
+        public static DataTable RearrangeDepartmentColor_Get()
+        {
+            return clsCommon.SQLDataTable(
+                "SELECT d.DepartmentID AS DepartmentNumber, d.DepartmentID, d.DepartmentName AS Name, d.DepartmentName, d.Color AS DesColor, " +
+                "d.ParentID AS Fk_Department, CASE WHEN d.ParentID = 0 THEN NULL ELSE d.ParentID END AS GroupDepartmentID, " +
+                "COALESCE(p.DepartmentName, '') AS GroupDeptName " +
+                "FROM department d LEFT JOIN department p ON p.DepartmentID = d.ParentID ORDER BY d.ParentID, d.DepartmentName");
+        }
     }
 }

@@ -62,6 +62,26 @@ namespace Suite.Tests.AppLibTests.Data
         }
 
         [Fact]
+        public void DepartmentColoursNameTheDepartmentAbove()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string name = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID, Color) VALUES ('" + name + "P', 0, '#111111')");
+            int parent = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = '" + name + "P'"));
+            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID, Color) VALUES ('" + name + "C', " + parent + ", '#222222')");
+
+            var rows = Function.RearrangeDepartmentColor_Get().Select("DepartmentName LIKE '" + name + "*'", "DepartmentName ASC");
+
+            Assert.Equal(2, rows.Length);
+            Assert.Equal(parent, clsCommon.ToInt(rows[0]["GroupDepartmentID"]));
+            Assert.Equal(name + "P", rows[0]["GroupDeptName"]);
+            Assert.Equal(DBNull.Value, rows[1]["GroupDepartmentID"]);
+            Assert.IsType<int>(rows[1]["DepartmentNumber"]);
+            clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentName LIKE '" + name + "%'");
+        }
+
+        [Fact]
         public void ABatchOfInsertsBecomesOneMultiRowInsert()
         {
             SystemSettings.Database = DatabaseType.MySQL;
