@@ -158,7 +158,7 @@ namespace Ingress
                 // matches no preset.
                 date0 = DateTime.Today;
                 date1 = DateTime.Today;
-                Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisWank, ref date2, ref date8);
+                Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisWeek, ref date2, ref date8);
                 Function.GetDateSelection_kw(AppLib.Data.DateSelection.LastWeek, ref date3, ref date9);
                 Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisMonth, ref date4, ref date10);
                 Function.GetDateSelection_kw(AppLib.Data.DateSelection.LastMonth, ref date5, ref date11);
@@ -527,7 +527,7 @@ namespace Ingress
                         break;
                     case "This week":
                     case "هفته جاری":
-                        Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisWank, ref start, ref end);
+                        Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisWeek, ref start, ref end);
                         break;
                     case "Last Week":
                     case "هفته گذشته":

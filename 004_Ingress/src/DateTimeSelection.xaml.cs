@@ -110,16 +110,16 @@ namespace Ingress
             dateFrom_Today = DateTime.Today;
             dateTo_Today = DateTime.Today;
 
-            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisCalendarWeek, ref dateFrom_ThisWk, ref dateTo_ThisWk);
-            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisCalendarMonth, ref dateFrom_ThisMonth, ref dateTo_ThisMonth);
-            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.LastCalendarMonth, ref dateFrom_LastMonth, ref dateTo_LastMonth);
+            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisWeek, ref dateFrom_ThisWk, ref dateTo_ThisWk);
+            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisMonth, ref dateFrom_ThisMonth, ref dateTo_ThisMonth);
+            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.LastMonth, ref dateFrom_LastMonth, ref dateTo_LastMonth);
 
-            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisCalendarQuarter, ref dateFrom_ThisCalend_Qtr, ref dateTo_ThisCalend_Qtr);
-            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.LastCalendarQuarter, ref dateFrom_LastCalend_Qtr, ref dateTo_LastCalend_Qtr);
+            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisQuarter, ref dateFrom_ThisCalend_Qtr, ref dateTo_ThisCalend_Qtr);
+            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.LastQuarter, ref dateFrom_LastCalend_Qtr, ref dateTo_LastCalend_Qtr);
 
-            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisCalendarYear, ref dateFrom_ThisCal_Year, ref dateTo_ThisCal_Year);
+            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisYear, ref dateFrom_ThisCal_Year, ref dateTo_ThisCal_Year);
 
-            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.LastCalendarWeek, ref dateFrom_LastWk, ref dateTo_LastWk);
+            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.LastWeek, ref dateFrom_LastWk, ref dateTo_LastWk);
 
             // Get Current Selected Date
             DateTime dtStart = new DateTime();
@@ -434,38 +434,38 @@ namespace Ingress
                         }
                     case "This Calendar Month":
                         {
-                            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisCalendarMonth, ref dateFrom, ref dateTo);
+                            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisMonth, ref dateFrom, ref dateTo);
                             break;
                         }
 
                     case "Last Calendar Month":
                         {
-                            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.LastCalendarMonth, ref dateFrom, ref dateTo);
+                            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.LastMonth, ref dateFrom, ref dateTo);
                             break;
                         }
                     case "This Calendar Quarter":
                         {
-                            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisCalendarQuarter, ref dateFrom, ref dateTo);
+                            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisQuarter, ref dateFrom, ref dateTo);
                             break;
                         }
                     case "This Calendar Week":
                         {
-                            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisCalendarWeek, ref dateFrom, ref dateTo);
+                            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisWeek, ref dateFrom, ref dateTo);
                             break;
                         }
                     case "Last Calendar Week":
                         {
-                            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.LastCalendarWeek, ref dateFrom, ref dateTo);
+                            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.LastWeek, ref dateFrom, ref dateTo);
                             break;
                         }
                     case "Last Calendar Quarter":
                         {
-                            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.LastCalendarQuarter, ref dateFrom, ref dateTo);
+                            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.LastQuarter, ref dateFrom, ref dateTo);
                             break;
                         }
                     case "This Calendar Year":
                         {
-                            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisCalendarYear, ref dateFrom, ref dateTo);
+                            AppLib.Data.Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisYear, ref dateFrom, ref dateTo);
                             break;
                         }
 

@@ -474,7 +474,7 @@ namespace Ingress
         {
             // Only the first row is read. No row, or an empty server or port, means TA is not set
             // up.
-            using (DataTable dtWebsterInfo = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TA))
+            using (DataTable dtWebsterInfo = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TimeAttendance))
             {
                 if (dtWebsterInfo.Rows.Count > 0)
                 {
@@ -490,7 +490,7 @@ namespace Ingress
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ShowVMSBarItem()
         {
-            using (DataTable dtWebsterInfo = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VMS))
+            using (DataTable dtWebsterInfo = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VisitorManagement))
             {
                 if (dtWebsterInfo.Rows.Count > 0)
                 {

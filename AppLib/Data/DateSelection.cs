@@ -24,26 +24,6 @@ namespace AppLib.Data
         Everything,
         EverythingButToday,
         PreviousFinancialYear,
-        LastOverworkDeadline,
-
-        ImmediateToday = Today,
-        OneDayAgo = Yesterday,
-        CurrentWeek = ThisWeek,
-        This_Week = ThisWeek,
-        ThisWank = ThisWeek,
-        ThisCalendarWeek = ThisWeek,
-        Lastweek = LastWeek,
-        Last_Week = LastWeek,
-        LastCalendarWeek = LastWeek,
-        CurrentMonth = ThisMonth,
-        This_Month = ThisMonth,
-        ThisCalendarMonth = ThisMonth,
-        Last_Month = LastMonth,
-        LastCalendarMonth = LastMonth,
-        ThisCalendarQuarter = ThisQuarter,
-        LastCalendarQuarter = LastQuarter,
-        This_Year = ThisYear,
-        ThisCalendarYear = ThisYear,
-        Last_Year = LastYear
+        LastOverworkDeadline
     }
 }

@@ -1,6 +1,6 @@
 namespace AppLib.Data
 {
-    /// <summary>The cloud services whose logins the programs keep. Names that callers use for the same service share one value.</summary>
+    /// <summary>The cloud services whose logins the programs keep.</summary>
     public enum WelbeRixCloudSolutions
     {
         TimeAttendance,
@@ -9,10 +9,6 @@ namespace AppLib.Data
         Ingress,
         IUOB_LIVE,
         PowerBI,
-        USER_CLOUD_SYNC_SERVICE,
-
-        Attendance = TimeAttendance,
-        TA = TimeAttendance,
-        VMS = VisitorManagement
+        USER_CLOUD_SYNC_SERVICE
     }
 }

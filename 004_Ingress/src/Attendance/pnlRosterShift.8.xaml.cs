@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Ingress.Function;
+using Ingress.Functions;
 
 using AppLib;
 using AppLib.lib;

@@ -62,19 +62,19 @@ namespace Ingress.Device
 				switch (text2)
 				{
 				case "آخر مهلت مجاز":
-					Function.GetDateSelection(DateSelection.LastOverworkDeadline, ref d, ref d2);
+					Function.GetDateSelection(AppLib.Data.DateSelection.LastOverworkDeadline, ref d, ref d2);
 					break;
 				case "سال مالی قبل":
-					Function.GetDateSelection(DateSelection.PreviousFinancialYear, ref d, ref d2);
+					Function.GetDateSelection(AppLib.Data.DateSelection.PreviousFinancialYear, ref d, ref d2);
 					break;
 				case "ماه جاری":
-					Function.GetDateSelection(DateSelection.CurrentMonth, ref d, ref d2);
+					Function.GetDateSelection(AppLib.Data.DateSelection.ThisMonth, ref d, ref d2);
 					break;
 				case "امروز":
-					Function.GetDateSelection(DateSelection.ImmediateToday, ref d, ref d2);
+					Function.GetDateSelection(AppLib.Data.DateSelection.Today, ref d, ref d2);
 					break;
 				case "دیروز":
-					Function.GetDateSelection(DateSelection.OneDayAgo, ref d, ref d2);
+					Function.GetDateSelection(AppLib.Data.DateSelection.Yesterday, ref d, ref d2);
 					break;
 				case "ماه قبل":
 					// This preset sets both ends to the current moment, not to a month span.
@@ -82,10 +82,10 @@ namespace Ingress.Device
 					d2 = System.DateTime.Now;
 					break;
 				case "هفته جاری":
-					Function.GetDateSelection(DateSelection.CurrentWeek, ref d, ref d2);
+					Function.GetDateSelection(AppLib.Data.DateSelection.ThisWeek, ref d, ref d2);
 					break;
 				case "هفته قبل":
-					Function.GetDateSelection(DateSelection.LastWeek, ref d, ref d2);
+					Function.GetDateSelection(AppLib.Data.DateSelection.LastWeek, ref d, ref d2);
 					break;
 				}
 				// Both boxes are written even when no case matched, in which case each shows the
@@ -112,29 +112,29 @@ namespace Ingress.Device
 				switch (text2)
 				{
 				case "آخر مهلت مجاز":
-					Function.GetDateSelection(DateSelection.LastOverworkDeadline, ref d, ref d2);
+					Function.GetDateSelection(AppLib.Data.DateSelection.LastOverworkDeadline, ref d, ref d2);
 					break;
 				case "سال مالی قبل":
-					Function.GetDateSelection(DateSelection.PreviousFinancialYear, ref d, ref d2);
+					Function.GetDateSelection(AppLib.Data.DateSelection.PreviousFinancialYear, ref d, ref d2);
 					break;
 				case "ماه جاری":
-					Function.GetDateSelection(DateSelection.CurrentMonth, ref d, ref d2);
+					Function.GetDateSelection(AppLib.Data.DateSelection.ThisMonth, ref d, ref d2);
 					break;
 				case "امروز":
-					Function.GetDateSelection(DateSelection.ImmediateToday, ref d, ref d2);
+					Function.GetDateSelection(AppLib.Data.DateSelection.Today, ref d, ref d2);
 					break;
 				case "دیروز":
-					Function.GetDateSelection(DateSelection.OneDayAgo, ref d, ref d2);
+					Function.GetDateSelection(AppLib.Data.DateSelection.Yesterday, ref d, ref d2);
 					break;
 				case "ماه قبل":
 					d = System.DateTime.Now;
 					d2 = System.DateTime.Now;
 					break;
 				case "هفته جاری":
-					Function.GetDateSelection(DateSelection.CurrentWeek, ref d, ref d2);
+					Function.GetDateSelection(AppLib.Data.DateSelection.ThisWeek, ref d, ref d2);
 					break;
 				case "هفته قبل":
-					Function.GetDateSelection(DateSelection.LastWeek, ref d, ref d2);
+					Function.GetDateSelection(AppLib.Data.DateSelection.LastWeek, ref d, ref d2);
 					break;
 				}
 				txtDateFrom_OP.DisplayDate(d);

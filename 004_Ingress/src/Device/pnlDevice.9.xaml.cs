@@ -519,13 +519,13 @@ namespace Ingress.Device
 
             // Each preset fills its From/To pair by reference. The values set from Now above are
             // only starting values.
-            Function.GetDateSelection(DateSelection.Yesterday, ref dtYesterday, ref dtYesterdayTo);
-            Function.GetDateSelection(DateSelection.This_Week, ref dtThisWeek_From, ref dtThisWeek_ToTo);
-            Function.GetDateSelection(DateSelection.Last_Week, ref dtLastWeek_From, ref dtLastWeek_ToTo);
-            Function.GetDateSelection(DateSelection.This_Month, ref dtThisMonth_From, ref dtThisMonth_ToTo);
-            Function.GetDateSelection(DateSelection.Last_Month, ref dtLastMonth_From, ref dtLastMonth_ToTo);
-            Function.GetDateSelection(DateSelection.This_Year, ref dtThisYear_From, ref dtThisYear_ToTo);
-            Function.GetDateSelection(DateSelection.Last_Year, ref dtLastYear_From, ref dtLastYear_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.Yesterday, ref dtYesterday, ref dtYesterdayTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.ThisWeek, ref dtThisWeek_From, ref dtThisWeek_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.LastWeek, ref dtLastWeek_From, ref dtLastWeek_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.ThisMonth, ref dtThisMonth_From, ref dtThisMonth_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.LastMonth, ref dtLastMonth_From, ref dtLastMonth_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.ThisYear, ref dtThisYear_From, ref dtThisYear_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.LastYear, ref dtLastYear_From, ref dtLastYear_ToTo);
 
             // The checks run in a fixed order and the first match wins. If two presets give the
             // same range, the earlier check decides, for example Today before This Week.
@@ -584,13 +584,13 @@ namespace Ingress.Device
             dtToday = System.DateTime.Today;
             dtTodayTo = System.DateTime.Today;
 
-            Function.GetDateSelection(DateSelection.Yesterday, ref dtYesterday, ref dtYesterdayTo);
-            Function.GetDateSelection(DateSelection.This_Week, ref dtThisWeek_From, ref dtThisWeek_ToTo);
-            Function.GetDateSelection(DateSelection.Last_Week, ref dtLastWeek_From, ref dtLastWeek_ToTo);
-            Function.GetDateSelection(DateSelection.This_Month, ref dtThisMonth_From, ref dtThisMonth_ToTo);
-            Function.GetDateSelection(DateSelection.Last_Month, ref dtLastMonth_From, ref dtLastMonth_ToTo);
-            Function.GetDateSelection(DateSelection.This_Year, ref dtThisYear_From, ref dtThisYear_ToTo);
-            Function.GetDateSelection(DateSelection.Last_Year, ref dtLastYear_From, ref dtLastYear_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.Yesterday, ref dtYesterday, ref dtYesterdayTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.ThisWeek, ref dtThisWeek_From, ref dtThisWeek_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.LastWeek, ref dtLastWeek_From, ref dtLastWeek_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.ThisMonth, ref dtThisMonth_From, ref dtThisMonth_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.LastMonth, ref dtLastMonth_From, ref dtLastMonth_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.ThisYear, ref dtThisYear_From, ref dtThisYear_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.LastYear, ref dtLastYear_From, ref dtLastYear_ToTo);
 
             // Same matching as the event log presets, but against the operation log controls.
             // Exact equality and first match win apply here too.

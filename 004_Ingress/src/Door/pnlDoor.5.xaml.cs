@@ -330,25 +330,25 @@ namespace Ingress.Door
                         dateTo = DateTime.Now;
                         break;
                     case "Yesterday":
-                        Function.GetDateSelection(DateSelection.Yesterday, ref dateFrom, ref dateTo);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.Yesterday, ref dateFrom, ref dateTo);
                         break;
                     case "This Month":
-                        Function.GetDateSelection(DateSelection.ThisMonth, ref dateFrom, ref dateTo);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.ThisMonth, ref dateFrom, ref dateTo);
                         break;
                     case "Last Month":
-                        Function.GetDateSelection(DateSelection.LastMonth, ref dateFrom, ref dateTo);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.LastMonth, ref dateFrom, ref dateTo);
                         break;
                     case "This Week":
-                        Function.GetDateSelection(DateSelection.ThisWeek, ref dateFrom, ref dateTo);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.ThisWeek, ref dateFrom, ref dateTo);
                         break;
                     case "Last Week":
-                        Function.GetDateSelection(DateSelection.LastWeek, ref dateFrom, ref dateTo);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.LastWeek, ref dateFrom, ref dateTo);
                         break;
                     case "This Year":
-                        Function.GetDateSelection(DateSelection.ThisYear, ref dateFrom, ref dateTo);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.ThisYear, ref dateFrom, ref dateTo);
                         break;
                     case "Last Year":
-                        Function.GetDateSelection(DateSelection.LastYear, ref dateFrom, ref dateTo);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.LastYear, ref dateFrom, ref dateTo);
                         break;
                 }
 

@@ -17,7 +17,7 @@ using std = System.Collections.Generic;
 using System.Reflection;
 using System.Web.UI;
 
-namespace Ingress.Function
+namespace Ingress.Functions
 {
     partial class FM
     {

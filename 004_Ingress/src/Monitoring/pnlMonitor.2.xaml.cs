@@ -283,34 +283,34 @@ namespace Ingress.Monitoring
             Today0 = DateTime.Today;
 
             #region < 1 > 
-            Function.GetDateSelection(DateSelection.CurrentWeek, ref Now1, ref Today1);
+            Function.GetDateSelection(AppLib.Data.DateSelection.ThisWeek, ref Now1, ref Today1);
             #endregion < 1 > 
 
             #region < 2 >  
-            Function.GetDateSelection(DateSelection.Lastweek, ref Now2, ref Today2);
+            Function.GetDateSelection(AppLib.Data.DateSelection.LastWeek, ref Now2, ref Today2);
             #endregion < 2 > 
 
             #region < 3 >  
-            Function.GetDateSelection(DateSelection.Last3day, ref Now3, ref Today3);
+            Function.GetDateSelection(AppLib.Data.DateSelection.Last3day, ref Now3, ref Today3);
             #endregion < 3 > 
 
             #region < 4 >  
-            Function.GetDateSelection(DateSelection.Last7day, ref Now4, ref Today4);
+            Function.GetDateSelection(AppLib.Data.DateSelection.Last7day, ref Now4, ref Today4);
             #endregion < 4 > 
 
             #region < 5 >  
-            Function.GetDateSelection(DateSelection.Last30day, ref Now5, ref Today5);
+            Function.GetDateSelection(AppLib.Data.DateSelection.Last30day, ref Now5, ref Today5);
             #endregion < 5 > 
 
             #region < 6 >  
-            Function.GetDateSelection(DateSelection.Last90day, ref Now6, ref Today6);
+            Function.GetDateSelection(AppLib.Data.DateSelection.Last90day, ref Now6, ref Today6);
             #endregion < 6 > 
 
             #region < 7 > CurrentMonth
             // The order of these calls does not matter, because each writes only its own pair.
             // What matters is the order of the comparisons below, which fixes which index wins
             // when two presets give the same range.
-            Function.GetDateSelection(DateSelection.CurrentMonth, ref Now7, ref Today7);
+            Function.GetDateSelection(AppLib.Data.DateSelection.ThisMonth, ref Now7, ref Today7);
             #endregion < 7 > 
 
             #endregion < initialize >

@@ -245,19 +245,19 @@ namespace Ingress.Monitoring
                         _dt_to = DateTime.Now;
                         break;
                     case "过去7天":
-                        Function.GetDateSelection(DateSelection.LastWeek, ref _dt_from, ref _dt_to);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.LastWeek, ref _dt_from, ref _dt_to);
                         break;
                     case "本年":
-                        Function.GetDateSelection(DateSelection.ThisYear, ref _dt_from, ref _dt_to);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.ThisYear, ref _dt_from, ref _dt_to);
                         break;
                     case "本周":
-                        Function.GetDateSelection(DateSelection.ThisWeek, ref _dt_from, ref _dt_to);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.ThisWeek, ref _dt_from, ref _dt_to);
                         break;
                     case "本月":
-                        Function.GetDateSelection(DateSelection.ThisMonth, ref _dt_from, ref _dt_to);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.ThisMonth, ref _dt_from, ref _dt_to);
                         break;
                     case "本季":
-                        Function.GetDateSelection(DateSelection.ThisQuarter, ref _dt_from, ref _dt_to);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.ThisQuarter, ref _dt_from, ref _dt_to);
                         break;
                     default:
                         break;

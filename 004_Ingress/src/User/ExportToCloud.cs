@@ -501,7 +501,7 @@ namespace Ingress.User
             try
             {
 
-                using (var dtLogin = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VMS))
+                using (var dtLogin = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VisitorManagement))
                 using (var dtLoginBasic = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.AttendanceBasic))
                 {
                     // && binds tighter than ||. This reads as column 0 of the access-control login

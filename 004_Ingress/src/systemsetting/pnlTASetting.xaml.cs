@@ -125,7 +125,7 @@ namespace Ingress.systemsetting
                 // loading throws, that call is skipped and everything stays hidden.
                 FalseRibbonControlVisibility();
 
-                using (DataTable dt = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.Attendance))
+                using (DataTable dt = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TimeAttendance))
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {
@@ -180,7 +180,7 @@ namespace Ingress.systemsetting
             {
                 FalseRibbonControlVisibility();
 
-                using (System.Data.DataTable dt = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VMS))
+                using (System.Data.DataTable dt = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VisitorManagement))
                 {
                     // The token is read from the WebsterPassword column of the VMS row; only the
                     // first row is used.
@@ -379,7 +379,7 @@ namespace Ingress.systemsetting
 
             try
             {
-                Function.UpdateWebsterInfo_login1(WelbeRixCloudSolutions.Attendance, txtUserName.Text.Trim(), txtPassword.Text.Trim());
+                Function.UpdateWebsterInfo_login1(WelbeRixCloudSolutions.TimeAttendance, txtUserName.Text.Trim(), txtPassword.Text.Trim());
                 return true;
             }
             catch (Exception Ex)
@@ -396,7 +396,7 @@ namespace Ingress.systemsetting
 
             try
             {
-                Function.UpdateWebsterInfo_login1(WelbeRixCloudSolutions.VMS, txtToken.Text.Trim(), "");
+                Function.UpdateWebsterInfo_login1(WelbeRixCloudSolutions.VisitorManagement, txtToken.Text.Trim(), "");
                 return true;
             }
             catch (Exception Ex)
@@ -521,7 +521,7 @@ namespace Ingress.systemsetting
                         // scCode is read from the CompanyName column of the saved attendance row.
                         // The email and password come from the text boxes, so unsaved edits can be
                         // tested before Apply.
-                        using (System.Data.DataTable dt = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.Attendance))
+                        using (System.Data.DataTable dt = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TimeAttendance))
                         {
                             if (dt.Rows.Count > 0)
                             {
@@ -659,7 +659,7 @@ namespace Ingress.systemsetting
                 {
                     if (!String.IsNullOrWhiteSpace(txtToken.Text))
                     {
-                        using (System.Data.DataTable dt = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VMS))
+                        using (System.Data.DataTable dt = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VisitorManagement))
                         {
                             if (dt.Rows.Count > 0)
                             {
