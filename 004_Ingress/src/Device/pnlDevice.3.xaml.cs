@@ -5,10 +5,10 @@ using System.Windows;
 using System.Windows.Controls;
 using zkemkeeper;
 using DevExpress.Xpf.Editors.Settings;
-using DevExpress.Xpf.Editors.Validation;
 using AppLib.IngressLib;
 using DevExpress.Xpf.Docking;
 using System.Runtime.CompilerServices;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.Device
 {

@@ -20,8 +20,8 @@ using VideoOS.Platform;
 
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
+using IngressLib = AppLib.IngressLib;
 
-using TreeViewHelpers;
 
 namespace Ingress.Device
 {
