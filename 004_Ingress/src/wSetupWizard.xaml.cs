@@ -49,7 +49,7 @@ namespace Ingress
                 Instance = this;
 
                 InitializeComponent();
-                TreeViewHelpers.ControlInvoker.InitializeWindow(this);
+                Ingress.Helpers.AppHelper.InitializeWindow(this);
 
                 ThemeManager.SetThemeName(tabControl1, "Office2013White");
                 this.DataContext = MainWindow.objMainWindow;

@@ -30,7 +30,7 @@ namespace Ingress
         public wWelberixMigrationWizard()
         {
             InitializeComponent();
-            TreeViewHelpers.ControlInvoker.InitializeWindow(this);
+            Ingress.Helpers.AppHelper.InitializeWindow(this);
             this.DataContext = MainWindow.objMainWindow;
 
             // Set theme

@@ -40,7 +40,7 @@ namespace Ingress.Attendance
 		{
 			InitializeComponent ();
 
-			ControlInvoker.InitializeWindow (this);
+			Ingress.Helpers.AppHelper.InitializeWindow (this);
 
 			this.DataContext = MainWindow.objMainWindow;
 

@@ -37,7 +37,7 @@ namespace Ingress.Attendance
       this.sKey = string.Empty;
       // Must run before any loader below, since they all fill or read named controls.
       this.InitializeComponent();
-      ControlInvoker.InitializeWindow(this);
+      Ingress.Helpers.AppHelper.InitializeWindow(this);
 
       base.DataContext = MainWindow.objMainWindow;
       LoadMultilangual();

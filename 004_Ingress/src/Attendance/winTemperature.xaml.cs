@@ -42,7 +42,7 @@ namespace Ingress.Attendance
         public winTemperature()
         {
             InitializeComponent();
-            TreeViewHelpers.ControlInvoker.ApplyTheme(this);
+            Ingress.Helpers.AppHelper.ApplyTheme(this);
             this.DataContext = MainWindow.objMainWindow;
             CheckValidation();
             // The window stays disabled until the licence check's completion handler re-enables it

@@ -361,7 +361,7 @@ namespace Ingress.Device
                         if (ControlInvoker.IsSelected(childItem))
                         {
                             var deviceInfo = childItem.Tag as object[];
-                            var currentProgress = ControlInvoker.GetProgressBar(childItem);
+                            var currentProgress = Ingress.Classes.TreeViewControlHelper.GetProgressBar(childItem);
                             var imageInfo = ControlInvoker.GetImageInfo(childItem);
                             imageInfo.Visibility = Visibility.Collapsed;
                             await UpdateDeviceSettings(currentProgress, imageInfo, deviceInfo, devices);
@@ -375,7 +375,7 @@ namespace Ingress.Device
                     if (ControlInvoker.IsSelected(subItem))
                     {
                         var deviceInfo = subItem.Tag as object[];
-                        var currentProgress = ControlInvoker.GetProgressBar(subItem);
+                        var currentProgress = Ingress.Classes.TreeViewControlHelper.GetProgressBar(subItem);
                         var imageInfo = ControlInvoker.GetImageInfo(subItem);
                         imageInfo.Visibility = Visibility.Collapsed;
                         await UpdateDeviceSettings(currentProgress, imageInfo, deviceInfo, devices);
@@ -1789,7 +1789,7 @@ namespace Ingress.Device
                 {
                     foreach (TreeViewItem ctv in parent.Items)
                     {
-                        CheckBox chkCtv = ControlInvoker.GetCheckBox(ctv);
+                        CheckBox chkCtv = Ingress.Classes.TreeViewControlHelper.GetCheckBox(ctv);
                         // Disabled children keep their state when All Devices is checked.
                         if (chkCtv.IsEnabled)
                         {
@@ -1817,7 +1817,7 @@ namespace Ingress.Device
                 {
                     foreach (TreeViewItem ctv in grandParent.Items)
                     {
-                        CheckBox ctvCtv = ControlInvoker.GetCheckBox(ctv);
+                        CheckBox ctvCtv = Ingress.Classes.TreeViewControlHelper.GetCheckBox(ctv);
                         // Disabled siblings are ignored, so the parent counts as fully selected
                         // once every enabled sibling is checked.
                         if (ctvCtv.IsEnabled) { if (ctvCtv.IsChecked == false) { isSelectAll = false; break; } }

@@ -34,7 +34,7 @@ namespace Ingress.Device
             InitializeComponent();
             this.mIsWriteSMS = isWriteSMS;
             this.mIsTerminalSMS = isTerminalSMS;
-            TreeViewHelpers.ControlInvoker.InitializeWindow(this);
+            Ingress.Helpers.AppHelper.InitializeWindow(this);
             PopulateMultilangual();
             LoadTreeView();
         }
@@ -123,7 +123,7 @@ namespace Ingress.Device
         {
             try
             {
-                TreeViewItem parent = TreeViewHelpers.ControlInvoker.FindParentTreeViewItem((DependencyObject)sender);
+                TreeViewItem parent = Ingress.Classes.TreeViewControlHelper.FindParentTreeViewItem((DependencyObject)sender);
                 if (parent != null)
                 {
                     parent.Focus();

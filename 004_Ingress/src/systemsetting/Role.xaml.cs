@@ -363,11 +363,11 @@ namespace Ingress.systemsetting
                     {
                         if (sRolesType == "Read Only")
                         {
-                            ControlInvoker.SetChecked(tvitem, false);
+                            Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, false);
                         }
                         else if (sRolesType == "Full Right" || sRoleID == "1")
                         {
-                            ControlInvoker.SetChecked(tvitem, true);
+                            Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, true);
                         }
                         else
                         {
@@ -378,7 +378,7 @@ namespace Ingress.systemsetting
 
                             if (drOption.Length != 0 && drOption[0]["Value"].ToString() == "1")
                             {
-                                ControlInvoker.SetChecked(tvitem, true);
+                                Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, true);
                             }
                         }
                     }
@@ -397,13 +397,13 @@ namespace Ingress.systemsetting
                             // loop then stops.
                             if (sRolesType == "Read Only")
                             {
-                                if (childnode[1].ToString() == "Enabled") { ControlInvoker.SetChecked(tvchilditem, true); break; }
+                                if (childnode[1].ToString() == "Enabled") { Ingress.Classes.TreeViewControlHelper.SetChecked(tvchilditem, true); break; }
                                 continue;
                             }
 
                             if (sRolesType == "Full Right" || sRoleID == "1")
                             {
-                                ControlInvoker.SetChecked(tvchilditem, true);
+                                Ingress.Classes.TreeViewControlHelper.SetChecked(tvchilditem, true);
                             }
                             else
                             {
@@ -412,7 +412,7 @@ namespace Ingress.systemsetting
                                 if (drOption.Length != 0 && drOption[0]["Value"].ToString() == "1")
                                 {
                                     AllChildItemSelected += 1;
-                                    ControlInvoker.SetChecked(tvchilditem, true);
+                                    Ingress.Classes.TreeViewControlHelper.SetChecked(tvchilditem, true);
 
                                     if (childnode[1].ToString() != "Disabled")
                                     {
@@ -425,11 +425,11 @@ namespace Ingress.systemsetting
 
                         if (sRolesType == "Read Only")
                         {
-                            ControlInvoker.SetChecked(tvitem, false);
+                            Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, false);
                         }
                         else if (sRolesType == "Full Right" || sRoleID == "1")
                         {
-                            ControlInvoker.SetChecked(tvitem, true);
+                            Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, true);
                         }
                         else
                         {
@@ -438,7 +438,7 @@ namespace Ingress.systemsetting
                             // indeterminate.
                             if (AllChildItemSelected == tvitem.Items.Count)
                             {
-                                ControlInvoker.SetChecked(tvitem, true);
+                                Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, true);
                             }
 
                             // When a child other than one named "Disabled" is granted, the
@@ -497,7 +497,7 @@ namespace Ingress.systemsetting
             // key is the IsEnabled text, and Dictionary.Add throws on a duplicate key.
             if (IsEnabled != "False")
             {
-                CheckBox chk = ControlInvoker.GetCheckBox(node);
+                CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(node);
                 chk.Tag = IsEnabled;
                 dictModuleCheckBoxes.Add(IsEnabled, chk);
             }
@@ -544,7 +544,7 @@ namespace Ingress.systemsetting
                         // dictModuleCheckBoxes. Add would throw on any other repeated ID.
                         if (ModuleID != "21")
                         {
-                            CheckBox chk = ControlInvoker.GetCheckBox(node);
+                            CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(node);
                             chk.Tag = ModuleID;
                             dictModuleCheckBoxes.Add(ModuleID, chk);
                         }
@@ -571,7 +571,7 @@ namespace Ingress.systemsetting
 
                 if (ModuleID != "21")
                 {
-                    CheckBox chk = ControlInvoker.GetCheckBox(node);
+                    CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(node);
                     chk.Tag = ModuleID;
                     dictModuleCheckBoxes.Add(ModuleID, chk);
                 }
@@ -994,7 +994,7 @@ namespace Ingress.systemsetting
 
                 foreach (TreeViewItem tvitem in tvitems)
                 {
-                    CheckBox chk = ControlInvoker.GetCheckBox(tvitem);
+                    CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
 
                     chk.IsHitTestVisible = false;
                     if (bSetValue)
@@ -1015,7 +1015,7 @@ namespace Ingress.systemsetting
 
                     foreach (TreeViewItem childtvitem in childtvitems)
                     {
-                        CheckBox childchk = ControlInvoker.GetCheckBox(childtvitem);
+                        CheckBox childchk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(childtvitem);
 
                         childchk.IsHitTestVisible = false;
                         if (bSetValue)
@@ -1050,7 +1050,7 @@ namespace Ingress.systemsetting
 
                 foreach (TreeViewItem tvitem in tvitems)
                 {
-                    CheckBox chk = ControlInvoker.GetCheckBox(tvitem);
+                    CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
 
                     chk.IsHitTestVisible = false;
                     if (bSetValue)
@@ -1071,7 +1071,7 @@ namespace Ingress.systemsetting
 
                     foreach (TreeViewItem childtvitem in childtvitems)
                     {
-                        CheckBox childchk = ControlInvoker.GetCheckBox(childtvitem);
+                        CheckBox childchk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(childtvitem);
 
                         childchk.IsHitTestVisible = false;
                         if (bSetValue)
@@ -1103,7 +1103,7 @@ namespace Ingress.systemsetting
                 {
                     foreach (TreeViewItem childtvitem in node.Items)
                     {
-                        ControlInvoker.SetChecked(childtvitem, true);
+                        Ingress.Classes.TreeViewControlHelper.SetChecked(childtvitem, true);
                     }
                     SetModuleViewItemState(node, true);
                 }
@@ -1122,7 +1122,7 @@ namespace Ingress.systemsetting
 
                     if (checkedmodule == parent.Items.Count)
                     {
-                        ControlInvoker.SetChecked(parent, true);
+                        Ingress.Classes.TreeViewControlHelper.SetChecked(parent, true);
                     }
 
                     if (((object[])node.Tag)[1].ToString() != "Disabled")
@@ -1137,7 +1137,7 @@ namespace Ingress.systemsetting
                 {
                     foreach (TreeViewItem childtvitem in node.Items)
                     {
-                        ControlInvoker.SetChecked(childtvitem, false);
+                        Ingress.Classes.TreeViewControlHelper.SetChecked(childtvitem, false);
                     }
                     SetModuleViewItemState(node, false);
                 }
@@ -1147,7 +1147,7 @@ namespace Ingress.systemsetting
 
                     // Unchecking any child always unchecks the parent. The view item is unlocked
                     // only when no child other than one named "Enabled" stays checked.
-                    ControlInvoker.SetChecked(parent, false);
+                    Ingress.Classes.TreeViewControlHelper.SetChecked(parent, false);
 
                     bool hasitem = false;
 
@@ -1206,16 +1206,16 @@ namespace Ingress.systemsetting
                     switch (masterid)
                     {
                         case 1:
-                            chkDatabase = ControlInvoker.GetCheckBox(tvitem);
+                            chkDatabase = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             break;
                         case 13:
-                            chkAttendance = ControlInvoker.GetCheckBox(tvitem);
+                            chkAttendance = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             break;
                         case 15:
-                            chkDevice = ControlInvoker.GetCheckBox(tvitem);
+                            chkDevice = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             break;
                         case 16:
-                            chkEMail = ControlInvoker.GetCheckBox(tvitem);
+                            chkEMail = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             break;
                         case 14:
                             break;
@@ -1281,18 +1281,18 @@ namespace Ingress.systemsetting
                             {
                                 // default(bool?) is null, which shows the three-state checkbox as
                                 // indeterminate.
-                                ControlInvoker.SetChecked(tvitem, default(bool?));
+                                Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, default(bool?));
                             }
                         }
                         else
                         {
                             if (noChildChecked)
                             {
-                                ControlInvoker.SetChecked(tvitem, default(bool?));
+                                Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, default(bool?));
                             }
                             else
                             {
-                                ControlInvoker.SetChecked(tvitem, false);
+                                Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, false);
                             }
                         }
                     }
@@ -1390,7 +1390,7 @@ namespace Ingress.systemsetting
             var tvitem = parent.HasItems ? parent.Items[0] as TreeViewItem : null;
             if (tvitem == null) { return; }
             if (((object[])tvitem.Tag)[1].ToString() != "Enabled") { return; }
-            var chkview = ControlInvoker.GetCheckBox(tvitem);
+            var chkview = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
             if (isDisable)
             {
                 chkview.IsChecked = true;
@@ -1427,7 +1427,7 @@ namespace Ingress.systemsetting
                     {
                         if (!tvitem.HasItems)
                         {
-                            CheckBox chk = ControlInvoker.GetCheckBox(tvitem);
+                            CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             chk.IsChecked = false;
                             chk.IsEnabled = false;
                             continue;
@@ -1439,7 +1439,7 @@ namespace Ingress.systemsetting
 
                         if (masterid == 8)
                         {
-                            CheckBox chkmaster = ControlInvoker.GetCheckBox(tvitem);
+                            CheckBox chkmaster = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             chkmaster.IsEnabled = false;
                             chkmaster.IsHitTestVisible = true;
 
@@ -1447,7 +1447,7 @@ namespace Ingress.systemsetting
 
                             foreach (TreeViewItem childtvitem in tvitem.Items)
                             {
-                                CheckBox chk = ControlInvoker.GetCheckBox(childtvitem);
+                                CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(childtvitem);
                                 chk.IsHitTestVisible = true;
 
                                 if (((object[])childtvitem.Tag)[1].ToString() != "Enabled")
@@ -1475,12 +1475,12 @@ namespace Ingress.systemsetting
                         }
                         else
                         {
-                            CheckBox chkmaster = ControlInvoker.GetCheckBox(tvitem);
+                            CheckBox chkmaster = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             chkmaster.IsHitTestVisible = true;
 
                             foreach (TreeViewItem childtvitem in tvitem.Items)
                             {
-                                CheckBox chk = ControlInvoker.GetCheckBox(childtvitem);
+                                CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(childtvitem);
                                 chk.IsHitTestVisible = true;
                             }
                         }
@@ -1491,13 +1491,13 @@ namespace Ingress.systemsetting
                     ItemCollection tvitems = treeView.Items;
                     foreach (TreeViewItem tvitem in tvitems)
                     {
-                        CheckBox chkmaster = ControlInvoker.GetCheckBox(tvitem);
+                        CheckBox chkmaster = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                         chkmaster.IsEnabled = true;
                         chkmaster.IsHitTestVisible = true;
 
                         foreach (TreeViewItem childtvitem in tvitem.Items)
                         {
-                            CheckBox chk = ControlInvoker.GetCheckBox(childtvitem);
+                            CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(childtvitem);
                             chk.IsHitTestVisible = true;
 
                             if (((object[])childtvitem.Tag)[1].ToString() == "Enabled")
@@ -1717,7 +1717,7 @@ namespace Ingress.systemsetting
         {
             try
             {
-                TreeViewItem item = ControlInvoker.FindTreeViewItem((DependencyObject)sender);
+                TreeViewItem item = Ingress.Defines.FindTreeViewItem((DependencyObject)sender);
 
                 if (item != null)
                 {

@@ -28,7 +28,7 @@ namespace Ingress.systemsetting
             lstEventType = new List<Combo>();
             isfirst = true;
             this.InitializeComponent();
-            ControlInvoker.InitializeWindow(this);
+            Ingress.Helpers.AppHelper.InitializeWindow(this);
 
             this.DataContext = MainWindow.objMainWindow;
             makeLang();

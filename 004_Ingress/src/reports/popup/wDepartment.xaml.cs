@@ -457,7 +457,7 @@ namespace Ingress.reports.popup
         {
             try
             {
-                TreeViewItem parent = ControlInvoker.FindParentTreeViewItem((DependencyObject)sender);
+                TreeViewItem parent = Ingress.Classes.TreeViewControlHelper.FindParentTreeViewItem((DependencyObject)sender);
 
                 if (parent != null)
                 {

@@ -53,7 +53,7 @@ namespace Ingress.reports.popup
                 this.doorName = string.Empty;
 
 
-                ControlInvoker.ApplyTheme(this);
+                Ingress.Helpers.AppHelper.ApplyTheme(this);
             }
             catch (Exception ex)
             {
@@ -300,7 +300,7 @@ namespace Ingress.reports.popup
         {
             try
             {
-                TreeViewItem TagItem = ControlInvoker.FindParentTreeViewItem((DependencyObject)sender);
+                TreeViewItem TagItem = Ingress.Classes.TreeViewControlHelper.FindParentTreeViewItem((DependencyObject)sender);
 
                 if ((object)TagItem != null)
                 {
@@ -439,7 +439,7 @@ namespace Ingress.reports.popup
 
         private void treeView_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
-            TreeViewItem TagItem = ControlInvoker.FindTreeViewItem(e.OriginalSource as DependencyObject);
+            TreeViewItem TagItem = Ingress.Defines.FindTreeViewItem(e.OriginalSource as DependencyObject);
 
             if ((object)TagItem != null)
             {

@@ -235,7 +235,7 @@ namespace Ingress.reports.popup
                 if (isAdded)
                 {
                     checkedCount++;
-                    TreeViewHelpers.ControlInvoker.SetChecked(doorNode, isAdded);
+                    Ingress.Classes.TreeViewControlHelper.SetChecked(doorNode, isAdded);
                 }
                 parentNode.Items.Add(doorNode);
             }
@@ -243,7 +243,7 @@ namespace Ingress.reports.popup
             // items.
             if (allSelected)
             {
-                TreeViewHelpers.ControlInvoker.SetChecked(parentNode, true);
+                Ingress.Classes.TreeViewControlHelper.SetChecked(parentNode, true);
             }
             else if (doors.Length != 0)
             {
@@ -254,7 +254,7 @@ namespace Ingress.reports.popup
                         return;
                     }
                 }
-                TreeViewHelpers.ControlInvoker.SetChecked(parentNode, true);
+                Ingress.Classes.TreeViewControlHelper.SetChecked(parentNode, true);
             }
         }
 
@@ -284,7 +284,7 @@ namespace Ingress.reports.popup
             {
                 // The sender is the header's check box, so this climbs to the tree item that owns
                 // it.
-                TreeViewItem item = TreeViewHelpers.ControlInvoker.FindParentTreeViewItem((DependencyObject)sender);
+                TreeViewItem item = Ingress.Classes.TreeViewControlHelper.FindParentTreeViewItem((DependencyObject)sender);
                 if (item != null)
                 {
                     item.Focus();
@@ -334,7 +334,7 @@ namespace Ingress.reports.popup
                 {
                     selectedItems.Remove(child);
                 }
-                TreeViewHelpers.ControlInvoker.SetChecked(child, state);
+                Ingress.Classes.TreeViewControlHelper.SetChecked(child, state);
                 RecursiveSelectDeselectChild(child, state);
             }
         }
@@ -346,7 +346,7 @@ namespace Ingress.reports.popup
                 TreeViewItem parent = node.Parent as TreeViewItem;
                 if (parent != null)
                 {
-                    TreeViewHelpers.ControlInvoker.SetChecked(parent, false);
+                    Ingress.Classes.TreeViewControlHelper.SetChecked(parent, false);
                     RecursiveDeselectParent(parent);
                 }
             }
@@ -361,7 +361,7 @@ namespace Ingress.reports.popup
             {
                 if (allSelected)
                 {
-                    TreeViewHelpers.ControlInvoker.SetChecked(item, true);
+                    Ingress.Classes.TreeViewControlHelper.SetChecked(item, true);
                     return;
                 }
                 int checkedCount = 0;
@@ -374,7 +374,7 @@ namespace Ingress.reports.popup
                 }
                 // A node without children always ends unchecked, because the count must also be
                 // non-zero.
-                TreeViewHelpers.ControlInvoker.SetChecked(item, checkedCount == item.Items.Count && item.Items.Count != 0);
+                Ingress.Classes.TreeViewControlHelper.SetChecked(item, checkedCount == item.Items.Count && item.Items.Count != 0);
             }
             catch
             {
@@ -400,7 +400,7 @@ namespace Ingress.reports.popup
                     // normally decides.
                     if ((checkedCount == parent.Items.Count && parent.Items.Count != 0) || allSelected)
                     {
-                        TreeViewHelpers.ControlInvoker.SetChecked(parent, true);
+                        Ingress.Classes.TreeViewControlHelper.SetChecked(parent, true);
                         CheckParentNode(parent);
                     }
                 }
