@@ -12,6 +12,7 @@ using System.Windows.Documents;
 using System.Linq;
 using DevExpress.Xpf.Core.Native;
 using System.Windows.Markup;
+using Ingress.Modules;
 
 namespace Ingress.Access
 {

@@ -606,13 +606,13 @@ namespace Ingress.Access
 					if (_chk.IsChecked == true)
 					{
 						//Checked Parent And Children
-						Tree.TreeViewHelper.CheckParentAndChildren(_trvItem, false);
-						Tree.TreeViewHelper.CheckAccessGroupLevel(_trvItem);
+						Ingress.Modules.TreeViewHelper.CheckParentAndChildren(_trvItem, false);
+						Ingress.Modules.TreeViewHelper.CheckAccessGroupLevel(_trvItem);
 					}
 					else
 					{
-						Tree.TreeViewHelper.CheckParentAndChildren(_trvItem, true);
-						Tree.TreeViewHelper.CheckAccessGroupLevel(_trvItem);
+						Ingress.Modules.TreeViewHelper.CheckParentAndChildren(_trvItem, true);
+						Ingress.Modules.TreeViewHelper.CheckAccessGroupLevel(_trvItem);
 					}
 				}
 			}

@@ -14,6 +14,7 @@ using Ingress.Device;
 using System.Windows.Media.Animation;
 using Microsoft.Win32;
 using AppLib.Data;
+using Ingress.Modules;
 
 
 namespace Ingress.Device

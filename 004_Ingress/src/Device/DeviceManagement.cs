@@ -14,6 +14,7 @@ using AppLib.lib;
 using Ingress.Door;
 
 #endregion
+using Ingress.Modules;
 
 namespace Ingress.Device
 {

@@ -121,7 +121,7 @@ namespace Ingress.Door
                 // The first non-door-group child therefore ends the scan.
                 if (((object[])item.Tag)[3].ToString() != Glo.RowType.DOORGROUP)//not belong to tree view
                     break;
-                if (Ingress.Helpers.TreeViewHelper.IsInLevelList(levellist, ((object[])item.Tag)[0].ToString(), ((object[])item.Tag)[3].ToString()))
+                if (Ingress.Modules.TreeViewHelper.IsInLevelList(levellist, ((object[])item.Tag)[0].ToString(), ((object[])item.Tag)[3].ToString()))
                 {
                     if (cannot_add == true)
                     {
@@ -147,7 +147,7 @@ namespace Ingress.Door
                     // 5.
                     BrowseParents_ExpandedItems(item, childItem, levellist, addChild, cannot_add);
 
-                    Ingress.Helpers.TreeViewHelper.UpdateItemCountHeader(item, iLength, "DOORMANAGEMENT");
+                    Ingress.Modules.TreeViewHelper.UpdateItemCountHeader(item, iLength, "DOORMANAGEMENT");
                     // The Tag is rebuilt with the new count at index 4, and indexes 0 to 3 are
                     // copied unchanged. Other code reads Tag[4] as this node's item count, so it
                     // has to match the header.
@@ -552,7 +552,7 @@ namespace Ingress.Door
                 string sNewDoorGroupName = GetAddNewDoorGroupName();
 
                 // Insert new door group to database
-                long nNewId = AppLib.lib.clsFuncs.InsertNewDoorGroup(sNewDoorGroupName, MainWindow.KoEB5fXsgN.ToString(), Ingress.Helpers.TreeViewHelper.GetNodeLevel(MainWindow.YPMBulAOhq).ToString());
+                long nNewId = AppLib.lib.clsFuncs.InsertNewDoorGroup(sNewDoorGroupName, MainWindow.KoEB5fXsgN.ToString(), Ingress.Modules.TreeViewHelper.GetNodeLevel(MainWindow.YPMBulAOhq).ToString());
 
                 // The role update is skipped for the root (row id 0) and when the insert returned
                 // id 0.
@@ -563,7 +563,7 @@ namespace Ingress.Door
 
                 // Add new sub-door group to tree view
                 TreeViewItem oItem = new TreeViewItem();
-                oItem.Header = Ingress.Helpers.TreeViewHelper.CreateItemHeader(Glo.RowType.ICO_DOORGROUPROW, sNewDoorGroupName);
+                oItem.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader(Glo.RowType.ICO_DOORGROUPROW, sNewDoorGroupName);
                 // The Tag layout is id, name, parent id, row type, child count. A new group starts
                 // with a count of 0.
                 oItem.Tag = new object[] { nNewId.ToString(), sNewDoorGroupName, MainWindow.KoEB5fXsgN.ToString(), Glo.RowType.DOORGROUP, 0 };

@@ -33,6 +33,7 @@ using Window = System.Windows.Window;
 using System.Windows.Threading;
 using System.Windows.Interop;
 using MjpegProcessor;
+using Ingress.Modules;
 
 namespace Ingress.Monitoring
 {

@@ -14,6 +14,7 @@ using AppLib.model;
 using AppLib.Data;
 using DevExpress.Xpf.Grid;
 using Ingress.model;
+using Ingress.Modules;
 namespace Ingress.User
 {
     public partial class winMultipleChange : DXWindow
