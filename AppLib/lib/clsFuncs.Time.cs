@@ -174,10 +174,14 @@ namespace AppLib.lib
             string sFormat = (SystemSettings.DateFormat ?? string.Empty).Trim().Split(' ')[0];
             return sFormat == string.Empty ? "yyyy-MM-dd" : sFormat;
         }
-        /// <summary>A shortfall in minutes as "HH:mm"; "00:00" when there is none (zero or less).</summary>
+        /// <summary>
+        /// A shortfall in minutes as hours and minutes in the sheet's number form "H.mm" (90 gives
+        /// "1.30"), which its callers read as a decimal; "0.00" when there is none (zero or less).
+        /// </summary>
         public static string GetTotalShort(int iMinutes)
         {
-            return FormatHourMinute(Math.Max(iMinutes, 0));
+            iMinutes = Math.Max(iMinutes, 0);
+            return (iMinutes / 60) + "." + (iMinutes % 60).ToString("00");
         }
 
         /// <summary>
