@@ -5,3 +5,21 @@
 -- forwarding (clsFuncs.UpdateDeviceSyncTimeAndPortForwarding, IsPortForwardingDevice).
 ALTER TABLE device ADD COLUMN IF NOT EXISTS AutoSyncTime TINYINT NOT NULL DEFAULT 0;
 ALTER TABLE device ADD COLUMN IF NOT EXISTS PortForwarding TINYINT NOT NULL DEFAULT 0;
+
+-- The cameras added to doors: video server cameras by name (Type 'Milestone') and IP cameras
+-- with their URLs and login (clsFuncs.GetAllCamera, InsertCamera_*, GetDoorFirstCameraInfo).
+CREATE TABLE IF NOT EXISTS camera (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DoorID INT NOT NULL DEFAULT 0,
+  Name VARCHAR(200) NOT NULL DEFAULT '',
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  Type VARCHAR(50) NOT NULL DEFAULT '',
+  CamID VARCHAR(100) NOT NULL DEFAULT '',
+  VideoURL VARCHAR(500) NOT NULL DEFAULT '',
+  SnapshotURL VARCHAR(500) NOT NULL DEFAULT '',
+  CameraLogin VARCHAR(200) NOT NULL DEFAULT '',
+  CameraPassword VARCHAR(200) NOT NULL DEFAULT ''
+);
+
+-- The last known state of a door that the maps show (clsFuncs.GetDoorStatusByDoorID).
+ALTER TABLE door ADD COLUMN IF NOT EXISTS DoorStatus VARCHAR(50) NOT NULL DEFAULT '';
