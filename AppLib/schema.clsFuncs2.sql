@@ -23,3 +23,46 @@ CREATE TABLE IF NOT EXISTS camera (
 
 -- The last known state of a door that the maps show (clsFuncs.GetDoorStatusByDoorID).
 ALTER TABLE door ADD COLUMN IF NOT EXISTS DoorStatus VARCHAR(50) NOT NULL DEFAULT '';
+
+-- Multicard opening: user groups with their users, combinations of how many users of which
+-- groups open which doors (clsFuncs.GetAllZoneMulticard* and the rest).
+CREATE TABLE IF NOT EXISTS zonemulticardusergroup (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS zonemulticardusergroupuser (
+  GroupID INT NOT NULL,
+  UserID VARCHAR(50) NOT NULL,
+  PRIMARY KEY (GroupID, UserID)
+);
+CREATE TABLE IF NOT EXISTS zonemulticardcombination (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS zonemulticardcombinationusergroup (
+  CombinationID INT NOT NULL,
+  UserGroupID INT NOT NULL,
+  UserCount INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (CombinationID, UserGroupID)
+);
+CREATE TABLE IF NOT EXISTS zonemulticardcombinationdoor (
+  CombinationID INT NOT NULL,
+  DoorID INT NOT NULL,
+  PRIMARY KEY (CombinationID, DoorID)
+);
+
+-- First-card unlock zones: their doors, users and time set (clsFuncs.GetAllZoneFirstCard* and the rest).
+CREATE TABLE IF NOT EXISTS zonefirstcarddoor (
+  ZoneID INT NOT NULL,
+  DoorID INT NOT NULL,
+  PRIMARY KEY (ZoneID, DoorID)
+);
+CREATE TABLE IF NOT EXISTS zonefirstcarduser (
+  ZoneID INT NOT NULL,
+  UserID VARCHAR(50) NOT NULL,
+  PRIMARY KEY (ZoneID, UserID)
+);
+CREATE TABLE IF NOT EXISTS zonefirstcardtimeset (
+  ZoneID INT NOT NULL PRIMARY KEY,
+  TimeSetID INT NOT NULL DEFAULT 0
+);
