@@ -1,0 +1,68 @@
+-- Tables and columns that the second part of clsFuncs's SQL needs beyond schema.sql,
+-- schema.data.sql and schema.clsFuncs.sql (to be merged into schema.sql).
+
+-- Whether a device's clock is set from the PC and whether it is reached through port
+-- forwarding (clsFuncs.UpdateDeviceSyncTimeAndPortForwarding, IsPortForwardingDevice).
+ALTER TABLE device ADD COLUMN IF NOT EXISTS AutoSyncTime TINYINT NOT NULL DEFAULT 0;
+ALTER TABLE device ADD COLUMN IF NOT EXISTS PortForwarding TINYINT NOT NULL DEFAULT 0;
+
+-- The cameras added to doors: video server cameras by name (Type 'Milestone') and IP cameras
+-- with their URLs and login (clsFuncs.GetAllCamera, InsertCamera_*, GetDoorFirstCameraInfo).
+CREATE TABLE IF NOT EXISTS camera (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DoorID INT NOT NULL DEFAULT 0,
+  Name VARCHAR(200) NOT NULL DEFAULT '',
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  Type VARCHAR(50) NOT NULL DEFAULT '',
+  CamID VARCHAR(100) NOT NULL DEFAULT '',
+  VideoURL VARCHAR(500) NOT NULL DEFAULT '',
+  SnapshotURL VARCHAR(500) NOT NULL DEFAULT '',
+  CameraLogin VARCHAR(200) NOT NULL DEFAULT '',
+  CameraPassword VARCHAR(200) NOT NULL DEFAULT ''
+);
+
+-- The last known state of a door that the maps show (clsFuncs.GetDoorStatusByDoorID).
+ALTER TABLE door ADD COLUMN IF NOT EXISTS DoorStatus VARCHAR(50) NOT NULL DEFAULT '';
+
+-- Multicard opening: user groups with their users, combinations of how many users of which
+-- groups open which doors (clsFuncs.GetAllZoneMulticard* and the rest).
+CREATE TABLE IF NOT EXISTS zonemulticardusergroup (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS zonemulticardusergroupuser (
+  GroupID INT NOT NULL,
+  UserID VARCHAR(50) NOT NULL,
+  PRIMARY KEY (GroupID, UserID)
+);
+CREATE TABLE IF NOT EXISTS zonemulticardcombination (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS zonemulticardcombinationusergroup (
+  CombinationID INT NOT NULL,
+  UserGroupID INT NOT NULL,
+  UserCount INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (CombinationID, UserGroupID)
+);
+CREATE TABLE IF NOT EXISTS zonemulticardcombinationdoor (
+  CombinationID INT NOT NULL,
+  DoorID INT NOT NULL,
+  PRIMARY KEY (CombinationID, DoorID)
+);
+
+-- First-card unlock zones: their doors, users and time set (clsFuncs.GetAllZoneFirstCard* and the rest).
+CREATE TABLE IF NOT EXISTS zonefirstcarddoor (
+  ZoneID INT NOT NULL,
+  DoorID INT NOT NULL,
+  PRIMARY KEY (ZoneID, DoorID)
+);
+CREATE TABLE IF NOT EXISTS zonefirstcarduser (
+  ZoneID INT NOT NULL,
+  UserID VARCHAR(50) NOT NULL,
+  PRIMARY KEY (ZoneID, UserID)
+);
+CREATE TABLE IF NOT EXISTS zonefirstcardtimeset (
+  ZoneID INT NOT NULL PRIMARY KEY,
+  TimeSetID INT NOT NULL DEFAULT 0
+);
