@@ -18,7 +18,7 @@ namespace AppLib.lib
     /// Conversions and the data access that the screens use. The ADO.NET provider is the one
     /// that SystemSettings.Database names, with SystemSettings.ConnectionString.
     /// </summary>
-    public static class clsCommon
+    public static partial class clsCommon
     {
         #region Conversions
 
