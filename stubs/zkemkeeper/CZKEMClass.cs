@@ -122,6 +122,10 @@ namespace zkemkeeper
 
         public bool ReadGeneralLogData(int dwMachineNumber) => false;
 
+        public bool ReadSuperLogData(int dwMachineNumber) => false;
+
+        public bool GetSuperLogData(int dwMachineNumber, ref int dwTMachineNumber, ref int dwSEnrollNumber, ref int Params4, ref int Params1, ref int Params2, ref int dwManipulation, ref int Params3, ref int dwYear, ref int dwMonth, ref int dwDay, ref int dwHour, ref int dwMinute) => false;
+
         public bool RefreshData(int dwMachineNumber) => false;
 
         public bool RestartDevice(int dwMachineNumber) => false;
