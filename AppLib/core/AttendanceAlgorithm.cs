@@ -6,7 +6,7 @@ namespace AppLib.core
     /// <summary>
     /// The rules of attendance records and pay periods.
     /// </summary>
-    public static class AttendanceAlgorithm
+    public static partial class AttendanceAlgorithm
     {
         /// <summary>The date-time format of times exchanged with the server.</summary>
         public const string c_ServerDateFormat = "yyyy-MM-dd HH:mm:ss";
