@@ -1,0 +1,68 @@
+-- Tables and columns of the clsSQL members written by applib-e (loaded after schema.sql).
+-- Every statement can run again on a loaded database.
+
+-- The details of an employee's profile, a row each (clsSQL.User_GetEducationDisplay ...).
+CREATE TABLE IF NOT EXISTS usereducation (
+  auto_no INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  userid VARCHAR(50) NOT NULL,
+  durationstart DATETIME NULL,
+  durationend DATETIME NULL,
+  qualification INT NOT NULL DEFAULT 0,
+  fieldofstudy INT NOT NULL DEFAULT 0,
+  institution VARCHAR(200) NOT NULL DEFAULT '',
+  location VARCHAR(200) NOT NULL DEFAULT '',
+  grade VARCHAR(20) NOT NULL DEFAULT '',
+  KEY ix_usereducation_userid (userid)
+);
+
+CREATE TABLE IF NOT EXISTS usercertification (
+  auto_no INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  userid VARCHAR(50) NOT NULL,
+  certifications VARCHAR(200) NOT NULL DEFAULT '',
+  year INT NOT NULL DEFAULT 0,
+  KEY ix_usercertification_userid (userid)
+);
+
+CREATE TABLE IF NOT EXISTS userskill (
+  auto_no INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  userid VARCHAR(50) NOT NULL,
+  skill VARCHAR(200) NOT NULL DEFAULT '',
+  proficiency INT NOT NULL DEFAULT 0,
+  yearsofexperience INT NOT NULL DEFAULT 0,
+  KEY ix_userskill_userid (userid)
+);
+
+CREATE TABLE IF NOT EXISTS userlanguage (
+  auto_no INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  userid VARCHAR(50) NOT NULL,
+  language INT NOT NULL DEFAULT 0,
+  spoken INT NOT NULL DEFAULT 0,
+  written INT NOT NULL DEFAULT 0,
+  KEY ix_userlanguage_userid (userid)
+);
+
+CREATE TABLE IF NOT EXISTS userjob (
+  auto_no INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  userid VARCHAR(50) NOT NULL,
+  joineddate DATETIME NULL,
+  leavedate DATETIME NULL,
+  specialization INT NOT NULL DEFAULT 0,
+  industry INT NOT NULL DEFAULT 0,
+  companyname VARCHAR(200) NOT NULL DEFAULT '',
+  role VARCHAR(200) NOT NULL DEFAULT '',
+  positionlevel VARCHAR(100) NOT NULL DEFAULT '',
+  monthlysalary VARCHAR(50) NOT NULL DEFAULT '',
+  reasonleaving VARCHAR(500) NOT NULL DEFAULT '',
+  briefjobfunction VARCHAR(1000) NOT NULL DEFAULT '',
+  KEY ix_userjob_userid (userid)
+);
+
+CREATE TABLE IF NOT EXISTS userfamily (
+  auto_no INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  userid VARCHAR(50) NOT NULL,
+  name VARCHAR(200) NOT NULL DEFAULT '',
+  occupation VARCHAR(200) NOT NULL DEFAULT '',
+  contactno VARCHAR(50) NOT NULL DEFAULT '',
+  relation VARCHAR(100) NOT NULL DEFAULT '',
+  KEY ix_userfamily_userid (userid)
+);
