@@ -1,0 +1,34 @@
+using System;
+using System.Data;
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.AppLibTests
+{
+    /// <summary>Against the MariaDB that .ci/db starts.</summary>
+    [Collection("SystemSettings")]
+    public class RosterCalendarTests
+    {
+        [Fact]
+        public void AWeeklyRosterMakesTheRestDayARestDayAndKeepsDaysAlreadySet()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            SystemSettings.RestingDay = RestdaySelection.Sunday;
+            string roster = "R" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            // Monday 5 January 2026 set by hand before the layout.
+            Assert.True(clsSQL.Roster_Calendar_UpdateSingleRecord(roster, new DateTime(2026, 1, 5), clsSQL.RosterCalendar_DayType, "3"));
+
+            Assert.True(clsSQL.Roster_Weekly_Create_Simple(roster, 2026));
+
+            DataTable days = clsSQL.Roster_GetRosterCalendarDisplay(roster, new DateTime(2026, 1, 1), new DateTime(2026, 12, 31));
+            Assert.Equal(365, days.Rows.Count);
+            Assert.Equal("1", days.Select("WorkDate = #2026-01-04#")[0]["DayType"]);
+            Assert.Equal("0", days.Select("WorkDate = #2026-01-06#")[0]["DayType"]);
+            Assert.Equal("3", days.Select("WorkDate = #2026-01-05#")[0]["DayType"]);
+            clsCommon.SQLUpdateCommand("DELETE FROM rostercalendar WHERE RosterID = '" + roster + "'");
+        }
+    }
+}
