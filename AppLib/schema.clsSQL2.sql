@@ -66,3 +66,6 @@ CREATE TABLE IF NOT EXISTS userfamily (
   relation VARCHAR(100) NOT NULL DEFAULT '',
   KEY ix_userfamily_userid (userid)
 );
+
+-- A note on a user, shown with the users of the attendance export (clsSQL.ExportAttn_GetUser).
+ALTER TABLE users ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NOT NULL DEFAULT '';

@@ -1,3 +1,5 @@
+using System.Data;
+
 namespace AppLib.lib
 {
     public static partial class clsSQL
@@ -12,5 +14,37 @@ namespace AppLib.lib
         public const string MYOB_Settings_CheckExisted = MYOB_Settings_Check;
         public const string UNIPAY_Settings_Check = "UNIPAY_Settings";
         public const string UNIPAY_Settings_CheckExisted = UNIPAY_Settings_Check;
+            /// <summary>Sets fields of a payroll export template.</summary>
+        public static bool ExportAttn_Payroll_UpdateMultiRecord(string templateID, System.Collections.IList names, System.Collections.IList values)
+        {
+            return SetTemplateFields("Payroll", templateID, names, values);
+        }
+
+        /// <summary>Sets fields of a US payroll export template.</summary>
+        public static bool ExportAttn_USPayroll_UpdateMultiRecord(string templateID, System.Collections.IList names, System.Collections.IList values)
+        {
+            return SetTemplateFields("USPayroll", templateID, names, values);
+        }
+
+        /// <summary>The export templates of a type: ID and Description (the template's name).</summary>
+        public static DataTable ExportAttn_GetTemplate(string templateType)
+        {
+            return clsCommon.SQLDataTable("SELECT TemplateID AS ID, TemplateName AS Description FROM exporttemplate WHERE TemplateType = @type ORDER BY TemplateName",
+                P("@type", templateType));
+        }
+
+        /// <summary>
+        /// The users whose attendance can be exported: SRNO (from 1), USCD (user ID), EMPID,
+        /// UFNM and UFAM (first and last name), UNOT (the user's description) and IsAllowed
+        /// (1 when the user is enabled), by user ID.
+        /// </summary>
+        public static DataTable ExportAttn_GetUser()
+        {
+            DataTable dt = clsCommon.SQLDataTable("SELECT UserID AS USCD, EmployeeID AS EMPID, FirstName AS UFNM, LastName AS UFAM, Description AS UNOT, Enabled AS IsAllowed " +
+                "FROM users ORDER BY UserID");
+            dt.Columns.Add("SRNO", typeof(int)).SetOrdinal(0);
+            for (int i = 0; i < dt.Rows.Count; i++) dt.Rows[i]["SRNO"] = i + 1;
+            return dt;
+        }
     }
 }
