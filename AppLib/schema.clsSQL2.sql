@@ -69,3 +69,8 @@ CREATE TABLE IF NOT EXISTS userfamily (
 
 -- A note on a user, shown with the users of the attendance export (clsSQL.ExportAttn_GetUser).
 ALTER TABLE users ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NOT NULL DEFAULT '';
+
+-- When an attendance record was downloaded, and whether it was worked into the attendance
+-- sheet (clsSQL.AuditData_Get_WithoutProcess, AuditData_UpdateFlag).
+ALTER TABLE auditdata ADD COLUMN IF NOT EXISTS downloadtime DATETIME NULL DEFAULT CURRENT_TIMESTAMP;
+ALTER TABLE auditdata ADD COLUMN IF NOT EXISTS processed TINYINT NOT NULL DEFAULT 0;
