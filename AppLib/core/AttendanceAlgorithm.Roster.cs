@@ -1,0 +1,43 @@
+using System.Data;
+using AppLib.lib;
+using AppLib.model;
+
+namespace AppLib.core
+{
+    public static partial class AttendanceAlgorithm
+    {
+        /// <summary>
+        /// Fills the overtime rules of the user's roster (the roster that users.DutyGroup names):
+        /// daily totals, automatic overtime, seventh-day overtime (1 on), overtime only after
+        /// (minutes, from "HH:mm") and the pay period it counts in, the same for the second
+        /// overtime rate. A user without a roster leaves every rule 0 (off).
+        /// </summary>
+        public static void GetCurrentRoster(ObjRoster roster, string userID)
+        {
+            if (roster == null) return;
+            DataTable dt = clsCommon.SQLDataTable("SELECT r.DailyTotals, r.AutoCalcOT, r." + DatabaseManagement.SQL_ReservedWord("7thDayOT") + " AS SeventhDayOT, r.OTOnlyAfter, r.OTOnlyAfterIf, r.DiffOTOnlyAfter " +
+                "FROM users u INNER JOIN roster r ON r.RosterID = u.DutyGroup WHERE u.UserID = @userid",
+                new System.Collections.Generic.Dictionary<string, object> { { "@userid", userID } });
+            if (dt.Rows.Count == 0) return;
+            DataRow row = dt.Rows[0];
+            roster.Daily_Totals = row["DailyTotals"].ToInt();
+            roster.Auto_Calc_OT = row["AutoCalcOT"].ToInt();
+            roster.Seventh_Day_OT = row["SeventhDayOT"].ToInt();
+            roster.OT_Only_After = Minutes(row["OTOnlyAfter"].ToString());
+            roster.OT_Only_After_If = row["OTOnlyAfterIf"].ToInt();
+            roster.DiffOT_Only_After = Minutes(row["DiffOTOnlyAfter"].ToString());
+        }
+
+        /// <summary>The same, for the attendance processing that holds the users' shift counts and work codes already (read again here).</summary>
+        public static void GetCurrentRoster(ObjRoster roster, string userID, DataTable rosterTotalShift, DataTable workCode)
+        {
+            GetCurrentRoster(roster, userID);
+        }
+
+        private static int Minutes(string hoursMinutes)
+        {
+            string[] parts = (hoursMinutes ?? string.Empty).Trim().Split(':');
+            return parts.Length == 2 ? parts[0].ToInt() * 60 + parts[1].ToInt() : 0;
+        }
+    }
+}
