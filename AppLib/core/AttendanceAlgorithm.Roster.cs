@@ -34,6 +34,17 @@ namespace AppLib.core
             GetCurrentRoster(roster, userID);
         }
 
+        /// <summary>
+        /// The day type that the user's roster gives a date (0 workday, 1 rest day, 2 off day,
+        /// 3 holiday), before any change in the planner; empty when the roster has none.
+        /// </summary>
+        public static string GetOriginalDayType(string userID, System.DateTime date)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT rc.Value FROM users u INNER JOIN rostercalendar rc ON rc.RosterID = u.DutyGroup " +
+                "WHERE u.UserID = @userid AND rc.WorkDate = @date AND rc.Name = @name",
+                new System.Collections.Generic.Dictionary<string, object> { { "@userid", userID }, { "@date", date.Date }, { "@name", clsSQL.RosterCalendar_DayType } });
+        }
+
         private static int Minutes(string hoursMinutes)
         {
             string[] parts = (hoursMinutes ?? string.Empty).Trim().Split(':');
