@@ -15,6 +15,9 @@ namespace AppLib.IngressLib
         /// <summary>The images (door icons, ID photos) that the monitoring screens show, loaded once.</summary>
         public static List<ImageItem> ImagesList = new List<ImageItem>();
 
+        /// <summary>The days of the user roster that the user roster screen shows (filled off the screen's thread).</summary>
+        public static List<AttendanceRoster> lstAttendanceRoster = new List<AttendanceRoster>();
+
         /// <summary>Column names that the screens pass to the record updates.</summary>
         public static class Setting
         {
