@@ -101,3 +101,13 @@ ALTER TABLE roster ADD COLUMN IF NOT EXISTS OTOnlyAfter VARCHAR(10) NOT NULL DEF
 ALTER TABLE roster ADD COLUMN IF NOT EXISTS OTOnlyAfterIf VARCHAR(10) NOT NULL DEFAULT '0';
 ALTER TABLE roster ADD COLUMN IF NOT EXISTS DiffOTOnlyAfter VARCHAR(10) NOT NULL DEFAULT '';
 ALTER TABLE roster ADD COLUMN IF NOT EXISTS DiffOTOnlyAfterIf VARCHAR(10) NOT NULL DEFAULT '0';
+
+-- Photos and faces of the employees (the given SQL of the option settings; clsSQL.User_ConvertPhoto).
+CREATE TABLE IF NOT EXISTS EmployeeCarousel (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  ownerID VARCHAR(50) NOT NULL,
+  ownertype VARCHAR(20) NOT NULL DEFAULT 'Employee',
+  carouselType VARCHAR(20) NOT NULL DEFAULT 'Photo',
+  filePath VARCHAR(500) NOT NULL DEFAULT '',
+  KEY ix_employeecarousel_owner (ownerID)
+);

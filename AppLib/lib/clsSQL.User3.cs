@@ -29,5 +29,19 @@ namespace AppLib.lib
                     { "@emergencyrelation", user.sEmergencyRelation ?? string.Empty }, { "@remark", remark ?? string.Empty }
                 });
         }
+            /// <summary>
+        /// Makes an employee's photo (a carousel entry) their face too: a "Face" entry of the same
+        /// owner with the photo's file; with <paramref name="replace"/> the owner's faces before it
+        /// are removed first.
+        /// </summary>
+        public static bool User_ConvertPhoto(string photoID, string filePath, bool replace)
+        {
+            Dictionary<string, object> p = P("@id", photoID.ToInt(), "@path", filePath);
+            if (replace)
+                clsCommon.SQLUpdateCommand("DELETE FROM EmployeeCarousel WHERE carouselType = 'Face' AND ownertype = 'Employee' AND ownerID = " +
+                    "(SELECT ownerID FROM (SELECT ownerID FROM EmployeeCarousel WHERE ID = @id) photo)", p);
+            return clsCommon.SQLUpdateCommand("INSERT INTO EmployeeCarousel (ownerID, ownertype, carouselType, filePath) " +
+                "SELECT ownerID, ownertype, 'Face', @path FROM EmployeeCarousel WHERE ID = @id", p);
+        }
     }
 }
