@@ -126,5 +126,10 @@ namespace AppLib.lib
             catch (Exception) { }
             return folder;
         }
+            /// <summary>Notes a monitoring event (its type, under the kind of event) in the debug log, when the debug log is on.</summary>
+        public static void AddLogFile(string eventType, string kind)
+        {
+            clsFuncs.WriteErrorDebugLog(kind + "\t" + eventType);
+        }
     }
 }
