@@ -18,6 +18,10 @@ namespace AppLib.IngressLib
         /// <summary>The days of the user roster that the user roster screen shows (filled off the screen's thread).</summary>
         public static List<AttendanceRoster> lstAttendanceRoster = new List<AttendanceRoster>();
 
+        /// <summary>The modes of the edit windows: adding ("I") or updating ("U") a record, as the card window tells them apart.</summary>
+        public const string Module_ADD = "I";
+        public const string Module_UPDATE = "U";
+
         /// <summary>Column names that the screens pass to the record updates.</summary>
         public static class Setting
         {

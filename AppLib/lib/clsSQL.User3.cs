@@ -29,7 +29,13 @@ namespace AppLib.lib
                     { "@emergencyrelation", user.sEmergencyRelation ?? string.Empty }, { "@remark", remark ?? string.Empty }
                 });
         }
-            /// <summary>
+            /// <summary>Clears one column of a user (sets it to NULL).</summary>
+        public static bool User_UpdateSingleRecord_ToNull(string userID, string column)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE users SET " + Col(column) + " = NULL WHERE UserID = @userid", P("@userid", userID));
+        }
+
+        /// <summary>
         /// Makes an employee's photo (a carousel entry) their face too: a "Face" entry of the same
         /// owner with the photo's file; with <paramref name="replace"/> the owner's faces before it
         /// are removed first.
