@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data;
 using AppLib.model;
 
 namespace AppLib.lib
@@ -29,7 +30,38 @@ namespace AppLib.lib
                     { "@emergencyrelation", user.sEmergencyRelation ?? string.Empty }, { "@remark", remark ?? string.Empty }
                 });
         }
-            /// <summary>Clears one column of a user (sets it to NULL).</summary>
+            /// <summary>The users of a comma-separated list of user IDs or card numbers: UserID, CardNumber, FullName (for the leave import).</summary>
+        public static DataTable User_GetUserInfo_ImportLeave(string userList)
+        {
+            Dictionary<string, object> p = P();
+            string list = InList(userList, p, "u");
+            return clsCommon.SQLDataTable("SELECT UserID, CardNo AS CardNumber, Name AS FullName FROM users WHERE UserID IN (" + list + ") OR CardNo IN (" + list + ") ORDER BY UserID", p);
+        }
+
+        /// <summary>
+        /// The users that the signed-in system user may send to devices (all for an administrator,
+        /// else those of the role's departments): No (from 1), UserID, Name, LastName,
+        /// Department and dtUpdate (when the user's details last changed).
+        /// </summary>
+        public static DataTable User_GetUploadList(string systemUserID, bool isAdmin)
+        {
+            DataTable all = clsCommon.SQLDataTable("SELECT u.UserID, u.Name, u.LastName, u.DepartmentID, d.DepartmentName AS Department, i.LastUpdate AS dtUpdate FROM users u " +
+                "LEFT JOIN department d ON d.DepartmentID = u.DepartmentID LEFT JOIN userinfo i ON i.UserID = u.UserID ORDER BY u.UserID");
+            DataTable dt = all.Clone();
+            dt.Columns["dtUpdate"].DataType = typeof(object);
+            dt.Columns.Add("No", typeof(int)).SetOrdinal(0);
+            foreach (DataRow row in all.Rows)
+            {
+                if (!isAdmin && !Department_CheckUserRight(row["DepartmentID"].ToInt(), IngressLib.SystemSettings.UserRoleDepartment)) continue;
+                DataRow r = dt.Rows.Add();
+                foreach (DataColumn c in all.Columns) r[c.ColumnName] = row[c];
+                r["dtUpdate"] = clsCommon.ToDateTime(row["dtUpdate"]) == System.DateTime.MinValue ? (object)System.DBNull.Value : clsCommon.ToDateTime(row["dtUpdate"]);
+                r["No"] = dt.Rows.Count;
+            }
+            return dt;
+        }
+
+        /// <summary>Clears one column of a user (sets it to NULL).</summary>
         public static bool User_UpdateSingleRecord_ToNull(string userID, string column)
         {
             return clsCommon.SQLUpdateCommand("UPDATE users SET " + Col(column) + " = NULL WHERE UserID = @userid", P("@userid", userID));
