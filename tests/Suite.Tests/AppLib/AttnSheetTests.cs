@@ -1,0 +1,31 @@
+using System;
+using System.Data;
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.AppLibTests
+{
+    /// <summary>Against the MariaDB that .ci/db starts.</summary>
+    [Collection("SystemSettings")]
+    public class AttnSheetTests
+    {
+        [Fact]
+        public void ASheetDayWithoutAFieldReadsNullAndTheUsersListPicksItsRows()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string user = "S" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var day = new DateTime(2026, 4, 1);
+            Assert.True(clsSQL.Attn_Sheet_UpdateSingleRecord(user, day, "0", "InTime", "08:00"));
+
+            Assert.Equal("08:00", clsSQL.Attn_Sheet_GetSingleRecord(user, day, "", "InTime"));
+            Assert.Equal("NULL", clsSQL.Attn_Sheet_GetSingleRecord(user, day.AddDays(1), "", "InTime"));
+            DataTable dt = clsSQL.Attn_Sheet_Get("'" + user + "', 'nobody'", day, day);
+            Assert.Equal(1, dt.Rows.Count);
+            Assert.Equal("08:00", dt.Rows[0]["InTime"]);
+            clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = '" + user + "'");
+        }
+    }
+}
