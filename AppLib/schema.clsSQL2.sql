@@ -111,3 +111,19 @@ CREATE TABLE IF NOT EXISTS EmployeeCarousel (
   filePath VARCHAR(500) NOT NULL DEFAULT '',
   KEY ix_employeecarousel_owner (ownerID)
 );
+
+-- The jobs of an attendance sheet day and their fields by name (clsSQL.Attn_Sheet_Job_*).
+CREATE TABLE IF NOT EXISTS attendancejob (
+  auto_id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  UserID VARCHAR(50) NOT NULL,
+  WorkDate DATE NOT NULL,
+  ShiftNo INT NOT NULL DEFAULT 0,
+  KEY ix_attendancejob_user_date (UserID, WorkDate)
+);
+
+CREATE TABLE IF NOT EXISTS attendancejobfield (
+  auto_id INT NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Value TEXT NULL,
+  PRIMARY KEY (auto_id, Name)
+);
