@@ -53,5 +53,76 @@ namespace AppLib.lib
                 P("@userid", userID, "@date", workDate.Date, "@shift", shiftNo.ToInt(), "@name", field));
             return dt.Rows.Count == 0 || dt.Rows[0]["Value"] == DBNull.Value ? "NULL" : dt.Rows[0]["Value"].ToString();
         }
+            /// <summary>The attendance sheet of one user from one date to another, every shift, by day.</summary>
+        private static DataTable Attn_Sheet_GetUser(string userID, DateTime from, DateTime to)
+        {
+            return Pivot(clsCommon.SQLDataTable("SELECT UserID, WorkDate, ShiftNo, Name, Value FROM attendancesheet WHERE UserID = @userid AND WorkDate BETWEEN @from AND @to " +
+                "ORDER BY WorkDate, ShiftNo", P("@userid", userID, "@from", from.Date, "@to", to.Date)), "UserID", "WorkDate", "ShiftNo");
+        }
+
+        /// <summary>The days of a user's week (one shift) whose totals decide the seventh-day overtime, by day.</summary>
+        public static DataTable Attn_Sheet_Get7thDaysOT(string userID, DateTime from, DateTime to, string shiftNo)
+        {
+            DataTable dt = Attn_Sheet_GetUser(userID, from, to);
+            foreach (DataRow row in dt.Select("ShiftNo <> " + shiftNo.ToInt())) dt.Rows.Remove(row);
+            return dt;
+        }
+
+        /// <summary>The days of a user's pay period (every shift) for the overtime of the non-working (sixth) days, by day.</summary>
+        public static DataTable Attn_Sheet_GetSixDayOTM(string userID, DateTime from, DateTime to, object payrollDate)
+        {
+            return Attn_Sheet_GetUser(userID, from, to);
+        }
+
+        /// <summary>Sets the seventh-day overtime ("H:mm") of a user's day and shift (field OT7thDay).</summary>
+        public static bool Attn_Sheet_7thDaysOT_Update(string userID, DateTime workDate, string shiftNo, string overtime)
+        {
+            return Attn_Sheet_UpdateSingleRecord(userID, workDate, shiftNo, "OT7thDay", overtime);
+        }
+
+        /// <summary>
+        /// The totals of a user's sheet from one date to another (one shift when it is given): one
+        /// row with the sum of each field that holds hours ("H:mm"), as "H:mm"; no row when the
+        /// sheet has no day there.
+        /// </summary>
+        public static DataTable Attn_Sheet_GetTotalSum(string userID, DateTime from, DateTime to, string shiftNo)
+        {
+            DataTable days = string.IsNullOrEmpty(shiftNo) ? Attn_Sheet_GetUser(userID, from, to) : Attn_Sheet_Get7thDaysOT(userID, from, to, shiftNo);
+            DataTable sum = new DataTable();
+            if (days.Rows.Count == 0) return sum;
+            List<string> totals = new List<string>();
+            foreach (DataColumn c in days.Columns)
+            {
+                if (c.ColumnName == "UserID" || c.ColumnName == "WorkDate" || c.ColumnName == "ShiftNo") continue;
+                int minutes = 0;
+                bool isHours = true;
+                foreach (DataRow row in days.Rows)
+                {
+                    string v = row[c].ToString().Trim();
+                    if (v == string.Empty) continue;
+                    Match m = Regex.Match(v, @"^(-?)(\d+):(\d{2})$");
+                    if (!m.Success) { isHours = false; break; }
+                    int value = int.Parse(m.Groups[2].Value) * 60 + int.Parse(m.Groups[3].Value);
+                    minutes += m.Groups[1].Value == "-" ? -value : value;
+                }
+                if (!isHours) continue;
+                sum.Columns.Add(c.ColumnName);
+                totals.Add((minutes < 0 ? "-" : string.Empty) + (Math.Abs(minutes) / 60) + ":" + (Math.Abs(minutes) % 60).ToString("00"));
+            }
+            sum.Rows.Add(totals.ToArray());
+            return sum;
+        }
+
+        /// <summary>The totals of a user's sheet day (every shift).</summary>
+        public static DataTable Attn_Sheet_GetTotalSum(string userID, DateTime workDate)
+        {
+            return Attn_Sheet_GetTotalSum(userID, workDate, workDate, string.Empty);
+        }
+
+        /// <summary>The totals of a user's sheet over a range of the payslip (every shift).</summary>
+        public static DataTable Attn_Sheet_GetTotalSum(string userID, DateTime from, DateTime to, bool isShift, bool isCrossPayPeriod)
+        {
+            return Attn_Sheet_GetTotalSum(userID, from, to, string.Empty);
+        }
     }
 }

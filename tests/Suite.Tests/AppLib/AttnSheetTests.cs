@@ -25,6 +25,13 @@ namespace Suite.Tests.AppLibTests
             DataTable dt = clsSQL.Attn_Sheet_Get("'" + user + "', 'nobody'", day, day);
             Assert.Equal(1, dt.Rows.Count);
             Assert.Equal("08:00", dt.Rows[0]["InTime"]);
+
+            // Fields of hours add up over the days; other fields are no totals.
+            Assert.True(clsSQL.Attn_Sheet_UpdateMultiRecord(user, day, "0", new[] { "Reg", "Remark" }, new[] { "7:45", "late" }));
+            Assert.True(clsSQL.Attn_Sheet_UpdateMultiRecord(user, day.AddDays(1), "0", new[] { "Reg", "Remark" }, new[] { "8:30", "" }));
+            DataTable sum = clsSQL.Attn_Sheet_GetTotalSum(user, day, day.AddDays(1), "0");
+            Assert.Equal("16:15", sum.Rows[0]["Reg"]);
+            Assert.False(sum.Columns.Contains("Remark"));
             clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = '" + user + "'");
         }
     }
