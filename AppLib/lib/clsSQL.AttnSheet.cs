@@ -60,6 +60,12 @@ namespace AppLib.lib
                 "ORDER BY WorkDate, ShiftNo", P("@userid", userID, "@from", from.Date, "@to", to.Date)), "UserID", "WorkDate", "ShiftNo");
         }
 
+        /// <summary>The shifts of a user's sheet day (a row each), for recalculating the day; with <paramref name="withPreviousDay"/> the day before too.</summary>
+        public static DataTable Attn_GetV3(string userID, DateTime workDate, bool withPreviousDay)
+        {
+            return Attn_Get(userID, withPreviousDay ? workDate.Date.AddDays(-1) : workDate.Date, workDate.Date);
+        }
+
         /// <summary>The days of a user's week (one shift) whose totals decide the seventh-day overtime, by day.</summary>
         public static DataTable Attn_Sheet_Get7thDaysOT(string userID, DateTime from, DateTime to, string shiftNo)
         {
