@@ -127,3 +127,4 @@ CREATE TABLE IF NOT EXISTS attendancejobfield (
   Value TEXT NULL,
   PRIMARY KEY (auto_id, Name)
 );
+ALTER TABLE roster ADD COLUMN IF NOT EXISTS ShiftsDay VARCHAR(2) NOT NULL DEFAULT '1';

@@ -34,6 +34,14 @@ namespace AppLib.core
             GetCurrentRoster(roster, userID);
         }
 
+        /// <summary>The number of shifts a day of the user's roster (roster.ShiftsDay); 1 when the user has no roster or it sets none.</summary>
+        public static int GetCurrentRosterTotalShift(string userID)
+        {
+            int shifts = clsCommon.SQLGetSingleRecord("SELECT r.ShiftsDay FROM users u INNER JOIN roster r ON r.RosterID = u.DutyGroup WHERE u.UserID = @userid",
+                new System.Collections.Generic.Dictionary<string, object> { { "@userid", userID } }).ToInt();
+            return shifts < 1 ? 1 : shifts;
+        }
+
         /// <summary>
         /// The day type that the user's roster gives a date (0 workday, 1 rest day, 2 off day,
         /// 3 holiday), before any change in the planner; empty when the roster has none.
