@@ -66,3 +66,11 @@ CREATE TABLE IF NOT EXISTS zonefirstcardtimeset (
   ZoneID INT NOT NULL PRIMARY KEY,
   TimeSetID INT NOT NULL DEFAULT 0
 );
+
+-- The addresses a scheduled report is mailed to, "To" or "CC" (clsFuncs.GetReportSchedulerDetail_Email and the rest).
+CREATE TABLE IF NOT EXISTS reportscheduleremail (
+  SchedulerID INT NOT NULL,
+  email_address VARCHAR(200) NOT NULL,
+  email_type VARCHAR(10) NOT NULL DEFAULT 'To',
+  PRIMARY KEY (SchedulerID, email_address, email_type)
+);
