@@ -74,3 +74,22 @@ CREATE TABLE IF NOT EXISTS reportscheduleremail (
   email_type VARCHAR(10) NOT NULL DEFAULT 'To',
   PRIMARY KEY (SchedulerID, email_address, email_type)
 );
+
+-- Whether the events of a priority are mailed, and the mail's title and text
+-- (clsFuncs.GetSystemEventPriorityDetails, UpdateSystemEventPriorityEmailDetails).
+ALTER TABLE systemeventpriority ADD COLUMN IF NOT EXISTS EC2MailReceiver VARCHAR(10) NOT NULL DEFAULT '';
+ALTER TABLE systemeventpriority ADD COLUMN IF NOT EXISTS EMAIL_TITLE VARCHAR(500) NOT NULL DEFAULT '';
+ALTER TABLE systemeventpriority ADD COLUMN IF NOT EXISTS EMAIL_MSG TEXT NULL;
+
+-- Who is mailed and who gets a push notification for the events of each priority
+-- (clsFuncs.InsertSystemEventAlarmEmail, InsertSystemEventAlarmPushNotification).
+CREATE TABLE IF NOT EXISTS systemeventalarmemail (
+  Priority INT NOT NULL,
+  RecipientID INT NOT NULL,
+  PRIMARY KEY (Priority, RecipientID)
+);
+CREATE TABLE IF NOT EXISTS systemeventalarmpush (
+  Priority INT NOT NULL,
+  UserID VARCHAR(50) NOT NULL,
+  PRIMARY KEY (Priority, UserID)
+);
