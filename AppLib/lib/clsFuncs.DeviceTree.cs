@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using System.Data;
+
+namespace AppLib.lib
+{
+    public static partial class clsFuncs
+    {
+        /// <summary>
+        /// Every device as the device tree lists it: the device row with its ID (id), name (Name),
+        /// group (group_id), zone (zone_id), model (controller_module) and controller_id 0, as the
+        /// devices are no readers under a controller.
+        /// </summary>
+        public static DataTable GetAllDeviceInfo_TreeView()
+        {
+            return clsCommon.SQLDataTable("SELECT d.*, d.DeviceID AS id, d.DeviceName AS Name, d.DeviceGroupID AS group_id, d.ZoneID AS zone_id," +
+                                          " d.Model AS controller_module, 0 AS controller_id FROM device d ORDER BY d.DeviceName");
+        }
+
+        /// <summary>Every door with its device: door_id, DoorName, DoorNo, DoorGroupID, iddevice, devicename, device_ipaddr, device_model, device_serial.</summary>
+        public static DataTable GetAllDoorDevice()
+        {
+            return clsCommon.SQLDataTable("SELECT r.DoorID AS door_id, r.DoorName, r.DoorNo, r.DoorGroupID, d.DeviceID AS iddevice, d.DeviceName AS devicename," +
+                                          " d.IPAddress AS device_ipaddr, d.Model AS device_model, d.SerialNo AS device_serial" +
+                                          " FROM door r INNER JOIN device d ON d.DeviceID = r.DeviceID ORDER BY r.DoorName");
+        }
+
+        /// <summary>The texts of the array as a list, each trimmed, leaving out empty ones (a split "1,2," gives "1", "2").</summary>
+        public static List<string> StringArrayToListArray(string[] arrValues)
+        {
+            List<string> lstValues = new List<string>();
+            if (arrValues == null)
+                return lstValues;
+            foreach (string sValue in arrValues)
+            {
+                if (!string.IsNullOrWhiteSpace(sValue))
+                    lstValues.Add(sValue.Trim());
+            }
+            return lstValues;
+        }
+    }
+}
