@@ -93,3 +93,10 @@ CREATE TABLE IF NOT EXISTS systemeventalarmpush (
   UserID VARCHAR(50) NOT NULL,
   PRIMARY KEY (Priority, UserID)
 );
+
+-- The slave readers of a door (clsFuncs.AddSlaveReaderToDoor, GetAllSlaveReaderUnderDoor and the rest).
+CREATE TABLE IF NOT EXISTS doorslavereader (
+  ReaderID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DoorID INT NOT NULL,
+  ReaderName VARCHAR(200) NOT NULL DEFAULT ''
+);
