@@ -81,5 +81,25 @@ namespace AppLib.lib
             return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT DeviceID FROM device WHERE IPAddress = @ip AND CommMode = 0",
                 Params("@ip", (sIPAddress ?? string.Empty).Trim())));
         }
+
+        /// <summary>The ID of the device reached over USB (communication mode 4) with the machine number; 0 when none.</summary>
+        public static int GetDeviceIDByMachineNo_USBUsed(string sMachineNo)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT MIN(DeviceID) FROM device WHERE CommMode = 4 AND MachineNo = @machine",
+                Params("@machine", clsCommon.ToInt(sMachineNo))));
+        }
+
+        /// <summary>Whether a turned-on device other than the given one has the address.</summary>
+        public static bool IsDeviceIPAdded_EnabledDevice(string sDeviceID, string sIPAddress)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM device WHERE Enabled = 1 AND IPAddress = @ip AND DeviceID <> @iddevice",
+                Params("@ip", (sIPAddress ?? string.Empty).Trim(), "@iddevice", clsCommon.ToInt(sDeviceID)))) > 0;
+        }
+
+        /// <summary>Whether a terminal reported no serial number.</summary>
+        public static bool IsNoDeviceSerialNo(string sSerialNo)
+        {
+            return string.IsNullOrWhiteSpace(sSerialNo);
+        }
     }
 }
