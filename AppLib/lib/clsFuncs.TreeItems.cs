@@ -9,16 +9,14 @@ namespace AppLib.lib
 {
     public static partial class clsFuncs
     {
-        /// <summary>The colours that a colour code (0 to 8, as the colour lists number them) stands for; 0 and unknown codes are the default (white).</summary>
-        private static readonly Color[] arrCodeColors =
-        {
-            Colors.White, Colors.LightGray, Colors.Violet, Colors.Aqua, Colors.LightBlue,
-            Colors.LightGreen, Colors.LightYellow, Colors.LightSalmon, Colors.LightCoral
-        };
-
-        /// <summary>The brush of a colour code (0 default, 1 light grey, 2 violet, 3 aqua, 4 light blue, 5 light green, 6 light yellow, 7 light salmon, 8 light coral).</summary>
+        /// <summary>The brush of a colour code (0 default, 1 light grey, 2 violet, 3 aqua, 4 light blue, 5 light green, 6 light yellow, 7 light salmon, 8 light coral); 0 and unknown codes are the default (white).</summary>
         public static SolidColorBrush getColorFrom(string sColorCode)
         {
+            Color[] arrCodeColors =
+            {
+                Colors.White, Colors.LightGray, Colors.Violet, Colors.Aqua, Colors.LightBlue,
+                Colors.LightGreen, Colors.LightYellow, Colors.LightSalmon, Colors.LightCoral
+            };
             int iCode = clsCommon.ToInt(sColorCode);
             return new SolidColorBrush(iCode >= 0 && iCode < arrCodeColors.Length ? arrCodeColors[iCode] : arrCodeColors[0]);
         }

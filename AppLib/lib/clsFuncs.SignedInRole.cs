@@ -1,0 +1,36 @@
+using System.Data;
+using AppLib.IngressLib;
+
+namespace AppLib.lib
+{
+    public static partial class clsFuncs
+    {
+        /// <summary>
+        /// Takes the signed-in system user's role (SystemSettings.SystemUserID) into the settings:
+        /// its ID (UserRolesID, which UserPrivilege reads) and the departments and door groups it may
+        /// see (UserRoleDepartment, UserRoleDoorGroup; "0", all, when its list is empty). False when
+        /// the user or the role is not found.
+        /// </summary>
+        public static bool AssignSystemUserRoles()
+        {
+            using (DataTable dt = clsCommon.SQLDataTable("SELECT r.SystemRoleID, r.Departments, r.DoorGroups FROM systemuser u INNER JOIN systemrole r ON r.SystemRoleID = u.SystemRoleID" +
+                                                         " WHERE u.SystemUserID = @user", Params("@user", SystemSettings.SystemUserID)))
+            {
+                if (dt.Rows.Count == 0)
+                    return false;
+                string sDepartments = dt.Rows[0]["Departments"].ToString().Trim();
+                string sDoorGroups = dt.Rows[0]["DoorGroups"].ToString().Trim();
+                SystemSettings.UserRolesID = dt.Rows[0]["SystemRoleID"].ToString();
+                SystemSettings.UserRoleDepartment = sDepartments == string.Empty ? "0" : sDepartments;
+                SystemSettings.UserRoleDoorGroup = sDoorGroups == string.Empty ? "0" : sDoorGroups;
+                return true;
+            }
+        }
+
+        /// <summary>The users who get a push notification of the events of a priority (UserID).</summary>
+        public static DataTable GetAllSystemUserByPriority(string sPriority)
+        {
+            return clsCommon.SQLDataTable("SELECT UserID FROM systemeventalarmpush WHERE Priority = @priority", Params("@priority", clsCommon.ToInt(sPriority)));
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.AppLibTests
+{
+    /// <summary>The departments a role may see follow the department tree (against the MariaDB that .ci/db starts).</summary>
+    [Collection("SystemSettings")]
+    public class RoleScopeTests
+    {
+        private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+
+        [Fact]
+        public void ARoleGetsTheDepartmentsAddedUnderItsOwnAndLosesRemovedOnes()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string role = clsCommon.SQLGetSingleRecord("SELECT COALESCE(MAX(SystemRoleID), 0) + 1 FROM systemrole");
+            string name = "R" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            try
+            {
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO systemrole (SystemRoleID, RoleName, Departments, DoorGroups) VALUES (" + role + ", '" + name + "', '5', '')"));
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO systemuser (Username, SystemRoleID) VALUES ('" + name + "', " + role + ")"));
+                SystemSettings.SystemUserID = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT SystemUserID FROM systemuser WHERE Username = '" + name + "'"));
+
+                Assert.True(clsFuncs.AssignSystemUserRoles());
+                Assert.Equal("5", clsFuncs.Get_UserRoles_FirstDepartment());
+                Assert.Equal("0", SystemSettings.UserRoleDoorGroup);
+
+                Assert.True(clsFuncs.Update_UserRoles_Department("9", "5"));
+                Assert.True(clsFuncs.Update_UserRoles_Department("12", "7"));
+                Assert.True(clsFuncs.Remove_UserRoles_Department("5"));
+                Assert.Equal("9", clsCommon.SQLGetSingleRecord("SELECT Departments FROM systemrole WHERE SystemRoleID = " + role));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username = '" + name + "'");
+                clsCommon.SQLUpdateCommand("DELETE FROM systemrole WHERE SystemRoleID = " + role);
+                SystemSettings.SystemUserID = 0;
+            }
+        }
+    }
+}
