@@ -6,23 +6,20 @@
 ALTER TABLE device ADD COLUMN IF NOT EXISTS AutoSyncTime TINYINT NOT NULL DEFAULT 0;
 ALTER TABLE device ADD COLUMN IF NOT EXISTS PortForwarding TINYINT NOT NULL DEFAULT 0;
 
--- The cameras added to doors: video server cameras by name (Type 'Milestone') and IP cameras
--- with their URLs and login (clsFuncs.GetAllCamera, InsertCamera_*, GetDoorFirstCameraInfo).
+-- The cameras of the doors, as schema.monitoring.sql (branch m1) defines them, and the
+-- description the camera panel shows (clsFuncs.InsertCamera_*, GetAllCameraInfo and the rest).
 CREATE TABLE IF NOT EXISTS camera (
-  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
-  DoorID INT NOT NULL DEFAULT 0,
-  Name VARCHAR(200) NOT NULL DEFAULT '',
-  Description VARCHAR(500) NOT NULL DEFAULT '',
-  Type VARCHAR(50) NOT NULL DEFAULT '',
-  CamID VARCHAR(100) NOT NULL DEFAULT '',
-  VideoURL VARCHAR(500) NOT NULL DEFAULT '',
-  SnapshotURL VARCHAR(500) NOT NULL DEFAULT '',
-  CameraLogin VARCHAR(200) NOT NULL DEFAULT '',
-  CameraPassword VARCHAR(200) NOT NULL DEFAULT ''
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  name VARCHAR(200) NOT NULL DEFAULT '',
+  doorid INT NOT NULL DEFAULT 0,
+  cameratype VARCHAR(50) NOT NULL DEFAULT '',
+  camid VARCHAR(100) NOT NULL DEFAULT '',
+  videourl VARCHAR(500) NOT NULL DEFAULT '',
+  snapshoturl VARCHAR(500) NOT NULL DEFAULT '',
+  cameralogin VARCHAR(100) NOT NULL DEFAULT '',
+  camerapassword VARCHAR(100) NOT NULL DEFAULT ''
 );
-
--- The last known state of a door that the maps show (clsFuncs.GetDoorStatusByDoorID).
-ALTER TABLE door ADD COLUMN IF NOT EXISTS DoorStatus VARCHAR(50) NOT NULL DEFAULT '';
+ALTER TABLE camera ADD COLUMN IF NOT EXISTS description VARCHAR(500) NOT NULL DEFAULT '';
 
 -- Multicard opening: user groups with their users, combinations of how many users of which
 -- groups open which doors (clsFuncs.GetAllZoneMulticard* and the rest).
@@ -75,24 +72,8 @@ CREATE TABLE IF NOT EXISTS reportscheduleremail (
   PRIMARY KEY (SchedulerID, email_address, email_type)
 );
 
--- Whether the events of a priority are mailed, and the mail's title and text
--- (clsFuncs.GetSystemEventPriorityDetails, UpdateSystemEventPriorityEmailDetails).
+-- Whether the events of a priority are mailed (clsFuncs.GetSystemEventPriorityDetails).
 ALTER TABLE systemeventpriority ADD COLUMN IF NOT EXISTS EC2MailReceiver VARCHAR(10) NOT NULL DEFAULT '';
-ALTER TABLE systemeventpriority ADD COLUMN IF NOT EXISTS EMAIL_TITLE VARCHAR(500) NOT NULL DEFAULT '';
-ALTER TABLE systemeventpriority ADD COLUMN IF NOT EXISTS EMAIL_MSG TEXT NULL;
-
--- Who is mailed and who gets a push notification for the events of each priority
--- (clsFuncs.InsertSystemEventAlarmEmail, InsertSystemEventAlarmPushNotification).
-CREATE TABLE IF NOT EXISTS systemeventalarmemail (
-  Priority INT NOT NULL,
-  RecipientID INT NOT NULL,
-  PRIMARY KEY (Priority, RecipientID)
-);
-CREATE TABLE IF NOT EXISTS systemeventalarmpush (
-  Priority INT NOT NULL,
-  UserID VARCHAR(50) NOT NULL,
-  PRIMARY KEY (Priority, UserID)
-);
 
 -- The slave readers of a door (clsFuncs.AddSlaveReaderToDoor, GetAllSlaveReaderUnderDoor and the rest).
 CREATE TABLE IF NOT EXISTS doorslavereader (

@@ -34,12 +34,6 @@ namespace AppLib.lib
             return null;
         }
 
-        /// <summary>The check box of a tree item's header (as Tree_GetCheckbox).</summary>
-        public static CheckBox GetChildCheckBox(TreeViewItem item)
-        {
-            return Tree_GetCheckbox(item);
-        }
-
         /// <summary>Checks or clears the boxes of every item below the item.</summary>
         public static void Tree_SelectItems(TreeViewItem item, bool isChecked)
         {
@@ -61,19 +55,11 @@ namespace AppLib.lib
             }
         }
 
-        /// <summary>Gives the items below the item the state its own box is about to take (the opposite of its present one).</summary>
-        public static void CheckAllchilds(TreeViewItem item)
-        {
-            CheckBox chk = Tree_GetCheckbox(item);
-            if (chk != null)
-                Device_SetChildCheckBox(item, chk.IsChecked != true);
-        }
-
         /// <summary>
         /// Sets the boxes of the items above an item whose box is about to take the given state:
         /// checked when all their items are, cleared when none are, else neither (three-state).
         /// </summary>
-        public static void SetParentToIndeterminate(TreeViewItem item, bool isChecked)
+        private static void SetParentBoxes(TreeViewItem item, bool isChecked)
         {
             TreeViewItem current = item;
             bool? state = isChecked;
@@ -105,11 +91,11 @@ namespace AppLib.lib
             }
         }
 
-        /// <summary>Sets the boxes of the items above an item whose box is about to toggle (as SetParentToIndeterminate).</summary>
+        /// <summary>Sets the boxes of the items above an item whose box is about to toggle: checked, cleared or neither by their items.</summary>
         public static void Device_ToggleParentCheckBox(TreeViewItem item)
         {
             CheckBox chk = Tree_GetCheckbox(item);
-            SetParentToIndeterminate(item, chk == null || chk.IsChecked != true);
+            SetParentBoxes(item, chk == null || chk.IsChecked != true);
         }
 
         /// <summary>Expands the tree item and every item below it.</summary>

@@ -1,5 +1,4 @@
 using System.Data;
-using AppLib.model;
 
 namespace AppLib.lib
 {
@@ -7,18 +6,12 @@ namespace AppLib.lib
     {
         private const string CAMERA_TYPE_MILESTONE = "Milestone";
 
-        private const string CAMERA_COLUMNS = "ID, DoorID, Name, Description, Type, CamID, VideoURL, SnapshotURL, CameraLogin, CameraPassword";
-
-        /// <summary>Every camera added to a door (ID, door, name, description, type, camera ID, video and snapshot URLs, login).</summary>
-        public static DataTable GetAllCamera()
-        {
-            return clsCommon.SQLDataTable("SELECT " + CAMERA_COLUMNS + " FROM camera ORDER BY ID");
-        }
+        private const string CAMERA_COLUMNS = "id, name, doorid, description, cameratype AS Type, camid, videourl, snapshoturl, cameralogin, camerapassword";
 
         /// <summary>The cameras of a door, first added first.</summary>
         public static DataTable GetAllCameraInfo(string sDoorID)
         {
-            return clsCommon.SQLDataTable("SELECT " + CAMERA_COLUMNS + " FROM camera WHERE DoorID = @door ORDER BY ID", Params("@door", clsCommon.ToInt(sDoorID)));
+            return clsCommon.SQLDataTable("SELECT " + CAMERA_COLUMNS + " FROM camera WHERE doorid = @door ORDER BY id", Params("@door", clsCommon.ToInt(sDoorID)));
         }
 
         /// <summary>Whether the door has a camera.</summary>
@@ -27,40 +20,22 @@ namespace AppLib.lib
             return GetAllCameraInfo(sDoorID).Rows.Count > 0;
         }
 
-        /// <summary>The first camera of a door; false when the door has none.</summary>
-        public static bool GetDoorFirstCameraInfo(string sDoorID, ref Camera objCamera)
-        {
-            using (DataTable dt = GetAllCameraInfo(sDoorID))
-            {
-                if (dt.Rows.Count == 0)
-                    return false;
-                DataRow dr = dt.Rows[0];
-                objCamera = new Camera
-                {
-                    id = dr["ID"].ToString(), name = dr["Name"].ToString(), cameratype = dr["Type"].ToString(), camid = dr["CamID"].ToString(),
-                    videourl = dr["VideoURL"].ToString(), snapshoturl = dr["SnapshotURL"].ToString(),
-                    cameralogin = dr["CameraLogin"].ToString(), camerapassword = dr["CameraPassword"].ToString()
-                };
-                return true;
-            }
-        }
-
         /// <summary>Whether a camera is already added: a video server camera by its name (isMilestone), else by its camera ID.</summary>
         public static bool IsCameraAdded(bool isMilestone, string sCamera)
         {
-            string sSQL = isMilestone ? "SELECT COUNT(*) FROM camera WHERE Type = @type AND Name = @camera" : "SELECT COUNT(*) FROM camera WHERE Type <> @type AND CamID = @camera";
+            string sSQL = isMilestone ? "SELECT COUNT(*) FROM camera WHERE cameratype = @type AND name = @camera" : "SELECT COUNT(*) FROM camera WHERE cameratype <> @type AND camid = @camera";
             return clsCommon.ToInt(clsCommon.SQLGetSingleRecord(sSQL, Params("@type", CAMERA_TYPE_MILESTONE, "@camera", sCamera ?? string.Empty))) > 0;
         }
 
         private static long InsertCamera(string sDoorID, string sName, string sDescription, string sType, string sCamID, string sVideoURL, string sSnapshotURL, string sLogin, string sPassword)
         {
-            if (!clsCommon.SQLUpdateCommand("INSERT INTO camera (DoorID, Name, Description, Type, CamID, VideoURL, SnapshotURL, CameraLogin, CameraPassword)" +
+            if (!clsCommon.SQLUpdateCommand("INSERT INTO camera (doorid, name, description, cameratype, camid, videourl, snapshoturl, cameralogin, camerapassword)" +
                                             " VALUES (@door, @name, @description, @type, @camid, @video, @snapshot, @login, @password)",
                 Params("@door", clsCommon.ToInt(sDoorID), "@name", sName ?? string.Empty, "@description", sDescription ?? string.Empty, "@type", sType,
                        "@camid", sCamID ?? string.Empty, "@video", sVideoURL ?? string.Empty, "@snapshot", sSnapshotURL ?? string.Empty,
                        "@login", sLogin ?? string.Empty, "@password", sPassword ?? string.Empty)))
                 return 0;
-            return clsCommon.ToLong(clsCommon.SQLGetSingleRecord("SELECT MAX(ID) FROM camera WHERE DoorID = @door", Params("@door", clsCommon.ToInt(sDoorID))));
+            return clsCommon.ToLong(clsCommon.SQLGetSingleRecord("SELECT MAX(id) FROM camera WHERE doorid = @door", Params("@door", clsCommon.ToInt(sDoorID))));
         }
 
         /// <summary>Adds a video server camera (by its name) to a door and gives its ID; 0 when it can't be added.</summary>
@@ -78,20 +53,20 @@ namespace AppLib.lib
         /// <summary>Removes a camera (by its ID) from its door.</summary>
         public static bool RemoveDoorCamera(int iCameraID)
         {
-            return clsCommon.SQLUpdateCommand("DELETE FROM camera WHERE ID = @id", Params("@id", iCameraID));
+            return clsCommon.SQLUpdateCommand("DELETE FROM camera WHERE id = @id", Params("@id", iCameraID));
         }
 
         /// <summary>The description of a door's camera (the first one, as the camera panel shows it).</summary>
         public static string GetCameraDescription(string sDoorID)
         {
             using (DataTable dt = GetAllCameraInfo(sDoorID))
-                return dt.Rows.Count > 0 ? dt.Rows[0]["Description"].ToString() : string.Empty;
+                return dt.Rows.Count > 0 ? dt.Rows[0]["description"].ToString() : string.Empty;
         }
 
         /// <summary>Stores the description of a door's camera.</summary>
         public static bool UpdateCameraDescription(string sDoorID, string sDescription)
         {
-            return clsCommon.SQLUpdateCommand("UPDATE camera SET Description = @description WHERE DoorID = @door",
+            return clsCommon.SQLUpdateCommand("UPDATE camera SET description = @description WHERE doorid = @door",
                 Params("@description", (sDescription ?? string.Empty).Trim(), "@door", clsCommon.ToInt(sDoorID)));
         }
     }

@@ -36,12 +36,6 @@ namespace AppLib.lib
         }
 
         /// <summary>Puts the texts of a window or panel into the chosen language.</summary>
-        public static void TranslateControl(DependencyObject element)
-        {
-            TranslateTexts(element);
-        }
-
-        /// <summary>Puts the texts of a window or panel into the chosen language.</summary>
         public static void ApplyTranslation(DependencyObject element)
         {
             TranslateTexts(element);

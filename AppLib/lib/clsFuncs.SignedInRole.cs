@@ -26,11 +26,5 @@ namespace AppLib.lib
                 return true;
             }
         }
-
-        /// <summary>The users who get a push notification of the events of a priority (UserID).</summary>
-        public static DataTable GetAllSystemUserByPriority(string sPriority)
-        {
-            return clsCommon.SQLDataTable("SELECT UserID FROM systemeventalarmpush WHERE Priority = @priority", Params("@priority", clsCommon.ToInt(sPriority)));
-        }
     }
 }
