@@ -41,5 +41,11 @@ namespace AppLib.lib
                 iMinutes = ((iMinutes % 1440) + 1440) % 1440;
             return FormatHourMinute(iMinutes);
         }
+
+        /// <summary>The pattern, with milliseconds, in which a card's issue time is kept and compared ("yyyy-MM-dd HH:mm:ss:fff").</summary>
+        public static string Card_ConvertDateTime()
+        {
+            return "yyyy-MM-dd HH:mm:ss:fff";
+        }
     }
 }
