@@ -29,6 +29,39 @@ namespace Suite.Tests.AppLibTests.Data
         }
 
         [Fact]
+        public void SavedDutyCalendarOptionsAreRestored()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            int user = new Random().Next(100000, 999999);
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0;2026/01/02 08:00;2026/01/09 17:00;[5],,[7];2;1;1", "DutyCalendar"));
+
+            var o = new AppLib.Data.model.DutyCalendarReport(user);
+
+            Assert.Equal("2026/01/02 08:00", o.DateStart);
+            Assert.False(o.bAllDuty);
+            Assert.Equal(2, o.dtDuty.Rows.Count);
+            Assert.Equal("7", o.dtDuty.Rows[1]["DutyRosterID"]);
+            Assert.Equal(2, o.CboOrderBy);
+            Assert.True(o.ChkUser);
+            clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = " + user);
+        }
+
+        [Fact]
+        public void PunchesAreCountedAndRemovedForTheListedUsers()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string user = new Random().Next(100000, 999999).ToString();
+            Assert.True(clsSQL.AuditData_Create("SN1", user, "1", "2026-01-02 08:00:00", "0", "0", "t", "c1", "T"));
+            Assert.True(clsSQL.AuditData_Create("SN1", user, "1", "2026-01-03 08:00:00", "0", "0", "t", "c2", "T"));
+
+            Assert.Equal(1, Function.AuditData_Count("2026-01-02 00:00:00", "2026-01-02 23:59:59", "'" + user + "'"));
+            Assert.True(Function.AuditData_RemoveByUserID("(" + user + ")"));
+            Assert.Equal(0, Function.AuditData_Count("2026-01-01 00:00:00", "2026-01-31 23:59:59", user));
+        }
+
+        [Fact]
         public void ABatchOfInsertsBecomesOneMultiRowInsert()
         {
             SystemSettings.Database = DatabaseType.MySQL;
