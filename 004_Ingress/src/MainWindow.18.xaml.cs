@@ -5,16 +5,12 @@ using AppLib.model;
 using AppLib.Data;
 using DevExpress.XtraBars.Alerter;
 using Ingress.Access;
-using Ingress.appcode;
 using Ingress.Attendance;
-using Ingress.Backup;
-using Ingress.Capture;
 using Ingress.Device;
 using Ingress.Door;
 using Ingress.home;
 using Ingress.Login;
 using Ingress.Monitoring;
-using Ingress.Reports;
 using Ingress.SplashScreen;
 using Ingress.systemsetting;
 using Ingress.User;
@@ -32,7 +28,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using static AppLib.IngressLib.SystemSettings;
 
 namespace Ingress
@@ -53,14 +49,14 @@ namespace Ingress
                 // Otherwise a looping alarm would keep its priority and block every sound loaded
                 // afterwards.
                 SoundPriority = 0;
-                AKCBColZYD.Stop();
+                gAlertSound_Current.Stop();
                 
 
                 // Both lists are cleared so a reload replaces the entries rather than appending
                 // duplicates. Lookups return the first match, so stale duplicates would shadow the
                 // new rows.
-                JnPBbhtmIm.Clear();
-                mRQB6rQqTJ.Clear();
+                gUserStopAlarmCommandList.Clear();
+                gUserAlarmSoundList.Clear();
 
                 //Load Media Sound
                 using (DataTable gTable = clsFuncs.GetAllEventSound())
@@ -77,7 +73,7 @@ namespace Ingress
                         // The stream is rewound so the first play starts at the beginning of the
                         // data.
                         stream.Position = 0;
-                        mRQB6rQqTJ.Add(new EventSound() { SoundID = SoundID, Media = stream });
+                        gUserAlarmSoundList.Add(new EventSound() { SoundID = SoundID, Media = stream });
                     }
                 }
 
@@ -89,7 +85,7 @@ namespace Ingress
                         // Each row maps a pair of controller flag and event type ID to a priority,
                         // a sound and a play duration. SystemEvents_PlaySound matches on that
                         // pair.
-                        JnPBbhtmIm.Add(new EventAlarm()
+                        gUserStopAlarmCommandList.Add(new EventAlarm()
                         {
                             Priority = clsCommon.ToInt(dr["EventAlarmPriority"]),
                             EventType_ControllerFlag = clsCommon.ToInt(dr["EventTypeFlag"]),
@@ -123,7 +119,7 @@ namespace Ingress
 
             try
             {
-                foreach (EventAlarm e in JnPBbhtmIm)
+                foreach (EventAlarm e in gUserStopAlarmCommandList)
                 {
                     //Play Sound
                     if (e.EventType_ControllerFlag == EventType_ControllerFlag && e.EventTypeID == eventTypeID)
@@ -148,12 +144,12 @@ namespace Ingress
                             if (GetPlayingAlarmSoundStatus(e.Priority) == true)
                             {
                                 //Set memory stream to SoundPlayer - loop is due to None playing sound
-                                AKCBColZYD.Stream = null;
+                                gAlertSound_Current.Stream = null;
                                 // The same MemoryStream is reused for every play of this sound ID.
                                 // The position must be rewound, or the player would read from the
                                 // end of a stream that has already been consumed.
                                 sound.Position = 0;
-                                AKCBColZYD.Stream = sound;
+                                gAlertSound_Current.Stream = sound;
                                 int playedTime = e.PlayCount;
                                 DateTime startTime = DateTime.Now;
                                 // A PlayCount of 0 means loop until stopped. SoundPriority stays
@@ -161,7 +157,7 @@ namespace Ingress
                                 // InitializeEventsSound or another reset sets it back to 0.
                                 if (playedTime == 0)
                                 {
-                                    AKCBColZYD.PlayLooping();
+                                    gAlertSound_Current.PlayLooping();
                                 }
                                 else
                                 {
@@ -171,7 +167,7 @@ namespace Ingress
                                     // blocks its thread for that whole time.
                                     while (true)
                                     {
-                                        AKCBColZYD.Play();
+                                        gAlertSound_Current.Play();
                                         System.Threading.Thread.Sleep(500);
                                         // SoundPriority is polled here so another caller that
                                         // resets it to 0 can cut the timed loop short.
@@ -231,7 +227,7 @@ namespace Ingress
         {
             try
             {
-                foreach (EventSound e in mRQB6rQqTJ)
+                foreach (EventSound e in gUserAlarmSoundList)
                 {
                     if (e.SoundID == soundID)
                     {
@@ -369,12 +365,12 @@ namespace Ingress
             try
             {
                 // The existing listener and both connections are torn down before ConnectServer
-                // opens new ones. qJvBZiDZTc is set to null afterwards, which throws here if it is
+                // opens new ones. tcpReadingThread is set to null afterwards, which throws here if it is
                 // already null and sends the restart into the fatal-error path.
-                qJvBZiDZTc.Abort();
-                qJvBZiDZTc = null;
-                FQ1B2KxA6A.Close();
-                ADYB7YZ1pl.Close();
+                tcpReadingThread.Abort();
+                tcpReadingThread = null;
+                tcpClient.Close();
+                networkStream.Close();
                
                 if (ConnectServer(gSplashScreen) == true)
                 {
@@ -392,8 +388,8 @@ namespace Ingress
                     #endregion
 
                     #region Timer
-                    IotBnSVDZJ = Stopwatch.StartNew();
-                    NsDBjf3oAC = Stopwatch.StartNew();
+                    stopWatchIdleTime = Stopwatch.StartNew();
+                    stopWatchIdleNow = Stopwatch.StartNew();
                     #endregion
 
                     SetStatusBarItemDetails();
@@ -459,15 +455,15 @@ namespace Ingress
             this.Cursor = System.Windows.Input.Cursors.Wait;
             // Every module is flagged to rebuild its captions on its next load, so modules not
             // visible now also pick up the new language.
-            atWBAQZjOb.gLanguage_Reload_Device = true;
-            atWBAQZjOb.gLanguage_Reload_User = true;
-            atWBAQZjOb.gLanguage_Reload_Door = true;
-            atWBAQZjOb.gLanguage_Reload_AccessLevels = true;
-            atWBAQZjOb.gLanguage_Reload_Monitoring = true;
-            atWBAQZjOb.gLanguage_Reload_Attendance = true;
-            atWBAQZjOb.gLanguage_Reload_Personnel = true;
-            atWBAQZjOb.gLanguage_Reload_SystemManage = true;
-            atWBAQZjOb.gLangauge_Reload_Report = true;
+            language.gLanguage_Reload_Device = true;
+            language.gLanguage_Reload_User = true;
+            language.gLanguage_Reload_Door = true;
+            language.gLanguage_Reload_AccessLevels = true;
+            language.gLanguage_Reload_Monitoring = true;
+            language.gLanguage_Reload_Attendance = true;
+            language.gLanguage_Reload_Personnel = true;
+            language.gLanguage_Reload_SystemManage = true;
+            language.gLangauge_Reload_Report = true;
 
             // The language file and flow direction must be switched before the captions are
             // repopulated, or the text would be read from the old language.
@@ -551,53 +547,53 @@ namespace Ingress
                 switch (ModuleName)
                 {
                     case clsConst.Module_Access:
-                        wqlBkleKmU.Caption = HbM4mcY6yL;
-                        x2vNx6c9r2.ReloadTreeView_AfterStoreDetails(true);
-                        Tool.Content = x2vNx6c9r2;
+                        ModuleCaptionPanel.Caption = HbM4mcY6yL;
+                        objDeviceManagement.ReloadTreeView_AfterStoreDetails(true);
+                        Tool.Content = objDeviceManagement;
                         break;
                     case clsConst.Module_Master:
-                        wqlBkleKmU.Caption = F2o4Y3JMll;
+                        ModuleCaptionPanel.Caption = F2o4Y3JMll;
                         eJeNoZsOac.RefreshTreeView();
                         Tool.Content = eJeNoZsOac;
                         break;
                     case clsConst.Module_Monitoring:
-                        wqlBkleKmU.Caption = urT4aLkpIk;
-                        e20NnaNe13.RefreshTreeView(true);
-                        Tool.Content = e20NnaNe13;
+                        ModuleCaptionPanel.Caption = urT4aLkpIk;
+                        objDoorManagement.RefreshTreeView(true);
+                        Tool.Content = objDoorManagement;
                         break;
                     case clsConst.Module_User:
-                        wqlBkleKmU.Caption = NNG4JS8giA;
-                        aljND1oWul.RefreshTreeView();
-                        Tool.Content = aljND1oWul;
+                        ModuleCaptionPanel.Caption = NNG4JS8giA;
+                        objAccessManagement.RefreshTreeView();
+                        Tool.Content = objAccessManagement;
                         break;
                     case clsConst.Module_Event:
-                        wqlBkleKmU.Caption = zlt4FcrU7I;
-                        BotNjELktx.LoadUI();
-                        Tool.Content = BotNjELktx;
+                        ModuleCaptionPanel.Caption = zlt4FcrU7I;
+                        objMonitorManagement.LoadUI();
+                        Tool.Content = objMonitorManagement;
                         break;
-                    // The setting module sets no wqlBkleKmU caption, and the report module handles
+                    // The setting module sets no ModuleCaptionPanel caption, and the report module handles
                     // its caption inside LoadUI_Report.
                     case clsConst.Module_Setting:
-                        LyRNwLyGj6.LoadUI(false);
-                        Tool.Content = LyRNwLyGj6;
+                        objSystemManagement.LoadUI(false);
+                        Tool.Content = objSystemManagement;
                         break;
                     case clsConst.Module_Report:
                         LoadUI_Report();
                         break;
                     case clsConst.Module_Attendance:
-                        wqlBkleKmU.Caption = q8j46fphYL;
+                        ModuleCaptionPanel.Caption = q8j46fphYL;
                         // The first element of YPMBulAOhq.Tag holds either the all-items marker or
                         // a numeric ID. Any other value makes Convert.ToInt32 throw, and the error
                         // is logged.
                         if (((object[])YPMBulAOhq.Tag)[0].ToString() != clsConst.TreeView_All)
                         {
-                            wWcNecrTNZ.StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])YPMBulAOhq.Tag)[0].ToString()));
+                            objAttendanceManagement.StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])YPMBulAOhq.Tag)[0].ToString()));
                         }
                         else
                         {
-                            wWcNecrTNZ.CallTreeView(true);
+                            objAttendanceManagement.CallTreeView(true);
                         }
-                        Tool.Content = wWcNecrTNZ;
+                        Tool.Content = objAttendanceManagement;
                         break;
                 }
             }

@@ -19,7 +19,6 @@ using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.DocumentViewer;
 using DevExpress.Xpf.DocumentViewer.Themes;
-using Ingress.Map;
 using Timer = System.Timers.Timer;
 using AppLib.lib;
 using AppLib.core;
@@ -37,13 +36,11 @@ using System.Xml.Serialization;
 using System.Web.Script.Serialization;
 using System.ServiceModel;
 using System.Windows.Forms.Integration;
-using EPI.LND.BIOMEC;
 using System.Text;
 using DevExpress.XtraPrinting;
 using Ingress.Monitoring;
 using System.Runtime.CompilerServices;
 using Ingress.Device;
-using Ingress.Report;
 using AppLib;
 
 namespace Ingress
@@ -59,15 +56,15 @@ namespace Ingress
             {
                 // Every module is marked to reload its language strings, so each one refreshes its
                 // captions when it is next shown.
-                GlobalVars.gLanguage_Reload_Device = true;
-                GlobalVars.gLanguage_Reload_User = true;
-                GlobalVars.gLanguage_Reload_Door = true;
-                GlobalVars.gLanguage_Reload_AccessLevels = true;
-                GlobalVars.gLanguage_Reload_Monitoring = true;
-                GlobalVars.gLanguage_Reload_Attendance = true;
-                GlobalVars.gLanguage_Reload_Personnel = true;
-                GlobalVars.gLanguage_Reload_SystemManage = true;
-                GlobalVars.gLangauge_Reload_Report = true;
+                language.gLanguage_Reload_Device = true;
+                language.gLanguage_Reload_User = true;
+                language.gLanguage_Reload_Door = true;
+                language.gLanguage_Reload_AccessLevels = true;
+                language.gLanguage_Reload_Monitoring = true;
+                language.gLanguage_Reload_Attendance = true;
+                language.gLanguage_Reload_Personnel = true;
+                language.gLanguage_Reload_SystemManage = true;
+                language.gLangauge_Reload_Report = true;
 
                 //Load window and panel size to previous saved go
                 if (Ingress.Properties.Settings.Default.WindowState != WindowState.Maximized)
@@ -139,7 +136,7 @@ namespace Ingress
             {
                 // The software type and login-screen setting are read on the timer thread. Only
                 // the captured values are used inside the dispatched action.
-                bool v3 = IngressLib.SoftwareType == TypeOfSoftware.V3;
+                bool v3 = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.V3;
                 bool isWithoutLogin = !IngressLib.SystemSettings.IsEnableLoginScreen;
                 bbiLoginInfo.Dispatcher.BeginInvoke(new Action(() =>
                 {
@@ -191,7 +188,7 @@ namespace Ingress
             bbiSDKVersion.ContentTemplate = CreateStatusBarTemplate(bbiSDKVersion_DataTemplate, clsFuncs.GetSDKVersion());
 
             #region "Software connection"
-            if (IngressLib.SoftwareType == TypeOfSoftware.V3)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.V3)
             {
                 // The V3 software type has no Ingress server connection, so that status item is
                 // hidden instead of filled.
@@ -279,9 +276,9 @@ namespace Ingress
                 ShowToolBar(true);
                 // The door module's Epi object is released on every module switch, even when the
                 // door module is loaded again.
-                if (doorManagement != null)
+                if (objDoorManagement != null)
                 {
-                    doorManagement.DisposeEpiObject();
+                    objDoorManagement.DisposeEpiObject();
                 }
                 SelectedANo = null;
                 vpbCount = 0;
@@ -307,33 +304,33 @@ namespace Ingress
                 {
                     case clsConst.Ingress_Module_Monitoring:
                         ModuleCaptionPanel.Caption = strCaptionMonitoring;
-                        monitoringManagement.LoadUI();
-                        Tool.Content = monitoringManagement;
+                        objMonitorManagement.LoadUI();
+                        Tool.Content = objMonitorManagement;
                         break;
                     case clsConst.Ingress_Module_Device:
                         ModuleCaptionPanel.Caption = strCaptionDevice;
-                        deviceManagement.LoadUI();
-                        Tool.Content = deviceManagement;
+                        objDeviceManagement.LoadUI();
+                        Tool.Content = objDeviceManagement;
                         break;
                     case clsConst.Ingress_Module_User:
                         ModuleCaptionPanel.Caption = strCaptionUser;
-                        userManagement.CallTreeView();
-                        Tool.Content = userManagement;
+                        objUserManagement.CallTreeView();
+                        Tool.Content = objUserManagement;
                         break;
                     case clsConst.Ingress_Module_Door:
                         ModuleCaptionPanel.Caption = strCaptionDoor;
-                        doorManagement.LoadUI();
-                        Tool.Content = doorManagement;
+                        objDoorManagement.LoadUI();
+                        Tool.Content = objDoorManagement;
                         break;
                     case clsConst.Ingress_Module_AccessLevels:
                         ModuleCaptionPanel.Caption = strCaptionAccessLevels;
-                        accessManagement.LoadUI(true);
-                        Tool.Content = accessManagement;
+                        objAccessManagement.LoadUI(true);
+                        Tool.Content = objAccessManagement;
                         break;
                     case clsConst.Ingress_Module_Attendance:
                         ModuleCaptionPanel.Caption = strCaptionAttendance;
-                        attendanceManagement.LoadUI(true);
-                        Tool.Content = attendanceManagement;
+                        objAttendanceManagement.LoadUI(true);
+                        Tool.Content = objAttendanceManagement;
                         break;
                     case clsConst.Ingress_Module_Report:
                         ModuleCaptionPanel.Caption = strCaptionReport;
@@ -344,8 +341,8 @@ namespace Ingress
                         // module at the start of LoadUI.
                         ShowToolBar(false);
                         ModuleCaptionPanel.Caption = strCaptionSystemManage;
-                        systemManagement.LoadUI(true);
-                        Tool.Content = systemManagement;
+                        objSystemManagement.LoadUI(true);
+                        Tool.Content = objSystemManagement;
                         break;
                     default:
                         break;
@@ -374,9 +371,9 @@ namespace Ingress
                     {
                         // Each module is created once and then reused. DoEvents lets the UI redraw
                         // after each heavy constructor.
-                        if (monitoringManagement == null)
+                        if (objMonitorManagement == null)
                         {
-                            monitoringManagement = new Ingress.Monitoring.MonitoringManagement();
+                            objMonitorManagement = new Ingress.Monitoring.MonitoringManagement();
                             DoEvents();
                             // The event sounds are set up only when the monitoring module is first
                             // created.
@@ -389,9 +386,9 @@ namespace Ingress
                     #region "Device"
                     if (IngressLib.UserPrivilege.Device.View)
                     {
-                        if (deviceManagement == null)
+                        if (objDeviceManagement == null)
                         {
-                            deviceManagement = new Ingress.Device.DeviceManagement();
+                            objDeviceManagement = new Ingress.Device.DeviceManagement();
                             DoEvents();
                         }
                     }
@@ -401,9 +398,9 @@ namespace Ingress
                     #region "User"
                     if (IngressLib.UserPrivilege.User.View)
                     {
-                        if (userManagement == null)
+                        if (objUserManagement == null)
                         {
-                            userManagement = new Ingress.User.UserManagement();
+                            objUserManagement = new Ingress.User.UserManagement();
                             DoEvents();
                         }
                     }
@@ -424,9 +421,9 @@ namespace Ingress
                     #region "Door"
                     if (IngressLib.UserPrivilege.Door.View)
                     {
-                        if (doorManagement == null)
+                        if (objDoorManagement == null)
                         {
-                            doorManagement = new Ingress.Door.DoorManagement();
+                            objDoorManagement = new Ingress.Door.DoorManagement();
                             DoEvents();
                         }
                     }
@@ -436,9 +433,9 @@ namespace Ingress
                     #region "AccessLevels"
                     if (IngressLib.UserPrivilege.AccessLevel.View)
                     {
-                        if (accessManagement == null)
+                        if (objAccessManagement == null)
                         {
-                            accessManagement = new Ingress.Access.AccessManagement();
+                            objAccessManagement = new Ingress.Access.AccessManagement();
                             DoEvents();
                         }
                     };
@@ -448,9 +445,9 @@ namespace Ingress
                     #region "Attendance"
                     if (IngressLib.UserPrivilege.Attendance.View)
                     {
-                        if (attendanceManagement == null)
+                        if (objAttendanceManagement == null)
                         {
-                            attendanceManagement = new Ingress.Attendance.AttendanceManagement();
+                            objAttendanceManagement = new Ingress.Attendance.AttendanceManagement();
                             DoEvents();
                         }
                     }
@@ -459,7 +456,7 @@ namespace Ingress
                 case clsConst.Ingress_Module_Report:
                     #region "Report"
                     // The visitor report group is hidden on MS SQL Server databases.
-                    if (IngressLib.SystemSettings.Database == DatabaseType.MS_SQL_SERVER)
+                    if (IngressLib.SystemSettings.Database == DatabaseType.MSSQLServer)
                     {
                         sbVisitorManagement.IsVisible = false;
                     }
@@ -500,15 +497,15 @@ namespace Ingress
                     #region "SystemManage"
                     if (IngressLib.UserPrivilege.SystemSettings.View)
                     {
-                        if (systemManagement == null)
+                        if (objSystemManagement == null)
                         {
-                            systemManagement = new Ingress.systemsetting.SystemManagement(this);
+                            objSystemManagement = new Ingress.systemsetting.SystemManagement(this);
                             DoEvents();
                         }
 
                         // System setup is hidden on MS SQL Server databases and shown for other
                         // database types.
-                        if (IngressLib.SystemSettings.Database == DatabaseType.MS_SQL_SERVER)
+                        if (IngressLib.SystemSettings.Database == DatabaseType.MSSQLServer)
                         {
                             bbiSystemMange_sysinfo_SystemSetup.IsVisible = false;
                         }
@@ -645,9 +642,9 @@ namespace Ingress
                 {
                     scheduledReportOptions.DisposeReportOptions();
                 }
-                if (attendanceManagement != null)
+                if (objAttendanceManagement != null)
                 {
-                    attendanceManagement.DisposeExportScheduler();
+                    objAttendanceManagement.DisposeExportScheduler();
                 }
 
                 // Aborting the tracked threads and then closing the child, popup and dialog
@@ -731,12 +728,12 @@ namespace Ingress
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void StoreViewedMiniMap()
         {
-            if (monitoringManagement != null)
+            if (objMonitorManagement != null)
             {
                 // The mini map is saved only when the monitoring module was created and has a map.
-                if (monitoringManagement.mapGp != null)
+                if (objMonitorManagement.mapGp != null)
                 {
-                    monitoringManagement.mapGp.StoreViewedMap();
+                    objMonitorManagement.mapGp.StoreViewedMap();
                 }
             }
         }

@@ -13,21 +13,14 @@ using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Ribbon;
-using Ingress.CommandQueueScheduler;
-using Ingress.mac;
 using VideoOS.Platform;
 using Container = VideoOS.Platform.Client.Container;
-using Ingress.Enum;
-using Ingress.zkemkeeper;
-using static AppLib.IngressLib;
-using Ingress.CloudConfig;
+using AppLib.IngressLib;
 using NAudio.Wave;
 using Label = System.Windows.Controls.Label;
-using Ingress.ticket;
 using System.Windows.Threading;
 using Ingress.Door;
 using DevExpress.Mvvm;
-using Ingress.CustomizeMessageBoxClass;
 using System.Windows.Controls;
 using System.Threading;
 
@@ -467,7 +460,7 @@ namespace Ingress
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void ShowDeviceCommandQueue()
         {
-            bool isCloud = IngressLib.SoftwareType == TypeOfSoftware.Cloud;
+            bool isCloud = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Cloud;
             // This reads every device row on each call just to test whether any exist.
             bool hasDevice = Function.GetDeviceIngressusAll().Rows.Count > 0;
             // The group's visibility and the button's enabled state use the same condition, so
@@ -545,7 +538,7 @@ namespace Ingress
         {
             // The checks run in a fixed order and stop at the first match, so only one message is
             // shown. The backup or restore state comes first, then pending config, then pending
-            // database change, then no logged-in user.
+            // database change, then no logged-in objUserManagement.
             if (isInBackupRestoreProcess)
             {
                 ShowMessageBox(clsFuncs.PopulateMultilangual("ข้อมูลกำลังอัปเดต กรุณาเลือกทำรายการใหม่อีกครั้ง"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -593,7 +586,7 @@ namespace Ingress
         public static bool IsServerConfigurationChange_NoMessageBox()
         {
             // This checks the same two flags as IsServerConfigurationChange but shows no message.
-            // It does not check the backup or restore state or the logged-in user.
+            // It does not check the backup or restore state or the logged-in objUserManagement.
             if (SystemSettings.IsServerConfigChange)
             {
                 return true;
@@ -749,16 +742,16 @@ namespace Ingress
                     Go_NavBarFormUser.RefreshGridDateTimeFormat();
                 }
 
-                if (Go_NavBarFormTeam != null)
+                if (objMonitorManagement != null)
                 {
-                    if (Go_NavBarFormTeam.mapGp != null)
+                    if (objMonitorManagement.mapGp != null)
                     {
-                        Go_NavBarFormTeam.mapGp.RefreshGridDateTimeFormat();
+                        objMonitorManagement.mapGp.RefreshGridDateTimeFormat();
                     }
 
-                    if (Go_NavBarFormTeam.map != null)
+                    if (objMonitorManagement.map != null)
                     {
-                        Go_NavBarFormTeam.map.RefreshGridDateTimeFormat();
+                        objMonitorManagement.map.RefreshGridDateTimeFormat();
                     }
                 }
 
