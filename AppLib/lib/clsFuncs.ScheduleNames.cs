@@ -38,5 +38,12 @@ namespace AppLib.lib
         {
             return clsCommon.SQLDataTable("SELECT Name, TimeSetID FROM timeset ORDER BY Name");
         }
+
+        /// <summary>The name of a day type (workday, rest day, ...) by its code, for the attendance log; the code itself when there is no such day type.</summary>
+        public static string GetCurrentDayTypeFromDayType(string sDayType)
+        {
+            string sName = clsCommon.SQLGetSingleRecord("SELECT Name FROM daytype WHERE DayTypeID = @id", Params("@id", clsCommon.ToInt(sDayType)));
+            return sName == string.Empty || (sDayType ?? string.Empty).Trim() == string.Empty ? sDayType ?? string.Empty : sName;
+        }
     }
 }
