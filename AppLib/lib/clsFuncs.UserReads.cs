@@ -35,5 +35,11 @@ namespace AppLib.lib
         {
             return clsCommon.SQLGetSingleRecord("SELECT MIN(DepartmentID) FROM department WHERE DepartmentName = @name AND ParentID = 0", Params("@name", (sName ?? string.Empty).Trim()));
         }
+
+        /// <summary>The users in no department (UserID, UserName), for the setup wizard to place.</summary>
+        public static DataTable GetAllUserNoDepartment()
+        {
+            return clsCommon.SQLDataTable("SELECT UserID, Name AS UserName FROM users WHERE DepartmentID = 0 ORDER BY UserID");
+        }
     }
 }
