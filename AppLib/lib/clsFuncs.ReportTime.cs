@@ -47,5 +47,21 @@ namespace AppLib.lib
         {
             return "yyyy-MM-dd HH:mm:ss:fff";
         }
+
+        /// <summary>
+        /// The time a door controller gives a transaction, packed into one number of seconds (a
+        /// month counted as 31 days and a year as 12 months from 2000), as "yyyy-MM-dd HH:mm:ss".
+        /// </summary>
+        public static string Controller_ConvertTimeSecondToCheckTime(int iTimeSecond)
+        {
+            int iSecond = iTimeSecond % 60, iRest = iTimeSecond / 60;
+            int iMinute = iRest % 60; iRest /= 60;
+            int iHour = iRest % 24; iRest /= 24;
+            int iDay = iRest % 31 + 1; iRest /= 31;
+            int iMonth = iRest % 12 + 1;
+            int iYear = iRest / 12 + 2000;
+            return iYear.ToString("0000") + "-" + iMonth.ToString("00") + "-" + iDay.ToString("00") + " " +
+                   iHour.ToString("00") + ":" + iMinute.ToString("00") + ":" + iSecond.ToString("00");
+        }
     }
 }

@@ -19,5 +19,13 @@ namespace Suite.Tests.AppLibTests
             Assert.Equal("01:00", clsFuncs.GetWOSHour(1500, false));
             Assert.Equal("25:00", clsFuncs.GetWOSHour(1500, true));
         }
+
+        [Fact]
+        public void AControllersPackedTimeReadsBackAsItsDate()
+        {
+            // 2026-03-05 08:30:15: ((26 * 12 + 2) * 31 + 4) days, then the time of day.
+            int packed = ((26 * 12 + 2) * 31 + 4) * 86400 + 8 * 3600 + 30 * 60 + 15;
+            Assert.Equal("2026-03-05 08:30:15", clsFuncs.Controller_ConvertTimeSecondToCheckTime(packed));
+        }
     }
 }
