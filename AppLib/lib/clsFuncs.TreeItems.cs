@@ -75,10 +75,19 @@ namespace AppLib.lib
                 item.HeaderTemplate = ArrayHeaderTemplate();
         }
 
-        /// <summary>A tree item whose header is a panel of its image (a pack path) and its text.</summary>
+        /// <summary>
+        /// A tree item whose header is a panel of its image (a pack path), its text
+        /// (LblDepartmentText), a box to rename it in (LblDepartmentModify, hidden until the screen
+        /// shows it) and its count (LblDepartmentCount, UpdateDeparmentCount).
+        /// </summary>
         public static TreeViewItem CreateTreeViewItem(string sText, string sImagePath, bool isExpanded, bool isSelected)
         {
-            return clsCommon.CreateMenuItem(sText, sImagePath ?? string.Empty, isExpanded, isSelected);
+            TreeViewItem item = clsCommon.CreateMenuItem(sText, sImagePath ?? string.Empty, isExpanded, isSelected);
+            StackPanel panel = (StackPanel)item.Header;
+            ((TextBlock)panel.Children[1]).Name = "LblDepartmentText";
+            panel.Children.Add(new TextBox { Name = "LblDepartmentModify", Text = sText, Visibility = Visibility.Collapsed });
+            panel.Children.Add(new TextBlock { Name = "LblDepartmentCount" });
+            return item;
         }
 
         /// <summary>A tree item whose header is a panel of its image (a pack path) and its text.</summary>
