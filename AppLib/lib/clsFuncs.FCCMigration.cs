@@ -35,5 +35,23 @@ namespace AppLib.lib
                 Params("@name", (sName ?? string.Empty).Trim(), "@password", sPassword ?? string.Empty, "@card", (sCardNo ?? string.Empty).Trim(),
                        "@privilege", clsCommon.ToInt(sPrivilege), "@user", (sUserID ?? string.Empty).Trim()));
         }
+
+        /// <summary>Adds a migrated user's fingerprint template of the older format (version 9) for the finger.</summary>
+        public static bool InsertUserFP9(string sUserID, string sTemplate, int iFingerIndex)
+        {
+            return clsSQL.User_InsertFPTemplate(sUserID, iFingerIndex, sTemplate, 0, 0, 9);
+        }
+
+        /// <summary>Adds a migrated user's fingerprint template of version 10 for the finger.</summary>
+        public static bool InsertUserFP10(string sUserID, string sTemplate, int iFingerIndex)
+        {
+            return clsSQL.User_InsertFPTemplate(sUserID, iFingerIndex, sTemplate, 0, 0, 10);
+        }
+
+        /// <summary>Removes every face template of a user before the migration brings its own.</summary>
+        public static bool Migration_ClearAllUserFace(string sUserID)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM userface WHERE UserID = @user", Params("@user", (sUserID ?? string.Empty).Trim()));
+        }
     }
 }
