@@ -51,7 +51,7 @@ namespace AppLib.lib
         /// <summary>Removes every face template of a user before the migration brings its own.</summary>
         public static bool Migration_ClearAllUserFace(string sUserID)
         {
-            return clsCommon.SQLUpdateCommand("DELETE FROM userface WHERE UserID = @user", Params("@user", (sUserID ?? string.Empty).Trim()));
+            return clsSQL.User_RemoveFaceTemplate((sUserID ?? string.Empty).Trim());
         }
     }
 }
