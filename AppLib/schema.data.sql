@@ -51,15 +51,6 @@ CREATE TABLE IF NOT EXISTS cloudlogin (
   txnId VARCHAR(100) NULL
 );
 
--- Public holidays (a day or a span of days).
-CREATE TABLE IF NOT EXISTS holiday (
-  HolidayID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
-  Name VARCHAR(200) NOT NULL DEFAULT '',
-  StartDate DATE NOT NULL,
-  EndDate DATE NOT NULL,
-  Description VARCHAR(500) NOT NULL DEFAULT ''
-);
-
 -- Designations (job titles), a tree: Root is the parent's ID, 0 at the top.
 CREATE TABLE IF NOT EXISTS designation (
   nDesignationID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
@@ -82,4 +73,63 @@ CREATE TABLE IF NOT EXISTS remarkuserrate (
   UserID INT NOT NULL,
   Rate VARCHAR(50) NOT NULL DEFAULT '',
   PRIMARY KEY (WorkCode, UserID)
+);
+
+-- The database cleaning plan: how long each activity's records are kept, and when cleaning runs.
+CREATE TABLE IF NOT EXISTS dbcleaning (
+  Activity VARCHAR(100) NOT NULL PRIMARY KEY,
+  DBcleaning VARCHAR(50) NOT NULL DEFAULT '',
+  ExecutionTime VARCHAR(20) NOT NULL DEFAULT ''
+);
+
+-- The e-mail address of a user (checked for duplicates when a user is saved).
+ALTER TABLE users ADD COLUMN IF NOT EXISTS Email VARCHAR(200) NOT NULL DEFAULT '';
+
+-- The ID of the user's person record on the ADMS server.
+ALTER TABLE users ADD COLUMN IF NOT EXISTS IdAdms VARCHAR(100) NOT NULL DEFAULT '';
+
+-- Health screening records (temperature and mask checks) of users and visitors.
+CREATE TABLE IF NOT EXISTS healthscreening (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  UserId VARCHAR(50) NOT NULL DEFAULT '',
+  LogDate DATE NOT NULL,
+  Time VARCHAR(8) NOT NULL DEFAULT '',
+  Temperature VARCHAR(10) NOT NULL DEFAULT '',
+  Mask VARCHAR(10) NOT NULL DEFAULT '',
+  Remark VARCHAR(500) NOT NULL DEFAULT '',
+  Door VARCHAR(100) NOT NULL DEFAULT '',
+  Visitor VARCHAR(3) NOT NULL DEFAULT 'No',
+  Photo LONGTEXT NULL,
+  KEY ix_healthscreening_date (LogDate)
+);
+
+-- The IDs that the ADMS server gave time sets and doors' access levels.
+ALTER TABLE timeset ADD COLUMN IF NOT EXISTS AdmsID VARCHAR(100) NOT NULL DEFAULT '';
+ALTER TABLE door ADD COLUMN IF NOT EXISTS AdmsID VARCHAR(100) NOT NULL DEFAULT '';
+
+-- Alert settings of the event activities (item key, value, e-mail recipients, message).
+CREATE TABLE IF NOT EXISTS eventactivity (
+  item VARCHAR(100) NOT NULL PRIMARY KEY,
+  value VARCHAR(500) NOT NULL DEFAULT '',
+  email VARCHAR(1000) NOT NULL DEFAULT '',
+  content TEXT NULL
+);
+
+-- Events of the server's services (downloads, reports, backups ...), and the last one viewed.
+CREATE TABLE IF NOT EXISTS servicesevent (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  eventtype INT NOT NULL DEFAULT 0,
+  eventname VARCHAR(200) NOT NULL DEFAULT '',
+  subject VARCHAR(500) NOT NULL DEFAULT '',
+  description TEXT NULL,
+  metadata TEXT NULL,
+  metadata_other TEXT NULL,
+  starttime DATETIME NULL,
+  endtime DATETIME NULL,
+  flag INT NOT NULL DEFAULT 1
+);
+
+CREATE TABLE IF NOT EXISTS eventlastview (
+  id INT NOT NULL PRIMARY KEY,
+  LastID INT NOT NULL DEFAULT 0
 );

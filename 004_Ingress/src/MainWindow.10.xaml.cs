@@ -26,7 +26,6 @@ using System.Security.Authentication;
 using System.Security.Cryptography.X509Certificates;
 using AppLib.IngressLib;
 using System.Security.Policy;
-using Ingress.DoorGroup;
 
 namespace Ingress
 {
@@ -109,7 +108,7 @@ namespace Ingress
                     // A single Read may return part of a server message or several messages at
                     // once, and each read chunk is handed on as one message. Zero bytes means the
                     // server closed the stream, so the loop ends and a reconnect follows.
-                    int bytesRead = ADYB7YZ1pl.Read(bytesFrom, 0, (int)bytesFrom.Length);
+                    int bytesRead = networkStream.Read(bytesFrom, 0, (int)bytesFrom.Length);
                     if (bytesRead == 0)
                     {
                         break;
@@ -123,8 +122,8 @@ namespace Ingress
                     if (SystemSettings.IsServerConfigChange || SystemSettings.IsServerDBChange)
                     {
                         isMustBreak = true;
-                        ADYB7YZ1pl.Close();
-                        FQ1B2KxA6A.Close();
+                        networkStream.Close();
+                        tcpClient.Close();
                         break;
                     }
                     // Each message is handled on its own task so the read loop keeps draining the
@@ -246,7 +245,7 @@ namespace Ingress
         /// </summary>
         protected void Client_TurnOffAlarm(string returndata)
         {
-            if (AwmBxKLyNJ == null) return;
+            if (pnlMonitoring == null) return;
 
             try
             {
@@ -258,17 +257,17 @@ namespace Ingress
 
                     AppLib.lib.clsCommon.AddLogFile(log.eventType, "EventTypeTurnOff");
 
-                    AwmBxKLyNJ.RealTimeRefreshGrid(log, (int)MonitorType.NotResponding);
+                    pnlMonitoring.RealTimeRefreshGrid(log, (int)MonitorType.NotResponding);
                     // The alarm thread for this door is stopped before the thread count is checked
                     // just below. In the other order the last alarm would keep the sound and its
                     // priority running.
                     Client_StopAlarm_KillThread(log, true);
                     // The alarm sound and its priority are cleared only when no door alarm thread
                     // is left. Other doors that still have alarms keep it playing.
-                    if (BGeBUAtiP2.Count == 0)
+                    if (gTempThreadListOfFloatingWindow.Count == 0)
                     {
                         SystemSettings.SoundPriority = 0;
-                        AKCBColZYD.Stop();
+                        gAlertSound_Current.Stop();
                     }
                     // The first argument of PlaySound is 1 for a controller door and 0 for any
                     // other door. The same rule is used in the remote open/close handler.
@@ -291,7 +290,7 @@ namespace Ingress
 
         protected void Client_TurnOnAlarm(string returndata)
         {
-            if (AwmBxKLyNJ == null) return;
+            if (pnlMonitoring == null) return;
 
             try
             {
@@ -306,7 +305,7 @@ namespace Ingress
                     {
                         RefreshAllDoorsStatus(log.iddoor);
 
-                        AwmBxKLyNJ.RealTimeRefreshGrid(log, (int)MonitorType.EventIn);
+                        pnlMonitoring.RealTimeRefreshGrid(log, (int)MonitorType.EventIn);
 
                         // to check any controller door
                         int idVisualMap = clsFuncs.GetVisualMapIDByDoorID(log.iddoor);
@@ -346,7 +345,7 @@ namespace Ingress
 
         protected void Client_UserVerify(string returndata)
         {
-            if (AwmBxKLyNJ == null) return;
+            if (pnlMonitoring == null) return;
 
             try
             {
@@ -363,7 +362,7 @@ namespace Ingress
                         {
                             return;
                         }
-                        AwmBxKLyNJ.RealTimeRefreshGrid(log, (int)MonitorType.Transaction);
+                        pnlMonitoring.RealTimeRefreshGrid(log, (int)MonitorType.Transaction);
 
                         ShowMapRealtimeEvent(log, (int)MonitorType.Transaction, false, 0);
 
@@ -383,7 +382,7 @@ namespace Ingress
         {
             try
             {
-                if (AwmBxKLyNJ == null)
+                if (pnlMonitoring == null)
                 {
                     return;
                 }
@@ -399,7 +398,7 @@ namespace Ingress
 
                     AppLib.lib.clsCommon.AddLogFile(log.eventType, "EventTypeRemote");
 
-                    AwmBxKLyNJ.RealTimeRefreshGrid(log, (int)MonitorType.RemoteOpenClose);
+                    pnlMonitoring.RealTimeRefreshGrid(log, (int)MonitorType.RemoteOpenClose);
                     ShowMapRealtimeEvent(log, (int)MonitorType.RemoteOpenClose, false, 0);
                     if(clsFuncs.IsControllerDoor(log.iddoor))
                     {
@@ -422,7 +421,7 @@ namespace Ingress
         protected void Client_RefreshDoorStatus(string idDevice)
         {
 
-            if (AwmBxKLyNJ == null) return;
+            if (pnlMonitoring == null) return;
 
             if (SystemSettings.IsMonitoring)
             {
@@ -450,7 +449,7 @@ namespace Ingress
 
         protected void Client_DoorEventLog(string returndata)
         {
-            if (AwmBxKLyNJ == null) return;
+            if (pnlMonitoring == null) return;
 
             try
             {
@@ -464,7 +463,7 @@ namespace Ingress
                         if (log.iddoor != "")
                         {
                             // refresh realtime grid 
-                            AwmBxKLyNJ.RealTimeRefreshGrid(log, (int)MonitorType.DoorEvent);
+                            pnlMonitoring.RealTimeRefreshGrid(log, (int)MonitorType.DoorEvent);
                             ShowMapRealtimeEvent(log, (int)MonitorType.DoorEvent, false, 0);
                             RefreshAllDoorsStatus(log.iddoor);
                         }
@@ -483,7 +482,7 @@ namespace Ingress
         {
             try
             {
-                if (AwmBxKLyNJ == null)
+                if (pnlMonitoring == null)
                 {
                     return;
                 }
@@ -501,7 +500,7 @@ namespace Ingress
                     {
 
                         // refresh realtime grid 
-                        AwmBxKLyNJ.RealTimeRefreshGrid(log, (int)MonitorType.DoorEvent);
+                        pnlMonitoring.RealTimeRefreshGrid(log, (int)MonitorType.DoorEvent);
 
                         ShowMapRealtimeEvent(log, (int)MonitorType.DoorEvent, false, 0);
                     }
@@ -520,7 +519,7 @@ namespace Ingress
         {
             try
             {
-                if (AwmBxKLyNJ == null) return;
+                if (pnlMonitoring == null) return;
 
                 if (SystemSettings.IsMonitoring)
                 {
@@ -576,7 +575,7 @@ namespace Ingress
                                     doorname = clsFuncs.GetDoorNameByDoorId(doorTable.Rows[i][0].ToString()),
                                     iddoor = doorTable.Rows[i][0].ToString(),
                                 };
-                                AwmBxKLyNJ.RealTimeRefreshGrid(log, -1);
+                                pnlMonitoring.RealTimeRefreshGrid(log, -1);
                                 // The main map window is updated only in module "IN-MM-F01" with
                                 // the "MON" view. KoEB5fXsgN 0 chooses mapGp, any other value
                                 // chooses map.
@@ -584,19 +583,19 @@ namespace Ingress
                                 {
                                     if (KoEB5fXsgN == 0)
                                     {
-                                        if (BotNjELktx.mapGp != null) BotNjELktx.mapGp.RealTimeRefreshGrid(log, -1);
+                                        if (objMonitorManagement.mapGp != null) objMonitorManagement.mapGp.RealTimeRefreshGrid(log, -1);
                                     }
                                     else
                                     {
-                                        if (BotNjELktx.map != null) BotNjELktx.map.RealTimeRefreshGrid(log, -1);
+                                        if (objMonitorManagement.map != null) objMonitorManagement.map.RealTimeRefreshGrid(log, -1);
                                     }
                                 }
 
                                 // Access to the popup map list is locked because other pool tasks
                                 // can run these handlers at the same time.
-                                lock (Gn1BRLgIof)
+                                lock (gTempListOfVisualMapForm)
                                 {
-                                    foreach (Door.PopupVisualMap dr in Gn1BRLgIof)
+                                    foreach (Door.PopupVisualMap dr in gTempListOfVisualMapForm)
                                     {
                                         dr.RealTimeRefreshGrid(log, -1);
                                     }
@@ -631,7 +630,7 @@ namespace Ingress
                                 doorname = "",
                                 iddoor = ""
                             };
-                            AwmBxKLyNJ.RealTimeRefreshGrid(log, -1);
+                            pnlMonitoring.RealTimeRefreshGrid(log, -1);
 
                             SystemEvents_PlaySound(0, log.eventType);
                         }
@@ -653,23 +652,23 @@ namespace Ingress
             {
                 if (KoEB5fXsgN == 0)
                 {
-                    if (BotNjELktx.mapGp != null)
+                    if (objMonitorManagement.mapGp != null)
                     {
-                        BotNjELktx.mapGp.RealTimeRefreshGrid(log, type);
+                        objMonitorManagement.mapGp.RealTimeRefreshGrid(log, type);
                     }
                 }
                 else
                 {
-                    if (BotNjELktx.map != null)
+                    if (objMonitorManagement.map != null)
                     {
-                        BotNjELktx.map.RealTimeRefreshGrid(log, type);
+                        objMonitorManagement.map.RealTimeRefreshGrid(log, type);
                     }
                 }
             }
 
-            lock (Gn1BRLgIof)
+            lock (gTempListOfVisualMapForm)
             {
-                foreach (Ingress.Door.PopupVisualMap frm in Gn1BRLgIof)
+                foreach (Ingress.Door.PopupVisualMap frm in gTempListOfVisualMapForm)
                 {
                     frm.RealTimeRefreshGrid(log, type);
                 }
@@ -682,23 +681,23 @@ namespace Ingress
             {
                 if (KoEB5fXsgN == 0)
                 {
-                    if (BotNjELktx.mapGp != null)
+                    if (objMonitorManagement.mapGp != null)
                     {
-                        BotNjELktx.mapGp.RealTimeRefreshGrid(listLog, type);
+                        objMonitorManagement.mapGp.RealTimeRefreshGrid(listLog, type);
                     }
                 }
                 else
                 {
-                    if (BotNjELktx.map != null)
+                    if (objMonitorManagement.map != null)
                     {
-                        BotNjELktx.map.RealTimeRefreshGrid(listLog, type);
+                        objMonitorManagement.map.RealTimeRefreshGrid(listLog, type);
                     }
                 }
             }
 
-            lock (Gn1BRLgIof)
+            lock (gTempListOfVisualMapForm)
             {
-                foreach (Ingress.Door.PopupVisualMap frm in Gn1BRLgIof)
+                foreach (Ingress.Door.PopupVisualMap frm in gTempListOfVisualMapForm)
                 {
                     frm.RealTimeRefreshGrid(listLog, type);
                 }
@@ -710,18 +709,18 @@ namespace Ingress
         protected void Client_StopAlarm_KillThread(EventLog log, bool showMapEvent)
         {
             // kill thread
-            lock (BGeBUAtiP2)
+            lock (gTempThreadListOfFloatingWindow)
             {
                 // Only the first thread whose name equals the door id is stopped. The break is
                 // also needed because RemoveAt shifts the indexes and the loop counts upward.
-                for (int i = 0; i <= BGeBUAtiP2.Count - 1; i++)
+                for (int i = 0; i <= gTempThreadListOfFloatingWindow.Count - 1; i++)
                 {
-                    if (BGeBUAtiP2[i].Name == log.iddoor)
+                    if (gTempThreadListOfFloatingWindow[i].Name == log.iddoor)
                     {
                         // Thread.Abort raises ThreadAbortException inside the alarm thread, which
                         // can stop it at any point in its work.
-                        BGeBUAtiP2[i].Abort();
-                        BGeBUAtiP2.RemoveAt(i);
+                        gTempThreadListOfFloatingWindow[i].Abort();
+                        gTempThreadListOfFloatingWindow.RemoveAt(i);
                         break;
                     }
                 }
@@ -738,9 +737,9 @@ namespace Ingress
                     ShowMapRealtimeEvent(log, (int)MonitorType.NotResponding, false, 0);
                 }
 
-                lock (Gn1BRLgIof)
+                lock (gTempListOfVisualMapForm)
                 {
-                    foreach (Ingress.Door.PopupVisualMap frm in Gn1BRLgIof)
+                    foreach (Ingress.Door.PopupVisualMap frm in gTempListOfVisualMapForm)
                     {
                         // Only the first popup showing this map is told to stop. Further popups of
                         // the same map keep the alarm.
@@ -755,16 +754,16 @@ namespace Ingress
                 {
                     if (KoEB5fXsgN == 0)
                     {
-                        if (BotNjELktx.mapGp != null)
+                        if (objMonitorManagement.mapGp != null)
                         {
-                            BotNjELktx.mapGp.StopAlarm(idVisualMap.ToString(), log.iddoor);
+                            objMonitorManagement.mapGp.StopAlarm(idVisualMap.ToString(), log.iddoor);
                         }
                     }
                     else if (KoEB5fXsgN == idVisualMap)
                     {
-                        if (BotNjELktx.map != null)
+                        if (objMonitorManagement.map != null)
                         {
-                            BotNjELktx.map.StopAlarm(log.iddoor);
+                            objMonitorManagement.map.StopAlarm(log.iddoor);
                         }
                     }
                 }

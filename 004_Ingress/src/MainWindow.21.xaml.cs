@@ -14,15 +14,7 @@ using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.XtraCharts;
 using DevExpress.XtraPrinting;
-using Ingress.Forms;
-using Ingress.Forms.Common;
-using Ingress.Theme;
-using Ingress.Widget;
 using Ingressus;
-using Ingressus.deviceLib;
-using Ingressus.lib;
-using Ingressus.lib.DevExpress_Utils;
-using Ingressus.Windows_Api;
 using System;
 using System.Data;
 using System.DirectoryServices;
@@ -35,18 +27,12 @@ using System.Web;
 using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Interop;
-using Ingress.Widget.IngressMap;
 using System.Windows.Threading;
-using Ingress.Models;
 using Ingress.Properties;
 using VideoOS.Platform;
 using System.ServiceModel;
-using Ingress.Widget.IngressMonitoring;
-using Ingress.Forms.Event;
-using Ingress.Widget.Ribbon;
 using DevExpress.Xpf.Bars;
 using Microsoft.VisualBasic;
-using Ingress.Forms.Visitor;
 
 namespace Ingress
 {
@@ -153,7 +139,7 @@ namespace Ingress
                 bbiLoginInfo.Content = AppLib.Data.Function.StringDisplay(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1961410) + OTRBvVB3CF + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1961418), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1961428));
                 return;
             }
-            TimeSpan elapsed = IotBnSVDZJ.Elapsed;
+            TimeSpan elapsed = stopWatchIdleTime.Elapsed;
             // The non-short-circuit & evaluates both flags, which has no effect here because they
             // are plain bools.
             if (IsV3 & IsWithoutLogin)
@@ -164,7 +150,7 @@ namespace Ingress
 
         private async void bbiRemoveDevice_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            await x2vNx6c9r2.RemoveDevice();
+            await objDeviceManagement.RemoveDevice();
         }
 
         private delegate void NoArgDelegate();

@@ -9,16 +9,14 @@ namespace AppLib.lib
 {
     public static partial class clsFuncs
     {
-        /// <summary>The colours that a colour code (0 to 8, as the colour lists number them) stands for; 0 and unknown codes are the default (white).</summary>
-        private static readonly Color[] arrCodeColors =
-        {
-            Colors.White, Colors.LightGray, Colors.Violet, Colors.Aqua, Colors.LightBlue,
-            Colors.LightGreen, Colors.LightYellow, Colors.LightSalmon, Colors.LightCoral
-        };
-
-        /// <summary>The brush of a colour code (0 default, 1 light grey, 2 violet, 3 aqua, 4 light blue, 5 light green, 6 light yellow, 7 light salmon, 8 light coral).</summary>
+        /// <summary>The brush of a colour code (0 default, 1 light grey, 2 violet, 3 aqua, 4 light blue, 5 light green, 6 light yellow, 7 light salmon, 8 light coral); 0 and unknown codes are the default (white).</summary>
         public static SolidColorBrush getColorFrom(string sColorCode)
         {
+            Color[] arrCodeColors =
+            {
+                Colors.White, Colors.LightGray, Colors.Violet, Colors.Aqua, Colors.LightBlue,
+                Colors.LightGreen, Colors.LightYellow, Colors.LightSalmon, Colors.LightCoral
+            };
             int iCode = clsCommon.ToInt(sColorCode);
             return new SolidColorBrush(iCode >= 0 && iCode < arrCodeColors.Length ? arrCodeColors[iCode] : arrCodeColors[0]);
         }
@@ -77,10 +75,19 @@ namespace AppLib.lib
                 item.HeaderTemplate = ArrayHeaderTemplate();
         }
 
-        /// <summary>A tree item whose header is a panel of its image (a pack path) and its text.</summary>
+        /// <summary>
+        /// A tree item whose header is a panel of its image (a pack path), its text
+        /// (LblDepartmentText), a box to rename it in (LblDepartmentModify, hidden until the screen
+        /// shows it) and its count (LblDepartmentCount, UpdateDeparmentCount).
+        /// </summary>
         public static TreeViewItem CreateTreeViewItem(string sText, string sImagePath, bool isExpanded, bool isSelected)
         {
-            return clsCommon.CreateMenuItem(sText, sImagePath ?? string.Empty, isExpanded, isSelected);
+            TreeViewItem item = clsCommon.CreateMenuItem(sText, sImagePath ?? string.Empty, isExpanded, isSelected);
+            StackPanel panel = (StackPanel)item.Header;
+            ((TextBlock)panel.Children[1]).Name = "LblDepartmentText";
+            panel.Children.Add(new TextBox { Name = "LblDepartmentModify", Text = sText, Visibility = Visibility.Collapsed });
+            panel.Children.Add(new TextBlock { Name = "LblDepartmentCount" });
+            return item;
         }
 
         /// <summary>A tree item whose header is a panel of its image (a pack path) and its text.</summary>

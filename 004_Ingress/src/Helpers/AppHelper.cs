@@ -10,7 +10,6 @@ using System.Windows.Media;
 using AppLib;
 using AppLib.core;
 using AppLib.lib;
-using Ingress.Resources;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
@@ -329,7 +328,7 @@ namespace Ingress.Helpers
                 SystemSettings.SoftwareName = clsConst.Application_Name +StringTable.Get(1202132) + clsConst.Application_Version_Display;
                 SystemSettings.AppVersion = version.ToString();
                 SystemSettings.IsTAFeatureOnly = false;
-                SoftwareType = TypeOfSoftware.None;
+                SystemSettings.SoftwareType = TypeOfSoftware.None;
             }
             catch { }
         }
