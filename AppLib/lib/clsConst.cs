@@ -424,7 +424,7 @@ namespace AppLib.lib
         public const string TREE_NODE_TYPE_MULTICARD_USERGROUP = "TREE_NODE_TYPE_MULTICARD_USERGROUP";
         public const string TREE_NODE_TYPE_MULTICARD_USERGROUP_GROUPUSER = "TREE_NODE_TYPE_MULTICARD_USERGROUP_GROUPUSER";
         public const string TREE_NODE_TYPE_ZONE = "TREE_NODE_TYPE_ZONE";
-        public const string TableDoorCamera_Description = "TableDoorCamera_Description";
+        public const string TableDoorCamera_Description = "description";
         public const string TransactionLogPath = "TransactionLogPath";
         public const string TreeNodeType_Device = "TreeNodeType_Device";
         public const string TreeNodeType_Door = "TreeNodeType_Door";
