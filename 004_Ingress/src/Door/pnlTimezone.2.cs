@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using AppLib.Data;
 using AppLib.lib;
-using jgbYkuFjnRKG2CdiHit5ly8ym81Fno2IJ3.sVs1monYI0VsfeO7P;
 
 namespace Ingress.Door
 {
@@ -21,12 +20,12 @@ namespace Ingress.Door
         }
         protected bool UpdateTimezoneInfo()
         {
-            string itemId = MainWindow.SELECTED_ITEM_ID.ToString();
+            string itemId = MainWindow.KoEB5fXsgN.ToString();
 
             // Both old values are read from the first row of the loaded settings, so that table
             // must hold at least one row before this runs.
-            string oldName = FRG1FfJOFT9.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779082)].ToString();
-            string oldDesc = FRG1FfJOFT9.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779094)].ToString();
+            string oldName = dtTimezoneDetails.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779082)].ToString();
+            string oldDesc = dtTimezoneDetails.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779094)].ToString();
             // The stored text is compared with the trimmed input, so changes to leading or
             // trailing spaces alone are not saved.
             if (!oldName.Equals(txtName.Text.Trim()))
@@ -73,7 +72,7 @@ namespace Ingress.Door
                 tr.Header = GENERAL_FUNCS.TreeView.CreateHeaderForControlLogo(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779312), txtName.Text.Trim());
                 tr.Tag = new object[]
                 {
-                    MainWindow.SELECTED_ITEM_ID.ToString(),
+                    MainWindow.KoEB5fXsgN.ToString(),
                 txtName.Text.Trim(),
                 Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779410),
                 Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779416)
@@ -90,15 +89,15 @@ namespace Ingress.Door
         {
             bool change = false;
 
-            string itemId = MainWindow.SELECTED_ITEM_ID.ToString();
+            string itemId = MainWindow.KoEB5fXsgN.ToString();
 
-            string itemName = FRG1FfJOFT9.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779446)].ToString();
+            string itemName = dtTimezoneDetails.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779446)].ToString();
 
             // The three slot values are joined with no separator, so this comparison only detects
             // a change correctly if each slot has a fixed width.
             string newTimezones = timezone1 + timezone2 + timezone3;
 
-            if (FRG1FfJOFT9.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779458)].ToString() != newTimezones)
+            if (dtTimezoneDetails.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779458)].ToString() != newTimezones)
             {
                 // Each slot is audited separately against its cached value, but only when the
                 // joined string differs from the stored one, and before the save is attempted, so
@@ -116,7 +115,7 @@ namespace Ingress.Door
                     clsFuncs.WriteAuditTrail(Convert.ToString(clsConst.ClientLog_TableName.tbl_PermanentDoorOpenTimezoneSettings), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779650), itemId, itemName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779688), Try1FYyfPot, timezone3, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779716));
                 }
 
-                if (clsFuncs.UpdatePermenantDoorOpenTimezoneSettings(MainWindow.SELECTED_ITEM_ID.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779736), newTimezones))
+                if (clsFuncs.UpdatePermenantDoorOpenTimezoneSettings(MainWindow.KoEB5fXsgN.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779736), newTimezones))
                 {
                     change = true;
 
@@ -125,10 +124,10 @@ namespace Ingress.Door
 
             // Any difference in the flags marks a change even if the save below fails, because its
             // result is not checked.
-            if (FRG1FfJOFT9.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779756)].ToString() != flag2 + flag3)
+            if (dtTimezoneDetails.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779756)].ToString() != flag2 + flag3)
             {
                 change = true;
-                clsFuncs.UpdatePermenantDoorOpenTimezoneSettings(MainWindow.SELECTED_ITEM_ID.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779768), flag2 + flag3);
+                clsFuncs.UpdatePermenantDoorOpenTimezoneSettings(MainWindow.KoEB5fXsgN.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779768), flag2 + flag3);
             }
 
             // The controllers are flagged for sync and the alert shown only when something was
