@@ -32,16 +32,288 @@ CREATE TABLE IF NOT EXISTS users (
   UserID VARCHAR(50) NOT NULL PRIMARY KEY,
   Name VARCHAR(200) NOT NULL DEFAULT '',
   Photo LONGTEXT NULL,
-  IsTerminated VARCHAR(1) NOT NULL DEFAULT '0'
+  IsTerminated VARCHAR(1) NOT NULL DEFAULT '0',
+  CardNo VARCHAR(50) NOT NULL DEFAULT '',
+  Password VARCHAR(100) NOT NULL DEFAULT '',
+  Privilege INT NOT NULL DEFAULT 0,
+  Enabled TINYINT NOT NULL DEFAULT 1,
+  DepartmentID INT NOT NULL DEFAULT 0,
+  DutyGroup VARCHAR(50) NOT NULL DEFAULT '',
+  IsSuspended TINYINT NOT NULL DEFAULT 0,
+  SuspendedDate DATETIME NULL,
+  KEY ix_users_cardno (CardNo)
 );
 
--- Fingerprint templates of the employees.
+-- Further details of the employees (one row each, added when first set).
+CREATE TABLE IF NOT EXISTS userinfo (
+  UserID VARCHAR(50) NOT NULL PRIMARY KEY,
+  PayClass VARCHAR(50) NULL,
+  PayClassID VARCHAR(50) NULL,
+  SchedulePair_ID VARCHAR(50) NULL,
+  LastUpdate VARCHAR(50) NULL
+);
+
+-- Cards reported lost or stolen.
+CREATE TABLE IF NOT EXISTS cardloss (
+  CardNo VARCHAR(50) NOT NULL PRIMARY KEY,
+  ReportedDate DATETIME NULL
+);
+
+-- Fingerprint templates of the employees (Version 10, or 9 for the older format).
 CREATE TABLE IF NOT EXISTS usertemplate (
   id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   UserID VARCHAR(50) NOT NULL,
   FingerIndex INT NOT NULL DEFAULT 0,
   Template LONGTEXT NOT NULL,
+  Version INT NOT NULL DEFAULT 10,
   KEY ix_usertemplate_userid (UserID)
+);
+
+-- Face templates of the employees.
+CREATE TABLE IF NOT EXISTS userface (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  UserID VARCHAR(50) NOT NULL,
+  FaceIndex INT NOT NULL DEFAULT 0,
+  Template LONGTEXT NOT NULL,
+  Length INT NOT NULL DEFAULT 0,
+  KEY ix_userface_userid (UserID)
+);
+
+-- Access control: time zones (time spans; holiday time zones too), time sets of up to three
+-- time zones, holidays, verify types with the verify mode of each week day, access groups.
+CREATE TABLE IF NOT EXISTS timezone (
+  TimeZoneID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  TimeSpans VARCHAR(500) NOT NULL DEFAULT '',
+  IsHoliday TINYINT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS timeset (
+  TimeSetID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  Zone1 INT NOT NULL DEFAULT 0,
+  Zone2 INT NOT NULL DEFAULT 0,
+  Zone3 INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS holiday (
+  HolidayID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL DEFAULT '',
+  HolidayDate DATE NOT NULL,
+  TimeZoneID INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS verify (
+  VerifyID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS verifyday (
+  VerifyID INT NOT NULL,
+  Weekday INT NOT NULL,
+  VerifyMode VARCHAR(50) NOT NULL DEFAULT '',
+  TimeSpan VARCHAR(100) NOT NULL DEFAULT '',
+  PRIMARY KEY (VerifyID, Weekday)
+);
+
+CREATE TABLE IF NOT EXISTS accessgroup (
+  AccessGroupID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  UserGroup INT NOT NULL DEFAULT 0,
+  TimeSetID INT NOT NULL DEFAULT 0
+);
+
+-- Members of the access groups.
+CREATE TABLE IF NOT EXISTS accessgroup_user (
+  AccessGroupID INT NOT NULL,
+  UserID VARCHAR(50) NOT NULL,
+  PRIMARY KEY (AccessGroupID, UserID)
+);
+
+-- Departments (a tree by ParentID; 0 is the top).
+CREATE TABLE IF NOT EXISTS department (
+  DepartmentID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DepartmentName VARCHAR(200) NOT NULL,
+  ParentID INT NOT NULL DEFAULT 0,
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  Color VARCHAR(20) NOT NULL DEFAULT ''
+);
+
+-- Leave types.
+CREATE TABLE IF NOT EXISTS leavetype (
+  LeaveTypeID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(100) NOT NULL,
+  Description VARCHAR(500) NOT NULL DEFAULT ''
+);
+
+-- Remarks and the work codes that the terminals send.
+CREATE TABLE IF NOT EXISTS remark (
+  RemarkID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Remark VARCHAR(200) NOT NULL,
+  WorkCode VARCHAR(50) NOT NULL DEFAULT '',
+  Description VARCHAR(500) NOT NULL DEFAULT ''
+);
+
+-- Pay rates of the remarks.
+CREATE TABLE IF NOT EXISTS remarkrate (
+  RemarkID INT NOT NULL,
+  RateName VARCHAR(100) NOT NULL,
+  RateValue VARCHAR(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (RemarkID, RateName)
+);
+
+-- Pay classes.
+CREATE TABLE IF NOT EXISTS payclass (
+  PayClassID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(100) NOT NULL,
+  Description VARCHAR(500) NOT NULL DEFAULT ''
+);
+
+-- Day types (workday, rest day, off day, holiday ...).
+CREATE TABLE IF NOT EXISTS daytype (
+  DayTypeID INT NOT NULL PRIMARY KEY,
+  Name VARCHAR(100) NOT NULL,
+  Color VARCHAR(20) NOT NULL DEFAULT '',
+  IsCalculate TINYINT NOT NULL DEFAULT 1
+);
+
+-- Devices (terminals and door controllers).
+CREATE TABLE IF NOT EXISTS device (
+  DeviceID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DeviceName VARCHAR(200) NOT NULL DEFAULT '',
+  IPAddress VARCHAR(100) NOT NULL DEFAULT '',
+  Port INT NOT NULL DEFAULT 4370,
+  CommKey VARCHAR(20) NOT NULL DEFAULT '0',
+  MachineNo INT NOT NULL DEFAULT 1,
+  SerialNo VARCHAR(50) NOT NULL DEFAULT '',
+  Model VARCHAR(100) NOT NULL DEFAULT '',
+  ClassNum INT NOT NULL DEFAULT 0,
+  KeyLock VARCHAR(100) NOT NULL DEFAULT '',
+  ConnectionStatus VARCHAR(1) NOT NULL DEFAULT '0',
+  Enabled TINYINT NOT NULL DEFAULT 1,
+  LastDownloadTime DATETIME NULL
+);
+
+-- Door groups and doors.
+CREATE TABLE IF NOT EXISTS doorgroup (
+  DoorGroupID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  ParentID INT NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS door (
+  DoorID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DoorName VARCHAR(200) NOT NULL DEFAULT '',
+  DoorType VARCHAR(50) NOT NULL DEFAULT '',
+  DoorNo INT NOT NULL DEFAULT 1,
+  DeviceID INT NOT NULL DEFAULT 0,
+  DoorGroupID INT NOT NULL DEFAULT 0,
+  VerifyID INT NOT NULL DEFAULT 0
+);
+
+-- Doors of the access groups.
+CREATE TABLE IF NOT EXISTS accessgroup_door (
+  AccessGroupID INT NOT NULL,
+  DoorID INT NOT NULL,
+  PRIMARY KEY (AccessGroupID, DoorID)
+);
+
+-- Commands queued for the application server and their results.
+CREATE TABLE IF NOT EXISTS clientcmd (
+  CmdID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DeviceID INT NOT NULL DEFAULT 0,
+  Command TEXT NOT NULL,
+  Status INT NOT NULL DEFAULT 0,
+  ErrorCode VARCHAR(50) NOT NULL DEFAULT '',
+  CreatedTime DATETIME NULL
+);
+
+-- Schedules, with their settings and week days kept as named fields.
+CREATE TABLE IF NOT EXISTS schedule (
+  ScheduleID VARCHAR(50) NOT NULL PRIMARY KEY,
+  ScheduleName VARCHAR(200) NOT NULL DEFAULT '',
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  ScheduleType INT NOT NULL DEFAULT 0,
+  PayClass VARCHAR(50) NOT NULL DEFAULT '',
+  WorkMode VARCHAR(50) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE IF NOT EXISTS schedulesetting (
+  ScheduleID VARCHAR(50) NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Value TEXT NULL,
+  PRIMARY KEY (ScheduleID, Name)
+);
+
+CREATE TABLE IF NOT EXISTS scheduleweekday (
+  ScheduleID VARCHAR(50) NOT NULL,
+  Weekday INT NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Value TEXT NULL,
+  PRIMARY KEY (ScheduleID, Weekday, Name)
+);
+
+-- Rosters and the fields of their calendar days.
+CREATE TABLE IF NOT EXISTS roster (
+  RosterID VARCHAR(50) NOT NULL PRIMARY KEY,
+  RosterName VARCHAR(200) NOT NULL DEFAULT '',
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  RosterType INT NOT NULL DEFAULT 0,
+  DutyGroup VARCHAR(50) NOT NULL DEFAULT '',
+  DuplicateTime VARCHAR(50) NULL,
+  OpenScheduleDate VARCHAR(50) NULL,
+  OpenSchedCode VARCHAR(50) NULL
+);
+
+CREATE TABLE IF NOT EXISTS rostercalendar (
+  RosterID VARCHAR(50) NOT NULL,
+  WorkDate DATE NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Value TEXT NULL,
+  PRIMARY KEY (RosterID, WorkDate, Name)
+);
+
+-- Planner: the code (schedule, leave, day type) of each user's day (user "" for all users),
+-- and further fields of the day.
+CREATE TABLE IF NOT EXISTS planner (
+  UserID VARCHAR(50) NOT NULL,
+  WorkDate DATE NOT NULL,
+  Code VARCHAR(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (UserID, WorkDate)
+);
+
+CREATE TABLE IF NOT EXISTS plannerfield (
+  UserID VARCHAR(50) NOT NULL,
+  WorkDate DATE NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Value TEXT NULL,
+  PRIMARY KEY (UserID, WorkDate, Name)
+);
+
+-- Attendance sheet: the worked-out fields of each user's day.
+CREATE TABLE IF NOT EXISTS attendancesheet (
+  UserID VARCHAR(50) NOT NULL,
+  WorkDate DATE NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Value TEXT NULL,
+  PRIMARY KEY (UserID, WorkDate, Name)
+);
+
+-- Export settings and the fields of the export templates, as named values.
+CREATE TABLE IF NOT EXISTS exportsetting (
+  Code VARCHAR(100) NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Value TEXT NULL,
+  PRIMARY KEY (Code, Name)
+);
+
+CREATE TABLE IF NOT EXISTS exporttemplatefield (
+  Kind VARCHAR(20) NOT NULL,
+  TemplateID VARCHAR(50) NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Value TEXT NULL,
+  PRIMARY KEY (Kind, TemplateID, Name)
 );
 
 -- Attendance records (punches) with their checksums.
@@ -71,7 +343,8 @@ CREATE TABLE IF NOT EXISTS devicetransactionlog (
   checktype INT NOT NULL DEFAULT 0,
   workcode INT NOT NULL DEFAULT 0,
   description VARCHAR(200) NOT NULL DEFAULT '',
-  status INT NOT NULL DEFAULT 0
+  status INT NOT NULL DEFAULT 0,
+  cardno VARCHAR(50) NULL
 );
 
 -- Audit trail of what the system users did.
