@@ -18,7 +18,15 @@ CREATE TABLE IF NOT EXISTS systemuser (
 CREATE TABLE IF NOT EXISTS systemrole (
   SystemRoleID INT NOT NULL PRIMARY KEY,
   RoleName VARCHAR(100) NOT NULL,
-  CanLoginBRASARIX VARCHAR(1) NOT NULL DEFAULT '0'
+  CanLoginBRASARIX VARCHAR(1) NOT NULL DEFAULT '0',
+  IsAdministrator TINYINT NOT NULL DEFAULT 0
+);
+
+-- The privileges (keys such as "User.View") granted to each role; an administrator role holds all.
+CREATE TABLE IF NOT EXISTS systemroleprivilege (
+  SystemRoleID INT NOT NULL,
+  Privilege VARCHAR(100) NOT NULL,
+  PRIMARY KEY (SystemRoleID, Privilege)
 );
 
 -- System settings: one value for each code (SETTINGS_CODE_n, "DateTimeFormat", ...).
@@ -39,6 +47,10 @@ CREATE TABLE IF NOT EXISTS users (
   Enabled TINYINT NOT NULL DEFAULT 1,
   DepartmentID INT NOT NULL DEFAULT 0,
   DutyGroup VARCHAR(50) NOT NULL DEFAULT '',
+  FirstName VARCHAR(100) NOT NULL DEFAULT '',
+  LastName VARCHAR(100) NOT NULL DEFAULT '',
+  EmployeeID VARCHAR(50) NOT NULL DEFAULT '',
+  IssueDate DATETIME NULL,
   IsSuspended TINYINT NOT NULL DEFAULT 0,
   SuspendedDate DATETIME NULL,
   KEY ix_users_cardno (CardNo)
@@ -51,6 +63,27 @@ CREATE TABLE IF NOT EXISTS userinfo (
   PayClassID VARCHAR(50) NULL,
   SchedulePair_ID VARCHAR(50) NULL,
   LastUpdate VARCHAR(50) NULL
+);
+
+-- Fields that the users' records define beyond the standard ones.
+CREATE TABLE IF NOT EXISTS userdefinedfield (
+  XTypeNo INT NOT NULL PRIMARY KEY,
+  XTitle VARCHAR(100) NOT NULL DEFAULT '',
+  XType VARCHAR(20) NOT NULL DEFAULT '',
+  Alias VARCHAR(100) NOT NULL DEFAULT ''
+);
+
+-- Visitor roles and vehicle types.
+CREATE TABLE IF NOT EXISTS visitorrole (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  `Desc` VARCHAR(500) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE IF NOT EXISTS visitorvehicle (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  `Desc` VARCHAR(500) NOT NULL DEFAULT ''
 );
 
 -- Cards reported lost or stolen.
@@ -360,6 +393,9 @@ CREATE TABLE IF NOT EXISTS audittrail (
   remark TEXT NULL,
   description TEXT NULL
 );
+
+-- The administrator role.
+INSERT IGNORE INTO systemrole (SystemRoleID, RoleName, CanLoginBRASARIX, IsAdministrator) VALUES (1, 'Administrator', '1', 1);
 
 -- Defaults that the programs read at start.
 INSERT IGNORE INTO systemsettings (Code, Value) VALUES

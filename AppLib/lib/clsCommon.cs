@@ -107,6 +107,12 @@ namespace AppLib.lib
             return dt == DateTime.MinValue ? string.Empty : dt.ToString(format);
         }
 
+        /// <summary>The value as a date in SystemSettings.DateFormat; empty when it is no date.</summary>
+        public static string ToDateFormat(object value)
+        {
+            return ToDateFormat(value, SystemSettings.DateFormat);
+        }
+
         /// <summary>The value as yyyy-MM-dd HH:mm:ss (24-hour); empty when it is no date.</summary>
         public static string ToDateFormat_24Hour(object value)
         {
@@ -299,9 +305,16 @@ namespace AppLib.lib
         }
 
         /// <summary>The date/time in SystemSettings.DateTimeFormat and the chosen calendar.</summary>
-        public static string ToDateTimeFormatByCalendarType(DateTime value)
+        public static string ToDateTimeFormatByCalendarType(this DateTime value)
         {
             return ToDateTimeFormatByCalendarType(value, SystemSettings.DateTimeFormat);
+        }
+
+        /// <summary>A date-time text in SystemSettings.DateTimeFormat and the chosen calendar; empty when it is no date.</summary>
+        public static string ToDateTimeFormatByCalendarType(this string value)
+        {
+            DateTime dt = ToDateTime(value);
+            return dt == DateTime.MinValue ? string.Empty : ToDateTimeFormatByCalendarType(dt);
         }
 
         /// <summary>
@@ -522,6 +535,18 @@ namespace AppLib.lib
             return string.Join(",", values);
         }
 
+        /// <summary>The values of the first column, joined with commas (for an IN list).</summary>
+        public static string GetQueryString(DataTable table)
+        {
+            return GetQueryString(table, 0);
+        }
+
+        /// <summary>The keys of the dictionary, joined with commas (for an IN list).</summary>
+        public static string GetQueryString<TValue>(IDictionary<string, TValue> values)
+        {
+            return string.Join(",", values.Keys);
+        }
+
         /// <summary>All bytes of a stream, from its start.</summary>
         public static byte[] ToByteArray(System.IO.Stream stream)
         {
@@ -591,6 +616,75 @@ namespace AppLib.lib
         {
             Fingerprint,
             Face
+        }
+
+        #endregion
+
+        #region Screens and the machine
+
+        /// <summary>
+        /// Sets the thread's culture to en-US, in which the screens build and read their date and
+        /// number texts; the culture of the PC is kept in SystemSettings.CulturePC the first time.
+        /// </summary>
+        public static void SetLocale()
+        {
+            if (!pcCultureKept)
+            {
+                SystemSettings.CulturePC = System.Threading.Thread.CurrentThread.CurrentCulture;
+                pcCultureKept = true;
+            }
+            System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+        }
+
+        private static bool pcCultureKept;
+
+        /// <summary>A grid column header template that shows the text.</summary>
+        public static System.Windows.DataTemplate StringToDataTemplate(string text)
+        {
+            System.Windows.FrameworkElementFactory block = new System.Windows.FrameworkElementFactory(typeof(System.Windows.Controls.TextBlock));
+            block.SetValue(System.Windows.Controls.TextBlock.TextProperty, text);
+            return new System.Windows.DataTemplate { VisualTree = block };
+        }
+
+        /// <summary>A tree item that shows an image (a pack or site-of-origin path) before its text.</summary>
+        public static System.Windows.Controls.TreeViewItem CreateMenuItem(string text, string imagePath, bool isExpanded, bool isSelected)
+        {
+            System.Windows.Controls.StackPanel panel = new System.Windows.Controls.StackPanel { Orientation = System.Windows.Controls.Orientation.Horizontal };
+            System.Windows.Controls.Image image = new System.Windows.Controls.Image { Width = 16, Height = 16, Margin = new System.Windows.Thickness(0, 0, 4, 0) };
+            try { image.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(imagePath, UriKind.RelativeOrAbsolute)); }
+            catch (Exception) { }
+            panel.Children.Add(image);
+            panel.Children.Add(new System.Windows.Controls.TextBlock { Text = text });
+            return new System.Windows.Controls.TreeViewItem { Header = panel, IsExpanded = isExpanded, IsSelected = isSelected };
+        }
+
+        /// <summary>
+        /// The COM port of a terminal attached by USB (a serial device whose name holds "USB" and
+        /// "(COMn)") and the baud rate to use with it; false when there is none.
+        /// </summary>
+        public static bool GetZkem_USBCommPortInfo(ref int baudRate, ref int commPort)
+        {
+            try
+            {
+                using (System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher(
+                    "SELECT Name FROM Win32_PnPEntity WHERE Name LIKE '%(COM%'"))
+                {
+                    foreach (System.Management.ManagementBaseObject device in searcher.Get())
+                    {
+                        string name = device["Name"]?.ToString() ?? string.Empty;
+                        Match m = Regex.Match(name, @"\(COM(\d+)\)");
+                        if (m.Success && name.IndexOf("USB", StringComparison.OrdinalIgnoreCase) >= 0)
+                        {
+                            commPort = int.Parse(m.Groups[1].Value);
+                            baudRate = 115200;
+                            return true;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex) { LastException = ex; }
+            return false;
         }
 
         #endregion

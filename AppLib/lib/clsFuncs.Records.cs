@@ -72,5 +72,41 @@ namespace AppLib.lib
         {
             return UpdateColumnByKey("door", "DoorID", clsCommon.ToInt(sDoorID), sFieldName, objValue);
         }
+        /// <summary>
+        /// Renames an access control item (stores the new text in the value column of its row in
+        /// the table) and records the change in the client access log.
+        /// </summary>
+        public static bool Update_AccessInformation(string sNewValue, string sOldValue, string sTable, string sIDColumn, string sValueColumn, object objID, string sLogTitle, string sAction, string sLogCategory)
+        {
+            if (!IsPlainColumnName(sTable) || !IsPlainColumnName(sIDColumn))
+                return false;
+            if (!UpdateColumnByKey(sTable, sIDColumn, objID, sValueColumn, sNewValue))
+                return false;
+            WriteClientAccessLog(sAction, sLogTitle, sLogCategory, sValueColumn, sOldValue, sNewValue);
+            return true;
+        }
+        private static string GetCompanyInfoField(string sFieldName)
+        {
+            using (DataTable dt = GetAllCompanyInfo())
+                return dt.Rows.Count > 0 && dt.Columns.Contains(sFieldName) ? dt.Rows[0][sFieldName].ToString() : string.Empty;
+        }
+
+        /// <summary>The company's name.</summary>
+        public static string GetCompanyName()
+        {
+            return GetCompanyInfoField("Company");
+        }
+
+        /// <summary>The company's country.</summary>
+        public static string GetCountryName()
+        {
+            return GetCompanyInfoField("country_name");
+        }
+
+        /// <summary>The company's time zone.</summary>
+        public static string GetCompanyTimezone()
+        {
+            return GetCompanyInfoField("TimeZone");
+        }
     }
 }

@@ -174,5 +174,54 @@ namespace AppLib.lib
             string sFormat = (SystemSettings.DateFormat ?? string.Empty).Trim().Split(' ')[0];
             return sFormat == string.Empty ? "yyyy-MM-dd" : sFormat;
         }
+        /// <summary>A shortfall in minutes as "HH:mm"; "00:00" when there is none (zero or less).</summary>
+        public static string GetTotalShort(int iMinutes)
+        {
+            return FormatHourMinute(Math.Max(iMinutes, 0));
+        }
+
+        /// <summary>
+        /// The date in the system's date format and calendar, with its time in the system's time
+        /// format (isShowTime) and the given detail, such as who made the change, after a hyphen
+        /// (isShowDetail, when there is one).
+        /// </summary>
+        public static string Process_DateTime(DateTime dtValue, string sDetail, bool isShowTime, bool isShowDetail)
+        {
+            string sText = clsCommon.ToDateTimeFormatByCalendarType(dtValue, GetToStringDateFormat());
+            if (isShowTime)
+                sText += " " + dtValue.ToString(GetToStringTimeFormat());
+            if (isShowDetail && !string.IsNullOrWhiteSpace(sDetail))
+                sText += " - " + sDetail.Trim();
+            return sText;
+        }
+        /// <summary>The pattern of a time in the system's time format (as GetToStringTimeFormat).</summary>
+        public static string GetSystemTimeFormat()
+        {
+            return GetToStringTimeFormat();
+        }
+        /// <summary>The pattern of a date and time in the system's formats (date, then time).</summary>
+        public static string GetToStringDateTimeFormat()
+        {
+            return GetToStringDateFormat() + " " + GetToStringTimeFormat();
+        }
+
+        /// <summary>The pattern of a date and time with seconds in the system's formats.</summary>
+        public static string GetToStringDateTimeFormatWithSecond()
+        {
+            return GetToStringDateFormat() + " " + (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "hh:mm:ss tt" : "HH:mm:ss");
+        }
+
+        /// <summary>The name of the date's weekday in the chosen language.</summary>
+        public static string DateTime_GetDayOfWeek(DateTime dtValue)
+        {
+            return GetWeekdayNameByIndex((int)dtValue.DayOfWeek, SystemSettings.LanguageCode);
+        }
+
+        /// <summary>The time in milliseconds that the devices are given to answer (the setting; 5000 when unset or not a number).</summary>
+        public static int GetDeviceConnectionTimeout(string sValue)
+        {
+            int iMilliseconds = clsCommon.ToInt(sValue);
+            return iMilliseconds > 0 ? iMilliseconds : 5000;
+        }
     }
 }
