@@ -15,9 +15,9 @@ using System.Text;
 using AppLib;
 using AppLib.lib;
 using AppLib.model;
-using static Ingress.UIHelper;
 
 using E = AppLib.lib.clsLanguage;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.Device
 {

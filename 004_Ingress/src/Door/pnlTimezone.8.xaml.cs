@@ -1,12 +1,12 @@
 using AppLib;
 using DevExpress.Xpf.Grid;
-using Ingress.Ingressus.Fnc;
 using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.Door {
     public partial class pnlTimezone : UserControl {

@@ -21,10 +21,9 @@ using DevExpress.Xpf.Printing;
 
 using DevExpress.XtraPrinting;
 using Ingress.reports;
-using Ingress.reports.ReportPanel;
 using Ingress.reports.popup;
+using IngressLib = AppLib.IngressLib;
 
-using DevExpress.Xpf.Printing.Native;
 
 namespace Ingress.Door.zone
 {
