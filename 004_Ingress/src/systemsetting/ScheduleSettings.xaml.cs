@@ -5,7 +5,6 @@ using Microsoft.Win32;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using DevExpress.XtraBars.Alerter;
 
 namespace Ingress.systemsetting
 {

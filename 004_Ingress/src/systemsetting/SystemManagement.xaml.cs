@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Ingress.systemsetting.manage;
-using Ingress.systemsetting.milestone;
 using AppLib.lib;
 using AppLib.IngressLib;
 using System.Data.SqlClient;

@@ -10,11 +10,9 @@ namespace Ingress.systemsetting {
     using AppLib.lib;
     using AppLib.Data.model;    
     using AppLib.IngressLib;
-    using Ingress.Common;
     using AppLib;
     using DevExpress.Xpf.Editors.Settings;
     using DevExpress.Xpf.Core;
-    using global::Ingress.helper;
 
     public partial class pnlActivity : UserControl {
         private string sLangCode = string.Empty;

@@ -17,7 +17,6 @@ using System.Windows.Threading;
 using System.Windows.Controls.Primitives;
 using Ingress.Resources;
 using VideoOS.Platform;
-using VideoOS.Platform.Server;
 
 namespace Ingress.systemsetting
 {

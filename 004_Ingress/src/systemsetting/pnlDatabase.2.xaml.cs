@@ -6,7 +6,6 @@ using AppLib.lib;
 using DevExpress.Xpf.Carousel;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using Ingress.core;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -516,18 +516,6 @@ namespace Ingress.systemsetting
         }
 
         /// <summary>
-        /// A pending server configuration change stops the restore. Only the SQL Server path is
-        /// dispatched here; other database types do nothing on this click.
-        /// </summary>
-        private void btnRestore_Click(object sender, RoutedEventArgs e)
-        {
-            if (MainWindow.IsServerConfigurationChange())
-                return;
-            if (SystemSettings.Database == DatabaseType.MsSql)
-                RestoreDatabase_Sql();
-        }
-
-        /// <summary>
         /// Returns an empty string when the file exists and can be opened, otherwise a localized
         /// message; callers test for empty to proceed.
         /// </summary>

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows;
 using System.Windows.Controls;
-using static Ingress.Common.UIHelper;
 using System.Windows.Input;
 using AppLib;
 using AppLib.lib;

@@ -15,7 +15,6 @@ using AppLib;
 using AppLib.lib;
 using AppLib.IngressLib;
 using System.Windows.Threading;
-using Ingress.events;
 using System.Media;
 using NAudio.Wave;
 using DevExpress.Xpf.Editors;

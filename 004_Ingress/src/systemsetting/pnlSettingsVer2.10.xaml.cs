@@ -10,15 +10,12 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Filtering;
 using DevExpress.Xpf.Editors.Settings;
-using DevExpress.Xpf.DocumentViewer;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.Carousel;
-using DevExpress.Mvvm.UI;
 using DevExpress.Data;
 using DevExpress.Data.Filtering;
 

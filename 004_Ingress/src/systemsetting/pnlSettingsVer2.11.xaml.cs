@@ -5,11 +5,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
-using Ingress.EventHandle;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
 using System.IO;
-using DevExpress.Printing;
 using System.Windows.Threading;
 
 namespace Ingress.systemsetting

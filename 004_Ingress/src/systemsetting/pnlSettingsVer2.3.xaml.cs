@@ -7,7 +7,7 @@ using System.Windows.Markup;
 using System.Windows.Media.Imaging;
 using AppLib;
 using AppLib.Data;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using AppLib.lib;
 using DevExpress.Xpf.Editors;
 using Microsoft.VisualBasic;

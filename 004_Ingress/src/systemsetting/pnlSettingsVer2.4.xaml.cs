@@ -1,6 +1,5 @@
 using AppLib;
 using AppLib.lib;
-using Ingress.systemsetting.Popup;
 using System;
 using System.Windows;
 using System.Windows.Controls;

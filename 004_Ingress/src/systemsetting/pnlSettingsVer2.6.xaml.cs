@@ -7,15 +7,13 @@ using AppLib.lib;
 using System.ServiceModel;
 using VideoOS.Platform;
 using AppLib.Data;
-using Ingress.CheckUpdate;
-using Ingress.DataScript;
 using FarsiLibrary.FX.Utils;
 using System.Diagnostics;
 using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Editors;
 using System.Windows.Automation.Peers;
 using System.Runtime.CompilerServices;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 
 namespace Ingress.systemsetting
 {

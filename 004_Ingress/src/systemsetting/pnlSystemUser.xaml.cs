@@ -4,7 +4,7 @@ using System.Windows.Input;
 using System.Data;
 using System.Windows;
 using AppLib;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using AppLib.lib;
 using DevExpress.Xpf.Grid;
 

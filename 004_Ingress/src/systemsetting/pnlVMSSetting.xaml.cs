@@ -6,7 +6,6 @@ using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.Data;
 using System.Data;
-using DevExpress.Xpf.Editors.Validation;
 using System.Windows.Threading;
 using AppLib.Data.api;
 

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 
-using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Editors;
 
 using AppLib;

@@ -17,7 +17,7 @@ using AppLib.lib;
 using KellermanSoftware.SharpZipWrapper;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
-using static AppLib.IngressLib;
+using AppLib.IngressLib;
 using static AppLib.IngressLib.SystemSettings;
 using static AppLib.lib.clsConst;
 using static AppLib.lib.clsFuncs;

@@ -7,7 +7,6 @@ using System.Windows;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using Ingress.Class;
 using AppLib;
 using AppLib.model;
 using AppLib.lib;
