@@ -229,7 +229,7 @@ namespace Ingress.systemsetting
                     TreeViewItem masterNode11 = CreateMasterNode("23", "Roles", style);
                     CreateSubNode(dtDefault, masterNode11, style, "56");
 
-                    if (!(IngressLib.SystemSettings.Database == DatabaseType.MicrosoftAccess))
+                    if (!(IngressLib.SystemSettings.Database == DatabaseType.MDB))
                     {
                         TreeViewItem masterNode12 = CreateMasterNode("24", "Server Administration", style);
                         CreateSubNode(dtDefault, masterNode12, style, "598");
@@ -517,7 +517,7 @@ namespace Ingress.systemsetting
             // IsVisibleStandardVersion, except modules 4, 22 and 106.
             if (sID == "171")
             {
-                if (IngressLib.SystemSettings.Database == DatabaseType.MicrosoftAccess)
+                if (IngressLib.SystemSettings.Database == DatabaseType.MDB)
                 {
                     DataRow[] drModuleSubItem = dtData.Select("ModuleRelatedID=" + sID);
 
@@ -687,7 +687,7 @@ namespace Ingress.systemsetting
 
                         // Under Access, the dispatcher is pumped after each master node so the
                         // window stays responsive during the insert loop.
-                        if (IngressLib.SystemSettings.Database == DatabaseType.MicrosoftAccess)
+                        if (IngressLib.SystemSettings.Database == DatabaseType.MDB)
                         {
                             DoEvents();
                         }
@@ -815,7 +815,7 @@ namespace Ingress.systemsetting
                                 }
                             }
 
-                            if (IngressLib.SystemSettings.Database == DatabaseType.MicrosoftAccess)
+                            if (IngressLib.SystemSettings.Database == DatabaseType.MDB)
                             {
                                 DoEvents();
                             }

@@ -197,7 +197,7 @@ namespace Ingress.systemsetting
                 // The visitor group, including the licence node, is left out entirely on an MS
                 // Access database. ShowPanelDetails then cannot find those IDs and selects
                 // nothing.
-                if (SystemSettings.Database != DatabaseType.MSAccess)
+                if (SystemSettings.Database != DatabaseType.MDB)
                 {
                     TreeViewItem pnlSpecial = generateTreeItem(16, strVisitor, "i13-special");
                     generateTreeChild(pnlSpecial, SettingController.DefaultSystemSetting.VisitorRole, strRoleAccessVisitor, "");

@@ -200,7 +200,7 @@ namespace Ingress.systemsetting
             // The prompt appears only for MySQL when at least one log or common table is selected;
             // answering No keeps the full backup but replaces both table lists with empty values,
             // while Yes and Cancel both keep the selection.
-            if ((selectedTablesCSV.Length > 0 || selectedTablesforCommonFiles.Length > 0) && IngressLib.SystemSettings.Database == DatabaseType.MYSQL)
+            if ((selectedTablesCSV.Length > 0 || selectedTablesforCommonFiles.Length > 0) && IngressLib.SystemSettings.Database == DatabaseType.MySQL)
             {
                 if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(Definition.DBna_3), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNoCancel, MessageBoxImage.Information, MessageBoxResult.OK) == MessageBoxResult.No)
                 {
@@ -210,7 +210,7 @@ namespace Ingress.systemsetting
                 }
             }
             // Any other database type falls through with no backup and no message.
-            if (IngressLib.SystemSettings.Database == DatabaseType.MYSQL)
+            if (IngressLib.SystemSettings.Database == DatabaseType.MySQL)
             {
                 // The flag tells the backup window whether to use the dump command, which depends
                 // on a local MySQL install being found.
@@ -223,7 +223,7 @@ namespace Ingress.systemsetting
                     this.BackupDatabase_MYSQL(false, schedulerTableData);
                 }
             }
-            else if (IngressLib.SystemSettings.Database == DatabaseType.MSACCESS)
+            else if (IngressLib.SystemSettings.Database == DatabaseType.MDB)
             {
                 BackupDatabase_MDB();
             }
@@ -288,7 +288,7 @@ namespace Ingress.systemsetting
             {
                 // An Access database uses the Access backup filter; every other type uses a SQL
                 // filter that depends on the software type.
-                if (IngressLib.SystemSettings.Database == DatabaseType.MSACCESS)
+                if (IngressLib.SystemSettings.Database == DatabaseType.MDB)
                 {
                     System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog();
                     dialog.Filter = Definition.DnshShut_FDl_MDF_BKP;
@@ -329,14 +329,14 @@ namespace Ingress.systemsetting
             if (MainWindow.IsServerConfigurationChange())
                 return;
 
-            if (IngressLib.SystemSettings.Database == DatabaseType.MYSQL)
+            if (IngressLib.SystemSettings.Database == DatabaseType.MySQL)
             {
                 if (Function.IsMySQLInstalled())
                     RestoreDatabase_MYSQL(true);
                 else
                     RestoreDatabase_MYSQL(false);
             }
-            else if (IngressLib.SystemSettings.Database == DatabaseType.MSACCESS)
+            else if (IngressLib.SystemSettings.Database == DatabaseType.MDB)
             {
                 RestoreDatabase_MDB();
             }

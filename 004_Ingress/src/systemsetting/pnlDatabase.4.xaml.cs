@@ -14,7 +14,7 @@ namespace Ingress.systemsetting {
                 // empty string is still passed on.
                 string SQLCMD = "";
                 switch (AppLib.IngressLib.SystemSettings.Database) {
-                    case AppLib.DatabaseType.MySql:
+                    case AppLib.DatabaseType.MySQL:
                         // This trivial statement leads the MySQL batch ahead of the schema
                         // changes.
                         SQLCMD += "select 1;";
@@ -68,7 +68,7 @@ namespace Ingress.systemsetting {
                             "ALTER TABLE dbo_LimitSetting CHANGE CanInOffWork CanInOffWork tinyint;";
                         break;
 
-                    case AppLib.DatabaseType.MS_SQL:
+                    case AppLib.DatabaseType.MSSQLServer:
                         // These four entries start with "--", so the server reads them as comments
                         // and does not run them as DDL.
                         SQLCMD += "--DROP DATABASE IF EXISTS account_db; ";

@@ -569,7 +569,7 @@ namespace Ingress.systemsetting
         {
             if (MainWindow.IsServerConfigurationChange())
                 return;
-            if (SystemSettings.Database == DatabaseType.MsSql)
+            if (SystemSettings.Database == DatabaseType.MSSQLServer)
                 DiagnosDatabase();
 
         }

@@ -30,7 +30,7 @@ namespace Ingress.systemsetting
         {
             bool updated = false;
 
-            if (AppLib.IngressLib.SystemSettings.Database != AppLib.DatabaseType.SERVER_2005)
+            if (AppLib.IngressLib.SystemSettings.Database != AppLib.DatabaseType.MSSQLServer)
             {
                 #region Visitor
 

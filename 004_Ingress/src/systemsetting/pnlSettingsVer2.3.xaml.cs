@@ -579,7 +579,7 @@ namespace Ingress.systemsetting
 				}
 
 				// The visitor tab is removed for Access databases and for the Lite edition.
-				if (SystemSettings.Database == DatabaseType.Access || IngressLib.SoftwareType == TypeOfSoftware.Lite)
+				if (SystemSettings.Database == DatabaseType.MDB || IngressLib.SoftwareType == TypeOfSoftware.Lite)
 				{
 					this.tabVisitor.Visibility = Visibility.Collapsed;
 					this.grpVisitor.Visibility = Visibility.Collapsed;

@@ -131,7 +131,7 @@ namespace Ingress.systemsetting
             SetControlEditable(false, true);
             // The PowerBI group is shown only on PostgreSQL. A zero row height hides it, but the
             // upload timer below is still started.
-            if (SystemSettings.Database == DatabaseType.POSTGRESQL)
+            if (SystemSettings.Database == DatabaseType.PostgreSQL)
             {
                 gridPowerBI.Height = new GridLength(1, GridUnitType.Star); 
 

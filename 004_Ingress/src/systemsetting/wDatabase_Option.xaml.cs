@@ -133,7 +133,7 @@ namespace Ingress.systemsetting
                         // On SQL Server each name is bracketed and followed by ", ", so tables A
                         // and B give "[A], [B], ". Otherwise each name is escaped and followed by
                         // "$0#".
-                        _delimitedTbl = _delimitedTbl + (SystemSettings.Database == DatabaseType.SQLServer ? "[" + ((object[])childItem.Tag)[1].ToString() + "], " : clsCommon.AddSlashToSpecialChar(((object[])childItem.Tag)[1].ToString()) + "$0#");
+                        _delimitedTbl = _delimitedTbl + (SystemSettings.Database == DatabaseType.MSSQLServer ? "[" + ((object[])childItem.Tag)[1].ToString() + "], " : clsCommon.AddSlashToSpecialChar(((object[])childItem.Tag)[1].ToString()) + "$0#");
                         _countRule = _countRule + 1;
                     }
                 }
@@ -151,7 +151,7 @@ namespace Ingress.systemsetting
 
                         if (checkBox.IsChecked == true)
                         {
-                            _delimitedTbl = _delimitedTbl + (SystemSettings.Database == DatabaseType.SQLServer ? "[" + ((object[])childItem.Tag)[1].ToString() + "], " : clsCommon.AddSlashToSpecialChar(((object[])childItem.Tag)[1].ToString()) + "$0#");
+                            _delimitedTbl = _delimitedTbl + (SystemSettings.Database == DatabaseType.MSSQLServer ? "[" + ((object[])childItem.Tag)[1].ToString() + "], " : clsCommon.AddSlashToSpecialChar(((object[])childItem.Tag)[1].ToString()) + "$0#");
 
                             _countEvent = _countEvent + 1;
                         }
