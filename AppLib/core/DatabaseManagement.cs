@@ -10,7 +10,7 @@ namespace AppLib.core
     /// <summary>
     /// Where the programs get their database connection, and the checks on it.
     /// </summary>
-    public partial class DatabaseManagement
+    public static class DatabaseManagement
     {
         // Key of the connection strings that the server hands out and the clients keep.
         private const string ConnectionKey = "AppLib.DatabaseManagement";

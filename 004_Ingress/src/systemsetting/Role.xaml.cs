@@ -12,6 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using TreeViewHelpers;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.systemsetting
 {

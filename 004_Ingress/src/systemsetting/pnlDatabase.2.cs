@@ -17,6 +17,7 @@ using System.Windows.Threading;
 using System.Windows.Controls.Primitives;
 using Ingress.Resources;
 using VideoOS.Platform;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.systemsetting
 {

@@ -235,7 +235,7 @@ namespace Ingress.systemsetting
 						// Only the encrypted string leaves this panel; the server's reply, unless
 						// it equals the client error constant, is forwarded as a command and
 						// followed by an audit entry.
-						string encryptconnstring = DatabaseManagement.Encrypt(locConnectionString);
+						string encryptconnstring = AppLib.core.DatabaseManagement.Encrypt(locConnectionString);
 						string returnstring = AppLib.core.Client.Client_ChangeServerDB(encryptconnstring);
 						if (returnstring != clsConst.Client_Err)
 						{
@@ -312,7 +312,7 @@ namespace Ingress.systemsetting
 										";Password=" + txtPassword1.Text.Trim() +
 										";Port=" + txtPort.Text.Trim() + ";";
 
-				if (DatabaseManagement.IsConnectionValid_ConnectionString(locConnectionString) == true)
+				if (AppLib.core.DatabaseManagement.IsConnectionValid_ConnectionString(locConnectionString) == true)
 				{
 					return true;
 				}

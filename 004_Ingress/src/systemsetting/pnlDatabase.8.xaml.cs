@@ -6,6 +6,7 @@ using AppLib.IngressLib;
 
 namespace Ingress.systemsetting
 {
+    using lib = AppLib.lib;
     public partial class pnlDatabase : UserControl
     {
         /// <summary>

@@ -272,7 +272,7 @@ namespace Ingress.systemsetting
                 // The split result is read by position: 0 server, 2 user name, 3 password, 4 port;
                 // index 1 is not shown. Fewer parts throw and the catch leaves the fields partly
                 // filled.
-                string[] strDBDetails = DatabaseManagement.MYSQL_SplitConnectionStringDetails(SystemSettings.ConnectionString);
+                string[] strDBDetails = AppLib.core.DatabaseManagement.MYSQL_SplitConnectionStringDetails(SystemSettings.ConnectionString);
 
                 txtServer.Text = strDBDetails[0];
                 txtUserName.Text = strDBDetails[2];

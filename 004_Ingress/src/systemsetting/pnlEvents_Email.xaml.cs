@@ -7,10 +7,11 @@ using DevExpress.Xpf.Editors;
 using System.Data;
 using AppLib;
 using System.Windows.Input;
-using lib = AppLib.lib;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.systemsetting
 {
+    using lib = AppLib.lib;
     public partial class pnlEvents_Email
     {
         #region Member Variables

@@ -22,6 +22,7 @@ using DevExpress.Data.Filtering;
 using AppLib;
 using AppLib.lib;
 using AppLib.core;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.systemsetting
 {

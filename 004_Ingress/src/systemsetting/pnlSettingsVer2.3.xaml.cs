@@ -11,6 +11,7 @@ using AppLib.IngressLib;
 using AppLib.lib;
 using DevExpress.Xpf.Editors;
 using Microsoft.VisualBasic;
+using IngressLib = AppLib.IngressLib;
 using Microsoft.Win32;
 
 namespace Ingress.systemsetting

@@ -4,6 +4,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.systemsetting
 {

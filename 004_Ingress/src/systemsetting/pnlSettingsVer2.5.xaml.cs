@@ -25,6 +25,7 @@ using NAudio.Wave;
 using System.Threading;
 using Ingress.systemsetting;
 using Ingress;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.systemsetting
 {

@@ -6,6 +6,7 @@ using AppLib;
 using AppLib.lib;
 using AppLib.core;
 using DevExpress.Xpf.Grid;
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.systemsetting
 {
     public partial class pnlSettingsVer2 : UserControl

@@ -9,6 +9,7 @@ using AppLib;
 using AppLib.Data;
 using AppLib.lib;
 using DevExpress.Xpf.Editors;
+using IngressLib = AppLib.IngressLib;
 using Microsoft.Win32;
 
 namespace Ingress.systemsetting

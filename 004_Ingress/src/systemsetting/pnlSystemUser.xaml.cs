@@ -7,6 +7,7 @@ using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
 using DevExpress.Xpf.Grid;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.systemsetting
 {

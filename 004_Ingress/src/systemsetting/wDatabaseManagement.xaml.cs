@@ -18,6 +18,7 @@ using KellermanSoftware.SharpZipWrapper;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
 using AppLib.IngressLib;
+using IngressLib = AppLib.IngressLib;
 using static AppLib.IngressLib.SystemSettings;
 using static AppLib.lib.clsConst;
 using static AppLib.lib.clsFuncs;

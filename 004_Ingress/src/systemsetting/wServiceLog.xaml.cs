@@ -12,6 +12,7 @@ using AppLib.model;
 using AppLib.lib;
 using AppLib.Data;
 using TreeViewHelpers;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.systemsetting
 {

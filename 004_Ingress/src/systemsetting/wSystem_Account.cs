@@ -11,6 +11,7 @@ using AppLib.lib;
 using AppLib.model;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Printing;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.systemsetting
 {

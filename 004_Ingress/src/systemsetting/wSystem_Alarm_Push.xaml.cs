@@ -5,10 +5,12 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
+using IngressLib = AppLib.IngressLib;
 
 
 namespace Ingress.systemsetting
 {
+    using lib = AppLib.lib;
     public partial class wSystem_Alarm_Push : DevExpress.Xpf.Core.DXWindow
     {
         DataTable dtTemp;
