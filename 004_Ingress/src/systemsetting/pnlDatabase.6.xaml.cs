@@ -582,7 +582,7 @@ namespace Ingress.systemsetting
                 ButtonController(false);
                 // The bar runs from 0 to 12, one unit per diagnostic step.
                 barProgress.Maximum = 12;
-                FioznLOhi1(null, 0);
+                UpdateProgress(null, 0);
                 barProgress.Visibility = Visibility.Visible;
                 using (BackgroundWorker bWorker = new BackgroundWorker())
                 {

@@ -21,39 +21,39 @@ namespace Ingress.systemsetting
         /// </summary>
         void DoWork(object sender, System.ComponentModel.DoWorkEventArgs args)
         {
-            UpdatePbDelegate update = new UpdatePbDelegate(barProgress.SetValue);
+            UpdateProgressBarDelegate update = new UpdateProgressBarDelegate(barProgress.SetValue);
 
-            FioznLOhi1(update, 1);
+            UpdateProgress(update, 1);
             DatabaseDiagnostic.Scan_User();
 
-            FioznLOhi1(update, 2);
+            UpdateProgress(update, 2);
             DatabaseDiagnostic.Scan_UserGroup();
 
-            FioznLOhi1(update, 3);
+            UpdateProgress(update, 3);
             DatabaseDiagnostic.Scan_CardLog();
 
-            FioznLOhi1(update, 4);
+            UpdateProgress(update, 4);
             DatabaseDiagnostic.Scan_SystemSettings();
 
-            FioznLOhi1(update, 5);
+            UpdateProgress(update, 5);
             DatabaseDiagnostic.Scan_AccessGroup();
 
-            FioznLOhi1(update, 6);
+            UpdateProgress(update, 6);
             DatabaseDiagnostic.Scan_DayType();
 
-            FioznLOhi1(update, 7);
+            UpdateProgress(update, 7);
             DatabaseDiagnostic.Scan_DBCleaning();
 
-            FioznLOhi1(update, 8);
+            UpdateProgress(update, 8);
             DatabaseDiagnostic.Scan_DeviceGroup();
 
-            FioznLOhi1(update, 9);
+            UpdateProgress(update, 9);
             DatabaseDiagnostic.Scan_Schedule();
 
-            FioznLOhi1(update, 10);
+            UpdateProgress(update, 10);
             DatabaseDiagnostic.Scan_Roster();
 
-            FioznLOhi1(update, 11);
+            UpdateProgress(update, 11);
             DatabaseDiagnostic.Scan_DoorGroup();
         }
 
@@ -63,9 +63,9 @@ namespace Ingress.systemsetting
         /// </summary>
         void WorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
-            UpdatePbDelegate update = new UpdatePbDelegate(barProgress.SetValue);
+            UpdateProgressBarDelegate update = new UpdateProgressBarDelegate(barProgress.SetValue);
             // Value 12 marks every step as done.
-            FioznLOhi1(update, 12);
+            UpdateProgress(update, 12);
             // Blocks the UI thread for half a second while the bar still shows 12, before the bar
             // is hidden.
             System.Threading.Thread.Sleep(500);

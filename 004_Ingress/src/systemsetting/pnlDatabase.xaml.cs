@@ -51,7 +51,7 @@ namespace Ingress.systemsetting
 
                 // Blank dates are accepted so the activation trigger date can stay unset.
                 fDateBackupTimer.IgnoreBlank = true;
-                fDateBackupTimer.textEdit1.EditValueChanged += new EditValueChangedEventHandler(textEditCalendar_EditValueChanged);
+                fDateBackupTimer.textEdit1.EditValueChanged += new EditValueChangedEventHandler(fDateBackupTimer_EditValueChanged);
             }            
             catch{
             }
