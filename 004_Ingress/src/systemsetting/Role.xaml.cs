@@ -60,7 +60,7 @@ namespace Ingress.systemsetting
                 PopulatedMultilangual();
                 LoadDefault();
 
-                if (IngressLib.SoftwareType == TypeOfSoftware.IngressTimeAttendance)
+                if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.IngressTimeAttendance)
                 {
                     // The door group row is collapsed to zero height as well as hidden, so no
                     // 30-pixel gap remains in the time-attendance edition.
@@ -196,7 +196,7 @@ namespace Ingress.systemsetting
                     TreeViewItem masterNode2 = CreateMasterNode("13", "Attendance", style);
                     CreateSubNode(dtDefault, masterNode2, style, "44");
 
-                    if (IngressLib.SoftwareType == TypeOfSoftware.Ingress)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
                     {
                         TreeViewItem masterNode3 = CreateMasterNode("1", "Database", style);
                         CreateSubNode(dtDefault, masterNode3, style, "36");
@@ -204,7 +204,7 @@ namespace Ingress.systemsetting
 
                     TreeViewItem masterNode4 = CreateMasterNode("15", "Device", style);
                     CreateSubNode(dtDefault, masterNode4, style, "38");
-                    if (IngressLib.SoftwareType == TypeOfSoftware.Ingress)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
                     {
                         TreeViewItem masterNode5 = CreateMasterNode("16", "E-Mail", style);
                         CreateSubNode(dtDefault, masterNode5, style, "45");
@@ -212,7 +212,7 @@ namespace Ingress.systemsetting
 
                     TreeViewItem masterNode6 = CreateMasterNode("14", "Leave Balances", style);
                     CreateSubNode(dtDefault, masterNode6, style, "46");
-                    if (IngressLib.SoftwareType == TypeOfSoftware.Ingress)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
                     {
                         TreeViewItem masterNode7 = CreateMasterNode("17", "Multilingual", style);
                         CreateSubNode(dtDefault, masterNode7, style, "50");
@@ -238,7 +238,7 @@ namespace Ingress.systemsetting
 
                     // Nodes built with the table overload have no children. Their enabled flag
                     // comes from that table's IsEnabled column.
-                    if (IngressLib.SoftwareType == TypeOfSoftware.Ingress)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
                         CreateMasterNode("40", "Shift Plan", style, dtDefault);
                     CreateMasterNode("25", "Software Settings", style, dtDefault);
                     CreateMasterNode("29", "SMS", style, dtDefault);
@@ -1299,7 +1299,7 @@ namespace Ingress.systemsetting
                     }
                 }
 
-                if (IngressLib.SoftwareType == TypeOfSoftware.Ingress)
+                if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
                 {
                     if (bMaster3Checked && bMaster7Checked && bMaster4Checked && bMaster8Checked)
                     {

@@ -303,7 +303,7 @@ namespace Ingress.systemsetting
                 else
                 {
                     System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog();
-                    if (IngressLib.SoftwareType == TypeOfSoftware.INGRESS)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
                         dialog.Filter = Definition.DnshShut_FDl_SQL_BKP;
                     else
                         dialog.Filter = Definition.DnshShut_FDl_ArSQL_BKP;

@@ -211,7 +211,7 @@ namespace Ingress.systemsetting
                     EmailRecipient = txtUserName.Text.Trim();
                     EmailHRRecipient = txtUserName.Text.Trim();
 
-                    if (IngressLib.SoftwareType == TypeOfSoftware.Limited)  //Limited
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Limited)  //Limited
                     {
                         EmailBody = "Email testing from ICC...";
                         EmailSubject = "Test Mail";

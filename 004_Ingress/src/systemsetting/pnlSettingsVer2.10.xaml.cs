@@ -293,14 +293,14 @@ namespace Ingress.systemsetting
 
             // The download timer is reset only for the Ingress software type and only when a
             // download-related setting actually changed.
-            if (bStatus && IngressLib.SoftwareType == TypeOfSoftware.Ingress)
+            if (bStatus && IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
             {
                 MainWindow.SendCommandToServer(Client.Client_ResetAutoDownloadTimer());
             }
 
             // For Ingress, a restart is offered only for a time zone change. It comes after the
             // timer reset, so the server has already received that command.
-            if (IngressLib.SoftwareType == TypeOfSoftware.Ingress && bResetServices)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Ingress && bResetServices)
             {
                 if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Restart Services for changes to apply."), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
@@ -310,7 +310,7 @@ namespace Ingress.systemsetting
 
             // For Deploy, any change except auto-start offers the restart, because no timer reset
             // command is sent for this type.
-            if ((bResetServices || bStatus) && IngressLib.SoftwareType == TypeOfSoftware.Deploy)
+            if ((bResetServices || bStatus) && IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Deploy)
             {
                 if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Restart Services for changes to apply."), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {

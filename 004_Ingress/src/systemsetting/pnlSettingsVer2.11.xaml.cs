@@ -105,7 +105,7 @@ namespace Ingress.systemsetting
             if (updated)
             {
                 // Other software types are never offered a restart, even when settings changed.
-                if (AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.ATTENDANCE)
+                if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.ATTENDANCE)
                 {
                     if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("Restart services?") ,
                                                 AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question) == MessageBoxResult.Yes)

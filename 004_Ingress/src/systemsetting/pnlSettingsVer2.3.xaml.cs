@@ -580,7 +580,7 @@ namespace Ingress.systemsetting
 				}
 
 				// The visitor tab is removed for Access databases and for the Lite edition.
-				if (SystemSettings.Database == DatabaseType.MDB || IngressLib.SoftwareType == TypeOfSoftware.Lite)
+				if (SystemSettings.Database == DatabaseType.MDB || IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Lite)
 				{
 					this.tabVisitor.Visibility = Visibility.Collapsed;
 					this.grpVisitor.Visibility = Visibility.Collapsed;
@@ -588,7 +588,7 @@ namespace Ingress.systemsetting
 
 				// Lite hides server, device-sync, offline, timezone and false-log options by
 				// zeroing row heights or collapsing grids, and it shrinks the containers.
-				if (IngressLib.SoftwareType == TypeOfSoftware.Lite)
+				if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Lite)
 				{
 					btnResetAccess.Visibility = Visibility.Hidden;
 					grdSystem.Height = 300;
@@ -616,7 +616,7 @@ namespace Ingress.systemsetting
 				}
 
 				// Authentication options stay visible only in Lite for system user 0 or 1.
-				if (!(IngressLib.SoftwareType == TypeOfSoftware.Lite && (SystemSettings.SystemUserID == 1 || SystemSettings.SystemUserID == 0)))
+				if (!(IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Lite && (SystemSettings.SystemUserID == 1 || SystemSettings.SystemUserID == 0)))
 				{
 					tblEnableAuthentication.Visibility = Visibility.Hidden;
 					chkEnableAuthentication.Visibility = Visibility.Hidden;
@@ -625,7 +625,7 @@ namespace Ingress.systemsetting
 
 
 				// In Lite, password policy controls are hidden while authentication is off.
-				if (IngressLib.SoftwareType == TypeOfSoftware.Lite && chkEnableAuthentication.IsChecked == false) SetVisiblePasswordPolicy(false);
+				if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Lite && chkEnableAuthentication.IsChecked == false) SetVisiblePasswordPolicy(false);
 
 				// Temperature settings require all three ADMS values to be non-empty.
 				if (MainWindow.gAdmsUsername != string.Empty & MainWindow.gAdmsPassword != string.Empty & MainWindow.gAdmsDomainUrl != string.Empty)
@@ -647,7 +647,7 @@ namespace Ingress.systemsetting
 				}
 
 				// The V3 temperature box is shown only in the Lite edition.
-				if (IngressLib.SoftwareType != TypeOfSoftware.Lite)
+				if (IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.Lite)
 				{
 					tblTemperatureV3.Visibility = Visibility.Hidden;
 					txtTemperatureV3.Visibility = Visibility.Hidden;

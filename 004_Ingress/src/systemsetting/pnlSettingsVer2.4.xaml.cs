@@ -194,7 +194,7 @@ namespace Ingress.systemsetting
 
             //server
             lblDisableAutoDownloadDesc.ToolTip = UiTextHelper.FormatToolTip(
-                                IngressLib.SoftwareType == TypeOfSoftware.Expired ? clsFuncs.PopulateMultilangual("nHXMGImpNn") : clsFuncs.PopulateMultilangual("MJEw1vzc0x"),
+                                IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Expired ? clsFuncs.PopulateMultilangual("nHXMGImpNn") : clsFuncs.PopulateMultilangual("MJEw1vzc0x"),
                                 clsFuncs.PopulateMultilangual("Q7mVd2LxTe")
                             );
 
@@ -271,14 +271,14 @@ namespace Ingress.systemsetting
             // The wording depends on the licence state at the moment this method runs. If the
             // licence expires or is renewed while the screen is open, this text and the
             // auto-download tooltip stay stale until the method runs again.
-            tblServerAutoDownload.Text = IngressLib.SoftwareType == TypeOfSoftware.Expired ?
+            tblServerAutoDownload.Text = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Expired ?
                                 clsFuncs.PopulateMultilangual("0XxjBR9EKS") : clsFuncs.PopulateMultilangual("1sP3Xvja7U");
             // Check boxes take their text through Content. Content is an object, so the translated
             // string becomes the check box's content directly.
             chkDeleteAtt.Content = clsFuncs.PopulateMultilangual("sEn9jUK8Mi");
             // Same licence check as the auto-download label above. Both labels should switch
             // together, so change them as a pair.
-            tblServerAutoGenerate.Text = IngressLib.SoftwareType == TypeOfSoftware.Expired ?
+            tblServerAutoGenerate.Text = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Expired ?
                                 clsFuncs.PopulateMultilangual("pAAtR8jxUC") : clsFuncs.PopulateMultilangual("BDhLkBiHxL");
             tblSpecifyAutoDownload.Text = clsFuncs.PopulateMultilangual("ZtWTHPPdzS");
             chkSpecify.Content = clsFuncs.PopulateMultilangual("UWraoCOE1G");

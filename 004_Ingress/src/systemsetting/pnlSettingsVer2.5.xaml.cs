@@ -458,7 +458,7 @@ namespace Ingress.systemsetting
                 if (bStored)
                 {
                     //----- Reset Timer and Interval if User changed Server Auto Download or Interval setting
-                    if (bAutoDownloadChanged && IngressLib.SoftwareType == TypeOfSoftware.Ingress)
+                    if (bAutoDownloadChanged && IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
                     {
                         MainWindow.SendCommandToServer(Client.Client_ResetAutoDownloadTimer());
                     }

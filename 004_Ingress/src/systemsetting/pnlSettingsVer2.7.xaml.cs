@@ -218,7 +218,7 @@ protected bool Store_Attendance(ref bool bResetAutoDownloadOrGenerate)
 
             // The restart prompt is only shown for the Ingress software type. Other types keep the
             // changed settings without any prompt.
-            if (AppLib.IngressLib.SoftwareType == AppLib.TypeOfSoftware.Ingress)
+            if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.Ingress)
             {
                 if (bResetAutoDownloadOrGenerate)
                 {

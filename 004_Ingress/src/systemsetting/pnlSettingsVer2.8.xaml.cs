@@ -38,7 +38,7 @@ namespace Ingress.systemsetting
 
                     // Only a server install is told to reset its connection timeout. Other
                     // software types only change the stored and in-memory values here.
-                    if (IngressLib.SoftwareType == TypeOfSoftware.Server)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Server)
                     {
                         MainWindow.SendCommandToServer(Client.Client_ResetConnectionTimeout());
                     }

@@ -264,7 +264,7 @@ namespace Ingress.systemsetting
                 // elements are assigned, hence these null checks.
                 if (this.btnResetAccess != null)
                 {
-                        if (AppLib.IngressLib.SoftwareType != TypeOfSoftware.VIDEO_MONITORING_SYSTEM)
+                        if (AppLib.IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.VIDEO_MONITORING_SYSTEM)
                         {
                             // The reset-access button appears only on tab index 2 and is never
                             // toggled for video monitoring software. The schedule and reset

@@ -82,7 +82,7 @@ namespace Ingress.systemsetting
 
             // Only the Lite software type hides the push notification column; nothing here sets it
             // visible again.
-            if (IngressLib.SoftwareType == TypeOfSoftware.Lite)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Lite)
             {
                 PushNotification.Visible = false;
             }

@@ -708,7 +708,7 @@ namespace Ingress.systemsetting
                             //Reset the setting
                             MainWindow.InitApplicationSettingsAsync(true);
 
-                            if (IngressLib.SoftwareType == TypeOfSoftware.Ingress)
+                            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
                             {
                                 //Start server
                                 MainWindow.SendCommandToServer(Client.Client_AutoStartupServer());

@@ -61,13 +61,13 @@ namespace Ingress.systemsetting
             this.lstEventType.Add(new Combo() { iValue = i++, sDisplay = clsFuncs.PopulateMultilangual("جستجوی دوربین ها") });
             this.lstEventType.Add(new Combo() { iValue = i++, sDisplay = clsFuncs.PopulateMultilangual("انتخاب دوربین های فعال") });
             this.lstEventType.Add(new Combo() { iValue = i++, sDisplay = clsFuncs.PopulateMultilangual("ارسال ایمیل چند دوربین ") });
-            if (IngressLib.SoftwareType == TypeOfSoftware.Security)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Security)
                 this.lstEventType.Add(new Combo() { iValue = i++, sDisplay = clsFuncs.PopulateMultilangual("ارسال پیامک چند دوربین ") });
 
             this.lstEventType.Add(new Combo() { iValue = i++, sDisplay = clsFuncs.PopulateMultilangual("ارسال پیامک تک دوربین ") });
             this.lstEventType.Add(new Combo() { iValue = i++, sDisplay = clsFuncs.PopulateMultilangual("انتخاب پایگاه داده") });
             this.lstEventType.Add(new Combo() { iValue = i++, sDisplay = clsFuncs.PopulateMultilangual("انتخاب گزارش") });
-            if (IngressLib.SoftwareType == TypeOfSoftware.Security)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Security)
             {
                 this.lstEventType.Add(new Combo() { iValue = i++, sDisplay = clsFuncs.PopulateMultilangual("ارسال پیامک به شماره های سراسری") });
                 this.lstEventType.Add(new Combo() { iValue = i++, sDisplay = clsFuncs.PopulateMultilangual("ارسال پیامک به شماره های متصل به دوربین") });
@@ -517,19 +517,19 @@ namespace Ingress.systemsetting
                 case 4:
                     return clsFuncs.PopulateMultilangual(Constants.ServiceEvent_LockCams_kw);
                 case 5:
-                    if (IngressLib.SoftwareType == TypeOfSoftware.Security)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Security)
                         return clsFuncs.PopulateMultilangual("SEM");
                     return clsFuncs.PopulateMultilangual(Constants.ServiceEvent_SendSMS_kwOne);
                 case 6:
-                    if (IngressLib.SoftwareType == TypeOfSoftware.Security)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Security)
                         return clsFuncs.PopulateMultilangual(Constants.ServiceEvent_SendSMS_kwOne);
                     return clsFuncs.PopulateMultilangual(Constants.ServiceEvent_DataBaseChanges_kw);
                 case 7:
-                    if (IngressLib.SoftwareType == TypeOfSoftware.Security)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Security)
                         return clsFuncs.PopulateMultilangual(Constants.ServiceEvent_DataBaseChanges_kw);
                     return clsFuncs.PopulateMultilangual(Constants.ServiceEvent_AlarmRecord_kw_Traffic);
                 case 8:
-                    if (IngressLib.SoftwareType == TypeOfSoftware.Security)
+                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Security)
                         return clsFuncs.PopulateMultilangual(Constants.ServiceEvent_AlarmRecord_kw_Traffic);
                     return string.Empty;
 

@@ -265,7 +265,7 @@ namespace Ingress.systemsetting
                             }
                             // The push-notification row is shown only on the server edition.
                             // There, the row height is raised from 0 to make it visible.
-                            if (IngressLib.SoftwareType == TypeOfSoftware.Server)
+                            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Server)
                             {
                                 if (rs.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(762816)].ToString() != string.Empty)  // notification_token
                                 {
@@ -415,9 +415,9 @@ namespace Ingress.systemsetting
                 {
                     bDefaultHomePage = true;
                     bAlert = true;
-                    bPlayback = IngressLib.SoftwareType != TypeOfSoftware.WebClient;
+                    bPlayback = IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.WebClient;
                     bLive = true;
-                    bAttendance = IngressLib.SoftwareType != TypeOfSoftware.WebClient;
+                    bAttendance = IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.WebClient;
                     bNotification = true;
                     bMonitoringCamera = true;
                     bMonitoringAccessControl = true;
@@ -439,7 +439,7 @@ namespace Ingress.systemsetting
                             }
                             else if (moduleid == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(763450))
                             {
-                                bPlayback = IngressLib.SoftwareType != TypeOfSoftware.WebClient && row[1].ToString() == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(763538);
+                                bPlayback = IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.WebClient && row[1].ToString() == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(763538);
                             }
                             else if (moduleid == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(763458))
                             {
@@ -447,7 +447,7 @@ namespace Ingress.systemsetting
                             }
                             else if (moduleid == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(763466))
                             {
-                                bAttendance = IngressLib.SoftwareType != TypeOfSoftware.WebClient && row[1].ToString() == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(763550);
+                                bAttendance = IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.WebClient && row[1].ToString() == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(763550);
                             }
                             else if (moduleid == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(763476))
                             {
@@ -488,10 +488,10 @@ namespace Ingress.systemsetting
 
                 // Playback and attendance are left out of the list entirely on the web client, not
                 // just disabled.
-                if (IngressLib.SoftwareType != TypeOfSoftware.WebClient)
+                if (IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.WebClient)
                     List.Add(new FullAccessDevice { sID = Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(763680), sName = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(763686)), isEnabled = bPlayback });
 
-                if (IngressLib.SoftwareType != TypeOfSoftware.WebClient)
+                if (IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.WebClient)
                     List.Add(new FullAccessDevice { sID = Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(763700), sName = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(763706)), isEnabled = bAttendance });
 
                 List.Add(new FullAccessDevice { sID = Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(763732), sName = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(763738)), isEnabled = bDefaultHomePage });
