@@ -297,7 +297,7 @@ namespace Ingress.systemsetting
                     return false;
             }
 
-            if (SoftwareType == TypeOfSoftware.Ingress)
+            if (SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
             {
                 // Only system user IDs 0 and 1 may change the sign-in mode. For anyone else the
                 // box is ignored without a message.
@@ -406,7 +406,7 @@ namespace Ingress.systemsetting
                     return false;
             }
 
-            if (SoftwareType == TypeOfSoftware.Ingress)
+            if (SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
             {
                 // "{0:0}" rounds to a whole number, for example "37.6" gives "38", so only
                 // whole-degree changes are compared and stored.

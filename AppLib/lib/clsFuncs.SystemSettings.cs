@@ -1,0 +1,58 @@
+using System;
+
+namespace AppLib.lib
+{
+    public static partial class clsFuncs
+    {
+        /// <summary>The content of the command queued for the application server under that ID.</summary>
+        public static string GetCmdContentByID(string sCmdID)
+        {
+            return clsSQL.ClientCmd_GetCmdCommand(sCmdID);
+        }
+
+        /// <summary>
+        /// The fields of the server's VMS activation reply, as it sends them comma-separated:
+        /// product key, activation key, hardware ID, date, version.
+        /// </summary>
+        public static string[] GetVMSActivationDetails(string sContent)
+        {
+            return (sContent ?? string.Empty).Split(',');
+        }
+
+        /// <summary>
+        /// Checks a VMS activation key against the product key and hardware ID: 0 when valid, -1
+        /// for a trial key whose period has lapsed, else the reason it is refused (1 no product
+        /// key, 2 a key not of three parts "xxx-xxx-xxx", 3 a key that can't be verified). No key
+        /// can be verified here, so every key is refused.
+        /// </summary>
+        public static int VMS_IsValidActivationKey(string sProductKey, string sActivationKey, string sHardwareID, string sVersion, string sExpiredDate)
+        {
+            if (string.IsNullOrWhiteSpace(sProductKey))
+                return ACTIVATION_NO_SERIAL;
+            string[] arrKey = (sActivationKey ?? string.Empty).Split('-');
+            if (arrKey.Length != 3 || Array.Exists(arrKey, s => s.Trim() == string.Empty))
+                return ACTIVATION_BAD_KEY_FORM;
+            return ACTIVATION_NOT_VERIFIED;
+        }
+
+        /// <summary>
+        /// Activates the VMS online with the licence server. No licence server answers here, so
+        /// the activation is refused: false, with the reason in iErrorCode.
+        /// </summary>
+        public static bool ActivateVMS(string sHardwareID, string sProductKey, ref int iErrorCode)
+        {
+            iErrorCode = string.IsNullOrWhiteSpace(sProductKey) ? ACTIVATION_NO_SERIAL : ACTIVATION_SERVER_REFUSED;
+            return false;
+        }
+
+        /// <summary>
+        /// Activates the VMS with a key entered by hand: only a key that VMS_IsValidActivationKey
+        /// accepts activates it, so here none does; false, with the reason in iErrorCode.
+        /// </summary>
+        public static bool ActivateVMS_Offline(string sHardwareID, string sProductKey, string sActivationKey, ref int iErrorCode)
+        {
+            iErrorCode = VMS_IsValidActivationKey(sProductKey, sActivationKey, sHardwareID, string.Empty, string.Empty);
+            return iErrorCode == 0;
+        }
+    }
+}
