@@ -1,9 +1,33 @@
 using System;
+using System.Data;
 
 namespace AppLib.lib
 {
     public static partial class clsFuncs
     {
+        /// <summary>
+        /// The SMTP account that the system's e-mails go out through, from the system settings
+        /// SMTPUsername, SMTPPassword, SMTPServer, SMTPPort and SMTPSSLRequired ("1" when SSL is
+        /// required); empty where a setting is not set.
+        /// </summary>
+        public static void GetSystemEventEmailSMTP(ref string sUsername, ref string sPassword, ref string sServer, ref string sPort, ref string sSSLRequired)
+        {
+            using (DataTable dt = GetAllSystemSettings())
+            {
+                sUsername = GetDataTableValue_Settings(dt, "SMTPUsername");
+                sPassword = GetDataTableValue_Settings(dt, "SMTPPassword");
+                sServer = GetDataTableValue_Settings(dt, "SMTPServer");
+                sPort = GetDataTableValue_Settings(dt, "SMTPPort");
+                sSSLRequired = GetDataTableValue_Settings(dt, "SMTPSSLRequired");
+            }
+        }
+
+        /// <summary>The e-mail recipients of the system's events: ID, name and address, in that order.</summary>
+        public static DataTable GetAllSystemEventEmailRecipient()
+        {
+            return GetAllSystemEmail();
+        }
+
         /// <summary>The content of the command queued for the application server under that ID.</summary>
         public static string GetCmdContentByID(string sCmdID)
         {
