@@ -28,6 +28,25 @@ namespace AppLib.lib
             return GetAllSystemEmail();
         }
 
+        /// <summary>The system users who get the push notifications of an event priority (UserID).</summary>
+        public static DataTable GetAllSystemUserByPriority(string sPriority)
+        {
+            return clsCommon.SQLDataTable("SELECT UserID FROM systemeventpush WHERE Priority = @priority", Params("@priority", clsCommon.ToInt(sPriority)));
+        }
+
+        /// <summary>Adds a system user to the push notification recipients of an event priority.</summary>
+        public static bool InsertSystemEventAlarmPushNotification(string sPriority, string sUserID)
+        {
+            return clsCommon.SQLUpdateCommand("INSERT INTO systemeventpush (Priority, UserID) VALUES (@priority, @userid)",
+                Params("@priority", clsCommon.ToInt(sPriority), "@userid", (sUserID ?? string.Empty).Trim()));
+        }
+
+        /// <summary>Removes every push notification recipient of an event priority.</summary>
+        public static bool RemoveSystemEventAlarmPushNotification(string sPriority)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM systemeventpush WHERE Priority = @priority", Params("@priority", clsCommon.ToInt(sPriority)));
+        }
+
         /// <summary>The content of the command queued for the application server under that ID.</summary>
         public static string GetCmdContentByID(string sCmdID)
         {
