@@ -26,7 +26,7 @@ namespace Ingress.systemsetting
         public wCustomFields_Add()
         {
             InitializeComponent();
-            WindowStyler.Style(this);
+            Ingress.Helpers.AppHelper.ApplyTheme(this);
 
             // The list has to be bound before LoadUI is called, or the EditValue that LoadUI
             // assigns matches no item.

@@ -28,7 +28,7 @@ namespace Ingress.systemsetting
                 InitializeComponent();
                 // Has to run after InitializeComponent, because it writes to the named controls.
                 Mlus();
-                WindowStyler.Style(this);
+                Ingress.Helpers.AppHelper.ApplyTheme(this);
 
                 switch (status)
                 {

@@ -17,7 +17,7 @@ namespace Ingress.systemsetting
         {           
             InitializeComponent();
 
-            ClassStyleLib.StyleHelper.ApplyStyle(this);
+            Ingress.Helpers.AppHelper.ApplyTheme(this);
 
             txtName.Text = name;
             txtDesc.Text = desc;
