@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Net;
 
 namespace AppLib.lib
 {
@@ -51,6 +53,40 @@ namespace AppLib.lib
         public static string PopulateMultilangual(int iKey)
         {
             return PopulateMultilangual(iKey.ToString());
+        }
+
+        /// <summary>The e-mail recipients (RecipientID) of the alarms of an event priority.</summary>
+        public static DataTable GetSystemEventEmailRecipientByPriority(string sPriority)
+        {
+            return clsCommon.SQLDataTable("SELECT RecipientID FROM systemeventemail WHERE Priority = @priority", Params("@priority", clsCommon.ToInt(sPriority)));
+        }
+
+        /// <summary>Adds an e-mail recipient to the alarms of an event priority.</summary>
+        public static bool InsertSystemEventAlarmEmail(string sPriority, string sRecipientID)
+        {
+            return clsCommon.SQLUpdateCommand("INSERT INTO systemeventemail (Priority, RecipientID) VALUES (@priority, @id)",
+                Params("@priority", clsCommon.ToInt(sPriority), "@id", clsCommon.ToInt(sRecipientID)));
+        }
+
+        /// <summary>Removes every e-mail recipient of the alarms of an event priority.</summary>
+        public static bool RemoveSystemEventAlarmEmail(string sPriority)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM systemeventemail WHERE Priority = @priority", Params("@priority", clsCommon.ToInt(sPriority)));
+        }
+
+        /// <summary>The alarm e-mail of an event priority: its title (EMAIL_TITLE) and its message, HTML-encoded (EMAIL_MSG); no row when none is stored.</summary>
+        public static DataTable GetSystemEventPriorityEmailDetails(string sPriority)
+        {
+            return clsCommon.SQLDataTable("SELECT EMAIL_TITLE, EMAIL_MSG FROM systemeventpriorityemail WHERE Priority = @priority", Params("@priority", clsCommon.ToInt(sPriority)));
+        }
+
+        /// <summary>Stores the title and message (kept HTML-encoded) of the alarm e-mail of an event priority.</summary>
+        public static bool UpdateSystemEventPriorityEmailDetails(string sPriority, string sTitle, string sMessage)
+        {
+            Dictionary<string, object> dictParams = Params("@priority", clsCommon.ToInt(sPriority), "@title", sTitle ?? string.Empty, "@msg", WebUtility.HtmlEncode(sMessage ?? string.Empty));
+            if (clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM systemeventpriorityemail WHERE Priority = @priority", dictParams) == "0")
+                return clsCommon.SQLUpdateCommand("INSERT INTO systemeventpriorityemail (Priority, EMAIL_TITLE, EMAIL_MSG) VALUES (@priority, @title, @msg)", dictParams);
+            return clsCommon.SQLUpdateCommand("UPDATE systemeventpriorityemail SET EMAIL_TITLE = @title, EMAIL_MSG = @msg WHERE Priority = @priority", dictParams);
         }
 
         /// <summary>The content of the command queued for the application server under that ID.</summary>
