@@ -727,7 +727,7 @@ namespace Ingress.systemsetting
         {
             try
             {
-                grdSound.Columns[0].HeaderTemplate = clsGridHelper.GetCheckBoxHeaderTemplate(status, Header_Click);
+                grdSound.Columns[0].HeaderTemplate = Ingress.Classes.TreeViewControlHelper.CreateCheckTemplate(status, Header_Click);
             }
             catch (Exception ex)
             {

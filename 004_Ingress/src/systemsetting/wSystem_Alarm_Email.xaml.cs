@@ -132,7 +132,7 @@ namespace Ingress.systemsetting
 
         protected void SetHeaderChecked(bool status)
         {
-            grdRecipient.Columns[0].HeaderTemplate = CheckBoxHelper.CreateHeaderCheckBoxBindingTemplate(status, new MouseButtonEventHandler(BoxCheck_PreviewMouseLeftButtonDown));
+            grdRecipient.Columns[0].HeaderTemplate = Ingress.Classes.TreeViewControlHelper.CreateCheckTemplate(status, new MouseButtonEventHandler(BoxCheck_PreviewMouseLeftButtonDown));
         }
 
         /// <summary>

@@ -187,7 +187,7 @@ namespace Ingress.systemsetting
         /// </summary>
         protected void SetHeaderChecked(bool status)
         {
-            grdRecipient.Columns[0].HeaderTemplate = lib.clsFuncs.SetGridCheckAllHeaderTemplate(status, this.Header_Checked);
+            grdRecipient.Columns[0].HeaderTemplate = Ingress.Classes.TreeViewControlHelper.CreateCheckTemplate(status, this.Header_Checked);
         }
 
         protected void SetControlCheckStatus(bool status)
@@ -395,7 +395,7 @@ namespace Ingress.systemsetting
         {
             try
             {
-                grdRecipient.Columns[0].HeaderTemplate = lib.clsFuncs.SetViewCheckAllHeaderTemplate(status, this.Header_Checked);
+                grdRecipient.Columns[0].HeaderTemplate = Ingress.Classes.TreeViewControlHelper.CreateCheckTemplate(status, this.Header_Checked);
             }
             catch (Exception ex)
             {
