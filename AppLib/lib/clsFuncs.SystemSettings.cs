@@ -89,6 +89,35 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("UPDATE systemeventpriorityemail SET EMAIL_TITLE = @title, EMAIL_MSG = @msg WHERE Priority = @priority", dictParams);
         }
 
+        /// <summary>
+        /// Puts the texts of a window's controls into the chosen language: each text block's
+        /// text and each control's text content or header is taken as a key.
+        /// </summary>
+        public static void PopulateMultilangual(System.Windows.DependencyObject element)
+        {
+            switch (element)
+            {
+                case System.Windows.Controls.TextBlock textBlock when !string.IsNullOrEmpty(textBlock.Text):
+                    textBlock.Text = PopulateMultilangual(textBlock.Text);
+                    break;
+                case System.Windows.Controls.HeaderedContentControl headered when headered.Header is string header && header.Length > 0:
+                    headered.Header = PopulateMultilangual(header);
+                    break;
+                case System.Windows.Controls.ContentControl control when control.Content is string content && content.Length > 0:
+                    control.Content = PopulateMultilangual(content);
+                    break;
+            }
+            foreach (object child in System.Windows.LogicalTreeHelper.GetChildren(element))
+                if (child is System.Windows.DependencyObject dependencyObject)
+                    PopulateMultilangual(dependencyObject);
+        }
+
+        /// <summary>Puts the texts of a window's controls into the chosen language (PopulateMultilangual of the element).</summary>
+        public static void TranslateControl(System.Windows.DependencyObject element)
+        {
+            PopulateMultilangual(element);
+        }
+
         /// <summary>The content of the command queued for the application server under that ID.</summary>
         public static string GetCmdContentByID(string sCmdID)
         {
