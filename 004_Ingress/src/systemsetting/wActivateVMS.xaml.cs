@@ -69,7 +69,7 @@ namespace Ingress.systemsetting
                     bw.DoWork += (s, e) =>
                     {
                         string cmdID = AppLib.core.Client.Client_GetVMSActivationInfo();
-                        if (MainWindow.SendCommandToServer_BlockClientUI(core.cCommand.Client_Request_VMS_Activation_Status + cmdID, cmdID) == 0)
+                        if (MainWindow.SendCommandToServer_BlockClientUI(AppLib.core.cCommand.Client_Request_VMS_Activation_Status + cmdID, cmdID) == 0)
                         {
                             e.Result = cmdID;
                         }
