@@ -118,6 +118,69 @@ namespace AppLib.lib
             PopulateMultilangual(element);
         }
 
+        /// <summary>
+        /// A tree node whose header holds a check box (when hasCheckBox; checked as given, and
+        /// enabled as given), the image and the text, with no menu to delete it.
+        /// </summary>
+        public static System.Windows.Controls.TreeViewItem CreateTreeViewRootItemNoDelete(string text, string imagePath, bool hasCheckBox, bool isChecked, bool isEnabled)
+        {
+            System.Windows.Controls.StackPanel header = new System.Windows.Controls.StackPanel { Orientation = System.Windows.Controls.Orientation.Horizontal };
+            if (hasCheckBox)
+                header.Children.Add(new System.Windows.Controls.CheckBox { IsChecked = isChecked, IsEnabled = isEnabled, VerticalAlignment = System.Windows.VerticalAlignment.Center });
+            header.Children.Add(new System.Windows.Controls.Image { Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(imagePath)), Width = 16, Height = 16, Margin = new System.Windows.Thickness(5, 0, 5, 0) });
+            header.Children.Add(new System.Windows.Controls.TextBlock { Text = text, VerticalAlignment = System.Windows.VerticalAlignment.Center });
+            return new System.Windows.Controls.TreeViewItem { Header = header };
+        }
+
+        /// <summary>The check box in a tree node's header; null when it has none.</summary>
+        public static System.Windows.Controls.CheckBox GetChildCheckBox(System.Windows.Controls.TreeViewItem node)
+        {
+            if (node?.Header is System.Windows.Controls.Panel header)
+                foreach (object child in header.Children)
+                    if (child is System.Windows.Controls.CheckBox checkBox)
+                        return checkBox;
+            return null;
+        }
+
+        /// <summary>Gives every node under the node the state of the node's own check box.</summary>
+        public static void CheckAllchilds(System.Windows.Controls.TreeViewItem node)
+        {
+            bool? state = GetChildCheckBox(node)?.IsChecked;
+            foreach (object item in node.Items)
+            {
+                if (item is System.Windows.Controls.TreeViewItem child)
+                {
+                    System.Windows.Controls.CheckBox checkBox = GetChildCheckBox(child);
+                    if (checkBox != null) checkBox.IsChecked = state;
+                    CheckAllchilds(child);
+                }
+            }
+        }
+
+        /// <summary>
+        /// For a node whose check box is about to take the state isChecked (its callers run
+        /// before the box toggles): each node above it is checked when all its children are,
+        /// unchecked when none is, else indeterminate.
+        /// </summary>
+        public static void SetParentToIndeterminate(System.Windows.Controls.TreeViewItem node, bool isChecked)
+        {
+            System.Windows.Controls.TreeViewItem origin = node;
+            for (System.Windows.Controls.TreeViewItem parent = System.Windows.Controls.ItemsControl.ItemsControlFromItemContainer(node) as System.Windows.Controls.TreeViewItem ?? node.Parent as System.Windows.Controls.TreeViewItem;
+                 parent != null;
+                 parent = System.Windows.Controls.ItemsControl.ItemsControlFromItemContainer(parent) as System.Windows.Controls.TreeViewItem ?? parent.Parent as System.Windows.Controls.TreeViewItem)
+            {
+                bool all = true, none = true;
+                foreach (object item in parent.Items)
+                {
+                    bool? state = item == origin ? isChecked : GetChildCheckBox(item as System.Windows.Controls.TreeViewItem)?.IsChecked;
+                    all &= state == true;
+                    none &= state == false;
+                }
+                System.Windows.Controls.CheckBox checkBox = GetChildCheckBox(parent);
+                if (checkBox != null) checkBox.IsChecked = all ? true : none ? (bool?)false : null;
+            }
+        }
+
         /// <summary>The content of the command queued for the application server under that ID.</summary>
         public static string GetCmdContentByID(string sCmdID)
         {

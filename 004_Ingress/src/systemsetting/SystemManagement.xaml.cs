@@ -263,7 +263,7 @@ namespace Ingress.systemsetting
         private void treeView_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
             this.Cursor = Cursors.Wait;
-            TreeViewItem item = UIHelper.VisualUpwardSearch(e.OriginalSource as DependencyObject);
+            TreeViewItem item = clsFuncs.VisualUpwardSearch(e.OriginalSource as DependencyObject);
             if (item != null)
             {
                 MainWindow.itemSelected = item;

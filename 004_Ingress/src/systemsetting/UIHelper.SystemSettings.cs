@@ -21,15 +21,5 @@ namespace Ingress
             header.Children.Add(new TextBlock { Text = caption, VerticalAlignment = VerticalAlignment.Center });
             return header;
         }
-
-        /// <summary>
-        /// The tree item that holds the element, or null when it lies in none.
-        /// </summary>
-        public static TreeViewItem VisualUpwardSearch(DependencyObject source)
-        {
-            while (source != null && !(source is TreeViewItem))
-                source = source is Visual || source is System.Windows.Media.Media3D.Visual3D ? VisualTreeHelper.GetParent(source) : LogicalTreeHelper.GetParent(source);
-            return source as TreeViewItem;
-        }
     }
 }
