@@ -18,3 +18,24 @@ CREATE TABLE IF NOT EXISTS systemeventpriorityemail (
   EMAIL_TITLE VARCHAR(500) NOT NULL DEFAULT '',
   EMAIL_MSG TEXT NULL
 );
+
+-- The events that the services log (Function.GetServicesEvent_kw and the service log window).
+CREATE TABLE IF NOT EXISTS servicesevent (
+  id BIGINT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  eventtype INT NOT NULL DEFAULT 0,
+  subject VARCHAR(500) NOT NULL DEFAULT '',
+  eventname VARCHAR(200) NOT NULL DEFAULT '',
+  description TEXT NULL,
+  starttime DATETIME NULL,
+  endtime DATETIME NULL,
+  metadata TEXT NULL,
+  metadata_other TEXT NULL
+);
+
+-- The alerts that the services send on their errors (Function.GetEventActivity, Event_Activity_Update).
+CREATE TABLE IF NOT EXISTS eventactivity (
+  item VARCHAR(100) NOT NULL PRIMARY KEY,
+  value VARCHAR(10) NOT NULL DEFAULT '0',
+  email TEXT NULL,
+  content TEXT NULL
+);
