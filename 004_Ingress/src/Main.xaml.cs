@@ -20,6 +20,7 @@ using System.Windows.Threading;
 using VideoOS.Platform;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Docking;
+using DevExpress.Xpf.Ribbon;
 using Newtonsoft.Json;
 using Ingress.SplashScreen;
 using VideoOS.Platform.Client;
@@ -34,9 +35,6 @@ using System.Drawing;
 using DevExpress.XtraReports;
 using DevExpress.XtraReports.UI;
 using System.Web.Script.Serialization;
-using CommandDeviceLib.Models;
-using CommandDeviceLib;
-using Ingress.CommandDeviceLib;
 using VideoOS.Platform.Admin;
 using Builder = AppLib.lib.Model.Report.Builder;
 using ExcelElement = AppLib.lib.Model.ReportDesigner.SimpleElement.ExcelElement;
@@ -50,15 +48,7 @@ using DevExpress.Xpf.Charts;
 using Ke.Bee.Mjpg.MjpegProcessor;
 using System.Drawing.Text;
 using System.Windows.Interop;
-using FormVideo.ViewItemPlugins.FormVideo;
 using System.Windows.Documents.DocumentStructures;
-using Ingress.FormAccessGroup;
-using Ingress.FormAutomation;
-using Ingress.FormMonitor;
-using Ingress.FormNetwork;
-using Ingress.FormSettings;
-using Ingress.FormEvent;
-using Ingress.FormDataArchive;
 using DevExpress.Xpf.Carousel;
 using System.Net.WebSockets;
 using System.Net.Security;
@@ -242,13 +232,13 @@ namespace Ingress
         {
             try
             {
-                qJvBZiDZTc = new Thread(new ThreadStart(ListenServerSignal_RunningThread));
+                tcpReadingThread = new Thread(new ThreadStart(ListenServerSignal_RunningThread));
                 // The listener runs in its own STA thread and is a background thread, so it does
                 // not keep the process alive when the window closes.
-                qJvBZiDZTc.SetApartmentState(ApartmentState.STA);
-                qJvBZiDZTc.IsBackground = true;
-                qJvBZiDZTc.Name = "ListenServerSignalLine";
-                qJvBZiDZTc.Start();
+                tcpReadingThread.SetApartmentState(ApartmentState.STA);
+                tcpReadingThread.IsBackground = true;
+                tcpReadingThread.Name = "ListenServerSignalLine";
+                tcpReadingThread.Start();
             }
             catch (Exception ex)
             {

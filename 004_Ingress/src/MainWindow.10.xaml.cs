@@ -26,7 +26,6 @@ using System.Security.Authentication;
 using System.Security.Cryptography.X509Certificates;
 using AppLib.IngressLib;
 using System.Security.Policy;
-using Ingress.DoorGroup;
 
 namespace Ingress
 {
@@ -256,7 +255,7 @@ namespace Ingress
                 if (clsFuncs.GetEventLog_DoorRemote(idEvenEventLog, log))
                 {
 
-                    lib.clsCommon.AddLogFile(log.eventType, "EventTypeTurnOff");
+                    AppLib.lib.clsCommon.AddLogFile(log.eventType, "EventTypeTurnOff");
 
                     pnlMonitoring.RealTimeRefreshGrid(log, (int)MonitorType.NotResponding);
                     // The alarm thread for this door is stopped before the thread count is checked
@@ -265,10 +264,10 @@ namespace Ingress
                     Client_StopAlarm_KillThread(log, true);
                     // The alarm sound and its priority are cleared only when no door alarm thread
                     // is left. Other doors that still have alarms keep it playing.
-                    if (BGeBUAtiP2.Count == 0)
+                    if (gTempThreadListOfFloatingWindow.Count == 0)
                     {
                         SystemSettings.SoundPriority = 0;
-                        AKCBColZYD.Stop();
+                        gAlertSound_Current.Stop();
                     }
                     // The first argument of PlaySound is 1 for a controller door and 0 for any
                     // other door. The same rule is used in the remote open/close handler.
@@ -299,7 +298,7 @@ namespace Ingress
                 EventLog log = new EventLog();
                 if (clsFuncs.GetEventLog_DoorEvent(idEvenEventLog, log))
                 {
-                    lib.clsCommon.AddLogFile(log.eventType, "EventTypeTurnOn");
+                    AppLib.lib.clsCommon.AddLogFile(log.eventType, "EventTypeTurnOn");
                     // An empty iddoor means the event has no door, so all grid, map and
                     // door-status updates are skipped and only the sound plays.
                     if (log.iddoor != "")
@@ -356,7 +355,7 @@ namespace Ingress
                     EventLog log = new EventLog();
                     if (clsFuncs.GetEventLog_Transaction(idEvenEventLog, log))
                     {
-                        lib.clsCommon.AddLogFile(log.eventType, "EventTypeVerify");
+                        AppLib.lib.clsCommon.AddLogFile(log.eventType, "EventTypeVerify");
                         // A transaction the current user may not view stops here, before the grid
                         // is refreshed and the sound plays.
                         if (!clsFuncs.IsTranctionValidToView(log.userid))
@@ -397,7 +396,7 @@ namespace Ingress
                     // skips that case.
                     clsFuncs.GetEventLog_DoorRemote(idEvenEventLog, log);
 
-                    lib.clsCommon.AddLogFile(log.eventType, "EventTypeRemote");
+                    AppLib.lib.clsCommon.AddLogFile(log.eventType, "EventTypeRemote");
 
                     pnlMonitoring.RealTimeRefreshGrid(log, (int)MonitorType.RemoteOpenClose);
                     ShowMapRealtimeEvent(log, (int)MonitorType.RemoteOpenClose, false, 0);
@@ -460,7 +459,7 @@ namespace Ingress
                     EventLog log = new EventLog();
                     if (clsFuncs.GetEventLog_DoorEvent(idEvenEventLog, log))
                     {
-                        lib.clsCommon.AddLogFile(log.eventType, "EventTypeDoorEvent");
+                        AppLib.lib.clsCommon.AddLogFile(log.eventType, "EventTypeDoorEvent");
                         if (log.iddoor != "")
                         {
                             // refresh realtime grid 
@@ -496,7 +495,7 @@ namespace Ingress
                     // path also never refreshes door status, which is the difference from
                     // Client_DoorEventLog.
                     clsFuncs.GetEventLog_DoorEvent(idEvenEventLog, log);
-                    lib.clsCommon.AddLogFile(log.eventType, "EventTypeDoorEvent");
+                    AppLib.lib.clsCommon.AddLogFile(log.eventType, "EventTypeDoorEvent");
                     if (log.iddoor != "")
                     {
 
@@ -594,9 +593,9 @@ namespace Ingress
 
                                 // Access to the popup map list is locked because other pool tasks
                                 // can run these handlers at the same time.
-                                lock (Gn1BRLgIof)
+                                lock (gTempListOfVisualMapForm)
                                 {
-                                    foreach (Door.PopupVisualMap dr in Gn1BRLgIof)
+                                    foreach (Door.PopupVisualMap dr in gTempListOfVisualMapForm)
                                     {
                                         dr.RealTimeRefreshGrid(log, -1);
                                     }
@@ -667,9 +666,9 @@ namespace Ingress
                 }
             }
 
-            lock (Gn1BRLgIof)
+            lock (gTempListOfVisualMapForm)
             {
-                foreach (Ingress.Door.PopupVisualMap frm in Gn1BRLgIof)
+                foreach (Ingress.Door.PopupVisualMap frm in gTempListOfVisualMapForm)
                 {
                     frm.RealTimeRefreshGrid(log, type);
                 }
@@ -696,9 +695,9 @@ namespace Ingress
                 }
             }
 
-            lock (Gn1BRLgIof)
+            lock (gTempListOfVisualMapForm)
             {
-                foreach (Ingress.Door.PopupVisualMap frm in Gn1BRLgIof)
+                foreach (Ingress.Door.PopupVisualMap frm in gTempListOfVisualMapForm)
                 {
                     frm.RealTimeRefreshGrid(listLog, type);
                 }
@@ -710,18 +709,18 @@ namespace Ingress
         protected void Client_StopAlarm_KillThread(EventLog log, bool showMapEvent)
         {
             // kill thread
-            lock (BGeBUAtiP2)
+            lock (gTempThreadListOfFloatingWindow)
             {
                 // Only the first thread whose name equals the door id is stopped. The break is
                 // also needed because RemoveAt shifts the indexes and the loop counts upward.
-                for (int i = 0; i <= BGeBUAtiP2.Count - 1; i++)
+                for (int i = 0; i <= gTempThreadListOfFloatingWindow.Count - 1; i++)
                 {
-                    if (BGeBUAtiP2[i].Name == log.iddoor)
+                    if (gTempThreadListOfFloatingWindow[i].Name == log.iddoor)
                     {
                         // Thread.Abort raises ThreadAbortException inside the alarm thread, which
                         // can stop it at any point in its work.
-                        BGeBUAtiP2[i].Abort();
-                        BGeBUAtiP2.RemoveAt(i);
+                        gTempThreadListOfFloatingWindow[i].Abort();
+                        gTempThreadListOfFloatingWindow.RemoveAt(i);
                         break;
                     }
                 }
@@ -738,9 +737,9 @@ namespace Ingress
                     ShowMapRealtimeEvent(log, (int)MonitorType.NotResponding, false, 0);
                 }
 
-                lock (Gn1BRLgIof)
+                lock (gTempListOfVisualMapForm)
                 {
-                    foreach (Ingress.Door.PopupVisualMap frm in Gn1BRLgIof)
+                    foreach (Ingress.Door.PopupVisualMap frm in gTempListOfVisualMapForm)
                     {
                         // Only the first popup showing this map is told to stop. Further popups of
                         // the same map keep the alarm.
@@ -788,7 +787,7 @@ namespace Ingress
 
                 if (UserPrivilege.Monitoring.View)
                 {
-                    int interval = lib.clsCommon.GetReloadIntervalOfRealtimeMonitoring();
+                    int interval = AppLib.lib.clsCommon.GetReloadIntervalOfRealtimeMonitoring();
                     if (interval > 0)
                     {
                         if (Vgj4NPWqPE == null) Vgj4NPWqPE = new System.Timers.Timer();

@@ -13,7 +13,6 @@ using System.Windows.Threading;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Ribbon;
-using DevExpress.Xpf.Docking.Base;
 
 using AppLib;
 using AppLib.IngressLib;
@@ -21,18 +20,12 @@ using AppLib.core;
 using AppLib.lib;
 using AppLib.model;
 
-using Ingress.CloudZone;
 using Ingress.Login;
-using Ingress.ReportTemplate;
-using Ingress.Facility;
-using Ingress.FireSafety;
 using Ingress.Monitoring;
 using System.Threading;
-using Ingress.FireSafety.Maintenance;
 using Ingress.Device;
 using Ingress.SplashScreen;
 using System.ServiceModel;
-using Ingress.ServerConfig;
 using Newtonsoft.Json;
 using System.Net.NetworkInformation;
 using System.Windows.Controls.Primitives;
@@ -44,7 +37,6 @@ using ServiceClient;
 using Newtonsoft.Json.Linq;
 using System.Text;
 using System.Web.Script.Serialization;
-using Ingress.UserManagement;
 
 namespace Ingress
 {

@@ -19,7 +19,6 @@ using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.DocumentViewer;
 using DevExpress.Xpf.DocumentViewer.Themes;
-using Ingress.Map;
 using Timer = System.Timers.Timer;
 using AppLib.lib;
 using AppLib.core;
@@ -37,13 +36,11 @@ using System.Xml.Serialization;
 using System.Web.Script.Serialization;
 using System.ServiceModel;
 using System.Windows.Forms.Integration;
-using EPI.LND.BIOMEC;
 using System.Text;
 using DevExpress.XtraPrinting;
 using Ingress.Monitoring;
 using System.Runtime.CompilerServices;
 using Ingress.Device;
-using Ingress.Report;
 using AppLib;
 
 namespace Ingress
@@ -59,15 +56,15 @@ namespace Ingress
             {
                 // Every module is marked to reload its language strings, so each one refreshes its
                 // captions when it is next shown.
-                GlobalVars.gLanguage_Reload_Device = true;
-                GlobalVars.gLanguage_Reload_User = true;
-                GlobalVars.gLanguage_Reload_Door = true;
-                GlobalVars.gLanguage_Reload_AccessLevels = true;
-                GlobalVars.gLanguage_Reload_Monitoring = true;
-                GlobalVars.gLanguage_Reload_Attendance = true;
-                GlobalVars.gLanguage_Reload_Personnel = true;
-                GlobalVars.gLanguage_Reload_SystemManage = true;
-                GlobalVars.gLangauge_Reload_Report = true;
+                language.gLanguage_Reload_Device = true;
+                language.gLanguage_Reload_User = true;
+                language.gLanguage_Reload_Door = true;
+                language.gLanguage_Reload_AccessLevels = true;
+                language.gLanguage_Reload_Monitoring = true;
+                language.gLanguage_Reload_Attendance = true;
+                language.gLanguage_Reload_Personnel = true;
+                language.gLanguage_Reload_SystemManage = true;
+                language.gLangauge_Reload_Report = true;
 
                 //Load window and panel size to previous saved go
                 if (Ingress.Properties.Settings.Default.WindowState != WindowState.Maximized)
@@ -139,7 +136,7 @@ namespace Ingress
             {
                 // The software type and login-screen setting are read on the timer thread. Only
                 // the captured values are used inside the dispatched action.
-                bool v3 = IngressLib.SoftwareType == TypeOfSoftware.V3;
+                bool v3 = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.V3;
                 bool isWithoutLogin = !IngressLib.SystemSettings.IsEnableLoginScreen;
                 bbiLoginInfo.Dispatcher.BeginInvoke(new Action(() =>
                 {
@@ -191,7 +188,7 @@ namespace Ingress
             bbiSDKVersion.ContentTemplate = CreateStatusBarTemplate(bbiSDKVersion_DataTemplate, clsFuncs.GetSDKVersion());
 
             #region "Software connection"
-            if (IngressLib.SoftwareType == TypeOfSoftware.V3)
+            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.V3)
             {
                 // The V3 software type has no Ingress server connection, so that status item is
                 // hidden instead of filled.
@@ -459,7 +456,7 @@ namespace Ingress
                 case clsConst.Ingress_Module_Report:
                     #region "Report"
                     // The visitor report group is hidden on MS SQL Server databases.
-                    if (IngressLib.SystemSettings.Database == DatabaseType.MS_SQL_SERVER)
+                    if (IngressLib.SystemSettings.Database == DatabaseType.MSSQLServer)
                     {
                         sbVisitorManagement.IsVisible = false;
                     }
@@ -508,7 +505,7 @@ namespace Ingress
 
                         // System setup is hidden on MS SQL Server databases and shown for other
                         // database types.
-                        if (IngressLib.SystemSettings.Database == DatabaseType.MS_SQL_SERVER)
+                        if (IngressLib.SystemSettings.Database == DatabaseType.MSSQLServer)
                         {
                             bbiSystemMange_sysinfo_SystemSetup.IsVisible = false;
                         }

@@ -37,18 +37,6 @@ namespace AppLib.Data
             return clsFuncs.UpdateSystemSettings("EventLastViewID", lLastID.ToString());
         }
 
-        /// <summary>The value of one system setting; empty when it is not set.</summary>
-        public static string SystemSettings_Get(string sName)
-        {
-            return clsFuncs.GetSystemSettingsValue(sName);
-        }
-
-        /// <summary>Stores the value of one system setting.</summary>
-        public static bool SystemSettings_Set(string sName, string sValue)
-        {
-            return clsFuncs.UpdateSystemSettings(sName, sValue);
-        }
-
         /// <summary>The alerts that the services send on their errors: item, value ("1" on), email (the ';'-separated recipients) and content (the message).</summary>
         public static DataTable GetEventActivity()
         {

@@ -90,10 +90,11 @@ namespace AppLib.lib
         }
 
         /// <summary>
-        /// Puts the texts of a window's controls into the chosen language: each text block's
-        /// text and each control's text content or header is taken as a key.
+        /// Puts the texts of a window's controls (the element and everything under it) into the
+        /// chosen language: each text block's text and each control's text content or header is
+        /// taken as a key.
         /// </summary>
-        public static void PopulateMultilangual(System.Windows.DependencyObject element)
+        public static void PopulateMultilangual(object element)
         {
             switch (element)
             {
@@ -107,13 +108,13 @@ namespace AppLib.lib
                     control.Content = PopulateMultilangual(content);
                     break;
             }
-            foreach (object child in System.Windows.LogicalTreeHelper.GetChildren(element))
-                if (child is System.Windows.DependencyObject dependencyObject)
-                    PopulateMultilangual(dependencyObject);
+            if (element is System.Windows.DependencyObject dependencyObject)
+                foreach (object child in System.Windows.LogicalTreeHelper.GetChildren(dependencyObject))
+                    PopulateMultilangual(child);
         }
 
         /// <summary>Puts the texts of a window's controls into the chosen language (PopulateMultilangual of the element).</summary>
-        public static void TranslateControl(System.Windows.DependencyObject element)
+        public static void TranslateControl(object element)
         {
             PopulateMultilangual(element);
         }

@@ -73,7 +73,7 @@ namespace Ingress.systemsetting
 					MainWindow.bChangeCountry = false;
 				}
 
-				if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.T12Hours)
+				if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
 					ControlHelper.SetDevExpTextEdit(txtAutoSyncTime, "12:00 AM");
 				else
 					ControlHelper.SetDevExpTextEdit(txtAutoSyncTime, "00:00");
@@ -109,12 +109,12 @@ namespace Ingress.systemsetting
 					// any pattern other than these two leaves bTimeFormat at its default.
 					if (strDateFormat[1] == "HH:mm")
 					{
-						bTimeFormat = DateTimeFormat_TimeFormat.T24Hours;
+						bTimeFormat = DateTimeFormat_TimeFormat.Hour24;
 						cboTimeFormat.SelectedItem = "24 hours";
 					}
 					else if (strDateFormat[1] == "h:mmtt")
 					{
-						bTimeFormat = DateTimeFormat_TimeFormat.T12Hours;
+						bTimeFormat = DateTimeFormat_TimeFormat.Hour12;
 						cboTimeFormat.SelectedItem = "12 hours";
 					}
 
@@ -204,7 +204,7 @@ namespace Ingress.systemsetting
 					chkDisableOffline.IsChecked = fdDisableOffline == "Y" ? true : false;
 
 					row = dtTemp.Select("fdSettingName='DeviceWorkingAutoSyncTime'");
-					if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.T12Hours)
+					if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
 						fdAutoSyncTime = clsFuncs.Convert2400ToAMPM(row[0][1].ToString());
 					else
 						fdAutoSyncTime = row[0][1].ToString();
@@ -405,7 +405,7 @@ namespace Ingress.systemsetting
 					// These defaults are written first and overwritten just below by the stored
 					// specify and sync times. The branch follows the format just read from the
 					// database, while the overwrites follow the cached SystemSettings.TimeFormat.
-					if (bTimeFormat == DateTimeFormat_TimeFormat.T12Hours)
+					if (bTimeFormat == DateTimeFormat_TimeFormat.Hour12)
 					{
 						ControlHelper.SetDevExpTextEdit(txtSpecifyFirst, "01:00 AM");
 						ControlHelper.SetDevExpTextEdit(txtSpecifySecond, "02:00 AM");
@@ -419,7 +419,7 @@ namespace Ingress.systemsetting
 					}
 
 					row = dtTemp.Select("fdSettingName='SpecifyTimeFirst'");
-					if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.T12Hours)
+					if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
 					{
 						fdSpecifyTimeFirst = clsFuncs.Convert2400ToAMPM(row[0][1].ToString());
 					}
@@ -431,7 +431,7 @@ namespace Ingress.systemsetting
 					txtSpecifyFirst.Text = fdSpecifyTimeFirst;
 
 					row = dtTemp.Select("fdSettingName='SpecifyTimeSecond'");
-					if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.T12Hours)
+					if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
 					{
 						fdSpecifyTimeSecond = clsFuncs.Convert2400ToAMPM(row[0][1].ToString());
 					}

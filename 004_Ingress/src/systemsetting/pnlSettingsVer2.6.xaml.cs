@@ -85,7 +85,7 @@ namespace Ingress.systemsetting
 
                 // Written only on a real switch from 24 hours, so saving with no change leaves the
                 // store and audit trail alone.
-                if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Time_24H)
+                if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24)
                 {
                     if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.TimeFormat, sTimeFormatEN))
                     {
@@ -104,7 +104,7 @@ namespace Ingress.systemsetting
                 sTimeFormat = "HH:mm:ss";
 
                 // Same rule the other way round: written only when the stored format was 12 hours.
-                if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Time_12H)
+                if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                 {
                     if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.TimeFormat, sTimeFormatEN))
                     {

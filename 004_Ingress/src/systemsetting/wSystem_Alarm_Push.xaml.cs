@@ -113,7 +113,7 @@ namespace Ingress.systemsetting
                     {
                         dv["Select"] = dr["Select"];
                     }
-                    if (lib.clsCommon.ToBoolean(dv["Select"].ToString()))
+                    if (AppLib.lib.clsCommon.ToBoolean(dv["Select"].ToString()))
                         cnt++;
                 }
                 if (dtViewOnly.Rows.Count == cnt)
@@ -146,7 +146,7 @@ namespace Ingress.systemsetting
                         row["UserRoleName"] = dr["UserRoleName"];
                         dtTemp.Rows.Add(row);
 
-                        if (lib.clsCommon.ToBoolean(dr["Select"].ToString()))
+                        if (AppLib.lib.clsCommon.ToBoolean(dr["Select"].ToString()))
                             cnt++;
                     }
                 }
@@ -286,7 +286,7 @@ namespace Ingress.systemsetting
                         {
                             if (dv["MobileToken"].ToString() == "")
                             {
-                                if (lib.clsCommon.ToBoolean(dv["Select"].ToString()))
+                                if (AppLib.lib.clsCommon.ToBoolean(dv["Select"].ToString()))
                                 {
                                     lib.clsFuncs.InsertSystemEventAlarmPushNotification(strPriority, dv["UserID"].ToString());
                                     dt.Rows.Add(new string[] { dv["UserID"].ToString() });

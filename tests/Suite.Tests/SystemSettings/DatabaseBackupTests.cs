@@ -4,7 +4,6 @@ using System.Data;
 using System.IO;
 using AppLib;
 using AppLib.core;
-using AppLib.Data;
 using AppLib.IngressLib;
 using AppLib.lib;
 using Xunit;
@@ -81,7 +80,7 @@ namespace Suite.Tests.SystemSettingsTests
         [Fact]
         public void TheDumpToolsBackUpAndRestoreTheDatabase()
         {
-            Assert.True(Function.IsMySQLInstalled());
+            Assert.NotNull(DatabaseCmd.FindTool("mysqldump"));
             var cmd = new DatabaseCmd();
             cmd.BackupDatabase(null, folder, "dump", false, null);
             Assert.True(clsCommon.SQLUpdateCommand("DROP TABLE " + table));
