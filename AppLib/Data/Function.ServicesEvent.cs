@@ -66,5 +66,11 @@ namespace AppLib.Data
             }
             return ok;
         }
+
+        /// <summary>A date and time as the screens show it: the system's date and time formats, in the chosen calendar.</summary>
+        public static string UI_SetMask(DateTime dtValue)
+        {
+            return clsCommon.ToDateTimeFormatByCalendarType(dtValue, clsFuncs.GetToStringDateTimeFormat());
+        }
     }
 }

@@ -446,11 +446,11 @@ namespace Ingress.systemsetting {
         }
 
         void Save_Click(object sender, RoutedEventArgs e) {
-            // msg1 to msg3 follow the same order as the constructor arguments: download, generate,
+            // Message1 to Message3 follow the same order as the constructor arguments: download, generate,
             // auto backup.
-            sContent_Download = EmailPreview.msg1;
-            sContent_Generate = EmailPreview.msg2;
-            sContent_AutoBackup = EmailPreview.msg3;
+            sContent_Download = EmailPreview.Message1;
+            sContent_Generate = EmailPreview.Message2;
+            sContent_AutoBackup = EmailPreview.Message3;
         }
         #endregion Controls
     }
