@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Net;
 using AppLib;
 using AppLib.IngressLib;
@@ -18,10 +16,6 @@ namespace Suite.Tests.SystemSettingsTests
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "AppLib", "schema.systemsetting.sql"))) dir = Path.GetDirectoryName(dir);
-            foreach (string statement in File.ReadAllText(Path.Combine(dir, "AppLib", "schema.systemsetting.sql")).Split(';'))
-                if (statement.Contains("CREATE TABLE")) Assert.True(clsCommon.SQLUpdateCommand(statement));
         }
 
         [Fact]
