@@ -597,6 +597,7 @@ namespace AppLib.lib
             Schedule,
             SendAlarmPush_Tag,
             Setting,
+            Settings,
             StatisticReport,
             StructZoneFirstCardUnlock,
             System,
