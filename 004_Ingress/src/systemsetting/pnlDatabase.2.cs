@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.IO;
+using System.IO.Compression;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;

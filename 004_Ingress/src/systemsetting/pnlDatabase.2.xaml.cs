@@ -47,7 +47,7 @@ namespace Ingress.systemsetting
 				this.chkShow.Content = clsFuncs.PopulateMultilangual("Show Password");
 
 				//Backup
-				if (IsDefaultLanguage)
+				if (IsDefault)
 					this.lblDBBackupPath.Text = clsFuncs.PopulateMultilangual("DB Backup Path");
 				else
 					this.lblDBBackupPath.Text = clsFuncs.PopulateMultilangual("db backup path");

@@ -242,7 +242,7 @@ namespace Ingress.systemsetting
         /// </summary>
         private void txtBackupPath_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            if (L63zhnDUAl)
+            if (bDefaultBackupPath)
             {
                 string lstrDays = this.txtBackupPath.Text.Trim();
                 if (lstrDays != string.Empty)

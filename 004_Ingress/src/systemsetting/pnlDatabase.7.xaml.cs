@@ -62,7 +62,7 @@ namespace Ingress.systemsetting
             {
                 // Only tabs 0 and 2 hold editable settings, so only leaving one of them asks
                 // whether to save.
-                if (intTabItemLastSelectedIndex == 0 || intTabItemLastSelectedIndex == 2)
+                if (tabSelectedIndex == 0 || tabSelectedIndex == 2)
                 {
                     if (SystemSettings.IsEditState)
                     {
@@ -80,15 +80,15 @@ namespace Ingress.systemsetting
             {
                 // This runs after the try on every call, because StoreSettingInfo picks the tab to
                 // save from this value on the next switch.
-                intTabItemLastSelectedIndex = this.tabUC.SelectedIndex;
+                tabSelectedIndex = this.tabUC.SelectedIndex;
                 Cursor = System.Windows.Input.Cursors.Arrow;
             }
         }
         public void StoreSettingInfo()
         {
-            // This relies on intTabItemLastSelectedIndex still naming the tab being left, not the
+            // This relies on tabSelectedIndex still naming the tab being left, not the
             // newly selected one.
-            switch (intTabItemLastSelectedIndex)
+            switch (tabSelectedIndex)
             {
                 case 0:
                     StoreDBInfo();
