@@ -8,6 +8,7 @@ using System.Windows.Media.Animation;
 using Ingress;
 using System.IO;
 using System.Data.Common;
+using AppLib;
 using AppLib.lib;
 using System.Windows.Threading;
 using AppLib.IngressLib;
@@ -64,7 +65,7 @@ namespace Ingress.systemsetting
         public void LoadUI()
         {
             // The system-settings right decides which default backup path LoadDefault fills in.
-            bDefaultBackupPath = clsPrivileges.IsCanSystemSettings();
+            bDefaultBackupPath = UserPrivilege.SystemSettings.SystemParamenterSettings;
 
             LoadDefault();
         }
@@ -110,7 +111,7 @@ namespace Ingress.systemsetting
 
                     // The dump button and the options button share a row; the options button is
                     // shifted left when the dump button is hidden so no gap remains.
-                    if (clsPrivileges.IsCanDatabaseConfiguration())
+                    if (UserPrivilege.SystemSettings.DatabaseConfiguration)
                     {
                         btnBackupDump.Visibility = Visibility.Visible;
                         btnBackupOpt.Margin = new Thickness(980, 0, 0, 0);
