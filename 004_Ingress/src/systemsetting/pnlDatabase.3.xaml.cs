@@ -18,7 +18,7 @@ namespace Ingress.systemsetting
         {
             TreeViewItem itemchild = new TreeViewItem();
 
-            itemchild.Header = GlobalVar.CreateTreeHeader(item_name, chk_Click);
+            itemchild.Header = Ingress.Classes.TreeViewControlHelper.CreateCheckHeader(item_name, chk_Click);
             // Tag holds the area number as a string at index 0 and the display name at index 1;
             // SelectChild and InitializeDatabase both read index 0.
             itemchild.Tag = new object[] { tag.ToString(), item_name };
@@ -30,7 +30,7 @@ namespace Ingress.systemsetting
         private void Header_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             Cursor = System.Windows.Input.Cursors.Wait;
-            TreeViewItem item = (e.OriginalSource as DependencyObject).FindAncestor<TreeViewItem>();
+            TreeViewItem item = Contraints.FindAncestor<TreeViewItem>(e.OriginalSource as DependencyObject);
             if (item != null)
             {
                 item.Focus();
@@ -50,7 +50,7 @@ namespace Ingress.systemsetting
             {
                 TreeViewItem item = new TreeViewItem();
                 item = e.OriginalSource as TreeViewItem;
-                bool ret = GlobalVar.GetHeaderCheckbox(item);
+                bool ret = Ingress.Classes.TreeViewControlHelper.IsNodeChecked(item);
 
                 // A tag of "0" marks the root "all" node: toggling it pushes its checked state
                 // down to every child, while any other node instead recomputes the root's state
@@ -59,7 +59,7 @@ namespace Ingress.systemsetting
                 {
                     foreach (TreeViewItem itemchild in item.Items)
                     {
-                        GlobalVar.SetHeaderCheckbox(itemchild, ret);
+                        Ingress.Classes.TreeViewControlHelper.SetChecked(itemchild, ret);
                     }
                 }
                 else
@@ -71,11 +71,11 @@ namespace Ingress.systemsetting
                     // added or removed.
                     if (CountTreeItemChecked() == 7)
                     {
-                        GlobalVar.SetHeaderCheckbox(itemAll, true);
+                        Ingress.Classes.TreeViewControlHelper.SetChecked(itemAll, true);
                     }
                     else
                     {
-                        GlobalVar.SetHeaderCheckbox(itemAll, false);
+                        Ingress.Classes.TreeViewControlHelper.SetChecked(itemAll, false);
                     }
                 }
             }
@@ -93,7 +93,7 @@ namespace Ingress.systemsetting
             TreeViewItem itemMain = treeView.Items[0] as TreeViewItem;
             foreach (TreeViewItem item in itemMain.Items)
             {
-                if (GlobalVar.GetHeaderCheckbox(item)) CheckboxCount++;
+                if (Ingress.Classes.TreeViewControlHelper.IsNodeChecked(item)) CheckboxCount++;
             }
 
             return CheckboxCount;
@@ -104,7 +104,7 @@ namespace Ingress.systemsetting
             try
             {
                 Cursor = System.Windows.Input.Cursors.Wait;
-                TreeViewItem item = (sender as DependencyObject).FindAncestor<TreeViewItem>();
+                TreeViewItem item = Contraints.FindAncestor<TreeViewItem>(sender as DependencyObject);
                 if (item != null)
                 {
                     item.Focus();
@@ -139,7 +139,7 @@ namespace Ingress.systemsetting
                 Cursor = System.Windows.Input.Cursors.Wait;
                 TreeViewItem itemAll = treeView.Items[0] as TreeViewItem;
 
-                if (GlobalVar.GetHeaderCheckbox(itemAll))
+                if (Ingress.Classes.TreeViewControlHelper.IsNodeChecked(itemAll))
                 {
                     // When the root is ticked, the combined reset runs instead of the per-area
                     // commands, so individual child states are not consulted.
@@ -149,7 +149,7 @@ namespace Ingress.systemsetting
                 {
                     foreach (TreeViewItem item in itemAll.Items)
                     {
-                        if (GlobalVar.GetHeaderCheckbox(item))
+                        if (Ingress.Classes.TreeViewControlHelper.IsNodeChecked(item))
                         {
                             int tag = clsCommon.ToInt(((object[])item.Tag)[0].ToString());
                             // Tag values come from the number passed to AddChildItem; a checked
