@@ -108,7 +108,7 @@ namespace Ingress.systemsetting
             {                
                 // Defaults are set first because the criteria values passed below are read from
                 // fields this call fills.
-                SetDefaultCleaningCriteria();
+                GetDBCleaning();
                 // The stored execution time is normalized with the same formatting as the value
                 // typed in, so the final update compares like with like.
                 String execTime = clsFuncs.ProcessDateTimeFormat(xHazK3gTDL, true);

@@ -384,19 +384,19 @@ namespace Ingress.systemsetting
 				TreeViewItem TNTaskTreeView = new TreeViewItem();
 				// The table node carries a header checkbox wired to chk_Click, and its Tag holds
 				// the table constant and the storage ID for later lookup.
-				TNTaskTreeView.Header = lblTNTask.CheckBoxInHeader(chk_Click);
+				TNTaskTreeView.Header = Ingress.Classes.TreeViewControlHelper.CreateCheckHeader(lblTNTask, chk_Click);
 				TNTaskTreeView.Tag = new object[] { clsConst.TNTask_tbl, clsConst.systemsetting_Storage_ID };
 				TNTaskTreeView.ItemContainerStyle = this.FindResource("TreeViewNoExpandButtonandDisableCheckBox") as Style;
 				TNTaskTreeView.IsExpanded = true;
 
 				// The numeric value passed with each day is kept as written; the order of the
 				// values does not follow the order of the day names.
-				AddItem(TNTaskTreeView, 1, clsFuncs.PopulateMultilangual("Always"));
-				AddItem(TNTaskTreeView, 3, clsFuncs.PopulateMultilangual("Monday"));
-				AddItem(TNTaskTreeView, 2, clsFuncs.PopulateMultilangual("Tuesday"));
-				AddItem(TNTaskTreeView, 4, clsFuncs.PopulateMultilangual("Wednesday"));
-				AddItem(TNTaskTreeView, 5, clsFuncs.PopulateMultilangual("Thursday"));
-				AddItem(TNTaskTreeView, 7, clsFuncs.PopulateMultilangual("Friday"));
+				AddChildItem(TNTaskTreeView, 1, clsFuncs.PopulateMultilangual("Always"));
+				AddChildItem(TNTaskTreeView, 3, clsFuncs.PopulateMultilangual("Monday"));
+				AddChildItem(TNTaskTreeView, 2, clsFuncs.PopulateMultilangual("Tuesday"));
+				AddChildItem(TNTaskTreeView, 4, clsFuncs.PopulateMultilangual("Wednesday"));
+				AddChildItem(TNTaskTreeView, 5, clsFuncs.PopulateMultilangual("Thursday"));
+				AddChildItem(TNTaskTreeView, 7, clsFuncs.PopulateMultilangual("Friday"));
 
 				this.treeView.ItemContainerStyle = this.FindResource("TreeViewItemContent") as Style;
 				treeView.Items.Add(TNTaskTreeView);

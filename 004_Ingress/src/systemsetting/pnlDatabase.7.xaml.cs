@@ -98,7 +98,7 @@ namespace Ingress.systemsetting
                     // With an empty execution time the message is shown and nothing is stored, but
                     // the controls are still locked below.
                     if (txtExecTime.Text == string.Empty) MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Enter Execution Time"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                    else StoreDBDataCleaningInfo();
+                    else UpdateDatabaseCleaning();
 
                     SetControlEditable2(false);
                     break;
