@@ -2,7 +2,8 @@ namespace Ingress.systemsetting
 {
     /// <summary>
     /// The texts that the database panel (pnlDatabase) names: message keys and error-log names
-    /// (their own names as text), and the parts of the backup file names and the file dialogs' filters
+    /// (their own names as text), the cleaning activities (as GetDBCleaning reads them back), and
+    /// the parts of the backup file names and the file dialogs' filters
     /// (what the panel builds those from: a "description|pattern" filter of the files that the backup
     /// writes and the restore reads).
     /// </summary>
@@ -22,7 +23,7 @@ namespace Ingress.systemsetting
         public const string DBksNw_DEt_NeNk_BtnClk = "DBksNw_DEt_NeNk_BtnClk";
         public const string DBksNw_DEt_Nk_Btn_Crd_Clck = "DBksNw_DEt_Nk_Btn_Crd_Clck";
         public const string DBna_3 = "DBna_3";
-        public const string DauchAtShnew_AdtDataSetUpps = "DauchAtShnew_AdtDataSetUpps";
+        public const string DauchAtShnew_AdtDataSetUpps = "Audit Data";
         public const string DbBuckup = "DbBuckup";
         public const string DbShnew_BrncFldr = "DbShnew_BrncFldr";
         public const string DbShnew_Click_Events = "DbShnew_Click_Events";
@@ -44,12 +45,12 @@ namespace Ingress.systemsetting
         public const string DnshShut_FDl_MDF_BKP = "DnshShut_FDl_MDF_BKP|*.mdb;*.zip";
         public const string DnshShut_FDl_SQL_BKP = "DnshShut_FDl_SQL_BKP|*.ingresszip;*.ingress;*.sql";
         public const string DpShm_CsvVls_Dbs_Ccs = "DpShm_CsvVls_Dbs_Ccs";
-        public const string DuchAtShnew_AttRecSetUpps = "DuchAtShnew_AttRecSetUpps";
-        public const string DyCuthAtShnew_DailyCriteriaSetUpps = "DyCuthAtShnew_DailyCriteriaSetUpps";
-        public const string DyCuthAtShnew_DeviceLogSetUpps = "DyCuthAtShnew_DeviceLogSetUpps";
-        public const string DyCuthAtShnew_ErrorLogSetUpps = "DyCuthAtShnew_ErrorLogSetUpps";
+        public const string DuchAtShnew_AttRecSetUpps = "Attendance Sheet";
+        public const string DyCuthAtShnew_DailyCriteriaSetUpps = "Roster Calendar";
+        public const string DyCuthAtShnew_DeviceLogSetUpps = "Device Log";
+        public const string DyCuthAtShnew_ErrorLogSetUpps = "Error Log";
         public const string LowecBackup = "LowecBackup";
-        public const string MyCuthAtShnew_ExecSetUpps = "MyCuthAtShnew_ExecSetUpps";
+        public const string MyCuthAtShnew_ExecSetUpps = "VMS Log";
         public const string mAtShnew_LogFlErr_btns_Click = "mAtShnew_LogFlErr_btns_Click";
         public const string mAtShnew_MysqlBkpfl = "mAtShnew_MysqlBkpfl";
         public const string mAtShnew_MysqlNoBkpflExists = "mAtShnew_MysqlNoBkpflExists";
