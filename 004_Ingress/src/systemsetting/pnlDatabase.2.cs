@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.IO;
+using System.IO.Compression;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
@@ -17,7 +18,7 @@ using System.Windows.Threading;
 using System.Windows.Controls.Primitives;
 using Ingress.Resources;
 using VideoOS.Platform;
-using VideoOS.Platform.Server;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.systemsetting
 {
@@ -107,7 +108,7 @@ namespace Ingress.systemsetting
             {                
                 // Defaults are set first because the criteria values passed below are read from
                 // fields this call fills.
-                SetDefaultCleaningCriteria();
+                GetDBCleaning();
                 // The stored execution time is normalized with the same formatting as the value
                 // typed in, so the final update compares like with like.
                 String execTime = clsFuncs.ProcessDateTimeFormat(xHazK3gTDL, true);

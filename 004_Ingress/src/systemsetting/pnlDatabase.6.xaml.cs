@@ -242,7 +242,7 @@ namespace Ingress.systemsetting
         /// </summary>
         private void txtBackupPath_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            if (L63zhnDUAl)
+            if (bDefaultBackupPath)
             {
                 string lstrDays = this.txtBackupPath.Text.Trim();
                 if (lstrDays != string.Empty)
@@ -516,18 +516,6 @@ namespace Ingress.systemsetting
         }
 
         /// <summary>
-        /// A pending server configuration change stops the restore. Only the SQL Server path is
-        /// dispatched here; other database types do nothing on this click.
-        /// </summary>
-        private void btnRestore_Click(object sender, RoutedEventArgs e)
-        {
-            if (MainWindow.IsServerConfigurationChange())
-                return;
-            if (SystemSettings.Database == DatabaseType.MSSQLServer)
-                RestoreDatabase_Sql();
-        }
-
-        /// <summary>
         /// Returns an empty string when the file exists and can be opened, otherwise a localized
         /// message; callers test for empty to proceed.
         /// </summary>
@@ -594,7 +582,7 @@ namespace Ingress.systemsetting
                 ButtonController(false);
                 // The bar runs from 0 to 12, one unit per diagnostic step.
                 barProgress.Maximum = 12;
-                FioznLOhi1(null, 0);
+                UpdateProgress(null, 0);
                 barProgress.Visibility = Visibility.Visible;
                 using (BackgroundWorker bWorker = new BackgroundWorker())
                 {

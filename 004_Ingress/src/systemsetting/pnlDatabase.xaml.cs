@@ -8,6 +8,7 @@ using System.Windows.Media.Animation;
 using Ingress;
 using System.IO;
 using System.Data.Common;
+using AppLib;
 using AppLib.lib;
 using System.Windows.Threading;
 using AppLib.IngressLib;
@@ -31,6 +32,7 @@ namespace Ingress.systemsetting
         string strExePath = String.Empty;
         string strDiagnostic = String.Empty;
         string device = String.Empty;
+        string ORez3qeOiy = String.Empty, WsqzLOZWnQ = String.Empty, akZztOs6Sy = String.Empty, TuVzEK6cqk = String.Empty, zBFz8RXX0T = String.Empty, h5Az9j52Ih = String.Empty, xHazK3gTDL = String.Empty, p4tzesBcBK = String.Empty;
         string strMDBCR = String.Empty;
         string strExcel = String.Empty;
 
@@ -51,7 +53,7 @@ namespace Ingress.systemsetting
 
                 // Blank dates are accepted so the activation trigger date can stay unset.
                 fDateBackupTimer.IgnoreBlank = true;
-                fDateBackupTimer.textEdit1.EditValueChanged += new EditValueChangedEventHandler(textEditCalendar_EditValueChanged);
+                fDateBackupTimer.textEdit1.EditValueChanged += new EditValueChangedEventHandler(fDateBackupTimer_EditValueChanged);
             }            
             catch{
             }
@@ -63,7 +65,7 @@ namespace Ingress.systemsetting
         public void LoadUI()
         {
             // The system-settings right decides which default backup path LoadDefault fills in.
-            bDefaultBackupPath = clsPrivileges.IsCanSystemSettings();
+            bDefaultBackupPath = UserPrivilege.SystemSettings.SystemParamenterSettings;
 
             LoadDefault();
         }
@@ -109,7 +111,7 @@ namespace Ingress.systemsetting
 
                     // The dump button and the options button share a row; the options button is
                     // shifted left when the dump button is hidden so no gap remains.
-                    if (clsPrivileges.IsCanDatabaseConfiguration())
+                    if (UserPrivilege.SystemSettings.DatabaseConfiguration)
                     {
                         btnBackupDump.Visibility = Visibility.Visible;
                         btnBackupOpt.Margin = new Thickness(980, 0, 0, 0);
@@ -272,7 +274,7 @@ namespace Ingress.systemsetting
                 // The split result is read by position: 0 server, 2 user name, 3 password, 4 port;
                 // index 1 is not shown. Fewer parts throw and the catch leaves the fields partly
                 // filled.
-                string[] strDBDetails = DatabaseManagement.MYSQL_SplitConnectionStringDetails(SystemSettings.ConnectionString);
+                string[] strDBDetails = AppLib.core.DatabaseManagement.MYSQL_SplitConnectionStringDetails(SystemSettings.ConnectionString);
 
                 txtServer.Text = strDBDetails[0];
                 txtUserName.Text = strDBDetails[2];

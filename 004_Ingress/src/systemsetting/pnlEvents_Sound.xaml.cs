@@ -15,7 +15,6 @@ using AppLib;
 using AppLib.lib;
 using AppLib.IngressLib;
 using System.Windows.Threading;
-using Ingress.events;
 using System.Media;
 using NAudio.Wave;
 using DevExpress.Xpf.Editors;
@@ -728,7 +727,7 @@ namespace Ingress.systemsetting
         {
             try
             {
-                grdSound.Columns[0].HeaderTemplate = clsGridHelper.GetCheckBoxHeaderTemplate(status, Header_Click);
+                grdSound.Columns[0].HeaderTemplate = Ingress.Classes.TreeViewControlHelper.CreateCheckTemplate(status, Header_Click);
             }
             catch (Exception ex)
             {

@@ -5,10 +5,12 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
+using IngressLib = AppLib.IngressLib;
 
 
 namespace Ingress.systemsetting
 {
+    using lib = AppLib.lib;
     public partial class wSystem_Alarm_Push : DevExpress.Xpf.Core.DXWindow
     {
         DataTable dtTemp;
@@ -185,7 +187,7 @@ namespace Ingress.systemsetting
         /// </summary>
         protected void SetHeaderChecked(bool status)
         {
-            grdRecipient.Columns[0].HeaderTemplate = lib.clsFuncs.SetGridCheckAllHeaderTemplate(status, this.Header_Checked);
+            grdRecipient.Columns[0].HeaderTemplate = Ingress.Classes.TreeViewControlHelper.CreateCheckTemplate(status, this.Header_Checked);
         }
 
         protected void SetControlCheckStatus(bool status)
@@ -393,7 +395,7 @@ namespace Ingress.systemsetting
         {
             try
             {
-                grdRecipient.Columns[0].HeaderTemplate = lib.clsFuncs.SetViewCheckAllHeaderTemplate(status, this.Header_Checked);
+                grdRecipient.Columns[0].HeaderTemplate = Ingress.Classes.TreeViewControlHelper.CreateCheckTemplate(status, this.Header_Checked);
             }
             catch (Exception ex)
             {
