@@ -17,7 +17,7 @@ namespace AppLib.Data.api
         /// <summary>Signs in with the access token; true when the server accepts.</summary>
         public static bool Login(string token, string companyCode)
         {
-            using (DataTable login = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VMS))
+            using (DataTable login = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VisitorManagement))
                 Api.BaseUrl = login.Rows.Count > 0 ? login.Rows[0]["sServer"].ToString() : string.Empty;
             Api.Token = string.Empty;
             Session = string.Empty;
