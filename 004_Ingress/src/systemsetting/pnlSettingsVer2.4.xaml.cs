@@ -1,10 +1,10 @@
 using AppLib;
 using AppLib.lib;
-using Ingress.systemsetting.Popup;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.systemsetting
 {
