@@ -4,14 +4,11 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Editors;
 using AppLib.Data;
 using AppLib.lib;
 using AppLib.IngressLib;
 using AppLib.Data.model;
-using TypeConverter = AppLib.Data.ExtensionMethods.TypeConverter;
-using DevExpress.Printing.Core.Native;
 
 namespace Ingress
 {

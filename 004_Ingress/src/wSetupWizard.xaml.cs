@@ -2,7 +2,6 @@ using AppLib;
 using AppLib.Data;
 using AppLib.lib;
 using Ingress.Wizard;
-using Ingress.Wizard.Data;
 using System;
 using System.ComponentModel;
 using System.Data;

@@ -9,7 +9,6 @@ using AppLib.core;
 using AppLib.model;
 using AppLib.lib;
 using VideoOS.Platform.SDK;
-using Ingress.core;
 using System.ServiceModel.Channels;
 using AppLib.IngressLib;
 

@@ -13,8 +13,6 @@ using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.model;
 using DevExpress.Xpf.Core;
-using Ingress.core;
-using Ingress.Resource;
 using Function = AppLib.Data.Function;
 using lib = AppLib.lib;
 

@@ -1,7 +1,6 @@
 using AppLib;
 using AppLib.lib;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Editors.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Data;

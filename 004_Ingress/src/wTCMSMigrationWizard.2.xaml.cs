@@ -18,7 +18,6 @@ namespace Ingress
     using System.IO;
     using AppLib.lib;
     using AppLib.core;
-    using DevExpress.Xpf.Docking.Base;
     using AppLib;
     using System.Windows.Threading;
   

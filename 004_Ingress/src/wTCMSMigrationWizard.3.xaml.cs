@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Core;
-using Ingress.Helper;
 using System;
 using System.Data;
 using System.IO;

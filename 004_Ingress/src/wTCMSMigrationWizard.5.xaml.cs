@@ -11,7 +11,6 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using AppLib.lib;
 using KellermanSoftware.SharpZipWrapper;
-using Ingress.Controller;
 
 
 namespace Ingress

@@ -12,10 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Web.Script.Serialization;
 using DevExpress.Data;
-using DevExpress.XtraPrinting.DataNodes;
-using ZipHelper;
-using static AppLib.DMSCore;
-using VideoOS.Platform.Util;
 using AppLib;
 using VideoOS.Platform.SDK;
 

@@ -10,15 +10,10 @@ using VideoOS.Platform;
 using System.Data;
 using System.Windows.Controls;
 using System.Net.Sockets;
-using FarsiLibrary.Utils;
 using Newtonsoft.Json;
 using System.ServiceModel;
-using suiteclient;
 using System.Web.Script.Serialization;
-using VideoOS.Platform.SDK.Environment.VideoOSServerService;
-using VideoOS.Platform.ConfigurationItems;
 using System.Windows.Threading;
-using Interop.zkemkeeper;
 using System.Windows.Markup;
 using System.Runtime.CompilerServices;
 

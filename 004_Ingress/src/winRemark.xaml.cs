@@ -9,7 +9,6 @@ using AppLib.IngressLib;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Editors;
 using Newtonsoft.Json;
-using FarsiLibrary.Win;
 using DevExpress.Xpf.Core;
 using Ingressus;
 

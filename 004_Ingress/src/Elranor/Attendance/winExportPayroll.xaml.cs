@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Elranor.Jqjn5mRAshI2bvUF4lw;
-using Elranor.a74wBAekZNVu8Cli7n;
 
 namespace Elranor.Attendance
 {

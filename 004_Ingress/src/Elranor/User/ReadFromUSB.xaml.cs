@@ -10,10 +10,8 @@ namespace Elranor.User
     using DevExpress.Xpf.Editors;
     using AppLib.ElranorLib;
     using AppLib.lib;
-    using VideoOS.Platform.Util;
     using AppLib;
     using DevExpress.Xpf.Printing;
-    using DevExpress.Printing;
     using System.Drawing.Imaging;
     using System.Drawing;
     using AppLib.Data;
