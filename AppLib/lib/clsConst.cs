@@ -124,7 +124,7 @@ namespace AppLib.lib
         public const string EventViewerPath = "EventViewerPath";
         public const string ExitButton_Table = "ExitButton_Table";
         public const string False = "False";
-        public const string FrequencyChangePassword_NoExpiry = "FrequencyChangePassword_NoExpiry";
+        public const string FrequencyChangePassword_NoExpiry = "0";
         public const string GeneralStatus_N = "N";
         public const string GeneralStatus_Y = "Y";
         public const string HolidayColumn_Day = "HolidayColumn_Day";

@@ -1,6 +1,7 @@
 // Stand-in for DevExpress WPF (DevExpress.Xpf.Bars.BarItem): a command item of a bar or ribbon with
-// its content, hint and visibility; a click on it raises ItemClick.
+// its content, glyph, hint and visibility; a click on it raises ItemClick.
 using System.Windows;
+using System.Windows.Media;
 
 namespace DevExpress.Xpf.Bars
 {
@@ -9,11 +10,13 @@ namespace DevExpress.Xpf.Bars
         public static readonly DependencyProperty ContentProperty = DependencyProperty.Register("Content", typeof(object), typeof(BarItem));
         public static readonly DependencyProperty ContentTemplateProperty = DependencyProperty.Register("ContentTemplate", typeof(DataTemplate), typeof(BarItem));
         public static readonly DependencyProperty HintProperty = DependencyProperty.Register("Hint", typeof(object), typeof(BarItem));
+        public static readonly DependencyProperty GlyphProperty = DependencyProperty.Register("Glyph", typeof(ImageSource), typeof(BarItem));
         public static readonly DependencyProperty IsVisibleProperty = DependencyProperty.Register("IsVisible", typeof(bool), typeof(BarItem), new PropertyMetadata(true));
 
         public object Content { get { return GetValue(ContentProperty); } set { SetValue(ContentProperty, value); } }
         public DataTemplate ContentTemplate { get { return (DataTemplate)GetValue(ContentTemplateProperty); } set { SetValue(ContentTemplateProperty, value); } }
         public object Hint { get { return GetValue(HintProperty); } set { SetValue(HintProperty, value); } }
+        public ImageSource Glyph { get { return (ImageSource)GetValue(GlyphProperty); } set { SetValue(GlyphProperty, value); } }
         public bool IsVisible { get { return (bool)GetValue(IsVisibleProperty); } set { SetValue(IsVisibleProperty, value); } }
 
         public event ItemClickEventHandler ItemClick;
