@@ -52,6 +52,7 @@ using System.Windows.Documents.DocumentStructures;
 using DevExpress.Xpf.Carousel;
 using System.Net.WebSockets;
 using System.Net.Security;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress
 {
@@ -123,7 +124,7 @@ namespace Ingress
         {
             // Element 0 is the server address and element 1 the port text; an empty address means
             // no server is configured.
-            String[] serverInfoByIP = IngressLib.GetIPAddress_ServerPortFromDataBase();
+            String[] serverInfoByIP = IngressLib.SystemSettings.GetIPAddress_ServerPortFromDataBase();
             String strServer = serverInfoByIP[0];
             Int32 Server_Port = clsCommon.ToInt(serverInfoByIP[1]);
 
@@ -155,8 +156,8 @@ namespace Ingress
 
                     // Publishes the connected client and stream on IngressLib so other code can
                     // use the same socket after this point.
-                    IngressLib.Client = tcpClient;
-                    IngressLib.ClientStream = networkStream;
+                    IngressLib.SystemSettings.Client = tcpClient;
+                    IngressLib.SystemSettings.ClientStream = networkStream;
 
                     // The socket stays open and published even when the login is rejected; only
                     // the returned false tells the caller it failed.

@@ -24,6 +24,7 @@ using DevExpress.XtraBars.Alerter;
 using System.Diagnostics.Eventing.Reader;
 using Newtonsoft.Json;
 using Ingress.SplashScreen;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress
 {
@@ -354,7 +355,7 @@ namespace Ingress
                 // saved home page.
                 if (!clsFuncs.HasAtLeastOneDevice())
                 {
-                    IngressLib.IsDeviceActivated = false;
+                    IngressLib.SystemSettings.IsDeviceActivated = false;
                     if (IngressLib.UserPrivilege.User.View)
                     {
                         SystemSettings.ModuleName = "pUser";

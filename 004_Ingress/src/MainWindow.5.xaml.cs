@@ -8,6 +8,7 @@ using AppLib;
 using AppLib.lib;
 using FarsiLibrary.FX.Utils;
 using StringResources;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress
 {

@@ -42,6 +42,7 @@ using Ingress.Monitoring;
 using System.Runtime.CompilerServices;
 using Ingress.Device;
 using AppLib;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress
 {
@@ -142,12 +143,12 @@ namespace Ingress
                 {
                     if (v3)
                     {
-                        bbiLoginInfo.Content = string.Format(clsFuncs.PopulateMultilangual_Original(clsConst.Msg_Login_Info_V3), IngressLib.LoginUserID, IngressLib.SystemSettings.ServiceLoginID);
+                        bbiLoginInfo.Content = string.Format(clsFuncs.PopulateMultilangual_Original(clsConst.Msg_Login_Info_V3), IngressLib.SystemSettings.SystemUserName, IngressLib.SystemSettings.ServiceLoginID);
                         bbiLoginInfo.ContentTemplate = LoginInfoTemplate_V3;
                     }
                     else
                     {
-                        bbiLoginInfo.Content = string.Format(clsFuncs.PopulateMultilangual_Original(clsConst.Msg_Login_Info), IngressLib.LoginUserID);
+                        bbiLoginInfo.Content = string.Format(clsFuncs.PopulateMultilangual_Original(clsConst.Msg_Login_Info), IngressLib.SystemSettings.SystemUserName);
                         if (isWithoutLogin)
                         {
                             bbiLoginInfo.ContentTemplate = LoginInfoTemplate_WithoutLogin;

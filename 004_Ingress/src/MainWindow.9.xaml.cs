@@ -23,6 +23,7 @@ using Ingress.Door;
 using DevExpress.Mvvm;
 using System.Windows.Controls;
 using System.Threading;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress
 {
@@ -700,7 +701,7 @@ namespace Ingress
                 // devices or when an error occurs.
                 if (clsFuncs.HasAtLeastOneDevice())
                 {
-                    IngressLib.IsDeviceActivated = true;
+                    IngressLib.SystemSettings.IsDeviceActivated = true;
                     return;
 
                 }

@@ -10,7 +10,7 @@ namespace AppLib.IngressLib
     /// The state that a program sets at start (database, paths, formats, the signed-in user,
     /// the system settings it read) and every screen reads.
     /// </summary>
-    public static class SystemSettings
+    public static partial class SystemSettings
     {
         // Database
         public static DatabaseType Database = DatabaseType.None;
