@@ -28,24 +28,17 @@ using System.Windows.Forms;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
 using VideoOS.Platform.Data;
-using DevExpress.Xpf.Data;
 using AppLib.lib;
 using DevExpress.XtraBars.Alerter;
 using System.Drawing;
 using DevExpress.XtraReports;
 using DevExpress.XtraReports.UI;
 using System.Web.Script.Serialization;
-using VideoOS.Platform.Admin;
-using Builder = AppLib.lib.Model.Report.Builder;
-using ExcelElement = AppLib.lib.Model.ReportDesigner.SimpleElement.ExcelElement;
 using System.Net.NetworkInformation;
-using Ke.Bee.Mjpg;
 using System.Windows.Automation;
 using System.Diagnostics.Eventing.Reader;
-using DevExpress.XtraCharts.Native;
 using DevExpress.XtraCharts;
 using DevExpress.Xpf.Charts;
-using Ke.Bee.Mjpg.MjpegProcessor;
 using System.Drawing.Text;
 using System.Windows.Interop;
 using System.Windows.Documents.DocumentStructures;
@@ -75,7 +68,7 @@ namespace Ingress
                 // Right-to-left languages get the alert in the bottom-right corner, others in the
                 // bottom-left.
                 GVRBB9AFnZ.FormLocation = clsFuncs.IsRightToLeftLanguage() ? AlertFormLocation.BottomRight : AlertFormLocation.BottomLeft;
-                GVRBB9AFnZ.AutoFormDelay = clsLangRenderDesign.Alert_ShowTime();
+                GVRBB9AFnZ.AutoFormDelay = Ingress.Properties.Settings.Default.SyncAlertDisplayTimeGap * 1000;
                 GVRBB9AFnZ.AppearanceCaption.Font = new Font("Segoe UI", 11.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
                 GVRBB9AFnZ.AppearanceCaption.Options.UseFont = true;
                 GVRBB9AFnZ.AppearanceCaption.Options.UseTextOptions = true;
@@ -86,11 +79,11 @@ namespace Ingress
                 GVRBB9AFnZ.AppearanceText.Options.UseFont = true;
 
                 GVRBB9AFnZ.AlertClick += new AlertClickEventHandler(activity_notify_AlertClick);
-                GVRBB9AFnZ.FormLoad += new AlertFormLoadEventHandler(activity_notify_FormLoad);
+                GVRBB9AFnZ.FormLoad += new AlertFormLoadEventHandler(Ahdcns_FormLoad);
 
                 // The same AlertInfo is reused for every pop-up, so each alert shows the same
                 // caption, text and image.
-                SOOB4J6SWn = new AlertInfo(clsConst.Application_Name, AMdBXcSYS1, clsLib.GetStream_image("Activity.png"));
+                SOOB4J6SWn = new AlertInfo(clsConst.Application_Name, AMdBXcSYS1);
             }
             catch (Exception ex)
             {

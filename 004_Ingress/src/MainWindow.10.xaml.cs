@@ -1,8 +1,6 @@
-using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Ribbon;
-using FarsiLibrary.Win.Controls;
 using NAudio.Wave;
 using System;
 using System.Collections.Generic;

@@ -193,28 +193,28 @@ namespace Ingress
                 switch (pageName)
                 {
                     case RibbonPageCaption.pDevice:
-                        pDevice.Caption = clsFuncs.CreateHeader(HbM4mcY6yL, 12, bold);
+                        pDevice.Caption = clsFuncs.CreateHeader(strPageDevice, 12, bold);
                         break;
                     case RibbonPageCaption.pUser:
-                        pUser.Caption = clsFuncs.CreateHeader(F2o4Y3JMll, 12, bold);
+                        pUser.Caption = clsFuncs.CreateHeader(strPageUser, 12, bold);
                         break;
                     case RibbonPageCaption.pDoor:
-                        pDoor.Caption = clsFuncs.CreateHeader(urT4aLkpIk, 12, bold);
+                        pDoor.Caption = clsFuncs.CreateHeader(strPageDoor, 12, bold);
                         break;
                     case RibbonPageCaption.pAccess:
-                        pAccess.Caption = clsFuncs.CreateHeader(NNG4JS8giA, 12, bold);
+                        pAccess.Caption = clsFuncs.CreateHeader(strPageAccess, 12, bold);
                         break;
                     case RibbonPageCaption.pReal2:
-                        pReal.Caption = clsFuncs.CreateHeader(zlt4FcrU7I, 12, bold);
+                        pReal.Caption = clsFuncs.CreateHeader(strPageReal, 12, bold);
                         break;
                     case RibbonPageCaption.pTime:
-                        pTime.Caption = clsFuncs.CreateHeader(q8j46fphYL, 12, bold);
+                        pTime.Caption = clsFuncs.CreateHeader(strPageTime, 12, bold);
                         break;
                     case RibbonPageCaption.pReport:
-                        pReport.Caption = clsFuncs.CreateHeader(K8y4VRGI5N, 12, bold);
+                        pReport.Caption = clsFuncs.CreateHeader(strPageReport, 12, bold);
                         break;
                     case RibbonPageCaption.pSystemSetting:
-                        pSystemSetting.Caption = clsFuncs.CreateHeader(v894b7K2pm, 12, bold);
+                        pSystemSetting.Caption = clsFuncs.CreateHeader(strPageSystemSetting, 12, bold);
                         break;
                 }
             }

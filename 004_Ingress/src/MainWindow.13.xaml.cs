@@ -17,7 +17,6 @@ using AppLib;
 using AppLib.lib;
 using AppLib.IngressLib;
 using AppLib.core;
-using AppLib.Trial;
 
 using DevExpress;
 using DevExpress.Xpf;
@@ -32,7 +31,6 @@ using Ingress.Door;
 using Ingress.Monitoring;
 using Ingress.Attendance;
 
-using FarsiLibrary.Win;
 using System.Media;
 using NAudio.Wave;
 using NAudio.CoreAudioApi;

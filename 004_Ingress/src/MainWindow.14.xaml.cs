@@ -4,8 +4,6 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.Docking;
 using DevExpress.XtraCharts;
-using DevExpress.XtraCharts.Native;
-using DevExpress.XtraCharts.Designer;
 
 using DevExpress.Xpf.Charts;
 using Ingress.User;
@@ -13,16 +11,13 @@ using DevExpress.Xpf.Core;
 using System.Windows.Resources;
 using DevExpress.Xpf.Grid;
 using AppLib.lib;
-using DevExpress.Data.Utils;
 using AppLib;
 using AppLib.Data;
 using AppLib.IngressLib;
 using VideoOS.Platform;
 using DevExpress.Xpf.Bars;
-using DevExpress.Mvvm.Native;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using DevExpress.Mvvm.Internal;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Printing.Native;
 

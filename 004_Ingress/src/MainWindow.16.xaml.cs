@@ -12,8 +12,6 @@ using System.Windows.Input;
 using System.Windows.Media.Effects;
 using VideoOS.Platform;
 using Rectangle = System.Windows.Shapes.Rectangle;
-using DevExpress.XtraReports.Parameters;
-using DevExpress.Xpf.Map;
 using System.Windows.Interop;
 using AppLib.Data;
 using Media = System.Windows.Media;

@@ -18,9 +18,6 @@ using System.Threading;
 using VideoOS.Platform;
 using VideoOS.Platform.Client;
 using VideoOS.Platform.Data;
-using VideoOS.Platform.ConfigurationItems;
-using VideoOS.Platform.Util;
-using VideoOS.Platform.Live;
 using VideoOS.Platform.UI;
 
 using zkemkeeper;
@@ -32,7 +29,6 @@ using AppLib.core;
 using AppLib.IngressLib;
 
 using DevExpress.Data;
-using ZipHelper;
 using DevExpress.XtraReports.UI;
 using System.Net.Mail;
 using AppLib.model;

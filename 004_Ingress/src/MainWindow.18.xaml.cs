@@ -477,7 +477,7 @@ namespace Ingress
             #region Notification
             // The alert infos are rebuilt because they capture their caption text when they are
             // constructed.
-            zhdBGyK7Tb = new AlertInfo(clsConst.Application_Name, NQEBgguQmt);
+            ahcf = new AlertInfo(clsConst.Application_Name, nlmsg);
             SOOB4J6SWn = new AlertInfo(clsConst.Application_Name, AMdBXcSYS1);
             #endregion
             this.Cursor = System.Windows.Input.Cursors.Arrow;
@@ -495,9 +495,9 @@ namespace Ingress
                 if (clsFuncs.IsRightToLeftLanguage() == true)
                 {
                     FlowDirection = System.Windows.FlowDirection.RightToLeft;
-                    if (g5cBpRAy0T != null)
+                    if (ahdcns != null)
                     {
-                        g5cBpRAy0T.FormLocation = AlertFormLocation.TopLeft;
+                        ahdcns.FormLocation = AlertFormLocation.TopLeft;
                     }
                     if (GVRBB9AFnZ != null)
                     {
@@ -507,9 +507,9 @@ namespace Ingress
                 else
                 {
                     FlowDirection = System.Windows.FlowDirection.LeftToRight;
-                    if (g5cBpRAy0T != null)
+                    if (ahdcns != null)
                     {
-                        g5cBpRAy0T.FormLocation = AlertFormLocation.TopRight;
+                        ahdcns.FormLocation = AlertFormLocation.TopRight;
                     }
                     if (GVRBB9AFnZ != null)
                     {

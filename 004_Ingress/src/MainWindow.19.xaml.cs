@@ -1,7 +1,5 @@
 using AppLib;
 using AppLib.Data;
-using DevExpress.Mvvm.UI;
-using DevExpress.Printing.Core;
 using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Ribbon;

@@ -4,8 +4,6 @@ using AppLib.Data.api;
 using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.model;
-using DevExpress.Mvvm.DataAnnotations;
-using DevExpress.Mvvm.UI;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Docking;

@@ -15,9 +15,6 @@ using System.Windows.Media;
 using System.Diagnostics.PerformanceData;
 using System.Windows.Documents;
 using AppLib.Data;
-using AppLib.IngressLib.PushData;
-using DevExpress.XtraPrinting.Export.Pdf;
-using DevExpress.Data.IntervalFormat;
 using DevExpress.XtraPrinting.Drawing;
 using System.Windows.Threading;
 using DevExpress.XtraBars.Alerter;
@@ -233,7 +230,7 @@ namespace Ingress
                         this.pSystemSetting.IsVisible = false;
                         // The panel reference is dropped along with the hidden page, so code
                         // reaching pnlSystemSetting afterwards must expect null.
-                        this.pnlSystemSetting = null;
+                        this.objSystemManagement = null;
                     }
                     #endregion
 
@@ -246,7 +243,7 @@ namespace Ingress
                     else
                     {
                         this.pUser.IsVisible = false;
-                        this.pnlUser = null;
+                        objUserManagement = null;
                     }
                     #endregion
 
@@ -259,7 +256,7 @@ namespace Ingress
                     else
                     {
                         this.pDevice.IsVisible = false;
-                        this.pnlDevice = null;
+                        this.objDeviceManagement = null;
                     }
                     #endregion
 
@@ -272,7 +269,7 @@ namespace Ingress
                     else
                     {
                         this.pDoor.IsVisible = false;
-                        this.pnlDoors = null;
+                        this.objDoorManagement = null;
                     }
                     #endregion
 
@@ -285,7 +282,7 @@ namespace Ingress
                     else
                     {
                         this.pAccess.IsVisible = false;
-                        this.pnlAccessLevel = null;
+                        this.objAccessManagement = null;
                     }
                     #endregion
 
@@ -303,7 +300,7 @@ namespace Ingress
                     else
                     {
                         this.pReal.IsVisible = false;
-                        this.pnlMonitor = null;
+                        objMonitorManagement = null;
                     }
                     #endregion
 
@@ -316,7 +313,7 @@ namespace Ingress
                     else
                     {
                         this.pTime.IsVisible = false;
-                        this.pnlTime = null;
+                        this.objAttendanceManagement = null;
                     }
                     #endregion
 
@@ -453,9 +450,9 @@ namespace Ingress
                     ahdcns.AppearanceText.Font = new System.Drawing.Font("Segoe UI", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
                     ahdcns.AppearanceText.Options.UseFont = true;
                 
-                    // Clicking the alert is handled by Ahdcns_AlertClick. FormLoad hides the pin
+                    // Clicking the alert opens the synchronisation window. FormLoad hides the pin
                     // button on every alert form.
-                    ahdcns.AlertClick += Ahdcns_AlertClick;
+                    ahdcns.AlertClick += (s, e) => ShowSynchronizeWindow();
                     ahdcns.FormLoad += Ahdcns_FormLoad;
                 
                     // The alert content is built once here and reused by every ShowAlertControl
@@ -507,7 +504,7 @@ namespace Ingress
                 // tab 1 is showing.
                 if (wSyncDetail_Window.OpenSync)
                 {
-                    if (IngressLib.SystemSettings.ModuleName == "pDevice" && deviceActivationState != 0 && pnlDevice.pnlDv.CurrentTab == 1)
+                    if (IngressLib.SystemSettings.ModuleName == "pDevice" && deviceActivationState != 0 && objDeviceManagement.pnlDv.CurrentTab == 1)
                     {
                         pnlDevice.pnlDv.LoadDefaultDeviceDetails();
                     }

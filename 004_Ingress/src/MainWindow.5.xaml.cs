@@ -102,17 +102,17 @@ namespace Ingress
                 bbiManualSpanish.Content = clsFuncs.PopulateMultilangual(StringTable.Get(255676));
 
                 // Populates RibbonGroupPage Multilangual.
-                pReal.Caption = clsMega.cLangText.FitCaption(strPageReal, 12d, false);
+                pReal.Caption = clsFuncs.CreateHeader(strPageReal, 12d, false);
 
-                pDevice.Caption = clsMega.cLangText.FitCaption(strPageDevice, 12d, false);
+                pDevice.Caption = clsFuncs.CreateHeader(strPageDevice, 12d, false);
 
-                pUser.Caption = clsMega.cLangText.FitCaption(strPageUser, 12d, false);
+                pUser.Caption = clsFuncs.CreateHeader(strPageUser, 12d, false);
 
-                pDoor.Caption = clsMega.cLangText.FitCaption(strPageDoor, 12d, false);
-                pAccess.Caption = clsMega.cLangText.FitCaption(strPageAccess, 12d, false);
-                pTime.Caption = clsMega.cLangText.FitCaption(strPageTime, 12d, false);
-                pReport.Caption = clsMega.cLangText.FitCaption(strPageReport, 12d, false);
-                pSystemSetting.Caption = clsMega.cLangText.FitCaption(strPageSystemSetting, 12d, false);
+                pDoor.Caption = clsFuncs.CreateHeader(strPageDoor, 12d, false);
+                pAccess.Caption = clsFuncs.CreateHeader(strPageAccess, 12d, false);
+                pTime.Caption = clsFuncs.CreateHeader(strPageTime, 12d, false);
+                pReport.Caption = clsFuncs.CreateHeader(strPageReport, 12d, false);
+                pSystemSetting.Caption = clsFuncs.CreateHeader(strPageSystemSetting, 12d, false);
 
                 // Tooltips are looked up directly from the table and are never passed through
                 // FitCaption.

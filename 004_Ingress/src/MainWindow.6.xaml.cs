@@ -13,12 +13,9 @@ using System.Net.Sockets;
 using System.Collections.Generic;
 using zkemkeeper; // Add references->find and select zkemkeeper
 using DevExpress.Xpf.Bars;
-using DevExpress.Xpf.Docking.Base;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Printing;
-using DevExpress.Xpf.DocumentViewer;
-using DevExpress.Xpf.DocumentViewer.Themes;
 using Timer = System.Timers.Timer;
 using AppLib.lib;
 using AppLib.core;
@@ -28,7 +25,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Drawing.Imaging;
 using System.Windows.Controls.Primitives;
 using VideoOS.Platform.Messaging;
-using VideoOS.Platform.Background;
 using VideoOS.Platform.Client;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Resources;
@@ -294,9 +290,9 @@ namespace Ingress
 
                 // The previous page is exited only after the new module has been created by
                 // LoadModules.
-                if (activePage != null)
+                if (pMapMonitoring != null)
                 {
-                    activePage.ExitPage();
+                    pMapMonitoring.ExitPage();
                 }
                 // Each case uses a module field that LoadModules creates only when the user has
                 // the View right. Without that right the field can stay null, and the resulting
@@ -304,44 +300,44 @@ namespace Ingress
                 switch (IngressLib.SystemSettings.ModuleName)
                 {
                     case clsConst.Ingress_Module_Monitoring:
-                        ModuleCaptionPanel.Caption = strCaptionMonitoring;
+                        ModuleCaptionPanel.Caption = strPageReal;
                         objMonitorManagement.LoadUI();
                         Tool.Content = objMonitorManagement;
                         break;
                     case clsConst.Ingress_Module_Device:
-                        ModuleCaptionPanel.Caption = strCaptionDevice;
+                        ModuleCaptionPanel.Caption = strPageDevice;
                         objDeviceManagement.LoadUI();
                         Tool.Content = objDeviceManagement;
                         break;
                     case clsConst.Ingress_Module_User:
-                        ModuleCaptionPanel.Caption = strCaptionUser;
+                        ModuleCaptionPanel.Caption = strPageUser;
                         objUserManagement.CallTreeView();
                         Tool.Content = objUserManagement;
                         break;
                     case clsConst.Ingress_Module_Door:
-                        ModuleCaptionPanel.Caption = strCaptionDoor;
+                        ModuleCaptionPanel.Caption = strPageDoor;
                         objDoorManagement.LoadUI();
                         Tool.Content = objDoorManagement;
                         break;
                     case clsConst.Ingress_Module_AccessLevels:
-                        ModuleCaptionPanel.Caption = strCaptionAccessLevels;
+                        ModuleCaptionPanel.Caption = strPageAccess;
                         objAccessManagement.LoadUI(true);
                         Tool.Content = objAccessManagement;
                         break;
                     case clsConst.Ingress_Module_Attendance:
-                        ModuleCaptionPanel.Caption = strCaptionAttendance;
+                        ModuleCaptionPanel.Caption = strPageTime;
                         objAttendanceManagement.LoadUI(true);
                         Tool.Content = objAttendanceManagement;
                         break;
                     case clsConst.Ingress_Module_Report:
-                        ModuleCaptionPanel.Caption = strCaptionReport;
+                        ModuleCaptionPanel.Caption = strPageReport;
                         LoadUI_Report();
                         break;
                     case clsConst.Ingress_Module_SystemManage:
                         // System management hides the toolbar that was shown for every other
                         // module at the start of LoadUI.
                         ShowToolBar(false);
-                        ModuleCaptionPanel.Caption = strCaptionSystemManage;
+                        ModuleCaptionPanel.Caption = strPageSystemSetting;
                         objSystemManagement.LoadUI(true);
                         Tool.Content = objSystemManagement;
                         break;
@@ -620,14 +616,14 @@ namespace Ingress
                 StoreViewedMiniMap();
                 ShowLoadingScreen(this, false);
 
-                if (eventAlertControl != null)
+                if (GVRBB9AFnZ != null)
                 {
                     // Only the first open alert form in each list is closed.
-                    if (eventAlertControl.AlertFormList.Count > 0) eventAlertControl.AlertFormList[0].Close();
+                    if (GVRBB9AFnZ.AlertFormList.Count > 0) GVRBB9AFnZ.AlertFormList[0].Close();
                 }
-                if (notificationAlertControl != null)
+                if (ahdcns != null)
                 {
-                    if (notificationAlertControl.AlertFormList.Count > 0) notificationAlertControl.AlertFormList[0].Close();
+                    if (ahdcns.AlertFormList.Count > 0) ahdcns.AlertFormList[0].Close();
                 }
 
                 // This flag is set before the open windows are closed, so that their own closing
@@ -635,13 +631,13 @@ namespace Ingress
                 // window.
                 IngressLib.SystemSettings.IsAllowCloseWindow = true;
 
-                if (reportOptions != null)
+                if (objReport_Scheduller != null)
                 {
-                    reportOptions.DisposeReportOptions();
+                    objReport_Scheduller.DisposeReportOptions();
                 }
-                if (scheduledReportOptions != null)
+                if (objExportScheduler != null)
                 {
-                    scheduledReportOptions.DisposeReportOptions();
+                    objExportScheduler.DisposeReportOptions();
                 }
                 if (objAttendanceManagement != null)
                 {
@@ -652,38 +648,38 @@ namespace Ingress
                 // windows happens only after the logout message was written in UserLogout(1),
                 // which still needs the network stream. The stream and TCP client are closed only
                 // after that.
-                foreach (var myThread in runningThreads)
+                foreach (var myThread in gTempThreadListOfFloatingWindow)
                     myThread.Abort();
                 // Each loop always works on index 0 and expects Close to take the window out of
                 // its list. If a window stays in the list after closing, or throws before closing,
                 // the loop keeps retrying the same entry.
-                while (childWindows.Count > 0)
+                while (gTempListOfFloatingWindow.Count > 0)
                 {
                     try
                     {
-                        childWindows[0].DisposeObject();
-                        childWindows[0].Close();
+                        gTempListOfFloatingWindow[0].DisposeObject();
+                        gTempListOfFloatingWindow[0].Close();
 
                     }
                     catch { }
                 }
 
-                while (popupWindows.Count > 0)
+                while (gTempListOfVisualMapForm.Count > 0)
                 {
                     try
                     {
-                        popupWindows[0].DisposeObject();
-                        popupWindows[0].Close();
+                        gTempListOfVisualMapForm[0].DisposeObject();
+                        gTempListOfVisualMapForm[0].Close();
                     }
                     catch { }
                 }
 
-                while (dialogWindows.Count > 0)
+                while (gTempListOfFloatingWindow_CP.Count > 0)
                 {
                     try
                     {
-                        dialogWindows[0].DisposeObject();
-                        dialogWindows[0].Close();
+                        gTempListOfFloatingWindow_CP[0].DisposeObject();
+                        gTempListOfFloatingWindow_CP[0].Close();
                     }
                     catch { }
                 }

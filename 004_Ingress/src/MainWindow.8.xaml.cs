@@ -13,10 +13,6 @@ using AppLib.Data;
 using AppLib.IngressLib;
 
 using VideoOS.Platform;
-using VideoOS.Platform.SDK.Livewall;
-using VideoOS.Platform.SDK.UI.LoginDialog;
-using VideoOS.Platform.SDK.UI.ImageViewer;
-using VideoOS.Platform.SDK.Admin.Export;
 
 using MjpegProcessor;
 using NAudio.Wave;
@@ -27,7 +23,6 @@ using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.Ribbon;
 using System.Windows.Input.StylusPlugIns;
 using System.Runtime.ConstrainedExecution;
-using static Ingress.TripleEnumConvert;
 using System.Runtime.CompilerServices;
 
 namespace Ingress

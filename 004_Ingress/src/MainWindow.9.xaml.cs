@@ -7,14 +7,12 @@ using System.Runtime.CompilerServices;
 using AppLib;
 using AppLib.Data;
 using AppLib.lib;
-using DevExpress.Mvvm.UI;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Ribbon;
 using VideoOS.Platform;
-using Container = VideoOS.Platform.Client.Container;
 using AppLib.IngressLib;
 using NAudio.Wave;
 using Label = System.Windows.Controls.Label;
@@ -758,7 +756,7 @@ namespace Ingress
 
                 // If a refresh throws, the remaining popups are skipped and the error is
                 // swallowed.
-                foreach (PopupVisualMap _frmPopupVisialMap in arrPopupVisialMap)
+                foreach (PopupVisualMap _frmPopupVisialMap in gTempListOfVisualMapForm)
                 {
                     _frmPopupVisialMap.RefreshGridDateTimeFormat();
                 }

@@ -569,6 +569,29 @@ namespace Ingress
         private string AMdBXcSYS1;
         private bool IHIBoxGVxj;                        // logged off: the status bar shows the short caption
         private string OTRBvVB3CF;
+        private static AlertControl ahdcns;             // the alert of a data synchronisation (InitSyncControl)
+        private static AlertInfo ahcf;
+        private static string nlmsg;
+        // The texts of the language in use (PopulateMultilangual_Basic): the ribbon pages' captions,
+        // which the module caption panel shows too, and the labels of the messages.
+        private string strOutputType, strGroupLocation, strGateType, strSchedule, strAlarmOutput, strBtnTest, strBtnVisible;
+        private string strPageReal, strPageDevice, strPageDoor, strPageUser, strPageAlarm, strPageAccess, strPageTime, strPageSystemSetting, strPageExtra, strPageReport;
+        private string strInfoText, strWarningText, strConfirmText;
+        private Monitoring.pnlMonitor pMapMonitoring;   // the monitoring page, made when the user may view monitoring
+        private int deviceActivationState;
+        private Stopwatch ClockRunningTimer;            // time since the window's start (LoadDefaultUIProperties)
+        private Stopwatch UpdatTitleBarIconTimeRunningTimer;
+        private int ClockRunningTimer_ClickCount;       // seconds counted by the clock timer
+        private int AutoLoginClickCounts;               // seconds after which closing asks for a login again; 0 never
+        private bool IsAutoLogoutClicked;
+        private object SelectedANo;
+        private int vpbCount;
+        private string selectedItemText;
+        internal static string selectedNodeKey;         // the key of the selected node of the module's tree
+        private bool blIsNotLogin;                      // no user is logged in (IsClientLogOff shows the login)
+        private int iClientIdleSec;                     // seconds without activity
+        private int icLogoffTime;                       // idle seconds before the user is logged off; 0 never
+        private static bool isInBackupRestoreProcess;
         #endregion
 
         // Used by the pieces under these names and declared nowhere else.
