@@ -29,11 +29,17 @@ namespace Ingress
 {
     public partial class MainWindow : DXRibbonWindow
     {
+        /// <summary>Does it on the main window (the bar items are the window's).</summary>
+        public static void ShowTreeNodeBarItem()
+        {
+            (Application.Current.MainWindow as MainWindow).ShowTreeNodeBarItem_OfWindow();
+        }
+
         /// <summary>
         /// Inlining is switched off for this method, so it always runs as its own call frame.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void ShowTreeNodeBarItem()
+        private void ShowTreeNodeBarItem_OfWindow()
         {
             // Any failure while reading the tree node or asking clsFuncs about it ends with all
             // commands disabled and the message logged, never a half-enabled ribbon.

@@ -30,8 +30,14 @@ namespace Ingress
     /// </summary>
     public partial class MainWindow : DXRibbonWindow
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
+        /// <summary>Does it on the main window (the bar items are the window's).</summary>
         public static void ShowTreeNodeBarItem_MonitorDoorSettings(string DoorCurrentStatus, bool hasCamera, string doorType)
+        {
+            (Application.Current.MainWindow as MainWindow).ShowTreeNodeBarItem_MonitorDoorSettings_OfWindow(DoorCurrentStatus, hasCamera, doorType);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ShowTreeNodeBarItem_MonitorDoorSettings_OfWindow(string DoorCurrentStatus, bool hasCamera, string doorType)
         {
             #region Monitor Door
 
@@ -109,8 +115,14 @@ namespace Ingress
             #endregion
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
+        /// <summary>Does it on the main window (the bar items are the window's).</summary>
         public static void ShowTreeNodeBarItem_SystemSettings()
+        {
+            (Application.Current.MainWindow as MainWindow).ShowTreeNodeBarItem_SystemSettings_OfWindow();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ShowTreeNodeBarItem_SystemSettings_OfWindow()
         {
             try
             {
@@ -169,7 +181,7 @@ namespace Ingress
         /// ones again afterwards.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected static void DisableAllBarItem()
+        protected void DisableAllBarItem()
         {
             try
             {
@@ -315,7 +327,7 @@ namespace Ingress
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected static void DisableAllBarItemByModules(string module)
+        protected void DisableAllBarItemByModules(string module)
         {
             try
             {
@@ -410,7 +422,7 @@ namespace Ingress
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected static void ShowDeviceZoneRibbonPageGroup(bool isDeviceNode)
+        protected void ShowDeviceZoneRibbonPageGroup(bool isDeviceNode)
         {
             // Device-node groups and company-level groups are shown in exact opposition. The
             // command queue group is hidden first and shown again only through
@@ -438,7 +450,7 @@ namespace Ingress
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected static void ShowCloudZoneRibbonPageGroup()
+        protected void ShowCloudZoneRibbonPageGroup()
         {
             // Both lookups run every time, since they are separate statements and not part of a
             // short-circuit expression.
@@ -451,13 +463,19 @@ namespace Ingress
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected static void ShowRealTimeMonitoringRibbonPageGroup(bool isVisualMap)
+        protected void ShowRealTimeMonitoringRibbonPageGroup(bool isVisualMap)
         {
             rpgMapInfo.IsVisible = isVisualMap;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
+        /// <summary>Does it on the main window (the bar items are the window's).</summary>
         public static void ShowDeviceCommandQueue()
+        {
+            (Application.Current.MainWindow as MainWindow).ShowDeviceCommandQueue_OfWindow();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ShowDeviceCommandQueue_OfWindow()
         {
             bool isCloud = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Cloud;
             // This reads every device row on each call just to test whether any exist.

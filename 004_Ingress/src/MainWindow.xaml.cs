@@ -592,6 +592,13 @@ namespace Ingress
         private int iClientIdleSec;                     // seconds without activity
         private int icLogoffTime;                       // idle seconds before the user is logged off; 0 never
         private static bool isInBackupRestoreProcess;
+        // The captions of the ribbon groups that hold a module's objects (PopulateMultilangual_Module).
+        private string VisualMapCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Visual Map");
+        private string DeviceCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Device");
+        private string ZoneCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Zone");
+        private string DoorCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Door");
+        private string AccessLevelCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Access Level");
+        private string SettingsCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Settings");
         #endregion
 
         // Used by the pieces under these names and declared nowhere else.
