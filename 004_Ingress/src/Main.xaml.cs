@@ -226,7 +226,7 @@ namespace Ingress
         {
             try
             {
-                tcpReadingThread = new Thread(new ThreadStart(ListenServerSignal_RunningThread));
+                tcpReadingThread = new Thread(new ThreadStart(ListenForServerSignal));
                 // The listener runs in its own STA thread and is a background thread, so it does
                 // not keep the process alive when the window closes.
                 tcpReadingThread.SetApartmentState(ApartmentState.STA);

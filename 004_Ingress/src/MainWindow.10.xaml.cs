@@ -60,18 +60,18 @@ namespace Ingress
                 // Inside this country list, W4OphSpyqL is shown only for Malaysia, while
                 // Q5XGafeSNZ is shown for every listed country.
                 W4OphSpyqL.IsVisible = (country == "MALAYSIA") ? true : false;
-                Q5XGafeSNZ.IsVisible = true;
+                _bbiAttendanceExportPayroll.IsVisible = true;
             }
             else
             {
                 W4OphSpyqL.IsVisible = false;
-                Q5XGafeSNZ.IsVisible = false;
+                _bbiAttendanceExportPayroll.IsVisible = false;
             }
         }
 
         public static void ShowMonitoringCentreControl(bool show)
         {
-            P9eGSiXJOr.IsVisible = show;
+            _bbiMonitorMonitoringCentre.IsVisible = show;
         }
 
         public static void ShowMonitoringCentreControl()
@@ -211,7 +211,7 @@ namespace Ingress
                     // This flag is also set from IsIngressusEnabled when the timers are set up. A
                     // ServerReady message turns it on no matter what that check returned.
                     case ((int)ServerCommand.ServerReady):
-                        zZiBLhU3x5 = true;
+                        ingressusTimerReady = true;
                         break;
                     case (int)ServerCommand.Ping:
                         SendCommandToServer(AppLib.core.Client.Client_PingReply());
@@ -793,7 +793,7 @@ namespace Ingress
                         if (f2P4puIrF1 == null) f2P4puIrF1 = new System.Timers.Timer();
 
                         // refresh ingressus notification
-                        zZiBLhU3x5 = clsFuncs.IsIngressusEnabled();
+                        ingressusTimerReady = clsFuncs.IsIngressusEnabled();
                         Vgj4NPWqPE.Enabled = false;
                         Vgj4NPWqPE.AutoReset = true;
                         // Removing each handler before adding it keeps repeated calls from

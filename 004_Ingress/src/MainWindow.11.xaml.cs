@@ -38,7 +38,7 @@ namespace Ingress
 
                     // The last primary key read is passed by ref, so the next poll starts after
                     // it. Events are read only once.
-                    var listEvent = clsFuncs.GetListEventLog_IngressusEvent(ref _primaryKey_TempoRow);
+                    var listEvent = clsFuncs.GetListEventLog_IngressusEvent(ref lastIngressusEventLogID);
 
                     if (listEvent.Count > 0)
                     {
@@ -204,7 +204,7 @@ namespace Ingress
                 {
                     _standalonewait = true;
 
-                    var listEvent = clsFuncs.GetListEventLog_StandAloneTranasctionLogEvent(ref _primaryKey_StandAloneTranasctionLog);
+                    var listEvent = clsFuncs.GetListEventLog_StandAloneTranasctionLogEvent(ref lastStandAloneTransactionLogID);
 
                     if (listEvent.Count > 0)
                     {

@@ -7,6 +7,7 @@ using System.Windows.Media;
 using DevExpress.Xpf.Ribbon;
 
 using AppLib.IngressLib;
+using AppLib.lib;
 
 
 using System.Net.Sockets;
@@ -84,13 +85,13 @@ namespace Ingress
                     System.Threading.Thread.Sleep(2000);
                     // DoEvents pumps the UI between sleeps so the progress window stays responsive
                     // and its close can set isCloseReconnectServerWindow.
-                    this.DoEvents();
+                    DoEvents();
                     if (isCloseReconnectServerWindow)
                         break;
 
                     // sleep for 1 second
                     System.Threading.Thread.Sleep(1000);
-                    this.DoEvents();
+                    DoEvents();
                     if (isCloseReconnectServerWindow)
                         break;
 

@@ -376,9 +376,9 @@ namespace Ingress
             if (UserTotalCount != clsSQL.User_GetTotalCount() || Function.User_GetLastUpdate_ByTime(DateTime.Now.AddMinutes(-5)) == true)
             {
                 // The panel is rebuilt rather than refreshed, and it reopens on the department
-                // held in CallPanelDepartmentID.
+                // of the selected node (KoEB5fXsgN).
                 Ingress.User.UserManagement User = new Ingress.User.UserManagement();
-                User.StoreDepartmentDetailsCallPanel(CallPanelDepartmentID);
+                User.StoreDepartmentDetailsCallPanel(KoEB5fXsgN.ToString());
                 this.Tool.Content = User;
             }
         }
@@ -388,7 +388,7 @@ namespace Ingress
             if (UserTotalCount != clsSQL.User_GetTotalCount())
             {
                 Ingress.User.UserManagement User = new Ingress.User.UserManagement();
-                User.StoreDepartmentDetailsCallPanel(CallPanelDepartmentID);
+                User.StoreDepartmentDetailsCallPanel(KoEB5fXsgN.ToString());
                 this.Tool.Content = User;
             }
         }
@@ -400,7 +400,7 @@ namespace Ingress
             if (winAddNewUser.iTotalAddedUser != 0)
             {
                 Ingress.User.UserManagement User = new Ingress.User.UserManagement();
-                User.StoreDepartmentDetailsCallPanel(CallPanelDepartmentID);
+                User.StoreDepartmentDetailsCallPanel(KoEB5fXsgN.ToString());
                 this.Tool.Content = User;
             }
         }
@@ -478,7 +478,7 @@ namespace Ingress
             {
                 Ingress.User.UserManagement User = new Ingress.User.UserManagement();
                 // "Single" is passed here, while the multiple-change path passes "Multiple".
-                User.StoreUserDetailsCallPanel(CallPanelDepartmentID, "Single");
+                User.StoreUserDetailsCallPanel(KoEB5fXsgN.ToString(), "Single");
                 this.Tool.Content = User;
             }
         }
@@ -493,7 +493,7 @@ namespace Ingress
 
 
             Ingress.User.UserManagement User = new Ingress.User.UserManagement();
-            User.StoreUserDetailsCallPanel(CallPanelDepartmentID, "Multiple");
+            User.StoreUserDetailsCallPanel(KoEB5fXsgN.ToString(), "Multiple");
             this.Tool.Content = User;
         }
 

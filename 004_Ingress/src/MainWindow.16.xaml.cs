@@ -77,22 +77,22 @@ namespace Ingress
                 //------------------------
 
                 //------------------------
-                if (gSelectedReportName == "Report_Schedular" && (!AppLib.IngressLib.UserPrivilege.Report.ReportSchedular && !AppLib.IngressLib.UserPrivilege.Report.RunScheduledReportJob))
+                if (u8VBExEE3T == "Report_Schedular" && (!AppLib.IngressLib.UserPrivilege.Report.ReportSchedular && !AppLib.IngressLib.UserPrivilege.Report.RunScheduledReportJob))
                 {
                     // Users who can neither manage schedules nor run scheduled jobs are sent to
                     // the device activity report. This name matches the "Device_Activity_Report"
                     // case, not the "Device.Activity_Report" case.
-                    gSelectedReportName = "Device_Activity_Report";
+                    u8VBExEE3T = "Device_Activity_Report";
                 }
 
                 // This runs after the privilege redirect, so the stored report type is the name
                 // actually shown, not the one first picked.
-                gCurrentSelectedReportType = gSelectedReportName; //sets the report type string
+                gCurrentSelectedReportType = u8VBExEE3T; //sets the report type string
 
                 // Only one case runs for the selected name. A name with no matching case changes
                 // nothing in the switch, so Tool and Tool1 keep the panel they already showed. The
                 // parameter reset above still applies.
-                switch (gSelectedReportName)
+                switch (u8VBExEE3T)
                 {
                     case "Device.Activity_Report":
                         {

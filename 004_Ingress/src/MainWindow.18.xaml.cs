@@ -73,7 +73,7 @@ namespace Ingress
                         // The stream is rewound so the first play starts at the beginning of the
                         // data.
                         stream.Position = 0;
-                        gUserAlarmSoundList.Add(new EventSound() { SoundID = SoundID, Media = stream });
+                        gUserAlarmSoundList.Add(new EventSoundInfo() { SoundID = SoundID, Media = stream });
                     }
                 }
 
@@ -227,7 +227,7 @@ namespace Ingress
         {
             try
             {
-                foreach (EventSound e in gUserAlarmSoundList)
+                foreach (EventSoundInfo e in gUserAlarmSoundList)
                 {
                     if (e.SoundID == soundID)
                     {
@@ -547,27 +547,27 @@ namespace Ingress
                 switch (ModuleName)
                 {
                     case clsConst.Module_Access:
-                        ModuleCaptionPanel.Caption = HbM4mcY6yL;
+                        ModuleCaptionPanel.Caption = strPageDevice;
                         objDeviceManagement.ReloadTreeView_AfterStoreDetails(true);
                         Tool.Content = objDeviceManagement;
                         break;
                     case clsConst.Module_Master:
-                        ModuleCaptionPanel.Caption = F2o4Y3JMll;
-                        eJeNoZsOac.RefreshTreeView();
-                        Tool.Content = eJeNoZsOac;
+                        ModuleCaptionPanel.Caption = strPageUser;
+                        objUserManagement.RefreshTreeView();
+                        Tool.Content = objUserManagement;
                         break;
                     case clsConst.Module_Monitoring:
-                        ModuleCaptionPanel.Caption = urT4aLkpIk;
+                        ModuleCaptionPanel.Caption = strPageDoor;
                         objDoorManagement.RefreshTreeView(true);
                         Tool.Content = objDoorManagement;
                         break;
                     case clsConst.Module_User:
-                        ModuleCaptionPanel.Caption = NNG4JS8giA;
+                        ModuleCaptionPanel.Caption = strPageAccess;
                         objAccessManagement.RefreshTreeView();
                         Tool.Content = objAccessManagement;
                         break;
                     case clsConst.Module_Event:
-                        ModuleCaptionPanel.Caption = zlt4FcrU7I;
+                        ModuleCaptionPanel.Caption = strPageReal;
                         objMonitorManagement.LoadUI();
                         Tool.Content = objMonitorManagement;
                         break;
@@ -581,7 +581,7 @@ namespace Ingress
                         LoadUI_Report();
                         break;
                     case clsConst.Module_Attendance:
-                        ModuleCaptionPanel.Caption = q8j46fphYL;
+                        ModuleCaptionPanel.Caption = strPageTime;
                         // The first element of YPMBulAOhq.Tag holds either the all-items marker or
                         // a numeric ID. Any other value makes Convert.ToInt32 throw, and the error
                         // is logged.
@@ -601,7 +601,7 @@ namespace Ingress
 
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(ModuleClass.GetType().Name, "LoadUI_AfterChangeLanguage", ex.Message, ex.Message);
+                clsFuncs.WriteErrorLog(frmName, "LoadUI_AfterChangeLanguage", ex.Message, ex.Message);
             }
         }
         #endregion

@@ -491,7 +491,7 @@ namespace Ingress
         {
             // Only the first row is read. No row, or an empty server or port, means TA is not set
             // up.
-            using (DataTable dtWebsterInfo = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TA))
+            using (DataTable dtWebsterInfo = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TA))
             {
                 if (dtWebsterInfo.Rows.Count > 0)
                 {
@@ -507,7 +507,7 @@ namespace Ingress
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ShowVMSBarItem()
         {
-            using (DataTable dtWebsterInfo = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VMS))
+            using (DataTable dtWebsterInfo = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VMS))
             {
                 if (dtWebsterInfo.Rows.Count > 0)
                 {
@@ -521,7 +521,7 @@ namespace Ingress
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ShowWdmsBarItem()
         {
-            using (DataTable dtWebsterInfo = Function.GetWDMSLogin())
+            using (DataTable dtWebsterInfo = AppLib.Data.Function.GetWDMSLogin())
             {
                 if (dtWebsterInfo.Rows.Count > 0)
                 {

@@ -288,7 +288,7 @@ namespace Ingress
         /// without a null check. List and Dictionary are not synchronized. Any code that touches
         /// them from a worker thread must do its own locking or marshal back to the UI thread.
         /// </summary>
-        internal static List<EventSound> gUserAlarmSoundList = new List<EventSound>();
+        internal static List<EventSoundInfo> gUserAlarmSoundList = new List<EventSoundInfo>();
         internal static List<EventAlarm> gUserStopAlarmCommandList = new List<EventAlarm>();
         internal static List<PopupVisualMap> gTempListOfVisualMapForm = new List<PopupVisualMap>();
         internal static List<wCamera_Playback> gTempListOfFloatingWindow_CP = new List<wCamera_Playback>();
@@ -592,6 +592,17 @@ namespace Ingress
         private int iClientIdleSec;                     // seconds without activity
         private int icLogoffTime;                       // idle seconds before the user is logged off; 0 never
         private static bool isInBackupRestoreProcess;
+        private bool qxBBTVtUUm;                        // a reconnection to the server is running (ReconnectIngressServer)
+        private bool ingressusTimerReady;               // the server is ready: the notification timer may poll
+        internal static int lastIngressusEventLogID;    // the newest event of the server already shown
+        internal static int lastStandAloneTransactionLogID;
+        private static bool isHourAdjustmentForDST;     // the clock moves an hour for daylight saving time (system setting DST)
+        private static int dst_HourAdjustment;
+        private object g_currentSelectedReportParameterPanelControl;
+        private int currentSelectedReportGUID;
+        // The captions of the status bar's server items.
+        private string strIngressServerCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Application Server");
+        private string strDatabaseServerCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Database Server");
         // The captions of the ribbon groups that hold a module's objects (PopulateMultilangual_Module).
         private string VisualMapCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Visual Map");
         private string DeviceCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Device");
