@@ -42,17 +42,17 @@ namespace Ingress
         }
         private void bbiShutDown_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            ShutDown();
+            wClose(sender, e);
         }
         private void bbiAboutUs_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            AboutUsWindow window = new AboutUsWindow();
+            Ingress.home.wAbout window = new Ingress.home.wAbout();
             // ShowDialog blocks input to the main window until the about box closes.
             window.ShowDialog();
         }
         private void bbiLogOff_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            LogOff();
+            wLogOffAndClose(sender, e);
         }
         #endregion Event
     }

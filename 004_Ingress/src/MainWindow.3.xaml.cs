@@ -457,7 +457,7 @@ namespace Ingress
                 
                     // The alert content is built once here and reused by every ShowAlertControl
                     // call.
-                    ahcf = new AlertInfo(AppLib.lib.clsConst.Application_Name, nlmsg, AppLib.lib.clsConst.Application_Logo);
+                    ahcf = new AlertInfo(AppLib.lib.clsConst.Application_Name, nlmsg);
                 }
                 catch
                 { }
@@ -506,7 +506,7 @@ namespace Ingress
                 {
                     if (IngressLib.SystemSettings.ModuleName == "pDevice" && deviceActivationState != 0 && objDeviceManagement.pnlDv.CurrentTab == 1)
                     {
-                        pnlDevice.pnlDv.LoadDefaultDeviceDetails();
+                        objDeviceManagement.pnlDv.LoadDefaultDeviceDetails();
                     }
                 }
             }

@@ -187,7 +187,7 @@ namespace Ingress
             // Month and weekday name lists are filled only for the Gregorian calendar; for any
             // other calendar both lists are set to null, and the date picker is left to supply its
             // own names.
-            if (CultureHelper.CalendarType == CalendarType.Gregorian)
+            if (CultureHelper.CalendarType == FarsiLibrary.FX.Utils.CalendarType.Gregorian)
             {
                 // New lists are built on every call rather than clearing the ones LocalisedManager
                 // already holds, so a list handed out earlier is never changed under its holder.

@@ -436,8 +436,8 @@ namespace Ingress.Helpers
         /// </summary>
         public static void SetCalendarType(string calendarType)
         {
-            CultureHelper.CalendarType = (FarsiLibrary.FX.Utils.CalendarType)Enum.Parse(typeof(FarsiLibrary.FX.Utils.CalendarType), calendarType);
-            SystemSettings.Calendar = (AppLib.CalendarType)Enum.Parse(typeof(AppLib.CalendarType), calendarType);
+            CultureHelper.CalendarType = (FarsiLibrary.FX.Utils.CalendarType)System.Enum.Parse(typeof(FarsiLibrary.FX.Utils.CalendarType), calendarType);
+            SystemSettings.Calendar = (AppLib.CalendarType)System.Enum.Parse(typeof(AppLib.CalendarType), calendarType);
         }
 
         public static System.Windows.Media.Imaging.BitmapImage LoadBitmapApp()
