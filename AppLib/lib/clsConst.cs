@@ -50,9 +50,9 @@ namespace AppLib.lib
         public const string ColNameSoundMediaName = "ColNameSoundMediaName";
         public const string ColNameSoundNo = "ColNameSoundNo";
         public const string Column_Name = "Column_Name";
-        public const string Const_Module_Name_Device = "Const_Module_Name_Device";
-        public const string Const_Module_Name_SystemSettings = "Const_Module_Name_SystemSettings";
-        public const string Const_Module_Name_SystemUser = "Const_Module_Name_SystemUser";
+        public const string Const_Module_Name_Device = "pDevice";
+        public const string Const_Module_Name_SystemSettings = "pSystemSetting";
+        public const string Const_Module_Name_SystemUser = "pUser";
         public const string Controller_BackDoorAlwaysOpenTimeZone = "Controller_BackDoorAlwaysOpenTimeZone";
         public const string CultureCode_USA = "en-US";
         public const string DATABASE_LOG_82 = "DATABASE_LOG_82";

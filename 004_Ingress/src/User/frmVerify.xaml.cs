@@ -12,6 +12,8 @@ using ZKFPEngXControl;
 
 namespace Ingress.User
 {
+    using lib = AppLib.lib;
+
     public partial class winOFISVerify
     {
         private ZKFPEngX axZKFPEngX1;

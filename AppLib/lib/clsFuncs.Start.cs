@@ -1,0 +1,24 @@
+using System.Data;
+using System.Linq;
+using System.Windows;
+
+namespace AppLib.lib
+{
+    public static partial class clsFuncs
+    {
+        /// <summary>The sounds that events may play: SoundID, then SoundFile (the sound as Base64 text).</summary>
+        public static DataTable GetAllEventSound()
+        {
+            return clsCommon.SQLDataTable("SELECT MediaID AS SoundID, Media AS SoundFile FROM systemmedia ORDER BY MediaID");
+        }
+
+        /// <summary>Closes the fingerprint windows (winOFIS) still open, as the main window does on leaving.</summary>
+        public static void KillWinOFIS()
+        {
+            if (Application.Current == null)
+                return;
+            foreach (Window window in Application.Current.Windows.Cast<Window>().Where(w => w.GetType().Name == "winOFIS").ToList())
+                window.Close();
+        }
+    }
+}
