@@ -1,6 +1,8 @@
 using System.Security;
 using System.Windows;
 using System.Windows.Controls;
+using AppLib.IngressLib;
+using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Ribbon;
 
 namespace Ingress
@@ -26,6 +28,15 @@ namespace Ingress
         private static string XmlEscape(string text)
         {
             return SecurityElement.Escape(text);
+        }
+
+        /// <summary>
+        /// The mask of the date editors: a date for the Gregorian calendar, else the pattern of
+        /// the system date format (objMainWindow.SystemDateFormat).
+        /// </summary>
+        private static MaskType GetSystemDateFormatType()
+        {
+            return SystemSettings.Calendar == AppLib.CalendarType.Gregorian ? MaskType.DateTime : MaskType.RegEx;
         }
 
         /// <summary>Starts the video management system's client environment (the camera clients).</summary>
