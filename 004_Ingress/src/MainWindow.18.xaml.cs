@@ -636,7 +636,7 @@ namespace Ingress
         {
             // The update check runs off the UI thread. The dialog is shown only when the result is
             // explicitly false.
-            if (uatBWAgh0Z == true)
+            if (clsFuncs.GetSystemSettingsValue(clsConst.SystemSettingKey.IsEnableCheckUpdate) == "1")
             {
                 using (var bg = new BackgroundWorker())
                 {
