@@ -2,13 +2,13 @@ namespace AppLib.lib
 {
     public static partial class clsFuncs
     {
-        /// <summary>Conversions of the values that rows and settings hold.</summary>
+        /// <summary>Conversions of database values.</summary>
         public static class CoreUtils
         {
-            /// <summary>The value as text; empty for none (null or a database null).</summary>
-            public static string ToStr(object value)
+            /// <summary>A value as text; empty for null or a database null.</summary>
+            public static string ToStr(object objValue)
             {
-                return value == null || value == System.DBNull.Value ? string.Empty : value.ToString();
+                return objValue == null || objValue == System.DBNull.Value ? string.Empty : objValue.ToString();
             }
         }
     }
