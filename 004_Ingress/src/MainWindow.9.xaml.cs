@@ -491,7 +491,7 @@ namespace Ingress
         {
             // Only the first row is read. No row, or an empty server or port, means TA is not set
             // up.
-            using (DataTable dtWebsterInfo = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TA))
+            using (DataTable dtWebsterInfo = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TimeAttendance))
             {
                 if (dtWebsterInfo.Rows.Count > 0)
                 {
@@ -507,7 +507,7 @@ namespace Ingress
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ShowVMSBarItem()
         {
-            using (DataTable dtWebsterInfo = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VMS))
+            using (DataTable dtWebsterInfo = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VisitorManagement))
             {
                 if (dtWebsterInfo.Rows.Count > 0)
                 {

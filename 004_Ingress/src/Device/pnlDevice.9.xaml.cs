@@ -11,6 +11,7 @@ using AppLib.model;
 using core = AppLib.core;
 using AppLib.Data;
 using DevExpress.Xpf.Editors;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.Device
 {
@@ -210,7 +211,7 @@ namespace Ingress.Device
         #region 'Button click events'
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void cboDate_OP_EditValueChanged(object sender, EditValueChangedEventArgs e) {
+        private void txtDateFrom_EditValueChanged_OP(object sender, EditValueChangedEventArgs e) {
             LoadSelectedDateComboBoxOP();
         }
 
@@ -352,7 +353,7 @@ namespace Ingress.Device
                     ShowDeviceEnabledState(true);
                     // The audit entry uses element 1 of the selected tree item's Tag as the device
                     // label.
-                    clsFuncs.WriteAuditTrail("Enabled", "Device", DeviceID, ((object[])MainWindow.SelectedTreeViewItem.Tag)[1].ToString(), "", "", "", "Device is enabled");
+                    clsFuncs.WriteAuditTrail("Enabled", "Device", DeviceID, ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Device is enabled");
                 }
                 else {
                     // Disabling needs no activation or IP checks.
@@ -366,7 +367,7 @@ namespace Ingress.Device
                     }
                     
                     ShowDeviceEnabledState(false);
-                    clsFuncs.WriteAuditTrail("Disabled", "Device", DeviceID, ((object[])MainWindow.SelectedTreeViewItem.Tag)[1].ToString(), "", "", "", "Device is disabled");
+                    clsFuncs.WriteAuditTrail("Disabled", "Device", DeviceID, ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Device is disabled");
                 }
             }
             catch {
@@ -410,11 +411,11 @@ namespace Ingress.Device
             try {
                 // Element 3 of the Tag is the menu type. The device root has no device and returns
                 // 0.
-                if (((object[])MainWindow.SelectedTreeViewItem.Tag)[3].ToString() == MainWindow.DeviceRootMenu) return 0;
+                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == MainWindow.DeviceRootMenu) return 0;
                 // For a device or gateway menu node the ID comes from element 0 of the first
                 // child's Tag. A node with no children falls through to SelectedDeviceID.
-                if (((object[])MainWindow.SelectedTreeViewItem.Tag)[3].ToString() == Global.DeviceMenuType.DeviceMenu | ((object[])MainWindow.SelectedTreeViewItem.Tag)[3].ToString() == Global.DeviceMenuType.GatewayMenu) {
-                    foreach (TreeViewItem item in MainWindow.SelectedTreeViewItem.Items) {
+                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Global.DeviceMenuType.DeviceMenu | ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Global.DeviceMenuType.GatewayMenu) {
+                    foreach (TreeViewItem item in MainWindow.YPMBulAOhq.Items) {
                         return clsCommon.ToInt(((object[])item.Tag)[0].ToString());
                     }
                 }
@@ -437,20 +438,20 @@ namespace Ingress.Device
             try {
                 // Mirrors GetParentItemID: a device or gateway menu node resolves to its first
                 // child, and any other node resolves to itself.
-                if (((object[])MainWindow.SelectedTreeViewItem.Tag)[3].ToString() == Global.DeviceMenuType.DeviceMenu | ((object[])MainWindow.SelectedTreeViewItem.Tag)[3].ToString() == Global.DeviceMenuType.GatewayMenu) {
-                    foreach (System.Windows.Controls.TreeViewItem item in MainWindow.SelectedTreeViewItem.Items) {
+                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Global.DeviceMenuType.DeviceMenu | ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Global.DeviceMenuType.GatewayMenu) {
+                    foreach (System.Windows.Controls.TreeViewItem item in MainWindow.YPMBulAOhq.Items) {
                         return item;
                     }
                 }
                 else {
                     // Device no
-                    return MainWindow.SelectedTreeViewItem;
+                    return MainWindow.YPMBulAOhq;
                 }
 
-                return MainWindow.SelectedTreeViewItem;
+                return MainWindow.YPMBulAOhq;
             }
             catch {
-                return MainWindow.SelectedTreeViewItem;
+                return MainWindow.YPMBulAOhq;
             }
         }
 
@@ -460,7 +461,7 @@ namespace Ingress.Device
             try {
                 // Element 4 of the Tag is the item type. When it cannot be read, the type is taken
                 // as SubDevice.
-                return ((object[])MainWindow.SelectedTreeViewItem.Tag)[4].ToString();
+                return ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString();
             }
             catch {
                 return Global.MenuType.SubDevice;
@@ -472,7 +473,7 @@ namespace Ingress.Device
         public void ExportDeviceInfo() {
             // Export runs only when a device node is selected. It is also blocked during a pending
             // configuration change or while editing.
-            if (((object[])MainWindow.SelectedTreeViewItem.Tag)[3].ToString() != Global.MenuType.Device) return;
+            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != Global.MenuType.Device) return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState()) return;
 
@@ -518,13 +519,13 @@ namespace Ingress.Device
 
             // Each preset fills its From/To pair by reference. The values set from Now above are
             // only starting values.
-            Function.GetDateSelection(DateSelection.Yesterday, ref dtYesterday, ref dtYesterdayTo);
-            Function.GetDateSelection(DateSelection.This_Week, ref dtThisWeek_From, ref dtThisWeek_ToTo);
-            Function.GetDateSelection(DateSelection.Last_Week, ref dtLastWeek_From, ref dtLastWeek_ToTo);
-            Function.GetDateSelection(DateSelection.This_Month, ref dtThisMonth_From, ref dtThisMonth_ToTo);
-            Function.GetDateSelection(DateSelection.Last_Month, ref dtLastMonth_From, ref dtLastMonth_ToTo);
-            Function.GetDateSelection(DateSelection.This_Year, ref dtThisYear_From, ref dtThisYear_ToTo);
-            Function.GetDateSelection(DateSelection.Last_Year, ref dtLastYear_From, ref dtLastYear_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.Yesterday, ref dtYesterday, ref dtYesterdayTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.ThisWeek, ref dtThisWeek_From, ref dtThisWeek_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.LastWeek, ref dtLastWeek_From, ref dtLastWeek_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.ThisMonth, ref dtThisMonth_From, ref dtThisMonth_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.LastMonth, ref dtLastMonth_From, ref dtLastMonth_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.ThisYear, ref dtThisYear_From, ref dtThisYear_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.LastYear, ref dtLastYear_From, ref dtLastYear_ToTo);
 
             // The checks run in a fixed order and the first match wins. If two presets give the
             // same range, the earlier check decides, for example Today before This Week.
@@ -583,13 +584,13 @@ namespace Ingress.Device
             dtToday = System.DateTime.Today;
             dtTodayTo = System.DateTime.Today;
 
-            Function.GetDateSelection(DateSelection.Yesterday, ref dtYesterday, ref dtYesterdayTo);
-            Function.GetDateSelection(DateSelection.This_Week, ref dtThisWeek_From, ref dtThisWeek_ToTo);
-            Function.GetDateSelection(DateSelection.Last_Week, ref dtLastWeek_From, ref dtLastWeek_ToTo);
-            Function.GetDateSelection(DateSelection.This_Month, ref dtThisMonth_From, ref dtThisMonth_ToTo);
-            Function.GetDateSelection(DateSelection.Last_Month, ref dtLastMonth_From, ref dtLastMonth_ToTo);
-            Function.GetDateSelection(DateSelection.This_Year, ref dtThisYear_From, ref dtThisYear_ToTo);
-            Function.GetDateSelection(DateSelection.Last_Year, ref dtLastYear_From, ref dtLastYear_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.Yesterday, ref dtYesterday, ref dtYesterdayTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.ThisWeek, ref dtThisWeek_From, ref dtThisWeek_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.LastWeek, ref dtLastWeek_From, ref dtLastWeek_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.ThisMonth, ref dtThisMonth_From, ref dtThisMonth_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.LastMonth, ref dtLastMonth_From, ref dtLastMonth_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.ThisYear, ref dtThisYear_From, ref dtThisYear_ToTo);
+            Function.GetDateSelection(AppLib.Data.DateSelection.LastYear, ref dtLastYear_From, ref dtLastYear_ToTo);
 
             // Same matching as the event log presets, but against the operation log controls.
             // Exact equality and first match win apply here too.

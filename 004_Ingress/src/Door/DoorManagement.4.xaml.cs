@@ -30,10 +30,10 @@ namespace Ingress.Door
                 // Tag[3] holds the row type. Tag[4] holds a device kind string for doors and door
                 // groups and a count for door groups in the tree walk, so its meaning depends on
                 // the row type.
-                switch (((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[3].ToString())
+                switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
                 {
                     case Glo.RowType.DOORGROUP:
-                        if (((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[4].ToString() == "Keylock")
+                        if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "Keylock")
                         {
                             if (pDevice != null)
                                 return pDevice.StoreDeviceDetails();
@@ -45,7 +45,7 @@ namespace Ingress.Door
                         }
                         break;
                     case Glo.RowType.DOOR:
-                        if (((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[4].ToString() == "ReaderIntegratedKeylock") { }
+                        if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "ReaderIntegratedKeylock") { }
                         else
                         {
                             if (pDevice != null)
@@ -53,20 +53,20 @@ namespace Ingress.Door
                         }
                         break;
                     case Glo.RowType.TIMEZONEGROUP:
-                        if (mSB1mFs8ZnA != null)
-                            return mSB1mFs8ZnA.ApplyChanged();
+                        if (timezonePanel != null)
+                            return timezonePanel.ApplyChanged();
                         break;
                     case Glo.RowType.TIMEZONEHOLIDAY:
-                        if (mye1mmm4ewq != null)
-                            return mye1mmm4ewq.StoreTimezoneDetails();
+                        if (timezoneHolidayPanel != null)
+                            return timezoneHolidayPanel.StoreTimezoneDetails();
                         break;
                     case Glo.RowType.CAMERA:
-                        if (WYM1maPnXro != null)
+                        if (cameraPanel != null)
                         {
                             // The camera panel's result is captured before DisposeObject runs, so
                             // the value returned is the save result.
-                            bool b = WYM1maPnXro.StoreCameraDetails();
-                            WYM1maPnXro.DisposeObject();
+                            bool b = cameraPanel.StoreCameraDetails();
+                            cameraPanel.DisposeObject();
                             return b;
                         }
                         break;
@@ -180,6 +180,15 @@ namespace Ingress.Door
 
         #region --- Generate TreeView ---
         /// <summary>
+        /// Called by the main window each time the module is shown: the menus and texts follow the
+        /// language, then the tree is built again.
+        /// </summary>
+        public void LoadUI()
+        {
+            RefreshTreeView(true);
+        }
+
+        /// <summary>
         /// Called when doing "Add", "Copy" and "Delete" on respective tree node row.
         /// </summary>
         public void RefreshTreeView(bool refreshLanguage)
@@ -207,7 +216,7 @@ namespace Ingress.Door
 
         protected void ShowTreeNodeItem()
         {
-            if (MainWindow.tviCurrentTreeNodeItem != null)
+            if (MainWindow.YPMBulAOhq != null)
             {
                 MainWindow.ShowTreeNodeBarItem();
                 DisplayTreeNodeDetails();
@@ -218,29 +227,29 @@ namespace Ingress.Door
         {
             try
             {
-                switch (((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[3].ToString())
+                switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
                 {
                     case Glo.RowType.DOORGROUP:
                         // The door-group panel is recreated whenever the flag is set. The flag is
                         // cleared so that later selections reuse the same instance.
-                        if (U4i1mHikFjp == null || mrY1m6RDPfE)
+                        if (doorGroupPanel == null || mrY1m6RDPfE)
                         {
-                            U4i1mHikFjp = new pnlDoorGroup();
+                            doorGroupPanel = new pnlDoorGroup();
                             mrY1m6RDPfE = false;
                         }
                         if (this.pnlDoor == null)
                         {
                             this.pnlDoor = new pnlDoor();
                         }
-                        U4i1mHikFjp.LoadUI(pnlDoor);
-                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = U4i1mHikFjp;
+                        doorGroupPanel.LoadUI(pnlDoor);
+                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = doorGroupPanel;
                         break;
                     case Glo.RowType.DOOR:
                         if (this.pnlDoor == null)
                         {
                             this.pnlDoor = new pnlDoor();
                         }
-                        if (((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[4].ToString() == "ReaderIntegratedKeylock")
+                        if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "ReaderIntegratedKeylock")
                         {
                             ShowKeylockDoorDetails();
                         }
@@ -256,7 +265,7 @@ namespace Ingress.Door
                         {
                             pDevice = new Ingress.Device.pnlDevice();
                         }
-                        if (((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[4].ToString() == "NetworkedKeylock")
+                        if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "NetworkedKeylock")
                         {
                             ShowSlaveReaderDoorDetails();
                         }
@@ -268,49 +277,49 @@ namespace Ingress.Door
                         break;
 
                     case Glo.RowType.CAMERA:
-                        if (WYM1maPnXro == null)
+                        if (cameraPanel == null)
                         {
-                            WYM1maPnXro = new pnlCamera();
+                            cameraPanel = new pnlCamera();
                         }
-                        WYM1maPnXro.LoadUI();
-                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = WYM1maPnXro;
+                        cameraPanel.LoadUI();
+                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = cameraPanel;
                         break;
 
                     case Glo.RowType.TIMEZONEGROUP:
                         // The time-zone group panel is recreated under the same flag rule. The
                         // time-zone and holiday panels it hosts are shared with the DOORCYCLE and
                         // TIMEZONEHOLIDAY cases.
-                        if (PCr1mfiZenl == null || AAj1mb0tQtY)
+                        if (timezoneGroupPanel == null || AAj1mb0tQtY)
                         {
-                            PCr1mfiZenl = new pnlTimezoneGroup();
+                            timezoneGroupPanel = new pnlTimezoneGroup();
                             AAj1mb0tQtY = false;
                         }
-                        if (mSB1mFs8ZnA == null)
+                        if (timezonePanel == null)
                         {
-                            mSB1mFs8ZnA = new pnlTimezone();
+                            timezonePanel = new pnlTimezone();
                         }
-                        if (mye1mmm4ewq == null)
+                        if (timezoneHolidayPanel == null)
                         {
-                            mye1mmm4ewq = new pnlTimezoneHoliday();
+                            timezoneHolidayPanel = new pnlTimezoneHoliday();
                         }
-                        PCr1mfiZenl.LoadUI(mSB1mFs8ZnA, mye1mmm4ewq);
-                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = PCr1mfiZenl;
+                        timezoneGroupPanel.LoadUI(timezonePanel, timezoneHolidayPanel);
+                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = timezoneGroupPanel;
                         break;
                     case Glo.RowType.DOORCYCLE:
-                        if (mSB1mFs8ZnA == null)
+                        if (timezonePanel == null)
                         {
-                            mSB1mFs8ZnA = new pnlTimezone();
+                            timezonePanel = new pnlTimezone();
                         }
-                        mSB1mFs8ZnA.ShowPanel();
-                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = mSB1mFs8ZnA;
+                        timezonePanel.ShowPanel();
+                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = timezonePanel;
                         break;
                     case Glo.RowType.TIMEZONEHOLIDAY:
-                        if (mye1mmm4ewq == null)
+                        if (timezoneHolidayPanel == null)
                         {
-                            mye1mmm4ewq = new pnlTimezoneHoliday();
+                            timezoneHolidayPanel = new pnlTimezoneHoliday();
                         }
-                        mye1mmm4ewq.LoadUI();
-                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = mye1mmm4ewq;
+                        timezoneHolidayPanel.LoadUI();
+                        ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = timezoneHolidayPanel;
                         break;
                 }
             }
@@ -331,14 +340,14 @@ namespace Ingress.Door
             //Show keylock on the treenode
             try
             {
-                TreeViewItem doorItem = MainWindow.tviCurrentTreeNodeItem;
+                TreeViewItem doorItem = MainWindow.YPMBulAOhq;
 
                 foreach (TreeViewItem oItem in doorItem.Items)
                 {
                     // The global current node is changed on each pass. If no keylock child is
                     // found, it is left pointing at the last child that was visited.
-                    MainWindow.tviCurrentTreeNodeItem = oItem;
-                    MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(((object[])oItem.Tag)[0].ToString());
+                    MainWindow.YPMBulAOhq = oItem;
+                    MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])oItem.Tag)[0].ToString());
 
                     if (((object[])oItem.Tag)[3].ToString() == Glo.RowType.KEYLOCK)
                     {
@@ -349,14 +358,14 @@ namespace Ingress.Door
                         pDevice.LoadUI();
                         ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = pDevice;
 
-                        MainWindow.tviCurrentTreeNodeItem = doorItem;
-                        MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(((object[])doorItem.Tag)[0].ToString());
+                        MainWindow.YPMBulAOhq = doorItem;
+                        MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])doorItem.Tag)[0].ToString());
                         break;
                     }
                     else if (((object[])oItem.Tag)[3].ToString() != Glo.RowType.DOORDEVICE)
                     {
-                        MainWindow.tviCurrentTreeNodeItem.IsSelected = true;
-                        MainWindow.tviCurrentTreeNodeItem.BringIntoView();
+                        MainWindow.YPMBulAOhq.IsSelected = true;
+                        MainWindow.YPMBulAOhq.BringIntoView();
                     }
                 }
             }
@@ -371,12 +380,12 @@ namespace Ingress.Door
         {
             try
             {
-                TreeViewItem doorDeviceItem = MainWindow.tviCurrentTreeNodeItem;
+                TreeViewItem doorDeviceItem = MainWindow.YPMBulAOhq;
 
-                TreeViewItem doorParentItem = MainWindow.tviCurrentTreeNodeItem.Parent as TreeViewItem;
+                TreeViewItem doorParentItem = MainWindow.YPMBulAOhq.Parent as TreeViewItem;
 
-                MainWindow.tviCurrentTreeNodeItem = doorParentItem;
-                MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(((object[])doorParentItem.Tag)[0].ToString());
+                MainWindow.YPMBulAOhq = doorParentItem;
+                MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])doorParentItem.Tag)[0].ToString());
 
                 if (((object[])doorParentItem.Tag)[3].ToString() == Glo.RowType.DOOR)
                 {
@@ -387,13 +396,13 @@ namespace Ingress.Door
                     this.pnlDoor.LoadUI();
                     ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = this.pnlDoor;
 
-                    MainWindow.tviCurrentTreeNodeItem = doorDeviceItem;
-                    MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(((object[])doorDeviceItem.Tag)[0].ToString());
+                    MainWindow.YPMBulAOhq = doorDeviceItem;
+                    MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])doorDeviceItem.Tag)[0].ToString());
                 }
                 else
                 {
-                    MainWindow.tviCurrentTreeNodeItem.IsSelected = true;
-                    MainWindow.tviCurrentTreeNodeItem.BringIntoView();
+                    MainWindow.YPMBulAOhq.IsSelected = true;
+                    MainWindow.YPMBulAOhq.BringIntoView();
                 }
 
             }
@@ -410,48 +419,48 @@ namespace Ingress.Door
         {
             try
             {
-                if (MainWindow.tviCurrentTreeNodeItem == null)
+                if (MainWindow.YPMBulAOhq == null)
                 {//select the default row if there is no previous row
                     TreeViewItem item0 = treeView.Items[0] as TreeViewItem;
-                    MainWindow.tviCurrentTreeNodeItem = item0;
-                    MainWindow.nCurrentRowID = 0;
-                    MainWindow.tviCurrentTreeNodeItem.IsSelected = true;
-                    MainWindow.tviCurrentTreeNodeItem.Focus();
+                    MainWindow.YPMBulAOhq = item0;
+                    MainWindow.KoEB5fXsgN = 0;
+                    MainWindow.YPMBulAOhq.IsSelected = true;
+                    MainWindow.YPMBulAOhq.Focus();
                 }
                 else
                 {//return the previous expand row
-                    if (MainWindow.nCurrentRowID == 0 || MainWindow.nCurrentRowID == -1)
+                    if (MainWindow.KoEB5fXsgN == 0 || MainWindow.KoEB5fXsgN == -1)
                     {
-                        if (((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[3].ToString() == Glo.RowType.MANAGEMENTSERVER)
+                        if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Glo.RowType.MANAGEMENTSERVER)
                         {
                             TreeViewItem item0 = treeView.Items[0] as TreeViewItem;
-                            MainWindow.tviCurrentTreeNodeItem = item0;
-                            MainWindow.nCurrentRowID = 0;
-                            MainWindow.tviCurrentTreeNodeItem.IsSelected = true;
-                            MainWindow.tviCurrentTreeNodeItem.Focus();
+                            MainWindow.YPMBulAOhq = item0;
+                            MainWindow.KoEB5fXsgN = 0;
+                            MainWindow.YPMBulAOhq.IsSelected = true;
+                            MainWindow.YPMBulAOhq.Focus();
                         }
                         else
                         {
                             TreeViewItem itemDoorGrp = treeView.Items[1] as TreeViewItem;
-                            MainWindow.tviCurrentTreeNodeItem = itemDoorGrp;
-                            MainWindow.nCurrentRowID = 0;
-                            MainWindow.tviCurrentTreeNodeItem.IsSelected = true;
-                            MainWindow.tviCurrentTreeNodeItem.Focus();
+                            MainWindow.YPMBulAOhq = itemDoorGrp;
+                            MainWindow.KoEB5fXsgN = 0;
+                            MainWindow.YPMBulAOhq.IsSelected = true;
+                            MainWindow.YPMBulAOhq.Focus();
                         }
                     }
                     else
                     {
-                        if (((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[3].ToString() == Glo.RowType.TIMEZONEGROUP ||
-                            ((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[3].ToString() == Glo.RowType.TIMEZONEHOLIDAY ||
-                             ((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[3].ToString() == Glo.RowType.DOORCYCLE)
+                        if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Glo.RowType.TIMEZONEGROUP ||
+                            ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Glo.RowType.TIMEZONEHOLIDAY ||
+                             ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Glo.RowType.DOORCYCLE)
                         {//timezone group, timezone holiday and door cycle rows are searched under the door timezone node
                             TreeViewItem itemDoorTimezone = treeView.Items[1] as TreeViewItem;
-                            SearchSelectedRowTreeNode_DoorTimezone(itemDoorTimezone, ((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[0].ToString(), ((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[3].ToString());
+                            SearchSelectedRowTreeNode_DoorTimezone(itemDoorTimezone, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString());
                         }
                         else
                         {
                             TreeViewItem itemElements = treeView.Items[0] as TreeViewItem;
-                            SearchSelectedRowTreeNode(itemElements, ((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[0].ToString(), ((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[3].ToString());
+                            SearchSelectedRowTreeNode(itemElements, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString());
                         }
                     }
                 }
@@ -460,10 +469,10 @@ namespace Ingress.Door
             {
                 //If exception occur means will reset to default row
                 TreeViewItem item0 = treeView.Items[0] as TreeViewItem;
-                MainWindow.tviCurrentTreeNodeItem = item0;
-                MainWindow.nCurrentRowID = 0;
-                MainWindow.tviCurrentTreeNodeItem.IsSelected = true;
-                MainWindow.tviCurrentTreeNodeItem.Focus();
+                MainWindow.YPMBulAOhq = item0;
+                MainWindow.KoEB5fXsgN = 0;
+                MainWindow.YPMBulAOhq.IsSelected = true;
+                MainWindow.YPMBulAOhq.Focus();
 
                 AppLib.lib.clsFuncs.WriteErrorLog(this.GetType().FullName, System.Reflection.MethodInfo.GetCurrentMethod().Name, AppLib.Log.StackTrace(), ex.Message);
             }
@@ -486,8 +495,8 @@ namespace Ingress.Door
                 {
                     if (((object[])item.Tag)[0].ToString().Equals(itemTag0))
                     {
-                        MainWindow.tviCurrentTreeNodeItem = item;
-                        MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(itemTag0);
+                        MainWindow.YPMBulAOhq = item;
+                        MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(itemTag0);
                         item.IsSelected = true;
                         item.Focus();
                         item.BringIntoView();
@@ -511,8 +520,8 @@ namespace Ingress.Door
                 {
                     if (((object[])item.Tag)[0].ToString().Equals(itemTag0))
                     {
-                        MainWindow.tviCurrentTreeNodeItem = item;
-                        MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(itemTag0);
+                        MainWindow.YPMBulAOhq = item;
+                        MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(itemTag0);
                         item.IsSelected = true;
                         item.Focus();
                         item.BringIntoView();
@@ -533,7 +542,7 @@ namespace Ingress.Door
         /// </summary>
         public void BindAddNewDoorGroup()
         {
-            if (((object[])MainWindow.tviCurrentTreeNodeItem.Tag)[3].ToString() != "6") return;
+            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != "6") return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState()) return;
 
@@ -543,13 +552,13 @@ namespace Ingress.Door
                 string sNewDoorGroupName = GetAddNewDoorGroupName();
 
                 // Insert new door group to database
-                long nNewId = AppLib.lib.clsFuncs.InsertNewDoorGroup(sNewDoorGroupName, MainWindow.nCurrentRowID.ToString(), Ingress.Helpers.TreeViewHelper.GetNodeLevel(MainWindow.tviCurrentTreeNodeItem).ToString());
+                long nNewId = AppLib.lib.clsFuncs.InsertNewDoorGroup(sNewDoorGroupName, MainWindow.KoEB5fXsgN.ToString(), Ingress.Helpers.TreeViewHelper.GetNodeLevel(MainWindow.YPMBulAOhq).ToString());
 
                 // The role update is skipped for the root (row id 0) and when the insert returned
                 // id 0.
-                if (MainWindow.nCurrentRowID != 0 && nNewId != 0)
+                if (MainWindow.KoEB5fXsgN != 0 && nNewId != 0)
                 {
-                    AppLib.lib.clsFuncs.Update_UserRoles_DoorGroup(nNewId.ToString(), MainWindow.nCurrentRowID.ToString());
+                    AppLib.lib.clsFuncs.Update_UserRoles_DoorGroup(nNewId.ToString(), MainWindow.KoEB5fXsgN.ToString());
                 }
 
                 // Add new sub-door group to tree view
@@ -557,18 +566,18 @@ namespace Ingress.Door
                 oItem.Header = Ingress.Helpers.TreeViewHelper.CreateItemHeader(Glo.RowType.ICO_DOORGROUPROW, sNewDoorGroupName);
                 // The Tag layout is id, name, parent id, row type, child count. A new group starts
                 // with a count of 0.
-                oItem.Tag = new object[] { nNewId.ToString(), sNewDoorGroupName, MainWindow.nCurrentRowID.ToString(), Glo.RowType.DOORGROUP, 0 };
+                oItem.Tag = new object[] { nNewId.ToString(), sNewDoorGroupName, MainWindow.KoEB5fXsgN.ToString(), Glo.RowType.DOORGROUP, 0 };
                 oItem.ContextMenu = cmsDoorGroup;
                 oItem.ItemContainerStyle = this.FindResource("MyStyle") as System.Windows.Style;
 
-                MainWindow.tviCurrentTreeNodeItem.Items.Insert(GetLastIndexOfDoorGroupNode(MainWindow.tviCurrentTreeNodeItem), oItem);
+                MainWindow.YPMBulAOhq.Items.Insert(GetLastIndexOfDoorGroupNode(MainWindow.YPMBulAOhq), oItem);
 
-                MainWindow.tviCurrentTreeNodeItem.IsExpanded = true;
+                MainWindow.YPMBulAOhq.IsExpanded = true;
                 // The current node and row id are moved to the new group before ShowTreeNodeItem,
                 // so the detail panel opens for the new group and not for its parent.
-                MainWindow.tviCurrentTreeNodeItem = oItem;
-                MainWindow.nCurrentRowID = AppLib.lib.clsCommon.ToInt(nNewId.ToString());
-                MainWindow.tviCurrentTreeNodeItem.IsSelected = true;
+                MainWindow.YPMBulAOhq = oItem;
+                MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(nNewId.ToString());
+                MainWindow.YPMBulAOhq.IsSelected = true;
                 ShowTreeNodeItem();
 
                 AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.DOORGROUP.ToString(), "TreeView", nNewId.ToString(), sNewDoorGroupName, "", "", "", "New Door Group Added");
@@ -597,7 +606,7 @@ namespace Ingress.Door
                 string sDefault = nI51mQvWds9;
                 ArrayList aGroupName = new ArrayList();
 
-                foreach (TreeViewItem oItem in MainWindow.tviCurrentTreeNodeItem.Items)
+                foreach (TreeViewItem oItem in MainWindow.YPMBulAOhq.Items)
                 {
                     string sTemp = ((object[])oItem.Tag)[1].ToString().Trim();
                     aGroupName.Add(sTemp);
@@ -611,7 +620,7 @@ namespace Ingress.Door
                         nId++;
                     }
                 }
-                using (DataTable doorGroup = AppLib.lib.clsFuncs.GetAllDoorGroupInDoorGroup(MainWindow.nCurrentRowID.ToString()))
+                using (DataTable doorGroup = AppLib.lib.clsFuncs.GetAllDoorGroupInDoorGroup(MainWindow.KoEB5fXsgN.ToString()))
                 {
                     for (int j = 0; j <= doorGroup.Rows.Count - 1; j++) aGroupName.Add(doorGroup.Rows[j]["Name"].ToString());
 

@@ -2,18 +2,8 @@ using AppLib;
 using AppLib.Data;
 using AppLib.IngressLib;
 using AppLib.lib;
-using DevExpress.Mvvm.POCO;
-using DevExpress.XtraBars;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using Ingress.Door.Window.Access_Level;
-using Ingress.Door.Window.Access_Level_ADMS;
-using Ingress.Door.Window.Door_Open_Period;
-using Ingress.Door.Window.Facility_Code;
-using Ingress.Door.Window.Multi_Person_Group;
-using Ingress.Door.Window.Multi_Person_Group_ADMS;
-using Ingress.Door.Window.Record_Emergency_Hour;
-using Ingress.Door.Window.Record_Holidays;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -69,18 +59,18 @@ namespace Ingress.Door
             {
                 // Tag[1] caches the name and is updated so other readers of the Tag see the new
                 // name. Exceptions are swallowed, so a bad Tag leaves the header unchanged.
-                object[] objInfo = MainWindow.trvDoor_SelectedItem.Tag as object[];
+                object[] objInfo = MainWindow.YPMBulAOhq.Tag as object[];
                 if (objInfo != null)
                 {
                     objInfo[1] = txtName.Text.Trim();
                 }
-                if (IsController)
+                if (blnControllerDoor)
                 {
-                    MainWindow.trvDoor_SelectedItem.Header = string.Format("Lock {0}", txtName.Text.Trim());
+                    MainWindow.YPMBulAOhq.Header = string.Format("Lock {0}", txtName.Text.Trim());
                 }
                 else
                 {
-                    MainWindow.trvDoor_SelectedItem.Header = string.Format("Door {0}", txtName.Text.Trim());
+                    MainWindow.YPMBulAOhq.Header = string.Format("Door {0}", txtName.Text.Trim());
                 }
             }
             catch { }
@@ -94,7 +84,7 @@ namespace Ingress.Door
         {
             // The controller maps cboVerifyMode positions 0–6 to fixed strings, and any other
             // index becomes "Card OR FP".
-            if (IsController)
+            if (blnControllerDoor)
             {
                 switch (cboVerifyMode.SelectedIndex)
                 {
@@ -184,15 +174,15 @@ namespace Ingress.Door
                 // Tag[3] marks the node kind. A "C" node is its own parent; any other node uses
                 // its TreeViewItem parent. If the Tag is missing or the cast fails, the selected
                 // item itself is returned.
-                if (((object[])MainWindow.trvDoor_SelectedItem.Tag)[3].ToString() == "C")
-                    return MainWindow.trvDoor_SelectedItem;
+                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "C")
+                    return MainWindow.YPMBulAOhq;
 
-                TreeViewItem item = MainWindow.trvDoor_SelectedItem.Parent as TreeViewItem;
+                TreeViewItem item = MainWindow.YPMBulAOhq.Parent as TreeViewItem;
                 return item;
             }
             catch
             {
-                return MainWindow.trvDoor_SelectedItem;
+                return MainWindow.YPMBulAOhq;
             }
         }
 
@@ -203,14 +193,14 @@ namespace Ingress.Door
             {
                 // A "C" or "N" node, or any failure, maps to MainWindow.structureID. Otherwise the
                 // parent's Tag[0] is read as an integer ID.
-                if (((object[])MainWindow.trvDoor_SelectedItem.Tag)[3].ToString() == "C" ||
-                    ((object[])MainWindow.trvDoor_SelectedItem.Tag)[3].ToString() == "N")
+                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "C" ||
+                    ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "N")
                 {
                     return MainWindow.structureID;
                 }
                 else
                 {
-                    TreeViewItem item = MainWindow.trvDoor_SelectedItem.Parent as TreeViewItem;
+                    TreeViewItem item = MainWindow.YPMBulAOhq.Parent as TreeViewItem;
                     return clsCommon.ToInt((((object[])item.Tag)[0].ToString()));
                 }
             }
@@ -318,7 +308,7 @@ namespace Ingress.Door
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void cboDate_EditValueChanged(object sender, EditValueChangedEventArgs e)
+        private void txtDateTime_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
             LoadSelectedDateComboBox();
         }
@@ -340,25 +330,25 @@ namespace Ingress.Door
                         dateTo = DateTime.Now;
                         break;
                     case "Yesterday":
-                        Function.GetDateSelection(DateSelection.Yesterday, ref dateFrom, ref dateTo);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.Yesterday, ref dateFrom, ref dateTo);
                         break;
                     case "This Month":
-                        Function.GetDateSelection(DateSelection.ThisMonth, ref dateFrom, ref dateTo);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.ThisMonth, ref dateFrom, ref dateTo);
                         break;
                     case "Last Month":
-                        Function.GetDateSelection(DateSelection.LastMonth, ref dateFrom, ref dateTo);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.LastMonth, ref dateFrom, ref dateTo);
                         break;
                     case "This Week":
-                        Function.GetDateSelection(DateSelection.ThisWeek, ref dateFrom, ref dateTo);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.ThisWeek, ref dateFrom, ref dateTo);
                         break;
                     case "Last Week":
-                        Function.GetDateSelection(DateSelection.LastWeek, ref dateFrom, ref dateTo);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.LastWeek, ref dateFrom, ref dateTo);
                         break;
                     case "This Year":
-                        Function.GetDateSelection(DateSelection.ThisYear, ref dateFrom, ref dateTo);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.ThisYear, ref dateFrom, ref dateTo);
                         break;
                     case "Last Year":
-                        Function.GetDateSelection(DateSelection.LastYear, ref dateFrom, ref dateTo);
+                        Function.GetDateSelection(AppLib.Data.DateSelection.LastYear, ref dateFrom, ref dateTo);
                         break;
                 }
 
@@ -502,7 +492,7 @@ namespace Ingress.Door
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.DisplayName.ToString(),
                             "Reset Access Level",
                             GetParentItemID().ToString(),
-                            ((object[])MainWindow.trvDoor_SelectedItem.Tag)[1].ToString(),
+                            ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                             "C", "", "",
                             "All access level for this door has been removed");
 
