@@ -186,7 +186,7 @@ namespace Ingress
                 string wdmsProtocol = "http://";
                 string wdmsServerport = "8088";
 
-                using (DataTable dt = AppLib.Data.Function.GetWDMSLogin())
+                using (DataTable dt = Function.GetWDMSLogin())
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {
@@ -226,7 +226,7 @@ namespace Ingress
                                     {
                                         gWdmsToken = WDMSapi.Token;
 
-                                        AppLib.Data.Function.WDMSUpdateToken(gWdmsDomainUrl, gWdmsUsername, gWdmsPassword, gWdmsToken);
+                                        Function.WDMSUpdateToken(gWdmsDomainUrl, gWdmsUsername, gWdmsPassword, gWdmsToken);
                                     }
                                 }
                                 else
@@ -264,7 +264,7 @@ namespace Ingress
             {
                 // The login query runs on a thread-pool thread. Only the g-fields are set after
                 // it, so no UI object is touched off the UI thread.
-                using (DataTable dt = await Task.Run(() => AppLib.Data.Function.GetADMSLogin()))
+                using (DataTable dt = await Task.Run(() => Function.GetADMSLogin()))
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {

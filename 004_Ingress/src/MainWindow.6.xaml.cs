@@ -193,13 +193,13 @@ namespace Ingress
             }
             else
             {
-                bbiIngressServer.Content = AppLib.Data.Function.StringDisplay(clsConst.Msg_Main_Server + strIngressServerCaption + clsConst.SpecialChar_Colon_Sapce, clsFuncs.GetServerName() + clsConst.Msg_Blank_Studio_Use);
+                bbiIngressServer.Content = Function.StringDisplay(clsConst.Msg_Main_Server + strIngressServerCaption + clsConst.SpecialChar_Colon_Sapce, clsFuncs.GetServerName() + clsConst.Msg_Blank_Studio_Use);
             }
-            bbiDatabaseServer.Content = AppLib.Data.Function.StringDisplay(clsConst.Msg_Main_Server + strDatabaseServerCaption + clsConst.SpecialChar_Sapce_Hyphen + clsFuncs.GetDatabaseServerName(), clsConst.Ingress_Db + clsFuncs.GetDatabaseName() + clsConst.SpecialChar_Blank_27);
+            bbiDatabaseServer.Content = Function.StringDisplay(clsConst.Msg_Main_Server + strDatabaseServerCaption + clsConst.SpecialChar_Sapce_Hyphen + clsFuncs.GetDatabaseServerName(), clsConst.Ingress_Db + clsFuncs.GetDatabaseName() + clsConst.SpecialChar_Blank_27);
             #endregion
             #region "Visitor"
             string unchecklist = clsFuncs.ConcatUncheckedList();
-            objMainWindow.UserDataCount = AppLib.Data.Function.StringDisplay(UserDataCountCaption + clsConst.SpecialChar_Dot, unchecklist + clsConst.Msg_Column_Dot);
+            objMainWindow.UserDataCount = Function.StringDisplay(UserDataCountCaption + clsConst.SpecialChar_Dot, unchecklist + clsConst.Msg_Column_Dot);
             // The unchecked-list item is shown only when the list has visible text. An empty or
             // whitespace-only result hides it.
             objMainWindow.UserDataCountVisibility = !String.IsNullOrWhiteSpace(unchecklist);
@@ -211,7 +211,7 @@ namespace Ingress
         public static void UpdateStatusBarItemDetails()
         {
             string unchecklist = clsFuncs.ConcatUncheckedList();
-            objMainWindow.UserDataCount = AppLib.Data.Function.StringDisplay(clsConst.Msg_Column_Space + UserDataCountCaption + clsConst.Msg_Column_Dot, unchecklist + clsConst.Msg_Column_Dot);
+            objMainWindow.UserDataCount = Function.StringDisplay(clsConst.Msg_Column_Space + UserDataCountCaption + clsConst.Msg_Column_Dot, unchecklist + clsConst.Msg_Column_Dot);
             objMainWindow.UserDataCountVisibility = !String.IsNullOrWhiteSpace(unchecklist);
         }
 

@@ -491,7 +491,7 @@ namespace Ingress
         {
             // Only the first row is read. No row, or an empty server or port, means TA is not set
             // up.
-            using (DataTable dtWebsterInfo = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TimeAttendance))
+            using (DataTable dtWebsterInfo = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TimeAttendance))
             {
                 if (dtWebsterInfo.Rows.Count > 0)
                 {
@@ -507,7 +507,7 @@ namespace Ingress
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ShowVMSBarItem()
         {
-            using (DataTable dtWebsterInfo = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VisitorManagement))
+            using (DataTable dtWebsterInfo = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VisitorManagement))
             {
                 if (dtWebsterInfo.Rows.Count > 0)
                 {
@@ -521,7 +521,7 @@ namespace Ingress
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ShowWdmsBarItem()
         {
-            using (DataTable dtWebsterInfo = AppLib.Data.Function.GetWDMSLogin())
+            using (DataTable dtWebsterInfo = Function.GetWDMSLogin())
             {
                 if (dtWebsterInfo.Rows.Count > 0)
                 {
