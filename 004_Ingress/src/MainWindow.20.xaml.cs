@@ -78,7 +78,7 @@ namespace Ingress
                 SystemSettings.DefaultExportFormat = clsFuncs.GetEnum_ExporFormat(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "DefaultExportFormat"));
                 // Stored integers are cast straight to enums without a range check, so an unknown
                 // number passes through as an undefined enum value.
-                SystemSettings.UserFilterBy = (UserSelection)clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "UserFilterBy"));
+                SystemSettings.UserFilterBy = (AppLib.UserSelection)clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "UserFilterBy"));
                 SystemSettings.WorkingDay = (WorkdaySelection)clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "WorkingDay"));
                 SystemSettings.RestingDay = (RestdaySelection)clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "RestingDay"));
                 SystemSettings.IsEmpIdChecking = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "isEmpIDChecking") == "True";

@@ -1,4 +1,4 @@
-using System.Linq;
+using System.Collections.Generic;
 using System.Windows;
 
 namespace AppLib.lib
@@ -10,7 +10,11 @@ namespace AppLib.lib
         {
             if (Application.Current == null)
                 return;
-            foreach (Window window in Application.Current.Windows.Cast<Window>().Where(w => w.GetType().Name == "winOFIS").ToList())
+            List<Window> windows = new List<Window>();
+            foreach (Window window in Application.Current.Windows)
+                if (window.GetType().Name == "winOFIS")
+                    windows.Add(window);
+            foreach (Window window in windows)
                 window.Close();
         }
     }
