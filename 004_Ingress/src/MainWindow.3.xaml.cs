@@ -15,15 +15,13 @@ using System.Windows.Media;
 using System.Diagnostics.PerformanceData;
 using System.Windows.Documents;
 using AppLib.Data;
-using AppLib.IngressLib.PushData;
-using DevExpress.XtraPrinting.Export.Pdf;
-using DevExpress.Data.IntervalFormat;
 using DevExpress.XtraPrinting.Drawing;
 using System.Windows.Threading;
 using DevExpress.XtraBars.Alerter;
 using System.Diagnostics.Eventing.Reader;
 using Newtonsoft.Json;
 using Ingress.SplashScreen;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress
 {
@@ -232,7 +230,7 @@ namespace Ingress
                         this.pSystemSetting.IsVisible = false;
                         // The panel reference is dropped along with the hidden page, so code
                         // reaching pnlSystemSetting afterwards must expect null.
-                        this.pnlSystemSetting = null;
+                        this.objSystemManagement = null;
                     }
                     #endregion
 
@@ -245,7 +243,7 @@ namespace Ingress
                     else
                     {
                         this.pUser.IsVisible = false;
-                        this.pnlUser = null;
+                        objUserManagement = null;
                     }
                     #endregion
 
@@ -258,7 +256,7 @@ namespace Ingress
                     else
                     {
                         this.pDevice.IsVisible = false;
-                        this.pnlDevice = null;
+                        this.objDeviceManagement = null;
                     }
                     #endregion
 
@@ -271,7 +269,7 @@ namespace Ingress
                     else
                     {
                         this.pDoor.IsVisible = false;
-                        this.pnlDoors = null;
+                        this.objDoorManagement = null;
                     }
                     #endregion
 
@@ -284,7 +282,7 @@ namespace Ingress
                     else
                     {
                         this.pAccess.IsVisible = false;
-                        this.pnlAccessLevel = null;
+                        this.objAccessManagement = null;
                     }
                     #endregion
 
@@ -302,7 +300,7 @@ namespace Ingress
                     else
                     {
                         this.pReal.IsVisible = false;
-                        this.pnlMonitor = null;
+                        objMonitorManagement = null;
                     }
                     #endregion
 
@@ -315,7 +313,7 @@ namespace Ingress
                     else
                     {
                         this.pTime.IsVisible = false;
-                        this.pnlTime = null;
+                        this.objAttendanceManagement = null;
                     }
                     #endregion
 
@@ -354,7 +352,7 @@ namespace Ingress
                 // saved home page.
                 if (!clsFuncs.HasAtLeastOneDevice())
                 {
-                    IngressLib.IsDeviceActivated = false;
+                    IngressLib.SystemSettings.IsDeviceActivated = false;
                     if (IngressLib.UserPrivilege.User.View)
                     {
                         SystemSettings.ModuleName = "pUser";
@@ -452,14 +450,14 @@ namespace Ingress
                     ahdcns.AppearanceText.Font = new System.Drawing.Font("Segoe UI", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
                     ahdcns.AppearanceText.Options.UseFont = true;
                 
-                    // Clicking the alert is handled by Ahdcns_AlertClick. FormLoad hides the pin
+                    // Clicking the alert opens the synchronisation window. FormLoad hides the pin
                     // button on every alert form.
-                    ahdcns.AlertClick += Ahdcns_AlertClick;
+                    ahdcns.AlertClick += (s, e) => ShowSynchronizeWindow();
                     ahdcns.FormLoad += Ahdcns_FormLoad;
                 
                     // The alert content is built once here and reused by every ShowAlertControl
                     // call.
-                    ahcf = new AlertInfo(AppLib.lib.clsConst.Application_Name, nlmsg, AppLib.lib.clsConst.Application_Logo);
+                    ahcf = new AlertInfo(AppLib.lib.clsConst.Application_Name, nlmsg);
                 }
                 catch
                 { }
@@ -506,9 +504,9 @@ namespace Ingress
                 // tab 1 is showing.
                 if (wSyncDetail_Window.OpenSync)
                 {
-                    if (IngressLib.SystemSettings.ModuleName == "pDevice" && deviceActivationState != 0 && pnlDevice.pnlDv.CurrentTab == 1)
+                    if (IngressLib.SystemSettings.ModuleName == "pDevice" && deviceActivationState != 0 && objDeviceManagement.pnlDv.CurrentTab == 1)
                     {
-                        pnlDevice.pnlDv.LoadDefaultDeviceDetails();
+                        objDeviceManagement.pnlDv.LoadDefaultDeviceDetails();
                     }
                 }
             }
