@@ -1,0 +1,122 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Data;
+using AppLib.Data.model;
+using DevExpress.Xpf.Editors;
+
+namespace Ingress.reports
+{
+    // The state that wReportOptions' pieces use and declare nowhere, declared once.
+    public partial class wReportOptions
+    {
+        // The schedule being edited ("" for a new one), the template it copies, the row a report hands over.
+        private string schedulerId = string.Empty;
+        private string reportSchedulerID = string.Empty;
+        private string iReportID = string.Empty;
+        private DataTable dtReportTemplate = null;
+        private DataTable dtData = null;
+        private List<ReportModel> objAllReports = new List<ReportModel>();
+
+        // E-mail of the schedule.
+        private objReportOptions emailSetting = new objReportOptions();
+        private List<objEmail> emailList = new List<objEmail>();
+        private List<objEmail> otherEmailList = new List<objEmail>();
+        private ObservableCollection<objEmail> chkRecipient = new ObservableCollection<objEmail>();
+        private ObservableCollection<objEmail> chkCC = new ObservableCollection<objEmail>();
+        private ObservableCollection<objEmail> _listEmail = new ObservableCollection<objEmail>();
+        private ObservableCollection<objEmail> _listEmail_CC = new ObservableCollection<objEmail>();
+        private string sEmailSubject = string.Empty;
+        private string sEmailMessage = string.Empty;
+        private string FZg1iGmAcCY = string.Empty;
+        private string SZM1iBjeKRi = string.Empty;
+
+        // Export.
+        private objExportOptions exportOptions = new objExportOptions();
+        private objExportOptions _oExportOptions = new objExportOptions();
+        private string o9Y1i7NuXeb = string.Empty;
+
+        // Loaded language and theme; the window's hidden-instance marker.
+        private string nUL1iaDHKUH = string.Empty;
+        private string AGI1iYi9TvW = string.Empty;
+        private string MI91ik729Wo = string.Empty;
+        private string userLanguage = string.Empty;
+        private object ULG14rwKglj = null;
+        private bool D9h1i4EfyyH = false;
+        private string English = "English";
+        private string Chinese = "Chinese";
+
+        // Filters: selections, their lists, texts and tooltips.
+        private bool isUserSelection = false;
+        private bool IsUserSelection = false;
+        private bool IsAllUser = false;
+        private bool IsAllDevice = false;
+        private bool IsAllDoor = false;
+        private bool IsAllEvent_Ingressus = false;
+        private bool IsAllEvent_StandAlone = false;
+        private bool all_dept, all_device, all_door, all_ingressusEvents_query, all_leavetype, all_roster, all_schedule, all_systemEvents_query, all_zone, include_subdept;
+        private DataTable dtUser = new DataTable();
+        private DataTable dtUserDept = new DataTable();
+        private DataTable dtDepartment = new DataTable();
+        private DataTable dtDoor = new DataTable();
+        private DataTable dt_Door, dt_LeaveType, dt_Roster, dt_Schedule, dt_Zone;
+        private DataTable cdt149INXAJ = new DataTable();
+        private DataTable R0F14KgxKwW = new DataTable();
+        private DataTable V6Q14qMFGJM = new DataTable();
+        private DataTable JjQ14MS3huw = new DataTable();
+        private DataTable Iru148KBuFc = new DataTable();
+        private DataTable XTE14AoJnV2 = new DataTable();
+        private DataTable t1d14SwoKGd = new DataTable();
+        private DataTable FqY14tFHeev = new DataTable();
+        private DataTable jpk14EFV2md = new DataTable();
+        private Dictionary<string, string> dicivtDevice = new Dictionary<string, string>();
+        private Dictionary<string, string> dicisaDevice = new Dictionary<string, string>();
+        private Dictionary<string, string> dictEvent = new Dictionary<string, string>();
+        private Dictionary<string, string> dictEvent2 = new Dictionary<string, string>();
+        private bool G4114IKJ6jg, JMM145URgiP, Spb14dl1LsQ, ptw14umJr8C, Mkh14snFFBK, QTW14gkIXGA, Xg314yN92tg, iVk14Px8CIo, qZZ14lbSIdr, y1Y14Od9UVP;
+        private string SelectedDevice = string.Empty;
+        private string SelectedEvent = string.Empty;
+        private string deviceIDs = string.Empty;
+        private string device_filters = string.Empty;
+        private string lookup_txtAll_Text = string.Empty;
+        private string rDataDoor = string.Empty, rDataLeaveType = string.Empty, rDataRoster = string.Empty, rDataSchedule = string.Empty, rDataZone = string.Empty;
+        private List<string> list_user, departmentList, deviceList, doorList, eventList, leaveTypeList, rosterList, scheduleList, zoneList;
+        private string userText, userTooltip, departmentText, departmentTooltip, deviceText, deviceTooltip, doorText, doorTooltip, eventText, eventTooltip;
+        private string leaveTypeText, leaveTypeTooltip, rosterText, rosterTooltip, scheduleText, scheduleTooltip, zoneText, zoneTooltip;
+        private List<string> _lstDoors, _lstEventType, _lstFullName, _lstUserDepts, _lstUserName, _lstivtDevice;
+        private List<string> FUH1k7Xam6r, pF01k4hNJ4n, uSc1knpjeOQ, ykH1kDyP0QO;
+        private string sDevice = string.Empty, sDevice_hint = string.Empty, sISADevice = string.Empty, sIVTDevice = string.Empty, sIVTDevice_SN = string.Empty;
+        private string sDoorName = string.Empty, sDoorName_hint = string.Empty, sDoorText = string.Empty;
+        private string sEventType = string.Empty, sEventTypeIndex = string.Empty, sEventType_All = string.Empty, sEventType_hint = string.Empty;
+        private string sFullName = string.Empty, sFullName_hint = string.Empty, sUserIDList = string.Empty, sUserListName = string.Empty;
+        private string sUserDeptList = string.Empty, sUserDeptName = string.Empty, sUserDeptName_hint = string.Empty;
+        private string IHO1ki0ZTJX, IP51kCN3twU, KjX1kwNfscW, VEB1ko4VclN, XOG1im7c90n, Xfx1kBfdwLX, dh31kxaEcyF, fYt1kpVLLM8, g2F1kkZrqpY, gR91k2Xaetx, mmJ1kG5klAy, w6n1kZmDkkr, wg41kjXHsFk, yhV1iJvMwyT;
+        private string advancedFilter1 = string.Empty, advancedFilter2 = string.Empty;
+
+        // Options.
+        private string defaultOptionText = string.Empty, optionValue = string.Empty, lastOptionValue = string.Empty;
+        private bool absentOption1, absentOption2, absentOption3, earlyOutOption1, earlyOutOption2, earlyOutOption3, extendedBreakOption1, extendedBreakOption2, extendedBreakOption3;
+        private List<CheckEdit> mFirstCheckGroup = new List<CheckEdit>(), mSecondCheckGroup = new List<CheckEdit>(), mThirdCheckGroup = new List<CheckEdit>();
+        private List<CheckEdit> chkAttSummaryOption = new List<CheckEdit>(), chkRosterSummaryOption = new List<CheckEdit>(), chkHealthOption = new List<CheckEdit>();
+        private List<CheckEdit> extraCheckEdits = new List<CheckEdit>(), healthCheckEdits = new List<CheckEdit>(), optionCheckEdits = new List<CheckEdit>(), tardinessCheckEdits = new List<CheckEdit>();
+        private List<CheckEdit> Js01iQUgq0G = new List<CheckEdit>(), Wxj1ibCsJPM = new List<CheckEdit>(), xR01iRprCQ9 = new List<CheckEdit>();
+        private List<string> headerSelections = new List<string>(), recurrenceSelections = new List<string>();
+        private List<string> recurrenceSet1 = new List<string>(), recurrenceSet2 = new List<string>(), recurrenceSet3 = new List<string>(), recurrenceSet4 = new List<string>(), recurrenceSet5 = new List<string>(), recurrenceSet6 = new List<string>();
+
+        // Captions.
+        private string mCaptionWorkDoneInDays, mCaptionWorkDoneAlternate, mCaptionByShift, mCaptionByRule, mCaptionByShiftOption, mCaptionByRuleOption;
+        private string mCaptionIncludeAbsentWithoutShift, mCaptionIncludeOnLeaveWithoutShift, mCaptionIncludeHolidayWithoutShift, mCaptionIncludeScheduleWithoutShift;
+        private string mCaptionIncludeAbsentWithoutRule, mCaptionIncludeOnLeaveWithoutRule, mCaptionIncludeHolidayWithoutRule, mCaptionIncludeScheduleWithoutRule;
+        private string mCaptionEmployeeClockingLogs, mCaptionShowDormantFace, mCaptionEmployeeDetailed, mCaptionAppendPdf, mCaptionShowCoord, mCaptionDData, mCaptionFailAttStatus;
+        private string mCaptionExtra01, mCaptionExtra02, mCaptionExtra03, mCaptionExtra04, mCaptionExtra05, mCaptionExtra06, mCaptionExtra07, mCaptionExtra08, mCaptionExtra09, mCaptionExtra10, mCaptionExtra11;
+        private string strWorkDoneInDaysByRoster = "WorkDoneInDaysByRoster", strWorkDoneInDaysByRosterDay = "WorkDoneInDaysByRosterDay";
+
+        // The sort keys offered per report, each its own name as text.
+        private string strOrderByAccessGroup = "AccessGroup", strOrderByCode = "Code", strOrderByDepartment = "Department", strOrderByDevice = "Device";
+        private string strOrderByDeviceDoor = "DeviceDoor", strOrderByDeviceName = "DeviceName", strOrderByDoor = "Door", strOrderByDoorStatus = "DoorStatus";
+        private string strOrderByDutyGroup = "DutyGroup", strOrderByDutyGroupName = "DutyGroupName", strOrderByEvent = "Event", strOrderByGroup = "Group";
+        private string strOrderByHoliday = "Holiday", strOrderByLeaveCode = "LeaveCode", strOrderByModule = "Module", strOrderByName = "Name";
+        private string strOrderByPlateNo = "PlateNo", strOrderByRoster = "Roster", strOrderBySchedule = "Schedule", strOrderBySortNo = "SortNo";
+        private string strOrderByTime = "Time", strOrderByTimeSlot = "TimeSlot", strOrderByTimeSlotSortNo = "TimeSlotSortNo", strOrderByUser = "User";
+        private string strOrderByZone = "Zone", strOrderByZoneType = "ZoneType";
+    }
+}
