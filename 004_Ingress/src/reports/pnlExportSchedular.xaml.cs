@@ -40,7 +40,7 @@ namespace Ingress.reports
         private Boolean edited = Convert.ToBoolean(true);
         /// <summary>
         /// True while the Setting tab is in edit mode. Every toggle mirrors it into
-        /// IngressLib.SystemSettings.IsEditState.
+        /// AppLib.IngressLib.SystemSettings.IsEditState.
         /// </summary>
         Boolean IsChecked = false;
         private DataTable dtCompany = new DataTable();
@@ -125,7 +125,7 @@ namespace Ingress.reports
             loaded = false;
             // Texts are only re-translated when the language changes. The options window is
             // recreated at the same point.
-            if (sAppLanguageCode != IngressLib.SystemSettings.LanguageCode)
+            if (sAppLanguageCode != AppLib.IngressLib.SystemSettings.LanguageCode)
             {
                 sAppLanguageCode = AppLib.IngressLib.SystemSettings.LanguageCode;
                 PopulateMultilangual();
@@ -156,20 +156,20 @@ namespace Ingress.reports
                 chkViewAllHistory.IsChecked = false;
             }
 
-            if (sRegionalTimeFormat != IngressLib.SystemSettings.TimeFormat.ToString())
+            if (sRegionalTimeFormat != AppLib.IngressLib.SystemSettings.TimeFormat.ToString())
             {
                 clsFuncs.SetTimeEditFormat(txtStartTime, txtEndTime);
-                sRegionalTimeFormat = IngressLib.SystemSettings.TimeFormat.ToString();
+                sRegionalTimeFormat = AppLib.IngressLib.SystemSettings.TimeFormat.ToString();
             }
 
             LoadDefault();
             LoadSettings();
 
-            btnAddReport.IsEnabled = IngressLib.UserPrivilege.Attendance.ExportSchedular;
-            btnEditReport.IsEnabled = IngressLib.UserPrivilege.Attendance.ExportSchedular;
-            btnRemoveReport.IsEnabled = IngressLib.UserPrivilege.Attendance.ExportSchedular;
-            btnImportFile.IsEnabled = IngressLib.UserPrivilege.Attendance.ExportSchedular;
-            grcRun.Visible = IngressLib.UserPrivilege.Attendance.RunScheduledExportJob;
+            btnAddReport.IsEnabled = AppLib.IngressLib.UserPrivilege.Attendance.ExportSchedular;
+            btnEditReport.IsEnabled = AppLib.IngressLib.UserPrivilege.Attendance.ExportSchedular;
+            btnRemoveReport.IsEnabled = AppLib.IngressLib.UserPrivilege.Attendance.ExportSchedular;
+            btnImportFile.IsEnabled = AppLib.IngressLib.UserPrivilege.Attendance.ExportSchedular;
+            grcRun.Visible = AppLib.IngressLib.UserPrivilege.Attendance.RunScheduledExportJob;
 
             loaded = true;
         }
@@ -201,7 +201,7 @@ namespace Ingress.reports
                 {
                     // On Workforce installs without a login screen, the View All checkbox is
                     // ignored and the per-user list is always loaded.
-                    if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Workforce && IngressLib.SystemSettings.IsEnableLoginScreen == false)
+                    if (AppLib.IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Workforce && AppLib.IngressLib.SystemSettings.IsEnableLoginScreen == false)
                     {
                         grcUsername.Visible = false;
 
@@ -220,7 +220,7 @@ namespace Ingress.reports
 
                                 // runtime is reformatted only for the Solar Hijri and Jalali
                                 // calendars. Other calendars show the stored value.
-                                if (IngressLib.SystemSettings.Calendar == CalendarType.Persian || IngressLib.SystemSettings.Calendar == CalendarType.Persian)
+                                if (AppLib.IngressLib.SystemSettings.Calendar == CalendarType.Persian || AppLib.IngressLib.SystemSettings.Calendar == CalendarType.Persian)
                                     dr["runtime"] = Function.ToDateTimeFormatByCalendarType(dr["runtime"].ToString());
                             }
                             grdReport.ItemsSource = dt;
@@ -244,7 +244,7 @@ namespace Ingress.reports
                                     dr["data"] = GetDataDescription(dr["data"].ToString(), dr["ExportType"].ToString(), dr["ReportTemplateType"].ToString());
                                     dr["LastRun"] = dr["LastRun"].ToString() != "" ? clsCommon.ToDateFormatByCalendarType_NoDDD(dr["LastRun"].ToString()) : "";
 
-                                    if (IngressLib.SystemSettings.Calendar == CalendarType.Persian ||  IngressLib.SystemSettings.Calendar == CalendarType.Persian)
+                                    if (AppLib.IngressLib.SystemSettings.Calendar == CalendarType.Persian ||  AppLib.IngressLib.SystemSettings.Calendar == CalendarType.Persian)
                                         dr["runtime"] = Function.ToDateTimeFormatByCalendarType(dr["runtime"].ToString());
                                 }
                                 grdReport.ItemsSource = dt;
@@ -264,7 +264,7 @@ namespace Ingress.reports
                                     dr["data"] = GetDataDescription(dr["data"].ToString(), dr["ExportType"].ToString(), dr["ReportTemplateType"].ToString());
                                     dr["LastRun"] = dr["LastRun"].ToString() != "" ? clsCommon.ToDateFormatByCalendarType_NoDDD(dr["LastRun"].ToString()) : "";
 
-                                    if (IngressLib.SystemSettings.Calendar == CalendarType.Persian || IngressLib.SystemSettings.Calendar == CalendarType.Persian)
+                                    if (AppLib.IngressLib.SystemSettings.Calendar == CalendarType.Persian || AppLib.IngressLib.SystemSettings.Calendar == CalendarType.Persian)
                                         dr["runtime"] = Function.ToDateTimeFormatByCalendarType(dr["runtime"].ToString());
                                 }
                                 grdReport.ItemsSource = dt;
@@ -290,7 +290,7 @@ namespace Ingress.reports
                 // dt is only filled on the list tab. On the other tabs it stays empty, so Edit and
                 // Remove are disabled there. On the list tab they are enabled only when rows exist
                 // and the user holds the ExportSchedular privilege.
-                Boolean vP = dt.Rows.Count > 0 && IngressLib.UserPrivilege.Attendance.ExportSchedular == true ? true : false;
+                Boolean vP = dt.Rows.Count > 0 && AppLib.IngressLib.UserPrivilege.Attendance.ExportSchedular == true ? true : false;
                 btnEditReport.IsEnabled = vP == true ? true : false;
                 btnRemoveReport.IsEnabled = vP == true ? true : false;
             }
@@ -313,7 +313,7 @@ namespace Ingress.reports
                 // A system user ID of 0 is treated as user 1. The text is appended to the history
                 // query as a filter. An empty string, which is what View All gives, returns every
                 // user's runs.
-                iUserID = IngressLib.SystemSettings.SystemUserID == 0 ? 1 : IngressLib.SystemSettings.SystemUserID;
+                iUserID = AppLib.IngressLib.SystemSettings.SystemUserID == 0 ? 1 : AppLib.IngressLib.SystemSettings.SystemUserID;
                 sLogin = " and userid = " + iUserID.ToString() + "";
             }
             datStart.DisplayDate_Today();
@@ -332,14 +332,14 @@ namespace Ingress.reports
                     dr["every"] = GetEveryDescription(dr["every"].ToString(), dr["ExportType"].ToString(), dr["ReportTemplateType"].ToString());
                     dr["data"] = GetDataDescription(dr["data"].ToString(), dr["ExportType"].ToString(), dr["ReportTemplateType"].ToString());
                     dr["startRun"] = dr["startRun"].ToString() != "" ? clsCommon.ToDateFormatByCalendarType_NoDDD(dr["startRun"].ToString()) : "";
-                    if (IngressLib.SystemSettings.Calendar == CalendarType.Persian || IngressLib.SystemSettings.Calendar == CalendarType.Persian)
+                    if (AppLib.IngressLib.SystemSettings.Calendar == CalendarType.Persian || AppLib.IngressLib.SystemSettings.Calendar == CalendarType.Persian)
                         dr["createdate"] = Function.ToDateTimeFormatByCalendarType(dr["createdate"].ToString());
                 }
                 if (dt != null)
                     grdHistory.ItemsSource = dt;
 
                 if (dt.Rows.Count < 1)
-                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("No history available in search condition."), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("No history available in search condition."), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 edited = Convert.ToBoolean(false);
             }
         }
@@ -361,7 +361,7 @@ namespace Ingress.reports
                 else
                 {
                     grcUsername_history.Visible = false;
-                    sUserID = IngressLib.SystemSettings.SystemUserID == 0 ? 1 : IngressLib.SystemSettings.SystemUserID;
+                    sUserID = AppLib.IngressLib.SystemSettings.SystemUserID == 0 ? 1 : AppLib.IngressLib.SystemSettings.SystemUserID;
                     sLogin = " and userid = " + sUserID.ToString() + "";
                 }
 
@@ -375,7 +375,7 @@ namespace Ingress.reports
 
                 if (sdate1==string.Empty || sdate2==string.Empty)
                 {
-                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Please select the  From and To date."), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Please select the  From and To date."), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     return;
                 }
 
@@ -393,7 +393,7 @@ namespace Ingress.reports
 
                 if (Sd > Ed)
                 {
-                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Please select valid From and To Date."), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Please select valid From and To Date."), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     return;
                 }
                 else if (Sd == Ed)
@@ -405,7 +405,7 @@ namespace Ingress.reports
                     DateTime dateEnd1 = Convert.ToDateTime(sEndTime);
                     if (dateStart1 > dateEnd1)
                     {
-                        MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Please select valid From and To Time."), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Please select valid From and To Time."), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
                 }
@@ -420,19 +420,19 @@ namespace Ingress.reports
                         dr["every"] = GetEveryDescription(dr["every"].ToString(), dr["ExportType"].ToString(), dr["ReportTemplateType"].ToString());
                         dr["data"] = GetDataDescription(dr["data"].ToString(), dr["ExportType"].ToString(), dr["ReportTemplateType"].ToString());
                         dr["startRun"] = dr["startRun"].ToString() != "" ? clsCommon.ToDateFormatByCalendarType_NoDDD(dr["startRun"].ToString()) : "";
-                        if (IngressLib.SystemSettings.Calendar == CalendarType.Persian || IngressLib.SystemSettings.Calendar == CalendarType.Persian)
+                        if (AppLib.IngressLib.SystemSettings.Calendar == CalendarType.Persian || AppLib.IngressLib.SystemSettings.Calendar == CalendarType.Persian)
                             dr["createdate"] = Function.ToDateTimeFormatByCalendarType(dr["createdate"].ToString());
                     }
                     if (dt != null)
                         grdHistory.ItemsSource = dt;
 
                     if (dt.Rows.Count < 1)
-                        MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("No history available in search condition."), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("No history available in search condition."), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 }
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.GetType().Name, MethodBase.GetCurrentMethod().Name, ex.ToString());
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, this.GetType().Name, MethodBase.GetCurrentMethod().Name, ex.ToString());
             }
         }
 
@@ -442,9 +442,9 @@ namespace Ingress.reports
             // A field becomes editable only when the form is in edit mode and the user holds the
             // matching privilege. The path needs SystemParamenterSettings, and the job checkbox
             // needs RunScheduledExportJob.
-            txtExportSchedularPath.IsEnabled = txtExportSchedularPath.IsTabStop = IngressLib.UserPrivilege.SystemSettings.SystemParamenterSettings == true ? a : false;
-            btnExportSchedularPathBrowse.IsEnabled = btnExportSchedularPathBrowse.IsTabStop = IngressLib.UserPrivilege.SystemSettings.SystemParamenterSettings == true ? a : false;
-            chkPerformReportJob.IsEnabled = chkPerformReportJob.IsTabStop = IngressLib.UserPrivilege.Attendance.RunScheduledExportJob == true ? a : false;
+            txtExportSchedularPath.IsEnabled = txtExportSchedularPath.IsTabStop = AppLib.IngressLib.UserPrivilege.SystemSettings.SystemParamenterSettings == true ? a : false;
+            btnExportSchedularPathBrowse.IsEnabled = btnExportSchedularPathBrowse.IsTabStop = AppLib.IngressLib.UserPrivilege.SystemSettings.SystemParamenterSettings == true ? a : false;
+            chkPerformReportJob.IsEnabled = chkPerformReportJob.IsTabStop = AppLib.IngressLib.UserPrivilege.Attendance.RunScheduledExportJob == true ? a : false;
 
             if (a == true)
             {
@@ -496,7 +496,7 @@ namespace Ingress.reports
 
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.GetType().Name, MethodInfo.GetCurrentMethod().Name, ex.Message);
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, this.GetType().Name, MethodInfo.GetCurrentMethod().Name, ex.Message);
             }
             // Reset after the catch, so the cursor is restored even when loading or showing the
             // dialog throws.
@@ -534,17 +534,17 @@ namespace Ingress.reports
 
                 // desOuput is true only when the path was saved. A change to the job checkbox
                 // alone never prompts for a restart.
-                if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Template & desOuput == true)
+                if (AppLib.IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Template & desOuput == true)
                 {
-                    if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Software will be restarted. Continue?"), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                    if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Software will be restarted. Continue?"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                     {
                         Function.restartServices();
                     }
                 }
 
-                if (desOuput == true && IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Workforce)
+                if (desOuput == true && AppLib.IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Workforce)
                 {
-                    if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Change will be reflected after restart Software. Continue?"), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                    if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Change will be reflected after restart Software. Continue?"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                     {
                         Function.restartServices();
                     }
@@ -557,13 +557,13 @@ namespace Ingress.reports
                 {
                     changeForm(false);
                     IsChecked = false;
-                    IngressLib.SystemSettings.IsEditState = false;
+                    AppLib.IngressLib.SystemSettings.IsEditState = false;
                 }
                 else
                 {
                     changeForm(true);
                     IsChecked = true;
-                    IngressLib.SystemSettings.IsEditState = true;
+                    AppLib.IngressLib.SystemSettings.IsEditState = true;
                 }
             }
             catch
@@ -726,7 +726,7 @@ namespace Ingress.reports
             // No ends edit mode and reloads the stored settings, discarding the typed values.
             if (IsChecked)
             {
-                if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Save data?"), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Save data?"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     Store_Option();
                 }
@@ -736,13 +736,13 @@ namespace Ingress.reports
                     {
                         changeForm(false);
                         IsChecked = false;
-                        IngressLib.SystemSettings.IsEditState = false;
+                        AppLib.IngressLib.SystemSettings.IsEditState = false;
                     }
                     else
                     {
                         changeForm(true);
                         IsChecked = true;
-                        IngressLib.SystemSettings.IsEditState = true;
+                        AppLib.IngressLib.SystemSettings.IsEditState = true;
                     }
                     LoadSettings();
                 }
@@ -775,7 +775,7 @@ namespace Ingress.reports
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.GetType().Name, MethodInfo.GetCurrentMethod().Name, ex.Message);
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, this.GetType().Name, MethodInfo.GetCurrentMethod().Name, ex.Message);
             }
         }
         private void grdReport_MouseDoubleClick(object sender, MouseButtonEventArgs e)
@@ -802,7 +802,7 @@ namespace Ingress.reports
                 // nothing and shows no message.
                 if (!grdReport.GetCellValue(rowHandle, "status").ToString().Equals("1"))
                 {
-                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Data is not enabled."), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Data is not enabled."), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     return;
                 }
 
@@ -812,13 +812,13 @@ namespace Ingress.reports
                 {
                     if (Function.InsertSchedulerExportCommand(Command))
                     {
-                        MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Started Scheduler Export Task. Please wait..."), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Started Scheduler Export Task. Please wait..."), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     }
                 }
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.GetType().Name, MethodInfo.GetCurrentMethod().Name, ex.Message);
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, this.GetType().Name, MethodInfo.GetCurrentMethod().Name, ex.Message);
             }
             this.Cursor = System.Windows.Input.Cursors.Arrow;
         }
@@ -845,7 +845,7 @@ namespace Ingress.reports
                     string sel_exportID = grdReport.GetFocusedRowCellValue("reportID").ToString();
                     string sel_reportName = grdReport.GetFocusedRowCellValue("name").ToString();
 
-                    if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Export Profile name") + " " + sel_reportName + " will be deleted. Are you sure?", IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
+                    if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Export Profile name") + " " + sel_reportName + " will be deleted. Are you sure?", AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
                         return;
 
                     this.Cursor = System.Windows.Input.Cursors.Wait;
@@ -868,7 +868,7 @@ namespace Ingress.reports
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.GetType().Name, MethodInfo.GetCurrentMethod().Name, ex.Message);
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, this.GetType().Name, MethodInfo.GetCurrentMethod().Name, ex.Message);
             }
             this.Cursor = System.Windows.Input.Cursors.Arrow;
         }
@@ -921,7 +921,7 @@ namespace Ingress.reports
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.GetType().Name, MethodInfo.GetCurrentMethod().Name, ex.Message);
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, this.GetType().Name, MethodInfo.GetCurrentMethod().Name, ex.Message);
             }
             wImport.Close();
             LoadDefault();
@@ -961,7 +961,7 @@ namespace Ingress.reports
                         DisplayFormat =   clsFuncs.PopulateMultilangual("Total") + " : {0}",
                         SummaryType = DevExpress.Data.SummaryItemType.Count
                     };
-                if(IngressLib.SystemSettings.IsDisplayCountTreeView) grdReport.GroupSummary.Add(item);
+                if(AppLib.IngressLib.SystemSettings.IsDisplayCountTreeView) grdReport.GroupSummary.Add(item);
             }
         }
         #endregion
@@ -991,13 +991,13 @@ namespace Ingress.reports
             {
                 changeForm(false);
                 IsChecked = false;
-                IngressLib.SystemSettings.IsEditState = false;
+                AppLib.IngressLib.SystemSettings.IsEditState = false;
             }
             else
             {
                 changeForm(true);
                 IsChecked = true;
-                IngressLib.SystemSettings.IsEditState = true;
+                AppLib.IngressLib.SystemSettings.IsEditState = true;
             }
         }
 
@@ -1013,7 +1013,7 @@ namespace Ingress.reports
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.GetType().Name, MethodInfo.GetCurrentMethod().Name, ex.ToString());
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, this.GetType().Name, MethodInfo.GetCurrentMethod().Name, ex.ToString());
             }
         }
 
@@ -1025,13 +1025,13 @@ namespace Ingress.reports
             {
                 changeForm(false);
                 IsChecked = false;
-                IngressLib.SystemSettings.IsEditState = false;
+                AppLib.IngressLib.SystemSettings.IsEditState = false;
             }
             else
             {
                 changeForm(true);
                 IsChecked = true;
-                IngressLib.SystemSettings.IsEditState = true;
+                AppLib.IngressLib.SystemSettings.IsEditState = true;
             }
             if (MainWindow.IsServerConfigurationChange()) return;
             LoadSettings();
@@ -1052,7 +1052,7 @@ namespace Ingress.reports
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.GetType().Name, MethodInfo.GetCurrentMethod().Name, ex.ToString());
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, this.GetType().Name, MethodInfo.GetCurrentMethod().Name, ex.ToString());
             }
             this.Cursor = System.Windows.Input.Cursors.Arrow;
         }

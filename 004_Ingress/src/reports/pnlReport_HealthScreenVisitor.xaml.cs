@@ -61,9 +61,9 @@ namespace Ingress.reports
                 DateSel.cboDate.SelectedIndex = 5;
                 chkGroupByDoor.IsChecked = false;
 
-                iUserID = IngressLib.SystemSettings.SystemUserID;
+                iUserID = AppLib.IngressLib.SystemSettings.SystemUserID;
                 
-                if (IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.NET)
+                if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.NET)
                 {
                     DoorSel.init();
                     rdfDoor.Height = new GridLength(1, GridUnitType.Auto);
@@ -75,17 +75,17 @@ namespace Ingress.reports
 
                 // Labels are translated only when the language has changed since the last load.
                 // Re-opening the panel in the same language skips the work.
-                if (sLanguageCode != IngressLib.SystemSettings.LanguageCode)
+                if (sLanguageCode != AppLib.IngressLib.SystemSettings.LanguageCode)
                 {
                     PopulateMultilangual();
-                    sLanguageCode = IngressLib.SystemSettings.LanguageCode;
+                    sLanguageCode = AppLib.IngressLib.SystemSettings.LanguageCode;
                 }
 
                 LoadCboOrderBy();
 
                 // The Ingress type hides door selection and the group-by-door option together. The
                 // saved and scheduled values for them are still written.
-                if (IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.Ingress)
+                if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.Ingress)
                 {
                     DoorSel.Visibility = Visibility.Collapsed;
                     gbOptions.Visibility = Visibility.Collapsed;
@@ -167,7 +167,7 @@ namespace Ingress.reports
                 DateSel.cboDate.SelectedIndex = oHealthScreenVisitor.CboDateSelectedIndex;
             }
 
-            if (IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.NET)
+            if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.NET)
             {
                 // Doors are restored only for the NET type. For the other types the door row is
                 // hidden.
@@ -209,7 +209,7 @@ namespace Ingress.reports
             iRbAll = rbAll.IsChecked == true ? 0 : 1;
 
             // Begin: For Door Only.
-            if (IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.NET)
+            if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.NET)
             {
                 // Under all doors a single marker is saved instead of a list. Otherwise each door
                 // row contributes one wrapped ID.
@@ -288,7 +288,7 @@ namespace Ingress.reports
                 // Equal start and end dates pass this check. Only a reversed range is refused.
                 if (dDateFrom > dDateTo)
                 {
-                    MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_EndDateStartDate, IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_EndDateStartDate, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     fRowPrgBar.Height = new GridLength(0, GridUnitType.Pixel);
                     return;
                 }
@@ -301,7 +301,7 @@ namespace Ingress.reports
 
                 if (differenceInDays > 30)
                 {
-                    MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("F19EE79F073C3EA7A79181FDECA279234DF4BA776E0DE08BA4A31A8870CCB45F")).Replace(Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("484B416AEC0491EE3A9985378D190A74"), Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("67BD351A5BE8D4BE606540611273E2FF18217BEF7F7F28F4F27B3F3CBFF5F264")), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("F19EE79F073C3EA7A79181FDECA279234DF4BA776E0DE08BA4A31A8870CCB45F")).Replace(Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("484B416AEC0491EE3A9985378D190A74"), Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("67BD351A5BE8D4BE606540611273E2FF18217BEF7F7F28F4F27B3F3CBFF5F264")), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     fRowPrgBar.Height = new GridLength(0, GridUnitType.Pixel);
                     return;
                 }
@@ -311,8 +311,8 @@ namespace Ingress.reports
                 oReport = new AppLib.model.Report();
                 AppLib.lib.clsFuncs.SetObjectReport(oReport, dDateFrom, dDateTo, bSplitByDoor, sOrderBy, sDirection);
 
-                oReport.sLanguageCode = IngressLib.SystemSettings.LanguageCode;
-                oReport.sUserName = IngressLib.SystemSettings.SystemUserName;
+                oReport.sLanguageCode = AppLib.IngressLib.SystemSettings.LanguageCode;
+                oReport.sUserName = AppLib.IngressLib.SystemSettings.SystemUserName;
                 oReport.iGroupType = iGroupType;
                 oReport.iOrderBy = iCboOrderBySelectedIndex;
                 oReport.iDirection = iCboDirectionSelectedIndex;
@@ -344,7 +344,7 @@ namespace Ingress.reports
             }
             catch (Exception ex)
             {
-                MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_NoRecordFound, IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
+                MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_NoRecordFound, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
                 AppLib.lib.clsFuncs.WriteErrorLog(Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("5FD251AF337D17196A030FD6D6C97A54E15468C465B2F017D9FCFCE0F45376D5"), Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("020C75053FBFE6E86F03A09EAAAE9575C1C3CE378197E0E35BC387EC02629B512630BDF6E37AC1F9D2D3236A0226D601"), Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("76E3832B3D0176AE5440864BF585867F0057AC456580F01A395CB66EA6C6D90F"), ex.Message);
                 SetControlEnablement(false);
             }
@@ -367,7 +367,7 @@ namespace Ingress.reports
 
                 // The door filter is used only for the NET software type. Every other type passes
                 // an empty door string.
-                List<AppLib.Data.model.RptHealthScreenVisitor_obj> entries = IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.NET ? AppLib.Data.Function.Report_GetHealthScreenVisitor(dDateFrom, dDateTo, DoorSel.GetDoor(), bAll, bTemperature, bMask, MainWindow.gTempThreshold) : AppLib.Data.Function.Report_GetHealthScreenVisitor(dDateFrom, dDateTo, "", bAll, bTemperature, bMask, MainWindow.gTempThreshold);
+                List<AppLib.Data.model.RptHealthScreenVisitor_obj> entries = AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.NET ? AppLib.Data.Function.Report_GetHealthScreenVisitor(dDateFrom, dDateTo, DoorSel.GetDoor(), bAll, bTemperature, bMask, MainWindow.gTempThreshold) : AppLib.Data.Function.Report_GetHealthScreenVisitor(dDateFrom, dDateTo, "", bAll, bTemperature, bMask, MainWindow.gTempThreshold);
 
                 if (entries == null || entries.Count == 0)
                 {
@@ -375,7 +375,7 @@ namespace Ingress.reports
                     {
                         AppLib.Data.Function.SetPercentPrgBar(prgBarGenerate, 100, 0);
                         this.fRowPrgBar.Height = new GridLength(0, GridUnitType.Pixel);
-                        MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_NoRecordFound, IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_NoRecordFound, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     });
                     // This is set on the worker thread. The completed handler reads it later on
                     // the UI thread through the same report object. The report is still built,
@@ -389,7 +389,7 @@ namespace Ingress.reports
             {
                 Dispatcher.Invoke(() =>
                 {
-                    MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_NoRecordFound, IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
+                    MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_NoRecordFound, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
                     AppLib.lib.clsFuncs.WriteErrorLog(Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("400FCA38B0D09D07042A7743C4DF5A414A94DFE0ABB7234CFCDED680FE1E6AE9"), Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("BD2AF503C82DC07E41340E26ECDBA97E3F49DC342C12B56FB775F1E8F19E1C3193A86E0F1E64CDCAD4DDD3828E96B09C"), Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("247F28175EDD38B9E77C61D944658430EBDBF8B57CE563B1F90F5C1ADFE31A59"), ex.Message);
                 });
 
@@ -447,7 +447,7 @@ namespace Ingress.reports
             }
             catch (Exception ex)
             {
-                MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_NoRecordFound, IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
+                MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_NoRecordFound, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
                 AppLib.lib.clsFuncs.WriteErrorLog(Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("12CD172D8F33557E85929E8F02BF17EE"), Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("148A59186B9ED53B776409D060CDE10E35421CA371AA17DB9EE7B8CE22C48FBDE2F1554A8C06A0CEAA67AAA8A39E1340"), Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("0E305C428B8A4CE4AE3D63F33883994666CBAB1160FCA9162C04BF0F8F6EDBFB"), ex.Message);
             }
 
@@ -476,7 +476,7 @@ namespace Ingress.reports
                 dt.Rows[0][Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("16EB425825E218E583300DA50325496C")] = Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("398E760E0239423990019A5EFE3A2B4074621C731730EBE7B1A9B32CDA95B17F");
 
                 // Begin: For Door Only.
-                if (IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.NET)
+                if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.NET)
                 {
                     if (DoorSel.bAllDoor)
                     {
@@ -536,13 +536,13 @@ namespace Ingress.reports
                     // the scheduler data changed.
                     if (wReportOptions.ReloadData)
                     {
-                        MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("423F2494E6EDAC15D5F110E6723BF167F3D35E0BB7EB9554C9C70580841D9700")), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("423F2494E6EDAC15D5F110E6723BF167F3D35E0BB7EB9554C9C70580841D9700")), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     }
                 }
             }
             catch (Exception ex)
             {
-                MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("03728281F5F7473E2AC09C4268FD403B")), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
+                MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("03728281F5F7473E2AC09C4268FD403B")), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
                 AppLib.lib.clsFuncs.WriteErrorLog(Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("627E566AEC8C67529DBFE46C0511CD8B"), Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("C42B20A675F9FD57F231766D7563C9A576F33BCEE84834E6EC284BAB25A99CDCCAADEEEE914A2CC24B4FC6596D98B68175D34C184ADDCBA485EFC5C6DAC2F76E"), Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("67FB86367F2BF042E61625D71CFE99E7"), ex.Message);
             }
         }
@@ -560,7 +560,7 @@ namespace Ingress.reports
             // and both buttons are disabled. False undoes all three.
             if (bValue == true)
             {
-                IngressLib.SystemSettings.IsGenerateReport = true;
+                AppLib.IngressLib.SystemSettings.IsGenerateReport = true;
 
                 window.Cursor = System.Windows.Input.Cursors.Wait;
 
@@ -569,7 +569,7 @@ namespace Ingress.reports
             }
             else
             {
-                IngressLib.SystemSettings.IsGenerateReport = false;
+                AppLib.IngressLib.SystemSettings.IsGenerateReport = false;
 
                 window.Cursor = System.Windows.Input.Cursors.Arrow;
 

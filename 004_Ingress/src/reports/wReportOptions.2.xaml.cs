@@ -966,13 +966,13 @@ namespace Ingress.reports
                             // Row 15, the options row, opens only for the _LI_DBMS software type.
                             // For any other type it is forced back to zero, and BuildOptionsRow is
                             // never called below.
-                            fRow15.Height = (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware._LI_DBMS) ? new GridLength(30, GridUnitType.Auto) : new GridLength(0, GridUnitType.Pixel);
+                            fRow15.Height = (AppLib.IngressLib.SystemSettings.SoftwareType == TypeOfSoftware._LI_DBMS) ? new GridLength(30, GridUnitType.Auto) : new GridLength(0, GridUnitType.Pixel);
                             fRow24.Height = new GridLength(30, GridUnitType.Auto);
 
                             // The door filter and the group-by-door check are offered only for
                             // _LI_DBMS. This is the same condition that opens row 15 above, so the
                             // two must be kept in step.
-                            if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware._LI_DBMS)
+                            if (AppLib.IngressLib.SystemSettings.SoftwareType == TypeOfSoftware._LI_DBMS)
                             {
                                 fRow5.Height = new GridLength(30, GridUnitType.Pixel);
                                 txtDoor.Visibility = Visibility.Visible;
