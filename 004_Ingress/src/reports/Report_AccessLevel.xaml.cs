@@ -65,8 +65,8 @@ namespace Ingress.reports
                     LanguageCode = SystemSettings.LanguageCode;
                 }
                 LoadPreviouslyEntered();
-                MainWindow.wqlBkleKmU.Caption = clsFuncs.PopulateMultilangual("Access Level Listing");
-                MainWindow.wqlBkleKmU.Content = pnl;
+                MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("Access Level Listing");
+                MainWindow.layoutPanel_Inner.Content = pnl;
             }
             catch { }
         }

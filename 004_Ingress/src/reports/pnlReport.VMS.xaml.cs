@@ -88,25 +88,25 @@ namespace Ingress.reports
                 switch (this.iReportType)
                 {
                     case 1:
-                        MainWindow.wqlBkleKmU.Caption = clsFuncs.PopulateMultilangual("StrVisitorProfile");
+                        MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("StrVisitorProfile");
                         LoadPreviouslyEnteredVisitorProfile();
                         break;
                     case 2:
-                        MainWindow.wqlBkleKmU.Caption = clsFuncs.PopulateMultilangual("StrBlacklistProfile");
+                        MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("StrBlacklistProfile");
                         LoadPreviouslyEnteredBlacklistedVisitorProfile();
                         break;
                     case 3:
-                        MainWindow.wqlBkleKmU.Caption = clsFuncs.PopulateMultilangual("StrReservedVisitorRecord");
+                        MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("StrReservedVisitorRecord");
                         LoadPreviouslyEnteredReservedVisitorProfile();
                         break;
                     case 4:
-                        MainWindow.wqlBkleKmU.Caption = clsFuncs.PopulateMultilangual("StrCurrentStatus");
+                        MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("StrCurrentStatus");
                         LoadPreviouslyCurrentStatus();
                         break;
                 }
                 // The same pnlReport instance is placed on every load, so it always shows the most
                 // recently generated report.
-                MainWindow.wqlBkleKmU.Content = pnl;
+                MainWindow.layoutPanel_Inner.Content = pnl;
             }
             catch
             {
@@ -629,7 +629,7 @@ namespace Ingress.reports
                     // Each type writes only the filters it shows. ID card is skipped for type 3,
                     // and both ID card and e-mail for type 4, matching the hidden rows.
                     case 1:
-                        MainWindow.wqlBkleKmU.Caption = clsFuncs.PopulateMultilangual("StrAddToReportScheduler");
+                        MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("StrAddToReportScheduler");
                         datReportSettings.Rows[0]["ReportName"] = "VisitorProfile";
                         datReportSettings.Rows[0]["full_name"] = txtName.Text;
                         datReportSettings.Rows[0]["company_name"] = txtCompany.Text;
@@ -638,7 +638,7 @@ namespace Ingress.reports
                         datReportSettings.Rows[0]["mobile_no"] = txtMobile.Text;
                         break;
                     case 2:
-                        MainWindow.wqlBkleKmU.Caption = clsFuncs.PopulateMultilangual("StrAddToReportScheduler");
+                        MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("StrAddToReportScheduler");
                         datReportSettings.Rows[0]["ReportName"] = "BlacklistedVisitorProfile";
                         datReportSettings.Rows[0]["full_name"] = txtName.Text;
                         datReportSettings.Rows[0]["company_name"] = txtCompany.Text;
@@ -647,7 +647,7 @@ namespace Ingress.reports
                         datReportSettings.Rows[0]["mobile_no"] = txtMobile.Text;
                         break;
                     case 3:
-                        MainWindow.wqlBkleKmU.Caption = clsFuncs.PopulateMultilangual("StrAddToReportScheduler");
+                        MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("StrAddToReportScheduler");
                         datReportSettings.Rows[0]["ReportName"] = "ReservedVisitorProfile";
                         datReportSettings.Rows[0]["full_name"] = txtName.Text;
                         datReportSettings.Rows[0]["company_name"] = txtCompany.Text;
@@ -655,7 +655,7 @@ namespace Ingress.reports
                         datReportSettings.Rows[0]["mobile_no"] = txtMobile.Text;
                         break;
                     case 4:
-                        MainWindow.wqlBkleKmU.Caption = clsFuncs.PopulateMultilangual("StrAddToReportScheduler");
+                        MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("StrAddToReportScheduler");
                         datReportSettings.Rows[0]["ReportName"] = "CurrentStatus";
                         datReportSettings.Rows[0]["full_name"] = txtName.Text;
                         datReportSettings.Rows[0]["company_name"] = txtCompany.Text;

@@ -87,7 +87,7 @@ namespace Ingress.reports
                 SetWatermark(report);
                 // An empty name leaves the existing panel caption unchanged.
                 if(ReportName != "")
-                    MainWindow.ReportLayoutPanel.Caption = ReportName;
+                    MainWindow.layoutPanel_Inner.Caption = ReportName;
 
 
                 // Export dialogs open in the current user's desktop folder; with UsingDefaultPath

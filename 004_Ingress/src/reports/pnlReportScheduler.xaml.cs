@@ -166,7 +166,7 @@ namespace Ingress.reports
                 chkViewAllHistory.IsChecked = false;
             }
 
-            MainWindow.reportSchedulerPanel.Caption = clsFuncs.PopulateMultilangual("Report Email Setting");
+            MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("Report Email Setting");
 
             // Time Format - Start
             if (timeFormat != SystemSettings.TimeFormat.ToString())

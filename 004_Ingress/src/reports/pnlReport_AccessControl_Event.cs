@@ -90,8 +90,8 @@ namespace Ingress.reports
                 InitializeComboList();
                 LoadPreviouslyEntered();
 
-                ((BaseLayoutItem)MainWindow.Doc_Attendance_Log).Caption = clsFuncs.PopulateMultilangual("Event");
-                ((ContentItem)MainWindow.Doc_Attendance_Log).Content = pnl;
+                ((BaseLayoutItem)MainWindow.layoutPanel_Inner).Caption = clsFuncs.PopulateMultilangual("Event");
+                ((ContentItem)MainWindow.layoutPanel_Inner).Content = pnl;
 
             }
             catch { }

@@ -123,42 +123,42 @@ namespace Ingress.reports
 
             if(gSessionReportType == "AttendanceSummary")
             {
-                MainWindow.ingressReport.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Attendance Summary Report");
+                MainWindow.layoutPanel_Inner.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Attendance Summary Report");
 
                 LoadPreviouslyEnteredAttendaceSummaryReport();
             }
             else if(gSessionReportType == "AttendanceAnalysis")
             {
-                MainWindow.ingressReport.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Attendance Analysis Report");
+                MainWindow.layoutPanel_Inner.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Attendance Analysis Report");
                 LoadPreviouslyEnteredAttendaceAnalysisReport();
 
             }
             else if(gSessionReportType == "DayByDay")
             {
-                MainWindow.ingressReport.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Day By Day Analysis Report");
+                MainWindow.layoutPanel_Inner.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Day By Day Analysis Report");
                 LoadPreviouslyEnteredDayByDayReport();
 
             }
             else if(gSessionReportType == "MonthByMonth")
             {
-                MainWindow.ingressReport.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Month By Month Analysis Report");
+                MainWindow.layoutPanel_Inner.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Month By Month Analysis Report");
                 LoadPreviouslyEnteredMonthByMonthReport();
             }
             else if(gSessionReportType == "OvertimeApproval")
             {
-                MainWindow.ingressReport.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Overtime Approval Worksheet");
+                MainWindow.layoutPanel_Inner.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Overtime Approval Worksheet");
                 LoadPreviouslyEnteredOvertimeApprovalReport();
             }
             else if(gSessionReportType == "Correction")
             {
-                MainWindow.ingressReport.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Correction Report");
+                MainWindow.layoutPanel_Inner.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Correction Report");
                 LoadPreviouslyEnteredCorrectionReport();
             }
 
             // This runs after the saved settings are restored, so visibility reflects the final
             // report type whatever the checkboxes were loaded with.
             hideAndShowItem();
-            MainWindow.ingressReport.Content = pnl;
+            MainWindow.layoutPanel_Inner.Content = pnl;
 
             DateSel.ReportType = gSessionReportType;
         }

@@ -82,8 +82,8 @@ namespace Ingress.reports
             PopulateComboBox();
             LoadPreviouslyEntered();
 
-            MainWindow.wqlBkleKmU.Caption = clsFuncs.PopulateMultilangual("Detailed ETC Report");
-            MainWindow.wqlBkleKmU.Content = this.pnl;
+            MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("Detailed ETC Report");
+            MainWindow.layoutPanel_Inner.Content = this.pnl;
             DateSel.ReportType = "DaileD";
         }
 

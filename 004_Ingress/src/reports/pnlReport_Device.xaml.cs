@@ -94,8 +94,8 @@ namespace Ingress.reports
                 // Must follow the dropdown loading above, because restoring a SelectedIndex needs
                 // the items to be present.
                 LoadPreviouslyEntered();
-                MainWindow.diWorkLoc.Caption = clsFuncs.PopulateMultilangual("Device Listing Report");
-                ((DevExpress.Xpf.Docking.ContentItem)MainWindow.diWorkLoc).Content = pnl;
+                MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("Device Listing Report");
+                ((DevExpress.Xpf.Docking.ContentItem)MainWindow.layoutPanel_Inner).Content = pnl;
 
 
 

@@ -60,9 +60,9 @@ namespace Ingress.reports
                 // combo indexes needs the items to already be there.
                 LoadPreviouslyEntered();
 
-                MainWindow.cntReport.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(clsString.PreviewReport);
+                MainWindow.layoutPanel_Inner.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(clsString.PreviewReport);
 
-                MainWindow.cntReport.Content = pnl;
+                MainWindow.layoutPanel_Inner.Content = pnl;
             }
             catch
             {

@@ -50,8 +50,8 @@ namespace Ingress.reports {
                 // This must run after PopulateSortOrder so that the saved order and direction
                 // indexes select into a filled combo.
                 LoadPreviouslyEntered();
-                MainWindow.wqlBkleKmU.Caption = clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(889190));
-                MainWindow.wqlBkleKmU.Content = pnl;
+                MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(889190));
+                MainWindow.layoutPanel_Inner.Content = pnl;
             } catch {
             }
         }

@@ -68,8 +68,8 @@ namespace Ingress.reports
                 // Must follow LoadComboBox, because the saved SelectedIndex values need the sort
                 // items to exist.
                 LoadPreviouslyEntered();
-                MainWindow.ReportPanel.Caption = clsFuncs.PopulateMultilangual(clsLanguage.LT_REPORT_DeviceUserListing);
-                MainWindow.ReportPanel.Content = pnl;
+                MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(clsLanguage.LT_REPORT_DeviceUserListing);
+                MainWindow.layoutPanel_Inner.Content = pnl;
             }
             catch
             { }

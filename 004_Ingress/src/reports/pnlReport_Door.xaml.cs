@@ -83,8 +83,8 @@ namespace Ingress.reports
 
                 // The shared pnl instance becomes this content, so every report later loaded into
                 // pnl shows here.
-                MainWindow.wqlBkleKmU.Caption = clsFuncs.PopulateMultilangual(clsLanguageCommon.ReportWindowName);
-                MainWindow.wqlBkleKmU.Content = pnl;
+                MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(clsLanguageCommon.ReportWindowName);
+                MainWindow.layoutPanel_Inner.Content = pnl;
             }
             catch { }
         }

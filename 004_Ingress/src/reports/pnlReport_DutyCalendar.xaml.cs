@@ -55,8 +55,8 @@ namespace Ingress.reports
             }
             ShowOptions();
 
-            MainWindow.wqlBkleKmU.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("dutycalendardetailreport");
-            MainWindow.wqlBkleKmU.Content = pnl;
+            MainWindow.layoutPanel_Inner.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("dutycalendardetailreport");
+            MainWindow.layoutPanel_Inner.Content = pnl;
 
             DateSel.ReportType = ReportType;
         }

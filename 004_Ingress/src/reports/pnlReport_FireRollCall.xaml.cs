@@ -69,8 +69,8 @@ namespace Ingress.reports
                 PopulateReportSelectionData();
                 LoadPreviouslyEntered();
 
-                MainWindow.ucReports.Caption = lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(21));
-                MainWindow.ucReports.Content = pnl;
+                MainWindow.layoutPanel_Inner.Caption = lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(21));
+                MainWindow.layoutPanel_Inner.Content = pnl;
             }
             catch { };
         }

@@ -92,7 +92,7 @@ namespace Ingress.reports
 
             if (isWeekly)
             {
-                MainWindow.wqlBkleKmU.Caption = clsFuncs.PopulateMultilangual("weekly_wages");
+                MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("weekly_wages");
                 // Weekly reports have no options, so the group box is collapsed and Generate moves
                 // up into its row 3 slot.
                 gbOption.Visibility = Visibility.Collapsed;
@@ -105,7 +105,7 @@ namespace Ingress.reports
             }
             else
             {
-                MainWindow.wqlBkleKmU.Caption = clsFuncs.PopulateMultilangual("gross_wages");
+                MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("gross_wages");
                 gbOption.Visibility = Visibility.Visible;
                 chkGroupBy.Visibility = Visibility.Visible;
                 chkZeroHour.Visibility = Visibility.Visible;
@@ -123,7 +123,7 @@ namespace Ingress.reports
                 loadSettings();
             }
 
-            MainWindow.wqlBkleKmU.Content = pnl;
+            MainWindow.layoutPanel_Inner.Content = pnl;
 
             DateSel.ReportType = vTransTime;
         }

@@ -102,8 +102,8 @@ namespace Ingress.reports
                 loadAddReportOptions();
                 LoadPreviouslyEntered();
 
-                MainWindow.tablestrip1.Caption = clsFuncs.PopulateMultilangual("healthscreensummaryreport");
-                MainWindow.tablestrip1.Content = pnl;
+                MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("healthscreensummaryreport");
+                MainWindow.layoutPanel_Inner.Content = pnl;
             }
             catch (Exception ex)
             {

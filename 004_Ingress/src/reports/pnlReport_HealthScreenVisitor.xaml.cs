@@ -93,8 +93,8 @@ namespace Ingress.reports
 
                 LoadPreviouslyEntered();
 
-                MainWindow.lpReportViewer.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("C5608B39DC587E3AAC445232532624BE51D86436FB0CF2D6B67AE1BA42EF27FD"));
-                MainWindow.lpReportViewer.Content = pnl;
+                MainWindow.layoutPanel_Inner.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("C5608B39DC587E3AAC445232532624BE51D86436FB0CF2D6B67AE1BA42EF27FD"));
+                MainWindow.layoutPanel_Inner.Content = pnl;
             }
             catch (Exception ex)
             {

@@ -66,8 +66,8 @@ namespace Ingress.reports
                 // This runs after the lists are built, so the saved indexes select items that
                 // exist.
                 LoadPreviouslyEntered();
-                MainWindow.dockFilter.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("EN:Filter            |AR:الفلتر            |TR:Filtrele ");
-                MainWindow.dockFilter.Content = pnl;
+                MainWindow.layoutPanel_Inner.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("EN:Filter            |AR:الفلتر            |TR:Filtrele ");
+                MainWindow.layoutPanel_Inner.Content = pnl;
                 if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.SecurityGuard)
                 {
                     // For the SecurityGuard software type the Group By row is collapsed to zero

@@ -103,8 +103,8 @@ namespace Ingress.reports
                 LoadPreviouslyEntered();
 
                 // The host shows pnl, which is the viewer the report is loaded into on completion.
-                MainWindow.wqlBkleKmU.Caption = clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(920444));
-                MainWindow.wqlBkleKmU.Content = pnl;
+                MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(920444));
+                MainWindow.layoutPanel_Inner.Content = pnl;
             }
             catch { }
         }

@@ -79,8 +79,8 @@ namespace Ingress.reports
                 // boxes.
                 LoadPreviouslyEntered();
 
-                MainWindow.wqlBkleKmU.Caption = lib.clsFuncs.PopulateMultilangual("AUDIT_TRAIL_REPORT"); ;
-                MainWindow.wqlBkleKmU.Content = pnl;
+                MainWindow.layoutPanel_Inner.Caption = lib.clsFuncs.PopulateMultilangual("AUDIT_TRAIL_REPORT"); ;
+                MainWindow.layoutPanel_Inner.Content = pnl;
 
 
             }

@@ -112,8 +112,8 @@ namespace Ingress.reports
                 LoadPreviouslyEntered();
 
                 // change group header text and content
-                MainWindow.grpReport.Caption = clsFuncs.PopulateMultilangual(clsLanguage.Report_ErrorLog);
-                MainWindow.grpReport.Content = pnl;
+                MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(clsLanguage.Report_ErrorLog);
+                MainWindow.layoutPanel_Inner.Content = pnl;
             }
             catch
             { }

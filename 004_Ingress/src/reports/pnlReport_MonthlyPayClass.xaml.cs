@@ -75,8 +75,8 @@ namespace Ingress.reports
             }
 
             LoadData();
-            MainWindow.dockReportPanel.Caption = clsFuncs.PopulateMultilangual("SLE_WQ_PAY_CLASS");
-            MainWindow.dockReportPanel.Content = pnl;
+            MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("SLE_WQ_PAY_CLASS");
+            MainWindow.layoutPanel_Inner.Content = pnl;
         }//eom
 
         private void PopulateScreenItem()

@@ -77,8 +77,8 @@ namespace Ingress.reports
 
             fRetrieveGenerateSetting();
 
-            MainWindow.dockReportLeft.Caption = clsFuncs.PopulateMultilangual("Generate Report Option");
-            MainWindow.dockReportLeft.Content = pnl;
+            MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("Generate Report Option");
+            MainWindow.layoutPanel_Inner.Content = pnl;
             DateSel.ReportType = sReportType;
         }
 

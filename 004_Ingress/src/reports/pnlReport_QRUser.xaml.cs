@@ -83,9 +83,9 @@ namespace Ingress.reports
 
                 // The caption and content of the main window's host are replaced on every load so
                 // the shared preview pane shows this report.
-                MainWindow.wqlBkleKmU.Caption = clsFuncs.PopulateMultilangual("QR Code User Listing");
+                MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("QR Code User Listing");
 
-                MainWindow.wqlBkleKmU.Content = pnl;
+                MainWindow.layoutPanel_Inner.Content = pnl;
             }
             catch { }
         }

@@ -59,8 +59,8 @@ namespace Ingress.reports
                 // list.
                 LoadPreviouslyEntered();
 
-                MainWindow.wqlBkleKmU.Caption = clsFuncs.PopulateMultilangual("Remark Listing");
-                MainWindow.wqlBkleKmU.Content = pnl;
+                MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("Remark Listing");
+                MainWindow.layoutPanel_Inner.Content = pnl;
             }
             catch (Exception) { }
         }

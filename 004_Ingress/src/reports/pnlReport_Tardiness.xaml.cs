@@ -103,8 +103,8 @@ using DevExpress.Xpf.Editors;
             FillCombo();
             LoadPreviouslyEntered();
 
-            MainWindow.wqlBkleKmU.Caption = ("Tardiness Report").PopulateMultilangual();
-            MainWindow.wqlBkleKmU.Content = pnl;
+            MainWindow.layoutPanel_Inner.Caption = ("Tardiness Report").PopulateMultilangual();
+            MainWindow.layoutPanel_Inner.Content = pnl;
         }
 
         #endregion

@@ -63,8 +63,8 @@ namespace Ingress.reports
                 // exist in the list.
                 LoadPreviouslyEntered();
 
-                MainWindow.ReportDocumentPanel.Caption = clsFuncs.PopulateMultilangual(Resources_EN.Report_TerminalEmpList);
-                MainWindow.ReportDocumentPanel.Content = pnl;
+                MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(Resources_EN.Report_TerminalEmpList);
+                MainWindow.layoutPanel_Inner.Content = pnl;
             }
             catch { }
         }

@@ -57,8 +57,8 @@ namespace Ingress.reports
                     cCulture = SystemSettings.LanguageCode;
                 }
                 LoadPreviouslyEntered();
-                MainWindow.dckReport.Caption = clsFuncs.PopulateMultilangual("รายงานตารางกะงาน");
-                MainWindow.dckReport.Content = pnl;
+                MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("รายงานตารางกะงาน");
+                MainWindow.layoutPanel_Inner.Content = pnl;
             }
             catch { }
         }

@@ -66,8 +66,8 @@ namespace Ingress.reports
                 LoadPreviouslyEntered();
 
                 //update header
-                MainWindow.DocumentPanel.Caption = clsFuncs.PopulateMultilangual("Listing");
-                MainWindow.DocumentPanel.Content = pnl;
+                MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("Listing");
+                MainWindow.layoutPanel_Inner.Content = pnl;
             }
             catch
             {

@@ -81,8 +81,8 @@ namespace Ingress.reports
 				// it. The saved indexes point into these items.
 				LoadList();
 				LoadPreviouslyEntered();
-				((BaseLayoutItem)MainWindow.ReportPanel).Caption = clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(970412));
-				((ContentItem)MainWindow.ReportPanel).Content = pnl;
+				((BaseLayoutItem)MainWindow.layoutPanel_Inner).Caption = clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(970412));
+				((ContentItem)MainWindow.layoutPanel_Inner).Content = pnl;
 			}
 			catch
 			{

@@ -67,10 +67,10 @@ namespace Ingress.reports
                 this.DateSel.datEnd.DisplayDate(dt2);
                 this.txtCompany.Text = "";
                 this.txtName.Text = "";
-                MainWindow.wqlBkleKmU.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("rpt_vms_statistical"); //init doc
+                MainWindow.layoutPanel_Inner.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("rpt_vms_statistical"); //init doc
                 // The same pnlReport instance created in the constructor backs every report
                 // generated from this screen.
-                MainWindow.wqlBkleKmU.Content = this.pnl;
+                MainWindow.layoutPanel_Inner.Content = this.pnl;
             }
             catch (Exception)
             {

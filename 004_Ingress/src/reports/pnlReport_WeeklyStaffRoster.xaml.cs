@@ -47,8 +47,8 @@ namespace Ingress.reports
                 sFormLanguageCode = SystemSettings.LanguageCode;
             }
             LoadReportSettings();
-            MainWindow.ReportPanel.Caption = clsFuncs.PopulateMultilangual("Report_Manager");
-            MainWindow.ReportPanel.Content = pnl;
+            MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("Report_Manager");
+            MainWindow.layoutPanel_Inner.Content = pnl;
             DateSel.ReportType = HeaderType;
         }
 

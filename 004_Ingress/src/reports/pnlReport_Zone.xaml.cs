@@ -74,8 +74,8 @@ namespace Ingress.reports
             // Runs after the combos are filled, so the saved indexes select existing items.
             LoadPreviouslyEntered();
 
-            MainWindow.wqlBkleKmU.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Zone Listing");
-            MainWindow.wqlBkleKmU.Content = pnl;
+            MainWindow.layoutPanel_Inner.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Zone Listing");
+            MainWindow.layoutPanel_Inner.Content = pnl;
         }
 
         protected void LoadDropdownlistGroupBy()

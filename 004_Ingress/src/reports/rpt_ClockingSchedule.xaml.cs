@@ -78,8 +78,8 @@ namespace Ingress.reports
             #endregion
 
             #region assign controls to main window
-            MainWindow.ReportPanel.Caption = PopulateMultilangual(StringResources.StringResources.GetString2(945642));
-            MainWindow.ReportPanel.Content = pnl;
+            MainWindow.layoutPanel_Inner.Caption = PopulateMultilangual(StringResources.StringResources.GetString2(945642));
+            MainWindow.layoutPanel_Inner.Content = pnl;
             #endregion
         }
 

@@ -264,82 +264,82 @@ namespace Ingress.reports
             }
             else
             {
-                InsertAuditLog(sID, TaskName, EncodedStrings.Get(933546), AuditFields.ReportName, TaskName);
+                InsertAuditLog(sID, TaskName, EncodedStrings.Get(933546), objReportOptions.ReportName, TaskName);
             }
 
             // SelectedItem is read without a null check here and on the next line, so cboData and
             // cboEvery must have a selection or ToString throws and the remaining audit entries
             // are not written.
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933570), AuditFields.Data, cboData.SelectedItem.ToString());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933584), AuditFields.Every, cboEvery.SelectedItem.ToString());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933598), AuditFields.Runtime, GetRunTime());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933616), AuditFields.StartRun, GetStartRun());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933636), AuditFields.Desc, txtDesc.Text.Trim());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933662), AuditFields.Enabled, GetYesNoDesc(GetCheckBoxValue(cboEnabled)));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933680), AuditFields.export_format, GetExportFormat());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933570), objReportOptions.Data, cboData.SelectedItem.ToString());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933584), objReportOptions.Every, cboEvery.SelectedItem.ToString());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933598), objReportOptions.Runtime, GetRunTime());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933616), objReportOptions.StartRun, GetStartRun());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933636), objReportOptions.Desc, txtDesc.Text.Trim());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933662), objReportOptions.Enabled, GetYesNoDesc(GetCheckBoxValue(cboEnabled)));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933680), objReportOptions.export_format, GetExportFormat());
 
             ////OPTIONS
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933708), AuditFields.Opt_event, txtEvent.Text.Trim());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933744), AuditFields.Opt_device, txtDevice.Text.Trim());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933708), objReportOptions.Opt_event, txtEvent.Text.Trim());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933744), objReportOptions.Opt_device, txtDevice.Text.Trim());
             // One entry covers both user and department filters; isUserSelection decides which
             // field name is recorded for the shared text box.
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933772), isUserSelection ? AuditFields.Opt_user : AuditFields.Opt_department, txtUserDept.Text.Trim());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933798), AuditFields.Opt_door, txtDoor.Text.Trim());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933824), AuditFields.Opt_roster, txtGroupDutyRoster.Text.Trim());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933870), AuditFields.Opt_schedule, txtSchedule.Text.Trim());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933902), AuditFields.Opt_leavetype, txtLeaveType.Text.Trim());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933936), AuditFields.Opt_zone_type, txtZoneType.Text.Trim());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933772), isUserSelection ? objReportOptions.Opt_user : objReportOptions.Opt_department, txtUserDept.Text.Trim());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933798), objReportOptions.Opt_door, txtDoor.Text.Trim());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933824), objReportOptions.Opt_roster, txtGroupDutyRoster.Text.Trim());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933870), objReportOptions.Opt_schedule, txtSchedule.Text.Trim());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933902), objReportOptions.Opt_leavetype, txtLeaveType.Text.Trim());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933936), objReportOptions.Opt_zone_type, txtZoneType.Text.Trim());
             // Combo boxes that may have no selection are logged as an empty string instead of
             // calling ToString on null.
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933970), AuditFields.Opt_access_type, (cboAccessType.SelectedItem == null ? "" : cboAccessType.SelectedItem.ToString()));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933996), AuditFields.Opt_module, cboModule.DisplayText.ToString());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934014), AuditFields.Opt_designation, cboDesignation.ReturnSelectedString);
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934040), AuditFields.Opt_orderby, (cboOrderBy.SelectedItem == null ? "" : cboOrderBy.SelectedItem.ToString()));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934060), AuditFields.Opt_direction, (cboDirection.SelectedItem == null ? "" : cboDirection.SelectedItem.ToString()));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933970), objReportOptions.Opt_access_type, (cboAccessType.SelectedItem == null ? "" : cboAccessType.SelectedItem.ToString()));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(933996), objReportOptions.Opt_module, cboModule.DisplayText.ToString());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934014), objReportOptions.Opt_designation, cboDesignation.ReturnSelectedString);
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934040), objReportOptions.Opt_orderby, (cboOrderBy.SelectedItem == null ? "" : cboOrderBy.SelectedItem.ToString()));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934060), objReportOptions.Opt_direction, (cboDirection.SelectedItem == null ? "" : cboDirection.SelectedItem.ToString()));
             // From here the option entries use a longer InsertAuditLog form with a second key and
             // pass the check box itself to GetYesNoDesc.
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934084), EncodedStrings.Get(934102), AuditFields.Opt_groupby, GetYesNoDesc(chkGroupBy));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934130), EncodedStrings.Get(934148), AuditFields.Opt_groupbyroster, GetYesNoDesc(chkGroupByRoster));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934198), EncodedStrings.Get(934216), AuditFields.Opt_work_ot_total, GetYesNoDesc(chkWorkOTTotal));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934244), EncodedStrings.Get(934262), AuditFields.Opt_rate_hour, GetYesNoDesc(chkRateHr));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934278), EncodedStrings.Get(934296), AuditFields.Opt_clocking_count, GetYesNoDesc(chkClockingCount));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934328), EncodedStrings.Get(934346), AuditFields.Opt_in_out_clocking, GetYesNoDesc(chkInOutClocking));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934378), EncodedStrings.Get(934396), AuditFields.Opt_remark, GetYesNoDesc(chkRemark));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934414), EncodedStrings.Get(934432), AuditFields.Opt_ori_clocking, GetYesNoDesc(chkOriClocking));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934468), EncodedStrings.Get(934486), AuditFields.Opt_work_done_in_days, GetYesNoDesc(chkWorkDoneInDays));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934518), EncodedStrings.Get(934536), AuditFields.Opt_show_device_zone, GetYesNoDesc(chkShowDevice));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934580), EncodedStrings.Get(934598), AuditFields.Opt_sche_count, GetYesNoDesc(chkScheduleCount));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934630), EncodedStrings.Get(934648), AuditFields.Opt_duty_user, GetYesNoDesc(chkUser));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934660), EncodedStrings.Get(934678), AuditFields.Opt_incompletepair, GetYesNoDesc(chkIncompletePair));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934712), EncodedStrings.Get(934730), AuditFields.Opt_detailedshort, GetYesNoDesc(chkDetailedShort));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934762), EncodedStrings.Get(934780), AuditFields.Opt_group_by_door, GetYesNoDesc(chkGroupByDoor));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934808), EncodedStrings.Get(934826), AuditFields.Opt_show_all_users, GetYesNoDesc(chkShowAllUsers));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934856), EncodedStrings.Get(934874), AuditFields.Opt_disable_page_break, GetYesNoDesc(chkDisablePageBreak));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934910), EncodedStrings.Get(934928), AuditFields.Opt_detailed_summary, GetYesNoDesc(chkShowSummary));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934962), EncodedStrings.Get(934998), AuditFields.Opt_tardiness_absent, GetYesNoDesc(chkAbsent));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935014), EncodedStrings.Get(935050), AuditFields.Opt_tardiness_earlyout, GetYesNoDesc(chkEarlyOut));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935070), EncodedStrings.Get(935106), AuditFields.Opt_tardiness_extenedbreak, GetYesNoDesc(chkExtendedBreak));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935136), EncodedStrings.Get(935172), AuditFields.Opt_tardiness_latein, GetYesNoDesc(chkLateIn));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935188), EncodedStrings.Get(935224), AuditFields.Opt_tardiness_mispunch, GetYesNoDesc(chkMissPunch));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935246), EncodedStrings.Get(935282), AuditFields.Opt_tardiness_onleave, GetYesNoDesc(chkOnLeave));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935300), EncodedStrings.Get(935336), AuditFields.Opt_tardiness_OT, GetYesNoDesc(chkOvertime));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934084), EncodedStrings.Get(934102), objReportOptions.Opt_groupby, GetYesNoDesc(chkGroupBy));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934130), EncodedStrings.Get(934148), objReportOptions.Opt_groupbyroster, GetYesNoDesc(chkGroupByRoster));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934198), EncodedStrings.Get(934216), objReportOptions.Opt_work_ot_total, GetYesNoDesc(chkWorkOTTotal));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934244), EncodedStrings.Get(934262), objReportOptions.Opt_rate_hour, GetYesNoDesc(chkRateHr));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934278), EncodedStrings.Get(934296), objReportOptions.Opt_clocking_count, GetYesNoDesc(chkClockingCount));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934328), EncodedStrings.Get(934346), objReportOptions.Opt_in_out_clocking, GetYesNoDesc(chkInOutClocking));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934378), EncodedStrings.Get(934396), objReportOptions.Opt_remark, GetYesNoDesc(chkRemark));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934414), EncodedStrings.Get(934432), objReportOptions.Opt_ori_clocking, GetYesNoDesc(chkOriClocking));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934468), EncodedStrings.Get(934486), objReportOptions.Opt_work_done_in_days, GetYesNoDesc(chkWorkDoneInDays));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934518), EncodedStrings.Get(934536), objReportOptions.Opt_show_device_zone, GetYesNoDesc(chkShowDevice));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934580), EncodedStrings.Get(934598), objReportOptions.Opt_sche_count, GetYesNoDesc(chkScheduleCount));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934630), EncodedStrings.Get(934648), objReportOptions.Opt_duty_user, GetYesNoDesc(chkUser));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934660), EncodedStrings.Get(934678), objReportOptions.Opt_incompletepair, GetYesNoDesc(chkIncompletePair));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934712), EncodedStrings.Get(934730), objReportOptions.Opt_detailedshort, GetYesNoDesc(chkDetailedShort));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934762), EncodedStrings.Get(934780), objReportOptions.Opt_group_by_door, GetYesNoDesc(chkGroupByDoor));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934808), EncodedStrings.Get(934826), objReportOptions.Opt_show_all_users, GetYesNoDesc(chkShowAllUsers));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934856), EncodedStrings.Get(934874), objReportOptions.Opt_disable_page_break, GetYesNoDesc(chkDisablePageBreak));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934910), EncodedStrings.Get(934928), objReportOptions.Opt_detailed_summary, GetYesNoDesc(chkShowSummary));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(934962), EncodedStrings.Get(934998), objReportOptions.Opt_tardiness_absent, GetYesNoDesc(chkAbsent));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935014), EncodedStrings.Get(935050), objReportOptions.Opt_tardiness_earlyout, GetYesNoDesc(chkEarlyOut));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935070), EncodedStrings.Get(935106), objReportOptions.Opt_tardiness_extenedbreak, GetYesNoDesc(chkExtendedBreak));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935136), EncodedStrings.Get(935172), objReportOptions.Opt_tardiness_latein, GetYesNoDesc(chkLateIn));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935188), EncodedStrings.Get(935224), objReportOptions.Opt_tardiness_mispunch, GetYesNoDesc(chkMissPunch));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935246), EncodedStrings.Get(935282), objReportOptions.Opt_tardiness_onleave, GetYesNoDesc(chkOnLeave));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935300), EncodedStrings.Get(935336), objReportOptions.Opt_tardiness_OT, GetYesNoDesc(chkOvertime));
             // The radio button's nullable IsChecked is turned into 1 or 0 so it can go through the
             // same yes or no conversion as the check boxes; null counts as 0.
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935356), EncodedStrings.Get(935392), AuditFields.Opt_tardiness_rball, GetYesNoDesc((rbAll.IsChecked ?? false) == true ? 1 : 0));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935356), EncodedStrings.Get(935392), objReportOptions.Opt_tardiness_rball, GetYesNoDesc((rbAll.IsChecked ?? false) == true ? 1 : 0));
             // A null operator value falls back to a fixed key so Trim is never called on null.
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935412), EncodedStrings.Get(935448), AuditFields.Opt_tardiness_cbooperator, (cboOperator.EditValue ?? EncodedStrings.Get(935468)).ToString().Trim());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935474), EncodedStrings.Get(935510), AuditFields.Opt_tardiness_total, txtTotal.Text.Trim());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935524), EncodedStrings.Get(935570), AuditFields.Opt_healthscreening_rball, GetYesNoDesc((rbAllH.IsChecked ?? false) == true ? 1 : 0));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935590), EncodedStrings.Get(935636), AuditFields.Opt_healthscreening_temperature, GetYesNoDesc(chkTemperature));
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935688), EncodedStrings.Get(935734), AuditFields.Opt_healthscreening_mask, GetYesNoDesc(chkMask));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935412), EncodedStrings.Get(935448), objReportOptions.Opt_tardiness_cbooperator, (cboOperator.EditValue ?? EncodedStrings.Get(935468)).ToString().Trim());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935474), EncodedStrings.Get(935510), objReportOptions.Opt_tardiness_total, txtTotal.Text.Trim());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935524), EncodedStrings.Get(935570), objReportOptions.Opt_healthscreening_rball, GetYesNoDesc((rbAllH.IsChecked ?? false) == true ? 1 : 0));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935590), EncodedStrings.Get(935636), objReportOptions.Opt_healthscreening_temperature, GetYesNoDesc(chkTemperature));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935688), EncodedStrings.Get(935734), objReportOptions.Opt_healthscreening_mask, GetYesNoDesc(chkMask));
 
             //VMS
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935760), AuditFields.Opt_VMS_Name, txtVName.Text.Trim());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935772), AuditFields.Opt_VMS_CompanyName, txtVCompanyName.Text.Trim());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935800), AuditFields.Opt_VMS_IDCardLicense, txtVIDCardLicense.Text.Trim());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935848), AuditFields.Opt_VMS_Email, txtVEmail.Text.Trim());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935862), AuditFields.Opt_VMS_Mobile, txtVMobile.Text.Trim());
-            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935880), AuditFields.Opt_VMS_ReportOutput, (cboVReportOutput.SelectedItem == null ? "" : cboVReportOutput.SelectedItem.ToString()));
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935760), objReportOptions.Opt_VMS_Name, txtVName.Text.Trim());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935772), objReportOptions.Opt_VMS_CompanyName, txtVCompanyName.Text.Trim());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935800), objReportOptions.Opt_VMS_IDCardLicense, txtVIDCardLicense.Text.Trim());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935848), objReportOptions.Opt_VMS_Email, txtVEmail.Text.Trim());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935862), objReportOptions.Opt_VMS_Mobile, txtVMobile.Text.Trim());
+            InsertAuditLog(sID, TaskName, EncodedStrings.Get(935880), objReportOptions.Opt_VMS_ReportOutput, (cboVReportOutput.SelectedItem == null ? "" : cboVReportOutput.SelectedItem.ToString()));
         }
 
         #endregion
