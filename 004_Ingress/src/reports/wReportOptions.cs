@@ -163,21 +163,21 @@ namespace Ingress.reports
         protected void InitializeWindowIconAndTheme()
         {
             // The window theme is applied first, then each option control is themed on its own.
-            ThemeHelper.ApplyWindowTheme(this);
+            Ingress.Helpers.AppHelper.InitializeWindow(this);
             foreach (CheckEdit b in mFirstCheckGroup)
-                ThemeHelper.ApplyControlTheme(b);
+                Ingress.Helpers.AppHelper.ApplyTheme(b);
             foreach (CheckEdit d in mSecondCheckGroup)
-                ThemeHelper.ApplyControlTheme(d);
+                Ingress.Helpers.AppHelper.ApplyTheme(d);
             // The radio buttons, total label, total box and operator box are not in any check
             // group, so they are themed one by one; a new control beside them needs its own call
             // here.
-            ThemeHelper.ApplyControlTheme(rbAll);
-            ThemeHelper.ApplyControlTheme(rbEither);
-            ThemeHelper.ApplyControlTheme(lblTotal);
-            ThemeHelper.ApplyControlTheme(txtTotal);
-            ThemeHelper.ApplyControlTheme(cboOperator);
+            Ingress.Helpers.AppHelper.ApplyTheme(rbAll);
+            Ingress.Helpers.AppHelper.ApplyTheme(rbEither);
+            Ingress.Helpers.AppHelper.ApplyTheme(lblTotal);
+            Ingress.Helpers.AppHelper.ApplyTheme(txtTotal);
+            Ingress.Helpers.AppHelper.ApplyTheme(cboOperator);
             foreach (CheckEdit f in mThirdCheckGroup)
-                ThemeHelper.ApplyControlTheme(f);
+                Ingress.Helpers.AppHelper.ApplyTheme(f);
         }
     }
 }
