@@ -23,6 +23,7 @@ namespace Ingress.reports
     /// </summary>
     public partial class pnlReport_DeviceUserListing 
     {
+        private const string ClassName = nameof(pnlReport_DeviceUserListing);
         private string sCulture = "";
         private string orderBy = String.Empty;
         private string direction = String.Empty;
