@@ -69,7 +69,7 @@ namespace Ingress.reports
                 PopulateReportSelectionData();
                 LoadPreviouslyEntered();
 
-                MainWindow.layoutPanel_Inner.Caption = lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(21));
+                MainWindow.layoutPanel_Inner.Caption = AppLib.lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(21));
                 MainWindow.layoutPanel_Inner.Content = pnl;
             }
             catch { };
@@ -83,24 +83,24 @@ namespace Ingress.reports
                 string kategoriPemohon = Data.Function.GetSystemUserIDModeLanguage();
                 string kategoriPemohonMode = Data.Function.GetSystemUserIDModeValue();
                 item.Add(Config.SW.xQ4DZzYjji(198), kategoriPemohon);
-                item.Add(Config.SW.xQ4DZzYjji(225), lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(4505)));
+                item.Add(Config.SW.xQ4DZzYjji(225), AppLib.lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(4505)));
                 item.Add(Config.SW.xQ4DZzYjji(248), kategoriPemohonMode);
                 item.Add(Config.SW.xQ4DZzYjji(275), Config.SW.xQ4DZzYjji(3017));
-                item.Add(Config.SW.xQ4DZzYjji(291), lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(3705)));
-                item.Add(Config.SW.xQ4DZzYjji(319), lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(1961)));
+                item.Add(Config.SW.xQ4DZzYjji(291), AppLib.lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(3705)));
+                item.Add(Config.SW.xQ4DZzYjji(319), AppLib.lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(1961)));
                 item.Add(Config.SW.xQ4DZzYjji(338), Config.SW.xQ4DZzYjji(2055));
                 item.Add(Config.SW.xQ4DZzYjji(371), Config.SW.xQ4DZzYjji(2086));
                 SortOrderSel.PopulateComboBox(item);
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(Config.SW.xQ4DZzYjji(2120), Config.SW.xQ4DZzYjji(2135), Config.SW.xQ4DZzYjji(2182), ex.Message);
+                AppLib.lib.clsFuncs.WriteErrorLog(Config.SW.xQ4DZzYjji(2120), Config.SW.xQ4DZzYjji(2135), Config.SW.xQ4DZzYjji(2182), ex.Message);
             }
         }
 
         protected void PopulateMultilangual()
         {
-            string sMultilanguage = lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(4490));
+            string sMultilanguage = AppLib.lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(4490));
             if (DeptSel.bAllDept)
             {
                 DeptSel.DisplayText(sMultilanguage);
@@ -111,11 +111,11 @@ namespace Ingress.reports
                 EmgDoorSel.DisplayText(sMultilanguage);
             }
 
-            gbOption.Header = lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(4471));
-            expander.Header = lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(4484));
-            chkGroupBy.Content = lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(4428));
-            btnGenerate.Content = lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(4409));
-            btnAddToScheduler.Content = lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(4112));
+            gbOption.Header = AppLib.lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(4471));
+            expander.Header = AppLib.lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(4484));
+            chkGroupBy.Content = AppLib.lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(4428));
+            btnGenerate.Content = AppLib.lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(4409));
+            btnAddToScheduler.Content = AppLib.lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(4112));
         }
 
         /// <summary>
@@ -306,7 +306,7 @@ namespace Ingress.reports
 
                 if (dateFrom > dateTo)
                 {
-                    MainWindow.ShowMessageBox(lib.clsLanguage.Msg_EndDateStartDate, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_EndDateStartDate, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     return;
                 }
                 Data.Function.SetPercentPrgBar(prgBarGenerate, 50, 1);
@@ -329,8 +329,8 @@ namespace Ingress.reports
             }
             catch (Exception ex)
             {
-                MainWindow.ShowMessageBox(lib.clsLanguage.Msg_NoRecordFound, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Hand);
-                lib.clsFuncs.WriteErrorLog(Config.SW.xQ4DZzYjji(4724), Config.SW.xQ4DZzYjji(4736), Config.SW.xQ4DZzYjji(4814), ex.Message);
+                MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_NoRecordFound, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Hand);
+                AppLib.lib.clsFuncs.WriteErrorLog(Config.SW.xQ4DZzYjji(4724), Config.SW.xQ4DZzYjji(4736), Config.SW.xQ4DZzYjji(4814), ex.Message);
                 EnableGenerateUI(false);
             }
         }
@@ -376,7 +376,7 @@ namespace Ingress.reports
 
                     this.Dispatcher.Invoke((Action)(() =>
                     {
-                        MainWindow.ShowMessageBox(lib.clsLanguage.Msg_NoRecordFound, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_NoRecordFound, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     }));
                     hasData = false;
                 }
@@ -390,8 +390,8 @@ namespace Ingress.reports
             {
                 this.Dispatcher.Invoke(new Action(() =>
                 {
-                    MainWindow.ShowMessageBox(lib.clsLanguage.Msg_NoRecordFound, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Hand);
-                    lib.clsFuncs.WriteErrorLog(Config.SW.xQ4DZzYjji(2012850), Config.SW.xQ4DZzYjji(2012868), Config.SW.xQ4DZzYjji(2012934), ex.Message);
+                    MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_NoRecordFound, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Hand);
+                    AppLib.lib.clsFuncs.WriteErrorLog(Config.SW.xQ4DZzYjji(2012850), Config.SW.xQ4DZzYjji(2012868), Config.SW.xQ4DZzYjji(2012934), ex.Message);
                 }));
                 // Setting Cancel makes Cancelled true in the completion handler, which then skips
                 // building the report.
@@ -418,7 +418,7 @@ namespace Ingress.reports
                 RightToLeft rightToLeft = DevExpress.XtraReports.UI.RightToLeft.No;
                 RightToLeftLayout rightToLeftLayout = DevExpress.XtraReports.UI.RightToLeftLayout.No;
 
-                if (lib.clsFuncs.IsRightToLeftLanguage())
+                if (AppLib.lib.clsFuncs.IsRightToLeftLanguage())
                 {
                     rightToLeft = DevExpress.XtraReports.UI.RightToLeft.Yes;
                     rightToLeftLayout = DevExpress.XtraReports.UI.RightToLeftLayout.Yes;
@@ -477,8 +477,8 @@ namespace Ingress.reports
             }
             catch (Exception ex)
             {
-                MainWindow.ShowMessageBox(lib.clsLanguage.Msg_NoRecordFound, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Hand);
-                lib.clsFuncs.WriteErrorLog(Config.SW.xQ4DZzYjji(4945), Config.SW.xQ4DZzYjji(4963), Config.SW.xQ4DZzYjji(5043), ex.Message);
+                MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_NoRecordFound, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Hand);
+                AppLib.lib.clsFuncs.WriteErrorLog(Config.SW.xQ4DZzYjji(4945), Config.SW.xQ4DZzYjji(4963), Config.SW.xQ4DZzYjji(5043), ex.Message);
             }
             // The progress row is hidden and the buttons are re-enabled both after success and
             // after a caught error.
@@ -512,7 +512,7 @@ namespace Ingress.reports
                 {
                     if (win.ReloadData)
                     {
-                        MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(5143)), MessageBoxImage.Asterisk);
+                        MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(Config.SW.xQ4DZzYjji(5143)), MessageBoxImage.Asterisk);
                     }
                 }
             }

@@ -79,7 +79,7 @@ namespace Ingress.reports
                 // boxes.
                 LoadPreviouslyEntered();
 
-                MainWindow.layoutPanel_Inner.Caption = lib.clsFuncs.PopulateMultilangual("AUDIT_TRAIL_REPORT"); ;
+                MainWindow.layoutPanel_Inner.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("AUDIT_TRAIL_REPORT"); ;
                 MainWindow.layoutPanel_Inner.Content = pnl;
 
 
@@ -100,11 +100,11 @@ namespace Ingress.reports
                 // use the selected position, not ModuleID, so this entry must stay first.
                 myModuleList.Add(new ModuleName() { sModuleName = "", iModuleName = "" });
 
-                using (DataTable dt = lib.clsFuncs.GetAllModules())
+                using (DataTable dt = AppLib.lib.clsFuncs.GetAllModules())
                 {
                     for (int i = 0; i <= dt.Rows.Count - 1; i++)
                     {
-                        myModuleList.Add(new ModuleName() { iModuleName = dt.Rows[i]["ModuleID"].ToString(), sModuleName = lib.clsFuncs.PopulateMultilangual(dt.Rows[i]["Menu_Code"].ToString()) });
+                        myModuleList.Add(new ModuleName() { iModuleName = dt.Rows[i]["ModuleID"].ToString(), sModuleName = AppLib.lib.clsFuncs.PopulateMultilangual(dt.Rows[i]["Menu_Code"].ToString()) });
                     }
                 }
 
@@ -124,11 +124,11 @@ namespace Ingress.reports
             {
 
                 Dictionary<string, string> orderby = new Dictionary<string, string>();
-                orderby.Add("a.Name", lib.clsFuncs.PopulateMultilangual("Name"));
-                orderby.Add("a.User_Code", lib.clsFuncs.PopulateMultilangual("Username"));
+                orderby.Add("a.Name", AppLib.lib.clsFuncs.PopulateMultilangual("Name"));
+                orderby.Add("a.User_Code", AppLib.lib.clsFuncs.PopulateMultilangual("Username"));
                 orderby.Add("a.Login_At", "Login_At");
                 orderby.Add("a.Success", "Success");
-                orderby.Add("a.Remark", lib.clsFuncs.PopulateMultilangual("Remark"));
+                orderby.Add("a.Remark", AppLib.lib.clsFuncs.PopulateMultilangual("Remark"));
                 orderby.Add("a.Logout_At", "Logout_At");
                 orderby.Add("a.End_Success", "End_Success");
 
@@ -137,16 +137,16 @@ namespace Ingress.reports
             }
             catch (Exception er)
             {
-                lib.clsFuncs.WriteErrorLog("LoadOrderBySelection()", AppLib.IngressLib.SystemSettings.SystemUserName, DateTime.Now, er.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog("LoadOrderBySelection()", AppLib.IngressLib.SystemSettings.SystemUserName, DateTime.Now, er.ToString());
             }
 
         }
 
         protected void PopulateMultilangual()
         {
-            gbModule.Header = lib.clsFuncs.PopulateMultilangual("MODULE_NAME"); ;
-            btnGenerate.Content = lib.clsFuncs.PopulateMultilangual("GENERATE");
-            btnAddToScheduler.Content = lib.clsFuncs.PopulateMultilangual("ADD_TO_SCHEDULER");
+            gbModule.Header = AppLib.lib.clsFuncs.PopulateMultilangual("MODULE_NAME"); ;
+            btnGenerate.Content = AppLib.lib.clsFuncs.PopulateMultilangual("GENERATE");
+            btnAddToScheduler.Content = AppLib.lib.clsFuncs.PopulateMultilangual("ADD_TO_SCHEDULER");
         }
 
         protected void LoadPreviouslyEntered()
@@ -236,13 +236,13 @@ namespace Ingress.reports
                 // so there is no state to undo.
                 if (string.IsNullOrEmpty(StartDate.DisplayDateTime) || string.IsNullOrEmpty(EndDate.DisplayDateTime))
                 {
-                    MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("Please select report date !"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("Please select report date !"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     return;
                 }
 
                 if (startdate > enddate)
                 {
-                    MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual(AppLib.IngressLib.SystemSettings.LanguageCode, "Start Date must not greater than End Date !"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(AppLib.IngressLib.SystemSettings.LanguageCode, "Start Date must not greater than End Date !"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     return;
                 }
 
@@ -270,8 +270,8 @@ namespace Ingress.reports
             }
             catch (Exception er)
             {
-                MainWindow.ShowMessageBox(lib.clsLanguage.Msg_NoRecordFound, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
-                lib.clsFuncs.WriteErrorLog("btnGenerate_Click(object sender, RoutedEventArgs e)", AppLib.IngressLib.SystemSettings.SystemUserName, DateTime.Now, er.ToString());
+                MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_NoRecordFound, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
+                AppLib.lib.clsFuncs.WriteErrorLog("btnGenerate_Click(object sender, RoutedEventArgs e)", AppLib.IngressLib.SystemSettings.SystemUserName, DateTime.Now, er.ToString());
                 SetGeneratingState(false);
             }
         }
@@ -307,7 +307,7 @@ namespace Ingress.reports
                         System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => fRowPrgBar.Height = new GridLength(0, GridUnitType.Pixel)));
 
                         this.Dispatcher.Invoke(() =>
-                         MainWindow.ShowMessageBox(lib.clsLanguage.Msg_NoRecordFound, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk)
+                         MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_NoRecordFound, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk)
                         );
                         // The data set is still returned, so the report is built and shown with
                         // HasData false.
@@ -321,7 +321,7 @@ namespace Ingress.reports
                     System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => fRowPrgBar.Height = new GridLength(0, GridUnitType.Pixel)));
 
                     this.Dispatcher.Invoke(() =>
-                        MainWindow.ShowMessageBox(lib.clsLanguage.Msg_NoRecordFound, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk)
+                        MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_NoRecordFound, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk)
                     );
                     hasData = false;
                 }
@@ -340,8 +340,8 @@ namespace Ingress.reports
             {
                 this.Dispatcher.Invoke(() =>
                        {
-                           MainWindow.ShowMessageBox(lib.clsLanguage.Msg_NoRecordFound, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
-                           lib.clsFuncs.WriteErrorLog("ReadDataWorker(object sender, DoWorkEventArgs e)",AppLib.IngressLib.SystemSettings.SystemUserName, DateTime.Now, er.ToString());
+                           MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_NoRecordFound, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
+                           AppLib.lib.clsFuncs.WriteErrorLog("ReadDataWorker(object sender, DoWorkEventArgs e)",AppLib.IngressLib.SystemSettings.SystemUserName, DateTime.Now, er.ToString());
                        }
                    );
 
@@ -370,7 +370,7 @@ namespace Ingress.reports
                 DevExpress.XtraReports.UI.RightToLeft myRightToLeft = DevExpress.XtraReports.UI.RightToLeft.No;
                 DevExpress.XtraReports.UI.RightToLeftLayout myRightToLeftLayout = DevExpress.XtraReports.UI.RightToLeftLayout.No;
 
-                if (lib.clsFuncs.IsRightToLeftLanguage())
+                if (AppLib.lib.clsFuncs.IsRightToLeftLanguage())
                 {
                     myRightToLeft = DevExpress.XtraReports.UI.RightToLeft.Yes;
                     myRightToLeftLayout = DevExpress.XtraReports.UI.RightToLeftLayout.Yes;
@@ -408,8 +408,8 @@ namespace Ingress.reports
             }
             catch (Exception er)
             {
-                MainWindow.ShowMessageBox(lib.clsLanguage.Msg_NoRecordFound, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
-                lib.clsFuncs.WriteErrorLog("bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)", AppLib.IngressLib.SystemSettings.SystemUserName, DateTime.Now, er.ToString());
+                MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.Msg_NoRecordFound, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
+                AppLib.lib.clsFuncs.WriteErrorLog("bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)", AppLib.IngressLib.SystemSettings.SystemUserName, DateTime.Now, er.ToString());
             }
 
             // Runs even after an exception, so the progress row is hidden and the buttons come
@@ -444,7 +444,7 @@ namespace Ingress.reports
                 {
                     if (wRptOptions.ReloadData == true)
                     {
-                        MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("Saved"), MessageBoxImage.Asterisk);
+                        MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("Saved"), MessageBoxImage.Asterisk);
                     }
                 }
             }

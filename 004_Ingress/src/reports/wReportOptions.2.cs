@@ -35,7 +35,7 @@ namespace Ingress.reports
 			// partly filled.
 			try
 			{
-				((CollectionBase)this.cboOrderBy.Items).Clear();
+				this.cboOrderBy.Items.Clear();
 				foreach (string item in arrayOrder)
 				{
 					this.cboOrderBy.Items.Add(item);
@@ -61,7 +61,7 @@ namespace Ingress.reports
 			try
 			{
 				((LookUpEditBase)this.cboReportName).ItemsSource = null;
-				((CollectionBase)this.cboReportName.Items).Clear();
+				this.cboReportName.Items.Clear();
 				// The report list is fetched again on every call and replaces the previous
 				// objAllReports.
 				objAllReports = Function.GetAllReportObject();
@@ -192,7 +192,7 @@ namespace Ingress.reports
 					234
 				});
 				((LookUpEditBase)this.cboReportName).SelectedIndex = 0;
-				((CollectionBase)this.cboData.Items).Clear();
+				this.cboData.Items.Clear();
 				// The order of cboData items sets the index that SelectedIndex and the saved Data
 				// text depend on; reordering changes what earlier saved options map to.
 				this.cboData.Items.Add(clsFuncs.PopulateMultilangual(Encoding.UTF8.GetString((byte[])(object)new byte[8]
@@ -273,7 +273,7 @@ namespace Ingress.reports
 					239
 				})));
 				((LookUpEditBase)this.cboData).SelectedIndex = 0;
-				((CollectionBase)this.cboEvery.Items).Clear();
+				this.cboEvery.Items.Clear();
 				// cboEvery items are added in a fixed order, and SelectedIndex 0 selects the first
 				// one. The saved Every value is the translated item text, so changing an entry's
 				// wording or order changes how saved schedules match.
@@ -846,13 +846,13 @@ namespace Ingress.reports
 				this.cboEvery.Items.Add(clsFuncs.PopulateMultilangual("every_option_45"));
 				this.cboEvery.Items.Add(clsFuncs.PopulateMultilangual("every_option_46"));
 				((LookUpEditBase)this.cboEvery).SelectedIndex = 0;
-				((CollectionBase)this.cboAccessType.Items).Clear();
+				this.cboAccessType.Items.Clear();
 				// Only these two language choices are offered, and English is preselected.
 				this.cboAccessType.Items.Add(English);
 				this.cboAccessType.Items.Add(Chinese);
 				((LookUpEditBase)this.cboAccessType).SelectedItem = English;
 				((TextEditBase)this.cboAccessType).Text = English;
-				((CollectionBase)this.cboModule.Items).Clear();
+				this.cboModule.Items.Clear();
 				// The blank first entry lets a report run with no module; SelectedIndex 0 below
 				// selects it.
 				List<ModuleName> list2 = new List<ModuleName>();
@@ -933,7 +933,7 @@ namespace Ingress.reports
 					193,
 					202
 				}));
-				((CollectionBase)this.cboDirection.Items).Clear();
+				this.cboDirection.Items.Clear();
 				// The first direction is selected by default.
 				this.cboDirection.Items.Add(text);
 				this.cboDirection.Items.Add(text2);
@@ -959,7 +959,7 @@ namespace Ingress.reports
 				};
 				((LookUpEditBase)this.cboOperator).ItemsSource = list3;
 				((LookUpEditBase)this.cboOperator).SelectedIndex = 0;
-				((CollectionBase)this.cboVReportOutput.Items).Clear();
+				this.cboVReportOutput.Items.Clear();
 				this.cboVReportOutput.Items.Add(clsFuncs.PopulateMultilangual(Encoding.UTF8.GetString((byte[])(object)new byte[18]
 				{
 					177,

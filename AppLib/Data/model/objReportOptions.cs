@@ -14,22 +14,22 @@ namespace AppLib.Data.model
         public string HealthScreening { get; set; }
         public string objExportOpt { get; set; }
         public string Opt_access_type { get; set; }
-        public int Opt_att_summary_Absent { get; set; }
-        public int Opt_att_summary_EarlyOut { get; set; }
-        public int Opt_att_summary_HolidatOT { get; set; }
-        public int Opt_att_summary_LateIn { get; set; }
-        public int Opt_att_summary_LeaveTaken { get; set; }
-        public int Opt_att_summary_MissPunch { get; set; }
-        public int Opt_att_summary_Offday { get; set; }
-        public int Opt_att_summary_OffdayOTA { get; set; }
-        public int Opt_att_summary_Present { get; set; }
-        public int Opt_att_summary_Restday { get; set; }
-        public int Opt_att_summary_RestdayOT { get; set; }
-        public int Opt_att_summary_Sche { get; set; }
-        public int Opt_att_summary_TotalDays { get; set; }
-        public int Opt_att_summary_WorkdayOT { get; set; }
-        public int Opt_att_summary_WorkdayPresent { get; set; }
-        public int Opt_att_summary_Workrate { get; set; }
+        public string Opt_att_summary_Absent { get; set; }
+        public string Opt_att_summary_EarlyOut { get; set; }
+        public string Opt_att_summary_HolidatOT { get; set; }
+        public string Opt_att_summary_LateIn { get; set; }
+        public string Opt_att_summary_LeaveTaken { get; set; }
+        public string Opt_att_summary_MissPunch { get; set; }
+        public string Opt_att_summary_Offday { get; set; }
+        public string Opt_att_summary_OffdayOTA { get; set; }
+        public string Opt_att_summary_Present { get; set; }
+        public string Opt_att_summary_Restday { get; set; }
+        public string Opt_att_summary_RestdayOT { get; set; }
+        public string Opt_att_summary_Sche { get; set; }
+        public string Opt_att_summary_TotalDays { get; set; }
+        public string Opt_att_summary_WorkdayOT { get; set; }
+        public string Opt_att_summary_WorkdayPresent { get; set; }
+        public string Opt_att_summary_Workrate { get; set; }
         public string Opt_clocking_count { get; set; }
         public string Opt_department { get; set; }
         public string Opt_designation { get; set; }
@@ -45,9 +45,9 @@ namespace AppLib.Data.model
         public string Opt_group_by_door { get; set; }
         public string Opt_groupby { get; set; }
         public string Opt_groupbyroster { get; set; }
-        public int Opt_healthscreening_mask { get; set; }
+        public string Opt_healthscreening_mask { get; set; }
         public string Opt_healthscreening_rball { get; set; }
-        public int Opt_healthscreening_temperature { get; set; }
+        public string Opt_healthscreening_temperature { get; set; }
         public string Opt_in_out_clocking { get; set; }
         public string Opt_incompletepair { get; set; }
         public string Opt_job_cost { get; set; }
@@ -63,14 +63,14 @@ namespace AppLib.Data.model
         public string Opt_schedule { get; set; }
         public string Opt_show_all_users { get; set; }
         public string Opt_show_device_zone { get; set; }
-        public int Opt_tardiness_absent { get; set; }
+        public string Opt_tardiness_absent { get; set; }
         public string Opt_tardiness_cbooperator { get; set; }
-        public int Opt_tardiness_earlyout { get; set; }
-        public int Opt_tardiness_extenedbreak { get; set; }
-        public int Opt_tardiness_latein { get; set; }
-        public int Opt_tardiness_mispunch { get; set; }
-        public int Opt_tardiness_onleave { get; set; }
-        public int Opt_tardiness_OT { get; set; }
+        public string Opt_tardiness_earlyout { get; set; }
+        public string Opt_tardiness_extenedbreak { get; set; }
+        public string Opt_tardiness_latein { get; set; }
+        public string Opt_tardiness_mispunch { get; set; }
+        public string Opt_tardiness_onleave { get; set; }
+        public string Opt_tardiness_OT { get; set; }
         public string Opt_tardiness_rball { get; set; }
         public string Opt_tardiness_total { get; set; }
         public string Opt_user { get; set; }
