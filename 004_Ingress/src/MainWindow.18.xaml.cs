@@ -73,7 +73,7 @@ namespace Ingress
                         // The stream is rewound so the first play starts at the beginning of the
                         // data.
                         stream.Position = 0;
-                        gUserAlarmSoundList.Add(new EventSound() { SoundID = SoundID, Media = stream });
+                        gUserAlarmSoundList.Add(new EventSoundInfo() { SoundID = SoundID, Media = stream });
                     }
                 }
 
@@ -227,7 +227,7 @@ namespace Ingress
         {
             try
             {
-                foreach (EventSound e in gUserAlarmSoundList)
+                foreach (EventSoundInfo e in gUserAlarmSoundList)
                 {
                     if (e.SoundID == soundID)
                     {
@@ -477,7 +477,7 @@ namespace Ingress
             #region Notification
             // The alert infos are rebuilt because they capture their caption text when they are
             // constructed.
-            zhdBGyK7Tb = new AlertInfo(clsConst.Application_Name, NQEBgguQmt);
+            ahcf = new AlertInfo(clsConst.Application_Name, nlmsg);
             SOOB4J6SWn = new AlertInfo(clsConst.Application_Name, AMdBXcSYS1);
             #endregion
             this.Cursor = System.Windows.Input.Cursors.Arrow;
@@ -495,9 +495,9 @@ namespace Ingress
                 if (clsFuncs.IsRightToLeftLanguage() == true)
                 {
                     FlowDirection = System.Windows.FlowDirection.RightToLeft;
-                    if (g5cBpRAy0T != null)
+                    if (ahdcns != null)
                     {
-                        g5cBpRAy0T.FormLocation = AlertFormLocation.TopLeft;
+                        ahdcns.FormLocation = AlertFormLocation.TopLeft;
                     }
                     if (GVRBB9AFnZ != null)
                     {
@@ -507,9 +507,9 @@ namespace Ingress
                 else
                 {
                     FlowDirection = System.Windows.FlowDirection.LeftToRight;
-                    if (g5cBpRAy0T != null)
+                    if (ahdcns != null)
                     {
-                        g5cBpRAy0T.FormLocation = AlertFormLocation.TopRight;
+                        ahdcns.FormLocation = AlertFormLocation.TopRight;
                     }
                     if (GVRBB9AFnZ != null)
                     {
@@ -547,27 +547,27 @@ namespace Ingress
                 switch (ModuleName)
                 {
                     case clsConst.Module_Access:
-                        ModuleCaptionPanel.Caption = HbM4mcY6yL;
+                        ModuleCaptionPanel.Caption = strPageDevice;
                         objDeviceManagement.ReloadTreeView_AfterStoreDetails(true);
                         Tool.Content = objDeviceManagement;
                         break;
                     case clsConst.Module_Master:
-                        ModuleCaptionPanel.Caption = F2o4Y3JMll;
-                        eJeNoZsOac.RefreshTreeView();
-                        Tool.Content = eJeNoZsOac;
+                        ModuleCaptionPanel.Caption = strPageUser;
+                        objUserManagement.RefreshTreeView();
+                        Tool.Content = objUserManagement;
                         break;
                     case clsConst.Module_Monitoring:
-                        ModuleCaptionPanel.Caption = urT4aLkpIk;
+                        ModuleCaptionPanel.Caption = strPageDoor;
                         objDoorManagement.RefreshTreeView(true);
                         Tool.Content = objDoorManagement;
                         break;
                     case clsConst.Module_User:
-                        ModuleCaptionPanel.Caption = NNG4JS8giA;
+                        ModuleCaptionPanel.Caption = strPageAccess;
                         objAccessManagement.RefreshTreeView();
                         Tool.Content = objAccessManagement;
                         break;
                     case clsConst.Module_Event:
-                        ModuleCaptionPanel.Caption = zlt4FcrU7I;
+                        ModuleCaptionPanel.Caption = strPageReal;
                         objMonitorManagement.LoadUI();
                         Tool.Content = objMonitorManagement;
                         break;
@@ -581,7 +581,7 @@ namespace Ingress
                         LoadUI_Report();
                         break;
                     case clsConst.Module_Attendance:
-                        ModuleCaptionPanel.Caption = q8j46fphYL;
+                        ModuleCaptionPanel.Caption = strPageTime;
                         // The first element of YPMBulAOhq.Tag holds either the all-items marker or
                         // a numeric ID. Any other value makes Convert.ToInt32 throw, and the error
                         // is logged.
@@ -601,7 +601,7 @@ namespace Ingress
 
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(ModuleClass.GetType().Name, "LoadUI_AfterChangeLanguage", ex.Message, ex.Message);
+                clsFuncs.WriteErrorLog(frmName, "LoadUI_AfterChangeLanguage", ex.Message, ex.Message);
             }
         }
         #endregion
@@ -636,7 +636,7 @@ namespace Ingress
         {
             // The update check runs off the UI thread. The dialog is shown only when the result is
             // explicitly false.
-            if (uatBWAgh0Z == true)
+            if (clsFuncs.GetSystemSettingsValue(clsConst.SystemSettingKey.IsEnableCheckUpdate) == "1")
             {
                 using (var bg = new BackgroundWorker())
                 {

@@ -7,14 +7,12 @@ using System.Runtime.CompilerServices;
 using AppLib;
 using AppLib.Data;
 using AppLib.lib;
-using DevExpress.Mvvm.UI;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Ribbon;
 using VideoOS.Platform;
-using Container = VideoOS.Platform.Client.Container;
 using AppLib.IngressLib;
 using NAudio.Wave;
 using Label = System.Windows.Controls.Label;
@@ -23,6 +21,7 @@ using Ingress.Door;
 using DevExpress.Mvvm;
 using System.Windows.Controls;
 using System.Threading;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress
 {
@@ -31,8 +30,14 @@ namespace Ingress
     /// </summary>
     public partial class MainWindow : DXRibbonWindow
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
+        /// <summary>Does it on the main window (the bar items are the window's).</summary>
         public static void ShowTreeNodeBarItem_MonitorDoorSettings(string DoorCurrentStatus, bool hasCamera, string doorType)
+        {
+            (Application.Current.MainWindow as MainWindow).ShowTreeNodeBarItem_MonitorDoorSettings_OfWindow(DoorCurrentStatus, hasCamera, doorType);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ShowTreeNodeBarItem_MonitorDoorSettings_OfWindow(string DoorCurrentStatus, bool hasCamera, string doorType)
         {
             #region Monitor Door
 
@@ -110,8 +115,14 @@ namespace Ingress
             #endregion
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
+        /// <summary>Does it on the main window (the bar items are the window's).</summary>
         public static void ShowTreeNodeBarItem_SystemSettings()
+        {
+            (Application.Current.MainWindow as MainWindow).ShowTreeNodeBarItem_SystemSettings_OfWindow();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ShowTreeNodeBarItem_SystemSettings_OfWindow()
         {
             try
             {
@@ -170,7 +181,7 @@ namespace Ingress
         /// ones again afterwards.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected static void DisableAllBarItem()
+        protected void DisableAllBarItem()
         {
             try
             {
@@ -316,7 +327,7 @@ namespace Ingress
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected static void DisableAllBarItemByModules(string module)
+        protected void DisableAllBarItemByModules(string module)
         {
             try
             {
@@ -411,7 +422,7 @@ namespace Ingress
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected static void ShowDeviceZoneRibbonPageGroup(bool isDeviceNode)
+        protected void ShowDeviceZoneRibbonPageGroup(bool isDeviceNode)
         {
             // Device-node groups and company-level groups are shown in exact opposition. The
             // command queue group is hidden first and shown again only through
@@ -439,7 +450,7 @@ namespace Ingress
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected static void ShowCloudZoneRibbonPageGroup()
+        protected void ShowCloudZoneRibbonPageGroup()
         {
             // Both lookups run every time, since they are separate statements and not part of a
             // short-circuit expression.
@@ -452,13 +463,19 @@ namespace Ingress
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        protected static void ShowRealTimeMonitoringRibbonPageGroup(bool isVisualMap)
+        protected void ShowRealTimeMonitoringRibbonPageGroup(bool isVisualMap)
         {
             rpgMapInfo.IsVisible = isVisualMap;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
+        /// <summary>Does it on the main window (the bar items are the window's).</summary>
         public static void ShowDeviceCommandQueue()
+        {
+            (Application.Current.MainWindow as MainWindow).ShowDeviceCommandQueue_OfWindow();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void ShowDeviceCommandQueue_OfWindow()
         {
             bool isCloud = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Cloud;
             // This reads every device row on each call just to test whether any exist.
@@ -474,7 +491,7 @@ namespace Ingress
         {
             // Only the first row is read. No row, or an empty server or port, means TA is not set
             // up.
-            using (DataTable dtWebsterInfo = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TimeAttendance))
+            using (DataTable dtWebsterInfo = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TimeAttendance))
             {
                 if (dtWebsterInfo.Rows.Count > 0)
                 {
@@ -490,7 +507,7 @@ namespace Ingress
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ShowVMSBarItem()
         {
-            using (DataTable dtWebsterInfo = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VisitorManagement))
+            using (DataTable dtWebsterInfo = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VisitorManagement))
             {
                 if (dtWebsterInfo.Rows.Count > 0)
                 {
@@ -504,7 +521,7 @@ namespace Ingress
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ShowWdmsBarItem()
         {
-            using (DataTable dtWebsterInfo = Function.GetWDMSLogin())
+            using (DataTable dtWebsterInfo = AppLib.Data.Function.GetWDMSLogin())
             {
                 if (dtWebsterInfo.Rows.Count > 0)
                 {
@@ -700,7 +717,7 @@ namespace Ingress
                 // devices or when an error occurs.
                 if (clsFuncs.HasAtLeastOneDevice())
                 {
-                    IngressLib.IsDeviceActivated = true;
+                    IngressLib.SystemSettings.IsDeviceActivated = true;
                     return;
 
                 }
@@ -757,7 +774,7 @@ namespace Ingress
 
                 // If a refresh throws, the remaining popups are skipped and the error is
                 // swallowed.
-                foreach (PopupVisualMap _frmPopupVisialMap in arrPopupVisialMap)
+                foreach (PopupVisualMap _frmPopupVisialMap in gTempListOfVisualMapForm)
                 {
                     _frmPopupVisialMap.RefreshGridDateTimeFormat();
                 }
