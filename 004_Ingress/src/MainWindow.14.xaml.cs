@@ -4,8 +4,6 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.Docking;
 using DevExpress.XtraCharts;
-using DevExpress.XtraCharts.Native;
-using DevExpress.XtraCharts.Designer;
 
 using DevExpress.Xpf.Charts;
 using Ingress.User;
@@ -13,16 +11,13 @@ using DevExpress.Xpf.Core;
 using System.Windows.Resources;
 using DevExpress.Xpf.Grid;
 using AppLib.lib;
-using DevExpress.Data.Utils;
 using AppLib;
 using AppLib.Data;
 using AppLib.IngressLib;
 using VideoOS.Platform;
 using DevExpress.Xpf.Bars;
-using DevExpress.Mvvm.Native;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using DevExpress.Mvvm.Internal;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Printing.Native;
 
@@ -381,9 +376,9 @@ namespace Ingress
             if (UserTotalCount != clsSQL.User_GetTotalCount() || Function.User_GetLastUpdate_ByTime(DateTime.Now.AddMinutes(-5)) == true)
             {
                 // The panel is rebuilt rather than refreshed, and it reopens on the department
-                // held in CallPanelDepartmentID.
+                // of the selected node (KoEB5fXsgN).
                 Ingress.User.UserManagement User = new Ingress.User.UserManagement();
-                User.StoreDepartmentDetailsCallPanel(CallPanelDepartmentID);
+                User.StoreDepartmentDetailsCallPanel(KoEB5fXsgN.ToString());
                 this.Tool.Content = User;
             }
         }
@@ -393,7 +388,7 @@ namespace Ingress
             if (UserTotalCount != clsSQL.User_GetTotalCount())
             {
                 Ingress.User.UserManagement User = new Ingress.User.UserManagement();
-                User.StoreDepartmentDetailsCallPanel(CallPanelDepartmentID);
+                User.StoreDepartmentDetailsCallPanel(KoEB5fXsgN.ToString());
                 this.Tool.Content = User;
             }
         }
@@ -405,7 +400,7 @@ namespace Ingress
             if (winAddNewUser.iTotalAddedUser != 0)
             {
                 Ingress.User.UserManagement User = new Ingress.User.UserManagement();
-                User.StoreDepartmentDetailsCallPanel(CallPanelDepartmentID);
+                User.StoreDepartmentDetailsCallPanel(KoEB5fXsgN.ToString());
                 this.Tool.Content = User;
             }
         }
@@ -483,7 +478,7 @@ namespace Ingress
             {
                 Ingress.User.UserManagement User = new Ingress.User.UserManagement();
                 // "Single" is passed here, while the multiple-change path passes "Multiple".
-                User.StoreUserDetailsCallPanel(CallPanelDepartmentID, "Single");
+                User.StoreUserDetailsCallPanel(KoEB5fXsgN.ToString(), "Single");
                 this.Tool.Content = User;
             }
         }
@@ -498,7 +493,7 @@ namespace Ingress
 
 
             Ingress.User.UserManagement User = new Ingress.User.UserManagement();
-            User.StoreUserDetailsCallPanel(CallPanelDepartmentID, "Multiple");
+            User.StoreUserDetailsCallPanel(KoEB5fXsgN.ToString(), "Multiple");
             this.Tool.Content = User;
         }
 

@@ -50,9 +50,9 @@ namespace AppLib.lib
         public const string ColNameSoundMediaName = "ColNameSoundMediaName";
         public const string ColNameSoundNo = "ColNameSoundNo";
         public const string Column_Name = "Column_Name";
-        public const string Const_Module_Name_Device = "Const_Module_Name_Device";
-        public const string Const_Module_Name_SystemSettings = "Const_Module_Name_SystemSettings";
-        public const string Const_Module_Name_SystemUser = "Const_Module_Name_SystemUser";
+        public const string Const_Module_Name_Device = "pDevice";
+        public const string Const_Module_Name_SystemSettings = "pSystemSetting";
+        public const string Const_Module_Name_SystemUser = "pUser";
         public const string Controller_BackDoorAlwaysOpenTimeZone = "Controller_BackDoorAlwaysOpenTimeZone";
         public const string CultureCode_USA = "en-US";
         public const string DATABASE_LOG_82 = "DATABASE_LOG_82";
@@ -124,7 +124,7 @@ namespace AppLib.lib
         public const string EventViewerPath = "EventViewerPath";
         public const string ExitButton_Table = "ExitButton_Table";
         public const string False = "False";
-        public const string FrequencyChangePassword_NoExpiry = "FrequencyChangePassword_NoExpiry";
+        public const string FrequencyChangePassword_NoExpiry = "0";
         public const string GeneralStatus_N = "N";
         public const string GeneralStatus_Y = "Y";
         public const string HolidayColumn_Day = "HolidayColumn_Day";
