@@ -114,12 +114,12 @@ namespace Ingress.systemsetting {
                     // The audit record is written only when both the schema batch and the roster
                     // insert succeed. A failure at either step leaves no trail entry.
                     if (InsertNewRoster()) {
-                        // The operator name comes from MainWindow.curUserName, and the second
+                        // The operator name comes from AppLib.IngressLib.SystemSettings.SystemUserName, and the second
                         // argument is element 1 of gWin2.Tag, which must be an object array with
                         // at least two entries.
                         AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.dbo_UpdateLog.ToString(),
-                            "遠端資料庫索引調整更新。", MainWindow.curUserName.ToString(),
-                          ((object[])MainWindow.gWin2.Tag)[1].ToString(), "", "", "",
+                            "遠端資料庫索引調整更新。", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                          ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "",
                           "系統管理");
                     }
                 }

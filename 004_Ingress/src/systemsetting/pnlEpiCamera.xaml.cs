@@ -36,10 +36,10 @@ namespace Ingress.systemsetting
                 LanguageCode = SystemSettings.LanguageCode;
             }
 
-            txtUserName.Text = MainWindow.GetConfigValue.EpiCamera_Username;
-            txtPassword1.Text = MainWindow.GetConfigValue.EpiCamera_Password;
-            txtPassword2.Text = MainWindow.GetConfigValue.EpiCamera_Password;
-            txtInterval.Text = MainWindow.GetConfigValue.EpiCamera_Interval.ToString();
+            txtUserName.Text = MainWindow.cameraSettings.EpiCamera_Username;
+            txtPassword1.Text = MainWindow.cameraSettings.EpiCamera_Password;
+            txtPassword2.Text = MainWindow.cameraSettings.EpiCamera_Password;
+            txtInterval.Text = MainWindow.cameraSettings.EpiCamera_Interval.ToString();
 
             SetControlEditable(false);
         }
@@ -157,7 +157,7 @@ namespace Ingress.systemsetting
                         }
                     }
 
-                    if (txtUserName.Text.Trim() != MainWindow.GetConfigValue.EpiCamera_Username)
+                    if (txtUserName.Text.Trim() != MainWindow.cameraSettings.EpiCamera_Username)
                     {
                         if (clsFuncs.UpdateCameraInfo(clsConst.DSLWindows_EpiCamera_Username_Value, txtUserName.Text.Trim()))
                         {
@@ -165,14 +165,14 @@ namespace Ingress.systemsetting
 
                             clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.rpt_ClientLog.ToString(),
                                                         clsConst.AuditTrail_EpiCamera_Setting,
-                                                        MainWindow.wsID.ToString(),
-                                                        ((object[])MainWindow.WorkStation_Name.Tag)[1].ToString(),
+                                                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),
+                                                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                                                         clsConst.Epi_Camera_Username,
-                                                        MainWindow.GetConfigValue.EpiCamera_Username,
+                                                        MainWindow.cameraSettings.EpiCamera_Username,
                                                         txtUserName.Text.Trim(),
                                                         clsConst.AuditTrail_Edit);
 
-                            MainWindow.GetConfigValue.EpiCamera_Username = txtUserName.Text.Trim();
+                            MainWindow.cameraSettings.EpiCamera_Username = txtUserName.Text.Trim();
                         }
                         else
                         {
@@ -188,7 +188,7 @@ namespace Ingress.systemsetting
                         }
                     }
 
-                    if (txtPassword1.Text.Trim() != MainWindow.GetConfigValue.EpiCamera_Password)
+                    if (txtPassword1.Text.Trim() != MainWindow.cameraSettings.EpiCamera_Password)
                     {
                         if (clsFuncs.UpdateCameraInfo(clsConst.DSLWindows_EpiCamera_Password_Value, clsCommon.EncodeTo64String(txtPassword1.Text.Trim())))
                         {
@@ -196,14 +196,14 @@ namespace Ingress.systemsetting
 
                             clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.rpt_ClientLog.ToString(),
                                                         clsConst.AuditTrail_EpiCamera_Setting,
-                                                        MainWindow.wsID.ToString(),
-                                                        ((object[])MainWindow.WorkStation_Name.Tag)[1].ToString(),
+                                                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),
+                                                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                                                         clsConst.Epi_Camera_Password,
                                                         "********",
                                                         "********",
                                                         clsConst.AuditTrail_Edit);
 
-                            MainWindow.GetConfigValue.EpiCamera_Password = txtPassword1.Text.Trim();
+                            MainWindow.cameraSettings.EpiCamera_Password = txtPassword1.Text.Trim();
                         }
                         else
                         {
@@ -219,20 +219,20 @@ namespace Ingress.systemsetting
                         }
                     }
 
-                    if (txtInterval.Text.Trim() != MainWindow.GetConfigValue.EpiCamera_Interval.ToString())
+                    if (txtInterval.Text.Trim() != MainWindow.cameraSettings.EpiCamera_Interval.ToString())
                     {
                         if (clsFuncs.UpdateCameraInfo(clsConst.DSLWindows_EpiCamera_Key_Values, txtInterval.Text.Trim()))
                         {
                             clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.rpt_ClientLog.ToString(),
                                                         clsConst.AuditTrail_EpiCamera_Setting,
-                                                        MainWindow.wsID.ToString(),
-                                                        ((object[])MainWindow.WorkStation_Name.Tag)[1].ToString(),
+                                                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),
+                                                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                                                         clsConst.Epi_Camera_Interval,
-                                                        MainWindow.GetConfigValue.EpiCamera_Interval.ToString(),
+                                                        MainWindow.cameraSettings.EpiCamera_Interval.ToString(),
                                                         txtInterval.Text.Trim(),
                                                         clsConst.AuditTrail_Edit);
 
-                            MainWindow.GetConfigValue.EpiCamera_Interval = clsCommon.ToInt(txtInterval.Text.Trim());
+                            MainWindow.cameraSettings.EpiCamera_Interval = clsCommon.ToInt(txtInterval.Text.Trim());
                         }
                         else
                         {

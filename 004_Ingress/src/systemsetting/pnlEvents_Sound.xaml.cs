@@ -236,8 +236,8 @@ namespace Ingress.systemsetting
                     {
                         clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.ClientConfig.ToString(),
                                                                     clsConst.ClientLog_EventType.Delete.ToString(),
-                                                                    MainWindow.SiteId.ToString(),
-                                                                    ((object[])MainWindow.SelectedFolder.Tag)[1].ToString(),
+                                                                    AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),
+                                                                    ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                                                                     clsConst.ClientLog_SourceModule_ServerMgt,
                                                                     row[0].ToString(),
                                                                     "", "", "",
@@ -285,8 +285,8 @@ namespace Ingress.systemsetting
                 {
                     clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.ClientConfig.ToString(),
                                                                 clsConst.ClientLog_EventType.Add.ToString(),
-                                                                MainWindow.SiteId.ToString(),
-                                                                ((object[])MainWindow.SelectedFolder.Tag)[1].ToString(),
+                                                                AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),
+                                                                ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                                                                 clsConst.ClientLog_SourceModule_ServerMgt,
                                                                 medianame,
                                                                 "", "", "",

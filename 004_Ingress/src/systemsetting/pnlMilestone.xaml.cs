@@ -43,12 +43,12 @@ namespace Ingress.systemsetting
       }
       // Loading from Common also discards unsaved edits, which is how Cancel restores the last
       // saved values.
-      txtServer.Text = MainWindow.Common.Milestone_ServerIP;
-      txtUserName.Text = MainWindow.Common.Milestone_Username;
-      txtPassword1.Text = MainWindow.Common.Milestone_Password;
-      txtPassword2.Text = MainWindow.Common.Milestone_Password;
-      txtPort.Text = MainWindow.Common.Milestone_ServerPort.ToString();
-      txtStorage.Text = MainWindow.Common.Milestone_VideoStorage.ToString();
+      txtServer.Text = MainWindow.cameraSettings.Milestone_ServerIP;
+      txtUserName.Text = MainWindow.cameraSettings.Milestone_Username;
+      txtPassword1.Text = MainWindow.cameraSettings.Milestone_Password;
+      txtPassword2.Text = MainWindow.cameraSettings.Milestone_Password;
+      txtPort.Text = MainWindow.cameraSettings.Milestone_ServerPort.ToString();
+      txtStorage.Text = MainWindow.cameraSettings.Milestone_VideoStorage.ToString();
       
       SetControlEditable(false);
     }
@@ -195,22 +195,22 @@ namespace Ingress.systemsetting
           // Each field is saved on its own, in this order. A failure returns at once, so fields
           // saved earlier stay saved and audited while later ones are never written, and no
           // reconnect follows even if hasChanged is already true.
-          if (txtServer.Text.Trim() != MainWindow.Common.Milestone_ServerIP)
+          if (txtServer.Text.Trim() != MainWindow.cameraSettings.Milestone_ServerIP)
           {
             if (clsFuncs.UpdateCameraInfo(clsConst.MilestoneInfo._ipaddress, txtServer.Text.Trim()))
             {
               hasChanged = true;
               clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Person.ToString(),
                     clsConst.AuditMessage.SystemSetting + clsConst.AuditMessage.Modify,
-                    MainWindow.Privilege_ID.ToString(),
-                    ((object[])MainWindow.SDIApp.Tag)[1].ToString(),
+                    AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),
+                    ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                     clsConst.MilestoneInfo._ipaddress,
-                    MainWindow.Common.Milestone_ServerIP,
+                    MainWindow.cameraSettings.Milestone_ServerIP,
                     txtServer.Text.Trim(),
                     clsConst.AuditMessage.System);
               // Common is updated only after the audit row is written, because that row reads the
               // old value from Common.
-              MainWindow.Common.Milestone_ServerIP = txtServer.Text.Trim();
+              MainWindow.cameraSettings.Milestone_ServerIP = txtServer.Text.Trim();
             }
             else
             {
@@ -223,20 +223,20 @@ namespace Ingress.systemsetting
           }
           // Port and storage are compared as numbers through clsCommon.ToInt, so text such as
           // "080" matches a stored 80 and is not saved again.
-          if (clsCommon.ToInt(txtPort.Text.Trim()) != MainWindow.Common.Milestone_ServerPort)
+          if (clsCommon.ToInt(txtPort.Text.Trim()) != MainWindow.cameraSettings.Milestone_ServerPort)
           {
             if (clsFuncs.UpdateCameraInfo(clsConst.MilestoneInfo._serverport, txtPort.Text.Trim()))
             {
               hasChanged = true;
               clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Person.ToString(),
                     clsConst.AuditMessage.SystemSetting + clsConst.AuditMessage.Modify,
-                    MainWindow.Privilege_ID.ToString(),
-                    ((object[])MainWindow.SDIApp.Tag)[1].ToString(),
+                    AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),
+                    ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                     clsConst.MilestoneInfo._serverport,
-                    MainWindow.Common.Milestone_ServerPort.ToString(),
+                    MainWindow.cameraSettings.Milestone_ServerPort.ToString(),
                     txtPort.Text.Trim(),
                     clsConst.AuditMessage.System);
-              MainWindow.Common.Milestone_ServerPort = clsCommon.ToInt(txtPort.Text.Trim());
+              MainWindow.cameraSettings.Milestone_ServerPort = clsCommon.ToInt(txtPort.Text.Trim());
             }
             else
             {
@@ -247,20 +247,20 @@ namespace Ingress.systemsetting
               return false;
             }
           }
-          if (txtUserName.Text.Trim() != MainWindow.Common.Milestone_Username)
+          if (txtUserName.Text.Trim() != MainWindow.cameraSettings.Milestone_Username)
           {
             if (clsFuncs.UpdateCameraInfo(clsConst.MilestoneInfo._username, txtUserName.Text.Trim()))
             {
               hasChanged = true;
               clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Person.ToString(),
                     clsConst.AuditMessage.SystemSetting + clsConst.AuditMessage.Modify,
-                    MainWindow.Privilege_ID.ToString(),
-                    ((object[])MainWindow.SDIApp.Tag)[1].ToString(),
+                    AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),
+                    ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                     clsConst.MilestoneInfo._username,
-                    MainWindow.Common.Milestone_Username,
+                    MainWindow.cameraSettings.Milestone_Username,
                     txtUserName.Text.Trim(),
                     clsConst.AuditMessage.System);
-              MainWindow.Common.Milestone_Username = txtUserName.Text.Trim();
+              MainWindow.cameraSettings.Milestone_Username = txtUserName.Text.Trim();
             }
             else
             {
@@ -271,7 +271,7 @@ namespace Ingress.systemsetting
               return false;
             }
           }
-          if (txtPassword1.Text.Trim() != MainWindow.Common.Milestone_Password)
+          if (txtPassword1.Text.Trim() != MainWindow.cameraSettings.Milestone_Password)
           {
             // The password goes to storage Base64-encoded, while Common.Milestone_Password keeps
             // the plain text that this panel compares against and loads back into the editors.
@@ -282,13 +282,13 @@ namespace Ingress.systemsetting
               // password itself never reaches the audit trail.
               clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Person.ToString(),
                     clsConst.AuditMessage.SystemSetting + clsConst.AuditMessage.Modify,
-                    MainWindow.Privilege_ID.ToString(),
-                    ((object[])MainWindow.SDIApp.Tag)[1].ToString(),
+                    AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),
+                    ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                     clsConst.MilestoneInfo._password,
                     "******",
                     "******",
                     clsConst.AuditMessage.System);
-              MainWindow.Common.Milestone_Password = txtPassword1.Text.Trim();
+              MainWindow.cameraSettings.Milestone_Password = txtPassword1.Text.Trim();
             }
             else
             {
@@ -301,19 +301,19 @@ namespace Ingress.systemsetting
           }
           // Storage is checked last and does not set hasChanged, because the video storage value
           // is not part of the login to the server.
-          if (clsCommon.ToInt(txtStorage.Text.Trim()) != MainWindow.Common.Milestone_VideoStorage)
+          if (clsCommon.ToInt(txtStorage.Text.Trim()) != MainWindow.cameraSettings.Milestone_VideoStorage)
           {
             if (clsFuncs.UpdateCameraInfo(clsConst.MilestoneInfo._videostorage, txtStorage.Text.Trim()))
             {
               clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Person.ToString(),
                     clsConst.AuditMessage.SystemSetting + clsConst.AuditMessage.Modify,
-                    MainWindow.Privilege_ID.ToString(),
-                    ((object[])MainWindow.SDIApp.Tag)[1].ToString(),
+                    AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),
+                    ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                     clsConst.MilestoneInfo._videostorage,
-                    MainWindow.Common.Milestone_VideoStorage.ToString(),
+                    MainWindow.cameraSettings.Milestone_VideoStorage.ToString(),
                     txtStorage.Text.Trim(),
                     clsConst.AuditMessage.System);
-              MainWindow.Common.Milestone_VideoStorage = clsCommon.ToInt(txtStorage.Text.Trim()); } else {
+              MainWindow.cameraSettings.Milestone_VideoStorage = clsCommon.ToInt(txtStorage.Text.Trim()); } else {
               this.Cursor = System.Windows.Input.Cursors.Arrow;
               MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(clsConst.MultiLang.System_Setting_Warning1),
                 SystemSettings.SoftwareName, MessageBoxButton.OK,

@@ -64,7 +64,7 @@ namespace Ingress.systemsetting
                 // split above expects.
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.DateFormat, (sDateFormat + " 24")))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(), ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(),
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                             AndroidUIMultilangual.GetString("DateFormat"), oldDateFormat.ToUpper(), sDateFormat.ToUpper(), "Update Completed !");
                     // This flag makes the block after the first-day-of-week step push the new
                     // formats into memory and refresh the grids.
@@ -89,8 +89,8 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.TimeFormat, sTimeFormatEN))
                     {
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
-                                ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("TimeFormat"),
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                                ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AndroidUIMultilangual.GetString("TimeFormat"),
                                 "24 Hours", "12 Hours", "Update Completed !");
                         SIl5CSEjhq = true;
                     }
@@ -108,8 +108,8 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.TimeFormat, sTimeFormatEN))
                     {
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
-                                ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("TimeFormat"),
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                                ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AndroidUIMultilangual.GetString("TimeFormat"),
                                 "12 Hours", "24 Hours", "Update Completed !");
                         SIl5CSEjhq = true;
                     }
@@ -125,8 +125,8 @@ namespace Ingress.systemsetting
                 // the current one; the selection is stored as text, not as the enum.
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.HourFormat, (cboHourFormat.SelectedItem).ToString()))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
-                           ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("HourFormat"),
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                           ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AndroidUIMultilangual.GetString("HourFormat"),
                            clsFuncs.GetEnumValue_HourFormat(iAw5762uox), (cboHourFormat.SelectedItem).ToString(), "Update Completed !");
                     SIl5CSEjhq = true;
                 }
@@ -161,9 +161,9 @@ namespace Ingress.systemsetting
 
                     clsFuncs.WriteAuditTrail(
                         clsConst.ClientLog_TableName.AT_SystemSetting.ToString(),
-                        MainWindow.GetClientPcName(),
-                        MainWindow.userName.ToString(),
-                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(),
+                        System.Environment.MachineName,
+                        AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                         AndroidUIMultilangual.GetString("CalendarType"),
                         NswI73vZEB.ToString(),
                         iIndexCalendarType.ToString(),
@@ -187,8 +187,8 @@ namespace Ingress.systemsetting
                     // generate schedule must be reset.
                     bResetAutoDownloadOrGenerate = true;
 
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
-                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("FirstDayOfWeek"),
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AndroidUIMultilangual.GetString("FirstDayOfWeek"),
                         clsFuncs.GetWeekdayNameByIndex(RXbIiNPEQa, SystemSettings.LanguageCode),
                         clsFuncs.GetWeekdayNameByIndex(cboFirstDayWork.SelectedIndex, SystemSettings.LanguageCode),
                         "Update Completed !");
@@ -231,8 +231,8 @@ namespace Ingress.systemsetting
             {
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.HourMiniMapCount, cboMiniMapCount.SelectedItem.ToString()))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
-                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("MiniMapCount"),
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AndroidUIMultilangual.GetString("MiniMapCount"),
                         YSpIVWpXNr.ToString(), (cboMiniMapCount.SelectedItem).ToString(), "Update Completed !");
                 }
                 else
@@ -249,8 +249,8 @@ namespace Ingress.systemsetting
 
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.ClientBufferTime, dBufferTime.ToString()))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
-                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("ClientLogOffTime"),
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AndroidUIMultilangual.GetString("ClientLogOffTime"),
                         BoIIULq2HP.ToString(), (txtClientLogOff.Text).Trim(), "Update Completed !");
 
                     // Restarts the idle countdown with the new value at once, rather than leaving
@@ -270,8 +270,8 @@ namespace Ingress.systemsetting
             {
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.IsEnableCheckUpdate, enableCheckUpdateChk))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
-                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("IsEnableCheckUpdate"),
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AndroidUIMultilangual.GetString("IsEnableCheckUpdate"),
                         GetYesNoDesc(UqE5qQ0XOK), GetYesNoDesc(enableCheckUpdateChk), "Update Completed !");
                 }
                 else
@@ -288,8 +288,8 @@ namespace Ingress.systemsetting
                     // restart to take effect.
                     SystemSettings.IsWriteDebugLog = chkEnableTroubleshootLog.IsChecked == true;
 
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
-                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("EnableTroubleshootLog"),
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AndroidUIMultilangual.GetString("EnableTroubleshootLog"),
                         GetYesNoDesc(Lug5IcD4Fu), GetYesNoDesc(enableTroubleshootLogChk),
                         " Update Completed ! \r\n Current changes will not affect to Debug log. \r\n Please restart Ingress Software.");
                 }
@@ -308,8 +308,8 @@ namespace Ingress.systemsetting
                     {
                         if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.IsEnableAuthentication, enableAuthenticationChk))
                         {
-                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
-                                ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("EnableAuthentication"),
+                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                                ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AndroidUIMultilangual.GetString("EnableAuthentication"),
                                 GetYesNoDesc(lDW5lMgopd), GetYesNoDesc(enableAuthenticationChk), "Update Completed !");
                         }
                         else
@@ -330,8 +330,8 @@ namespace Ingress.systemsetting
                     // checked.
                     SystemSettings.IsDisplayCountTreeView = (countTreeViewChk == "Yes" && (bool)chkTotalCount.IsChecked == true);
 
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
-                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("DisplayCountTreeView"),
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AndroidUIMultilangual.GetString("DisplayCountTreeView"),
                         GetYesNoDesc(l0Q55l8bgH), GetYesNoDesc(countTreeViewChk), "Update Completed !");
                 }
                 else
@@ -345,8 +345,8 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.CurrencySymbol, (txtCurrency.Text).Trim()))
                 {
                     SystemSettings.CurrencySymbol = (txtCurrency.Text).Trim();
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
-                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("CurrencySymbol"),
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AndroidUIMultilangual.GetString("CurrencySymbol"),
                         t4j5P5hmt6, (txtCurrency.Text).Trim(), "Update Completed !");
                 }
                 else
@@ -363,8 +363,8 @@ namespace Ingress.systemsetting
                     // out and in again for it to apply.
                     SystemSettings.IsShowWorkCode = isShowWorkCodeChk == "Yes";
 
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
-                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("IsShowWorkCode"),
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AndroidUIMultilangual.GetString("IsShowWorkCode"),
                         GetYesNoDesc(nE65LBvPWq), GetYesNoDesc(isShowWorkCodeChk),
                         "Update Completed ! Please logout and login to apply this change.");
                 }
@@ -380,8 +380,8 @@ namespace Ingress.systemsetting
                     // Asks for a service restart at the end, once every later setting has also
                     // been saved.
                     f8K5nD72jq = true;
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
-                        ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("CsvFormat"),
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AndroidUIMultilangual.GetString("CsvFormat"),
                         VR2IBQ3IOB.ToString(), (cboCsvFormat.SelectedIndex).ToString(),
                         "Update Completed !");
                 }
@@ -398,8 +398,8 @@ namespace Ingress.systemsetting
                 {
                     MainWindow.sPasswordExpiryDay = string.IsNullOrWhiteSpace(sPasswordExpiryDay) ? clsConst.sPasswordExpiryDaysDefaultValue : sPasswordExpiryDay;
 
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
-                       ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("PasswordExpiryDays"), de1I4FZJan.ToString(),
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                       ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AndroidUIMultilangual.GetString("PasswordExpiryDays"), de1I4FZJan.ToString(),
                        sPasswordExpiryDay, "Update Completed !");
                 }
                 else
@@ -421,8 +421,8 @@ namespace Ingress.systemsetting
                     if (!(clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.TemperatureThreshold, sTemperatureThreshold)))
                         return false;
                     else
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), MainWindow.GetClientPcName(), MainWindow.userName.ToString(),
-                            ((object[])MainWindow.mnuSystemSetting.Tag)[1].ToString(), AndroidUIMultilangual.GetString("TemperatureThreshold"),
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                            ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AndroidUIMultilangual.GetString("TemperatureThreshold"),
                             o3eI1vguuQ, sTemperatureThreshold, "Update Completed !");
                 }
             }

@@ -634,10 +634,10 @@ namespace Ingress.systemsetting
                         WriteAuditTrail(
                             clsConst.ClientLog_TableName.tbl_server_cloud_DB.ToString(),
                             clsFuncs.PopulateMultilangual("str_Msg_backupCompleted") + @", " +
-                            String.Format(clsFuncs.PopulateMultilangual("str_Msg_backupSuccess"), MainWindow.GlobalSettings.DatabaseServer,
-                                MainWindow.GlobalSettings.Database),
-                            MainWindow.Userid.ToString(),
-                            ((object[]) MainWindow.sidePanel.Tag)[1].ToString(),
+                            String.Format(clsFuncs.PopulateMultilangual("str_Msg_backupSuccess"), AppLib.lib.clsFuncs.GetDatabaseServerName(),
+                                AppLib.IngressLib.SystemSettings.DataBaseName),
+                            AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),
+                            ((object[]) MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                             "",
                             "",
                             "",
@@ -683,10 +683,10 @@ namespace Ingress.systemsetting
                         WriteAuditTrail(
                             clsConst.ClientLog_TableName.tbl_server_cloud_DB.ToString(),
                             clsFuncs.PopulateMultilangual("str_Msg_ResetCompleted") + @", " +
-                            String.Format(clsFuncs.PopulateMultilangual("str_Msg_restoreFormServerFile"), MainWindow.GlobalSettings.DatabaseServer,
-                                MainWindow.GlobalSettings.Database),
-                            MainWindow.Userid.ToString(),
-                            ((object[]) MainWindow.sidePanel.Tag)[1].ToString(),
+                            String.Format(clsFuncs.PopulateMultilangual("str_Msg_restoreFormServerFile"), AppLib.lib.clsFuncs.GetDatabaseServerName(),
+                                AppLib.IngressLib.SystemSettings.DataBaseName),
+                            AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),
+                            ((object[]) MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                             "",
                             "",
                             "",

@@ -147,12 +147,12 @@ namespace Ingress.systemsetting
                 // Each save writes two entries, one for the title with a final "True" and one for
                 // the message with "False".
                 clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.System_NotifPriorityEmail.ToString(),
-                    "Event Priority Notification, Added", MainWindow.strUserFullName.ToString(),
-                    (MainWindow.frmSysSet.Tag as object[])[1].ToString(), "Email Notification Info", "  " + pEventPriority,
+                    "Event Priority Notification, Added", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                    (MainWindow.YPMBulAOhq.Tag as object[])[1].ToString(), "Email Notification Info", "  " + pEventPriority,
                     "", "", txtTitle.Text.Trim(), "True");
                 clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.System_NotifPriorityEmail.ToString(),
-                   "Event Priority Notification, Added", MainWindow.strUserFullName.ToString(),
-                   (MainWindow.frmSysSet.Tag as object[])[1].ToString(), "Email Notification Info", "  " + pEventPriority,
+                   "Event Priority Notification, Added", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                   (MainWindow.YPMBulAOhq.Tag as object[])[1].ToString(), "Email Notification Info", "  " + pEventPriority,
                    "", "", txtMsg.Text.Trim(), "False");
 
             }
@@ -161,13 +161,13 @@ namespace Ingress.systemsetting
                 // For an update, the old values come from the row read at open, so the message's
                 // old value is the stored encoded form while the new value is the plain text.
                 clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.System_NotifPriorityEmail.ToString(),
-                   "Failed Access Alarm, Updated", MainWindow.strUserFullName.ToString(),
-                   (MainWindow.frmSysSet.Tag as object[])[1].ToString(), "Email Notification Info", "  " + pEventPriority,
+                   "Failed Access Alarm, Updated", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                   (MainWindow.YPMBulAOhq.Tag as object[])[1].ToString(), "Email Notification Info", "  " + pEventPriority,
                    "", dtEventPriorityEmailDetails.Rows[0]["EMAIL_TITLE"].ToString(),
                    txtTitle.Text.Trim(), "True");
                 clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.System_NotifPriorityEmail.ToString(),
-                   "Failed Access Alarm, Updated", MainWindow.strUserFullName.ToString(),
-                   (MainWindow.frmSysSet.Tag as object[])[1].ToString(), "Email Notification Info", "  " + pEventPriority,
+                   "Failed Access Alarm, Updated", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
+                   (MainWindow.YPMBulAOhq.Tag as object[])[1].ToString(), "Email Notification Info", "  " + pEventPriority,
                    "", dtEventPriorityEmailDetails.Rows[0]["EMAIL_MSG"].ToString(), txtMsg.Text.Trim(), "False");
 
             }
