@@ -16,7 +16,6 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Printing;
 using System.Drawing;
 using System.Text.RegularExpressions;
-using VideoOS.Platform.Util;
 
 namespace Ingress.Monitoring
 {
@@ -367,11 +366,11 @@ namespace Ingress.Monitoring
         }
         protected void RealTimeRefreshHealthCheckGridView(List<AppLib.model.EventLog> list)
         {
-            // The reload starts from a pool thread, and LoadGridHealthMonitor then re-posts itself
-            // to the UI thread.
+            // The rows are inserted on a pool thread (oi.InsertHealthRows), which then reloads the
+            // grid; LoadGridHealthMonitor re-posts itself to the UI thread.
             Task.Factory.StartNew(() =>
             {
-                LoadGridHealthMonitor();
+                new oi { dys = this, list = list }.InsertHealthRows();
             });
         }
         // Conver Byte in Image

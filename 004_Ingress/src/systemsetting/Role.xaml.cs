@@ -364,11 +364,11 @@ namespace Ingress.systemsetting
                     {
                         if (sRolesType == "Read Only")
                         {
-                            ControlInvoker.SetChecked(tvitem, false);
+                            Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, false);
                         }
                         else if (sRolesType == "Full Right" || sRoleID == "1")
                         {
-                            ControlInvoker.SetChecked(tvitem, true);
+                            Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, true);
                         }
                         else
                         {
@@ -379,7 +379,7 @@ namespace Ingress.systemsetting
 
                             if (drOption.Length != 0 && drOption[0]["Value"].ToString() == "1")
                             {
-                                ControlInvoker.SetChecked(tvitem, true);
+                                Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, true);
                             }
                         }
                     }
@@ -398,13 +398,13 @@ namespace Ingress.systemsetting
                             // loop then stops.
                             if (sRolesType == "Read Only")
                             {
-                                if (childnode[1].ToString() == "Enabled") { ControlInvoker.SetChecked(tvchilditem, true); break; }
+                                if (childnode[1].ToString() == "Enabled") { Ingress.Classes.TreeViewControlHelper.SetChecked(tvchilditem, true); break; }
                                 continue;
                             }
 
                             if (sRolesType == "Full Right" || sRoleID == "1")
                             {
-                                ControlInvoker.SetChecked(tvchilditem, true);
+                                Ingress.Classes.TreeViewControlHelper.SetChecked(tvchilditem, true);
                             }
                             else
                             {
@@ -413,7 +413,7 @@ namespace Ingress.systemsetting
                                 if (drOption.Length != 0 && drOption[0]["Value"].ToString() == "1")
                                 {
                                     AllChildItemSelected += 1;
-                                    ControlInvoker.SetChecked(tvchilditem, true);
+                                    Ingress.Classes.TreeViewControlHelper.SetChecked(tvchilditem, true);
 
                                     if (childnode[1].ToString() != "Disabled")
                                     {
@@ -426,11 +426,11 @@ namespace Ingress.systemsetting
 
                         if (sRolesType == "Read Only")
                         {
-                            ControlInvoker.SetChecked(tvitem, false);
+                            Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, false);
                         }
                         else if (sRolesType == "Full Right" || sRoleID == "1")
                         {
-                            ControlInvoker.SetChecked(tvitem, true);
+                            Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, true);
                         }
                         else
                         {
@@ -439,7 +439,7 @@ namespace Ingress.systemsetting
                             // indeterminate.
                             if (AllChildItemSelected == tvitem.Items.Count)
                             {
-                                ControlInvoker.SetChecked(tvitem, true);
+                                Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, true);
                             }
 
                             // When a child other than one named "Disabled" is granted, the
@@ -498,7 +498,7 @@ namespace Ingress.systemsetting
             // key is the IsEnabled text, and Dictionary.Add throws on a duplicate key.
             if (IsEnabled != "False")
             {
-                CheckBox chk = ControlInvoker.GetCheckBox(node);
+                CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(node);
                 chk.Tag = IsEnabled;
                 dictModuleCheckBoxes.Add(IsEnabled, chk);
             }
@@ -545,7 +545,7 @@ namespace Ingress.systemsetting
                         // dictModuleCheckBoxes. Add would throw on any other repeated ID.
                         if (ModuleID != "21")
                         {
-                            CheckBox chk = ControlInvoker.GetCheckBox(node);
+                            CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(node);
                             chk.Tag = ModuleID;
                             dictModuleCheckBoxes.Add(ModuleID, chk);
                         }
@@ -572,7 +572,7 @@ namespace Ingress.systemsetting
 
                 if (ModuleID != "21")
                 {
-                    CheckBox chk = ControlInvoker.GetCheckBox(node);
+                    CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(node);
                     chk.Tag = ModuleID;
                     dictModuleCheckBoxes.Add(ModuleID, chk);
                 }
@@ -995,7 +995,7 @@ namespace Ingress.systemsetting
 
                 foreach (TreeViewItem tvitem in tvitems)
                 {
-                    CheckBox chk = ControlInvoker.GetCheckBox(tvitem);
+                    CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
 
                     chk.IsHitTestVisible = false;
                     if (bSetValue)
@@ -1016,7 +1016,7 @@ namespace Ingress.systemsetting
 
                     foreach (TreeViewItem childtvitem in childtvitems)
                     {
-                        CheckBox childchk = ControlInvoker.GetCheckBox(childtvitem);
+                        CheckBox childchk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(childtvitem);
 
                         childchk.IsHitTestVisible = false;
                         if (bSetValue)
@@ -1051,7 +1051,7 @@ namespace Ingress.systemsetting
 
                 foreach (TreeViewItem tvitem in tvitems)
                 {
-                    CheckBox chk = ControlInvoker.GetCheckBox(tvitem);
+                    CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
 
                     chk.IsHitTestVisible = false;
                     if (bSetValue)
@@ -1072,7 +1072,7 @@ namespace Ingress.systemsetting
 
                     foreach (TreeViewItem childtvitem in childtvitems)
                     {
-                        CheckBox childchk = ControlInvoker.GetCheckBox(childtvitem);
+                        CheckBox childchk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(childtvitem);
 
                         childchk.IsHitTestVisible = false;
                         if (bSetValue)
@@ -1104,7 +1104,7 @@ namespace Ingress.systemsetting
                 {
                     foreach (TreeViewItem childtvitem in node.Items)
                     {
-                        ControlInvoker.SetChecked(childtvitem, true);
+                        Ingress.Classes.TreeViewControlHelper.SetChecked(childtvitem, true);
                     }
                     SetModuleViewItemState(node, true);
                 }
@@ -1123,7 +1123,7 @@ namespace Ingress.systemsetting
 
                     if (checkedmodule == parent.Items.Count)
                     {
-                        ControlInvoker.SetChecked(parent, true);
+                        Ingress.Classes.TreeViewControlHelper.SetChecked(parent, true);
                     }
 
                     if (((object[])node.Tag)[1].ToString() != "Disabled")
@@ -1138,7 +1138,7 @@ namespace Ingress.systemsetting
                 {
                     foreach (TreeViewItem childtvitem in node.Items)
                     {
-                        ControlInvoker.SetChecked(childtvitem, false);
+                        Ingress.Classes.TreeViewControlHelper.SetChecked(childtvitem, false);
                     }
                     SetModuleViewItemState(node, false);
                 }
@@ -1148,7 +1148,7 @@ namespace Ingress.systemsetting
 
                     // Unchecking any child always unchecks the parent. The view item is unlocked
                     // only when no child other than one named "Enabled" stays checked.
-                    ControlInvoker.SetChecked(parent, false);
+                    Ingress.Classes.TreeViewControlHelper.SetChecked(parent, false);
 
                     bool hasitem = false;
 
@@ -1207,16 +1207,16 @@ namespace Ingress.systemsetting
                     switch (masterid)
                     {
                         case 1:
-                            chkDatabase = ControlInvoker.GetCheckBox(tvitem);
+                            chkDatabase = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             break;
                         case 13:
-                            chkAttendance = ControlInvoker.GetCheckBox(tvitem);
+                            chkAttendance = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             break;
                         case 15:
-                            chkDevice = ControlInvoker.GetCheckBox(tvitem);
+                            chkDevice = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             break;
                         case 16:
-                            chkEMail = ControlInvoker.GetCheckBox(tvitem);
+                            chkEMail = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             break;
                         case 14:
                             break;
@@ -1282,18 +1282,18 @@ namespace Ingress.systemsetting
                             {
                                 // default(bool?) is null, which shows the three-state checkbox as
                                 // indeterminate.
-                                ControlInvoker.SetChecked(tvitem, default(bool?));
+                                Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, default(bool?));
                             }
                         }
                         else
                         {
                             if (noChildChecked)
                             {
-                                ControlInvoker.SetChecked(tvitem, default(bool?));
+                                Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, default(bool?));
                             }
                             else
                             {
-                                ControlInvoker.SetChecked(tvitem, false);
+                                Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, false);
                             }
                         }
                     }
@@ -1391,7 +1391,7 @@ namespace Ingress.systemsetting
             var tvitem = parent.HasItems ? parent.Items[0] as TreeViewItem : null;
             if (tvitem == null) { return; }
             if (((object[])tvitem.Tag)[1].ToString() != "Enabled") { return; }
-            var chkview = ControlInvoker.GetCheckBox(tvitem);
+            var chkview = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
             if (isDisable)
             {
                 chkview.IsChecked = true;
@@ -1428,7 +1428,7 @@ namespace Ingress.systemsetting
                     {
                         if (!tvitem.HasItems)
                         {
-                            CheckBox chk = ControlInvoker.GetCheckBox(tvitem);
+                            CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             chk.IsChecked = false;
                             chk.IsEnabled = false;
                             continue;
@@ -1440,7 +1440,7 @@ namespace Ingress.systemsetting
 
                         if (masterid == 8)
                         {
-                            CheckBox chkmaster = ControlInvoker.GetCheckBox(tvitem);
+                            CheckBox chkmaster = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             chkmaster.IsEnabled = false;
                             chkmaster.IsHitTestVisible = true;
 
@@ -1448,7 +1448,7 @@ namespace Ingress.systemsetting
 
                             foreach (TreeViewItem childtvitem in tvitem.Items)
                             {
-                                CheckBox chk = ControlInvoker.GetCheckBox(childtvitem);
+                                CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(childtvitem);
                                 chk.IsHitTestVisible = true;
 
                                 if (((object[])childtvitem.Tag)[1].ToString() != "Enabled")
@@ -1476,12 +1476,12 @@ namespace Ingress.systemsetting
                         }
                         else
                         {
-                            CheckBox chkmaster = ControlInvoker.GetCheckBox(tvitem);
+                            CheckBox chkmaster = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             chkmaster.IsHitTestVisible = true;
 
                             foreach (TreeViewItem childtvitem in tvitem.Items)
                             {
-                                CheckBox chk = ControlInvoker.GetCheckBox(childtvitem);
+                                CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(childtvitem);
                                 chk.IsHitTestVisible = true;
                             }
                         }
@@ -1492,13 +1492,13 @@ namespace Ingress.systemsetting
                     ItemCollection tvitems = treeView.Items;
                     foreach (TreeViewItem tvitem in tvitems)
                     {
-                        CheckBox chkmaster = ControlInvoker.GetCheckBox(tvitem);
+                        CheckBox chkmaster = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                         chkmaster.IsEnabled = true;
                         chkmaster.IsHitTestVisible = true;
 
                         foreach (TreeViewItem childtvitem in tvitem.Items)
                         {
-                            CheckBox chk = ControlInvoker.GetCheckBox(childtvitem);
+                            CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(childtvitem);
                             chk.IsHitTestVisible = true;
 
                             if (((object[])childtvitem.Tag)[1].ToString() == "Enabled")
@@ -1718,7 +1718,7 @@ namespace Ingress.systemsetting
         {
             try
             {
-                TreeViewItem item = ControlInvoker.FindTreeViewItem((DependencyObject)sender);
+                TreeViewItem item = Ingress.Defines.FindTreeViewItem((DependencyObject)sender);
 
                 if (item != null)
                 {
