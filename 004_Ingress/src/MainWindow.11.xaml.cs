@@ -8,7 +8,6 @@ using System.Data;
 using System.Diagnostics;
 using System.Linq;
 using AppLib;
-using static AppLib.membershipClass;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Windows;
@@ -16,7 +15,6 @@ using Ingress.Door;
 using System.Threading;
 using System.Windows.Controls;
 using Ingress.Monitoring;
-using VideoOS.Platform.Util;
 using VideoOS.Platform;
 using System.Net.Sockets;
 using System.Text;
@@ -40,7 +38,7 @@ namespace Ingress
 
                     // The last primary key read is passed by ref, so the next poll starts after
                     // it. Events are read only once.
-                    var listEvent = clsFuncs.GetListEventLog_IngressusEvent(ref _primaryKey_TempoRow);
+                    var listEvent = clsFuncs.GetListEventLog_IngressusEvent(ref lastIngressusEventLogID);
 
                     if (listEvent.Count > 0)
                     {
@@ -206,7 +204,7 @@ namespace Ingress
                 {
                     _standalonewait = true;
 
-                    var listEvent = clsFuncs.GetListEventLog_StandAloneTranasctionLogEvent(ref _primaryKey_StandAloneTranasctionLog);
+                    var listEvent = clsFuncs.GetListEventLog_StandAloneTranasctionLogEvent(ref lastStandAloneTransactionLogID);
 
                     if (listEvent.Count > 0)
                     {
