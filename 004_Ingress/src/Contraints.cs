@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 
+using static TreeViewHelpers.ControlInvoker;
 namespace Ingress
 {
     internal partial class Contraints

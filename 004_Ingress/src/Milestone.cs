@@ -264,7 +264,7 @@ namespace Ingress
 
         public static void VideoPlaybackCommand(FQID playbackControllerFQID, string playbackData, int speed)
         {
-            EnvironmentManager.Instance.SendMessage(new Message("PlaybackForwardBwdCommand",
+            EnvironmentManager.Instance.SendMessage(new VideoOS.Platform.Messaging.Message("PlaybackForwardBwdCommand",
                 (object)new PlaybackCommandData()
                 {
                     Command = playbackData,
@@ -274,7 +274,7 @@ namespace Ingress
 
         public static void VideoPlaybackCommand(FQID playbackControllerFQID, string playbackData)
         {
-            EnvironmentManager.Instance.SendMessage(new Message("PlaybackViewActionCommand",
+            EnvironmentManager.Instance.SendMessage(new VideoOS.Platform.Messaging.Message("PlaybackViewActionCommand",
                 (object)new PlaybackCommandData()
                 {
                     Command = playbackData
@@ -283,12 +283,12 @@ namespace Ingress
 
         public static void VideoModeChangeCommand(FQID playbackControllerFQID, Mode mode)
         {
-            EnvironmentManager.Instance.SendMessage(new Message(MessageId.System.ModeChangeCommand, (object)mode), playbackControllerFQID);
+            EnvironmentManager.Instance.SendMessage(new VideoOS.Platform.Messaging.Message(MessageId.System.ModeChangeCommand, (object)mode), playbackControllerFQID);
         }
 
         public static void VideoGotoCommand(FQID playbackControllerFQID, DateTime gotoTime)
         {
-            EnvironmentManager.Instance.SendMessage(new Message("PlaybackGotoCommand",
+            EnvironmentManager.Instance.SendMessage(new VideoOS.Platform.Messaging.Message("PlaybackGotoCommand",
                 (object)new PlaybackCommandData()
                 {
                     // Always asks for the nearest point before the given time.

@@ -410,7 +410,7 @@ namespace Ingress.Door
 
                 // The root item's count is refreshed from a fresh total door count, so it stays
                 // right whatever the tree shows.
-                a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.jOl1satlLu7((System.Windows.Controls.TreeViewItem)treeView.Items[0], AppLib.lib.clsFuncs.GetAllDoor(true).Rows.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792260));
+                TreeViewHelpers.ControlInvoker.jOl1satlLu7((System.Windows.Controls.TreeViewItem)treeView.Items[0], AppLib.lib.clsFuncs.GetAllDoor(true).Rows.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792260));
                 jLy1FqmvoAj(newitem, Ingress.MainWindow.YPMBulAOhq, true, true);
             }
             catch (System.Exception ex)
@@ -593,7 +593,7 @@ namespace Ingress.Door
 
                 // The root count is refreshed after the node is removed, from a fresh total door
                 // count.
-                a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.jOl1satlLu7((System.Windows.Controls.TreeViewItem)treeView.Items[0], AppLib.lib.clsFuncs.GetAllDoor(true).Rows.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(793120));
+                TreeViewHelpers.ControlInvoker.jOl1satlLu7((System.Windows.Controls.TreeViewItem)treeView.Items[0], AppLib.lib.clsFuncs.GetAllDoor(true).Rows.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(793120));
                 this.Cursor = System.Windows.Input.Cursors.Arrow;
                 Ingress.MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(793130)), System.Windows.MessageBoxImage.Asterisk);
             }

@@ -37,12 +37,12 @@ namespace Ingress.Resources
             currentItem = null;
 
             IsMouseDirectlyOverItemKey =
-                DependencyProperty.RegisterAttachedReadOnly(StringResources.z4YfmDYFPOC(874982), typeof(bool), typeof(TreeViewManager),
+                DependencyProperty.RegisterAttachedReadOnly(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(874982), typeof(bool), typeof(TreeViewManager),
                 new FrameworkPropertyMetadata(null, new CoerceValueCallback(CoerceIsMouseDirectlyOverItem)));
 
             IsMouseDirectlyOverItemProperty = IsMouseDirectlyOverItemKey.DependencyProperty;
 
-            UpdateOverItemEvent = EventManager.RegisterRoutedEvent(StringResources.z4YfmDYFPOC(875032), RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(TreeViewManager));
+            UpdateOverItemEvent = EventManager.RegisterRoutedEvent(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(875032), RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(TreeViewManager));
 
             // Passing true keeps the handler running even when another handler has already marked
             // the enter or leave event handled.

@@ -345,7 +345,7 @@ namespace a74wBAekZNVu8Cli7n
                         {
                             var tvGrp = new TreeViewItem();
                             tvGrp.Header =
-                                YB2I083JXfADqShqnZ.DVm1dx7SbGo("Images/DeviceGroup.png", drGrp["DeviceGroup"].ToString(), true, true);
+                                TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("Images/DeviceGroup.png", drGrp["DeviceGroup"].ToString(), true, true);
                             tvGrp.Tag = new object[]
                             {
                                 drGrp["idDeviceGroup"],
@@ -364,12 +364,12 @@ namespace a74wBAekZNVu8Cli7n
                                 tvSer.Items.Add(tvGrp);
                                 for (int i = 0, loopTo = rSSSGrp.Length - 1; i <= loopTo; i++)
                                 {
-                                    YB2I083JXfADqShqnZ.Ipp1PbjJTSF(tvGrp, rSSSGrp[i]);
+                                    TreeViewHelpers.ControlInvoker.Ipp1PbjJTSF(tvGrp, rSSSGrp[i]);
                                 }
                                 tvGrp.IsExpanded = true;
                             }
 
-                            YB2I083JXfADqShqnZ.jOl1satlLu7(tvGrp, tvGrp.Items.Count, "0");        // GROUP SERVER
+                            TreeViewHelpers.ControlInvoker.jOl1satlLu7(tvGrp, tvGrp.Items.Count, "0");        // GROUP SERVER
                         }
                     }
 
@@ -378,11 +378,11 @@ namespace a74wBAekZNVu8Cli7n
                     System.Data.DataRow[] rss1 = b.Select("idDeviceGroup=0");
                     foreach (System.Data.DataRow r1 in rss1)
                     {
-                        YB2I083JXfADqShqnZ.Ipp1PbjJTSF(tvSer, r1);
+                        TreeViewHelpers.ControlInvoker.Ipp1PbjJTSF(tvSer, r1);
                     }
 
                     System.Data.DataRow[] rsss1 = b.Select("idDeviceGroup=0");
-                    YB2I083JXfADqShqnZ.jOl1satlLu7(tvSer, rsss1.Length, "Server");           // SERVER
+                    TreeViewHelpers.ControlInvoker.jOl1satlLu7(tvSer, rsss1.Length, "Server");           // SERVER
 
                     // ADMS
                     if (Ingress.MainWindow.gAdmsDomainUrl != string.Empty && Ingress.MainWindow.gAdmsUsername != string.Empty && Ingress.MainWindow.gAdmsPassword != string.Empty)

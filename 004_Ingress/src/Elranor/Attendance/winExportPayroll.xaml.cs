@@ -411,7 +411,7 @@ namespace Elranor.Attendance
 			reckonSetting2 = string.Empty;
 			InitializeComponent();
 			// This runs after InitializeComponent, so the named controls exist when it is called.
-			YB2I083JXfADqShqnZ.W4Q1sLOOVMr(this);
+			TreeViewHelpers.ControlInvoker.W4Q1sLOOVMr(this);
 			base.DataContext = MainWindow.objMainWindow;
 			// Language is applied before the tabs are set up, which gives the headers their text
 			// before any tab becomes visible.

@@ -1,0 +1,43 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Controls;
+using AppLib.lib;
+
+namespace TreeViewHelpers
+{
+    /// <summary>The terminal and reader nodes of the device trees (groups, constraints).</summary>
+    public static partial class ControlInvoker
+    {
+        static string Field(DataRow row, params string[] columns)
+        {
+            string column = columns.FirstOrDefault(c => row.Table.Columns.Contains(c));
+            return column == null ? string.Empty : row[column].ToString();
+        }
+
+        /// <summary>The node's caption shows its count: "caption (count)" keeps the caption the node was built with.</summary>
+        public static void jOl1satlLu7(TreeViewItem item, int count, string caption)
+        {
+            if (item == null) return;
+            TextBlock text = Find<TextBlock>(item.Header as System.Windows.DependencyObject);
+            if (text == null) return;
+            string name = text.Tag as string ?? text.Text;
+            text.Tag = name;
+            text.Text = name + " (" + count + ")";
+        }
+
+        /// <summary>A terminal row's node under parent (Tag: id, name, the row, "Device"), with a check box.</summary>
+        public static void Ipp1PbjJTSF(TreeViewItem parent, DataRow row)
+        {
+            string name = Field(row, "DeviceName", "Name", "name");
+            object id = Field(row, "DeviceID", "idDevice", "SysID", "id");
+            parent.Items.Add(new TreeViewItem { Header = BuildHeader("Device", name, true, true, false, null), Tag = new object[] { id, name, row, "Device" } });
+        }
+
+        /// <summary>The tip of a reader group: the names of its readers, one a line.</summary>
+        public static string pG71O9QpSYs(DataRow[] rows)
+        {
+            return string.Join(Environment.NewLine, rows.Select(r => Field(r, "ReaderName", "Name", "DeviceName", "name")));
+        }
+    }
+}
