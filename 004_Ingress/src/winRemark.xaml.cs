@@ -17,7 +17,7 @@ namespace Ingress
     public partial class winRemark : DevExpress.Xpf.Core.DXWindow
     {
         #region Declaration
-        public List<Remark> _remarkCollection;
+        public List<Attendance.Remark> _remarkCollection;
         #endregion Declaration
 
         public winRemark()
