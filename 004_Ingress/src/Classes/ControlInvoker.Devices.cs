@@ -39,5 +39,27 @@ namespace TreeViewHelpers
         {
             return string.Join(Environment.NewLine, rows.Select(r => Field(r, "ReaderName", "Name", "DeviceName", "name")));
         }
+        /// <summary>A group node (server, ADMS) with its caption translated, its icon and a check box.</summary>
+        public static TreeViewItem I0y1P7KkHSa(string caption, string image, bool hasCheckBox, bool isChecked)
+        {
+            return new TreeViewItem { Header = BuildHeader(image, clsFuncs.PopulateMultilangual(caption), hasCheckBox, true, isChecked, null) };
+        }
+
+        /// <summary>A terminal reached through the cloud (ADMS): its node under parent, tagged "ADMS".</summary>
+        public static void nff1PRpJ6bp(TreeViewItem parent, DataRow row)
+        {
+            string name = Field(row, "DeviceName", "Name", "name");
+            object id = Field(row, "DeviceID", "idDevice", "SysID", "id");
+            parent.Items.Add(new TreeViewItem { Header = BuildHeader("ADMS", name, true, true, false, null), Tag = new object[] { id, name, row, "ADMS" } });
+        }
+
+        /// <summary>A text of a tip grid, in its row and column.</summary>
+        public static TextBlock qMF1OMYdH2Q(string text, int row, int column)
+        {
+            TextBlock block = new TextBlock { Text = text, Margin = new System.Windows.Thickness(2) };
+            System.Windows.Controls.Grid.SetRow(block, row);
+            System.Windows.Controls.Grid.SetColumn(block, column);
+            return block;
+        }
     }
 }

@@ -21,7 +21,7 @@ namespace a74wBAekZNVu8Cli7n
 {
     internal partial class YB2I083JXfADqShqnZ
     {
-        public static readonly string vf31yRuAsKM = $@"/{AppLib.IngressLib.ModuleName};component/";
+        public static readonly string vf31yRuAsKM = $@"/{AppLib.IngressLib.SystemSettings.ModuleName};component/";
         public static System.Data.DataTable gpw1yQEckLg;
         public static System.Data.DataTable JdJ1yVxYL2i;
         internal static readonly string jWQ1yUy6Eym;
@@ -97,13 +97,13 @@ namespace a74wBAekZNVu8Cli7n
 
                 case "STRING.DAILY_REPORT":
                     {
-                        return new BitmapImage(new Uri($@"/{IngressLib.ModuleName};component/Images/" + "export.png", UriKind.Relative));
+                        return new BitmapImage(new Uri($@"/{AppLib.IngressLib.SystemSettings.ModuleName};component/Images/" + "export.png", UriKind.Relative));
                     }
 
                 case "STRING.SUMMARY_REPORT":
                 default:
                     {
-                        return new BitmapImage(new Uri($@"/{IngressLib.ModuleName};component/Images/" + "Check.png", UriKind.Relative));
+                        return new BitmapImage(new Uri($@"/{AppLib.IngressLib.SystemSettings.ModuleName};component/Images/" + "Check.png", UriKind.Relative));
                     }
             }
         }
@@ -267,22 +267,22 @@ namespace a74wBAekZNVu8Cli7n
             mygrid.RowDefinitions.Add(RowDefinition2);
             // In the IngressLive edition the third row and the usage label and value are left out,
             // so the tooltip shows only the two version rows.
-            if (IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.IngressLive) mygrid.RowDefinitions.Add(RowDefinition3);
+            if (AppLib.IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.IngressLive) mygrid.RowDefinitions.Add(RowDefinition3);
 
-            var tkDevi1 = qMF1OMYdH2Q(AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.toolTip_DI.DeviceVersion1"), 0, 0);
-            var tvDevi1 = qMF1OMYdH2Q("- " + a, 0, 1);
-            var tkDevi2 = qMF1OMYdH2Q(AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.toolTip_DI.DeviceVersion2"), 1, 0);
-            var tvDev2 = qMF1OMYdH2Q("- " + b, 1, 1);
-            var tkDevi3 = qMF1OMYdH2Q(AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.toolTip_DI.DeviceUsage"), 3, 0);
-            var tvDev3 = qMF1OMYdH2Q(d == "0" ? "- " + AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.ToolTip_UserInfo.FaceSn") : "- " + AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.ToolTip_UserInfo.Templates"), 3, 1);
+            var tkDevi1 = TreeViewHelpers.ControlInvoker.qMF1OMYdH2Q(AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.toolTip_DI.DeviceVersion1"), 0, 0);
+            var tvDevi1 = TreeViewHelpers.ControlInvoker.qMF1OMYdH2Q("- " + a, 0, 1);
+            var tkDevi2 = TreeViewHelpers.ControlInvoker.qMF1OMYdH2Q(AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.toolTip_DI.DeviceVersion2"), 1, 0);
+            var tvDev2 = TreeViewHelpers.ControlInvoker.qMF1OMYdH2Q("- " + b, 1, 1);
+            var tkDevi3 = TreeViewHelpers.ControlInvoker.qMF1OMYdH2Q(AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.toolTip_DI.DeviceUsage"), 3, 0);
+            var tvDev3 = TreeViewHelpers.ControlInvoker.qMF1OMYdH2Q(d == "0" ? "- " + AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.ToolTip_UserInfo.FaceSn") : "- " + AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.ToolTip_UserInfo.Templates"), 3, 1);
 
             mygrid.Children.Add(tkDevi1);
             mygrid.Children.Add(tkDevi2);
-            if (IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.IngressLive) mygrid.Children.Add(tkDevi3);
+            if (AppLib.IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.IngressLive) mygrid.Children.Add(tkDevi3);
 
             mygrid.Children.Add(tvDevi1);
             mygrid.Children.Add(tvDev2);
-            if (IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.IngressLive) mygrid.Children.Add(tvDev3);
+            if (AppLib.IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.IngressLive) mygrid.Children.Add(tvDev3);
 
             return mygrid;
         }
@@ -324,7 +324,7 @@ namespace a74wBAekZNVu8Cli7n
             try
             {
                 TreeViewItem tvSer;
-                tvSer = YB2I083JXfADqShqnZ.I0y1P7KkHSa(AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.devgrp_dvname"), "Server", true, false);
+                tvSer = TreeViewHelpers.ControlInvoker.I0y1P7KkHSa(AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.devgrp_dvname"), "Server", true, false);
                 // The tag layout is id, name, then two extra fields. Group nodes below use the
                 // same four-slot layout.
                 tvSer.Tag = new object[]
@@ -387,7 +387,7 @@ namespace a74wBAekZNVu8Cli7n
                     // ADMS
                     if (Ingress.MainWindow.gAdmsDomainUrl != string.Empty && Ingress.MainWindow.gAdmsUsername != string.Empty && Ingress.MainWindow.gAdmsPassword != string.Empty)
                     {
-                        var tvADMS = YB2I083JXfADqShqnZ.I0y1P7KkHSa("STRING.FW_LABEL.Dev_ADMS_Group", "ADMS", true, false);
+                        var tvADMS = TreeViewHelpers.ControlInvoker.I0y1P7KkHSa("STRING.FW_LABEL.Dev_ADMS_Group", "ADMS", true, false);
                         tvADMS.Tag = new object[]
                         {
                             0,
@@ -400,11 +400,11 @@ namespace a74wBAekZNVu8Cli7n
                         // ADMS devices are chosen by their ConnectWay column, not by group, so a
                         // device may also appear under Server.
                         System.Data.DataRow[] rsss2 = b.Select("ConnectWay='ADMS'");
-                        jOl1satlLu7(tvADMS, rsss2.Length, "ADMS");           // ADMS
+                        TreeViewHelpers.ControlInvoker.jOl1satlLu7(tvADMS, rsss2.Length, "ADMS");           // ADMS
 
                         foreach (DataRow r2 in rsss2)
                         {
-                            YB2I083JXfADqShqnZ.nff1PRpJ6bp(tvADMS, r2);
+                            TreeViewHelpers.ControlInvoker.nff1PRpJ6bp(tvADMS, r2);
                         }
                         tvADMS.IsExpanded = true;
                     }
