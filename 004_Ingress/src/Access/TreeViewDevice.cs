@@ -39,7 +39,7 @@ namespace Ingress.Access
         public TreeViewDevice(GridControl gridControl1, DataTable dtRemove)
         {
             InitializeComponent();
-            HelpUI.InitializeWindow(this);
+            Helpers.AppHelper.InitializeWindow(this);
             this.grid = gridControl1;
             LoadMLS();
             this.dtRemove = dtRemove;

@@ -44,9 +44,9 @@ namespace Ingress.Access
 
         protected void PopulateMultilingual()
         {
-            Title = lib.clsFuncs.PopulateMultilangual("Select Doors");
-            btnOK.Content = lib.clsFuncs.PopulateMultilangual("OK");
-            btnCancel.Content = lib.clsFuncs.PopulateMultilangual("Cancel");
+            Title = AppLib.lib.clsFuncs.PopulateMultilangual("Select Doors");
+            btnOK.Content = AppLib.lib.clsFuncs.PopulateMultilangual("OK");
+            btnCancel.Content = AppLib.lib.clsFuncs.PopulateMultilangual("Cancel");
         }
 
         public void GenerateTreeView(bool isControllerFlag)
@@ -60,23 +60,23 @@ namespace Ingress.Access
                 // The last argument is true only when the user holds both the add and the remove
                 // rights.
                 if (UserPrivilege.AccessLevel.EditAccessGroup_AddAccessControl & UserPrivilege.AccessLevel.EditAccessGroup_RemoveAccessControl)
-                    treeItem = UIHelper.AddNewTreeViewItem(lib.clsFuncs.PopulateMultilangual("All doors"), "All doors", true, false, true);
+                    treeItem = UIHelper.AddNewTreeViewItem(AppLib.lib.clsFuncs.PopulateMultilangual("All doors"), "All doors", true, false, true);
                 else
-                    treeItem = UIHelper.AddNewTreeViewItem(lib.clsFuncs.PopulateMultilangual("All doors"), "All doors", true, false, false);
+                    treeItem = UIHelper.AddNewTreeViewItem(AppLib.lib.clsFuncs.PopulateMultilangual("All doors"), "All doors", true, false, false);
 
                 // The tag layout is [0] UID, [1] name, [2] parent group UID, [3] node kind, [4]
                 // extra flag. Checktreeview reads [3], and reads [4] only for nodes whose kind is
                 // "Doors".
-                treeItem.Tag = new object[] { "0", lib.clsFuncs.PopulateMultilangual("All Doors"), null, "All doors", 0 };
+                treeItem.Tag = new object[] { "0", AppLib.lib.clsFuncs.PopulateMultilangual("All Doors"), null, "All doors", 0 };
                 treeItem.ItemContainerStyle = FindResource("treeTemplate") as Style;
                 DoorTreeView.ItemContainerStyle = FindResource("treeTemplate1") as Style;
                 DoorTreeView.Items.Add(treeItem);
                 // This local shadows the dtDoor field, so inside this block dtDoor is the full
                 // door list, not the removal table.
-                using (DataTable dtDoor = lib.clsSQL.Door_Get())
+                using (DataTable dtDoor = AppLib.lib.clsSQL.Door_Get())
                 {
-                    using (DataTable dtDevice = lib.clsSQL.DoorDevice_Get())
-                    using (DataTable dtDoor_DoorGroup = lib.clsSQL.Door_GetDoorGroup())
+                    using (DataTable dtDevice = AppLib.lib.clsSQL.DoorDevice_Get())
+                    using (DataTable dtDoor_DoorGroup = AppLib.lib.clsSQL.Door_GetDoorGroup())
                     {
                         DataSet data = new DataSet();
                         data.Tables.Add(dtDoor_DoorGroup);
@@ -210,7 +210,7 @@ namespace Ingress.Access
             {
                 // Any exception ends the build here, and the tree keeps only the nodes added so
                 // far.
-                lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "TreeViewWindow.xaml.cs --> DoorTemplate()", "Exception", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "TreeViewWindow.xaml.cs --> DoorTemplate()", "Exception", ex.ToString());
             }
         }
 
@@ -445,7 +445,7 @@ namespace Ingress.Access
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "TreeViewWindow.xaml.cs --> btnOk_Click()", "Exception", ex.Message);
+                AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "TreeViewWindow.xaml.cs --> btnOk_Click()", "Exception", ex.Message);
             }
         }
 
@@ -487,7 +487,7 @@ namespace Ingress.Access
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "AccessGroup.xaml.cs --> SubDoor_Checked()", "Exception", ex.Message);
+                AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "AccessGroup.xaml.cs --> SubDoor_Checked()", "Exception", ex.Message);
 
             }
         }
