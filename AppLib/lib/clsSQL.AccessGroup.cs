@@ -10,11 +10,5 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("UPDATE accessgroup SET Name = @name, TimeSetID = @timeset WHERE AccessGroupID = @id",
                 P("@name", name, "@timeset", timeSetID.ToInt(), "@id", accessGroupID.ToInt()));
         }
-
-        /// <summary>The doors that have a verify type (DeviceID: the door, VerifyID: its verify type).</summary>
-        public static DataTable Access_VerifyType_GetVerifyMode()
-        {
-            return clsCommon.SQLDataTable("SELECT DoorID AS DeviceID, VerifyID FROM door WHERE VerifyID <> 0 ORDER BY DoorID");
-        }
     }
 }
