@@ -6,7 +6,6 @@ using AppLib.lib;
 using DevExpress.Xpf.Carousel;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using Ingress.core;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -48,7 +47,7 @@ namespace Ingress.systemsetting
 				this.chkShow.Content = clsFuncs.PopulateMultilangual("Show Password");
 
 				//Backup
-				if (IsDefaultLanguage)
+				if (IsDefault)
 					this.lblDBBackupPath.Text = clsFuncs.PopulateMultilangual("DB Backup Path");
 				else
 					this.lblDBBackupPath.Text = clsFuncs.PopulateMultilangual("db backup path");
@@ -236,7 +235,7 @@ namespace Ingress.systemsetting
 						// Only the encrypted string leaves this panel; the server's reply, unless
 						// it equals the client error constant, is forwarded as a command and
 						// followed by an audit entry.
-						string encryptconnstring = DatabaseManagement.Encrypt(locConnectionString);
+						string encryptconnstring = AppLib.core.DatabaseManagement.Encrypt(locConnectionString);
 						string returnstring = AppLib.core.Client.Client_ChangeServerDB(encryptconnstring);
 						if (returnstring != clsConst.Client_Err)
 						{
@@ -313,7 +312,7 @@ namespace Ingress.systemsetting
 										";Password=" + txtPassword1.Text.Trim() +
 										";Port=" + txtPort.Text.Trim() + ";";
 
-				if (DatabaseManagement.IsConnectionValid_ConnectionString(locConnectionString) == true)
+				if (AppLib.core.DatabaseManagement.IsConnectionValid_ConnectionString(locConnectionString) == true)
 				{
 					return true;
 				}
@@ -385,19 +384,19 @@ namespace Ingress.systemsetting
 				TreeViewItem TNTaskTreeView = new TreeViewItem();
 				// The table node carries a header checkbox wired to chk_Click, and its Tag holds
 				// the table constant and the storage ID for later lookup.
-				TNTaskTreeView.Header = lblTNTask.CheckBoxInHeader(chk_Click);
+				TNTaskTreeView.Header = Ingress.Classes.TreeViewControlHelper.CreateCheckHeader(lblTNTask, chk_Click);
 				TNTaskTreeView.Tag = new object[] { clsConst.TNTask_tbl, clsConst.systemsetting_Storage_ID };
 				TNTaskTreeView.ItemContainerStyle = this.FindResource("TreeViewNoExpandButtonandDisableCheckBox") as Style;
 				TNTaskTreeView.IsExpanded = true;
 
 				// The numeric value passed with each day is kept as written; the order of the
 				// values does not follow the order of the day names.
-				AddItem(TNTaskTreeView, 1, clsFuncs.PopulateMultilangual("Always"));
-				AddItem(TNTaskTreeView, 3, clsFuncs.PopulateMultilangual("Monday"));
-				AddItem(TNTaskTreeView, 2, clsFuncs.PopulateMultilangual("Tuesday"));
-				AddItem(TNTaskTreeView, 4, clsFuncs.PopulateMultilangual("Wednesday"));
-				AddItem(TNTaskTreeView, 5, clsFuncs.PopulateMultilangual("Thursday"));
-				AddItem(TNTaskTreeView, 7, clsFuncs.PopulateMultilangual("Friday"));
+				AddChildItem(TNTaskTreeView, 1, clsFuncs.PopulateMultilangual("Always"));
+				AddChildItem(TNTaskTreeView, 3, clsFuncs.PopulateMultilangual("Monday"));
+				AddChildItem(TNTaskTreeView, 2, clsFuncs.PopulateMultilangual("Tuesday"));
+				AddChildItem(TNTaskTreeView, 4, clsFuncs.PopulateMultilangual("Wednesday"));
+				AddChildItem(TNTaskTreeView, 5, clsFuncs.PopulateMultilangual("Thursday"));
+				AddChildItem(TNTaskTreeView, 7, clsFuncs.PopulateMultilangual("Friday"));
 
 				this.treeView.ItemContainerStyle = this.FindResource("TreeViewItemContent") as Style;
 				treeView.Items.Add(TNTaskTreeView);

@@ -3,7 +3,6 @@ using AppLib;
 using AppLib.Data;
 using AppLib.core;
 using AppLib.IngressLib;
-using FarsiLibrary.Win;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using System;
@@ -17,21 +16,16 @@ using System.Windows.Media.Animation;
 using DevExpress.XtraReports.UI;
 using System.ServiceProcess;
 using VideoOS.Platform;
-using VideoOS.Platform.Login;
 using System.Security;
 using DevExpress.Xpf.Printing;
-using DevExpress.Printing.Core;
 using DevExpress.XtraPrinting;
 using DevExpress.Xpf.Core;
-using VideoOS.Platform.SDK.UI.LoginDialog;
-using VideoOS.Platform.UI.Login;
 using System.Windows.Threading;
-using Ingress.rptdata;
-using Ingress.holidaypopup;
 using NAudio.Wave;
 using System.Threading;
 using Ingress.systemsetting;
 using Ingress;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.systemsetting
 {
