@@ -36,6 +36,12 @@ namespace Ingress.Access
             return item;
         }
 
+        /// <summary>A menu item with no action of its own, enabled or not.</summary>
+        public static MenuItem CreateMenu(string header, bool isEnabled)
+        {
+            return new MenuItem { Header = header, IsEnabled = isEnabled };
+        }
+
         /// <summary>Stores a folder's child count in its Tag[4] and shows it after its caption.</summary>
         public static void UpdateParentGroup(TreeViewItem folder, int count, string kind)
         {
