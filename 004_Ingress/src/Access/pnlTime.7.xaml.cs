@@ -87,7 +87,7 @@ namespace Ingress.Access
             if (se - ss < 0 && (se - ss != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 // A failed check returns before any database call, so one bad window saves
@@ -105,7 +105,7 @@ namespace Ingress.Access
             if (mens - smens < 0 && (mens - smens != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -120,7 +120,7 @@ namespace Ingress.Access
             if (tue - tus < 0 && (tue - tus != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -135,7 +135,7 @@ namespace Ingress.Access
             if (wedse - wedss < 0 && (wedse - wedss != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -150,7 +150,7 @@ namespace Ingress.Access
             if (thurse - thurss < 0 && (thurse - thurss != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -165,7 +165,7 @@ namespace Ingress.Access
             if (frie - fris < 0 && (frie - fris != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -180,7 +180,7 @@ namespace Ingress.Access
             if (sate - sats < 0 && (sate - sats != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                    IngressLib.SystemSettings.SoftwareName,
+                    AppLib.IngressLib.SystemSettings.SoftwareName,
                     MessageBoxButton.OK,
                     MessageBoxImage.Asterisk);
                 return false;
@@ -197,7 +197,7 @@ namespace Ingress.Access
             if (esunTime2ss - ssunTime2ss < 0 && (esunTime2ss - ssunTime2ss != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -231,7 +231,7 @@ namespace Ingress.Access
             if (emonTime2ss - smonTime2ss < 0 && (emonTime2ss - smonTime2ss != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -258,7 +258,7 @@ namespace Ingress.Access
             if (etueTime2ss - stueTime2ss < 0 && (etueTime2ss - stueTime2ss != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -285,7 +285,7 @@ namespace Ingress.Access
             if (ewedTime2ss - swedTime2ss < 0 && (ewedTime2ss - swedTime2ss != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -312,7 +312,7 @@ namespace Ingress.Access
             if (ethurTime2ss - sthurTime2ss < 0 && (ethurTime2ss - sthurTime2ss != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -339,7 +339,7 @@ namespace Ingress.Access
             if (efriTime2ss - sfriTime2ss < 0 && (efriTime2ss - sfriTime2ss != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -366,7 +366,7 @@ namespace Ingress.Access
             if (esatTime2ss - ssatTime2ss < 0 && (esatTime2ss - ssatTime2ss != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -395,7 +395,7 @@ namespace Ingress.Access
             if (esunTime3ss - ssunTime3ss < 0 && (esunTime3ss - ssunTime3ss != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -424,7 +424,7 @@ namespace Ingress.Access
             if (emonTime3ss - smonTime3ss < 0 && (emonTime3ss - smonTime3ss != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -451,7 +451,7 @@ namespace Ingress.Access
             if (etueTime3ss - stueTime3ss < 0 && (etueTime3ss - stueTime3ss != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -478,7 +478,7 @@ namespace Ingress.Access
             if (ewedTime3ss - swedTime3ss < 0 && (ewedTime3ss - swedTime3ss != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -505,7 +505,7 @@ namespace Ingress.Access
             if (ethurTime3ss - sthurTime3ss < 0 && (ethurTime3ss - sthurTime3ss != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -532,7 +532,7 @@ namespace Ingress.Access
             if (efriTime3ss - sfriTime3ss < 0 && (efriTime3ss - sfriTime3ss != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -559,7 +559,7 @@ namespace Ingress.Access
             if (esatTime3ss - ssatTime3ss < 0 && (esatTime3ss - ssatTime3ss != -(24 * 60) + 1))
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(base.GetType().FullName, "AccessTimeEnd>=AccessTimeStart"),
-                                          IngressLib.SystemSettings.SoftwareName,
+                                          AppLib.IngressLib.SystemSettings.SoftwareName,
                                           MessageBoxButton.OK,
                                           MessageBoxImage.Asterisk);
                 return false;
@@ -592,7 +592,7 @@ namespace Ingress.Access
             // order Sun through Sat. Each later first day starts the string one day earlier:
             // Monday gives Sat, Sun, Mon through Fri, and Tuesday gives Fri, Sat, Sun through Thu.
             // Reordering one line without the others would save windows under the wrong weekday.
-            switch (IngressLib.SystemSettings.FirstDayOfWeek)
+            switch (AppLib.IngressLib.SystemSettings.FirstDayOfWeek)
             {
                 case DayOfWeek.Sunday:
                     // Each piece is the Convert_ProperTimezone string of one field, start then

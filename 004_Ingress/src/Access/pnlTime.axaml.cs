@@ -24,7 +24,7 @@ namespace Ingress.Access
       // The mask depends on the system time format, so the same stored times display in 12-hour or
       // 24-hour form. Every day box and every tab box gets a mask in both branches. If a box is
       // added, add it to both lists.
-      if (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
+      if (AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
       {
         MaskHelper.SetMask(SunStartTime1, StringTable.Get(1871814));
         MaskHelper.SetMask(SunEndTime1, StringTable.Get(1871834));
@@ -217,7 +217,7 @@ namespace Ingress.Access
       sixThumbSlider7._SecondSlider.Visibility = Visibility.Visible;
 
       // The result is indexed in pairs per day, not one entry per day. See the calls below.
-      int[] daysOfWeek = clsFuncs.TimeZone_GetTimeZoneDayOfWeek(IngressLib.SystemSettings.FirstDayOfWeek);
+      int[] daysOfWeek = clsFuncs.TimeZone_GetTimeZoneDayOfWeek(AppLib.IngressLib.SystemSettings.FirstDayOfWeek);
       // The query returns one row per window, not per day. An empty table leaves every box, slider
       // and stored old value exactly as it was before this call.
       using (DataTable timeZones = clsSQL.Access_GetTimeZone_ByTimeSetID(lstrTSID.ToString()))
@@ -300,7 +300,7 @@ namespace Ingress.Access
 
           // This is the position table for the configured first day of the week. It is rebuilt on
           // every row, but its result depends only on that setting.
-          int[] dayValues = clsFuncs.TimeZone_GetValueDayOfWeek(IngressLib.SystemSettings.FirstDayOfWeek);
+          int[] dayValues = clsFuncs.TimeZone_GetValueDayOfWeek(AppLib.IngressLib.SystemSettings.FirstDayOfWeek);
           // Window 1 gets no per-day checkmarks from its flags. Only windows 2 and 3 are marked by
           // weekday.
           if (zoneNumber != 1)

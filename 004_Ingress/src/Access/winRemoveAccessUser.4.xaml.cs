@@ -250,7 +250,7 @@ namespace Ingress.Access
                     // waiting.
                     while (_status2 > 0)
                     {
-                        _status2 = IngressLib.SDK.clsSQL.ClientCmd_GetStatus_Str(_cmd);
+                        _status2 = AppLib.IngressLib.SDK.clsSQL.ClientCmd_GetStatus_Str(_cmd);
                         await Task.Delay(500);
                     }
                 }
@@ -270,7 +270,7 @@ namespace Ingress.Access
                     int _status2 = 1;
                     while (_status2 > 0)
                     {
-                        _status2 = IngressLib.SDK.clsSQL.ClientCmd_GetStatus_Str(_cmd2);
+                        _status2 = AppLib.IngressLib.SDK.clsSQL.ClientCmd_GetStatus_Str(_cmd2);
                         await Task.Delay(500);
                     }
                 }
@@ -358,7 +358,7 @@ namespace Ingress.Access
                                 int _status2 = 1;
                                 while (_status2 > 0)
                                 {
-                                    _status2 = IngressLib.SDK.clsSQL.ClientCmd_GetStatus_Str(_cmd_total.Remove(_cmd_total.Length - 1));
+                                    _status2 = AppLib.IngressLib.SDK.clsSQL.ClientCmd_GetStatus_Str(_cmd_total.Remove(_cmd_total.Length - 1));
                                     await Task.Delay(1000);
                                 }
                                 _cmd_total = "";
@@ -399,7 +399,7 @@ namespace Ingress.Access
                             int _status2 = 1;
                             while (_status2 > 0)
                             {
-                                _status2 = IngressLib.SDK.clsSQL.ClientCmd_GetStatus_Str(_cmd_total2.Remove(_cmd_total2.Length - 1));
+                                _status2 = AppLib.IngressLib.SDK.clsSQL.ClientCmd_GetStatus_Str(_cmd_total2.Remove(_cmd_total2.Length - 1));
                                 await Task.Delay(1000);
                             }
                             _cmd_total2 = "";
@@ -543,7 +543,7 @@ namespace Ingress.Access
                                 int _status2 = 1;
                                 while (_status2 > 0)
                                 {
-                                    _status2 = IngressLib.SDK.clsSQL.ClientCmd_GetStatus_Str(_cmd_total3.Remove(_cmd_total3.Length - 1));
+                                    _status2 = AppLib.IngressLib.SDK.clsSQL.ClientCmd_GetStatus_Str(_cmd_total3.Remove(_cmd_total3.Length - 1));
                                     await Task.Delay(1000);
                                 }
                                 _cmd_total3 = "";
@@ -620,7 +620,7 @@ namespace Ingress.Access
                             {
                                 while (nReturnBatchStatus > 0)
                                 {
-                                    nReturnBatchStatus = IngressLib.SDK.clsSQL.ClientCmd_GetStatus_Str(_cmd6.Remove(_cmd6.Length - 1));
+                                    nReturnBatchStatus = AppLib.IngressLib.SDK.clsSQL.ClientCmd_GetStatus_Str(_cmd6.Remove(_cmd6.Length - 1));
                                     if (nReturnBatchStatus > 0)
                                         await Task.Delay(500);
                                 }

@@ -311,7 +311,7 @@ namespace Ingress.Access
                 }
             }
             catch (Exception ex) {
-                 clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, AppLib.lib.clsConst.SystemLog_UpdateUserData, AppLib.lib.clsConst.SystemLog_ClassAndMethod, ex.ToString());
+                 clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, AppLib.lib.clsConst.SystemLog_UpdateUserData, AppLib.lib.clsConst.SystemLog_ClassAndMethod, ex.ToString());
                 // -1 marks failure to the caller. On success the value comes from
                 // ExecuteNonQueryAsync.
                 return -1;
@@ -337,7 +337,7 @@ namespace Ingress.Access
                 }
             }
             catch (Exception ex) {
-                AppLib.lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, cls_TransferAccess_AllowUser.SystemLog_UpdateUserData, cls_TransferAccess_AllowUser.SystemLog_classmethod, ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, cls_TransferAccess_AllowUser.SystemLog_UpdateUserData, cls_TransferAccess_AllowUser.SystemLog_classmethod, ex.ToString());
             }
 
             return dataTable;
@@ -404,7 +404,7 @@ namespace Ingress.Access
             }
             catch (Exception ex)
             {
-                AppLib.lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, AppLib.lib.clsConst.SystemLog_UpdateUserData, AppLib.lib.clsConst.SystemLog_classmethod, ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, AppLib.lib.clsConst.SystemLog_UpdateUserData, AppLib.lib.clsConst.SystemLog_classmethod, ex.ToString());
             }
             return dataTable;
         }

@@ -134,7 +134,7 @@ namespace Ingress.Access
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, "winAccessEvents>InitTask", "1065", ex.Message);
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "winAccessEvents>InitTask", "1065", ex.Message);
             }
         }
 
@@ -179,11 +179,11 @@ namespace Ingress.Access
             // made.
             if (_device.Count == 0 && !isADMS)
             {
-                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("No Employee have been selected"), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("No Employee have been selected"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
             else if (dt.Rows.Count == 0)
             {
-                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("No TimeZone have been selected"), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("No TimeZone have been selected"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
             else
             {
@@ -213,7 +213,7 @@ namespace Ingress.Access
 
                         // A setting of 0 or 1 means devices are handled one at a time on the
                         // worker thread, with progress after each device.
-                        if (IngressLib.SystemSettings.ConcurrentConnectSDK <= 1)
+                        if (AppLib.IngressLib.SystemSettings.ConcurrentConnectSDK <= 1)
                         {
                             foreach (DeviceInfo device in _device)
                             {
@@ -228,7 +228,7 @@ namespace Ingress.Access
                             // Caps the number of devices being talked to at once; with a setting
                             // of 3, at most 3 Machine_Action calls run together and the rest wait
                             // on the semaphore.
-                            using (var concurrencySemaphore = new SemaphoreSlim(IngressLib.SystemSettings.ConcurrentConnectSDK))
+                            using (var concurrencySemaphore = new SemaphoreSlim(AppLib.IngressLib.SystemSettings.ConcurrentConnectSDK))
                             {
                                 foreach (DeviceInfo device in _device)
                                 {
@@ -318,7 +318,7 @@ namespace Ingress.Access
                         if (iFailed > 0) strFailMsg = clsFuncs.PopulateMultilangual("Selected Devices transferred, Done.") + "\r\n\r\n" + clsFuncs.PopulateMultilangual("There have been {0} transfer failed ").Replace("{0}", iFailed.ToString());
                         else strFailMsg = clsFuncs.PopulateMultilangual("Selected Devices transferred, Done.");
 
-                        MainWindow.ShowMessageBox(strFailMsg, IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        MainWindow.ShowMessageBox(strFailMsg, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     };
                     bw.RunWorkerAsync();
                 }
@@ -393,7 +393,7 @@ namespace Ingress.Access
                     ShowCurrentUpdateStatus(device.DeviceName, clsFuncs.PopulateMultilangual("Disabling device..."), false);
                     // The device is disabled only when the working-status setting is on, but it is
                     // re-enabled later in every case.
-                    if (IngressLib.SystemSettings.IsEnableDeviceWorkingStatus) s_Device.EnableDevice(device.MachineNo, false);
+                    if (AppLib.IngressLib.SystemSettings.IsEnableDeviceWorkingStatus) s_Device.EnableDevice(device.MachineNo, false);
 
                     if (!isReplace)
                     {
@@ -437,7 +437,7 @@ namespace Ingress.Access
             {
                 ShowCurrentUpdateStatus(device.DeviceName, clsFuncs.PopulateMultilangual("Failed."), true);
                 iFailed += 1;
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, "winTransferDevice>Machine_Action", "1066", ex.ToString());
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "winTransferDevice>Machine_Action", "1066", ex.ToString());
             }
         }
 
@@ -503,7 +503,7 @@ namespace Ingress.Access
             {
                 ShowCurrentUpdateStatus("System", clsFuncs.PopulateMultilangual("Failed. (ADMS)"), true);
                 iFailed += 1;
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, "winTransferDevice>Machine_ADMS_Action", "1066", ex.ToString());
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "winTransferDevice>Machine_ADMS_Action", "1066", ex.ToString());
             }
 
             return iFailed;
@@ -525,7 +525,7 @@ namespace Ingress.Access
             }
             catch (Exception ex)
             {
-                AppLib.lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, "winTransferTimeSet>TimeSetList", "1059", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "winTransferTimeSet>TimeSetList", "1059", ex.ToString());
             }
             return dtTimeSetList;
         }
@@ -589,7 +589,7 @@ namespace Ingress.Access
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, "winTransferDevice>UpdatePbDevice", "1000", ex.ToString());
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "winTransferDevice>UpdatePbDevice", "1000", ex.ToString());
             }
         }
 
@@ -667,7 +667,7 @@ namespace Ingress.Access
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, "winTransferDevice>btnTransfer_Click", "1061", ex.ToString());
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "winTransferDevice>btnTransfer_Click", "1061", ex.ToString());
             }
         }
 
@@ -704,7 +704,7 @@ namespace Ingress.Access
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, "winPerson>CheckboxTreeView_PreviewMouseLeftButtonDown", "1005", ex.ToString());
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "winPerson>CheckboxTreeView_PreviewMouseLeftButtonDown", "1005", ex.ToString());
             }
         }
 
