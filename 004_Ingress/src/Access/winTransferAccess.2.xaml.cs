@@ -312,7 +312,7 @@ namespace Ingress.Access
                 }
             }
             catch (Exception ex) {
-                 clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, AppLib.lib.clsConst.SystemLog_UpdateUserData, AppLib.lib.clsConst.SystemLog_ClassAndMethod, ex.ToString());
+                 clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, AppLib.lib.clsConst.SystemLog_UpdateUserData, AppLib.lib.clsConst.SystemLog_ClassAndMethod, ex.ToString());
                 // -1 marks failure to the caller. On success the value comes from
                 // ExecuteNonQueryAsync.
                 return -1;
@@ -338,7 +338,7 @@ namespace Ingress.Access
                 }
             }
             catch (Exception ex) {
-                AppLib.lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, cls_TransferAccess_AllowUser.SystemLog_UpdateUserData, cls_TransferAccess_AllowUser.SystemLog_classmethod, ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, cls_TransferAccess_AllowUser.SystemLog_UpdateUserData, cls_TransferAccess_AllowUser.SystemLog_classmethod, ex.ToString());
             }
 
             return dataTable;
@@ -405,7 +405,7 @@ namespace Ingress.Access
             }
             catch (Exception ex)
             {
-                AppLib.lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, AppLib.lib.clsConst.SystemLog_UpdateUserData, AppLib.lib.clsConst.SystemLog_classmethod, ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, AppLib.lib.clsConst.SystemLog_UpdateUserData, AppLib.lib.clsConst.SystemLog_classmethod, ex.ToString());
             }
             return dataTable;
         }
