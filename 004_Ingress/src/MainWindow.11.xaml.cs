@@ -476,7 +476,7 @@ namespace Ingress
                 // The call is marshalled back onto the window's dispatcher, because the popup has
                 // to be created on the thread that owns the UI.
                 Dispatcher.Invoke(DispatcherPriority.Normal,
-                    new NewWindowThreadCallback(NewWindowThread), iddoor, new object[] { idVisualMap });
+                    new DoorMapDelegate(NewWindowThread), iddoor, new object[] { idVisualMap });
             }
             else
             {
