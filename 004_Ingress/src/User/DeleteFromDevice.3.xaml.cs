@@ -9,6 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
+using IngressLib = AppLib.IngressLib;
 
 
 namespace Ingress.User

@@ -330,7 +330,7 @@ namespace Ingress.User
                 string devicesId = string.Join(",", lstDevices);
 
                 List<string> lstDevicesSerialNo = new List<string>();
-                if (!String.IsNullOrWhiteSpace(devicesId)) lstDevicesSerialNo = Function.GetListDeviceSerialNoByMultipleDeviceID(devicesId);
+                if (!String.IsNullOrWhiteSpace(devicesId)) lstDevicesSerialNo = AppLib.Data.Function.GetListDeviceSerialNoByMultipleDeviceID(devicesId);
 
                 // The job stores serial numbers and user IDs separated by "?". For example,
                 // serials A1 and B2 give "A1?B2".

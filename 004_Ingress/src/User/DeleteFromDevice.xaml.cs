@@ -12,6 +12,7 @@ using AppLib.model;
 using DevExpress.Xpf.Grid;
 using Ingress.util;
 using WindowsFormsControlLibrary1;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
 {

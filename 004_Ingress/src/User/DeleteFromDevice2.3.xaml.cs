@@ -15,6 +15,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using ZkemClass = zkemkeeper.CZKEMClass;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User {
     public partial class DeleteFromDevice2 {

@@ -364,7 +364,7 @@ namespace Ingress.User
 		        // IDs "3" and "7" are joined as "3,7" and passed in one call, and the serial
 		        // numbers that come back are joined again with commas.
 		        if (!string.IsNullOrWhiteSpace(sIds))
-		            listSerialNo = Function.GetListDeviceSerialNoByMultipleDeviceID(sIds);
+		            listSerialNo = AppLib.Data.Function.GetListDeviceSerialNoByMultipleDeviceID(sIds);
 		        string OptDevice = string.Join(",", listSerialNo);
 		        string OptUser = string.Join(",", listUserCode);
 		        // Each data kind becomes a 1/0 flag. At least one must be 1, or no scheduler entry

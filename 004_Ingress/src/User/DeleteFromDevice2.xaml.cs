@@ -13,6 +13,7 @@ using VideoOS.Platform.Data;
 using AppLib.lib;
 using AppLib;
 using System.Windows.Controls;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
 {

@@ -15,6 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using TreeViewHelpers;
+using IngressLib = AppLib.IngressLib;
 #endregion
 namespace Ingress.User
 {
@@ -227,7 +228,7 @@ namespace Ingress.User
         
         private void Load_CboTime()
         {
-            this.recentuploadlist = Function.List_GetUserRecentTimeOption();
+            this.recentuploadlist = AppLib.Data.Function.List_GetUserRecentTimeOption();
             this.cboTimeOption.ItemsSource = this.recentuploadlist;
             this.cboTimeOption.DisplayMember = "TimeValue";
             this.cboTimeOption.ValueMember = "TimeKey";

@@ -14,6 +14,7 @@ using AppLib.lib;
 using AppLib.Data;
 using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.Editors;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
 {

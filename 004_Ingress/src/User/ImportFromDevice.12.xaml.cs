@@ -133,7 +133,7 @@ namespace Ingress.User {
                     // the server copies are written.
                     if (chkReplace.IsChecked == false) {
                         clsSQL.User_RemoveFPTemplate(strNumber, true);
-                        Function.User_BioTemplate_RemoveAll(strNumber, 1);
+                        AppLib.Data.Function.User_BioTemplate_RemoveAll(strNumber, 1);
                     }
                     // The match is case-insensitive and a plain substring, so "Ver 6.x" anywhere
                     // in the firmware string selects this branch. Firmware must not be null.
@@ -162,8 +162,8 @@ namespace Ingress.User {
                                 // Existing local fingerprint bio templates are cleared only when
                                 // the server actually returned rows. An empty server result leaves
                                 // local data untouched.
-                                if (Function.User_BioTemplate_Check_FP(strNumber)) {
-                                    Function.User_BioTemplate_RemoveAll(strNumber, 1);
+                                if (AppLib.Data.Function.User_BioTemplate_Check_FP(strNumber)) {
+                                    AppLib.Data.Function.User_BioTemplate_RemoveAll(strNumber, 1);
                                 }
                                 foreach (DataRow dFp in dBio.Rows) {
                                     // Only rows with BiodataType 1 are written. Other biometric
@@ -213,7 +213,7 @@ namespace Ingress.User {
                     strNumber = dr["UID"].ToString();
                     if (chkReplace.IsChecked == false) {
                         clsSQL.User_RemoveFPTemplate(strNumber, true);
-                        Function.User_BioTemplate_RemoveAll(strNumber, 1);
+                        AppLib.Data.Function.User_BioTemplate_RemoveAll(strNumber, 1);
                     }
 
                     if (objDevice.Firmware.ToLower().Contains("ver 6.")) {
@@ -248,8 +248,8 @@ namespace Ingress.User {
 
                         try {
                             if (dBio != null && dBio.Rows.Count > 0) {
-                                if (Function.User_BioTemplate_Check_FP(strNumber)) {
-                                    Function.User_BioTemplate_RemoveAll(strNumber, 1);
+                                if (AppLib.Data.Function.User_BioTemplate_Check_FP(strNumber)) {
+                                    AppLib.Data.Function.User_BioTemplate_RemoveAll(strNumber, 1);
                                 }
 
                                 foreach (DataRow dFp in dBio.Rows) {

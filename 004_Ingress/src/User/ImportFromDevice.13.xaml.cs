@@ -58,7 +58,7 @@ namespace Ingress.User
                     if (chkReplace.IsChecked == false)
                     {
                         clsSQL.User_RemoveFaceTemplate(strUserID);
-                        Function.User_BioTemplate_RemoveAll(strUserID, (int) clsCommon.BioType.Face);
+                        AppLib.Data.Function.User_BioTemplate_RemoveAll(strUserID, (int) clsCommon.BioType.Face);
                     }
 
                     // The firmware test is case-insensitive because the string is lowered first.
@@ -154,9 +154,9 @@ namespace Ingress.User
                             if (dtBio != null && dtBio.Rows.Count > 0)
                             {
                                 // has template
-                                if (Function.User_BioTemplate_Check_Face(strUserID))
+                                if (AppLib.Data.Function.User_BioTemplate_Check_Face(strUserID))
                                 {
-                                    Function.User_BioTemplate_RemoveAll(strUserID, (int)clsCommon.BioType.Face);
+                                    AppLib.Data.Function.User_BioTemplate_RemoveAll(strUserID, (int)clsCommon.BioType.Face);
                                 }
 
                                 foreach (DataRow dataRow in dtBio.Rows)

@@ -50,7 +50,7 @@ namespace Ingress.User
             admsPersonList = (List<AdmsPerson>) null;
           }
           else
-            personList = Function.GetAllUser_AwdmsDB();
+            personList = AppLib.Data.Function.GetAllUser_AwdmsDB();
           // A null or empty list returns the table with its columns but no rows.
           if ((personList != null ? (personList.Count > 0 ? 1 : 0) : 0) == 0)
             return this.dt;

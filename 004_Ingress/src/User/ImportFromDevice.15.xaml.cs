@@ -16,6 +16,7 @@ using AppLib;
 using AppLib.Data;
 using AppLib.Data.api;
 using AppLib.lib;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
 {

@@ -115,7 +115,7 @@ namespace Ingress.User
                             {
                                 UpdateUserInfo(text, text4, text5, num3, flag, issueDate, isUpdate: false, isRegisterNow: true);
                             }
-                            Function.User_UpdateIdAdms(text, text3, text6, "");
+                            AppLib.Data.Function.User_UpdateIdAdms(text, text3, text6, "");
                             array = null;
                         }
                         else
@@ -165,13 +165,13 @@ namespace Ingress.User
                         {
                             if (chkReplace.IsChecked == false)
                             {
-                                Function.User_BioTemplate_RemoveAll(text, 0);
+                                AppLib.Data.Function.User_BioTemplate_RemoveAll(text, 0);
                             }
                             // An existing face-photo template is cleared even when replacing is
                             // checked, so the face photo is always rewritten.
-                            if (Function.User_BioTemplate_Check_FacePhoto(text))
+                            if (AppLib.Data.Function.User_BioTemplate_Check_FacePhoto(text))
                             {
-                                Function.User_BioTemplate_RemoveAll(text, 0);
+                                AppLib.Data.Function.User_BioTemplate_RemoveAll(text, 0);
                             }
                             string personPhoto2 = admsPerson.personPhoto;
                             if (!string.IsNullOrEmpty(personPhoto2))
@@ -248,7 +248,7 @@ namespace Ingress.User
                             if (isFinger)
                             {
                                 clsSQL.User_RemoveFPTemplate(userID, true);
-                                Function.User_Palm_Remove(userID);
+                                AppLib.Data.Function.User_Palm_Remove(userID);
                             }
                         }
                         // Templates are looked up by the ADMS id, not the local id.
@@ -271,7 +271,7 @@ namespace Ingress.User
                             // Snapshot of the user's palms before any are added. Their ids are
                             // deleted only after every new palm was added, so old palms stay if
                             // any add fails.
-                            DataTable dataTable = Function.User_GetPalm(userID);
+                            DataTable dataTable = AppLib.Data.Function.User_GetPalm(userID);
                             int num = 0;
                             foreach (AdmsTemplateInfo item3 in admsBioTemplate.fpList)
                             {
@@ -282,7 +282,7 @@ namespace Ingress.User
                                     // false and it is tried again on the next template.
                                     if (!flag)
                                     {
-                                        if (Function.User_TemplateFp10_Check_FP(userID))
+                                        if (AppLib.Data.Function.User_TemplateFp10_Check_FP(userID))
                                         {
                                             if (clsSQL.User_RemoveFPTemplate(userID, true))
                                             {
@@ -298,7 +298,7 @@ namespace Ingress.User
                                 }
                                 if (isFinger && item3.version == "12.0")
                                 {
-                                    if (!Function.User_Palm_Add(userID, item3.template, item3.templateNoIndex))
+                                    if (!AppLib.Data.Function.User_Palm_Add(userID, item3.template, item3.templateNoIndex))
                                     {
                                         flag3 = false;
                                     }
@@ -320,7 +320,7 @@ namespace Ingress.User
                                 {
                                     // Drops the trailing comma: "4,7," becomes "4,7".
                                     text3 = text3.Remove(text3.Length - 1, 1);
-                                    Function.User_Palm_Remove_byId(text3);
+                                    AppLib.Data.Function.User_Palm_Remove_byId(text3);
                                 }
                                 // 6 to 10 palm templates count as two imported palms, and 0 to 5
                                 // count as one. More than 10 are not counted.

@@ -97,7 +97,7 @@ namespace Ingress.User
                                 dr["Sel"] = false;
                                 dr["WatchID"] = index;
                                 dr["UserID"] = clsFuncs.UserID_AutoCorrection(UserName);
-                                dr["UserName"] = Function.FromDeviceUsername(row["user_name"].ToString());
+                                dr["UserName"] = AppLib.Data.Function.FromDeviceUsername(row["user_name"].ToString());
                                 // Exact match on the raw device name, unlike the partial LIKE
                                 // checks above, so department details come only from an employee
                                 // whose full name equals it.

@@ -12,6 +12,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Threading;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
 {

@@ -328,7 +328,7 @@ namespace Ingress.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PopulateDepartment()
         {
-            V77nVIJN6b = Function.List_GetDepartment();
+            V77nVIJN6b = AppLib.Data.Function.List_GetDepartment();
 
             // With one department or none, picking or replacing a department is turned off.
             if (!(V77nVIJN6b.Count > 1))

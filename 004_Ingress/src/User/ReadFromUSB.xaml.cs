@@ -43,7 +43,7 @@ namespace Ingress.User
         {
             InitializeComponent();
 
-            IsDepartmentHaveSubChild = Function.IsDepartmentHaveSubChild();
+            IsDepartmentHaveSubChild = AppLib.Data.Function.IsDepartmentHaveSubChild();
 
             BuildTreeView_USB_ObjBioTemplate();
 

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows;
 using System.Windows.Markup;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
 {

@@ -75,7 +75,7 @@ namespace Ingress.User
                     // blank and the password check setting is on. A blank field skips the check.
                     if (objUserInfo.sPassword != txtPassword.Text.Trim() && txtPassword.Text.Trim() != string.Empty && SystemSettings.IsPasswordChecking)
                     {
-                        if (Function.CheckUserPassword(txtPassword.Text.Trim(), objUser.sUserID))
+                        if (AppLib.Data.Function.CheckUserPassword(txtPassword.Text.Trim(), objUser.sUserID))
                         {
                             MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("QdqobO5OjSVhPiwRkMZXmR0x905uH5+VkyADMZA9M2Z+hqFxZR+DiHuBU7ie0kSBbrE3XlzcWAE="), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                             return false;
@@ -84,7 +84,7 @@ namespace Ingress.User
 
                     if (txtEmployeeID.Text.Trim() != string.Empty && SystemSettings.IsEmpIdChecking)
                     {
-                        if (Function.CheckEmployeeID(txtEmployeeID.Text.Trim(), objUser.sUserID))
+                        if (AppLib.Data.Function.CheckEmployeeID(txtEmployeeID.Text.Trim(), objUser.sUserID))
                         {
                             MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("VeNdqz/wJVgCS7USwfX/9wY9mR4TPJDh0bRNIOTYW5PwdabbYMJxKwwW2t8g8/UmZsG2haUEpR03ct8YDq4+zA=="), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                             return false;
@@ -93,7 +93,7 @@ namespace Ingress.User
 
                     if (!string.IsNullOrEmpty(txtEmail.Text.Trim()))
                     {
-                        if (Function.CheckEmail(txtEmail.Text.Trim(), objUser.sUserID))
+                        if (AppLib.Data.Function.CheckEmail(txtEmail.Text.Trim(), objUser.sUserID))
                         {
                             MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("UQ0x33OEdE5aj24VdFRdYpLdWLENccLtCbK1vdCA0MjGRomlDA2AAClI4dKsK3FNV6HETLf8V4rZEPDMfLgWa7+BGlt4QvFm60LU2Cxe8sk="), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                             return false;
@@ -157,7 +157,7 @@ namespace Ingress.User
 
                     // With a comma decimal culture, "12.50" is stored as "12,50". The stored pay
                     // rate therefore follows the current culture's separator.
-                    if (Function.GetCultureComma() == true)
+                    if (AppLib.Data.Function.GetCultureComma() == true)
                     {
                         payRate = payRate.Replace('.', ',');
                     }

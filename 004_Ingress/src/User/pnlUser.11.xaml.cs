@@ -11,6 +11,7 @@ using DevExpress.Xpf.Docking;
 using AppLib;
 using AppLib.Data;
 using DevExpress.Xpf.Editors;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
 {
@@ -289,7 +290,7 @@ namespace Ingress.User
                         using (Stream input = new MemoryStream(bytes))
                         {
                             System.Drawing.Image objImage = System.Drawing.Image.FromStream(input);
-                            sText = Function.ReturnSaveJpeg(objImage, 50);
+                            sText = AppLib.Data.Function.ReturnSaveJpeg(objImage, 50);
                         }
                     }
 

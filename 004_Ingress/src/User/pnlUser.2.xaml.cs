@@ -9,6 +9,7 @@ using AppLib.model;
 using AppLib.lib;
 using AppLib;
 using System.ServiceModel;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
 {
@@ -100,27 +101,27 @@ namespace Ingress.User
             {
                 _listRoster = clsFuncs.List_GetAllRoster();
                 _listPayClass = clsFuncs.List_GetAllPayClass();
-                _lstAccessControl = Function.List_GetAllAccess();
-                _lstDpt = Function.List_GetDepartment();
+                _lstAccessControl = AppLib.Data.Function.List_GetAllAccess();
+                _lstDpt = AppLib.Data.Function.List_GetDepartment();
 
                 cboAccessGroup.ItemsSource = _lstAccessControl;
                 cboAccessGroup.DisplayMember = "accessName";
                 cboAccessGroup.ValueMember = "accessLic";
 
-                var lstDesignation = Function.GetAllSelection("Designation");
+                var lstDesignation = AppLib.Data.Function.GetAllSelection("Designation");
                 cboDesignation.ItemsSource = lstDesignation;
                 // EditValue is cleared before the multilingual pass so no earlier selection is
                 // carried over from a previous fill of the same list.
                 cboDesignation.EditValue = null;
                 Populate_Combobox_Multilangual(cboDesignation);
 
-                var lstNationality = Function.GetAllSelection("Nationality");
+                var lstNationality = AppLib.Data.Function.GetAllSelection("Nationality");
                 cboNationality.ItemsSource = lstNationality;
                 cboNationality.EditValue = null;
                 Populate_Combobox_Multilangual(cboNationality);
 
 
-                var _lstRace = Function.GetAllSelection("Race");
+                var _lstRace = AppLib.Data.Function.GetAllSelection("Race");
                 cboRace.ItemsSource = _lstRace;
                 cboRace.EditValue = null;
                 Populate_Combobox_Multilangual(cboRace);

@@ -52,7 +52,7 @@ namespace Ingress.User
 
             // The list is rebound on every call, so the selection must be set after the binding,
             // never before.
-            cboGender.ItemsSource = Function.List_GetGender();
+            cboGender.ItemsSource = AppLib.Data.Function.List_GetGender();
             cboGender.DisplayMember = "id";
             cboGender.ValueMember = "id";
             // Only an empty value clears the selection. Any other value, recognised or not,
@@ -121,7 +121,7 @@ namespace Ingress.User
                     // An empty string is stored when the pay rate fails User_PayRateCheck.
                     // Otherwise it is rounded to 3 or 2 places according to the system setting, so
                     // 12.3456 becomes 12.346 or 12.35.
-                    txtPayRate.Text = objUser.sPayRate = Function.User_PayRateCheck(dtblUser.Rows[0]["payRate"].ToString()) ? (SystemSettings.IsPayRate3DecimalPlaces ? clsFuncs.Convert_DBLToTwoDP(clsCommon.ToDouble(dtblUser.Rows[0]["payRate"].ToString()), 3) : clsFuncs.Convert_DBLToTwoDP(clsCommon.ToDouble(dtblUser.Rows[0]["payRate"].ToString()), 2)) : string.Empty;
+                    txtPayRate.Text = objUser.sPayRate = AppLib.Data.Function.User_PayRateCheck(dtblUser.Rows[0]["payRate"].ToString()) ? (SystemSettings.IsPayRate3DecimalPlaces ? clsFuncs.Convert_DBLToTwoDP(clsCommon.ToDouble(dtblUser.Rows[0]["payRate"].ToString()), 3) : clsFuncs.Convert_DBLToTwoDP(clsCommon.ToDouble(dtblUser.Rows[0]["payRate"].ToString()), 2)) : string.Empty;
                     txtPassword.Text = objUserInfo.sPassword = dtblUser.Rows[0]["Password"].ToString();
                     objUserInfo.iPrivilege = clsCommon.ToInt(dtblUser.Rows[0]["Privilege"]);
                     objUser.sRoster = dtblUser.Rows[0]["Roster"].ToString();
@@ -159,7 +159,7 @@ namespace Ingress.User
                     objUserInfo.UserVerifyType = clsCommon.ToInt(dtblUser.Rows[0]["verifyType"].ToString());
                     // This overwrites the value set from VerificationType above, so the verifyType
                     // column decides what cboVerifyType finally shows.
-                    cboVerifyType.EditValue = Function.Convert_DBToUserVerifyType(dtblUser.Rows[0]["verifyType"].ToString());
+                    cboVerifyType.EditValue = AppLib.Data.Function.Convert_DBToUserVerifyType(dtblUser.Rows[0]["verifyType"].ToString());
                     txtCard.Text = objUserInfo.sCardNo = dtblUser.Rows[0]["cardNo"].ToString();
 
                     // FP
@@ -168,7 +168,7 @@ namespace Ingress.User
                         // Only the Ingress build tags the fingerprint line. It ends in FP9 when
                         // enroll_exist passes the palm check and in FP otherwise. Other builds
                         // show just the ID and name.
-                        if (Function.User_Palm_Check(dtblUser.Rows[0]["enroll_exist"].ToString()))
+                        if (AppLib.Data.Function.User_Palm_Check(dtblUser.Rows[0]["enroll_exist"].ToString()))
                         {
                             txtFP9.Text = dtblUser.Rows[0]["userID"].ToString() + ", " + dtblUser.Rows[0]["name"].ToString() + ", FP9";
                         }

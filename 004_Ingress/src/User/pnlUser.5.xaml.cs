@@ -88,13 +88,13 @@ namespace Ingress.User
             try
             {
                 string[] arrLocale = clsFuncs.TimeZone_GetLanguageDayOfWeek(SystemSettings.FirstDayOfWeek);
-                grcOne.HeaderTemplate = Function.DayHeader(arrLocale[0]);
-                grcTwo.HeaderTemplate = Function.DayHeader(arrLocale[1]);
-                grcThree.HeaderTemplate = Function.DayHeader(arrLocale[2]);
-                grcFour.HeaderTemplate = Function.DayHeader(arrLocale[3]);
-                grcFive.HeaderTemplate = Function.DayHeader(arrLocale[4]);
-                grcSix.HeaderTemplate = Function.DayHeader(arrLocale[5]);
-                grcSeven.HeaderTemplate = Function.DayHeader(arrLocale[6]);
+                grcOne.HeaderTemplate = AppLib.Data.Function.DayHeader(arrLocale[0]);
+                grcTwo.HeaderTemplate = AppLib.Data.Function.DayHeader(arrLocale[1]);
+                grcThree.HeaderTemplate = AppLib.Data.Function.DayHeader(arrLocale[2]);
+                grcFour.HeaderTemplate = AppLib.Data.Function.DayHeader(arrLocale[3]);
+                grcFive.HeaderTemplate = AppLib.Data.Function.DayHeader(arrLocale[4]);
+                grcSix.HeaderTemplate = AppLib.Data.Function.DayHeader(arrLocale[5]);
+                grcSeven.HeaderTemplate = AppLib.Data.Function.DayHeader(arrLocale[6]);
 
                 // The month is always taken in the current year of the culture calendar, so a
                 // non-Gregorian year such as a Persian one stays consistent with g8bKM8Q7gP.

@@ -88,7 +88,7 @@ namespace Ingress.User
                         // ensures at least one entry was appended.
                         if (sFieldName.Length > 0)
                             sFieldName = sFieldName.Remove(sFieldName.Length - 2, 2);
-                        using (DataTable dtUser = Function.User_GetOthers(objUser.sUserID, sFieldName))
+                        using (DataTable dtUser = AppLib.Data.Function.User_GetOthers(objUser.sUserID, sFieldName))
                         {
                             foreach (DataRow dr in dtUserDefined.Rows)
                             {
@@ -464,13 +464,13 @@ namespace Ingress.User
             dtDate = DateTime.Today;
             dtTo = DateTime.Today;
 
-            Function.GetDateSelection(DateSelection.ThisMonth, ref dtDateCurMonth, ref dtToCurMonth);
-            Function.GetDateSelection(DateSelection.LastMonth, ref dtDateLastMonth, ref dtToLastMonth);
-            Function.GetDateSelection(DateSelection.NextMonth, ref dtDateNextMonth, ref dtToNextMonth);
-            Function.GetDateSelection(DateSelection.ThisWeek, ref dtDateThisWeek, ref dtToThisWeek);
-            Function.GetDateSelection(DateSelection.LastWeek, ref dtDateLastWeek, ref dtToLastWeek);
-            Function.GetDateSelection(DateSelection.Yesterday, ref dtDateYesterday, ref dtToYesterday);
-            Function.GetDateSelection(DateSelection.ThisYear, ref dtDateThisYear, ref dtToThisYear);
+            AppLib.Data.Function.GetDateSelection(DateSelection.ThisMonth, ref dtDateCurMonth, ref dtToCurMonth);
+            AppLib.Data.Function.GetDateSelection(DateSelection.LastMonth, ref dtDateLastMonth, ref dtToLastMonth);
+            AppLib.Data.Function.GetDateSelection(DateSelection.NextMonth, ref dtDateNextMonth, ref dtToNextMonth);
+            AppLib.Data.Function.GetDateSelection(DateSelection.ThisWeek, ref dtDateThisWeek, ref dtToThisWeek);
+            AppLib.Data.Function.GetDateSelection(DateSelection.LastWeek, ref dtDateLastWeek, ref dtToLastWeek);
+            AppLib.Data.Function.GetDateSelection(DateSelection.Yesterday, ref dtDateYesterday, ref dtToYesterday);
+            AppLib.Data.Function.GetDateSelection(DateSelection.ThisYear, ref dtDateThisYear, ref dtToThisYear);
 
             // The first match wins, so order matters. If two named ranges produce the same dates,
             // the one tested earlier is selected.
@@ -524,25 +524,25 @@ namespace Ingress.User
                         FromDate = DateTime.Now; ToDate = DateTime.Now;
                         break;
                     case clsConst.THISMONTH:
-                        Function.GetDateSelection(DateSelection.ThisMonth, ref FromDate, ref ToDate);
+                        AppLib.Data.Function.GetDateSelection(DateSelection.ThisMonth, ref FromDate, ref ToDate);
                         break;
                     case clsConst.LASTMONTH:
-                        Function.GetDateSelection(DateSelection.LastMonth, ref FromDate, ref ToDate);
+                        AppLib.Data.Function.GetDateSelection(DateSelection.LastMonth, ref FromDate, ref ToDate);
                         break;
                     case clsConst.NEXTMONTH:
-                        Function.GetDateSelection(DateSelection.NextMonth, ref FromDate, ref ToDate);
+                        AppLib.Data.Function.GetDateSelection(DateSelection.NextMonth, ref FromDate, ref ToDate);
                         break;
                     case clsConst.THISWEEK:
-                        Function.GetDateSelection(DateSelection.ThisWeek, ref FromDate, ref ToDate);
+                        AppLib.Data.Function.GetDateSelection(DateSelection.ThisWeek, ref FromDate, ref ToDate);
                         break;
                     case clsConst.LASTWEEK:
-                        Function.GetDateSelection(DateSelection.LastWeek, ref FromDate, ref ToDate);
+                        AppLib.Data.Function.GetDateSelection(DateSelection.LastWeek, ref FromDate, ref ToDate);
                         break;
                     case clsConst.YESTERDAY:
-                        Function.GetDateSelection(DateSelection.Yesterday, ref FromDate, ref ToDate);
+                        AppLib.Data.Function.GetDateSelection(DateSelection.Yesterday, ref FromDate, ref ToDate);
                         break;
                     case clsConst.THISYEAR:
-                        Function.GetDateSelection(DateSelection.ThisYear, ref FromDate, ref ToDate);
+                        AppLib.Data.Function.GetDateSelection(DateSelection.ThisYear, ref FromDate, ref ToDate);
                         break;
                 }
                 // If the text matches none of the cases, both pickers show the current moment.

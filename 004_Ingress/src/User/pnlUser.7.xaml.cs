@@ -330,7 +330,7 @@ namespace Ingress.User
                 // and end dates; only the explicit dates are checked for order.
                 if (sX8KqCR0TA.rdbDateSelection.IsChecked == true)
                 {
-                    Function.DateTime_Select(sX8KqCR0TA.cboDate.EditValue.ToString(), ref dtStart, ref dtEnd);
+                    AppLib.Data.Function.DateTime_Select(sX8KqCR0TA.cboDate.EditValue.ToString(), ref dtStart, ref dtEnd);
                 }
                 else
                 {

@@ -30,7 +30,7 @@ namespace Ingress.User
                 {
                     userid = objUser.sUserID,
                     employeeid = objUser.sEmployeeNo,
-                    name = Function.GetNameOrder(objUser.sFirstName,objUser.sLastName),
+                    name = AppLib.Data.Function.GetNameOrder(objUser.sFirstName,objUser.sLastName),
                     dept = objUser.sDepartment,
                     email = objUser.sEmail,
                     phone = objUser.sPhoneNo,

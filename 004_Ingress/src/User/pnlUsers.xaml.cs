@@ -12,6 +12,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Markup;
 using System.Windows.Threading;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
 {

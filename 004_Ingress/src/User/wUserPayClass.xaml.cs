@@ -12,7 +12,7 @@ namespace Ingress.User
             try
             {
                 this.InitializeComponent();
-                TreeViewHelpers.ControlInvoker.Apply(this);
+                Helpers.AppHelper.InitializeWindow(this);
                 this.Title = clsFuncs.PopulateMultilangual("کلاسه بندی کاربر ");
                 // The panel gets this window and the popup flag before ShowPanel_User, so both are
                 // already set when it loads the user.

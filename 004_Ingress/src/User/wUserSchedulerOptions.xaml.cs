@@ -13,6 +13,7 @@ using DevExpress.Xpf.Core;
 using TreeViewHelpers;
 using static AppLib.Data.Function;
 using static AppLib.lib.clsConst;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
 {

@@ -77,7 +77,7 @@ namespace Ingress.User
                         // Items are plain strings with no DisplayMember or ValueMember, so
                         // EditValue is the institution text itself. That is why fillEducation
                         // assigns Institution directly.
-                        List<string> lst = Function.GetAllSelection("Details", "EducationInstitute");
+                        List<string> lst = AppLib.Data.Function.GetAllSelection("Details", "EducationInstitute");
                         cboEdit6.ItemsSource = lst;
                         cboEdit6.EditValue = null;
                         // The combo's own IsEnabled value drives the clear-button placement

@@ -12,6 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using AppLib.IngressLib;
 using Data = AppLib.Data;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
 {

@@ -53,7 +53,7 @@ namespace Ingress.User
                     using (DataTable Department = clsSQL.Department_Get())
                     using (DataTable RosterList = clsSQL.Roster_All_Get())
                     using (DataTable PayClassList = clsSQL.PayClass_Get())
-                    using (DataTable UserVerifyType_Get = Function.UserVerifyType_Get())
+                    using (DataTable UserVerifyType_Get = AppLib.Data.Function.UserVerifyType_Get())
                     using (DataTable AccessGroup_Get = clsSQL.Access_GetTreeView(SystemSettings.UserRoleDepartment))
                     {
                         foreach (DataRow _Row in (Parent.gridControl1.ItemsSource as DataTable).Rows)
@@ -119,7 +119,7 @@ namespace Ingress.User
                         if (DeptInput.Length > 0)
                         {
                             DeptInput = DeptInput.Remove(DeptInput.Length - 2, 2);
-                            Function.RemoveDepartment_Batch(DeptInput);
+                            AppLib.Data.Function.RemoveDepartment_Batch(DeptInput);
                         }
                     }
                 }

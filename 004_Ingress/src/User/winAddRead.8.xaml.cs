@@ -42,7 +42,7 @@ namespace Ingress.User
             {
                 // The lightweight user table is loaded once and shared by every record in the
                 // loop. It is disposed as soon as the last record has been processed.
-                using (DataTable dtUser = Function.User_GetUser_light())
+                using (DataTable dtUser = AppLib.Data.Function.User_GetUser_light())
                 {
                     foreach (ReadUser userString in _read)
                     {

@@ -19,7 +19,7 @@ namespace Ingress.User
         public winCard()
         {
             InitializeComponent();
-            TreeViewHelpers.ControlInvoker.Apply(this);
+            Helpers.AppHelper.InitializeWindow(this);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -79,7 +79,7 @@ namespace Ingress.User
 			{
 				if (rdbDateSelection.IsChecked == true)
 				{
-					Function.DateTime_Select(cboDate.EditValue.ToString(), ref d1, ref d2);
+					AppLib.Data.Function.DateTime_Select(cboDate.EditValue.ToString(), ref d1, ref d2);
 				}
 				else
 				{

@@ -40,7 +40,7 @@ namespace Ingress.User
             iFpAddCnt = clsCommon.ToInt(clsSQL.UserInfo_GetSingleRecord(obj.sUserID, ConfigSet.clsConfig.USER_ID));
             // The name is converted to device form here because the create branch below sends it
             // as emp_name.
-            obj.sUsername = Function.ToDeviceUsername(obj.sUsername);
+            obj.sUsername = AppLib.Data.Function.ToDeviceUsername(obj.sUsername);
 
             string sSite = String.Empty;
 
@@ -211,7 +211,7 @@ namespace Ingress.User
                         // Only the first face entry is used, whatever drFace is. Its data is split
                         // into several templates, and each one is uploaded separately.
                         ObjFace objFace = this.obj.objFace[0];
-                        List<User_WDMS_Face_Model> lst_face_models = Function.WDMSFaceList(objFace.sTmpData);
+                        List<User_WDMS_Face_Model> lst_face_models = AppLib.Data.Function.WDMSFaceList(objFace.sTmpData);
 
                         int intCreateSuccessCount = 0;
 

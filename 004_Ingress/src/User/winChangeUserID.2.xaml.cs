@@ -194,8 +194,8 @@ namespace Ingress.User
                                             }
                                             else
                                             {
-                                                auditQuery = Function.ProcessQuery_Controller(sbAudit.ToString());
-                                                logQuery = Function.ProcessQuery_Controller(sbLog.ToString(), false);
+                                                auditQuery = AppLib.Data.Function.ProcessQuery_Controller(sbAudit.ToString());
+                                                logQuery = AppLib.Data.Function.ProcessQuery_Controller(sbLog.ToString(), false);
 
                                                 clsCommon.SQLUpdateCommand(auditQuery);
                                                 clsCommon.SQLUpdateCommand(logQuery);
@@ -219,8 +219,8 @@ namespace Ingress.User
                                         }
                                         else
                                         {
-                                            auditQuery = Function.ProcessQuery_Controller(sbAudit.ToString());
-                                            logQuery = Function.ProcessQuery_Controller(sbLog.ToString(), false);
+                                            auditQuery = AppLib.Data.Function.ProcessQuery_Controller(sbAudit.ToString());
+                                            logQuery = AppLib.Data.Function.ProcessQuery_Controller(sbLog.ToString(), false);
 
                                             clsCommon.SQLUpdateCommand(auditQuery);
                                             clsCommon.SQLUpdateCommand(logQuery);
@@ -329,7 +329,7 @@ namespace Ingress.User
             userIDint = clsCommon.ToInt(clsSQL.UserInfo_GetSingleRecord(obj.sUserID, "UserID"));
 
             // The name is cleaned before either device branch truncates or sends it.
-            obj.sUsername = Function.ToDeviceUsername(obj.sUsername); //#4576 remove unknown character
+            obj.sUsername = AppLib.Data.Function.ToDeviceUsername(obj.sUsername); //#4576 remove unknown character
             #region TFT
             if (ee.IsTFTMachine(vnMachineNumber))
             {

@@ -90,7 +90,7 @@ namespace Ingress.User
                     bSucceeded = await AppLib.Data.api.ADMSapi.LoginAsync(MainWindow.gAdmsUsername, MainWindow.gAdmsPassword, MainWindow.gAdmsDomainUrl);
                     if (bSucceeded == true)
                     {
-                        using (DataTable dt = Function.GetDevice_Awdms())
+                        using (DataTable dt = AppLib.Data.Function.GetDevice_Awdms())
                         {
                             for (int i = 0; i < dt.Rows.Count; i++)
                             {
@@ -116,7 +116,7 @@ namespace Ingress.User
                                     str_local_lastdownload = clsSQL.AuditData_GetLastDownload(sSerialno);
                                 }
 
-                                using (DataTable dt3 = sObjectCategory == "ETCOM" ? Function.GetAllAccTransaction(sSerialno, str_local_lastdownload, ref iLastRecordNo) : Function.GetAllAttTransaction(sSerialno, str_local_lastdownload, ref iLastRecordNo))
+                                using (DataTable dt3 = sObjectCategory == "ETCOM" ? AppLib.Data.Function.GetAllAccTransaction(sSerialno, str_local_lastdownload, ref iLastRecordNo) : AppLib.Data.Function.GetAllAttTransaction(sSerialno, str_local_lastdownload, ref iLastRecordNo))
                                 {
                                     sbTransLog.AppendLine("Transaction Log Running at " + DateTime.Now.ToString("hh:mm:ss tt"));
 
@@ -179,8 +179,8 @@ namespace Ingress.User
                                                     }
                                                     else
                                                     {
-                                                        sLog = Function.ProcessQuery(sQuery, true);
-                                                        sLog2 = Function.ProcessQuery(sQuery2, false);
+                                                        sLog = AppLib.Data.Function.ProcessQuery(sQuery, true);
+                                                        sLog2 = AppLib.Data.Function.ProcessQuery(sQuery2, false);
                                                         clsCommon.SQLUpdateCommand(sLog);
                                                         clsCommon.SQLUpdateCommand(sLog2);
                                                         sQuery = "";
@@ -228,7 +228,7 @@ namespace Ingress.User
                                                             }
                                                             else
                                                             {
-                                                                sLog = Function.ProcessQuery_Photo(sbPhotoLog.ToString());
+                                                                sLog = AppLib.Data.Function.ProcessQuery_Photo(sbPhotoLog.ToString());
                                                                 clsCommon.SQLUpdateCommand(sLog);
                                                                 sbPhotoLog.Clear();
                                                                 i_photo_record = 0;
@@ -253,8 +253,8 @@ namespace Ingress.User
                                         }
                                         else
                                         {
-                                            sLog = Function.ProcessQuery(sQuery, true);
-                                            sLog2 = Function.ProcessQuery(sQuery2, false);
+                                            sLog = AppLib.Data.Function.ProcessQuery(sQuery, true);
+                                            sLog2 = AppLib.Data.Function.ProcessQuery(sQuery2, false);
                                             clsCommon.SQLUpdateCommand(sLog);
                                             clsCommon.SQLUpdateCommand(sLog2);
                                             sQuery = "";
@@ -272,7 +272,7 @@ namespace Ingress.User
                                         }
                                         else
                                         {
-                                            sLog = Function.ProcessQuery_Photo(sbPhotoLog.ToString());
+                                            sLog = AppLib.Data.Function.ProcessQuery_Photo(sbPhotoLog.ToString());
                                             clsCommon.SQLUpdateCommand(sLog);
                                         }
                                         sbPhotoLog.Clear();

@@ -1419,7 +1419,7 @@ namespace Ingress.User
                                         Directory.CreateDirectory(sDeviceAccDir_MultiDevice);
                                     }
 
-                                    Function.CopyFilesRecursively(sDeviceAccDir, sDeviceAccDir_MultiDevice);
+                                    AppLib.Data.Function.CopyFilesRecursively(sDeviceAccDir, sDeviceAccDir_MultiDevice);
                                 }
                             }
                         }

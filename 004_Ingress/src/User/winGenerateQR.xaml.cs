@@ -54,7 +54,7 @@ namespace Ingress.User
             InitializeComponent();
             // Insert code required on object creation below this point.
 
-            usingEmployeeID = Function.SystemUserIDModeIsEmployeeID();
+            usingEmployeeID = AppLib.Data.Function.SystemUserIDModeIsEmployeeID();
 
             // Populate multilingual
             this.PopulateMultilangual();
@@ -299,7 +299,7 @@ namespace Ingress.User
             // follows usingEmployeeID, which is set in the constructor from
             // SystemUserIDModeIsEmployeeID. Both sources must agree, or the label and the ID shown
             // beside it will not match. The on-screen label uses usingEmployeeID only.
-            table.Rows[0].Cells[0].Text = ((SystemUserIDMode)Function.checkSystemUserIDMode()) == SystemUserIDMode.EmployeeID ? clsFuncs.PopulateMultilangual(currLangCode, "winGenerateQR_tblUserID") : clsFuncs.PopulateMultilangual(currLangCode, "winGenerateQR_tblEmployeeID");
+            table.Rows[0].Cells[0].Text = ((SystemUserIDMode)AppLib.Data.Function.checkSystemUserIDMode()) == SystemUserIDMode.EmployeeID ? clsFuncs.PopulateMultilangual(currLangCode, "winGenerateQR_tblUserID") : clsFuncs.PopulateMultilangual(currLangCode, "winGenerateQR_tblEmployeeID");
             table.Rows[1].Cells[0].Text = clsFuncs.PopulateMultilangual(currLangCode, "winGenerateQR_tblName");
             table.Rows[2].Cells[0].Text = clsFuncs.PopulateMultilangual(currLangCode, "winGenerateQR_tblDepartment");
             table.Rows[3].Cells[0].Text = clsFuncs.PopulateMultilangual(currLangCode, "winGenerateQR_tblEmail");

@@ -14,6 +14,7 @@ using AppLib.model;
 using AppLib.Data;
 using DevExpress.Xpf.Grid;
 using Ingress.model;
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.User
 {
     public partial class winMultipleChange : DXWindow
@@ -27,7 +28,7 @@ namespace Ingress.User
             #region CheckBox1
 
 
-            DoDeEmbk5L = Function.List_GetDepartment();
+            DoDeEmbk5L = AppLib.Data.Function.List_GetDepartment();
             cboDeptNoChild.ItemsSource = DoDeEmbk5L;
             cboDeptNoChild.DisplayMember = "DEPT_Name";
             cboDeptNoChild.ValueMember = "DEPT_NO";
@@ -115,7 +116,7 @@ namespace Ingress.User
         {
             #region Designation
 
-            List<string> lstDesignation = Function.GetAllSelection(HRLib.table.SelectionType.Designation);
+            List<string> lstDesignation = AppLib.Data.Function.GetAllSelection(HRLib.table.SelectionType.Designation);
             cboDesignation.ItemsSource = lstDesignation;
             // The value is cleared before SetFirstRowEmptyValue so the empty first row becomes the
             // shown state rather than any previous value.
@@ -126,7 +127,7 @@ namespace Ingress.User
 
             #region Nationality
 
-            List<string> lstNationality = Function.GetAllSelection(HRLib.table.SelectionType.Nationality);
+            List<string> lstNationality = AppLib.Data.Function.GetAllSelection(HRLib.table.SelectionType.Nationality);
             cboNationality.ItemsSource = lstNationality;
             cboNationality.EditValue = null;
             SetFirstRowEmptyValue(cboNationality);
@@ -135,7 +136,7 @@ namespace Ingress.User
 
             #region FieldOfStudy
 
-            List<string> lstFieldofStudy = Function.GetAllSelection(HRLib.table.SelectionType.FoS);
+            List<string> lstFieldofStudy = AppLib.Data.Function.GetAllSelection(HRLib.table.SelectionType.FoS);
             cboFieldofStudy.ItemsSource = lstFieldofStudy;
             cboFieldofStudy.EditValue = null;
             SetFirstRowEmptyValue(cboFieldofStudy);
@@ -144,7 +145,7 @@ namespace Ingress.User
 
             #region Race
 
-            List<string> lstRace = Function.GetAllSelection(HRLib.table.SelectionType.Race);
+            List<string> lstRace = AppLib.Data.Function.GetAllSelection(HRLib.table.SelectionType.Race);
             cboRace.ItemsSource = lstRace;
             cboRace.EditValue = null;
             SetFirstRowEmptyValue(cboRace);

@@ -264,7 +264,7 @@ namespace Ingress.User
                         {
                             // Decoding the string gives back exactly sourceFileBytes.
                             byte[] b2 = Convert.FromBase64String(photoBase64);
-                            photoBase64 = Function.ResizeImage(folderPath, b2, StringResource.Get(441400));
+                            photoBase64 = AppLib.Data.Function.ResizeImage(folderPath, b2, StringResource.Get(441400));
                         }
 
                         clsSQL.User_UpdatePhoto(userId, photoBase64);

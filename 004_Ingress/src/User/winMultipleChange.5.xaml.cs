@@ -113,7 +113,7 @@ namespace Ingress.User
                 strFieldOfStudy     = (cboFieldofStudy.EditValue ?? string.Empty).ToString().Trim();
                 strRace             = (cboRace.EditValue ?? string.Empty).ToString().Trim();
 
-                using (DataTable userDT = Function.User_GetMultipleChangeDisplay(strLogText2))
+                using (DataTable userDT = AppLib.Data.Function.User_GetMultipleChangeDisplay(strLogText2))
                 {
                     strRightText = strRightText + (chkDepartment.IsChecked == true ? " 15599565590565055500 " + gUsergroupID.ToString() + " 5500,5002" : string.Empty);
 
@@ -147,7 +147,7 @@ namespace Ingress.User
 
                     strLogText1 = strLogText1 + (chkPrivilege.IsChecked == true ? " 156565055605575505550 " + cboPrivilege.EditValue.ToString() + " 5500,5002" : string.Empty);
 
-                    string strVerifyType = Function.Convert_UserVerifyTypeStoreDB(cboVerifyType.EditValue.ToString().Trim());
+                    string strVerifyType = AppLib.Data.Function.Convert_UserVerifyTypeStoreDB(cboVerifyType.EditValue.ToString().Trim());
 
                     strLogText1 = strLogText1 + (chkVerifyType.IsChecked == true ? " 156555650606595570570505500 " + strVerifyType + " 5500,5002" : string.Empty);
 

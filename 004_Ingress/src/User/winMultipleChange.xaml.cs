@@ -8,6 +8,7 @@ using AppLib;
 using AppLib.lib;
 using AppLib.model;
 using AppLib.Data;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
 {
@@ -58,7 +59,7 @@ namespace Ingress.User
 
 			// Read before LoadCombo runs, because LoadCombo uses this flag to choose between the
 			// department tree picker and the flat combo.
-			_bSubDepartment = Function.IsDepartmentHaveSubChild();
+			_bSubDepartment = AppLib.Data.Function.IsDepartmentHaveSubChild();
 			// Cleared on every open so that a cancel left over from an earlier batch update does
 			// not carry into this one.
 			MainWindow.bBatchUpdateUserCancel = false;
@@ -141,7 +142,7 @@ namespace Ingress.User
 				cboPrivilege.ValueMember = "UsergroupName";
 				cboPrivilege.SelectedIndex = 0;
 
-				cboGender.ItemsSource = Function.List_GetGenderBatch();
+				cboGender.ItemsSource = AppLib.Data.Function.List_GetGenderBatch();
 				cboGender.DisplayMember = "Name";
 				// No SelectedIndex is set for gender or pay type, so these combos start with
 				// nothing selected.

@@ -540,7 +540,7 @@ namespace Ingress.User
                                 // Every other row is sent, including existing rows. isDelete is
                                 // passed through so the update call receives rows marked for
                                 // deletion.
-                                if (!Function.UpdateEducation(new ObjEducation()
+                                if (!AppLib.Data.Function.UpdateEducation(new ObjEducation()
                                 {
                                     Auto_no = obj.objEdu.Auto_no,
                                     UserId = obj.objEdu.UserId,
@@ -574,7 +574,7 @@ namespace Ingress.User
                                 oc.Year = clsCommon.ToInt(obj.txtYear.Text.Trim());
                                 oc.isDelete = obj.objCert.isDelete;
 
-                                if (!Function.UpdateCert(oc)) result = false;
+                                if (!AppLib.Data.Function.UpdateCert(oc)) result = false;
                             }
                         }
                         break;
@@ -597,7 +597,7 @@ namespace Ingress.User
                                 os.YearsofExperience = clsCommon.ToInt(obj.txtYearofExperience.Text.Trim());
                                 os.isDelete = obj.objSkill.isDelete;
 
-                                if (!Function.UpdateSkill(os)) result = false;
+                                if (!AppLib.Data.Function.UpdateSkill(os)) result = false;
                             }
                         }
                         break;
@@ -620,7 +620,7 @@ namespace Ingress.User
                                 ol.Written = clsCommon.ToInt(obj.txtWritten.Text.Trim());
                                 ol.isDelete = obj.objLanguage.isDelete;
 
-                                if (!Function.UpdateLanguage(ol)) result = false;
+                                if (!AppLib.Data.Function.UpdateLanguage(ol)) result = false;
                             }
                         }
                         break;
@@ -671,7 +671,7 @@ namespace Ingress.User
                                 oj.BriefJobFunction = obj.txtBriefJobFunction.Text.Trim();
                                 oj.isDelete = obj.objJob.isDelete;
 
-                                if (!Function.UpdateJob(oj)) result = false;
+                                if (!AppLib.Data.Function.UpdateJob(oj)) result = false;
                             }
                         }
                         break;
@@ -687,7 +687,7 @@ namespace Ingress.User
                                 string.IsNullOrEmpty(obj.txtRelation.Text.Trim())) { }
                             else
                             {
-                                if (!Function.UpdateFamily(new ObjFamily()
+                                if (!AppLib.Data.Function.UpdateFamily(new ObjFamily()
                                 {
                                     Auto_no = obj.objFam.Auto_no,
                                     UserId = obj.objFam.UserId,

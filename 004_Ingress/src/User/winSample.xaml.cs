@@ -18,6 +18,7 @@ using AppLib.Data;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
 {

@@ -107,7 +107,7 @@ namespace Ingress.User
             try
             {
                 string TA_Email = string.Empty;
-                using (DataTable dtSettings = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TimeAttendance))
+                using (DataTable dtSettings = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TimeAttendance))
                     if (dtSettings.Rows.Count > 0)
                     {
                         _ta_Email = dtSettings.Rows[0][clsWelbeRixAPISettings.Website].ToString();
@@ -145,7 +145,7 @@ namespace Ingress.User
         {
             try
             {
-                using (DataTable dtSettings = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VisitorManagement))
+                using (DataTable dtSettings = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VisitorManagement))
                     if (dtSettings.Rows.Count > 0)
                     {
                         _vms_Email = dtSettings.Rows[0][clsWelbeRixAPISettings.Website].ToString();
@@ -394,7 +394,7 @@ namespace Ingress.User
                                     foreach (UserModel item in objTTResult.result.InsufficientLicense)
                                     {
                                         UpdateProgress(update_progress, UploadProgress(++UploadedCount, AppLib.lib.clsCommon.ToInt(listUploadEmp.Count)));
-                                        ctrl.ShowCurrentUpdateStatus(SystemSettings.SoftwareName, Function.MultiLang_WelbeRixCloudAPIError("Insufficient License.") + "Cloud: " + AppLib.lib.clsFuncs.PopulateMultilangual("User [{~}] skipped.").Replace("{~}", item.userID), true, resultMsg);
+                                        ctrl.ShowCurrentUpdateStatus(SystemSettings.SoftwareName, AppLib.Data.Function.MultiLang_WelbeRixCloudAPIError("Insufficient License.") + "Cloud: " + AppLib.lib.clsFuncs.PopulateMultilangual("User [{~}] skipped.").Replace("{~}", item.userID), true, resultMsg);
                                     }
                                 }
                                 if (objTTResult.result.DuplicateUserIDSameCompany.Count > 0)
@@ -402,7 +402,7 @@ namespace Ingress.User
                                     foreach (UserModel item in objTTResult.result.DuplicateUserIDSameCompany)
                                     {
                                         UpdateProgress(update_progress, UploadProgress(++UploadedCount, AppLib.lib.clsCommon.ToInt(listUploadEmp.Count)));
-                                        ctrl.ShowCurrentUpdateStatus(SystemSettings.SoftwareName, Function.MultiLang_WelbeRixCloudAPIError("Duplicate User ID.") + "Cloud: " + AppLib.lib.clsFuncs.PopulateMultilangual("User [{~}] skipped.").Replace("{~}", item.userID), true, resultMsg);
+                                        ctrl.ShowCurrentUpdateStatus(SystemSettings.SoftwareName, AppLib.Data.Function.MultiLang_WelbeRixCloudAPIError("Duplicate User ID.") + "Cloud: " + AppLib.lib.clsFuncs.PopulateMultilangual("User [{~}] skipped.").Replace("{~}", item.userID), true, resultMsg);
                                     }
                                 }
                                 if (objTTResult.result.DuplicateEmailSameCompany.Count > 0)
@@ -410,7 +410,7 @@ namespace Ingress.User
                                     foreach (UserModel item in objTTResult.result.DuplicateEmailSameCompany)
                                     {
                                         UpdateProgress(update_progress, UploadProgress(++UploadedCount, AppLib.lib.clsCommon.ToInt(listUploadEmp.Count)));
-                                        ctrl.ShowCurrentUpdateStatus(SystemSettings.SoftwareName, Function.MultiLang_WelbeRixCloudAPIError("Duplicate Email.") + "Cloud: " + AppLib.lib.clsFuncs.PopulateMultilangual("User [{~}] skipped.").Replace("{~}", item.userID), true, resultMsg);
+                                        ctrl.ShowCurrentUpdateStatus(SystemSettings.SoftwareName, AppLib.Data.Function.MultiLang_WelbeRixCloudAPIError("Duplicate Email.") + "Cloud: " + AppLib.lib.clsFuncs.PopulateMultilangual("User [{~}] skipped.").Replace("{~}", item.userID), true, resultMsg);
                                     }
                                 }
                                 if (objTTResult.result.EmailExistOtherCompany.Count > 0)
@@ -418,7 +418,7 @@ namespace Ingress.User
                                     foreach (UserModel item in objTTResult.result.EmailExistOtherCompany)
                                     {
                                         UpdateProgress(update_progress, UploadProgress(++UploadedCount, AppLib.lib.clsCommon.ToInt(listUploadEmp.Count)));
-                                        ctrl.ShowCurrentUpdateStatus(SystemSettings.SoftwareName, Function.MultiLang_WelbeRixCloudAPIError("Email Exist in Other Company.") + "Cloud: " + AppLib.lib.clsFuncs.PopulateMultilangual("User [{~}] skipped.").Replace("{~}", item.userID), true, resultMsg);
+                                        ctrl.ShowCurrentUpdateStatus(SystemSettings.SoftwareName, AppLib.Data.Function.MultiLang_WelbeRixCloudAPIError("Email Exist in Other Company.") + "Cloud: " + AppLib.lib.clsFuncs.PopulateMultilangual("User [{~}] skipped.").Replace("{~}", item.userID), true, resultMsg);
                                     }
                                 }
                                 if (objTTResult.result.DuplicateUsersInList.Count > 0)
@@ -426,7 +426,7 @@ namespace Ingress.User
                                     foreach (UserModel item in objTTResult.result.DuplicateUsersInList)
                                     {
                                         UpdateProgress(update_progress, UploadProgress(++UploadedCount, AppLib.lib.clsCommon.ToInt(listUploadEmp.Count)));
-                                        ctrl.ShowCurrentUpdateStatus(SystemSettings.SoftwareName, Function.MultiLang_WelbeRixCloudAPIError("Duplicate User in List.") + "Cloud: " + AppLib.lib.clsFuncs.PopulateMultilangual("User [{~}] skipped.").Replace("{~}", item.userID), true, resultMsg);
+                                        ctrl.ShowCurrentUpdateStatus(SystemSettings.SoftwareName, AppLib.Data.Function.MultiLang_WelbeRixCloudAPIError("Duplicate User in List.") + "Cloud: " + AppLib.lib.clsFuncs.PopulateMultilangual("User [{~}] skipped.").Replace("{~}", item.userID), true, resultMsg);
                                     }
                                 }
                                 if (objTTResult.result.UserIDZero.Count > 0)
@@ -434,7 +434,7 @@ namespace Ingress.User
                                     foreach (UserModel item in objTTResult.result.UserIDZero)
                                     {
                                         UpdateProgress(update_progress, UploadProgress(++UploadedCount, AppLib.lib.clsCommon.ToInt(listUploadEmp.Count)));
-                                        ctrl.ShowCurrentUpdateStatus(SystemSettings.SoftwareName, Function.MultiLang_WelbeRixCloudAPIError("User ID is 0.") + "Cloud: " + AppLib.lib.clsFuncs.PopulateMultilangual("User [{~}] skipped.").Replace("{~}", item.userID), true, resultMsg);
+                                        ctrl.ShowCurrentUpdateStatus(SystemSettings.SoftwareName, AppLib.Data.Function.MultiLang_WelbeRixCloudAPIError("User ID is 0.") + "Cloud: " + AppLib.lib.clsFuncs.PopulateMultilangual("User [{~}] skipped.").Replace("{~}", item.userID), true, resultMsg);
                                     }
                                 }
                                 SuccessCount = SuccessCount + objTTResult.result.SuccessUser.Count;

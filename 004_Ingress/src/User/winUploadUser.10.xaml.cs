@@ -46,8 +46,8 @@ namespace Ingress.User
                 bool isAccessUserExisted = false;
                 List<string> no_acc_level = new List<string>();
 
-                string companyId = Function.GetDefaultAccessLevel_AwdmsDB();
-                int userCount = Function.GetUserCount_AwdmsDB();
+                string companyId = AppLib.Data.Function.GetDefaultAccessLevel_AwdmsDB();
+                int userCount = AppLib.Data.Function.GetUserCount_AwdmsDB();
                 // When access-user rows already exist, everyone is first removed from the default
                 // access level. New people are then never queued in no_acc_level for re-adding at
                 // the end.
@@ -60,7 +60,7 @@ namespace Ingress.User
                 {
                     isAccessUserExisted = false;
                 }
-                string defAccIdAWDMS = await Function.User_GetAWDMSAccessLevelIds();
+                string defAccIdAWDMS = await AppLib.Data.Function.User_GetAWDMSAccessLevelIds();
 
                 foreach (var item in _user)
                 {
@@ -72,7 +72,7 @@ namespace Ingress.User
                     // read for anyone.
                     if (userCount != 0)
                     {
-                        if (Function.CheckUserExist_AwdmsDB(item.sUserID))
+                        if (AppLib.Data.Function.CheckUserExist_AwdmsDB(item.sUserID))
                         {
                             var tempperson = await ADMSapi.GetPerson(item.sUserID);
                             if (tempperson != null)
@@ -87,7 +87,7 @@ namespace Ingress.User
                         }
                     }
 
-                    string accLevelIds = Function.User_GetAWDMSAccessLevelIdByAccessID(item.sAccGroup, defAccIdAWDMS);
+                    string accLevelIds = AppLib.Data.Function.User_GetAWDMSAccessLevelIdByAccessID(item.sAccGroup, defAccIdAWDMS);
                     // An empty card number is replaced by the stored card before the person is
                     // built. The later card checks therefore see the stored value.
                     item.sCardNo = item.sCardNo == "" ? tempCard : item.sCardNo;
@@ -100,7 +100,7 @@ namespace Ingress.User
                     {
                         companyId = ADMSapi.CompanyId,
                         pin = item.sUserID,
-                        name = !string.IsNullOrEmpty(item.name) ? item.name : (isKeep && !string.IsNullOrWhiteSpace(tempUsername)) ? tempUsername : Function.ToDeviceUsername(item.sUsername),
+                        name = !string.IsNullOrEmpty(item.name) ? item.name : (isKeep && !string.IsNullOrWhiteSpace(tempUsername)) ? tempUsername : AppLib.Data.Function.ToDeviceUsername(item.sUsername),
                         lastName = !string.IsNullOrEmpty(item.lastName) ? item.lastName : null,
                         mobilePhone = null,
                         email = null,
@@ -117,7 +117,7 @@ namespace Ingress.User
                     // A blank id from AddPerson falls back to the id read from the existing
                     // record. Only if both are blank is the person treated as failed below.
                     if (string.IsNullOrWhiteSpace(tempIdMasukan)) tempIdMasukan = id;
-                    Function.User_UpdateIdAdms(item.sUserID, tempUsername, tempIdMasukan, item.sIdAdms);
+                    AppLib.Data.Function.User_UpdateIdAdms(item.sUserID, tempUsername, tempIdMasukan, item.sIdAdms);
                     ADMSapi.SetPersonPrivilege(tempIdMasukan, item.iPrivilege.ToString());
 
                     // When isKeep is off, an empty access-level list still counts as a success,
@@ -279,11 +279,11 @@ namespace Ingress.User
                 if (is_Face)
                 {
                     // Marks face photo upload as started before polling begins.
-                    Function.UpdateFacePhotoUploadStatus(1);
+                    AppLib.Data.Function.UpdateFacePhotoUploadStatus(1);
                     var increment = 0;
                     while (true)
                     {
-                        using (var data = Function.GetADMSLogin())
+                        using (var data = AppLib.Data.Function.GetADMSLogin())
                         {
                             if (data != null && data.Rows.Count > 0)
                             {
@@ -351,7 +351,7 @@ namespace Ingress.User
                 List<AdmsTemplateInfo> first = new List<AdmsTemplateInfo>();
                 List<AdmsTemplateInfo> second = new List<AdmsTemplateInfo>();
 
-                var dtTempPersonnel = Function.TempPersonnel_GetUserInfo(objUser, 0, 0);
+                var dtTempPersonnel = AppLib.Data.Function.TempPersonnel_GetUserInfo(objUser, 0, 0);
                 if (dtTempPersonnel != null && dtTempPersonnel.Rows.Count > 0)
                 {
                     foreach (DataRow dr in dtTempPersonnel.Rows)

@@ -58,7 +58,7 @@ namespace Ingress.User
                 List<string> lstDeviceIDs = new List<string>();
                 // The lookup runs only for a non-empty ID string. In the all-devices case
                 // lstDeviceIDs stays empty, so sDeviceIDs is also empty.
-                if (!string.IsNullOrWhiteSpace(sDeviceID)) lstDeviceIDs = Function.GetListDeviceSerialNoByMultipleDeviceID(sDeviceID);
+                if (!string.IsNullOrWhiteSpace(sDeviceID)) lstDeviceIDs = AppLib.Data.Function.GetListDeviceSerialNoByMultipleDeviceID(sDeviceID);
                 string sDeviceIDs = string.Join(", ", lstDeviceIDs);
                 string sUserIDs = string.Join(", ", arrUserIDList);
 
@@ -163,8 +163,8 @@ namespace Ingress.User
                 using (DataTable dt_userFp10Data = (is_Fp) ? AppLib.lib.clsSQL.User_GetFPTemplate_UserList(sLog, false) : null)
                 using (DataTable dt_userFp11Data = (is_Fp) ? AppLib.lib.clsSQL.User_GetFPTemplate_UserList(sLog, true) : null)
                 using (DataTable dt_userFaceData = (is_Face) ? AppLib.lib.clsSQL.User_GetFaceTemplate_UserList(sLog) : null)
-                using (DataTable dt_BioData = (is_Fp || is_Face) ? Function.User_GetBioTemplateByUserID(sLog) : null)
-                using (DataTable dt_UserInfo = Function.User_GetUserInfo_UserList(sLog))
+                using (DataTable dt_BioData = (is_Fp || is_Face) ? AppLib.Data.Function.User_GetBioTemplateByUserID(sLog) : null)
+                using (DataTable dt_UserInfo = AppLib.Data.Function.User_GetUserInfo_UserList(sLog))
                 {
                     // Rows come from the user query, not from the grid order.
                     foreach (DataRow row in dt_UserInfo.Rows)
@@ -195,7 +195,7 @@ namespace Ingress.User
                         if (is_Access)
                         {
                             _enroll.sAccGroup = row[UserTable.AccGroupName].ToString();
-                            _enroll.UserVerifyType = clsCommon.ToInt(Function.Convert_DBToUserVerifyType(row[UserTable.UserVerifyType].ToString()));
+                            _enroll.UserVerifyType = clsCommon.ToInt(AppLib.Data.Function.Convert_DBToUserVerifyType(row[UserTable.UserVerifyType].ToString()));
 
                             // An empty group name, or a name not found in the access table, gives
                             // iUserGroup 0.
@@ -310,7 +310,7 @@ namespace Ingress.User
                             DataRow[] bioRows = dt_BioData.Select(@"bio_type = '9' and workcode = '" + row[UserTable.sUserID]?.ToString().Replace("'", "''") + "'");
                             for (int k = 0; k < bioRows.Length; k++)
                             {
-                                string _template = Function.User_GetSingleBioTemplate(bioRows[k]["template"].ToString());
+                                string _template = AppLib.Data.Function.User_GetSingleBioTemplate(bioRows[k]["template"].ToString());
                                 var item = new ObjBioTemplate()
                                 {
                                     template = _template,

@@ -52,7 +52,7 @@ namespace Ingress.User
                 {
                     bAddUser = false;
                     bUploadCard = false;
-                    _objUser.sUsername = Function.ToDeviceUsername(_objUser.sUsername);
+                    _objUser.sUsername = AppLib.Data.Function.ToDeviceUsername(_objUser.sUsername);
                     uploadCardSuccessList = "";
                     uploadCardFailedList = "";
                     ObjUserInfo objUser = _objUser;

@@ -69,7 +69,7 @@ namespace Ingress.User
                             var _objFace = user.objFace[0];
                             // The stored face data is split into separate template pieces, each
                             // posted on its own below.
-                            var list = Function.WDMSFaceList(_objFace.sTmpData);
+                            var list = AppLib.Data.Function.WDMSFaceList(_objFace.sTmpData);
                             var ctrlV = 0;
                             for (var pp = 0; pp < list.Count; pp++)
                             {
@@ -286,7 +286,7 @@ namespace Ingress.User
                             // The new token is kept in memory and written back with the connection
                             // settings for later sessions.
                             MainWindow.gWdmsToken = WDMSapi.Token;
-                            Function.WDMSUpdateToken(MainWindow.gWdmsDomainUrl, MainWindow.gWdmsUsername, MainWindow.gWdmsPassword, MainWindow.gWdmsToken);
+                            AppLib.Data.Function.WDMSUpdateToken(MainWindow.gWdmsDomainUrl, MainWindow.gWdmsUsername, MainWindow.gWdmsPassword, MainWindow.gWdmsToken);
                         }
                     }
                 }

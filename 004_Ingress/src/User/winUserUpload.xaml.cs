@@ -17,6 +17,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Net;
 using System.Net.Http;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
 {
