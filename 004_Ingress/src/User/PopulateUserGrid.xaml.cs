@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Ingress.Properties;
 using System.Collections;
-using Ingress.Helper;
 using AppLib;
 using AppLib.lib;
 using AppLib.IngressLib;

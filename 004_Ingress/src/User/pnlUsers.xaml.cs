@@ -3,7 +3,6 @@ using AppLib.lib;
 using AppLib.model;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
-using Ingress.SmartCard;
 using System;
 using System.Web.Script.Serialization;
 using System.Windows;

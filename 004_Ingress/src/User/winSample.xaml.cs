@@ -11,7 +11,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Charts;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpf.Printing;
-using DevExpress.Xpf.DocumentViewer;
 
 using AppLib;
 using AppLib.Data;
