@@ -8,7 +8,7 @@ namespace AppLib.model
         public DateTime DurationEnd { get; set; }
         public DateTime DurationStart { get; set; }
         public int FieldofStudy { get; set; }
-        public string Grade { get; set; }
+        public decimal Grade { get; set; }
         public string Institution { get; set; }
         public bool isDelete { get; set; }
         public string Location { get; set; }

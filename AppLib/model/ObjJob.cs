@@ -11,7 +11,7 @@ namespace AppLib.model
         public bool isDelete { get; set; }
         public DateTime JoinedDate { get; set; }
         public DateTime LeaveDate { get; set; }
-        public string MonthlySalary { get; set; }
+        public decimal MonthlySalary { get; set; }
         public string PositionLevel { get; set; }
         public string ReasonLeaving { get; set; }
         public string Role { get; set; }

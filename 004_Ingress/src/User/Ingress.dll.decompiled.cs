@@ -28,7 +28,7 @@ namespace Ingress.User
 			{
 				// float.Parse uses the current culture, not the binding culture, so a factor like
 				// "0.2" can fail and return null.
-				return ColorUtil.Lighten(value.ToString(), float.Parse(parameter.ToString()));
+				return Helpers.AppHelper.LightenColor(value.ToString(), float.Parse(parameter.ToString()));
 			}
 			catch
 			{
@@ -60,7 +60,7 @@ namespace Ingress.User
 			}
 			try
 			{
-				return ColorUtil.Darken(value.ToString(), float.Parse(parameter.ToString()));
+				return Helpers.AppHelper.DarkenColor(value.ToString(), float.Parse(parameter.ToString()));
 			}
 			catch
 			{
