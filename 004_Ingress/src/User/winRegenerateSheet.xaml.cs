@@ -59,7 +59,7 @@ namespace Ingress.User
             }
             catch (Exception exception)
             {
-                clsFuncs.WriteErrorLog(Ingressus.SystemSettings.ModuleName, "winRegenerateSheet.InitButtons", "EXCEPTION: winRegenerateSheet", exception.ToString());
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "winRegenerateSheet.InitButtons", "EXCEPTION: winRegenerateSheet", exception.ToString());
             }
         }
 

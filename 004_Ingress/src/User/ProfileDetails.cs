@@ -1,0 +1,8 @@
+namespace Ingress.User
+{
+    /// <summary>The kind of profile entry that winAddDetails edits.</summary>
+    public enum ProfileDetails
+    {
+        Education
+    }
+}
