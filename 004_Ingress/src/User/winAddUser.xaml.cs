@@ -203,7 +203,7 @@ namespace Ingress.User
                                             clsFuncs.PopulateMultilangual("WOULD_YOU_LIKE_TO_ISSUE_AN_ACCESS_CARD_FOR_THEM_NOW_");
                                         // Only the Hiper build adds the note that answering No
                                         // just buffers the new users for issuing cards later.
-                                        if (SoftwareType == TypeOfSoftware.Hiper)
+                                        if (SystemSettings.SoftwareType == TypeOfSoftware.Hiper)
                                         {
                                             strMsgEnrollCard += "\n\" " + clsFuncs.PopulateMultilangual("'NO'_WILL_JUST_BUFFER_THEM_FOR_LATER_ISSUANCE") + " \"";
                                         }
