@@ -102,7 +102,7 @@ namespace Ingress.User
             {
                 // The header template is rebuilt each time to show the new state and to rewire the
                 // click handler.
-                gridControl1.Columns[0].HeaderTemplate = Biscuit.DevExpress.CheckEditHeader(status, ViewSelectAllRows_MouseDown);
+                gridControl1.Columns[0].HeaderTemplate = clsFuncs.PopulateHeaderckeckedBoxWithMouseEvent(status, ViewSelectAllRows_MouseDown);
 
             }
             catch(Exception er)

@@ -32,7 +32,7 @@ namespace Ingress.User
             MultilanguageSetup();
             // Window settings are applied after InitializeComponent, since they act on the loaded
             // window.
-            clsFuncs.ApplyWindowSettings(this);
+            Helpers.AppHelper.InitializeWindow(this);
             DataContext = MainWindow.objMainWindow;
             gridControl1.ItemsSource = dtData;
             // The header starts unchecked because no row is assumed ticked on load.

@@ -14,7 +14,7 @@ namespace Ingress.User
         public winRegenerateSheet()
         {
             InitializeComponent();
-            DateSelection.ApplyWindowSettings(this);
+            Helpers.AppHelper.InitializeWindow(this);
             DataContext = MainWindow.objMainWindow;
             Init();
             InitButtons();

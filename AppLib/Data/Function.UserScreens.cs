@@ -1,4 +1,5 @@
 using System;
+using AppLib.IngressLib;
 
 namespace AppLib.Data
 {
@@ -11,8 +12,14 @@ namespace AppLib.Data
         /// </summary>
         public static void DateTime_Select(string selection, ref DateTime dateFrom, ref DateTime dateTo)
         {
-            if (Enum.TryParse(selection, true, out DateSelection preset) && !int.TryParse(selection, out _))
+            if (System.Enum.TryParse(selection, true, out DateSelection preset) && !int.TryParse(selection, out _))
                 GetDateSelection(preset, ref dateFrom, ref dateTo);
+        }
+
+        /// <summary>How users are identified (SystemUserIDMode's value), as winGenerateQR reads it.</summary>
+        public static int checkSystemUserIDMode()
+        {
+            return (int)SystemSettings.SystemUserIDMode;
         }
     }
 }
