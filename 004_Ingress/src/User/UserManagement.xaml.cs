@@ -264,7 +264,7 @@ namespace Ingress.User
             try
             {
                 if (IsEdit) return;
-                if ((e.LeftButton == MouseButtonState.Pressed) && !lclFuncs.IsMouseOverScrollbar(sender, e.GetPosition(sender as IInputElement)))
+                if ((e.LeftButton == MouseButtonState.Pressed) && !clsCommon.IsVerticalScrollBar(sender, e.GetPosition(sender as IInputElement)))
                 {
                     // Get the current mouse position 
                     Point mousePos = e.GetPosition(this.UserTreeView);
@@ -276,7 +276,7 @@ namespace Ingress.User
                         // IsSelect is true only between PreviewMouseDown and PreviewMouseUp. A
                         // stale button state reported after a dialog therefore cannot start a
                         // drag.
-                        if (MainWindow.YPMBulAOhq != null && lclFuncs.IsMouseOverTarget(sender, e.GetPosition(sender as IInputElement)) && IsSelect)
+                        if (MainWindow.YPMBulAOhq != null && clsCommon.IsHeaderItem(sender, e.GetPosition(sender as IInputElement)) && IsSelect)
                         {
                             // The "All Users" root can never be dragged.
                             if ((((object[])MainWindow.YPMBulAOhq.Tag)[0]).ToString() ==
@@ -1076,27 +1076,27 @@ namespace Ingress.User
 
             #region Right Click Menu All Users
 
-            MenuItem addDepartmentMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("addDepartment"),
+            MenuItem addDepartmentMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("addDepartment"),
                 AddNewDepartmentButton_Click,
                 SystemSettings.UserRoleDepartment == clsFuncs.const_UserGroup_AllUsers ? isAddDepartment : false);
 
-            MenuItem deleteDepartmentMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("deleteDepartment"), false);
+            MenuItem deleteDepartmentMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("deleteDepartment"), false);
 
-            MenuItem addUserMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("addUser"),
+            MenuItem addUserMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("addUser"),
                 AddNewUserButton_Click,
                 SystemSettings.UserRoleDepartment == clsFuncs.const_UserGroup_AllUsers ? isAdd : false);
 
-            MenuItem removeUserFromMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("toolStrip_Remove"), true);
-            MenuItem removeFromCameraMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("removeFromCamera"), RemoveFromCameraButton_Click,
+            MenuItem removeUserFromMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("toolStrip_Remove"), true);
+            MenuItem removeFromCameraMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("removeFromCamera"), RemoveFromCameraButton_Click,
                 isRemoveCurrentUser);
-            MenuItem removeFromDeviceMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("removeFromDevice"), RemoveFromDeviceButton_Click,
+            MenuItem removeFromDeviceMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("removeFromDevice"), RemoveFromDeviceButton_Click,
                 isRemoveDeviceUser);
 
-            MenuItem uploadUsersMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("menu_File_Upload"), UploadUserButton_Click, isUploadUser);
-            MenuItem exportUsersMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("wUserPermissionCaption3"), ExportUserButton_Click, isExportUser);
+            MenuItem uploadUsersMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("menu_File_Upload"), UploadUserButton_Click, isUploadUser);
+            MenuItem exportUsersMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("wUserPermissionCaption3"), ExportUserButton_Click, isExportUser);
 
-            MenuItem userEditMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("Rename"), false);
-            MenuItem refreshMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("refresh"), RefreshButton_Click, true);
+            MenuItem userEditMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("Rename"), false);
+            MenuItem refreshMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("refresh"), RefreshButton_Click, true);
 
             mRoot = new ContextMenu();
             mRoot.Items.Add(addDepartmentMenuItem);
@@ -1117,23 +1117,23 @@ namespace Ingress.User
 
             #region Right Click Menu Department
 
-            MenuItem addDepartMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("addDepartment"),
+            MenuItem addDepartMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("addDepartment"),
                 AddNewDepartmentButton_Click, isAddDepartment);
-            MenuItem deleteDepartMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("deleteDepartment"),
+            MenuItem deleteDepartMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("deleteDepartment"),
                 RemoveDepartmentButton_Click, isRemoveDepartment);
-            MenuItem backColorMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("toolstrpBackColor"), EditBackgroundColor_Click, isUploadDepartment);
+            MenuItem backColorMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("toolstrpBackColor"), EditBackgroundColor_Click, isUploadDepartment);
 
-            MenuItem addDepartUserMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("addUser"), AddNewUserButton_Click, isAdd);
-            MenuItem removeDepartUserFromMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("toolStrip_Remove"), true);
-            MenuItem removeDepartFromCameraMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("removeFromCamera"),
+            MenuItem addDepartUserMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("addUser"), AddNewUserButton_Click, isAdd);
+            MenuItem removeDepartUserFromMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("toolStrip_Remove"), true);
+            MenuItem removeDepartFromCameraMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("removeFromCamera"),
                 RemoveFromCameraButton_Click, isRemoveCurrentUser);
-            MenuItem removeDepartFromDeviceMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("removeFromDevice"),
+            MenuItem removeDepartFromDeviceMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("removeFromDevice"),
                 RemoveFromDeviceButton_Click, isRemoveDeviceUser);
 
-            MenuItem uploadUserMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("menu_File_Upload"), UploadUserButton_Click, isUploadUser);
-            MenuItem exportUserMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("wUserPermissionCaption3"), ExportUserButton_Click, isExportUser);
-            MenuItem depEditMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("Rename"), BtnEdtName_Click, isEditDepartment);
-            MenuItem refreshAllMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("refresh"), RefreshButton_Click, true);
+            MenuItem uploadUserMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("menu_File_Upload"), UploadUserButton_Click, isUploadUser);
+            MenuItem exportUserMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("wUserPermissionCaption3"), ExportUserButton_Click, isExportUser);
+            MenuItem depEditMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("Rename"), BtnEdtName_Click, isEditDepartment);
+            MenuItem refreshAllMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("refresh"), RefreshButton_Click, true);
 
             mDepartment = new ContextMenu();
             mDepartment.Items.Add(addDepartMenuItem);
@@ -1154,24 +1154,24 @@ namespace Ingress.User
 
             #region without any user rights
 
-            MenuItem addNoRightDepartmentMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("addDepartment"),
+            MenuItem addNoRightDepartmentMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("addDepartment"),
                 AddNewDepartmentButton_Click, isAddDepartment);
-            MenuItem deleteNoRightDepartmentMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("deleteDepartment"),
+            MenuItem deleteNoRightDepartmentMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("deleteDepartment"),
                 RemoveDepartmentButton_Click,
                false);
-            MenuItem backColorMenuNoRightItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("toolstrpBackColor"), EditBackgroundColor_Click, false);
+            MenuItem backColorMenuNoRightItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("toolstrpBackColor"), EditBackgroundColor_Click, false);
 
-            MenuItem addNoRightUserMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("addUser"), AddNewUserButton_Click, isAdd);
-            MenuItem removeNoRightUserFromMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("toolStrip_Remove"), true);
-            MenuItem removeNoRightFromCameraMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("removeFromCamera"),
+            MenuItem addNoRightUserMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("addUser"), AddNewUserButton_Click, isAdd);
+            MenuItem removeNoRightUserFromMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("toolStrip_Remove"), true);
+            MenuItem removeNoRightFromCameraMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("removeFromCamera"),
                 RemoveFromCameraButton_Click, isRemoveCurrentUser);
-            MenuItem removeNoRightFromDeviceMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("removeFromDevice"),
+            MenuItem removeNoRightFromDeviceMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("removeFromDevice"),
                 RemoveFromDeviceButton_Click, isRemoveDeviceUser);
 
-            MenuItem uploadNoRightUserMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("menu_File_Upload"), UploadUserButton_Click, isUploadUser);
-            MenuItem exportNoRightUserMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("wUserPermissionCaption3"), ExportUserButton_Click, isExportUser);
-            MenuItem editNoRightDepartmentMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("Rename"), BtnEdtName_Click, isEditDepartment);
-            MenuItem refreshAllNoRightMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("refresh"), RefreshButton_Click, true);
+            MenuItem uploadNoRightUserMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("menu_File_Upload"), UploadUserButton_Click, isUploadUser);
+            MenuItem exportNoRightUserMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("wUserPermissionCaption3"), ExportUserButton_Click, isExportUser);
+            MenuItem editNoRightDepartmentMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("Rename"), BtnEdtName_Click, isEditDepartment);
+            MenuItem refreshAllNoRightMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("refresh"), RefreshButton_Click, true);
 
             mNoRightDepartment = new ContextMenu();
             mNoRightDepartment.Items.Add(addNoRightDepartmentMenuItem);
@@ -1192,21 +1192,21 @@ namespace Ingress.User
 
             #region Right Click Menu User
 
-            MenuItem userAddDepartmentMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("addDepartment"), false);
-            MenuItem userDeleteDepartmentMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("deleteDepartment"), false);
-            MenuItem userAddUserMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("addUser"), false);
+            MenuItem userAddDepartmentMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("addDepartment"), false);
+            MenuItem userDeleteDepartmentMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("deleteDepartment"), false);
+            MenuItem userAddUserMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("addUser"), false);
 
-            MenuItem userRemoveFromMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("toolStrip_Remove"), isRemoveCurrentUser);
-            MenuItem userRemoveFromCameraMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("removeFromCamera"),
+            MenuItem userRemoveFromMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("toolStrip_Remove"), isRemoveCurrentUser);
+            MenuItem userRemoveFromCameraMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("removeFromCamera"),
                 RemoveFromCameraButton_Click, isRemoveCurrentUser);
-            MenuItem userRemoveFromDeviceMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("removeFromDevice"),
+            MenuItem userRemoveFromDeviceMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("removeFromDevice"),
                 RemoveFromDeviceButton_Click, isRemoveDeviceUser);
 
-            MenuItem userUploadMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("menu_File_Upload"), UploadUserButton_Click, isUploadUser);
-            MenuItem userExportMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("wUserPermissionCaption3"), ExportUserButton_Click, isExportUser);
+            MenuItem userUploadMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("menu_File_Upload"), UploadUserButton_Click, isUploadUser);
+            MenuItem userExportMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("wUserPermissionCaption3"), ExportUserButton_Click, isExportUser);
 
-            MenuItem userEditMenuItem3 = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("Rename"), BtnEdtName_Click, isEdit);
-            MenuItem refreshDefaultMenuItem = lclFuncs.AddNewMenuItem(clsFuncs.PopulateMultilangual("refresh"), RefreshButton_Click, true);
+            MenuItem userEditMenuItem3 = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("Rename"), BtnEdtName_Click, isEdit);
+            MenuItem refreshDefaultMenuItem = clsFuncs.CreateMenuItem(clsFuncs.PopulateMultilangual("refresh"), RefreshButton_Click, true);
 
             mUser = new ContextMenu();
             mUser.Items.Add(userAddDepartmentMenuItem);
