@@ -994,7 +994,7 @@ namespace Ingress.User
                 IsChangeSoftwareLanguage = false;
             }
             newDepartment.ShowPanel();
-            ((ContentItem)MainWindow.ContentItemParent).Content = newDepartment;
+            ((ContentItem)MainWindow.layoutPanel_Inner).Content = newDepartment;
         }
 
         private void LoadUserGroup()
@@ -1003,7 +1003,7 @@ namespace Ingress.User
                 newUser = new pnlUser();
 
             newUser.ShowPanel();
-            ((ContentItem)MainWindow.ContentItemParent).Content = newUser;
+            ((ContentItem)MainWindow.layoutPanel_Inner).Content = newUser;
         }
 
         private void LoadUserSchedular()
@@ -1011,7 +1011,7 @@ namespace Ingress.User
             this.Cursor = Cursors.Wait;
             if (myPanelUserScheduler == null)
                 myPanelUserScheduler = new pnlUserScheduler();
-            ((ContentItem)MainWindow.ContentItemParent).Content = myPanelUserScheduler;
+            ((ContentItem)MainWindow.layoutPanel_Inner).Content = myPanelUserScheduler;
             myPanelUserScheduler.LoadUI();
             this.Cursor = Cursors.Arrow;
         }
