@@ -38,30 +38,30 @@ namespace Ingress.User
 
         void MultilanguageChanged()
         {
-            grcNo.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("No.");
-            grcUserID.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("User ID");
-            grcName.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Name");
-            grcLastName.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Last Name");
-            grcDepartment.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Department");
-            grcPassword.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Password");
-            grcCard.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Card");
-            grcGender.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Gender");
-            grcStatus.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Status");
-            grcFP9.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("FP 1");
-            grcFP10.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("FP 2");
-            grcPalm.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Palm");
-            grcFaceCount.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Face Count");
-            grcAccessGroup.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Access Group");
-            grcGroupDutyRoster.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Duty Roster Group");
-            grcPrivilege.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Privilege");
-            grcEmployeeID.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Employee ID");
-            grcGroupID.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Group ID");
-            grcIssueDate.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Issue Date");
-            grcExpiryDate.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Expiry Date");
-            grcNationality.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Nationality");
-            grcMaritalStatus.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Marital Status");
-            grcReligion.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Religion");
-            grcRace.HeaderTemplate = AppLib.lib.clsFuncs.PopulateMultilangual("Race");
+            grcNo.Header = AppLib.lib.clsFuncs.PopulateMultilangual("No.");
+            grcUserID.Header = AppLib.lib.clsFuncs.PopulateMultilangual("User ID");
+            grcName.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Name");
+            grcLastName.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Last Name");
+            grcDepartment.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Department");
+            grcPassword.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Password");
+            grcCard.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Card");
+            grcGender.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Gender");
+            grcStatus.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Status");
+            grcFP9.Header = AppLib.lib.clsFuncs.PopulateMultilangual("FP 1");
+            grcFP10.Header = AppLib.lib.clsFuncs.PopulateMultilangual("FP 2");
+            grcPalm.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Palm");
+            grcFaceCount.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Face Count");
+            grcAccessGroup.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Access Group");
+            grcGroupDutyRoster.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Duty Roster Group");
+            grcPrivilege.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Privilege");
+            grcEmployeeID.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Employee ID");
+            grcGroupID.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Group ID");
+            grcIssueDate.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Issue Date");
+            grcExpiryDate.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Expiry Date");
+            grcNationality.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Nationality");
+            grcMaritalStatus.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Marital Status");
+            grcReligion.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Religion");
+            grcRace.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Race");
 
             this.ShowColumn();
         }
@@ -277,8 +277,8 @@ namespace Ingress.User
             {
                 // Tree node Tag is an object[]: index 0 holds the id, and index 3 holds "g" for a
                 // department node.
-                bIsManagerLogin = ((object[])MainWindow.selectedNode.Tag)[3].ToString() == "g" ? true : false;
-                selectGroupID = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString());
+                bIsManagerLogin = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "g" ? true : false;
+                selectGroupID = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
 
                 // Id 0 means nothing narrower is selected, so every loaded row is shown.
                 if (selectGroupID == 0)
@@ -365,8 +365,8 @@ namespace Ingress.User
                     {
                         if (((object[])child.Tag)[0].ToString().Equals(sGroupID))
                         {
-                            MainWindow.selectedNode = child;
-                            MainWindow.currGroupID = AppLib.lib.clsCommon.ToInt(sGroupID);
+                            MainWindow.YPMBulAOhq = child;
+                            MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(sGroupID);
                             child.IsSelected = true;
                             child.Focus();
                             child.BringIntoView();
@@ -435,7 +435,7 @@ namespace Ingress.User
                         break;
                     case "AccessGroup":
                         //Hide AccessGroup if SoftwareType not equals to Ingress
-                        c.Visible = SoftwareType == TypeOfSoftware.Ingress ? Ingress.Properties.Settings.Default.grcAccessGroupVisible : false;
+                        c.Visible = SystemSettings.SoftwareType == TypeOfSoftware.Ingress ? Ingress.Properties.Settings.Default.grcAccessGroupVisible : false;
                         break;
                     case "GroupDutyRoster":
                         c.Visible = Ingress.Properties.Settings.Default.grcGroupDutyRosterVisible;
@@ -470,7 +470,7 @@ namespace Ingress.User
             }
             // AccessGroup is also removed from the column chooser, so users cannot show it outside
             // Ingress.
-            if (SoftwareType == TypeOfSoftware.Ingress)
+            if (SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
             {
                 grcAccessGroup.ShowInColumnChooser = true;
             }
@@ -521,7 +521,7 @@ namespace Ingress.User
             {   
                 List<int> ListDeptID = new List<int>();
                 Dictionary<int, TreeViewItem> NodeToPopulate = new Dictionary<int, TreeViewItem>();
-                TreeViewItem MainTreeNode = (TreeViewItem)MainWindow.tvUser.Items[0];
+                TreeViewItem MainTreeNode = (TreeViewItem)MainWindow.objUserManagement.UserTreeView.Items[0];
                 // Uses the focused row, which the double-click has just made current.
                 int CurrentGroupID = AppLib.lib.clsCommon.ToInt(gridControl1.GetFocusedRowCellValue("GroupID"));
                 DataTable dtcolor = AppLib.Data.Function.RearrangeDepartmentColor_Get();
@@ -532,10 +532,10 @@ namespace Ingress.User
                 PopulateDeptUser(MainTreeNode, ListDeptID, NodeToPopulate);
 
                 // The root is populated first with id 0, then each node on the path.
-                MainWindow.userPanel.CreateUserItem(MainTreeNode, 0);
+                MainWindow.objUserManagement.CreateUserItem(MainTreeNode, 0);
                 foreach (KeyValuePair<int, TreeViewItem> child in NodeToPopulate)
                 {
-                    MainWindow.userPanel.CreateUserItem(child.Value, child.Key);
+                    MainWindow.objUserManagement.CreateUserItem(child.Value, child.Key);
                 }
 
                 // DepartmentNumber mirrors GroupID, so this selects the row's own department once
@@ -700,12 +700,12 @@ namespace Ingress.User
                 // Reloads the grid in the background. The tree updates below do not wait for it.
                 this.ShowPanel();
 
-                foreach (TreeViewItem item in MainWindow.tvUser.Items)
+                foreach (TreeViewItem item in MainWindow.objUserManagement.UserTreeView.Items)
                     SearchGroupID(item, gridControl1.GetFocusedRowCellValue("GroupID").ToString(), sColor);
 
                 // The docked content may be a different control. The cast then gives null and the
                 // tree refresh is skipped.
-                UserManagement myControl = ((DevExpress.Xpf.Docking.ContentItem)MainWindow.cView).Content as UserManagement;
+                UserManagement myControl = ((DevExpress.Xpf.Docking.ContentItem)MainWindow.layoutPanel_Outer).Content as UserManagement;
                 if(null != myControl as UserManagement)
                 {
                     myControl.CallTreeView();
