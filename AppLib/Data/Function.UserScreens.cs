@@ -1,4 +1,6 @@
 using System;
+using System.Data;
+using AppLib.lib;
 using AppLib.IngressLib;
 
 namespace AppLib.Data
@@ -20,6 +22,36 @@ namespace AppLib.Data
         public static int checkSystemUserIDMode()
         {
             return (int)SystemSettings.SystemUserIDMode;
+        }
+            // The fingerprint templates that the PC reader's screens (winOFIS, frmVerify) match a
+        // finger against: of one user or of all, in the older format (9) or version 10, as u_id,
+        // finger and template.
+
+        public static DataTable winOFIS_user_template(string userID)
+        {
+            return UserTemplates(userID, 9);
+        }
+
+        public static DataTable winOFIS_user_template()
+        {
+            return UserTemplates(null, 9);
+        }
+
+        public static DataTable winOFIS_user_template_fp10(string userID)
+        {
+            return UserTemplates(userID, 10);
+        }
+
+        public static DataTable winOFIS_user_template_fp10()
+        {
+            return UserTemplates(null, 10);
+        }
+
+        private static DataTable UserTemplates(string userID, int version)
+        {
+            return clsCommon.SQLDataTable("SELECT UserID AS u_id, FingerIndex AS finger, Template AS template FROM usertemplate WHERE Version = @version"
+                + (userID == null ? "" : " AND UserID = @userid") + " ORDER BY UserID, FingerIndex",
+                P("@version", version, "@userid", userID ?? ""));
         }
     }
 }

@@ -56,7 +56,7 @@ namespace Ingress.User
                     // an earlier run cannot end this wait early.
                     while (iCmdStatus == 1)
                     {
-                        iCmdStatus = lib.clsSQL.ClientCmd_GetStatus(strCmd);
+                        iCmdStatus = AppLib.lib.clsSQL.ClientCmd_GetStatus(strCmd);
                         // This is the only way out of the loop other than a status change. If the
                         // status stays 1 and UOeEYH1IKx never becomes true, the loop spins without
                         // pausing.
@@ -70,7 +70,7 @@ namespace Ingress.User
                     {
                         int iCnt = 0;
                         System.Data.DataRow rowTemp;
-                        using (DataTable dtCmd = lib.clsSQL.ClientCmd_GetCmdCommandDetails(strCmd))
+                        using (DataTable dtCmd = AppLib.lib.clsSQL.ClientCmd_GetCmdCommandDetails(strCmd))
                         {
                             foreach (DataRow Row in dtCmd.Rows)
                             {
@@ -125,7 +125,7 @@ namespace Ingress.User
                             // before importing. With it checked, existing finger indexes are
                             // updated in place and any others are kept.
                             if (chkReplace.IsChecked == false)
-                            {lib.clsSQL.User_RemoveFPTemplate(rowUser["UserID"].ToString(), true);}
+                            {AppLib.lib.clsSQL.User_RemoveFPTemplate(rowUser["UserID"].ToString(), true);}
 
                             foreach (DataRow dataRow in selectTemps)
                             {
@@ -141,13 +141,13 @@ namespace Ingress.User
                                 // The stored template is keyed by user and finger index. The
                                 // existence check picks insert or update so the same finger does
                                 // not get a duplicate row.
-                                if (!lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, true)) InsertFPTemp(strUserID, iTempValidTag, strUserName, iIndexNo, iRecordType, "");
+                                if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, true)) InsertFPTemp(strUserID, iTempValidTag, strUserName, iIndexNo, iRecordType, "");
                                 else UpdateFPTemp(strUserID, iTempValidTag, strUserName, iIndexNo, iRecordType, "");
                             }
 
                             // Recounts the user's biometric totals after the templates change.
                             // This runs even when nothing was imported.
-                            lib.clsFuncs.CountFPFaceUser(rowUser["UserID"].ToString());
+                            AppLib.lib.clsFuncs.CountFPFaceUser(rowUser["UserID"].ToString());
                             iProgressCount++;
                         }
                         barProgress.Visibility = Visibility.Hidden;
@@ -156,7 +156,7 @@ namespace Ingress.User
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "ImportFromDevice.ImportUserTempByClient: ", "Unexpected error.", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "ImportFromDevice.ImportUserTempByClient: ", "Unexpected error.", ex.ToString());
             }
         }
 
@@ -196,20 +196,20 @@ namespace Ingress.User
                     {
                         // With the checkbox cleared, the existing card number is removed before
                         // the insert or update.
-                        lib.clsSQL.User_RemoveCardNo(strUserID);
+                        AppLib.lib.clsSQL.User_RemoveCardNo(strUserID);
                     }
 
-                    if (!lib.clsSQL.User_CheckUserExisted(strUserID)) InsertUser(strUserID, strUserName, strPassword, 0, strCardNo, true, false);
+                    if (!AppLib.lib.clsSQL.User_CheckUserExisted(strUserID)) InsertUser(strUserID, strUserName, strPassword, 0, strCardNo, true, false);
                     else UpdateUser(strUserID, strCardNo);
 
-                    lib.clsFuncs.CountFPFaceUser(strUserID);
+                    AppLib.lib.clsFuncs.CountFPFaceUser(strUserID);
                     iProgressCount++;
                 }
                 barProgress.Visibility = Visibility.Hidden;
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "ImportFromDevice.ImportUserByClient: ", "Unexpected error.", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "ImportFromDevice.ImportUserByClient: ", "Unexpected error.", ex.ToString());
             }
         }
 
@@ -243,22 +243,22 @@ namespace Ingress.User
                     // Remove all previous user settings if set to OverWrite.
                     if (chkReplace.IsChecked == false)
                     {
-                        lib.clsFuncs.RemoveSingleUserAllInfo(strUserID, strUserName);
+                        AppLib.lib.clsFuncs.RemoveSingleUserAllInfo(strUserID, strUserName);
                     }
 
                     // Insert or Update user info.
                     DateTime dtIssueDateInUi = datIssueDate.DateTime;
-                    if (!lib.clsSQL.User_CheckUserExisted(strUserID)) InsertUser(strUserID, strUserName, strPassword, 0, true, dtIssueDateInUi, false);
+                    if (!AppLib.lib.clsSQL.User_CheckUserExisted(strUserID)) InsertUser(strUserID, strUserName, strPassword, 0, true, dtIssueDateInUi, false);
                     else UpdateUser(strUserID, strUserName, strPassword, 0, true, dtIssueDateInUi, true, false);
 
-                    lib.clsFuncs.CountFPFaceUser(strUserID);
+                    AppLib.lib.clsFuncs.CountFPFaceUser(strUserID);
                     iProgressCount++;
                 }
                 barProgress.Visibility = Visibility.Hidden;
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "ImportFromDevice.ImportSingleUserByClient: ", "Unexpected error.", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "ImportFromDevice.ImportSingleUserByClient: ", "Unexpected error.", ex.ToString());
             }
         }
 
@@ -295,8 +295,8 @@ namespace Ingress.User
                     // Remove all previous fingerprint if set to OverWrite.
                     if (chkReplace.IsChecked == false)
                     {
-                        if (strAccessLevels == "0" || strAccessLevels == "") lib.clsSQL.User_RemoveFPTemplate(strUserID, false);
-                        else lib.clsSQL.User_RemoveFPTemplate(strUserID, true);
+                        if (strAccessLevels == "0" || strAccessLevels == "") AppLib.lib.clsSQL.User_RemoveFPTemplate(strUserID, false);
+                        else AppLib.lib.clsSQL.User_RemoveFPTemplate(strUserID, true);
                     }
 
                     // Get TFT fp template
@@ -312,12 +312,12 @@ namespace Ingress.User
 
                                 if (strAccessLevels == "0" || strAccessLevels == "")
                                 {
-                                    if (!lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, false)) InsertFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
+                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, false)) InsertFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
                                     else UpdateFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
                                 }
                                 else if (strAccessLevels == "1")
                                 {
-                                    if (!lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, true)) InsertFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
+                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, true)) InsertFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
                                     else UpdateFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
                                 }
                             }
@@ -335,26 +335,26 @@ namespace Ingress.User
 
                                 if (strAccessLevels == "0" || strAccessLevels == "")
                                 {
-                                    if (!lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, false)) InsertFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
+                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, false)) InsertFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
                                     else UpdateFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
                                 }
                                 else if (strAccessLevels == "1")
                                 {
-                                    if (!lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, true)) InsertFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
+                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, true)) InsertFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
                                     else UpdateFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
                                 }
                             }
                         }
                     }
 
-                    lib.clsFuncs.CountFPFaceUser(strUserID);
+                    AppLib.lib.clsFuncs.CountFPFaceUser(strUserID);
                     iProgressCount++;
                 }
                 barProgress.Visibility = Visibility.Hidden;
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "ImportFromDevice.ImportUserTempBySDK: ", "Unexpected error.", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "ImportFromDevice.ImportUserTempBySDK: ", "Unexpected error.", ex.ToString());
             }
         }
 
@@ -400,7 +400,7 @@ namespace Ingress.User
                             strTemplateVer9 = ""; strTemplateVer7 = ""; iTempLengthV9 = 0; iTempLengthV7 = 0;
                             strUserID = Row["UserID"].ToString();
 
-                            bExisted = lib.clsSQL.User_CheckFaceTemplateExisted(strUserID);
+                            bExisted = AppLib.lib.clsSQL.User_CheckFaceTemplateExisted(strUserID);
 
                             // There are at most two reads. The first result is kept as the Ver 9
                             // template and the second as the Ver 7 template. The loop stops after
@@ -461,7 +461,7 @@ namespace Ingress.User
                             {
                                 if (bExisted)
                                 {
-                                    lib.clsSQL.User_RemoveFaceTemplate(strUserID);
+                                    AppLib.lib.clsSQL.User_RemoveFaceTemplate(strUserID);
                                 }
 
                                 if (!string.IsNullOrEmpty(strTemplateVer9))
@@ -470,51 +470,51 @@ namespace Ingress.User
                                     // The Ver 9 and Ver 7 templates are saved as separate rows
                                     // with the same face index. Each one separately increments
                                     // fBLEbABVTQ on success or i80Epybpsv on failure.
-                                    if (lib.clsSQL.User_InsertFaceTemplate(strUserID, strTemplateVer9, iFaceIndex, iTempLengthV9))
+                                    if (AppLib.lib.clsSQL.User_InsertFaceTemplate(strUserID, strTemplateVer9, iFaceIndex, iTempLengthV9))
                                     {
-                                        lib.clsFuncs.WriteClientUserLog("I", strUserID, "Upload Face Template (Ver 9)", "Successful", "", "");
+                                        AppLib.lib.clsFuncs.WriteClientUserLog("I", strUserID, "Upload Face Template (Ver 9)", "Successful", "", "");
                                         fBLEbABVTQ++;
-                                        ShowCurrentUpdateStatus("", lib.clsFuncs.PopulateMultilangual("[User.ViewFingerPrintInfo]: successfuly uploaded [USER ID: (*userid)] facial template (Ver 9) into database.").Replace("(*userid)", strUserID), false);
+                                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual("[User.ViewFingerPrintInfo]: successfuly uploaded [USER ID: (*userid)] facial template (Ver 9) into database.").Replace("(*userid)", strUserID), false);
                                     }
                                     else
                                     {
                                         i80Epybpsv++;
-                                        ShowCurrentUpdateStatus("", lib.clsFuncs.PopulateMultilangual("[User.ViewFingerPrintinfo]: unable to upload [USER ID: (*userid)] facial template (Ver 9) into database.").Replace("(*userid)", strUserID), true);
+                                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual("[User.ViewFingerPrintinfo]: unable to upload [USER ID: (*userid)] facial template (Ver 9) into database.").Replace("(*userid)", strUserID), true);
                                     }
                                 }
                                 if (!string.IsNullOrEmpty(strTemplateVer7))
                                 {
-                                    if (lib.clsSQL.User_InsertFaceTemplate(strUserID, strTemplateVer7, iFaceIndex, iTempLengthV7))
+                                    if (AppLib.lib.clsSQL.User_InsertFaceTemplate(strUserID, strTemplateVer7, iFaceIndex, iTempLengthV7))
                                     {
-                                        lib.clsFuncs.WriteClientUserLog("I", strUserID, "Upload Face Template (Ver 7)", "Successful", "", "");
+                                        AppLib.lib.clsFuncs.WriteClientUserLog("I", strUserID, "Upload Face Template (Ver 7)", "Successful", "", "");
                                         fBLEbABVTQ++;
-                                        ShowCurrentUpdateStatus("", lib.clsFuncs.PopulateMultilangual("[User.ViewFingerPrintInfo]: successfuly uploaded [USER ID: (*userid)] facial template (Ver 7) into database.").Replace("(*userid)", strUserID), false);
+                                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual("[User.ViewFingerPrintInfo]: successfuly uploaded [USER ID: (*userid)] facial template (Ver 7) into database.").Replace("(*userid)", strUserID), false);
                                     }
                                     else
                                     {
                                         i80Epybpsv++;
-                                        ShowCurrentUpdateStatus("", lib.clsFuncs.PopulateMultilangual("[User.ViewFingerPrintInfo]: unable to upload [USER ID: (*userid)] facial template (Ver 7) into database.").Replace("(*userid)", strUserID), true);
+                                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual("[User.ViewFingerPrintInfo]: unable to upload [USER ID: (*userid)] facial template (Ver 7) into database.").Replace("(*userid)", strUserID), true);
                                     }
                                 }
                             }
-                            lib.clsFuncs.CountFPFaceUser(Row["UserID"].ToString());
+                            AppLib.lib.clsFuncs.CountFPFaceUser(Row["UserID"].ToString());
                             iProgressCount++;
                         }
                         barProgress.Visibility = Visibility.Hidden;
                     }
                     else
                     {
-                        ShowCurrentUpdateStatus("", lib.clsFuncs.PopulateMultilangual("The photo format of this device is not supported"), true);
+                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual("The photo format of this device is not supported"), true);
                     }
                 }
                 else
                 {
-                    ShowCurrentUpdateStatus("", lib.clsFuncs.PopulateMultilangual("This feature is only available for visual terminals"), true);
+                    ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual("This feature is only available for visual terminals"), true);
                 }
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "ImportFromDevice.ImportUserTempFaceBySDK: ", "Unexpected error.", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "ImportFromDevice.ImportUserTempFaceBySDK: ", "Unexpected error.", ex.ToString());
             }
         }
     }

@@ -52,7 +52,7 @@ namespace Ingress.User
                 {
                     // The group box header decides which set of node-type codes applies and
                     // whether ProcessDataController is called with true or false.
-                    if (groupBox1.Header.ToString() == lib.clsFuncs.PopulateMultilangual(Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387060)))
+                    if (groupBox1.Header.ToString() == AppLib.lib.clsFuncs.PopulateMultilangual(Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387060)))
                     {
                         string itemType = ((object[])Rc1nUlvQtM.Tag)[0].ToString();
                         if (itemType == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387082))
@@ -186,7 +186,7 @@ namespace Ingress.User
                 // For one particular department code the department passed to the tree depends on
                 // the user's role: either that code itself or the user's first role department.
                 if (((object[])MainWindow.CurrentDepartmentItem.Tag)[0].ToString() == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387342))
-                    department = SystemSettings.UserRoleDepartment == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387348) ? ((object[])MainWindow.CurrentDepartmentItem.Tag)[0].ToString() : lib.clsFuncs.Get_UserRoles_FirstDepartment();
+                    department = SystemSettings.UserRoleDepartment == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387348) ? ((object[])MainWindow.CurrentDepartmentItem.Tag)[0].ToString() : AppLib.lib.clsFuncs.Get_UserRoles_FirstDepartment();
                 else department = ((object[])MainWindow.CurrentDepartmentItem.Tag)[0].ToString();
 
                 UserTreeView userTreeView = new UserTreeView();
@@ -228,7 +228,7 @@ namespace Ingress.User
 
                 if (Rc1nUlvQtM != null)
                 {
-                    if (groupBox1.Header.ToString() == lib.clsFuncs.PopulateMultilangual(Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387522)))
+                    if (groupBox1.Header.ToString() == AppLib.lib.clsFuncs.PopulateMultilangual(Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387522)))
                     {
                         string itemType = ((object[])Rc1nUlvQtM.Tag)[0].ToString();
                         // This handler reacts only to the node type that leads to processing;
@@ -277,13 +277,13 @@ namespace Ingress.User
 
                 if (aAdnNmHhOr > 0)
                     attendanceInserted =
-                        lib.clsFuncs.PopulateMultilangual(Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387730))
+                        AppLib.lib.clsFuncs.PopulateMultilangual(Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387730))
                         .Replace(Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387764),
                             aAdnNmHhOr.ToString());
 
                 if (i3knpHYne6 > 0)
                     attendanceFailed =
-                        lib.clsFuncs.PopulateMultilangual(Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387772))
+                        AppLib.lib.clsFuncs.PopulateMultilangual(Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387772))
                         .Replace(Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387810),
                             i3knpHYne6.ToString());
 

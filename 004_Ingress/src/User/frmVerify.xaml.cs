@@ -78,7 +78,7 @@ namespace Ingress.User
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "frmVerify", "frmVerify", ex.Message);
+                AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "frmVerify", "frmVerify", ex.Message);
             }
         }
         /// <summary>
@@ -98,16 +98,16 @@ namespace Ingress.User
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "lbl_verifyType", ex.Message);
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "lbl_verifyType", ex.Message);
 
             }
         }
         private void form_visible()
         {
-            Title = lib.Resource.Header + lib.clsFuncs.PopulateMultilangual("verify finger");
-            tblPressFinger.Text = lib.clsFuncs.PopulateMultilangual("press your finger");
-            lblFp.Text = lib.clsFuncs.PopulateMultilangual("FINGER PRINT");
-            chkVeriForAll.Content = lib.clsFuncs.PopulateMultilangual("Verify All");
+            Title = lib.Resource.Header + AppLib.lib.clsFuncs.PopulateMultilangual("verify finger");
+            tblPressFinger.Text = AppLib.lib.clsFuncs.PopulateMultilangual("press your finger");
+            lblFp.Text = AppLib.lib.clsFuncs.PopulateMultilangual("FINGER PRINT");
+            chkVeriForAll.Content = AppLib.lib.clsFuncs.PopulateMultilangual("Verify All");
         }
 
         private void hide_tblStatus()
@@ -118,7 +118,7 @@ namespace Ingress.User
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "hide_tblStatus", ex.Message);
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "hide_tblStatus", ex.Message);
 
             }
         }
@@ -131,7 +131,7 @@ namespace Ingress.User
             {
                 if (status == 1)
                 {
-                    tblPressFinger.Text = lib.clsFuncs.PopulateMultilangual("press your finger");
+                    tblPressFinger.Text = AppLib.lib.clsFuncs.PopulateMultilangual("press your finger");
                 }
                 else
                 {
@@ -140,7 +140,7 @@ namespace Ingress.User
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "process_FPregenerate", ex.Message);
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "process_FPregenerate", ex.Message);
             }
         }
         /// <summary>
@@ -159,11 +159,11 @@ namespace Ingress.User
 
                 axZKFPEngX1.PrintImageAt(g.GetHdc().ToInt32(), 115, 138, AppLib.lib.clsCommon.ToInt(recFingerprintInner.Width), AppLib.lib.clsCommon.ToInt(recFingerprintInner.Height));
                 g.Dispose();
-                tblPressFinger.Text = lib.clsFuncs.PopulateMultilangual("finger is ready to scan!");
+                tblPressFinger.Text = AppLib.lib.clsFuncs.PopulateMultilangual("finger is ready to scan!");
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "OnFeatureInfo", ex.Message);
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "OnFeatureInfo", ex.Message);
             }
         }
         /// <summary>
@@ -174,14 +174,14 @@ namespace Ingress.User
         {
             try
             {
-                tblPressFinger.Text = lib.clsFuncs.PopulateMultilangual("template is generated!");
+                tblPressFinger.Text = AppLib.lib.clsFuncs.PopulateMultilangual("template is generated!");
 
                 string sFgr = axZKFPEngX1.GetTemplateAsString();
                 Verify(sFgr);
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "OnEnroll", ex.Message);
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "OnEnroll", ex.Message);
             }
         }
         /// <summary>
@@ -194,11 +194,11 @@ namespace Ingress.User
             {
                 recFingerprintInner.InvalidateVisual();
                 recFingerprintOuter.InvalidateVisual();
-                tblPressFinger.Text = lib.clsFuncs.PopulateMultilangual("press your finger");
+                tblPressFinger.Text = AppLib.lib.clsFuncs.PopulateMultilangual("press your finger");
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "refresh_recFingerprintInner_Outer", ex.Message);
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "refresh_recFingerprintInner_Outer", ex.Message);
             }
         }
 
@@ -241,7 +241,7 @@ namespace Ingress.User
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "set_Zkfpversion", ex.Message);
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "set_Zkfpversion", ex.Message);
             }
         }
         /// <summary>
@@ -300,7 +300,7 @@ namespace Ingress.User
                             if (axZKFPEngX1.VerFingerFromStr(ref sTemplate, sFgr, true, ref bRegChanged))
                             {
                                 sUid = dr["u_id"].ToString();
-                                using (DataTable dtUser = lib.clsSQL.User_GetUserInfo_All(sUid))
+                                using (DataTable dtUser = AppLib.lib.clsSQL.User_GetUserInfo_All(sUid))
                                 {
                                     // If several info rows come back, the last name wins. With
                                     // none, the name stays empty but the match is still reported.
@@ -316,16 +316,16 @@ namespace Ingress.User
                     if (bMatched)
                     {
                         tblStatus.Visibility = System.Windows.Visibility.Visible;
-                        tblStatus.Text = lib.clsFuncs.PopulateMultilangual("MATCHED") + "!" + Environment.NewLine + lib.clsFuncs.PopulateMultilangual("User Name") + ": " + sUname + Environment.NewLine + lib.clsFuncs.PopulateMultilangual("User ID") + ": " + sUid;
+                        tblStatus.Text = AppLib.lib.clsFuncs.PopulateMultilangual("MATCHED") + "!" + Environment.NewLine + AppLib.lib.clsFuncs.PopulateMultilangual("User Name") + ": " + sUname + Environment.NewLine + AppLib.lib.clsFuncs.PopulateMultilangual("User ID") + ": " + sUid;
                     }
                     else
                     {
                         tblStatus.Visibility = System.Windows.Visibility.Visible;
-                        tblStatus.Text = lib.clsFuncs.PopulateMultilangual("NOT MATCHED");
+                        tblStatus.Text = AppLib.lib.clsFuncs.PopulateMultilangual("NOT MATCHED");
                     }
                     // In user search the window stays open after each result so another finger can
                     // be tried.
-                    tblPressFinger.Text = lib.clsFuncs.PopulateMultilangual("press your finger");
+                    tblPressFinger.Text = AppLib.lib.clsFuncs.PopulateMultilangual("press your finger");
                 }
                 else
                 {
@@ -367,7 +367,7 @@ namespace Ingress.User
                     if (!bMatched)
                     {
                         tblStatus.Visibility = System.Windows.Visibility.Visible;
-                        tblStatus.Text = lib.clsFuncs.PopulateMultilangual("NOT MATCHED");
+                        tblStatus.Text = AppLib.lib.clsFuncs.PopulateMultilangual("NOT MATCHED");
                         recFingerprintInner.InvalidateVisual();
                         recFingerprintOuter.InvalidateVisual();
                         return;
@@ -383,7 +383,7 @@ namespace Ingress.User
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "frmVerify", "Verify", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "frmVerify", "Verify", ex.ToString());
             }
         }
 
@@ -416,7 +416,7 @@ namespace Ingress.User
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "Window_Closing", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "Window_Closing", ex.ToString());
             }
         }
 
@@ -433,7 +433,7 @@ namespace Ingress.User
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "rb9_Checked", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "rb9_Checked", ex.ToString());
             }
         }
 
@@ -446,7 +446,7 @@ namespace Ingress.User
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "rb10_Checked", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "frmVerify", "rb10_Checked", ex.ToString());
             }
         }
     }

@@ -39,7 +39,7 @@ namespace Ingress.User
 
             try
             {
-                using (DataTable dt = lib.clsSQL.User_GetUserDefined())
+                using (DataTable dt = AppLib.lib.clsSQL.User_GetUserDefined())
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {
@@ -54,12 +54,12 @@ namespace Ingress.User
                                     // Trimming means whitespace-only edits count as no change.
                                     if (_lstrField[i] != txt.Text.Trim())
                                     {
-                                        if (lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "CustomText" + dr["XTypeNo"].ToString(), "'", txt.Text.Trim(), DbType.String))
+                                        if (AppLib.lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "CustomText" + dr["XTypeNo"].ToString(), "'", txt.Text.Trim(), DbType.String))
                                         {
                                             sOldValue = _lstrField[i];
                                             sNewValue = txt.Text.Trim();
 
-                                            lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"].ToString(), "", sOldValue, sNewValue);
+                                            AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"].ToString(), "", sOldValue, sNewValue);
                                         }
                                     }
                                     break;
@@ -70,12 +70,12 @@ namespace Ingress.User
                                     // EditValue throws here and ends the loop.
                                     if (_lstrField[i] != cbo.DisplayText.Trim())
                                     {
-                                        if (lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "CustomText" + dr["XTypeNo"].ToString(), "'", cbo.EditValue.ToString(), DbType.String))
+                                        if (AppLib.lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "CustomText" + dr["XTypeNo"].ToString(), "'", cbo.EditValue.ToString(), DbType.String))
                                         {
                                             sOldValue = _lstrField[i];
                                             sNewValue = cbo.DisplayText.Trim();
 
-                                            lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"].ToString(), "", sOldValue, sNewValue);
+                                            AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"].ToString(), "", sOldValue, sNewValue);
                                         }
                                     }
                                     break;
@@ -86,12 +86,12 @@ namespace Ingress.User
                                     string sCheck = chk.IsChecked == true ? "1" : "0";
                                     if (_lstrField[i] != sCheck)
                                     {
-                                        if (lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "CustomBoolean" + dr["XTypeNo"].ToString(), "'", sCheck, DbType.String))
+                                        if (AppLib.lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "CustomBoolean" + dr["XTypeNo"].ToString(), "'", sCheck, DbType.String))
                                         {
-                                            sOldValue = lib.clsFuncs.ReturnStringTrueFalseByInt(_lstrField[i]);
-                                            sNewValue = lib.clsFuncs.ReturnStringTrueFalseByInt(sCheck);
+                                            sOldValue = AppLib.lib.clsFuncs.ReturnStringTrueFalseByInt(_lstrField[i]);
+                                            sNewValue = AppLib.lib.clsFuncs.ReturnStringTrueFalseByInt(sCheck);
 
-                                            lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"].ToString(), "", sOldValue, sNewValue);
+                                            AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"].ToString(), "", sOldValue, sNewValue);
                                         }
                                     }
                                     break;
@@ -114,23 +114,23 @@ namespace Ingress.User
                                             // difference alone is not saved.
                                             if (dtOld.ToString("yyyyMMdd") != dtNew.ToString("yyyyMMdd"))
                                             {
-                                                if (lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "CustomDate" + dr["XTypeNo"]?.ToString(), "'", dtNew.ToString("yyyy-MM-dd"), DbType.String))
+                                                if (AppLib.lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "CustomDate" + dr["XTypeNo"]?.ToString(), "'", dtNew.ToString("yyyy-MM-dd"), DbType.String))
                                                 {
                                                     sOldValue = dtOld.ToString("yyyy-MM-dd");
                                                     sNewValue = dtNew.ToString("yyyy-MM-dd");
 
-                                                    lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"]?.ToString(), "", sOldValue, sNewValue);
+                                                    AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"]?.ToString(), "", sOldValue, sNewValue);
                                                 }
                                             }
                                         }
                                         else
                                         {
-                                            if (lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "CustomDate" + dr["XTypeNo"]?.ToString(), "'", dtNew.ToString("yyyy-MM-dd"), DbType.String))
+                                            if (AppLib.lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "CustomDate" + dr["XTypeNo"]?.ToString(), "'", dtNew.ToString("yyyy-MM-dd"), DbType.String))
                                             {
                                                 sOldValue = "";
                                                 sNewValue = dtNew.ToString("yyyy-MM-dd");
 
-                                                lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"]?.ToString(), "", sOldValue, sNewValue);
+                                                AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"]?.ToString(), "", sOldValue, sNewValue);
                                             }
                                         }
                                     }
@@ -141,12 +141,12 @@ namespace Ingress.User
                                         if (_lstrField[i] != "")
                                         {
                                             DateTime dtOld = Convert.ToDateTime(_lstrField[i]);
-                                            if (lib.clsSQL.User_UpdateSingleRecord_ToNull(objUser.sUserID, "CustomDate" + dr["XTypeNo"].ToString()))
+                                            if (AppLib.lib.clsSQL.User_UpdateSingleRecord_ToNull(objUser.sUserID, "CustomDate" + dr["XTypeNo"].ToString()))
                                             {
                                                 sOldValue = dtOld.ToString("yyyy-MM-dd");
                                                 sNewValue = "";
 
-                                                lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"].ToString(), "", sOldValue, sNewValue);
+                                                AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"].ToString(), "", sOldValue, sNewValue);
                                             }
                                         }
                                     }
@@ -162,7 +162,7 @@ namespace Ingress.User
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.ToString(), "Save_User_Class", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.ToString(), "Save_User_Class", ex.ToString());
             }
         }
 
@@ -212,23 +212,23 @@ namespace Ingress.User
                 {
                     if (sFieldCond == "User")
                     {
-                        if (lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, sFieldName, "'", sNewString, DbType.String))
+                        if (AppLib.lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, sFieldName, "'", sNewString, DbType.String))
                         {
-                            lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, sXTitle, "", sOldString, sNewString);
+                            AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, sXTitle, "", sOldString, sNewString);
                         }
                     }
                     else if (sFieldCond == "UserInfo")
                     {
-                        if (lib.clsSQL.UserInfo_UpdateSingleRecord(objUser.sUserID, sFieldName, "", sNewString, DbType.String))
+                        if (AppLib.lib.clsSQL.UserInfo_UpdateSingleRecord(objUser.sUserID, sFieldName, "", sNewString, DbType.String))
                         {
-                            lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, sXTitle, "", sOldString, sNewString);
+                            AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, sXTitle, "", sOldString, sNewString);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.ToString(), "Save_User_Extra_String", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.ToString(), "Save_User_Extra_String", ex.ToString());
             }
         }
         private void Save_User_DOB()
@@ -251,19 +251,19 @@ namespace Ingress.User
 
                     if (dtOld.ToString("yyyy-MM-dd") != dtNew.ToString("yyyy-MM-dd"))
                     {
-                        if (lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "DOB",  "'", dtNew.ToString("yyyy-MM-dd"), DbType.String))
+                        if (AppLib.lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "DOB",  "'", dtNew.ToString("yyyy-MM-dd"), DbType.String))
                         {
                             sOldString = dtOld.ToString("yyyy-MM-dd");
                             sNewString = dtNew.ToString("yyyy-MM-dd");
 
-                            lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, "Date of Birth", "", sOldString, sNewString);
+                            AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, "Date of Birth", "", sOldString, sNewString);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.ToString(), "Save_User_DOB", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.ToString(), "Save_User_DOB", ex.ToString());
 
             }
         }
@@ -296,22 +296,22 @@ namespace Ingress.User
 
                     // The photo is written on every save, even if unchanged, so every save adds a
                     // Photo audit entry with empty old and new values.
-                    if (lib.clsSQL.User_UpdatePhoto(objUser.sUserID, sText))
+                    if (AppLib.lib.clsSQL.User_UpdatePhoto(objUser.sUserID, sText))
                     {
-                        lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, "Photo", "", "", "");
+                        AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, "Photo", "", "", "");
                     }
                 }
                 else
                 {
-                    if (lib.clsSQL.User_RemovePhoto(objUser.sUserID))
+                    if (AppLib.lib.clsSQL.User_RemovePhoto(objUser.sUserID))
                     {
-                        lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, "Photo", "", "", "");
+                        AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, "Photo", "", "", "");
                     }
                 }
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.ToString(), "SetPhoto", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.ToString(), "SetPhoto", ex.ToString());
             }
         }
         private void Save_User_Department()
@@ -330,24 +330,24 @@ namespace Ingress.User
                     // A zero ID stores an empty string instead of the number, quoted like text.
                     if (objUser.iDepartment != 0)
                     {
-                        bOK = lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "DepartmentID", "", objUser.iDepartment.ToString(), DbType.String);
+                        bOK = AppLib.lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "DepartmentID", "", objUser.iDepartment.ToString(), DbType.String);
                     }
                     else
                     {
-                        bOK = lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "DepartmentID", "'", "", DbType.String);
+                        bOK = AppLib.lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "DepartmentID", "'", "", DbType.String);
                     }
 
                     if (bOK == true)
                     {
                         s1 = objUser.sDepartment;
                         s2 = txtDepartment.Text.Trim();
-                        lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, "Department", "", s1, s2);
+                        AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, "Department", "", s1, s2);
                     }
                 }
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.ToString(), "Save_User_Department", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.ToString(), "Save_User_Department", ex.ToString());
             }
         }
         private void Save_User_Roster()
@@ -361,15 +361,15 @@ namespace Ingress.User
                 {
                     string s1 = string.Empty;
                     string s2 = string.Empty;
-                    if (lib.clsSQL.UserInfo_UpdateSingleRecord(objUser.sUserID, "RosterID", "", s3, DbType.String))
+                    if (AppLib.lib.clsSQL.UserInfo_UpdateSingleRecord(objUser.sUserID, "RosterID", "", s3, DbType.String))
                     {
                         // The old name is looked up before objUser.sRoster is overwritten two
                         // lines down. Reversing the order would log the new name as the old one.
-                        s1 = lib.clsSQL.Roster_GetSingleRecord(objUser.sRoster, "RosterName");
+                        s1 = AppLib.lib.clsSQL.Roster_GetSingleRecord(objUser.sRoster, "RosterName");
                         s2 = cboRoster.DisplayText.Trim();
 
 
-                        lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, "Roster", "", s1, s2);
+                        AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, "Roster", "", s1, s2);
                         // The cached roster is updated only after a successful write, so a failed
                         // write retries on the next save.
                         objUser.sRoster = s3;
@@ -385,7 +385,7 @@ namespace Ingress.User
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.ToString(), "Save_User_Roster", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.ToString(), "Save_User_Roster", ex.ToString());
             }
         }
 
@@ -399,21 +399,21 @@ namespace Ingress.User
                 {
                     string s1 = string.Empty;
                     string s2 = string.Empty;
-                    if (lib.clsSQL.UserInfo_UpdateSingleRecord(objUser.sUserID, "PayClassID", "", s3, DbType.String))
+                    if (AppLib.lib.clsSQL.UserInfo_UpdateSingleRecord(objUser.sUserID, "PayClassID", "", s3, DbType.String))
                     {
                         // The old name is looked up before sPayClass is overwritten. The audit
                         // label is "Schedule" and the name is read from the schedule table.
-                        s1 = lib.clsSQL.Schedule_GetSingleRecord(objUser.sPayClass, "ScheduleName");
+                        s1 = AppLib.lib.clsSQL.Schedule_GetSingleRecord(objUser.sPayClass, "ScheduleName");
                         s2 = cboPayClass.DisplayText.Trim();
 
-                        lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, "Schedule", "", s1, s2);
+                        AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, "Schedule", "", s1, s2);
                         objUser.sPayClass = s3;
 
                         // An empty or "0" pay class also removes the user from pay class
                         // membership.
                         if (s3 == "" || s3 == "0")
                         {
-                            lib.clsSQL.PayClass_RemoveUser(objUser.sUserID);
+                            AppLib.lib.clsSQL.PayClass_RemoveUser(objUser.sUserID);
                         }
                     }
                 }
@@ -423,13 +423,13 @@ namespace Ingress.User
                     // on every save. This keeps membership consistent with the field.
                     if (s3 == "" || s3 == "0")
                     {
-                        lib.clsSQL.PayClass_RemoveUser(objUser.sUserID);
+                        AppLib.lib.clsSQL.PayClass_RemoveUser(objUser.sUserID);
                     }
                 }
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.ToString(), "Save_User_PayClass", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, this.ToString(), "Save_User_PayClass", ex.ToString());
             }
         }
     }

@@ -46,5 +46,23 @@ namespace Suite.Tests.User
             Assert.True(Function.UpdateFamily(new ObjFamily { Auto_no = autoNo, UserId = user, isDelete = true }));
             Assert.Equal(0, clsSQL.User_GetFamilyDetails(user).Rows.Count);
         }
+
+        [Fact]
+        public void ReaderTemplatesAreThoseOfTheFormatAndUser()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string user = "t" + new Random().Next(100000, 999999);
+            clsCommon.SQLUpdateCommand("INSERT INTO usertemplate (UserID, FingerIndex, Template, Version) VALUES ('" + user + "', 1, 'A9', 9), ('" + user + "', 2, 'B10', 10)");
+
+            var v9 = Function.winOFIS_user_template(user);
+            Assert.Equal(1, v9.Rows.Count);
+            Assert.Equal("A9", v9.Rows[0]["template"].ToString());
+            Assert.Equal(user, v9.Rows[0]["u_id"].ToString());
+            Assert.Equal("B10", Function.winOFIS_user_template_fp10(user).Rows[0]["template"].ToString());
+            Assert.Contains(Function.winOFIS_user_template_fp10().Select(), r => r["u_id"].ToString() == user);
+
+            clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = '" + user + "'");
+        }
     }
 }
