@@ -75,7 +75,7 @@ namespace Ingress.User
         public wColorCode(string DeptID)
         {
             InitializeComponent();
-            CCBase.InitWindow(this);
+            Helpers.AppHelper.InitializeWindow(this);
 
             sDeptID = DeptID;
             // LoadUI needs the named controls, so it has to run after InitializeComponent.
@@ -109,58 +109,58 @@ namespace Ingress.User
                 DBColor = sColor,
                 HeaderColor = setNone,
 
-                MyColor10 = s10 = CCBase.GenerateColor(setNone, 2),
+                MyColor10 = s10 = Helpers.AppHelper.LightenColor(setNone, 2),
                 MyStroke10 = sColor == s10 ? oBrush : Brushes.Black,
                 MyThickness10 = sColor == s10 ? 3 : 1,
 
-                MyColor11 = s11 = CCBase.GenerateColor(setNone, 3),
+                MyColor11 = s11 = Helpers.AppHelper.LightenColor(setNone, 3),
                 MyStroke11 = sColor == s11 ? oBrush : Brushes.Black,
                 MyThickness11 = sColor == s11 ? 3 : 1,
 
-                MyColor12 = s12 = CCBase.GenerateColor(setNone, 4),
+                MyColor12 = s12 = Helpers.AppHelper.LightenColor(setNone, 4),
                 MyStroke12 = sColor == s12 ? oBrush : Brushes.Black,
                 MyThickness12 = sColor == s12 ? 3 : 1,
 
-                MyColor13 = s13 = CCBase.GenerateColor(setNone, 5),
+                MyColor13 = s13 = Helpers.AppHelper.LightenColor(setNone, 5),
                 MyStroke13 = sColor == s13 ? oBrush : Brushes.Black,
                 MyThickness13 = sColor == s13 ? 3 : 1,
 
-                MyColor14 = s14 = CCBase.GenerateColor(setNone, 6),
+                MyColor14 = s14 = Helpers.AppHelper.LightenColor(setNone, 6),
                 MyStroke14 = sColor == s14 ? oBrush : Brushes.Black,
                 MyThickness14 = sColor == s14 ? 3 : 1,
 
-                MyColor15 = s15 = CCBase.GenerateColor(setNone, 7),
+                MyColor15 = s15 = Helpers.AppHelper.LightenColor(setNone, 7),
                 MyStroke15 = sColor == s15 ? oBrush : Brushes.Black,
                 MyThickness15 = sColor == s15 ? 3 : 1,
 
                 MyStroke16 = sColor == string.Empty ? oBrush : Brushes.Black,
                 MyThickness16 = sColor == s16 ? 3 : 1,
 
-                MyColor20 = s20 = CCBase.GenerateColorReserve(setNone, 1),
+                MyColor20 = s20 = Helpers.AppHelper.DarkenColor(setNone, 1),
                 MyStroke20 = sColor == s20 ? oBrush : Brushes.Black,
                 MyThickness20 = sColor == s20 ? 3 : 1,
 
-                MyColor21 = s21 = CCBase.GenerateColorReserve(setNone, 2),
+                MyColor21 = s21 = Helpers.AppHelper.DarkenColor(setNone, 2),
                 MyStroke21 = sColor == s21 ? oBrush : Brushes.Black,
                 MyThickness21 = sColor == s21 ? 3 : 1,
 
-                MyColor22 = s22 = CCBase.GenerateColorReserve(setNone, 3),
+                MyColor22 = s22 = Helpers.AppHelper.DarkenColor(setNone, 3),
                 MyStroke22 = sColor == s22 ? oBrush : Brushes.Black,
                 MyThickness22 = sColor == s22 ? 3 : 1,
 
-                MyColor23 = s23 = CCBase.GenerateColorReserve(setNone, 4),
+                MyColor23 = s23 = Helpers.AppHelper.DarkenColor(setNone, 4),
                 MyStroke23 = sColor == s23 ? oBrush : Brushes.Black,
                 MyThickness23 = sColor == s23 ? 3 : 1,
 
-                MyColor24 = s24 = CCBase.GenerateColorReserve(setNone, 5),
+                MyColor24 = s24 = Helpers.AppHelper.DarkenColor(setNone, 5),
                 MyStroke24 = sColor == s24 ? oBrush : Brushes.Black,
                 MyThickness24 = sColor == s24 ? 3 : 1,
 
-                MyColor25 = s25 = CCBase.GenerateColorReserve(setNone, 6),
+                MyColor25 = s25 = Helpers.AppHelper.DarkenColor(setNone, 6),
                 MyStroke25 = sColor == s25 ? oBrush : Brushes.Black,
                 MyThickness25 = sColor == s25 ? 3 : 1,
 
-                MyColor26 = s26 = CCBase.GenerateColorReserve(setNone, 7),
+                MyColor26 = s26 = Helpers.AppHelper.DarkenColor(setNone, 7),
                 MyStroke26 = sColor == s26 ? oBrush : Brushes.Black,
                 MyThickness26 = sColor == s26 ? 3 : 1,
 
@@ -174,58 +174,58 @@ namespace Ingress.User
                 DBColor = sColor,
                 HeaderColor = set1,
 
-                MyColor10 = s10 = CCBase.GenerateColor(set1, 2),
+                MyColor10 = s10 = Helpers.AppHelper.LightenColor(set1, 2),
                 MyStroke10 = sColor == s10 ? oBrush : Brushes.Black,
                 MyThickness10 = sColor == s10 ? 3 : 1,
 
-                MyColor11 = s11 = CCBase.GenerateColor(set1, 3),
+                MyColor11 = s11 = Helpers.AppHelper.LightenColor(set1, 3),
                 MyStroke11 = sColor == s11 ? oBrush : Brushes.Black,
                 MyThickness11 = sColor == s11 ? 3 : 1,
 
-                MyColor12 = s12 = CCBase.GenerateColor(set1, 4),
+                MyColor12 = s12 = Helpers.AppHelper.LightenColor(set1, 4),
                 MyStroke12 = sColor == s12 ? oBrush : Brushes.Black,
                 MyThickness12 = sColor == s12 ? 3 : 1,
 
-                MyColor13 = s13 = CCBase.GenerateColor(set1, 5),
+                MyColor13 = s13 = Helpers.AppHelper.LightenColor(set1, 5),
                 MyStroke13 = sColor == s13 ? oBrush : Brushes.Black,
                 MyThickness13 = sColor == s13 ? 3 : 1,
 
-                MyColor14 = s14 = CCBase.GenerateColor(set1, 6),
+                MyColor14 = s14 = Helpers.AppHelper.LightenColor(set1, 6),
                 MyStroke14 = sColor == s14 ? oBrush : Brushes.Black,
                 MyThickness14 = sColor == s14 ? 3 : 1,
 
-                MyColor15 = s15 = CCBase.GenerateColor(set1, 7),
+                MyColor15 = s15 = Helpers.AppHelper.LightenColor(set1, 7),
                 MyStroke15 = sColor == s15 ? oBrush : Brushes.Black,
                 MyThickness15 = sColor == s15 ? 3 : 1,
 
                 MyStroke16 = sColor == string.Empty ? oBrush : Brushes.Black,
                 MyThickness16 = sColor == s16 ? 3 : 1,
 
-                MyColor20 = s20 = CCBase.GenerateColorReserve(set1, 1),
+                MyColor20 = s20 = Helpers.AppHelper.DarkenColor(set1, 1),
                 MyStroke20 = sColor == s20 ? oBrush : Brushes.Black,
                 MyThickness20 = sColor == s20 ? 3 : 1,
 
-                MyColor21 = s21 = CCBase.GenerateColorReserve(set1, 2),
+                MyColor21 = s21 = Helpers.AppHelper.DarkenColor(set1, 2),
                 MyStroke21 = sColor == s21 ? oBrush : Brushes.Black,
                 MyThickness21 = sColor == s21 ? 3 : 1,
 
-                MyColor22 = s22 = CCBase.GenerateColorReserve(set1, 3),
+                MyColor22 = s22 = Helpers.AppHelper.DarkenColor(set1, 3),
                 MyStroke22 = sColor == s22 ? oBrush : Brushes.Black,
                 MyThickness22 = sColor == s22 ? 3 : 1,
 
-                MyColor23 = s23 = CCBase.GenerateColorReserve(set1, 4),
+                MyColor23 = s23 = Helpers.AppHelper.DarkenColor(set1, 4),
                 MyStroke23 = sColor == s23 ? oBrush : Brushes.Black,
                 MyThickness23 = sColor == s23 ? 3 : 1,
 
-                MyColor24 = s24 = CCBase.GenerateColorReserve(set1, 5),
+                MyColor24 = s24 = Helpers.AppHelper.DarkenColor(set1, 5),
                 MyStroke24 = sColor == s24 ? oBrush : Brushes.Black,
                 MyThickness24 = sColor == s24 ? 3 : 1,
 
-                MyColor25 = s25 = CCBase.GenerateColorReserve(set1, 6),
+                MyColor25 = s25 = Helpers.AppHelper.DarkenColor(set1, 6),
                 MyStroke25 = sColor == s25 ? oBrush : Brushes.Black,
                 MyThickness25 = sColor == s25 ? 3 : 1,
 
-                MyColor26 = s26 = CCBase.GenerateColorReserve(set1, 7),
+                MyColor26 = s26 = Helpers.AppHelper.DarkenColor(set1, 7),
                 MyStroke26 = sColor == s26 ? oBrush : Brushes.Black,
                 MyThickness26 = sColor == s26 ? 3 : 1,
 
@@ -238,58 +238,58 @@ namespace Ingress.User
                 DBColor = sColor,
                 HeaderColor = set2,
 
-                MyColor10 = s10 = CCBase.GenerateColor(set2, 2),
+                MyColor10 = s10 = Helpers.AppHelper.LightenColor(set2, 2),
                 MyStroke10 = sColor == s10 ? oBrush : Brushes.Black,
                 MyThickness10 = sColor == s10 ? 3 : 1,
 
-                MyColor11 = s11 = CCBase.GenerateColor(set2, 3),
+                MyColor11 = s11 = Helpers.AppHelper.LightenColor(set2, 3),
                 MyStroke11 = sColor == s11 ? oBrush : Brushes.Black,
                 MyThickness11 = sColor == s11 ? 3 : 1,
 
-                MyColor12 = s12 = CCBase.GenerateColor(set2, 4),
+                MyColor12 = s12 = Helpers.AppHelper.LightenColor(set2, 4),
                 MyStroke12 = sColor == s12 ? oBrush : Brushes.Black,
                 MyThickness12 = sColor == s12 ? 3 : 1,
 
-                MyColor13 = s13 = CCBase.GenerateColor(set2, 5),
+                MyColor13 = s13 = Helpers.AppHelper.LightenColor(set2, 5),
                 MyStroke13 = sColor == s13 ? oBrush : Brushes.Black,
                 MyThickness13 = sColor == s13 ? 3 : 1,
 
-                MyColor14 = s14 = CCBase.GenerateColor(set2, 6),
+                MyColor14 = s14 = Helpers.AppHelper.LightenColor(set2, 6),
                 MyStroke14 = sColor == s14 ? oBrush : Brushes.Black,
                 MyThickness14 = sColor == s14 ? 3 : 1,
 
-                MyColor15 = s15 = CCBase.GenerateColor(set2, 7),
+                MyColor15 = s15 = Helpers.AppHelper.LightenColor(set2, 7),
                 MyStroke15 = sColor == s15 ? oBrush : Brushes.Black,
                 MyThickness15 = sColor == s15 ? 3 : 1,
 
                 MyStroke16 = sColor == string.Empty ? oBrush : Brushes.Black,
                 MyThickness16 = sColor == s16 ? 3 : 1,
 
-                MyColor20 = s20 = CCBase.GenerateColorReserve(set2, 1),
+                MyColor20 = s20 = Helpers.AppHelper.DarkenColor(set2, 1),
                 MyStroke20 = sColor == s20 ? oBrush : Brushes.Black,
                 MyThickness20 = sColor == s20 ? 3 : 1,
 
-                MyColor21 = s21 = CCBase.GenerateColorReserve(set2, 2),
+                MyColor21 = s21 = Helpers.AppHelper.DarkenColor(set2, 2),
                 MyStroke21 = sColor == s21 ? oBrush : Brushes.Black,
                 MyThickness21 = sColor == s21 ? 3 : 1,
 
-                MyColor22 = s22 = CCBase.GenerateColorReserve(set2, 3),
+                MyColor22 = s22 = Helpers.AppHelper.DarkenColor(set2, 3),
                 MyStroke22 = sColor == s22 ? oBrush : Brushes.Black,
                 MyThickness22 = sColor == s22 ? 3 : 1,
 
-                MyColor23 = s23 = CCBase.GenerateColorReserve(set2, 4),
+                MyColor23 = s23 = Helpers.AppHelper.DarkenColor(set2, 4),
                 MyStroke23 = sColor == s23 ? oBrush : Brushes.Black,
                 MyThickness23 = sColor == s23 ? 3 : 1,
 
-                MyColor24 = s24 = CCBase.GenerateColorReserve(set2, 5),
+                MyColor24 = s24 = Helpers.AppHelper.DarkenColor(set2, 5),
                 MyStroke24 = sColor == s24 ? oBrush : Brushes.Black,
                 MyThickness24 = sColor == s24 ? 3 : 1,
 
-                MyColor25 = s25 = CCBase.GenerateColorReserve(set2, 6),
+                MyColor25 = s25 = Helpers.AppHelper.DarkenColor(set2, 6),
                 MyStroke25 = sColor == s25 ? oBrush : Brushes.Black,
                 MyThickness25 = sColor == s25 ? 3 : 1,
 
-                MyColor26 = s26 = CCBase.GenerateColorReserve(set2, 7),
+                MyColor26 = s26 = Helpers.AppHelper.DarkenColor(set2, 7),
                 MyStroke26 = sColor == s26 ? oBrush : Brushes.Black,
                 MyThickness26 = sColor == s26 ? 3 : 1,
 
@@ -302,58 +302,58 @@ namespace Ingress.User
                 DBColor = sColor,
                 HeaderColor = set3,
 
-                MyColor10 = s10 = CCBase.GenerateColor(set3, 2),
+                MyColor10 = s10 = Helpers.AppHelper.LightenColor(set3, 2),
                 MyStroke10 = sColor == s10 ? oBrush : Brushes.Black,
                 MyThickness10 = sColor == s10 ? 3 : 1,
 
-                MyColor11 = s11 = CCBase.GenerateColor(set3, 3),
+                MyColor11 = s11 = Helpers.AppHelper.LightenColor(set3, 3),
                 MyStroke11 = sColor == s11 ? oBrush : Brushes.Black,
                 MyThickness11 = sColor == s11 ? 3 : 1,
 
-                MyColor12 = s12 = CCBase.GenerateColor(set3, 4),
+                MyColor12 = s12 = Helpers.AppHelper.LightenColor(set3, 4),
                 MyStroke12 = sColor == s12 ? oBrush : Brushes.Black,
                 MyThickness12 = sColor == s12 ? 3 : 1,
 
-                MyColor13 = s13 = CCBase.GenerateColor(set3, 5),
+                MyColor13 = s13 = Helpers.AppHelper.LightenColor(set3, 5),
                 MyStroke13 = sColor == s13 ? oBrush : Brushes.Black,
                 MyThickness13 = sColor == s13 ? 3 : 1,
 
-                MyColor14 = s14 = CCBase.GenerateColor(set3, 6),
+                MyColor14 = s14 = Helpers.AppHelper.LightenColor(set3, 6),
                 MyStroke14 = sColor == s14 ? oBrush : Brushes.Black,
                 MyThickness14 = sColor == s14 ? 3 : 1,
 
-                MyColor15 = s15 = CCBase.GenerateColor(set3, 7),
+                MyColor15 = s15 = Helpers.AppHelper.LightenColor(set3, 7),
                 MyStroke15 = sColor == s15 ? oBrush : Brushes.Black,
                 MyThickness15 = sColor == s15 ? 3 : 1,
 
                 MyStroke16 = sColor == string.Empty ? oBrush : Brushes.Black,
                 MyThickness16 = sColor == s16 ? 3 : 1,
 
-                MyColor20 = s20 = CCBase.GenerateColorReserve(set3, 1),
+                MyColor20 = s20 = Helpers.AppHelper.DarkenColor(set3, 1),
                 MyStroke20 = sColor == s20 ? oBrush : Brushes.Black,
                 MyThickness20 = sColor == s20 ? 3 : 1,
 
-                MyColor21 = s21 = CCBase.GenerateColorReserve(set3, 2),
+                MyColor21 = s21 = Helpers.AppHelper.DarkenColor(set3, 2),
                 MyStroke21 = sColor == s21 ? oBrush : Brushes.Black,
                 MyThickness21 = sColor == s21 ? 3 : 1,
 
-                MyColor22 = s22 = CCBase.GenerateColorReserve(set3, 3),
+                MyColor22 = s22 = Helpers.AppHelper.DarkenColor(set3, 3),
                 MyStroke22 = sColor == s22 ? oBrush : Brushes.Black,
                 MyThickness22 = sColor == s22 ? 3 : 1,
 
-                MyColor23 = s23 = CCBase.GenerateColorReserve(set3, 4),
+                MyColor23 = s23 = Helpers.AppHelper.DarkenColor(set3, 4),
                 MyStroke23 = sColor == s23 ? oBrush : Brushes.Black,
                 MyThickness23 = sColor == s23 ? 3 : 1,
 
-                MyColor24 = s24 = CCBase.GenerateColorReserve(set3, 5),
+                MyColor24 = s24 = Helpers.AppHelper.DarkenColor(set3, 5),
                 MyStroke24 = sColor == s24 ? oBrush : Brushes.Black,
                 MyThickness24 = sColor == s24 ? 3 : 1,
 
-                MyColor25 = s25 = CCBase.GenerateColorReserve(set3, 6),
+                MyColor25 = s25 = Helpers.AppHelper.DarkenColor(set3, 6),
                 MyStroke25 = sColor == s25 ? oBrush : Brushes.Black,
                 MyThickness25 = sColor == s25 ? 3 : 1,
 
-                MyColor26 = s26 = CCBase.GenerateColorReserve(set3, 7),
+                MyColor26 = s26 = Helpers.AppHelper.DarkenColor(set3, 7),
                 MyStroke26 = sColor == s26 ? oBrush : Brushes.Black,
                 MyThickness26 = sColor == s26 ? 3 : 1,
 
@@ -366,58 +366,58 @@ namespace Ingress.User
                 DBColor = sColor,
                 HeaderColor = set4,
 
-                MyColor10 = s10 = CCBase.GenerateColor(set4, 2),
+                MyColor10 = s10 = Helpers.AppHelper.LightenColor(set4, 2),
                 MyStroke10 = sColor == s10 ? oBrush : Brushes.Black,
                 MyThickness10 = sColor == s10 ? 3 : 1,
 
-                MyColor11 = s11 = CCBase.GenerateColor(set4, 3),
+                MyColor11 = s11 = Helpers.AppHelper.LightenColor(set4, 3),
                 MyStroke11 = sColor == s11 ? oBrush : Brushes.Black,
                 MyThickness11 = sColor == s11 ? 3 : 1,
 
-                MyColor12 = s12 = CCBase.GenerateColor(set4, 4),
+                MyColor12 = s12 = Helpers.AppHelper.LightenColor(set4, 4),
                 MyStroke12 = sColor == s12 ? oBrush : Brushes.Black,
                 MyThickness12 = sColor == s12 ? 3 : 1,
 
-                MyColor13 = s13 = CCBase.GenerateColor(set4, 5),
+                MyColor13 = s13 = Helpers.AppHelper.LightenColor(set4, 5),
                 MyStroke13 = sColor == s13 ? oBrush : Brushes.Black,
                 MyThickness13 = sColor == s13 ? 3 : 1,
 
-                MyColor14 = s14 = CCBase.GenerateColor(set4, 6),
+                MyColor14 = s14 = Helpers.AppHelper.LightenColor(set4, 6),
                 MyStroke14 = sColor == s14 ? oBrush : Brushes.Black,
                 MyThickness14 = sColor == s14 ? 3 : 1,
 
-                MyColor15 = s15 = CCBase.GenerateColor(set4, 7),
+                MyColor15 = s15 = Helpers.AppHelper.LightenColor(set4, 7),
                 MyStroke15 = sColor == s15 ? oBrush : Brushes.Black,
                 MyThickness15 = sColor == s15 ? 3 : 1,
 
                 MyStroke16 = sColor == string.Empty ? oBrush : Brushes.Black,
                 MyThickness16 = sColor == s16 ? 3 : 1,
 
-                MyColor20 = s20 = CCBase.GenerateColorReserve(set4, 1),
+                MyColor20 = s20 = Helpers.AppHelper.DarkenColor(set4, 1),
                 MyStroke20 = sColor == s20 ? oBrush : Brushes.Black,
                 MyThickness20 = sColor == s20 ? 3 : 1,
 
-                MyColor21 = s21 = CCBase.GenerateColorReserve(set4, 2),
+                MyColor21 = s21 = Helpers.AppHelper.DarkenColor(set4, 2),
                 MyStroke21 = sColor == s21 ? oBrush : Brushes.Black,
                 MyThickness21 = sColor == s21 ? 3 : 1,
 
-                MyColor22 = s22 = CCBase.GenerateColorReserve(set4, 3),
+                MyColor22 = s22 = Helpers.AppHelper.DarkenColor(set4, 3),
                 MyStroke22 = sColor == s22 ? oBrush : Brushes.Black,
                 MyThickness22 = sColor == s22 ? 3 : 1,
 
-                MyColor23 = s23 = CCBase.GenerateColorReserve(set4, 4),
+                MyColor23 = s23 = Helpers.AppHelper.DarkenColor(set4, 4),
                 MyStroke23 = sColor == s23 ? oBrush : Brushes.Black,
                 MyThickness23 = sColor == s23 ? 3 : 1,
 
-                MyColor24 = s24 = CCBase.GenerateColorReserve(set4, 5),
+                MyColor24 = s24 = Helpers.AppHelper.DarkenColor(set4, 5),
                 MyStroke24 = sColor == s24 ? oBrush : Brushes.Black,
                 MyThickness24 = sColor == s24 ? 3 : 1,
 
-                MyColor25 = s25 = CCBase.GenerateColorReserve(set4, 6),
+                MyColor25 = s25 = Helpers.AppHelper.DarkenColor(set4, 6),
                 MyStroke25 = sColor == s25 ? oBrush : Brushes.Black,
                 MyThickness25 = sColor == s25 ? 3 : 1,
 
-                MyColor26 = s26 = CCBase.GenerateColorReserve(set4, 7),
+                MyColor26 = s26 = Helpers.AppHelper.DarkenColor(set4, 7),
                 MyStroke26 = sColor == s26 ? oBrush : Brushes.Black,
                 MyThickness26 = sColor == s26 ? 3 : 1,
 
@@ -430,58 +430,58 @@ namespace Ingress.User
                 DBColor = sColor,
                 HeaderColor = set5,
 
-                MyColor10 = s10 = CCBase.GenerateColor(set5, 2),
+                MyColor10 = s10 = Helpers.AppHelper.LightenColor(set5, 2),
                 MyStroke10 = sColor == s10 ? oBrush : Brushes.Black,
                 MyThickness10 = sColor == s10 ? 3 : 1,
 
-                MyColor11 = s11 = CCBase.GenerateColor(set5, 3),
+                MyColor11 = s11 = Helpers.AppHelper.LightenColor(set5, 3),
                 MyStroke11 = sColor == s11 ? oBrush : Brushes.Black,
                 MyThickness11 = sColor == s11 ? 3 : 1,
 
-                MyColor12 = s12 = CCBase.GenerateColor(set5, 4),
+                MyColor12 = s12 = Helpers.AppHelper.LightenColor(set5, 4),
                 MyStroke12 = sColor == s12 ? oBrush : Brushes.Black,
                 MyThickness12 = sColor == s12 ? 3 : 1,
 
-                MyColor13 = s13 = CCBase.GenerateColor(set5, 5),
+                MyColor13 = s13 = Helpers.AppHelper.LightenColor(set5, 5),
                 MyStroke13 = sColor == s13 ? oBrush : Brushes.Black,
                 MyThickness13 = sColor == s13 ? 3 : 1,
 
-                MyColor14 = s14 = CCBase.GenerateColor(set5, 6),
+                MyColor14 = s14 = Helpers.AppHelper.LightenColor(set5, 6),
                 MyStroke14 = sColor == s14 ? oBrush : Brushes.Black,
                 MyThickness14 = sColor == s14 ? 3 : 1,
 
-                MyColor15 = s15 = CCBase.GenerateColor(set5, 7),
+                MyColor15 = s15 = Helpers.AppHelper.LightenColor(set5, 7),
                 MyStroke15 = sColor == s15 ? oBrush : Brushes.Black,
                 MyThickness15 = sColor == s15 ? 3 : 1,
 
                 MyStroke16 = sColor == string.Empty ? oBrush : Brushes.Black,
                 MyThickness16 = sColor == s16 ? 3 : 1,
 
-                MyColor20 = s20 = CCBase.GenerateColorReserve(set5, 1),
+                MyColor20 = s20 = Helpers.AppHelper.DarkenColor(set5, 1),
                 MyStroke20 = sColor == s20 ? oBrush : Brushes.Black,
                 MyThickness20 = sColor == s20 ? 3 : 1,
 
-                MyColor21 = s21 = CCBase.GenerateColorReserve(set5, 2),
+                MyColor21 = s21 = Helpers.AppHelper.DarkenColor(set5, 2),
                 MyStroke21 = sColor == s21 ? oBrush : Brushes.Black,
                 MyThickness21 = sColor == s21 ? 3 : 1,
 
-                MyColor22 = s22 = CCBase.GenerateColorReserve(set5, 3),
+                MyColor22 = s22 = Helpers.AppHelper.DarkenColor(set5, 3),
                 MyStroke22 = sColor == s22 ? oBrush : Brushes.Black,
                 MyThickness22 = sColor == s22 ? 3 : 1,
 
-                MyColor23 = s23 = CCBase.GenerateColorReserve(set5, 4),
+                MyColor23 = s23 = Helpers.AppHelper.DarkenColor(set5, 4),
                 MyStroke23 = sColor == s23 ? oBrush : Brushes.Black,
                 MyThickness23 = sColor == s23 ? 3 : 1,
 
-                MyColor24 = s24 = CCBase.GenerateColorReserve(set5, 5),
+                MyColor24 = s24 = Helpers.AppHelper.DarkenColor(set5, 5),
                 MyStroke24 = sColor == s24 ? oBrush : Brushes.Black,
                 MyThickness24 = sColor == s24 ? 3 : 1,
 
-                MyColor25 = s25 = CCBase.GenerateColorReserve(set5, 6),
+                MyColor25 = s25 = Helpers.AppHelper.DarkenColor(set5, 6),
                 MyStroke25 = sColor == s25 ? oBrush : Brushes.Black,
                 MyThickness25 = sColor == s25 ? 3 : 1,
 
-                MyColor26 = s26 = CCBase.GenerateColorReserve(set5, 7),
+                MyColor26 = s26 = Helpers.AppHelper.DarkenColor(set5, 7),
                 MyStroke26 = sColor == s26 ? oBrush : Brushes.Black,
                 MyThickness26 = sColor == s26 ? 3 : 1,
 
@@ -494,58 +494,58 @@ namespace Ingress.User
                 DBColor = sColor,
                 HeaderColor = set6,
 
-                MyColor10 = s10 = CCBase.GenerateColor(set6, 2),
+                MyColor10 = s10 = Helpers.AppHelper.LightenColor(set6, 2),
                 MyStroke10 = sColor == s10 ? oBrush : Brushes.Black,
                 MyThickness10 = sColor == s10 ? 3 : 1,
 
-                MyColor11 = s11 = CCBase.GenerateColor(set6, 3),
+                MyColor11 = s11 = Helpers.AppHelper.LightenColor(set6, 3),
                 MyStroke11 = sColor == s11 ? oBrush : Brushes.Black,
                 MyThickness11 = sColor == s11 ? 3 : 1,
 
-                MyColor12 = s12 = CCBase.GenerateColor(set6, 4),
+                MyColor12 = s12 = Helpers.AppHelper.LightenColor(set6, 4),
                 MyStroke12 = sColor == s12 ? oBrush : Brushes.Black,
                 MyThickness12 = sColor == s12 ? 3 : 1,
 
-                MyColor13 = s13 = CCBase.GenerateColor(set6, 5),
+                MyColor13 = s13 = Helpers.AppHelper.LightenColor(set6, 5),
                 MyStroke13 = sColor == s13 ? oBrush : Brushes.Black,
                 MyThickness13 = sColor == s13 ? 3 : 1,
 
-                MyColor14 = s14 = CCBase.GenerateColor(set6, 6),
+                MyColor14 = s14 = Helpers.AppHelper.LightenColor(set6, 6),
                 MyStroke14 = sColor == s14 ? oBrush : Brushes.Black,
                 MyThickness14 = sColor == s14 ? 3 : 1,
 
-                MyColor15 = s15 = CCBase.GenerateColor(set6, 7),
+                MyColor15 = s15 = Helpers.AppHelper.LightenColor(set6, 7),
                 MyStroke15 = sColor == s15 ? oBrush : Brushes.Black,
                 MyThickness15 = sColor == s15 ? 3 : 1,
 
                 MyStroke16 = sColor == string.Empty ? oBrush : Brushes.Black,
                 MyThickness16 = sColor == s16 ? 3 : 1,
 
-                MyColor20 = s20 = CCBase.GenerateColorReserve(set6, 1),
+                MyColor20 = s20 = Helpers.AppHelper.DarkenColor(set6, 1),
                 MyStroke20 = sColor == s20 ? oBrush : Brushes.Black,
                 MyThickness20 = sColor == s20 ? 3 : 1,
 
-                MyColor21 = s21 = CCBase.GenerateColorReserve(set6, 2),
+                MyColor21 = s21 = Helpers.AppHelper.DarkenColor(set6, 2),
                 MyStroke21 = sColor == s21 ? oBrush : Brushes.Black,
                 MyThickness21 = sColor == s21 ? 3 : 1,
 
-                MyColor22 = s22 = CCBase.GenerateColorReserve(set6, 3),
+                MyColor22 = s22 = Helpers.AppHelper.DarkenColor(set6, 3),
                 MyStroke22 = sColor == s22 ? oBrush : Brushes.Black,
                 MyThickness22 = sColor == s22 ? 3 : 1,
 
-                MyColor23 = s23 = CCBase.GenerateColorReserve(set6, 4),
+                MyColor23 = s23 = Helpers.AppHelper.DarkenColor(set6, 4),
                 MyStroke23 = sColor == s23 ? oBrush : Brushes.Black,
                 MyThickness23 = sColor == s23 ? 3 : 1,
 
-                MyColor24 = s24 = CCBase.GenerateColorReserve(set6, 5),
+                MyColor24 = s24 = Helpers.AppHelper.DarkenColor(set6, 5),
                 MyStroke24 = sColor == s24 ? oBrush : Brushes.Black,
                 MyThickness24 = sColor == s24 ? 3 : 1,
 
-                MyColor25 = s25 = CCBase.GenerateColorReserve(set6, 6),
+                MyColor25 = s25 = Helpers.AppHelper.DarkenColor(set6, 6),
                 MyStroke25 = sColor == s25 ? oBrush : Brushes.Black,
                 MyThickness25 = sColor == s25 ? 3 : 1,
 
-                MyColor26 = s26 = CCBase.GenerateColorReserve(set6, 7),
+                MyColor26 = s26 = Helpers.AppHelper.DarkenColor(set6, 7),
                 MyStroke26 = sColor == s26 ? oBrush : Brushes.Black,
                 MyThickness26 = sColor == s26 ? 3 : 1,
 
