@@ -3,7 +3,6 @@ using AppLib.lib;
 using AppLib.model;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
-using Ingress.SmartCard;
 using System;
 using System.Web.Script.Serialization;
 using System.Windows;
@@ -12,6 +11,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Markup;
 using System.Windows.Threading;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
 {
