@@ -23,7 +23,7 @@ namespace Ingress
         public winRemark()
         {
             InitializeComponent();
-            AppLib.Controls.Utilities.LocalizeResources(this);
+            AppLib.lib.clsFuncs.PopulateMultilangual((object)this);
             // Bindings in the XAML resolve against the main window instance, not this dialog.
             this.DataContext = MainWindow.objMainWindow;
         }
