@@ -7,6 +7,7 @@ using AppLib.IngressLib;
 using AppLib.Data;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
+using Keys = Ingress.Properties.Keys;
 
 namespace Ingress
 {

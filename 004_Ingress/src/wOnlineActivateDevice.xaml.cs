@@ -99,7 +99,7 @@ namespace Ingress
                                 // The last argument is false here, so this call only reports the
                                 // current state, while the offline activation path passes true.
                                 int valid = clsFuncs.IsDeviceActivationValid_TrailCheck(txtSerialNo.Text.Trim(), activationkey,
-                                    dt.Rows[0][1].ToString(), false, out is_trial);
+                                    dt.Rows[0][1].ToString(), false, ref is_trial);
                                 this.ShowProductKeyValid(is_trial, valid);
                             }
                             else
@@ -352,7 +352,7 @@ namespace Ingress
                     int valid = clsFuncs.IsDeviceActivationValid_TrailCheck(txtSerialNo.Text.Trim(), activationkey,
                         orgLicencedata,
                         true,
-                        out is_trial);
+                        ref is_trial);
 
                     if (valid == 0)
                     {

@@ -222,6 +222,11 @@ namespace TreeViewHelpers
             return CenterTextInTabHeader(text, width);
         }
 
+        public static Button TabHeader_WrapText(string text, int width, int height, int fontSize, Style style)
+        {
+            return GetSettingsIconWithLabel(text, width, height, fontSize, style);
+        }
+
         public static Button GetSettingsIconWithLabel(string text, int width, int height, int fontSize, Style style)
         {
             Button button = new Button { Content = text, Width = width, Height = height, FontSize = fontSize, IsHitTestVisible = false };
