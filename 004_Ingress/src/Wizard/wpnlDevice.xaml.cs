@@ -485,7 +485,7 @@ namespace Ingress.Wizard
             {
                 string[] param = e.Argument as string[];
 
-                List<TaskInfo> taskList = new List<TaskInfo>();
+                List<Ingress.Device.TaskInfo> taskList = new List<Ingress.Device.TaskInfo>();
 
                 int iFromIPAdd = AppLib.lib.clsCommon.ToInt(param[3]);
                 int iToIPAdd = AppLib.lib.clsCommon.ToInt(param[4]);
@@ -500,7 +500,7 @@ namespace Ingress.Wizard
                     Zkemkeeper_GetDeviceInfo sdk = new Zkemkeeper_GetDeviceInfo(zIPAdd, 4370);
 
                     Task taskInfo = Task.Factory.StartNew(() => sdk.Connect());
-                    taskList.Add(new TaskInfo() { TSK = taskInfo, SDK = sdk });
+                    taskList.Add(new Ingress.Device.TaskInfo() { TSK = taskInfo, SDK = sdk });
                 }
 
                 while (true)
