@@ -1,3 +1,4 @@
+using Ingress.Helpers;
 namespace Ingress {
     
     public partial class wWebsterMigrationWizard : DevExpress.Xpf.Core.DXWindow {
