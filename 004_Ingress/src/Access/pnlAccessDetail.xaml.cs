@@ -39,7 +39,7 @@ namespace Ingress.Access
                     language = SystemSettings.LanguageCode;
                 }
 
-                accessGroupID = ((object[])MainWindow.m_CurrTreeNode.Tag)[0].ToString();
+                accessGroupID = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
                 txtName.Text = clsSQL.Access_AccessGroup_GetSingleRecord(accessGroupID, "Name");
                 cboTimeSet.DisplayMember = "Name";
                 cboTimeSet.ValueMember = "TimeSetID";
@@ -84,7 +84,7 @@ namespace Ingress.Access
             if (!clsSQL.Access_UpdateAccessGroup(accessGroupID, name, (cboTimeSet.EditValue ?? "0").ToString()))
                 return false;
 
-            TreeViewItem node = MainWindow.m_CurrTreeNode as TreeViewItem;
+            TreeViewItem node = MainWindow.YPMBulAOhq as TreeViewItem;
             if (node != null && ((object[])node.Tag)[0].ToString() == accessGroupID)
                 ((object[])node.Tag)[1] = name;
             if (isEditing) EnabledController();

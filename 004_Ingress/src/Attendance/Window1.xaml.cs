@@ -441,7 +441,7 @@ namespace Ingress.Attendance
                 bReloadAttendance = false;
             }
             MainWindow.uiContent.Content = attContainer;
-            switch (((object[])MainWindow.GroupTreeViewItem.Tag)[3].ToString())
+            switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
             {
                 case "PayClassTopNode":
                     (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("PayClass");
@@ -472,7 +472,7 @@ namespace Ingress.Attendance
         protected void CallDetailPanel()
         {
             this.Cursor = Cursors.Wait;
-            switch (((object[])MainWindow.GroupTreeViewItem.Tag)[3].ToString())
+            switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
             {
                 case "PayClassTopNode":
                     (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("PayClass Details");
@@ -482,7 +482,7 @@ namespace Ingress.Attendance
                     break;
                 case "ScheduleTopNode":
                     (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Schedule Details");
-                    switch (((object[])MainWindow.GroupTreeViewItem.Tag)[2].ToString())
+                    switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
                     {
                         case "Tradition":
                             if (attContainer_Schedule == null) attContainer_Schedule = new pnlSchedule();
@@ -508,7 +508,7 @@ namespace Ingress.Attendance
                     break;
                 case "RosterTopNode":
                     (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Roster Details");
-                    switch (((object[])MainWindow.GroupTreeViewItem.Tag)[2].ToString())
+                    switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
                     {
                         case "Roster":
                             if (attContainer_Roster == null) attContainer_Roster = new pnlRoster();
@@ -727,13 +727,13 @@ namespace Ingress.Attendance
         {
             try
             {
-                if (MainWindow.GroupTreeViewItem != null)
+                if (MainWindow.YPMBulAOhq != null)
                 {
                     // Group nodes carry id 0 and are never renamed.
-                    if (((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString() == "0") return;
+                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "0") return;
                     // Edit rights are checked per kind. Kinds not listed here open the editor
                     // without a check.
-                    switch (((object[])MainWindow.GroupTreeViewItem.Tag)[3].ToString())
+                    switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
                     {
                         case "PayClass":
                             if (!AppLib.IngressLib.UserPrivilege.Attendance.EditPayClass) return;
@@ -748,9 +748,9 @@ namespace Ingress.Attendance
                     // The header must be a StackPanel holding a TextBox named txtName and a
                     // TextBlock named tbName. The two are swapped by Visibility to show the editor
                     // or the plain name.
-                    if (MainWindow.GroupTreeViewItem.Header is System.Windows.Controls.StackPanel)
+                    if (MainWindow.YPMBulAOhq.Header is System.Windows.Controls.StackPanel)
                     {
-                        System.Windows.Controls.StackPanel sp_Panel = MainWindow.GroupTreeViewItem.Header as System.Windows.Controls.StackPanel;
+                        System.Windows.Controls.StackPanel sp_Panel = MainWindow.YPMBulAOhq.Header as System.Windows.Controls.StackPanel;
                         TextBox txtEdit = (TextBox)LogicalTreeHelper.FindLogicalNode(sp_Panel, "txtName");
                         TextBlock tbName = (TextBlock)LogicalTreeHelper.FindLogicalNode(sp_Panel, "tbName");
                         if (bSave)
@@ -779,34 +779,34 @@ namespace Ingress.Attendance
                             bEdit = false;
                             // Tag[1] holds the last saved name. A blank or rejected name falls
                             // back to it.
-                            string sOldName = ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString();
+                            string sOldName = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
                             if (txtEdit.Text.Trim().Length > 0)
                             {
                                 // CheckNameDuplication returns true when the trimmed name may be
                                 // used for this node.
-                                if (TreeViewHelpers.ControlInvoker.CheckNameDuplication(MainWindow.GroupTreeViewItem, txtEdit.Text.Trim()))
+                                if (TreeViewHelpers.ControlInvoker.CheckNameDuplication(MainWindow.YPMBulAOhq, txtEdit.Text.Trim()))
                                 {
                                     RenameAttendance(txtEdit.Text);
                                     tbName.Text = txtEdit.Text.Trim();
-                                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, ((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString(), txtEdit.Text.Trim(), false);
+                                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), txtEdit.Text.Trim(), false);
                                 }
                                 else
                                 {
                                     MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("資料重複，修改命名失敗"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                                     tbName.Text = sOldName;
                                     txtEdit.Text = sOldName;
-                                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, ((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString(), sOldName, false);
+                                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), sOldName, false);
                                 }
                             }
                             else
                             {
                                 tbName.Text = sOldName;
                                 txtEdit.Text = sOldName;
-                                TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, ((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString(), sOldName, false);
+                                TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), sOldName, false);
                             }
                             txtEdit.Visibility = Visibility.Collapsed;
                             tbName.Visibility = Visibility.Visible;
-                            MainWindow.GroupTreeViewItem.Focus();
+                            MainWindow.YPMBulAOhq.Focus();
                             MainWindow.ShowTreeNodeBarItem();
                         }
                     }
@@ -836,22 +836,22 @@ namespace Ingress.Attendance
             string sName = string.Empty;
             try
             {
-                if (MainWindow.GroupTreeViewItem != null)
+                if (MainWindow.YPMBulAOhq != null)
                 {
-                    if (((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString() == "0") return;
-                    if (MainWindow.GroupTreeViewItem.Header is System.Windows.Controls.StackPanel)
+                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "0") return;
+                    if (MainWindow.YPMBulAOhq.Header is System.Windows.Controls.StackPanel)
                     {
-                        System.Windows.Controls.StackPanel sp_Panel = MainWindow.GroupTreeViewItem.Header as System.Windows.Controls.StackPanel;
+                        System.Windows.Controls.StackPanel sp_Panel = MainWindow.YPMBulAOhq.Header as System.Windows.Controls.StackPanel;
                         TextBox txtEdit = (TextBox)LogicalTreeHelper.FindLogicalNode(sp_Panel, "txtName");
                         TextBlock tbName = (TextBlock)LogicalTreeHelper.FindLogicalNode(sp_Panel, "tbName");
                         bEdit = false;
                         txtEdit.Visibility = Visibility.Collapsed;
                         tbName.Visibility = Visibility.Visible;
-                        sName = ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString();
+                        sName = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
                         txtEdit.Text = sName;
                         tbName.Text = sName;
-                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, ((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString(), sName, false);
-                        MainWindow.GroupTreeViewItem.Focus();
+                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), sName, false);
+                        MainWindow.YPMBulAOhq.Focus();
                         MainWindow.ShowTreeNodeBarItem();
                     }
                 }
@@ -875,12 +875,12 @@ namespace Ingress.Attendance
             MainWindow.ShowTreeNodeBarItem();
             try
             {
-                sOldName = ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString();
+                sOldName = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
                 sNewName = sName;
                 sLog = MainWindow.lCurrentGroupID.ToString() + " ( " + sName + " )";
                 // An unchanged name returns before any database write, Tag update or panel reload.
                 if (sOldName == sNewName) return;
-                switch (((object[])MainWindow.GroupTreeViewItem.Tag)[3].ToString())
+                switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
                 {
                     case "PayClass":
                         lib.clsFuncs.Update_ScheduleInformation(sNewName, sOldName, "PayClass", MainWindow.lCurrentGroupID, sLog, "Rename");
@@ -892,7 +892,7 @@ namespace Ingress.Attendance
                         lib.clsFuncs.Update_RosterInformation(sNewName, sOldName, "Roster", MainWindow.lCurrentGroupID, sLog, "Rename");
                         break;
                 }
-                ((object[])MainWindow.GroupTreeViewItem.Tag)[1] = sName;
+                ((object[])MainWindow.YPMBulAOhq.Tag)[1] = sName;
                 // The detail panel is reloaded so it shows the renamed entry.
                 CallDetailPanel();
             }
@@ -909,7 +909,7 @@ namespace Ingress.Attendance
                 // The previous node is captured before CallTreeView clears and rebuilds the tree.
                 // After the rebuild it is detached, but its Tag still holds the kind and id used
                 // to find and highlight its replacement.
-                TreeViewItem oTV_Previous = MainWindow.GroupTreeViewItem;
+                TreeViewItem oTV_Previous = MainWindow.YPMBulAOhq;
                 CallTreeView(false);
                 if (oTV_Previous != null)
                 {
@@ -1007,7 +1007,7 @@ namespace Ingress.Attendance
             {
                 // The confirmation text names the entry by Tag[1], placed in quotes in place of
                 // the (*) marker.
-                string sMsg = lib.clsFuncs.PopulateMultilangual("是否確定要刪除 ? (*)").Replace("(*)", "\" " + ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString() + " \"");
+                string sMsg = lib.clsFuncs.PopulateMultilangual("是否確定要刪除 ? (*)").Replace("(*)", "\" " + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() + " \"");
                 if (MessageBoxResult.Yes == MainWindow.ShowMessageBox(sMsg, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question))
                 {
                     RemoveAttendance();
@@ -1025,7 +1025,7 @@ namespace Ingress.Attendance
             try
             {
                 // Only nodes attached under a parent can be renamed.
-                if (MainWindow.GroupTreeViewItem != null && MainWindow.GroupTreeViewItem.Parent != null)
+                if (MainWindow.YPMBulAOhq != null && MainWindow.YPMBulAOhq.Parent != null)
                 {
                     CancelItemNameInEditBox(true);
                 }
@@ -1043,8 +1043,8 @@ namespace Ingress.Attendance
             {
                 // Refresh rebuilds the whole tree. StoreAttendanceDetailsCallPanel then finds and
                 // highlights the node again by the id in Tag[0].
-                if (((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString() != "Parent")
-                    StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString()));
+                if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() != "Parent")
+                    StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()));
                 else
                     CallTreeView(false);
             }
@@ -1069,7 +1069,7 @@ namespace Ingress.Attendance
             // The group is chosen from Tag[3] of the node in GroupTreeViewItem. The right-click
             // handler sets that node to the clicked one on button press, before the context menu
             // acts.
-            switch (((object[])MainWindow.GroupTreeViewItem.Tag)[3].ToString())
+            switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
             {
                 case "PayClass":
                     winNewSchedule oPayclass = new winNewSchedule("PayClass", 0);
@@ -1086,26 +1086,26 @@ namespace Ingress.Attendance
                         TreeViewItem oTV_PayClass = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(sName, "pack://application:,,,/Panoptes;component/Images/note_PayClass.png", false, false);
                         oTV_PayClass.Tag = new object[] { lID, sName, string.Empty, "PayClass" };
                         oTV_PayClass.ContextMenu = cmMenu_PayClass as System.Windows.Controls.ContextMenu;
-                        MainWindow.GroupTreeViewItem.Items.Add(oTV_PayClass);
-                        MainWindow.GroupTreeViewItem.IsExpanded = true;
+                        MainWindow.YPMBulAOhq.Items.Add(oTV_PayClass);
+                        MainWindow.YPMBulAOhq.IsExpanded = true;
 
                         // add in display UI information and expiry period
 
-                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "PayClass");
+                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "PayClass");
                         // The group header above was drawn with the count plus one before Tag[4]
                         // is incremented below, so the header and the stored count end up equal.
                         TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_PayClass, lID.ToString(), "PayClass");
 
-                        ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
 
                         // GroupTreeViewItem moves to the new node before IsSelected is set.
                         // Setting IsSelected raises the Selected handler, which then sees no
                         // change of node and skips the unsaved-changes prompt.
-                        MainWindow.GroupTreeViewItem = oTV_PayClass;
+                        MainWindow.YPMBulAOhq = oTV_PayClass;
                         MainWindow.lCurrentGroupID = Convert.ToInt32(lID);
                         if (oTV_PayClass != null && oTV_PayClass.Parent != null)
                         {
-                            MainWindow.GroupTreeViewItem.IsSelected = true;
+                            MainWindow.YPMBulAOhq.IsSelected = true;
                             MainWindow.ShowTreeNodeBarItem();
                             CallDetailPanel();
                         }
@@ -1147,15 +1147,15 @@ namespace Ingress.Attendance
                         TreeViewItem oTV_Schedule = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(sName, "pack://application:,,,/Panoptes;component/Images/note_Schedule.png", false, false);
                         oTV_Schedule.Tag = new object[] { lID, sName, iType, "Schedule" };
                         oTV_Schedule.ContextMenu = cmMenu_Schedule as System.Windows.Controls.ContextMenu;
-                        MainWindow.GroupTreeViewItem.Items.Add(oTV_Schedule);
-                        MainWindow.GroupTreeViewItem.IsExpanded = true;
+                        MainWindow.YPMBulAOhq.Items.Add(oTV_Schedule);
+                        MainWindow.YPMBulAOhq.IsExpanded = true;
 
                         // add in display UI information and expiry period
 
-                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "Schedule");
+                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "Schedule");
                         TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_Schedule, lID.ToString(), "Schedule");
 
-                        ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
 
                         // Each extra shift node raises the group's count by one, so a Shift3
                         // schedule adds three to Tag[4] in total.
@@ -1164,14 +1164,14 @@ namespace Ingress.Attendance
                             TreeViewItem oTV_ScheduleShift2 = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(sNameShift2, "pack://application:,,,/Panoptes;component/Images/note_Schedule.png", false, false);
                             oTV_ScheduleShift2.Tag = new object[] { lIDShift2, sNameShift2, iType, "Schedule" };
                             oTV_ScheduleShift2.ContextMenu = cmMenu_Schedule as System.Windows.Controls.ContextMenu;
-                            MainWindow.GroupTreeViewItem.Items.Add(oTV_ScheduleShift2);
-                            MainWindow.GroupTreeViewItem.IsExpanded = true;
+                            MainWindow.YPMBulAOhq.Items.Add(oTV_ScheduleShift2);
+                            MainWindow.YPMBulAOhq.IsExpanded = true;
                             // add in display UI information and expiry period
 
-                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "Schedule");
+                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "Schedule");
                             TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_ScheduleShift2, lIDShift2.ToString(), "Schedule");
 
-                            ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
+                            ((object[])MainWindow.YPMBulAOhq.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
                         }
 
                         if (lIDShift3 != 0)
@@ -1179,24 +1179,24 @@ namespace Ingress.Attendance
                             TreeViewItem oTV_ScheduleShift3 = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(sNameShift3, "pack://application:,,,/Panoptes;component/Images/note_Schedule.png", false, false);
                             oTV_ScheduleShift3.Tag = new object[] { lIDShift3, sNameShift3, iType, "Schedule" };
                             oTV_ScheduleShift3.ContextMenu = cmMenu_Schedule as System.Windows.Controls.ContextMenu;
-                            MainWindow.GroupTreeViewItem.Items.Add(oTV_ScheduleShift3);
-                            MainWindow.GroupTreeViewItem.IsExpanded = true;
+                            MainWindow.YPMBulAOhq.Items.Add(oTV_ScheduleShift3);
+                            MainWindow.YPMBulAOhq.IsExpanded = true;
                             // add in display UI information and expiry period
 
-                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "Schedule");
+                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "Schedule");
                             TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_ScheduleShift3, lIDShift3.ToString(), "Schedule");
 
-                            ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
+                            ((object[])MainWindow.YPMBulAOhq.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
                         }
 
                         // As with the pay class, the new first schedule node becomes
                         // GroupTreeViewItem before it is selected, so selecting it does not
                         // prompt. The extra shift nodes stay unselected.
-                        MainWindow.GroupTreeViewItem = oTV_Schedule;
+                        MainWindow.YPMBulAOhq = oTV_Schedule;
                         MainWindow.lCurrentGroupID = Convert.ToInt32(lID);
                         if (oTV_Schedule != null && oTV_Schedule.Parent != null)
                         {
-                            MainWindow.GroupTreeViewItem.IsSelected = true;
+                            MainWindow.YPMBulAOhq.IsSelected = true;
                             MainWindow.ShowTreeNodeBarItem();
                             CallDetailPanel();
                         }
@@ -1216,23 +1216,23 @@ namespace Ingress.Attendance
                         TreeViewItem oTV_Roster = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(sName, "pack://application:,,,/Panoptes;component/Images/note_PayClass.png", false, false);
                         oTV_Roster.Tag = new object[] { lID, sName, iType, "Roster" };
                         oTV_Roster.ContextMenu = cmMenu_Roster as System.Windows.Controls.ContextMenu;
-                        MainWindow.GroupTreeViewItem.Items.Add(oTV_Roster);
-                        MainWindow.GroupTreeViewItem.IsExpanded = true;
+                        MainWindow.YPMBulAOhq.Items.Add(oTV_Roster);
+                        MainWindow.YPMBulAOhq.IsExpanded = true;
 
                         // add in display UI information and expiry period
 
-                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "Roster");
+                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "Roster");
                         TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_Roster, lID.ToString(), "Roster");
 
-                        ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
                         // The roster node becomes GroupTreeViewItem before IsSelected is set, for
                         // the same reason as the other branches. No CallDetailPanel call is made
                         // here, unlike the pay-class and schedule branches.
-                        MainWindow.GroupTreeViewItem = oTV_Roster;
+                        MainWindow.YPMBulAOhq = oTV_Roster;
                         MainWindow.lCurrentGroupID = Convert.ToInt32(lID);
                         if (oTV_Roster != null && oTV_Roster.Parent != null)
                         {
-                            MainWindow.GroupTreeViewItem.IsSelected = true;
+                            MainWindow.YPMBulAOhq.IsSelected = true;
                             MainWindow.ShowTreeNodeBarItem();
                         }
                     }
@@ -1242,68 +1242,68 @@ namespace Ingress.Attendance
 
         public void RemoveAttendance()
         {
-            switch (((object[])MainWindow.GroupTreeViewItem.Tag)[3].ToString())
+            switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
             {
                 case "PayClass":
                     // A pay class is kept while either check reports it in use. Both checks take
                     // the pay-class id from Tag[0].
-                    if (lib.clsSQL.Schedule_CheckInUsed(((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString()) || lib.clsSQL.PayClass_CheckInUsed(((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString()))
+                    if (lib.clsSQL.Schedule_CheckInUsed(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) || lib.clsSQL.PayClass_CheckInUsed(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
                     {
                         MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("已有仲源使用此PayClass設定，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
                     else
                     {
-                        if (lib.clsSQL.PayClass_Remove(((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString()))
+                        if (lib.clsSQL.PayClass_Remove(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
                         {
                             // The log note is the id, the success text and the name in brackets.
                             // For example, id 5 named "Day" gives "5刪除成功 ( Day )".
-                            string sLog = ((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString() + "刪除成功 ( " + ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString() + " )";
-                            lib.clsFuncs.WriteClientAttendanceLog("DeleteAttendance", sLog, "3Client", "Remove", ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString(), "");
+                            string sLog = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() + "刪除成功 ( " + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() + " )";
+                            lib.clsFuncs.WriteClientAttendanceLog("DeleteAttendance", sLog, "3Client", "Remove", ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "");
                         }
                     }
                     break;
                 case "Schedule":
                     // Schedule id 33000 is refused with the default-entry message before any
                     // in-use check is made.
-                    if (((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString() == "33000")
+                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "33000")
                     {
                         MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("此項目爲預設值，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
-                    else if (lib.clsSQL.Schedule_CheckInUsed(((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString()))
+                    else if (lib.clsSQL.Schedule_CheckInUsed(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
                     {
                         MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("已有仲源使用此Schedule設定，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
                     else
                     {
-                        if (lib.clsSQL.Schedule_Remove(((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString()))
+                        if (lib.clsSQL.Schedule_Remove(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
                         {
-                            string sNote = ((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString() + "刪除成功 ( " + ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString() + " )";
-                            lib.clsFuncs.WriteClientAttendanceLog("DeleteAttendance", sNote, "3Client", "Remove", ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString(), "");
+                            string sNote = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() + "刪除成功 ( " + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() + " )";
+                            lib.clsFuncs.WriteClientAttendanceLog("DeleteAttendance", sNote, "3Client", "Remove", ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "");
                         }
                     }
                     break;
                 case "Roster":
                     // Roster id 30000 is refused with the default-entry message before any in-use
                     // check is made.
-                    if (((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString() == "30000")
+                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "30000")
                     {
                         MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("此項目爲預設值，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
-                    else if (lib.clsSQL.Roster_CheckInUsed(((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString()))
+                    else if (lib.clsSQL.Roster_CheckInUsed(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
                     {
                         MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("已有仲源使用此Roster設定，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
                     else
                     {
-                        if (lib.clsSQL.Roster_Remove(((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString()))
+                        if (lib.clsSQL.Roster_Remove(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
                         {
-                            string sNote = ((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString() + "刪除成功 ( " + ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString() + " )";
-                            lib.clsFuncs.WriteClientAttendanceLog("DeleteAttendance", sNote, "3Client", "Remove", ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString(), "");
+                            string sNote = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() + "刪除成功 ( " + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() + " )";
+                            lib.clsFuncs.WriteClientAttendanceLog("DeleteAttendance", sNote, "3Client", "Remove", ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "");
                         }
                     }
                     break;
@@ -1312,8 +1312,8 @@ namespace Ingress.Attendance
             // The node is removed from its parent after the switch, whether or not the database
             // removal returned true. The parent is then selected, and its Tag[4] count and header
             // drop by one to stay matched.
-            TreeViewItem oTV = (TreeViewItem)MainWindow.GroupTreeViewItem.Parent;
-            oTV.Items.Remove(MainWindow.GroupTreeViewItem);
+            TreeViewItem oTV = (TreeViewItem)MainWindow.YPMBulAOhq.Parent;
+            oTV.Items.Remove(MainWindow.YPMBulAOhq);
             oTV.IsSelected = true;
             TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV, AppLib.lib.clsCommon.ToInt(((object[])oTV.Tag)[4]) - 1, ((object[])oTV.Tag)[3].ToString());
             ((object[])oTV.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])oTV.Tag)[4]) - 1;
@@ -1419,7 +1419,7 @@ namespace Ingress.Attendance
             if (!AppLib.IngressLib.SystemSettings.IsEditState) return;
 
             // The switch works on the node being left, which is still held in GroupTreeViewItem.
-            string sNodeType = ((object[])MainWindow.GroupTreeViewItem.Tag)[3].ToString();
+            string sNodeType = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
             if (MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("資料已修改，是否儲存變更？"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
                 switch (sNodeType)
@@ -1435,7 +1435,7 @@ namespace Ingress.Attendance
                         // bDetailPanel with bSaved false as a save that did not go through, and
                         // rebuild the tree around this node instead of leaving it.
                         bDetailPanel = true;
-                        switch (((object[])MainWindow.GroupTreeViewItem.Tag)[2].ToString())
+                        switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
                         {
                             case "Tradition":
                                 bSaved = attContainer_Schedule.ApplyChanged();
@@ -1455,7 +1455,7 @@ namespace Ingress.Attendance
                         break;
                     case "Roster":
                         bDetailPanel = true;
-                        switch (((object[])MainWindow.GroupTreeViewItem.Tag)[2].ToString())
+                        switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
                         {
                             case "Roster":
                                 bSaved = attContainer_Roster.ApplyChanged();
@@ -1499,7 +1499,7 @@ namespace Ingress.Attendance
                     case "UsePayClass":
                         break;
                     case "Schedule":
-                        switch (((object[])MainWindow.GroupTreeViewItem.Tag)[2].ToString())
+                        switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
                         {
                             case "Tradition":
                                 attContainer_Schedule.EnabledController();
@@ -1516,7 +1516,7 @@ namespace Ingress.Attendance
                         }
                         break;
                     case "Roster":
-                        switch (((object[])MainWindow.GroupTreeViewItem.Tag)[2].ToString())
+                        switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
                         {
                             case "Roster":
                                 attContainer_Roster.EnabledController();
@@ -1561,7 +1561,7 @@ namespace Ingress.Attendance
                     // schedule or roster detail panel that did not save makes the tree rebuild
                     // around the node still held in GroupTreeViewItem. The new selection is then
                     // dropped, so the user stays on the unsaved entry.
-                    if (oTV_Selected != MainWindow.GroupTreeViewItem)
+                    if (oTV_Selected != MainWindow.YPMBulAOhq)
                     {
                         bool bDetailPanel;
                         bool bSaved;
@@ -1569,14 +1569,14 @@ namespace Ingress.Attendance
                         if (bDetailPanel && !bSaved)
                         {
                             this.Cursor = Cursors.Arrow;
-                            StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])MainWindow.GroupTreeViewItem.Tag)[0]));
+                            StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])MainWindow.YPMBulAOhq.Tag)[0]));
                             return;
                         }
                     }
                     // GroupTreeViewItem and lCurrentGroupID are set before any panel is called.
                     // Every panel call and menu handler reads the current node from MainWindow,
                     // not from the event.
-                    MainWindow.GroupTreeViewItem = oTV_Selected;
+                    MainWindow.YPMBulAOhq = oTV_Selected;
                     // Convert.ToInt32 accepts the int ids of pay-class and schedule nodes, the
                     // long ids of added nodes, and the string ids stored on roster nodes.
                     MainWindow.lCurrentGroupID = Convert.ToInt32(((object[])oTV_Selected.Tag)[0]);
@@ -1655,7 +1655,7 @@ namespace Ingress.Attendance
                 {
                     // An open rename on a real entry is committed before the selection moves.
                     if (MainWindow.lCurrentGroupID != 0 && bEdit) CancelItemNameInEditBox(false);
-                    if (oTV_Clicked != MainWindow.GroupTreeViewItem)
+                    if (oTV_Clicked != MainWindow.YPMBulAOhq)
                     {
                         bool bDetailPanel;
                         bool bSaved;
@@ -1663,13 +1663,13 @@ namespace Ingress.Attendance
                         if (bDetailPanel && !bSaved)
                         {
                             this.Cursor = Cursors.Arrow;
-                            StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])MainWindow.GroupTreeViewItem.Tag)[0]));
+                            StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])MainWindow.YPMBulAOhq.Tag)[0]));
                             return;
                         }
                     }
                     // GroupTreeViewItem is set before IsSelected so that the Selected handler
                     // finds no change of node and does not prompt a second time.
-                    MainWindow.GroupTreeViewItem = oTV_Clicked;
+                    MainWindow.YPMBulAOhq = oTV_Clicked;
                     MainWindow.lCurrentGroupID = AppLib.lib.clsCommon.ToInt(((object[])oTV_Clicked.Tag)[0].ToString());
                     oTV_Clicked.Focus();
                     oTV_Clicked.IsSelected = true;

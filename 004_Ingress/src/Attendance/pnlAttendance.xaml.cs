@@ -312,7 +312,7 @@ namespace Ingress.Attendance
                         {
                             // The main window's selection state is set before the item itself is
                             // selected and focused.
-                            MainWindow.SelectedTreeItem = item1;
+                            MainWindow.YPMBulAOhq = item1;
                             MainWindow.SelectedItemID = clsCommon.ToInt(strID);
                             item1.IsSelected = true;
                             item1.Focus();
@@ -404,7 +404,7 @@ namespace Ingress.Attendance
             {
                 // Cleared first so that no earlier selection stays behind when no tree item
                 // matches.
-                MainWindow.SelectedTreeItem = null;
+                MainWindow.YPMBulAOhq = null;
                 switch (strStatus)
                 {
 

@@ -60,7 +60,7 @@ namespace Ingress.Monitoring
         {
             TreeViewItem item = e.OriginalSource as TreeViewItem;
             if (item == null) return;
-            MainWindow.m_CurrTreeNode = item;
+            MainWindow.YPMBulAOhq = item;
             MainWindow.Current_Selected_TreeNode = item;
 
             object[] tag = (object[])item.Tag;
@@ -100,7 +100,7 @@ namespace Ingress.Monitoring
         /// <summary>Removes the selected visual map, its doors and its node, after the user agrees.</summary>
         public void RemoveVisualMap()
         {
-            TreeViewItem node = MainWindow.m_CurrTreeNode as TreeViewItem;
+            TreeViewItem node = MainWindow.YPMBulAOhq as TreeViewItem;
             if (node == null || ((object[])node.Tag)[3].ToString() != "Map") return;
             if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("&&Remove the visual map?;"), AppLib.IngressLib.SystemSettings.SoftwareName,
                 MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
