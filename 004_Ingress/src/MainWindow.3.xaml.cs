@@ -295,7 +295,7 @@ namespace Ingress
                         // The map monitoring panel is only created when the user may view
                         // monitoring. The fallback name here is "pMonitoring", while the ribbon
                         // page and the home-page case use "pReal".
-                        pMapMonitoring = new Monitoring.pnlMonitor();
+                        pnlMonitoring = new Monitoring.pnlMonitor();
                     }
                     else
                     {

@@ -290,9 +290,9 @@ namespace Ingress
 
                 // The previous page is exited only after the new module has been created by
                 // LoadModules.
-                if (pMapMonitoring != null)
+                if (pnlMonitoring != null)
                 {
-                    pMapMonitoring.ExitPage();
+                    pnlMonitoring.ExitPage();
                 }
                 // Each case uses a module field that LoadModules creates only when the user has
                 // the View right. Without that right the field can stay null, and the resulting

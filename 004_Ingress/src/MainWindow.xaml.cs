@@ -577,7 +577,6 @@ namespace Ingress
         private string strOutputType, strGroupLocation, strGateType, strSchedule, strAlarmOutput, strBtnTest, strBtnVisible;
         private string strPageReal, strPageDevice, strPageDoor, strPageUser, strPageAlarm, strPageAccess, strPageTime, strPageSystemSetting, strPageExtra, strPageReport;
         private string strInfoText, strWarningText, strConfirmText;
-        private Monitoring.pnlMonitor pMapMonitoring;   // the monitoring page, made when the user may view monitoring
         private int deviceActivationState;
         private Stopwatch ClockRunningTimer;            // time since the window's start (LoadDefaultUIProperties)
         private Stopwatch UpdatTitleBarIconTimeRunningTimer;

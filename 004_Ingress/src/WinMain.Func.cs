@@ -12,6 +12,18 @@ namespace Ingress
             GetAlarmVisualMapAndDoor();
         }
 
+        /// <summary>An event activity whose alert is switched on (value "1", as the activity settings store it).</summary>
+        private static bool EventActivityRowFilter(DataRow dr)
+        {
+            return dr["value"].ToString() == "1";
+        }
+
+        /// <summary>The key of an event activity (its item).</summary>
+        private static string EventActivityRowKey(DataRow dr)
+        {
+            return dr["item"].ToString();
+        }
+
         /// <summary>
         /// Shows one alert for each logged event since the last viewed ID that is active and whose
         /// activity key is configured. Any failure, including a null activity table, is caught and

@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using System.Configuration;
+using System.Text.RegularExpressions;
 using System.Windows;
+using AppLib.IngressLib;
 
 namespace AppLib.lib
 {
@@ -16,6 +19,37 @@ namespace AppLib.lib
                     windows.Add(window);
             foreach (Window window in windows)
                 window.Close();
+        }
+
+        /// <summary>How many times the main window tries to reach the server again after losing it (ReconnectServerCount in the program's config).</summary>
+        public static int GetReconnectServerCount()
+        {
+            return clsCommon.ToInt(ConfigurationManager.AppSettings["ReconnectServerCount"]);
+        }
+
+        /// <summary>
+        /// The date mask of the main window's date editors: the date pattern itself for the
+        /// Gregorian calendar (a DateTime mask), else a pattern of digits in its shape (a RegEx mask).
+        /// </summary>
+        public static string GetSystemDateFormat_Regex()
+        {
+            string sFormat = GetToStringDateFormat();
+            if (SystemSettings.Calendar == CalendarType.Gregorian)
+                return sFormat;
+            return Regex.Replace(sFormat, "y+|M+|d+|.", m => m.Value[0] == 'y' ? (m.Length > 2 ? @"\d{4}" : @"\d{2}")
+                : m.Value[0] == 'M' || m.Value[0] == 'd' ? @"\d{1,2}" : Regex.Escape(m.Value));
+        }
+
+        /// <summary>The highest ID of the controllers' event log (0 when none): the monitor shows what comes after it.</summary>
+        public static int GetMaxIngressusEventLogID()
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COALESCE(MAX(id), 0) FROM eventlog WHERE source = @source", Params("@source", "controller")));
+        }
+
+        /// <summary>The highest ID of the stand-alone terminals' transaction log (0 when none).</summary>
+        public static int GetMaxStandAloneTransactionLogID()
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COALESCE(MAX(id), 0) FROM devicetransactionlog"));
         }
     }
 }

@@ -29,7 +29,7 @@ namespace AppLib.model
         public string langCode { get; set; }
         public string Location { get; set; }
         public string Name { get; set; }
-        public DateTime ori_eventtime { get; set; }
+        public string ori_eventtime { get; set; }
         public string PersonDepartment { get; set; }
         public string PersonFullName { get; set; }
         public string PersonIdentifier { get; set; }
