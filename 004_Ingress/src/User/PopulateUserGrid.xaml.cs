@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Ingress.Properties;
 using System.Collections;
-using Ingress.Helper;
 using AppLib;
 using AppLib.lib;
 using AppLib.IngressLib;
@@ -103,7 +102,7 @@ namespace Ingress.User
             {
                 // The header template is rebuilt each time to show the new state and to rewire the
                 // click handler.
-                gridControl1.Columns[0].HeaderTemplate = Biscuit.DevExpress.CheckEditHeader(status, ViewSelectAllRows_MouseDown);
+                gridControl1.Columns[0].HeaderTemplate = clsFuncs.PopulateHeaderckeckedBoxWithMouseEvent(status, ViewSelectAllRows_MouseDown);
 
             }
             catch(Exception er)

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows;
 using System.Windows.Markup;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
 {
@@ -31,7 +32,7 @@ namespace Ingress.User
             MultilanguageSetup();
             // Window settings are applied after InitializeComponent, since they act on the loaded
             // window.
-            clsFuncs.ApplyWindowSettings(this);
+            Helpers.AppHelper.InitializeWindow(this);
             DataContext = MainWindow.objMainWindow;
             gridControl1.ItemsSource = dtData;
             // The header starts unchecked because no row is assumed ticked on load.

@@ -12,6 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using AppLib.IngressLib;
 using Data = AppLib.Data;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
 {
@@ -118,7 +119,7 @@ namespace Ingress.User
                     // in dtAdded. No and Cancel close the window with no further action.
                     string strMsg = clsFuncs.PopulateMultilangual("STRING_REGENERATE_STAFF_ATTENDANCE_SHEET_1") + "\r\n" + clsFuncs.PopulateMultilangual("STRING_REGENERATE_STAFF_ATTENDANCE_SHEET_2");
 
-                    if (SoftwareType == TypeOfSoftware.Single)
+                    if (SystemSettings.SoftwareType == TypeOfSoftware.Single)
                     {
                         strMsg += "\r\n" + clsFuncs.PopulateMultilangual("STRING_SINGLE_AUTO_ADD_FP_AND_CARD_FP");
                     }
