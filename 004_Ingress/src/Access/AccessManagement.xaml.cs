@@ -466,7 +466,7 @@ namespace Ingress.Access
                 switch (((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
                 {
                     case "TimeZone":
-                        MainWindow.contentItem.Caption = clsFuncs.PopulateMultilangual(10353);
+                        MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(10353);
                         PanelAccess.ShowPanel("TimeZone", PanelAccessDetail, PanelAccessTimeDetail, PanelAccessTimeZoneDetail, PanelAccessHolidayDetail, PanelAccessVerifyDetail, PanelAccessTZDetail);
                         break;
                     // The holiday folder has its own panel, which TreeViewItem_Selected opens, so
@@ -474,20 +474,20 @@ namespace Ingress.Access
                     case "Holiday_Folder":
                         break;
                     case "TZ":
-                        MainWindow.contentItem.Caption = clsFuncs.PopulateMultilangual(9562);
+                        MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(9562);
                         PanelAccess.ShowPanel("TZ", PanelAccessDetail, PanelAccessTimeDetail, PanelAccessTimeZoneDetail, PanelAccessHolidayDetail, PanelAccessVerifyDetail, PanelAccessTZDetail);
                         break;
                     case "Verify_Type":
-                        MainWindow.contentItem.Caption = clsFuncs.PopulateMultilangual(9912);
+                        MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(9912);
                         PanelAccess.ShowPanel("Verify_Type", PanelAccessDetail, PanelAccessTimeDetail, PanelAccessTimeZoneDetail, PanelAccessHolidayDetail, PanelAccessVerifyDetail, PanelAccessTZDetail);
                         break;
                     default:
-                        MainWindow.contentItem.Caption = clsFuncs.PopulateMultilangual(9365);
+                        MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(9365);
                         PanelAccess.ShowPanel("Group", PanelAccessDetail, PanelAccessTimeDetail, PanelAccessTimeZoneDetail, PanelAccessHolidayDetail, PanelAccessVerifyDetail, PanelAccessTZDetail);
                         break;
                 }
 
-                MainWindow.contentItem.Content = PanelAccess;
+                MainWindow.layoutPanel_Inner.Content = PanelAccess;
             }
             catch (Exception ex)
             {
@@ -505,63 +505,63 @@ namespace Ingress.Access
         protected void CallAccessDetailPanel()
         {
             this.Cursor = Cursors.Wait;
-            MainWindow.contentItem.Caption = clsFuncs.PopulateMultilangual(9742);
+            MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(9742);
             if (PanelAccessDetail == null)
             {
                 PanelAccessDetail = new pnlAccessDetail();
             }
 
             PanelAccessDetail.ShowPanel();
-            MainWindow.contentItem.Content = PanelAccessDetail;
+            MainWindow.layoutPanel_Inner.Content = PanelAccessDetail;
             this.Cursor = Cursors.Arrow;
         }
 
         protected void CallTimeDetailPanel()
         {
             this.Cursor = Cursors.Wait;
-            MainWindow.contentItem.Caption = clsFuncs.PopulateMultilangual(10353);
+            MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(10353);
             if (PanelAccessTimeDetail == null)
             {
                 PanelAccessTimeDetail = new pnlTime();
             }
 
             PanelAccessTimeDetail.ShowPanel();
-            MainWindow.contentItem.Content = PanelAccessTimeDetail;
+            MainWindow.layoutPanel_Inner.Content = PanelAccessTimeDetail;
             this.Cursor = Cursors.Arrow;
         }
 
         protected void CallTimeZoneDetailPanel()
         {
             this.Cursor = Cursors.Wait;
-            MainWindow.contentItem.Caption = clsFuncs.PopulateMultilangual(9554);
+            MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(9554);
             if (PanelAccessTimeZoneDetail == null)
             {
                 PanelAccessTimeZoneDetail = new pnlTimeZone();
             }
 
             PanelAccessTimeZoneDetail.ShowPanel();
-            MainWindow.contentItem.Content = PanelAccessTimeZoneDetail;
+            MainWindow.layoutPanel_Inner.Content = PanelAccessTimeZoneDetail;
             this.Cursor = Cursors.Arrow;
         }
 
         protected void CallTZDetailPanel()
         {
             this.Cursor = Cursors.Wait;
-            MainWindow.contentItem.Caption = clsFuncs.PopulateMultilangual(9562);
+            MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(9562);
             if (PanelAccessTZDetail == null)
             {
                 PanelAccessTZDetail = new pnlTZ();
             }
 
             PanelAccessTZDetail.ShowPanel();
-            MainWindow.contentItem.Content = PanelAccessTZDetail;
+            MainWindow.layoutPanel_Inner.Content = PanelAccessTZDetail;
             this.Cursor = Cursors.Arrow;
         }
 
         protected void CallHolidayDetailPanel()
         {
             this.Cursor = Cursors.Wait;
-            MainWindow.contentItem.Caption = clsFuncs.PopulateMultilangual(10359);
+            MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(10359);
             if (PanelAccessHolidayDetail == null)
             {
                 PanelAccessHolidayDetail = new Attendance.pnlHolidayList();
@@ -569,21 +569,21 @@ namespace Ingress.Access
 
             // The holiday panel is the only one given an argument here.
             PanelAccessHolidayDetail.ShowPanel(false);
-            MainWindow.contentItem.Content = PanelAccessHolidayDetail;
+            MainWindow.layoutPanel_Inner.Content = PanelAccessHolidayDetail;
             this.Cursor = Cursors.Arrow;
         }
 
         protected void CallVerifyDetailPanel()
         {
             this.Cursor = Cursors.Wait;
-            MainWindow.contentItem.Caption = clsFuncs.PopulateMultilangual(9912);
+            MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(9912);
             if (PanelAccessVerifyDetail == null)
             {
                 PanelAccessVerifyDetail = new pnlVerify();
             }
 
             PanelAccessVerifyDetail.ShowPanel();
-            MainWindow.contentItem.Content = PanelAccessVerifyDetail;
+            MainWindow.layoutPanel_Inner.Content = PanelAccessVerifyDetail;
             this.Cursor = Cursors.Arrow;
         }
 

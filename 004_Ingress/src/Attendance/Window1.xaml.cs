@@ -440,25 +440,25 @@ namespace Ingress.Attendance
                 attContainer = new pnlAttendance();
                 bReloadAttendance = false;
             }
-            MainWindow.uiContent.Content = attContainer;
+            MainWindow.layoutPanel_Inner.Content = attContainer;
             switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
             {
                 case "PayClassTopNode":
-                    (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("PayClass");
+                    (MainWindow.layoutPanel_Inner as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("PayClass");
                     // Every detail panel is passed, including ones that are still null because
                     // they were never opened.
                     attContainer.ShowPanel("PayClass", attContainer_Schedule, attContainer_Roster, attContainer_ScheduleDaily, attContainer_ScheduleFlexi, attContainer_RosterShift, attContainer_PayClass);
                     break;
                 case "ScheduleTopNode":
-                    (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Schedule");
+                    (MainWindow.layoutPanel_Inner as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Schedule");
                     attContainer.ShowPanel("Schedule", attContainer_Schedule, attContainer_Roster, attContainer_ScheduleDaily, attContainer_ScheduleFlexi, attContainer_RosterShift, attContainer_PayClass);
                     break;
                 case "RosterTopNode":
-                    (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Roster");
+                    (MainWindow.layoutPanel_Inner as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Roster");
                     attContainer.ShowPanel("Roster", attContainer_Schedule, attContainer_Roster, attContainer_ScheduleDaily, attContainer_ScheduleFlexi, attContainer_RosterShift, attContainer_PayClass);
                     break;
                 case "Parent":
-                    (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Attendance Info");
+                    (MainWindow.layoutPanel_Inner as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Attendance Info");
                     attContainer.ShowPanel("Parent", attContainer_Schedule, attContainer_Roster, attContainer_ScheduleDaily, attContainer_ScheduleFlexi, attContainer_RosterShift, attContainer_PayClass);
                     break;
             }
@@ -475,49 +475,49 @@ namespace Ingress.Attendance
             switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
             {
                 case "PayClassTopNode":
-                    (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("PayClass Details");
+                    (MainWindow.layoutPanel_Inner as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("PayClass Details");
                     if (attContainer_PayClass == null) attContainer_PayClass = new pnlPayClass();
-                    MainWindow.uiContent.Content = attContainer_PayClass;
+                    MainWindow.layoutPanel_Inner.Content = attContainer_PayClass;
                     attContainer_PayClass.ShowPanel();
                     break;
                 case "ScheduleTopNode":
-                    (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Schedule Details");
+                    (MainWindow.layoutPanel_Inner as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Schedule Details");
                     switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
                     {
                         case "Tradition":
                             if (attContainer_Schedule == null) attContainer_Schedule = new pnlSchedule();
-                            MainWindow.uiContent.Content = attContainer_Schedule;
+                            MainWindow.layoutPanel_Inner.Content = attContainer_Schedule;
                             attContainer_Schedule.ShowPanel();
                             break;
                         case "ScheduleDaily":
                             if (attContainer_ScheduleDaily == null) attContainer_ScheduleDaily = new pnlScheduleDaily();
-                            MainWindow.uiContent.Content = attContainer_ScheduleDaily;
+                            MainWindow.layoutPanel_Inner.Content = attContainer_ScheduleDaily;
                             attContainer_ScheduleDaily.ShowPanel();
                             break;
                         case "ScheduleFlexi":
                             if (attContainer_ScheduleFlexi == null) attContainer_ScheduleFlexi = new pnlScheduleFlexi();
-                            MainWindow.uiContent.Content = attContainer_ScheduleFlexi;
+                            MainWindow.layoutPanel_Inner.Content = attContainer_ScheduleFlexi;
                             attContainer_ScheduleFlexi.ShowPanel();
                             break;
                         case "PayClass":
                             if (attContainer_PayClass == null) attContainer_PayClass = new pnlPayClass();
-                            MainWindow.uiContent.Content = attContainer_PayClass;
+                            MainWindow.layoutPanel_Inner.Content = attContainer_PayClass;
                             attContainer_PayClass.ShowPanel();
                             break;
                     }
                     break;
                 case "RosterTopNode":
-                    (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Roster Details");
+                    (MainWindow.layoutPanel_Inner as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Roster Details");
                     switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
                     {
                         case "Roster":
                             if (attContainer_Roster == null) attContainer_Roster = new pnlRoster();
-                            MainWindow.uiContent.Content = attContainer_Roster;
+                            MainWindow.layoutPanel_Inner.Content = attContainer_Roster;
                             attContainer_Roster.ShowPanel();
                             break;
                         case "RosterShift":
                             if (attContainer_RosterShift == null) attContainer_RosterShift = new pnlRosterShift();
-                            MainWindow.uiContent.Content = attContainer_RosterShift;
+                            MainWindow.layoutPanel_Inner.Content = attContainer_RosterShift;
                             attContainer_RosterShift.ShowPanel();
                             break;
                     }
@@ -547,8 +547,8 @@ namespace Ingress.Attendance
                 // straight to its user box and flag.
                 if (attSheet == null)
                     attSheet = new AttendanceSheet();
-                (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("考勤表");
-                MainWindow.uiContent.Content = attSheet;
+                (MainWindow.layoutPanel_Inner as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("考勤表");
+                MainWindow.layoutPanel_Inner.Content = attSheet;
 
                 // A system user id of 0 on the Normal software type is read as user 1.
                 int iUserSystemID = (AppLib.IngressLib.SystemSettings.SystemUserID == 0 && AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.Normal ? 1 : AppLib.IngressLib.SystemSettings.SystemUserID);
@@ -650,8 +650,8 @@ namespace Ingress.Attendance
                     attUser_PayClassList = new pnlUserPayClassList();
                     bReloadPayClassList = false;
                 }
-                (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Use PayClass List");
-                MainWindow.uiContent.Content = attUser_PayClassList;
+                (MainWindow.layoutPanel_Inner as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Use PayClass List");
+                MainWindow.layoutPanel_Inner.Content = attUser_PayClassList;
                 attUser_PayClassList.ShowPanel();
             }
             else
@@ -661,8 +661,8 @@ namespace Ingress.Attendance
                     attUserList = new pnlUserList();
                     bReloadUserList = false;
                 }
-                (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Use Roster List");
-                MainWindow.uiContent.Content = attUserList;
+                (MainWindow.layoutPanel_Inner as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Use Roster List");
+                MainWindow.layoutPanel_Inner.Content = attUserList;
                 attUserList.ShowPanel();
             }
             this.Cursor = Cursors.Arrow;
@@ -673,8 +673,8 @@ namespace Ingress.Attendance
             this.Cursor = Cursors.Wait;
             if (attHolidayList == null) attHolidayList = new pnlHolidayList();
             attHolidayList.ShowPanel(false);
-            (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Holiday List");
-            MainWindow.uiContent.Content = attHolidayList;
+            (MainWindow.layoutPanel_Inner as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Holiday List");
+            MainWindow.layoutPanel_Inner.Content = attHolidayList;
             this.Cursor = Cursors.Arrow;
         }
 
@@ -682,8 +682,8 @@ namespace Ingress.Attendance
         {
             this.Cursor = Cursors.Wait;
             if (attLeaveType == null) attLeaveType = new pnlLeaveType();
-            (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Leave Type");
-            MainWindow.uiContent.Content = attLeaveType;
+            (MainWindow.layoutPanel_Inner as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Leave Type");
+            MainWindow.layoutPanel_Inner.Content = attLeaveType;
             attLeaveType.ShowPanel();
             this.Cursor = Cursors.Arrow;
         }
@@ -692,8 +692,8 @@ namespace Ingress.Attendance
         {
             this.Cursor = Cursors.Wait;
             if (attRemark == null) attRemark = new pnlRemark();
-            (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Remark");
-            MainWindow.uiContent.Content = attRemark;
+            (MainWindow.layoutPanel_Inner as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Remark");
+            MainWindow.layoutPanel_Inner.Content = attRemark;
             attRemark.ShowPanel();
             this.Cursor = Cursors.Arrow;
         }
@@ -702,8 +702,8 @@ namespace Ingress.Attendance
         {
             this.Cursor = Cursors.Wait;
             if (attDataAuditList == null) attDataAuditList = new pnlDataAuditList();
-            (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Data Audit List");
-            MainWindow.uiContent.Content = attDataAuditList;
+            (MainWindow.layoutPanel_Inner as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Data Audit List");
+            MainWindow.layoutPanel_Inner.Content = attDataAuditList;
             attDataAuditList.ShowPanel();
             this.Cursor = Cursors.Arrow;
         }
@@ -712,8 +712,8 @@ namespace Ingress.Attendance
         {
             this.Cursor = Cursors.Wait;
             if (attExportScheduler == null) attExportScheduler = new reports.pnlExportScheduler();
-            (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Exports Schedule Reports");
-            MainWindow.uiContent.Content = attExportScheduler;
+            (MainWindow.layoutPanel_Inner as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Exports Schedule Reports");
+            MainWindow.layoutPanel_Inner.Content = attExportScheduler;
             attExportScheduler.LoadUI();
             this.Cursor = Cursors.Arrow;
         }

@@ -59,21 +59,21 @@ namespace Ingress.Device
                 switch (nodeType)
                 {
                     case clsMapping.NodeType_SubGroup:
-                        MainWindow.CP_Content.Caption = currentNodeTag;
+                        MainWindow.layoutPanel_Inner.Caption = currentNodeTag;
                         pnlGp.LoadUI(pnlDv);
-                        MainWindow.CP_Content.Content = pnlGp;
+                        MainWindow.layoutPanel_Inner.Content = pnlGp;
                         break;
 
                     case clsMapping.NodeType_All:
-                        MainWindow.CP_Content.Caption = currentNodeTag;
+                        MainWindow.layoutPanel_Inner.Caption = currentNodeTag;
                         pnlGp.LoadUI(pnlDv);
-                        MainWindow.CP_Content.Content = pnlGp;
+                        MainWindow.layoutPanel_Inner.Content = pnlGp;
                         break;
 
                     case clsMapping.NodeType_Device:
-                        MainWindow.CP_Content.Caption = currentNodeTag;
+                        MainWindow.layoutPanel_Inner.Caption = currentNodeTag;
                         pnlDv.LoadUI();
-                        MainWindow.CP_Content.Content = pnlDv;
+                        MainWindow.layoutPanel_Inner.Content = pnlDv;
                         break;
                     case clsMapping.NodeType_DoorZone:
                         // A door-zone node whose index 4 holds the SubGroup type is the
@@ -81,64 +81,64 @@ namespace Ingress.Device
                         // panel.
                         if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == clsMapping.NodeType_SubGroup)
                         {
-                            MainWindow.CP_Content.Caption = currentDeviceNodeTag;
+                            MainWindow.layoutPanel_Inner.Caption = currentDeviceNodeTag;
                             pnlFirstCardUnlock.LoadUI();
-                            MainWindow.CP_Content.Content = pnlFirstCardUnlock;
+                            MainWindow.layoutPanel_Inner.Content = pnlFirstCardUnlock;
                         }
                         else
                         {
-                            MainWindow.CP_Content.Caption = currentDeviceNodeTag;
+                            MainWindow.layoutPanel_Inner.Caption = currentDeviceNodeTag;
                             pnlZone.LoadUI();
-                            MainWindow.CP_Content.Content = pnlZone;
+                            MainWindow.layoutPanel_Inner.Content = pnlZone;
                         }
 
                         break;
                     case clsMapping.NodeType_AddCombinationForMultiCard:
-                        MainWindow.CP_Content.Caption = currentDeviceNodeTag;
+                        MainWindow.layoutPanel_Inner.Caption = currentDeviceNodeTag;
                         pnlMulticardAddCombination.LoadUI();
-                        MainWindow.CP_Content.Content = pnlMulticardAddCombination;
+                        MainWindow.layoutPanel_Inner.Content = pnlMulticardAddCombination;
 
                         break;
                     case clsMapping.NodeType_AddUserGroupForMultiCard:
-                        MainWindow.CP_Content.Caption = currentDeviceNodeTag;
+                        MainWindow.layoutPanel_Inner.Caption = currentDeviceNodeTag;
                         pnlMulticardAddUserGroup.LoadUI();
-                        MainWindow.CP_Content.Content = pnlMulticardAddUserGroup;
+                        MainWindow.layoutPanel_Inner.Content = pnlMulticardAddUserGroup;
                         break;
                     case clsMapping.NodeType_EventToDeviceZone:
-                        MainWindow.CP_Content.Caption = currentDeviceNodeTag;
+                        MainWindow.layoutPanel_Inner.Caption = currentDeviceNodeTag;
                         if (pDevice == null)
                         {
                             pDevice = new pnlZoneDevice();
                         }
                         pDevice.LoadUI();
-                        MainWindow.CP_Content.Content = pDevice;
+                        MainWindow.layoutPanel_Inner.Content = pDevice;
                         break;
                     case clsMapping.NodeType_EventToDeviceDoor:
-                        MainWindow.CP_Content.Caption = currentDeviceNodeTag;
+                        MainWindow.layoutPanel_Inner.Caption = currentDeviceNodeTag;
                         if (pDoor == null)
                         {
                             pDoor = new Door.pnlDoor();
                         }
                         pDoor.LoadUI();
-                        MainWindow.CP_Content.Content = pDoor;
+                        MainWindow.layoutPanel_Inner.Content = pDoor;
                         break;
                     case clsMapping.NodeType_MultimediaMgt:
-                        MainWindow.CP_Content.Caption = clsLanguage.MenuItem_Device_MultimediaManagement;
+                        MainWindow.layoutPanel_Inner.Caption = clsLanguage.MenuItem_Device_MultimediaManagement;
                         if (pnlMultimediaManagementControl == null)
                         {
                             pnlMultimediaManagementControl = new pnlMultimediaManagement();
                         }
                         pnlMultimediaManagementControl.ShowPanel();
-                        MainWindow.CP_Content.Content = pnlMultimediaManagementControl;
+                        MainWindow.layoutPanel_Inner.Content = pnlMultimediaManagementControl;
                         break;
                     case clsMapping.NodeType_SMS:
-                        MainWindow.CP_Content.Caption = clsLanguage.MenuItem_Device_SMS;
+                        MainWindow.layoutPanel_Inner.Caption = clsLanguage.MenuItem_Device_SMS;
                         if (pnlSMSControl == null)
                         {
                             pnlSMSControl = new pnlSMS();
                         }
                         pnlSMSControl.ShowPanel();
-                        MainWindow.CP_Content.Content = pnlSMSControl;
+                        MainWindow.layoutPanel_Inner.Content = pnlSMSControl;
                         break;
                     default:
                         // MultimediaMgt and SMS already have their own cases above, so they never
@@ -158,7 +158,7 @@ namespace Ingress.Device
                             // The zone group panel is handed the child zone panels so it can work
                             // with them from the group view.
                             pnlZoneGroup.LoadUI(pnlMulticardAddCombination, pnlMulticardAddUserGroup, pnlZone, pnlFirstCardUnlock);
-                            MainWindow.CP_Content.Content = pnlZoneGroup;
+                            MainWindow.layoutPanel_Inner.Content = pnlZoneGroup;
                            
                         }
                         break;

@@ -69,19 +69,19 @@ namespace Ingress.Monitoring
                 case "Monitor":
                     if (MainWindow.pnlMonitoring == null) MainWindow.pnlMonitoring = new pnlMonitor();
                     MainWindow.pnlMonitoring.LoadUI();
-                    MainWindow.contentItem.Content = MainWindow.pnlMonitoring;
+                    MainWindow.layoutPanel_Inner.Content = MainWindow.pnlMonitoring;
                     break;
                 case "MapFolder":
                     if (map == null) map = new pnlMap();
                     if (mapGp == null) mapGp = new pnlMapGroup();
                     mapGp.LoadUI(map);
-                    MainWindow.contentItem.Content = mapGp;
+                    MainWindow.layoutPanel_Inner.Content = mapGp;
                     break;
                 case "Map":
                     MainWindow.selectedVisualMapID = clsCommon.ToInt(tag[0]);
                     if (map == null) map = new pnlMap();
                     map.LoadUI();
-                    MainWindow.contentItem.Content = map;
+                    MainWindow.layoutPanel_Inner.Content = map;
                     break;
             }
         }

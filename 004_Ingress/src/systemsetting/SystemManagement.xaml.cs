@@ -429,93 +429,93 @@ namespace Ingress.systemsetting
                     case SettingController.DefaultSystemSetting.DatabaseSetting:
                         if (uciDatabase == null || isOpenPanel_Database) uciDatabase = new pnlDatabase();
                         uciDatabase.LoadUI();
-                        MainWindow.lytItemDetail.Content = uciDatabase;
+                        MainWindow.layoutPanel_Inner.Content = uciDatabase;
                         break;
                     case SettingController.DefaultSystemSetting.GeneralSetting:
                         if (uciSetting == null || isOpenPanel_Setting) uciSetting = new pnlSettingsVer2(win);
                         uciSetting.LoadUI(); 
-                        MainWindow.lytItemDetail.Content = uciSetting;
+                        MainWindow.layoutPanel_Inner.Content = uciSetting;
                         break;
                     case SettingController.DefaultSystemSetting.CompanyInfo:
                         if (uciCompany == null || isOpenPanel_Company) uciCompany = new pnlCompany();
                         uciCompany.LoadUI();
-                        MainWindow.lytItemDetail.Content = uciCompany;
+                        MainWindow.layoutPanel_Inner.Content = uciCompany;
                         break;
                     case SettingController.DefaultSystemSetting.SystemUser_Roles:
                         if (uciUserRole == null || isOpenPanel_UserRole) uciUserRole = new pnlSystemUser_Roles();
                         uciUserRole.LoadUI();
-                        MainWindow.lytItemDetail.Content = uciUserRole;
+                        MainWindow.layoutPanel_Inner.Content = uciUserRole;
                         break;
                     case SettingController.DefaultSystemSetting.SystemUser:
                         if (uciUser == null || isOpenPanel_User) uciUser = new pnlSystemUser();
                         uciUser.LoadUI();
-                        MainWindow.lytItemDetail.Content = uciUser;
+                        MainWindow.layoutPanel_Inner.Content = uciUser;
                         break;
                     case SettingController.DefaultSystemSetting.EventSetting_Alarm:
                         if (uciEventAlarm == null || isOpenPanel_EventAlarm) uciEventAlarm = new pnlEvents_Alarm();
                         uciEventAlarm.LoadUI();
-                        MainWindow.lytItemDetail.Content = uciEventAlarm;
+                        MainWindow.layoutPanel_Inner.Content = uciEventAlarm;
                         break;
                     case SettingController.DefaultSystemSetting.EventSetting_Sound:
                         if (uciEventSound == null || isOpenPanel_EventSound) uciEventSound = new pnlEvents_Sound();
                         uciEventSound.LoadUI();
-                        MainWindow.lytItemDetail.Content = uciEventSound;
+                        MainWindow.layoutPanel_Inner.Content = uciEventSound;
                         break;
                     case SettingController.DefaultSystemSetting.EventSetting_Email:
                         if (uciEventEmail == null || isOpenPanel_EventEmail) uciEventEmail = new pnlEvents_Email();
                         uciEventEmail.LoadUI();
-                        MainWindow.lytItemDetail.Content = uciEventEmail;
+                        MainWindow.layoutPanel_Inner.Content = uciEventEmail;
                         break;
                     case SettingController.DefaultSystemSetting.CustomFieldsManagement:
                         if (uciCustomField == null || isOpenPanel_CustomField) uciCustomField = new pnlCustomFieldsManagement();
                         uciCustomField.LoadUI();
-                        MainWindow.lytItemDetail.Content = uciCustomField;
+                        MainWindow.layoutPanel_Inner.Content = uciCustomField;
                         break;
                     case SettingController.DefaultSystemSetting.Milestone:
                         if (uciMilestone == null || isOpenPanel_Milestone) uciMilestone = new pnlMilestone();
                         uciMilestone.LoadUI();
-                        MainWindow.lytItemDetail.Content = uciMilestone;
+                        MainWindow.layoutPanel_Inner.Content = uciMilestone;
                         break;
                     case SettingController.DefaultSystemSetting.Epicamera:
                         if (uciEpiCamera == null || isOpenPanel_EPI) uciEpiCamera = new pnlEpiCamera();
                         uciEpiCamera.LoadUI();
-                        MainWindow.lytItemDetail.Content = uciEpiCamera;
+                        MainWindow.layoutPanel_Inner.Content = uciEpiCamera;
                         break;
                     case SettingController.DefaultSystemSetting.VisitorRole:
                         // Visitor role and visit type share one panel class and one field, told
                         // apart by the menu role argument. The panel is rebuilt on every visit and
                         // no LoadUI is called.
                         uciVisitorRole = new pnlVisitorRole(VisitorRole.MenuRole_General);
-                        MainWindow.lytItemDetail.Content = uciVisitorRole;
+                        MainWindow.layoutPanel_Inner.Content = uciVisitorRole;
                         break;
                     case SettingController.DefaultSystemSetting.VisitorType:
                         uciVisitorRole = new pnlVisitorRole(VisitorRole.MenuRole_VisitorType);
-                        MainWindow.lytItemDetail.Content = uciVisitorRole;
+                        MainWindow.layoutPanel_Inner.Content = uciVisitorRole;
                         break;
                     case SettingController.DefaultSystemSetting.LicenseInfo:
                         if (uciLicense == null || isOpenPanel_Licence) uciLicense = new pnlLicenseInfo();
                         uciLicense.LoadUI();
-                        MainWindow.lytItemDetail.Content = uciLicense;
+                        MainWindow.layoutPanel_Inner.Content = uciLicense;
                         break;
                     case SettingController.DefaultSystemSetting.WDMS:
                         if (uciWdms == null || isOpenPanel_WDMS) uciWdms = new pnlWdmsSetting();
                         uciWdms.LoadUI();
-                        MainWindow.lytItemDetail.Content = uciWdms;
+                        MainWindow.layoutPanel_Inner.Content = uciWdms;
                         break;
                     case SettingController.DefaultSystemSetting.Activity:
                         if (uciActivity == null || isOpenPanel_Activity) uciActivity = new pnlActivity();
                         uciActivity.LoadUI();
-                        MainWindow.lytItemDetail.Content = uciActivity;
+                        MainWindow.layoutPanel_Inner.Content = uciActivity;
                         break;
                     case SettingController.DefaultSystemSetting.ActivitySetting:
                         if (uciTASetting == null || isOpenPanel_TASetting) uciTASetting = new pnlTASetting();
                         uciTASetting.LoadUI();
-                        MainWindow.lytItemDetail.Content = uciTASetting;
+                        MainWindow.layoutPanel_Inner.Content = uciTASetting;
                         break;
                     case SettingController.DefaultSystemSetting.VMSSetting:
                         if (uciVMS == null || isOpenPanel_VMS) uciVMS = new pnlVMSSetting();
                         uciVMS.LoadUI();
-                        MainWindow.lytItemDetail.Content = uciVMS;
+                        MainWindow.layoutPanel_Inner.Content = uciVMS;
                         break;
                 }
                 // The caption is set after the content so the dock title matches the panel that
@@ -539,58 +539,58 @@ namespace Ingress.systemsetting
                 switch (MainWindow.intSystemSettingID)
                 {
                     case SettingController.DefaultSystemSetting.DatabaseSetting:
-                        MainWindow.lytItemDetail.Caption = strDatabase;
+                        MainWindow.layoutPanel_Inner.Caption = strDatabase;
                         break;
                     case SettingController.DefaultSystemSetting.GeneralSetting:
-                        MainWindow.lytItemDetail.Caption = strSetting;
+                        MainWindow.layoutPanel_Inner.Caption = strSetting;
                         break;
                     case SettingController.DefaultSystemSetting.CompanyInfo:
-                        MainWindow.lytItemDetail.Caption = strCompany;
+                        MainWindow.layoutPanel_Inner.Caption = strCompany;
                         break;
                     case SettingController.DefaultSystemSetting.SystemUser_Roles:
-                        MainWindow.lytItemDetail.Caption = strRoles;
+                        MainWindow.layoutPanel_Inner.Caption = strRoles;
                         break;
                     case SettingController.DefaultSystemSetting.SystemUser:
-                        MainWindow.lytItemDetail.Caption = strUsers;
+                        MainWindow.layoutPanel_Inner.Caption = strUsers;
                         break;
                     case SettingController.DefaultSystemSetting.EventSetting_Alarm:
-                        MainWindow.lytItemDetail.Caption = strAlaram;
+                        MainWindow.layoutPanel_Inner.Caption = strAlaram;
                         break;
                     case SettingController.DefaultSystemSetting.EventSetting_Sound:
-                        MainWindow.lytItemDetail.Caption = strSound;
+                        MainWindow.layoutPanel_Inner.Caption = strSound;
                         break;
                     case SettingController.DefaultSystemSetting.EventSetting_Email:
-                        MainWindow.lytItemDetail.Caption = strEmail;
+                        MainWindow.layoutPanel_Inner.Caption = strEmail;
                         break;
                     case SettingController.DefaultSystemSetting.CustomFieldsManagement:
-                        MainWindow.lytItemDetail.Caption = strCustomFields;
+                        MainWindow.layoutPanel_Inner.Caption = strCustomFields;
                         break;
                     case SettingController.DefaultSystemSetting.Milestone:
-                        MainWindow.lytItemDetail.Caption = strMilestone;
+                        MainWindow.layoutPanel_Inner.Caption = strMilestone;
                         break;
                     case SettingController.DefaultSystemSetting.Epicamera:
-                        MainWindow.lytItemDetail.Caption = strEpicamere;
+                        MainWindow.layoutPanel_Inner.Caption = strEpicamere;
                         break;
                     case SettingController.DefaultSystemSetting.VisitorRole:
-                        MainWindow.lytItemDetail.Caption = strRoleAccessVisitor;
+                        MainWindow.layoutPanel_Inner.Caption = strRoleAccessVisitor;
                         break;
                     case SettingController.DefaultSystemSetting.VisitorType:
-                        MainWindow.lytItemDetail.Caption = strVisiterType;
+                        MainWindow.layoutPanel_Inner.Caption = strVisiterType;
                         break;
                     case SettingController.DefaultSystemSetting.LicenseInfo:
-                        MainWindow.lytItemDetail.Caption = strLicense;
+                        MainWindow.layoutPanel_Inner.Caption = strLicense;
                         break;
                     case SettingController.DefaultSystemSetting.WDMS:
-                        MainWindow.lytItemDetail.Caption = strWdm;
+                        MainWindow.layoutPanel_Inner.Caption = strWdm;
                         break;
                     case SettingController.DefaultSystemSetting.Activity:
-                        MainWindow.lytItemDetail.Caption = strActivity;
+                        MainWindow.layoutPanel_Inner.Caption = strActivity;
                         break;
                     case SettingController.DefaultSystemSetting.ActivitySetting:
-                        MainWindow.lytItemDetail.Caption = strTASetting;
+                        MainWindow.layoutPanel_Inner.Caption = strTASetting;
                         break;
                     case SettingController.DefaultSystemSetting.VMSSetting:
-                        MainWindow.lytItemDetail.Caption = strVMS;
+                        MainWindow.layoutPanel_Inner.Caption = strVMS;
                         break;
                 }
             }
