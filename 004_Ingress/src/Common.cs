@@ -6,6 +6,10 @@ namespace Ingress
 {
     class Common
     {
+        /// <summary>The device SDK was closed: the next click on the main window's ribbon asks for a reset (IsReset).</summary>
+        public static bool SDKClose;
+        public static bool IsReset;
+
         /// <summary>
         /// Builds the shift-schedule pick list. sValue is the stored code and sDisplay is made of
         /// localized labels joined with "|". The codes are not in numeric order: "8" comes between

@@ -754,9 +754,9 @@ namespace Ingress
             {
                 // Each form is refreshed only if it exists. Team refreshes both of its grids
                 // separately, since either one may be null.
-                if (Go_NavBarFormUser != null)
+                if (pnlMonitoring != null)
                 {
-                    Go_NavBarFormUser.RefreshGridDateTimeFormat();
+                    pnlMonitoring.RefreshGridDateTimeFormat();
                 }
 
                 if (objMonitorManagement != null)

@@ -595,6 +595,23 @@ namespace Ingress
         private bool ingressusTimerReady;               // the server is ready: the notification timer may poll
         internal static int lastIngressusEventLogID;    // the newest event of the server already shown
         internal static int lastStandAloneTransactionLogID;
+        // What the modules keep of their selection between their screens (each set and read by one module).
+        internal static int selectedVisualMapID;             // Monitoring, Door: the visual map shown
+        internal static List<Thread> lstThreadAlarm = new List<Thread>();       // Door: the maps' alarm threads
+        internal static List<Thread> lstThreadListGroup = new List<Thread>();   // Monitoring: the map groups' threads
+        internal static TreeViewItem selDeviceGroup;         // Device: the selected device group node
+        internal static int selDeviceGroupID;
+        internal static TreeViewItem trNode;                 // Device: the node to select again
+        internal static TreeViewItem objOldSelectedTreeNode;
+        internal static int SelectedDeviceId;
+        internal static int StructureRootID;
+        internal static TreeViewItem trvDoor_CurrentMaterial; // Door: the device node under the selected door
+        internal static int trvDoor_CurrentTreeTag;
+        internal static string sGroup_Default;               // User: the selected department
+        internal static string sDepartmentHierarchy;
+        internal static int lCurrentGroupID;                 // Attendance: the selected pay class or schedule
+        internal static int intSystemSettingID;              // systemsetting: the selected settings page
+        internal static string m_iSelectedIndex;             // Access: the selected item's ID
         private static bool isHourAdjustmentForDST;     // the clock moves an hour for daylight saving time (system setting DST)
         private static int dst_HourAdjustment;
         private object g_currentSelectedReportParameterPanelControl;
@@ -609,6 +626,7 @@ namespace Ingress
         private string DoorCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Door");
         private string AccessLevelCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Access Level");
         private string SettingsCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Settings");
+        private static string UserDataCountCaption => AppLib.lib.clsFuncs.PopulateMultilangual("User Data Count");
         #endregion
 
         // Used by the pieces under these names and declared nowhere else.
