@@ -4,7 +4,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using DevExpress.XtraReports.Parameters;
 using AppLib.lib;
 using AppLib.IngressLib;
 using DevExpress.Xpf.Bars;
@@ -12,7 +11,6 @@ using DevExpress.XtraReports.UI;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Core.Native;
 using FarsiLibrary.FX;
-using DevExpress.Xpf.DocumentViewer;
 using System.Windows.Forms;
 using System.Drawing;
 
@@ -33,7 +31,7 @@ namespace Ingress.reports
             {
             }
         }
-        public void LoadUI(XtraReport report,string ReportName)
+        public void LoadUI(XtraReport report,string ReportName = "")
         {
             try
             {

@@ -222,7 +222,7 @@ namespace Ingress.reports
                 // A client running without a login screen lists every job and hides the username
                 // column. In every other case the list is limited to the current user's jobs
                 // unless view-all is checked.
-                if (((SoftwareType == TypeOfSoftware.Client) && (SystemSettings.IsEnableLoginScreen == false)))
+                if (((SystemSettings.SoftwareType == TypeOfSoftware.Client) && (SystemSettings.IsEnableLoginScreen == false)))
                 {
                     if (dXTabControl1.SelectedIndex == 0)
                     {
@@ -741,7 +741,7 @@ namespace Ingress.reports
                 }
 
                 // The server and client prompts differ only in wording; both call restartServices.
-                if ((SoftwareType == TypeOfSoftware.Server) & isLicenseUpdated)
+                if ((SystemSettings.SoftwareType == TypeOfSoftware.Server) & isLicenseUpdated)
                 {
                     if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Do you want to restart the service now?"), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                     {
@@ -749,7 +749,7 @@ namespace Ingress.reports
                     }
                 }
 
-                if (isLicenseUpdated && (SoftwareType == TypeOfSoftware.Client))
+                if (isLicenseUpdated && (SystemSettings.SoftwareType == TypeOfSoftware.Client))
                 {
                     if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Do you want to restart the server now?"), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                     {

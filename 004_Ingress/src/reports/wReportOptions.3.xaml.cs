@@ -70,7 +70,7 @@ namespace Ingress.reports
         }
 
 
-        public void LoadUI(string reportName)
+        public void LoadUI(string reportName = "")
         {
             try
             {

@@ -12,6 +12,8 @@ namespace DevExpress.XtraReports.UI
     {
         public event PrintEventHandler BeforePrint;
 
+        public event System.EventHandler AfterPrint;
+
         public object DataSource { get; set; }
 
         public string DataMember { get; set; } = string.Empty;
@@ -46,6 +48,8 @@ namespace DevExpress.XtraReports.UI
             foreach (Band band in Bands)
                 PrintingSystem.Lines.AddRange(band.DocumentLines());
             PrintingSystem.Lines.AddRange(DataLines(DataSource, DataMember));
+            if (AfterPrint != null)
+                AfterPrint(this, System.EventArgs.Empty);
         }
 
         public void ExportToPdf(string path)
