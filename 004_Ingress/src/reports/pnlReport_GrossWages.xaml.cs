@@ -18,7 +18,6 @@ using AppLib;
 using AppLib.IngressLib;
 using System.Globalization;
 using System.Text.RegularExpressions;
-using ComponentInterface;
 
 namespace Ingress.reports
 {

@@ -13,10 +13,7 @@ using AppLib;
 using AppLib.IngressLib;
 using AppLib.model;
 using Ingress.reports.popup;
-using Ingress.Popup;
-using Ingress.Print;
 using AppLib.Data.reports;
-using DevCtlLib;
 
 namespace Ingress.reports
 {

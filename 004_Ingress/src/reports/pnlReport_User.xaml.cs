@@ -16,7 +16,6 @@ using System.Windows.Input;
 using AppLib.model;
 using System.Globalization;
 using System.Threading;
-using Ingress.ext;
 
 namespace Ingress.reports
 {

@@ -3,8 +3,6 @@ using AppLib.lib;
 using AppLib.Data;
 using AppLib.IngressLib;
 using DevExpress.Xpf.Editors;
-using Ingress.reports.options;
-using Ingress.Services;
 using System;
 using System.Windows;
 using System.Windows.Controls;

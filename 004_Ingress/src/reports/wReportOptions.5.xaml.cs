@@ -14,7 +14,6 @@ using Ingress.lib;
 using DevExpress.Xpf.Editors;
 using static DevExpress.Utils.ArrayHelper;
 using AppLib.Data.model;
-using Ingressus.Setting;
 using Newtonsoft.Json;
 
 namespace Ingress.reports

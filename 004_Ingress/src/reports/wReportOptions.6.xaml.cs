@@ -9,7 +9,6 @@ using AppLib.lib;
 using AppLib.Data;
 using AppLib.IngressLib;
 using System.Data.SqlClient;
-using App.Helpers;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 

@@ -5,7 +5,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Printing.Native;
 using DevExpress.XtraPrinting;
-using Ingress.appFunc;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -13,7 +12,6 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using System.Windows.Xps;
 
 namespace Ingress.reports
 {

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Forms;
 using AppLib;
 using AppLib.Data.model;
-using DevExpress.Spreadsheet;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;

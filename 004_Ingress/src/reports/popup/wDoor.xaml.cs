@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using AppLib.lib;
-using DevExpress.Xpf.Core.DocumentViewer;
 using AppLib.IngressLib;
 using AppLib.Data;
 using System.ComponentModel;

@@ -10,12 +10,10 @@ namespace Ingress.reports.popup
     using AppLib.lib;
 
     using DevExpress.Xpf.Core.Native;
-    using DevExpress.Mvvm.UI;
 
     using DevExpress.Xpf.Grid;
     using DevExpress.Xpf.Core;
     using DevExpress.Mvvm;
-    using DevExpress.Mvvm.ViewModel;
 
     public partial class wDoorGroup : DXWindow
     {

@@ -4,7 +4,6 @@ using AppLib.IngressLib;
 using AppLib.lib;
 using DevExpress.Xpf.Printing;
 using Ingress.reports;
-using Ingress.ui;
 using System;
 using System.Collections.Generic;
 using System.Data;

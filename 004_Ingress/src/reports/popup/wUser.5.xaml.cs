@@ -3,7 +3,6 @@ using AppLib.IngressLib;
 using AppLib.lib;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
-using Ingress.itemsSource;
 using Ingress.Resources;
 using System;
 using System.Data;

@@ -9,7 +9,6 @@ using DevExpress.Xpf.Grid;
 using System.Windows.Input;
 using AppLib.IngressLib;
 using AppLib.lib;
-using Ingressus.control.collapsablePanel;
 using DevExpress.Xpf.Core;
 
 namespace Ingress.reports.popup
