@@ -11,6 +11,7 @@ using AppLib.Data.model;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using Ingress;
+using objEmail = Ingress.systemsetting.objActivityEmail;
 
 namespace Ingress.reports
 {

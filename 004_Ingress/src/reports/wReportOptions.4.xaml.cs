@@ -7,6 +7,7 @@ using System.Windows.Media;
 using AppLib.Data.model;
 using DevExpress.Xpf.Core;
 using Ingress.lib;
+using objEmail = Ingress.systemsetting.objActivityEmail;
 
 namespace Ingress.reports
 {

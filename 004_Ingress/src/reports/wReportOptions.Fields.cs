@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Data;
 using AppLib.Data.model;
 using DevExpress.Xpf.Editors;
+using objEmail = Ingress.systemsetting.objActivityEmail;
 
 namespace Ingress.reports
 {

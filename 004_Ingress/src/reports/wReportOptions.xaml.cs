@@ -9,6 +9,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
 using Ingress.Resources;
+using objEmail = Ingress.systemsetting.objActivityEmail;
 
 namespace Ingress.reports
 {

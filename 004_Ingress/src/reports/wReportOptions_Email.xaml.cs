@@ -8,6 +8,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Windows;
 using System.Windows.Controls;
+using objEmail = Ingress.systemsetting.objActivityEmail;
 
 namespace Ingress.reports
 {
@@ -169,11 +170,4 @@ namespace Ingress.reports
         #endregion
     }
 
-    public class objEmail
-    {
-        public string Email { get; set; }
-        public string Name { get; set; }
-        public string Display { get; set; }
-        public System.Windows.Media.SolidColorBrush Color { get; set; }
-    }
 }

@@ -26,6 +26,7 @@ using TreeViewHelpers;
 
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
+using objEmail = Ingress.systemsetting.objActivityEmail;
 
 using Strings = StringResources.StringResources;
 
