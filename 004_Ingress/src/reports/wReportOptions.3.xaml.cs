@@ -82,7 +82,7 @@ namespace Ingress.reports
                     nUL1iaDHKUH = SystemSettings.LanguageCode;
                     PopulateMultilangual();
                     LoadDropdownlist();
-                    clsDev.LoadItem(ref cboLanguage, SystemSettings.LanguageCode, 0);
+                    LanguageHelper.LoadItem(ref cboLanguage, SystemSettings.LanguageCode, 0);
                 }
 
                 if (AGI1iYi9TvW != SystemSettings.ThemeName)

@@ -105,7 +105,7 @@ namespace Ingress.reports
 
                 lw.SetLines(lines);
                 // Applies translation after the lines are set so that they are translated too.
-                clsMultilangual.Multilangual(lw);
+                UiHelper.UpdateElementLanguage(lw);
 
                 return lw.ShowDialog();
             }
@@ -592,7 +592,7 @@ namespace Ingress.reports
 
         protected string GetExportLanguage()
         {
-            return clsMultilangual.GetLanguageName(cboLanguage.SelectedIndex);
+            return LanguageHelper.GetLanguageName(cboLanguage.SelectedIndex);
         }
 
         /// <summary>

@@ -4,6 +4,12 @@ namespace Ingress.reports
 {
     public partial class wReportOptions
     {
+        /// <summary>Shows the captions the options cases set in the chosen language.</summary>
+        protected void ApplyMultilingual()
+        {
+            UiHelper.UpdateElementLanguage(this);
+        }
+
         /// <summary>The export family of a format name from GetExportFormat ("BMP" and "TIFF" are images, "HTM" is written as MHT, "DOCX" as RTF); -1 when none.</summary>
         protected int GetExportFormatIndex(string format)
         {

@@ -1,0 +1,50 @@
+using System;
+using AppLib;
+using AppLib.Data;
+using AppLib.Data.model;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.Reports
+{
+    /// <summary>The saved options that the report panels restore when they open.</summary>
+    [Collection("SystemSettings")]
+    public class ReportOptionsTests
+    {
+        private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+
+        [Fact]
+        public void SavedZoneListingOptionsComeBackWithTheZonesNames()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            int user = new Random().Next(100000, 999999);
+            clsCommon.SQLUpdateCommand("INSERT INTO zone (ZoneID, ZoneName) VALUES (" + user + ", 'Lobby')");
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0;" + user + ";2;1;0;1", "Zone_Listing"));
+
+            ZoneListingReport o = new ZoneListingReport(user);
+
+            Assert.False(o.bAllZone);
+            Assert.Equal("Lobby", o.ZoneList[user.ToString()]);
+            Assert.Equal(2, o.CboOrderBy);
+            Assert.Equal(1, o.CboDirection);
+            Assert.True(o.ChkShowDevice);
+            clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = " + user);
+            clsCommon.SQLUpdateCommand("DELETE FROM zone WHERE ZoneID = " + user);
+        }
+
+        [Fact]
+        public void DeviceListingWithoutSavedOptionsListsAllDevices()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            int user = new Random().Next(100000, 999999);
+
+            DeviceListingReport o = new DeviceListingReport(user);
+
+            Assert.True(o.bAllDevice);
+            Assert.Equal(string.Empty, o.DeviceSerialNo);
+        }
+    }
+}
