@@ -288,7 +288,7 @@ namespace Ingress
         /// without a null check. List and Dictionary are not synchronized. Any code that touches
         /// them from a worker thread must do its own locking or marshal back to the UI thread.
         /// </summary>
-        internal static List<EventSound> gUserAlarmSoundList = new List<EventSound>();
+        internal static List<EventSoundInfo> gUserAlarmSoundList = new List<EventSoundInfo>();
         internal static List<EventAlarm> gUserStopAlarmCommandList = new List<EventAlarm>();
         internal static List<PopupVisualMap> gTempListOfVisualMapForm = new List<PopupVisualMap>();
         internal static List<wCamera_Playback> gTempListOfFloatingWindow_CP = new List<wCamera_Playback>();
@@ -569,6 +569,47 @@ namespace Ingress
         private string AMdBXcSYS1;
         private bool IHIBoxGVxj;                        // logged off: the status bar shows the short caption
         private string OTRBvVB3CF;
+        private static AlertControl ahdcns;             // the alert of a data synchronisation (InitSyncControl)
+        private static AlertInfo ahcf;
+        private static string nlmsg;
+        // The texts of the language in use (PopulateMultilangual_Basic): the ribbon pages' captions,
+        // which the module caption panel shows too, and the labels of the messages.
+        private string strOutputType, strGroupLocation, strGateType, strSchedule, strAlarmOutput, strBtnTest, strBtnVisible;
+        private string strPageReal, strPageDevice, strPageDoor, strPageUser, strPageAlarm, strPageAccess, strPageTime, strPageSystemSetting, strPageExtra, strPageReport;
+        private string strInfoText, strWarningText, strConfirmText;
+        private Monitoring.pnlMonitor pMapMonitoring;   // the monitoring page, made when the user may view monitoring
+        private int deviceActivationState;
+        private Stopwatch ClockRunningTimer;            // time since the window's start (LoadDefaultUIProperties)
+        private Stopwatch UpdatTitleBarIconTimeRunningTimer;
+        private int ClockRunningTimer_ClickCount;       // seconds counted by the clock timer
+        private int AutoLoginClickCounts;               // seconds after which closing asks for a login again; 0 never
+        private bool IsAutoLogoutClicked;
+        private object SelectedANo;
+        private int vpbCount;
+        private string selectedItemText;
+        internal static string selectedNodeKey;         // the key of the selected node of the module's tree
+        private bool blIsNotLogin;                      // no user is logged in (IsClientLogOff shows the login)
+        private int iClientIdleSec;                     // seconds without activity
+        private int icLogoffTime;                       // idle seconds before the user is logged off; 0 never
+        private static bool isInBackupRestoreProcess;
+        private bool qxBBTVtUUm;                        // a reconnection to the server is running (ReconnectIngressServer)
+        private bool ingressusTimerReady;               // the server is ready: the notification timer may poll
+        internal static int lastIngressusEventLogID;    // the newest event of the server already shown
+        internal static int lastStandAloneTransactionLogID;
+        private static bool isHourAdjustmentForDST;     // the clock moves an hour for daylight saving time (system setting DST)
+        private static int dst_HourAdjustment;
+        private object g_currentSelectedReportParameterPanelControl;
+        private int currentSelectedReportGUID;
+        // The captions of the status bar's server items.
+        private string strIngressServerCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Application Server");
+        private string strDatabaseServerCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Database Server");
+        // The captions of the ribbon groups that hold a module's objects (PopulateMultilangual_Module).
+        private string VisualMapCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Visual Map");
+        private string DeviceCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Device");
+        private string ZoneCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Zone");
+        private string DoorCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Door");
+        private string AccessLevelCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Access Level");
+        private string SettingsCaption => AppLib.lib.clsFuncs.PopulateMultilangual("Settings");
         #endregion
 
         // Used by the pieces under these names and declared nowhere else.

@@ -348,13 +348,13 @@ namespace Ingress.Access
 			return _dtUserList;
 		}
 
-		private void ShowProgressBar(UpdateBarProgressDelegate updatePbDelegate, int progress)
+		private void ShowProgressBar(SetPropertyHandler updatePbDelegate, int progress)
 		{
 			try
 			{
 				// The passed-in delegate is overwritten, so the argument that is passed has no
 				// effect.
-				updatePbDelegate = new UpdateBarProgressDelegate(barProgress.SetValue);
+				updatePbDelegate = new SetPropertyHandler(barProgress.SetValue);
 				Dispatcher.Invoke(updatePbDelegate,
 								   System.Windows.Threading.DispatcherPriority.Background,
 								   new object[] { RangeBaseEdit.ValueProperty, Convert.ToDouble(progress) });
@@ -606,13 +606,13 @@ namespace Ingress.Access
 					if (_chk.IsChecked == true)
 					{
 						//Checked Parent And Children
-						Tree.TreeViewHelper.CheckParentAndChildren(_trvItem, false);
-						Tree.TreeViewHelper.CheckAccessGroupLevel(_trvItem);
+						Ingress.Modules.TreeViewHelper.CheckParentAndChildren(_trvItem, false);
+						Ingress.Modules.TreeViewHelper.CheckAccessGroupLevel(_trvItem);
 					}
 					else
 					{
-						Tree.TreeViewHelper.CheckParentAndChildren(_trvItem, true);
-						Tree.TreeViewHelper.CheckAccessGroupLevel(_trvItem);
+						Ingress.Modules.TreeViewHelper.CheckParentAndChildren(_trvItem, true);
+						Ingress.Modules.TreeViewHelper.CheckAccessGroupLevel(_trvItem);
 					}
 				}
 			}

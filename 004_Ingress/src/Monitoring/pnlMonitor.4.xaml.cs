@@ -15,7 +15,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using Widgets_General;
 
 namespace Ingress.Monitoring
 {
@@ -90,7 +89,7 @@ namespace Ingress.Monitoring
             // search.
             if (!Dispatcher.CheckAccess())
             {
-                return (Grid)Dispatcher.Invoke(DispatcherPriority.Normal, new GetDoorByDoorIDDelegate(GetDoorByDoorID), idDoor);
+                return (Grid)Dispatcher.Invoke(DispatcherPriority.Normal, new GetDoorGridDelegate(GetDoorByDoorID), idDoor);
             }
             else
             {
@@ -119,7 +118,7 @@ namespace Ingress.Monitoring
             // worker's one-second sleeps start only after each image change is done.
             if (!Dispatcher.CheckAccess())
             {
-                Dispatcher.Invoke(DispatcherPriority.Normal, new DoorSetAlarmDelegate(DoorSetAlarm), grd, border);
+                Dispatcher.Invoke(DispatcherPriority.Normal, new GridBorderDelegate(DoorSetAlarm), grd, border);
             }
             else
             {

@@ -11,13 +11,13 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Charts;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpf.Printing;
-using DevExpress.Xpf.DocumentViewer;
 
 using AppLib;
 using AppLib.Data;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
 {

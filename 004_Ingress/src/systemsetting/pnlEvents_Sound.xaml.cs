@@ -15,7 +15,6 @@ using AppLib;
 using AppLib.lib;
 using AppLib.IngressLib;
 using System.Windows.Threading;
-using Ingress.events;
 using System.Media;
 using NAudio.Wave;
 using DevExpress.Xpf.Editors;
@@ -237,8 +236,8 @@ namespace Ingress.systemsetting
                     {
                         clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.ClientConfig.ToString(),
                                                                     clsConst.ClientLog_EventType.Delete.ToString(),
-                                                                    MainWindow.SiteId.ToString(),
-                                                                    ((object[])MainWindow.SelectedFolder.Tag)[1].ToString(),
+                                                                    AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),
+                                                                    ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                                                                     clsConst.ClientLog_SourceModule_ServerMgt,
                                                                     row[0].ToString(),
                                                                     "", "", "",
@@ -286,8 +285,8 @@ namespace Ingress.systemsetting
                 {
                     clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.ClientConfig.ToString(),
                                                                 clsConst.ClientLog_EventType.Add.ToString(),
-                                                                MainWindow.SiteId.ToString(),
-                                                                ((object[])MainWindow.SelectedFolder.Tag)[1].ToString(),
+                                                                AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),
+                                                                ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                                                                 clsConst.ClientLog_SourceModule_ServerMgt,
                                                                 medianame,
                                                                 "", "", "",
@@ -728,7 +727,7 @@ namespace Ingress.systemsetting
         {
             try
             {
-                grdSound.Columns[0].HeaderTemplate = clsGridHelper.GetCheckBoxHeaderTemplate(status, Header_Click);
+                grdSound.Columns[0].HeaderTemplate = Ingress.Classes.TreeViewControlHelper.CreateCheckTemplate(status, Header_Click);
             }
             catch (Exception ex)
             {

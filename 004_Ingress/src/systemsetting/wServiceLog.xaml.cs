@@ -7,12 +7,12 @@ using System.Windows;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using Ingress.Class;
 using AppLib;
 using AppLib.model;
 using AppLib.lib;
 using AppLib.Data;
 using TreeViewHelpers;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.systemsetting
 {
@@ -28,7 +28,7 @@ namespace Ingress.systemsetting
             lstEventType = new List<Combo>();
             isfirst = true;
             this.InitializeComponent();
-            ControlInvoker.InitializeWindow(this);
+            Ingress.Helpers.AppHelper.InitializeWindow(this);
 
             this.DataContext = MainWindow.objMainWindow;
             makeLang();
