@@ -8,10 +8,16 @@ namespace AppLib.Data.reports
     {
         public Report Options { get; }
 
+        /// <summary>The chart of the statistics, the report's only content.</summary>
+        public XRChart xrChart1 { get; } = new XRChart();
+
         public Statistical_Bar(Report options)
         {
             Options = options;
             DisplayName = "Statistical_Bar";
+            DetailBand detail = new DetailBand();
+            detail.Controls.Add(xrChart1);
+            Bands.Add(detail);
         }
     }
 }

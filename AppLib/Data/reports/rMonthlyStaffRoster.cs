@@ -8,9 +8,13 @@ namespace AppLib.Data.reports
     {
         public Report Options { get; }
 
-        public rMonthlyStaffRoster(Report options)
+        /// <summary>The screen the roster is made for ("M" the monthly roster, else the pay class screen's name).</summary>
+        public string Mode { get; }
+
+        public rMonthlyStaffRoster(Report options, string mode)
         {
             Options = options;
+            Mode = mode;
             DisplayName = "rMonthlyStaffRoster";
         }
     }
