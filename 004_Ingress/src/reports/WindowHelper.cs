@@ -6,7 +6,7 @@ using Ingress.Helpers;
 namespace Ingress
 {
     // The report scheduler windows' set-up (theme, icon) and their grid column headers.
-    internal static class WindowHelper
+    internal static partial class WindowHelper
     {
         public static void InitializeWindow(DXWindow window)
         {

@@ -5,7 +5,7 @@ using System.Windows.Controls;
 namespace Ingress
 {
     // The picker trees' nodes (a check box and a text in the header) and the window's captions.
-    internal static class UiHelper
+    internal static partial class UiHelper
     {
         /// <summary>A node with a check box (when withCheckBox) and the text; the icon is not shown.</summary>
         public static TreeViewItem CreateTreeViewItem(string text, string icon, bool withCheckBox, bool isChecked)
