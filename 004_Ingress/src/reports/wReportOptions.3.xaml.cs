@@ -3,8 +3,6 @@ using AppLib.lib;
 using AppLib.Data;
 using AppLib.IngressLib;
 using DevExpress.Xpf.Editors;
-using Ingress.reports.options;
-using Ingress.Services;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -70,7 +68,7 @@ namespace Ingress.reports
         }
 
 
-        public void LoadUI(string reportName)
+        public void LoadUI(string reportName = "")
         {
             try
             {
@@ -84,7 +82,7 @@ namespace Ingress.reports
                     nUL1iaDHKUH = SystemSettings.LanguageCode;
                     PopulateMultilangual();
                     LoadDropdownlist();
-                    clsDev.LoadItem(ref cboLanguage, SystemSettings.LanguageCode, 0);
+                    LanguageHelper.LoadItem(ref cboLanguage, SystemSettings.LanguageCode, 0);
                 }
 
                 if (AGI1iYi9TvW != SystemSettings.ThemeName)

@@ -14,7 +14,6 @@ using Ingress.lib;
 using DevExpress.Xpf.Editors;
 using static DevExpress.Utils.ArrayHelper;
 using AppLib.Data.model;
-using Ingressus.Setting;
 using Newtonsoft.Json;
 
 namespace Ingress.reports
@@ -106,7 +105,7 @@ namespace Ingress.reports
 
                 lw.SetLines(lines);
                 // Applies translation after the lines are set so that they are translated too.
-                clsMultilangual.Multilangual(lw);
+                UiHelper.UpdateElementLanguage(lw);
 
                 return lw.ShowDialog();
             }
@@ -593,7 +592,7 @@ namespace Ingress.reports
 
         protected string GetExportLanguage()
         {
-            return clsMultilangual.GetLanguageName(cboLanguage.SelectedIndex);
+            return LanguageHelper.GetLanguageName(cboLanguage.SelectedIndex);
         }
 
         /// <summary>
