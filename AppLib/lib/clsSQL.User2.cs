@@ -138,7 +138,8 @@ namespace AppLib.lib
         /// <summary>The user's fingerprint templates of the version-10 or the older format, for display.</summary>
         public static DataTable User_GetFPTemplateDisplay(string userID, bool isVersion10)
         {
-            return User_GetFPTemplate(userID, isVersion10);
+            return clsCommon.SQLDataTable("SELECT id AS FP_ID, FingerIndex AS FP_Finger_ID, Template AS FP_Template FROM usertemplate WHERE UserID = @userid AND Version = @version ORDER BY FingerIndex",
+                P("@userid", userID, "@version", isVersion10 ? 10 : 9));
         }
 
         /// <summary>The user's fingerprint templates of one version (9 or 10).</summary>

@@ -11,8 +11,6 @@ namespace Ingress.User
     /// </summary>
     public partial class pnlUser : UserControl
     {
-        public string sTargetID;
-        public static AppLib.model.ObjUser objUser;
 
         #region Save 
 
