@@ -24,7 +24,6 @@ using zkemkeeper;
 using System.Runtime.ExceptionServices;
 using AppLib;
 using AppLib.model;
-using FarsiLibrary.Resources;
 using System.Windows.Media.Effects;
 using System.Media;
 using NAudio.Wave;
@@ -122,7 +121,7 @@ namespace Ingress.Monitoring
 
         }
 
-        private void ShowLiveView_Click(object sender, RoutedEventArgs e)
+        private void OnShowLiveViewClick(object sender, RoutedEventArgs e)
         {
             ShowLiveView();
         }
