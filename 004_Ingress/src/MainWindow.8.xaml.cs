@@ -13,10 +13,6 @@ using AppLib.Data;
 using AppLib.IngressLib;
 
 using VideoOS.Platform;
-using VideoOS.Platform.SDK.Livewall;
-using VideoOS.Platform.SDK.UI.LoginDialog;
-using VideoOS.Platform.SDK.UI.ImageViewer;
-using VideoOS.Platform.SDK.Admin.Export;
 
 using MjpegProcessor;
 using NAudio.Wave;
@@ -27,18 +23,23 @@ using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.Ribbon;
 using System.Windows.Input.StylusPlugIns;
 using System.Runtime.ConstrainedExecution;
-using static Ingress.TripleEnumConvert;
 using System.Runtime.CompilerServices;
 
 namespace Ingress
 {
     public partial class MainWindow : DXRibbonWindow
     {
+        /// <summary>Does it on the main window (the bar items are the window's).</summary>
+        public static void ShowTreeNodeBarItem()
+        {
+            (Application.Current.MainWindow as MainWindow).ShowTreeNodeBarItem_OfWindow();
+        }
+
         /// <summary>
         /// Inlining is switched off for this method, so it always runs as its own call frame.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void ShowTreeNodeBarItem()
+        private void ShowTreeNodeBarItem_OfWindow()
         {
             // Any failure while reading the tree node or asking clsFuncs about it ends with all
             // commands disabled and the message logged, never a half-enabled ribbon.
