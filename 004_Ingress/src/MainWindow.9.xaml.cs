@@ -491,11 +491,7 @@ namespace Ingress
         {
             // Only the first row is read. No row, or an empty server or port, means TA is not set
             // up.
-<<<<<<< HEAD
-            using (DataTable dtWebsterInfo = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TimeAttendance))
-=======
-            using (DataTable dtWebsterInfo = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TA))
->>>>>>> p004b
+            using (DataTable dtWebsterInfo = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TimeAttendance))
             {
                 if (dtWebsterInfo.Rows.Count > 0)
                 {
@@ -511,11 +507,7 @@ namespace Ingress
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ShowVMSBarItem()
         {
-<<<<<<< HEAD
-            using (DataTable dtWebsterInfo = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VisitorManagement))
-=======
-            using (DataTable dtWebsterInfo = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VMS))
->>>>>>> p004b
+            using (DataTable dtWebsterInfo = AppLib.Data.Function.GetWebsterInfo_login(WelbeRixCloudSolutions.VisitorManagement))
             {
                 if (dtWebsterInfo.Rows.Count > 0)
                 {

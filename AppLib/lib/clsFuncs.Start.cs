@@ -1,4 +1,3 @@
-using System.Data;
 using System.Linq;
 using System.Windows;
 
@@ -6,12 +5,6 @@ namespace AppLib.lib
 {
     public static partial class clsFuncs
     {
-        /// <summary>The sounds that events may play: SoundID, then SoundFile (the sound as Base64 text).</summary>
-        public static DataTable GetAllEventSound()
-        {
-            return clsCommon.SQLDataTable("SELECT MediaID AS SoundID, Media AS SoundFile FROM systemmedia ORDER BY MediaID");
-        }
-
         /// <summary>Closes the fingerprint windows (winOFIS) still open, as the main window does on leaving.</summary>
         public static void KillWinOFIS()
         {
