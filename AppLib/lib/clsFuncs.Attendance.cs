@@ -1,0 +1,210 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using AppLib.core;
+using AppLib.model;
+
+namespace AppLib.lib
+{
+    public static partial class clsFuncs
+    {
+        /// <summary>
+        /// Renames a schedule, changes its description, or renames a pay class ("PayClass"), and
+        /// logs the change. The description is meant when the field or the log event speaks of a
+        /// description or remarks; otherwise the name. False when nothing was written.
+        /// </summary>
+        public static bool Update_ScheduleInformation(string sNewValue, string sOldValue, string sField, object objID, string sLogName, string sLogEvent)
+        {
+            if (sNewValue == sOldValue) return false;
+            bool isDescription = Mentions(sField, "desc") || Mentions(sField, "remark") || Mentions(sLogEvent, "desc");
+            if (sField == "PayClass")
+                return UpdateInformation("payclass", "PayClassID", "Name", sNewValue, sOldValue, objID, sLogName, sLogEvent);
+            return UpdateInformation("schedule", "ScheduleID", isDescription ? "Description" : "ScheduleName", sNewValue, sOldValue, objID, sLogName, sLogEvent);
+        }
+
+        /// <summary>
+        /// Renames a roster or changes its description (when the log event speaks of a
+        /// description), and logs the change. False when nothing was written.
+        /// </summary>
+        public static bool Update_RosterInformation(string sNewValue, string sOldValue, string sField, object objID, string sLogName, string sLogEvent)
+        {
+            if (sNewValue == sOldValue) return false;
+            return UpdateInformation("roster", "RosterID", Mentions(sLogEvent, "desc") ? "Description" : "RosterName", sNewValue, sOldValue, objID, sLogName, sLogEvent);
+        }
+
+        /// <summary>Sets one rule column of a roster (DailyTotals, AutoCalcOT, ShiftsDay ...) when it changed, and logs the change.</summary>
+        public static bool Update_RosterDetails(string sNewValue, string sOldValue, string sColumn, object objRosterID, string sLogName, string sLogEvent)
+        {
+            if (sNewValue == sOldValue) return false;
+            return UpdateInformation("roster", "RosterID", sColumn, sNewValue, sOldValue, objRosterID, sLogName, sLogEvent);
+        }
+
+        private static bool Mentions(string text, string word)
+        {
+            return (text ?? string.Empty).IndexOf(word, StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        private static bool UpdateInformation(string sTable, string sKeyColumn, string sColumn, string sNewValue, string sOldValue, object objID, string sLogName, string sLogEvent)
+        {
+            bool isUpdated = clsCommon.SQLUpdateCommand("UPDATE " + sTable + " SET " + DatabaseManagement.SQL_ReservedWord(sColumn) + " = @value WHERE " + sKeyColumn + " = @id",
+                new Dictionary<string, object> { { "@value", sNewValue }, { "@id", Convert.ToString(objID) } });
+            if (isUpdated)
+                WriteAuditTrail(sTable, sLogEvent, objID, sLogName, sColumn, sOldValue, sNewValue, string.Empty);
+            return isUpdated;
+        }
+
+        /// <summary>
+        /// Puts the planner's days (the user's or roster's own, and those of all users) between two
+        /// dates over a calendar of a row a month (columns DAY_1.. or d1..), and gives the days
+        /// set: a row each, the day number in column m&lt;month row&gt; (m0 the first month).
+        /// </summary>
+        public static void Update_RosterPlanner(object objID, DateTime dStart, DateTime dEnd, DataTable dtCalendar, ref DataTable dtPlanner)
+        {
+            dtPlanner = new DataTable();
+            using (DataTable planner = clsCommon.SQLDataTable("SELECT UserID, WorkDate, Code FROM planner WHERE (UserID = @id OR UserID = '') AND WorkDate BETWEEN @from AND @to ORDER BY WorkDate, UserID DESC",
+                new Dictionary<string, object> { { "@id", Convert.ToString(objID) }, { "@from", dStart.Date }, { "@to", dEnd.Date } }))
+            {
+                foreach (DataRow row in planner.Rows)
+                {
+                    DateTime date = Convert.ToDateTime(row["WorkDate"]);
+                    int month = (date.Year - dStart.Year) * 12 + date.Month - dStart.Month;
+                    string column = "m" + month;
+                    if (!dtPlanner.Columns.Contains(column)) dtPlanner.Columns.Add(column);
+                    DataRow marked = dtPlanner.NewRow();
+                    marked[column] = date.Day.ToString();
+                    dtPlanner.Rows.Add(marked);
+
+                    if (dtCalendar == null || month < 0 || month >= dtCalendar.Rows.Count) continue;
+                    string day = dtCalendar.Columns.Contains("DAY_" + date.Day) ? "DAY_" + date.Day : "d" + date.Day;
+                    if (dtCalendar.Columns.Contains(day) && !dtCalendar.Columns[day].ReadOnly)
+                        dtCalendar.Rows[month][day] = Convert.ChangeType(row["Code"], dtCalendar.Columns[day].DataType, CultureInfo.InvariantCulture);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Fills a schedule's rules for a date: every setting the schedule stores (schedulesetting),
+        /// then those of the date's week day (scheduleweekday), each into the property of its name.
+        /// </summary>
+        public static void SetObjectSchedule(ObjSche objSche, ObjScheSettings objScheSettings, DateTime dDate, int iScheduleID)
+        {
+            if (objSche != null) objSche.ScheduleID = iScheduleID.ToString();
+            Dictionary<string, object> p = new Dictionary<string, object> { { "@id", iScheduleID.ToString() }, { "@weekday", (int)dDate.DayOfWeek } };
+            using (DataTable settings = clsCommon.SQLDataTable("SELECT Name, Value FROM schedulesetting WHERE ScheduleID = @id", p))
+            using (DataTable weekday = clsCommon.SQLDataTable("SELECT Name, Value FROM scheduleweekday WHERE ScheduleID = @id AND Weekday = @weekday", p))
+            {
+                foreach (DataRow row in settings.Rows.Cast<DataRow>().Concat(weekday.Rows.Cast<DataRow>()))
+                {
+                    SetNamedValue(objSche, row["Name"].ToString(), row["Value"]);
+                    SetNamedValue(objScheSettings, row["Name"].ToString(), row["Value"]);
+                }
+            }
+        }
+
+        private static void SetNamedValue(object target, string name, object value)
+        {
+            PropertyInfo property = target?.GetType().GetProperty(name);
+            if (property == null || !property.CanWrite || property.Name == "ScheduleID") return;
+            string text = Convert.ToString(value) ?? string.Empty;
+            if (property.PropertyType == typeof(string)) property.SetValue(target, text);
+            else if (property.PropertyType == typeof(int)) property.SetValue(target, text.ToInt());
+            else if (property.PropertyType == typeof(bool)) property.SetValue(target, text == "1" || text.Equals("Y", StringComparison.OrdinalIgnoreCase) || text.Equals("True", StringComparison.OrdinalIgnoreCase));
+            else if (property.PropertyType == typeof(List<string>)) property.SetValue(target, text.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).ToList());
+        }
+
+        /// <summary>
+        /// Writes the user's sheet days between two dates (within the user's issue and expiry
+        /// dates, when the user row gives them): each day's schedule (the planner's code of the
+        /// day when it names a schedule, else the one handed in) and its punches (In/Out, in
+        /// order, from the attendance records). Days marked Modified are kept when asked.
+        /// </summary>
+        public static void RegenerateAttendanceSheet(DataTable dtSchedule, DataTable dtRosterDetails, DataTable dtRoster, DataTable dtAttn, DataTable dtPlanner, DataTable dtAuditData,
+            DataRow drUser, DateTime dStart, DateTime dEnd, int iSche, bool isKeepModified)
+        {
+            string sUserID = drUser["UserID"].ToString();
+            DateTime dIssue = DateOf(drUser, "issueDate", DateTime.MinValue), dExpiry = DateOf(drUser, "expiryDate", DateTime.MaxValue);
+            foreach (DateTime day in EachDay(dStart.Date, dEnd.Date))
+            {
+                if (day < dIssue.Date || day > dExpiry.Date) continue;
+                if (isKeepModified && SheetDay(dtAttn, sUserID, day)?["Modified"].ToString() == "1") continue;
+
+                List<string> fields = new List<string> { "ScheduleID" }, values = new List<string> { DaySchedule(dtSchedule, dtPlanner, sUserID, day, iSche).ToString() };
+                List<DateTime> punches = dtAuditData == null ? new List<DateTime>() : dtAuditData.Rows.Cast<DataRow>()
+                    .Where(r => r["userid"].ToString() == sUserID && Convert.ToDateTime(r["checktime"]).Date == day)
+                    .Select(r => Convert.ToDateTime(r["checktime"])).OrderBy(t => t).ToList();
+                for (int i = 0; i < punches.Count; i++)
+                {
+                    fields.Add((i % 2 == 0 ? "In" : "Out") + (i / 2 + 1));
+                    values.Add(punches[i].ToString("HH:mm"));
+                }
+                clsSQL.Attn_Sheet_UpdateMultiRecord(sUserID, day, "0", fields, values);
+            }
+        }
+
+        /// <summary>
+        /// Works out the user's sheet day from its punches and schedule: the worked time (each In
+        /// to the next Out), the minutes late after the schedule's start (sche_in, with in_grace)
+        /// and those left before its end (sche_out, with out_grace), as "H:mm". Days marked
+        /// Modified are kept when asked.
+        /// </summary>
+        public static void ReCalculateAttendanceSheet(DataTable dtSchedule, DataTable dtRosterDetails, DataTable dtRoster, DataTable dtAttn, DataTable dtPlanner,
+            string sUserID, DateTime dDate, int iSche, bool isKeepModified)
+        {
+            DataRow day = SheetDay(dtAttn, sUserID, dDate);
+            if (day == null || (isKeepModified && day.Table.Columns.Contains("Modified") && day["Modified"].ToString() == "1")) return;
+            int iScheduleID = day.Table.Columns.Contains("ScheduleID") && day["ScheduleID"].ToString() != string.Empty ? day["ScheduleID"].ToInt() : iSche;
+            ObjSche sche = new ObjSche();
+            SetObjectSchedule(sche, new ObjScheSettings(), dDate, iScheduleID);
+
+            int worked = 0, firstIn = -1, lastOut = -1;
+            for (int i = 1; day.Table.Columns.Contains("In" + i); i++)
+            {
+                int iIn = Minute(day["In" + i]), iOut = day.Table.Columns.Contains("Out" + i) ? Minute(day["Out" + i]) : -1;
+                if (iIn < 0) continue;
+                if (firstIn < 0) firstIn = iIn;
+                if (iOut < iIn) continue;
+                worked += iOut - iIn;
+                lastOut = iOut;
+            }
+            int late = firstIn >= 0 && sche.sche_in > 0 ? Math.Max(0, firstIn - sche.sche_in - sche.in_grace.ToInt()) : 0;
+            int early = lastOut >= 0 && sche.sche_out > 0 ? Math.Max(0, sche.sche_out - sche.out_grace.ToInt() - lastOut) : 0;
+            clsSQL.Attn_Sheet_UpdateMultiRecord(sUserID, dDate, day.Table.Columns.Contains("ShiftNo") ? day["ShiftNo"].ToString() : "0",
+                new[] { "WorkTime", "Late", "EarlyOut" }, new[] { HoursMinutes(worked), HoursMinutes(late), HoursMinutes(early) });
+        }
+
+        private static DataRow SheetDay(DataTable dtAttn, string sUserID, DateTime dDate)
+        {
+            return dtAttn?.Rows.Cast<DataRow>().FirstOrDefault(r => r["UserID"].ToString() == sUserID && Convert.ToDateTime(r["WorkDate"]).Date == dDate.Date);
+        }
+
+        private static int DaySchedule(DataTable dtSchedule, DataTable dtPlanner, string sUserID, DateTime dDate, int iSche)
+        {
+            if (dtPlanner == null || dtSchedule == null) return iSche;
+            foreach (DataRow row in dtPlanner.Rows.Cast<DataRow>().Where(r => Convert.ToDateTime(r["WorkDate"]).Date == dDate.Date).OrderByDescending(r => r["UserID"].ToString() == sUserID))
+            {
+                if (row["UserID"].ToString() != sUserID && row["UserID"].ToString() != string.Empty) continue;
+                string code = row["Code"].ToString();
+                if (dtSchedule.Rows.Cast<DataRow>().Any(s => s["ScheduleID"].ToString() == code)) return code.ToInt();
+            }
+            return iSche;
+        }
+
+        private static DateTime DateOf(DataRow row, string column, DateTime none)
+        {
+            return row.Table.Columns.Contains(column) && DateTime.TryParse(row[column].ToString(), out DateTime date) ? date : none;
+        }
+
+        private static int Minute(object time)
+        {
+            return DateTime.TryParse(Convert.ToString(time), out DateTime t) ? t.Hour * 60 + t.Minute : -1;
+        }
+
+        private static string HoursMinutes(int minutes)
+        {
+            return (minutes / 60) + ":" + (minutes % 60).ToString("00");
+        }
+    }
+}
