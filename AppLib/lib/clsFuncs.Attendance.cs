@@ -112,7 +112,7 @@ namespace AppLib.lib
             if (property.PropertyType == typeof(string)) property.SetValue(target, text);
             else if (property.PropertyType == typeof(int)) property.SetValue(target, text.ToInt());
             else if (property.PropertyType == typeof(bool)) property.SetValue(target, text == "1" || text.Equals("Y", StringComparison.OrdinalIgnoreCase) || text.Equals("True", StringComparison.OrdinalIgnoreCase));
-            else if (property.PropertyType == typeof(List<string>)) property.SetValue(target, text.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).ToList());
+            else if (property.PropertyType == typeof(List<string>)) property.SetValue(target, new List<string>(Array.ConvertAll(text.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries), Trim)));
         }
 
         /// <summary>
@@ -132,9 +132,10 @@ namespace AppLib.lib
                 if (isKeepModified && SheetDay(dtAttn, sUserID, day)?["Modified"].ToString() == "1") continue;
 
                 List<string> fields = new List<string> { "ScheduleID" }, values = new List<string> { DaySchedule(dtSchedule, dtPlanner, sUserID, day, iSche).ToString() };
-                List<DateTime> punches = dtAuditData == null ? new List<DateTime>() : dtAuditData.Rows.Cast<DataRow>()
-                    .Where(r => r["userid"].ToString() == sUserID && Convert.ToDateTime(r["checktime"]).Date == day)
-                    .Select(r => Convert.ToDateTime(r["checktime"])).OrderBy(t => t).ToList();
+                List<DateTime> punches = new List<DateTime>();
+                foreach (DataRow r in dtAuditData == null ? new DataRow[0] : dtAuditData.Select())
+                    if (r["userid"].ToString() == sUserID && Convert.ToDateTime(r["checktime"]).Date == day) punches.Add(Convert.ToDateTime(r["checktime"]));
+                punches.Sort();
                 for (int i = 0; i < punches.Count; i++)
                 {
                     fields.Add((i % 2 == 0 ? "In" : "Out") + (i / 2 + 1));
@@ -190,6 +191,11 @@ namespace AppLib.lib
                 if (dtSchedule.Rows.Cast<DataRow>().Any(s => s["ScheduleID"].ToString() == code)) return code.ToInt();
             }
             return iSche;
+        }
+
+        private static string Trim(string text)
+        {
+            return text.Trim();
         }
 
         private static DateTime DateOf(DataRow row, string column, DateTime none)

@@ -1,0 +1,82 @@
+using System;
+using System.Data;
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using AppLib.model;
+using Xunit;
+
+namespace Suite.Tests.Attendance
+{
+    /// <summary>The attendance sheet's rules as the roster and sheet screens call them, against the MariaDB that .ci/db starts.</summary>
+    [Collection("SystemSettings")]
+    public class AttendanceSheetRuleTests
+    {
+        private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+
+        [Fact]
+        public void ASheetDayIsRegeneratedFromThePunchesAndRecalculatedAgainstItsSchedule()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string sche = new Random().Next(100000, 999999).ToString(), user = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var day = new DateTime(2026, 3, 5);
+            try
+            {
+                Assert.True(clsSQL.Schedule_Create(sche, "Day shift", "", 0));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "sche_in", "in_grace", "sche_out", "out_grace" }, new[] { "480", "5", "1020", "0" }));
+
+                DataTable users = new DataTable();
+                users.Columns.Add("UserID");
+                DataRow row = users.Rows.Add(user);
+                DataTable audit = new DataTable();
+                audit.Columns.Add("userid");
+                audit.Columns.Add("checktime", typeof(DateTime));
+                audit.Rows.Add(user, day.AddHours(8).AddMinutes(20));
+                audit.Rows.Add(user, day.AddHours(16).AddMinutes(30));
+
+                clsFuncs.RegenerateAttendanceSheet(clsSQL.Sche_Get(), null, users, null, null, audit, row, day, day, int.Parse(sche), false);
+                clsFuncs.ReCalculateAttendanceSheet(clsSQL.Sche_Get(), null, users, clsSQL.Attn_Get(user, day, day), null, user, day, 0, false);
+
+                DataRow sheet = clsSQL.Attn_Get(user, day, day).Rows[0];
+                Assert.Equal(sche, sheet["ScheduleID"]);
+                Assert.Equal("8:10", sheet["WorkTime"]);
+                Assert.Equal("0:15", sheet["Late"]);
+                Assert.Equal("0:30", sheet["EarlyOut"]);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = '" + user + "'");
+                clsSQL.Schedule_Remove(sche);
+            }
+        }
+
+        [Fact]
+        public void AWeekDaysOwnRuleOverridesTheSchedulesSetting()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string sche = new Random().Next(100000, 999999).ToString();
+            var thursday = new DateTime(2026, 3, 5);
+            try
+            {
+                Assert.True(clsSQL.Schedule_Create(sche, "Day shift", "", 0));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "sche_in", "rounding", "in_device" }, new[] { "480", "Y", "1,2" }));
+                Assert.True(clsSQL.Schedule_Weekday_UpdateMultiRecord(sche, ((int)thursday.DayOfWeek).ToString(), new[] { "sche_in" }, new[] { "540" }));
+
+                ObjSche thu = new ObjSche(), fri = new ObjSche();
+                clsFuncs.SetObjectSchedule(thu, new ObjScheSettings(), thursday, int.Parse(sche));
+                clsFuncs.SetObjectSchedule(fri, new ObjScheSettings(), thursday.AddDays(1), int.Parse(sche));
+
+                Assert.Equal(540, thu.sche_in);
+                Assert.Equal(480, fri.sche_in);
+                Assert.Equal("Y", fri.rounding);
+                Assert.Equal(new[] { "1", "2" }, fri.in_device);
+            }
+            finally
+            {
+                clsSQL.Schedule_Remove(sche);
+            }
+        }
+    }
+}
