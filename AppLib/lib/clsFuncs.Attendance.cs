@@ -116,22 +116,28 @@ namespace AppLib.lib
         }
 
         /// <summary>
-        /// Writes the user's sheet days between two dates (within the user's issue and expiry
-        /// dates, when the user row gives them): each day's schedule (the planner's code of the
+        /// Writes the user's sheet days between two dates (the user: a user row or the user ID;
+        /// within the user's issue and expiry dates, when the user row gives them): each day's schedule (the planner's code of the
         /// day when it names a schedule, else the one handed in) and its punches (In/Out, in
         /// order, from the attendance records). Days marked Modified are kept when asked.
+        /// <paramref name="iSche"/> holds the schedules of the day's shifts (-1 none), carried
+        /// from one day to the next: its first is the day's schedule after each day.
         /// </summary>
         public static void RegenerateAttendanceSheet(DataTable dtSchedule, DataTable dtRosterDetails, DataTable dtRoster, DataTable dtAttn, DataTable dtPlanner, DataTable dtAuditData,
-            DataRow drUser, DateTime dStart, DateTime dEnd, int iSche, bool isKeepModified)
+            object objUser, DateTime dStart, DateTime dEnd, int[] iSche, bool isKeepModified)
         {
-            string sUserID = drUser["UserID"].ToString();
+            DataRow drUser = objUser as DataRow;
+            string sUserID = drUser == null ? Convert.ToString(objUser) : (drUser.Table.Columns.Contains("UserID") ? drUser["UserID"] : drUser[0]).ToString();
             DateTime dIssue = DateOf(drUser, "issueDate", DateTime.MinValue), dExpiry = DateOf(drUser, "expiryDate", DateTime.MaxValue);
             foreach (DateTime day in EachDay(dStart.Date, dEnd.Date))
             {
                 if (day < dIssue.Date || day > dExpiry.Date) continue;
-                if (isKeepModified && SheetDay(dtAttn, sUserID, day)?["Modified"].ToString() == "1") continue;
+                DataRow old = SheetDay(dtAttn, sUserID, day);
+                if (isKeepModified && old != null && old.Table.Columns.Contains("Modified") && old["Modified"].ToString() == "1") continue;
 
-                List<string> fields = new List<string> { "ScheduleID" }, values = new List<string> { DaySchedule(dtSchedule, dtPlanner, sUserID, day, iSche).ToString() };
+                int iDaySche = DaySchedule(dtSchedule, dtPlanner, sUserID, day, iSche);
+                if (iSche != null && iSche.Length > 0) iSche[0] = iDaySche;
+                List<string> fields = new List<string> { "ScheduleID" }, values = new List<string> { iDaySche < 0 ? string.Empty : iDaySche.ToString() };
                 List<DateTime> punches = new List<DateTime>();
                 foreach (DataRow r in dtAuditData == null ? new DataRow[0] : dtAuditData.Select())
                     if (r["userid"].ToString() == sUserID && Convert.ToDateTime(r["checktime"]).Date == day) punches.Add(Convert.ToDateTime(r["checktime"]));
@@ -145,6 +151,14 @@ namespace AppLib.lib
             }
         }
 
+        /// <summary>Regenerates one day of the user's sheet, from the user's attendance records of that day.</summary>
+        public static void RegenerateAttendanceSheet(DataTable dtSchedule, DataTable dtRosterDetails, DataTable dtRoster, DataTable dtAttn, DataTable dtPlanner,
+            string sUserID, DateTime dDate, int[] iSche, bool isKeepModified)
+        {
+            using (DataTable audit = clsSQL.AttnSheet_GetAuditData(sUserID, dDate, dDate))
+                RegenerateAttendanceSheet(dtSchedule, dtRosterDetails, dtRoster, dtAttn, dtPlanner, audit, sUserID, dDate, dDate, iSche, isKeepModified);
+        }
+
         /// <summary>
         /// Works out the user's sheet day from its punches and schedule: the worked time (each In
         /// to the next Out), the minutes late after the schedule's start (sche_in, with in_grace)
@@ -152,11 +166,12 @@ namespace AppLib.lib
         /// Modified are kept when asked.
         /// </summary>
         public static void ReCalculateAttendanceSheet(DataTable dtSchedule, DataTable dtRosterDetails, DataTable dtRoster, DataTable dtAttn, DataTable dtPlanner,
-            string sUserID, DateTime dDate, int iSche, bool isKeepModified)
+            string sUserID, DateTime dDate, int[] iSche, bool isKeepModified)
         {
             DataRow day = SheetDay(dtAttn, sUserID, dDate);
             if (day == null || (isKeepModified && day.Table.Columns.Contains("Modified") && day["Modified"].ToString() == "1")) return;
-            int iScheduleID = day.Table.Columns.Contains("ScheduleID") && day["ScheduleID"].ToString() != string.Empty ? day["ScheduleID"].ToInt() : iSche;
+            int iScheduleID = day.Table.Columns.Contains("ScheduleID") && day["ScheduleID"].ToString() != string.Empty ? day["ScheduleID"].ToInt() : FirstSchedule(iSche);
+            if (iScheduleID < 0) return;
             ObjSche sche = new ObjSche();
             SetObjectSchedule(sche, new ObjScheSettings(), dDate, iScheduleID);
 
@@ -178,19 +193,28 @@ namespace AppLib.lib
 
         private static DataRow SheetDay(DataTable dtAttn, string sUserID, DateTime dDate)
         {
-            return dtAttn?.Rows.Cast<DataRow>().FirstOrDefault(r => r["UserID"].ToString() == sUserID && Convert.ToDateTime(r["WorkDate"]).Date == dDate.Date);
+            if (dtAttn == null || !dtAttn.Columns.Contains("UserID") || !dtAttn.Columns.Contains("WorkDate")) return null;
+            return dtAttn.Rows.Cast<DataRow>().FirstOrDefault(r => r["UserID"].ToString() == sUserID && Convert.ToDateTime(r["WorkDate"]).Date == dDate.Date);
         }
 
-        private static int DaySchedule(DataTable dtSchedule, DataTable dtPlanner, string sUserID, DateTime dDate, int iSche)
+        private static int FirstSchedule(int[] iSche)
         {
-            if (dtPlanner == null || dtSchedule == null) return iSche;
+            foreach (int i in iSche ?? new int[0])
+                if (i >= 0) return i;
+            return -1;
+        }
+
+        private static int DaySchedule(DataTable dtSchedule, DataTable dtPlanner, string sUserID, DateTime dDate, int[] iSche)
+        {
+            if (dtPlanner == null || dtSchedule == null || !dtSchedule.Columns.Contains("ScheduleID") || !dtPlanner.Columns.Contains("WorkDate") || !dtPlanner.Columns.Contains("UserID") || !dtPlanner.Columns.Contains("Code"))
+                return FirstSchedule(iSche);
             foreach (DataRow row in dtPlanner.Rows.Cast<DataRow>().Where(r => Convert.ToDateTime(r["WorkDate"]).Date == dDate.Date).OrderByDescending(r => r["UserID"].ToString() == sUserID))
             {
                 if (row["UserID"].ToString() != sUserID && row["UserID"].ToString() != string.Empty) continue;
                 string code = row["Code"].ToString();
                 if (dtSchedule.Rows.Cast<DataRow>().Any(s => s["ScheduleID"].ToString() == code)) return code.ToInt();
             }
-            return iSche;
+            return FirstSchedule(iSche);
         }
 
         private static string Trim(string text)
@@ -200,7 +224,7 @@ namespace AppLib.lib
 
         private static DateTime DateOf(DataRow row, string column, DateTime none)
         {
-            return row.Table.Columns.Contains(column) && DateTime.TryParse(row[column].ToString(), out DateTime date) ? date : none;
+            return row != null && row.Table.Columns.Contains(column) && DateTime.TryParse(row[column].ToString(), out DateTime date) ? date : none;
         }
 
         private static int Minute(object time)

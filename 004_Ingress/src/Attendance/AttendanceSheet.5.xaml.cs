@@ -243,7 +243,7 @@ namespace Ingress.Attendance
 
                     using (DataTable dtAttnList = AppLib.lib.clsSQL.Attn_Get(row["userid"].ToString(), clsCommon.ToDateTime(row["dDate"].ToString()), clsCommon.ToDateTime(row["dDate"].ToString())))
                     {
-                        AppLib.lib.clsFuncs.ReCalculateAttendanceSheet(rawAttnTable, dtRosterTotalShift, dtWorkCode, dtAttnList, dtHoliday, row["userid"].ToString(), clsCommon.ToDateTime(row["dDate"].ToString()), arrPrevious, blAllowNDL, true);
+                        AppLib.lib.clsFuncs.ReCalculateAttendanceSheet(rawAttnTable, dtRosterTotalShift, dtWorkCode, dtAttnList, dtHoliday, row["userid"].ToString(), clsCommon.ToDateTime(row["dDate"].ToString()), arrPrevious, blAllowNDL);
                     }
                 }
 

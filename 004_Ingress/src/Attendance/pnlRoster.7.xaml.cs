@@ -162,7 +162,7 @@ namespace Ingress.Attendance
                                 dtRoster = clsFuncs.ProcessHijriCalendar(dTableBackUp, dTimeStart, dTimeEnd, isLeapYear, currentYear);
 
                                 if (!isShowHoliday)
-                                    clsFuncs.Update_RosterPlanner(rosterID, dTimeStart, dTimeEnd, dTableBackUp, out TableBackup_RosterPlanner);
+                                    clsFuncs.Update_RosterPlanner(rosterID, dTimeStart, dTimeEnd, dTableBackUp, ref TableBackup_RosterPlanner);
 
                                 // A copy is kept so later edits to the displayed table can be
                                 // compared with the calendar as loaded.
@@ -172,7 +172,7 @@ namespace Ingress.Attendance
                             {
                                 dtRoster =  clsFuncs.ProcessHijriCalendar(dt, dTimeStart, dTimeEnd, isLeapYear, currentYear);
                                 if (!isShowHoliday)
-                                    clsFuncs.Update_RosterPlanner(rosterID, dTimeStart, dTimeEnd, dtRoster, out TableBackup_RosterPlanner);
+                                    clsFuncs.Update_RosterPlanner(rosterID, dTimeStart, dTimeEnd, dtRoster, ref TableBackup_RosterPlanner);
                                 dTableRoster_KeepUnchanged = dtRoster.Copy();
                             }
                             break;
@@ -181,7 +181,7 @@ namespace Ingress.Attendance
                             // created into dTableBackUp.
                             dtRoster = clsFuncs.ProcessPersianCalendar(dt, dTimeStart, dTimeEnd, isLeapYear);
                             if (!isShowHoliday)
-                                clsFuncs.Update_RosterPlanner(rosterID, dTimeStart, dTimeEnd, dtRoster, out TableBackup_RosterPlanner);
+                                clsFuncs.Update_RosterPlanner(rosterID, dTimeStart, dTimeEnd, dtRoster, ref TableBackup_RosterPlanner);
                             dTableRoster_KeepUnchanged = dtRoster.Copy();
                             break;
                         case CalendarType.Gregorian:
@@ -190,14 +190,14 @@ namespace Ingress.Attendance
                             {
                                 dtRoster = dTableBackUp;
                                 if (!isShowHoliday)
-                                    clsFuncs.Update_RosterPlanner(rosterID, dTimeStart, dTimeEnd, dTableBackUp, out TableBackup_RosterPlanner);
+                                    clsFuncs.Update_RosterPlanner(rosterID, dTimeStart, dTimeEnd, dTableBackUp, ref TableBackup_RosterPlanner);
                                 dTableRoster_KeepUnchanged = dTableBackUp.Copy();
                             }
                             else
                             {
                                 dtRoster = dt;
                                 if (!isShowHoliday)
-                                    clsFuncs.Update_RosterPlanner(rosterID, dTimeStart, dTimeEnd, dt, out TableBackup_RosterPlanner);
+                                    clsFuncs.Update_RosterPlanner(rosterID, dTimeStart, dTimeEnd, dt, ref TableBackup_RosterPlanner);
                                 dTableRoster_KeepUnchanged = dt.Copy();
                             }
                             break;

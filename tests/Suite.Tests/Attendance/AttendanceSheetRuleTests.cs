@@ -35,8 +35,8 @@ namespace Suite.Tests.Attendance
                 audit.Rows.Add(user, day.AddHours(8).AddMinutes(20));
                 audit.Rows.Add(user, day.AddHours(16).AddMinutes(30));
 
-                clsFuncs.RegenerateAttendanceSheet(clsSQL.Sche_Get(), null, users, null, null, audit, row, day, day, int.Parse(sche), false);
-                clsFuncs.ReCalculateAttendanceSheet(clsSQL.Sche_Get(), null, users, clsSQL.Attn_Get(user, day, day), null, user, day, 0, false);
+                clsFuncs.RegenerateAttendanceSheet(clsSQL.Sche_Get(), null, users, null, null, audit, row, day, day, new[] { int.Parse(sche), -1, -1 }, false);
+                clsFuncs.ReCalculateAttendanceSheet(clsSQL.Sche_Get(), null, users, clsSQL.Attn_Get(user, day, day), null, user, day, new[] { -1, -1, -1 }, false);
 
                 DataRow sheet = clsSQL.Attn_Get(user, day, day).Rows[0];
                 Assert.Equal(sche, sheet["ScheduleID"]);
