@@ -27,7 +27,7 @@ namespace Ingress.Attendance {
 			try {
 				cboDate.Items.Clear();
 				ComboBoxEditItem itm1 = new ComboBoxEditItem();
-				itm1.Content                        = lib.clsFuncs.PopulateMultilangual("Filter_LastDays");
+				itm1.Content                        = AppLib.lib.clsFuncs.PopulateMultilangual("Filter_LastDays");
 				itm1.Tag                            = "Filter_LastDays";
 				// Removing the handler before adding it guarantees exactly one subscription, even
 				// if this block runs against an item that already has one.
@@ -36,21 +36,21 @@ namespace Ingress.Attendance {
 				cboDate.Items.Add(itm1);
 
 				ComboBoxEditItem itm2 = new ComboBoxEditItem();
-				itm2.Content                        = lib.clsFuncs.PopulateMultilangual("Filter_ThisWeek");
+				itm2.Content                        = AppLib.lib.clsFuncs.PopulateMultilangual("Filter_ThisWeek");
 				itm2.Tag                            = "Filter_ThisWeek";
 				itm2.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
 				itm2.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
 				cboDate.Items.Add(itm2);
 
 				ComboBoxEditItem itm3 = new ComboBoxEditItem();
-				itm3.Content                        = lib.clsFuncs.PopulateMultilangual("Filter_ThisMonth");
+				itm3.Content                        = AppLib.lib.clsFuncs.PopulateMultilangual("Filter_ThisMonth");
 				itm3.Tag                            = "Filter_ThisMonth";
 				itm3.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
 				itm3.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
 				cboDate.Items.Add(itm3);
 
 				ComboBoxEditItem itm4 = new ComboBoxEditItem();
-				itm4.Content                        = lib.clsFuncs.PopulateMultilangual("Filter_LastMonth");
+				itm4.Content                        = AppLib.lib.clsFuncs.PopulateMultilangual("Filter_LastMonth");
 				itm4.Tag                            = "Filter_LastMonth";
 				itm4.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
 				itm4.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
@@ -61,7 +61,7 @@ namespace Ingress.Attendance {
 				// entry gets no click handler.
 				if (InUS.SystemSettings.PayrollDate != string.Empty) {
 					ComboBoxEditItem itm5           = new ComboBoxEditItem();
-					itm5.Content                    = lib.clsFuncs.PopulateMultilangual("Filter_ThisPayroll");
+					itm5.Content                    = AppLib.lib.clsFuncs.PopulateMultilangual("Filter_ThisPayroll");
 					itm5.Tag                        = "Filter_ThisPayroll";
 					itm5.PreviewMouseLeftButtonDown -= new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
 					itm5.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
@@ -69,28 +69,28 @@ namespace Ingress.Attendance {
 				}
 				else {
 					ComboBoxEditItem itm5           = new ComboBoxEditItem();
-					itm5.Content                    = lib.clsFuncs.PopulateMultilangual("Filter_ThisPayroll");
+					itm5.Content                    = AppLib.lib.clsFuncs.PopulateMultilangual("Filter_ThisPayroll");
 					itm5.Tag                        = "Filter_ThisPayroll";
 					itm5.IsEnabled                  = false;
 					cboDate.Items.Add(itm5);
 				}
 
 				ComboBoxEditItem itm6               = new ComboBoxEditItem();
-				itm6.Content                        = lib.clsFuncs.PopulateMultilangual("Report_Date");
+				itm6.Content                        = AppLib.lib.clsFuncs.PopulateMultilangual("Report_Date");
 				itm6.Tag                            = "Report_Date";
 				itm6.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
 				itm6.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
 				cboDate.Items.Add(itm6);
 
 				ComboBoxEditItem itm7               = new ComboBoxEditItem();
-				itm7.Content                        = lib.clsFuncs.PopulateMultilangual("Filter_ThisYear");
+				itm7.Content                        = AppLib.lib.clsFuncs.PopulateMultilangual("Filter_ThisYear");
 				itm7.Tag                            = "Filter_ThisYear";
 				itm7.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
 				itm7.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
 				cboDate.Items.Add(itm7);
 
 				ComboBoxEditItem itm8               = new ComboBoxEditItem();
-				itm8.Content                        = lib.clsFuncs.PopulateMultilangual("Filter_CustomDate");
+				itm8.Content                        = AppLib.lib.clsFuncs.PopulateMultilangual("Filter_CustomDate");
 				itm8.Tag                            = "Filter_CustomDate";
 				itm8.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
 				itm8.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
@@ -108,7 +108,7 @@ namespace Ingress.Attendance {
 				// The scan below only ever sets flags to true and never resets them, so anything
 				// set here or on an earlier call stays on.
 				Function.Roster_CheckOptions(ref QF7HaGoG8aW, ref HZ7HaB0wcc1, ref TDHHaUqU0pd);
-				using (DataTable dt = lib.clsSQL.Sche_All_Get()) {
+				using (DataTable dt = AppLib.lib.clsSQL.Sche_All_Get()) {
 					if (dt != null && dt.Rows.Count > 0) {
 						int iRowCount = dt.Rows.Count;
 						for (int i = 0; i < iRowCount; i++) {
@@ -136,7 +136,7 @@ namespace Ingress.Attendance {
                             // The totals flag turns on when any schedule has a stand total, a
                             // break total, or a flat total above zero minutes. This applies
                             // whatever the schedule's sType.
-                            if (!string.IsNullOrEmpty(dt.Rows[i]["sTotalStand"].ToString()) || !string.IsNullOrEmpty(dt.Rows[i]["sTotalBreak"].ToString()) || (lib.clsFuncs.GetTotalMinuteByHour(dt.Rows[i]["sTotalFlat"].ToString()) > 0)) {
+                            if (!string.IsNullOrEmpty(dt.Rows[i]["sTotalStand"].ToString()) || !string.IsNullOrEmpty(dt.Rows[i]["sTotalBreak"].ToString()) || (AppLib.lib.clsFuncs.GetTotalMinuteByHour(dt.Rows[i]["sTotalFlat"].ToString()) > 0)) {
                                 if (!TDHHaUqU0pd) TDHHaUqU0pd = true;
                             }
 						}
@@ -149,7 +149,7 @@ namespace Ingress.Attendance {
 			catch (Exception ex) {
 				// Errors are logged and swallowed, so the date list, headers or column layout may
 				// be only partly applied.
-				lib.clsFuncs.WriteErrorLog(InUS.SystemSettings.ModuleName, "PopulateComboBox_Language", "", ex.ToString());
+				AppLib.lib.clsFuncs.WriteErrorLog(InUS.SystemSettings.ModuleName, "PopulateComboBox_Language", "", ex.ToString());
 			}
 		}
 
@@ -161,7 +161,7 @@ namespace Ingress.Attendance {
 				// Database rows follow it in the order returned.
 				_leaveCollection        .Add(new LeaveType() { iLeave = 0, sLeave = "", bLeave = false });
 
-				using (DataTable dt = lib.clsSQL.LeaveType_Get()) {
+				using (DataTable dt = AppLib.lib.clsSQL.LeaveType_Get()) {
 					if (dt != null && dt.Rows.Count > 0) {
 						for (int i = 0, iRowCount = dt.Rows.Count; i < iRowCount; i++) {
 							_leaveCollection.Add(new LeaveType() { iLeave = AppLib.lib.clsCommon.ToInt(dt.Rows[i]["iID"]), sLeave = dt.Rows[i]["sName"].ToString(), bLeave = false });
@@ -171,7 +171,7 @@ namespace Ingress.Attendance {
 
 				_scheCollection        	= new List<Schedule>();
 
-				using (DataTable dt = lib.clsSQL.Sche_Get()) {
+				using (DataTable dt = AppLib.lib.clsSQL.Sche_Get()) {
 					if (dt != null && dt.Rows.Count > 0) {
 						int iRowCount = dt.Rows.Count;
 
@@ -199,7 +199,7 @@ namespace Ingress.Attendance {
 				TVhHmKG3HKb                         = new List<Remark>();
 				TVhHmKG3HKb                         .Add(new Remark() { iRemark = 0, sRemark = "", bRemark = false });
 
-				using (DataTable dt = lib.clsSQL.Remark_Get()) {
+				using (DataTable dt = AppLib.lib.clsSQL.Remark_Get()) {
 					if (dt != null && dt.Rows.Count > 0) {
 						for (int i = 0, iRowCount = dt.Rows.Count; i < iRowCount; i++) {
 							int iRemarkID       = AppLib.lib.clsCommon.ToInt(dt.Rows[i]["iID"].ToString());
@@ -236,7 +236,7 @@ namespace Ingress.Attendance {
 					List<ComboBoxEditItem> items = new List<ComboBoxEditItem>();
 					// The first entry is a "DayType" header item with no day code.
 					ComboBoxEditItem itmDayType1        = new ComboBoxEditItem();
-					itmDayType1.Content                 = lib.clsFuncs.PopulateMultilangual("DayType");
+					itmDayType1.Content                 = AppLib.lib.clsFuncs.PopulateMultilangual("DayType");
 					itmDayType1.Tag                     = "DayType";
 					itmDayType1.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(itmDayType_MouseLeftButtonDown);
 					items.Add(itmDayType1);
@@ -270,7 +270,7 @@ namespace Ingress.Attendance {
 
 			}
 			catch (Exception ex) {
-				lib.clsFuncs.WriteErrorLog(InUS.SystemSettings.ModuleName, "PopulateComboBox", "", ex.ToString());
+				AppLib.lib.clsFuncs.WriteErrorLog(InUS.SystemSettings.ModuleName, "PopulateComboBox", "", ex.ToString());
 			}
 		}
 		#endregion

@@ -77,7 +77,7 @@ namespace Ingress.Attendance
             // Menus are rebuilt before the tree because each Generate method attaches them to its
             // nodes. Rebuilding also picks up the current language and privileges.
             PopulateContextMenu();
-            MainWindow.GroupTreeView = AttendanceTreeView;
+            MainWindow._treeViewObj = AttendanceTreeView;
             // Clearing drops every node, so any node held in GroupTreeViewItem is detached from
             // the tree afterwards.
             AttendanceTreeView.Items.Clear();
@@ -88,7 +88,7 @@ namespace Ingress.Attendance
         protected void GenerateTreeView(bool isSelected)
         {
             TreeViewItem oTV_Parent = new TreeViewItem();
-            oTV_Parent = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(lib.clsFuncs.PopulateMultilangual("考勤管理"), "pack://application:,,,/Panoptes;component/Images/note_Schedule.png", false, false);
+            oTV_Parent = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(AppLib.lib.clsFuncs.PopulateMultilangual("考勤管理"), "pack://application:,,,/Panoptes;component/Images/note_Schedule.png", false, false);
             // Every node's Tag is an object[]. Index 0 is the id (0 on group nodes), 1 is the
             // name, 2 and 3 are the strings the handlers switch on, and on the three list groups 4
             // is the child count.
@@ -119,21 +119,21 @@ namespace Ingress.Attendance
             GenerateDataAuditListItem();
             GenerateExportSchedulerItem();
 
-            MainWindow.GroupTreeView = AttendanceTreeView;
+            MainWindow._treeViewObj = AttendanceTreeView;
         }
 
         protected void GeneratePayClassItems()
         {
             try
             {
-                using (DataTable dtPayClass = lib.clsSQL.PayClass_Get())
+                using (DataTable dtPayClass = AppLib.lib.clsSQL.PayClass_Get())
                 {
                     // Create parent node
                     TreeViewItem topNode = new TreeViewItem();
-                    topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(lib.clsFuncs.PopulateMultilangual("PayClass"), "pack://application:,,,/Panoptes;component/Images/note_PayClass.png", false, false);
+                    topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(AppLib.lib.clsFuncs.PopulateMultilangual("PayClass"), "pack://application:,,,/Panoptes;component/Images/note_PayClass.png", false, false);
                     // Tag[4] starts as the row count. AddAttendance and RemoveAttendance adjust it
                     // and redraw the header count from it.
-                    topNode.Tag = new object[] { 0, lib.clsFuncs.PopulateMultilangual("PayClass設定"), "PayClassTopNode", "PayClass", dtPayClass.Rows.Count };
+                    topNode.Tag = new object[] { 0, AppLib.lib.clsFuncs.PopulateMultilangual("PayClass設定"), "PayClassTopNode", "PayClass", dtPayClass.Rows.Count };
                     topNode.ContextMenu = cmMenu_Parent as System.Windows.Controls.ContextMenu;
                     AttendanceTreeView.Items.Add(topNode);
                     // Create child nodes
@@ -164,7 +164,7 @@ namespace Ingress.Attendance
             {
                 // A failure is only logged. The group keeps whatever was added before the error,
                 // and the remaining groups are still built.
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GeneratePayClassItems", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GeneratePayClassItems", ex.ToString());
             }
         }
 
@@ -172,12 +172,12 @@ namespace Ingress.Attendance
         {
             try
             {
-                using (DataTable dtSchedule = lib.clsSQL.Schedule_Get())
+                using (DataTable dtSchedule = AppLib.lib.clsSQL.Schedule_Get())
                 {
                     // Create parent node
                     TreeViewItem topNode = new TreeViewItem();
-                    topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(lib.clsFuncs.PopulateMultilangual("Schedule"), "pack://application:,,,/Panoptes;component/Images/note_Schedule.png", false, false);
-                    topNode.Tag = new object[] { 0, lib.clsFuncs.PopulateMultilangual("Schedule設定"), "ScheduleTopNode", "Schedule", dtSchedule.Rows.Count };
+                    topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(AppLib.lib.clsFuncs.PopulateMultilangual("Schedule"), "pack://application:,,,/Panoptes;component/Images/note_Schedule.png", false, false);
+                    topNode.Tag = new object[] { 0, AppLib.lib.clsFuncs.PopulateMultilangual("Schedule設定"), "ScheduleTopNode", "Schedule", dtSchedule.Rows.Count };
                     topNode.ContextMenu = cmMenu_ScheduleParent as System.Windows.Controls.ContextMenu;
                     AttendanceTreeView.Items.Add(topNode);
                     // Create child nodes
@@ -203,7 +203,7 @@ namespace Ingress.Attendance
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GenerateScheduleItems", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GenerateScheduleItems", ex.ToString());
             }
         }
 
@@ -212,13 +212,13 @@ namespace Ingress.Attendance
             try
             {
                 TreeViewItem topNode = new TreeViewItem();
-                topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(lib.clsFuncs.PopulateMultilangual("Use of PayClass"), "pack://application:,,,/Panoptes;component/Images/department.png", false, false);
+                topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(AppLib.lib.clsFuncs.PopulateMultilangual("Use of PayClass"), "pack://application:,,,/Panoptes;component/Images/department.png", false, false);
                 topNode.Tag = new object[] { 0, "員工PayClass", "UsePayClassTopNode", "UsePayClass" };
                 AttendanceTreeView.Items.Add(topNode);
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GenerateUserPayClassItem", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GenerateUserPayClassItem", ex.ToString());
             }
         }
 
@@ -228,12 +228,12 @@ namespace Ingress.Attendance
             try
             {
                 // Rosters are queried with the user's role department.
-                using (DataTable dtRoster = lib.clsSQL.Roster_Get(AppLib.IngressLib.SystemSettings.UserRoleDepartment))
+                using (DataTable dtRoster = AppLib.lib.clsSQL.Roster_Get(AppLib.IngressLib.SystemSettings.UserRoleDepartment))
                 {
                     // Create parent node
                     TreeViewItem topNode = new TreeViewItem();
-                    topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(lib.clsFuncs.PopulateMultilangual("Roster"), "pack://application:,,,/Panoptes;component/Images/note_Schedule.png", false, false);
-                    topNode.Tag = new object[] { 0, lib.clsFuncs.PopulateMultilangual("Roster設定"), "RosterTopNode", "Roster", dtRoster.Rows.Count };
+                    topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(AppLib.lib.clsFuncs.PopulateMultilangual("Roster"), "pack://application:,,,/Panoptes;component/Images/note_Schedule.png", false, false);
+                    topNode.Tag = new object[] { 0, AppLib.lib.clsFuncs.PopulateMultilangual("Roster設定"), "RosterTopNode", "Roster", dtRoster.Rows.Count };
                     topNode.ContextMenu = cmMenu_RosterParent as System.Windows.Controls.ContextMenu;
                     AttendanceTreeView.Items.Add(topNode);
                     // Create child nodes
@@ -262,7 +262,7 @@ namespace Ingress.Attendance
             catch (Exception ex)
             {
                 // Only the exception message is logged here, not the full stack text.
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GenerateRosterItems", ex.Message);
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GenerateRosterItems", ex.Message);
             }
         }
 
@@ -271,13 +271,13 @@ namespace Ingress.Attendance
             try
             {
                 TreeViewItem topNode = new TreeViewItem();
-                topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(lib.clsFuncs.PopulateMultilangual("Use Of Roster"), "pack://application:,,,/Panoptes;component/Images/department.png", false, false);
+                topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(AppLib.lib.clsFuncs.PopulateMultilangual("Use Of Roster"), "pack://application:,,,/Panoptes;component/Images/department.png", false, false);
                 topNode.Tag = new object[] { 0, "使用ROSTER設定", "UserRosterTopNode", "UseRoster" };
                 AttendanceTreeView.Items.Add(topNode);
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GenerateUserRosterItem", ex.Message);
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GenerateUserRosterItem", ex.Message);
             }
         }
 
@@ -286,13 +286,13 @@ namespace Ingress.Attendance
             try
             {
                 TreeViewItem topNode = new TreeViewItem();
-                topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(lib.clsFuncs.PopulateMultilangual("HolidayList"), "pack://application:,,,/Panoptes;component/Images/department.png", false, false);
+                topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(AppLib.lib.clsFuncs.PopulateMultilangual("HolidayList"), "pack://application:,,,/Panoptes;component/Images/department.png", false, false);
                 topNode.Tag = new object[] { 0, "假日設置", "HolidayTopNode", "HolidayList" };
                 AttendanceTreeView.Items.Add(topNode);
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GenerateHolidayListItem", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GenerateHolidayListItem", ex.ToString());
             }
         }
 
@@ -301,13 +301,13 @@ namespace Ingress.Attendance
             try
             {
                 TreeViewItem topNode = new TreeViewItem();
-                topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(lib.clsFuncs.PopulateMultilangual("LeaveType"), "pack://application:,,,/Panoptes;component/Images/department.png", false, false);
+                topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(AppLib.lib.clsFuncs.PopulateMultilangual("LeaveType"), "pack://application:,,,/Panoptes;component/Images/department.png", false, false);
                 topNode.Tag = new object[] { 0, "假日設置", "LeaveTypeTopNode", "LeaveTypeList" };
                 AttendanceTreeView.Items.Add(topNode);
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GenerateLeaveTypeItem", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GenerateLeaveTypeItem", ex.ToString());
             }
         }
 
@@ -316,13 +316,13 @@ namespace Ingress.Attendance
             try
             {
                 TreeViewItem topNode = new TreeViewItem();
-                topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(lib.clsFuncs.PopulateMultilangual("Remark"), "pack://application:,,,/Panoptes;component/Images/department.png", false, false);
+                topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(AppLib.lib.clsFuncs.PopulateMultilangual("Remark"), "pack://application:,,,/Panoptes;component/Images/department.png", false, false);
                 topNode.Tag = new object[] { 0, "備註設置", "RemarkTopNode", "Remark" };
                 AttendanceTreeView.Items.Add(topNode);
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GenerateRemarkItem", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GenerateRemarkItem", ex.ToString());
             }
         }
 
@@ -331,13 +331,13 @@ namespace Ingress.Attendance
             try
             {
                 TreeViewItem topNode = new TreeViewItem();
-                topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(lib.clsFuncs.PopulateMultilangual("DataAuditList"), "pack://application:,,,/Panoptes;component/Images/department.png", false, false);
+                topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(AppLib.lib.clsFuncs.PopulateMultilangual("DataAuditList"), "pack://application:,,,/Panoptes;component/Images/department.png", false, false);
                 topNode.Tag = new object[] { 0, "操作日誌設置", "DataAuditListTopNode", "DataAuditList" };
                 AttendanceTreeView.Items.Add(topNode);
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GenerateDataAuditListItem", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GenerateDataAuditListItem", ex.ToString());
             }
         }
 
@@ -346,13 +346,13 @@ namespace Ingress.Attendance
             try
             {
                 TreeViewItem topNode = new TreeViewItem();
-                topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(lib.clsFuncs.PopulateMultilangual("Exports Scheduler"), "pack://application:,,,/Panoptes;component/Images/department.png", false, false);
+                topNode = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(AppLib.lib.clsFuncs.PopulateMultilangual("Exports Scheduler"), "pack://application:,,,/Panoptes;component/Images/department.png", false, false);
                 topNode.Tag = new object[] { 0, "計劃任務", "ExportSchedulerTopNote", "ExportScheduler" };
                 AttendanceTreeView.Items.Add(topNode);
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GenerateExportSchedulerItem", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GenerateExportSchedulerItem", ex.ToString());
             }
         }
 
@@ -363,10 +363,10 @@ namespace Ingress.Attendance
             // flag. Items built with only a text and false carry no handler. Add, remove and
             // rename share their handlers across the three groups, which dispatch on Tag[3] of the
             // node in GroupTreeViewItem.
-            System.Windows.Controls.MenuItem menuitem_Parent_InsertPayclass = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("添加班制"), AddAttendance_Click, AppLib.IngressLib.UserPrivilege.Attendance.AddPayClass);
-            System.Windows.Controls.MenuItem menuitem_Parent_MassUpdate = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("批量更新員工信息和班制"), false);
-            System.Windows.Controls.MenuItem menuitem_Parent_AddSchedule = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("添加程式"), false);
-            System.Windows.Controls.MenuItem menuitem_Parent_Refresh = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("刷新"), Refresh_Click, true);
+            System.Windows.Controls.MenuItem menuitem_Parent_InsertPayclass = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("添加班制"), AddAttendance_Click, AppLib.IngressLib.UserPrivilege.Attendance.AddPayClass);
+            System.Windows.Controls.MenuItem menuitem_Parent_MassUpdate = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("批量更新員工信息和班制"), false);
+            System.Windows.Controls.MenuItem menuitem_Parent_AddSchedule = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("添加程式"), false);
+            System.Windows.Controls.MenuItem menuitem_Parent_Refresh = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("刷新"), Refresh_Click, true);
             cmMenu_Parent = new System.Windows.Controls.ContextMenu();
             cmMenu_Parent.Items.Add(menuitem_Parent_InsertPayclass);
             cmMenu_Parent.Items.Add(menuitem_Parent_MassUpdate);
@@ -374,10 +374,10 @@ namespace Ingress.Attendance
             cmMenu_Parent.Items.Add(menuitem_Parent_AddSchedule);
             cmMenu_Parent.Items.Add(menuitem_Parent_Refresh);
 
-            System.Windows.Controls.MenuItem menuitem_PayClass_Schedule = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("排班"), false);
-            System.Windows.Controls.MenuItem menuitem_PayClass_Remove = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("刪除"), RemoveAttendance_Click, AppLib.IngressLib.UserPrivilege.Attendance.RemovePayClass);
-            System.Windows.Controls.MenuItem menuitem_PayClass_Rename = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("重新命名"), Rename_Click, AppLib.IngressLib.UserPrivilege.Attendance.EditPayClass);
-            System.Windows.Controls.MenuItem menuitem_PayClass_Refresh = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("刷新"), Refresh_Click, true);
+            System.Windows.Controls.MenuItem menuitem_PayClass_Schedule = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("排班"), false);
+            System.Windows.Controls.MenuItem menuitem_PayClass_Remove = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("刪除"), RemoveAttendance_Click, AppLib.IngressLib.UserPrivilege.Attendance.RemovePayClass);
+            System.Windows.Controls.MenuItem menuitem_PayClass_Rename = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("重新命名"), Rename_Click, AppLib.IngressLib.UserPrivilege.Attendance.EditPayClass);
+            System.Windows.Controls.MenuItem menuitem_PayClass_Refresh = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("刷新"), Refresh_Click, true);
             cmMenu_PayClass = new System.Windows.Controls.ContextMenu();
             cmMenu_PayClass.Items.Add(menuitem_PayClass_Schedule);
             cmMenu_PayClass.Items.Add(menuitem_PayClass_Remove);
@@ -385,10 +385,10 @@ namespace Ingress.Attendance
             cmMenu_PayClass.Items.Add(menuitem_PayClass_Rename);
             cmMenu_PayClass.Items.Add(menuitem_PayClass_Refresh);
 
-            System.Windows.Controls.MenuItem menuitem_ScheduleParent_Insert = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("添加打卡記錄程式"), AddAttendance_Click, AppLib.IngressLib.UserPrivilege.Attendance.AddClockingSchedule);
-            System.Windows.Controls.MenuItem menuitem_ScheduleParent_Reprocess = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("重新處理打卡記錄"), false);
-            System.Windows.Controls.MenuItem menuitem_ScheduleParent_MassUpdate = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("批量更新員工信息和班制"), false);
-            System.Windows.Controls.MenuItem menuitem_ScheduleParent_Refresh = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("刷新"), Refresh_Click, true);
+            System.Windows.Controls.MenuItem menuitem_ScheduleParent_Insert = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("添加打卡記錄程式"), AddAttendance_Click, AppLib.IngressLib.UserPrivilege.Attendance.AddClockingSchedule);
+            System.Windows.Controls.MenuItem menuitem_ScheduleParent_Reprocess = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("重新處理打卡記錄"), false);
+            System.Windows.Controls.MenuItem menuitem_ScheduleParent_MassUpdate = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("批量更新員工信息和班制"), false);
+            System.Windows.Controls.MenuItem menuitem_ScheduleParent_Refresh = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("刷新"), Refresh_Click, true);
             cmMenu_ScheduleParent = new System.Windows.Controls.ContextMenu();
             cmMenu_ScheduleParent.Items.Add(menuitem_ScheduleParent_Insert);
             cmMenu_ScheduleParent.Items.Add(menuitem_ScheduleParent_Reprocess);
@@ -396,10 +396,10 @@ namespace Ingress.Attendance
             cmMenu_ScheduleParent.Items.Add(menuitem_ScheduleParent_MassUpdate);
             cmMenu_ScheduleParent.Items.Add(menuitem_ScheduleParent_Refresh);
 
-            System.Windows.Controls.MenuItem menuitem_Schedule_Schedule = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("排班"), false);
-            System.Windows.Controls.MenuItem menuitem_Schedule_Remove = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("刪除"), RemoveAttendance_Click, AppLib.IngressLib.UserPrivilege.Attendance.RemoveClockingSchedule);
-            System.Windows.Controls.MenuItem menuitem_Schedule_Rename = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("重新命名"), Rename_Click, AppLib.IngressLib.UserPrivilege.Attendance.EditClockingSchedule);
-            System.Windows.Controls.MenuItem menuitem_Schedule_Refresh = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("刷新"), Refresh_Click, true);
+            System.Windows.Controls.MenuItem menuitem_Schedule_Schedule = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("排班"), false);
+            System.Windows.Controls.MenuItem menuitem_Schedule_Remove = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("刪除"), RemoveAttendance_Click, AppLib.IngressLib.UserPrivilege.Attendance.RemoveClockingSchedule);
+            System.Windows.Controls.MenuItem menuitem_Schedule_Rename = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("重新命名"), Rename_Click, AppLib.IngressLib.UserPrivilege.Attendance.EditClockingSchedule);
+            System.Windows.Controls.MenuItem menuitem_Schedule_Refresh = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("刷新"), Refresh_Click, true);
             cmMenu_Schedule = new System.Windows.Controls.ContextMenu();
             cmMenu_Schedule.Items.Add(menuitem_Schedule_Schedule);
             cmMenu_Schedule.Items.Add(menuitem_Schedule_Remove);
@@ -407,10 +407,10 @@ namespace Ingress.Attendance
             cmMenu_Schedule.Items.Add(menuitem_Schedule_Rename);
             cmMenu_Schedule.Items.Add(menuitem_Schedule_Refresh);
 
-            System.Windows.Controls.MenuItem menuitem_RosterParent_Insert = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("添加ROSTER"), AddAttendance_Click, AppLib.IngressLib.UserPrivilege.Attendance.AddRoster);
-            System.Windows.Controls.MenuItem menuitem_RosterParent_Reprocess = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("重新處理打卡記錄"), false);
-            System.Windows.Controls.MenuItem menuitem_RosterParent_MassUpdate = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("批量更新員工信息和班制"), false);
-            System.Windows.Controls.MenuItem menuitem_RosterParent_Refresh = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("刷新"), Refresh_Click, true);
+            System.Windows.Controls.MenuItem menuitem_RosterParent_Insert = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("添加ROSTER"), AddAttendance_Click, AppLib.IngressLib.UserPrivilege.Attendance.AddRoster);
+            System.Windows.Controls.MenuItem menuitem_RosterParent_Reprocess = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("重新處理打卡記錄"), false);
+            System.Windows.Controls.MenuItem menuitem_RosterParent_MassUpdate = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("批量更新員工信息和班制"), false);
+            System.Windows.Controls.MenuItem menuitem_RosterParent_Refresh = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("刷新"), Refresh_Click, true);
             cmMenu_RosterParent = new System.Windows.Controls.ContextMenu();
             cmMenu_RosterParent.Items.Add(menuitem_RosterParent_Insert);
             cmMenu_RosterParent.Items.Add(menuitem_RosterParent_Reprocess);
@@ -418,10 +418,10 @@ namespace Ingress.Attendance
             cmMenu_RosterParent.Items.Add(menuitem_RosterParent_MassUpdate);
             cmMenu_RosterParent.Items.Add(menuitem_RosterParent_Refresh);
 
-            System.Windows.Controls.MenuItem menuitem_Roster_Schedule = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("排班"), false);
-            System.Windows.Controls.MenuItem menuitem_Roster_Remove = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("刪除"), RemoveAttendance_Click, AppLib.IngressLib.UserPrivilege.Attendance.RemoveRoster);
-            System.Windows.Controls.MenuItem menuitem_Roster_Rename = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("重新命名"), Rename_Click, AppLib.IngressLib.UserPrivilege.Attendance.EditRoster);
-            System.Windows.Controls.MenuItem menuitem_Roster_Refresh = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(lib.clsFuncs.PopulateMultilangual("刷新"), Refresh_Click, true);
+            System.Windows.Controls.MenuItem menuitem_Roster_Schedule = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("排班"), false);
+            System.Windows.Controls.MenuItem menuitem_Roster_Remove = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("刪除"), RemoveAttendance_Click, AppLib.IngressLib.UserPrivilege.Attendance.RemoveRoster);
+            System.Windows.Controls.MenuItem menuitem_Roster_Rename = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("重新命名"), Rename_Click, AppLib.IngressLib.UserPrivilege.Attendance.EditRoster);
+            System.Windows.Controls.MenuItem menuitem_Roster_Refresh = TreeViewHelpers.ControlInvoker.PopulateMenuItemControl(AppLib.lib.clsFuncs.PopulateMultilangual("刷新"), Refresh_Click, true);
             cmMenu_Roster = new System.Windows.Controls.ContextMenu();
             cmMenu_Roster.Items.Add(menuitem_Roster_Schedule);
             cmMenu_Roster.Items.Add(menuitem_Roster_Remove);
@@ -440,25 +440,25 @@ namespace Ingress.Attendance
                 attContainer = new pnlAttendance();
                 bReloadAttendance = false;
             }
-            MainWindow.uiContent.Content = attContainer;
-            switch (((object[])MainWindow.GroupTreeViewItem.Tag)[3].ToString())
+            MainWindow.layoutPanel_Inner.Content = attContainer;
+            switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
             {
                 case "PayClassTopNode":
-                    (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("PayClass");
+                    (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("PayClass");
                     // Every detail panel is passed, including ones that are still null because
                     // they were never opened.
                     attContainer.ShowPanel("PayClass", attContainer_Schedule, attContainer_Roster, attContainer_ScheduleDaily, attContainer_ScheduleFlexi, attContainer_RosterShift, attContainer_PayClass);
                     break;
                 case "ScheduleTopNode":
-                    (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Schedule");
+                    (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Schedule");
                     attContainer.ShowPanel("Schedule", attContainer_Schedule, attContainer_Roster, attContainer_ScheduleDaily, attContainer_ScheduleFlexi, attContainer_RosterShift, attContainer_PayClass);
                     break;
                 case "RosterTopNode":
-                    (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Roster");
+                    (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Roster");
                     attContainer.ShowPanel("Roster", attContainer_Schedule, attContainer_Roster, attContainer_ScheduleDaily, attContainer_ScheduleFlexi, attContainer_RosterShift, attContainer_PayClass);
                     break;
                 case "Parent":
-                    (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Attendance Info");
+                    (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Attendance Info");
                     attContainer.ShowPanel("Parent", attContainer_Schedule, attContainer_Roster, attContainer_ScheduleDaily, attContainer_ScheduleFlexi, attContainer_RosterShift, attContainer_PayClass);
                     break;
             }
@@ -472,52 +472,52 @@ namespace Ingress.Attendance
         protected void CallDetailPanel()
         {
             this.Cursor = Cursors.Wait;
-            switch (((object[])MainWindow.GroupTreeViewItem.Tag)[3].ToString())
+            switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
             {
                 case "PayClassTopNode":
-                    (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("PayClass Details");
+                    (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("PayClass Details");
                     if (attContainer_PayClass == null) attContainer_PayClass = new pnlPayClass();
-                    MainWindow.uiContent.Content = attContainer_PayClass;
+                    MainWindow.layoutPanel_Inner.Content = attContainer_PayClass;
                     attContainer_PayClass.ShowPanel();
                     break;
                 case "ScheduleTopNode":
-                    (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Schedule Details");
-                    switch (((object[])MainWindow.GroupTreeViewItem.Tag)[2].ToString())
+                    (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Schedule Details");
+                    switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
                     {
                         case "Tradition":
                             if (attContainer_Schedule == null) attContainer_Schedule = new pnlSchedule();
-                            MainWindow.uiContent.Content = attContainer_Schedule;
+                            MainWindow.layoutPanel_Inner.Content = attContainer_Schedule;
                             attContainer_Schedule.ShowPanel();
                             break;
                         case "ScheduleDaily":
                             if (attContainer_ScheduleDaily == null) attContainer_ScheduleDaily = new pnlScheduleDaily();
-                            MainWindow.uiContent.Content = attContainer_ScheduleDaily;
+                            MainWindow.layoutPanel_Inner.Content = attContainer_ScheduleDaily;
                             attContainer_ScheduleDaily.ShowPanel();
                             break;
                         case "ScheduleFlexi":
                             if (attContainer_ScheduleFlexi == null) attContainer_ScheduleFlexi = new pnlScheduleFlexi();
-                            MainWindow.uiContent.Content = attContainer_ScheduleFlexi;
+                            MainWindow.layoutPanel_Inner.Content = attContainer_ScheduleFlexi;
                             attContainer_ScheduleFlexi.ShowPanel();
                             break;
                         case "PayClass":
                             if (attContainer_PayClass == null) attContainer_PayClass = new pnlPayClass();
-                            MainWindow.uiContent.Content = attContainer_PayClass;
+                            MainWindow.layoutPanel_Inner.Content = attContainer_PayClass;
                             attContainer_PayClass.ShowPanel();
                             break;
                     }
                     break;
                 case "RosterTopNode":
-                    (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Roster Details");
-                    switch (((object[])MainWindow.GroupTreeViewItem.Tag)[2].ToString())
+                    (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Roster Details");
+                    switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
                     {
                         case "Roster":
                             if (attContainer_Roster == null) attContainer_Roster = new pnlRoster();
-                            MainWindow.uiContent.Content = attContainer_Roster;
+                            MainWindow.layoutPanel_Inner.Content = attContainer_Roster;
                             attContainer_Roster.ShowPanel();
                             break;
                         case "RosterShift":
                             if (attContainer_RosterShift == null) attContainer_RosterShift = new pnlRosterShift();
-                            MainWindow.uiContent.Content = attContainer_RosterShift;
+                            MainWindow.layoutPanel_Inner.Content = attContainer_RosterShift;
                             attContainer_RosterShift.ShowPanel();
                             break;
                     }
@@ -547,12 +547,12 @@ namespace Ingress.Attendance
                 // straight to its user box and flag.
                 if (attSheet == null)
                     attSheet = new AttendanceSheet();
-                (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("考勤表");
-                MainWindow.uiContent.Content = attSheet;
+                (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("考勤表");
+                MainWindow.layoutPanel_Inner.Content = attSheet;
 
                 // A system user id of 0 on the Normal software type is read as user 1.
                 int iUserSystemID = (AppLib.IngressLib.SystemSettings.SystemUserID == 0 && AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.Normal ? 1 : AppLib.IngressLib.SystemSettings.SystemUserID);
-                using (DataTable data = lib.clsSQL.SystemUser_GetSelectedView(iUserSystemID))
+                using (DataTable data = AppLib.lib.clsSQL.SystemUser_GetSelectedView(iUserSystemID))
                 {
                     if (data != null && data.Rows.Count > 0)
                     {
@@ -630,7 +630,7 @@ namespace Ingress.Attendance
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "CallAttendanceSheet", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "CallAttendanceSheet", ex.ToString());
             }
             // The cursor is reset after the catch, so it returns to the arrow even when loading
             // failed.
@@ -650,8 +650,8 @@ namespace Ingress.Attendance
                     attUser_PayClassList = new pnlUserPayClassList();
                     bReloadPayClassList = false;
                 }
-                (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Use PayClass List");
-                MainWindow.uiContent.Content = attUser_PayClassList;
+                (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Use PayClass List");
+                MainWindow.layoutPanel_Inner.Content = attUser_PayClassList;
                 attUser_PayClassList.ShowPanel();
             }
             else
@@ -661,8 +661,8 @@ namespace Ingress.Attendance
                     attUserList = new pnlUserList();
                     bReloadUserList = false;
                 }
-                (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Use Roster List");
-                MainWindow.uiContent.Content = attUserList;
+                (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Use Roster List");
+                MainWindow.layoutPanel_Inner.Content = attUserList;
                 attUserList.ShowPanel();
             }
             this.Cursor = Cursors.Arrow;
@@ -673,8 +673,8 @@ namespace Ingress.Attendance
             this.Cursor = Cursors.Wait;
             if (attHolidayList == null) attHolidayList = new pnlHolidayList();
             attHolidayList.ShowPanel(false);
-            (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Holiday List");
-            MainWindow.uiContent.Content = attHolidayList;
+            (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Holiday List");
+            MainWindow.layoutPanel_Inner.Content = attHolidayList;
             this.Cursor = Cursors.Arrow;
         }
 
@@ -682,8 +682,8 @@ namespace Ingress.Attendance
         {
             this.Cursor = Cursors.Wait;
             if (attLeaveType == null) attLeaveType = new pnlLeaveType();
-            (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Leave Type");
-            MainWindow.uiContent.Content = attLeaveType;
+            (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Leave Type");
+            MainWindow.layoutPanel_Inner.Content = attLeaveType;
             attLeaveType.ShowPanel();
             this.Cursor = Cursors.Arrow;
         }
@@ -692,8 +692,8 @@ namespace Ingress.Attendance
         {
             this.Cursor = Cursors.Wait;
             if (attRemark == null) attRemark = new pnlRemark();
-            (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Remark");
-            MainWindow.uiContent.Content = attRemark;
+            (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Remark");
+            MainWindow.layoutPanel_Inner.Content = attRemark;
             attRemark.ShowPanel();
             this.Cursor = Cursors.Arrow;
         }
@@ -702,8 +702,8 @@ namespace Ingress.Attendance
         {
             this.Cursor = Cursors.Wait;
             if (attDataAuditList == null) attDataAuditList = new pnlDataAuditList();
-            (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Data Audit List");
-            MainWindow.uiContent.Content = attDataAuditList;
+            (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Data Audit List");
+            MainWindow.layoutPanel_Inner.Content = attDataAuditList;
             attDataAuditList.ShowPanel();
             this.Cursor = Cursors.Arrow;
         }
@@ -712,8 +712,8 @@ namespace Ingress.Attendance
         {
             this.Cursor = Cursors.Wait;
             if (attExportScheduler == null) attExportScheduler = new reports.pnlExportScheduler();
-            (MainWindow.uiContent as ContentItem).Caption = lib.clsFuncs.PopulateMultilangual("Exports Schedule Reports");
-            MainWindow.uiContent.Content = attExportScheduler;
+            (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Exports Schedule Reports");
+            MainWindow.layoutPanel_Inner.Content = attExportScheduler;
             attExportScheduler.LoadUI();
             this.Cursor = Cursors.Arrow;
         }
@@ -727,13 +727,13 @@ namespace Ingress.Attendance
         {
             try
             {
-                if (MainWindow.GroupTreeViewItem != null)
+                if (MainWindow.YPMBulAOhq != null)
                 {
                     // Group nodes carry id 0 and are never renamed.
-                    if (((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString() == "0") return;
+                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "0") return;
                     // Edit rights are checked per kind. Kinds not listed here open the editor
                     // without a check.
-                    switch (((object[])MainWindow.GroupTreeViewItem.Tag)[3].ToString())
+                    switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
                     {
                         case "PayClass":
                             if (!AppLib.IngressLib.UserPrivilege.Attendance.EditPayClass) return;
@@ -748,9 +748,9 @@ namespace Ingress.Attendance
                     // The header must be a StackPanel holding a TextBox named txtName and a
                     // TextBlock named tbName. The two are swapped by Visibility to show the editor
                     // or the plain name.
-                    if (MainWindow.GroupTreeViewItem.Header is System.Windows.Controls.StackPanel)
+                    if (MainWindow.YPMBulAOhq.Header is System.Windows.Controls.StackPanel)
                     {
-                        System.Windows.Controls.StackPanel sp_Panel = MainWindow.GroupTreeViewItem.Header as System.Windows.Controls.StackPanel;
+                        System.Windows.Controls.StackPanel sp_Panel = MainWindow.YPMBulAOhq.Header as System.Windows.Controls.StackPanel;
                         TextBox txtEdit = (TextBox)LogicalTreeHelper.FindLogicalNode(sp_Panel, "txtName");
                         TextBlock tbName = (TextBlock)LogicalTreeHelper.FindLogicalNode(sp_Panel, "tbName");
                         if (bSave)
@@ -779,34 +779,34 @@ namespace Ingress.Attendance
                             bEdit = false;
                             // Tag[1] holds the last saved name. A blank or rejected name falls
                             // back to it.
-                            string sOldName = ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString();
+                            string sOldName = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
                             if (txtEdit.Text.Trim().Length > 0)
                             {
                                 // CheckNameDuplication returns true when the trimmed name may be
                                 // used for this node.
-                                if (TreeViewHelpers.ControlInvoker.CheckNameDuplication(MainWindow.GroupTreeViewItem, txtEdit.Text.Trim()))
+                                if (TreeViewHelpers.ControlInvoker.CheckNameDuplication(MainWindow.YPMBulAOhq, txtEdit.Text.Trim()))
                                 {
                                     RenameAttendance(txtEdit.Text);
                                     tbName.Text = txtEdit.Text.Trim();
-                                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, ((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString(), txtEdit.Text.Trim(), false);
+                                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), txtEdit.Text.Trim(), false);
                                 }
                                 else
                                 {
-                                    MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("資料重複，修改命名失敗"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                                    MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("資料重複，修改命名失敗"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                                     tbName.Text = sOldName;
                                     txtEdit.Text = sOldName;
-                                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, ((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString(), sOldName, false);
+                                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), sOldName, false);
                                 }
                             }
                             else
                             {
                                 tbName.Text = sOldName;
                                 txtEdit.Text = sOldName;
-                                TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, ((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString(), sOldName, false);
+                                TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), sOldName, false);
                             }
                             txtEdit.Visibility = Visibility.Collapsed;
                             tbName.Visibility = Visibility.Visible;
-                            MainWindow.GroupTreeViewItem.Focus();
+                            MainWindow.YPMBulAOhq.Focus();
                             MainWindow.ShowTreeNodeBarItem();
                         }
                     }
@@ -814,7 +814,7 @@ namespace Ingress.Attendance
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "ItemNameInEditBox", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "ItemNameInEditBox", ex.ToString());
             }
         }
 
@@ -836,29 +836,29 @@ namespace Ingress.Attendance
             string sName = string.Empty;
             try
             {
-                if (MainWindow.GroupTreeViewItem != null)
+                if (MainWindow.YPMBulAOhq != null)
                 {
-                    if (((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString() == "0") return;
-                    if (MainWindow.GroupTreeViewItem.Header is System.Windows.Controls.StackPanel)
+                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "0") return;
+                    if (MainWindow.YPMBulAOhq.Header is System.Windows.Controls.StackPanel)
                     {
-                        System.Windows.Controls.StackPanel sp_Panel = MainWindow.GroupTreeViewItem.Header as System.Windows.Controls.StackPanel;
+                        System.Windows.Controls.StackPanel sp_Panel = MainWindow.YPMBulAOhq.Header as System.Windows.Controls.StackPanel;
                         TextBox txtEdit = (TextBox)LogicalTreeHelper.FindLogicalNode(sp_Panel, "txtName");
                         TextBlock tbName = (TextBlock)LogicalTreeHelper.FindLogicalNode(sp_Panel, "tbName");
                         bEdit = false;
                         txtEdit.Visibility = Visibility.Collapsed;
                         tbName.Visibility = Visibility.Visible;
-                        sName = ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString();
+                        sName = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
                         txtEdit.Text = sName;
                         tbName.Text = sName;
-                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, ((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString(), sName, false);
-                        MainWindow.GroupTreeViewItem.Focus();
+                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), sName, false);
+                        MainWindow.YPMBulAOhq.Focus();
                         MainWindow.ShowTreeNodeBarItem();
                     }
                 }
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "ItemNameInEditBox", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "ItemNameInEditBox", ex.ToString());
             }
         }
 
@@ -875,30 +875,30 @@ namespace Ingress.Attendance
             MainWindow.ShowTreeNodeBarItem();
             try
             {
-                sOldName = ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString();
+                sOldName = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
                 sNewName = sName;
-                sLog = MainWindow.lCurrentGroupID.ToString() + " ( " + sName + " )";
+                sLog = MainWindow.KoEB5fXsgN.ToString() + " ( " + sName + " )";
                 // An unchanged name returns before any database write, Tag update or panel reload.
                 if (sOldName == sNewName) return;
-                switch (((object[])MainWindow.GroupTreeViewItem.Tag)[3].ToString())
+                switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
                 {
                     case "PayClass":
-                        lib.clsFuncs.Update_ScheduleInformation(sNewName, sOldName, "PayClass", MainWindow.lCurrentGroupID, sLog, "Rename");
+                        AppLib.lib.clsFuncs.Update_ScheduleInformation(sNewName, sOldName, "PayClass", MainWindow.KoEB5fXsgN, sLog, "Rename");
                         break;
                     case "Schedule":
-                        lib.clsFuncs.Update_ScheduleInformation(sNewName, sOldName, "Schedule", MainWindow.lCurrentGroupID, sLog, "Rename");
+                        AppLib.lib.clsFuncs.Update_ScheduleInformation(sNewName, sOldName, "Schedule", MainWindow.KoEB5fXsgN, sLog, "Rename");
                         break;
                     case "Roster":
-                        lib.clsFuncs.Update_RosterInformation(sNewName, sOldName, "Roster", MainWindow.lCurrentGroupID, sLog, "Rename");
+                        AppLib.lib.clsFuncs.Update_RosterInformation(sNewName, sOldName, "Roster", MainWindow.KoEB5fXsgN, sLog, "Rename");
                         break;
                 }
-                ((object[])MainWindow.GroupTreeViewItem.Tag)[1] = sName;
+                ((object[])MainWindow.YPMBulAOhq.Tag)[1] = sName;
                 // The detail panel is reloaded so it shows the renamed entry.
                 CallDetailPanel();
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "RenameAttendance", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "RenameAttendance", ex.ToString());
             }
         }
 
@@ -909,7 +909,7 @@ namespace Ingress.Attendance
                 // The previous node is captured before CallTreeView clears and rebuilds the tree.
                 // After the rebuild it is detached, but its Tag still holds the kind and id used
                 // to find and highlight its replacement.
-                TreeViewItem oTV_Previous = MainWindow.GroupTreeViewItem;
+                TreeViewItem oTV_Previous = MainWindow.YPMBulAOhq;
                 CallTreeView(false);
                 if (oTV_Previous != null)
                 {
@@ -949,7 +949,7 @@ namespace Ingress.Attendance
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "StoreAttendanceDetailsCallPanel", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "StoreAttendanceDetailsCallPanel", ex.ToString());
             }
         }
 
@@ -982,7 +982,7 @@ namespace Ingress.Attendance
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "StoreAttendanceDetailsCallPanel", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "StoreAttendanceDetailsCallPanel", ex.ToString());
             }
         }
 
@@ -996,7 +996,7 @@ namespace Ingress.Attendance
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "AddAttendance_Click", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "AddAttendance_Click", ex.ToString());
             }
         }
 
@@ -1007,7 +1007,7 @@ namespace Ingress.Attendance
             {
                 // The confirmation text names the entry by Tag[1], placed in quotes in place of
                 // the (*) marker.
-                string sMsg = lib.clsFuncs.PopulateMultilangual("是否確定要刪除 ? (*)").Replace("(*)", "\" " + ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString() + " \"");
+                string sMsg = AppLib.lib.clsFuncs.PopulateMultilangual("是否確定要刪除 ? (*)").Replace("(*)", "\" " + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() + " \"");
                 if (MessageBoxResult.Yes == MainWindow.ShowMessageBox(sMsg, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question))
                 {
                     RemoveAttendance();
@@ -1015,7 +1015,7 @@ namespace Ingress.Attendance
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "RemoveAttendance_Click", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "RemoveAttendance_Click", ex.ToString());
             }
         }
 
@@ -1025,14 +1025,14 @@ namespace Ingress.Attendance
             try
             {
                 // Only nodes attached under a parent can be renamed.
-                if (MainWindow.GroupTreeViewItem != null && MainWindow.GroupTreeViewItem.Parent != null)
+                if (MainWindow.YPMBulAOhq != null && MainWindow.YPMBulAOhq.Parent != null)
                 {
                     CancelItemNameInEditBox(true);
                 }
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Location", "Rename_Click", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Location", "Rename_Click", ex.ToString());
             }
         }
 
@@ -1043,14 +1043,14 @@ namespace Ingress.Attendance
             {
                 // Refresh rebuilds the whole tree. StoreAttendanceDetailsCallPanel then finds and
                 // highlights the node again by the id in Tag[0].
-                if (((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString() != "Parent")
-                    StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString()));
+                if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() != "Parent")
+                    StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()));
                 else
                     CallTreeView(false);
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "Refresh_Click", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "Refresh_Click", ex.ToString());
             }
         }
 
@@ -1069,7 +1069,7 @@ namespace Ingress.Attendance
             // The group is chosen from Tag[3] of the node in GroupTreeViewItem. The right-click
             // handler sets that node to the clicked one on button press, before the context menu
             // acts.
-            switch (((object[])MainWindow.GroupTreeViewItem.Tag)[3].ToString())
+            switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
             {
                 case "PayClass":
                     winNewSchedule oPayclass = new winNewSchedule("PayClass", 0);
@@ -1086,26 +1086,26 @@ namespace Ingress.Attendance
                         TreeViewItem oTV_PayClass = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(sName, "pack://application:,,,/Panoptes;component/Images/note_PayClass.png", false, false);
                         oTV_PayClass.Tag = new object[] { lID, sName, string.Empty, "PayClass" };
                         oTV_PayClass.ContextMenu = cmMenu_PayClass as System.Windows.Controls.ContextMenu;
-                        MainWindow.GroupTreeViewItem.Items.Add(oTV_PayClass);
-                        MainWindow.GroupTreeViewItem.IsExpanded = true;
+                        MainWindow.YPMBulAOhq.Items.Add(oTV_PayClass);
+                        MainWindow.YPMBulAOhq.IsExpanded = true;
 
                         // add in display UI information and expiry period
 
-                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "PayClass");
+                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "PayClass");
                         // The group header above was drawn with the count plus one before Tag[4]
                         // is incremented below, so the header and the stored count end up equal.
                         TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_PayClass, lID.ToString(), "PayClass");
 
-                        ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
 
                         // GroupTreeViewItem moves to the new node before IsSelected is set.
                         // Setting IsSelected raises the Selected handler, which then sees no
                         // change of node and skips the unsaved-changes prompt.
-                        MainWindow.GroupTreeViewItem = oTV_PayClass;
-                        MainWindow.lCurrentGroupID = Convert.ToInt32(lID);
+                        MainWindow.YPMBulAOhq = oTV_PayClass;
+                        MainWindow.KoEB5fXsgN = Convert.ToInt32(lID);
                         if (oTV_PayClass != null && oTV_PayClass.Parent != null)
                         {
-                            MainWindow.GroupTreeViewItem.IsSelected = true;
+                            MainWindow.YPMBulAOhq.IsSelected = true;
                             MainWindow.ShowTreeNodeBarItem();
                             CallDetailPanel();
                         }
@@ -1147,15 +1147,15 @@ namespace Ingress.Attendance
                         TreeViewItem oTV_Schedule = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(sName, "pack://application:,,,/Panoptes;component/Images/note_Schedule.png", false, false);
                         oTV_Schedule.Tag = new object[] { lID, sName, iType, "Schedule" };
                         oTV_Schedule.ContextMenu = cmMenu_Schedule as System.Windows.Controls.ContextMenu;
-                        MainWindow.GroupTreeViewItem.Items.Add(oTV_Schedule);
-                        MainWindow.GroupTreeViewItem.IsExpanded = true;
+                        MainWindow.YPMBulAOhq.Items.Add(oTV_Schedule);
+                        MainWindow.YPMBulAOhq.IsExpanded = true;
 
                         // add in display UI information and expiry period
 
-                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "Schedule");
+                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "Schedule");
                         TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_Schedule, lID.ToString(), "Schedule");
 
-                        ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
 
                         // Each extra shift node raises the group's count by one, so a Shift3
                         // schedule adds three to Tag[4] in total.
@@ -1164,14 +1164,14 @@ namespace Ingress.Attendance
                             TreeViewItem oTV_ScheduleShift2 = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(sNameShift2, "pack://application:,,,/Panoptes;component/Images/note_Schedule.png", false, false);
                             oTV_ScheduleShift2.Tag = new object[] { lIDShift2, sNameShift2, iType, "Schedule" };
                             oTV_ScheduleShift2.ContextMenu = cmMenu_Schedule as System.Windows.Controls.ContextMenu;
-                            MainWindow.GroupTreeViewItem.Items.Add(oTV_ScheduleShift2);
-                            MainWindow.GroupTreeViewItem.IsExpanded = true;
+                            MainWindow.YPMBulAOhq.Items.Add(oTV_ScheduleShift2);
+                            MainWindow.YPMBulAOhq.IsExpanded = true;
                             // add in display UI information and expiry period
 
-                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "Schedule");
+                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "Schedule");
                             TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_ScheduleShift2, lIDShift2.ToString(), "Schedule");
 
-                            ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
+                            ((object[])MainWindow.YPMBulAOhq.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
                         }
 
                         if (lIDShift3 != 0)
@@ -1179,24 +1179,24 @@ namespace Ingress.Attendance
                             TreeViewItem oTV_ScheduleShift3 = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(sNameShift3, "pack://application:,,,/Panoptes;component/Images/note_Schedule.png", false, false);
                             oTV_ScheduleShift3.Tag = new object[] { lIDShift3, sNameShift3, iType, "Schedule" };
                             oTV_ScheduleShift3.ContextMenu = cmMenu_Schedule as System.Windows.Controls.ContextMenu;
-                            MainWindow.GroupTreeViewItem.Items.Add(oTV_ScheduleShift3);
-                            MainWindow.GroupTreeViewItem.IsExpanded = true;
+                            MainWindow.YPMBulAOhq.Items.Add(oTV_ScheduleShift3);
+                            MainWindow.YPMBulAOhq.IsExpanded = true;
                             // add in display UI information and expiry period
 
-                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "Schedule");
+                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "Schedule");
                             TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_ScheduleShift3, lIDShift3.ToString(), "Schedule");
 
-                            ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
+                            ((object[])MainWindow.YPMBulAOhq.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
                         }
 
                         // As with the pay class, the new first schedule node becomes
                         // GroupTreeViewItem before it is selected, so selecting it does not
                         // prompt. The extra shift nodes stay unselected.
-                        MainWindow.GroupTreeViewItem = oTV_Schedule;
-                        MainWindow.lCurrentGroupID = Convert.ToInt32(lID);
+                        MainWindow.YPMBulAOhq = oTV_Schedule;
+                        MainWindow.KoEB5fXsgN = Convert.ToInt32(lID);
                         if (oTV_Schedule != null && oTV_Schedule.Parent != null)
                         {
-                            MainWindow.GroupTreeViewItem.IsSelected = true;
+                            MainWindow.YPMBulAOhq.IsSelected = true;
                             MainWindow.ShowTreeNodeBarItem();
                             CallDetailPanel();
                         }
@@ -1216,23 +1216,23 @@ namespace Ingress.Attendance
                         TreeViewItem oTV_Roster = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(sName, "pack://application:,,,/Panoptes;component/Images/note_PayClass.png", false, false);
                         oTV_Roster.Tag = new object[] { lID, sName, iType, "Roster" };
                         oTV_Roster.ContextMenu = cmMenu_Roster as System.Windows.Controls.ContextMenu;
-                        MainWindow.GroupTreeViewItem.Items.Add(oTV_Roster);
-                        MainWindow.GroupTreeViewItem.IsExpanded = true;
+                        MainWindow.YPMBulAOhq.Items.Add(oTV_Roster);
+                        MainWindow.YPMBulAOhq.IsExpanded = true;
 
                         // add in display UI information and expiry period
 
-                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.GroupTreeViewItem, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1, "Roster");
+                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "Roster");
                         TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_Roster, lID.ToString(), "Roster");
 
-                        ((object[])MainWindow.GroupTreeViewItem.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.GroupTreeViewItem.Tag)[4]) + 1;
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
                         // The roster node becomes GroupTreeViewItem before IsSelected is set, for
                         // the same reason as the other branches. No CallDetailPanel call is made
                         // here, unlike the pay-class and schedule branches.
-                        MainWindow.GroupTreeViewItem = oTV_Roster;
-                        MainWindow.lCurrentGroupID = Convert.ToInt32(lID);
+                        MainWindow.YPMBulAOhq = oTV_Roster;
+                        MainWindow.KoEB5fXsgN = Convert.ToInt32(lID);
                         if (oTV_Roster != null && oTV_Roster.Parent != null)
                         {
-                            MainWindow.GroupTreeViewItem.IsSelected = true;
+                            MainWindow.YPMBulAOhq.IsSelected = true;
                             MainWindow.ShowTreeNodeBarItem();
                         }
                     }
@@ -1242,68 +1242,68 @@ namespace Ingress.Attendance
 
         public void RemoveAttendance()
         {
-            switch (((object[])MainWindow.GroupTreeViewItem.Tag)[3].ToString())
+            switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
             {
                 case "PayClass":
                     // A pay class is kept while either check reports it in use. Both checks take
                     // the pay-class id from Tag[0].
-                    if (lib.clsSQL.Schedule_CheckInUsed(((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString()) || lib.clsSQL.PayClass_CheckInUsed(((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString()))
+                    if (AppLib.lib.clsSQL.Schedule_CheckInUsed(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) || AppLib.lib.clsSQL.PayClass_CheckInUsed(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
                     {
-                        MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("已有仲源使用此PayClass設定，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("已有仲源使用此PayClass設定，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
                     else
                     {
-                        if (lib.clsSQL.PayClass_Remove(((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString()))
+                        if (AppLib.lib.clsSQL.PayClass_Remove(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
                         {
                             // The log note is the id, the success text and the name in brackets.
                             // For example, id 5 named "Day" gives "5刪除成功 ( Day )".
-                            string sLog = ((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString() + "刪除成功 ( " + ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString() + " )";
-                            lib.clsFuncs.WriteClientAttendanceLog("DeleteAttendance", sLog, "3Client", "Remove", ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString(), "");
+                            string sLog = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() + "刪除成功 ( " + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() + " )";
+                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("DeleteAttendance", sLog, "3Client", "Remove", ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "");
                         }
                     }
                     break;
                 case "Schedule":
                     // Schedule id 33000 is refused with the default-entry message before any
                     // in-use check is made.
-                    if (((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString() == "33000")
+                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "33000")
                     {
-                        MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("此項目爲預設值，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("此項目爲預設值，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
-                    else if (lib.clsSQL.Schedule_CheckInUsed(((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString()))
+                    else if (AppLib.lib.clsSQL.Schedule_CheckInUsed(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
                     {
-                        MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("已有仲源使用此Schedule設定，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("已有仲源使用此Schedule設定，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
                     else
                     {
-                        if (lib.clsSQL.Schedule_Remove(((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString()))
+                        if (AppLib.lib.clsSQL.Schedule_Remove(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
                         {
-                            string sNote = ((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString() + "刪除成功 ( " + ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString() + " )";
-                            lib.clsFuncs.WriteClientAttendanceLog("DeleteAttendance", sNote, "3Client", "Remove", ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString(), "");
+                            string sNote = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() + "刪除成功 ( " + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() + " )";
+                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("DeleteAttendance", sNote, "3Client", "Remove", ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "");
                         }
                     }
                     break;
                 case "Roster":
                     // Roster id 30000 is refused with the default-entry message before any in-use
                     // check is made.
-                    if (((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString() == "30000")
+                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "30000")
                     {
-                        MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("此項目爲預設值，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("此項目爲預設值，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
-                    else if (lib.clsSQL.Roster_CheckInUsed(((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString()))
+                    else if (AppLib.lib.clsSQL.Roster_CheckInUsed(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
                     {
-                        MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("已有仲源使用此Roster設定，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("已有仲源使用此Roster設定，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
                     else
                     {
-                        if (lib.clsSQL.Roster_Remove(((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString()))
+                        if (AppLib.lib.clsSQL.Roster_Remove(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
                         {
-                            string sNote = ((object[])MainWindow.GroupTreeViewItem.Tag)[0].ToString() + "刪除成功 ( " + ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString() + " )";
-                            lib.clsFuncs.WriteClientAttendanceLog("DeleteAttendance", sNote, "3Client", "Remove", ((object[])MainWindow.GroupTreeViewItem.Tag)[1].ToString(), "");
+                            string sNote = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() + "刪除成功 ( " + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() + " )";
+                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("DeleteAttendance", sNote, "3Client", "Remove", ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "");
                         }
                     }
                     break;
@@ -1312,8 +1312,8 @@ namespace Ingress.Attendance
             // The node is removed from its parent after the switch, whether or not the database
             // removal returned true. The parent is then selected, and its Tag[4] count and header
             // drop by one to stay matched.
-            TreeViewItem oTV = (TreeViewItem)MainWindow.GroupTreeViewItem.Parent;
-            oTV.Items.Remove(MainWindow.GroupTreeViewItem);
+            TreeViewItem oTV = (TreeViewItem)MainWindow.YPMBulAOhq.Parent;
+            oTV.Items.Remove(MainWindow.YPMBulAOhq);
             oTV.IsSelected = true;
             TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV, AppLib.lib.clsCommon.ToInt(((object[])oTV.Tag)[4]) - 1, ((object[])oTV.Tag)[3].ToString());
             ((object[])oTV.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])oTV.Tag)[4]) - 1;
@@ -1349,7 +1349,7 @@ namespace Ingress.Attendance
                 if (selectedfield.Length <= 2) { DisplayUser(true, null); return; }
                 if (selectedfield[2] == "All") { DisplayUser(true, null); return; }
 
-                using (DataTable data = lib.clsSQL.User_GetTransferList_New(selectedfield[2]))
+                using (DataTable data = AppLib.lib.clsSQL.User_GetTransferList_New(selectedfield[2]))
                 {
                     if (data == null) { DisplayUser(true, null); return; }
                     if (data.Rows.Count <= 0) { DisplayUser(true, null); return; }
@@ -1372,7 +1372,7 @@ namespace Ingress.Attendance
             catch (Exception ex)
             {
                 DisplayUser(true, null);
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GetSelectedUser", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "GetSelectedUser", ex.ToString());
             }
         }
 
@@ -1388,7 +1388,7 @@ namespace Ingress.Attendance
                 if (bSelectAll)
                 {
                     attSheet.bAllUser = true;
-                    attSheet.txtUser.Text = lib.clsFuncs.PopulateMultilangual("All");
+                    attSheet.txtUser.Text = AppLib.lib.clsFuncs.PopulateMultilangual("All");
                     attSheet.txtUser.ToolTip = null;
                     return;
                 }
@@ -1405,7 +1405,7 @@ namespace Ingress.Attendance
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "DisplayUser", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "DisplayUser", ex.ToString());
             }
         }
 
@@ -1419,8 +1419,8 @@ namespace Ingress.Attendance
             if (!AppLib.IngressLib.SystemSettings.IsEditState) return;
 
             // The switch works on the node being left, which is still held in GroupTreeViewItem.
-            string sNodeType = ((object[])MainWindow.GroupTreeViewItem.Tag)[3].ToString();
-            if (MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("資料已修改，是否儲存變更？"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+            string sNodeType = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
+            if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("資料已修改，是否儲存變更？"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
                 switch (sNodeType)
                 {
@@ -1435,7 +1435,7 @@ namespace Ingress.Attendance
                         // bDetailPanel with bSaved false as a save that did not go through, and
                         // rebuild the tree around this node instead of leaving it.
                         bDetailPanel = true;
-                        switch (((object[])MainWindow.GroupTreeViewItem.Tag)[2].ToString())
+                        switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
                         {
                             case "Tradition":
                                 bSaved = attContainer_Schedule.ApplyChanged();
@@ -1455,7 +1455,7 @@ namespace Ingress.Attendance
                         break;
                     case "Roster":
                         bDetailPanel = true;
-                        switch (((object[])MainWindow.GroupTreeViewItem.Tag)[2].ToString())
+                        switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
                         {
                             case "Roster":
                                 bSaved = attContainer_Roster.ApplyChanged();
@@ -1499,7 +1499,7 @@ namespace Ingress.Attendance
                     case "UsePayClass":
                         break;
                     case "Schedule":
-                        switch (((object[])MainWindow.GroupTreeViewItem.Tag)[2].ToString())
+                        switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
                         {
                             case "Tradition":
                                 attContainer_Schedule.EnabledController();
@@ -1516,7 +1516,7 @@ namespace Ingress.Attendance
                         }
                         break;
                     case "Roster":
-                        switch (((object[])MainWindow.GroupTreeViewItem.Tag)[2].ToString())
+                        switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
                         {
                             case "Roster":
                                 attContainer_Roster.EnabledController();
@@ -1561,7 +1561,7 @@ namespace Ingress.Attendance
                     // schedule or roster detail panel that did not save makes the tree rebuild
                     // around the node still held in GroupTreeViewItem. The new selection is then
                     // dropped, so the user stays on the unsaved entry.
-                    if (oTV_Selected != MainWindow.GroupTreeViewItem)
+                    if (oTV_Selected != MainWindow.YPMBulAOhq)
                     {
                         bool bDetailPanel;
                         bool bSaved;
@@ -1569,17 +1569,17 @@ namespace Ingress.Attendance
                         if (bDetailPanel && !bSaved)
                         {
                             this.Cursor = Cursors.Arrow;
-                            StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])MainWindow.GroupTreeViewItem.Tag)[0]));
+                            StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])MainWindow.YPMBulAOhq.Tag)[0]));
                             return;
                         }
                     }
                     // GroupTreeViewItem and lCurrentGroupID are set before any panel is called.
                     // Every panel call and menu handler reads the current node from MainWindow,
                     // not from the event.
-                    MainWindow.GroupTreeViewItem = oTV_Selected;
+                    MainWindow.YPMBulAOhq = oTV_Selected;
                     // Convert.ToInt32 accepts the int ids of pay-class and schedule nodes, the
                     // long ids of added nodes, and the string ids stored on roster nodes.
-                    MainWindow.lCurrentGroupID = Convert.ToInt32(((object[])oTV_Selected.Tag)[0]);
+                    MainWindow.KoEB5fXsgN = Convert.ToInt32(((object[])oTV_Selected.Tag)[0]);
                     MainWindow.sCurrentSubItem = "";
                     if (oTV_Selected != null)
                     {
@@ -1627,7 +1627,7 @@ namespace Ingress.Attendance
                 }
                 catch (Exception ex)
                 {
-                    lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "AttendanceTreeView_Selected", ex.ToString());
+                    AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "AttendanceTreeView_Selected", ex.ToString());
                 }
                 this.Cursor = Cursors.Arrow;
             }
@@ -1654,8 +1654,8 @@ namespace Ingress.Attendance
                 if (oTV_Clicked != null)
                 {
                     // An open rename on a real entry is committed before the selection moves.
-                    if (MainWindow.lCurrentGroupID != 0 && bEdit) CancelItemNameInEditBox(false);
-                    if (oTV_Clicked != MainWindow.GroupTreeViewItem)
+                    if (MainWindow.KoEB5fXsgN != 0 && bEdit) CancelItemNameInEditBox(false);
+                    if (oTV_Clicked != MainWindow.YPMBulAOhq)
                     {
                         bool bDetailPanel;
                         bool bSaved;
@@ -1663,14 +1663,14 @@ namespace Ingress.Attendance
                         if (bDetailPanel && !bSaved)
                         {
                             this.Cursor = Cursors.Arrow;
-                            StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])MainWindow.GroupTreeViewItem.Tag)[0]));
+                            StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])MainWindow.YPMBulAOhq.Tag)[0]));
                             return;
                         }
                     }
                     // GroupTreeViewItem is set before IsSelected so that the Selected handler
                     // finds no change of node and does not prompt a second time.
-                    MainWindow.GroupTreeViewItem = oTV_Clicked;
-                    MainWindow.lCurrentGroupID = AppLib.lib.clsCommon.ToInt(((object[])oTV_Clicked.Tag)[0].ToString());
+                    MainWindow.YPMBulAOhq = oTV_Clicked;
+                    MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])oTV_Clicked.Tag)[0].ToString());
                     oTV_Clicked.Focus();
                     oTV_Clicked.IsSelected = true;
                     // The press is marked handled so it is not routed further.
@@ -1679,7 +1679,7 @@ namespace Ingress.Attendance
             }
             catch (Exception ex)
             {
-                lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "AttendanceTreeView_PreviewMouseRightButtonDown", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "AttendanceTreeView_PreviewMouseRightButtonDown", ex.ToString());
             }
             this.Cursor = Cursors.Arrow;
         }

@@ -39,9 +39,9 @@ namespace Ingress.Attendance
             DataTable dts = dt.Copy();
             // The prefix is only applied when the column name contains this localized text;
             // otherwise the filter is built without one.
-            if (colDepartName.Contains(lib.clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1817576))))
+            if (colDepartName.Contains(AppLib.lib.clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1817576))))
                 prefix = Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1817596);
-            strFilterText = string.IsNullOrWhiteSpace(colDepartName) ? strFilterText : prefix + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1817646) + colDepartName.Replace(lib.clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1817682)
+            strFilterText = string.IsNullOrWhiteSpace(colDepartName) ? strFilterText : prefix + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1817646) + colDepartName.Replace(AppLib.lib.clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1817682)
                 ), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1817702)) + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1817708);
             // A blank column name yields an empty filter, so the copy is returned unchanged with
             // no rows appended.
@@ -101,7 +101,7 @@ namespace Ingress.Attendance
                 SetViewFlag();
             }
             catch (Exception ex)
-            { lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818190), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818276), ex.Message); }//Error log            
+            { AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818190), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818276), ex.Message); }//Error log            
         }
         /// <summary>            
         /// Text key changed for textbox Search
@@ -209,7 +209,7 @@ namespace Ingress.Attendance
                 }
             }
             catch (Exception ex)
-            { lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818818), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818892), ex.Message); }
+            { AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818818), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818892), ex.Message); }
             // Runs after both success and a logged error, so the cursor is always restored.
             Cursor = Cursors.Arrow;
         }
@@ -274,7 +274,7 @@ namespace Ingress.Attendance
                 }
             }
             catch (Exception ex)
-            { lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818400), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818532), ex.Message); }//Error log
+            { AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818400), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818532), ex.Message); }//Error log
         }
         /// <summary>            
         /// Check Department ToggleButton PreviewMouseUp        
@@ -311,7 +311,7 @@ namespace Ingress.Attendance
                 }
             }
             catch (Exception ex)
-            { lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818608), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818742), ex.Message); }//Error log
+            { AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818608), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818742), ex.Message); }//Error log
         }
         #endregion
         #region + btnReset & txtWork & txtOT & txtDiffOT +
@@ -326,7 +326,7 @@ namespace Ingress.Attendance
                 txtDiffOT.Text = SxEHuiU7r2G;
             }
             catch (Exception ex)
-            { lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819288), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819358), ex.ToString()); }
+            { AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819288), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819358), ex.ToString()); }
         }
         private void txtWork_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
@@ -348,7 +348,7 @@ namespace Ingress.Attendance
                 }
             }
             catch (Exception ex)
-            { lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818954), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819074), ex.ToString()); }
+            { AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1818954), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819074), ex.ToString()); }
         }
         private void txtOT_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
@@ -369,7 +369,7 @@ namespace Ingress.Attendance
                 }
             }
             catch (Exception ex)
-            { lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819136), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819226), ex.ToString()); }
+            { AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819136), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819226), ex.ToString()); }
         }
         #endregion
         #region + btnSave +
@@ -391,7 +391,7 @@ namespace Ingress.Attendance
                 }
             }
             catch (Exception ex)
-            { lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819420), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819486), ex.Message); }
+            { AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819420), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819486), ex.Message); }
             // Restores the cursor whether or not saving raised an error.
             Cursor = Cursors.Arrow;
         }
@@ -422,11 +422,11 @@ namespace Ingress.Attendance
                 // Departments are loaded before the group header is set and before NewAppend
                 // prepares the entry.
                 GetWorkingDepartment();
-                grpDepartment.Header = lib.clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819522));
+                grpDepartment.Header = AppLib.lib.clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819522));
                 NewAppend();
             }
             catch (Exception ex)
-            { lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819546), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819622), ex.Message); }//Error Log
+            { AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819546), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819622), ex.Message); }//Error Log
             // Reached after both success and a logged error, so the wait cursor is always cleared.
             Cursor = Cursors.Arrow;
         }

@@ -33,7 +33,7 @@ namespace Ingress.Attendance
                 DateTime end = DateTime.Now;
                 DateTime presentDate = DateTime.Now;
                 bool yearIsLeap = false;
-                lib.clsFuncs.Get_CurrentYearStartEnd(_Year, ref st, ref end, ref yearIsLeap);
+                AppLib.lib.clsFuncs.Get_CurrentYearStartEnd(_Year, ref st, ref end, ref yearIsLeap);
                 // Moves from the year's first day to the first day of the clicked month. For
                 // example, rowHandle 3 gives the start date plus three months.
                 st = st.AddMonths(rowHandle);
@@ -351,7 +351,7 @@ namespace Ingress.Attendance
             {
                 // Any failure is written to the error log and not rethrown. The headers set before
                 // the failure stay in place, so a partly restyled header row is possible.
-                lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, "pnlUserRoster.gridControl1_MouseRightButtonUp", "Set Column header", ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, "pnlUserRoster.gridControl1_MouseRightButtonUp", "Set Column header", ex.ToString());
             }
         }
     }

@@ -41,7 +41,7 @@ namespace Ingress.Attendance
                 // from separate editors.
                 if (this.datEnd.DateTime < this.datStart.DateTime)
                 {
-                    MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("[$$BC_T43$]"),
+                    MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("[$$BC_T43$]"),
                                               SystemSettings.SoftwareName, MessageBoxButton.OK,
                                               MessageBoxImage.Asterisk);
                     return;
@@ -49,7 +49,7 @@ namespace Ingress.Attendance
 
                 if (string.IsNullOrEmpty(this.txtPath.Text.Trim()))
                 {
-                    MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("[$$BC_WARN_NO_PATH$]"),
+                    MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("[$$BC_WARN_NO_PATH$]"),
                                               SystemSettings.SoftwareName, MessageBoxButton.OK,
                                               MessageBoxImage.Asterisk);
                     return;
@@ -60,7 +60,7 @@ namespace Ingress.Attendance
 
                 if (intCountUser == 0)
                 {
-                    MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("[$$BC_WARN_NO_USER$]"),
+                    MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("[$$BC_WARN_NO_USER$]"),
                                               SystemSettings.SoftwareName, MessageBoxButton.OK,
                                               MessageBoxImage.Asterisk);
                     return;
@@ -73,7 +73,7 @@ namespace Ingress.Attendance
                     // nowhere to export to.
                     if (this.tblResult.Visibility == Visibility.Hidden)
                     {
-                        MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("[$$BC_WARN_NO_ODBCPATH$]"),
+                        MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("[$$BC_WARN_NO_ODBCPATH$]"),
                                                   SystemSettings.SoftwareName, MessageBoxButton.OK,
                                                   MessageBoxImage.Asterisk);
                         return;
@@ -84,7 +84,7 @@ namespace Ingress.Attendance
                     // tested in this window.
                     if (!ivBHjBrs1GA)
                     {
-                        MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("[$$BC_WARN_NOTTEST_ODBCPATH$]"),
+                        MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("[$$BC_WARN_NOTTEST_ODBCPATH$]"),
                                                   SystemSettings.SoftwareName, MessageBoxButton.OK,
                                                   MessageBoxImage.Asterisk);
                         return;
@@ -98,7 +98,7 @@ namespace Ingress.Attendance
                 // The device box returns the localized "All" text when every device is chosen;
                 // that case becomes an empty device filter, anything else is turned into an
                 // explicit device list.
-                if (strSelect != lib.clsFuncs.PopulateMultilangual("[$$BC_ALL$]"))
+                if (strSelect != AppLib.lib.clsFuncs.PopulateMultilangual("[$$BC_ALL$]"))
                 {
                     strSelect = this.khLHj0wbXfb(listAllSelectItem, true);
                 }
@@ -108,7 +108,7 @@ namespace Ingress.Attendance
                 // When every user in the database is selected, the user list is cleared so the
                 // export runs without a user filter; the count from GetSelectedUsers is compared
                 // with the total, so a grid filter that hides users changes this outcome.
-                if (lib.clsSQL.User_GetTotalCount() == intCountUser) strUserList = "";
+                if (AppLib.lib.clsSQL.User_GetTotalCount() == intCountUser) strUserList = "";
 
 
 
@@ -122,7 +122,7 @@ namespace Ingress.Attendance
 
                 if (blnCreateFile)
                 {
-                    if (MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("[$$BC_MSG_OPENEXPORTFILE$]"),
+                    if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("[$$BC_MSG_OPENEXPORTFILE$]"),
                                                   SystemSettings.SoftwareName, MessageBoxButton.YesNoCancel,
                                                   MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
                     {
@@ -202,7 +202,7 @@ namespace Ingress.Attendance
                 var strSelect = this.cboDeviceID.ReturnValue.ToString();
                 // Device filter follows the same rule as the export: empty for "All", otherwise
                 // the selected device list.
-                dtTemplate.Rows[0][strSender + "_loaddevice" + "_device"] = strSelect == lib.clsFuncs.PopulateMultilangual("[$$BC_ALL$]")
+                dtTemplate.Rows[0][strSender + "_loaddevice" + "_device"] = strSelect == AppLib.lib.clsFuncs.PopulateMultilangual("[$$BC_ALL$]")
                     ? string.Empty
                     : this.khLHj0wbXfb(listAllSelectItem, true);
 
@@ -219,7 +219,7 @@ namespace Ingress.Attendance
                 if (dialog.ShowDialog() == true)
                 {
                     if (dialog.ReloadData)
-                        MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("[$$BC_SCHEDULER_SAVETHENCLICKADD$]"), MessageBoxImage.Asterisk);
+                        MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("[$$BC_SCHEDULER_SAVETHENCLICKADD$]"), MessageBoxImage.Asterisk);
                 }
             }
             catch
@@ -291,7 +291,7 @@ namespace Ingress.Attendance
                     // code.
                     if (tblResult.Visibility == Visibility.Visible)
                     {
-                        if (tblResult.Text == lib.clsFuncs.PopulateMultilangual("[$$BC_LISTED_CORRECTLY$]"))
+                        if (tblResult.Text == AppLib.lib.clsFuncs.PopulateMultilangual("[$$BC_LISTED_CORRECTLY$]"))
                             strSelectDevice = "[$$BC_1$]";
                         else
                             strSelectDevice = "[$$BC_2$]";
@@ -300,7 +300,7 @@ namespace Ingress.Attendance
                         strSelectDevice = "[$$BC_2$]";
 
                     listOdbcQyValue.Add(strSelectDevice);
-                    lib.clsSQL.Export_Settings_UpdateMultiRecord(5, listOdbcQyName, listOdbcQyValue);
+                    AppLib.lib.clsSQL.Export_Settings_UpdateMultiRecord(5, listOdbcQyName, listOdbcQyValue);
                 }
 
                 listQueryNames.Add("ToFilePath");
@@ -309,13 +309,13 @@ namespace Ingress.Attendance
                 listQueryValues.Add(strToPath);
                 listQueryValues.Add(intAppend.ToString());
 
-                lib.clsSQL.Export_Settings_UpdateMultiRecord(1, listQueryNames, listQueryValues);
+                AppLib.lib.clsSQL.Export_Settings_UpdateMultiRecord(1, listQueryNames, listQueryValues);
 
                 List<string> listAllSelectItem = this.cboDeviceID.ListSelected;
                 strSelectDevice = this.cboDeviceID.ReturnValue.ToString();
 
                 // The "All" choice is saved as "*" rather than as a list of devices.
-                if (this.cboDeviceID.ReturnValue.ToString() != lib.clsFuncs.PopulateMultilangual("[$$BC_ALL$]"))
+                if (this.cboDeviceID.ReturnValue.ToString() != AppLib.lib.clsFuncs.PopulateMultilangual("[$$BC_ALL$]"))
                 {
                     strDeviceList = khLHj0wbXfb(listAllSelectItem, false);
                 }
@@ -328,7 +328,7 @@ namespace Ingress.Attendance
                 listDeviceName.Add("Device_List");
                 listDeviceValue.Add(strDeviceList);
 
-                lib.clsSQL.Export_Settings_UpdateMultiRecord(10, listDeviceName, listDeviceValue);
+                AppLib.lib.clsSQL.Export_Settings_UpdateMultiRecord(10, listDeviceName, listDeviceValue);
 
                 
                 //Save ExportMode;
@@ -340,7 +340,7 @@ namespace Ingress.Attendance
 
                 listModeName.Add("ExportMode");
                 listModeValue.Add(strMode);
-                lib.clsSQL.Export_Settings_UpdateMultiRecord(12, listModeName, listModeValue);
+                AppLib.lib.clsSQL.Export_Settings_UpdateMultiRecord(12, listModeName, listModeValue);
             }
             catch (Exception ex)
             {

@@ -44,14 +44,14 @@ namespace Ingress.Attendance
 			{
 				// A return value of 0 means no header was made, so the child rows and the log
 				// entry are skipped.
-				lngRet= lib.clsSQL.ExportAttn_Template_Create(lib.clsLocale.EnID,sName);
+				lngRet= AppLib.lib.clsSQL.ExportAttn_Template_Create(lib.clsLocale.EnID,sName);
 				if (lngRet!=0) 
 				{
-					lib.clsSQL.ExportAttn_Details_Create(lngRet.ToString());
+					AppLib.lib.clsSQL.ExportAttn_Details_Create(lngRet.ToString());
 					// The log text is "<id>|<name> Ext_Details", so for id 42 and name "Weekly" it
 					// reads "42|Weekly Ext_Details".
 					string sNew=lngRet.ToString() + "|" + sName + " " + "Ext_Details";
-					lib.clsFuncs.WriteClientAttendanceLog(lib.clsLocale.ClientHoursDetails,sNew,lib.clsLocale.Insert,
+					AppLib.lib.clsFuncs.WriteClientAttendanceLog(lib.clsLocale.ClientHoursDetails,sNew,lib.clsLocale.Insert,
 						"", "", sName);
 					return lngRet;
 				}
@@ -71,12 +71,12 @@ namespace Ingress.Attendance
 			long lngRet=0;
 			try
 			{
-				lngRet= lib.clsSQL.ExportAttn_Template_Create(lib.clsLocale.ESID,sName);
+				lngRet= AppLib.lib.clsSQL.ExportAttn_Template_Create(lib.clsLocale.ESID,sName);
 				if (lngRet!=0) 
 				{
-					lib.clsSQL.ExportAttn_Summary_Create(lngRet.ToString());
+					AppLib.lib.clsSQL.ExportAttn_Summary_Create(lngRet.ToString());
 					string sNew=lngRet.ToString() + "|" + sName + " " + "Summary_Details";
-					lib.clsFuncs.WriteClientAttendanceLog(lib.clsLocale.ClientSummaryDetails,sNew,lib.clsLocale.Insert,
+					AppLib.lib.clsFuncs.WriteClientAttendanceLog(lib.clsLocale.ClientSummaryDetails,sNew,lib.clsLocale.Insert,
 						"", "", sName);
 					return lngRet;
 				}
@@ -96,12 +96,12 @@ namespace Ingress.Attendance
 			long lngRet=0;
 			try
 			{
-				lngRet= lib.clsSQL.ExportAttn_Template_Create(lib.clsLocale.EPID,sName);
+				lngRet= AppLib.lib.clsSQL.ExportAttn_Template_Create(lib.clsLocale.EPID,sName);
 				if (lngRet!=0) 
 				{
-					lib.clsSQL.ExportAttn_Payroll_Create(lngRet.ToString());
+					AppLib.lib.clsSQL.ExportAttn_Payroll_Create(lngRet.ToString());
 					string sNew=lngRet.ToString() + "|" + sName + " " + "Ext_Payroll";
-					lib.clsFuncs.WriteClientAttendanceLog(lib.clsLocale.ClientPayrollDetails,sNew,lib.clsLocale.Insert,
+					AppLib.lib.clsFuncs.WriteClientAttendanceLog(lib.clsLocale.ClientPayrollDetails,sNew,lib.clsLocale.Insert,
 						"", "", sName);
 					return lngRet;
 				}
@@ -121,12 +121,12 @@ namespace Ingress.Attendance
 			long lngRet=0;
 			try
 			{
-				lngRet= lib.clsSQL.ExportAttn_Template_Create(lib.clsLocale.EUPID,sName);
+				lngRet= AppLib.lib.clsSQL.ExportAttn_Template_Create(lib.clsLocale.EUPID,sName);
 				if (lngRet!=0) 
 				{
-					lib.clsSQL.ExportAttn_USPayroll_Create(lngRet.ToString());
+					AppLib.lib.clsSQL.ExportAttn_USPayroll_Create(lngRet.ToString());
 					string sNew=lngRet.ToString() + "|" + sName + " " + "Ext_USPayroll";
-					lib.clsFuncs.WriteClientAttendanceLog(lib.clsLocale.ClientUSPayroll,sNew,lib.clsLocale.Insert,
+					AppLib.lib.clsFuncs.WriteClientAttendanceLog(lib.clsLocale.ClientUSPayroll,sNew,lib.clsLocale.Insert,
 						"", "", sName);
 					return lngRet;
 				}
@@ -156,7 +156,7 @@ namespace Ingress.Attendance
 				{
 					MillionPayroll.ExportAttn_MillionPayroll_Create(lngRet.ToString(),iPayType);
 					string sNew=lngRet.ToString() + "|" + sName + " " + "Ext_MillionPayroll";
-					lib.clsFuncs.WriteClientAttendanceLog(lib.clsLocale.ClientMillionPayroll,sNew,lib.clsLocale.Insert,
+					AppLib.lib.clsFuncs.WriteClientAttendanceLog(lib.clsLocale.ClientMillionPayroll,sNew,lib.clsLocale.Insert,
 						"", "", sName);
 					return lngRet;
 				}
@@ -208,7 +208,7 @@ namespace Ingress.Attendance
 						iPayType = "8";
 						break;
 				}
-				lngRet = lib.clsSQL.ExportAttn_Template_Create(iPayType, name);
+				lngRet = AppLib.lib.clsSQL.ExportAttn_Template_Create(iPayType, name);
 				if (lngRet != 0)
 				{
 					// A name not listed here creates no child rows, but the log entry is still
@@ -245,7 +245,7 @@ namespace Ingress.Attendance
 					// All payroll systems handled here log with the Ext_MillionPayroll suffix and
 					// the ClientMillionPayroll category.
 					string sNew = lngRet.ToString() + "|" + name + " " + "Ext_MillionPayroll";
-					lib.clsFuncs.WriteClientAttendanceLog(lib.clsLocale.ClientMillionPayroll, sNew, lib.clsLocale.Insert,
+					AppLib.lib.clsFuncs.WriteClientAttendanceLog(lib.clsLocale.ClientMillionPayroll, sNew, lib.clsLocale.Insert,
 						"", "", name);
 					return lngRet;
 				}
@@ -332,7 +332,7 @@ namespace Ingress.Attendance
 						// The prompt asks whether to discard changes, yet answering Yes calls
 						// Save(). Answering No toggles edit mode for the panel of the newly
 						// selected kind.
-						if (MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("Fields have been altered, Do you want to discard changes?"),
+						if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("Fields have been altered, Do you want to discard changes?"),
 							AppLib.IngressLib.SystemSettings.SoftwareName, System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question)
 							== System.Windows.MessageBoxResult.Yes)
 						{

@@ -32,7 +32,7 @@ namespace Ingress.Attendance
                 // Clicks can land on a child visual of the tree item, so the search walks up to
                 // the owning item; null means the click was outside any item and selection is left
                 // as it was.
-                var item = lib.clsFuncs.VisualUpwardSearch(e.OriginalSource as DependencyObject);
+                var item = AppLib.lib.clsFuncs.VisualUpwardSearch(e.OriginalSource as DependencyObject);
 
                 if (item != null)
                 {
