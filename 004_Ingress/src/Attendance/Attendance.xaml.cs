@@ -16,7 +16,6 @@ using AppLib.Data;
 using AppLib.IngressLib;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Docking;
-using DevExpress.XtraPrintingLinks;
 using DevExpress.Xpf.Grid;
 
 namespace Ingress.Attendance

@@ -6,14 +6,11 @@ using System.Text;
 using System.Windows;
 using DevExpress.Xpf.Bars;
 using AppLib;
-using TemplateXmlHelper;
-using Ingress.VisitorManagement;
 using System.Windows.Forms;
 using AppLib.Data;
 using AppLib.IngressLib;
 using AppLib.Data.model;
 using System.Data.SqlClient;
-using Ingress.System;
 using System.Runtime.CompilerServices;
 
 namespace Ingress.Attendance

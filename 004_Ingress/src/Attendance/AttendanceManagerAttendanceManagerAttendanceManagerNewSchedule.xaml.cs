@@ -8,7 +8,6 @@ using AppLib.IngressLib;
 using AppLib.lib;
 using System.Data.OleDb;
 using DevExpress.Xpf.Core;
-using Ingress.Mobile;
 namespace Ingress.Attendance
 {
     /// <summary>

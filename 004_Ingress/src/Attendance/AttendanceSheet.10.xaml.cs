@@ -20,11 +20,10 @@ using DevExpress.XtraPrinting;
 using DevExpress.XtraCharts;
 using DevExpress.Xpf.Charts;
 
-using FarsiLibrary.Win;
-using FarsiLibrary.Win.Controls;
 using DevExpress.XtraEditors;
 using Newtonsoft.Json;
 
+using AppLib;
 namespace Ingress.Attendance
 {
     /// <summary>

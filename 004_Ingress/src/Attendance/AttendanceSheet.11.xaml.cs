@@ -13,18 +13,7 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.Data.Filtering;
 
-using FarsiLibrary.Utils;
 
-using Ingressus.Payroll;
-using Ingressus.Payroll.AU;
-using Ingressus.Payroll.DE;
-using Ingressus.Payroll.Export;
-using Ingressus.Payroll.GB;
-using Ingressus.Payroll.HK;
-using Ingressus.Payroll.NZ;
-using Ingressus.Payroll.PH;
-using Ingressus.Payroll.SG;
-using Ingressus.Payroll.US;
 
 using AppLib.lib;
 using AppLib.core;

@@ -8,11 +8,9 @@ using System.Runtime.CompilerServices;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Core;
 
-using Ingress.Attendance.clsTempClass;
 using AppLib.lib;
 using AppLib.model;
 using AppLib.core;
-using IngressAlias;
 using AppLib;
 using System.Drawing.Imaging;
 using System.Threading;
@@ -20,8 +18,8 @@ using System.Windows.Threading;
 using AppLib.IngressLib;
 using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
-using Ingress.CheckOut;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     public partial class AttendanceSheet : UserControl, IComponentConnector, IStyleConnector

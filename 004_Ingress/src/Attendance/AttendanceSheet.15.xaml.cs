@@ -5,7 +5,6 @@ using System.Threading;
 using System.Windows;
 using AppLib.lib;
 using AppLib.Data;
-using Ingress.Payroll;
 using System.Windows.Controls;
 using Microsoft.Win32;
 using System.ComponentModel;

@@ -15,13 +15,11 @@ using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Docking;
 
-using DevExpress.Xpf.Core.Serialization;
 
 using AppLib;
 using AppLib.lib;
 using System.Data.SqlClient;
 using AppLib.Data;
-using DevExpress.Mvvm.Native;
 using Newtonsoft.Json;
 
 namespace Ingress.Attendance

@@ -14,7 +14,6 @@ using DevExpress.Utils;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Charts;
 using DevExpress.XtraCharts;
-using FarsiLibrary.Win;
 
 namespace Ingress.Attendance
 {

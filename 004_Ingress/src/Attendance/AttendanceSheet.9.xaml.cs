@@ -10,22 +10,17 @@ using System.Windows.Threading;
 using Ingress.Properties;
 using DevExpress.Xpf.Core;
 using AppLib.Data;
-using FarsiLibrary.Utils;
 using DevExpress.Xpf.Editors.Settings;
 using AppLib.IngressLib;
 using AppLib.lib;
-using Ingress.MyLib;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Windows.Documents;
 using DevExpress.XtraCharts;
 using DevExpress.XtraPrinting;
 using DevExpress.Xpf.Printing;
-using Ingress.AccessControl;
 using System.ComponentModel;
-using DevExpress.Mvvm.Native;
 using DevExpress.XtraReports.UI;
-using ZipHelper;
 
 namespace Ingress.Attendance
 {

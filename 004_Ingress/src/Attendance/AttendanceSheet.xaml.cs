@@ -16,7 +16,6 @@ using System.Windows.Threading;
 using Microsoft.Win32;
 using System.Security.Principal;
 
-using AttendanceCore = AppLib.Attendance;
 
 namespace Ingress.Attendance
 {

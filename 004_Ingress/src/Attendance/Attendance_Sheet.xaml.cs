@@ -1,14 +1,12 @@
 using AppLib.lib;
-using DevExpress.Data.Utils;
-using DevExpress.Utils.Extensions;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Grid;
 using System;
 using System.Data;
 using System.Windows;
 using System.Windows.Controls;
-using Ingress.Controls;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     /// <summary>

@@ -1,11 +1,9 @@
 using AppLib;
 using DevExpress.Xpf.Carousel;
-using Ingress.DAL;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using VideoOS.Platform;
 using Drawing = System.Drawing.Image;
-using Activity = Ingress.DAL.Activity;
 
 namespace Ingress.Attendance
 {

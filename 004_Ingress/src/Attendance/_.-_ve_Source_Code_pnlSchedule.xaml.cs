@@ -9,16 +9,10 @@ using System.Reflection;
 using VideoOS.Platform;
 using VideoOS.Platform.Client;
 using VideoOS.Platform.Messaging;
-using VideoOS.Platform.Background;
 using VideoOS.Platform.UI;
-using VideoOS.Platform.Live;
-using VideoOS.Platform.UI.ControlsWPF;
-using VideoOS.Platform.Util;
 using VideoOS.Platform.Data;
-using VideoOS.Platform.SDK.UI.LoginDialog;
 using VideoOS.Platform.SDK.UI;
 using System.Windows.Forms.Integration;
-using VideoOS.Platform.Proxy.AlarmClient;
 
 using Ingress.Resources;
 using AppLib.lib;

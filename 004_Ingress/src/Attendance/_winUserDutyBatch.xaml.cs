@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 
-using DevExpress.Xpf.DxErrorProvider;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
@@ -15,7 +14,6 @@ using DevExpress.Xpf.Editors;
 using AppLib.IngressLib;
 using AppLib.lib;
 using lib = AppLib.lib;
-using static Ingress.Attendance.CommonFunctions;
 
 namespace Ingress.Attendance
 {

@@ -1,6 +1,5 @@
 using AppLib.Data;
 using AppLib.lib;
-using DevExpress.Data.Extensions;
 using DevExpress.Xpf.Editors;
 using Ingress;
 using System.Collections.Generic;

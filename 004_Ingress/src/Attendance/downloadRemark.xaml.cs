@@ -12,7 +12,6 @@ using AppLib.lib;
 using Ingress.User;
 using Ingress;
 using AppLib.Data;
-using Ingress.go.iclock;
 using System.Windows.Threading;
 using System.Threading;
 using AppLib.Data.api;
@@ -22,6 +21,7 @@ using DevExpress.Xpf.Editors;
 using System.Runtime.Versioning;
 using zkemkeeper;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     /// <summary>

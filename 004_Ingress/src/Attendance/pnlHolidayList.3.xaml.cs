@@ -11,16 +11,15 @@ using AppLib.model;
 using AppLib.lib;
 using AppLib.IngressLib;
 
-using DevExpress.XtraPrinting.Preview;
 using DevExpress.XtraEditors;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraReports.UI;
-using DevExpress.XtraReports.Parameters;
 using DevExpress.Utils;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
    public partial class pnlHolidayList : UserControl

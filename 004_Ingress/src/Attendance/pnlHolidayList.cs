@@ -1,4 +1,5 @@
-#define TRACE
+
+using IngressLib = AppLib.IngressLib;#define TRACE
 
 namespace Ingress.Attendance
 {

@@ -14,9 +14,7 @@ using DevExpress.Xpf.Printing;
 // ReportView imports
 
 using DevExpress.XtraPrinting;
-using DevExpress.XtraPrinting.Preview;
 using DevExpress.XtraReports.UI;
-using Window;
 
 #endregion
 

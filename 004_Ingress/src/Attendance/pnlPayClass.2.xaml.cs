@@ -5,7 +5,6 @@ using AppLib.lib;
 using AppLib.IngressLib;
 using System.Data;
 using System.Windows;
-using Ingress.common;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
 

@@ -1,34 +1,20 @@
 using AppLib;
 using AppLib.Data;
 using AppLib.lib;
-using DevExpress.Spreadsheet;
 using DevExpress.Utils;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.LayoutControl;
-using DevExpress.Xpf.PropertyGrid;
-using Garb;
-using Ingressus.Controls;
-using Ingressus.Controls.Report;
-using Ingressus.Dialog;
-using Ingressus.Documents.Report;
-using Ingressus.Function;
-using Ingressus.Function.User;
-using Ingress.FrmLocalSetting;
-using Ingress.Report;
-using Ingress.Report.Layout;
 using Ingress.Attendance;
-using Ingress.Report.Layout.CheckInOut;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
-using Ingress.Attendance.Shift;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     public partial class pnlPayClass : UserControl

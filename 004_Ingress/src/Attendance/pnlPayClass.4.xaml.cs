@@ -5,17 +5,12 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Ingress.Times;
 using Ingress.Access;
 using AppLib.lib;
-using Ingress.Reports;
 using AppLib.IngressLib;
-using DevExpress.Data.Mask;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Flyout;
 using Ingress.Attendance;
-using Ingress.Devices;
 using DevExpress.Xpf.Grid;
 
 namespace Ingress.Attendance

@@ -6,6 +6,7 @@ using System.Data;
 using AppLib.lib;
 using AppLib.IngressLib;
 
+using AppLib;
 namespace Ingress.Attendance
 {
     public partial class pnlPayClass : UserControl

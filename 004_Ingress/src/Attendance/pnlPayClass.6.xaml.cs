@@ -10,7 +10,6 @@ using DevExpress.Xpf.Editors;
 using AppLib;
 using AppLib.lib;
 using System.Windows.Markup;
-using DevExpress.Xpf.Core.ServerMode;
 using DevExpress.Xpf.Grid;
 using System.Threading;
 using System.Windows.Threading;

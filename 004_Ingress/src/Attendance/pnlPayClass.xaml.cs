@@ -6,15 +6,11 @@ using System.Windows;
 
 using AppLib.lib;
 using Ingress.Classes;
-using Ingress.Widgets;
 
-using Ingress.UserControls;
 using System.Windows.Threading;
 using AppLib.model;
 using AppLib;
 using AppLib.IngressLib;
-using Ingress.Classes.Emp;
-using Ingress.Classes.Basic;
 
 namespace Ingress.Attendance
 {

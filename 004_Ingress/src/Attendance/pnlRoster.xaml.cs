@@ -10,6 +10,7 @@ using System.Data;
 using System.Windows;
 using System.Windows.Controls;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     public partial class pnlRoster : UserControl

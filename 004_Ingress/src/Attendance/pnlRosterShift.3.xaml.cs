@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 
 using Ingress.User;
-using Ingress.User.UserControls;
 
 using AppLib;
 using AppLib.lib;

@@ -4,12 +4,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using DevExpress.Xpf.Grid;
-using ZipHelper;
 using DevExpress.Xpf.Bars;
 using AppLib;
 using AppLib.lib;
 using DevExpress.Xpf.Editors;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     public partial class pnlScheExpandWeekly : UserControl

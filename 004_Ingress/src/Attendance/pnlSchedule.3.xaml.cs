@@ -18,7 +18,6 @@ using Microsoft.CSharp.RuntimeBinder;
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
-using AppLib.Data.lib;
 #endregion
 
 namespace Ingress.Attendance

@@ -12,7 +12,6 @@ using AppLib.lib;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
 
-using Ingress.Dialog;
 
 using AppLib.Data;
 

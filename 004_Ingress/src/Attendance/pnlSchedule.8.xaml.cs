@@ -12,11 +12,11 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Flyout;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid;
 using Microsoft.Win32;
 using Ingress.Classes;
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     /// <summary>

@@ -14,6 +14,7 @@ using System.Windows.Input;
 using DevExpress.Xpf.Editors.Settings;
 using System.Data.SqlClient;
 
+using AppLib;
 namespace Ingress.Attendance
 {
     /// <summary>

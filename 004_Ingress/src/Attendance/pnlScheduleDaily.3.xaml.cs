@@ -3,7 +3,6 @@ using AppLib.lib;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid;
 using Ingress.Resources;
-using Ingress.Setup;
 namespace Ingress.Attendance
 {
 	public partial class pnlScheduleDaily

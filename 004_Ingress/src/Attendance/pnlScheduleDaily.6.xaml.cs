@@ -9,6 +9,7 @@ using DevExpress.Xpf.Core;
 using AppLib;
 using AppLib.lib;
  
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     /// <summary>

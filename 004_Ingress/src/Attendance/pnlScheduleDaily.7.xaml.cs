@@ -12,12 +12,10 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 
-using Ingress.Models;
-using Ingress.Controllers;
-using Ingress.Core;
 using AppLib;
 using AppLib.lib;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     /// <summary>

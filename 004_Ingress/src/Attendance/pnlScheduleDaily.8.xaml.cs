@@ -9,7 +9,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Core;
 using DevExpress.XtraCharts;
-using DevExpress.XtraCharts.Native;
 using DevExpress.Xpf.Charts;
 using System.Windows.Threading;
 

@@ -6,7 +6,6 @@ using Ingress.Resources;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using FarsiLibrary.Utils;
 
 namespace Ingress.Attendance
 {

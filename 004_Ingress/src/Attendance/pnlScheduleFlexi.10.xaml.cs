@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     /// <summary>

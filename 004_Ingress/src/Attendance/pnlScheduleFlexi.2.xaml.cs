@@ -10,6 +10,7 @@ using System.Windows.Input;
 using DevExpress.Xpf.Bars;
 using AppLib.lib;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
   /// <summary>

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using AppView;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Ribbon;
 using VideoOS.Platform;

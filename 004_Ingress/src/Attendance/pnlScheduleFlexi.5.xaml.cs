@@ -18,7 +18,6 @@ using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Printing;
-using DevExpress.Xpf.DocumentViewer;
 using DevExpress.XtraReports.UI;
 #endregion
 

@@ -7,6 +7,7 @@ using AppLib.lib;
 using System.Data;
 using System.Windows.Threading;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     public partial class pnlScheduleFlexi : UserControl

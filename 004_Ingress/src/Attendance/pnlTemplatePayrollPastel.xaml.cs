@@ -11,7 +11,6 @@ using DevExpress.Xpf.Editors;
 using AppLib.model;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using ProtectedStrings;
 
 namespace Ingress.Attendance
 {

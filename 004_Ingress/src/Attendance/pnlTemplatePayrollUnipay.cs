@@ -11,6 +11,7 @@ using System.Windows.Shapes;
 using Ingress;
 using AppLib;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     /// <summary>

@@ -28,8 +28,6 @@ using Newtonsoft.Json;
 using System.Windows.Threading;
 using System.Data;
 using Newtonsoft.Json.Linq;
-using DevExpress.Data.Linq.Helpers;
-using DevExpress.Data.Linq;
 
 #endregion
 

@@ -9,6 +9,7 @@ using Microsoft.Win32;
 using AppLib.lib;
 using AppLib.model;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     /// <summary>

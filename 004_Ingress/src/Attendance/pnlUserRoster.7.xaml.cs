@@ -16,7 +16,6 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using FarsiLibrary.FX.Utils;
-using Ingress.Animation;
 
 namespace Ingress.Attendance
 {

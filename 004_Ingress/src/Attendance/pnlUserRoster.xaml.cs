@@ -3,8 +3,6 @@ using AppLib.Data;
 using AppLib.model;
 using AppLib.IngressLib;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.TreeList;
-using Ingress.Attendance.AttendanceModule.View;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -14,9 +12,7 @@ using System.Windows;
 using System.Windows.Controls;
 using AppLib.lib;
 using DevExpress.Xpf.Bars;
-using Ingress.Attendance.View;
 using System.Windows.Threading;
-using Attendance.utils;
 
 namespace Ingress.Attendance
 {

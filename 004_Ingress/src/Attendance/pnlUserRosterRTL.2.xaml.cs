@@ -15,6 +15,7 @@ using System.Windows.Media;
 using DevExpress.Xpf.Grid;
 
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     /// <summary>

@@ -8,6 +8,7 @@ using AppLib;
 using AppLib.lib;
 using DevExpress.Xpf.Grid;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
 	/// <summary>

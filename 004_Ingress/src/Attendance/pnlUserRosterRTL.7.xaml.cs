@@ -3,7 +3,6 @@ using AppLib.Data;
 using AppLib.lib;
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.Native;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -12,6 +11,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     /// <summary>

@@ -8,6 +8,7 @@ using DevExpress.Xpf.Editors;
 using AppLib;
 using AppLib.lib;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     public partial class pnlUserRosterRTL : UserControl

@@ -7,7 +7,6 @@ using AppLib.lib;
 using AppLib.IngressLib;
 
 using System.Data;
-using System.Data.Linq;
 using System.Globalization;
 using System.Xml.Schema;
 using System.Xml.Serialization;
@@ -21,15 +20,10 @@ using System.Windows.Media.Animation;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Bars;
-using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
-using DevExpress.Xpf.DataPager;
-using DevExpress.Xpf.DataPager.Internal;
-using DevExpress.Xpf.Editors.Filtering;
-using DevExpress.Xpf.Editors.Helpers;
 
 namespace Ingress.Attendance
 {

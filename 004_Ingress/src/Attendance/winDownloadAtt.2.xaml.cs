@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Ingress.Common;
 using System.Text;
 using System.Windows;
 using AppLib;

@@ -12,7 +12,6 @@ using AppLib.Data;
 using AppLib.Data.model;
 using AppLib.lib;
 using AppLib.model;
-using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Docking;
 using BackgroundWorker = System.ComponentModel.BackgroundWorker;
@@ -25,6 +24,7 @@ using System.Windows;
 using Brushes = System.Windows.Media.Brushes;
 using Thread = System.Threading.Thread;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     /// <summary>

@@ -14,7 +14,6 @@ using AppLib.Data.api;
 using System.Data;
 using AppLib.Data;
 using DevExpress.Xpf.Printing;
-using Ingress.Attendance.ZK;
 using System.Threading.Tasks;
 #endregion
 

@@ -18,7 +18,6 @@ using DevExpress.Xpf.Grid;
 using VideoOS.Platform;
 using VideoOS.Platform.SDK.Export;
 using VideoOS.Platform.SDK;
-using DevExpress.Mvvm.UI;
 
 namespace Ingress.Attendance
 {

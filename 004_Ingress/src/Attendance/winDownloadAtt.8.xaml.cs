@@ -10,10 +10,7 @@ using AppLib.Data.api;
 using AppLib.Data.model;
 using AppLib.IngressLib;
 using AppLib.lib;
-using Ingress_Client.Ingress.Streamer5.AttendanceModule;
 using zkemkeeper;
-using static AppLib.Data.DataObj;
-using static Ingress_Client.Ingress.Streamer5.MainWindow;
 
 namespace Ingress.Attendance
 {

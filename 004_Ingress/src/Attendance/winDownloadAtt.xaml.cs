@@ -15,6 +15,7 @@ using AppLib;
 using AppLib.lib;
 using AppLib.IngressLib;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     /// <summary>

@@ -3,7 +3,6 @@ using AppLib.Data;
 using AppLib.IngressLib;
 using AppLib.lib;
 using DevExpress.XtraEditors.Repository;
-using Ingress.LogicLayer;
 using System;
 using System.Collections.Generic;
 using System.Data;

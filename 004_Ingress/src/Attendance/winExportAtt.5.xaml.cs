@@ -15,7 +15,6 @@ using AppLib.Data.model;
 using AppLib.IngressLib;
 using AppLib.lib;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.DocumentViewer;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Printing;

@@ -6,7 +6,6 @@ using AppLib;
 using AppLib.lib;
 using AppLib.Data;
 using AppLib.IngressLib;
-using DevExpress.Data.Access;
 
 namespace Ingress.Attendance
 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using AppLib;
 using DevExpress.Xpf.Core;
-using Ingress.Func;
 using System.Data;
 using System.Collections.Generic;
 using System.Windows.Controls;
@@ -19,7 +18,6 @@ using Rectangle = System.Drawing.Rectangle;
 using System.Linq;
 using DevExpress.Xpf.Editors;
 using DevExpress.XtraPrinting;
-using Security;
 using Microsoft.CSharp;
 
 namespace Ingress.Attendance

@@ -6,7 +6,6 @@ using System.Data;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Popup;
 using DevExpress.Xpf.Editors.Settings;
 using AppLib;
 using AppLib.lib;

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Windows;
 using AppLib;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     /// <summary>

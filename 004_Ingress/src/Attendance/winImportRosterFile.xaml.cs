@@ -1,5 +1,3 @@
-using FarsiLibrary.FX.Win.Farsi.UI.Controls;
-using FarsiLibrary.FX.Win.Farsi.UI.Docking;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,10 +10,8 @@ using AppLib.Data;
 using System.Data.OleDb;
 using System.IO;
 using DevExpress.Xpf.Docking;
-using DevExpress.Xpf.Export;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Grid;
 using DevExpress.Data;
 using System.Data;

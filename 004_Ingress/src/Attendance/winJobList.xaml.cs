@@ -9,7 +9,6 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 
 using AppLib.lib;
-using Ingressus.Attendance.Libs;
 using AppLib.IngressLib;
 using System.Windows.Input;
 

@@ -6,10 +6,10 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using AppLib.lib;
 using DevExpress.Xpf.Grid;
-using FarsiLibrary.Utils;
 using AppLib.IngressLib;
 using DevExpress.Xpf.Core;
 
+using AppLib;
 namespace Ingress.Attendance
 {
     /// <summary>

@@ -10,8 +10,6 @@ using AppLib.lib;
 using AppLib.Data;
 using AppLib.IngressLib;
 
-using Ingress.Main;
-using Ingress.Publics;
 using DevExpress.Xpf.Docking;
 
 namespace Ingress.Attendance

@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Ingress.Class;
 
 namespace Ingress.Attendance
 {

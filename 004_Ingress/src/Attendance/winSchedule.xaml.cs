@@ -11,6 +11,7 @@ using System.Windows.Controls;
 
 using System.Windows.Input;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     /// <summary>

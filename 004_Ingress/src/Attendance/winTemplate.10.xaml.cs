@@ -12,6 +12,7 @@ using System.Windows;
 using System.Windows.Controls;
 using zkemkeeper;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     public partial class winTemplate : DevExpress.Xpf.Core.DXWindow

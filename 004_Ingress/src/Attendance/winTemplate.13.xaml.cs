@@ -18,7 +18,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Media.Animation;
 using System.Windows.Forms;
 using System.Windows.Threading;
-using DevExpress.Xpf.Core.ConditionalFormatting;
 using DevExpress.Xpf.Docking.VisualElements;
 using Ingress.Attendance.Payroll;
 using DevExpress.Xpf.Charts;

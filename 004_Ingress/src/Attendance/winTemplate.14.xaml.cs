@@ -9,7 +9,6 @@ using AppLib.lib;
 using DevExpress.Data;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.Native;
 using Ingress.Attendance.Payroll;
 using Ingress.reports.scheduler;
 using MessageBoxResult = System.Windows.MessageBoxResult;

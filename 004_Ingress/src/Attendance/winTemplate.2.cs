@@ -12,7 +12,6 @@ using Newtonsoft.Json.Linq;
 using DevExpress.Xpf.Grid;
 using System.Windows.Input;
 using System.IO.Compression;
-using DevExpress.Xpf.Grid.TreeList;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using AppLib.lib;

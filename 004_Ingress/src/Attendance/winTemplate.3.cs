@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Ingress.Attendance.Instruments;
 using DevExpress.Xpf.Core;
 
 namespace Ingress.Attendance

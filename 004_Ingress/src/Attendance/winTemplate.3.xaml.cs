@@ -5,15 +5,11 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using AppLib.IngressLib;
 using System.Windows.Markup;
-using EntityPayroll;
-using EntityWorkLocation;
 using AppLib.Data;
 using System.Xaml;
 using DevExpress.Xpf.Grid;
 using Ingress.Attendance.Payroll;
 using DevExpress.Xpf.Core;
-using Ingress.Attendance.Payroll.USA;
-using Ingress.Attendance.Payroll.WorkCover7;
 
 namespace Ingress.Attendance
 {

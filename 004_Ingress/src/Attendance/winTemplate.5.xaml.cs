@@ -6,10 +6,8 @@ using System.Text;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using DevExpress.Xpf.Controls;
 using Microsoft.Win32;
 using AppLib.Data;
-using Ingress.Attendance.HelperForm;
 
 namespace Ingress.Attendance
 {

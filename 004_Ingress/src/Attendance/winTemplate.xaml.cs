@@ -8,7 +8,6 @@ using System.Windows.Documents;
 using AppLib.lib;
 using AppLib.IngressLib;
 using System.Data.SqlClient;
-using Ingress.Templates;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Bars;
 

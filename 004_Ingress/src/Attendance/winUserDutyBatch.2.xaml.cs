@@ -8,6 +8,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     public partial class winUserDutyBatch : DXWindow

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using DevExpress.Xpf.Core;
-using Ingress.Libraries;
 using System.Collections.Generic;
 using AppLib.lib;
 using TreeViewHelpers;

@@ -16,6 +16,7 @@ using Newtonsoft.Json;
 using DevExpress.Xpf.Printing;
 using System.Data.SqlClient;
 
+using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     public partial class winNewSchedule : DXWindow
