@@ -1,5 +1,5 @@
-
-using IngressLib = AppLib.IngressLib;#define TRACE
+#define TRACE
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.Attendance
 {

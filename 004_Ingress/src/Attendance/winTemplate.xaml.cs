@@ -38,7 +38,7 @@ namespace Ingress.Attendance
         /// These fields are static, so the selected item, index and tab are shared by every open
         /// instance of this window.
         /// </summary>
-        public static TreeViewItem mySelectedItem;
+        public static TreeViewItem mySelectedItem = new TreeViewItem();
         /// <summary>
         /// The old selection starts as an empty item rather than null.
         /// </summary>
