@@ -151,6 +151,35 @@ namespace AppLib.lib
             }
         }
 
+        /// <summary>
+        /// Makes the user's sheet days between two dates that are missing (within the issue and
+        /// expiry dates, when given): each with the day's schedule, the planner's code of the day
+        /// when it is a schedule number, else the first of the shifts' schedules handed in (-1
+        /// none). Without <paramref name="isKeepModified"/> the existing days take the schedule
+        /// again too.
+        /// </summary>
+        public static void GenerateAttendanceRow(DataTable dtRoster, DataTable dtPlanner, DataTable dtUser, DataTable dtAttn, string sUserID, DateTime dStart, DateTime dEnd,
+            string sIssueDate, string sExpiryDate, int[] iSche, bool isKeepModified)
+        {
+            DateTime dIssue = DateTime.TryParse(sIssueDate, out DateTime issue) ? issue.Date : DateTime.MinValue;
+            DateTime dExpiry = DateTime.TryParse(sExpiryDate, out DateTime expiry) ? expiry.Date : DateTime.MaxValue;
+            foreach (DateTime day in EachDay(dStart.Date, dEnd.Date))
+            {
+                if (day < dIssue || day > dExpiry) continue;
+                bool isExisting = dtAttn != null && dtAttn.Columns.Contains("UserID") ? SheetDay(dtAttn, sUserID, day) != null : clsSQL.Attn_Get(sUserID, day, day).Rows.Count > 0;
+                if (isExisting && isKeepModified) continue;
+                int iDaySche = FirstSchedule(iSche);
+                if (dtPlanner != null && dtPlanner.Columns.Contains("WorkDate") && dtPlanner.Columns.Contains("UserID") && dtPlanner.Columns.Contains("Code"))
+                    foreach (DataRow row in dtPlanner.Select())
+                        if (Convert.ToDateTime(row["WorkDate"]).Date == day && (row["UserID"].ToString() == sUserID || row["UserID"].ToString() == string.Empty) && int.TryParse(row["Code"].ToString(), out int code))
+                        {
+                            iDaySche = code;
+                            if (row["UserID"].ToString() == sUserID) break;
+                        }
+                clsSQL.Attn_Sheet_UpdateSingleRecord(sUserID, day, "0", "ScheduleID", iDaySche < 0 ? string.Empty : iDaySche.ToString());
+            }
+        }
+
         /// <summary>Regenerates one day of the user's sheet, from the user's attendance records of that day.</summary>
         public static void RegenerateAttendanceSheet(DataTable dtSchedule, DataTable dtRosterDetails, DataTable dtRoster, DataTable dtAttn, DataTable dtPlanner,
             string sUserID, DateTime dDate, int[] iSche, bool isKeepModified)

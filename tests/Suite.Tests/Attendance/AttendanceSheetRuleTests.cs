@@ -52,6 +52,38 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void MissingSheetDaysAreMadeWithThePlannersScheduleAndKeptDaysStay()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string user = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var day = new DateTime(2026, 3, 5);
+            try
+            {
+                DataTable planner = new DataTable();
+                planner.Columns.Add("UserID");
+                planner.Columns.Add("WorkDate", typeof(DateTime));
+                planner.Columns.Add("Code");
+                planner.Rows.Add(user, day.AddDays(1), "7");
+
+                clsFuncs.GenerateAttendanceRow(null, planner, null, null, user, day, day.AddDays(2), "", day.AddDays(1).ToString("yyyy-MM-dd"), new[] { 3, -1, -1 }, true);
+                DataTable sheet = clsSQL.Attn_Get(user, day, day.AddDays(2));
+                Assert.Equal(2, sheet.Rows.Count);
+                Assert.Equal("3", sheet.Rows[0]["ScheduleID"]);
+                Assert.Equal("7", sheet.Rows[1]["ScheduleID"]);
+
+                clsFuncs.GenerateAttendanceRow(null, null, null, sheet, user, day, day, "", "", new[] { 5, -1, -1 }, true);
+                Assert.Equal("3", clsSQL.Attn_Get(user, day, day).Rows[0]["ScheduleID"]);
+                clsFuncs.GenerateAttendanceRow(null, null, null, sheet, user, day, day, "", "", new[] { 5, -1, -1 }, false);
+                Assert.Equal("5", clsSQL.Attn_Get(user, day, day).Rows[0]["ScheduleID"]);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = '" + user + "'");
+            }
+        }
+
+        [Fact]
         public void AWeekDaysOwnRuleOverridesTheSchedulesSetting()
         {
             SystemSettings.Database = DatabaseType.MySQL;
