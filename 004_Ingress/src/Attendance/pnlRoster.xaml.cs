@@ -24,6 +24,7 @@ namespace Ingress.Attendance
 
         int _iRosterNo = 0, _iYear = 0, _iPrivilegeFlag = 0, _iRosterType = 0;
         bool IsLoaded = false, _hasShift = false, _isSave = false, _editMode = false, _isChanged = false, _isImport = false;
+        DataTable TableBackup_RosterPlanner = new DataTable();        // the planner days that Update_RosterPlanner put over the calendar
 
         private System.Data.DataTable _dtRoster, _dtRosterFilterColor, _dtUser = new System.Data.DataTable(), _dtRoster2 = new System.Data.DataTable(), _dtLeaveType = new System.Data.DataTable();
         System.Data.DataRow _drRoster;

@@ -103,6 +103,7 @@ namespace Ingress.Attendance
         #region DataTable
         DataTable _dtRuntime = new DataTable();
         DataTable _dtMonthlyHours = new DataTable();
+        DataTable m_RosterPlannerResult = new DataTable();   // the planner days that Update_RosterPlanner put over the calendar
         #endregion
         #endregion
 
