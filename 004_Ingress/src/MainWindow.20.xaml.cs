@@ -78,7 +78,7 @@ namespace Ingress
                 SystemSettings.DefaultExportFormat = clsFuncs.GetEnum_ExporFormat(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "DefaultExportFormat"));
                 // Stored integers are cast straight to enums without a range check, so an unknown
                 // number passes through as an undefined enum value.
-                SystemSettings.UserFilterBy = (UserSelection)clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "UserFilterBy"));
+                SystemSettings.UserFilterBy = (AppLib.UserSelection)clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "UserFilterBy"));
                 SystemSettings.WorkingDay = (WorkdaySelection)clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "WorkingDay"));
                 SystemSettings.RestingDay = (RestdaySelection)clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "RestingDay"));
                 SystemSettings.IsEmpIdChecking = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "isEmpIDChecking") == "True";
@@ -186,7 +186,7 @@ namespace Ingress
                 string wdmsProtocol = "http://";
                 string wdmsServerport = "8088";
 
-                using (DataTable dt = AppLib.Data.Function.GetWDMSLogin())
+                using (DataTable dt = Function.GetWDMSLogin())
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {
@@ -226,7 +226,7 @@ namespace Ingress
                                     {
                                         gWdmsToken = WDMSapi.Token;
 
-                                        AppLib.Data.Function.WDMSUpdateToken(gWdmsDomainUrl, gWdmsUsername, gWdmsPassword, gWdmsToken);
+                                        Function.WDMSUpdateToken(gWdmsDomainUrl, gWdmsUsername, gWdmsPassword, gWdmsToken);
                                     }
                                 }
                                 else
@@ -264,7 +264,7 @@ namespace Ingress
             {
                 // The login query runs on a thread-pool thread. Only the g-fields are set after
                 // it, so no UI object is touched off the UI thread.
-                using (DataTable dt = await Task.Run(() => AppLib.Data.Function.GetADMSLogin()))
+                using (DataTable dt = await Task.Run(() => Function.GetADMSLogin()))
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {

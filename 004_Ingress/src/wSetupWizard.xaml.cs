@@ -2,7 +2,6 @@ using AppLib;
 using AppLib.Data;
 using AppLib.lib;
 using Ingress.Wizard;
-using Ingress.Wizard.Data;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -49,7 +48,7 @@ namespace Ingress
                 Instance = this;
 
                 InitializeComponent();
-                TreeViewHelpers.ControlInvoker.InitializeWindow(this);
+                Ingress.Helpers.AppHelper.InitializeWindow(this);
 
                 ThemeManager.SetThemeName(tabControl1, "Office2013White");
                 this.DataContext = MainWindow.objMainWindow;

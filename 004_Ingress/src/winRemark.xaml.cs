@@ -9,7 +9,6 @@ using AppLib.IngressLib;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Editors;
 using Newtonsoft.Json;
-using FarsiLibrary.Win;
 using DevExpress.Xpf.Core;
 using Ingressus;
 
@@ -18,7 +17,7 @@ namespace Ingress
     public partial class winRemark : DevExpress.Xpf.Core.DXWindow
     {
         #region Declaration
-        public List<Remark> _remarkCollection;
+        public List<Attendance.Remark> _remarkCollection;
         #endregion Declaration
 
         public winRemark()

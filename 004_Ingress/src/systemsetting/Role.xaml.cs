@@ -12,6 +12,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using TreeViewHelpers;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.systemsetting
 {
@@ -363,11 +364,11 @@ namespace Ingress.systemsetting
                     {
                         if (sRolesType == "Read Only")
                         {
-                            ControlInvoker.SetChecked(tvitem, false);
+                            Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, false);
                         }
                         else if (sRolesType == "Full Right" || sRoleID == "1")
                         {
-                            ControlInvoker.SetChecked(tvitem, true);
+                            Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, true);
                         }
                         else
                         {
@@ -378,7 +379,7 @@ namespace Ingress.systemsetting
 
                             if (drOption.Length != 0 && drOption[0]["Value"].ToString() == "1")
                             {
-                                ControlInvoker.SetChecked(tvitem, true);
+                                Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, true);
                             }
                         }
                     }
@@ -397,13 +398,13 @@ namespace Ingress.systemsetting
                             // loop then stops.
                             if (sRolesType == "Read Only")
                             {
-                                if (childnode[1].ToString() == "Enabled") { ControlInvoker.SetChecked(tvchilditem, true); break; }
+                                if (childnode[1].ToString() == "Enabled") { Ingress.Classes.TreeViewControlHelper.SetChecked(tvchilditem, true); break; }
                                 continue;
                             }
 
                             if (sRolesType == "Full Right" || sRoleID == "1")
                             {
-                                ControlInvoker.SetChecked(tvchilditem, true);
+                                Ingress.Classes.TreeViewControlHelper.SetChecked(tvchilditem, true);
                             }
                             else
                             {
@@ -412,7 +413,7 @@ namespace Ingress.systemsetting
                                 if (drOption.Length != 0 && drOption[0]["Value"].ToString() == "1")
                                 {
                                     AllChildItemSelected += 1;
-                                    ControlInvoker.SetChecked(tvchilditem, true);
+                                    Ingress.Classes.TreeViewControlHelper.SetChecked(tvchilditem, true);
 
                                     if (childnode[1].ToString() != "Disabled")
                                     {
@@ -425,11 +426,11 @@ namespace Ingress.systemsetting
 
                         if (sRolesType == "Read Only")
                         {
-                            ControlInvoker.SetChecked(tvitem, false);
+                            Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, false);
                         }
                         else if (sRolesType == "Full Right" || sRoleID == "1")
                         {
-                            ControlInvoker.SetChecked(tvitem, true);
+                            Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, true);
                         }
                         else
                         {
@@ -438,7 +439,7 @@ namespace Ingress.systemsetting
                             // indeterminate.
                             if (AllChildItemSelected == tvitem.Items.Count)
                             {
-                                ControlInvoker.SetChecked(tvitem, true);
+                                Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, true);
                             }
 
                             // When a child other than one named "Disabled" is granted, the
@@ -497,7 +498,7 @@ namespace Ingress.systemsetting
             // key is the IsEnabled text, and Dictionary.Add throws on a duplicate key.
             if (IsEnabled != "False")
             {
-                CheckBox chk = ControlInvoker.GetCheckBox(node);
+                CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(node);
                 chk.Tag = IsEnabled;
                 dictModuleCheckBoxes.Add(IsEnabled, chk);
             }
@@ -544,7 +545,7 @@ namespace Ingress.systemsetting
                         // dictModuleCheckBoxes. Add would throw on any other repeated ID.
                         if (ModuleID != "21")
                         {
-                            CheckBox chk = ControlInvoker.GetCheckBox(node);
+                            CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(node);
                             chk.Tag = ModuleID;
                             dictModuleCheckBoxes.Add(ModuleID, chk);
                         }
@@ -571,7 +572,7 @@ namespace Ingress.systemsetting
 
                 if (ModuleID != "21")
                 {
-                    CheckBox chk = ControlInvoker.GetCheckBox(node);
+                    CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(node);
                     chk.Tag = ModuleID;
                     dictModuleCheckBoxes.Add(ModuleID, chk);
                 }
@@ -601,7 +602,7 @@ namespace Ingress.systemsetting
                 {
                     sRoleID = intID.ToString();
                     clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                        $@"[Roles - Insert New Roles ID - {sRoleID}]", MainWindow.LoggedInUserID.ToString(), ((object[])MainWindow.LoggedInUserItem.Tag)[1].ToString(),
+                        $@"[Roles - Insert New Roles ID - {sRoleID}]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                         sModuleName, sRoleID, txtName.Text.Trim(), "", "", "",
                         $@"New Roles ID : {sRoleID}, Name : {txtName.Text.Trim()}, Description : '-'");
 
@@ -610,13 +611,13 @@ namespace Ingress.systemsetting
                     if (txtRemark.Text.Trim() != "")
                     {
                         clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                                $@"[Roles - Update Roles Description]", MainWindow.LoggedInUserID.ToString(), ((object[])MainWindow.LoggedInUserItem.Tag)[1].ToString(),
+                                $@"[Roles - Update Roles Description]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                                 sModuleName, sRoleID, txtName.Text.Trim(), "-", "", txtRemark.Text.Trim(),
                                 $@"Roles ID : {sRoleID}, Name : {txtName.Text.Trim()}, Description From : '-' To : {txtRemark.Text.Trim()}");
                     }
 
                     clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                            $@"[Roles - Update Roles Type]", MainWindow.LoggedInUserID.ToString(), ((object[])MainWindow.LoggedInUserItem.Tag)[1].ToString(),
+                            $@"[Roles - Update Roles Type]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                             sModuleName, sRoleID, txtName.Text.Trim(), "-", "", GetRolesType(intRolesType.ToString()),
                             $@"Roles ID : {sRoleID}, Name : {txtName.Text.Trim()}, Type From : '-' To : {GetRolesType(intRolesType.ToString())}");
 
@@ -652,7 +653,7 @@ namespace Ingress.systemsetting
                                 if (clsFuncs.InsertSystemUserRolesModulesDetails(intID, ModuleID, 1))
                                 {
                                     clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                                        $@"[Roles - Update User Roles Details ]", MainWindow.LoggedInUserID.ToString(), ((object[])MainWindow.LoggedInUserItem.Tag)[1].ToString(),
+                                        $@"[Roles - Update User Roles Details ]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                                         sModuleName, sRoleID, txtName.Text.Trim(), MasterName, "", sModuleName,
                                         $@"Move to New Roles : {sRoleID}, Roles Name : {txtName.Text.Trim()}, Module : {MasterName}");
                                 }
@@ -677,7 +678,7 @@ namespace Ingress.systemsetting
                                     if (clsFuncs.InsertSystemUserRolesModulesDetails(intID, SubModuleID, selectedstatus))
                                     {
                                         clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                                            $@"[Roles - Update User Roles Details ]", MainWindow.LoggedInUserID.ToString(), ((object[])MainWindow.LoggedInUserItem.Tag)[1].ToString(),
+                                            $@"[Roles - Update User Roles Details ]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                                             sModuleName, sRoleID, txtName.Text.Trim(), MasterName, "", sModuleName,
                                             $@"Move to New Roles : {sRoleID}, Roles Name : {txtName.Text.Trim()}, Module : {MasterName}");
                                     }
@@ -703,7 +704,7 @@ namespace Ingress.systemsetting
                     if (clsFuncs.UpdateSystemUserRolesDetails(sRoleID, "Name", txtName.Text))
                     {
                         clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                            $@"[Roles - Update Roles Name]", MainWindow.LoggedInUserID.ToString(), ((object[])MainWindow.LoggedInUserItem.Tag)[1].ToString(),
+                            $@"[Roles - Update Roles Name]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                             sModuleName, sRoleID, sOldName, "Name", sOldName, txtName.Text.Trim(),
                             $@"Roles ID : {sRoleID}, Name From : {sOldName} To : {txtName.Text.Trim()}");
                     }
@@ -715,7 +716,7 @@ namespace Ingress.systemsetting
                     if (clsFuncs.UpdateSystemUserRolesDetails(sRoleID, "Remark", txtRemark.Text))
                     {
                         clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                                $@"[Roles - Update Roles Description]", MainWindow.LoggedInUserID.ToString(), ((object[])MainWindow.LoggedInUserItem.Tag)[1].ToString(),
+                                $@"[Roles - Update Roles Description]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                                 sModuleName, sRoleID, sOldName, "Description", sOldRemark, txtRemark.Text.Trim(),
                                 $@"Roles ID : {sRoleID}, Description From : {sOldRemark} To : {txtRemark.Text.Trim()}");
                     }
@@ -734,7 +735,7 @@ namespace Ingress.systemsetting
                         if (clsFuncs.UpdateSystemUserRolesDetails(sRoleID, "Department", sNewDepartmentIDs))
                         {
                             clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                                $@"[Roles - Update Roles {AttendanceLanguage.Department}]", MainWindow.LoggedInUserID.ToString(), ((object[])MainWindow.LoggedInUserItem.Tag)[1].ToString(),
+                                $@"[Roles - Update Roles {AttendanceLanguage.Department}]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                                 sModuleName, sRoleID, sOldName, AttendanceLanguage.Department, sOldDepartment, txtDepartment.Text.Trim(),
                                 $@"Roles ID : {sRoleID}, {AttendanceLanguage.Department} From : {sOldDepartment} To : {txtDepartment.Text.Trim()}");
                         }
@@ -747,7 +748,7 @@ namespace Ingress.systemsetting
                         if (clsFuncs.UpdateSystemUserRolesDetails(sRoleID, "DoorGroup", sNewDoorGroupIDs))
                         {
                             clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                                $@"[Roles - Update Roles Door Group]", MainWindow.LoggedInUserID.ToString(), ((object[])MainWindow.LoggedInUserItem.Tag)[1].ToString(),
+                                $@"[Roles - Update Roles Door Group]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                                 sModuleName, sRoleID, sOldName, "Door Group", sOldDoorGroup, txtDoor.Text.Trim(),
                                 $@"Roles ID : {sRoleID}, Door Group From : {sOldDoorGroup} To : {txtDoor.Text.Trim()}");
                         }
@@ -760,7 +761,7 @@ namespace Ingress.systemsetting
                     if (intRolesType.ToString() != sRolesType)
                     {
                         clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                            $@"[Roles - Update Roles Type]", MainWindow.LoggedInUserID.ToString(), ((object[])MainWindow.LoggedInUserItem.Tag)[1].ToString(),
+                            $@"[Roles - Update Roles Type]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                             sModuleName, sRoleID, txtName.Text.Trim(), "", GetRolesType(sRolesType), GetRolesType(intRolesType.ToString()),
                             $@"Roles ID : {sRoleID}, Name : {txtName.Text.Trim()}, Type From : {GetRolesType(sRolesType)} To : {GetRolesType(intRolesType.ToString())}");
                     }
@@ -788,7 +789,7 @@ namespace Ingress.systemsetting
                                 if (selectedstatus == 1 && clsFuncs.InsertSystemUserRolesModulesDetails(sRoleID, ModuleID, selectedstatus))
                                 {
                                     clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                                        $@"[Roles - Update Roles Modules Action]", MainWindow.LoggedInUserID.ToString(), ((object[])MainWindow.LoggedInUserItem.Tag)[1].ToString(),
+                                        $@"[Roles - Update Roles Modules Action]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                                         sModuleName, sRoleID, txtName.Text.Trim(), MasterName, "", sModuleName,
                                         $@"Roles ID : {sRoleID}, Roles Name : {txtName.Text.Trim()}, Module Name : {MasterName}");
                                 }
@@ -808,7 +809,7 @@ namespace Ingress.systemsetting
                                     if (selectedstatus == 1 && clsFuncs.InsertSystemUserRolesModulesDetails(sRoleID, SubModuleID, selectedstatus))
                                     {
                                         clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                                            $@"[Roles - Update Roles Modules Action]", MainWindow.LoggedInUserID.ToString(), ((object[])MainWindow.LoggedInUserItem.Tag)[1].ToString(),
+                                            $@"[Roles - Update Roles Modules Action]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                                             sModuleName, sRoleID, txtName.Text.Trim(), MasterName, "", sModuleName,
                                             $@"Roles ID : {sRoleID}, Roles Name : {txtName.Text.Trim()}, Module Name : {MasterName}");
                                     }
@@ -994,7 +995,7 @@ namespace Ingress.systemsetting
 
                 foreach (TreeViewItem tvitem in tvitems)
                 {
-                    CheckBox chk = ControlInvoker.GetCheckBox(tvitem);
+                    CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
 
                     chk.IsHitTestVisible = false;
                     if (bSetValue)
@@ -1015,7 +1016,7 @@ namespace Ingress.systemsetting
 
                     foreach (TreeViewItem childtvitem in childtvitems)
                     {
-                        CheckBox childchk = ControlInvoker.GetCheckBox(childtvitem);
+                        CheckBox childchk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(childtvitem);
 
                         childchk.IsHitTestVisible = false;
                         if (bSetValue)
@@ -1050,7 +1051,7 @@ namespace Ingress.systemsetting
 
                 foreach (TreeViewItem tvitem in tvitems)
                 {
-                    CheckBox chk = ControlInvoker.GetCheckBox(tvitem);
+                    CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
 
                     chk.IsHitTestVisible = false;
                     if (bSetValue)
@@ -1071,7 +1072,7 @@ namespace Ingress.systemsetting
 
                     foreach (TreeViewItem childtvitem in childtvitems)
                     {
-                        CheckBox childchk = ControlInvoker.GetCheckBox(childtvitem);
+                        CheckBox childchk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(childtvitem);
 
                         childchk.IsHitTestVisible = false;
                         if (bSetValue)
@@ -1103,7 +1104,7 @@ namespace Ingress.systemsetting
                 {
                     foreach (TreeViewItem childtvitem in node.Items)
                     {
-                        ControlInvoker.SetChecked(childtvitem, true);
+                        Ingress.Classes.TreeViewControlHelper.SetChecked(childtvitem, true);
                     }
                     SetModuleViewItemState(node, true);
                 }
@@ -1122,7 +1123,7 @@ namespace Ingress.systemsetting
 
                     if (checkedmodule == parent.Items.Count)
                     {
-                        ControlInvoker.SetChecked(parent, true);
+                        Ingress.Classes.TreeViewControlHelper.SetChecked(parent, true);
                     }
 
                     if (((object[])node.Tag)[1].ToString() != "Disabled")
@@ -1137,7 +1138,7 @@ namespace Ingress.systemsetting
                 {
                     foreach (TreeViewItem childtvitem in node.Items)
                     {
-                        ControlInvoker.SetChecked(childtvitem, false);
+                        Ingress.Classes.TreeViewControlHelper.SetChecked(childtvitem, false);
                     }
                     SetModuleViewItemState(node, false);
                 }
@@ -1147,7 +1148,7 @@ namespace Ingress.systemsetting
 
                     // Unchecking any child always unchecks the parent. The view item is unlocked
                     // only when no child other than one named "Enabled" stays checked.
-                    ControlInvoker.SetChecked(parent, false);
+                    Ingress.Classes.TreeViewControlHelper.SetChecked(parent, false);
 
                     bool hasitem = false;
 
@@ -1206,16 +1207,16 @@ namespace Ingress.systemsetting
                     switch (masterid)
                     {
                         case 1:
-                            chkDatabase = ControlInvoker.GetCheckBox(tvitem);
+                            chkDatabase = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             break;
                         case 13:
-                            chkAttendance = ControlInvoker.GetCheckBox(tvitem);
+                            chkAttendance = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             break;
                         case 15:
-                            chkDevice = ControlInvoker.GetCheckBox(tvitem);
+                            chkDevice = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             break;
                         case 16:
-                            chkEMail = ControlInvoker.GetCheckBox(tvitem);
+                            chkEMail = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             break;
                         case 14:
                             break;
@@ -1281,18 +1282,18 @@ namespace Ingress.systemsetting
                             {
                                 // default(bool?) is null, which shows the three-state checkbox as
                                 // indeterminate.
-                                ControlInvoker.SetChecked(tvitem, default(bool?));
+                                Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, default(bool?));
                             }
                         }
                         else
                         {
                             if (noChildChecked)
                             {
-                                ControlInvoker.SetChecked(tvitem, default(bool?));
+                                Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, default(bool?));
                             }
                             else
                             {
-                                ControlInvoker.SetChecked(tvitem, false);
+                                Ingress.Classes.TreeViewControlHelper.SetChecked(tvitem, false);
                             }
                         }
                     }
@@ -1390,7 +1391,7 @@ namespace Ingress.systemsetting
             var tvitem = parent.HasItems ? parent.Items[0] as TreeViewItem : null;
             if (tvitem == null) { return; }
             if (((object[])tvitem.Tag)[1].ToString() != "Enabled") { return; }
-            var chkview = ControlInvoker.GetCheckBox(tvitem);
+            var chkview = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
             if (isDisable)
             {
                 chkview.IsChecked = true;
@@ -1427,7 +1428,7 @@ namespace Ingress.systemsetting
                     {
                         if (!tvitem.HasItems)
                         {
-                            CheckBox chk = ControlInvoker.GetCheckBox(tvitem);
+                            CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             chk.IsChecked = false;
                             chk.IsEnabled = false;
                             continue;
@@ -1439,7 +1440,7 @@ namespace Ingress.systemsetting
 
                         if (masterid == 8)
                         {
-                            CheckBox chkmaster = ControlInvoker.GetCheckBox(tvitem);
+                            CheckBox chkmaster = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             chkmaster.IsEnabled = false;
                             chkmaster.IsHitTestVisible = true;
 
@@ -1447,7 +1448,7 @@ namespace Ingress.systemsetting
 
                             foreach (TreeViewItem childtvitem in tvitem.Items)
                             {
-                                CheckBox chk = ControlInvoker.GetCheckBox(childtvitem);
+                                CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(childtvitem);
                                 chk.IsHitTestVisible = true;
 
                                 if (((object[])childtvitem.Tag)[1].ToString() != "Enabled")
@@ -1475,12 +1476,12 @@ namespace Ingress.systemsetting
                         }
                         else
                         {
-                            CheckBox chkmaster = ControlInvoker.GetCheckBox(tvitem);
+                            CheckBox chkmaster = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                             chkmaster.IsHitTestVisible = true;
 
                             foreach (TreeViewItem childtvitem in tvitem.Items)
                             {
-                                CheckBox chk = ControlInvoker.GetCheckBox(childtvitem);
+                                CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(childtvitem);
                                 chk.IsHitTestVisible = true;
                             }
                         }
@@ -1491,13 +1492,13 @@ namespace Ingress.systemsetting
                     ItemCollection tvitems = treeView.Items;
                     foreach (TreeViewItem tvitem in tvitems)
                     {
-                        CheckBox chkmaster = ControlInvoker.GetCheckBox(tvitem);
+                        CheckBox chkmaster = Ingress.Classes.TreeViewControlHelper.GetCheckBox(tvitem);
                         chkmaster.IsEnabled = true;
                         chkmaster.IsHitTestVisible = true;
 
                         foreach (TreeViewItem childtvitem in tvitem.Items)
                         {
-                            CheckBox chk = ControlInvoker.GetCheckBox(childtvitem);
+                            CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(childtvitem);
                             chk.IsHitTestVisible = true;
 
                             if (((object[])childtvitem.Tag)[1].ToString() == "Enabled")
@@ -1717,7 +1718,7 @@ namespace Ingress.systemsetting
         {
             try
             {
-                TreeViewItem item = ControlInvoker.FindTreeViewItem((DependencyObject)sender);
+                TreeViewItem item = Ingress.Defines.FindTreeViewItem((DependencyObject)sender);
 
                 if (item != null)
                 {

@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Ingress.systemsetting.manage;
-using Ingress.systemsetting.milestone;
 using AppLib.lib;
 using AppLib.IngressLib;
 using System.Data.SqlClient;
@@ -265,7 +263,7 @@ namespace Ingress.systemsetting
         private void treeView_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
             this.Cursor = Cursors.Wait;
-            TreeViewItem item = UIHelper.VisualUpwardSearch(e.OriginalSource as DependencyObject);
+            TreeViewItem item = clsFuncs.VisualUpwardSearch(e.OriginalSource as DependencyObject);
             if (item != null)
             {
                 MainWindow.itemSelected = item;

@@ -5,10 +5,12 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
+using IngressLib = AppLib.IngressLib;
 
 
 namespace Ingress.systemsetting
 {
+    using lib = AppLib.lib;
     public partial class wSystem_Alarm_Push : DevExpress.Xpf.Core.DXWindow
     {
         DataTable dtTemp;
@@ -185,7 +187,7 @@ namespace Ingress.systemsetting
         /// </summary>
         protected void SetHeaderChecked(bool status)
         {
-            grdRecipient.Columns[0].HeaderTemplate = lib.clsFuncs.SetGridCheckAllHeaderTemplate(status, this.Header_Checked);
+            grdRecipient.Columns[0].HeaderTemplate = Ingress.Classes.TreeViewControlHelper.CreateCheckTemplate(status, this.Header_Checked);
         }
 
         protected void SetControlCheckStatus(bool status)
@@ -270,7 +272,7 @@ namespace Ingress.systemsetting
                                     // recipients when the dialog opened.
                                     DataRow[] dv = dtDefault.Select("UserID = '" + recipientCode + "'");
                                     if (dv.Length == 0)
-                                        lib.clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SendAlarmPush_Tag.ToString(), Resources.SendAlarmPush_Tag, MainWindow.strUserID.ToString(), ((object[])MainWindow.mnubar.Tag)[1].ToString(), Resources.ADD_Tag, Resources.UserPriorityID + strPriority, Resources.UserID_Tag, Remark, "", Resources.NewValue_Tag);
+                                        lib.clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SendAlarmPush_Tag.ToString(), Resources.SendAlarmPush_Tag, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Resources.ADD_Tag, Resources.UserPriorityID + strPriority, Resources.UserID_Tag, Remark, "", Resources.NewValue_Tag);
                                 }
                             }
                         }
@@ -291,7 +293,7 @@ namespace Ingress.systemsetting
 
                                     DataRow[] dr = dtDefault.Select("UserID = '" + dv["UserID"].ToString() + "'");
                                     if (dr.Length == 0)
-                                        lib.clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SendAlarmPush_Tag.ToString(), Resources.SendAlarmPush_Tag, MainWindow.strUserID.ToString(), ((object[])MainWindow.mnubar.Tag)[1].ToString(), Resources.ADD_Tag, Resources.UserPriorityID + strPriority, Resources.UserID_Tag, dv["Remark"].ToString(), "", Resources.NewValue_Tag);
+                                        lib.clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SendAlarmPush_Tag.ToString(), Resources.SendAlarmPush_Tag, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Resources.ADD_Tag, Resources.UserPriorityID + strPriority, Resources.UserID_Tag, dv["Remark"].ToString(), "", Resources.NewValue_Tag);
                                 }
                             }
                         }
@@ -305,7 +307,7 @@ namespace Ingress.systemsetting
                         DataRow[] dv = dt.Select("UserID = '" + dr["UserID"].ToString() + "'");
                         if (dv.Length == 0)
                         {
-                            lib.clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SendAlarmPush_Tag.ToString(), Resources.SendAlarmPush_Tag, MainWindow.strUserID.ToString(), ((object[])MainWindow.mnubar.Tag)[1].ToString(), Resources.DELETE_Tag, Resources.UserPriorityID + strPriority, Resources.UserID_Tag, dr[1].ToString(), "", Resources.OldValue_Tag);
+                            lib.clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SendAlarmPush_Tag.ToString(), Resources.SendAlarmPush_Tag, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Resources.DELETE_Tag, Resources.UserPriorityID + strPriority, Resources.UserID_Tag, dr[1].ToString(), "", Resources.OldValue_Tag);
                         }
                     }
                     DialogResult = true;
@@ -393,7 +395,7 @@ namespace Ingress.systemsetting
         {
             try
             {
-                grdRecipient.Columns[0].HeaderTemplate = lib.clsFuncs.SetViewCheckAllHeaderTemplate(status, this.Header_Checked);
+                grdRecipient.Columns[0].HeaderTemplate = Ingress.Classes.TreeViewControlHelper.CreateCheckTemplate(status, this.Header_Checked);
             }
             catch (Exception ex)
             {
