@@ -6,3 +6,9 @@ ALTER TABLE roster ADD COLUMN IF NOT EXISTS OTOnlyAfter VARCHAR(10) NOT NULL DEF
 ALTER TABLE roster ADD COLUMN IF NOT EXISTS OTOnlyAfterIf VARCHAR(10) NOT NULL DEFAULT '';
 ALTER TABLE roster ADD COLUMN IF NOT EXISTS DiffOTOnlyAfter VARCHAR(10) NOT NULL DEFAULT '';
 ALTER TABLE roster ADD COLUMN IF NOT EXISTS DiffOTOnlyAfterIf VARCHAR(10) NOT NULL DEFAULT '';
+
+-- The view of the attendance sheet that each system user opens with (clsSQL.SystemUser_GetSelectedView).
+CREATE TABLE IF NOT EXISTS systemuserview (
+  SystemUserID INT NOT NULL PRIMARY KEY,
+  Functions VARCHAR(500) NOT NULL DEFAULT ''
+);
