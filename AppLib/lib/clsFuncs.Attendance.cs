@@ -214,8 +214,8 @@ namespace AppLib.lib
                 worked += iOut - iIn;
                 lastOut = iOut;
             }
-            int late = firstIn >= 0 && sche.sche_in > 0 ? Math.Max(0, firstIn - sche.sche_in - sche.in_grace.ToInt()) : 0;
-            int early = lastOut >= 0 && sche.sche_out > 0 ? Math.Max(0, sche.sche_out - sche.out_grace.ToInt() - lastOut) : 0;
+            int late = firstIn >= 0 && sche.sche_in > 0 ? Math.Max(0, firstIn - sche.sche_in - sche.in_grace) : 0;
+            int early = lastOut >= 0 && sche.sche_out > 0 ? Math.Max(0, sche.sche_out - sche.out_grace - lastOut) : 0;
             clsSQL.Attn_Sheet_UpdateMultiRecord(sUserID, dDate, day.Table.Columns.Contains("ShiftNo") ? day["ShiftNo"].ToString() : "0",
                 new[] { "WorkTime", "Late", "EarlyOut" }, new[] { HoursMinutes(worked), HoursMinutes(late), HoursMinutes(early) });
         }
