@@ -312,8 +312,8 @@ namespace Ingress.Attendance
                         {
                             // The main window's selection state is set before the item itself is
                             // selected and focused.
-                            MainWindow.SelectedTreeItem = item1;
-                            MainWindow.SelectedItemID = clsCommon.ToInt(strID);
+                            MainWindow.YPMBulAOhq = item1;
+                            MainWindow.KoEB5fXsgN = clsCommon.ToInt(strID);
                             item1.IsSelected = true;
                             item1.Focus();
                             item1.BringIntoView();
@@ -404,14 +404,14 @@ namespace Ingress.Attendance
             {
                 // Cleared first so that no earlier selection stays behind when no tree item
                 // matches.
-                MainWindow.SelectedTreeItem = null;
+                MainWindow.YPMBulAOhq = null;
                 switch (strStatus)
                 {
 
                     case "ATTENDANCEPAYCLASS":
                         // The ID is read from the focused row, which the double-click is expected
                         // to have focused.
-                        treeviewitem = (System.Windows.Controls.TreeViewItem)MainWindow.MainTreeView.Items[1];
+                        treeviewitem = (System.Windows.Controls.TreeViewItem)MainWindow._treeViewObj.Items[1];
                         SelectTreeViewItem(gridControl1.GetFocusedRowCellValue("ID").ToString(), treeviewitem);
                         break;
 
@@ -420,9 +420,9 @@ namespace Ingress.Attendance
                         // When pay classes are shown their branch sits at the top of the tree, so
                         // the schedule branch moves from index 1 to 3.
                         if (SystemSettings.ShowPayClass == "True")
-                            treeviewitem = (System.Windows.Controls.TreeViewItem)MainWindow.MainTreeView.Items[3];
+                            treeviewitem = (System.Windows.Controls.TreeViewItem)MainWindow._treeViewObj.Items[3];
                         else
-                            treeviewitem = (System.Windows.Controls.TreeViewItem)MainWindow.MainTreeView.Items[1];
+                            treeviewitem = (System.Windows.Controls.TreeViewItem)MainWindow._treeViewObj.Items[1];
                         SelectTreeViewItem(gridControl1.GetFocusedRowCellValue("ID").ToString(), treeviewitem);
                         break;
                     case "ATTENDANCEROSTER":
@@ -430,9 +430,9 @@ namespace Ingress.Attendance
                         // The same shift applies to the roster branch, which moves from index 2 to
                         // 4.
                         if (SystemSettings.ShowPayClass == "True")
-                            treeviewitem = (System.Windows.Controls.TreeViewItem)MainWindow.MainTreeView.Items[4];
+                            treeviewitem = (System.Windows.Controls.TreeViewItem)MainWindow._treeViewObj.Items[4];
                         else
-                            treeviewitem = (System.Windows.Controls.TreeViewItem)MainWindow.MainTreeView.Items[2];
+                            treeviewitem = (System.Windows.Controls.TreeViewItem)MainWindow._treeViewObj.Items[2];
                         SelectTreeViewItem(gridControl1.GetFocusedRowCellValue("ID").ToString(), treeviewitem);
                         break;
 
