@@ -9,17 +9,10 @@ using DevExpress.Xpf.Grid;
 using System.Windows.Forms;
 using System.Threading.Tasks;
 using System.Diagnostics;
-using AppForms;
 using AppLib.lib;
 using AppLib.model;
 using AppLib.core;
-using Ingress.Export;
-using Ingress.Export.v1_2;
-using Ingress.wsBAK;
-using Ingress.windows;
-using PELDEVEX.Classes;
 using Microsoft.Win32;
-using DevExpress.Xpf.Grid.GroupSummaryEditor.Native;
 using CheckEdit = DevExpress.Xpf.Editors.CheckEdit;
 using ProgressBarEdit = DevExpress.Xpf.Editors.ProgressBarEdit;
 using AppLib.Data;
@@ -243,7 +236,7 @@ namespace Ingress.Attendance
 
                     using (DataTable dtAttnList = AppLib.lib.clsSQL.Attn_Get(row["userid"].ToString(), clsCommon.ToDateTime(row["dDate"].ToString()), clsCommon.ToDateTime(row["dDate"].ToString())))
                     {
-                        AppLib.lib.clsFuncs.ReCalculateAttendanceSheet(rawAttnTable, dtRosterTotalShift, dtWorkCode, dtAttnList, dtHoliday, row["userid"].ToString(), clsCommon.ToDateTime(row["dDate"].ToString()), arrPrevious, blAllowNDL, true);
+                        AppLib.lib.clsFuncs.ReCalculateAttendanceSheet(rawAttnTable, dtRosterTotalShift, dtWorkCode, dtAttnList, dtHoliday, row["userid"].ToString(), clsCommon.ToDateTime(row["dDate"].ToString()), arrPrevious, blAllowNDL);
                     }
                 }
 

@@ -9,7 +9,6 @@ using AppLib.lib;
 using DevExpress.Data;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.Native;
 using Ingress.Attendance.Payroll;
 using Ingress.reports.scheduler;
 using MessageBoxResult = System.Windows.MessageBoxResult;
@@ -32,7 +31,7 @@ namespace Ingress.Attendance
                 // Clicks can land on a child visual of the tree item, so the search walks up to
                 // the owning item; null means the click was outside any item and selection is left
                 // as it was.
-                var item = lib.clsFuncs.VisualUpwardSearch(e.OriginalSource as DependencyObject);
+                var item = AppLib.lib.clsFuncs.VisualUpwardSearch(e.OriginalSource as DependencyObject);
 
                 if (item != null)
                 {
