@@ -543,7 +543,7 @@ namespace Ingress.Device
                         // overwrite that row first.
                         ReloadSelectedItem();
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Update Device Group", this.GetParentItemID().ToString(), this.aYk15LRyjZo.Rows[0]["sName"].ToString(), Common.STR_EMPTY, this.aYk15LRyjZo.Rows[0]["DeviceGrp"].ToString(), cboDeviceGrp.EditValue.ToString(),
-                            Common.ACTION_BY + MainWindow.LoginUser + " (" + MainWindow.LoginID + ")");
+                            Common.ACTION_BY + AppLib.IngressLib.SystemSettings.SystemUserName + " (" + AppLib.IngressLib.SystemSettings.ServiceLoginID + ")");
                         return true;
                     }
                 }
@@ -572,7 +572,7 @@ namespace Ingress.Device
                     ReloadSelectedItem();
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Update Device Name", this.GetParentItemID().ToString(), this.aYk15LRyjZo.Rows[0][clsConst.Column_Name].ToString(), Common.STR_EMPTY,
                         this.aYk15LRyjZo.Rows[0][clsConst.Column_Name].ToString(), this.txtName.Text.Trim(),
-                        Common.ACTION_BY + MainWindow.LoginUser + " (" + MainWindow.LoginID + ")");
+                        Common.ACTION_BY + AppLib.IngressLib.SystemSettings.SystemUserName + " (" + AppLib.IngressLib.SystemSettings.ServiceLoginID + ")");
 
                     return true;
                 }

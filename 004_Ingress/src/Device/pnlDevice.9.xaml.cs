@@ -68,15 +68,15 @@ namespace Ingress.Device
                     }
                     else {
                         // Standalone
-                        using (DataTable dtSA = clsFuncs.GetStandAloneTransactionByDevice(MainWindow.SelectedDeviceID.ToString(), DateFrom, DateTo)) {
+                        using (DataTable dtSA = clsFuncs.GetStandAloneTransactionByDevice(MainWindow.KoEB5fXsgN.ToString(), DateFrom, DateTo)) {
                             if (dtSA.Rows.Count > 0) dt.Merge(dtSA);
                         }
 
-                        using (DataTable dtEvent = clsFuncs.GetStandAloneDoorEventLogByDevice(MainWindow.SelectedDeviceID.ToString(), DateFrom, DateTo)) {
+                        using (DataTable dtEvent = clsFuncs.GetStandAloneDoorEventLogByDevice(MainWindow.KoEB5fXsgN.ToString(), DateFrom, DateTo)) {
                             if (dtEvent.Rows.Count > 0) dt.Merge(dtEvent);
                         }
 
-                        using (DataTable dtStatus = Function.GetStandAloneStatusByDevice(MainWindow.SelectedDeviceID.ToString(), DateFrom, DateTo)) {
+                        using (DataTable dtStatus = Function.GetStandAloneStatusByDevice(MainWindow.KoEB5fXsgN.ToString(), DateFrom, DateTo)) {
                             if (dtStatus.Rows.Count > 0) dt.Merge(dtStatus);
                         }
 
@@ -421,14 +421,14 @@ namespace Ingress.Device
                 }
                 else {
                     // Device no
-                    return MainWindow.SelectedDeviceID;
+                    return MainWindow.KoEB5fXsgN;
                 }
 
-                return MainWindow.SelectedDeviceID;
+                return MainWindow.KoEB5fXsgN;
             }
             catch {
                 // Device no
-                return MainWindow.SelectedDeviceID;
+                return MainWindow.KoEB5fXsgN;
             }
         }
 

@@ -222,7 +222,7 @@ namespace Ingress.Device
             {
                 // Only the first root item of the device tree is searched. An empty tree throws
                 // here and is logged, and the dialog still closes.
-                var parentNode = (System.Windows.Controls.TreeViewItem)MainWindow.DeviceTreeView.Items[0];
+                var parentNode = (System.Windows.Controls.TreeViewItem)MainWindow._DeviceTreeView.Items[0];
                 LocateNode(sMachineID, parentNode);
             }
             catch (Exception ex)

@@ -355,7 +355,7 @@ namespace Ingress.Door
                     {
                         ((object[])MainWindow.YPMBulAOhq.Tag)[1] = newnode;
 
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.DoorGroup.ToString(), "rename Door group", MainWindow.currentUserID.ToString(), newnode, "oldnode: ", oldName, newnode, "newnode: ");
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.DoorGroup.ToString(), "rename Door group", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), newnode, "oldnode: ", oldName, newnode, "newnode: ");
                     }
                 }
             }
@@ -379,7 +379,7 @@ namespace Ingress.Door
                     {
                         ((object[])MainWindow.YPMBulAOhq.Tag)[1] = newnode;
 
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.DoorGroup.ToString(), "rename Door", MainWindow.currentUserID.ToString(), newnode, "oldnode: ", oldName, newnode, "newnode: ");
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.DoorGroup.ToString(), "rename Door", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), newnode, "oldnode: ", oldName, newnode, "newnode: ");
                     }
                 }
             }
@@ -429,7 +429,7 @@ namespace Ingress.Door
                     if (clsFuncs.UpdatePermenantDoorOpenTimezoneName(id, newnode))
                     {
                         ((object[])MainWindow.YPMBulAOhq.Tag)[1] = newnode;
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.DoorGroup.ToString(), "rename Door Open Timezone", MainWindow.currentUserID.ToString(), newnode, "oldnode: ", oldName, newnode, "newnode: ");
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.DoorGroup.ToString(), "rename Door Open Timezone", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), newnode, "oldnode: ", oldName, newnode, "newnode: ");
                     }
                 }
             }

@@ -53,7 +53,7 @@ namespace Ingress.Door
         public System.Windows.Controls.Grid gCurrentSelectedDoor = null;
 
         /// <summary>
-        /// Key used to find and remove this window in MainWindow.PopupVisualMapList. It is also
+        /// Key used to find and remove this window in MainWindow.gTempListOfVisualMapForm. It is also
         /// compared with MainWindow.CurrentGicComboPanelID.
         /// </summary>
         private string idVisualMap = "";
@@ -107,7 +107,7 @@ namespace Ingress.Door
 
         /// <summary>
         /// Builds the popup for one visual map. If iddoor is non-empty, only that door starts
-        /// blinking. Otherwise every door of this map that has a thread in MainWindow.threadList
+        /// blinking. Otherwise every door of this map that has a thread in MainWindow.lstThreadAlarm
         /// starts blinking. Any exception during construction is swallowed, so the window can open
         /// partly filled.
         /// </summary>
@@ -231,9 +231,9 @@ namespace Ingress.Door
             // The lock is held for the whole loop, so code that takes the same lock cannot change
             // the list mid-iteration. Thread names are door ids. Only doors drawn on this map get
             // a popup thread.
-            lock (MainWindow.threadList)
+            lock (MainWindow.lstThreadAlarm)
             {
-                foreach (Thread th in MainWindow.threadList)
+                foreach (Thread th in MainWindow.lstThreadAlarm)
                 {
                     string id = th.Name;
 
@@ -264,7 +264,7 @@ namespace Ingress.Door
         }
 
         /// <summary>
-        /// Threads are aborted before this window leaves MainWindow.PopupVisualMapList. The break
+        /// Threads are aborted before this window leaves MainWindow.gTempListOfVisualMapForm. The break
         /// is required because removing from a List inside foreach invalidates the enumerator.
         /// </summary>
         private void PopupVisualMap_Closing(object sender, CancelEventArgs e)
@@ -273,11 +273,11 @@ namespace Ingress.Door
             {
                 DisposeObject();
 
-                foreach (PopupVisualMap visualMap in MainWindow.PopupVisualMapList)
+                foreach (PopupVisualMap visualMap in MainWindow.gTempListOfVisualMapForm)
                 {
                     if (visualMap.IdVisualMap == idVisualMap)
                     {
-                        MainWindow.PopupVisualMapList.Remove(visualMap);
+                        MainWindow.gTempListOfVisualMapForm.Remove(visualMap);
                         break;
                     }
                 }
@@ -872,12 +872,12 @@ namespace Ingress.Door
                 {
                     using (DataTable dt = clsFuncs.GetAllDoorUnderVisualMap(idVisualMap))
                     {
-                        for (int i = 0; i <= MainWindow.threadList.Count - 1; i++)
+                        for (int i = 0; i <= MainWindow.lstThreadAlarm.Count - 1; i++)
                         {
-                            if (CheckDoorUnderVisualMap(dt, MainWindow.threadList[i].Name))
+                            if (CheckDoorUnderVisualMap(dt, MainWindow.lstThreadAlarm[i].Name))
                             {
-                                MainWindow.threadList[i].Abort();
-                                MainWindow.threadList.RemoveAt(i);
+                                MainWindow.lstThreadAlarm[i].Abort();
+                                MainWindow.lstThreadAlarm.RemoveAt(i);
                                 // RemoveAt shifts the next thread into index i, and i-- makes the
                                 // loop check that index again. Example: removing at 2 moves the
                                 // former 3 to 2, which is checked next.
@@ -891,7 +891,7 @@ namespace Ingress.Door
                 if (threadAlarmDoor.Count <= 0)
                 {
                     SystemSettings.SoundPriority = 0;
-                    MainWindow.AlarmSoundPlayer.Stop();
+                    MainWindow.gAlertSound_Current.Stop();
                     btnStopAlarm.IsEnabled = false;
                 }
             }
@@ -922,7 +922,7 @@ namespace Ingress.Door
                 if (threadAlarmDoor.Count <= 0)
                 {
                     SystemSettings.SoundPriority = 0;
-                    MainWindow.AlarmSoundPlayer.Stop();
+                    MainWindow.gAlertSound_Current.Stop();
                     btnStopAlarm.IsEnabled = false;
                 }
 
@@ -1141,7 +1141,7 @@ namespace Ingress.Door
 
         protected Boolean CheckThreadExist(String idDoor)
         {
-            foreach (Thread th in MainWindow.threadList)
+            foreach (Thread th in MainWindow.lstThreadAlarm)
             {
                 if (th.Name == idDoor)
                 {
@@ -1591,7 +1591,7 @@ namespace Ingress.Door
         #endregion
 
         /// <summary>
-        /// The window is added to MainWindow.cameraIdList before it is shown. Errors are written to
+        /// The window is added to MainWindow.gTempListOfFloatingWindow before it is shown. Errors are written to
         /// the error log.
         /// </summary>
         protected void NewCameraWinThread(AppLib.model.Camera obj)
@@ -1599,7 +1599,7 @@ namespace Ingress.Door
             try
             {
                 wCamera_live w = new wCamera_live(obj);
-                MainWindow.cameraIdList.Add(w);
+                MainWindow.gTempListOfFloatingWindow.Add(w);
 
                 w.Show();
                 System.Windows.Threading.Dispatcher.Run();

@@ -191,12 +191,12 @@ namespace Ingress.Door
         {
             try
             {
-                // A "C" or "N" node, or any failure, maps to MainWindow.structureID. Otherwise the
+                // A "C" or "N" node, or any failure, maps to MainWindow.KoEB5fXsgN. Otherwise the
                 // parent's Tag[0] is read as an integer ID.
                 if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "C" ||
                     ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "N")
                 {
-                    return MainWindow.structureID;
+                    return MainWindow.KoEB5fXsgN;
                 }
                 else
                 {
@@ -206,7 +206,7 @@ namespace Ingress.Door
             }
             catch
             {
-                return MainWindow.structureID;
+                return MainWindow.KoEB5fXsgN;
             }
         }
 

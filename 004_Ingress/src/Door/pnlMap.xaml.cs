@@ -1528,7 +1528,7 @@ namespace Ingress.Door
                             }
                         }
                         IngressLib.SystemSettings.SoundPriority = 0;
-                        MainWindow.objAlarmPlayer.Stop();
+                        MainWindow.gAlertSound_Current.Stop();
                         SetMouseEvent(false);
                         ShowControlEnableState_OnAlarm(false);
                     }
@@ -1559,7 +1559,7 @@ namespace Ingress.Door
                             if (CheckIsThisVisualMapStillAlarming(dtDoor) == false)
                             {
                                 IngressLib.SystemSettings.SoundPriority = 0;
-                                MainWindow.objAlarmPlayer.Stop();
+                                MainWindow.gAlertSound_Current.Stop();
                                 SetMouseEvent(false);
                                 ShowControlEnableState_OnAlarm(false);
                             }
@@ -1626,7 +1626,7 @@ namespace Ingress.Door
                     // character is trimmed first.
                     MainWindow.SendCommandToServer(clsCommon.RemoveLastChar(ret, 1));
                     IngressLib.SystemSettings.SoundPriority = 0;
-                    MainWindow.objAlarmPlayer.Stop();
+                    MainWindow.gAlertSound_Current.Stop();
                     SetMouseEvent(false);
                     ShowControlEnableState_OnAlarm(false);
                 }
@@ -1656,15 +1656,15 @@ namespace Ingress.Door
                         if (CheckIsThisVisualMapStillAlarming(dtDoor) == false)
                         {
                             IngressLib.SystemSettings.SoundPriority = 0;
-                            MainWindow.objAlarmPlayer.Stop();
+                            MainWindow.gAlertSound_Current.Stop();
                             SetMouseEvent(false);
                             ShowControlEnableState_OnAlarm(false);
                         }
                     }
                 }
-                lock (MainWindow.lstPopupVisualMap)
+                lock (MainWindow.gTempListOfVisualMapForm)
                 {
-                    foreach (PopupVisualMap w in MainWindow.lstPopupVisualMap)
+                    foreach (PopupVisualMap w in MainWindow.gTempListOfVisualMapForm)
                     {
                         if (w.IdVisualMap == strVisualMapID)
                         {
@@ -2031,7 +2031,7 @@ namespace Ingress.Door
             {
                 try
                 {
-                    foreach (PopupVisualMap w in MainWindow.lstPopupVisualMap)
+                    foreach (PopupVisualMap w in MainWindow.gTempListOfVisualMapForm)
                     {
                         if (clsCommon.ToInt(w.IdVisualMap) == MainWindow.selectedVisualMapID)
                         {
@@ -2061,9 +2061,9 @@ namespace Ingress.Door
             try
             {
                 PopupVisualMap windowDoorNew = new PopupVisualMap(MainWindow.selectedVisualMapID.ToString(), idDoor.ToString());
-                lock (MainWindow.lstPopupVisualMap)
+                lock (MainWindow.gTempListOfVisualMapForm)
                 {
-                    MainWindow.lstPopupVisualMap.Add(windowDoorNew);
+                    MainWindow.gTempListOfVisualMapForm.Add(windowDoorNew);
                 }
                 windowDoorNew.Show();
                 System.Windows.Threading.Dispatcher.Run();
@@ -2430,7 +2430,7 @@ namespace Ingress.Door
             try
             {
                 Ingress.Monitoring.wCamera_live windowDoorNew = new Ingress.Monitoring.wCamera_live(obj);
-                MainWindow.lstLiveViewWindow.Add(windowDoorNew);
+                MainWindow.gTempListOfFloatingWindow.Add(windowDoorNew);
                 windowDoorNew.Show();
 
                 System.Windows.Threading.Dispatcher.Run();

@@ -1080,25 +1080,25 @@ namespace Ingress.Door
             try
             {
                 // The lock keeps the list from changing while its entries are replaced in place.
-                lock (MainWindow.alarmThread)
+                lock (MainWindow.lstThreadAlarm)
                 {
-                    for (int i = 0; i <= MainWindow.alarmThread.Count - 1; i++)
+                    for (int i = 0; i <= MainWindow.lstThreadAlarm.Count - 1; i++)
                     {
-                        string iddoor = MainWindow.alarmThread[i].Name;
+                        string iddoor = MainWindow.lstThreadAlarm[i].Name;
 
                         // Blink threads are restarted only for doors on the map that was just
                         // loaded. A running thread holds the door Grid it found when it started,
                         // and LoadVisualMap has just removed that Grid and built a new one.
                         if (clsFuncs.GetVisualMapIDByDoorID(iddoor).ToString().Equals(idVisualMap))
                         {
-                            MainWindow.alarmThread[i].Abort();
+                            MainWindow.lstThreadAlarm[i].Abort();
                             // The new thread keeps the door ID as its Name, because this loop
                             // matches threads to doors by Name.
-                            MainWindow.alarmThread[i] = new Thread(new ParameterizedThreadStart(AlarmControl));
-                            MainWindow.alarmThread[i].SetApartmentState(ApartmentState.STA);
-                            MainWindow.alarmThread[i].IsBackground = true;
-                            MainWindow.alarmThread[i].Name = iddoor;
-                            MainWindow.alarmThread[i].Start(iddoor);
+                            MainWindow.lstThreadAlarm[i] = new Thread(new ParameterizedThreadStart(AlarmControl));
+                            MainWindow.lstThreadAlarm[i].SetApartmentState(ApartmentState.STA);
+                            MainWindow.lstThreadAlarm[i].IsBackground = true;
+                            MainWindow.lstThreadAlarm[i].Name = iddoor;
+                            MainWindow.lstThreadAlarm[i].Start(iddoor);
                         }
                     }
                 }

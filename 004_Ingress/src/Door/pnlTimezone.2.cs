@@ -32,7 +32,7 @@ namespace Ingress.Door
             {
                 if (clsFuncs.UpdatePermenantDoorOpenTimezoneSettings(itemId, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779120), txtName.Text))
                 {
-                    ((object[])MainWindow.SELECTED_ITEM_virtual.Tag)[1] = txtName.Text.Trim();
+                    ((object[])MainWindow.YPMBulAOhq.Tag)[1] = txtName.Text.Trim();
                     clsFuncs.WriteAuditTrail(Convert.ToString(clsConst.ClientLog_TableName.tbl_PermanentDoorOpenTimezoneSettings), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779132), itemId, oldName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779170), oldName, txtName.Text.Trim(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779182));
                     ReloadSelectedItem();
                 }
@@ -68,7 +68,7 @@ namespace Ingress.Door
         {
             try
             {
-                TreeViewItem tr = MainWindow.SELECTED_ITEM_virtual;
+                TreeViewItem tr = MainWindow.YPMBulAOhq;
                 tr.Header = GENERAL_FUNCS.TreeView.CreateHeaderForControlLogo(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779312), txtName.Text.Trim());
                 tr.Tag = new object[]
                 {

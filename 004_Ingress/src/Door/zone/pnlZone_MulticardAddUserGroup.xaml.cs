@@ -708,14 +708,14 @@ namespace Ingress.Door.zone
 
                     if (!status)
 
-                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.Door.ToString(), "WriteAuditTrail", MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.ObjTableName.Tag)[1].ToString(), "Removed Zone A/C Fail Safe User Group wth UserID ", row[0].ToString(), row[1].ToString(), "", "", "", System.Environment.MachineName);
+                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.Door.ToString(), "WriteAuditTrail", MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Removed Zone A/C Fail Safe User Group wth UserID ", row[0].ToString(), row[1].ToString(), "", "", "", System.Environment.MachineName);
 
                 }
 
                 foreach (DataRow row in dtNewUser.Rows)
                 {
 
-                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.Door.ToString(), "WriteAuditTrail", MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.ObjTableName.Tag)[1].ToString(), "Added Zone A/C Fail Safe User Group wth UserID ", row[0].ToString(), row[1].ToString(), "", "", "", System.Environment.MachineName);
+                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.Door.ToString(), "WriteAuditTrail", MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Added Zone A/C Fail Safe User Group wth UserID ", row[0].ToString(), row[1].ToString(), "", "", "", System.Environment.MachineName);
 
                 }
 

@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using DevExpress.Xpf.Docking;
+
+namespace Ingress
+{
+    /// <summary>
+    /// The main window's state that the door and device modules share and that only they use: the
+    /// panels they show their screens in, the module trees, and the tree nodes and IDs they keep
+    /// between screens.
+    /// </summary>
+    public partial class MainWindow
+    {
+        private static MainWindow Current => Application.Current.MainWindow as MainWindow;
+
+        // The module panel (the module's tree) and the details panel beside it.
+        internal static LayoutPanel ActiveContentItem => Current.Tool;
+        internal static LayoutPanel MainContentPanel => Current.Tool;
+        internal static LayoutPanel deviceControlItem => Current.Tool;
+        internal static LayoutPanel dknMngmt => Current.Tool;
+        internal static LayoutPanel dockItem_DeviceManagement => Current.Tool;
+        internal static LayoutPanel CP_Content => Current.Tool1;
+        internal static LayoutPanel dciRightPanel => Current.Tool1;
+        internal static LayoutPanel dckDoor => Current.Tool1;
+        internal static LayoutPanel cdTimeZone => Current.Tool1;
+        internal static LayoutPanel pnlDetails => Current.Tool1;
+        internal static LayoutPanel windowDocumentDevice => Current.Tool1;
+        internal static LayoutPanel wkcContainer => Current.Tool1;
+        internal static LayoutPanel pnlMap => Current.Tool1;
+
+        // The module trees.
+        internal static TreeView trvDoor => Current.objDoorManagement.treeView;
+        internal static TreeView tvMain => Current.objDeviceManagement.treeView;
+        internal static TreeView tvLeft => Current.objDeviceManagement.treeView;
+        internal static TreeView tviRoot => Current.objDeviceManagement.treeView;
+        internal static TreeView Trv_General => objMonitorManagement.MonitorTreeView;
+        internal static TreeView selected_treeview;
+
+        // The nodes and IDs kept between screens.
+        internal static TreeViewItem trNode, selDeviceGroup, objOldSelectedTreeNode, trvDoor_CurrentMaterial, tviParent, tvTree, tvDeviceInZone, pnlVisualMapDoor_TreeNode;
+        internal static int trNodeID, selDeviceGroupID, StructureRootID, SelectedDeviceId, idDevice, SelectedDoorId, SelectedMachineID, iZoneID, nTVID, nowSelectedDoorGroupID, pnlMap_SelectedID, selectedVisualMapID;
+        internal static string selDeviceGroupIDString, currentParentFilterID;
+        internal static object trvDoor_CurrentTreeTag;
+
+        // The alarm threads of the doors shown on the visual maps (each named by its door's ID).
+        internal static List<Thread> lstThreadAlarm = new List<Thread>();
+    }
+}
