@@ -49,6 +49,12 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("DELETE FROM systemeventpush WHERE Priority = @priority", Params("@priority", clsCommon.ToInt(sPriority)));
         }
 
+        /// <summary>The text of a numbered key in the chosen language; the key itself when no language has it.</summary>
+        public static string PopulateMultilangual(int iKey)
+        {
+            return PopulateMultilangual(iKey.ToString());
+        }
+
         /// <summary>The e-mail recipients (RecipientID) of the alarms of an event priority.</summary>
         public static DataTable GetSystemEventEmailRecipientByPriority(string sPriority)
         {
