@@ -1,6 +1,7 @@
 using AppLib;
 using AppLib.Data;
 using AppLib.Data.api;
+using TreeViewHelpers;
 using AppLib.IngressLib;
 using AppLib.lib;
 using System;

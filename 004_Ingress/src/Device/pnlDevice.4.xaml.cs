@@ -542,7 +542,7 @@ namespace Ingress.Device
                         // logged is still read from row 0, and this assumes the reload does not
                         // overwrite that row first.
                         ReloadSelectedItem();
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Update Device Group", this.GetParentItemID().ToString(), this.aYk15LRyjZo.Rows[0]["sName"].ToString(), Common.STR_EMPTY, this.aYk15LRyjZo.Rows[0]["DeviceGrp"].ToString(), cboDeviceGrp.EditValue.ToString(),
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Update Device Group", this.GetParentItemID().ToString(), this.aYk15LRyjZo.Rows[0]["sName"].ToString(), string.Empty, this.aYk15LRyjZo.Rows[0]["DeviceGrp"].ToString(), cboDeviceGrp.EditValue.ToString(),
                             Common.ACTION_BY + AppLib.IngressLib.SystemSettings.SystemUserName + " (" + AppLib.IngressLib.SystemSettings.ServiceLoginID + ")");
                         return true;
                     }
@@ -570,7 +570,7 @@ namespace Ingress.Device
                 if (clsFuncs.UpdateDeviceNameByIDDevice(this.txtName.Text.Trim(), this.GetParentItemID().ToString()))
                 {
                     ReloadSelectedItem();
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Update Device Name", this.GetParentItemID().ToString(), this.aYk15LRyjZo.Rows[0][clsConst.Column_Name].ToString(), Common.STR_EMPTY,
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Update Device Name", this.GetParentItemID().ToString(), this.aYk15LRyjZo.Rows[0][clsConst.Column_Name].ToString(), string.Empty,
                         this.aYk15LRyjZo.Rows[0][clsConst.Column_Name].ToString(), this.txtName.Text.Trim(),
                         Common.ACTION_BY + AppLib.IngressLib.SystemSettings.SystemUserName + " (" + AppLib.IngressLib.SystemSettings.ServiceLoginID + ")");
 

@@ -15,6 +15,7 @@ using AppLib.lib;
 using AppLib.core;
 using AppLib.Data;
 using AppLib.Data.api;
+using TreeViewHelpers;
 
 using VideoOS.Platform;
 

@@ -113,7 +113,7 @@ namespace Ingress.Device
 
             //Add parent node
             TreeViewItem parent = new TreeViewItem();
-            parent.Header = Common.BuildHeader("true,check_all_item", sMsg, true, new RoutedEventHandler(SelectDeselectAllItem));
+            parent.Header = TreeViewHelpers.ControlInvoker.CreateHeader("true,check_all_item", sMsg, true, new RoutedEventHandler(SelectDeselectAllItem));
             // The tag layout is DeviceID, name, updated flag and node kind. Index 3 ("parent" or
             // "child_item") is what SelectDeselectAllChildItem uses to tell the root from a
             // terminal.
@@ -160,11 +160,11 @@ namespace Ingress.Device
                     {
                         // A node is selectable only when the device is available and passes the
                         // brand rule. Otherwise it is built with a disabled checkbox.
-                        subnode.Header = Common.BuildHeader("true,child_item", drSMSTerminal["DeviceName"].ToString(), true, new RoutedEventHandler(SelectDeselectAllItem));
+                        subnode.Header = TreeViewHelpers.ControlInvoker.CreateHeader("true,child_item", drSMSTerminal["DeviceName"].ToString(), true, new RoutedEventHandler(SelectDeselectAllItem));
                     }
                     else
                     {
-                        subnode.Header = Common.BuildHeader("false,child_item", drSMSTerminal["DeviceName"].ToString(), false, new RoutedEventHandler(SelectDeselectAllItem));
+                        subnode.Header = TreeViewHelpers.ControlInvoker.CreateHeader("false,child_item", drSMSTerminal["DeviceName"].ToString(), false, new RoutedEventHandler(SelectDeselectAllItem));
                     }
                     subnode.Tag = new object[4]
                     {
@@ -220,7 +220,7 @@ namespace Ingress.Device
                 {
                     foreach (TreeViewItem item in parent.Items)
                     {
-                        CheckBox chkSub = Common.GetTreeViewItemCheckBox(item);
+                        CheckBox chkSub = TreeViewHelpers.ControlInvoker.GetCheckBox_OrNull(item);
                         // Ticking "check all" skips disabled terminals, so unavailable devices are
                         // never selected.
                         if (chkSub.IsEnabled)
@@ -236,7 +236,7 @@ namespace Ingress.Device
                 {
                     foreach (TreeViewItem item in parent.Items)
                     {
-                        Common.SetTreeViewItemCheckboxValue(item, false);
+                        TreeViewHelpers.ControlInvoker.SetCheckBoxStatus(item, false);
                     }
                 }
             }
@@ -249,7 +249,7 @@ namespace Ingress.Device
                     bool bIsAllChecked = true;
                     foreach (TreeViewItem item in nodeParent.Items)
                     {
-                        CheckBox chkSub = Common.GetTreeViewItemCheckBox(item);
+                        CheckBox chkSub = TreeViewHelpers.ControlInvoker.GetCheckBox_OrNull(item);
                         // Disabled children are ignored, so "check all" becomes ticked once every
                         // enabled child is ticked.
                         if (chkSub.IsEnabled && chkSub.IsChecked == false)
@@ -259,18 +259,18 @@ namespace Ingress.Device
                         }
                     }
                     // The same helper ticks or clears the root checkbox to match the children.
-                    Common.SetTreeViewItemCheckboxValue(nodeParent, bIsAllChecked);
+                    TreeViewHelpers.ControlInvoker.SetCheckBoxStatus(nodeParent, bIsAllChecked);
                 }
                 else
                 {
                     // Unticking any child always clears "check all".
-                    Common.SetTreeViewItemCheckboxValue(nodeParent, false);
+                    TreeViewHelpers.ControlInvoker.SetCheckBoxStatus(nodeParent, false);
                 }
 
                 //Enable OK Button
                 foreach (TreeViewItem item in nodeParent.Items)
                 {
-                    if (Common.IsTreeViewItemChecked(item))
+                    if (TreeViewHelpers.ControlInvoker.IsCheckBoxChecked(item))
                     {
                         btnOK.IsEnabled = true;
                         break;
@@ -399,11 +399,11 @@ namespace Ingress.Device
                         TreeViewItem rootNode = treeView.Items[0] as TreeViewItem;
                         foreach (TreeViewItem subNode in rootNode.Items)
                         {
-                            if (Common.IsTreeViewItemChecked(subNode))
+                            if (TreeViewHelpers.ControlInvoker.IsCheckBoxChecked(subNode))
                             {
-                                ProgressBarEdit prgBar = Common.GetTreeViewItemProgressBar(subNode);
+                                ProgressBarEdit prgBar = TreeViewHelpers.ControlInvoker.GetProgressBarEdit_OrNull(subNode);
                                 object[] objTag = subNode.Tag as object[];
-                                Image imgInfo = Common.GetTreeViewItemImage(subNode);
+                                Image imgInfo = TreeViewHelpers.ControlInvoker.GetImageInformation_OrNull(subNode);
                                 // Hides the info image left from a previous run until this run
                                 // writes a new log.
                                 imgInfo.Visibility = Visibility.Collapsed; //hide info image first
@@ -416,7 +416,7 @@ namespace Ingress.Device
                             {
                                 // In theme mode, only unchecked nodes are collapsed, so checked
                                 // terminals stay visible with their bars.
-                                Common.SetTreeViewItemVisibility(subNode, Visibility.Collapsed);
+                                TreeViewHelpers.ControlInvoker.SetTreeViewItemVisibility(subNode, Visibility.Collapsed);
                             }
                         }
 
@@ -625,12 +625,12 @@ namespace Ingress.Device
                         {
                             // In advertisement mode, every node is collapsed first, whether it is
                             // checked or not.
-                            Common.SetTreeViewItemVisibility(subNode, Visibility.Collapsed);
-                            if (Common.IsTreeViewItemChecked(subNode))
+                            TreeViewHelpers.ControlInvoker.SetTreeViewItemVisibility(subNode, Visibility.Collapsed);
+                            if (TreeViewHelpers.ControlInvoker.IsCheckBoxChecked(subNode))
                             {
-                                ProgressBarEdit prgBar = Common.GetTreeViewItemProgressBar(subNode);
+                                ProgressBarEdit prgBar = TreeViewHelpers.ControlInvoker.GetProgressBarEdit_OrNull(subNode);
                                 object[] objTag = subNode.Tag as object[];
-                                Image imgInfo = Common.GetTreeViewItemImage(subNode);
+                                Image imgInfo = TreeViewHelpers.ControlInvoker.GetImageInformation_OrNull(subNode);
                                 imgInfo.Visibility = Visibility.Collapsed; //hide info image first
                                 var task = Task.Factory.StartNew(() => Thread_StartUploadMultimediaAdvertisement(prgBar, imgInfo, dtData, objTag));
                                 lstTask.Add(task);
@@ -822,11 +822,11 @@ namespace Ingress.Device
                         TreeViewItem rootNode = treeView.Items[0] as TreeViewItem;
                         foreach (TreeViewItem subNode in rootNode.Items)
                         {
-                            if (Common.IsTreeViewItemChecked(subNode))
+                            if (TreeViewHelpers.ControlInvoker.IsCheckBoxChecked(subNode))
                             {
-                                ProgressBarEdit prgBar = Common.GetTreeViewItemProgressBar(subNode);
+                                ProgressBarEdit prgBar = TreeViewHelpers.ControlInvoker.GetProgressBarEdit_OrNull(subNode);
                                 object[] objTag = subNode.Tag as object[];
-                                Image imgInfo = Common.GetTreeViewItemImage(subNode);
+                                Image imgInfo = TreeViewHelpers.ControlInvoker.GetImageInformation_OrNull(subNode);
                                 imgInfo.Visibility = Visibility.Collapsed; //hide info image first
                                 var task = Task.Factory.StartNew(() => Thread_StartRemoveMultimediaAdvertisement(prgBar, imgInfo, dtData, objTag));
                                 lstTask.Add(task);

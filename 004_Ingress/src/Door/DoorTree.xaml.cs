@@ -155,13 +155,13 @@ namespace Ingress.Door
                     case clsDoorType.Type1:
                         // A door that is already placed gets a checkbox in the disabled state, so
                         // it is shown but cannot be picked.
-                        chitem.Header = MainWindow.CreateTreeCheckable("Door1", dr["doorName"].ToString(), true, !bAdded);
+                        chitem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("Door1", dr["doorName"].ToString(), true, !bAdded);
                         break;
                     case clsDoorType.Type2:
-                        chitem.Header = MainWindow.CreateTreeCheckable("Door2", dr["doorName"].ToString(), true, !bAdded);
+                        chitem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("Door2", dr["doorName"].ToString(), true, !bAdded);
                         break;
                     default:
-                        chitem.Header = MainWindow.CreateTreeCheckable("Door3", dr["doorName"].ToString(), true, !bAdded);
+                        chitem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("Door3", dr["doorName"].ToString(), true, !bAdded);
                         break;
                 }
                 chitem.ItemContainerStyle = this.FindResource("TreeViewItemStyle") as Style;
@@ -263,7 +263,7 @@ namespace Ingress.Door
                     if (IsDoorAdded(((object[])item.Tag)[0].ToString()))
                         return;
                 
-                MainWindow.SetCheckBoxChecked(item, check);
+                TreeViewHelpers.ControlInvoker.SetCheckBoxStatus(item, check);
             }
         }
 
@@ -274,19 +274,19 @@ namespace Ingress.Door
 
         private void treeView_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            TreeViewItem item = MainWindow.VisualUpwardSearch<TreeViewItem>(e.OriginalSource as DependencyObject);
+            TreeViewItem item = TreeViewHelpers.ControlInvoker.FindParentControl<TreeViewItem>(e.OriginalSource as DependencyObject);
             if (item != null)
             {
                 if (((object[])item.Tag)[3].ToString() == clsTreeView.Door)
                 {
                     // Clicks on doors whose checkbox is disabled are ignored.
-                    if (MainWindow.GetCheckBoxStatus(item))
+                    if (TreeViewHelpers.ControlInvoker.IsCheckBoxChecked(item))
                     {
                         // Clicking the current door toggles it; clicking another door moves the
                         // single check from the old one to the new one.
                         if (item == LastDoor)
                         {
-                            if (MainWindow.IsCheckBoxChecked(LastDoor))
+                            if (TreeViewHelpers.ControlInvoker.IsCheckBoxChecked(LastDoor))
                             {
                                 SetItemChecked(item, false);
                                 LastDoor = null;
@@ -312,7 +312,7 @@ namespace Ingress.Door
 
         private void treeView_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
-            TreeViewItem item = MainWindow.VisualUpwardSearch<TreeViewItem>(e.OriginalSource as DependencyObject);
+            TreeViewItem item = TreeViewHelpers.ControlInvoker.FindParentControl<TreeViewItem>(e.OriginalSource as DependencyObject);
             if (item != null)
             {
                 // Right-click only moves focus; marking it handled stops the tree's own handling,

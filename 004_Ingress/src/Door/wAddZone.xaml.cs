@@ -25,7 +25,7 @@ namespace Ingress.Door
                 InitializeComponent();
                 LoadDropdownlistZone();
                 PopulateMultilangual();
-                MainWindow.ApplyDarkStyle(this);
+                TreeViewHelpers.ControlInvoker.Apply(this);
             }
             catch { }
         }
