@@ -23,6 +23,7 @@ namespace Ingress.reports
     /// </summary>
     public partial class pnlReport_DeviceUserListing 
     {
+        private const string ClassName = nameof(pnlReport_DeviceUserListing);
         private string sCulture = "";
         private string orderBy = String.Empty;
         private string direction = String.Empty;
@@ -68,8 +69,8 @@ namespace Ingress.reports
                 // Must follow LoadComboBox, because the saved SelectedIndex values need the sort
                 // items to exist.
                 LoadPreviouslyEntered();
-                MainWindow.ReportPanel.Caption = clsFuncs.PopulateMultilangual(clsLanguage.LT_REPORT_DeviceUserListing);
-                MainWindow.ReportPanel.Content = pnl;
+                MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(clsLanguage.LT_REPORT_DeviceUserListing);
+                MainWindow.layoutPanel_Inner.Content = pnl;
             }
             catch
             { }
