@@ -536,27 +536,27 @@ namespace Ingress.Door
                     {
                         case 2:
                             // Monday
-                            Copy_0(_time, pTab);
+                            LoadMondayTimes(_time, pTab);
                             break;
                         case 3:
                             // Tuesday
-                            Copy_1(_time, pTab);
+                            LoadTuesdayTimes(_time, pTab);
                             break;
                         case 4:
                             // Wednesday
-                            Copy_2(_time, pTab);
+                            LoadWednesdayTimes(_time, pTab);
                             break;
                         case 5:
                             // Thursday
-                            Copy_3(_time, pTab);
+                            LoadThursdayTimes(_time, pTab);
                             break;
                         case 6:
                             // Friday
-                            Copy_4(_time, pTab);
+                            LoadFridayTimes(_time, pTab);
                             break;
                         case 7:
                             // Saturday
-                            Copy_5(_time, pTab);
+                            LoadSaturdayTimes(_time, pTab);
                             break;
                     }
                     break;
@@ -581,27 +581,27 @@ namespace Ingress.Door
                     {
                         case 1:
                             // Sunday
-                            Copy_6(_time, pTab);
+                            LoadSundayTimes(_time, pTab);
                             break;
                         case 3:
                             // Tuesday
-                            Copy_1(_time, pTab);
+                            LoadTuesdayTimes(_time, pTab);
                             break;
                         case 4:
                             // Wednesday
-                            Copy_2(_time, pTab);
+                            LoadWednesdayTimes(_time, pTab);
                             break;
                         case 5:
                             // Thursday
-                            Copy_3(_time, pTab);
+                            LoadThursdayTimes(_time, pTab);
                             break;
                         case 6:
                             // Friday
-                            Copy_4(_time, pTab);
+                            LoadFridayTimes(_time, pTab);
                             break;
                         case 7:
                             // Saturday
-                            Copy_5(_time, pTab);
+                            LoadSaturdayTimes(_time, pTab);
                             break;
                     }
                     break;
@@ -626,27 +626,27 @@ namespace Ingress.Door
                     {
                         case 1:
                             // Sunday
-                            Copy_6(_time, pTab);
+                            LoadSundayTimes(_time, pTab);
                             break;
                         case 2:
                             // Monday
-                            Copy_0(_time, pTab);
+                            LoadMondayTimes(_time, pTab);
                             break;
                         case 4:
                             // Wednesday
-                            Copy_2(_time, pTab);
+                            LoadWednesdayTimes(_time, pTab);
                             break;
                         case 5:
                             // Thursday
-                            Copy_3(_time, pTab);
+                            LoadThursdayTimes(_time, pTab);
                             break;
                         case 6:
                             // Friday
-                            Copy_4(_time, pTab);
+                            LoadFridayTimes(_time, pTab);
                             break;
                         case 7:
                             // Saturday
-                            Copy_5(_time, pTab);
+                            LoadSaturdayTimes(_time, pTab);
                             break;
                     }
                     break;
@@ -671,27 +671,27 @@ namespace Ingress.Door
                     {
                         case 1:
                             // Sunday
-                            Copy_6(_time, pTab);
+                            LoadSundayTimes(_time, pTab);
                             break;
                         case 2:
                             // Monday
-                            Copy_0(_time, pTab);
+                            LoadMondayTimes(_time, pTab);
                             break;
                         case 3:
                             // Tuesday
-                            Copy_1(_time, pTab);
+                            LoadTuesdayTimes(_time, pTab);
                             break;
                         case 5:
                             // Thursday
-                            Copy_3(_time, pTab);
+                            LoadThursdayTimes(_time, pTab);
                             break;
                         case 6:
                             // Friday
-                            Copy_4(_time, pTab);
+                            LoadFridayTimes(_time, pTab);
                             break;
                         case 7:
                             // Saturday
-                            Copy_5(_time, pTab);
+                            LoadSaturdayTimes(_time, pTab);
                             break;
                     }
                     break;
@@ -716,27 +716,27 @@ namespace Ingress.Door
                     {
                         case 1:
                             // Sunday
-                            Copy_6(_time, pTab);
+                            LoadSundayTimes(_time, pTab);
                             break;
                         case 2:
                             // Monday
-                            Copy_0(_time, pTab);
+                            LoadMondayTimes(_time, pTab);
                             break;
                         case 3:
                             // Tuesday
-                            Copy_1(_time, pTab);
+                            LoadTuesdayTimes(_time, pTab);
                             break;
                         case 4:
                             // Wednesday
-                            Copy_2(_time, pTab);
+                            LoadWednesdayTimes(_time, pTab);
                             break;
                         case 6:
                             // Friday
-                            Copy_4(_time, pTab);
+                            LoadFridayTimes(_time, pTab);
                             break;
                         case 7:
                             // Saturday
-                            Copy_5(_time, pTab);
+                            LoadSaturdayTimes(_time, pTab);
                             break;
                     }
                     break;
@@ -761,27 +761,27 @@ namespace Ingress.Door
                     {
                         case 1:
                             // Sunday
-                            Copy_6(_time, pTab);
+                            LoadSundayTimes(_time, pTab);
                             break;
                         case 2:
                             // Monday
-                            Copy_0(_time, pTab);
+                            LoadMondayTimes(_time, pTab);
                             break;
                         case 3:
                             // Tuesday
-                            Copy_1(_time, pTab);
+                            LoadTuesdayTimes(_time, pTab);
                             break;
                         case 4:
                             // Wednesday
-                            Copy_2(_time, pTab);
+                            LoadWednesdayTimes(_time, pTab);
                             break;
                         case 5:
                             // Thursday
-                            Copy_3(_time, pTab);
+                            LoadThursdayTimes(_time, pTab);
                             break;
                         case 7:
                             // Saturday
-                            Copy_5(_time, pTab);
+                            LoadSaturdayTimes(_time, pTab);
                             break;
                     }
                     break;
@@ -806,27 +806,27 @@ namespace Ingress.Door
                     {
                         case 1:
                             // Sunday
-                            Copy_6(_time, pTab);
+                            LoadSundayTimes(_time, pTab);
                             break;
                         case 2:
                             // Monday
-                            Copy_0(_time, pTab);
+                            LoadMondayTimes(_time, pTab);
                             break;
                         case 3:
                             // Tuesday
-                            Copy_1(_time, pTab);
+                            LoadTuesdayTimes(_time, pTab);
                             break;
                         case 4:
                             // Wednesday
-                            Copy_2(_time, pTab);
+                            LoadWednesdayTimes(_time, pTab);
                             break;
                         case 5:
                             // Thursday
-                            Copy_3(_time, pTab);
+                            LoadThursdayTimes(_time, pTab);
                             break;
                         case 6:
                             // Friday
-                            Copy_4(_time, pTab);
+                            LoadFridayTimes(_time, pTab);
                             break;
                     }
                     break;

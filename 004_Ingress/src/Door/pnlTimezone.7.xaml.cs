@@ -22,21 +22,21 @@ namespace Ingress.Door
             // Arguments are day, window, trimmed text, a flag and whether the control's name
             // contains an underscore. Handlers come in true/false pairs for the same day and
             // window, so the flag tells apart the two boxes of one window.
-            ApplyControlChanges(1, 2, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(1, 2, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtMinStart1_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 1;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(1, 3, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(1, 3, b.Text.Trim(), true, b.Name.Contains('_'));
 
         }
         private void txtMinStar1t_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 1;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(1, 3, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(1, 3, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
 
@@ -57,40 +57,40 @@ namespace Ingress.Door
             // same way the day 1 handlers set 1.
             editedDay = 2;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(2, 1, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(2, 1, b.Text.Trim(), true, b.Name.Contains('_'));
         }
 
         private void txtChangeDayShift_EditValueChanged_D(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 2;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(2, 1, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(2, 1, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtHourStart1_EditValueChanged_D(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 2;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(2, 2, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(2, 2, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtMinStart1_EditValueChanged_D(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 2;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(2, 2, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(2, 2, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtMinStar1t_EditValueChanged_D(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 2;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(2, 3, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(2, 3, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtChangeDayShift_EditValueChanged_C(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 2;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(2, 3, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(2, 3, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtChangeDayShift_EditValueChanged_B(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
@@ -105,40 +105,40 @@ namespace Ingress.Door
             }
             editedDay = 3;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(3, 1, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(3, 1, b.Text.Trim(), true, b.Name.Contains('_'));
         }
 
         private void txtChangeDayShift_EditValueChanged_A(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 3;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(3, 1, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(3, 1, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtHourStart1_EditValueChanged_A(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 3;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(3, 2, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(3, 2, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtMinStart1_EditValueChanged_A(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 3;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(3, 2, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(3, 2, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtMinStar1t_EditValueChanged_A(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 3;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(3, 3, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(3, 3, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtChangeDayShift_EditValueChanged_A_C(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 3;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(3, 3, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(3, 3, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtChangeDayShift_EditValueChanged_K(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
@@ -152,40 +152,40 @@ namespace Ingress.Door
             }
             editedDay = 4;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(4, 1, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(4, 1, b.Text.Trim(), true, b.Name.Contains('_'));
         }
 
         private void txtChangeDayShift_EditValueChanged_W(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 4;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(4, 1, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(4, 1, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtHourStart1_EditValueChanged_W(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 4;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(4, 2, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(4, 2, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtMinStart1_EditValueChanged_W(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 4;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(4, 2, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(4, 2, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtMinStar1t_EditValueChanged_W(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 4;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(4, 3, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(4, 3, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtChangeDayShift_EditValueChanged_D_E(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 4;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(4, 3, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(4, 3, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtChangeDayShift_EditValueChanged_S(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
@@ -198,40 +198,40 @@ namespace Ingress.Door
             }
             editedDay = 5;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(5, 1, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(5, 1, b.Text.Trim(), true, b.Name.Contains('_'));
         }
 
         private void txtChangeDayShift_EditValueChanged_F(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 5;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(5, 1, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(5, 1, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtHourStart1_EditValueChanged_V(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 5;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(5, 2, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(5, 2, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtMinStart1_EditValueChanged_D_F_G(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 5;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(5, 2, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(5, 2, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtMinStar1t_EditValueChanged_D_F_S(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 5;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(5, 3, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(5, 3, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtChangeDayShift_EditValueChanged_D_E_F(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 5;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(5, 3, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(5, 3, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtChangeDayShift_EditValueChanged_D_D(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
@@ -244,40 +244,40 @@ namespace Ingress.Door
             }
             editedDay = 6;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(6, 1, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(6, 1, b.Text.Trim(), true, b.Name.Contains('_'));
         }
 
         private void txtChangeDayShift_EditValueChanged_D_X(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 6;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(6, 1, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(6, 1, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtHourStart1_EditValueChanged_D_S(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 6;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(6, 2, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(6, 2, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtMinStart1_EditValueChanged_D_Q(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 6;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(6, 2, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(6, 2, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtMinStar1t_EditValueChanged_D_F_D(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 6;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(6, 3, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(6, 3, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtChangeDayShift_EditValueChanged_D_D_F(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 6;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(6, 3, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(6, 3, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtChangeDayShift_EditValueChanged_Q(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
@@ -291,40 +291,40 @@ namespace Ingress.Door
             }
             editedDay = 7;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(7, 1, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(7, 1, b.Text.Trim(), true, b.Name.Contains('_'));
         }
 
         private void txtChangeDayShift_EditValueChanged_C_Q(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 7;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(7, 1, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(7, 1, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtHourStart1_EditValueChanged_OL(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 7;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(7, 2, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(7, 2, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtMinStart1_EditValueChanged_F_D(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 7;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(7, 2, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(7, 2, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         private void txtMinStar1t_EditValueChanged_D_L(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 7;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(7, 3, b.Text.Trim(), true, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(7, 3, b.Text.Trim(), true, b.Name.Contains('_'));
         }
         private void txtChangeDayShift_EditValueChanged_S_O(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             editedDay = 7;
             DevExpress.Xpf.Editors.TextEdit b = sender as DevExpress.Xpf.Editors.TextEdit;
-            ApplyControlChanges(7, 3, b.Text.Trim(), false, b.Name.Contains('_'));
+            SetDoneTimeZoneValue(7, 3, b.Text.Trim(), false, b.Name.Contains('_'));
         }
 
         /// <summary>
@@ -349,7 +349,7 @@ namespace Ingress.Door
             // applied, in the same form the text boxes supply. For example, 30600 gives
             // "08:30:00". The hh part holds only hours within a day, so 86400 formats as
             // "00:00:00" and loses the whole day.
-            ApplyControlChanges(dXTabControl1.SelectedIndex, 1, TimeSpan.FromSeconds(v).ToString("hh\\:mm\\:ss"), true, a.Name.Contains('_'));
+            SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, TimeSpan.FromSeconds(v).ToString("hh\\:mm\\:ss"), true, a.Name.Contains('_'));
         }
         private void sixThumbSlider1_SecondValueChanged(object sender, EventArgs e)
         {
@@ -362,7 +362,7 @@ namespace Ingress.Door
             var v = a.SecondValue;
             // The second thumb is also window 1, with the flag set to false, matching the
             // true/false pairing of the text box handlers.
-            ApplyControlChanges(dXTabControl1.SelectedIndex, 1, TimeSpan.FromSeconds(v).ToString("hh\\:mm\\:ss"), false, a.Name.Contains('_'));
+            SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, TimeSpan.FromSeconds(v).ToString("hh\\:mm\\:ss"), false, a.Name.Contains('_'));
         }
         private void sixThumbSlider1_ThirdValueChanged(object sender, EventArgs e)
         {
@@ -375,7 +375,7 @@ namespace Ingress.Door
             var v = a.ThirdValue;
             // The third thumb opens the pair for window 2 with the flag set to true. Thumb n maps
             // to window (n+1)/2, so for example thumb 3 maps to window 2.
-            ApplyControlChanges(dXTabControl1.SelectedIndex, 2, TimeSpan.FromSeconds(v).ToString("hh\\:mm\\:ss"), true, a.Name.Contains('_'));
+            SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 2, TimeSpan.FromSeconds(v).ToString("hh\\:mm\\:ss"), true, a.Name.Contains('_'));
         }
         #endregion
     }

@@ -32,7 +32,7 @@ namespace Ingress.Door {
 
             // Slot 2 holds the finish time. The last argument is true only for sliders whose name
             // contains an underscore, so the same handler can serve both slider sets on a tab.
-            SetIntervalValue(dXTabControl1.SelectedIndex, 2, finishTime, false, thumb.Name.Contains('_'));
+            SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 2, finishTime, false, thumb.Name.Contains('_'));
 
         }
 
@@ -51,7 +51,7 @@ namespace Ingress.Door {
             // Estimated Time
             string estimateTime = TimeSpan.FromSeconds(Fvalue).ToString(@"hh\:mm\:ss");
 
-            SetIntervalValue(dXTabControl1.SelectedIndex, 3, estimateTime, true, thumb.Name.Contains('_'));
+            SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 3, estimateTime, true, thumb.Name.Contains('_'));
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace Ingress.Door {
             // Estimated Time
             string estimateTime = TimeSpan.FromSeconds(Fvalue).ToString(@"hh\:mm\:ss");
 
-            SetIntervalValue(dXTabControl1.SelectedIndex, 3, estimateTime, false, thumb.Name.Contains('_'));
+            SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 3, estimateTime, false, thumb.Name.Contains('_'));
         }
 
 
@@ -147,8 +147,8 @@ namespace Ingress.Door {
                         aDj1fdy4Ci7 = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(SunStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(SunEndTime1.DisplayText.Trim())}";
                         // The first call writes the start side (true) and the second writes the
                         // end side (false).
-                        SetIntervalValue(1, 1, tf1, true, true);
-                        SetIntervalValue(1, 1, tf2, false, true);
+                        SetDoneTimeZoneValue(1, 1, tf1, true, true);
+                        SetDoneTimeZoneValue(1, 1, tf2, false, true);
                         break;
 
                     case 2: 
@@ -156,8 +156,8 @@ namespace Ingress.Door {
                         this.Tab2_chk2.IsEnabled = this.Tab2_chk3.IsEnabled =
                         chkMonTime2.IsEnabled = chkMonTime3.IsEnabled = false; 
                         rvu1fysCQFu = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(MonStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(MonEndTime1.DisplayText.Trim())}";
-                        SetIntervalValue(2, 1, tf1, true, true);
-                        SetIntervalValue(2, 1, tf2, false, true);
+                        SetDoneTimeZoneValue(2, 1, tf1, true, true);
+                        SetDoneTimeZoneValue(2, 1, tf2, false, true);
                         break;
 
                     case 3: 
@@ -165,8 +165,8 @@ namespace Ingress.Door {
                         this.Tab3_chk2.IsEnabled = this.Tab3_chk3.IsEnabled=
                         chkTueTime2.IsEnabled = chkTueTime3.IsEnabled = false; 
                         W9r1fgVyHlI = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(TueStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(TueEndTime1.DisplayText.Trim())}";
-                        SetIntervalValue(3, 1, tf1, true, true);
-                        SetIntervalValue(3, 1, tf2, false, true);
+                        SetDoneTimeZoneValue(3, 1, tf1, true, true);
+                        SetDoneTimeZoneValue(3, 1, tf2, false, true);
                         break;
 
                     case 4: 
@@ -174,8 +174,8 @@ namespace Ingress.Door {
                         this.Tab4_chk2.IsEnabled= this.Tab4_chk3.IsEnabled=
                         chkWedTime2.IsEnabled = chkWedTime3.IsEnabled = false; 
                         rfl1fXnjo6y = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(WedStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(WedEndTime1.DisplayText.Trim())}";
-                        SetIntervalValue(4, 1, tf1, true, true);
-                        SetIntervalValue(4, 1, tf2, false, true);
+                        SetDoneTimeZoneValue(4, 1, tf1, true, true);
+                        SetDoneTimeZoneValue(4, 1, tf2, false, true);
                         break;
 
                     case 5: 
@@ -183,8 +183,8 @@ namespace Ingress.Door {
                         this.Tab5_chk2.IsEnabled = this.Tab5_chk3.IsEnabled =
                         chkThurTime2.IsEnabled = chkThurTime3.IsEnabled = false; 
                         Dmi1fvd71MQ = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(ThurStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(ThurEndTime1.DisplayText.Trim())}";
-                        SetIntervalValue(5, 1, tf1, true, true);
-                        SetIntervalValue(5, 1, tf2, false, true);
+                        SetDoneTimeZoneValue(5, 1, tf1, true, true);
+                        SetDoneTimeZoneValue(5, 1, tf2, false, true);
                         break;
 
                     case 6: 
@@ -192,8 +192,8 @@ namespace Ingress.Door {
                         this.Tab6_chk2.IsEnabled = this.Tab6_chk3.IsEnabled =
                         chkFriTime2.IsEnabled = chkFriTime3.IsEnabled = false; 
                         S3H1fz1Mp3K = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(FriStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(FriEndTime1.DisplayText.Trim())}";
-                        SetIntervalValue(6, 1, tf1, true, true);
-                        SetIntervalValue(6, 1, tf2, false, true);
+                        SetDoneTimeZoneValue(6, 1, tf1, true, true);
+                        SetDoneTimeZoneValue(6, 1, tf2, false, true);
                         break;
 
                     case 7: 
@@ -201,8 +201,8 @@ namespace Ingress.Door {
                         this.Tab7_chk2.IsEnabled = this.Tab7_chk3.IsEnabled =
                         chkSatTime2.IsEnabled = chkSatTime3.IsEnabled = false; 
                         odB1F0sYm4A = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(SatStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(SatEndTime1.DisplayText.Trim())}";
-                        SetIntervalValue(7, 1, tf1, true, true);
-                        SetIntervalValue(7, 1, tf2, false, true);
+                        SetDoneTimeZoneValue(7, 1, tf1, true, true);
+                        SetDoneTimeZoneValue(7, 1, tf2, false, true);
                         break;
                 }
             }
@@ -237,8 +237,8 @@ namespace Ingress.Door {
                         // The stored 4-character value is converted back to display form before it
                         // is written. As in Save, true is the start side and false is the end
                         // side.
-                        SetIntervalValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
-                        SetIntervalValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate2), false, true);
+                        SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
+                        SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate2), false, true);
                         break;
 
                     case 2:
@@ -246,8 +246,8 @@ namespace Ingress.Door {
                         sDate2 = rvu1fysCQFu.Substring(4, 4);
                         this.Tab2_chk2.IsEnabled = this.Tab2_chk3.IsEnabled =
                             chkMonTime2.IsEnabled = chkMonTime3.IsEnabled =  true; 
-                        SetIntervalValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
-                        SetIntervalValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate2), false, true);
+                        SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
+                        SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate2), false, true);
                         break;
 
                     case 3:
@@ -255,8 +255,8 @@ namespace Ingress.Door {
                         sDate2 = W9r1fgVyHlI.Substring(4, 4);
                         this.Tab3_chk2.IsEnabled = this.Tab3_chk3.IsEnabled =
                             chkTueTime2.IsEnabled = chkTueTime3.IsEnabled =  true; 
-                        SetIntervalValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
-                        SetIntervalValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate2), false, true);
+                        SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
+                        SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate2), false, true);
                         break;
 
                     case 4:
@@ -264,8 +264,8 @@ namespace Ingress.Door {
                         sDate2 = rfl1fXnjo6y.Substring(4, 4);
                         this.Tab4_chk2.IsEnabled = this.Tab4_chk3.IsEnabled = 
                             chkWedTime2.IsEnabled = chkWedTime3.IsEnabled =  true; 
-                        SetIntervalValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
-                        SetIntervalValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate2), false, true);
+                        SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
+                        SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate2), false, true);
                         break;
 
                     case 5:
@@ -273,8 +273,8 @@ namespace Ingress.Door {
                         sDate2 = Dmi1fvd71MQ.Substring(4, 4);
                         this.Tab5_chk2.IsEnabled = this.Tab5_chk3.IsEnabled =
                             chkThurTime2.IsEnabled = chkThurTime3.IsEnabled =  true; 
-                        SetIntervalValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
-                        SetIntervalValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate2), false, true);
+                        SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
+                        SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate2), false, true);
                         break;
 
                     case 6:
@@ -282,8 +282,8 @@ namespace Ingress.Door {
                         sDate2 = S3H1fz1Mp3K.Substring(4, 4);
                         this.Tab6_chk2.IsEnabled = this.Tab6_chk3.IsEnabled =
                             chkFriTime2.IsEnabled = chkFriTime3.IsEnabled =  true; 
-                        SetIntervalValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
-                        SetIntervalValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate2), false, true);
+                        SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
+                        SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate2), false, true);
                         break;
 
                     case 7:
@@ -291,8 +291,8 @@ namespace Ingress.Door {
                         sDate2 = odB1F0sYm4A.Substring(4, 4);
                         this.Tab7_chk2.IsEnabled = this.Tab7_chk3.IsEnabled =
                             chkSatTime2.IsEnabled = chkSatTime3.IsEnabled =  true; 
-                        SetIntervalValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
-                        SetIntervalValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate2), false, true);
+                        SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
+                        SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate2), false, true);
                         break;
                 }
             }

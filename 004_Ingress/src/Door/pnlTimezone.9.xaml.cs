@@ -454,31 +454,31 @@ namespace Ingress.Door
             // and end of window 2, the start of window 3, the checkboxes for windows 2 and 3, and
             // a day name. Days are checked Sunday through Saturday, and the first day that fails
             // ends the method.
-            if (compare(sun_price_diff, sun_price_diff1, sun_price_diff2, sun1_end2, sun2_start2, sun2_end2, sun3_start2, chkSunTime2, chkSunTime3, arrDays[0]) == false)
+            if (CheckTimeRanges(sun_price_diff, sun_price_diff1, sun_price_diff2, sun1_end2, sun2_start2, sun2_end2, sun3_start2, chkSunTime2, chkSunTime3, arrDays[0]) == false)
             {
                 return false;
             }
-            else if (compare(mon_price_diff, mon_price_diff1, mon_price_diff2, mon1_end2, mon2_start2, mon2_end2, mon3_start2, chkMonTime2, chkMonTime3, arrDays[1]) == false)
+            else if (CheckTimeRanges(mon_price_diff, mon_price_diff1, mon_price_diff2, mon1_end2, mon2_start2, mon2_end2, mon3_start2, chkMonTime2, chkMonTime3, arrDays[1]) == false)
             {
                 return false;
             }
-            else if (compare(tue_price_diff, tue_price_diff1, tue_price_diff2, tue1_end2, tue2_start2, tue2_end2, tue3_start2, chkTueTime2, chkTueTime3, arrDays[2]) == false)
+            else if (CheckTimeRanges(tue_price_diff, tue_price_diff1, tue_price_diff2, tue1_end2, tue2_start2, tue2_end2, tue3_start2, chkTueTime2, chkTueTime3, arrDays[2]) == false)
             {
                 return false;
             }
-            else if (compare(wed_price_diff, wed_price_diff1, wed_price_diff2, wed1_end2, wed2_start2, wed2_end2, wed3_start2, chkWedTime2, chkWedTime3, arrDays[3]) == false)
+            else if (CheckTimeRanges(wed_price_diff, wed_price_diff1, wed_price_diff2, wed1_end2, wed2_start2, wed2_end2, wed3_start2, chkWedTime2, chkWedTime3, arrDays[3]) == false)
             {
                 return false;
             }
-            else if (compare(thurs_price_diff, thurs_price_diff1, thurs_price_diff2, thurs1_end2, thurs2_start2, thurs2_end2, thurs3_start2, chkThurTime2, chkThurTime3, arrDays[4]) == false)
+            else if (CheckTimeRanges(thurs_price_diff, thurs_price_diff1, thurs_price_diff2, thurs1_end2, thurs2_start2, thurs2_end2, thurs3_start2, chkThurTime2, chkThurTime3, arrDays[4]) == false)
             {
                 return false;
             }
-            else if (compare(fri_price_diff, fri_price_diff1, fri_price_diff2, fri1_end2, fri2_start2, fri2_end2, fri3_start2, chkFriTime2, chkFriTime3, arrDays[5]) == false)
+            else if (CheckTimeRanges(fri_price_diff, fri_price_diff1, fri_price_diff2, fri1_end2, fri2_start2, fri2_end2, fri3_start2, chkFriTime2, chkFriTime3, arrDays[5]) == false)
             {
                 return false;
             }
-            else if (compare(sat_price_diff, sat_price_diff1, sat_price_diff2, sat1_end2, sat2_start2, sat2_end2, sat3_start2, chkSatTime2, chkSatTime3, arrDays[6]) == false)
+            else if (CheckTimeRanges(sat_price_diff, sat_price_diff1, sat_price_diff2, sat1_end2, sat2_start2, sat2_end2, sat3_start2, chkSatTime2, chkSatTime3, arrDays[6]) == false)
             {
                 return false;
             }

@@ -18,6 +18,7 @@ namespace Ingress.Door
         private string W9r1fgVyHlI, S3H1fz1Mp3K, Dmi1fvd71MQ, aDj1fdy4Ci7, odB1F0sYm4A, rfl1fXnjo6y, rvu1fysCQFu, FOU1fPaFKHo;
         private string MSh1Fm6SyGy, vwJ1FaaCP1k, Try1FYyfPot;
         private string yv21fsWAn3i, status;
+        private string TZAccString, TZVisitorString, TZTryString, TZHolidayAccess, TZHolidayVisit;
         private DayOfWeek Wrv1FFV0iTp;
         private int lstrTSID;
         private DataTable dtTimezoneDetails;

@@ -1,73 +1,19 @@
 using System;
+using System.Windows;
 using System.Windows.Controls;
+using AppLib.IngressLib;
+using AppLib.lib;
 using DevExpress.Xpf.Editors;
 
 namespace Ingress.Door
 {
     /// <summary>
-    /// The day ranges of pnlTimezone: each day (1 Sunday to 7 Saturday) has up to three ranges,
-    /// shown twice (the week overview's SunStartTime1... and the day tab's Tab1_StartTime1...) and
-    /// on the day tab's slider (thumbs 1-6: range 1 start/end, range 2 start/end, range 3 start/end).
+    /// pnlTimezone's day tabs (1 Sunday to 7 Saturday): copying a day's ranges onto another, the
+    /// no-access box, the week overview's copy buttons, and the edit mode of the panel's controls.
     /// </summary>
     public partial class pnlTimezone : UserControl
     {
         private static readonly string[] arrDayPrefix = { "Sun", "Mon", "Tue", "Wed", "Thur", "Fri", "Sat" };
-
-        /// <summary>The start or end box of a day's range, in the day tab or in the week overview.</summary>
-        private TextEdit GetRangeBox(int day, int range, bool isStart, bool inDayTab)
-        {
-            if (day < 1 || day > 7)
-                return null;
-            string sPart = (isStart ? "StartTime" : "EndTime") + range;
-            return FindName(inDayTab ? "Tab" + day + "_" + sPart : arrDayPrefix[day - 1] + sPart) as TextEdit;
-        }
-
-        /// <summary>Enables or disables a day's range in both views.</summary>
-        private void SetRangeEnabled(int day, int range, bool enabled)
-        {
-            foreach (bool inDayTab in new[] { false, true })
-            {
-                foreach (bool isStart in new[] { true, false })
-                {
-                    TextEdit box = GetRangeBox(day, range, isStart, inDayTab);
-                    if (box != null)
-                        box.IsEnabled = enabled;
-                }
-            }
-        }
-
-        /// <summary>
-        /// A range time changed in one place (a box of the day tab, whose names hold '_', or of the
-        /// week overview, or the slider): the day tab's or overview's other box takes the text, and
-        /// the day's slider thumb follows a box.
-        /// </summary>
-        private void ApplyControlChanges(int day, int range, string text, bool isStart, bool fromDayTab)
-        {
-            TextEdit box = GetRangeBox(day, range, isStart, !fromDayTab);
-            if (box != null && box.Text != text)
-                box.Text = text;
-            TimeSpan time;
-            if (!(FindName("sixThumbSlider" + day) is Access.SixThumbSlider slider) || !TimeSpan.TryParse(text, out time))
-                return;
-            bool wasSuppressed = mp81fAgJAIR;
-            mp81fAgJAIR = true;
-            switch ((range - 1) * 2 + (isStart ? 1 : 2))
-            {
-                case 1: slider.FirstValue = time.TotalSeconds; break;
-                case 2: slider.SecondValue = time.TotalSeconds; break;
-                case 3: slider.ThirdValue = time.TotalSeconds; break;
-                case 4: slider.ForthValue = time.TotalSeconds; break;
-                case 5: slider.FifthValue = time.TotalSeconds; break;
-                case 6: slider.SixthValue = time.TotalSeconds; break;
-            }
-            mp81fAgJAIR = wasSuppressed;
-        }
-
-        /// <summary>The slider's later thumbs (range 2 end, range 3) set their range as the first ones do.</summary>
-        private void SetIntervalValue(int day, int range, string text, bool isStart, bool fromDayTab)
-        {
-            ApplyControlChanges(day, range, text, isStart, fromDayTab);
-        }
 
         /// <summary>Copies the source day's ranges onto the target day (both numbered 1 Sunday to 7 Saturday).</summary>
         private void CheckDaysFromSunday(int sourceDay, int targetDay)
@@ -75,34 +21,87 @@ namespace Ingress.Door
             CopyRanges(targetDay, sourceDay);
         }
 
-        // The copy targets: Copy_0 to Copy_5 are Monday to Saturday, Copy_6 is Sunday.
-        private void Copy_0(TimeController time, int sourceDay) { CopyRangesTo(2, time); }
-        private void Copy_1(TimeController time, int sourceDay) { CopyRangesTo(3, time); }
-        private void Copy_2(TimeController time, int sourceDay) { CopyRangesTo(4, time); }
-        private void Copy_3(TimeController time, int sourceDay) { CopyRangesTo(5, time); }
-        private void Copy_4(TimeController time, int sourceDay) { CopyRangesTo(6, time); }
-        private void Copy_5(TimeController time, int sourceDay) { CopyRangesTo(7, time); }
-        private void Copy_6(TimeController time, int sourceDay) { CopyRangesTo(1, time); }
+        // A day tab's "copy from" buttons, in the order Sun (btnTab2_1), Mon (btnTab1_1) ... Sat (btnTab1_6): the open day takes that day's ranges.
+        private void btnTab2_1_Click(object sender, RoutedEventArgs e) { CopyOntoOpenDay(1); }
+        private void btnTab1_1_Click(object sender, RoutedEventArgs e) { CopyOntoOpenDay(2); }
+        private void btnTab1_2_Click(object sender, RoutedEventArgs e) { CopyOntoOpenDay(3); }
+        private void btnTab1_3_Click(object sender, RoutedEventArgs e) { CopyOntoOpenDay(4); }
+        private void btnTab1_4_Click(object sender, RoutedEventArgs e) { CopyOntoOpenDay(5); }
+        private void btnTab1_5_Click(object sender, RoutedEventArgs e) { CopyOntoOpenDay(6); }
+        private void btnTab1_6_Click(object sender, RoutedEventArgs e) { CopyOntoOpenDay(7); }
 
-        /// <summary>A day takes a snapshot of another day's ranges: times, and ranges 2 and 3 enabled and ticked.</summary>
-        private void CopyRangesTo(int day, TimeController time)
+        private void CopyOntoOpenDay(int sourceDay)
         {
-            string[] arrStart = { time.StartTime_1, time.StartTime_2, time.StartTime_3 };
-            string[] arrEnd = { time.EndTime_1, time.EndTime_2, time.EndTime_3 };
-            for (int range = 1; range <= 3; range++)
+            int targetDay = dXTabControl1.SelectedIndex;
+            if (targetDay >= 1 && targetDay <= 7 && targetDay != sourceDay)
+                CopyRanges(targetDay, sourceDay);
+        }
+
+        // The week overview's copy button of each day: every other day takes that day's ranges.
+        private void btnCSun_Click(object sender, RoutedEventArgs e) { CopyOntoOtherDays(1); }
+        private void btnCMon_Click(object sender, RoutedEventArgs e) { CopyOntoOtherDays(2); }
+        private void btnCTue_Click(object sender, RoutedEventArgs e) { CopyOntoOtherDays(3); }
+        private void btnCWed_Click(object sender, RoutedEventArgs e) { CopyOntoOtherDays(4); }
+        private void btnCThur_Click(object sender, RoutedEventArgs e) { CopyOntoOtherDays(5); }
+        private void btnCFri_Click(object sender, RoutedEventArgs e) { CopyOntoOtherDays(6); }
+        private void btnCSat_Click(object sender, RoutedEventArgs e) { CopyOntoOtherDays(7); }
+
+        private void CopyOntoOtherDays(int sourceDay)
+        {
+            for (int targetDay = 1; targetDay <= 7; targetDay++)
             {
-                foreach (bool inDayTab in new[] { false, true })
-                {
-                    TextEdit box = GetRangeBox(day, range, true, inDayTab);
-                    if (box != null) box.Text = arrStart[range - 1];
-                    box = GetRangeBox(day, range, false, inDayTab);
-                    if (box != null) box.Text = arrEnd[range - 1];
-                }
+                if (targetDay != sourceDay)
+                    CopyRanges(targetDay, sourceDay);
             }
-            SetRangeEnabled(day, 2, time.Range_2_Enabled);
-            SetRangeEnabled(day, 3, time.Range_3_Enabled);
-            if (FindName("chk" + arrDayPrefix[day - 1] + "Time2") is CheckEdit chk2) chk2.IsChecked = time.Range_2_Checked;
-            if (FindName("chk" + arrDayPrefix[day - 1] + "Time3") is CheckEdit chk3) chk3.IsChecked = time.Range_3_Checked;
+        }
+
+        /// <summary>
+        /// The open day's no-access box: ticked, the day's first range becomes the no-access pattern
+        /// (23:59 to 00:00, as Process_1 recognises it) with its thumbs hidden and ranges 2 and 3
+        /// off; unticked (also when a start is typed), the thumbs show again.
+        /// </summary>
+        private void chkTab1_NoAccess_Checked(object sender, RoutedEventArgs e) { SetOpenDayNoAccess(true); }
+        private void chkTab1_NoAccess_Unchecked(object sender, RoutedEventArgs e) { SetOpenDayNoAccess(false); }
+
+        private void SetOpenDayNoAccess(bool noAccess)
+        {
+            int day = dXTabControl1.SelectedIndex;
+            if (bIsLoading || day < 1 || day > 7)
+                return;
+            if (FindName("sixThumbSlider" + day) is Access.SixThumbSlider slider)
+                slider._FirstSlider.Visibility = slider._SecondSlider.Visibility = noAccess ? Visibility.Hidden : Visibility.Visible;
+            if (!noAccess)
+                return;
+            string sStart = Convert.ToDateTime("23:59").ToString(clsFuncs.GetToStringTimeFormat());
+            string sEnd = Convert.ToDateTime("00:00").ToString(clsFuncs.GetToStringTimeFormat());
+            bIsLoading = true;
+            foreach (string sName in new[] { arrDayPrefix[day - 1], "Tab" + day + "_" })
+            {
+                if (FindName(sName + "StartTime1") is TextEdit start) start.Text = sStart;
+                if (FindName(sName + "EndTime1") is TextEdit end) end.Text = sEnd;
+            }
+            bIsLoading = false;
+            chkTime(day, 2, false);
+            chkTime(day, 3, false);
+        }
+
+        /// <summary>The edit mode: the name, the force open/close choice, the day tabs' contents and the apply and cancel buttons.</summary>
+        private void EnableAllControls(bool enabled)
+        {
+            gbBasicInformation.IsEnabled = gridRadioBtn.IsEnabled = enabled;
+            foreach (object item in dXTabControl1.Items)
+            {
+                if (item is ContentControl tab && tab.Content is UIElement content)
+                    content.IsEnabled = enabled;
+            }
+            btnApply.IsEnabled = btnCancel.IsEnabled = enabled;
+        }
+
+        /// <summary>Leaves the edit mode and shows the time zone as stored.</summary>
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            if (L2k1fS274Zy)
+                EditTS_Click(sender, e);
         }
     }
 }

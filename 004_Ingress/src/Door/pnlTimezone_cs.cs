@@ -227,85 +227,85 @@ namespace Ingress.Door
         {
             // Day numbers run 1 (Sunday) to 7 (Saturday). The second argument is the range number,
             // 2 or 3.
-            SetRangeEnabled(1, 2, true);
+            chkTime(1, 2, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkSunTime3_Checked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(1, 3, true);
+            chkTime(1, 3, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkMonTime2_Checked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(2, 2, true);
+            chkTime(2, 2, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkMonTime3_Checked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(2, 3, true);
+            chkTime(2, 3, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkTueTime2_Checked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(3, 2, true);
+            chkTime(3, 2, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkTueTime3_Checked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(3, 3, true);
+            chkTime(3, 3, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkWedTime2_Checked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(4, 2, true);
+            chkTime(4, 2, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkWedTime3_Checked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(4, 3, true);
+            chkTime(4, 3, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkThurTime2_Checked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(5, 2, true);
+            chkTime(5, 2, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkThurTime3_Checked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(5, 3, true);
+            chkTime(5, 3, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkFriTime2_Checked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(6, 2, true);
+            chkTime(6, 2, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkFriTime3_Checked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(6, 3, true);
+            chkTime(6, 3, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkSatTime2_Checked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(7, 2, true);
+            chkTime(7, 2, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkSatTime3_Checked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(7, 3, true);
+            chkTime(7, 3, true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -314,126 +314,126 @@ namespace Ingress.Door
             // Unticking range 2 also clears range 3, so range 3 is never left ticked without range
             // 2. Setting IsChecked here also raises chkSunTime3_Unchecked, which disables range 3
             // a second time.
-            SetRangeEnabled(1, 2, false);
+            chkTime(1, 2, false);
             if (chkSunTime3.IsChecked.GetValueOrDefault() == true)
             {
                 chkSunTime3.IsChecked = false;
-                SetRangeEnabled(1, 3, false);
+                chkTime(1, 3, false);
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkSunTime3_Unchecked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(1, 3, false);
+            chkTime(1, 3, false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkMonTime2_Unchecked(object sender, RoutedEventArgs e)
         {
             // Same cascade as Sunday: dropping range 2 also drops range 3.
-            SetRangeEnabled(2, 2, false);
+            chkTime(2, 2, false);
             if (chkMonTime3.IsChecked.GetValueOrDefault() == true)
             {
                 chkMonTime3.IsChecked = false;
-                SetRangeEnabled(2, 3, false);
+                chkTime(2, 3, false);
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkMonTime3_Unchecked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(2, 3, false);
+            chkTime(2, 3, false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkTueTime2_Unchecked(object sender, RoutedEventArgs e)
         {
             // Same cascade: dropping range 2 also drops range 3.
-            SetRangeEnabled(3, 2, false);
+            chkTime(3, 2, false);
             if (chkTueTime3.IsChecked.GetValueOrDefault() == true)
             {
                 chkTueTime3.IsChecked = false;
-                SetRangeEnabled(3, 3, false);
+                chkTime(3, 3, false);
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkTueTime3_Unchecked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(3, 3, false);
+            chkTime(3, 3, false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkWedTime2_Unchecked(object sender, RoutedEventArgs e)
         {
             // Same cascade: dropping range 2 also drops range 3.
-            SetRangeEnabled(4, 2, false);
+            chkTime(4, 2, false);
             if (chkWedTime3.IsChecked.GetValueOrDefault() == true)
             {
                 chkWedTime3.IsChecked = false;
-                SetRangeEnabled(4, 3, false);
+                chkTime(4, 3, false);
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkWedTime3_Unchecked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(4, 3, false);
+            chkTime(4, 3, false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkThurTime2_Unchecked(object sender, RoutedEventArgs e)
         {
             // Same cascade: dropping range 2 also drops range 3.
-            SetRangeEnabled(5, 2, false);
+            chkTime(5, 2, false);
             if (chkThurTime3.IsChecked.GetValueOrDefault() == true)
             {
                 chkThurTime3.IsChecked = false;
-                SetRangeEnabled(5, 3, false);
+                chkTime(5, 3, false);
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkThurTime3_Unchecked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(5, 3, false);
+            chkTime(5, 3, false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkFriTime2_Unchecked(object sender, RoutedEventArgs e)
         {
             // Same cascade: dropping range 2 also drops range 3.
-            SetRangeEnabled(6, 2, false);
+            chkTime(6, 2, false);
             if (chkFriTime3.IsChecked.GetValueOrDefault() == true)
             {
                 chkFriTime3.IsChecked = false;
-                SetRangeEnabled(6, 3, false);
+                chkTime(6, 3, false);
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkFriTime3_Unchecked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(6, 3, false);
+            chkTime(6, 3, false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkSatTime2_Unchecked(object sender, RoutedEventArgs e)
         {
             // Same cascade: dropping range 2 also drops range 3.
-            SetRangeEnabled(7, 2, false);
+            chkTime(7, 2, false);
             if (chkSatTime3.IsChecked.GetValueOrDefault() == true)
             {
                 chkSatTime3.IsChecked = false;
-                SetRangeEnabled(7, 3, false);
+                chkTime(7, 3, false);
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void chkSatTime3_Unchecked(object sender, RoutedEventArgs e)
         {
-            SetRangeEnabled(7, 3, false);
+            chkTime(7, 3, false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -452,7 +452,7 @@ namespace Ingress.Door
             // An underscore in the editor name tells ApplyTimeText the change came from a TabN_
             // editor rather than the summary row. If sender is not a TextEdit, textEdit is null
             // and this line throws.
-            this.ApplyTimeText(1, 1, textEdit.Text.Trim(), true, textEdit.Name.Contains('_'));
+            this.SetDoneTimeZoneValue(1, 1, textEdit.Text.Trim(), true, textEdit.Name.Contains('_'));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -461,7 +461,7 @@ namespace Ingress.Door
             this.editedDay = 1;
             TextEdit textEdit = sender as TextEdit;
             // true/false selects whether the text is applied as the start or the end of the range.
-            this.ApplyTimeText(1, 1, textEdit.Text.Trim(), false, textEdit.Name.Contains('_'));
+            this.SetDoneTimeZoneValue(1, 1, textEdit.Text.Trim(), false, textEdit.Name.Contains('_'));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -469,7 +469,7 @@ namespace Ingress.Door
         {
             this.editedDay = 1;
             TextEdit textEdit = sender as TextEdit;
-            this.ApplyTimeText(1, 2, textEdit.Text.Trim(), true, textEdit.Name.Contains('_'));
+            this.SetDoneTimeZoneValue(1, 2, textEdit.Text.Trim(), true, textEdit.Name.Contains('_'));
         }
     }
 }
