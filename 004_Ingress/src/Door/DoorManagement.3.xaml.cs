@@ -23,17 +23,17 @@ namespace Ingress.Door
             // through to the generic slave icon and menu.
             if (deviceType == "FPC")
             {
-                node.Header = MainWindow.lib_FuncsManager.ReadDeviceNode("hd_Controller.png", deviceName, false, false);
+                node.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("hd_Controller.png", deviceName, false, false);
                 node.ContextMenu = cmsControllerDevice;
             }
             else if (deviceType == "Keylock")
             {
-                node.Header = MainWindow.lib_FuncsManager.ReadDeviceNode("RFM_Keylock.png", deviceName, false, false);
+                node.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("RFM_Keylock.png", deviceName, false, false);
                 node.ContextMenu = cmsKeylock;
             }
             else
             {
-                node.Header = MainWindow.lib_FuncsManager.ReadDeviceNode("hd_slave.png", deviceName, false, false);
+                node.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("hd_slave.png", deviceName, false, false);
                 node.ContextMenu = cmsDevice;
             }
             parentnode.Items.Add(node);
@@ -45,7 +45,7 @@ namespace Ingress.Door
             // Index 4 is fixed to "Reader", which lets the rename code accept a duplicate reader
             // name instead of rejecting it.
             node.Tag = new object[] { idSlave, slaveName, "-1", "-1", "Reader" };
-            node.Header = MainWindow.lib_FuncsManager.GetDeviceTreeNodeHeader("device_tag.png", slaveName);
+            node.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("device_tag.png", slaveName);
             node.ItemContainerStyle = treeStyle;
 
             // Readers under a controller share the controller's context menu rather than the
@@ -72,7 +72,7 @@ namespace Ingress.Door
                 node.Tag = new object[] { row["Cam_ID"].ToString(), row["Cam_Name"].ToString(), "-1", "-1", row["Server_indx"].ToString() };
                 node.ItemContainerStyle = treeStyle;
                 // The header shows Cam_Note, while the tag keeps Cam_Name.
-                node.Header = MainWindow.lib_FuncsManager.ReadDeviceNode("cctv_concept_black", row["Cam_Note"].ToString(), false, false);
+                node.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("cctv_concept_black", row["Cam_Note"].ToString(), false, false);
                 node.ContextMenu = cmsCCTV;
                 parentNode.Items.Add(node);
             }
@@ -82,7 +82,7 @@ namespace Ingress.Door
         protected void LoadTreeView_TimezoneNode(Style treeStyle)
         {
             TreeViewItem node = new TreeViewItem();
-            node.Header = MainWindow.lib_FuncsManager.GetDeviceTreeNodeHeader("access_timezone.png", Jfb1mpZyvUT);
+            node.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("access_timezone.png", Jfb1mpZyvUT);
             // The group node's id is "-1", so SetCurrentItemInEditMode never lets it be renamed.
             node.Tag = new object[] { "-1", Jfb1mpZyvUT, null, "TimezoneGroup" };
             node.ContextMenu = cmsTimezoneGroup;
@@ -92,7 +92,7 @@ namespace Ingress.Door
 
             // The tooltip count is read from node.Items, so it must come after LoadTimezoneNode
             // has added the children; with no rows it shows zero.
-            MainWindow.lib_FuncsManager.SetTreeNodeToolTip(node, node.Items.Count, "time_zone(s)");
+            node.ToolTip = node.Items.Count + " " + AppLib.lib.clsFuncs.PopulateMultilangual("time_zone(s)");
 
             treeView.Items.Add(node);
             // Expansion is set after the node joins the tree, so it opens showing its loaded
@@ -113,7 +113,7 @@ namespace Ingress.Door
                     if (r["TimezoneType"].ToString() == "Holiday")
                     {
                         TreeViewItem node = new TreeViewItem();
-                        node.Header = MainWindow.lib_FuncsManager.GetDeviceTreeNodeHeader("calendar_exclude_weekend.png", r["DoorOpenTimezoneName"].ToString());
+                        node.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("calendar_exclude_weekend.png", r["DoorOpenTimezoneName"].ToString());
                         // Timezone tags hold id, timezone type, "", then "Timezone".
                         node.Tag = new object[] { r["PermenantDoorOpenTimezone_ID"].ToString(), r["TimezoneType"].ToString(), "", "Timezone" };
                         node.ContextMenu = cmsHolidayTimezone;
@@ -123,7 +123,7 @@ namespace Ingress.Door
                     else
                     {
                         TreeViewItem node = new TreeViewItem();
-                        node.Header = MainWindow.lib_FuncsManager.GetDeviceTreeNodeHeader("access_timezone.png", r["DoorOpenTimezoneName"].ToString());
+                        node.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("access_timezone.png", r["DoorOpenTimezoneName"].ToString());
                         node.Tag = new object[] { r["PermenantDoorOpenTimezone_ID"].ToString(), r["TimezoneType"].ToString(), "", "Timezone" };
                         node.ContextMenu = cmsTimezone;
                         node.ItemContainerStyle = treeStyle;
@@ -220,7 +220,7 @@ namespace Ingress.Door
                             {
                                 // Names are trimmed before the duplicate check and the save, so "A
                                 // " and "A" count as the same name.
-                                if (!MainWindow.lib_FuncsManager.IsTreeNodeDuplicate(MainWindow.YPMBulAOhq, txt.Text.Trim()))
+                                if (TreeViewHelpers.ControlInvoker.IsDuplicate_IsTreeView(MainWindow.YPMBulAOhq, txt.Text.Trim()))
                                 {
                                     string newName = txt.Text.Trim();
                                     string deviceTypeTemp = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
@@ -248,7 +248,7 @@ namespace Ingress.Door
                                     if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.TreeNodeType_Holidays)
                                     {
                                         txtblockName.Text = txt.Text.Trim();
-                                        MainWindow.lib_FuncsManager.UpdateTreeViewNodeName(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString(), txt.Text.Trim(), false);
+                                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString(), txt.Text.Trim(), false);
                                     }
 
                                     else
@@ -286,7 +286,7 @@ namespace Ingress.Door
                                         if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.TreeNodeType_Holidays)
                                         {
                                             txtblockName.Text = originalName;
-                                            MainWindow.lib_FuncsManager.UpdateTreeViewNodeName(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString(), originalName, false);
+                                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString(), originalName, false);
                                         }
                                         else
                                             txtblockName.Text = originalName;
@@ -302,7 +302,7 @@ namespace Ingress.Door
                                 if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.TreeNodeType_Holidays)
                                 {
                                     txtblockName.Text = originalName;
-                                    MainWindow.lib_FuncsManager.UpdateTreeViewNodeName(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString(), originalName, false);
+                                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString(), originalName, false);
                                 }
                                 else
                                     txtblockName.Text = originalName;
@@ -314,7 +314,7 @@ namespace Ingress.Door
                                 if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.TreeNodeType_Holidays)
                                 {
                                     txtblockName.Text = originalName;
-                                    MainWindow.lib_FuncsManager.UpdateTreeViewNodeName(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString(), originalName, false);
+                                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString(), originalName, false);
                                 }
                                 else
                                     txtblockName.Text = originalName;
