@@ -103,5 +103,11 @@ namespace Ingress.Door
             if (L2k1fS274Zy)
                 EditTS_Click(sender, e);
         }
+        /// <summary>Brings the day's slider (its time line) up to date with the values just set.</summary>
+        private void UpdateDayTimeline(int day)
+        {
+            if (FindName("sixThumbSlider" + day) is Access.SixThumbSlider slider)
+                slider.UpdateLayout();
+        }
     }
 }

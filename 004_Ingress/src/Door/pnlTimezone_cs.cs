@@ -65,7 +65,7 @@ namespace Ingress.Door
             }
             // This runs after all controls are filled, so the day view is refreshed from the final
             // state.
-            UpdateDayView(dayIndex);
+            UpdateDayTimeline(dayIndex);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -104,7 +104,7 @@ namespace Ingress.Door
                 chkSatTime3.IsEnabled = (chkSatTime2.IsEnabled = true);
                 Tab7_chk3.IsEnabled = (Tab7_chk2.IsEnabled = true);
             }
-            UpdateDayView(dayIndex);
+            UpdateDayTimeline(dayIndex);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
