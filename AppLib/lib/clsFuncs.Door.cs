@@ -74,5 +74,10 @@ namespace AppLib.lib
         {
             return clsCommon.SQLGetSingleRecord("SELECT Name FROM timezone WHERE TimeZoneID = @id", Params("@id", clsCommon.ToInt(sTimezoneID))) ?? string.Empty;
         }
+        /// <summary>Writes an error to the log, naming the class of the object that met it.</summary>
+        public static void WriteErrorLog(string strModule, object objSender, string strMethod, string strMsg)
+        {
+            WriteErrorLog(strModule, objSender == null ? string.Empty : objSender.GetType().Name, strMethod, strMsg);
+        }
     }
 }

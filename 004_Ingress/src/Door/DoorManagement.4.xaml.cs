@@ -546,7 +546,7 @@ namespace Ingress.Door
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState()) return;
 
-            PrepareAddNewDoorGroup();
+            EndTreeViewItemEdit();
             try
             {
                 string sNewDoorGroupName = GetAddNewDoorGroupName();

@@ -33,7 +33,7 @@ namespace Ingress.Door
             if (MainWindow.KoEB5fXsgN == 0 || MainWindow.KoEB5fXsgN == -1) //default control none selected
                 return;
 
-            PrepareTreeAction();
+            EndTreeViewItemEdit();
 
             try
             {
@@ -63,7 +63,7 @@ namespace Ingress.Door
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
                 return;
 
-            PrepareTreeAction();
+            EndTreeViewItemEdit();
 
             try
             {
@@ -204,7 +204,7 @@ namespace Ingress.Door
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
                 return;
 
-            PrepareTreeAction();
+            EndTreeViewItemEdit();
 
             try
             {
@@ -312,7 +312,7 @@ namespace Ingress.Door
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
                 return;
 
-            PrepareTreeAction();
+            EndTreeViewItemEdit();
 
             try
             {
@@ -371,7 +371,7 @@ namespace Ingress.Door
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
                 return;
 
-            PrepareTreeAction();
+            EndTreeViewItemEdit();
 
             try
             {
@@ -475,7 +475,7 @@ namespace Ingress.Door
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
                 return;
 
-            PrepareTreeAction();
+            EndTreeViewItemEdit();
 
             try
             {

@@ -16,10 +16,10 @@ namespace Ingress.Door
             // While the shared edit-state flag is set, F2 and Enter are ignored, so they cannot
             // start or commit another rename on top of the one in progress.
             if (AppLib.IngressLib.SystemSettings.IsEditState) return;
-            if (e.Key == Key.F2) SetCurrentItemInEditMode(editMode: true, afterCurrentItem: false);
+            if (e.Key == Key.F2) SetCurrentItemInEditMode(true, false);
             // Enter ends editing and passes afterCurrentItem as true. F2 and the Rename button
             // both pass false.
-            if (e.Key == Key.Return) SetCurrentItemInEditMode(editMode: false, afterCurrentItem: true);
+            if (e.Key == Key.Return) SetCurrentItemInEditMode(false, true);
         }
 
         protected void AddDoorGroup_Click(object sender, RoutedEventArgs e)
@@ -64,7 +64,7 @@ namespace Ingress.Door
 
         protected void Rename_Click(object sender, RoutedEventArgs e)
         {
-            SetCurrentItemInEditMode(editMode: true, afterCurrentItem: false);
+            SetCurrentItemInEditMode(true, false);
         }
 
         protected void Refresh_Click(object sender, RoutedEventArgs e)

@@ -34,7 +34,7 @@ namespace Ingress.Door
             }
 
             // Runs before the confirmation prompt, so it also runs when the user answers No.
-            xqe1FIZT96H();
+            EndTreeViewItemEdit();
 
             try
             {
@@ -371,7 +371,7 @@ namespace Ingress.Door
                 return;
             }
 
-            xqe1FIZT96H();
+            EndTreeViewItemEdit();
 
             try
             {
@@ -501,7 +501,7 @@ namespace Ingress.Door
                 return;
             }
 
-            xqe1FIZT96H();
+            EndTreeViewItemEdit();
 
             try
             {
