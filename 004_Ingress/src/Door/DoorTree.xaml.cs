@@ -66,7 +66,7 @@ namespace Ingress.Door
                 Cursor = System.Windows.Input.Cursors.Wait;
 
                 TreeViewItem titem = new TreeViewItem();
-                titem.Header = MainWindow.CreateTree(clsTreeView.DoorGroupAll, clsFuncs.PopulateMultilangual("DOOR_GROUP_ALL"), false);
+                titem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo(clsTreeView.DoorGroupAll, clsFuncs.PopulateMultilangual("DOOR_GROUP_ALL"), false, true);
                 titem.Tag = new object[] { "0", "0", null, clsTreeView.DoorGroupAll };
                 titem.IsExpanded = true;
                 titem.ItemContainerStyle = this.FindResource("TreeViewItemStyle") as Style;
@@ -93,7 +93,7 @@ namespace Ingress.Door
                                 if (dr.IsNull("ParentID"))
                                 {
                                     TreeViewItem chitem = new TreeViewItem();
-                                    chitem.Header = MainWindow.CreateTree("DoorGroup", dr["doorGroupname"].ToString(), false);
+                                    chitem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("DoorGroup", dr["doorGroupname"].ToString(), false, true);
                                     chitem.Tag = new object[] { dr["doorGroupID"].ToString(), dr["doorGroupname"].ToString(), dr["IconPath"].ToString(), "DoorGroup" };
                                     chitem.IsExpanded = true;
                                     chitem.ItemContainerStyle = this.FindResource("TreeViewParentItemStyle") as Style;
@@ -124,7 +124,7 @@ namespace Ingress.Door
             foreach (DataRow dr in drow.GetChildRows("ParentChild"))
             {
                 TreeViewItem chitem = new TreeViewItem();
-                chitem.Header = MainWindow.CreateTree("DoorGroup", dr["doorGroupname"].ToString(), false);
+                chitem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("DoorGroup", dr["doorGroupname"].ToString(), false, true);
                 chitem.Tag = new object[] { dr["doorGroupID"].ToString(), dr["doorGroupname"].ToString(), dr["IconPath"].ToString(), "DoorGroup" };
                 chitem.IsExpanded = true;
                 chitem.ItemContainerStyle = this.FindResource("TreeViewParentItemStyle") as Style;
