@@ -306,7 +306,7 @@ namespace Ingress.Utilities
                                 d.Port = clsCommon.ToInt(row["PORT"]);
                                 d.CommKey = row["COMM_KEY"].ToString();
                                 d.MachineNo = clsCommon.ToInt(row["MACHINE_NO"]);
-                                d.ComPort = AppLib.lib.clsFuncs.GetDeviceComPortBySerialPort(row["SERIAL_PORT"].ToString());
+                                d.ComPort = AppLib.lib.clsFuncs.GetDeviceComPortBySerialPort(row["SERIAL_PORT"].ToString()).ToString();
                                 d.Baudrate = clsCommon.ToInt(row["BAUDRATE"]);
                                 d.SerialNo = row["SERIAL_NO"].ToString();
                                 d.Model = row["MODEL"].ToString();
@@ -388,7 +388,7 @@ namespace Ingress.Utilities
                                 d.Port = clsCommon.ToInt(row["PORT"]);
                                 d.CommKey = row["COMM_KEY"].ToString();
                                 d.MachineNo = clsCommon.ToInt(row["MACHINE_NO"]);
-                                d.ComPort = AppLib.lib.clsFuncs.GetDeviceComPortBySerialPort(row["SERIAL_PORT"].ToString());
+                                d.ComPort = AppLib.lib.clsFuncs.GetDeviceComPortBySerialPort(row["SERIAL_PORT"].ToString()).ToString();
                                 d.Baudrate = clsCommon.ToInt(row["BAUDRATE"]);
                                 d.SerialNo = row["SERIAL_NO"].ToString();
                                 d.Model = row["MODEL"].ToString();

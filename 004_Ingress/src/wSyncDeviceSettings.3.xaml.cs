@@ -55,7 +55,7 @@ namespace Ingress
                     // device.
                     di.IPAddress = clsFuncs.ResolveDeviceIPAddress(dr[0]["domain"].ToString(), dr[0]["ipaddress"].ToString());
                     di.Port = clsCommon.ToInt(dr[0]["port"].ToString());
-                    di.ComPort = clsFuncs.GetDeviceComPortBySerialPort(dr[0]["comport"].ToString());
+                    di.ComPort = clsFuncs.GetDeviceComPortBySerialPort(dr[0]["comport"].ToString()).ToString();
                     di.Baudrate = clsCommon.ToInt(dr[0]["baudrate"].ToString());
                     di.CommunicationMode = clsCommon.ToInt(dr[0]["communication_mode"].ToString());
                     di.CommKey = dr[0]["comm_key"].ToString();

@@ -71,15 +71,13 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("UPDATE device SET " + SQLEscape(sColumnName) + " = @value WHERE DeviceID = @iddevice", dictParams);
         }
 
-        /// <summary>The COM port ("COM3") of a serial port given as its number or its name; empty when none.</summary>
-        public static string GetDeviceComPortBySerialPort(string sSerialPort)
+        /// <summary>The COM port number (3 for "COM3") of a serial port given as its number or its name, as the terminal SDK's Connect_Com takes it; 0 when none.</summary>
+        public static int GetDeviceComPortBySerialPort(string sSerialPort)
         {
             string sText = (sSerialPort ?? string.Empty).Trim();
-            if (sText == string.Empty)
-                return string.Empty;
             if (sText.StartsWith("COM", StringComparison.OrdinalIgnoreCase))
-                return sText.ToUpperInvariant();
-            return "COM" + sText;
+                sText = sText.Substring(3);
+            return clsCommon.ToInt(sText);
         }
 
         /// <summary>The address to reach a device at: its IP address, else the address its host name resolves to.</summary>

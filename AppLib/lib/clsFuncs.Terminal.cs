@@ -29,7 +29,7 @@ namespace AppLib.lib
                         string sAddress = FirstNotEmpty(objDevice.IPAddress, objDevice.IpAddress, objDevice.IPaddress, objDevice.IP);
                         return axCZKEM.Connect_Net(sAddress, objDevice.Port == 0 ? objDevice.PortNo : objDevice.Port);
                     case 1:
-                        int iComPort = clsCommon.ToInt(GetDeviceComPortBySerialPort(FirstNotEmpty(objDevice.ComPort, objDevice.SerialPort)).Replace("COM", string.Empty));
+                        int iComPort = GetDeviceComPortBySerialPort(FirstNotEmpty(objDevice.ComPort, objDevice.SerialPort));
                         return axCZKEM.Connect_Com(iComPort == 0 ? objDevice.COMPort : iComPort, iMachineNo, objDevice.Baudrate);
                     case 3:
                         int iBaudRate = 0, iCommPort = 0;

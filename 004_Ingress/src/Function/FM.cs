@@ -192,7 +192,7 @@ namespace Ingress.Functions
                                 dev_Info.Port = clsCommon.ToInt(tblX.Rows[i]["nDvcPort"]);
                                 dev_Info.CommKey = tblX.Rows[i]["sDvcCommKey"].ToString();
                                 dev_Info.MachineNo = clsCommon.ToInt(tblX.Rows[i]["nDvcMachineNo"]);
-                                dev_Info.ComPort = clsFuncs.GetDeviceComPortBySerialPort(tblX.Rows[i]["sSerialPort"].ToString());
+                                dev_Info.ComPort = clsFuncs.GetDeviceComPortBySerialPort(tblX.Rows[i]["sSerialPort"].ToString()).ToString();
                                 dev_Info.Baudrate = clsCommon.ToInt(tblX.Rows[i]["sDvcBaudrate"]);
                                 dev_Info.SerialNo = tblX.Rows[i]["sDvcSerialNumber"].ToString();
                                 dev_Info.Model = tblX.Rows[i]["sDvcModel"].ToString();
