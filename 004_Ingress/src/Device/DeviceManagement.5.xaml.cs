@@ -138,7 +138,7 @@ namespace Ingress.Device
                         {
                             // Names already used by a sibling, as decided by IsDuplicateNodeName,
                             // are rejected the same way.
-                            if (!Ingress.designFuncs.IsDuplicateNodeName(MainWindow.YPMBulAOhq, tb.Text.Trim()))
+                            if (TreeViewHelpers.ControlInvoker.IsDuplicate_IsTreeView(MainWindow.YPMBulAOhq, tb.Text.Trim()))
                             {
                                 // Saving happens first. RenameTreeNode may skip the save and
                                 // returns no result, so the label below is set from the typed text
@@ -156,7 +156,7 @@ namespace Ingress.Device
                                 flag == clsConst.Node.TreeType.u ||
                                 flag == clsConst.Node.TreeType.d
                                 ) tbk.Text = tb.Text.Trim();
-                                else Ingress.designFuncs.RenameTreeViewNode(MainWindow.YPMBulAOhq, "", tb.Text.Trim(), false);
+                                else TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, "", tb.Text.Trim(), false);
                                 if (_tb_Mouse) DisplayTreeNodeDetails();
                             }
                             else
@@ -164,7 +164,7 @@ namespace Ingress.Device
                                 MainWindow.ShowMessageBox(clsLanguage.TreeNode_DuplicateName, MessageBoxImage.Exclamation);
                                 tb.Text = OldName;
                                 tbk.Text = OldName;
-                                Ingress.designFuncs.RenameTreeViewNode(MainWindow.YPMBulAOhq, "", OldName, false);
+                                TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, "", OldName, false);
                             }
                         }
                         else //If New Name is empty
@@ -172,7 +172,7 @@ namespace Ingress.Device
                             MainWindow.ShowMessageBox(clsLanguage.TreeNode_BlankName, MessageBoxImage.Exclamation);
                             tb.Text = OldName;
                             tbk.Text = OldName;
-                            Ingress.designFuncs.RenameTreeViewNode(MainWindow.YPMBulAOhq, "", OldName, false);
+                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, "", OldName, false);
                         }
 
                         tb.BorderThickness = new Thickness(0);
@@ -485,7 +485,7 @@ namespace Ingress.Device
         private void _tv_PreviewMouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             this.Cursor = Cursors.Wait;
-            TreeViewItem treeViewItem = Ingress.designFuncs.VisualUpwardSearch(e.OriginalSource as DependencyObject);
+            TreeViewItem treeViewItem = TreeViewHelpers.ControlInvoker.VisualUpwardSearch(e.OriginalSource as DependencyObject);
 
             if (treeViewItem != null)
             {
@@ -522,7 +522,7 @@ namespace Ingress.Device
 
             try
             {
-                TreeViewItem treeViewItem = Ingress.designFuncs.VisualUpwardSearch(e.OriginalSource as DependencyObject);
+                TreeViewItem treeViewItem = TreeViewHelpers.ControlInvoker.VisualUpwardSearch(e.OriginalSource as DependencyObject);
                 if (treeViewItem == null) return;
                 // Clicking the node that is already selected does nothing, so an open rename on it
                 // stays open.
