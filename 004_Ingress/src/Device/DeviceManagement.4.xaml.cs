@@ -23,7 +23,7 @@ namespace Ingress.Device
         {
             int intCount, intCombinationCount;
             TreeViewItem myTVI = new TreeViewItem();
-            myTVI.Header = GetHeaderPanel(bitmapImagePath, name);
+            myTVI.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader(bitmapImagePath, name);
             // Slot 2 is null for category nodes. Slot 3 carries zoneGroupType, which
             // ShowSelectionNode compares against when it restores the selection.
             myTVI.Tag = new object[] { Lang.Device_Zone, name, null, zoneGroupType, zoneType };
@@ -43,7 +43,7 @@ namespace Ingress.Device
                     // uses the ID1 filter prefix, while LoadDefaultCreateZoneNode uses
                     // SQL_QUERY_ZONE_BYZONEUSAGETYPEID, so the count and the listed children match
                     // only if those two filters agree.
-                    UpdateTreeNodeCount(myTVI, dtZone.Select(AppLib.lib.clsConst.SQL_QUERY_ZONE_BYZONEUSAGETYPEID1 + zoneType + AppLib.lib.clsConst.SQL_QUERY_ZONE_BYZONEORDERBYZONENAME).Length, AppLib.lib.clsConst.ZONETYPE_DEFAULT_FIRSTCARDUNLOCK_NAME);
+                    Ingress.Modules.TreeViewHelper.SetNodeItemCount(myTVI, dtZone.Select(AppLib.lib.clsConst.SQL_QUERY_ZONE_BYZONEUSAGETYPEID1 + zoneType + AppLib.lib.clsConst.SQL_QUERY_ZONE_BYZONEORDERBYZONENAME).Length, AppLib.lib.clsConst.ZONETYPE_DEFAULT_FIRSTCARDUNLOCK_NAME);
                     break;
                 case AppLib.lib.clsConst.TREE_NODE_DEFAULT_ZONE_ANTIPASSBACK:
                     if (AppLib.IngressLib.UserPrivilege.Device.Zone.Antipassback_Add)
@@ -51,7 +51,7 @@ namespace Ingress.Device
                     else
                         myTVI.ContextMenu = cmsZone_Parent_DisableAdd;
                     LoadDefaultCreateZoneNode(dtZone, dtZoneDevice, treeStyle, myTVI, zoneType, bitmapImagePath);
-                    UpdateTreeNodeCount(myTVI, dtZone.Select(AppLib.lib.clsConst.SQL_QUERY_ZONE_BYZONEUSAGETYPEID2 + zoneType + AppLib.lib.clsConst.SQL_QUERY_ZONE_BYZONEORDERBYZONENAME).Length, AppLib.lib.clsConst.ZONETYPE_DEFAULT_ANTIPASSBACK_NAME);
+                    Ingress.Modules.TreeViewHelper.SetNodeItemCount(myTVI, dtZone.Select(AppLib.lib.clsConst.SQL_QUERY_ZONE_BYZONEUSAGETYPEID2 + zoneType + AppLib.lib.clsConst.SQL_QUERY_ZONE_BYZONEORDERBYZONENAME).Length, AppLib.lib.clsConst.ZONETYPE_DEFAULT_ANTIPASSBACK_NAME);
                     break;
                 case AppLib.lib.clsConst.TREE_NODE_DEFAULT_ZONE_FIREAIARM:
                     if (AppLib.IngressLib.UserPrivilege.Device.Zone.FireAlarm_Add)
@@ -59,7 +59,7 @@ namespace Ingress.Device
                     else
                         myTVI.ContextMenu = cmsZone_Parent_DisableAdd;
                     LoadDefaultCreateZoneNode(dtZone, dtZoneDevice, treeStyle, myTVI, zoneType, bitmapImagePath);
-                    UpdateTreeNodeCount(myTVI, dtZone.Select(AppLib.lib.clsConst.SQL_QUERY_ZONE_BYZONEUSAGETYPEID3 + zoneType + AppLib.lib.clsConst.SQL_QUERY_ZONE_BYZONEORDERBYZONENAME).Length, AppLib.lib.clsConst.ZONETYPE_DEFAULT_FIREALARM_NAME);
+                    Ingress.Modules.TreeViewHelper.SetNodeItemCount(myTVI, dtZone.Select(AppLib.lib.clsConst.SQL_QUERY_ZONE_BYZONEUSAGETYPEID3 + zoneType + AppLib.lib.clsConst.SQL_QUERY_ZONE_BYZONEORDERBYZONENAME).Length, AppLib.lib.clsConst.ZONETYPE_DEFAULT_FIREALARM_NAME);
                     break;
                 case AppLib.lib.clsConst.TREE_NODE_DEFAULT_ZONE_INTERLOCKING:
                     if (AppLib.IngressLib.UserPrivilege.Device.Zone.Interlocking_Add)
@@ -67,7 +67,7 @@ namespace Ingress.Device
                     else
                         myTVI.ContextMenu = cmsZone_Parent_DisableAdd;
                     LoadDefaultCreateZoneNode(dtZone, dtZoneDevice, treeStyle, myTVI, zoneType, bitmapImagePath);
-                    UpdateTreeNodeCount(myTVI, dtZone.Select(AppLib.lib.clsConst.SQL_QUERY_ZONE_BYZONEUSAGETYPEID4 + zoneType + AppLib.lib.clsConst.SQL_QUERY_ZONE_BYZONEORDERBYZONENAME).Length, AppLib.lib.clsConst.ZONETYPE_DEFAULT_INTERLOCKING_NAME);
+                    Ingress.Modules.TreeViewHelper.SetNodeItemCount(myTVI, dtZone.Select(AppLib.lib.clsConst.SQL_QUERY_ZONE_BYZONEUSAGETYPEID4 + zoneType + AppLib.lib.clsConst.SQL_QUERY_ZONE_BYZONEORDERBYZONENAME).Length, AppLib.lib.clsConst.ZONETYPE_DEFAULT_INTERLOCKING_NAME);
                     break;
                 case AppLib.lib.clsConst.TREE_NODE_DEFAULT_ZONE_MULTICARD:
                     // Multicard nodes get a fixed context menu with no privilege check, unlike the
@@ -78,7 +78,7 @@ namespace Ingress.Device
                     // The header shows the total of both groups. For example, 3 user groups plus 2
                     // combination groups shows a count of 5.
                     OwN1uy59Kv2 = intCount + intCombinationCount;
-                    UpdateTreeNodeCount(myTVI, OwN1uy59Kv2, AppLib.lib.clsConst.ZONETYPE_DEFAULT_MULTICARD_NAME);
+                    Ingress.Modules.TreeViewHelper.SetNodeItemCount(myTVI, OwN1uy59Kv2, AppLib.lib.clsConst.ZONETYPE_DEFAULT_MULTICARD_NAME);
                     break;
             }
             parentNode.Items.Add(myTVI);
@@ -102,7 +102,7 @@ namespace Ingress.Device
                 string iD = dr[AppLib.lib.clsConst.SQL_INDEX_ZONE_ID].ToString();
                 string zoneName = dr[AppLib.lib.clsConst.SQL_INDEX_ZONE_ZONENAME].ToString();
                 TreeViewItem myTVI = new TreeViewItem();
-                myTVI.Header = GetHeaderPanel(bitmapImage, zoneName);
+                myTVI.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader(bitmapImage, zoneName);
                 // Slots 2 and 3 both hold TREE_NODE_TYPE_ZONE. SearchSelectedTreeNode finds zones
                 // by slot 3 and slot 0 (the zone ID).
                 myTVI.Tag = new object[] { iD, zoneName, AppLib.lib.clsConst.TREE_NODE_TYPE_ZONE, AppLib.lib.clsConst.TREE_NODE_TYPE_ZONE, zoneType };                
@@ -140,7 +140,7 @@ namespace Ingress.Device
         protected void LoadDefaultZoneDeviceNode(Style treeStyle, TreeViewItem parentnode, string iddevice, string deviceType, string deviceName, string deviceGroup, string zoneType)
         {
             TreeViewItem myTVI = new TreeViewItem();
-            myTVI.Header = GetHeaderPanel("Bitmaps/Device_Zone_Device.bmp", deviceName);
+            myTVI.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("Bitmaps/Device_Zone_Device.bmp", deviceName);
             // Slot 3 is always DEVICEZONEDEVICE, whatever deviceType is, because the restore code
             // finds device nodes by this value.
             myTVI.Tag = new object[] { iddevice, deviceName, deviceGroup, AppLib.lib.clsConst.TREE_NODE_TYPE_DEVICEZONEDEVICE, deviceType };
@@ -182,7 +182,7 @@ namespace Ingress.Device
         {
             int intCount = 0;
             TreeViewItem rootTVI = new TreeViewItem();
-            rootTVI.Header = GetHeaderPanel("Bitmaps/Device_Zone_User_Group.bmp", Yd91uqeUGlm);
+            rootTVI.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("Bitmaps/Device_Zone_User_Group.bmp", Yd91uqeUGlm);
             // Slot 4 is an empty string because group roots have no zone type.
             rootTVI.Tag = new object[] { Lang.Device_Zone_Multicard_UserGroup, Yd91uqeUGlm, null, AppLib.lib.clsConst.TREE_NODE_TYPE_MULTICARD_USERGROUP, "" };
             rootTVI.ContextMenu = cmsZone_Multicard_UserGroupParent;
@@ -197,7 +197,7 @@ namespace Ingress.Device
                     string iD = dr[AppLib.lib.clsConst.SQL_INDEX_ZONEMULTICARDGROUP_ID].ToString();
                     string zoneMulticardGroupName = dr[AppLib.lib.clsConst.SQL_INDEX_ZONEMULTICARDGROUP_NAME].ToString();
                     TreeViewItem myTVI = new TreeViewItem();
-                    myTVI.Header = GetHeaderPanel("Bitmaps/Device_Zone_User_Group.bmp", zoneMulticardGroupName);
+                    myTVI.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("Bitmaps/Device_Zone_User_Group.bmp", zoneMulticardGroupName);
                     // Group child Tags have four elements, not five, so reading index 4 from them
                     // would throw.
                     myTVI.Tag = new object[] { iD, zoneMulticardGroupName, AppLib.lib.clsConst.TREE_NODE_TYPE_MULTICARD_USERGROUP, AppLib.lib.clsConst.TREE_NODE_TYPE_MULTICARD_USERGROUP };
@@ -206,7 +206,7 @@ namespace Ingress.Device
                     rootTVI.Items.Add(myTVI);
                 }
                 intCount = dtMulticardUserGroup.Rows.Count;
-                UpdateTreeNodeCount(rootTVI, intCount, AppLib.lib.clsConst.ZONETYPE_DEFAULT_MULTICARD_NAME);
+                Ingress.Modules.TreeViewHelper.SetNodeItemCount(rootTVI, intCount, AppLib.lib.clsConst.ZONETYPE_DEFAULT_MULTICARD_NAME);
             }
             parentNode.Items.Add(rootTVI);
             return intCount;
@@ -223,7 +223,7 @@ namespace Ingress.Device
         {
             int intCount = 0;
             TreeViewItem rootTVI = new TreeViewItem();
-            rootTVI.Header = GetHeaderPanel("Bitmaps/Device_Zone_Card_Combination.bmp", xvp1uuNTDnZ);
+            rootTVI.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("Bitmaps/Device_Zone_Card_Combination.bmp", xvp1uuNTDnZ);
             rootTVI.Tag = new object[] { Lang.Device_Zone_Multicard_CombinationGroup, xvp1uuNTDnZ, null, AppLib.lib.clsConst.TREE_NODE_TYPE_MULTICARD_COMBINATION, "" };
             rootTVI.ContextMenu = cmsZone_Multicard_CombinationParent;
             rootTVI.ItemContainerStyle = treeStyle;
@@ -235,14 +235,14 @@ namespace Ingress.Device
                     string iD = dr[AppLib.lib.clsConst.SQL_INDEX_ZONEMULTICARDGROUP_ID].ToString();
                     string zoneMulticardGroupName = dr[AppLib.lib.clsConst.SQL_INDEX_ZONEMULTICARDGROUP_NAME].ToString();
                     TreeViewItem myTVI = new TreeViewItem();
-                    myTVI.Header = GetHeaderPanel("Bitmaps/Device_Zone_Card_Combination.bmp", zoneMulticardGroupName);
+                    myTVI.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("Bitmaps/Device_Zone_Card_Combination.bmp", zoneMulticardGroupName);
                     myTVI.Tag = new object[] { iD, zoneMulticardGroupName, AppLib.lib.clsConst.TREE_NODE_TYPE_MULTICARD_COMBINATION, AppLib.lib.clsConst.TREE_NODE_TYPE_MULTICARD_COMBINATION };
                     myTVI.ContextMenu = cmsZone_Multicard_Combination;
                     myTVI.ItemContainerStyle = treeStyle;
                     rootTVI.Items.Add(myTVI);
                 }
                 intCount = dtMulticardCombinationGroup.Rows.Count;
-                UpdateTreeNodeCount(rootTVI, intCount, AppLib.lib.clsConst.ZONETYPE_DEFAULT_MULTICARD_NAME);
+                Ingress.Modules.TreeViewHelper.SetNodeItemCount(rootTVI, intCount, AppLib.lib.clsConst.ZONETYPE_DEFAULT_MULTICARD_NAME);
             }
             parentNode.Items.Add(rootTVI);
             return intCount;
