@@ -21,7 +21,7 @@ namespace Ingress.Door
 				// The catch below returns null when the key is absent from
 				// MainWindow.MiniMapBackgrounds or the value is not a string, so the cell gets no
 				// background.
-				return string.IsNullOrEmpty((System.String)value) ? null : MainWindow.MiniMapBackgrounds[(System.String)value];
+				return string.IsNullOrEmpty((System.String)value) ? null : MainWindow.gTempSolidColorBrushList[(System.String)value];
 			}
 			catch
 			{

@@ -486,7 +486,7 @@ namespace Ingress.Door
                         _TimerGetCameraSnapshotLive = new System.Windows.Forms.Timer();
 
                         // Note : sometimes success capture but actually not capture success, so need to wait delay for a while to check..
-                        _TimerGetCameraSnapshotLive.Interval = string.IsNullOrEmpty(l_Camera.snapshoturl) ? (MainWindow.AppConfig.EpiCamera_Interval * 1000) : 1000;
+                        _TimerGetCameraSnapshotLive.Interval = string.IsNullOrEmpty(l_Camera.snapshoturl) ? (MainWindow.cameraSettings.EpiCamera_Interval * 1000) : 1000;
                         _TimerGetCameraSnapshotLive.Tick += new EventHandler(_TimerGetCameraSnapshotLive_Tick);
 
                         EpiCamera.Login();
@@ -750,7 +750,7 @@ namespace Ingress.Door
             DateTime receivedTime = (DateTime)message.Data;
             DateTime receivedTime_Orig = receivedTime;
             DateTime dateEndPlayback = Convert.ToDateTime(GetGotoDateTo());
-            dateEndPlayback = dateEndPlayback.Add(MainWindow.AppConfig.gCurrentOffset);
+            dateEndPlayback = dateEndPlayback.Add(MainWindow.cameraSettings.gCurrentOffset);
 
             if (receivedTime_Orig <= dateEndPlayback.AddSeconds(+1))
             {
@@ -758,7 +758,7 @@ namespace Ingress.Door
                 // Messages from any other controller, or with a null sender, are ignored.
                 if (sender != null && _Playback_FQID != null && sender.ObjectId == _Playback_FQID.ObjectId)
                 {
-                    CurrentShowingTime = receivedTime.Subtract(MainWindow.AppConfig.gCurrentOffset);
+                    CurrentShowingTime = receivedTime.Subtract(MainWindow.cameraSettings.gCurrentOffset);
                     txtCurrentShowingTime.Content = CurrentShowingTime.ToString(SystemSettings.DateTimeFormat);
                     // The seek bar counts seconds from TimeStart. For example, TimeStart 10:00:00
                     // and a shown time of 10:02:30 give 150.
@@ -914,7 +914,7 @@ namespace Ingress.Door
             // the result converted to UTC for the server, while the label shows the local time
             // without the offset.
             DateTime selectTime = TimeStart.AddSeconds(seekBar.Value);
-            DateTime newTime = selectTime.Add(MainWindow.AppConfig.gCurrentOffset);
+            DateTime newTime = selectTime.Add(MainWindow.cameraSettings.gCurrentOffset);
             newTime = newTime.ToUniversalTime();
             Milestone.VideoGotoCommand(_Playback_FQID,newTime);
             txtCurrentShowingTime.Content = selectTime.ToString(SystemSettings.DateTimeFormat);
@@ -948,7 +948,7 @@ namespace Ingress.Door
             // The start must lie within the configured storage window and before now. With
             // Milestone_VideoStorage = 30, a start earlier than now minus 30 days is reported as
             // no record. The end time is not checked here.
-            int StorageDay = (int)MainWindow.AppConfig.Milestone_VideoStorage * -1;
+            int StorageDay = (int)MainWindow.cameraSettings.Milestone_VideoStorage * -1;
             DateTime dtGotoStart = GetGotoDateFrom();
             DateTime dtGotoEnd = GetGotoDateTo();
             DateTime dtMinimum = DateTime.Now.AddDays(StorageDay);
@@ -956,7 +956,7 @@ namespace Ingress.Door
             if (dtGotoStart >= dtMinimum && dtGotoStart < DateTime.Now) // Compare date time
             {
                 _oImageViewerControl.Visible = true;
-                DateTime dtTimeStart = dtGotoStart.Add(MainWindow.AppConfig.gCurrentOffset);
+                DateTime dtTimeStart = dtGotoStart.Add(MainWindow.cameraSettings.gCurrentOffset);
                 // The server is addressed in UTC after the offset is added. The seek bar and label
                 // keep the local start.
                 dtTimeStart = dtTimeStart.ToUniversalTime();
