@@ -39,7 +39,7 @@ namespace AppLib.lib
         /// cameras name), status (its state code, 255 when normal), doorstatus (its state) and
         /// hascamera. The door list holds no per-role list, so isMaster gives the same doors.
         /// </summary>
-        public static DataTable GetAllDoor(bool isMaster)
+        public static DataTable GetAllDoor(bool isMaster = false)
         {
             return clsCommon.SQLDataTable("SELECT d.DoorID AS id, d.DoorID AS doorid, d.DoorName AS name, d.DoorName AS description, d.DoorGroupID AS parentgroup, " +
                 "d.DoorType AS doortype, d.DoorType AS waccess, d.DoorID AS ioaddress, COALESCE(s.StatusCode, 255) AS status, COALESCE(s.Status, '') AS doorstatus, " +
@@ -51,7 +51,7 @@ namespace AppLib.lib
         /// The door groups as a tree: id, parentid (null for a top group), name, description and
         /// permission ("1": shown under the user's door-group role).
         /// </summary>
-        public static DataTable GetAllDoorGroup(bool isMaster)
+        public static DataTable GetAllDoorGroup(bool isMaster = false)
         {
             return clsCommon.SQLDataTable("SELECT DoorGroupID AS id, CASE WHEN ParentID = 0 THEN NULL ELSE ParentID END AS parentid, Name AS name, Name AS description, '1' AS permission " +
                 "FROM doorgroup ORDER BY Name");

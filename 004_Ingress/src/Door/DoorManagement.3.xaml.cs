@@ -201,8 +201,8 @@ namespace Ingress.Door
 
                             // Removing before adding keeps exactly one handler attached when edit
                             // mode is entered more than once.
-                            txt.LostFocus -= new RoutedEventHandler(txt_LostFocus);
-                            txt.LostFocus += new RoutedEventHandler(txt_LostFocus);
+                            txt.LostFocus -= new RoutedEventHandler(OnEditorLostFocus);
+                            txt.LostFocus += new RoutedEventHandler(OnEditorLostFocus);
                         }
                         else
                         {
@@ -210,7 +210,7 @@ namespace Ingress.Door
                             txt.Visibility = Visibility.Collapsed;
                             // The handler is detached before any message box can take focus, so
                             // leaving edit mode does not fire this path a second time.
-                            txt.LostFocus -= new RoutedEventHandler(txt_LostFocus);
+                            txt.LostFocus -= new RoutedEventHandler(OnEditorLostFocus);
 
                             // The stored name is read before validation so every rejection path
                             // can restore it; it is "" if the lookup throws.

@@ -552,7 +552,7 @@ namespace Ingress.Door
                 string sNewDoorGroupName = GetAddNewDoorGroupName();
 
                 // Insert new door group to database
-                long nNewId = AppLib.lib.clsFuncs.InsertNewDoorGroup(sNewDoorGroupName, MainWindow.KoEB5fXsgN.ToString(), Ingress.Modules.TreeViewHelper.GetNodeLevel(MainWindow.YPMBulAOhq).ToString());
+                long nNewId = AppLib.lib.clsFuncs.InsertNewDoorGroup(sNewDoorGroupName, MainWindow.KoEB5fXsgN.ToString(), Ingress.Modules.TreeViewHelper.GetNodeLevel(MainWindow.YPMBulAOhq));
 
                 // The role update is skipped for the root (row id 0) and when the insert returned
                 // id 0.

@@ -69,7 +69,7 @@ namespace Ingress.Door
 
         protected void Refresh_Click(object sender, RoutedEventArgs e)
         {
-            RefreshTreeView(onLoaded: false);
+            RefreshTreeView(false);
         }
 
         protected void AddTimezone_Click(object sender, RoutedEventArgs e)
