@@ -40,6 +40,8 @@ namespace Ingress.Door
         bool blnControllerDoor, blnAdmsDoor;
         int intTabIndex, hiddenTabUCSelectedIndex;
         string rXH1YLO2c3g, dataType;
+        // The audit trail's column names of a door's name and description, and the full-access marker, each named by itself.
+        const string LogColumnName_Door_Name = "LogColumnName_Door_Name", LogColumnName_Door_Description = "LogColumnName_Door_Description", FullAccess = "FullAccess";
         DataTable dtInitial, dt_Door;
 
         public pnlDoor()
