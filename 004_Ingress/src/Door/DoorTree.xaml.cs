@@ -66,7 +66,7 @@ namespace Ingress.Door
                 Cursor = System.Windows.Input.Cursors.Wait;
 
                 TreeViewItem titem = new TreeViewItem();
-                titem.Header = MainWindow.CreateTree(clsTreeView.DoorGroupAll, clsFuncs.PopulateMultilangual("DOOR_GROUP_ALL"), false);
+                titem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo(clsTreeView.DoorGroupAll, clsFuncs.PopulateMultilangual("DOOR_GROUP_ALL"), false, true);
                 titem.Tag = new object[] { "0", "0", null, clsTreeView.DoorGroupAll };
                 titem.IsExpanded = true;
                 titem.ItemContainerStyle = this.FindResource("TreeViewItemStyle") as Style;
@@ -93,7 +93,7 @@ namespace Ingress.Door
                                 if (dr.IsNull("ParentID"))
                                 {
                                     TreeViewItem chitem = new TreeViewItem();
-                                    chitem.Header = MainWindow.CreateTree("DoorGroup", dr["doorGroupname"].ToString(), false);
+                                    chitem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("DoorGroup", dr["doorGroupname"].ToString(), false, true);
                                     chitem.Tag = new object[] { dr["doorGroupID"].ToString(), dr["doorGroupname"].ToString(), dr["IconPath"].ToString(), "DoorGroup" };
                                     chitem.IsExpanded = true;
                                     chitem.ItemContainerStyle = this.FindResource("TreeViewParentItemStyle") as Style;
@@ -124,7 +124,7 @@ namespace Ingress.Door
             foreach (DataRow dr in drow.GetChildRows("ParentChild"))
             {
                 TreeViewItem chitem = new TreeViewItem();
-                chitem.Header = MainWindow.CreateTree("DoorGroup", dr["doorGroupname"].ToString(), false);
+                chitem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("DoorGroup", dr["doorGroupname"].ToString(), false, true);
                 chitem.Tag = new object[] { dr["doorGroupID"].ToString(), dr["doorGroupname"].ToString(), dr["IconPath"].ToString(), "DoorGroup" };
                 chitem.IsExpanded = true;
                 chitem.ItemContainerStyle = this.FindResource("TreeViewParentItemStyle") as Style;
@@ -155,13 +155,13 @@ namespace Ingress.Door
                     case clsDoorType.Type1:
                         // A door that is already placed gets a checkbox in the disabled state, so
                         // it is shown but cannot be picked.
-                        chitem.Header = MainWindow.CreateTreeCheckable("Door1", dr["doorName"].ToString(), true, !bAdded);
+                        chitem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("Door1", dr["doorName"].ToString(), true, !bAdded);
                         break;
                     case clsDoorType.Type2:
-                        chitem.Header = MainWindow.CreateTreeCheckable("Door2", dr["doorName"].ToString(), true, !bAdded);
+                        chitem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("Door2", dr["doorName"].ToString(), true, !bAdded);
                         break;
                     default:
-                        chitem.Header = MainWindow.CreateTreeCheckable("Door3", dr["doorName"].ToString(), true, !bAdded);
+                        chitem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("Door3", dr["doorName"].ToString(), true, !bAdded);
                         break;
                 }
                 chitem.ItemContainerStyle = this.FindResource("TreeViewItemStyle") as Style;
@@ -263,7 +263,7 @@ namespace Ingress.Door
                     if (IsDoorAdded(((object[])item.Tag)[0].ToString()))
                         return;
                 
-                MainWindow.SetCheckBoxChecked(item, check);
+                TreeViewHelpers.ControlInvoker.SetCheckBoxStatus(item, check);
             }
         }
 
@@ -274,19 +274,19 @@ namespace Ingress.Door
 
         private void treeView_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            TreeViewItem item = MainWindow.VisualUpwardSearch<TreeViewItem>(e.OriginalSource as DependencyObject);
+            TreeViewItem item = TreeViewHelpers.ControlInvoker.FindParentControl<TreeViewItem>(e.OriginalSource as DependencyObject);
             if (item != null)
             {
                 if (((object[])item.Tag)[3].ToString() == clsTreeView.Door)
                 {
                     // Clicks on doors whose checkbox is disabled are ignored.
-                    if (MainWindow.GetCheckBoxStatus(item))
+                    if (TreeViewHelpers.ControlInvoker.IsCheckBoxChecked(item))
                     {
                         // Clicking the current door toggles it; clicking another door moves the
                         // single check from the old one to the new one.
                         if (item == LastDoor)
                         {
-                            if (MainWindow.IsCheckBoxChecked(LastDoor))
+                            if (TreeViewHelpers.ControlInvoker.IsCheckBoxChecked(LastDoor))
                             {
                                 SetItemChecked(item, false);
                                 LastDoor = null;
@@ -312,7 +312,7 @@ namespace Ingress.Door
 
         private void treeView_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
-            TreeViewItem item = MainWindow.VisualUpwardSearch<TreeViewItem>(e.OriginalSource as DependencyObject);
+            TreeViewItem item = TreeViewHelpers.ControlInvoker.FindParentControl<TreeViewItem>(e.OriginalSource as DependencyObject);
             if (item != null)
             {
                 // Right-click only moves focus; marking it handled stops the tree's own handling,
