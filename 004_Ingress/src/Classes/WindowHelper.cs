@@ -6,24 +6,16 @@ using TreeViewHelpers;
 
 namespace Ingress
 {
-    /// <summary>The window, header and time-box helpers that screens call under this name (see ControlInvoker).</summary>
-    internal static class WindowHelper
+    /// <summary>More of the window, header and time-box helpers that screens call under this name (see ControlInvoker).</summary>
+    internal static partial class WindowHelper
     {
         public static void ApplyWindowSettings(DependencyObject window) { ControlInvoker.ApplyWindowSettings(window); }
 
-        public static void InitializeWindow(DependencyObject window) { ControlInvoker.ApplyWindowSettings(window); }
-
-        public static void ApplyFocusEffectToAllControl(DependencyObject window) { ControlInvoker.ApplyWindowSettings(window); }
-
         public static void SetDiscoveryLight(DependencyObject window) { ControlInvoker.ApplyWindowSettings(window); }
-
-        public static DataTemplate GetHeaderTemplate(string text) { return ControlInvoker.CreateHeaderTemplate(text); }
 
         public static DataTemplate CreateHeaderTemplate(string text) { return ControlInvoker.CreateHeaderTemplate(text); }
 
         public static DataTemplate GetHeaderTemplate(bool status, MouseButtonEventHandler handler) { return ControlInvoker.CreateCheckEdit(status, handler); }
-
-        public static DataTemplate CheckBoxHeader(bool status, MouseButtonEventHandler handler) { return ControlInvoker.CreateCheckEdit(status, handler); }
 
         public static System.Windows.Controls.Button CreateTabHeader(string text, int width, int height, int fontSize, Style style)
         {
