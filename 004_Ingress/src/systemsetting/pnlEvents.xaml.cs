@@ -97,21 +97,21 @@ namespace Ingress.systemsetting
 
         /// <summary>
         /// Chooses the settings tree node whose Tag[0] matches the id and stores it in
-        /// MainWindow.tvSettings. Later code such as the e-mail audit reads Tag[1] from that node,
+        /// MainWindow.YPMBulAOhq. Later code such as the e-mail audit reads Tag[1] from that node,
         /// so the Tag layout must stay object[] with the key first.
         /// </summary>
         protected void ShowPanelDetails(int systemsettingid)
         {
             try
             {
-                foreach (TreeViewItem ti in MainWindow.tvSettings.Items)
+                foreach (TreeViewItem ti in MainWindow.YPMBulAOhq.Items)
                 {
                     string itemKey = ((object[])ti.Tag)[0].ToString();
                     if (itemKey.Equals(systemsettingid.ToString()))
                     {
                         // tvSettings is replaced by the child item here; after that, Items is read
                         // from the new node on the next call.
-                        MainWindow.tvSettings = ti;
+                        MainWindow.YPMBulAOhq = ti;
                         ti.IsSelected = true;
                         break;
                     }
