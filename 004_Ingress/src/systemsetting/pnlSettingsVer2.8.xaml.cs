@@ -234,7 +234,7 @@ namespace Ingress.systemsetting
                 // Checked stores "1" and sets DisableRealTimeEvents to true.
                 if (YbJ5gaNQPb == "0")
                 {
-                    if (clsFuncs.UpdateSystemSettings(WindowRecentRecordAnimationControl.ENABLEANIMATIONKEYHASH, "1"))
+                    if (clsFuncs.UpdateSystemSettings("DisableRTEvents", "1"))
                     {
                         IngressLib.SystemSettings.DisableRealTimeEvents = true;
 
@@ -256,7 +256,7 @@ namespace Ingress.systemsetting
             {
                 if (YbJ5gaNQPb == "1")
                 {
-                    if (clsFuncs.UpdateSystemSettings(WindowRecentRecordAnimationControl.ENABLEANIMATIONKEYHASH, "0"))
+                    if (clsFuncs.UpdateSystemSettings("DisableRTEvents", "0"))
                     {
                         IngressLib.SystemSettings.DisableRealTimeEvents = false;
 
@@ -344,11 +344,9 @@ namespace Ingress.systemsetting
             // Disable ADMS Realtime events
             if(chkDisableRealTimeADMS.IsChecked == true)
             {
-                // The key name comes from a MainWindow field rather than clsGlobal, so it must be
-                // set before this runs.
                 if (a3IIQGgiaP == "0")
                 {
-                    if(clsFuncs.UpdateSystemSettings(MainWindow.sADMSDisableRealTimeEvents, "1"))
+                    if(clsFuncs.UpdateSystemSettings("DisableRealTimeADMS", "1"))
                     {
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.ADMSDisableRealTimeEvents,
@@ -366,7 +364,7 @@ namespace Ingress.systemsetting
             {
                 if (a3IIQGgiaP == "1")
                 {
-                    if(clsFuncs.UpdateSystemSettings(MainWindow.sADMSDisableRealTimeEvents, "0"))
+                    if(clsFuncs.UpdateSystemSettings("DisableRealTimeADMS", "0"))
                     {
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
                                 clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.ADMSDisableRealTimeEvents,

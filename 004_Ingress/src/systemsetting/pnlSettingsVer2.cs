@@ -295,7 +295,7 @@ namespace Ingress.systemsetting
             }
             // This runs after the try block, so the index is recorded even when an exception was
             // swallowed above.
-            this.Nte5ZawukD = this.tabUC.SelectedIndex;
+            this.iSelTabIndex = this.tabUC.SelectedIndex;
             this.Cursor = System.Windows.Input.Cursors.Arrow;
         }
 
