@@ -39,3 +39,12 @@ CREATE TABLE IF NOT EXISTS eventactivity (
   email TEXT NULL,
   content TEXT NULL
 );
+
+-- The events of each alarm priority (clsFuncs.GetSystemEventPriorityEventType and the rest):
+-- EventType 'Ingress' (the controllers' events) or 'Access' (the standalone terminals').
+CREATE TABLE IF NOT EXISTS systemeventpriorityevent (
+  Priority INT NOT NULL,
+  EventType VARCHAR(20) NOT NULL,
+  EventID INT NOT NULL,
+  PRIMARY KEY (EventType, EventID)
+);

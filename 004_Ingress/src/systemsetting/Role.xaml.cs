@@ -138,7 +138,7 @@ namespace Ingress.systemsetting
 
                 tblName.Text = clsFuncs.PopulateMultilangual("Name:");
                 tblRemark.Text = clsFuncs.PopulateMultilangual("Description:");
-                tblDepartment.Text = clsFuncs.PopulateMultilangual($"{AttendanceLanguage.Department}:");
+                tblDepartment.Text = clsFuncs.PopulateMultilangual($"{AppLib.lib.clsLanguage.Department}:");
                 tblDoor.Text = clsFuncs.PopulateMultilangual("Door Group:");
                 tblView.Text = clsFuncs.PopulateMultilangual("Read Only");
                 tblFull.Text = clsFuncs.PopulateMultilangual("Full Right");
@@ -735,9 +735,9 @@ namespace Ingress.systemsetting
                         if (clsFuncs.UpdateSystemUserRolesDetails(sRoleID, "Department", sNewDepartmentIDs))
                         {
                             clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                                $@"[Roles - Update Roles {AttendanceLanguage.Department}]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
-                                sModuleName, sRoleID, sOldName, AttendanceLanguage.Department, sOldDepartment, txtDepartment.Text.Trim(),
-                                $@"Roles ID : {sRoleID}, {AttendanceLanguage.Department} From : {sOldDepartment} To : {txtDepartment.Text.Trim()}");
+                                $@"[Roles - Update Roles {AppLib.lib.clsLanguage.Department}]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                                sModuleName, sRoleID, sOldName, AppLib.lib.clsLanguage.Department, sOldDepartment, txtDepartment.Text.Trim(),
+                                $@"Roles ID : {sRoleID}, {AppLib.lib.clsLanguage.Department} From : {sOldDepartment} To : {txtDepartment.Text.Trim()}");
                         }
                         else { return false; }
                     }

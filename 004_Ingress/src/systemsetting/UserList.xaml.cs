@@ -22,17 +22,17 @@ namespace Ingress.systemsetting
             FunctionUI.SetupUI(this);
             this.DataContext = MainWindow.objMainWindow;
             dTableGlobal = new DataTable();
-            dTableGlobal.Columns.Add(lang.check, typeof(Boolean));
-            dTableGlobal.Columns.Add(lang.no, typeof(int));
-            dTableGlobal.Columns.Add(lang.userid, typeof(string));
-            dTableGlobal.Columns.Add(lang.full_name, typeof(string));
-            dTableGlobal.Columns.Add(lang.department, typeof(string));
+            dTableGlobal.Columns.Add(AppLib.lib.clsLanguage.check, typeof(Boolean));
+            dTableGlobal.Columns.Add(AppLib.lib.clsLanguage.no, typeof(int));
+            dTableGlobal.Columns.Add(AppLib.lib.clsLanguage.userid, typeof(string));
+            dTableGlobal.Columns.Add(AppLib.lib.clsLanguage.full_name, typeof(string));
+            dTableGlobal.Columns.Add(AppLib.lib.clsLanguage.department, typeof(string));
 
             
             // Expression column whose value is the highest "No" in the whole table plus one, so
             // every row holds the same value. For example, rows numbered 4 and 7 both show 8. With
             // no rows there is no maximum, and the result is DBNull.
-            dTableGlobal.Columns.Add("Temp_menu", typeof(int), @"MAX([" + lang.no + @"])+1");
+            dTableGlobal.Columns.Add("Temp_menu", typeof(int), @"MAX([" + AppLib.lib.clsLanguage.no + @"])+1");
             SetTextLanguage();
         }
         public void ShowUserList(DataTable dTableUser)
@@ -64,13 +64,13 @@ namespace Ingress.systemsetting
 
                                     // Every loaded user starts ticked, which matches the header
                                     // check being set after loading.
-                                    drow[lang.check] = true;
-                                    drow[lang.no] = dr["Code"].ToString();
-                                    drow[lang.userid] = dr["Accese_Code"].ToString();
+                                    drow[AppLib.lib.clsLanguage.check] = true;
+                                    drow[AppLib.lib.clsLanguage.no] = dr["Code"].ToString();
+                                    drow[AppLib.lib.clsLanguage.userid] = dr["Accese_Code"].ToString();
                                     // SystemSettings.IsLastNameFirst decides whether the surname
                                     // or the given name is written first.
-                                    drow[lang.full_name] = (SystemSettings.IsLastNameFirst == true ? dr["Surname"].ToString() + " " + dr["Name"].ToString() : dr["Name"].ToString() + " " + dr["Surname"].ToString());
-                                    drow[lang.department] = dr["Gp_Description"].ToString();
+                                    drow[AppLib.lib.clsLanguage.full_name] = (SystemSettings.IsLastNameFirst == true ? dr["Surname"].ToString() + " " + dr["Name"].ToString() : dr["Name"].ToString() + " " + dr["Surname"].ToString());
+                                    drow[AppLib.lib.clsLanguage.department] = dr["Gp_Description"].ToString();
                                     dTableGlobal.Rows.Add(drow);
                                 }
                             }
@@ -276,9 +276,9 @@ namespace Ingress.systemsetting
                             // Each ticked row becomes one line in the form
                             // "id,<tab>name,<tab>department". An empty buffer afterwards means
                             // nothing was ticked.
-                            sb.AppendLine(gridControl1.GetCellValue(rowHandle, lang.userid).ToString() + ",\t" +
-                                gridControl1.GetCellValue(rowHandle, lang.full_name).ToString() + ",\t" +
-                                gridControl1.GetCellValue(rowHandle, lang.department).ToString());
+                            sb.AppendLine(gridControl1.GetCellValue(rowHandle, AppLib.lib.clsLanguage.userid).ToString() + ",\t" +
+                                gridControl1.GetCellValue(rowHandle, AppLib.lib.clsLanguage.full_name).ToString() + ",\t" +
+                                gridControl1.GetCellValue(rowHandle, AppLib.lib.clsLanguage.department).ToString());
                         }
                     }
                 }

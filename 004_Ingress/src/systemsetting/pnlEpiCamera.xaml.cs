@@ -46,18 +46,18 @@ namespace Ingress.systemsetting
 
         protected void PopulateMultilangual()
         {
-            gbMilestone.Header = clsFuncs.PopulateMultilangual(clsLangCaption.Use_EpiCamera);
-            lblPassword.Text = clsFuncs.PopulateMultilangual(clsLangCaption.Password);
-            lblUserName.Text = clsFuncs.PopulateMultilangual(clsLangCaption.UserName);
-            btnApply.Content = clsFuncs.PopulateMultilangual(clsLangCaption.Apply);
-            btnEdit.Content = clsFuncs.PopulateMultilangual(clsLangCaption.Edit);
-            btnCancel.Content = clsFuncs.PopulateMultilangual(clsLangCaption.Cancel);
-            btnTest.Content = clsFuncs.PopulateMultilangual(clsLangCaption.Test);
-            chkShow.Content = clsFuncs.PopulateMultilangual(clsLangCaption.Show);
-            lblInterval.Text = clsFuncs.PopulateMultilangual(clsLangCaption.Interval);
+            gbMilestone.Header = clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Use_EpiCamera);
+            lblPassword.Text = clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Password);
+            lblUserName.Text = clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.UserName);
+            btnApply.Content = clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Apply);
+            btnEdit.Content = clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Edit);
+            btnCancel.Content = clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Cancel);
+            btnTest.Content = clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Test);
+            chkShow.Content = clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Show);
+            lblInterval.Text = clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Interval);
 
-            lblIntervalToolTip.ToolTip = clsCommon.ReplaceStringMessageSlash(clsFuncs.PopulateMultilangual(clsLangCaption.Occupancy_Interval_Notes),
-                                                                        clsFuncs.PopulateMultilangual(clsLangCaption.Multi_Monitor_Carousel_Setting_Notes));
+            lblIntervalToolTip.ToolTip = clsCommon.ReplaceStringMessageSlash(clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Occupancy_Interval_Notes),
+                                                                        clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Multi_Monitor_Carousel_Setting_Notes));
         }
 
         private void chkShow_Checked(object sender, RoutedEventArgs e)
@@ -139,7 +139,7 @@ namespace Ingress.systemsetting
 
                     if (!ConnectMilestone())
                     {
-                        MessageBoxResult dlgresult = MainWindow.ShowMessageBox(clsCommon.ReplaceStringMessageSlash(clsFuncs.PopulateMultilangual(clsLangCaption.Epi_Config_Saved_Notes)),
+                        MessageBoxResult dlgresult = MainWindow.ShowMessageBox(clsCommon.ReplaceStringMessageSlash(clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Epi_Config_Saved_Notes)),
                                                                                 SystemSettings.SoftwareName,
                                                                                 MessageBoxButton.YesNo,
                                                                                 MessageBoxImage.Question);
@@ -147,7 +147,7 @@ namespace Ingress.systemsetting
                         if (dlgresult == MessageBoxResult.No)
                         {
                             Cursor = Cursors.Arrow;
-                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(clsLangCaption.Epi_Not_Available_Notes),
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Epi_Not_Available_Notes),
                                                         SystemSettings.SoftwareName,
                                                         MessageBoxButton.OK,
                                                         MessageBoxImage.Information,
@@ -178,7 +178,7 @@ namespace Ingress.systemsetting
                         {
                             Cursor = Cursors.Arrow;
 
-                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(clsLangCaption.Unable_To_Update),
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Unable_To_Update),
                                                         SystemSettings.SoftwareName,
                                                         MessageBoxButton.OK,
                                                         MessageBoxImage.Warning,
@@ -209,7 +209,7 @@ namespace Ingress.systemsetting
                         {
                             Cursor = Cursors.Arrow;
 
-                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(clsLangCaption.Unable_To_Update),
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Unable_To_Update),
                                                         SystemSettings.SoftwareName,
                                                         MessageBoxButton.OK,
                                                         MessageBoxImage.Warning,
@@ -238,7 +238,7 @@ namespace Ingress.systemsetting
                         {
                             Cursor = Cursors.Arrow;
 
-                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(clsLangCaption.Unable_To_Update),
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Unable_To_Update),
                                                         SystemSettings.SoftwareName,
                                                         MessageBoxButton.OK,
                                                         MessageBoxImage.Warning,
@@ -273,7 +273,7 @@ namespace Ingress.systemsetting
             {
                 Cursor = Cursors.Arrow;
                 clsFuncs.WriteErrorLog("pnlEpiCamera", "StoreMilestoneInfo", "Unable to save camera settings", ex.ToString());
-                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(clsLangCaption.Save_Data_Error),
+                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Save_Data_Error),
                                             SystemSettings.SoftwareName,
                                             MessageBoxButton.OK,
                                             MessageBoxImage.Information,
@@ -292,14 +292,14 @@ namespace Ingress.systemsetting
             if (err == "")
             {
                 if (ConnectMilestone())
-                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(clsLangCaption.Epi_Connection_Test),
+                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Epi_Connection_Test),
                                                 SystemSettings.SoftwareName,
                                                 MessageBoxButton.OK,
                                                 MessageBoxImage.Information,
                                                 MessageBoxResult.OK,
                                                 MessageBoxOptions.None);
                 else
-                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(clsLangCaption.Epi_Connection_Test_Fail),
+                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Epi_Connection_Test_Fail),
                                                 SystemSettings.SoftwareName,
                                                 MessageBoxButton.OK,
                                                 MessageBoxImage.Error,
@@ -340,7 +340,7 @@ namespace Ingress.systemsetting
             if (txtPassword1.Text.Trim() == "" || txtPassword2.Text.Trim() == "")
                 errmsg += lblPassword.Text
                         + " "
-                        + clsFuncs.PopulateMultilangual(clsLangCaption.Cannot_Be_Empty);
+                        + clsFuncs.PopulateMultilangual(AppLib.lib.clsLanguage.Cannot_Be_Empty);
 
             return errmsg;
         }
