@@ -424,7 +424,7 @@ namespace Ingress.systemsetting
                 }
                 else
                 {
-                    using (DataTable dt = clsFuncs.GetSystemUserRoleDefaultHomePageOption(cboRole.EditValue.ToString()))
+                    using (DataTable dt = clsFuncs.GetSystemUserRoleGroupModuleDetailsByRolesID(cboRole.EditValue.ToString()))
                     {
                         foreach (DataRow row in dt.Rows)
                         {
