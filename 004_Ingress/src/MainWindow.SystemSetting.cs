@@ -24,6 +24,11 @@ namespace Ingress
             return ShowMessageBox(message, title, button, icon, defaultResult, options);
         }
 
+        public static MessageBoxResult ShowMessageBox(FrameworkElement owner, string message, string title, MessageBoxButton button, MessageBoxImage icon, MessageBoxResult defaultResult)
+        {
+            return ShowMessageBox(message, title, button, icon, defaultResult);
+        }
+
         public static MessageBoxResult ShowMessageBox(string message, string title)
         {
             return ShowMessageBox(message, title, MessageBoxButton.OK, MessageBoxImage.Asterisk);

@@ -280,11 +280,11 @@ namespace Ingress.systemsetting
             // first row of the cached table is treated as the only company record, so the table
             // must have at least one row.
             string sTimingPath = txtTimingPath.Text.Trim();
-            if (DtZ521bcSZ.Rows[0]["TimeZone"].ToString().Trim() != sTimingPath)
+            if (dtCompanyInfo.Rows[0]["TimeZone"].ToString().Trim() != sTimingPath)
             {
                 if (clsFuncs.UpdateSystemCompanyInfo("TimeZone", sTimingPath))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "TimeZone", DtZ521bcSZ.Rows[0]["TimeZone"].ToString().Trim(), sTimingPath, string.Empty);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "TimeZone", dtCompanyInfo.Rows[0]["TimeZone"].ToString().Trim(), sTimingPath, string.Empty);
 
                     bResetServices = true;
                 }

@@ -83,9 +83,9 @@ namespace Ingress.systemsetting
       cboPasswordExpiryDay.ItemsSource = (object) passwordExpiryDayList;
       // The display choices come from instance members rather than localized lookups, so they must
       // already hold their values before this runs.
-      cboDisplay.Items.Add((object) this.UFV5ojwXoZ);
-      cboDisplay.Items.Add((object) this.jWm5DOZEor);
-      cboDisplay.Items.Add((object) this.GRV5eh3FjQ);
+      cboDisplay.Items.Add((object) this.strWatermarkSingleInstance);
+      cboDisplay.Items.Add((object) this.strWatermarkTileInstance);
+      cboDisplay.Items.Add((object) this.strWatermarkMoveInstance);
     }
 
     /// <summary>

@@ -25,14 +25,14 @@ namespace Ingress.systemsetting
         protected bool Store_User()
         {
             // A setting is written only when the control differs from the value held in
-            // FCkICZcBhD. That field is also logged as the old value, so an unchanged combo box
+            // UserIDFormatTmp. That field is also logged as the old value, so an unchanged combo box
             // produces no write and no audit entry.
-            if (clsCommon.ToInt(cboUserIDFormat.SelectedIndex) != this.FCkICZcBhD)
+            if (clsCommon.ToInt(cboUserIDFormat.SelectedIndex) != this.UserIDFormatTmp)
             {
                 if (clsFuncs.UpdateSystemSettings("USER-IDFORMAT", cboUserIDFormat.SelectedIndex.ToString()))
                 {
                     IngressLib.SystemSettings.UserIDFormat = clsCommon.ToInt(cboUserIDFormat.SelectedIndex);
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User ID Format", this.FCkICZcBhD.ToString(), cboUserIDFormat.SelectedIndex.ToString(), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User ID Format", this.UserIDFormatTmp.ToString(), cboUserIDFormat.SelectedIndex.ToString(), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -54,14 +54,14 @@ namespace Ingress.systemsetting
                 showSuspendOff = isChecked.GetValueOrDefault() != flag ? 1 : 0;
             }
             string showSuspend = showSuspendOff != 0 ? "N" : "Y";
-            // The field k4S5Tno2x1 holds the previous "Y"/"N" value. It is compared as a string,
+            // The field fdShowSuspend holds the previous "Y"/"N" value. It is compared as a string,
             // so a stored value in any other form always counts as a change.
-            if (this.k4S5Tno2x1 != showSuspend)
+            if (this.fdShowSuspend != showSuspend)
             {
                 if (clsFuncs.UpdateSystemSettings("USER-SHOWSUSPEND", showSuspend))
                 {
                     IngressLib.SystemSettings.ShowTerminatedUser = showSuspend;
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - Show Suspend User", GetYesNoDesc(this.k4S5Tno2x1), GetYesNoDesc(showSuspend), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - Show Suspend User", GetYesNoDesc(this.fdShowSuspend), GetYesNoDesc(showSuspend), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -80,14 +80,14 @@ namespace Ingress.systemsetting
                 employeeIDSelOff = isChecked.GetValueOrDefault() != flag ? 1 : 0;
             }
             string employeeIDSel = employeeIDSelOff != 0 ? "N" : "Y";
-            if (this.jo3IFbwiiW != employeeIDSel)
+            if (this.fdEmpSel != employeeIDSel)
             {
                 if (clsFuncs.UpdateSystemSettings("USER-EMPLOYEEIDSELECTION", employeeIDSel))
                 {
                     // The mode is derived from the "Y"/"N" string by
                     // clsFuncs.GetEnum_SystemUserIDMode rather than stored as a bool.
                     IngressLib.SystemSettings.SystemUserIDMode = clsFuncs.GetEnum_SystemUserIDMode(employeeIDSel);
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - Employee ID Selection Mode", GetYesNoDesc(this.jo3IFbwiiW), GetYesNoDesc(employeeIDSel), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - Employee ID Selection Mode", GetYesNoDesc(this.fdEmpSel), GetYesNoDesc(employeeIDSel), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -106,12 +106,12 @@ namespace Ingress.systemsetting
                 userIDEditableOff = isChecked.GetValueOrDefault() != flag ? 1 : 0;
             }
             string userIDEditable = userIDEditableOff != 0 ? "N" : "Y";
-            if (this.huUIYkuHA2 != userIDEditable)
+            if (this.enableUserEditable != userIDEditable)
             {
                 if (clsFuncs.UpdateSystemSettings("USER-EDITABLE", userIDEditable))
                 {
                     IngressLib.SystemSettings.IsUserIDEditable = userIDEditable == "Y";
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - User ID Editable", GetYesNoDesc(this.huUIYkuHA2), GetYesNoDesc(userIDEditable), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - User ID Editable", GetYesNoDesc(this.enableUserEditable), GetYesNoDesc(userIDEditable), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -130,12 +130,12 @@ namespace Ingress.systemsetting
                 lastNameFirstOff = isChecked.GetValueOrDefault() != flag ? 1 : 0;
             }
             string lastNameFirst = lastNameFirstOff != 0 ? "N" : "Y";
-            if (this.ijlIcvC4DV != lastNameFirst)
+            if (this.showLastNameFirst != lastNameFirst)
             {
                 if (clsFuncs.UpdateSystemSettings("USER-SHOWLASTNAMEFIRST", lastNameFirst))
                 {
                     IngressLib.SystemSettings.IsLastNameFirst = lastNameFirst == "Y";
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - Show Last Name First", GetYesNoDesc(this.ijlIcvC4DV), GetYesNoDesc(lastNameFirst), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - Show Last Name First", GetYesNoDesc(this.showLastNameFirst), GetYesNoDesc(lastNameFirst), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -154,7 +154,7 @@ namespace Ingress.systemsetting
                 checkPasswordOff = isChecked.GetValueOrDefault() != flag ? 1 : 0;
             }
             string checkPassword = checkPasswordOff != 0 ? "N" : "Y";
-            if (this.WuyIJmukBK != checkPassword)
+            if (this.fdDuplicatedPassword != checkPassword)
             {
                 if (clsFuncs.UpdateSystemSettings("USER-CHECKPASS", checkPassword))
                 {
@@ -174,21 +174,21 @@ namespace Ingress.systemsetting
                         dataTable.Dispose();
                     }
                     IngressLib.SystemSettings.IsPasswordChecking = checkPassword == "Y";
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - New User Duplicated Password", GetYesNoDesc(this.WuyIJmukBK), GetYesNoDesc(checkPassword), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - New User Duplicated Password", GetYesNoDesc(this.fdDuplicatedPassword), GetYesNoDesc(checkPassword), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
                     return false;
                 }
             }
-            if (clsCommon.ToInt(cboFilterUser.SelectedIndex) != this.QdVIxFR7Ck)
+            if (clsCommon.ToInt(cboFilterUser.SelectedIndex) != this.intFilterUser)
             {
                 if (clsFuncs.UpdateSystemSettings("USER-FILTERBY", cboFilterUser.SelectedIndex.ToString()))
                 {
                     // The selected index is cast straight to UserSelection, so the combo box items
                     // must stay in the same order as the enum values.
-                    IngressLib.SystemSettings.UserFilterBy = (UserSelection)cboFilterUser.SelectedIndex;
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - Filter By", this.QdVIxFR7Ck.ToString(), cboFilterUser.SelectedIndex.ToString(), clsLanguage.Modified_Successfully);
+                    IngressLib.SystemSettings.UserFilterBy = (AppLib.UserSelection)cboFilterUser.SelectedIndex;
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - Filter By", this.intFilterUser.ToString(), cboFilterUser.SelectedIndex.ToString(), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -207,12 +207,12 @@ namespace Ingress.systemsetting
                 payrate3dpOff = isChecked.GetValueOrDefault() != flag ? 1 : 0;
             }
             string payrate3dp = payrate3dpOff != 0 ? "N" : "Y";
-            if (this.vJhI6x2ASX != payrate3dp)
+            if (this.fdPayrate3dp != payrate3dp)
             {
                 if (clsFuncs.UpdateSystemSettings("USER-PAYRATE3DP", payrate3dp))
                 {
                     IngressLib.SystemSettings.IsPayRate3DecimalPlaces = payrate3dp == "Y";
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Option Settings - PayRate 3 Decimal Places", GetYesNoDesc(this.vJhI6x2ASX), GetYesNoDesc(payrate3dp), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Option Settings - PayRate 3 Decimal Places", GetYesNoDesc(this.fdPayrate3dp), GetYesNoDesc(payrate3dp), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -231,12 +231,12 @@ namespace Ingress.systemsetting
                 checkEmpIDOff = isChecked.GetValueOrDefault() != flag ? 1 : 0;
             }
             string checkEmpID = checkEmpIDOff != 0 ? "N" : "Y";
-            if (this.uVpIbV2qAG != checkEmpID)
+            if (this.IsDuplicated != checkEmpID)
             {
                 if (clsFuncs.UpdateSystemSettings("USER-CHECKEMPID", checkEmpID))
                 {
                     IngressLib.SystemSettings.IsEmpIdChecking = checkEmpID == "Y";
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - New User Duplicated Employee ID", GetYesNoDesc(this.uVpIbV2qAG), GetYesNoDesc(checkEmpID), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - New User Duplicated Employee ID", GetYesNoDesc(this.IsDuplicated), GetYesNoDesc(checkEmpID), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -255,12 +255,12 @@ namespace Ingress.systemsetting
                 convertPhotoOff = isChecked.GetValueOrDefault() != flag ? 1 : 0;
             }
             string convertPhoto = convertPhotoOff != 0 ? "N" : "Y";
-            if (this.uF8IRQF7Xq != convertPhoto)
+            if (this.isConvertPhoto != convertPhoto)
             {
                 if (clsFuncs.UpdateSystemSettings("USER-CONVERTPHOTO", convertPhoto))
                 {
                     IngressLib.SystemSettings.IsConvertPhotoToFace = convertPhoto == "Y";
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - Is Convert Employee Photo to Face", GetYesNoDesc(this.uF8IRQF7Xq), GetYesNoDesc(convertPhoto), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - Is Convert Employee Photo to Face", GetYesNoDesc(this.isConvertPhoto), GetYesNoDesc(convertPhoto), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -295,8 +295,8 @@ namespace Ingress.systemsetting
         }
 
         /// <summary>
-        /// Watermark options are compared with row 0 of DtZ521bcSZ, and each change is written with
-        /// UpdateSystemCompanyInfo. Any exception, including an empty DtZ521bcSZ or a null selected
+        /// Watermark options are compared with row 0 of dtCompanyInfo, and each change is written with
+        /// UpdateSystemCompanyInfo. Any exception, including an empty dtCompanyInfo or a null selected
         /// item, makes the method return false. Steps already written before the exception are not
         /// undone.
         /// </summary>
@@ -307,13 +307,13 @@ namespace Ingress.systemsetting
             {
                 // The display mode is stored as the combo box index in text form. The stored value
                 // is trimmed before comparing, so padded text does not count as a change.
-                if (this.cboDisplay.SelectedIndex.ToString() != this.DtZ521bcSZ.Rows[0]["DisplayWatermark"].ToString().Trim())
+                if (this.cboDisplay.SelectedIndex.ToString() != this.dtCompanyInfo.Rows[0]["DisplayWatermark"].ToString().Trim())
                 {
                     if (clsFuncs.UpdateSystemCompanyInfo("DisplayWatermark", this.cboDisplay.SelectedIndex.ToString()))
                     {
                         // The old value is logged through its description, and the new value as
                         // the selected item's text.
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Report Option - Display Watermark", GetWatermarkDisplayModeDesc(this.DtZ521bcSZ.Rows[0]["DisplayWatermark"].ToString().Trim()), this.cboDisplay.SelectedItem.ToString(), clsLanguage.Modified_Successfully);
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Report Option - Display Watermark", GetWatermarkDisplayModeDesc(this.dtCompanyInfo.Rows[0]["DisplayWatermark"].ToString().Trim()), this.cboDisplay.SelectedItem.ToString(), clsLanguage.Modified_Successfully);
                     }
                     else
                     {
@@ -327,11 +327,11 @@ namespace Ingress.systemsetting
                 bool flag = true;
                 if (isChecked.GetValueOrDefault() == flag & isChecked.HasValue)
                     num = 1;
-                if (this.DtZ521bcSZ.Rows[0]["WatermarkToggle"].ToString().Trim() != num.ToString())
+                if (this.dtCompanyInfo.Rows[0]["WatermarkToggle"].ToString().Trim() != num.ToString())
                 {
                     if (clsFuncs.UpdateSystemCompanyInfo("WatermarkToggle", num.ToString()))
                     {
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Report Option - Show Watermark", GetYesNoDesc(this.DtZ521bcSZ.Rows[0]["WatermarkToggle"].ToString().Trim()), GetYesNoDesc(num.ToString()), clsLanguage.Modified_Successfully);
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Report Option - Show Watermark", GetYesNoDesc(this.dtCompanyInfo.Rows[0]["WatermarkToggle"].ToString().Trim()), GetYesNoDesc(num.ToString()), clsLanguage.Modified_Successfully);
                     }
                     else
                     {
@@ -347,11 +347,11 @@ namespace Ingress.systemsetting
                     // The image is compared and stored as Base64 text. For example, the bytes 1,
                     // 2, 3 are stored as "AQID".
                     string base64String = System.Convert.ToBase64String(logoData);
-                    if (this.DtZ521bcSZ.Rows[0]["ImageFileSQLBase64"].ToString().Trim() != base64String)
+                    if (this.dtCompanyInfo.Rows[0]["ImageFileSQLBase64"].ToString().Trim() != base64String)
                     {
                         if (clsFuncs.UpdateSystemCompanyInfo("ImageFileSQLBase64", base64String))
                         {
-                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Report Option - Edit Watermark in report", GetYesNoDesc(this.DtZ521bcSZ.Rows[0]["WatermarkToggle"].ToString().Trim()), clsLanguage.YesNo_Yes, clsLanguage.clicked_button);
+                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Report Option - Edit Watermark in report", GetYesNoDesc(this.dtCompanyInfo.Rows[0]["WatermarkToggle"].ToString().Trim()), clsLanguage.YesNo_Yes, clsLanguage.clicked_button);
                         }
                         else
                         {

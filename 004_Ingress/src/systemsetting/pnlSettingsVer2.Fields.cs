@@ -27,7 +27,6 @@ namespace Ingress.systemsetting
         private string s_PrintingAllPages;
         private DataTable dtCompanyInfo;
         private DataTable dtDayTypeWage;
-        private DataTable DtZ521bcSZ;
         private string dU9IHWam1S;
         private string EAE5rdg5l1;
         private string eCy5sQPlWb;

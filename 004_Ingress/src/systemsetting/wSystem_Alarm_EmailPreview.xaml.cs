@@ -31,7 +31,7 @@ namespace Ingress.systemsetting
             try
             {
                 InitializeComponent();
-                MainWindow.ApplyDefaultStyle(this);
+                Helpers.AppHelper.ApplyTheme(this);
                 // The window title is set before the try can fail on later steps, but any
                 // exception in the constructor is swallowed and the window still opens.
                 Title = clsFuncs.PopulateMultilangual("ALARM EMAIL PREVIEW");
