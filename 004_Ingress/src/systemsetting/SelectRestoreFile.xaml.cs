@@ -106,7 +106,7 @@ namespace Ingress.systemsetting
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "FileTreeView_MouseLeftButtonUp", MainWindow.modMainWindow.ErrorLog, ex.ToString());
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "FileTreeView_MouseLeftButtonUp", "General Error", ex.ToString());
             }
         }
 

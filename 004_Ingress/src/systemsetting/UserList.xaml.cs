@@ -165,7 +165,7 @@ namespace Ingress.systemsetting
             {
                 // Column 0 is the Select column. Its header template is rebuilt on every call, so
                 // the header check always reflects the status passed in.
-                gridControl1.Columns[0].HeaderTemplate = FunctionUI.GetHeaderCheck(status, (sender, e) =>
+                gridControl1.Columns[0].HeaderTemplate = Ingress.Defines.CreateCheckEditTemplate(status, (sender, e) =>
                 {
                     try
                     {

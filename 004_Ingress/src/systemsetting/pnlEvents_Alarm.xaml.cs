@@ -988,7 +988,7 @@ namespace Ingress.systemsetting
             {
                 // Column 0 is the "Checked" column (Select1). Its header template is replaced to
                 // show the select-all box in the given state.
-                grdEvent.Columns[0].HeaderTemplate = GetCheckHeaderTemplate(status, new MouseButtonEventHandler(chkSelectAll_MouseDown));
+                grdEvent.Columns[0].HeaderTemplate = Ingress.Defines.CreateCheckEditTemplate(status, new MouseButtonEventHandler(chkSelectAll_MouseDown));
             }
             catch (Exception ex)
             {

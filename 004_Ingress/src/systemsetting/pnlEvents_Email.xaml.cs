@@ -1493,7 +1493,7 @@ namespace Ingress.systemsetting
             {
                 // Just add the header CheckEdit at the first column
                 // The trick is not to visible the checkbox but event trigger
-                grdRecipient.Columns[0].HeaderTemplate = HelperClass.GetCheckBoxHeader(status, HeaderCheckBox_MouseDown);
+                grdRecipient.Columns[0].HeaderTemplate = Ingress.Defines.CreateCheckEditTemplate(status, HeaderCheckBox_MouseDown);
             }
             catch (Exception ex)
             {
