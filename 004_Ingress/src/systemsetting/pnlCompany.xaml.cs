@@ -77,8 +77,8 @@ namespace Ingress.systemsetting
                     {
                         // When no country is stored, the configured default country is shown. It
                         // is written back on Apply only if it differs from the blank stored value.
-                        this.cboCountry.SelectedItem = clsSysConfig.Country_Name;
-                        this.cboCountry.Text = clsSysConfig.Country_Name;
+                        this.cboCountry.SelectedItem = SystemSettings.CountryName;
+                        this.cboCountry.Text = SystemSettings.CountryName;
                     }
                     else
                     {
