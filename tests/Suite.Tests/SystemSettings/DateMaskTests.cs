@@ -1,0 +1,37 @@
+using System.Text.RegularExpressions;
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.SystemSettingsTests
+{
+    /// <summary>The date editors' mask that the settings screen and the main window set after a change of date format or calendar.</summary>
+    [Collection("SystemSettings")]
+    public class DateMaskTests
+    {
+        [Fact]
+        public void TheGregorianCalendarKeepsTheDateFormatAndAnotherTakesItsDigitPattern()
+        {
+            CalendarType calendar = SystemSettings.Calendar;
+            string format = SystemSettings.DateFormat;
+            try
+            {
+                SystemSettings.DateFormat = "dd/MM/yyyy HH:mm";
+                SystemSettings.Calendar = CalendarType.Gregorian;
+                Assert.Equal("dd/MM/yyyy", clsFuncs.GetSystemDateFormat_Regex());
+
+                SystemSettings.Calendar = CalendarType.Persian;
+                string pattern = clsFuncs.GetSystemDateFormat_Regex();
+                Assert.Equal(@"\d{2}/\d{2}/\d{4}", pattern);
+                Assert.Matches("^" + pattern + "$", "13/05/1402");
+                Assert.DoesNotMatch("^" + pattern + "$", "13-05-1402");
+            }
+            finally
+            {
+                SystemSettings.Calendar = calendar;
+                SystemSettings.DateFormat = format;
+            }
+        }
+    }
+}
