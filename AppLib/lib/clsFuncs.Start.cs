@@ -10,8 +10,11 @@ namespace AppLib.lib
         {
             if (Application.Current == null)
                 return;
-            foreach (Window window in Application.Current.Windows.Cast<Window>().Where(w => w.GetType().Name == "winOFIS").ToList())
-                window.Close();
+            // A loop rather than a lambda: a lambda over Window would put WPF into the class's shared
+            // lambda cache, which every other lambda of clsFuncs then needs loaded (as under Mono).
+            foreach (Window window in Application.Current.Windows.Cast<Window>().ToList())
+                if (window.GetType().Name == "winOFIS")
+                    window.Close();
         }
     }
 }
