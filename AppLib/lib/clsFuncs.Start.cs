@@ -28,19 +28,6 @@ namespace AppLib.lib
             return clsCommon.ToInt(ConfigurationManager.AppSettings["ReconnectServerCount"]);
         }
 
-        /// <summary>
-        /// The date mask of the main window's date editors: the date pattern itself for the
-        /// Gregorian calendar (a DateTime mask), else a pattern of digits in its shape (a RegEx mask).
-        /// </summary>
-        public static string GetSystemDateFormat_Regex()
-        {
-            string sFormat = GetToStringDateFormat();
-            if (SystemSettings.Calendar == CalendarType.Gregorian)
-                return sFormat;
-            return Regex.Replace(sFormat, "y+|M+|d+|.", m => m.Value[0] == 'y' ? (m.Length > 2 ? @"\d{4}" : @"\d{2}")
-                : m.Value[0] == 'M' || m.Value[0] == 'd' ? @"\d{1,2}" : Regex.Escape(m.Value));
-        }
-
         /// <summary>The highest ID of the controllers' event log (0 when none): the monitor shows what comes after it.</summary>
         public static int GetMaxIngressusEventLogID()
         {
