@@ -262,6 +262,12 @@ namespace AppLib.lib
             return GetColumn("accessgroup", "AccessGroupID", accessGroupID, column);
         }
 
+        /// <summary>The user group for a new access group: the one after the highest in use (1 for the first).</summary>
+        public static int Access_GetUserGroup()
+        {
+            return Count("SELECT COALESCE(MAX(UserGroup), 0) + 1 FROM accessgroup", P());
+        }
+
         /// <summary>Adds an access group for a user group; its new ID, 0 when it was not added.</summary>
         public static int Access_CreateAccessGroup(string name, int userGroup)
         {
