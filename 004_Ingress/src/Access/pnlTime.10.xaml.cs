@@ -4,8 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
-using Ingress.ReportifyXPF;
-using static AppLib.Global;
 
 namespace Ingress.Access
 {

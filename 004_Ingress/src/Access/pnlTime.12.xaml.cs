@@ -12,27 +12,6 @@ namespace Ingress.Access
 {
     public partial class pnlTime : UserControl, IComponentConnector
     {
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [DebuggerNonUserCode]
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public void InitializeComponent()
-        {
-            if (!this.isComponentLoaded)
-            {
-                this.isComponentLoaded = true;
-                Uri resourceLocator = new Uri(global::StringResources.StringResources.GetString2(1878288), UriKind.Relative);
-                Application.LoadComponent(this, resourceLocator);
-            }
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        [GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-        [DebuggerNonUserCode]
-        internal Delegate CreateEventDelegate(Type delegateType, string handler)
-        {
-            return Delegate.CreateDelegate(delegateType, this, handler);
-        }
-
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnTabSelectionChanged(object sender, RoutedEventArgs e)
         {

@@ -10,7 +10,6 @@ using System.Windows.Controls;
 
 
 
-using VideoOS.Platform.Admin;
 
 
 
@@ -18,7 +17,6 @@ using AppLib.lib;
 
 using Ingress.lib;
 
-using Ingress.Struct;
 
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Core;

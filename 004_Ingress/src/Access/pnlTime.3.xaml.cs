@@ -3,12 +3,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using AppLib.IngressLib;
-using Ingress.Business;
 using AppLib.lib;
 using AppLib;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
-using Configuration.UserSetting;
 
 namespace Ingress.Access
 {

@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using AppLib.lib;
+using TimeController = Ingress.Door.TimeController;
 
 namespace Ingress.Access
 {

@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Editors;
 using AppLib.IngressLib;
 using AppLib.lib;
+using TimeController = Ingress.Door.TimeController;
 
 namespace Ingress.Access
 {
