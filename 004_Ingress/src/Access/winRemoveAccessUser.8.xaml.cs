@@ -9,7 +9,6 @@ using AppLib.Data.api;
 using AppLib.lib;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
-using Ingress.Admin;
 
 namespace Ingress.Access
 {
@@ -20,7 +19,7 @@ namespace Ingress.Access
         /// order and returns 0 when every user and door step succeeded, otherwise 1. Time zone and
         /// holiday failures only change the status line and never raise the returned count.
         /// </summary>
-        private async Task<int> SyncAccLevel_Publish(DataTable dTableTS, string sUserList, string sDoorList, winSync_whiteListsSelectedPath ctlSync, bool isUploadNew, bool isUploadTSHol)
+        private async Task<int> SyncAccLevel_Publish(DataTable dTableTS, string sUserList, string sDoorList, winRemoveAccessUser ctlSync, bool isUploadNew, bool isUploadTSHol)
         {
             int iErr = 0;
 
