@@ -125,6 +125,12 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT * FROM timezone WHERE IsHoliday = 1 ORDER BY TimeZoneID");
         }
 
+        /// <summary>One holiday time zone (its time spans), as Access_GetTimeZone_ByTimeSetID gives a time set's.</summary>
+        public static DataTable Access_GetHolidayTimeZone_TZ(string timeZoneID)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM timezone WHERE TimeZoneID = @id AND IsHoliday = 1", P("@id", timeZoneID.ToInt()));
+        }
+
         /// <summary>Sets the time spans of a time zone.</summary>
         public static bool Access_TimeZone_UpdateTimeZone(string timeZoneID, string timeSpans)
         {

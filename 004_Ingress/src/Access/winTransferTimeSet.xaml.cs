@@ -352,9 +352,9 @@ namespace Ingress.Access
                     Sdk_Device_TimeZone = Sdk_Device_TimeZone + "#" + Client.Client_UpdateDoorDetails_SetDoorActiveTimezone(device.DeviceID);
 
                     Client_Device_TimeZone += Client.Client_SetTimezone(device.DeviceID, Sdk_Device_TimeZone);
-                    // A composed string equal to CONST_NULL_STRING means nothing could be built,
+                    // An empty composed string means nothing could be built,
                     // so nothing is sent and the device counts as failed.
-                    if (Client_Device_TimeZone != Resources.CONST_NULL_STRING)
+                    if (Client_Device_TimeZone != string.Empty)
                     {
                         MainWindow.SendCommandToServer(Client_Device_TimeZone);
                         ShowCurrentUpdateStatus(device.DeviceName, clsFuncs.PopulateMultilangual("Set Devices TimeZone to SDK") + " " + clsFuncs.PopulateMultilangual("Done."), false);
