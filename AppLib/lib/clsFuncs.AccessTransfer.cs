@@ -180,5 +180,21 @@ namespace AppLib.lib
             }
             return dtResult;
         }
+
+        /// <summary>
+        /// The holidays (rows as Holiday_GetGlobalization gives them) as the door controllers'
+        /// holiday table: a line a day, "Holiday=yyyyMMdd", "HolidayType=" and "Loop=" joined by
+        /// tabs, the lines by CR LF; empty for no rows.
+        /// </summary>
+        public static string Controller_GetHolidayFromDataTable(DataTable dtHoliday)
+        {
+            List<string> lstLine = new List<string>();
+            foreach (DataRow dr in dtHoliday.Rows)
+            {
+                string sDate = clsCommon.ToInt(dr[clsConst.HolidayColumn_Year]).ToString("0000") + clsCommon.ToInt(dr[clsConst.HolidayColumn_Month]).ToString("00") + clsCommon.ToInt(dr[clsConst.HolidayColumn_Day]).ToString("00");
+                lstLine.Add("Holiday=" + sDate + "\tHolidayType=" + clsCommon.ToInt(dr[clsConst.HolidayColumn_Type]) + "\tLoop=" + clsCommon.ToInt(dr[clsConst.HolidayColumn_Loop]));
+            }
+            return string.Join("\r\n", lstLine);
+        }
     }
 }
