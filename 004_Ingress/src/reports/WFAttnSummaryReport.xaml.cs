@@ -34,7 +34,7 @@ namespace Ingress.reports
             try
             {
                 InitializeComponent();
-                clsWindowHelper.ApplySettings(this);
+                WindowHelper.ApplySettings(this);
 
                 rp = obj;
                 this.pSelectedUsers = sUserList;

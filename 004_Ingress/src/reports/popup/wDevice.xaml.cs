@@ -87,7 +87,7 @@ namespace Ingress.reports.popup
                 SelectedAll = false;
                 strSerialNo = string.Empty;
 
-                Commonconstant.LoadFormFormLocation(this);
+                WindowHelper.InitializeWindow(this);
             }
             catch { }
         }
@@ -282,7 +282,7 @@ namespace Ingress.reports.popup
         {
             // The header template is rebuilt rather than toggled, so the header check reflects the
             // given status and keeps calling GridHeaderChecked_Checked.
-            grdDevice.Columns[0].HeaderTemplate = Commonconstant.HeaderChkSelect(status, GridHeaderChecked_Checked);
+            grdDevice.Columns[0].HeaderTemplate = WindowHelper.CheckBoxHeader(status, GridHeaderChecked_Checked);
         }
 
         private void GridHeaderChecked_Checked(object sender, MouseButtonEventArgs e)

@@ -91,7 +91,7 @@ namespace Ingress.reports.popup
         {
             try
             {
-                Style treeStyle = FindResource(nameof(clsGlobalResourcesKey.CheckBoxTreeView)) as Style;
+                Style treeStyle = FindResource("CheckBoxTreeView") as Style;
                 treeView.Items.Clear();
                 TreeViewItem trViewItem = new TreeViewItem();
                 trViewItem.Header = ControlInvoker.CreateCheckBox("ROOT_GROUP_ID", AppLib.lib.clsFuncs.PopulateMultilangual(clsLanguage.WorkTimeSchedule_AllDoorGroup), true, true, new RoutedEventHandler(chk_Click));

@@ -67,7 +67,7 @@ namespace Ingress.reports.popup
                 }
                 // The explicit texts set in PopulatedMultilangual run after the generic
                 // translation, so they win over it.
-                clsControlHelper.TranslateLanguage(this);
+                UiHelper.UpdateElementLanguage(this);
                 PopulatedMultilangual();
             }
             catch { }
@@ -408,7 +408,7 @@ namespace Ingress.reports.popup
         {
             // The header template is rebuilt rather than toggled, and the new one is wired to this
             // same handler.
-            grdEvent.Columns[0].HeaderTemplate = clsControlHelper.GetCheckHeaderTemplate(status, new MouseButtonEventHandler(chkSelect_Click));
+            grdEvent.Columns[0].HeaderTemplate = WindowHelper.CheckBoxHeader(status, new MouseButtonEventHandler(chkSelect_Click));
         }
         private void rbStand_Click(object a, RoutedEventArgs b)
         {

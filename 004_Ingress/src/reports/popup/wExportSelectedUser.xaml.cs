@@ -56,7 +56,7 @@ namespace Ingress.reports.popup
         public wExportSelectedUser()
         {
             InitializeComponent();
-            Tools.LoadUI(this);
+            WindowHelper.InitializeWindow(this);
             LoadTexts();
         }
 

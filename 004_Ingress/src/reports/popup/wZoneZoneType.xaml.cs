@@ -198,7 +198,7 @@ namespace Ingress.reports.popup
         [SuppressMessage("ReSharper", "PossibleNullReferenceException")]
         protected void SetHeaderChecked(bool status)
         {
-            ((GridColumn)grdZone.Columns[0]).HeaderTemplate = Common.Header(status, chkSelect_PreviewMouseLeftButtonDown);
+            ((GridColumn)grdZone.Columns[0]).HeaderTemplate = WindowHelper.CheckBoxHeader(status, chkSelect_PreviewMouseLeftButtonDown);
         }
 
         [SuppressMessage("ReSharper", "RedundantAssignment")]
