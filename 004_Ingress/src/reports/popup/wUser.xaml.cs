@@ -42,31 +42,6 @@ namespace Ingress.reports.popup
         private bool _bFirstLoad = true;
         private bool _bHasLimit = false;
 
-        internal RowDefinition fRowSelect;
-        internal RowDefinition fRowData;
-        internal TextBlock lblUserSelection;
-        internal StackPanel ugRdSelection;
-        internal RadioButton rdUser;
-        internal RadioButton rdRoster;
-        internal RadioButton rdDesignation;
-        internal DevExpress.Xpf.Editors.CheckEdit chkSearch;
-        internal GroupBox grpDepartment;
-        internal TreeView DepartmentTreeView;
-        internal DevExpress.Xpf.Grid.GridControl gridControl1;
-        internal DevExpress.Xpf.Grid.GridColumn Select;
-        internal DevExpress.Xpf.Grid.GridColumn grcNo;
-        internal DevExpress.Xpf.Grid.GridColumn grcUserID;
-        internal DevExpress.Xpf.Grid.GridColumn grcUserEmployeeID;
-        internal DevExpress.Xpf.Grid.GridColumn grcName;
-        internal DevExpress.Xpf.Grid.GridColumn grcDepartment;
-        internal DevExpress.Xpf.Grid.GridColumn grcDutyGroup;
-        internal DevExpress.Xpf.Grid.GridColumn grcDesignation;
-        internal DevExpress.Xpf.Grid.GridColumn grcPayClass;
-        internal DevExpress.Xpf.Grid.GridColumn grcIssueDate;
-        internal DevExpress.Xpf.Grid.GridColumn grcExpiryDate;
-        internal DevExpress.Xpf.Grid.GridColumn grcSearchMatch;
-        internal Button btnOK;
-        internal Button btnCancel;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public wUser(DataTable dt, string UserName, bool AllUserSelected, bool MustSelectOne, bool bShowDeptRosterSelection,
