@@ -52,5 +52,11 @@ namespace Ingress
         {
             return ShowMessageBox(message, title, button, icon, defaultResult);
         }
+
+        /// <summary>A window of these modules opens in the middle of the screen.</summary>
+        internal static void SetWindowStartupLocationToCenter(Window window)
+        {
+            window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+        }
     }
 }

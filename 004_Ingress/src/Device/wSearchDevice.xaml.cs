@@ -47,7 +47,7 @@ namespace Ingress.Device
         public wSearchDevice()
         {
             InitializeComponent();
-            MainWindow.centerMeOnScreen(this);
+            MainWindow.SetWindowStartupLocationToCenter(this);
             PopulatedMultilangual();
             iDeviceType = 0;
 
