@@ -2,7 +2,7 @@ using System.IO;
 
 namespace AppLib.model
 {
-    public class DeviceInfo
+    public partial class DeviceInfo
     {
         public string AlarmCount_FailVerify { get; set; }
         public string Algver { get; set; }

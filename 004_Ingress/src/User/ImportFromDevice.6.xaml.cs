@@ -32,17 +32,17 @@ namespace Ingress.User
                 if (AppLib.Data.Function.CheckUserPassword(password, userId))
                 {
                     password = "";
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(503016)).Replace(StringResources.GetString2(503054), userId), true);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(503016)).Replace(StringResources.StringResources.GetString2(503054), userId), true);
                 }
             }
             // The department passed here is always the first element of MainWindow.Instance.Tag,
             // whatever the module setting is.
             if (clsSQL.User_InsertUserInfo(userId, userName, password, privilege, enabled, ((object[])MainWindow.Instance.Tag)[0].ToString(), cboDutyGroup.EditValue.ToString()))
             {
-                WriteUserInsertLog(userId, userName, StringResources.GetString2(503062));
+                WriteUserInsertLog(userId, userName, StringResources.StringResources.GetString2(503062));
                 // The card is only handled after the user row exists. An empty card number, or one
                 // equal to this resource string, means no card.
-                if (cardNo == "" || cardNo == StringResources.GetString2(503072))
+                if (cardNo == "" || cardNo == StringResources.StringResources.GetString2(503072))
                 {
                     return;
                 }
@@ -51,28 +51,28 @@ namespace Ingress.User
                 if (clsSQL.User_CheckCardNoExisted(userId, cardNo, ref cardOwner))
                 {
                     rejectedCount++;
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(503078)).Replace(StringResources.GetString2(503114), userId), true);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(503078)).Replace(StringResources.StringResources.GetString2(503114), userId), true);
                 }
                 else if (clsSQL.User_CheckCardLossStolen(cardNo))
                 {
                     rejectedCount++;
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(503122)), true);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(503122)), true);
                 }
                 else if (AppLib.Data.Function.User_UpdateCardNo(userId, userName, cardNo, string.Empty))
                 {
                     cardUpdatedCount++;
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(503168)).Replace(StringResources.GetString2(503210), userId), false);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(503168)).Replace(StringResources.StringResources.GetString2(503210), userId), false);
                 }
                 else
                 {
                     rejectedCount++;
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(503218)).Replace(StringResources.GetString2(503258), userId), true);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(503218)).Replace(StringResources.StringResources.GetString2(503258), userId), true);
                 }
             }
             else
             {
                 rejectedCount++;
-                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(503266)).Replace(StringResources.GetString2(503306), userId), true);
+                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(503266)).Replace(StringResources.StringResources.GetString2(503306), userId), true);
             }
         }
 
@@ -83,29 +83,29 @@ namespace Ingress.User
         private void UpdateUserCard(string userId, string cardNo)
         {
             string cardOwner = string.Empty;
-            if (cardNo == "" || cardNo == StringResources.GetString2(503314))
+            if (cardNo == "" || cardNo == StringResources.StringResources.GetString2(503314))
             {
                 return;
             }
             if (clsSQL.User_CheckCardNoExisted(userId, cardNo, ref cardOwner))
             {
                 rejectedCount++;
-                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(503320)).Replace(StringResources.GetString2(503356), userId), true);
+                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(503320)).Replace(StringResources.StringResources.GetString2(503356), userId), true);
             }
             else if (clsSQL.User_CheckCardLossStolen(cardNo))
             {
                 rejectedCount++;
-                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(503364)), true);
+                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(503364)), true);
             }
             else if (AppLib.Data.Function.User_UpdateCardNo(userId, userId, cardNo, string.Empty))
             {
                 cardUpdatedCount++;
-                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(503410)).Replace(StringResources.GetString2(503452), userId), false);
+                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(503410)).Replace(StringResources.StringResources.GetString2(503452), userId), false);
             }
             else
             {
                 rejectedCount++;
-                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(503460)).Replace(StringResources.GetString2(503500), userId), true);
+                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(503460)).Replace(StringResources.StringResources.GetString2(503500), userId), true);
             }
         }
 
@@ -126,23 +126,23 @@ namespace Ingress.User
                 userName = userName == string.Empty ? userId : userName;
                 // The log key is built after the name fallback, so an empty device name is logged
                 // under the user id.
-                logKey = userId + StringResources.GetString2(503526) + userName + StringResources.GetString2(503538);
+                logKey = userId + StringResources.StringResources.GetString2(503526) + userName + StringResources.StringResources.GetString2(503538);
                 if (password != string.Empty && AppLib.IngressLib.SystemSettings.IsPasswordChecking)
                 {
                     if (AppLib.Data.Function.CheckUserPassword(password, userId))
                     {
                         password = "";
-                        ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(503544)).Replace(StringResources.GetString2(503582), userId), true);
+                        ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(503544)).Replace(StringResources.StringResources.GetString2(503582), userId), true);
                     }
                 }
                 if (clsSQL.User_InsertUserInfo(userId, userName, password, privilege, enabled, moduleName, cboDutyGroup.EditValue.ToString()))
                 {
                     successCount++;
-                    WriteUserInsertLog(userId, userName, StringResources.GetString2(503590));
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(503600)).Replace(StringResources.GetString2(503646), userId), false);
+                    WriteUserInsertLog(userId, userName, StringResources.StringResources.GetString2(503590));
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(503600)).Replace(StringResources.StringResources.GetString2(503646), userId), false);
                     // DateTime.Now is passed as the old value. The issue date is therefore written
                     // and logged unless it already equals today's date in this format.
-                    LogUserFieldChange(StringResources.GetString2(503654), StringResources.GetString2(503676), issueDate.ToString(StringResources.GetString2(503700)), DateTime.Now.ToString(StringResources.GetString2(503724)), userId, logKey, DbType.Date);
+                    LogUserFieldChange(StringResources.StringResources.GetString2(503654), StringResources.StringResources.GetString2(503676), issueDate.ToString(StringResources.StringResources.GetString2(503700)), DateTime.Now.ToString(StringResources.StringResources.GetString2(503724)), userId, logKey, DbType.Date);
                     // The enabled flag is also passed to the insert. A disabled user additionally
                     // gets an explicit User_DisableUser call.
                     if (!enabled)
@@ -153,13 +153,13 @@ namespace Ingress.User
                 else
                 {
                     failureCount++;
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(503748)).Replace(StringResources.GetString2(503792), userId), true);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(503748)).Replace(StringResources.StringResources.GetString2(503792), userId), true);
                 }
             }
             catch
             {
                 failureCount++;
-                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(503800)).Replace(StringResources.GetString2(503844), userId), true);
+                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(503800)).Replace(StringResources.StringResources.GetString2(503844), userId), true);
             }
         }
 
@@ -177,13 +177,13 @@ namespace Ingress.User
                 moduleName = (AppLib.IngressLib.SystemSettings.ModuleName == "Ingress") ? ((object[])MainWindow.Instance.Tag)[0].ToString() : "WDMS";
                 userName = isNameReady ? userName : AppLib.Data.Function.FromDeviceUsername(userName);
                 userName = userName == string.Empty ? userId : userName;
-                logKey = userId + StringResources.GetString2(503870) + userName + StringResources.GetString2(503882);
+                logKey = userId + StringResources.StringResources.GetString2(503870) + userName + StringResources.StringResources.GetString2(503882);
                 using (DataTable dt = clsSQL.User_GetUserInfo(userId))
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {
                         DataRow row = dt.Rows[0];
-                        LogUserFieldChange(StringResources.GetString2(503888), StringResources.GetString2(503908), userName, row[StringResources.GetString2(503930)].ToString(), userId, logKey, DbType.String);
+                        LogUserFieldChange(StringResources.StringResources.GetString2(503888), StringResources.StringResources.GetString2(503908), userName, row[StringResources.StringResources.GetString2(503930)].ToString(), userId, logKey, DbType.String);
                         // When this check returns true, the stored password is left untouched.
                         // Otherwise the device password is compared and written.
                         if (password != string.Empty && AppLib.IngressLib.SystemSettings.IsPasswordChecking)
@@ -191,51 +191,51 @@ namespace Ingress.User
                             if (AppLib.Data.Function.CheckUserPassword(password, userId))
                             {
                                 password = "";
-                                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(503950)).Replace(StringResources.GetString2(503988), userId), true);
+                                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(503950)).Replace(StringResources.StringResources.GetString2(503988), userId), true);
                             }
                             else
                             {
-                                LogUserFieldChange(StringResources.GetString2(503996), StringResources.GetString2(504016), password, row[StringResources.GetString2(504038)].ToString(), userId, logKey, DbType.String);
+                                LogUserFieldChange(StringResources.StringResources.GetString2(503996), StringResources.StringResources.GetString2(504016), password, row[StringResources.StringResources.GetString2(504038)].ToString(), userId, logKey, DbType.String);
                             }
                         }
                         else
                         {
                             // Reached when the password is empty or checking is off. The value is
                             // compared against the stored one as is.
-                            LogUserFieldChange(StringResources.GetString2(504058), StringResources.GetString2(504078), password, row[StringResources.GetString2(504100)].ToString(), userId, logKey, DbType.String);
+                            LogUserFieldChange(StringResources.StringResources.GetString2(504058), StringResources.StringResources.GetString2(504078), password, row[StringResources.StringResources.GetString2(504100)].ToString(), userId, logKey, DbType.String);
                         }
                         // When keepPrivilege is set, the stored privilege is never compared or
                         // overwritten.
                         if (!keepPrivilege)
                         {
-                            LogUserFieldChange(StringResources.GetString2(504120), StringResources.GetString2(504142), privilege.ToString(), row[StringResources.GetString2(504166)].ToString(), userId, logKey, DbType.Int32);
+                            LogUserFieldChange(StringResources.StringResources.GetString2(504120), StringResources.StringResources.GetString2(504142), privilege.ToString(), row[StringResources.StringResources.GetString2(504166)].ToString(), userId, logKey, DbType.Int32);
                         }
-                        LogUserFieldChange(StringResources.GetString2(504188), StringResources.GetString2(504206), enabled.ToString(), row[StringResources.GetString2(504226)].ToString(), userId, logKey, DbType.String);
+                        LogUserFieldChange(StringResources.StringResources.GetString2(504188), StringResources.StringResources.GetString2(504206), enabled.ToString(), row[StringResources.StringResources.GetString2(504226)].ToString(), userId, logKey, DbType.String);
                         // IsChecked is a nullable bool, so an indeterminate checkbox counts as
                         // unchecked for each of these options.
                         if (chkReplaceIssue.IsChecked == true)
                         {
-                            LogUserFieldChange(StringResources.GetString2(504244), StringResources.GetString2(504266), issueDate.ToString(StringResources.GetString2(504290)), row[StringResources.GetString2(504314)].ToString(), userId, logKey, DbType.Date);
+                            LogUserFieldChange(StringResources.StringResources.GetString2(504244), StringResources.StringResources.GetString2(504266), issueDate.ToString(StringResources.StringResources.GetString2(504290)), row[StringResources.StringResources.GetString2(504314)].ToString(), userId, logKey, DbType.Date);
                         }
                         if (chkReplaceGroup.IsChecked == true)
                         {
-                            LogUserFieldChange(StringResources.GetString2(504336), StringResources.GetString2(504358), cboDutyGroup.EditValue.ToString(), row[StringResources.GetString2(504382)].ToString(), userId, logKey, DbType.Int32);
+                            LogUserFieldChange(StringResources.StringResources.GetString2(504336), StringResources.StringResources.GetString2(504358), cboDutyGroup.EditValue.ToString(), row[StringResources.StringResources.GetString2(504382)].ToString(), userId, logKey, DbType.Int32);
                         }
                         if (chkReplaceDept.IsChecked == true)
                         {
                             // The department value written is the same moduleName used for new
                             // users.
-                            LogUserFieldChange(StringResources.GetString2(504404), StringResources.GetString2(504428), moduleName, row[StringResources.GetString2(504452)].ToString(), userId, logKey, DbType.Int32);
+                            LogUserFieldChange(StringResources.StringResources.GetString2(504404), StringResources.StringResources.GetString2(504428), moduleName, row[StringResources.StringResources.GetString2(504452)].ToString(), userId, logKey, DbType.Int32);
                         }
                     }
                 }
                 successCount++;
-                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(504476)).Replace(StringResources.GetString2(504522), userId), false);
+                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(504476)).Replace(StringResources.StringResources.GetString2(504522), userId), false);
             }
             catch
             {
                 failureCount++;
-                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(504530)).Replace(StringResources.GetString2(504574), userId), true);
+                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(504530)).Replace(StringResources.StringResources.GetString2(504574), userId), true);
             }
         }
 
@@ -251,25 +251,25 @@ namespace Ingress.User
             // For these two fields the old value is reparsed and reformatted before the
             // comparison. newValue must already be in this format, or the field is rewritten every
             // time.
-            if (fieldName == StringResources.GetString2(504582) || fieldName == StringResources.GetString2(504604))
+            if (fieldName == StringResources.StringResources.GetString2(504582) || fieldName == StringResources.StringResources.GetString2(504604))
             {
-                if (clsCommon.ToDateTime(oldValue).ToString(StringResources.GetString2(504626)) != newValue)
+                if (clsCommon.ToDateTime(oldValue).ToString(StringResources.StringResources.GetString2(504626)) != newValue)
                 {
                     // The first two branches write through User_UpdateSingleRecord; every other
                     // field goes through UserInfo_UpdateSingleRecord.
                     if (clsSQL.User_UpdateSingleRecord(userId, fieldName, fieldCaption, newValue, dbType))
                     {
-                        clsFuncs.WriteClientUserLog(StringResources.GetString2(504650), logKey, fieldName, StringResources.GetString2(504668), clsCommon.ToDateTime(oldValue).ToString(StringResources.GetString2(504688)), newValue);
+                        clsFuncs.WriteClientUserLog(StringResources.StringResources.GetString2(504650), logKey, fieldName, StringResources.StringResources.GetString2(504668), clsCommon.ToDateTime(oldValue).ToString(StringResources.StringResources.GetString2(504688)), newValue);
                     }
                 }
             }
-            else if (fieldName == StringResources.GetString2(504712))
+            else if (fieldName == StringResources.StringResources.GetString2(504712))
             {
                 if (oldValue != newValue)
                 {
                     if (clsSQL.User_UpdateSingleRecord(userId, fieldName, fieldCaption, newValue, dbType))
                     {
-                        clsFuncs.WriteClientUserLog(StringResources.GetString2(504736), logKey, fieldName, StringResources.GetString2(504754), oldValue, newValue);
+                        clsFuncs.WriteClientUserLog(StringResources.StringResources.GetString2(504736), logKey, fieldName, StringResources.StringResources.GetString2(504754), oldValue, newValue);
                     }
                 }
             }
@@ -277,48 +277,48 @@ namespace Ingress.User
             {
                 if (clsSQL.UserInfo_UpdateSingleRecord(userId, fieldName, fieldCaption, newValue, dbType))
                 {
-                    if (fieldName == StringResources.GetString2(504774))
+                    if (fieldName == StringResources.StringResources.GetString2(504774))
                     {
-                        logField = StringResources.GetString2(504876);
+                        logField = StringResources.StringResources.GetString2(504876);
                         // The privilege is logged as text converted from its integer value, not as
                         // the raw number.
                         oldText = clsFuncs.ReturnStringPrivilegeByIntPrivilege(clsCommon.ToInt(oldValue));
                         newText = clsFuncs.ReturnStringPrivilegeByIntPrivilege(clsCommon.ToInt(newValue));
                     }
-                    else if (fieldName == StringResources.GetString2(504796))
+                    else if (fieldName == StringResources.StringResources.GetString2(504796))
                     {
-                        logField = StringResources.GetString2(504898);
+                        logField = StringResources.StringResources.GetString2(504898);
                         oldText = oldValue;
                         newText = newValue;
                         // This field is kept in both tables, so it is written a second time here.
                         clsSQL.User_UpdateSingleRecord(userId, fieldName, fieldCaption, newValue, dbType);
                     }
-                    else if (fieldName == StringResources.GetString2(504816))
+                    else if (fieldName == StringResources.StringResources.GetString2(504816))
                     {
-                        logField = StringResources.GetString2(504920);
+                        logField = StringResources.StringResources.GetString2(504920);
                         // The password is logged only through ReturnPasswordLength, never as the
                         // raw value.
                         oldText = clsFuncs.ReturnPasswordLength(oldValue);
                         newText = clsFuncs.ReturnPasswordLength(newValue);
                     }
-                    else if (fieldName == StringResources.GetString2(504836))
+                    else if (fieldName == StringResources.StringResources.GetString2(504836))
                     {
-                        logField = StringResources.GetString2(504940);
+                        logField = StringResources.StringResources.GetString2(504940);
                         oldText = oldValue;
                         newText = newValue;
                         // The enabled state also goes through User_UpdateEnabled, in addition to
                         // the single-field update above.
                         clsSQL.User_UpdateEnabled(userId, clsCommon.ToBoolean((object)newValue));
                     }
-                    else if (fieldName == StringResources.GetString2(504854))
+                    else if (fieldName == StringResources.StringResources.GetString2(504854))
                     {
-                        logField = StringResources.GetString2(504958);
+                        logField = StringResources.StringResources.GetString2(504958);
                         oldText = oldValue;
                         newText = newValue;
                     }
                     // For any field not matched above, logField and the texts stay empty but the
                     // entry is still written.
-                    clsFuncs.WriteClientUserLog(StringResources.GetString2(504992), logKey, logField, StringResources.GetString2(505010), oldText, newText);
+                    clsFuncs.WriteClientUserLog(StringResources.StringResources.GetString2(504992), logKey, logField, StringResources.StringResources.GetString2(505010), oldText, newText);
                 }
             }
         }
@@ -327,7 +327,7 @@ namespace Ingress.User
         {
             // The stored value is read first, so User_UpdateEnabled is only called when the state
             // actually changes.
-            bool currentEnabled = clsCommon.ToBoolean((object)clsSQL.UserInfo_GetSingleRecord(userId, StringResources.GetString2(505030)));
+            bool currentEnabled = clsCommon.ToBoolean((object)clsSQL.UserInfo_GetSingleRecord(userId, StringResources.StringResources.GetString2(505030)));
             if (currentEnabled != enabled)
             {
                 clsSQL.User_UpdateEnabled(userId, enabled);
@@ -343,7 +343,7 @@ namespace Ingress.User
             userName = userName == "" ? userId : userName;
             if (clsSQL.User_InsertUserInfo(userId, userName, password, privilege, enabled, ((object[])MainWindow.Instance.Tag)[0].ToString(), cboDutyGroup.EditValue.ToString()))
             {
-                WriteUserInsertLog(userId, userName, StringResources.GetString2(505048));
+                WriteUserInsertLog(userId, userName, StringResources.StringResources.GetString2(505048));
                 if (!string.IsNullOrEmpty(photo))
                 {
                     // Only base64 text longer than 100000 characters, about 75000 bytes decoded,
@@ -366,18 +366,18 @@ namespace Ingress.User
                 if (clsSQL.User_UpdatePhoto(userId, photo))
                 {
                     photoUpdatedCount++;
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(505058)).Replace(StringResources.GetString2(505106), userId), false);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(505058)).Replace(StringResources.StringResources.GetString2(505106), userId), false);
                 }
                 else
                 {
                     photoFailedCount++;
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(505114)).Replace(StringResources.GetString2(505160), userId), true);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(505114)).Replace(StringResources.StringResources.GetString2(505160), userId), true);
                 }
             }
             else
             {
                 photoFailedCount++;
-                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(505168)).Replace(StringResources.GetString2(505214), userId), true);
+                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(505168)).Replace(StringResources.StringResources.GetString2(505214), userId), true);
             }
         }
 
@@ -403,7 +403,7 @@ namespace Ingress.User
             if (clsSQL.User_UpdatePhoto(userId, photo))
             {
                 photoUpdatedCount++;
-                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.GetString2(505222)).Replace(StringResources.GetString2(505270), userId), false);
+                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(505222)).Replace(StringResources.StringResources.GetString2(505270), userId), false);
             }
         }
 
