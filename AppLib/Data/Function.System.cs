@@ -102,7 +102,7 @@ namespace AppLib.Data
         /// <summary>The save dialog filter of the export file types, the default export format's type first.</summary>
         public static string GetExtensionFilterOrder()
         {
-            string preferred = IngressLib.SystemSettings.DefaultExportFormat.ToString().ToLowerInvariant() == "pdf" ? "*.pdf" : "*.xlsx";
+            string preferred = "*." + IngressLib.SystemSettings.DefaultExportFormat.ToString().ToLowerInvariant();
             return string.Join("|", ExportFilters.OrderBy(f => f[1] == preferred ? 0 : 1).Select(f => f[0] + "|" + f[1]));
         }
 

@@ -108,7 +108,7 @@ namespace AppLib.IngressLib
         public static int CSVFormat = 0;
         public static bool IsPasswordChecking = false;
         public static TAExportFormat SystemExportFormat = TAExportFormat.Excel;
-        public static TAExportFormat DefaultExportFormat = TAExportFormat.Excel;
+        public static ExportFormat DefaultExportFormat = ExportFormat.XLSX;
         public static UserSelection UserFilterBy = UserSelection.All;
         public static WorkdaySelection WorkingDay = WorkdaySelection.Monday;
         public static RestdaySelection RestingDay = RestdaySelection.Sunday;

@@ -99,14 +99,14 @@ namespace AppLib.lib
         {
             return hourFormat == DateTimeFormat_HourFormat.Decimal ? "DECIMAL" : "ACTUAL";
         }
-        /// <summary>The default export format that the setting holds, as its name or number; Excel when unreadable.</summary>
-        public static TAExportFormat GetEnum_ExporFormat(string sValue)
+        /// <summary>The default export format that the setting holds, as its name or number; XLSX when unreadable.</summary>
+        public static ExportFormat GetEnum_ExporFormat(string sValue)
         {
             string sText = (sValue ?? string.Empty).Trim();
-            TAExportFormat format;
+            ExportFormat format;
             if (int.TryParse(sText, out int iValue))
-                return System.Enum.IsDefined(typeof(TAExportFormat), iValue) ? (TAExportFormat)iValue : TAExportFormat.Excel;
-            return System.Enum.TryParse(sText, true, out format) ? format : TAExportFormat.Excel;
+                return System.Enum.IsDefined(typeof(ExportFormat), iValue) && iValue != 0 ? (ExportFormat)iValue : ExportFormat.XLSX;
+            return System.Enum.TryParse(sText, true, out format) && format != ExportFormat.NONE ? format : ExportFormat.XLSX;
         }
     }
 }
