@@ -1,5 +1,6 @@
 using System;
 using AppLib.lib;
+using AppLib.model;
 
 namespace AppLib.Data
 {
@@ -26,6 +27,18 @@ namespace AppLib.Data
         public static bool User_GetLastUpdate_ByTime(DateTime since)
         {
             return clsCommon.ToDateTime(User_GetLastUpdate(false)) >= since || clsCommon.ToDateTime(User_GetLastUpdate(true)) >= since;
+        }
+        /// <summary>
+        /// Stores the terminal-side details of a user just added (card, password, privilege, enabled), its employee ID,
+        /// duty roster group and pay class. The access group is linked by its own call.
+        /// </summary>
+        public static bool User_AddNewUserInfo(ObjUserInfo userInfo, string employeeID, string accessGroup, string dutyGroup, string payClass)
+        {
+            bool isOK = clsCommon.SQLUpdateCommand("UPDATE users SET CardNo = @card, Password = @pwd, Privilege = @priv, Enabled = @enabled, " +
+                "EmployeeID = @emp, DutyGroup = @duty WHERE UserID = @userid",
+                P("@card", userInfo.sCardNo ?? string.Empty, "@pwd", userInfo.sPassword ?? string.Empty, "@priv", userInfo.iPrivilege,
+                  "@enabled", userInfo.isEnabled ? 1 : 0, "@emp", employeeID ?? string.Empty, "@duty", dutyGroup ?? string.Empty, "@userid", userInfo.sUserID));
+            return isOK && clsSQL.UserInfo_UpdateSingleRecord(userInfo.sUserID, "PayClass", "PayClass", payClass ?? string.Empty, System.Data.DbType.String);
         }
     }
 }
