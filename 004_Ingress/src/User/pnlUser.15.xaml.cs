@@ -2047,10 +2047,6 @@ namespace Ingress.User
             }
         }
 
-        private void btnApply_Click(object sender, RoutedEventArgs e)
-        {
-        }
-
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
         }
@@ -2066,14 +2062,6 @@ namespace Ingress.User
         }
 
         private void dXTabControl1_SelectionChanging(object sender, DevExpress.Xpf.Core.TabControlSelectionChangingEventArgs e)
-        {
-        }
-
-        private void chkSuspended_Checked(object sender, RoutedEventArgs e)
-        {
-        }
-
-        private void chkSuspended_Unchecked(object sender, RoutedEventArgs e)
         {
         }
 
@@ -2101,10 +2089,6 @@ namespace Ingress.User
         }
 
         private void dXTabControl1_SelectionChanged(object sender, DevExpress.Xpf.Core.TabControlSelectionChangedEventArgs e)
-        {
-        }
-
-        private void imgProfile_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
         }
 
