@@ -9,7 +9,6 @@ using AppLib.IngressLib;
 using DevExpress.Xpf.Printing;
 using DevExpress.Xpf.Editors;
 using Newtonsoft.Json;
-using FarsiLibrary.Win;
 using DevExpress.Xpf.Core;
 using Ingressus;
 
@@ -18,13 +17,13 @@ namespace Ingress
     public partial class winRemark : DevExpress.Xpf.Core.DXWindow
     {
         #region Declaration
-        public List<Remark> _remarkCollection;
+        public List<Attendance.Remark> _remarkCollection;
         #endregion Declaration
 
         public winRemark()
         {
             InitializeComponent();
-            AppLib.Controls.Utilities.LocalizeResources(this);
+            AppLib.lib.clsFuncs.PopulateMultilangual((object)this);
             // Bindings in the XAML resolve against the main window instance, not this dialog.
             this.DataContext = MainWindow.objMainWindow;
         }
