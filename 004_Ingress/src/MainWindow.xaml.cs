@@ -596,43 +596,22 @@ namespace Ingress
         internal static int lastIngressusEventLogID;    // the newest event of the server already shown
         internal static int lastStandAloneTransactionLogID;
         // What the modules keep of their selection between their screens (each set and read by one module).
-        internal static int selectedVisualMapID;             // Monitoring, Door: the visual map shown
-        internal static List<Thread> lstThreadAlarm = new List<Thread>();       // Door: the maps' alarm threads
         internal static List<Thread> lstThreadListGroup = new List<Thread>();   // Monitoring: the map groups' threads
-        internal static TreeViewItem selDeviceGroup;         // Device: the selected device group node
-        internal static int selDeviceGroupID;
-        internal static TreeViewItem trNode;                 // Device: the node to select again
-        internal static TreeViewItem objOldSelectedTreeNode;
-        internal static int SelectedDeviceId;
-        internal static int StructureRootID;
-        internal static TreeViewItem trvDoor_CurrentMaterial; // Door: the device node under the selected door
-        internal static int trvDoor_CurrentTreeTag;
-        internal static string sGroup_Default;               // User: the selected department
-        internal static string sDepartmentHierarchy;
         internal static int lCurrentGroupID;                 // Attendance: the selected pay class or schedule
         internal static int intSystemSettingID;              // systemsetting: the selected settings page
         internal static string m_iSelectedIndex;             // Access: the selected item's ID
         internal static TreeViewItem intTreeCtrID;           // Access: the node found in the access tree
         internal static TreeView m_trvStructure;             // Access, Monitoring: the module's tree
         internal static TreeViewItem _selTV;
-        internal static TreeViewItem tviParent;
         internal static TreeViewItem itemSelected;
-        internal static TreeViewItem tvTree;
         internal static TreeViewItem tvwSystemParent;
         internal static TreeViewItem tvSettings;
         internal static TreeViewItem TreeViewParentItem;
         internal static TreeViewItem TreeViewNavigation;
-        internal static TreeView treeView;                   // systemsetting: the settings tree
         internal static TreeView GroupTreeView;              // Attendance: the module's tree
-        internal static int trNodeID;                        // Device: the ID of the node to select again
-        internal static string selDeviceGroupIDString;
-        internal static int idDevice;                        // Door: the device of the selected zone row
-        internal static int SelectedDoorId;
-        internal static int nowSelectedDoorGroupID;
         internal static int iScheduleGroup_WPFUserControl_TreeView;  // Attendance: the schedule, roster and person IDs being edited
         internal static int int_ID_TV_Left;
         internal static int PersonID;
-        internal static Dictionary<int, DataTable> dictionaryUserList = new Dictionary<int, DataTable>();  // User: the users read per tree depth
         private static bool isHourAdjustmentForDST;     // the clock moves an hour for daylight saving time (system setting DST)
         private static int dst_HourAdjustment;
         private object g_currentSelectedReportParameterPanelControl;
