@@ -644,7 +644,7 @@ namespace Ingress
         /// <summary>
         /// mustShowPopupEvent and idVisualMap are not read in this overload.
         /// </summary>
-        protected void ShowMapRealtimeEvent(EventLog log, int type, bool mustShowPopupEvent, int idVisualMap)
+        protected void ShowMapRealtimeEvent(EventLog log, int type, bool mustShowPopupEvent, int idVisualMap = 0)
         {
             if (SystemSettings.ModuleName == "IN-MM-F01" && Dx5BI6DSLe == "MON")
             {
@@ -673,7 +673,7 @@ namespace Ingress
             }
         }
 
-        protected void ShowMapRealtimeEvent(List<EventLog> listLog, int type, bool mustShowPopupEvent, int idVisualMap)
+        protected void ShowMapRealtimeEvent(List<EventLog> listLog, int type, bool mustShowPopupEvent, int idVisualMap = 0)
         {
             if (SystemSettings.ModuleName == "IN-MM-F01" && Dx5BI6DSLe == "MON")
             {

@@ -76,7 +76,7 @@ namespace Ingress
                 {
                     return;
                 }
-                pnlMonitoring.RealTimeRefreshGrid(log, SystemSettings.GridRefreshMode.INGRESSUS);
+                pnlMonitoring.RealTimeRefreshGrid(log, (int)SystemSettings.GridRefreshMode.INGRESSUS);
 
                 // A door id of "5000" or an empty id is treated as an event for the whole
                 // controller. Such an event is matched to the controller's doors through the
@@ -183,7 +183,7 @@ namespace Ingress
                                     {
                                         iddoor = idDoorControllerType
                                     };
-                                    Client_StopAlarm_KillThread(tLog);
+                                    Client_StopAlarm_KillThread(tLog, false);
                                     break;
                             }
                         }
@@ -254,7 +254,7 @@ namespace Ingress
                 }
 
                 //Monitoring Mode
-                pnlMonitoring.RealTimeRefreshGrid(listNewLog, SystemSettings.GridRefreshMode.STANDALONE);
+                pnlMonitoring.RealTimeRefreshGrid(listNewLog, (int)SystemSettings.GridRefreshMode.STANDALONE);
 
                 //Show Map relavent doors and sound event
                 ShowMapRealtimeEvent(listNewLog, (int)SystemSettings.ShowMapMode.STANDALONE_TRANSACTION_EVENT, false);                    

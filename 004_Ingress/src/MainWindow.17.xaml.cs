@@ -288,7 +288,7 @@ namespace Ingress
                         isConnected = axCZKEM1.Connect_Net(devip, clsCommon.ToInt(dtt.Rows[i]["swPort"].ToString()));
                         break;
                       case 1: //COM
-                        isConnected = axCZKEM1.Connect_Com(clsFuncs.GetDeviceComPortBySerialPort(dtt.Rows[i]["strComPort"].ToString()), clsCommon.ToInt(dtt.Rows[i]["iBaudRate"].ToString()), clsCommon.ToInt(dtt.Rows[i]["iComAddress"].ToString()));
+                        isConnected = axCZKEM1.Connect_Com(clsCommon.ToInt(clsFuncs.GetDeviceComPortBySerialPort(dtt.Rows[i]["strComPort"].ToString()).Replace("COM", string.Empty)), clsCommon.ToInt(dtt.Rows[i]["iBaudRate"].ToString()), clsCommon.ToInt(dtt.Rows[i]["iComAddress"].ToString()));
                         break;
                       // Connects over the COM-style link using the port and key found by
                       // GetZkem_USBCommPortInfo. If that lookup fails, isConnected stays false and
@@ -587,7 +587,7 @@ namespace Ingress
     /// </summary>
     protected static string GetStopAlarmSendServerMsg(string idDoor)
     {
-      return Client.Client_StopAlarm(SystemSettings.SystemUserID, idDoor) + GlobalConstants.MSG_DELIMITOR;
+      return Client.Client_StopAlarm(SystemSettings.SystemUserID, idDoor) + ServerSplitChar;
     }
   }
 }

@@ -595,6 +595,7 @@ namespace Ingress
         private bool ingressusTimerReady;               // the server is ready: the notification timer may poll
         internal static int lastIngressusEventLogID;    // the newest event of the server already shown
         internal static int lastStandAloneTransactionLogID;
+        internal const string ServerSplitChar = ";";     // between the commands of one message to the server (as the access transfer batches them)
         // What the modules keep of their selection between their screens (each set and read by one module).
         internal static List<Thread> lstThreadListGroup = new List<Thread>();   // Monitoring: the map groups' threads
         internal static int lCurrentGroupID;                 // Attendance: the selected pay class or schedule

@@ -72,5 +72,11 @@ namespace AppLib.Data
                 return clsCommon.ToDateTime(updatedOn).AddDays(days) <= DateTime.Now;
             }
         }
+
+        /// <summary>Every device the server manages (each device's row).</summary>
+        public static DataTable GetDeviceIngressusAll()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM device ORDER BY DeviceName");
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data;
 using System.Configuration;
 using System.Text.RegularExpressions;
 using System.Windows;
@@ -50,6 +51,13 @@ namespace AppLib.lib
         public static int GetMaxStandAloneTransactionLogID()
         {
             return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COALESCE(MAX(id), 0) FROM devicetransactionlog"));
+        }
+
+        /// <summary>The users of an access group (each user's row), as the window that removes them from the doors reads them.</summary>
+        public static DataTable Access_GetUserDisplay(int iAccessGroupID)
+        {
+            return clsCommon.SQLDataTable("SELECT u.* FROM accessgroup_user g INNER JOIN users u ON u.UserID = g.UserID WHERE g.AccessGroupID = @id ORDER BY u.UserID",
+                Params("@id", iAccessGroupID));
         }
     }
 }
