@@ -125,6 +125,12 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT * FROM timezone WHERE IsHoliday = 1 ORDER BY TimeZoneID");
         }
 
+        /// <summary>One holiday time zone (its time spans), as Access_GetTimeZone_ByTimeSetID gives a time set's.</summary>
+        public static DataTable Access_GetHolidayTimeZone_TZ(string timeZoneID)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM timezone WHERE TimeZoneID = @id AND IsHoliday = 1", P("@id", timeZoneID.ToInt()));
+        }
+
         /// <summary>Sets the time spans of a time zone.</summary>
         public static bool Access_TimeZone_UpdateTimeZone(string timeZoneID, string timeSpans)
         {
@@ -260,6 +266,12 @@ namespace AppLib.lib
         public static string Access_AccessGroup_GetSingleRecord(string accessGroupID, string column)
         {
             return GetColumn("accessgroup", "AccessGroupID", accessGroupID, column);
+        }
+
+        /// <summary>The user group for a new access group: the one after the highest in use (1 for the first).</summary>
+        public static int Access_GetUserGroup()
+        {
+            return Count("SELECT COALESCE(MAX(UserGroup), 0) + 1 FROM accessgroup", P());
         }
 
         /// <summary>Adds an access group for a user group; its new ID, 0 when it was not added.</summary>

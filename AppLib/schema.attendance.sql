@@ -1,0 +1,14 @@
+-- The rules of a roster that its screen sets one by one (clsFuncs.Update_RosterDetails).
+ALTER TABLE roster ADD COLUMN IF NOT EXISTS DailyTotals VARCHAR(10) NOT NULL DEFAULT '0';
+ALTER TABLE roster ADD COLUMN IF NOT EXISTS AutoCalcOT VARCHAR(10) NOT NULL DEFAULT '0';
+ALTER TABLE roster ADD COLUMN IF NOT EXISTS `7thDayOT` VARCHAR(10) NOT NULL DEFAULT '0';
+ALTER TABLE roster ADD COLUMN IF NOT EXISTS OTOnlyAfter VARCHAR(10) NOT NULL DEFAULT '';
+ALTER TABLE roster ADD COLUMN IF NOT EXISTS OTOnlyAfterIf VARCHAR(10) NOT NULL DEFAULT '';
+ALTER TABLE roster ADD COLUMN IF NOT EXISTS DiffOTOnlyAfter VARCHAR(10) NOT NULL DEFAULT '';
+ALTER TABLE roster ADD COLUMN IF NOT EXISTS DiffOTOnlyAfterIf VARCHAR(10) NOT NULL DEFAULT '';
+
+-- The view of the attendance sheet that each system user opens with (clsSQL.SystemUser_GetSelectedView).
+CREATE TABLE IF NOT EXISTS systemuserview (
+  SystemUserID INT NOT NULL PRIMARY KEY,
+  Functions VARCHAR(500) NOT NULL DEFAULT ''
+);
