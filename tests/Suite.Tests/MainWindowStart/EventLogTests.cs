@@ -1,0 +1,43 @@
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using AppLib.model;
+using Xunit;
+
+namespace Suite.Tests.MainWindowStart
+{
+    /// <summary>The events that the main window announces as they come in, against the MariaDB that .ci/db starts.</summary>
+    [Collection("SystemSettings")]
+    public class EventLogTests
+    {
+        public EventLogTests()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+        }
+
+        [Fact]
+        public void ARemoteOpeningIsReadWithItsDeviceAndDoorAndNotAsAnotherKindOfEvent()
+        {
+            Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceName, SerialNo) VALUES ('EventLogTests', 'ELT-1')"));
+            string device = clsCommon.SQLGetSingleRecord("SELECT MAX(DeviceID) FROM device WHERE SerialNo = 'ELT-1'");
+            Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DeviceID) VALUES ('ELT door', " + device + ")"));
+            Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO eventlog (source, eventtime, deviceid, eventtype) VALUES ('remote', NOW(), " + device + ", '8')"));
+            int id = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT MAX(id) FROM eventlog WHERE deviceid = " + device));
+
+            var log = new EventLog();
+            Assert.True(clsFuncs.GetEventLog_DoorRemote(id, log));
+            Assert.Equal("8", log.eventType);
+            Assert.Equal("ELT-1", log.serialno);
+            Assert.Equal("ELT door", log.doorname);
+            Assert.False(clsFuncs.GetEventLog_DoorEvent(id, new EventLog()));
+
+            int last = id - 1;
+            Assert.DoesNotContain(clsFuncs.GetListEventLog_IngressusEvent(ref last), e => e.ID == id.ToString());
+
+            clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE deviceid = " + device);
+            clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DeviceID = " + device);
+            clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = " + device);
+        }
+    }
+}
