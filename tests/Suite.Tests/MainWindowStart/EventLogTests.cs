@@ -39,5 +39,24 @@ namespace Suite.Tests.MainWindowStart
             clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DeviceID = " + device);
             clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = " + device);
         }
+
+        [Fact]
+        public void ATerminalsTransactionsAreReadOnceEachAfterTheLastShown()
+        {
+            Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO devicetransactionlog (serialno, userid, logtime, status) VALUES ('ELT-2', 'ELT-user', NOW(), 3)"));
+            int id = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT MAX(id) FROM devicetransactionlog WHERE serialno = 'ELT-2'"));
+
+            var log = new EventLog();
+            Assert.True(clsFuncs.GetEventLog_Transaction(id, log));
+            Assert.Equal("3", log.eventType);
+            Assert.Equal("ELT-user", log.userid);
+
+            int last = id - 1;
+            Assert.Contains(clsFuncs.GetListEventLog_StandAloneTranasctionLogEvent(ref last), e => e.ID == id.ToString());
+            Assert.True(last >= id);
+            Assert.DoesNotContain(clsFuncs.GetListEventLog_StandAloneTranasctionLogEvent(ref last), e => e.ID == id.ToString());
+
+            clsCommon.SQLUpdateCommand("DELETE FROM devicetransactionlog WHERE serialno = 'ELT-2'");
+        }
     }
 }
