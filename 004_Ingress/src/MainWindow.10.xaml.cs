@@ -785,7 +785,7 @@ namespace Ingress
 
                 if (UserPrivilege.Monitoring.View)
                 {
-                    int interval = AppLib.lib.clsCommon.GetReloadIntervalOfRealtimeMonitoring();
+                    int interval = DTCLIB.clsCommon.UpdateTimerInterval();
                     if (interval > 0)
                     {
                         if (Vgj4NPWqPE == null) Vgj4NPWqPE = new System.Timers.Timer();
