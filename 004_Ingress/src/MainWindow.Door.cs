@@ -47,12 +47,6 @@ namespace Ingress
         // The alarm threads of the doors shown on the visual maps (each named by its door's ID).
         internal static List<Thread> lstThreadAlarm = new List<Thread>();
 
-        /// <summary>The message box with an owner and a default answer (the door and device screens pass their window).</summary>
-        public static MessageBoxResult ShowMessageBox(FrameworkElement owner, string message, string title, MessageBoxButton button, MessageBoxImage icon, MessageBoxResult defaultResult)
-        {
-            return ShowMessageBox(message, title, button, icon, defaultResult);
-        }
-
         /// <summary>A window of these modules opens in the middle of the screen.</summary>
         internal static void SetWindowStartupLocationToCenter(Window window)
         {
