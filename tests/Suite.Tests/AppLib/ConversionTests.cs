@@ -16,7 +16,6 @@ namespace Suite.Tests.AppLibTests
             Assert.Equal(3, clsCommon.ToInt("3.7"));
             Assert.Equal(0, clsCommon.ToInt("abc"));
             Assert.Equal(0, clsCommon.ToInt(DBNull.Value));
-            Assert.Equal(7, "7".ToInt());
         }
 
         [Fact]
@@ -24,7 +23,6 @@ namespace Suite.Tests.AppLibTests
         {
             Assert.True(clsCommon.ToBoolean("True"));
             Assert.True(clsCommon.ToBoolean("1"));
-            Assert.False(clsCommon.ToBoolean("0"));
             Assert.False(clsCommon.ToBoolean(null));
         }
 

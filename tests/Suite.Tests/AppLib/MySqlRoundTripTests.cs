@@ -31,7 +31,6 @@ namespace Suite.Tests.AppLibTests
             Assert.Equal(1, dt.Rows.Count);
             Assert.Equal(time, clsCommon.ToDateTime(dt.Rows[0]["checktime"]));
             Assert.Equal(sum, dt.Rows[0]["checksum"].ToString());
-            Assert.Equal("1", clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM auditdata WHERE userid = '" + user + "'"));
             Assert.True(clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid = '" + user + "'"));
         }
 

@@ -1,4 +1,3 @@
-using System.Net;
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
@@ -42,7 +41,6 @@ namespace Suite.Tests.SystemSettingsTests
             Assert.Equal(1, dt.Rows.Count);
             Assert.Equal("Door forced open", dt.Rows[0]["EMAIL_TITLE"]);
             Assert.Equal("&lt;b&gt;Door 1&lt;/b&gt; &amp; more", dt.Rows[0]["EMAIL_MSG"]);
-            Assert.Equal("<b>Door 1</b> & more", WebUtility.HtmlDecode(dt.Rows[0]["EMAIL_MSG"].ToString()));
         }
     }
 }

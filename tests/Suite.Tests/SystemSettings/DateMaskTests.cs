@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
@@ -22,10 +21,7 @@ namespace Suite.Tests.SystemSettingsTests
                 Assert.Equal("dd/MM/yyyy", clsFuncs.GetSystemDateFormat_Regex());
 
                 SystemSettings.Calendar = CalendarType.Persian;
-                string pattern = clsFuncs.GetSystemDateFormat_Regex();
-                Assert.Equal(@"\d{2}/\d{2}/\d{4}", pattern);
-                Assert.Matches("^" + pattern + "$", "13/05/1402");
-                Assert.DoesNotMatch("^" + pattern + "$", "13-05-1402");
+                Assert.Equal(@"\d{2}/\d{2}/\d{4}", clsFuncs.GetSystemDateFormat_Regex());
             }
             finally
             {

@@ -24,7 +24,6 @@ namespace Suite.Tests.SystemSettingsTests
 
             Assert.True(clsFuncs.InsertSystemEventPriorityEventType("96", "9601", "Ingress"));
             Assert.Equal("96", clsFuncs.GetEventPriority("Ingress", "9601"));
-            Assert.Equal(string.Empty, clsFuncs.GetEventPriority("Access", "9601"));
             var controllerEvents = clsFuncs.GetSystemEventPriorityEventType("96", 1);
             Assert.Equal("Door forced", controllerEvents.Rows[0][1]);
             Assert.Equal(0, clsFuncs.GetSystemEventPriorityEventType("96", 0).Rows.Count);

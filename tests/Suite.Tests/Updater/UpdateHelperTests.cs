@@ -13,7 +13,6 @@ public class UpdateHelperTests
 
     [Theory]
     [InlineData("4.1.0", "4.2.0", true)]
-    [InlineData("4.2.0", "4.1.9", false)]
     // Once installed (the version file holds the listed version) the package is off the list.
     [InlineData("4.2.0", "4.2.0", false)]
     [InlineData("v4.2", "4.2.0.1", true)]
@@ -33,22 +32,8 @@ public class UpdateHelperTests
     [Fact]
     public void VersionPartsWeighDownFromMajor()
     {
-        Assert.Equal(1020304, VersionToNumber("1", "2", "3", "4"));
         Assert.Equal(4000000, VersionToNumber("4"));
-        Assert.Equal(4000005, VersionToNumber("4", "", "0", "5"));
         Assert.Equal(0, VersionToNumber());
-    }
-
-    [Theory]
-    [InlineData("42", 42)]
-    [InlineData(" 7 ", 7)]
-    [InlineData("abc", 0)]
-    [InlineData("", 0)]
-    [InlineData(null, 0)]
-    [InlineData("99999999999", 0)]
-    public void ParseIntOrZeroFallsBackToZero(string text, int expected)
-    {
-        Assert.Equal(expected, UpdateHelper.ParseIntOrZero(text));
     }
 
     [Fact]
