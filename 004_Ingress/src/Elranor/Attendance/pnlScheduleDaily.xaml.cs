@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Windows.Controls;
 using AppLib;
-using AppLib.ElranorLib;
 
 namespace Elranor.Attendance
 {

@@ -452,7 +452,7 @@ namespace Elranor.Attendance
 			dXTabItem6.Visibility = Visibility.Collapsed;
 			dXTabItem7.Visibility = Visibility.Collapsed;
 			dXTabItem8.Visibility = Visibility.Collapsed;
-			string countryName = AppLib.ElranorLib.SystemSettings.CountryName;
+			string countryName = AppLib.IngressLib.SystemSettings.CountryName;
 			if (countryName == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671928))
 			{
 				// The panels share globalUserTable by reference, so each of them reads the same
@@ -517,7 +517,7 @@ namespace Elranor.Attendance
 		/// </summary>
 		private void ShowDefaultPayrollTabs()
 		{
-			switch (AppLib.ElranorLib.SystemSettings.DefaultPayroll)
+			switch (AppLib.IngressLib.SystemSettings.DefaultPayroll)
 			{
 			default:
 				dXTabItem1.Visibility = Visibility.Visible;
@@ -560,7 +560,7 @@ namespace Elranor.Attendance
 		/// </summary>
 		private void ShowAustralianPayrollTabs()
 		{
-			switch (AppLib.ElranorLib.SystemSettings.DefaultPayroll)
+			switch (AppLib.IngressLib.SystemSettings.DefaultPayroll)
 			{
 			default:
 				dXTabItem6.Visibility = Visibility.Visible;
@@ -635,7 +635,7 @@ namespace Elranor.Attendance
 			}
 			catch (Exception ex)
 			{
-				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.ElranorLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1672166), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1672238), ex.Message);
+				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1672166), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1672238), ex.Message);
 			}
 			base.Cursor = Cursors.Arrow;
 			SetWindowEnabled(true);
@@ -653,7 +653,7 @@ namespace Elranor.Attendance
 		private void dXTabControl1_SelectionChanged(object sender, DevExpress.Xpf.Core.TabControlSelectionChangedEventArgs e)
 		{
 			if (MainWindow.IsServerConfigurationChange()) return;
-			string countryName = AppLib.ElranorLib.SystemSettings.CountryName;
+			string countryName = AppLib.IngressLib.SystemSettings.CountryName;
 			if (countryName == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1672298))
 			{
 				// This returns only when all five panels are null. If some are null and others are
@@ -716,23 +716,23 @@ namespace Elranor.Attendance
 			{
 				if (string.IsNullOrEmpty(pnlUbs.cboTemplate.Text.Trim()))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1672536)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1672536)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				DataTable selectedUsers = YB2I083JXfADqShqnZ.G7y1OOcpwqi(pnlUbs.gridControl1);
 				if (selectedUsers == null)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1672580)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1672580)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				if (selectedUsers.Rows.Count == 0)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1672624)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1672624)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				if (pnlUbs.chkDateRange.IsChecked == true && pnlUbs.datStart.DateTime > pnlUbs.datEnd.DateTime)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1672716)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1672716)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				// Both dates are reset to now before each export. A named period fills them
@@ -763,7 +763,7 @@ namespace Elranor.Attendance
 				// contrast, keeps the previous field values and carries on.
 				if (settings == null)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1672752)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1672752)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				if (settings.Rows.Count > 0)
@@ -803,17 +803,17 @@ namespace Elranor.Attendance
 				// a text file. That type needs the export path instead, which is checked next.
 				if (string.IsNullOrWhiteSpace(ubsDataPath) && ubsExportType != ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673220))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673226)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673226)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				if (string.IsNullOrWhiteSpace(ubsExportPath) && ubsExportType == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673272))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673278)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673278)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				if (!AppLib.Data.UbsPayroll.ExportToSageUBSPayroll(ubsExport))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673324)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673324)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				// For the text export type, the rows built by ExportToSageUBSPayroll are written
@@ -824,7 +824,7 @@ namespace Elranor.Attendance
 					AppLib.Data.Function.ExportText_UBS(ubsExport.DtableExport, ubsExportPath);
 					// This prompt uses Yes/No/Cancel. Only Yes opens the file, and No and Cancel
 					// both go on to close the window.
-					if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673360)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.YesNoCancel, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
+					if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673360)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNoCancel, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
 					{
 						// Process.Start opens the exported file with its associated program.
 						Process.Start(ubsExportPath ?? "");
@@ -832,14 +832,14 @@ namespace Elranor.Attendance
 				}
 				else
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673404)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673404)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				// The window closes after any successful UBS export, whichever message was shown.
 				Close();
 			}
 			catch (Exception ex)
 			{
-				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.ElranorLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673468), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673536), ex.Message);
+				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673468), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673536), ex.Message);
 			}
 		}
 
@@ -849,7 +849,7 @@ namespace Elranor.Attendance
 			{
 				if (string.IsNullOrEmpty(pnlWc7.cboTemplate.Text.Trim()))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673596)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673596)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				// Unlike the other exports, this one does not check for a null selection before
@@ -857,12 +857,12 @@ namespace Elranor.Attendance
 				DataTable selectedUsers = YB2I083JXfADqShqnZ.G7y1OOcpwqi(pnlWc7.gridControl1);
 				if (selectedUsers.Rows.Count == 0)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673640)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673640)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				if (pnlWc7.chkDateRange.IsChecked == true && pnlWc7.datStart.DateTime > pnlWc7.datEnd.DateTime)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673732)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673732)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				dateFrom = DateTime.Now;
@@ -892,14 +892,14 @@ namespace Elranor.Attendance
 				{
 				if (settings == null)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673788)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673788)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				// Here an empty settings table stops the export. The other exports instead go
 				// ahead with whatever values the fields already hold.
 				if (settings.Rows.Count <= 0)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673832)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673832)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				wc7ExportPath = settings.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673876)].ToString();
@@ -946,25 +946,25 @@ namespace Elranor.Attendance
 				{
 				if (payrollTable.Rows.Count == 0)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674306)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674306)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				}
 				if (string.IsNullOrWhiteSpace(wc7ExportPath))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674350)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674350)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				else if (string.IsNullOrWhiteSpace(wc7CompanyCode) || wc7CompanyCode == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674396))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674408)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674408)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				else if (!AppLib.Data.Wc7Payroll.ExportToWc7Payroll(wc7Export))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674448)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674448)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				else
 				{
-					if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674478)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
+					if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674478)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
 					{
 						// The file is opened only on Yes. The window closes after a successful
 						// export either way.
@@ -975,7 +975,7 @@ namespace Elranor.Attendance
 			}
 			catch (Exception ex)
 			{
-				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.ElranorLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674522), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674582), ex.Message);
+				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674522), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674582), ex.Message);
 			}
 		}
 
@@ -985,23 +985,23 @@ namespace Elranor.Attendance
 			{
 				if (string.IsNullOrEmpty(pnlSql.cboTemplate.Text.Trim()))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674642)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674642)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				DataTable selectedUsers = YB2I083JXfADqShqnZ.G7y1OOcpwqi(pnlSql.gridControl1);
 				if (selectedUsers == null)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674686)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674686)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				if (selectedUsers.Rows.Count == 0)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674730)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674730)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				if (pnlSql.chkDateRange.IsChecked == true && pnlSql.datStart.DateTime > pnlSql.datEnd.DateTime)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674822)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674822)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				dateFrom = DateTime.Now;
@@ -1052,7 +1052,7 @@ namespace Elranor.Attendance
 				{
 				if (payrollTable.Rows.Count == 0)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675268)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675268)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				}
@@ -1070,19 +1070,19 @@ namespace Elranor.Attendance
 				// path stops the export, and the remaining modes are not reported.
 				if (sqlOvertimeMode == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675322) && string.IsNullOrWhiteSpace(sqlOvertimePath))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675328)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675328)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				else if (sqlLeaveMode == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675374) && string.IsNullOrWhiteSpace(sqlLeavePath))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675380)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675380)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				else if (sqlShortMode == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675426) && string.IsNullOrWhiteSpace(sqlShortPath))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675432)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675432)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				else if (!AppLib.Data.SqlPayroll.ExportToSQLPayroll(sqlExport))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675478)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675478)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				else
 				{
@@ -1094,15 +1094,15 @@ namespace Elranor.Attendance
 					// window stays open and no file is offered.
 					if (sqlOvertimeMode == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675492) && sqlLeaveMode == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675498) && sqlShortMode == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675504))
 					{
-						MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675510)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+						MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675510)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					}
 					else if (!exportResult.isExportOT && !exportResult.isExportLeave && !exportResult.isExportShort)
 					{
-						MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675540)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+						MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675540)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					}
 					else
 					{
-						if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675570)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
+						if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675570)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
 						{
 							if (exportResult.isExportOT)
 							{
@@ -1127,7 +1127,7 @@ namespace Elranor.Attendance
 			}
 			catch (Exception ex)
 			{
-				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.ElranorLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675692), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675752), ex.Message);
+				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675692), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675752), ex.Message);
 			}
 		}
 
@@ -1137,23 +1137,23 @@ namespace Elranor.Attendance
 			{
 				if (string.IsNullOrEmpty(pnlMillion.cboTemplate.Text.Trim()))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675804)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675804)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				DataTable selectedUsers = YB2I083JXfADqShqnZ.G7y1OOcpwqi(pnlMillion.gridControl1);
 				if (selectedUsers == null)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675848)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675848)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				if (selectedUsers.Rows.Count == 0)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675892)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675892)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				if (pnlMillion.chkDateRange.IsChecked == true && pnlMillion.datStart.DateTime > pnlMillion.datEnd.DateTime)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675984)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675984)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				dateFrom = DateTime.Now;
@@ -1192,21 +1192,21 @@ namespace Elranor.Attendance
 				{
 				if (payrollTable.Rows.Count == 0)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676190)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676190)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				}
 				if (string.IsNullOrWhiteSpace(millionExportPath))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676234)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676234)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				else if (!AppLib.Data.MillionPayroll.ExportToMillionPayroll(millionExport))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676280)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676280)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				else
 				{
-					if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676310)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
+					if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676310)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
 					{
 						Process.Start(millionExportPath);
 					}
@@ -1215,7 +1215,7 @@ namespace Elranor.Attendance
 			}
 			catch (Exception ex)
 			{
-				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.ElranorLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676354), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676422), ex.Message);
+				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676354), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676422), ex.Message);
 			}
 		}
 
@@ -1225,23 +1225,23 @@ namespace Elranor.Attendance
 			{
 				if (string.IsNullOrEmpty(pnlGarlero.cboTemplate.Text.Trim()))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676482)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676482)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				DataTable selectedUsers = YB2I083JXfADqShqnZ.G7y1OOcpwqi(pnlGarlero.gridControl1);
 				if (selectedUsers == null)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676526)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676526)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				if (selectedUsers.Rows.Count == 0)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676570)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676570)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				if (pnlGarlero.chkDateRange.IsChecked == true && pnlGarlero.datStart.DateTime > pnlGarlero.datEnd.DateTime)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676662)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676662)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				dateFrom = DateTime.Now;
@@ -1315,19 +1315,19 @@ namespace Elranor.Attendance
 				// settings query.
 				if (garleroExport.TemplateID == 0)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677292)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677292)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				else if (string.IsNullOrWhiteSpace(garleroExport.PayrollPath))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677336)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677336)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				else if (!AppLib.Data.GarleroPayroll.ExportGarleroPayroll(garleroExport, dateFrom, dateTo))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677382)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677382)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				else
 				{
-					if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677412)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
+					if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677412)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
 					{
 						Process.Start(garleroExportPath);
 					}
@@ -1336,7 +1336,7 @@ namespace Elranor.Attendance
 			}
 			catch (Exception ex)
 			{
-				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.ElranorLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677456), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677518), ex.Message);
+				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677456), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677518), ex.Message);
 			}
 		}
 
@@ -1346,23 +1346,23 @@ namespace Elranor.Attendance
 			{
 				if (string.IsNullOrEmpty(pnlUnipay.cboTemplate.Text.Trim()))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677584)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677584)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				DataTable selectedUsers = YB2I083JXfADqShqnZ.G7y1OOcpwqi(pnlUnipay.gridControl1);
 				if (selectedUsers == null)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677628)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677628)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				if (selectedUsers.Rows.Count == 0)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677672)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677672)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				if (pnlUnipay.chkDateRange.IsChecked == true && pnlUnipay.datStart.DateTime > pnlUnipay.datEnd.DateTime)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677764)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677764)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				dateFrom = DateTime.Now;
@@ -1412,21 +1412,21 @@ namespace Elranor.Attendance
 				{
 				if (payrollTable.Rows.Count == 0)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678074)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678074)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				}
 				if (string.IsNullOrWhiteSpace(unipayExportPath))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678118)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678118)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				else if (!AppLib.Data.UnipayPayroll.ExportToUnipayPayroll(unipayExport))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678164)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678164)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				else
 				{
-					if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678194)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
+					if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678194)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
 					{
 						Process.Start(unipayExportPath);
 					}
@@ -1435,7 +1435,7 @@ namespace Elranor.Attendance
 			}
 			catch (Exception ex)
 			{
-				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.ElranorLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678238), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678304), ex.Message);
+				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678238), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678304), ex.Message);
 			}
 		}
 
@@ -1445,23 +1445,23 @@ namespace Elranor.Attendance
 			{
 				if (string.IsNullOrEmpty(pnlMyob.cboTemplate.Text.Trim()))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678362)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678362)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				DataTable selectedUsers = YB2I083JXfADqShqnZ.G7y1OOcpwqi(pnlMyob.gridControl1);
 				if (selectedUsers == null)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678406)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678406)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				if (selectedUsers.Rows.Count == 0)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678450)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678450)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				if (pnlMyob.chkDateRange.IsChecked == true && pnlMyob.datStart.DateTime > pnlMyob.datEnd.DateTime)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678542)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678542)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				dateFrom = DateTime.Now;
@@ -1509,21 +1509,21 @@ namespace Elranor.Attendance
 				{
 				if (payrollTable.Rows.Count == 0)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678852)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678852)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				}
 				if (string.IsNullOrWhiteSpace(myobExportPath))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678896)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678896)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				else if (!AppLib.Data.MyobPayroll.ExportToMyobPayroll(myobExport))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678942)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678942)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				else
 				{
-					if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678972)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
+					if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678972)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
 					{
 						Process.Start(myobExportPath);
 					}
@@ -1532,7 +1532,7 @@ namespace Elranor.Attendance
 			}
 			catch (Exception ex)
 			{
-				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.ElranorLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679016), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679078), ex.Message);
+				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679016), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679078), ex.Message);
 			}
 		}
 
@@ -1542,23 +1542,23 @@ namespace Elranor.Attendance
 			{
 				if (string.IsNullOrEmpty(pnlReckon.cboTemplate.Text.Trim()))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679132)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679132)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				DataTable selectedUsers = YB2I083JXfADqShqnZ.G7y1OOcpwqi(pnlReckon.gridControl1);
 				if (selectedUsers == null)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679176)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679176)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				if (selectedUsers.Rows.Count == 0)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679220)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679220)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				if (pnlReckon.chkDateRange.IsChecked == true && pnlReckon.datStart.DateTime > pnlReckon.datEnd.DateTime)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679312)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679312)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				dateFrom = DateTime.Now;
@@ -1590,21 +1590,21 @@ namespace Elranor.Attendance
 				{
 				if (payrollTable.Rows.Count == 0)
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679440)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679440)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
 				}
 				if (string.IsNullOrWhiteSpace(reckonExportPath))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679484)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679484)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				else if (!AppLib.Data.ReckonPayroll.ExportToReckonPayroll(reckonExport))
 				{
-					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679530)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679530)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 				}
 				else
 				{
-					if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679560)), AppLib.ElranorLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
+					if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679560)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
 					{
 						Process.Start(reckonExportPath);
 					}
@@ -1613,7 +1613,7 @@ namespace Elranor.Attendance
 			}
 			catch (Exception ex)
 			{
-				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.ElranorLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679604), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679670), ex.Message);
+				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679604), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679670), ex.Message);
 			}
 		}
 
@@ -1671,7 +1671,7 @@ namespace Elranor.Attendance
 			}
 			catch (Exception ex)
 			{
-				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.ElranorLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679758), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679826), ex.Message);
+				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679758), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679826), ex.Message);
 			}
 		}
 
@@ -1909,7 +1909,7 @@ namespace Elranor.Attendance
 			}
 			catch (Exception ex)
 			{
-				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.ElranorLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1680342), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1680442), ex.Message);
+				AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1680342), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1680442), ex.Message);
 			}
 		}
 

@@ -8,7 +8,6 @@ namespace Elranor.User
     using System.Windows;
     using System.Windows.Controls;
     using DevExpress.Xpf.Editors;
-    using AppLib.ElranorLib;
     using AppLib.lib;
     using AppLib;
     using DevExpress.Xpf.Printing;
