@@ -1,0 +1,47 @@
+using System;
+using System.Data;
+using System.Linq;
+using AppLib;
+using AppLib.Data;
+using AppLib.Data.model;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.Reports
+{
+    /// <summary>A scheduled report as wReportOptions stores it and pnlReportScheduler lists and removes it.</summary>
+    [Collection("SystemSettings")]
+    public class ReportSchedulerTests
+    {
+        private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+
+        [Fact]
+        public void AddedScheduleIsListedUpdatedAndRemoved()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            SystemSettings.SystemUserID = new Random().Next(100000, 999999);
+            string own = " : list_order >= 0 AND ri.created_by = " + SystemSettings.SystemUserID;
+
+            long id = Function.AddUpdateReportScheduler(new objReportOptions { ReportName = "3", Desc = "Daily", Every = "1", Enabled = "1" }, "new");
+            Assert.NotEqual(0, id);
+            Assert.True(clsFuncs.InsertReportSchedulerEmail(id.ToString(), "a@x.com", 0));
+
+            Assert.Equal(id, Function.AddUpdateReportScheduler(new objReportOptions { ReportName = "3", Desc = "Weekly", Every = "2" }, id.ToString()));
+            DataRow row = Function.GetReportScheduler(id.ToString()).Rows[0];
+            Assert.Equal("Weekly", row["Desc"].ToString());
+            Assert.Equal("2", row["every"].ToString());
+
+            DataRow listed = Function.GetAllReportScheduler(own).Rows.Cast<DataRow>().Single();
+            Assert.Equal(id.ToString(), listed["list_order"].ToString());
+            Assert.Equal("a@x.com", clsFuncs.GetReportSchedulerDetail_Email(listed["list_order"].ToString()).Rows[0]["email_address"]);
+
+            Assert.True(clsFuncs.RemoveReportSchedulerEmail(id.ToString()));
+            Assert.True(Function.UpdateReportScheduler(id.ToString()));
+            Assert.Empty(Function.GetAllReportScheduler(own).Rows.Cast<DataRow>());
+            clsCommon.SQLUpdateCommand("DELETE FROM reportscheduler WHERE created_by = " + SystemSettings.SystemUserID);
+            SystemSettings.SystemUserID = 0;
+        }
+    }
+}
