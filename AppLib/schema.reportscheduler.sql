@@ -94,3 +94,40 @@ CREATE TABLE IF NOT EXISTS reportscheduler (
   `StartRun` TEXT NULL,
   `Tardiness` TEXT NULL
 );
+
+-- The export schedules of wExportOptions (AppLib.Data.Function.InsertSchedulerExport, GetExportScheduler,
+-- GetAllExportScheduler and the rest) and the addresses each is mailed to (Type 0 To, 1 CC).
+CREATE TABLE IF NOT EXISTS exportscheduler (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  ExportType VARCHAR(50) NOT NULL DEFAULT '',
+  Every VARCHAR(50) NOT NULL DEFAULT '',
+  Data VARCHAR(50) NOT NULL DEFAULT '',
+  RunTime VARCHAR(50) NOT NULL DEFAULT '',
+  Start_Run VARCHAR(50) NOT NULL DEFAULT '',
+  Enabled VARCHAR(10) NOT NULL DEFAULT '',
+  Opt_user TEXT NULL,
+  Opt_department TEXT NULL,
+  TemplateType VARCHAR(50) NOT NULL DEFAULT '',
+  CompanyName VARCHAR(200) NOT NULL DEFAULT '',
+  Batch VARCHAR(100) NOT NULL DEFAULT '',
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  Email_Subject TEXT NULL,
+  Email_Body TEXT NULL,
+  ExportPath VARCHAR(500) NOT NULL DEFAULT '',
+  AuditListID VARCHAR(200) NOT NULL DEFAULT 'ALL',
+  Append VARCHAR(10) NOT NULL DEFAULT '0',
+  FileUsage VARCHAR(100) NOT NULL DEFAULT '',
+  FalseLog VARCHAR(10) NOT NULL DEFAULT '',
+  DeviceId TEXT NULL,
+  FileType VARCHAR(20) NOT NULL DEFAULT '',
+  FilePath VARCHAR(500) NOT NULL DEFAULT '',
+  LastRun DATETIME NULL,
+  created_by INT NOT NULL DEFAULT 0,
+  createdate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+CREATE TABLE IF NOT EXISTS exportscheduleremail (
+  SchedulerID INT NOT NULL,
+  Email VARCHAR(200) NOT NULL,
+  Type INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (SchedulerID, Email, Type)
+);

@@ -2,7 +2,7 @@ namespace AppLib.Data.model
 {
     public class objExportReport
     {
-        public int Append { get; set; }
+        public string Append { get; set; }
         public string AuditListID { get; set; }
         public string Batch { get; set; }
         public string CompanyName { get; set; }
@@ -14,8 +14,8 @@ namespace AppLib.Data.model
         public string Every { get; set; }
         public string Export_Path { get; set; }
         public string ExportType { get; set; }
-        public bool FalseLog { get; set; }
-        public bool FileMode { get; set; }
+        public string FalseLog { get; set; }
+        public string FileMode { get; set; }
         public string Opt_department { get; set; }
         public string Opt_device { get; set; }
         public string Opt_user { get; set; }
