@@ -43,5 +43,27 @@ namespace Suite.Tests.Reports
             clsCommon.SQLUpdateCommand("DELETE FROM reportscheduler WHERE created_by = " + SystemSettings.SystemUserID);
             SystemSettings.SystemUserID = 0;
         }
+            [Fact]
+        public void ExportScheduleIsStoredWithItsRecipientsAndDeleted()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            SystemSettings.SystemUserID = new Random().Next(100000, 999999);
+
+            long id = Function.InsertSchedulerExport(new objExportReport { ExportType = "2", Every = "1", Opt_user = "4,5", Append = "1" });
+            Assert.NotEqual(0, id);
+            Assert.True(Function.InsertExportSchedulerEmail(id.ToString(), "cc@x.com", 1));
+            Assert.True(Function.UpdateSchedulerExport(new objExportReport { ExportType = "2", Every = "3", Opt_user = "4,5" }, id.ToString()));
+
+            Assert.Equal("3", Function.GetExportScheduler(id.ToString()).Rows[0]["Every"].ToString());
+            DataRow listed = Function.GetAllExportScheduler().Rows.Cast<DataRow>().Single();
+            Assert.Equal("4,5", listed["userID"].ToString());
+            Assert.Equal("1", Function.GetExportSchedulerDetail_Email(id.ToString()).Rows[0]["Type"].ToString());
+
+            Assert.True(Function.RemoveEmailExportScheduler(id.ToString()));
+            Assert.True(Function.RemoveExportScheduler(id.ToString()));
+            Assert.Empty(Function.GetAllExportScheduler().Rows.Cast<DataRow>());
+            SystemSettings.SystemUserID = 0;
+        }
     }
 }
