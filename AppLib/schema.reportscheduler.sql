@@ -122,7 +122,7 @@ CREATE TABLE IF NOT EXISTS exportscheduler (
   FileType VARCHAR(20) NOT NULL DEFAULT '',
   FilePath VARCHAR(500) NOT NULL DEFAULT '',
   LastRun DATETIME NULL,
-  created_by INT NOT NULL DEFAULT 0,
+  userid INT NOT NULL DEFAULT 0,
   createdate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 CREATE TABLE IF NOT EXISTS exportscheduleremail (
@@ -130,4 +130,17 @@ CREATE TABLE IF NOT EXISTS exportscheduleremail (
   Email VARCHAR(200) NOT NULL,
   Type INT NOT NULL DEFAULT 0,
   PRIMARY KEY (SchedulerID, Email, Type)
+);
+
+-- The runs of the report and export schedules (GetReportSchedulerLastGenerate, GetReportSchedulerHistory,
+-- GetExportSchedulerHistory).
+CREATE TABLE IF NOT EXISTS reportschedulerhistory (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  reportscheduler_id INT NOT NULL,
+  creationdate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+CREATE TABLE IF NOT EXISTS exportschedulerhistory (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  exportscheduler_id INT NOT NULL,
+  creationdate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );

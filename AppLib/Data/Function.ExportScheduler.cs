@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using AppLib.Data.model;
@@ -24,13 +25,13 @@ namespace AppLib.Data
                      "@append", o.Append ?? "0", "@usage", o.FileMode ?? "", "@falselog", o.FalseLog ?? "", "@devices", o.Opt_device ?? "");
         }
 
-        /// <summary>Adds an export schedule made by the current system user; its new ID, 0 when it could not be stored.</summary>
+        /// <summary>Adds an export schedule made by the current system user (userid); its new ID, 0 when it could not be stored.</summary>
         public static long InsertSchedulerExport(objExportReport info)
         {
             Dictionary<string, object> parameters = ExportSchedulerParameters(info);
             parameters["@user"] = SystemSettings.SystemUserID;
             return clsCommon.ToLong(clsCommon.SQLGetSingleRecord(
-                "INSERT INTO exportscheduler SET " + ExportSchedulerSet + ", created_by = @user; SELECT LAST_INSERT_ID()", parameters));
+                "INSERT INTO exportscheduler SET " + ExportSchedulerSet + ", userid = @user; SELECT LAST_INSERT_ID()", parameters));
         }
 
         /// <summary>Stores the options of an existing export schedule.</summary>
@@ -50,21 +51,32 @@ namespace AppLib.Data
         // The columns of pnlExportSchedular's list: the users and departments as ID lists (userID/UserName, deptID/DeptName)
         // and empty username/userCount that the list fills in.
         private const string ExportSchedulerList =
-            "SELECT ID AS reportID, ExportType AS name, ExportType, TemplateType AS ReportTemplateType, Every AS every, Data AS data," +
+            "SELECT e.ID AS reportID, ExportType AS name, ExportType, TemplateType AS ReportTemplateType, Every AS every, Data AS data," +
             " RunTime AS runtime, Start_Run AS startRun, Enabled AS enabled, Description AS description, '' AS language, LastRun, createdate," +
             " IFNULL(Opt_user, '') AS userID, IFNULL(Opt_user, '') AS UserName, IFNULL(Opt_department, '') AS deptID," +
-            " IFNULL(Opt_department, '') AS DeptName, '' AS username, '' AS userCount, created_by FROM exportscheduler";
+            " IFNULL(Opt_department, '') AS DeptName, '' AS username, '' AS userCount FROM exportscheduler e";
 
         /// <summary>The current system user's export schedules.</summary>
         public static DataTable GetAllExportScheduler()
         {
-            return clsCommon.SQLDataTable(ExportSchedulerList + " WHERE created_by = @user ORDER BY ID", P("@user", SystemSettings.SystemUserID));
+            return clsCommon.SQLDataTable(ExportSchedulerList + " WHERE e.userid = @user ORDER BY e.ID", P("@user", SystemSettings.SystemUserID));
         }
 
         /// <summary>Every system user's export schedules.</summary>
         public static DataTable GetAllExportScheduler_All()
         {
-            return clsCommon.SQLDataTable(ExportSchedulerList + " ORDER BY ID");
+            return clsCommon.SQLDataTable(ExportSchedulerList + " ORDER BY e.ID");
+        }
+
+        /// <summary>
+        /// The export runs between two times, each with its schedule's list columns and the run's
+        /// time as createdate; the caller's condition (" and ...") narrows them further.
+        /// </summary>
+        public static DataTable GetExportSchedulerHistory(DateTime start, DateTime end, string sLogin)
+        {
+            return clsCommon.SQLDataTable(ExportSchedulerList.Replace(" createdate,", " h.creationdate AS createdate,") +
+                " JOIN exportschedulerhistory h ON h.exportscheduler_id = e.ID WHERE h.creationdate BETWEEN @start AND @end " + (sLogin ?? string.Empty) +
+                " ORDER BY h.creationdate DESC", P("@start", start, "@end", end));
         }
 
         /// <summary>Deletes an export schedule.</summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -59,15 +60,38 @@ namespace AppLib.Data
             int colon = condition.IndexOf(':');
             if (colon >= 0)
                 condition = condition.Substring(colon + 1);
-            return clsCommon.SQLDataTable(
-                "SELECT ri.*, ri.ReportName AS reportid, ri.ReportName AS name, ri.`Desc` AS description, ri.export_language AS language," +
-                " ri.Opt_user AS userbyip, ri.Opt_department AS departmentids," +
-                " CASE WHEN ri.Opt_user = 'ALL' THEN 'All' WHEN IFNULL(ri.Opt_department, '') <> '' THEN 'Department' ELSE '' END AS userselection," +
-                " su.Username AS username" +
-                " FROM reportscheduler ri LEFT JOIN systemuser su ON su.SystemUserID = ri.created_by" +
+            return clsCommon.SQLDataTable(ReportSchedulerList + " FROM reportscheduler ri LEFT JOIN systemuser su ON su.SystemUserID = ri.created_by" +
                 (condition.Trim() == string.Empty ? string.Empty : " WHERE " + condition) +
                 " ORDER BY ri.list_order");
         }
+
+        /// <summary>The runs of every schedule (reportscheduler_id, creationdate), for the list's last run.</summary>
+        public static DataTable GetReportSchedulerLastGenerate()
+        {
+            return clsCommon.SQLDataTable("SELECT reportscheduler_id, creationdate FROM reportschedulerhistory");
+        }
+
+        /// <summary>
+        /// The runs between two times, each with its schedule's list columns and the run's time as
+        /// createdate; the caller's condition (" WHERE ..." on ri) narrows them further.
+        /// </summary>
+        public static DataTable GetReportSchedulerHistory(DateTime start, DateTime end, string strWhere)
+        {
+            string condition = (strWhere ?? string.Empty).Trim();
+            if (condition.StartsWith("WHERE", StringComparison.OrdinalIgnoreCase))
+                condition = condition.Substring(5);
+            return clsCommon.SQLDataTable(ReportSchedulerList + ", h.creationdate AS createdate FROM reportschedulerhistory h" +
+                " JOIN reportscheduler ri ON ri.id = h.reportscheduler_id LEFT JOIN systemuser su ON su.SystemUserID = ri.created_by" +
+                " WHERE h.creationdate BETWEEN @start AND @end" + (condition == string.Empty ? string.Empty : " AND " + condition) +
+                " ORDER BY h.creationdate DESC", P("@start", start, "@end", end));
+        }
+
+        // The columns of pnlReportScheduler's lists.
+        private const string ReportSchedulerList =
+                "SELECT ri.*, ri.ReportName AS reportid, ri.ReportName AS name, ri.`Desc` AS description, ri.export_language AS language," +
+                " ri.Opt_user AS userbyip, ri.Opt_department AS departmentids," +
+                " CASE WHEN ri.Opt_user = 'ALL' THEN 'All' WHEN IFNULL(ri.Opt_department, '') <> '' THEN 'Department' ELSE '' END AS userselection," +
+                " su.Username AS username";
 
         /// <summary>Takes a schedule off the list (list_order -1); its row stays for its history.</summary>
         public static bool UpdateReportScheduler(string schedulerID)

@@ -37,9 +37,14 @@ namespace Suite.Tests.Reports
             Assert.Equal(id.ToString(), listed["list_order"].ToString());
             Assert.Equal("a@x.com", clsFuncs.GetReportSchedulerDetail_Email(listed["list_order"].ToString()).Rows[0]["email_address"]);
 
+            clsCommon.SQLUpdateCommand("INSERT INTO reportschedulerhistory (reportscheduler_id) VALUES (" + id + ")");
+            Assert.Equal("Weekly", Function.GetReportSchedulerHistory(DateTime.Today, DateTime.Today.AddDays(1), "").Rows.Cast<DataRow>()
+                .Single(r => r["list_order"].ToString() == id.ToString())["description"].ToString());
+
             Assert.True(clsFuncs.RemoveReportSchedulerEmail(id.ToString()));
             Assert.True(Function.UpdateReportScheduler(id.ToString()));
             Assert.Empty(Function.GetAllReportScheduler(own).Rows.Cast<DataRow>());
+            clsCommon.SQLUpdateCommand("DELETE FROM reportschedulerhistory WHERE reportscheduler_id = " + id);
             clsCommon.SQLUpdateCommand("DELETE FROM reportscheduler WHERE created_by = " + SystemSettings.SystemUserID);
             SystemSettings.SystemUserID = 0;
         }
