@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using AppLib;
 using AppLib.IngressLib;
@@ -19,7 +20,7 @@ namespace Suite.Tests.Access
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
             int zone = new Random().Next(100000, 999999);
-            clsCommon.SQLUpdateCommand("INSERT INTO holiday (Name, StartDate, EndDate, TimeZoneID) VALUES ('Span', '2026-12-31', '2027-01-02', " + zone + ")");
+            clsCommon.SQLUpdateCommand("INSERT INTO holiday (Name, StartDate, EndDate, TimeZoneID) VALUES ('Span', '2026-12-31', '2027-01-02', @zone)", new Dictionary<string, object> { ["@zone"] = zone });
 
             using (DataTable dt = clsFuncs.Holiday_GetGlobalization())
             {
@@ -31,7 +32,7 @@ namespace Suite.Tests.Access
                 string controller = clsFuncs.Controller_GetHolidayFromDataTable(new DataView(dt, clsConst.HolidayColumn_TimeZone + " = " + zone, "", DataViewRowState.CurrentRows).ToTable());
                 Assert.Equal("Holiday=20261231\tHolidayType=0\tLoop=0\r\nHoliday=20270101\tHolidayType=0\tLoop=0\r\nHoliday=20270102\tHolidayType=0\tLoop=0", controller);
             }
-            clsCommon.SQLUpdateCommand("DELETE FROM holiday WHERE TimeZoneID = " + zone);
+            clsCommon.SQLUpdateCommand("DELETE FROM holiday WHERE TimeZoneID = @zone", new Dictionary<string, object> { ["@zone"] = zone });
         }
 
         [Fact]

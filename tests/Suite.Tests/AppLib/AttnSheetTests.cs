@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using AppLib;
 using AppLib.IngressLib;
@@ -32,7 +33,7 @@ namespace Suite.Tests.AppLibTests
             DataTable sum = clsSQL.Attn_Sheet_GetTotalSum(user, day, day.AddDays(1), "0");
             Assert.Equal("16:15", sum.Rows[0]["Reg"]);
             Assert.False(sum.Columns.Contains("Remark"));
-            clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = '" + user + "'");
+            clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = @user", new Dictionary<string, object> { ["@user"] = user });
         }
     }
 }

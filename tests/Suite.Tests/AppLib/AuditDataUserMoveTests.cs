@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using AppLib;
 using AppLib.core;
@@ -27,7 +28,7 @@ namespace Suite.Tests.AppLibTests
 
             DataRow moved = clsSQL.User_GetAuditData(newID).Rows[0];
             Assert.True(AttendanceAlgorithm.AuditData_IsValidCheckSum(time, moved["checksum"].ToString(), newID, "SN9", "Insert"));
-            clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid = '" + newID + "'");
+            clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid = @newID", new Dictionary<string, object> { ["@newID"] = newID });
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using AppLib;
@@ -71,12 +72,12 @@ namespace Suite.Tests.AppLibTests
 
             clsFuncs.WriteAuditTrail("SystemSetting", "Update", sID, "tester", "FirstDayOfWeek", "Sunday", "Monday", "Update Completed !");
 
-            DataTable dt = clsCommon.SQLDataTable("SELECT tablename, remark, oldvalue, newvalue, description FROM audittrail WHERE userid = '" + sID + "'");
+            DataTable dt = clsCommon.SQLDataTable("SELECT tablename, remark, oldvalue, newvalue, description FROM audittrail WHERE userid = @sID", new Dictionary<string, object> { ["@sID"] = sID });
             Assert.Equal(1, dt.Rows.Count);
             Assert.Equal("FirstDayOfWeek", dt.Rows[0]["remark"].ToString());
             Assert.Equal("Sunday", dt.Rows[0]["oldvalue"].ToString());
             Assert.Equal("Monday", dt.Rows[0]["newvalue"].ToString());
-            clsCommon.SQLUpdateCommand("DELETE FROM audittrail WHERE userid = '" + sID + "'");
+            clsCommon.SQLUpdateCommand("DELETE FROM audittrail WHERE userid = @sID", new Dictionary<string, object> { ["@sID"] = sID });
         }
     }
 }

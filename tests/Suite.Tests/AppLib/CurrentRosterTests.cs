@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using AppLib;
 using AppLib.core;
 using AppLib.IngressLib;
@@ -29,8 +30,8 @@ namespace Suite.Tests.AppLibTests
             Assert.Equal(1, roster.Seventh_Day_OT);
             Assert.Equal(0, roster.Daily_Totals);
 
-            clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = '" + id + "'");
-            clsCommon.SQLUpdateCommand("DELETE FROM roster WHERE RosterID = '" + id + "'");
+            clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @id", new Dictionary<string, object> { ["@id"] = id });
+            clsCommon.SQLUpdateCommand("DELETE FROM roster WHERE RosterID = @id", new Dictionary<string, object> { ["@id"] = id });
         }
     }
 }

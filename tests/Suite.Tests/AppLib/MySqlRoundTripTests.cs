@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using AppLib;
 using AppLib.core;
@@ -27,11 +28,11 @@ namespace Suite.Tests.AppLibTests
 
             Assert.True(clsSQL.AuditData_Create("SN1", user, "1", time.ToString("yyyy-MM-dd HH:mm:ss"), "0", "0", "tester", sum, "T"));
 
-            DataTable dt = clsCommon.SQLDataTable("SELECT checktime, checksum FROM auditdata WHERE userid = '" + user + "'");
+            DataTable dt = clsCommon.SQLDataTable("SELECT checktime, checksum FROM auditdata WHERE userid = @user", new Dictionary<string, object> { ["@user"] = user });
             Assert.Equal(1, dt.Rows.Count);
             Assert.Equal(time, clsCommon.ToDateTime(dt.Rows[0]["checktime"]));
             Assert.Equal(sum, dt.Rows[0]["checksum"].ToString());
-            Assert.True(clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid = '" + user + "'"));
+            Assert.True(clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid = @user", new Dictionary<string, object> { ["@user"] = user }));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
@@ -21,9 +22,9 @@ namespace Suite.Tests.AppLibTests
             string name = "R" + Guid.NewGuid().ToString("N").Substring(0, 8);
             try
             {
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO systemrole (SystemRoleID, RoleName, Departments, DoorGroups) VALUES (" + role + ", '" + name + "', '5', '')"));
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO systemuser (Username, SystemRoleID) VALUES ('" + name + "', " + role + ")"));
-                SystemSettings.SystemUserID = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT SystemUserID FROM systemuser WHERE Username = '" + name + "'"));
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO systemrole (SystemRoleID, RoleName, Departments, DoorGroups) VALUES (@role, @name, '5', '')", new Dictionary<string, object> { ["@role"] = role, ["@name"] = name }));
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO systemuser (Username, SystemRoleID) VALUES (@name, @role)", new Dictionary<string, object> { ["@name"] = name, ["@role"] = role }));
+                SystemSettings.SystemUserID = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT SystemUserID FROM systemuser WHERE Username = @name", new Dictionary<string, object> { ["@name"] = name }));
 
                 Assert.True(clsFuncs.AssignSystemUserRoles());
                 Assert.Equal("5", clsFuncs.Get_UserRoles_FirstDepartment());
@@ -32,12 +33,12 @@ namespace Suite.Tests.AppLibTests
                 Assert.True(clsFuncs.Update_UserRoles_Department("9", "5"));
                 Assert.True(clsFuncs.Update_UserRoles_Department("12", "7"));
                 Assert.True(clsFuncs.Remove_UserRoles_Department("5"));
-                Assert.Equal("9", clsCommon.SQLGetSingleRecord("SELECT Departments FROM systemrole WHERE SystemRoleID = " + role));
+                Assert.Equal("9", clsCommon.SQLGetSingleRecord("SELECT Departments FROM systemrole WHERE SystemRoleID = @role", new Dictionary<string, object> { ["@role"] = role }));
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username = '" + name + "'");
-                clsCommon.SQLUpdateCommand("DELETE FROM systemrole WHERE SystemRoleID = " + role);
+                clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username = @name", new Dictionary<string, object> { ["@name"] = name });
+                clsCommon.SQLUpdateCommand("DELETE FROM systemrole WHERE SystemRoleID = @role", new Dictionary<string, object> { ["@role"] = role });
                 SystemSettings.SystemUserID = 0;
             }
         }

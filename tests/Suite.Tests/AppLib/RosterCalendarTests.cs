@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using AppLib;
 using AppLib.IngressLib;
@@ -28,7 +29,7 @@ namespace Suite.Tests.AppLibTests
             Assert.Equal("1", days.Select("WorkDate = #2026-01-04#")[0]["DayType"]);
             Assert.Equal("0", days.Select("WorkDate = #2026-01-06#")[0]["DayType"]);
             Assert.Equal("3", days.Select("WorkDate = #2026-01-05#")[0]["DayType"]);
-            clsCommon.SQLUpdateCommand("DELETE FROM rostercalendar WHERE RosterID = '" + roster + "'");
+            clsCommon.SQLUpdateCommand("DELETE FROM rostercalendar WHERE RosterID = @roster", new Dictionary<string, object> { ["@roster"] = roster });
         }
     }
 }

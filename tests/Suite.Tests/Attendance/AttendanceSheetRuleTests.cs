@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using AppLib;
 using AppLib.IngressLib;
@@ -46,7 +47,7 @@ namespace Suite.Tests.Attendance
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = '" + user + "'");
+                clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = @user", new Dictionary<string, object> { ["@user"] = user });
                 clsSQL.Schedule_Remove(sche);
             }
         }
@@ -79,7 +80,7 @@ namespace Suite.Tests.Attendance
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = '" + user + "'");
+                clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = @user", new Dictionary<string, object> { ["@user"] = user });
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
@@ -28,7 +29,7 @@ namespace Suite.Tests.Door
                 Assert.Equal("night", clsFuncs.GetPermenantDoorOpenTimezoneDetails(id.ToString()).Rows[0]["Description"].ToString());
 
                 Assert.False(clsFuncs.IsDoorOpenTimezoneInUsed(id.ToString()));
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DoorPsgHolidayTZ) VALUES ('" + name + "', '" + id + "')"));
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DoorPsgHolidayTZ) VALUES (@name, @id)", new Dictionary<string, object> { ["@name"] = name, ["@id"] = id }));
                 Assert.True(clsFuncs.IsDoorOpenTimezoneInUsed(id.ToString()));
 
                 Assert.True(clsFuncs.RemoveDoorOpenTimezone((int)id, name));
@@ -36,8 +37,8 @@ namespace Suite.Tests.Door
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorName = '" + name + "'");
-                clsCommon.SQLUpdateCommand("DELETE FROM permenantdooropentimezone WHERE PermenantDoorOpenTimezone_ID = " + id);
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorName = @name", new Dictionary<string, object> { ["@name"] = name });
+                clsCommon.SQLUpdateCommand("DELETE FROM permenantdooropentimezone WHERE PermenantDoorOpenTimezone_ID = @id", new Dictionary<string, object> { ["@id"] = id });
             }
         }
     }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
@@ -21,9 +22,9 @@ namespace Suite.Tests.MainWindowStart
         {
             Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceName, SerialNo) VALUES ('EventLogTests', 'ELT-1')"));
             string device = clsCommon.SQLGetSingleRecord("SELECT MAX(DeviceID) FROM device WHERE SerialNo = 'ELT-1'");
-            Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DeviceID) VALUES ('ELT door', " + device + ")"));
-            Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO eventlog (source, eventtime, deviceid, eventtype) VALUES ('remote', NOW(), " + device + ", '8')"));
-            int id = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT MAX(id) FROM eventlog WHERE deviceid = " + device));
+            Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DeviceID) VALUES ('ELT door', @device)", new Dictionary<string, object> { ["@device"] = device }));
+            Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO eventlog (source, eventtime, deviceid, eventtype) VALUES ('remote', NOW(), @device, '8')", new Dictionary<string, object> { ["@device"] = device }));
+            int id = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT MAX(id) FROM eventlog WHERE deviceid = @device", new Dictionary<string, object> { ["@device"] = device }));
 
             var log = new EventLog();
             Assert.True(clsFuncs.GetEventLog_DoorRemote(id, log));
@@ -35,9 +36,9 @@ namespace Suite.Tests.MainWindowStart
             int last = id - 1;
             Assert.DoesNotContain(clsFuncs.GetListEventLog_IngressusEvent(ref last), e => e.ID == id.ToString());
 
-            clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE deviceid = " + device);
-            clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DeviceID = " + device);
-            clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = " + device);
+            clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE deviceid = @device", new Dictionary<string, object> { ["@device"] = device });
+            clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DeviceID = @device", new Dictionary<string, object> { ["@device"] = device });
+            clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @device", new Dictionary<string, object> { ["@device"] = device });
         }
 
         [Fact]

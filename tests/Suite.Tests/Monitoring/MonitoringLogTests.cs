@@ -21,10 +21,10 @@ namespace Suite.Tests.Monitoring
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
             int device = new Random().Next(100000, 999999);
-            string insert = "INSERT INTO eventlog (source, eventtime, deviceid, eventtype, description) VALUES ('controller', '{0}', {1}, '7', 'Opened')";
-            clsCommon.SQLUpdateCommand(string.Format(insert, "2026-03-01 10:00:00", device));
-            clsCommon.SQLUpdateCommand(string.Format(insert, "2026-03-05 10:00:00", device));
-            clsCommon.SQLUpdateCommand(string.Format(insert, "2026-03-01 11:00:00", device + 1));
+            string insert = "INSERT INTO eventlog (source, eventtime, deviceid, eventtype, description) VALUES ('controller', @at, @device, '7', 'Opened')";
+            clsCommon.SQLUpdateCommand(insert, new Dictionary<string, object> { ["@at"] = "2026-03-01 10:00:00", ["@device"] = device });
+            clsCommon.SQLUpdateCommand(insert, new Dictionary<string, object> { ["@at"] = "2026-03-05 10:00:00", ["@device"] = device });
+            clsCommon.SQLUpdateCommand(insert, new Dictionary<string, object> { ["@at"] = "2026-03-01 11:00:00", ["@device"] = device + 1 });
 
             // The screen's list of selected doors: "'-1'," then one ID a line; empty means every door.
             string selected = "'-1'," + Environment.NewLine + device + Environment.NewLine;
@@ -37,7 +37,7 @@ namespace Suite.Tests.Monitoring
             using (DataTable dt = clsFuncs.GetMonitoringIngressusEventLog("2026-03-01", "2026-03-02", string.Empty, string.Empty, string.Empty))
                 Assert.True(dt.Select("DeviceID = " + (device + 1)).Length == 1);
 
-            clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE deviceid IN (" + device + ", " + (device + 1) + ")");
+            clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE deviceid IN (@device, @next)", new Dictionary<string, object> { ["@device"] = device, ["@next"] = device + 1 });
         }
 
         [Fact]
@@ -47,7 +47,7 @@ namespace Suite.Tests.Monitoring
             SystemSettings.ConnectionString = Connection;
             string user = "H" + new Random().Next(100000, 999999);
             long last = clsFuncs.GetMaxHealthMonitoringLogID();
-            clsCommon.SQLUpdateCommand("INSERT INTO healthscreening (UserId, LogDate, Time, Temperature, Mask) VALUES ('" + user + "', '2026-03-01', '08:00:00', '36.6', '1')");
+            clsCommon.SQLUpdateCommand("INSERT INTO healthscreening (UserId, LogDate, Time, Temperature, Mask) VALUES (@user, '2026-03-01', '08:00:00', '36.6', '1')", new Dictionary<string, object> { ["@user"] = user });
 
             List<EventLog> logs = clsFuncs.GetListHealthEventLog(ref last);
 
@@ -55,7 +55,7 @@ namespace Suite.Tests.Monitoring
             Assert.Equal(user, logs[0].userid);
             Assert.Equal(clsFuncs.GetMaxHealthMonitoringLogID(), last);
             Assert.Empty(clsFuncs.GetListHealthEventLog(ref last));
-            clsCommon.SQLUpdateCommand("DELETE FROM healthscreening WHERE UserId = '" + user + "'");
+            clsCommon.SQLUpdateCommand("DELETE FROM healthscreening WHERE UserId = @user", new Dictionary<string, object> { ["@user"] = user });
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using AppLib;
 using AppLib.Data;
 using AppLib.Data.model;
@@ -20,7 +21,7 @@ namespace Suite.Tests.Reports
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
             int user = new Random().Next(100000, 999999);
-            clsCommon.SQLUpdateCommand("INSERT INTO zone (ZoneID, ZoneName) VALUES (" + user + ", 'Lobby')");
+            clsCommon.SQLUpdateCommand("INSERT INTO zone (ZoneID, ZoneName) VALUES (@user, 'Lobby')", new Dictionary<string, object> { ["@user"] = user });
             Assert.True(Function.InsertReportSettingSelectedField(user, "0;" + user + ";2;1;0;1", "Zone_Listing"));
 
             ZoneListingReport o = new ZoneListingReport(user);
@@ -30,8 +31,8 @@ namespace Suite.Tests.Reports
             Assert.Equal(2, o.CboOrderBy);
             Assert.Equal(1, o.CboDirection);
             Assert.True(o.ChkShowDevice);
-            clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = " + user);
-            clsCommon.SQLUpdateCommand("DELETE FROM zone WHERE ZoneID = " + user);
+            clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = @user", new Dictionary<string, object> { ["@user"] = user });
+            clsCommon.SQLUpdateCommand("DELETE FROM zone WHERE ZoneID = @user", new Dictionary<string, object> { ["@user"] = user });
         }
 
         [Fact]

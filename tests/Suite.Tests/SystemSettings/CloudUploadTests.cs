@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using AppLib;
 using AppLib.Data.api;
@@ -26,7 +27,7 @@ namespace Suite.Tests.SystemSettingsTests
             finally
             {
                 if (before.Rows.Count == 0) clsCommon.SQLUpdateCommand("DELETE FROM cloudlogin WHERE Name = 'TimeAttendance'");
-                else clsCommon.SQLUpdateCommand("UPDATE cloudlogin SET sServer = '" + before.Rows[0][0].ToString().Replace("'", "''") + "' WHERE Name = 'TimeAttendance'");
+                else clsCommon.SQLUpdateCommand("UPDATE cloudlogin SET sServer = @server WHERE Name = 'TimeAttendance'", new Dictionary<string, object> { ["@server"] = before.Rows[0][0] });
             }
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using AppLib;
 using AppLib.Data;
 using AppLib.IngressLib;
@@ -49,20 +50,20 @@ namespace Suite.Tests.User
             string user = "d" + Guid.NewGuid().ToString("N").Substring(0, 8);
             try
             {
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO systemrole (SystemRoleID, RoleName, Departments, DoorGroups) VALUES (" + role + ", 'R" + role + "', '5,9,4', '')"));
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO systemrole (SystemRoleID, RoleName, Departments, DoorGroups) VALUES (@role, @name, '5,9,4', '')", new Dictionary<string, object> { ["@role"] = role, ["@name"] = "R" + role }));
                 Assert.True(clsFuncs.Remove_UserRoles_Department("9", "7"));
-                Assert.Equal("5,9,4", clsCommon.SQLGetSingleRecord("SELECT Departments FROM systemrole WHERE SystemRoleID = " + role));
+                Assert.Equal("5,9,4", clsCommon.SQLGetSingleRecord("SELECT Departments FROM systemrole WHERE SystemRoleID = @role", new Dictionary<string, object> { ["@role"] = role }));
                 Assert.True(clsFuncs.Remove_UserRoles_Department("9", "5"));
-                Assert.Equal("5,4", clsCommon.SQLGetSingleRecord("SELECT Departments FROM systemrole WHERE SystemRoleID = " + role));
+                Assert.Equal("5,4", clsCommon.SQLGetSingleRecord("SELECT Departments FROM systemrole WHERE SystemRoleID = @role", new Dictionary<string, object> { ["@role"] = role }));
 
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DepartmentID) VALUES ('" + user + "', 'N', 9)"));
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DepartmentID) VALUES (@user, 'N', 9)", new Dictionary<string, object> { ["@user"] = user }));
                 Assert.True(Function.User_ResetDepartment("9"));
-                Assert.Equal("0", clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM users WHERE UserID = '" + user + "'"));
+                Assert.Equal("0", clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM users WHERE UserID = @user", new Dictionary<string, object> { ["@user"] = user }));
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = '" + user + "'");
-                clsCommon.SQLUpdateCommand("DELETE FROM systemrole WHERE SystemRoleID = " + role);
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @user", new Dictionary<string, object> { ["@user"] = user });
+                clsCommon.SQLUpdateCommand("DELETE FROM systemrole WHERE SystemRoleID = @role", new Dictionary<string, object> { ["@role"] = role });
             }
         }
     }

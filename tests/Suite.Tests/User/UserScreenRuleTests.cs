@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using AppLib;
 using AppLib.Data;
 using AppLib.IngressLib;
@@ -53,7 +54,7 @@ namespace Suite.Tests.User
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
             string user = "t" + new Random().Next(100000, 999999);
-            clsCommon.SQLUpdateCommand("INSERT INTO usertemplate (UserID, FingerIndex, Template, Version) VALUES ('" + user + "', 1, 'A9', 9), ('" + user + "', 2, 'B10', 10)");
+            clsCommon.SQLUpdateCommand("INSERT INTO usertemplate (UserID, FingerIndex, Template, Version) VALUES (@user, 1, 'A9', 9), (@user, 2, 'B10', 10)", new Dictionary<string, object> { ["@user"] = user });
 
             var v9 = Function.winOFIS_user_template(user);
             Assert.Equal(1, v9.Rows.Count);
@@ -62,7 +63,7 @@ namespace Suite.Tests.User
             Assert.Equal("B10", Function.winOFIS_user_template_fp10(user).Rows[0]["template"].ToString());
             Assert.Contains(Function.winOFIS_user_template_fp10().Select(), r => r["u_id"].ToString() == user);
 
-            clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = '" + user + "'");
+            clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = @user", new Dictionary<string, object> { ["@user"] = user });
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using AppLib;
 using AppLib.Data;
 using AppLib.IngressLib;
@@ -24,8 +25,8 @@ namespace Suite.Tests.AppLibTests.Data
             Assert.True(Function.InsertReportSettingSelectedField(user, "0;a", "DutyCalendar"));
             Assert.True(Function.CheckReportExisted(user, "DutyCalendar"));
             Assert.True(Function.SaveReportSettingsSelectedField(user, "1;b", "DutyCalendar"));
-            Assert.Equal("1;b", clsCommon.SQLGetSingleRecord("SELECT SelectedField FROM reportsetting WHERE SystemUserID = " + user));
-            clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = " + user);
+            Assert.Equal("1;b", clsCommon.SQLGetSingleRecord("SELECT SelectedField FROM reportsetting WHERE SystemUserID = @user", new Dictionary<string, object> { ["@user"] = user }));
+            clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = @user", new Dictionary<string, object> { ["@user"] = user });
         }
 
         [Fact]
@@ -44,7 +45,7 @@ namespace Suite.Tests.AppLibTests.Data
             Assert.Equal("7", o.dtDuty.Rows[1]["DutyRosterID"]);
             Assert.Equal(2, o.CboOrderBy);
             Assert.True(o.ChkUser);
-            clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = " + user);
+            clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = @user", new Dictionary<string, object> { ["@user"] = user });
         }
 
         [Fact]
@@ -67,9 +68,9 @@ namespace Suite.Tests.AppLibTests.Data
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
             string name = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID, Color) VALUES ('" + name + "P', 0, '#111111')");
-            int parent = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = '" + name + "P'"));
-            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID, Color) VALUES ('" + name + "C', " + parent + ", '#222222')");
+            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID, Color) VALUES (@name, 0, '#111111')", new Dictionary<string, object> { ["@name"] = name + "P" });
+            int parent = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = @name", new Dictionary<string, object> { ["@name"] = name + "P" }));
+            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID, Color) VALUES (@name, @parent, '#222222')", new Dictionary<string, object> { ["@name"] = name + "C", ["@parent"] = parent });
 
             var rows = Function.RearrangeDepartmentColor_Get().Select("DepartmentName LIKE '" + name + "*'", "DepartmentName ASC");
 
@@ -78,7 +79,7 @@ namespace Suite.Tests.AppLibTests.Data
             Assert.Equal(name + "P", rows[0]["GroupDeptName"]);
             Assert.Equal(DBNull.Value, rows[1]["GroupDepartmentID"]);
             Assert.IsType<int>(rows[1]["DepartmentNumber"]);
-            clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentName LIKE '" + name + "%'");
+            clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentName LIKE @name", new Dictionary<string, object> { ["@name"] = name + "%" });
         }
 
         [Fact]

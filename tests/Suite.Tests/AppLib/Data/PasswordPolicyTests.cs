@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using AppLib;
 using AppLib.Data;
 using AppLib.IngressLib;
@@ -37,7 +38,7 @@ namespace Suite.Tests.AppLibTests.Data
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM systemuserpasswordhistory WHERE SystemUserID = " + user);
+                clsCommon.SQLUpdateCommand("DELETE FROM systemuserpasswordhistory WHERE SystemUserID = @user", new Dictionary<string, object> { ["@user"] = user });
             }
         }
 
@@ -47,20 +48,20 @@ namespace Suite.Tests.AppLibTests.Data
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
             string name = "pp" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO systemuser (Username) VALUES ('" + name + "')"));
-            string id = clsCommon.SQLGetSingleRecord("SELECT SystemUserID FROM systemuser WHERE Username = '" + name + "'");
+            Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO systemuser (Username) VALUES (@name)", new Dictionary<string, object> { ["@name"] = name }));
+            string id = clsCommon.SQLGetSingleRecord("SELECT SystemUserID FROM systemuser WHERE Username = @name", new Dictionary<string, object> { ["@name"] = name });
             try
             {
                 Assert.True(Function.IsSystemUserPasswordExpired(id, "30"));
                 Assert.False(Function.IsSystemUserPasswordExpired(id, clsConst.FrequencyChangePassword_NoExpiry));
                 Assert.True(Function.UpdateSystemUserPasswordUpdateOn(id, true));
                 Assert.False(Function.IsSystemUserPasswordExpired(id, "30"));
-                Assert.True(clsCommon.SQLUpdateCommand("UPDATE systemuser SET PasswordUpdateOn = DATE_SUB(NOW(), INTERVAL 31 DAY) WHERE SystemUserID = " + id));
+                Assert.True(clsCommon.SQLUpdateCommand("UPDATE systemuser SET PasswordUpdateOn = DATE_SUB(NOW(), INTERVAL 31 DAY) WHERE SystemUserID = @id", new Dictionary<string, object> { ["@id"] = id }));
                 Assert.True(Function.IsSystemUserPasswordExpired(id, "30"));
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE SystemUserID = " + id);
+                clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE SystemUserID = @id", new Dictionary<string, object> { ["@id"] = id });
             }
         }
     }
