@@ -2,7 +2,6 @@
 -- Plain MySQL/MariaDB DDL; `.ci/db` loads it into the database `ingress`.
 -- Every statement can run again on a loaded database.
 
--- Users of the programs (login by name and password or fingerprint).
 CREATE TABLE IF NOT EXISTS systemuser (
   SystemUserID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   Username VARCHAR(100) NOT NULL,
@@ -11,6 +10,10 @@ CREATE TABLE IF NOT EXISTS systemuser (
   AllowLogin VARCHAR(1) NOT NULL DEFAULT '1',
   PrimaryFingerPrint TEXT NULL,
   SecondaryFingerPrint TEXT NULL,
+  PrimaryFingerID VARCHAR(10) NOT NULL DEFAULT '',
+  SecondaryFingerID VARCHAR(10) NOT NULL DEFAULT '',
+  Remark VARCHAR(500) NOT NULL DEFAULT '',
+  PasswordUpdateOn DATETIME NULL,
   UNIQUE KEY uq_systemuser_username (Username)
 );
 
@@ -19,7 +22,11 @@ CREATE TABLE IF NOT EXISTS systemrole (
   SystemRoleID INT NOT NULL PRIMARY KEY,
   RoleName VARCHAR(100) NOT NULL,
   CanLoginBRASARIX VARCHAR(1) NOT NULL DEFAULT '0',
-  IsAdministrator TINYINT NOT NULL DEFAULT 0
+  IsAdministrator TINYINT NOT NULL DEFAULT 0,
+  Remark VARCHAR(500) NOT NULL DEFAULT '',
+  Departments TEXT NULL,
+  DoorGroups TEXT NULL,
+  RolesType VARCHAR(20) NOT NULL DEFAULT ''
 );
 
 -- The privileges (keys such as "User.View") granted to each role; an administrator role holds all.
@@ -53,6 +60,26 @@ CREATE TABLE IF NOT EXISTS users (
   IssueDate DATETIME NULL,
   IsSuspended TINYINT NOT NULL DEFAULT 0,
   SuspendedDate DATETIME NULL,
+  FPCount INT NOT NULL DEFAULT 0,
+  FaceCount INT NOT NULL DEFAULT 0,
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  IC VARCHAR(50) NOT NULL DEFAULT '',
+  Designation VARCHAR(100) NOT NULL DEFAULT '',
+  Address VARCHAR(500) NOT NULL DEFAULT '',
+  Gender VARCHAR(20) NOT NULL DEFAULT '',
+  Phone VARCHAR(50) NOT NULL DEFAULT '',
+  Email VARCHAR(200) NOT NULL DEFAULT '',
+  PayRate VARCHAR(20) NOT NULL DEFAULT '0',
+  PayType VARCHAR(20) NOT NULL DEFAULT '',
+  Nationality VARCHAR(100) NOT NULL DEFAULT '',
+  MaritalStatus INT NOT NULL DEFAULT 0,
+  Religion INT NOT NULL DEFAULT 0,
+  Race VARCHAR(100) NOT NULL DEFAULT '',
+  EmergencyName VARCHAR(200) NOT NULL DEFAULT '',
+  EmergencyContact VARCHAR(50) NOT NULL DEFAULT '',
+  EmergencyRelation VARCHAR(100) NOT NULL DEFAULT '',
+  Remark VARCHAR(500) NOT NULL DEFAULT '',
+  IdAdms VARCHAR(100) NOT NULL DEFAULT '',
   KEY ix_users_cardno (CardNo)
 );
 
@@ -127,7 +154,8 @@ CREATE TABLE IF NOT EXISTS timeset (
   Name VARCHAR(200) NOT NULL,
   Zone1 INT NOT NULL DEFAULT 0,
   Zone2 INT NOT NULL DEFAULT 0,
-  Zone3 INT NOT NULL DEFAULT 0
+  Zone3 INT NOT NULL DEFAULT 0,
+  AdmsID VARCHAR(100) NOT NULL DEFAULT ''
 );
 
 -- Public holidays (a day or a span of days), with the holiday time zone of the doors on them.
@@ -228,7 +256,18 @@ CREATE TABLE IF NOT EXISTS device (
   KeyLock VARCHAR(100) NOT NULL DEFAULT '',
   ConnectionStatus VARCHAR(1) NOT NULL DEFAULT '0',
   Enabled TINYINT NOT NULL DEFAULT 1,
-  LastDownloadTime DATETIME NULL
+  LastDownloadTime DATETIME NULL,
+  ActivationKey VARCHAR(200) NOT NULL DEFAULT '',
+  AutoSyncTime TINYINT NOT NULL DEFAULT 0,
+  PortForwarding TINYINT NOT NULL DEFAULT 0,
+  URL VARCHAR(300) NOT NULL DEFAULT '',
+  SerialPort VARCHAR(50) NOT NULL DEFAULT '',
+  Baudrate INT NOT NULL DEFAULT 0,
+  CommMode INT NOT NULL DEFAULT 0,
+  Remark VARCHAR(500) NOT NULL DEFAULT '',
+  DeviceGroupID INT NOT NULL DEFAULT 0,
+  ZoneID INT NOT NULL DEFAULT 0,
+  RealTimeFlag TINYINT NOT NULL DEFAULT 0
 );
 
 -- Door groups and doors.
@@ -245,7 +284,29 @@ CREATE TABLE IF NOT EXISTS door (
   DoorNo INT NOT NULL DEFAULT 1,
   DeviceID INT NOT NULL DEFAULT 0,
   DoorGroupID INT NOT NULL DEFAULT 0,
-  VerifyID INT NOT NULL DEFAULT 0
+  VerifyID INT NOT NULL DEFAULT 0,
+  AlarmDelay VARCHAR(100) NOT NULL DEFAULT '',
+  CloseAndReverseAlarm VARCHAR(100) NOT NULL DEFAULT '',
+  DisableAlarm VARCHAR(100) NOT NULL DEFAULT '',
+  DoorPassageTZ VARCHAR(100) NOT NULL DEFAULT '',
+  DoorPsgHolidayTZ VARCHAR(100) NOT NULL DEFAULT '',
+  DoorSensor VARCHAR(100) NOT NULL DEFAULT '',
+  DoorStatusDelay VARCHAR(100) NOT NULL DEFAULT '',
+  Duress11 VARCHAR(100) NOT NULL DEFAULT '',
+  Duress1N VARCHAR(100) NOT NULL DEFAULT '',
+  DuressAlarmDelay VARCHAR(100) NOT NULL DEFAULT '',
+  DuressPassword VARCHAR(100) NOT NULL DEFAULT '',
+  DuressPwd VARCHAR(100) NOT NULL DEFAULT '',
+  EmergencyDoor VARCHAR(100) NOT NULL DEFAULT '',
+  EmergencyPassword VARCHAR(100) NOT NULL DEFAULT '',
+  ErrorTimesAlarm VARCHAR(100) NOT NULL DEFAULT '',
+  IIDEntryDevice VARCHAR(100) NOT NULL DEFAULT '',
+  IIDFullAccess VARCHAR(100) NOT NULL DEFAULT '',
+  LockOpenDuration VARCHAR(100) NOT NULL DEFAULT '',
+  PunchInterval VARCHAR(100) NOT NULL DEFAULT '',
+  VerifyMode VARCHAR(100) NOT NULL DEFAULT '',
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  AdmsID VARCHAR(100) NOT NULL DEFAULT ''
 );
 
 -- Doors of the access groups.
@@ -299,7 +360,15 @@ CREATE TABLE IF NOT EXISTS roster (
   DutyGroup VARCHAR(50) NOT NULL DEFAULT '',
   DuplicateTime VARCHAR(50) NULL,
   OpenScheduleDate VARCHAR(50) NULL,
-  OpenSchedCode VARCHAR(50) NULL
+  OpenSchedCode VARCHAR(50) NULL,
+  DailyTotals VARCHAR(10) NOT NULL DEFAULT '0',
+  AutoCalcOT VARCHAR(10) NOT NULL DEFAULT '0',
+  `7thDayOT` VARCHAR(10) NOT NULL DEFAULT '0',
+  OTOnlyAfter VARCHAR(10) NOT NULL DEFAULT '',
+  OTOnlyAfterIf VARCHAR(10) NOT NULL DEFAULT '',
+  DiffOTOnlyAfter VARCHAR(10) NOT NULL DEFAULT '',
+  DiffOTOnlyAfterIf VARCHAR(10) NOT NULL DEFAULT '',
+  ShiftsDay VARCHAR(2) NOT NULL DEFAULT '1'
 );
 
 CREATE TABLE IF NOT EXISTS rostercalendar (
@@ -375,6 +444,8 @@ CREATE TABLE IF NOT EXISTS auditdata (
   memo VARCHAR(200) NOT NULL DEFAULT '',
   attn_date DATE NULL,
   attn_slot INT NULL,
+  downloadtime DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
+  processed TINYINT NOT NULL DEFAULT 0,
   KEY ix_auditdata_user_time (userid, checktime)
 );
 
@@ -414,6 +485,703 @@ CREATE TABLE IF NOT EXISTS audittrail (
   newvalue TEXT NULL,
   remark TEXT NULL,
   description TEXT NULL
+);
+
+-- The view of the attendance sheet that each system user opens with (clsSQL.SystemUser_GetSelectedView).
+CREATE TABLE IF NOT EXISTS systemuserview (
+  SystemUserID INT NOT NULL PRIMARY KEY,
+  Functions VARCHAR(500) NOT NULL DEFAULT ''
+);
+
+-- The company's details, one row (clsFuncs.GetAllCompanyInfo, UpdateSystemCompanyInfo).
+CREATE TABLE IF NOT EXISTS companyinfo (
+  CompanyInfoID INT NOT NULL PRIMARY KEY,
+  Company TEXT NULL,
+  Add1 TEXT NULL,
+  Add2 TEXT NULL,
+  City TEXT NULL,
+  State TEXT NULL,
+  Zip TEXT NULL,
+  Country TEXT NULL,
+  country_name TEXT NULL,
+  Contact TEXT NULL,
+  Phone TEXT NULL,
+  Fax TEXT NULL,
+  Email TEXT NULL,
+  D_name TEXT NULL,
+  D_add TEXT NULL,
+  D_city TEXT NULL,
+  D_state TEXT NULL,
+  TimeZone TEXT NULL,
+  DisplayWatermark TEXT NULL,
+  WatermarkToggle TEXT NULL,
+  ImageFileSQLBase64 TEXT NULL,
+  ExportSchedularPath TEXT NULL,
+  report_schedular_output TEXT NULL,
+  strSystemCompany_MachineLogo TEXT NULL
+);
+
+-- Settings of a user (employee) by name (clsFuncs.UpdateUserSettings).
+CREATE TABLE IF NOT EXISTS usersetting (
+  UserID VARCHAR(50) NOT NULL,
+  SettingName VARCHAR(100) NOT NULL,
+  Value VARCHAR(1000) NOT NULL DEFAULT '',
+  PRIMARY KEY (UserID, SettingName)
+);
+
+-- How the events of each priority are announced (clsFuncs.UpdateSystemEventPriority).
+CREATE TABLE IF NOT EXISTS systemeventpriority (
+  Priority INT NOT NULL PRIMARY KEY,
+  SoundID VARCHAR(50) NOT NULL DEFAULT '',
+  `Loop` VARCHAR(10) NOT NULL DEFAULT '',
+  ColorID VARCHAR(50) NOT NULL DEFAULT '',
+  PushNotification VARCHAR(10) NOT NULL DEFAULT '',
+  EC2MailReceiver VARCHAR(10) NOT NULL DEFAULT ''
+);
+
+-- E-mail recipients of the system's messages (clsFuncs.GetAllSystemEmail and the rest).
+CREATE TABLE IF NOT EXISTS systememail (
+  RecipientID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL DEFAULT '',
+  Email VARCHAR(200) NOT NULL DEFAULT ''
+);
+
+-- The devices of a zone with their modes and fire alarm (clsFuncs.GetDeviceInfoFromZone and the rest).
+CREATE TABLE IF NOT EXISTS zonedevice (
+  ZoneID INT NOT NULL,
+  DeviceID INT NOT NULL,
+  ModeAntipassback VARCHAR(50) NOT NULL DEFAULT '',
+  ModeInterlocking VARCHAR(50) NOT NULL DEFAULT '',
+  IsFireAlarMode VARCHAR(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (ZoneID, DeviceID)
+);
+
+-- Fire alarms of the zones (clsFuncs.InsertNewFireAlarm and the rest; columns as AppLib.Constants.Database.ZFireAlarm).
+CREATE TABLE IF NOT EXISTS zonefirealarm (
+  FireAlarmID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  EventType VARCHAR(50) NOT NULL DEFAULT '',
+  InAddress VARCHAR(50) NOT NULL DEFAULT '',
+  OutType VARCHAR(50) NOT NULL DEFAULT '',
+  OutAddress VARCHAR(50) NOT NULL DEFAULT '',
+  OutTime VARCHAR(50) NOT NULL DEFAULT '',
+  IsEnabled VARCHAR(1) NOT NULL DEFAULT '0',
+  IsActionConfirmationEnabled VARCHAR(1) NOT NULL DEFAULT '0',
+  QueryString TEXT NULL,
+  ActionDoorOnceAlarmTriggeredType VARCHAR(10) NOT NULL DEFAULT '',
+  ActionDoorOnceAlarmTriggeredDelay VARCHAR(10) NOT NULL DEFAULT ''
+);
+
+-- Burglar alarms of the zones, each with the ID of its fire alarm (columns as AppLib.Constants.Database.ZBurglarAlarm).
+CREATE TABLE IF NOT EXISTS zoneburglaralarm (
+  BurglarAlarmID INT NOT NULL PRIMARY KEY,
+  EventType VARCHAR(50) NOT NULL DEFAULT '',
+  InAddress VARCHAR(50) NOT NULL DEFAULT '',
+  OutType VARCHAR(50) NOT NULL DEFAULT '',
+  OutAddress VARCHAR(50) NOT NULL DEFAULT '',
+  OutTime VARCHAR(50) NOT NULL DEFAULT '',
+  IsEnabled VARCHAR(1) NOT NULL DEFAULT '0',
+  TimeZone VARCHAR(100) NOT NULL DEFAULT '',
+  IsAllDay VARCHAR(50) NOT NULL DEFAULT '',
+  IsManualSyncEnabled VARCHAR(1) NOT NULL DEFAULT '0',
+  IsActionConfirmationEnabled VARCHAR(1) NOT NULL DEFAULT '0'
+);
+
+-- Zone types and zones (clsFuncs.GetAllZone and the rest).
+CREATE TABLE IF NOT EXISTS zonetype (
+  ZoneTypeID INT NOT NULL PRIMARY KEY,
+  ZoneTypeName VARCHAR(100) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE IF NOT EXISTS zone (
+  ZoneID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  ZoneName VARCHAR(200) NOT NULL DEFAULT '',
+  ZoneTypeID INT NOT NULL DEFAULT 0
+);
+
+-- Visual maps, their doors and what each system user last viewed (clsFuncs.GetAllVisualMapIDAndName and the rest).
+CREATE TABLE IF NOT EXISTS visualmap (
+  VisualMapID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  VisualMapName VARCHAR(200) NOT NULL DEFAULT '',
+  VisualMapDescription VARCHAR(500) NOT NULL DEFAULT '',
+  VisualMapBackgroundLocation VARCHAR(20) NOT NULL DEFAULT '',
+  ImageFile LONGBLOB NULL
+);
+
+CREATE TABLE IF NOT EXISTS visualmapdoor (
+  VisualMapID INT NOT NULL,
+  iddoor INT NOT NULL,
+  location_x VARCHAR(20) NOT NULL DEFAULT '0',
+  location_y VARCHAR(20) NOT NULL DEFAULT '0',
+  width VARCHAR(20) NOT NULL DEFAULT '0',
+  height VARCHAR(20) NOT NULL DEFAULT '0',
+  PRIMARY KEY (VisualMapID, iddoor)
+);
+
+CREATE TABLE IF NOT EXISTS visualmaplastview (
+  SystemUserID INT NOT NULL,
+  VisualMapID INT NOT NULL,
+  PRIMARY KEY (SystemUserID, VisualMapID)
+);
+
+CREATE TABLE IF NOT EXISTS systemrolemodule (
+  SystemRoleID INT NOT NULL,
+  ModuleID VARCHAR(50) NOT NULL,
+  Status INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (SystemRoleID, ModuleID)
+);
+
+-- Sounds of the events (clsFuncs.GetAllSystemMedia and the rest) and the users' custom fields (clsFuncs.GetAllFieldCustomization and the rest).
+CREATE TABLE IF NOT EXISTS systemmedia (
+  MediaID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  MediaName VARCHAR(200) NOT NULL DEFAULT '',
+  Media LONGTEXT NULL
+);
+
+CREATE TABLE IF NOT EXISTS fieldcustomization (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  ItemName VARCHAR(200) NOT NULL DEFAULT '',
+  ItemData TEXT NULL,
+  ItemType VARCHAR(20) NOT NULL DEFAULT ''
+);
+
+-- Short messages for the terminals (clsFuncs.GetAllSMS and the rest).
+CREATE TABLE IF NOT EXISTS sms (
+  nNo INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  nSMSID INT NOT NULL DEFAULT 0,
+  sSMSID VARCHAR(50) NOT NULL DEFAULT '',
+  sSMS VARCHAR(500) NOT NULL DEFAULT '',
+  sStartDate VARCHAR(50) NOT NULL DEFAULT '',
+  sEndDate VARCHAR(50) NOT NULL DEFAULT '',
+  sStartDateFormat VARCHAR(50) NOT NULL DEFAULT '',
+  nUserType INT NOT NULL DEFAULT 0
+);
+
+-- The cameras of the doors, with the description the camera panel shows (clsFuncs.InsertCamera_*, GetAllCameraInfo and the rest).
+CREATE TABLE IF NOT EXISTS camera (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  name VARCHAR(200) NOT NULL DEFAULT '',
+  doorid INT NOT NULL DEFAULT 0,
+  cameratype VARCHAR(50) NOT NULL DEFAULT '',
+  camid VARCHAR(100) NOT NULL DEFAULT '',
+  videourl VARCHAR(500) NOT NULL DEFAULT '',
+  snapshoturl VARCHAR(500) NOT NULL DEFAULT '',
+  cameralogin VARCHAR(100) NOT NULL DEFAULT '',
+  camerapassword VARCHAR(100) NOT NULL DEFAULT '',
+  description VARCHAR(500) NOT NULL DEFAULT '',
+  Type VARCHAR(50) NOT NULL DEFAULT ''
+);
+
+-- Multicard opening: user groups with their users, combinations of how many users of which
+-- groups open which doors (clsFuncs.GetAllZoneMulticard* and the rest).
+CREATE TABLE IF NOT EXISTS zonemulticardusergroup (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE IF NOT EXISTS zonemulticardusergroupuser (
+  GroupID INT NOT NULL,
+  UserID VARCHAR(50) NOT NULL,
+  PRIMARY KEY (GroupID, UserID)
+);
+
+CREATE TABLE IF NOT EXISTS zonemulticardcombination (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE IF NOT EXISTS zonemulticardcombinationusergroup (
+  CombinationID INT NOT NULL,
+  UserGroupID INT NOT NULL,
+  UserCount INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (CombinationID, UserGroupID)
+);
+
+CREATE TABLE IF NOT EXISTS zonemulticardcombinationdoor (
+  CombinationID INT NOT NULL,
+  DoorID INT NOT NULL,
+  PRIMARY KEY (CombinationID, DoorID)
+);
+
+-- First-card unlock zones: their doors, users and time set (clsFuncs.GetAllZoneFirstCard* and the rest).
+CREATE TABLE IF NOT EXISTS zonefirstcarddoor (
+  ZoneID INT NOT NULL,
+  DoorID INT NOT NULL,
+  PRIMARY KEY (ZoneID, DoorID)
+);
+
+CREATE TABLE IF NOT EXISTS zonefirstcarduser (
+  ZoneID INT NOT NULL,
+  UserID VARCHAR(50) NOT NULL,
+  PRIMARY KEY (ZoneID, UserID)
+);
+
+CREATE TABLE IF NOT EXISTS zonefirstcardtimeset (
+  ZoneID INT NOT NULL PRIMARY KEY,
+  TimeSetID INT NOT NULL DEFAULT 0
+);
+
+-- The addresses a scheduled report is mailed to, "To" or "CC" (clsFuncs.GetReportSchedulerDetail_Email and the rest).
+CREATE TABLE IF NOT EXISTS reportscheduleremail (
+  SchedulerID INT NOT NULL,
+  email_address VARCHAR(200) NOT NULL,
+  email_type VARCHAR(10) NOT NULL DEFAULT 'To',
+  PRIMARY KEY (SchedulerID, email_address, email_type)
+);
+
+-- The slave readers of a door (clsFuncs.AddSlaveReaderToDoor, GetAllSlaveReaderUnderDoor and the rest).
+CREATE TABLE IF NOT EXISTS doorslavereader (
+  ReaderID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DoorID INT NOT NULL,
+  ReaderName VARCHAR(200) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE IF NOT EXISTS usereducation (
+  auto_no INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  userid VARCHAR(50) NOT NULL,
+  durationstart DATETIME NULL,
+  durationend DATETIME NULL,
+  qualification INT NOT NULL DEFAULT 0,
+  fieldofstudy INT NOT NULL DEFAULT 0,
+  institution VARCHAR(200) NOT NULL DEFAULT '',
+  location VARCHAR(200) NOT NULL DEFAULT '',
+  grade VARCHAR(20) NOT NULL DEFAULT '',
+  KEY ix_usereducation_userid (userid)
+);
+
+CREATE TABLE IF NOT EXISTS usercertification (
+  auto_no INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  userid VARCHAR(50) NOT NULL,
+  certifications VARCHAR(200) NOT NULL DEFAULT '',
+  year INT NOT NULL DEFAULT 0,
+  KEY ix_usercertification_userid (userid)
+);
+
+CREATE TABLE IF NOT EXISTS userskill (
+  auto_no INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  userid VARCHAR(50) NOT NULL,
+  skill VARCHAR(200) NOT NULL DEFAULT '',
+  proficiency INT NOT NULL DEFAULT 0,
+  yearsofexperience INT NOT NULL DEFAULT 0,
+  KEY ix_userskill_userid (userid)
+);
+
+CREATE TABLE IF NOT EXISTS userlanguage (
+  auto_no INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  userid VARCHAR(50) NOT NULL,
+  language INT NOT NULL DEFAULT 0,
+  spoken INT NOT NULL DEFAULT 0,
+  written INT NOT NULL DEFAULT 0,
+  KEY ix_userlanguage_userid (userid)
+);
+
+CREATE TABLE IF NOT EXISTS userjob (
+  auto_no INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  userid VARCHAR(50) NOT NULL,
+  joineddate DATETIME NULL,
+  leavedate DATETIME NULL,
+  specialization INT NOT NULL DEFAULT 0,
+  industry INT NOT NULL DEFAULT 0,
+  companyname VARCHAR(200) NOT NULL DEFAULT '',
+  role VARCHAR(200) NOT NULL DEFAULT '',
+  positionlevel VARCHAR(100) NOT NULL DEFAULT '',
+  monthlysalary VARCHAR(50) NOT NULL DEFAULT '',
+  reasonleaving VARCHAR(500) NOT NULL DEFAULT '',
+  briefjobfunction VARCHAR(1000) NOT NULL DEFAULT '',
+  KEY ix_userjob_userid (userid)
+);
+
+CREATE TABLE IF NOT EXISTS userfamily (
+  auto_no INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  userid VARCHAR(50) NOT NULL,
+  name VARCHAR(200) NOT NULL DEFAULT '',
+  occupation VARCHAR(200) NOT NULL DEFAULT '',
+  contactno VARCHAR(50) NOT NULL DEFAULT '',
+  relation VARCHAR(100) NOT NULL DEFAULT '',
+  KEY ix_userfamily_userid (userid)
+);
+
+-- Photos and faces of the employees (the given SQL of the option settings; clsSQL.User_ConvertPhoto).
+CREATE TABLE IF NOT EXISTS EmployeeCarousel (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  ownerID VARCHAR(50) NOT NULL,
+  ownertype VARCHAR(20) NOT NULL DEFAULT 'Employee',
+  carouselType VARCHAR(20) NOT NULL DEFAULT 'Photo',
+  filePath VARCHAR(500) NOT NULL DEFAULT '',
+  KEY ix_employeecarousel_owner (ownerID)
+);
+
+-- The jobs of an attendance sheet day and their fields by name (clsSQL.Attn_Sheet_Job_*).
+CREATE TABLE IF NOT EXISTS attendancejob (
+  auto_id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  UserID VARCHAR(50) NOT NULL,
+  WorkDate DATE NOT NULL,
+  ShiftNo INT NOT NULL DEFAULT 0,
+  KEY ix_attendancejob_user_date (UserID, WorkDate)
+);
+
+CREATE TABLE IF NOT EXISTS attendancejobfield (
+  auto_id INT NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Value TEXT NULL,
+  PRIMARY KEY (auto_id, Name)
+);
+
+-- Tables that AppLib.Data's own SQL uses (merged into schema.sql by the lead).
+-- Plain MySQL/MariaDB DDL; every statement can run again on a loaded database.
+
+-- The options each system user last chose on a report screen (one text per report).
+CREATE TABLE IF NOT EXISTS reportsetting (
+  SystemUserID INT NOT NULL,
+  ReportName VARCHAR(100) NOT NULL,
+  SelectedField TEXT NULL,
+  PRIMARY KEY (SystemUserID, ReportName)
+);
+
+-- Device groups (a tree: ParentID 0 is the top level).
+CREATE TABLE IF NOT EXISTS devicegroup (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL,
+  ParentID INT NOT NULL DEFAULT 0,
+  FullName VARCHAR(500) NOT NULL DEFAULT ''
+);
+
+-- The sign-ins of the cloud services and servers (one row each: ADMS, WDMS, Webster, WelbeRix,
+-- and the WelbeRixCloudSolutions names).
+CREATE TABLE IF NOT EXISTS cloudlogin (
+  Name VARCHAR(50) NOT NULL PRIMARY KEY,
+  sServer VARCHAR(300) NULL,
+  iPort VARCHAR(10) NULL,
+  port VARCHAR(10) NULL,
+  URL VARCHAR(300) NULL,
+  adminUrl VARCHAR(300) NULL,
+  CompanyName VARCHAR(200) NULL,
+  username VARCHAR(200) NULL,
+  password VARCHAR(200) NULL,
+  token TEXT NULL,
+  remark VARCHAR(500) NULL,
+  last_upload VARCHAR(50) NULL,
+  licenseKey VARCHAR(200) NULL,
+  version VARCHAR(50) NULL,
+  enabled VARCHAR(10) NULL,
+  softwareTypes VARCHAR(200) NULL,
+  appId VARCHAR(200) NULL,
+  Email VARCHAR(200) NULL,
+  txnId VARCHAR(100) NULL
+);
+
+-- Designations (job titles), a tree: Root is the parent's ID, 0 at the top.
+CREATE TABLE IF NOT EXISTS designation (
+  nDesignationID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  sDsgDesignation VARCHAR(200) NOT NULL,
+  Root INT NOT NULL DEFAULT 0,
+  nCreatedBy INT NOT NULL DEFAULT 0
+);
+
+-- The entries of the user-detail selection lists (Nationality, Race, Details/EducationInstitute, ...).
+CREATE TABLE IF NOT EXISTS hrselection (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  SelectionType VARCHAR(50) NOT NULL,
+  Category VARCHAR(50) NOT NULL DEFAULT '',
+  Name VARCHAR(200) NOT NULL
+);
+
+-- Pay rate of a user for a work code (job costing).
+CREATE TABLE IF NOT EXISTS remarkuserrate (
+  WorkCode INT NOT NULL,
+  UserID INT NOT NULL,
+  Rate VARCHAR(50) NOT NULL DEFAULT '',
+  PRIMARY KEY (WorkCode, UserID)
+);
+
+-- The database cleaning plan: how long each activity's records are kept, and when cleaning runs.
+CREATE TABLE IF NOT EXISTS dbcleaning (
+  Activity VARCHAR(100) NOT NULL PRIMARY KEY,
+  DBcleaning VARCHAR(50) NOT NULL DEFAULT '',
+  ExecutionTime VARCHAR(20) NOT NULL DEFAULT ''
+);
+
+-- Health screening records (temperature and mask checks) of users and visitors.
+CREATE TABLE IF NOT EXISTS healthscreening (
+  Id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  UserId VARCHAR(50) NOT NULL DEFAULT '',
+  LogDate DATE NOT NULL,
+  Time VARCHAR(8) NOT NULL DEFAULT '',
+  Temperature VARCHAR(10) NOT NULL DEFAULT '',
+  Mask VARCHAR(10) NOT NULL DEFAULT '',
+  Remark VARCHAR(500) NOT NULL DEFAULT '',
+  Door VARCHAR(100) NOT NULL DEFAULT '',
+  Visitor VARCHAR(3) NOT NULL DEFAULT 'No',
+  Photo LONGTEXT NULL,
+  KEY ix_healthscreening_date (LogDate)
+);
+
+-- Alert settings of the event activities (item key, value, e-mail recipients, message).
+CREATE TABLE IF NOT EXISTS eventactivity (
+  item VARCHAR(100) NOT NULL PRIMARY KEY,
+  value VARCHAR(500) NOT NULL DEFAULT '',
+  email VARCHAR(1000) NOT NULL DEFAULT '',
+  content TEXT NULL
+);
+
+-- Events of the server's services (downloads, reports, backups ...), and the last one viewed.
+CREATE TABLE IF NOT EXISTS servicesevent (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  eventtype INT NOT NULL DEFAULT 0,
+  eventname VARCHAR(200) NOT NULL DEFAULT '',
+  subject VARCHAR(500) NOT NULL DEFAULT '',
+  description TEXT NULL,
+  metadata TEXT NULL,
+  metadata_other TEXT NULL,
+  starttime DATETIME NULL,
+  endtime DATETIME NULL,
+  flag INT NOT NULL DEFAULT 1
+);
+
+CREATE TABLE IF NOT EXISTS eventlastview (
+  id INT NOT NULL PRIMARY KEY,
+  LastID INT NOT NULL DEFAULT 0
+);
+
+-- Devices that were removed, with when.
+CREATE TABLE IF NOT EXISTS deleteddevice (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DeviceID INT NOT NULL,
+  SerialNo VARCHAR(100) NOT NULL DEFAULT '',
+  DeviceName VARCHAR(200) NOT NULL DEFAULT '',
+  DeletedOn DATETIME NOT NULL
+);
+
+-- The door module: the permanent door open/close time zones (TimezoneType 0 week, 1 holiday).
+CREATE TABLE IF NOT EXISTS permenantdooropentimezone (
+  PermenantDoorOpenTimezone_ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL DEFAULT '',
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  TimezoneType INT NOT NULL DEFAULT 0,
+  Timezone TEXT NULL,
+  DateTimeStart VARCHAR(50) NOT NULL DEFAULT '',
+  DateTimeEnd VARCHAR(50) NOT NULL DEFAULT '',
+  ForceOpenClose VARCHAR(10) NOT NULL DEFAULT ''
+);
+
+-- The current state of each door (its last state event): text and code (255 when normal).
+CREATE TABLE IF NOT EXISTS doorstate (
+  DoorID INT NOT NULL PRIMARY KEY,
+  Status VARCHAR(50) NOT NULL DEFAULT '',
+  StatusCode INT NOT NULL DEFAULT 255
+);
+
+-- Event types of the door controllers (Kind 'controller') and standalone terminals (Kind 'stand').
+CREATE TABLE IF NOT EXISTS eventtype (
+  Kind VARCHAR(20) NOT NULL,
+  EventID VARCHAR(20) NOT NULL,
+  Value VARCHAR(200) NOT NULL DEFAULT '',
+  PRIMARY KEY (Kind, EventID)
+);
+
+-- Door events: of the controllers ('controller') and of standalone terminals' doors ('door'),
+-- remote openings ('remote') and terminal states ('status').
+CREATE TABLE IF NOT EXISTS eventlog (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  source VARCHAR(20) NOT NULL DEFAULT 'controller',
+  eventtime DATETIME NOT NULL,
+  deviceid INT NOT NULL DEFAULT 0,
+  eventtype VARCHAR(20) NOT NULL DEFAULT '',
+  description VARCHAR(200) NOT NULL DEFAULT '',
+  userid VARCHAR(50) NOT NULL DEFAULT '',
+  cardno VARCHAR(50) NOT NULL DEFAULT '',
+  inoutstate VARCHAR(1) NOT NULL DEFAULT '',
+  flag VARCHAR(10) NOT NULL DEFAULT '',
+  bit5 VARCHAR(10) NOT NULL DEFAULT '',
+  cameraid VARCHAR(20) NOT NULL DEFAULT '',
+  KEY ix_eventlog_time (eventtime)
+);
+
+-- The scheduled reports (AppLib.Data.Function.AddUpdateReportScheduler, GetReportScheduler, GetAllReportScheduler,
+-- UpdateReportScheduler): one row a schedule, a column a wReportOptions option (objReportOptions); a removed
+-- schedule keeps its row with list_order -1.
+CREATE TABLE IF NOT EXISTS reportscheduler (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  list_order INT NOT NULL DEFAULT 0,
+  created_by INT NOT NULL DEFAULT 0,
+  creationdate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  `Att_summary` TEXT NULL,
+  `Data` TEXT NULL,
+  `Desc` TEXT NULL,
+  `email_body` TEXT NULL,
+  `email_subject` TEXT NULL,
+  `Enabled` TEXT NULL,
+  `Every` TEXT NULL,
+  `export_format` TEXT NULL,
+  `export_language` TEXT NULL,
+  `HealthScreening` TEXT NULL,
+  `objExportOpt` TEXT NULL,
+  `Opt_access_type` TEXT NULL,
+  `Opt_att_summary_Absent` TEXT NULL,
+  `Opt_att_summary_EarlyOut` TEXT NULL,
+  `Opt_att_summary_HolidatOT` TEXT NULL,
+  `Opt_att_summary_LateIn` TEXT NULL,
+  `Opt_att_summary_LeaveTaken` TEXT NULL,
+  `Opt_att_summary_MissPunch` TEXT NULL,
+  `Opt_att_summary_Offday` TEXT NULL,
+  `Opt_att_summary_OffdayOTA` TEXT NULL,
+  `Opt_att_summary_Present` TEXT NULL,
+  `Opt_att_summary_Restday` TEXT NULL,
+  `Opt_att_summary_RestdayOT` TEXT NULL,
+  `Opt_att_summary_Sche` TEXT NULL,
+  `Opt_att_summary_TotalDays` TEXT NULL,
+  `Opt_att_summary_WorkdayOT` TEXT NULL,
+  `Opt_att_summary_WorkdayPresent` TEXT NULL,
+  `Opt_att_summary_Workrate` TEXT NULL,
+  `Opt_clocking_count` TEXT NULL,
+  `Opt_department` TEXT NULL,
+  `Opt_designation` TEXT NULL,
+  `Opt_detailed_summary` TEXT NULL,
+  `Opt_detailedshort` TEXT NULL,
+  `Opt_device` TEXT NULL,
+  `Opt_direction` TEXT NULL,
+  `Opt_disable_page_break` TEXT NULL,
+  `Opt_door` TEXT NULL,
+  `Opt_duty_user` TEXT NULL,
+  `Opt_event` TEXT NULL,
+  `Opt_event_ingressus` TEXT NULL,
+  `Opt_group_by_door` TEXT NULL,
+  `Opt_groupby` TEXT NULL,
+  `Opt_groupbyroster` TEXT NULL,
+  `Opt_healthscreening_mask` TEXT NULL,
+  `Opt_healthscreening_rball` TEXT NULL,
+  `Opt_healthscreening_temperature` TEXT NULL,
+  `Opt_in_out_clocking` TEXT NULL,
+  `Opt_incompletepair` TEXT NULL,
+  `Opt_job_cost` TEXT NULL,
+  `Opt_leave_hour` TEXT NULL,
+  `Opt_leavetype` TEXT NULL,
+  `Opt_module` TEXT NULL,
+  `Opt_orderby` TEXT NULL,
+  `Opt_ori_clocking` TEXT NULL,
+  `Opt_rate_hour` TEXT NULL,
+  `Opt_remark` TEXT NULL,
+  `Opt_roster` TEXT NULL,
+  `Opt_sche_count` TEXT NULL,
+  `Opt_schedule` TEXT NULL,
+  `Opt_show_all_users` TEXT NULL,
+  `Opt_show_device_zone` TEXT NULL,
+  `Opt_tardiness_absent` TEXT NULL,
+  `Opt_tardiness_cbooperator` TEXT NULL,
+  `Opt_tardiness_earlyout` TEXT NULL,
+  `Opt_tardiness_extenedbreak` TEXT NULL,
+  `Opt_tardiness_latein` TEXT NULL,
+  `Opt_tardiness_mispunch` TEXT NULL,
+  `Opt_tardiness_onleave` TEXT NULL,
+  `Opt_tardiness_OT` TEXT NULL,
+  `Opt_tardiness_rball` TEXT NULL,
+  `Opt_tardiness_total` TEXT NULL,
+  `Opt_user` TEXT NULL,
+  `Opt_user_email` TEXT NULL,
+  `Opt_VMS_CompanyName` TEXT NULL,
+  `Opt_VMS_Email` TEXT NULL,
+  `Opt_VMS_IDCardLicense` TEXT NULL,
+  `Opt_VMS_Mobile` TEXT NULL,
+  `Opt_VMS_Name` TEXT NULL,
+  `Opt_VMS_ReportOutput` TEXT NULL,
+  `Opt_work_done_in_days` TEXT NULL,
+  `Opt_work_ot_total` TEXT NULL,
+  `Opt_zero_hour` TEXT NULL,
+  `Opt_zone_type` TEXT NULL,
+  `ReportName` TEXT NULL,
+  `Runtime` TEXT NULL,
+  `StartRun` TEXT NULL,
+  `Tardiness` TEXT NULL
+);
+
+-- The export schedules of wExportOptions (AppLib.Data.Function.InsertSchedulerExport, GetExportScheduler,
+-- GetAllExportScheduler and the rest) and the addresses each is mailed to (Type 0 To, 1 CC).
+CREATE TABLE IF NOT EXISTS exportscheduler (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  ExportType VARCHAR(50) NOT NULL DEFAULT '',
+  Every VARCHAR(50) NOT NULL DEFAULT '',
+  Data VARCHAR(50) NOT NULL DEFAULT '',
+  RunTime VARCHAR(50) NOT NULL DEFAULT '',
+  Start_Run VARCHAR(50) NOT NULL DEFAULT '',
+  Enabled VARCHAR(10) NOT NULL DEFAULT '',
+  Opt_user TEXT NULL,
+  Opt_department TEXT NULL,
+  TemplateType VARCHAR(50) NOT NULL DEFAULT '',
+  CompanyName VARCHAR(200) NOT NULL DEFAULT '',
+  Batch VARCHAR(100) NOT NULL DEFAULT '',
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  Email_Subject TEXT NULL,
+  Email_Body TEXT NULL,
+  ExportPath VARCHAR(500) NOT NULL DEFAULT '',
+  AuditListID VARCHAR(200) NOT NULL DEFAULT 'ALL',
+  Append VARCHAR(10) NOT NULL DEFAULT '0',
+  FileUsage VARCHAR(100) NOT NULL DEFAULT '',
+  FalseLog VARCHAR(10) NOT NULL DEFAULT '',
+  DeviceId TEXT NULL,
+  FileType VARCHAR(20) NOT NULL DEFAULT '',
+  FilePath VARCHAR(500) NOT NULL DEFAULT '',
+  LastRun DATETIME NULL,
+  userid INT NOT NULL DEFAULT 0,
+  createdate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS exportscheduleremail (
+  SchedulerID INT NOT NULL,
+  Email VARCHAR(200) NOT NULL,
+  Type INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (SchedulerID, Email, Type)
+);
+
+-- The runs of the report and export schedules (GetReportSchedulerLastGenerate, GetReportSchedulerHistory,
+-- GetExportSchedulerHistory).
+CREATE TABLE IF NOT EXISTS reportschedulerhistory (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  reportscheduler_id INT NOT NULL,
+  creationdate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE IF NOT EXISTS exportschedulerhistory (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  exportscheduler_id INT NOT NULL,
+  creationdate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- The system users' earlier passwords, newest last (Function.AddPasswordHistory, IsPasswordReuse).
+CREATE TABLE IF NOT EXISTS systemuserpasswordhistory (
+  HistoryID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  SystemUserID INT NOT NULL,
+  Password VARCHAR(100) NOT NULL DEFAULT '',
+  CreatedOn DATETIME NOT NULL,
+  KEY ix_systemuserpasswordhistory_user (SystemUserID)
+);
+
+-- The system users who get the push notifications of each event priority (clsFuncs.GetAllSystemUserByPriority and the rest).
+CREATE TABLE IF NOT EXISTS systemeventpush (
+  Priority INT NOT NULL,
+  UserID VARCHAR(50) NOT NULL,
+  PRIMARY KEY (Priority, UserID)
+);
+
+-- The e-mail recipients (systememail) of the alarms of each event priority (clsFuncs.GetSystemEventEmailRecipientByPriority and the rest).
+CREATE TABLE IF NOT EXISTS systemeventemail (
+  Priority INT NOT NULL,
+  RecipientID INT NOT NULL,
+  PRIMARY KEY (Priority, RecipientID)
+);
+
+-- The alarm e-mail of each event priority: its title and its HTML-encoded message (clsFuncs.GetSystemEventPriorityEmailDetails).
+CREATE TABLE IF NOT EXISTS systemeventpriorityemail (
+  Priority INT NOT NULL PRIMARY KEY,
+  EMAIL_TITLE VARCHAR(500) NOT NULL DEFAULT '',
+  EMAIL_MSG TEXT NULL
+);
+
+-- The events of each alarm priority (clsFuncs.GetSystemEventPriorityEventType and the rest):
+-- EventType 'Ingress' (the controllers' events) or 'Access' (the standalone terminals').
+CREATE TABLE IF NOT EXISTS systemeventpriorityevent (
+  Priority INT NOT NULL,
+  EventType VARCHAR(20) NOT NULL,
+  EventID INT NOT NULL,
+  PRIMARY KEY (EventType, EventID)
 );
 
 -- The administrator role.

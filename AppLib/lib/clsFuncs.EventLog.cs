@@ -5,7 +5,7 @@ using AppLib.model;
 namespace AppLib.lib
 {
     /// <summary>
-    /// The events that the main window announces as they come in (tables in schema.monitoring.sql):
+    /// The events that the main window announces as they come in (tables in schema.sql):
     /// one event by its ID, or those after the last ID already shown. An event's door is its
     /// device's door (the first, for a device with several).
     /// </summary>

@@ -10,7 +10,7 @@ namespace AppLib.lib
 {
     /// <summary>
     /// What the monitoring screens read: the doors with their state and cameras, the event logs
-    /// of a date range, the health-screening log (tables in schema.monitoring.sql).
+    /// of a date range, the health-screening log (tables in schema.sql).
     /// </summary>
     public static partial class clsFuncs
     {
