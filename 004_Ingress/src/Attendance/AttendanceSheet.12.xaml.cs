@@ -22,7 +22,7 @@ using System.Windows.Automation.Provider;
 using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
-    public partial class AttendanceSheet : UserControl, IComponentConnector, IStyleConnector
+    public partial class AttendanceSheet : UserControl
     {
 
         /// <summary>

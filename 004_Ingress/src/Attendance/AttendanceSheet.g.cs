@@ -6,7 +6,7 @@ namespace Ingress.Attendance {
     /// <summary>
     /// AttendanceSheet
     /// </summary>
-    public partial class AttendanceSheet : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class AttendanceSheet : System.Windows.Controls.UserControl
     {
         
         

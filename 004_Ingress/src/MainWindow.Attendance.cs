@@ -1,0 +1,8 @@
+namespace Ingress
+{
+    public partial class MainWindow
+    {
+        // The attendance module's selected sub item (cleared when a tree node is chosen in Window1).
+        public static string sCurrentSubItem = "";
+    }
+}
