@@ -1,0 +1,49 @@
+using System;
+using System.Data;
+using AppLib.IngressLib;
+using AppLib.lib;
+
+namespace Ingress.Attendance
+{
+    public partial class pnlScheduleFlexi
+    {
+        // The schedule shown (ID is read by LoadPayClassSettings, LN0HkkgR06X by ApplyChanged),
+        // its log name, the values ApplyChanged compares against, and the first-load flag.
+        private int ID;
+        private int LN0HkkgR06X;
+        private string YbsHkCFhTIe = "";
+        private string sID_old = "";
+        private string sName_old = "";
+        private string sDesc_old = "";
+        private string sPayClass_old = "";
+        private bool IsLoading;
+
+        // Window1 opens the panel from the schedule tree after setting MainWindow.KoEB5fXsgN to the
+        // chosen node's id. Fills the schedule's fields, keeps the old values that ApplyChanged
+        // compares against, and binds the weekday rows to the grid, as the other schedule panels do.
+        public void ShowPanel()
+        {
+            try
+            {
+                IsLoading = true;
+                ID = LN0HkkgR06X = MainWindow.KoEB5fXsgN;
+                YbsHkCFhTIe = clsFuncs.PopulateMultilangual("Schedule") + " (ID: " + LN0HkkgR06X;
+                using (DataTable dt = clsSQL.Sche_Get(LN0HkkgR06X.ToString()))
+                {
+                    if (dt != null && dt.Rows.Count > 0)
+                    {
+                        sID_old = txtScheduleID.Text = LN0HkkgR06X.ToString();
+                        sName_old = txtName.Text = dt.Rows[0]["Description"].ToString();
+                        sPayClass_old = dt.Rows[0]["PayClass"].ToString();
+                        sDesc_old = txtDesc.Text = dt.Rows[0]["Long_Description"].ToString();
+                    }
+                }
+                gridControl1.ItemsSource = clsSQL.Schedule_GetScheduleWeekday(LN0HkkgR06X.ToString(), clsFuncs.Schedule_GetQueryTimeFormat(SystemSettings.TimeFormat));
+            }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "pnlScheduleFlexi > ShowPanel", "pnlScheduleFlexi.cs", ex.ToString());
+            }
+        }
+    }
+}
