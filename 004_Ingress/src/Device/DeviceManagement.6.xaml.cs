@@ -296,6 +296,7 @@ namespace Ingress.Device
             // thread-pool thread.
             MainWindow.ShowMessageBox(clsLanguage.MenuItem_Device_RemovingPleaseWait, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
 
+            isRemovingDevice = true;
             await Task.Run(() =>
             {
                 try
@@ -317,6 +318,7 @@ namespace Ingress.Device
                     clsFuncs.WriteErrorLog("DeviceManagement", "btnDeleteSelected_Click", "", ex.Message);
                 }
             });
+            isRemovingDevice = false;
 
 
         }
