@@ -692,10 +692,30 @@ namespace Ingress
             if (clsWphyPoll.RTThreadStarted && clsWphyPoll.Result_RT_Latest != null && clsWphyPoll.Result_RT_Latest.Any())
                 await clsMLTADatabase.MySql_Buffer_Clear(clsMLTADatabase.GetValidOpenedSqlCon());
 
-            // Rebuilding the tree also sets its counts and reselects a node (whose details then
-            // show); the tree has no filters, detail trees or kept search window to clear.
-            objDeviceManagement.ReloadTreeView_AfterStoreDetails(false);
+            objDeviceManagement.ReloadAllDevices(false);
+            objDeviceManagement.Devices_ClearFilter();
+            objDeviceManagement.Doors_ClearFilter();
+            objDeviceManagement.SettingsBind();
+            objDeviceManagement.RepopulateUploadDataDetailsFromDB();
+            // Detail trees are cleared so they do not keep showing data from the device that was
+            // selected before the reload.
+            objDeviceManagement.trvAdmsDetails.ItemsSource = null;
+            objDeviceManagement.trvDataDetails.ItemsSource = null;
+
+            objDeviceManagement.Widget_trvDevice_SetDefaultGrouping();
+            objDeviceManagement.Widget_trvDoor_SetDefaultGrouping();
+            objDeviceManagement.UpdateTreeViewItemCountTitle();
+            objDeviceManagement.SelectFirstDevTreeViewItem();
+            objDeviceManagement.SelectFirstDoorTreeViewItem();
+            objDeviceManagement.SelectIlimScanModel_TreeViewItem();
+            objDeviceManagement.SelectCx7xModel_TreeViewItem();
+            // Must finish before the update below, which acts on the selection this call makes.
+            await objDeviceManagement.SelectTprxModel_TreeViewItem();
+            objDeviceManagement.SelectTprxModel_TreeViewItem_Update_ScanModalByDoor();
             objDeviceManagement.pnlDv.ShowDeviceEnabledState(false);
+            // The search window reference is dropped so a later search starts fresh after the
+            // reload.
+            objDeviceManagement.fmSearchTreeView = null;
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
