@@ -22,7 +22,7 @@ namespace AppLib.lib
             bool isDescription = Mentions(sField, "desc") || Mentions(sField, "remark") || Mentions(sLogEvent, "desc");
             if (sField == "PayClass")
                 return UpdateInformation("payclass", "PayClassID", "Name", sNewValue, sOldValue, objID, sLogName, sLogEvent);
-            return UpdateInformation("schedule", "ScheduleID", isDescription ? "Description" : "ScheduleName", sNewValue, sOldValue, objID, sLogName, sLogEvent);
+            return UpdateInformation("schedule", "ScheduleID", isDescription ? "Long_Description" : "ScheduleName", sNewValue, sOldValue, objID, sLogName, sLogEvent);
         }
 
         /// <summary>

@@ -54,7 +54,7 @@ namespace AppLib.lib
         /// <summary>Adds a schedule (ID, name, description, type).</summary>
         public static bool Schedule_Create(string scheduleID, string name, string description, object scheduleType)
         {
-            return clsCommon.SQLUpdateCommand("INSERT INTO schedule (ScheduleID, ScheduleName, Description, ScheduleType) VALUES (@id, @name, @description, @type)",
+            return clsCommon.SQLUpdateCommand("INSERT INTO schedule (ScheduleID, ScheduleName, Long_Description, ScheduleType) VALUES (@id, @name, @description, @type)",
                 P("@id", scheduleID, "@name", name, "@description", description, "@type", scheduleType.ToInt()));
         }
 

@@ -21,12 +21,12 @@ namespace Ingress.Attendance
             imgPreviousMonth.MouseLeftButtonDown += imgPreviousMonth_MouseLeftButtonDown;
             cboYear.SelectedIndexChanged += cboYear_SelectedIndexChanged;
             imgNextMonth.MouseLeftButtonDown += imgNextMonth_MouseLeftButtonDown;
-            rdbCalendarView.Checked += rdbCalendarView_Checked;
-            rdbListView.Checked += rdbListView_Checked;
-            gridCalendar.MouseDoubleClick += gridCalendar_MouseDoubleClick;
+            rdbCalendarView.Checked += rdio_Checked;
+            rdbListView.Checked += rdioRelation_Checked;
+            gridCalendar.MouseDoubleClick += AddSpecialDay;
             gridCalendar.Loaded += gridCalendar_Loaded;
             gridCalendar.SizeChanged += gridCalendar_SizeChanged;
-            gridControl1.MouseDown += gridControl1_MouseDown;
+            gridControl1.MouseUp += gridControl1_MouseUp;
             gridControl1.KeyDown += gridControl1_KeyDown;
             gridControl1.KeyUp += gridControl1_KeyUp;
             gridControl1.CustomColumnDisplayText += gridControl1_CustomColumnDisplayText;
@@ -34,9 +34,9 @@ namespace Ingress.Attendance
             btnDelete.Click += btnDelete_Click;
             btnImport.Click += btnImport_Click;
             btnImportFromFile.Click += btnImportFromFile_Click;
-            btnEdit.Click += btnEdit_Click;
-            btnApply.Click += btnApply_Click;
-            btnCancel.Click += btnCancel_Click;
+            btnEdit.Click += (s, e) => EnabledController();
+            btnApply.Click += (s, e) => ApplyChanged();
+            btnCancel.Click += (s, e) => { EnabledController(); ShowPanel(false); };
         }
     }
 }

@@ -173,7 +173,7 @@ namespace Ingress.Attendance
             }
         }
 
-        void btnImport_Click(object sender, RoutedEventArgs e)
+        void btnImportFromFile_Click(object sender, RoutedEventArgs e)
         {
             if (MainWindow.IsServerConfigurationChange())
                 return;

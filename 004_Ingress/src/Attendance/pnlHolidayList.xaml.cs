@@ -76,6 +76,7 @@ namespace Ingress.Attendance
         public pnlHolidayList()
         {
             InitializeComponent();
+            HookEvents();
         }
 
         #endregion
