@@ -203,7 +203,7 @@ namespace Ingress.Attendance
                         objAttendance.leavehour = clsFuncs.GetTotalMinuteByHour(leavehour);
                     // Late and early are set before leave and MC, and both come before the work
                     // and overtime calculation that reads the attendance object.
-                    SetLateAndEarly(objAttendance, objSche, rowHandle);
+                    ApplyScheduleRules(objAttendance, objSche, rowHandle);
                     SetLeaveAndMC(objAttendance, objSche, rowHandle);
                     string[] workHours = clsFuncs.CalculateWorkOTShort(objAttendance, objSche, settings, iSCol, who);
                     // workHours[1] holds the two overtime rates joined by '|', as in "2:00|1:30",
@@ -395,7 +395,7 @@ namespace Ingress.Attendance
                     // Unlike the branch above, an empty mls value is not replaced with "00:00"
                     // before conversion.
                     objAttendance.leavehour = clsFuncs.GetTotalMinuteByHour(leavehour);
-                    SetLateAndEarly(objAttendance, objSche, rowHandle);
+                    ApplyScheduleRules(objAttendance, objSche, rowHandle);
                     // The last two arguments are given as userid and iSCol, the reverse of the
                     // order used in the branch above.
                     string[] workHours = clsFuncs.CalculateWorkOTShort(objAttendance, objSche, settings, userid, iSCol);
