@@ -287,7 +287,7 @@ namespace Ingress.Attendance
                 // The header template is rebuilt each time, with the current state and a click
                 // handler. Clicking while checked clears every row; clicking while unchecked
                 // selects every row.
-                gridControl1.Columns[0].HeaderTemplate = a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.Jhc1OVtkakb(status, delegate (object sender, System.Windows.Input.MouseButtonEventArgs e)
+                gridControl1.Columns[0].HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateCheckEdit(status, delegate (object sender, System.Windows.Input.MouseButtonEventArgs e)
                 {
                     try
                     {

@@ -232,7 +232,7 @@ namespace Ingress.Attendance
 
                 foreach (TreeViewItem item in item0.Items)
                 {
-                    CheckBox chkItem = a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.qv01P8uI2Dm(item);
+                    CheckBox chkItem = TreeViewHelpers.ControlInvoker.GetCheckBox_OrNull(item);
 
                     if (chkItem.IsChecked == true)
                     {

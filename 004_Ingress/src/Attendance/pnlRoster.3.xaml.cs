@@ -82,7 +82,7 @@ namespace Ingress.Attendance
                 }
                 if (sName_old != txtName.Text.Trim())
                 {
-                    if (!a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.je61OndFpP4(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                    if (!a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("281"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                         this.txtName.Text = sName_old;
@@ -151,9 +151,9 @@ namespace Ingress.Attendance
                 if (isRenamed)
                 {
                     TreeViewItem parentItem = MainWindow.YPMBulAOhq;
-                    parentItem.Header = a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.ofv1PjU4nof(txtName.Text.Trim(), "Roster", false, false);
+                    parentItem.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), "Roster", false, false);
                     parentItem.Tag = new object[] { NRoH1OXm8ap, txtName.Text.Trim(), 0, "Roster" };
-                    a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.f4Y1scVxVZI(parentItem, txtRosterID.Text.Trim(), "R");
+                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(parentItem, txtRosterID.Text.Trim(), "R");
                 }
             }
             catch (Exception ex)

@@ -73,7 +73,7 @@ namespace Ingress.Attendance
 
                     if (sName_old != txtName.Text.Trim())
                     {
-                        if (!a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.je61OndFpP4(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                        if (!a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
                         {
                             MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("#ROS0003"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                             txtName.Text = sName_old;
@@ -166,9 +166,9 @@ namespace Ingress.Attendance
                 if (rosterIDFound)
                 {
                     var selectedTreeView = MainWindow.YPMBulAOhq;
-                    selectedTreeView.Header = a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.ofv1PjU4nof(txtName.Text.Trim(), string.Empty, false, false);
+                    selectedTreeView.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), string.Empty, false, false);
                     selectedTreeView.Tag = new object[] { Vv5H07d2NiZ, txtName.Text.Trim(), 1, "PermissionChild" };
-                    a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.f4Y1scVxVZI(selectedTreeView, txtRosterID.Text.Trim(), "#PER0009");
+                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(selectedTreeView, txtRosterID.Text.Trim(), "#PER0009");
                 }
             }
             catch (Exception ex)

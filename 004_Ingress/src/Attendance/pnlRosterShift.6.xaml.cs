@@ -31,7 +31,7 @@ namespace Ingress.Attendance
             {
                 sgridcolumn = gridControl_Shift1.CurrentColumn as GridColumn;
 
-                if (!a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.gCM1OgBONuX(sgridcolumn, A4dH0xWvJYx, lM0H0TrQEol))
+                if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(sgridcolumn, A4dH0xWvJYx, lM0H0TrQEol))
                     return;
 
                 // The header caption is expected to be in the form "<text>_<day>". A caption with

@@ -365,13 +365,13 @@ namespace Ingress.Attendance
             TextEdit txtEdit = sender as TextEdit;
             // Focus handling is passed to the shared helper. The LostFocus handler below passes a
             // format argument as well.
-            a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.pf81OkISI9c(txtEdit);
+            Ingress.Defines.NormalizeInteger(txtEdit);
         }
 
         private void TimeEditHHMM_LostFocus(object sender, RoutedEventArgs e)
         {
             TextEdit txtEdit = sender as TextEdit;
-            a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.KbR1O4ovsq0(txtEdit, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1522154));
+            Ingress.Defines.ValidateHours(txtEdit, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1522154));
         }
 
         private void chkDeductBreak_Checked(object sender, RoutedEventArgs e)
@@ -421,12 +421,12 @@ namespace Ingress.Attendance
             // Key filtering applies only when TimeFormat is 0. Under any other format the key
             // passes through untouched.
             if ((int)IngressLib.SystemSettings.TimeFormat != 0) return;
-            a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.BfU1Oio8pG8(e.Key.ToString(), sender);
+            TreeViewHelpers.ControlInvoker.HandleTimeInputKey(e.Key.ToString(), sender);
         }
 
         private void TextBox_KeyDown(object sender, KeyEventArgs e)
         {
-            a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.RnU1OBA9Mah(sender, e.Key.ToString());
+            TreeViewHelpers.ControlInvoker.HandleKeyInput(sender, e.Key.ToString());
         }
         #endregion
     }

@@ -96,11 +96,11 @@ namespace Ingress.Attendance
 
 
             // The translated text is joined with a second string before
-            // YB2I083JXfADqShqnZ.qrY1Ofk2g96 runs, so that call sees the joined value and not the
+            // ControlInvoker.TabHeader_WrapText runs, so that call sees the joined value and not the
             // bare translation.
-            dXTabItem1.Header = YB2I083JXfADqShqnZ.qrY1Ofk2g96(clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1406178)) + ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1406198));
+            dXTabItem1.Header = TreeViewHelpers.ControlInvoker.TabHeader_WrapText(clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1406178)) + ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1406198));
             // Builds the second tab header the same way as the first.
-            dXTabItem2.Header = YB2I083JXfADqShqnZ.qrY1Ofk2g96(clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1406206)) + ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1406226));
+            dXTabItem2.Header = TreeViewHelpers.ControlInvoker.TabHeader_WrapText(clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1406206)) + ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1406226));
 
             // The second timetable grid repeats the first grid's captions, with its own lookup
             // keys for weekday, day type and rate; a column caption changed above also has to be

@@ -32,7 +32,7 @@ namespace Ingress.Attendance
         private string GeneratePrivilegeDept(System.Windows.Controls.TreeViewItem moditem, System.Windows.Controls.TreeViewItem tvi)
         {
             string strDept = string.Empty;
-            CheckBox checkBox = a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.qv01P8uI2Dm(moditem);
+            CheckBox checkBox = TreeViewHelpers.ControlInvoker.GetCheckBox_OrNull(moditem);
             if (moditem == tvi)
             {
                 if (checkBox.IsChecked == false)

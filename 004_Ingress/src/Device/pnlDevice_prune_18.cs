@@ -80,9 +80,9 @@ namespace Ingress.Device
                 lblAutoSyncDateTime.Text = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1135112));
                 lblPortForwarding.Text = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1135168));
                 chkChangeIPAdd.Content = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1135196));
-                // The hint tooltip is built from two translated strings passed to MFw1ODKYTj5, not
+                // The hint tooltip is built from two translated strings passed to CreateTitledTip, not
                 // from a single caption, so both lookups must stay together.
-                lblHintQCon.ToolTip = a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.MFw1ODKYTj5(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1135232)), clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1135260)));
+                lblHintQCon.ToolTip = a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.CreateTitledTip(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1135232)), clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1135260)));
                 lblInputPredefinedFormat.Text = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1135314));
                 lblInputFormat.Text = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1135362));
                 lblPulseWidth.Text = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1135390));

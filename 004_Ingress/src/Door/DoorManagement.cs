@@ -387,7 +387,7 @@ namespace Ingress.Door
                 // [3] by position.
                 newitem.Tag = new object[] { newdoorcode.ToString(), newDoorName, Ingress.MainWindow.KoEB5fXsgN.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792088), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792100) };
                 newitem.ContextMenu = cmsDoor;
-                newitem.Header = a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.h7H1d74Y6xv(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792106), newDoorName);
+                newitem.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792106), newDoorName);
                 newitem.ItemContainerStyle = this.FindResource(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792196)) as System.Windows.Style;
 
                 // Written while YPMBulAOhq is still the parent, so the audit records the parent's

@@ -391,7 +391,7 @@ namespace Ingress.User
             {
                 // The default time text depends on the configured 24-hour or 12-hour format, so
                 // both fields are set to match the active format.
-                a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.xw01ONMuM1e(txtStartTime, txtEndTime);
+                Ingress.Defines.SetAttendanceTimeMasks(txtStartTime, txtEndTime);
 
                 if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24) { txtStartTime.Text = TDxGxZgWAacW3gf61YjH.zEaJ8vdVgq5RdUVoZmJ("夣兄卬墳墾墷墡墲墻墥增"); txtEndTime.Text = TDxGxZgWAacW3gf61YjH.zEaJ8vdVgq5RdUVoZmJ("夣兄卿墜墾墷墦墲墻墥增"); }
                 else {txtStartTime.Text = TDxGxZgWAacW3gf61YjH.zEaJ8vdVgq5RdUVoZmJ("夣兄厰趩墾墷墣墩墫墫墭墠增"); txtEndTime.Text = TDxGxZgWAacW3gf61YjH.zEaJ8vdVgq5RdUVoZmJ("夣兄厬趩墜墾墷墯墧墲墠增"); }

@@ -425,14 +425,14 @@ namespace Elranor.Attendance
 		private void ApplyLanguage()
 		{
 			base.Title = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671610));
-			dXTabItem1.Header = YB2I083JXfADqShqnZ.qrY1Ofk2g96(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671640)));
-			dXTabItem2.Header = YB2I083JXfADqShqnZ.qrY1Ofk2g96(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671672)));
-			dXTabItem3.Header = YB2I083JXfADqShqnZ.qrY1Ofk2g96(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671706)));
-			dXTabItem4.Header = YB2I083JXfADqShqnZ.qrY1Ofk2g96(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671730) + AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671750)));
-			dXTabItem5.Header = YB2I083JXfADqShqnZ.qrY1Ofk2g96(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671768) + AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671794)));
-			dXTabItem6.Header = YB2I083JXfADqShqnZ.qrY1Ofk2g96(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671812)));
-			dXTabItem7.Header = YB2I083JXfADqShqnZ.qrY1Ofk2g96(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671842)));
-			dXTabItem8.Header = YB2I083JXfADqShqnZ.qrY1Ofk2g96(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671868)));
+			dXTabItem1.Header = TreeViewHelpers.ControlInvoker.TabHeader_WrapText(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671640)));
+			dXTabItem2.Header = TreeViewHelpers.ControlInvoker.TabHeader_WrapText(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671672)));
+			dXTabItem3.Header = TreeViewHelpers.ControlInvoker.TabHeader_WrapText(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671706)));
+			dXTabItem4.Header = TreeViewHelpers.ControlInvoker.TabHeader_WrapText(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671730) + AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671750)));
+			dXTabItem5.Header = TreeViewHelpers.ControlInvoker.TabHeader_WrapText(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671768) + AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671794)));
+			dXTabItem6.Header = TreeViewHelpers.ControlInvoker.TabHeader_WrapText(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671812)));
+			dXTabItem7.Header = TreeViewHelpers.ControlInvoker.TabHeader_WrapText(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671842)));
+			dXTabItem8.Header = TreeViewHelpers.ControlInvoker.TabHeader_WrapText(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671868)));
 			btnExport.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671898));
 			btnClose.Content = AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1671914));
 		}
@@ -719,7 +719,7 @@ namespace Elranor.Attendance
 					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1672536)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
-				DataTable selectedUsers = YB2I083JXfADqShqnZ.G7y1OOcpwqi(pnlUbs.gridControl1);
+				DataTable selectedUsers = Ingress.Helpers.UiHelpers.GetSelectedRows(pnlUbs.gridControl1);
 				if (selectedUsers == null)
 				{
 					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1672580)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -854,7 +854,7 @@ namespace Elranor.Attendance
 				}
 				// Unlike the other exports, this one does not check for a null selection before
 				// reading Rows.
-				DataTable selectedUsers = YB2I083JXfADqShqnZ.G7y1OOcpwqi(pnlWc7.gridControl1);
+				DataTable selectedUsers = Ingress.Helpers.UiHelpers.GetSelectedRows(pnlWc7.gridControl1);
 				if (selectedUsers.Rows.Count == 0)
 				{
 					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1673640)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -988,7 +988,7 @@ namespace Elranor.Attendance
 					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674642)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
-				DataTable selectedUsers = YB2I083JXfADqShqnZ.G7y1OOcpwqi(pnlSql.gridControl1);
+				DataTable selectedUsers = Ingress.Helpers.UiHelpers.GetSelectedRows(pnlSql.gridControl1);
 				if (selectedUsers == null)
 				{
 					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1674686)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -1140,7 +1140,7 @@ namespace Elranor.Attendance
 					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675804)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
-				DataTable selectedUsers = YB2I083JXfADqShqnZ.G7y1OOcpwqi(pnlMillion.gridControl1);
+				DataTable selectedUsers = Ingress.Helpers.UiHelpers.GetSelectedRows(pnlMillion.gridControl1);
 				if (selectedUsers == null)
 				{
 					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1675848)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -1228,7 +1228,7 @@ namespace Elranor.Attendance
 					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676482)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
-				DataTable selectedUsers = YB2I083JXfADqShqnZ.G7y1OOcpwqi(pnlGarlero.gridControl1);
+				DataTable selectedUsers = Ingress.Helpers.UiHelpers.GetSelectedRows(pnlGarlero.gridControl1);
 				if (selectedUsers == null)
 				{
 					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1676526)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -1349,7 +1349,7 @@ namespace Elranor.Attendance
 					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677584)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
-				DataTable selectedUsers = YB2I083JXfADqShqnZ.G7y1OOcpwqi(pnlUnipay.gridControl1);
+				DataTable selectedUsers = Ingress.Helpers.UiHelpers.GetSelectedRows(pnlUnipay.gridControl1);
 				if (selectedUsers == null)
 				{
 					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1677628)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -1448,7 +1448,7 @@ namespace Elranor.Attendance
 					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678362)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
-				DataTable selectedUsers = YB2I083JXfADqShqnZ.G7y1OOcpwqi(pnlMyob.gridControl1);
+				DataTable selectedUsers = Ingress.Helpers.UiHelpers.GetSelectedRows(pnlMyob.gridControl1);
 				if (selectedUsers == null)
 				{
 					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1678406)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -1545,7 +1545,7 @@ namespace Elranor.Attendance
 					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679132)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
-				DataTable selectedUsers = YB2I083JXfADqShqnZ.G7y1OOcpwqi(pnlReckon.gridControl1);
+				DataTable selectedUsers = Ingress.Helpers.UiHelpers.GetSelectedRows(pnlReckon.gridControl1);
 				if (selectedUsers == null)
 				{
 					MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1679176)), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
