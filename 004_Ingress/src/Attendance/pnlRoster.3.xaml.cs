@@ -153,7 +153,7 @@ namespace Ingress.Attendance
                     TreeViewItem parentItem = MainWindow.YPMBulAOhq;
                     parentItem.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), "Roster", false, false);
                     parentItem.Tag = new object[] { NRoH1OXm8ap, txtName.Text.Trim(), 0, "Roster" };
-                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(parentItem, txtRosterID.Text.Trim(), "R");
+                    a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.f4Y1scVxVZI(parentItem, txtRosterID.Text.Trim(), "R");
                 }
             }
             catch (Exception ex)

@@ -168,7 +168,7 @@ namespace Ingress.Attendance
                     var selectedTreeView = MainWindow.YPMBulAOhq;
                     selectedTreeView.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), string.Empty, false, false);
                     selectedTreeView.Tag = new object[] { Vv5H07d2NiZ, txtName.Text.Trim(), 1, "PermissionChild" };
-                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(selectedTreeView, txtRosterID.Text.Trim(), "#PER0009");
+                    a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.f4Y1scVxVZI(selectedTreeView, txtRosterID.Text.Trim(), "#PER0009");
                 }
             }
             catch (Exception ex)
