@@ -14,10 +14,11 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT * FROM schedule ORDER BY ScheduleID");
         }
 
-        /// <summary>One schedule.</summary>
+        /// <summary>One schedule, its name, description and type also under the names the schedule panels read.</summary>
         public static DataTable Sche_Get(string scheduleID)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM schedule WHERE ScheduleID = @id", P("@id", scheduleID));
+            return clsCommon.SQLDataTable("SELECT *, ScheduleName AS Description, ScheduleName AS Name, ScheduleName AS Sname, Long_Description AS `Desc`, Long_Description AS SDesc, "
+                + "ScheduleType AS Work_Hour, ScheduleType AS work_type1 FROM schedule WHERE ScheduleID = @id", P("@id", scheduleID));
         }
 
         /// <summary>Every schedule.</summary>

@@ -51,6 +51,10 @@ namespace Suite.Tests.AppLibTests
             try
             {
                 Assert.True(clsSQL.Schedule_Create(id, "Day shift", "", 0));
+                DataTable sche = clsSQL.Sche_Get(id);
+                Assert.Equal("Day shift", sche.Rows[0]["Description"]);
+                Assert.Equal("Day shift", sche.Rows[0]["Sname"]);
+                Assert.Equal(0, Convert.ToInt32(sche.Rows[0]["work_type1"]));
                 Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(id, new[] { "InTime", "OutTime" }, new[] { "08:00", "17:00" }));
                 Assert.True(clsSQL.Schedule_Settings_UpdateSingleRecord(id, "OutTime = '18:00', Note = 'it''s late', "));
                 DataTable settings = clsSQL.Schedule_GetScheduleSettings(id);
