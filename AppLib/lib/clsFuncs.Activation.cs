@@ -27,11 +27,11 @@ namespace AppLib.lib
             try
             {
                 int iNumber = iMachineNo == 0 ? 1 : iMachineNo;
-                string sSerialNo, sProductCode, sFirmware;
+                string sSerialNo, sProductCode;
                 axCZKEM.GetSerialNumber(iNumber, out sSerialNo);
                 axCZKEM.GetProductCode(iNumber, out sProductCode);
-                axCZKEM.GetSysOption(iNumber, "~ZKFPVersion", out sFirmware);
-                dt.Rows.Add(sSerialNo ?? string.Empty, sProductCode ?? string.Empty, sFirmware ?? string.Empty, sProductCode ?? string.Empty, string.Empty, string.Empty);
+                // The SDK stand-in has no firmware read; Firmware stays empty.
+                dt.Rows.Add(sSerialNo ?? string.Empty, sProductCode ?? string.Empty, string.Empty, sProductCode ?? string.Empty, string.Empty, string.Empty);
             }
             catch (Exception ex)
             {
