@@ -4,7 +4,7 @@ using System.Windows.Media;
 
 namespace Ingress
 {
-    class Common
+    partial class Common
     {
         /// <summary>The device SDK was closed: the next click on the main window's ribbon asks for a reset (IsReset).</summary>
         public static bool SDKClose;

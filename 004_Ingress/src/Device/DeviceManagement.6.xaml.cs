@@ -303,7 +303,7 @@ namespace Ingress.Device
                 {
                     // This removes every device currently listed in the tree view, not only the
                     // selected node.
-                    DataTable dt = clsTreeView.GetAllCurrentTreeViewDevice();
+                    DataTable dt = clsFuncs.GetAllDeviceInfo_TreeView();
 
                     DeviceFunc.RemoveDevice(dt);
 

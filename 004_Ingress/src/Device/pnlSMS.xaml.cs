@@ -282,7 +282,7 @@ namespace Ingress.Device
                 if (!isEditState) return;
                 if (IsTerminalMessage())
                 {
-                    focusedRow = clsServerListCommon.GetFocusedRowHandle(grdTerminal);
+                    focusedRow = grdTerminal.View.FocusedRowHandle;
 
                     rightClick = false;
                     sSMSID = grdTerminal.GetCellValue(focusedRow, grcTSMSID.FieldName).ToString();
@@ -292,7 +292,7 @@ namespace Ingress.Device
                 }
                 else
                 {
-                    focusedRow = clsServerListCommon.GetFocusedRowHandle(grdEmployee);
+                    focusedRow = grdEmployee.View.FocusedRowHandle;
 
                     rightClick = false;
                     sSMSID = grdEmployee.GetCellValue(focusedRow, grcESMSID.FieldName).ToString();
@@ -1279,7 +1279,7 @@ namespace Ingress.Device
         {
             try
             {
-                ((GridColumn)GetCurrentGridControl().Columns[0]).HeaderTemplate = clsServerListCommon.CreateViewHeaderChecked(status, this.chkViewHeader_MouseDown);
+                ((GridColumn)GetCurrentGridControl().Columns[0]).HeaderTemplate = clsFuncs.PopulateHeaderckeckedBoxWithMouseEvent(status, this.chkViewHeader_MouseDown);
             }
             catch (Exception ex)
             {

@@ -651,8 +651,8 @@ namespace Ingress.Device
                                     {
                                         var objTag = item.Tag as object[];
 
-                                        var prgBar = item.GetChildOfType<ProgressBarEdit>();
-                                        var imgInfo = item.GetChildOfType<Image>();
+                                        var prgBar = DeviceManagement.FindVisualChild<ProgressBarEdit>(item);
+                                        var imgInfo = DeviceManagement.FindVisualChild<Image>(item);
                                         imgInfo.Visibility = Visibility.Hidden;
 
                                         // start thread to upload sms.

@@ -1222,7 +1222,7 @@ namespace Ingress.Door
                 {
                     if (grd != null)
                     {
-                        Image img = grd.GetChildOfType<Image>();
+                        Image img = DoorManagement.FindVisualChild<Image>(grd);
 
                         if (img != null)
                         {
@@ -1283,7 +1283,7 @@ namespace Ingress.Door
                     {
                         foreach (Grid door in map.Children)
                         {
-                            Image img = door.GetChildOfType<Image>();
+                            Image img = DoorManagement.FindVisualChild<Image>(door);
                             // Each door refresh asks the database for the status of that door.
                             img.Source = GetDoorImageByDoorID(((object[])door.Tag)[0].ToString(), clsCommon.ToBoolean(((object[])door.Tag)[2].ToString()));
                         }
@@ -1321,7 +1321,7 @@ namespace Ingress.Door
                                 string id = ((object[])door.Tag)[0].ToString();
                                 if (id == idDoor)
                                 {
-                                    Image img = door.GetChildOfType<Image>();
+                                    Image img = DoorManagement.FindVisualChild<Image>(door);
                                     img.Source = GetDoorImageByDoorID(((object[])door.Tag)[0].ToString(), clsCommon.ToBoolean(((object[])door.Tag)[2].ToString()));
                                     return;
                                 }
