@@ -27,10 +27,11 @@ namespace AppLib.lib
             return Sche_Get();
         }
 
-        /// <summary>Every schedule.</summary>
+        /// <summary>Every schedule, also under the names the schedule list reads (its type as IsFlexible, its place in the list as Serial).</summary>
         public static DataTable Schedule_Get()
         {
-            return Sche_Get();
+            return clsCommon.SQLDataTable("SELECT *, ScheduleID AS WorkScheduleID, ScheduleName AS Name, Long_Description AS Description, ScheduleType AS IsFlexible, "
+                + "ROW_NUMBER() OVER (ORDER BY ScheduleID) AS Serial FROM schedule ORDER BY ScheduleID");
         }
 
         /// <summary>True when a schedule of this ID exists.</summary>

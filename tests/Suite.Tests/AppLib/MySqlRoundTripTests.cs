@@ -55,6 +55,11 @@ namespace Suite.Tests.AppLibTests
                 Assert.Equal("Day shift", sche.Rows[0]["Description"]);
                 Assert.Equal("Day shift", sche.Rows[0]["Sname"]);
                 Assert.Equal(0, Convert.ToInt32(sche.Rows[0]["work_type1"]));
+                DataTable all = clsSQL.Schedule_Get();
+                DataRow row = all.Select("WorkScheduleID = '" + id + "'")[0];
+                Assert.Equal("Day shift", row["Name"]);
+                Assert.Equal(0, Convert.ToInt32(row["IsFlexible"]));
+                Assert.Equal(all.Rows.IndexOf(row) + 1, Convert.ToInt32(row["Serial"]));
                 Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(id, new[] { "InTime", "OutTime" }, new[] { "08:00", "17:00" }));
                 Assert.True(clsSQL.Schedule_Settings_UpdateSingleRecord(id, "OutTime = '18:00', Note = 'it''s late', "));
                 DataTable settings = clsSQL.Schedule_GetScheduleSettings(id);
