@@ -586,7 +586,7 @@ namespace Ingress
                     {
                         // Only a dialog result of true leads to a follow-up. An unknown device
                         // node reopens the department panel, and any other node loads fingerprints
-                        // for the new objUserManagement.
+                        // for the new user.
                         if (nodeType == "UnknownDevice")
                         {
                             objUserManagement.newDepartment.ShowPanel();

@@ -211,7 +211,7 @@ namespace Ingress
             try
             {
                 // Hiding every page first means a module with no View privilege stays hidden even
-                // if this runs again for another objUserManagement.
+                // if this runs again for another user.
                 InitRibbonPage();
                 if (clsFuncs.AssignSystemUserRoles())
                 {

@@ -555,7 +555,7 @@ namespace Ingress
         {
             // The checks run in a fixed order and stop at the first match, so only one message is
             // shown. The backup or restore state comes first, then pending config, then pending
-            // database change, then no logged-in objUserManagement.
+            // database change, then no logged-in user.
             if (isInBackupRestoreProcess)
             {
                 ShowMessageBox(clsFuncs.PopulateMultilangual("ข้อมูลกำลังอัปเดต กรุณาเลือกทำรายการใหม่อีกครั้ง"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -603,7 +603,7 @@ namespace Ingress
         public static bool IsServerConfigurationChange_NoMessageBox()
         {
             // This checks the same two flags as IsServerConfigurationChange but shows no message.
-            // It does not check the backup or restore state or the logged-in objUserManagement.
+            // It does not check the backup or restore state or the logged-in user.
             if (SystemSettings.IsServerConfigChange)
             {
                 return true;

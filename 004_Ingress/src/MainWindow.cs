@@ -43,7 +43,7 @@ namespace Ingress
 			catch (Exception exception)
 			{
 				// Errors are logged, not shown, so a failed removal leaves the window as it was
-				// with no message to the objUserManagement.
+				// with no message to the user.
 				clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(272036), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(272130), exception.ToString());
 			}
 		}
