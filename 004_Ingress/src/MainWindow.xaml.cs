@@ -632,6 +632,7 @@ namespace Ingress
 
         // Used by the pieces under these names and declared nowhere else.
         public static string gAdmsServerPort = "";
+        public static string sADMSDisableRealTimeEvents = "DisableRealTimeADMS";   // the setting pnlSettingsVer2 reads back
         private static bool _mapwait;                   // a map refresh is running
         private static bool _standalonewait;            // a stand-alone refresh is running
         private static int UserTotalCount;              // users when the user module last loaded

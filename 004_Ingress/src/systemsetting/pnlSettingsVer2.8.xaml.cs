@@ -344,9 +344,11 @@ namespace Ingress.systemsetting
             // Disable ADMS Realtime events
             if(chkDisableRealTimeADMS.IsChecked == true)
             {
+                // The key name comes from a MainWindow field rather than clsGlobal, so it must be
+                // set before this runs.
                 if (a3IIQGgiaP == "0")
                 {
-                    if(clsFuncs.UpdateSystemSettings("DisableRealTimeADMS", "1"))
+                    if(clsFuncs.UpdateSystemSettings(MainWindow.sADMSDisableRealTimeEvents, "1"))
                     {
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.ADMSDisableRealTimeEvents,
@@ -364,7 +366,7 @@ namespace Ingress.systemsetting
             {
                 if (a3IIQGgiaP == "1")
                 {
-                    if(clsFuncs.UpdateSystemSettings("DisableRealTimeADMS", "0"))
+                    if(clsFuncs.UpdateSystemSettings(MainWindow.sADMSDisableRealTimeEvents, "0"))
                     {
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
                                 clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.ADMSDisableRealTimeEvents,
