@@ -20,12 +20,5 @@ namespace DevExpress.Xpf.Bars
         public bool IsVisible { get { return (bool)GetValue(IsVisibleProperty); } set { SetValue(IsVisibleProperty, value); } }
 
         public event ItemClickEventHandler ItemClick;
-
-        // What a click on one of the item's links does: raises ItemClick while the item is enabled.
-        public void PerformClick()
-        {
-            if (IsEnabled && ItemClick != null)
-                ItemClick(this, new ItemClickEventArgs(this));
-        }
     }
 }

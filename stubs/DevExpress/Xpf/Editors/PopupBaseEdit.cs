@@ -24,11 +24,6 @@ namespace DevExpress.Xpf.Editors
             remove { RemoveHandler(PopupClosedEvent, value); }
         }
 
-        public void ShowPopup()
-        {
-            IsPopupOpen = true;
-        }
-
         public void ClosePopup()
         {
             IsPopupOpen = false;

@@ -24,7 +24,5 @@ namespace DevExpress.Xpf.Grid
         public object Value { get; private set; }
 
         public string DisplayText { get; set; }
-
-        public bool ShowAsNullText { get; set; }
     }
 }

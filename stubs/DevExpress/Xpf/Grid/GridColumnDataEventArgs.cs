@@ -1,5 +1,5 @@
 // Stand-in for DevExpress WPF grid: DevExpress.Xpf.Grid.GridColumnDataEventArgs, a value of an unbound
-// column that the handler gives (IsGetData) or keeps (IsSetData) for one source row.
+// column that the handler gives (IsGetData) or keeps for one source row.
 using System;
 
 namespace DevExpress.Xpf.Grid
@@ -22,11 +22,6 @@ namespace DevExpress.Xpf.Grid
         public int ListSourceRowIndex { get; private set; }
 
         public bool IsGetData { get; private set; }
-
-        public bool IsSetData
-        {
-            get { return !IsGetData; }
-        }
 
         public object Value { get; set; }
 

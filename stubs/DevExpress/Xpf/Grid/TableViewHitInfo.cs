@@ -13,10 +13,5 @@ namespace DevExpress.Xpf.Grid
         public int RowHandle { get; private set; }
 
         public ColumnBase Column { get; private set; }
-
-        public bool InRow
-        {
-            get { return RowHandle != DataControlBase.InvalidRowHandle; }
-        }
     }
 }

@@ -8,8 +8,6 @@ namespace DevExpress.XtraGauges.Win.Gauges.Circular
     {
         public NeedleShapeType ShapeType { get; set; }
 
-        public float StartOffset { get; set; }
-
         public float EndOffset { get; set; }
     }
 }
