@@ -11,8 +11,6 @@ namespace DevExpress.Xpf.Grid
     {
         public static readonly DependencyProperty FocusedRowHandleProperty = DependencyProperty.Register("FocusedRowHandle", typeof(int), typeof(DataViewBase), new PropertyMetadata(DataControlBase.InvalidRowHandle, (d, e) => ((DataViewBase)d).OnFocusedRowHandleChanged((int)e.NewValue)));
 
-        public event FocusedRowChangedEventHandler FocusedRowChanged;
-
         public event CellValueChangedEventHandler CellValueChanged;
 
         public event EditorEventHandler HiddenEditor;
@@ -62,11 +60,9 @@ namespace DevExpress.Xpf.Grid
             }
         }
 
-        internal void RaiseFocusedRowChanged(object oldRow, object newRow)
+        internal void SyncFocusedRowHandle()
         {
             FocusedRowHandle = DataControl.FocusedRowHandle;
-            if (FocusedRowChanged != null)
-                FocusedRowChanged(this, new FocusedRowChangedEventArgs(oldRow, newRow));
         }
 
         // No cell editor is left open by this view, so there is no pending value to post.

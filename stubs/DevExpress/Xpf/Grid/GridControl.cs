@@ -63,7 +63,7 @@ namespace DevExpress.Xpf.Grid
         internal override void OnFocusedRowChanged(int oldHandle, object oldRow, int newHandle, object newRow)
         {
             if (view != null)
-                view.RaiseFocusedRowChanged(oldRow, newRow);
+                view.SyncFocusedRowHandle();
         }
 
         // The value's text: a combo box column's display member for the value, else the value; then
