@@ -56,9 +56,8 @@ namespace DevExpress.Xpf.Core
             if (reverting || e.Source != this)
                 return;
             object oldItem = e.RemovedItems.Count > 0 ? e.RemovedItems[0] : null;
-            object newItem = e.AddedItems.Count > 0 ? e.AddedItems[0] : null;
             int oldIndex = oldItem == null ? -1 : Items.IndexOf(oldItem);
-            TabControlSelectionChangingEventArgs changing = new TabControlSelectionChangingEventArgs(SelectionChangingEvent, oldIndex, SelectedIndex, oldItem, newItem);
+            TabControlSelectionChangingEventArgs changing = new TabControlSelectionChangingEventArgs(SelectionChangingEvent, SelectedIndex);
             RaiseEvent(changing);
             if (changing.Cancel)
             {
@@ -67,7 +66,7 @@ namespace DevExpress.Xpf.Core
                 finally { reverting = false; }
                 return;
             }
-            RaiseEvent(new TabControlSelectionChangedEventArgs(SelectionChangedEvent, oldIndex, SelectedIndex, oldItem, newItem));
+            RaiseEvent(new TabControlSelectionChangedEventArgs(SelectionChangedEvent, SelectedIndex));
         }
     }
 }

@@ -5,8 +5,8 @@ namespace DevExpress.Xpf.Core
 {
     public class TabControlSelectionChangingEventArgs : TabControlSelectionChangedEventArgs
     {
-        public TabControlSelectionChangingEventArgs(RoutedEvent routedEvent, int oldSelectedIndex, int newSelectedIndex, object oldSelectedItem, object newSelectedItem)
-            : base(routedEvent, oldSelectedIndex, newSelectedIndex, oldSelectedItem, newSelectedItem)
+        public TabControlSelectionChangingEventArgs(RoutedEvent routedEvent, int newSelectedIndex)
+            : base(routedEvent, newSelectedIndex)
         {
         }
 

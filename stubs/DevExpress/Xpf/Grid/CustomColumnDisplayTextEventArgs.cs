@@ -6,11 +6,10 @@ namespace DevExpress.Xpf.Grid
 {
     public class CustomColumnDisplayTextEventArgs : EventArgs
     {
-        public CustomColumnDisplayTextEventArgs(ColumnBase column, int rowHandle, int listSourceIndex, object value, string displayText)
+        public CustomColumnDisplayTextEventArgs(ColumnBase column, int rowHandle, object value, string displayText)
         {
             Column = column;
             RowHandle = rowHandle;
-            ListSourceIndex = listSourceIndex;
             Value = value;
             DisplayText = displayText;
         }
@@ -18,8 +17,6 @@ namespace DevExpress.Xpf.Grid
         public ColumnBase Column { get; private set; }
 
         public int RowHandle { get; private set; }
-
-        public int ListSourceIndex { get; private set; }
 
         public object Value { get; private set; }
 

@@ -73,19 +73,17 @@ namespace DevExpress.Xpf.Grid
                     value = InvalidRowHandle;
                 if (value == focusedRowHandle)
                     return;
-                int oldHandle = focusedRowHandle;
-                object oldRow = GetRow(oldHandle);
                 focusedRowHandle = value;
                 object newRow = GetRow(value);
                 if (SelectionMode == MultiSelectMode.None || SelectionMode == MultiSelectMode.Row)
                     SelectedItem = newRow;
-                OnFocusedRowChanged(oldHandle, oldRow, value, newRow);
+                OnFocusedRowChanged();
                 if (SelectedItemChanged != null)
-                    SelectedItemChanged(this, new SelectedItemChangedEventArgs(oldRow, newRow));
+                    SelectedItemChanged(this, new SelectedItemChangedEventArgs());
             }
         }
 
-        internal abstract void OnFocusedRowChanged(int oldHandle, object oldRow, int newHandle, object newRow);
+        internal abstract void OnFocusedRowChanged();
 
         // The rows of ItemsSource, in their order.
         protected IList SourceRows
@@ -156,12 +154,6 @@ namespace DevExpress.Xpf.Grid
         {
             IList source = SourceRows;
             return listIndex >= 0 && listIndex < source.Count ? GetRowHandleByRow(source[listIndex]) : InvalidRowHandle;
-        }
-
-        internal int GetListIndexByRowHandle(int rowHandle)
-        {
-            object row = GetRow(rowHandle);
-            return row == null ? -1 : SourceRows.IndexOf(row);
         }
 
         // Rows are not grouped here, so a data row stands at level 0 and is its own data row.

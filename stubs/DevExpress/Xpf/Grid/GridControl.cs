@@ -60,7 +60,7 @@ namespace DevExpress.Xpf.Grid
             }
         }
 
-        internal override void OnFocusedRowChanged(int oldHandle, object oldRow, int newHandle, object newRow)
+        internal override void OnFocusedRowChanged()
         {
             if (view != null)
                 view.SyncFocusedRowHandle();
@@ -82,7 +82,7 @@ namespace DevExpress.Xpf.Grid
             string text = shown == null ? string.Empty : shown.ToString();
             if (CustomColumnDisplayText == null)
                 return text;
-            CustomColumnDisplayTextEventArgs e = new CustomColumnDisplayTextEventArgs(column, rowHandle, GetListIndexByRowHandle(rowHandle), value, text);
+            CustomColumnDisplayTextEventArgs e = new CustomColumnDisplayTextEventArgs(column, rowHandle, value, text);
             CustomColumnDisplayText(this, e);
             return e.DisplayText;
         }
