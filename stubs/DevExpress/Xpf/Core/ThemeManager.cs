@@ -9,11 +9,6 @@ namespace DevExpress.Xpf.Core
         public static readonly DependencyProperty ThemeNameProperty = DependencyProperty.RegisterAttached(
             "ThemeName", typeof(string), typeof(ThemeManager), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.Inherits));
 
-        public static string GetThemeName(DependencyObject obj)
-        {
-            return (string)obj.GetValue(ThemeNameProperty);
-        }
-
         public static void SetThemeName(DependencyObject obj, string value)
         {
             obj.SetValue(ThemeNameProperty, value);

@@ -63,12 +63,6 @@ namespace DevExpress.Xpf.Editors
             remove { RemoveHandler(UncheckedEvent, value); }
         }
 
-        public event RoutedEventHandler Indeterminate
-        {
-            add { AddHandler(IndeterminateEvent, value); }
-            remove { RemoveHandler(IndeterminateEvent, value); }
-        }
-
         public event RoutedEventHandler Click
         {
             add { AddHandler(ClickEvent, value); }
