@@ -4,7 +4,6 @@ namespace VideoOS.Platform
     public enum FolderType
     {
         No,
-        SystemDefined,
         UserDefined
     }
 }

@@ -7,7 +7,6 @@ namespace DevExpress.Data
         Min,
         Max,
         Count,
-        Average,
         Custom,
         None
     }

@@ -5,8 +5,6 @@ namespace DevExpress.Xpf.Grid
     public enum AutoGenerateColumnsMode
     {
         None,
-        AddNew,
-        KeepOld,
-        RemoveOld
+        AddNew
     }
 }

@@ -4,9 +4,6 @@ namespace DevExpress.Xpf.Grid
     public enum GridMenuType
     {
         Column,
-        GroupPanel,
-        TotalSummary,
-        RowCell,
-        GroupRow
+        RowCell
     }
 }

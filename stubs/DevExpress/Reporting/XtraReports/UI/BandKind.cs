@@ -4,13 +4,6 @@ namespace DevExpress.XtraReports.UI
     public enum BandKind
     {
         TopMargin,
-        ReportHeader,
-        PageHeader,
-        GroupHeader,
-        Detail,
-        GroupFooter,
-        ReportFooter,
-        PageFooter,
-        BottomMargin
+        Detail
     }
 }

@@ -3,10 +3,6 @@ namespace DevExpress.XtraBars.Alerter
 {
     public enum AlertFormShowingEffect
     {
-        FadeIn,
-        MoveHorizontal,
-        MoveVertical,
-        SlideHorizontal,
-        SlideVertical
+        FadeIn
     }
 }

@@ -10,14 +10,11 @@ namespace DevExpress.XtraEditors.Controls
         Left,
         Up,
         Down,
-        Ellipsis,
         Combo,
         Delete,
         Clear,
         OK,
-        Plus,
         Minus,
-        Search,
-        DropDown
+        Search
     }
 }

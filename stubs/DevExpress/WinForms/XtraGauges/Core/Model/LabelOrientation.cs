@@ -4,8 +4,6 @@ namespace DevExpress.XtraGauges.Core.Model
     public enum LabelOrientation
     {
         Default,
-        LeftToRight,
-        Radial,
-        Tangent
+        LeftToRight
     }
 }
