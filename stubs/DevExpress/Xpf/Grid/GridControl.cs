@@ -60,10 +60,10 @@ namespace DevExpress.Xpf.Grid
             }
         }
 
-        internal override void OnFocusedRowChanged(int oldHandle, object oldRow, int newHandle, object newRow)
+        internal override void OnFocusedRowChanged()
         {
             if (view != null)
-                view.RaiseFocusedRowChanged(oldRow, newRow);
+                view.SyncFocusedRowHandle();
         }
 
         // The value's text: a combo box column's display member for the value, else the value; then
@@ -82,7 +82,7 @@ namespace DevExpress.Xpf.Grid
             string text = shown == null ? string.Empty : shown.ToString();
             if (CustomColumnDisplayText == null)
                 return text;
-            CustomColumnDisplayTextEventArgs e = new CustomColumnDisplayTextEventArgs(column, rowHandle, GetListIndexByRowHandle(rowHandle), value, text);
+            CustomColumnDisplayTextEventArgs e = new CustomColumnDisplayTextEventArgs(column, rowHandle, value, text);
             CustomColumnDisplayText(this, e);
             return e.DisplayText;
         }
