@@ -378,10 +378,10 @@ namespace Ingress.Attendance
                     user = (gridControl1.GetFocusedRowCellValue("User")).ToString();
                 }
 
-                Q9JHaJGox2v = new winJobList(user, date, gv7Hmur2dXE);
+                win_job = new winJobList(user, date, gv7Hmur2dXE);
                 // The OK handler is added to each new dialog before it is shown modally.
-                Q9JHaJGox2v.btnOK.Click += new RoutedEventHandler(btnOK_Click);
-                Q9JHaJGox2v.ShowDialog();
+                win_job.btnOK.Click += new RoutedEventHandler(btnOK_Click);
+                win_job.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -420,11 +420,11 @@ namespace Ingress.Attendance
                 
                 // Rows are copied from the unfiltered master table, newest date first, so
                 // unchecking a filter brings rows back.
-                foundRows = QPeHmzH3C1g.Select(sFillter.ToString(), "date DESC");
+                foundRows = dtAttnSheet.Select(sFillter.ToString(), "date DESC");
                 // The clone keeps the columns without the rows, and ImportRow copies each row. The
                 // grid is then bound to this copy, so edits made while a filter is active go to
                 // the copy and not to the master table.
-                using (DataTable dtCopy = QPeHmzH3C1g.Clone())
+                using (DataTable dtCopy = dtAttnSheet.Clone())
                 {
                     foreach (DataRow dr in foundRows)
                     {
@@ -436,7 +436,7 @@ namespace Ingress.Attendance
 
                 // The totals are recomputed after the rebind so they match only the rows that are
                 // visible.
-                if (chkTotal.IsChecked == true) tblTotal.Text = CalculateTotal();
+                if (chkTotal.IsChecked == true) tblTotal.Text = GetTotalText();
             }
             catch (Exception ex)
             {

@@ -93,7 +93,7 @@ namespace Ingress.Attendance
 
             try
             {
-                using (DataTable dtblSelected = ((DataControlBase)fb9Hac4Z4b1.gridControl1 as GridControl).ItemsSource as DataTable)
+                using (DataTable dtblSelected = ((DataControlBase)win_import.gridControl1 as GridControl).ItemsSource as DataTable)
                 {
                     // An empty import selection leaves the window open. Nothing is written and
                     // Close is never reached.
@@ -102,9 +102,9 @@ namespace Ingress.Attendance
                         return;
                     }
                 
-                    if (fb9Hac4Z4b1.dTableNewLeave.Rows.Count > 0)
+                    if (win_import.dTableNewLeave.Rows.Count > 0)
                     {
-                        foreach (DataRow dr in fb9Hac4Z4b1.dTableNewLeave.Rows)
+                        foreach (DataRow dr in win_import.dTableNewLeave.Rows)
                         {
                             // A nonzero result from LeaveType_Create counts as a new type. A
                             // single new type is enough to trigger a reload.
@@ -213,7 +213,7 @@ namespace Ingress.Attendance
                 }
                 
                 // Close runs only on success. After an exception the import window stays open.
-                fb9Hac4Z4b1.Close();
+                win_import.Close();
             }
             catch (Exception x)
             {
@@ -262,12 +262,12 @@ namespace Ingress.Attendance
                 }
                 else
                 {                   
-                    rKrHaFEMgIL = new WinSelectDateRange();
+                    win_dateSelection = new WinSelectDateRange();
                     // The handler is detached before it is attached, so btnOK_Click is registered
                     // once even if the same dialog instance is reused.
-                    rKrHaFEMgIL.btnOK.Click -= new RoutedEventHandler(btnOK_Click);
-                    rKrHaFEMgIL.btnOK.Click += new RoutedEventHandler(btnOK_Click);
-                    rKrHaFEMgIL.ShowDialog();
+                    win_dateSelection.btnOK.Click -= new RoutedEventHandler(btnOK_Click);
+                    win_dateSelection.btnOK.Click += new RoutedEventHandler(btnOK_Click);
+                    win_dateSelection.ShowDialog();
                 }
             }
             catch (Exception x)
@@ -294,13 +294,13 @@ namespace Ingress.Attendance
 
                 // A saved custom range is shown from its stored start and end dates, not from a
                 // dialog.
-                if (kiiHaVOo3SD != "SelectDate")
+                if (m_sDateSelection != "SelectDate")
                 {
-                    ShowPanel(kiiHaVOo3SD, false, false);
+                    ShowPanel(m_sDateSelection, false, false);
                 }
                 else
                 {
-                    ShowPanelDateRange("FromLoad", gDeHmIiSGUR, ywpHmlj5kdl, false, false);
+                    ShowPanelDateRange("FromLoad", m_dTimeStart, m_dTimeEnd, false, false);
                 }
             }
             catch (Exception x)
@@ -321,8 +321,8 @@ namespace Ingress.Attendance
 
             try
             {
-                _tempDateFrom = rKrHaFEMgIL.datStart.DateTime;
-                _tempDateTo = rKrHaFEMgIL.datEnd.DateTime;
+                _tempDateFrom = win_dateSelection.datStart.DateTime;
+                _tempDateTo = win_dateSelection.datEnd.DateTime;
 
                 // Equal start and end dates are allowed, which gives a one-day range. A reversed
                 // range keeps the dialog open.
@@ -348,7 +348,7 @@ namespace Ingress.Attendance
                 ShowPanelDateRange("SelectDate", _tempDateFrom, _tempDateTo, false, false);
                 
                 // The dialog is closed only after the range was saved and shown.
-                rKrHaFEMgIL.Close();
+                win_dateSelection.Close();
             }
             catch (Exception x)
             {
@@ -373,7 +373,7 @@ namespace Ingress.Attendance
             try
             {
                 // When several items are checked, the last one in the collection wins.
-                foreach (Clocking ch in VcgHamLjxwW._clockCollection)
+                foreach (Clocking ch in win_clocking._clockCollection)
                 {
                     if (ch.bIsChecked == true)
                     {
@@ -398,7 +398,7 @@ namespace Ingress.Attendance
                 // sheet as changed.
                 if (currentValue == _timeDisplay)
                 {
-                    VcgHamLjxwW.Close();
+                    win_clocking.Close();
                     return;
                 }
 
@@ -410,7 +410,7 @@ namespace Ingress.Attendance
                 gridControl1.SetCellValue(luUHa6qimkB, o9sHmMOrFIu, _timeDisplay);
                 gridControl1.EndDataUpdate();
 
-                VcgHamLjxwW.Close();
+                win_clocking.Close();
 
                 // Focus goes back to the grid so the operator can keep editing after the window
                 // closes.

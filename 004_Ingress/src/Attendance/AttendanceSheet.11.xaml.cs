@@ -55,23 +55,23 @@ namespace Ingress.Attendance
             {
                 if (dr != null)
                 {
-                    if (dr.Row[clsEnum.Employee.Category.ToString()].ToString() == Constants.CATEGORY_TIMECLOCK)
+                    if (drv.Row[clsEnum.Employee.Category.ToString()].ToString() == Constants.CATEGORY_TIMECLOCK)
                     {
-                        DataTable dt = dr.Row[clsEnum.Attendance.DATA.ToString()] as DataTable;
+                        DataTable dt = drv.Row[clsEnum.Attendance.DATA.ToString()] as DataTable;
 
                         ObjSche objSche = new ObjSche();
                         ObjScheSettings objScheSettings = new ObjScheSettings();
 
-                        DateTime currentDate = clsCommon.ToDateTime(dr.Row[clsEnum.Attendance.AttendanceDate.ToString()].ToString());
-                        clsFuncs.SetObjectSchedule(objSche, objScheSettings, currentDate, clsCommon.ToInt(dr.Row[clsEnum.Employee.ScheduleID.ToString()]));
+                        DateTime currentDate = clsCommon.ToDateTime(drv.Row[clsEnum.Attendance.AttendanceDate.ToString()].ToString());
+                        clsFuncs.SetObjectSchedule(objSche, objScheSettings, currentDate, clsCommon.ToInt(drv.Row[clsEnum.Employee.ScheduleID.ToString()]));
 
-                        DataControlBase dataControl = (DataControlBase)winjoblist.gridControl1;
+                        DataControlBase dataControl = (DataControlBase)win_job.gridControl1;
 
                         for (int i = 0; i < dataControl.VisibleRowCount; i++)
                         {
-                            int rowHandle = winjoblist.gridControl1.GetRowHandleByVisibleIndex(i);
+                            int rowHandle = win_job.gridControl1.GetRowHandleByVisibleIndex(i);
 
-                            if (!winjoblist.gridControl1.IsGroupRowHandle(rowHandle))
+                            if (!win_job.gridControl1.IsGroupRowHandle(rowHandle))
                             {
                                 IsChecked = Convert.ToBoolean(dataControl.GetCellValue(rowHandle, Constants.CHECKBOX));
 
@@ -79,8 +79,8 @@ namespace Ingress.Attendance
 
                                 // Only rows whose acceptance changed are queued in strQuery, in
                                 // the form "True|id," or "False|id,", one entry per changed punch.
-                                if (strMark != ((DataControlBase)winjoblist.gridControl1).GetCellValue(rowHandle, "status_accepted").ToString())
-                                    strQuery += strMark + "|" + ((DataControlBase)winjoblist.gridControl1).GetCellValue(rowHandle, "in_out_id").ToString() + ",";
+                                if (strMark != ((DataControlBase)win_job.gridControl1).GetCellValue(rowHandle, "status_accepted").ToString())
+                                    strQuery += strMark + "|" + ((DataControlBase)win_job.gridControl1).GetCellValue(rowHandle, "in_out_id").ToString() + ",";
 
 
                                 // While inside a pair, total is the minute of the current IN row;
@@ -140,9 +140,9 @@ namespace Ingress.Attendance
                                             // against the allowed IN devices. Punches with no
                                             // device name must also fall outside the double-punch
                                             // window.
-                                            if (((DataControlBase)winjoblist.gridControl1).GetCellValue(rowHandle, "device_name").ToString() != "")
+                                            if (((DataControlBase)win_job.gridControl1).GetCellValue(rowHandle, "device_name").ToString() != "")
                                             {
-                                                if ((objSche.in_device.Count == 0) || (objSche.in_device.Contains(((DataControlBase)winjoblist.gridControl1).GetCellValue(rowHandle, "device_name").ToString())))
+                                                if ((objSche.in_device.Count == 0) || (objSche.in_device.Contains(((DataControlBase)win_job.gridControl1).GetCellValue(rowHandle, "device_name").ToString())))
                                                 {
                                                     _InsertDataToDataTable(dt, list_index, rowHandle, clsEnum.PunchType.IN.ToString(), string.Empty);
 
@@ -156,9 +156,9 @@ namespace Ingress.Attendance
                                                 // example, with total 480 and double_punch 5, a
                                                 // punch is taken only when diff_min is greater than
                                                 // 485.
-                                                if (objSche.double_punch == 0 || total + objSche.double_punch < clsCommon.ToInt(((DataControlBase)winjoblist.gridControl1).GetCellValue(rowHandle, "diff_min")))
+                                                if (objSche.double_punch == 0 || total + objSche.double_punch < clsCommon.ToInt(((DataControlBase)win_job.gridControl1).GetCellValue(rowHandle, "diff_min")))
                                                 {
-                                                    if ((objSche.in_device.Count == 0) || (objSche.in_device.Contains(((DataControlBase)winjoblist.gridControl1).GetCellValue(rowHandle, "device_name").ToString())))
+                                                    if ((objSche.in_device.Count == 0) || (objSche.in_device.Contains(((DataControlBase)win_job.gridControl1).GetCellValue(rowHandle, "device_name").ToString())))
                                                     {
                                                         // 已有In時，計算double punch是否有效
                                                         _InsertDataToDataTable(dt, list_index, rowHandle, clsEnum.PunchType.IN.ToString(), string.Empty);
@@ -171,7 +171,7 @@ namespace Ingress.Attendance
                                         }
                                         else
                                         {
-                                            if ((objSche.in_device.Count == 0) || (objSche.in_device.Contains(((DataControlBase)winjoblist.gridControl1).GetCellValue(rowHandle, "device_name").ToString())))
+                                            if ((objSche.in_device.Count == 0) || (objSche.in_device.Contains(((DataControlBase)win_job.gridControl1).GetCellValue(rowHandle, "device_name").ToString())))
                                             {
                                                 _InsertDataToDataTable(dt, list_index, rowHandle, clsEnum.PunchType.IN.ToString(), string.Empty);
 
@@ -185,9 +185,9 @@ namespace Ingress.Attendance
                                         // OUT punches follow the same rule as IN punches: a named
                                         // device is checked against out_device only, and an
                                         // unnamed punch must also clear the double-punch window.
-                                        if (((DataControlBase)winjoblist.gridControl1).GetCellValue(rowHandle, "device_name").ToString() != "")
+                                        if (((DataControlBase)win_job.gridControl1).GetCellValue(rowHandle, "device_name").ToString() != "")
                                         {
-                                            if ((objSche.out_device.Count == 0) || (objSche.out_device.Contains(((DataControlBase)winjoblist.gridControl1).GetCellValue(rowHandle, "device_name").ToString())))
+                                            if ((objSche.out_device.Count == 0) || (objSche.out_device.Contains(((DataControlBase)win_job.gridControl1).GetCellValue(rowHandle, "device_name").ToString())))
                                             {
                                                 _InsertDataToDataTable(dt, list_index, rowHandle, clsEnum.PunchType.OUT.ToString(), string.Empty);
 
@@ -199,9 +199,9 @@ namespace Ingress.Attendance
                                         }
                                         else
                                         {
-                                            if ((objSche.out_device.Count == 0) || (objSche.out_device.Contains(((DataControlBase)winjoblist.gridControl1).GetCellValue(rowHandle, "device_name").ToString())))
+                                            if ((objSche.out_device.Count == 0) || (objSche.out_device.Contains(((DataControlBase)win_job.gridControl1).GetCellValue(rowHandle, "device_name").ToString())))
                                             {
-                                                if (objSche.double_punch == 0 || total + objSche.double_punch < clsCommon.ToInt(((DataControlBase)winjoblist.gridControl1).GetCellValue(rowHandle, "diff_min")))
+                                                if (objSche.double_punch == 0 || total + objSche.double_punch < clsCommon.ToInt(((DataControlBase)win_job.gridControl1).GetCellValue(rowHandle, "diff_min")))
                                                 {
                                                     _InsertDataToDataTable(dt, list_index, rowHandle, clsEnum.PunchType.OUT.ToString(), string.Empty);
 
@@ -280,16 +280,16 @@ namespace Ingress.Attendance
                             }
                         }
 
-                        int groupIndex = clsCommon.ToInt(dr.Row[clsEnum.Overtime.GroupIndex.ToString()].ToString());
+                        int groupIndex = clsCommon.ToInt(drv.Row[clsEnum.Overtime.GroupIndex.ToString()].ToString());
                         // rowHandle here is the value left over from the last job-list row
                         // scanned, and it is used as-is against gridControl1.
                         int totalMinute = clsFuncs.GetTotalMinuteByHour(((DataControlBase)gridControl1).GetCellDisplayText(rowHandle, clsEnum.Employee.TotalHour.ToString()));
-                        string allowancePattern = dr.Row[clsEnum.Overtime.AllowancePattern.ToString()].ToString();
+                        string allowancePattern = drv.Row[clsEnum.Overtime.AllowancePattern.ToString()].ToString();
 
                         // Index 0 holds the special-day type, index 1 holds one or two special
                         // calendars separated by '|', and index 2 holds the third calendar. A "-"
                         // in any slot means none.
-                        string[] arrCalendar = clsFuncs.CalculateWorkOTShortJobCosting(objSche, dt, groupIndex, dr.Row[clsEnum.Overtime.SpecialDayType.ToString()].ToString(), totalMinute, allowancePattern);
+                        string[] arrCalendar = clsFuncs.CalculateWorkOTShortJobCosting(objSche, dt, groupIndex, drv.Row[clsEnum.Overtime.SpecialDayType.ToString()].ToString(), totalMinute, allowancePattern);
                         string[] arr = arrCalendar[1].Split('|');
 
                         string strSpecialCalendar = "-", strSpecialCalendar2 = "-";
@@ -382,7 +382,7 @@ namespace Ingress.Attendance
                 // The job list is closed even when the employee is not a time-clock employee or no
                 // row is selected. If an exception is thrown, it is only logged and the window
                 // stays open.
-                winjoblist.Close();
+                win_job.Close();
             }
             catch (Exception ex)
             {

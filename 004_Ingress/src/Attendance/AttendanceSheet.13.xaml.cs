@@ -100,7 +100,7 @@ namespace Ingress.Attendance
 
 
 					//-- Update data table
-					DataRow[] drShift = QPeHmzH3C1g.Select("userid='" + sUserID + "' and clocking_en='" + sClockingEN + "' and iSche=" + sShiftNo + "");
+					DataRow[] drShift = dtAttnSheet.Select("userid='" + sUserID + "' and clocking_en='" + sClockingEN + "' and iSche=" + sShiftNo + "");
 
 					// The schedule's "Destination" setting decides the Absent cell. Only "Present"
 					// is copied over; any other destination clears the cell.
@@ -293,17 +293,17 @@ namespace Ingress.Attendance
 
 				if (sFieldName != "CHK" && sFieldName != "下班")
 				{
-					DataRow[] cDRfound = this.QPeHmzH3C1g.Select("userid='" + sID + "' and clocking_en='" + sEN + "' and iSche=" + sSH);
+					DataRow[] cDRfound = this.dtAttnSheet.Select("userid='" + sID + "' and clocking_en='" + sEN + "' and iSche=" + sSH);
 					if (cDRfound.Length > 0)
 					{
 						// update数据库二维表
 						DataTable gridData__ = gridControl1.ItemsSource as DataTable;
 
-						// When the grid's table and QPeHmzH3C1g differ in row count, the
+						// When the grid's table and dtAttnSheet differ in row count, the
 						// manual-edit flag is written to the grid row at rowHandle. Otherwise it
 						// goes to the matching source row. A non-null value sets the flag to 1,
 						// and null sets it to 0.
-						if (gridData__.Rows.Count != this.QPeHmzH3C1g.Rows.Count)
+						if (gridData__.Rows.Count != this.dtAttnSheet.Rows.Count)
 						{
 							if (e.NewValue != null)
 								gridData__.Rows[rowHandle][string.Concat(sFieldName, "_check")] = 1;

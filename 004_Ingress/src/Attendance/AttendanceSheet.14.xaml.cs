@@ -82,7 +82,7 @@ namespace Ingress.Attendance
                 // as long as the button is held. The matching mouse-up handler hides the totals
                 // and restores the buttons.
                 Cursor = Cursors.Wait;
-                tblTotal.Text = GetColumnTotalValues();
+                tblTotal.Text = GetTotalText();
                 tblTotal.Visibility = Visibility.Visible;
                 btnEdit.IsEnabled = false;
                 btnExport.IsEnabled = false;
@@ -143,14 +143,14 @@ namespace Ingress.Attendance
                 FjXHmy7nCfN = true;
                 // A date-range view is redrawn as "New_Daily" over the stored range, while any
                 // other view is redrawn under its own name.
-                if(rC1HmrZ655C != "New_DateRange")
+                if(m_sDateSelection != "New_DateRange")
                 {
-                    ShowPanel(rC1HmrZ655C, false, true);
+                    ShowPanel(m_sDateSelection, false, true);
                     Toggle_ShowSummary();
                 }
                 else
                 {
-                    ShowPanelDateRange("New_Daily", gDeHmIiSGUR, ywpHmlj5kdl, false, true);
+                    ShowPanelDateRange("New_Daily", m_dTimeStart, m_dTimeEnd, false, true);
                     Toggle_ShowSummary();
                 }
                 btnEdit.IsEnabled = !FjXHmy7nCfN;
@@ -177,14 +177,14 @@ namespace Ingress.Attendance
                 // Leaving edit mode enables each button only when the user holds the matching
                 // right. With a right, a button is on (!false); without it, the button stays off.
                 FjXHmy7nCfN = false;
-                if (rC1HmrZ655C != "New_DateRange")
+                if (m_sDateSelection != "New_DateRange")
                 {
-                    ShowPanel(rC1HmrZ655C, false, true);
+                    ShowPanel(m_sDateSelection, false, true);
                     Toggle_ShowSummary();
                 }
                 else
                 {
-                    ShowPanelDateRange("New_Daily", gDeHmIiSGUR, ywpHmlj5kdl, false, true);
+                    ShowPanelDateRange("New_Daily", m_dTimeStart, m_dTimeEnd, false, true);
                     Toggle_ShowSummary();
                 }
                 btnEdit.IsEnabled = UserPrivilege.Attendance.EditAttendance ? !FjXHmy7nCfN : false;

@@ -17,12 +17,12 @@ namespace Ingress.Attendance {
     /// </summary>
     public partial class AttendanceSheet : UserControl {
         private void btnGenerate_Click(object sender, RoutedEventArgs e) {
-            // isFreezeUI blocks a second run while one is loading. Only the completion handler
+            // m_isFreezeUI blocks a second run while one is loading. Only the completion handler
             // clears it, so an exception thrown before that point would leave the screen frozen.
-            if (isFreezeUI == false) {
+            if (m_isFreezeUI == false) {
                 if (tblSelectDate.Text.Trim().Length != 0) {
-                    MainWindow.GetPageOfWindow("officeJobCost", "P1", "Label", "tblRightTitle").Content = AppLib.Data.Function.Process_DateTime(dTimeStart, string.Empty, false, false) + " - " + AppLib.Data.Function.Process_DateTime(dTimeEnd, string.Empty, false, false);
-                    isFreezeUI = true;
+                    MainWindow.GetPageOfWindow("officeJobCost", "P1", "Label", "tblRightTitle").Content = AppLib.Data.Function.Process_DateTime(m_dTimeStart, string.Empty, false, false) + " - " + AppLib.Data.Function.Process_DateTime(m_dTimeEnd, string.Empty, false, false);
+                    m_isFreezeUI = true;
                     // The combo tag is read here on the UI thread because both worker delegates
                     // capture it.
                     string sDateSelection = ((DateComboBoxItem)cboDate.SelectedItem).Tag.ToString();
@@ -51,27 +51,27 @@ namespace Ingress.Attendance {
                             // The limit is only flagged here. The warning comes after loading
                             // finishes. For example, 5000 days is about 13.7 years. This check is
                             // skipped when no date selection tag is set.
-                            if ((dTimeEnd - dTimeStart).Days > 5000) isLimit = true;
+                            if ((m_dTimeEnd - m_dTimeStart).Days > 5000) isLimit = true;
                         }
                     };
                     bgw.RunWorkerCompleted += delegate (object bgwSender, RunWorkerCompletedEventArgs args) {
-                        tblSelectDate.Text = sDateSelection != "" ? AppLib.Data.Function.Process_DateTime(dTimeStart, "", true, false) + " ~ " + AppLib.Data.Function.Process_DateTime(dTimeEnd, "", true, false) : "";
+                        tblSelectDate.Text = sDateSelection != "" ? AppLib.Data.Function.Process_DateTime(m_dTimeStart, "", true, false) + " ~ " + AppLib.Data.Function.Process_DateTime(m_dTimeEnd, "", true, false) : "";
 
                         // Index 0 loads the whole table. Any other day type loads only the
                         // matching rows, and the grid is cleared when no rows match.
                         if (cboDayType.SelectedIndex != 0) {
-                            DataRow[] dr = dtJobCost.Select("fkempdept=" + sEmpDeptID + " and dayt=");
-                            if (dr.Length != 0) GetJobCostData(dr.CopyToDataTable(), dTimeStart, dTimeEnd, isCheckingDecimal, isCheckingTime);
+                            DataRow[] dr = dtJobCost.Select("fkempdept=" + m_deptID + " and dayt=");
+                            if (dr.Length != 0) GetJobCostData(dr.CopyToDataTable(), m_dTimeStart, m_dTimeEnd, isCheckingDecimal, isCheckingTime);
                             else gridControl1.ItemsSource = null;
                         }
-                        else GetJobCostData(dtJobCost, dTimeStart, dTimeEnd, isCheckingDecimal, isCheckingTime);
+                        else GetJobCostData(dtJobCost, m_dTimeStart, m_dTimeEnd, isCheckingDecimal, isCheckingTime);
 
                         // Totals are computed after the grid has been loaded, so they reflect the
                         // new data.
-                        if (chkTotal.IsChecked == true) tblTotal.Text = sReturnTotal();
+                        if (chkTotal.IsChecked == true) tblTotal.Text = GetTotalText();
 
                         marqueeProgressBarEdit1.Visibility = Visibility.Hidden;
-                        isFreezeUI = false;
+                        m_isFreezeUI = false;
                         // The warning is shown after the UI is unfrozen, so the loaded data stays
                         // usable behind the message box.
                         if (isLimit) MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(sLimit), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);

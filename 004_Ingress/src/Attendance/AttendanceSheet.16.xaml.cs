@@ -42,7 +42,7 @@ namespace Ingress.Attendance
                 bool isLimit = false;
                 // This is captured here so the background query uses the value from the moment of
                 // the click.
-                bool isAllUser = isViewAll;
+                bool isAllUser = bAllUser;
                 #region DataSelection
                 // Both range bounds are inclusive and use DateFormat. Single quotes in the roster
                 // text are doubled so they stay inside the string literal.
@@ -308,10 +308,10 @@ namespace Ingress.Attendance
                 barProgress.Visibility = System.Windows.Visibility.Hidden;
                 chkTotal.IsEnabled = true;
 
-                if (currentPanel != "DateRange")
-                    ShowPanel(currentPanel, false, false);
+                if (m_sDateSelection != "DateRange")
+                    ShowPanel(m_sDateSelection, false, false);
                 else
-                    ShowPanelDateRange("DateRange", panelStart, panelEnd, false, false);
+                    ShowPanelDateRange("DateRange", m_dTimeStart, m_dTimeEnd, false, false);
             });
 
             worker.RunWorkerAsync();

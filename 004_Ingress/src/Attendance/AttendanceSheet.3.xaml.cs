@@ -194,10 +194,10 @@ namespace Ingress.Attendance {
 				// Like the leave list, both remark lists start with a blank entry with id 0.
 				_remarkCollection                   .Add(new Remark() { iRemark = 0, sRemark = "", bRemark = false });
 
-				// TVhHmKG3HKb is filled with the same remarks as _remarkCollection, but as
+				// m_remarks is filled with the same remarks as _remarkCollection, but as
 				// separate Remark objects. Changing bRemark in one list does not affect the other.
-				TVhHmKG3HKb                         = new List<Remark>();
-				TVhHmKG3HKb                         .Add(new Remark() { iRemark = 0, sRemark = "", bRemark = false });
+				m_remarks                         = new List<Remark>();
+				m_remarks                         .Add(new Remark() { iRemark = 0, sRemark = "", bRemark = false });
 
 				using (DataTable dt = AppLib.lib.clsSQL.Remark_Get()) {
 					if (dt != null && dt.Rows.Count > 0) {
@@ -206,7 +206,7 @@ namespace Ingress.Attendance {
 							string sRemarkDesc  = dt.Rows[i]["sRemark"].ToString();
 
 							_remarkCollection   .Add(new Remark() { iRemark = iRemarkID, sRemark = sRemarkDesc, bRemark = false });
-							TVhHmKG3HKb.Add(new Remark() { iRemark = iRemarkID, sRemark = sRemarkDesc, bRemark = false });
+							m_remarks.Add(new Remark() { iRemark = iRemarkID, sRemark = sRemarkDesc, bRemark = false });
 						}
 					}
 				}

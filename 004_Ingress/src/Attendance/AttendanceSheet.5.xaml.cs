@@ -112,7 +112,7 @@ namespace Ingress.Attendance
                     // redrawing while the service-style processor runs.
                     while (p.IsProcessing == true)
                     {
-                        DoEvents_OutSide();
+                        DoEvents();
                         Thread.Sleep(500);
                     }
                 }

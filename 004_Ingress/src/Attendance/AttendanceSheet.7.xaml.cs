@@ -297,16 +297,16 @@ namespace Ingress.Attendance
                         switch (listAttendance[0]["Pay_Code"].ToString())
                         {
                             case "leave":
-                                cr = M0nHaR3UOEt[0];
+                                cr = bEntry[0];
                                 break;
                             case "pl-f":
-                                cr = M0nHaR3UOEt[1];
+                                cr = bEntry[1];
                                 break;
                             case "al-f":
-                                cr = M0nHaR3UOEt[2];
+                                cr = bEntry[2];
                                 break;
                             case "epl-f":
-                                cr = M0nHaR3UOEt[3];
+                                cr = bEntry[3];
                                 break;
                         }
 

@@ -82,17 +82,17 @@ namespace Ingress.Attendance
                 // user 1 so that a valid record is still updated.
                 int       id        = SystemSettings.SystemUserID == 0 && SoftwareType == TypeOfSoftware.WebAttn ? 1 : SystemSettings.SystemUserID;
                 whereList.Add("City");
-                if(rC1HmrZ655C == "Custom"){
+                if(m_sDateSelection == "Custom"){
                     // The saved value is pipe-star separated: selected index, then for a custom
                     // range the start and end dates in MM/dd/yyyy, then the customer IDs. Whatever
                     // reads it back must split on "|*|" in this order.
-                    valueList.Add(cboDate.SelectedIndex + "|*|" + gDeHmIiSGUR.ToString("MM/dd/yyyy") + "|*|" + ywpHmlj5kdl.ToString("MM/dd/yyyy") + "|*|" + GetCustomerIDs(dtUser));
+                    valueList.Add(cboDate.SelectedIndex + "|*|" + m_dTimeStart.ToString("MM/dd/yyyy") + "|*|" + m_dTimeEnd.ToString("MM/dd/yyyy") + "|*|" + GetCustomerIDs(dtUser));
                     clsSQL.SystemUser_UpdateRecord(id, whereList[0], valueList[0]);
-                    ShowPanelDateRange("Custom", gDeHmIiSGUR, ywpHmlj5kdl, false, false);
+                    ShowPanelDateRange("Custom", m_dTimeStart, m_dTimeEnd, false, false);
                 } else{
                     valueList.Add(cboDate.SelectedIndex + "|*|" + GetCustomerIDs(dtUser));
                     clsSQL.SystemUser_UpdateRecord(id, whereList[0], valueList[0]);
-                    ShowPanel(rC1HmrZ655C, false, false);
+                    ShowPanel(m_sDateSelection, false, false);
                 }
             }
             catch(Exception ex){
@@ -124,7 +124,7 @@ namespace Ingress.Attendance
             // ignore grid filtering and grouping.
             if(chkExtendedBreak.IsChecked == true){
                 string extendedFilter = "ExtendedBreak <> '' AND ExtendedBreak <> '00:00'";
-                extendedCount = Convert.ToString(QPeHmzH3C1g.Select(extendedFilter, "DateValue").Length);
+                extendedCount = Convert.ToString(dtAttnSheet.Select(extendedFilter, "DateValue").Length);
             }
 
             if(chkAbsent.IsChecked == true){
@@ -134,12 +134,12 @@ namespace Ingress.Attendance
                 string absentFilter = SystemSettings.Database == DatabaseType.MSSQLServer
                     ? "ISNULL(InTime, '') = '' AND ISNULL(OutTime, '') = '' AND ISNULL(LeaveType, '') = ''"
                     : "(InTime IS NULL OR InTime = '') AND (OutTime IS NULL OR OutTime = '') AND (LeaveType IS NULL OR LeaveType = '')";
-                absentCount = Convert.ToString(QPeHmzH3C1g.Select(absentFilter, "DateValue").Length);
+                absentCount = Convert.ToString(dtAttnSheet.Select(absentFilter, "DateValue").Length);
             }
 
             if(chkMissPunch.IsChecked == true){
                 string missPunchFilter = "MissPunch <> ''";
-                missPunchCount = Convert.ToString(QPeHmzH3C1g.Select(missPunchFilter, "DateValue").Length);
+                missPunchCount = Convert.ToString(dtAttnSheet.Select(missPunchFilter, "DateValue").Length);
             }
 
             try{

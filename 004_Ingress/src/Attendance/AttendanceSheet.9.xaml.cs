@@ -88,15 +88,15 @@ namespace Ingress.Attendance
 
             // "Month" reloads through the stored start and end dates. Any other period is passed
             // to ShowPanel by its name.
-            if (rC1HmrZ655C != "Month")
+            if (m_sDateSelection != "Month")
             {
-                ShowPanel(rC1HmrZ655C, false, false);
+                ShowPanel(m_sDateSelection, false, false);
 
                 tsPHFCnHVJw();
             }
             else
             {
-                ShowPanelDateRange("Date Range", gDeHmIiSGUR, ywpHmlj5kdl, false, false);
+                ShowPanelDateRange("Date Range", m_dTimeStart, m_dTimeEnd, false, false);
 
                 tsPHFCnHVJw();
             }
@@ -113,15 +113,15 @@ namespace Ingress.Attendance
                 // them.
                 ApplyChanged();
 
-                if (rC1HmrZ655C != "Month")
+                if (m_sDateSelection != "Month")
                 {
-                    ShowPanel(rC1HmrZ655C, false, false);
+                    ShowPanel(m_sDateSelection, false, false);
 
                     tsPHFCnHVJw();
                 }
                 else
                 {
-                    ShowPanelDateRange("Date Range", gDeHmIiSGUR, ywpHmlj5kdl, false, false);
+                    ShowPanelDateRange("Date Range", m_dTimeStart, m_dTimeEnd, false, false);
 
                     tsPHFCnHVJw();
                 }
@@ -146,9 +146,9 @@ namespace Ingress.Attendance
                 if (E9uHmODuMIN)
                     return;
 
-                NAMHafUytff = new GenerateSheet();
-                NAMHafUytff.btnOK.Click += btnOk_Click;
-                NAMHafUytff.ShowDialog();
+                generate_sheet = new GenerateSheet();
+                generate_sheet.btnOK.Click += btnOk_Click;
+                generate_sheet.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -180,14 +180,14 @@ namespace Ingress.Attendance
 
                 // A preset period is turned into start and end dates by the named-period helper;
                 // otherwise the two pickers are used as they are.
-                if (NAMHafUytff.rdbDateSelection.IsChecked == true)
+                if (generate_sheet.rdbDateSelection.IsChecked == true)
                 {
-                    AppLib.Data.Function.DateTime_Select(NAMHafUytff.cboDate.EditValue.ToString(), ref dTimeStart, ref dTimeEnd);
+                    AppLib.Data.Function.DateTime_Select(generate_sheet.cboDate.EditValue.ToString(), ref dTimeStart, ref dTimeEnd);
                 }
                 else
                 {
-                    dTimeStart = NAMHafUytff.datStart.DateTime;
-                    dTimeEnd = NAMHafUytff.datEnd.DateTime;
+                    dTimeStart = generate_sheet.datStart.DateTime;
+                    dTimeEnd = generate_sheet.datEnd.DateTime;
 
                     // Equal start and end dates are accepted, so a single-day range is allowed.
                     // Only an end earlier than the start is rejected, and the dialog stays open so
@@ -202,22 +202,22 @@ namespace Ingress.Attendance
 
                 // Only rows visible in the dialog grid are read, so staff hidden by a filter or a
                 // collapsed group are never included, even if they were ticked earlier.
-                for (int i = 0; i < NAMHafUytff.gridControl1.VisibleRowCount; i++)
+                for (int i = 0; i < generate_sheet.gridControl1.VisibleRowCount; i++)
                 {
-                    int rHandle = NAMHafUytff.gridControl1.GetRowHandleByVisibleIndex(i);
+                    int rHandle = generate_sheet.gridControl1.GetRowHandleByVisibleIndex(i);
                     // Group rows carry no Chk, UserID or name cells, so they are skipped before
                     // any cell is read.
-                    if (NAMHafUytff.gridControl1.IsGroupRowHandle(rHandle)) continue;
+                    if (generate_sheet.gridControl1.IsGroupRowHandle(rHandle)) continue;
 
-                    bool iChk = Convert.ToBoolean(NAMHafUytff.gridControl1.GetCellValue(rHandle, "Chk").ToString());
+                    bool iChk = Convert.ToBoolean(generate_sheet.gridControl1.GetCellValue(rHandle, "Chk").ToString());
                     if (!iChk) continue;
 
                     row = dtUser.NewRow();
-                    row["UserID"] = NAMHafUytff.gridControl1.GetCellValue(rHandle, "UserID");
-                    row["FirstName"] = NAMHafUytff.gridControl1.GetCellValue(rHandle, "FirstName");
-                    row["LastName"] = NAMHafUytff.gridControl1.GetCellValue(rHandle, "LastName");
-                    row["CardSerialNo"] = NAMHafUytff.gridControl1.GetCellValue(rHandle, "CardSerialNo");
-                    row["profileImg"] = NAMHafUytff.gridControl1.GetCellValue(rHandle, "profileImg");
+                    row["UserID"] = generate_sheet.gridControl1.GetCellValue(rHandle, "UserID");
+                    row["FirstName"] = generate_sheet.gridControl1.GetCellValue(rHandle, "FirstName");
+                    row["LastName"] = generate_sheet.gridControl1.GetCellValue(rHandle, "LastName");
+                    row["CardSerialNo"] = generate_sheet.gridControl1.GetCellValue(rHandle, "CardSerialNo");
+                    row["profileImg"] = generate_sheet.gridControl1.GetCellValue(rHandle, "profileImg");
                     dtUser.Rows.Add(row);
                 }
 
@@ -230,21 +230,21 @@ namespace Ingress.Attendance
                     return;
                 }
 
-                isKeepModified = NAMHafUytff.chkKeep.IsChecked == true;
-                isConverted = NAMHafUytff.chkConvert.IsChecked == true;
+                isKeepModified = generate_sheet.chkKeep.IsChecked == true;
+                isConverted = generate_sheet.chkConvert.IsChecked == true;
                 // Each slot is filled only when its schedule box is shown. A hidden box gives -1,
                 // for example [5, -1, -1] when only the first box is visible.
                 int[] scheduleId = new int[3];
-                scheduleId[0] = (NAMHafUytff.cboSche.Visibility == Visibility.Visible) ? AppLib.lib.clsCommon.ToInt(NAMHafUytff.cboSche.EditValue) : -1;
-                scheduleId[1] = (NAMHafUytff.cboSche2.Visibility == Visibility.Visible) ? AppLib.lib.clsCommon.ToInt(NAMHafUytff.cboSche2.EditValue) : -1;
-                scheduleId[2] = (NAMHafUytff.cboSche3.Visibility == Visibility.Visible) ? AppLib.lib.clsCommon.ToInt(NAMHafUytff.cboSche3.EditValue) : -1;
+                scheduleId[0] = (generate_sheet.cboSche.Visibility == Visibility.Visible) ? AppLib.lib.clsCommon.ToInt(generate_sheet.cboSche.EditValue) : -1;
+                scheduleId[1] = (generate_sheet.cboSche2.Visibility == Visibility.Visible) ? AppLib.lib.clsCommon.ToInt(generate_sheet.cboSche2.EditValue) : -1;
+                scheduleId[2] = (generate_sheet.cboSche3.Visibility == Visibility.Visible) ? AppLib.lib.clsCommon.ToInt(generate_sheet.cboSche3.EditValue) : -1;
 
                 // Every option is read from the dialog before it is closed, because nothing is
                 // taken from it after this point.
-                NAMHafUytff.Close();
+                generate_sheet.Close();
 
                 Action updatePbDelegate = null;
-                zeJHFtlpI5h(updatePbDelegate, 0);
+                pbIsBusy(updatePbDelegate, 0);
                 // The total checkbox is disabled and the progress bar is shown before the
                 // background run starts.
                 chkTotal.IsEnabled = false;
@@ -281,11 +281,11 @@ namespace Ingress.Attendance
         {
             try
             {
-                Q47HaYAnBQ5 = new winDownloadAtt();
-                Q47HaYAnBQ5.ShowDialog();
+                win_download_att = new winDownloadAtt();
+                win_download_att.ShowDialog();
 
                 // The view is reloaded only when the download window reports that processing ran.
-                if (Q47HaYAnBQ5.isAfterProcess) W19HFxwljZH();
+                if (win_download_att.isAfterProcess) W19HFxwljZH();
             }
             catch (Exception ex)
             {
@@ -297,12 +297,12 @@ namespace Ingress.Attendance
         {
             try
             {
-                fb9Hac4Z4b1 = new winImportLeave();
+                win_import = new winImportLeave();
                 // The handler is removed before it is added, so it is never attached twice to the
                 // same button.
-                fb9Hac4Z4b1.btnImport.Click -= btnImport_Click;
-                fb9Hac4Z4b1.btnImport.Click += btnImport_Click;
-                fb9Hac4Z4b1.ShowDialog();
+                win_import.btnImport.Click -= btnImport_Click;
+                win_import.btnImport.Click += btnImport_Click;
+                win_import.ShowDialog();
             }
             catch (Exception ex)
             {

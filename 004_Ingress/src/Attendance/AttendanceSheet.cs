@@ -53,7 +53,7 @@ namespace Ingress.Attendance
                 }
                 // The fetched table is also stored in the field, and every edit below goes through
                 // that field. The field and dDatatable must therefore name the same instance.
-                using (DataTable dDatatable = QPeHmzH3C1g = AppLib.Data.Function.Attn_Sheet_Get(bAllUser, FjXHmy7nCfN, dtUser, sDateSelection, ref dTimeStart, ref dTimeEnd, sLimit))
+                using (DataTable dDatatable = dtAttnSheet = AppLib.Data.Function.Attn_Sheet_Get(bAllUser, FjXHmy7nCfN, dtUser, sDateSelection, ref dTimeStart, ref dTimeEnd, sLimit))
                 {
                     // The separator fixes apply only to MySQL, and only when the local culture
                     // uses the compared separator. Other databases keep their values as returned.
@@ -64,9 +64,9 @@ namespace Ingress.Attendance
                     {
                         // BeginInit and EndInit bracket the row rewrites. An exception in the loop
                         // would leave EndInit uncalled.
-                        QPeHmzH3C1g.BeginInit();
+                        dtAttnSheet.BeginInit();
 
-                        for (int i = 0; i < QPeHmzH3C1g.Rows.Count; i++)
+                        for (int i = 0; i < dtAttnSheet.Rows.Count; i++)
                         {
                             // The time fixes sit inside the decimal branch. They run only when the
                             // decimal condition also holds, even if isCheckingTime is set on its
@@ -76,39 +76,39 @@ namespace Ingress.Attendance
                                 // Each line reads a source column as a string, swaps the
                                 // separator, and writes the result to a target column. A null cell
                                 // becomes an empty string.
-                                QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0A8A)] = QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0A98)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0AA6), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0AAC));
-                                QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0AB2)] = QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0AC6)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0ADA), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0AE0));
-                                QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0AE6)] = QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0AFC)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B12), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B18));
-                                QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B1E)] = QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B2E)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B3E), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B44));
-                                QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B4A)] = QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B58)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B66), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B6C));
-                                QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B72)] = QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B84)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B96), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B9C));
+                                dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0A8A)] = dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0A98)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0AA6), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0AAC));
+                                dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0AB2)] = dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0AC6)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0ADA), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0AE0));
+                                dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0AE6)] = dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0AFC)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B12), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B18));
+                                dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B1E)] = dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B2E)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B3E), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B44));
+                                dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B4A)] = dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B58)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B66), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B6C));
+                                dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B72)] = dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B84)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B96), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0B9C));
                             }
-                            QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BA2)] = QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BAE)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BBA), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BC0));
-                            QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BC6)] = QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BCE)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BD6), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BDC));
-                            QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BE2)] = QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BF2)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C02), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C08));
-                            QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C0E)] = QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C1C)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C2A), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C30));
-                            QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C36)] = QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C44)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C52), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C58));
-                            QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C5E)] = QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C68)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C72), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C78));
-                            QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C7E)] = QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C90)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CA2), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CA8));
-                            QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CAE)] = QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CBC)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CCA), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CD0));
-                            QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CD6)] = QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CE0)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CEA), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CF0));
-                            QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CF6)] = QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D08)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D1A), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D20));
-                            QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D26)] = QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D36)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D46), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D4C));
-                            QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D52)] = QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D60)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D6E), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D74));
+                            dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BA2)] = dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BAE)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BBA), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BC0));
+                            dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BC6)] = dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BCE)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BD6), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BDC));
+                            dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BE2)] = dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0BF2)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C02), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C08));
+                            dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C0E)] = dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C1C)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C2A), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C30));
+                            dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C36)] = dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C44)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C52), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C58));
+                            dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C5E)] = dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C68)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C72), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C78));
+                            dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C7E)] = dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0C90)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CA2), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CA8));
+                            dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CAE)] = dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CBC)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CCA), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CD0));
+                            dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CD6)] = dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CE0)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CEA), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CF0));
+                            dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0CF6)] = dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D08)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D1A), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D20));
+                            dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D26)] = dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D36)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D46), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D4C));
+                            dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D52)] = dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D60)].ToString().Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D6E), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D74));
                         }
 
-                        QPeHmzH3C1g.EndInit();
+                        dtAttnSheet.EndInit();
                     }
 
                     // The calendar conversion runs for any database and after the separator fixes.
                     // A converted column is therefore never touched by the replacements.
                     if (SystemSettings.Calendar == CalendarType.Persian || SystemSettings.Calendar == CalendarType.Persian)
                     {
-                        for (int i = 0; i < QPeHmzH3C1g.Rows.Count; i++)
+                        for (int i = 0; i < dtAttnSheet.Rows.Count; i++)
                         {
                             // The source column is converted through its string form, so the
                             // result follows ToDateFormatByCalendarType for that text.
-                            QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D7A)] = AppLib.Data.Function.ToDateFormatByCalendarType(QPeHmzH3C1g.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D92)].ToString());
+                            dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D7A)] = AppLib.Data.Function.ToDateFormatByCalendarType(dtAttnSheet.Rows[i][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0D92)].ToString());
                         }
                     }
 
