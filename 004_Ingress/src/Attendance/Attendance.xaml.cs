@@ -232,7 +232,7 @@ namespace Ingress.Attendance
                             string strSelect = "Date >='" + endDate.ToString("yyy-MM-dd") + "' and [User] = '" + (user ?? string.Empty).Replace("'", "''") + "'";
                             DataRow[] dataRows = dataTableEdit.Select(strSelect);
 
-                            OT_Weedend_Or_SeventhPayRate(rost, dataTableEdit, dataRows, date, startDate, endDate, user);
+                            SetBonusOTHour(rost, dataTableEdit, dataRows, date, startDate, endDate, user);
                         }
 
                         //Process for 7day
@@ -244,13 +244,13 @@ namespace Ingress.Attendance
                             //Last day of Selection date == Last day of Payroll, then process 7 days OT
                             if (date.ToString("yyy-MM-dd") == endDate.ToString("yyy-MM-dd"))
                             {
-                                ProcessForSevenDayOT(dataTableEdit, startDate, endDate, user);
+                                SetTravelBonus(dataTableEdit, startDate, endDate, user);
                             }
                         }
                     }
 
                     //Update Act Day and Part Day of leave
-                    UpdateActDayPartDayOfLeave(objAtt, objSche, rowHandle2);
+                    SetLeaveAndMC(objAtt, objSche, rowHandle2);
 
                     gridControl1.EndDataUpdate();
                 }

@@ -120,7 +120,7 @@ namespace Ingress.Attendance
                     {
                         // The leave list is reloaded only when a type was created. Rows matched by
                         // name below depend on this list.
-                        LoadLeaveType();
+                        PopulateComboBox();
                     }
 
                     using (DataTable dt = clsSQL.LeaveType_Get())

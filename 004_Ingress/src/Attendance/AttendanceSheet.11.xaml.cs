@@ -49,7 +49,7 @@ namespace Ingress.Attendance
             int round_in = 0, round_in_min = 0, nPunch = 0, count = 0;
 
             // round_min and round_index start at -1 until the rounding step sets them.
-            int list_index = 0, round_min = -1, round_index = -1, total = 0;
+            int list_index = 0, round_min = -1, round_index = -1, total = 0, rowHandle = 0;
 
             try
             {
@@ -69,7 +69,7 @@ namespace Ingress.Attendance
 
                         for (int i = 0; i < dataControl.VisibleRowCount; i++)
                         {
-                            int rowHandle = win_job.gridControl1.GetRowHandleByVisibleIndex(i);
+                            rowHandle = win_job.gridControl1.GetRowHandleByVisibleIndex(i);
 
                             if (!win_job.gridControl1.IsGroupRowHandle(rowHandle))
                             {
@@ -97,7 +97,7 @@ namespace Ingress.Attendance
                                     // appended so that dt.Rows[list_index] can be read. Otherwise,
                                     // doublePunch is applied to the existing row at this index.
                                     if (list_index + 1 > dt.Rows.Count)
-                                        insertBlankPunch(dt, 0);
+                                        AddRow(dt, 0);
                                     else
                                         doublePunch(dt, list_index);
 
@@ -116,7 +116,7 @@ namespace Ingress.Attendance
                                     // the table, so a blank row is appended here as well before it
                                     // is read.
                                     if (list_index + 1 > dt.Rows.Count)
-                                        insertBlankPunch(dt, 0);
+                                        AddRow(dt, 0);
 
                                     // An existing OUT row closes the pair and moves the cursor to
                                     // the next pair slot.

@@ -155,7 +155,7 @@ namespace Ingress.Attendance
 					objA.done_x = clsCommon.ToInt(gridControl1.GetCellDisplayText(rowHandle, "Done X"));
 					objA.leavehour = clsFuncs.GetTotalMinuteByHour(sLeave);
 
-					mf8HFoFyUpH(drShift, objA, objS);
+					fn_cal(drShift, objA, objS);
 
 					//-- Calculate work hours and over time hours
 					string[] sResult = clsFuncs.CalculateWorkOTShort(objA, objS, objSS, sGR, sLL);
@@ -259,7 +259,7 @@ namespace Ingress.Attendance
 							// filter expressions take #…# date literals in month/day/year order.
 							string sFilter = "CDate<=#" + dLast.ToString("MM/dd/yyyy") + "# and userid='" + sUserID + "'";
 							DataRow[] drPeriod = dtGrid.Select(sFilter);
-							NWcHFq2tUYl(objR, dtGrid, drPeriod, dWorkDate, dNext, dLast, sUserID);
+							SetBonusOTHour(objR, dtGrid, drPeriod, dWorkDate, dNext, dLast, sUserID);
 						}
 
 						if (objR.Seventh_Day_OT != 0)
@@ -269,7 +269,7 @@ namespace Ingress.Attendance
 							// last day of its weekly period.
 							if (dWorkDate.ToString("yyyyMMdd") == dLast.ToString("yyyyMMdd"))
 							{
-								vlbHFuxwGuU(dtGrid, dNext, dLast, sUserID);
+								SetTravelBonus(dtGrid, dNext, dLast, sUserID);
 							}
 						}
 					}

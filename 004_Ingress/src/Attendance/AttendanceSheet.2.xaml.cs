@@ -29,33 +29,33 @@ namespace Ingress.Attendance {
             // Stored in a field rather than shown directly, so code reading it later picks up the
             // translated text.
             aglHmSPlkXU = AppLib.lib.clsFuncs.PopulateMultilangual("context.106");
-            grcDate.HeaderTemplate = HeaderTemplates.CreateHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.107"));
-            grcDayType.HeaderTemplate = HeaderTemplates.CreateHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.109"));
-            grcLeave.HeaderTemplate = HeaderTemplates.CreateHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.111"));
-            grcSche.HeaderTemplate = HeaderTemplates.CreateHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.113"));
-            grcWork.HeaderTemplate = HeaderTemplates.CreateHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.115"));
+            grcDate.HeaderTemplate = WindowHelper.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("context.107"));
+            grcDayType.HeaderTemplate = WindowHelper.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("context.109"));
+            grcLeave.HeaderTemplate = WindowHelper.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("context.111"));
+            grcSche.HeaderTemplate = WindowHelper.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("context.113"));
+            grcWork.HeaderTemplate = WindowHelper.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("context.115"));
             // Overtime headers are blue and shortfall headers red, matching the colour legend
             // below; keep that pairing when adding columns so the grid and legend agree.
             grcOverTime.HeaderTemplate = HeaderTemplates.CreateColoredHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.117"), Colors.Blue);
              grcDiffOverTime.HeaderTemplate = HeaderTemplates.CreateColoredHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.119"), Colors.Blue);
             grcShort.HeaderTemplate = HeaderTemplates.CreateColoredHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.121"), Colors.Red);
-            grcName.HeaderTemplate = HeaderTemplates.CreateHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.123"));
-            grcRemark.HeaderTemplate = HeaderTemplates.CreateHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.125"));
-            grcDesc.HeaderTemplate = HeaderTemplates.CreateHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.127"));
+            grcName.HeaderTemplate = WindowHelper.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("context.123"));
+            grcRemark.HeaderTemplate = WindowHelper.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("context.125"));
+            grcDesc.HeaderTemplate = WindowHelper.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("context.127"));
 
             // The total columns repeat the per-day colour scheme, so each total reads with the
             // same colour as its daily column.
-            grcTotWork.HeaderTemplate = HeaderTemplates.CreateHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.129"));
+            grcTotWork.HeaderTemplate = WindowHelper.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("context.129"));
             grcTotOT.HeaderTemplate = HeaderTemplates.CreateColoredHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.131"), Colors.Blue);
             grcTotDiffOT.HeaderTemplate = HeaderTemplates.CreateColoredHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.133"), Colors.Blue);
 
             // The summary columns follow the same colour rule: work and leave hours stay plain,
             // overtime is blue and shortfall is red.
-            grcSumWork.HeaderTemplate = HeaderTemplates.CreateHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.135"));
+            grcSumWork.HeaderTemplate = WindowHelper.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("context.135"));
             grcSumOT.HeaderTemplate = HeaderTemplates.CreateColoredHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.137"), Colors.Blue);
             grcSumDiffOT.HeaderTemplate = HeaderTemplates.CreateColoredHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.139"), Colors.Blue);
             grcSumShort.HeaderTemplate = HeaderTemplates.CreateColoredHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.141"), Colors.Red);
-            grcLeaveHour.HeaderTemplate = HeaderTemplates.CreateHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.143"));
+            grcLeaveHour.HeaderTemplate = WindowHelper.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("context.143"));
 
             tblDate.Text = AppLib.lib.clsFuncs.PopulateMultilangual("context.145");
             tblUser.Text = AppLib.lib.clsFuncs.PopulateMultilangual("Employee_Name");

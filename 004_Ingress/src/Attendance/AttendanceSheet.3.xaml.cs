@@ -31,29 +31,29 @@ namespace Ingress.Attendance {
 				itm1.Tag                            = "Filter_LastDays";
 				// Removing the handler before adding it guarantees exactly one subscription, even
 				// if this block runs against an item that already has one.
-				itm1.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
-				itm1.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
+				itm1.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(RadioButton_Click);
+				itm1.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(RadioButton_Click);
 				cboDate.Items.Add(itm1);
 
 				ComboBoxEditItem itm2 = new ComboBoxEditItem();
 				itm2.Content                        = AppLib.lib.clsFuncs.PopulateMultilangual("Filter_ThisWeek");
 				itm2.Tag                            = "Filter_ThisWeek";
-				itm2.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
-				itm2.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
+				itm2.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(RadioButton_Click);
+				itm2.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(RadioButton_Click);
 				cboDate.Items.Add(itm2);
 
 				ComboBoxEditItem itm3 = new ComboBoxEditItem();
 				itm3.Content                        = AppLib.lib.clsFuncs.PopulateMultilangual("Filter_ThisMonth");
 				itm3.Tag                            = "Filter_ThisMonth";
-				itm3.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
-				itm3.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
+				itm3.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(RadioButton_Click);
+				itm3.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(RadioButton_Click);
 				cboDate.Items.Add(itm3);
 
 				ComboBoxEditItem itm4 = new ComboBoxEditItem();
 				itm4.Content                        = AppLib.lib.clsFuncs.PopulateMultilangual("Filter_LastMonth");
 				itm4.Tag                            = "Filter_LastMonth";
-				itm4.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
-				itm4.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
+				itm4.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(RadioButton_Click);
+				itm4.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(RadioButton_Click);
 				cboDate.Items.Add(itm4);
 
 				// The payroll entry is always added, and is only disabled when no payroll date is
@@ -63,8 +63,8 @@ namespace Ingress.Attendance {
 					ComboBoxEditItem itm5           = new ComboBoxEditItem();
 					itm5.Content                    = AppLib.lib.clsFuncs.PopulateMultilangual("Filter_ThisPayroll");
 					itm5.Tag                        = "Filter_ThisPayroll";
-					itm5.PreviewMouseLeftButtonDown -= new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
-					itm5.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
+					itm5.PreviewMouseLeftButtonDown -= new MouseButtonEventHandler(RadioButton_Click);
+					itm5.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(RadioButton_Click);
 					cboDate.Items.Add(itm5);
 				}
 				else {
@@ -78,22 +78,22 @@ namespace Ingress.Attendance {
 				ComboBoxEditItem itm6               = new ComboBoxEditItem();
 				itm6.Content                        = AppLib.lib.clsFuncs.PopulateMultilangual("Report_Date");
 				itm6.Tag                            = "Report_Date";
-				itm6.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
-				itm6.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
+				itm6.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(RadioButton_Click);
+				itm6.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(RadioButton_Click);
 				cboDate.Items.Add(itm6);
 
 				ComboBoxEditItem itm7               = new ComboBoxEditItem();
 				itm7.Content                        = AppLib.lib.clsFuncs.PopulateMultilangual("Filter_ThisYear");
 				itm7.Tag                            = "Filter_ThisYear";
-				itm7.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
-				itm7.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
+				itm7.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(RadioButton_Click);
+				itm7.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(RadioButton_Click);
 				cboDate.Items.Add(itm7);
 
 				ComboBoxEditItem itm8               = new ComboBoxEditItem();
 				itm8.Content                        = AppLib.lib.clsFuncs.PopulateMultilangual("Filter_CustomDate");
 				itm8.Tag                            = "Filter_CustomDate";
-				itm8.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
-				itm8.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(lookUp_MouseLeftButtonDown);
+				itm8.PreviewMouseLeftButtonDown     -= new MouseButtonEventHandler(RadioButton_Click);
+				itm8.PreviewMouseLeftButtonDown     += new MouseButtonEventHandler(RadioButton_Click);
 				cboDate.Items.Add(itm8);
 				// Column headers are taken from application resources keyed by MainWindow names. A
 				// missing key leaves that header template null.

@@ -42,7 +42,7 @@ namespace Ingress.Attendance
                 using (var dTableUser = ConvertTableUserFromDataTableToClass_v2(dtAttn, ref dTimeStart, ref dTimeEnd))
                 {
                     Action updatePbDelegate = null;
-                    pbIsBusy(updatePbDelegate, 0);
+                    InitProgressBar(updatePbDelegate, 0);
 
                     chkTotal.IsEnabled = false;
                     barProgress.Visibility = System.Windows.Visibility.Visible;

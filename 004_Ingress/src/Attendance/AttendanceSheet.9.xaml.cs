@@ -58,11 +58,11 @@ namespace Ingress.Attendance
         {
             if (E9uHmODuMIN)
             {
-                TO2HF2j9yOp(false);
+                SetEditMode(false);
             }
             else
             {
-                TO2HF2j9yOp(true);
+                SetEditMode(true);
                 E9uHmODuMIN = true;
             }
 
@@ -76,11 +76,11 @@ namespace Ingress.Attendance
         {
             if (E9uHmODuMIN)
             {
-                TO2HF2j9yOp(false);
+                SetEditMode(false);
             }
             else
             {
-                TO2HF2j9yOp(true);
+                SetEditMode(true);
             }
 
             // If the server configuration has changed, the view is not reloaded.
@@ -92,13 +92,13 @@ namespace Ingress.Attendance
             {
                 ShowPanel(m_sDateSelection, false, false);
 
-                tsPHFCnHVJw();
+                EnabledController();
             }
             else
             {
                 ShowPanelDateRange("Date Range", m_dTimeStart, m_dTimeEnd, false, false);
 
-                tsPHFCnHVJw();
+                EnabledController();
             }
             
         }
@@ -117,13 +117,13 @@ namespace Ingress.Attendance
                 {
                     ShowPanel(m_sDateSelection, false, false);
 
-                    tsPHFCnHVJw();
+                    EnabledController();
                 }
                 else
                 {
                     ShowPanelDateRange("Date Range", m_dTimeStart, m_dTimeEnd, false, false);
 
-                    tsPHFCnHVJw();
+                    EnabledController();
                 }
             }
             catch (Exception ex)
@@ -244,7 +244,7 @@ namespace Ingress.Attendance
                 generate_sheet.Close();
 
                 Action updatePbDelegate = null;
-                pbIsBusy(updatePbDelegate, 0);
+                InitProgressBar(updatePbDelegate, 0);
                 // The total checkbox is disabled and the progress bar is shown before the
                 // background run starts.
                 chkTotal.IsEnabled = false;
@@ -285,7 +285,7 @@ namespace Ingress.Attendance
                 win_download_att.ShowDialog();
 
                 // The view is reloaded only when the download window reports that processing ran.
-                if (win_download_att.isAfterProcess) W19HFxwljZH();
+                if (win_download_att.isAfterProcess) ShowPanel(m_sDateSelection, false, false);
             }
             catch (Exception ex)
             {
@@ -300,13 +300,13 @@ namespace Ingress.Attendance
                 win_import = new winImportLeave();
                 // The handler is removed before it is added, so it is never attached twice to the
                 // same button.
-                win_import.btnImport.Click -= btnImport_Click;
-                win_import.btnImport.Click += btnImport_Click;
+                win_import.btnImport.Click -= AddClick;
+                win_import.btnImport.Click += AddClick;
                 win_import.ShowDialog();
             }
             catch (Exception ex)
             {
-                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "AttendanceSheet - btnImport_Click ", ex.Message, ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "AttendanceSheet - AddClick ", ex.Message, ex.ToString());
             }
         }
     }

@@ -266,7 +266,7 @@ namespace Ingress.Attendance
                         this.gridControl1.SetCellValue(luUHa6qimkB, "Remark_DL", string.Empty);
                         this.gridControl1.SetCellValue(luUHa6qimkB, "Absent", 0);
                     }
-                    OtherProcess(objAt, sche, luUHa6qimkB);
+                    SetLeaveAndMC(objAt, sche, luUHa6qimkB);
                     gridControl1.EndDataUpdate();
                 }
                 #endregion
