@@ -93,12 +93,12 @@ namespace Ingress.Attendance
 			try
 			{
 				int intYear = getDate( false );
-				if ( intMonth == 0 )
-					intMonth = CultureHelper.CurrentCalendar.GetMonth( DateTime.Now );
+				if ( currentMonth == 0 )
+					currentMonth = CultureHelper.CurrentCalendar.GetMonth( DateTime.Now );
 
-				dateFirstDay = new DateTime( intYear, intMonth, 1, CultureHelper.CurrentCalendar );
+				dateFirstDay = new DateTime( intYear, currentMonth, 1, CultureHelper.CurrentCalendar );
 				List<HolidayCalendar> lstHolidayCalendar = GetListHolidayCalendar();
-				int intNumDays = CultureHelper.CurrentCalendar.GetDaysInMonth( intYear, intMonth );
+				int intNumDays = CultureHelper.CurrentCalendar.GetDaysInMonth( intYear, currentMonth );
 				int intShiftday = clsFuncs.Roster_GetOrderFirstDayOfWeek( SystemSettings.FirstDayOfWeek, Convert.ToInt32( dateFirstDay.DayOfWeek ) );
 				tblMonth.Text = clsFuncs.GetMultilangualMonth( CultureHelper.CurrentCalendar.GetMonth( dateFirstDay ), SystemSettings.LanguageCode );
 				tblMonthValue.Text = DateTimeFormatInfo.CurrentInfo.GetMonthName( CultureHelper.CurrentCalendar.GetMonth( dateFirstDay ) );
@@ -112,7 +112,7 @@ namespace Ingress.Attendance
 				{
 					dr[ "day" + ( intPos ).ToString() ] = "";
 					dr[ "firstdaycorrection" ] = intDay;
-					dr[ "month" ] = intMonth;
+					dr[ "month" ] = currentMonth;
 					dr[ "Type" + ( intPos ) + "-" + (1).ToString() ] = ISystem.rs( 668751 ); // Previous Month
 				}
 
@@ -127,7 +127,7 @@ namespace Ingress.Attendance
 					DateTime dtTemp = dateFirstDay.AddDays( intCurrDay - 1 );
 					dr[ "day" + ( intShiftday + 1 ).ToString() ] = intCurrDay.ToString();
 					dr[ "firstdaycorrection" ] = intDay;
-					dr[ "month" ] = intMonth;
+					dr[ "month" ] = currentMonth;
 					if ( lstHolidayCalendar.Count > 0 )
 					{
 						// Each day has three holiday slots (id/Type suffixes 1 to 3). Any further
@@ -141,9 +141,9 @@ namespace Ingress.Attendance
 							if ( dtTemp >= item.StartDate && dtTemp <= item.EndDate )
 							{
 								dr[ "id" + ( intShiftday + 1 ).ToString() + "-" + ( intCount ).ToString() ] = item.id.ToString();
-								// The shown name is cut to one seventh of dblColWidth, so it fits
+								// The shown name is cut to one seventh of qGvHppI0TDs, so it fits
 								// one day column.
-								dr[ "Type" + ( intShiftday + 1 ).ToString() + "-" + ( intCount ).ToString() ] = clsFuncs.cutString( item.holidayname, ( int ) ( dblColWidth / 7 ) );
+								dr[ "Type" + ( intShiftday + 1 ).ToString() + "-" + ( intCount ).ToString() ] = clsFuncs.cutString( item.holidayname, ( int ) ( qGvHppI0TDs / 7 ) );
 								// Each tooltip line pairs the day number of this month with the
 								// month of the holiday's StartDate. For a holiday that began in
 								// the previous month, the two therefore come from different
@@ -181,7 +181,7 @@ namespace Ingress.Attendance
 					{
 						dr[ "day" + intPos.ToString() ] = "";
 						dr[ "firstdaycorrection" ] = intDay;
-						dr[ "month" ] = intMonth;
+						dr[ "month" ] = currentMonth;
 						dr[ "Type" + intPos.ToString() + "-" + ( 1 ).ToString() ] = ISystem.rs( 673071 ); // Next Month
 					}
 				}

@@ -112,8 +112,8 @@ namespace Ingress.Attendance
                   for (int b = 1; b <= iCountDayOfWeek; b++)
                   {
                      eachRow["Day" + b.ToString()] = "";
-                     eachRow["Year"] = XlwHpajv7DT;
-                     eachRow["Month"] = MrwHpmnVYqV;
+                     eachRow["Year"] = currentYear;
+                     eachRow["Month"] = currentMonth;
                      eachRow["Holiday" + b.ToString() + "_Name1"] = "DISABLED";
                   }
                }
@@ -130,8 +130,8 @@ namespace Ingress.Attendance
                   Qy9HNdY1fJ1 = dtmFirstDayOfMonth.AddDays(i - 1);
 
                   eachRow["Day" + (iCountDayOfWeek + 1).ToString()] = i.ToString();
-                  eachRow["Year"] = XlwHpajv7DT;
-                  eachRow["Month"] = MrwHpmnVYqV;
+                  eachRow["Year"] = currentYear;
+                  eachRow["Month"] = currentMonth;
 
                   if (lstHolidayCalendar.Count > 0)
                   {
@@ -178,8 +178,8 @@ namespace Ingress.Attendance
                   for (int b = 7; b > iCountDayOfWeek; b--)
                   {
                      eachRow["Day" + b.ToString()] = "";
-                     eachRow["Year"] = XlwHpajv7DT;
-                     eachRow["Month"] = MrwHpmnVYqV;
+                     eachRow["Year"] = currentYear;
+                     eachRow["Month"] = currentMonth;
                      eachRow["Holiday" + b.ToString() + "_Name1"] = "DISABLED";
                   }
                }
@@ -311,11 +311,11 @@ namespace Ingress.Attendance
             // previous-month navigation stops at January of last year. Because this is an
             // if/else-if pair, only one arrow can be disabled at once. Before the checks, both
             // arrows are re-enabled so that a limit reached earlier does not stay stuck.
-            if (MrwHpmnVYqV == 12 && XlwHpajv7DT == DateTime.Now.AddYears(2).Year)
+            if (currentMonth == 12 && currentYear == DateTime.Now.AddYears(2).Year)
             {
                imgNextMonth.IsEnabled = false;
             }
-            else if (MrwHpmnVYqV == 1 && XlwHpajv7DT == DateTime.Now.AddYears(-1).Year)
+            else if (currentMonth == 1 && currentYear == DateTime.Now.AddYears(-1).Year)
             {
                imgPreviousMonth.IsEnabled = false;
             }
@@ -428,7 +428,7 @@ namespace Ingress.Attendance
 
             // The year is stored only after a successful save, so ShowPanel redraws the year that
             // was just saved.
-            XlwHpajv7DT = iYear;
+            currentYear = iYear;
 
             ShowPanel(true);
 

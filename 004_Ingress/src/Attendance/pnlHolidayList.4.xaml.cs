@@ -74,19 +74,19 @@ namespace Ingress.Attendance
                             else
                             {
                                 List<HolidaySchedule> removeData = new List<HolidaySchedule>();
-                                for (int j = 0; j < LcJHp4AxFRa.Count; j++)
+                                for (int j = 0; j < lssHoliday.Count; j++)
                                 {
-                                    if (!(LcJHp4AxFRa[j].iYear == year &&
-                                         LcJHp4AxFRa[j].iMonthStart == clsCommon.ToInt(gridControl1.GetCellValue(rowHandle, "MonthStart")) &&
-                                         LcJHp4AxFRa[j].iDayStart == clsCommon.ToInt(gridControl1.GetCellValue(rowHandle, "DayStart")) &&
-                                         LcJHp4AxFRa[j].iMonthEnd == clsCommon.ToInt(gridControl1.GetCellValue(rowHandle, "MonthEnd"))) ||
-                                         !(LcJHp4AxFRa[j].iDayEnd == clsCommon.ToInt(gridControl1.GetCellValue(rowHandle, "DayEnd"))))
+                                    if (!(lssHoliday[j].iYear == year &&
+                                         lssHoliday[j].iMonthStart == clsCommon.ToInt(gridControl1.GetCellValue(rowHandle, "MonthStart")) &&
+                                         lssHoliday[j].iDayStart == clsCommon.ToInt(gridControl1.GetCellValue(rowHandle, "DayStart")) &&
+                                         lssHoliday[j].iMonthEnd == clsCommon.ToInt(gridControl1.GetCellValue(rowHandle, "MonthEnd"))) ||
+                                         !(lssHoliday[j].iDayEnd == clsCommon.ToInt(gridControl1.GetCellValue(rowHandle, "DayEnd"))))
                                     {
-                                        removeData.Add(LcJHp4AxFRa[j]);
+                                        removeData.Add(lssHoliday[j]);
                                     }
                                 }
 
-                                LcJHp4AxFRa = removeData;
+                                lssHoliday = removeData;
                             }
                         }
                     }
@@ -115,10 +115,10 @@ namespace Ingress.Attendance
             {
                 DataTable DataSourceTable = gridControl1.ItemsSource as DataTable;
                 int year = clsCommon.ToInt(cboYear.EditValue);
-                aUUHp078rQ5 = new winImportHoliday(DataSourceTable, year);
-                aUUHp078rQ5.btnImport.Click -= new RoutedEventHandler(ImportHoliday_Click);
-                aUUHp078rQ5.btnImport.Click += new RoutedEventHandler(ImportHoliday_Click);
-                aUUHp078rQ5.ShowDialog();
+                _winImportHoliday = new winImportHoliday(DataSourceTable, year);
+                _winImportHoliday.btnImport.Click -= new RoutedEventHandler(ImportHoliday_Click);
+                _winImportHoliday.btnImport.Click += new RoutedEventHandler(ImportHoliday_Click);
+                _winImportHoliday.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -161,28 +161,28 @@ namespace Ingress.Attendance
                 if (CheckTotalHolidayInImport())
                 {
                     //append holiday list from progress
-                    for (int i = 0; i < aUUHp078rQ5.grdHoliday.VisibleRowCount; i++)
+                    for (int i = 0; i < _winImportHoliday.grdHoliday.VisibleRowCount; i++)
                     {
                         //variable for pointing row index    
-                        int rowHandle = (int)aUUHp078rQ5.grdHoliday.GetRowHandleByVisibleIndex(i);       
+                        int rowHandle = (int)_winImportHoliday.grdHoliday.GetRowHandleByVisibleIndex(i);       
                         //Ensure that the row is not a group row           
-                        if (!aUUHp078rQ5.grdHoliday.IsGroupRowHandle(rowHandle))
+                        if (!_winImportHoliday.grdHoliday.IsGroupRowHandle(rowHandle))
                         {
-                            bool data = clsCommon.ToBoolean(aUUHp078rQ5.grdHoliday.GetCellValue(rowHandle, "Flag"));
+                            bool data = clsCommon.ToBoolean(_winImportHoliday.grdHoliday.GetCellValue(rowHandle, "Flag"));
                             if (data)
                             {
                                 IsExist = true;
                                 row = dtHolidayFromExcel.NewRow();
                                 row["Index"] = dtHolidayFromExcel.Rows.Count + 1;
-                                row["Calendar"] = clsCommon.ToInt(aUUHp078rQ5.grdHoliday.GetCellValue(rowHandle, "Calendar"));
+                                row["Calendar"] = clsCommon.ToInt(_winImportHoliday.grdHoliday.GetCellValue(rowHandle, "Calendar"));
                                 row["MonthStart"] = 0;
-                                row["DayStart"] = aUUHp078rQ5.grdHoliday.GetCellValue(rowHandle, "DayStart").ToString();
-                                row["MonthEnd"] = clsCommon.ToInt(aUUHp078rQ5.grdHoliday.GetCellValue(rowHandle, "MonthEnd"));
-                                row["DayEnd"] = clsCommon.ToInt(aUUHp078rQ5.grdHoliday.GetCellValue(rowHandle, "DayEnd"));
-                                row["Colors"] = clsCommon.ToInt(aUUHp078rQ5.grdHoliday.GetCellValue(rowHandle, "Colors"));
-                                row["Country"] = clsCommon.ToInt(aUUHp078rQ5.grdHoliday.GetCellValue(rowHandle, "Country"));
-                                row["Name"] = Convert.ToString(aUUHp078rQ5.grdHoliday.GetCellValue(rowHandle, "Name"));
-                                row["Flag"] = clsCommon.ToBoolean(aUUHp078rQ5.grdHoliday.GetCellValue(rowHandle, "Flag"));
+                                row["DayStart"] = _winImportHoliday.grdHoliday.GetCellValue(rowHandle, "DayStart").ToString();
+                                row["MonthEnd"] = clsCommon.ToInt(_winImportHoliday.grdHoliday.GetCellValue(rowHandle, "MonthEnd"));
+                                row["DayEnd"] = clsCommon.ToInt(_winImportHoliday.grdHoliday.GetCellValue(rowHandle, "DayEnd"));
+                                row["Colors"] = clsCommon.ToInt(_winImportHoliday.grdHoliday.GetCellValue(rowHandle, "Colors"));
+                                row["Country"] = clsCommon.ToInt(_winImportHoliday.grdHoliday.GetCellValue(rowHandle, "Country"));
+                                row["Name"] = Convert.ToString(_winImportHoliday.grdHoliday.GetCellValue(rowHandle, "Name"));
+                                row["Flag"] = clsCommon.ToBoolean(_winImportHoliday.grdHoliday.GetCellValue(rowHandle, "Flag"));
                                 dtHolidayFromExcel.Rows.Add(row);
                             }
                         }
@@ -218,7 +218,7 @@ namespace Ingress.Attendance
                             }
                         }
 
-                        aUUHp078rQ5.Close();
+                        _winImportHoliday.Close();
                     }
                     else
                     {
@@ -255,12 +255,12 @@ namespace Ingress.Attendance
                 imgPreviousMonth.IsEnabled = true;
                 imgNextMonth.IsEnabled = true;
 
-                if (MrwHpmnVYqV == 12 && clsCommon.ToInt(cboYear.EditValue) == DateTime.Now.AddYears(2).Year)
+                if (currentMonth == 12 && clsCommon.ToInt(cboYear.EditValue) == DateTime.Now.AddYears(2).Year)
                     imgNextMonth.IsEnabled = false;
-                else if (MrwHpmnVYqV == 1 && clsCommon.ToInt(cboYear.EditValue) == DateTime.Now.AddYears(-1).Year)
+                else if (currentMonth == 1 && clsCommon.ToInt(cboYear.EditValue) == DateTime.Now.AddYears(-1).Year)
                     imgPreviousMonth.IsEnabled = false;
 
-                XlwHpajv7DT = clsCommon.ToInt(cboYear.EditValue);
+                currentYear = clsCommon.ToInt(cboYear.EditValue);
             }
                        
             LoadHolidayList();

@@ -41,16 +41,16 @@ namespace Ingress.Attendance
                 string _strValue = tblMonthValue.Text;
                 int _intMonth = DateTime.ParseExact(_strValue, "MMMM", System.Globalization.CultureInfo.CurrentCulture).Month;
                 int _intCurrentYear = clsFuncs.GetCurrentYear_Globalization();
-                XlwHpajv7DT = clsCommon.ToInt(cboYear.EditValue);
+                currentYear = clsCommon.ToInt(cboYear.EditValue);
                 
-                if (XlwHpajv7DT == 0 || XlwHpajv7DT == _intCurrentYear - 1)
-                    XlwHpajv7DT = _intCurrentYear - 1;
-                else if (XlwHpajv7DT == _intCurrentYear)
-                    XlwHpajv7DT = _intCurrentYear;
-                else if (XlwHpajv7DT == _intCurrentYear + 1)
-                    XlwHpajv7DT = _intCurrentYear + 1;
-                else if (XlwHpajv7DT == _intCurrentYear + 2)
-                    XlwHpajv7DT = _intCurrentYear + 2;
+                if (currentYear == 0 || currentYear == _intCurrentYear - 1)
+                    currentYear = _intCurrentYear - 1;
+                else if (currentYear == _intCurrentYear)
+                    currentYear = _intCurrentYear;
+                else if (currentYear == _intCurrentYear + 1)
+                    currentYear = _intCurrentYear + 1;
+                else if (currentYear == _intCurrentYear + 2)
+                    currentYear = _intCurrentYear + 2;
                 
 
                 DateTime _dtmDate = new DateTime(_intCurrentYear, _intMonth, _intDay, 
@@ -85,11 +85,11 @@ namespace Ingress.Attendance
                         string _txtRowName = gridControl1.GetCellDisplayText(_intRowHandle, "rowName").ToString();
 
                         GULHpbLb5Fv = true;
-                        UQwHpBSv0BI = new Ingress.Access.UpdateHoliday(_txtRowName, _rowID, _intRecordsNumber, _intFirstDay,
+                        uHoliday = new Ingress.Access.UpdateHoliday(_txtRowName, _rowID, _intRecordsNumber, _intFirstDay,
                             _intLastDay, 46, _intRowHandle, gridControl1, 
                             "o@@m1D", 
-                            "olAD1W@@@X1D", vWhHpc1Gdw8, XlwHpajv7DT, GULHpbLb5Fv, IVrHpRgw98U, tkZHpQ1yNwn, LcJHp4AxFRa);
-                        UQwHpBSv0BI.ShowDialog();
+                            "olAD1W@@@X1D", vWhHpc1Gdw8, currentYear, GULHpbLb5Fv, IVrHpRgw98U, tkZHpQ1yNwn, lssHoliday);
+                        uHoliday.ShowDialog();
                         RefreshHolidayList();
                     }
                 }
@@ -108,7 +108,7 @@ namespace Ingress.Attendance
                             Ingress.Access.UpdateHoliday wHpVk = new Ingress.Access.UpdateHoliday(string.Empty,
                                 _intMonth, _intDay, _intMonth, _intDay, 46, 0, gridControl1,
                                 "olAD1W@@@X1D",
-                                "olAD1W@@@X1D", vWhHpc1Gdw8, XlwHpajv7DT, GULHpbLb5Fv, IVrHpRgw98U, tkZHpQ1yNwn, LcJHp4AxFRa);
+                                "olAD1W@@@X1D", vWhHpc1Gdw8, currentYear, GULHpbLb5Fv, IVrHpRgw98U, tkZHpQ1yNwn, lssHoliday);
                             wHpVk.ShowDialog();
                             RefreshHolidayList();
                         }
@@ -162,8 +162,8 @@ namespace Ingress.Attendance
                 int intFirstDay = clsCommon.ToInt(gridControl1.GetCellValue(_intHandle, "firstDay").ToString());
                 int intLastDay = clsCommon.ToInt(gridControl1.GetCellValue(_intHandle, "lastDay").ToString());
 
-                kELHpGdCgY9 = new winHolidaySche(txtRowName, XlwHpajv7DT, intRowID, intRecordsNumber, intFirstDay, intLastDay);
-                kELHpGdCgY9.ShowDialog();
+                _hoi = new winHolidaySche(txtRowName, currentYear, intRowID, intRecordsNumber, intFirstDay, intLastDay);
+                _hoi.ShowDialog();
 
             }
             catch (Exception exc)
@@ -182,11 +182,11 @@ namespace Ingress.Attendance
 
             try
             {
-                CfGHp196gbr = new winImportHolidayList(clsCommon.ToInt(cboYear.EditValue));
+                _winImportHolidayList = new winImportHolidayList(clsCommon.ToInt(cboYear.EditValue));
 
-                CfGHp196gbr.btnImport.Click += new RoutedEventHandler(btnImportHoliday_Click);
+                _winImportHolidayList.btnImport.Click += new RoutedEventHandler(btnImportHoliday_Click);
 
-                if ((bool)CfGHp196gbr.ShowDialog())
+                if ((bool)_winImportHolidayList.ShowDialog())
                 {
                 }
             }
@@ -194,7 +194,7 @@ namespace Ingress.Attendance
             {
             }
 
-            CfGHp196gbr.Close();
+            _winImportHolidayList.Close();
 
             Cursor = Cursors.Arrow;
         }
@@ -236,14 +236,14 @@ namespace Ingress.Attendance
 
                 if (CheckTotalHolidayInImportFromFile())
                 {
-                    for (int i = 0; i < CfGHp196gbr.gridControl1.VisibleRowCount; i++)
+                    for (int i = 0; i < _winImportHolidayList.gridControl1.VisibleRowCount; i++)
                     {
-                        int p = CfGHp196gbr.gridControl1.GetRowHandleByVisibleIndex(i);
+                        int p = _winImportHolidayList.gridControl1.GetRowHandleByVisibleIndex(i);
 
                         //If row is not group row
-                        if (!CfGHp196gbr.gridControl1.IsGroupRowHandle(p))
+                        if (!_winImportHolidayList.gridControl1.IsGroupRowHandle(p))
                         {
-                            _intRowYear = clsCommon.ToInt(CfGHp196gbr.gridControl1.GetCellValue(p, "YearFrom"));
+                            _intRowYear = clsCommon.ToInt(_winImportHolidayList.gridControl1.GetCellValue(p, "YearFrom"));
 
                             if (_intRowYear == _yearFrom)
                             {
@@ -252,20 +252,20 @@ namespace Ingress.Attendance
                                 nRow = dt.NewRow();
                                 nRow["importRowID"] = dt.Rows.Count + 1;
                                 nRow["yearFrom"] = clsCommon.ToInt(
-                                    CfGHp196gbr.gridControl1.GetCellValue(p, "year"));
+                                    _winImportHolidayList.gridControl1.GetCellValue(p, "year"));
                                 nRow["yearTo"] = 0;
-                                nRow["holidayName"] = CfGHp196gbr.gridControl1.GetCellValue(p, "rowName").ToString();
+                                nRow["holidayName"] = _winImportHolidayList.gridControl1.GetCellValue(p, "rowName").ToString();
                                 nRow["firstDayMonth"] = clsCommon.ToInt(
-                                    CfGHp196gbr.gridControl1.GetCellValue(p, "firstDayMonth"));
+                                    _winImportHolidayList.gridControl1.GetCellValue(p, "firstDayMonth"));
                                 nRow["firstDayDay"] = clsCommon.ToInt(
-                                    CfGHp196gbr.gridControl1.GetCellValue(p, "firstDayDay"));
+                                    _winImportHolidayList.gridControl1.GetCellValue(p, "firstDayDay"));
                                 nRow["lastDayMonth"] = clsCommon.ToInt(
-                                    CfGHp196gbr.gridControl1.GetCellValue(p, "lastDayMonth"));
+                                    _winImportHolidayList.gridControl1.GetCellValue(p, "lastDayMonth"));
                                 nRow["lastDayDay"] = clsCommon.ToInt(
-                                    CfGHp196gbr.gridControl1.GetCellValue(p, "lastDayDay"));
+                                    _winImportHolidayList.gridControl1.GetCellValue(p, "lastDayDay"));
                                 nRow["induplicated"] = "";
                                 nRow["selected"] = clsCommon.ToBoolean(
-                                    CfGHp196gbr.gridControl1.GetCellValue(p, "selected"));
+                                    _winImportHolidayList.gridControl1.GetCellValue(p, "selected"));
 
                                 dt.Rows.Add(nRow);
                             }
@@ -303,7 +303,7 @@ namespace Ingress.Attendance
                             }
                         }
 
-                        CfGHp196gbr.Close();
+                        _winImportHolidayList.Close();
                     }
                     else
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(
@@ -327,7 +327,7 @@ namespace Ingress.Attendance
             }
             catch (Exception exc)
             {
-                CfGHp196gbr.Close();
+                _winImportHolidayList.Close();
                 clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName,
                     "IVAD%m=JN%WXW==!@s=@H", "ç#çªÂÍÕX¦¬Å¬Ê#ËÏûÚÚs¾¿¬Ïø¿·¨žÇÖÏ»Í÷ÃÂøUÆ«¥&Ïòú§ýi½ÎïÑÎúÌùª.ÏÜÙÈ óì^8/",
                     exc.ToString());
@@ -372,7 +372,7 @@ namespace Ingress.Attendance
         {
             Cursor = Cursors.Wait;
             
-            if(ChangeMonth(MrwHpmnVYqV + 1))
+            if(ChangeMonth(currentMonth + 1))
             {
                 RefreshHolidayList();
             }
@@ -384,7 +384,7 @@ namespace Ingress.Attendance
         {
             Cursor = Cursors.Wait;
 
-            ChangeMonth(MrwHpmnVYqV - 1);
+            ChangeMonth(currentMonth - 1);
 
             RefreshHolidayList();
 

@@ -50,7 +50,7 @@ namespace Ingress.Attendance
                 // Only the first row of the result is read. If the account has no settings row,
                 // every editor keeps whatever it showed before, including values from a previously
                 // loaded pay class; only the masks are reset.
-                using (var dt = clsSQL.Schedule_GetScheduleSettings(AccountID.ToString()))
+                using (var dt = clsSQL.Schedule_GetScheduleSettings(rU81vkoGOg7.ToString()))
                 {
                     if (dt.Rows.Count > 0)
                     {
@@ -232,7 +232,7 @@ namespace Ingress.Attendance
         }
         /// <summary>
         /// Rebuilds the staff list for the current account. Each row starts unchecked, and
-        /// AccountID is stamped on each row so that later saves know the owning class.
+        /// rU81vkoGOg7 is stamped on each row so that later saves know the owning class.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LoadPayClassUsers()
@@ -248,7 +248,7 @@ namespace Ingress.Attendance
                 DataRow NewRow;
                 
 
-                using (var dt = AppLib.Data.Function.PayClass_GetUser(AccountID.ToString()))
+                using (var dt = AppLib.Data.Function.PayClass_GetUser(rU81vkoGOg7.ToString()))
                 {
                     if (dt != null)
                     {
@@ -266,7 +266,7 @@ namespace Ingress.Attendance
                                 NewRow[Menu.Employee.SubgroupName] = r["SubgroupName"].ToString();
                                 NewRow[Menu.User.Col_2] = clsCommon.ToInt(r["DepartmentID"]);
 
-                                NewRow[Menu.Menu_Setting.AccountID] = AccountID;
+                                NewRow[Menu.Menu_Setting.rU81vkoGOg7] = rU81vkoGOg7;
                                 NewRow["Payon"] = 0;
                                 _dtPayClass.Rows.Add(NewRow);
                             }
