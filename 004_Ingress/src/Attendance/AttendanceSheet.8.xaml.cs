@@ -80,7 +80,7 @@ namespace Ingress.Attendance
             try{
                 // With no logged-in user on the web attendance build, the setting is stored under
                 // user 1 so that a valid record is still updated.
-                int       id        = SystemSettings.SystemUserID == 0 && SoftwareType == TypeOfSoftware.WebAttn ? 1 : SystemSettings.SystemUserID;
+                int       id        = SystemSettings.SystemUserID == 0 && SystemSettings.SoftwareType == TypeOfSoftware.WebAttn ? 1 : SystemSettings.SystemUserID;
                 whereList.Add("City");
                 if(m_sDateSelection == "Custom"){
                     // The saved value is pipe-star separated: selected index, then for a custom

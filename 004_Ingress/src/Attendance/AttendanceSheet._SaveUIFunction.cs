@@ -117,7 +117,7 @@ namespace Ingress.Attendance
                 // With MySQL on a PC whose decimal separator is a comma, decimal points are
                 // swapped for commas so numeric strings match the local format. Time-format fields
                 // such as "08:30" are unaffected.
-                if (SystemSettings.Database == DatabaseType.MySQL && CulturePC.NumberFormat.NumberDecimalSeparator == ",")
+                if (SystemSettings.Database == DatabaseType.MySQL && SystemSettings.CulturePC.NumberFormat.NumberDecimalSeparator == ",")
                 {
                     att_total = att_total.Replace('.', ',');
                     late_in = late_in.Replace('.', ',');

@@ -57,8 +57,8 @@ namespace Ingress.Attendance
                 {
                     // The separator fixes apply only to MySQL, and only when the local culture
                     // uses the compared separator. Other databases keep their values as returned.
-                    if (SystemSettings.Database == DatabaseType.MySQL && CulturePC.NumberFormat.NumberDecimalSeparator == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0A7E)) isCheckingDecimal = true;
-                    if (SystemSettings.Database == DatabaseType.MySQL && CulturePC.DateTimeFormat.TimeSeparator == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0A84)) isCheckingTime = true;
+                    if (SystemSettings.Database == DatabaseType.MySQL && SystemSettings.CulturePC.NumberFormat.NumberDecimalSeparator == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0A7E)) isCheckingDecimal = true;
+                    if (SystemSettings.Database == DatabaseType.MySQL && SystemSettings.CulturePC.DateTimeFormat.TimeSeparator == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(0x1F0A84)) isCheckingTime = true;
 
                     if (isCheckingDecimal)
                     {

@@ -227,7 +227,7 @@ namespace Ingress.Attendance
                 }
                 else
                 {
-                    if (SoftwareType == TypeOfSoftware.Hub)
+                    if (SystemSettings.SoftwareType == TypeOfSoftware.Hub)
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(SystemSettings.SoftwareName, "Content_5").Replace("iEMSnap", "HUB"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                     else
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(SystemSettings.SoftwareName, "Content_5"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);

@@ -47,7 +47,7 @@ namespace Ingress.Attendance
 
                 // MaxOT is written with a dot decimal whatever the PC culture, so "1,50" becomes
                 // "1.50" before it is compared and saved.
-                if (CulturePC.NumberFormat.NumberDecimalSeparator == ",")
+                if (SystemSettings.CulturePC.NumberFormat.NumberDecimalSeparator == ",")
                     sMaxOT = sMaxOT.Replace(",", ".");
 
                 string chkConditionDoubleTime = (chkDoubleTime.IsChecked == true) ? "1" : "0";

@@ -60,7 +60,7 @@ namespace Ingress.Attendance
             try
             {
                 List<StringBuilder> sbQueryDone;
-                CheckBootStrapper.Initialize();
+                clsUICommon.Initialize();
                 // Devices are processed in parallel only when the concurrency setting allows more
                 // than one SDK connection and the database is not Access. Otherwise they are
                 // processed one by one.
@@ -271,15 +271,15 @@ namespace Ingress.Attendance
                     // the click is about to produce.
                     if (checkBox.IsChecked == true)
                     {
-                        CheckBootStrapper.SelectAllChildItem(item, false);
+                        clsUICommon.SelectAllChildItem(item, false);
                         // After the children change, the parent's check state is recomputed.
-                        CheckBootStrapper.SelectParentCheck(item);
+                        clsUICommon.SelectParentCheck(item);
                     }
 
                     else
                     {
-                        CheckBootStrapper.SelectAllChildItem(item, true);
-                        CheckBootStrapper.SelectParentCheck(item);
+                        clsUICommon.SelectAllChildItem(item, true);
+                        clsUICommon.SelectParentCheck(item);
                     }
                 }
             }
@@ -325,7 +325,7 @@ namespace Ingress.Attendance
             {
                 // The search walks up from the sender to its enclosing TreeViewItem. If none is
                 // found, the key press is left unhandled.
-                TreeViewItem treeViewItem = CheckBootStrapper.VisualUpwardSearch((DependencyObject)sender);
+                TreeViewItem treeViewItem = clsUICommon.VisualUpwardSearch((DependencyObject)sender);
 
                 if (treeViewItem != null)
                 {
@@ -361,7 +361,7 @@ namespace Ingress.Attendance
         {
             try
             {
-                CheckBootStrapper.Filter(DeviceTreeView, txtSearch.Text);
+                clsUICommon.Filter(DeviceTreeView, txtSearch.Text);
             }
             catch { }
         }
@@ -385,7 +385,7 @@ namespace Ingress.Attendance
                 try
                 {
                     prgBar.Value = 0.0;
-                    CheckBootStrapper.ResetProgressBar(prgBar);
+                    clsUICommon.ResetProgressBar(prgBar);
                     prgBar.Visibility = Visibility.Visible;
                     DoEvents();
                 }

@@ -67,7 +67,7 @@ namespace Ingress.Attendance
                 var treeViewStyle = FindResource("TreeViewItemStyle") as Style;
                 DeviceTreeView.Items.Clear();
                 var rootNode = new TreeViewItem();
-                rootNode.Header = clsUICommon.CreateCheckBox("rootNode", all, true, RootCheckBox_Click);
+                rootNode.Header = clsUICommon.CreateCheckBox("rootNode", all, true, TreeViewItem_KeyDown);
                 // The root tag uses the same layout as the group and device tags. Its divider is
                 // DividerDevice, so a click on the root takes the branch that rescans the whole
                 // tree.
@@ -167,13 +167,13 @@ namespace Ingress.Attendance
             if (dRowDevice[Constants.SerialNumberField].ToString() == "000000000000")
             {
                 if (dRowDevice[Constants.FaceField].ToString() != "1" && dRowDevice[Constants.IsPalmField].ToString() != Constant.FingerPrint)
-                    childNode.Header = clsUICommon.CreateCheckBox("scanEventLog(tblKIOSK)", dRowDevice[Constant.FieldDeviceName].ToString(), true, isRoot, RootCheckBox_Click);
+                    childNode.Header = clsUICommon.CreateCheckBox("scanEventLog(tblKIOSK)", dRowDevice[Constant.FieldDeviceName].ToString(), true, isRoot, TreeViewItem_KeyDown);
                 else
-                    childNode.Header = clsUICommon.CreateCheckBox("scanEventLog(tblKIOSK)", dRowDevice[Constant.FieldDeviceName].ToString(), true, false, RootCheckBox_Click);
+                    childNode.Header = clsUICommon.CreateCheckBox("scanEventLog(tblKIOSK)", dRowDevice[Constant.FieldDeviceName].ToString(), true, false, TreeViewItem_KeyDown);
             }
             else
             {
-                if (SoftwareType == TypeOfSoftware.Ingressus)
+                if (SystemSettings.SoftwareType == TypeOfSoftware.Ingressus)
                 {
                     // Device types 2, 5, 6, 7, 8 and 9 get their check box built with both flags
                     // false; type 10 joins that group only for Ingressus, so the other software
@@ -186,15 +186,15 @@ namespace Ingress.Attendance
                         || clsCommon.ToInt(dRowDevice[Constants.DeviceTypeField]) == 8
                         || clsCommon.ToInt(dRowDevice[Constants.DeviceTypeField]) == 10)
                     {
-                        childNode.Header = clsUICommon.CreateCheckBox("cbDevice", dRowDevice[Constant.FieldDeviceName].ToString(), false, false, RootCheckBox_Click);
+                        childNode.Header = clsUICommon.CreateCheckBox("cbDevice", dRowDevice[Constant.FieldDeviceName].ToString(), false, false, TreeViewItem_KeyDown);
                     }
                     else
                     {
                         //Fingerprint type only
                         if (dRowDevice[Constants.FaceField].ToString() == "1")
-                            childNode.Header = clsUICommon.CreateCheckBox("cbDevice", dRowDevice[Constant.FieldDeviceName].ToString(), true, false, RootCheckBox_Click);
+                            childNode.Header = clsUICommon.CreateCheckBox("cbDevice", dRowDevice[Constant.FieldDeviceName].ToString(), true, false, TreeViewItem_KeyDown);
                         else
-                            childNode.Header = clsUICommon.CreateCheckBox("cbDevice", dRowDevice[Constant.FieldDeviceName].ToString(), true, isRoot, RootCheckBox_Click);
+                            childNode.Header = clsUICommon.CreateCheckBox("cbDevice", dRowDevice[Constant.FieldDeviceName].ToString(), true, isRoot, TreeViewItem_KeyDown);
                     }
                 }
                 else
@@ -206,15 +206,15 @@ namespace Ingress.Attendance
                         || clsCommon.ToInt(dRowDevice[Constants.DeviceTypeField]) == 9
                         || clsCommon.ToInt(dRowDevice[Constants.DeviceTypeField]) == 8)
                     {
-                        childNode.Header = clsUICommon.CreateCheckBox("cbDevice", dRowDevice[Constant.FieldDeviceName].ToString(), false, false, RootCheckBox_Click);
+                        childNode.Header = clsUICommon.CreateCheckBox("cbDevice", dRowDevice[Constant.FieldDeviceName].ToString(), false, false, TreeViewItem_KeyDown);
                     }
                     else
                     {
                         //Fingerprint type only
                         if (dRowDevice[Constants.FaceField].ToString() == "1" || dRowDevice[Constants.IsPalmField].ToString() == Constant.FingerPrint)
-                            childNode.Header = clsUICommon.CreateCheckBox("cbDevice", dRowDevice[Constant.FieldDeviceName].ToString(), true, false, RootCheckBox_Click);
+                            childNode.Header = clsUICommon.CreateCheckBox("cbDevice", dRowDevice[Constant.FieldDeviceName].ToString(), true, false, TreeViewItem_KeyDown);
                         else
-                            childNode.Header = clsUICommon.CreateCheckBox("cbDevice", dRowDevice[Constant.FieldDeviceName].ToString(), true, isRoot, RootCheckBox_Click);
+                            childNode.Header = clsUICommon.CreateCheckBox("cbDevice", dRowDevice[Constant.FieldDeviceName].ToString(), true, isRoot, TreeViewItem_KeyDown);
                     }
                 }
             }
