@@ -318,7 +318,7 @@ namespace Ingress.Attendance
                             // from EndDate, as returned for the selected period, through the end
                             // of the edited date. The dates are compared as text in yyyy-MM-dd
                             // form.
-                            string filterCondition = "cDate >= '" + EndDate.ToString("yyyy-MM-dd") + " 00:00:00' AND cDate <= '" + cDate.ToString("yyyy-MM-dd") + " 23:59:59' AND userid = '" + userid + "' AND attsheet_holiday = '" + Language.gstrNormal + "'";
+                            string filterCondition = "cDate >= '" + EndDate.ToString("yyyy-MM-dd") + " 00:00:00' AND cDate <= '" + cDate.ToString("yyyy-MM-dd") + " 23:59:59' AND userid = '" + userid + "' AND attsheet_holiday = '" + global::Language.gstrNormal + "'";
                             DataRow[] matchedRows = ItemsSource.Select(filterCondition);
                             SetBonusOTHour(objRoster, ItemsSource, matchedRows, cDate, StartDate, EndDate, userid);
                         }
@@ -479,7 +479,7 @@ namespace Ingress.Attendance
                         if (objRoster.OT_Only_After_If != 0 && objRoster.OT_Only_After != 0)
                         {
                             AttendanceAlgorithm.GetNextAndLastPaymentDate(IngressLib.SystemSettings.PayrollDate, cDate, clsFuncs.ReturnCurrentSelectionDate(objRoster.OT_Only_After_If), firstDayOfWeek, ref StartDate, ref EndDate);
-                            string filterCondition = "cDate >= '" + EndDate.ToString("yyyy-MM-dd") + " 00:00:00' AND cDate <= '" + cDate.ToString("yyyy-MM-dd") + " 23:59:59' AND userid = '" + userid + "' AND attsheet_holiday = '" + Language.gstrNormal + "'";
+                            string filterCondition = "cDate >= '" + EndDate.ToString("yyyy-MM-dd") + " 00:00:00' AND cDate <= '" + cDate.ToString("yyyy-MM-dd") + " 23:59:59' AND userid = '" + userid + "' AND attsheet_holiday = '" + global::Language.gstrNormal + "'";
                             DataRow[] matchedRows = ItemsSource.Select(filterCondition);
                             SetBonusOTHour(objRoster, ItemsSource, matchedRows, cDate, StartDate, EndDate, userid);
                         }

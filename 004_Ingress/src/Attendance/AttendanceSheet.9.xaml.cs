@@ -27,7 +27,7 @@ namespace Ingress.Attendance
     /// <summary>
     /// Interaction logic for AttendanceSheet.xaml
     /// </summary>
-    public partial class AttendanceSheet : UserControl
+    public partial class AttendanceSheet : System.Windows.Controls.UserControl
     {
         /// <summary>
         /// Under German and Kurdish, smaller fonts are set on some labels, and Kurdish also shrinks
@@ -36,12 +36,12 @@ namespace Ingress.Attendance
         private void ca5HFsBlYmI()
         {
             #region Language
-            if (AppLib.IngressLib.SystemSettings.LanguageCode == AppLib.clsLanguage.LNG_GERMAN)
+            if (AppLib.IngressLib.SystemSettings.LanguageCode == AppLib.lib.clsLanguage.LNG_GERMAN)
             {
                 tblDiffOT.FontSize = 11;
             }
 
-            if (AppLib.IngressLib.SystemSettings.LanguageCode == AppLib.clsLanguage.LNG_KURDISH)
+            if (AppLib.IngressLib.SystemSettings.LanguageCode == AppLib.lib.clsLanguage.LNG_KURDISH)
             {
                 tblOvertime.FontSize = 11;
                 tblDiffOT.FontSize = 11;

@@ -1264,7 +1264,7 @@ namespace Ingress.Attendance
                     checksum = foundRow1[i]["checksum"].ToString() == "" ? AttendanceAlgorithm.AuditData_GetCheckSum(clsCommon.ToDateTime(sIssueTime), sUserID, sDeviceSerial, "AuditData_Insert") : foundRow1[i]["checksum"].ToString();
 
                     query.Append(clsSQL.AuditData_CreateQuery(sDeviceSerial, sUserID, sCheckType, sIssueTime, sVerifyType, sWorkCode, sDateTimeStart, checksum, "AuditData_Insert"));
-                    query1.Append(clsSQL.TransactionLog_Device(sDeviceSerial, sUserID, clsCommon.ToInt(sCheckType), sIssueTime, clsCommon.ToInt(sVerifyType), clsCommon.ToInt(sWorkCode), sDateTimeStart, iTransactionMode: 0));
+                    query1.Append(clsSQL.TransactionLog_Device(sDeviceSerial, sUserID, clsCommon.ToInt(sCheckType), sIssueTime, clsCommon.ToInt(sVerifyType), clsCommon.ToInt(sWorkCode), sDateTimeStart, Updated: 0));
 
                     num++;
                     if (num == 2000)
@@ -1780,7 +1780,7 @@ namespace Ingress.Attendance
                         }
                         else
                         {
-                            sData += Encoding.UTF8.GetString(bData, 0, iDataRead).TrimEnd('\0').TrimStart('\0');
+                            sData += System.Text.Encoding.UTF8.GetString(bData, 0, iDataRead).TrimEnd('\0').TrimStart('\0');
                             bData = new Byte[iDataSize];
 
                             if (isFirstLineOnly)
@@ -1817,7 +1817,7 @@ namespace Ingress.Attendance
                         }
                         else
                         {
-                            sData += Encoding.UTF8.GetString(bData, 0, iDataRead).TrimEnd('\0').TrimStart('\0');
+                            sData += System.Text.Encoding.UTF8.GetString(bData, 0, iDataRead).TrimEnd('\0').TrimStart('\0');
                             bData = new Byte[iDataSize];
 
                             if (isFirstLineOnly)

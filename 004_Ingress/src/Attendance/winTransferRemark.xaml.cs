@@ -179,13 +179,13 @@ namespace Ingress.Attendance
 
                             // Code and name are saved as two separate updates. Each success writes
                             // its own audit entry, so one edited row can produce two entries.
-                            bool updateCode = clsSQL.Remark_UpdateSingleRecord(deviceId, "ECode", newCode, out mesg);
+                            bool updateCode = clsSQL.Remark_UpdateSingleRecord(deviceId, "ECode", newCode, ref mesg);
                             if (updateCode) 
                             {
                                 auditInfo = "Update Remark " + newName + " [Remark code=" + newCode + "]";
                                 clsFuncs.WriteClientAttendanceLog("Update Remark", auditInfo, "LYT-170 (Remark Maintenance)", "sAdminID", mesg, newCode);
                             }
-                            bool updateName = clsSQL.Remark_UpdateSingleRecord(deviceId, "CName", newName, out mesg);
+                            bool updateName = clsSQL.Remark_UpdateSingleRecord(deviceId, "CName", newName, ref mesg);
                             if (updateName)
                             {
                                 auditInfo = "Update Remark " + newName + " [Remark code=" + newCode + "]";
@@ -436,7 +436,7 @@ namespace Ingress.Attendance
                             {
                                 string s = string.Empty;
                                 //update Remark ID to local
-                                clsSQL.Remark_UpdateSingleRecord(dtRemarkUpload.Rows[i]["remarkid"].ToString(), "deviceworkcodeid", admsAttWorkCode.id, out s);
+                                clsSQL.Remark_UpdateSingleRecord(dtRemarkUpload.Rows[i]["remarkid"].ToString(), "deviceworkcodeid", admsAttWorkCode.id, ref s);
                             }
                         }
 
