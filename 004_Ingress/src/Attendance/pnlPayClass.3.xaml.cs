@@ -248,7 +248,7 @@ namespace Ingress.Attendance
                 DataRow NewRow;
                 
 
-                using (var dt = AppLib.Data.Function.PayClass_GetUser(rU81vkoGOg7.ToString()))
+                using (var dt = AppLib.lib.clsSQL.PayClass_GetUser(rU81vkoGOg7.ToString()))
                 {
                     if (dt != null)
                     {
