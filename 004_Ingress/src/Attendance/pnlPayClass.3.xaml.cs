@@ -140,24 +140,24 @@ namespace Ingress.Attendance
                         if (dt.Rows[0]["AutoDeduction"].ToString() == "1")
                         {
                             chkAutoDeduction.IsChecked = true;
-                            LoadAutoDeductionControlSetting(true);
+                            SetOvertimeStartPoint(true);
                         }
                         else
                         {
                             chkAutoDeduction.IsChecked = false;
-                            LoadAutoDeductionControlSetting(false);
+                            SetOvertimeStartPoint(false);
                         }
 
 
                         if (dt.Rows[0]["AutoAddition"].ToString() == "1")
                         {
                             chkAutoAddition.IsChecked = true;
-                            LoadAutoAdditionControlSetting(true);
+                            SetAutoAddTime(true);
                         }
                         else
                         {
                             chkAutoAddition.IsChecked = false;
-                            LoadAutoAdditionControlSetting(false);
+                            SetAutoAddTime(false);
                         }
 
                         string DedOTHour = dt.Rows[0]["DeductBreakFromOT"].ToString();

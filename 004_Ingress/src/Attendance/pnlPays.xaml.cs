@@ -396,7 +396,7 @@ namespace Ingress.Attendance
             tableView2 = new DevExpress.Xpf.Grid.TableView { Name = "tableView2" };
 
             gridControl2 = new DevExpress.Xpf.Grid.GridControl { Name = "gridControl2" };
-            gridControl2.CustomColumnDisplayText += new DevExpress.Xpf.Grid.CustomColumnDisplayTextEventHandler(gridControl2_CustomColumnDisplayText);
+            gridControl2.CustomColumnDisplayText += new DevExpress.Xpf.Grid.CustomColumnDisplayTextEventHandler(gridControl2_CustomDisplayText);
             gridControl2.CustomColumnSort += new DevExpress.Xpf.Grid.CustomColumnSortEventHandler(gridControl2_CustomColumnSort);
             gridControl2.Columns.Add(Select);
             gridControl2.Columns.Add(grcNo1);
@@ -441,7 +441,7 @@ namespace Ingress.Attendance
             dXTabControl1.Items.Add(dXTabItem5);
             dXTabControl1.Items.Add(dXTabItem6);
             dXTabControl1.Items.Add(dXTabItem7);
-            dXTabControl1.SelectionChanged += new DevExpress.Xpf.Core.TabControlSelectionChangedEventHandler(dXTabControl1_SelectionChanged);
+            dXTabControl1.SelectionChanged += new DevExpress.Xpf.Core.TabControlSelectionChangedEventHandler(ReportsSelectionChanged);
 
             grid2 = new System.Windows.Controls.Grid { Name = "grid2" };
             grid2.Children.Add(dXTabControl1);
