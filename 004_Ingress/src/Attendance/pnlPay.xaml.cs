@@ -231,11 +231,11 @@ namespace Ingress.Attendance
                 // entry.
                 clsFuncs.Update_ScheduleInformation(txtDesc.Text.Trim(), sDesc_old, "remarks", rU81vkoGOg7, OMU1vCjcwhs, Convert.ToString(AuditType.UPDATE));
             }
-            ProgressCounter_Settings objSchSetProgress = null;
+            DoThreadDelegate1 objSchSetProgress = null;
 
             // Five save steps each advance the bar by one, which is why the maximum is 5.
             barProgress.Maximum = 5;
-            ShowProgressBar_Settings(objSchSetProgress, 0);
+            UpdateProgress(objSchSetProgress, 0);
             barProgress.Visibility = Visibility.Visible;
             // The settings row is read using the current ID, which reflects a successful ID change
             // above; the save steps below index Rows[0], so an empty result is caught and logged
@@ -243,10 +243,10 @@ namespace Ingress.Attendance
             using (DataTable dttModu = clsSQL.Schedule_GetScheduleSettings(rU81vkoGOg7.ToString()))
             {
                 SaveData_GeneralTab(objSchSetProgress, dttModu);
-                SaveData_RoundTab(objSchSetProgress, dttModu);
-                SaveData_AutoDeductAddTab(objSchSetProgress, dttModu);
-                SaveData_DoublePayTab(objSchSetProgress, dttModu);
-                SaveData_Department(objSchSetProgress);
+                SaveRoundSettings(objSchSetProgress, dttModu);
+                SaveExceedandDeductSettings(objSchSetProgress, dttModu);
+                Schedule_RecordUpdate(objSchSetProgress, dttModu);
+                updateUserPayClass(objSchSetProgress);
             }
             barProgress.Visibility = Visibility.Hidden;
             #region "Switch edit/non-edit"
@@ -335,7 +335,7 @@ namespace Ingress.Attendance
         /// it in a single call. Empty inputs fall back to defaults, for example a blank max work
         /// becomes "12:00" and a blank double punch becomes "0".
         /// </summary>
-        void SaveData_GeneralTab(ProgressCounter_Settings aObject, DataTable dt)
+        void SaveData_GeneralTab(DoThreadDelegate1 aObject, DataTable dt)
         {
             string sSchedSet = string.Empty;
             string sIOP = string.Empty;
@@ -361,11 +361,11 @@ namespace Ingress.Attendance
                 sLastOut = 
                     clsFuncs.ProcessDateTimeFormat(txtLastOut.Text.Trim(), true);
                 sDoublePunch = txtDoublePunch.Text.Trim() == string.Empty ? "0" : txtDoublePunch.Text.Trim();
-                sSchedSet = Generate_SchedSettingItem(sIOP, "IP", "IOP", dt.Rows[0]["IOP"].ToString());
-                sSchedSet += Generate_SchedSettingItem(sMaxWork, "", "MaxWork", dt.Rows[0]["MaxWork"].ToString());
-                sSchedSet += Generate_SchedSettingItem(sSepHours, "", "SepHours", dt.Rows[0]["SepHours"].ToString());
-                sSchedSet += Generate_SchedSettingItem(sLastOut, "", "LastOut", dt.Rows[0]["LastOut"].ToString());
-                sSchedSet += Generate_SchedSettingItem(sDoublePunch, "", "DoublePunch", dt.Rows[0]["DoublePunch"].ToString());
+                sSchedSet = FormatSomeComponents(sIOP, "IOP", "IP", dt.Rows[0]["IOP"].ToString());
+                sSchedSet += FormatSomeComponents(sMaxWork, "MaxWork", "", dt.Rows[0]["MaxWork"].ToString());
+                sSchedSet += FormatSomeComponents(sSepHours, "SepHours", "", dt.Rows[0]["SepHours"].ToString());
+                sSchedSet += FormatSomeComponents(sLastOut, "LastOut", "", dt.Rows[0]["LastOut"].ToString());
+                sSchedSet += FormatSomeComponents(sDoublePunch, "DoublePunch", "", dt.Rows[0]["DoublePunch"].ToString());
 
                 if (sSchedSet != string.Empty)
                 {
@@ -385,7 +385,7 @@ namespace Ingress.Attendance
             }
             // The progress step is reported even when saving failed, so the bar always reaches its
             // maximum.
-            ShowProgressBar_Settings(aObject, 1);
+            UpdateProgress(aObject, 1);
         }
 
         #endregion

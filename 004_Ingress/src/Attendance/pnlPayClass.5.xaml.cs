@@ -11,7 +11,7 @@ namespace Ingress.Attendance
 {
     public partial class pnlPayClass : UserControl
     {
-        private void SaveRoundSettings(EnumSave saveType, DataTable dt)
+        private void SaveRoundSettings(DoThreadDelegate1 saveType, DataTable dt)
         {
             string condition = string.Empty;
             string worksTimeRoundUnit = string.Empty, overTimeRoundUnit = string.Empty, shortTimeRoundUnit = string.Empty, worksTimeRoundMethod = string.Empty, overTimeRoundMethod = string.Empty, shortTimeRoundMethod = string.Empty;
@@ -63,10 +63,10 @@ namespace Ingress.Attendance
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, DataTableColumn.SCHEDULESETTINGS_GENERAL_TABLENAME, "SaveRoundSettings", ex.ToString());
             }
 
-            CallUpdateSchedule(saveType, 2);
+            UpdateProgress(saveType, 2);
         }
 
-        private void SaveExceedandDeductSettings(EnumSave saveType, DataTable dt)
+        private void SaveExceedandDeductSettings(DoThreadDelegate1 saveType, DataTable dt)
         {
             string condition = string.Empty;
             string autoUseSimpleScheduleChecked = string.Empty, autoDeductChecked = string.Empty, autoAddChecked = string.Empty, deductBreakTimeFromOT = string.Empty, overTimeExceed = string.Empty, deductBreakTime = string.Empty, totalTimeExceed = string.Empty, autoAddTime = string.Empty, workSurpassedLeaveEarly = string.Empty;
@@ -123,7 +123,7 @@ namespace Ingress.Attendance
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, DataTableColumn.SCHEDULESETTINGS_GENERAL_TABLENAME, "SaveExceedandDeductSettings", ex.ToString());
             }
 
-            CallUpdateSchedule(saveType, 3);
+            UpdateProgress(saveType, 3);
         }
     }
 }

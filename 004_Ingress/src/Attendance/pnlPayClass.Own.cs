@@ -65,7 +65,7 @@ namespace Ingress.Attendance
 
         private void Show_DoubleIgnore_O(bool show)
         {
-            Show_DoubleIgnore(show);
+            chkDoubleIgnore_O.Visibility = show ? Visibility.Visible : Visibility.Collapsed;
         }
 
         private void chkDoubleTime_Checked(object sender, RoutedEventArgs e) { Show_DoubleIgnore(true); }

@@ -123,7 +123,7 @@ namespace Ingress.Attendance
             }
         }
 
-        private void updateUserPayClass(Foed9Nl5a4uGhMo9Wbk mode)
+        private void updateUserPayClass(DoThreadDelegate1 mode)
         {
             string sUserID = string.Empty;
             string sDeletedUserID = string.Empty;
@@ -205,7 +205,7 @@ namespace Ingress.Attendance
 
             // Runs after the catch, so it still happens when an update throws, but not when the
             // early return above fires.
-            StY1vVssquC(mode, 5);
+            UpdateProgress(mode, 5);
         }
     }
 }
