@@ -263,7 +263,7 @@ namespace Ingress.Attendance
                 currentYear = clsCommon.ToInt(cboYear.EditValue);
             }
                        
-            LoadHolidayList();
+            Access_ShowData();
         }
 
         private void gridControl1_CustomColumnDisplayText(object a, CustomColumnDisplayTextEventArgs b)

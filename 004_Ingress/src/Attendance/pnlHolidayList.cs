@@ -90,7 +90,7 @@ namespace Ingress.Attendance
                             "o@@m1D", 
                             "olAD1W@@@X1D", vWhHpc1Gdw8, currentYear, GULHpbLb5Fv, IVrHpRgw98U, tkZHpQ1yNwn, lssHoliday);
                         uHoliday.ShowDialog();
-                        RefreshHolidayList();
+                        Access_ShowData();
                     }
                 }
                 else
@@ -110,7 +110,7 @@ namespace Ingress.Attendance
                                 "olAD1W@@@X1D",
                                 "olAD1W@@@X1D", vWhHpc1Gdw8, currentYear, GULHpbLb5Fv, IVrHpRgw98U, tkZHpQ1yNwn, lssHoliday);
                             wHpVk.ShowDialog();
-                            RefreshHolidayList();
+                            Access_ShowData();
                         }
                     }
                     else
@@ -138,7 +138,7 @@ namespace Ingress.Attendance
             if (cuBHpYwmNjp)
             {
                 SetViewFlag();
-                FillCalendar();
+                GetHolidayList();
                 
             }
         }
@@ -340,7 +340,7 @@ namespace Ingress.Attendance
                 LayoutHelper.FindElement(gridCalendar, delegate(FrameworkElement elem)
                 { return elem is GridColumnHeader; }) as GridColumnHeader;
             
-            SetGridCalendarRowHeight(
+            ResizeRowHeight(
                 (gridCalendar.ActualHeight - c_tblvwCal.ActualHeight) / gridCalendar.VisibleRowCount);
 
             qGvHppI0TDs = gridCalendar.ActualWidth;
@@ -360,7 +360,7 @@ namespace Ingress.Attendance
                 if (c_tblvwCal == null)
                     return;
 
-                SetGridCalendarRowHeight((e.NewSize.Height - c_tblvwCal.ActualHeight) / gridCalendar.VisibleRowCount);
+                ResizeRowHeight((e.NewSize.Height - c_tblvwCal.ActualHeight) / gridCalendar.VisibleRowCount);
 
                 qGvHppI0TDs = gridCalendar.ActualWidth;
                 SetGridCalendarColumnWidth(gridCalendar.ActualWidth);
@@ -374,7 +374,7 @@ namespace Ingress.Attendance
             
             if(ChangeMonth(currentMonth + 1))
             {
-                RefreshHolidayList();
+                Access_ShowData();
             }
 
             Cursor = Cursors.Arrow;
@@ -386,7 +386,7 @@ namespace Ingress.Attendance
 
             ChangeMonth(currentMonth - 1);
 
-            RefreshHolidayList();
+            Access_ShowData();
 
             Cursor = Cursors.Arrow;
         }
