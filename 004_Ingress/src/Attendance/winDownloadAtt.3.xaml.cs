@@ -367,7 +367,7 @@ namespace Ingress.Attendance
                 // Rows added since nSeqNo for this serial number. This is the first number in the
                 // completion message and can be lower than the read count.
                 int nAttendanceLogCount = clsCommon.ToInt(clsSQL.AuditData_GetCountLatestDownload(nSeqNo.ToString(), strSerialNo));
-                ojUHCdxM9me.Add(strElement + " - " +
+                dictDevice.Add(strElement + " - " +
                                  clsFuncs.PopulateMultilangual("Download complete.")
                                      .Replace("{1}", nAttendanceLogCount.ToString())
                                      .Replace("{2}", nTotalCountDL.ToString()));

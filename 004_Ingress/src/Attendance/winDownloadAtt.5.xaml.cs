@@ -76,7 +76,7 @@ namespace Ingress.Attendance
                 }
                 // Success data is processed only after the whole device set has finished,
                 // whichever path ran.
-                this.ProcessSuccessData(sbQueryDone, dTableDone, options);
+                this.DisplayResults(sbQueryDone, dTableDone, options);
 
             }
             catch { }

@@ -21,7 +21,7 @@ namespace Ingress.Attendance
         /// <summary>
         /// DownloadAttLogWdmsDevices
         /// </summary>
-        public async Task<StringBuilder> DownloadAttLogWdmsDevices(DownloadDeviceItem objDevice, DataTable dTableUser, DataTable dTableDone, DownloadAttOptions options)
+        public async Task<StringBuilder> DownloadAttLogWdmsDevices(TransferDeviceInfo objDevice, DataTable dTableUser, DataTable dTableDone, AppLib.Data.model.DownloadOptions options)
         {
             StringBuilder sbStatus = new StringBuilder(), sbErrorLog = new StringBuilder();
             string strDeviceName = string.Empty, strDeviceSN = string.Empty;
@@ -293,7 +293,7 @@ namespace Ingress.Attendance
                                         admsAttTran = await ADMSapi.GetAttTransactionBySn(objDevice.drDevice[DeviceConst.DeviceColumn.SN.ToString()].ToString(), "", "");
                                     }
 
-                                    using (DataTable dTableSorted = objDevice.drDevice[DeviceConst.DeviceColumn.ModelCode.ToString()].ToString() == clsConst.DeviceModel.HR.ToString() ? DataTableConverter.ToDataTable(admsAccTran) : DataTableConverter.ToDataTable(admsAttTran))
+                                    using (DataTable dTableSorted = objDevice.drDevice[DeviceConst.DeviceColumn.ModelCode.ToString()].ToString() == clsConst.DeviceModel.HR.ToString() ? AppLib.Data.Function.ToDataTable(admsAccTran) : AppLib.Data.Function.ToDataTable(admsAttTran))
                                     {
                                         // As in the Sense path, "Total user empty" shows the raw
                                         // number of records returned here.

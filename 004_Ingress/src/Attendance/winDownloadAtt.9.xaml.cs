@@ -96,7 +96,7 @@ namespace Ingress.Attendance
                                 Image imgInfo = GetTreeItemInfoImage(childItem);
                                 imgInfo.Visibility = Visibility.Collapsed;
                                 // A checked item with no matching device row is skipped silently.
-                                DataRow[] drDevices = dtDevice.Select("" + objTag[0].ToString() + "");
+                                DataRow[] drDevices = _dtDevice.Select("" + objTag[0].ToString() + "");
                                 if (drDevices.Length != 0)
                                     lstTransferDevice.Add(new TransferDeviceInfo() { drDevice = drDevices[0], objTag = objTag, prgBar = prgBar, imgInfo = imgInfo });
                             }
@@ -111,7 +111,7 @@ namespace Ingress.Attendance
                             ProgressBarEdit prgBar = GetTreeItemProgressBar(item);
                             Image imgInfo = GetTreeItemInfoImage(item);
                             imgInfo.Visibility = Visibility.Collapsed;
-                            DataRow[] drDevices = dtDevice.Select("" + objTag[0].ToString() + "");
+                            DataRow[] drDevices = _dtDevice.Select("" + objTag[0].ToString() + "");
                             if (drDevices.Length != 0)
                                 lstTransferDevice.Add(new TransferDeviceInfo() { drDevice = drDevices[0], objTag = objTag, prgBar = prgBar, imgInfo = imgInfo });
                         }
@@ -122,7 +122,7 @@ namespace Ingress.Attendance
                 // the download throws, the catch skips saving.
                 if (lstTransferDevice.Count > 0)
                 {
-                    await DownloadAttendanceAsync(lstTransferDevice);
+                    await DownloadAttendance(lstTransferDevice);
                     SaveDownAttFlag(lstTransferDevice);
                 }
                 else

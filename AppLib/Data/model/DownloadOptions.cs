@@ -4,9 +4,9 @@ namespace AppLib.Data.model
 {
     public class DownloadOptions
     {
-        public string isCreateNewUser { get; set; }
+        public bool isCreateNewUser { get; set; }
         public bool isDeleteAttnPhotos { get; set; }
-        public List<string> isDeleteLogs { get; set; }
+        public bool isDeleteLogs { get; set; }
         public bool isDownloadAll { get; set; }
         public bool isDownloadAttnPhotos { get; set; }
     }
