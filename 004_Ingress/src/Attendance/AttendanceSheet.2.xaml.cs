@@ -36,9 +36,9 @@ namespace Ingress.Attendance {
             grcWork.HeaderTemplate = WindowHelper.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("context.115"));
             // Overtime headers are blue and shortfall headers red, matching the colour legend
             // below; keep that pairing when adding columns so the grid and legend agree.
-            grcOverTime.HeaderTemplate = HeaderTemplates.CreateColoredHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.117"), Colors.Blue);
-             grcDiffOverTime.HeaderTemplate = HeaderTemplates.CreateColoredHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.119"), Colors.Blue);
-            grcShort.HeaderTemplate = HeaderTemplates.CreateColoredHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.121"), Colors.Red);
+            grcOverTime.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(AppLib.lib.clsFuncs.PopulateMultilangual("context.117"), Colors.Blue);
+             grcDiffOverTime.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(AppLib.lib.clsFuncs.PopulateMultilangual("context.119"), Colors.Blue);
+            grcShort.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(AppLib.lib.clsFuncs.PopulateMultilangual("context.121"), Colors.Red);
             grcName.HeaderTemplate = WindowHelper.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("context.123"));
             grcRemark.HeaderTemplate = WindowHelper.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("context.125"));
             grcDesc.HeaderTemplate = WindowHelper.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("context.127"));
@@ -46,15 +46,15 @@ namespace Ingress.Attendance {
             // The total columns repeat the per-day colour scheme, so each total reads with the
             // same colour as its daily column.
             grcTotWork.HeaderTemplate = WindowHelper.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("context.129"));
-            grcTotOT.HeaderTemplate = HeaderTemplates.CreateColoredHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.131"), Colors.Blue);
-            grcTotDiffOT.HeaderTemplate = HeaderTemplates.CreateColoredHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.133"), Colors.Blue);
+            grcTotOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(AppLib.lib.clsFuncs.PopulateMultilangual("context.131"), Colors.Blue);
+            grcTotDiffOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(AppLib.lib.clsFuncs.PopulateMultilangual("context.133"), Colors.Blue);
 
             // The summary columns follow the same colour rule: work and leave hours stay plain,
             // overtime is blue and shortfall is red.
             grcSumWork.HeaderTemplate = WindowHelper.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("context.135"));
-            grcSumOT.HeaderTemplate = HeaderTemplates.CreateColoredHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.137"), Colors.Blue);
-            grcSumDiffOT.HeaderTemplate = HeaderTemplates.CreateColoredHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.139"), Colors.Blue);
-            grcSumShort.HeaderTemplate = HeaderTemplates.CreateColoredHeader(AppLib.lib.clsFuncs.PopulateMultilangual("context.141"), Colors.Red);
+            grcSumOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(AppLib.lib.clsFuncs.PopulateMultilangual("context.137"), Colors.Blue);
+            grcSumDiffOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(AppLib.lib.clsFuncs.PopulateMultilangual("context.139"), Colors.Blue);
+            grcSumShort.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(AppLib.lib.clsFuncs.PopulateMultilangual("context.141"), Colors.Red);
             grcLeaveHour.HeaderTemplate = WindowHelper.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("context.143"));
 
             tblDate.Text = AppLib.lib.clsFuncs.PopulateMultilangual("context.145");
@@ -83,7 +83,7 @@ namespace Ingress.Attendance {
             // The shortfall legend entry is coloured through the helper applied to the text block
             // itself, so it stays red like the shortfall headers; the helper's return value is
             // also written back as the text.
-            tblShortMin.Text = HeaderTemplates.FormatColoredText(tblShortMin, AppLib.lib.clsFuncs.PopulateMultilangual("context.187"), Colors.Red);
+            tblShortMin.Text = FormatColoredText(tblShortMin, AppLib.lib.clsFuncs.PopulateMultilangual("context.187"), Colors.Red);
             btnEdit.Content = AppLib.lib.clsFuncs.PopulateMultilangual("context.189");
             btnCancel.Content = AppLib.lib.clsFuncs.PopulateMultilangual("context.191");
             btnApply.Content = AppLib.lib.clsFuncs.PopulateMultilangual("context.193");

@@ -263,6 +263,13 @@ namespace Ingress.Attendance
             foreach (DataRow row in dt.Rows) row["Chk"] = check == 1;
         }
 
+        // A caption shown in a colour: the text block takes the colour, the text is handed back.
+        private static string FormatColoredText(System.Windows.Controls.TextBlock block, string text, System.Windows.Media.Color color)
+        {
+            block.Foreground = new System.Windows.Media.SolidColorBrush(color);
+            return text;
+        }
+
         // Lets the window draw while a long job runs on this thread.
         private void DoEvents()
         {
