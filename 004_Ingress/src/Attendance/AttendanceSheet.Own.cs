@@ -108,6 +108,11 @@ namespace Ingress.Attendance
         private bool ExternalChange, isDontScan, m_isFreezeSheet, m_isRecalculateAll;
         private DateTime dtTimeClick, scanDate = DateTime.Now;
 
+        // The rules the sheet is read with (AttendanceCore).
+        private bool m_read_from_original, m_recalculate_all, m_autoAbsent, flat;
+        private int m_absentMinHr, middleShiftBreak, LateInGracePeriod, EarlyOutGracePeriod;
+        private string bgcolor_late = string.Empty;
+
         // The rows queued for saving: user, date and schedule of each edited row.
         private static DataTable NewAttendanceData()
         {

@@ -83,7 +83,7 @@ namespace Ingress.Attendance
             txtUser.ToolTip = null;
 
             // The window stays disabled until a ShowPanel load completes and re-enables it.
-            MainWindow.DisableWindow(this);
+            MainWindow.DisableWindow(this, true);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

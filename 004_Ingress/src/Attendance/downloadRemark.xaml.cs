@@ -589,7 +589,7 @@ namespace Ingress.Attendance
             {
                 // The header template is rebuilt on each call, with its state fixed and the click
                 // routed to onHeaderChanged; the Select column is taken to be Columns[0].
-                gridControl1.Columns[0].HeaderTemplate = WpfHelp.GetDevExpressMVVMGridCheckBoxTemplate(status, onHeaderChanged);
+                gridControl1.Columns[0].HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateCheckHeaderTemplate(status, onHeaderChanged);
             }
             catch (Exception ex)
             {

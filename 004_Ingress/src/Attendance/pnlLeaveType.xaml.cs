@@ -768,7 +768,7 @@ namespace Ingress.Attendance
             {
                 // Column 0 is the selection column, so its header is rebuilt with a checkbox bound
                 // to chkHeader_Click.
-                gridControl1.Columns[0].HeaderTemplate = GridHeaderHelper.CreateCheckHeaderTemplate(status, new MouseButtonEventHandler(chkHeader_Click));
+                gridControl1.Columns[0].HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateCheckHeaderTemplate(status, new MouseButtonEventHandler(chkHeader_Click));
             }
             catch (Exception ex)
             {

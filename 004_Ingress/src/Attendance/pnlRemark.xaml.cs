@@ -490,7 +490,7 @@ namespace Ingress.Attendance
 				{
 					return;
 				}
-				num = GridHelper.GetSelectedRowHandle(this.gridControl1);
+				num = this.gridControl1.View.FocusedRowHandle;
 				// Clearing this makes EditSelectedRemark and IsWorkCodeUnique use the checked row
 				// instead of the focused row.
 				this.isDoubleClickEdit = false;
@@ -928,7 +928,7 @@ namespace Ingress.Attendance
 				e.Handled = true;
 				// Work codes are strings, so a plain sort would put "10" before "9". This compares
 				// them as numbers.
-				e.Result = GridHelper.CompareNumericStrings(e.Value1.ToString(), e.Value2.ToString());
+				e.Result = TreeViewHelpers.ControlInvoker.CompareAlphanumeric(e.Value1.ToString(), e.Value2.ToString());
 			}
 		}
 
@@ -1887,7 +1887,7 @@ namespace Ingress.Attendance
 		{
 			try
 			{
-				this.gridControl1.Columns[0].HeaderTemplate = GridHelper.CreateHeaderCheckTemplate(status, new MouseButtonEventHandler(this.HeaderCheck_MouseDown));
+				this.gridControl1.Columns[0].HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateCheckHeaderTemplate(status, new MouseButtonEventHandler(this.HeaderCheck_MouseDown));
 			}
 			catch (Exception ex)
 			{

@@ -22,7 +22,7 @@ namespace Ingress.Attendance
             // Comma is the default until a CSV selection runs delimiter detection.
             strDelimiter = ",";
             this.InitializeComponent();
-            clsUIFuncs.SetWindowDefaults(this);
+            TreeViewHelpers.ControlInvoker.ApplyWindowSettings(this);
             this.DataContext = MainWindow.objMainWindow;
             DisplayText();
             btnImport.IsEnabled = false;
@@ -42,9 +42,9 @@ namespace Ingress.Attendance
             tblSelect.Text = clsFuncs.PopulateMultilangual("Select a") + " file:";
             btnBrowse.Content = clsFuncs.PopulateMultilangual("Browse");
             tblNoteInline.Text = clsFuncs.PopulateMultilangual("Note: Top row and left correspond to EXCEL sheet format");
-            grcNo.HeaderTemplate = clsUIFuncs.CaptionTemplate(clsFuncs.PopulateMultilangual("No"));
-            grcWorkcode.HeaderTemplate = clsUIFuncs.CaptionTemplate(clsFuncs.PopulateMultilangual("Workcode"));
-            grcDescription.HeaderTemplate = clsUIFuncs.CaptionTemplate(clsFuncs.PopulateMultilangual("Description"));
+            grcNo.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("No"));
+            grcWorkcode.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("Workcode"));
+            grcDescription.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("Description"));
             btnViewSample.Content = clsFuncs.PopulateMultilangual("View Sample");
             btnImport.Content = clsFuncs.PopulateMultilangual("Import");
             btnCancel.Content = clsFuncs.PopulateMultilangual("Cancel");

@@ -200,12 +200,12 @@ namespace Ingress.Attendance
 
             tblRoster.Text = clsFuncs.PopulateMultilangual("Group Roster Pattern");
 
-            grcNo.HeaderTemplate = Ingress.Helper.PopulateMultiLanguage_GridHeader(clsFuncs.PopulateMultilangual("No."));
-            grcUserID.HeaderTemplate = Ingress.Helper.PopulateMultiLanguage_GridHeader(clsFuncs.PopulateMultilangual("User ID"));
-            grcEmployeeID.HeaderTemplate = Ingress.Helper.PopulateMultiLanguage_GridHeader(clsFuncs.PopulateMultilangual("Employee ID"));
-            grcName.HeaderTemplate = Ingress.Helper.PopulateMultiLanguage_GridHeader(clsFuncs.PopulateMultilangual("Name"));
-            grcGroupRoster.HeaderTemplate = Ingress.Helper.PopulateMultiLanguage_GridHeader(clsFuncs.PopulateMultilangual("Group Roster"));
-            grcRateHour.HeaderTemplate = Ingress.Helper.PopulateMultiLanguage_GridHeader(clsFuncs.PopulateMultilangual("Rate / Hour"));
+            grcNo.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("No."));
+            grcUserID.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("User ID"));
+            grcEmployeeID.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("Employee ID"));
+            grcName.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("Name"));
+            grcGroupRoster.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("Group Roster"));
+            grcRateHour.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("Rate / Hour"));
 
             btnClose.Content = clsFuncs.PopulateMultilangual("Close");
 
