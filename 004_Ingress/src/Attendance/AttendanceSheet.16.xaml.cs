@@ -164,7 +164,7 @@ namespace Ingress.Attendance
                     {
                         DataRow[] dRows;
                         using (DataTable dTemp = clsSQL.Attn_Sheet_Get(isAllUser, userSelection, dtUser, dTimeStart, dTimeEnd, sLimit))
-                            dRows = dTemp.Select("RosterName like '%" + rosterFilter + "%'");
+                            dRows = dTemp.Select("RosterName like '%" + editWorkRoster.Text.Replace("'", "''") + "%'");
                         if (dRows.Length > 0)
                             GetJobCostData(dRows.CopyToDataTable(), dTimeStart, dTimeEnd, isCheckingDecimal, isCheckingTime);
                         else

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Web.Script.Serialization;
-using Ingress.App.Attendance;
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
@@ -156,7 +155,7 @@ namespace Ingress.Attendance
             ApplyFilter();
 
             // change column header according to the user ID mode
-            grcDisplayID.HeaderTemplate = (SystemSettings.SystemUserIDMode == SystemUserIDMode.UserID
+            grcDisplayID.HeaderTemplate = WindowHelper.CreateHeaderTemplate(SystemSettings.SystemUserIDMode == SystemUserIDMode.UserID
                 ? clsFuncs.PopulateMultilangual("Attendance_txtUserID")
                 : clsFuncs.PopulateMultilangual("Attendance_txtID"));
         }

@@ -31,9 +31,9 @@ namespace Ingress.Attendance
         {
             // These localized strings are only fallbacks. They are replaced by the schedule
             // settings row when that row exists.
-            string sche_break_collect_times = ml_lang.str("att_break_collect_times");
-            string sche_resume_collect_times = ml_lang.str("att_resume_collect_times");
-            string formula_and_or = ml_lang.str("att_formula_and_or");
+            string sche_break_collect_times = clsFuncs.PopulateMultilangual("att_break_collect_times");
+            string sche_resume_collect_times = clsFuncs.PopulateMultilangual("att_resume_collect_times");
+            string formula_and_or = clsFuncs.PopulateMultilangual("att_formula_and_or");
             int sche_break_hour = 0;
             int sche_resume_hour = 0;
             // This value is computed but nothing below reads it.

@@ -113,6 +113,15 @@ namespace Ingress.Attendance
         private int m_absentMinHr, middleShiftBreak, LateInGracePeriod, EarlyOutGracePeriod;
         private string bgcolor_late = string.Empty;
 
+        // Whether each of the four day types (work, rest, off, holiday) is calculated.
+        private bool[] isCalculateDayType = new bool[4];
+
+        // The job-cost view's filters: the day string's format, the users chosen and the day-type filters.
+        private const string DateFormat = "yyyy-MM-dd";
+        private object userSelection;
+        private string strDayMatchQuery = "strDayMatchQuery", strDayNARostQuery = "strDayNARostQuery", strDayNAUserQuery = "strDayNAUserQuery",
+            strDayNAQuery = "strDayNAQuery", strDayNASchQuery = "strDayNASchQuery", strDayAbsentQuery = "strDayAbsentQuery", strDayHolidayQuery = "strDayHolidayQuery";
+
         // The rows queued for saving: user, date and schedule of each edited row.
         private static DataTable NewAttendanceData()
         {

@@ -248,7 +248,8 @@ namespace Ingress.Attendance
             if (chkAbsent.IsChecked == true) parts.Add("[Absent] <> ''");
             if (chkLateIn.IsChecked == true) parts.Add("[LATE_IN] > 0");
             if (chkEarlyOut.IsChecked == true) parts.Add("[EARLY_OUT] > 0");
-            gridControl1.FilterString = string.Join(" And ", parts);
+            DataTable dt = gridControl1.ItemsSource as DataTable;
+            if (dt != null) dt.DefaultView.RowFilter = string.Join(" AND ", parts.Where(p => dt.Columns.Contains(p.Substring(1, p.IndexOf(']') - 1))));
         }
 
         private void RefreshGridLayout()
