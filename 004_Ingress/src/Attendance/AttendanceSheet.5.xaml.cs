@@ -134,7 +134,7 @@ namespace Ingress.Attendance
             DataTable rawAttnTable = new DataTable();
             rawAttnTable = AppLib.lib.clsFuncs.TableBuffer_Init();
 
-            List<AuditData> rawAuditData = new List<AuditData>();
+            List<AppLib.model.AuditData> rawAuditData = new List<AppLib.model.AuditData>();
 
             // This array is shared by every punch in the loop, so state left by one
             // ConvertAuditData call carries over to the next row. Row order therefore matters.
@@ -146,7 +146,7 @@ namespace Ingress.Attendance
             {
                 foreach (DataRow row in drUserSelected)
                 {
-                    var attn = new AuditData();
+                    var attn = new AppLib.model.AuditData();
                     var cUserdate = AppLib.lib.clsCommon.ToDateTime(row["cUserDate"].ToString());
 
                     // validate checksum 

@@ -1441,7 +1441,7 @@ namespace Ingress.Attendance
             int num = 0;
             int num1 = 0;
 
-            List<AuditData> auditList = new List<AuditData>();
+            List<AppLib.model.AuditData> auditList = new List<AppLib.model.AuditData>();
 
             AppLib.lib.clsCommon.SetLocale();
 
@@ -1462,7 +1462,7 @@ namespace Ingress.Attendance
                         continue;
                     }
 
-                    AuditData a = new AuditData();
+                    AppLib.model.AuditData a = new AppLib.model.AuditData();
                     a.id = drowFirstLog["ID"].ToString();
                     a.cDate = cDate;
                     a.isKeep = isRowExisted;
@@ -1496,7 +1496,7 @@ namespace Ingress.Attendance
                 num1 = 0;
 
                 //update audit's attn_date and attn_slot
-                foreach (AuditData audi in auditList)
+                foreach (AppLib.model.AuditData audi in auditList)
                 {
                     tmpWhereID = tmpWhereID + "UPDATE auditdata SET attn_date = '" + audi.attendDate.ToString("yyyy-MM-dd")
                                      + "', attn_slot = '" + audi.attendSlot.ToString()
