@@ -2,9 +2,9 @@ namespace AppLib.model
 {
     public class HolidayCalendar
     {
-        public string EndDate { get; set; }
+        public System.DateTime EndDate { get; set; }
         public string holidayname { get; set; }
         public string id { get; set; }
-        public string StartDate { get; set; }
+        public System.DateTime StartDate { get; set; }
     }
 }
