@@ -14,11 +14,14 @@ namespace AppLib.lib
             return clsCommon.SQLGetSingleRecord("SELECT MAX(id) FROM attnphoto");
         }
 
-        /// <summary>The highest attendance photo ID of a device (of its successful or failed captures); empty when there is none.</summary>
-        public static string AttnPhoto_GetLatestID(string serialNo, bool isFailed)
+        /// <summary>
+        /// The attendance photos of a device (its successful or failed captures), latest first: the
+        /// photo ID (lastregid), its time (lastsavedttime, CaptureTime) and user (PIN).
+        /// </summary>
+        public static DataTable AttnPhoto_GetLatestID(string serialNo, bool isFailed)
         {
-            return clsCommon.SQLGetSingleRecord("SELECT MAX(id) FROM attnphoto WHERE serialno = @serial AND flag " + (isFailed ? "<>" : "=") + " 'photo'",
-                P("@serial", serialNo));
+            return clsCommon.SQLDataTable("SELECT id AS lastregid, checktime AS lastsavedttime, userid AS PIN, checktime AS CaptureTime FROM attnphoto " +
+                "WHERE serialno = @serial AND flag " + (isFailed ? "<>" : "=") + " 'photo' ORDER BY id DESC", P("@serial", serialNo));
         }
 
         /// <summary>The number of a device's attendance photos after an ID (the ones a download added).</summary>

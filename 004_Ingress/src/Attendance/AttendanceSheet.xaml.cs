@@ -418,7 +418,7 @@ namespace Ingress.Attendance
                     PopulateComboBox_Language();
 
                 // The header shows the range as the two dates joined by " - ".
-                tblSelectDate.Text = dTimeStart.Process_DateTime(string.Empty, true, false) + " - " + dTimeEnd.Process_DateTime(string.Empty, true, false);
+                tblSelectDate.Text = AppLib.Data.Function.Process_DateTime(dTimeStart, string.Empty, true, false) + " - " + AppLib.Data.Function.Process_DateTime(dTimeEnd, string.Empty, true, false);
 
                 tableView1.AutoWidth = (System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width > 1440);
                 AddConfiguredAbsentInName();

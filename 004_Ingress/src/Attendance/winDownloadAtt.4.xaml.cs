@@ -131,10 +131,10 @@ namespace Ingress.Attendance
                     // The checksum uses the device's own serial and user "0", matching the values
                     // written in the queries below.
                     CheckSum = AttendanceAlgorithm.AuditData_GetCheckSum(
-                               AuditTime: AuditTime,
-                               UserID: "0",
-                               SerialNo: Serial,
-                               CheckSum: string.Empty);
+                               dateTime: AuditTime,
+                               userID: "0",
+                               serialNo: Serial,
+                               key: string.Empty);
 
                     // Each call appends one statement to the running text. The audit text and the
                     // transaction-log text always grow together, one entry each per record.
@@ -307,10 +307,10 @@ namespace Ingress.Attendance
                     }
                     
                     CheckSum = AttendanceAlgorithm.AuditData_GetCheckSum(
-                               AuditTime: AuditTime,
-                               UserID: tmpUserID,
-                               SerialNo: Serial,
-                               CheckSum: string.Empty);
+                               dateTime: AuditTime,
+                               userID: tmpUserID,
+                               serialNo: Serial,
+                               key: string.Empty);
 
                     if (DownloadOption.isDeleteLogs)
                     {
@@ -542,10 +542,10 @@ namespace Ingress.Attendance
                     }
 
                     CheckSum = AttendanceAlgorithm.AuditData_GetCheckSum(
-                              AuditTime: AuditTime,
-                              UserID: tmpUserID,
-                              SerialNo: Serial,
-                              CheckSum: string.Empty);
+                              dateTime: AuditTime,
+                              userID: tmpUserID,
+                              serialNo: Serial,
+                              key: string.Empty);
 
                     // As in the access path, export entries are gathered before the resume skip,
                     // so cleared terminal logs are exported in full.
