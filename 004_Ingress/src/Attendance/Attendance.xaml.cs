@@ -274,7 +274,7 @@ namespace Ingress.Attendance
                 {
                     e.Handled = true;
                     // The user column uses an alphanumeric order, so "E2" sorts before "E10".
-                    e.Result = AlphanumComparatorFastSamples.Compare(value1, value2);                                     
+                    e.Result = TreeViewHelpers.ControlInvoker.CompareAlphanumeric(value1, value2);                                     
                 }
                 
                 if (e.Column.FieldName == "date")

@@ -22,7 +22,7 @@ namespace Ingress.Attendance
         public winImportRemark(DataTable dtPnlRemark, DataTable deleteRemark)
         {
             InitializeComponent();
-            UI.DataGridColl.SetWindowSettings(this);
+            TreeViewHelpers.ControlInvoker.ApplyWindowSettings(this);
             this.DataContext = MainWindow.objMainWindow;            
             this.dtPnlRemark = dtPnlRemark;
             this.dtRemarkData = deleteRemark;
@@ -406,7 +406,7 @@ namespace Ingress.Attendance
         {
             try
             {
-                grdRemark.Columns[0].HeaderTemplate = UI.DataGridColl.GridTemplateSelectHeaderAll(status, Header_MouseDown);
+                grdRemark.Columns[0].HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateCheckHeaderTemplate(status, Header_MouseDown);
             }
             catch (Exception ex)
             {
