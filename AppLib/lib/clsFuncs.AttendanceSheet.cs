@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using System.Linq;
 using System.Data;
 using AppLib.IngressLib;
 
@@ -45,6 +47,33 @@ namespace AppLib.lib
             string[] names = { "Rounding_None", "Rounding_Up", "Rounding_Down", "Rounding_Nearest" };
             for (int i = 0; i < names.Length; i++) dt.Rows.Add(PopulateMultilangual(names[i]), i.ToString());
             return dt.DefaultView;
+        }
+
+        /// <summary>
+        /// Turns a user's punches (auditdata) from one date to another into the days of the
+        /// attendance sheet: each day's punches in time order are its in, break, resume, out,
+        /// overtime and done times ("HH:mm", shift 0); the punches are then marked processed.
+        /// </summary>
+        public static void ProcessAutoGeneratev3(string userID, DateTime from, DateTime to)
+        {
+            string[] slots = { "in", "break", "resume", "out", "ot", "done" };
+            DateTime start = from.Date, end = to.Date.AddDays(1);
+            DataTable punches = clsCommon.SQLDataTable("SELECT checktime FROM auditdata WHERE userid = @userid AND checktime >= @from AND checktime < @to ORDER BY checktime",
+                Params("@userid", userID, "@from", start, "@to", end));
+            foreach (var day in punches.Rows.Cast<DataRow>().Select(r => Convert.ToDateTime(r["checktime"])).GroupBy(t => t.Date))
+            {
+                int slot = 0;
+                foreach (DateTime time in day.Take(slots.Length))
+                    clsSQL.Attn_Sheet_UpdateSingleRecord(userID, day.Key, "0", slots[slot++], time.ToString("HH:mm"));
+            }
+            clsCommon.SQLUpdateCommand("UPDATE auditdata SET processed = 1 WHERE userid = @userid AND checktime >= @from AND checktime < @to",
+                Params("@userid", userID, "@from", start, "@to", end));
+        }
+
+        /// <summary>The earlier generation of the sheet from the punches: the same days, in, break, resume, out, overtime and done.</summary>
+        public static void ProcessAutoGeneratev2(string userID, DateTime from, DateTime to)
+        {
+            ProcessAutoGeneratev3(userID, from, to);
         }
     }
 }
