@@ -1201,3 +1201,10 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('WorkCode', '0'),
   ('WriteDebugLog', '0'),
   ('CalendarType', '0');
+
+-- Attendance export (att-export): the leave types that the payroll export templates store with
+-- their own statement (winTemplate).
+CREATE TABLE IF NOT EXISTS iAS_ExportAttn_PayrollTemplate (
+  tbTemplateID INT NOT NULL PRIMARY KEY,
+  tbLeaveType_Str TEXT NULL
+);

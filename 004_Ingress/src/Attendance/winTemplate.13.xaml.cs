@@ -43,14 +43,14 @@ namespace Ingress.Attendance
 			{
 				// A return value of 0 means no header was made, so the child rows and the log
 				// entry are skipped.
-				lngRet= AppLib.lib.clsSQL.ExportAttn_Template_Create(lib.clsLocale.EnID,sName);
+				lngRet= AppLib.lib.clsSQL.ExportAttn_Template_Create(AppLib.lib.clsLocale.EnID,sName);
 				if (lngRet!=0) 
 				{
 					AppLib.lib.clsSQL.ExportAttn_Details_Create(lngRet.ToString());
 					// The log text is "<id>|<name> Ext_Details", so for id 42 and name "Weekly" it
 					// reads "42|Weekly Ext_Details".
 					string sNew=lngRet.ToString() + "|" + sName + " " + "Ext_Details";
-					AppLib.lib.clsFuncs.WriteClientAttendanceLog(lib.clsLocale.ClientHoursDetails,sNew,lib.clsLocale.Insert,
+					AppLib.lib.clsFuncs.WriteClientAttendanceLog(AppLib.lib.clsLocale.ClientHoursDetails,sNew,AppLib.lib.clsLocale.Insert,
 						"", "", sName);
 					return lngRet;
 				}
@@ -70,12 +70,12 @@ namespace Ingress.Attendance
 			long lngRet=0;
 			try
 			{
-				lngRet= AppLib.lib.clsSQL.ExportAttn_Template_Create(lib.clsLocale.ESID,sName);
+				lngRet= AppLib.lib.clsSQL.ExportAttn_Template_Create(AppLib.lib.clsLocale.ESID,sName);
 				if (lngRet!=0) 
 				{
 					AppLib.lib.clsSQL.ExportAttn_Summary_Create(lngRet.ToString());
 					string sNew=lngRet.ToString() + "|" + sName + " " + "Summary_Details";
-					AppLib.lib.clsFuncs.WriteClientAttendanceLog(lib.clsLocale.ClientSummaryDetails,sNew,lib.clsLocale.Insert,
+					AppLib.lib.clsFuncs.WriteClientAttendanceLog(AppLib.lib.clsLocale.ClientSummaryDetails,sNew,AppLib.lib.clsLocale.Insert,
 						"", "", sName);
 					return lngRet;
 				}
@@ -95,12 +95,12 @@ namespace Ingress.Attendance
 			long lngRet=0;
 			try
 			{
-				lngRet= AppLib.lib.clsSQL.ExportAttn_Template_Create(lib.clsLocale.EPID,sName);
+				lngRet= AppLib.lib.clsSQL.ExportAttn_Template_Create(AppLib.lib.clsLocale.EPID,sName);
 				if (lngRet!=0) 
 				{
 					AppLib.lib.clsSQL.ExportAttn_Payroll_Create(lngRet.ToString());
 					string sNew=lngRet.ToString() + "|" + sName + " " + "Ext_Payroll";
-					AppLib.lib.clsFuncs.WriteClientAttendanceLog(lib.clsLocale.ClientPayrollDetails,sNew,lib.clsLocale.Insert,
+					AppLib.lib.clsFuncs.WriteClientAttendanceLog(AppLib.lib.clsLocale.ClientPayrollDetails,sNew,AppLib.lib.clsLocale.Insert,
 						"", "", sName);
 					return lngRet;
 				}
@@ -120,12 +120,12 @@ namespace Ingress.Attendance
 			long lngRet=0;
 			try
 			{
-				lngRet= AppLib.lib.clsSQL.ExportAttn_Template_Create(lib.clsLocale.EUPID,sName);
+				lngRet= AppLib.lib.clsSQL.ExportAttn_Template_Create(AppLib.lib.clsLocale.EUPID,sName);
 				if (lngRet!=0) 
 				{
 					AppLib.lib.clsSQL.ExportAttn_USPayroll_Create(lngRet.ToString());
 					string sNew=lngRet.ToString() + "|" + sName + " " + "Ext_USPayroll";
-					AppLib.lib.clsFuncs.WriteClientAttendanceLog(lib.clsLocale.ClientUSPayroll,sNew,lib.clsLocale.Insert,
+					AppLib.lib.clsFuncs.WriteClientAttendanceLog(AppLib.lib.clsLocale.ClientUSPayroll,sNew,AppLib.lib.clsLocale.Insert,
 						"", "", sName);
 					return lngRet;
 				}
@@ -155,7 +155,7 @@ namespace Ingress.Attendance
 				{
 					MillionPayroll.ExportAttn_MillionPayroll_Create(lngRet.ToString(),iPayType);
 					string sNew=lngRet.ToString() + "|" + sName + " " + "Ext_MillionPayroll";
-					AppLib.lib.clsFuncs.WriteClientAttendanceLog(lib.clsLocale.ClientMillionPayroll,sNew,lib.clsLocale.Insert,
+					AppLib.lib.clsFuncs.WriteClientAttendanceLog(AppLib.lib.clsLocale.ClientMillionPayroll,sNew,AppLib.lib.clsLocale.Insert,
 						"", "", sName);
 					return lngRet;
 				}
@@ -244,7 +244,7 @@ namespace Ingress.Attendance
 					// All payroll systems handled here log with the Ext_MillionPayroll suffix and
 					// the ClientMillionPayroll category.
 					string sNew = lngRet.ToString() + "|" + name + " " + "Ext_MillionPayroll";
-					AppLib.lib.clsFuncs.WriteClientAttendanceLog(lib.clsLocale.ClientMillionPayroll, sNew, lib.clsLocale.Insert,
+					AppLib.lib.clsFuncs.WriteClientAttendanceLog(AppLib.lib.clsLocale.ClientMillionPayroll, sNew, AppLib.lib.clsLocale.Insert,
 						"", "", name);
 					return lngRet;
 				}
@@ -566,7 +566,7 @@ namespace Ingress.Attendance
 				// panel.
 				if (mySelectedItem != null)
 				{
-					if (((object[])mySelectedItem.Tag)[0].ToString() != num4.StringHash.ns2Hash)
+					if (((object[])mySelectedItem.Tag)[0].ToString() != "0")
 						CallTemplateDetailPanel();
 					else
 						CallTemplateSummaryPanel();

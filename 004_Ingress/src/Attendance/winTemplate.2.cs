@@ -42,32 +42,32 @@ namespace Ingress.Attendance
                 {
                     case "cwrRoot":
 
-                        ((TreeViewItem)TemplateTreeView.Items[0]).QwV1PET8eW8(iGroup.ToString());
+                        SelectTemplateNode((TreeViewItem)TemplateTreeView.Items[0], iGroup.ToString());
 
                         break;
 
                     case "twRoot":
 
-                        ((TreeViewItem)TemplateTreeView.Items[1]).QwV1PET8eW8(iGroup.ToString());
+                        SelectTemplateNode((TreeViewItem)TemplateTreeView.Items[1], iGroup.ToString());
 
                         break;
 
                     case "ssRoot":
                     case "rusRoot":
 
-                        ((TreeViewItem)TemplateTreeView.Items[2]).QwV1PET8eW8(iGroup.ToString());
+                        SelectTemplateNode((TreeViewItem)TemplateTreeView.Items[2], iGroup.ToString());
 
                         break;
 
                     case "flaRoot":
 
-                        ((TreeViewItem)TemplateTreeView.Items[3]).QwV1PET8eW8(iGroup.ToString());
+                        SelectTemplateNode((TreeViewItem)TemplateTreeView.Items[3], iGroup.ToString());
 
                         break;
 
                     case "gaRoot":
 
-                        ((TreeViewItem)TemplateTreeView.Items[4]).QwV1PET8eW8(iGroup.ToString());
+                        SelectTemplateNode((TreeViewItem)TemplateTreeView.Items[4], iGroup.ToString());
 
                         break;
 
@@ -75,14 +75,14 @@ namespace Ingress.Attendance
 
                         // The naRoot node depends on the country: index 2 for Singapore, index 5
                         // for Hong Kong. For any other country nothing is selected.
-                        if (SystemSettings.CountryName == "Singapore") ((TreeViewItem)TemplateTreeView.Items[2]).QwV1PET8eW8(iGroup.ToString());
-                        else if (SystemSettings.CountryName == "Hong Kong") ((TreeViewItem)TemplateTreeView.Items[5]).QwV1PET8eW8(iGroup.ToString());
+                        if (SystemSettings.CountryName == "Singapore") SelectTemplateNode((TreeViewItem)TemplateTreeView.Items[2], iGroup.ToString());
+                        else if (SystemSettings.CountryName == "Hong Kong") SelectTemplateNode((TreeViewItem)TemplateTreeView.Items[5], iGroup.ToString());
 
                         break;
 
                     case "budRoot":
 
-                        ((TreeViewItem)TemplateTreeView.Items[6]).QwV1PET8eW8(iGroup.ToString());
+                        SelectTemplateNode((TreeViewItem)TemplateTreeView.Items[6], iGroup.ToString());
 
                         break;
 
@@ -91,12 +91,12 @@ namespace Ingress.Attendance
                     case "lwrRoot":
                     case "lstRoot":
                         {
-                            ((TreeViewItem)TemplateTreeView.Items[2]).QwV1PET8eW8(iGroup.ToString());
+                            SelectTemplateNode((TreeViewItem)TemplateTreeView.Items[2], iGroup.ToString());
                         }break;
                     case "babRoot":
                     case "lbrRoot":
                         {
-                            ((TreeViewItem)TemplateTreeView.Items[3]).QwV1PET8eW8(iGroup.ToString());
+                            SelectTemplateNode((TreeViewItem)TemplateTreeView.Items[3], iGroup.ToString());
                         }break;
                 }
             }
@@ -225,7 +225,7 @@ namespace Ingress.Attendance
                                 // label shows the trimmed one.
                                 if (txt.Text.Trim().Length > 0)
                                 {
-                                    if (mySelectedItem.je61OndFpP4(txt.Text.Trim()) == true)
+                                    if (IsNewTemplateName(mySelectedItem, txt.Text.Trim()) == true)
                                     {
                                         RenameTemplate(txt.Text);
 

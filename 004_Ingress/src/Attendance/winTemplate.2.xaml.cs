@@ -28,7 +28,7 @@ namespace Ingress.Attendance
                 using (DataTable dt = clsSQL.ExportAttn_GetTemplate_Check(clsSQL.Templates_PayExport, clsSQL.Templates_PayExport_Check))
                 {
                     #region Template Treeview
-                    TreeViewItem tvItemPayrollExportTemplate = clsUI.CreateTreeItem(clsFuncs.PopulateMultilangual("payroll_system"), string.Empty, false,false);
+                    TreeViewItem tvItemPayrollExportTemplate = clsFuncs.CreateItem(clsFuncs.PopulateMultilangual("payroll_system"), string.Empty, false,false);
                     // The root Tag holds id 0 and the provider count as a fifth element; provider
                     // Tags hold only four, so code reading index 4 must check the array length
                     // first.
@@ -43,12 +43,12 @@ namespace Ingress.Attendance
 
                     // The provider count is shown on the root item from the same row count stored
                     // in its Tag.
-                    clsUI.SetTenantTreeViewItemTemplate(tvItemPayrollExportTemplate, dt.Rows.Count, "number_of_providers");
+                    clsFuncs.SetHeaderText(tvItemPayrollExportTemplate, dt.Rows.Count, clsFuncs.PopulateMultilangual("payroll_system"));
 
                     foreach (DataRow dr in dt.Rows)
                     {
                         //Provider
-                        TreeViewItem tvItemProvider = clsUI.CreateTreeItem(dr["name"].ToString(), string.Empty, false,false);
+                        TreeViewItem tvItemProvider = clsFuncs.CreateItem(dr["name"].ToString(), string.Empty, false,false);
                         tvItemProvider.Tag = new object[] { clsCommon.ToInt(dr["id"]), dr["name"].ToString(), "", "" };
 
                         //Menu of Provider

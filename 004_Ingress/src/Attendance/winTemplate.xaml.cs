@@ -60,7 +60,7 @@ namespace Ingress.Attendance
         public winTemplate(int iSelectedTreeViewItem)
         {
             InitializeComponent();
-            App.LoadViewSettings(this);
+            Helpers.AppHelper.InitializeWindow(this);
             // The theme colour bindings read from the main window instance, so it must exist
             // before this window is built.
             DataContext = MainWindow.objMainWindow; // set theme color

@@ -1,0 +1,67 @@
+using System.Collections;
+using System.Data;
+using AppLib.lib;
+
+namespace AppLib.Data
+{
+    /// <summary>
+    /// The MILLION payroll export: its templates' settings; a template's pay type (1 Australia, 2 others) is its PayType field, the grid of matched leave and OT types its data_objMatch field.
+    /// </summary>
+    public static partial class MillionPayroll
+    {
+        private const string Kind = "Million";
+
+        /// <summary>Adds a MILLION export template; its new ID, 0 when it was not added.</summary>
+        public static long ExportAttn_Template_CreateMillionPayroll(string name, string payType)
+        {
+            return clsSQL.ExportAttn_Template_Create("Million", name);
+        }
+
+        /// <summary>Starts the fields of a new template with its pay type.</summary>
+        public static bool ExportAttn_MillionPayroll_Create(string templateID, string payType)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Create(Kind, templateID)
+                && clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { "PayType" }, new[] { payType });
+        }
+
+        /// <summary>A template's fields: one row, none when it has none.</summary>
+        public static DataTable ExportAttn_MillionPayroll_Get(string templateID)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID);
+        }
+
+        /// <summary>A template's fields, for the file layout of a country (the fields are the same for all).</summary>
+        public static DataTable ExportAttn_MillionPayroll_Get(string templateID, string format)
+        {
+            return ExportAttn_MillionPayroll_Get(templateID);
+        }
+
+        /// <summary>Every template's fields, a row each; rowid is the template's ID.</summary>
+        public static DataTable ExportAttn_MillionPayroll_GetAll()
+        {
+            DataTable dt = clsSQL.ExportAttn_TemplateFields_GetAll(Kind);
+            if (!dt.Columns.Contains("data_objMatch")) dt.Columns.Add("data_objMatch", typeof(string));
+            dt.Columns.Add("rowid", typeof(string), "TemplateID");
+            foreach (DataRow row in dt.Rows) if (row["data_objMatch"] == System.DBNull.Value) row["data_objMatch"] = string.Empty;
+            return dt;
+        }
+
+        /// <summary>Sets the grid of matched leave and OT types of a template.</summary>
+        public static bool ExportAttn_MillionPayroll_UpdateExportTemplate(string templateID, string data)
+        {
+            return ExportAttn_MillionPayroll_UpdateSingleRecord(templateID, "data_objMatch", data);
+        }
+
+        /// <summary>Sets one field of a template.</summary>
+        public static bool ExportAttn_MillionPayroll_UpdateSingleRecord(string templateID, string name, string value)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { name }, new[] { value });
+        }
+
+        /// <summary>Sets fields of a template, names[i] to values[i].</summary>
+        public static bool ExportAttn_MillionPayroll_UpdateMultiRecord(string templateID, IList names, IList values)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, names, values);
+        }
+    }
+}

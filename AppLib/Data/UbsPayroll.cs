@@ -1,0 +1,20 @@
+using System.Collections;
+using System.Data;
+using AppLib.lib;
+
+namespace AppLib.Data
+{
+    /// <summary>
+    /// The Sage UBS payroll export: its templates' settings.
+    /// </summary>
+    public static partial class UbsPayroll
+    {
+        private const string Kind = "UBS";
+
+        /// <summary>Sets one field of a template.</summary>
+        public static bool ExportAttn_UBSPayroll_UpdateSingleRecord(string templateID, string name, string value)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { name }, new[] { value });
+        }
+    }
+}

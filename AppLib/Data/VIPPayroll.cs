@@ -1,0 +1,38 @@
+using System.Collections;
+using System.Data;
+using AppLib.lib;
+
+namespace AppLib.Data
+{
+    /// <summary>
+    /// The VIP payroll export: its templates' settings.
+    /// </summary>
+    public static partial class VIPPayroll
+    {
+        private const string Kind = "VIP";
+
+        /// <summary>Starts the fields of a new template.</summary>
+        public static bool Create(string templateID)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Create(Kind, templateID);
+        }
+
+        /// <summary>A template's fields: one row, none when it has none.</summary>
+        public static DataTable GetByTemplateId(string templateID)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID);
+        }
+
+        /// <summary>Sets one field of a template.</summary>
+        public static bool UpdateSingleRecord(string templateID, string name, string value)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { name }, new[] { value });
+        }
+
+        /// <summary>Sets fields of a template, names[i] to values[i].</summary>
+        public static bool UpdateMultiRecords(string templateID, IList names, IList values)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, names, values);
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System.Collections;
+using System.Data;
+using AppLib.lib;
+
+namespace AppLib.Data
+{
+    /// <summary>
+    /// The Softland WC7 payroll export: its templates' settings.
+    /// </summary>
+    public static partial class Wc7Payroll
+    {
+        private const string Kind = "Wc7";
+
+        /// <summary>Starts the fields of a new template.</summary>
+        public static bool ExportAttn_Wc7Payroll_Create(string templateID)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Create(Kind, templateID);
+        }
+
+        /// <summary>Every template's fields, a row each.</summary>
+        public static DataTable ExportAttn_Wc7Payroll_Get()
+        {
+            return clsSQL.ExportAttn_TemplateFields_GetAll(Kind);
+        }
+
+        /// <summary>A template's fields: one row, none when it has none.</summary>
+        public static DataTable ExportAttn_Wc7Payroll_Get(string templateID)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID);
+        }
+
+        /// <summary>Sets one field of a template.</summary>
+        public static bool ExportAttn_Wc7Payroll_UpdateSingleRecord(string templateID, string name, string value)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { name }, new[] { value });
+        }
+
+        /// <summary>Sets fields of a template, names[i] to values[i].</summary>
+        public static bool ExportAttn_Wc7Payroll_UpdateMultiRecord(string templateID, IList names, IList values)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, names, values);
+        }
+    }
+}
