@@ -34,5 +34,13 @@ namespace AppLib.Data
         {
             return clsSQL.ExportAttn_TemplateFields_Update("Datev", templateID, new[] { name }, new[] { value });
         }
+    
+        /// <summary>A new export schedule to start from: the exportscheduler columns, one empty row.</summary>
+        public static DataTable GetExportSchedulerDefaultDataTable()
+        {
+            DataTable dt = clsCommon.SQLDataTable("SELECT * FROM exportscheduler WHERE 1 = 0");
+            dt.Rows.Add(dt.NewRow());
+            return dt;
+        }
     }
 }

@@ -19,5 +19,22 @@ namespace AppLib.lib
             if (sMode != "WithoutChild" && iCount > 0 && item.Items.Count == 0)
                 item.Items.Add(new TreeViewItem());
         }
+    
+        /// <summary>
+        /// The text for a new child of a group item: the text itself, or "text (2)", "text (3)" ...
+        /// when a child (its Tag[1], or its header) already has it.
+        /// </summary>
+        public static string PopulateMultilangual(string sText, TreeViewItem parent)
+        {
+            System.Collections.Generic.HashSet<string> names = new System.Collections.Generic.HashSet<string>();
+            if (parent != null)
+                foreach (object child in parent.Items)
+                    if (child is TreeViewItem item)
+                        names.Add(item.Tag is object[] tag && tag.Length > 1 ? tag[1]?.ToString() : item.Header?.ToString());
+            string sName = sText;
+            for (int i = 2; names.Contains(sName); i++)
+                sName = sText + " (" + i + ")";
+            return sName;
+        }
     }
 }

@@ -58,7 +58,7 @@ namespace Ingress.Attendance
 
                 using (DataTable emp_filter = AppLib.Data.Function.ExportAuditData_GetUser_Type3(period))
                 {
-                    DelegateDataExport SetProgressBarValue;
+                    DependencyPropertySetter SetProgressBarValue;
                     for (int i = 0; i < emp_filter.Rows.Count; i++)
                     {
                         if (!string.IsNullOrEmpty(emp_filter.Rows[i]["Dept_ID"].ToString()))
@@ -117,7 +117,7 @@ namespace Ingress.Attendance
                         {
                             for (int i = 0; i < emp_filter.Rows.Count; i++)
                             {
-                                SetProgressBarValue = new DelegateDataExport(barProgress.SetValue);
+                                SetProgressBarValue = new DependencyPropertySetter(barProgress.SetValue);
                                 // The work runs on the UI thread. The Background-priority invoke
                                 // plus DoEvents lets the progress bar repaint between employees.
                                 Dispatcher.Invoke(SetProgressBarValue, DispatcherPriority.Background, DevExpress.Xpf.Editors.RangeBaseEdit.ValueProperty, (double)(i + 1));

@@ -106,7 +106,7 @@ namespace Ingress.Attendance
                         // The field is marked before its row is added. AddItemsAuditData runs only
                         // after the whole list is processed, so the available list is rebuilt
                         // once.
-                        UpdateExportField(parts[0], true);
+                        SetPrintFlag(parts[0], true);
                         dataRow = rT7HjGTA7Ai.NewRow();
                         // The order column is stored as 0. The grid shows the position from the
                         // row handle instead, as gridControl3_CustomColumnDisplayText does.
@@ -189,7 +189,7 @@ namespace Ingress.Attendance
             // This empties the instance currently bound to the list before a new instance from
             // GetFields_Type1 replaces it.
             _collection.Clear();
-            _collection = AppLib.Data.Function.GetFields_Type1(oJFHj4K2Zlk);
+            _collection = AppLib.Data.Function.GetFields_Type1(obj);
             listBoxEdit1.ItemsSource = _collection;
             listBoxEdit1.DisplayMember = Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1656750);
             listBoxEdit1.ValueMember = Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1656766);
@@ -317,7 +317,7 @@ namespace Ingress.Attendance
                 {
                     if (str1 == current[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1656952)].ToString())
                     {
-                        UpdateExportField(str1, false);
+                        SetPrintFlag(str1, false);
                     }
                     else
                     {
@@ -360,7 +360,7 @@ namespace Ingress.Attendance
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657330)] = selectedItem.fieldname;
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657352)] = AppLib.Data.Function.export_auditdata_GetSize(selectedItem.fieldname);
                     rT7HjGTA7Ai.Rows.Add(dataRow);
-                    UpdateExportField(selectedItem.fieldname, true);
+                    SetPrintFlag(selectedItem.fieldname, true);
                 }
                 // The rebind and list refresh also run when nothing was selected.
                 gridControl3.ItemsSource = null;
@@ -399,7 +399,7 @@ namespace Ingress.Attendance
                     {
                         if (str1 == current[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657468)].ToString())
                         {
-                            UpdateExportField(current[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657492)].ToString(), false);
+                            SetPrintFlag(current[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657492)].ToString(), false);
                         }
                         else
                         {
@@ -441,7 +441,7 @@ namespace Ingress.Attendance
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657712)] = selectedItem.fieldname;
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657734)] = AppLib.Data.Function.export_auditdata_GetSize(selectedItem.fieldname);
                     rT7HjGTA7Ai.Rows.Add(dataRow);
-                    UpdateExportField(selectedItem.fieldname, true);
+                    SetPrintFlag(selectedItem.fieldname, true);
                     gridControl3.ItemsSource = null;
                     gridControl3.ItemsSource = rT7HjGTA7Ai;
                     AddItemsAuditData();
@@ -471,7 +471,7 @@ namespace Ingress.Attendance
                 // Every field is unmarked before the table is swapped for the empty one, so no
                 // field stays flagged without a row.
                 foreach (DataRow dataRow in rT7HjGTA7Ai.Rows)
-                    UpdateExportField(dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657826)].ToString(), false);
+                    SetPrintFlag(dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657826)].ToString(), false);
 
                 rT7HjGTA7Ai = dataTable;
                 gridControl3.ItemsSource = null;
@@ -501,7 +501,7 @@ namespace Ingress.Attendance
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1658020)] = defaultColumnName.fieldname;
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1658042)] = AppLib.Data.Function.export_auditdata_GetSize(defaultColumnName.fieldname);
                     rT7HjGTA7Ai.Rows.Add(dataRow);
-                    UpdateExportField(defaultColumnName.fieldname, true);
+                    SetPrintFlag(defaultColumnName.fieldname, true);
                 }
                 gridControl3.ItemsSource = null;
                 gridControl3.ItemsSource = rT7HjGTA7Ai;

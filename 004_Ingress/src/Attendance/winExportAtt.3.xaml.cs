@@ -217,12 +217,12 @@ namespace Ingress.Attendance
                 // click clears every user; unchecked means it selects every user.
                 if (chk.IsChecked == true)
                 {
-                    SelectAllUser(false);
+                    SetAllUserFlags(false);
                     gridControl1.UnselectAll();
                 }
                 else
                 {
-                    SelectAllUser(true);
+                    SetAllUserFlags(true);
                     gridControl1.SelectAll();
                 }
 
@@ -354,148 +354,6 @@ namespace Ingress.Attendance
             catch (Exception ex)
             {
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "txtPath_EditValueChanged", "Bring data to show", ex.ToString());
-            }
-        }
-
-        private void btnExport_Click(object sender, RoutedEventArgs e)
-        {
-            if (MainWindow.IsServerConfigurationChange()) return;
-
-            string getTime = string.Empty;
-            string endTime = string.Empty;
-            string sqlStr = string.Empty;
-            string sqlStrOrder = string.Empty;
-            string userIDList = string.Empty;
-            string deviceIDList = string.Empty;
-            string filenameList = string.Empty;
-            bool result = false;
-            bool false_log = false;
-            int count = 0;
-            try
-            {
-                getTime = txtStartTime.EditValue.ToString();
-                endTime = txtEndTime.EditValue.ToString();
-                false_log = chkFalseLog.IsChecked == true;
-
-                // The dates are checked first so no other validation runs on an inverted range.
-                if (datEnd.DateTime < datStart.DateTime)
-                {
-                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("str_err_end_date"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                    return;
-                }
-
-                if (rdbOutputPath.IsChecked == true)
-                {
-                    if (string.IsNullOrEmpty(txtPath.Text.Trim()) == true)
-                    {
-                        MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("str_plz_select_file_path"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                        return;
-                    }
-                }
-                else
-                {
-                    if (string.IsNullOrEmpty(txtOdbcPath.Text.Trim()) == true)
-                    {
-                        MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("str_pls_enter_odbc_path"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                        return;
-                    }
-                }
-
-                // count receives how many users were selected. Zero stops the export.
-                userIDList = GetUserIDListToShow(false_log, ref count);
-
-                if (count == 0)
-                {
-                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("str_plz_select_att_user"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                    return;
-                }
-
-                // The second tab exports through the custom query, which must be verified and
-                // valid.
-                if (dXTabControl1.SelectedIndex == 1)
-                {
-                    if (tblResult.Visibility == System.Windows.Visibility.Hidden)
-                    {
-                        MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("str_need_to_verify_query"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                        return;
-                    }
-
-                    if (!ivBHjBrs1GA)
-                    {
-                        MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("str_invalid_query_only_access"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                        return;
-                    }
-                }
-
-                List<string> ListSelected = cboDeviceID.ListSelected;
-                deviceIDList = cboDeviceID.ReturnValue.ToString();
-                // When the selection equals the localized "All" label, an empty device list is
-                // passed.
-                if (deviceIDList != clsFuncs.PopulateMultilangual("clsReport_All_Device_ID"))
-                {
-                    deviceIDList = ListDataToString(ListSelected, true);
-                }
-                else
-                {
-                    deviceIDList = string.Empty;
-                }
-
-                // When the false-log option is on and every user is selected, the user list is
-                // emptied before it is passed on.
-                if (false_log && clsSQL.User_GetTotalCount() == count)
-                    userIDList = "";
-
-                if (chkMonthView.IsChecked == true)
-                {
-                    // Only lowercase extensions pass this check, so a path ending in ".CSV" is
-                    // refused for the monthly summary.
-                    string ext = Path.GetExtension(txtPath.Text.Trim());
-                    switch (ext)
-                    {
-                        case ".txt":
-                        case ".xml":
-                        case ".csv":
-                        case ".json":
-                            break;
-                        default:
-                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("str_file_ext_not_match"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                            return;
-                    }
-
-                    this.Cursor = System.Windows.Input.Cursors.Wait;
-                    result = PrepareAttsum(sqlStr, sqlStrOrder, getTime, endTime, userIDList, deviceIDList, ref filenameList, false);
-                }
-                else
-                {
-                    this.Cursor = System.Windows.Input.Cursors.Wait;
-                    if (dXTabControl1.SelectedIndex == 0)
-                    {
-                        result = PrepareLog(sqlStr, sqlStrOrder, getTime, endTime, userIDList, deviceIDList, ref filenameList, false);
-                    }
-                    else
-                    {
-                        // The ODBC export's outcome is not assigned to result, so result stays
-                        // false and no prompt to open a file follows.
-                        PrepareLogODBC(sqlStr, sqlStrOrder, getTime, endTime, userIDList, deviceIDList, false);
-                    }
-                }
-
-                this.Cursor = System.Windows.Input.Cursors.Arrow;
-
-                if (result)
-                {
-                    if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("str_export_success_do_you_wish_to_view"), SystemSettings.SoftwareName, MessageBoxButton.YesNoCancel, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
-                    {
-                        // The exported file is opened with its associated program.
-                        Process.Start(filenameList ?? "");
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Localize.MsgErrorLoad, "Bring data to show", ex.ToString());
-                // The cursor is reset here because an exception skips the reset after the export.
-                this.Cursor = System.Windows.Input.Cursors.Arrow;
             }
         }
 

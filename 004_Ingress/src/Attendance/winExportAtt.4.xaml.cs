@@ -100,7 +100,7 @@ namespace Ingress.Attendance
                 // explicit device list.
                 if (strSelect != AppLib.lib.clsFuncs.PopulateMultilangual("[$$BC_ALL$]"))
                 {
-                    strSelect = this.khLHj0wbXfb(listAllSelectItem, true);
+                    strSelect = this.GetDeviceIds(listAllSelectItem, true);
                 }
                 else
                     strSelect = string.Empty;
@@ -115,10 +115,10 @@ namespace Ingress.Attendance
                 // Tab 0 writes a file and tab 1 writes to ODBC; only the file path produces a file
                 // to offer for opening, because the ODBC branch never sets blnCreateFile.
                 if (this.dXTabControl1.SelectedIndex == 0)
-                    blnCreateFile = this.s83HjHMb9hl(strSender, strToFile, strFromDateTime, strToDateTime, strUserList,
+                    blnCreateFile = this.ExportAuditDataType1(strSender, strToFile, strFromDateTime, strToDateTime, strUserList,
                                                      strSelect, ref strLimit_Name, true);
                 else
-                    this.xZZHjf0ofC6(strSender, strToFile, strFromDateTime, strToDateTime, strUserList, strSelect, true);
+                    this.ExportAuditDataToOdbcPath(strSender, strToFile, strFromDateTime, strToDateTime, strUserList, strSelect, true);
 
                 if (blnCreateFile)
                 {
@@ -204,7 +204,7 @@ namespace Ingress.Attendance
                 // the selected device list.
                 dtTemplate.Rows[0][strSender + "_loaddevice" + "_device"] = strSelect == AppLib.lib.clsFuncs.PopulateMultilangual("[$$BC_ALL$]")
                     ? string.Empty
-                    : this.khLHj0wbXfb(listAllSelectItem, true);
+                    : this.GetDeviceIds(listAllSelectItem, true);
 
                 //Display dialog
                 var dialog = new Ingress.reports.scheduler.wExportOptions();
@@ -317,7 +317,7 @@ namespace Ingress.Attendance
                 // The "All" choice is saved as "*" rather than as a list of devices.
                 if (this.cboDeviceID.ReturnValue.ToString() != AppLib.lib.clsFuncs.PopulateMultilangual("[$$BC_ALL$]"))
                 {
-                    strDeviceList = khLHj0wbXfb(listAllSelectItem, false);
+                    strDeviceList = GetDeviceIds(listAllSelectItem, false);
                 }
                 else
                 {
@@ -484,7 +484,7 @@ namespace Ingress.Attendance
         {
             try
             {
-                this.gridControl1.Columns[0].HeaderTemplate = Ingress.Resources.CheckBoxTemplate.SetViewHeaderChecked(status, new MouseButtonEventHandler(SF5Hnr7dH0Q));
+                this.gridControl1.Columns[0].HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateCheckHeaderTemplate(status, new MouseButtonEventHandler(clmHeader_MouseDown));
             }
             catch (Exception Ex)
             {

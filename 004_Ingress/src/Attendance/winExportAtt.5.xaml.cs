@@ -37,37 +37,37 @@ namespace Ingress.Attendance
             switch (a)
             {
                 case "1":
-                    oJFHj4K2Zlk.isFirst = b;
+                    obj.isFirst = b;
                     break;
                 case "2":
-                    oJFHj4K2Zlk.isSecond = b;
+                    obj.isSecond = b;
                     break;
                 case "3":
-                    oJFHj4K2Zlk.isThird = b;
+                    obj.isThird = b;
                     break;
                 case "4":
-                    oJFHj4K2Zlk.isFourth = b;
+                    obj.isFourth = b;
                     break;
                 case "5":
-                    oJFHj4K2Zlk.isFifth = b;
+                    obj.isFifth = b;
                     break;
                 case "6":
-                    oJFHj4K2Zlk.isSixth = b;
+                    obj.isSixth = b;
                     break;
                 case "7":
-                    oJFHj4K2Zlk.isSeventh = b;
+                    obj.isSeventh = b;
                     break;
                 case "8":
-                    oJFHj4K2Zlk.isNinth = b;
+                    obj.isNinth = b;
                     break;
                 case "9":
-                    oJFHj4K2Zlk.isEighth = b;
+                    obj.isEighth = b;
                     break;
                 case "10":
-                    oJFHj4K2Zlk.isTenth = b;
+                    obj.isTenth = b;
                     break;
                 case "11":
-                    oJFHj4K2Zlk.isEleventh = b;
+                    obj.isEleventh = b;
                     break;
             }
         }
@@ -348,7 +348,7 @@ namespace Ingress.Attendance
                 // One minute is added to the end time so that records in the final selected minute
                 // fall inside the range, e.g. 17:30 becomes 17:31.
                 sDateTo = clsCommon.ToDateFormat_24Hour(clsCommon.ToDateTime(text2).AddMinutes(1.0).ToString());
-                using (DataTable dataTable2 = Function.ExportAuditData_GetTable_Type1(sUserList, sDeviceList, sDateFrom, sDateTo, zDEHnyMi42w(), flag, ref sTotalPageCount, _bIsInvalid))
+                using (DataTable dataTable2 = Function.ExportAuditData_GetTable_Type1(sUserList, sDeviceList, sDateFrom, sDateTo, obj, flag, ref sTotalPageCount, _bIsInvalid))
                 {
                     if (dataTable2.Rows.Count > 0)
                     {
@@ -363,15 +363,15 @@ namespace Ingress.Attendance
                             switch (text3)
                             {
                                 case "pdf":
-                                    pnFHjaw0lb0(dataTable2, sSavePath, "", arg, iPageNo, iPageRow);
+                                    WriteDataTablePadded(dataTable2, sSavePath, "", arg, iPageNo, iPageRow);
                                     break;
                                 case "xls":
                                     // When this check is true, both spreadsheet types go through
                                     // u0jHjcfT0dq, with the bool telling xlsx from xls. Otherwise
                                     // the grid link exports with the sheet name "Audit Data".
-                                    if (a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.Hhf1s1rKfba())
+                                    if (IsExcelInstalled())
                                     {
-                                        u0jHjcfT0dq(dataTable2, sSavePath, false);
+                                        ExportToExcelByLines(dataTable2, sSavePath, false);
                                     }
                                     else
                                     {
@@ -385,12 +385,12 @@ namespace Ingress.Attendance
                                 // This case accepts only "htm". ExportAuditDataType2 accepts only
                                 // "html".
                                 case "htm":
-                                    oB5HjYH9QY0(dataTable2, sSavePath, IguHjNUFDaJ, arg);
+                                    WriteDataTable(dataTable2, sSavePath, _delimeter, arg);
                                     break;
                                 case "xlsx":
-                                    if (a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.Hhf1s1rKfba())
+                                    if (IsExcelInstalled())
                                     {
-                                        u0jHjcfT0dq(dataTable2, sSavePath, true);
+                                        ExportToExcelByLines(dataTable2, sSavePath, true);
                                     }
                                     else
                                     {
@@ -404,7 +404,7 @@ namespace Ingress.Attendance
                             }
                             return true;
                         }
-                        opcHjbQ3iSi(dataTable2);
+                        DatxExportData_list(dataTable2);
                         return false;
                     }
                     // With no rows the user is told nothing was found and the method returns
@@ -431,13 +431,13 @@ namespace Ingress.Attendance
                 // This uses the same one-minute widening of the end time as ExportAuditDataType1.
                 sDateTo = clsCommon.ToDateFormat_24Hour(clsCommon.ToDateTime(text2).AddMinutes(1.0).ToString());
                 {
-                    using (DataTable dataTable = NB4HjmrYLof(sUserList, sDeviceList, sDateFrom, sDateTo))
+                    using (DataTable dataTable = Function.AuditData_GetAuditDataType2(sUserList, sDeviceList, sDateFrom, sDateTo, _bIsInvalid))
                     {
                         if (dataTable.Rows.Count > 0)
                         {
                             // Only when this check is true are files written. In that case only
                             // "pdf" and "html" produce output; other extensions still return true.
-                            if (a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.Hhf1s1rKfba())
+                            if (IsExcelInstalled())
                             {
                                 sSavePath = txtPath.Text.Trim();
                                 string[] strArary = sSavePath.Split('\\');
@@ -447,12 +447,12 @@ namespace Ingress.Attendance
                                 {
                                     case ("pdf"):
                                         {
-                                            IjvHj6gJIIj(dataTable, sSavePath, false);
+                                            ExportAuditDataFile(dataTable, sSavePath, false);
                                             break;
                                         }
                                     case ("html"):
                                         {
-                                            IjvHj6gJIIj(dataTable, sSavePath, true);
+                                            ExportAuditDataFile(dataTable, sSavePath, true);
                                             break;
                                         }
                                 }

@@ -37,9 +37,9 @@ namespace Ingress.Attendance
 
                 if (SystemSettings.Calendar == CalendarType.Persian || SystemSettings.Calendar == CalendarType.Hijri)
                     workSheet.Cells[3, 1] = clsFuncs.PopulateMultilangual("از تاریخ") + " : " +
-                                                     datStart.DateTime.ToString("yyyy/MM/dd").ToDateFormatByCalendarType() +
+                                                     Function.ToDateFormatByCalendarType(datStart.DateTime.ToString("yyyy/MM/dd")) +
                                                      " " + clsFuncs.PopulateMultilangual("تا تاریخ") + " : " +
-                                                     datEnd.DateTime.ToString("yyyy/MM/dd").ToDateFormatByCalendarType();
+                                                     Function.ToDateFormatByCalendarType(datEnd.DateTime.ToString("yyyy/MM/dd"));
                 else
                     workSheet.Cells[3, 1] = clsFuncs.PopulateMultilangual("از تاریخ") + " : " + datStart.DateTime.ToString(clsFuncs.GetToStringDateFormat()) +
                                                      " " + clsFuncs.PopulateMultilangual("تا تاریخ") + " : " + datEnd.DateTime.ToString(clsFuncs.GetToStringDateFormat());
@@ -86,7 +86,7 @@ d/M";
                         workSheet.Cells[6, iter + 1].NumberFormat = "@";
                         if (SystemSettings.Calendar == CalendarType.Persian || SystemSettings.Calendar == CalendarType.Hijri)
                         {
-                            string dateFormat = dateValue.ToString("yyyy/MM/dd").ToDateFormatByCalendarType();
+                            string dateFormat = Function.ToDateFormatByCalendarType(dateValue.ToString("yyyy/MM/dd"));
                             // The calendar-converted date is split on '-'. Which parts are kept
                             // and how they are joined depends on SystemSettings.DateFormat.
                             string[] sections = dateFormat.Split('-');

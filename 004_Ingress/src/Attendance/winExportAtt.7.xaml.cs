@@ -32,7 +32,7 @@ namespace Ingress.Attendance
         private void DataXExportAuditData(DataColumn[] c, DataTable dTableExport, string sUserList, string sDeviceList, string sDateFrom, string sDateTo, bool bIsInvalid, List<string> _strField)
         {
             DataRow dRowExport = null;
-            DependencyValueSetter updatePbDelegate = new DependencyValueSetter(barProgress.SetValue);
+            DependencyPropertySetter updatePbDelegate = new DependencyPropertySetter(barProgress.SetValue);
             System.ComponentModel.BackgroundWorker worker = new System.ComponentModel.BackgroundWorker();
             worker.WorkerReportsProgress = true;
 
@@ -99,7 +99,7 @@ namespace Ingress.Attendance
                              }
                              break;
                          case "csv":
-                             Ingress.Func.DatxFunction.DataTableToCsv(dTableExport, sPath);
+                             Ingress_Migration.ToCSV(dTableExport, sPath);
                              break;
                          case "xlsx":
                              if (Function.ExportWithNPOI.ExportToExcel(dTableExport, sPath) == false)
@@ -151,12 +151,12 @@ namespace Ingress.Attendance
             }
         }
 
-        private void SetProgressValue(DependencyValueSetter updatePbDelegate, int iValue)
+        private void SetProgressValue(DependencyPropertySetter updatePbDelegate, int iValue)
         {
             try
             {
                 // The passed-in delegate is replaced, so the argument's value has no effect.
-                updatePbDelegate = new DependencyValueSetter(barProgress.SetValue);
+                updatePbDelegate = new DependencyPropertySetter(barProgress.SetValue);
                 // Invoke blocks the caller until the UI thread applies the value at Background
                 // priority.
                 Dispatcher.Invoke(updatePbDelegate, System.Windows.Threading.DispatcherPriority.Background,
@@ -169,11 +169,11 @@ namespace Ingress.Attendance
             }
         }
 
-        private void SetProgressMaximum(DependencyValueSetter updatePbDelegate, int iMaximum)
+        private void SetProgressMaximum(DependencyPropertySetter updatePbDelegate, int iMaximum)
         {
             try
             {
-                updatePbDelegate = new DependencyValueSetter(barProgress.SetValue);
+                updatePbDelegate = new DependencyPropertySetter(barProgress.SetValue);
                 Dispatcher.Invoke(updatePbDelegate, System.Windows.Threading.DispatcherPriority.Background,
                       new object[] { RangeBaseEdit.MaximumProperty, Convert.ToDouble(iMaximum) });
             }

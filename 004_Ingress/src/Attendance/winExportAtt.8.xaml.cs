@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Grid;
-using Ingress.Common.Classes;
 using System.Runtime.CompilerServices;
 using Microsoft.CSharp.RuntimeBinder;
 namespace Ingress.Attendance

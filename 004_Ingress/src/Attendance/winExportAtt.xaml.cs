@@ -138,7 +138,7 @@ namespace Ingress.Attendance
             // Comma only for the default CSV format; every other configured format gets a
             // semicolon. The value is held for building export lines later, so a format change
             // after the window opens is not picked up until it is reopened.
-            _delimeter = (SystemSettings.CSVFormat == eCSVFormat.DefaultFormat) ? "," : ";";
+            _delimeter = (SystemSettings.CSVFormat == 0) ? "," : ";";
 
             PopulateCboPhotoDevice();
             SetBlockGridProcessingStatus();
