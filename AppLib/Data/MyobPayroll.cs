@@ -14,7 +14,10 @@ namespace AppLib.Data
         /// <summary>Starts the fields of a new template.</summary>
         public static bool ExportAttn_MyobPayroll_Create(string templateID)
         {
-            return clsSQL.ExportAttn_TemplateFields_Create(Kind, templateID);
+            // The row that the template screen's own statement stores the leave types in.
+            return clsSQL.ExportAttn_TemplateFields_Create(Kind, templateID)
+                && clsCommon.SQLUpdateCommand("INSERT INTO iAS_ExportAttn_PayrollTemplate (tbTemplateID) VALUES (@id)",
+                       new System.Collections.Generic.Dictionary<string, object> { { "@id", clsCommon.ToInt(templateID) } });
         }
 
         /// <summary>Every template's fields, a row each.</summary>

@@ -36,5 +36,18 @@ namespace AppLib.lib
                 sName = sText + " (" + i + ")";
             return sName;
         }
+    
+        /// <summary>Makes two editors take a time of day (HH:mm), from 00:00 to 23:59.</summary>
+        public static void SetTimeEditProperties(DevExpress.Xpf.Editors.TextEdit txtStart, DevExpress.Xpf.Editors.TextEdit txtEnd)
+        {
+            foreach (DevExpress.Xpf.Editors.TextEdit txt in new[] { txtStart, txtEnd })
+            {
+                txt.MaskType = DevExpress.Xpf.Editors.MaskType.DateTime;
+                txt.Mask = "HH:mm";
+                txt.MaskUseAsDisplayFormat = true;
+            }
+            txtStart.EditValue = "00:00";
+            txtEnd.EditValue = "23:59";
+        }
     }
 }

@@ -23,7 +23,7 @@ namespace Ingress.Attendance
     /// <summary>
     /// Interaction logic for winExportAtt.xaml
     /// </summary>
-    public partial class winExportAtt : DXWindow, IComponentConnector, IStyleConnector
+    public partial class winExportAtt : DXWindow, IComponentConnector
     {
         /// <summary>
         /// Loads every saved export setting into the window. Setting sets 1, 5, 10 and 12 are each

@@ -72,5 +72,15 @@ namespace Ingress.Attendance
             if (sType == "dat") File.AppendAllText(sPath, sb.ToString(), Encoding.UTF8);
             else File.WriteAllText(sPath, sb.ToString(), Encoding.UTF8);
         }
+    
+        /// <summary>Lists in dt_Blocking the users of the grid whose records may not be exported (Status 0).</summary>
+        private void SetBlockGridProcessingStatus()
+        {
+            dt_Blocking.Rows.Clear();
+            if (!(gridControl1.ItemsSource is DataTable users)) return;
+            foreach (DataRow row in users.Rows)
+                if (clsCommon.ToInt(row["Status"]) == 0)
+                    dt_Blocking.Rows.Add(dt_Blocking.Rows.Count + 1, row["ID"], row["Name"], "Export", 0);
+        }
     }
 }

@@ -40,7 +40,7 @@ namespace Ingress.Attendance
             DataContext = MainWindow.objMainWindow;
 
             // Event is raised when window is closed
-            this.Closed += WinExportAtt_Closed;
+            this.Closed += SaveExportSettings;
 
             // ShowPanel loads the data and the labels, so it must come after InitializeComponent,
             // when the named controls exist.
