@@ -42,5 +42,20 @@ namespace AppLib.Data
             dt.Rows.Add(dt.NewRow());
             return dt;
         }
+    
+        /// <summary>
+        /// The MILLION export templates whose setting fieldId has the value: RowOrder (from 1),
+        /// template_id, template_name, last_update_datetime, last_update_user.
+        /// </summary>
+        public static DataTable ExportAttn_GetTemplate_Million(string fieldId, string value)
+        {
+            DataTable dt = clsCommon.SQLDataTable("SELECT t.TemplateID AS template_id, t.TemplateName AS template_name, t.LastUpdateTime AS last_update_datetime," +
+                " t.LastUpdateUser AS last_update_user FROM exporttemplate t JOIN exporttemplatefield f ON f.TemplateID = t.TemplateID" +
+                " WHERE f.Kind = 'Million' AND f.Name = @name AND f.Value = @value ORDER BY t.TemplateName",
+                new System.Collections.Generic.Dictionary<string, object> { { "@name", fieldId }, { "@value", value } });
+            dt.Columns.Add("RowOrder", typeof(int)).SetOrdinal(0);
+            for (int i = 0; i < dt.Rows.Count; i++) dt.Rows[i]["RowOrder"] = i + 1;
+            return dt;
+        }
     }
 }

@@ -207,9 +207,15 @@ namespace AppLib.Data
             return clsCommon.SQLDataTable("SELECT Name, Value FROM exportsetting WHERE Code = @code ORDER BY Name", new Dictionary<string, object> { { "@code", "ODBC" } });
         }
 
+        /// <summary>Sets one ODBC export setting (DSN, UserName, Password encoded, TableName).</summary>
+        public static bool UpdateAuditData_ODBC(string name, string value)
+        {
+            return clsSQL.Export_Settings_Create("ODBC", name, value);
+        }
+
         /// <summary>
-        /// Writes the exported records (column "Select") into the table and column of the ODBC
-        /// data source that the ODBC settings name, after emptying the table unless bAppend; false
+        /// Writes the exported records (column "Select") into the table (and column, when one is set) of the ODBC
+        /// data source that the ODBC settings name (winODBCSetup stores them), after emptying the table unless bAppend; false
         /// when no data source is set.
         /// </summary>
         public static bool ExportAuditDataToOdbc(DataTable dTableExport, bool bAppend)
@@ -221,16 +227,17 @@ namespace AppLib.Data
             if (string.IsNullOrEmpty(dsn)) return false;
             settings.TryGetValue("TableName", out string table);
             settings.TryGetValue("ColumnName", out string column);
-            if (!Regex.IsMatch(table ?? string.Empty, @"^\w+$") || !Regex.IsMatch(column ?? string.Empty, @"^\w+$"))
+            if (!Regex.IsMatch(table ?? string.Empty, @"^\w+$") || !Regex.IsMatch(column ?? "Column", @"^\w*$"))
                 throw new ArgumentException("Invalid ODBC table or column name");
             settings.TryGetValue("UserName", out string userName);
             settings.TryGetValue("Password", out string password);
+            password = PowerBIEncryption.Decode(password);
             using (OdbcConnection conn = new OdbcConnection("DSN=" + dsn + (string.IsNullOrEmpty(userName) ? "" : ";UID=" + userName + ";PWD=" + password)))
             {
                 conn.Open();
                 if (!bAppend)
                     using (OdbcCommand del = new OdbcCommand("DELETE FROM " + table, conn)) del.ExecuteNonQuery();
-                using (OdbcCommand ins = new OdbcCommand("INSERT INTO " + table + " (" + column + ") VALUES (?)", conn))
+                using (OdbcCommand ins = new OdbcCommand("INSERT INTO " + table + (string.IsNullOrEmpty(column) ? "" : " (" + column + ")") + " VALUES (?)", conn))
                 {
                     OdbcParameter value = ins.Parameters.Add("@value", OdbcType.VarChar);
                     foreach (DataRow row in dTableExport.Rows)

@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Elranor.Jqjn5mRAshI2bvUF4lw;
+using Ingress;
 
 namespace Elranor.Attendance
 {
