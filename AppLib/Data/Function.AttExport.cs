@@ -57,5 +57,36 @@ namespace AppLib.Data
             for (int i = 0; i < dt.Rows.Count; i++) dt.Rows[i]["RowOrder"] = i + 1;
             return dt;
         }
+    
+        /// <summary>The date formats an export can use (ActualHeader the format, Header the text).</summary>
+        public static System.Collections.Generic.List<AppLib.model.DefaultColumnName> List_GetDateFormat()
+        {
+            System.Collections.Generic.List<AppLib.model.DefaultColumnName> list = new System.Collections.Generic.List<AppLib.model.DefaultColumnName>();
+            foreach (string format in new[] { "dd/MM/yyyy", "MM/dd/yyyy", "yyyy/MM/dd", "dd-MM-yyyy", "MM-dd-yyyy", "yyyy-MM-dd", "ddMMyyyy", "yyyyMMdd" })
+                list.Add(new AppLib.model.DefaultColumnName { ActualHeader = format, Header = format });
+            return list;
+        }
+
+        /// <summary>How an export can group its records (ActualHeader the value, Header the text).</summary>
+        public static System.Collections.Generic.List<AppLib.model.DefaultColumnName> List_GetGroupBy()
+        {
+            System.Collections.Generic.List<AppLib.model.DefaultColumnName> list = new System.Collections.Generic.List<AppLib.model.DefaultColumnName>();
+            foreach (string group in new[] { "None", "Employee", "Department", "Date" })
+                list.Add(new AppLib.model.DefaultColumnName { ActualHeader = group, Header = clsFuncs.PopulateMultilangual(group) });
+            return list;
+        }
+    
+        /// <summary>Every user with all their fields; UserInfoID is the user's ID.</summary>
+        public static DataTable User_GetAllUserInfo()
+        {
+            return clsCommon.SQLDataTable("SELECT u.*, u.UserID AS UserInfoID FROM users u ORDER BY u.UserID");
+        }
+
+        /// <summary>The start and finish time of each schedule's weekdays: Schedule_Id, Weekday, TimeTableStart, TimeTableFinish.</summary>
+        public static DataTable ExportAttn_ScheduleWeekday_Get()
+        {
+            return clsCommon.SQLDataTable("SELECT ScheduleID AS Schedule_Id, Weekday, MAX(CASE WHEN Name = 'TimeTableStart' THEN Value END) AS TimeTableStart," +
+                " MAX(CASE WHEN Name = 'TimeTableFinish' THEN Value END) AS TimeTableFinish FROM scheduleweekday GROUP BY ScheduleID, Weekday ORDER BY ScheduleID, Weekday");
+        }
     }
 }

@@ -245,23 +245,23 @@ namespace Ingress.Attendance
         {
             List<DefaultColumnName> _myList = clsFuncs.List_GetSeparated();
             this.cboSeparated.ItemsSource = _myList;
-            this.cboSeparated.ValueMember = "ID";
-            this.cboSeparated.DisplayMember = "Name";
+            this.cboSeparated.ValueMember = "ActualHeader";
+            this.cboSeparated.DisplayMember = "Header";
 
             List<DefaultColumnName> _myList1 = clsFuncs.List_GetHourFormat();
             this.cboHourFormat.ItemsSource = _myList1;
-            this.cboHourFormat.ValueMember = "ID";
-            this.cboHourFormat.DisplayMember = "Name";
+            this.cboHourFormat.ValueMember = "ActualHeader";
+            this.cboHourFormat.DisplayMember = "Header";
 
             List<DefaultColumnName> _myList2 = Function.List_GetDateFormat();
             this.cboDateFormat.ItemsSource = _myList2;
-            this.cboDateFormat.ValueMember = "ID";
-            this.cboDateFormat.DisplayMember = "Name";
+            this.cboDateFormat.ValueMember = "ActualHeader";
+            this.cboDateFormat.DisplayMember = "Header";
 
             List<DefaultColumnName> _myList3 = Function.List_GetGroupBy();
             this.cboGroupBy.ItemsSource = _myList3;
-            this.cboGroupBy.ValueMember = "ID";
-            this.cboGroupBy.DisplayMember = "Name";
+            this.cboGroupBy.ValueMember = "ActualHeader";
+            this.cboGroupBy.DisplayMember = "Header";
         }
 
         /// <summary>

@@ -411,7 +411,7 @@ namespace Ingress.Attendance
             {
                 sFilter += "Text Files (.txt)|*.txt";
                 Microsoft.Win32.SaveFileDialog sfdTargetLog = new Microsoft.Win32.SaveFileDialog();
-                sfdTargetLog.Title = AppLib.lib.clsFuncs.PopulateMultilangual(IngressLib.lib.common.caption.Other025);
+                sfdTargetLog.Title = AppLib.lib.clsFuncs.PopulateMultilangual("Other025");
                 sfdTargetLog.Filter = sFilter;
                 sfdTargetLog.RestoreDirectory = true;
                 // The dialog chooses a target path only; an existing file is not overwritten here,
