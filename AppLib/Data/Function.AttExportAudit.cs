@@ -299,5 +299,44 @@ namespace AppLib.Data
                 return false;
             }
         }
+    
+        /// <summary>Writes records as text, a line each, the columns separated by tabs.</summary>
+        public static bool ExportText_UBS(DataTable dt, string path)
+        {
+            if (string.IsNullOrWhiteSpace(path)) return false;
+            StringBuilder sb = new StringBuilder();
+            foreach (DataRow row in dt.Rows)
+                sb.AppendLine(string.Join("\t", row.ItemArray.Select(v => Convert.ToString(v))));
+            System.IO.File.WriteAllText(path, sb.ToString(), Encoding.UTF8);
+            return true;
+        }
+
+        /// <summary>
+        /// Writes the rows into a table of an ODBC data source (the database), its columns named
+        /// as the rows' columns, after emptying it unless bAppend.
+        /// </summary>
+        public static bool ExportAttendanceSheetToAccessDB_Odbc(string dataSource, string username, string password, DataTable data, string tableName, bool bAppend)
+        {
+            if (!Regex.IsMatch(tableName ?? string.Empty, @"^\w+$") || data.Columns.Cast<DataColumn>().Any(c => !Regex.IsMatch(c.ColumnName, @"^\w+$")))
+                throw new ArgumentException("Invalid table or column name");
+            using (OdbcConnection conn = new OdbcConnection("DSN=" + dataSource + (string.IsNullOrEmpty(username) ? "" : ";UID=" + username + ";PWD=" + password)))
+            {
+                conn.Open();
+                if (!bAppend)
+                    using (OdbcCommand del = new OdbcCommand("DELETE FROM " + tableName, conn)) del.ExecuteNonQuery();
+                string columns = string.Join(", ", data.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+                string marks = string.Join(", ", data.Columns.Cast<DataColumn>().Select(c => "?"));
+                using (OdbcCommand ins = new OdbcCommand("INSERT INTO " + tableName + " (" + columns + ") VALUES (" + marks + ")", conn))
+                {
+                    foreach (DataColumn c in data.Columns) ins.Parameters.Add("@" + c.ColumnName, OdbcType.VarChar);
+                    foreach (DataRow row in data.Rows)
+                    {
+                        for (int i = 0; i < data.Columns.Count; i++) ins.Parameters[i].Value = Convert.ToString(row[i]);
+                        ins.ExecuteNonQuery();
+                    }
+                }
+            }
+            return true;
+        }
     }
 }

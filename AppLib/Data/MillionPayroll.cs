@@ -63,5 +63,15 @@ namespace AppLib.Data
         {
             return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, names, values);
         }
+    
+        /// <summary>
+        /// Writes the attendance of the export's users and period to its file; when the path is a
+        /// folder, to the file named by the third setting (Million.csv when none).
+        /// </summary>
+        public static bool ExportToMillionPayroll(ObjExportMillionPayroll export)
+        {
+            string name = export.Setting(2);
+            return PayrollExport.Export(export, string.IsNullOrWhiteSpace(name) || name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) >= 0 ? "Million.csv" : name);
+        }
     }
 }

@@ -43,5 +43,11 @@ namespace AppLib.Data
         {
             return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, names, values);
         }
+    
+        /// <summary>Writes the attendance of the export's users and period to its file (MYOB.csv in a folder); false when there is none.</summary>
+        public static bool ExportToMyobPayroll(ObjExportAusPayroll export)
+        {
+            return PayrollExport.Export(export, "MYOB.csv");
+        }
     }
 }

@@ -40,5 +40,38 @@ namespace AppLib.Data
         {
             return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, names, values);
         }
+    
+        /// <summary>Which files the last export wrote.</summary>
+        public class ExportResult
+        {
+            public bool isExportOT { get; set; }
+            public bool isExportLeave { get; set; }
+            public bool isExportShort { get; set; }
+        }
+
+        private static ExportResult lastResult = new ExportResult();
+
+        /// <summary>Which files the last ExportToSQLPayroll wrote.</summary>
+        public static ExportResult GetExportResult()
+        {
+            return lastResult;
+        }
+
+        /// <summary>
+        /// Writes the attendance of the export's users and period to each of its three files
+        /// (settings 0 to 2: overtime, leave, short hours) whose mode (settings 3 to 5) is "1",
+        /// as the template screen stores a chosen export.
+        /// </summary>
+        public static bool ExportToSQLPayroll(ObjExportSQLPayroll export)
+        {
+            DataTable attendance = PayrollExport.DailyAttendance(export);
+            lastResult = new ExportResult
+            {
+                isExportOT = export.Setting(3) == "1" && PayrollExport.WriteCsv(attendance, PayrollExport.FilePath(export.Setting(0), "Overtime.csv")),
+                isExportLeave = export.Setting(4) == "1" && PayrollExport.WriteCsv(attendance, PayrollExport.FilePath(export.Setting(1), "Leave.csv")),
+                isExportShort = export.Setting(5) == "1" && PayrollExport.WriteCsv(attendance, PayrollExport.FilePath(export.Setting(2), "Short.csv")),
+            };
+            return true;
+        }
     }
 }

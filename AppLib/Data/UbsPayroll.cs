@@ -16,5 +16,16 @@ namespace AppLib.Data
         {
             return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { name }, new[] { value });
         }
+    
+        /// <summary>
+        /// Puts the attendance of the export's users and period into its DtableExport, and writes
+        /// it to the UBS data folder (UBS.csv) when one is set.
+        /// </summary>
+        public static bool ExportToSageUBSPayroll(ObjExportUBSPayroll export)
+        {
+            export.DtableExport = PayrollExport.DailyAttendance(export);
+            string dataFile = PayrollExport.FilePath(export.DataPath, "UBS.csv");
+            return dataFile == null || PayrollExport.WriteCsv(export.DtableExport, dataFile);
+        }
     }
 }

@@ -40,5 +40,11 @@ namespace AppLib.Data
         {
             return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, names, values);
         }
+    
+        /// <summary>Writes the attendance of the export's users and period to its file (WC7.csv in a folder); false when there is none.</summary>
+        public static bool ExportToWc7Payroll(ObjExportWc7Payroll export)
+        {
+            return PayrollExport.Export(export, "WC7.csv");
+        }
     }
 }

@@ -11,5 +11,7 @@ namespace AppLib.Data.model
         public string password { get; set; }
         public string table { get; set; }
         public int mdb { get; set; }
+        public string server { get; set; }
+        public string database { get; set; }
     }
 }
