@@ -117,5 +117,11 @@ namespace AppLib.lib
         {
             return (sText ?? string.Empty).Replace("_", "__");
         }
+    
+        /// <summary>The text as a tab header shows it: underscores doubled (not access keys), in title case.</summary>
+        public static string ToHeaderText(this string sText)
+        {
+            return Convert_Double_Undersore(ToTitleCase(sText));
+        }
     }
 }
