@@ -123,5 +123,27 @@ namespace AppLib.lib
         {
             return Convert_Double_Undersore(ToTitleCase(sText));
         }
+    
+        /// <summary>The separator a template stores (List_GetSeparated's value) as written: "Tab" is a tab.</summary>
+        public static string export_separated(string sSeparated)
+        {
+            return sSeparated == "Tab" ? "\t" : sSeparated ?? string.Empty;
+        }
+
+        /// <summary>
+        /// The days of an attendance table (UserID, Date, In, Out, ...) with one record only, a
+        /// clock-out missing; usersCapFace gets the users they belong to (UserID).
+        /// </summary>
+        public static DataTable Calc_WorkDone(DataTable dtAttn, ref DataTable usersCapFace)
+        {
+            DataTable missing = dtAttn.Clone();
+            foreach (DataRow row in dtAttn.Rows)
+                if (row["In"].ToString() == row["Out"].ToString()) missing.ImportRow(row);
+            usersCapFace = new DataTable();
+            usersCapFace.Columns.Add("UserID", typeof(string));
+            foreach (string user in new HashSet<string>(System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<DataRow>(missing.Rows), r => r["UserID"].ToString())))
+                usersCapFace.Rows.Add(user);
+            return missing;
+        }
     }
 }
