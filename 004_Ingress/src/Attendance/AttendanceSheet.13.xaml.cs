@@ -100,7 +100,7 @@ namespace Ingress.Attendance
 
 
 					//-- Update data table
-					DataRow[] drShift = QPeHmzH3C1g.Select("userid='" + sUserID + "' and clocking_en='" + sClockingEN + "' and iSche=" + sShiftNo + "");
+					DataRow[] drShift = dtAttnSheet.Select("userid='" + sUserID + "' and clocking_en='" + sClockingEN + "' and iSche=" + sShiftNo + "");
 
 					// The schedule's "Destination" setting decides the Absent cell. Only "Present"
 					// is copied over; any other destination clears the cell.
@@ -155,7 +155,7 @@ namespace Ingress.Attendance
 					objA.done_x = clsCommon.ToInt(gridControl1.GetCellDisplayText(rowHandle, "Done X"));
 					objA.leavehour = clsFuncs.GetTotalMinuteByHour(sLeave);
 
-					mf8HFoFyUpH(drShift, objA, objS);
+					fn_cal(drShift, objA, objS);
 
 					//-- Calculate work hours and over time hours
 					string[] sResult = clsFuncs.CalculateWorkOTShort(objA, objS, objSS, sGR, sLL);
@@ -259,7 +259,7 @@ namespace Ingress.Attendance
 							// filter expressions take #…# date literals in month/day/year order.
 							string sFilter = "CDate<=#" + dLast.ToString("MM/dd/yyyy") + "# and userid='" + sUserID + "'";
 							DataRow[] drPeriod = dtGrid.Select(sFilter);
-							NWcHFq2tUYl(objR, dtGrid, drPeriod, dWorkDate, dNext, dLast, sUserID);
+							SetBonusOTHour(objR, dtGrid, drPeriod, dWorkDate, dNext, dLast, sUserID);
 						}
 
 						if (objR.Seventh_Day_OT != 0)
@@ -269,7 +269,7 @@ namespace Ingress.Attendance
 							// last day of its weekly period.
 							if (dWorkDate.ToString("yyyyMMdd") == dLast.ToString("yyyyMMdd"))
 							{
-								vlbHFuxwGuU(dtGrid, dNext, dLast, sUserID);
+								SetTravelBonus(dtGrid, dNext, dLast, sUserID);
 							}
 						}
 					}
@@ -293,17 +293,17 @@ namespace Ingress.Attendance
 
 				if (sFieldName != "CHK" && sFieldName != "下班")
 				{
-					DataRow[] cDRfound = this.QPeHmzH3C1g.Select("userid='" + sID + "' and clocking_en='" + sEN + "' and iSche=" + sSH);
+					DataRow[] cDRfound = this.dtAttnSheet.Select("userid='" + sID + "' and clocking_en='" + sEN + "' and iSche=" + sSH);
 					if (cDRfound.Length > 0)
 					{
 						// update数据库二维表
 						DataTable gridData__ = gridControl1.ItemsSource as DataTable;
 
-						// When the grid's table and QPeHmzH3C1g differ in row count, the
+						// When the grid's table and dtAttnSheet differ in row count, the
 						// manual-edit flag is written to the grid row at rowHandle. Otherwise it
 						// goes to the matching source row. A non-null value sets the flag to 1,
 						// and null sets it to 0.
-						if (gridData__.Rows.Count != this.QPeHmzH3C1g.Rows.Count)
+						if (gridData__.Rows.Count != this.dtAttnSheet.Rows.Count)
 						{
 							if (e.NewValue != null)
 								gridData__.Rows[rowHandle][string.Concat(sFieldName, "_check")] = 1;
