@@ -128,17 +128,17 @@ namespace Ingress.Attendance
                     int FridayRow = AppLib.lib.clsFuncs.Roster_GetOrderFirstDayOfWeek(AppLib.IngressLib.SystemSettings.FirstDayOfWeek, 5);
 
                     //自動ダイヤ作成ウィンドウのチェックボックジが選択されてたら1とする
-                    if (JVOH2QumWdX.chkRestDay1.IsChecked == true) intRestWeek1 = 1;
-                    if (JVOH2QumWdX.chkRestDay2.IsChecked == true) intRestWeek2 = 1;
-                    if (JVOH2QumWdX.chkRestDay3.IsChecked == true) intRestWeek3 = 1;
-                    if (JVOH2QumWdX.chkRestDay4.IsChecked == true) intRestWeek4 = 1;
-                    if (JVOH2QumWdX.chkRestDay5.IsChecked == true) intRestWeek5 = 1;
+                    if (frmAuto.chkRestDay1.IsChecked == true) intRestWeek1 = 1;
+                    if (frmAuto.chkRestDay2.IsChecked == true) intRestWeek2 = 1;
+                    if (frmAuto.chkRestDay3.IsChecked == true) intRestWeek3 = 1;
+                    if (frmAuto.chkRestDay4.IsChecked == true) intRestWeek4 = 1;
+                    if (frmAuto.chkRestDay5.IsChecked == true) intRestWeek5 = 1;
 
                     // The combo's EditValue is read only when it shows text, so a cleared combo
                     // keeps the previous value, which is 0 at first.
-                    if (JVOH2QumWdX.cboAlternateRestday.DisplayText != string.Empty)
+                    if (frmAuto.cboAlternateRestday.DisplayText != string.Empty)
                     {
-                        intAlternateRestday = AppLib.lib.clsCommon.ToInt(JVOH2QumWdX.cboAlternateRestday.EditValue);
+                        intAlternateRestday = AppLib.lib.clsCommon.ToInt(frmAuto.cboAlternateRestday.EditValue);
                     }
                     
                     for (int j = intElement3; j <= intElement4; j++)
@@ -200,7 +200,7 @@ namespace Ingress.Attendance
 
                                             else
                                             {
-                                                strSunday = JVOH2QumWdX.gridControl1.GetCellDisplayText(SundayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? JVOH2QumWdX.gridControl1.GetCellValue(SundayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strSunday;
+                                                strSunday = frmAuto.gridControl1.GetCellDisplayText(SundayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(SundayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strSunday;
                                             }
                                         }
 
@@ -259,7 +259,7 @@ namespace Ingress.Attendance
 
                                             else
                                             {
-                                                strMonday = JVOH2QumWdX.gridControl1.GetCellDisplayText(MondayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? JVOH2QumWdX.gridControl1.GetCellValue(MondayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strMonday;
+                                                strMonday = frmAuto.gridControl1.GetCellDisplayText(MondayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(MondayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strMonday;
                                             }
                                         }
 
@@ -302,7 +302,7 @@ namespace Ingress.Attendance
 
                                             else
                                             {
-                                                strTuesday = JVOH2QumWdX.gridControl1.GetCellDisplayText(TuesdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? JVOH2QumWdX.gridControl1.GetCellValue(TuesdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strTuesday;
+                                                strTuesday = frmAuto.gridControl1.GetCellDisplayText(TuesdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(TuesdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strTuesday;
                                             }
                                         }
 
@@ -345,7 +345,7 @@ namespace Ingress.Attendance
 
                                             else
                                             {
-                                                strWednesday = JVOH2QumWdX.gridControl1.GetCellDisplayText(WednesdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? JVOH2QumWdX.gridControl1.GetCellValue(WednesdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strWednesday;
+                                                strWednesday = frmAuto.gridControl1.GetCellDisplayText(WednesdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(WednesdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strWednesday;
                                             }
                                         }
 
@@ -388,7 +388,7 @@ namespace Ingress.Attendance
 
                                             else
                                             {
-                                                strThursday = JVOH2QumWdX.gridControl1.GetCellDisplayText(ThursdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? JVOH2QumWdX.gridControl1.GetCellValue(ThursdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strThursday;
+                                                strThursday = frmAuto.gridControl1.GetCellDisplayText(ThursdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(ThursdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strThursday;
                                             }
                                         }
 
@@ -431,7 +431,7 @@ namespace Ingress.Attendance
 
                                             else
                                             {
-                                                strFriday = JVOH2QumWdX.gridControl1.GetCellDisplayText(FridayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? JVOH2QumWdX.gridControl1.GetCellValue(FridayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strFriday;
+                                                strFriday = frmAuto.gridControl1.GetCellDisplayText(FridayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(FridayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strFriday;
                                             }
                                         }
 
@@ -474,7 +474,7 @@ namespace Ingress.Attendance
 
                                             else
                                             {
-                                                strSaturday = JVOH2QumWdX.gridControl1.GetCellDisplayText(SaturdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? JVOH2QumWdX.gridControl1.GetCellValue(SaturdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strSaturday;
+                                                strSaturday = frmAuto.gridControl1.GetCellDisplayText(SaturdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(SaturdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strSaturday;
                                             }
                                         }
 
@@ -750,8 +750,8 @@ namespace Ingress.Attendance
             try
             {
                 // A new change-log window is created on each click and shown modally.
-                this.Dj2H2RvmTYI = new winUserDutyChangeList(OvcH2ZrO7vJ, ia6H2C5HsQ9, tyFH27iFqu1, YXcH2pHUPRv);
-                this.Dj2H2RvmTYI.ShowDialog();
+                this.formDutyChangeLst = new winUserDutyChangeList(OvcH2ZrO7vJ, ia6H2C5HsQ9, tyFH27iFqu1, YXcH2pHUPRv);
+                this.formDutyChangeLst.ShowDialog();
             }
 
             catch (System.Exception eMessage)
@@ -895,13 +895,13 @@ namespace Ingress.Attendance
             {
                 // The pattern list panel is created once and reused on later clicks, so its state
                 // persists.
-                if (this.ClbH2VRQSis == null)
+                if (this.userlist == null)
                 {
-                    this.ClbH2VRQSis = new pnlUserList();
+                    this.userlist = new pnlUserList();
                 }
 
-                MainWindow.MainPanel.Content = this.ClbH2VRQSis;
-                this.ClbH2VRQSis.ShowPanel();
+                MainWindow.MainPanel.Content = this.userlist;
+                this.userlist.ShowPanel();
             }
 
             catch (System.Exception eMessage)
@@ -933,9 +933,9 @@ namespace Ingress.Attendance
                 // A new dialog is built on every click, and its OK handler is attached before
                 // ShowDialog so that SetControlValue can read its check boxes and combo after OK
                 // is pressed.
-                JVOH2QumWdX = new AutoSchedule(AppLib.lib.clsCommon.ToInt(cboYear.EditValue), wx2H2n0URKh, intMonthHoliday, strAlternateRestday, CvuH2UPw2R2, false, OWTH2tCKbtF, XCiH2EJANAh, pNxH28w8xRV, FPiH29r8NXW, MtxH2KuHQon);
-                this.JVOH2QumWdX.btnOK.Click += new System.Windows.RoutedEventHandler(this.btnOK_Click);
-                this.JVOH2QumWdX.ShowDialog();
+                frmAuto = new AutoSchedule(AppLib.lib.clsCommon.ToInt(cboYear.EditValue), wx2H2n0URKh, intMonthHoliday, strAlternateRestday, CvuH2UPw2R2, false, OWTH2tCKbtF, XCiH2EJANAh, pNxH28w8xRV, FPiH29r8NXW, MtxH2KuHQon);
+                this.frmAuto.btnOK.Click += new System.Windows.RoutedEventHandler(this.btnOK_Click);
+                this.frmAuto.ShowDialog();
             }
 
             catch (System.Exception eMessage)

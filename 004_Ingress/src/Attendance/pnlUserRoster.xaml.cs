@@ -134,14 +134,14 @@ namespace Ingress.Attendance
                 // Combobox Data User ID
                 if (IXmH2j11Spj != SystemSettings.SystemUserIDMode.ToString())
                 {
-                    yKVH2F1qYnW = new List<UserID>();
+                    uIDLst = new List<UserID>();
                     using (DataTable dt = clsSQL.User_GetTransferList_New(string.Empty))
                     {
                         if (dt != null && dt.Rows.Count > 0)
                         {
                             foreach (DataRow row in dt.Rows)
                             {
-                                yKVH2F1qYnW
+                                uIDLst
                                     .Add(new UserID
                                     {
                                         sUserName = SystemSettings.SystemUserIDMode == SystemUserIDMode.UserID ? row["IngressUserUsername"].ToString() + " : " + row["IngressUserName"].ToString() : row["NetworkUserUsername"].ToString() + " : " + row["NetworkUserName"].ToString(),
@@ -151,7 +151,7 @@ namespace Ingress.Attendance
                         }
                     }
 
-                    cboUserID.ItemsSource = yKVH2F1qYnW;
+                    cboUserID.ItemsSource = uIDLst;
                     cboUserID.DisplayMember = "sUserName";
                     cboUserID.ValueMember = "sUserID";
                 }

@@ -65,13 +65,13 @@ namespace Ingress.Attendance
 				// The last argument to winSchedule is "N" when KsbH2N7waKA is 0, and "Y"
 				// otherwise.
 				if (KsbH2N7waKA == 0)
-					hlPH2cvcui3 = new winSchedule(ID, fUdH2B6Btos, gridColumn, "N");
+					formSch = new winSchedule(ID, fUdH2B6Btos, gridColumn, "N");
 				else
-					hlPH2cvcui3 = new winSchedule(ID, fUdH2B6Btos, gridColumn, "Y");
+					formSch = new winSchedule(ID, fUdH2B6Btos, gridColumn, "Y");
 
-				hlPH2cvcui3.btnOK.Click += winSchedule_btn_Click;
+				formSch.btnOK.Click += winSchedule_btn_Click;
 
-				hlPH2cvcui3.ShowDialog();
+				formSch.ShowDialog();
 			}
 			catch (Exception ex)
 			{
@@ -112,10 +112,10 @@ namespace Ingress.Attendance
 
 				Remark1 = Schedule.Length > 1 ? Schedule[1] : string.Empty;
 
-				MjtH2JP9HM0 = new winLeaveType();
-				MjtH2JP9HM0.LoadUI(ID, fUdH2B6Btos, YXcH2pHUPRv, gridColumn, Remark1, true);
-				MjtH2JP9HM0.btnOK.Click += new RoutedEventHandler(winLeaveType_btn_Click);
-				MjtH2JP9HM0.ShowDialog();
+				formLeaveType = new winLeaveType();
+				formLeaveType.LoadUI(ID, fUdH2B6Btos, YXcH2pHUPRv, gridColumn, Remark1, true);
+				formLeaveType.btnOK.Click += new RoutedEventHandler(winLeaveType_btn_Click);
+				formLeaveType.ShowDialog();
 			}
 			catch (Exception ex)
 			{
@@ -174,14 +174,14 @@ namespace Ingress.Attendance
 					strSchedule = Schedule[2];
 				}
 
-				LiOH26A6Cpv = new winWages(sca, T90, strSchedule, Remark, WordingDate);
+				formWages = new winWages(sca, T90, strSchedule, Remark, WordingDate);
 
 				// The handler is removed before it is added, so this dialog instance holds the OK
 				// handler only once.
-				LiOH26A6Cpv.btnOK.Click -= new RoutedEventHandler(winWages_btnOK_Click);
-				LiOH26A6Cpv.btnOK.Click += new RoutedEventHandler(winWages_btnOK_Click);
+				formWages.btnOK.Click -= new RoutedEventHandler(winWages_btnOK_Click);
+				formWages.btnOK.Click += new RoutedEventHandler(winWages_btnOK_Click);
 
-				LiOH26A6Cpv.ShowDialog();
+				formWages.ShowDialog();
 			}
 			catch (Exception ex)
 			{
@@ -216,12 +216,12 @@ namespace Ingress.Attendance
 
 				DateTime WordingDate = clsFuncs.Convert_ToActualDateTime(YXcH2pHUPRv, fUdH2B6Btos + 1, AppLib.lib.clsCommon.ToInt(col_caption[1]));
 
-				wx5H2bOVQk1 = new winRemark();
-				wx5H2bOVQk1.LoadUI(Remark, WordingDate);
-				wx5H2bOVQk1.btnOK.Click -= new RoutedEventHandler(winRemark_btnOK_Click);
-				wx5H2bOVQk1.btnOK.Click += new RoutedEventHandler(winRemark_btnOK_Click);
+				formHoliday = new winRemark();
+				formHoliday.LoadUI(Remark, WordingDate);
+				formHoliday.btnOK.Click -= new RoutedEventHandler(winRemark_btnOK_Click);
+				formHoliday.btnOK.Click += new RoutedEventHandler(winRemark_btnOK_Click);
 
-				wx5H2bOVQk1.ShowDialog();
+				formHoliday.ShowDialog();
 			}
 			catch (Exception ex)
 			{
