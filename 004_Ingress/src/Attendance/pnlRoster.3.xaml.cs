@@ -65,7 +65,7 @@ namespace Ingress.Attendance
                     }
                 }
                 // The new ID is checked against the database before renaming.
-                // Update_ChangeRosterID replaces NRoH1OXm8ap, so the later updates in this method
+                // Update_ChangeRosterID replaces _iRosterNo, so the later updates in this method
                 // use the new ID.
                 if (sID_old != txtRosterID.Text.Trim())
                 {
@@ -90,23 +90,23 @@ namespace Ingress.Attendance
                     }
                     // The result here overwrites isRenamed, so a successful ID change followed by
                     // a failed name update leaves isRenamed false.
-                    isRenamed = clsFuncs.Update_RosterInformation(txtName.Text.Trim(), sName_old, "Name", NRoH1OXm8ap, TE2H1uy5rfn, "NameChanged");
+                    isRenamed = clsFuncs.Update_RosterInformation(txtName.Text.Trim(), sName_old, "Name", _iRosterNo, TE2H1uy5rfn, "NameChanged");
                 }
                 if (sDesc_old != txtDesc.Text.Trim())
                 {
-                    clsFuncs.Update_RosterInformation(txtDesc.Text.Trim(), sDesc_old, "Description", NRoH1OXm8ap, TE2H1uy5rfn, "DescriptionChanged");
+                    clsFuncs.Update_RosterInformation(txtDesc.Text.Trim(), sDesc_old, "Description", _iRosterNo, TE2H1uy5rfn, "DescriptionChanged");
                 }
                 if (sOpenSchedule_old != sOpenSchedule_new)
                 {
                     // An emptied open schedule is stored as NULL rather than as an empty string.
                     if (string.IsNullOrEmpty(sOpenSchedule_new))
                     {
-                        if (clsSQL.Roster_UpdateSingleRecord_ToNull(NRoH1OXm8ap.ToString(), "OpenSchedCode"))
+                        if (clsSQL.Roster_UpdateSingleRecord_ToNull(_iRosterNo.ToString(), "OpenSchedCode"))
                             clsFuncs.WriteClientUserLog("Roster", TE2H1uy5rfn, "OpenSchedChangedCode", "_Empty_", sOpenSchedule_old, sOpenSchedule_new);
                     }
                     else
                     {
-                        if (clsSQL.Roster_UpdateSingleRecord(NRoH1OXm8ap.ToString(), "OpenSchedCode", sOpenSchedule_new))
+                        if (clsSQL.Roster_UpdateSingleRecord(_iRosterNo.ToString(), "OpenSchedCode", sOpenSchedule_new))
                             clsFuncs.WriteClientUserLog("Roster", TE2H1uy5rfn, "OpenSchedChangedCode", "780", sOpenSchedule_old, sOpenSchedule_new);
                     }
                 }
@@ -125,12 +125,12 @@ namespace Ingress.Attendance
                     if (isRegenerate)
                     {
                         this.Cursor = Cursors.Arrow;
-                        PUaHHR4hmYh = new winRegenerateSheet();
+                        wid = new winRegenerateSheet();
                         // The handler is detached before being attached so that btnOK never ends
                         // up with a duplicate subscription.
-                        PUaHHR4hmYh.btnOK.Click -= new RoutedEventHandler(Cc3H1CFZPOp);
-                        PUaHHR4hmYh.btnOK.Click += new RoutedEventHandler(Cc3H1CFZPOp);
-                        PUaHHR4hmYh.ShowDialog();
+                        wid.btnOK.Click -= new RoutedEventHandler(Cc3H1CFZPOp);
+                        wid.btnOK.Click += new RoutedEventHandler(Cc3H1CFZPOp);
+                        wid.ShowDialog();
                     }
                 }
                 // Each successful apply flips the panel's edit state.
@@ -152,7 +152,7 @@ namespace Ingress.Attendance
                 {
                     TreeViewItem parentItem = MainWindow.YPMBulAOhq;
                     parentItem.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), "Roster", false, false);
-                    parentItem.Tag = new object[] { NRoH1OXm8ap, txtName.Text.Trim(), 0, "Roster" };
+                    parentItem.Tag = new object[] { _iRosterNo, txtName.Text.Trim(), 0, "Roster" };
                     a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.f4Y1scVxVZI(parentItem, txtRosterID.Text.Trim(), "R");
                 }
             }
@@ -178,10 +178,10 @@ namespace Ingress.Attendance
                 if (clsSQL.Roster_UpdateSingleRecord(sID_old, "ROSTER_ID", txtRosterID.Text.Trim())) // Update Roster_ID in table Roster
                 {
                     clsFuncs.WriteClientAttendanceLog("ChangeRosterID", TE2H1uy5rfn, clsFuncs.PopulateMultilangual("284"), "IDChanged", sID_old, txtRosterID.Text.Trim());
-                    // TE2H1uy5rfn and NRoH1OXm8ap are updated only after the database write
+                    // TE2H1uy5rfn and _iRosterNo are updated only after the database write
                     // succeeds.
                     TE2H1uy5rfn = clsFuncs.PopulateMultilangual("34") + " : " + txtRosterID.Text.Trim();
-                    NRoH1OXm8ap = clsCommon.ToInt(txtRosterID.Text.Trim());
+                    _iRosterNo = clsCommon.ToInt(txtRosterID.Text.Trim());
 
                     UpdateNavigatorItemID();
                     return true;
@@ -238,13 +238,13 @@ namespace Ingress.Attendance
                             ? txtDiffOT.Text.Trim() : clsFuncs.ConvertHHTOHM(txtDiffOT.Text.Trim());
                 DefaultOT2If = cboDiffOT.EditValue.ToString();
 
-                clsFuncs.Update_RosterDetails(DailyTotals, sDailyTotals_old, "DailyTotals", NRoH1OXm8ap, TE2H1uy5rfn, "DailyTotalsChanged");
-                clsFuncs.Update_RosterDetails(AutoCalcOT, sAutoCalcOT_old, "AutoCalcOT", NRoH1OXm8ap, TE2H1uy5rfn, "AutoCalcOTChanged");
-                clsFuncs.Update_RosterDetails(_7thDayOT, s7thDayOT_old, "7thDayOT", NRoH1OXm8ap, TE2H1uy5rfn, "_7thDayOTChanged");
-                clsFuncs.Update_RosterDetails(DefaultOT1, sOTOnlyAfter_old, "OTOnlyAfter", NRoH1OXm8ap, TE2H1uy5rfn, "OTOnlyAfterChanged");
-                clsFuncs.Update_RosterDetails(DefaultOT1If, sOTOnlyAfterIf_old, "OTOnlyAfterIf", NRoH1OXm8ap, TE2H1uy5rfn, "OTOnlyAfterIfChanged");
-                clsFuncs.Update_RosterDetails(DefaultOT2, sDiffOTOnlyAfter_old, "DiffOTOnlyAfter", NRoH1OXm8ap, TE2H1uy5rfn, "DiffOTOnlyAfterChanged");
-                clsFuncs.Update_RosterDetails(DefaultOT2If, sDiffOTOnlyAfterIf_old, "DiffOTOnlyAfterIf", NRoH1OXm8ap, TE2H1uy5rfn, "DiffOTOnlyAfterIfChanged");
+                clsFuncs.Update_RosterDetails(DailyTotals, sDailyTotals_old, "DailyTotals", _iRosterNo, TE2H1uy5rfn, "DailyTotalsChanged");
+                clsFuncs.Update_RosterDetails(AutoCalcOT, sAutoCalcOT_old, "AutoCalcOT", _iRosterNo, TE2H1uy5rfn, "AutoCalcOTChanged");
+                clsFuncs.Update_RosterDetails(_7thDayOT, s7thDayOT_old, "7thDayOT", _iRosterNo, TE2H1uy5rfn, "_7thDayOTChanged");
+                clsFuncs.Update_RosterDetails(DefaultOT1, sOTOnlyAfter_old, "OTOnlyAfter", _iRosterNo, TE2H1uy5rfn, "OTOnlyAfterChanged");
+                clsFuncs.Update_RosterDetails(DefaultOT1If, sOTOnlyAfterIf_old, "OTOnlyAfterIf", _iRosterNo, TE2H1uy5rfn, "OTOnlyAfterIfChanged");
+                clsFuncs.Update_RosterDetails(DefaultOT2, sDiffOTOnlyAfter_old, "DiffOTOnlyAfter", _iRosterNo, TE2H1uy5rfn, "DiffOTOnlyAfterChanged");
+                clsFuncs.Update_RosterDetails(DefaultOT2If, sDiffOTOnlyAfterIf_old, "DiffOTOnlyAfterIf", _iRosterNo, TE2H1uy5rfn, "DiffOTOnlyAfterIfChanged");
             }
             catch (Exception ex)
             {
@@ -260,9 +260,9 @@ namespace Ingress.Attendance
             DataTable dt = new DataTable();
             try
             {
-                if (G0RHHNjHmCd != null)
+                if (wirid != null)
                 {
-                    if (G0RHHNjHmCd.isImportSuccess)
+                    if (wirid.isImportSuccess)
                     {
                         dt = NZmH1QrxWta();
                         counter = dt.Rows.Count;
@@ -385,9 +385,9 @@ namespace Ingress.Attendance
                 }
                 if (XH1H1z1oPUj)
                 {
-                    clsSQL.Roster_UpdateSingleRecord(NRoH1OXm8ap.ToString(), "AutoSche_DayType", sAutoSche_DayType);
-                    clsSQL.Roster_UpdateSingleRecord(NRoH1OXm8ap.ToString(), "AutoSche_Sche_1", sAutoSche_Sche_1);
-                    clsSQL.Roster_UpdateSingleRecord(NRoH1OXm8ap.ToString(), "AutoSche_Restday", sAutoSche_Restday);
+                    clsSQL.Roster_UpdateSingleRecord(_iRosterNo.ToString(), "AutoSche_DayType", sAutoSche_DayType);
+                    clsSQL.Roster_UpdateSingleRecord(_iRosterNo.ToString(), "AutoSche_Sche_1", sAutoSche_Sche_1);
+                    clsSQL.Roster_UpdateSingleRecord(_iRosterNo.ToString(), "AutoSche_Restday", sAutoSche_Restday);
                 }
 
                 if (I68HHH2pWoE.Rows.Count > 0)
@@ -396,12 +396,12 @@ namespace Ingress.Attendance
                     // set or neither set writes nothing.
                     if (!KqSH1vOmYh9 & XH1H1z1oPUj)
                     {
-                        string newValue = NRoH1OXm8ap.ToString() + ":" + ax9HHcp43nu.ToString("yyyy-MM-dd") + ":" + zrZHHJfnWVH.ToString("yyyy-MM-dd");
+                        string newValue = _iRosterNo.ToString() + ":" + ax9HHcp43nu.ToString("yyyy-MM-dd") + ":" + zrZHHJfnWVH.ToString("yyyy-MM-dd");
                         clsFuncs.WriteClientAttendanceLog("AutoGenerateSheet", newValue, "AutoGenerate", "", "", sAutoSche_Sche_1);
                     }
                     else if (KqSH1vOmYh9 & !XH1H1z1oPUj)
                     {
-                        string newValue = NRoH1OXm8ap.ToString() + ":" + ax9HHcp43nu.ToString("yyyy-MM-dd") + ":" + zrZHHJfnWVH.ToString("yyyy-MM-dd");
+                        string newValue = _iRosterNo.ToString() + ":" + ax9HHcp43nu.ToString("yyyy-MM-dd") + ":" + zrZHHJfnWVH.ToString("yyyy-MM-dd");
                         clsFuncs.WriteClientAttendanceLog("RegenerateSheet", newValue, "Regenerate", "", "", "207");
                     }
                 }

@@ -44,7 +44,7 @@ namespace Ingress.Attendance
 
             try
             {
-                exactShiftID = NRoH1OXm8ap.ToString();
+                exactShiftID = _iRosterNo.ToString();
 
                 using (DataTable dt = clsSQL.User_GetUserInfo())
                 {
@@ -132,7 +132,7 @@ namespace Ingress.Attendance
                     showDateValue = drArray[i]["刷卡時間"].ToString();
                     // Called with (year, month, day) elsewhere, so the grid row index is the month
                     // minus one. Row 0 gives January and row 11 gives December.
-                    dateTime = clsFuncs.Convert_ToActualDateTime(LnwH1PPe8Go, beginIndex + 1, clsCommon.ToInt(showDateValue));
+                    dateTime = clsFuncs.Convert_ToActualDateTime(_iYear, beginIndex + 1, clsCommon.ToInt(showDateValue));
 
                     // The current employee shift.
                     userShiftID = UeUHHfBMYJh.Rows[beginIndex]["班次_" + showDateValue].ToString();
@@ -174,8 +174,8 @@ namespace Ingress.Attendance
                             exactShiftID = exactShiftID == "更新" ? "" : exactShiftID;
 
                             // Save the system user shift.
-                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(NRoH1OXm8ap.ToString(), dateTime, "名冊行班", exactShiftID) &&
-                                clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(NRoH1OXm8ap.ToString(), dateTime, "自動計算出勤", "暫不使用"))
+                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_iRosterNo.ToString(), dateTime, "名冊行班", exactShiftID) &&
+                                clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_iRosterNo.ToString(), dateTime, "自動計算出勤", "暫不使用"))
                             {
                                 clsFuncs.WriteClientAttendanceLog("班次設置", TE2H1uy5rfn, "出勤", "更新", userShiftID, exactShiftID);
                             }
@@ -205,7 +205,7 @@ namespace Ingress.Attendance
                             blockEmployeeID = blockEmployeeID == "(默認)" ? "暫不使用" : blockEmployeeID;
 
                             // Save the CypherRoster profile.
-                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(NRoH1OXm8ap.ToString(), dateTime, "密文名冊", blockEmployeeID))
+                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_iRosterNo.ToString(), dateTime, "密文名冊", blockEmployeeID))
                             {
                                 clsFuncs.WriteClientAttendanceLog("密文名冊設置", TE2H1uy5rfn, "出勤", "更新", shiftID, blockEmployeeID);
                             }
@@ -224,7 +224,7 @@ namespace Ingress.Attendance
 
                         if (evtID != "")
                         {
-                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(NRoH1OXm8ap.ToString(), dateTime, "事件名冊", blockEvtID))
+                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_iRosterNo.ToString(), dateTime, "事件名冊", blockEvtID))
                             {
                                 // The event log entry is skipped while either flag is set.
                                 // pnlRosterEvents_ClearEvent sets the first flag to true.
@@ -243,7 +243,7 @@ namespace Ingress.Attendance
                     // Uses the date of the last row processed. All rows in drArray should fall in
                     // the same month, because every assignment in sqlCommand goes into this one
                     // query.
-                    returnQuery = clsFuncs.Roster_Calendar_ReturnUpdateQuery(NRoH1OXm8ap.ToString(), dateTime, sqlCommand);
+                    returnQuery = clsFuncs.Roster_Calendar_ReturnUpdateQuery(_iRosterNo.ToString(), dateTime, sqlCommand);
                 }
             }
             catch
@@ -320,7 +320,7 @@ namespace Ingress.Attendance
                 field.Add(eventField);
                 values.Add(eventID);
 
-                clsSQL.Roster_Calendar_UpdateMultiRecord(NRoH1OXm8ap.ToString(), dateTime, field, values);
+                clsSQL.Roster_Calendar_UpdateMultiRecord(_iRosterNo.ToString(), dateTime, field, values);
             }
             catch
             {
@@ -351,7 +351,7 @@ namespace Ingress.Attendance
 
             try
             {
-                DateTime dateTime = clsFuncs.Convert_ToActualDateTime(LnwH1PPe8Go, rowIndex + 1, clsCommon.ToInt(showDateValue));
+                DateTime dateTime = clsFuncs.Convert_ToActualDateTime(_iYear, rowIndex + 1, clsCommon.ToInt(showDateValue));
 
                 // publicShiftID starts from the employee's own shift and is replaced below only by
                 // a non-empty public shift.
@@ -405,7 +405,7 @@ namespace Ingress.Attendance
 
                 // The attendance sheet is updated only after the calendar write succeeds, so a
                 // failed calendar write leaves both unchanged.
-                if (clsSQL.Roster_Calendar_UpdateMultiRecord(NRoH1OXm8ap.ToString(), dateTime, field, values))
+                if (clsSQL.Roster_Calendar_UpdateMultiRecord(_iRosterNo.ToString(), dateTime, field, values))
                 {
                     // blockEmployeeID was already defaulted to "(默認)" above, so an empty cell maps
                     // to "暫不使用" here.
@@ -413,7 +413,7 @@ namespace Ingress.Attendance
                     {
                         blockEmployeeID = blockEmployeeID == "(默認)" ? "暫不使用" : blockEmployeeID;
 
-                        if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(NRoH1OXm8ap.ToString(), dateTime, "密文名冊", blockEmployeeID))
+                        if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_iRosterNo.ToString(), dateTime, "密文名冊", blockEmployeeID))
                         {
                             clsFuncs.WriteClientAttendanceLog("密文名冊設置", TE2H1uy5rfn, "出勤", "更新", shiftID, blockEmployeeID);
                         }
@@ -426,8 +426,8 @@ namespace Ingress.Attendance
                         {
                             exactShiftID = exactShiftID == "更新" ? "" : exactShiftID;
 
-                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(NRoH1OXm8ap.ToString(), dateTime, "名冊行班", exactShiftID) &&
-                                clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(NRoH1OXm8ap.ToString(), dateTime, "自動計算出勤", "暫不使用"))
+                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_iRosterNo.ToString(), dateTime, "名冊行班", exactShiftID) &&
+                                clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_iRosterNo.ToString(), dateTime, "自動計算出勤", "暫不使用"))
                             {
                                 clsFuncs.WriteClientAttendanceLog("班次設置", TE2H1uy5rfn, "出勤", "更新", userShiftID, exactShiftID);
                             }
@@ -440,7 +440,7 @@ namespace Ingress.Attendance
                         // into "(默認)" and is kept as that value.
                         blockEvtID = blockEvtID == "更新" ? "" : blockEvtID;
 
-                        if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(NRoH1OXm8ap.ToString(), dateTime, "事件名冊", blockEvtID))
+                        if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_iRosterNo.ToString(), dateTime, "事件名冊", blockEvtID))
                         {
                             if (!KqSH1vOmYh9 && !XH1H1z1oPUj)
                                 clsFuncs.WriteClientAttendanceLog("事件設置", TE2H1uy5rfn, "出勤", "更新", evtID, blockEvtID);
@@ -462,7 +462,7 @@ namespace Ingress.Attendance
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void SaveBasicCalendarSetting(string shiftName, string cypherRoster, DateTime dateTime)
         {
-            if (clsSQL.Roster_Calendar_UpdateSingleRecord(NRoH1OXm8ap.ToString(), dateTime, shiftName, cypherRoster))
+            if (clsSQL.Roster_Calendar_UpdateSingleRecord(_iRosterNo.ToString(), dateTime, shiftName, cypherRoster))
             {
             }
         }
@@ -520,7 +520,7 @@ namespace Ingress.Attendance
 
                 // Reloads the year range after clearing, then sets the flags that suppress event
                 // logging.
-                clsFuncs.Get_CurrentYearStartEnd(LnwH1PPe8Go, ref ax9HHcp43nu, ref zrZHHJfnWVH, ref o2IHH01wP4T);
+                clsFuncs.Get_CurrentYearStartEnd(_iYear, ref ax9HHcp43nu, ref zrZHHJfnWVH, ref o2IHH01wP4T);
                 KqSH1vOmYh9 = true;
                 XH1H1z1oPUj = false;
             }

@@ -22,21 +22,21 @@ namespace Ingress.Attendance
             {
                 int iSche = 0;
                 GridColumn col = gridControl1.CurrentColumn as GridColumn;
-                if (!RosterHelper.CheckPlanner(col, LAnH1dkEESx, o2IHH01wP4T)) return;
+                if (!RosterHelper.CheckPlanner(col, iSelectedHandle, o2IHH01wP4T)) return;
 
                 // Column captions carry the day after an underscore, and sd[1] selects the
                 // matching Status, Schedule and H columns; a caption without an underscore throws,
                 // and the catch below logs it.
                 string[] sd = col.HeaderCaption.ToString().Split('_');
                 // Status "L" locks the day, so no schedule dialog opens for it.
-                if (gridControl1.GetCellValue(LAnH1dkEESx, "Status" + sd[1]).ToString() == "L") return;
+                if (gridControl1.GetCellValue(iSelectedHandle, "Status" + sd[1]).ToString() == "L") return;
                 // An empty cell opens the dialog with schedule 0.
-                if (gridControl1.GetCellValue(LAnH1dkEESx, col).ToString() != "") iSche = Convert.ToInt32(gridControl1.GetCellValue(LAnH1dkEESx, col));
-                T8JHHQChiyK = new winSchedule(iSche, LAnH1dkEESx, col, "NEXTS");
+                if (gridControl1.GetCellValue(iSelectedHandle, col).ToString() != "") iSche = Convert.ToInt32(gridControl1.GetCellValue(iSelectedHandle, col));
+                wsid = new winSchedule(iSche, iSelectedHandle, col, "NEXTS");
                 // The OK handler is attached to a new dialog every time, so each handler belongs
                 // to one dialog instance.
-                T8JHHQChiyK.btnOK.Click += new System.Windows.RoutedEventHandler(btnOK_Click_Sche);
-                T8JHHQChiyK.ShowDialog();
+                wsid.btnOK.Click += new System.Windows.RoutedEventHandler(btnOK_Click_Sche);
+                wsid.ShowDialog();
             }
             catch (Exception ex)
             { clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "grid_menu_custom_item_click_Schedule", "", ex.ToString()); }
@@ -48,22 +48,22 @@ namespace Ingress.Attendance
             {
                 int iL = 0;
                 GridColumn col = gridControl1.CurrentColumn as GridColumn;
-                if (!RosterHelper.CheckPlanner(col, LAnH1dkEESx, o2IHH01wP4T)) return;
+                if (!RosterHelper.CheckPlanner(col, iSelectedHandle, o2IHH01wP4T)) return;
 
                 string[] sd = col.HeaderCaption.ToString().Split('_');
                 string sLeaveCellCol = "H" + sd[1];
                 string sLeaveCell = "";
-                if (gridControl1.GetCellValue(LAnH1dkEESx, sLeaveCellCol).ToString() != "") sLeaveCell = gridControl1.GetCellValue(LAnH1dkEESx, sLeaveCellCol).ToString();
+                if (gridControl1.GetCellValue(iSelectedHandle, sLeaveCellCol).ToString() != "") sLeaveCell = gridControl1.GetCellValue(iSelectedHandle, sLeaveCellCol).ToString();
 
                 // The H column holds the leave as "type|detail"; with no '|' the detail is empty,
                 // and an empty cell gives leave type from clsCommon.ToInt of an empty string.
                 string[] sLeave = sLeaveCell.Split('|');
                 iL = clsCommon.ToInt(sLeave[0]);
                 string sL = sLeave.Length > 1 ? sLeave[1] : string.Empty;
-                gqgHHVUCsQH = new winLeaveType();
-                gqgHHVUCsQH.LoadUI(iL, LAnH1dkEESx, LnwH1PPe8Go, col, sL, false);
-                gqgHHVUCsQH.btnOK.Click += btnOK_Click_Leave;
-                gqgHHVUCsQH.ShowDialog();
+                wltid = new winLeaveType();
+                wltid.LoadUI(iL, iSelectedHandle, _iYear, col, sL, false);
+                wltid.btnOK.Click += btnOK_Click_Leave;
+                wltid.ShowDialog();
             }
             catch (Exception ex)
             { clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "grid_menu_custom_item_click_Leave", "", ex.ToString()); }
@@ -112,24 +112,24 @@ namespace Ingress.Attendance
         private void updateSel_Grid(GridColumn sCI, string sVal)
         {
             string[] sd = sCI.HeaderCaption.ToString().Split('_');
-            if (!RosterHelper.CheckPlanner(sCI, LAnH1dkEESx, o2IHH01wP4T)) return;
+            if (!RosterHelper.CheckPlanner(sCI, iSelectedHandle, o2IHH01wP4T)) return;
 
             // Leaves the cell unchanged when the leave table marks this day's status column as
             // TERMINATED for the employee. The employee code goes into the filter unquoted, so it
             // must be something the filter accepts as a number.
-            DataRow[] sr = sRHHHFudjwd.Select("EmpCode=" + LAnH1dkEESx.ToString() + " AND Attn_Column='Status" + sd[1] + "' AND Attn_Status='TERMINATED'");
+            DataRow[] sr = sRHHHFudjwd.Select("EmpCode=" + iSelectedHandle.ToString() + " AND Attn_Column='Status" + sd[1] + "' AND Attn_Status='TERMINATED'");
             if (sr.Length > 0) return;
 
             // BeginDataUpdate and EndDataUpdate bracket the edits so the grid redraws once; an
             // exception between them leaves the grid in update mode, because nothing here catches
             // it.
             gridControl1.BeginDataUpdate();
-            gridControl1.SetCellValue(LAnH1dkEESx, "Schedule" + sd[1], sVal);
+            gridControl1.SetCellValue(iSelectedHandle, "Schedule" + sd[1], sVal);
 
-            string s = gridControl1.GetCellValue(LAnH1dkEESx, "Schedule" + sd[1]) != null ? gridControl1.GetCellValue(LAnH1dkEESx, "Schedule" + sd[1]).ToString() : string.Empty;
+            string s = gridControl1.GetCellValue(iSelectedHandle, "Schedule" + sd[1]) != null ? gridControl1.GetCellValue(iSelectedHandle, "Schedule" + sd[1]).ToString() : string.Empty;
             // A non-empty schedule clears the matching "Schedule_" column for that day, so the two
             // columns never both hold a value after this call.
-            if (s != string.Empty) gridControl1.SetCellValue(LAnH1dkEESx, "Schedule_" + sd[1], null);
+            if (s != string.Empty) gridControl1.SetCellValue(iSelectedHandle, "Schedule_" + sd[1], null);
 
             gridControl1.RefreshData();
             gridControl1.EndDataUpdate();
@@ -239,7 +239,7 @@ namespace Ingress.Attendance
             dtRosterChange.Columns.Add("Year");
             try
             {
-                foreach (DataRow db_row in G0RHHNjHmCd.dTableCurrent.Rows)
+                foreach (DataRow db_row in wirid.dTableCurrent.Rows)
                 {
                     for (int i = 1; i <= 31; i++)
                     {
@@ -365,8 +365,8 @@ namespace Ingress.Attendance
             {
                 // The import window is kept in the field, because FilterRosterChange later reads
                 // its dTableCurrent; a year that does not parse goes through clsCommon.ToInt.
-                G0RHHNjHmCd = new winImportRoster(gridControl1, clsCommon.ToInt(cboYear.EditValue), I68HHH2pWoE, false);
-                G0RHHNjHmCd.ShowDialog();
+                wirid = new winImportRoster(gridControl1, clsCommon.ToInt(cboYear.EditValue), I68HHH2pWoE, false);
+                wirid.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -394,15 +394,15 @@ namespace Ingress.Attendance
             {
                 // The direct int cast throws if the year selection is null or not a boxed int; the
                 // catch logs it.
-                E3OHHUqcXpB = new AutoSchedule((int)cboYear.EditValue, "EMPC", 1, sOpenSchedule_new, NRoH1OXm8ap, true,
+                asid = new AutoSchedule((int)cboYear.EditValue, "EMPC", 1, sOpenSchedule_new, _iRosterNo, true,
                                                 sAutoSche_DayType,
                                                 sAutoSche_Sche_1,
                                                 sAutoSche_Sche_2,
                                                 sAutoSche_Sche_3,
                                                 sAutoSche_Restday);
 
-                E3OHHUqcXpB.btnOK.Click += new RoutedEventHandler(btnAutoSchedule_OK_Click);
-                E3OHHUqcXpB.ShowDialog();
+                asid.btnOK.Click += new RoutedEventHandler(btnAutoSchedule_OK_Click);
+                asid.ShowDialog();
             }
             catch (Exception ex)
             {

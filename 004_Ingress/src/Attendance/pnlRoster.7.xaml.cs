@@ -41,11 +41,11 @@ namespace Ingress.Attendance
             {
                 // Only the first row is read; if no row comes back, the *_old fields keep whatever
                 // values they held before this call.
-                using (DataTable roster = clsSQL.Roster_GetAllInfo(rosterID.ToString()))
+                using (DataTable roster = clsSQL.Roster_GetAllInfo(_iRosterNo.ToString()))
                 {
                     if (roster.Rows.Count > 0)
                     {
-                        sID_old = rosterID.ToString();
+                        sID_old = _iRosterNo.ToString();
                         sName_old = roster.Rows[0]["RosterName"].ToString();
                         sDesc_old = roster.Rows[0]["Descr"].ToString();
                         sType_old = roster.Rows[0]["RosterType"].ToString();
@@ -71,19 +71,19 @@ namespace Ingress.Attendance
                 }
 
                 // Holidays and leave types are stored in Global, so every screen reading them sees
-                // the values for currentYear.
-                Global.dtHoliday = Function.Attendance_GetHoliday(currentYear.ToString());
+                // the values for _iYear.
+                Global.dtHoliday = Function.Attendance_GetHoliday(_iYear.ToString());
                 Global.dtLeaveType = clsFuncs.GetAllLeaveType();
 
-                clsFuncs.Get_CurrentYearStartEnd(currentYear, out dTimeStart, out dTimeEnd, out isLeapYear);
-                using (DataTable dt = clsSQL.Roster_GetRosterCalendarDisplay(rosterID.ToString(), dTimeStart, dTimeEnd))
+                clsFuncs.Get_CurrentYearStartEnd(_iYear, out dTimeStart, out dTimeEnd, out isLeapYear);
+                using (DataTable dt = clsSQL.Roster_GetRosterCalendarDisplay(_iRosterNo.ToString(), dTimeStart, dTimeEnd))
                 {
                     // With no calendar rows for the year, the months are created and re-read into
                     // dTableBackUp; if creation fails, dTableBackUp stays null.
                     if (dt.Rows.Count == 0)
                     {
-                        if (clsSQL.Roster_Weekly_Create_Simple(rosterID.ToString(), currentYear))
-                            dTableBackUp = clsSQL.Roster_GetRosterCalendarDisplay(rosterID.ToString(), dTimeStart, dTimeEnd);
+                        if (clsSQL.Roster_Weekly_Create_Simple(_iRosterNo.ToString(), _iYear))
+                            dTableBackUp = clsSQL.Roster_GetRosterCalendarDisplay(_iRosterNo.ToString(), dTimeStart, dTimeEnd);
                     }
                     else
                     {
@@ -103,11 +103,11 @@ namespace Ingress.Attendance
                                 DataRow[] dRows = dt.Select("YearImposed = '" + monthIndex.Year + "' AND RosterMonth = '" + monthIndex.Month + "'");
                                 if (dRows.Length == 0)
                                 {
-                                    clsSQL.Roster_Weekly_Create_Simple(rosterID.ToString(), monthIndex.Year);
+                                    clsSQL.Roster_Weekly_Create_Simple(_iRosterNo.ToString(), monthIndex.Year);
                                     // The whole year is re-read after each creation, so
                                     // dTableBackUp ends up holding the last read taken after all
                                     // missing months are added.
-                                    dTableBackUp = clsSQL.Roster_GetRosterCalendarDisplay(rosterID.ToString(), dTimeStart, dTimeEnd);
+                                    dTableBackUp = clsSQL.Roster_GetRosterCalendarDisplay(_iRosterNo.ToString(), dTimeStart, dTimeEnd);
                                 }
                             }
                         }
@@ -159,10 +159,10 @@ namespace Ingress.Attendance
                             // calendar in dTableBackUp; the else branch uses dt as loaded.
                             if (dt.Rows.Count == 0 || dt.Rows.Count < 12)
                             {
-                                dtRoster = clsFuncs.ProcessHijriCalendar(dTableBackUp, dTimeStart, dTimeEnd, isLeapYear, currentYear);
+                                dtRoster = clsFuncs.ProcessHijriCalendar(dTableBackUp, dTimeStart, dTimeEnd, isLeapYear, _iYear);
 
                                 if (!isShowHoliday)
-                                    clsFuncs.Update_RosterPlanner(rosterID, dTimeStart, dTimeEnd, dTableBackUp, ref TableBackup_RosterPlanner);
+                                    clsFuncs.Update_RosterPlanner(_iRosterNo, dTimeStart, dTimeEnd, dTableBackUp, ref TableBackup_RosterPlanner);
 
                                 // A copy is kept so later edits to the displayed table can be
                                 // compared with the calendar as loaded.
@@ -170,9 +170,9 @@ namespace Ingress.Attendance
                             }
                             else
                             {
-                                dtRoster =  clsFuncs.ProcessHijriCalendar(dt, dTimeStart, dTimeEnd, isLeapYear, currentYear);
+                                dtRoster =  clsFuncs.ProcessHijriCalendar(dt, dTimeStart, dTimeEnd, isLeapYear, _iYear);
                                 if (!isShowHoliday)
-                                    clsFuncs.Update_RosterPlanner(rosterID, dTimeStart, dTimeEnd, dtRoster, ref TableBackup_RosterPlanner);
+                                    clsFuncs.Update_RosterPlanner(_iRosterNo, dTimeStart, dTimeEnd, dtRoster, ref TableBackup_RosterPlanner);
                                 dTableRoster_KeepUnchanged = dtRoster.Copy();
                             }
                             break;
@@ -181,7 +181,7 @@ namespace Ingress.Attendance
                             // created into dTableBackUp.
                             dtRoster = clsFuncs.ProcessPersianCalendar(dt, dTimeStart, dTimeEnd, isLeapYear);
                             if (!isShowHoliday)
-                                clsFuncs.Update_RosterPlanner(rosterID, dTimeStart, dTimeEnd, dtRoster, ref TableBackup_RosterPlanner);
+                                clsFuncs.Update_RosterPlanner(_iRosterNo, dTimeStart, dTimeEnd, dtRoster, ref TableBackup_RosterPlanner);
                             dTableRoster_KeepUnchanged = dtRoster.Copy();
                             break;
                         case CalendarType.Gregorian:
@@ -190,14 +190,14 @@ namespace Ingress.Attendance
                             {
                                 dtRoster = dTableBackUp;
                                 if (!isShowHoliday)
-                                    clsFuncs.Update_RosterPlanner(rosterID, dTimeStart, dTimeEnd, dTableBackUp, ref TableBackup_RosterPlanner);
+                                    clsFuncs.Update_RosterPlanner(_iRosterNo, dTimeStart, dTimeEnd, dTableBackUp, ref TableBackup_RosterPlanner);
                                 dTableRoster_KeepUnchanged = dTableBackUp.Copy();
                             }
                             else
                             {
                                 dtRoster = dt;
                                 if (!isShowHoliday)
-                                    clsFuncs.Update_RosterPlanner(rosterID, dTimeStart, dTimeEnd, dt, ref TableBackup_RosterPlanner);
+                                    clsFuncs.Update_RosterPlanner(_iRosterNo, dTimeStart, dTimeEnd, dt, ref TableBackup_RosterPlanner);
                                 dTableRoster_KeepUnchanged = dt.Copy();
                             }
                             break;
@@ -208,7 +208,7 @@ namespace Ingress.Attendance
             // This handler runs on the UI thread, so the controls can be set here directly.
             worker.RunWorkerCompleted += (sender, args) =>
             { 
-                txtRosterID.Text = rosterID.ToString();
+                txtRosterID.Text = _iRosterNo.ToString();
                 txtName.Text = sName_old;
                 txtDesc.Text = sDesc_old;
                 txtRoster.Text = clsFuncs.ReturnStringRosterType(clsCommon.ToInt(sType_old));
@@ -230,7 +230,7 @@ namespace Ingress.Attendance
 
                 gridControl1.ItemsSource = dtRoster;
 
-                Load_RosterWeekly(rosterID);
+                Load_RosterWeekly(_iRosterNo);
 
                 // The year bounds are stored on the control so later actions reuse the same range
                 // as this load.
@@ -238,7 +238,7 @@ namespace Ingress.Attendance
                 dTimeEnd_Roster = dTimeEnd;
                 isLeapYear_Roster = isLeapYear;
 
-                sCurrentRoster = rosterID.ToString() + " - " + sName_old + " ]";
+                sCurrentRoster = _iRosterNo.ToString() + " - " + sName_old + " ]";
 
                 // The prompt to clear the auto schedule only appears when the calendar had enough
                 // empty days and the roster has an auto-schedule day type set.
@@ -246,7 +246,7 @@ namespace Ingress.Attendance
                 {
                     if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("strAttn_ClearAutoSchedule"), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes)
                     {
-                        clsFuncs.Roster_AutoSchedule_Empty(rosterID, currentYear);
+                        clsFuncs.Roster_AutoSchedule_Empty(_iRosterNo, _iYear);
                         Update_AutoSche();
                     }
                 }

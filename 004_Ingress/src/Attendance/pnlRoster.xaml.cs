@@ -35,6 +35,12 @@ namespace Ingress.Attendance
         private winLeaveType wltid;
         private AutoSchedule asid;
         private winImportRoster wirid;
+        // The selected cells and the working state of the roster grid.
+        int iSelectedHandleMonth, iSelectedHandle;
+        string TE2H1uy5rfn, IDSH1IBSNok, VwVH1lQqQuD, sCurrentRoster;
+        bool FUMH1yYSNVS, KqSH1vOmYh9, XH1H1z1oPUj, bSuspendInit, o2IHH01wP4T, isLeapYear_Roster;
+        DataTable sRHHHFudjwd, UeUHHfBMYJh, I68HHH2pWoE, VCCHHmuEbTj, dTableRoster_KeepUnchanged, qxMHH1kM00h;
+        DateTime ax9HHcp43nu, zrZHHJfnWVH, dTimeStart_Roster, dTimeEnd_Roster;
 
         /// <summary>
         /// Return Datatable of roster

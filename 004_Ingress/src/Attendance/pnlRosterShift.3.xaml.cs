@@ -56,7 +56,7 @@ namespace Ingress.Attendance
                 else
                 {
                     // Renaming the ID runs first, so the name, description and schedule updates
-                    // below use the new Vv5H07d2NiZ and CchH0kGgHki.
+                    // below use the new iRoster_ID and CchH0kGgHki.
                     if (sID_old != txtRosterID.Text.Trim())
                     {
                         if (clsSQL.Roster_CheckExisted(txtRosterID.Text.Trim()))
@@ -83,13 +83,13 @@ namespace Ingress.Attendance
                         {
                             // rosterIDFound is overwritten here, so when both the ID and the name
                             // change, the tree node refresh depends on the name update's result.
-                            rosterIDFound = clsFuncs.Update_RosterInformation(txtName.Text.Trim(), sName_old, "a.Description", Vv5H07d2NiZ, CchH0kGgHki, "Roster.Edit.Change Roster Name");
+                            rosterIDFound = clsFuncs.Update_RosterInformation(txtName.Text.Trim(), sName_old, "a.Description", iRoster_ID, CchH0kGgHki, "Roster.Edit.Change Roster Name");
                         }
                     }
 
                     if (sDesc_old != txtDesc.Text.Trim())
                     {
-                        clsFuncs.Update_RosterInformation(txtDesc.Text.Trim(), sDesc_old, "a.Remarks", Vv5H07d2NiZ, CchH0kGgHki, "Roster.Edit.Change Description");
+                        clsFuncs.Update_RosterInformation(txtDesc.Text.Trim(), sDesc_old, "a.Remarks", iRoster_ID, CchH0kGgHki, "Roster.Edit.Change Description");
                     }
 
                     // An empty new open-schedule date clears the column to NULL rather than
@@ -99,12 +99,12 @@ namespace Ingress.Attendance
                     {
                         if (string.IsNullOrEmpty(sOpenSchedule_new))
                         {
-                            if (clsSQL.Roster_UpdateSingleRecord_ToNull(Vv5H07d2NiZ.ToString(), "OpenScheduleDate"))
+                            if (clsSQL.Roster_UpdateSingleRecord_ToNull(iRoster_ID.ToString(), "OpenScheduleDate"))
                                 clsFuncs.WriteClientUserLog("#S0001", CchH0kGgHki, "Roster.Edit.Clear Open Schedule Date", "#S0002", sOpenSchedule_old, sOpenSchedule_new);
                         }
                         else
                         {
-                            if (clsSQL.Roster_UpdateSingleRecord(Vv5H07d2NiZ.ToString(), "OpenScheduleDate", sOpenSchedule_new))
+                            if (clsSQL.Roster_UpdateSingleRecord(iRoster_ID.ToString(), "OpenScheduleDate", sOpenSchedule_new))
                                 clsFuncs.WriteClientUserLog("#S0001", CchH0kGgHki, "Roster.Edit.Change Open Schedule Date", "#S0002", sOpenSchedule_old, sOpenSchedule_new);
                         }
                     }
@@ -134,12 +134,12 @@ namespace Ingress.Attendance
                     {
                         this.Cursor = Cursors.Arrow;
 
-                        XnlH0MQS6iG = new winRegenerateSheet();
+                        win = new winRegenerateSheet();
                         // The handler is removed before it is added so that a second subscription
                         // cannot occur.
-                        XnlH0MQS6iG.btnOK.Click -= new RoutedEventHandler(MkN1zgEKwjX);
-                        XnlH0MQS6iG.btnOK.Click += new RoutedEventHandler(MkN1zgEKwjX);
-                        XnlH0MQS6iG.ShowDialog();
+                        win.btnOK.Click -= new RoutedEventHandler(MkN1zgEKwjX);
+                        win.btnOK.Click += new RoutedEventHandler(MkN1zgEKwjX);
+                        win.ShowDialog();
                     }
                 }
 
@@ -167,7 +167,7 @@ namespace Ingress.Attendance
                 {
                     var selectedTreeView = MainWindow.YPMBulAOhq;
                     selectedTreeView.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), string.Empty, false, false);
-                    selectedTreeView.Tag = new object[] { Vv5H07d2NiZ, txtName.Text.Trim(), 1, "PermissionChild" };
+                    selectedTreeView.Tag = new object[] { iRoster_ID, txtName.Text.Trim(), 1, "PermissionChild" };
                     a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.f4Y1scVxVZI(selectedTreeView, txtRosterID.Text.Trim(), "#PER0009");
                 }
             }
@@ -225,7 +225,7 @@ namespace Ingress.Attendance
                     // The log key is rebuilt so that later log entries in this apply refer to the
                     // new roster ID.
                     CchH0kGgHki = clsFuncs.PopulateMultilangual("#S0001") + "|" + txtRosterID.Text.Trim();
-                    Vv5H07d2NiZ = clsCommon.ToInt(txtRosterID.Text.Trim());
+                    iRoster_ID = clsCommon.ToInt(txtRosterID.Text.Trim());
 
                     UpdateRosterIDRosterDetails();
 
@@ -270,7 +270,7 @@ namespace Ingress.Attendance
                 // Value of Shifts per day
                 dayTypeNew = sedShift.EditValue.ToString();
 
-                clsFuncs.Update_RosterDetails(dayTypeNew, sShiftsDay_old, "ShiftsDay", Vv5H07d2NiZ, CchH0kGgHki, "Roster.Edit.Change Shift Per Day");
+                clsFuncs.Update_RosterDetails(dayTypeNew, sShiftsDay_old, "ShiftsDay", iRoster_ID, CchH0kGgHki, "Roster.Edit.Change Shift Per Day");
             }
             catch (Exception ex)
             {
@@ -289,8 +289,8 @@ namespace Ingress.Attendance
             {
                 #region ResetProgress
 
-                if (wydH0IsOOUU != null)
-                    if (wydH0IsOOUU.isImportSuccess)
+                if (winRiss != null)
+                    if (winRiss.isImportSuccess)
                     {
                         dtImportData = iXE1zMiBMlT();
                         objCount = dtImportData.Rows.Count;
@@ -395,10 +395,10 @@ namespace Ingress.Attendance
                                 UpdateRosterSummaryForImportSQL(drImport);
                             }
 
-                            // This reads isImportSuccess on wydH0IsOOUU without a null check. It
+                            // This reads isImportSuccess on winRiss without a null check. It
                             // is reached only when dtImportData has rows, which happens only when
-                            // wydH0IsOOUU was non-null and its import succeeded.
-                            if (wydH0IsOOUU.isImportSuccess)
+                            // winRiss was non-null and its import succeeded.
+                            if (winRiss.isImportSuccess)
                             {
                                 UpdateNewRosterImportSQL(drImport);
                                 UpdateNewRosterDetailsImportSQL(drImport);
@@ -454,7 +454,7 @@ namespace Ingress.Attendance
                 {
                     string[] columns = { "AutoSche_DayType", "AutoSche_Sche_1", "AutoSche_Sche_2", "AutoSche_Sche_3" };
                     string[] values = { sAutoSche_DayType, sAutoSche_Sche_1, sAutoSche_Sche_2, sAutoSche_Sche_3 };
-                    clsSQL.Roster_UpdateMultiRecord(Vv5H07d2NiZ.ToString(), columns, values);
+                    clsSQL.Roster_UpdateMultiRecord(iRoster_ID.ToString(), columns, values);
                 }
             }
             catch (Exception ex)
@@ -476,7 +476,7 @@ namespace Ingress.Attendance
 
             try
             {
-                userAccountId = Vv5H07d2NiZ.ToString();
+                userAccountId = iRoster_ID.ToString();
                 using (var dtList = clsSQL.User_GetUserInfo())
                 {
                     using (DataTable dtAll = gridControl2.ItemsSource as DataTable)

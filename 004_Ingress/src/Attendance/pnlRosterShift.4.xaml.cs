@@ -144,14 +144,14 @@ namespace Ingress.Attendance
                 }
 
                 // Update schedule and shifts for roster
-                if (clsSQL.Roster_Calendar_UpdateMultiRecord(Vv5H07d2NiZ.ToString(), iWorkingDate, m1, m2))
+                if (clsSQL.Roster_Calendar_UpdateMultiRecord(iRoster_ID.ToString(), iWorkingDate, m1, m2))
                 {
                     // Shift
                     if (deptShift != shift)
                     {
                         // In the attendance sheet, a BLANK shift is written as OFFCAL.
                         shift = shift == clsDbConsts.BLANK ? clsDbConsts.OFFCAL : shift;
-                        if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(Vv5H07d2NiZ.ToString(), iWorkingDate, clsDbConsts.DEPT_STAT, shift))
+                        if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(iRoster_ID.ToString(), iWorkingDate, clsDbConsts.DEPT_STAT, shift))
                         {
                             clsFuncs.WriteClientAttendanceLog("Planner", CchH0kGgHki,
                                 "DEPT_STAT", "Clicked MAIN Planner Scheduke", deptShift, shift);
@@ -169,8 +169,8 @@ namespace Ingress.Attendance
                             // then set, but only if the shift id write succeeds, because &&
                             // short-circuits.
                             schedule = schedule == clsDbConsts.DEFAULT_SHIFT ? "" : schedule;
-                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(Vv5H07d2NiZ.ToString(), iWorkingDate, clsDbConsts.SHIFT_ID, schedule)
-                                && clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(Vv5H07d2NiZ.ToString(), iWorkingDate, clsDbConsts.SHIFT_ISCHANGED, "True"))
+                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(iRoster_ID.ToString(), iWorkingDate, clsDbConsts.SHIFT_ID, schedule)
+                                && clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(iRoster_ID.ToString(), iWorkingDate, clsDbConsts.SHIFT_ISCHANGED, "True"))
                             {
                                 clsFuncs.WriteClientAttendanceLog("Planner", CchH0kGgHki,
                                     "SHIFT_ID", "Clicked MAIN Planner Shift", deptSchedule, schedule);
@@ -182,7 +182,7 @@ namespace Ingress.Attendance
                     if (deptUnpaid1 != unpaid1)
                     {
                         unpaid1 = unpaid1 == string.Empty ? clsDbConsts.STD_UNPD1 : unpaid1;
-                        if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(Vv5H07d2NiZ.ToString(), iWorkingDate, clsDbConsts.STD_IN_UNPAID_1, unpaid1, ""))
+                        if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(iRoster_ID.ToString(), iWorkingDate, clsDbConsts.STD_IN_UNPAID_1, unpaid1, ""))
                         {
                             // The log entry is skipped when either flag is set, but the sheet
                             // update has already happened.
@@ -196,7 +196,7 @@ namespace Ingress.Attendance
                     if (deptUnpaid2 != unpaid2 & applyUnpaid2)
                     {
                         unpaid2 = unpaid2 == string.Empty ? clsDbConsts.STD_UNPD1 : unpaid2;
-                        if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(Vv5H07d2NiZ.ToString(), iWorkingDate, clsDbConsts.STD_IN_UNPAID_2, unpaid2, ""))
+                        if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(iRoster_ID.ToString(), iWorkingDate, clsDbConsts.STD_IN_UNPAID_2, unpaid2, ""))
                         {
                             if (!IYyH0oibCDV && !UUkH0DtslYe)
                                 clsFuncs.WriteClientAttendanceLog("Planner", CchH0kGgHki, "DEPT_UNPAID2",
@@ -208,7 +208,7 @@ namespace Ingress.Attendance
                     if (deptNote != note & applyNote)
                     {
                         note = note == string.Empty ? clsDbConsts.NOTE_PAYGROUP : note;
-                        if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(Vv5H07d2NiZ.ToString(), iWorkingDate, clsDbConsts.NOTE, note, ""))
+                        if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(iRoster_ID.ToString(), iWorkingDate, clsDbConsts.NOTE, note, ""))
                         {
                             if (!IYyH0oibCDV && !UUkH0DtslYe)
                                 clsFuncs.WriteClientAttendanceLog("Planner", CchH0kGgHki, "NOTE",
@@ -295,7 +295,7 @@ namespace Ingress.Attendance
 
                 // The result is not checked. Any exception is swallowed by the empty catch, so a
                 // failed reset leaves no trace.
-                clsSQL.Roster_Calendar_UpdateMultiRecord(Vv5H07d2NiZ.ToString(), iWorkingDate, m1, m2);
+                clsSQL.Roster_Calendar_UpdateMultiRecord(iRoster_ID.ToString(), iWorkingDate, m1, m2);
             }
             catch
             {
@@ -309,7 +309,7 @@ namespace Ingress.Attendance
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateRosterCalendarField(string column, string value, DateTime workingDate)
         {
-            if (clsSQL.Roster_Calendar_UpdateSingleRecord(Vv5H07d2NiZ.ToString(), workingDate, column, value))
+            if (clsSQL.Roster_Calendar_UpdateSingleRecord(iRoster_ID.ToString(), workingDate, column, value))
             {
 
             }

@@ -62,8 +62,8 @@ namespace Ingress.Attendance
                     RowHandle = clsCommon.ToInt(drChanged[j]["_RowHandle"]);
                     strPDate = drChanged[j]["_PDate"].ToString();
                     // RowHandle is zero-based, so the month passed is RowHandle + 1; grid row 0
-                    // maps to month 1 of _Year.
-                    dt_Actual = clsFuncs.Convert_ToActualDateTime(_Year, RowHandle + 1, clsCommon.ToInt(strPDate));
+                    // maps to month 1 of iYear_Now.
+                    dt_Actual = clsFuncs.Convert_ToActualDateTime(iYear_Now, RowHandle + 1, clsCommon.ToInt(strPDate));
                     strGridTA = _dtRosterSchedule.Rows[RowHandle]["_Dept_" + strPDate].ToString();
                     strGridIM = _dtRosterSchedule.Rows[RowHandle]["_Code_" + strPDate].ToString();
                     strShiftStart = _dtRosterSchedule.Rows[RowHandle]["_TimeIn_" + strPDate].ToString();
@@ -104,8 +104,8 @@ namespace Ingress.Attendance
                         if (strDeptId != "#" && strGridTA != "")
                         {
                             strDeptId = strDeptId == "0" ? "" : strDeptId;
-                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_SessionID.ToString(), dt_Actual, "Edi", strDeptId)
-                             && clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_SessionID.ToString(), dt_Actual, "B", "NULL"))
+                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(iRoster_ID.ToString(), dt_Actual, "Edi", strDeptId)
+                             && clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(iRoster_ID.ToString(), dt_Actual, "B", "NULL"))
                             {
                                 clsFuncs.WriteClientAttendanceLog("Initiated from Shift Planner", _HexaCode, strPDate, "Department",
                                                                   strGridTA, strDeptId);
@@ -130,7 +130,7 @@ namespace Ingress.Attendance
                         if (strGridIM != "")
                         {
                             strCol = strCol == "NULL" ? "0" : strCol;
-                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_SessionID.ToString(), dt_Actual, "A", strCol))
+                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(iRoster_ID.ToString(), dt_Actual, "A", strCol))
                             {
                                 clsFuncs.WriteClientAttendanceLog("Initiated from Shift Planner", _HexaCode, strPDate, "Code",
                                                                   strGridIM, strCol);
@@ -152,7 +152,7 @@ namespace Ingress.Attendance
 
                         if (strShiftStart != "")
                         {
-                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_SessionID.ToString(), dt_Actual, "S", strEmpName))
+                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(iRoster_ID.ToString(), dt_Actual, "S", strEmpName))
                             {
                                 // Start, end and flag changes are not logged while either loading
                                 // flag is set; department and code changes are logged regardless.
@@ -175,7 +175,7 @@ namespace Ingress.Attendance
 
                         if (strShiftEnd != "")
                         {
-                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_SessionID.ToString(), dt_Actual, "E", strEmpGuid))
+                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(iRoster_ID.ToString(), dt_Actual, "E", strEmpGuid))
                             {
                                 if (!_IsPreloadingState && !_IsPostLoadingState)
                                     clsFuncs.WriteClientAttendanceLog("Initiated from Shift Planner", _HexaCode, strPDate, "End",
@@ -195,7 +195,7 @@ namespace Ingress.Attendance
 
                         if (strShiftFlags != "")
                         {
-                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_SessionID.ToString(), dt_Actual, "H", strCardNo))
+                            if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(iRoster_ID.ToString(), dt_Actual, "H", strCardNo))
                             {
                                 if (!_IsPreloadingState && !_IsPostLoadingState)
                                     clsFuncs.WriteClientAttendanceLog("Initiated from Shift Planner", _HexaCode, strPDate, "Flag",
@@ -211,13 +211,13 @@ namespace Ingress.Attendance
                     // Each appended pair ends in ", ", so two characters are removed; the
                     // non-empty check guards the Remove against a negative index.
                     CalendarUpdQry = CalendarUpdQry.Remove(CalendarUpdQry.Length - 2, 2); //-- trim comma
-                    ReturnEdited = clsFuncs.Roster_Calendar_ReturnUpdateQuery(_SessionID.ToString(), dt_Actual, CalendarUpdQry);
+                    ReturnEdited = clsFuncs.Roster_Calendar_ReturnUpdateQuery(iRoster_ID.ToString(), dt_Actual, CalendarUpdQry);
                 }
 
                 if (CalendarUpdQry1 != string.Empty)
                 {
                     CalendarUpdQry1 = CalendarUpdQry1.Remove(CalendarUpdQry1.Length - 2, 2); //-- trim comma
-                    OtherUpdQry = clsFuncs.Roster_Calendar_ReturnUpdateQuery(_SessionID.ToString(), dt_Actual, CalendarUpdQry1);
+                    OtherUpdQry = clsFuncs.Roster_Calendar_ReturnUpdateQuery(iRoster_ID.ToString(), dt_Actual, CalendarUpdQry1);
                 }
 
             }
@@ -394,7 +394,7 @@ namespace Ingress.Attendance
                 }
                 gridControl_Shift1.EndDataUpdate();
 
-                clsFuncs.Get_CurrentYearStartEnd(_Year, ref _StartDate, ref _EndDate, ref _IsAdvancedScheduleEnabled);
+                clsFuncs.Get_CurrentYearStartEnd(iYear_Now, ref _StartDate, ref _EndDate, ref _IsAdvancedScheduleEnabled);
                 // Puts the panel back into the preloading state, which suppresses start, end and
                 // flag logging in the update method.
                 _IsPreloadingState = true;
@@ -421,11 +421,11 @@ namespace Ingress.Attendance
                 // An empty cell opens the picker with ShiftId 0; a non-numeric value throws and is
                 // logged.
                 if (gridControl_Shift1.GetCellValue(RowHandle, gcol).ToString() != "") ShiftId = Convert.ToInt32(gridControl_Shift1.GetCellValue(RowHandle, gcol));
-                wndSchedule = new winSchedule(ShiftId, RowHandle, gcol, _HexaCode);
+                winS = new winSchedule(ShiftId, RowHandle, gcol, _HexaCode);
                 // The handler is detached before it is attached, so it is never subscribed twice.
-                wndSchedule.btnOK.Click -= BtnOK_Click;
-                wndSchedule.btnOK.Click += BtnOK_Click;
-                wndSchedule.ShowDialog();
+                winS.btnOK.Click -= BtnOK_Click;
+                winS.btnOK.Click += BtnOK_Click;
+                winS.ShowDialog();
             }
             catch (Exception exc)
             {

@@ -31,7 +31,7 @@ namespace Ingress.Attendance
             {
                 sgridcolumn = gridControl_Shift1.CurrentColumn as GridColumn;
 
-                if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(sgridcolumn, A4dH0xWvJYx, lM0H0TrQEol))
+                if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(sgridcolumn, _SelectedRowHnadler, _IsAdvancedScheduleEnabled))
                     return;
 
                 // The header caption is expected to be in the form "<text>_<day>". A caption with
@@ -40,22 +40,22 @@ namespace Ingress.Attendance
                 sColumnName = "SCH" + tCaption[1];
 
                 // A blank cell leaves iDays at 0 before the dialog opens.
-                if (gridControl_Shift1.GetCellValue(A4dH0xWvJYx, sColumnName).ToString() != "")
-                    iDays = Convert.ToInt32(gridControl_Shift1.GetCellValue(A4dH0xWvJYx, sColumnName));
+                if (gridControl_Shift1.GetCellValue(_SelectedRowHnadler, sColumnName).ToString() != "")
+                    iDays = Convert.ToInt32(gridControl_Shift1.GetCellValue(_SelectedRowHnadler, sColumnName));
 
-                DVjH0uEc004 = new winLeaveType();
+                winLeave = new winLeaveType();
 
-                DVjH0uEc004.LoadUI(iDays, 
-                    A4dH0xWvJYx, 
+                winLeave.LoadUI(iDays, 
+                    _SelectedRowHnadler, 
                     fuSH0Z04Pfv, 
                     sgridcolumn, 
                     string.Empty, false);
 
                 // The OK handler is attached before ShowDialog, because ShowDialog blocks until
                 // the dialog closes.
-                DVjH0uEc004.btnOK.Click += new RoutedEventHandler(XdU1zdP7nVf);
+                winLeave.btnOK.Click += new RoutedEventHandler(XdU1zdP7nVf);
 
-                DVjH0uEc004.ShowDialog();
+                winLeave.ShowDialog();
 
             }
             catch (Exception ex)
@@ -264,7 +264,7 @@ namespace Ingress.Attendance
 
             try
             {
-                foreach (DataRow dbrPerson in wydH0IsOOUU.dTableCurrent.Rows)
+                foreach (DataRow dbrPerson in winRiss.dTableCurrent.Rows)
                 {
                     for (int i = 1; i <= 31; i++)
                     {
@@ -378,8 +378,8 @@ namespace Ingress.Attendance
             {
                 // Passes the grid, the selected year and the pending change table to the import
                 // dialog, and keeps a reference to it for BuildImportedRosterTable.
-                wydH0IsOOUU = new winImportRoster(gridControl_Shift1, clsCommon.ToInt(cboYear_1.EditValue), qfhH03U2PBq, true);
-                wydH0IsOOUU.ShowDialog();
+                winRiss = new winImportRoster(gridControl_Shift1, clsCommon.ToInt(cboYear_1.EditValue), qfhH03U2PBq, true);
+                winRiss.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -414,17 +414,17 @@ namespace Ingress.Attendance
             try
             {
                 // sAutoSche_DayType is passed both as the seventh and as the last argument.
-                gfMH05PVwa1 = new AutoSchedule(clsCommon.ToInt(cboYear_1.EditValue),
+                winAutoSche = new AutoSchedule(clsCommon.ToInt(cboYear_1.EditValue),
                     CvOH02q2qlt,
                     clsCommon.ToInt(sedShift.EditValue),
-                    sOpenSchedule_new, Vv5H07d2NiZ,
+                    sOpenSchedule_new, iRoster_ID,
                     true,
                     sAutoSche_DayType, sAutoSche_Sche_1,
                     sAutoSche_Sche_2, sAutoSche_Sche_3, sAutoSche_DayType);
 
-                gfMH05PVwa1.btnOK.Click += new RoutedEventHandler(vxD1zPytGtY);
+                winAutoSche.btnOK.Click += new RoutedEventHandler(vxD1zPytGtY);
 
-                gfMH05PVwa1.ShowDialog();
+                winAutoSche.ShowDialog();
 
             }
             catch (Exception ex)

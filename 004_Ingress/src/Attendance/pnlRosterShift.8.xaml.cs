@@ -339,7 +339,7 @@ namespace Ingress.Attendance
             this.Cursor = Cursors.Wait;
             try
             {
-                fYear = AppLib.lib.clsCommon.ToInt(cboYear_1.EditValue);
+                iYear_Now = AppLib.lib.clsCommon.ToInt(cboYear_1.EditValue);
                 PopulateData();
             }
             catch (Exception ex)

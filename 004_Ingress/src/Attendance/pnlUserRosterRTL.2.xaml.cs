@@ -130,14 +130,14 @@ namespace Ingress.Attendance
                 // SystemUserIDMode.
                 if (FjxHZRDRKyE != IngressLib.SystemSettings.SystemUserIDMode.ToString())
                 {
-                    oduH7u8VSBY = new List<UserID>();
+                    _lisUserID = new List<UserID>();
                     using (DataTable dt = clsSQL.User_GetTransferList_New(string.Empty))
                     {
                         if (dt != null && dt.Rows.Count > 0)
                         {
                             foreach (DataRow Dr in dt.Rows)
                             {
-                                oduH7u8VSBY.Add(new UserID
+                                _lisUserID.Add(new UserID
                                 {
                                     sUserName = IngressLib.SystemSettings.SystemUserIDMode == SystemUserIDMode.Username ? Dr[clsConstants.Field_User_CName].ToString() + clsConstants.GlobalValue_DotSpace + Dr[clsConstants.Field_User_UserName].ToString() 
                                     : Dr[clsConstants.Field_User_UserName].ToString() + clsConstants.GlobalValue_SpaceDash + Dr[clsConstants.Field_User_CName].ToString(),
@@ -146,7 +146,7 @@ namespace Ingress.Attendance
                             }
                         }
                     }
-                    cboUserID.ItemsSource = oduH7u8VSBY;
+                    cboUserID.ItemsSource = _lisUserID;
                     cboUserID.DisplayMember = clsConstants.GlobalValue_sUserName;
                     cboUserID.ValueMember = clsConstants.DatabaseValue_sUserID;
                 }
@@ -231,13 +231,13 @@ namespace Ingress.Attendance
                 txtLName.Text = sLastName;
                 txtDutyGroup.Text = sDutyGroup;
 
-                aZZH7v961fC = iDutyGroup;
+                _RID = iDutyGroup;
                 NdyHZJR2UWS = sEmployeeID;
                 HVnHZmX1Fus = sName;
                 YfXHZaiKtQu = sLastName;
                 i6HHZYPKxfi = sUsername;
-                wwXHZcb5M6C = sUserID;
-                nsxHZ0JdG0h = iYear;
+                _UserID = sUserID;
+                _Year = iYear;
                 f5KHZ6gQUHM = sDutyGroup;
                 tnuH7zx7MiH = iDutyType;
                 LoDHZeH26YL = dTimeIssue;

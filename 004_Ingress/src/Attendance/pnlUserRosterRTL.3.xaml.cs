@@ -38,7 +38,7 @@ namespace Ingress.Attendance
                 // The first pass clears this year's rows up to the row of the ending month. On
                 // that row only days below iTotalDays_ThisMonth are reset, so the last day itself
                 // is kept.
-                if (iThisMonth == nsxHZ0JdG0h)
+                if (iThisMonth == _Year)
                 {
                     for (int i = 0; i < gridControl1.VisibleRowCount; i++)
                     {
@@ -69,7 +69,7 @@ namespace Ingress.Attendance
                     }
                 }
 
-                if (iStartMonth_LastMonth == nsxHZ0JdG0h)
+                if (iStartMonth_LastMonth == _Year)
                 {
                     // The second pass walks the visible rows from the last one back, resetting
                     // days from 31 down. On the boundary row it stops just above
@@ -123,9 +123,9 @@ namespace Ingress.Attendance
 
             try
             {
-                // Clears the whole year only when nsxHZ0JdG0h falls outside the range from
+                // Clears the whole year only when _Year falls outside the range from
                 // iThisMonth to iEndMonth_ThisMonth; a year inside that range keeps its cells.
-                if (iThisMonth > nsxHZ0JdG0h || iEndMonth_ThisMonth < nsxHZ0JdG0h)
+                if (iThisMonth > _Year || iEndMonth_ThisMonth < _Year)
                 {
                     gridControl1.BeginDataUpdate();
                     for (int i = 0; i < gridControl1.VisibleRowCount; i++)
@@ -173,7 +173,7 @@ namespace Ingress.Attendance
 
                 if (SystemSettings.ShowPayClass == true)
                 {
-                    int iPayClass_Current = clsCommon.ToInt(clsSQL.UserInfo_GetSingleRecord(wwXHZcb5M6C, "PayClass"));
+                    int iPayClass_Current = clsCommon.ToInt(clsSQL.UserInfo_GetSingleRecord(_UserID, "PayClass"));
 
                     // A pay class of 0 counts as not set up. The day types are then left unchanged
                     // and the user is asked to assign one, but loading the planner records still
@@ -205,14 +205,14 @@ namespace Ingress.Attendance
                         // thread even if this method is called from elsewhere.
                         Dispatcher.Invoke((Action)delegate
                         {
-                            DXMessageBox.Show("Please set up pay class for the employee number - " + wwXHZcb5M6C + " first, before overwriting schedule.." + "\r\n" + "\r\n" + "Users > User Info > click PayClass > Select from LookupEdit > Save.",
+                            DXMessageBox.Show("Please set up pay class for the employee number - " + _UserID + " first, before overwriting schedule.." + "\r\n" + "\r\n" + "Users > User Info > click PayClass > Select from LookupEdit > Save.",
                                                 "Error setting up pay class", MessageBoxButton.OK, MessageBoxImage.Error,
                                                 MessageBoxResult.OK, MessageBoxOptions.RightAlign);
                         });
                     }
                 }
 
-                using (DataTable dt = clsSQL.Planner_Get(wwXHZcb5M6C, dtStart, dtEnd))
+                using (DataTable dt = clsSQL.Planner_Get(_UserID, dtStart, dtEnd))
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {
@@ -236,9 +236,9 @@ namespace Ingress.Attendance
                             // month minus one. For example, March goes to row 2.
                             iDay = iMonth - 1;
 
-                            // Only records whose year matches nsxHZ0JdG0h are placed; records from
+                            // Only records whose year matches _Year are placed; records from
                             // other years in the query range are skipped.
-                            if (iDaysInMonth == nsxHZ0JdG0h)
+                            if (iDaysInMonth == _Year)
                             {
                                 if (sSLeaveType != string.Empty)
                                 {
@@ -287,7 +287,7 @@ namespace Ingress.Attendance
             {
                 if (SystemSettings.ShowPayClass == true)
                 {
-                    int iPayClass_Current = clsCommon.ToInt(clsSQL.UserInfo_GetSingleRecord(wwXHZcb5M6C, "PayClass"));
+                    int iPayClass_Current = clsCommon.ToInt(clsSQL.UserInfo_GetSingleRecord(_UserID, "PayClass"));
 
                     if (iPayClass_Current != 0)
                     {
@@ -309,14 +309,14 @@ namespace Ingress.Attendance
                     {
                         Dispatcher.Invoke((Action)delegate
                         {
-                            DXMessageBox.Show("Please set up pay class for the employee number - " + wwXHZcb5M6C + " first, before overwriting schedule.." + "\r\n" + "\r\n" + "Users > User Info > click PayClass > Select from LookupEdit > Save.",
+                            DXMessageBox.Show("Please set up pay class for the employee number - " + _UserID + " first, before overwriting schedule.." + "\r\n" + "\r\n" + "Users > User Info > click PayClass > Select from LookupEdit > Save.",
                                                 "Error setting up pay class", MessageBoxButton.OK, MessageBoxImage.Error,
                                                 MessageBoxResult.OK, MessageBoxOptions.RightAlign);
                         });
                     }
                 }
 
-                using (DataTable dt = clsSQL.Planner_Get(wwXHZcb5M6C, dtStart, dtEnd))
+                using (DataTable dt = clsSQL.Planner_Get(_UserID, dtStart, dtEnd))
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {
@@ -333,7 +333,7 @@ namespace Ingress.Attendance
                             clsFuncs.DateTime_GetYearMonthDay(dtPlannerDate, ref iDaysInMonth, ref iMonth, ref iYear);
                             iDay = iMonth - 1;
 
-                            if (iDaysInMonth == nsxHZ0JdG0h)
+                            if (iDaysInMonth == _Year)
                             {
                                 if (sSLeaveType != string.Empty)
                                 {
@@ -389,7 +389,7 @@ namespace Ingress.Attendance
                     // the update nor the audit log runs. An empty combo counts as 0.
                     if (iPayClass_New != dLFHZfDPrPl)
                     {
-                        if (clsSQL.UserInfo_UpdateSingleRecord(wwXHZcb5M6C, "PayClass", "PayClass", iPayClass_New.ToString(), DbType.String) == true)
+                        if (clsSQL.UserInfo_UpdateSingleRecord(_UserID, "PayClass", "PayClass", iPayClass_New.ToString(), DbType.String) == true)
                         {
                             // The audit entry is written only when the database update reports
                             // success, so a failed save leaves no log row claiming the change.

@@ -46,11 +46,11 @@ namespace Ingress.Attendance
 			{
 				// The row and column of the edited cell are turned into a calendar date; every
 				// lookup and write below is keyed on this date.
-				DateTime tmp_date = AppLib.lib.clsFuncs.Convert_ToActualDateTime(nsxHZ0JdG0h, newRowIndex, columnIndex);
+				DateTime tmp_date = AppLib.lib.clsFuncs.Convert_ToActualDateTime(_Year, newRowIndex, columnIndex);
 				curYear = tmp_date.Year;
 				curMonth = tmp_date.Month;
 				curDay = tmp_date.Day;
-				using (DataTable dt_TeamRos = clsSQL.Roster_Calendar_Get(aZZH7v961fC.ToString(), curYear, curMonth))
+				using (DataTable dt_TeamRos = clsSQL.Roster_Calendar_Get(_RID.ToString(), curYear, curMonth))
 					if (dt_TeamRos.Rows.Count > 0)
 					{
 						// Only the first row of the team roster is read; the column names passed
@@ -80,13 +80,13 @@ namespace Ingress.Attendance
 				// record means none is set, so the earlier value is kept.
 				if (IngressLib.SystemSettings.ShowPayClass == "True")
 				{
-					string tmpUserPayClassID = clsSQL.UserInfo_GetSingleRecord(wwXHZcb5M6C, "PayClassID");
+					string tmpUserPayClassID = clsSQL.UserInfo_GetSingleRecord(_UserID, "PayClassID");
 					tmp_LUnits2 = tmpUserPayClassID != "-1" ? tmpUserPayClassID : tmp_LUnits2;
 				}
 				// When no planner row exists for this user and date, an empty one is created first
 				// so the update calls below have a row to write into. A null table skips the
 				// create.
-				using (DataTable dt_SinglePlanner = clsSQL.Planner_Get(wwXHZcb5M6C, tmp_date))
+				using (DataTable dt_SinglePlanner = clsSQL.Planner_Get(_UserID, tmp_date))
 				{
 					if (dt_SinglePlanner != null && dt_SinglePlanner.Rows.Count > 0)
 					{
@@ -100,7 +100,7 @@ namespace Ingress.Attendance
 					else
 					{
 						if (dt_SinglePlanner != null)
-							clsSQL.Planner_Create(wwXHZcb5M6C, tmp_date, aZZH7v961fC.ToString());
+							clsSQL.Planner_Create(_UserID, tmp_date, _RID.ToString());
 					}
 				}
 				#endregion
@@ -113,7 +113,7 @@ namespace Ingress.Attendance
 				tmp_LTypeCode = string.IsNullOrEmpty(tmp_LTypeCode) ? "0" : tmp_LTypeCode;
 				// These values go by ref and may be rewritten, including to the text "NULL", which
 				// the field list below passes through as is instead of converting to an int.
-				clsSQL.Planner_UpdateAttendanceSheet(aZZH7v961fC.ToString(), wwXHZcb5M6C, tmp_date, ref arrLM,
+				clsSQL.Planner_UpdateAttendanceSheet(_RID.ToString(), _UserID, tmp_date, ref arrLM,
 												 ref tmp_ScheduleCode, tmp_ScheduleHCode, ref tmp_PayClass, tmp_PC
 												 , ref tmp_PayTypeID, tmp_LUnits2, ref tmp_LTypeID, tmp_PTID, ref tmp_LTypeCode, tmp_PTName);
 				List<string> listFld = new List<string>();
@@ -152,14 +152,14 @@ namespace Ingress.Attendance
 					else
 						listVal.Add(clsCommon.ToDouble(tmpScheduleHCode[1]));
 				}
-				clsSQL.Planner_UpdateMultiRecord(wwXHZcb5M6C, tmp_date, listFld, listVal);
+				clsSQL.Planner_UpdateMultiRecord(_UserID, tmp_date, listFld, listVal);
 				// When every field ends up zero the planner row is removed, so a fully cleared day
 				// leaves no stored record. This runs after the multi-record update, which means
 				// the row is written and then deleted.
 				if ((tmp_ScheduleCode == "0|0" || tmp_ScheduleCode == "0")
 					&& (tmp_PayClass == "0" && tmp_PayTypeID == "0" && tmp_LTypeID == "0") && tmp_LTypeCode == "0")
 				{
-					clsSQL.Planner_Remove(wwXHZcb5M6C, tmp_date);
+					clsSQL.Planner_Remove(_UserID, tmp_date);
 				}
 				clsFuncs.WriteClientAttendanceLog("Update Roster By One CLient", mttHZFWP8of, "Attendance - pnlUserRosterRTL",
 					"", "", tmp_date.ToString("yyyy-MM-dd"));
@@ -175,20 +175,20 @@ namespace Ingress.Attendance
 			// picks the day's bound fields, and a caption without an underscore throws here.
 			string selectedColumnNameString = selectedColumn.HeaderCaption.ToString();
 			string[] cSplit = selectedColumnNameString.Split('_');
-			if (AttendanceFormMethods.isAttendanceEditable(selectedColumn, KY0HZHaH4sR, h6rHZGja9Oq))
+			if (AttendanceFormMethods.isAttendanceEditable(selectedColumn, selectedRowHandle, m_IsLeapYear))
 			{
 				// Published days cannot be changed; the check compares the cell text with "True".
-				string isPublished = gridControl1.GetCellValue(KY0HZHaH4sR, "ispublished" + cSplit[1]).ToString();
+				string isPublished = gridControl1.GetCellValue(selectedRowHandle, "ispublished" + cSplit[1]).ToString();
 				if (isPublished == "True") return;
 				// Batching the updates with Begin/EndDataUpdate limits the grid to a single
 				// refresh.
 				gridControl1.BeginDataUpdate();
-				gridControl1.SetCellValue(KY0HZHaH4sR, "CScheduleHCode" + cSplit[1], cValue);
+				gridControl1.SetCellValue(selectedRowHandle, "CScheduleHCode" + cSplit[1], cValue);
 				// Setting a schedule by hand clears any imported schedule code for that day, so
 				// the manual value is the one shown.
-				string cImportScheduleHCode = gridControl1.GetCellValue(KY0HZHaH4sR, "ImprtScheduleHCode" + cSplit[1]) != null ? gridControl1.GetCellValue(KY0HZHaH4sR, "ImprtScheduleHCode" + cSplit[1]).ToString() : string.Empty;
+				string cImportScheduleHCode = gridControl1.GetCellValue(selectedRowHandle, "ImprtScheduleHCode" + cSplit[1]) != null ? gridControl1.GetCellValue(selectedRowHandle, "ImprtScheduleHCode" + cSplit[1]).ToString() : string.Empty;
 				if (cImportScheduleHCode != string.Empty)
-					gridControl1.SetCellValue(KY0HZHaH4sR, "ImprtScheduleHCode" + cSplit[1], null);
+					gridControl1.SetCellValue(selectedRowHandle, "ImprtScheduleHCode" + cSplit[1], null);
 				gridControl1.RefreshData();
 				gridControl1.EndDataUpdate();
 			}
@@ -205,22 +205,22 @@ namespace Ingress.Attendance
 			try
 			{
 				CurrentColumn = gridControl1.CurrentColumn as GridColumn;
-				if (!AttendanceFormMethods.isAttendanceEditable(CurrentColumn, KY0HZHaH4sR, h6rHZGja9Oq))
+				if (!AttendanceFormMethods.isAttendanceEditable(CurrentColumn, selectedRowHandle, m_IsLeapYear))
 					return;
 				string[] selectedColumnNameString = CurrentColumn.HeaderCaption.ToString().Split('_');
-				if (gridControl1.GetCellValue(KY0HZHaH4sR, "ispublished" + selectedColumnNameString[1]).ToString() == "True")
+				if (gridControl1.GetCellValue(selectedRowHandle, "ispublished" + selectedColumnNameString[1]).ToString() == "True")
 					return;
-				if (gridControl1.GetCellValue(KY0HZHaH4sR, CurrentColumn).ToString() != "")
-					tmpCurrentShiftID = Convert.ToInt32(gridControl1.GetCellValue(KY0HZHaH4sR, CurrentColumn));
+				if (gridControl1.GetCellValue(selectedRowHandle, CurrentColumn).ToString() != "")
+					tmpCurrentShiftID = Convert.ToInt32(gridControl1.GetCellValue(selectedRowHandle, CurrentColumn));
 				// When the field is 0 the dialog opens in "User" mode; any other value opens it in
 				// "Team" mode.
 				if ((tnuH7zx7MiH == 0))
-					p3yH7O60GwG = new winSchedule(tmpCurrentShiftID, KY0HZHaH4sR, CurrentColumn, "User");
+					_schedule = new winSchedule(tmpCurrentShiftID, selectedRowHandle, CurrentColumn, "User");
 				else
-					p3yH7O60GwG = new winSchedule(tmpCurrentShiftID, KY0HZHaH4sR, CurrentColumn, "Team");
+					_schedule = new winSchedule(tmpCurrentShiftID, selectedRowHandle, CurrentColumn, "Team");
 
-				p3yH7O60GwG.btnOK.Click += new RoutedEventHandler(ScheduleWin_OKButtonClicked);
-				p3yH7O60GwG.ShowDialog();
+				_schedule.btnOK.Click += new RoutedEventHandler(ScheduleWin_OKButtonClicked);
+				_schedule.ShowDialog();
 			}
 			catch (Exception ex)
 			{
@@ -239,22 +239,22 @@ namespace Ingress.Attendance
 			try
 			{
 				CurrentColumn = gridControl1.CurrentColumn as GridColumn;
-				if (!AttendanceFormMethods.isAttendanceEditable(CurrentColumn, KY0HZHaH4sR, h6rHZGja9Oq))
+				if (!AttendanceFormMethods.isAttendanceEditable(CurrentColumn, selectedRowHandle, m_IsLeapYear))
 					return;
 				selectedColumnNameString = CurrentColumn.HeaderCaption.ToString().Split('_');
 				tmpCurrentColumnSchedule = "CScheduleHCode" + selectedColumnNameString[1];
-				if (gridControl1.GetCellValue(KY0HZHaH4sR, tmpCurrentColumnSchedule).ToString() != "")
-					tmpCurrentScheduleValue = gridControl1.GetCellValue(KY0HZHaH4sR, tmpCurrentColumnSchedule).ToString();
+				if (gridControl1.GetCellValue(selectedRowHandle, tmpCurrentColumnSchedule).ToString() != "")
+					tmpCurrentScheduleValue = gridControl1.GetCellValue(selectedRowHandle, tmpCurrentColumnSchedule).ToString();
 				// The schedule cell holds "id|hourType". The part before the bar is passed to the
 				// leave dialog as the current leave type, and the part after it, if present, as
 				// the hour type.
 				string[] tmp_Split = tmpCurrentScheduleValue.Split('|');
 				tmpCurrentLeaveType = clsCommon.ToInt(tmp_Split[0]);
 				tmpCurrentHourType = tmp_Split.Length > 1 ? tmp_Split[1] : string.Empty;
-				pAGH7PLWbJf = new winLeaveType();
-				pAGH7PLWbJf.LoadUI(tmpCurrentLeaveType, KY0HZHaH4sR, nsxHZ0JdG0h, CurrentColumn, tmpCurrentHourType, true);
-				pAGH7PLWbJf.btnOK.Click += new RoutedEventHandler(pnlUserRosterRTL_btnOKClicked);
-				pAGH7PLWbJf.ShowDialog();
+				_leaveType = new winLeaveType();
+				_leaveType.LoadUI(tmpCurrentLeaveType, selectedRowHandle, _Year, CurrentColumn, tmpCurrentHourType, true);
+				_leaveType.btnOK.Click += new RoutedEventHandler(pnlUserRosterRTL_btnOKClicked);
+				_leaveType.ShowDialog();
 			}
 			catch (Exception ex)
 			{
@@ -276,20 +276,20 @@ namespace Ingress.Attendance
 			try
 			{
 				CurrentColumn = gridControl1.CurrentColumn as GridColumn;
-				if (!AttendanceFormMethods.isAttendanceEditable(CurrentColumn, KY0HZHaH4sR, h6rHZGja9Oq))
+				if (!AttendanceFormMethods.isAttendanceEditable(CurrentColumn, selectedRowHandle, m_IsLeapYear))
 					return;
 				selectedColumnNameString = CurrentColumn.HeaderCaption.ToString().Split('_');
 				CurrentColumnWagesField = "CWages" + selectedColumnNameString[1];
-				CurrentColumnWages = gridControl1.GetCellValue(KY0HZHaH4sR, CurrentColumnWagesField).ToString();
+				CurrentColumnWages = gridControl1.GetCellValue(selectedRowHandle, CurrentColumnWagesField).ToString();
 				CurrentColumnPayClass = "CPayClass" + selectedColumnNameString[1];
 				// The pay class cell carries pipe-joined parts. With four parts the first is
 				// wages, followed by pay class, leave units and pay type. With three parts the
 				// wages come from the CWages column. Any other count falls back to "0" for all
 				// three.
-				string[] wagesPayClassSplit = gridControl1.GetCellValue(KY0HZHaH4sR, CurrentColumnPayClass).ToString().Split('|');
+				string[] wagesPayClassSplit = gridControl1.GetCellValue(selectedRowHandle, CurrentColumnPayClass).ToString().Split('|');
 				// The row index is passed one-based here, while the column comes from the caption
 				// number.
-				DateTime tmp_date = clsFuncs.Convert_ToActualDateTime(nsxHZ0JdG0h, KY0HZHaH4sR + 1, clsCommon.ToInt(selectedColumnNameString[1]));
+				DateTime tmp_date = clsFuncs.Convert_ToActualDateTime(_Year, selectedRowHandle + 1, clsCommon.ToInt(selectedColumnNameString[1]));
 				if (wagesPayClassSplit.Length == 4)
 				{
 					CurrentColumnWages = wagesPayClassSplit[0];
@@ -303,12 +303,12 @@ namespace Ingress.Attendance
 					currentLeaveUnits = wagesPayClassSplit[1];
 					currentPayType = wagesPayClassSplit[2];
 				}
-				VBrH7s1IqiF = new winWages(currentPayClass, currentLeaveUnits, currentPayType, CurrentColumnWages, tmp_date);
+				_wages = new winWages(currentPayClass, currentLeaveUnits, currentPayType, CurrentColumnWages, tmp_date);
 				// The handler is removed before it is added so it is attached only once to this
 				// dialog's button.
-				VBrH7s1IqiF.btnOK.Click -= new RoutedEventHandler(WagesWin_OKButtonClicked);
-				VBrH7s1IqiF.btnOK.Click += new RoutedEventHandler(WagesWin_OKButtonClicked);
-				VBrH7s1IqiF.ShowDialog();
+				_wages.btnOK.Click -= new RoutedEventHandler(WagesWin_OKButtonClicked);
+				_wages.btnOK.Click += new RoutedEventHandler(WagesWin_OKButtonClicked);
+				_wages.ShowDialog();
 			}
 			catch (Exception ex)
 			{
@@ -326,22 +326,22 @@ namespace Ingress.Attendance
 			try
 			{
 				CurrentColumn = gridControl1.CurrentColumn as GridColumn;
-				if (!AttendanceFormMethods.isAttendanceEditable(CurrentColumn, KY0HZHaH4sR, h6rHZGja9Oq))
+				if (!AttendanceFormMethods.isAttendanceEditable(CurrentColumn, selectedRowHandle, m_IsLeapYear))
 					return;
 				selectedColumnNameString = CurrentColumn.HeaderCaption.ToString().Split('_');
 				tmpCurrentColumnSchedule = "CScheduleHCode" + selectedColumnNameString[1];
-				tmpCurrentScheduleValue = gridControl1.GetCellValue(KY0HZHaH4sR, tmpCurrentColumnSchedule).ToString();
+				tmpCurrentScheduleValue = gridControl1.GetCellValue(selectedRowHandle, tmpCurrentColumnSchedule).ToString();
 				// The remark for a day is kept in the CPayTypeT column.
 				tmpCurrentColumnRemark = "CPayTypeT" + selectedColumnNameString[1];
-				string tmpCurrentRemark = gridControl1.GetCellValue(KY0HZHaH4sR, tmpCurrentColumnRemark).ToString();
+				string tmpCurrentRemark = gridControl1.GetCellValue(selectedRowHandle, tmpCurrentColumnRemark).ToString();
 
-				DateTime Date1 = clsFuncs.Convert_ToActualDateTime(nsxHZ0JdG0h, KY0HZHaH4sR + 1, clsCommon.ToInt(selectedColumnNameString[1]));
+				DateTime Date1 = clsFuncs.Convert_ToActualDateTime(_Year, selectedRowHandle + 1, clsCommon.ToInt(selectedColumnNameString[1]));
 
-				H2hH7d1ww7p = new winRemark();
-				H2hH7d1ww7p.LoadUI(tmpCurrentRemark, Date1);
-				H2hH7d1ww7p.btnOK.Click -= new RoutedEventHandler(pnlUserRosterRTL_btnOK2Clicked);
-				H2hH7d1ww7p.btnOK.Click += new RoutedEventHandler(pnlUserRosterRTL_btnOK2Clicked);
-				H2hH7d1ww7p.ShowDialog();
+				_remark = new winRemark();
+				_remark.LoadUI(tmpCurrentRemark, Date1);
+				_remark.btnOK.Click -= new RoutedEventHandler(pnlUserRosterRTL_btnOK2Clicked);
+				_remark.btnOK.Click += new RoutedEventHandler(pnlUserRosterRTL_btnOK2Clicked);
+				_remark.ShowDialog();
 			}
 			catch (Exception ex)
 			{
@@ -367,7 +367,7 @@ namespace Ingress.Attendance
 			try
 			{
 				gridControl1.BeginDataUpdate();
-				using (DataTable dt_Planner = clsSQL.Planner_Get(wwXHZcb5M6C, R90HZjXraG6, i9GHZw8PAJB))
+				using (DataTable dt_Planner = clsSQL.Planner_Get(_UserID, m_RosterDateStart, m_RosterDateEnd))
 				{
 					foreach (DataRow dr1 in dt_Planner.Rows)
 					{

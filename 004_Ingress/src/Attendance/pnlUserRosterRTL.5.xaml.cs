@@ -117,15 +117,15 @@ namespace Ingress.Attendance
                     // The flags are only ever set to 1 and never cleared, so an unchecked box
                     // keeps the value set by an earlier month. They are read from the AutoSchedule
                     // dialog, which must exist before this runs.
-                    num1 = WvgH7g4rHop.chkRestDay1.IsChecked.Value ? 1 : num1;
-                    num2 = WvgH7g4rHop.chkRestDay2.IsChecked.Value ? 1 : num2;
-                    num3 = WvgH7g4rHop.chkRestDay3.IsChecked.Value ? 1 : num3;
-                    num4 = WvgH7g4rHop.chkRestDay4.IsChecked.Value ? 1 : num4;
-                    tmpRest = WvgH7g4rHop.chkRestDay5.IsChecked.Value ? 1 : tmpRest;
+                    num1 = _AutoSchedule.chkRestDay1.IsChecked.Value ? 1 : num1;
+                    num2 = _AutoSchedule.chkRestDay2.IsChecked.Value ? 1 : num2;
+                    num3 = _AutoSchedule.chkRestDay3.IsChecked.Value ? 1 : num3;
+                    num4 = _AutoSchedule.chkRestDay4.IsChecked.Value ? 1 : num4;
+                    tmpRest = _AutoSchedule.chkRestDay5.IsChecked.Value ? 1 : tmpRest;
                     // restDays is the DayOfWeek number (0 to 6) of the alternating rest day. An
                     // empty combo keeps the previous value, and that previous value starts at 0.
-                    restDays = WvgH7g4rHop.cboAlternateRestday.DisplayText != "" ?
-                        clsCommon.ToInt(WvgH7g4rHop.cboAlternateRestday.EditValue) : restDays;
+                    restDays = _AutoSchedule.cboAlternateRestday.DisplayText != "" ?
+                        clsCommon.ToInt(_AutoSchedule.cboAlternateRestday.EditValue) : restDays;
 
                     for (int d = day; d <= endDay; d++)
                     {
@@ -164,7 +164,7 @@ namespace Ingress.Attendance
                                             || (wMonth == 4 && num4 == 1)
                                             || wMonth == 5 && tmpRest == 1)
                                             actualIn = clsCommon.REST_ENTRY;
-                                        else actualIn = WvgH7g4rHop.gridControl1.GetCellDisplayText(index1, "Act_In").ToString() != "" ? WvgH7g4rHop.gridControl1.GetCellValue(index1, "Act_In").ToString() : actualIn;
+                                        else actualIn = _AutoSchedule.gridControl1.GetCellDisplayText(index1, "Act_In").ToString() != "" ? _AutoSchedule.gridControl1.GetCellValue(index1, "Act_In").ToString() : actualIn;
                                     }
                                     // A shift id of 0 clears the cell rather than storing 0.
                                     if (shiftID != 0) gridControl1.SetCellValue(row, cellName, shiftID);
@@ -189,7 +189,7 @@ namespace Ingress.Attendance
                                             || (wMonth == 4 && num4 == 1)
                                             || wMonth == 5 && tmpRest == 1)
                                             out2 = clsCommon.REST_ENTRY;
-                                        else out2 = WvgH7g4rHop.gridControl1.GetCellDisplayText(index2, "Act_Out").ToString() != "" ? WvgH7g4rHop.gridControl1.GetCellValue(index2, "Act_Out").ToString() : out2;
+                                        else out2 = _AutoSchedule.gridControl1.GetCellDisplayText(index2, "Act_Out").ToString() != "" ? _AutoSchedule.gridControl1.GetCellValue(index2, "Act_Out").ToString() : out2;
                                     }
                                     if (shiftIN != 0) gridControl1.SetCellValue(row, cellName, shiftIN);
                                     else gridControl1.SetCellValue(row, cellName, null);
@@ -209,7 +209,7 @@ namespace Ingress.Attendance
                                             || (wMonth == 4 && num4 == 1)
                                             || wMonth == 5 && tmpRest == 1)
                                             in3 = clsCommon.REST_ENTRY;
-                                        else in3 = WvgH7g4rHop.gridControl1.GetCellDisplayText(index3, "Act_In").ToString() != "" ? WvgH7g4rHop.gridControl1.GetCellValue(index3, "Act_In").ToString() : in3;
+                                        else in3 = _AutoSchedule.gridControl1.GetCellDisplayText(index3, "Act_In").ToString() != "" ? _AutoSchedule.gridControl1.GetCellValue(index3, "Act_In").ToString() : in3;
                                     }
                                     if (shiftOUT != 0) gridControl1.SetCellValue(row, cellName, shiftOUT);
                                     else gridControl1.SetCellValue(row, cellName, null);
@@ -229,7 +229,7 @@ namespace Ingress.Attendance
                                             || (wMonth == 4 && num4 == 1)
                                             || wMonth == 5 && tmpRest == 1)
                                             out3 = clsCommon.REST_ENTRY;
-                                        else out3 = WvgH7g4rHop.gridControl1.GetCellDisplayText(index7, "Act_Out").ToString() != "" ? WvgH7g4rHop.gridControl1.GetCellValue(index7, "Act_Out").ToString() : out3;
+                                        else out3 = _AutoSchedule.gridControl1.GetCellDisplayText(index7, "Act_Out").ToString() != "" ? _AutoSchedule.gridControl1.GetCellValue(index7, "Act_Out").ToString() : out3;
 
                                     }
                                     if (shiftReq != 0) gridControl1.SetCellValue(row, cellName, shiftReq);
@@ -250,7 +250,7 @@ namespace Ingress.Attendance
                                             || (wMonth == 4 && num4 == 1)
                                             || wMonth == 5 && tmpRest == 1)
                                             in4 = clsCommon.REST_ENTRY;
-                                        else in4 = WvgH7g4rHop.gridControl1.GetCellDisplayText(index4, "Act_In").ToString() != "" ? WvgH7g4rHop.gridControl1.GetCellValue(index4, "Act_In").ToString() : in4;
+                                        else in4 = _AutoSchedule.gridControl1.GetCellDisplayText(index4, "Act_In").ToString() != "" ? _AutoSchedule.gridControl1.GetCellValue(index4, "Act_In").ToString() : in4;
                                     }
                                     if (shiftID1 != 0) gridControl1.SetCellValue(row, cellName, shiftID1);
                                     else gridControl1.SetCellValue(row, cellName, null);
@@ -270,7 +270,7 @@ namespace Ingress.Attendance
                                             || (wMonth == 4 && num4 == 1)
                                             || wMonth == 5 && tmpRest == 1)
                                             out4 = clsCommon.REST_ENTRY;
-                                        else out4 = WvgH7g4rHop.gridControl1.GetCellDisplayText(index5, "Act_Out").ToString() != "" ? WvgH7g4rHop.gridControl1.GetCellValue(index5, "Act_Out").ToString() : out4;
+                                        else out4 = _AutoSchedule.gridControl1.GetCellDisplayText(index5, "Act_Out").ToString() != "" ? _AutoSchedule.gridControl1.GetCellValue(index5, "Act_Out").ToString() : out4;
 
                                     }
                                     if (shiftIN1 != 0) gridControl1.SetCellValue(row, cellName, shiftIN1);
@@ -291,7 +291,7 @@ namespace Ingress.Attendance
                                             || (wMonth == 4 && num4 == 1)
                                             || wMonth == 5 && tmpRest == 1)
                                             actualOut = clsCommon.REST_ENTRY;
-                                        else actualOut = WvgH7g4rHop.gridControl1.GetCellDisplayText(index6, "Act_Out").ToString() != "" ? WvgH7g4rHop.gridControl1.GetCellValue(index6, "Act_Out").ToString() : actualOut;
+                                        else actualOut = _AutoSchedule.gridControl1.GetCellDisplayText(index6, "Act_Out").ToString() != "" ? _AutoSchedule.gridControl1.GetCellValue(index6, "Act_Out").ToString() : actualOut;
                                     }
                                     if (shiftOUT1 != 0) gridControl1.SetCellValue(row, cellName, shiftOUT1);
                                     else gridControl1.SetCellValue(row, cellName, null);
@@ -465,8 +465,8 @@ namespace Ingress.Attendance
         {
             try
             {
-                X6kH7yUiQ6o = new winUserDutyChangeList(wwXHZcb5M6C, NdyHZJR2UWS, i6HHZYPKxfi, nsxHZ0JdG0h);
-                X6kH7yUiQ6o.ShowDialog();
+                _UserDutyChangeList = new winUserDutyChangeList(_UserID, NdyHZJR2UWS, i6HHZYPKxfi, _Year);
+                _UserDutyChangeList.ShowDialog();
             }
             catch (Exception exp)
             {
@@ -527,15 +527,15 @@ namespace Ingress.Attendance
             }
 
             ShowPanel(
-                wwXHZcb5M6C,
+                _UserID,
                 NdyHZJR2UWS,
                 HVnHZmX1Fus,
                 YfXHZaiKtQu,
                 i6HHZYPKxfi,
                 f5KHZ6gQUHM,
-                aZZH7v961fC,
+                _RID,
                 tnuH7zx7MiH,
-                nsxHZ0JdG0h,
+                _Year,
                 true,
                 LoDHZeH26YL,
                 wCJHZWjArhW);
@@ -553,15 +553,15 @@ namespace Ingress.Attendance
                 // The grid is updated before the panel is reloaded with the current filter values.
                 UpdateGrid();
                 ShowPanel(
-                    wwXHZcb5M6C,
+                    _UserID,
                     NdyHZJR2UWS,
                     HVnHZmX1Fus,
                     YfXHZaiKtQu,
                     i6HHZYPKxfi,
                     f5KHZ6gQUHM,
-                    aZZH7v961fC,
+                    _RID,
                     tnuH7zx7MiH,
-                    nsxHZ0JdG0h,
+                    _Year,
                     true,
                     LoDHZeH26YL,
                     wCJHZWjArhW);
@@ -605,9 +605,9 @@ namespace Ingress.Attendance
             try
             {
                 // The employee panel is created once and reused on later clicks.
-                if (pPRH7X9dsTO == null) pPRH7X9dsTO = new pnlUserList();
-                MainWindow.MainContentPanel.Content = pPRH7X9dsTO;
-                pPRH7X9dsTO.ShowPanel();
+                if (_pnlUserList == null) _pnlUserList = new pnlUserList();
+                MainWindow.MainContentPanel.Content = _pnlUserList;
+                _pnlUserList.ShowPanel();
             }
             catch (Exception exp)
             {
@@ -635,21 +635,21 @@ namespace Ingress.Attendance
                 // The company id is appended to the query text. dutyType stays 1 if the lookup
                 // throws before it is assigned.
                 dutyType = clsCommon.ToInt(clsSQL.Roster_GetSingleRecord(
-                    aZZH7v961fC.ToString(),
+                    _RID.ToString(),
                     "select F_CompanyBase from TM_Company where F_CompanyID="));
 
                 nights = clsSQL.Roster_GetSingleRecord(
-                    aZZH7v961fC.ToString(),
+                    _RID.ToString(),
                     "select F_Nights from TM_Company where F_CompanyID =");
 
                 // The dialog is kept in a field because AssignRoster later reads its rest-day
                 // check boxes, combo and grid.
-                WvgH7g4rHop = new AutoSchedule(
+                _AutoSchedule = new AutoSchedule(
                     clsCommon.ToInt(cboYear.EditValue),
                     resHZb0REI5,
                     dutyType,
                     nights,
-                    aZZH7v961fC,
+                    _RID,
                     false,
                     cGCHZiUeXZ5,
                     xWFHZ2m8g2b,
@@ -659,9 +659,9 @@ namespace Ingress.Attendance
 
                 // The handler is attached to the new dialog only. Each click creates a new dialog,
                 // so handlers never stack on a single instance.
-                WvgH7g4rHop.btnOK.Click += btnOK_OnEvent;
+                _AutoSchedule.btnOK.Click += btnOK_OnEvent;
 
-                WvgH7g4rHop.ShowDialog();
+                _AutoSchedule.ShowDialog();
             }
             catch (Exception exp)
             {

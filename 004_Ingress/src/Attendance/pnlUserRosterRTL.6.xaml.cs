@@ -40,11 +40,11 @@ namespace Ingress.Attendance
                 if (selectedRowHandle < 0)
                     return;
 
-                // This call fills yearStart, yearEnd and isLeapYear for selectedYear. The
+                // This call fills yearStart, yearEnd and isLeapYear for _Year. The
                 // DateTime.Now values given at declaration only satisfy the ref parameters and are
                 // overwritten. isLeapYear drives the last month of both Hijri calendars and month
                 // row 1 in the Gregorian branch.
-                clsFuncs.Get_CurrentYearStartEnd(selectedYear, ref yearStart, ref yearEnd, ref isLeapYear);
+                clsFuncs.Get_CurrentYearStartEnd(_Year, ref yearStart, ref yearEnd, ref isLeapYear);
 
                 // The row handle is used directly as a zero-based month offset from the start of
                 // the year. Row 0 is the first month, and row 11 is the last. Every length rule

@@ -29,7 +29,7 @@ namespace Ingress.Attendance
             {
                 // The using block disposes only dtCalendar; on the Gregorian path dtRoster refers
                 // to that same table, which is then bound to the grid.
-                using (DataTable dtCalendar = AppLib.lib.clsSQL.Roster_GetRosterCalendarDisplay(m_UserEmpID.ToString(),
+                using (DataTable dtCalendar = AppLib.lib.clsSQL.Roster_GetRosterCalendarDisplay(_RID.ToString(),
                                                                                               dTimeStart, dTimeEnd))
                 {
                     //Step 2: Add into new columns into DataTable, for upcoming roster binding
@@ -49,8 +49,8 @@ namespace Ingress.Attendance
                     if (CultureHelper.CalendarType == CalendarType.Hijri)
                     {
                         dtRoster = clsFuncs.ProcessHijriCalendar(dtCalendar, dTimeStart, dTimeEnd, isLeapYear,
-                                                                 m_FleetCodeSet);
-                        clsFuncs.Update_RosterPlanner(m_UserEmpID, dTimeStart, dTimeEnd, dtRoster,
+                                                                 _Year);
+                        clsFuncs.Update_RosterPlanner(_RID, dTimeStart, dTimeEnd, dtRoster,
                                                       ref m_RosterPlannerResult);
                         // The copy is taken after Update_RosterPlanner, so the snapshot holds
                         // dtCalendar's state at that point, not the converted table.
@@ -59,14 +59,14 @@ namespace Ingress.Attendance
                     else if (CultureHelper.CalendarType == CalendarType.Persian)
                     {
                         dtRoster = clsFuncs.ProcessPersianCalendar(dtCalendar, dTimeStart, dTimeEnd, isLeapYear);
-                        clsFuncs.Update_RosterPlanner(m_UserEmpID, dTimeStart, dTimeEnd, dtRoster,
+                        clsFuncs.Update_RosterPlanner(_RID, dTimeStart, dTimeEnd, dtRoster,
                                                       ref m_RosterPlannerResult);
                         m_dtRosterOriginal = dtCalendar.Copy();
                     }
                     else
                     {
                         dtRoster = dtCalendar;
-                        clsFuncs.Update_RosterPlanner(m_UserEmpID, dTimeStart, dTimeEnd, dtCalendar, ref m_RosterPlannerResult);
+                        clsFuncs.Update_RosterPlanner(_RID, dTimeStart, dTimeEnd, dtCalendar, ref m_RosterPlannerResult);
                         m_dtRosterOriginal = dtCalendar.Copy();
                     }
 
@@ -106,13 +106,13 @@ namespace Ingress.Attendance
         #region --------------- Schedule --------------------
         private void ResetPayClass()
         {
-            // Sets m_PayClass and the combo to 0 in a single chained assignment.
-            cboPayClass.EditValue = m_PayClass = 0;
+            // Sets dLFHZfDPrPl and the combo to 0 in a single chained assignment.
+            cboPayClass.EditValue = dLFHZfDPrPl = 0;
         }
 
         private void ClearPayClass()
         {
-            cboPayClass.EditValue = m_PayClass = 0;
+            cboPayClass.EditValue = dLFHZfDPrPl = 0;
         }
         #endregion ------------------------------------------------------
     }

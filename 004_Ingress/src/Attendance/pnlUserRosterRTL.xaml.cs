@@ -105,6 +105,17 @@ namespace Ingress.Attendance
         DataTable _dtMonthlyHours = new DataTable();
         DataTable m_RosterPlannerResult = new DataTable();   // the planner days that Update_RosterPlanner put over the calendar
         #endregion
+
+        #region State shared by the pieces
+        // The user and roster the panel shows (set by ShowPanel), and the working state of the grid.
+        int selectedRowHandle, tnuH7zx7MiH, dLFHZfDPrPl;
+        bool IsFormLoaded, hAsHZQRuWem, bLoadingData, J7hHZpqHPq1, m_IsLeapYear, m_RosterLoaded;
+        string NdyHZJR2UWS, i6HHZYPKxfi, HVnHZmX1Fus, YfXHZaiKtQu, f5KHZ6gQUHM, mttHZFWP8of, resHZb0REI5, FjxHZRDRKyE, Bq8HZkj7ZxF, MFvHZxlMGJ5, usFlowDirectionRTL;
+        string cGCHZiUeXZ5, xWFHZ2m8g2b, fdZHZ7sLA5G, T0sHZZMx6fy, z7AHZCegstb;
+        DateTime LoDHZeH26YL, wCJHZWjArhW, m_RosterDateStart, m_RosterDateEnd;
+        DataTable mh4HZTuP04i, JRpH7556MKR, fKcH7I9jiLW, dtRosterShift, m_dtRosterOriginal, R7HHZh7aJNu;
+        DataRow drUpdate;
+        #endregion
         #endregion
 
         #region Constructor
