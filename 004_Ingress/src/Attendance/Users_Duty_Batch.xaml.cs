@@ -15,6 +15,10 @@ namespace Ingress.Attendance
 {
     public partial class winUserDutyBatch : DXWindow
     {
+        // The source employees and the two columns their rows are sorted by (descending).
+        DataTable BU7Hu67lBfm;
+        string M9cHup4Z7eD, JrhHuG3iEk5;
+
         /// <summary>
         /// Builds the selection table from InitialValues plus every source employee not already in
         /// it, excluding the searched UserID. Source columns are mapped to the display column names
@@ -30,7 +34,7 @@ namespace Ingress.Attendance
             // A single quote is doubled so the search text stays one string literal in the
             // DataTable filter expression. For example, O'Neil becomes UserID<>'O''Neil'. The
             // filter keeps everyone except that exact ID.
-            FilterLeft = string.IsNullOrWhiteSpace(searchvalue) ? FilterLeft : (Resources.StringsEn.resUsers_UserID + "<>'" + searchvalue.Replace("'", "''") + "'");
+            FilterLeft = string.IsNullOrWhiteSpace(searchvalue) ? FilterLeft : (Ingress.Resources.StringsEn.resUsers_UserID + "<>'" + searchvalue.Replace("'", "''") + "'");
 
             // A blank or whitespace search returns only the copy of InitialValues, with no
             // candidates appended. Callers that want everyone must use DefaultAllValues or
@@ -49,7 +53,7 @@ namespace Ingress.Attendance
             // first and those with a tax value follow. ThenBy sorts by "Name Surname" after
             // trimming. Both sorts are stable, so rows with equal keys keep the DESC order that
             // Select produced.
-            var temp = original.AsEnumerable().Except(InitialValues.AsEnumerable(), new DataRowsComparer_UserID()).OrderBy(h => (string.IsNullOrWhiteSpace(h == null ? string.Empty : h[Resources.StringsEn.resUsers_tax].ToString().Trim()) ? false : true)).ThenBy(jj => jj[Resources.StringsEn.resUsers_Name].ToString().Trim() + " " + jj[Resources.StringsEn.resUsers_surName].ToString().Trim());
+            var temp = original.AsEnumerable().Except(InitialValues.AsEnumerable(), new DataRowsComparer_UserID()).OrderBy(h => (string.IsNullOrWhiteSpace(h == null ? string.Empty : h[Ingress.Resources.StringsEn.resUsers_tax].ToString().Trim()) ? false : true)).ThenBy(jj => jj[Ingress.Resources.StringsEn.resUsers_Name].ToString().Trim() + " " + jj[Ingress.Resources.StringsEn.resUsers_surName].ToString().Trim());
 
             // CopyToDataTable throws on an empty sequence, which is why Any is checked first.
             // Clone gives an empty table with the same schema, so the loop below simply adds
@@ -64,20 +68,20 @@ namespace Ingress.Attendance
                 // Every source value is stored through ToString, so DBNull becomes an empty
                 // string. The start date is written in the current culture's date format, not as a
                 // DateTime.
-                newRow[Resources.StringsEn.resUsers_UserID] = item[Resources.StringsEn.resUsers_UserID].ToString();
-                newRow[Resources.StringsEn.resUsers_Name] = item[Resources.StringsEn.resUsers_Name].ToString();
-                newRow[Resources.StringsEn.resUsers_surName] = item[Resources.StringsEn.resUsers_surName].ToString();
-                newRow[Resources.AppStrings.resbtnDayPlan] = item[Resources.StringsEn.resDef_dayplanWC].ToString();
-                newRow[Resources.AppStrings.resbtnDWs] = item[Resources.StringsEn.resDef_DayworkScheduleName].ToString();
-                newRow[Resources.AppStrings.restxtshift] = item[Resources.StringsEn.resDef_shiftName].ToString();
-                newRow[Resources.AppStrings.resPosition] = item[Resources.StringsEn.resUsers_position].ToString();
-                newRow[Resources.AppStrings.resUnitDepartmant] = item[Resources.StringsEn.resUsers_unit].ToString();
-                newRow[Resources.AppStrings.resworkYear] = item[Resources.StringsEn.resUsers_started_Date].ToString();
-                newRow[Resources.StringsEn.resUsers_LGroup] = item[Resources.StringsEn.resUsers_LGroup].ToString();
+                newRow[Ingress.Resources.StringsEn.resUsers_UserID] = item[Ingress.Resources.StringsEn.resUsers_UserID].ToString();
+                newRow[Ingress.Resources.StringsEn.resUsers_Name] = item[Ingress.Resources.StringsEn.resUsers_Name].ToString();
+                newRow[Ingress.Resources.StringsEn.resUsers_surName] = item[Ingress.Resources.StringsEn.resUsers_surName].ToString();
+                newRow[Ingress.Resources.AppStrings.resbtnDayPlan] = item[Ingress.Resources.StringsEn.resDef_dayplanWC].ToString();
+                newRow[Ingress.Resources.AppStrings.resbtnDWs] = item[Ingress.Resources.StringsEn.resDef_DayworkScheduleName].ToString();
+                newRow[Ingress.Resources.AppStrings.restxtshift] = item[Ingress.Resources.StringsEn.resDef_shiftName].ToString();
+                newRow[Ingress.Resources.AppStrings.resPosition] = item[Ingress.Resources.StringsEn.resUsers_position].ToString();
+                newRow[Ingress.Resources.AppStrings.resUnitDepartmant] = item[Ingress.Resources.StringsEn.resUsers_unit].ToString();
+                newRow[Ingress.Resources.AppStrings.resworkYear] = item[Ingress.Resources.StringsEn.resUsers_started_Date].ToString();
+                newRow[Ingress.Resources.StringsEn.resUsers_LGroup] = item[Ingress.Resources.StringsEn.resUsers_LGroup].ToString();
                 // Each added candidate starts with the unit-coefficient flag false and the select
                 // column 0, so nothing new arrives pre-selected.
-                newRow[Resources.AppStrings.resUnitCoef] = false;
-                newRow[Resources.AppStrings.reschkSelect] = 0;
+                newRow[Ingress.Resources.AppStrings.resUnitCoef] = false;
+                newRow[Ingress.Resources.AppStrings.reschkSelect] = 0;
                 MelValues2.Rows.Add(newRow);
             }
 
@@ -97,23 +101,23 @@ namespace Ingress.Attendance
             {
                 // Same dedupe and ordering as the search path. Because there is no Select here,
                 // ties keep the row order of BU7Hu67lBfm itself.
-                var temp = BU7Hu67lBfm.AsEnumerable().Except(InitialValues.AsEnumerable(), new DataRowsComparer_UserID()).OrderBy(h => (string.IsNullOrWhiteSpace(h == null ? string.Empty : h[Resources.StringsEn.resUsers_tax].ToString().Trim()) ? false : true)).ThenBy(jj => jj[Resources.StringsEn.resUsers_Name].ToString().Trim() + " " + jj[Resources.StringsEn.resUsers_surName].ToString().Trim());
+                var temp = BU7Hu67lBfm.AsEnumerable().Except(InitialValues.AsEnumerable(), new DataRowsComparer_UserID()).OrderBy(h => (string.IsNullOrWhiteSpace(h == null ? string.Empty : h[Ingress.Resources.StringsEn.resUsers_tax].ToString().Trim()) ? false : true)).ThenBy(jj => jj[Ingress.Resources.StringsEn.resUsers_Name].ToString().Trim() + " " + jj[Ingress.Resources.StringsEn.resUsers_surName].ToString().Trim());
                 MelValues = temp.Any() ? temp.CopyToDataTable() : InitialValues.Clone();
                 foreach (DataRow item in MelValues.Rows)
                 {
                     newRow = MelValues2.NewRow();
-                    newRow[Resources.StringsEn.resUsers_UserID] = item[Resources.StringsEn.resUsers_UserID].ToString();
-                    newRow[Resources.StringsEn.resUsers_Name] = item[Resources.StringsEn.resUsers_Name].ToString();
-                    newRow[Resources.StringsEn.resUsers_surName] = item[Resources.StringsEn.resUsers_surName].ToString();
-                    newRow[Resources.AppStrings.resbtnDayPlan] = item[Resources.StringsEn.resDef_dayplanWC].ToString();
-                    newRow[Resources.AppStrings.resbtnDWs] = item[Resources.StringsEn.resDef_DayworkScheduleName].ToString();
-                    newRow[Resources.AppStrings.restxtshift] = item[Resources.StringsEn.resDef_shiftName].ToString();
-                    newRow[Resources.AppStrings.resPosition] = item[Resources.StringsEn.resUsers_position].ToString();
-                    newRow[Resources.AppStrings.resUnitDepartmant] = item[Resources.StringsEn.resUsers_unit].ToString();
-                    newRow[Resources.AppStrings.resworkYear] = item[Resources.StringsEn.resUsers_started_Date].ToString();
-                    newRow[Resources.StringsEn.resUsers_LGroup] = item[Resources.StringsEn.resUsers_LGroup].ToString();
-                    newRow[Resources.AppStrings.resUnitCoef] = false;
-                    newRow[Resources.AppStrings.reschkSelect] = 0;
+                    newRow[Ingress.Resources.StringsEn.resUsers_UserID] = item[Ingress.Resources.StringsEn.resUsers_UserID].ToString();
+                    newRow[Ingress.Resources.StringsEn.resUsers_Name] = item[Ingress.Resources.StringsEn.resUsers_Name].ToString();
+                    newRow[Ingress.Resources.StringsEn.resUsers_surName] = item[Ingress.Resources.StringsEn.resUsers_surName].ToString();
+                    newRow[Ingress.Resources.AppStrings.resbtnDayPlan] = item[Ingress.Resources.StringsEn.resDef_dayplanWC].ToString();
+                    newRow[Ingress.Resources.AppStrings.resbtnDWs] = item[Ingress.Resources.StringsEn.resDef_DayworkScheduleName].ToString();
+                    newRow[Ingress.Resources.AppStrings.restxtshift] = item[Ingress.Resources.StringsEn.resDef_shiftName].ToString();
+                    newRow[Ingress.Resources.AppStrings.resPosition] = item[Ingress.Resources.StringsEn.resUsers_position].ToString();
+                    newRow[Ingress.Resources.AppStrings.resUnitDepartmant] = item[Ingress.Resources.StringsEn.resUsers_unit].ToString();
+                    newRow[Ingress.Resources.AppStrings.resworkYear] = item[Ingress.Resources.StringsEn.resUsers_started_Date].ToString();
+                    newRow[Ingress.Resources.StringsEn.resUsers_LGroup] = item[Ingress.Resources.StringsEn.resUsers_LGroup].ToString();
+                    newRow[Ingress.Resources.AppStrings.resUnitCoef] = false;
+                    newRow[Ingress.Resources.AppStrings.reschkSelect] = 0;
                     MelValues2.Rows.Add(newRow);
                 }
                 return MelValues2;
@@ -126,18 +130,18 @@ namespace Ingress.Attendance
                 foreach (DataRow item in BU7Hu67lBfm.Rows)
                 {
                     newRow = MelValues2.NewRow();
-                    newRow[Resources.StringsEn.resUsers_UserID] = item[Resources.StringsEn.resUsers_UserID].ToString();
-                    newRow[Resources.StringsEn.resUsers_Name] = item[Resources.StringsEn.resUsers_Name].ToString();
-                    newRow[Resources.StringsEn.resUsers_surName] = item[Resources.StringsEn.resUsers_surName].ToString();
-                    newRow[Resources.AppStrings.resbtnDayPlan] = item[Resources.StringsEn.resDef_dayplanWC].ToString();
-                    newRow[Resources.AppStrings.resbtnDWs] = item[Resources.StringsEn.resDef_DayworkScheduleName].ToString();
-                    newRow[Resources.AppStrings.restxtshift] = item[Resources.StringsEn.resDef_shiftName].ToString();
-                    newRow[Resources.AppStrings.resPosition] = item[Resources.StringsEn.resUsers_position].ToString();
-                    newRow[Resources.AppStrings.resUnitDepartmant] = item[Resources.StringsEn.resUsers_unit].ToString();
-                    newRow[Resources.AppStrings.resworkYear] = item[Resources.StringsEn.resUsers_started_Date].ToString();
-                    newRow[Resources.StringsEn.resUsers_LGroup] = item[Resources.StringsEn.resUsers_LGroup].ToString();
-                    newRow[Resources.AppStrings.resUnitCoef] = false;
-                    newRow[Resources.AppStrings.reschkSelect] = 0;
+                    newRow[Ingress.Resources.StringsEn.resUsers_UserID] = item[Ingress.Resources.StringsEn.resUsers_UserID].ToString();
+                    newRow[Ingress.Resources.StringsEn.resUsers_Name] = item[Ingress.Resources.StringsEn.resUsers_Name].ToString();
+                    newRow[Ingress.Resources.StringsEn.resUsers_surName] = item[Ingress.Resources.StringsEn.resUsers_surName].ToString();
+                    newRow[Ingress.Resources.AppStrings.resbtnDayPlan] = item[Ingress.Resources.StringsEn.resDef_dayplanWC].ToString();
+                    newRow[Ingress.Resources.AppStrings.resbtnDWs] = item[Ingress.Resources.StringsEn.resDef_DayworkScheduleName].ToString();
+                    newRow[Ingress.Resources.AppStrings.restxtshift] = item[Ingress.Resources.StringsEn.resDef_shiftName].ToString();
+                    newRow[Ingress.Resources.AppStrings.resPosition] = item[Ingress.Resources.StringsEn.resUsers_position].ToString();
+                    newRow[Ingress.Resources.AppStrings.resUnitDepartmant] = item[Ingress.Resources.StringsEn.resUsers_unit].ToString();
+                    newRow[Ingress.Resources.AppStrings.resworkYear] = item[Ingress.Resources.StringsEn.resUsers_started_Date].ToString();
+                    newRow[Ingress.Resources.StringsEn.resUsers_LGroup] = item[Ingress.Resources.StringsEn.resUsers_LGroup].ToString();
+                    newRow[Ingress.Resources.AppStrings.resUnitCoef] = false;
+                    newRow[Ingress.Resources.AppStrings.reschkSelect] = 0;
                     MelValues2.Rows.Add(newRow);
                 }
                 return MelValues2;
@@ -154,7 +158,7 @@ namespace Ingress.Attendance
             DataTable MelValues2 = InitialValues.Copy();
 
             // Quotes are doubled for the filter expression, as in DefaultSearchAdvValues.
-            FilterLeft = string.IsNullOrWhiteSpace(searchvalue) ? FilterLeft : (Resources.StringsEn.resUsers_UserID + "<>'" + searchvalue.Replace("'", "''") + "'");
+            FilterLeft = string.IsNullOrWhiteSpace(searchvalue) ? FilterLeft : (Ingress.Resources.StringsEn.resUsers_UserID + "<>'" + searchvalue.Replace("'", "''") + "'");
 
             // An empty search adds no candidates.
             if (string.IsNullOrWhiteSpace(FilterLeft))
@@ -163,7 +167,7 @@ namespace Ingress.Attendance
             DataRow newRow;
             DataRow[] original = BU7Hu67lBfm.Select(FilterLeft, M9cHup4Z7eD + " DESC," + JrhHuG3iEk5 + " DESC");
 
-            var temp = original.AsEnumerable().Except(InitialValues.AsEnumerable(), new DataRowsComparer_UserID()).OrderBy(h => (string.IsNullOrWhiteSpace(h == null ? string.Empty : h[Resources.StringsEn.resUsers_tax].ToString().Trim()) ? false : true)).ThenBy(jj => jj[Resources.StringsEn.resUsers_Name].ToString().Trim() + " " + jj[Resources.StringsEn.resUsers_surName].ToString().Trim());
+            var temp = original.AsEnumerable().Except(InitialValues.AsEnumerable(), new DataRowsComparer_UserID()).OrderBy(h => (string.IsNullOrWhiteSpace(h == null ? string.Empty : h[Ingress.Resources.StringsEn.resUsers_tax].ToString().Trim()) ? false : true)).ThenBy(jj => jj[Ingress.Resources.StringsEn.resUsers_Name].ToString().Trim() + " " + jj[Ingress.Resources.StringsEn.resUsers_surName].ToString().Trim());
 
             // The Any guard avoids the exception CopyToDataTable throws on an empty sequence.
             MelValues = temp.Any() ? temp.CopyToDataTable() : InitialValues.Clone();
@@ -171,18 +175,18 @@ namespace Ingress.Attendance
             foreach (DataRow item in MelValues.Rows)
             {
                 newRow = MelValues2.NewRow();
-                newRow[Resources.StringsEn.resUsers_UserID] = item[Resources.StringsEn.resUsers_UserID].ToString();
-                newRow[Resources.StringsEn.resUsers_Name] = item[Resources.StringsEn.resUsers_Name].ToString();
-                newRow[Resources.StringsEn.resUsers_surName] = item[Resources.StringsEn.resUsers_surName].ToString();
-                newRow[Resources.AppStrings.resbtnDayPlan] = item[Resources.StringsEn.resDef_dayplanWC].ToString();
-                newRow[Resources.AppStrings.resbtnDWs] = item[Resources.StringsEn.resDef_DayworkScheduleName].ToString();
-                newRow[Resources.AppStrings.restxtshift] = item[Resources.StringsEn.resDef_shiftName].ToString();
-                newRow[Resources.AppStrings.resPosition] = item[Resources.StringsEn.resUsers_position].ToString();
-                newRow[Resources.AppStrings.resUnitDepartmant] = item[Resources.StringsEn.resUsers_unit].ToString();
-                newRow[Resources.AppStrings.resworkYear] = item[Resources.StringsEn.resUsers_started_Date].ToString();
-                newRow[Resources.StringsEn.resUsers_LGroup] = item[Resources.StringsEn.resUsers_LGroup].ToString();
-                newRow[Resources.AppStrings.resUnitCoef] = false;
-                newRow[Resources.AppStrings.reschkSelect] = 0;
+                newRow[Ingress.Resources.StringsEn.resUsers_UserID] = item[Ingress.Resources.StringsEn.resUsers_UserID].ToString();
+                newRow[Ingress.Resources.StringsEn.resUsers_Name] = item[Ingress.Resources.StringsEn.resUsers_Name].ToString();
+                newRow[Ingress.Resources.StringsEn.resUsers_surName] = item[Ingress.Resources.StringsEn.resUsers_surName].ToString();
+                newRow[Ingress.Resources.AppStrings.resbtnDayPlan] = item[Ingress.Resources.StringsEn.resDef_dayplanWC].ToString();
+                newRow[Ingress.Resources.AppStrings.resbtnDWs] = item[Ingress.Resources.StringsEn.resDef_DayworkScheduleName].ToString();
+                newRow[Ingress.Resources.AppStrings.restxtshift] = item[Ingress.Resources.StringsEn.resDef_shiftName].ToString();
+                newRow[Ingress.Resources.AppStrings.resPosition] = item[Ingress.Resources.StringsEn.resUsers_position].ToString();
+                newRow[Ingress.Resources.AppStrings.resUnitDepartmant] = item[Ingress.Resources.StringsEn.resUsers_unit].ToString();
+                newRow[Ingress.Resources.AppStrings.resworkYear] = item[Ingress.Resources.StringsEn.resUsers_started_Date].ToString();
+                newRow[Ingress.Resources.StringsEn.resUsers_LGroup] = item[Ingress.Resources.StringsEn.resUsers_LGroup].ToString();
+                newRow[Ingress.Resources.AppStrings.resUnitCoef] = false;
+                newRow[Ingress.Resources.AppStrings.reschkSelect] = 0;
                 MelValues2.Rows.Add(newRow);
             }
 
@@ -201,23 +205,23 @@ namespace Ingress.Attendance
             {
                 // Blank tax values sort first, then by trimmed name. Equal keys keep the source
                 // table order.
-                var temp = BU7Hu67lBfm.AsEnumerable().Except(InitialValues.AsEnumerable(), new DataRowsComparer_UserID()).OrderBy(h => (string.IsNullOrWhiteSpace(h == null ? string.Empty : h[Resources.StringsEn.resUsers_tax].ToString().Trim()) ? false : true)).ThenBy(jj => jj[Resources.StringsEn.resUsers_Name].ToString().Trim() + " " + jj[Resources.StringsEn.resUsers_surName].ToString().Trim());
+                var temp = BU7Hu67lBfm.AsEnumerable().Except(InitialValues.AsEnumerable(), new DataRowsComparer_UserID()).OrderBy(h => (string.IsNullOrWhiteSpace(h == null ? string.Empty : h[Ingress.Resources.StringsEn.resUsers_tax].ToString().Trim()) ? false : true)).ThenBy(jj => jj[Ingress.Resources.StringsEn.resUsers_Name].ToString().Trim() + " " + jj[Ingress.Resources.StringsEn.resUsers_surName].ToString().Trim());
                 MelValues = temp.Any() ? temp.CopyToDataTable() : InitialValues.Clone();
                 foreach (DataRow item in MelValues.Rows)
                 {
                     newRow = MelValues2.NewRow();
-                    newRow[Resources.StringsEn.resUsers_UserID] = item[Resources.StringsEn.resUsers_UserID].ToString();
-                    newRow[Resources.StringsEn.resUsers_Name] = item[Resources.StringsEn.resUsers_Name].ToString();
-                    newRow[Resources.StringsEn.resUsers_surName] = item[Resources.StringsEn.resUsers_surName].ToString();
-                    newRow[Resources.AppStrings.resbtnDayPlan] = item[Resources.StringsEn.resDef_dayplanWC].ToString();
-                    newRow[Resources.AppStrings.resbtnDWs] = item[Resources.StringsEn.resDef_DayworkScheduleName].ToString();
-                    newRow[Resources.AppStrings.restxtshift] = item[Resources.StringsEn.resDef_shiftName].ToString();
-                    newRow[Resources.AppStrings.resPosition] = item[Resources.StringsEn.resUsers_position].ToString();
-                    newRow[Resources.AppStrings.resUnitDepartmant] = item[Resources.StringsEn.resUsers_unit].ToString();
-                    newRow[Resources.AppStrings.resworkYear] = item[Resources.StringsEn.resUsers_started_Date].ToString();
-                    newRow[Resources.StringsEn.resUsers_LGroup] = item[Resources.StringsEn.resUsers_LGroup].ToString();
-                    newRow[Resources.AppStrings.resUnitCoef] = false;
-                    newRow[Resources.AppStrings.reschkSelect] = 0;
+                    newRow[Ingress.Resources.StringsEn.resUsers_UserID] = item[Ingress.Resources.StringsEn.resUsers_UserID].ToString();
+                    newRow[Ingress.Resources.StringsEn.resUsers_Name] = item[Ingress.Resources.StringsEn.resUsers_Name].ToString();
+                    newRow[Ingress.Resources.StringsEn.resUsers_surName] = item[Ingress.Resources.StringsEn.resUsers_surName].ToString();
+                    newRow[Ingress.Resources.AppStrings.resbtnDayPlan] = item[Ingress.Resources.StringsEn.resDef_dayplanWC].ToString();
+                    newRow[Ingress.Resources.AppStrings.resbtnDWs] = item[Ingress.Resources.StringsEn.resDef_DayworkScheduleName].ToString();
+                    newRow[Ingress.Resources.AppStrings.restxtshift] = item[Ingress.Resources.StringsEn.resDef_shiftName].ToString();
+                    newRow[Ingress.Resources.AppStrings.resPosition] = item[Ingress.Resources.StringsEn.resUsers_position].ToString();
+                    newRow[Ingress.Resources.AppStrings.resUnitDepartmant] = item[Ingress.Resources.StringsEn.resUsers_unit].ToString();
+                    newRow[Ingress.Resources.AppStrings.resworkYear] = item[Ingress.Resources.StringsEn.resUsers_started_Date].ToString();
+                    newRow[Ingress.Resources.StringsEn.resUsers_LGroup] = item[Ingress.Resources.StringsEn.resUsers_LGroup].ToString();
+                    newRow[Ingress.Resources.AppStrings.resUnitCoef] = false;
+                    newRow[Ingress.Resources.AppStrings.reschkSelect] = 0;
                     MelValues2.Rows.Add(newRow);
                 }
                 return MelValues2;
@@ -229,18 +233,18 @@ namespace Ingress.Attendance
                 foreach (DataRow item in BU7Hu67lBfm.Rows)
                 {
                     newRow = MelValues2.NewRow();
-                    newRow[Resources.StringsEn.resUsers_UserID] = item[Resources.StringsEn.resUsers_UserID].ToString();
-                    newRow[Resources.StringsEn.resUsers_Name] = item[Resources.StringsEn.resUsers_Name].ToString();
-                    newRow[Resources.StringsEn.resUsers_surName] = item[Resources.StringsEn.resUsers_surName].ToString();
-                    newRow[Resources.AppStrings.resbtnDayPlan] = item[Resources.StringsEn.resDef_dayplanWC].ToString();
-                    newRow[Resources.AppStrings.resbtnDWs] = item[Resources.StringsEn.resDef_DayworkScheduleName].ToString();
-                    newRow[Resources.AppStrings.restxtshift] = item[Resources.StringsEn.resDef_shiftName].ToString();
-                    newRow[Resources.AppStrings.resPosition] = item[Resources.StringsEn.resUsers_position].ToString();
-                    newRow[Resources.AppStrings.resUnitDepartmant] = item[Resources.StringsEn.resUsers_unit].ToString();
-                    newRow[Resources.AppStrings.resworkYear] = item[Resources.StringsEn.resUsers_started_Date].ToString();
-                    newRow[Resources.StringsEn.resUsers_LGroup] = item[Resources.StringsEn.resUsers_LGroup].ToString();
-                    newRow[Resources.AppStrings.resUnitCoef] = false;
-                    newRow[Resources.AppStrings.reschkSelect] = 0;
+                    newRow[Ingress.Resources.StringsEn.resUsers_UserID] = item[Ingress.Resources.StringsEn.resUsers_UserID].ToString();
+                    newRow[Ingress.Resources.StringsEn.resUsers_Name] = item[Ingress.Resources.StringsEn.resUsers_Name].ToString();
+                    newRow[Ingress.Resources.StringsEn.resUsers_surName] = item[Ingress.Resources.StringsEn.resUsers_surName].ToString();
+                    newRow[Ingress.Resources.AppStrings.resbtnDayPlan] = item[Ingress.Resources.StringsEn.resDef_dayplanWC].ToString();
+                    newRow[Ingress.Resources.AppStrings.resbtnDWs] = item[Ingress.Resources.StringsEn.resDef_DayworkScheduleName].ToString();
+                    newRow[Ingress.Resources.AppStrings.restxtshift] = item[Ingress.Resources.StringsEn.resDef_shiftName].ToString();
+                    newRow[Ingress.Resources.AppStrings.resPosition] = item[Ingress.Resources.StringsEn.resUsers_position].ToString();
+                    newRow[Ingress.Resources.AppStrings.resUnitDepartmant] = item[Ingress.Resources.StringsEn.resUsers_unit].ToString();
+                    newRow[Ingress.Resources.AppStrings.resworkYear] = item[Ingress.Resources.StringsEn.resUsers_started_Date].ToString();
+                    newRow[Ingress.Resources.StringsEn.resUsers_LGroup] = item[Ingress.Resources.StringsEn.resUsers_LGroup].ToString();
+                    newRow[Ingress.Resources.AppStrings.resUnitCoef] = false;
+                    newRow[Ingress.Resources.AppStrings.reschkSelect] = 0;
                     MelValues2.Rows.Add(newRow);
                 }
                 return MelValues2;

@@ -20,7 +20,7 @@ using Microsoft.CSharp.RuntimeBinder;
 
 namespace Ingress.Attendance
 {
-    public partial class winUserDutyBatch : DXWindow, IComponentConnector, IStyleConnector
+    public partial class winUserDutyBatch : DXWindow
     {
         private List<Schedule> posOffSchedules;
         private DataTable dtUser = new DataTable();
