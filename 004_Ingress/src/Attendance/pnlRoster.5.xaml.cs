@@ -365,7 +365,7 @@ namespace Ingress.Attendance
             {
                 // The import window is kept in the field, because FilterRosterChange later reads
                 // its dTableCurrent; a year that does not parse goes through clsCommon.ToInt.
-                wirid = new winImportRoster(gridControl1, clsCommon.ToInt(cboYear.EditValue), I68HHH2pWoE, false);
+                wirid = new winImportRosterFile(gridControl1, clsCommon.ToInt(cboYear.EditValue), I68HHH2pWoE, false);
                 wirid.ShowDialog();
             }
             catch (Exception ex)

@@ -154,7 +154,7 @@ namespace Ingress.Attendance
 
                     switch (CultureHelper.CalendarType)
                     {
-                        case CalendarType.Hijri:
+                        case FarsiLibrary.FX.Utils.CalendarType.Hijri:
                             // The count test matches the branches above, which left the re-read
                             // calendar in dTableBackUp; the else branch uses dt as loaded.
                             if (dt.Rows.Count == 0 || dt.Rows.Count < 12)
@@ -176,7 +176,7 @@ namespace Ingress.Attendance
                                 dTableRoster_KeepUnchanged = dtRoster.Copy();
                             }
                             break;
-                        case CalendarType.Persian:
+                        case FarsiLibrary.FX.Utils.CalendarType.Persian:
                             // The Persian case always processes dt, even when missing months were
                             // created into dTableBackUp.
                             dtRoster = clsFuncs.ProcessPersianCalendar(dt, dTimeStart, dTimeEnd, isLeapYear);
@@ -184,7 +184,7 @@ namespace Ingress.Attendance
                                 clsFuncs.Update_RosterPlanner(_iRosterNo, dTimeStart, dTimeEnd, dtRoster, ref TableBackup_RosterPlanner);
                             dTableRoster_KeepUnchanged = dtRoster.Copy();
                             break;
-                        case CalendarType.Gregorian:
+                        case FarsiLibrary.FX.Utils.CalendarType.Gregorian:
                         default:
                             if (dt.Rows.Count == 0 || dt.Rows.Count < 12)
                             {

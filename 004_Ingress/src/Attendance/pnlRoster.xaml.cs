@@ -34,7 +34,7 @@ namespace Ingress.Attendance
         private winSchedule wsid;
         private winLeaveType wltid;
         private AutoSchedule asid;
-        private winImportRoster wirid;
+        private winImportRosterFile wirid;
         // The selected cells and the working state of the roster grid.
         int iSelectedHandleMonth, iSelectedHandle;
         string TE2H1uy5rfn, IDSH1IBSNok, VwVH1lQqQuD, sCurrentRoster;

@@ -344,13 +344,13 @@ namespace Ingress.Attendance
         private void ShowEntryColumns(GridColumn columns, string EntryVal)
         {
             var SplitColName = columns.HeaderCaption.ToString().Split('_');
-            if (!RosterColumnHelper.ValidateColumn(columns, RowHandle, _IsAdvancedScheduleEnabled)) return;
-            DataRow[] drb = _dtRosterConstraint.Select("_RowHandle = " + RowHandle.ToString() + " AND [_PDate] = " + SplitColName[1] + "");
+            if (!RosterColumnHelper.ValidateColumn(columns, rowHandle, _IsAdvancedScheduleEnabled)) return;
+            DataRow[] drb = _dtRosterConstraint.Select("_RowHandle = " + rowHandle.ToString() + " AND [_PDate] = " + SplitColName[1] + "");
             if (drb.Length != 0) return;
             gridControl_Shift1.BeginDataUpdate();
-            gridControl_Shift1.SetCellValue(RowHandle, "_Dept_" + SplitColName[1], EntryVal);
-            string sDeptId = gridControl_Shift1.GetCellValue(RowHandle, "_Col_" + SplitColName[1]) != null ? gridControl_Shift1.GetCellValue(RowHandle, "_Col_" + SplitColName[1]).ToString() : String.Empty;
-            gridControl_Shift1.SetCellValue(RowHandle, "_Col_" + SplitColName[1], null);
+            gridControl_Shift1.SetCellValue(rowHandle, "_Dept_" + SplitColName[1], EntryVal);
+            string sDeptId = gridControl_Shift1.GetCellValue(rowHandle, "_Col_" + SplitColName[1]) != null ? gridControl_Shift1.GetCellValue(rowHandle, "_Col_" + SplitColName[1]).ToString() : String.Empty;
+            gridControl_Shift1.SetCellValue(rowHandle, "_Col_" + SplitColName[1], null);
             gridControl_Shift1.RefreshData();
             gridControl_Shift1.EndDataUpdate();
         }
@@ -416,12 +416,12 @@ namespace Ingress.Attendance
             {
                 gcol = gridControl_Shift1.CurrentColumn as GridColumn;
 
-                if (!RosterColumnHelper.ValidateColumn(gcol, RowHandle, _IsAdvancedScheduleEnabled)) return;
+                if (!RosterColumnHelper.ValidateColumn(gcol, rowHandle, _IsAdvancedScheduleEnabled)) return;
 
                 // An empty cell opens the picker with ShiftId 0; a non-numeric value throws and is
                 // logged.
-                if (gridControl_Shift1.GetCellValue(RowHandle, gcol).ToString() != "") ShiftId = Convert.ToInt32(gridControl_Shift1.GetCellValue(RowHandle, gcol));
-                winS = new winSchedule(ShiftId, RowHandle, gcol, _HexaCode);
+                if (gridControl_Shift1.GetCellValue(rowHandle, gcol).ToString() != "") ShiftId = Convert.ToInt32(gridControl_Shift1.GetCellValue(rowHandle, gcol));
+                winS = new winSchedule(ShiftId, rowHandle, gcol, _HexaCode);
                 // The handler is detached before it is attached, so it is never subscribed twice.
                 winS.btnOK.Click -= BtnOK_Click;
                 winS.btnOK.Click += BtnOK_Click;

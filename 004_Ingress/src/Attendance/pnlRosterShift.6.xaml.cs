@@ -378,7 +378,7 @@ namespace Ingress.Attendance
             {
                 // Passes the grid, the selected year and the pending change table to the import
                 // dialog, and keeps a reference to it for BuildImportedRosterTable.
-                winRiss = new winImportRoster(gridControl_Shift1, clsCommon.ToInt(cboYear_1.EditValue), qfhH03U2PBq, true);
+                winRiss = new winImportRosterFile(gridControl_Shift1, clsCommon.ToInt(cboYear_1.EditValue), qfhH03U2PBq, true);
                 winRiss.ShowDialog();
             }
             catch (Exception ex)

@@ -65,7 +65,7 @@ namespace Ingress.Attendance
         winSchedule winS;
         winLeaveType winLeave;
         AutoSchedule winAutoSche;
-        winImportRoster winRiss;
+        winImportRosterFile winRiss;
         // The selected cells and the working state of the shift grid.
         int rowHandle, _SelectedRowHnadler;
         string CchH0kGgHki, _HexaCode, CvOH02q2qlt, ucbH0iuj0CG;

@@ -23,7 +23,7 @@ namespace Ingress.Attendance
 
         string LanguageCode = string.Empty;
 
-        pnlUserPayClass user = null;
+        Ingress.User.wUserPayClass user = null;
 
         public pnlUserPayClassList()
         {
@@ -180,7 +180,7 @@ namespace Ingress.Attendance
 
                 // One editor panel is created once and reused for every later double-click.
                 if (user == null)
-                    user = new pnlUserPayClass();
+                    user = new Ingress.User.wUserPayClass();
 
                 MainWindow.MainPanel.Content = user;
                 user.ShowPanel(UserID, UserName, UserLatinName, User_Department, UserGDR, employeeID, payClassID);

@@ -73,7 +73,7 @@ namespace Ingress.Attendance
                             // 1 to 9 have 29, and row 11 has 30 in a leap year, otherwise 29. For
                             // example, row 3 at i = 30 hides columns 30 and 31, while at i = 29 it
                             // falls through with dayExists still true.
-                            case CalendarType.Hijri:
+                            case FarsiLibrary.FX.Utils.CalendarType.Hijri:
 
                                 if ((selectedRowHandle == 0 ||
                                      selectedRowHandle == 2 ||
@@ -145,7 +145,7 @@ namespace Ingress.Attendance
                             // Solar Hijri lengths by row: rows 0 to 5 match no branch here, so
                             // they keep all 31 columns. Rows 6 to 10 have 30 days, and row 11 has
                             // 30 in a leap year, otherwise 29.
-                            case CalendarType.Persian:
+                            case FarsiLibrary.FX.Utils.CalendarType.Persian:
 
                                 if ((selectedRowHandle == 6 ||
                                      selectedRowHandle == 7 ||

@@ -108,7 +108,7 @@ namespace Ingress.Attendance
 
         #region State shared by the pieces
         // The user and roster the panel shows (set by ShowPanel), and the working state of the grid.
-        int selectedRowHandle, tnuH7zx7MiH, dLFHZfDPrPl;
+        int selectedRowHandle, RowHandle, tnuH7zx7MiH, dLFHZfDPrPl;
         bool IsFormLoaded, hAsHZQRuWem, bLoadingData, J7hHZpqHPq1, m_IsLeapYear, m_RosterLoaded;
         string NdyHZJR2UWS, i6HHZYPKxfi, HVnHZmX1Fus, YfXHZaiKtQu, f5KHZ6gQUHM, mttHZFWP8of, resHZb0REI5, FjxHZRDRKyE, Bq8HZkj7ZxF, MFvHZxlMGJ5, usFlowDirectionRTL;
         string cGCHZiUeXZ5, xWFHZ2m8g2b, fdZHZ7sLA5G, T0sHZZMx6fy, z7AHZCegstb;
