@@ -55,7 +55,7 @@ namespace Ingress.Attendance
                     rdbShift_2.Visibility = Visibility.Hidden;
                     rdbShift_3.Visibility = Visibility.Hidden;
 
-                    wx2H2n0URKh = CalendarType.Roster.ToString();
+                    wx2H2n0URKh = RosterViewMode.Roster.ToString();
                 }
                 else if (shiftType == 1)
                 {
@@ -93,7 +93,7 @@ namespace Ingress.Attendance
                     rdbShift_2.Visibility = Visibility.Visible;
                     rdbShift_3.Visibility = Visibility.Visible;
 
-                    wx2H2n0URKh = CalendarType.Duty.ToString();
+                    wx2H2n0URKh = RosterViewMode.Duty.ToString();
                 }
 
                 // แสดงคอลัมน์ Payclass ถ้าระบบเปิดการใช้งาน
