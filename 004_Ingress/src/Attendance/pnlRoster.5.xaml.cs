@@ -22,7 +22,7 @@ namespace Ingress.Attendance
             {
                 int iSche = 0;
                 GridColumn col = gridControl1.CurrentColumn as GridColumn;
-                if (!RosterHelper.CheckPlanner(col, iSelectedHandle, o2IHH01wP4T)) return;
+                if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(col, iSelectedHandle, o2IHH01wP4T)) return;
 
                 // Column captions carry the day after an underscore, and sd[1] selects the
                 // matching Status, Schedule and H columns; a caption without an underscore throws,
@@ -48,7 +48,7 @@ namespace Ingress.Attendance
             {
                 int iL = 0;
                 GridColumn col = gridControl1.CurrentColumn as GridColumn;
-                if (!RosterHelper.CheckPlanner(col, iSelectedHandle, o2IHH01wP4T)) return;
+                if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(col, iSelectedHandle, o2IHH01wP4T)) return;
 
                 string[] sd = col.HeaderCaption.ToString().Split('_');
                 string sLeaveCellCol = "H" + sd[1];
@@ -112,7 +112,7 @@ namespace Ingress.Attendance
         private void updateSel_Grid(GridColumn sCI, string sVal)
         {
             string[] sd = sCI.HeaderCaption.ToString().Split('_');
-            if (!RosterHelper.CheckPlanner(sCI, iSelectedHandle, o2IHH01wP4T)) return;
+            if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(sCI, iSelectedHandle, o2IHH01wP4T)) return;
 
             // Leaves the cell unchanged when the leave table marks this day's status column as
             // TERMINATED for the employee. The employee code goes into the filter unquoted, so it

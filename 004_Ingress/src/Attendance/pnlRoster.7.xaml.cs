@@ -72,8 +72,8 @@ namespace Ingress.Attendance
 
                 // Holidays and leave types are stored in Global, so every screen reading them sees
                 // the values for _iYear.
-                Global.dtHoliday = Function.Attendance_GetHoliday(_iYear.ToString());
-                Global.dtLeaveType = clsFuncs.GetAllLeaveType();
+                clsRosterGlobal.gHoliday = Function.Attendance_GetHoliday(_iYear.ToString());
+                clsRosterGlobal.gLeavetype = clsFuncs.GetAllLeaveType();
 
                 clsFuncs.Get_CurrentYearStartEnd(_iYear, out dTimeStart, out dTimeEnd, out isLeapYear);
                 using (DataTable dt = clsSQL.Roster_GetRosterCalendarDisplay(_iRosterNo.ToString(), dTimeStart, dTimeEnd))

@@ -344,7 +344,7 @@ namespace Ingress.Attendance
         private void ShowEntryColumns(GridColumn columns, string EntryVal)
         {
             var SplitColName = columns.HeaderCaption.ToString().Split('_');
-            if (!RosterColumnHelper.ValidateColumn(columns, rowHandle, _IsAdvancedScheduleEnabled)) return;
+            if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(columns, rowHandle, _IsAdvancedScheduleEnabled)) return;
             DataRow[] drb = _dtRosterConstraint.Select("_RowHandle = " + rowHandle.ToString() + " AND [_PDate] = " + SplitColName[1] + "");
             if (drb.Length != 0) return;
             gridControl_Shift1.BeginDataUpdate();
@@ -416,7 +416,7 @@ namespace Ingress.Attendance
             {
                 gcol = gridControl_Shift1.CurrentColumn as GridColumn;
 
-                if (!RosterColumnHelper.ValidateColumn(gcol, rowHandle, _IsAdvancedScheduleEnabled)) return;
+                if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(gcol, rowHandle, _IsAdvancedScheduleEnabled)) return;
 
                 // An empty cell opens the picker with ShiftId 0; a non-numeric value throws and is
                 // logged.

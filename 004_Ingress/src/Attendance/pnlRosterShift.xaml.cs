@@ -235,12 +235,12 @@ namespace Ingress.Attendance
 
             // Legend glyphs take the global day-type colours, so changes there show up here on the
             // next load.
-            Holiday_1.Glyph = GlyphHelper.CreateColorGlyph(MainWindow.gColorHoliday);
-            LeaveType_1.Glyph = GlyphHelper.CreateColorGlyph(MainWindow.gColorLeaveType);
-            Offday_1.Glyph = GlyphHelper.CreateColorGlyph(MainWindow.gColorOffday);
-            Restday_1.Glyph = GlyphHelper.CreateColorGlyph(MainWindow.gColorRestday);
-            Workday_1.Glyph = GlyphHelper.CreateColorGlyph(MainWindow.gColorWorkday);
-            Schedule_1.Glyph = GlyphHelper.LoadImage("Images/Schedule.png");
+            Holiday_1.Glyph = clsFuncs.ConvertColor(MainWindow.gColorHoliday);
+            LeaveType_1.Glyph = clsFuncs.ConvertColor(MainWindow.gColorLeaveType);
+            Offday_1.Glyph = clsFuncs.ConvertColor(MainWindow.gColorOffday);
+            Restday_1.Glyph = clsFuncs.ConvertColor(MainWindow.gColorRestday);
+            Workday_1.Glyph = clsFuncs.ConvertColor(MainWindow.gColorWorkday);
+            Schedule_1.Glyph = clsFuncs.GetImageSource("Images/Schedule.png");
 
             // Editing is allowed only for users with the EditRoster privilege; the button is
             // re-checked on every load.

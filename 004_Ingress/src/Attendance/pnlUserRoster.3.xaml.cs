@@ -392,7 +392,7 @@ namespace Ingress.Attendance
         {
             string sheader = column.HeaderCaption.ToString();
             string[] headername = sheader.Split('_');
-            if (!SystemSetting.IsColumn_Editable(column, fUdH2B6Btos, pmDH2TtyIDu))
+            if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(column, fUdH2B6Btos, pmDH2TtyIDu))
                 return;
             string sOldVal = ((object)gridControl1.GetCellValue(fUdH2B6Btos, "LEAVE_UNIT" + headername[1])).ToString();
             // NEG_2 marks a leave unit that must not be overwritten, so such a cell keeps its day

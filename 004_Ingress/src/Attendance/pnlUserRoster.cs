@@ -78,9 +78,9 @@ namespace Ingress.Attendance
             Wages.Content = clsFuncs.PopulateMultilangual("Menu_"+ Lists.Menu.DayType.ToString()) + "(Q)";
             Remark.Content = clsFuncs.PopulateMultilangual("Menu_"+ Lists.Menu.Holiday.ToString()) + "(RRR)"; 
             // A new clsGeneral is created for each glyph; each call loads the named image file.
-            Schedule.Glyph = new lib.clsGeneral().BitmapToBitmapImage("rosterSchedule.png");
-            Wages.Glyph = new lib.clsGeneral().BitmapToBitmapImage("RosterHoliday.png");
-            Remark.Glyph = new lib.clsGeneral().BitmapToBitmapImage("rostercomment.png");                
+            Schedule.Glyph = clsFuncs.GetImageSource("rosterSchedule.png");
+            Wages.Glyph = clsFuncs.GetImageSource("RosterHoliday.png");
+            Remark.Glyph = clsFuncs.GetImageSource("rostercomment.png");                
             grcMonth.Header = clsFuncs.PopulateMultilangual("month");
             btnAuto.Content = clsFuncs.PopulateMultilangual("AUTO_ROSTER");
             btnDefault.Content = clsFuncs.PopulateMultilangual("Default");

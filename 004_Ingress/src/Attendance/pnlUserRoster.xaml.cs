@@ -159,11 +159,11 @@ namespace Ingress.Attendance
                 tblUserID.Text = SystemSettings.SystemUserIDMode == SystemUserIDMode.UserID ? clsFuncs.PopulateMultilangual("IngressUserAccount") : clsFuncs.PopulateMultilangual("NetworkUserAccount");
 
                 // Legend
-                Holiday.Glyph = pnlDashBoard.GetColorGlyph(MainWindow.gColorHoliday);
-                LeaveType.Glyph = pnlDashBoard.GetColorGlyph(MainWindow.gColorLeaveType);
-                Offday.Glyph = pnlDashBoard.GetColorGlyph(MainWindow.gColorOffday);
-                Restday.Glyph = pnlDashBoard.GetColorGlyph(MainWindow.gColorRestday);
-                Workday.Glyph = pnlDashBoard.GetColorGlyph(MainWindow.gColorWorkday);
+                Holiday.Glyph = clsFuncs.ConvertColor(MainWindow.gColorHoliday);
+                LeaveType.Glyph = clsFuncs.ConvertColor(MainWindow.gColorLeaveType);
+                Offday.Glyph = clsFuncs.ConvertColor(MainWindow.gColorOffday);
+                Restday.Glyph = clsFuncs.ConvertColor(MainWindow.gColorRestday);
+                Workday.Glyph = clsFuncs.ConvertColor(MainWindow.gColorWorkday);
             }
             catch (Exception ex)
             {
@@ -258,10 +258,10 @@ namespace Ingress.Attendance
                 #endregion
 
                 // Get Holiday
-                pnlDashBoard.dtHoliday = Function.Attendance_GetHoliday(iYear.ToString());
+                clsRosterGlobal.gHoliday = Function.Attendance_GetHoliday(iYear.ToString());
 
                 // Get Leave Type
-                pnlDashBoard.dtLeaveType = AppLib.lib.clsFuncs.GetAllLeaveType();
+                clsRosterGlobal.gLeavetype = AppLib.lib.clsFuncs.GetAllLeaveType();
                 //
                 AppLib.lib.clsFuncs.Get_CurrentYearStartEnd(iYear, ref dTimeStart, ref dTimeEnd, ref isLeapYear);
                 //

@@ -154,11 +154,11 @@ namespace Ingress.Attendance
                 #endregion
 
                 #region Update Color:
-                Holiday.Glyph = MainWindow.gColorHoliday.ToImageSource();
-                LeaveType.Glyph = MainWindow.gColorLeaveType.ToImageSource();
-                Offday.Glyph = MainWindow.gColorOffday.ToImageSource();
-                Restday.Glyph = MainWindow.gColorRestday.ToImageSource();
-                Workday.Glyph = MainWindow.gColorWorkday.ToImageSource();
+                Holiday.Glyph = clsFuncs.ConvertColor(MainWindow.gColorHoliday);
+                LeaveType.Glyph = clsFuncs.ConvertColor(MainWindow.gColorLeaveType);
+                Offday.Glyph = clsFuncs.ConvertColor(MainWindow.gColorOffday);
+                Restday.Glyph = clsFuncs.ConvertColor(MainWindow.gColorRestday);
+                Workday.Glyph = clsFuncs.ConvertColor(MainWindow.gColorWorkday);
                 #endregion
 
             }

@@ -175,7 +175,7 @@ namespace Ingress.Attendance
 			// picks the day's bound fields, and a caption without an underscore throws here.
 			string selectedColumnNameString = selectedColumn.HeaderCaption.ToString();
 			string[] cSplit = selectedColumnNameString.Split('_');
-			if (AttendanceFormMethods.isAttendanceEditable(selectedColumn, selectedRowHandle, m_IsLeapYear))
+			if (Ingress.Helpers.UiHelpers.IsValidDayColumn(selectedColumn, selectedRowHandle, m_IsLeapYear))
 			{
 				// Published days cannot be changed; the check compares the cell text with "True".
 				string isPublished = gridControl1.GetCellValue(selectedRowHandle, "ispublished" + cSplit[1]).ToString();
@@ -205,7 +205,7 @@ namespace Ingress.Attendance
 			try
 			{
 				CurrentColumn = gridControl1.CurrentColumn as GridColumn;
-				if (!AttendanceFormMethods.isAttendanceEditable(CurrentColumn, selectedRowHandle, m_IsLeapYear))
+				if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(CurrentColumn, selectedRowHandle, m_IsLeapYear))
 					return;
 				string[] selectedColumnNameString = CurrentColumn.HeaderCaption.ToString().Split('_');
 				if (gridControl1.GetCellValue(selectedRowHandle, "ispublished" + selectedColumnNameString[1]).ToString() == "True")
@@ -239,7 +239,7 @@ namespace Ingress.Attendance
 			try
 			{
 				CurrentColumn = gridControl1.CurrentColumn as GridColumn;
-				if (!AttendanceFormMethods.isAttendanceEditable(CurrentColumn, selectedRowHandle, m_IsLeapYear))
+				if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(CurrentColumn, selectedRowHandle, m_IsLeapYear))
 					return;
 				selectedColumnNameString = CurrentColumn.HeaderCaption.ToString().Split('_');
 				tmpCurrentColumnSchedule = "CScheduleHCode" + selectedColumnNameString[1];
@@ -276,7 +276,7 @@ namespace Ingress.Attendance
 			try
 			{
 				CurrentColumn = gridControl1.CurrentColumn as GridColumn;
-				if (!AttendanceFormMethods.isAttendanceEditable(CurrentColumn, selectedRowHandle, m_IsLeapYear))
+				if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(CurrentColumn, selectedRowHandle, m_IsLeapYear))
 					return;
 				selectedColumnNameString = CurrentColumn.HeaderCaption.ToString().Split('_');
 				CurrentColumnWagesField = "CWages" + selectedColumnNameString[1];
@@ -326,7 +326,7 @@ namespace Ingress.Attendance
 			try
 			{
 				CurrentColumn = gridControl1.CurrentColumn as GridColumn;
-				if (!AttendanceFormMethods.isAttendanceEditable(CurrentColumn, selectedRowHandle, m_IsLeapYear))
+				if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(CurrentColumn, selectedRowHandle, m_IsLeapYear))
 					return;
 				selectedColumnNameString = CurrentColumn.HeaderCaption.ToString().Split('_');
 				tmpCurrentColumnSchedule = "CScheduleHCode" + selectedColumnNameString[1];

@@ -42,8 +42,8 @@ namespace Ingress.Attendance
 				gridColumn = gridControl1.CurrentColumn as DevExpress.Xpf.Grid.GridColumn;
 
 				// Returns early when the current cell is not a schedule cell, as decided by
-				// RosterHelper.IsSchedule for the focused row and column.
-				if (!RosterHelper.IsSchedule(gridColumn, fUdH2B6Btos, pmDH2TtyIDu))
+				// UiHelpers.IsValidDayColumn for the focused row and column.
+				if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(gridColumn, fUdH2B6Btos, pmDH2TtyIDu))
 					return;
 
 				// The header caption is expected to hold the day number after an underscore, for
@@ -93,7 +93,7 @@ namespace Ingress.Attendance
 			{
 				gridColumn = gridControl1.CurrentColumn as DevExpress.Xpf.Grid.GridColumn;
 
-				if (!RosterHelper.IsSchedule(gridColumn, fUdH2B6Btos, pmDH2TtyIDu))
+				if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(gridColumn, fUdH2B6Btos, pmDH2TtyIDu))
 					return;
 
 				col_caption = gridColumn.HeaderCaption.ToString().Split('_');
@@ -139,7 +139,7 @@ namespace Ingress.Attendance
 
 				gridColumn = gridControl1.CurrentColumn as DevExpress.Xpf.Grid.GridColumn;
 
-				if (!RosterHelper.IsSchedule(gridColumn, fUdH2B6Btos, pmDH2TtyIDu))
+				if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(gridColumn, fUdH2B6Btos, pmDH2TtyIDu))
 					return;
 
 				col_caption = gridColumn.HeaderCaption.ToString().Split('_');
@@ -201,7 +201,7 @@ namespace Ingress.Attendance
 			{
 				gridColumn = gridControl1.CurrentColumn as DevExpress.Xpf.Grid.GridColumn;
 
-				if (!RosterHelper.IsSchedule(gridColumn, fUdH2B6Btos, pmDH2TtyIDu))
+				if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(gridColumn, fUdH2B6Btos, pmDH2TtyIDu))
 					return;
 
 				col_caption = gridColumn.HeaderCaption.ToString().Split('_');
