@@ -34,12 +34,12 @@ namespace Ingress.Attendance
                     // Any other height is handled as the detail step.
                     if (winNewSimpleSchedule.Height == 250)
                     {
-                        sName = x9ZHEGlFyu9.txtName.Text.Trim();
-                        sDesc = x9ZHEGlFyu9.txtDesc.Text.Trim();
-                        sID = x9ZHEGlFyu9.txtID.Text.Trim();
+                        sName = scheduleUCDll.txtName.Text.Trim();
+                        sDesc = scheduleUCDll.txtDesc.Text.Trim();
+                        sID = scheduleUCDll.txtID.Text.Trim();
                         // iType is read from the same combo value that is compared below as text
                         // such as "Weekly".
-                        iType = clsCommon.ToInt(x9ZHEGlFyu9.cboWork.EditValue);
+                        iType = clsCommon.ToInt(scheduleUCDll.cboWork.EditValue);
 
                         // The checks run in order and stop at the first failure. Blank fields are
                         // rejected before any database lookup runs.
@@ -67,9 +67,9 @@ namespace Ingress.Attendance
 
                             // A work type that matches none of these strings sets no expand flag,
                             // but LoadUI still runs.
-                            if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Weekly") isExpandWeekly = true;
-                            else if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Task Work") isExpandDaily = true;
-                            else if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Flexi Time") isExpandFlexi = true;
+                            if (scheduleUCDll.cboWork.EditValue.ToString() == "Weekly") isExpandWeekly = true;
+                            else if (scheduleUCDll.cboWork.EditValue.ToString() == "Task Work") isExpandDaily = true;
+                            else if (scheduleUCDll.cboWork.EditValue.ToString() == "Flexi Time") isExpandFlexi = true;
 
                             LoadUI(iD);
                         }
@@ -78,23 +78,23 @@ namespace Ingress.Attendance
                     {
                         // Here sID is the value stored during the header step. It is not read
                         // again from the header text box.
-                        if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Weekly")
+                        if (scheduleUCDll.cboWork.EditValue.ToString() == "Weekly")
                         {
                             // The expand flag is cleared before saving, so the following LoadUI
                             // falls back to the header view even if the save is only partial.
-                            isExpandWeekly = false; sName = QuxHTwcd8yp.txtName.Text.Trim(); sDesc = QuxHTwcd8yp.txtDesc.Text.Trim();
+                            isExpandWeekly = false; sName = pnlScheExpWeekly.txtName.Text.Trim(); sDesc = pnlScheExpWeekly.txtDesc.Text.Trim();
                             Save_Expand_Weekly(sID);
                         }
-                        else if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Task Work")
+                        else if (scheduleUCDll.cboWork.EditValue.ToString() == "Task Work")
                         {
                             // The task work panel has no description field here, so sDesc keeps
                             // its value from the header step.
-                            isExpandDaily = false; sName = fi1HTDX9hsH.txtName1.Text.Trim();
+                            isExpandDaily = false; sName = pnlScheExpDaily.txtName1.Text.Trim();
                             Save_Expand_Daily(sID);
                         }
-                        else if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Flexi Time")
+                        else if (scheduleUCDll.cboWork.EditValue.ToString() == "Flexi Time")
                         {
-                            isExpandFlexi = false; sName = uhuHToOxnbq.txtName.Text.Trim(); sDesc = uhuHToOxnbq.txtDesc.Text.Trim();
+                            isExpandFlexi = false; sName = pnlScheExpFlexi.txtName.Text.Trim(); sDesc = pnlScheExpFlexi.txtDesc.Text.Trim();
                             Save_Expand_Flexi(sID);
                         }
 
@@ -110,10 +110,10 @@ namespace Ingress.Attendance
                     // the uniqueness of an ID or name applies only within each table.
                     if (winNewSimpleSchedule.Height == 250)
                     {
-                        sName = x9ZHEGlFyu9.txtName.Text.Trim();
-                        sDesc = x9ZHEGlFyu9.txtDesc.Text.Trim();
-                        sID = x9ZHEGlFyu9.txtID.Text.Trim();
-                        iType = clsCommon.ToInt(x9ZHEGlFyu9.cboWork.EditValue);
+                        sName = scheduleUCDll.txtName.Text.Trim();
+                        sDesc = scheduleUCDll.txtDesc.Text.Trim();
+                        sID = scheduleUCDll.txtID.Text.Trim();
+                        iType = clsCommon.ToInt(scheduleUCDll.cboWork.EditValue);
 
                         if (sName == "" || sID == "")
                         {
@@ -135,8 +135,8 @@ namespace Ingress.Attendance
                         {
                             fDmHENKBivl = true;
 
-                            if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Weekly") abBHtAhOryd = true;
-                            else if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Shift") ybxHtMjwfJH = true;
+                            if (scheduleUCDll.cboWork.EditValue.ToString() == "Weekly") abBHtAhOryd = true;
+                            else if (scheduleUCDll.cboWork.EditValue.ToString() == "Shift") ybxHtMjwfJH = true;
 
                             LoadUI(iD);
                         }
@@ -146,16 +146,16 @@ namespace Ingress.Attendance
                         // The roster detail step stores no data here. It only clears the panel
                         // state and returns to the header view. A work type other than "Weekly" or
                         // "Shift" leaves the window unchanged.
-                        if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Weekly")
+                        if (scheduleUCDll.cboWork.EditValue.ToString() == "Weekly")
                         {
-                            sName = tWOHtqBrFM6.txtName.Text.Trim(); sDesc = tWOHtqBrFM6.txtDesc.Text.Trim();
+                            sName = pnlRosterExpWeekly.txtName.Text.Trim(); sDesc = pnlRosterExpWeekly.txtDesc.Text.Trim();
                             abBHtAhOryd = false; fDmHENKBivl = false;
                             R_ClearR1();
                             LoadUI(iD);
                         }
-                        else if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Shift")
+                        else if (scheduleUCDll.cboWork.EditValue.ToString() == "Shift")
                         {
-                            sName = ylIHtuOdnGN.txtName.Text.Trim(); sDesc = ylIHtuOdnGN.txtDesc.Text.Trim();
+                            sName = pnlRosterExpShift.txtName.Text.Trim(); sDesc = pnlRosterExpShift.txtDesc.Text.Trim();
                             ybxHtMjwfJH = false; fDmHENKBivl = false;
                             R_ClearR2();
                             LoadUI(iD);
@@ -179,29 +179,29 @@ namespace Ingress.Attendance
                 {
                     // EditValue.ToString() throws when nothing is selected, and the exception is
                     // only logged.
-                    if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Weekly")
+                    if (scheduleUCDll.cboWork.EditValue.ToString() == "Weekly")
                     {
-                        sName = QuxHTwcd8yp.txtName.Text.Trim(); sDesc = QuxHTwcd8yp.txtDesc.Text.Trim();
+                        sName = pnlScheExpWeekly.txtName.Text.Trim(); sDesc = pnlScheExpWeekly.txtDesc.Text.Trim();
                     }
-                    else if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Task Work")
+                    else if (scheduleUCDll.cboWork.EditValue.ToString() == "Task Work")
                     {
-                        sName = fi1HTDX9hsH.txtName1.Text.Trim(); sD_Name2 = fi1HTDX9hsH.txtName2.Text.Trim();
+                        sName = pnlScheExpDaily.txtName1.Text.Trim(); sD_Name2 = pnlScheExpDaily.txtName2.Text.Trim();
                         // The stored value is the zero-based index, so the first shift is "0" and
                         // an empty selection is "-1".
-                        sD_Name3 = fi1HTDX9hsH.txtName3.Text.Trim(); sD_shiftNo = fi1HTDX9hsH.cboShiftNo.SelectedIndex.ToString();
+                        sD_Name3 = pnlScheExpDaily.txtName3.Text.Trim(); sD_shiftNo = pnlScheExpDaily.cboShiftNo.SelectedIndex.ToString();
                     }
-                    else if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Flexi Time")
+                    else if (scheduleUCDll.cboWork.EditValue.ToString() == "Flexi Time")
                     {
-                        sName = uhuHToOxnbq.txtName.Text.Trim(); sDesc = uhuHToOxnbq.txtDesc.Text.Trim();
+                        sName = pnlScheExpFlexi.txtName.Text.Trim(); sDesc = pnlScheExpFlexi.txtDesc.Text.Trim();
                     }
                 }
                 else
                 {
-                    if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Weekly")
+                    if (scheduleUCDll.cboWork.EditValue.ToString() == "Weekly")
                     {
                         R_ClearR1();
                     }
-                    else if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == "Shift")
+                    else if (scheduleUCDll.cboWork.EditValue.ToString() == "Shift")
                     {
                         R_ClearR2();
                     }
@@ -227,7 +227,7 @@ namespace Ingress.Attendance
             {
                 // The name and description are taken from the panel before the fields are cleared,
                 // so they survive the reset.
-                sName = tWOHtqBrFM6.txtName.Text.Trim(); sDesc = tWOHtqBrFM6.txtDesc.Text.Trim();
+                sName = pnlRosterExpWeekly.txtName.Text.Trim(); sDesc = pnlRosterExpWeekly.txtDesc.Text.Trim();
                 // Each field is reset to an empty string, not null.
                 riCHt5jejhn = ""; z4XHtIoAD5s = ""; XOaHtllvkjW = ""; Gg9HtOOPFGg = ""; jZyHtP1Noej = ""; yHaHtsWovw0 = ""; JlvHtdJuoP7 = ""; cMaHtyMII4l = ""; JX1HtgMewtg = ""; sDayType = ""; jNNHtX3A2TA = "";
             }
@@ -240,7 +240,7 @@ namespace Ingress.Attendance
         {
             try
             {
-                sName = ylIHtuOdnGN.txtName.Text.Trim(); sDesc = ylIHtuOdnGN.txtDesc.Text.Trim();
+                sName = pnlRosterExpShift.txtName.Text.Trim(); sDesc = pnlRosterExpShift.txtDesc.Text.Trim();
                 // The counter goes back to 1, not 0, and the list is emptied together with it.
                 F2GHtzFjuLQ = 1; UsQHE0VBPpn.Clear();
             }

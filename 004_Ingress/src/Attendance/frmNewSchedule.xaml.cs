@@ -24,14 +24,14 @@ namespace Ingress.Attendance
                 // whatever value it already had.
                 if (scheduleType == 0 && isExpandWeekly)
                 {
-                    string weeklyDesc = QuxHTwcd8yp.txtDesc.Text.Trim();
-                    string mainDesc = x9ZHEGlFyu9.txtDesc.Text.Trim();
+                    string weeklyDesc = pnlScheExpWeekly.txtDesc.Text.Trim();
+                    string mainDesc = scheduleUCDll.txtDesc.Text.Trim();
                     sDesc = (weeklyDesc != "" && weeklyDesc != mainDesc) ? weeklyDesc : mainDesc;
                 }
                 else if (scheduleType == 2 && isExpandFlexi)
                 {
-                    string flexiDesc = uhuHToOxnbq.txtDesc.Text.Trim();
-                    string mainDesc = x9ZHEGlFyu9.txtDesc.Text.Trim();
+                    string flexiDesc = pnlScheExpFlexi.txtDesc.Text.Trim();
+                    string mainDesc = scheduleUCDll.txtDesc.Text.Trim();
                     sDesc = (flexiDesc != "" && flexiDesc != mainDesc) ? flexiDesc : mainDesc;
                 }
 
@@ -60,7 +60,7 @@ namespace Ingress.Attendance
                             // Template index 2 also produces a compressed-week copy under a new
                             // ID, with its own weekday rows but the same expanded detail values as
                             // the primary.
-                            if (QuxHTwcd8yp.cboUseTemplate.SelectedIndex == 2)
+                            if (pnlScheExpWeekly.cboUseTemplate.SelectedIndex == 2)
                             {
                                 // The copy's ID is the next free number after the primary, for
                                 // example primary 105 with 106 taken gives 107. This relies on
@@ -222,7 +222,7 @@ namespace Ingress.Attendance
                         {
                             // The plain shift path saves the main description directly, while the
                             // expanded shift path below uses sDesc.
-                            if (clsSQL.Roster_Create(rosterId, rosterName, x9ZHEGlFyu9.txtDesc.Text.Trim(), rosterType))
+                            if (clsSQL.Roster_Create(rosterId, rosterName, scheduleUCDll.txtDesc.Text.Trim(), rosterType))
                                 return clsSQL.Roster_Shift_Create(rosterId);
                             return false;
                         }
@@ -231,7 +231,7 @@ namespace Ingress.Attendance
                         {
                             // The shift roster takes its shift from the combo's current value; a
                             // null EditValue throws here and ends up logged and returned as false.
-                            if (Function.Roster_Create(rosterId, rosterName, sDesc, rosterType, string.Empty, string.Empty, string.Empty, ylIHtuOdnGN.cboShift.EditValue.ToString(), string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, y1FHE6RpuvA, xtcHEbUdUlZ, DP2HERK49DW, zAvHEQyfr08, string.Empty))
+                            if (Function.Roster_Create(rosterId, rosterName, sDesc, rosterType, string.Empty, string.Empty, string.Empty, pnlRosterExpShift.cboShift.EditValue.ToString(), string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, y1FHE6RpuvA, xtcHEbUdUlZ, DP2HERK49DW, zAvHEQyfr08, string.Empty))
                                 return Function.RosterCalendar_Create(rosterId, WkuHE1vi5pY);
                             return false;
                         }

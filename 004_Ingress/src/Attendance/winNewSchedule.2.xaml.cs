@@ -50,10 +50,10 @@ namespace Ingress.Attendance
                             else
                             {
                                 // Reads the work type from the panel already on screen, so
-                                // x9ZHEGlFyu9 must be built and its combo must have a value before
+                                // scheduleUCDll must be built and its combo must have a value before
                                 // LoadUI runs in expanded mode, or ToString throws and the error
                                 // is only logged.
-                                if (x9ZHEGlFyu9.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Roaster_Fixed_Schedule).ToString())
+                                if (scheduleUCDll.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Roaster_Fixed_Schedule).ToString())
                                 {
                                     this.winNewSimpleSchedule.Height = 610;
                                     this.winNewSimpleSchedule.Width = 630;
@@ -124,7 +124,7 @@ namespace Ingress.Attendance
                     // Each expanded branch sets iType to the panel's type before building it, so a
                     // later fallback to the basic panel preselects the same entry in the combo.
                     if (isExpandWeekly == true &&
-                        x9ZHEGlFyu9.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Fixed_Shift_Weekly).ToString())
+                        scheduleUCDll.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Fixed_Shift_Weekly).ToString())
                     {
                         iType = (int)gc.out_sD.eSche.Fixed_Shift_Weekly;
 
@@ -134,8 +134,8 @@ namespace Ingress.Attendance
                         // shown.
                         this.stackPanel1.Children.Clear();
 
-                        QuxHTwcd8yp = new pnlScheExpandWeekly(x9ZHEGlFyu9.txtID.Text, x9ZHEGlFyu9.cboWork.EditValue.ToString(), sDesc, sName);
-                        this.stackPanel1.Children.Add(QuxHTwcd8yp);
+                        pnlScheExpWeekly = new pnlScheExpandWeekly(scheduleUCDll.txtID.Text, scheduleUCDll.cboWork.EditValue.ToString(), sDesc, sName);
+                        this.stackPanel1.Children.Add(pnlScheExpWeekly);
 
                         this.Cursor = Cursors.Arrow;
 
@@ -144,7 +144,7 @@ namespace Ingress.Attendance
                         isCallScheWeekly = true;
                     }
                     else if (isExpandDaily == true &&
-                        x9ZHEGlFyu9.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Daily_Fixed_Schedule).ToString())
+                        scheduleUCDll.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Daily_Fixed_Schedule).ToString())
                     {
                         iType = (int)gc.out_sD.eSche.Daily_Fixed_Schedule;
 
@@ -152,15 +152,15 @@ namespace Ingress.Attendance
 
                         this.stackPanel1.Children.Clear();
 
-                        fi1HTDX9hsH = new pnlScheExpandDaily(x9ZHEGlFyu9.txtID.Text, x9ZHEGlFyu9.cboWork.EditValue.ToString(), sName, sD_Name2, sD_Name3);
-                        this.stackPanel1.Children.Add(fi1HTDX9hsH);
+                        pnlScheExpDaily = new pnlScheExpandDaily(scheduleUCDll.txtID.Text, scheduleUCDll.cboWork.EditValue.ToString(), sName, sD_Name2, sD_Name3);
+                        this.stackPanel1.Children.Add(pnlScheExpDaily);
 
                         this.Cursor = Cursors.Arrow;
 
                         isCallScheDaily = true;
                     }
                     else if (isExpandFlexi == true &&
-                        x9ZHEGlFyu9.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Flexi_Shift).ToString())
+                        scheduleUCDll.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Flexi_Shift).ToString())
                     {
                         iType = (int)gc.out_sD.eSche.Flexi_Shift;
 
@@ -168,8 +168,8 @@ namespace Ingress.Attendance
 
                         this.stackPanel1.Children.Clear();
 
-                        uhuHToOxnbq = new pnlScheExpandFlexi(x9ZHEGlFyu9.txtID.Text, x9ZHEGlFyu9.cboWork.EditValue.ToString(), sDesc, sName);
-                        this.stackPanel1.Children.Add(uhuHToOxnbq);
+                        pnlScheExpFlexi = new pnlScheExpandFlexi(scheduleUCDll.txtID.Text, scheduleUCDll.cboWork.EditValue.ToString(), sDesc, sName);
+                        this.stackPanel1.Children.Add(pnlScheExpFlexi);
 
                         this.Cursor = Cursors.Arrow;
 
@@ -181,18 +181,18 @@ namespace Ingress.Attendance
 
                         this.stackPanel1.Children.Clear();
 
-                        x9ZHEGlFyu9 = new pnlNewSchedule(edLHEp3Pb4E, iD);
+                        scheduleUCDll = new pnlNewSchedule(edLHEp3Pb4E, iD);
                         // Keeps a non-empty sName that differs from the panel's default. Otherwise
                         // the trimmed default is kept, so an empty sName never clears the name
                         // box.
-                        x9ZHEGlFyu9.txtName.Text = (sName != "" && sName != x9ZHEGlFyu9.txtName.Text.Trim()) ? sName : x9ZHEGlFyu9.txtName.Text.Trim();
-                        x9ZHEGlFyu9.txtDesc.Text = sDesc;
+                        scheduleUCDll.txtName.Text = (sName != "" && sName != scheduleUCDll.txtName.Text.Trim()) ? sName : scheduleUCDll.txtName.Text.Trim();
+                        scheduleUCDll.txtDesc.Text = sDesc;
                         // A negative iType means no type was chosen yet, so the default combo
                         // index depends on the configured country; a non-negative value is used
                         // directly as the combo index.
-                        x9ZHEGlFyu9.cboWork.SelectedIndex = (iType < 0) ? ((AppLib.IngressLib.SystemSettings.CountryName.ToUpper().Trim() == "MALAYSIA") ? 2 : 0) : iType;
+                        scheduleUCDll.cboWork.SelectedIndex = (iType < 0) ? ((AppLib.IngressLib.SystemSettings.CountryName.ToUpper().Trim() == "MALAYSIA") ? 2 : 0) : iType;
                     
-                        this.stackPanel1.Children.Add(x9ZHEGlFyu9);
+                        this.stackPanel1.Children.Add(scheduleUCDll);
 
                         this.Cursor = Cursors.Arrow;
                     }
@@ -202,7 +202,7 @@ namespace Ingress.Attendance
                     // This branch matches the combo against Weekly_Fixed_Schedule but sets iType
                     // to Fixed_Shift_Weekly, so the value passed to pnlRosterExpandWeekly is
                     // Fixed_Shift_Weekly.
-                    if (abBHtAhOryd == true && x9ZHEGlFyu9.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Weekly_Fixed_Schedule).ToString())
+                    if (abBHtAhOryd == true && scheduleUCDll.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Weekly_Fixed_Schedule).ToString())
                     {
                         iType = (int)gc.out_sD.eSche.Fixed_Shift_Weekly;
 
@@ -210,15 +210,15 @@ namespace Ingress.Attendance
 
                         this.stackPanel1.Children.Clear();
 
-                        tWOHtqBrFM6 = new pnlRosterExpandWeekly(sID, iType, sDesc, sName, 
+                        pnlRosterExpWeekly = new pnlRosterExpandWeekly(sID, iType, sDesc, sName, 
                           riCHt5jejhn, z4XHtIoAD5s, XOaHtllvkjW, Gg9HtOOPFGg, jZyHtP1Noej, yHaHtsWovw0,
                           JlvHtdJuoP7, sDayType, jNNHtX3A2TA, cMaHtyMII4l, JX1HtgMewtg);
                         
-                        this.stackPanel1.Children.Add(tWOHtqBrFM6);
+                        this.stackPanel1.Children.Add(pnlRosterExpWeekly);
 
                         this.Cursor = Cursors.Arrow;
                     }
-                    else if (ybxHtMjwfJH == true && x9ZHEGlFyu9.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Roaster_Fixed_Schedule).ToString()) 
+                    else if (ybxHtMjwfJH == true && scheduleUCDll.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Roaster_Fixed_Schedule).ToString()) 
                     {
                         iType = (int)gc.out_sD.eSche.Roaster_Fixed_Schedule;
 
@@ -226,8 +226,8 @@ namespace Ingress.Attendance
 
                         this.stackPanel1.Children.Clear();
 
-                        ylIHtuOdnGN = new pnlRosterExpandShift(sID, iType, sDesc, sName);
-                        this.stackPanel1.Children.Add(ylIHtuOdnGN);
+                        pnlRosterExpShift = new pnlRosterExpandShift(sID, iType, sDesc, sName);
+                        this.stackPanel1.Children.Add(pnlRosterExpShift);
 
                         this.Cursor = Cursors.Arrow;
                     }
@@ -237,14 +237,14 @@ namespace Ingress.Attendance
 
                         this.stackPanel1.Children.Clear();
 
-                        x9ZHEGlFyu9 = new pnlNewSchedule(edLHEp3Pb4E, iD);
-                        x9ZHEGlFyu9.txtName.Text = (sName != "" && sName != x9ZHEGlFyu9.txtName.Text.Trim()) ? sName : x9ZHEGlFyu9.txtName.Text.Trim();
-                        x9ZHEGlFyu9.txtDesc.Text = sDesc;
+                        scheduleUCDll = new pnlNewSchedule(edLHEp3Pb4E, iD);
+                        scheduleUCDll.txtName.Text = (sName != "" && sName != scheduleUCDll.txtName.Text.Trim()) ? sName : scheduleUCDll.txtName.Text.Trim();
+                        scheduleUCDll.txtDesc.Text = sDesc;
                         // In copy mode the index falls back to 0 for both zero and negative iType,
                         // and there is no country-based default.
-                        x9ZHEGlFyu9.cboWork.SelectedIndex = (iType > 0) ? iType : 0;
+                        scheduleUCDll.cboWork.SelectedIndex = (iType > 0) ? iType : 0;
 
-                        this.stackPanel1.Children.Add(x9ZHEGlFyu9);
+                        this.stackPanel1.Children.Add(scheduleUCDll);
 
                         this.Cursor = Cursors.Arrow;
                     }
@@ -255,11 +255,11 @@ namespace Ingress.Attendance
 
                     this.stackPanel1.Children.Clear();
 
-                    x9ZHEGlFyu9 = new pnlNewSchedule(edLHEp3Pb4E, iD);
-                    x9ZHEGlFyu9.txtName.Text = (sName != "" && sName != x9ZHEGlFyu9.txtName.Text.Trim()) ? sName : x9ZHEGlFyu9.txtName.Text.Trim();
-                    x9ZHEGlFyu9.txtDesc.Text = sDesc;
+                    scheduleUCDll = new pnlNewSchedule(edLHEp3Pb4E, iD);
+                    scheduleUCDll.txtName.Text = (sName != "" && sName != scheduleUCDll.txtName.Text.Trim()) ? sName : scheduleUCDll.txtName.Text.Trim();
+                    scheduleUCDll.txtDesc.Text = sDesc;
 
-                    this.stackPanel1.Children.Add(x9ZHEGlFyu9);
+                    this.stackPanel1.Children.Add(scheduleUCDll);
 
                     this.Cursor = Cursors.Arrow;
                 }
@@ -291,10 +291,10 @@ namespace Ingress.Attendance
 
             try
             {
-                sName = x9ZHEGlFyu9.txtName.Text.Trim();
-                sID = x9ZHEGlFyu9.txtID.Text.Trim();
-                iType = AppLib.lib.clsCommon.ToInt(x9ZHEGlFyu9.cboWork.EditValue);
-                sDesc = x9ZHEGlFyu9.txtDesc.Text.Trim();
+                sName = scheduleUCDll.txtName.Text.Trim();
+                sID = scheduleUCDll.txtID.Text.Trim();
+                iType = AppLib.lib.clsCommon.ToInt(scheduleUCDll.cboWork.EditValue);
+                sDesc = scheduleUCDll.txtDesc.Text.Trim();
 
                 if (sName == "" || sID == "")
                 {
@@ -347,21 +347,21 @@ namespace Ingress.Attendance
                         // combo value. A non-empty name typed in the matching expanded panel
                         // replaces the basic panel's name before the uniqueness checks.
                         if (iType == 0 && isExpandWeekly == true)
-                            sName = (QuxHTwcd8yp.txtName.Text.Trim() != sName && QuxHTwcd8yp.txtName.Text.Trim() != "")
-                                ? QuxHTwcd8yp.txtName.Text.Trim() : sName;
+                            sName = (pnlScheExpWeekly.txtName.Text.Trim() != sName && pnlScheExpWeekly.txtName.Text.Trim() != "")
+                                ? pnlScheExpWeekly.txtName.Text.Trim() : sName;
                         else if (iType == 2 && isExpandFlexi == true)
-                            sName = (uhuHToOxnbq.txtName.Text.Trim() != sName && uhuHToOxnbq.txtName.Text.Trim() != "")
-                            ? uhuHToOxnbq.txtName.Text.Trim() : sName;
+                            sName = (pnlScheExpFlexi.txtName.Text.Trim() != sName && pnlScheExpFlexi.txtName.Text.Trim() != "")
+                            ? pnlScheExpFlexi.txtName.Text.Trim() : sName;
                         else if (iType == 1 && isExpandDaily == true)
                         {
                             // Only daily schedules carry names 2 and 3; each is taken from the
                             // panel when it is non-empty and differs from the stored value.
-                            sName = (fi1HTDX9hsH.txtName1.Text.Trim() != sName && fi1HTDX9hsH.txtName1.Text.Trim() != "")
-                                ? fi1HTDX9hsH.txtName1.Text.Trim() : sName;
-                            sName2 = (fi1HTDX9hsH.txtName2.Text.Trim() != sName2 && fi1HTDX9hsH.txtName2.Text.Trim() != "")
-                                ? fi1HTDX9hsH.txtName2.Text.Trim() : sName2;
-                            sName3 = (fi1HTDX9hsH.txtName3.Text.Trim() != sName3 && fi1HTDX9hsH.txtName3.Text.Trim() != "")
-                                ? fi1HTDX9hsH.txtName3.Text.Trim() : sName3;
+                            sName = (pnlScheExpDaily.txtName1.Text.Trim() != sName && pnlScheExpDaily.txtName1.Text.Trim() != "")
+                                ? pnlScheExpDaily.txtName1.Text.Trim() : sName;
+                            sName2 = (pnlScheExpDaily.txtName2.Text.Trim() != sName2 && pnlScheExpDaily.txtName2.Text.Trim() != "")
+                                ? pnlScheExpDaily.txtName2.Text.Trim() : sName2;
+                            sName3 = (pnlScheExpDaily.txtName3.Text.Trim() != sName3 && pnlScheExpDaily.txtName3.Text.Trim() != "")
+                                ? pnlScheExpDaily.txtName3.Text.Trim() : sName3;
                         }
 
                         if (AppLib.lib.clsSQL.Schedule_CheckExisted(sID) == true)

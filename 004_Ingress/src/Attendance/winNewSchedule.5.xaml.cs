@@ -202,7 +202,7 @@ namespace Ingress.Attendance
                                         // The grid value is used only when the row's display text
                                         // is not empty. Otherwise the current name, possibly an
                                         // earlier "Off", is kept.
-                                        Sun = (tWOHtqBrFM6.grdAutoSchedule.GetCellDisplayText(sunday, Msgs.GetMsg(1549)).ToString() != "" ? tWOHtqBrFM6.grdAutoSchedule.GetCellValue(sunday, Msgs.GetMsg(1550)).ToString() : Sun);
+                                        Sun = (pnlRosterExpWeekly.grdAutoSchedule.GetCellDisplayText(sunday, Msgs.GetMsg(1549)).ToString() != "" ? pnlRosterExpWeekly.grdAutoSchedule.GetCellValue(sunday, Msgs.GetMsg(1550)).ToString() : Sun);
                                     }
                                 }
                                 // A code of 0 means no shift code, and the cell is cleared
@@ -227,7 +227,7 @@ namespace Ingress.Attendance
                                     }
                                     else
                                     {
-                                        Mon = (tWOHtqBrFM6.grdAutoSchedule.GetCellDisplayText(monday, Msgs.GetMsg(1558)).ToString() != "" ? tWOHtqBrFM6.grdAutoSchedule.GetCellValue(monday, Msgs.GetMsg(1559)).ToString() : Mon);
+                                        Mon = (pnlRosterExpWeekly.grdAutoSchedule.GetCellDisplayText(monday, Msgs.GetMsg(1558)).ToString() != "" ? pnlRosterExpWeekly.grdAutoSchedule.GetCellValue(monday, Msgs.GetMsg(1559)).ToString() : Mon);
                                     }
                                 }
                                 if (intMon != 0)
@@ -247,7 +247,7 @@ namespace Ingress.Attendance
                                     }
                                     else
                                     {
-                                        Tus = (tWOHtqBrFM6.grdAutoSchedule.GetCellDisplayText(tuesday, Msgs.GetMsg(1567)).ToString() != "" ? tWOHtqBrFM6.grdAutoSchedule.GetCellValue(tuesday, Msgs.GetMsg(1568)).ToString() : Tus);
+                                        Tus = (pnlRosterExpWeekly.grdAutoSchedule.GetCellDisplayText(tuesday, Msgs.GetMsg(1567)).ToString() != "" ? pnlRosterExpWeekly.grdAutoSchedule.GetCellValue(tuesday, Msgs.GetMsg(1568)).ToString() : Tus);
                                     }
                                 }
                                 if (intTus != 0)
@@ -267,7 +267,7 @@ namespace Ingress.Attendance
                                     }
                                     else
                                     {
-                                        Wen = (tWOHtqBrFM6.grdAutoSchedule.GetCellDisplayText(wednesday, Msgs.GetMsg(1576)).ToString() != "" ? tWOHtqBrFM6.grdAutoSchedule.GetCellValue(wednesday, Msgs.GetMsg(1577)).ToString() : Wen);
+                                        Wen = (pnlRosterExpWeekly.grdAutoSchedule.GetCellDisplayText(wednesday, Msgs.GetMsg(1576)).ToString() != "" ? pnlRosterExpWeekly.grdAutoSchedule.GetCellValue(wednesday, Msgs.GetMsg(1577)).ToString() : Wen);
                                     }
                                 }
                                 if (intWen != 0)
@@ -287,7 +287,7 @@ namespace Ingress.Attendance
                                     }
                                     else
                                     {
-                                        Thu = (tWOHtqBrFM6.grdAutoSchedule.GetCellDisplayText(thursday, Msgs.GetMsg(1585)).ToString() != "" ? tWOHtqBrFM6.grdAutoSchedule.GetCellValue(thursday, Msgs.GetMsg(1586)).ToString() : Thu);
+                                        Thu = (pnlRosterExpWeekly.grdAutoSchedule.GetCellDisplayText(thursday, Msgs.GetMsg(1585)).ToString() != "" ? pnlRosterExpWeekly.grdAutoSchedule.GetCellValue(thursday, Msgs.GetMsg(1586)).ToString() : Thu);
                                     }
                                 }
                                 if (intThu != 0)
@@ -307,7 +307,7 @@ namespace Ingress.Attendance
                                     }
                                     else
                                     {
-                                        Fri = (tWOHtqBrFM6.grdAutoSchedule.GetCellDisplayText(friday, Msgs.GetMsg(1594)).ToString() != "" ? tWOHtqBrFM6.grdAutoSchedule.GetCellValue(friday, Msgs.GetMsg(1595)).ToString() : Fri);
+                                        Fri = (pnlRosterExpWeekly.grdAutoSchedule.GetCellDisplayText(friday, Msgs.GetMsg(1594)).ToString() != "" ? pnlRosterExpWeekly.grdAutoSchedule.GetCellValue(friday, Msgs.GetMsg(1595)).ToString() : Fri);
                                     }
                                 }
                                 if (intFri != 0)
@@ -327,7 +327,7 @@ namespace Ingress.Attendance
                                     }
                                     else
                                     {
-                                        Sat = (tWOHtqBrFM6.grdAutoSchedule.GetCellDisplayText(saturday, Msgs.GetMsg(1603)).ToString() != "" ? tWOHtqBrFM6.grdAutoSchedule.GetCellValue(saturday, Msgs.GetMsg(1604)).ToString() : Sat);
+                                        Sat = (pnlRosterExpWeekly.grdAutoSchedule.GetCellDisplayText(saturday, Msgs.GetMsg(1603)).ToString() != "" ? pnlRosterExpWeekly.grdAutoSchedule.GetCellValue(saturday, Msgs.GetMsg(1604)).ToString() : Sat);
                                     }
                                 }
                                 if (intSat != 0)

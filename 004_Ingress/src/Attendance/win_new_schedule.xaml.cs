@@ -19,7 +19,7 @@ using System.Data.SqlClient;
 using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
-    public partial class winNewSchedule : DXWindow
+    public partial class pnlScheExpandWeekly
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void LoadScheduleValues(string sArg)
@@ -37,6 +37,16 @@ namespace Ingress.Attendance
             bool bOt = false;
             bool bDone = false;
             int iIndex = 0;
+            DataTable dtGrid1, dtGrid2;
+            int iin = 0, irin = 0, iroin = 0, ibreak = 0, irbreak = 0, irbreakout = 0, iresume = 0, irresume = 0, irresumeout = 0;
+            int iout = 0, irout = 0, iroout = 0, iot = 0, irot = 0, irotout = 0, idone = 0, irdone = 0, irdoneout = 0;
+            string in_r, break_r, resume_r, out_r, ot_r, done_r, sRIN, sRBRK, sRRSM, sROUT, sROT, sRDNE;
+            string firstrfrom, firstrto, firstr, lastfrom, lastto, lastr, rwm, rom, rsm;
+            string deduct_break_from_ot_value, ot_exceeded_value, flexitr, intextw, diffot_start, diffot_end;
+            string inlog, deductoutlog, halfday, inoutlog, wdonlog, dblogfor1st, includelog;
+            int rw, ro, rs, ODApprovedHours, intfb, intext, iOTDoneToWork, mindur;
+            double maxdur;
+            bool double_time;
 
             try
             {
