@@ -11,6 +11,7 @@ using AppLib.model;
 using AppLib.lib;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
+using Ingress.Model_View_ViewModel;
 
 namespace Ingress.Attendance
 {
