@@ -340,7 +340,7 @@ namespace Ingress.Attendance
 
                         // In frmSchedule mode the type passed to fAdd is always 3, whatever the
                         // combo holds.
-                        isSaved = fAdd(sID, sName, 3); 
+                        isSaved = CreateSchedule(sID, sName, 3); 
                         break;
                     case nameof(gc.en_frmUI.frmCopySchedule):
                         // The literals 0, 1 and 2 are compared against iType, which holds the
@@ -407,7 +407,7 @@ namespace Ingress.Attendance
                             if (SaveSettings() == false) return;
                         }
 
-                        isSaved = fAdd(sID, sName, iType);
+                        isSaved = CreateSchedule(sID, sName, iType);
                         break;
                     case nameof(gc.en_frmUI.frmRoster):
                         if (AppLib.lib.clsSQL.Roster_CheckExisted(sID) == true)
@@ -424,7 +424,7 @@ namespace Ingress.Attendance
                             return;
                         }
 
-                        isSaved = fAddRoster(sID, sName, iType);
+                        isSaved = CreateRoster(sID, sName, iType);
                         break;
                 }
 

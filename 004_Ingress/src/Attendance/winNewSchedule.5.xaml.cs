@@ -171,7 +171,7 @@ namespace Ingress.Attendance
                         year = year + 1;
                     }
                     // The month counter is zero-based, so it is shifted by one for the calendar.
-                    daysomth = CurrentCalendar.GetDaysInMonth(year, month + 1);
+                    daysomth = SystemSettings.CurrentCalendar.GetDaysInMonth(year, month + 1);
                     for (int i = 1; i <= daysomth; i++)
                     {
                         DateTime curTime = clsFuncs.Convert_ToActualDateTime(year, month + 1, i);
