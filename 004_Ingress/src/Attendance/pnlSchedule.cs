@@ -32,8 +32,8 @@ namespace Ingress.Attendance
                 // Groups the non-empty scheduled times and sorts by count, so the first group is
                 // the time used on the most rows. Ties keep no defined order among themselves.
                 var ret = from a in dt.AsEnumerable()
-                          where a.Field<string>(Language.Find(3727)).ToString() != string.Empty
-                          group a by a.Field<string>(Language.Find(3727))
+                          where a.Field<string>(global::Language.Find(3727)).ToString() != string.Empty
+                          group a by a.Field<string>(global::Language.Find(3727))
                               into g
                           orderby g.Count() descending
                           select new
@@ -55,9 +55,9 @@ namespace Ingress.Attendance
                         txtFirstRound.SelectAll();
                         // The format string follows the system time setting, so the range is
                         // written in the same form the rest of the editor uses.
-                        txtFirstRoundFrom.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24 ? clsCommon.ToDateFormat(dateIn, Language.Find(3745)) : clsCommon.ToDateFormat(dateIn, Language.Find(3731));
+                        txtFirstRoundFrom.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24 ? clsCommon.ToDateFormat(dateIn, global::Language.Find(3745)) : clsCommon.ToDateFormat(dateIn, global::Language.Find(3731));
                         txtFirstRoundFrom.SelectAll();
-                        txtFirstRoundTo.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24 ? clsCommon.ToDateFormat(dateOut, Language.Find(3779)) : clsCommon.ToDateFormat(dateOut, Language.Find(3765));
+                        txtFirstRoundTo.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24 ? clsCommon.ToDateFormat(dateOut, global::Language.Find(3779)) : clsCommon.ToDateFormat(dateOut, global::Language.Find(3765));
                         txtFirstRoundTo.SelectAll();
                         break;
                     }
@@ -65,7 +65,7 @@ namespace Ingress.Attendance
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Language.Find(3827), Language.Find(3903), ex.ToString());
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, global::Language.Find(3827), global::Language.Find(3903), ex.ToString());
             }
         }
 
@@ -79,8 +79,8 @@ namespace Ingress.Attendance
                 // Same selection as the first-round fill, applied to the scheduled leaving time:
                 // the most frequent non-empty value wins.
                 var ret = from a in dt.AsEnumerable()
-                          where a.Field<string>(Language.Find(4027)).ToString() != string.Empty
-                          group a by a.Field<string>(Language.Find(4027))
+                          where a.Field<string>(global::Language.Find(4027)).ToString() != string.Empty
+                          group a by a.Field<string>(global::Language.Find(4027))
                               into g
                           orderby g.Count() descending
                           select new
@@ -98,9 +98,9 @@ namespace Ingress.Attendance
                         txtLastRound.Text = itm.sche_out;
                         txtLastRound.Focus();
                         txtLastRound.SelectAll();
-                        txtLastRoundFrom.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24 ? clsCommon.ToDateFormat(dateIn, Language.Find(4045)) : clsCommon.ToDateFormat(dateIn, Language.Find(4031));
+                        txtLastRoundFrom.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24 ? clsCommon.ToDateFormat(dateIn, global::Language.Find(4045)) : clsCommon.ToDateFormat(dateIn, global::Language.Find(4031));
                         txtLastRoundFrom.SelectAll();
-                        txtLastRoundTo.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24 ? clsCommon.ToDateFormat(dateOut, Language.Find(4079)) : clsCommon.ToDateFormat(dateOut, Language.Find(4065));
+                        txtLastRoundTo.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24 ? clsCommon.ToDateFormat(dateOut, global::Language.Find(4079)) : clsCommon.ToDateFormat(dateOut, global::Language.Find(4065));
                         txtLastRoundTo.SelectAll();
                         break;
                     }
@@ -108,7 +108,7 @@ namespace Ingress.Attendance
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Language.Find(4109), Language.Find(4185), ex.ToString());
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, global::Language.Find(4109), global::Language.Find(4185), ex.ToString());
             }
         }
 
@@ -147,10 +147,10 @@ namespace Ingress.Attendance
             if (rowData == string.Empty) return;
             try
             {
-                string val = gridControl1.GetCellValue(rowIndex, Language.Find(4353)).ToString();
+                string val = gridControl1.GetCellValue(rowIndex, global::Language.Find(4353)).ToString();
                 // The copy runs only when the edited row's own status cell matches the looked-up
                 // value; any other status leaves the later rows untouched.
-                if (val == Language.Find(4371))
+                if (val == global::Language.Find(4371))
                 {
                     // BeginDataUpdate and EndDataUpdate wrap the writes so the grid refreshes
                     // once; each SetCellValue can raise this same handler for the next row, and
@@ -161,7 +161,7 @@ namespace Ingress.Attendance
                     // empty, so an entry the user already typed is never overwritten.
                     for (int i = rowIndex + 1; i <= 6; i++)
                     {
-                        if (gridControl1.GetCellValue(i, Language.Find(4377)).ToString() == Language.Find(4395))
+                        if (gridControl1.GetCellValue(i, global::Language.Find(4377)).ToString() == global::Language.Find(4395))
                         {
                             if (gridControl1.GetCellValue(i, e.Column.FieldName).ToString() == string.Empty)
                             {
@@ -174,7 +174,7 @@ namespace Ingress.Attendance
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Language.Find(4401), Language.Find(4475), ex.ToString());
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, global::Language.Find(4401), global::Language.Find(4475), ex.ToString());
             }
         }
 
@@ -191,10 +191,10 @@ namespace Ingress.Attendance
             chkExcludeOTBreak.IsChecked = VOpHBCAJ9uf;
             txtGraceOT.IsTabStop = txtGraceOT.IsHitTestVisible = txtGraceOT.IsEnabled = true;
             txtGraceDone.IsTabStop = txtGraceDone.IsHitTestVisible = txtGraceDone.IsEnabled = true;
-            grcOT.HeaderTemplate = WCPSCommon.Class.CommonClass.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(Language.Find(4501)), System.Windows.Media.Colors.Black);
-            grcDone.HeaderTemplate = WCPSCommon.Class.CommonClass.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(Language.Find(4519)), System.Windows.Media.Colors.Black);
-            grcOTRange.HeaderTemplate = WCPSCommon.Class.CommonClass.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(Language.Find(4537)), System.Windows.Media.Colors.Black);
-            grcDoneRange.HeaderTemplate = WCPSCommon.Class.CommonClass.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(Language.Find(4555)), System.Windows.Media.Colors.Black);
+            grcOT.HeaderTemplate = WCPSCommon.Class.CommonClass.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(global::Language.Find(4501)), System.Windows.Media.Colors.Black);
+            grcDone.HeaderTemplate = WCPSCommon.Class.CommonClass.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(global::Language.Find(4519)), System.Windows.Media.Colors.Black);
+            grcOTRange.HeaderTemplate = WCPSCommon.Class.CommonClass.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(global::Language.Find(4537)), System.Windows.Media.Colors.Black);
+            grcDoneRange.HeaderTemplate = WCPSCommon.Class.CommonClass.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(global::Language.Find(4555)), System.Windows.Media.Colors.Black);
 
         }
 
@@ -211,42 +211,42 @@ namespace Ingress.Attendance
                 // Any value other than the looked-up one locks the matching range column:
                 // GridRange_Update runs for it, editing is turned off and its checkbox is unticked
                 // and made unreachable.
-                if (edit.EditValue.ToString() != Language.Find(5963))
+                if (edit.EditValue.ToString() != global::Language.Find(5963))
                 {
                     string name = edit.Name;
-                    if (name == Language.Find(6383))
+                    if (name == global::Language.Find(6383))
                     {
-                        GridRange_Update(Language.Find(6407));
+                        GridRange_Update(global::Language.Find(6407));
                         grcInRange.AllowEditing = DevExpress.Utils.DefaultBoolean.False;
                         chkIOIn.IsChecked = chkIOIn.IsHitTestVisible = chkIOIn.IsTabStop = false;
                     }
-                    else if (name == Language.Find(6713))
+                    else if (name == global::Language.Find(6713))
                     {
-                        GridRange_Update(Language.Find(6737));
+                        GridRange_Update(global::Language.Find(6737));
                         grcBreakRange.AllowEditing = DevExpress.Utils.DefaultBoolean.False;
                         chkIOBreak.IsChecked = chkIOBreak.IsHitTestVisible = chkIOBreak.IsTabStop = false;
                     }
-                    else if (name == Language.Find(8219))
+                    else if (name == global::Language.Find(8219))
                     {
-                        GridRange_Update(Language.Find(8243));
+                        GridRange_Update(global::Language.Find(8243));
                         grcResumeRange.AllowEditing = DevExpress.Utils.DefaultBoolean.False;
                         chkIOResume.IsChecked = chkIOResume.IsHitTestVisible = chkIOResume.IsTabStop = false;
                     }
-                    else if (name == Language.Find(8601))
+                    else if (name == global::Language.Find(8601))
                     {
-                        GridRange_Update(Language.Find(8625));
+                        GridRange_Update(global::Language.Find(8625));
                         grcOutRange.AllowEditing = DevExpress.Utils.DefaultBoolean.False;
                         chkIOOut.IsChecked = chkIOOut.IsHitTestVisible = chkIOOut.IsTabStop = false;
                     }
-                    else if (name == Language.Find(8927))
+                    else if (name == global::Language.Find(8927))
                     {
-                        GridRange_Update(Language.Find(8951));
+                        GridRange_Update(global::Language.Find(8951));
                         grcOTRange.AllowEditing = DevExpress.Utils.DefaultBoolean.False;
                         chkIOOT.IsChecked = chkIOOT.IsHitTestVisible = chkIOOT.IsTabStop = false;
                     }
-                    else if (name == Language.Find(9175))
+                    else if (name == global::Language.Find(9175))
                     {
-                        GridRange_Update(Language.Find(9199));
+                        GridRange_Update(global::Language.Find(9199));
                         grcDoneRange.AllowEditing = DevExpress.Utils.DefaultBoolean.False;
                         chkIODone.IsChecked = chkIODone.IsHitTestVisible = chkIODone.IsTabStop = false;
                     }
@@ -256,32 +256,32 @@ namespace Ingress.Attendance
                     // The looked-up value unlocks the matching range column and makes its checkbox
                     // reachable again, but leaves it unticked; the user must tick it again.
                     string name = edit.Name;
-                    if (name == Language.Find(7405))
+                    if (name == global::Language.Find(7405))
                     {
                         grcInRange.AllowEditing = DevExpress.Utils.DefaultBoolean.True;
                         chkIOIn.IsTabStop = chkIOIn.IsHitTestVisible = true;
                     }
-                    else if (name == Language.Find(7611))
+                    else if (name == global::Language.Find(7611))
                     {
                         grcBreakRange.AllowEditing = DevExpress.Utils.DefaultBoolean.True;
                         chkIOBreak.IsTabStop = chkIOBreak.IsHitTestVisible = true;
                     }
-                    else if (name == Language.Find(7803))
+                    else if (name == global::Language.Find(7803))
                     {
                         grcResumeRange.AllowEditing = DevExpress.Utils.DefaultBoolean.True;
                         chkIOResume.IsTabStop = chkIOResume.IsHitTestVisible = true;
                     }
-                    else if (name == Language.Find(7981))
+                    else if (name == global::Language.Find(7981))
                     {
                         grcOutRange.AllowEditing = DevExpress.Utils.DefaultBoolean.True;
                         chkIOOut.IsTabStop = chkIOOut.IsHitTestVisible = true;
                     }
-                    else if (name == Language.Find(8149))
+                    else if (name == global::Language.Find(8149))
                     {
                         grcOTRange.AllowEditing = DevExpress.Utils.DefaultBoolean.True;
                         chkIOOT.IsTabStop = chkIOOT.IsHitTestVisible = true;
                     }
-                    else if (name == Language.Find(8513))
+                    else if (name == global::Language.Find(8513))
                     {
                         grcDoneRange.AllowEditing = DevExpress.Utils.DefaultBoolean.True;
                         chkIODone.IsTabStop = chkIODone.IsHitTestVisible = true;
@@ -297,7 +297,7 @@ namespace Ingress.Attendance
             {
                 // Only edits to columns whose field name contains the looked-up text recheck the
                 // break state.
-                if (e.Column.FieldName.Contains(Language.Find(4571)))
+                if (e.Column.FieldName.Contains(global::Language.Find(4571)))
                 {
                     // Group rows are skipped; the break box is ticked as soon as one data row has
                     // a non-empty value in the checked column, and cleared when none has.
@@ -306,7 +306,7 @@ namespace Ingress.Attendance
                         int rowHandle = gridControl2.GetRowHandleByVisibleIndex(i);
                         if (!gridControl2.IsGroupRowHandle(rowHandle))
                         {
-                            if (gridControl2.GetCellValue(rowHandle, Language.Find(4605)).ToString() != "")
+                            if (gridControl2.GetCellValue(rowHandle, global::Language.Find(4605)).ToString() != "")
                             {
                                 this.chkBreak.IsChecked = true;
                                 checker = true;

@@ -2,8 +2,9 @@ using System;
 using System.Data;
 using System.Windows.Controls;
 using AppLib;
+using AppLib.IngressLib;
 
-namespace Elranor.Attendance
+namespace Ingress.Attendance
 {
     /// <summary>
     /// Interaction logic for pnlScheduleDaily.xaml
@@ -40,7 +41,7 @@ namespace Elranor.Attendance
                 }
                 // The settings row is keyed by the schedule code as text; with no row, every
                 // control keeps its current value.
-                using (DataTable dtSettings = lib.clsSQL.Schedule_GetScheduleSettings(scheduleCode.ToString()))
+                using (DataTable dtSettings = AppLib.lib.clsSQL.Schedule_GetScheduleSettings(GHXH46JLt5d.ToString()))
                 {
                     if (dtSettings.Rows.Count > 0)
                     {
@@ -107,32 +108,32 @@ namespace Elranor.Attendance
                         if (dtSettings.Rows[0]["CaptureInDeviceCode"].ToString() == "0")
                         {
                             cboDeviceIn.SetHeaderChecked(true);
-                            cboDeviceIn.cbo.Text = lib.clsFuncs.PopulateMultilangual("Sync All");
+                            cboDeviceIn.cbo.Text = AppLib.lib.clsFuncs.PopulateMultilangual("Sync All");
                         }
                         if (dtSettings.Rows[0]["CaptureBreakDeviceCode"].ToString() == "0")
                         {
                             cboDeviceBreak.SetHeaderChecked(true);
-                            cboDeviceBreak.cbo.Text = lib.clsFuncs.PopulateMultilangual("Sync All");
+                            cboDeviceBreak.cbo.Text = AppLib.lib.clsFuncs.PopulateMultilangual("Sync All");
                         }
                         if (dtSettings.Rows[0]["CaptureResumeDeviceCode"].ToString() == "0")
                         {
                             cboDeviceResume.SetHeaderChecked(true);
-                            cboDeviceResume.cbo.Text = lib.clsFuncs.PopulateMultilangual("Sync All");
+                            cboDeviceResume.cbo.Text = AppLib.lib.clsFuncs.PopulateMultilangual("Sync All");
                         }
                         if (dtSettings.Rows[0]["CaptureOutDeviceCode"].ToString() == "0")
                         {
                             cboDeviceOut.SetHeaderChecked(true);
-                            cboDeviceOut.cbo.Text = lib.clsFuncs.PopulateMultilangual("Sync All");
+                            cboDeviceOut.cbo.Text = AppLib.lib.clsFuncs.PopulateMultilangual("Sync All");
                         }
                         if (dtSettings.Rows[0]["CaptureOTDeviceCode"].ToString() == "0")
                         {
                             cboDeviceOT.SetHeaderChecked(true);
-                            cboDeviceOT.cbo.Text = lib.clsFuncs.PopulateMultilangual("Sync All");
+                            cboDeviceOT.cbo.Text = AppLib.lib.clsFuncs.PopulateMultilangual("Sync All");
                         }
                         if (dtSettings.Rows[0]["CaptureDoneDeviceCode"].ToString() == "0")
                         {
                             cboDeviceDone.SetHeaderChecked(true);
-                            cboDeviceDone.cbo.Text = lib.clsFuncs.PopulateMultilangual("Sync All");
+                            cboDeviceDone.cbo.Text = AppLib.lib.clsFuncs.PopulateMultilangual("Sync All");
                         }
                         // Only this column is trimmed before the zero test, so padded text such as
                         // " 0" still reads as unset here but would not elsewhere.
@@ -172,12 +173,12 @@ namespace Elranor.Attendance
                         // In hour-hour form the "HH" column is read and converted; otherwise the
                         // plain column is shown unchanged. The two columns are separate, so both
                         // must be kept in step.
-                        strLateInDeduct = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["LateInDeductHH"].ToString()) : dtSettings.Rows[0]["LateInDeduct"].ToString();
-                        strLateInExceed = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["LateInExceedHH"].ToString()) : dtSettings.Rows[0]["LateInExceed"].ToString();
-                        strLateInHour = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["LateInHourHH"].ToString()) : dtSettings.Rows[0]["LateInHour"].ToString();
-                        strEarlyOutDeduct = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["EarlyOutDeductHH"].ToString()) : dtSettings.Rows[0]["EarlyOutDeduct"].ToString();
-                        strEarlyOutExceed = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["EarlyOutExceedHH"].ToString()) : dtSettings.Rows[0]["EarlyOutExceed"].ToString();
-                        strEarlyOutHour = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["EarlyOutHourHH"].ToString()) : dtSettings.Rows[0]["EarlyOutHour"].ToString();
+                        strLateInDeduct = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? AppLib.lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["LateInDeductHH"].ToString()) : dtSettings.Rows[0]["LateInDeduct"].ToString();
+                        strLateInExceed = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? AppLib.lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["LateInExceedHH"].ToString()) : dtSettings.Rows[0]["LateInExceed"].ToString();
+                        strLateInHour = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? AppLib.lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["LateInHourHH"].ToString()) : dtSettings.Rows[0]["LateInHour"].ToString();
+                        strEarlyOutDeduct = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? AppLib.lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["EarlyOutDeductHH"].ToString()) : dtSettings.Rows[0]["EarlyOutDeduct"].ToString();
+                        strEarlyOutExceed = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? AppLib.lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["EarlyOutExceedHH"].ToString()) : dtSettings.Rows[0]["EarlyOutExceed"].ToString();
+                        strEarlyOutHour = SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? AppLib.lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["EarlyOutHourHH"].ToString()) : dtSettings.Rows[0]["EarlyOutHour"].ToString();
                         // Here the zero test runs after conversion, so in hour-hour form the box
                         // is blank only when ConvertHMToHH itself returns exactly "0".
                         txtLateInDeduct.Text = strLateInDeduct == "0" ? string.Empty : strLateInDeduct;
@@ -185,11 +186,11 @@ namespace Elranor.Attendance
                         txtLateInHour.Text = strLateInHour == "0" ? string.Empty : strLateInHour;
                         // Leave types go through ToInt, unlike the rounding types, which are
                         // assigned as strings.
-                        cboLeaveLateIn.EditValue = AppLib.lib.clsCommon.ToInt(dtSettings.Rows[0]["LeaveLateIn"]);
+                        cboLeaveLateIn.EditValue = AppLib.AppLib.lib.clsCommon.ToInt(dtSettings.Rows[0]["LeaveLateIn"]);
                         txtEarlyOutDeduct.Text = strEarlyOutDeduct == "0" ? string.Empty : strEarlyOutDeduct;
                         txtEarlyOutExceed.Text = strEarlyOutExceed == "0" ? string.Empty : strEarlyOutExceed;
                         txtEarlyOutHour.Text = strEarlyOutHour == "0" ? string.Empty : strEarlyOutHour;
-                        cboLeaveEarlyOut.EditValue = AppLib.lib.clsCommon.ToInt(dtSettings.Rows[0]["LeaveEarlyOut"]);
+                        cboLeaveEarlyOut.EditValue = AppLib.AppLib.lib.clsCommon.ToInt(dtSettings.Rows[0]["LeaveEarlyOut"]);
                         txtRoundWork.Text = dtSettings.Rows[0]["RoundWork"].ToString() == "0" ? string.Empty : dtSettings.Rows[0]["RoundWork"].ToString();
                         txtRoundOvertime.Text = dtSettings.Rows[0]["RoundOvertime"].ToString() == "0" ? string.Empty : dtSettings.Rows[0]["RoundOvertime"].ToString();
                         txtRoundShort.Text = dtSettings.Rows[0]["RoundShort"].ToString() == "0" ? string.Empty : dtSettings.Rows[0]["RoundShort"].ToString();
@@ -199,12 +200,12 @@ namespace Elranor.Attendance
                         // In 12-hour form the "12" column is converted to AM/PM text; otherwise
                         // the plain column is used. No zero test is made, so a stored time is
                         // always shown.
-                        txtFirstRoundFrom.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? lib.clsFuncs.Convert2400ToAMPM(dtSettings.Rows[0]["FirstRoundFrom12"].ToString()) : dtSettings.Rows[0]["FirstRoundFrom"].ToString();
-                        txtFirstRoundTo.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? lib.clsFuncs.Convert2400ToAMPM(dtSettings.Rows[0]["FirstRoundTo12"].ToString()) : dtSettings.Rows[0]["FirstRoundTo"].ToString();
-                        txtFirstRound.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? lib.clsFuncs.Convert2400ToAMPM(dtSettings.Rows[0]["FirstRound12"].ToString()) : dtSettings.Rows[0]["FirstRound"].ToString();
-                        txtLastRoundFrom.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? lib.clsFuncs.Convert2400ToAMPM(dtSettings.Rows[0]["LastRoundFrom12"].ToString()) : dtSettings.Rows[0]["LastRoundFrom"].ToString();
-                        txtLastRoundTo.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? lib.clsFuncs.Convert2400ToAMPM(dtSettings.Rows[0]["LastRoundTo12"].ToString()) : dtSettings.Rows[0]["LastRoundTo"].ToString();
-                        txtLastRound.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? lib.clsFuncs.Convert2400ToAMPM(dtSettings.Rows[0]["LastRound12"].ToString()) : dtSettings.Rows[0]["LastRound"].ToString();
+                        txtFirstRoundFrom.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? AppLib.lib.clsFuncs.Convert2400ToAMPM(dtSettings.Rows[0]["FirstRoundFrom12"].ToString()) : dtSettings.Rows[0]["FirstRoundFrom"].ToString();
+                        txtFirstRoundTo.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? AppLib.lib.clsFuncs.Convert2400ToAMPM(dtSettings.Rows[0]["FirstRoundTo12"].ToString()) : dtSettings.Rows[0]["FirstRoundTo"].ToString();
+                        txtFirstRound.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? AppLib.lib.clsFuncs.Convert2400ToAMPM(dtSettings.Rows[0]["FirstRound12"].ToString()) : dtSettings.Rows[0]["FirstRound"].ToString();
+                        txtLastRoundFrom.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? AppLib.lib.clsFuncs.Convert2400ToAMPM(dtSettings.Rows[0]["LastRoundFrom12"].ToString()) : dtSettings.Rows[0]["LastRoundFrom"].ToString();
+                        txtLastRoundTo.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? AppLib.lib.clsFuncs.Convert2400ToAMPM(dtSettings.Rows[0]["LastRoundTo12"].ToString()) : dtSettings.Rows[0]["LastRoundTo"].ToString();
+                        txtLastRound.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? AppLib.lib.clsFuncs.Convert2400ToAMPM(dtSettings.Rows[0]["LastRound12"].ToString()) : dtSettings.Rows[0]["LastRound"].ToString();
                         chkDeductLunchHalfDay.IsChecked = dtSettings.Rows[0]["DeductLunchHalfDay"].ToString() == "1" ? true : false;
                         chkAutoAddBreak.IsChecked = dtSettings.Rows[0]["AutoAddBreak"].ToString() == "1" ? true : false;
                         chkDeductBreakAuto.IsChecked = dtSettings.Rows[0]["DeductBreakAuto"].ToString() == "1" ? true : false;
@@ -220,8 +221,8 @@ namespace Elranor.Attendance
                         // column is shown, so a blank box depends on NoofHours alone; the same
                         // holds for OvertimeExceed, AddOTAfterShift and AddOTAfterShiftExceed
                         // below.
-                        txtNoofHours.Text = dtSettings.Rows[0]["NoofHours"].ToString() == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["NoofHoursHH"].ToString()) : dtSettings.Rows[0]["NoofHours"].ToString();
-                        txtOvertimeExceed.Text = dtSettings.Rows[0]["OvertimeExceed"].ToString() == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["OvertimeExceedHH"].ToString()) : dtSettings.Rows[0]["OvertimeExceed"].ToString();
+                        txtNoofHours.Text = dtSettings.Rows[0]["NoofHours"].ToString() == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? AppLib.lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["NoofHoursHH"].ToString()) : dtSettings.Rows[0]["NoofHours"].ToString();
+                        txtOvertimeExceed.Text = dtSettings.Rows[0]["OvertimeExceed"].ToString() == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? AppLib.lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["OvertimeExceedHH"].ToString()) : dtSettings.Rows[0]["OvertimeExceed"].ToString();
                         txtMinOT.Text = dtSettings.Rows[0]["MinOTAfterShift"].ToString() == "0" ? string.Empty : dtSettings.Rows[0]["MinOTAfterShift"].ToString();
                         string tempMaxOAfterShift = dtSettings.Rows[0]["MaxOAfterShift"].ToString();
                         // The last character of MaxOAfterShift is always dropped before display,
@@ -229,15 +230,15 @@ namespace Elranor.Attendance
                         // and skips every field after this one. The trim happens before any
                         // hour-format conversion, so ConvertHMToHH sees the shortened text.
                         tempMaxOAfterShift = tempMaxOAfterShift.Remove(tempMaxOAfterShift.Length - 1, 1);
-                        if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal) tempMaxOAfterShift = lib.clsFuncs.ConvertHMToHH(tempMaxOAfterShift);
+                        if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal) tempMaxOAfterShift = AppLib.lib.clsFuncs.ConvertHMToHH(tempMaxOAfterShift);
                         txtMaxOT.Text = tempMaxOAfterShift == "0" ? string.Empty : tempMaxOAfterShift;
-                        txtDiffOT_Start.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? lib.clsFuncs.Convert2400ToAMPM(dtSettings.Rows[0]["DiffOTTime_Start12"].ToString()) : dtSettings.Rows[0]["DiffOTTime_Start"].ToString();
-                        txtDiffOT_End.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? lib.clsFuncs.Convert2400ToAMPM(dtSettings.Rows[0]["DiffOTTime_End12"].ToString()) : dtSettings.Rows[0]["DiffOTTime_End"].ToString();
+                        txtDiffOT_Start.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? AppLib.lib.clsFuncs.Convert2400ToAMPM(dtSettings.Rows[0]["DiffOTTime_Start12"].ToString()) : dtSettings.Rows[0]["DiffOTTime_Start"].ToString();
+                        txtDiffOT_End.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? AppLib.lib.clsFuncs.Convert2400ToAMPM(dtSettings.Rows[0]["DiffOTTime_End12"].ToString()) : dtSettings.Rows[0]["DiffOTTime_End"].ToString();
                         chkInTime.IsChecked = dtSettings.Rows[0]["InTimeFlag"].ToString() == "1" ? true : false;
                         txtEarlyTimeExceed.Text = dtSettings.Rows[0]["EarlyTimeExceed"].ToString() == "0" ? string.Empty : dtSettings.Rows[0]["EarlyTimeExceed"].ToString();
                         chkDeductShort.IsChecked = dtSettings.Rows[0]["DeductShort"].ToString() == "1" ? true : false;
-                        txtAddOT.Text = dtSettings.Rows[0]["AddOTAfterShift"].ToString() == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["AddOTAfterShiftHH"].ToString()) : dtSettings.Rows[0]["AddOTAfterShift"].ToString();
-                        txtAddOTExceed.Text = dtSettings.Rows[0]["AddOTAfterShiftExceed"].ToString() == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["AddOTAfterShiftExceedHH"].ToString()) : dtSettings.Rows[0]["AddOTAfterShiftExceed"].ToString();
+                        txtAddOT.Text = dtSettings.Rows[0]["AddOTAfterShift"].ToString() == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? AppLib.lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["AddOTAfterShiftHH"].ToString()) : dtSettings.Rows[0]["AddOTAfterShift"].ToString();
+                        txtAddOTExceed.Text = dtSettings.Rows[0]["AddOTAfterShiftExceed"].ToString() == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? AppLib.lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["AddOTAfterShiftExceedHH"].ToString()) : dtSettings.Rows[0]["AddOTAfterShiftExceed"].ToString();
                         chkDoubleTime.IsChecked = dtSettings.Rows[0]["AbsentDouble"].ToString() == "1" ? true : false;
                         chkDoubleTime_O.IsChecked = dtSettings.Rows[0]["OffDayDouble"].ToString() == "1" ? true : false;
                         chkDoubleTime_H.IsChecked = dtSettings.Rows[0]["HolidayDouble"].ToString() == "1" ? true : false;
@@ -251,7 +252,7 @@ namespace Elranor.Attendance
             {
                 // Any failure is only logged; fields filled before the error keep their new values
                 // and the rest keep their old ones, so the screen can show a mix.
-                lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "pnlScheduleDaily.SetControlData()", "Fail to SetControlData, Error Message:", Ex.ToString());
+                AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "pnlScheduleDaily.SetControlData()", "Fail to SetControlData, Error Message:", Ex.ToString());
             }
         }
     }

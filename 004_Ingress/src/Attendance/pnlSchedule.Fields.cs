@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using AppLib.model;
+
+namespace Ingress.Attendance
+{
+    /// <summary>
+    /// The state the pieces of pnlSchedule share: the schedule shown, its values as loaded (to tell
+    /// what changed) and the lists its boxes offer.
+    /// </summary>
+    public partial class pnlSchedule
+    {
+        /// <summary>The ID of the schedule shown.</summary>
+        private int JK6HB47ypUv;
+        /// <summary>Set once the panel has loaded; the handlers do nothing before.</summary>
+        private bool F9xHB75rjyy;
+        /// <summary>Set while a tab change is allowed to pass on to the module's tab.</summary>
+        private bool xK6HBZOZftF;
+        private bool isEditing;
+        private bool boolRequired;
+        private string status = string.Empty;
+        /// <summary>The language the captions were last set in.</summary>
+        private string usVHBid37Th = string.Empty;
+
+        private string sID_old = string.Empty;
+        private string sName_old = string.Empty;
+        private string sDesc_old = string.Empty;
+        /// <summary>The audit text of the schedule's ID and name before the change.</summary>
+        private string VIVHBkhGIQW = string.Empty;
+        private string strFlexiOTBreak = string.Empty;
+        /// <summary>The flexible OT break and exclude-OT-break values as loaded, restored on cancel.</summary>
+        private string g5PHB2cZooI = string.Empty;
+        private bool VOpHBCAJ9uf;
+        private string strIn = string.Empty, strBreak = string.Empty, strResume = string.Empty;
+        private string strOut = string.Empty, strOT = string.Empty, strDone = string.Empty;
+
+        private List<DefaultColumnName> lBxHBBrHEeC;
+        private object sNSHBNRulSe;
+        private object cWWHBpPTkIi;
+        private object tmNHBGjRiqn;
+    }
+}

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using AppLib.model;
+
+namespace Ingress.Attendance
+{
+    /// <summary>
+    /// The state the pieces of pnlScheduleDaily share: the schedule shown, its values as loaded
+    /// (to tell what changed) and the lists its boxes offer.
+    /// </summary>
+    public partial class pnlScheduleDaily
+    {
+        /// <summary>The ID of the schedule shown.</summary>
+        private int GHXH46JLt5d;
+        /// <summary>Set while the panel is in edit mode.</summary>
+        private bool n1qH4VRPthO;
+        private bool _IsEditState;
+        private bool ziiH4UauFTf;
+        private bool isProcessingCheckBox;
+        private string status = string.Empty;
+        private string currentLanguageCode = string.Empty;
+
+        private string sID_old = string.Empty;
+        private string sName_old = string.Empty;
+        private string sDesc_old = string.Empty;
+        /// <summary>The audit text of the schedule's ID and name before the change.</summary>
+        private string SYcH4bORs7i = string.Empty;
+        private string txtFlexiOTBreakOld = string.Empty;
+        /// <summary>The flexible OT break and exclude-OT-break values as loaded, restored on cancel.</summary>
+        private string gwmH4QL8aEp = string.Empty;
+        private bool L4eH4NmVe7i;
+
+        private List<LeaveType> leaveTypes;
+        private object roundingList;
+        private object deviceList;
+        private object TLuH4YET5bH;
+        private object qQwH4JroMW4;
+    }
+}
