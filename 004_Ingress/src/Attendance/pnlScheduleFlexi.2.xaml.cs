@@ -211,12 +211,12 @@ namespace Ingress.Attendance
 
     private void pnlSchedule_CheckedBreak(object sender, RoutedEventArgs e)
     {
-      pnlSchedule_CheckedBreakChanged(true); 
+      Acp(true); 
     }
 
     private void pnlSchedule_UncheckedBreak(object sender, RoutedEventArgs e)
     {
-      pnlSchedule_CheckedBreakChanged(false); 
+      Acp(false); 
     }
 
     private void ChkWorkingDay_Checked(object sender, RoutedEventArgs e)

@@ -198,23 +198,23 @@ namespace Ingress.Attendance
                     // Setting IsChecked from code does not raise the WPF Click event. The handler
                     // is therefore called directly, so the controls that depend on this box follow
                     // the new state.
-                    chkAutoDeduction_Click(true);
+                    Adt(true);
                 }
                 else
                 {
                     chkAutoDeduction.IsChecked = false;
-                    chkAutoDeduction_Click(false);
+                    Adt(false);
                 }
 
                 if (getPayClassList[index].objPayClassSettings.auto_addition.ToString() == "1")
                 {
                     chkAutoAddition.IsChecked = true;
-                    chkAutoAddition_Click(true);
+                    Avs(true);
                 }
                 else
                 {
                     chkAutoAddition.IsChecked = false;
-                    chkAutoAddition_Click(false);
+                    Avs(false);
                 }
 
                 // A zero total is mapped straight to "00:00", so the blanking test below clears it
@@ -339,12 +339,12 @@ namespace Ingress.Attendance
                         if (oDataTable.Rows[0]["isFILO"].ToString() == "1")
                         {
                             chkFILO.IsChecked = true;
-                            chkFILO_Click(true);
+                            laVt(true);
                         }
                         else
                         {
                             chkFILO.IsChecked = false;
-                            chkFILO_Click(false);
+                            laVt(false);
                         }
 
                         cboPairs.EditValue = oDataTable.Rows[0]["PairID"].ToString();
@@ -461,23 +461,23 @@ namespace Ingress.Attendance
                         if (oDataTable.Rows[0]["AutoDeduction"].ToString() == "1")
                         {
                             chkAutoDeduction.IsChecked = true;
-                            chkAutoDeduction_Click(true);
+                            Adt(true);
                         }
                         else
                         {
                             chkAutoDeduction.IsChecked = false;
-                            chkAutoDeduction_Click(false); 
+                            Adt(false); 
                         }
 
                         if (oDataTable.Rows[0]["AutoAddition"].ToString() == "1")
                         {
                             chkAutoAddition.IsChecked = true;
-                            chkAutoAddition_Click(true);
+                            Avs(true);
                         }
                         else
                         {
                             chkAutoAddition.IsChecked = false;
-                            chkAutoAddition_Click(false);
+                            Avs(false);
                         }
      
                         // Stored durations are read as text and converted only when the hh_mm hour
