@@ -77,14 +77,14 @@ namespace Ingress.Attendance
                         // Reset for each weekday so that one day's differences do not cause the
                         // next day to be written.
                         strzLabel = string.Empty;
-                        strzLabel += Compare(strLabel, dtTemp.Rows[i]["Label"].ToString());
+                        strzLabel += ChangedValues(strLabel, dtTemp.Rows[i]["Label"].ToString());
 
-                        strzLabel += DateTimeCompare(strCol0, "", "", dtTemp.Rows[i]["Col0"].ToString());
-                        strzLabel += DateTimeCompare(strCol1, "", "", dtTemp.Rows[i]["Col1"].ToString());
-                        strzLabel += DateTimeCompare(strCol2, "", "", dtTemp.Rows[i]["Col2"].ToString());
-                        strzLabel += DateTimeCompare(strCol3, "", "", dtTemp.Rows[i]["Col3"].ToString());
-                        strzLabel += DateTimeCompare(strCol4, "", "", dtTemp.Rows[i]["Col4"].ToString());
-                        strzLabel += DateTimeCompare(strCol5, "", "", dtTemp.Rows[i]["Col5"].ToString());
+                        strzLabel += ChangedValues(strCol0, "", "", dtTemp.Rows[i]["Col0"].ToString());
+                        strzLabel += ChangedValues(strCol1, "", "", dtTemp.Rows[i]["Col1"].ToString());
+                        strzLabel += ChangedValues(strCol2, "", "", dtTemp.Rows[i]["Col2"].ToString());
+                        strzLabel += ChangedValues(strCol3, "", "", dtTemp.Rows[i]["Col3"].ToString());
+                        strzLabel += ChangedValues(strCol4, "", "", dtTemp.Rows[i]["Col4"].ToString());
+                        strzLabel += ChangedValues(strCol5, "", "", dtTemp.Rows[i]["Col5"].ToString());
 
 
                         // Any non-empty result from the comparisons means at least one field
@@ -180,28 +180,28 @@ namespace Ingress.Attendance
 
                 // dtSettings must contain at least one row; with no rows, Rows[0] throws and the
                 // catch below swallows it, so no setting gets saved.
-                ReturnFieldValue(strCheckIn, "CheckIn", "zCheckIn", dtSettings.Rows[0]["CheckIn"].ToString(), InsertField, InsertValue);
-                ReturnFieldValue(strBreakOut, "BreakOut", "zBreakOut", dtSettings.Rows[0]["BreakOut"].ToString(), InsertField, InsertValue);
-                ReturnFieldValue(strBreakIn, "BreakIn", "zBreakIn", dtSettings.Rows[0]["BreakIn"].ToString(), InsertField, InsertValue);
-                ReturnFieldValue(strCheckOut, "CheckOut", "zCheckOut", dtSettings.Rows[0]["CheckOut"].ToString(), InsertField, InsertValue);
-                ReturnFieldValue(strLabel, "OT", "zOT", dtSettings.Rows[0]["OT"].ToString(), InsertField, InsertValue);
-                ReturnFieldValue(strDone, "Done", "zDone", dtSettings.Rows[0]["Done"].ToString(), InsertField, InsertValue);
+                AddChangedValue(strCheckIn, "CheckIn", "zCheckIn", dtSettings.Rows[0]["CheckIn"].ToString(), InsertField, InsertValue);
+                AddChangedValue(strBreakOut, "BreakOut", "zBreakOut", dtSettings.Rows[0]["BreakOut"].ToString(), InsertField, InsertValue);
+                AddChangedValue(strBreakIn, "BreakIn", "zBreakIn", dtSettings.Rows[0]["BreakIn"].ToString(), InsertField, InsertValue);
+                AddChangedValue(strCheckOut, "CheckOut", "zCheckOut", dtSettings.Rows[0]["CheckOut"].ToString(), InsertField, InsertValue);
+                AddChangedValue(strLabel, "OT", "zOT", dtSettings.Rows[0]["OT"].ToString(), InsertField, InsertValue);
+                AddChangedValue(strDone, "Done", "zDone", dtSettings.Rows[0]["Done"].ToString(), InsertField, InsertValue);
 
-                ReturnFieldValue(strzCheckIn, "IOCheckIn", "zIOCheckIn", dtSettings.Rows[0]["IOCheckIn"].ToString(), InsertField, InsertValue);
-                ReturnFieldValue(strzBreakOut, "IOBreakOut", "zIOBreakOut", dtSettings.Rows[0]["IOBreakOut"].ToString(), InsertField, InsertValue);
-                ReturnFieldValue(strzBreakIn, "IOBreakIn", "zIOBreakIn", dtSettings.Rows[0]["IOBreakIn"].ToString(), InsertField, InsertValue);
-                ReturnFieldValue(strzCheckOut, "IOCheckOut", "zIOCheckOut", dtSettings.Rows[0]["IOCheckOut"].ToString(), InsertField, InsertValue);
-                ReturnFieldValue(strzLabel, "IOOT", "zIOOT", dtSettings.Rows[0]["IOOT"].ToString(), InsertField, InsertValue);
-                ReturnFieldValue(strzDone, "IODone", "zIODone", dtSettings.Rows[0]["IODone"].ToString(), InsertField, InsertValue);
+                AddChangedValue(strzCheckIn, "IOCheckIn", "zIOCheckIn", dtSettings.Rows[0]["IOCheckIn"].ToString(), InsertField, InsertValue);
+                AddChangedValue(strzBreakOut, "IOBreakOut", "zIOBreakOut", dtSettings.Rows[0]["IOBreakOut"].ToString(), InsertField, InsertValue);
+                AddChangedValue(strzBreakIn, "IOBreakIn", "zIOBreakIn", dtSettings.Rows[0]["IOBreakIn"].ToString(), InsertField, InsertValue);
+                AddChangedValue(strzCheckOut, "IOCheckOut", "zIOCheckOut", dtSettings.Rows[0]["IOCheckOut"].ToString(), InsertField, InsertValue);
+                AddChangedValue(strzLabel, "IOOT", "zIOOT", dtSettings.Rows[0]["IOOT"].ToString(), InsertField, InsertValue);
+                AddChangedValue(strzDone, "IODone", "zIODone", dtSettings.Rows[0]["IODone"].ToString(), InsertField, InsertValue);
 
                 // An empty secondary name means that location fields have no companion "z" column
                 // to write.
-                ReturnFieldValue(strCol0, "AttendInLocation", "", dtSettings.Rows[0]["AttendInLocation"].ToString(), InsertField, InsertValue);
-                ReturnFieldValue(strCol1, "AttendBreakLocation", "", dtSettings.Rows[0]["AttendBreakLocation"].ToString(), InsertField, InsertValue);
-                ReturnFieldValue(strCol2, "AttendResumeLocation", "", dtSettings.Rows[0]["AttendResumeLocation"].ToString(), InsertField, InsertValue);
-                ReturnFieldValue(strCol3, "AttendOutLocation", "", dtSettings.Rows[0]["AttendOutLocation"].ToString(), InsertField, InsertValue);
-                ReturnFieldValue(strCol4, "AttendOTLocation", "", dtSettings.Rows[0]["AttendOTLocation"].ToString(), InsertField, InsertValue);
-                ReturnFieldValue(strCol5, "AttendDoneLocation", "", dtSettings.Rows[0]["AttendDoneLocation"].ToString(), InsertField, InsertValue);
+                AddChangedValue(strCol0, "AttendInLocation", "", dtSettings.Rows[0]["AttendInLocation"].ToString(), InsertField, InsertValue);
+                AddChangedValue(strCol1, "AttendBreakLocation", "", dtSettings.Rows[0]["AttendBreakLocation"].ToString(), InsertField, InsertValue);
+                AddChangedValue(strCol2, "AttendResumeLocation", "", dtSettings.Rows[0]["AttendResumeLocation"].ToString(), InsertField, InsertValue);
+                AddChangedValue(strCol3, "AttendOutLocation", "", dtSettings.Rows[0]["AttendOutLocation"].ToString(), InsertField, InsertValue);
+                AddChangedValue(strCol4, "AttendOTLocation", "", dtSettings.Rows[0]["AttendOTLocation"].ToString(), InsertField, InsertValue);
+                AddChangedValue(strCol5, "AttendDoneLocation", "", dtSettings.Rows[0]["AttendDoneLocation"].ToString(), InsertField, InsertValue);
 
                 // The settings update only runs when at least one field changed, which avoids an
                 // empty update.

@@ -96,13 +96,13 @@ namespace Ingress.Attendance
                         // rows still advance i, and sorting or filtering the grid changes the
                         // order. Either one pairs a grid row with the wrong stored row, or indexes
                         // past the end of dtbl.
-                        sUpdate += CheckWeekDay(sWeekDay, dtbl.Rows[i]["Day"].ToString());
-                        sUpdate += CheckTimeIsChanged(strMinIn, "MinIn", "MIN_IN", dtbl.Rows[i]["MIN_IN"].ToString());
-                        sUpdate += CheckTimeIsChanged(strMinBreak, "MinBreak", "MIN_BREAK", dtbl.Rows[i]["MIN_BREAK"].ToString());
-                        sUpdate += CheckTimeIsChanged(strMinResume, "MinResume", "MIN_RESUME", dtbl.Rows[i]["MIN_RESUME"].ToString());
-                        sUpdate += CheckTimeIsChanged(strMinOut, "MinOut", "MIN_OUT", dtbl.Rows[i]["MIN_OUT"].ToString());
-                        sUpdate += CheckTimeIsChanged(strMinOT, "MinOT", "MIN_OT", dtbl.Rows[i]["MIN_OT"].ToString());
-                        sUpdate += CheckTimeIsChanged(strMinDone, "MinDone", "MIN_DONE", dtbl.Rows[i]["MIN_DONE"].ToString());
+                        sUpdate += ChangedValues(sWeekDay, dtbl.Rows[i]["Day"].ToString());
+                        sUpdate += ChangedValues(strMinIn, "MinIn", "MIN_IN", dtbl.Rows[i]["MIN_IN"].ToString());
+                        sUpdate += ChangedValues(strMinBreak, "MinBreak", "MIN_BREAK", dtbl.Rows[i]["MIN_BREAK"].ToString());
+                        sUpdate += ChangedValues(strMinResume, "MinResume", "MIN_RESUME", dtbl.Rows[i]["MIN_RESUME"].ToString());
+                        sUpdate += ChangedValues(strMinOut, "MinOut", "MIN_OUT", dtbl.Rows[i]["MIN_OUT"].ToString());
+                        sUpdate += ChangedValues(strMinOT, "MinOT", "MIN_OT", dtbl.Rows[i]["MIN_OT"].ToString());
+                        sUpdate += ChangedValues(strMinDone, "MinDone", "MIN_DONE", dtbl.Rows[i]["MIN_DONE"].ToString());
 
                         // An empty result means neither the day nor any time differs from the
                         // stored values, so no write is issued for this row.
@@ -168,32 +168,32 @@ namespace Ingress.Attendance
                 // one row. An empty table throws before anything is written. UpdateSettings is
                 // expected to append a column and value pair to the two lists whenever the value
                 // differs from the stored one.
-                UpdateSettings(strRoundIn, "RoundIn", "ROUND_IN", dtblSetting.Rows[0]["ROUND_IN"].ToString(), strColumn, strValue);
-                UpdateSettings(strRoundBreak, "RoundBreak", "ROUND_BREAK", dtblSetting.Rows[0]["ROUND_BREAK"].ToString(), strColumn, strValue);
-                UpdateSettings(strRoundResume, "RoundResume", "ROUND_RESUME", dtblSetting.Rows[0]["ROUND_RESUME"].ToString(), strColumn, strValue);
-                UpdateSettings(strRoundOut, "RoundOut", "ROUND_OUT", dtblSetting.Rows[0]["ROUND_OUT"].ToString(), strColumn, strValue);
-                UpdateSettings(strRoundOT, "RoundOT", "ROUND_OT", dtblSetting.Rows[0]["ROUND_OT"].ToString(), strColumn, strValue);
-                UpdateSettings(strRoundDone, "RoundDone", "ROUND_DONE", dtblSetting.Rows[0]["ROUND_DONE"].ToString(), strColumn, strValue);
+                AddChangedValue(strRoundIn, "RoundIn", "ROUND_IN", dtblSetting.Rows[0]["ROUND_IN"].ToString(), strColumn, strValue);
+                AddChangedValue(strRoundBreak, "RoundBreak", "ROUND_BREAK", dtblSetting.Rows[0]["ROUND_BREAK"].ToString(), strColumn, strValue);
+                AddChangedValue(strRoundResume, "RoundResume", "ROUND_RESUME", dtblSetting.Rows[0]["ROUND_RESUME"].ToString(), strColumn, strValue);
+                AddChangedValue(strRoundOut, "RoundOut", "ROUND_OUT", dtblSetting.Rows[0]["ROUND_OUT"].ToString(), strColumn, strValue);
+                AddChangedValue(strRoundOT, "RoundOT", "ROUND_OT", dtblSetting.Rows[0]["ROUND_OT"].ToString(), strColumn, strValue);
+                AddChangedValue(strRoundDone, "RoundDone", "ROUND_DONE", dtblSetting.Rows[0]["ROUND_DONE"].ToString(), strColumn, strValue);
 
-                UpdateSettings(RoundInUnit, "RoundInUnit", "ROUND_IN_UNIT", dtblSetting.Rows[0]["ROUND_IN_UNIT"].ToString(), strColumn, strValue);
-                UpdateSettings(RoundBreakUnit, "RoundBreakUnit", "ROUND_BREAK_UNIT", dtblSetting.Rows[0]["ROUND_BREAK_UNIT"].ToString(), strColumn, strValue);
-                UpdateSettings(RoundResumeUnit, "RoundResumeUnit", "ROUND_RESUME_UNIT", dtblSetting.Rows[0]["ROUND_RESUME_UNIT"].ToString(), strColumn, strValue);
-                UpdateSettings(RoundOutUnit, "RoundOutUnit", "ROUND_OUT_UNIT", dtblSetting.Rows[0]["ROUND_OUT_UNIT"].ToString(), strColumn, strValue);
-                UpdateSettings(RoundOTUnit, "RoundOTUnit", "ROUND_OT_UNIT", dtblSetting.Rows[0]["ROUND_OT_UNIT"].ToString(), strColumn, strValue);
-                UpdateSettings(RoundDoneUnit, "RoundDoneUnit", "ROUND_DONE_UNIT", dtblSetting.Rows[0]["ROUND_DONE_UNIT"].ToString(), strColumn, strValue);
+                AddChangedValue(RoundInUnit, "RoundInUnit", "ROUND_IN_UNIT", dtblSetting.Rows[0]["ROUND_IN_UNIT"].ToString(), strColumn, strValue);
+                AddChangedValue(RoundBreakUnit, "RoundBreakUnit", "ROUND_BREAK_UNIT", dtblSetting.Rows[0]["ROUND_BREAK_UNIT"].ToString(), strColumn, strValue);
+                AddChangedValue(RoundResumeUnit, "RoundResumeUnit", "ROUND_RESUME_UNIT", dtblSetting.Rows[0]["ROUND_RESUME_UNIT"].ToString(), strColumn, strValue);
+                AddChangedValue(RoundOutUnit, "RoundOutUnit", "ROUND_OUT_UNIT", dtblSetting.Rows[0]["ROUND_OUT_UNIT"].ToString(), strColumn, strValue);
+                AddChangedValue(RoundOTUnit, "RoundOTUnit", "ROUND_OT_UNIT", dtblSetting.Rows[0]["ROUND_OT_UNIT"].ToString(), strColumn, strValue);
+                AddChangedValue(RoundDoneUnit, "RoundDoneUnit", "ROUND_DONE_UNIT", dtblSetting.Rows[0]["ROUND_DONE_UNIT"].ToString(), strColumn, strValue);
 
-                UpdateSettings(strGraceIn, "GraceIn", "IN_GRACE", dtblSetting.Rows[0]["IN_GRACE"].ToString(), strColumn, strValue);
-                UpdateSettings(strGraceBreak, "GraceBreak", "BREAK_GRACE", dtblSetting.Rows[0]["BREAK_GRACE"].ToString(), strColumn, strValue);
-                UpdateSettings(strGraceResume, "GraceResume", "RESUME_GRACE", dtblSetting.Rows[0]["RESUME_GRACE"].ToString(), strColumn, strValue);
-                UpdateSettings(strGraceOut, "GraceOut", "OUT_GRACE", dtblSetting.Rows[0]["OUT_GRACE"].ToString(), strColumn, strValue);
-                UpdateSettings(strGraceOT, "GraceOT", "OT_GRACE", dtblSetting.Rows[0]["OT_GRACE"].ToString(), strColumn, strValue);
-                UpdateSettings(strGraceDone, "GraceDone", "DONE_GRACE", dtblSetting.Rows[0]["DONE_GRACE"].ToString(), strColumn, strValue);
+                AddChangedValue(strGraceIn, "GraceIn", "IN_GRACE", dtblSetting.Rows[0]["IN_GRACE"].ToString(), strColumn, strValue);
+                AddChangedValue(strGraceBreak, "GraceBreak", "BREAK_GRACE", dtblSetting.Rows[0]["BREAK_GRACE"].ToString(), strColumn, strValue);
+                AddChangedValue(strGraceResume, "GraceResume", "RESUME_GRACE", dtblSetting.Rows[0]["RESUME_GRACE"].ToString(), strColumn, strValue);
+                AddChangedValue(strGraceOut, "GraceOut", "OUT_GRACE", dtblSetting.Rows[0]["OUT_GRACE"].ToString(), strColumn, strValue);
+                AddChangedValue(strGraceOT, "GraceOT", "OT_GRACE", dtblSetting.Rows[0]["OT_GRACE"].ToString(), strColumn, strValue);
+                AddChangedValue(strGraceDone, "GraceDone", "DONE_GRACE", dtblSetting.Rows[0]["DONE_GRACE"].ToString(), strColumn, strValue);
 
-                UpdateSettings(strFlexiBreak, "FlexiBreak", "FLEXI_BREAK", dtblSetting.Rows[0]["FLEXI_BREAK"].ToString(), strColumn, strValue);
-                UpdateSettings(strFlexiOTBreak, "FlexiOTBreak", "OT_FLEXI_BREAK", dtblSetting.Rows[0]["OT_FLEXI_BREAK"].ToString(), strColumn, strValue);
+                AddChangedValue(strFlexiBreak, "FlexiBreak", "FLEXI_BREAK", dtblSetting.Rows[0]["FLEXI_BREAK"].ToString(), strColumn, strValue);
+                AddChangedValue(strFlexiOTBreak, "FlexiOTBreak", "OT_FLEXI_BREAK", dtblSetting.Rows[0]["OT_FLEXI_BREAK"].ToString(), strColumn, strValue);
 
-                UpdateSettings(strExcludeBreak, "ExcludeBreak", "IS_EXCLUDED", dtblSetting.Rows[0]["IS_EXCLUDED"].ToString(), strColumn, strValue);
-                UpdateSettings(strExcludeOTBreak, "ExcludeOTBreak", "IS_OT_EXCLUDED", dtblSetting.Rows[0]["IS_OT_EXCLUDED"].ToString(), strColumn, strValue);
+                AddChangedValue(strExcludeBreak, "ExcludeBreak", "IS_EXCLUDED", dtblSetting.Rows[0]["IS_EXCLUDED"].ToString(), strColumn, strValue);
+                AddChangedValue(strExcludeOTBreak, "ExcludeOTBreak", "IS_OT_EXCLUDED", dtblSetting.Rows[0]["IS_OT_EXCLUDED"].ToString(), strColumn, strValue);
                 // If no setting changed, no update call is made.
                 if (strColumn.Count > 0)
                 {

@@ -42,14 +42,14 @@ namespace Ingress.Attendance
                 List<string> settingActualValue = new List<string>();
 
                 // set all the actual value of working hour settings from database into variable
-                AddValueToList(hourstype, "00001", "01", tmpData.Rows[0]["Work_ActWork"].ToString(), settingID, settingActualValue);
+                AddChangedValue(hourstype, "00001", "01", tmpData.Rows[0]["Work_ActWork"].ToString(), settingID, settingActualValue);
 
                 // The grace value goes under a different setting pair depending on the hours type:
                 // ("03", "00011", "01") for "03", otherwise ("02", "00001", "02").
                 if (hourstype == "03")
-                    AddValueToList("03", "00011", "01", tmpData.Rows[0]["Work_ActGrace"].ToString(), settingID, settingActualValue);
+                    AddChangedValue("03", "00011", "01", tmpData.Rows[0]["Work_ActGrace"].ToString(), settingID, settingActualValue);
                 else
-                    AddValueToList("02", "00001", "02", tmpData.Rows[0]["Work_ActGrace"].ToString(), settingID, settingActualValue);
+                    AddChangedValue("02", "00001", "02", tmpData.Rows[0]["Work_ActGrace"].ToString(), settingID, settingActualValue);
 
                 // Late in grace default value
                 tmpLateInGrace = txtLateInDeduct.Text.Trim() == string.Empty ? "0" : txtLateInDeduct.Text.Trim();
@@ -66,14 +66,14 @@ namespace Ingress.Attendance
                 tmpEarlyOutLeave = cboLeaveEarlyOut.EditValue != null ? cboLeaveEarlyOut.EditValue.ToString() : "";
 
                 // add tolerance value to keeper, which is used to update in database
-                AddValueToList(tmpLateInGrace, "00002", "", tmpData.Rows[0]["Work_ActToleranceMINS"].ToString(), settingID, settingActualValue);
-                AddValueToList(tmpLateInExceed, "00002", "", tmpData.Rows[0]["Work_ActToleranceMINS_Deduct"].ToString(), settingID, settingActualValue);
-                AddValueToList(tmpLateInDeduct, "00002", "", tmpData.Rows[0]["Work_ActToleranceMINS_Hours"].ToString(), settingID, settingActualValue);
-                AddValueToList(tmpLateInHour, "00002", "", tmpData.Rows[0]["Work_ActToleranceMINS_Leave"].ToString(), settingID, settingActualValue);
-                AddValueToList(tmpEarlyOutDeduct, "00004", "", tmpData.Rows[0]["Work_ActEarlyToleranceMINS"].ToString(), settingID, settingActualValue);
-                AddValueToList(tmpEarlyOutExceed, "00004", "", tmpData.Rows[0]["Work_ActEarlyToleranceMINS_Deduct"].ToString(), settingID, settingActualValue);
-                AddValueToList(tmpEarlyOutHour, "00004", "", tmpData.Rows[0]["Work_ActEarlyToleranceMINS_Hours"].ToString(), settingID, settingActualValue);
-                AddValueToList(tmpEarlyOutLeave, "00004", "", tmpData.Rows[0]["Work_ActEarlyToleranceMINS_Leave"].ToString(), settingID, settingActualValue);
+                AddChangedValue(tmpLateInGrace, "00002", "", tmpData.Rows[0]["Work_ActToleranceMINS"].ToString(), settingID, settingActualValue);
+                AddChangedValue(tmpLateInExceed, "00002", "", tmpData.Rows[0]["Work_ActToleranceMINS_Deduct"].ToString(), settingID, settingActualValue);
+                AddChangedValue(tmpLateInDeduct, "00002", "", tmpData.Rows[0]["Work_ActToleranceMINS_Hours"].ToString(), settingID, settingActualValue);
+                AddChangedValue(tmpLateInHour, "00002", "", tmpData.Rows[0]["Work_ActToleranceMINS_Leave"].ToString(), settingID, settingActualValue);
+                AddChangedValue(tmpEarlyOutDeduct, "00004", "", tmpData.Rows[0]["Work_ActEarlyToleranceMINS"].ToString(), settingID, settingActualValue);
+                AddChangedValue(tmpEarlyOutExceed, "00004", "", tmpData.Rows[0]["Work_ActEarlyToleranceMINS_Deduct"].ToString(), settingID, settingActualValue);
+                AddChangedValue(tmpEarlyOutHour, "00004", "", tmpData.Rows[0]["Work_ActEarlyToleranceMINS_Hours"].ToString(), settingID, settingActualValue);
+                AddChangedValue(tmpEarlyOutLeave, "00004", "", tmpData.Rows[0]["Work_ActEarlyToleranceMINS_Leave"].ToString(), settingID, settingActualValue);
 
                 // The database is called only when at least one entry was queued, so an empty list
                 // sends no update.
@@ -140,18 +140,18 @@ namespace Ingress.Attendance
                 // The rounding settings all share the "00004" group and are told apart by the
                 // third argument. Reordering these calls changes the order of the parallel lists
                 // passed to the update.
-                AddValueToList(tmpWork, "00004", "01", tmpData.Rows[0]["R_Work"].ToString(), settingID, settingActualValue);
-                AddValueToList(tmpOvertime, "00004", "02", tmpData.Rows[0]["R_Overtime"].ToString(), settingID, settingActualValue);
-                AddValueToList(tmpShort, "00004", "03", tmpData.Rows[0]["R_Short"].ToString(), settingID, settingActualValue);
-                AddValueToList(RoundTypeWork, "00004", "04", tmpData.Rows[0]["R_Work_Type"].ToString(), settingID, settingActualValue);
-                AddValueToList(RoundTypeOvertime, "00004", "05", tmpData.Rows[0]["R_Overtime_Type"].ToString(), settingID, settingActualValue);
-                AddValueToList(RoundTypeShort, "00004", "07", tmpData.Rows[0]["R_Short_Type"].ToString(), settingID, settingActualValue);
-                AddValueToList(RoundFirstFrom, "00004", "07", tmpData.Rows[0]["R_First_From"].ToString(), settingID, settingActualValue);
-                AddValueToList(RoundFirstTo, "00004", "08", tmpData.Rows[0]["R_First_To"].ToString(), settingID, settingActualValue);
-                AddValueToList(RoundLastFrom, "00004", "10", tmpData.Rows[0]["R_Last_From"].ToString(), settingID, settingActualValue);
-                AddValueToList(RoundLastTo, "00004", "11", tmpData.Rows[0]["R_Last_To"].ToString(), settingID, settingActualValue);
-                AddValueToList(RoundFirst, "00004", "09", tmpData.Rows[0]["R_First"].ToString(), settingID, settingActualValue);
-                AddValueToList(RoundLast, "00004", "12", tmpData.Rows[0]["R_Last"].ToString(), settingID, settingActualValue);
+                AddChangedValue(tmpWork, "00004", "01", tmpData.Rows[0]["R_Work"].ToString(), settingID, settingActualValue);
+                AddChangedValue(tmpOvertime, "00004", "02", tmpData.Rows[0]["R_Overtime"].ToString(), settingID, settingActualValue);
+                AddChangedValue(tmpShort, "00004", "03", tmpData.Rows[0]["R_Short"].ToString(), settingID, settingActualValue);
+                AddChangedValue(RoundTypeWork, "00004", "04", tmpData.Rows[0]["R_Work_Type"].ToString(), settingID, settingActualValue);
+                AddChangedValue(RoundTypeOvertime, "00004", "05", tmpData.Rows[0]["R_Overtime_Type"].ToString(), settingID, settingActualValue);
+                AddChangedValue(RoundTypeShort, "00004", "07", tmpData.Rows[0]["R_Short_Type"].ToString(), settingID, settingActualValue);
+                AddChangedValue(RoundFirstFrom, "00004", "07", tmpData.Rows[0]["R_First_From"].ToString(), settingID, settingActualValue);
+                AddChangedValue(RoundFirstTo, "00004", "08", tmpData.Rows[0]["R_First_To"].ToString(), settingID, settingActualValue);
+                AddChangedValue(RoundLastFrom, "00004", "10", tmpData.Rows[0]["R_Last_From"].ToString(), settingID, settingActualValue);
+                AddChangedValue(RoundLastTo, "00004", "11", tmpData.Rows[0]["R_Last_To"].ToString(), settingID, settingActualValue);
+                AddChangedValue(RoundFirst, "00004", "09", tmpData.Rows[0]["R_First"].ToString(), settingID, settingActualValue);
+                AddChangedValue(RoundLast, "00004", "12", tmpData.Rows[0]["R_Last"].ToString(), settingID, settingActualValue);
                 if (settingID.Count > 0)
                 {
                     // Same update call as the other sections, keyed by JK6HB47ypUv, so only the
@@ -212,13 +212,13 @@ namespace Ingress.Attendance
                 // The column name passed with each value is the one the new value is compared
                 // against. Pairing a value with the wrong column would compare against, and save
                 // over, the wrong stored setting.
-                AddValueToList(deductbreak, "00002", "01", tmpData.Rows[0]["F_Min_Deduct"].ToString(), settingID, settingActualValue);
-                AddValueToList(autobreak, "00002", "02", tmpData.Rows[0]["F_In_Auto_Add"].ToString(), settingID, settingActualValue);
-                AddValueToList(autodeductbreak, "00002", "03", tmpData.Rows[0]["F_Out_Auto_Min"].ToString(), settingID, settingActualValue);
-                AddValueToList(deduct, "00002", "04", tmpData.Rows[0]["F_Out_Min_Deduct"].ToString(), settingID, settingActualValue);
-                AddValueToList(includebreak, "00002", "05", tmpData.Rows[0]["F_Method"].ToString(), settingID, settingActualValue);
-                AddValueToList(NoOfHours, "00002", "06", tmpData.Rows[0]["F_No_Of_Hours"].ToString(), settingID, settingActualValue);
-                AddValueToList(OvertimeExceed, "00002", "07", tmpData.Rows[0]["F_Overtime_Exceed"].ToString(), settingID, settingActualValue);
+                AddChangedValue(deductbreak, "00002", "01", tmpData.Rows[0]["F_Min_Deduct"].ToString(), settingID, settingActualValue);
+                AddChangedValue(autobreak, "00002", "02", tmpData.Rows[0]["F_In_Auto_Add"].ToString(), settingID, settingActualValue);
+                AddChangedValue(autodeductbreak, "00002", "03", tmpData.Rows[0]["F_Out_Auto_Min"].ToString(), settingID, settingActualValue);
+                AddChangedValue(deduct, "00002", "04", tmpData.Rows[0]["F_Out_Min_Deduct"].ToString(), settingID, settingActualValue);
+                AddChangedValue(includebreak, "00002", "05", tmpData.Rows[0]["F_Method"].ToString(), settingID, settingActualValue);
+                AddChangedValue(NoOfHours, "00002", "06", tmpData.Rows[0]["F_No_Of_Hours"].ToString(), settingID, settingActualValue);
+                AddChangedValue(OvertimeExceed, "00002", "07", tmpData.Rows[0]["F_Overtime_Exceed"].ToString(), settingID, settingActualValue);
                 if (settingID.Count > 0)
                 {
                     clsSQL.Schedule_Settings_UpdateMultiRecord(JK6HB47ypUv.ToString(), settingID, settingActualValue);

@@ -59,12 +59,12 @@ namespace Ingress.Attendance
                         xmlStr = string.Empty;
                         // Each check returns text only for a changed value. The six results are
                         // joined, and the row is written when any one of them is non-empty.
-                        xmlStr += checkUpdateXmlDataSet(strIn, "In", "GraceIn", dtData.Rows[i]["GraceIn"].ToString());
-                        xmlStr += checkUpdateXmlDataSet(strBreak, "Break", "GraceBreak", dtData.Rows[i]["GraceBreak"].ToString());
-                        xmlStr += checkUpdateXmlDataSet(strResume, "Resume", "GraceResume", dtData.Rows[i]["GraceResume"].ToString());
-                        xmlStr += checkUpdateXmlDataSet(strOut, "Out", "GraceOut", dtData.Rows[i]["GraceOut"].ToString());
-                        xmlStr += checkUpdateXmlDataSet(strOT, "OT", "GraceOT", dtData.Rows[i]["GraceOT"].ToString());
-                        xmlStr += checkUpdateXmlDataSet(strOTDone, "OTDone", "GraceOTDone", dtData.Rows[i]["GraceOTDone"].ToString());
+                        xmlStr += CheckValueAndAddToList(strIn, "In", "GraceIn", dtData.Rows[i]["GraceIn"].ToString());
+                        xmlStr += CheckValueAndAddToList(strBreak, "Break", "GraceBreak", dtData.Rows[i]["GraceBreak"].ToString());
+                        xmlStr += CheckValueAndAddToList(strResume, "Resume", "GraceResume", dtData.Rows[i]["GraceResume"].ToString());
+                        xmlStr += CheckValueAndAddToList(strOut, "Out", "GraceOut", dtData.Rows[i]["GraceOut"].ToString());
+                        xmlStr += CheckValueAndAddToList(strOT, "OT", "GraceOT", dtData.Rows[i]["GraceOT"].ToString());
+                        xmlStr += CheckValueAndAddToList(strOTDone, "OTDone", "GraceOTDone", dtData.Rows[i]["GraceOTDone"].ToString());
                         //Update If Any
                         if (xmlStr != string.Empty)
                         {
@@ -116,39 +116,39 @@ namespace Ingress.Attendance
                 System.Collections.Generic.List<string> xmlCol = new System.Collections.Generic.List<string>();
                 System.Collections.Generic.List<string> xmlData = new System.Collections.Generic.List<string>();
                 //Check round values
-                fnUpdateContentSettingDetail(roundIn, "InRoundValue", "InRoundValue", dtSetting.Rows[0]["InRoundValue"].ToString(), xmlCol, xmlData);
-                fnUpdateContentSettingDetail(roundBreak, "BreakRoundValue", "BreakRoundValue", dtSetting.Rows[0]["BreakRoundValue"].ToString(), xmlCol, xmlData);
-                fnUpdateContentSettingDetail(roundResume, "ResumeRoundValue", "ResumeRoundValue", dtSetting.Rows[0]["ResumeRoundValue"].ToString(), xmlCol, xmlData);
-                fnUpdateContentSettingDetail(roundOut, "OutRoundValue", "OutRoundValue", dtSetting.Rows[0]["OutRoundValue"].ToString(), xmlCol, xmlData);
-                fnUpdateContentSettingDetail(roundOT, "OTRoundValue", "OTRoundValue", dtSetting.Rows[0]["OTRoundValue"].ToString(), xmlCol, xmlData);
-                fnUpdateContentSettingDetail(roundOTDone, "OTDoneRoundValue", "OTDoneRoundValue", dtSetting.Rows[0]["OTDoneRoundValue"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(roundIn, "InRoundValue", "InRoundValue", dtSetting.Rows[0]["InRoundValue"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(roundBreak, "BreakRoundValue", "BreakRoundValue", dtSetting.Rows[0]["BreakRoundValue"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(roundResume, "ResumeRoundValue", "ResumeRoundValue", dtSetting.Rows[0]["ResumeRoundValue"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(roundOut, "OutRoundValue", "OutRoundValue", dtSetting.Rows[0]["OutRoundValue"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(roundOT, "OTRoundValue", "OTRoundValue", dtSetting.Rows[0]["OTRoundValue"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(roundOTDone, "OTDoneRoundValue", "OTDoneRoundValue", dtSetting.Rows[0]["OTDoneRoundValue"].ToString(), xmlCol, xmlData);
                 //Check round by
-                fnUpdateContentSettingDetail(roundInTag, "InRoundBy", "InRoundBy", dtSetting.Rows[0]["InRoundBy"].ToString(), xmlCol, xmlData);
-                fnUpdateContentSettingDetail(roundBreakTag, "BreakRoundBy", "BreakRoundBy", dtSetting.Rows[0]["BreakRoundBy"].ToString(), xmlCol, xmlData);
-                fnUpdateContentSettingDetail(roundResumeTag, "ResumeRoundBy", "ResumeRoundBy", dtSetting.Rows[0]["ResumeRoundBy"].ToString(), xmlCol, xmlData);
-                fnUpdateContentSettingDetail(roundOutTag, "OutRoundBy", "OutRoundBy", dtSetting.Rows[0]["OutRoundBy"].ToString(), xmlCol, xmlData);
-                fnUpdateContentSettingDetail(roundOTTag, "OTRoundBy", "OTRoundBy", dtSetting.Rows[0]["OTRoundBy"].ToString(), xmlCol, xmlData);
-                fnUpdateContentSettingDetail(roundOTDoneTag, "OTDoneRoundBy", "OTDoneRoundBy", dtSetting.Rows[0]["OTDoneRoundBy"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(roundInTag, "InRoundBy", "InRoundBy", dtSetting.Rows[0]["InRoundBy"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(roundBreakTag, "BreakRoundBy", "BreakRoundBy", dtSetting.Rows[0]["BreakRoundBy"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(roundResumeTag, "ResumeRoundBy", "ResumeRoundBy", dtSetting.Rows[0]["ResumeRoundBy"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(roundOutTag, "OutRoundBy", "OutRoundBy", dtSetting.Rows[0]["OutRoundBy"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(roundOTTag, "OTRoundBy", "OTRoundBy", dtSetting.Rows[0]["OTRoundBy"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(roundOTDoneTag, "OTDoneRoundBy", "OTDoneRoundBy", dtSetting.Rows[0]["OTDoneRoundBy"].ToString(), xmlCol, xmlData);
                 //Check in grace
-                fnUpdateContentSettingDetail(graceInDiff, "GraceIn", "GraceIn", dtSetting.Rows[0]["GraceIn"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(graceInDiff, "GraceIn", "GraceIn", dtSetting.Rows[0]["GraceIn"].ToString(), xmlCol, xmlData);
                 //Check break grace
-                fnUpdateContentSettingDetail(graceBreakDiff, "GraceBreak", "GraceBreak", dtSetting.Rows[0]["GraceBreak"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(graceBreakDiff, "GraceBreak", "GraceBreak", dtSetting.Rows[0]["GraceBreak"].ToString(), xmlCol, xmlData);
                 //Check resume grace
-                fnUpdateContentSettingDetail(graceResumeDiff, "GraceResume", "GraceResume", dtSetting.Rows[0]["GraceResume"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(graceResumeDiff, "GraceResume", "GraceResume", dtSetting.Rows[0]["GraceResume"].ToString(), xmlCol, xmlData);
                 //Check out grace
-                fnUpdateContentSettingDetail(graceOutDiff, "GraceOut", "GraceOut", dtSetting.Rows[0]["GraceOut"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(graceOutDiff, "GraceOut", "GraceOut", dtSetting.Rows[0]["GraceOut"].ToString(), xmlCol, xmlData);
                 //Check OT grace
-                fnUpdateContentSettingDetail(graceOTDiff, "GraceOT", "GraceOT", dtSetting.Rows[0]["GraceOT"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(graceOTDiff, "GraceOT", "GraceOT", dtSetting.Rows[0]["GraceOT"].ToString(), xmlCol, xmlData);
                 //Check OT Done grace
-                fnUpdateContentSettingDetail(graceOTDoneDiff, "GraceOTDone", "GraceOTDone", dtSetting.Rows[0]["GraceOTDone"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(graceOTDoneDiff, "GraceOTDone", "GraceOTDone", dtSetting.Rows[0]["GraceOTDone"].ToString(), xmlCol, xmlData);
                 //Check FlexiBreak
-                fnUpdateContentSettingDetail(flexiBreak, "FlexiBreak", "FlexiBreak", dtSetting.Rows[0]["FlexiBreak"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(flexiBreak, "FlexiBreak", "FlexiBreak", dtSetting.Rows[0]["FlexiBreak"].ToString(), xmlCol, xmlData);
                 //Check FlexiOTBreak
-                fnUpdateContentSettingDetail(flexiOTBreak, "FlexiOTBreak", "FlexiOTBreak", dtSetting.Rows[0]["FlexiOTBreak"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(flexiOTBreak, "FlexiOTBreak", "FlexiOTBreak", dtSetting.Rows[0]["FlexiOTBreak"].ToString(), xmlCol, xmlData);
                 //Exclude breaktime from total time work
-                fnUpdateContentSettingDetail(excludeBreak, "ExcludeBreak", "ExcludeBreak", dtSetting.Rows[0]["ExcludeBreak"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(excludeBreak, "ExcludeBreak", "ExcludeBreak", dtSetting.Rows[0]["ExcludeBreak"].ToString(), xmlCol, xmlData);
                 //Exclude OT breaktime from total time work
-                fnUpdateContentSettingDetail(excludeOTBreak, "ExcludeOTBreak", "ExcludeOTBreak", dtSetting.Rows[0]["ExcludeOTBreak"].ToString(), xmlCol, xmlData);
+                CheckValueAndAddToList(excludeOTBreak, "ExcludeOTBreak", "ExcludeOTBreak", dtSetting.Rows[0]["ExcludeOTBreak"].ToString(), xmlCol, xmlData);
                 //Update Setting details
                 if (xmlCol.Count > 0)
                 {

@@ -39,14 +39,14 @@ namespace Ingress.Attendance
 
                 // The schedule type is passed with "1" where every other field passes "0", and its
                 // stored value is compared against OVERTIMEAFTER.
-                FormatControlValues(ScheduleType, "-", "1", dtParams.Rows[0]["OVERTIMEAFTER"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(ScheduleType, "-", "1", dtParams.Rows[0]["OVERTIMEAFTER"].ToString(), lstParamNames, lstParamVAlues);
 
                 // Only one of these two branches runs for each save, picked by comparing the
                 // schedule type string, so exactly one extra setting is checked per save.
                 if (ScheduleType == StringTable.Get(1540096))
-                    FormatControlValues(StringTable.Get(1540102), StringTable.Get(1540108), StringTable.Get(1540134), dtParams.Rows[0][StringTable.Get(1540158)].ToString(), lstParamNames, lstParamVAlues);
+                    CheckValueAndAddToList(StringTable.Get(1540102), StringTable.Get(1540108), StringTable.Get(1540134), dtParams.Rows[0][StringTable.Get(1540158)].ToString(), lstParamNames, lstParamVAlues);
                 else
-                    FormatControlValues(StringTable.Get(1540184), StringTable.Get(1540190), StringTable.Get(1540216), dtParams.Rows[0][StringTable.Get(1540240)].ToString(), lstParamNames, lstParamVAlues);
+                    CheckValueAndAddToList(StringTable.Get(1540184), StringTable.Get(1540190), StringTable.Get(1540216), dtParams.Rows[0][StringTable.Get(1540240)].ToString(), lstParamNames, lstParamVAlues);
 
                 /* Section 1 */
 
@@ -66,14 +66,14 @@ namespace Ingress.Attendance
                 // Each call pairs the new value with its stored column in dtParams row 0. Only row
                 // 0 is read, so dtParams must hold at least one row or Rows[0] throws before
                 // anything is saved.
-                FormatControlValues(str_LateIn_AddToDeduction, "-", "0", dtParams.Rows[0]["LATEINDEDUCT"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_LateIn_AddToExceed, "-", "0", dtParams.Rows[0]["LATEINEXCEED"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_LateIn_DeductionThreshold, "-", "0", dtParams.Rows[0]["LATEINTHRESHOLD"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_LateIn_HowToRound, "-", "0", dtParams.Rows[0]["LATEINROUND"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_EarlyOut_AddToDeduction, "-", "0", dtParams.Rows[0]["EARLYOUTDEDUCT"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_EarlyOut_AddToExceed, "-", "0", dtParams.Rows[0]["EARLYOUTEXCEED"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_EarlyOut_DeductionThreshold, "-", "0", dtParams.Rows[0]["EARLYOUTTHRESHOLD"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_EarlyOut_HowToRound, "-", "0", dtParams.Rows[0]["EARLYOUTROUND"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_LateIn_AddToDeduction, "-", "0", dtParams.Rows[0]["LATEINDEDUCT"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_LateIn_AddToExceed, "-", "0", dtParams.Rows[0]["LATEINEXCEED"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_LateIn_DeductionThreshold, "-", "0", dtParams.Rows[0]["LATEINTHRESHOLD"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_LateIn_HowToRound, "-", "0", dtParams.Rows[0]["LATEINROUND"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_EarlyOut_AddToDeduction, "-", "0", dtParams.Rows[0]["EARLYOUTDEDUCT"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_EarlyOut_AddToExceed, "-", "0", dtParams.Rows[0]["EARLYOUTEXCEED"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_EarlyOut_DeductionThreshold, "-", "0", dtParams.Rows[0]["EARLYOUTTHRESHOLD"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_EarlyOut_HowToRound, "-", "0", dtParams.Rows[0]["EARLYOUTROUND"].ToString(), lstParamNames, lstParamVAlues);
 
                 // Nothing is sent to the database when no parameter name was added, so a section
                 // with no edits makes no update call.
@@ -140,23 +140,23 @@ namespace Ingress.Attendance
                 List<string> lstParamNames = new List<string>();
                 List<string> lstParamVAlues = new List<string>();
 
-                FormatControlValues(str_RoundWork, "-", "0", dtParams.Rows[0]["WORKINGROUND"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_RoundOvertime, "-", "0", dtParams.Rows[0]["OVERTIMEROUND"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_RoundShort, "-", "0", dtParams.Rows[0]["SHORTROUND"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_RoundWork, "-", "0", dtParams.Rows[0]["WORKINGROUND"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_RoundOvertime, "-", "0", dtParams.Rows[0]["OVERTIMEROUND"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_RoundShort, "-", "0", dtParams.Rows[0]["SHORTROUND"].ToString(), lstParamNames, lstParamVAlues);
 
-                FormatControlValues(str_RoundWorkHowTo, "-", "0", dtParams.Rows[0]["WORK_HOWTO"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_RoundOvertimeHowTo, "-", "0", dtParams.Rows[0]["OVERTIME_HOWTO"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_RoundShortHowTo, "-", "0", dtParams.Rows[0]["SHORT_HOWTO"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_RoundWorkHowTo, "-", "0", dtParams.Rows[0]["WORK_HOWTO"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_RoundOvertimeHowTo, "-", "0", dtParams.Rows[0]["OVERTIME_HOWTO"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_RoundShortHowTo, "-", "0", dtParams.Rows[0]["SHORT_HOWTO"].ToString(), lstParamNames, lstParamVAlues);
 
                 // The first window's from, to and rule values are stored as three separate
                 // settings, and each one is compared on its own.
-                FormatControlValues(str_RoundFrom1, "-", "0", dtParams.Rows[0]["ROUNDFROM1"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_RoundTo1, "-", "0", dtParams.Rows[0]["ROUNDTO1"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_RoundRule1, "-", "0", dtParams.Rows[0]["ROUNDRULE1"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_RoundFrom1, "-", "0", dtParams.Rows[0]["ROUNDFROM1"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_RoundTo1, "-", "0", dtParams.Rows[0]["ROUNDTO1"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_RoundRule1, "-", "0", dtParams.Rows[0]["ROUNDRULE1"].ToString(), lstParamNames, lstParamVAlues);
 
-                FormatControlValues(str_RoundFrom2, "-", "0", dtParams.Rows[0]["ROUNDFROM2"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_RoundTo2, "-", "0", dtParams.Rows[0]["ROUNDTO2"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_RoundRule2, "-", "0", dtParams.Rows[0]["ROUNDRULE2"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_RoundFrom2, "-", "0", dtParams.Rows[0]["ROUNDFROM2"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_RoundTo2, "-", "0", dtParams.Rows[0]["ROUNDTO2"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_RoundRule2, "-", "0", dtParams.Rows[0]["ROUNDRULE2"].ToString(), lstParamNames, lstParamVAlues);
 
                 if (lstParamNames.Count > 0)
                 {
@@ -216,13 +216,13 @@ namespace Ingress.Attendance
 
                 // Each of these rows needs its matching column in dtParams. A missing column
                 // throws, and the whole section is logged and skipped.
-                FormatControlValues(str_DeductLuch, "-", "0", dtParams.Rows[0]["DEDUCTLUNCH"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_AutoAdd, "-", "0", dtParams.Rows[0]["AUTOADDBREAK"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_Deduct, "-", "0", dtParams.Rows[0]["DEDUCTAUTO"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_DeductAfter, "-", "0", dtParams.Rows[0]["DEDUCTBREAK"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_IncludeBreak, "-", "0", dtParams.Rows[0]["INCLUDEBREAK"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_BreakHour, "-", "0", dtParams.Rows[0]["BREAKHOUR"].ToString(), lstParamNames, lstParamVAlues);
-                FormatControlValues(str_OvertimeBHourExceed, "-", "0", dtParams.Rows[0]["OVERTIMEBHOUREXCEED"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_DeductLuch, "-", "0", dtParams.Rows[0]["DEDUCTLUNCH"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_AutoAdd, "-", "0", dtParams.Rows[0]["AUTOADDBREAK"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_Deduct, "-", "0", dtParams.Rows[0]["DEDUCTAUTO"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_DeductAfter, "-", "0", dtParams.Rows[0]["DEDUCTBREAK"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_IncludeBreak, "-", "0", dtParams.Rows[0]["INCLUDEBREAK"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_BreakHour, "-", "0", dtParams.Rows[0]["BREAKHOUR"].ToString(), lstParamNames, lstParamVAlues);
+                CheckValueAndAddToList(str_OvertimeBHourExceed, "-", "0", dtParams.Rows[0]["OVERTIMEBHOUREXCEED"].ToString(), lstParamNames, lstParamVAlues);
 
                 if (lstParamNames.Count > 0)
                 {

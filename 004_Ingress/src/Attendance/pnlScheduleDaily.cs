@@ -56,12 +56,12 @@ namespace Ingress.Attendance
                         strIO = string.Empty;
                         // The results for all six punches are joined into one string. It stays
                         // empty only when every GetCorrectValue call returns empty.
-                        strIO += GetCorrectValue(strWorking, "strWorking_IO", "strWorkingDevice_IO", dtAttLogData.Rows[i]["strIO"].ToString());
-                        strIO += GetCorrectValue(strBreak, "strBreak_IO", "strBreakDevice_IO", dtAttLogData.Rows[i]["strIO"].ToString());
-                        strIO += GetCorrectValue(strResume, "strResume_IO", "strResumeDevice_IO", dtAttLogData.Rows[i]["strIO"].ToString());
-                        strIO += GetCorrectValue(strOut, "strOut_IO", "strOutDevice_IO", dtAttLogData.Rows[i]["strIO"].ToString());
-                        strIO += GetCorrectValue(strOT, "strOT_IO", "strOTDevice_IO", dtAttLogData.Rows[i]["strIO"].ToString());
-                        strIO += GetCorrectValue(strDone, "strDone_IO", "strDoneDevice_IO", dtAttLogData.Rows[i]["strIO"].ToString());
+                        strIO += CheckValueAndAddToList(strWorking, "strWorking_IO", "strWorkingDevice_IO", dtAttLogData.Rows[i]["strIO"].ToString());
+                        strIO += CheckValueAndAddToList(strBreak, "strBreak_IO", "strBreakDevice_IO", dtAttLogData.Rows[i]["strIO"].ToString());
+                        strIO += CheckValueAndAddToList(strResume, "strResume_IO", "strResumeDevice_IO", dtAttLogData.Rows[i]["strIO"].ToString());
+                        strIO += CheckValueAndAddToList(strOut, "strOut_IO", "strOutDevice_IO", dtAttLogData.Rows[i]["strIO"].ToString());
+                        strIO += CheckValueAndAddToList(strOT, "strOT_IO", "strOTDevice_IO", dtAttLogData.Rows[i]["strIO"].ToString());
+                        strIO += CheckValueAndAddToList(strDone, "strDone_IO", "strDoneDevice_IO", dtAttLogData.Rows[i]["strIO"].ToString());
 
                         // The row is written only when at least one punch produced a value. When
                         // it is written, all six times go together.
@@ -154,26 +154,26 @@ namespace Ingress.Attendance
                 List<string> lstVal = new List<string>();
                 // Every setting is read from the first row of dtSetting, so dtSetting must have at
                 // least one row.
-                CheckUpdateValue(strRotational, "Schedule_Rotational", "1", dtSetting.Rows[0]["Schedule_Rotational"].ToString(), lst, lstVal);
-                CheckUpdateValue(strRotational_IO, "Schedule_Rotational_IO", "1", dtSetting.Rows[0]["Schedule_Rotational_IO"].ToString(), lst, lstVal);
-                CheckUpdateValue(strRotational_IO_1, "Schedule_Rotational_IO_1", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_1"].ToString(), lst, lstVal);
-                CheckUpdateValue(strRotational_IO_2, "Schedule_Rotational_IO_2", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_2"].ToString(), lst, lstVal);
-                CheckUpdateValue(strRotational_IO_3, "Schedule_Rotational_IO_3", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_3"].ToString(), lst, lstVal);
-                CheckUpdateValue(strRotational_IO_4, "Schedule_Rotational_IO_4", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_4"].ToString(), lst, lstVal);
-                CheckUpdateValue(strRotational_IO_5, "Schedule_Rotational_IO_5", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_5"].ToString(), lst, lstVal);
-                CheckUpdateValue(strRotational_IO_6, "Schedule_Rotational_IO_6", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_6"].ToString(), lst, lstVal);
-                CheckUpdateValue(strRotational_IO_7, "Schedule_Rotational_IO_7", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_7"].ToString(), lst, lstVal);
-                CheckUpdateValue(strRotational_IO_8, "Schedule_Rotational_IO_8", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_8"].ToString(), lst, lstVal);
-                CheckUpdateValue(strRotational_IO_9, "Schedule_Rotational_IO_9", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_9"].ToString(), lst, lstVal);
-                CheckUpdateValue(strRotational_IO_10, "Schedule_Rotational_IO_10", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_10"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotational, "Schedule_Rotational", "1", dtSetting.Rows[0]["Schedule_Rotational"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotational_IO, "Schedule_Rotational_IO", "1", dtSetting.Rows[0]["Schedule_Rotational_IO"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotational_IO_1, "Schedule_Rotational_IO_1", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_1"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotational_IO_2, "Schedule_Rotational_IO_2", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_2"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotational_IO_3, "Schedule_Rotational_IO_3", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_3"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotational_IO_4, "Schedule_Rotational_IO_4", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_4"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotational_IO_5, "Schedule_Rotational_IO_5", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_5"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotational_IO_6, "Schedule_Rotational_IO_6", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_6"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotational_IO_7, "Schedule_Rotational_IO_7", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_7"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotational_IO_8, "Schedule_Rotational_IO_8", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_8"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotational_IO_9, "Schedule_Rotational_IO_9", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_9"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotational_IO_10, "Schedule_Rotational_IO_10", "1", dtSetting.Rows[0]["Schedule_Rotational_IO_10"].ToString(), lst, lstVal);
 
-                CheckUpdateValue(strRotationalDevice, "Schedule_RotationalDevice", "", dtSetting.Rows[0]["Schedule_RotationalDevice"].ToString(), lst, lstVal);
-                CheckUpdateValue(strRotationalDevice_1, "Schedule_RotationalDevice_1", "", dtSetting.Rows[0]["Schedule_RotationalDevice_1"].ToString(), lst, lstVal);
-                CheckUpdateValue(strRotationalDevice_2, "Schedule_RotationalDevice_2", "", dtSetting.Rows[0]["Schedule_RotationalDevice_2"].ToString(), lst, lstVal);
-                CheckUpdateValue(strRotationalDevice_3, "Schedule_RotationalDevice_3", "", dtSetting.Rows[0]["Schedule_RotationalDevice_3"].ToString(), lst, lstVal);
-                CheckUpdateValue(strRotationalDevice_4, "Schedule_RotationalDevice_4", "", dtSetting.Rows[0]["Schedule_RotationalDevice_4"].ToString(), lst, lstVal);
-                CheckUpdateValue(strRotationalDevice_5, "Schedule_RotationalDevice_5", "", dtSetting.Rows[0]["Schedule_RotationalDevice_5"].ToString(), lst, lstVal);
-                CheckUpdateValue(strRotationalMin, "Schedule_RotationalQualifyMin", "0", dtSetting.Rows[0]["Schedule_RotationalQualifyMin"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotationalDevice, "Schedule_RotationalDevice", "", dtSetting.Rows[0]["Schedule_RotationalDevice"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotationalDevice_1, "Schedule_RotationalDevice_1", "", dtSetting.Rows[0]["Schedule_RotationalDevice_1"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotationalDevice_2, "Schedule_RotationalDevice_2", "", dtSetting.Rows[0]["Schedule_RotationalDevice_2"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotationalDevice_3, "Schedule_RotationalDevice_3", "", dtSetting.Rows[0]["Schedule_RotationalDevice_3"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotationalDevice_4, "Schedule_RotationalDevice_4", "", dtSetting.Rows[0]["Schedule_RotationalDevice_4"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotationalDevice_5, "Schedule_RotationalDevice_5", "", dtSetting.Rows[0]["Schedule_RotationalDevice_5"].ToString(), lst, lstVal);
+                CheckValueAndAddToList(strRotationalMin, "Schedule_RotationalQualifyMin", "0", dtSetting.Rows[0]["Schedule_RotationalQualifyMin"].ToString(), lst, lstVal);
 
                 // The settings table is written only when CheckUpdateValue queued at least one
                 // setting.

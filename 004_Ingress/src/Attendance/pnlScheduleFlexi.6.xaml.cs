@@ -56,13 +56,13 @@ namespace Ingress.Attendance
                         // Each helper returns a non-empty string only when the grid value differs
                         // from the stored one, so strDevice acts as a changed-flag for the row
                         // rather than holding device data.
-                        strDevice = UpdateCheckSchedDetails(wdayname, wdt.Rows[iCount]["Weekday"].ToString());
-                        strDevice += UpdateCheckSchedTime(d1, "Tin1", "TB_T_In1", wdt.Rows[iCount]["TB_T_In1"].ToString());
-                        strDevice += UpdateCheckSchedTime(d2, "Tout1", "TB_T_Out1", wdt.Rows[iCount]["TB_T_Out1"].ToString());
-                        strDevice += UpdateCheckSchedTime(d3, "Tin2", "TB_T_In2", wdt.Rows[iCount]["TB_T_In2"].ToString());
-                        strDevice += UpdateCheckSchedTime(d4, "Tout2", "TB_T_Out2", wdt.Rows[iCount]["TB_T_Out2"].ToString());
-                        strDevice += UpdateCheckSchedTime(d5, "Tin3", "TB_T_In3", wdt.Rows[iCount]["TB_T_In3"].ToString());
-                        strDevice += UpdateCheckSchedTime(d6, "Tout3", "TB_T_Out3", wdt.Rows[iCount]["TB_T_Out3"].ToString());
+                        strDevice = CheckControl(wdayname, wdt.Rows[iCount]["Weekday"].ToString());
+                        strDevice += CheckControl(d1, "Tin1", "TB_T_In1", wdt.Rows[iCount]["TB_T_In1"].ToString());
+                        strDevice += CheckControl(d2, "Tout1", "TB_T_Out1", wdt.Rows[iCount]["TB_T_Out1"].ToString());
+                        strDevice += CheckControl(d3, "Tin2", "TB_T_In2", wdt.Rows[iCount]["TB_T_In2"].ToString());
+                        strDevice += CheckControl(d4, "Tout2", "TB_T_Out2", wdt.Rows[iCount]["TB_T_Out2"].ToString());
+                        strDevice += CheckControl(d5, "Tin3", "TB_T_In3", wdt.Rows[iCount]["TB_T_In3"].ToString());
+                        strDevice += CheckControl(d6, "Tout3", "TB_T_Out3", wdt.Rows[iCount]["TB_T_Out3"].ToString());
 
                         // A weekday is written only when at least one of its fields changed;
                         // unchanged days cause no database call.
@@ -173,30 +173,30 @@ namespace Ingress.Attendance
 
                 // All settings use the ID of the first row of dt, so dt must hold at least one row
                 // or this throws and nothing further is saved.
-                AssignUpdateValue(rnd_tin, "tb_round_tin", "Tb_Round_TIn", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
-                AssignUpdateValue(rnd_brkO, "tb_round_tbreakout", "Tb_Round_TBreakOut", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
-                AssignUpdateValue(rnd_res, "tb_round_tresume", "Tb_Round_TResume", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
-                AssignUpdateValue(rnd_out, "tb_round_tout", "Tb_Round_TOut", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
-                AssignUpdateValue(rnd_ot, "tb_round_tot", "Tb_Round_TOT", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
-                AssignUpdateValue(rnd_done, "tb_round_tdone", "Tb_Round_TDone", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(rnd_tin, "tb_round_tin", "Tb_Round_TIn", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(rnd_brkO, "tb_round_tbreakout", "Tb_Round_TBreakOut", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(rnd_res, "tb_round_tresume", "Tb_Round_TResume", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(rnd_out, "tb_round_tout", "Tb_Round_TOut", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(rnd_ot, "tb_round_tot", "Tb_Round_TOT", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(rnd_done, "tb_round_tdone", "Tb_Round_TDone", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
 
-                AssignUpdateValue(r_tin, "tb_r_tin", "TB_R_TIn", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
-                AssignUpdateValue(r_brkO, "tb_r_tbreakout", "TB_R_TBreakOut", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
-                AssignUpdateValue(r_res, "tb_r_tresume", "TB_R_TResume", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
-                AssignUpdateValue(r_out, "tb_r_tout", "TB_R_TOut", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
-                AssignUpdateValue(r_ot, "tb_r_tot", "TB_R_TOT", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
-                AssignUpdateValue(r_done, "tb_r_done", "TB_R_Done", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(r_tin, "tb_r_tin", "TB_R_TIn", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(r_brkO, "tb_r_tbreakout", "TB_R_TBreakOut", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(r_res, "tb_r_tresume", "TB_R_TResume", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(r_out, "tb_r_tout", "TB_R_TOut", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(r_ot, "tb_r_tot", "TB_R_TOT", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(r_done, "tb_r_done", "TB_R_Done", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
                 // Device fields pass an empty third argument, unlike the other settings that pass
                 // a column name of dt.
-                AssignUpdateValue(dev_tin, "dev_tin", "", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
-                AssignUpdateValue(dev_brkO, "dev_tbreakout", "", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
-                AssignUpdateValue(dev_res, "dev_tresume", "", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
-                AssignUpdateValue(dev_out, "dev_tout", "", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
-                AssignUpdateValue(dev_ot, "dev_tot", "", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
-                AssignUpdateValue(dev_done, "dev_tdone", "", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
-                AssignUpdateValue(flexi_brk, "flexi_break", "FlexiBreak", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
-                AssignUpdateValue(flexi_otbrk, "flexi_otbreak", "FlexiOTBreak", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
-                AssignUpdateValue(isRound ? "1" : "0", "is_round", "Is_Round", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(dev_tin, "dev_tin", "", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(dev_brkO, "dev_tbreakout", "", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(dev_res, "dev_tresume", "", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(dev_out, "dev_tout", "", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(dev_ot, "dev_tot", "", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(dev_done, "dev_tdone", "", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(flexi_brk, "flexi_break", "FlexiBreak", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(flexi_otbrk, "flexi_otbreak", "FlexiOTBreak", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
+                CheckControl(isRound ? "1" : "0", "is_round", "Is_Round", dt.Rows[0]["ID"].ToString(), fields_sett, values_sett);
 
                 // Only settings that AssignUpdateValue added are sent, in one call; with no
                 // changes the database is not touched.

@@ -75,14 +75,14 @@ namespace Ingress.Attendance
                 // value already stored in the first row of ScheduleSettings, and that call adds to
                 // Fields and Values. Fields and Values are passed as a pair, so an entry at one
                 // index in Fields goes with the entry at the same index in Values.
-                n2rHkFCvGic(l_s_FILO, clsDBConstants.Fld_Schedule_Settings_FILO, clsSecurityConstants.Bool_Yes, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_FILO].ToString(), Fields, Values);
-                n2rHkFCvGic(l_s_PairType, clsDBConstants.Fld_Schedule_Settings_WPID, clsSecurityConstants.Bool_Yes, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_WPID].ToString(), Fields, Values);
-                n2rHkFCvGic(l_s_InOut, clsDBConstants.Fld_Schedule_Settings_InOut, clsSecurityConstants.Bool_Yes, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_InOut].ToString(), Fields, Values);
-                n2rHkFCvGic(l_s_WorkCode, clsDBConstants.Fld_Schedule_Settings_WorkCode, clsSecurityConstants.Bool_Yes, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_WorkCode].ToString(), Fields, Values);
-                n2rHkFCvGic(l_s_MaxWorkHours, clsDBConstants.Fld_Schedule_Settings_Max_Work_Hours, clsSecurityConstants.Zero_Hours, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Max_Work_Hours].ToString(), Fields, Values);
-                n2rHkFCvGic(l_s_SeparationHours, clsDBConstants.Fld_Schedule_Settings_Separation_Hours, clsSecurityConstants.Zero_Hours, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Separation_Hours].ToString(), Fields, Values);
-                n2rHkFCvGic(l_s_LastOut, clsDBConstants.Fld_Schedule_Settings_LastOut, clsLocalizationConstants.DateTime_DefaultLastOut, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_LastOut].ToString(), Fields, Values);
-                n2rHkFCvGic(l_s_DoublePunch, clsDBConstants.Fld_Schedule_Settings_Double, clsSecurityConstants.Zero_Hours, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Double].ToString(), Fields, Values);
+                CheckControl(l_s_FILO, clsDBConstants.Fld_Schedule_Settings_FILO, clsSecurityConstants.Bool_Yes, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_FILO].ToString(), Fields, Values);
+                CheckControl(l_s_PairType, clsDBConstants.Fld_Schedule_Settings_WPID, clsSecurityConstants.Bool_Yes, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_WPID].ToString(), Fields, Values);
+                CheckControl(l_s_InOut, clsDBConstants.Fld_Schedule_Settings_InOut, clsSecurityConstants.Bool_Yes, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_InOut].ToString(), Fields, Values);
+                CheckControl(l_s_WorkCode, clsDBConstants.Fld_Schedule_Settings_WorkCode, clsSecurityConstants.Bool_Yes, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_WorkCode].ToString(), Fields, Values);
+                CheckControl(l_s_MaxWorkHours, clsDBConstants.Fld_Schedule_Settings_Max_Work_Hours, clsSecurityConstants.Zero_Hours, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Max_Work_Hours].ToString(), Fields, Values);
+                CheckControl(l_s_SeparationHours, clsDBConstants.Fld_Schedule_Settings_Separation_Hours, clsSecurityConstants.Zero_Hours, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Separation_Hours].ToString(), Fields, Values);
+                CheckControl(l_s_LastOut, clsDBConstants.Fld_Schedule_Settings_LastOut, clsLocalizationConstants.DateTime_DefaultLastOut, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_LastOut].ToString(), Fields, Values);
+                CheckControl(l_s_DoublePunch, clsDBConstants.Fld_Schedule_Settings_Double, clsSecurityConstants.Zero_Hours, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Double].ToString(), Fields, Values);
 
                 // When no field was added, no update is sent, so saving an unchanged form does
                 // nothing to the database.
@@ -134,22 +134,22 @@ namespace Ingress.Attendance
                 List<String> Fields = new List<String>();
                 List<String> Values = new List<String>();
 
-                n2rHkFCvGic(l_s_RoundWork, clsDBConstants.Fld_Schedule_Settings_Round_Work, clsSecurityConstants.Zero_Hours, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Round_Work].ToString(), Fields, Values);
-                n2rHkFCvGic(l_s_RoundOvertime, clsDBConstants.Fld_Schedule_Settings_Round_Overtime, clsSecurityConstants.Zero_Hours, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Round_Overtime].ToString(), Fields, Values);
-                n2rHkFCvGic(l_s_RoundShort, clsDBConstants.Fld_Schedule_Settings_Round_Short, clsSecurityConstants.Zero_Hours, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Round_Short].ToString(), Fields, Values);
+                CheckControl(l_s_RoundWork, clsDBConstants.Fld_Schedule_Settings_Round_Work, clsSecurityConstants.Zero_Hours, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Round_Work].ToString(), Fields, Values);
+                CheckControl(l_s_RoundOvertime, clsDBConstants.Fld_Schedule_Settings_Round_Overtime, clsSecurityConstants.Zero_Hours, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Round_Overtime].ToString(), Fields, Values);
+                CheckControl(l_s_RoundShort, clsDBConstants.Fld_Schedule_Settings_Round_Short, clsSecurityConstants.Zero_Hours, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Round_Short].ToString(), Fields, Values);
                 // The three "round from" settings pass null as their default, unlike the others,
                 // which pass a zero-hour or localized time default.
-                n2rHkFCvGic(l_s_RoundWorkFrom, clsDBConstants.Fld_Schedule_Settings_Round_Work_From, null, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Round_Work_From].ToString(), Fields, Values);
-                n2rHkFCvGic(l_s_RoundOvertimeFrom, clsDBConstants.Fld_Schedule_Settings_Round_Overtime_From, null, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Round_Overtime_From].ToString(), Fields, Values);
-                n2rHkFCvGic(l_s_RoundShortFrom, clsDBConstants.Fld_Schedule_Settings_Round_Short_From, null, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Round_Short_From].ToString(), Fields, Values);
+                CheckControl(l_s_RoundWorkFrom, clsDBConstants.Fld_Schedule_Settings_Round_Work_From, null, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Round_Work_From].ToString(), Fields, Values);
+                CheckControl(l_s_RoundOvertimeFrom, clsDBConstants.Fld_Schedule_Settings_Round_Overtime_From, null, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Round_Overtime_From].ToString(), Fields, Values);
+                CheckControl(l_s_RoundShortFrom, clsDBConstants.Fld_Schedule_Settings_Round_Short_From, null, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Round_Short_From].ToString(), Fields, Values);
                 // Each time value is compared with its own localized default, such as
                 // DefaultFirstRoundFrom, and with the value stored in the first row.
-                n2rHkFCvGic(l_s_FirstRoundFrom, clsDBConstants.Fld_Schedule_Settings_First_Round_From, clsLocalizationConstants.DateTime_DefaultFirstRoundFrom, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_First_Round_From].ToString(), Fields, Values);
-                n2rHkFCvGic(l_s_FirstRoundTo, clsDBConstants.Fld_Schedule_Settings_First_Round_To, clsLocalizationConstants.DateTime_DefaultFirstRoundTo, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_First_Round_To].ToString(), Fields, Values);
-                n2rHkFCvGic(l_s_LastRoundFrom, clsDBConstants.Fld_Schedule_Settings_Last_Round_From, clsLocalizationConstants.DateTime_DefaultLastRoundFrom, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Last_Round_From].ToString(), Fields, Values);
-                n2rHkFCvGic(l_s_LastRoundTo, clsDBConstants.Fld_Schedule_Settings_Last_Round_To, clsLocalizationConstants.DateTime_DefaultLastRoundTo, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Last_Round_To].ToString(), Fields, Values);
-                n2rHkFCvGic(l_s_FirstRound, clsDBConstants.Fld_Schedule_Settings_First_Round, clsLocalizationConstants.DateTime_DefaultFirstRound, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_First_Round].ToString(), Fields, Values);
-                n2rHkFCvGic(l_s_LastRound, clsDBConstants.Fld_Schedule_Settings_Last_Round, clsLocalizationConstants.DateTime_DefaultLastRound, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Last_Round].ToString(), Fields, Values);
+                CheckControl(l_s_FirstRoundFrom, clsDBConstants.Fld_Schedule_Settings_First_Round_From, clsLocalizationConstants.DateTime_DefaultFirstRoundFrom, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_First_Round_From].ToString(), Fields, Values);
+                CheckControl(l_s_FirstRoundTo, clsDBConstants.Fld_Schedule_Settings_First_Round_To, clsLocalizationConstants.DateTime_DefaultFirstRoundTo, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_First_Round_To].ToString(), Fields, Values);
+                CheckControl(l_s_LastRoundFrom, clsDBConstants.Fld_Schedule_Settings_Last_Round_From, clsLocalizationConstants.DateTime_DefaultLastRoundFrom, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Last_Round_From].ToString(), Fields, Values);
+                CheckControl(l_s_LastRoundTo, clsDBConstants.Fld_Schedule_Settings_Last_Round_To, clsLocalizationConstants.DateTime_DefaultLastRoundTo, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Last_Round_To].ToString(), Fields, Values);
+                CheckControl(l_s_FirstRound, clsDBConstants.Fld_Schedule_Settings_First_Round, clsLocalizationConstants.DateTime_DefaultFirstRound, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_First_Round].ToString(), Fields, Values);
+                CheckControl(l_s_LastRound, clsDBConstants.Fld_Schedule_Settings_Last_Round, clsLocalizationConstants.DateTime_DefaultLastRound, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Last_Round].ToString(), Fields, Values);
 
                 // Only the fields collected above are written, all in one call keyed by
                 // LN0HkkgR06X.
