@@ -23,11 +23,11 @@ namespace Ingress.Attendance
         {
             // ConnectHandlers adds each handler with +=, so calling it more than once makes every
             // event fire its handler once per call; run it a single time for a given panel.
-            dXTabControl1.SelectionChanging += dXTabControl1_SelectionChanging;
-            dXTabControl1.SelectionChanged += dXTabControl1_SelectionChanged;
+            dXTabControl1.SelectionChanging += AttsettingTab_SelectionChanging1;
+            dXTabControl1.SelectionChanged += AttsettingTab_SelectionChanged;
             // Each grid view has its own CellValueChanged handler. tableView1 is the weekly
             // clock-time grid and tableView2 is the range grid.
-            tableView1.CellValueChanged += tableView1_CellValueChanged;
+            tableView1.CellValueChanged += GridControl1_CellValueChanged;
 
             // One txtMinutes_LostFocus handler serves every minute-based box on the panel, so it
             // must work out which editor fired from the sender rather than assume a particular
@@ -41,12 +41,12 @@ namespace Ingress.Attendance
             txtFlexiBreak.LostFocus += txtMinutes_LostFocus;
             txtFlexiOTBreak.LostFocus += txtMinutes_LostFocus;
 
-            tableView2.CellValueChanged += tableView2_CellValueChanged;
+            tableView2.CellValueChanged += gridControl2_CellValueChanged;
 
             // Each radio button has its own Checked handler, but no Unchecked handler. Selecting
             // one button in the group is the only thing that triggers a handler.
-            rdbOT.Checked += rdbOT_Checked;
-            rdbWork.Checked += rdbWork_Checked;
+            rdbOT.Checked += Ext_Checked;
+            rdbWork.Checked += Ext_UnChecked;
 
             // Late-in and early-out amounts go to txtHours_LostFocus, not the minute handler.
             // Moving a box between the two groups changes which handler processes its value when
@@ -67,21 +67,21 @@ namespace Ingress.Attendance
             // Time boxes hook PreviewKeyDown instead of LostFocus. This tunnelling event reaches
             // the handler before the editor itself handles the key, so the handler sees each key
             // first.
-            txtFirstRoundFrom.PreviewKeyDown += txtTime_PreviewKeyDown;
-            txtFirstRoundTo.PreviewKeyDown += txtTime_PreviewKeyDown;
-            txtFirstRound.PreviewKeyDown += txtTime_PreviewKeyDown;
+            txtFirstRoundFrom.PreviewKeyDown += txtNumberFormat_PreviewKeyDown;
+            txtFirstRoundTo.PreviewKeyDown += txtNumberFormat_PreviewKeyDown;
+            txtFirstRound.PreviewKeyDown += txtNumberFormat_PreviewKeyDown;
             // Only the two recommend buttons have click handlers in this tab; the from, to and
             // round-to boxes they sit with are handled through txtTime_PreviewKeyDown.
-            btnFirstRecommend.Click += btnFirstRecommend_Click;
-            txtLastRoundFrom.PreviewKeyDown += txtTime_PreviewKeyDown;
-            txtLastRoundTo.PreviewKeyDown += txtTime_PreviewKeyDown;
-            txtLastRound.PreviewKeyDown += txtTime_PreviewKeyDown;
-            btnLastRecommend.Click += btnLastRecommend_Click;
+            btnFirstRecommend.Click += btnFillInFirstRound_Click;
+            txtLastRoundFrom.PreviewKeyDown += txtNumberFormat_PreviewKeyDown;
+            txtLastRoundTo.PreviewKeyDown += txtNumberFormat_PreviewKeyDown;
+            txtLastRound.PreviewKeyDown += txtNumberFormat_PreviewKeyDown;
+            btnLastRecommend.Click += btnFillInLastRound_Click;
 
             // Both Checked and Unchecked are hooked because WPF raises them as separate events; a
             // handler on only one would miss the other transition.
-            chkAutoAddBreak.Checked += chkAutoAddBreak_Checked;
-            chkAutoAddBreak.Unchecked += chkAutoAddBreak_Unchecked;
+            chkAutoAddBreak.Checked += chkDeductBreak_Checked;
+            chkAutoAddBreak.Unchecked += chkDeductBreak_Unchecked;
 
             txtNoofHours.LostFocus += txtHours_LostFocus;
             txtOvertimeExceed.LostFocus += txtHours_LostFocus;
@@ -92,8 +92,8 @@ namespace Ingress.Attendance
             txtEarlyTimeExceed.LostFocus += txtMinutes_LostFocus;
             // The overtime differential start and end take times, like the rounding window boxes,
             // and share the same key handler.
-            txtDiffOT_Start.PreviewKeyDown += txtTime_PreviewKeyDown;
-            txtDiffOT_End.PreviewKeyDown += txtTime_PreviewKeyDown;
+            txtDiffOT_Start.PreviewKeyDown += txtNumberFormat_PreviewKeyDown;
+            txtDiffOT_End.PreviewKeyDown += txtNumberFormat_PreviewKeyDown;
             txtMinOT.LostFocus += txtMinutes_LostFocus;
             txtMaxOT.LostFocus += txtHours_LostFocus;
             txtAddOT.LostFocus += txtHours_LostFocus;
@@ -110,8 +110,8 @@ namespace Ingress.Attendance
 
             // The edit, cancel and apply buttons are wired last. Each has its own handler with no
             // shared logic here.
-            btnEdit.Click += btnEdit_Click;
-            btnCancel.Click += btnCancel_Click;
+            btnEdit.Click += chkAllDay_Checked;
+            btnCancel.Click += chkAllDay_Unchecked;
             btnApply.Click += btnApply_Click;
         }
     }

@@ -9,6 +9,12 @@ namespace Ingress.Attendance
     /// </summary>
     public partial class pnlSchedule
     {
+        public pnlSchedule()
+        {
+            InitializeComponent();
+            ConnectHandlers();
+        }
+
         /// <summary>The ID of the schedule shown.</summary>
         private int JK6HB47ypUv;
         /// <summary>Set once the panel has loaded; the handlers do nothing before.</summary>

@@ -9,6 +9,12 @@ namespace Ingress.Attendance
     /// </summary>
     public partial class pnlScheduleDaily
     {
+        public pnlScheduleDaily()
+        {
+            InitializeComponent();
+            AttachLayoutEvents();
+        }
+
         /// <summary>The ID of the schedule shown.</summary>
         private int GHXH46JLt5d;
         /// <summary>Set while the panel is in edit mode.</summary>

@@ -7,6 +7,12 @@ namespace Ingress.Attendance
     /// </summary>
     public partial class pnlScheduleFlexi
     {
+        public pnlScheduleFlexi()
+        {
+            InitializeComponent();
+            ConnectElements();
+        }
+
         private bool _isloaded;
         /// <summary>Set while the panel is in edit mode; the handlers do nothing outside it.</summary>
         private bool BXaHkiYMTLp;
