@@ -206,7 +206,7 @@ namespace Ingress.Attendance
             dXTabControl1.SelectionChanged += dXTabControl1_SelectionChanged;
             // Grid cell edits in the weekday schedule arrive through the view's CellValueChanged,
             // not through the grid control. A replacement view must carry this subscription over.
-            tableView1.CellValueChanged += tableView1_CellValueChanged;
+            tableView1.CellValueChanged += gridControl1_CellValueChanged;
 
             // The six punch-rounding boxes share one LostFocus handler, so it has to tell them
             // apart by sender. Any new box added to this group needs that handler to recognise it.
@@ -220,8 +220,8 @@ namespace Ingress.Attendance
             // Rounding uses a Checked and Unchecked pair, so both states of the box run their own
             // code. Dropping either subscription leaves dependent controls stuck in the last
             // state.
-            chkRounding.Checked += chkRounding_Checked;
-            chkRounding.Unchecked += chkRounding_Unchecked;
+            chkRounding.Checked += btnRoundBreak_Clicked;
+            chkRounding.Unchecked += btnRoundBreak_Unclicked;
 
             // The flexible break boxes reuse the generic value handler rather than the
             // break-setting handler used on the deduction tab.
@@ -243,7 +243,7 @@ namespace Ingress.Attendance
             // down to the editor before the editor handles the key, so a key the filter marks
             // handled never reaches the text.
             txtLastOut.LostFocus += txtLastOut_LostFocus;
-            txtLastOut.PreviewKeyDown += txtNumeric_PreviewKeyDown;
+            txtLastOut.PreviewKeyDown += numEdit_OnKeyDown;
             // Double punch is wired like the rounding boxes, through the generic value handler,
             // although it sits on the pairing tab beside the hour fields.
             txtDoublePunch.LostFocus += txtValue_LostFocus;
@@ -254,19 +254,19 @@ namespace Ingress.Attendance
             // The first and last rounding windows rely only on the numeric key filter and have no
             // LostFocus handler. Text pasted into these boxes does not pass through a key event,
             // so the filter alone does not check it.
-            txtFirstRoundFrom.PreviewKeyDown += txtNumeric_PreviewKeyDown;
-            txtFirstRoundTo.PreviewKeyDown += txtNumeric_PreviewKeyDown;
-            txtFirstRound.PreviewKeyDown += txtNumeric_PreviewKeyDown;
-            txtLastRoundFrom.PreviewKeyDown += txtNumeric_PreviewKeyDown;
-            txtLastRoundTo.PreviewKeyDown += txtNumeric_PreviewKeyDown;
-            txtLastRound.PreviewKeyDown += txtNumeric_PreviewKeyDown;
+            txtFirstRoundFrom.PreviewKeyDown += numEdit_OnKeyDown;
+            txtFirstRoundTo.PreviewKeyDown += numEdit_OnKeyDown;
+            txtFirstRound.PreviewKeyDown += numEdit_OnKeyDown;
+            txtLastRoundFrom.PreviewKeyDown += numEdit_OnKeyDown;
+            txtLastRoundTo.PreviewKeyDown += numEdit_OnKeyDown;
+            txtLastRound.PreviewKeyDown += numEdit_OnKeyDown;
 
             // Auto-add break has both Checked and Unchecked handlers. The three break options
             // below subscribe only to Checked, so clearing one of them runs no code here. Any
             // state that depends on those boxes being cleared must be reset by the handler that
             // checks another option.
-            chkAutoAddBreak.Checked += chkAutoAddBreak_Checked;
-            chkAutoAddBreak.Unchecked += chkAutoAddBreak_Unchecked;
+            chkAutoAddBreak.Checked += pnlSchedule_CheckedBreak;
+            chkAutoAddBreak.Unchecked += pnlSchedule_UncheckedBreak;
             // The paid, include and exclude break options share one Checked handler, which must
             // tell them apart by sender.
             chkBreakPaid.Checked += chkBreakOption_Checked;
@@ -301,12 +301,12 @@ namespace Ingress.Attendance
             // Regular, overtime and holiday double-time boxes share one Checked and Unchecked
             // pair, so those handlers have to tell the three rows apart by sender, for example to
             // find the matching ignore box.
-            chkDoubleTime.Checked += chkDoubleTime_Checked;
-            chkDoubleTime.Unchecked += chkDoubleTime_Unchecked;
-            chkDoubleTime_O.Checked += chkDoubleTime_Checked;
-            chkDoubleTime_O.Unchecked += chkDoubleTime_Unchecked;
-            chkDoubleTime_H.Checked += chkDoubleTime_Checked;
-            chkDoubleTime_H.Unchecked += chkDoubleTime_Unchecked;
+            chkDoubleTime.Checked += ChkDoubleIgnore_Checked;
+            chkDoubleTime.Unchecked += ChkDoubleIgnore_Unchecked;
+            chkDoubleTime_O.Checked += ChkDoubleIgnore_Checked;
+            chkDoubleTime_O.Unchecked += ChkDoubleIgnore_Unchecked;
+            chkDoubleTime_H.Checked += ChkDoubleIgnore_Checked;
+            chkDoubleTime_H.Unchecked += ChkDoubleIgnore_Unchecked;
 
             // Edit, cancel and apply are the panel's only command buttons. Their handlers control
             // whether the fields above can be edited and when changes are saved.

@@ -22,8 +22,8 @@ namespace Ingress.Attendance
         {
             // SelectionChanging runs before the tab switch and SelectionChanged after it, so a
             // check made in the first can stop the second from ever running.
-            dXTabControl1.SelectionChanging += dXTabControl1_SelectionChanging;
-            dXTabControl1.SelectionChanged += dXTabControl1_SelectionChanged;
+            dXTabControl1.SelectionChanging += AttendanceManagement_SelectionChanging;
+            dXTabControl1.SelectionChanged += AttendanceManagement_SelectionChanged;
 
             // Rounding, grace and flexible-break boxes are checked as minutes when focus leaves
             // them, not on each key press.
@@ -44,14 +44,14 @@ namespace Ingress.Attendance
 
             // Edits in the range grid on the second tab are handled per cell, so every changed
             // cell fires its own event.
-            tableView2.CellValueChanged += tableView2_CellValueChanged;
+            tableView2.CellValueChanged += GridView1_CellValueChanged;
 
             txtRotationalQualifyMin.LostFocus += MinuteField_LostFocus;
 
             // Only Checked is hooked for the two radio buttons. In a group, unchecking one always
             // checks the other, so one handler per button covers both directions.
-            rdbOT.Checked += rdbOT_Checked;
-            rdbWork.Checked += rdbWork_Checked;
+            rdbOT.Checked += chkExcludeOTBreak_Checked;
+            rdbWork.Checked += chkExcludeOTBreak_Unchecked;
 
             // Late-in and early-out amounts are checked as hours, not minutes. Moving a box
             // between the two LostFocus handlers changes the unit it is read in.
@@ -79,8 +79,8 @@ namespace Ingress.Attendance
 
             // Both directions of the auto-add-break box are hooked, so whatever Checked turns on,
             // Unchecked has to undo.
-            chkAutoAddBreak.Checked += chkAutoAddBreak_Checked;
-            chkAutoAddBreak.Unchecked += chkAutoAddBreak_Unchecked;
+            chkAutoAddBreak.Checked += chkBreak_Checked;
+            chkAutoAddBreak.Unchecked += chkBreak_Unchecked;
 
             txtNoofHours.LostFocus += HourField_LostFocus;
             txtOvertimeExceed.LostFocus += HourField_LostFocus;
@@ -97,16 +97,16 @@ namespace Ingress.Attendance
 
             // The three double-time boxes share one Checked and one Unchecked handler, so those
             // handlers must tell the boxes apart by sender.
-            chkDoubleTime.Checked += chkDoubleTime_Checked;
-            chkDoubleTime.Unchecked += chkDoubleTime_Unchecked;
-            chkDoubleTime_O.Checked += chkDoubleTime_Checked;
-            chkDoubleTime_O.Unchecked += chkDoubleTime_Unchecked;
-            chkDoubleTime_H.Checked += chkDoubleTime_Checked;
-            chkDoubleTime_H.Unchecked += chkDoubleTime_Unchecked;
+            chkDoubleTime.Checked += chkDoubleIgnore_Checked;
+            chkDoubleTime.Unchecked += chkDoubleIgnore_Unchecked;
+            chkDoubleTime_O.Checked += chkDoubleIgnore_Checked;
+            chkDoubleTime_O.Unchecked += chkDoubleIgnore_Unchecked;
+            chkDoubleTime_H.Checked += chkDoubleIgnore_Checked;
+            chkDoubleTime_H.Unchecked += chkDoubleIgnore_Unchecked;
 
             btnEdit.Click += btnEdit_Click;
             btnCancel.Click += btnCancel_Click;
-            btnApply.Click += btnApply_Click;
+            btnApply.Click += btnSave_Click;
         }
 
         /// <summary>
