@@ -33,12 +33,12 @@ namespace Ingress.Attendance
             // strings go through the same conversion as typed values.
             if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
             {
-                maxWorkHours = maxWorkHours.ConvertHHTOHM();
-                separationHours = separationHours.ConvertHHTOHM();
+                maxWorkHours = clsFuncs.ConvertHHTOHM(maxWorkHours);
+                separationHours = clsFuncs.ConvertHHTOHM(separationHours);
             }
 
-            oSche.same_day = maxWorkHours.GetTotalMinuteByHour();
-            oSche.next_day = separationHours.GetTotalMinuteByHour();
+            oSche.same_day = clsFuncs.GetTotalMinuteByHour(maxWorkHours);
+            oSche.next_day = clsFuncs.GetTotalMinuteByHour(separationHours);
 
             //LAST OUT
             oSche.last_out = txtLastOut.Text.Trim().ProcessDateTimeFormat().GetTotalMinute();
@@ -108,22 +108,22 @@ namespace Ingress.Attendance
             // format and store different minutes.
             if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
             {
-                breakTime = breakTime.ConvertHHTOHM();
-                deductBreakFromOT = deductBreakFromOT.ConvertHHTOHM();
-                otExceed = otExceed.ConvertHHTOHM();
-                deductBreakFromWork = deductBreakFromWork.ConvertHHTOHM();
-                workExceed = workExceed.ConvertHHTOHM();
-                addTime = addTime.ConvertHHTOHM();
-                workSurpassed = workSurpassed.ConvertHHTOHM();
+                breakTime = clsFuncs.ConvertHHTOHM(breakTime);
+                deductBreakFromOT = clsFuncs.ConvertHHTOHM(deductBreakFromOT);
+                otExceed = clsFuncs.ConvertHHTOHM(otExceed);
+                deductBreakFromWork = clsFuncs.ConvertHHTOHM(deductBreakFromWork);
+                workExceed = clsFuncs.ConvertHHTOHM(workExceed);
+                addTime = clsFuncs.ConvertHHTOHM(addTime);
+                workSurpassed = clsFuncs.ConvertHHTOHM(workSurpassed);
             }
 
-            oSet.deduct_break = breakTime.GetTotalMinuteByHour();
-            oSet.deduct_break_from_ot = deductBreakFromOT.GetTotalMinuteByHour();
-            oSet.ot_exceeded = otExceed.GetTotalMinuteByHour();
-            oSet.deduct_break_from_work = deductBreakFromWork.GetTotalMinuteByHour();
-            oSet.work_exceeded = workExceed.GetTotalMinuteByHour();
-            oSet.auto_add_time = addTime.GetTotalMinuteByHour();
-            oSet.work_surpassed = workSurpassed.GetTotalMinuteByHour();
+            oSet.deduct_break = clsFuncs.GetTotalMinuteByHour(breakTime);
+            oSet.deduct_break_from_ot = clsFuncs.GetTotalMinuteByHour(deductBreakFromOT);
+            oSet.ot_exceeded = clsFuncs.GetTotalMinuteByHour(otExceed);
+            oSet.deduct_break_from_work = clsFuncs.GetTotalMinuteByHour(deductBreakFromWork);
+            oSet.work_exceeded = clsFuncs.GetTotalMinuteByHour(workExceed);
+            oSet.auto_add_time = clsFuncs.GetTotalMinuteByHour(addTime);
+            oSet.work_surpassed = clsFuncs.GetTotalMinuteByHour(workSurpassed);
 
 
             var otstart = (txtWorkExceeds.Text.Trim() == string.Empty) ? "00:00" : txtWorkExceeds.Text.Trim();
@@ -135,17 +135,17 @@ namespace Ingress.Attendance
             // minimum overtime value is left as entered.
             if (IngressLib.SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
             {
-                otstart = otstart.ConvertHHTOHM();
-                diffOt = diffOt.ConvertHHTOHM();
-                maxOt = maxOt.ConvertHHTOHM();
+                otstart = clsFuncs.ConvertHHTOHM(otstart);
+                diffOt = clsFuncs.ConvertHHTOHM(diffOt);
+                maxOt = clsFuncs.ConvertHHTOHM(maxOt);
             }
 
-            oSet.ot_start = otstart.GetTotalMinuteByHour();
-            oSet.diff_ot = diffOt.GetTotalMinuteByHour();
+            oSet.ot_start = clsFuncs.GetTotalMinuteByHour(otstart);
+            oSet.diff_ot = clsFuncs.GetTotalMinuteByHour(diffOt);
             // The minimum overtime value is read as a plain integer through clsCommon.ToInt, not
             // as hours. That makes it a different unit from the other overtime values.
             oSet.min_ot = clsCommon.ToInt(minOt);
-            oSet.max_ot = maxOt.GetTotalMinuteByHour();
+            oSet.max_ot = clsFuncs.GetTotalMinuteByHour(maxOt);
             
             oSet.double_time = (chkDoubleTime.IsChecked == true) ? SM.IsTrue : SM.IsFalse;
 

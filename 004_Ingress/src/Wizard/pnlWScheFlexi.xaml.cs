@@ -14,6 +14,7 @@ using AppLib.lib;
 using DevExpress.Xpf.Editors;
 using Ingress.Wizard;
 using static AppLib.lib.clsFuncs;
+using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.Wizard
 {
