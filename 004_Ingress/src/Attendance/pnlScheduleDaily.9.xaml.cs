@@ -68,13 +68,13 @@ namespace Ingress.Attendance
 
             // Round-from, round-to and round-target boxes hold clock times, so they filter keys as
             // they are typed instead of being checked on focus loss.
-            txtFirstRoundFrom.PreviewKeyDown += TimeField_PreviewKeyDown;
-            txtFirstRoundTo.PreviewKeyDown += TimeField_PreviewKeyDown;
-            txtFirstRound.PreviewKeyDown += TimeField_PreviewKeyDown;
+            txtFirstRoundFrom.PreviewKeyDown += txtTime_AutoComplete;
+            txtFirstRoundTo.PreviewKeyDown += txtTime_AutoComplete;
+            txtFirstRound.PreviewKeyDown += txtTime_AutoComplete;
             btnFirstRecommend.Click += btnFirstRecommend_Click;
-            txtLastRoundFrom.PreviewKeyDown += TimeField_PreviewKeyDown;
-            txtLastRoundTo.PreviewKeyDown += TimeField_PreviewKeyDown;
-            txtLastRound.PreviewKeyDown += TimeField_PreviewKeyDown;
+            txtLastRoundFrom.PreviewKeyDown += txtTime_AutoComplete;
+            txtLastRoundTo.PreviewKeyDown += txtTime_AutoComplete;
+            txtLastRound.PreviewKeyDown += txtTime_AutoComplete;
             btnLastRecommend.Click += btnLastRecommend_Click;
 
             // Both directions of the auto-add-break box are hooked, so whatever Checked turns on,
@@ -88,8 +88,8 @@ namespace Ingress.Attendance
             // This tab mixes units: the early-time limit and minimum overtime are minutes, maximum
             // and added overtime are hours, and the double-overtime start and end are clock times.
             txtEarlyTimeExceed.LostFocus += MinuteField_LostFocus;
-            txtDiffOT_Start.PreviewKeyDown += TimeField_PreviewKeyDown;
-            txtDiffOT_End.PreviewKeyDown += TimeField_PreviewKeyDown;
+            txtDiffOT_Start.PreviewKeyDown += txtTime_AutoComplete;
+            txtDiffOT_End.PreviewKeyDown += txtTime_AutoComplete;
             txtMinOT.LostFocus += MinuteField_LostFocus;
             txtMaxOT.LostFocus += HourField_LostFocus;
             txtAddOT.LostFocus += HourField_LostFocus;

@@ -1,4 +1,9 @@
 using System.Collections.Generic;
+using System.Windows;
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using DevExpress.Xpf.Editors;
 using AppLib.model;
 
 namespace Ingress.Attendance
@@ -40,5 +45,30 @@ namespace Ingress.Attendance
         private object deviceList;
         private object TLuH4YET5bH;
         private object qQwH4JroMW4;
+
+        /// <summary>
+        /// A box of minutes: whole minutes, and none (0 or no number) shows as an empty box, as a
+        /// stored "0" does when the schedule is loaded.
+        /// </summary>
+        private void MinuteField_LostFocus(object sender, RoutedEventArgs e)
+        {
+            TextEdit txt = sender as TextEdit;
+            if (txt == null) return;
+            int iMinutes = clsCommon.ToInt(txt.Text.Trim());
+            txt.Text = iMinutes <= 0 ? string.Empty : iMinutes.ToString();
+        }
+
+        /// <summary>
+        /// A box of hours: written in the system's hour format, "HH:mm" or hours with decimals
+        /// ("1.5" and "01:30" are the same amount); an empty box stays empty.
+        /// </summary>
+        private void HourField_LostFocus(object sender, RoutedEventArgs e)
+        {
+            TextEdit txt = sender as TextEdit;
+            if (txt == null || txt.Text.Trim() == string.Empty) return;
+            txt.Text = SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute
+                ? clsFuncs.ConvertHHTOHM(txt.Text)
+                : clsFuncs.ConvertHMToHH(clsFuncs.ConvertHHTOHM(txt.Text));
+        }
     }
 }
