@@ -276,13 +276,13 @@ namespace Ingress.Attendance
             // cboOTDoneToWork is selected.
             if (cboOTDoneToWork.SelectedIndex == 0)
             {
-                grcOT.HeaderTemplate = GridHeaderHelper.CreateColoredHeaderTemplate(clsFuncs.PopulateMultilangual("OT"), Colors.Blue);
-                grcDone.HeaderTemplate = GridHeaderHelper.CreateColoredHeaderTemplate(clsFuncs.PopulateMultilangual("Done"), Colors.Blue);
+                grcOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(clsFuncs.PopulateMultilangual("OT"), Colors.Blue);
+                grcDone.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(clsFuncs.PopulateMultilangual("Done"), Colors.Blue);
             }
             else
             {
-                grcOT.HeaderTemplate = GridHeaderHelper.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("OT"));
-                grcDone.HeaderTemplate = GridHeaderHelper.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("Done"));
+                grcOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("OT"));
+                grcDone.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("Done"));
             }
 		}
     }

@@ -30,33 +30,33 @@ namespace Ingress.Attendance
                 usVHBid37Th = SystemSettings.LanguageCode;
             }
 
-            grcIn.HeaderTemplate = UIHelper.H_Text(MainWindow.gContentInName);
-            grcBreak.HeaderTemplate = UIHelper.H_Text(MainWindow.gContentBreakName);
-            grcResume.HeaderTemplate = UIHelper.H_Text(MainWindow.gContentResumeName);
-            grcOut.HeaderTemplate = UIHelper.H_Text(MainWindow.gContentOutName);
+            grcIn.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentInName);
+            grcBreak.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentBreakName);
+            grcResume.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentResumeName);
+            grcOut.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentOutName);
 
-            grcInRange.HeaderTemplate = UIHelper.H_Text(MainWindow.gContentInName);
-            grcBreakRange.HeaderTemplate = UIHelper.H_Text(MainWindow.gContentBreakName);
-            grcResumeRange.HeaderTemplate = UIHelper.H_Text(MainWindow.gContentResumeName);
-            grcOutRange.HeaderTemplate = UIHelper.H_Text(MainWindow.gContentOutName);
+            grcInRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentInName);
+            grcBreakRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentBreakName);
+            grcResumeRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentResumeName);
+            grcOutRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentOutName);
 
             // OT and Done headers are blue when the OT option is checked and black otherwise, in
             // both the clocking-time grid and the range grid.
             if (rdbOT.IsChecked == true)
             {
-                grcOT.HeaderTemplate = UIHelper.H_ColorText(MainWindow.gContentOTName, System.Windows.Media.Colors.Blue);
-                grcDone.HeaderTemplate = UIHelper.H_ColorText(MainWindow.gContentDoneName, System.Windows.Media.Colors.Blue);
+                grcOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentOTName, System.Windows.Media.Colors.Blue);
+                grcDone.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentDoneName, System.Windows.Media.Colors.Blue);
 
-                grcOTRange.HeaderTemplate = UIHelper.H_ColorText(MainWindow.gContentOTName, System.Windows.Media.Colors.Blue);
-                grcDoneRange.HeaderTemplate = UIHelper.H_ColorText(MainWindow.gContentDoneName, System.Windows.Media.Colors.Blue);
+                grcOTRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentOTName, System.Windows.Media.Colors.Blue);
+                grcDoneRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentDoneName, System.Windows.Media.Colors.Blue);
             }
             else
             {
-                grcOT.HeaderTemplate = UIHelper.H_ColorText(MainWindow.gContentOTName, System.Windows.Media.Colors.Black);
-                grcDone.HeaderTemplate = UIHelper.H_ColorText(MainWindow.gContentDoneName, System.Windows.Media.Colors.Black);
+                grcOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentOTName, System.Windows.Media.Colors.Black);
+                grcDone.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentDoneName, System.Windows.Media.Colors.Black);
 
-                grcOTRange.HeaderTemplate = UIHelper.H_ColorText(MainWindow.gContentOTName, System.Windows.Media.Colors.Black);
-                grcDoneRange.HeaderTemplate = UIHelper.H_ColorText(MainWindow.gContentDoneName, System.Windows.Media.Colors.Black);
+                grcOTRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentOTName, System.Windows.Media.Colors.Black);
+                grcDoneRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentDoneName, System.Windows.Media.Colors.Black);
             }
 
             sNSHBNRulSe = UIHelper.List_GetObjectDayType(false);

@@ -125,10 +125,10 @@ namespace Ingress.Attendance
             txtFlexiOTBreak.Text = string.Empty;
             txtGraceOT.IsEnabled = txtGraceOT.IsHitTestVisible = txtGraceOT.IsTabStop = false;
             txtGraceDone.IsEnabled = txtGraceDone.IsHitTestVisible = txtGraceDone.IsTabStop = false;
-            grcOT.HeaderTemplate = WCPSCommon.Class.CommonClass.CreateHeaderTemplate(MainWindow.gContentOTName, System.Windows.Media.Colors.Blue);
-            grcDone.HeaderTemplate = WCPSCommon.Class.CommonClass.CreateHeaderTemplate(MainWindow.gContentDoneName, System.Windows.Media.Colors.Blue);
-            grcOTRange.HeaderTemplate = WCPSCommon.Class.CommonClass.CreateHeaderTemplate(MainWindow.gContentOTName, System.Windows.Media.Colors.Blue);
-            grcDoneRange.HeaderTemplate = WCPSCommon.Class.CommonClass.CreateHeaderTemplate(MainWindow.gContentDoneName, System.Windows.Media.Colors.Blue);
+            grcOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentOTName, System.Windows.Media.Colors.Blue);
+            grcDone.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentDoneName, System.Windows.Media.Colors.Blue);
+            grcOTRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentOTName, System.Windows.Media.Colors.Blue);
+            grcDoneRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentDoneName, System.Windows.Media.Colors.Blue);
         }
 
         private void GridControl1_CellValueChanged(object sender, CellValueChangedEventArgs e)
@@ -191,10 +191,10 @@ namespace Ingress.Attendance
             chkExcludeOTBreak.IsChecked = VOpHBCAJ9uf;
             txtGraceOT.IsTabStop = txtGraceOT.IsHitTestVisible = txtGraceOT.IsEnabled = true;
             txtGraceDone.IsTabStop = txtGraceDone.IsHitTestVisible = txtGraceDone.IsEnabled = true;
-            grcOT.HeaderTemplate = WCPSCommon.Class.CommonClass.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(global::Language.Find(4501)), System.Windows.Media.Colors.Black);
-            grcDone.HeaderTemplate = WCPSCommon.Class.CommonClass.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(global::Language.Find(4519)), System.Windows.Media.Colors.Black);
-            grcOTRange.HeaderTemplate = WCPSCommon.Class.CommonClass.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(global::Language.Find(4537)), System.Windows.Media.Colors.Black);
-            grcDoneRange.HeaderTemplate = WCPSCommon.Class.CommonClass.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(global::Language.Find(4555)), System.Windows.Media.Colors.Black);
+            grcOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(clsFuncs.PopulateMultilangual(global::Language.Find(4501)), System.Windows.Media.Colors.Black);
+            grcDone.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(clsFuncs.PopulateMultilangual(global::Language.Find(4519)), System.Windows.Media.Colors.Black);
+            grcOTRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(clsFuncs.PopulateMultilangual(global::Language.Find(4537)), System.Windows.Media.Colors.Black);
+            grcDoneRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(clsFuncs.PopulateMultilangual(global::Language.Find(4555)), System.Windows.Media.Colors.Black);
 
         }
 

@@ -206,13 +206,13 @@ namespace Ingress.Attendance
         {
             if (cboOTDoneToWork.SelectedIndex == 0)
             {
-                grcOT.HeaderTemplate = MaskManager.ColorHeader(clsFuncs.PopulateMultilangual("XML479"), Colors.Blue);
-                grcDone.HeaderTemplate = MaskManager.ColorHeader(clsFuncs.PopulateMultilangual("XML480"), Colors.Blue);
+                grcOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(clsFuncs.PopulateMultilangual("XML479"), Colors.Blue);
+                grcDone.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(clsFuncs.PopulateMultilangual("XML480"), Colors.Blue);
             }
             else
             {
-                grcOT.HeaderTemplate = MaskManager.GetHeaderTemplate(clsFuncs.PopulateMultilangual("XML479"));
-                grcDone.HeaderTemplate = MaskManager.GetHeaderTemplate(clsFuncs.PopulateMultilangual("XML480"));
+                grcOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("XML479"));
+                grcDone.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("XML480"));
             }
         }
 
@@ -301,13 +301,13 @@ namespace Ingress.Attendance
                 // headers are correct even when setting the index above did not change it.
                 if (cboOTDoneToWork.SelectedIndex == 0)
                 {
-                    grcOT.HeaderTemplate = MaskManager.ColorHeader(clsFuncs.PopulateMultilangual("XML479"), Colors.Blue);
-                    grcDone.HeaderTemplate = MaskManager.ColorHeader(clsFuncs.PopulateMultilangual("XML480"), Colors.Blue);
+                    grcOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(clsFuncs.PopulateMultilangual("XML479"), Colors.Blue);
+                    grcDone.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(clsFuncs.PopulateMultilangual("XML480"), Colors.Blue);
                 }
                 else
                 {
-                    grcOT.HeaderTemplate = MaskManager.GetHeaderTemplate(clsFuncs.PopulateMultilangual("XML479"));
-                    grcDone.HeaderTemplate = MaskManager.GetHeaderTemplate(clsFuncs.PopulateMultilangual("XML480"));
+                    grcOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("XML479"));
+                    grcDone.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("XML480"));
                 }
             }
             catch (Exception ex)

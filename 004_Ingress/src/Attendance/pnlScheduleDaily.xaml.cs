@@ -24,12 +24,12 @@ namespace Ingress.Attendance
             this.btnEdit.Content = (object)clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525448));
             this.btnCancel.Content = (object)clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525460));
             this.btnApply.Content = (object)clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525476));
-            this.dXTabItem1.Header = (object)HeaderTemplateHelper.Instance.CreateTabHeader(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525490)));
-            this.dXTabItem2.Header = (object)HeaderTemplateHelper.Instance.CreateTabHeader(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525518)));
-            this.dXTabItem3.Header = (object)HeaderTemplateHelper.Instance.CreateTabHeader(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525548)));
-            this.dXTabItem4.Header = (object)HeaderTemplateHelper.Instance.CreateTabHeader(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525566)));
-            this.dXTabItem5.Header = (object)HeaderTemplateHelper.Instance.CreateTabHeader(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525586)));
-            this.dXTabItem6.Header = (object)HeaderTemplateHelper.Instance.CreateTabHeader(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525610)));
+            this.dXTabItem1.Header = (object)TreeViewHelpers.ControlInvoker.TabHeader_WrapText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525490)));
+            this.dXTabItem2.Header = (object)TreeViewHelpers.ControlInvoker.TabHeader_WrapText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525518)));
+            this.dXTabItem3.Header = (object)TreeViewHelpers.ControlInvoker.TabHeader_WrapText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525548)));
+            this.dXTabItem4.Header = (object)TreeViewHelpers.ControlInvoker.TabHeader_WrapText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525566)));
+            this.dXTabItem5.Header = (object)TreeViewHelpers.ControlInvoker.TabHeader_WrapText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525586)));
+            this.dXTabItem6.Header = (object)TreeViewHelpers.ControlInvoker.TabHeader_WrapText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525610)));
             this.groupBox1.Header = (object)clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525630));
             this.groupBox3.Header = (object)clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525666));
             // Many labels add a fixed suffix after the translated text. The suffix is not
@@ -86,10 +86,10 @@ namespace Ingress.Attendance
             this.tblDeductShort.Text = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1527164)) + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1527190);
             this.tblAddOT.Text = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1527200));
             this.tblAddOTExceed.Text = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1527234));
-            this.grcWeekday.HeaderTemplate = HeaderTemplateHelper.Instance.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1527270)));
-            this.grcDayType.HeaderTemplate = HeaderTemplateHelper.Instance.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1527288)));
-            this.grcWeekdayRange.HeaderTemplate = HeaderTemplateHelper.Instance.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1527306)));
-            this.grcDayTypeRange.HeaderTemplate = HeaderTemplateHelper.Instance.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1527324)));
+            this.grcWeekday.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1527270)));
+            this.grcDayType.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1527288)));
+            this.grcWeekdayRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1527306)));
+            this.grcDayTypeRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1527324)));
             this.grpDouble.Header = (object)clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1527342));
             // The double-time labels use the MainWindow day-type names rather than the
             // multilingual lookup, so they follow whatever text those fields hold.
@@ -143,14 +143,14 @@ namespace Ingress.Attendance
             // These column headers are rebuilt on every load, not only on a language change,
             // because they come from the MainWindow content names rather than from the
             // multilingual lookup.
-            this.grcIn.HeaderTemplate = HeaderTemplateHelper.Instance.CreateHeaderTemplate(MainWindow.gContentInName);
-            this.grcBreak.HeaderTemplate = HeaderTemplateHelper.Instance.CreateHeaderTemplate(MainWindow.gContentBreakName);
-            this.grcResume.HeaderTemplate = HeaderTemplateHelper.Instance.CreateHeaderTemplate(MainWindow.gContentResumeName);
-            this.grcOut.HeaderTemplate = HeaderTemplateHelper.Instance.CreateHeaderTemplate(MainWindow.gContentOutName);
-            this.grcInRange.HeaderTemplate = HeaderTemplateHelper.Instance.CreateHeaderTemplate(MainWindow.gContentInName);
-            this.grcBreakRange.HeaderTemplate = HeaderTemplateHelper.Instance.CreateHeaderTemplate(MainWindow.gContentBreakName);
-            this.grcResumeRange.HeaderTemplate = HeaderTemplateHelper.Instance.CreateHeaderTemplate(MainWindow.gContentResumeName);
-            this.grcOutRange.HeaderTemplate = HeaderTemplateHelper.Instance.CreateHeaderTemplate(MainWindow.gContentOutName);
+            this.grcIn.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentInName);
+            this.grcBreak.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentBreakName);
+            this.grcResume.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentResumeName);
+            this.grcOut.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentOutName);
+            this.grcInRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentInName);
+            this.grcBreakRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentBreakName);
+            this.grcResumeRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentResumeName);
+            this.grcOutRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentOutName);
             bool? isChecked = this.rdbOT.IsChecked;
             bool flag = true;
             // Treats an unset (null) check state the same as unchecked. Only an explicit true
@@ -160,15 +160,15 @@ namespace Ingress.Attendance
                 // schedule grid and the range grid turn blue. Otherwise they are black. The four
                 // headers always change together, so a new header added to this set must go in
                 // both branches.
-                this.grcOT.HeaderTemplate = HeaderTemplateHelper.Instance.CreateColoredHeaderTemplate(MainWindow.gContentOTName, Colors.Blue);
-                this.grcDone.HeaderTemplate = HeaderTemplateHelper.Instance.CreateColoredHeaderTemplate(MainWindow.gContentDoneName, Colors.Blue);
-                this.grcOTRange.HeaderTemplate = HeaderTemplateHelper.Instance.CreateColoredHeaderTemplate(MainWindow.gContentOTName, Colors.Blue);
-                this.grcDoneRange.HeaderTemplate = HeaderTemplateHelper.Instance.CreateColoredHeaderTemplate(MainWindow.gContentDoneName, Colors.Blue);
+                this.grcOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentOTName, Colors.Blue);
+                this.grcDone.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentDoneName, Colors.Blue);
+                this.grcOTRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentOTName, Colors.Blue);
+                this.grcDoneRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentDoneName, Colors.Blue);
             } else {
-                this.grcOT.HeaderTemplate = HeaderTemplateHelper.Instance.CreateColoredHeaderTemplate(MainWindow.gContentOTName, Colors.Black);
-                this.grcDone.HeaderTemplate = HeaderTemplateHelper.Instance.CreateColoredHeaderTemplate(MainWindow.gContentDoneName, Colors.Black);
-                this.grcOTRange.HeaderTemplate = HeaderTemplateHelper.Instance.CreateColoredHeaderTemplate(MainWindow.gContentOTName, Colors.Black);
-                this.grcDoneRange.HeaderTemplate = HeaderTemplateHelper.Instance.CreateColoredHeaderTemplate(MainWindow.gContentDoneName, Colors.Black);
+                this.grcOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentOTName, Colors.Black);
+                this.grcDone.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentDoneName, Colors.Black);
+                this.grcOTRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentOTName, Colors.Black);
+                this.grcDoneRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentDoneName, Colors.Black);
             }
             // The rounding list is fetched once and shared by all nine rounding combos below. It
             // must be assigned before BindRoundingList runs, because each bind call uses this
