@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace AppLib.model
 {
-    public class ObjSche
+    public partial class ObjSche
     {
         public List<string> break_device { get; set; }
         public int break_grace { get; set; }

@@ -1,6 +1,6 @@
 namespace AppLib.model
 {
-    public class ObjScheSettings
+    public partial class ObjScheSettings
     {
         public bool auto_add_break { get; set; }
         public int auto_add_time { get; set; }

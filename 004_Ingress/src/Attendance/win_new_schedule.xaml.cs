@@ -47,6 +47,8 @@ namespace Ingress.Attendance
             int rw, ro, rs, ODApprovedHours, intfb, intext, iOTDoneToWork, mindur;
             double maxdur;
             bool double_time;
+            string double_time_o, double_time_h, double_ignore, double_ignore_o, double_ignore_h;
+            int rotational_qualify_min;
 
             try
             {
