@@ -16,229 +16,6 @@ namespace Ingress.Attendance
     public partial class pnlSchedule : UserControl
     {
         /// <summary>
-        /// These fields hold the named elements of the panel, one field per control. Every one that
-        /// ConnectHandlers uses must be set before it runs.
-        /// </summary>
-        internal ScrollViewer scrollViewer;
-        internal Grid grid1;
-        internal GroupBox groupBox1;
-        internal Label lblAsterixID;
-        internal TextBlock tblScheduleID;
-        internal TextBlock tblWork;
-        internal TextEdit txtScheduleID;
-        internal TextEdit txtWork;
-        internal Label lblAsterixID1;
-        internal TextBlock tblName;
-        internal TextBlock tblDesc;
-        internal TextEdit txtName;
-        internal TextEdit txtDesc;
-        internal Grid grid2;
-        internal DXTabControl dXTabControl1;
-        internal DXTabItem dXTabItem1;
-        internal RowDefinition rdfSche;
-        internal GridControl gridControl1;
-        internal GridColumn grcWeekday;
-        internal GridColumn grcDayType;
-        internal GridColumn grcIn;
-        internal GridColumn grcBreak;
-        internal GridColumn grcResume;
-        internal GridColumn grcOut;
-        internal GridColumn grcOT;
-        internal GridColumn grcDone;
-        internal GridColumn grcRate;
-        internal GridColumn grcLanguage;
-        internal TableView tableView1;
-        /// <summary>
-        /// The six round, grace, replace-clocking, in-out and device controls below each follow the
-        /// same order: in, break, resume, out, OT, done. This matches the clock columns of both
-        /// grids.
-        /// </summary>
-        internal CheckEdit chkAutofill;
-        internal TextBlock tblRoundingNearest;
-        internal TextEdit txtRoundIn;
-        internal TextEdit txtRoundBreak;
-        internal TextEdit txtRoundResume;
-        internal TextEdit txtRoundOut;
-        internal TextEdit txtRoundOT;
-        internal TextEdit txtRoundDone;
-        internal TextBlock tblRounding;
-        internal ComboBoxEdit cboRoundIn;
-        internal ComboBoxEdit cboRoundBreak;
-        internal ComboBoxEdit cboRoundResume;
-        internal ComboBoxEdit cboRoundOut;
-        internal ComboBoxEdit cboRoundOT;
-        internal ComboBoxEdit cboRoundDone;
-        internal TextBlock tblAllowGrace;
-        internal TextEdit txtGraceIn;
-        internal TextEdit txtGraceBreak;
-        internal TextEdit txtGraceResume;
-        internal TextEdit txtGraceOut;
-        internal TextEdit txtGraceOT;
-        internal TextEdit txtGraceDone;
-        internal TextBlock tblFlexibleBreak;
-        internal TextEdit txtFlexiBreak;
-        internal TextEdit txtFlexiOTBreak;
-        internal TextBlock tblExcludeBreak;
-        internal CheckEdit chkExcludeBreak;
-        internal CheckEdit chkExcludeOTBreak;
-        internal DXTabItem dXTabItem2;
-        internal GroupBox groupBox3;
-        internal RowDefinition rdfRange;
-        internal GridControl gridControl2;
-        internal GridColumn grcWeekdayRange;
-        internal GridColumn grcDayTypeRange;
-        internal GridColumn grcInRange;
-        internal GridColumn grcBreakRange;
-        internal GridColumn grcResumeRange;
-        internal GridColumn grcOutRange;
-        internal GridColumn grcOTRange;
-        internal GridColumn grcDoneRange;
-        internal TableView tableView2;
-        internal TextBlock tblReplaceClocking;
-        internal CheckEdit chkIn;
-        internal CheckEdit chkBreak;
-        internal CheckEdit chkResume;
-        internal CheckEdit chkOut;
-        internal CheckEdit chkOT;
-        internal CheckEdit chkDone;
-        internal TextBlock tblInOut;
-        internal CheckEdit chkIOIn;
-        internal CheckEdit chkIOBreak;
-        internal CheckEdit chkIOResume;
-        internal CheckEdit chkIOOut;
-        internal CheckEdit chkIOOT;
-        internal CheckEdit chkIODone;
-        internal TextBlock tblCertainDevice;
-        /// <summary>
-        /// Each clock type has its own device multi-select box, so device limits are set per
-        /// column.
-        /// </summary>
-        internal MultiSelectComboBoxControl cboDeviceIn;
-        internal MultiSelectComboBoxControl cboDeviceBreak;
-        internal MultiSelectComboBoxControl cboDeviceResume;
-        internal MultiSelectComboBoxControl cboDeviceOut;
-        internal MultiSelectComboBoxControl cboDeviceOT;
-        internal MultiSelectComboBoxControl cboDeviceDone;
-        internal DXTabItem dXTabItem3;
-        internal Grid grid_settings5;
-        internal TextBlock tblOTDoneToWork;
-        internal RadioButton rdbOT;
-        internal TextBlock tblOT;
-        internal RadioButton rdbWork;
-        internal TextBlock tblWorkTime;
-        internal TextBlock tblDeductWorkFromLate;
-        internal TextEdit txtLateInDeduct;
-        internal TextBlock tblLateInExceed;
-        internal TextEdit txtLateInExceed;
-        internal TextBlock tblLateIn;
-        internal TextEdit txtLateInHour;
-        internal TextBlock tblConsiderLate;
-        internal ComboBoxEdit cboLeaveLateIn;
-        internal TextBlock tblDeductWorkFromEarly;
-        internal TextEdit txtEarlyOutDeduct;
-        internal TextBlock tblEarlyOutExceed;
-        internal TextEdit txtEarlyOutExceed;
-        internal TextBlock tblEarlyOut;
-        internal TextEdit txtEarlyOutHour;
-        internal TextBlock tblConsiderEarly;
-        internal ComboBoxEdit cboLeaveEarlyOut;
-        internal DXTabItem dXTabItem4;
-        internal TextBlock tblRoundWork;
-        internal TextBlock tblRoundOvertime;
-        internal TextBlock tblRoundShort;
-        internal TextBlock tblFirstRound;
-        internal TextBlock tblLastRound;
-        internal TextEdit txtRoundWork;
-        internal TextBlock tblRounding1;
-        internal ComboBoxEdit cboRoundWork;
-        internal TextEdit txtRoundOvertime;
-        internal TextBlock tblRounding2;
-        internal ComboBoxEdit cboRoundOvertime;
-        internal TextEdit txtRoundShort;
-        internal TextBlock tblRounding3;
-        internal ComboBoxEdit cboRoundShort;
-        /// <summary>
-        /// The first and last rounding windows each have a from box, a to box and a round-to box,
-        /// plus a recommend button.
-        /// </summary>
-        internal TextEdit txtFirstRoundFrom;
-        internal TextEdit txtFirstRoundTo;
-        internal TextBlock tblRoundTo1;
-        internal TextEdit txtFirstRound;
-        internal Button btnFirstRecommend;
-        internal TextEdit txtLastRoundFrom;
-        internal TextEdit txtLastRoundTo;
-        internal TextBlock tblRoundTo2;
-        internal TextEdit txtLastRound;
-        internal Button btnLastRecommend;
-        internal DXTabItem dXTabItem5;
-        internal Grid grid_settings4;
-        internal TextBlock tblDeductLunchHalfDay;
-        internal CheckEdit chkDeductLunchHalfDay;
-        internal Grid grid_settings10;
-        internal TextBlock tblAutoAddBreak;
-        internal CheckEdit chkAutoAddBreak;
-        internal TextBlock tblAutoAddBreakRule;
-        internal Grid grid_settings14;
-        internal TextBlock tblDeductBreakAuto;
-        internal CheckEdit chkDeductBreakAuto;
-        internal Grid grid_settings12;
-        internal TextBlock tblIncludeBreak;
-        internal CheckEdit chkIncludeBreak;
-        internal Grid grid_settings11;
-        internal TextBlock tblDeductBreak;
-        internal CheckEdit chkDeductBreak;
-        internal TextBlock tblDeductBreakRule;
-        internal Grid grid_settings13;
-        internal TextBlock tblDeductBreakFromOT;
-        internal TextEdit txtNoofHours;
-        internal TextBlock tblOvertimeExceed;
-        internal TextEdit txtOvertimeExceed;
-        internal DXTabItem dXTabItem6;
-        internal Grid grid_settings0;
-        internal TextBlock tblEarlytime;
-        internal CheckEdit chkInTime;
-        internal TextBlock tblEarlyTimeExceed;
-        internal TextEdit txtEarlyTimeExceed;
-        internal Grid grid_settings1;
-        internal TextBlock tblOvertimeDiff;
-        internal TextEdit txtDiffOT_Start;
-        internal TextEdit txtDiffOT_End;
-        internal Grid grid_settings2;
-        internal TextBlock tblMinMinute;
-        internal TextEdit txtMinOT;
-        internal Grid grid_settings3;
-        internal TextBlock tblMaxHour;
-        internal TextEdit txtMaxOT;
-        internal Grid grid_settings6;
-        internal TextBlock tblDeductShort;
-        internal CheckEdit chkDeductShort;
-        internal TextBlock tblAddOT;
-        internal TextEdit txtAddOT;
-        internal TextBlock tblAddOTExceed;
-        internal TextEdit txtAddOTExceed;
-        internal GroupBox grpDouble;
-        internal Grid grid_settings7;
-        internal TextBlock tblDoubleTime_R;
-        internal CheckEdit chkDoubleTime;
-        internal TextBlock tblDoubleIgnore_R;
-        internal CheckEdit chkDoubleIgnore;
-        internal Grid grid_settings8;
-        internal TextBlock tblDoubleTime_O;
-        internal CheckEdit chkDoubleTime_O;
-        internal TextBlock tblDoubleIgnore_O;
-        internal CheckEdit chkDoubleIgnore_O;
-        internal Grid grid_settings9;
-        internal TextBlock tblDoubleTime_H;
-        internal CheckEdit chkDoubleTime_H;
-        internal TextBlock tblDoubleIgnore_H;
-        internal CheckEdit chkDoubleIgnore_H;
-        internal ProgressBarEdit barProgress;
-        internal Button btnEdit;
-        internal Button btnCancel;
-        internal Button btnApply;
-
-        /// <summary>
         /// Attaches every event handler for the panel in one place. Each control field must already
         /// refer to a live control when this runs, because every line dereferences one.
         /// </summary>
@@ -246,11 +23,11 @@ namespace Ingress.Attendance
         {
             // ConnectHandlers adds each handler with +=, so calling it more than once makes every
             // event fire its handler once per call; run it a single time for a given panel.
-            dXTabControl1.SelectionChanging += dXTabControl1_SelectionChanging;
-            dXTabControl1.SelectionChanged += dXTabControl1_SelectionChanged;
+            dXTabControl1.SelectionChanging += AttsettingTab_SelectionChanging1;
+            dXTabControl1.SelectionChanged += AttsettingTab_SelectionChanged;
             // Each grid view has its own CellValueChanged handler. tableView1 is the weekly
             // clock-time grid and tableView2 is the range grid.
-            tableView1.CellValueChanged += tableView1_CellValueChanged;
+            tableView1.CellValueChanged += GridControl1_CellValueChanged;
 
             // One txtMinutes_LostFocus handler serves every minute-based box on the panel, so it
             // must work out which editor fired from the sender rather than assume a particular
@@ -264,12 +41,12 @@ namespace Ingress.Attendance
             txtFlexiBreak.LostFocus += txtMinutes_LostFocus;
             txtFlexiOTBreak.LostFocus += txtMinutes_LostFocus;
 
-            tableView2.CellValueChanged += tableView2_CellValueChanged;
+            tableView2.CellValueChanged += gridControl2_CellValueChanged;
 
             // Each radio button has its own Checked handler, but no Unchecked handler. Selecting
             // one button in the group is the only thing that triggers a handler.
-            rdbOT.Checked += rdbOT_Checked;
-            rdbWork.Checked += rdbWork_Checked;
+            rdbOT.Checked += Ext_Checked;
+            rdbWork.Checked += Ext_UnChecked;
 
             // Late-in and early-out amounts go to txtHours_LostFocus, not the minute handler.
             // Moving a box between the two groups changes which handler processes its value when
@@ -290,21 +67,21 @@ namespace Ingress.Attendance
             // Time boxes hook PreviewKeyDown instead of LostFocus. This tunnelling event reaches
             // the handler before the editor itself handles the key, so the handler sees each key
             // first.
-            txtFirstRoundFrom.PreviewKeyDown += txtTime_PreviewKeyDown;
-            txtFirstRoundTo.PreviewKeyDown += txtTime_PreviewKeyDown;
-            txtFirstRound.PreviewKeyDown += txtTime_PreviewKeyDown;
+            txtFirstRoundFrom.PreviewKeyDown += txtNumberFormat_PreviewKeyDown;
+            txtFirstRoundTo.PreviewKeyDown += txtNumberFormat_PreviewKeyDown;
+            txtFirstRound.PreviewKeyDown += txtNumberFormat_PreviewKeyDown;
             // Only the two recommend buttons have click handlers in this tab; the from, to and
             // round-to boxes they sit with are handled through txtTime_PreviewKeyDown.
-            btnFirstRecommend.Click += btnFirstRecommend_Click;
-            txtLastRoundFrom.PreviewKeyDown += txtTime_PreviewKeyDown;
-            txtLastRoundTo.PreviewKeyDown += txtTime_PreviewKeyDown;
-            txtLastRound.PreviewKeyDown += txtTime_PreviewKeyDown;
-            btnLastRecommend.Click += btnLastRecommend_Click;
+            btnFirstRecommend.Click += btnFillInFirstRound_Click;
+            txtLastRoundFrom.PreviewKeyDown += txtNumberFormat_PreviewKeyDown;
+            txtLastRoundTo.PreviewKeyDown += txtNumberFormat_PreviewKeyDown;
+            txtLastRound.PreviewKeyDown += txtNumberFormat_PreviewKeyDown;
+            btnLastRecommend.Click += btnFillInLastRound_Click;
 
             // Both Checked and Unchecked are hooked because WPF raises them as separate events; a
             // handler on only one would miss the other transition.
-            chkAutoAddBreak.Checked += chkAutoAddBreak_Checked;
-            chkAutoAddBreak.Unchecked += chkAutoAddBreak_Unchecked;
+            chkAutoAddBreak.Checked += chkDeductBreak_Checked;
+            chkAutoAddBreak.Unchecked += chkDeductBreak_Unchecked;
 
             txtNoofHours.LostFocus += txtHours_LostFocus;
             txtOvertimeExceed.LostFocus += txtHours_LostFocus;
@@ -315,8 +92,8 @@ namespace Ingress.Attendance
             txtEarlyTimeExceed.LostFocus += txtMinutes_LostFocus;
             // The overtime differential start and end take times, like the rounding window boxes,
             // and share the same key handler.
-            txtDiffOT_Start.PreviewKeyDown += txtTime_PreviewKeyDown;
-            txtDiffOT_End.PreviewKeyDown += txtTime_PreviewKeyDown;
+            txtDiffOT_Start.PreviewKeyDown += txtNumberFormat_PreviewKeyDown;
+            txtDiffOT_End.PreviewKeyDown += txtNumberFormat_PreviewKeyDown;
             txtMinOT.LostFocus += txtMinutes_LostFocus;
             txtMaxOT.LostFocus += txtHours_LostFocus;
             txtAddOT.LostFocus += txtHours_LostFocus;
@@ -333,8 +110,8 @@ namespace Ingress.Attendance
 
             // The edit, cancel and apply buttons are wired last. Each has its own handler with no
             // shared logic here.
-            btnEdit.Click += btnEdit_Click;
-            btnCancel.Click += btnCancel_Click;
+            btnEdit.Click += chkAllDay_Checked;
+            btnCancel.Click += chkAllDay_Unchecked;
             btnApply.Click += btnApply_Click;
         }
     }

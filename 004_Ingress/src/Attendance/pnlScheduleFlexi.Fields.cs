@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using System.Windows;
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using DevExpress.Xpf.Editors;
+
+namespace Ingress.Attendance
+{
+    /// <summary>
+    /// The state the pieces of pnlScheduleFlexi share.
+    /// </summary>
+    public partial class pnlScheduleFlexi
+    {
+        public pnlScheduleFlexi()
+        {
+            InitializeComponent();
+            ConnectElements();
+        }
+
+        private bool _isloaded;
+        /// <summary>Set while the panel is in edit mode; the handlers do nothing outside it.</summary>
+        private bool BXaHkiYMTLp;
+        /// <summary>The flexible break and flexible OT break as loaded, restored on cancel.</summary>
+        private string aYEHknNFZjA = string.Empty;
+        private string Vo3HkjnI55E = string.Empty;
+        /// <summary>The grid's rows kept aside while the pair type hides their columns.</summary>
+        private List<string> iOjHkD9PreO = new List<string>();
+        private List<string> lARHkeTdwKl = new List<string>();
+        /// <summary>The stored maximum work hours and automatic break, before any format change.</summary>
+        private string maxworkhours = string.Empty;
+        private string breaktime = string.Empty;
+
+        /// <summary>
+        /// A box of minutes: whole minutes, and none (0 or no number) shows as an empty box, as a
+        /// stored "0" does when the schedule is loaded.
+        /// </summary>
+        private void txtValue_LostFocus(object sender, RoutedEventArgs e)
+        {
+            TextEdit txt = sender as TextEdit;
+            if (txt == null) return;
+            int iMinutes = clsCommon.ToInt(txt.Text.Trim());
+            txt.Text = iMinutes <= 0 ? string.Empty : iMinutes.ToString();
+        }
+
+        /// <summary>
+        /// A box of hours: written in the system's hour format, "HH:mm" or hours with decimals
+        /// ("1.5" and "01:30" are the same amount); an empty box stays empty.
+        /// </summary>
+        private void txtBreakSetting_LostFocus(object sender, RoutedEventArgs e)
+        {
+            TextEdit txt = sender as TextEdit;
+            if (txt == null || txt.Text.Trim() == string.Empty) return;
+            txt.Text = SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute
+                ? clsFuncs.ConvertHHTOHM(txt.Text)
+                : clsFuncs.ConvertHMToHH(clsFuncs.ConvertHHTOHM(txt.Text));
+        }
+
+        /// <summary>
+        /// A box of hours: written in the system's hour format, "HH:mm" or hours with decimals
+        /// ("1.5" and "01:30" are the same amount); an empty box stays empty.
+        /// </summary>
+        private void txtHours_LostFocus(object sender, RoutedEventArgs e)
+        {
+            TextEdit txt = sender as TextEdit;
+            if (txt == null || txt.Text.Trim() == string.Empty) return;
+            txt.Text = SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute
+                ? clsFuncs.ConvertHHTOHM(txt.Text)
+                : clsFuncs.ConvertHMToHH(clsFuncs.ConvertHHTOHM(txt.Text));
+        }
+    }
+}
