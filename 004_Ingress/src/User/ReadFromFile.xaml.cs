@@ -4,7 +4,6 @@ using AppLib.Data;
 using AppLib.IngressLib;
 using AppLib.lib;
 using DevExpress.Xpf.Grid;
-using Ingress.Administration;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -17,11 +16,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using DevExpress.Xpf.Editors;
-using Apply_AccessLevelUser.ClassCarousel;
 
-using UserServiceLibrary;
 using System.Collections;
-using Ingress.Log;
 using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User

@@ -4,13 +4,9 @@ using System.Windows.Controls;
 using System.Data;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraPrinting;
-using DevExpress.Printing.Core;
-using DevExpress.XtraPrintingLinks;
 using DevExpress.XtraReports.UI;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using DevExpress.Mvvm.Native;
-using DevExpress.Xpf.DocumentViewer;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.Xpf.Grid;
@@ -18,9 +14,6 @@ using AppLib.Data;
 using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.model;
-using DevExpress.Xpf.Core.Serialization;
-using Ingress.Dialog;
-using Ingress.ThirdParty;
 using FarsiLibrary.FX.Win;
 
 namespace Ingress.User
@@ -210,13 +203,13 @@ namespace Ingress.User
                     // flag, and otherwise the panel enters edit mode.
                     if (MGQK3FcuBW == true)
                     {
-                        SetEditMode(false);
+                        DisabledController(false);
                         MGQK3FcuBW = false;
                         SystemSettings.IsEditState = false;
                     }
                     else
                     {
-                        SetEditMode(true);
+                        DisabledController(true);
                         MGQK3FcuBW = true;
                         SystemSettings.IsEditState = true;
                     }

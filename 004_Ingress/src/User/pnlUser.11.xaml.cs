@@ -59,7 +59,7 @@ namespace Ingress.User
                                             sOldValue = _lstrField[i];
                                             sNewValue = txt.Text.Trim();
 
-                                            AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"].ToString(), "", sOldValue, sNewValue);
+                                            AppLib.lib.clsFuncs.WriteClientUserLog(AppLib.lib.clsConst.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"].ToString(), "", sOldValue, sNewValue);
                                         }
                                     }
                                     break;
@@ -75,7 +75,7 @@ namespace Ingress.User
                                             sOldValue = _lstrField[i];
                                             sNewValue = cbo.DisplayText.Trim();
 
-                                            AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"].ToString(), "", sOldValue, sNewValue);
+                                            AppLib.lib.clsFuncs.WriteClientUserLog(AppLib.lib.clsConst.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"].ToString(), "", sOldValue, sNewValue);
                                         }
                                     }
                                     break;
@@ -91,7 +91,7 @@ namespace Ingress.User
                                             sOldValue = AppLib.lib.clsFuncs.ReturnStringTrueFalseByInt(_lstrField[i]);
                                             sNewValue = AppLib.lib.clsFuncs.ReturnStringTrueFalseByInt(sCheck);
 
-                                            AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"].ToString(), "", sOldValue, sNewValue);
+                                            AppLib.lib.clsFuncs.WriteClientUserLog(AppLib.lib.clsConst.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"].ToString(), "", sOldValue, sNewValue);
                                         }
                                     }
                                     break;
@@ -119,7 +119,7 @@ namespace Ingress.User
                                                     sOldValue = dtOld.ToString("yyyy-MM-dd");
                                                     sNewValue = dtNew.ToString("yyyy-MM-dd");
 
-                                                    AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"]?.ToString(), "", sOldValue, sNewValue);
+                                                    AppLib.lib.clsFuncs.WriteClientUserLog(AppLib.lib.clsConst.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"]?.ToString(), "", sOldValue, sNewValue);
                                                 }
                                             }
                                         }
@@ -130,7 +130,7 @@ namespace Ingress.User
                                                 sOldValue = "";
                                                 sNewValue = dtNew.ToString("yyyy-MM-dd");
 
-                                                AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"]?.ToString(), "", sOldValue, sNewValue);
+                                                AppLib.lib.clsFuncs.WriteClientUserLog(AppLib.lib.clsConst.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"]?.ToString(), "", sOldValue, sNewValue);
                                             }
                                         }
                                     }
@@ -146,7 +146,7 @@ namespace Ingress.User
                                                 sOldValue = dtOld.ToString("yyyy-MM-dd");
                                                 sNewValue = "";
 
-                                                AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"].ToString(), "", sOldValue, sNewValue);
+                                                AppLib.lib.clsFuncs.WriteClientUserLog(AppLib.lib.clsConst.ClientUseraction.USER_UPDATE_USER, sTargetID, dr["XTitle"].ToString(), "", sOldValue, sNewValue);
                                             }
                                         }
                                     }
@@ -214,14 +214,14 @@ namespace Ingress.User
                     {
                         if (AppLib.lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, sFieldName, "'", sNewString, DbType.String))
                         {
-                            AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, sXTitle, "", sOldString, sNewString);
+                            AppLib.lib.clsFuncs.WriteClientUserLog(AppLib.lib.clsConst.ClientUseraction.USER_UPDATE_USER, sTargetID, sXTitle, "", sOldString, sNewString);
                         }
                     }
                     else if (sFieldCond == "UserInfo")
                     {
                         if (AppLib.lib.clsSQL.UserInfo_UpdateSingleRecord(objUser.sUserID, sFieldName, "", sNewString, DbType.String))
                         {
-                            AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, sXTitle, "", sOldString, sNewString);
+                            AppLib.lib.clsFuncs.WriteClientUserLog(AppLib.lib.clsConst.ClientUseraction.USER_UPDATE_USER, sTargetID, sXTitle, "", sOldString, sNewString);
                         }
                     }
                 }
@@ -256,7 +256,7 @@ namespace Ingress.User
                             sOldString = dtOld.ToString("yyyy-MM-dd");
                             sNewString = dtNew.ToString("yyyy-MM-dd");
 
-                            AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, "Date of Birth", "", sOldString, sNewString);
+                            AppLib.lib.clsFuncs.WriteClientUserLog(AppLib.lib.clsConst.ClientUseraction.USER_UPDATE_USER, sTargetID, "Date of Birth", "", sOldString, sNewString);
                         }
                     }
                 }
@@ -298,14 +298,14 @@ namespace Ingress.User
                     // Photo audit entry with empty old and new values.
                     if (AppLib.lib.clsSQL.User_UpdatePhoto(objUser.sUserID, sText))
                     {
-                        AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, "Photo", "", "", "");
+                        AppLib.lib.clsFuncs.WriteClientUserLog(AppLib.lib.clsConst.ClientUseraction.USER_UPDATE_USER, sTargetID, "Photo", "", "", "");
                     }
                 }
                 else
                 {
                     if (AppLib.lib.clsSQL.User_RemovePhoto(objUser.sUserID))
                     {
-                        AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, "Photo", "", "", "");
+                        AppLib.lib.clsFuncs.WriteClientUserLog(AppLib.lib.clsConst.ClientUseraction.USER_UPDATE_USER, sTargetID, "Photo", "", "", "");
                     }
                 }
             }
@@ -341,7 +341,7 @@ namespace Ingress.User
                     {
                         s1 = objUser.sDepartment;
                         s2 = txtDepartment.Text.Trim();
-                        AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, "Department", "", s1, s2);
+                        AppLib.lib.clsFuncs.WriteClientUserLog(AppLib.lib.clsConst.ClientUseraction.USER_UPDATE_USER, sTargetID, "Department", "", s1, s2);
                     }
                 }
             }
@@ -369,7 +369,7 @@ namespace Ingress.User
                         s2 = cboRoster.DisplayText.Trim();
 
 
-                        AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, "Roster", "", s1, s2);
+                        AppLib.lib.clsFuncs.WriteClientUserLog(AppLib.lib.clsConst.ClientUseraction.USER_UPDATE_USER, sTargetID, "Roster", "", s1, s2);
                         // The cached roster is updated only after a successful write, so a failed
                         // write retries on the next save.
                         objUser.sRoster = s3;
@@ -406,7 +406,7 @@ namespace Ingress.User
                         s1 = AppLib.lib.clsSQL.Schedule_GetSingleRecord(objUser.sPayClass, "ScheduleName");
                         s2 = cboPayClass.DisplayText.Trim();
 
-                        AppLib.lib.clsFuncs.WriteClientUserLog(clsLibConstant.ClientUseraction.USER_UPDATE_USER, sTargetID, "Schedule", "", s1, s2);
+                        AppLib.lib.clsFuncs.WriteClientUserLog(AppLib.lib.clsConst.ClientUseraction.USER_UPDATE_USER, sTargetID, "Schedule", "", s1, s2);
                         objUser.sPayClass = s3;
 
                         // An empty or "0" pay class also removes the user from pay class

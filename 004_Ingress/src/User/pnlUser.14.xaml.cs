@@ -5,7 +5,6 @@ using AppLib.model;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using FarsiLibrary.FX.Utils;
-using Ingress.FingerClass;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -205,21 +204,21 @@ namespace Ingress.User
                                             IsChanged = true;
                                             lstKey.Add("sSche1");
                                             lstValue.Add(clsCommon.ToInt(sData[0]));
-                                            clsFuncs.WriteClientAttendanceLog("تغییر جدول اول", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUserName, item.iSche1.ToString(), clsCommon.ToInt(sData[0]).ToString());
+                                            clsFuncs.WriteClientAttendanceLog("تغییر جدول اول", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUsername, item.iSche1.ToString(), clsCommon.ToInt(sData[0]).ToString());
                                         }
                                         if (clsCommon.ToInt(sData[1]) != item.iSche2)
                                         {
                                             IsChanged = true;
                                             lstKey.Add("sSche2");
                                             lstValue.Add(clsCommon.ToInt(sData[1]));
-                                            clsFuncs.WriteClientAttendanceLog("تغییر جدول دوم", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUserName, item.iSche2.ToString(), clsCommon.ToInt(sData[1]).ToString());
+                                            clsFuncs.WriteClientAttendanceLog("تغییر جدول دوم", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUsername, item.iSche2.ToString(), clsCommon.ToInt(sData[1]).ToString());
                                         }
                                         if (clsCommon.ToInt(sData[2]) != item.iSche3)
                                         {
                                             IsChanged = true;
                                             lstKey.Add("sSche3");
                                             lstValue.Add(clsCommon.ToInt(sData[2]));
-                                            clsFuncs.WriteClientAttendanceLog("تغییر جدول سوم", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUserName, item.iSche3.ToString(), clsCommon.ToInt(sData[2]).ToString());
+                                            clsFuncs.WriteClientAttendanceLog("تغییر جدول سوم", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUsername, item.iSche3.ToString(), clsCommon.ToInt(sData[2]).ToString());
                                         }
                                     }
                                     else if (ek8KAQTfoC == 2)
@@ -229,14 +228,14 @@ namespace Ingress.User
                                             IsChanged = true;
                                             lstKey.Add("sSche1");
                                             lstValue.Add(clsCommon.ToInt(sData[0]));
-                                            clsFuncs.WriteClientAttendanceLog("تغییر جدول اول", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUserName, item.iSche1.ToString(), clsCommon.ToInt(sData[0]).ToString());
+                                            clsFuncs.WriteClientAttendanceLog("تغییر جدول اول", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUsername, item.iSche1.ToString(), clsCommon.ToInt(sData[0]).ToString());
                                         }
                                         if (clsCommon.ToInt(sData[1]) != item.iSche2)
                                         {
                                             IsChanged = true;
                                             lstKey.Add("sSche2");
                                             lstValue.Add(clsCommon.ToInt(sData[1]));
-                                            clsFuncs.WriteClientAttendanceLog("تغییر جدول دوم", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUserName, item.iSche2.ToString(), clsCommon.ToInt(sData[1]).ToString());
+                                            clsFuncs.WriteClientAttendanceLog("تغییر جدول دوم", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUsername, item.iSche2.ToString(), clsCommon.ToInt(sData[1]).ToString());
                                         }
                                     }
                                     else
@@ -246,7 +245,7 @@ namespace Ingress.User
                                             IsChanged = true;
                                             lstKey.Add("sSche1");
                                             lstValue.Add(clsCommon.ToInt(sData[0]));
-                                            clsFuncs.WriteClientAttendanceLog("تغییر جدول", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUserName, item.iSche1.ToString(), clsCommon.ToInt(sData[0]).ToString());
+                                            clsFuncs.WriteClientAttendanceLog("تغییر جدول", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUsername, item.iSche1.ToString(), clsCommon.ToInt(sData[0]).ToString());
                                         }
                                     }
 
@@ -282,7 +281,7 @@ namespace Ingress.User
                                         string temp1 = cboAttendanceLeaveType.DisplayText;
                                         cboAttendanceLeaveType.EditValue = leaveType;
                                         string temp2 = cboAttendanceLeaveType.DisplayText;
-                                        clsFuncs.WriteClientAttendanceLog("تغییر نوع مرخصی", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUserName, temp1, temp2);
+                                        clsFuncs.WriteClientAttendanceLog("تغییر نوع مرخصی", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUsername, temp1, temp2);
                                     }
 
                                     if (item.sDayType != s2)
@@ -295,7 +294,7 @@ namespace Ingress.User
                                         if (s2 != "X")
                                         {
                                             IsChanged = true;
-                                            clsFuncs.WriteClientAttendanceLog("تغییر نوع روز", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUserName, ControlInvoker.GetDayTypeName(item.sDayType), ControlInvoker.GetDayTypeName(s2));
+                                            clsFuncs.WriteClientAttendanceLog("تغییر نوع روز", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUsername, ControlInvoker.GetDayTypeName(item.sDayType), ControlInvoker.GetDayTypeName(s2));
                                         }
                                     }
                                     else
@@ -315,11 +314,11 @@ namespace Ingress.User
                                         if (String.IsNullOrEmpty(s3))
                                         {
                                             s3 = string.Empty;
-                                            clsFuncs.WriteClientAttendanceLog("تغییر ساعت مرخصی", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUserName, item.sLeaveHour, "");
+                                            clsFuncs.WriteClientAttendanceLog("تغییر ساعت مرخصی", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUsername, item.sLeaveHour, "");
                                         }
                                         else
                                         {
-                                            clsFuncs.WriteClientAttendanceLog("تغییر ساعت مرخصی", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUserName, item.sLeaveHour, s3);
+                                            clsFuncs.WriteClientAttendanceLog("تغییر ساعت مرخصی", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUsername, item.sLeaveHour, s3);
                                         }
                                         // In HHMM mode the text is converted before it is parsed
                                         // as a double. An empty value passes through here as an

@@ -11,14 +11,10 @@ using AppLib.Data;
 using AppLib.model;
 
 using DevExpress.Xpf.Bars;
-using DevExpress.Xpf.Dialogs;
 using DevExpress.Xpf.Editors;
 using DevExpress.XtraCharts;
 using DevExpress.XtraReports.UI;
-using DevExpress.XtraCharts.Native;
-using DevExpress.Xpf.LayoutControl;
 
-using DevExpress.XtraExport.Implementation;
 
 using AppLib.lib;
 
@@ -69,7 +65,7 @@ namespace Ingress.User
 
         private void DisplayDepartment(int iDepartment)
         {
-            cboDeptNoChild.ItemsSource = FqPKwCSb3W;
+            cboDeptNoChild.ItemsSource = _lstDpt;
             cboDeptNoChild.DisplayMember = "section";
             cboDeptNoChild.ValueMember = "deptID";
             // EditValue is matched against deptID. An ID with no matching row leaves nothing
@@ -163,7 +159,7 @@ namespace Ingress.User
                     txtCard.Text = objUserInfo.sCardNo = dtblUser.Rows[0]["cardNo"].ToString();
 
                     // FP
-                    if (SoftwareType == TypeOfSoftware.Ingress)
+                    if (AppLib.IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
                     {
                         // Only the Ingress build tags the fingerprint line. It ends in FP9 when
                         // enroll_exist passes the palm check and in FP otherwise. Other builds

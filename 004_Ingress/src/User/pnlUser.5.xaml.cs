@@ -19,7 +19,6 @@ using AppLib.model;
 using AppLib.core;
 using AppLib.Data;
 using System.Windows.Threading;
-using Ingress.Accessories;
 using FarsiLibrary.FX;
 using FarsiLibrary.FX.Utils;
 
@@ -319,8 +318,8 @@ namespace Ingress.User
                     // most weeks a month grid needs. For example, with a 640-pixel grid, a
                     // 40-pixel header and 5 weeks, each row is 120 pixels.
                     if (dtTable.Rows.Count < 6)
-                        Ckw9FskQgt((gridSche.ActualHeight - columnHeader.ActualHeight) / dtTable.Rows.Count);
-                    else Ckw9FskQgt((gridSche.ActualHeight - columnHeader.ActualHeight) / 6);
+                        DynamicRowHeight((gridSche.ActualHeight - columnHeader.ActualHeight) / dtTable.Rows.Count);
+                    else DynamicRowHeight((gridSche.ActualHeight - columnHeader.ActualHeight) / 6);
                 }
 
                 // The first schedule picker is always shown. The second and third depend on the
@@ -433,7 +432,7 @@ namespace Ingress.User
                     }
                 }
 
-                ((DevExpress.Xpf.Editors.Settings.ComboBoxEditSettings)gridControlLog.Columns[TDxGxZgWAacW3gf61YjH.zEaJ8vdVgq5RdUVoZmJ("夣厣厥勜")].EditSettings).ItemsSource = SE2KosawpZ;
+                ((DevExpress.Xpf.Editors.Settings.ComboBoxEditSettings)gridControlLog.Columns[TDxGxZgWAacW3gf61YjH.zEaJ8vdVgq5RdUVoZmJ("夣厣厥勜")].EditSettings).ItemsSource = _ltVerifyType;
             }
             catch (Exception ex)
             {

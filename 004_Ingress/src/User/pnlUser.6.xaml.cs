@@ -10,9 +10,7 @@ using AppLib.lib;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid;
-using FarsiLibrary.Win;
 using AppLib.model;
-using ZipHelper;
 using System.Windows.Markup;
 
 namespace Ingress.User
@@ -563,14 +561,14 @@ namespace Ingress.User
 
             if (bEdit)
             {
-                SetEditMode(false);
+                DisabledController(false);
                 bEdit = false;
                 SystemSettings.IsEditState = false;
 
             }
             else
             {
-                SetEditMode(true);
+                DisabledController(true);
                 bEdit = true;
                 SystemSettings.IsEditState = true;
             }
@@ -583,13 +581,13 @@ namespace Ingress.User
         {
             if (bEdit)
             {
-                SetEditMode(false);
+                DisabledController(false);
                 bEdit = false;
                 SystemSettings.IsEditState = false;
             }
             else
             {
-                SetEditMode(true);
+                DisabledController(true);
                 bEdit = true;
                 SystemSettings.IsEditState = true;
             }

@@ -63,13 +63,13 @@ namespace Ingress.User
                     // fields become read-only and edit mode is cleared.
                     if (MGQK3FcuBW)
                     {
-                        EnableFields(false);
+                        DisabledController(false);
                         MGQK3FcuBW = false;
                         SystemSettings.IsEditState = false;
                     }
                     else
                     {
-                        EnableFields(true);
+                        DisabledController(true);
                         MGQK3FcuBW = true;
                         SystemSettings.IsEditState = true;
                     }

@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using AppLib;
+using AppLib.IngressLib;
 using AppLib.Data;
 using AppLib.lib;
 using AppLib.model;
@@ -35,7 +36,7 @@ namespace Ingress.User
                     email = objUser.sEmail,
                     phone = objUser.sPhoneNo,
                     cardno = objUserInfo.sCardNo,
-                    accessgroup = SZpKjmQkLO.Single(a => a.accessid == SystemSettings.iAccessIDKey).accessname
+                    accessgroup = _lstAccessControl.Single(a => a.accessLic == SystemSettings.iAccessIDKey).accessName
                 };
 
 

@@ -3,11 +3,6 @@ using AppLib.lib;
 using AppLib.model;
 using DevExpress.Xpf.Core.Native;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Popups;
-using FarsiLibrary.Utils;
-using Ingress.Modules.User;
-using Ingress.Modules.User.Report;
-using Ingress.Modules.Visitor;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -428,7 +423,7 @@ namespace Ingress.User
 
             // This runs last, so in the Standard software type the QR button stays disabled
             // whatever was set above.
-            if (SoftwareType == TypeOfSoftware.Standard)
+            if (SystemSettings.SoftwareType == TypeOfSoftware.Standard)
             {
                 this.btnCardQR.IsEnabled = false;
             }

@@ -8,6 +8,7 @@ using System.Windows.Documents;
 using AppLib.lib;
 using System.Windows.Threading;
 using AppLib.model;
+using AppLib.Data.model;
 using DevExpress.Xpf.Grid;
 
 namespace Ingress.User
@@ -20,7 +21,7 @@ namespace Ingress.User
         string sModuleName = AppLib.IngressLib.SystemSettings.ModuleName;
         List<DutyGroup> _oDutyGroup = new List<DutyGroup>();
         List<Combo> _oList = new List<Combo>();
-        List<AccessControl> _oAccess = new List<AccessControl>();
+        List<AccessGroupSelection> _oAccess = new List<AccessGroupSelection>();
         List<Department> _oDept = new List<Department>();
         List<VerifyTypeCollection> _oVer;
         List<PayType> _oPay;

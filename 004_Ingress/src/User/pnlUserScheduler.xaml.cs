@@ -3,7 +3,6 @@ using AppLib.Data;
 using AppLib.Data.model;
 using AppLib.lib;
 using DevExpress.Data;
-using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;

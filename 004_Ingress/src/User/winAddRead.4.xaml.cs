@@ -4,7 +4,6 @@ using System.Data;
 using DevExpress.Xpf.Core;
 using AppLib.lib;
 using AppLib.IngressLib;
-using Ingress.AppPassPoint;
 using Newtonsoft.Json;
 
 namespace Ingress.User

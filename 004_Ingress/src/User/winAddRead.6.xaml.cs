@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Utils.Themes;
 using AppLib;
 using AppLib.model;
 using AppLib.lib;

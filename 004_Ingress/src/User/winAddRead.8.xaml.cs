@@ -19,9 +19,6 @@ using AppLib.lib;
 using AppLib.Data;
 using Ingressus;
 using Ingress.Properties;
-using DevExpress.Mvvm.Native;
-using DevExpress.Xpo;
-using DevExpress.Xpo.DB;
 using Cursors = System.Windows.Input.Cursors;
 
 namespace Ingress.User

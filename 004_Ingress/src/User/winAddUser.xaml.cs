@@ -9,12 +9,7 @@ using DevExpress.Xpf.Editors;
 using AppLib;
 using AppLib.lib;
 using AppLib.IngressLib;
-using Ingressus.ProjectCode.Classes;
-using Ingressus.ProjectCode.Classes.ObjClass;
-using Ingressus.ProjectCode.Classes.Download;
-using Ingressus.ProjectCode.Classes.Import;
 using System.ServiceModel;
-using Ingressus.ProjectCode.WCF;
 
 namespace Ingress.User
 {

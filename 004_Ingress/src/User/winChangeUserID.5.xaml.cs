@@ -17,7 +17,6 @@ using Microsoft.CSharp;
 using System.Windows;
 using System.Windows.Controls;
 using System.ServiceModel;
-using ZKSoftwareCOM;
 
 namespace Ingress.User
 {

@@ -18,7 +18,6 @@ using System.Data.SqlClient;
 using DevExpress.Xpf.Core;
 
 
-using VideoOS.Platform.DataModel;
 
 
 using Image = System.Drawing.Image;
@@ -35,8 +34,6 @@ using AppLib.Data.model;
 using Microsoft.Win32;
 using Button = System.Windows.Controls.Button;
 using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
-using VideoOS.Platform.Login;
-using VideoOS.Platform.SDK.UI.LoginDialog;
 using VideoOS.Platform.SDK.Platform;
 using System.DirectoryServices;
 

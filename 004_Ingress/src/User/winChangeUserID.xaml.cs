@@ -9,7 +9,6 @@ using System.Windows;
 using AppLib.lib;
 using AppLib.IngressLib;
 using AppLib.Data;
-using Ingress.Transactions;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;

@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using DevExpress.Xpf.Editors;
-using Ingress.Library;
 using Microsoft.Win32;
 using Excel = Microsoft.Office.Interop.Excel;
 using System.IO;

@@ -13,7 +13,6 @@ using AppLib.lib;
 using AppLib.model;
 using AppLib.Data;
 using DevExpress.Xpf.Grid;
-using Ingress.model;
 using IngressLib = AppLib.IngressLib;
 namespace Ingress.User
 {
