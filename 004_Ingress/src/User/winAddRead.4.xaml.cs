@@ -49,10 +49,10 @@ namespace Ingress.User
                         // Leading zeros are removed before the auto-correction, so "000123" is
                         // stored as "123", and "0000" becomes an empty ID, which the check below
                         // skips.
-                        dr["ID"] = clsFuncs.UserID_AutoCorrection(row[ucFieldMapping.cboUserID.Text.Trim()].ToString().TrimStart(new char[] { '0' }));
+                        dr["ID"] = clsFuncs.UserID_AutoCorrection(row[mainPageRead.cboUserID.Text.Trim()].ToString().TrimStart(new char[] { '0' }));
                         // The user ID and username columns are read on every row. No isSelected
                         // check guards them, so they must always be mapped.
-                        dr["Username"] = clsFuncs.Username_AutoCorrection(row[ucFieldMapping.cboUsername.Text.Trim()].ToString());
+                        dr["Username"] = clsFuncs.Username_AutoCorrection(row[mainPageRead.cboUsername.Text.Trim()].ToString());
 
                         if (UsrImpLst.isName.isSelected)
                         {
@@ -381,7 +381,7 @@ namespace Ingress.User
                         {
                             // A rejected row is not added but still advances j. The caller only
                             // learns through WrongIDFormat that at least one row was dropped.
-                            if (clsCommon.String_IsDigitsOnly(row[ucFieldMapping.cboUserID.Text.Trim()].ToString())) ParamDataTable.Rows.Add(dr);
+                            if (clsCommon.String_IsDigitsOnly(row[mainPageRead.cboUserID.Text.Trim()].ToString())) ParamDataTable.Rows.Add(dr);
                             else WrongIDFormat = true;
                         }
 

@@ -112,7 +112,7 @@ namespace Ingress.User
                         sText = sr.ReadLine();
                         // The radio button picks comma, otherwise semicolon, and must match the
                         // choice used when the file was mapped.
-                        records = m0foaiVQA7.rbnColon.IsChecked == true ? sText.Split(',') : sText.Split(';');
+                        records = mainPageRead.rbnColon.IsChecked == true ? sText.Split(',') : sText.Split(';');
                         if (Start == 0)
                         {
                             for (int i = 0; i < records.Length; i++)
@@ -154,7 +154,7 @@ namespace Ingress.User
                                 {
                                     // For "x,\"a,b\",y" the pieces "a and b" rejoin as a,b in
                                     // column 1 and y lands in column 2.
-                                    multiLineText += m0foaiVQA7.rbnColon.IsChecked == true ? ',' + records[i].Remove(records[i].Length - 1, 1) : ';' + records[i].Remove(records[i].Length - 1, 1);
+                                    multiLineText += mainPageRead.rbnColon.IsChecked == true ? ',' + records[i].Remove(records[i].Length - 1, 1) : ';' + records[i].Remove(records[i].Length - 1, 1);
                                     row[CountField] = multiLineText;
                                     CountField++;
 
@@ -163,7 +163,7 @@ namespace Ingress.User
                                 }
                                 else if (isMultiLineText)
                                 {
-                                    multiLineText += m0foaiVQA7.rbnColon.IsChecked == true ? "," + records[i].Trim() : ";" + records[i].Trim();
+                                    multiLineText += mainPageRead.rbnColon.IsChecked == true ? "," + records[i].Trim() : ";" + records[i].Trim();
                                 }
                                 else
                                 {
@@ -198,7 +198,7 @@ namespace Ingress.User
                 {
                     // Closing brackets are removed so the sheet name can't end the bracketed table
                     // name early; the "$" suffix addresses the whole worksheet.
-                    string sheetname = m0foaiVQA7.cboSheetName.Text.Trim().Replace("]", string.Empty);
+                    string sheetname = mainPageRead.cboSheetName.Text.Trim().Replace("]", string.Empty);
                     using (OleDbDataAdapter adapter = new OleDbDataAdapter("SELECT * FROM [" + sheetname + "$]", conn))
                     {
                         // The schema is loaded first so the columns take the sheet's source types
@@ -223,8 +223,8 @@ namespace Ingress.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void TogglePanelEnabled(bool v)
         {
-            rwooYydvtT.chkReplace.IsEnabled = v;
-            rwooYydvtT.gridControl1.IsEnabled = v;
+            populateUserGrid.chkReplace.IsEnabled = v;
+            populateUserGrid.gridControl1.IsEnabled = v;
             btnAdd.IsEnabled = v;
             btnBack.IsEnabled = v;
             btnCancel.IsEnabled = v;
@@ -239,12 +239,12 @@ namespace Ingress.User
                 // step can be reached.
                 if (GyVobugRT9 == 0)
                 {
-                    if (m0foaiVQA7.cboUserID.Text.Trim() == string.Empty)
+                    if (mainPageRead.cboUserID.Text.Trim() == string.Empty)
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("INFA0106"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                         return;
                     }
-                    else if (m0foaiVQA7.cboUsername.Text.Trim() == string.Empty)
+                    else if (mainPageRead.cboUsername.Text.Trim() == string.Empty)
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("INFA0107"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                         return;
@@ -259,11 +259,11 @@ namespace Ingress.User
                 {
                     case 1:
                         btnBack.Visibility = Visibility.Visible;
-                        this.stackPanel1.Children.Remove(m0foaiVQA7);
+                        this.stackPanel1.Children.Remove(mainPageRead);
                         // A new grid panel is created on each forward step, so earlier checkbox
                         // and grid state is not kept.
-                        rwooYydvtT = new PopulateUserGrid();
-                        this.stackPanel1.Children.Add(rwooYydvtT);
+                        populateUserGrid = new PopulateUserGrid();
+                        this.stackPanel1.Children.Add(populateUserGrid);
                         btnAdd.Content = clsFuncs.PopulateMultilangual("INFA0024");
                         PopulateGrid();
                         break;
@@ -305,8 +305,8 @@ namespace Ingress.User
                 // dropped and rebuilt when stepping forward again.
                 GyVobugRT9--;
                 btnBack.Visibility = Visibility.Hidden;
-                this.stackPanel1.Children.Remove(rwooYydvtT);
-                this.stackPanel1.Children.Add(m0foaiVQA7);
+                this.stackPanel1.Children.Remove(populateUserGrid);
+                this.stackPanel1.Children.Add(mainPageRead);
                 btnAdd.Content = clsFuncs.PopulateMultilangual("INFA0051");
             }
             catch (Exception ex)
@@ -336,7 +336,7 @@ namespace Ingress.User
                 barProgress.Maximum = _read.Count;
                 // The box is "Replace"; unchecked means matches are reported as errors and
                 // skipped, checked means they are updated.
-                bool isReplace = rwooYydvtT.chkReplace.IsChecked == false;
+                bool isReplace = populateUserGrid.chkReplace.IsChecked == false;
                 using (BackgroundWorker worker = new BackgroundWorker())
                 {
                     // Runs on a worker thread, so it must not touch controls; the replace flag and

@@ -30,7 +30,7 @@ namespace Ingress.User
                 using (DataTable _dt = (Parent.gridControl1.ItemsSource as DataTable))
                 {
                     TotalRecCount = _dt.Rows.Count;
-                    if (_objList.isDepartment.isSelected == true)
+                    if (uStag.isDepartment.isSelected == true)
                     {
                         DataTable _distinctTable = _dt.DefaultView.ToTable(true, new string[] { MultiLanguage.ConvertText(427284) });
                         using (DataTable Department = clsSQL.Department_Get())
@@ -65,41 +65,41 @@ namespace Ingress.User
                             ReadUser usr = new ReadUser();
                             usr.objUserInfo.UserID = usr.objUser.UserID = _Row[MultiLanguage.ConvertText(427376)].ToString();
                             usr.objUserInfo.Username = usr.objUser.Username = _Row[MultiLanguage.ConvertText(427392)].ToString();
-                            usr.objUser.FirstName = _objList.isName.isSelected ? _Row[MultiLanguage.ConvertText(427412)].ToString() : string.Empty;
-                            usr.objUser.LastName = _objList.isLastName.isSelected ? _Row[MultiLanguage.ConvertText(427424)].ToString() : string.Empty;
-                            usr.objUser.IC = _objList.isID.isSelected ? _Row[MultiLanguage.ConvertText(427444)].ToString() : string.Empty;
-                            usr.objUser.Address = _objList.isAddress.isSelected ? _Row[MultiLanguage.ConvertText(427452)].ToString() : string.Empty;
-                            usr.objUser.Phone = _objList.isPhone.isSelected ? _Row[MultiLanguage.ConvertText(427470)].ToString() : string.Empty;
-                            usr.objUser.Email = _objList.isEmail.isSelected ? _Row[MultiLanguage.ConvertText(427484)].ToString() : string.Empty;
-                            usr.objUser.Designation = _objList.isDesignation.isSelected ? _Row[MultiLanguage.ConvertText(427498)].ToString() : string.Empty;
-                            usr.objUser.Gender = _objList.isGender.isSelected ? VerifyGender(_Row[MultiLanguage.ConvertText(427524)].ToString()) : string.Empty;
-                            usr.objUser.DOB = _objList.isDOB.isSelected ? _Row[MultiLanguage.ConvertText(427540)].ToString() != string.Empty ? ConvertToDateTime(_Row[MultiLanguage.ConvertText(427550)].ToString()).ToString(MultiLanguage.ConvertText(427560)) : string.Empty : string.Empty;
-                            usr.objUser.IssueDate = _objList.isIssueDate.isSelected ? _Row[MultiLanguage.ConvertText(427584)].ToString() != string.Empty ? ConvertToDateTime(_Row[MultiLanguage.ConvertText(427606)].ToString()) : DateTime.Now : DateTime.Now;
-                            usr.objUser.ExpiryDate = _objList.isExpiryDate.isSelected ? _Row[MultiLanguage.ConvertText(427628)].ToString() != string.Empty ? ConvertToDateTime(_Row[MultiLanguage.ConvertText(427652)].ToString()) : new DateTime(2029, 12, 31) : new DateTime(2029, 12, 31);
-                            usr.objUser.SuspendedDate = _objList.isSuspended.isSelected ? _Row[MultiLanguage.ConvertText(427676)].ToString() != string.Empty ? ConvertToDateTime(_Row[MultiLanguage.ConvertText(427698)].ToString()) : new DateTime(1970,01,01) : new DateTime(1970, 01, 01);
-                            usr.objUser.PayType = _objList.isPayType.isSelected ? VerifyUserPayType(_Row[MultiLanguage.ConvertText(427720)].ToString()) : 0;
-                            usr.objUser.PayRate = _objList.isPayRate.isSelected ? clsCommon.ToDecimal(_Row[MultiLanguage.ConvertText(427738)].ToString()) : 0;
-                            usr.objUser.Remark = _objList.isRemark.isSelected ? _Row[MultiLanguage.ConvertText(427756)].ToString() : string.Empty;
-                            usr.objUser.User_Group = _objList.isDepartment.isSelected ? getDeptId(_Row[MultiLanguage.ConvertText(427772)].ToString(), Department) : 0;
+                            usr.objUser.FirstName = uStag.isName.isSelected ? _Row[MultiLanguage.ConvertText(427412)].ToString() : string.Empty;
+                            usr.objUser.LastName = uStag.isLastName.isSelected ? _Row[MultiLanguage.ConvertText(427424)].ToString() : string.Empty;
+                            usr.objUser.IC = uStag.isID.isSelected ? _Row[MultiLanguage.ConvertText(427444)].ToString() : string.Empty;
+                            usr.objUser.Address = uStag.isAddress.isSelected ? _Row[MultiLanguage.ConvertText(427452)].ToString() : string.Empty;
+                            usr.objUser.Phone = uStag.isPhone.isSelected ? _Row[MultiLanguage.ConvertText(427470)].ToString() : string.Empty;
+                            usr.objUser.Email = uStag.isEmail.isSelected ? _Row[MultiLanguage.ConvertText(427484)].ToString() : string.Empty;
+                            usr.objUser.Designation = uStag.isDesignation.isSelected ? _Row[MultiLanguage.ConvertText(427498)].ToString() : string.Empty;
+                            usr.objUser.Gender = uStag.isGender.isSelected ? VerifyGender(_Row[MultiLanguage.ConvertText(427524)].ToString()) : string.Empty;
+                            usr.objUser.DOB = uStag.isDOB.isSelected ? _Row[MultiLanguage.ConvertText(427540)].ToString() != string.Empty ? ConvertToDateTime(_Row[MultiLanguage.ConvertText(427550)].ToString()).ToString(MultiLanguage.ConvertText(427560)) : string.Empty : string.Empty;
+                            usr.objUser.IssueDate = uStag.isIssueDate.isSelected ? _Row[MultiLanguage.ConvertText(427584)].ToString() != string.Empty ? ConvertToDateTime(_Row[MultiLanguage.ConvertText(427606)].ToString()) : DateTime.Now : DateTime.Now;
+                            usr.objUser.ExpiryDate = uStag.isExpiryDate.isSelected ? _Row[MultiLanguage.ConvertText(427628)].ToString() != string.Empty ? ConvertToDateTime(_Row[MultiLanguage.ConvertText(427652)].ToString()) : new DateTime(2029, 12, 31) : new DateTime(2029, 12, 31);
+                            usr.objUser.SuspendedDate = uStag.isSuspended.isSelected ? _Row[MultiLanguage.ConvertText(427676)].ToString() != string.Empty ? ConvertToDateTime(_Row[MultiLanguage.ConvertText(427698)].ToString()) : new DateTime(1970,01,01) : new DateTime(1970, 01, 01);
+                            usr.objUser.PayType = uStag.isPayType.isSelected ? VerifyUserPayType(_Row[MultiLanguage.ConvertText(427720)].ToString()) : 0;
+                            usr.objUser.PayRate = uStag.isPayRate.isSelected ? clsCommon.ToDecimal(_Row[MultiLanguage.ConvertText(427738)].ToString()) : 0;
+                            usr.objUser.Remark = uStag.isRemark.isSelected ? _Row[MultiLanguage.ConvertText(427756)].ToString() : string.Empty;
+                            usr.objUser.User_Group = uStag.isDepartment.isSelected ? getDeptId(_Row[MultiLanguage.ConvertText(427772)].ToString(), Department) : 0;
                             DataRow newRow = tbTemp.NewRow();
                             newRow[MultiLanguage.ConvertText(427784)] = usr.objUser.User_Group;
                             tbTemp.Rows.Add(newRow);
-                            usr.objUser.Nationality = _objList.isNationality.isSelected ? _Row[MultiLanguage.ConvertText(427792)].ToString() : string.Empty;
-                            usr.objUser.MaritalStatus = _objList.isMaritalStatus.isSelected ? VerifyMaritalStatus(_Row[MultiLanguage.ConvertText(427818)].ToString()) : 0;
-                            usr.objUser.Religion = _objList.isReligion.isSelected ? VerifyReligion(_Row[MultiLanguage.ConvertText(427848)].ToString()) : 0;
-                            usr.objUser.Race = _objList.isRace.isSelected ? _Row[MultiLanguage.ConvertText(427868)].ToString() : string.Empty;
-                            usr.objUser.EmergencyName = _objList.isEmergencyName.isSelected ? _Row[MultiLanguage.ConvertText(427880)].ToString() : string.Empty;
-                            usr.objUser.EmergencyContact = _objList.isEmergencyContact.isSelected ? _Row[MultiLanguage.ConvertText(427910)].ToString() : string.Empty;
-                            usr.objUser.EmergencyRelation = _objList.isEmergencyRelation.isSelected ? _Row[MultiLanguage.ConvertText(427946)].ToString() : string.Empty;
-                            usr.objUserInfo.EmployeeID = _objList.isEmployeeID.isSelected ? _Row[MultiLanguage.ConvertText(427984)].ToString() : string.Empty;
-                            usr.objUserInfo.Password = _objList.isPassword.isSelected ? _Row[MultiLanguage.ConvertText(428008)].ToString() : string.Empty;
-                            usr.objUserInfo.Privilege = _objList.isPrivilege.isSelected ? VerifyPrivilege(_Row[MultiLanguage.ConvertText(428028)].ToString()) : 0;
-                            usr.objUserInfo.Enabled = _objList.isEnabled.isSelected ? VerifyEnabled(_Row[MultiLanguage.ConvertText(428050)].ToString()) : true;
-                            usr.objUserInfo.CardNumber = _objList.isCardNo.isSelected ? _Row[MultiLanguage.ConvertText(428068)].ToString() : string.Empty;
-                            usr.objUserInfo.AccessGroup = _objList.isAccessLevel.isSelected ? VerifyAccessGroup(_Row[MultiLanguage.ConvertText(428084)].ToString(), AccessGroup_Get) : 0;
-                            usr.objUserInfo.GroupRoster = _objList.isGroupRoster.isSelected ? VerifyRoster(_Row[MultiLanguage.ConvertText(428104)].ToString(), RosterList) : 1;
-                            usr.objUserInfo.PayClass = _objList.isPayClass.isSelected ? VerifyPayClass(_Row[MultiLanguage.ConvertText(428126)].ToString(), PayClassList) : 0;
-                            usr.objUserInfo.UserVerifyType = _objList.isUserVerifyType.isSelected ? VerifyUserVerifyType(_Row[MultiLanguage.ConvertText(428146)].ToString(), UserVerifyType_Get) : 0;
+                            usr.objUser.Nationality = uStag.isNationality.isSelected ? _Row[MultiLanguage.ConvertText(427792)].ToString() : string.Empty;
+                            usr.objUser.MaritalStatus = uStag.isMaritalStatus.isSelected ? VerifyMaritalStatus(_Row[MultiLanguage.ConvertText(427818)].ToString()) : 0;
+                            usr.objUser.Religion = uStag.isReligion.isSelected ? VerifyReligion(_Row[MultiLanguage.ConvertText(427848)].ToString()) : 0;
+                            usr.objUser.Race = uStag.isRace.isSelected ? _Row[MultiLanguage.ConvertText(427868)].ToString() : string.Empty;
+                            usr.objUser.EmergencyName = uStag.isEmergencyName.isSelected ? _Row[MultiLanguage.ConvertText(427880)].ToString() : string.Empty;
+                            usr.objUser.EmergencyContact = uStag.isEmergencyContact.isSelected ? _Row[MultiLanguage.ConvertText(427910)].ToString() : string.Empty;
+                            usr.objUser.EmergencyRelation = uStag.isEmergencyRelation.isSelected ? _Row[MultiLanguage.ConvertText(427946)].ToString() : string.Empty;
+                            usr.objUserInfo.EmployeeID = uStag.isEmployeeID.isSelected ? _Row[MultiLanguage.ConvertText(427984)].ToString() : string.Empty;
+                            usr.objUserInfo.Password = uStag.isPassword.isSelected ? _Row[MultiLanguage.ConvertText(428008)].ToString() : string.Empty;
+                            usr.objUserInfo.Privilege = uStag.isPrivilege.isSelected ? VerifyPrivilege(_Row[MultiLanguage.ConvertText(428028)].ToString()) : 0;
+                            usr.objUserInfo.Enabled = uStag.isEnabled.isSelected ? VerifyEnabled(_Row[MultiLanguage.ConvertText(428050)].ToString()) : true;
+                            usr.objUserInfo.CardNumber = uStag.isCardNo.isSelected ? _Row[MultiLanguage.ConvertText(428068)].ToString() : string.Empty;
+                            usr.objUserInfo.AccessGroup = uStag.isAccessLevel.isSelected ? VerifyAccessGroup(_Row[MultiLanguage.ConvertText(428084)].ToString(), AccessGroup_Get) : 0;
+                            usr.objUserInfo.GroupRoster = uStag.isGroupRoster.isSelected ? VerifyRoster(_Row[MultiLanguage.ConvertText(428104)].ToString(), RosterList) : 1;
+                            usr.objUserInfo.PayClass = uStag.isPayClass.isSelected ? VerifyPayClass(_Row[MultiLanguage.ConvertText(428126)].ToString(), PayClassList) : 0;
+                            usr.objUserInfo.UserVerifyType = uStag.isUserVerifyType.isSelected ? VerifyUserVerifyType(_Row[MultiLanguage.ConvertText(428146)].ToString(), UserVerifyType_Get) : 0;
                             _User.Add(usr);
                         }        
                     }                   
@@ -170,8 +170,8 @@ namespace Ingress.User
                             newRow[MultiLanguage.ConvertText(428678)] = counter;
                             newRow[MultiLanguage.ConvertText(428686)] = usr.objUser.UserID;
                             newRow[MultiLanguage.ConvertText(428702)] = usr.objUser.Username;
-                            newRow[MultiLanguage.ConvertText(428722)] = _objList.isName.isSelected ? usr.objUser.FirstName : string.Empty;
-                            newRow[MultiLanguage.ConvertText(428734)] = _objList.isLastName.isSelected ? usr.objUser.LastName : string.Empty;
+                            newRow[MultiLanguage.ConvertText(428722)] = uStag.isName.isSelected ? usr.objUser.FirstName : string.Empty;
+                            newRow[MultiLanguage.ConvertText(428734)] = uStag.isLastName.isSelected ? usr.objUser.LastName : string.Empty;
                             ResultTable.Rows.Add(newRow);
                         }
                     }
@@ -226,7 +226,7 @@ namespace Ingress.User
                     if (result)
                     {
                         _totalInsert++;
-                        if (_objList.isCardNo.isSelected && _User.objUserInfo.CardNumber != string.Empty)
+                        if (uStag.isCardNo.isSelected && _User.objUserInfo.CardNumber != string.Empty)
                         {
                             if (clsSQL.User_CheckCardNoExisted(_User.objUser.UserID, _User.objUserInfo.CardNumber, ref _Msg) == false)
                             {
@@ -237,7 +237,7 @@ namespace Ingress.User
                             }
                         }
 
-                        if (_objList.isAccessLevel.isSelected && _User.objUserInfo.AccessGroup != 0)
+                        if (uStag.isAccessLevel.isSelected && _User.objUserInfo.AccessGroup != 0)
                         {
                             string _GroupName =  clsSQL.Access_AccessGroup_GetSingleRecord(_User.objUserInfo.AccessGroup.ToString(), MultiLanguage.ConvertText(429048));
                             clsSQL.Access_CreateAccessGroup_User(_User.objUserInfo.AccessGroup.ToString(), _GroupName, _User.objUser.UserID);
@@ -254,45 +254,45 @@ namespace Ingress.User
                 {
                     List<bool> _isUpdatedListing = new List<bool>();
                     _isUpdatedListing.Add(true);
-                    _isUpdatedListing.Add(_objList.isName.isSelected);
-                    _isUpdatedListing.Add(_objList.isLastName.isSelected);
-                    _isUpdatedListing.Add(_objList.isID.isSelected);
-                    _isUpdatedListing.Add(_objList.isAddress.isSelected);
-                    _isUpdatedListing.Add(_objList.isPhone.isSelected);
-                    _isUpdatedListing.Add(_objList.isEmail.isSelected);
-                    _isUpdatedListing.Add(_objList.isDepartment.isSelected);
-                    _isUpdatedListing.Add(_objList.isDesignation.isSelected);
-                    _isUpdatedListing.Add(_objList.isGender.isSelected);
-                    _isUpdatedListing.Add(_objList.isDOB.isSelected);
-                    _isUpdatedListing.Add(_objList.isIssueDate.isSelected);
-                    _isUpdatedListing.Add(_objList.isExpiryDate.isSelected);
-                    _isUpdatedListing.Add(_objList.isRemark.isSelected);
-                    _isUpdatedListing.Add(UserPrivilege.User.PayRateAndType ? _objList.isPayRate.isSelected : false);
-                    _isUpdatedListing.Add(UserPrivilege.User.PayRateAndType ? _objList.isPayType.isSelected : false);
-                    _isUpdatedListing.Add(_objList.isEmployeeID.isSelected);
-                    _isUpdatedListing.Add(_objList.isPassword.isSelected);
-                    _isUpdatedListing.Add(_objList.isPrivilege.isSelected);
-                    _isUpdatedListing.Add(UserPrivilege.User.EditCard ? _objList.isCardNo.isSelected : false);
-                    _isUpdatedListing.Add(UserPrivilege.User.EditAccessGroup ? _objList.isAccessLevel.isSelected : false);
-                    _isUpdatedListing.Add(_objList.isGroupRoster.isSelected);
-                    _isUpdatedListing.Add(_objList.isPayClass.isSelected);
-                    _isUpdatedListing.Add(_objList.isSuspended.isSelected);
-                    _isUpdatedListing.Add(_objList.isEnabled.isSelected);
-                    _isUpdatedListing.Add(_objList.isUserVerifyType.isSelected);
-                    _isUpdatedListing.Add(_objList.isNationality.isSelected);
-                    _isUpdatedListing.Add(_objList.isMaritalStatus.isSelected);
-                    _isUpdatedListing.Add(_objList.isReligion.isSelected);
-                    _isUpdatedListing.Add(_objList.isRace.isSelected);
-                    _isUpdatedListing.Add(_objList.isEmergencyName.isSelected);
-                    _isUpdatedListing.Add(_objList.isEmergencyContact.isSelected);
-                    _isUpdatedListing.Add(_objList.isEmergencyRelation.isSelected);
+                    _isUpdatedListing.Add(uStag.isName.isSelected);
+                    _isUpdatedListing.Add(uStag.isLastName.isSelected);
+                    _isUpdatedListing.Add(uStag.isID.isSelected);
+                    _isUpdatedListing.Add(uStag.isAddress.isSelected);
+                    _isUpdatedListing.Add(uStag.isPhone.isSelected);
+                    _isUpdatedListing.Add(uStag.isEmail.isSelected);
+                    _isUpdatedListing.Add(uStag.isDepartment.isSelected);
+                    _isUpdatedListing.Add(uStag.isDesignation.isSelected);
+                    _isUpdatedListing.Add(uStag.isGender.isSelected);
+                    _isUpdatedListing.Add(uStag.isDOB.isSelected);
+                    _isUpdatedListing.Add(uStag.isIssueDate.isSelected);
+                    _isUpdatedListing.Add(uStag.isExpiryDate.isSelected);
+                    _isUpdatedListing.Add(uStag.isRemark.isSelected);
+                    _isUpdatedListing.Add(UserPrivilege.User.PayRateAndType ? uStag.isPayRate.isSelected : false);
+                    _isUpdatedListing.Add(UserPrivilege.User.PayRateAndType ? uStag.isPayType.isSelected : false);
+                    _isUpdatedListing.Add(uStag.isEmployeeID.isSelected);
+                    _isUpdatedListing.Add(uStag.isPassword.isSelected);
+                    _isUpdatedListing.Add(uStag.isPrivilege.isSelected);
+                    _isUpdatedListing.Add(UserPrivilege.User.EditCard ? uStag.isCardNo.isSelected : false);
+                    _isUpdatedListing.Add(UserPrivilege.User.EditAccessGroup ? uStag.isAccessLevel.isSelected : false);
+                    _isUpdatedListing.Add(uStag.isGroupRoster.isSelected);
+                    _isUpdatedListing.Add(uStag.isPayClass.isSelected);
+                    _isUpdatedListing.Add(uStag.isSuspended.isSelected);
+                    _isUpdatedListing.Add(uStag.isEnabled.isSelected);
+                    _isUpdatedListing.Add(uStag.isUserVerifyType.isSelected);
+                    _isUpdatedListing.Add(uStag.isNationality.isSelected);
+                    _isUpdatedListing.Add(uStag.isMaritalStatus.isSelected);
+                    _isUpdatedListing.Add(uStag.isReligion.isSelected);
+                    _isUpdatedListing.Add(uStag.isRace.isSelected);
+                    _isUpdatedListing.Add(uStag.isEmergencyName.isSelected);
+                    _isUpdatedListing.Add(uStag.isEmergencyContact.isSelected);
+                    _isUpdatedListing.Add(uStag.isEmergencyRelation.isSelected);
 
 
                     result = clsSQL.User_Update(_User, _isUpdatedListing);
                     if (result)
                     {
                         _totalUpdate++;
-                        if (_objList.isCardNo.isSelected && _User.objUserInfo.CardNumber != string.Empty)
+                        if (uStag.isCardNo.isSelected && _User.objUserInfo.CardNumber != string.Empty)
                         {
                             if (clsSQL.User_CheckCardNoExisted(_User.objUser.UserID, _User.objUserInfo.CardNumber, ref _Msg) == false)
                             {
@@ -306,7 +306,7 @@ namespace Ingress.User
 	                        }
                         }
 
-                        if (_objList.isAccessLevel.isSelected)
+                        if (uStag.isAccessLevel.isSelected)
                         {
                             if (_User.objUserInfo.AccessGroup.ToString() == MultiLanguage.ConvertText(429140))
                                 clsSQL.User_RemoveAccessGroup(_User.objUser.UserID);

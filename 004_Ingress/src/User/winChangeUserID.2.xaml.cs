@@ -230,7 +230,7 @@ namespace Ingress.User
                                     // totalCount counts only records written to the database, not
                                     // export rows, so it can be lower than the number of records
                                     // exported.
-                                    D2PAynV69Z.Add(device.DeviceName + " -> " + totalCount.ToString() + " " + clsFuncs.PopulateMultilangual("new log(s)."));
+                                    message.Add(device.DeviceName + " -> " + totalCount.ToString() + " " + clsFuncs.PopulateMultilangual("new log(s)."));
 
                                     #region ETCOM
                                     // Export lines come after the "Time:" header written for this
@@ -375,9 +375,9 @@ namespace Ingress.User
                     simDel = true;
                 }
                 //#F17165
-                dwEnrollNumber = hGXAsAnJgV; //if changed
+                dwEnrollNumber = UserID_New; //if changed
                 if (simDel)
-                    ee.SetStrCardNumber(MEHAPvuOr2.sCardNo);
+                    ee.SetStrCardNumber(UserInfo_Existing.sCardNo);
                 ee.SSR_SetUserInfo(vnMachineNumber, dwEnrollNumber, obj.sUsername, obj.sPassword, obj.iPrivilege, obj.isEnabled);
                 if (XVerifyAdd)
                 {
@@ -430,7 +430,7 @@ namespace Ingress.User
             #region ZK
             else
             {
-                // Non-TFT devices take numeric IDs, so a non-numeric obj.sUserID or hGXAsAnJgV
+                // Non-TFT devices take numeric IDs, so a non-numeric obj.sUserID or UserID_New
                 // throws FormatException here.
                 int userIDintZK = Convert.ToInt32(obj.sUserID);
                 ee.DeleteEnrollData(vnMachineNumber, userIDintZK, 1, 12);
@@ -447,7 +447,7 @@ namespace Ingress.User
                     simDel = true;
                 }
                 //#F17165
-                userIDintZK = Convert.ToInt32(hGXAsAnJgV); //if changed
+                userIDintZK = Convert.ToInt32(UserID_New); //if changed
                 if (simDel)
                     ee.SetStrCardNumber(obj.sCardNo);
 
@@ -471,7 +471,7 @@ namespace Ingress.User
                         foreach (DataRow drrd in dt10.Rows)
                         {
                             // Templates and the group below use obj.sUserID, while SetUserInfo
-                            // above used the ID from hGXAsAnJgV.
+                            // above used the ID from UserID_New.
                             ee.SetUserTmpExStr(vnMachineNumber, obj.sUserID, Convert.ToInt32(drrd["FingerID"]), 1, drrd["Template"].ToString());
                         }
                     }

@@ -44,9 +44,9 @@ namespace Ingress.User
             }
 
             //after deleted, than add again the user data to device
-            cmd = clsFuncs.Controller_GetCardNumberFromDataTable(MEHAPvuOr2, hGXAsAnJgV);
+            cmd = clsFuncs.Controller_GetCardNumberFromDataTable(UserInfo_Existing, UserID_New);
             finalCmd = AppLib.core.Client.Client_SetUserInfo(deviceID, cmd) + "&";
-            cmd = clsFuncs.Controller_GetUserFPFromDataTable1(user.sUserID, hGXAsAnJgV);
+            cmd = clsFuncs.Controller_GetUserFPFromDataTable1(user.sUserID, UserID_New);
             finalCmd = finalCmd + AppLib.core.Client.Client_SetUserFP(deviceID, cmd) + "&";
 
             #region " Access Group "
@@ -119,7 +119,7 @@ namespace Ingress.User
             }
             #endregion
 
-            cmd = clsFuncs.Controller_GetUserAuthorizeFromDataTable(hGXAsAnJgV, wgAccessControl, index);
+            cmd = clsFuncs.Controller_GetUserAuthorizeFromDataTable(UserID_New, wgAccessControl, index);
             tmpCmd = AppLib.core.Client.Client_SetUserAuthorize(deviceID, cmd);
             finalCmd = finalCmd + tmpCmd;
             if (finalCmd != "&")
@@ -200,9 +200,9 @@ namespace Ingress.User
 
                 _devs = Traverse.TraverseTreeView(DeviceTreeView, ref isADMS);
 
-                DataTable dtUserFP = clsSQL.User_GetFPTemplate(MEHAPvuOr2.sUserID);
-                DataTable dtUserFPOLD = clsSQL.User_GetFPTemplate(MEHAPvuOr2.sUserID, true);
-                DataTable dtUserFace = clsSQL.User_GetFaceTemplate(MEHAPvuOr2.sUserID);
+                DataTable dtUserFP = clsSQL.User_GetFPTemplate(UserInfo_Existing.sUserID);
+                DataTable dtUserFPOLD = clsSQL.User_GetFPTemplate(UserInfo_Existing.sUserID, true);
+                DataTable dtUserFace = clsSQL.User_GetFaceTemplate(UserInfo_Existing.sUserID);
 
                 isHaveOLDCred = chkAttnPhoto.IsChecked == true;
 

@@ -39,12 +39,12 @@ namespace Ingress.User
                 isDownloadAttnPhoto = (chkAttnPhoto.IsChecked == true);
                 // The templates are loaded once and shared by all devices, which avoids a database
                 // query per device.
-                DataTable dtUserTemplateFP9 = clsSQL.User_GetFPTemplate(selectedUser.sUserID, false);
-                DataTable dtUserTemplateFP10 = clsSQL.User_GetFPTemplate(selectedUser.sUserID, true);
-                DataTable dtUserFace = clsSQL.User_GetFaceTemplate(selectedUser.sUserID);
+                DataTable dtUserTemplateFP9 = clsSQL.User_GetFPTemplate(UserInfo_Existing.sUserID, false);
+                DataTable dtUserTemplateFP10 = clsSQL.User_GetFPTemplate(UserInfo_Existing.sUserID, true);
+                DataTable dtUserFace = clsSQL.User_GetFaceTemplate(UserInfo_Existing.sUserID);
                 foreach (DeviceInfo newDevice in _device)
                 {
-                    strAudit = await ChangeUserID_Thread2(newDevice, selectedUser, dtUserTemplateFP9, dtUserTemplateFP10, dtUserFace, isDownloadAttnPhoto);
+                    strAudit = await ChangeUserID_Thread2(newDevice, UserInfo_Existing, dtUserTemplateFP9, dtUserTemplateFP10, dtUserFace, isDownloadAttnPhoto);
                     // The first device moves the counter to 2 because it starts at 1 and is
                     // pre-incremented. objDLG is still null at this point.
                     DLG_UpdateConsumption(objDLG, ++dlgIndex);
@@ -86,9 +86,9 @@ namespace Ingress.User
                 // succeeds or throws.
                 isChangeInProgress = true;
                 isDownloadAttnPhoto = (chkAttnPhoto.IsChecked == true);
-                DataTable dtUserTemplateFP9 = clsSQL.User_GetFPTemplate(selectedUser.sUserID, false);
-                DataTable dtUserTemplateFP10 = clsSQL.User_GetFPTemplate(selectedUser.sUserID, true);
-                DataTable dtUserFace = clsSQL.User_GetFaceTemplate(selectedUser.sUserID);
+                DataTable dtUserTemplateFP9 = clsSQL.User_GetFPTemplate(UserInfo_Existing.sUserID, false);
+                DataTable dtUserTemplateFP10 = clsSQL.User_GetFPTemplate(UserInfo_Existing.sUserID, true);
+                DataTable dtUserFace = clsSQL.User_GetFaceTemplate(UserInfo_Existing.sUserID);
                 // The wait loop runs on a pool thread so the UI thread is not blocked. The
                 // semaphore must stay undisposed until every task has released it, which is why
                 // the loop sits inside the using block.
@@ -105,7 +105,7 @@ namespace Ingress.User
                                 concurrencySemaphore.WaitOne();
                                 try
                                 {
-                                    strAudit = await ChangeUserID_Thread2(newDevice, selectedUser, dtUserTemplateFP9, dtUserTemplateFP10, dtUserFace, isDownloadAttnPhoto);
+                                    strAudit = await ChangeUserID_Thread2(newDevice, UserInfo_Existing, dtUserTemplateFP9, dtUserTemplateFP10, dtUserFace, isDownloadAttnPhoto);
                                     output.Add(strAudit);
                                 }
                                 finally
@@ -183,7 +183,7 @@ namespace Ingress.User
                 {
                     ChangeUserID_ThreadADMSDataIP(objDevice, contextAudit);
                     ChangeUserID_DownloadUserID_ADMS(objDevice.DeviceID);
-                    UpdateInDB_ADMS(selectedUser, objDevice.DeviceID);
+                    UpdateInDB_ADMS(UserInfo_Existing, objDevice.DeviceID);
                     return contextAudit;
                 }
 
@@ -199,7 +199,7 @@ namespace Ingress.User
                     #endregion
 
                     #region --- Transfer User ---
-                    await UpdateUserIDInSAC(selectedUser, dtUserTemplateFP9, dtUserTemplateFP10, dtUserFace, objDevice.SerialNo);
+                    await UpdateUserIDInSAC(UserInfo_Existing, dtUserTemplateFP9, dtUserTemplateFP10, dtUserFace, objDevice.SerialNo);
                     #endregion
 
                     #endregion
@@ -222,7 +222,7 @@ namespace Ingress.User
                         ChangeUserID_ThreadZKTecoDataIP(objDevice, axCZKEM1, contextAudit);
                         ChangeUserID_DownloadUserID(axCZKEM1, objDevice.MachineNo);
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), "ChangeUserID_", auditUser, "", "", "", objDevice.SerialNo, "Comminication In Progress");
-                        UpdateInDevice(selectedUser, dtUserTemplateFP9, dtUserTemplateFP10, dtUserFace, objDevice.DeviceID, axCZKEM1, objDevice.MachineNo);
+                        UpdateInDevice(UserInfo_Existing, dtUserTemplateFP9, dtUserTemplateFP10, dtUserFace, objDevice.DeviceID, axCZKEM1, objDevice.MachineNo);
                         axCZKEM1.RefreshData(objDevice.MachineNo);
                         axCZKEM1.EnableDevice(objDevice.MachineNo, true);
                         axCZKEM1.Disconnect();

@@ -326,7 +326,7 @@ namespace Ingress.User
 
                 // The count is only records actually queued for writing. Unmatched and
                 // already-imported records are left out. On an exception no line is added here.
-                lstOpResult.Add(objDevice.DeviceName + " - New transaction : " + _numofrec + ". " + AppLib.lib.clsFuncs.PopulateMultilangual("Done."));
+                message.Add(objDevice.DeviceName + " - New transaction : " + _numofrec + ". " + AppLib.lib.clsFuncs.PopulateMultilangual("Done."));
 
                 // Write AuditTrail list
                 AppLib.lib.clsFuncs.Convert_ETCOM(sBuilderAudit, LogETCOM);

@@ -22,7 +22,7 @@ namespace Ingress.User
         private delegate void SetDependencyValueDelegate(System.Windows.DependencyProperty dp, object value);
 
         /// <summary>
-        /// Moves a person from obj.sUserID to the pin in hGXAsAnJgV. When the server already holds
+        /// Moves a person from obj.sUserID to the pin in UserID_New. When the server already holds
         /// the old person, it is deleted and recreated under the new pin. Otherwise a new person is
         /// built from local records. dtFP10 supplies the fingerprints for the new-person branch
         /// only.
@@ -79,7 +79,7 @@ namespace Ingress.User
                     // never sends them as null.
                     admsPerson = new AdmsPerson()
                     {
-                        pin = hGXAsAnJgV,
+                        pin = UserID_New,
                         companyId = admsPersonold.companyId,                                                 
                         name = (admsPersonold.name ?? String.Empty).ToString(),
                         cardNo = (admsPersonold.cardNo ?? String.Empty).ToString(),
@@ -94,7 +94,7 @@ namespace Ingress.User
                     // with that id.
                     if (sId != String.Empty)
                     {
-                        AppLib.Data.Function.User_UpdateIdAdms(hGXAsAnJgV, admsPerson.name, sId, "");
+                        AppLib.Data.Function.User_UpdateIdAdms(UserID_New, admsPerson.name, sId, "");
 
                         if (obj.iPrivilege != 0)
                         {
@@ -103,7 +103,7 @@ namespace Ingress.User
                     }
                     // Local template rows are moved to the new pin whether or not the server add
                     // succeeded.
-                    AppLib.Data.Function.User_UpdateBioTemplateUserID(hGXAsAnJgV, obj.sUserID);
+                    AppLib.Data.Function.User_UpdateBioTemplateUserID(UserID_New, obj.sUserID);
                     if (admsBioTemplateTemp != null && admsBioTemplateTemp.fpList.Count > 0)
                     {
                         AdmsBioTemplate admsBioTemplate = new AdmsBioTemplate()
@@ -117,14 +117,14 @@ namespace Ingress.User
                     foreach (string item in areaCodes)
                     {
                         // Each area gets one call that lists only the new pin.
-                        AdmsAreaPersonSet adap = new AdmsAreaPersonSet() { code = item, pins = new List<string> { hGXAsAnJgV } };
+                        AdmsAreaPersonSet adap = new AdmsAreaPersonSet() { code = item, pins = new List<string> { UserID_New } };
                         await ADMSapi.SetAreaPersonByPins(adap);
                     }
                 }
                 else
                 {
                     // If several rows come back, the last row's card, group and password win.
-                    using (DataTable dtUser = AppLib.Data.Function.User_GetUserInfo_UserList(hGXAsAnJgV))
+                    using (DataTable dtUser = AppLib.Data.Function.User_GetUserInfo_UserList(UserID_New))
                     {
                         foreach (DataRow dr in dtUser.Rows)
                         {
@@ -138,17 +138,17 @@ namespace Ingress.User
                     // list of level ids fetched just before.
                     string accessLevelId = AppLib.Data.Function.User_GetAWDMSAccessLevelIdByAccessID(obj.sAccGroup, accessLevelIds);
 
-                    using (DataTable dtFP = AppLib.Data.Function.User_GetBioTemplate(hGXAsAnJgV))
+                    using (DataTable dtFP = AppLib.Data.Function.User_GetBioTemplate(UserID_New))
                     {
                         string photo = string.Empty;
                         // BiometricTypeID 3 rows hold the photo. Only the first match is used, and
                         // with no match the photo stays empty.
-                        DataRow[] foundPhoto = dtFP.Select("BiometricTypeID = 3 AND EndUserID =" + hGXAsAnJgV + "");
+                        DataRow[] foundPhoto = dtFP.Select("BiometricTypeID = 3 AND EndUserID =" + UserID_New + "");
                         if (foundPhoto.Any()) photo = foundPhoto[0]["PhotoImageASCII"].ToString();
 
                         admsPerson = new AdmsPerson()
                         {
-                            pin = hGXAsAnJgV,
+                            pin = UserID_New,
                             companyId = ADMSapi.CompanyId,
                             name = obj.sUsername,
                             cardNo = obj.sCardNo,
@@ -159,7 +159,7 @@ namespace Ingress.User
 
                         sId = await ADMSapi.AddPerson(admsPerson);
                         // Unlike the branch above, this local update runs even when sId is empty.
-                        AppLib.Data.Function.User_UpdateIdAdms(hGXAsAnJgV, admsPerson.name, sId, "");
+                        AppLib.Data.Function.User_UpdateIdAdms(UserID_New, admsPerson.name, sId, "");
 
 
                         List<AdmsTemplateInfo> fpList = new List<AdmsTemplateInfo>();
@@ -183,7 +183,7 @@ namespace Ingress.User
 
 
                         //FP11-20
-                        DataRow[] foundFP1 = dtFP.Select("(FPSensorID =11 OR  FPSensorID =12 OR  FPSensorID =13 OR  FPSensorID =14 OR  FPSensorID =15 OR  FPSensorID =16 OR  FPSensorID =17 OR  FPSensorID =18 OR  FPSensorID =19 OR  FPSensorID =20)  AND EndUserID =" + hGXAsAnJgV + "");
+                        DataRow[] foundFP1 = dtFP.Select("(FPSensorID =11 OR  FPSensorID =12 OR  FPSensorID =13 OR  FPSensorID =14 OR  FPSensorID =15 OR  FPSensorID =16 OR  FPSensorID =17 OR  FPSensorID =18 OR  FPSensorID =19 OR  FPSensorID =20)  AND EndUserID =" + UserID_New + "");
                         if (foundFP1.Length > 0)
                         {
                             for (int i = 0; i < foundFP1.Length; i++)
