@@ -1201,3 +1201,26 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('WorkCode', '0'),
   ('WriteDebugLog', '0'),
   ('CalendarType', '0');
+
+-- User: the fingerprint templates that the enrolment window (winOFIS) stores, one table for
+-- each template format (the column names are ColNames').
+CREATE TABLE IF NOT EXISTS HR_Employee_FingerPrint (
+  code VARCHAR(50) NOT NULL,
+  nFPSize INT NOT NULL DEFAULT 0,
+  sTmpValue LONGTEXT NOT NULL,
+  nFP_No INT NOT NULL DEFAULT 0,
+  nDeviceID INT NOT NULL DEFAULT 0,
+  fpVersion VARCHAR(100) NOT NULL DEFAULT '',
+  nFPSourceType INT NOT NULL DEFAULT 0,
+  KEY ix_hr_employee_fingerprint_code (code)
+);
+CREATE TABLE IF NOT EXISTS HR_Employee_FingerPrint_fp10 (
+  code VARCHAR(50) NOT NULL,
+  nFPSize INT NOT NULL DEFAULT 0,
+  sTmpValue LONGTEXT NOT NULL,
+  nFP_No INT NOT NULL DEFAULT 0,
+  nDeviceID INT NOT NULL DEFAULT 0,
+  fpVersion VARCHAR(100) NOT NULL DEFAULT '',
+  nFPSourceType INT NOT NULL DEFAULT 0,
+  KEY ix_hr_employee_fingerprint_fp10_code (code)
+);
