@@ -37,7 +37,7 @@ namespace Ingress.User {
                 objDevice = clsFuncs.GetDeviceInfo(isPrivilege);
 
                 barProgress.Visibility = Visibility.Visible;
-                SetValueDelegate objSetValue = null;
+                SetValueHandler objSetValue = null;
                 barProgress.Maximum = (double)dTableUser.Rows.Count;
 
                 Task<string> taskAreaId = GetWdmsDeviceAreaIdAsync(objDevice.SerialNo);
@@ -54,7 +54,7 @@ namespace Ingress.User {
                 await Task.WhenAll(taskAreaId, taskAreaUser);
 
                 foreach (DataRow dr in dTableUser.Rows) {
-                    objSetValue = new SetValueDelegate(barProgress.SetValue);
+                    objSetValue = new SetValueHandler(barProgress.SetValue);
                     // procress bar
                     this.Dispatcher.Invoke(objSetValue, DispatcherPriority.Background, RangeBaseEdit.ValueProperty, (Double)isCounter);
 
@@ -117,12 +117,12 @@ namespace Ingress.User {
 
             try {
                 barProgress.Visibility = Visibility.Visible;
-                SetValueDelegate objSetValue = null;
+                SetValueHandler objSetValue = null;
                 barProgress.Maximum = (double)dTableUser.Rows.Count;
 
                 #region delete old index
                 foreach (DataRow dr in dTableUser.Rows) {
-                    objSetValue = new SetValueDelegate(barProgress.SetValue);
+                    objSetValue = new SetValueHandler(barProgress.SetValue);
                     this.Dispatcher.Invoke(objSetValue, DispatcherPriority.Background, RangeBaseEdit.ValueProperty, (Double)isCounter);
 
                     // strNumber and strUID hold the same UID. One keys local storage and the other
@@ -203,11 +203,11 @@ namespace Ingress.User {
             try {
                 #region Write UserInfo
                 barProgress.Visibility = Visibility.Visible;
-                SetValueDelegate objSetValue = null;
+                SetValueHandler objSetValue = null;
                 barProgress.Maximum = (double)dTableUser.Rows.Count;
                 
                 foreach (DataRow dr in dTableUser.Rows) {
-                    objSetValue = new SetValueDelegate(barProgress.SetValue);
+                    objSetValue = new SetValueHandler(barProgress.SetValue);
                     this.Dispatcher.Invoke(objSetValue, DispatcherPriority.Background, RangeBaseEdit.ValueProperty, (Double)isCounter);
 
                     strNumber = dr["UID"].ToString();

@@ -35,7 +35,7 @@ namespace Ingress.User
                 {
                     // Progress is pushed through the dispatcher at Background priority. iProgress
                     // starts at 1, so the first user shows as 1 of Rows.Count.
-                    Dispatcher.Invoke(new SetProgressBarValueDelegate(barProgress.SetValue),
+                    Dispatcher.Invoke(new SetValueHandler(barProgress.SetValue),
                         DispatcherPriority.Background, new object[] { RangeBaseEdit.ValueProperty, (double)iProgress });
 
                     strUserID = dr[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1987802)].ToString(); // user id
@@ -211,7 +211,7 @@ namespace Ingress.User
                 barProgress.Maximum = dTableUser.Rows.Count;
                 foreach (DataRow dr in dTableUser.Rows)
                 {
-                    Dispatcher.Invoke(new SetProgressBarValueDelegate(barProgress.SetValue),
+                    Dispatcher.Invoke(new SetValueHandler(barProgress.SetValue),
                         DispatcherPriority.Background, new object[] { RangeBaseEdit.ValueProperty, (double)auxIncrementKq });
 
                     strUserID = dr[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1988270)].ToString(); // user id

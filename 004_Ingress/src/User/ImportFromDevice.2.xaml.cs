@@ -295,30 +295,30 @@ namespace Ingress.User
 			// Calls from other threads are re-posted to the UI thread, because the FlowDocument
 			// below may only be touched there.
 			if (!Dispatcher.CheckAccess())
-				Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ShowCurrentUpdateStatusHandler(ShowCurrentUpdateStatus), sTarget, new object[] { sMessage, isError });
+				Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ShowMessageHandler(ShowCurrentUpdateStatus), sTarget, new object[] { sMessage, isError });
 			else
 			{
 				try
 				{
-					this.YZfE2uZQD6 = new Paragraph(); this.YZfE2uZQD6.LineHeight = 0.5;
+					this.para = new Paragraph(); this.para.LineHeight = 0.5;
 					// This marker target is written as-is in black, with no time stamp.
 					if (sTarget == "AF29F1EF-C76F-4ED3-969C-2BCEC3A25E1E")
 					{
-						this.YZfE2uZQD6.Foreground = System.Windows.Media.Brushes.Black; this.YZfE2uZQD6.Inlines.Add(sTarget);
+						this.para.Foreground = System.Windows.Media.Brushes.Black; this.para.Inlines.Add(sTarget);
 					}
 					else
 					{
-						this.YZfE2uZQD6.Foreground = isError == true ? System.Windows.Media.Brushes.Red : System.Windows.Media.Brushes.Black;
-						if(sTarget == string.Empty) this.YZfE2uZQD6.Inlines.Add(clsFuncs.Process_Time(DateTime.Now) + " - " + sMessage);
-						else this.YZfE2uZQD6.Inlines.Add(clsFuncs.Process_Time(DateTime.Now) + " - " + sTarget + "...(" + sMessage + ")");
+						this.para.Foreground = isError == true ? System.Windows.Media.Brushes.Red : System.Windows.Media.Brushes.Black;
+						if(sTarget == string.Empty) this.para.Inlines.Add(clsFuncs.Process_Time(DateTime.Now) + " - " + sMessage);
+						else this.para.Inlines.Add(clsFuncs.Process_Time(DateTime.Now) + " - " + sTarget + "...(" + sMessage + ")");
 					}
 					// The first paragraph is appended; later ones go before FirstBlock so the
 					// newest message is always on top.
 					if (this.S7BE78lr1K == 0)
 					{
-						this.z4sEirgyvm.Blocks.Add(this.YZfE2uZQD6); S7BE78lr1K++;
+						this.mcFlowDoc.Blocks.Add(this.para); S7BE78lr1K++;
 					}
-					else this.z4sEirgyvm.Blocks.InsertBefore(this.z4sEirgyvm.Blocks.FirstBlock, this.YZfE2uZQD6);
+					else this.mcFlowDoc.Blocks.InsertBefore(this.mcFlowDoc.Blocks.FirstBlock, this.para);
 					ForceRefreshUI();
 				}
 				catch { }
@@ -350,8 +350,8 @@ namespace Ingress.User
 
 				this.zTJEogeQ2k = new List<string>();
 				this.XP6Ewu5vVy = new List<string>();
-				this.z4sEirgyvm = new FlowDocument();
-				this.z4sEirgyvm.SectionMargin = new Thickness();
+				this.mcFlowDoc = new FlowDocument();
+				this.mcFlowDoc.SectionMargin = new Thickness();
 				this.S7BE78lr1K = 0;
 
 				var objDevice = clsFuncs.GetDeviceInfo(clsCommon.ToInt(((TextBlock)sender).Tag));

@@ -107,12 +107,12 @@ namespace Ingress.User
                         }
                         barProgress.Visibility = Visibility.Visible;
 
-                        UpdateProgressBarDelegate pr = null;
+                        SetValueHandler pr = null;
                         barProgress.Maximum = dtSelectedUsers.Rows.Count;
 
                         foreach (System.Data.DataRow rowUser in dtSelectedUsers.Rows)
                         {
-                            pr = new UpdateProgressBarDelegate(barProgress.SetValue);
+                            pr = new SetValueHandler(barProgress.SetValue);
                             // Progress is 1-based. With 20 selected users the bar goes from 1 to
                             // 20, and the value shown is the user now being processed.
                             this.Dispatcher.Invoke(pr, DispatcherPriority.Background, RangeBaseEdit.ValueProperty, Convert.ToDouble(iProgressCount));
@@ -175,12 +175,12 @@ namespace Ingress.User
                 DataTable dtSelectedUsers = GetSelectedUsers();
                 barProgress.Visibility = Visibility.Visible;
 
-                UpdateProgressBarDelegate pr = null;
+                SetValueHandler pr = null;
                 barProgress.Maximum = dtSelectedUsers.Rows.Count;
 
                 foreach (DataRow Row in dtSelectedUsers.Rows)
                 {
-                    pr = new UpdateProgressBarDelegate(barProgress.SetValue);
+                    pr = new SetValueHandler(barProgress.SetValue);
                     this.Dispatcher.Invoke(pr, DispatcherPriority.Background, RangeBaseEdit.ValueProperty, Convert.ToDouble(iProgressCount));
 
                     strUserID = Row["UserID"].ToString();
@@ -228,12 +228,12 @@ namespace Ingress.User
                 DataTable dtSelectedUsers = GetSelectedUsers();
                 barProgress.Visibility = Visibility.Visible;
 
-                UpdateProgressBarDelegate pr = null;
+                SetValueHandler pr = null;
                 barProgress.Maximum = dtSelectedUsers.Rows.Count;
 
                 foreach (DataRow Row in dtSelectedUsers.Rows)
                 {
-                    pr = new UpdateProgressBarDelegate(barProgress.SetValue);
+                    pr = new SetValueHandler(barProgress.SetValue);
                     this.Dispatcher.Invoke(pr, DispatcherPriority.Background, RangeBaseEdit.ValueProperty, Convert.ToDouble(iProgressCount));
 
                     strUserID = Row["UserID"].ToString();
@@ -277,12 +277,12 @@ namespace Ingress.User
             {
                 barProgress.Visibility = Visibility.Visible;
 
-                UpdateProgressBarDelegate pr = null;
+                SetValueHandler pr = null;
                 barProgress.Maximum = dtSelectedUsers.Rows.Count;
 
                 foreach (System.Data.DataRow rowTemp in dtSelectedUsers.Rows)
                 {
-                    pr = new UpdateProgressBarDelegate(barProgress.SetValue);
+                    pr = new SetValueHandler(barProgress.SetValue);
                     this.Dispatcher.Invoke(pr, DispatcherPriority.Background, RangeBaseEdit.ValueProperty, Convert.ToDouble(iProgressCount));
 
                     strUserID = rowTemp["UserID"].ToString();
@@ -387,12 +387,12 @@ namespace Ingress.User
                     {
                         barProgress.Visibility = Visibility.Visible;
 
-                        UpdateProgressBarDelegate pr = null;
+                        SetValueHandler pr = null;
                         barProgress.Maximum = dtSelectedUsers.Rows.Count;
 
                         foreach (DataRow Row in dtSelectedUsers.Rows)
                         {
-                            pr = new UpdateProgressBarDelegate(barProgress.SetValue);
+                            pr = new SetValueHandler(barProgress.SetValue);
                             this.Dispatcher.Invoke(pr, DispatcherPriority.Background, RangeBaseEdit.ValueProperty, Convert.ToDouble(iProgressCount));
 
                             // These are reset for each user so templates from the previous user

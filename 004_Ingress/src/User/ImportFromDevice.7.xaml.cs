@@ -20,15 +20,6 @@ namespace Ingress.User
 	/// </summary>
 	public partial class ImportFromDevice : UserControl
 	{
-		/// <summary>
-		/// Gets or sets a value indicating whether is awdms
-		/// </summary>
-		public bool isAWDMS
-		{
-			get { return this.awdmsFlag; }
-			set { this.awdmsFlag = value; }
-		}
-
 		private async Task<DataTable> SyncAreaPinsAsync(DeviceInfo objDevice)
 		{
 			// Also replaces this.dt.

@@ -7,9 +7,9 @@ using AppLib.lib;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Documents;
-using Ingress.Admin;
 using AppLib.Data;
 using AppLib.IngressLib;
+using AppLib.model;
 using DevExpress.Xpf.Grid;
 using System.Windows.Media.Animation;
 using DevExpress.Xpf.Core;
@@ -103,7 +103,7 @@ namespace Ingress.User
                 chkReplaceDept.Margin = new Thickness(280, 0, 0, 0);
 
                 // Assign EditValue for Department
-                SetDefaultDepartmentNoChild(clsCommon.ToInt(((object[])MainWindow.mainWindow.Tag)[0].ToString()));
+                SetDefaultDepartmentNoChild(clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()));
             }
 
             PopulateListBox();
@@ -144,7 +144,7 @@ namespace Ingress.User
 
             // For eIngress the fingerprint label also names the 1&10 template. Other software
             // types show the plain word.
-            tblFingerprint.Text = SoftwareType == TypeOfSoftware.eIngress ? clsFuncs.PopulateMultilangual("Fingerprint") + " 1&10 "
+            tblFingerprint.Text = SystemSettings.SoftwareType == TypeOfSoftware.eIngress ? clsFuncs.PopulateMultilangual("Fingerprint") + " 1&10 "
                 + clsFuncs.PopulateMultilangual("Template") : clsFuncs.PopulateMultilangual("Fingerprint");
             tblFaceID.Text = clsFuncs.PopulateMultilangual("Face_ID");
             tblCardID.Text = clsFuncs.PopulateMultilangual("Card_ID");
@@ -189,7 +189,7 @@ namespace Ingress.User
 
                             string sImagePath = string.Empty;
 
-                            if (SoftwareType == TypeOfSoftware.eWorktime)
+                            if (SystemSettings.SoftwareType == TypeOfSoftware.eWorktime)
                             {
                                 // Worktime uses the single-reader image only for type 14.
                                 // Otherwise types 9 and 6 get the card-reader image, and any other
@@ -222,7 +222,7 @@ namespace Ingress.User
                                 ImagePath2 = sImagePath2,
                                 ToolTipText = Functions.GetConnectionString(row["isSerialComm"].ToString(),
                                 row["sComportNo"].ToString(), row["sCommPort"].ToString(), sImagePath),
-                                isBold = SoftwareType == TypeOfSoftware.eWorktime ? FontWeights.Normal : FontWeights.Bold
+                                isBold = SystemSettings.SoftwareType == TypeOfSoftware.eWorktime ? FontWeights.Normal : FontWeights.Bold
                             });
                         }
                     }
@@ -245,7 +245,7 @@ namespace Ingress.User
 
                 // This is filled only for the eMobile module when Tag[0] is not "0". It then shows
                 // the name in Tag[1], and is left empty otherwise.
-                txtDepartment.Text = SystemSettings.ModuleName == "eMobile" ? ((object[])MainWindow.mainWindow.Tag)[0].ToString() != "0" ? ((object[])MainWindow.mainWindow.Tag)[1].ToString() : "" : "";
+                txtDepartment.Text = SystemSettings.ModuleName == "eMobile" ? ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() != "0" ? ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() : "" : "";
 
                 datIssueDate.DisplayDate(DateTime.Now);
             }

@@ -33,12 +33,12 @@ namespace Ingress.User
             {
                 // Comparing the nullable IsChecked with true treats an unset or indeterminate
                 // checkbox as unchecked.
-                is_Fp = userUploadPanel.chkFingerprint.IsChecked == true;
-                is_Face = userUploadPanel.chkFaceID.IsChecked == true;
-                is_Card = userUploadPanel.chkCardID.IsChecked == true;
-                is_UserInfo = userUploadPanel.chkUserInfo.IsChecked == true;
-                is_Photo = userUploadPanel.chkPhoto.IsChecked == true;
-                is_Access = userUploadPanel.chkAccess.IsChecked == true;
+                is_Fp = exportToDevice.chkFingerprint.IsChecked == true;
+                is_Face = exportToDevice.chkFaceID.IsChecked == true;
+                is_Card = exportToDevice.chkCardID.IsChecked == true;
+                is_UserInfo = exportToDevice.chkUserInfo.IsChecked == true;
+                is_Photo = exportToDevice.chkPhoto.IsChecked == true;
+                is_Access = exportToDevice.chkAccess.IsChecked == true;
 
                 // At least one data type must be chosen, otherwise there is nothing to send.
                 if (!is_Fp && !is_Face && !is_Card && !is_UserInfo && !is_Photo && !is_Access)
@@ -60,7 +60,7 @@ namespace Ingress.User
 
                 // Also sets accessGroup, isScanTemplate and is_ActNew by reference. An empty
                 // device list is accepted only when is_ActNew is set.
-                devices = DeviceTreeHelper.Get_Devices_For_Upload(userUploadPanel.DeviceTreeView, ref accessGroup, ref isScanTemplate, ref is_ActNew);
+                devices = DeviceTreeHelper.Get_Devices_For_Upload(exportToDevice.DeviceTreeView, ref accessGroup, ref isScanTemplate, ref is_ActNew);
                 if (devices.Count == 0)
                     if (!is_ActNew)
                     {
@@ -88,7 +88,7 @@ namespace Ingress.User
                         if (_connection)
                             isKeep = true;
                         else
-                            userUploadPanel.ShowCurrentUpdateStatus("No Connection To WDMS", clsFuncs.PopulateMultilangual("4000508"), false, uiMessage);
+                            exportToDevice.ShowCurrentUpdateStatus("No Connection To WDMS", clsFuncs.PopulateMultilangual("4000508"), false, sbText);
                     }
 
                     await ManageMessageLoop(_user, devices, _dtNewPerson, _dtAccessPerson, is_Fp, is_Face, is_Card, is_UserInfo, is_Photo, is_Access, isKeep);

@@ -224,12 +224,12 @@ namespace Ingress.User
                         // Each part ends with "; ", so the last two characters are cut. For
                         // example, "A; B; " becomes "A; B".
                         user = user.Remove(user.Length - 2, 2);
-                        this.ucUploadStatus.ShowCurrentUpdateStatus("0", clsFuncs.PopulateMultilangual("s_Upload_Result").Replace("{0}", item.sUserID).Replace("{1}", user), false, this.uploadStatusList);
+                        this.exportToDevice.ShowCurrentUpdateStatus("0", clsFuncs.PopulateMultilangual("s_Upload_Result").Replace("{0}", item.sUserID).Replace("{1}", user), false, sbText);
                     }
                     if (!string.IsNullOrWhiteSpace(card))
                     {
                         card = card.Remove(card.Length - 2, 2);
-                        this.ucUploadStatus.ShowCurrentUpdateStatus("1", clsFuncs.PopulateMultilangual("s_Upload_Result").Replace("{0}", item.sUserID).Replace("{1}", card), true, this.uploadStatusList);
+                        this.exportToDevice.ShowCurrentUpdateStatus("1", clsFuncs.PopulateMultilangual("s_Upload_Result").Replace("{0}", item.sUserID).Replace("{1}", card), true, sbText);
                     }
 
                     user = null;
@@ -293,11 +293,11 @@ namespace Ingress.User
                                 if (item.Length > 3)
                                 {
                                     if (item[3] == "finished")
-                                    { this.ucUploadStatus.ShowCurrentUpdateStatus("100", "100", true, this.uploadStatusList); break; }
+                                    { this.exportToDevice.ShowCurrentUpdateStatus("100", "100", true, sbText); break; }
                                 }
                                 else
                                 {
-                                    this.ucUploadStatus.ShowCurrentUpdateStatus("100", "100", true, this.uploadStatusList);
+                                    this.exportToDevice.ShowCurrentUpdateStatus("100", "100", true, sbText);
                                     break;
                                 }
                                 item = null;

@@ -369,13 +369,13 @@ namespace Ingress.User
                         strSuccess = strSuccess.Remove(strSuccess.Length - 2, 2);
                         // Only {userid} and {status} are replaced; {action} is left in the
                         // translated template.
-                        _ExportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("{action}: {userid} - {status}").Replace("{userid}", objUser.sUserID).Replace("{status}", strSuccess), false, sbResult);
+                        exportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("{action}: {userid} - {status}").Replace("{userid}", objUser.sUserID).Replace("{status}", strSuccess), false, sbText);
                     }
 
                     if (strFailed != string.Empty)
                     {
                         strFailed = strFailed.Remove(strFailed.Length - 2, 2);
-                        _ExportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("{action}: {userid} - {status}").Replace("{userid}", objUser.sUserID).Replace("{status}", strFailed), true, sbResult);
+                        exportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("{action}: {userid} - {status}").Replace("{userid}", objUser.sUserID).Replace("{status}", strFailed), true, sbText);
                     }
 
                 }
@@ -414,7 +414,7 @@ namespace Ingress.User
                 {
                     // Every user reaches this card-only check, so a card-only terminal shows one
                     // message per user. The {device} placeholder is not replaced.
-                    _ExportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("Device {device} does Not support FP function"), true, sbResult);
+                    exportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("Device {device} does Not support FP function"), true, sbText);
                     return false;
                 }
                 if (DeviceSys.isFPVer10)
@@ -489,7 +489,7 @@ namespace Ingress.User
                 // without face support.
                 if (!DeviceSys.isSupportFace)
                 {
-                    _ExportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("Face Not Supported"), true, sbResult);
+                    exportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("Face Not Supported"), true, sbText);
                     return false;
                 }
 
@@ -522,17 +522,17 @@ namespace Ingress.User
                                 // IndexOutOfRangeException.
                                 if (axCZKEM1.SetUserFace(Device.MachineNo, _userid, fhFACE, ref Template[0], Template.Length))
                                 {
-                                    iSuccessFace += 1; _ExportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("Upload Face Template for User {userid} Successful").Replace("{userid}", _userid), false, sbResult);
+                                    iSuccessFace += 1; exportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("Upload Face Template for User {userid} Successful").Replace("{userid}", _userid), false, sbText);
                                 }
-                                else { iFailFace += 1; _ExportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("Upload Face Template for User {userid} Failed").Replace("{userid}", _userid), true, sbResult); }
+                                else { iFailFace += 1; exportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("Upload Face Template for User {userid} Failed").Replace("{userid}", _userid), true, sbText); }
                             }
                             else
                             {
                                 if (axCZKEM1.SetUserFaceStr(Device.MachineNo, _userid, fhFACE, objFace.sTmpData, objFace.iTmpLength))
                                 {
-                                    iSuccessFace += 1; _ExportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("Upload Face Template for User {userid} Successful").Replace("{userid}", _userid), false, sbResult);
+                                    iSuccessFace += 1; exportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("Upload Face Template for User {userid} Successful").Replace("{userid}", _userid), false, sbText);
                                 }
-                                else { iFailFace += 1; _ExportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("Upload Face Template for User {userid} Failed").Replace("{userid}", _userid), true, sbResult); }
+                                else { iFailFace += 1; exportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("Upload Face Template for User {userid} Failed").Replace("{userid}", _userid), true, sbText); }
                             }
                         }
                         count++;
@@ -590,10 +590,10 @@ namespace Ingress.User
                             {
                                     if(axCZKEM1.UploadUserPhoto(Device.MachineNo, fileName))
                                     {
-                                        iSuccessPhoto += 1; _ExportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("Upload User Photo for User {userid} Successful").Replace("{userid}", objUserZK.sUserID), false, sbResult);
+                                        iSuccessPhoto += 1; exportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("Upload User Photo for User {userid} Successful").Replace("{userid}", objUserZK.sUserID), false, sbText);
                                     }
                                     else
-                                        { iFailPhoto += 1; _ExportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("Upload User Photo for User {userid} Failed").Replace("{userid}", objUserZK.sUserID), true, sbResult); }
+                                        { iFailPhoto += 1; exportToDevice.ShowCurrentUpdateStatus(Device.DeviceName, clsFuncs.PopulateMultilangual("Upload User Photo for User {userid} Failed").Replace("{userid}", objUserZK.sUserID), true, sbText); }
                             }
                         }
                     }

@@ -64,12 +64,12 @@ namespace Ingress.User
 
                 // Each content option is stored as 1 or 0. A checkbox state of null counts as 0,
                 // the same as unchecked.
-                var is_UserInfo = (a2bqdANROv.chkUserInfo.IsChecked == true) ? 1 : 0;
-                var is_Fp = (a2bqdANROv.chkFingerprint.IsChecked == true) ? 1 : 0;
-                var is_Face = (a2bqdANROv.chkFaceID.IsChecked == true) ? 1 : 0;
-                var is_Card = (a2bqdANROv.chkCardID.IsChecked == true) ? 1 : 0;
-                var is_Photo = (a2bqdANROv.chkPhoto.IsChecked == true) ? 1 : 0;
-                var is_Access = (a2bqdANROv.chkAccess.IsChecked == true) ? 1 : 0;
+                var is_UserInfo = (exportToDevice.chkUserInfo.IsChecked == true) ? 1 : 0;
+                var is_Fp = (exportToDevice.chkFingerprint.IsChecked == true) ? 1 : 0;
+                var is_Face = (exportToDevice.chkFaceID.IsChecked == true) ? 1 : 0;
+                var is_Card = (exportToDevice.chkCardID.IsChecked == true) ? 1 : 0;
+                var is_Photo = (exportToDevice.chkPhoto.IsChecked == true) ? 1 : 0;
+                var is_Access = (exportToDevice.chkAccess.IsChecked == true) ? 1 : 0;
                 // At least one kind of content must be chosen. Otherwise the schedule would upload
                 // nothing.
                 if (is_UserInfo == 0 && is_Fp == 0 && is_Face == 0 && is_Card == 0 && is_Photo == 0 && is_Access == 0)
@@ -139,16 +139,16 @@ namespace Ingress.User
             string tempPath = SystemSettings.StartupPath + @"\HTML";
             System.IO.Directory.CreateDirectory(tempPath);
 
-            for (int i = 0; i < a2bqdANROv.gridControl1.VisibleRowCount; i++)
+            for (int i = 0; i < exportToDevice.gridControl1.VisibleRowCount; i++)
             {
-                int rowHandle = a2bqdANROv.gridControl1.GetRowHandleByVisibleIndex(i);
+                int rowHandle = exportToDevice.gridControl1.GetRowHandleByVisibleIndex(i);
                 // Group header rows have no person behind them, so they are skipped.
-                if (!a2bqdANROv.gridControl1.IsGroupRowHandle(rowHandle))
+                if (!exportToDevice.gridControl1.IsGroupRowHandle(rowHandle))
                 {
-                    var bSelect = Convert.ToBoolean(a2bqdANROv.gridControl1.GetCellValue(rowHandle, "Select"));
+                    var bSelect = Convert.ToBoolean(exportToDevice.gridControl1.GetCellValue(rowHandle, "Select"));
                     // Builds one filter fragment per person. Single quotes are doubled so that IDs
                     // such as O'Neil stay valid inside the quoted filter value.
-                    if (bSelect) sLog = sLog + @"workcode = '" + a2bqdANROv.gridControl1.GetCellDisplayText(rowHandle, "userid").ToString().Replace("'", "''") + @"' or ";
+                    if (bSelect) sLog = sLog + @"workcode = '" + exportToDevice.gridControl1.GetCellDisplayText(rowHandle, "userid").ToString().Replace("'", "''") + @"' or ";
                 }
             }
 
@@ -374,7 +374,7 @@ namespace Ingress.User
         {
             // Assumes the tree has a root item at index 0 whose children are departments or
             // devices.
-            var topItem = a2bqdANROv.DeviceTreeView.Items[0] as TreeViewItem;
+            var topItem = exportToDevice.DeviceTreeView.Items[0] as TreeViewItem;
 
             var topCheckBox = topItem.GetCheckBox();
 
@@ -438,15 +438,15 @@ namespace Ingress.User
         {
             List<string> arrUserIDList = new List<string>();
 
-            for (int i = 0; i < a2bqdANROv.gridControl1.VisibleRowCount; i++)
+            for (int i = 0; i < exportToDevice.gridControl1.VisibleRowCount; i++)
             {
-                int rowHandle = a2bqdANROv.gridControl1.GetRowHandleByVisibleIndex(i);
-                if (!a2bqdANROv.gridControl1.IsGroupRowHandle(rowHandle))
+                int rowHandle = exportToDevice.gridControl1.GetRowHandleByVisibleIndex(i);
+                if (!exportToDevice.gridControl1.IsGroupRowHandle(rowHandle))
                 {
-                    var bSelect = Convert.ToBoolean(a2bqdANROv.gridControl1.GetCellValue(rowHandle, "Select"));
+                    var bSelect = Convert.ToBoolean(exportToDevice.gridControl1.GetCellValue(rowHandle, "Select"));
                     // Entries are filter fragments ending in " or ", not bare IDs.
                     if (bSelect)
-                        arrUserIDList.Add(@"workcode = '" + a2bqdANROv.gridControl1.GetCellValue(rowHandle, "userid").ToString().Replace("'", "''") + @"' or ");
+                        arrUserIDList.Add(@"workcode = '" + exportToDevice.gridControl1.GetCellValue(rowHandle, "userid").ToString().Replace("'", "''") + @"' or ");
                 }
             }
 
@@ -483,7 +483,7 @@ namespace Ingress.User
                 }
                 // The report file is overwritten on each click.
                 htmlFile = pathToFile + @"\" + "ErrorRecord.htm";
-                System.IO.File.WriteAllText(htmlFile, OWRuaIy37e.ToString());
+                System.IO.File.WriteAllText(htmlFile, sbText.ToString());
                 // Opens the file with the program associated with .htm files. Failures, such as a
                 // missing association, are swallowed.
                 System.Diagnostics.Process.Start(htmlFile);

@@ -144,7 +144,7 @@ namespace Ingress.User
                                         foreach (string info in messageSuccess)
                                         {
                                             // show on status bar with count info for manage user
-                                            this.thrContext.ShowCurrentUpdateStatus(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(2062086), info, false, statusBarItem);
+                                            this.exportToDevice.ShowCurrentUpdateStatus(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(2062086), info, false, sbText);
                                         }
                                     }
                                     else
@@ -152,7 +152,7 @@ namespace Ingress.User
                                         foreach (string info in messageFailed)
                                         {
                                             // show on status bar with count info for manage user
-                                            this.thrContext.ShowCurrentUpdateStatus(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(2062098), info, false, statusBarItem);
+                                            this.exportToDevice.ShowCurrentUpdateStatus(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(2062098), info, false, sbText);
                                         }
                                     }
 

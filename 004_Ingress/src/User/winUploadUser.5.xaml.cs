@@ -59,51 +59,51 @@ namespace Ingress.User
                     // Starts as true and is cleared by any failed step, so one failing step marks
                     // the whole controller upload as failed.
                     controllerSuccess = true;
-                    UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE570"), false, isFromAuto);
+                    exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE570"), false, sbText);
                     // User details are written here only when cards are not selected. When both
                     // are selected, only the card-only file below is written.
                     if (!is_Card && is_UserInfo)
                     {
-                        UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2310"), false, isFromAuto);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2310"), false, sbText);
                         userInfoResult = Get_UploadUserInfoSlave_TXT(_user, objDevice.DeviceID);
-                        UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2223"), false, isFromAuto);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2223"), false, sbText);
                         if (userInfoResult)
                         {
-                            UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2686").Replace("%%N%%", ""), false, isFromAuto);
+                            exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2686").Replace("%%N%%", ""), false, sbText);
                         }
                         else
                         {
-                            UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005").Replace("%%N%%", ""), true, isFromAuto);
+                            exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005").Replace("%%N%%", ""), true, sbText);
                             controllerSuccess = false;
                         }
                     }
                     if (is_Card)
                     {
-                        UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2257"), false, isFromAuto);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2257"), false, sbText);
                         cardResult = Get_UploadUserCardOnlyInfoSlave_TXT(_user, objDevice.DeviceID);
-                        UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2674"), false, isFromAuto);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2674"), false, sbText);
                         if (cardResult)
                         {
-                            UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2686").Replace("%%N%%", ""), false, isFromAuto);
+                            exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2686").Replace("%%N%%", ""), false, sbText);
                         }
                         else
                         {
-                            UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005").Replace("%%N%%", ""), true, isFromAuto);
+                            exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005").Replace("%%N%%", ""), true, sbText);
                             controllerSuccess = false;
                         }
                     }
                     if (is_FP)
                     {
-                        UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1185"), false, isFromAuto);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1185"), false, sbText);
                         fpResult = Get_UploadUserFPInfoSlave_TXT(_user, objDevice.DeviceID, objDevice.DeviceName);
-                        UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1015"), false, isFromAuto);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1015"), false, sbText);
                         if (fpResult)
                         {
-                            UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2686").Replace("%%N%%", ""), false, isFromAuto);
+                            exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2686").Replace("%%N%%", ""), false, sbText);
                         }
                         else
                         {
-                            UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005").Replace("%%N%%", ""), true, isFromAuto);
+                            exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005").Replace("%%N%%", ""), true, sbText);
                             controllerSuccess = false;
                         }
                     }
@@ -111,16 +111,16 @@ namespace Ingress.User
                     // unchanged, so it alone does not raise deviceProcessErrorCount.
                     if (is_Access)
                     {
-                        UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2694"), false, isFromAuto);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2694"), false, sbText);
                         accessResult = Get_UploadPersonalAccessSlave_TXT(_user, objDevice.DeviceID, dTableAccess);
-                        UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("KO08"), false, isFromAuto);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("KO08"), false, sbText);
                         if (accessResult)
                         {
-                            UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2686").Replace("%%N%%", ""), false, isFromAuto);
+                            exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2686").Replace("%%N%%", ""), false, sbText);
                         }
                         else
                         {
-                            UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, isFromAuto);
+                            exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, sbText);
                         }
                     }
                     if (!controllerSuccess)
@@ -142,12 +142,12 @@ namespace Ingress.User
                 {
                     if (isWDMSConnected)
                     {
-                        UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2783"), false, isFromAuto);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2783"), false, sbText);
                         await Thread_UploadWdmsUserInfo(objDevice, _user, dTableDevAct, dTableAccess, is_UserInfo, is_FP, is_Card, is_Face, is_Photo, is_Access, isKeep);
                     }
                     else
                     {
-                        UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1185"), true, isFromAuto);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1185"), true, sbText);
                         deviceProcessErrorCount++;
                     }
                 }
@@ -155,7 +155,7 @@ namespace Ingress.User
                 {
                     zkemkeeper.CZKEMClass zkDevice = new zkemkeeper.CZKEMClass();
                     DeviceSysInfo deviceSysInfo = new DeviceSysInfo();
-                    UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("MT011"), false, isFromAuto);
+                    exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("MT011"), false, sbText);
                     // The zkemkeeper object is created for each device, so a failure on one device
                     // does not leave state behind for the next.
                     isConnected = AppLib.lib.clsFuncs.ConnectDevice(zkDevice, objDevice);
@@ -168,12 +168,12 @@ namespace Ingress.User
                         // before anything is deleted or written.
                         if (!AppLib.lib.clsFuncs.IsDeviceActivationValid(dTableDevAct, objDevice.DeviceID, sSerialNumber))
                         {
-                            UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("MT005"), true, isFromAuto);
+                            exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("MT005"), true, sbText);
                             zkDevice.Disconnect();
                             deviceProcessErrorCount++;
                             return;
                         }
-                        UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE192"), false, isFromAuto);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE192"), false, sbText);
                         // While the upload runs, the device is disabled only when the setting asks
                         // for it. It is enabled again further down whether or not it was disabled
                         // here.
@@ -281,7 +281,7 @@ namespace Ingress.User
                         // users that already exist, and they are passed to the upload below.
                         if (!is_UserInfo || !is_Card)
                         {
-                            UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2724"), false, isFromAuto);
+                            exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2724"), false, sbText);
                             if (deviceSysInfo.isColorScreen)
                             {
                                 for (int j = 0; j < _user.Count; j++)
@@ -342,14 +342,14 @@ namespace Ingress.User
                         if (statusText != string.Empty)
                         {
                             statusText = statusText.Remove(statusText.Length - 2, 2);
-                            UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2225") + " " + statusText, false, isFromAuto);
+                            exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2225") + " " + statusText, false, sbText);
                         }
                         // One call uploads user details, cards and fingerprints together and fills
                         // the uploaded and failed counts through ref.
                         userInfoResult = Get_UploadUserInfo_SDKDB(_user, objDevice, deviceSysInfo, zkDevice, is_UserInfo, is_Card, is_FP, ref cardResult, ref fpResult, userTable, ref userUploadedCount, ref userFailedCount, ref cardUploadedCount, ref cardFailedCount, ref fpUploadedCount, ref fpFailedCount);
                         if (statusText != string.Empty)
                         {
-                            UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2445").Replace("%%N%%", statusText), false, isFromAuto);
+                            exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2445").Replace("%%N%%", statusText), false, sbText);
                         }
                         statusText = "";
                         if (is_UserInfo)
@@ -357,11 +357,11 @@ namespace Ingress.User
                             if (userInfoResult)
                             {
                                 statusText = ((userFailedCount == 0) ? AppLib.lib.clsFuncs.PopulateMultilangual("DE2684").Replace("%%N%%", userUploadedCount.ToString()) : (AppLib.lib.clsFuncs.PopulateMultilangual("DE2224").Replace("%%N%%", userUploadedCount.ToString()) + " " + AppLib.lib.clsFuncs.PopulateMultilangual("DE2221").Replace("%%N%%", userFailedCount.ToString())));
-                                UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, statusText, false, isFromAuto);
+                                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, statusText, false, sbText);
                             }
                             else
                             {
-                                UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, isFromAuto);
+                                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, sbText);
                             }
                         }
                         // Any card that was uploaded counts as a card success, even when the call
@@ -375,11 +375,11 @@ namespace Ingress.User
                             if (cardResult)
                             {
                                 statusText = ((cardFailedCount == 0) ? AppLib.lib.clsFuncs.PopulateMultilangual("DE2686").Replace("%%N%%", cardUploadedCount.ToString()) : (AppLib.lib.clsFuncs.PopulateMultilangual("DE2223").Replace("%%N%%", cardUploadedCount.ToString()) + " " + AppLib.lib.clsFuncs.PopulateMultilangual("DE2221").Replace("%%N%%", cardFailedCount.ToString())));
-                                UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, statusText, false, isFromAuto);
+                                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, statusText, false, sbText);
                             }
                             else
                             {
-                                UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, isFromAuto);
+                                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, sbText);
                             }
                         }
                         if (is_FP)
@@ -387,43 +387,43 @@ namespace Ingress.User
                             if (fpResult)
                             {
                                 statusText = ((fpFailedCount == 0) ? AppLib.lib.clsFuncs.PopulateMultilangual("DE2687").Replace("%%N%%", fpUploadedCount.ToString()) : (AppLib.lib.clsFuncs.PopulateMultilangual("DE2222").Replace("%%N%%", fpUploadedCount.ToString()) + " " + AppLib.lib.clsFuncs.PopulateMultilangual("DE2221").Replace("%%N%%", fpFailedCount.ToString())));
-                                UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, statusText, false, isFromAuto);
+                                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, statusText, false, sbText);
                             }
                             else
                             {
-                                UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, isFromAuto);
+                                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, sbText);
                             }
                         }
                         // Faces and photos are uploaded separately after the combined call, each
                         // with its own counts.
                         if (is_Face)
                         {
-                            UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2252"), false, isFromAuto);
+                            exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2252"), false, sbText);
                             faceResult = Get_UploadUserFaceInfo_SDKDB(_user, objDevice, deviceSysInfo, zkDevice, ref faceUploadedCount, ref faceFailedCount);
-                            UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE690"), false, isFromAuto);
+                            exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE690"), false, sbText);
                             if (faceResult)
                             {
                                 statusText = ((faceFailedCount == 0) ? AppLib.lib.clsFuncs.PopulateMultilangual("DE2746").Replace("%%N%%", faceUploadedCount.ToString()) : (AppLib.lib.clsFuncs.PopulateMultilangual("DE2220").Replace("%%N%%", faceUploadedCount.ToString()) + " " + AppLib.lib.clsFuncs.PopulateMultilangual("DE2221").Replace("%%N%%", faceFailedCount.ToString())));
-                                UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, statusText, false, isFromAuto);
+                                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, statusText, false, sbText);
                             }
                             else
                             {
-                                UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, isFromAuto);
+                                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, sbText);
                             }
                         }
                         if (is_Photo)
                         {
-                            UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2248"), false, isFromAuto);
+                            exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2248"), false, sbText);
                             photoResult = Get_UploadUserPhotoInfo_SDKDB(_user, objDevice, deviceSysInfo, zkDevice, ref photoUploadedCount, ref photoFailedCount);
-                            UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1178"), false, isFromAuto);
+                            exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1178"), false, sbText);
                             if (photoResult)
                             {
                                 statusText = ((photoFailedCount == 0) ? AppLib.lib.clsFuncs.PopulateMultilangual("DE2745").Replace("%%N%%", photoUploadedCount.ToString()) : (AppLib.lib.clsFuncs.PopulateMultilangual("DE2225").Replace("%%N%%", photoUploadedCount.ToString()) + " " + AppLib.lib.clsFuncs.PopulateMultilangual("DE2221").Replace("%%N%%", photoFailedCount.ToString())));
-                                UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, statusText, false, isFromAuto);
+                                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, statusText, false, sbText);
                             }
                             else
                             {
-                                UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, isFromAuto);
+                                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, sbText);
                             }
                         }
                         // In the ACCESS software type, the per-user access status line is not
@@ -432,38 +432,38 @@ namespace Ingress.User
                         {
                             if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.ACCESS)
                             {
-                                UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1174"), false, isFromAuto);
+                                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1174"), false, sbText);
                             }
                             else
                             {
-                                UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("MT033"), false, isFromAuto);
+                                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("MT033"), false, sbText);
                             }
                             accessResult = Get_UploadPersonalAccessInfo_SDKDB(_user, objDevice, deviceSysInfo, dTableAccess, zkDevice, ref userAccessInUploadCount, ref objectAccessAlreadyHaveCount, ref userAccessSuccessUploadCount, ref objectAccessDoNotUpload);
                             if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.ACCESS)
                             {
-                                UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2746"), false, isFromAuto);
+                                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2746"), false, sbText);
                             }
                             else
                             {
-                                UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("MT008"), false, isFromAuto);
+                                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("MT008"), false, sbText);
                             }
                             if (accessResult)
                             {
                                 if (AppLib.IngressLib.SystemSettings.SoftwareType != AppLib.TypeOfSoftware.ACCESS)
                                 {
                                     statusText = ((objectAccessAlreadyHaveCount == 0) ? AppLib.lib.clsFuncs.PopulateMultilangual("DE2690").Replace("%%N%%", userAccessInUploadCount.ToString()) : (AppLib.lib.clsFuncs.PopulateMultilangual("DE1020").Replace("%%N%%", userAccessInUploadCount.ToString()) + " " + AppLib.lib.clsFuncs.PopulateMultilangual("DE2221").Replace("%%N%%", objectAccessAlreadyHaveCount.ToString())));
-                                    UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, statusText, false, isFromAuto);
+                                    exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, statusText, false, sbText);
                                 }
                                 statusText = ((objectAccessDoNotUpload != 0) ? (AppLib.lib.clsFuncs.PopulateMultilangual("MT009").Replace("%%N%%", userAccessSuccessUploadCount.ToString()) + " " + AppLib.lib.clsFuncs.PopulateMultilangual("DE2221").Replace("%%N%%", objectAccessDoNotUpload.ToString())) : AppLib.lib.clsFuncs.PopulateMultilangual("MT028").Replace("%%N%%", userAccessSuccessUploadCount.ToString()));
-                                UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, statusText, false, isFromAuto);
+                                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, statusText, false, sbText);
                             }
                             else if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.ACCESS)
                             {
-                                UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, isFromAuto);
+                                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, sbText);
                             }
                             else
                             {
-                                UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, isFromAuto);
+                                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, sbText);
                             }
                         }
                         // The device is refreshed so the new data takes effect, and it is enabled
@@ -483,7 +483,7 @@ namespace Ingress.User
                         {
                             deviceProcessErrorCount++;
                         }
-                        UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2251"), false, isFromAuto);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2251"), false, sbText);
                         sSerialNumber = null;
                         firmVer = null;
                         faceFunOn = null;
@@ -497,7 +497,7 @@ namespace Ingress.User
                     {
                         // A device that could not be connected is counted as an error, and none of
                         // the upload steps run.
-                        UploadUserWindow2.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, isFromAuto);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1005"), true, sbText);
                         deviceProcessErrorCount++;
                     }
                     zkDevice = null;

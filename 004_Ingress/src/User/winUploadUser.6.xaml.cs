@@ -41,24 +41,24 @@ namespace Ingress.User
                         // sent.
                         if (AppLib.lib.clsFuncs.IsDeviceActivationValid(dTableDevAct, objDevice.DeviceID, serialNo) == false)
                         {
-                            a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1000252), true, OWRuaIy37e);
+                            exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1000252), true, sbText);
                             deviceErr++;
                             return;
                         }
                     }
                     else
                     {
-                        a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName
                            , AppLib.lib.clsFuncs.PopulateMultilangual(1000340)
-                           , true, OWRuaIy37e);
+                           , true, sbText);
                         deviceErr++;
                         return;
                     }
                 }
 
-                a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName
+                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName
                     , AppLib.lib.clsFuncs.PopulateMultilangual(1000550)
-                    , false, OWRuaIy37e);
+                    , false, sbText);
                 // Each user is fetched from the server terminal list (limit 100) and only the
                 // first match is kept; users not found are skipped, so this list can be shorter
                 // than _user.
@@ -80,7 +80,7 @@ namespace Ingress.User
                 if (dataTrail != String.Empty)
                 {
                     dataTrail = dataTrail.Remove(dataTrail.Length - 2, 2);
-                    a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1001070) + " " + dataTrail, false, OWRuaIy37e);
+                    exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1001070) + " " + dataTrail, false, sbText);
                 }
 
                 // A single call uploads user info, cards and fingerprints together; its tuple
@@ -92,7 +92,7 @@ namespace Ingress.User
                 {
                     // The "0:" token in the localized text is replaced with the list of chosen
                     // data kinds built above.
-                    a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1001030).Replace("0:", dataTrail), false, OWRuaIy37e);
+                    exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1001030).Replace("0:", dataTrail), false, sbText);
                 }
 
                 dataTrail = "";
@@ -105,11 +105,11 @@ namespace Ingress.User
                         // With no errors only the success count is shown, e.g. 5 ok gives one
                         // message; with 4 ok and 1 failed both counts are joined with ", ".
                         dataTrail = userErr == 0 ? AppLib.lib.clsFuncs.PopulateMultilangual(1012110).Replace("X", userSuccess.ToString()) : $"{AppLib.lib.clsFuncs.PopulateMultilangual(1012100).Replace("XXX", userSuccess.ToString())}" + ", " + $"{AppLib.lib.clsFuncs.PopulateMultilangual(1012080).Replace("X", userErr.ToString())}";
-                        a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName, dataTrail, false, OWRuaIy37e);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, dataTrail, false, sbText);
                     }
                     else
                     {
-                        a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(2002550), true, OWRuaIy37e);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(2002550), true, sbText);
                     }
                 }
 
@@ -120,11 +120,11 @@ namespace Ingress.User
                         // The card message uses a "X/Y" token and receives only the success count
                         // in its place.
                         dataTrail = cardErr == 0 ? AppLib.lib.clsFuncs.PopulateMultilangual(1012680).Replace("X/Y", cardSuccess.ToString()) : AppLib.lib.clsFuncs.PopulateMultilangual(1012600).Replace("X/Y", cardSuccess.ToString()) + ", " + AppLib.lib.clsFuncs.PopulateMultilangual(1012620).Replace("X", cardErr.ToString());
-                        a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName, dataTrail, false, OWRuaIy37e);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, dataTrail, false, sbText);
                     }
                     else
                     {
-                        a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1004734), true, OWRuaIy37e);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1004734), true, sbText);
                     }
                 }
 
@@ -133,32 +133,32 @@ namespace Ingress.User
                     if (vlCufZeJul)
                     {
                         dataTrail = fpErr == 0 ? AppLib.lib.clsFuncs.PopulateMultilangual(1011170).Replace("X", fpSuccess.ToString()) : AppLib.lib.clsFuncs.PopulateMultilangual(1011110).Replace("X", fpSuccess.ToString()) + ", " + AppLib.lib.clsFuncs.PopulateMultilangual(1011130).Replace("X", fpErr.ToString());
-                        a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName, dataTrail, false, OWRuaIy37e);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, dataTrail, false, sbText);
                     }
                     else
                     {
-                        a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1004776), true, OWRuaIy37e);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1004776), true, sbText);
                     }
                 }
 
                 //Face Part +++
                 if (is_Face)
                 {
-                    a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1001090), false, OWRuaIy37e);
+                    exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1001090), false, sbText);
 
                     // The face result is stored in the field iyGuFwL5ci rather than a local, so it
                     // remains set after this method returns.
                     var face_temp = await gbmq3m6aI0(_user, objDevice); iyGuFwL5ci = face_temp.Item1; faceSuccess = face_temp.Item2; faceErr = face_temp.Item3;
 
-                    a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1001150), false, OWRuaIy37e);
+                    exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1001150), false, sbText);
                     if (iyGuFwL5ci)
                     {
                         dataTrail = faceErr == 0 ? AppLib.lib.clsFuncs.PopulateMultilangual(2002600).Replace("X", faceSuccess.ToString()) : string.Concat(AppLib.lib.clsFuncs.PopulateMultilangual(2002482).Replace("X", faceSuccess.ToString()), ", ", AppLib.lib.clsFuncs.PopulateMultilangual(2002490).Replace("X", faceErr.ToString()));
-                        a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName, dataTrail, false, OWRuaIy37e);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, dataTrail, false, sbText);
                     }
                     else
                     {
-                        a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(2002582), true, OWRuaIy37e);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(2002582), true, sbText);
                     }
                 }
                 //Face Part ---
@@ -166,21 +166,21 @@ namespace Ingress.User
                 //Photo Part +++
                 if (is_Photo)
                 {
-                    a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1001190), false, OWRuaIy37e);
+                    exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1001190), false, sbText);
 
                     var photo_temp = await PYqqLrD9nF(_user, objDevice); isPhotoUploaded = photo_temp.Item1; photoSuccess = photo_temp.Item2; photoErr = photo_temp.Item3;
 
-                    a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1001250), false, OWRuaIy37e);
+                    exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1001250), false, sbText);
                     if (isPhotoUploaded)
                     {
                         // Photos reuse the same localized message ids as faces for their counts
                         // and failure text.
                         dataTrail = photoErr == 0 ? AppLib.lib.clsFuncs.PopulateMultilangual(2002600).Replace("X", photoSuccess.ToString()) : string.Concat(AppLib.lib.clsFuncs.PopulateMultilangual(2002482).Replace("X", photoSuccess.ToString()), ", ", AppLib.lib.clsFuncs.PopulateMultilangual(2002490).Replace("X", photoErr.ToString()));
-                        a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName, dataTrail, false, OWRuaIy37e);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, dataTrail, false, sbText);
                     }
                     else
                     {
-                        a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(2002582), true, OWRuaIy37e);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(2002582), true, sbText);
                     }
                 }
                 //Photo Part ---
@@ -192,7 +192,7 @@ namespace Ingress.User
 
                 // This final status is not shown on the early returns for an unknown or unlicensed
                 // device.
-                a2bqdANROv.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1012220), false, OWRuaIy37e);
+                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1012220), false, sbText);
             }
             catch
             {

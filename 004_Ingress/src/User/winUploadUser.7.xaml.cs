@@ -185,7 +185,7 @@ namespace Ingress.User
                         uploadCardSuccessList = uploadCardSuccessList.Remove(uploadCardSuccessList.Length - 2, 2);
                         // "欢迎" is the placeholder swapped for the user ID and "{1}" is swapped for
                         // the list; "{0}" is left in the text as it is.
-                        _statusReporter.ShowCurrentUpdateStatus(objDevice.DeviceName,
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName,
                             clsFuncs.PopulateMultilangual("欢迎 | {0} | 成功上传了以下：{1}。")
                                 .Replace("欢迎", objUser.sUserID)
                                 .Replace("{1}", uploadCardSuccessList), false, _udpStatus);
@@ -194,7 +194,7 @@ namespace Ingress.User
                     if (uploadCardFailedList != string.Empty)
                     {
                         uploadCardFailedList = uploadCardFailedList.Remove(uploadCardFailedList.Length - 2, 2);
-                        _statusReporter.ShowCurrentUpdateStatus(objDevice.DeviceName,
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName,
                             clsFuncs.PopulateMultilangual("欢迎 | {0} - 上传 {1} 失败。")
                                 .Replace("欢迎", objUser.sUserID)
                                 .Replace("{1}", uploadCardFailedList), true, _udpStatus);

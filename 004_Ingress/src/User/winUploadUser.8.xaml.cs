@@ -229,12 +229,12 @@ namespace Ingress.User
                     if (_photoRetV)
                     {
                         iSuccess++;
-                        _statusHelper.ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual("The User({0}) image is Updated!").Replace("{0}", user.sUserID), false, _statusList);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual("The User({0}) image is Updated!").Replace("{0}", user.sUserID), false, sbText);
                     }
                     else
                     {
                         iFailed++;
-                        _statusHelper.ShowCurrentUpdateStatus(objDevice.DeviceName,clsFuncs.PopulateMultilangual("The User({0}) image is Failed to Update!").Replace("{0}", user.sUserID),true,_statusList);
+                        exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName,clsFuncs.PopulateMultilangual("The User({0}) image is Failed to Update!").Replace("{0}", user.sUserID),true,sbText);
                     }
 
                     _wdms_delete_model = null;

@@ -52,14 +52,14 @@ namespace Ingress.User
                     // final category name; this assumes that separator is exactly two characters
                     // long.
                     strUpData = strUpData.Remove(strUpData.Length - 2, 2);
-                    this.parentWindow.ShowCurrentUpdateStatus(PopulateMultilangual(2003698), PopulateMultilangual(2003710) + PopulateMultilangual(2003726) + strUpData, false, this.isExcel);
+                    this.exportToDevice.ShowCurrentUpdateStatus(PopulateMultilangual(2003698), PopulateMultilangual(2003710) + PopulateMultilangual(2003726) + strUpData, false, sbText);
                 }
 
                 await AdmsUser(_user, isKeep, is_UserInfo, is_Card, is_Photo, is_Access, is_Fp, is_Face);
 
                 // Finish message reuses the same category list by replacing a placeholder in the
                 // template text.
-                if (!string.IsNullOrWhiteSpace(strUpData)) this.parentWindow.ShowCurrentUpdateStatus(PopulateMultilangual(2003732), PopulateMultilangual(2003744).Replace(PopulateMultilangual(2003768), strUpData), false, this.isExcel);
+                if (!string.IsNullOrWhiteSpace(strUpData)) this.exportToDevice.ShowCurrentUpdateStatus(PopulateMultilangual(2003732), PopulateMultilangual(2003744).Replace(PopulateMultilangual(2003768), strUpData), false, sbText);
                 // Reset so each category block below builds its own message text.
                 strUpData = string.Empty;
                 //upload
@@ -77,11 +77,11 @@ namespace Ingress.User
                             PopulateMultilangual(2003888).Replace(PopulateMultilangual(2003934), iSuccessUser.ToString()) :
                             PopulateMultilangual(2003776).Replace(PopulateMultilangual(2003822), iSuccessUser.ToString()) + PopulateMultilangual(2003830) +
                             PopulateMultilangual(2003836).Replace(PopulateMultilangual(2003880), iSuccessUserFpSucceed.ToString());
-                        this.parentWindow.ShowCurrentUpdateStatus(PopulateMultilangual(2003942), strUpData, false, this.isExcel);
+                        this.exportToDevice.ShowCurrentUpdateStatus(PopulateMultilangual(2003942), strUpData, false, sbText);
                     }
                     else
                     {
-                        this.parentWindow.ShowCurrentUpdateStatus(PopulateMultilangual(2003954), PopulateMultilangual(2003966), true, this.isExcel);
+                        this.exportToDevice.ShowCurrentUpdateStatus(PopulateMultilangual(2003954), PopulateMultilangual(2003966), true, sbText);
                     }
                 }
 
@@ -93,11 +93,11 @@ namespace Ingress.User
                             PopulateMultilangual(2004106).Replace(PopulateMultilangual(2004144), iSuccessCard.ToString()) :
                             PopulateMultilangual(2004010).Replace(PopulateMultilangual(2004048), iSuccessCard.ToString()) + PopulateMultilangual(2004056) +
                             PopulateMultilangual(2004062).Replace(PopulateMultilangual(2004098), iSuccessCardSucceed.ToString());
-                        this.parentWindow.ShowCurrentUpdateStatus(PopulateMultilangual(2004152), strUpData, false, this.isExcel);
+                        this.exportToDevice.ShowCurrentUpdateStatus(PopulateMultilangual(2004152), strUpData, false, sbText);
                     }
                     else
                     {
-                        this.parentWindow.ShowCurrentUpdateStatus(PopulateMultilangual(2004164), PopulateMultilangual(2004176), true, this.isExcel);
+                        this.exportToDevice.ShowCurrentUpdateStatus(PopulateMultilangual(2004164), PopulateMultilangual(2004176), true, sbText);
                     }
                 }
 
@@ -109,11 +109,11 @@ namespace Ingress.User
                             PopulateMultilangual(2004328).Replace(PopulateMultilangual(2004376), iSuccessPhoto.ToString()) :
                             PopulateMultilangual(2004212).Replace(PopulateMultilangual(2004260), iSuccessPhoto.ToString()) + PopulateMultilangual(2004268) +
                             PopulateMultilangual(2004274).Replace(PopulateMultilangual(2004320), iSuccessPhotoSucceed.ToString());
-                        this.parentWindow.ShowCurrentUpdateStatus(PopulateMultilangual(2004384), strUpData, false, this.isExcel);
+                        this.exportToDevice.ShowCurrentUpdateStatus(PopulateMultilangual(2004384), strUpData, false, sbText);
                     }
                     else
                     {
-                        this.parentWindow.ShowCurrentUpdateStatus(PopulateMultilangual(2004396), PopulateMultilangual(2004408), true, this.isExcel);
+                        this.exportToDevice.ShowCurrentUpdateStatus(PopulateMultilangual(2004396), PopulateMultilangual(2004408), true, sbText);
                     }
                 }
 
@@ -125,11 +125,11 @@ namespace Ingress.User
                             PopulateMultilangual(2004578).Replace(PopulateMultilangual(2004630), iSuccessAccess.ToString()) :
                             PopulateMultilangual(2004454).Replace(PopulateMultilangual(2004506), iSuccessAccess.ToString()) + PopulateMultilangual(2004514) +
                             PopulateMultilangual(2004520).Replace(PopulateMultilangual(2004570), iSuccessAccessSucceed.ToString());
-                        this.parentWindow.ShowCurrentUpdateStatus(PopulateMultilangual(2004638), strUpData, false, this.isExcel);
+                        this.exportToDevice.ShowCurrentUpdateStatus(PopulateMultilangual(2004638), strUpData, false, sbText);
                     }
                     else
                     {
-                        this.parentWindow.ShowCurrentUpdateStatus(PopulateMultilangual(2004650), PopulateMultilangual(2004662), true, this.isExcel);
+                        this.exportToDevice.ShowCurrentUpdateStatus(PopulateMultilangual(2004650), PopulateMultilangual(2004662), true, sbText);
                     }
                 }
 
@@ -141,11 +141,11 @@ namespace Ingress.User
                             PopulateMultilangual(2004836).Replace(PopulateMultilangual(2004888), iSuccessFp.ToString()) :
                             PopulateMultilangual(2004712).Replace(PopulateMultilangual(2004764), iSuccessFp.ToString()) + PopulateMultilangual(2004772) +
                             PopulateMultilangual(2004778).Replace(PopulateMultilangual(2004828), iSuccessFpSucceed.ToString());
-                        this.parentWindow.ShowCurrentUpdateStatus(PopulateMultilangual(2004896), strUpData, false, this.isExcel);
+                        this.exportToDevice.ShowCurrentUpdateStatus(PopulateMultilangual(2004896), strUpData, false, sbText);
                     }
                     else
                     {
-                        this.parentWindow.ShowCurrentUpdateStatus(PopulateMultilangual(2004908), PopulateMultilangual(2004920), true, this.isExcel);
+                        this.exportToDevice.ShowCurrentUpdateStatus(PopulateMultilangual(2004908), PopulateMultilangual(2004920), true, sbText);
                     }
                     // The fingerprint-with-face total is only reported inside the fingerprint
                     // block, so it is never shown when is_Fp is false, and a zero count posts
@@ -156,7 +156,7 @@ namespace Ingress.User
                            PopulateMultilangual(2005066).Replace(PopulateMultilangual(2005104), iSuccessFpFace.ToString()) :
                            PopulateMultilangual(2004970).Replace(PopulateMultilangual(2005008), iSuccessFpFace.ToString()) + PopulateMultilangual(2005016) +
                            PopulateMultilangual(2005022).Replace(PopulateMultilangual(2005058), iSuccessFpFaceSucceed.ToString());
-                        this.parentWindow.ShowCurrentUpdateStatus(PopulateMultilangual(2005112), strUpData, false, this.isExcel);
+                        this.exportToDevice.ShowCurrentUpdateStatus(PopulateMultilangual(2005112), strUpData, false, sbText);
                     }
                 }
 
@@ -170,11 +170,11 @@ namespace Ingress.User
                             PopulateMultilangual(2005220).Replace(PopulateMultilangual(2005258), iSuccessFace.ToString()) :
                             PopulateMultilangual(2005124).Replace(PopulateMultilangual(2005162), iSuccessFace.ToString()) + PopulateMultilangual(2005170) +
                             PopulateMultilangual(2005176).Replace(PopulateMultilangual(2005212), iSuccessFaceSucceed.ToString());
-                        this.parentWindow.ShowCurrentUpdateStatus(PopulateMultilangual(2005266), strUpData, false, this.isExcel);
+                        this.exportToDevice.ShowCurrentUpdateStatus(PopulateMultilangual(2005266), strUpData, false, sbText);
                     }
                     else
                     {
-                        this.parentWindow.ShowCurrentUpdateStatus(PopulateMultilangual(2005278), PopulateMultilangual(2005290), true, this.isExcel);
+                        this.exportToDevice.ShowCurrentUpdateStatus(PopulateMultilangual(2005278), PopulateMultilangual(2005290), true, sbText);
                     }
                 }
                 strUpData = null;

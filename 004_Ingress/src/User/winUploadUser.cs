@@ -43,7 +43,7 @@ namespace Ingress.User
                 // When the replace box is ticked, isKeep is true and is passed to every upload
                 // path.
                 bool isKeep = exportToDevice.chkReplace.IsChecked == true;
-                sbErrorLog = new StringBuilder();
+                sbText = new StringBuilder();
                 barProgressDevice.Visibility = Visibility.Visible;
                 UpdateProgressBarDelegate updatePbDelegate = null;
 
@@ -65,7 +65,7 @@ namespace Ingress.User
 
                 // 进度条显示中间-完成，进度条完成
                 exportToDevice.ShowCurrentUpdateStatus(
-                    "Done", "", false, sbErrorLog);
+                    "Done", "", false, sbText);
 
                 // This pause blocks the UI thread for three seconds, so the final "Done" status
                 // stays on screen before the bar is hidden.
@@ -90,9 +90,9 @@ namespace Ingress.User
                 MainWindow.ShowMessageBox(sUploadResult, AppLib.IngressLib.SystemSettings.SoftwareName,
                    MessageBoxButton.OK, MessageBoxImage.Asterisk);
 
-                // The error log button only appears when some device wrote to sbErrorLog during
+                // The error log button only appears when some device wrote to sbText during
                 // this run.
-                if (sbErrorLog.Length > 0)
+                if (sbText.Length > 0)
                     btnErrorLog.Visibility = Visibility.Visible;
                 updatePbDelegate = null;
                 sUploadResult = null;
@@ -177,12 +177,12 @@ namespace Ingress.User
                             // The reported count is the total number of selected users, not a
                             // count the terminal sent back.
                             exportToDevice.ShowCurrentUpdateStatus(deviceInfo.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("upload user successfully: ({0})")
-                                .Replace("{0}", _user.Count.ToString()), false, sbErrorLog);
+                                .Replace("{0}", _user.Count.ToString()), false, sbText);
                         }
                         else
                         {
                             exportToDevice.ShowCurrentUpdateStatus(deviceInfo.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("upload user failed: ({0})")
-                               .Replace("{0}", _user.Count.ToString()), false, sbErrorLog);
+                               .Replace("{0}", _user.Count.ToString()), false, sbText);
                         }
                     }
                     // This extra step pushes the value one past the maximum, which was set to the

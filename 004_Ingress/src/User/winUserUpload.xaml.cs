@@ -27,7 +27,6 @@ namespace Ingress.User
     public partial class winUploadUser : DevExpress.Xpf.Core.DXWindow
     {
         StringBuilder strError = new StringBuilder();
-        ExportToDevice ParentObj;
 
         private delegate void UpdateProgressBarDelegate(DependencyProperty dp, object value);
 
@@ -64,12 +63,12 @@ namespace Ingress.User
                         // time-zone steps are never run.
                         if (objZkeeper.SetUserInfoEx(a.MachineNo, _user[y].sUserID, _user[y].UserVerifyType, ref bPrivilege))
                         {
-                            ParentObj.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_SENT_USER_BA").Replace("«var»", _user[y].sUserID), false, strError);
+                            exportToDevice.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_SENT_USER_BA").Replace("«var»", _user[y].sUserID), false, strError);
                             iUserInfoSuccessful = iUserInfoSuccessful + 1;
                         }
                         else
                         {
-                            ParentObj.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_FAILED_USER_ACCESS").Replace("«var»", _user[y].sUserID), false, strError);
+                            exportToDevice.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_FAILED_USER_ACCESS").Replace("«var»", _user[y].sUserID), false, strError);
                             iUserInfoFailed = iUserInfoFailed + 1;
                         }
                     }
@@ -94,12 +93,12 @@ namespace Ingress.User
                                     if (objZkeeper.SetUserGroup(a.MachineNo, _user[y].sUserID, _user[y].iUserGroup))
                                     {
                                         iUserTimeZoneSuccessful = iUserTimeZoneSuccessful + 1;
-                                        ParentObj.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_SENT_USERGROUP").Replace("«var»", _user[y].sUserID), false, strError);
+                                        exportToDevice.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_SENT_USERGROUP").Replace("«var»", _user[y].sUserID), false, strError);
                                     }
                                     else
                                     {
                                         iUserTimeZoneFailed = iUserTimeZoneFailed + 1;
-                                        ParentObj.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_FAILED_USERGROUP").Replace("«var»", _user[y].sUserID), true, strError);
+                                        exportToDevice.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_FAILED_USERGROUP").Replace("«var»", _user[y].sUserID), true, strError);
                                     }
                                 }
                                 else
@@ -109,12 +108,12 @@ namespace Ingress.User
                                         if (objZkeeper.SetUserGroup(a.MachineNo, _user[y].sUserID, _user[y].iUserGroup))
                                         {
                                             iUserTimeZoneSuccessful = iUserTimeZoneSuccessful + 1;
-                                            ParentObj.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_SENT_USERGROUP").Replace("«var»", _user[y].sUserID), false, strError);
+                                            exportToDevice.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_SENT_USERGROUP").Replace("«var»", _user[y].sUserID), false, strError);
                                         }
                                         else
                                         {
                                             iUserTimeZoneFailed = iUserTimeZoneFailed + 1;
-                                            ParentObj.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_FAILED_USERGROUP").Replace("«var»", _user[y].sUserID), true, strError);
+                                            exportToDevice.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_FAILED_USERGROUP").Replace("«var»", _user[y].sUserID), true, strError);
                                         }
                                     }
                                     else
@@ -127,12 +126,12 @@ namespace Ingress.User
                                         if (objZkeeper.SetUserTZStr(a.MachineNo, _user[y].sUserID, drow[0]["sTimeZone"].ToString()))
                                         {
                                             iUserTimeZoneSuccessful = iUserTimeZoneSuccessful + 1;
-                                            ParentObj.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_SENT_USERTIMEZONE").Replace("«var»", _user[y].sUserID), false, strError);
+                                            exportToDevice.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_SENT_USERTIMEZONE").Replace("«var»", _user[y].sUserID), false, strError);
                                         }
                                         else
                                         {
                                             iUserTimeZoneFailed = iUserTimeZoneFailed + 1;
-                                            ParentObj.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_FAILED_USERTIMEZONE").Replace("«var»", _user[y].sUserID), true, strError);
+                                            exportToDevice.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_FAILED_USERTIMEZONE").Replace("«var»", _user[y].sUserID), true, strError);
                                         }
                                     }
                                 }
@@ -144,12 +143,12 @@ namespace Ingress.User
                             if (objZkeeper.SetUserInfoEx(a.MachineNo, _user[y].sUserID, _user[y].UserVerifyType, ref bPrivilege))
                             {
                                 iUserInfoSuccessful = iUserInfoSuccessful + 1;
-                                ParentObj.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_SENT_USER").Replace("«var»", _user[y].sUserID), false, strError);
+                                exportToDevice.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_SENT_USER").Replace("«var»", _user[y].sUserID), false, strError);
                             }
                             else
                             {
                                 iUserInfoFailed = iUserInfoFailed + 1;                       
-                                ParentObj.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_FAILED_USER").Replace("«var»", _user[y].sUserID), false, strError);
+                                exportToDevice.ShowCurrentUpdateStatus(a.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_FAILED_USER").Replace("«var»", _user[y].sUserID), false, strError);
                             }
                         }
                     }
@@ -258,7 +257,7 @@ namespace Ingress.User
             }
             else
             {
-                ParentObj.ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual("TXT_DEVICE_NOT_AVAILABLE"), true, strError);
+                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual("TXT_DEVICE_NOT_AVAILABLE"), true, strError);
                 return new Tuple<bool, int, int, int, int, int, int>(false, 0, 0, 0, 0, 0, _user.Count);
             }
             return new Tuple<bool, int, int, int, int, int, int>(true, 0, 0, 0, 0, 0, 0);
@@ -281,7 +280,7 @@ namespace Ingress.User
             {
                 isSuccessStatus = await Task.Run(() =>
                      {
-                         return ParentObj.SetUserAccessTimezone(objDevice.MachineNo, objUserInfo);
+                         return exportToDevice.SetUserAccessTimezone(objDevice.MachineNo, objUserInfo);
                      });
             }
 
@@ -289,24 +288,24 @@ namespace Ingress.User
             {
                 var status = await Task.Run(() =>
                 {
-                    return ParentObj.SetUserAccessTimezone_Avaoid_Combo(objDevice.MachineNo, objUserInfo);
+                    return exportToDevice.SetUserAccessTimezone_Avaoid_Combo(objDevice.MachineNo, objUserInfo);
                 });
 
                 if (status == true)
                 {
                     iUserInfoSuccessful = iUserInfoSuccessful + 1;
-                    ParentObj.ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_SENT_USER").Replace("«var»", objUserInfo.sUserID), false, strError);
+                    exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_SENT_USER").Replace("«var»", objUserInfo.sUserID), false, strError);
                 }
                 else
                 {
                     iUserInfoFailed = iUserInfoFailed + 1;
-                    ParentObj.ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_FAILED_USER").Replace("«var»", objUserInfo.sUserID), false, strError);
+                    exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_FAILED_USER").Replace("«var»", objUserInfo.sUserID), false, strError);
                 }
             }
             else
             {
                 iUserInfoFailed = iUserInfoFailed + 1;
-                ParentObj.ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_FAILED_USER").Replace("«var»", objUserInfo.sUserID), false, strError);
+                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_FAILED_USER").Replace("«var»", objUserInfo.sUserID), false, strError);
             }
             return new Tuple<bool, int, int>(isSuccessStatus, iUserInfoSuccessful, iUserInfoFailed);
         }
@@ -323,18 +322,18 @@ namespace Ingress.User
             {
                 isSuccessStatus = await Task.Run(() =>
                  {
-                     return ParentObj.SetUserIntradayTime(objDevice.MachineNo, _user[y]);
+                     return exportToDevice.SetUserIntradayTime(objDevice.MachineNo, _user[y]);
                  });
 
                 if (isSuccessStatus == true)
                 {
                     iUserInfoSuccessful = iUserInfoSuccessful + 1;
-                    ParentObj.ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_SENT_USER").Replace("«var»", _user[y].sUserID), false, strError);
+                    exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_SENT_USER").Replace("«var»", _user[y].sUserID), false, strError);
                 }
                 else
                 {
                     iUserInfoFailed = iUserInfoFailed + 1;
-                    ParentObj.ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_FAILED_USER").Replace("«var»", _user[y].sUserID), false, strError);
+                    exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual("TXT_PROCESS_FAILED_USER").Replace("«var»", _user[y].sUserID), false, strError);
                 }
             }
             // isSuccessStatus holds only the last user's result; use the counters for totals. An
@@ -354,10 +353,10 @@ namespace Ingress.User
                 btnErrorLog.Visibility = System.Windows.Visibility.Hidden;
 
             this.GridBottom.IsEnabled = isBool;
-            this.ParentObj.grdLHS_device.IsEnabled = isBool;
-            this.ParentObj.groupBox2.IsEnabled = isBool;
-            this.ParentObj.gridControl1.IsEnabled = isBool;
-            this.ParentObj.chkReplace.IsEnabled = isBool;
+            this.exportToDevice.grdLHS_device.IsEnabled = isBool;
+            this.exportToDevice.groupBox2.IsEnabled = isBool;
+            this.exportToDevice.gridControl1.IsEnabled = isBool;
+            this.exportToDevice.chkReplace.IsEnabled = isBool;
         }
 
         /// <summary>
@@ -481,18 +480,18 @@ namespace Ingress.User
             dtSelected.Columns.Add("MachineNumber", typeof(string));
             try
             {
-                for (int i = 0; i <ParentObj.gridControl1.VisibleRowCount; i++)
+                for (int i = 0; i <exportToDevice.gridControl1.VisibleRowCount; i++)
                 {
-                    int rowHandle = ParentObj.gridControl1.GetRowHandleByVisibleIndex(i);
+                    int rowHandle = exportToDevice.gridControl1.GetRowHandleByVisibleIndex(i);
                     // Group header rows carry no device, so they are skipped before the checkbox
                     // cell is read.
-                    if (!ParentObj.gridControl1.IsGroupRowHandle(rowHandle))
+                    if (!exportToDevice.gridControl1.IsGroupRowHandle(rowHandle))
                     {
-                        bool result = Convert.ToBoolean(ParentObj.gridControl1.GetCellValue(rowHandle, "ckSelect"));
+                        bool result = Convert.ToBoolean(exportToDevice.gridControl1.GetCellValue(rowHandle, "ckSelect"));
                         if (result)
                         {//get the machines on which user has to be uploaded
                             DataRow dr = dtSelected.NewRow();
-                            dr["MachineNumber"] = ParentObj.gridControl1.GetCellDisplayText(rowHandle, "MachineNumber").ToString();
+                            dr["MachineNumber"] = exportToDevice.gridControl1.GetCellDisplayText(rowHandle, "MachineNumber").ToString();
                             dtSelected.Rows.Add(dr);
                         }
                     }

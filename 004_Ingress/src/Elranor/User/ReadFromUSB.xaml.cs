@@ -1,4 +1,4 @@
-namespace Elranor.User
+namespace Ingress.User
 {
     using System;
     using System.Collections.Generic;
@@ -16,6 +16,7 @@ namespace Elranor.User
     using AppLib.Data;
     using System.Windows.Threading;
     using AppLib.model;
+    using AppLib.IngressLib;
 
     public partial class ReadFromUSB : UserControl
     {
@@ -41,18 +42,18 @@ namespace Elranor.User
                 // The department tag holds {id, name}. When the typed name no longer matches the
                 // cached name, the cached id is replaced with this control's current selection so
                 // the import uses what the user sees.
-                if (((object[])MainWindow.DepartmentTagHolder.Tag)[1].ToString() != this.txtDepartment.Text.Trim())
+                if (((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() != this.txtDepartment.Text.Trim())
                 {
-                    ((object[])MainWindow.DepartmentTagHolder.Tag)[0] = this.eHlnxSrJNX;
-                    ((object[])MainWindow.DepartmentTagHolder.Tag)[1] = this.txtDepartment.Text.Trim();
+                    ((object[])MainWindow.YPMBulAOhq.Tag)[0] = this.eHlnxSrJNX;
+                    ((object[])MainWindow.YPMBulAOhq.Tag)[1] = this.txtDepartment.Text.Trim();
                 }
                 // An id equal to clsConstant.sZero means no department was chosen. It stays as is
                 // only when SystemSettings.UserRoleDepartment is "0"; otherwise the first
                 // department allowed by the user's roles is used.
-                if (((object[])MainWindow.DepartmentTagHolder.Tag)[0].ToString() == clsConstant.sZero)
-                    sDepartment = SystemSettings.UserRoleDepartment == "0" ? ((object[])MainWindow.DepartmentTagHolder.Tag)[0].ToString() : clsFuncs.Get_UserRoles_FirstDepartment();
+                if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == clsConstant.sZero)
+                    sDepartment = SystemSettings.UserRoleDepartment == "0" ? ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() : clsFuncs.Get_UserRoles_FirstDepartment();
                 else
-                    sDepartment = ((object[])MainWindow.DepartmentTagHolder.Tag)[0].ToString();
+                    sDepartment = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
                 foreach (DataRow dr in tblAdd.Rows)
                 {
                     uBar = new UpdateBarCallback(this.barProgress.SetValue);
