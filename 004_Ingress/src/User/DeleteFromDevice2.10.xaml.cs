@@ -92,13 +92,13 @@ namespace Ingress.User
 					// are set, so nothing needs restoring.
 					if (!clsSQL.Device_GetConnectionStatus(sDeviceID))
 					{
-						ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Error : Device is offline"), showMessageBox: false, statusOutput);
+						ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Error : Device is offline"), showMessageBox: false, sb);
 						return;
 					}
 					int deviceCommunicationMode = clsFuncs.GetDeviceCommunicationMode(sDeviceID);
 					if (deviceCommunicationMode == 9 || deviceCommunicationMode == 6)
 					{
-						ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Device No Supported"), showMessageBox: false, statusOutput);
+						ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Device No Supported"), showMessageBox: false, sb);
 						return;
 					}
 					((FrameworkElement)this).Cursor = System.Windows.Input.Cursors.Wait;

@@ -43,12 +43,12 @@ namespace Ingress.User
                     {
                         if (await ADMSapi.DeletePersonBioTemplate(templateId))
                         {
-                            ShowCurrentUpdateStatus(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1976800), clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1976814)).Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1976866), sUserID), false, _statusLog);
+                            ShowCurrentUpdateStatus(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1976800), clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1976814)).Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1976866), sUserID), false, sb);
                         }
                         else
                         {
                             _errorCount++;
-                            ShowCurrentUpdateStatus(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1976874), clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1976888)).Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1976938), sUserID), false, _statusLog);
+                            ShowCurrentUpdateStatus(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1976874), clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1976888)).Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1976938), sUserID), false, sb);
                         }
                     }
                     // Templates matching this second version are not reported one by one; their
@@ -68,12 +68,12 @@ namespace Ingress.User
                 {
                     if (allGroupedDeleted)
                     {
-                        ShowCurrentUpdateStatus(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1976954), clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1976968)).Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1977014), sUserID), false, _statusLog);
+                        ShowCurrentUpdateStatus(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1976954), clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1976968)).Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1977014), sUserID), false, sb);
                     }
                     else
                     {
                         _errorCount++;
-                        ShowCurrentUpdateStatus(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1977022), clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1977036)).Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1977080), sUserID), false, _statusLog);
+                        ShowCurrentUpdateStatus(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1977022), clsFuncs.PopulateMultilangual(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1977036)).Replace(ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1977080), sUserID), false, sb);
                     }
                 }
             }

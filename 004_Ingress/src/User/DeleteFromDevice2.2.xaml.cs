@@ -59,14 +59,14 @@ namespace Ingress.User
                 //Check if device ID is valid
                 if (!clsFuncs.IsValidDevice(deviceInfo.DeviceID))
                 {
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Invalid device ID."), true, FdG3r3wBrs);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Invalid device ID."), true, sb);
                     return gc83SrOIvX;
                 }
 
                 //Check access control and online device
                 if (deviceInfo.ControllerFlag == "1")
                 {
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Sending command to server service ..."), false, FdG3r3wBrs);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Sending command to server service ..."), false, sb);
 
                     string commID = Client.Client_GetUserInfo(deviceInfo.DeviceID, "");
 
@@ -99,7 +99,7 @@ namespace Ingress.User
 
                         if (flag == 0)
                         {
-                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Reading data from device ..."), false, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Reading data from device ..."), false, sb);
 
                             //Loop records & push into datatable
                             int i = 0;
@@ -107,7 +107,7 @@ namespace Ingress.User
 
                             string[] sRecordSet = Regex.Split(sData, ";");
 
-                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Retrieving user information ..."), false, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Retrieving user information ..."), false, sb);
 
                             using (DataTable dtFullName = clsSQL.User_GetFullName())
                             {
@@ -181,12 +181,12 @@ namespace Ingress.User
                                 }
                             }
 
-                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Read data from device successful"), false, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Read data from device successful"), false, sb);
 
                         }
                         else
                         {
-                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Unable to retrieve user information from device."), true, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Unable to retrieve user information from device."), true, sb);
 
                         }
                     }
@@ -205,7 +205,7 @@ namespace Ingress.User
 
                     if (!clsFuncs.IsDeviceActivationValid(deviceInfo.DeviceID, sCardnumber))
                     {
-                        ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Device activation is expired."), true, FdG3r3wBrs);
+                        ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Device activation is expired."), true, sb);
                         // Refresh and disconnect before returning, so the device is not left
                         // connected on an expired activation.
                         axCZKEM1.RefreshData(deviceInfo.MachineNo);
@@ -213,7 +213,7 @@ namespace Ingress.User
                         return gc83SrOIvX;
                     }
 
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Connection successful"), false, FdG3r3wBrs);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Connection successful"), false, sb);
 
                     // Holds the device out of use while its user list is read. The device is
                     // re-enabled below whether or not this setting is on.
@@ -262,7 +262,7 @@ namespace Ingress.User
                                 flag++;
                             }
 
-                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Read data from device successful"), false, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Read data from device successful"), false, sb);
                         }
                         else
                         {
@@ -294,7 +294,7 @@ namespace Ingress.User
                                 flag++; //Flag as user continue                
                             }
 
-                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Read data from device successful"), false, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Read data from device successful"), false, sb);
                         }
                     }
 
@@ -304,11 +304,11 @@ namespace Ingress.User
 
                     axCZKEM1.Disconnect();
 
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Disconnect device successful"), false, FdG3r3wBrs);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Disconnect device successful"), false, sb);
                 }
                 else
                 {
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Unable to make a successful connection with device."), true, FdG3r3wBrs);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Unable to make a successful connection with device."), true, sb);
                 }
 
                 return gc83SrOIvX;
@@ -478,7 +478,7 @@ namespace Ingress.User
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private async Task ADMS_DeleteUserProcess(List<DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, UpdateProgressBarDelegate updatePbDelegate)
+        private async Task ADMS_DeleteUserProcess(List<DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, SetValueDelegate updatePbDelegate)
         {
             try
             {
@@ -565,7 +565,7 @@ namespace Ingress.User
 
                 if (isChecked_access)
                 {
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Updating access control ..."), false, FdG3r3wBrs);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Updating access control ..."), false, sb);
 
                     //Save last access control transaction before delete
                     clsSQL.Users_UpdateAccessData(dtUserRemove, false);
@@ -575,7 +575,7 @@ namespace Ingress.User
                     ADMS_UpdateAccessInfo(_device, dtUserRemove);
                 }
 
-                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Delete user information from device successful"), false, FdG3r3wBrs);
+                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Delete user information from device successful"), false, sb);
 
                 SetPbValue(100);
                 // The bar is hidden only after a full run. After an exception it stays visible at
@@ -589,7 +589,7 @@ namespace Ingress.User
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private async Task DeleteUserProcess(List<DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, UpdateProgressBarDelegate updatePbDelegate)
+        private async Task DeleteUserProcess(List<DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, SetValueDelegate updatePbDelegate)
         {
             try
             {
@@ -636,7 +636,7 @@ namespace Ingress.User
                 // terminals skip this even when the option is checked.
                 if (isChecked_access && clsDevice.GetDeviceType(_device[0].DeviceName) == DeviceType.ACCESSCONTROL)
                 {
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Updating access control ..."), false, FdG3r3wBrs);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Updating access control ..."), false, sb);
 
                     //Save last access control transaction before delete
                     clsSQL.Users_UpdateAccessData(dtUserRemove, false);
@@ -647,7 +647,7 @@ namespace Ingress.User
                     await DeleteAccessControlData(_device[0], dtUserRemove);
                 }
 
-                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Delete user information from device successful"), false, FdG3r3wBrs);
+                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Delete user information from device successful"), false, sb);
 
                 SetPbValue(100);
                 prgBarUpdating.Visibility = Visibility.Hidden;

@@ -30,7 +30,7 @@ namespace Ingress.User {
                 // Nothing is sent to a device that fails this check. The failure counts once and
                 // the method stops.
                 if(!clsFuncs.IsValidDevice(objDevice.DeviceID)) {
-                    ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(AppLib.core.DefaultError.Str_Service_not_valid), true, FdG3r3wBrs);
+                    ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(AppLib.core.DefaultError.Str_Service_not_valid), true, sb);
                     intCounter++;
                     return;
                 }
@@ -94,9 +94,9 @@ namespace Ingress.User {
                                 result_done = AppLib.lib.clsSQL.ClientCmd_GetStatus(cmds[cmds.Length - 1]);
                                 Thread.Sleep(1000);
                             }
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_userinfo), false, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_userinfo), false, sb);
                         } else {
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_userinfo_failed), true, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_userinfo_failed), true, sb);
                         }
                     } else {
                         if(IsChecked_fingerprint) {
@@ -112,9 +112,9 @@ namespace Ingress.User {
                                     result_done = AppLib.lib.clsSQL.ClientCmd_GetStatus(cmdResult);
                                     Thread.Sleep(1000);
                                 }
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_thumbprints) + " " + clsFuncs.PopulateMultilangual("(Controller)"), false, FdG3r3wBrs);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_thumbprints) + " " + clsFuncs.PopulateMultilangual("(Controller)"), false, sb);
                             } else {
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_thumbprints_failed) + " " + clsFuncs.PopulateMultilangual("(Controller)"), true, FdG3r3wBrs);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_thumbprints_failed) + " " + clsFuncs.PopulateMultilangual("(Controller)"), true, sb);
                             }
                         }
                         if(IsChecked_card) {
@@ -132,9 +132,9 @@ namespace Ingress.User {
                                     result_done = AppLib.lib.clsSQL.ClientCmd_GetStatus(cmdResult);
                                     Thread.Sleep(1000);
                                 }
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_card) + " " + clsFuncs.PopulateMultilangual("(Controller)"), false, FdG3r3wBrs);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_card) + " " + clsFuncs.PopulateMultilangual("(Controller)"), false, sb);
                             } else {
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_card_failed) + " " + clsFuncs.PopulateMultilangual("(Controller)"), true, FdG3r3wBrs);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_card_failed) + " " + clsFuncs.PopulateMultilangual("(Controller)"), true, sb);
                             }
                         }
                         if(IsChecked_access) {
@@ -151,9 +151,9 @@ namespace Ingress.User {
                                     result_done = AppLib.lib.clsSQL.ClientCmd_GetStatus(cmdResult);
                                     Thread.Sleep(1000);
                                 }
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_access) + " " + clsFuncs.PopulateMultilangual("(Controller)"), false, FdG3r3wBrs);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_access) + " " + clsFuncs.PopulateMultilangual("(Controller)"), false, sb);
                             } else {
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_access_failed) + " " + clsFuncs.PopulateMultilangual("(Controller)"), true, FdG3r3wBrs);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_access_failed) + " " + clsFuncs.PopulateMultilangual("(Controller)"), true, sb);
                             }
                         }
                     }
@@ -164,7 +164,7 @@ namespace Ingress.User {
                     Boolean result, isTFT = false, mAnsi = false, result2 = false;
                     string strUserID = string.Empty, strUserName = string.Empty, strPassword = string.Empty;
                     int intPrivilege = 0;
-                    ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_connect_device), false, FdG3r3wBrs);
+                    ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_connect_device), false, sb);
 
                     result = clsFuncs.ConnectDevice(objDeviceInterface, objDevice);
                     if(result) {
@@ -174,7 +174,7 @@ namespace Ingress.User {
                         // before anything is changed.
                         objDeviceInterface.GetSerialNumber(objDevice.MachineNo, out _serialNum);
                         if(!clsFuncs.IsDeviceActivationValid(objDevice.DeviceID, _serialNum)) {
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_Device_activation_not_valid), true, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_Device_activation_not_valid), true, sb);
                             objDeviceInterface.Disconnect();
                             intCounter++;
                             return;
@@ -193,7 +193,7 @@ namespace Ingress.User {
                         // TFT terminals take string user IDs through the SSR_ calls. Other
                         // terminals take integer IDs through the older calls.
                         isTFT = objDeviceInterface.IsTFTMachine(objDevice.MachineNo) == true;
-                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_import_employee), false, FdG3r3wBrs);
+                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_import_employee), false, sb);
                         // The terminal is locked only when the setting is on. EnableDevice(true)
                         // further down runs either way.
                         if(IngressLib.SystemSettings.IsEnableDeviceWorkingStatus) objDeviceInterface.EnableDevice(objDevice.MachineNo, false); // disable device
@@ -207,12 +207,12 @@ namespace Ingress.User {
                                     // SSR_DeleteEnrollDataExt otherwise.
                                     if(pwd == "IClock") result2 = objDeviceInterface.SSR_DeleteEnrollData(objDevice.MachineNo, strUserID, 12);
                                     else result2 = objDeviceInterface.SSR_DeleteEnrollDataExt(objDevice.MachineNo, strUserID, 12);
-                                    ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_userinfo).Replace(DeviceInfo.AppendString_UserID, strUserID), false, FdG3r3wBrs);
+                                    ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_userinfo).Replace(DeviceInfo.AppendString_UserID, strUserID), false, sb);
                                 } else {
                                     if(IsChecked_fingerprint) {
                                         if(dnum != "0") {
                                             result2 = objDeviceInterface.SSR_DeleteEnrollDataExt(objDevice.MachineNo, strUserID, 13);
-                                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_face).Replace(DeviceInfo.AppendString_UserID, strUserID), false, FdG3r3wBrs);
+                                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_face).Replace(DeviceInfo.AppendString_UserID, strUserID), false, sb);
                                         }
                                     }
                                     if(IsChecked_card) {
@@ -230,13 +230,13 @@ namespace Ingress.User {
                                                 result2 = objDeviceInterface.SSR_SetUserInfo(objDevice.MachineNo, strUserID, strUserName, strPassword, intPrivilege, mAnsi);
                                             }
 
-                                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_card).Replace(DeviceInfo.AppendString_UserID, strUserID), false, FdG3r3wBrs);
+                                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_card).Replace(DeviceInfo.AppendString_UserID, strUserID), false, sb);
                                         }
                                     }
                                     if(IsChecked_face) {
                                         if(ip == "1") {
                                             result2 = objDeviceInterface.DelUserFace(objDevice.MachineNo, strUserID, 50);
-                                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_face).Replace(DeviceInfo.AppendString_UserID, strUserID), false, FdG3r3wBrs);
+                                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_face).Replace(DeviceInfo.AppendString_UserID, strUserID), false, sb);
                                         }
                                     }
                                     if(IsChecked_access) {
@@ -245,7 +245,7 @@ namespace Ingress.User {
                                             // here. This runs only when the EnableCardLength
                                             // option parses to a positive number.
                                             result2 = objDeviceInterface.SetUserGroup(objDevice.MachineNo, strUserID, 1);
-                                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_access).Replace(DeviceInfo.AppendString_UserID, strUserID), false, FdG3r3wBrs);
+                                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_access).Replace(DeviceInfo.AppendString_UserID, strUserID), false, sb);
                                         }
                                     }
                                 }
@@ -255,12 +255,12 @@ namespace Ingress.User {
                                 intUserID = clsCommon.ToInt(row[CommandCode.ColumnUserID]);
                                 if(IsChecked_userinfo) {
                                     result2 = objDeviceInterface.DeleteEnrollData(objDevice.MachineNo, intUserID, 1, 12);
-                                    ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_userinfo).Replace(DeviceInfo.AppendString_UserID, intUserID.ToString()), false, FdG3r3wBrs);
+                                    ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_userinfo).Replace(DeviceInfo.AppendString_UserID, intUserID.ToString()), false, sb);
                                 } else {
                                     if(IsChecked_fingerprint) {
                                         if(dnum != "0") {
                                             result2 = objDeviceInterface.DeleteEnrollData(objDevice.MachineNo, intUserID, 1, 11);
-                                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_face).Replace(DeviceInfo.AppendString_UserID, intUserID.ToString()), false, FdG3r3wBrs);
+                                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_face).Replace(DeviceInfo.AppendString_UserID, intUserID.ToString()), false, sb);
                                         }
                                     }
                                     if(IsChecked_card) {
@@ -271,13 +271,13 @@ namespace Ingress.User {
                                                 result2 = objDeviceInterface.SetStrCardNumber("");
                                                 result2 = objDeviceInterface.SetUserInfo(objDevice.MachineNo, intUserID, strUserName, strPassword, intPrivilege, mAnsi);
                                             }
-                                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_card).Replace(DeviceInfo.AppendString_UserID, intUserID.ToString()), false, FdG3r3wBrs);
+                                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_card).Replace(DeviceInfo.AppendString_UserID, intUserID.ToString()), false, sb);
                                         }
                                     }
                                     if(IsChecked_access) {
                                         if(clsCommon.ToInt(dvid) > 0) {
                                             result2 = objDeviceInterface.SetUserGroup(objDevice.MachineNo, row[CommandCode.ColumnUserID].ToString(), 1);
-                                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_access).Replace(DeviceInfo.AppendString_UserID, intUserID.ToString()), false, FdG3r3wBrs);
+                                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_access).Replace(DeviceInfo.AppendString_UserID, intUserID.ToString()), false, sb);
                                         }
                                     }
                                 }
@@ -287,16 +287,16 @@ namespace Ingress.User {
                         // the loop ends.
                         objDeviceInterface.EnableDevice(objDevice.MachineNo, true); //enable device again
                         objDeviceInterface.Disconnect();
-                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_task_completed), false, FdG3r3wBrs);
+                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_task_completed), false, sb);
                         // result2 holds only the outcome of the last SDK call made in the loop. If
                         // no call ran, because every option was unchecked or gated off, it stays
                         // false and the task is reported as failed.
                         if(!result2) {
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_task_failed), true, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_task_failed), true, sb);
                             intCounter++;
                         }
                     } else {
-                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_connect_device_failed), true, FdG3r3wBrs);
+                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_connect_device_failed), true, sb);
                         intCounter++;
                     }
                 }
@@ -316,7 +316,7 @@ namespace Ingress.User {
             int intCounter = -1;
             try {
                 if(!clsFuncs.IsValidDevice(objDevice.DeviceID)) {
-                    ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_Service_not_valid), true, FdG3r3wBrs);
+                    ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_Service_not_valid), true, sb);
                     intCounter++;
                     return;
                 }
@@ -362,9 +362,9 @@ namespace Ingress.User {
                                 result_done = AppLib.lib.clsSQL.ClientCmd_GetStatus(cmds[cmds.Length - 1]);
                                 Thread.Sleep(1000);
                             }
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_userinfo), false, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_userinfo), false, sb);
                         } else {
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_userinfo_failed), true, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_userinfo_failed), true, sb);
                         }
                     } else {
                         if(IsChecked_fingerprint) {
@@ -380,9 +380,9 @@ namespace Ingress.User {
                                     result_done = AppLib.lib.clsSQL.ClientCmd_GetStatus(cmdResult);
                                     Thread.Sleep(1000);
                                 }
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_thumbprints) + "(Controller)", false, FdG3r3wBrs);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_thumbprints) + "(Controller)", false, sb);
                             } else {
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_thumbprints_failed) + "(Controller)", true, FdG3r3wBrs);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_thumbprints_failed) + "(Controller)", true, sb);
                             }
                         }
                         if(IsChecked_card) {
@@ -397,9 +397,9 @@ namespace Ingress.User {
                                     result_done = AppLib.lib.clsSQL.ClientCmd_GetStatus(cmdResult);
                                     Thread.Sleep(1000);
                                 }
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_card) + "(Controller)", false, FdG3r3wBrs);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_card) + "(Controller)", false, sb);
                             } else {
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_card_failed) + "(Controller)", true, FdG3r3wBrs);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_card_failed) + "(Controller)", true, sb);
                             }
                         }
                         if(IsChecked_access) {
@@ -414,9 +414,9 @@ namespace Ingress.User {
                                     result_done = AppLib.lib.clsSQL.ClientCmd_GetStatus(cmdResult);
                                     Thread.Sleep(1000);
                                 }
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_access) + "(Controller)", false, FdG3r3wBrs);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_access) + "(Controller)", false, sb);
                             } else {
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_access_failed) + "(Controller)", true, FdG3r3wBrs);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_access_failed) + "(Controller)", true, sb);
                             }
                         }
                     }
@@ -426,14 +426,14 @@ namespace Ingress.User {
                     string strCardNumber = string.Empty;
                     string strUserID = string.Empty, strUserName = string.Empty, strPassword = string.Empty;
                     int intPrivilege = 0;
-                    ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_connect_device), false, FdG3r3wBrs);
+                    ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_connect_device), false, sb);
 
                     result = clsFuncs.ConnectDevice(objDeviceInterface, objDevice);
                     if(result) {
                         String _serialNum = "";
                         objDeviceInterface.GetSerialNumber(objDevice.MachineNo, out _serialNum);
                         if(!clsFuncs.IsDeviceActivationValid(objDevice.DeviceID, _serialNum)) {
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_Device_activation_not_valid), true, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_Device_activation_not_valid), true, sb);
                             objDeviceInterface.Disconnect();
                             intCounter++;
                             return;
@@ -450,7 +450,7 @@ namespace Ingress.User {
                         // below, and the MAC value decides access removal.
                         objDeviceInterface.GetSysOption(objDevice.MachineNo, CommandCode.PostPone, out dvid);
                         isTFT = objDeviceInterface.IsTFTMachine(objDevice.MachineNo) == true;
-                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_import_employee), false, FdG3r3wBrs);
+                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_import_employee), false, sb);
                         if(IngressLib.SystemSettings.IsEnableDeviceWorkingStatus) objDeviceInterface.EnableDevice(objDevice.MachineNo, false); // disable device
                         foreach(DataRow row in dtUserRemove.Rows) {
                             strUserID = row[AppLib.CommandCode.ColumnUserID].ToString();
@@ -459,13 +459,13 @@ namespace Ingress.User {
                                 if(IsChecked_userinfo) {
                                     if(pwd == AppLib.CommandCode.ValueIClock) result2 = objDeviceInterface.SSR_DeleteEnrollData(objDevice.MachineNo, strUserID, CommandCode.ActionType.DelUserInfo);
                                     else result2 = objDeviceInterface.SSR_DeleteEnrollDataExt(objDevice.MachineNo, strUserID, CommandCode.ActionType.DelUserInfo);
-                                    ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_userinfo).Replace(DeviceInfo.AppendString_UserID, strUserID), false, FdG3r3wBrs);
+                                    ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_userinfo).Replace(DeviceInfo.AppendString_UserID, strUserID), false, sb);
                                 } else {
                                     // Face data is deleted whenever the PostPone option is not
                                     // ValueZero, whatever the fingerprint or face checkboxes say.
                                     if(dvid != CommandCode.ValueZero) {
                                         result2 = objDeviceInterface.SSR_DeleteEnrollDataExt(objDevice.MachineNo, strUserID, CommandCode.ActionType.DelUserFace);
-                                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_face).Replace(DeviceInfo.AppendString_UserID, strUserID), false, FdG3r3wBrs);
+                                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_face).Replace(DeviceInfo.AppendString_UserID, strUserID), false, sb);
                                     }
                                     if(IsChecked_card) {
                                         if(objDeviceInterface.SSR_GetUserInfo(objDevice.MachineNo, strUserID, out strUserName, out strPassword, out intPrivilege, out mAnsi)) {
@@ -473,7 +473,7 @@ namespace Ingress.User {
                                             result2 = objDeviceInterface.SSR_SetUserInfo(objDevice.MachineNo, strUserID, strUserName, strPassword, intPrivilege, mAnsi);
                                         }
 
-                                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_card).Replace(DeviceInfo.AppendString_UserID, strUserID), false, FdG3r3wBrs);
+                                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_card).Replace(DeviceInfo.AppendString_UserID, strUserID), false, sb);
                                     }
                                     if(IsChecked_access) {
                                         // Access is removed in two steps: the DelUserAccess enroll
@@ -483,7 +483,7 @@ namespace Ingress.User {
                                         else result2 = objDeviceInterface.SSR_DeleteEnrollDataExt(objDevice.MachineNo, strUserID, CommandCode.ActionType.DelUserAccess);
                                         if(clsCommon.ToInt(mkey) > 0) {
                                             result2 = objDeviceInterface.SetUserGroup(objDevice.MachineNo, strUserID, 1);
-                                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_access).Replace(DeviceInfo.AppendString_UserID, strUserID), false, FdG3r3wBrs);
+                                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_access).Replace(DeviceInfo.AppendString_UserID, strUserID), false, sb);
                                         }
                                     }
                                 }
@@ -493,11 +493,11 @@ namespace Ingress.User {
                                 intCounter = clsCommon.ToInt(row[CommandCode.ColumnUserID]);
                                 if(IsChecked_userinfo) {
                                     result2 = objDeviceInterface.DeleteEnrollData(objDevice.MachineNo, intCounter, 1, CommandCode.ActionType.DelUserInfo);
-                                    ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_userinfo).Replace(DeviceInfo.AppendString_UserID, intCounter.ToString()), false, FdG3r3wBrs);
+                                    ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_userinfo).Replace(DeviceInfo.AppendString_UserID, intCounter.ToString()), false, sb);
                                 } else {
                                     if(dvid != CommandCode.ValueZero) {
                                         result2 = objDeviceInterface.DeleteEnrollData(objDevice.MachineNo, intCounter, 1, CommandCode.ActionType.DelUserFace);
-                                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_face).Replace(DeviceInfo.AppendString_UserID, intCounter.ToString()), false, FdG3r3wBrs);
+                                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_face).Replace(DeviceInfo.AppendString_UserID, intCounter.ToString()), false, sb);
                                     }
                                     if(IsChecked_card) {
                                         // The user name read back is stored in strUserID and then
@@ -506,12 +506,12 @@ namespace Ingress.User {
                                             result2 = objDeviceInterface.SetStrCardNumber("");
                                             result2 = objDeviceInterface.SetUserInfo(objDevice.MachineNo, intCounter, strUserID, strPassword, intPrivilege, mAnsi);
                                         }
-                                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_card).Replace(DeviceInfo.AppendString_UserID, intCounter.ToString()), false, FdG3r3wBrs);
+                                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_card).Replace(DeviceInfo.AppendString_UserID, intCounter.ToString()), false, sb);
                                     }
                                     if(IsChecked_access) {
                                         if(clsCommon.ToInt(mkey) > 0) {
                                             result2 = objDeviceInterface.SetUserGroup(objDevice.MachineNo, row[CommandCode.ColumnUserID].ToString(), 1);
-                                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_access).Replace(DeviceInfo.AppendString_UserID, intCounter.ToString()), false, FdG3r3wBrs);
+                                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_access).Replace(DeviceInfo.AppendString_UserID, intCounter.ToString()), false, sb);
                                         }
                                     }
                                 }
@@ -519,15 +519,15 @@ namespace Ingress.User {
                         }
                         objDeviceInterface.EnableDevice(objDevice.MachineNo, true); //enable device again
                         objDeviceInterface.Disconnect();
-                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_task_completed), false, FdG3r3wBrs);
+                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_task_completed), false, sb);
                         // As above, this reflects only the last SDK call. Because intCounter was
                         // reused as a user ID, the increment adds to that value.
                         if(!result2) {
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_task_failed), true, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_task_failed), true, sb);
                             intCounter++;
                         }
                     } else {
-                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_connect_device_failed), true, FdG3r3wBrs);
+                        ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_connect_device_failed), true, sb);
                         intCounter++;
                     }
                 }

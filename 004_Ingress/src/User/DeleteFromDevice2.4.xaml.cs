@@ -31,7 +31,7 @@ namespace Ingress.User
         {
             // An empty target and message make ShowCurrentUpdateStatus return at once, so this
             // call writes nothing to the log.
-            ShowCurrentUpdateStatus(string.Empty, "", false, FdG3r3wBrs);
+            ShowCurrentUpdateStatus(string.Empty, "", false, sb);
             barProgressDevice.Visibility = Visibility.Hidden;
             ControlsEnabled(true);
             string sMessage = string.Empty;
@@ -47,18 +47,18 @@ namespace Ingress.User
             MainWindow.ShowMessageBox(sMessage, SystemSettings.SoftwareName, MessageBoxButton.OK,
                 MessageBoxImage.Information);
 
-            // The error log button appears only if errors were recorded in FdG3r3wBrs during the
+            // The error log button appears only if errors were recorded in sb during the
             // run.
-            if (FdG3r3wBrs.Length > 0)
+            if (sb.Length > 0)
                 btnErrorLog.Visibility = Visibility.Visible;
         }
 
-        private void UpdateProgressValue_DM(NlMethodDelegate nlMethod, int iPayload)
+        private void UpdateProgressValue_DM(SetValueDelegate nlMethod, int iPayload)
         {
             try
             {
                 // The nlMethod argument passed in is always replaced here.
-                nlMethod = new NlMethodDelegate(barProgressDevice.SetValue);
+                nlMethod = new SetValueDelegate(barProgressDevice.SetValue);
                 // The synchronous Invoke blocks the caller until the UI thread has set the bar
                 // value.
                 Dispatcher.Invoke(
@@ -95,8 +95,8 @@ namespace Ingress.User
             if (!this.Dispatcher.CheckAccess())
             {
                 // Calls from other threads are re-posted to the UI thread. The re-posted call
-                // always passes FdG3r3wBrs, not the builder given by the caller.
-                Dispatcher.BeginInvoke(DispatcherPriority.Normal, new WinProgReportDelegate(ShowCurrentUpdateStatus), sTarget, sMessage, isError, FdG3r3wBrs);
+                // always passes sb, not the builder given by the caller.
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ShowStatusDelegate(ShowCurrentUpdateStatus), sTarget, sMessage, isError, sb);
             }
             else
             {

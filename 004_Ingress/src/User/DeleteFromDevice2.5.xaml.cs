@@ -325,13 +325,13 @@ namespace Ingress.User
 			string text2 = string.Empty;
 		    try {
 		        // The log folder is created on first use. Each click overwrites
-		        // DeleteFromDevice.txt with the whole of logBuilder.
+		        // DeleteFromDevice.txt with the whole of sb.
 		        text = SystemSettings.StartupPath + "\\Log";
 		        if (!Directory.Exists(text)) {
 		            Directory.CreateDirectory(text);
 		        }
 		        text2 = text + "\\DeleteFromDevice.txt";
-		        File.WriteAllText(text2, logBuilder.ToString());
+		        File.WriteAllText(text2, sb.ToString());
 		        // Opens the file with whatever program the shell associates with .txt. Any failure
 		        // in writing or opening is swallowed without a message.
 		        Process.Start(text2);

@@ -47,7 +47,7 @@ namespace Ingress.User
                 // A deactivated device stops the load before any connection is made.
                 if (!AppLib.lib.clsFuncs.IsValidDevice(objDevice.DeviceID))
                 {
-                    ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DeviceDeactivated)), true, lbStatus);
+                    ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DeviceDeactivated)), true, sb);
 
                     return dtDeviceUser;
                 }
@@ -60,7 +60,7 @@ namespace Ingress.User
 
                 if (objDevice.ControllerFlag == "1")
                 {
-                    ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.ConnectingTo)), false, lbStatus);
+                    ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.ConnectingTo)), false, sb);
 
                     string sCmdID = Client.Client_GetUserInfo(objDevice.DeviceID, "");
 
@@ -90,13 +90,13 @@ namespace Ingress.User
                         // a timeout that is still 1, is reported as a download error.
                         if (DownloadCmdID == 0)
                         {
-                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DownloadingUserInfo)), false, lbStatus);
+                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DownloadingUserInfo)), false, sb);
 
                             int iCount = 0;
                             string sData = clsSQL.ClientCmd_GetCmdCommand(sCmdID);
                             string[] sUserData = System.Text.RegularExpressions.Regex.Split(sData, split);
 
-                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.UpdatingDatabase)), false, lbStatus);
+                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.UpdatingDatabase)), false, sb);
 
                             using (DataTable dtFullname = clsSQL.User_GetFullName())
                             {
@@ -195,11 +195,11 @@ namespace Ingress.User
                                 }
                             }
 
-                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, lbStatus);
+                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, sb);
                         }
                         else
                         {
-                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(AppLib.lib.clsFuncs.getErrMsg(AppLib.lib.clsFuncs.ErrFlag.DownloadUserInfoError)), true, lbStatus);
+                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(AppLib.lib.clsFuncs.getErrMsg(AppLib.lib.clsFuncs.ErrFlag.DownloadUserInfoError)), true, sb);
                         }
                     }
                     // The controller path fills and returns dtControllerUser. The other paths use
@@ -213,23 +213,23 @@ namespace Ingress.User
                     // and it returns the empty device table on failure.
                     if (!await ConnectWDMS())
                     {
-                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.ConnectionFailed)), true, lbStatus);
+                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.ConnectionFailed)), true, sb);
                         return dtDeviceUser;
                     }
 
                     if (!AppLib.lib.clsFuncs.IsDeviceActivationValid(objDevice.DeviceID, objDevice.SerialNo))
                     {
-                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DeviceActivationIsNotValid)), true, lbStatus);
+                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DeviceActivationIsNotValid)), true, sb);
                         return dtDeviceUser;
                     }
 
-                    ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DownloadingUserInfo)), false, lbStatus);
+                    ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DownloadingUserInfo)), false, sb);
                     using (DataTable dtFullname = clsSQL.User_GetFullName())
                     {
                         // The users are written directly into dtDeviceUser.
                         await LoadWDMSData(dtDeviceUser, objDevice);
                     }
-                    ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, lbStatus);
+                    ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, sb);
 
                 }
                 else if (objDevice.CommunicationMode == 12)
@@ -255,7 +255,7 @@ namespace Ingress.User
 
                         if (!AppLib.lib.clsFuncs.IsDeviceActivationValid(objDevice.DeviceID, sSerialNo))
                         {
-                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DeviceActivationIsNotValid)), true, lbStatus);
+                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DeviceActivationIsNotValid)), true, sb);
 
                             // The device data is refreshed before disconnecting, even though
                             // nothing is downloaded.
@@ -266,7 +266,7 @@ namespace Ingress.User
                             return dtDeviceUser;
                         }
 
-                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DownloadingUserInfo)), false, lbStatus);
+                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DownloadingUserInfo)), false, sb);
 
                         // The device is taken out of service only when the setting allows it, so
                         // that it is not used while the list is read.
@@ -334,7 +334,7 @@ namespace Ingress.User
 
                                 }
 
-                                ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, lbStatus);
+                                ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, sb);
                             }
                             else
                             {
@@ -378,7 +378,7 @@ namespace Ingress.User
 
                                 }
 
-                                ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, lbStatus);
+                                ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, sb);
                             }
                         }
                         // The device is always re-enabled here, whether or not it was disabled
@@ -386,11 +386,11 @@ namespace Ingress.User
                         axCZKEM1.EnableDevice(objDevice.MachineNo, true);
                         axCZKEM1.Disconnect();
 
-                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, lbStatus);
+                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, sb);
                     }
                     else
                     {
-                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.ConnectionFailed)), true, lbStatus);
+                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.ConnectionFailed)), true, sb);
                     }
                     return dtDeviceUser;
                 }

@@ -94,7 +94,7 @@ namespace Ingress.User
                                 rowIndex++;
                             }
 
-                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("AppLib.lib.Strings.UsersImportedSuccessfully"), false, sbStatus);
+                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("AppLib.lib.Strings.UsersImportedSuccessfully"), false, sb);
                         }
                     }
                 }
@@ -117,10 +117,10 @@ namespace Ingress.User
                 IsChecked_card = chkCardID.IsChecked == true ? true : false;
                 isChecked_access = chkAccessGroup.IsChecked == true ? true : false;
 
-                sbStatus = new StringBuilder();
+                sb = new StringBuilder();
                 barProgressDevice.Visibility = Visibility.Visible;
 
-                UpdateProgressBarDelegate updatePbDelegate = null;
+                SetValueDelegate updatePbDelegate = null;
                 // One step per device, plus one extra step when the ADMS service is also cleared,
                 // matching how many times UpdateProgress is called in either mode.
                 barProgressDevice.Maximum = _device.Count + (isADMS == true ? 1 : 0);
@@ -156,7 +156,7 @@ namespace Ingress.User
             return true;
         }
 
-        private async Task DeleteData_sequencit(List<DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, UpdateProgressBarDelegate updatePbDelegate)
+        private async Task DeleteData_sequencit(List<DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, SetValueDelegate updatePbDelegate)
         {
             try
             {
@@ -180,7 +180,7 @@ namespace Ingress.User
             catch { }
         }
 
-        private async Task DeleteData_concurrency(List<DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, UpdateProgressBarDelegate updatePbDelegate)
+        private async Task DeleteData_concurrency(List<DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, SetValueDelegate updatePbDelegate)
         {
             var _task = new List<Task>();
 

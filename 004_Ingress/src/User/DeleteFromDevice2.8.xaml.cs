@@ -28,7 +28,7 @@ namespace Ingress.User
         /// Removes the chosen data for the users in dtUserRemove from each device in _device,
         /// running one task per device, and completes only after every device task has finished.
         /// </summary>
-        private async Task task_removeuserfromdevice(List<DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, updateProgressBar updatePbDelegate)
+        private async Task task_removeuserfromdevice(List<DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, SetValueDelegate updatePbDelegate)
         {
             List<Task> _task = new List<Task>();
 

@@ -23,7 +23,7 @@ namespace Ingress.User
                 // path.
                 if (!AppLib.lib.clsFuncs.IsValidDevice(objDevice.DeviceID))
                 {
-                    ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Failed: Invalid Location Device."), true, statusList);
+                    ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Failed: Invalid Location Device."), true, sb);
                 }
                 else if (objDevice.ControllerFlag == "1")
                 {
@@ -99,11 +99,11 @@ namespace Ingress.User
                                 System.Threading.Thread.Sleep(1000);
                             }
 
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Successfully Removed user(s)."), false, statusList);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Successfully Removed user(s)."), false, sb);
                         }
                         else
                         {
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Failed: No Device Communication."), true, statusList);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Failed: No Device Communication."), true, sb);
                         }
                     }
                     else
@@ -131,11 +131,11 @@ namespace Ingress.User
                                     System.Threading.Thread.Sleep(1000);
                                 }
 
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_DELETE_VERIFICATION_DATA) + " " + AppLib.lib.clsFuncs.PopulateMultilangual(LANG_SUCCESSFULLY_COMMAND), false, statusList);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_DELETE_VERIFICATION_DATA) + " " + AppLib.lib.clsFuncs.PopulateMultilangual(LANG_SUCCESSFULLY_COMMAND), false, sb);
                             }
                             else
                             {
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_DELETE_VERIFICATION_DATA) + " " + AppLib.lib.clsFuncs.PopulateMultilangual(LANG_FAILED_COMMAND), true, statusList);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_DELETE_VERIFICATION_DATA) + " " + AppLib.lib.clsFuncs.PopulateMultilangual(LANG_FAILED_COMMAND), true, sb);
                             }
 
 
@@ -162,11 +162,11 @@ namespace Ingress.User
                                     System.Threading.Thread.Sleep(1000);
                                 }
 
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_REMOVE_CARD) + " " + AppLib.lib.clsFuncs.PopulateMultilangual(LANG_SUCCESSFULLY_COMMAND), false, statusList);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_REMOVE_CARD) + " " + AppLib.lib.clsFuncs.PopulateMultilangual(LANG_SUCCESSFULLY_COMMAND), false, sb);
                             }
                             else
                             {
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_REMOVE_CARD) + " " + AppLib.lib.clsFuncs.PopulateMultilangual(LANG_FAILED_COMMAND), true, statusList);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_REMOVE_CARD) + " " + AppLib.lib.clsFuncs.PopulateMultilangual(LANG_FAILED_COMMAND), true, sb);
                             }
 
 
@@ -193,11 +193,11 @@ namespace Ingress.User
                                     System.Threading.Thread.Sleep(1000);
                                 }
 
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_RESET_USER_ACCESS) + " " + AppLib.lib.clsFuncs.PopulateMultilangual(LANG_SUCCESSFULLY_COMMAND), false, statusList);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_RESET_USER_ACCESS) + " " + AppLib.lib.clsFuncs.PopulateMultilangual(LANG_SUCCESSFULLY_COMMAND), false, sb);
                             }
                             else
                             {
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_RESET_USER_ACCESS) + " " + AppLib.lib.clsFuncs.PopulateMultilangual(LANG_FAILED_COMMAND), true, statusList);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_RESET_USER_ACCESS) + " " + AppLib.lib.clsFuncs.PopulateMultilangual(LANG_FAILED_COMMAND), true, sb);
                             }
                         }
                     }
@@ -213,13 +213,13 @@ namespace Ingress.User
                     var loggedIn = false;
                     var userRemoved = false;
                     var uid = "";
-                    ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_LOGIN_ONGOING), false, statusList);
+                    ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_LOGIN_ONGOING), false, sb);
                     if (await ConnectWDMS())
                     {
                         loggedIn = true;
                         if (!AppLib.lib.clsFuncs.IsDeviceActivationValid(objDevice.DeviceID, objDevice.SerialNo))
                         {
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Failed: Invalid serial number."), true, statusList); ;
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Failed: Invalid serial number."), true, sb); ;
                             total_errors += 1;
                         }
                         else
@@ -235,7 +235,7 @@ namespace Ingress.User
                                     area = dtDevice.Rows[0]["area"].ToString();
                                 }
                             }
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Removing user(s) ongoing. Please wait..."), false, statusList);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Removing user(s) ongoing. Please wait..."), false, sb);
                             #endregion
 
                             #region Removal of Users
@@ -281,7 +281,7 @@ namespace Ingress.User
                                     }
                                     // This success line is shown even when no WDMS user was found
                                     // or the update failed.
-                                    ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Successfully removed UserInfo for User ID: #UID.").Replace("#UID", uid), false, statusList);
+                                    ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Successfully removed UserInfo for User ID: #UID.").Replace("#UID", uid), false, sb);
                                 }
 
                                 #endregion Remove user info
@@ -336,7 +336,7 @@ namespace Ingress.User
                                         // userRemoved is set whether or not any template was found
                                         // or deleted.
                                         userRemoved = true;
-                                        ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Successfully removed Fingeprint for User ID: #UID").Replace("#UID", uid), false, statusList);
+                                        ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Successfully removed Fingeprint for User ID: #UID").Replace("#UID", uid), false, sb);
                                     }
                                     #endregion Remove user fingerprint
 
@@ -359,7 +359,7 @@ namespace Ingress.User
                                             if (await WDMSapi.SetUserInfo(results[0].id.ToString(), post))
                                                 userRemoved = true;
                                         }
-                                        ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Successfully removed Card for User ID: #UID").Replace("#UID", uid), false, statusList);
+                                        ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Successfully removed Card for User ID: #UID").Replace("#UID", uid), false, sb);
                                     }
                                     #endregion Remove user card
 
@@ -405,20 +405,20 @@ namespace Ingress.User
                                             }
                                         }
                                         userRemoved = true;
-                                        ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Successfully removed Face for User ID: #UID").Replace("#UID", uid), false, statusList);
+                                        ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Successfully removed Face for User ID: #UID").Replace("#UID", uid), false, sb);
                                     }
                                     #endregion Remove user face
                                 }
                             }
                             #endregion Removal of Users
 
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Checking other devices for users being removed. Please wait..."), false, statusList);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Checking other devices for users being removed. Please wait..."), false, sb);
                             #region Checking other devices if users being removed are on other devices
                             // Because userRemoved is shared across all users, one success for any
                             // user hides failures for the others.
                             if (!userRemoved)
                             {
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Successfully removed user, same user(s) already have been deleted from same device/other device."), true, statusList);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Successfully removed user, same user(s) already have been deleted from same device/other device."), true, sb);
                                 total_errors += 1;
                             }
                             #endregion
@@ -427,7 +427,7 @@ namespace Ingress.User
                     }
                     else
                     {
-                        ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Failed to login WDMS Server. Please contact your administrator."), true, statusList);
+                        ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Failed to login WDMS Server. Please contact your administrator."), true, sb);
                         total_errors += 1;
                     }
 
@@ -441,7 +441,7 @@ namespace Ingress.User
                     // members are removed in a single call by pin.
                     if (!AppLib.lib.clsFuncs.IsDeviceActivationValid(objDevice.DeviceID, objDevice.SerialNo))
                     {
-                        ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Failed: Invalid serial number."), true, statusList);
+                        ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Failed: Invalid serial number."), true, sb);
                     }
                     else
                     {
@@ -469,12 +469,12 @@ namespace Ingress.User
                         {
                             foreach (var msg in listMsg)
                             {
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, msg, false, statusList);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, msg, false, sb);
                             }
                         }
                         else
                         {
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Failed to remove User."), true, statusList);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Failed to remove User."), true, sb);
                         }
 
                         listUser = null;
@@ -497,7 +497,7 @@ namespace Ingress.User
                     var iPrivilege = 0;
                     var bEnabled = false;
 
-                    ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Connecting to device. Please wait..."), false, statusList);
+                    ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Connecting to device. Please wait..."), false, sb);
                     // This path talks to the device directly through the zkemkeeper SDK.
                     bIsConnected = AppLib.lib.clsFuncs.ConnectDevice(axCZKEM1, objDevice);
 
@@ -512,7 +512,7 @@ namespace Ingress.User
 
                         if (!AppLib.lib.clsFuncs.IsDeviceActivationValid(objDevice.DeviceID, _response))
                         {
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Unregistered Serial. Please contact your administrator."), true, statusList);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Unregistered Serial. Please contact your administrator."), true, sb);
                             // The connection is closed here on failure because the cleanup at the
                             // end of the batch is never reached on this branch.
                             axCZKEM1.Disconnect();
@@ -542,7 +542,7 @@ namespace Ingress.User
                             // devices take integer IDs.
                             bIsTFT = axCZKEM1.IsTFTMachine(objDevice.MachineNo);
 
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Successfully disabled device. Please do not interrupt the process..."), false, statusList);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Successfully disabled device. Please do not interrupt the process..."), false, sb);
                             // The device is locked only when the system setting allows it, but it
                             // is always re-enabled after the loop.
                             if (AppLib.IngressLib.SystemSettings.IsEnableDeviceWorkingStatus) axCZKEM1.EnableDevice(objDevice.MachineNo, false);
@@ -564,7 +564,7 @@ namespace Ingress.User
                                         // call.
                                         if (sFPVersion == "9.4") bIsDelete = axCZKEM1.SSR_DeleteEnrollData(objDevice.MachineNo, vUserID2, 12);   //** USER INFO **//
                                         else bIsDelete = axCZKEM1.SSR_DeleteEnrollDataExt(objDevice.MachineNo, vUserID2, 12);   //** USER INFO **//
-                                        ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Removed user info #USERID").Replace("#USERID", vUserID2), false, statusList);
+                                        ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Removed user info #USERID").Replace("#USERID", vUserID2), false, sb);
                                     }
                                     else
                                     {
@@ -575,7 +575,7 @@ namespace Ingress.User
                                             if (sAccFun != "-1")
                                             {
                                                 bIsDelete = axCZKEM1.SSR_DeleteEnrollDataExt(objDevice.MachineNo, vUserID2, 13);   //** FINGERPRINT **//
-                                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Removed fingerprint template #USERID").Replace("#USERID", vUserID2), false, statusList);
+                                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Removed fingerprint template #USERID").Replace("#USERID", vUserID2), false, sb);
                                             }
                                         }
 
@@ -595,7 +595,7 @@ namespace Ingress.User
 
                                                     bIsDelete = axCZKEM1.SSR_SetUserInfo(objDevice.MachineNo, vUserID2, sName, sPassword, iPrivilege, bEnabled);   //** CARD **//
                                                 }
-                                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Removed card #USERID").Replace("#USERID", vUserID2), false, statusList);
+                                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Removed card #USERID").Replace("#USERID", vUserID2), false, sb);
                                             }
                                         }
 
@@ -606,7 +606,7 @@ namespace Ingress.User
                                             if (sFaceVersion == "50")
                                             {
                                                 bIsDelete = axCZKEM1.DelUserFace(objDevice.MachineNo, vUserID2, 50);   //** FACE **//
-                                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Removed face template #USERID").Replace("#USERID", vUserID2), false, statusList);
+                                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Removed face template #USERID").Replace("#USERID", vUserID2), false, sb);
                                             }
 
                                         }
@@ -619,7 +619,7 @@ namespace Ingress.User
                                                 // removes access. It is done only when the DmFunOn
                                                 // option is above zero.
                                                 bIsDelete = axCZKEM1.SetUserGroup(objDevice.MachineNo, vUserID2, 1);
-                                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Removed access of ID #USERID").Replace("#USERID", vUserID2), false, statusList);
+                                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Removed access of ID #USERID").Replace("#USERID", vUserID2), false, sb);
                                             }
                                         }
                                     }
@@ -642,7 +642,7 @@ namespace Ingress.User
                                         bIsDelete = axCZKEM1.DeleteEnrollData(objDevice.MachineNo, vUserID, 1, 12);   //** USER INFO **//
                                         // This message has no #USERID placeholder, so the Replace
                                         // does nothing.
-                                        ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Deleted data from user info").Replace("#USERID", vUserID.ToString()), false, statusList);
+                                        ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Deleted data from user info").Replace("#USERID", vUserID.ToString()), false, sb);
 
                                     }
                                     else
@@ -652,7 +652,7 @@ namespace Ingress.User
                                             if (sAccFun != "-1")
                                             {
                                                 bIsDelete = axCZKEM1.DeleteEnrollData(objDevice.MachineNo, vUserID, 1, 11);   //** FINGERPRINT **//
-                                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Deleted enroll data from user fp").Replace("#USERID", vUserID.ToString()), false, statusList);
+                                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Deleted enroll data from user fp").Replace("#USERID", vUserID.ToString()), false, sb);
                                             }
                                         }
 
@@ -667,7 +667,7 @@ namespace Ingress.User
 
                                                     bIsDelete = axCZKEM1.SetUserInfo(objDevice.MachineNo, vUserID, sName, sPassword, iPrivilege, bEnabled);   //** CARD **//
                                                 }
-                                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Removed card #USERID").Replace("#USERID", vUserID.ToString()), false, statusList);
+                                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Removed card #USERID").Replace("#USERID", vUserID.ToString()), false, sb);
                                             }
                                         }
 
@@ -676,7 +676,7 @@ namespace Ingress.User
                                             if (AppLib.lib.clsCommon.ToInt(sDmFunOn) > 0)
                                             {
                                                 bIsDelete = axCZKEM1.SetUserGroup(objDevice.MachineNo, row[clsUSERINFO.Fields.USERID.ToString()].ToString(), 1);
-                                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Removed access of ID #USERID").Replace("#USERID", vUserID.ToString()), false, statusList);
+                                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Removed access of ID #USERID").Replace("#USERID", vUserID.ToString()), false, sb);
                                             }
                                         }
                                     }
@@ -694,12 +694,12 @@ namespace Ingress.User
                             axCZKEM1.Disconnect();
 
 
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Successfully enabled device."), false, statusList);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Successfully enabled device."), false, sb);
                             // bIsDelete holds only the last SDK call's result, so this checks the
                             // final operation only. #COUNT is never replaced.
                             if (!bIsDelete)
                             {
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Failed to do action on #COUNT Users, Please contact your system administrator."), true, statusList);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Failed to do action on #COUNT Users, Please contact your system administrator."), true, sb);
                                 total_errors += 1;
                             }
 
@@ -710,7 +710,7 @@ namespace Ingress.User
                     }
                     else
                     {
-                        ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Unable to connect to device. Please verify device  and connection settings."), true, statusList);
+                        ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Unable to connect to device. Please verify device  and connection settings."), true, sb);
                         total_errors += 1;
                     }
                     #endregion

@@ -11,6 +11,7 @@ using VideoOS.Platform;
 using VideoOS.Platform.Data;
 
 using AppLib.lib;
+using AppLib.model;
 using AppLib;
 using System.Windows.Controls;
 using IngressLib = AppLib.IngressLib;
