@@ -12,11 +12,8 @@ using AppLib.lib;
 using AppLib.model;
 using System.Threading.Tasks;
 using AppLib.Data.api;
-using DevExpress.Data.Mask;
 using DevExpress.Xpf.Core.Native;
-using DevExpress.Xpf.Editors.Popups.Calendar.Native;
 using Ingress;
-using Type = AppLib.model.Type;
 
 namespace Ingress.User
 {

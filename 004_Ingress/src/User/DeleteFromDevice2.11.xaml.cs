@@ -4,7 +4,6 @@ using AppLib.IngressLib;
 using AppLib.lib;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Printing;
-using Ingress.Devices;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -16,7 +15,6 @@ using System.Web.Script.Serialization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using static FarsiLibrary.FX.Win.Managers.WindowProperties;
 
 namespace Ingress.User
 {
@@ -48,7 +46,7 @@ namespace Ingress.User
                         {
                             // A role limited by door group but not by department sees only the
                             // people in its tree-view list; every other role sees everyone.
-                            if (SystemSettings.UserRoleDepartment != 1 && SystemSettings.UserRoleDoorGroup == 1)
+                            if (SystemSettings.UserRoleDepartment != DEF_ROLE_DEPARTMENT && SystemSettings.UserRoleDoorGroup == DEF_ROLE_DOORGROUP)
                             {
                                 // Only display data that role has the right to view
                                 dtUserRemove = clsSQL.User_GetUser_TreeViewItem();
@@ -59,7 +57,7 @@ namespace Ingress.User
                             foreach (AdmsPerson aPerson in lPeople)
                             {
                                 sPin = aPerson.pin;
-                                if (SystemSettings.UserRoleDepartment != 1 && SystemSettings.UserRoleDoorGroup == 1)
+                                if (SystemSettings.UserRoleDepartment != DEF_ROLE_DEPARTMENT && SystemSettings.UserRoleDoorGroup == DEF_ROLE_DOORGROUP)
                                 {
                                     // The PIN is inserted into the filter unquoted, so the
                                     // comparison assumes HIDDEN_ID is numeric.
@@ -110,7 +108,7 @@ namespace Ingress.User
                             }
                         }
 
-                        ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("LNG_DELETE_FROM_DEVICE_V2_USER_LOADED_SUCCESSFUL"), false, strDevSysPrefixMess);
+                        ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("LNG_DELETE_FROM_DEVICE_V2_USER_LOADED_SUCCESSFUL"), false, sb);
                     }
                 }
                 // The shared field is returned on success and on exception, so a failure midway
@@ -157,11 +155,11 @@ namespace Ingress.User
                         //Then delete person
                         bool bPersonDeleted = await ADMSapi.DeletePerson(personPIN);
                         if (bPersonDeleted)
-                            ShowCurrentUpdateStatus(strAdmsStatusTag, clsFuncs.PopulateMultilangual("LNG_PENGUATPERKAKASIINDAH_ADMS_PERSON_ID").Replace("[?msg]", personPIN), false, strDevSysPrefixMess);
+                            ShowCurrentUpdateStatus(strAdmsStatusTag, clsFuncs.PopulateMultilangual("LNG_PENGUATPERKAKASIINDAH_ADMS_PERSON_ID").Replace("[?msg]", personPIN), false, sb);
                         else
                         {
                             iFailCount++;
-                            ShowCurrentUpdateStatus(strAdmsStatusTag, clsFuncs.PopulateMultilangual("LNG_PENGUATPERKAKASIINDAH_ADMS_PERSON_NOT_EXIST_ID").Replace("[?msg]", personPIN), false, strDevSysPrefixMess);
+                            ShowCurrentUpdateStatus(strAdmsStatusTag, clsFuncs.PopulateMultilangual("LNG_PENGUATPERKAKASIINDAH_ADMS_PERSON_NOT_EXIST_ID").Replace("[?msg]", personPIN), false, sb);
                         }
                         // When the whole person is removed, the card, access-level, template and
                         // photo steps below are skipped, since they would act on a person that no
@@ -183,11 +181,11 @@ namespace Ingress.User
                         // empty card number; a blank or whitespace reply counts as a failure.
                         string strCardNo = await ADMSapi.AddPerson(admsPersonForRemove);
                         if (!string.IsNullOrWhiteSpace(strCardNo))
-                            ShowCurrentUpdateStatus(strAdmsStatusTag, clsFuncs.PopulateMultilangual("LNG_PENGUATPERKAKASIINDAH_ADMS_PERSON_CARD_REMOVE_ID").Replace("[?msg]", personPIN), false, strDevSysPrefixMess);
+                            ShowCurrentUpdateStatus(strAdmsStatusTag, clsFuncs.PopulateMultilangual("LNG_PENGUATPERKAKASIINDAH_ADMS_PERSON_CARD_REMOVE_ID").Replace("[?msg]", personPIN), false, sb);
                         else
                         {
                             iFailCount++;
-                            ShowCurrentUpdateStatus(strAdmsStatusTag, clsFuncs.PopulateMultilangual("LNG_PENGUATPERKAKASIINDAH_ADMS_PERSON_CARD_REMOVE_NOT_EXIST_ID").Replace("[?msg]", personPIN), false, strDevSysPrefixMess);
+                            ShowCurrentUpdateStatus(strAdmsStatusTag, clsFuncs.PopulateMultilangual("LNG_PENGUATPERKAKASIINDAH_ADMS_PERSON_CARD_REMOVE_NOT_EXIST_ID").Replace("[?msg]", personPIN), false, sb);
                         }
                     }
 
@@ -206,11 +204,11 @@ namespace Ingress.User
                         }
 
                         if (b)
-                            ShowCurrentUpdateStatus(strAdmsStatusTag, clsFuncs.PopulateMultilangual("LNG_PENGUATPERKAKASIINDAH_ADMS_PERSON_ACCESS_REMOVE_ID").Replace("[?msg]", personPIN), false, strDevSysPrefixMess);
+                            ShowCurrentUpdateStatus(strAdmsStatusTag, clsFuncs.PopulateMultilangual("LNG_PENGUATPERKAKASIINDAH_ADMS_PERSON_ACCESS_REMOVE_ID").Replace("[?msg]", personPIN), false, sb);
                         else
                         {
                             iFailCount++;
-                            ShowCurrentUpdateStatus(strAdmsStatusTag, clsFuncs.PopulateMultilangual("LNG_PENGUATPERKAKASIINDAH_ADMS_PERSON_ACCESS_REMOVE_NOT_EXIST_ID").Replace("[?msg]", personPIN), false, strDevSysPrefixMess);
+                            ShowCurrentUpdateStatus(strAdmsStatusTag, clsFuncs.PopulateMultilangual("LNG_PENGUATPERKAKASIINDAH_ADMS_PERSON_ACCESS_REMOVE_NOT_EXIST_ID").Replace("[?msg]", personPIN), false, sb);
                         }
                     }
 
@@ -225,11 +223,11 @@ namespace Ingress.User
                         bool bRemovePersonPhoto = await ADMSapi.DeletePersonPhoto(personPIN); //Delete person photo
                         bool bRemoveCropPhoto = await ADMSapi.DeletePersonCropFacePhoto(personPIN); //Delete crop photo
                         if (bRemovePersonPhoto && bRemoveCropPhoto)
-                            ShowCurrentUpdateStatus(strAdmsStatusTag, clsFuncs.PopulateMultilangual("LNG_PENGUATPERKAKASIINDAH_ADMS_PERSON_PHOTO_REMOVE_ID").Replace("[?msg]", personPIN), false, strDevSysPrefixMess);
+                            ShowCurrentUpdateStatus(strAdmsStatusTag, clsFuncs.PopulateMultilangual("LNG_PENGUATPERKAKASIINDAH_ADMS_PERSON_PHOTO_REMOVE_ID").Replace("[?msg]", personPIN), false, sb);
                         else
                         {
                             iFailCount++;
-                            ShowCurrentUpdateStatus(strAdmsStatusTag, clsFuncs.PopulateMultilangual("LNG_PENGUATPERKAKASIINDAH_ADMS_PERSON_PHOTO_NOT_REMOVE_ID").Replace("[?msg]", personPIN), false, strDevSysPrefixMess);
+                            ShowCurrentUpdateStatus(strAdmsStatusTag, clsFuncs.PopulateMultilangual("LNG_PENGUATPERKAKASIINDAH_ADMS_PERSON_PHOTO_NOT_REMOVE_ID").Replace("[?msg]", personPIN), false, sb);
                         }
                     }
 
@@ -259,7 +257,7 @@ namespace Ingress.User
                 if (adminBio != null)
                 {
                     //Delete the user from Bio template
-                    foreach (AdmsTemplateInfo item in adminBio.templates)
+                    foreach (AdmsTemplateInfo item in adminBio.fpList)
                     {
                         //removed Fingerprint 
                         if (IsChecked_fingerprint && item.bio_type == "FINGERPRINT")

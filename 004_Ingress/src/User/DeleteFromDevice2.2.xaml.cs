@@ -580,7 +580,7 @@ namespace Ingress.User
                 SetPbValue(100);
                 // The bar is hidden only after a full run. After an exception it stays visible at
                 // its last value.
-                prgBarUpdating.Visibility = Visibility.Hidden;
+                barProgressDevice.Visibility = Visibility.Hidden;
             }
             catch (Exception ex)
             {
@@ -650,7 +650,7 @@ namespace Ingress.User
                 ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Delete user information from device successful"), false, sb);
 
                 SetPbValue(100);
-                prgBarUpdating.Visibility = Visibility.Hidden;
+                barProgressDevice.Visibility = Visibility.Hidden;
             }
             catch (Exception ex)
             {

@@ -106,14 +106,14 @@ namespace Ingress.User
                     // timestamp or the message.
                     if (sTarget == "Exception")
                     {
-                        Pkx3KvFdip.WriteMessage(sTarget);
+                        log.WriteMessage(sTarget);
                     }
                     else
                     {
                         if (sTarget == string.Empty)
-                            Pkx3KvFdip.WriteMessage(clsFuncs.Process_Time(DateTime.Now) + "-" + sMessage);
+                            log.WriteMessage(clsFuncs.Process_Time(DateTime.Now) + "-" + sMessage);
                         else
-                            Pkx3KvFdip.WriteMessage(clsFuncs.Process_Time(DateTime.Now) + "-" + sTarget + "-" + sMessage);
+                            log.WriteMessage(clsFuncs.Process_Time(DateTime.Now) + "-" + sTarget + "-" + sMessage);
                     }
                     // Errors are also appended to the builder, which feeds the error log.
                     if (isError)

@@ -14,7 +14,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Diagnostics;
 using System.IO;
-using static AppLib.MyDelegate;
 using System.Windows.Input;
 using System.Timers;
 using TreeViewHelpers;

@@ -11,11 +11,7 @@ using System.Windows.Interop;
 using AppLib;
 using AppLib.model;
 using DevExpress.Xpf.Core;
-using Ingress.Core;
-using Ingress.dev;
 using Newtonsoft.Json;
-using ImageModel = AppLib.api.ImageModel;
-using UserImageModel = AppLib.Data.api.UserImageModel;
 
 namespace Ingress.User
 {

@@ -80,10 +80,10 @@ namespace Ingress.User {
 
                             if (!clsSQL.User_CheckUserExisted(strUID)) {
                                 // ໃນກໍລະນີ ຫາໃນຖານຂໍ້ມູນບໍ່ພົບ ເພີ່ມໃໝ່
-                                InsertUser(strUID, strUserID, strName, iUpdateTime, strCardNo, bExistWiegand, false);
+                                InsertUserWithCard(strUID, strUserID, strName, iUpdateTime, strCardNo, bExistWiegand, false);
                             } else {
                                 // ໃນກໍລະນີ ຫາໃນຖານຂໍ້ມູນເພີ່ມ
-                                UpdateUser(strUID, strCardNo);
+                                UpdateUserCard(strUID, strCardNo);
                             }
                         }
                     }
@@ -149,9 +149,9 @@ namespace Ingress.User {
                                     // present, so running the import twice leaves one template per
                                     // finger.
                                     if (!clsSQL.User_CheckFPFingerIndexExisted(strNumber, iFingerIndex, true)) {
-                                        InsertFP(strNumber, fpType, strTempdata, iFingerIndex, 1, "");
+                                        InsertFPTemplate(strNumber, fpType, strTempdata, iFingerIndex, 1, "");
                                     } else {
-                                        UpdateFP(strNumber, fpType, strTempdata, iFingerIndex, 1, "");
+                                        UpdateFPTemplate(strNumber, fpType, strTempdata, iFingerIndex, 1, "");
                                     }
                                 }
                             }
@@ -229,9 +229,9 @@ namespace Ingress.User {
                                     strTempdata = d["Template"].ToString();
 
                                     if (!clsSQL.User_CheckFPFingerIndexExisted(strNumber, iFingerIndex, true)) {
-                                        InsertFP(strNumber, fpType, strTempdata, iFingerIndex, 1, "");
+                                        InsertFPTemplate(strNumber, fpType, strTempdata, iFingerIndex, 1, "");
                                     } else {
-                                        UpdateFP(strNumber, fpType, strTempdata, iFingerIndex, 1, "");
+                                        UpdateFPTemplate(strNumber, fpType, strTempdata, iFingerIndex, 1, "");
                                     }
                                 }
                             }

@@ -141,8 +141,8 @@ namespace Ingress.User
                                 // The stored template is keyed by user and finger index. The
                                 // existence check picks insert or update so the same finger does
                                 // not get a duplicate row.
-                                if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, true)) InsertFPTemp(strUserID, iTempValidTag, strUserName, iIndexNo, iRecordType, "");
-                                else UpdateFPTemp(strUserID, iTempValidTag, strUserName, iIndexNo, iRecordType, "");
+                                if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, true)) InsertFPTemplate(strUserID, iTempValidTag, strUserName, iIndexNo, iRecordType, "");
+                                else UpdateFPTemplate(strUserID, iTempValidTag, strUserName, iIndexNo, iRecordType, "");
                             }
 
                             // Recounts the user's biometric totals after the templates change.
@@ -199,8 +199,8 @@ namespace Ingress.User
                         AppLib.lib.clsSQL.User_RemoveCardNo(strUserID);
                     }
 
-                    if (!AppLib.lib.clsSQL.User_CheckUserExisted(strUserID)) InsertUser(strUserID, strUserName, strPassword, 0, strCardNo, true, false);
-                    else UpdateUser(strUserID, strCardNo);
+                    if (!AppLib.lib.clsSQL.User_CheckUserExisted(strUserID)) InsertUserWithCard(strUserID, strUserName, strPassword, 0, strCardNo, true, false);
+                    else UpdateUserCard(strUserID, strCardNo);
 
                     AppLib.lib.clsFuncs.CountFPFaceUser(strUserID);
                     iProgressCount++;
@@ -248,8 +248,8 @@ namespace Ingress.User
 
                     // Insert or Update user info.
                     DateTime dtIssueDateInUi = datIssueDate.DateTime;
-                    if (!AppLib.lib.clsSQL.User_CheckUserExisted(strUserID)) InsertUser(strUserID, strUserName, strPassword, 0, true, dtIssueDateInUi, false);
-                    else UpdateUser(strUserID, strUserName, strPassword, 0, true, dtIssueDateInUi, true, false);
+                    if (!AppLib.lib.clsSQL.User_CheckUserExisted(strUserID)) ImportUserRecord(strUserID, strUserName, strPassword, 0, true, dtIssueDateInUi, false);
+                    else SyncExistingUser(strUserID, strUserName, strPassword, 0, true, dtIssueDateInUi, true, false);
 
                     AppLib.lib.clsFuncs.CountFPFaceUser(strUserID);
                     iProgressCount++;
@@ -312,13 +312,13 @@ namespace Ingress.User
 
                                 if (strAccessLevels == "0" || strAccessLevels == "")
                                 {
-                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, false)) InsertFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
-                                    else UpdateFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
+                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, false)) InsertFPTemplate(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
+                                    else UpdateFPTemplate(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
                                 }
                                 else if (strAccessLevels == "1")
                                 {
-                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, true)) InsertFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
-                                    else UpdateFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
+                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, true)) InsertFPTemplate(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
+                                    else UpdateFPTemplate(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
                                 }
                             }
                         }
@@ -335,13 +335,13 @@ namespace Ingress.User
 
                                 if (strAccessLevels == "0" || strAccessLevels == "")
                                 {
-                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, false)) InsertFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
-                                    else UpdateFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
+                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, false)) InsertFPTemplate(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
+                                    else UpdateFPTemplate(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
                                 }
                                 else if (strAccessLevels == "1")
                                 {
-                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, true)) InsertFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
-                                    else UpdateFPTemp(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
+                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, true)) InsertFPTemplate(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
+                                    else UpdateFPTemplate(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
                                 }
                             }
                         }

@@ -79,8 +79,8 @@ namespace Ingress.User
 
                                 // New users are inserted in full; for existing users only the card
                                 // number changes.
-                                if (!clsSQL.User_CheckUserExisted(sDwEnrollNumber1)) InsertUser(sDwEnrollNumber1, sName, sPassword, iPrivilege, Cardno, iEnabled, false);
-                                else UpdateCardNo(sDwEnrollNumber1, Cardno);
+                                if (!clsSQL.User_CheckUserExisted(sDwEnrollNumber1)) InsertUserWithCard(sDwEnrollNumber1, sName, sPassword, iPrivilege, Cardno, iEnabled, false);
+                                else UpdateUserCard(sDwEnrollNumber1, Cardno);
 
                                 break;
                             }
@@ -93,8 +93,8 @@ namespace Ingress.User
 
                                 Cardno = Cardno == clsConstant.DefaultCardNo ? "" : Cardno;
 
-                                if (!clsSQL.User_CheckUserExisted(sDwEnrollNumber1)) InsertUser(sDwEnrollNumber1, sName, sPassword, iPrivilege, Cardno, iEnabled, false);
-                                else UpdateCardNo(sDwEnrollNumber1, Cardno);
+                                if (!clsSQL.User_CheckUserExisted(sDwEnrollNumber1)) InsertUserWithCard(sDwEnrollNumber1, sName, sPassword, iPrivilege, Cardno, iEnabled, false);
+                                else UpdateUserCard(sDwEnrollNumber1, Cardno);
 
                                 break;
                             }
@@ -155,8 +155,8 @@ namespace Ingress.User
                             // a name.
                             sName = sName.Trim() == "" ? sDwEnrollNumber1 : sName;
 
-                            if (!clsSQL.User_CheckUserExisted(sDwEnrollNumber1)) InsertAccessUser(sDwEnrollNumber1, sName, sPassword, iPrivilege, iEnabled, dtIssueDate, false);
-                            else UpdateAccessUser(sDwEnrollNumber1, sName, sPassword, iPrivilege, iEnabled, dtIssueDate, false, false);
+                            if (!clsSQL.User_CheckUserExisted(sDwEnrollNumber1)) ImportUserRecord(sDwEnrollNumber1, sName, sPassword, iPrivilege, iEnabled, dtIssueDate, false);
+                            else SyncExistingUser(sDwEnrollNumber1, sName, sPassword, iPrivilege, iEnabled, dtIssueDate, false, false);
 
                             break;
                         }
@@ -167,8 +167,8 @@ namespace Ingress.User
                         {
                             sName = sName.Trim() == "" ? sDwEnrollNumber1.ToString() : sName;
 
-                            if (!clsSQL.User_CheckUserExisted(sDwEnrollNumber1)) InsertAccessUser(sDwEnrollNumber1, sName, sPassword, iPrivilege, iEnabled, dtIssueDate, false);
-                            else UpdateAccessUser(sDwEnrollNumber1, sName, sPassword, iPrivilege, iEnabled, dtIssueDate, false, false);
+                            if (!clsSQL.User_CheckUserExisted(sDwEnrollNumber1)) ImportUserRecord(sDwEnrollNumber1, sName, sPassword, iPrivilege, iEnabled, dtIssueDate, false);
+                            else SyncExistingUser(sDwEnrollNumber1, sName, sPassword, iPrivilege, iEnabled, dtIssueDate, false, false);
                                 
                             break;
                         }
@@ -245,10 +245,10 @@ namespace Ingress.User
                             iPrivilege = clsCommon.ToInt(rows[0]["Enabled"].ToString().Trim());
                             iEnabled = true;
 
-                            if (!clsSQL.User_CheckUserExisted(sDwEnrollNumber1)) InsertAccessUser(sDwEnrollNumber1, sName, Privilege, iPrivilege, iEnabled, dtIssueDate, false);
+                            if (!clsSQL.User_CheckUserExisted(sDwEnrollNumber1)) ImportUserRecord(sDwEnrollNumber1, sName, Privilege, iPrivilege, iEnabled, dtIssueDate, false);
                             else
                             {
-                                UpdateAccessUser(sDwEnrollNumber1, sName, Privilege, iPrivilege, iEnabled, dtIssueDate, false, false);
+                                SyncExistingUser(sDwEnrollNumber1, sName, Privilege, iPrivilege, iEnabled, dtIssueDate, false, false);
                             }
                         }
                     }
@@ -325,7 +325,7 @@ namespace Ingress.User
                                             string users_fPic_1 = Convert.ToBase64String(br.ReadBytes((Int32)fs.Length));
 
                                             //------------INSET USER WITH FACIAL IMAGE OR UPDATE ONLY FACIAL IMAGE-----------//                                        
-                                            if (!clsSQL.User_CheckUserExisted(strEmpPin)) InsertUser(strEmpPin, sName, sPassword, idwTMachineNumber, Enabled, users_fPic_1, false);
+                                            if (!clsSQL.User_CheckUserExisted(strEmpPin)) InsertUserWithPhoto(strEmpPin, sName, sPassword, idwTMachineNumber, Enabled, users_fPic_1, false);
                                             else UpdateFace(strEmpPin, users_fPic_1);
                                         }
                                     }
@@ -370,9 +370,9 @@ namespace Ingress.User
 
                     // The key column value is always taken from the first row, not the current
                     // row.
-                    if (chkReplaceIssue.IsChecked == true) UpdateUserColumn("", "", dtIssueDate.ToString(""), dTableUser.Rows[0][""].ToString(), sDwEnrollNumber1, sDwEnrollNumber1, DbType.Date);
+                    if (chkReplaceIssue.IsChecked == true) LogUserFieldChange("", "", dtIssueDate.ToString(""), dTableUser.Rows[0][""].ToString(), sDwEnrollNumber1, sDwEnrollNumber1, DbType.Date);
 
-                    if (chkReplaceGroup.IsChecked == true) UpdateUserColumn("", "", cboDutyGroup.EditValue.ToString(), dTableUser.Rows[0][""].ToString(), sDwEnrollNumber1, sDwEnrollNumber1, DbType.Int32);
+                    if (chkReplaceGroup.IsChecked == true) LogUserFieldChange("", "", cboDutyGroup.EditValue.ToString(), dTableUser.Rows[0][""].ToString(), sDwEnrollNumber1, sDwEnrollNumber1, DbType.Int32);
                 }
             }
             catch

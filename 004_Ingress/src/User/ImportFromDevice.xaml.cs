@@ -348,7 +348,7 @@ namespace Ingress.User
             }
 
             // The select-all state is re-applied after every enable or disable.
-            chkSelectAll_Checked();
+            SelectAll(chkOnlySelectNewUser.IsChecked == true);
         }
 
         #region Select All

@@ -461,7 +461,7 @@ namespace Ingress.User
 
         private void TmrDelay_Elapsed(object sender, ElapsedEventArgs e)
         {
-            WTDqykiZTP = true;
+            timeout = true;
         }
 
         private void BtnClose_Click(object sender, RoutedEventArgs e)

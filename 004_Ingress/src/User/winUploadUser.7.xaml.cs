@@ -188,7 +188,7 @@ namespace Ingress.User
                         exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName,
                             clsFuncs.PopulateMultilangual("欢迎 | {0} | 成功上传了以下：{1}。")
                                 .Replace("欢迎", objUser.sUserID)
-                                .Replace("{1}", uploadCardSuccessList), false, _udpStatus);
+                                .Replace("{1}", uploadCardSuccessList), false, sbText);
                     }
 
                     if (uploadCardFailedList != string.Empty)
@@ -197,7 +197,7 @@ namespace Ingress.User
                         exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName,
                             clsFuncs.PopulateMultilangual("欢迎 | {0} - 上传 {1} 失败。")
                                 .Replace("欢迎", objUser.sUserID)
-                                .Replace("{1}", uploadCardFailedList), true, _udpStatus);
+                                .Replace("{1}", uploadCardFailedList), true, sbText);
                     }
                     
                     objUser = null;

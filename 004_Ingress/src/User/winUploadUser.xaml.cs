@@ -130,15 +130,15 @@ namespace Ingress.User
                 myTimer.Interval = 10000;
                 // Removing the handler first guards against a double subscription, though a
                 // freshly created timer has none yet.
-                myTimer.Elapsed -= new ElapsedEventHandler(Tick_Elapsed);
-                myTimer.Elapsed += new ElapsedEventHandler(Tick_Elapsed);
+                myTimer.Elapsed -= new ElapsedEventHandler(TmrDelay_Elapsed);
+                myTimer.Elapsed += new ElapsedEventHandler(TmrDelay_Elapsed);
                 myTimer.Start();
                 // Reset after Start so a timeout left over from an earlier upload does not end
                 // this loop at once.
                 timeout = false;
 
                 // Polls without a pause until the command leaves state 1 or the 10 second timer
-                // sets timeout; Tick_Elapsed runs on a thread-pool thread, so the loop sees the
+                // sets timeout; TmrDelay_Elapsed runs on a thread-pool thread, so the loop sees the
                 // flag only from a later read.
                 while (check == 1)
                 {

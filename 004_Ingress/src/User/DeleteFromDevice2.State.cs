@@ -1,0 +1,53 @@
+using System.Data;
+
+namespace Ingress.User
+{
+    /// <summary>
+    /// State that DeleteFromDevice2's pieces read and write and that none of them declares.
+    /// </summary>
+    public partial class DeleteFromDevice2
+    {
+        // Columns of the device-user tables (gc83SrOIvX, iXi3AMB43a) that the loaders fill.
+        private const string rTICK = "Select";
+        private const string iUID = "EnrollNumber";
+        private const string UID = "DeviceUserID";
+        private const string UIDNO = "IsUserInfo";
+        private const string FULLNAME = "FullName";
+        private const string CARDNO = "CardNumber";
+        private const string FPCOUNT = "FingerCount";
+
+        // A role limited to door groups only (the department role is not "RD", the door group role is "RDG").
+        private const string DEF_ROLE_DEPARTMENT = "RD";
+        private const string DEF_ROLE_DOORGROUP = "RDG";
+
+        // Target shown before the cloud server's status lines, and names written to the error log.
+        private const string strAdmsStatusTag = "ADMS";
+        private const string strErrLogUserList = "strErrLogUserList";
+        private const string strErrLogRemoveUser = "strErrLogRemoveUser";
+        private const string strErrLogRemoveBio = "strErrLogRemoveBio";
+
+        // Users read from the device: all of them, those found in the database, those to delete.
+        private DataTable gc83SrOIvX = new DataTable();
+        private DataTable iXi3AMB43a = new DataTable();
+        private DataTable dtDeviceUser = new DataTable();
+        private DataTable dtUserDel = new DataTable();
+        private DataTable dtControllerUser = new DataTable();
+
+        // Key held over the grid, and the text of the user filter.
+        private string GVR3MYEhxJ = "";
+        private string f1s3uhhxpd = "";
+
+        // Set while "All" is changed from code, so its handlers leave the single options alone.
+        private bool Mha3IgVZ63;
+        private bool mYr35KbgBn;
+        private bool checkAll;
+        private bool bIsCommandTimedOut;
+        private bool bIsAlphanumeric;
+        private bool isWarningHasDateFormatiInvalid;
+
+        private int iFailCount;
+        private int _errorCount;
+        private int iProgressCount;
+        private bool isError;
+    }
+}
