@@ -1,7 +1,7 @@
 namespace AppLib
 {
     /// <summary>Keys of the device update messages, looked up in the chosen language.</summary>
-    public static class MessageTable
+    public static partial class MessageTable
     {
         public const string UpdateDevice_DoDelete = "UpdateDevice_DoDelete";
         public const string UpdateDevice_Delete_Success = "UpdateDevice_Delete_Success";

@@ -139,14 +139,14 @@ namespace Ingress
             {
                 // Clears the previous result first, so if loading throws, the grid is left unbound
                 // rather than showing stale rows.
-                U6AnGCFATO.Clear();            
+                dtUsers.Clear();            
                 DataTable dt = new DataTable();
                 DataTable dtColor = new DataTable();
                 DataTable dtAcc = new DataTable();
                 T0KnBPpuwr = new DataTable();
                 xg5n4gPYu8 = new DataTable();
                 Kw5nkMRLfw = new DataTable();
-                FjgniiEXUe = new List<ObjBioTemplate>();
+                objBioTemplate = new List<ObjBioTemplate>();
                 string path = string.Empty;
                 string folderPath = string.Empty;
                 string scFileName = string.Empty;
@@ -155,7 +155,7 @@ namespace Ingress
                 bool isZeroData = false;
                 try
                 {
-                    if (keTn7JOvEM == null) keTn7JOvEM = new class_ZKUSB_Management();
+                    if (objLiveCapture == null) objLiveCapture = new class_ZKUSB_Management();
                     // The selected tree node's Tag holds { level, relative file name }, as set in
                     // LoadUSBTree, so element 1 is the export file path relative to the drive
                     // root.
@@ -174,10 +174,10 @@ namespace Ingress
                     {
                         // isZeroData is set by the reader through ref. It suppresses the generic
                         // "NoRecord" message and triggers its own message after binding.
-                        dt = ReadBlackWhiteUsers(keTn7JOvEM, path, T0KnBPpuwr, xg5n4gPYu8, Kw5nkMRLfw,ref isZeroData);
-                        T0KnBPpuwr = ReadFingerprintData(keTn7JOvEM, path);
-                        xg5n4gPYu8 = ReadCardData(keTn7JOvEM, path);
-                        Kw5nkMRLfw = ReadPinData(keTn7JOvEM, path);
+                        dt = ReadBlackWhiteUsers(objLiveCapture, path, T0KnBPpuwr, xg5n4gPYu8, Kw5nkMRLfw,ref isZeroData);
+                        T0KnBPpuwr = ReadFingerprintData(objLiveCapture, path);
+                        xg5n4gPYu8 = ReadCardData(objLiveCapture, path);
+                        Kw5nkMRLfw = ReadPinData(objLiveCapture, path);
                         // For each user, the row counts from the lookup tables are written into
                         // the user's count columns. The filter values are concatenated into the
                         // Select expression, so an ID containing a quote changes the expression.
@@ -197,14 +197,14 @@ namespace Ingress
                         dtAcc = ReadAccUsers(path, folderPath, scFileName, scData, ref isZeroData);
                         T0KnBPpuwr = ReadAccTemplateData(false);
                         xg5n4gPYu8 = ReadAccTemplateData(true);
-                        FjgniiEXUe = ReadAccBioTemplates();
+                        objBioTemplate = ReadAccBioTemplates();
                         for (int i = 0; i < dtAcc.Rows.Count; i++)
                         {
                             System.Data.DataRow[] foundRows = T0KnBPpuwr.Select(string.Format("AcUserIDEqual", dtAcc.Rows[i]["AcUserID"]));
                             System.Data.DataRow[] foundCardInfo = xg5n4gPYu8.Select(string.Format("UserIdEqual", dtAcc.Rows[i]["AcUserID"]));
                             // Convert.ToInt32 throws on a non-numeric or DBNull AcUserID, which
                             // ends the whole load in the catch block with an empty grid.
-                            var foundBios = FjgniiEXUe.FindAll(ud => ud.UserID == Convert.ToInt32(dtAcc.Rows[i]["AcUserID"]));                            
+                            var foundBios = objBioTemplate.FindAll(ud => ud.UserID == Convert.ToInt32(dtAcc.Rows[i]["AcUserID"]));                            
                             dtAcc.Rows[i]["AcAc_Fingerprint"] = foundRows.Length;
                             dtAcc.Rows[i]["AcAc_Card"] = foundCardInfo.Length;
                             dtAcc.Rows[i]["AcGeo"] = 0;
@@ -215,11 +215,11 @@ namespace Ingress
                     }
                     else
                     {
-                        dtColor = ReadColorUsers(keTn7JOvEM, path, scFileName, scData,ref isZeroData);
-                        T0KnBPpuwr = ReadFingerprintData(keTn7JOvEM, path);
-                        xg5n4gPYu8 = ReadCardData(keTn7JOvEM, path);
-                        Kw5nkMRLfw = ReadPinData(keTn7JOvEM, path);
-                        FjgniiEXUe = ReadBioTemplates(keTn7JOvEM, path);
+                        dtColor = ReadColorUsers(objLiveCapture, path, scFileName, scData,ref isZeroData);
+                        T0KnBPpuwr = ReadFingerprintData(objLiveCapture, path);
+                        xg5n4gPYu8 = ReadCardData(objLiveCapture, path);
+                        Kw5nkMRLfw = ReadPinData(objLiveCapture, path);
+                        objBioTemplate = ReadBioTemplates(objLiveCapture, path);
                         for (int i = 0; i < dtColor.Rows.Count; i++)
                         {
                             DataRow[] foundRows = T0KnBPpuwr.Select("UserIdEqual1" + dtColor.Rows[i]["UserID"]?.ToString() + "sPrivilegeEqual0Select");
@@ -227,7 +227,7 @@ namespace Ingress
                             DataRow[] foundPinInfo = Kw5nkMRLfw.Select("USERID =  '" + dtColor.Rows[i]["OriginalPassword"]?.ToString() + "'   AND PinStatus =1 ");
                             // Bio templates are matched on OriginalPassword here, while
                             // fingerprints are matched on UserID.
-                            var foundBios = FjgniiEXUe.FindAll(ud => ud.UserID == Convert.ToInt32(dtColor.Rows[i]["OriginalPassword"]));
+                            var foundBios = objBioTemplate.FindAll(ud => ud.UserID == Convert.ToInt32(dtColor.Rows[i]["OriginalPassword"]));
                             dtColor.Rows[i]["Fingerprint"] = foundRows.Length;
                             dtColor.Rows[i]["Card"] = foundCardInfo.Length;
                             dtColor.Rows[i]["Pin"] = foundPinInfo.Length;                            
@@ -235,41 +235,41 @@ namespace Ingress
                         }
                     }
                     // The sorted copy from ToTable becomes the grid source, so edits in the grid
-                    // go to U6AnGCFATO and not to dt, dtAcc or dtColor.
+                    // go to dtUsers and not to dt, dtAcc or dtColor.
                     if (rdblack.IsChecked == true)
                     {
                         DataView view = dt.DefaultView;
                         view.Sort = "Page_DESCSortFile";
-                        U6AnGCFATO = view.ToTable(); //Get sorted tablle
+                        dtUsers = view.ToTable(); //Get sorted tablle
                     }
                     else if (rdAcc.IsChecked == true)
                     {
                         DataView view = dtAcc.DefaultView;
                         view.Sort = "Page_ASCSortFile";
-                        U6AnGCFATO = view.ToTable(); //Get sorted tablle
+                        dtUsers = view.ToTable(); //Get sorted tablle
 
                     }
                     else
                     {
                         DataView view = dtColor.DefaultView;
                         view.Sort = "Page_ASCSort";
-                        U6AnGCFATO = view.ToTable(); //Get sorted tablle
+                        dtUsers = view.ToTable(); //Get sorted tablle
                     }
                     // "NoRecord" is shown only when the result is empty for a reason other than
                     // the zero-data case reported below.
-                    if (U6AnGCFATO.Rows.Count <= 0 && !isZeroData)
+                    if (dtUsers.Rows.Count <= 0 && !isZeroData)
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("NoRecord"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     }
                     // Setting the source to null first forces the grid to rebind even when the
                     // same table instance is assigned again.
                     gridControl1.ItemsSource = null;
-                    gridControl1.ItemsSource = U6AnGCFATO;
+                    gridControl1.ItemsSource = dtUsers;
                     ((ComboBoxEditSettings)gridControl1.Columns["Page_2"].EditSettings).ItemsSource = clsFuncs.List_GetPrivilege();
-                    ((ComboBoxEditSettings)gridControl1.Columns["BathroomCheck0Column1"].EditSettings).ItemsSource = ktvnQ70CNm;
-                    ((ComboBoxEditSettings)gridControl1.Columns["FingerprintColumn1"].EditSettings).ItemsSource = ktvnQ70CNm;
-                    ((ComboBoxEditSettings)gridControl1.Columns["GroupColumn1"].EditSettings).ItemsSource = ktvnQ70CNm;
-                    ((ComboBoxEditSettings)gridControl1.Columns["FVFacePhotoColumn1"].EditSettings).ItemsSource = ktvnQ70CNm;
+                    ((ComboBoxEditSettings)gridControl1.Columns["BathroomCheck0Column1"].EditSettings).ItemsSource = mcomboBoxCollection;
+                    ((ComboBoxEditSettings)gridControl1.Columns["FingerprintColumn1"].EditSettings).ItemsSource = mcomboBoxCollection;
+                    ((ComboBoxEditSettings)gridControl1.Columns["GroupColumn1"].EditSettings).ItemsSource = mcomboBoxCollection;
+                    ((ComboBoxEditSettings)gridControl1.Columns["FVFacePhotoColumn1"].EditSettings).ItemsSource = mcomboBoxCollection;
                     // Clears the header check box so no rows start out selected after a reload.
                     SetViewHeaderChecked(gridControl1, false);
                     if(isZeroData)
@@ -288,7 +288,7 @@ namespace Ingress
             {
                 // The previous rows are cleared before the activation checks. A failed check still
                 // reaches the binding below and shows an empty grid.
-                U6AnGCFATO.Clear();                
+                dtUsers.Clear();                
                 xg5n4gPYu8 = new DataTable();
                 string dataType = string.Empty;
                 string folderPath = string.Empty;
@@ -296,7 +296,7 @@ namespace Ingress
                 bool isIsEnrolCVSecVal = false;
                 try
                 {
-                    if (Se6n2cm2yu == null) Se6n2cm2yu = new Ingressus.Ingressus();
+                    if (objIngress == null) objIngress = new Ingressus.Ingressus();
                     dataType = ((object[])Rc1nUlvQtM.Tag)[1].ToString();
                     var type = dataType.Split('_');
                     // Secured exports always use the drive combo's text, not txtUSBPath, and treat
@@ -324,9 +324,9 @@ namespace Ingress
                                 // receives the card table as input.
                                 if (clsFuncs.IsDeviceActivationValid(eSerial, madeKey))
                                 {
-                                    xg5n4gPYu8 = ReadSecureCardData(Se6n2cm2yu, folderPath);
-                                    U6AnGCFATO = ReadSecureUserData(Se6n2cm2yu, xg5n4gPYu8, folderPath, ref isIsEnrolCVSecVal);
-                                    if (U6AnGCFATO.Rows.Count <= 0 && !isIsEnrolCVSecVal)
+                                    xg5n4gPYu8 = ReadSecureCardData(objIngress, folderPath);
+                                    dtUsers = ReadSecureUserData(objIngress, xg5n4gPYu8, folderPath, ref isIsEnrolCVSecVal);
+                                    if (dtUsers.Rows.Count <= 0 && !isIsEnrolCVSecVal)
                                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("NoRecord"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                                 }
                                 else
@@ -337,11 +337,11 @@ namespace Ingress
                         }
                     }
                     // This runs on every path through the checks above, so the grid always
-                    // reflects the current U6AnGCFATO.
+                    // reflects the current dtUsers.
                     gridControl1.ItemsSource = null;
-                    gridControl1.ItemsSource = U6AnGCFATO;
+                    gridControl1.ItemsSource = dtUsers;
                     ((ComboBoxEditSettings)gridControl1.Columns["Page_2"].EditSettings).ItemsSource = clsFuncs.List_GetPrivilege();
-                    ((ComboBoxEditSettings)gridControl1.Columns["BathroomCheck0Column1"].EditSettings).ItemsSource = ktvnQ70CNm;
+                    ((ComboBoxEditSettings)gridControl1.Columns["BathroomCheck0Column1"].EditSettings).ItemsSource = mcomboBoxCollection;
                     SetViewHeaderChecked(gridControl1, false);
                     // isIsEnrolCVSecVal is set by ReadSecureUserData and replaces the "NoRecord"
                     // message with its own.

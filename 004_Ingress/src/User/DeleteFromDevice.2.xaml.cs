@@ -479,11 +479,11 @@ namespace Ingress.User
 
                         if (SystemSettings.Database == AppLib.DatabaseType.MSSQLServer)
                         {
-                            EASendAsync(_deviceID, _deviceName, IsChecked_userinfo, IsChecked_face, IsChecked_fingerprint, IsChecked_card, IsChecked_access, Uu0h5pOaWD);
+                            EASendAsync(_deviceID, _deviceName, IsChecked_userinfo, IsChecked_face, IsChecked_fingerprint, IsChecked_card, IsChecked_access, sb);
                         }
                         else
                         {
-                            EASendAsync(_deviceID, _deviceName, IsChecked_userinfo, IsChecked_face, IsChecked_fingerprint, IsChecked_card, IsChecked_access, Uu0h5pOaWD);
+                            EASendAsync(_deviceID, _deviceName, IsChecked_userinfo, IsChecked_face, IsChecked_fingerprint, IsChecked_card, IsChecked_access, sb);
                         }
 
                     }

@@ -231,7 +231,7 @@ namespace Ingress.User
             ShowResultDialog(dtbl);
             // The first argument is passed as the target, so the message key itself is written to
             // the log view, not its translated text.
-            ShowCurrentUpdateStatus(AppLib.MessageTable.UpdateDevice_DoDelete, "", false, Uu0h5pOaWD);
+            ShowCurrentUpdateStatus(AppLib.MessageTable.UpdateDevice_DoDelete, "", false, sb);
             barProgressDevice.Visibility = Visibility.Visible;
             EnableFunction(true);
 
@@ -286,7 +286,7 @@ namespace Ingress.User
 
             // The error log button appears only when at least one failure was appended to the
             // builder.
-            if (Uu0h5pOaWD.Length > 0) btnErrorLog.Visibility = Visibility.Visible;
+            if (sb.Length > 0) btnErrorLog.Visibility = Visibility.Visible;
 
         }
 
@@ -294,7 +294,7 @@ namespace Ingress.User
         /// Whatever delegate is passed in is replaced, so only barProgressDevice.SetValue is ever
         /// called. Dispatcher.Invoke blocks the caller until the progress bar has taken the value.
         /// </summary>
-        private void dfd_SetProgressPos(MyDelegate sd, int iValue)
+        private void dfd_SetProgressPos(SetPropertyCallback sd, int iValue)
         {
             try
             {
@@ -330,7 +330,7 @@ namespace Ingress.User
             // sent.
             if (!base.Dispatcher.CheckAccess())
             {
-                base.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new delegateSendMessage(ShowCurrentUpdateStatus), sTarget, new Object[] { sMessage, isError, stringBuilder });
+                base.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new UpdateStatusCallback(ShowCurrentUpdateStatus), sTarget, new Object[] { sMessage, isError, stringBuilder });
             }
             else
             {
@@ -340,14 +340,14 @@ namespace Ingress.User
                     // message.
                     if (sTarget == AppLib.MessageTable.InsertDevice_Number)
                     {
-                        goWhuPihHt.WriteMessage(sTarget);
+                        lWin.WriteMessage(sTarget);
                     }
                     else
                     {
                         if (sTarget == string.Empty)
-                            goWhuPihHt.WriteMessage(clsFuncs.Process_Time(DateTime.Now) + " - " + sMessage);
+                            lWin.WriteMessage(clsFuncs.Process_Time(DateTime.Now) + " - " + sMessage);
                         else
-                            goWhuPihHt.WriteMessage(clsFuncs.Process_Time(DateTime.Now) + " - " + sTarget + " - " + sMessage);
+                            lWin.WriteMessage(clsFuncs.Process_Time(DateTime.Now) + " - " + sTarget + " - " + sMessage);
                     }
 
                     // Only errors go into the builder, and they always include the target, even

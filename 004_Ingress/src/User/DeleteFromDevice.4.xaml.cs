@@ -17,7 +17,6 @@ using System.Linq.Expressions;
 using Brushes = System.Windows.Media.Brushes;
 using System.Runtime.Remoting.Messaging;
 using TreeViewHelpers;
-using WpfApp8;
 
 #endregion
 
@@ -253,7 +252,7 @@ namespace Ingress.User
                 // directory separator. An existing report is overwritten each time.
                 s = filePath + @"DeleteUser.txt";
 
-                System.IO.File.WriteAllText(s, exportBuffer.ToString());
+                System.IO.File.WriteAllText(s, sb.ToString());
 
                 // Opens the report in the program associated with .txt files. Any failure, from
                 // creating the folder to opening the file, is silently ignored.

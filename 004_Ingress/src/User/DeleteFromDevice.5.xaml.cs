@@ -34,8 +34,8 @@ namespace Ingress.User
                 bool IsChecked_fingerprint = Convert.ToBoolean(chkFingerprint.IsChecked);
                 bool IsChecked_access = Convert.ToBoolean(chkAccessGroup.IsChecked);
 
-                exportBuffer = new StringBuilder();
-                ProgressUpdateDelegate updatePbDelegate = null;
+                sb = new StringBuilder();
+                SetPropertyCallback updatePbDelegate = null;
                 barProgressDevice.Maximum = _device.Count;
                 Y4rh2nOt6P(updatePbDelegate, 0);
 
@@ -48,13 +48,13 @@ namespace Ingress.User
                 // throws.
                 if (AppLib.IngressLib.SystemSettings.ConcurrentConnectSDK <= 1)
                 {
-                    await RemoveSequentialAsync(_device, dTableUser, _is_All, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, IsChecked_access, 1, updatePbDelegate, exportBuffer);
+                    await RemoveSequentialAsync(_device, dTableUser, _is_All, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, IsChecked_access, 1, updatePbDelegate, sb);
                     // Runs only after every device has been handled, in both branches.
                     ObGhiKm0rU(w8AhPm61Ci, dTableUser);
                 }
                 else
                 {
-                    await RemoveConcurrentAsync(_device, dTableUser, _is_All, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, IsChecked_access, 1, updatePbDelegate, exportBuffer);
+                    await RemoveConcurrentAsync(_device, dTableUser, _is_All, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, IsChecked_access, 1, updatePbDelegate, sb);
                     ObGhiKm0rU(w8AhPm61Ci, dTableUser);
                 }
 
@@ -71,7 +71,7 @@ namespace Ingress.User
             return true;
         }
 
-        private async Task RemoveSequentialAsync(List<AppLib.model.DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, ProgressUpdateDelegate updatePbDelegate, System.Text.StringBuilder str)
+        private async Task RemoveSequentialAsync(List<AppLib.model.DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, SetPropertyCallback updatePbDelegate, System.Text.StringBuilder str)
         {
             try
             {
@@ -97,7 +97,7 @@ namespace Ingress.User
             }
         }
 
-        async Task RemoveConcurrentAsync(List<AppLib.model.DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, ProgressUpdateDelegate updatePbDelegate, System.Text.StringBuilder str)
+        async Task RemoveConcurrentAsync(List<AppLib.model.DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, SetPropertyCallback updatePbDelegate, System.Text.StringBuilder str)
         {
             List<Task> _task = new List<Task>();
             // The whole wait runs on a pool thread, so the awaiting caller is not blocked by the

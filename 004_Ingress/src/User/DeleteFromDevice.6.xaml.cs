@@ -10,7 +10,6 @@ using zkemkeeper;
 using System.Windows.Media.Effects;
 using System.Data;
 using System.Data.SqlClient;
-using DevExpress.XtraBars.Navigation;
 using AppLib.model;
 using System.ServiceModel;
 using AppLib.Data.api;
@@ -31,7 +30,7 @@ namespace Ingress.User
         /// Queues the removal for every device in _device, passing the same user table, option
         /// flags and progress buffer to each. updatePbDelegate and iPercentCount are not read here.
         /// </summary>
-        public async Task AddTask(System.Collections.Generic.List<DeviceInfo> _device, DataTable dtUserRemove, Boolean IsChecked_userinfo, Boolean IsChecked_fingerprint, Boolean IsChecked_face, Boolean IsChecked_card, Boolean isChecked_access, bool isADMS, UpdatePbDelegate updatePbDelegate, int iPercentCount, StringBuilder str)
+        public async Task AddTask(System.Collections.Generic.List<DeviceInfo> _device, DataTable dtUserRemove, Boolean IsChecked_userinfo, Boolean IsChecked_fingerprint, Boolean IsChecked_face, Boolean IsChecked_card, Boolean isChecked_access, bool isADMS, SetPropertyCallback updatePbDelegate, int iPercentCount, StringBuilder str)
         {
             try
             {

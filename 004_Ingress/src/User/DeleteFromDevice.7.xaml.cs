@@ -15,7 +15,7 @@ using System.Security.Permissions;
 
 namespace Ingress.User
 {
-    public partial class DeleteFromDevice : DevExpress.Xpf.Core.DXWindow, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class DeleteFromDevice : DevExpress.Xpf.Core.DXWindow
     {
         /// <summary>
         /// Removes the staff in dtUserRemove from one terminal and reports each step through

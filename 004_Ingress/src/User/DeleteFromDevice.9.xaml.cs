@@ -11,7 +11,6 @@ namespace Ingress.User
     using AppLib.lib;
     using System.Windows.Controls;
     using AppLib.Data.api;
-    using Ingress.Trans;
 
     /// <summary>
     /// Interaction logic for DeleteFromDevice.xaml

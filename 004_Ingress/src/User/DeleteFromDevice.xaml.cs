@@ -10,8 +10,6 @@ using AppLib.Data.api;
 using AppLib.lib;
 using AppLib.model;
 using DevExpress.Xpf.Grid;
-using Ingress.util;
-using WindowsFormsControlLibrary1;
 using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
@@ -37,7 +35,7 @@ namespace Ingress.User
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public DeleteFromDevice()
         {
-            lWin = new Log(31757);
+            lWin = new Log("31757");
             sb = new StringBuilder();
             message = string.Empty;
             active = false;

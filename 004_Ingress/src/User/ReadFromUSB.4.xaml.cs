@@ -18,9 +18,7 @@ using AppLib.IngressLib;
 
 using static Ingress.App;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.Editors.Internal;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Layout.Core;
 
 namespace Ingress.User
 {
@@ -328,10 +326,10 @@ namespace Ingress.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PopulateDepartment()
         {
-            V77nVIJN6b = AppLib.Data.Function.List_GetDepartment();
+            lstDepartment = AppLib.Data.Function.List_GetDepartment();
 
             // With one department or none, picking or replacing a department is turned off.
-            if (!(V77nVIJN6b.Count > 1))
+            if (!(lstDepartment.Count > 1))
             {
                 cboDeptNoChild.IsEnabled = false;
                 chkReplaceDept.IsEnabled = false;
@@ -340,7 +338,7 @@ namespace Ingress.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void PopulateDepartmentGrid(int iDefaultDeptChildID)
         {
-            cboDeptNoChild.ItemsSource = V77nVIJN6b;
+            cboDeptNoChild.ItemsSource = lstDepartment;
 
             cboDeptNoChild.DisplayMember = clsGeneral.Def.cDEPARTMENT_col_dept_name;
             cboDeptNoChild.ValueMember = clsGeneral.Def.cDEPARTMENT_col_dept_no;

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using AppLib;
 using AppLib.Data;
 using AppLib.lib;
-using DevExpress.Mvvm.UI;
 using DevExpress.Xpf.Grid;
 using Ingress.Resources;
 using AppLib.IngressLib;
@@ -35,9 +34,9 @@ namespace Ingress.User
 
         private void USBTreeView_ItemSelected(object a, RoutedEventArgs b)
         {
-            // Every handler returns early until hXvnCDu1EM is set, so events raised while the
+            // Every handler returns early until _IsRenderComplete is set, so events raised while the
             // screen is still being filled do nothing.
-            if (!hXvnCDu1EM) return;
+            if (!_IsRenderComplete) return;
 
             // The cursor is reset after the catch, so it returns to the arrow even when processing
             // throws.
@@ -87,7 +86,7 @@ namespace Ingress.User
 
         private void cboDriveName_EditValueChanged(object a, RoutedEventArgs b)
         {
-            if (!hXvnCDu1EM) return;
+            if (!_IsRenderComplete) return;
             try
             {
                 // A cleared drive selection leaves the folder tree as it is.
@@ -104,7 +103,7 @@ namespace Ingress.User
 
         private void cboProcessType_OnEditValueChanged(object a, RoutedEventArgs b)
         {
-            if (!hXvnCDu1EM) return;
+            if (!_IsRenderComplete) return;
             try
             {
                 txtUSBPath_Controller(0);
@@ -117,7 +116,7 @@ namespace Ingress.User
 
         private void lvTypeIn_Loaded(object a, RoutedEventArgs b)
         {
-            if (!hXvnCDu1EM) return;
+            if (!_IsRenderComplete) return;
             try
             {
                 txtUSBPath_Controller(1);
@@ -155,7 +154,7 @@ namespace Ingress.User
 
         private void txtUSBPath_EditValueChanged(object a, DevExpress.Xpf.Editors.EditValueChangedEventArgs b)
         {
-            if (!hXvnCDu1EM) return;
+            if (!_IsRenderComplete) return;
             try
             {
                 // An empty or whitespace path leaves the tree unchanged rather than loading from
@@ -179,7 +178,7 @@ namespace Ingress.User
         {
             // Nothing opens while the server configuration is changing.
             if (MainWindow.IsServerConfigurationChange()) return;
-            if (!hXvnCDu1EM) return;
+            if (!_IsRenderComplete) return;
             string department = string.Empty;
             try
             {
@@ -208,7 +207,7 @@ namespace Ingress.User
 
         private void cboDeptNoChild_ValueChanged(object a, RoutedEventArgs b)
         {
-            if (!hXvnCDu1EM) return;
+            if (!_IsRenderComplete) return;
             txtDepartment.Text = cboDeptNoChild.GetDisplayValue(cboDeptNoChild.SelectedIndex).ToString();
             ((object[])MainWindow.CurrentDepartmentItem.Tag)[0] = AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
             eHlnxSrJNX = AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
@@ -220,7 +219,7 @@ namespace Ingress.User
 
         private void tvDriver_SelectedValueChanged(object a, RoutedEventArgs b)
         {
-            if (!hXvnCDu1EM) return;
+            if (!_IsRenderComplete) return;
 
             try
             {

@@ -4,24 +4,16 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraPrinting;
 using System.Windows;
 using System.Windows.Controls;
-using Tools;
 using System.Dynamic;
 using zkemkeeper;
 using AppLib.Data;
-using DevExpress.Xpf.Grid.TreeList;
 using System.Data.SqlClient;
 using AppLib.model;
 using Newtonsoft.Json;
-using StatusExt = AppLib.ext.StatusExt;
 using System.Security.Cryptography;
-using zkemkeeper.utils;
 using MessageBoxButton = System.Windows.MessageBoxButton;
-using Mjpeg;
-using zkemkeeper.fp;
 using DevExpress.XtraReports.UI;
-using NorteTo.Property;
 using System.Net.Cache;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.Xpf.Core;
 
 namespace Ingress.User

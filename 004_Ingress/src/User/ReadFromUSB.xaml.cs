@@ -45,7 +45,7 @@ namespace Ingress.User
 
             IsDepartmentHaveSubChild = AppLib.Data.Function.IsDepartmentHaveSubChild();
 
-            BuildTreeView_USB_ObjBioTemplate();
+            BuildTreeView_USB_ObjBioTemplate(_iStaffProfile);
 
             if (IsDepartmentHaveSubChild)
             {

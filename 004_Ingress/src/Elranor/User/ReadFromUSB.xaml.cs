@@ -36,7 +36,7 @@ namespace Ingress.User
             else
             {
                 this.barProgress.Visibility = System.Windows.Visibility.Visible;
-                UpdateBarCallback uBar = null;
+                SetPropertyValueDelegate uBar = null;
                 this.barProgress.Maximum = tblAdd.Rows.Count;
                 DateTime issueDate = this.datIssueDate.DateTime;
                 // The department tag holds {id, name}. When the typed name no longer matches the
@@ -56,7 +56,7 @@ namespace Ingress.User
                     sDepartment = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
                 foreach (DataRow dr in tblAdd.Rows)
                 {
-                    uBar = new UpdateBarCallback(this.barProgress.SetValue);
+                    uBar = new SetPropertyValueDelegate(this.barProgress.SetValue);
                     // Progress is pushed through the dispatcher at Background priority so the bar
                     // repaints between rows while the import runs on the UI thread. The value
                     // shown is the count of rows already finished, so it starts at 0.
@@ -175,7 +175,7 @@ namespace Ingress.User
                         // Palm templates come from an in-memory list rather than a table. The
                         // boolean passed to User_Palm_Add reports whether the user already has
                         // palm data.
-                        List<ObjBioTemplate> offlineTemplates = this.FjgniiEXUe.FindAll(template => template.UserId == sUserID);
+                        List<ObjBioTemplate> offlineTemplates = this.objBioTemplate.FindAll(template => template.UserId == sUserID);
                         if (Function.User_Palm_Check(sUserID))
                         {
                             Function.User_Palm_Add(offlineTemplates, true);
