@@ -503,7 +503,7 @@ namespace Ingress.User
 
                     // Each selected step adds 25, so four steps reach 100 from a starting value of
                     // 0. The bar is set to 100 at the end anyway, whichever steps ran.
-                    SetPbValue(iPercentCount);
+                    UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     iPercentCount = iPercentCount + 25;
                 }
 
@@ -522,7 +522,7 @@ namespace Ingress.User
                         }
                     }
 
-                    SetPbValue(iPercentCount);
+                    UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     iPercentCount = iPercentCount + 25;
                 }
 
@@ -541,7 +541,7 @@ namespace Ingress.User
                         }
                     }
                     
-                    SetPbValue(iPercentCount);
+                    UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     iPercentCount = iPercentCount + 25;
                 }
 
@@ -559,7 +559,7 @@ namespace Ingress.User
                             flag = clsSQL.ClientCmd_GetStatus(commID); //val=0 done, val=1 process, val=2 error
                         }
                     }
-                    SetPbValue(iPercentCount);
+                    UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     iPercentCount = iPercentCount + 25;
                 }
 
@@ -577,7 +577,7 @@ namespace Ingress.User
 
                 ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Delete user information from device successful"), false, sb);
 
-                SetPbValue(100);
+                UpdateProgressValue_DM(updatePbDelegate, 100);
                 // The bar is hidden only after a full run. After an exception it stays visible at
                 // its last value.
                 barProgressDevice.Visibility = Visibility.Hidden;
@@ -601,7 +601,7 @@ namespace Ingress.User
                     // then clear any data that remains.
                     DeleteUser(dtUserRemove, _device, isADMS);
 
-                    SetPbValue(iPercentCount);
+                    UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     iPercentCount = iPercentCount + 25;
                 }
 
@@ -610,7 +610,7 @@ namespace Ingress.User
                 {
                     DeleteFingerprint(dtUserRemove, _device, isADMS);
 
-                    SetPbValue(iPercentCount);
+                    UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     iPercentCount = iPercentCount + 25;
                 }
 
@@ -619,7 +619,7 @@ namespace Ingress.User
                 {
                     DeleteFace(dtUserRemove, _device, isADMS);
 
-                    SetPbValue(iPercentCount);
+                    UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     iPercentCount = iPercentCount + 25;
                 }
 
@@ -628,7 +628,7 @@ namespace Ingress.User
                 {
                     DeleteCard(dtUserRemove, _device, isADMS);
 
-                    SetPbValue(iPercentCount);
+                    UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     iPercentCount = iPercentCount + 25;
                 }
 
@@ -649,7 +649,7 @@ namespace Ingress.User
 
                 ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Delete user information from device successful"), false, sb);
 
-                SetPbValue(100);
+                UpdateProgressValue_DM(updatePbDelegate, 100);
                 barProgressDevice.Visibility = Visibility.Hidden;
             }
             catch (Exception ex)

@@ -163,7 +163,7 @@ namespace Ingress.User
                 foreach (var newDevice in _device)
                 {
                     await DeleteUsersFromDevice(newDevice, dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access);
-                    UpdateProgress(updatePbDelegate, iPercentCount);
+                    UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     OnDeviceProcessed();
 
                     iPercentCount += 1;
@@ -173,7 +173,7 @@ namespace Ingress.User
                 if (isADMS)
                 {
                     await UploadUsersToADMSDevice(dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access);
-                    UpdateProgress(updatePbDelegate, iPercentCount);
+                    UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     iPercentCount += 1;
                 }
             }
@@ -244,7 +244,7 @@ namespace Ingress.User
                             if (task.IsCompleted)
                             {
                                 _task.Remove(task);
-                                UpdateProgress(updatePbDelegate, iPercentCount);
+                                UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                                 OnDeviceProcessed();
                                 iPercentCount += 1;
                                 break;

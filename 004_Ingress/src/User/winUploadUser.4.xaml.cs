@@ -185,7 +185,7 @@ namespace Ingress.User
                                     // example, with three direct terminals and one server command
                                     // task, the values 1, 2, 3, 4 are reported in completion
                                     // order.
-                                    this.AddCall2Context(updatePbDelegate, iPercentCount);
+                                    this.ShowProgressStatus(updatePbDelegate, iPercentCount);
                                     iPercentCount++;
 
                                     break;

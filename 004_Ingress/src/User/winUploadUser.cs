@@ -49,7 +49,7 @@ namespace Ingress.User
 
                 // 进度条初始化
                 barProgressDevice.Maximum = _device.Count;
-                PB_PerformStepDelegate(updatePbDelegate, 0);
+                ShowProgressStatus(updatePbDelegate, 0);
                 BeginProgressBar();
 
                 // Uploads run one device at a time when concurrent SDK connections are limited to
@@ -155,7 +155,7 @@ namespace Ingress.User
 
                     // The progress step counts every device, including mode-12 devices that are
                     // only queued, so the bar reaches the device count when the loop ends.
-                    PB_PerformStepDelegate(updatePbDelegate, bCount);
+                    ShowProgressStatus(updatePbDelegate, bCount);
                     bCount += 1;
                 }
                 // The WDMS/ADMS step runs after all SDK devices and also when only mode-12 devices
@@ -187,7 +187,7 @@ namespace Ingress.User
                     }
                     // This extra step pushes the value one past the maximum, which was set to the
                     // device count; the progress bar keeps values within its maximum.
-                    PB_PerformStepDelegate(updatePbDelegate, bCount);
+                    ShowProgressStatus(updatePbDelegate, bCount);
                     bCount += 1;
                 }
             }
