@@ -1,8 +1,6 @@
 using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.TreeList;
-using FarsiLibrary.Utils;
-using Ingress.User.Class;
+using Ingress.Languages;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -78,17 +76,17 @@ namespace Ingress.User
                     // The shared department selection in the main window is updated only when the
                     // text differs. That keeps the chosen department for the next screen that
                     // reads it.
-                    if (((object[])MainWindow.DepartmentSelection.Tag)[1].ToString() != txtDepartment.Text.Trim())
+                    if (((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() != txtDepartment.Text.Trim())
                     {
-                        ((object[])MainWindow.DepartmentSelection.Tag)[0] = this.selectedDepartmentId;
-                        ((object[])MainWindow.DepartmentSelection.Tag)[1] = txtDepartment.Text.Trim();
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[0] = this.hPqEZ7vZ2k;
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1] = txtDepartment.Text.Trim();
                     }
 
 
                     // User data runs before fingerprints. Both add to the counters used in the
                     // summary below.
-                    await ImportUserData(dtDeviceUser, isUserInfo, isCard, isFace, isPhoto, 11);
-                    await ImportFingerprints(dtDeviceUser, isFinger);
+                    await ImportPersonsFromAdms(dtDeviceUser, isUserInfo, isCard, isFace, isPhoto, 11);
+                    await ImportBioTemplatesFromAdms(dtDeviceUser, isFinger);
 
                     if (isUserInfo)
                     {
@@ -232,7 +230,7 @@ namespace Ingress.User
             // counts, not-updated counts and extra-finger counts alone do not.
             if (!(updatedCardCount > 0 || updatedPersonCount > 0 || updatedFingerCount > 0 || updatedFaceCount > 0) && updatedPhotoCount <= 0)
             {
-                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(Ingress.Lib.Resources.NoDataImported), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.NoDataImported), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
             }
             else
             {

@@ -220,7 +220,7 @@ namespace Ingress.User
                                 DeviceName = row["sDeviceName"].ToString(),
                                 ImagePath = sImagePath,
                                 ImagePath2 = sImagePath2,
-                                ToolTipText = Functions.GetConnectionString(row["isSerialComm"].ToString(),
+                                ToolTipText = Function.GetConnectionString(row["isSerialComm"].ToString(),
                                 row["sComportNo"].ToString(), row["sCommPort"].ToString(), sImagePath),
                                 isBold = SystemSettings.SoftwareType == TypeOfSoftware.eWorktime ? FontWeights.Normal : FontWeights.Bold
                             });
@@ -234,7 +234,7 @@ namespace Ingress.User
                 isAWDMS = !(string.IsNullOrWhiteSpace(MainWindow.gAdmsDomainUrl) || string.IsNullOrWhiteSpace(MainWindow.gAdmsUsername) || string.IsNullOrWhiteSpace(MainWindow.gAdmsPassword));
                 if (isAWDMS)
                 {
-                    var aWDMSDevice = Functions.GetAnvizWDMSDevice();
+                    var aWDMSDevice = Function.GetAnvizWDMSDevice();
                     if (aWDMSDevice != null)
                         arrDevice.Add(aWDMSDevice);
                 }
