@@ -23,7 +23,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using AppLib.core;
 using zkemkeeper;
-using static Framework.MULTILANG;
+using Framework;
 using AppLib.Data.api;
 using AppLib.lib;
 using TreeViewHelpers;

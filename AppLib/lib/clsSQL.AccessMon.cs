@@ -1,0 +1,35 @@
+using System.Data;
+using System.Text.RegularExpressions;
+
+namespace AppLib.lib
+{
+    public static partial class clsSQL
+    {
+        #region Verify types: the time zone slots of a week day
+
+        private static bool IsSlotColumn(string column)
+        {
+            return !string.IsNullOrEmpty(column) && Regex.IsMatch(column, "^[A-Za-z_][A-Za-z0-9_]*$");
+        }
+
+        /// <summary>One column of a verify type's week day; empty when there is none.</summary>
+        public static string Access_VerifyTypeTZ_GetSingleRecord(string verifyID, string weekday, string column)
+        {
+            if (!IsSlotColumn(column))
+                return string.Empty;
+            return clsCommon.SQLGetSingleRecord("SELECT " + column + " FROM verifyday WHERE VerifyID = @id AND Weekday = @day",
+                P("@id", verifyID.ToInt(), "@day", weekday.ToInt()));
+        }
+
+        /// <summary>Empties one time zone slot of a verify type's week day and stores the day's verify modes.</summary>
+        public static bool Access_RemoveVerifyType_Verify(string verifyID, string weekday, string slotColumn, string verifyMode)
+        {
+            if (!IsSlotColumn(slotColumn))
+                return false;
+            return clsCommon.SQLUpdateCommand("UPDATE verifyday SET " + slotColumn + " = '00000000', VerifyMode = @mode WHERE VerifyID = @id AND Weekday = @day",
+                P("@id", verifyID.ToInt(), "@day", weekday.ToInt(), "@mode", verifyMode));
+        }
+
+        #endregion
+    }
+}
