@@ -2,6 +2,7 @@ namespace AppLib.model
 {
     public class PerDayVerType
     {
+        public int VerifyID { get; set; }
         public string VerTypeName { get; set; }
     }
 }

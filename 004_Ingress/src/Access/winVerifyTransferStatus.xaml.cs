@@ -274,7 +274,7 @@ namespace Ingress.Access
 
                         // The weekly schedule is read once and shared by every terminal in this
                         // run.
-                        var perDayVerType = clsSQL.Access_GetVerify_Single(iVerify.ToString());
+                        var perDayVerType = clsFuncs.ConvertVerType(clsSQL.Access_GetVerify_Single(iVerify.ToString()).Rows[0]);
 
                         // sDeviceList is filled by reference by the first query and then used by
                         // the second, so these two statements must stay in this order.
