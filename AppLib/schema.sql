@@ -1201,3 +1201,9 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('WorkCode', '0'),
   ('WriteDebugLog', '0'),
   ('CalendarType', '0');
+
+-- Access, Monitoring, Device, Door (helper acc-mon-dev): a verify type's description; a terminal's
+-- kind (face terminal, ID link) as the door's device tree reads them.
+ALTER TABLE verify ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NOT NULL DEFAULT '';
+ALTER TABLE device ADD COLUMN IF NOT EXISTS IsFace TINYINT(1) NOT NULL DEFAULT 0;
+ALTER TABLE device ADD COLUMN IF NOT EXISTS IsIDLink TINYINT(1) NOT NULL DEFAULT 0;

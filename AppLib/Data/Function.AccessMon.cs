@@ -60,5 +60,11 @@ namespace AppLib.Data
             string digits = (spans ?? string.Empty).Replace(":", string.Empty);
             return digits.Length >= start + 4 ? digits.Substring(start, 2) + ":" + digits.Substring(start + 2, 2) : "00:00";
         }
+
+        /// <summary>The terminals (not the door controllers) with their kind, for the door's device tree.</summary>
+        public static DataTable GetAllStandAloneDevice()
+        {
+            return clsCommon.SQLDataTable("SELECT DeviceID, DeviceName, IsFace, IsIDLink FROM device WHERE NOT (Model LIKE '%Ingressus%' OR Firmware LIKE '%Ingressus%') ORDER BY DeviceName");
+        }
     }
 }

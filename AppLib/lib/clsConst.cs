@@ -5,7 +5,7 @@ namespace AppLib.lib
     /// need it to be (a settings code, a column, a format, a separator, a digit); the others hold
     /// their own name. The Application_* names are set by each program at start.
     /// </summary>
-    public static class clsConst
+    public static partial class clsConst
     {
         public const string APP_NAME_PACIFIC = "APP_NAME_PACIFIC";
         public const string AccessControl_AntiPassbackState = "AccessControl_AntiPassbackState";

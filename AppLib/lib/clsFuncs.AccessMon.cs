@@ -72,5 +72,89 @@ namespace AppLib.lib
         {
             return GetDeviceInfo(new[] { row });
         }
+
+        #region Doors
+
+        /// <summary>The stored name of a node of the door tree (a door group when its node type says so, else a door).</summary>
+        public static string GetTreeNodeOriginalName(string sID, string sNodeType)
+        {
+            bool isGroup = (sNodeType ?? string.Empty).IndexOf("group", System.StringComparison.OrdinalIgnoreCase) >= 0;
+            return clsCommon.SQLGetSingleRecord(isGroup ? "SELECT Name FROM doorgroup WHERE DoorGroupID = @id" : "SELECT DoorName FROM door WHERE DoorID = @id",
+                Params("@id", clsCommon.ToInt(sID))) ?? string.Empty;
+        }
+
+        /// <summary>True when a door of the device is in an alarm state.</summary>
+        public static bool IsDeviceOnAlarm(int iDeviceID)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM doorstate s INNER JOIN door d ON d.DoorID = s.DoorID WHERE d.DeviceID = @id AND s.Status LIKE '%Alarm%'",
+                Params("@id", iDeviceID))) > 0;
+        }
+
+        /// <summary>Fills a row of the monitor grid (Time, ID, Name, InOut, Event, UserID, User, CardNo, DoorID, RawDateTime, CCTV, EventType, CAMID) from an event.</summary>
+        public static DataRow GetMonitoringDataRow(DataRow row, AppLib.model.EventLog log)
+        {
+            row["Time"] = clsCommon.ToDateTimeFormatByCalendarType(log.eventtime, AppLib.IngressLib.SystemSettings.DateTimeFormat);
+            row["ID"] = log.DoorId;
+            row["Name"] = string.IsNullOrEmpty(log.DoorName) ? log.doorname : log.DoorName;
+            row["InOut"] = log.inoutstate;
+            row["Event"] = log.description;
+            row["UserID"] = log.userid;
+            row["User"] = log.username;
+            row["CardNo"] = string.IsNullOrEmpty(log.CardNumber) ? log.cardnum : log.CardNumber;
+            row["DoorID"] = log.DoorId;
+            row["RawDateTime"] = log.eventtime;
+            row["CCTV"] = string.IsNullOrEmpty(log.CameraID) ? "False" : "True";
+            row["EventType"] = log.eventType;
+            row["CAMID"] = log.CameraID;
+            return row;
+        }
+
+        /// <summary>
+        /// The doors (and, when asked, the door groups as rows of DoorModel "DoorGroup") as the
+        /// door grid reads them: id, name, device, FKIdDoorGroup, DoorModel, DoorStatusDelayID,
+        /// strLockOpenDuration, verifymode, sensorType, controllerDoorNo.
+        /// </summary>
+        public static DataTable GetGridViewDoor(bool isWithGroups)
+        {
+            string sql = "SELECT DoorID AS id, DoorName AS name, DoorID AS device, DoorGroupID AS FKIdDoorGroup, 'Door' AS DoorModel, DoorStatusDelay AS DoorStatusDelayID, " +
+                "LockOpenDuration AS strLockOpenDuration, VerifyMode AS verifymode, DoorSensor AS sensorType, DoorNo AS controllerDoorNo FROM door";
+            if (isWithGroups)
+                sql += " UNION ALL SELECT DoorGroupID, Name, 0, ParentID, 'DoorGroup', '', '', '', '', 0 FROM doorgroup";
+            return clsCommon.SQLDataTable(sql + " ORDER BY name");
+        }
+
+        /// <summary>The zones of a zone type for the zone grid; a building or zone node shows every zone.</summary>
+        public static DataTable GetGridViewZone(string sID, string sNodeType)
+        {
+            if (sNodeType == "Building" || sNodeType == "Zone" || string.IsNullOrEmpty(sNodeType))
+                return clsCommon.SQLDataTable(ZONE_GRID_SELECT + " ORDER BY z.ZoneName");
+            return GetGridViewZone(sID);
+        }
+
+        #endregion
+
+        #region Ingressus controllers
+
+        private const string INGRESSUS_DEVICE = " FROM device WHERE Model LIKE '%Ingressus%' OR Firmware LIKE '%Ingressus%' OR DeviceName LIKE '%Ingressus%' ORDER BY DeviceName";
+
+        /// <summary>The Ingressus controllers for the device tree of a zone (DeviceID, DeviceName, ProductName, HardwareVersion).</summary>
+        public static DataTable GetAllTreeViewDeviceInfo_Ingressus()
+        {
+            return clsCommon.SQLDataTable("SELECT DeviceID, DeviceName, Model AS ProductName, Firmware AS HardwareVersion" + INGRESSUS_DEVICE);
+        }
+
+        /// <summary>The Ingressus controllers (_ID_, _Name_, _DeviceID_).</summary>
+        public static DataTable GetAllIngressus()
+        {
+            return clsCommon.SQLDataTable("SELECT DeviceID AS _ID_, DeviceName AS _Name_, DeviceID AS _DeviceID_" + INGRESSUS_DEVICE);
+        }
+
+        #endregion
+
+        /// <summary>Records in the client system log that a screen was opened (its type's name).</summary>
+        public static void GetLogStatus(object screen)
+        {
+            WriteClientSystemLog("Open", screen?.GetType().Name ?? string.Empty, "Screen", string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
+        }
     }
 }

@@ -96,10 +96,10 @@ namespace Ingress.Door
                     string grayImg = "Lock_Icon";
                     // The IsFace column is compared with the text "False". Any other value,
                     // including an empty one, picks the enrollment-station icon.
-                    childNode.Header = dr[AppLib.Data.clsConst.Field_IsFace].ToString().Equals("False") ? ControlFunctions.CreateTreeViewItem(AppLib.Data.clsConst.RES_DEVICE_ICON_EN, dr[AppLib.Data.clsConst.Field_DeviceName].ToString(), true, false, false) : ControlFunctions.CreateTreeViewItem(AppLib.Data.clsConst.RES_ENROLLMENT_STATION_ICON_EN, dr[AppLib.Data.clsConst.Field_DeviceName].ToString(), true, true, false);
+                    childNode.Header = dr[AppLib.lib.clsConst.Field_IsFace].ToString().Equals("False") ? ControlFunctions.CreateTreeViewItem(AppLib.lib.clsConst.RES_DEVICE_ICON_EN, dr[AppLib.lib.clsConst.Field_DeviceName].ToString(), true, false, false) : ControlFunctions.CreateTreeViewItem(AppLib.lib.clsConst.RES_ENROLLMENT_STATION_ICON_EN, dr[AppLib.lib.clsConst.Field_DeviceName].ToString(), true, true, false);
                     // Tag slots are: 0 ID, 1 name, 2 IsFace, 3 "True", 4 icon name, 5 IsIDLink.
                     // AddDeviceToDoor and DisabledAddedDevice read these by position.
-                    childNode.Tag = new object[] { dr[AppLib.Data.clsConst.Field_DeviceID].ToString(), dr[AppLib.Data.clsConst.Field_DeviceName].ToString(), dr[AppLib.Data.clsConst.Field_IsFace].ToString(), true.ToString(), grayImg, dr[AppLib.Data.clsConst.Field_IsIDLink].ToString() };
+                    childNode.Tag = new object[] { dr[AppLib.lib.clsConst.Field_DeviceID].ToString(), dr[AppLib.lib.clsConst.Field_DeviceName].ToString(), dr[AppLib.lib.clsConst.Field_IsFace].ToString(), true.ToString(), grayImg, dr[AppLib.lib.clsConst.Field_IsIDLink].ToString() };
                     childNode.ItemContainerStyle = FindResource("TreeViewItemForDevice_Style") as Style;
                     parentNode.Items.Add(childNode);
                 }

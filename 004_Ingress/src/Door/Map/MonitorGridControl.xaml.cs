@@ -20,6 +20,8 @@ namespace Ingress.Door.Map
     /// </summary>
     public partial class MonitorGridControl : UserControl
     {
+        /// <summary>The camera playback windows opened from the grid.</summary>
+        private readonly List<wCamera_Playback> OpenCameraPlayBackWindows = new List<wCamera_Playback>();
         /// <summary>
         /// Guards dtLog between event producers, which may call from any thread, and the UI-thread
         /// copy, trim and filter steps.
@@ -169,7 +171,7 @@ namespace Ingress.Door.Map
 
         private void grdMonitor_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            if (IsServerConfigurationChange())
+            if (MainWindow.IsServerConfigurationChange())
             { }
             else
             {
@@ -425,7 +427,7 @@ namespace Ingress.Door.Map
                     return null;
                 // A value missing from the dictionary throws and is caught, so unknown InOut
                 // values also fall back to the default background.
-                return GridBackGroundBrushesByInOut[value as string];
+                return MainWindow.BackgroundColor[value as string];
             }
             catch { }
             return null;
