@@ -66,5 +66,18 @@ namespace AppLib.Data
         {
             return clsCommon.SQLDataTable("SELECT DeviceID, DeviceName, IsFace, IsIDLink FROM device WHERE NOT (Model LIKE '%Ingressus%' OR Firmware LIKE '%Ingressus%') ORDER BY DeviceName");
         }
+
+        /// <summary>
+        /// Every device as a row of the device group grid (iddevice, devicename, iddevicegroup,
+        /// ipaddress, ipport, serialno, modelno, version, last update; the counts and dates a
+        /// terminal reports are empty until it is read).
+        /// </summary>
+        public static DataTable GetGridViewDeviceInfo_New()
+        {
+            return clsCommon.SQLDataTable("SELECT DeviceID AS iddevice, DeviceName AS devicename, DeviceGroupID AS iddevicegroup, IPAddress AS ipaddress, Port AS ipport, " +
+                "SerialNo AS serialno, SerialNo AS machinesn, Model AS modelno, Firmware AS version, Firmware AS IVersion, LastDownloadTime AS lastupdatedatetime, " +
+                "'0' AS offsetTime, '0' AS offsetDay, '' AS imgActivate, '' AS imgActive, '0' AS UserNum, '0' AS FingerPrintNum, '' AS UserDate, '' AS FpDate, " +
+                "'' AS FaceDate, '' AS OneTDate, '' AS SSRung, '0' AS cardsize, '0' AS oneidsize, '0' AS passwordsize, '0' AS totalpinsize FROM device ORDER BY DeviceName");
+        }
     }
 }

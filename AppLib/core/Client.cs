@@ -4,7 +4,7 @@ namespace AppLib.core
     /// The requests that the clients send the application server over TCP: the command name,
     /// then its arguments, separated by commas.
     /// </summary>
-    public static class Client
+    public static partial class Client
     {
         private static string Request(string command, params object[] args)
         {

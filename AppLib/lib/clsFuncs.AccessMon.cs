@@ -156,5 +156,19 @@ namespace AppLib.lib
         {
             WriteClientSystemLog("Open", screen?.GetType().Name ?? string.Empty, "Screen", string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
         }
+
+        /// <summary>True when the system setting says a terminal's offline events are cleared once they are read.</summary>
+        public static bool IsClearTerminalOffline()
+        {
+            return clsCommon.ToInt(GetSystemSettingsValue("ClearTerminalOffline")) == 1;
+        }
+
+        /// <summary>Places a window in the middle of the primary screen, a little above the centre.</summary>
+        public static void LoadWindowScreenPosition(System.Windows.Window window)
+        {
+            window.WindowStartupLocation = System.Windows.WindowStartupLocation.Manual;
+            window.Left = (System.Windows.SystemParameters.WorkArea.Width - window.Width) / 2;
+            window.Top = (System.Windows.SystemParameters.WorkArea.Height - window.Height) / 3;
+        }
     }
 }

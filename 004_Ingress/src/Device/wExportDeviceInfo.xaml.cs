@@ -43,7 +43,7 @@ namespace Ingress.Device
                 {
                     saveFileDialog1.Filter = "Text Files|*.txt|All Files|*.*";
                     saveFileDialog1.Title = SystemSettings.SoftwareName;
-                    if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+                    if (saveFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
                         txtPath.Text = saveFileDialog1.FileName;
                     }

@@ -4,7 +4,7 @@ namespace AppLib.Data.api
 {
     public class AdmsAttDeviceInfo
     {
-        public List<string> devModel { get; set; }
+        public string devModel { get; set; }
         public string devName { get; set; }
         public string devSn { get; set; }
         public string fwVersion { get; set; }
