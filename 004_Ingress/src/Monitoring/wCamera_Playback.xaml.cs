@@ -482,7 +482,7 @@ namespace Ingress.Monitoring
         /// </summary>
         protected void ShowTime()
         {
-            VideoOS.Platform.EnvironmentManager.Instance.SendMessage(new Message(VideoOS.Platform.Messaging.MessageId.System.ModeChangeCommand, VideoOS.Platform.Mode.ClientPlayback), _playbackController);
+            VideoOS.Platform.EnvironmentManager.Instance.SendMessage(new VideoOS.Platform.Messaging.Message(VideoOS.Platform.Messaging.MessageId.System.ModeChangeCommand, VideoOS.Platform.Mode.ClientPlayback), _playbackController);
 
             if (seekBar.Value < 0)
                 seekBar.Value = 0;
@@ -1097,9 +1097,9 @@ namespace Ingress.Monitoring
 		private void Window_Closing(object a, CancelEventArgs b)
 		{
 			this.DisposeObject();
-			lock (MainWindow.lstPlaybackWindows)
+			lock (MainWindow.lstwCamera_Playback)
 			{
-				MainWindow.lstPlaybackWindows.Remove(this);
+				MainWindow.lstwCamera_Playback.Remove(this);
 			}
 		}
 

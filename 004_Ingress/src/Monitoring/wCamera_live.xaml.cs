@@ -57,7 +57,7 @@ namespace Ingress.Monitoring
         public wCamera_live(AppLib.model.Camera cam)
         {
             InitializeComponent();
-            this.ApplyTheme();
+            Ingress.Helpers.AppHelper.ApplyTheme(this);
             this.Cursor = Cursors.Wait;
             txtCamera.Text = cam.name;
             this.cam = cam;
@@ -309,9 +309,9 @@ namespace Ingress.Monitoring
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             DisposeObject();
-            lock (MainWindow.collection_camera_list_live)
+            lock (MainWindow.lstwCamera_live)
             {
-                MainWindow.collection_camera_list_live.Remove(this);
+                MainWindow.lstwCamera_live.Remove(this);
             }
         }
         /// <summary>
