@@ -1,0 +1,59 @@
+using System.Threading;
+using System.Windows.Input;
+using System.Windows.Threading;
+
+namespace Ingress.Device
+{
+    /// <summary>
+    /// Members of pnlDevice whose piece is lost: the captions of its option lists (each its own
+    /// name as language key) and its cursor, progress and message-pump helpers.
+    /// </summary>
+    public partial class pnlDevice
+    {
+        private readonly string a3J1IfJHMZh = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(a3J1IfJHMZh));
+        private readonly string i1O15yVfy8g = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(i1O15yVfy8g));
+        private readonly string VUP15sOQaqr = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(VUP15sOQaqr));
+        private readonly string Qjj15dBwwPT = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(Qjj15dBwwPT));
+        private readonly string KIj15AXjJfY = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(KIj15AXjJfY));
+        private readonly string d7h15SYIBcf = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(d7h15SYIBcf));
+        private readonly string Of015MQuDtt = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(Of015MQuDtt));
+        private readonly string jq015qWOMPP = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(jq015qWOMPP));
+        private readonly string wpI15u0q8Yu = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(wpI15u0q8Yu));
+        private readonly string e8a15r90Vgc = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(e8a15r90Vgc));
+        private readonly string xaE15KLsFgj = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(xaE15KLsFgj));
+        private readonly string rfW155JfO1l = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(rfW155JfO1l));
+        private readonly string pTq15IwBw7u = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(pTq15IwBw7u));
+        private readonly string l5p15XkrtKf = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(l5p15XkrtKf));
+        private readonly string kr015vT9EOT = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(kr015vT9EOT));
+        private readonly string w5L15z3DsJG = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(w5L15z3DsJG));
+        private readonly string Gl51I0Cocoq = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(Gl51I0Cocoq));
+        private readonly string sWO15g888ON = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(sWO15g888ON));
+        private readonly string O461I1GBvoY = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(O461I1GBvoY));
+        private readonly string yte1IHtpk3l = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(yte1IHtpk3l));
+        private readonly string nQL15PWuOPi = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(nQL15PWuOPi));
+        private readonly string nlE15lOZgCt = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(nlE15lOZgCt));
+        private readonly string Qyf15OB4JRv = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(Qyf15OB4JRv));
+
+        /// <summary>Ends the program-wide busy cursor, so the panel's own cursor shows.</summary>
+        private void ResetCursorBusyValue()
+        {
+            Mouse.OverrideCursor = null;
+        }
+
+        /// <summary>Lets the window handle its waiting messages (repaints) before going on.</summary>
+        private void DoEvents()
+        {
+            DispatcherFrame frame = new DispatcherFrame();
+            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background,
+                new SendOrPostCallback(arg => (arg as DispatcherFrame).Continue = false), frame);
+            Dispatcher.PushFrame(frame);
+        }
+
+        /// <summary>Shows the progress (0 to 1000) and its message.</summary>
+        private void ReportBarProgress(int value, string message)
+        {
+            prgMigrate.EditValue = value;
+            lblDeviceMsg.Content = message;
+        }
+    }
+}
