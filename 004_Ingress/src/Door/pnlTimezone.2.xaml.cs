@@ -24,7 +24,7 @@ namespace Ingress.Door
 
             // Any format value other than h24 takes the 12-hour branch. Both branches must keep
             // the same set of fields, or a field keeps its previous value under one format only.
-            if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24)
+            if (SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24)
             {
                 // Every slot spans 00:00 to 23:59, covering a full day to the minute. Each day has
                 // three start and end pairs, and every pair gets the same full-day span.
