@@ -1229,3 +1229,8 @@ CREATE TABLE IF NOT EXISTS HR_Employee_FingerPrint_fp10 (
   nFPSourceType INT NOT NULL DEFAULT 0,
   KEY ix_hr_employee_fingerprint_fp10_code (code)
 );
+-- Access, Monitoring, Device, Door (helper acc-mon-dev): a verify type's description; a terminal's
+-- kind (face terminal, ID link) as the door's device tree reads them.
+ALTER TABLE verify ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NOT NULL DEFAULT '';
+ALTER TABLE device ADD COLUMN IF NOT EXISTS IsFace TINYINT(1) NOT NULL DEFAULT 0;
+ALTER TABLE device ADD COLUMN IF NOT EXISTS IsIDLink TINYINT(1) NOT NULL DEFAULT 0;
