@@ -1,3 +1,4 @@
+using IngressLib = AppLib.IngressLib;
 using AppLib;
 using AppLib.Data;
 using AppLib.lib;

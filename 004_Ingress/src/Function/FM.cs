@@ -1,3 +1,4 @@
+using IngressLib = AppLib.IngressLib;
 using System;
 using System.Collections.Generic;
 using System.Data;

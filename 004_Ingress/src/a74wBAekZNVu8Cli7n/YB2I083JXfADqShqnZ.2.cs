@@ -1,3 +1,4 @@
+using IngressLib = AppLib.IngressLib;
 using AppLib;
 using AppLib.lib;
 using DevExpress.Xpf.Editors;

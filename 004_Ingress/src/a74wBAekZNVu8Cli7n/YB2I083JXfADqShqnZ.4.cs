@@ -1,3 +1,4 @@
+using IngressLib = AppLib.IngressLib;
 using System;
 using System.Data;
 using System.Runtime.CompilerServices;
