@@ -35,7 +35,7 @@ namespace Ingress
             if (_isLoggedIn && (_message != "no User!" || _message != "no password!"))
                 return true;
 
-            string URL = _api_base + "users/login?username=" + MainWindow.wifBM24w1A.EpiCamera_Username + "&password=" + FTEncryption.MD5_Hash(MainWindow.wifBM24w1A.EpiCamera_Password) + "&force=1";
+            string URL = _api_base + "users/login?username=" + MainWindow.cameraSettings.EpiCamera_Username + "&password=" + FTEncryption.MD5_Hash(MainWindow.cameraSettings.EpiCamera_Password) + "&force=1";
             EpicLogin oEpicLogin = GetModel<EpicLogin>(URL);
             if (oEpicLogin.logged.Equals("true", StringComparison.InvariantCultureIgnoreCase))
             {
@@ -58,7 +58,7 @@ namespace Ingress
         /// <returns></returns>
         public static bool ReLogin()
         {
-            string URL = _api_base + "users/login?username=" + MainWindow.wifBM24w1A.EpiCamera_Username + "&password=" + FTEncryption.MD5_Hash(MainWindow.wifBM24w1A.EpiCamera_Password) + "&force=1&autologin=1";
+            string URL = _api_base + "users/login?username=" + MainWindow.cameraSettings.EpiCamera_Username + "&password=" + FTEncryption.MD5_Hash(MainWindow.cameraSettings.EpiCamera_Password) + "&force=1&autologin=1";
             EpicLogin oEpicLogin = GetModel<EpicLogin>(URL);
             if (oEpicLogin.logged.Equals("true", StringComparison.InvariantCultureIgnoreCase))
             {

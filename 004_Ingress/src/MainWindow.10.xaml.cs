@@ -41,12 +41,12 @@ namespace Ingress
             if(SystemSettings.ShowPayClass == "1")
             {
                 barReports_MonthlyPayClasss.IsVisible = true;
-                yPopxecsvN.IsVisible = true;
+                _bbiAttendanceAddPayClass.IsVisible = true;
             }
             else
             {
                 barReports_MonthlyPayClasss.IsVisible = false;
-                yPopxecsvN.IsVisible = false;
+                _bbiAttendanceAddPayClass.IsVisible = false;
             }
         }
         public static void ShowPayrollControl()

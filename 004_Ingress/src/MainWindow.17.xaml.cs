@@ -288,7 +288,7 @@ namespace Ingress
                         isConnected = axCZKEM1.Connect_Net(devip, clsCommon.ToInt(dtt.Rows[i]["swPort"].ToString()));
                         break;
                       case 1: //COM
-                        isConnected = axCZKEM1.Connect_Com(clsCommon.ToInt(clsFuncs.GetDeviceComPortBySerialPort(dtt.Rows[i]["strComPort"].ToString()).Replace("COM", string.Empty)), clsCommon.ToInt(dtt.Rows[i]["iBaudRate"].ToString()), clsCommon.ToInt(dtt.Rows[i]["iComAddress"].ToString()));
+                        isConnected = axCZKEM1.Connect_Com(clsCommon.ToInt(clsFuncs.GetDeviceComPortBySerialPort(dtt.Rows[i]["strComPort"].ToString()).ToString().Replace("COM", string.Empty)), clsCommon.ToInt(dtt.Rows[i]["iBaudRate"].ToString()), clsCommon.ToInt(dtt.Rows[i]["iComAddress"].ToString()));
                         break;
                       // Connects over the COM-style link using the port and key found by
                       // GetZkem_USBCommPortInfo. If that lookup fails, isConnected stays false and

@@ -9,6 +9,7 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Ribbon;
 using Ingress.Access;
 using Ingress.Attendance;
+using winExportPayroll = Elranor.Attendance.winExportPayroll;
 
 namespace Ingress
 {

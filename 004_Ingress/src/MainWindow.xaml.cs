@@ -569,7 +569,7 @@ namespace Ingress
         private string AMdBXcSYS1;
         private bool IHIBoxGVxj;                        // logged off: the status bar shows the short caption
         private string OTRBvVB3CF;
-        private static AlertControl ahdcns;             // the alert of a data synchronisation (InitSyncControl)
+        internal static AlertControl ahdcns;            // the alert of a data synchronisation (InitSyncControl)
         private static AlertInfo ahcf;
         private static string nlmsg;
         // The texts of the language in use (PopulateMultilangual_Basic): the ribbon pages' captions,

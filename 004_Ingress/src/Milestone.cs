@@ -62,15 +62,15 @@ namespace Ingress
             }
             // An empty username or server IP returns false without touching _serverLastError, so
             // GetLastError may still report an older failure.
-            if (MainWindow.GetSettings.Milestone_Username == String.Empty || MainWindow.GetSettings.Milestone_ServerIP == String.Empty)
+            if (MainWindow.cameraSettings.Milestone_Username == String.Empty || MainWindow.cameraSettings.Milestone_ServerIP == String.Empty)
             {
                 return false;
             }
             Uri uri = null;
             try
             {
-                uri = new Uri("http://" + MainWindow.GetSettings.Milestone_ServerIP + ":" + MainWindow.GetSettings.Milestone_ServerPort.ToString());//required.
-                NetworkCredential networkCredential = new NetworkCredential(MainWindow.GetSettings.Milestone_Username, MainWindow.GetSettings.Milestone_Password);//optional.
+                uri = new Uri("http://" + MainWindow.cameraSettings.Milestone_ServerIP + ":" + MainWindow.cameraSettings.Milestone_ServerPort.ToString());//required.
+                NetworkCredential networkCredential = new NetworkCredential(MainWindow.cameraSettings.Milestone_Username, MainWindow.cameraSettings.Milestone_Password);//optional.
                 // Create server level (top level in tree)
                 VideoOS.Platform.SDK.Environment.AddServer(uri, networkCredential, false);
                 // Login (authenticate)

@@ -27,11 +27,11 @@ namespace Ingress
 
                 this.Title = AppLib.lib.clsFuncs.PopulateMultilangual("Synchronize");
                 this.Cursor = Cursors.Wait;
-                if (MainWindow.mainWindow != null)
+                if (MainWindow.ahdcns != null)
                 {
                     // Only the first open alert form is closed before this dialog loads.
-                    if (MainWindow.mainWindow.AlertFormList.Count > 0)
-                        MainWindow.mainWindow.AlertFormList[0].Close();
+                    if (MainWindow.ahdcns.AlertFormList.Count > 0)
+                        MainWindow.ahdcns.AlertFormList[0].Close();
                 }
 
                 PopulateMultilangual();

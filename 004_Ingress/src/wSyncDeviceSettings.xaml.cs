@@ -84,8 +84,8 @@ namespace Ingress
                 ShowCurrentStatusBar();
 
                 //Close Alert befire sync
-                if (MainWindow.mainWindow != null && MainWindow.mainWindow.AlertFormList.Count > 0)
-                    MainWindow.mainWindow.AlertFormList[0].Close();
+                if (MainWindow.ahdcns != null && MainWindow.ahdcns.AlertFormList.Count > 0)
+                    MainWindow.ahdcns.AlertFormList[0].Close();
 
                 // The two modes differ in privilege handling. The one-device path enables syncing
                 // without checking UserPrivilege.DataSynchronize, while the tree path gates the

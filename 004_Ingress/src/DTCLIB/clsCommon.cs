@@ -72,7 +72,7 @@ namespace DTCLIB
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static DevExpress.Xpf.Editors.MaskType MaskTypeDate()
         {
-            if (FarsiLibrary.FX.Utils.CultureHelper.CalendarType != FarsiLibrary.FX.Utils.PersianCalendarType.Hijri)
+            if (FarsiLibrary.FX.Utils.CultureHelper.CalendarType != FarsiLibrary.FX.Utils.CalendarType.Hijri)
                 return DevExpress.Xpf.Editors.MaskType.DateTime;
             else
                 return DevExpress.Xpf.Editors.MaskType.Regular;
@@ -215,25 +215,21 @@ namespace DTCLIB
                     // because it shares the same try.
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        AppLib.model.SystemSettings s = AppLib.IngressLib.SystemSettings;
                         // An empty NAME cell falls back to the multilingual text for that day
                         // type. A DBNull cell also gives an empty string here, so it falls back
                         // the same way.
                         string workdayContent = dt.Rows[0]["NAME"].ToString() != string.Empty ? dt.Rows[0]["NAME"].ToString() : AppLib.lib.clsFuncs.PopulateMultilangual("Workday");
                         Ingress.MainWindow.gContentWorkday = (workdayContent);
-                        s.ContentWorkday = (workdayContent);
-                        AppLib.model.SystemSettings t = AppLib.IngressLib.SystemSettings;
+                        AppLib.IngressLib.SystemSettings.ContentWorkday = (workdayContent);
                         string restdayContent = dt.Rows[1]["NAME"].ToString() != string.Empty ? dt.Rows[1]["NAME"].ToString() : AppLib.lib.clsFuncs.PopulateMultilangual("Restday");
                         Ingress.MainWindow.gContentRestday = (restdayContent);
-                        t.ContentRestday = (restdayContent);
-                        AppLib.model.SystemSettings u = AppLib.IngressLib.SystemSettings;
+                        AppLib.IngressLib.SystemSettings.ContentRestday = (restdayContent);
                         string offdayContent = dt.Rows[2]["NAME"].ToString() != string.Empty ? dt.Rows[2]["NAME"].ToString() : AppLib.lib.clsFuncs.PopulateMultilangual("Offday");
                         Ingress.MainWindow.gContentOffday = (offdayContent);
-                        u.ContentOffday = (offdayContent);
-                        AppLib.model.SystemSettings v = AppLib.IngressLib.SystemSettings;
+                        AppLib.IngressLib.SystemSettings.ContentOffday = (offdayContent);
                         string holidayContent = dt.Rows[3]["NAME"].ToString() != string.Empty ? dt.Rows[3]["NAME"].ToString() : AppLib.lib.clsFuncs.PopulateMultilangual("Holiday");
                         Ingress.MainWindow.gContentHoliday = (holidayContent);
-                        v.ContentHoliday = (holidayContent);
+                        AppLib.IngressLib.SystemSettings.ContentHoliday = (holidayContent);
                         // An empty COLOR cell falls back to a fixed hex colour for that day type.
                         // The same hex values are used in the else branch, so keep both places in
                         // step.
@@ -546,13 +542,13 @@ namespace DTCLIB
                 System.Windows.Media.SolidColorBrush newBshList = ToBrush(key);
                 System.Windows.Media.SolidColorBrush oldBshList = null;
 
-                if (Ingress.MainWindow.B.TryGetValue(key, out oldBshList))
+                if (Ingress.MainWindow.BackgroundColor.TryGetValue(key, out oldBshList))
                 {
-                    Ingress.MainWindow.B[key] = newBshList;
+                    Ingress.MainWindow.BackgroundColor[key] = newBshList;
                 }
                 else
                 {
-                    Ingress.MainWindow.B.Add(key, newBshList);
+                    Ingress.MainWindow.BackgroundColor.Add(key, newBshList);
                 }
             }
             catch { }

@@ -825,10 +825,10 @@ namespace Ingress.systemsetting
             {
                 // Iterates over a copy, because assigning to the dictionary while enumerating it
                 // directly would throw.
-                List<KeyValuePair<string, System.Windows.Media.SolidColorBrush>> tmpBackgroundColor = new List<KeyValuePair<string, System.Windows.Media.SolidColorBrush>>(MainWindow.ListGridBackgroundColor);
+                List<KeyValuePair<string, System.Windows.Media.SolidColorBrush>> tmpBackgroundColor = new List<KeyValuePair<string, System.Windows.Media.SolidColorBrush>>(MainWindow.BackgroundColor);
                 foreach (var lsDiffDT in tmpBackgroundColor)
                 {
-                    MainWindow.ListGridBackgroundColor[lsDiffDT.Key] = GetBackgroundColorBySystemMessageID(lsDiffDT.Key);
+                    MainWindow.BackgroundColor[lsDiffDT.Key] = GetBackgroundColorBySystemMessageID(lsDiffDT.Key);
                 }
             }
             catch { }

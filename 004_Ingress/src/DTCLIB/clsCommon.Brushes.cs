@@ -1,0 +1,18 @@
+using System.Windows.Media;
+
+namespace DTCLIB
+{
+    internal partial class clsCommon
+    {
+        /// <summary>The brush of a colour text ("#D6EAF8", "Red"); throws on text that names no colour.</summary>
+        public static SolidColorBrush ToColor(string color)
+        {
+            return new SolidColorBrush((Color)ColorConverter.ConvertFromString(color));
+        }
+
+        public static SolidColorBrush ToBrush(string color)
+        {
+            return ToColor(color);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace AppLib
+{
+    /// <summary>
+    /// The module name of the integrated edition (SystemSettings.ModuleName) and the real-time
+    /// view of its monitoring screen, under which the main window also refreshes the maps' event
+    /// grids.
+    /// </summary>
+    public static class GlobalConstants
+    {
+        public const string ModuleIntegriti = "ModuleIntegriti";
+        public const string REALTIME_ENVIMONITORING = "REALTIME_ENVIMONITORING";
+    }
+}
