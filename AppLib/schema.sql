@@ -1201,3 +1201,14 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('WorkCode', '0'),
   ('WriteDebugLog', '0'),
   ('CalendarType', '0');
+
+-- root + MainWindow (clsFuncs.MainWindow.cs): the day types' wage rates, a row each in day type
+-- order (GetAllDayTypeWages), and which devices are door controllers (IsControllerDoor).
+CREATE TABLE IF NOT EXISTS daytypewages (
+  DayTypeID INT NOT NULL PRIMARY KEY,
+  WorkHour INT NOT NULL DEFAULT 100,
+  OTHour INT NOT NULL DEFAULT 100,
+  DiffOTHour INT NOT NULL DEFAULT 100,
+  IncludeInTotal VARCHAR(1) NOT NULL DEFAULT 'Y'
+);
+ALTER TABLE device ADD COLUMN IF NOT EXISTS ControllerFlag VARCHAR(10) NOT NULL DEFAULT '0';

@@ -424,7 +424,7 @@ namespace Ingress
                 if (clsFuncs.ActivateDevice(MainWindow.KoEB5fXsgN,
                     txtSerialNo.Text.Trim(),
                     "0", "TRIAL", "TRIAL", "TRIAL",
-                    out error_no))
+                    ref error_no))
                 {
                     ShowCurrentStatus(clsFuncs.PopulateMultilangual("Done, waiting for action..."));
                     m_reload_window = false;
@@ -458,7 +458,7 @@ namespace Ingress
                     if (clsFuncs.ActivateDevice(MainWindow.KoEB5fXsgN,
                         m_DeviceInfo.SerialNo,
                         clsGlobal.COL_ACTIVATION_KEY, m_DeviceInfo.Model, clsGlobal.COL_LICENSE_KEY, m_DeviceInfo.Firmware,
-                        out error_no))
+                        ref error_no))
                     {
                         ShowCurrentStatus(clsFuncs.PopulateMultilangual("Done, waiting for action..."));
                         m_wait = false;
@@ -494,7 +494,7 @@ namespace Ingress
                     if (clsFuncs.ActivateDevice(MainWindow.KoEB5fXsgN,
                         m_DeviceInfo.SerialNo,
                         clsGlobal.COL_ACTIVATION_KEY, clsGlobal.MODEL_Secugen_Fingerprint_FDU04, clsGlobal.COL_LICENSE_KEY, clsGlobal.MODEL_Secugen_Fingerprint_HF_FDU04,
-                        out error_no))
+                        ref error_no))
                     {
                         ShowCurrentStatus(clsFuncs.PopulateMultilangual("Done, waiting for action..."));
                         m_wait = false;
@@ -538,7 +538,7 @@ namespace Ingress
                                 dtDeviceInfo.Rows[0][clsGlobal.COL_MODEL].ToString(),
                                 dtDeviceInfo.Rows[0][clsGlobal.COL_LICENSE_KEY].ToString(),
                                 dtDeviceInfo.Rows[0][clsGlobal.COL_FIRMWARE].ToString(),
-                                out error_no))
+                                ref error_no))
                             {
                                 ShowCurrentStatus(clsFuncs.PopulateMultilangual("Done, waiting for action..."));
                                 // Store device info in database

@@ -1,0 +1,112 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Media;
+
+namespace AppLib.lib
+{
+    /// <summary>The reads the main window makes for its status items, alarms and remote door commands.</summary>
+    public static partial class clsFuncs
+    {
+        /// <summary>
+        /// The wages of the day types, a row each in day type order (workday, rest day, off day,
+        /// holiday): work, overtime and different overtime rates (per cent) and whether the day
+        /// counts in the total ("Y"/"N").
+        /// </summary>
+        public static DataTable GetAllDayTypeWages()
+        {
+            return clsCommon.SQLDataTable("SELECT WorkHour AS WORKHOUR, OTHour AS OTHOUR, DiffOTHour AS DIFFOTHOUR, IncludeInTotal FROM daytypewages ORDER BY DayTypeID");
+        }
+
+        /// <summary>The ID of the door time zone of that name; 0 when there is none.</summary>
+        public static int GetDoorTimezoneIDByName(string sName)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT TimeZoneID FROM timezone WHERE Name = @name",
+                Params("@name", (sName ?? string.Empty).Trim())));
+        }
+
+        /// <summary>Whether the door is served by a door controller (driven through the server, not its readers).</summary>
+        public static bool IsControllerDoor(string sDoorID)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM door r INNER JOIN device d ON d.DeviceID = r.DeviceID WHERE r.DoorID = @door AND d.ControllerFlag = '1'",
+                Params("@door", clsCommon.ToInt(sDoorID)))) > 0;
+        }
+
+        /// <summary>
+        /// With <paramref name="bAsParent"/>, whether the department has departments under it;
+        /// else whether the department exists.
+        /// </summary>
+        public static bool IsDepartmentExist(int iDepartmentID, bool bAsParent)
+        {
+            string sql = bAsParent ? "SELECT COUNT(*) FROM department WHERE ParentID = @id" : "SELECT COUNT(*) FROM department WHERE DepartmentID = @id";
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord(sql, Params("@id", iDepartmentID))) > 0;
+        }
+
+        /// <summary>Whether the notifications of the controller server are on (setting INGRESSUS, "E" enabled).</summary>
+        public static bool IsIngressusEnabled()
+        {
+            return GetSystemSettingsValue("INGRESSUS") == "E";
+        }
+
+        /// <summary>The device of the event log entry; empty when there is no such entry.</summary>
+        public static string GetDeviceIDByTerminalLogID(string sEventLogID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT deviceid FROM eventlog WHERE id = @id", Params("@id", clsCommon.ToInt(sEventLogID))) ?? string.Empty;
+        }
+
+        /// <summary>The text the server logged with the device's event; empty when there is no such entry.</summary>
+        public static string GetRemarkFromServerDeviceLog(int iEventLogID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT description FROM eventlog WHERE id = @id", Params("@id", iEventLogID)) ?? string.Empty;
+        }
+
+        /// <summary>The remote command of the event log entry: the door or controller, and the command tag (500, 501 ...).</summary>
+        public static DataTable GetEventLog_IngressusRemoteEvent(int iEventLogID)
+        {
+            return clsCommon.SQLDataTable("SELECT deviceid, eventtype FROM eventlog WHERE id = @id AND source = 'remote'", Params("@id", iEventLogID));
+        }
+
+        /// <summary>The doors in alarm and the visual map each is on (0 when none), with the alarm event.</summary>
+        public static DataTable GetAllAlarmVisualMapAndDoor()
+        {
+            return clsCommon.SQLDataTable("SELECT s.DoorID, COALESCE(MIN(v.VisualMapID), 0) AS VisualMapID, s.Status AS EventType FROM doorstate s " +
+                "LEFT JOIN visualmapdoor v ON v.iddoor = s.DoorID WHERE s.Status IN ('DOOR_FORCED', 'DOOR_LEFT_OPEN') GROUP BY s.DoorID, s.Status");
+        }
+
+        /// <summary>
+        /// A reader's connection details, under the names the remote door command reads them by
+        /// (delFlag, devID, useMode, commTimeout (the comm key), commtype, strIP, swDNS, useDHCP,
+        /// swPort, strComPort, iBaudRate, iComAddress).
+        /// </summary>
+        public static DataTable GetConnectDeviceBasicInfo(string sDeviceID)
+        {
+            return clsCommon.SQLDataTable("SELECT '0' AS delFlag, DeviceID AS devID, CASE WHEN Enabled = 1 THEN '1' ELSE '0' END AS useMode, CommKey AS commTimeout, " +
+                "CommMode AS commtype, IPAddress AS strIP, URL AS swDNS, '0' AS useDHCP, Port AS swPort, SerialPort AS strComPort, Baudrate AS iBaudRate, MachineNo AS iComAddress " +
+                "FROM device WHERE DeviceID = @id", Params("@id", clsCommon.ToInt(sDeviceID)));
+        }
+
+        /// <summary>
+        /// Plays once the sound set for the priority the event belongs to (its stored media); an
+        /// event without a priority or a sound plays nothing.
+        /// </summary>
+        public static void PlayRelatedSound(string sEventType)
+        {
+            try
+            {
+                string media = clsCommon.SQLGetSingleRecord("SELECT m.Media FROM systemeventpriorityevent e " +
+                    "INNER JOIN systemeventpriority p ON p.Priority = e.Priority INNER JOIN systemmedia m ON m.MediaID = p.SoundID WHERE e.EventID = @event",
+                    Params("@event", clsCommon.ToInt(sEventType)));
+                if (string.IsNullOrEmpty(media))
+                    return;
+                using (SoundPlayer player = new SoundPlayer(new MemoryStream(Convert.FromBase64String(media))))
+                {
+                    player.Play();
+                }
+            }
+            catch (Exception ex)
+            {
+                WriteErrorDebugLog("PlayRelatedSound: " + ex.Message);
+            }
+        }
+    }
+}
