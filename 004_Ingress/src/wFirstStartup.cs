@@ -1,0 +1,40 @@
+using System.Windows;
+using AppLib.IngressLib;
+
+namespace Ingress
+{
+    /// <summary>
+    /// What the main window shows once it is up (ShowFirstStartupWindow): the setup wizard on the
+    /// program's first start (no company set up yet), then the change of password when the user
+    /// signed in with a temporary one.
+    /// </summary>
+    internal class wFirstStartup
+    {
+        private readonly bool m_blnTempPasswordLogin;
+
+        public wFirstStartup(bool tempPasswordLogin)
+        {
+            m_blnTempPasswordLogin = tempPasswordLogin;
+        }
+
+        public Window Owner { get; set; }
+
+        public bool? ShowDialog()
+        {
+            bool shown = false;
+            if (string.IsNullOrWhiteSpace(SystemSettings.CompanyName))
+            {
+                wSetupWizard wizard = new wSetupWizard(true) { Owner = Owner };
+                wizard.ShowDialog();
+                shown = true;
+            }
+            if (m_blnTempPasswordLogin)
+            {
+                home.wChangePassword changePassword = new home.wChangePassword(true) { Owner = Owner };
+                changePassword.ShowDialog();
+                shown = true;
+            }
+            return shown;
+        }
+    }
+}
