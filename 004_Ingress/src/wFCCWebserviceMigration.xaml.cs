@@ -229,7 +229,7 @@ namespace Ingress
                 DataRow dr = dt.Rows[0];
                 txtUsername.Text = dr["FCC_WebService_Username"].ToString();
                 txtPassword.Text = dr["FCC_WebService_Password"].ToString();
-                chkIncludeFCCDb.IsChecked = ToBoolean(dr["Convert_FCC_DB"].ToString());
+                chkIncludeFCCDb.IsChecked = clsCommon.ToBoolean(dr["Convert_FCC_DB"].ToString());
                 txtTxnId.Text = dr["FCC_Last_Transaction_Pointer"].ToString();
             }
         }
@@ -665,7 +665,7 @@ namespace Ingress
 
                     foreach (DataRow dr in dtTemp.Rows)
                     {
-                        dt.Rows.Add(false, dr["id_number"].ToString(), dr["user_name"].ToString(), new string('*', dr["password"].ToString().Length), dr["employee_id"].ToString(), clsFuncs.ReturnStringPrivilegeByIntPrivilege(ToInt(dr["priv_id"].ToString())), dr["priv_id"].ToString());
+                        dt.Rows.Add(false, dr["id_number"].ToString(), dr["user_name"].ToString(), new string('*', dr["password"].ToString().Length), dr["employee_id"].ToString(), clsFuncs.ReturnStringPrivilegeByIntPrivilege(clsCommon.ToInt(dr["priv_id"].ToString())), dr["priv_id"].ToString());
                         iEmp++;
                     }
                 }
@@ -806,7 +806,7 @@ namespace Ingress
                     int rowHandle = gridControl1.GetRowHandleByVisibleIndex(rowIndex);
                     if (!gridControl1.IsGroupRowHandle(rowHandle))
                     {
-                        bool isSelected = ToBoolean(gridControl1.GetCellValue(rowHandle, "IsSelected"));
+                        bool isSelected = clsCommon.ToBoolean(gridControl1.GetCellValue(rowHandle, "IsSelected"));
 
                         if (isSelected)
                         {
@@ -1065,18 +1065,18 @@ namespace Ingress
                                             {
                                                 if (arKey[0].Length == 4 && arKey[1].Length == 4 && arKey[2].Length == 4)
                                                 {
-                                                    if (AppLib.lib.clsFuncs.InsertDeviceActivationKey(ToInt(sDeviceID), bsVender))
+                                                    if (AppLib.lib.clsFuncs.InsertDeviceActivationKey(clsCommon.ToInt(sDeviceID), bsVender))
                                                     {
-                                                        AppLib.lib.clsFuncs.EnableDevice(ToInt(sDeviceID), true);
+                                                        AppLib.lib.clsFuncs.EnableDevice(clsCommon.ToInt(sDeviceID), true);
                                                     }
                                                     else
                                                     {
                                                         // When the key cannot be stored, the device is
                                                         // activated directly instead. It is enabled only if
                                                         // that succeeds.
-                                                        if (AppLib.lib.clsFuncs.ActivateDevice(ToInt(sDeviceID), SerialNo, Conn_Type, MacAddress, "0", Brand, ref iActivateResult))
+                                                        if (AppLib.lib.clsFuncs.ActivateDevice(clsCommon.ToInt(sDeviceID), SerialNo, Conn_Type, MacAddress, "0", Brand, ref iActivateResult))
                                                         {
-                                                            AppLib.lib.clsFuncs.EnableDevice(ToInt(sDeviceID), true);
+                                                            AppLib.lib.clsFuncs.EnableDevice(clsCommon.ToInt(sDeviceID), true);
                                                         }
                                                     }
                                                 }
@@ -1085,9 +1085,9 @@ namespace Ingress
                                     }
                                     else
                                     {
-                                        if (AppLib.lib.clsFuncs.ActivateDevice(ToInt(sDeviceID), SerialNo, Conn_Type, MacAddress, "0", Brand, ref iActivateResult))
+                                        if (AppLib.lib.clsFuncs.ActivateDevice(clsCommon.ToInt(sDeviceID), SerialNo, Conn_Type, MacAddress, "0", Brand, ref iActivateResult))
                                         {
-                                            AppLib.lib.clsFuncs.EnableDevice(ToInt(sDeviceID), true);
+                                            AppLib.lib.clsFuncs.EnableDevice(clsCommon.ToInt(sDeviceID), true);
                                         }
                                     }
 
@@ -1175,9 +1175,9 @@ namespace Ingress
                         if (sEnroll != "")
                         {
                             string strEmpNo = dr["EmployeeNo"].ToString().Trim();
-                            string workCode = ToInt(dr["workCode"]).ToString();
-                            string verifyCode = ToInt(dr["VerifyCode"]).ToString();
-                            string deviceSN = ToInt(dr["SerialNo"]).ToString();
+                            string workCode = clsCommon.ToInt(dr["workCode"]).ToString();
+                            string verifyCode = clsCommon.ToInt(dr["VerifyCode"]).ToString();
+                            string deviceSN = clsCommon.ToInt(dr["SerialNo"]).ToString();
                             // The state flag is "0" only for employee number "0", and "1" for
                             // everyone else.
                             string attState = sEnroll == "0" ? "0" : "1";
@@ -1233,9 +1233,9 @@ namespace Ingress
                         if (sEnroll != "")
                         {
                             string strEmpNo = dr["EmployeeNo"].ToString().Trim();
-                            string iWorkCode = ToInt(dr["WorkCode"]).ToString();
-                            string iVoiceId = ToInt(dr["VerifyCode"]).ToString();
-                            string SerialNo = ToInt(dr["SerialNo"]).ToString();
+                            string iWorkCode = clsCommon.ToInt(dr["WorkCode"]).ToString();
+                            string iVoiceId = clsCommon.ToInt(dr["VerifyCode"]).ToString();
+                            string SerialNo = clsCommon.ToInt(dr["SerialNo"]).ToString();
 
                             string userdefine = sEnroll == "0" ? "0" : "1";
 
@@ -1246,7 +1246,7 @@ namespace Ingress
                             {
                                 if (clsSQL.AuditData_Create(strEmpNo, sEnroll, iVoiceId, logtime.ToString("yyyy-MM-dd HH:mm:ss"), SerialNo, iWorkCode, userdefine, sCheckSum, ""))
                                 {
-                                    InsertDeviceTransactionLog(strEmpNo, sEnroll, ToInt(iVoiceId), logtime.ToString("yyyy-MM-dd HH:mm:ss"), ToInt(SerialNo), ToInt(iWorkCode), userdefine, 0);
+                                    InsertDeviceTransactionLog(strEmpNo, sEnroll, clsCommon.ToInt(iVoiceId), logtime.ToString("yyyy-MM-dd HH:mm:ss"), clsCommon.ToInt(SerialNo), clsCommon.ToInt(iWorkCode), userdefine, 0);
                                 }
                             }
                         }
@@ -1315,7 +1315,7 @@ namespace Ingress
                 sSerialNo = dr["device"].ToString();
                 // New users get a card end date of 2099-12-31, far enough ahead to act as no
                 // expiry.
-                sCardEndDate = ToDateTime("2099-12-31");
+                sCardEndDate = clsCommon.ToDateTime("2099-12-31");
 
                 string sUser = GetUserNameByUserID(strUserID);
 
@@ -1352,7 +1352,7 @@ namespace Ingress
                         sUsername = strUsername,
                         sPassword = strPassword,
                         sCardNo = strCardNo,
-                        iPrivilege = ToInt(sPrivilege)
+                        iPrivilege = clsCommon.ToInt(sPrivilege)
                     });
 
                     if (strCardNo != "")
@@ -1393,7 +1393,7 @@ namespace Ingress
             foreach (DataRow dr in drs)
             {
                 sTempData = dr["Finger"].ToString().Trim();
-                sFingerIndex2 = ToInt(dr["dwFingerIndex"]);
+                sFingerIndex2 = clsCommon.ToInt(dr["dwFingerIndex"]);
 
                 if (sTempData != "")
                 {
@@ -1998,7 +1998,7 @@ namespace Ingress
                                         // use that ID.
                                         if (AppLib.Data.Function.SyncWebsterDeviceIntoIngress(dr, ref sDeviceID, dtDevices, bReplaceExist))
                                         {
-                                            clsFuncs.ActivateDevice(ToInt(sDeviceID), dr[Res.GetString2(35216)].ToString(), dr[Res.GetString2(35236)].ToString(), dr[Res.GetString2(35256)].ToString(), dr[Res.GetString2(35270)].ToString(), dr[Res.GetString2(35294)].ToString(), ref iActivateResult);
+                                            clsFuncs.ActivateDevice(clsCommon.ToInt(sDeviceID), dr[Res.GetString2(35216)].ToString(), dr[Res.GetString2(35236)].ToString(), dr[Res.GetString2(35256)].ToString(), dr[Res.GetString2(35270)].ToString(), dr[Res.GetString2(35294)].ToString(), ref iActivateResult);
                                             clsFuncs.UpdateDeviceSettingByIDDevice(sDeviceID, Res.GetString2(35314), dr[Res.GetString2(35334)].ToString());
                                             clsFuncs.UpdateDeviceSettingByIDDevice(sDeviceID, Res.GetString2(35356), dr[Res.GetString2(35378)].ToString());
                                             clsFuncs.UpdateDeviceSettingByIDDevice(sDeviceID, Res.GetString2(35400), dr[Res.GetString2(35418)].ToString());
@@ -2008,7 +2008,7 @@ namespace Ingress
                                             // the device is enabled.
                                             if (iActivateResult == 0)
                                             {
-                                                clsFuncs.EnableDevice(ToInt(sDeviceID), true);
+                                                clsFuncs.EnableDevice(clsCommon.ToInt(sDeviceID), true);
                                             }
                                             iDeviceSuccess++;
                                         }
