@@ -25,6 +25,11 @@ namespace Ingress
             return ShowMessageBox(message, title, button, icon, defaultResult);
         }
 
+        public static MessageBoxResult ShowMessageBox(FrameworkElement owner, string message, string title)
+        {
+            return ShowMessageBox(owner, message, title, MessageBoxButton.OK);
+        }
+
         public static MessageBoxResult ShowMessageBox(string message, string title)
         {
             return ShowMessageBox(message, title, MessageBoxButton.OK, MessageBoxImage.Asterisk);

@@ -45,7 +45,7 @@ namespace Ingress.Wizard
                 PopulatedMultilangual();
 
                 // load global theme
-                AppLib.lib.clsGlobal.LoadGlobalTheme(this);
+                Helpers.AppHelper.ApplyTheme(this);
 
                 // show default for IP range
                 LoadDefault();

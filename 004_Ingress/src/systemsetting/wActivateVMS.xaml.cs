@@ -31,7 +31,7 @@ namespace Ingress.systemsetting
         {
             InitializeComponent();
             m_bTrial = trial;
-            AppSecurity.ApplyWindowSecurity(this);
+            Helpers.AppHelper.InitializeWindow(this);
             PopulateMultilangual();
             GetVMSInfo();
         }

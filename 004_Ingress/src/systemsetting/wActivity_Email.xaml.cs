@@ -133,7 +133,7 @@ namespace Ingress.systemsetting
             {
                 this.InitializeComponent();
                 LoadDefault();
-                objFuncs.CheckLanguageDirection(this);
+                Helpers.AppHelper.ApplyFlowDirection(this);
                 PopulateMultilangual();
                 this.DataContext = this;
                 // Replaces the control's own empty collection with the caller's, so token edits

@@ -711,7 +711,7 @@ namespace Ingress.systemsetting
                             if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.Ingress)
                             {
                                 //Start server
-                                MainWindow.SendCommandToServer(Client.Client_AutoStartupServer());
+                                MainWindow.SendCommandToServer(AppLib.core.Client.Client_AutoStartupServer());
                             }
                         }
                         catch

@@ -145,7 +145,7 @@ namespace Ingress.reports.popup
         {
             try
             {
-                DeviceTable = Function.GetDeviceFilterWindow(bHideDeviceNullSerialNo, bHideDeviceController, bShowOnlyUserRoleDoorGroup, bHideAWDMSDevice);
+                DeviceTable = AppLib.Data.Function.GetDeviceFilterWindow(bHideDeviceNullSerialNo, bHideDeviceController, bShowOnlyUserRoleDoorGroup, bHideAWDMSDevice);
                 // IsChecked is added locally with a default of false. It is not part of the loaded
                 // device data.
                 DeviceTable.Columns.Add(new DataColumn("IsChecked") { DataType = typeof(bool), DefaultValue = false });
