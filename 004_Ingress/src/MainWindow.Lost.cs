@@ -68,13 +68,11 @@ namespace Ingress
         private static void ApplyDisplaySettings()
         {
             DTCLIB.clsCommon.PopulateContentAndColorWorkdayRestdayOffdayHoliday();
-            Functions.FM.UpdateColorForFalseLog();
         }
 
         private static void ApplyDeviceSettings()
         {
             DTCLIB.clsCommon.ConcurrentConnectSDK();
-            Functions.FM.UpdateClockingTypeName();
         }
 
         private static void ApplyPayrollSettings()
@@ -84,7 +82,7 @@ namespace Ingress
 
         private static void ApplyUserSettings()
         {
-            Functions.FM.UserScheduler_GetAllStatusAndColor();
+            UpdateStatusBarItemDetails();
         }
 
         /// <summary>The values the status bar items show, loaded once the screens are up.</summary>

@@ -86,6 +86,26 @@ namespace AppLib.lib
         }
 
         /// <summary>
+        /// The users' data for the status bar: how many users have fingerprints, faces and cards
+        /// ("FP 10, Face 3, Card 7"); empty when no user has any.
+        /// </summary>
+        public static string ConcatUncheckedList()
+        {
+            DataTable dt = clsCommon.SQLDataTable("SELECT SUM(CASE WHEN FPCount > 0 THEN 1 ELSE 0 END) AS FP, SUM(CASE WHEN FaceCount > 0 THEN 1 ELSE 0 END) AS Face, " +
+                "SUM(CASE WHEN CardNo <> '' THEN 1 ELSE 0 END) AS Card FROM users WHERE IsTerminated = '0'");
+            if (dt == null || dt.Rows.Count == 0)
+                return string.Empty;
+            System.Collections.Generic.List<string> parts = new System.Collections.Generic.List<string>();
+            foreach (DataColumn column in dt.Columns)
+            {
+                int count = clsCommon.ToInt(dt.Rows[0][column]);
+                if (count > 0)
+                    parts.Add(column.ColumnName + " " + count);
+            }
+            return string.Join(", ", parts);
+        }
+
+        /// <summary>
         /// Plays once the sound set for the priority the event belongs to (its stored media); an
         /// event without a priority or a sound plays nothing.
         /// </summary>
