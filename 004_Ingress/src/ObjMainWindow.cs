@@ -9,7 +9,7 @@ namespace Ingress
     /// Bindable display settings for the main window. Every setter except Today raises
     /// PropertyChanged, so bound controls refresh on change.
     /// </summary>
-    public class ObjMainWindow : INotifyPropertyChanged
+    public partial class ObjMainWindow : INotifyPropertyChanged
     {
         private string systemDateFormat;
         private string systemTimeFormat;

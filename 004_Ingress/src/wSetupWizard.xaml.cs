@@ -366,10 +366,10 @@ namespace Ingress
                 Title = clsFuncs.PopulateMultilangual(languageCode, clsLanguage.SetupWizard_Title);
 
                 Style stylelabel = FindResource("tabitem") as Style;
-                tabItem1.Header = Functions.CreateTabHeader(clsFuncs.PopulateMultilangual(languageCode, clsLanguage.SetupWizard_BasicSetting), 150, 40, 14, stylelabel);
-                tabItem2.Header = Functions.CreateTabHeader(clsFuncs.PopulateMultilangual(languageCode, clsLanguage.SetupWizard_CompanyInfo), 150, 40, 14, stylelabel);
-                tabItem4.Header = Functions.CreateTabHeader(clsFuncs.PopulateMultilangual(languageCode, "SetupWizard_CreateFirstAdmin"), 150, 40, 14, stylelabel);
-                tabItem5.Header = Functions.CreateTabHeader(clsFuncs.PopulateMultilangual(languageCode, "SetupWizard_Department"), 150, 40, 14, stylelabel);
+                tabItem1.Header = WindowHelper.CreateTabHeader(clsFuncs.PopulateMultilangual(languageCode, clsLanguage.SetupWizard_BasicSetting), 150, 40, 14, stylelabel);
+                tabItem2.Header = WindowHelper.CreateTabHeader(clsFuncs.PopulateMultilangual(languageCode, clsLanguage.SetupWizard_CompanyInfo), 150, 40, 14, stylelabel);
+                tabItem4.Header = WindowHelper.CreateTabHeader(clsFuncs.PopulateMultilangual(languageCode, "SetupWizard_CreateFirstAdmin"), 150, 40, 14, stylelabel);
+                tabItem5.Header = WindowHelper.CreateTabHeader(clsFuncs.PopulateMultilangual(languageCode, "SetupWizard_Department"), 150, 40, 14, stylelabel);
 
                 m_strSelectedItem = clsFuncs.PopulateMultilangual(languageCode, clsLanguage.Label_SelectedItem);
 

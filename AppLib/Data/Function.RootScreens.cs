@@ -50,5 +50,31 @@ namespace AppLib.Data
             if (clsFuncs.UpdateSystemSettings("DefaultPayroll", "0"))
                 SystemSettings.DefaultPayroll = 0;
         }
+    
+        /// <summary>
+        /// Stores the date and time settings of the setup wizard as it reads them back: the date
+        /// format with the 12-hour flag ("1"; "0" 24 hours) after it, the time format ("12" or
+        /// "24"), the hour format, the calendar type and the first working day (their indices).
+        /// </summary>
+        public static bool UpdateSystemDateTimeFormat(string dateFormat, string timeFormat, string hourFormat, string hourType, string calendarType, string dayStartWork)
+        {
+            return clsFuncs.UpdateSystemSettings(clsFuncs.SysKeyName.DateFormat, dateFormat + " " + timeFormat)
+                && clsFuncs.UpdateSystemSettings("TimeFormat", hourFormat == "HH" ? "24" : "12")
+                && clsFuncs.UpdateSystemSettings(clsFuncs.SysKeyName.HourFormat, hourType)
+                && clsFuncs.UpdateSystemSettings(clsFuncs.SysKeyName.CalendarTypeBetweenDate, calendarType)
+                && clsFuncs.UpdateSystemSettings(clsFuncs.SysKeyName.DayStartWork, dayStartWork);
+        }
+
+        /// <summary>Stores the company's and its dealer's details the setup wizard asks for.</summary>
+        public static bool UpdateCompanyInfo_FirstStartup(string company, string add1, string add2, string city, string zip, string state, string contact, string country,
+            string email, string phone, string fax, string timeZone, string dealerName, string dealerAdd, string dealerCity, string dealerState)
+        {
+            if (clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM companyinfo WHERE CompanyInfoID = 1") == "0")
+                clsCommon.SQLUpdateCommand("INSERT INTO companyinfo (CompanyInfoID) VALUES (1)");
+            return clsCommon.SQLUpdateCommand("UPDATE companyinfo SET Company = @company, Add1 = @add1, Add2 = @add2, City = @city, Zip = @zip, State = @state, Contact = @contact, " +
+                "Country = @country, Email = @email, Phone = @phone, Fax = @fax, TimeZone = @tz, D_name = @dname, D_add = @dadd, D_city = @dcity, D_state = @dstate WHERE CompanyInfoID = 1",
+                P("@company", company, "@add1", add1, "@add2", add2, "@city", city, "@zip", zip, "@state", state, "@contact", contact, "@country", country,
+                  "@email", email, "@phone", phone, "@fax", fax, "@tz", timeZone, "@dname", dealerName, "@dadd", dealerAdd, "@dcity", dealerCity, "@dstate", dealerState));
+        }
     }
 }

@@ -85,6 +85,15 @@ namespace AppLib.lib
                 "FROM device WHERE DeviceID = @id", Params("@id", clsCommon.ToInt(sDeviceID)));
         }
 
+        /// <summary>The first schedule (the one new users get) becomes a flexible one (type 1).</summary>
+        public static bool SwitchDefaultScheduleToFlexi()
+        {
+            string sScheduleID = clsCommon.SQLGetSingleRecord("SELECT MIN(ScheduleID) FROM schedule");
+            if (string.IsNullOrEmpty(sScheduleID))
+                return false;
+            return clsCommon.SQLUpdateCommand("UPDATE schedule SET ScheduleType = 1 WHERE ScheduleID = @id", Params("@id", sScheduleID));
+        }
+
         /// <summary>
         /// The users' data for the status bar: how many users have fingerprints, faces and cards
         /// ("FP 10, Face 3, Card 7"); empty when no user has any.
