@@ -85,6 +85,43 @@ namespace AppLib.lib
                 "FROM device WHERE DeviceID = @id", Params("@id", clsCommon.ToInt(sDeviceID)));
         }
 
+        /// <summary>The screen is laid out from right to left when the chosen language is written so.</summary>
+        public static void RegisterLocalizationSource(System.Windows.FrameworkElement element)
+        {
+            element.FlowDirection = IsRightToLeftLanguage() ? System.Windows.FlowDirection.RightToLeft : System.Windows.FlowDirection.LeftToRight;
+        }
+
+        /// <summary>
+        /// Stores the door of the access control wizard: its entry device (serving the door),
+        /// exit device, door sensor, lock open time and alarm delay; an exit device is added as
+        /// the door's slave reader under the name given.
+        /// </summary>
+        public static bool UpdateDoorSimpleAccessControlSettings(string sDoorID, string sEntryDeviceID, string sExitDeviceID, string sSensorType, string sOpenTime, string sAlarmDelay, string sReaderName)
+        {
+            int iDoorID = clsCommon.ToInt(sDoorID);
+            bool bDone = clsCommon.SQLUpdateCommand("UPDATE door SET DeviceID = @device, IIDEntryDevice = @entry, DoorSensor = @sensor, LockOpenDuration = @open, AlarmDelay = @alarm WHERE DoorID = @door",
+                Params("@device", clsCommon.ToInt(sEntryDeviceID), "@entry", sEntryDeviceID ?? string.Empty, "@sensor", sSensorType ?? string.Empty,
+                       "@open", sOpenTime ?? string.Empty, "@alarm", sAlarmDelay ?? string.Empty, "@door", iDoorID));
+            if (bDone && !string.IsNullOrWhiteSpace(sExitDeviceID) && !string.IsNullOrWhiteSpace(sReaderName))
+                bDone = clsCommon.SQLUpdateCommand("INSERT INTO doorslavereader (DoorID, ReaderName) VALUES (@door, @name)", Params("@door", iDoorID, "@name", sReaderName));
+            return bDone;
+        }
+
+        /// <summary>Adds the custom field of that type (its number, as the custom fields screen holds it).</summary>
+        public static long InsertFieldCustomization(string sItemName, string sItemData, int iItemType)
+        {
+            return InsertFieldCustomization(sItemName, sItemData, iItemType.ToString());
+        }
+
+        /// <summary>The further details of the users (userinfo) get a column for the new custom field: Custom_ and its ID.</summary>
+        public static bool InsertFieldCustomizationAlterUserTable(string sFieldID, int iItemType)
+        {
+            int iID = clsCommon.ToInt(sFieldID);
+            if (iID <= 0)
+                return false;
+            return clsCommon.SQLUpdateCommand("ALTER TABLE userinfo ADD Custom_" + iID + " TEXT NULL");
+        }
+
         /// <summary>The first schedule (the one new users get) becomes a flexible one (type 1).</summary>
         public static bool SwitchDefaultScheduleToFlexi()
         {

@@ -619,7 +619,7 @@ namespace Ingress.systemsetting
             try
             {
                 // Setup CheckEdit Header ControlTemplate to Select..
-                gridControl1.Columns[0].HeaderTemplate = Functions.SetHeaderSelectAll(status, new MouseButtonEventHandler(HeaderButtonClick1));
+                gridControl1.Columns[0].HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateCheckHeaderTemplate(status, new MouseButtonEventHandler(HeaderButtonClick1));
             }
             catch (Exception Ex)
             {
@@ -929,7 +929,7 @@ namespace Ingress.systemsetting
 
             try
             {
-                int rowhandle = Functions.GetFocusedRowHandle(gridControl1);
+                int rowhandle = HelperClass.GetCurrentRowHandle(gridControl1);
                 // Tells Update to find its row through the checked rows instead of the focused
                 // row.
                 this.isEditTable = false;
