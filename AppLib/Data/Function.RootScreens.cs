@@ -76,5 +76,11 @@ namespace AppLib.Data
                 P("@company", company, "@add1", add1, "@add2", add2, "@city", city, "@zip", zip, "@state", state, "@contact", contact, "@country", country,
                   "@email", email, "@phone", phone, "@fax", fax, "@tz", timeZone, "@dname", dealerName, "@dadd", dealerAdd, "@dcity", dealerCity, "@dstate", dealerState));
         }
+    
+        /// <summary>The report a scheduled report sends (its ReportName); empty when there is no such schedule.</summary>
+        public static string GetReportNameByReportID(int reportSchedulerID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT ReportName FROM reportscheduler WHERE id = @id", P("@id", reportSchedulerID)) ?? string.Empty;
+        }
     }
 }
