@@ -82,5 +82,11 @@ namespace AppLib.Data
         {
             return clsCommon.SQLGetSingleRecord("SELECT ReportName FROM reportscheduler WHERE id = @id", P("@id", reportSchedulerID)) ?? string.Empty;
         }
+    
+        /// <summary>The users (not terminated) with their department, for the department step of the setup wizard.</summary>
+        public static DataTable User_GetUserGroup()
+        {
+            return clsCommon.SQLDataTable("SELECT UserID, Name AS UserName, DepartmentID AS DepartmentId FROM users WHERE IsTerminated = '0' ORDER BY UserID");
+        }
     }
 }
