@@ -1212,3 +1212,8 @@ CREATE TABLE IF NOT EXISTS daytypewages (
   IncludeInTotal VARCHAR(1) NOT NULL DEFAULT 'Y'
 );
 ALTER TABLE device ADD COLUMN IF NOT EXISTS ControllerFlag VARCHAR(10) NOT NULL DEFAULT '0';
+-- root + systemsetting (clsFuncs.UpdateEventLastView): the newest event of each kind (eventlog.source) the user has seen.
+CREATE TABLE IF NOT EXISTS eventlastviewsource (
+  Source VARCHAR(20) NOT NULL PRIMARY KEY,
+  LastID INT NOT NULL DEFAULT 0
+);

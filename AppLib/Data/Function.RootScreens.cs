@@ -88,5 +88,11 @@ namespace AppLib.Data
         {
             return clsCommon.SQLDataTable("SELECT UserID, Name AS UserName, DepartmentID AS DepartmentId FROM users WHERE IsTerminated = '0' ORDER BY UserID");
         }
+    
+        /// <summary>The ID of the newest event of a kind (its source); 0 when there is none.</summary>
+        public static long GetEventLogMaxID(string source)
+        {
+            return clsCommon.ToLong(clsCommon.SQLGetSingleRecord("SELECT MAX(id) FROM eventlog WHERE source = @source", P("@source", source ?? string.Empty)));
+        }
     }
 }

@@ -122,6 +122,20 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("ALTER TABLE userinfo ADD Custom_" + iID + " TEXT NULL");
         }
 
+        /// <summary>The colour (ColorID) of the priority the event belongs to; "0" (none) when it has none.</summary>
+        public static string GetSystemEventColorID(string sEventID)
+        {
+            string sColorID = clsCommon.SQLGetSingleRecord("SELECT p.ColorID FROM systemeventpriorityevent e INNER JOIN systemeventpriority p ON p.Priority = e.Priority WHERE e.EventID = @event",
+                Params("@event", clsCommon.ToInt(sEventID)));
+            return string.IsNullOrEmpty(sColorID) ? "0" : sColorID;
+        }
+
+        /// <summary>Records the newest event of a kind (its source) the user has seen.</summary>
+        public static bool UpdateEventLastView(string sSource, long lLastID)
+        {
+            return clsCommon.SQLUpdateCommand("REPLACE INTO eventlastviewsource (Source, LastID) VALUES (@source, @last)", Params("@source", sSource ?? string.Empty, "@last", lLastID));
+        }
+
         /// <summary>The first schedule (the one new users get) becomes a flexible one (type 1).</summary>
         public static bool SwitchDefaultScheduleToFlexi()
         {
