@@ -94,5 +94,17 @@ namespace AppLib.Data
         {
             return clsCommon.ToLong(clsCommon.SQLGetSingleRecord("SELECT MAX(id) FROM eventlog WHERE source = @source", P("@source", source ?? string.Empty)));
         }
+    
+        /// <summary>Whether the system user is shown what is new at start (setting NewRelease: 2 not shown, 1 shown; 0 never set).</summary>
+        public static int IsNewRelease(string systemUserID)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT Value FROM usersetting WHERE UserID = @user AND SettingName = 'NewRelease'", P("@user", systemUserID ?? string.Empty)));
+        }
+
+        /// <summary>Stores whether the system user is shown what is new at start (see IsNewRelease).</summary>
+        public static bool UpdateNewRelease(string systemUserID, int value)
+        {
+            return clsCommon.SQLUpdateCommand("REPLACE INTO usersetting (UserID, SettingName, Value) VALUES (@user, 'NewRelease', @value)", P("@user", systemUserID ?? string.Empty, "@value", value.ToString()));
+        }
     }
 }

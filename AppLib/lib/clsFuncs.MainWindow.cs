@@ -136,6 +136,18 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("REPLACE INTO eventlastviewsource (Source, LastID) VALUES (@source, @last)", Params("@source", sSource ?? string.Empty, "@last", lLastID));
         }
 
+        /// <summary>The scheduled reports the system user made stop running.</summary>
+        public static bool DisableSystemUserReportSchedulerTask(string sSystemUserID)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE reportscheduler SET `Enabled` = '0' WHERE created_by = @user", Params("@user", clsCommon.ToInt(sSystemUserID)));
+        }
+
+        /// <summary>The system user gets no more push notifications of the events.</summary>
+        public static bool RemoveSystemUserMobileNotification(string sSystemUserID)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM systemeventpush WHERE UserID = @user", Params("@user", sSystemUserID ?? string.Empty));
+        }
+
         /// <summary>The first schedule (the one new users get) becomes a flexible one (type 1).</summary>
         public static bool SwitchDefaultScheduleToFlexi()
         {
