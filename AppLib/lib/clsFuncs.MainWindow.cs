@@ -148,6 +148,17 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("DELETE FROM systemeventpush WHERE UserID = @user", Params("@user", sSystemUserID ?? string.Empty));
         }
 
+        /// <summary>
+        /// The alarm priority (1 to 9; "0" none) of the event: of the controllers' events when the
+        /// flag is "1", else of the standalone terminals'.
+        /// </summary>
+        public static string GetSystemAlarmPriorityColorByEventTypeAndFlag(string sEventID, string sFlag)
+        {
+            string sPriority = clsCommon.SQLGetSingleRecord("SELECT Priority FROM systemeventpriorityevent WHERE EventType = @type AND EventID = @event",
+                Params("@type", sFlag == "1" ? "Ingress" : "Access", "@event", clsCommon.ToInt(sEventID)));
+            return string.IsNullOrEmpty(sPriority) ? "0" : sPriority;
+        }
+
         /// <summary>The first schedule (the one new users get) becomes a flexible one (type 1).</summary>
         public static bool SwitchDefaultScheduleToFlexi()
         {

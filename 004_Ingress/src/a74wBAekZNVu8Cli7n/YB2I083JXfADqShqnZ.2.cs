@@ -3,6 +3,7 @@ using AppLib;
 using AppLib.lib;
 using DevExpress.Xpf.Editors;
 using System;
+using static TreeViewHelpers.ControlInvoker;
 using System.Data;
 using System.Globalization;
 using System.Runtime.CompilerServices;

@@ -1,4 +1,5 @@
 using System;
+using static TreeViewHelpers.ControlInvoker;
 using System.Windows.Controls;
 using System.Windows;
 using System.Data;

@@ -427,9 +427,9 @@ namespace a74wBAekZNVu8Cli7n
         /// Builds the pseudo-device entry for the Live service from the stored login row. It gives
         /// null when there is no row, when all three values are blank, or when an error occurs.
         /// </summary>
-        public static DeviceInfo lZw1llNpHQc()
+        public static AppLib.model.DeviceInfo lZw1llNpHQc()
         {
-            DeviceInfo result = null;
+            AppLib.model.DeviceInfo result = null;
             try
             {
                 string licenceKey = string.Empty;
@@ -454,7 +454,7 @@ namespace a74wBAekZNVu8Cli7n
                 // The entry is still built when at least one of the three values is present.
                 if (string.IsNullOrWhiteSpace(licenceKey) && string.IsNullOrWhiteSpace(expiredAt) && string.IsNullOrWhiteSpace(version)) return null;
 
-                result = new DeviceInfo
+                result = new AppLib.model.DeviceInfo
                 {
                     IdDevice = 0,
                     IPaddress = null,
