@@ -1234,3 +1234,18 @@ CREATE TABLE IF NOT EXISTS HR_Employee_FingerPrint_fp10 (
 ALTER TABLE verify ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NOT NULL DEFAULT '';
 ALTER TABLE device ADD COLUMN IF NOT EXISTS IsFace TINYINT(1) NOT NULL DEFAULT 0;
 ALTER TABLE device ADD COLUMN IF NOT EXISTS IsIDLink TINYINT(1) NOT NULL DEFAULT 0;
+-- root + MainWindow (clsFuncs.MainWindow.cs): the day types' wage rates, a row each in day type
+-- order (GetAllDayTypeWages), and which devices are door controllers (IsControllerDoor).
+CREATE TABLE IF NOT EXISTS daytypewages (
+  DayTypeID INT NOT NULL PRIMARY KEY,
+  WorkHour INT NOT NULL DEFAULT 100,
+  OTHour INT NOT NULL DEFAULT 100,
+  DiffOTHour INT NOT NULL DEFAULT 100,
+  IncludeInTotal VARCHAR(1) NOT NULL DEFAULT 'Y'
+);
+ALTER TABLE device ADD COLUMN IF NOT EXISTS ControllerFlag VARCHAR(10) NOT NULL DEFAULT '0';
+-- root + systemsetting (clsFuncs.UpdateEventLastView): the newest event of each kind (eventlog.source) the user has seen.
+CREATE TABLE IF NOT EXISTS eventlastviewsource (
+  Source VARCHAR(20) NOT NULL PRIMARY KEY,
+  LastID INT NOT NULL DEFAULT 0
+);
