@@ -1207,6 +1207,7 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
 CREATE TABLE IF NOT EXISTS iAS_ExportAttn_PayrollTemplate (
   tbTemplateID INT NOT NULL PRIMARY KEY,
   tbLeaveType_Str TEXT NULL
+);
 -- User: the fingerprint templates that the enrolment window (winOFIS) stores, one table for
 -- each template format (the column names are ColNames').
 CREATE TABLE IF NOT EXISTS HR_Employee_FingerPrint (

@@ -24,11 +24,13 @@ namespace AppLib.lib
         /// The text for a new child of a group item: the text itself, or "text (2)", "text (3)" ...
         /// when a child (its Tag[1], or its header) already has it.
         /// </summary>
-        public static string PopulateMultilangual(string sText, TreeViewItem parent)
+        public static string PopulateMultilangual(string sText, object parent)
         {
+            // object, not TreeViewItem: a WPF type in this overload's signature stops Mono from
+            // binding the other PopulateMultilangual overloads, which 005 calls without WPF.
             System.Collections.Generic.HashSet<string> names = new System.Collections.Generic.HashSet<string>();
-            if (parent != null)
-                foreach (object child in parent.Items)
+            if (parent is ItemsControl items)
+                foreach (object child in items.Items)
                     if (child is TreeViewItem item)
                         names.Add(item.Tag is object[] tag && tag.Length > 1 ? tag[1]?.ToString() : item.Header?.ToString());
             string sName = sText;
