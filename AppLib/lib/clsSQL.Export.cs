@@ -155,12 +155,19 @@ namespace AppLib.lib
             return clsCommon.ToLong(clsCommon.SQLGetSingleRecord("SELECT MAX(TemplateID) FROM exporttemplate WHERE TemplateName = @name AND TemplateType = @type", p));
         }
 
-        /// <summary>One export template; every template when the ID is empty.</summary>
+        /// <summary>
+        /// One export template; every template when the ID is empty. Its columns also stand under
+        /// the names the template panels read them by (ID, Name, LastUpdate, and the user who
+        /// changed it last as the detail shown beside that date).
+        /// </summary>
         public static DataTable ExportAttn_Template_Get(string templateID)
         {
+            const string select = "SELECT *, TemplateID AS ID, TemplateID AS TargetID, TemplateID AS ed_Version, TemplateName AS Name, TemplateName AS TargetName," +
+                " TemplateName AS ed_Name, TemplateType AS TemplateTypeID, TemplateType AS ed_Language, LastUpdateTime AS LastUpdate, LastUpdateTime AS LastUpdated," +
+                " LastUpdateTime AS ed_UpdateDate, LastUpdateUser AS ed_UpdatedBy, LastUpdateUser AS DateFormat, LastUpdateUser AS DateTimeFormat FROM exporttemplate";
             if (string.IsNullOrWhiteSpace(templateID))
-                return clsCommon.SQLDataTable("SELECT * FROM exporttemplate ORDER BY TemplateID");
-            return clsCommon.SQLDataTable("SELECT * FROM exporttemplate WHERE TemplateID = @id", P("@id", clsCommon.ToLong(templateID)));
+                return clsCommon.SQLDataTable(select + " ORDER BY TemplateID");
+            return clsCommon.SQLDataTable(select + " WHERE TemplateID = @id", P("@id", clsCommon.ToLong(templateID)));
         }
 
         /// <summary>One export template (the second value is the caller's view of it and does not narrow the result).</summary>

@@ -122,10 +122,31 @@ namespace Ingress.Attendance
             return mySelectedItem != group;
         }
 
-        /// <summary>Saves the options of the selected template's panel and leaves edit mode.</summary>
+        /// <summary>
+        /// Saves the selected template: its name and export path, then the options of the panel
+        /// shown (each panel kind has its own save), and leaves edit mode.
+        /// </summary>
         private void SaveUI()
         {
-            btnUpdate_Click();
+            saveNewNameTemplate();
+            UpdateExportTemplate();
+            object panel = stackPanel1.Children.Count > 0 ? stackPanel1.Children[0] : null;
+            if (panel == null) return;
+            if (panel == t4aHMxqyfP9) btnUpdate_Click();
+            else if (panel == HxIHMoRurF3) btnUpdate_Click_SQL();
+            else if (panel == qibHMeZfkIp) btnUpdate_Click_Million();
+            else if (panel == xYwHMnN7LuM) SaveUnipayTemplate();
+            else if (panel == g0fHMjqLGJD) SaveMyobTemplate();
+            else if (panel == d8tHMwQs8ML) SaveReckonTemplate();
+            else if (panel == PQRHMWHHIN1) SaveGarleroPayrollSettings();
+            else if (panel == s5IHMT5niuE) SavePastelPayrollSettings();
+            else if (panel == vW5HMhu0B51) SaveVipPayrollSettings();
+            else if (panel == KGxHMCnHuVx) SavePayrollTemplate();
+            else if (panel == TDPHM7pUdBF) SaveSelectedFields();
+            ReloadDetailsEnabled(false);
+            EnabledController(false);
+            mymHM3Nt9Iu = false;
+            SystemSettings.IsEditState = false;
         }
 
         private void Save()
