@@ -105,5 +105,23 @@ namespace Suite.Tests.AttExport
             Assert.Equal(-1, clsFuncs.export_attsummary_GetArrayNumber("NoSuchColumn"));
             Assert.Equal(10, clsFuncs.export_attdetails_GetArrayNumber("EmployeeID"));
         }
+
+        [Fact]
+        public void ANewPayrollTemplateIsReadUnderThePanelsNamesAndRemovedWithItsSettings()
+        {
+            string name = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long id = clsSQL.ExportAttn_Template_Create("5", name);
+            Assert.NotEqual(0, id);
+            Assert.True(ReckonPayroll.ExportAttn_ReckonPayroll_Create(id.ToString()));
+
+            DataRow row = clsSQL.ExportAttn_Template_Get(id.ToString()).Rows[0];
+            Assert.Equal(name, row["Name"]);
+            Assert.Equal(name, row["ed_Name"]);
+            Assert.Equal("5", row["TemplateTypeID"].ToString());
+
+            Assert.True(Function.ExportAttn_PayrollTemplate_Remove(id.ToString(), "Reckon accounts"));
+            Assert.Equal(0, clsSQL.ExportAttn_Template_Get(id.ToString()).Rows.Count);
+            Assert.Equal(0, ReckonPayroll.ExportAttn_ReckonPayroll_Get(id.ToString()).Rows.Count);
+        }
     }
 }
