@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Windows;
 using System.Windows.Controls;
+using AppLib;
 using AppLib.IngressLib;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Editors.Settings;

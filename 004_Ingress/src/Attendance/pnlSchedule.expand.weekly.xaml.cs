@@ -37,13 +37,13 @@ namespace Ingress.Attendance
                 // masks from the same format.
                 if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                 {
-                    MaskManager.SetDateTimeAdvancingCaretMask(this.txtDiffOT_Start, "DIB093");
-                    MaskManager.SetDateTimeAdvancingCaretMask(this.txtDiffOT_End, "DIB094");
+                    TreeViewHelpers.ControlInvoker.SetTimeTextEditMask(this.txtDiffOT_Start, "DIB093");
+                    TreeViewHelpers.ControlInvoker.SetTimeTextEditMask(this.txtDiffOT_End, "DIB094");
                 }
                 else
                 {
-                    MaskManager.SetDateTimeAdvancingCaretMask(this.txtDiffOT_Start, "DIB111");
-                    MaskManager.SetDateTimeAdvancingCaretMask(this.txtDiffOT_End, "DIB112");
+                    TreeViewHelpers.ControlInvoker.SetTimeTextEditMask(this.txtDiffOT_Start, "DIB111");
+                    TreeViewHelpers.ControlInvoker.SetTimeTextEditMask(this.txtDiffOT_End, "DIB112");
                 }
             }
             catch (Exception ex)
@@ -59,7 +59,7 @@ namespace Ingress.Attendance
         private void GotFocus_SelectAll(object target, RoutedEventArgs e)
         {
             TextEdit sender = target as TextEdit;
-            MaskManager.AiSelectAllText(sender);
+            clsFuncs.TextEditSelectAll(sender);
         }
 
         /// <summary>
@@ -81,12 +81,12 @@ namespace Ingress.Attendance
             if (SystemSettings.TimeFormat != DateTimeFormat_TimeFormat.Hour12)
                 return;
 
-            MaskManager.CheckTimePeriod(e.Key.ToString(), target);
+            TreeViewHelpers.ControlInvoker.HandleTimeInputKey(e.Key.ToString(), target);
         }
 
         private void PreviewKeDownCheckInput(object target, KeyEventArgs e)
         {
-            MaskManager.CheckInput(target, e.Key.ToString());
+            TreeViewHelpers.ControlInvoker.HandleKeyInput(target, e.Key.ToString());
         }
 
         #endregion
