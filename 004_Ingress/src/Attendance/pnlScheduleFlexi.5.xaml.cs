@@ -152,10 +152,10 @@ namespace Ingress.Attendance
 
 
                 /******************************* Schedule Settings*******************************************/
-                ProgressState asf = null;
+                SetValueDelegate asf = null;
                 // Five steps, one for each Save* call below, fill the progress bar.
                 barProgress.Maximum = 5;
-                statusProgress(asf, 0);
+                MyInvoke(asf, 0);
                 barProgress.Visibility = Visibility.Visible;
 
                 // Update payclass first
@@ -178,11 +178,11 @@ namespace Ingress.Attendance
                         {
                             using (DataTable dtSchedSettings = clsSQL.Schedule_GetScheduleSettings(LN0HkkgR06X.ToString()))
                             {
-                                SaveWeekdaySettings(asf, dtSchedWeekday, dtSchedSettings);
-                                SaveBreakSettings(asf, dtSchedSettings);
-                                SaveDeviationSettings(asf, dtSchedSettings);
-                                SaveOvertimeSettings(asf, dtSchedSettings);
-                                SaveWorkingHours(asf, dtSchedSettings);
+                                UpdateRecord(asf, dtSchedWeekday, dtSchedSettings);
+                                UpdateSettings(asf, dtSchedSettings);
+                                SaveFlexiRounding(asf, dtSchedSettings);
+                                UpdateSettings1(asf, dtSchedSettings);
+                                SaveFlexiGeneral(asf, dtSchedSettings);
                             }
                         }
                     }
@@ -190,7 +190,7 @@ namespace Ingress.Attendance
                     {
                         ObjSche objSche = new ObjSche();
                         ObjScheSettings objScheSettings = new ObjScheSettings();
-                        CreateScheduleObjects(objSche, objScheSettings);
+                        Saa(objSche, objScheSettings);
 
                         var paycls = cboPayClass.ItemsSource as List<PayClass>;
                         // The pay class is only kept when neither the schedule nor its settings
@@ -217,11 +217,11 @@ namespace Ingress.Attendance
                             {
                                 using (DataTable dtSchedSettings = clsSQL.Schedule_GetScheduleSettings(LN0HkkgR06X.ToString()))
                                 {
-                                    SaveWeekdaySettings(asf, dtSchedWeekday, dtSchedSettings);
-                                    SaveBreakSettings(asf, dtSchedSettings);
-                                    SaveDeviationSettings(asf, dtSchedSettings);
-                                    SaveOvertimeSettings(asf, dtSchedSettings);
-                                    SaveWorkingHours(asf, dtSchedSettings);
+                                    UpdateRecord(asf, dtSchedWeekday, dtSchedSettings);
+                                    UpdateSettings(asf, dtSchedSettings);
+                                    SaveFlexiRounding(asf, dtSchedSettings);
+                                    UpdateSettings1(asf, dtSchedSettings);
+                                    SaveFlexiGeneral(asf, dtSchedSettings);
                                 }
                             }
                         }
@@ -235,11 +235,11 @@ namespace Ingress.Attendance
                     {
                         using (DataTable dtSchedSettings = clsSQL.Schedule_GetScheduleSettings(LN0HkkgR06X.ToString()))
                         {
-                            SaveWeekdaySettings(asf, dtSchedWeekday, dtSchedSettings);
-                            SaveBreakSettings(asf, dtSchedSettings);
-                            SaveDeviationSettings(asf, dtSchedSettings);
-                            SaveOvertimeSettings(asf, dtSchedSettings);
-                            SaveWorkingHours(asf, dtSchedSettings);
+                            UpdateRecord(asf, dtSchedWeekday, dtSchedSettings);
+                            UpdateSettings(asf, dtSchedSettings);
+                            SaveFlexiRounding(asf, dtSchedSettings);
+                            UpdateSettings1(asf, dtSchedSettings);
+                            SaveFlexiGeneral(asf, dtSchedSettings);
                         }
                     }
                 }

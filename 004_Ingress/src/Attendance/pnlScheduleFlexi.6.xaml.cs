@@ -19,7 +19,7 @@ namespace Ingress.Attendance
         /// schedule in LN0HkkgR06X; any exception is logged and swallowed, so the wait dialog is
         /// always closed afterwards.
         /// </summary>
-        private void UpdateRecord(WaitDialog waitD, DataTable wdt, DataTable dt)
+        private void UpdateRecord(SetValueDelegate waitD, DataTable wdt, DataTable dt)
         {
             string strDevice = string.Empty;
             string rnd_tin = string.Empty, rnd_brkO = string.Empty, rnd_res = string.Empty, rnd_out = string.Empty, rnd_ot = string.Empty, rnd_done = string.Empty;
@@ -214,7 +214,7 @@ namespace Ingress.Attendance
             #endregion
 
             // Runs after both success and failure because the catch does not rethrow.
-            CloseWaitDialog(waitD, 1);
+            MyInvoke(waitD, 1);
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Ingress.Attendance
         /// Flexi Schedule: Save general settings
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void SaveFlexiGeneral(DvkvyclADZxKp14RGaT InvokedFrom, DataTable ScheduleSettings)
+        private void SaveFlexiGeneral(SetValueDelegate InvokedFrom, DataTable ScheduleSettings)
         {
             // l_s_Query is never assigned, so the error log always receives an empty query.
             String l_s_Query = String.Empty;
@@ -95,14 +95,14 @@ namespace Ingress.Attendance
 
             // This runs after the try/catch, so it is reached whether or not the update failed;
             // the 2 is passed here and the rounding save passes 3.
-            wYdHkajMrKE(InvokedFrom, 2);
+            MyInvoke(InvokedFrom, 2);
         }
 
         /// <summary>
         /// Flexi Schedule: Save rounding settings
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void SaveFlexiRounding(DvkvyclADZxKp14RGaT InvokedFrom, DataTable ScheduleSettings)
+        private void SaveFlexiRounding(SetValueDelegate InvokedFrom, DataTable ScheduleSettings)
         {
             String l_s_Query = String.Empty;
 
@@ -162,7 +162,7 @@ namespace Ingress.Attendance
             { clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "RefreshDetails at " + InvokedFrom, l_s_Query, ex.ToString()); }
 
             // As in SaveFlexiGeneral, this call runs even after a logged failure.
-            wYdHkajMrKE(InvokedFrom, 3);
+            MyInvoke(InvokedFrom, 3);
         }
         #endregion
     }

@@ -18,7 +18,7 @@ namespace Ingress.Attendance
     public partial class pnlScheduleFlexi : UserControl
     {
         #region [ Private Methods ]
-        private void UpdateSettings(DoEvents Ev, DataTable dtSettings)
+        private void UpdateSettings(SetValueDelegate Ev, DataTable dtSettings)
         {
             string ChkIgnoreBreak = string.Empty;
             string ChkAutoAddBreak = string.Empty;
@@ -108,7 +108,7 @@ namespace Ingress.Attendance
             MyInvoke(Ev, 4);
         }
 
-        private void UpdateSettings1(DoEvents Ev, DataTable dtSettings)
+        private void UpdateSettings1(SetValueDelegate Ev, DataTable dtSettings)
         {
             string strAWorkExceeds = string.Empty;
             string strDifferOT = string.Empty;
@@ -228,12 +228,12 @@ namespace Ingress.Attendance
         }
         #endregion
 
-        #region [ Private Methods ( DoEvents )]
-        private void MyInvoke(DoEvents Ev, int Value)
+        #region [ Private Methods ( SetValueDelegate )]
+        private void MyInvoke(SetValueDelegate Ev, int Value)
         {
             // The Ev argument is replaced, so whatever delegate the caller passes has no effect
             // here.
-            Ev = new DoEvents(barProgress.SetValue);
+            Ev = new SetValueDelegate(barProgress.SetValue);
             // A synchronous dispatcher call runs the progress update on the UI thread, which also
             // works when this is called from another thread.
             this.Dispatcher.Invoke(Ev, DispatcherPriority.Background, new object[] { ProgressBarEdit.ValueProperty, ((double)Value) });
