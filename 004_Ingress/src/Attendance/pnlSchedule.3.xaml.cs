@@ -25,7 +25,7 @@ namespace Ingress.Attendance
     /// <summary>
     /// Interaction logic for pnlSchedule.xaml
     /// </summary>
-    public partial class pnlSchedule : System.Windows.Controls.UserControl, IComponentConnector, IStyleConnector
+    public partial class pnlSchedule : System.Windows.Controls.UserControl, IComponentConnector
     {
         private void LoadScheduleDetails()
         {

@@ -186,11 +186,11 @@ namespace Ingress.Attendance
                         txtLateInHour.Text = strLateInHour == "0" ? string.Empty : strLateInHour;
                         // Leave types go through ToInt, unlike the rounding types, which are
                         // assigned as strings.
-                        cboLeaveLateIn.EditValue = AppLib.AppLib.lib.clsCommon.ToInt(dtSettings.Rows[0]["LeaveLateIn"]);
+                        cboLeaveLateIn.EditValue = AppLib.lib.clsCommon.ToInt(dtSettings.Rows[0]["LeaveLateIn"]);
                         txtEarlyOutDeduct.Text = strEarlyOutDeduct == "0" ? string.Empty : strEarlyOutDeduct;
                         txtEarlyOutExceed.Text = strEarlyOutExceed == "0" ? string.Empty : strEarlyOutExceed;
                         txtEarlyOutHour.Text = strEarlyOutHour == "0" ? string.Empty : strEarlyOutHour;
-                        cboLeaveEarlyOut.EditValue = AppLib.AppLib.lib.clsCommon.ToInt(dtSettings.Rows[0]["LeaveEarlyOut"]);
+                        cboLeaveEarlyOut.EditValue = AppLib.lib.clsCommon.ToInt(dtSettings.Rows[0]["LeaveEarlyOut"]);
                         txtRoundWork.Text = dtSettings.Rows[0]["RoundWork"].ToString() == "0" ? string.Empty : dtSettings.Rows[0]["RoundWork"].ToString();
                         txtRoundOvertime.Text = dtSettings.Rows[0]["RoundOvertime"].ToString() == "0" ? string.Empty : dtSettings.Rows[0]["RoundOvertime"].ToString();
                         txtRoundShort.Text = dtSettings.Rows[0]["RoundShort"].ToString() == "0" ? string.Empty : dtSettings.Rows[0]["RoundShort"].ToString();
