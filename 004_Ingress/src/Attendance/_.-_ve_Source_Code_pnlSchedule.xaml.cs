@@ -27,7 +27,7 @@ namespace Ingress.Attendance
     /// </summary>
     public partial class pnlSchedule : UserControl
     {
-        private void LoadSavedData(SaveMode mode, DataTable dtTemp, DataTable dtSettings)
+        private void LoadSavedData(Callback mode, DataTable dtTemp, DataTable dtSettings)
         {
 
             string strCheckIn = string.Empty;
@@ -217,7 +217,7 @@ namespace Ingress.Attendance
 
             // This runs whether or not an exception occurred, so the screen always moves on to
             // step 2 with the given mode.
-            ShowSaveResult(mode, 2);
+            SynGetAllControlValues(mode, 2);
         }
     }
 }

@@ -86,11 +86,11 @@ namespace Ingress.Attendance
                     }
                 }
 
-                SplitLog o = null;
+                Callback o = null;
                                 // Six steps follow in the block below, one for each unit of the
                                 // bar.
                                 barProgress.Maximum = 6;
-                ProgressBarInc(o, 0);
+                SynGetAllControlValues(o, 0);
                 barProgress.Visibility = Visibility.Visible;
 
                 //Weekday

@@ -41,7 +41,7 @@ namespace Ingress.Attendance
         /// call, only when some setting changed. SaveDone runs even when an exception was caught
         /// and logged, so the caller is always told the save finished.
         /// </summary>
-        private void UpdateScheduleGrid(ModeType Mode, DataTable dtbl, DataTable dtblSetting)
+        private void UpdateScheduleGrid(Callback Mode, DataTable dtbl, DataTable dtblSetting)
         {
             string sUpdate = string.Empty;
             string strFrom = string.Empty;
@@ -210,7 +210,7 @@ namespace Ingress.Attendance
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "pnlSchedule", "UpdateScheduleGrid", x.ToString());
             }
 
-            SaveDone(Mode, 1);
+            SynGetAllControlValues(Mode, 1);
         }
         #endregion Update
 

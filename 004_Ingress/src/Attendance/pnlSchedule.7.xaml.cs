@@ -17,7 +17,7 @@ namespace Ingress.Attendance
         /// <summary>
         /// Saves the changed working hour and tolerance settings, then reloads the settings.
         /// </summary>
-        private void BindScheduleSetting(SettingLoadType LoadType, System.Data.DataTable tmpData)
+        private void BindScheduleSetting(Callback LoadType, System.Data.DataTable tmpData)
         {
             string tmpLateInGrace = string.Empty;
             string tmpLateInExceed = string.Empty;
@@ -95,13 +95,13 @@ namespace Ingress.Attendance
             // The reload sits outside the try block, so it always runs, even when reading the form
             // or saving fails. The screen then shows what the database holds rather than the
             // unsaved form values.
-            GetandLoadSettings(LoadType, 3);
+            SynGetAllControlValues(LoadType, 3);
         }
 
         /// <summary>
         /// Saves the changed rounding settings, then reloads the settings.
         /// </summary>
-        private void BindRoundingType(SettingLoadType LoadType, System.Data.DataTable tmpData)
+        private void BindRoundingType(Callback LoadType, System.Data.DataTable tmpData)
         {
             string tmpWork = string.Empty;
             string tmpOvertime = string.Empty;
@@ -165,13 +165,13 @@ namespace Ingress.Attendance
             }
             // Like the other Bind methods, this reloads after the save attempt whether it
             // succeeded or not.
-            GetandLoadSettings(LoadType, 4);
+            SynGetAllControlValues(LoadType, 4);
         }
 
         /// <summary>
         /// Saves the changed break and overtime settings, then reloads the settings.
         /// </summary>
-        private void BindOtherSettings(SettingLoadType LoadType, System.Data.DataTable tmpData)
+        private void BindOtherSettings(Callback LoadType, System.Data.DataTable tmpData)
         {
             string deductbreak = string.Empty;
             string autobreak = string.Empty;
@@ -230,7 +230,7 @@ namespace Ingress.Attendance
                 // The user sees no message from here.
                 clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "pnlSchedule", "BindOtherSettings", ex.ToString());
             }
-            GetandLoadSettings(LoadType, 5);
+            SynGetAllControlValues(LoadType, 5);
         }
     }
 }

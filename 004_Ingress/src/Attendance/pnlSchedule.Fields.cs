@@ -14,6 +14,9 @@ namespace Ingress.Attendance
     /// </summary>
     public partial class pnlSchedule
     {
+        /// <summary>Sets a value of the progress bar (its SetValue).</summary>
+        internal delegate void Callback(DependencyProperty dp, object value);
+
         public pnlSchedule()
         {
             InitializeComponent();

@@ -85,9 +85,9 @@ namespace Ingress.Attendance
 
                 // The settings loaders receive a null object and six steps, matching the six calls
                 // below that advance the progress bar.
-                CWorkingHour CWorkingHour_Object = null;
+                SetValueDelegate CWorkingHour_Object = null;
                 barProgress.Maximum = 6;
-                ReadInProgressC(CWorkingHour_Object, 0);
+                updateProgress(CWorkingHour_Object, 0);
 
                 barProgress.Visibility = Visibility.Visible;
                 // Settings are reloaded by the possibly new ID, so this must come after

@@ -8,7 +8,7 @@ namespace Ingress.Attendance
         /// trace that the catch block writes to the error log.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void callWebServiceDailySaveData(pnlScheduleDaily.ServiceCall webPulse, System.Data.DataTable dtData, System.Data.DataTable dtSetting)
+        private void callWebServiceDailySaveData(SetValueDelegate webPulse, System.Data.DataTable dtData, System.Data.DataTable dtSetting)
         {
 
             string xmlStr = string.Empty;
@@ -163,7 +163,7 @@ namespace Ingress.Attendance
             }
             // This sits after the try/catch, so it runs on both paths. Since the catch takes every
             // Exception, it is reached even when saving fails.
-            EndServiceCall(webPulse, 1);
+            updateProgress(webPulse, 1);
 
         }
 

@@ -21,7 +21,7 @@ namespace Ingress.Attendance
         /// Writes the late-in and early-out settings and the overtime start point. Any failure is
         /// logged rather than thrown, and the editor then moves to section 3 either way.
         /// </summary>
-        private void SaveDailySetup_Section1(SectionInView section, DataTable dtParams)
+        private void SaveDailySetup_Section1(SetValueDelegate section, DataTable dtParams)
         {
             string str_OvertimeStartAfter = string.Empty, str_LateIn_AddToDeduction = string.Empty, str_LateIn_AddToExceed = string.Empty, str_LateIn_DeductionThreshold = string.Empty, str_LateIn_HowToRound = string.Empty;
             string str_EarlyOut_AddToDeduction = string.Empty, str_EarlyOut_AddToExceed = string.Empty, str_EarlyOut_DeductionThreshold = string.Empty, str_EarlyOut_HowToRound = string.Empty;
@@ -90,7 +90,7 @@ namespace Ingress.Attendance
             }
             // This runs even after a caught exception, so a failed save still advances the editor,
             // and the only trace of the failure is the error log.
-            SwitchSection(section, 3);
+            updateProgress(section, 3);
 
         }
 
@@ -99,7 +99,7 @@ namespace Ingress.Attendance
         /// Writes the rounding steps and rounding methods for work, overtime and short time, plus
         /// the two rounding windows, then moves to section 4 whether or not the save succeeded.
         /// </summary>
-        private void SaveDailySetup_Section2(SectionInView section, DataTable dtParams)
+        private void SaveDailySetup_Section2(SetValueDelegate section, DataTable dtParams)
         {
 
             string str_RoundWork = string.Empty;
@@ -169,14 +169,14 @@ namespace Ingress.Attendance
                 clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, StringTable.Get(1542110), StringTable.Get(1542198), ex.ToString());
             }
 
-            SwitchSection(section, 4);
+            updateProgress(section, 4);
         }
         
         /// <summary>
         /// Writes the break and lunch options, break length and overtime-exceed time, then moves to
         /// section 5 even if the save failed.
         /// </summary>
-        private void SaveDailySetup_Section3(SectionInView section, DataTable dtParams)
+        private void SaveDailySetup_Section3(SetValueDelegate section, DataTable dtParams)
         {
             string str_DeductLuch = string.Empty;
             string str_AutoAdd = string.Empty;
@@ -236,7 +236,7 @@ namespace Ingress.Attendance
             }
 
 
-            SwitchSection(section, 5);
+            updateProgress(section, 5);
         }
         
         

@@ -15,7 +15,7 @@ namespace Ingress.Attendance
         /// Errors are logged and not rethrown, so the button display is reset on failure as well as
         /// on success.
         /// </summary>
-        void UpdateRecord(FormMode _Mode, DataTable dtAttLogData, DataTable dtSetting)
+        void UpdateRecord(SetValueDelegate _Mode, DataTable dtAttLogData, DataTable dtSetting)
         {
             string strWorking = string.Empty;
             string strBreak = string.Empty;
@@ -187,7 +187,7 @@ namespace Ingress.Attendance
                 AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "pnlScheduleDaily", "UpdateRecord", err.ToString());
             }
             // Runs after the try/catch, so it happens even when saving threw an exception.
-            ToggleButtonDisplay(_Mode, 2);
+            updateProgress(_Mode, 2);
         }
 
         /// <summary>
