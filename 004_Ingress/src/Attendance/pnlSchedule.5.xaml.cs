@@ -100,7 +100,7 @@ namespace Ingress.Attendance
                     // disposed when the block ends.
                     using (DataTable dt2 = clsSQL.Schedule_GetScheduleSettings(JK6HB47ypUv.ToString()))
                     {
-                        UpdateWeekday(o, dt, dt2);
+                        UpdateScheduleGrid(o, dt, dt2);
                         UpdateHoliday(o, dt, dt2);
                         UpdateScheduleFunctionSettings(o, dt2);
                         UpdateScheduleTimeRange(o, dt2);
@@ -115,13 +115,13 @@ namespace Ingress.Attendance
                 // SystemSettings.IsEditState stay in step.
                 if (F9xHB75rjyy)
                 {
-                    SetState(false);
+                    SetControlsEditable(false);
                     F9xHB75rjyy = false;
                     SystemSettings.IsEditState = false;
                 }
                 else
                 {
-                    SetState(true);
+                    SetControlsEditable(true);
                     F9xHB75rjyy = true;
                     SystemSettings.IsEditState = true;
                 }

@@ -257,13 +257,13 @@ namespace Ingress.Attendance
             // and edit mode. The global IsEditState is kept in step with the flag.
             if (F9xHB75rjyy)
             {
-                ChangeViewMode(false);
+                SetControlsEditable(false);
                 F9xHB75rjyy = false;
                 IngressLib.SystemSettings.IsEditState = false;
             }
             else
             {
-                ChangeViewMode(true);
+                SetControlsEditable(true);
                 F9xHB75rjyy = true;
                 IngressLib.SystemSettings.IsEditState = true;
             }
@@ -275,13 +275,13 @@ namespace Ingress.Attendance
             // a server configuration change is in progress.
             if (F9xHB75rjyy)
             {
-                ChangeViewMode(false);
+                SetControlsEditable(false);
                 F9xHB75rjyy = false;
                 IngressLib.SystemSettings.IsEditState = false;
             }
             else
             {
-                ChangeViewMode(true);
+                SetControlsEditable(true);
                 F9xHB75rjyy = true;
                 IngressLib.SystemSettings.IsEditState = true;
             }
