@@ -25,9 +25,9 @@ namespace Ingress.Attendance
         /// </summary>
         private void HandleLanguageChanges()
         {
-            // The docked panel caption lives on MainWindow, so MainWindow.SchedulePanelItem must
+            // The docked panel caption lives on MainWindow, so MainWindow.layoutPanel_Inner must
             // already exist before this runs.
-            MainWindow.SchedulePanelItem.Caption = clsFuncs.PopulateMultilangual("study");
+            MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("study");
             // Only the word for "schedule" is translated. The " ID" suffix stays the same in every
             // language.
             tblScheduleID.Text = clsFuncs.PopulateMultilangual("schedule") + " ID";

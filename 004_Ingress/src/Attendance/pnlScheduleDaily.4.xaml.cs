@@ -63,7 +63,7 @@ namespace Ingress.Attendance
                 {
                     // The new name is rejected when this check returns false, so the helper's
                     // result is read as "name is free" despite its name.
-                    if (!TreeviewHelper.Treeview_NodeDoesExisted(MainWindow.PersonNode,txtName.Text.Trim()))
+                    if (!TreeviewHelper.Treeview_NodeDoesExisted(MainWindow.YPMBulAOhq,txtName.Text.Trim()))
                     {
                         MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("The Schedule Name already existed! Please use other Schedule Name"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                         txtName.Text = sName_old;
@@ -121,7 +121,7 @@ namespace Ingress.Attendance
 
                 if (isUpdated)
                 {
-                    TreeViewItem tvItem = MainWindow.PersonNode;
+                    TreeViewItem tvItem = MainWindow.YPMBulAOhq;
                     tvItem.Header = TreeviewHelper.tBoxHeader((txtName.Text.Trim()), "Schedule.png", false, false);
                     // The tag layout is id, name, 1, "Schedule"; other code reads the id from slot
                     // 0.
@@ -178,7 +178,7 @@ namespace Ingress.Attendance
             // that converts to 0.
             MainWindow.PersonID = Convert.ToInt32(txtScheduleID.Text.Trim());
 
-            ((object[])MainWindow.PersonNode.Tag)[0] = MainWindow.PersonID;
+            ((object[])MainWindow.YPMBulAOhq.Tag)[0] = MainWindow.PersonID;
         }
 
     }

@@ -70,5 +70,13 @@ namespace Ingress.Attendance
                 ? clsFuncs.ConvertHHTOHM(txt.Text)
                 : clsFuncs.ConvertHMToHH(clsFuncs.ConvertHHTOHM(txt.Text));
         }
+
+        /// <summary>Fills a leave-type box from the leave types, the empty entry first.</summary>
+        private void BindLeaveTypeList(ComboBoxEdit cbo)
+        {
+            cbo.ItemsSource = leaveTypes;
+            cbo.DisplayMember = "sLeave";
+            cbo.ValueMember = "iLeave";
+        }
     }
 }

@@ -16,7 +16,7 @@ namespace Ingress.Attendance
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ApplyLanguage() {
-            ((DevExpress.Xpf.Docking.BaseLayoutItem)MainWindow.ScheduleDailyPanel).Caption = (object)clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525322));
+            ((DevExpress.Xpf.Docking.BaseLayoutItem)MainWindow.layoutPanel_Inner).Caption = (object)clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525322));
             this.tblScheduleID.Text = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525358));
             this.tblName.Text = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525382));
             this.tblDesc.Text = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1525394));

@@ -27,7 +27,7 @@ namespace Ingress.Attendance
         {
             // The caption belongs to the main window's shared document panel, so this call renames
             // the panel for the whole window and not only for this control.
-            MainWindow.mainDocumentPanel.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Attendance Schedule");
+            MainWindow.layoutPanel_Inner.Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Attendance Schedule");
 
             // Each of these labels is translated from its own current Text, so the text set in the
             // markup is the lookup key. A second call would send already translated text back as
@@ -48,17 +48,17 @@ namespace Ingress.Attendance
 
             this.groupBox1.Header = AppLib.lib.clsFuncs.PopulateMultilangual("Round Work Table (Round Punch)");
 
-            this.grcWeekday.HeaderTemplate = MainWindow.style(AppLib.lib.clsFuncs.PopulateMultilangual("Weekday"));
-            this.grcDayType.HeaderTemplate = MainWindow.style(AppLib.lib.clsFuncs.PopulateMultilangual("Day Type"));
+            this.grcWeekday.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("Weekday"));
+            this.grcDayType.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("Day Type"));
             // The In/Out column headers alternate between the shared In and Out names from
             // MainWindow. They are not run through PopulateMultilangual here, so the shared values
             // are used as they are. Keep the alternation when columns are added or reordered.
-            this.grcIn.HeaderTemplate = MainWindow.style(MainWindow.gContentInName);
-            this.grcBreak.HeaderTemplate = MainWindow.style(MainWindow.gContentOutName);
-            this.grcResume.HeaderTemplate = MainWindow.style(MainWindow.gContentInName);
-            this.grcOut.HeaderTemplate = MainWindow.style(MainWindow.gContentOutName);
-            this.grcOT.HeaderTemplate = MainWindow.style(MainWindow.gContentInName);
-            this.grcDone.HeaderTemplate = MainWindow.style(MainWindow.gContentOutName);
+            this.grcIn.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentInName);
+            this.grcBreak.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentOutName);
+            this.grcResume.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentInName);
+            this.grcOut.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentOutName);
+            this.grcOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentInName);
+            this.grcDone.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentOutName);
             // Only the leading word goes through translation. The appended example line stays in
             // English in every language, and the same holds for the other labels built with a
             // trailing "+" part.
