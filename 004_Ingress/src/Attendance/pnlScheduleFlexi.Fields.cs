@@ -68,5 +68,42 @@ namespace Ingress.Attendance
                 ? clsFuncs.ConvertHHTOHM(txt.Text)
                 : clsFuncs.ConvertHMToHH(clsFuncs.ConvertHHTOHM(txt.Text));
         }
+
+        private void chkFILO_Checked(object sender, RoutedEventArgs e) { laVt(true); }
+
+        private void chkFILO_Unchecked(object sender, RoutedEventArgs e) { laVt(false); }
+
+        private void chkAutoDeduction_Checked(object sender, RoutedEventArgs e) { Adt(true); }
+
+        private void chkAutoDeduction_Unchecked(object sender, RoutedEventArgs e) { Adt(false); }
+
+        private void chkAutoAddition_Checked(object sender, RoutedEventArgs e) { Avs(true); }
+
+        private void chkAutoAddition_Unchecked(object sender, RoutedEventArgs e) { Avs(false); }
+
+        /// <summary>A pay class chosen: the panel shows its settings.</summary>
+        private void cboPayClass_SelectedIndexChanged(object sender, RoutedEventArgs e)
+        {
+            if (!_isloaded) return;
+            LoadPayClassSettings(cboPayClass.SelectedIndex);
+        }
+
+        /// <summary>Edit switches the panel between view and edit mode.</summary>
+        private void btnEdit_Click(object sender, RoutedEventArgs e)
+        {
+            EnabledController();
+        }
+
+        /// <summary>Cancel leaves edit mode and shows the stored schedule again.</summary>
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            EnabledController();
+            ShowPanel();
+        }
+
+        private void btnApply_Click(object sender, RoutedEventArgs e)
+        {
+            ApplyChanged();
+        }
     }
 }
