@@ -3,10 +3,16 @@ using System.Windows;
 namespace Ingress.Attendance
 {
     /// <summary>
-    /// Text helpers of the schedule panels' captions.
+    /// Helpers of the schedule panels: captions, and the tags of tree nodes.
     /// </summary>
-    internal static class ScheduleTextExtensions
+    internal static class ScheduleExtensions
     {
+        /// <summary>The value as the type it holds (a tree node's tag as its object[]).</summary>
+        public static T CastTo<T>(this object value)
+        {
+            return (T)value;
+        }
+
         /// <summary>An underscore in a caption is shown as it is, not taken as the access key.</summary>
         public static string FixAccessKey(this string text)
         {
