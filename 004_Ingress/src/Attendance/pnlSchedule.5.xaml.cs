@@ -59,7 +59,7 @@ namespace Ingress.Attendance
                 if (sName_old != txtName.Text.Trim())
                 {
                     // Name uniqueness is checked against the schedule tree, not the database.
-                    if (!CommonMethod.CheckScheduleName(MainWindow.tvSchedule, txtName.Text.Trim()))
+                    if (!CommonMethod.CheckScheduleName(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Schedule name already exists."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         txtName.Text = sName_old;
@@ -82,15 +82,15 @@ namespace Ingress.Attendance
                         // The in-memory setting changes only after the stored setting is written,
                         // so the two don't drift apart.
                         SystemSettings.IsAutoFill = autofill == "True";
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.CLIENT_LOG.ToString(), PC.Common.ACS_SYSTEMLOG_EVENTS.Auto_Update.ToString(), MainWindow.iScheduleGroup_WPFUserControl_TreeView.ToString(), ((object[])MainWindow.tvSchedule.Tag)[1].ToString(), "", "", autofill, "");
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.CLIENT_LOG.ToString(), PC.Common.ACS_SYSTEMLOG_EVENTS.Auto_Update.ToString(), MainWindow.iScheduleGroup_WPFUserControl_TreeView.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", autofill, "");
                     }
                 }
 
-                SplitLog o = null;
+                Callback o = null;
                                 // Six steps follow in the block below, one for each unit of the
                                 // bar.
                                 barProgress.Maximum = 6;
-                ProgressBarInc(o, 0);
+                SynGetAllControlValues(o, 0);
                 barProgress.Visibility = Visibility.Visible;
 
                 //Weekday
@@ -100,7 +100,7 @@ namespace Ingress.Attendance
                     // disposed when the block ends.
                     using (DataTable dt2 = clsSQL.Schedule_GetScheduleSettings(JK6HB47ypUv.ToString()))
                     {
-                        UpdateWeekday(o, dt, dt2);
+                        UpdateScheduleGrid(o, dt, dt2);
                         UpdateHoliday(o, dt, dt2);
                         UpdateScheduleFunctionSettings(o, dt2);
                         UpdateScheduleTimeRange(o, dt2);
@@ -115,13 +115,13 @@ namespace Ingress.Attendance
                 // SystemSettings.IsEditState stay in step.
                 if (F9xHB75rjyy)
                 {
-                    SetState(false);
+                    SetControlsEditable(false);
                     F9xHB75rjyy = false;
                     SystemSettings.IsEditState = false;
                 }
                 else
                 {
-                    SetState(true);
+                    SetControlsEditable(true);
                     F9xHB75rjyy = true;
                     SystemSettings.IsEditState = true;
                 }
@@ -129,7 +129,7 @@ namespace Ingress.Attendance
                 //Update TreeView
                 if (isUpdateTreeView)
                 {
-                    TreeViewItem item = MainWindow.tvSchedule;
+                    TreeViewItem item = MainWindow.YPMBulAOhq;
                     item.Header = CommonMethod.GetTreeNodeImage(txtName.Text.Trim(), PC.Common.TreeViewItemType.Schedule.ToString(), false, false);
                     // Tag layout is {ID, name, 0, "Schedule"}; the audit write above reads the
                     // name from index 1, and UpdateLabel writes the ID into index 0.
@@ -178,7 +178,7 @@ namespace Ingress.Attendance
             // A non-numeric ID throws here after the database rename; SingleRecordUpdate catches
             // it and returns false.
             MainWindow.iScheduleGroup_WPFUserControl_TreeView = Convert.ToInt32(txtScheduleID.Text.Trim());
-            ((object[])MainWindow.tvSchedule.Tag)[0] = MainWindow.iScheduleGroup_WPFUserControl_TreeView;
+            ((object[])MainWindow.YPMBulAOhq.Tag)[0] = MainWindow.iScheduleGroup_WPFUserControl_TreeView;
         }
         #endregion
     }
