@@ -16,5 +16,27 @@ namespace AppLib.Data
             return clsCommon.SQLDataTable("SELECT * FROM holiday WHERE StartDate <= @to AND EndDate >= @from ORDER BY StartDate",
                 new Dictionary<string, object> { { "@from", dtStart }, { "@to", dtEnd } });
         }
+
+        /// <summary>
+        /// The users of a roster (their duty group) with the employee ID, name, last name,
+        /// department name and group name (the duty group) that the roster screens list.
+        /// </summary>
+        public static DataTable Roster_GetUser(string sRosterID)
+        {
+            return Roster_GetUsers("WHERE u.DutyGroup = @id", sRosterID);
+        }
+
+        /// <summary>Every user, in the same columns as Roster_GetUser (for picking users to put on a roster).</summary>
+        public static DataTable Roster_GetUserAll()
+        {
+            return Roster_GetUsers(string.Empty, string.Empty);
+        }
+
+        private static DataTable Roster_GetUsers(string sWhere, string sRosterID)
+        {
+            return clsCommon.SQLDataTable("SELECT u.UserID, u.EmployeeID, u.Name, u.LastName, COALESCE(d.DepartmentName, '') AS DepartmentName, u.DutyGroup AS GroupName " +
+                "FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID " + sWhere + " ORDER BY u.UserID",
+                new Dictionary<string, object> { { "@id", sRosterID ?? string.Empty } });
+        }
     }
 }

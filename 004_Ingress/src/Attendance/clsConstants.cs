@@ -4,7 +4,7 @@ namespace Ingress.Attendance
 {
     public static class clsConstants
     {
-        public const string DatabaseValue_sUserID = "DatabaseValue_sUserID";
+        public const string DatabaseValue_sUserID = "sUserID";
         public const string Errorlog_PopulateXML_Translation = "Errorlog_PopulateXML_Translation";
         public const string Errorlog_ShowPanel = "Errorlog_ShowPanel";
         public const string Field_CodeText = "Field_CodeText";
@@ -17,9 +17,9 @@ namespace Ingress.Attendance
         public const string GlobalValue_DotSpace = ". ";
         public const string GlobalValue_SpaceDash = " - ";
         public const string GlobalValue_True = "True";
-        public const string GlobalValue_iSchedule = "GlobalValue_iSchedule";
-        public const string GlobalValue_sSchedule = "GlobalValue_sSchedule";
-        public const string GlobalValue_sUserName = "GlobalValue_sUserName";
+        public const string GlobalValue_iSchedule = "iSchedule";
+        public const string GlobalValue_sSchedule = "sSchedule";
+        public const string GlobalValue_sUserName = "sUserName";
         public const string Header_Roster_Code = "Header_Roster_Code";
         public const string Header_Roster_Title = "Header_Roster_Title";
         public const string Language_PersonNameRTL = "Language_PersonNameRTL";

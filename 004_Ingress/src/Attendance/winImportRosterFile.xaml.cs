@@ -27,6 +27,10 @@ namespace Ingress.Attendance
     {
         public DataTable dTableNewLeave;
         public DataTable dtGlobal;
+        /// <summary>True once an import has run to its end.</summary>
+        public bool isImportSuccess;
+        /// <summary>The rows of the file that the last import read.</summary>
+        public DataTable dTableCurrent { get { return dtGlobal; } }
         private DataRow newrow;
         private delegate void updatePb(DependencyProperty dp, Object value);
         private string strFilterDelimiter = String.Empty;
@@ -35,12 +39,17 @@ namespace Ingress.Attendance
         public winImportRosterFile()
         {
             InitializeComponent();
-            UIHelper.InitializeWindow(this);
+            Ingress.Helpers.AppHelper.InitializeWindow(this);
             this.DataContext = MainWindow.objMainWindow;
             dTableNewLeave = new DataTable();
             dtGlobal = new DataTable();
             dTableNewLeave.Columns.Add("ID");
             this.populateMultilangual();
+        }
+
+        /// <summary>Opened from a roster panel (its grid, year and table): the same file import.</summary>
+        public winImportRosterFile(DevExpress.Xpf.Grid.GridControl gridRoster, int iYear, DataTable dTableRoster, bool isShift) : this()
+        {
         }
 
         private void populateMultilangual()
@@ -51,17 +60,17 @@ namespace Ingress.Attendance
             btnBrowse.Content = clsFuncs.PopulateMultilangual("BROWSE");
             tblNoteInline.Text = clsFuncs.PopulateMultilangual("NOTE: COLORED COLUMN TEXT IS EQUALS TO THE FIELDS IN SAMPLE FILES");
 
-            grcNo.HeaderTemplate = UIHelper.TemplateHeader(clsFuncs.PopulateMultilangual("NO"));
-            grcUserID.HeaderTemplate = SystemSettings.SystemUserIDMode == SystemUserIDMode.EmployeeID ? UIHelper.TemplateHeader(clsFuncs.PopulateMultilangual("EMPLOYEE ID")) : UIHelper.TemplateHeader(clsFuncs.PopulateMultilangual("USER ID"));
-            grcDate.HeaderTemplate = UIHelper.TemplateHeader(clsFuncs.PopulateMultilangual("DATE"));
-            grcLeaveHour.HeaderTemplate = UIHelper.TemplateHeader(clsFuncs.PopulateMultilangual("LEAVE HOUR"));
-            grcScheId.HeaderTemplate = UIHelper.TemplateHeader(clsFuncs.PopulateMultilangual("SCHEDULE ID"));
-            grcLeaveType.HeaderTemplate = UIHelper.TemplateHeader(clsFuncs.PopulateMultilangual("LEAVE TYPE"));
-            grcDayTypeDisplay.HeaderTemplate = UIHelper.TemplateHeader(clsFuncs.PopulateMultilangual("DAY TYPE"));
-            grcWagesWork.HeaderTemplate = UIHelper.TemplateHeader(clsFuncs.PopulateMultilangual("WAGES") + "\r\n" + clsFuncs.PopulateMultilangual("WORKING"));
-            grcWagesOt.HeaderTemplate = UIHelper.TemplateHeader(clsFuncs.PopulateMultilangual("WAGES") + "\r\n" + clsFuncs.PopulateMultilangual("OT"));
-            grcWagesDiffot.HeaderTemplate = UIHelper.TemplateHeader(clsFuncs.PopulateMultilangual("WAGES") + "\r\n" + clsFuncs.PopulateMultilangual("DIFF OT"));
-            grcRemark.HeaderTemplate = UIHelper.TemplateHeader(clsFuncs.PopulateMultilangual("REMARK"));
+            grcNo.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("NO"));
+            grcUserID.HeaderTemplate = SystemSettings.SystemUserIDMode == SystemUserIDMode.EmployeeID ? TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("EMPLOYEE ID")) : TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("USER ID"));
+            grcDate.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("DATE"));
+            grcLeaveHour.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("LEAVE HOUR"));
+            grcScheId.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("SCHEDULE ID"));
+            grcLeaveType.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("LEAVE TYPE"));
+            grcDayTypeDisplay.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("DAY TYPE"));
+            grcWagesWork.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("WAGES") + "\r\n" + clsFuncs.PopulateMultilangual("WORKING"));
+            grcWagesOt.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("WAGES") + "\r\n" + clsFuncs.PopulateMultilangual("OT"));
+            grcWagesDiffot.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("WAGES") + "\r\n" + clsFuncs.PopulateMultilangual("DIFF OT"));
+            grcRemark.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("REMARK"));
 
             btnViewSample.Content = clsFuncs.PopulateMultilangual("VIEW SAMPLE");
             btnImport.Content = clsFuncs.PopulateMultilangual("IMPORT");
@@ -685,7 +694,7 @@ namespace Ingress.Attendance
                         // Fetches the existing planner records only for the staff ids collected
                         // while the grid was loaded. The match on code below then decides between
                         // update and insert.
-                        using (DataTable dt = Function.Planner_GetUser(strEmpID))
+                        using (DataTable dt = clsSQL.Planner_GetUserAll(strEmpID))
                         using (DataTable dt2 = dtGlobal)
                         {
                             // The maximum is the full row count, and rejected rows also advance
@@ -717,7 +726,7 @@ namespace Ingress.Attendance
                                         // copy of the working wage is taken from the stored number
                                         // with '.' replaced by ','. In every other case it is
                                         // copied as is.
-                                        if (SystemSettings.Database == DatabaseType.PostgreSQL && CulturePC.NumberFormat.NumberDecimalSeparator == ",")
+                                        if (SystemSettings.Database == DatabaseType.PostgreSQL && SystemSettings.CulturePC.NumberFormat.NumberDecimalSeparator == ",")
                                         {
                                             sQueryString += ((dt2.Rows[i]["wages_work"].ToString() != string.Empty) ? ", wages_work_str = REPLACE(wages_work::varchar(20), '.', ',')" : "");
                                         }
@@ -829,6 +838,7 @@ namespace Ingress.Attendance
                     {
                         // This handler runs on the UI thread once DoWork has ended, and then
                         // closes the window.
+                        isImportSuccess = args.Error == null;
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("IMPORT ROSTER SUCCESS"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                         this.Close();
                     };

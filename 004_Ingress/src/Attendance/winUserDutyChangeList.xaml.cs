@@ -22,7 +22,7 @@ namespace Ingress.Attendance
         public winUserDutyChangeList(string userid, string employeeid, string username, int year)
         {
             InitializeComponent();
-            Common.SetWindowProperties(this);
+            PublicControl.SetWindowProperties(this);
 
             DataContext = MainWindow.objMainWindow;
 
@@ -56,18 +56,18 @@ namespace Ingress.Attendance
 
             // The full-width padding inside the captions is passed on unchanged to the
             // multilingual lookup.
-            grcDate.HeaderTemplate = Common.DataGridWordWrapHeader(clsFuncs.PopulateMultilangual("日時　　　　　"));
-            grcBandSche.HeaderTemplate = Common.DataGridWordWrapHeader(clsFuncs.PopulateMultilangual("勤務予定"));
-            grcSche1.HeaderTemplate = Common.DataGridWordWrapHeader(clsFuncs.PopulateMultilangual("勤務") + "1");
-            grcSche2.HeaderTemplate = Common.DataGridWordWrapHeader(clsFuncs.PopulateMultilangual("勤務") + "2");
-            grcSche3.HeaderTemplate = Common.DataGridWordWrapHeader(clsFuncs.PopulateMultilangual("勤務") + "3");
-            grcDayType.HeaderTemplate = Common.DataGridWordWrapHeader(clsFuncs.PopulateMultilangual("日種別　"));
-            grcLeaveType.HeaderTemplate = Common.DataGridWordWrapHeader(clsFuncs.PopulateMultilangual("休み種類　　　"));
-            grcBandWages.HeaderTemplate = Common.DataGridWordWrapHeader(clsFuncs.PopulateMultilangual("賃金計算    "));
-            grcWagesWork.HeaderTemplate = Common.DataGridWordWrapHeader(clsFuncs.PopulateMultilangual("所定出勤　　"));
-            grcWagesOT.HeaderTemplate = Common.DataGridWordWrapHeader(clsFuncs.PopulateMultilangual("時間外　　　"));
-            grcWagesDiffOT.HeaderTemplate = Common.DataGridWordWrapHeader(clsFuncs.PopulateMultilangual("勤務差分　　"));
-            grcRemark.HeaderTemplate = Common.DataGridWordWrapHeader(clsFuncs.PopulateMultilangual("備考　　　　  　　　　　　　")); 
+            grcDate.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("日時　　　　　"));
+            grcBandSche.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("勤務予定"));
+            grcSche1.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("勤務") + "1");
+            grcSche2.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("勤務") + "2");
+            grcSche3.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("勤務") + "3");
+            grcDayType.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("日種別　"));
+            grcLeaveType.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("休み種類　　　"));
+            grcBandWages.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("賃金計算    "));
+            grcWagesWork.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("所定出勤　　"));
+            grcWagesOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("時間外　　　"));
+            grcWagesDiffOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("勤務差分　　"));
+            grcRemark.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("備考　　　　  　　　　　　　")); 
 
             btnClose.Content = clsFuncs.PopulateMultilangual("閉じる");
         }
