@@ -93,7 +93,7 @@ namespace Ingress.User
                 this.cboGender.DisplayMember = "GenderName";
                 this.cboGender.ValueMember = "GenderID";
 
-                this.cboAccessLevel.ItemsSource = AppLib.lib.clsFuncs.List_GetAllAccess();
+                this.cboAccessLevel.ItemsSource = AppLib.Data.Function.List_GetAllAccess();
                 this.cboAccessLevel.DisplayMember = "NAME";
                 this.cboAccessLevel.ValueMember = "Acc_Timezone_ID";
                 this.cboAccessLevel.SelectedIndex = 0;

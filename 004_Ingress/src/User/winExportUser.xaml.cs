@@ -16,12 +16,6 @@ using AppLib.Data;
 using DevExpress.Xpf.Printing;
 using System.Diagnostics;
 using SystemSettings = AppLib.IngressLib.SystemSettings;
-using APP_LANGUAGE = AppLib.lib.clsCommon.APP_LANGUAGE;
-using APP_LANGUAGE_ACTION = AppLib.lib.clsCommon.APP_LANGUAGE_ACTION;
-using APP_LANGUAGE_CONTROL_NAME = AppLib.lib.clsCommon.APP_LANGUAGE_CONTROL_NAME;
-using APP_LANGUAGE_CONTROL_TYPE = AppLib.lib.clsCommon.APP_LANGUAGE_CONTROL_TYPE;
-using APP_LANGUAGE_MSG = AppLib.lib.clsCommon.APP_LANGUAGE_MSG;
-using APP_LANGUAGE_CAPTION = AppLib.lib.clsCommon.APP_LANGUAGE_CAPTION;
 
 namespace Ingress.User
 {

@@ -129,7 +129,7 @@ namespace Ingress.User
 				// item is selected.
 				cboGroupRoster.SelectedIndex = 0;
 
-				cboAccessGroup.ItemsSource = clsFuncs.List_GetAllAccess();
+				cboAccessGroup.ItemsSource = AppLib.Data.Function.List_GetAllAccess();
 				cboAccessGroup.DisplayMember = "AccessName";
 				cboAccessGroup.ValueMember = "AccessName";
 				cboAccessGroup.SelectedIndex = 0;
