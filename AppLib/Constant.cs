@@ -1,7 +1,7 @@
 namespace AppLib
 {
     /// <summary>The stored answers of the yes/no options, and the door time zones' defaults.</summary>
-    public static class Constant
+    public static partial class Constant
     {
         public const string AnswerYes = "Yes";
         public const string AnswerNo = "No";

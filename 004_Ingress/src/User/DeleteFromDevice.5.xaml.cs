@@ -37,7 +37,7 @@ namespace Ingress.User
                 sb = new StringBuilder();
                 SetPropertyCallback updatePbDelegate = null;
                 barProgressDevice.Maximum = _device.Count;
-                Y4rh2nOt6P(updatePbDelegate, 0);
+                dfd_SetProgressPos(updatePbDelegate, 0);
 
                 // The bar stays hidden when no device was chosen.
                 barProgressDevice.Visibility = _device.Count > 0 ? Visibility.Visible : Visibility.Hidden;
@@ -80,15 +80,15 @@ namespace Ingress.User
                     await ICahNDKRl3(newDevice, dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access, str);
                     // Progress counts from 1 per finished device, so three devices report 1, 2 and
                     // 3.
-                    Y4rh2nOt6P(updatePbDelegate, iPercentCount);
-                    EB8h7xiwQc();
+                    dfd_SetProgressPos(updatePbDelegate, iPercentCount);
+                    DoForceRefresh();
                     iPercentCount++;
                 }
 
                 if (isADMS)
                 {
                     await RemoveUsersFromDeviceAsync(dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access, str);
-                    Y4rh2nOt6P(updatePbDelegate, iPercentCount);
+                    dfd_SetProgressPos(updatePbDelegate, iPercentCount);
                     iPercentCount++;
                 }
             }
@@ -157,8 +157,8 @@ namespace Ingress.User
                                 // restarts. Removing inside foreach and carrying on would throw
                                 // InvalidOperationException.
                                 _task.Remove(item);
-                                Y4rh2nOt6P(updatePbDelegate, iPercentCount);
-                                EB8h7xiwQc();
+                                dfd_SetProgressPos(updatePbDelegate, iPercentCount);
+                                DoForceRefresh();
                                 iPercentCount++;
                                 break;
                             }

@@ -18,7 +18,7 @@ namespace Ingress.User
     public partial class DeleteFromDevice : DevExpress.Xpf.Core.DXWindow
     {
         delegate void UpdateStatusCallback(string sTarget, string sMessage, bool isError, StringBuilder stringBuilder);
-        delegate void SetPropertyCallback(DependencyProperty dp, object value);
+        public delegate void SetPropertyCallback(DependencyProperty dp, object value);
 
         /// <summary>
         /// strError is passed through to every status update for the user.

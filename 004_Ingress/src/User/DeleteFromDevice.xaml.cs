@@ -44,7 +44,7 @@ namespace Ingress.User
             // The fields are set before InitializeComponent, and the populate calls come after it,
             // because they touch the named controls.
             InitializeComponent();
-            gClass.InitWindow(this);
+            Ingress.Helpers.AppHelper.InitializeWindow(this);
             PopulateMultilingual();
             PopulateTreeView();
             PopulateGridView();

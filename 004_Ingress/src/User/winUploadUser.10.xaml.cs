@@ -8,13 +8,10 @@ using System.Windows.Documents;
 
 using VideoOS.Platform;
 using VideoOS.Platform.Data;
-using VideoOS.Platform.Login;
-using VideoOS.Platform.Util;
 
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Docking;
 using System.Threading;
-using Ingress.ControlButton;
 using AppLib.Data.api;
 using AppLib;
 using AppLib.Data;

@@ -7,7 +7,6 @@ using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.Data;
 using AppLib.model;
-using devFun = Ingress.OS.DevAccess.Funcs;
 using DevExpress.Xpf.Core;
 using AppLib.Data.api;
 using System.Windows.Controls;

@@ -3,7 +3,6 @@ using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.Data;
 using DevExpress.Xpf.Core;
-using Ingress.Setup;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +10,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using DevExpress.XtraPrinting;
-using static AppLib.FormUtility.BindingDataGrid;
 using System.Timers;
 using System.Data;
 using AppLib.Data.api;
@@ -376,7 +374,7 @@ namespace Ingress.User
             // devices.
             var topItem = exportToDevice.DeviceTreeView.Items[0] as TreeViewItem;
 
-            var topCheckBox = topItem.GetCheckBox();
+            var topCheckBox = Ingress.Classes.TreeViewControlHelper.GetCheckBox(topItem);
 
             // A checked root counts as all devices only if no child checkbox is disabled. If one
             // is disabled, the selection is collected item by item.
@@ -385,7 +383,7 @@ namespace Ingress.User
                 bool allEnabled = true;
                 foreach (TreeViewItem item in topItem.Items)
                 {
-                    var itemCheckBox = item.GetCheckBox();
+                    var itemCheckBox = Ingress.Classes.TreeViewControlHelper.GetCheckBox(item);
                     if (itemCheckBox.IsEnabled == false)
                     {
                         allEnabled = false;
@@ -410,7 +408,7 @@ namespace Ingress.User
                         // under it are collected.
                         foreach (TreeViewItem motherboardItem in twItem.Items)
                         {
-                            var itemCheckBox = motherboardItem.GetCheckBox();
+                            var itemCheckBox = Ingress.Classes.TreeViewControlHelper.GetCheckBox(motherboardItem);
                             if (itemCheckBox.IsChecked == true)
                             {
                                 list.Add(((object[])motherboardItem.Tag)[0].ToString());
@@ -420,7 +418,7 @@ namespace Ingress.User
                         break;
 
                     default:
-                        var compCheckBox = twItem.GetCheckBox();
+                        var compCheckBox = Ingress.Classes.TreeViewControlHelper.GetCheckBox(twItem);
                         if (compCheckBox.IsChecked == true)
                         {
                             list.Add(((object[])twItem.Tag)[0].ToString());

@@ -13,9 +13,6 @@ using AppLib.IngressLib;
 using DevExpress.Xpf.Core;
 using System.Windows.Threading;
 using System.Linq;
-using DevExpress.XtraEditors.Internal;
-using DevExpress.XtraPrinting.DataNodes;
-using DevExpress.Mvvm.Native;
 
 namespace Ingress.User
 {

@@ -1,4 +1,3 @@
-using DevExpress.Mvvm.UI.Native;
 using DevExpress.Xpf.Grid;
 using Ingressus;
 using AppLib.model;
@@ -161,7 +160,7 @@ namespace Ingress.User
                 // The WDMS/ADMS step runs after all SDK devices and also when only mode-12 devices
                 // were selected, because commandUpload is then non-empty even if isHasWDMSDevice
                 // is false.
-                if (isHasWDMSDevice || commandUpload.Count > 0) // 如果包含 WDMS 设备 / Adms 设备，执行 WDMS/Adms 调度
+                if (isWDMSConnected || commandUpload.Count > 0) // 如果包含 WDMS 设备 / Adms 设备，执行 WDMS/Adms 调度
                 {
                     await AWDMS_UploadProcess(_user, is_UserInfo, is_FP, is_Card, is_Face, is_Photo, is_Access, isKeep);
 
