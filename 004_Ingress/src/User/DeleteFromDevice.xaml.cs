@@ -105,7 +105,7 @@ namespace Ingress.User
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected void GenerateTreeView(bool isExpanded)
         {
-            gClass.allClick(DeviceTreeView);
+            TreeViewHelpers.ControlInvoker.BuildDeviceTree(DeviceTreeView);
 
             DeviceTreeView.ItemContainerStyle = FindResource("TreeViewItemStyle") as Style;
 

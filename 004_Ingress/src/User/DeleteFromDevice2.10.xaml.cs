@@ -89,13 +89,13 @@ namespace Ingress.User
 					// are set, so nothing needs restoring.
 					if (!clsSQL.Device_GetConnectionStatus(sDeviceID))
 					{
-						ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Error : Device is offline"), showMessageBox: false, sb);
+						ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Error : Device is offline"), isError: false, sb);
 						return;
 					}
 					int deviceCommunicationMode = clsFuncs.GetDeviceCommunicationMode(sDeviceID);
 					if (deviceCommunicationMode == 9 || deviceCommunicationMode == 6)
 					{
-						ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Device No Supported"), showMessageBox: false, sb);
+						ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Device No Supported"), isError: false, sb);
 						return;
 					}
 					((FrameworkElement)this).Cursor = System.Windows.Input.Cursors.Wait;

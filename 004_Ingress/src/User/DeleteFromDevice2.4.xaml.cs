@@ -33,7 +33,7 @@ namespace Ingress.User
             // call writes nothing to the log.
             ShowCurrentUpdateStatus(string.Empty, "", false, sb);
             barProgressDevice.Visibility = Visibility.Hidden;
-            ControlsEnabled(true);
+            EnableControls(true);
             string sMessage = string.Empty;
 
             // A count of zero or less shows the "nothing processed" message instead of the count

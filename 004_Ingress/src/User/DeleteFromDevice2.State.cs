@@ -49,5 +49,13 @@ namespace Ingress.User
         private int _errorCount;
         private int iProgressCount;
         private bool isError;
+
+        /// <summary>Locks the window's inputs while a device is read or users are deleted, and frees them after.</summary>
+        private void EnableControls(bool blnEnable)
+        {
+            GridLHS.IsEnabled = blnEnable;
+            GridRHS.IsEnabled = blnEnable;
+            GridBottom.IsEnabled = blnEnable;
+        }
     }
 }

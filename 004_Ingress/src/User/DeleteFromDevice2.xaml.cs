@@ -39,7 +39,7 @@ namespace Ingress.User
         public DeleteFromDevice2()
         {
             InitializeComponent();
-            clsHelper.UserControl_Load(this);
+            Ingress.Helpers.AppHelper.InitializeWindow(this);
 
             // The same table feeds both the list and the tree, and it is disposed once both have
             // been built.

@@ -22,7 +22,7 @@ namespace Ingress.User
             // Failures are written to the error log and not shown to the user.
             try
             {
-                LoadTreeViewUSB();
+                LoadUSBTree();
             }
             catch (Exception ex)
             {
@@ -59,7 +59,7 @@ namespace Ingress.User
                         else if (itemType == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387088))
                             LoadDummyFile();
                         else if (itemType == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387094))
-                            ProcessDataController(true);
+                            LoadUSBData(true);
                     }
                     else
                     {
@@ -69,7 +69,7 @@ namespace Ingress.User
                         else if (itemType == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387106))
                             LoadDummyFile();
                         else if (itemType == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387112))
-                            ProcessDataController(false);
+                            LoadUSBData(false);
                     }
                 }
             }
@@ -233,13 +233,13 @@ namespace Ingress.User
                         // This handler reacts only to the node type that leads to processing;
                         // other node types are ignored here, unlike in the item-selected handler.
                         if (itemType == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387556))
-                            ProcessDataController(true);
+                            LoadUSBData(true);
                     }
                     else
                     {
                         string itemType = ((object[])Rc1nUlvQtM.Tag)[0].ToString();
                         if (itemType == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387574))
-                            ProcessDataController(false);
+                            LoadUSBData(false);
                     }
                 }
             }
