@@ -187,7 +187,7 @@ namespace Ingress.User
             {
                 // The header template is rebuilt with the new state rather than toggled, and the
                 // same click handler is bound again.
-                gridControl1.Columns[0].HeaderTemplate = Panel.CreateCheckBoxHeaderTemplate(status, ColumnHeader_MouseLeftButtonDown);
+                gridControl1.Columns[0].HeaderTemplate = Ingress.Defines.CreateCheckEditTemplate(status, ColumnHeader_MouseLeftButtonDown);
             }
             catch (Exception ex)
             {
@@ -377,7 +377,7 @@ namespace Ingress.User
         private List<string> GetSelectDevice()
         {
             TreeViewItem RootItem = DeviceTreeView.Items[0] as TreeViewItem;
-            CheckBox RootItemCheckBox = MainWindow.FindTreeViewItemCheckBox(RootItem);
+            CheckBox RootItemCheckBox = Ingress.Classes.TreeViewControlHelper.GetCheckBox(RootItem);
 
             //根節點勾選且其下節點皆可用時，回傳空集合
             if (RootItemCheckBox.IsChecked == true)
@@ -386,7 +386,7 @@ namespace Ingress.User
 
                 foreach (TreeViewItem item in RootItem.Items)
                 {
-                    CheckBox itemCheckBox = MainWindow.FindTreeViewItemCheckBox(item);
+                    CheckBox itemCheckBox = Ingress.Classes.TreeViewControlHelper.GetCheckBox(item);
                     if (itemCheckBox.IsEnabled == false)
                     {
                         isAllChildEnabled = false;
@@ -415,7 +415,7 @@ namespace Ingress.User
                     case IngressLib.SystemSettings.OLS:
                         foreach (TreeViewItem item2 in item.Items)
                         {
-                            CheckBox item_CheckBox = MainWindow.FindTreeViewItemCheckBox(item2);
+                            CheckBox item_CheckBox = Ingress.Classes.TreeViewControlHelper.GetCheckBox(item2);
 
                             if (item_CheckBox.IsChecked == true)
                             {
@@ -426,7 +426,7 @@ namespace Ingress.User
                         break;
 
                     default:
-                        CheckBox CheckBoxChk = MainWindow.FindTreeViewItemCheckBox(item);
+                        CheckBox CheckBoxChk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(item);
 
                         if (CheckBoxChk.IsChecked == true)
                         {

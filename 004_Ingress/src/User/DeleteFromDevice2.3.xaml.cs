@@ -627,7 +627,7 @@ namespace Ingress.User {
             try {
                 // The header checkbox is rebuilt as a new template with the given state and the
                 // click handler attached again, instead of toggling an existing control.
-                this.gridControl1.Columns[0].HeaderTemplate = TemplateGenerator.Header_CheckEdit_Template(status, chkheader_Checked);
+                this.gridControl1.Columns[0].HeaderTemplate = Ingress.Defines.CreateCheckEditTemplate(status, chkheader_Checked);
             } catch(Exception er) {
                 clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, GetType().Name, "SetViewHeaderChecked", er.ToString());
             }

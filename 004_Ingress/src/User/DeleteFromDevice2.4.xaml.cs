@@ -187,7 +187,7 @@ namespace Ingress.User
             {
                 e.Handled = true;
                 // rID is sorted naturally, so for example "2" comes before "10".
-                e.Result = UIHelper.CompareNatural(e.Value1.ToString(), e.Value2.ToString());
+                e.Result = clsCommon.CompareNatural(e.Value1.ToString(), e.Value2.ToString());
             }
         }
 
@@ -204,7 +204,7 @@ namespace Ingress.User
             TreeViewItem topNode = DeviceTreeView.Items[0] as TreeViewItem;
 
             //Return the List of Devices is top node have been checked.
-            if (UIHelper.GetTreeNodeCheckBox(topNode).IsChecked == true)
+            if (Ingress.Classes.TreeViewControlHelper.GetCheckBox(topNode).IsChecked == true)
             {
                 // A checked top node means "all devices" only when no child checkbox is disabled.
                 // Otherwise each device has to be listed one by one.
@@ -212,7 +212,7 @@ namespace Ingress.User
 
                 foreach (TreeViewItem nodeChild in topNode.Items)
                 {
-                    CheckBox chkDevice = UIHelper.GetTreeNodeCheckBox(nodeChild);
+                    CheckBox chkDevice = Ingress.Classes.TreeViewControlHelper.GetCheckBox(nodeChild);
                     if (chkDevice.IsEnabled == false)
                     {
                         canN = false;
@@ -237,7 +237,7 @@ namespace Ingress.User
                 string sTmp = ((object[])node.Tag)[3].ToString();
                 switch (sTmp)
                 {
-                    default: CheckBox chkDevice = UIHelper.GetTreeNodeCheckBox(node);
+                    default: CheckBox chkDevice = Ingress.Classes.TreeViewControlHelper.GetCheckBox(node);
 
                         if (chkDevice.IsChecked == true)
                             lstSelectedDevice.Add(((object[])node.Tag)[0].ToString());
@@ -246,7 +246,7 @@ namespace Ingress.User
                     case "Area":
                         foreach (TreeViewItem childNode in node.Items)
                         {
-                            CheckBox chkChildDevice = UIHelper.GetTreeNodeCheckBox(childNode);
+                            CheckBox chkChildDevice = Ingress.Classes.TreeViewControlHelper.GetCheckBox(childNode);
                             if (chkChildDevice.IsChecked == true)
                                 lstSelectedDevice.Add(((object[])childNode.Tag)[0].ToString());
                         }
@@ -442,13 +442,13 @@ namespace Ingress.User
                     // updates the ancestors' checked state to match.
                     if (chkNode.IsChecked == true)
                     {
-                        UIHelper.CheckTreeNode(treeNode, false);
-                        UIHelper.UpdateParentNodes(treeNode);
+                        TreeViewHelpers.ControlInvoker.EventCheckAllChild(treeNode, false);
+                        TreeViewHelpers.ControlInvoker.CountSelectedSubs(treeNode);
                     }
                     else
                     {
-                        UIHelper.CheckTreeNode(treeNode, true);
-                        UIHelper.UpdateParentNodes(treeNode);
+                        TreeViewHelpers.ControlInvoker.EventCheckAllChild(treeNode, true);
+                        TreeViewHelpers.ControlInvoker.CountSelectedSubs(treeNode);
                     }
                 }
             }

@@ -14,7 +14,6 @@ using AppLib.model;
 using AppLib.viewmodel;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
-using Ingress.App.Controls;
 
 namespace Ingress.User
 {
@@ -220,7 +219,7 @@ namespace Ingress.User
 		{
 			try
 			{
-				gridControl1.Columns[0].HeaderTemplate = Ingress.Resources.Function.CreateHeaderTemplate(status, this.Check_Click);
+				gridControl1.Columns[0].HeaderTemplate = Ingress.Defines.CreateCheckEditTemplate(status, this.Check_Click);
 			}
 			catch (Exception ex)
 			{

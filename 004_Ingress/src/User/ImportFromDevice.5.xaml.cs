@@ -17,7 +17,6 @@ using DevExpress.Xpf.Editors;
 using DevExpress.XtraPrinting.BarCode;
 using DevExpress.Mvvm;
 using System.Linq;
-using DevExpress.Data.Extensions;
 
 namespace Ingress.User
 {

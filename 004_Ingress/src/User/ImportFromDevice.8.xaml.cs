@@ -16,7 +16,6 @@ using System.Windows.Media.Animation;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting;
 using AppLib.Data;

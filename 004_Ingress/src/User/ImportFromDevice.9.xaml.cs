@@ -14,14 +14,12 @@ using System.Data.SqlClient;
 using System.Windows.Controls.Primitives;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Editors;
-using DevExpress.Xpf.LayoutControl;
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.model;
 using DevExpress.Xpf.Printing;
 using DevExpress.XtraCharts;
 using DevExpress.XtraReports.UI;
-using WorkingSSR;
 
 namespace Ingress.User
 {
