@@ -1201,3 +1201,51 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('WorkCode', '0'),
   ('WriteDebugLog', '0'),
   ('CalendarType', '0');
+
+-- Attendance export (att-export): the leave types that the payroll export templates store with
+-- their own statement (winTemplate).
+CREATE TABLE IF NOT EXISTS iAS_ExportAttn_PayrollTemplate (
+  tbTemplateID INT NOT NULL PRIMARY KEY,
+  tbLeaveType_Str TEXT NULL
+-- User: the fingerprint templates that the enrolment window (winOFIS) stores, one table for
+-- each template format (the column names are ColNames').
+CREATE TABLE IF NOT EXISTS HR_Employee_FingerPrint (
+  code VARCHAR(50) NOT NULL,
+  nFPSize INT NOT NULL DEFAULT 0,
+  sTmpValue LONGTEXT NOT NULL,
+  nFP_No INT NOT NULL DEFAULT 0,
+  nDeviceID INT NOT NULL DEFAULT 0,
+  fpVersion VARCHAR(100) NOT NULL DEFAULT '',
+  nFPSourceType INT NOT NULL DEFAULT 0,
+  KEY ix_hr_employee_fingerprint_code (code)
+);
+CREATE TABLE IF NOT EXISTS HR_Employee_FingerPrint_fp10 (
+  code VARCHAR(50) NOT NULL,
+  nFPSize INT NOT NULL DEFAULT 0,
+  sTmpValue LONGTEXT NOT NULL,
+  nFP_No INT NOT NULL DEFAULT 0,
+  nDeviceID INT NOT NULL DEFAULT 0,
+  fpVersion VARCHAR(100) NOT NULL DEFAULT '',
+  nFPSourceType INT NOT NULL DEFAULT 0,
+  KEY ix_hr_employee_fingerprint_fp10_code (code)
+);
+-- Access, Monitoring, Device, Door (helper acc-mon-dev): a verify type's description; a terminal's
+-- kind (face terminal, ID link) as the door's device tree reads them.
+ALTER TABLE verify ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NOT NULL DEFAULT '';
+ALTER TABLE device ADD COLUMN IF NOT EXISTS IsFace TINYINT(1) NOT NULL DEFAULT 0;
+ALTER TABLE device ADD COLUMN IF NOT EXISTS IsIDLink TINYINT(1) NOT NULL DEFAULT 0;
+-- root + MainWindow (clsFuncs.MainWindow.cs): the day types' wage rates, a row each in day type
+-- order (GetAllDayTypeWages), and which devices are door controllers (IsControllerDoor).
+CREATE TABLE IF NOT EXISTS daytypewages (
+  DayTypeID INT NOT NULL PRIMARY KEY,
+  WorkHour INT NOT NULL DEFAULT 100,
+  OTHour INT NOT NULL DEFAULT 100,
+  DiffOTHour INT NOT NULL DEFAULT 100,
+  IncludeInTotal VARCHAR(1) NOT NULL DEFAULT 'Y'
+);
+ALTER TABLE device ADD COLUMN IF NOT EXISTS ControllerFlag VARCHAR(10) NOT NULL DEFAULT '0';
+-- root + systemsetting (clsFuncs.UpdateEventLastView): the newest event of each kind (eventlog.source) the user has seen.
+CREATE TABLE IF NOT EXISTS eventlastviewsource (
+  Source VARCHAR(20) NOT NULL PRIMARY KEY,
+  LastID INT NOT NULL DEFAULT 0
+);

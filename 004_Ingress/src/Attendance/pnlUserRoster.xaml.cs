@@ -55,7 +55,7 @@ namespace Ingress.Attendance
                     rdbShift_2.Visibility = Visibility.Hidden;
                     rdbShift_3.Visibility = Visibility.Hidden;
 
-                    wx2H2n0URKh = CalendarType.Roster.ToString();
+                    wx2H2n0URKh = RosterViewMode.Roster.ToString();
                 }
                 else if (shiftType == 1)
                 {
@@ -93,7 +93,7 @@ namespace Ingress.Attendance
                     rdbShift_2.Visibility = Visibility.Visible;
                     rdbShift_3.Visibility = Visibility.Visible;
 
-                    wx2H2n0URKh = CalendarType.Duty.ToString();
+                    wx2H2n0URKh = RosterViewMode.Duty.ToString();
                 }
 
                 // แสดงคอลัมน์ Payclass ถ้าระบบเปิดการใช้งาน
@@ -134,14 +134,14 @@ namespace Ingress.Attendance
                 // Combobox Data User ID
                 if (IXmH2j11Spj != SystemSettings.SystemUserIDMode.ToString())
                 {
-                    yKVH2F1qYnW = new List<UserID>();
+                    uIDLst = new List<UserID>();
                     using (DataTable dt = clsSQL.User_GetTransferList_New(string.Empty))
                     {
                         if (dt != null && dt.Rows.Count > 0)
                         {
                             foreach (DataRow row in dt.Rows)
                             {
-                                yKVH2F1qYnW
+                                uIDLst
                                     .Add(new UserID
                                     {
                                         sUserName = SystemSettings.SystemUserIDMode == SystemUserIDMode.UserID ? row["IngressUserUsername"].ToString() + " : " + row["IngressUserName"].ToString() : row["NetworkUserUsername"].ToString() + " : " + row["NetworkUserName"].ToString(),
@@ -151,7 +151,7 @@ namespace Ingress.Attendance
                         }
                     }
 
-                    cboUserID.ItemsSource = yKVH2F1qYnW;
+                    cboUserID.ItemsSource = uIDLst;
                     cboUserID.DisplayMember = "sUserName";
                     cboUserID.ValueMember = "sUserID";
                 }
@@ -159,11 +159,11 @@ namespace Ingress.Attendance
                 tblUserID.Text = SystemSettings.SystemUserIDMode == SystemUserIDMode.UserID ? clsFuncs.PopulateMultilangual("IngressUserAccount") : clsFuncs.PopulateMultilangual("NetworkUserAccount");
 
                 // Legend
-                Holiday.Glyph = pnlDashBoard.GetColorGlyph(MainWindow.gColorHoliday);
-                LeaveType.Glyph = pnlDashBoard.GetColorGlyph(MainWindow.gColorLeaveType);
-                Offday.Glyph = pnlDashBoard.GetColorGlyph(MainWindow.gColorOffday);
-                Restday.Glyph = pnlDashBoard.GetColorGlyph(MainWindow.gColorRestday);
-                Workday.Glyph = pnlDashBoard.GetColorGlyph(MainWindow.gColorWorkday);
+                Holiday.Glyph = clsFuncs.ConvertColor(MainWindow.gColorHoliday);
+                LeaveType.Glyph = clsFuncs.ConvertColor(MainWindow.gColorLeaveType);
+                Offday.Glyph = clsFuncs.ConvertColor(MainWindow.gColorOffday);
+                Restday.Glyph = clsFuncs.ConvertColor(MainWindow.gColorRestday);
+                Workday.Glyph = clsFuncs.ConvertColor(MainWindow.gColorWorkday);
             }
             catch (Exception ex)
             {
@@ -258,10 +258,10 @@ namespace Ingress.Attendance
                 #endregion
 
                 // Get Holiday
-                pnlDashBoard.dtHoliday = Function.Attendance_GetHoliday(iYear.ToString());
+                clsRosterGlobal.gHoliday = Function.Attendance_GetHoliday(iYear.ToString());
 
                 // Get Leave Type
-                pnlDashBoard.dtLeaveType = AppLib.lib.clsFuncs.GetAllLeaveType();
+                clsRosterGlobal.gLeavetype = AppLib.lib.clsFuncs.GetAllLeaveType();
                 //
                 AppLib.lib.clsFuncs.Get_CurrentYearStartEnd(iYear, ref dTimeStart, ref dTimeEnd, ref isLeapYear);
                 //

@@ -1,0 +1,53 @@
+using System.Collections;
+using System.Data;
+using AppLib.lib;
+
+namespace AppLib.Data
+{
+    /// <summary>
+    /// The MYOB payroll export: its templates' settings.
+    /// </summary>
+    public static partial class MyobPayroll
+    {
+        private const string Kind = "Myob";
+
+        /// <summary>Starts the fields of a new template.</summary>
+        public static bool ExportAttn_MyobPayroll_Create(string templateID)
+        {
+            // The row that the template screen's own statement stores the leave types in.
+            return clsSQL.ExportAttn_TemplateFields_Create(Kind, templateID)
+                && clsCommon.SQLUpdateCommand("INSERT INTO iAS_ExportAttn_PayrollTemplate (tbTemplateID) VALUES (@id)",
+                       new System.Collections.Generic.Dictionary<string, object> { { "@id", clsCommon.ToInt(templateID) } });
+        }
+
+        /// <summary>Every template's fields, a row each.</summary>
+        public static DataTable ExportAttn_MyobPayroll_Get()
+        {
+            return clsSQL.ExportAttn_TemplateFields_GetAll(Kind);
+        }
+
+        /// <summary>A template's fields: one row, none when it has none.</summary>
+        public static DataTable ExportAttn_MyobPayroll_Get(string templateID)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID);
+        }
+
+        /// <summary>Sets one field of a template.</summary>
+        public static bool ExportAttn_MyobPayroll_UpdateSingleRecord(string templateID, string name, string value)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { name }, new[] { value });
+        }
+
+        /// <summary>Sets fields of a template, names[i] to values[i].</summary>
+        public static bool ExportAttn_MyobPayroll_UpdateMultiRecord(string templateID, IList names, IList values)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, names, values);
+        }
+    
+        /// <summary>Writes the attendance of the export's users and period to its file (MYOB.csv in a folder); false when there is none.</summary>
+        public static bool ExportToMyobPayroll(ObjExportAusPayroll export)
+        {
+            return PayrollExport.Export(export, "MYOB.csv");
+        }
+    }
+}

@@ -1,0 +1,77 @@
+using System.Collections;
+using System.Data;
+using AppLib.lib;
+
+namespace AppLib.Data
+{
+    /// <summary>
+    /// The Microsoft SQL Server payroll export: its templates' settings.
+    /// </summary>
+    public static partial class SqlPayroll
+    {
+        private const string Kind = "SQL";
+
+        /// <summary>Starts the fields of a new template.</summary>
+        public static bool ExportAttn_SQLPayroll_Create(string templateID)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Create(Kind, templateID);
+        }
+
+        /// <summary>Every template's fields, a row each.</summary>
+        public static DataTable ExportAttn_SQLPayroll_Get()
+        {
+            return clsSQL.ExportAttn_TemplateFields_GetAll(Kind);
+        }
+
+        /// <summary>A template's fields: one row, none when it has none.</summary>
+        public static DataTable ExportAttn_SQLPayroll_Get(string templateID)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID);
+        }
+
+        /// <summary>Sets one field of a template.</summary>
+        public static bool ExportAttn_SQLPayroll_UpdateSingleRecord(string templateID, string name, string value)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { name }, new[] { value });
+        }
+
+        /// <summary>Sets fields of a template, names[i] to values[i].</summary>
+        public static bool ExportAttn_SQLPayroll_UpdateMultiRecord(string templateID, IList names, IList values)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, names, values);
+        }
+    
+        /// <summary>Which files the last export wrote.</summary>
+        public class ExportResult
+        {
+            public bool isExportOT { get; set; }
+            public bool isExportLeave { get; set; }
+            public bool isExportShort { get; set; }
+        }
+
+        private static ExportResult lastResult = new ExportResult();
+
+        /// <summary>Which files the last ExportToSQLPayroll wrote.</summary>
+        public static ExportResult GetExportResult()
+        {
+            return lastResult;
+        }
+
+        /// <summary>
+        /// Writes the attendance of the export's users and period to each of its three files
+        /// (settings 0 to 2: overtime, leave, short hours) whose mode (settings 3 to 5) is "1",
+        /// as the template screen stores a chosen export.
+        /// </summary>
+        public static bool ExportToSQLPayroll(ObjExportSQLPayroll export)
+        {
+            DataTable attendance = PayrollExport.DailyAttendance(export);
+            lastResult = new ExportResult
+            {
+                isExportOT = export.Setting(3) == "1" && PayrollExport.WriteCsv(attendance, PayrollExport.FilePath(export.Setting(0), "Overtime.csv")),
+                isExportLeave = export.Setting(4) == "1" && PayrollExport.WriteCsv(attendance, PayrollExport.FilePath(export.Setting(1), "Leave.csv")),
+                isExportShort = export.Setting(5) == "1" && PayrollExport.WriteCsv(attendance, PayrollExport.FilePath(export.Setting(2), "Short.csv")),
+            };
+            return true;
+        }
+    }
+}
