@@ -4,7 +4,7 @@ namespace Ingress
     /// The designations the tree nodes carry (element 3 of a node's Tag) by which the rename
     /// check tells what kind of item a node is.
     /// </summary>
-    internal static class clsVariable
+    internal static partial class clsVariable
     {
         public const string sObjDesignation_CCTV = "sObjDesignation_CCTV";
         public const string sObjDesignation_Camera = "sObjDesignation_Camera";

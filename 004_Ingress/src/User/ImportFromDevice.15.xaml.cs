@@ -1,6 +1,6 @@
 using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Grid;
-using Ingress.Languages;
+using Languages;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -106,9 +106,9 @@ namespace Ingress.User
                         else
                         {
                             if (messageCount != 0)
-                                personMessage = "\n" + clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.PersonelNothingChange);
+                                personMessage = "\n" + clsFuncs.PopulateMultilangual(Languages.Resource.PersonelNothingChange);
                             else
-                                personMessage = clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.PersonelNothingChange);
+                                personMessage = clsFuncs.PopulateMultilangual(Languages.Resource.PersonelNothingChange);
                         }
                         messageCount++;
                     }
@@ -120,14 +120,14 @@ namespace Ingress.User
                             if (messageCount != 0)
                                 cardMessage = "\n" + clsFuncs.PopulateMultilangual(Resource.CardCountUpdated).Replace("$count", updatedCardCount.ToString());
                             else
-                                cardMessage = clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.CardCountUpdated).Replace("$count", updatedCardCount.ToString());
+                                cardMessage = clsFuncs.PopulateMultilangual(Languages.Resource.CardCountUpdated).Replace("$count", updatedCardCount.ToString());
                         }
                         else
                         {
                             if (messageCount != 0)
-                                cardMessage = "\n" + clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.CardNothingChange);
+                                cardMessage = "\n" + clsFuncs.PopulateMultilangual(Languages.Resource.CardNothingChange);
                             else
-                                cardMessage = clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.CardNothingChange);
+                                cardMessage = clsFuncs.PopulateMultilangual(Languages.Resource.CardNothingChange);
                         }
                         messageCount++;
                     }
@@ -154,11 +154,11 @@ namespace Ingress.User
                         {
                             if (messageCount != 0)
                             {
-                                fingerMessage = "\n" + clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.fingerprint);
+                                fingerMessage = "\n" + clsFuncs.PopulateMultilangual(Languages.Resource.fingerprint);
                             }
                             else
                             {
-                                fingerMessage = clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.fingerprint);
+                                fingerMessage = clsFuncs.PopulateMultilangual(Languages.Resource.fingerprint);
                             }
                         }
 
@@ -168,11 +168,11 @@ namespace Ingress.User
                         {
                             if (messageCount != 0)
                             {
-                                fingerMessage = "\n" + clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.Additionfinger).Replace("$Nfinger", additionalFingerCount.ToString());
+                                fingerMessage = "\n" + clsFuncs.PopulateMultilangual(Languages.Resource.Additionfinger).Replace("$Nfinger", additionalFingerCount.ToString());
                             }
                             else
                             {
-                                fingerMessage = clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.Additionfinger).Replace("$Nfinger", additionalFingerCount.ToString());
+                                fingerMessage = clsFuncs.PopulateMultilangual(Languages.Resource.Additionfinger).Replace("$Nfinger", additionalFingerCount.ToString());
                             }
                             if (specifiedTemplateCount > 0)
                                 fingerMessage += clsFuncs.PopulateMultilangual(Resource.SpecifyTemplate).Replace("$FPCount", specifiedTemplateCount.ToString());
@@ -186,11 +186,11 @@ namespace Ingress.User
                         {
                             if (messageCount != 0)
                             {
-                                faceMessage = "\n" + clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.FaceDataImport).Replace("$FaceCount", updatedFaceCount.ToString());
+                                faceMessage = "\n" + clsFuncs.PopulateMultilangual(Languages.Resource.FaceDataImport).Replace("$FaceCount", updatedFaceCount.ToString());
                             }
                             else
                             {
-                                faceMessage = clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.FaceDataImport).Replace("$FaceCount", updatedFaceCount.ToString());
+                                faceMessage = clsFuncs.PopulateMultilangual(Languages.Resource.FaceDataImport).Replace("$FaceCount", updatedFaceCount.ToString());
                             }
                             if (updatedFaceTemplateCount > 0)
                                 faceMessage += clsFuncs.PopulateMultilangual(Resource.TemplateUpdated).Replace("$FPVCount", updatedFaceTemplateCount.ToString());
@@ -199,11 +199,11 @@ namespace Ingress.User
                         {
                             if (messageCount != 0)
                             {
-                                faceMessage = "\n" + clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.FaceExtraction);
+                                faceMessage = "\n" + clsFuncs.PopulateMultilangual(Languages.Resource.FaceExtraction);
                             }
                             else
                             {
-                                faceMessage = clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.FaceExtraction);
+                                faceMessage = clsFuncs.PopulateMultilangual(Languages.Resource.FaceExtraction);
                             }
                         }
                         // Its final value is unused after this point. It only matters while the
@@ -223,14 +223,14 @@ namespace Ingress.User
             }
             catch (Exception exp)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, "ImportFromDevice.GetImportData(DataTable _dt, bool isUserInfo, bool isCard, bool isFace, bool isPhoto, int CommMode)", Ingress.Languages.Resource.ReceivingData, exp.ToString());
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, "ImportFromDevice.GetImportData(DataTable _dt, bool isUserInfo, bool isCard, bool isFace, bool isPhoto, int CommMode)", Languages.Resource.ReceivingData, exp.ToString());
             }
 
             // A photo-only import still counts as data for the confirmation question. Template
             // counts, not-updated counts and extra-finger counts alone do not.
             if (!(updatedCardCount > 0 || updatedPersonCount > 0 || updatedFingerCount > 0 || updatedFaceCount > 0) && updatedPhotoCount <= 0)
             {
-                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.NoDataImported), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(Languages.Resource.NoDataImported), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
             }
             else
             {
@@ -253,7 +253,7 @@ namespace Ingress.User
             // was imported.
             if (dtUnregisteredUsers.Rows.Count > 0)
             {
-                wMessageBox win = new wMessageBox(clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.UsersNotRegisteredDoYouWantToDeleteThem),
+                wMessageBox win = new wMessageBox(clsFuncs.PopulateMultilangual(Languages.Resource.UsersNotRegisteredDoYouWantToDeleteThem),
                     IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Information, MessageBoxResult.None);
                 win.ShowDialog();
                 if (win.Result == MessageBoxResult.Yes)
@@ -285,7 +285,7 @@ namespace Ingress.User
                                 // The log entry records the quoted ID list exactly as it was sent
                                 // to the delete call.
                                 clsFuncs.WriteClientAttendanceLog(IngressLib.SystemSettings.ModuleName, UserIDs, "دریافت اطلاعات - حذف  کاربر", "حذف شد", "", "");
-                                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.NumberUsersRemoved).Replace("$count", count), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(Languages.Resource.NumberUsersRemoved).Replace("$count", count), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                             }
                             else
                             {

@@ -3,7 +3,7 @@ namespace Ingress
     /// <summary>
     /// Language keys and client-log words that the USB import screens share.
     /// </summary>
-    public static partial class clsVariable
+    internal static partial class clsVariable
     {
         // Language keys.
         public const string sExternalPath = "sExternalPath";
