@@ -44,7 +44,7 @@ namespace Ingress.User
             // The fields are set before InitializeComponent, and the populate calls come after it,
             // because they touch the named controls.
             InitializeComponent();
-            gClass.InitWindow(this);
+            Ingress.Helpers.AppHelper.InitializeWindow(this);
             PopulateMultilingual();
             PopulateTreeView();
             PopulateGridView();
@@ -105,7 +105,7 @@ namespace Ingress.User
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected void GenerateTreeView(bool isExpanded)
         {
-            gClass.allClick(DeviceTreeView);
+            TreeViewHelpers.ControlInvoker.BuildDeviceTree(DeviceTreeView);
 
             DeviceTreeView.ItemContainerStyle = FindResource("TreeViewItemStyle") as Style;
 
