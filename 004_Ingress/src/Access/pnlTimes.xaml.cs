@@ -55,8 +55,8 @@ namespace Ingress.Access
                             // Convert.ToInt32 rounds them to an int before formatting. Only the
                             // day-named editors are written here. The TabN_ editors are not
                             // updated in this block.
-                            SunStartTime2.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider1.SecondValue));
-                            SunEndTime2.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider1.SecondValue));
+                            SunStartTime2.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider1.SecondValue));
+                            SunEndTime2.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider1.SecondValue));
                         }
                         break;
                     case 2:
@@ -71,8 +71,8 @@ namespace Ingress.Access
                         {
                             sixThumbSlider2.ThirdValue = sixThumbSlider2.SecondValue;
                             sixThumbSlider2.ForthValue = sixThumbSlider2.SecondValue;
-                            MonStartTime2.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider2.SecondValue));
-                            MonEndTime2.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider2.SecondValue));
+                            MonStartTime2.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider2.SecondValue));
+                            MonEndTime2.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider2.SecondValue));
                         }
                         break;
                     case 3:
@@ -87,8 +87,8 @@ namespace Ingress.Access
                         {
                             sixThumbSlider3.ThirdValue = sixThumbSlider3.SecondValue;
                             sixThumbSlider3.ForthValue = sixThumbSlider3.SecondValue;
-                            TueStartTime2.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider3.SecondValue));
-                            TueEndTime2.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider3.SecondValue));
+                            TueStartTime2.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider3.SecondValue));
+                            TueEndTime2.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider3.SecondValue));
                         }
                         break;
                     case 4:
@@ -103,8 +103,8 @@ namespace Ingress.Access
                         {
                             sixThumbSlider4.ThirdValue = sixThumbSlider4.SecondValue;
                             sixThumbSlider4.ForthValue = sixThumbSlider4.SecondValue;
-                            WedStartTime2.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider4.SecondValue));
-                            WedEndTime2.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider4.SecondValue));
+                            WedStartTime2.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider4.SecondValue));
+                            WedEndTime2.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider4.SecondValue));
                         }
                         break;
                     case 5:
@@ -119,8 +119,8 @@ namespace Ingress.Access
                         {
                             sixThumbSlider5.ThirdValue = sixThumbSlider5.SecondValue;
                             sixThumbSlider5.ForthValue = sixThumbSlider5.SecondValue;
-                            ThurStartTime2.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider5.SecondValue));
-                            ThurEndTime2.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider5.SecondValue));
+                            ThurStartTime2.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider5.SecondValue));
+                            ThurEndTime2.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider5.SecondValue));
                         }
                         break;
                     case 6:
@@ -135,8 +135,8 @@ namespace Ingress.Access
                         {
                             sixThumbSlider6.ThirdValue = sixThumbSlider6.SecondValue;
                             sixThumbSlider6.ForthValue = sixThumbSlider6.SecondValue;
-                            FriStartTime2.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider6.SecondValue));
-                            FriEndTime2.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider6.SecondValue));
+                            FriStartTime2.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider6.SecondValue));
+                            FriEndTime2.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider6.SecondValue));
                         }
                         break;
                     case 7:
@@ -151,8 +151,8 @@ namespace Ingress.Access
                         {
                             sixThumbSlider7.ThirdValue = sixThumbSlider7.SecondValue;
                             sixThumbSlider7.ForthValue = sixThumbSlider7.SecondValue;
-                            SatStartTime2.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider7.SecondValue));
-                            SatEndTime2.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider7.SecondValue));
+                            SatStartTime2.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider7.SecondValue));
+                            SatEndTime2.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider7.SecondValue));
                         }
                         break;
                 }
@@ -187,8 +187,8 @@ namespace Ingress.Access
                             sixThumbSlider1.SixthValue = sixThumbSlider1.ForthValue;
                             // The editor text is taken from the rounded slider value, so the
                             // editors and the thumbs show the same time.
-                            SunStartTime3.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider1.ForthValue));
-                            SunEndTime3.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider1.ForthValue));
+                            SunStartTime3.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider1.ForthValue));
+                            SunEndTime3.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider1.ForthValue));
                         }
                         break;
                     case 2:
@@ -203,8 +203,8 @@ namespace Ingress.Access
                         {
                             sixThumbSlider2.FifthValue = sixThumbSlider2.ForthValue;
                             sixThumbSlider2.SixthValue = sixThumbSlider2.ForthValue;
-                            MonStartTime3.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider2.ForthValue));
-                            MonEndTime3.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider2.ForthValue));
+                            MonStartTime3.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider2.ForthValue));
+                            MonEndTime3.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider2.ForthValue));
                         }
                         break;
                     case 3:
@@ -219,8 +219,8 @@ namespace Ingress.Access
                         {
                             sixThumbSlider3.FifthValue = sixThumbSlider3.ForthValue;
                             sixThumbSlider3.SixthValue = sixThumbSlider3.ForthValue;
-                            TueStartTime3.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider3.ForthValue));
-                            TueEndTime3.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider3.ForthValue));
+                            TueStartTime3.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider3.ForthValue));
+                            TueEndTime3.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider3.ForthValue));
                         }
                         break;
                     case 4:
@@ -235,8 +235,8 @@ namespace Ingress.Access
                         {
                             sixThumbSlider4.FifthValue = sixThumbSlider4.ForthValue;
                             sixThumbSlider4.SixthValue = sixThumbSlider4.ForthValue;
-                            WedStartTime3.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider4.ForthValue));
-                            WedEndTime3.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider4.ForthValue));
+                            WedStartTime3.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider4.ForthValue));
+                            WedEndTime3.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider4.ForthValue));
                         }
                         break;
                     case 5:
@@ -251,8 +251,8 @@ namespace Ingress.Access
                         {
                             sixThumbSlider5.FifthValue = sixThumbSlider5.ForthValue;
                             sixThumbSlider5.SixthValue = sixThumbSlider5.ForthValue;
-                            ThurStartTime3.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider5.ForthValue));
-                            ThurEndTime3.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider5.ForthValue));
+                            ThurStartTime3.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider5.ForthValue));
+                            ThurEndTime3.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider5.ForthValue));
                         }
                         break;
                     case 6:
@@ -267,8 +267,8 @@ namespace Ingress.Access
                         {
                             sixThumbSlider6.FifthValue = sixThumbSlider6.ForthValue;
                             sixThumbSlider6.SixthValue = sixThumbSlider6.ForthValue;
-                            FriStartTime3.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider6.ForthValue));
-                            FriEndTime3.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider6.ForthValue));
+                            FriStartTime3.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider6.ForthValue));
+                            FriEndTime3.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider6.ForthValue));
                         }
                         break;
                     case 7:
@@ -283,8 +283,8 @@ namespace Ingress.Access
                         {
                             sixThumbSlider7.FifthValue = sixThumbSlider7.ForthValue;
                             sixThumbSlider7.SixthValue = sixThumbSlider7.ForthValue;
-                            SatStartTime3.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider7.ForthValue));
-                            SatEndTime3.Text = lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider7.ForthValue));
+                            SatStartTime3.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider7.ForthValue));
+                            SatEndTime3.Text = AppLib.lib.clsFuncs.Convert_ProperHourMinute(Convert.ToInt32(sixThumbSlider7.ForthValue));
                         }
                         break;
                 }
