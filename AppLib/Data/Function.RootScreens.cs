@@ -106,5 +106,17 @@ namespace AppLib.Data
         {
             return clsCommon.SQLUpdateCommand("REPLACE INTO usersetting (UserID, SettingName, Value) VALUES (@user, 'NewRelease', @value)", P("@user", systemUserID ?? string.Empty, "@value", value.ToString()));
         }
+    
+        /// <summary>
+        /// The users' templates against what the licence allows: the active users, those with a
+        /// fingerprint or face, the fingerprint and face templates they hold, and the templates
+        /// available (the licence's; none without a valid licence, which this program never has).
+        /// </summary>
+        public static DataTable GetUserFpFaceCount()
+        {
+            return clsCommon.SQLDataTable("SELECT COUNT(*) AS TotalUsers, SUM(CASE WHEN FPCount > 0 OR FaceCount > 0 THEN 1 ELSE 0 END) AS TotalUsersUsingFpFace, " +
+                "COALESCE(SUM(FPCount), 0) AS FpUsedTemplate, 0 AS FpAvailableTemplate, 0 AS FpOvertimerate, COALESCE(SUM(FaceCount), 0) AS FaceUsedTemplate, 0 AS FaceAvailableTemplate " +
+                "FROM users WHERE IsTerminated = '0'");
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace AppLib.lib
 {
@@ -8,6 +9,12 @@ namespace AppLib.lib
         public static string ReplaceStringMessageSlash(string value, string value2)
         {
             return ReplaceStringMessageSlash(value) + Environment.NewLine + ReplaceStringMessageSlash(value2);
+        }
+    
+        /// <summary>The keys of the list (IDs and their names), joined with commas (for an IN list).</summary>
+        public static string GetQueryString(Dictionary<string, string> list)
+        {
+            return string.Join(",", list.Keys);
         }
     }
 }

@@ -62,7 +62,7 @@ namespace Ingress.reports
         private DataTable dt_Door, dt_LeaveType, dt_Roster, dt_Schedule, dt_Zone;
         private DataTable cdt149INXAJ = new DataTable();
         private DataTable R0F14KgxKwW = new DataTable();
-        private DataTable V6Q14qMFGJM = new DataTable();
+        private Dictionary<string, string> V6Q14qMFGJM = new Dictionary<string, string>();
         private DataTable JjQ14MS3huw = new DataTable();
         private DataTable Iru148KBuFc = new DataTable();
         private DataTable XTE14AoJnV2 = new DataTable();

@@ -6,7 +6,7 @@ namespace AppLib.Data.model
         public string Author { get; set; }
         public string CharacterSet { get; set; }
         public bool ConvertImageToJpeg { get; set; }
-        public bool DontEmbedFonts { get; set; }
+        public string DontEmbedFonts { get; set; }
         public string Encoding { get; set; }
         public bool ExportHyperlinks { get; set; }
         public string ExportMode { get; set; }
@@ -26,7 +26,7 @@ namespace AppLib.Data.model
         public string SheetName { get; set; }
         public bool ShowGridline { get; set; }
         public string Subject { get; set; }
-        public string TableLayout { get; set; }
+        public bool TableLayout { get; set; }
         public string TextExportMode { get; set; }
         public string TextSeparator { get; set; }
         public string Title { get; set; }
