@@ -127,5 +127,15 @@ namespace AppLib.Data
                 RoleDepartments("u.DepartmentID", userRoleDepartment, parameters) + (activeOnly ? " AND u.IsTerminated = '0'" : string.Empty) + " ORDER BY u.UserID";
             return clsCommon.SQLDataTable(sql, parameters);
         }
+    
+        /// <summary>The users listed (all when none), limited to the system user's departments, with their department and card.</summary>
+        public static DataTable Report_GetUserListing(string userIDs, string userRoleDepartment, string languageCode, bool activeOnly)
+        {
+            Dictionary<string, object> parameters = new Dictionary<string, object>();
+            string sql = "SELECT u.UserID, u.Name, u.FirstName, u.LastName, u.EmployeeID, u.CardNo, u.Designation, u.IssueDate, COALESCE(d.DepartmentName, '') AS DepartmentName FROM users u " +
+                "LEFT JOIN department d ON d.DepartmentID = u.DepartmentID WHERE 1 = 1" + InList("u.UserID", userIDs, parameters, "user") +
+                RoleDepartments("u.DepartmentID", userRoleDepartment, parameters) + (activeOnly ? " AND u.IsTerminated = '0'" : string.Empty) + " ORDER BY u.UserID";
+            return clsCommon.SQLDataTable(sql, parameters);
+        }
     }
 }
