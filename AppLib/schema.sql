@@ -1217,3 +1217,18 @@ CREATE TABLE IF NOT EXISTS eventlastviewsource (
   Source VARCHAR(20) NOT NULL PRIMARY KEY,
   LastID INT NOT NULL DEFAULT 0
 );
+-- root (Function.ClockingTypes.cs): the clocking types' names (Mode DefaultContent or CustomContent)
+-- and the colours of the user scheduler's states.
+CREATE TABLE IF NOT EXISTS systemclockingtype (
+  ClockingTypeID INT NOT NULL PRIMARY KEY,
+  Tag VARCHAR(20) NOT NULL,
+  Mode VARCHAR(20) NOT NULL DEFAULT 'DefaultContent',
+  Name VARCHAR(100) NOT NULL DEFAULT ''
+);
+INSERT IGNORE INTO systemclockingtype (ClockingTypeID, Tag) VALUES (0, 'IN'), (1, 'Break'), (2, 'Resume'), (3, 'OUT'), (4, 'OT'), (5, 'Done');
+CREATE TABLE IF NOT EXISTS userschedulerstatus (
+  StatusID INT NOT NULL PRIMARY KEY,
+  Status VARCHAR(50) NOT NULL,
+  Color VARCHAR(20) NOT NULL DEFAULT 'Transparent'
+);
+INSERT IGNORE INTO userschedulerstatus (StatusID, Status) VALUES (0, 'OnHold'), (1, 'Pending'), (2, 'Overdue'), (3, 'Failed'), (4, 'Complete');

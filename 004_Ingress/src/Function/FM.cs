@@ -522,12 +522,12 @@ namespace Ingress.Functions
                     // of the SystemClockingType Tag.
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemClockingTypes.ToString(),
                         "Saved",
-                        MainWindow.UserID.ToString(),
-                        ((object[])MainWindow.SystemClockingType.Tag)[1].ToString(),
+                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                         AppLib.Data.Function.TxClockingTypeTagChanged(tagChanged),//tag kena transform dulu
                         curContent,
                         newContent,
-                        ((object[])MainWindow.SystemClockingType.Tag)[0].ToString()
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()
                     );
 
 
@@ -552,12 +552,12 @@ namespace Ingress.Functions
 
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemClockingTypes.ToString(),
                         "Saved",
-                        MainWindow.UserID.ToString(),
-                        ((object[])MainWindow.SystemClockingType.Tag)[1].ToString(),
+                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
                         AppLib.Data.Function.TxClockingTypeTagChanged(tagChanged),//tag kena transform dulu
                         curContent,
                         newContent,
-                        ((object[])MainWindow.SystemClockingType.Tag)[0].ToString()
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()
                     );
 
 
