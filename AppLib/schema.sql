@@ -1232,3 +1232,5 @@ CREATE TABLE IF NOT EXISTS userschedulerstatus (
   Color VARCHAR(20) NOT NULL DEFAULT 'Transparent'
 );
 INSERT IGNORE INTO userschedulerstatus (StatusID, Status) VALUES (0, 'OnHold'), (1, 'Pending'), (2, 'Overdue'), (3, 'Failed'), (4, 'Complete');
+-- root (clsFuncs.IsTFTMachine): whether the terminal is a colour-screen model.
+ALTER TABLE device ADD COLUMN IF NOT EXISTS TFTMachine TINYINT NOT NULL DEFAULT 0;

@@ -159,6 +159,20 @@ namespace AppLib.lib
             return string.IsNullOrEmpty(sPriority) ? "0" : sPriority;
         }
 
+        /// <summary>A card the terminal read and the server could not take (an error card), logged as the terminal's event.</summary>
+        public static bool InsertServerErrorCardLog(string sSerialNo, string sCardNo, string sDateTime)
+        {
+            return clsCommon.SQLUpdateCommand("INSERT INTO eventlog (source, eventtime, deviceid, eventtype, description, cardno) " +
+                "SELECT 'door', @time, COALESCE((SELECT DeviceID FROM device WHERE SerialNo = @serial LIMIT 1), 0), 'ErrorCard', 'ErrorCard', @card",
+                Params("@time", clsCommon.ToDateTime(sDateTime), "@serial", sSerialNo ?? string.Empty, "@card", sCardNo ?? string.Empty));
+        }
+
+        /// <summary>Whether the terminal is a colour-screen (TFT) model, as stored when it was added.</summary>
+        public static bool IsTFTMachine(int iDeviceID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT TFTMachine FROM device WHERE DeviceID = @id", Params("@id", iDeviceID)) == "1";
+        }
+
         /// <summary>The first schedule (the one new users get) becomes a flexible one (type 1).</summary>
         public static bool SwitchDefaultScheduleToFlexi()
         {
