@@ -12,7 +12,7 @@ using System.Windows.Controls;
 
 namespace Ingress
 {
-    public partial class wTCMSMigrationWizard : DXWindow, IComponentConnector, IStyleConnector
+    public partial class wTCMSMigrationWizard : DXWindow
     {
         private static string SqlEscape(string sValue)
         {

@@ -33,7 +33,7 @@ namespace Ingress
     /// <summary>
     /// Interaction logic for wTCMSMigrationWizard.xaml
     /// </summary>
-    public partial class wTCMSMigrationWizard : DevExpress.Xpf.Core.DXWindow, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class wTCMSMigrationWizard : DevExpress.Xpf.Core.DXWindow
     {
         #region Process Remark
         protected void ProcessRemark(DataTable dtRemark, DataTable dtRemark_Rate)

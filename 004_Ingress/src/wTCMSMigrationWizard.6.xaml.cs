@@ -12,7 +12,7 @@ using System.Windows.Controls;
 
 namespace Ingress
 {
-    public partial class wTCMSMigrationWizard : DXWindow, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector
+    public partial class wTCMSMigrationWizard : DXWindow
     {
         private void btnMigrate_Click(object sender, RoutedEventArgs e)
         {

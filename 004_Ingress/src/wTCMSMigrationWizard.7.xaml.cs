@@ -19,15 +19,6 @@ namespace Ingress
 {
     public partial class wTCMSMigrationWizard : DXWindow
     {
-        public wTCMSMigrationWizard()
-        {
-            InitializeComponent();
-            // The title shows the server and database names from Logic.CS, so the user can see
-            // which source the import will read before going on.
-            this.Title = "Import Data From TCMS ["+ (Logic.CS.TCMSServer) + "] - [" + Logic.CS.TCMSDb + "]";
-            prgImportUser.Minimum = 0;
-        }
-
         /// <summary>
         /// Escapes a value for a single-quoted literal: null becomes an empty string and each '
         /// becomes '', so "D'Cruz" becomes "D''Cruz".
@@ -38,10 +29,6 @@ namespace Ingress
         }
 
         #region STEP 1
-        private void btnBrowse_Click(object sender, RoutedEventArgs e)
-        {
-
-        }
 
         private void btnNext_Intro_Click(object sender, RoutedEventArgs e)
         {
@@ -527,27 +514,6 @@ namespace Ingress
                 View.SetCellValue(i, "Select", true);
             }
         }
-        private void grdDetail_KeyUp(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Return)
-            {
-                GridControl View = sender as GridControl;
-                // With several rows selected, Enter flips the Select flag of each one separately,
-                // so checked and unchecked rows swap states. With one row or none, Enter flips
-                // only the focused row.
-                if (View.SelectedItems.Count > 1)
-                {
-                    foreach (int rowHandle in View.GetSelectedRowHandles())
-                    {
-                        View.SetCellValue(rowHandle, "Select", !Convert.ToBoolean(View.GetCellValue(rowHandle, "Select")));
-                    }
-                }
-                else
-                {
-                    View.SetCellValue(View.View.FocusedRowHandle, "Select", !Convert.ToBoolean(View.GetFocusedRowCellValue("Select")));
-                }
-            }
-        }
         private void grdDetail_KeyDown(object sender, KeyEventArgs e)
         {
             // Arrow keys are marked handled so they never reach the grid's default navigation.
@@ -721,10 +687,6 @@ namespace Ingress
             btnClose.IsEnabled = true;
         }
 
-        private void btnClose_Click(object sender, RoutedEventArgs e)
-        {
-            this.Close();
-        }
         #endregion
 
         private void window_Closing(object sender, CancelEventArgs e)

@@ -22,7 +22,7 @@ namespace Ingress
     /// <summary>
     /// Interaction logic for TCMSMigrationWizard.xaml
     /// </summary>
-    public partial class wTCMSMigrationWizard : DevExpress.Xpf.Core.DXWindow, IComponentConnector, IStyleConnector
+    public partial class wTCMSMigrationWizard : DevExpress.Xpf.Core.DXWindow
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void UpdateScheduleSettings(DataRow[] drSchedule, string sScheID, string sScheType)
