@@ -24,7 +24,7 @@ namespace Ingress
         /// </summary>
         protected void SyncAllDevice()
         {
-            Yt7bMNjQmL = new AppLib.core.SynchronizeDeviceManagement();
+            _pvtSyncManagement = new AppLib.core.SynchronizeDeviceManagement();
             if (ErrorFreeSyncDevice())
             {
                 base.Cursor = Cursors.Wait;
@@ -47,14 +47,14 @@ namespace Ingress
                 prgScanDevice.Value = 0;
                 DoEvents();
 
-                Yt7bMNjQmL.IsSynchronizeTerminalUser = (AppLib.lib.clsFuncs.GetSystemSettingsValue(AppLib.IngressLib.SystemSettings.Name_SynchronizeTerminalUser) == AppLib.lib.clsConst.True);
+                _pvtSyncManagement.IsSynchronizeTerminalUser = (AppLib.lib.clsFuncs.GetSystemSettingsValue(AppLib.IngressLib.SystemSettings.Name_SynchronizeTerminalUser) == AppLib.lib.clsConst.True);
 
                 #region "Sync Device"
                 //*Sync Device*//
-                if (this.a4YbYTJx76.Count > 0)
+                if (this._pvtAllItemSelected.Count > 0)
                 {
                     prgScanDevice.Minimum = 0;
-                    prgScanDevice.Maximum = a4YbYTJx76.Count;
+                    prgScanDevice.Maximum = _pvtAllItemSelected.Count;
                     prgScanDevice.Value = 0;
                     System.ComponentModel.BackgroundWorker worker = new System.ComponentModel.BackgroundWorker();
                     try
@@ -64,18 +64,18 @@ namespace Ingress
                         {
                             // The loop runs over a copy of the device list, so changes to the list
                             // during the sync cannot break the enumeration.
-                            foreach (var objDevice in a4YbYTJx76.ToList())
+                            foreach (var objDevice in _pvtAllItemSelected.ToList())
                             {
                                 SynchronizeTerminal(objDevice);
 
                                 if (bRebootTerminal)
                                 {
-                                    Yt7bMNjQmL.IsRebootControllerAfterSync = false;
+                                    _pvtSyncManagement.IsRebootControllerAfterSync = false;
                                 }
                                 // A reboot command goes to the server only when the sync manager's
                                 // reboot-after-sync flag is set; otherwise an empty command is
                                 // sent.
-                                SendCommandToServer((Yt7bMNjQmL.IsRebootControllerAfterSync) ? clsConst.ReceivedToReboot : "");
+                                SendCommandToServer((_pvtSyncManagement.IsRebootControllerAfterSync) ? clsConst.ReceivedToReboot : "");
                             }
                         };
                         worker.ProgressChanged += (progressSender, progressE) =>
@@ -111,7 +111,7 @@ namespace Ingress
                 btnCancel.Content = cSXbV4eSS5;
                 // Single-device mode writes one successful audit entry. Otherwise each device gets
                 // an entry with the unable-to-ping activity.
-                if (this.I7nbQwODJf)
+                if (this._pvtDeviceOnly)
                 {
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.tblClientActivityLog.ToString(), AppLib.lib.clsConst.Activity_Click, MainWindow.mUserAuthorized.ToString(), ((object[])MainWindow.dropDownToolButtonRemoveDBSync.Tag)[1].ToString(), "", "", "", AppLib.lib.clsConst.Status_Successful2);
                 }
@@ -119,7 +119,7 @@ namespace Ingress
                 {
                     //For each Device
 
-                    foreach (var obj in this.a4YbYTJx76)
+                    foreach (var obj in this._pvtAllItemSelected)
                     {
 
                         AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.tblClientActivityLog.ToString(), AppLib.lib.clsConst.Activity_Unable_To_Ping_Device, obj.DeviceID, obj.DeviceName, "", "", "", AppLib.lib.clsConst.Device_Synchronize_IPDevice);
@@ -130,9 +130,9 @@ namespace Ingress
             // passed.
             DoEvents();
             SJAbbdOLJY = false; GWTbR7cBQT = true;
-            if (this.I7nbQwODJf) ShowSyncControlStatus_SingleDevice(false); else ShowSyncControlStatus(false);
+            if (this._pvtDeviceOnly) ShowSyncControlStatus_SingleDevice(false); else ShowSyncControlStatus(false);
 
-            Yt7bMNjQmL.DisposeObject();
+            _pvtSyncManagement.DisposeObject();
             AppLib.IngressLib.SystemSettings.IsSynchronizing = false;
             base.Cursor = Cursors.Arrow;
         }
@@ -147,28 +147,28 @@ namespace Ingress
             try
             {
                 //*error checking*/
-                if (a4YbYTJx76.Count == 0)
+                if (_pvtAllItemSelected.Count == 0)
                 {
                     MainWindow.ShowMessageBox(Window.GetWindow(this), BVEb9dLWXy, MessageBoxImage.Warning, FloatingMode.Window);
                     return false;
                 }
 
                 // check sync device count
-                foreach (var obj in a4YbYTJx76)
+                foreach (var obj in _pvtAllItemSelected)
                 {
                     // HasIngressus is set when at least one selected device is a controller.
-                    if (obj.ControllerFlag == AppLib.lib.clsConst.True) Yt7bMNjQmL.HasIngressus = true;
+                    if (obj.ControllerFlag == AppLib.lib.clsConst.True) _pvtSyncManagement.HasIngressus = true;
 
-                    Yt7bMNjQmL.ListDevice.Add(obj.DeviceID);
+                    _pvtSyncManagement.ListDevice.Add(obj.DeviceID);
                 }
 
-                Yt7bMNjQmL.InitDeviceData();
+                _pvtSyncManagement.InitDeviceData();
 
                 // check valid device
                 string strInvalidDevice = string.Empty;
-                foreach (var obj in a4YbYTJx76)
+                foreach (var obj in _pvtAllItemSelected)
                 {
-                    if (!Yt7bMNjQmL.IsValidDevice(obj.DeviceID))
+                    if (!_pvtSyncManagement.IsValidDevice(obj.DeviceID))
                     {
                         strInvalidDevice += "\r" + obj.DeviceName;
                         // IsValidDevice is stored on each device, so the empty-user check and
@@ -194,12 +194,12 @@ namespace Ingress
 
                 // check if device used in access group has empty user
                 string strEmptyUser = string.Empty;
-                foreach (var obj in a4YbYTJx76)
+                foreach (var obj in _pvtAllItemSelected)
                 {
                     // Invalid devices are left out of the empty-user warning.
                     if (obj.IsValidDevice)
                     {
-                        if (Yt7bMNjQmL.IsDeviceUsedInAccessGroupAndEmptyUser(obj.DeviceID))
+                        if (_pvtSyncManagement.IsDeviceUsedInAccessGroupAndEmptyUser(obj.DeviceID))
                         {
                             strEmptyUser += "\r" + obj.DeviceName;
                         }
@@ -217,7 +217,7 @@ namespace Ingress
 
                 // This warns when a selected device has a timezone schedule that holds a door
                 // permanently open or closed.
-                if (AppLib.Data.Function.IsNeedWarmTZPermanentDoorOpenClose(a4YbYTJx76))
+                if (AppLib.Data.Function.IsNeedWarmTZPermanentDoorOpenClose(_pvtAllItemSelected))
                 {
                     if (MainWindow.ShowMessageBox(Window.GetWindow(this), AppLib.lib.clsFuncs.PopulateMultilangual("msgProceedSyncWithSched"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No, MessageBoxOptions.None, FloatingMode.Window) == MessageBoxResult.No)
                     {
@@ -267,7 +267,7 @@ namespace Ingress
             List<AppLib.model.ObjDeviceSync> ListRebootDevice = new List<AppLib.model.ObjDeviceSync>();
 
             #region get device that need reboot
-            foreach (var obj in a4YbYTJx76)
+            foreach (var obj in _pvtAllItemSelected)
             {
                 // Devices whose status starts with the failed marker are not rebooted. Devices
                 // already flagged IsRestart are skipped too, because their IP-change command
@@ -335,10 +335,10 @@ namespace Ingress
                 ShowCurrentUpdateStatus(q4DbBBxCvu + " " + deviceName, false);
                 UpdateDeviceStatus(deviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, q4DbBBxCvu);
                 #region "Received controller info from GetLocalData already in this processHRDB"
-                Yt7bMNjQmL.TotalUserCommand = 0;
+                _pvtSyncManagement.TotalUserCommand = 0;
                 //proceed start
 
-                DataRow[] drDevice = Yt7bMNjQmL.DBDeviceData.Select("tblDevice_ID = '" + idDevice + "'");
+                DataRow[] drDevice = _pvtSyncManagement.DBDeviceData.Select("tblDevice_ID = '" + idDevice + "'");
                 // When no device row matches the ID, ret stays -1 and the default branch reports
                 // the device as failed.
                 if (drDevice.Length != 0)
@@ -422,7 +422,7 @@ namespace Ingress
 
         protected void UpdateDevice_Controller(AppLib.model.DeviceInfo obj)
         {
-            if (Yt7bMNjQmL.IsDeviceEnabledAndConnected(obj.EnabledFlag, obj.StatusFlag))
+            if (_pvtSyncManagement.IsDeviceEnabledAndConnected(obj.EnabledFlag, obj.StatusFlag))
             {
                 // The command list is built with a separator after each part; the last separator
                 // is trimmed so the batch does not end with one.
@@ -458,7 +458,7 @@ namespace Ingress
 
             // In single-device mode the existing users and access levels on the controller are
             // kept. In full sync they are deleted first, so the uploads below replace them.
-            if (!this.I7nbQwODJf)//delete all user,accesslevel if not single device
+            if (!this._pvtDeviceOnly)//delete all user,accesslevel if not single device
             {
                 //delete all user 
                 strCommand += Client.Client_DelAllUserInfo(obj.DeviceID, "");
@@ -468,45 +468,45 @@ namespace Ingress
             strCommand += Client.Client_UpdateControllerInfo(obj.DeviceID, clsConst.False) + clsConst.b4NextDevice;
 
             //~1 door 1 timezone and also proceed with messaging of multilang for status flag
-            Yt7bMNjQmL.UpdateDoorDetails(obj.DeviceID.ToString(), ref strCommand);
+            _pvtSyncManagement.UpdateDoorDetails(obj.DeviceID.ToString(), ref strCommand);
 
             // Timezones, holidays, users, access levels and door settings are sent only in full
             // sync. Single-device mode sends controller info, door details and any IP change.
-            if (!this.I7nbQwODJf)
+            if (!this._pvtDeviceOnly)
             {
                 // Devices used in an access group get timezone, holiday and access-level data.
                 // Other devices get user records and authorisation built from the full user table.
-                if (Yt7bMNjQmL.IsDeviceUsedInAccessGroup(obj.DeviceID.ToString()))
+                if (_pvtSyncManagement.IsDeviceUsedInAccessGroup(obj.DeviceID.ToString()))
                 {
                     ShowCurrentUpdateStatus(D3gbjVNqxD + " : " + obj.DeviceName, false);
                     UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, D3gbjVNqxD);
-                    strCommand += Yt7bMNjQmL.Controller_SetTimezone(obj.DeviceID) + clsConst.b4NextDevice;
+                    strCommand += _pvtSyncManagement.Controller_SetTimezone(obj.DeviceID) + clsConst.b4NextDevice;
 
                     ShowCurrentUpdateStatus(FBVboRG6af + " : " + obj.DeviceName, false);
                     UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, FBVboRG6af);
-                    strCommand += Yt7bMNjQmL.Controller_SetHoliday(obj.DeviceID) + clsConst.b4NextDevice;
+                    strCommand += _pvtSyncManagement.Controller_SetHoliday(obj.DeviceID) + clsConst.b4NextDevice;
 
                     ShowCurrentUpdateStatus(D32beKAdeA + " : " + obj.DeviceName, false);
                     UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, D32beKAdeA);
-                    Yt7bMNjQmL.Controller_SetAccessLevel(obj.DeviceID, ref strCommand);
+                    _pvtSyncManagement.Controller_SetAccessLevel(obj.DeviceID, ref strCommand);
                 }
                 else
                 {
                     ShowCurrentUpdateStatus(BsEbxjjFlP + " : " + obj.DeviceName, false);
                     UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, BsEbxjjFlP);
                     //~only used dataview when its controller-based
-                    DataRow[] drArray = Yt7bMNjQmL.DBUser.Select("");
+                    DataRow[] drArray = _pvtSyncManagement.DBUser.Select("");
 
                     //~controller-based with multicard
-                    Yt7bMNjQmL.Controller_GetUserInfoWithMulticard(drArray, obj.DeviceID, ref strCommand);
+                    _pvtSyncManagement.Controller_GetUserInfoWithMulticard(drArray, obj.DeviceID, ref strCommand);
                     //~controller-based with fp10
-                    Yt7bMNjQmL.Controller_GetUserFP10(drArray, obj.DeviceID, ref strCommand);
+                    _pvtSyncManagement.Controller_GetUserFP10(drArray, obj.DeviceID, ref strCommand);
 
                     // The fixed timezone set is sent before the door-specific timezones and
                     // holidays.
                     strCommand += Client.Client_SetTimezone(obj.DeviceID, AppLib.lib.clsFuncs.Controller_GetAllTimeAccess()) + clsConst.b4NextDevice;   //timezone 1,2,3
-                    strCommand += Yt7bMNjQmL.Controller_SetTimezone(obj.DeviceID) + clsConst.b4NextDevice;  //dynamic with door tz assign
-                    strCommand += Yt7bMNjQmL.Controller_SetHoliday(obj.DeviceID) + clsConst.b4NextDevice;  //holiday
+                    strCommand += _pvtSyncManagement.Controller_SetTimezone(obj.DeviceID) + clsConst.b4NextDevice;  //dynamic with door tz assign
+                    strCommand += _pvtSyncManagement.Controller_SetHoliday(obj.DeviceID) + clsConst.b4NextDevice;  //holiday
 
                     string strDoorID = clsConst.Door1;
                     // Door counts other than 4, 2 or 1 fall back to the Door1 setting.
@@ -514,7 +514,7 @@ namespace Ingress
                     else if (obj.DoorCount == 2) strDoorID = clsConst.Door1_2;
                     else if (obj.DoorCount == 1) strDoorID = clsConst.Door1;
 
-                    Yt7bMNjQmL.Controller_GetUserAuthorize(drArray, obj.DeviceID, strDoorID, 100, ref strCommand);
+                    _pvtSyncManagement.Controller_GetUserAuthorize(drArray, obj.DeviceID, strDoorID, 100, ref strCommand);
                 }
                 //~door
                 ShowCurrentUpdateStatus(HCYbTpirww + " : " + obj.DeviceName, false);
@@ -522,8 +522,8 @@ namespace Ingress
                 strCommand += Client.Client_SetAccessControl(obj.DeviceID, clsConst.AccessControl_DoorPulseTime, "") + clsConst.b4NextDevice; //doorpulsetime
                 strCommand += Client.Client_SetAccessControl(obj.DeviceID, clsConst.AccessControl_DoorContactTime, "") + clsConst.b4NextDevice; //door contact
                 strCommand += Client.Client_SetAccessControl(obj.DeviceID, clsConst.AccessControl_DoorExitDelayTime, "") + clsConst.b4NextDevice; //door exit delay
-                strCommand += Client.Client_SetAccessControl(obj.DeviceID, clsConst.AccessControl_AntiPassbackState, Yt7bMNjQmL.GetControllerAntipassbackState(obj.DeviceID)) + clsConst.b4NextDevice; //antipassback state
-                strCommand += Client.Client_SetAccessControl(obj.DeviceID, clsConst.AccessControl_InterlockingState, Yt7bMNjQmL.GetControllerInterlockingState(obj.DeviceID)) + clsConst.b4NextDevice; //interlocking state
+                strCommand += Client.Client_SetAccessControl(obj.DeviceID, clsConst.AccessControl_AntiPassbackState, _pvtSyncManagement.GetControllerAntipassbackState(obj.DeviceID)) + clsConst.b4NextDevice; //antipassback state
+                strCommand += Client.Client_SetAccessControl(obj.DeviceID, clsConst.AccessControl_InterlockingState, _pvtSyncManagement.GetControllerInterlockingState(obj.DeviceID)) + clsConst.b4NextDevice; //interlocking state
             }
             // The IP change is appended last, so the device switches address only after it has
             // received all the other commands.

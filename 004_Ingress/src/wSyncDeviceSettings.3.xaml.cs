@@ -36,7 +36,7 @@ namespace Ingress
                 UpdateDeviceStatus(deviceName, lang.issueLD, q4DbBBxCvu);
 
                 // Retrieve Device From Device List By idDevice
-                DataRow[] dr = Yt7bMNjQmL.DBDeviceData.Select("id_device='" + idDevice + "'");
+                DataRow[] dr = _pvtSyncManagement.DBDeviceData.Select("id_device='" + idDevice + "'");
 
                 // No matching device row leaves returnStatus at -1, so the device is added to the
                 // failed list without any connection attempt.
@@ -104,7 +104,7 @@ namespace Ingress
                     di.PortForwarding = dr[0]["portforwarding"].ToString();
 
                     // Door Data Information
-                    DataRow[] drDoor = Yt7bMNjQmL.DBDoorData.Select("id_device='" + idDevice + "'");
+                    DataRow[] drDoor = _pvtSyncManagement.DBDoorData.Select("id_device='" + idDevice + "'");
                     // Without a door row the door, sensor and duress fields keep whatever
                     // DeviceInfo defaults to, and the upload still goes ahead.
                     if (drDoor.Length != 0)
@@ -249,7 +249,7 @@ namespace Ingress
 
                     // A mismatch yields -2 and nothing is written, so settings for one terminal
                     // are never pushed to a different unit at the same address.
-                    if (Yt7bMNjQmL.IsValidDevice(obj.DeviceID.ToString(), serialNumber))
+                    if (_pvtSyncManagement.IsValidDevice(obj.DeviceID.ToString(), serialNumber))
                     {
                         // Get the device whether it is a TFT machine
                         obj.TFTMachine = sdk.IsTFTMachine(obj.MachineNo);
@@ -343,7 +343,7 @@ namespace Ingress
 
                 // When this flag is set, only device settings are sent and all privilege, access
                 // group and user uploads are skipped.
-                if (I7nbQwODJf == false)
+                if (_pvtDeviceOnly == false)
                 {                    
                     // Set privilege, Master device info to device       
                     WriteSyncLogDetails(obj.StreamWritter, " SETTING USERS UPLOADING PRIVILEGE OPERATION ");
@@ -353,17 +353,17 @@ namespace Ingress
                     // Devices in an access group get either per-group access data or, for
                     // full-access doors, all users of the door. Devices in no group have their
                     // groups cleared and get the whole user table.
-                    if (Yt7bMNjQmL.IsDeviceUsedInAccessGroup(obj.DeviceID.ToString()))
+                    if (_pvtSyncManagement.IsDeviceUsedInAccessGroup(obj.DeviceID.ToString()))
                     {
                         // Check if door is full access type
-                        if (!Yt7bMNjQmL.IsFullAccessDevice(obj.DeviceID.ToString()))
+                        if (!_pvtSyncManagement.IsFullAccessDevice(obj.DeviceID.ToString()))
                         {
                             // send Access and Timegroup information
                             SendAccessAndTimeGroup(obj, sdk);
                             SetTimezoneData(obj, sdk);
 
                             // Card and fingerprint Information (Send all users who have fingerprint, card and password)
-                            DataRow[] bioDevice = Yt7bMNjQmL.DBAccessGroupDoorDevice.Select("id_device='" + obj.DeviceID.ToString() + "' AND job_type='1'");
+                            DataRow[] bioDevice = _pvtSyncManagement.DBAccessGroupDoorDevice.Select("id_device='" + obj.DeviceID.ToString() + "' AND job_type='1'");
                             // Only rows with job_type 1 for this device are used for user and
                             // extended password data.
                             Send_UserData_Stand(obj, sdk, bioDevice);
@@ -395,11 +395,11 @@ namespace Ingress
                         ClearAccessGroupAndTimeGroup(obj, sdk);
 
                         // update all users to device within job_type = 1 (job_type therefore define the normal person or admin person - we use normal person here)
-                        using (DataTable dt = Yt7bMNjQmL.DBUser)
+                        using (DataTable dt = _pvtSyncManagement.DBUser)
                         {
                             // Here the global terminal-user setting decides what is passed,
                             // instead of a fixed true.
-                            Send_ActiveAndInactiveUser_Stand(obj, sdk, dt, Yt7bMNjQmL.IsSynchronizeTerminalUser);
+                            Send_ActiveAndInactiveUser_Stand(obj, sdk, dt, _pvtSyncManagement.IsSynchronizeTerminalUser);
                             Send_ExtendedPassword_SyncDevExev_Stand(obj, sdk, dt);
                         }
                     }

@@ -6,7 +6,7 @@ namespace Ingress {
     /// <summary>
     /// wSyncDeviceSettings
     /// </summary>
-    public partial class wSyncDeviceSettings : DevExpress.Xpf.Core.DXWindow, System.Windows.Markup.IComponentConnector {
+    public partial class wSyncDeviceSettings : DevExpress.Xpf.Core.DXWindow {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SyncDoorOptions(AppLib.model.DeviceInfo device, zkemkeeper.CZKEMClass zk, ref bool duressSet) {
@@ -19,8 +19,8 @@ namespace Ingress {
             // selected and it is not the special value checked here. Otherwise the else branch
             // writes fixed door options instead.
             if (device.DoorKeepOpenTimezone != string.Empty && device.DoorKeepOpenTimezone != AppStrings.StringTable.Get(224224)) {
-                string[] openZones = this.Yt7bMNjQmL.GetPermenantDoorOpenTimezoneByID(device.DoorKeepOpenTimezone);
-                string[] holidayZones = this.Yt7bMNjQmL.GetPermenantDoorOpenTimezoneByID(device.DoorPassageHolidayTimezone);
+                string[] openZones = this._pvtSyncManagement.GetPermenantDoorOpenTimezoneByID(device.DoorKeepOpenTimezone);
+                string[] holidayZones = this._pvtSyncManagement.GetPermenantDoorOpenTimezoneByID(device.DoorPassageHolidayTimezone);
                 string openZoneIds = string.Empty;
                 string holidayZoneIds = string.Empty;
                 // Timezone slots start at 43 by default, or at 50 on the matching platform. The
@@ -79,7 +79,7 @@ namespace Ingress {
                 }
                 // A force-open option of 2 writes the same pair of options as the other case, but
                 // with the values swapped between the two keys.
-                if (this.Yt7bMNjQmL.GetPermenantDoorOpenTimezoneForceOpenOptByID(device.DoorKeepOpenTimezone) == 2) {
+                if (this._pvtSyncManagement.GetPermenantDoorOpenTimezoneForceOpenOptByID(device.DoorKeepOpenTimezone) == 2) {
                     if (device.TFTMachine) {
                         // On TFT terminals, the door option read at the start decides between
                         // writing the zone list and writing fixed values.
@@ -209,7 +209,7 @@ namespace Ingress {
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SyncVerifyModeTimezones(AppLib.model.DeviceInfo device, zkemkeeper.CZKEMClass zk) {
-            int verifyMode = this.Yt7bMNjQmL.GetDoorVerifyMode(device.DeviceID);
+            int verifyMode = this._pvtSyncManagement.GetDoorVerifyMode(device.DeviceID);
             // A verify mode of 0 or below falls back to the default per-day types. Both branches
             // write only when the terminal reports support through the option read first.
             if (verifyMode > 0) {
@@ -247,7 +247,7 @@ namespace Ingress {
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SyncWorkCodes(AppLib.model.DeviceInfo device, zkemkeeper.CZKEMClass zk) {
-            using (System.Data.DataTable remarks = this.Yt7bMNjQmL.DBRemark) {
+            using (System.Data.DataTable remarks = this._pvtSyncManagement.DBRemark) {
                 if (remarks.Rows.Count > 0) {
                     if (device.TFTMachine) {
                         // The terminal's work code list is cleared before the rows are written, so

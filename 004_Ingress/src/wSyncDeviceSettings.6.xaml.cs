@@ -77,7 +77,7 @@ namespace Ingress
                         // Quotes inside the code are doubled so a code containing an apostrophe
                         // stays a single literal in the DataTable.Select filter instead of
                         // breaking the expression.
-                        DataRow[] rows = devMgnt.DBUserFP10.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
+                        DataRow[] rows = _pvtSyncManagement.DBUserFP10.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
                         foreach (DataRow row in rows)
                         {
                             int FingerID = AppLib.lib.clsCommon.ToInt(row["FID"].ToString());
@@ -87,7 +87,7 @@ namespace Ingress
                     }
                     else if (m.Algver == "9.0")
                     {
-                        DataRow[] rows = devMgnt.DBUserFP9.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
+                        DataRow[] rows = _pvtSyncManagement.DBUserFP9.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
                         foreach (DataRow row in rows)
                         {
                             int FingerID = AppLib.lib.clsCommon.ToInt(row["FID"].ToString());
@@ -134,7 +134,7 @@ namespace Ingress
                     axCZKEM1.SetUserInfo(m.MachineNo, PIN2, Name, Password, Level, Enabled);
                     if (m.Algver == "10.0")
                     {
-                        DataRow[] rows = devMgnt.DBUserFP10.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
+                        DataRow[] rows = _pvtSyncManagement.DBUserFP10.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
                         foreach (DataRow row in rows)
                         {
                             int FingerID = AppLib.lib.clsCommon.ToInt(row["FID"].ToString());
@@ -144,7 +144,7 @@ namespace Ingress
                     }
                     else if (m.Algver == "9.0")
                     {
-                        DataRow[] rows = devMgnt.DBUserFP9.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
+                        DataRow[] rows = _pvtSyncManagement.DBUserFP9.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
                         foreach (DataRow row in rows)
                         {
                             int FingerID = AppLib.lib.clsCommon.ToInt(row["FID"].ToString());
@@ -188,7 +188,7 @@ namespace Ingress
                     int PIN2 = AppLib.lib.clsCommon.ToInt(dr["PIN2"].ToString());
                     if (PIN2 == 0) continue;
 
-                    DataRow[] rows = devMgnt.DBUserFace.Select("userCode = '" + userCode.Replace("'", "''") + "'");
+                    DataRow[] rows = _pvtSyncManagement.DBUserFace.Select("userCode = '" + userCode.Replace("'", "''") + "'");
                     if (rows.Length == 0) continue;
 
                     // Every face row for a user is written with the same order value 50; at most
@@ -290,7 +290,7 @@ namespace Ingress
                     axCZKEM1.SSR_SetUserInfo(m.MachineNo, userCode, Name, Password, Level, Enabled); //upload user information to the device
                     if (m.Algver == "10.0")
                     {
-                        DataRow[] rows = devMgnt.DBUserFP10.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
+                        DataRow[] rows = _pvtSyncManagement.DBUserFP10.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
                         foreach (DataRow row in rows)
                         {
                             int FingerID = AppLib.lib.clsCommon.ToInt(row["FID"].ToString());
@@ -300,7 +300,7 @@ namespace Ingress
                     }
                     else if (m.Algver == "9.0")
                     {
-                        DataRow[] rows = devMgnt.DBUserFP9.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
+                        DataRow[] rows = _pvtSyncManagement.DBUserFP9.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
                         foreach (DataRow row in rows)
                         {
                             int FingerID = AppLib.lib.clsCommon.ToInt(row["FID"].ToString());
@@ -313,7 +313,7 @@ namespace Ingress
                     // regardless of IsFMM100 or model.
                     if (sysNoConflict == "0")
                     {
-                        DataRow[] rows = devMgnt.DBUserFace.Select("userCode = '" + userCode.Replace("'", "''") + "'");
+                        DataRow[] rows = _pvtSyncManagement.DBUserFace.Select("userCode = '" + userCode.Replace("'", "''") + "'");
                         if (rows.Length > 0)
                         {
                             int faceDataOrder = 50;//register into the device
@@ -364,7 +364,7 @@ namespace Ingress
                     axCZKEM1.SetUserInfo(m.MachineNo, PIN2, Name, Password, Level, Enabled);
                     if (m.Algver == "10.0")
                     {
-                        DataRow[] rows = devMgnt.DBUserFP10.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
+                        DataRow[] rows = _pvtSyncManagement.DBUserFP10.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
                         foreach (DataRow row in rows)
                         {
                             int FingerID = AppLib.lib.clsCommon.ToInt(row["FID"].ToString());
@@ -374,7 +374,7 @@ namespace Ingress
                     }
                     else if (m.Algver == "9.0")
                     {
-                        DataRow[] rows = devMgnt.DBUserFP9.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
+                        DataRow[] rows = _pvtSyncManagement.DBUserFP9.Select("userCode = '" + userCode.Replace("'", "''") + "'"); //get fingeprint data by user id
                         foreach (DataRow row in rows)
                         {
                             int FingerID = AppLib.lib.clsCommon.ToInt(row["FID"].ToString());

@@ -1,6 +1,6 @@
 namespace Ingress
 {
-    public partial class wSyncDeviceSettings : DevExpress.Xpf.Core.DXWindow, System.Windows.Markup.IComponentConnector
+    public partial class wSyncDeviceSettings : DevExpress.Xpf.Core.DXWindow
     {
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         void UploadAccessLevelUsers(AppLib.model.DeviceInfo device, zkemkeeper.CZKEMClass zk, System.Data.DataRow[] accessLevels)
@@ -18,7 +18,7 @@ namespace Ingress
                 System.Data.DataTable distinctLevels = new System.Data.DataView(System.Data.DataTableExtensions.CopyToDataTable(accessLevels)).ToTable(true, new string[] { Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228008) });
                 foreach (System.Data.DataRow levelRow in distinctLevels.Rows)
                 {
-                    using (System.Data.DataTable levelUsers = Yt7bMNjQmL.GetAccessLevelUser(levelRow[0].ToString()))
+                    using (System.Data.DataTable levelUsers = _pvtSyncManagement.GetAccessLevelUser(levelRow[0].ToString()))
                     {
                         // The first result's schema is cloned so that merges have matching
                         // columns. It is taken even when that result is empty, so a schema exists
@@ -81,7 +81,7 @@ namespace Ingress
         {
             ShowCurrentUpdateStatus(FBVboRG6af + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228166) + device.DeviceName, false);
             UpdateDeviceStatus(device.DeviceName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228176), FBVboRG6af);
-            using (System.Data.DataTable holidays = Yt7bMNjQmL.DBHolidayGlobalization)
+            using (System.Data.DataTable holidays = _pvtSyncManagement.DBHolidayGlobalization)
             {
                 ShowCurrentUpdateStatus(iuWbDa870B + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228226) + device.DeviceName, false);
                 UpdateDeviceStatus(device.DeviceName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228236), iuWbDa870B);
@@ -130,7 +130,7 @@ namespace Ingress
         {
             ShowCurrentUpdateStatus(D3gbjVNqxD + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228784) + device.DeviceName, false);
             UpdateDeviceStatus(device.DeviceName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228794), D3gbjVNqxD);
-            using (System.Data.DataTable timezones = Yt7bMNjQmL.DBTimezone)
+            using (System.Data.DataTable timezones = _pvtSyncManagement.DBTimezone)
             {
                 ShowCurrentUpdateStatus(xnrbwce62W + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228846) + device.DeviceName, false);
                 UpdateDeviceStatus(device.DeviceName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228856), xnrbwce62W);
@@ -167,7 +167,7 @@ namespace Ingress
                 WriteSyncLogDetails(device.StreamWritter, string.Concat(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(229110), accessId, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(229140)));
                 int timesetId = AppLib.lib.clsCommon.ToInt(level[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(229150)].ToString());
                 int holidayValid = AppLib.lib.clsCommon.ToInt(level[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(229172)].ToString());
-                int groupNo = Yt7bMNjQmL.GetUserGroupByAccessID(accessId);
+                int groupNo = _pvtSyncManagement.GetUserGroupByAccessID(accessId);
                 int verifyStyle = AppLib.lib.clsCommon.ToInt(level[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(229198)].ToString());
                 string timezoneString = string.Empty;
                 // With timezones enabled, a row whose timezone field is empty or equals the marker
@@ -177,13 +177,13 @@ namespace Ingress
                 if (AppLib.IngressLib.SystemSettings.IsEnableTimezone)
                 {
                     if (level[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(229222)].ToString() == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(229246) || level[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(229252)].ToString() == "")
-                        timezoneString = string.Concat(Yt7bMNjQmL.GetTZIndexByTimesetID(timesetId.ToString()), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(229276));
+                        timezoneString = string.Concat(_pvtSyncManagement.GetTZIndexByTimesetID(timesetId.ToString()), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(229276));
                     else
                         timezoneString = string.Concat(level[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(229284)].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(229308));
                 }
                 else
                 {
-                    timezoneString = string.Concat(Yt7bMNjQmL.GetTZIndexByTimesetID(timesetId.ToString()), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(229324));
+                    timezoneString = string.Concat(_pvtSyncManagement.GetTZIndexByTimesetID(timesetId.ToString()), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(229324));
                 }
                 System.Data.DataRow[] users;
                 if (device.TFTMachine)
@@ -260,7 +260,7 @@ namespace Ingress
                 }
                 // Users are selected by access ID through a DataTable filter expression, so an
                 // access ID containing filter syntax characters changes the query.
-                users = Yt7bMNjQmL.DBUser.Select(string.Concat(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(230126), accessId, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(230150)));
+                users = _pvtSyncManagement.DBUser.Select(string.Concat(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(230126), accessId, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(230150)));
                 foreach (System.Data.DataRow user in users)
                 {
                     int enrollNo = AppLib.lib.clsCommon.ToInt(user[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(230156)].ToString());

@@ -61,7 +61,7 @@ namespace Ingress
             Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en-US");
 
             try {
-                foreach (ObjDeviceSync device in lstDevice) {
+                foreach (ObjDeviceSync device in _pvtAllItemSelected) {
                     ObjDeviceSync sync = device;
                     sync.NeedRestartDevice = bRebootTerminal;
                     sync.IsRestart = false;

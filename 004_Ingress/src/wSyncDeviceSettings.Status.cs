@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows;
+using System.Windows.Documents;
+using System.Windows.Media;
+using System.Windows.Threading;
+using AppLib.lib;
+using AppLib.model;
+
+namespace Ingress
+{
+    /// <summary>
+    /// The state and the status reporting of the synchronisation whose own piece is not in the
+    /// first commit: the texts of its steps, the devices that failed, the status log, the grid's
+    /// states, the log file of each device and the command to the server; written from their
+    /// callers.
+    /// </summary>
+    public partial class wSyncDeviceSettings
+    {
+        // The texts of the synchronisation's steps, shown before the device's name.
+        private readonly string sDZbpKjKU0 = clsFuncs.PopulateMultilangual("sDZbpKjKU0");
+        private readonly string BPQbGFM6fy = clsFuncs.PopulateMultilangual("BPQbGFM6fy");
+        private readonly string BsEbxjjFlP = clsFuncs.PopulateMultilangual("BsEbxjjFlP");
+        private readonly string BVEb9dLWXy = clsFuncs.PopulateMultilangual("BVEb9dLWXy");
+        private readonly string D32beKAdeA = clsFuncs.PopulateMultilangual("D32beKAdeA");
+        private readonly string D3gbjVNqxD = clsFuncs.PopulateMultilangual("D3gbjVNqxD");
+        private readonly string FBVboRG6af = clsFuncs.PopulateMultilangual("FBVboRG6af");
+        private readonly string HBFbZ1kS4U = clsFuncs.PopulateMultilangual("HBFbZ1kS4U");
+        private readonly string HCYbTpirww = clsFuncs.PopulateMultilangual("HCYbTpirww");
+        private readonly string ISyb2PIVkC = clsFuncs.PopulateMultilangual("ISyb2PIVkC");
+        private readonly string JtWb7HVu9y = clsFuncs.PopulateMultilangual("JtWb7HVu9y");
+        private readonly string VvCbCeuKiJ = clsFuncs.PopulateMultilangual("VvCbCeuKiJ");
+        private readonly string W6pb3CP2MJ = clsFuncs.PopulateMultilangual("W6pb3CP2MJ");
+        private readonly string XYMbSo79VF = clsFuncs.PopulateMultilangual("XYMbSo79VF");
+        private readonly string cSXbV4eSS5 = clsFuncs.PopulateMultilangual("cSXbV4eSS5");
+        private readonly string i2eb4A6qfl = clsFuncs.PopulateMultilangual("i2eb4A6qfl");
+        private readonly string iuWbDa870B = clsFuncs.PopulateMultilangual("iuWbDa870B");
+        private readonly string lnUbkyc2N5 = clsFuncs.PopulateMultilangual("lnUbkyc2N5");
+        private readonly string mrybrLh85i = clsFuncs.PopulateMultilangual("mrybrLh85i");
+        private readonly string nKdbWcXWFk = clsFuncs.PopulateMultilangual("nKdbWcXWFk");
+        private readonly string q4DbBBxCvu = clsFuncs.PopulateMultilangual("q4DbBBxCvu");
+        private readonly string sHcbhRJiCX = clsFuncs.PopulateMultilangual("sHcbhRJiCX");
+        private readonly string txtDeleteUsersMsg = clsFuncs.PopulateMultilangual("txtDeleteUsersMsg");
+        private readonly string txtSyncUsersMsg = clsFuncs.PopulateMultilangual("txtSyncUsersMsg");
+        private readonly string xnrbwce62W = clsFuncs.PopulateMultilangual("xnrbwce62W");
+        private readonly string y5kbKGqCdA = clsFuncs.PopulateMultilangual("y5kbKGqCdA");
+        private readonly string ziobiBhyIs = clsFuncs.PopulateMultilangual("ziobiBhyIs");
+
+        // The run: the devices synchronised so far, whether it runs and whether it finished.
+        private int fV7bqVMgGH;
+        private bool SJAbbdOLJY;
+        private bool GWTbR7cBQT;
+
+        // The devices that failed in this run, by name.
+        private readonly List<string> upbbcAPHnp = new List<string>();
+
+        // The run's choices that the worker reads: restart the terminals after the run, and the
+        // names of the devices updated ("A, B, ").
+        private bool bRebootTerminal;
+        private string updateDevice = string.Empty;
+
+        /// <summary>The texts of the synchronisation's messages, each its key in the language file.</summary>
+        private static class lang
+        {
+            public static string issueLD => clsFuncs.PopulateMultilangual("issueLD");
+            public static string msgDeviceInfoIsValid => clsFuncs.PopulateMultilangual("msgDeviceInfoIsValid");
+            public static string msgDeviceIsNotConnected => clsFuncs.PopulateMultilangual("msgDeviceIsNotConnected");
+            public static string msgDeviceIsSynchronized => clsFuncs.PopulateMultilangual("msgDeviceIsSynchronized");
+            public static string msgDeviceSynchronizedFailed => clsFuncs.PopulateMultilangual("msgDeviceSynchronizedFailed");
+            public static string msgErrAccessorIsInvalid => clsFuncs.PopulateMultilangual("msgErrAccessorIsInvalid");
+            public static string msgErrLoadDatabaseTable => clsFuncs.PopulateMultilangual("msgErrLoadDatabaseTable");
+            public static string msgInProcessingDevice => clsFuncs.PopulateMultilangual("msgInProcessingDevice");
+            public static string msgInSynchronizedDevice => clsFuncs.PopulateMultilangual("msgInSynchronizedDevice");
+            public static string msgInvalidDeviceSynchronized => clsFuncs.PopulateMultilangual("msgInvalidDeviceSynchronized");
+            public static string msgTryConnectToValidDevice => clsFuncs.PopulateMultilangual("msgTryConnectToValidDevice");
+        }
+
+        /// <summary>A device's result in the grid (status) and its detail (dStatus).</summary>
+        private static class SyncStatus
+        {
+            public const string FAILED = "FAILED";
+            public const string FAILED_DET = "FAILED_DET";
+            public const string RESTART = "RESTART";
+            public const string RESTART_DET = "RESTART_DET";
+            public const string SUCCESS = "SUCCESS";
+            public const string SUCCESS_DET = "SUCCESS_DET";
+        }
+
+        /// <summary>Where the screen writes its error log entries.</summary>
+        private static class clsTrace
+        {
+            public static string Usrnm => AppLib.IngressLib.SystemSettings.SystemUserName;
+            public const string ClassNmeSyncDeviceSettings = nameof(wSyncDeviceSettings);
+        }
+
+        private void AddFailedDeviceList(string deviceName)
+        {
+            if (!upbbcAPHnp.Contains(deviceName))
+                upbbcAPHnp.Add(deviceName);
+        }
+
+        private bool IsDeviceFailedSync(string deviceName)
+        {
+            return upbbcAPHnp.Contains(deviceName);
+        }
+
+        private ObjDeviceSync GetDeviceObj(string deviceName)
+        {
+            return _pvtAllItemSelected.FirstOrDefault(d => d.DeviceName == deviceName);
+        }
+
+        /// <summary>A line of the status log: the time and the text, in red for an error.</summary>
+        private void ShowCurrentUpdateStatus(string text, bool isError)
+        {
+            Dispatcher.Invoke(new Action(() =>
+            {
+                Paragraph paragraph = new Paragraph(new Run(DateTime.Now.ToString("HH:mm:ss") + "  " + text)) { Margin = new Thickness(0) };
+                if (isError)
+                    paragraph.Foreground = Brushes.Red;
+                txtCurrentStatus.Document.Blocks.Add(paragraph);
+                txtCurrentStatus.ScrollToEnd();
+            }));
+        }
+
+        /// <summary>A device's state in the grid (status) with the step that set it (dStatus).</summary>
+        private void UpdateDeviceStatus(string deviceName, string status, string detail)
+        {
+            ObjDeviceSync device = GetDeviceObj(deviceName);
+            if (device == null)
+                return;
+            device.status = status;
+            device.dStatus = detail;
+            ShowGridCurrentStatus();
+        }
+
+        private void ShowGridCurrentStatus()
+        {
+            Dispatcher.Invoke(new Action(() =>
+            {
+                grdDevice.ItemsSource = null;
+                grdDevice.ItemsSource = _pvtAllItemSelected;
+            }));
+        }
+
+        /// <summary>Lets the window draw itself while the run goes on in the same thread.</summary>
+        private void DoEvents()
+        {
+            Dispatcher.Invoke(DispatcherPriority.Background, new Action(delegate { }));
+        }
+
+        private static int SendCommandToServer(string command)
+        {
+            return string.IsNullOrEmpty(command) ? 0 : MainWindow.SendCommandToServer(command);
+        }
+
+        /// <summary>Sends the controllers' commands to the server: 0 when they were sent.</summary>
+        private static int IsCommandSent(string command)
+        {
+            return SendCommandToServer(command);
+        }
+
+        private void ShowTreeView(bool show)
+        {
+            treeView.Visibility = show ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        /// <summary>The number of devices chosen, in the progress bar's text.</summary>
+        private void ShowCurrentStatusBar()
+        {
+            prgScanDevice.DisplayFormatString = _pvtAllItemSelected.Count + " " + clsFuncs.PopulateMultilangual("Device");
+        }
+
+        /// <summary>While the run goes on, nothing else can be started or closed.</summary>
+        private void ShowSyncControlStatus(bool isRunning)
+        {
+            btnStartSync.IsEnabled = !isRunning;
+            btnCancel.IsEnabled = !isRunning;
+            btnExport.IsEnabled = !isRunning;
+            chkShowTreeView.IsEnabled = !isRunning;
+            treeView.IsEnabled = !isRunning;
+        }
+
+        private void ShowSyncControlStatus_SingleDevice(bool isRunning)
+        {
+            btnStartSync.IsEnabled = !isRunning;
+            btnCancel.IsEnabled = !isRunning;
+            btnExport.IsEnabled = !isRunning;
+        }
+
+        /// <summary>The log file of a device's run (SyncLog beside the program, by name and serial number).</summary>
+        private StreamWriter WriteSyncLogFile(string deviceName, string serialNo)
+        {
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SyncLog");
+            Directory.CreateDirectory(folder);
+            string name = string.Join("_", (deviceName + "_" + serialNo).Split(Path.GetInvalidFileNameChars()));
+            return new StreamWriter(Path.Combine(folder, name + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".txt"), true);
+        }
+
+        private void WriteSyncLogDetails(StreamWriter writer, string text)
+        {
+            writer?.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "  " + text);
+        }
+
+        private void CloseStreamWritter(DeviceInfo device)
+        {
+            device.StreamWritter?.Close();
+            device.StreamWritter = null;
+        }
+    }
+}
