@@ -140,24 +140,24 @@ namespace Ingress.Attendance
                         if (dt.Rows[0]["AutoDeduction"].ToString() == "1")
                         {
                             chkAutoDeduction.IsChecked = true;
-                            LoadAutoDeductionControlSetting(true);
+                            SetOvertimeStartPoint(true);
                         }
                         else
                         {
                             chkAutoDeduction.IsChecked = false;
-                            LoadAutoDeductionControlSetting(false);
+                            SetOvertimeStartPoint(false);
                         }
 
 
                         if (dt.Rows[0]["AutoAddition"].ToString() == "1")
                         {
                             chkAutoAddition.IsChecked = true;
-                            LoadAutoAdditionControlSetting(true);
+                            SetAutoAddTime(true);
                         }
                         else
                         {
                             chkAutoAddition.IsChecked = false;
-                            LoadAutoAdditionControlSetting(false);
+                            SetAutoAddTime(false);
                         }
 
                         string DedOTHour = dt.Rows[0]["DeductBreakFromOT"].ToString();
@@ -248,7 +248,7 @@ namespace Ingress.Attendance
                 DataRow NewRow;
                 
 
-                using (var dt = AppLib.Data.Function.PayClass_GetUser(rU81vkoGOg7.ToString()))
+                using (var dt = AppLib.lib.clsSQL.PayClass_GetUser(rU81vkoGOg7.ToString()))
                 {
                     if (dt != null)
                     {
