@@ -10,7 +10,7 @@ namespace AppLib.lib
         /// The calendar that SystemSettings.Calendar names; the Gregorian calendar for Gregorian
         /// and for the calendars that .NET does not hold (Nepali, Ethiopian).
         /// </summary>
-        private static Calendar GetSystemCalendar()
+        public static Calendar GetSystemCalendar()
         {
             switch (SystemSettings.Calendar)
             {

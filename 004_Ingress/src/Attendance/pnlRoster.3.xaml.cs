@@ -136,13 +136,13 @@ namespace Ingress.Attendance
                 // Each successful apply flips the panel's edit state.
                 if (FUMH1yYSNVS)
                 {
-                    Mj3H0yRVS2G(false);
+                    Roster_EnableDisableController(false);
                     FUMH1yYSNVS = false;
                     SystemSettings.IsEditState = false;
                 }
                 else
                 {
-                    Mj3H0yRVS2G(true);
+                    Roster_EnableDisableController(true);
                     FUMH1yYSNVS = true;
                     SystemSettings.IsEditState = true;
                 }
@@ -270,9 +270,9 @@ namespace Ingress.Attendance
                 }
                 // There are twelve base steps, one per month of the year.
                 counter = counter + 12;
-                WqdYj9lq8GukvRiPajO timer = null;
-                i8lH1VsvqWs(timer, 0);
-                E9fH0grahwU(true);
+                ThreadCallBackDelegate timer = null;
+                i_Callback(timer, 0);
+                ShowLoadingUI(true);
                 List<Task> tasks = new List<Task>();
                 ScheduleLen = clsCommon.ToInt(cboYear.EditValue);
                 // This caps the process-wide thread pool at 10 worker and 10 I/O threads, and the
@@ -336,8 +336,8 @@ namespace Ingress.Attendance
                     if (SystemSettings.Database == DatabaseType.MDB)
                     {
                         eWgH1fZQ3D4(dRowObject);
-                        i8lH1VsvqWs(timer, progressCounter);
-                        iomH1UV11tT();
+                        i_Callback(timer, progressCounter);
+                        DoEventsMethod();
                         progressCounter = progressCounter + 1;
                         continue;
                     }
@@ -352,18 +352,18 @@ namespace Ingress.Attendance
                 }
 
                 // Busy-waits on the UI thread until every task finishes, pumping the UI through
-                // iomH1UV11tT so the progress bar repaints. Each pass removes at most one
+                // DoEventsMethod so the progress bar repaints. Each pass removes at most one
                 // completed task and then breaks out of the foreach, because removing from a List
                 // while enumerating it would throw. Each removal advances the bar by one step.
                 while (true)
                 {
                     foreach (Task task in tasks)
                     {
-                        iomH1UV11tT();
+                        DoEventsMethod();
                         if (task.IsCompleted)
                         {
-                            i8lH1VsvqWs(timer, progressCounter);
-                            iomH1UV11tT();
+                            i_Callback(timer, progressCounter);
+                            DoEventsMethod();
                             tasks.Remove(task);
                             progressCounter = progressCounter + 1;
                             break;
@@ -410,8 +410,8 @@ namespace Ingress.Attendance
             {
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, this.Name + ".ApplyEditYear", "Exception", ex.ToString());
             }
-            // Runs after the try/catch, so E9fH0grahwU(false) runs even when generation throws.
-            E9fH0grahwU(false);
+            // Runs after the try/catch, so ShowLoadingUI(false) runs even when generation throws.
+            ShowLoadingUI(false);
         }
     }
 }

@@ -266,6 +266,9 @@ namespace Ingress.Attendance
             return dtRosterChange;
         }
 
+        /// <summary>Matches DependencyObject.SetValue, so the progress bar is set through the Dispatcher.</summary>
+        private delegate void ThreadCallBackDelegate(DependencyProperty dp, object value);
+
         /// <summary>
         /// The incoming delegate is replaced, so the progress bar's SetValue always runs on the UI
         /// thread at background priority.

@@ -75,7 +75,7 @@ namespace Ingress.Attendance
                 clsRosterGlobal.gHoliday = Function.Attendance_GetHoliday(_iYear.ToString());
                 clsRosterGlobal.gLeavetype = clsFuncs.GetAllLeaveType();
 
-                clsFuncs.Get_CurrentYearStartEnd(_iYear, out dTimeStart, out dTimeEnd, out isLeapYear);
+                clsFuncs.Get_CurrentYearStartEnd(_iYear, ref dTimeStart, ref dTimeEnd, ref isLeapYear);
                 using (DataTable dt = clsSQL.Roster_GetRosterCalendarDisplay(_iRosterNo.ToString(), dTimeStart, dTimeEnd))
                 {
                     // With no calendar rows for the year, the months are created and re-read into

@@ -152,7 +152,7 @@ namespace Ingress.Attendance
                 // exception is logged here, so neither grid is filled.
                 _iRosterNo = Convert.ToInt32(((object[])MainWindow.spnlRoster.Tag)[0]);
                 PopulateGrid();
-                PopulateUserGrid();
+                Roster_PopulateRosterUser(_iRosterNo);
             }
             catch (Exception ex)
             {
@@ -171,7 +171,7 @@ namespace Ingress.Attendance
                 // chkHoliday is left as it is.
                 _iRosterNo = iRoster;
                 PopulateGrid();
-                PopulateUserGrid();
+                Roster_PopulateRosterUser(_iRosterNo);
             }
             catch (Exception ex)
             {

@@ -149,13 +149,13 @@ namespace Ingress.Attendance
                 // and read-only.
                 if (trNH0n62H9B)
                 {
-                    fpQ1z2HPBkV(false);
+                    EnableEdit(false);
                     trNH0n62H9B = false;
                     SystemSettings.IsEditState = false;
                 }
                 else
                 {
-                    fpQ1z2HPBkV(true);
+                    EnableEdit(true);
                     trNH0n62H9B = true;
                     SystemSettings.IsEditState = true;
                 }
@@ -300,10 +300,10 @@ namespace Ingress.Attendance
                 // rows add one step each. For example, 30 imported rows give a maximum of 42.
                 objCount = objCount + 12;
 
-                pXbQjgln3HuDqg7e3AE myProgressBarTextEdit = null;
+                UpdateProgressHandler myProgressBarTextEdit = null;
                 barProgress.Maximum = objCount;
-                nvG1zrrqXs1(myProgressBarTextEdit, 0);
-                ce11z7oHsHu(true);
+                SetProgressValue(myProgressBarTextEdit, 0);
+                ControlShiftMode(true);
 
                 #endregion
 
@@ -380,8 +380,8 @@ namespace Ingress.Attendance
                     if (SystemSettings.Database == DatabaseType.MDB)
                     {
                         psy1zWPNauu(row);
-                        nvG1zrrqXs1(myProgressBarTextEdit, wprogress);
-                        U7U1zS9nx3Z();
+                        SetProgressValue(myProgressBarTextEdit, wprogress);
+                        DoEvents();
                         wprogress = wprogress + 1;
                     }
                     else
@@ -416,11 +416,11 @@ namespace Ingress.Attendance
                 {
                     foreach (Task t in taskQueue)
                     {
-                        U7U1zS9nx3Z();
+                        DoEvents();
                         if (t.IsCompleted)
                         {
-                            nvG1zrrqXs1(myProgressBarTextEdit, wprogress);
-                            U7U1zS9nx3Z();
+                            SetProgressValue(myProgressBarTextEdit, wprogress);
+                            DoEvents();
                             taskQueue.Remove(t);
                             wprogress = wprogress + 1;
                             break;
@@ -462,7 +462,7 @@ namespace Ingress.Attendance
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "UpdateRosterRegular", "void", ex.ToString());
             }
 
-            ce11z7oHsHu(false);
+            ControlShiftMode(false);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -44,7 +44,7 @@ namespace Ingress.Attendance
             {
                 // rowIndex is zero-based and is passed as the month, so row 0 becomes month 1 and
                 // row 11 becomes month 12. The day text must parse to a valid day for that month.
-                DateTime iWorkingDate = clsFuncs.Convert_ToActualDateTime(fuSH0Z04Pfv, rowIndex + 1, clsCommon.ToInt(day));
+                DateTime iWorkingDate = clsFuncs.Convert_ToActualDateTime(iYear_Now, rowIndex + 1, clsCommon.ToInt(day));
                 // Settings by Department
                 deptSchedule = publicSchedule = voeH0L1r2wb.Rows[rowIndex][resDbCol.DEPT_SCHED + day].ToString();
                 deptShift = voeH0L1r2wb.Rows[rowIndex][resDbCol.DEPT_SHIFT + day].ToString();

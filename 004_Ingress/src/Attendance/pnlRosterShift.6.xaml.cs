@@ -47,7 +47,7 @@ namespace Ingress.Attendance
 
                 winLeave.LoadUI(iDays, 
                     _SelectedRowHnadler, 
-                    fuSH0Z04Pfv, 
+                    iYear_Now, 
                     sgridcolumn, 
                     string.Empty, false);
 
@@ -311,14 +311,14 @@ namespace Ingress.Attendance
 
             if (trNH0n62H9B == true)
             {
-                fpQ1z2HPBkV(false);
+                EnableEdit(false);
                 trNH0n62H9B = false;
                 SystemSettings.IsEditState = false;
 
             }
             else
             {
-                fpQ1z2HPBkV(true);
+                EnableEdit(true);
                 trNH0n62H9B = true;
                 SystemSettings.IsEditState = true;
             }
@@ -331,13 +331,13 @@ namespace Ingress.Attendance
         {
             if (trNH0n62H9B == true)
             {
-                fpQ1z2HPBkV(false);
+                EnableEdit(false);
                 trNH0n62H9B = false;
                 SystemSettings.IsEditState = false;
             }
             else
             {
-                fpQ1z2HPBkV(true);
+                EnableEdit(true);
                 trNH0n62H9B = true;
                 SystemSettings.IsEditState = true;
             }
