@@ -171,7 +171,7 @@ namespace Ingress.Attendance
             {
                 gridControl1.BeginDataUpdate();
 
-                if (SystemSettings.ShowPayClass == true)
+                if (SystemSettings.ShowPayClass == "True")
                 {
                     int iPayClass_Current = clsCommon.ToInt(clsSQL.UserInfo_GetSingleRecord(_UserID, "PayClass"));
 
@@ -285,7 +285,7 @@ namespace Ingress.Attendance
 
             try
             {
-                if (SystemSettings.ShowPayClass == true)
+                if (SystemSettings.ShowPayClass == "True")
                 {
                     int iPayClass_Current = clsCommon.ToInt(clsSQL.UserInfo_GetSingleRecord(_UserID, "PayClass"));
 
@@ -377,12 +377,12 @@ namespace Ingress.Attendance
                 // The progress maximum is the number of edited-day rows in JRpH7556MKR, and each
                 // finished save adds one, so the bar is full when every row is done.
                 barProgress.Maximum = JRpH7556MKR.Rows.Count;
-                Planner_UpdateProgress(task, 0);
+                UpdateProgressbar(null, 0);
                 barProgress.Visibility = Visibility.Visible;
 
                 List<Task> lsTasks = new List<Task>();
 
-                if (SystemSettings.ShowPayClass == true)
+                if (SystemSettings.ShowPayClass == "True")
                 {
                     iPayClass_New = clsCommon.ToInt(cboPayClass.EditValue ?? 0);
                     // dLFHZfDPrPl is compared against the combo value; when they match, neither
@@ -425,8 +425,8 @@ namespace Ingress.Attendance
                         Planner_Update(iRowHandle + 1, iDay, sVal_LeaveType, sVal_DayType, sVal_Sche1, sVal_Sche2, sVal_Sche3,
                                             sCol_LeaveType, sCol_DayType, sCol_Sche1, sCol_Sche2, sCol_Sche3);
 
-                        Planner_UpdateProgress(task, iCtr);
-                        Planner_UIUnresponsive();
+                        UpdateProgressbar(null, iCtr);
+                        WaitForUi();
 
                         iCtr++;
                     }
@@ -477,14 +477,14 @@ namespace Ingress.Attendance
                         {
                             foreach (Task t in lsTasks)
                             {
-                                Planner_UIUnresponsive();
+                                WaitForUi();
                                 if (t.IsCompleted == true)
                                 {
                                     // The progress counter advances in completion order, not row
                                     // order, so the bar counts finished saves rather than which
                                     // day was saved.
-                                    Planner_UpdateProgress(task, iCtr);
-                                    Planner_UIUnresponsive();
+                                    UpdateProgressbar(null, iCtr);
+                                    WaitForUi();
 
                                     lsTasks.Remove(t);
                                     iCtr++;

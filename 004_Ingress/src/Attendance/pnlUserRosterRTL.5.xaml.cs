@@ -419,6 +419,9 @@ namespace Ingress.Attendance
             }
         }
 
+        /// <summary>Matches DependencyObject.SetValue, so the progress bar is set through the Dispatcher.</summary>
+        private delegate void AssignRosterGridProgress(DependencyProperty dp, object value);
+
         /// <summary>
         /// The GridProgress argument is ignored and replaced. The bar value is set through the
         /// dispatcher at Background priority, so this can be called from a worker thread. The call

@@ -202,7 +202,7 @@ namespace Ingress.Attendance
             {
                 // Exceptions are logged and dropped, so the caller cannot tell whether the check
                 // ran.
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, cls.CurrentNamespace(), cls.CurrentMethod(), ex.ToString());
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, GetType().Namespace, System.Reflection.MethodBase.GetCurrentMethod().Name, ex.ToString());
             }
         }
         #endregion
@@ -248,7 +248,7 @@ namespace Ingress.Attendance
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, cls.CurrentNamespace(), cls.CurrentMethod(), ex.ToString());
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, GetType().Namespace, System.Reflection.MethodBase.GetCurrentMethod().Name, ex.ToString());
             }
         }
         #endregion
