@@ -76,19 +76,19 @@ namespace Ingress.User
 
                         System.Timers.Timer timeoutTimer = new System.Timers.Timer();
                         timeoutTimer.Interval = 10000; //10 seconds
-                        timeoutTimer.Elapsed += new System.Timers.ElapsedEventHandler(TimeoutTimer_Elapsed);
+                        timeoutTimer.Elapsed += new System.Timers.ElapsedEventHandler(timer_Elapsed);
                         timeoutTimer.Start();
 
                         // Reset before polling starts, so only the timer started above can break
                         // the wait for this command.
-                        mYr35KbgBn = false;
+                        timerElapsed = false;
                         // The loop ends once the command status leaves 1, meaning 0 for done or 2
-                        // for error, or once mYr35KbgBn becomes true. It is reset just above so a
+                        // for error, or once timerElapsed becomes true. It is reset just above so a
                         // value left over from an earlier read cannot end this wait at once.
                         while (flag == 1)
                         {
                             flag = clsSQL.ClientCmd_GetStatus(commID); //val=0 done, val=1 process, val=2 error
-                            if (mYr35KbgBn)
+                            if (timerElapsed)
                             {
                                 break;
                             }

@@ -69,19 +69,19 @@ namespace Ingress.User
                         MainWindow.SendCommandToServer(sCmdID);
                         System.Timers.Timer CommandTimer = new System.Timers.Timer();
                         CommandTimer.Interval = 10000;
-                        CommandTimer.Elapsed += new ElapsedEventHandler(OnCommandTimedEvent);
+                        CommandTimer.Elapsed += new ElapsedEventHandler(timer_Elapsed);
                         CommandTimer.Start();
                         // The flag is reset before polling so that a timeout from an earlier run
                         // does not end this loop at once.
-                        bIsCommandTimedOut = false;
+                        timerElapsed = false;
                         // Status 1 means the server command is still pending. The loop keeps
-                        // polling until the status changes or bIsCommandTimedOut is set, and the
+                        // polling until the status changes or timerElapsed is set, and the
                         // timer raises its event every 10000 ms.
                         while (DownloadCmdID == 1)
                         {
                             DownloadCmdID = AppLib.lib.clsSQL.ClientCmd_GetStatus(sCmdID);
 
-                            if (bIsCommandTimedOut) break;
+                            if (timerElapsed) break;
                         }
                         CommandTimer.Stop();
                         CommandTimer.Dispose();
@@ -211,7 +211,7 @@ namespace Ingress.User
                 {
                     // Mode 10 needs a working web service connection before the activation check,
                     // and it returns the empty device table on failure.
-                    if (!await ConnectWDMS())
+                    if (!await IsWdmsConnectedAsync())
                     {
                         ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.ConnectionFailed)), true, sb);
                         return dtDeviceUser;

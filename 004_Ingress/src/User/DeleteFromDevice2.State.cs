@@ -39,9 +39,9 @@ namespace Ingress.User
 
         // Set while "All" is changed from code, so its handlers leave the single options alone.
         private bool Mha3IgVZ63;
-        private bool mYr35KbgBn;
         private bool checkAll;
-        private bool bIsCommandTimedOut;
+        // Set by timer_Elapsed when a server command has been waited on too long.
+        private bool timerElapsed;
         private bool bIsAlphanumeric;
         private bool isWarningHasDateFormatiInvalid;
 

@@ -47,7 +47,7 @@ namespace Ingress.User
 
                     System.Timers.Timer timerCmdStatus = new System.Timers.Timer();
                     timerCmdStatus.Interval = 10000;
-                    timerCmdStatus.Elapsed += new System.Timers.ElapsedEventHandler(OnCmdExecutionTimedEvent);
+                    timerCmdStatus.Elapsed += new System.Timers.ElapsedEventHandler(Timer_Elapsed);
                     timerCmdStatus.Start();
 
                     UOeEYH1IKx = false;

@@ -111,18 +111,18 @@ namespace Ingress.User
 						MainWindow.SendCommandToServer(cmdCmdCommand);
 						System.Timers.Timer objtimer_temp = new System.Timers.Timer();
 						objtimer_temp.Interval = 10000;
-						objtimer_temp.Elapsed += objtimer_temp_Elapsed;
+						objtimer_temp.Elapsed += Timer_Elapsed;
 						objtimer_temp.Start();
 						// Cleared before polling so a value left from an earlier run cannot end
 						// the wait at once.
-						isTimerCloseWindow = false;
+						UOeEYH1IKx = false;
 						int QueryStatusClient_cmdCommand = 1;
 						// Polls while the command status is 1. It stops when the status changes or
-						// isTimerCloseWindow becomes true.
+						// UOeEYH1IKx becomes true.
 						while (QueryStatusClient_cmdCommand == 1)
 						{
 							QueryStatusClient_cmdCommand = clsSQL.ClientCmd_GetStatus(cmdCmdCommand);
-							if (isTimerCloseWindow)
+							if (UOeEYH1IKx)
 							{
 								break;
 							}

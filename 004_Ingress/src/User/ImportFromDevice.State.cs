@@ -18,7 +18,6 @@ namespace Ingress.User
         // Set when the load timer elapses; set when every device has been read.
         private bool UOeEYH1IKx;
         private bool GcsExsPnVo;
-        private bool isTimerCloseWindow;
         private bool hasNonDigitUserId;
         private bool hasInvalidUserId;
 

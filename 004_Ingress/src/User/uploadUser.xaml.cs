@@ -51,7 +51,7 @@ namespace Ingress.User
                 List<DeviceInfo> devices = new List<DeviceInfo>();
 
                 // Fills group_CardNumber by reference; the access query below depends on it.
-                _user = Get_Users_For_Upload(is_Fp, is_Face, is_Access, is_Photo, ref group_CardNumber);
+                _user = GetUploadUserList(is_Fp, is_Face, is_Access, is_Photo, ref group_CardNumber);
                 if (_user.Count == 0)
                 {
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("4000452"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
@@ -91,7 +91,7 @@ namespace Ingress.User
                             exportToDevice.ShowCurrentUpdateStatus("No Connection To WDMS", clsFuncs.PopulateMultilangual("4000508"), false, sbText);
                     }
 
-                    await ManageMessageLoop(_user, devices, _dtNewPerson, _dtAccessPerson, is_Fp, is_Face, is_Card, is_UserInfo, is_Photo, is_Access, isKeep);
+                    await UploadUser_ParallelVerAsync(_user, devices, _dtNewPerson, _dtAccessPerson, is_Fp, is_Face, is_Card, is_UserInfo, is_Photo, is_Access, isKeep);
                 }
             }
             catch (Exception ex)

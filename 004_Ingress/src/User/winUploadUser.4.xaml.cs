@@ -102,7 +102,7 @@ namespace Ingress.User
 
                                     try
                                     {
-                                        await UploadToDevice(newDevice, _user, dTableDevAct, dTableAccess, is_UserInfo, is_FP, is_Card, is_Face, is_Photo, is_Access, isKeep, isWDMSConnected);
+                                        await uploadUserInfoToDevices(newDevice, _user, dTableDevAct, dTableAccess, is_UserInfo, is_FP, is_Card, is_Face, is_Photo, is_Access, isKeep, isWDMSConnected);
                                     }
                                     finally
                                     {

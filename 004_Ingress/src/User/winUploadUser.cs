@@ -59,7 +59,7 @@ namespace Ingress.User
                     await Upload_SequentialAsync(_user, _device, dTableDevAct, dTableAccess,
                         is_FP, is_Face, is_Card, is_UserInfo, is_Photo, is_Access, updatePbDelegate, isKeep, isWDMSConnected);
                 else
-                    await Upload_ParallelAsync(_user, _device, dTableDevAct, dTableAccess, is_FP, is_Face, is_Card, is_UserInfo, is_Photo, is_Access,
+                    await UploadToDevices(_user, _device, dTableDevAct, dTableAccess, is_FP, is_Face, is_Card, is_UserInfo, is_Photo, is_Access,
                         updatePbDelegate, isKeep, isWDMSConnected);
 
                 // 进度条显示中间-完成，进度条完成
@@ -149,7 +149,7 @@ namespace Ingress.User
                         commandUpload.Add(setArea);
                     }
                     else
-                        await UploadUserDeviceSDKAsync(dev, _user, dTableDevAct, dTableAccess, is_UserInfo, is_FP, is_Card, is_Face,
+                        await uploadUserInfoToDevices(dev, _user, dTableDevAct, dTableAccess, is_UserInfo, is_FP, is_Card, is_Face,
                             is_Photo, is_Access, isKeep, isWDMSConnected);
 
                     // The progress step counts every device, including mode-12 devices that are
