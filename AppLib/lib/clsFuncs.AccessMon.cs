@@ -170,5 +170,18 @@ namespace AppLib.lib
             window.Left = (System.Windows.SystemParameters.WorkArea.Width - window.Width) / 2;
             window.Top = (System.Windows.SystemParameters.WorkArea.Height - window.Height) / 3;
         }
+
+        /// <summary>The names of the verify types of the doors that the time set's access groups open.</summary>
+        public static List<string> Access_GetVerifyType(int iTimeSetID)
+        {
+            List<string> list = new List<string>();
+            using (DataTable dt = clsCommon.SQLDataTable("SELECT DISTINCT v.Name FROM accessgroup g INNER JOIN accessgroup_door ad ON ad.AccessGroupID = g.AccessGroupID " +
+                "INNER JOIN door d ON d.DoorID = ad.DoorID INNER JOIN verify v ON v.VerifyID = d.VerifyID WHERE g.TimeSetID = @id ORDER BY v.Name", Params("@id", iTimeSetID)))
+            {
+                foreach (DataRow row in dt.Rows)
+                    list.Add(row[0].ToString());
+            }
+            return list;
+        }
     }
 }

@@ -16,85 +16,85 @@ namespace Ingress.Access
         /// </summary>
         private void chkSunTime3_Checked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(1, 2, true);
+            AccessTimes_CB(1, 2, true);
         }
         private void chkSunTime3_Unchecked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(1, 3, true);
+            AccessTimes_CB(1, 3, true);
         }
 
         private void chkMonTime3_Checked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(2, 2, true);
+            AccessTimes_CB(2, 2, true);
         }
 
         private void chkMonTime3_Unchecked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(2, 3, true);
+            AccessTimes_CB(2, 3, true);
         }
 
         private void chkTueTime3_Checked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(3, 2, true);
+            AccessTimes_CB(3, 2, true);
         }
         private void chkTueTime3_Unchecked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(3, 3, true);
+            AccessTimes_CB(3, 3, true);
         }
 
         private void chkWedTime3_Checked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(4, 2, true);
+            AccessTimes_CB(4, 2, true);
         }
 
         private void chkWedTime3_Unchecked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(4, 3, true);
+            AccessTimes_CB(4, 3, true);
         }
 
         private void chkThurTime3_Checked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(5, 2, true);
+            AccessTimes_CB(5, 2, true);
         }
 
         private void chkThurTime3_Unchecked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(5, 3, true);
+            AccessTimes_CB(5, 3, true);
         }
         private void chkFriTime3_Checked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(6, 2, true);
+            AccessTimes_CB(6, 2, true);
         }
 
         private void chkFriTime3_Unchecked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(6, 3, true);
+            AccessTimes_CB(6, 3, true);
         }
         private void chkSatTime3_Checked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(7, 2, true);
+            AccessTimes_CB(7, 2, true);
         }
 
         private void chkSatTime3_Unchecked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(7, 3, true);
+            AccessTimes_CB(7, 3, true);
         }
         /// <summary>
         /// Ticking a day first applies the two-slot state. If the day's third slot was ticked, it
         /// is cleared and the three-slot call follows. Setting IsChecked to false raises Unchecked,
-        /// so if chkSunTime3_Unchecked is wired, ChangeTimeTemp(1, 3, true) runs before the
+        /// so if chkSunTime3_Unchecked is wired, AccessTimes_CB(1, 3, true) runs before the
         /// explicit call below with false. Keep this order in mind if ChangeTimeTemp depends on the
         /// last call.
         /// </summary>
         private void chkSun_Checked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(1, 2, false);
+            AccessTimes_CB(1, 2, false);
             if (chkSunTime3.IsChecked == true)
             {
                 // Setting this before the following call means the third-slot box already reads
                 // cleared when ChangeTimeTemp runs.
                 chkSunTime3.IsChecked = false;
-                ChangeTimeTemp(1, 3, false);
+                AccessTimes_CB(1, 3, false);
             }
         }
         /// <summary>
@@ -102,103 +102,103 @@ namespace Ingress.Access
         /// </summary>
         private void chkSun_Unchecked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(1, 3, false);
+            AccessTimes_CB(1, 3, false);
         }
         /// <summary>
         /// This follows the same pattern as Sunday, with the day number 2.
         /// </summary>
         private void chkMon_Checked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(2, 2, false);
+            AccessTimes_CB(2, 2, false);
             if (chkMonTime3.IsChecked == true)
             {
                 chkMonTime3.IsChecked = false;
-                ChangeTimeTemp(2, 3, false);
+                AccessTimes_CB(2, 3, false);
             }
         }
         private void chkMon_Unchecked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(2, 3, false);
+            AccessTimes_CB(2, 3, false);
         }
         /// <summary>
         /// This follows the same pattern as Sunday, with the day number 3.
         /// </summary>
         private void chkTue_Checked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(3, 2, false);
+            AccessTimes_CB(3, 2, false);
             if (chkTueTime3.IsChecked == true)
             {
                 chkTueTime3.IsChecked = false;
-                ChangeTimeTemp(3, 3, false);
+                AccessTimes_CB(3, 3, false);
             }
         }
         private void chkTue_Unchecked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(3, 3, false);
+            AccessTimes_CB(3, 3, false);
         }
         /// <summary>
         /// This follows the same pattern as Sunday, with the day number 4.
         /// </summary>
         private void chkWed_Checked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(4, 2, false);
+            AccessTimes_CB(4, 2, false);
             if (chkWedTime3.IsChecked == true)
             {
                 chkWedTime3.IsChecked = false;
-                ChangeTimeTemp(4, 3, false);
+                AccessTimes_CB(4, 3, false);
             }
         }
         private void chkWed_Unchecked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(4, 3, false);
+            AccessTimes_CB(4, 3, false);
         }
         /// <summary>
         /// This follows the same pattern as Sunday, with the day number 5.
         /// </summary>
         private void chkThur_Checked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(5, 2, false);
+            AccessTimes_CB(5, 2, false);
             if (chkThurTime3.IsChecked == true)
             {
                 chkThurTime3.IsChecked = false;
-                ChangeTimeTemp(5, 3, false);
+                AccessTimes_CB(5, 3, false);
             }
         }
         private void chkThur_Unchecked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(5, 3, false);
+            AccessTimes_CB(5, 3, false);
         }
         /// <summary>
         /// This follows the same pattern as Sunday, with the day number 6.
         /// </summary>
         private void chkFri_Checked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(6, 2, false);
+            AccessTimes_CB(6, 2, false);
             if (chkFriTime3.IsChecked == true)
             {
                 chkFriTime3.IsChecked = false;
-                ChangeTimeTemp(6, 3, false);
+                AccessTimes_CB(6, 3, false);
             }
         }
         private void chkFri_Unchecked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(6, 3, false);
+            AccessTimes_CB(6, 3, false);
         }
         /// <summary>
         /// This follows the same pattern as Sunday, with the day number 7.
         /// </summary>
         private void chkSat_Checked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(7, 2, false);
+            AccessTimes_CB(7, 2, false);
             if (chkSatTime3.IsChecked == true)
             {
                 chkSatTime3.IsChecked = false;
-                ChangeTimeTemp(7, 3, false);
+                AccessTimes_CB(7, 3, false);
             }
         }
         private void chkSat_Unchecked(object sender, RoutedEventArgs e)
         {
-            ChangeTimeTemp(7, 3, false);
+            AccessTimes_CB(7, 3, false);
         }
         /// <summary>
         /// Despite the Loaded name, this takes EditValueChangedEventArgs, so it runs each time the
@@ -220,7 +220,7 @@ namespace Ingress.Access
             // The first argument is the group (1 to 6), not the day number used by ChangeTimeTemp.
             // Within a group, true marks the first field of a pair and false the second. The last
             // argument is true only when the editor's name contains an underscore.
-            RoundTimes(1, 1, txt.Text.Trim(), true, txt.Name.Contains('_'));
+            Depenedencies(1, 1, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
         /// <summary>
         /// This is the second field of group 1. It has no skip flag, so even its first change is
@@ -230,34 +230,34 @@ namespace Ingress.Access
         {
             UcaHsrqaall = 1;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(1, 1, txt.Text.Trim(), false, txt.Name.Contains('_'));
+            Depenedencies(1, 1, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
         private void txtSunCol2_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 1;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(1, 2, txt.Text.Trim(), true, txt.Name.Contains('_'));
+            Depenedencies(1, 2, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtMonCol2_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 1;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(1, 2, txt.Text.Trim(), false, txt.Name.Contains('_'));
+            Depenedencies(1, 2, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         private void txtSunCol3_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 1;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(1, 3, txt.Text.Trim(), true, txt.Name.Contains('_'));
+            Depenedencies(1, 3, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtMonCol3_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 1;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(1, 3, txt.Text.Trim(), false, txt.Name.Contains('_'));
+            Depenedencies(1, 3, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
         private void txtTueCol1_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
@@ -267,21 +267,21 @@ namespace Ingress.Access
             if (!Jl9HsnpYMQP) { Jl9HsnpYMQP = true; return; }
             UcaHsrqaall = 2;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(2, 1, txt.Text.Trim(), true, txt.Name.Contains('_'));
+            Depenedencies(2, 1, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtWedCol1_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 2;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(2, 1, txt.Text.Trim(), false, txt.Name.Contains('_'));
+            Depenedencies(2, 1, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         private void txtTueCol2_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 2;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(2, 2, txt.Text.Trim(), true, txt.Name.Contains('_'));
+            Depenedencies(2, 2, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         /// <summary>
@@ -292,7 +292,7 @@ namespace Ingress.Access
         {
             UcaHsrqaall = 2;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(2, 2, txt.Text.Trim(), false, txt.Name.Contains('_'));
+            Depenedencies(2, 2, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         /// <summary>
@@ -302,14 +302,14 @@ namespace Ingress.Access
         {
             UcaHsrqaall = 2;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(2, 3, txt.Text.Trim(), true, txt.Name.Contains('_'));
+            Depenedencies(2, 3, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtWedCol3_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 2;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(2, 3, txt.Text.Trim(), false, txt.Name.Contains('_'));
+            Depenedencies(2, 3, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         private void txtThurCol1_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
@@ -318,42 +318,42 @@ namespace Ingress.Access
             if (!lEGHsjNZS3K) { lEGHsjNZS3K = true; return; }
             UcaHsrqaall = 3;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(3, 1, txt.Text.Trim(), true, txt.Name.Contains('_'));
+            Depenedencies(3, 1, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtFriCol1_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 3;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(3, 1, txt.Text.Trim(), false, txt.Name.Contains('_'));
+            Depenedencies(3, 1, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         private void txtThurCol2_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 3;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(3, 2, txt.Text.Trim(), true, txt.Name.Contains('_'));
+            Depenedencies(3, 2, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtFriCol2_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 3;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(3, 2, txt.Text.Trim(), false, txt.Name.Contains('_'));
+            Depenedencies(3, 2, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         private void txtThurCol3_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 3;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(3, 3, txt.Text.Trim(), true, txt.Name.Contains('_'));
+            Depenedencies(3, 3, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtFriCol3_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 3;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(3, 3, txt.Text.Trim(), false, txt.Name.Contains('_'));
+            Depenedencies(3, 3, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         private void txtSatCol1_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
@@ -364,42 +364,42 @@ namespace Ingress.Access
             if (!GYSHsw1sjHj) { GYSHsw1sjHj = true; return; }
             UcaHsrqaall = 4;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(4, 1, txt.Text.Trim(), true, txt.Name.Contains('_'));
+            Depenedencies(4, 1, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtSunCol1_Loaded_2(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 4;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(4, 1, txt.Text.Trim(), false, txt.Name.Contains('_'));
+            Depenedencies(4, 1, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         private void txtMonCol1_Loaded_1(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 4;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(4, 2, txt.Text.Trim(), true, txt.Name.Contains('_'));
+            Depenedencies(4, 2, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtTueCol1_Loaded_1(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 4;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(4, 2, txt.Text.Trim(), false, txt.Name.Contains('_'));
+            Depenedencies(4, 2, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         private void txtSatCol2_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 4;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(4, 3, txt.Text.Trim(), true, txt.Name.Contains('_'));
+            Depenedencies(4, 3, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtSatCol3_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 4;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(4, 3, txt.Text.Trim(), false, txt.Name.Contains('_'));
+            Depenedencies(4, 3, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
         private void txtSunCol1_Loaded_1(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
@@ -408,42 +408,42 @@ namespace Ingress.Access
             if (!KAdHsoC6rTH) { KAdHsoC6rTH = true; return; }
             UcaHsrqaall = 5;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(5, 1, txt.Text.Trim(), true, txt.Name.Contains('_'));
+            Depenedencies(5, 1, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtSunCol2_Loaded_1(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 5;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(5, 1, txt.Text.Trim(), false, txt.Name.Contains('_'));
+            Depenedencies(5, 1, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         private void txtMonCol1_Loaded_2(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 5;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(5, 2, txt.Text.Trim(), true, txt.Name.Contains('_'));
+            Depenedencies(5, 2, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtMonCol2_Loaded_1(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 5;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(5, 2, txt.Text.Trim(), false, txt.Name.Contains('_'));
+            Depenedencies(5, 2, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         private void txtSunCol3_Loaded_1(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 5;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(5, 3, txt.Text.Trim(), true, txt.Name.Contains('_'));
+            Depenedencies(5, 3, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtMonCol3_Loaded_1(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             UcaHsrqaall = 5;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(5, 3, txt.Text.Trim(), false, txt.Name.Contains('_'));
+            Depenedencies(5, 3, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
         private void txtSunCol1_Loaded_3(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
@@ -451,7 +451,7 @@ namespace Ingress.Access
             if (!qPXHsDGUpFq) { qPXHsDGUpFq = true; return; }
             UcaHsrqaall = 6;
             TextEdit txt = sender as TextEdit;
-            RoundTimes(6, 1, txt.Text.Trim(), true, txt.Name.Contains('_'));
+            Depenedencies(6, 1, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
     }
 }

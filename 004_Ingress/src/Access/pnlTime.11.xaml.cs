@@ -22,7 +22,7 @@ namespace Ingress.Access
             // Day 6, range 1. The last argument is true when the sender's name has an underscore.
             // Contains(char) here is the LINQ extension on the string's characters, which is why
             // System.Linq is imported.
-            get_timeInterval_weekly(6, 1, tb.Text.Trim(), false, tb.Name.Contains('_'));
+            Depenedencies(6, 1, tb.Text.Trim(), false, tb.Name.Contains('_'));
         }
 
         /// <summary>
@@ -32,14 +32,14 @@ namespace Ingress.Access
         {
             lastDayIndex = 6;
             DevExpress.Xpf.Editors.TextEdit tb = sender as DevExpress.Xpf.Editors.TextEdit;
-            get_timeInterval_weekly(6, 2, tb.Text.Trim(), true, tb.Name.Contains('_'));
+            Depenedencies(6, 2, tb.Text.Trim(), true, tb.Name.Contains('_'));
         }
 
         private void FridayEndChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             lastDayIndex = 6;
             DevExpress.Xpf.Editors.TextEdit tb = sender as DevExpress.Xpf.Editors.TextEdit;
-            get_timeInterval_weekly(6, 2, tb.Text.Trim(), false, tb.Name.Contains('_'));
+            Depenedencies(6, 2, tb.Text.Trim(), false, tb.Name.Contains('_'));
         }
 
         /// <summary>
@@ -49,14 +49,14 @@ namespace Ingress.Access
         {
             lastDayIndex = 6;
             DevExpress.Xpf.Editors.TextEdit tb = sender as DevExpress.Xpf.Editors.TextEdit;
-            get_timeInterval_weekly(6, 3, tb.Text.Trim(), true, tb.Name.Contains('_'));
+            Depenedencies(6, 3, tb.Text.Trim(), true, tb.Name.Contains('_'));
         }
 
         private void FridayOptionChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             lastDayIndex = 6;
             DevExpress.Xpf.Editors.TextEdit tb = sender as DevExpress.Xpf.Editors.TextEdit;
-            get_timeInterval_weekly(6, 3, tb.Text.Trim(), false, tb.Name.Contains('_'));
+            Depenedencies(6, 3, tb.Text.Trim(), false, tb.Name.Contains('_'));
         }
         private void SaturdayStartChangedSkipInitial(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
@@ -70,14 +70,14 @@ namespace Ingress.Access
             DevExpress.Xpf.Editors.TextEdit tb = sender as DevExpress.Xpf.Editors.TextEdit;
             // Passes true, unlike SaturdayStartChanged, which sends the same day and range with
             // false.
-            get_timeInterval_weekly(7, 1, tb.Text.Trim(), true, tb.Name.Contains('_'));
+            Depenedencies(7, 1, tb.Text.Trim(), true, tb.Name.Contains('_'));
         }
 
         private void SaturdayStartChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             lastDayIndex = 7;
             DevExpress.Xpf.Editors.TextEdit tb = sender as DevExpress.Xpf.Editors.TextEdit;
-            get_timeInterval_weekly(7, 1, tb.Text.Trim(), false, tb.Name.Contains('_'));
+            Depenedencies(7, 1, tb.Text.Trim(), false, tb.Name.Contains('_'));
         }
 
         /// <summary>
@@ -87,14 +87,14 @@ namespace Ingress.Access
         {
             lastDayIndex = 7;
             DevExpress.Xpf.Editors.TextEdit tb = sender as DevExpress.Xpf.Editors.TextEdit;
-            get_timeInterval_weekly(7, 2, tb.Text.Trim(), true, tb.Name.Contains('_'));
+            Depenedencies(7, 2, tb.Text.Trim(), true, tb.Name.Contains('_'));
         }
 
         private void SaturdayEndChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             lastDayIndex = 7;
             DevExpress.Xpf.Editors.TextEdit tb = sender as DevExpress.Xpf.Editors.TextEdit;
-            get_timeInterval_weekly(7, 2, tb.Text.Trim(), false, tb.Name.Contains('_'));
+            Depenedencies(7, 2, tb.Text.Trim(), false, tb.Name.Contains('_'));
         }
 
         /// <summary>
@@ -104,13 +104,13 @@ namespace Ingress.Access
         {
             lastDayIndex = 7;
             DevExpress.Xpf.Editors.TextEdit tb = sender as DevExpress.Xpf.Editors.TextEdit;
-            get_timeInterval_weekly(7, 3, tb.Text.Trim(), true, tb.Name.Contains('_'));
+            Depenedencies(7, 3, tb.Text.Trim(), true, tb.Name.Contains('_'));
         }
         private void SaturdayOptionChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             lastDayIndex = 7;
             DevExpress.Xpf.Editors.TextEdit tb = sender as DevExpress.Xpf.Editors.TextEdit;
-            get_timeInterval_weekly(7, 3, tb.Text.Trim(), false, tb.Name.Contains('_'));
+            Depenedencies(7, 3, tb.Text.Trim(), false, tb.Name.Contains('_'));
         }
 
         private void sixThumbSlider1_FirstValueChanged(object sender, EventArgs e)
@@ -128,7 +128,7 @@ namespace Ingress.Access
             var val = sixThumb.FirstValue;
             // The slider value is in seconds and is sent on as hh:mm:ss text, so 30600 gives
             // "08:30:00". The hh part is the hour within a day, so 86400 gives "00:00:00".
-            get_timeInterval_weekly((int)dXTabControl1.SelectedIndex, 1, TimeSpan.FromSeconds((double)val).ToString(@"hh\:mm\:ss"), true, sixThumb.Name.Contains('_'));
+            Depenedencies((int)dXTabControl1.SelectedIndex, 1, TimeSpan.FromSeconds((double)val).ToString(@"hh\:mm\:ss"), true, sixThumb.Name.Contains('_'));
         }
 
         private void sixThumbSlider1_SecondValueChanged(object sender, EventArgs e)
@@ -142,7 +142,7 @@ namespace Ingress.Access
             Ingress.Access.SixThumbSlider sixThumb = sender as Ingress.Access.SixThumbSlider;
             var val = sixThumb.SecondValue;
             // Range 1 with false, pairing with the first thumb's true.
-            get_timeInterval_weekly((int)dXTabControl1.SelectedIndex, 1, TimeSpan.FromSeconds((double)val).ToString(@"hh\:mm\:ss"), false, sixThumb.Name.Contains('_'));
+            Depenedencies((int)dXTabControl1.SelectedIndex, 1, TimeSpan.FromSeconds((double)val).ToString(@"hh\:mm\:ss"), false, sixThumb.Name.Contains('_'));
         }
        
         private void sixThumbSlider1_ThirdValueChanged(object sender, EventArgs e)
@@ -154,7 +154,7 @@ namespace Ingress.Access
             var val = sixThumb.ThirdValue;
             // Thumbs work in pairs. The third and fourth set range 2 and the fifth and sixth set
             // range 3. The first thumb of each pair passes true and the second passes false.
-            get_timeInterval_weekly((int)dXTabControl1.SelectedIndex, 2, TimeSpan.FromSeconds((double)val).ToString(@"hh\:mm\:ss"), true, sixThumb.Name.Contains('_'));
+            Depenedencies((int)dXTabControl1.SelectedIndex, 2, TimeSpan.FromSeconds((double)val).ToString(@"hh\:mm\:ss"), true, sixThumb.Name.Contains('_'));
         }
 
         private void sixThumbSlider1_ForthValueChanged(object sender, EventArgs e)
@@ -164,7 +164,7 @@ namespace Ingress.Access
 
             Ingress.Access.SixThumbSlider sixThumb = sender as Ingress.Access.SixThumbSlider;
             var val = sixThumb.ForthValue;
-            get_timeInterval_weekly((int)dXTabControl1.SelectedIndex, 2, TimeSpan.FromSeconds((double)val).ToString(@"hh\:mm\:ss"), false, sixThumb.Name.Contains('_'));
+            Depenedencies((int)dXTabControl1.SelectedIndex, 2, TimeSpan.FromSeconds((double)val).ToString(@"hh\:mm\:ss"), false, sixThumb.Name.Contains('_'));
         }
 
         private void sixThumbSlider1_FifthValueChanged(object sender, EventArgs e)
@@ -174,7 +174,7 @@ namespace Ingress.Access
 
             Ingress.Access.SixThumbSlider sixThumb = sender as Ingress.Access.SixThumbSlider;
             var val = sixThumb.FifthValue;
-            get_timeInterval_weekly((int)dXTabControl1.SelectedIndex, 3, TimeSpan.FromSeconds((double)val).ToString(@"hh\:mm\:ss"), true, sixThumb.Name.Contains('_'));
+            Depenedencies((int)dXTabControl1.SelectedIndex, 3, TimeSpan.FromSeconds((double)val).ToString(@"hh\:mm\:ss"), true, sixThumb.Name.Contains('_'));
         }
 
 
@@ -185,7 +185,7 @@ namespace Ingress.Access
 
             Ingress.Access.SixThumbSlider sixThumb = sender as Ingress.Access.SixThumbSlider;
             var val = sixThumb.SixthValue;
-            get_timeInterval_weekly((int)dXTabControl1.SelectedIndex, 3, TimeSpan.FromSeconds((double)val).ToString(@"hh\:mm\:ss"), false, sixThumb.Name.Contains('_'));
+            Depenedencies((int)dXTabControl1.SelectedIndex, 3, TimeSpan.FromSeconds((double)val).ToString(@"hh\:mm\:ss"), false, sixThumb.Name.Contains('_'));
         }
                  
         /// <summary>
@@ -273,56 +273,56 @@ namespace Ingress.Access
                         Tab1_chk2.IsEnabled = Tab1_chk3.IsEnabled = false;
                         chkSunTime2.IsEnabled = chkSunTime3.IsEnabled = false;
                         sunTimeRange = AppLib.lib.clsFuncs.Convert_ProperTimezone(SunStartTime1.DisplayText.Trim()) + AppLib.lib.clsFuncs.Convert_ProperTimezone(SunEndTime1.DisplayText.Trim());
-                        get_timeInterval_weekly(1, 1, startTime, true, true);
-                        get_timeInterval_weekly(1, 1, endTime, false, true);
+                        Depenedencies(1, 1, startTime, true, true);
+                        Depenedencies(1, 1, endTime, false, true);
                         break;
                     case 2:
                         Tab2_chk2.IsChecked = Tab2_chk3.IsChecked = false;
                         Tab2_chk2.IsEnabled = Tab2_chk3.IsEnabled = false;
                         chkMonTime2.IsEnabled = chkMonTime3.IsEnabled = false;
                         monTimeRange = AppLib.lib.clsFuncs.Convert_ProperTimezone(MonStartTime1.DisplayText.Trim()) + AppLib.lib.clsFuncs.Convert_ProperTimezone(MonEndTime1.DisplayText.Trim());
-                        get_timeInterval_weekly(2, 1, startTime, true, true);
-                        get_timeInterval_weekly(2, 1, endTime, false, true);
+                        Depenedencies(2, 1, startTime, true, true);
+                        Depenedencies(2, 1, endTime, false, true);
                         break;
                     case 3:
                         Tab3_chk2.IsChecked = Tab3_chk3.IsChecked = false;
                         Tab3_chk2.IsEnabled = Tab3_chk3.IsEnabled = false;
                         chkTueTime2.IsEnabled = chkTueTime3.IsEnabled = false;
                         tueTimeRange = AppLib.lib.clsFuncs.Convert_ProperTimezone(TueStartTime1.DisplayText.Trim()) + AppLib.lib.clsFuncs.Convert_ProperTimezone(TueEndTime1.DisplayText.Trim());
-                        get_timeInterval_weekly(3, 1, startTime, true, true);
-                        get_timeInterval_weekly(3, 1, endTime, false, true);
+                        Depenedencies(3, 1, startTime, true, true);
+                        Depenedencies(3, 1, endTime, false, true);
                         break;
                     case 4:
                         Tab4_chk2.IsChecked = Tab4_chk3.IsChecked = false;
                         Tab4_chk2.IsEnabled = Tab4_chk3.IsEnabled = false;
                         chkWedTime2.IsEnabled = chkWedTime3.IsEnabled = false;
                         PiOHsEvutRc = AppLib.lib.clsFuncs.Convert_ProperTimezone(WedStartTime1.DisplayText.Trim()) + AppLib.lib.clsFuncs.Convert_ProperTimezone(WedEndTime1.DisplayText.Trim());
-                        get_timeInterval_weekly(4, 1, startTime, true, true);
-                        get_timeInterval_weekly(4, 1, endTime, false, true);
+                        Depenedencies(4, 1, startTime, true, true);
+                        Depenedencies(4, 1, endTime, false, true);
                         break;
                     case 5:
                         Tab5_chk2.IsChecked = Tab5_chk3.IsChecked = false;
                         Tab5_chk2.IsEnabled = Tab5_chk3.IsEnabled = false;
                         chkThurTime2.IsEnabled = chkThurTime3.IsEnabled = false;
                         thuTimeRange = AppLib.lib.clsFuncs.Convert_ProperTimezone(ThurStartTime1.DisplayText.Trim()) + AppLib.lib.clsFuncs.Convert_ProperTimezone(ThurEndTime1.DisplayText.Trim());
-                        get_timeInterval_weekly(5, 1, startTime, true, true);
-                        get_timeInterval_weekly(5, 1, endTime, false, true);
+                        Depenedencies(5, 1, startTime, true, true);
+                        Depenedencies(5, 1, endTime, false, true);
                         break;
                     case 6:
                         Tab6_chk2.IsChecked = Tab6_chk3.IsChecked = false;
                         Tab6_chk2.IsEnabled = Tab6_chk3.IsEnabled = false;
                         chkFriTime2.IsEnabled = chkFriTime3.IsEnabled = false;
                         friTimeRange = AppLib.lib.clsFuncs.Convert_ProperTimezone(FriStartTime1.DisplayText.Trim()) + AppLib.lib.clsFuncs.Convert_ProperTimezone(FriEndTime1.DisplayText.Trim());
-                        get_timeInterval_weekly(6, 1, startTime, true, true);
-                        get_timeInterval_weekly(6, 1, endTime, false, true);
+                        Depenedencies(6, 1, startTime, true, true);
+                        Depenedencies(6, 1, endTime, false, true);
                         break;
                     case 7:
                         Tab7_chk2.IsChecked = Tab7_chk3.IsChecked = false;
                         Tab7_chk2.IsEnabled = Tab7_chk3.IsEnabled = false;
                         chkSatTime2.IsEnabled = chkSatTime3.IsEnabled = false;
                         satTimeRange = AppLib.lib.clsFuncs.Convert_ProperTimezone(SatStartTime1.DisplayText.Trim()) + AppLib.lib.clsFuncs.Convert_ProperTimezone(SatEndTime1.DisplayText.Trim());
-                        get_timeInterval_weekly(7, 1, startTime, true, true);
-                        get_timeInterval_weekly(7, 1, endTime, false, true);
+                        Depenedencies(7, 1, startTime, true, true);
+                        Depenedencies(7, 1, endTime, false, true);
                         break;
                 }
             }

@@ -34,8 +34,8 @@ namespace Ingress.Access
                                 CheckEdit checkEdit2 = this.chkSunTime2;
                                 this.chkSunTime3.IsEnabled = (flag = true);
                                 checkEdit2.IsEnabled = flag;
-                                this.nMbHOvBaSEt(1, 1, clsFuncs.Convert_ProperTimeDisplay(empty), true, true);
-                                this.nMbHOvBaSEt(1, 1, clsFuncs.Convert_ProperTimeDisplay(empty2), false, true);
+                                this.Depenedencies(1, 1, clsFuncs.Convert_ProperTimeDisplay(empty), true, true);
+                                this.Depenedencies(1, 1, clsFuncs.Convert_ProperTimeDisplay(empty2), false, true);
                                 break;
                             }
                         case 2:
@@ -49,8 +49,8 @@ namespace Ingress.Access
                                 CheckEdit checkEdit4 = this.chkMonTime2;
                                 this.chkMonTime3.IsEnabled = (flag = true);
                                 checkEdit4.IsEnabled = flag;
-                                this.nMbHOvBaSEt(2, 1, clsFuncs.Convert_ProperTimeDisplay(empty), true, true);
-                                this.nMbHOvBaSEt(2, 1, clsFuncs.Convert_ProperTimeDisplay(empty2), false, true);
+                                this.Depenedencies(2, 1, clsFuncs.Convert_ProperTimeDisplay(empty), true, true);
+                                this.Depenedencies(2, 1, clsFuncs.Convert_ProperTimeDisplay(empty2), false, true);
                                 break;
                             }
                         case 3:
@@ -64,8 +64,8 @@ namespace Ingress.Access
                                 CheckEdit checkEdit6 = this.chkTueTime2;
                                 this.chkTueTime3.IsEnabled = (flag = true);
                                 checkEdit6.IsEnabled = flag;
-                                this.nMbHOvBaSEt(3, 1, clsFuncs.Convert_ProperTimeDisplay(empty), true, true);
-                                this.nMbHOvBaSEt(3, 1, clsFuncs.Convert_ProperTimeDisplay(empty2), false, true);
+                                this.Depenedencies(3, 1, clsFuncs.Convert_ProperTimeDisplay(empty), true, true);
+                                this.Depenedencies(3, 1, clsFuncs.Convert_ProperTimeDisplay(empty2), false, true);
                                 break;
                             }
                         case 4:
@@ -79,8 +79,8 @@ namespace Ingress.Access
                                 CheckEdit checkEdit8 = this.chkWedTime2;
                                 this.chkWedTime3.IsEnabled = (flag = true);
                                 checkEdit8.IsEnabled = flag;
-                                this.nMbHOvBaSEt(4, 1, clsFuncs.Convert_ProperTimeDisplay(empty), true, true);
-                                this.nMbHOvBaSEt(4, 1, clsFuncs.Convert_ProperTimeDisplay(empty2), false, true);
+                                this.Depenedencies(4, 1, clsFuncs.Convert_ProperTimeDisplay(empty), true, true);
+                                this.Depenedencies(4, 1, clsFuncs.Convert_ProperTimeDisplay(empty2), false, true);
                                 break;
                             }
                         case 5:
@@ -94,8 +94,8 @@ namespace Ingress.Access
                                 CheckEdit checkEdit10 = this.chkThurTime2;
                                 this.chkThurTime3.IsEnabled = (flag = true);
                                 checkEdit10.IsEnabled = flag;
-                                this.nMbHOvBaSEt(5, 1, clsFuncs.Convert_ProperTimeDisplay(empty), true, true);
-                                this.nMbHOvBaSEt(5, 1, clsFuncs.Convert_ProperTimeDisplay(empty2), false, true);
+                                this.Depenedencies(5, 1, clsFuncs.Convert_ProperTimeDisplay(empty), true, true);
+                                this.Depenedencies(5, 1, clsFuncs.Convert_ProperTimeDisplay(empty2), false, true);
                                 break;
                             }
                         case 6:
@@ -109,8 +109,8 @@ namespace Ingress.Access
                                 CheckEdit checkEdit12 = this.chkFriTime2;
                                 this.chkFriTime3.IsEnabled = (flag = true);
                                 checkEdit12.IsEnabled = flag;
-                                this.nMbHOvBaSEt(6, 1, clsFuncs.Convert_ProperTimeDisplay(empty), true, true);
-                                this.nMbHOvBaSEt(6, 1, clsFuncs.Convert_ProperTimeDisplay(empty2), false, true);
+                                this.Depenedencies(6, 1, clsFuncs.Convert_ProperTimeDisplay(empty), true, true);
+                                this.Depenedencies(6, 1, clsFuncs.Convert_ProperTimeDisplay(empty2), false, true);
                                 break;
                             }
                         case 7:
@@ -124,8 +124,8 @@ namespace Ingress.Access
                                 CheckEdit checkEdit14 = this.chkSatTime2;
                                 this.chkSatTime3.IsEnabled = (flag = true);
                                 checkEdit14.IsEnabled = flag;
-                                this.nMbHOvBaSEt(7, 1, clsFuncs.Convert_ProperTimeDisplay(empty), true, true);
-                                this.nMbHOvBaSEt(7, 1, clsFuncs.Convert_ProperTimeDisplay(empty2), false, true);
+                                this.Depenedencies(7, 1, clsFuncs.Convert_ProperTimeDisplay(empty), true, true);
+                                this.Depenedencies(7, 1, clsFuncs.Convert_ProperTimeDisplay(empty2), false, true);
                                 break;
                             }
                     }

@@ -45,22 +45,22 @@ namespace Ingress.Access
             switch (dXTabControl1.SelectedIndex)
             {
                 case 1:
-                    CheckShowUsedByTimeSets(7, 1);
+                    CopyDayTimes(7, 1);
                     break;
                 case 2:
-                    CheckShowUsedByTimeSets(7, 2);
+                    CopyDayTimes(7, 2);
                     break;
                 case 3:
-                    CheckShowUsedByTimeSets(7, 3);
+                    CopyDayTimes(7, 3);
                     break;
                 case 4:
-                    CheckShowUsedByTimeSets(7, 4);
+                    CopyDayTimes(7, 4);
                     break;
                 case 5:
-                    CheckShowUsedByTimeSets(7, 5);
+                    CopyDayTimes(7, 5);
                     break;
                 case 6:
-                    CheckShowUsedByTimeSets(7, 6);
+                    CopyDayTimes(7, 6);
                     break;
             }
         }
@@ -188,7 +188,7 @@ namespace Ingress.Access
         private void pnlTime_KeyDown(object sender, KeyEventArgs e)
         {
             // List navigation by key applies only when the time format is AmPm.
-            if (SystemSettings.TimeFormat == TimeFormat.AmPm)
+            if (SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour12)
             {
                 selectNextList.CheckAndSelectNextList(e.Key.ToString(), sender);
             }

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Controls;
 using DevExpress.Xpf.Editors;
 using AppLib.lib;
+using TimeController = Ingress.Door.TimeController;
 
 namespace Ingress.Access
 {

@@ -90,7 +90,7 @@ namespace Ingress.Access
             }
             // Runs only after every control for this day has been filled, so it sees the final
             // state. The month argument is passed through untouched.
-            ShowTimeSegments(month);
+            Tab_Header_Activate(month);
         }
         private void SetVals1(TimeController T, int month)
         {
@@ -145,7 +145,7 @@ namespace Ingress.Access
                 }
                 chkMonTime2.IsEnabled = chkMonTime3.IsEnabled = Tab2_chk2.IsEnabled = Tab2_chk3.IsEnabled = true;
             }
-            ShowTimeSegments(month);
+            Tab_Header_Activate(month);
         }
         private void SetVals2(TimeController T, int month)
         {
@@ -200,7 +200,7 @@ namespace Ingress.Access
                 }
                 chkTueTime2.IsEnabled = chkTueTime3.IsEnabled = Tab3_chk2.IsEnabled = Tab3_chk3.IsEnabled = true;
             }
-            ShowTimeSegments(month);
+            Tab_Header_Activate(month);
         }
         private void SetVals3(TimeController T, int month)
         {
@@ -255,7 +255,7 @@ namespace Ingress.Access
                 }
                 chkWedTime2.IsEnabled = chkWedTime3.IsEnabled = Tab4_chk2.IsEnabled = Tab4_chk3.IsEnabled = true;
             }
-            ShowTimeSegments(month);
+            Tab_Header_Activate(month);
         }
 
     }

@@ -253,7 +253,7 @@ namespace Ingress.Access
                         // When GetUsedZoneSchedule returns false for the new name, the rename is
                         // refused and nothing further is saved, including the description and the
                         // time ranges.
-                        if (clsAccessFuncs.GetUsedZoneSchedule(MainWindow.tviAccess, txtName.Text.Trim()) == false)
+                        if (clsAccessFuncs.GetUsedZoneSchedule(MainWindow.YPMBulAOhq, txtName.Text.Trim()) == false)
                         {
                             MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("MULTILANGUAL.0070"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                             return false;
@@ -262,7 +262,7 @@ namespace Ingress.Access
                         {
                             // The result of this update decides whether the tree entry is
                             // refreshed later.
-                            blnFlagOfName = clsFuncs.Update_AccessInformation(txtName.Text.Trim(), sName_old, "TimeSet", "UpdateName", "Update", lstrTSID, "", BciHsWh81pL, MainWindow.username);
+                            blnFlagOfName = clsFuncs.Update_AccessInformation(txtName.Text.Trim(), sName_old, "TimeSet", "UpdateName", "Update", lstrTSID, "", BciHsWh81pL, SystemSettings.SystemUserName);
                         }
                     }
                     // The result of the description update is not checked. It is written before
@@ -270,7 +270,7 @@ namespace Ingress.Access
                     // fails.
                     if (sDesc_old != txtDesc.Text.Trim())
                     {
-                        clsFuncs.Update_AccessInformation(txtDesc.Text.Trim(), sDesc_old, "TimeSet", "UpdateDescription", "Update", lstrTSID, "", BciHsWh81pL, MainWindow.username);
+                        clsFuncs.Update_AccessInformation(txtDesc.Text.Trim(), sDesc_old, "TimeSet", "UpdateDescription", "Update", lstrTSID, "", BciHsWh81pL, SystemSettings.SystemUserName);
                     }
                     // blnFlag is set by InsertTimeZoneIntoTimeSet and decides whether the alert is
                     // shown after a successful save.
@@ -280,23 +280,23 @@ namespace Ingress.Access
                         // SystemSettings.IsEditState are set to match the new value.
                         if (o24HsZ7c9lm)
                         {
-                            Disabled_All(false);
+                            DisableTimes(false);
                             o24HsZ7c9lm = false;
 
                             SystemSettings.IsEditState = false;
                         }
                         else
                         {
-                            Disabled_All(true);
+                            DisableTimes(true);
                             o24HsZ7c9lm = true;
 
                             SystemSettings.IsEditState = true;
                         }
                         if (blnFlagOfName)
                         {
-                            // The entry updated is always MainWindow.tviAccess itself, not a child
+                            // The entry updated is always MainWindow.YPMBulAOhq itself, not a child
                             // node.
-                            TreeViewItem twi = MainWindow.tviAccess;
+                            TreeViewItem twi = MainWindow.YPMBulAOhq;
                             twi.Header = clsAccessFuncs.GetHeader(txtName.Text.Trim(), "MULTILANGUAL.0124", false, false);
                             // The tag layout is the id, then the trimmed name, then 0, then the
                             // icon key. Code that reads the tag depends on this order.

@@ -288,13 +288,13 @@ namespace Ingress.Access
           switch (zoneNumber)
           {
             case 1:
-              oldflag1 = flags;
+              oldflag1 = CountCheckedFlags(flags);
               break;
             case 2:
-              oldflag2 = flags;
+              oldflag2 = CountCheckedFlags(flags);
               break;
             case 3:
-              oldflag3 = flags;
+              oldflag3 = CountCheckedFlags(flags);
               break;
           }
 

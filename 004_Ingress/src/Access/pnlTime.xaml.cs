@@ -224,7 +224,7 @@ namespace Ingress.Access
                 // previous one when no row came back.
                 sTimeSetName = string.Format(StringTable.Get(1871684), lstrTSID, txtName.Text.Trim());
                 // The schedule loads last, after lstrTSID and the name are set.
-                LoadSelectedTimeset();
+                LoadTimeZones();
             }
             catch (Exception ex)
             {
