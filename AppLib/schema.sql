@@ -1267,3 +1267,6 @@ CREATE TABLE IF NOT EXISTS userschedulerstatus (
 INSERT IGNORE INTO userschedulerstatus (StatusID, Status) VALUES (0, 'OnHold'), (1, 'Pending'), (2, 'Overdue'), (3, 'Failed'), (4, 'Complete');
 -- root (clsFuncs.IsTFTMachine): whether the terminal is a colour-screen model.
 ALTER TABLE device ADD COLUMN IF NOT EXISTS TFTMachine TINYINT NOT NULL DEFAULT 0;
+-- The number of days a time set's second and third time zones apply to (pnlTime).
+ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Zone2Days INT NOT NULL DEFAULT 0;
+ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Zone3Days INT NOT NULL DEFAULT 0;
