@@ -198,9 +198,10 @@ namespace Ingress
             return new StreamWriter(Path.Combine(folder, name + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".txt"), true);
         }
 
-        private void WriteSyncLogDetails(StreamWriter writer, string text)
+        /// <summary>A line of the device's log file: the time, the text and the values after it.</summary>
+        private void WriteSyncLogDetails(StreamWriter writer, string text, params object[] values)
         {
-            writer?.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "  " + text);
+            writer?.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "  " + text + string.Join(" ", values));
         }
 
         private void CloseStreamWritter(DeviceInfo device)

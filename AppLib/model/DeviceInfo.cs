@@ -82,7 +82,7 @@ namespace AppLib.model
         public StreamWriter StreamWritter { get; set; }
         public string Subnet { get; set; }
         public string TCPIPAddress { get; set; }
-        public int TFTMachine { get; set; }
+        public bool TFTMachine { get; set; }
         public System.Windows.Controls.Grid ToolTipText { get; set; }
         public string Type { get; set; }
         public string uPath { get; set; }

@@ -19,7 +19,7 @@ namespace AppLib.model
         public string IPAddress { get; set; }
         public bool IsRestart { get; set; }
         public bool IsValidDevice { get; set; }
-        public string NeedRestartDevice { get; set; }
+        public bool NeedRestartDevice { get; set; }
         public string NewIPAddress { get; set; }
         public string Port { get; set; }
         public string PortForwarding { get; set; }
