@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Data;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Threading;
@@ -93,6 +95,105 @@ namespace Ingress
         {
             public static string Usrnm => AppLib.IngressLib.SystemSettings.SystemUserName;
             public const string ClassNmeSyncDeviceSettings = nameof(wSyncDeviceSettings);
+        }
+
+        /// <summary>The communication modes of the terminals (0 over the network).</summary>
+        private static class Contants
+        {
+            public static class MachineCommmode
+            {
+                public const int IPaddress = 0;
+            }
+        }
+
+        /// <summary>The terminal's options the synchronisation reads, by their names.</summary>
+        private static class SourceKey
+        {
+            public const string SYSOP_FMM100_ADJUTS_FAN = "SYSOP_FMM100_ADJUTS_FAN";
+        }
+
+        /// <summary>The window and the door groups' tree, as the tree view helpers make them.</summary>
+        private static class clsUIHelper
+        {
+            public static void InitializeWindow(DevExpress.Xpf.Core.DXWindow window)
+            {
+                Helpers.AppHelper.InitializeWindow(window);
+            }
+
+            public static StackPanel FormatHierarchyTreeViewItem(string image, string text, bool hasCheckBox, bool isEnabled, RoutedEventHandler click)
+            {
+                return TreeViewHelpers.ControlInvoker.DPO1djIYVIu(image, text, hasCheckBox, isEnabled, click);
+            }
+
+            public static void UpdateTextBlockRootNodeTreeView(TreeViewItem item, int count, string caption)
+            {
+                TreeViewHelpers.ControlInvoker.jOl1satlLu7(item, count, caption);
+            }
+        }
+
+        /// <summary>
+        /// The door groups under the group (the "Parent/Child" relation of its table) as nodes
+        /// under its node, each with its count of doors; the number of doors below the group.
+        /// </summary>
+        private int RecursivelyPopulate(DataTable doors, DataRow group, TreeViewItem node)
+        {
+            int total = 0;
+            foreach (DataRow child in group.GetChildRows("Parent/Child"))
+            {
+                int own = doors.Select("GroupID = " + child["GroupID"]).Length;
+                TreeViewItem childNode = new TreeViewItem
+                {
+                    Header = clsUIHelper.FormatHierarchyTreeViewItem(clsLanguage.Label_Any, child["Descriptions"].ToString(), true, true, _ProcessBoxCheckedUnchecked),
+                    Tag = new object[] { child["GroupID"].ToString(), child["ParentID"].ToString(), child["tblPathName"].ToString(), "1" },
+                    ItemContainerStyle = FindResource("HierarchyTreeViewItemContainerStyle") as Style
+                };
+                node.Items.Add(childNode);
+                int below = RecursivelyPopulate(doors, child, childNode);
+                clsUIHelper.UpdateTextBlockRootNodeTreeView(childNode, own + below, child["Descriptions"].ToString());
+                total += own + below;
+            }
+            return total;
+        }
+
+        /// <summary>Ticking a door group ticks (or clears) every group under it.</summary>
+        private void _ProcessBoxCheckedUnchecked(object sender, RoutedEventArgs e)
+        {
+            CheckBox box = sender as CheckBox;
+            DependencyObject current = box;
+            while (current != null && !(current is TreeViewItem))
+                current = VisualTreeHelper.GetParent(current) ?? LogicalTreeHelper.GetParent(current);
+            if (box != null && current is TreeViewItem node)
+                SetChildrenChecked(node, box.IsChecked == true);
+        }
+
+        private static void SetChildrenChecked(TreeViewItem node, bool isChecked)
+        {
+            foreach (TreeViewItem child in node.Items.OfType<TreeViewItem>())
+            {
+                CheckBox box = TreeViewHelpers.ControlInvoker.GetCheckBox_OrNull(child);
+                if (box != null)
+                    box.IsChecked = isChecked;
+                SetChildrenChecked(child, isChecked);
+            }
+        }
+
+        /// <summary>The groups that hold other groups are shown in bold, from the level given down.</summary>
+        private static void SetBoldTextToChildren(TreeViewItem node, int level)
+        {
+            if (node.Items.Count > 0 && node.Header is Panel header)
+                foreach (TextBlock text in header.Children.OfType<TextBlock>())
+                    text.FontWeight = FontWeights.Bold;
+            foreach (TreeViewItem child in node.Items.OfType<TreeViewItem>())
+                SetBoldTextToChildren(child, level + 1);
+        }
+
+        /// <summary>The node is ticked, with every group under it.</summary>
+        private static void CheckCurrentNode(TreeViewItem node)
+        {
+            CheckBox box = TreeViewHelpers.ControlInvoker.GetCheckBox_OrNull(node);
+            if (box != null)
+                box.IsChecked = true;
+            SetChildrenChecked(node, true);
         }
 
         private void AddFailedDeviceList(string deviceName)
