@@ -1,5 +1,3 @@
-using System.Windows;
-
 namespace Ingress.Attendance
 {
     /// <summary>
@@ -23,12 +21,6 @@ namespace Ingress.Attendance
         public static string AddNewLines(this string text)
         {
             return (text ?? string.Empty).Trim().Replace(" ", "\n");
-        }
-
-        /// <summary>A grid column's header template showing the text.</summary>
-        public static DataTemplate ToHeaderTemplate(this string text)
-        {
-            return TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(text);
         }
     }
 }

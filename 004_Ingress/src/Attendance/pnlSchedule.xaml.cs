@@ -106,13 +106,13 @@ namespace Ingress.Attendance
             tblAddOT.Text = clsFuncs.PopulateMultilangual("add_OT");
             tblAddOTExceed.Text = clsFuncs.PopulateMultilangual("max_allowed_add_OT_exceed");
 
-            // Grid column headers need a header template, not a plain string, so ToHeaderTemplate
+            // Grid column headers need a header template, not a plain string, so CreateHeaderTemplate
             // wraps the translated text. The weekday and day-type columns of both grids use the
             // same keys.
-            grcWeekday.HeaderTemplate = clsFuncs.PopulateMultilangual("weekday").ToHeaderTemplate();
-            grcDayType.HeaderTemplate = clsFuncs.PopulateMultilangual("day_type").ToHeaderTemplate();
-            grcWeekdayRange.HeaderTemplate = clsFuncs.PopulateMultilangual("weekday").ToHeaderTemplate();
-            grcDayTypeRange.HeaderTemplate = clsFuncs.PopulateMultilangual("day_type").ToHeaderTemplate();
+            grcWeekday.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("weekday"));
+            grcDayType.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("day_type"));
+            grcWeekdayRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("weekday"));
+            grcDayTypeRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("day_type"));
             grpDouble.Header = clsFuncs.PopulateMultilangual("double_salary_of__day_work_off_holiday");
             // The rest-day, off-day and holiday captions come from strings held on MainWindow, not
             // from a per-key lookup here, so they match whatever MainWindow last loaded.
