@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using AppLib.Data;
+using System.Data;
 using System.Windows;
 using AppLib;
 using AppLib.IngressLib;
@@ -75,6 +77,18 @@ namespace Ingress.Attendance
             txt.Text = SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute
                 ? clsFuncs.ConvertHHTOHM(txt.Text)
                 : clsFuncs.ConvertHMToHH(clsFuncs.ConvertHHTOHM(txt.Text));
+        }
+
+        /// <summary>The IDs of the listed device names, comma-separated; names of no device are left out.</summary>
+        private string GetLocationID(string[] deviceNames)
+        {
+            List<string> ids = new List<string>();
+            using (DataTable devices = Function.Device())
+                foreach (string name in deviceNames)
+                    foreach (DataRow row in devices.Rows)
+                        if (row["DeviceName"].ToString() == name.Trim())
+                            ids.Add(row["DeviceID"].ToString());
+            return string.Join(",", ids);
         }
     }
 }

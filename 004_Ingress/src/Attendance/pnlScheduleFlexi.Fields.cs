@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data;
 using System.Windows;
 using AppLib;
 using AppLib.IngressLib;
@@ -104,6 +105,17 @@ namespace Ingress.Attendance
         private void btnApply_Click(object sender, RoutedEventArgs e)
         {
             ApplyChanged();
+        }
+
+        /// <summary>The names of the listed device IDs, comma-separated, from the device table; IDs of no device are left out.</summary>
+        private string GetDeviceNames(string[] deviceIDs, DataTable devices)
+        {
+            List<string> names = new List<string>();
+            foreach (string id in deviceIDs)
+                foreach (DataRow row in devices.Rows)
+                    if (row["DeviceID"].ToString() == id.Trim())
+                        names.Add(row["DeviceName"].ToString());
+            return string.Join(",", names);
         }
     }
 }
