@@ -90,5 +90,25 @@ namespace Ingress.Attendance
                             ids.Add(row["DeviceID"].ToString());
             return string.Join(",", ids);
         }
+
+        private void chkDoubleTime_Checked(object sender, RoutedEventArgs e) { ShowDoubleIgnore(sender, true); }
+
+        private void chkDoubleTime_Unchecked(object sender, RoutedEventArgs e) { ShowDoubleIgnore(sender, false); }
+
+        /// <summary>
+        /// Double pay switched on for a kind of day (chkDoubleTime, _O, _H): its "ignore" option
+        /// shows; switched off: the option hides and is cleared.
+        /// </summary>
+        private void ShowDoubleIgnore(object sender, bool show)
+        {
+            CheckEdit chk = sender as CheckEdit;
+            if (chk == null) return;
+            string[] parts = chk.Name.Split('_');
+            string kind = parts.Length == 1 ? string.Empty : parts[1];
+            System.Windows.Controls.TextBlock tbl = kind == "H" ? tblDoubleIgnore_H : kind == "O" ? tblDoubleIgnore_O : tblDoubleIgnore_R;
+            CheckEdit ignore = kind == "H" ? chkDoubleIgnore_H : kind == "O" ? chkDoubleIgnore_O : chkDoubleIgnore;
+            tbl.Visibility = ignore.Visibility = show ? Visibility.Visible : Visibility.Hidden;
+            if (!show) ignore.IsChecked = false;
+        }
     }
 }
