@@ -90,12 +90,12 @@ namespace Ingress.Attendance
                             // The task work panel has no description field here, so sDesc keeps
                             // its value from the header step.
                             isExpandDaily = false; sName = pnlScheExpDaily.txtName1.Text.Trim();
-                            Save_Expand_Daily(sID);
+                            Save_Information(sID);
                         }
                         else if (scheduleUCDll.cboWork.EditValue.ToString() == "Flexi Time")
                         {
                             isExpandFlexi = false; sName = pnlScheExpFlexi.txtName.Text.Trim(); sDesc = pnlScheExpFlexi.txtDesc.Text.Trim();
-                            Save_Expand_Flexi(sID);
+                            NewControl(sID);
                         }
 
                         // This runs for every work type, including one that matched no branch
