@@ -145,13 +145,13 @@ namespace Ingress.Attendance
             // always change together, so both report the same state.
             if (BXaHkiYMTLp)
             {
-                EnableLock(false);
+                lay30(false);
                 BXaHkiYMTLp = false;
                 SystemSettings.IsEditState = false;
             }
             else
             {
-                EnableLock(true);
+                lay30(true);
                 BXaHkiYMTLp = true;
                 SystemSettings.IsEditState = true;
             }

@@ -252,13 +252,13 @@ namespace Ingress.Attendance
                 // and viewing.
                 if (BXaHkiYMTLp)
                 {
-                    SetEditMode(false);
+                    lay30(false);
                     BXaHkiYMTLp = false;
                     SystemSettings.IsEditState = false;
                 }
                 else
                 {
-                    SetEditMode(true);
+                    lay30(true);
                     BXaHkiYMTLp = true;
                     SystemSettings.IsEditState = true;
                 }
