@@ -73,5 +73,51 @@ namespace Ingress.Attendance
         private string sD_detectextrabreak_deduct_3, sD_earlyin_1, sD_earlyin_2, sD_earlyin_3;
         private string sD_minot_1, sD_minot_2, sD_minot_3, sD_deductshort_1;
         private string sD_deductshort_2, sD_deductshort_3;
+
+        // The expanded panels' values as the creation steps (CreateSchedule, CreateRoster) pass
+        // them on: the weekday tables of each shift, then the settings of each kind of schedule.
+        private DataTable qMDH374sKsN, PZZH3x1HCkT, hB0H3w7ci6v, rnYH3e30h5J, sIkH3hiJUcG, LfWH3tW8F5y;
+        private DataTable WtsHhtDZ1hK, WXuHhEpU3t0, I28H320jYNS, CyHH3Ccqs5S, MqcH3j3xRpw, wZvH3DQwrj1;
+        private DataTable qRiH3TZt1xE, awuH3LjC7CG, eegH3ZXXq3G, vRWH3nXYjVy, XE1H3oCC7rZ, pVaH3WZ8rvx;
+        private DataTable lmfH33QvTLS, QdLH3EEKw1J, XJeH3iwsfbm, WkuHE1vi5pY;
+        private string r3xHTeUR8cr, sE6HTWDQc46, De0HTT6Sbiv, GRgHThPgAHn, xBfHT3N242e, G0HHTLUyvDi;
+        private string CmLHhbOCogQ, xXkHhRpGJG7, gDEHhQq96DQ, D1CHhVryJcR, p8JHhU1DHMi, yMNHhN9uX7o;
+        private string D8FHTtNm0k7, vFSHTEKMPRC, AvVHT8dj9qg, CBSHT9rpQVD, SOJHTKLjxsD, S8VHTrsVDNr;
+        private string BbFHhpl8Njj, HPxHhGPFbtJ, TVOHhBsNBb5, HJJHh4DB6jN, n1VHhk0Nsed, ijpHhiL3mJQ;
+        private string L29Hh246nNR, AWQHh7BLbQn, VKbHhZZKghF, HpiHhCd6Y16, ottHhxe9e6a, sWsHhnyMq7n;
+        private string KstHhjvhbvu, cPhHTSiL3ie, kxjHhw3ikYB, kbaHTAqgha0, vKhHhow32S4, xXhHhLtMlgY;
+        private string IyyHTMT2MnL, DtAHTqyr0Lo, fV5HTuTtwjq, rblHT5GUsMr, x5kHTIEhN1f, TmeHhDi0Kxr;
+        private string Ka4HTljUtnQ, z1wHTOUMRfK, CFPHTs3cmTr, dI3HTPGFfmj, zQ5HTdbHa1S, B6UHTytXLPi;
+        private string nBxHTgHZVNc, KnLHheHux0x, NqCHhW3kpII, MdFHhTcksEU, N5THhfjxyTP, u3RHhFYNmfY;
+        private string XhxHhaY8fkP, eB8HhYNrRru, SgTHhmtnKWC, MgcHhcoOlrI, daLHhhaIwGQ, gmHHhJQpJ1c;
+        private string R1sHh6g1k9O, eNRHh36HemD, ib4HTXW5Yd9, PAtHTvCYSSd, mpdHTzi5BKT, FPCHh0KOPfW;
+        private string B0cHh1Zn3di, kSkHhHB2bmT, aLpHL6QwnVQ, qfiHLQVDyb0, eGJHLNKvnDn, X6oHLBEB7Rp;
+        private string RWZHLiqoAH6, AUfHLZ8ZZIE, tBUH3P4Hwfr, xRdH3yK0hJD, Uu3H3v2x8it, pRSHL1DopkM;
+        private string Do4HLFauJ5c, yDDHLY4jTTb, TpiHL3ZpwSJ, dcJHLEOBSUj, ObYHLK2YmlM, a60HLAUNFRI;
+        private string PNKHLuFYdFK, xxQHLlrb0sh, FZ5HLs0B7QU, rOEHLgoREJt, TAaHLzQ7Vh1, JfgHtHZ0N3P;
+        private string rl1Htmlxe1K, YWRHtcwGIFm, KBZH39gVawq, IiOH3SBwK8F, OCfH3qG2BVG, p5WH3IK00AE;
+        private string rthHtCOrlm2, CefHtj4VIn3, NNRHt2WhLrG, wfHHtDEr8Rm, OBtHtbwmiU3, lifHLopLMmS;
+        private string MIRHLWSI0OS, hqJHtVWQWbE, Jm9Ht4pZKQ8, qgLHtprTDxr, f2RHLnm0N3K, rrgHLJrgMI9;
+        private string pjRHLRVKpIm, wTUHLUVUlGg, KUhHLG6cS52, aX0HLkrA7SZ, CPEHL78HR1g, P3iH3Of3DUd;
+        private string yMvH3dGwc17, TkrH3XVvn5O, ppXHL0KIS6T, zLmHLf22a7j, lRMHLaWtLXp, xLAHLhO7bqD;
+        private string ualHLtrGfZT, s9gHL99i7Lt, wOTHLSR8aeR, TKkHLqf4XDL, IWDHLII7xvN, q3tHLPQRij9;
+        private string YwNHLyJL6cw, jkeHLvgVkSs, halHt1R7SQ7, x2FHtFIbDp1, kvKHtY22fS9, xLNH38iR7KI;
+        private string jh0H3rVFV8B, nlRH3MR4Cy8, A9WH35WNwXN, aOxHtZaOGO3, c08HtnaJofL, HjTHtiZsYPt;
+        private string BWwHtoEOLEk, Y3oHt6wYcjV, FDPHLwcw7Do, ocDHLeeejUL, WI1HtQKisVi, d9QHtBPHe91;
+        private string JhIHtNYEJkD, u5wHLx1wl3n, R9jHLbXoLjh, mctHLVbnw3v, qqNHLpOLUen, QjSHL4a5Hsw;
+        private string UGPHL2sq4al, KoZHLCT7J7X, WHBH3sMhH2i, jb0H3ga3nxm, PL7H3z0850Z, lMlHLHWWRoX;
+        private string oksHLmTE8Z3, K3lHLcBG7Lm, erEHLL9IRwi, xQUHL8VtUdA, UQyHLrcjwkd, h90HLMwvLq9;
+        private string i97HL52jIMt, WvwHLOhICk9, Ae1HLdPHryr, dwfHLXbZhJZ, oGRHt0aWgEf, sMmHtfsoldw;
+        private string KOKHta3C1NK, DApHtJxvEif, iiHH3KtQgL7, yLPH3AI8lKb, FsLH3uiIDFW, K74H3lXhncu;
+        private string dPHHtxE8HhP, F85HtwP4Trv, x74Ht7bhGl7, KusHte3aFc5, npaHtRcOcMT, kpFHLDidkHL;
+        private string HwgHLTfW3g8, JLIHtUvISqd, WfuHtkCfGZ7, yHAHtGhqOlx, k57HLjoFgmv, lkXHh8eZRv1;
+        private string lUlHh9psHRp, YZfHhKeEQoV, PiNH3kTCAQ5, nKXHhrmFxGK, KpDHhSuQEHB, DasHhAyMqao;
+        private string ld9HhMmqA6f, KqIHhqnO67q, u9fHhumffao, FQbHh5ePgAy, WrPHhIPoNuD, cVjHhlmmyTJ;
+        private string qY1HhOQKsiB, VigHhPwVvnb, xLqHhsMb30h, R3rHhdqgQRk, MY1HhyvcNra, oc6HhgfIHQL;
+        private string gsnHhX1vTOP, sQDHhvqHayx, CTiHhz0vG09, AR7H30vuqkt, hDRH31pOotP, Wb8H3HNlekB;
+        private string PpJH3fN0BCR, ETyH3Fb4ee5, qPkH3mQ7SBZ, eT8H3aAvXMu, TrnH3YJMlI1, l0NH3c28A3s;
+        private string hYoH3JSGVak, pKAH36QvFN3, zsCH3b0WJPG, F3wH3R78TWO, iu6H3QP9U7h, eGaH3VUD7OD;
+        private string PmDH3UVUM9e, rMrH3NY3eqf, dyYH3pNwGcR, rwLH34AcTh1, y1FHE6RpuvA, xtcHEbUdUlZ;
+        private string DP2HERK49DW, zAvHEQyfr08;
     }
 }
