@@ -307,7 +307,7 @@ namespace Ingress.Attendance
         private void TimeEdit_GotFocus(object sender, RoutedEventArgs e)
         {
             DevExpress.Xpf.Editors.TextEdit txt = sender as DevExpress.Xpf.Editors.TextEdit;
-            clsXCommon.SelectTextFormatAtMask(txt);
+            AppLib.lib.clsFuncs.TextEditSelectAll(txt);
 
             // Replacing the latest clocking is allowed only while the first round is still empty.
             if (txt.Name == "txtFirstRound")
@@ -327,7 +327,7 @@ namespace Ingress.Attendance
         {
             // Key filtering is applied only when the 12-hour time format is active.
             if (IngressLib.SystemSettings.TimeFormat != DateTimeFormat_TimeFormat.Hour12) return;
-                    clsXCommon.DisableMiddleKeyForHourFormat(e.Key.ToString(), sender);
+                    TreeViewHelpers.ControlInvoker.HandleTimeInputKey(e.Key.ToString(), sender);
         }
 
         private void txtTime_AutoComplete(object sender, KeyEventArgs e)
