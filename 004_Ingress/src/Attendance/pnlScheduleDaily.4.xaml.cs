@@ -95,7 +95,7 @@ namespace Ingress.Attendance
                 using (DataTable dt1 = AppLib.lib.clsSQL.Schedule_GetScheduleWeekday(GHXH46JLt5d.ToString()))
                 using (DataTable dt2 = AppLib.lib.clsSQL.Schedule_GetScheduleSettings(GHXH46JLt5d.ToString()))
                 {
-                     ScheduleSettingWeekday(CWorkingHour_Object, dt1, dt2);
+                     UpdateRecord(CWorkingHour_Object, dt1, dt2);
                      ScheduleSettingWorkingDays(CWorkingHour_Object, dt1, dt2);
                      ScheduleSettingIrregularHour(CWorkingHour_Object, dt2);
                      ScheduleSettingMultipleShift(CWorkingHour_Object, dt2);
