@@ -7,8 +7,8 @@ using Ingress.Model_View_ViewModel;
 namespace Ingress.Attendance
 {
     /// <summary>
-    /// The state the pieces of pnlScheExpandWeekly share: the two weekday tables, the schedule being
-    /// edited and the templates and schedules the copy-from and template boxes offer.
+    /// The constructor of pnlScheExpandWeekly and the state its pieces share: the two weekday tables,
+    /// the schedule being edited and the templates and schedules the copy-from and template boxes offer.
     /// </summary>
     public partial class pnlScheExpandWeekly
     {

@@ -11,8 +11,8 @@ using AppLib.model;
 namespace Ingress.Attendance
 {
     /// <summary>
-    /// The state the pieces of pnlSchedule share: the schedule shown, its values as loaded (to tell
-    /// what changed) and the lists its boxes offer.
+    /// The constructor of pnlSchedule, the state its pieces share (the schedule shown, its values as
+    /// loaded, the lists its boxes offer) and the handlers its wiring names that no piece holds.
     /// </summary>
     public partial class pnlSchedule
     {

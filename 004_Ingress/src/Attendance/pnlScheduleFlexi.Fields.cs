@@ -9,7 +9,8 @@ using DevExpress.Xpf.Editors;
 namespace Ingress.Attendance
 {
     /// <summary>
-    /// The state the pieces of pnlScheduleFlexi share.
+    /// The constructor of pnlScheduleFlexi, the state its pieces share and the handlers its wiring
+    /// names that no piece holds.
     /// </summary>
     public partial class pnlScheduleFlexi
     {
