@@ -156,7 +156,7 @@ namespace Ingress.Attendance
             {
                 // A null selection is stored as an empty string, which the check below treats as
                 // "no department".
-                rI0HuB4kiE0 = ((object)e.NewValue ?? string.Empty).ToString();
+                filterSearch = ((object)e.NewValue ?? string.Empty).ToString();
                 RefreshDetails();
                 DataTable dtSourceClone = BU7Hu67lBfm.Clone();
 
@@ -166,7 +166,7 @@ namespace Ingress.Attendance
                 // Marked rows always sort first. With no department chosen the rest is ordered by
                 // the integer column and then by the name column. With a department chosen, rows
                 // are first ordered by UserType descending.
-                if (string.IsNullOrWhiteSpace(rI0HuB4kiE0))
+                if (string.IsNullOrWhiteSpace(filterSearch))
                     dtSourceClone = gridItemsSource.AsEnumerable().OrderByDescending(s => (bool)s["IsMark"]).ThenBy(s => Convert.ToInt32(s[JrhHuG3iEk5])).ThenBy(s => s[M9cHup4Z7eD].ToString()).CopyToDataTable();
                 else
                     dtSourceClone = gridItemsSource.AsEnumerable().OrderByDescending(s => (bool)s["IsMark"]).ThenByDescending(s=>Convert.ToInt32(s["UserType"])).ThenBy(s=> Convert.ToInt32(s[JrhHuG3iEk5])).ThenBy(s => s[M9cHup4Z7eD].ToString()).CopyToDataTable();
@@ -196,7 +196,7 @@ namespace Ingress.Attendance
             {
                 // The grid is reloaded from the full source and attendance data allocated only
                 // when CheckBeforeSave passes.
-                if (CheckBeforeSave())
+                if (Set())
                 {
                     using (DataTable dtNew = BU7Hu67lBfm.Copy())
                     {
@@ -319,9 +319,9 @@ namespace Ingress.Attendance
             {
                 // Restores the three hour boxes to their stored values. Restored values re-enable
                 // the leave controls through txtOT_EditValueChanged.
-                txtWork.Text = R9lHu4pnmE9;
-                txtOT.Text = kZGHukMGEBk;
-                txtDiffOT.Text = SxEHuiU7r2G;
+                txtWork.Text = rememberWork;
+                txtOT.Text = rememberOT;
+                txtDiffOT.Text = rememberDiffOT;
             }
             catch (Exception ex)
             { AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819288), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1819358), ex.ToString()); }
@@ -330,7 +330,7 @@ namespace Ingress.Attendance
         {
             // The flag suppresses these handlers; the same flag also makes Window_Loaded skip
             // loading.
-            if (NHUHunZ6xMM == true)
+            if (isLoading == true)
                 return;
             try
             {
@@ -350,14 +350,14 @@ namespace Ingress.Attendance
         }
         private void txtOT_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
-            if (NHUHunZ6xMM == true)
+            if (isLoading == true)
                 return;
             try
             {
                 // Leave type and leave hours are enabled only while all three hour boxes still
                 // match their stored values. Editing any hour box locks them, so leave and changed
                 // hours are never entered together.
-                if (txtWork.Text == R9lHu4pnmE9 && txtOT.Text == kZGHukMGEBk && txtDiffOT.Text == SxEHuiU7r2G)
+                if (txtWork.Text == rememberWork && txtOT.Text == rememberOT && txtDiffOT.Text == rememberDiffOT)
                 {
                     cboAttendanceLeaveType.IsEnabled = txtAttendanceLeaveHour.IsEnabled = true;
                 }
@@ -383,7 +383,7 @@ namespace Ingress.Attendance
             {
                 // The window closes only when CheckBeforeSave returns true; otherwise it stays
                 // open with the entered values.
-                if (CheckBeforeSave() == true)
+                if (Set() == true)
                 {
                     this.Close();
                 }
@@ -413,7 +413,7 @@ namespace Ingress.Attendance
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             // When the flag is set, loading is skipped entirely and the cursor is never changed.
-            if (NHUHunZ6xMM == true) return;
+            if (isLoading == true) return;
             Cursor = Cursors.Wait;
             try
             {

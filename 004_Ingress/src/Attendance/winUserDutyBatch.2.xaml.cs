@@ -215,7 +215,7 @@ namespace Ingress.Attendance
                     // IsNullOrWhiteSpace guards the two-character trim. An empty expression is
                     // stored as is.
                     deptGUID = String.IsNullOrWhiteSpace(deptGUID) ? deptGUID : deptGUID.Remove(deptGUID.Length - 2, 2);
-                    XX5HuQS7b72 = deptGUID;
+                    filterRoster = deptGUID;
                 }
                 else
                 {
@@ -236,7 +236,7 @@ namespace Ingress.Attendance
                     // If the root is unticked and no child contributes text, the expression stays
                     // empty and SyGHqjAVuoT receives an empty filter.
                     deptGUID = String.IsNullOrWhiteSpace(deptGUID) ? deptGUID : deptGUID.Remove(deptGUID.Length - 2, 2);
-                    XX5HuQS7b72 = deptGUID;
+                    filterRoster = deptGUID;
                     dtTemp = SyGHqjAVuoT(dtTemp2, dtTemp3, deptGUID);
                 }
 
@@ -287,7 +287,7 @@ namespace Ingress.Attendance
                         deptGUID = "";
                     }
                     deptGUID = String.IsNullOrWhiteSpace(deptGUID) ? deptGUID : deptGUID.Remove(deptGUID.Length - 2, 2);
-                    x16HuVUS4Y3 = deptGUID;
+                    filterDepartment = deptGUID;
                 }
                 else
                 {
@@ -306,7 +306,7 @@ namespace Ingress.Attendance
                         deptGUID += ghGHqNeghS7(tvi, selectedTreeViewItem);
                     }
                     deptGUID = String.IsNullOrWhiteSpace(deptGUID) ? deptGUID : deptGUID.Remove(deptGUID.Length - 2, 2);
-                    x16HuVUS4Y3 = deptGUID;
+                    filterDepartment = deptGUID;
                     dtTemp = R8wHqodfx5w(dtTemp2, dtTemp3, deptGUID);
                 }
 
@@ -358,7 +358,7 @@ namespace Ingress.Attendance
                         deptGUID = "";
                     }
                     deptGUID = String.IsNullOrWhiteSpace(deptGUID) ? deptGUID : deptGUID.Remove(deptGUID.Length - 2, 2);
-                    VwoHuU03ULl = deptGUID;
+                    filterDesignation = deptGUID;
                 }
                 else
                 {
@@ -378,7 +378,7 @@ namespace Ingress.Attendance
                             deptGUID = deptGUID + "', '" + ghGHqNeghS7(tvi, selectedTreeViewItem).Replace(", ", "") + "', '";
                     }
                     deptGUID = String.IsNullOrWhiteSpace(deptGUID) ? deptGUID : deptGUID.Remove(deptGUID.Length - 2, 2);
-                    VwoHuU03ULl = deptGUID;
+                    filterDesignation = deptGUID;
                     dtTemp = thJHqeaj7AV(dtTemp2, dtTemp3, deptGUID);
                 }
 

@@ -173,9 +173,9 @@ namespace Ingress.Attendance
                 objPlanner.LeaveHour = txtAttendanceLeaveHour.Text.Trim() == "" ? objPlanner.LeaveHour : txtAttendanceLeaveHour.Text.Trim();
                 // The wage boxes fall back to a fixed string when their value equals the stored
                 // comparison value.
-                objPlanner.WagesWork = txtWork.EditValue.ToString() == R9lHu4pnmE9 ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1811700) : txtWork.EditValue.ToString();
-                objPlanner.WagesOT = txtOT.EditValue.ToString() == kZGHukMGEBk ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1811708) : txtOT.EditValue.ToString();
-                objPlanner.WagesDiffOT = txtDiffOT.EditValue.ToString() == SxEHuiU7r2G ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1811716) : txtDiffOT.EditValue.ToString();
+                objPlanner.WagesWork = txtWork.EditValue.ToString() == rememberWork ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1811700) : txtWork.EditValue.ToString();
+                objPlanner.WagesOT = txtOT.EditValue.ToString() == rememberOT ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1811708) : txtOT.EditValue.ToString();
+                objPlanner.WagesDiffOT = txtDiffOT.EditValue.ToString() == rememberDiffOT ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1811716) : txtDiffOT.EditValue.ToString();
                 objPlanner.Desc = txtRemark.Text.Trim();
 
                 // A leave type outside the three excluded values overrides whatever day type the
@@ -329,7 +329,7 @@ namespace Ingress.Attendance
         {
             try
             {
-                string FilterVal = rI0HuB4kiE0.ToUpper();
+                string FilterVal = filterSearch.ToUpper();
                 for (int i = 0; i <= gridControl1.VisibleRowCount - 1; i++)
                 {
                     int RowIndex = gridControl1.GetRowHandleByVisibleIndex(i);

@@ -127,7 +127,7 @@ namespace Ingress.Attendance
 			this.gridControl1.MouseDown += new System.Windows.Input.MouseButtonEventHandler(this.gridControl1_MouseDown);
 			this.gridControl1.KeyUp += new System.Windows.Input.KeyEventHandler(this.gridControl1_KeyUp);
 			this.gridControl1.KeyDown += new System.Windows.Input.KeyEventHandler(this.gridControl1_KeyDown);
-			this.gridControl1.CustomRowFilter += new DevExpress.Xpf.Grid.RowFilterEventHandler(this.gridControl1_CustomRowFilter);
+			this.gridControl1.CustomRowFilter += new DevExpress.Xpf.Grid.RowFilterEventHandler(this.gridControl1_RowFilter);
 			this.gridControl1.CustomColumnDisplayText += new DevExpress.Xpf.Grid.CustomColumnDisplayTextEventHandler(this.gridControl1_CustomColumnDisplayText);
 			this.gridControl1.CustomColumnSort += new DevExpress.Xpf.Grid.CustomColumnSortEventHandler(this.gridControl1_CustomColumnSort);
 
@@ -210,7 +210,7 @@ namespace Ingress.Attendance
 			this.chkLeaveType.Unchecked += new System.Windows.RoutedEventHandler(this.chkOption_Unchecked);
 			this.tblAttendanceLeaveType = new System.Windows.Controls.TextBlock { Width = 100, VerticalAlignment = System.Windows.VerticalAlignment.Center };
 			this.cboAttendanceLeaveType = new DevExpress.Xpf.Editors.ComboBoxEdit { Width = 150, Margin = new System.Windows.Thickness(0, 0, 5, 0) };
-			this.cboAttendanceLeaveType.EditValueChanged += new DevExpress.Xpf.Editors.EditValueChangedEventHandler(this.cboAttendanceLeaveType_EditValueChanged);
+			this.cboAttendanceLeaveType.EditValueChanged += new DevExpress.Xpf.Editors.EditValueChangedEventHandler(this.txtWork_EditValueChanged);
 			this.txtAttendanceLeaveHour = new DevExpress.Xpf.Editors.TextEdit { Width = 60 };
 			pnlLeaveType.Children.Add(this.chkLeaveType);
 			pnlLeaveType.Children.Add(this.tblAttendanceLeaveType);
@@ -225,13 +225,13 @@ namespace Ingress.Attendance
 			this.tblAttendanceWages = new System.Windows.Controls.TextBlock { Width = 100, VerticalAlignment = System.Windows.VerticalAlignment.Center };
 			this.tblWorkHour = new System.Windows.Controls.TextBlock { VerticalAlignment = System.Windows.VerticalAlignment.Center, Margin = new System.Windows.Thickness(0, 0, 5, 0) };
 			this.txtWork = new DevExpress.Xpf.Editors.SpinEdit { Width = 70, Margin = new System.Windows.Thickness(0, 0, 10, 0) };
-			this.txtWork.EditValueChanged += new DevExpress.Xpf.Editors.EditValueChangedEventHandler(this.txtHours_EditValueChanged);
+			this.txtWork.EditValueChanged += new DevExpress.Xpf.Editors.EditValueChangedEventHandler(this.txtOT_EditValueChanged);
 			this.tblOTHour = new System.Windows.Controls.TextBlock { VerticalAlignment = System.Windows.VerticalAlignment.Center, Margin = new System.Windows.Thickness(0, 0, 5, 0) };
 			this.txtOT = new DevExpress.Xpf.Editors.SpinEdit { Width = 70, Margin = new System.Windows.Thickness(0, 0, 10, 0) };
-			this.txtOT.EditValueChanged += new DevExpress.Xpf.Editors.EditValueChangedEventHandler(this.txtHours_EditValueChanged);
+			this.txtOT.EditValueChanged += new DevExpress.Xpf.Editors.EditValueChangedEventHandler(this.txtOT_EditValueChanged);
 			this.tblDiffOTHour = new System.Windows.Controls.TextBlock { VerticalAlignment = System.Windows.VerticalAlignment.Center, Margin = new System.Windows.Thickness(0, 0, 5, 0) };
 			this.txtDiffOT = new DevExpress.Xpf.Editors.SpinEdit { Width = 70, Margin = new System.Windows.Thickness(0, 0, 10, 0) };
-			this.txtDiffOT.EditValueChanged += new DevExpress.Xpf.Editors.EditValueChangedEventHandler(this.txtHours_EditValueChanged);
+			this.txtDiffOT.EditValueChanged += new DevExpress.Xpf.Editors.EditValueChangedEventHandler(this.txtOT_EditValueChanged);
 			this.btnReset = new System.Windows.Controls.Button { MinWidth = 70 };
 			this.btnReset.Click += new System.Windows.RoutedEventHandler(this.btnReset_Click);
 			pnlWages.Children.Add(this.chkWages);
@@ -269,7 +269,7 @@ namespace Ingress.Attendance
 			this.btnSetCont = new System.Windows.Controls.Button { MinWidth = 80, Margin = new System.Windows.Thickness(0, 0, 5, 0) };
 			this.btnSetCont.Click += new System.Windows.RoutedEventHandler(this.btnSetCont_Click);
 			this.btnSet = new System.Windows.Controls.Button { MinWidth = 80, Margin = new System.Windows.Thickness(0, 0, 5, 0) };
-			this.btnSet.Click += new System.Windows.RoutedEventHandler(this.btnSet_Click);
+			this.btnSet.Click += new System.Windows.RoutedEventHandler(this.btnSave_Click);
 			this.btnClose = new System.Windows.Controls.Button { MinWidth = 80 };
 			this.btnClose.Click += new System.Windows.RoutedEventHandler(this.btnClose_Click);
 			pnlButtons.Children.Add(this.btnSetCont);

@@ -19,6 +19,8 @@ namespace DevExpress.Xpf.Grid
 
         public event CustomColumnSortEventHandler CustomColumnSort;
 
+        public event RowFilterEventHandler CustomRowFilter;
+
         public event GridColumnDataEventHandler CustomUnboundColumnData;
 
         public event CustomColumnSortEventHandler CustomColumnGroup;
