@@ -23,7 +23,7 @@ namespace Ingress.Attendance
 
         string LanguageCode = string.Empty;
 
-        Ingress.User.wUserPayClass user = null;
+        pnlUserPayClass user = null;
 
         public pnlUserPayClassList()
         {
@@ -180,7 +180,7 @@ namespace Ingress.Attendance
 
                 // One editor panel is created once and reused for every later double-click.
                 if (user == null)
-                    user = new Ingress.User.wUserPayClass();
+                    user = new pnlUserPayClass();
 
                 MainWindow.MainPanel.Content = user;
                 user.ShowPanel(UserID, UserName, UserLatinName, User_Department, UserGDR, employeeID, payClassID);

@@ -358,5 +358,21 @@ namespace Ingress.Attendance
 			}
 
 		}
+
+		/// <summary>
+		/// Runs a cell menu action on the given day column: the leave type, the weekend (holiday
+		/// remark) or the wages dialog, and any other action opens the schedule dialog.
+		/// </summary>
+		private void ExecuteAction(DevExpress.Xpf.Grid.GridColumn column, string sAction)
+		{
+			gridControl1.CurrentColumn = column;
+			switch (sAction)
+			{
+				case "leavetype": GridColumn_MouseDoubleClickError(); break;
+				case "weekend": KeyBinding_MouseDoubleClick(); break;
+				case "wages": GridColumn_MouseDoubleClick1(); break;
+				default: GridColumn_BestFitMode0(); break;
+			}
+		}
 	}
 }

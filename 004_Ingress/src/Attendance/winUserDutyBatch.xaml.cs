@@ -103,7 +103,7 @@ namespace Ingress.Attendance
         public winUserDutyBatch()
         {
             InitializeComponent();
-            ControlExtension.InitWindow(this);
+            TreeViewHelpers.ControlInvoker.InitWindow(this);
             base.DataContext = MainWindow.objMainWindow;
 
             // The table is built by hand so its columns exist before any data is loaded; bindings
@@ -133,8 +133,8 @@ namespace Ingress.Attendance
             // stop the work already started.
             using (BackgroundWorker backgroundWorker = new BackgroundWorker())
             {
-                backgroundWorker.DoWork += BackgroundWorker__DoWork;
-                backgroundWorker.RunWorkerCompleted += BackgroundWorker__RunWorkerCompleted;
+                backgroundWorker.DoWork += worker_DoWork;
+                backgroundWorker.RunWorkerCompleted += worker_RunWorkerCompleted;
                 backgroundWorker.RunWorkerAsync();
             }
         }
