@@ -33,5 +33,23 @@ namespace AppLib.lib
             if (!clsSQL.Roster_CheckCalendarExisted(sRosterID, iNextYear))
                 clsSQL.Roster_Weekly_Create_Simple(sRosterID, iNextYear);
         }
+
+        /// <summary>
+        /// The times of day that overtime may count from (the roster's "OT only after" lists):
+        /// every half hour from 00:00:00 to 23:30:00, in the 24-hour form the roster stores.
+        /// </summary>
+        public static List<OvertimeClock> List_GetOvertime()
+        {
+            List<OvertimeClock> lstClock = new List<OvertimeClock>();
+            for (int iMinute = 0; iMinute < 24 * 60; iMinute += 30)
+                lstClock.Add(new OvertimeClock { Clock = TimeSpan.FromMinutes(iMinute).ToString(@"hh\:mm\:ss") });
+            return lstClock;
+        }
+
+        /// <summary>A roster flag (must roster, overtime only after the end time, ...) as text: 1 is "Yes", anything else "No", in the chosen language.</summary>
+        public static string ReturnStringRosterType(int iValue)
+        {
+            return PopulateMultilangual(iValue == 1 ? "Yes" : "No");
+        }
     }
 }

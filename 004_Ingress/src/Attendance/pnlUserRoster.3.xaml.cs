@@ -25,10 +25,10 @@ namespace Ingress.Attendance
 
             try
             {
-                ProgressBar pBar = null;
+                SetControlValue2 pBar = null;
                 
                 barProgress.Maximum = MtfH2mpryxS.Rows.Count;
-                UpdateProgressBar(pBar, 0);
+                SetControlValue(pBar, 0);
                 barProgress.Visibility = Visibility.Visible;
                 List<Task> lstTask = new List<Task>();
 
@@ -92,7 +92,7 @@ namespace Ingress.Attendance
 
                             UpdateRosterValue(iMonth + 1, iDay, sVal_LeaveType, sVal_DayType, sVal_Sche1, sVal_Sche2, sVal_Sche3, sVal_Punch1, sVal_Punch2, sCol_LeaveType, sCol_DayType, sCol_Sche1, sCol_Sche2, sCol_Sche3
                                                                 , dRowRoster, dRowPublic, dRowUserRoster, dTimeNow);
-                            UpdateProgressBar(pBar, iCount);
+                            SetControlValue(pBar, iCount);
                             DoEvents();
                             iCount += 1;
                         }
@@ -157,7 +157,7 @@ namespace Ingress.Attendance
                                     DoEvents();
                                     if (t.IsCompleted)
                                     {
-                                        UpdateProgressBar(pBar, iCount);
+                                        SetControlValue(pBar, iCount);
                                         DoEvents();
                                         // Removing from the list ends the foreach at once, because
                                         // the enumerator fails on the next MoveNext after a

@@ -202,7 +202,7 @@ namespace Ingress.Attendance
                     this.KqoH2LfHVhs = SystemSettings.LanguageCode;
 
                     // Method
-                    PopulateLabel(); // เพิ่ม Shift Type
+                    PopulateMultilangual(); // เพิ่ม Shift Type
 
                     // SQL เพราใน List Control จะมี 2 ภาษาเดี่ยว กับ Extend ต้อง Refresh ทุกครั้ง
                     LoadInitialData(iDutyGroup, iDutyType); // เพิ่ม Shift Type
@@ -213,7 +213,7 @@ namespace Ingress.Attendance
                 {
                     this.iR0H2r3GwNW = SystemSettings.Calendar.ToString();
 
-                    CalendarInitial();
+                    InitializeCombos();
                 }
                 #endregion
 
