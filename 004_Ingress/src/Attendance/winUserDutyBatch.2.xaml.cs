@@ -35,7 +35,7 @@ namespace Ingress.Attendance
                 // Assumes the tree has at least one item. The first item is the root, and its
                 // checkbox state decides which branch runs below.
                 var selectedRootItem = (TreeViewItem)DepartmentTreeView.Items[0];
-                CheckBox checkBox = Appglobal.GetCheckBoxFromTreeViewItem(selectedRootItem);
+                CheckBox checkBox = Ingress.Modules.TreeViewHelper.GetCheckBox(selectedRootItem);
 
                 //if selectedTreeViewItem is the root
                 if (selectedTreeViewItem == (TreeViewItem)DepartmentTreeView.Items[0])
@@ -103,9 +103,9 @@ namespace Ingress.Attendance
                         deptParameter += "1=1 ";
                     foreach (TreeViewItem node in selectedRootItem.Items)
                     {
-                        // ghGHqNeghS7 returns the text contributed by each child node for the
+                        // GeneratePrivilegeDept returns the text contributed by each child node for the
                         // clicked node. Its output is joined as is.
-                        deptParameter += ghGHqNeghS7(node, selectedTreeViewItem);
+                        deptParameter += GeneratePrivilegeDept(node, selectedTreeViewItem);
                     }
 
                     string deptGUIDs = string.Empty;
@@ -162,7 +162,7 @@ namespace Ingress.Attendance
             }
             catch (Exception ec)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, Appglobal.MethodBase.GetCurrentMethod(), Appglobal.GetFullFilePath(),
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, System.Reflection.MethodBase.GetCurrentMethod(), GetType().FullName,
                     ec.Message);
             }
         }
@@ -181,7 +181,7 @@ namespace Ingress.Attendance
                 DataTable dtTemp3 = new DataTable();
 
                 var selectedRootItem = (TreeViewItem)DepartmentTreeView.Items[0];
-                var checkBox = Appglobal.GetCheckBoxFromTreeViewItem(selectedRootItem);
+                var checkBox = Ingress.Modules.TreeViewHelper.GetCheckBox(selectedRootItem);
 
                 dtTemp2 = kgFHqGnIETP();
                 // dtTemp starts as a full copy, so the grid shows everyone when the root branch
@@ -231,7 +231,7 @@ namespace Ingress.Attendance
                     }
                     foreach (TreeViewItem tvi in selectedRootItem.Items)
                     {
-                        deptGUID += ghGHqNeghS7(tvi, selectedTreeViewItem);
+                        deptGUID += GeneratePrivilegeDept(tvi, selectedTreeViewItem);
                     }
                     // If the root is unticked and no child contributes text, the expression stays
                     // empty and SyGHqjAVuoT receives an empty filter.
@@ -248,7 +248,7 @@ namespace Ingress.Attendance
             }
             catch (Exception esq)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, Appglobal.MethodBase.GetCurrentMethod(), Appglobal.GetFullFilePath(),
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, System.Reflection.MethodBase.GetCurrentMethod(), GetType().FullName,
                    esq.Message);
             }
         }
@@ -262,7 +262,7 @@ namespace Ingress.Attendance
                 DataTable dtTemp3 = new DataTable();
 
                 var selectedRootItem = (TreeViewItem)DepartmentTreeView.Items[0];
-                var checkBox = Appglobal.GetCheckBoxFromTreeViewItem(selectedRootItem);
+                var checkBox = Ingress.Modules.TreeViewHelper.GetCheckBox(selectedRootItem);
 
                 dtTemp2 = kgFHqGnIETP();
                 dtTemp = dtTemp2.Copy();
@@ -303,7 +303,7 @@ namespace Ingress.Attendance
                     }
                     foreach (TreeViewItem tvi in selectedRootItem.Items)
                     {
-                        deptGUID += ghGHqNeghS7(tvi, selectedTreeViewItem);
+                        deptGUID += GeneratePrivilegeDept(tvi, selectedTreeViewItem);
                     }
                     deptGUID = String.IsNullOrWhiteSpace(deptGUID) ? deptGUID : deptGUID.Remove(deptGUID.Length - 2, 2);
                     filterDepartment = deptGUID;
@@ -316,7 +316,7 @@ namespace Ingress.Attendance
             }
             catch (Exception esq)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, Appglobal.MethodBase.GetCurrentMethod(), Appglobal.GetFullFilePath(),
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, System.Reflection.MethodBase.GetCurrentMethod(), GetType().FullName,
                    esq.Message);
             }
         }
@@ -330,7 +330,7 @@ namespace Ingress.Attendance
                 DataTable dtTemp3 = new DataTable();
 
                 var selectedRootItem = (TreeViewItem)DepartmentTreeView.Items[0];
-                var checkBox = Appglobal.GetCheckBoxFromTreeViewItem(selectedRootItem);
+                var checkBox = Ingress.Modules.TreeViewHelper.GetCheckBox(selectedRootItem);
 
                 dtTemp2 = kgFHqGnIETP();
                 dtTemp = dtTemp2.Copy();
@@ -374,8 +374,8 @@ namespace Ingress.Attendance
                     }
                     foreach (TreeViewItem tvi in selectedRootItem.Items)
                     {
-                        if (ghGHqNeghS7(tvi, selectedTreeViewItem) != string.Empty)
-                            deptGUID = deptGUID + "', '" + ghGHqNeghS7(tvi, selectedTreeViewItem).Replace(", ", "") + "', '";
+                        if (GeneratePrivilegeDept(tvi, selectedTreeViewItem) != string.Empty)
+                            deptGUID = deptGUID + "', '" + GeneratePrivilegeDept(tvi, selectedTreeViewItem).Replace(", ", "") + "', '";
                     }
                     deptGUID = String.IsNullOrWhiteSpace(deptGUID) ? deptGUID : deptGUID.Remove(deptGUID.Length - 2, 2);
                     filterDesignation = deptGUID;
@@ -388,7 +388,7 @@ namespace Ingress.Attendance
             }
             catch (Exception esq)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, Appglobal.MethodBase.GetCurrentMethod(), Appglobal.GetFullFilePath(),
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, System.Reflection.MethodBase.GetCurrentMethod(), GetType().FullName,
                    esq.Message);
             }
         }

@@ -185,11 +185,11 @@ namespace Ingress.Attendance
                         objPlanner.LeaveType != Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1811730))
                     objPlanner.DayType = Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1811742);
 
-                UpdatePbDelegate updatePbDelegate = null;
+                ProgressDelegate updatePbDelegate = null;
 
                 // One progress step per ticked employee.
                 barProgress.Maximum = dtUser.Rows.Count;
-                UpdateProgressBar(updatePbDelegate, 0);
+                SetProgressBar(updatePbDelegate, 0);
 
                 barProgress.Visibility = System.Windows.Visibility.Visible;
 
@@ -263,13 +263,13 @@ namespace Ingress.Attendance
             int i = 0;
             switch (AppLib.IngressLib.SystemSettings.UserFilterBy)
             {
-                case UserSelection.Employee:
+                case AppLib.UserSelection.Employee:
                     i = 0;
                     break;
-                case UserSelection.Visitor:
+                case AppLib.UserSelection.Visitor:
                     i = 1;
                     break;
-                case UserSelection.All:
+                case AppLib.UserSelection.All:
                     i = 2;
                     break;
             }
