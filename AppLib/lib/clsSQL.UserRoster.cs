@@ -13,5 +13,11 @@ namespace AppLib.lib
             clsFuncs.Get_CurrentYearStartEnd(year, ref from, ref to, ref isLeapYear);
             return Roster_GetRosterCalendarDisplay(rosterID, from, to);
         }
+
+        /// <summary>The user's planner day on one date.</summary>
+        public static DataTable Planner_Get(string userID, DateTime date)
+        {
+            return Planner_Get(userID, date.Date, date.Date);
+        }
     }
 }

@@ -158,7 +158,7 @@ namespace Ingress.Attendance
                 // totals are not visible during the load.
                 gridControl1.ItemsSource = null;
                 gridControl1.ShowLoadingPanel = true;
-                PrepareLoadingUI();
+                ShowLoadingUI(true);
                 using (System.ComponentModel.BackgroundWorker worker = new System.ComponentModel.BackgroundWorker())
                 {
                     // DoWork runs on a pool thread. Every control access inside it has to go

@@ -312,13 +312,13 @@ namespace Ingress.Attendance
             // Flips edit mode and keeps the global IsEditState equal to the local flag.
             if (FUMH1yYSNVS)
             {
-                ToggleControlEditState(false);
+                Roster_EnableDisableController(false);
                 FUMH1yYSNVS = false;
                 AppLib.IngressLib.SystemSettings.IsEditState = false;
             }
             else
             {
-                ToggleControlEditState(true);
+                Roster_EnableDisableController(true);
                 FUMH1yYSNVS = true;
                 AppLib.IngressLib.SystemSettings.IsEditState = true;
             }
@@ -328,13 +328,13 @@ namespace Ingress.Attendance
         {
             if (FUMH1yYSNVS)
             {
-                ToggleControlEditState(false);
+                Roster_EnableDisableController(false);
                 FUMH1yYSNVS = false;
                 AppLib.IngressLib.SystemSettings.IsEditState = false;
             }
             else
             {
-                ToggleControlEditState(true);
+                Roster_EnableDisableController(true);
                 FUMH1yYSNVS = true;
                 AppLib.IngressLib.SystemSettings.IsEditState = true;
             }

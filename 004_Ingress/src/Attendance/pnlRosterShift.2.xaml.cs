@@ -124,7 +124,7 @@ namespace Ingress.Attendance
                 // stale shifts are not visible while the worker runs.
                 gridControl_Shift1.ItemsSource = null;
                 gridControl_Shift1.ShowLoadingPanel = true;
-                PrepareShiftLoading();
+                ControlShiftMode(true);
 
                 // Disposing the worker when the using block ends does not stop the started work.
                 // Completion is still reported through RosterShiftWorker_RunWorkerCompleted.
@@ -156,7 +156,7 @@ namespace Ingress.Attendance
                 // selected.
                 gridControl2.UnselectAll();
 
-                ControlPersonColumn();
+                ControlEmployeeColumn();
             }
             catch (Exception ex)
             {

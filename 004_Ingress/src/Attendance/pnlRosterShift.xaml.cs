@@ -191,7 +191,7 @@ namespace Ingress.Attendance
                 // LoadForm sets up controls and the year before LoadRosterData reads the roster,
                 // so the order matters.
                 LoadForm();
-                LoadRosterData();
+                ListRosterShiftWithFillter();
             }
             catch (Exception ex)
             {
@@ -204,7 +204,7 @@ namespace Ingress.Attendance
             {
                 iRoster_ID = iRoster;
                 LoadForm();
-                LoadRosterData();
+                ListRosterShiftWithFillter();
             }
             catch (Exception ex)
             {
@@ -218,7 +218,7 @@ namespace Ingress.Attendance
             // Labels are re-translated only when the language has changed since the last load.
             if (sLang_Old != SystemSettings.LanguageCode)
             {
-                ApplyLanguage();
+                ControlTranslation();
                 sLang_Old = SystemSettings.LanguageCode;
             }
             InitControls();

@@ -197,15 +197,15 @@ namespace Ingress.Attendance
                 if (Bq8HZkj7ZxF != IngressLib.SystemSettings.LanguageCode)
                 {
                     Bq8HZkj7ZxF = IngressLib.SystemSettings.LanguageCode;
-                    PopulateStaticLanguage();
-                    PopulateDynamicLanguage(iDutyType);
+                    SetMultilingualText();
+                    PopulateXML_Translation(iDutyGroup, iDutyType);
                 }
                 // Day, month and year lists are rebuilt only when the calendar setting has changed
                 // since the last call.
                 if (MFvHZxlMGJ5 != IngressLib.SystemSettings.Calendar.ToString())
                 {
                     MFvHZxlMGJ5 = IngressLib.SystemSettings.Calendar.ToString();
-                    PopulateDayYearMonth();
+                    SetData_Year();
                 }
 
                 // The year shown always comes from cboYear, so the iYear passed in is replaced
