@@ -35,7 +35,7 @@ namespace Ingress.Attendance
                 // Assumes the tree has at least one item. The first item is the root, and its
                 // checkbox state decides which branch runs below.
                 var selectedRootItem = (TreeViewItem)DepartmentTreeView.Items[0];
-                CheckBox checkBox = Appglobal.GetCheckBoxFromTreeViewItem(selectedRootItem);
+                CheckBox checkBox = Ingress.Modules.TreeViewHelper.GetCheckBox(selectedRootItem);
 
                 //if selectedTreeViewItem is the root
                 if (selectedTreeViewItem == (TreeViewItem)DepartmentTreeView.Items[0])
@@ -103,9 +103,9 @@ namespace Ingress.Attendance
                         deptParameter += "1=1 ";
                     foreach (TreeViewItem node in selectedRootItem.Items)
                     {
-                        // ghGHqNeghS7 returns the text contributed by each child node for the
+                        // GeneratePrivilegeDept returns the text contributed by each child node for the
                         // clicked node. Its output is joined as is.
-                        deptParameter += ghGHqNeghS7(node, selectedTreeViewItem);
+                        deptParameter += GeneratePrivilegeDept(node, selectedTreeViewItem);
                     }
 
                     string deptGUIDs = string.Empty;
@@ -162,7 +162,7 @@ namespace Ingress.Attendance
             }
             catch (Exception ec)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, Appglobal.MethodBase.GetCurrentMethod(), Appglobal.GetFullFilePath(),
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, System.Reflection.MethodBase.GetCurrentMethod(), GetType().FullName,
                     ec.Message);
             }
         }
@@ -181,7 +181,7 @@ namespace Ingress.Attendance
                 DataTable dtTemp3 = new DataTable();
 
                 var selectedRootItem = (TreeViewItem)DepartmentTreeView.Items[0];
-                var checkBox = Appglobal.GetCheckBoxFromTreeViewItem(selectedRootItem);
+                var checkBox = Ingress.Modules.TreeViewHelper.GetCheckBox(selectedRootItem);
 
                 dtTemp2 = kgFHqGnIETP();
                 // dtTemp starts as a full copy, so the grid shows everyone when the root branch
@@ -215,7 +215,7 @@ namespace Ingress.Attendance
                     // IsNullOrWhiteSpace guards the two-character trim. An empty expression is
                     // stored as is.
                     deptGUID = String.IsNullOrWhiteSpace(deptGUID) ? deptGUID : deptGUID.Remove(deptGUID.Length - 2, 2);
-                    XX5HuQS7b72 = deptGUID;
+                    filterRoster = deptGUID;
                 }
                 else
                 {
@@ -231,12 +231,12 @@ namespace Ingress.Attendance
                     }
                     foreach (TreeViewItem tvi in selectedRootItem.Items)
                     {
-                        deptGUID += ghGHqNeghS7(tvi, selectedTreeViewItem);
+                        deptGUID += GeneratePrivilegeDept(tvi, selectedTreeViewItem);
                     }
                     // If the root is unticked and no child contributes text, the expression stays
                     // empty and SyGHqjAVuoT receives an empty filter.
                     deptGUID = String.IsNullOrWhiteSpace(deptGUID) ? deptGUID : deptGUID.Remove(deptGUID.Length - 2, 2);
-                    XX5HuQS7b72 = deptGUID;
+                    filterRoster = deptGUID;
                     dtTemp = SyGHqjAVuoT(dtTemp2, dtTemp3, deptGUID);
                 }
 
@@ -248,7 +248,7 @@ namespace Ingress.Attendance
             }
             catch (Exception esq)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, Appglobal.MethodBase.GetCurrentMethod(), Appglobal.GetFullFilePath(),
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, System.Reflection.MethodBase.GetCurrentMethod(), GetType().FullName,
                    esq.Message);
             }
         }
@@ -262,7 +262,7 @@ namespace Ingress.Attendance
                 DataTable dtTemp3 = new DataTable();
 
                 var selectedRootItem = (TreeViewItem)DepartmentTreeView.Items[0];
-                var checkBox = Appglobal.GetCheckBoxFromTreeViewItem(selectedRootItem);
+                var checkBox = Ingress.Modules.TreeViewHelper.GetCheckBox(selectedRootItem);
 
                 dtTemp2 = kgFHqGnIETP();
                 dtTemp = dtTemp2.Copy();
@@ -287,7 +287,7 @@ namespace Ingress.Attendance
                         deptGUID = "";
                     }
                     deptGUID = String.IsNullOrWhiteSpace(deptGUID) ? deptGUID : deptGUID.Remove(deptGUID.Length - 2, 2);
-                    x16HuVUS4Y3 = deptGUID;
+                    filterDepartment = deptGUID;
                 }
                 else
                 {
@@ -303,10 +303,10 @@ namespace Ingress.Attendance
                     }
                     foreach (TreeViewItem tvi in selectedRootItem.Items)
                     {
-                        deptGUID += ghGHqNeghS7(tvi, selectedTreeViewItem);
+                        deptGUID += GeneratePrivilegeDept(tvi, selectedTreeViewItem);
                     }
                     deptGUID = String.IsNullOrWhiteSpace(deptGUID) ? deptGUID : deptGUID.Remove(deptGUID.Length - 2, 2);
-                    x16HuVUS4Y3 = deptGUID;
+                    filterDepartment = deptGUID;
                     dtTemp = R8wHqodfx5w(dtTemp2, dtTemp3, deptGUID);
                 }
 
@@ -316,7 +316,7 @@ namespace Ingress.Attendance
             }
             catch (Exception esq)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, Appglobal.MethodBase.GetCurrentMethod(), Appglobal.GetFullFilePath(),
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, System.Reflection.MethodBase.GetCurrentMethod(), GetType().FullName,
                    esq.Message);
             }
         }
@@ -330,7 +330,7 @@ namespace Ingress.Attendance
                 DataTable dtTemp3 = new DataTable();
 
                 var selectedRootItem = (TreeViewItem)DepartmentTreeView.Items[0];
-                var checkBox = Appglobal.GetCheckBoxFromTreeViewItem(selectedRootItem);
+                var checkBox = Ingress.Modules.TreeViewHelper.GetCheckBox(selectedRootItem);
 
                 dtTemp2 = kgFHqGnIETP();
                 dtTemp = dtTemp2.Copy();
@@ -358,7 +358,7 @@ namespace Ingress.Attendance
                         deptGUID = "";
                     }
                     deptGUID = String.IsNullOrWhiteSpace(deptGUID) ? deptGUID : deptGUID.Remove(deptGUID.Length - 2, 2);
-                    VwoHuU03ULl = deptGUID;
+                    filterDesignation = deptGUID;
                 }
                 else
                 {
@@ -374,11 +374,11 @@ namespace Ingress.Attendance
                     }
                     foreach (TreeViewItem tvi in selectedRootItem.Items)
                     {
-                        if (ghGHqNeghS7(tvi, selectedTreeViewItem) != string.Empty)
-                            deptGUID = deptGUID + "', '" + ghGHqNeghS7(tvi, selectedTreeViewItem).Replace(", ", "") + "', '";
+                        if (GeneratePrivilegeDept(tvi, selectedTreeViewItem) != string.Empty)
+                            deptGUID = deptGUID + "', '" + GeneratePrivilegeDept(tvi, selectedTreeViewItem).Replace(", ", "") + "', '";
                     }
                     deptGUID = String.IsNullOrWhiteSpace(deptGUID) ? deptGUID : deptGUID.Remove(deptGUID.Length - 2, 2);
-                    VwoHuU03ULl = deptGUID;
+                    filterDesignation = deptGUID;
                     dtTemp = thJHqeaj7AV(dtTemp2, dtTemp3, deptGUID);
                 }
 
@@ -388,7 +388,7 @@ namespace Ingress.Attendance
             }
             catch (Exception esq)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, Appglobal.MethodBase.GetCurrentMethod(), Appglobal.GetFullFilePath(),
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, System.Reflection.MethodBase.GetCurrentMethod(), GetType().FullName,
                    esq.Message);
             }
         }
