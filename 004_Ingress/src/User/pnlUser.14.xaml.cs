@@ -75,7 +75,7 @@ namespace Ingress.User
             gridControl1.ItemsSource = dtOrg;
             gridControl1.RefreshData();
             gridControl1.EndDataUpdate();
-            ChkBTN();
+            UpdateCardButtons();
         }
 
         //Check CheckBox True/False In All Rows Grid
@@ -104,7 +104,7 @@ namespace Ingress.User
                 // EndDataUpdate and ChkBTN run even if setting a cell throws, so BeginDataUpdate
                 // is always paired.
                 gridControl1.EndDataUpdate();
-                ChkBTN();
+                UpdateCardButtons();
             }
         }
 

@@ -57,6 +57,30 @@ namespace Ingress.User
                 AppLib.lib.clsFuncs.WriteClientUserLog(AppLib.lib.clsConst.ClientUseraction.USER_UPDATE_USER, sTargetID, sFieldName, "", sOldValue, sNewValue);
         }
 
+        /// <summary>
+        /// Fills the pick lists and shows every tab of the user in objUser: profile (with card,
+        /// fingerprints and the extra sections), cards, access group, roster, door log and the
+        /// user-defined fields.
+        /// </summary>
+        private void LoadAll()
+        {
+            GenerateComboBox();
+            GenerateCombo();
+            DisplayUser();
+            LoadProfileCard();
+            LoadAccessGroup();
+            Load_Schedule();
+            Load_LogTime();
+            SetUserDefinedColumns();
+            Load_UserDefined();
+        }
+
+        /// <summary>Shows the user's department in the department combo.</summary>
+        private void LoadDept()
+        {
+            DisplayDepartment(objUser.iDepartment);
+        }
+
         /// <summary>Gives the schedule grid's rows the height that fills the grid.</summary>
         private void DynamicRowHeight(double dHeight)
         {

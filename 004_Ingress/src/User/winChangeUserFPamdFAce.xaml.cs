@@ -57,7 +57,7 @@ namespace Ingress.User
 
             // users 등록 부분
 
-            List<WDMS_User_Info_Model> lstUsers = await WDMSapi.GetUserInfoAsync_list(this.obj.sUserID, 100);
+            List<WDMS_User_Info_Model> lstUsers = await WDMSapi.GetUserInfoAsync_list(obj.sUserID, 100);
 
             if (lstUsers.Count > 0)
             {
@@ -134,7 +134,7 @@ namespace Ingress.User
                 {
                     // The employee key is fetched again on every row. If the lookup returns
                     // nothing, sEmployee keeps its previous value, starting at "n_".
-                    DataTable dtFpUser = await WDMSapi.GetUserInfoAsync(this.sUserID, 100);
+                    DataTable dtFpUser = await WDMSapi.GetUserInfoAsync(obj.sUserID, 100);
 
                     try
                     {
@@ -146,7 +146,7 @@ namespace Ingress.User
                     finally { dtFpUser?.Dispose(); dtFpUser = null; }
 
                     bool blnFpExist = false;
-                    DataTable dtFPCheck = await WDMSapi.GetFpTemplateAsync(this.sUserID, 100);
+                    DataTable dtFPCheck = await WDMSapi.GetFpTemplateAsync(obj.sUserID, 100);
                     // Any existing template for the user skips the upload. Once one fingerprint is
                     // on the server, later rows in this loop add nothing.
                     try { blnFpExist = dtFPCheck != null && dtFPCheck.Rows.Count > 0 ? true : false; }
@@ -159,9 +159,9 @@ namespace Ingress.User
 
                         // Index i reads obj.objFP10, so that list needs at least as many entries
                         // as dtFP10 has rows.
-                        objFP.template = this.obj.objFP10[i].sTmpData;                        
-                        objFP.template_id = this.obj.objFP10[i].idwFingerIndex.ToString();
-                        objFP.size = GetOriginalLengthInBytes(this.obj.objFP10[i].sTmpData).ToString();
+                        objFP.template = obj.objFP10[i].sTmpData;                        
+                        objFP.template_id = obj.objFP10[i].idwFingerIndex.ToString();
+                        objFP.size = GetOriginalLengthInBytes(obj.objFP10[i].sTmpData).ToString();
                         objFP.employee = sEmployee;
                         objFP.valid = "1";
 
@@ -187,7 +187,7 @@ namespace Ingress.User
 
                 foreach (DataRow drFace in dtFace.Rows)
                 {
-                    DataTable dtFaceUser = await WDMSapi.GetUserInfoAsync(this.obj.sUserID, 100);
+                    DataTable dtFaceUser = await WDMSapi.GetUserInfoAsync(obj.sUserID, 100);
 
                     try
                     {
@@ -210,7 +210,7 @@ namespace Ingress.User
                     {
                         // Only the first face entry is used, whatever drFace is. Its data is split
                         // into several templates, and each one is uploaded separately.
-                        ObjFace objFace = this.obj.objFace[0];
+                        ObjFace objFace = obj.objFace[0];
                         List<User_WDMS_Face_Model> lst_face_models = AppLib.Data.Function.WDMSFaceList(objFace.sTmpData);
 
                         int intCreateSuccessCount = 0;
