@@ -198,7 +198,7 @@ namespace Ingress.User
                 this.Cursor = System.Windows.Input.Cursors.Wait;
                 this.SetEnableControls(false);
 
-                _devs = Traverse.TraverseTreeView(DeviceTreeView, ref isADMS);
+                _devs = AppLib.lib.clsFuncs.Tree_GetDevices(DeviceTreeView, ref isADMS);
 
                 DataTable dtUserFP = clsSQL.User_GetFPTemplate(UserInfo_Existing.sUserID);
                 DataTable dtUserFPOLD = clsSQL.User_GetFPTemplate(UserInfo_Existing.sUserID, true);

@@ -135,7 +135,7 @@ namespace Ingress.User
                 return;
             }
 
-            EnableControls(false);
+            SetEnableControls(false);
             barProgressDevice.Visibility = Visibility.Visible;
 
             lblStatus.Content = PopulateMultilangual(437, "Preparing Data. Please wait...");
@@ -187,7 +187,7 @@ namespace Ingress.User
                 }
                 // The per-device summaries are shown only when at least one device added one.
                 if (nMessage != "") MainWindow.ShowMessageBox(nMessage, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
-                EnableControls(true);
+                SetEnableControls(true);
                 barProgressDevice.Visibility = Visibility.Hidden;
                 MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(44, "User Transferred Successfully."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                 // The window closes with a positive result even when some devices produced no

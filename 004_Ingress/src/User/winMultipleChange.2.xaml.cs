@@ -7,6 +7,7 @@ using System.Windows.Documents;
 using DevExpress.Xpf.Core;
 using System.Drawing.Imaging;
 using Ingress.lib;
+using Ingress.Modules;
 using Newtonsoft.Json;
 using AppLib;
 using AppLib.lib;

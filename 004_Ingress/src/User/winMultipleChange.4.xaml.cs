@@ -369,7 +369,7 @@ namespace Ingress.User
                 TimeSpan span = endDate - startDate;
 
                 barProgress.Visibility = Visibility.Visible;
-                SetValueDelegate r = null;
+                SetPropertyDelegate r = null;
                 // The bar gets one step per calendar day per employee. A 14-day period has a span
                 // of 13 days, so it gives 14 steps, and 5 employees give a maximum of 70.
                 // Employees with no row in dTableGlobal add no steps, so the bar then stops short
@@ -409,7 +409,7 @@ namespace Ingress.User
                                                 // skipped below as before the assignment date, so
                                                 // each found employee always adds the full day
                                                 // count.
-                                                r = new SetValueDelegate(barProgress.SetValue);
+                                                r = new SetPropertyDelegate(barProgress.SetValue);
                                                 base.Dispatcher.Invoke(r, System.Windows.Threading.DispatcherPriority.Background,
                                                     new object[] { ProgressBarEdit.ValueProperty, Convert.ToDouble(windowBarProgress) });
                                                 // The loop runs on the UI thread, so without this

@@ -172,7 +172,7 @@ namespace Ingress.User
 
                     barProgress.Visibility = Visibility.Visible;
                     barProgress.Maximum = userDT.Rows.Count;
-                    UpdateUserProgressBar dpr = null;
+                    SetPropertyDelegate dpr = null;
 
                     int ctr = 1;
 
@@ -193,17 +193,17 @@ namespace Ingress.User
 
                                 if (chkPhoto.IsChecked == true)
                                 {
-                                    if (SaveUserImage(foundRow[0]["Personnel_ID"].ToString(), txtPhotoPath.Text.Trim()))
+                                    if (UpdatePhotoFromFolder(foundRow[0]["Personnel_ID"].ToString(), txtPhotoPath.Text.Trim()))
                                     {
                                         clsFuncs.CountFPFaceUser(foundRow[0]["Personnel_ID"].ToString());
                                         clsFuncs.WriteClientUserLog("551600222600107", UserID, "0119011112133119011821190211222522826400010590116", "040215211222", "", "");
                                     }
                                 }
 
-                                dpr = new UpdateUserProgressBar(barProgress.SetValue);
+                                dpr = new SetPropertyDelegate(barProgress.SetValue);
                                 Dispatcher.Invoke(dpr, DispatcherPriority.Background, DevExpress.Xpf.Editors.RangeBaseEdit.ValueProperty, System.Convert.ToDouble(ctr));
                          
-                                Pause();
+                                DoEvents();
                                 ctr = ctr + 1;
                             }
                         }
@@ -286,20 +286,20 @@ namespace Ingress.User
 
                                     if (chkPhoto.IsChecked == true)
                                     {
-                                        if (SaveUserImage(foundRow[0]["Personnel_ID"].ToString(), txtPhotoPath.Text.Trim()))
+                                        if (UpdatePhotoFromFolder(foundRow[0]["Personnel_ID"].ToString(), txtPhotoPath.Text.Trim()))
                                         {
                                             clsFuncs.CountFPFaceUser(foundRow[0]["Personnel_ID"].ToString());
                                             clsFuncs.WriteClientUserLog("551600222600107", UserID, "0119011112133119011821190211222522826400010590116", "040215211222", "", "");
                                         }
                                     }
 
-                                    dpr = new UpdateUserProgressBar(barProgress.SetValue);
+                                    dpr = new SetPropertyDelegate(barProgress.SetValue);
                                     Dispatcher.Invoke(
                                         dpr,
                                         DispatcherPriority.Background,
                                         new object[] { DevExpress.Xpf.Editors.RangeBaseEdit.ValueProperty, System.Convert.ToDouble(ctr) });
 
-                                    Pause();
+                                    DoEvents();
                                     ctr = ctr + 1;
                                 }
                             }

@@ -21,7 +21,7 @@ namespace Ingress.User
     {
         /// <summary>
         /// Sets the cancel flag before closing; winMultipleChange_Closed sets the flag again from
-        /// zV4et2oJqV when the window closes.
+        /// bBatchUpdateUserCompleted when the window closes.
         /// </summary>
         private void winMultipleChange_None_Click(object sender, RoutedEventArgs e)
         {
@@ -250,7 +250,7 @@ namespace Ingress.User
                         this.cboDesignation.IsEnabled = true;
                         // Called after IsEnabled is set, so the children follow the editor's new
                         // state.
-                        this.Set_DesignationEdit_Children_Enable(cboDesignation);
+                        this.BindNullValueButton(cboDesignation);
                         break;
                     }
                 case "cboChangePrivilege":
@@ -291,7 +291,7 @@ namespace Ingress.User
                 case "cboChangeNationality":
                     {
                         this.cboNationality.IsEnabled = true;
-                        this.Set_DesignationEdit_Children_Enable(cboNationality);
+                        this.BindNullValueButton(cboNationality);
                         break;
                     }
                 case "cboChangeMaritalStatus":
@@ -307,7 +307,7 @@ namespace Ingress.User
                 case "cboChangeFieldofStudy":
                     {
                         this.cboFieldofStudy.IsEnabled = true;
-                        this.Set_DesignationEdit_Children_Enable(cboFieldofStudy);
+                        this.BindNullValueButton(cboFieldofStudy);
                         break;
                     }
                 case "cboChangeReligion":
@@ -318,7 +318,7 @@ namespace Ingress.User
                 case "cboChangeRace":
                     {
                         this.cboRace.IsEnabled = true;
-                        this.Set_DesignationEdit_Children_Enable(cboRace);
+                        this.BindNullValueButton(cboRace);
                         break;
                     }
                 default:
@@ -372,7 +372,7 @@ namespace Ingress.User
                     {
                         this.cboDesignation.IsEnabled = false;
                         // Runs after IsEnabled is cleared so the children are disabled as well.
-                        this.Set_DesignationEdit_Children_Enable(cboDesignation);
+                        this.BindNullValueButton(cboDesignation);
                         break;
                     }
                 case "cboChangePrivilege":
@@ -413,7 +413,7 @@ namespace Ingress.User
                 case "cboChangeNationality":
                     {
                         this.cboNationality.IsEnabled = false;
-                        this.Set_DesignationEdit_Children_Enable(cboNationality);
+                        this.BindNullValueButton(cboNationality);
                         break;
                     }
                 case "cboChangeMaritalStatus":
@@ -429,7 +429,7 @@ namespace Ingress.User
                 case "cboChangeFieldofStudy":
                     {
                         this.cboFieldofStudy.IsEnabled = false;
-                        this.Set_DesignationEdit_Children_Enable(cboFieldofStudy);
+                        this.BindNullValueButton(cboFieldofStudy);
                         break;
                     }
                 case "cboChangeReligion":
@@ -440,7 +440,7 @@ namespace Ingress.User
                 case "cboChangeRace":
                     {
                         this.cboRace.IsEnabled = false;
-                        this.Set_DesignationEdit_Children_Enable(cboRace);
+                        this.BindNullValueButton(cboRace);
                         break;
                     }
                 default:
@@ -488,12 +488,12 @@ namespace Ingress.User
         }
 
         /// <summary>
-        /// zV4et2oJqV decides the result handed back to MainWindow; closing by any route while it
+        /// bBatchUpdateUserCompleted decides the result handed back to MainWindow; closing by any route while it
         /// is false reports a cancel.
         /// </summary>
         private void winMultipleChange_Closed(object sender, EventArgs e)
         {
-            if (zV4et2oJqV)
+            if (bBatchUpdateUserCompleted)
             {
                 MainWindow.bBatchUpdateUserCancel = false;
             }

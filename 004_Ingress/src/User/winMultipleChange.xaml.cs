@@ -153,8 +153,8 @@ namespace Ingress.User
 				cboPayType.DisplayMember = "Name";
 				cboPayType.ValueMember = "Pkey";
 
-				LoadCboVerifyType();
-				LoadCboPersonalDetails();
+				GenerateComboBox();
+				GenerateComboBoxAutoComplete();
 
 				if (_bSubDepartment)//default
 				{
