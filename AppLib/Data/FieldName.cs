@@ -1,7 +1,7 @@
 namespace AppLib.Data
 {
     /// <summary>Column names of the device search result.</summary>
-    public static class FieldName
+    public static partial class FieldName
     {
         public static class DevMachine
         {

@@ -1,4 +1,5 @@
 using AppLib;
+using AppLib.Data;
 using AppLib.Data.model;
 using AppLib.lib;
 using System;
