@@ -51,5 +51,19 @@ namespace AppLib.Data.api
             JToken result = await Api.Post("api/attendance/upload", records).ConfigureAwait(false);
             return result == null ? -1 : records.Count;
         }
+
+        /// <summary>Adds the users to the company's cloud account; null when the server does not answer.</summary>
+        public static async Task<WelbeRix_AddUserResponse> AddUser(WelbeRix_User users)
+        {
+            JToken data = await Api.Post("api/users/add", users).ConfigureAwait(false);
+            return data is JObject ? new WelbeRix_AddUserResponse { result = data.ToObject<WelbeRix_AddUserResult>() ?? new WelbeRix_AddUserResult() } : null;
+        }
+
+        /// <summary>The IDs of the company's active and deleted cloud users; null when the server does not answer.</summary>
+        public static async Task<WelbeRix_Result> GetUsersList()
+        {
+            JToken data = await Api.Get("api/users").ConfigureAwait(false);
+            return data is JObject ? new WelbeRix_Result { result = data.ToObject<WelbeRix_UsersList>() ?? new WelbeRix_UsersList() } : null;
+        }
     }
 }

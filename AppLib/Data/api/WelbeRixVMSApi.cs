@@ -26,5 +26,22 @@ namespace AppLib.Data.api
             Session = Api.Token = (string)data["session"] ?? (string)data["token"] ?? string.Empty;
             return true;
         }
+
+        /// <summary>Adds or updates one staff member; the answer's Message is empty when the server accepted it.</summary>
+        public static VMSMessage AddEditStaff(StaffData staff)
+        {
+            JToken data = Api.Post("api/staff/save", staff).GetAwaiter().GetResult();
+            if (data == null)
+                return new VMSMessage { Message = string.IsNullOrEmpty(Api.LastError) ? "No response from server." : Api.LastError };
+            return new VMSMessage { Message = data is JObject ? (string)data["message"] ?? string.Empty : string.Empty };
+        }
+
+        /// <summary>Ends the session of the last sign-in.</summary>
+        public static void Logout()
+        {
+            if (Session.Length > 0)
+                Api.Post("api/logout", new { session = Session }).GetAwaiter().GetResult();
+            Session = Api.Token = string.Empty;
+        }
     }
 }
