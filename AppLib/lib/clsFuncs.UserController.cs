@@ -82,5 +82,12 @@ namespace AppLib.lib
         {
             return Controller_Batch(dtUser.Rows.Cast<DataRow>().Select(r => "Pin=" + r[CommandCode.ColumnUserID]));
         }
+
+        /// <summary>Whether the terminal is a door controller (its users are sent through the server as controller rows).</summary>
+        public static bool IsIngressus(string sDeviceID)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM device WHERE DeviceID = @device AND ControllerFlag = '1'",
+                Params("@device", clsCommon.ToInt(sDeviceID)))) > 0;
+        }
     }
 }
