@@ -233,7 +233,7 @@ namespace Ingress.User
             // the log view, not its translated text.
             ShowCurrentUpdateStatus(AppLib.MessageTable.UpdateDevice_DoDelete, "", false, sb);
             barProgressDevice.Visibility = Visibility.Visible;
-            EnableFunction(true);
+            SetLock(true);
 
             UserManagement um = new UserManagement();
             string sUserVirtualDepartmentID = String.Empty;

@@ -55,7 +55,7 @@ namespace Ingress.User
                     return;
                 }
 
-                DataTable dtUserRemove = GetSelectedRow();
+                DataTable dtUserRemove = GetUserRemove();
 
                 if (dtUserRemove.Rows.Count == 0)
                 {
@@ -71,7 +71,7 @@ namespace Ingress.User
 
                 // Controls are disabled before any removal starts, so the same selection cannot be
                 // submitted twice while awaiting.
-                ToggleControlsDelete(false);
+                SetLock(false);
 
                 if (chkDelete.IsChecked == true)
                 {
@@ -104,7 +104,7 @@ namespace Ingress.User
             // Controls are re-enabled here only after a local removal. After a device removal they
             // stay disabled.
             if (chkDelete.IsChecked == false)
-                ToggleControlsDelete(true);
+                SetLock(true);
         }
 
         private async Task<bool> UserInfoRemoveFromDevice(DataTable dtUserRemove, bool IsChecked_userinfo = true, bool IsChecked_fingerprint = true, bool IsChecked_face = true, bool IsChecked_card = true, bool IsChecked_access = true, StringBuilder strError = null)
