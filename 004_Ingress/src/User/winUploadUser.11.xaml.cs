@@ -61,7 +61,7 @@ namespace Ingress.User
 
                 // The list sent to the server is whatever this call returns, so rows read above
                 // may be left out of it.
-                lstFingerPrint = DownloadUserToDevice(ListTempInfo, objUser, is_Fp);
+                lstFingerPrint = listAdmsTemplateAdd(ListTempInfo, objUser, is_Fp);
 
                 if (lstFingerPrint.Count > 0)
                 {

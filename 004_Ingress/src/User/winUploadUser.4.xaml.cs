@@ -127,7 +127,7 @@ namespace Ingress.User
 
                                 try
                                 {
-                                    await AWDMS_UploadProcess(_user, is_UserInfo, is_FP, is_Card, is_Face, is_Photo, is_Access, isKeep);
+                                    await UploadUserToAdms(_user, isKeep, is_UserInfo, is_Card, is_Photo, is_Access, is_FP, is_Face);
 
                                     bool result = true;
                                     foreach (var newestCommand in commandUpload)

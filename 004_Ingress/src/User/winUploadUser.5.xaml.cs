@@ -65,7 +65,7 @@ namespace Ingress.User
                     if (!is_Card && is_UserInfo)
                     {
                         exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2310"), false, sbText);
-                        userInfoResult = Get_UploadUserInfoSlave_TXT(_user, objDevice.DeviceID);
+                        userInfoResult = UploadUserInfo(_user, objDevice.DeviceID);
                         exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2223"), false, sbText);
                         if (userInfoResult)
                         {
@@ -80,7 +80,7 @@ namespace Ingress.User
                     if (is_Card)
                     {
                         exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2257"), false, sbText);
-                        cardResult = Get_UploadUserCardOnlyInfoSlave_TXT(_user, objDevice.DeviceID);
+                        cardResult = UploadUserCard(_user, objDevice.DeviceID);
                         exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2674"), false, sbText);
                         if (cardResult)
                         {
@@ -95,7 +95,7 @@ namespace Ingress.User
                     if (is_FP)
                     {
                         exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1185"), false, sbText);
-                        fpResult = Get_UploadUserFPInfoSlave_TXT(_user, objDevice.DeviceID, objDevice.DeviceName);
+                        fpResult = UploadUserFP(_user, objDevice.DeviceID, objDevice.DeviceName);
                         exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1015"), false, sbText);
                         if (fpResult)
                         {
@@ -112,7 +112,7 @@ namespace Ingress.User
                     if (is_Access)
                     {
                         exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2694"), false, sbText);
-                        accessResult = Get_UploadPersonalAccessSlave_TXT(_user, objDevice.DeviceID, dTableAccess);
+                        accessResult = UploadAccess(_user, objDevice.DeviceID, dTableAccess);
                         exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("KO08"), false, sbText);
                         if (accessResult)
                         {
@@ -131,7 +131,7 @@ namespace Ingress.User
                     // recorded yet. It is written whether or not the steps above succeeded.
                     if (!AppLib.lib.clsSQL.Device_CheckExistedAccessGroup(objDevice.DeviceID.ToString()))
                     {
-                        UploadUserAccessGroupInfoSlave_TXT(_user, objDevice.DeviceID);
+                        UploadTimeAccess(_user, objDevice.DeviceID);
                     }
                     return;
                 }
@@ -143,7 +143,7 @@ namespace Ingress.User
                     if (isWDMSConnected)
                     {
                         exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2783"), false, sbText);
-                        await Thread_UploadWdmsUserInfo(objDevice, _user, dTableDevAct, dTableAccess, is_UserInfo, is_FP, is_Card, is_Face, is_Photo, is_Access, isKeep);
+                        await UploadUsersToDevice(objDevice, _user, dTableDevAct, dTableAccess, is_UserInfo, is_FP, is_Card, is_Face, is_Photo, is_Access, isKeep);
                     }
                     else
                     {
@@ -346,7 +346,7 @@ namespace Ingress.User
                         }
                         // One call uploads user details, cards and fingerprints together and fills
                         // the uploaded and failed counts through ref.
-                        userInfoResult = Get_UploadUserInfo_SDKDB(_user, objDevice, deviceSysInfo, zkDevice, is_UserInfo, is_Card, is_FP, ref cardResult, ref fpResult, userTable, ref userUploadedCount, ref userFailedCount, ref cardUploadedCount, ref cardFailedCount, ref fpUploadedCount, ref fpFailedCount);
+                        userInfoResult = UploadAllUsers(_user, objDevice, deviceSysInfo, zkDevice, is_UserInfo, is_Card, is_FP, ref cardResult, ref fpResult, userTable, ref userUploadedCount, ref userFailedCount, ref cardUploadedCount, ref cardFailedCount, ref fpUploadedCount, ref fpFailedCount);
                         if (statusText != string.Empty)
                         {
                             exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2445").Replace("%%N%%", statusText), false, sbText);
@@ -399,7 +399,7 @@ namespace Ingress.User
                         if (is_Face)
                         {
                             exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2252"), false, sbText);
-                            faceResult = Get_UploadUserFaceInfo_SDKDB(_user, objDevice, deviceSysInfo, zkDevice, ref faceUploadedCount, ref faceFailedCount);
+                            faceResult = UploadFaceTemplate(_user, objDevice, deviceSysInfo, zkDevice, ref faceUploadedCount, ref faceFailedCount);
                             exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE690"), false, sbText);
                             if (faceResult)
                             {
@@ -414,7 +414,7 @@ namespace Ingress.User
                         if (is_Photo)
                         {
                             exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2248"), false, sbText);
-                            photoResult = Get_UploadUserPhotoInfo_SDKDB(_user, objDevice, deviceSysInfo, zkDevice, ref photoUploadedCount, ref photoFailedCount);
+                            photoResult = UploadUserPhoto(_user, objDevice, deviceSysInfo, zkDevice, ref photoUploadedCount, ref photoFailedCount);
                             exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE1178"), false, sbText);
                             if (photoResult)
                             {
@@ -438,7 +438,7 @@ namespace Ingress.User
                             {
                                 exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("MT033"), false, sbText);
                             }
-                            accessResult = Get_UploadPersonalAccessInfo_SDKDB(_user, objDevice, deviceSysInfo, dTableAccess, zkDevice, ref userAccessInUploadCount, ref objectAccessAlreadyHaveCount, ref userAccessSuccessUploadCount, ref objectAccessDoNotUpload);
+                            accessResult = ExportUserToDeviceTimeZone(_user, objDevice, deviceSysInfo, dTableAccess, zkDevice, ref userAccessInUploadCount, ref objectAccessAlreadyHaveCount, ref userAccessSuccessUploadCount, ref objectAccessDoNotUpload);
                             if (AppLib.IngressLib.SystemSettings.SoftwareType == AppLib.TypeOfSoftware.ACCESS)
                             {
                                 exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("DE2746"), false, sbText);

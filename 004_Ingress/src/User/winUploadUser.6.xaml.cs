@@ -85,7 +85,7 @@ namespace Ingress.User
 
                 // A single call uploads user info, cards and fingerprints together; its tuple
                 // order is result, user ok/err, fingerprint ok/err, card ok/err.
-                var uploadResult = await nRQqTIpuMG(_user, objDevice, isKeep, is_UserInfo, is_Card, is_FP, listUserInWDMSTerminal, deviceIP);
+                var uploadResult = await ExportUserToDevice(_user, objDevice, isKeep, is_UserInfo, is_Card, is_FP, listUserInWDMSTerminal, deviceIP);
                 retVal = uploadResult.Item1; userSuccess = uploadResult.Item2; userErr = uploadResult.Item3; fpSuccess = uploadResult.Item4; fpErr = uploadResult.Item5; cardSuccess = uploadResult.Item6; cardErr = uploadResult.Item7;
 
                 if (dataTrail != string.Empty)
@@ -148,7 +148,7 @@ namespace Ingress.User
 
                     // The face result is stored in the field iyGuFwL5ci rather than a local, so it
                     // remains set after this method returns.
-                    var face_temp = await gbmq3m6aI0(_user, objDevice); iyGuFwL5ci = face_temp.Item1; faceSuccess = face_temp.Item2; faceErr = face_temp.Item3;
+                    var face_temp = await PushUserDataToWDMS(_user, objDevice); iyGuFwL5ci = face_temp.Item1; faceSuccess = face_temp.Item2; faceErr = face_temp.Item3;
 
                     exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1001150), false, sbText);
                     if (iyGuFwL5ci)
@@ -168,7 +168,7 @@ namespace Ingress.User
                 {
                     exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1001190), false, sbText);
 
-                    var photo_temp = await PYqqLrD9nF(_user, objDevice); isPhotoUploaded = photo_temp.Item1; photoSuccess = photo_temp.Item2; photoErr = photo_temp.Item3;
+                    var photo_temp = await PushUserPhotoToWDMS(_user, objDevice); isPhotoUploaded = photo_temp.Item1; photoSuccess = photo_temp.Item2; photoErr = photo_temp.Item3;
 
                     exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1001250), false, sbText);
                     if (isPhotoUploaded)

@@ -162,7 +162,7 @@ namespace Ingress.User
                 // is false.
                 if (isWDMSConnected || commandUpload.Count > 0) // 如果包含 WDMS 设备 / Adms 设备，执行 WDMS/Adms 调度
                 {
-                    await AWDMS_UploadProcess(_user, is_UserInfo, is_FP, is_Card, is_Face, is_Photo, is_Access, isKeep);
+                    await UploadUserToAdms(_user, isKeep, is_UserInfo, is_Card, is_Photo, is_Access, is_FP, is_Face);
 
                     foreach (var admsAreaPersonSet in commandUpload)
                     {
