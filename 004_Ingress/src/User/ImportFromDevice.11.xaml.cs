@@ -88,7 +88,7 @@ namespace Ingress.User
                     if (isUserInfo)
                     {
                         ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("ဆက်သွား နေပါသည်"), false);
-                        GetUserInfoFromMachine();
+                        ImportUserByClient();
                         ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("ပြီးပါပြီ"), false);
                         if (intUserTotalS > 0)
                         {
@@ -119,7 +119,7 @@ namespace Ingress.User
                     if (isFinger)
                     {
                         ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("ဆက်သွား နေပါသည်"), false);
-                        GetTemplateExFromFinger(t1, device.DeviceID);
+                        ImportUserTempByClient(t1, device.DeviceID);
                         ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("ပြီးပါပြီ"), false);
                         if (intFPTotalS > 0)
                         {
@@ -190,7 +190,7 @@ namespace Ingress.User
                             if (isUserInfo)
                             {
                                 ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("ဆက်သွား နေပါသည်"), false);
-                                GetUserInfoFromWDMS(t1);
+                                InsertUserInfoIDAsync(t1);
                                 ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("ပြီးပါပြီ"), false);
                                 if (intUserTotalS > 0)
                                 {
@@ -231,7 +231,7 @@ namespace Ingress.User
                             if (isFinger)
                             {
                                 ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("ဆက်သွား နေပါသည်"), false);
-                                await GetFingerFromWDMS(device, t1);
+                                await InsertFingerprintAsync(device, t1);
                                 ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("ပြီးပါပြီ"), false);
                                 if (intFPTotalS > 0)
                                 {
@@ -251,7 +251,7 @@ namespace Ingress.User
                                 ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("ဆက်သွား နေပါသည်"), false);
                                 // The face helper receives the whole device record as well as the
                                 // selected users.
-                                await GetFaceFromMachine(device, t1);
+                                await ImportFaceFromDevice(device, t1);
                                 ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("ပြီးပါပြီ"), false);
                                 if (intFaceTotalS > 0)
                                 {
@@ -286,8 +286,8 @@ namespace Ingress.User
                     }
                     else if (device.CommunicationMode == 12)
                     {
-                        await ImportDataFromDevice(t1, isUserInfo, isCard, isFace, isPhoto, device.CommunicationMode);
-                        await ImportFingerFromDevice(t1, isFinger);
+                        await ImportPersonsFromAdms(t1, isUserInfo, isCard, isFace, isPhoto, device.CommunicationMode);
+                        await ImportBioTemplatesFromAdms(t1, isFinger);
                         if (isUserInfo)
                         {
                             if (intUserTotalS > 0)
@@ -394,7 +394,7 @@ namespace Ingress.User
                             if (isUserInfo)
                             {
                                 ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("ဆက်သွား နေပါသည်"), false);
-                                GetUserInfoFromDevice(axCZKEM1, t1, device.MachineNo);
+                                ImportUserInfor(axCZKEM1, t1, device.MachineNo);
                                 ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("ပြီးပါပြီ"), false);
                                 if (intUserTotalS > 0)
                                 {
@@ -423,7 +423,7 @@ namespace Ingress.User
                                 if (productCode != "MA50")
                                     axCZKEM1.ReadAllTemplate(device.MachineNo);
                                 ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("ဆက်သွား နေပါသည်"), false);
-                                GetTemplateFromDevice(axCZKEM1, t1, device.MachineNo);
+                                ImportUserTempBySDK(axCZKEM1, t1, device.MachineNo);
                                 ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("ပြီးပါပြီ"), false);
                                 if (intFPTotalS > 0)
                                 {
@@ -442,7 +442,7 @@ namespace Ingress.User
                             if (isFace)
                             {
                                 ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("ဆက်သွား နေပါသည်"), false);
-                                GetFaceFromDevice(device, axCZKEM1, t1);
+                                ImportUserTempFaceBySDK(device, axCZKEM1, t1);
                                 ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("ပြီးပါပြီ"), false);
                                 if (intFaceTotalS > 0)
                                 {
@@ -478,7 +478,7 @@ namespace Ingress.User
                             if (isPhoto)
                             {
                                 ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("ဆက်သွား နေပါသည်"), false);
-                                GetPhotoFromDevice(axCZKEM1, t1, device.MachineNo, device.Model);
+                                ImportDeviceFaceImage(axCZKEM1, t1, device.MachineNo, device.Model);
                                 ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("ပြီးပါပြီ"), false);
                                 if (intPhotoTotalS > 0)
                                 {

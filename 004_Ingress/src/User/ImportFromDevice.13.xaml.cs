@@ -267,7 +267,7 @@ namespace Ingress.User
                         }
                         else // user existed
                         {
-                            UpdatePhoto(strUserID, strUserInfo);
+                            UpdateUserPhoto(strUserID, strUserInfo);
                         }
                         auxIncrementKq++;
                     }

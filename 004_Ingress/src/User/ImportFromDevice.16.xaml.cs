@@ -109,11 +109,11 @@ namespace Ingress.User
                             // create the user that later sections then update.
                             if (!clsSQL.User_CheckUserExisted(text))
                             {
-                                AddUserInfo(text, text4, text5, num3, flag, issueDate, isRegisterNow: true);
+                                ImportUserRecord(text, text4, text5, num3, flag, issueDate, true);
                             }
                             else
                             {
-                                UpdateUserInfo(text, text4, text5, num3, flag, issueDate, isUpdate: false, isRegisterNow: true);
+                                SyncExistingUser(text, text4, text5, num3, flag, issueDate, false, true);
                             }
                             AppLib.Data.Function.User_UpdateIdAdms(text, text3, text6, "");
                             array = null;
@@ -133,7 +133,7 @@ namespace Ingress.User
                             if (!clsSQL.User_CheckUserExisted(text))
                             {
                                 // num passes the raw reason Code here, not the mapped value.
-                                AddUserCard(text, text4, text5, num, text7, flag, isRegisterNow: true);
+                                InsertUserWithCard(text, text4, text5, num, text7, flag, true);
                             }
                             else
                             {
@@ -152,7 +152,7 @@ namespace Ingress.User
                             {
                                 if (!clsSQL.User_CheckUserExisted(text))
                                 {
-                                    AddUserPhoto(text, text4, text5, num, flag, personPhoto, isRegisterNow: true);
+                                    InsertUserWithPhoto(text, text4, text5, num, flag, personPhoto, true);
                                 }
                                 else
                                 {

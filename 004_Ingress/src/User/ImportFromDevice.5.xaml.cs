@@ -325,7 +325,7 @@ namespace Ingress.User
 
                                             //------------INSET USER WITH FACIAL IMAGE OR UPDATE ONLY FACIAL IMAGE-----------//                                        
                                             if (!clsSQL.User_CheckUserExisted(strEmpPin)) InsertUserWithPhoto(strEmpPin, sName, sPassword, idwTMachineNumber, Enabled, users_fPic_1, false);
-                                            else UpdateFace(strEmpPin, users_fPic_1);
+                                            else UpdateUserPhoto(strEmpPin, users_fPic_1);
                                         }
                                     }
                                 }

@@ -23,7 +23,7 @@ namespace Ingress.User
 		private async Task<DataTable> SyncAreaPinsAsync(DeviceInfo objDevice)
 		{
 			// Also replaces this.dt.
-			this.dt = await this.LoadUserTableAsync();
+			this.dt = await this.GetUserDatatable();
 
 			// Clone copies the columns but no rows, so ImportRow gets a matching schema.
 			DataTable dtNew = this.dt.Clone();
