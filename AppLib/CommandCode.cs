@@ -4,8 +4,8 @@ namespace AppLib
     /// removal table, the terminal options read first, and the enrol-data kinds to delete.</summary>
     public static class CommandCode
     {
-        /// <summary>Column of the removal table that holds the user's ID.</summary>
-        public const string ColumnUserID = "UserID";
+        /// <summary>Column of the removal table (the users picked from the terminal) that holds the user's ID.</summary>
+        public const string ColumnUserID = "EnrollNumber";
 
         // Terminal options read through GetSysOption.
         public const string PIN2MIS = "PIN2MIS";

@@ -71,16 +71,24 @@ namespace AppLib.lib
                 return Controller_GetTimeZoneFromDataTable(dt);
         }
 
-        /// <summary>The user table rows that clear the cards of the users in the table's UserID column.</summary>
+        /// <summary>The user table rows that clear the cards of the users of a removal table.</summary>
         public static List<string> Controller_RemoveCardNumberFromDataTable(DataTable dtUser)
         {
-            return Controller_Batch(dtUser.Rows.Cast<DataRow>().Select(r => "Pin=" + r[CommandCode.ColumnUserID] + "\tCardNo="));
+            string column = Controller_UserIDColumn(dtUser);
+            return Controller_Batch(dtUser.Rows.Cast<DataRow>().Select(r => "Pin=" + r[column] + "\tCardNo="));
         }
 
-        /// <summary>The user authorization conditions that remove the authorizations of the users in the table's UserID column.</summary>
+        /// <summary>The user authorization conditions that remove the authorizations of the users of a removal table.</summary>
         public static List<string> Controller_DelUserAuthorizeFromDataTable_Batch(DataTable dtUser)
         {
-            return Controller_Batch(dtUser.Rows.Cast<DataRow>().Select(r => "Pin=" + r[CommandCode.ColumnUserID]));
+            string column = Controller_UserIDColumn(dtUser);
+            return Controller_Batch(dtUser.Rows.Cast<DataRow>().Select(r => "Pin=" + r[column]));
+        }
+
+        /// <summary>The user ID column of a removal table: the terminal's enroll number, or the UserID of a table of the database's users.</summary>
+        private static string Controller_UserIDColumn(DataTable dtUser)
+        {
+            return dtUser.Columns.Contains(CommandCode.ColumnUserID) ? CommandCode.ColumnUserID : "UserID";
         }
 
         /// <summary>Whether the terminal is a door controller (its users are sent through the server as controller rows).</summary>

@@ -102,7 +102,7 @@ namespace Ingress.User
 					EnableControls(blnEnable: false);
 					await Task.Run(async () =>
 					{
-						dt = await GetDeviceUsersAsync(sDeviceID);
+						dt = await GetUserInfoFromDeviceAsync(sDeviceID);
 					});
 				}
 				if (dt.Rows.Count > 0)
@@ -143,7 +143,7 @@ namespace Ingress.User
 					MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("You must have at least one choice."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
-				System.Data.DataTable userDataSource = GetSelectedUsers();
+				System.Data.DataTable userDataSource = GetUserRemoveFromDevice();
 				if (userDataSource.Rows.Count == 0)
 				{
 					MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("You must select at least one user."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -157,7 +157,7 @@ namespace Ingress.User
 					return;
 				}
 				EnableControls(blnEnable: false);
-				await DeleteUsersAsync(userDataSource, loadedDevice, isAllDeviceSelected);
+				await DeleteUserAsync(userDataSource, loadedDevice, isAllDeviceSelected);
 			}
 			catch (Exception ex)
 			{

@@ -162,9 +162,9 @@ namespace Ingress.User
             {
                 foreach (var newDevice in _device)
                 {
-                    await DeleteUsersFromDevice(newDevice, dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access);
+                    await DeleteOnDevice(newDevice, dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access);
                     UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
-                    OnDeviceProcessed();
+                    UpdateWinProgressDM();
 
                     iPercentCount += 1;
                 }
@@ -172,7 +172,7 @@ namespace Ingress.User
                 // counts as one more progress step.
                 if (isADMS)
                 {
-                    await UploadUsersToADMSDevice(dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access);
+                    await SyncRemoveUserInfoToDevice(dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access);
                     UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     iPercentCount += 1;
                 }
@@ -202,7 +202,7 @@ namespace Ingress.User
                             await concurrencySemaphore.WaitAsync().ConfigureAwait(false);
                             try
                             {
-                                await DeleteUsersFromDevice(newDevice, dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access);
+                                await DeleteOnDevice(newDevice, dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access);
                             }
                             finally
                             {
@@ -221,7 +221,7 @@ namespace Ingress.User
                             await concurrencySemaphore.WaitAsync().ConfigureAwait(false);
                             try
                             {
-                                await UploadUsersToADMSDevice(dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access);
+                                await SyncRemoveUserInfoToDevice(dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access);
                             }
                             finally
                             {
@@ -245,7 +245,7 @@ namespace Ingress.User
                             {
                                 _task.Remove(task);
                                 UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
-                                OnDeviceProcessed();
+                                UpdateWinProgressDM();
                                 iPercentCount += 1;
                                 break;
                             }

@@ -48,7 +48,7 @@ namespace Ingress.User
 
                             try
                             {
-                                await removeuserfromdevice(newDevice, dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access);
+                                await DeleteOnDevice(newDevice, dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access);
                             }
                             finally
                             {

@@ -44,6 +44,15 @@ namespace Suite.Tests.User
         }
 
         [Fact]
+        public void UsersPickedFromTheTerminalAreNamedByTheirEnrollNumber()
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("EnrollNumber");
+            dt.Rows.Add("9");
+            Assert.Equal(new[] { "Pin=9" }, clsFuncs.Controller_DelUserAuthorizeFromDataTable_Batch(dt));
+        }
+
+        [Fact]
         public void FingerprintRowsAreOnePerFingerAndUsersWithoutTemplatesAddNone()
         {
             List<string> commands = clsFuncs.Controller_GetUserFPFromDataTable(new List<ObjUserInfo>
