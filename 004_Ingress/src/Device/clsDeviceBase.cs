@@ -1,14 +1,14 @@
 namespace Ingress
 {
     /// <summary>
-    /// The connection kinds wAddDevice records for a new device, each named by itself.
+    /// The connection kinds wAddDevice records for a new device, numbered as the add call takes them.
     /// </summary>
     public static class clsDeviceBase
     {
-        public static class ConnectionDevice
+        public enum ConnectionDevice
         {
-            public const string CONNECTION_KEYLOCK = "CONNECTION_KEYLOCK";
-            public const string CONNECTION_AW = "CONNECTION_AW";
+            CONNECTION_KEYLOCK,
+            CONNECTION_AW
         }
     }
 }

@@ -71,7 +71,7 @@ namespace Ingress.Device
 
                     // Online activation runs against the id narrowed to int; an id above int range
                     // would not survive this conversion.
-                    if (clsFuncs.ActivateDevice(iIDDeviceConvert, this.txtIP.Text.Trim(), clsConst.OriginIngressus, "", "", "", out intFunctionResult) == true)
+                    if (clsFuncs.ActivateDevice(iIDDeviceConvert, this.txtIP.Text.Trim(), clsConst.OriginIngressus, "", "", "", ref intFunctionResult) == true)
                         ShowCurrentStatus(GC71IW9v6eU, false);
                     else
                         ShowCurrentStatus(clsFuncs.GetActivationErrorCodeMsg(intFunctionResult), true);
@@ -85,7 +85,7 @@ namespace Ingress.Device
                     bool isFlagReturned = false;
                     // The key is checked against the IP box text; only a result of 0 counts as
                     // valid, and any other value is turned into an error message.
-                    int intfunResult = clsFuncs.IsDeviceActivationValid_TrailCheck(this.txtIP.Text.Trim(), activationKey, "", true, out isFlagReturned);
+                    int intfunResult = clsFuncs.IsDeviceActivationValid_TrailCheck(this.txtIP.Text.Trim(), activationKey, "", true, ref isFlagReturned);
 
                     if (intfunResult == 0)
                     {
@@ -364,7 +364,7 @@ namespace Ingress.Device
                         // The group id again comes from the tree Tag; 0 adds the unit without a
                         // group.
                         if (clsCommon.ToInt(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) == 0)
-                            strResource = Client.Client_AddDevice(ip, url, port, serialNo, baudrate.ToString(), clsCommon.AddSlashToSpecialChar(deviceName), intCommMode, commkey, intFunctionResult, out intLogin);
+                            strResource = Client.Client_AddDevice(ip, url, port, serialNo, baudrate.ToString(), clsCommon.AddSlashToSpecialChar(deviceName), intCommMode, commkey, intFunctionResult, ref intLogin);
                         else
                             strResource = AppLib.Data.Function.Client_AddDevice_WithDeviceGroup(ip, url, port, serialNo, baudrate.ToString(), clsCommon.AddSlashToSpecialChar(deviceName), intCommMode, commkey,
                                                                                             intFunctionResult, clsCommon.ToInt(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()), out intLogin);
@@ -403,7 +403,7 @@ namespace Ingress.Device
                             int btnResult = 0;
                             ShowCurrentStatus(Op01IeCfZg3, false);
 
-                            if (clsFuncs.OnlineActivateDevice(intLogin, out btnResult) == true)
+                            if (clsFuncs.OnlineActivateDevice(intLogin, ref btnResult) == true)
                                 ShowCurrentStatus(GC71IW9v6eU, false);
                             else
                             {
@@ -420,7 +420,7 @@ namespace Ingress.Device
                             bool isFlagReturned = false;
                             // Key mode checks the key against the IP the unit reported, not the IP
                             // box text, and stores it under the reported serial number.
-                            int intfunResult = clsFuncs.IsDeviceActivationValid_TrailCheck(dtStatus.Rows[0]["strIP"].ToString(), activationkey, "", true, out isFlagReturned);
+                            int intfunResult = clsFuncs.IsDeviceActivationValid_TrailCheck(dtStatus.Rows[0]["strIP"].ToString(), activationkey, "", true, ref isFlagReturned);
 
                             if (intfunResult == 0)
                             {
