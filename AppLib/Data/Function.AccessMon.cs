@@ -79,5 +79,99 @@ namespace AppLib.Data
                 "'0' AS offsetTime, '0' AS offsetDay, '' AS imgActivate, '' AS imgActive, '0' AS UserNum, '0' AS FingerPrintNum, '' AS UserDate, '' AS FpDate, " +
                 "'' AS FaceDate, '' AS OneTDate, '' AS SSRung, '0' AS cardsize, '0' AS oneidsize, '0' AS passwordsize, '0' AS totalpinsize FROM device ORDER BY DeviceName");
         }
+
+        #region Devices added through the ADMS server
+
+        /// <summary>
+        /// Adds a device as AppLib.core.Client.Client_AddDevice does and puts it in a device group;
+        /// clsConst.NoCommError when it could not be stored.
+        /// </summary>
+        public static string Client_AddDevice_WithDeviceGroup(object ipAddress, object url, object port, object serialPort, object baudrate, object deviceName,
+            object commMode, object commKey, object machineNo, int iDeviceGroupID, ref int idDevice)
+        {
+            string result = AppLib.core.Client.Client_AddDevice(ipAddress, url, port, serialPort, baudrate, deviceName, commMode, commKey, machineNo, ref idDevice);
+            if (result != clsConst.NoCommError)
+                clsCommon.SQLUpdateCommand("UPDATE device SET DeviceGroupID = @group WHERE DeviceID = @id",
+                    new System.Collections.Generic.Dictionary<string, object> { { "@group", iDeviceGroupID }, { "@id", idDevice } });
+            return result;
+        }
+
+        private static long InsertAdmsDevice(string sSerialNo, string sDeviceName, object objGroup, string sRemark)
+        {
+            var p = new System.Collections.Generic.Dictionary<string, object>
+            {
+                { "@serial", sSerialNo ?? string.Empty }, { "@name", sDeviceName ?? string.Empty }, { "@group", clsCommon.ToInt(objGroup) }, { "@remark", sRemark }
+            };
+            if (!clsCommon.SQLUpdateCommand("INSERT INTO device (SerialNo, DeviceName, DeviceGroupID, Remark) VALUES (@serial, @name, @group, @remark)", p))
+                return 0;
+            return clsCommon.ToLong(clsCommon.SQLGetSingleRecord("SELECT MAX(DeviceID) FROM device WHERE SerialNo = @serial", p));
+        }
+
+        /// <summary>Adds a device that the ADMS server manages (serial number, name, device group); its new ID, 0 when it was not added.</summary>
+        public static long InsertAwdmsDeviceIntoIngress(string sSerialNo, string sDeviceName, string sDeviceGroup)
+        {
+            return InsertAdmsDevice(sSerialNo, sDeviceName, sDeviceGroup, "ADMS");
+        }
+
+        /// <summary>
+        /// Adds an access device of the ADMS server (serial number, name, type, its ADMS ID) in a
+        /// device group, with a door for each of the server's doors of the device.
+        /// </summary>
+        public static bool InsertAwdmsDeviceIntoIngress(string sSerialNo, string sDeviceName, string sType, string sAdmsID, List<AdmsAccDoor> doors, string sDeviceGroup)
+        {
+            long lDeviceID = InsertAdmsDevice(sSerialNo, sDeviceName, sDeviceGroup, "ADMS " + sType);
+            if (lDeviceID == 0)
+                return false;
+            int iDoorNo = 0;
+            foreach (AdmsAccDoor door in doors ?? new List<AdmsAccDoor>())
+            {
+                if (door.deviceId != sAdmsID)
+                    continue;
+                iDoorNo++;
+                clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DoorNo, DeviceID, AdmsID) VALUES (@name, @no, @device, @adms)",
+                    new System.Collections.Generic.Dictionary<string, object> { { "@name", sDeviceName + "-" + iDoorNo }, { "@no", iDoorNo }, { "@device", lDeviceID }, { "@adms", door.id ?? string.Empty } });
+            }
+            return true;
+        }
+
+        /// <summary>Renames a device that the ADMS server manages and moves it to a device group.</summary>
+        public static bool UpdateAwdmsDeviceIngress(string sDeviceID, string sDeviceName, string sDeviceGroup)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE device SET DeviceName = @name, DeviceGroupID = @group WHERE DeviceID = @id",
+                new System.Collections.Generic.Dictionary<string, object> { { "@name", sDeviceName ?? string.Empty }, { "@group", clsCommon.ToInt(sDeviceGroup) }, { "@id", clsCommon.ToInt(sDeviceID) } });
+        }
+
+        /// <summary>Stores what the ADMS server reports of an access device (its serial number).</summary>
+        public static bool UpdateAwdmsDeviceIntoIngress(string sDeviceID, AdmsAccDeviceInfo info, string sRemark)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE device SET SerialNo = @serial, Remark = @remark WHERE DeviceID = @id",
+                new System.Collections.Generic.Dictionary<string, object> { { "@serial", info?.sn ?? string.Empty }, { "@remark", sRemark ?? string.Empty }, { "@id", clsCommon.ToInt(sDeviceID) } });
+        }
+
+        /// <summary>Adds an attendance device of the ADMS server (serial number, name, company); its new ID, 0 when it was not added.</summary>
+        public static long InsertAwdmsAttDeviceIntoIngress(string sSerialNo, string sDeviceName, string sCompany)
+        {
+            return InsertAdmsDevice(sSerialNo, sDeviceName, 0, "ADMS ATT " + sCompany);
+        }
+
+        /// <summary>Stores what the ADMS server reports of an attendance device (serial number, name, model).</summary>
+        public static bool UpdateAwdmsAttDeviceIntoIngress(string sDeviceID, AdmsAttDeviceInfo info, string sRemark)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE device SET SerialNo = @serial, DeviceName = @name, Model = @model, Remark = @remark WHERE DeviceID = @id",
+                new System.Collections.Generic.Dictionary<string, object>
+                {
+                    { "@serial", info?.devSn ?? string.Empty }, { "@name", info?.devName ?? string.Empty }, { "@model", info?.devModel ?? string.Empty },
+                    { "@remark", sRemark ?? string.Empty }, { "@id", clsCommon.ToInt(sDeviceID) }
+                });
+        }
+
+        /// <summary>Removes the row made for an ADMS attendance device (with its doors).</summary>
+        public static bool DeleteAwdmsAttDevice(string sDeviceID)
+        {
+            var p = new System.Collections.Generic.Dictionary<string, object> { { "@id", clsCommon.ToInt(sDeviceID) } };
+            return clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DeviceID = @id", p) && clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @id", p);
+        }
+
+        #endregion
     }
 }

@@ -183,5 +183,72 @@ namespace AppLib.lib
             }
             return list;
         }
+
+        #region Adding devices
+
+        /// <summary>Stores a USB key lock's maker and serial number as the device's model and serial number, with its name.</summary>
+        public static bool StoreDeviceInfoToDB_keylock(int iDeviceID, string sDeviceName, AppLib.model.Keylock keylock)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE device SET DeviceName = @name, SerialNo = @serial, Model = @model, KeyLock = @serial WHERE DeviceID = @id",
+                Params("@name", sDeviceName ?? string.Empty, "@serial", keylock?.SerialNo ?? string.Empty, "@model", keylock?.Manufacturer ?? string.Empty, "@id", iDeviceID));
+        }
+
+        /// <summary>Stores a stand-alone (USB) terminal's name, serial number and model.</summary>
+        public static bool StoreDeviceInfoToDB_Stand_USB(int iDeviceID, string sDeviceName, string sSerialNo, string sMachineSN, string sModel)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE device SET DeviceName = @name, SerialNo = @serial, Model = @model WHERE DeviceID = @id",
+                Params("@name", sDeviceName ?? string.Empty, "@serial", string.IsNullOrEmpty(sSerialNo) ? sMachineSN ?? string.Empty : sSerialNo, "@model", sModel ?? string.Empty, "@id", iDeviceID));
+        }
+
+        /// <summary>What a terminal (or an Ingressus controller) reports when it is reached over TCP/IP; no row when it can't be reached.</summary>
+        public static DataTable ConnectDeviceToCheck(string sIPAddress, int iPort, string sSerialPort, string sBaudrate, string sCommKey, int iMachineNo, bool isPortForwarding, bool isIngressus)
+        {
+            return isIngressus ? GetIngressusInfo(sIPAddress, iPort, sSerialPort, sBaudrate, 0, sCommKey, iMachineNo)
+                : GetDeviceInfoFromTerminal(sIPAddress, iPort, sSerialPort, sBaudrate, 0, sCommKey, iMachineNo, isPortForwarding, false, false);
+        }
+
+        /// <summary>Stores a door's settings that the ADMS server reports (verify mode, passwords, lock and sensor times, sensor type, alarm).</summary>
+        public static bool UpdateDoorAC(long lDoorID, string sVerifyMode, string sForcePassword, string sSuperPassword, string sLockDelay, string sSensorDelay,
+            string sSensorType, string sDisableAlarm, string sRemark)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE door SET VerifyMode = CASE WHEN @verify = '' THEN VerifyMode ELSE @verify END, DuressPassword = @force, EmergencyPassword = @super, " +
+                "LockOpenDuration = @lock, DoorStatusDelay = @sensordelay, DoorSensor = @sensor, DisableAlarm = @alarm WHERE DoorID = @id",
+                Params("@verify", sVerifyMode ?? string.Empty, "@force", sForcePassword ?? string.Empty, "@super", sSuperPassword ?? string.Empty, "@lock", sLockDelay ?? string.Empty,
+                       "@sensordelay", sSensorDelay ?? string.Empty, "@sensor", sSensorType ?? string.Empty, "@alarm", sDisableAlarm ?? string.Empty, "@id", lDoorID));
+        }
+
+        /// <summary>Frees the activation of a device that is removed (its activation key and licence data).</summary>
+        public static bool InsertDeviceActivation_RemoveDevice(int iDeviceID)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE device SET ActivationKey = '', LicenseKey = '' WHERE DeviceID = @id", Params("@id", iDeviceID));
+        }
+
+        /// <summary>The baud rate new devices are added with (system setting; 115200 when none is set).</summary>
+        public static string GetBaudrateSelectValue()
+        {
+            string sValue = GetSystemSettingsValue("DeviceBaudrate");
+            return string.IsNullOrEmpty(sValue) ? "115200" : sValue;
+        }
+
+        /// <summary>The communication mode new devices are added with (system setting; 0, TCP/IP, when none is set).</summary>
+        public static int GetActiveCommunicationModeCode()
+        {
+            return clsCommon.ToInt(GetSystemSettingsValue("DeviceCommMode"));
+        }
+
+        /// <summary>The communication key new devices are added with (system setting; "0" when none is set).</summary>
+        public static string GetActiveCommunicationModeKey()
+        {
+            string sValue = GetSystemSettingsValue("DeviceCommKey");
+            return string.IsNullOrEmpty(sValue) ? "0" : sValue;
+        }
+
+        /// <summary>True when new devices are reached through port forwarding (system setting).</summary>
+        public static bool IsPortForwarding()
+        {
+            return clsCommon.ToInt(GetSystemSettingsValue("DevicePortForwarding")) == 1;
+        }
+
+        #endregion
     }
 }

@@ -226,7 +226,7 @@ namespace Ingress.Device
         /// Shows txt in a message box, or writes it to the status line and pumps the dispatcher so
         /// the text paints right away. Errors are ignored.
         /// </summary>
-        protected void ShowCurrentStatus(string txt, bool showMessageBox)
+        protected void ShowCurrentStatus(string txt, bool showMessageBox = false)
         {
             try
             {
