@@ -173,5 +173,11 @@ namespace AppLib.Data
         }
 
         #endregion
+
+        /// <summary>A standalone terminal's states between two times (clsFuncs.GetStandAloneStatusByDevice).</summary>
+        public static DataTable GetStandAloneStatusByDevice(string sDeviceID, string sFrom, string sTo)
+        {
+            return clsFuncs.GetStandAloneStatusByDevice(sDeviceID, sFrom, sTo);
+        }
     }
 }

@@ -250,5 +250,103 @@ namespace AppLib.lib
         }
 
         #endregion
+
+        #region Door and device logs and details
+
+        private const string DEVICE_IS_INGRESSUS = "(d.Model LIKE '%Ingressus%' OR d.Firmware LIKE '%Ingressus%' OR d.DeviceName LIKE '%Ingressus%')";
+
+        /// <summary>True when the device is an Ingressus controller.</summary>
+        public static bool IsIngressus(string sDeviceID)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM device d WHERE d.DeviceID = @id AND " + DEVICE_IS_INGRESSUS,
+                Params("@id", clsCommon.ToInt(sDeviceID)))) > 0;
+        }
+
+        /// <summary>True when the door is served by an Ingressus controller.</summary>
+        public static bool IsControllerDoor(string sDoorID)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM door r INNER JOIN device d ON d.DeviceID = r.DeviceID WHERE r.DoorID = @id AND " + DEVICE_IS_INGRESSUS,
+                Params("@id", clsCommon.ToInt(sDoorID)))) > 0;
+        }
+
+        /// <summary>True when the door belongs to the ADMS server (it has an ADMS ID).</summary>
+        public static bool IsAdmsDoor(string sDoorID)
+        {
+            return !string.IsNullOrEmpty(clsCommon.SQLGetSingleRecord("SELECT AdmsID FROM door WHERE DoorID = @id", Params("@id", clsCommon.ToInt(sDoorID))));
+        }
+
+        /// <summary>A door's name, number, device and remark (DoorName, DoorNo, DeviceID, Remark).</summary>
+        public static DataTable GetDoorDetails(string sDoorID)
+        {
+            return clsCommon.SQLDataTable("SELECT DoorID, DoorName, DoorNo, DeviceID, DoorGroupID, Description AS Remark FROM door WHERE DoorID = @id", Params("@id", clsCommon.ToInt(sDoorID)));
+        }
+
+        /// <summary>A door's settings (its row of the door table; the passage holiday time zone also as DoorPassageHolidayGrp).</summary>
+        public static DataTable GetDoorSettings(string sDoorID)
+        {
+            return clsCommon.SQLDataTable("SELECT d.*, d.DoorPsgHolidayTZ AS DoorPassageHolidayGrp FROM door d WHERE d.DoorID = @id", Params("@id", clsCommon.ToInt(sDoorID)));
+        }
+
+        /// <summary>The access groups that open a door.</summary>
+        public static DataTable GetDoorAccessGroup(string sDoorID)
+        {
+            return clsCommon.SQLDataTable("SELECT g.* FROM accessgroup g INNER JOIN accessgroup_door ad ON ad.AccessGroupID = g.AccessGroupID WHERE ad.DoorID = @id ORDER BY g.Name",
+                Params("@id", clsCommon.ToInt(sDoorID)));
+        }
+
+        // The event columns that the device and door log grids merge: Timestamp, TimestampText,
+        // Eventname (device panel) and LogDateTime, Event, EventDoorName (door panel).
+        private const string LOG_COLUMNS = "e.eventtime AS Timestamp, e.eventtime AS TimestampText, e.description AS Eventname, e.eventtime AS LogDateTime, e.description AS Event, " +
+            "COALESCE(r.DoorName, '') AS EventDoorName FROM eventlog e LEFT JOIN device d ON d.DeviceID = e.deviceid " +
+            "LEFT JOIN door r ON r.DoorID = (SELECT MIN(x.DoorID) FROM door x WHERE x.DeviceID = e.deviceid) ";
+
+        private static DataTable EventLogBetween(string sWhere, Dictionary<string, object> p, string sFrom, string sTo)
+        {
+            p["@from"] = clsCommon.ToDateTime(sFrom);
+            p["@to"] = clsCommon.ToDateTime(sTo);
+            return clsCommon.SQLDataTable("SELECT " + LOG_COLUMNS + "WHERE " + sWhere + " AND e.eventtime >= @from AND e.eventtime < @to ORDER BY e.eventtime", p);
+        }
+
+        /// <summary>The events of an Ingressus controller (by its serial number) between two times.</summary>
+        public static DataTable GetIngressusEventLogBySerialNo(string sSerialNo, string sFrom, string sTo)
+        {
+            return EventLogBetween("e.source = 'controller' AND d.SerialNo = @serial", Params("@serial", (sSerialNo ?? string.Empty).Trim()), sFrom, sTo);
+        }
+
+        /// <summary>The events of the Ingressus controller of a door between two times.</summary>
+        public static DataTable GetIngressusEventLogByDoor(string sDoorID, string sFrom, string sTo)
+        {
+            return EventLogBetween("e.source = 'controller' AND e.deviceid = (SELECT DeviceID FROM door WHERE DoorID = @door)", Params("@door", clsCommon.ToInt(sDoorID)), sFrom, sTo);
+        }
+
+        /// <summary>A standalone terminal's door events between two times.</summary>
+        public static DataTable GetStandAloneDoorEventLogByDevice(string sDeviceID, string sFrom, string sTo)
+        {
+            return EventLogBetween("e.source = 'door' AND e.deviceid = @device", Params("@device", clsCommon.ToInt(sDeviceID)), sFrom, sTo);
+        }
+
+        /// <summary>The remote openings and closings of a door between two times.</summary>
+        public static DataTable GetStandAloneDoorRemoteEventLogByDoor(string sDoorID, string sFrom, string sTo)
+        {
+            return EventLogBetween("e.source = 'remote' AND e.deviceid = (SELECT DeviceID FROM door WHERE DoorID = @door)", Params("@door", clsCommon.ToInt(sDoorID)), sFrom, sTo);
+        }
+
+        /// <summary>A standalone terminal's transactions between two times, in the columns of the log grids.</summary>
+        public static DataTable GetStandAloneTransactionByDevice(string sDeviceID, string sFrom, string sTo)
+        {
+            return clsCommon.SQLDataTable("SELECT t.logtime AS Timestamp, t.logtime AS TimestampText, t.description AS Eventname, t.logtime AS LogDateTime, t.description AS Event, " +
+                "COALESCE(r.DoorName, '') AS EventDoorName FROM devicetransactionlog t INNER JOIN device d ON d.SerialNo = t.serialno " +
+                "LEFT JOIN door r ON r.DoorID = (SELECT MIN(x.DoorID) FROM door x WHERE x.DeviceID = d.DeviceID) " +
+                "WHERE d.DeviceID = @device AND t.logtime >= @from AND t.logtime < @to ORDER BY t.logtime",
+                Params("@device", clsCommon.ToInt(sDeviceID), "@from", clsCommon.ToDateTime(sFrom), "@to", clsCommon.ToDateTime(sTo)));
+        }
+
+        /// <summary>A standalone terminal's states between two times.</summary>
+        internal static DataTable GetStandAloneStatusByDevice(string sDeviceID, string sFrom, string sTo)
+        {
+            return EventLogBetween("e.source = 'status' AND e.deviceid = @device", Params("@device", clsCommon.ToInt(sDeviceID)), sFrom, sTo);
+        }
+
+        #endregion
     }
 }
