@@ -1210,3 +1210,15 @@ ALTER TABLE device ADD COLUMN IF NOT EXISTS IsIDLink TINYINT(1) NOT NULL DEFAULT
 -- The number of days a time set's second and third time zones apply to (pnlTime).
 ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Zone2Days INT NOT NULL DEFAULT 0;
 ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Zone3Days INT NOT NULL DEFAULT 0;
+-- The operation logs downloaded from the terminals (pnlDevice).
+CREATE TABLE IF NOT EXISTS deviceoplog (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  SerialNo VARCHAR(50) NOT NULL DEFAULT '',
+  OpTime DATETIME NULL,
+  Admin VARCHAR(50) NOT NULL DEFAULT '',
+  Operation VARCHAR(50) NOT NULL DEFAULT '',
+  Param1 VARCHAR(50) NOT NULL DEFAULT '',
+  Param2 VARCHAR(50) NOT NULL DEFAULT '',
+  Param3 VARCHAR(50) NOT NULL DEFAULT '',
+  Param4 VARCHAR(50) NOT NULL DEFAULT ''
+);

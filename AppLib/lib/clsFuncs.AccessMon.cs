@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 
@@ -345,6 +346,100 @@ namespace AppLib.lib
         internal static DataTable GetStandAloneStatusByDevice(string sDeviceID, string sFrom, string sTo)
         {
             return EventLogBetween("e.source = 'status' AND e.deviceid = @device", Params("@device", clsCommon.ToInt(sDeviceID)), sFrom, sTo);
+        }
+
+        #endregion
+
+        #region Device connection details
+
+        /// <summary>
+        /// How to reach a device, under each name the device screens read: IDDevice, DeviceId,
+        /// IDNo, DeviceName, Name, DeviceIP, IPAddress, DeviceUrl, URL, Port, SerialPort, Baudrate,
+        /// CommKey, CommunicationKey, CommMode, CommunicationMode, MachineNo, PortForwarding,
+        /// UseLatestPortForwarding, Authentication, DeviceMode.
+        /// </summary>
+        public static DataTable GetConnectDeviceBasicInfo(string sDeviceID)
+        {
+            return clsCommon.SQLDataTable("SELECT DeviceID AS IDDevice, DeviceID AS DeviceId, DeviceID AS IDNo, DeviceName, DeviceName AS Name, IPAddress AS DeviceIP, IPAddress, " +
+                "URL AS DeviceUrl, URL, Port, SerialPort, Baudrate, CommKey, CommKey AS CommunicationKey, CommMode, CommMode AS CommunicationMode, MachineNo, " +
+                "PortForwarding, PortForwarding AS UseLatestPortForwarding, ActivationKey AS Authentication, Model AS DeviceMode FROM device WHERE DeviceID = @id",
+                Params("@id", clsCommon.ToInt(sDeviceID)));
+        }
+
+        /// <summary>
+        /// A device's stored details for the export (address, model, serial number, firmware, last
+        /// data download); the counts a terminal reports are 0 until it is read.
+        /// </summary>
+        public static DataTable GetDeviceExportInfo(int iDeviceID)
+        {
+            return clsCommon.SQLDataTable("SELECT IPAddress, URL, Model, SerialNo, SerialNo AS ControllerSN, Firmware AS FirmwareVersion, LastDownloadTime AS LastDataSync, " +
+                "'' AS ProductTime, 0 AS AdministratorCount, 0 AS ManagerCount, 0 AS UserCount, 0 AS TotalUserCount, 0 AS FingerCount, 0 AS FaceCount, 0 AS PalmCount, " +
+                "0 AS CardCount, 0 AS PasswordCount, 0 AS AttendanceCount, 0 AS AlarmCount, 0 AS AlarmLogCount, 0 AS InputCount, 0 AS OutputCount FROM device WHERE DeviceID = @id",
+                Params("@id", iDeviceID));
+        }
+
+        /// <summary>Reads an Ingressus controller and stores what it reports, without making its doors; false when it can't be reached.</summary>
+        public static bool DownloadIngressusInfoToDB_NoCreateDoor(int iDeviceID, string sDeviceName, string sIPAddress, string sURL, int iPort, string sSerialPort,
+            string sBaudrate, int iCommMode, string sCommKey, int iMachineNo)
+        {
+            using (DataTable dt = GetIngressusInfo(sIPAddress, iPort, sSerialPort, sBaudrate, iCommMode, sCommKey, iMachineNo))
+                return StoreIngressusInfoToDB(iDeviceID, sDeviceName, iCommMode, false, dt);
+        }
+
+        /// <summary>Whether a device type (its model text) is a key lock.</summary>
+        public static bool IsKeylock(string sDeviceType)
+        {
+            return (sDeviceType ?? string.Empty).IndexOf("keylock", StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        #endregion
+
+        #region Device panel
+
+        /// <summary>A device's stored record (its type is its model, its IP address as IP_Address).</summary>
+        public static DataTable GetAllDeviceInfo(string sDeviceID)
+        {
+            return clsCommon.SQLDataTable("SELECT d.*, d.Model AS DeviceType, d.IPAddress AS IP_Address FROM device d WHERE d.DeviceID = @id", Params("@id", clsCommon.ToInt(sDeviceID)));
+        }
+
+        /// <summary>Whether terminals of the model take an administrator card (the models listed, comma separated, in the system setting AdminCardModels).</summary>
+        public static bool IsAvailableAdminCard(string sModel)
+        {
+            foreach (string sListed in GetSystemSettingsValue("AdminCardModels").Split(','))
+            {
+                if (sListed.Trim() != string.Empty && string.Equals(sListed.Trim(), (sModel ?? string.Empty).Trim(), StringComparison.OrdinalIgnoreCase))
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>The device's record when it is turned on for the monitor; no row otherwise.</summary>
+        public static DataTable GetMonitorEnabledTerminal(int iDeviceID)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM device WHERE DeviceID = @id AND Enabled = 1", Params("@id", iDeviceID));
+        }
+
+        /// <summary>Removes the stored operation log of a terminal.</summary>
+        public static bool DeleteDeviceOPLogBySerialNo(string sSerialNo)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM deviceoplog WHERE SerialNo = @serial", Params("@serial", sSerialNo ?? string.Empty));
+        }
+
+        /// <summary>Stores one operation a terminal logged (time, administrator, operation, four parameters).</summary>
+        public static bool InsertDeviceOPLog(string sSerialNo, string sOpTime, string sAdmin, string sOperation, string sParam1, string sParam2, string sParam3, string sParam4)
+        {
+            return clsCommon.SQLUpdateCommand("INSERT INTO deviceoplog (SerialNo, OpTime, Admin, Operation, Param1, Param2, Param3, Param4) " +
+                "VALUES (@serial, @time, @admin, @operation, @p1, @p2, @p3, @p4)",
+                Params("@serial", sSerialNo ?? string.Empty, "@time", clsCommon.ToDateTime(sOpTime), "@admin", sAdmin ?? string.Empty, "@operation", sOperation ?? string.Empty,
+                       "@p1", sParam1 ?? string.Empty, "@p2", sParam2 ?? string.Empty, "@p3", sParam3 ?? string.Empty, "@p4", sParam4 ?? string.Empty));
+        }
+
+        /// <summary>A terminal's stored operations (Timestamp, Admin, Operation, Param1..4) between two times, or all of them.</summary>
+        public static DataTable GetDeviceOperationLog(string sSerialNo, string sFrom, string sTo, bool isIgnoreDateRange)
+        {
+            Dictionary<string, object> p = Params("@serial", (sSerialNo ?? string.Empty).Trim(), "@from", clsCommon.ToDateTime(sFrom), "@to", clsCommon.ToDateTime(sTo));
+            return clsCommon.SQLDataTable("SELECT OpTime AS Timestamp, Admin, Operation, Param1, Param2, Param3, Param4 FROM deviceoplog WHERE SerialNo = @serial" +
+                (isIgnoreDateRange ? string.Empty : " AND OpTime >= @from AND OpTime < @to") + " ORDER BY OpTime", p);
         }
 
         #endregion

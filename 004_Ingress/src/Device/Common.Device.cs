@@ -7,5 +7,8 @@ namespace Ingress
 
         /// <summary>Controller flag of a controller device ('X' marks a stand-alone device).</summary>
         public const string CONTROLLER_FLAG = "Y";
+
+        /// <summary>The module code of the device module; named by itself.</summary>
+        public const string DEVICE_MODULE = "DEVICE_MODULE";
     }
 }

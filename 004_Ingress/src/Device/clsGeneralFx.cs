@@ -22,6 +22,12 @@ namespace Ingress
             AccessControlSystem
         }
 
+        /// <summary>The header of a device tree node: its image and its name.</summary>
+        public static System.Windows.Controls.StackPanel GenerateTreeViewHeader(string image, string text)
+        {
+            return TreeViewHelpers.ControlInvoker.CreateHeader(image, text, false, true, false);
+        }
+
         public enum DeviceVendor
         {
             Suprema,

@@ -395,7 +395,7 @@ namespace Ingress.Device
             // holds at that position. Any non-Device value returns before the edit-state checks or
             // any prompt.
             if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() !=
-                    clsGeneralFx.TreeViewItemType.Device)
+                    clsGeneralFx.TreeViewItemType.Device.ToString())
             {
                 //work around by pass this operation
                 return;

@@ -367,7 +367,7 @@ namespace Ingress.Device
                             strResource = Client.Client_AddDevice(ip, url, port, serialNo, baudrate.ToString(), clsCommon.AddSlashToSpecialChar(deviceName), intCommMode, commkey, intFunctionResult, ref intLogin);
                         else
                             strResource = AppLib.Data.Function.Client_AddDevice_WithDeviceGroup(ip, url, port, serialNo, baudrate.ToString(), clsCommon.AddSlashToSpecialChar(deviceName), intCommMode, commkey,
-                                                                                            intFunctionResult, clsCommon.ToInt(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()), out intLogin);
+                                                                                            intFunctionResult, clsCommon.ToInt(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()), ref intLogin);
 
 
 
