@@ -1222,3 +1222,11 @@ CREATE TABLE IF NOT EXISTS deviceoplog (
   Param3 VARCHAR(50) NOT NULL DEFAULT '',
   Param4 VARCHAR(50) NOT NULL DEFAULT ''
 );
+-- The anti-passback and interlocking modes each zone type offers for a number of doors (pnlZoneDevice).
+CREATE TABLE IF NOT EXISTS antipassbackmode (
+  ModeID INT NOT NULL,
+  ZoneTypeID INT NOT NULL DEFAULT 0,
+  DoorCount INT NOT NULL DEFAULT 0,
+  Description VARCHAR(100) NOT NULL DEFAULT '',
+  PRIMARY KEY (ModeID, ZoneTypeID, DoorCount)
+);

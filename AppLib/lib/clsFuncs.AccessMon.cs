@@ -443,5 +443,40 @@ namespace AppLib.lib
         }
 
         #endregion
+
+        #region Zone devices
+
+        /// <summary>The controllers' event types (EventID, Description).</summary>
+        public static DataTable GetAllControllerEventType()
+        {
+            return clsCommon.SQLDataTable("SELECT EventID, Value AS Description FROM eventtype WHERE Kind = 'controller' ORDER BY EventID");
+        }
+
+        /// <summary>The description of a controller event type; empty when there is none.</summary>
+        public static string GetControllerEventDescriptionByID(string sEventID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT Value FROM eventtype WHERE Kind = 'controller' AND EventID = @id", Params("@id", sEventID ?? string.Empty)) ?? string.Empty;
+        }
+
+        /// <summary>The anti-passback and interlocking modes a zone type offers for a number of doors (ModeID, Description as language key).</summary>
+        public static DataTable GetZoneTypeAntipassbackAndInterlockDefaultSelection(string sZoneTypeID, int iDoorCount)
+        {
+            return clsCommon.SQLDataTable("SELECT ModeID, Description FROM antipassbackmode WHERE ZoneTypeID = @type AND DoorCount = @doors ORDER BY ModeID",
+                Params("@type", clsCommon.ToInt(sZoneTypeID), "@doors", iDoorCount));
+        }
+
+        /// <summary>The description (language key) of an anti-passback or interlocking mode; empty when there is none.</summary>
+        public static string GetAntipassbackInterlockingDescriptionByRowID(string sModeID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT MIN(Description) FROM antipassbackmode WHERE ModeID = @id", Params("@id", clsCommon.ToInt(sModeID))) ?? string.Empty;
+        }
+
+        /// <summary>The text of a fire alarm output: its type's caption in the language, then its address.</summary>
+        public static string GetFireAlarm_OutputAddressDescription(string sLanguageCode, string sOutType, string sOutAddress)
+        {
+            return (PopulateMultilangual("FireAlarm_Output_" + sOutType) + " " + sOutAddress).Trim();
+        }
+
+        #endregion
     }
 }
