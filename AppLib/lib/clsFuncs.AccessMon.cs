@@ -276,10 +276,10 @@ namespace AppLib.lib
             return !string.IsNullOrEmpty(clsCommon.SQLGetSingleRecord("SELECT AdmsID FROM door WHERE DoorID = @id", Params("@id", clsCommon.ToInt(sDoorID))));
         }
 
-        /// <summary>A door's name, number, device and remark (DoorName, DoorNo, DeviceID, Remark).</summary>
+        /// <summary>A door's name, number, device and remark (DoorName or name, DoorNo, DeviceID, Remark or description).</summary>
         public static DataTable GetDoorDetails(string sDoorID)
         {
-            return clsCommon.SQLDataTable("SELECT DoorID, DoorName, DoorNo, DeviceID, DoorGroupID, Description AS Remark FROM door WHERE DoorID = @id", Params("@id", clsCommon.ToInt(sDoorID)));
+            return clsCommon.SQLDataTable("SELECT DoorID, DoorName, DoorName AS name, DoorNo, DeviceID, DoorGroupID, Description AS Remark, Description AS description FROM door WHERE DoorID = @id", Params("@id", clsCommon.ToInt(sDoorID)));
         }
 
         /// <summary>A door's settings (its row of the door table; the passage holiday time zone also as DoorPassageHolidayGrp).</summary>

@@ -5,14 +5,14 @@ using System.Windows.Markup;
 namespace Ingress.Access
 {
     /// <summary>
-    /// Value converter that ignores its input and always hands back UpdateHoliday._scheCollection,
+    /// Value converter that ignores its input and always hands back AttendanceSheet._scheCollection,
     /// so any bound list shows that shared collection.
     /// </summary>
     public class ScToItemsSourceConverter : MarkupExtension, IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return UpdateHoliday._scheCollection;
+            return Ingress.Attendance.AttendanceSheet._scheCollection;
         }
 
         /// <summary>

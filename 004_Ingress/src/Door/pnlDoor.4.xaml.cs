@@ -255,13 +255,13 @@ namespace Ingress.Door
         protected void ShowArrowCursor()
         {
             this.Cursor = Cursors.Arrow;
-            rvX1YpMIXFA();
+            Mouse.OverrideCursor = null;
         }
 
         protected void ShowWaitCursor()
         {
             this.Cursor = Cursors.Wait;
-            rvX1YpMIXFA();
+            Mouse.OverrideCursor = null;
         }
 
         #endregion
@@ -281,7 +281,7 @@ namespace Ingress.Door
             {
                 // A true result means the trimmed name already exists under the same parent item,
                 // and the save is refused.
-                if (!a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.WZO1yJQZyqG(GetParentItem(), txtName.Text.Trim()))
+                if (TreeViewHelpers.ControlInvoker.IsDuplicate_IsTreeView(GetParentItem(), txtName.Text.Trim()))
                 {
                     ShowWaitCursor();
                     // The wait cursor is reset to the arrow inside StoreDoorInfo on every path, so
@@ -344,8 +344,8 @@ namespace Ingress.Door
             string id = GetParentItemID().ToString();
             // Old values come from the first row of the loaded door data, so that table must hold
             // at least one row before saving.
-            string name = NJw1YWtPnWr.Rows[0]["name"].ToString();
-            string description = NJw1YWtPnWr.Rows[0]["description"].ToString();
+            string name = dt_Door.Rows[0]["name"].ToString();
+            string description = dt_Door.Rows[0]["description"].ToString();
 
             // Unchanged fields cause no database write and no audit entry.
             if (!name.Equals(txtName.Text.Trim()))

@@ -106,7 +106,7 @@ namespace Ingress.Door
                         return "Card OR FP";
                 }
             }
-            else if (IsCurrentStateDoorUpdate)
+            else if (blnAdmsDoor)
             {
                 if (cboVerifyMode.SelectedIndex > 22)
                 {

@@ -27,7 +27,7 @@ namespace Ingress.Door
             string parentItemID = this.GetParentItemID().ToString();
             // Row 0 of dtUpdate must exist. The door number here only labels the audit entries and
             // is never written.
-            string doorNo = dtUpdate.Rows[0][AppLib.lib.clsConst.Client_Door.DoorNo.ToString()].ToString();
+            string doorNo = dtInitial.Rows[0][AppLib.lib.clsConst.Client_Door.DoorNo.ToString()].ToString();
 
             // Exactly one of the three controller branches runs. Each reads its own set of
             // controls but writes to the same Client_Door columns.
