@@ -76,6 +76,16 @@ namespace Ingress.Device
             txtStatus.Visibility = Visibility.Collapsed;
         }
 
+        /// <summary>Ctrl+S saves the device, as the OK button does.</summary>
+        private void AddShortcuts()
+        {
+            KeyDown += (s, e) =>
+            {
+                if (e.Key == System.Windows.Input.Key.S && System.Windows.Input.Keyboard.Modifiers == System.Windows.Input.ModifierKeys.Control && btnOK.IsEnabled)
+                    btnOK.RaiseEvent(new RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
+            };
+        }
+
         private static void Mouse_Arrow()
         {
             System.Windows.Input.Mouse.OverrideCursor = null;
