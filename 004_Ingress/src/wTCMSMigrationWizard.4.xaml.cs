@@ -45,7 +45,7 @@ namespace Ingress
                     using (DataTable dtRemark_Rates = clsFuncs.GetAllRemarkRate())
                     {
                         prgMigrate.Value = 875;
-                        RefreshProgress();
+                        DoEvents();
 
                         double dCounter = 75d / dtRemark.Rows.Count;
                         bool bFound = false;
@@ -96,7 +96,7 @@ namespace Ingress
                             }
 
                             prgMigrate.Value += dCounter;
-                            RefreshProgress();
+                            DoEvents();
                         }
                     }
                 }
@@ -113,7 +113,7 @@ namespace Ingress
                 using (DataTable dtDeviceExist = clsFuncs.GetAllDeviceInfo_TreeView())
                 {
                     prgMigrate.Value = 1000;
-                    RefreshProgress();
+                    DoEvents();
 
                     double dCounter = 100d / dtDevices.Rows.Count;
                     bool bFound = false;
@@ -174,7 +174,7 @@ namespace Ingress
                         }
 
                         prgMigrate.Value += dCounter;
-                        RefreshProgress();
+                        DoEvents();
                     }
                 }
             }
@@ -188,7 +188,7 @@ namespace Ingress
             try
             {
                 prgMigrate.Value = 1110;
-                RefreshProgress();
+                DoEvents();
 
                 string sSQLInsert = "INSERT INTO " + cls_AuditData.TableName + " (" + cls_AuditData.AssoDeviceID + ", " + cls_AuditData.InOutMode + ", "
                                                                                     + cls_AuditData.LogTime + ", " + cls_AuditData.Remark + ", " + cls_AuditData.WorkCode + ", "
@@ -208,7 +208,7 @@ namespace Ingress
                 RemoveAuditDataRecords(conn);
 
                 prgMigrate.Value = 1120;
-                RefreshProgress();
+                DoEvents();
 
                 //read from audit data
                 using (OleDbCommand cmd = new OleDbCommand("SELECT " + cls_AuditData.AssoDeviceID + "," + cls_AuditData.InOutMode + ","
@@ -304,7 +304,7 @@ namespace Ingress
                                 }
 
                                 prgMigrate.Value += dCounter;
-                                RefreshProgress();
+                                DoEvents();
                             }
                             if (i != 0)
                             {
@@ -377,7 +377,7 @@ namespace Ingress
                                 }
 
                                 prgMigrate.Value += dCounter;
-                                RefreshProgress();
+                                DoEvents();
                             }
                             if (i != 0)
                             {
@@ -408,7 +408,7 @@ namespace Ingress
                 while (oProcessAuditDataManagement.IsProcessing)
                 {
                     prgMigrate.Value = oProcessAuditDataManagement.ProgressBarValue;
-                    RefreshProgress();
+                    DoEvents();
                     System.Threading.Thread.Sleep(500);
                 }
 

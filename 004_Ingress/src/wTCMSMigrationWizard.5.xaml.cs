@@ -102,7 +102,7 @@ namespace Ingress
 
                 AppLib.lib.clsCommon.SQLUpdateCommand_Split(sSQL);
 
-                dwIYyw9sL2(250d);
+                UpdateProgress(250d);
 
                 sSQL = "";
                 sSQL += "UPDATE SelfDefined SET ";
@@ -126,7 +126,7 @@ namespace Ingress
                 sSQL += string.Format("card16 = N'{0}' ", dtSys.Rows[0]["chk7Label"].ToString().Trim().StartsWith("قد") ? "0" : "1");
                 AppLib.lib.clsCommon.SQLUpdateCommand_Split(sSQL);
 
-                dwIYyw9sL2(300d);
+                UpdateProgress(300d);
 
                 string sAddress1 = string.Empty;
                 string sAddress2 = string.Empty;
@@ -171,7 +171,7 @@ namespace Ingress
                     AppLib.lib.clsCommon.SQLUpdateCommand(sSQL);
                 }
 
-                dwIYyw9sL2(350d);
+                UpdateProgress(350d);
             }
             catch
             {
@@ -265,8 +265,8 @@ namespace Ingress
                 prgImportUser.Maximum = 4;
                 prgImportUser.DisplayFormatString = "0 %";
                 prgImportUser.Value = 0;
-                L9nYX5c13j();
-                wXxYdc9iqn();
+                DoEvents();
+                RemoveBackupFolder();
 
                 ZipHelper zipHelper;
                 zipHelper = new ZipHelper();
@@ -282,7 +282,7 @@ namespace Ingress
                 }
 
                 prgImportUser.Value = 1;
-                L9nYX5c13j();
+                DoEvents();
                 // If the archive has no db.xml, lstFiles[0] throws. That exception is logged by
                 // the catch and the wizard stays on the first page.
                 string[] lstFiles = System.IO.Directory.GetFiles(wHGc26gOSb, "db.xml", System.IO.SearchOption.AllDirectories);
@@ -295,7 +295,7 @@ namespace Ingress
                 }
                 
                 prgImportUser.Value = 4;
-                L9nYX5c13j();
+                DoEvents();
             }
             catch (System.Exception ex)
             {

@@ -81,7 +81,7 @@ namespace Ingress
                 }
                 else
                 {
-                    this.wXxYdc9iqn();
+                    this.RemoveBackupFolder();
                 }
             }
             catch

@@ -177,7 +177,7 @@ namespace Ingress
                     using (DataTable dtData = ReadDBFFile("CARMASTF.dbf", Conn))
                     {
                         this.prgImportUser.Value = 2;
-                        ProgressBarEdit_IsValueVisibleChange();
+                        DoEvents();
 
                         foreach (DataRow rdrData in dtData.Rows)
                         {
@@ -223,7 +223,7 @@ namespace Ingress
                 SetViewHeaderChecked(false);
 
                 this.prgImportUser.Value = 3;
-                ProgressBarEdit_IsValueVisibleChange();
+                DoEvents();
                 if (blnMappingStatus)
                 {
                     rbDepartment2Section.IsChecked = true;
