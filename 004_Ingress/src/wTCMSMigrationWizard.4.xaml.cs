@@ -1,6 +1,7 @@
 using AppLib;
 using AppLib.core;
 using AppLib.lib;
+using Ingress.core;
 using Ingressus;
 using System;
 using System.Data;
