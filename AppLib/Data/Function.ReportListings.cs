@@ -137,5 +137,14 @@ namespace AppLib.Data
                 RoleDepartments("u.DepartmentID", userRoleDepartment, parameters) + (activeOnly ? " AND u.IsTerminated = '0'" : string.Empty) + " ORDER BY u.UserID";
             return clsCommon.SQLDataTable(sql, parameters);
         }
+    
+        /// <summary>The users whose ID, name or card number holds the text (all for none), within the system user's departments.</summary>
+        public static DataTable User_Search(string text, string userRoleDepartment)
+        {
+            Dictionary<string, object> parameters = new Dictionary<string, object> { { "@text", "%" + (text ?? string.Empty) + "%" } };
+            string sql = "SELECT u.UserID, u.Name, u.CardNo, COALESCE(d.DepartmentName, '') AS DepartmentName FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID " +
+                "WHERE (u.UserID LIKE @text OR u.Name LIKE @text OR u.CardNo LIKE @text)" + RoleDepartments("u.DepartmentID", userRoleDepartment, parameters) + " ORDER BY u.UserID";
+            return clsCommon.SQLDataTable(sql, parameters);
+        }
     }
 }
