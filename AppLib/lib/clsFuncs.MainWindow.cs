@@ -173,6 +173,26 @@ namespace AppLib.lib
             return clsCommon.SQLGetSingleRecord("SELECT TFTMachine FROM device WHERE DeviceID = @id", Params("@id", iDeviceID)) == "1";
         }
 
+        /// <summary>
+        /// The event types of the standalone terminals, to choose from: their ID, name and the
+        /// name's key in the language file (column 000055, which the popup translates).
+        /// </summary>
+        public static DataTable GetAllEventTypeStandAlone_Multilangual()
+        {
+            return EventTypesToChoose("stand");
+        }
+
+        /// <summary>The event types of the door controllers, as GetAllEventTypeStandAlone_Multilangual gives the terminals'.</summary>
+        public static DataTable GetAllEventTypeIngressus_Multilangual()
+        {
+            return EventTypesToChoose("controller");
+        }
+
+        private static DataTable EventTypesToChoose(string sKind)
+        {
+            return clsCommon.SQLDataTable("SELECT EventID, Value AS Name, Value AS `000055`, '' AS Status FROM eventtype WHERE Kind = @kind ORDER BY EventID", Params("@kind", sKind));
+        }
+
         /// <summary>The first schedule (the one new users get) becomes a flexible one (type 1).</summary>
         public static bool SwitchDefaultScheduleToFlexi()
         {
