@@ -1234,3 +1234,13 @@ CREATE TABLE IF NOT EXISTS userschedulerstatus (
 INSERT IGNORE INTO userschedulerstatus (StatusID, Status) VALUES (0, 'OnHold'), (1, 'Pending'), (2, 'Overdue'), (3, 'Failed'), (4, 'Complete');
 -- root (clsFuncs.IsTFTMachine): whether the terminal is a colour-screen model.
 ALTER TABLE device ADD COLUMN IF NOT EXISTS TFTMachine TINYINT NOT NULL DEFAULT 0;
+-- root (clsFuncs.GetSyncDetailGrid and the rest): the users whose group changed and who wait to be
+-- synchronised to the terminals, by kind of change (Source 1 to 6); Flag '1' once acknowledged.
+CREATE TABLE IF NOT EXISTS logusergroupsync (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Source INT NOT NULL DEFAULT 1,
+  UserID VARCHAR(50) NOT NULL,
+  Remark VARCHAR(200) NOT NULL DEFAULT '',
+  CreatedTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  Flag VARCHAR(1) NOT NULL DEFAULT '0'
+);

@@ -193,6 +193,29 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT EventID, Value AS Name, Value AS `000055`, '' AS Status FROM eventtype WHERE Kind = @kind ORDER BY EventID", Params("@kind", sKind));
         }
 
+        /// <summary>
+        /// The users not yet synchronised to the terminals after their group changed, of one
+        /// kind of change (1 to 6), with their remark (a language key) and whether the change
+        /// was acknowledged (Select1).
+        /// </summary>
+        public static DataTable GetSyncDetailGrid(int iSource)
+        {
+            return clsCommon.SQLDataTable("SELECT '' AS No, ID, UserID, Remark, CreatedTime, Flag, Flag = '1' AS Select1 FROM logusergroupsync WHERE Source = @source AND Flag <> '1' ORDER BY ID",
+                Params("@source", iSource));
+        }
+
+        /// <summary>Every change waiting is acknowledged.</summary>
+        public static bool UpdateAllLogUserGroupSynchronizeAcknowledge()
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE logusergroupsync SET Flag = '1'");
+        }
+
+        /// <summary>The user's changes are acknowledged, or no longer.</summary>
+        public static bool UpdateLogUserGroupSynchronizeFlag(string sUserID, bool isAcknowledged)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE logusergroupsync SET Flag = @flag WHERE UserID = @user", Params("@flag", isAcknowledged ? "1" : "0", "@user", sUserID ?? string.Empty));
+        }
+
         /// <summary>The first schedule (the one new users get) becomes a flexible one (type 1).</summary>
         public static bool SwitchDefaultScheduleToFlexi()
         {
