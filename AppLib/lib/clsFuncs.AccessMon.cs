@@ -356,13 +356,17 @@ namespace AppLib.lib
         /// How to reach a device, under each name the device screens read: IDDevice, DeviceId,
         /// IDNo, DeviceName, Name, DeviceIP, IPAddress, DeviceUrl, URL, Port, SerialPort, Baudrate,
         /// CommKey, CommunicationKey, CommMode, CommunicationMode, MachineNo, PortForwarding,
-        /// UseLatestPortForwarding, Authentication, DeviceMode.
+        /// UseLatestPortForwarding, Authentication, DeviceMode; and those the remote door command
+        /// reads (delFlag, devID, useMode, commTimeout (the comm key), commtype, strIP, swDNS,
+        /// useDHCP, swPort, strComPort, iBaudRate, iComAddress).
         /// </summary>
         public static DataTable GetConnectDeviceBasicInfo(string sDeviceID)
         {
             return clsCommon.SQLDataTable("SELECT DeviceID AS IDDevice, DeviceID AS DeviceId, DeviceID AS IDNo, DeviceName, DeviceName AS Name, IPAddress AS DeviceIP, IPAddress, " +
                 "URL AS DeviceUrl, URL, Port, SerialPort, Baudrate, CommKey, CommKey AS CommunicationKey, CommMode, CommMode AS CommunicationMode, MachineNo, " +
-                "PortForwarding, PortForwarding AS UseLatestPortForwarding, ActivationKey AS Authentication, Model AS DeviceMode FROM device WHERE DeviceID = @id",
+                "PortForwarding, PortForwarding AS UseLatestPortForwarding, ActivationKey AS Authentication, Model AS DeviceMode, " +
+                "'0' AS delFlag, DeviceID AS devID, CASE WHEN Enabled = 1 THEN '1' ELSE '0' END AS useMode, CommKey AS commTimeout, CommMode AS commtype, IPAddress AS strIP, " +
+                "URL AS swDNS, '0' AS useDHCP, Port AS swPort, SerialPort AS strComPort, Baudrate AS iBaudRate, MachineNo AS iComAddress FROM device WHERE DeviceID = @id",
                 Params("@id", clsCommon.ToInt(sDeviceID)));
         }
 

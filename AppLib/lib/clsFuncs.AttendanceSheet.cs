@@ -30,12 +30,6 @@ namespace AppLib.lib
             return PopulateMultilangual("WorkSchedule" + iType);
         }
 
-        /// <summary>The caption of a yes/no roster option.</summary>
-        public static string ReturnStringRosterType(int iType)
-        {
-            return PopulateMultilangual(iType == 0 ? Constant.AnswerNo : Constant.AnswerYes);
-        }
-
         /// <summary>The rounding methods a pay class offers, each with its caption (Name) and stored value (Code).</summary>
         public static IEnumerable List_GetRounding()
         {

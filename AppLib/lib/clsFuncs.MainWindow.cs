@@ -25,13 +25,6 @@ namespace AppLib.lib
                 Params("@name", (sName ?? string.Empty).Trim())));
         }
 
-        /// <summary>Whether the door is served by a door controller (driven through the server, not its readers).</summary>
-        public static bool IsControllerDoor(string sDoorID)
-        {
-            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM door r INNER JOIN device d ON d.DeviceID = r.DeviceID WHERE r.DoorID = @door AND d.ControllerFlag = '1'",
-                Params("@door", clsCommon.ToInt(sDoorID)))) > 0;
-        }
-
         /// <summary>
         /// With <paramref name="bAsParent"/>, whether the department has departments under it;
         /// else whether the department exists.
@@ -71,18 +64,6 @@ namespace AppLib.lib
         {
             return clsCommon.SQLDataTable("SELECT s.DoorID, COALESCE(MIN(v.VisualMapID), 0) AS VisualMapID, s.Status AS EventType FROM doorstate s " +
                 "LEFT JOIN visualmapdoor v ON v.iddoor = s.DoorID WHERE s.Status IN ('DOOR_FORCED', 'DOOR_LEFT_OPEN') GROUP BY s.DoorID, s.Status");
-        }
-
-        /// <summary>
-        /// A reader's connection details, under the names the remote door command reads them by
-        /// (delFlag, devID, useMode, commTimeout (the comm key), commtype, strIP, swDNS, useDHCP,
-        /// swPort, strComPort, iBaudRate, iComAddress).
-        /// </summary>
-        public static DataTable GetConnectDeviceBasicInfo(string sDeviceID)
-        {
-            return clsCommon.SQLDataTable("SELECT '0' AS delFlag, DeviceID AS devID, CASE WHEN Enabled = 1 THEN '1' ELSE '0' END AS useMode, CommKey AS commTimeout, " +
-                "CommMode AS commtype, IPAddress AS strIP, URL AS swDNS, '0' AS useDHCP, Port AS swPort, SerialPort AS strComPort, Baudrate AS iBaudRate, MachineNo AS iComAddress " +
-                "FROM device WHERE DeviceID = @id", Params("@id", clsCommon.ToInt(sDeviceID)));
         }
 
         /// <summary>The screen is laid out from right to left when the chosen language is written so.</summary>

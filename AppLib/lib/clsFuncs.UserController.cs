@@ -91,11 +91,5 @@ namespace AppLib.lib
             return dtUser.Columns.Contains(CommandCode.ColumnUserID) ? CommandCode.ColumnUserID : "UserID";
         }
 
-        /// <summary>Whether the terminal is a door controller (its users are sent through the server as controller rows).</summary>
-        public static bool IsIngressus(string sDeviceID)
-        {
-            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM device WHERE DeviceID = @device AND ControllerFlag = '1'",
-                Params("@device", clsCommon.ToInt(sDeviceID)))) > 0;
-        }
     }
 }
