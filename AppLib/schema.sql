@@ -1289,6 +1289,7 @@ CREATE TABLE IF NOT EXISTS antipassbackmode (
   DoorCount INT NOT NULL DEFAULT 0,
   Description VARCHAR(100) NOT NULL DEFAULT '',
   PRIMARY KEY (ModeID, ZoneTypeID, DoorCount)
+);
 -- root (clsFuncs.GetSyncDetailGrid and the rest): the users whose group changed and who wait to be
 -- synchronised to the terminals, by kind of change (Source 1 to 6); Flag '1' once acknowledged.
 CREATE TABLE IF NOT EXISTS logusergroupsync (
