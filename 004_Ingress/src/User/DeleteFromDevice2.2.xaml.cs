@@ -59,14 +59,14 @@ namespace Ingress.User
                 //Check if device ID is valid
                 if (!clsFuncs.IsValidDevice(deviceInfo.DeviceID))
                 {
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Invalid device ID."), true, FdG3r3wBrs);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Invalid device ID."), true, sb);
                     return gc83SrOIvX;
                 }
 
                 //Check access control and online device
                 if (deviceInfo.ControllerFlag == "1")
                 {
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Sending command to server service ..."), false, FdG3r3wBrs);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Sending command to server service ..."), false, sb);
 
                     string commID = Client.Client_GetUserInfo(deviceInfo.DeviceID, "");
 
@@ -76,19 +76,19 @@ namespace Ingress.User
 
                         System.Timers.Timer timeoutTimer = new System.Timers.Timer();
                         timeoutTimer.Interval = 10000; //10 seconds
-                        timeoutTimer.Elapsed += new System.Timers.ElapsedEventHandler(TimeoutTimer_Elapsed);
+                        timeoutTimer.Elapsed += new System.Timers.ElapsedEventHandler(timer_Elapsed);
                         timeoutTimer.Start();
 
                         // Reset before polling starts, so only the timer started above can break
                         // the wait for this command.
-                        mYr35KbgBn = false;
+                        timerElapsed = false;
                         // The loop ends once the command status leaves 1, meaning 0 for done or 2
-                        // for error, or once mYr35KbgBn becomes true. It is reset just above so a
+                        // for error, or once timerElapsed becomes true. It is reset just above so a
                         // value left over from an earlier read cannot end this wait at once.
                         while (flag == 1)
                         {
                             flag = clsSQL.ClientCmd_GetStatus(commID); //val=0 done, val=1 process, val=2 error
-                            if (mYr35KbgBn)
+                            if (timerElapsed)
                             {
                                 break;
                             }
@@ -99,7 +99,7 @@ namespace Ingress.User
 
                         if (flag == 0)
                         {
-                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Reading data from device ..."), false, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Reading data from device ..."), false, sb);
 
                             //Loop records & push into datatable
                             int i = 0;
@@ -107,7 +107,7 @@ namespace Ingress.User
 
                             string[] sRecordSet = Regex.Split(sData, ";");
 
-                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Retrieving user information ..."), false, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Retrieving user information ..."), false, sb);
 
                             using (DataTable dtFullName = clsSQL.User_GetFullName())
                             {
@@ -181,12 +181,12 @@ namespace Ingress.User
                                 }
                             }
 
-                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Read data from device successful"), false, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Read data from device successful"), false, sb);
 
                         }
                         else
                         {
-                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Unable to retrieve user information from device."), true, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Unable to retrieve user information from device."), true, sb);
 
                         }
                     }
@@ -205,7 +205,7 @@ namespace Ingress.User
 
                     if (!clsFuncs.IsDeviceActivationValid(deviceInfo.DeviceID, sCardnumber))
                     {
-                        ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Device activation is expired."), true, FdG3r3wBrs);
+                        ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Device activation is expired."), true, sb);
                         // Refresh and disconnect before returning, so the device is not left
                         // connected on an expired activation.
                         axCZKEM1.RefreshData(deviceInfo.MachineNo);
@@ -213,7 +213,7 @@ namespace Ingress.User
                         return gc83SrOIvX;
                     }
 
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Connection successful"), false, FdG3r3wBrs);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Connection successful"), false, sb);
 
                     // Holds the device out of use while its user list is read. The device is
                     // re-enabled below whether or not this setting is on.
@@ -262,7 +262,7 @@ namespace Ingress.User
                                 flag++;
                             }
 
-                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Read data from device successful"), false, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Read data from device successful"), false, sb);
                         }
                         else
                         {
@@ -294,7 +294,7 @@ namespace Ingress.User
                                 flag++; //Flag as user continue                
                             }
 
-                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Read data from device successful"), false, FdG3r3wBrs);
+                            ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Read data from device successful"), false, sb);
                         }
                     }
 
@@ -304,11 +304,11 @@ namespace Ingress.User
 
                     axCZKEM1.Disconnect();
 
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Disconnect device successful"), false, FdG3r3wBrs);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Disconnect device successful"), false, sb);
                 }
                 else
                 {
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Unable to make a successful connection with device."), true, FdG3r3wBrs);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Unable to make a successful connection with device."), true, sb);
                 }
 
                 return gc83SrOIvX;
@@ -478,7 +478,7 @@ namespace Ingress.User
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private async Task ADMS_DeleteUserProcess(List<DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, UpdateProgressBarDelegate updatePbDelegate)
+        private async Task ADMS_DeleteUserProcess(List<DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, SetValueDelegate updatePbDelegate)
         {
             try
             {
@@ -503,7 +503,7 @@ namespace Ingress.User
 
                     // Each selected step adds 25, so four steps reach 100 from a starting value of
                     // 0. The bar is set to 100 at the end anyway, whichever steps ran.
-                    SetPbValue(iPercentCount);
+                    UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     iPercentCount = iPercentCount + 25;
                 }
 
@@ -522,7 +522,7 @@ namespace Ingress.User
                         }
                     }
 
-                    SetPbValue(iPercentCount);
+                    UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     iPercentCount = iPercentCount + 25;
                 }
 
@@ -541,7 +541,7 @@ namespace Ingress.User
                         }
                     }
                     
-                    SetPbValue(iPercentCount);
+                    UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     iPercentCount = iPercentCount + 25;
                 }
 
@@ -559,13 +559,13 @@ namespace Ingress.User
                             flag = clsSQL.ClientCmd_GetStatus(commID); //val=0 done, val=1 process, val=2 error
                         }
                     }
-                    SetPbValue(iPercentCount);
+                    UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     iPercentCount = iPercentCount + 25;
                 }
 
                 if (isChecked_access)
                 {
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Updating access control ..."), false, FdG3r3wBrs);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Updating access control ..."), false, sb);
 
                     //Save last access control transaction before delete
                     clsSQL.Users_UpdateAccessData(dtUserRemove, false);
@@ -575,12 +575,12 @@ namespace Ingress.User
                     ADMS_UpdateAccessInfo(_device, dtUserRemove);
                 }
 
-                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Delete user information from device successful"), false, FdG3r3wBrs);
+                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Delete user information from device successful"), false, sb);
 
-                SetPbValue(100);
+                UpdateProgressValue_DM(updatePbDelegate, 100);
                 // The bar is hidden only after a full run. After an exception it stays visible at
                 // its last value.
-                prgBarUpdating.Visibility = Visibility.Hidden;
+                barProgressDevice.Visibility = Visibility.Hidden;
             }
             catch (Exception ex)
             {
@@ -589,7 +589,7 @@ namespace Ingress.User
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private async Task DeleteUserProcess(List<DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, UpdateProgressBarDelegate updatePbDelegate)
+        private async Task DeleteUserProcess(List<DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, SetValueDelegate updatePbDelegate)
         {
             try
             {
@@ -601,7 +601,7 @@ namespace Ingress.User
                     // then clear any data that remains.
                     DeleteUser(dtUserRemove, _device, isADMS);
 
-                    SetPbValue(iPercentCount);
+                    UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     iPercentCount = iPercentCount + 25;
                 }
 
@@ -610,7 +610,7 @@ namespace Ingress.User
                 {
                     DeleteFingerprint(dtUserRemove, _device, isADMS);
 
-                    SetPbValue(iPercentCount);
+                    UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     iPercentCount = iPercentCount + 25;
                 }
 
@@ -619,7 +619,7 @@ namespace Ingress.User
                 {
                     DeleteFace(dtUserRemove, _device, isADMS);
 
-                    SetPbValue(iPercentCount);
+                    UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     iPercentCount = iPercentCount + 25;
                 }
 
@@ -628,7 +628,7 @@ namespace Ingress.User
                 {
                     DeleteCard(dtUserRemove, _device, isADMS);
 
-                    SetPbValue(iPercentCount);
+                    UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                     iPercentCount = iPercentCount + 25;
                 }
 
@@ -636,7 +636,7 @@ namespace Ingress.User
                 // terminals skip this even when the option is checked.
                 if (isChecked_access && clsDevice.GetDeviceType(_device[0].DeviceName) == DeviceType.ACCESSCONTROL)
                 {
-                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Updating access control ..."), false, FdG3r3wBrs);
+                    ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Updating access control ..."), false, sb);
 
                     //Save last access control transaction before delete
                     clsSQL.Users_UpdateAccessData(dtUserRemove, false);
@@ -647,10 +647,10 @@ namespace Ingress.User
                     await DeleteAccessControlData(_device[0], dtUserRemove);
                 }
 
-                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Delete user information from device successful"), false, FdG3r3wBrs);
+                ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Delete user information from device successful"), false, sb);
 
-                SetPbValue(100);
-                prgBarUpdating.Visibility = Visibility.Hidden;
+                UpdateProgressValue_DM(updatePbDelegate, 100);
+                barProgressDevice.Visibility = Visibility.Hidden;
             }
             catch (Exception ex)
             {

@@ -31,9 +31,9 @@ namespace Ingress.User
         {
             // An empty target and message make ShowCurrentUpdateStatus return at once, so this
             // call writes nothing to the log.
-            ShowCurrentUpdateStatus(string.Empty, "", false, FdG3r3wBrs);
+            ShowCurrentUpdateStatus(string.Empty, "", false, sb);
             barProgressDevice.Visibility = Visibility.Hidden;
-            ControlsEnabled(true);
+            EnableControls(true);
             string sMessage = string.Empty;
 
             // A count of zero or less shows the "nothing processed" message instead of the count
@@ -47,18 +47,18 @@ namespace Ingress.User
             MainWindow.ShowMessageBox(sMessage, SystemSettings.SoftwareName, MessageBoxButton.OK,
                 MessageBoxImage.Information);
 
-            // The error log button appears only if errors were recorded in FdG3r3wBrs during the
+            // The error log button appears only if errors were recorded in sb during the
             // run.
-            if (FdG3r3wBrs.Length > 0)
+            if (sb.Length > 0)
                 btnErrorLog.Visibility = Visibility.Visible;
         }
 
-        private void UpdateProgressValue_DM(NlMethodDelegate nlMethod, int iPayload)
+        private void UpdateProgressValue_DM(SetValueDelegate nlMethod, int iPayload)
         {
             try
             {
                 // The nlMethod argument passed in is always replaced here.
-                nlMethod = new NlMethodDelegate(barProgressDevice.SetValue);
+                nlMethod = new SetValueDelegate(barProgressDevice.SetValue);
                 // The synchronous Invoke blocks the caller until the UI thread has set the bar
                 // value.
                 Dispatcher.Invoke(
@@ -95,8 +95,8 @@ namespace Ingress.User
             if (!this.Dispatcher.CheckAccess())
             {
                 // Calls from other threads are re-posted to the UI thread. The re-posted call
-                // always passes FdG3r3wBrs, not the builder given by the caller.
-                Dispatcher.BeginInvoke(DispatcherPriority.Normal, new WinProgReportDelegate(ShowCurrentUpdateStatus), sTarget, sMessage, isError, FdG3r3wBrs);
+                // always passes sb, not the builder given by the caller.
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal, new ShowStatusDelegate(ShowCurrentUpdateStatus), sTarget, sMessage, isError, sb);
             }
             else
             {
@@ -106,14 +106,14 @@ namespace Ingress.User
                     // timestamp or the message.
                     if (sTarget == "Exception")
                     {
-                        Pkx3KvFdip.WriteMessage(sTarget);
+                        log.WriteMessage(sTarget);
                     }
                     else
                     {
                         if (sTarget == string.Empty)
-                            Pkx3KvFdip.WriteMessage(clsFuncs.Process_Time(DateTime.Now) + "-" + sMessage);
+                            log.WriteMessage(clsFuncs.Process_Time(DateTime.Now) + "-" + sMessage);
                         else
-                            Pkx3KvFdip.WriteMessage(clsFuncs.Process_Time(DateTime.Now) + "-" + sTarget + "-" + sMessage);
+                            log.WriteMessage(clsFuncs.Process_Time(DateTime.Now) + "-" + sTarget + "-" + sMessage);
                     }
                     // Errors are also appended to the builder, which feeds the error log.
                     if (isError)
@@ -187,7 +187,7 @@ namespace Ingress.User
             {
                 e.Handled = true;
                 // rID is sorted naturally, so for example "2" comes before "10".
-                e.Result = UIHelper.CompareNatural(e.Value1.ToString(), e.Value2.ToString());
+                e.Result = clsCommon.CompareNatural(e.Value1.ToString(), e.Value2.ToString());
             }
         }
 
@@ -204,7 +204,7 @@ namespace Ingress.User
             TreeViewItem topNode = DeviceTreeView.Items[0] as TreeViewItem;
 
             //Return the List of Devices is top node have been checked.
-            if (UIHelper.GetTreeNodeCheckBox(topNode).IsChecked == true)
+            if (Ingress.Classes.TreeViewControlHelper.GetCheckBox(topNode).IsChecked == true)
             {
                 // A checked top node means "all devices" only when no child checkbox is disabled.
                 // Otherwise each device has to be listed one by one.
@@ -212,7 +212,7 @@ namespace Ingress.User
 
                 foreach (TreeViewItem nodeChild in topNode.Items)
                 {
-                    CheckBox chkDevice = UIHelper.GetTreeNodeCheckBox(nodeChild);
+                    CheckBox chkDevice = Ingress.Classes.TreeViewControlHelper.GetCheckBox(nodeChild);
                     if (chkDevice.IsEnabled == false)
                     {
                         canN = false;
@@ -237,7 +237,7 @@ namespace Ingress.User
                 string sTmp = ((object[])node.Tag)[3].ToString();
                 switch (sTmp)
                 {
-                    default: CheckBox chkDevice = UIHelper.GetTreeNodeCheckBox(node);
+                    default: CheckBox chkDevice = Ingress.Classes.TreeViewControlHelper.GetCheckBox(node);
 
                         if (chkDevice.IsChecked == true)
                             lstSelectedDevice.Add(((object[])node.Tag)[0].ToString());
@@ -246,7 +246,7 @@ namespace Ingress.User
                     case "Area":
                         foreach (TreeViewItem childNode in node.Items)
                         {
-                            CheckBox chkChildDevice = UIHelper.GetTreeNodeCheckBox(childNode);
+                            CheckBox chkChildDevice = Ingress.Classes.TreeViewControlHelper.GetCheckBox(childNode);
                             if (chkChildDevice.IsChecked == true)
                                 lstSelectedDevice.Add(((object[])childNode.Tag)[0].ToString());
                         }
@@ -442,13 +442,13 @@ namespace Ingress.User
                     // updates the ancestors' checked state to match.
                     if (chkNode.IsChecked == true)
                     {
-                        UIHelper.CheckTreeNode(treeNode, false);
-                        UIHelper.UpdateParentNodes(treeNode);
+                        TreeViewHelpers.ControlInvoker.EventCheckAllChild(treeNode, false);
+                        TreeViewHelpers.ControlInvoker.CountSelectedSubs(treeNode);
                     }
                     else
                     {
-                        UIHelper.CheckTreeNode(treeNode, true);
-                        UIHelper.UpdateParentNodes(treeNode);
+                        TreeViewHelpers.ControlInvoker.EventCheckAllChild(treeNode, true);
+                        TreeViewHelpers.ControlInvoker.CountSelectedSubs(treeNode);
                     }
                 }
             }

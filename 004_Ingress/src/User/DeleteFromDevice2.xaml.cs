@@ -11,6 +11,7 @@ using VideoOS.Platform;
 using VideoOS.Platform.Data;
 
 using AppLib.lib;
+using AppLib.model;
 using AppLib;
 using System.Windows.Controls;
 using IngressLib = AppLib.IngressLib;
@@ -38,7 +39,7 @@ namespace Ingress.User
         public DeleteFromDevice2()
         {
             InitializeComponent();
-            clsHelper.UserControl_Load(this);
+            Ingress.Helpers.AppHelper.InitializeWindow(this);
 
             // The same table feeds both the list and the tree, and it is disposed once both have
             // been built.

@@ -20,19 +20,10 @@ namespace Ingress.User
 	/// </summary>
 	public partial class ImportFromDevice : UserControl
 	{
-		/// <summary>
-		/// Gets or sets a value indicating whether is awdms
-		/// </summary>
-		public bool isAWDMS
-		{
-			get { return this.awdmsFlag; }
-			set { this.awdmsFlag = value; }
-		}
-
 		private async Task<DataTable> SyncAreaPinsAsync(DeviceInfo objDevice)
 		{
 			// Also replaces this.dt.
-			this.dt = await this.LoadUserTableAsync();
+			this.dt = await this.GetUserDatatable();
 
 			// Clone copies the columns but no rows, so ImportRow gets a matching schema.
 			DataTable dtNew = this.dt.Clone();

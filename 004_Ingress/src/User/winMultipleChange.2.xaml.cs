@@ -7,13 +7,13 @@ using System.Windows.Documents;
 using DevExpress.Xpf.Core;
 using System.Drawing.Imaging;
 using Ingress.lib;
+using Ingress.Modules;
 using Newtonsoft.Json;
 using AppLib;
 using AppLib.lib;
 using AppLib.model;
 using AppLib.Data;
 using DevExpress.Xpf.Grid;
-using Ingress.model;
 using IngressLib = AppLib.IngressLib;
 namespace Ingress.User
 {

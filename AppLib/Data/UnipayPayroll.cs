@@ -1,0 +1,53 @@
+using System.Collections;
+using System.Data;
+using AppLib.lib;
+
+namespace AppLib.Data
+{
+    /// <summary>
+    /// The Unipay payroll export: its templates' settings.
+    /// </summary>
+    public static partial class UnipayPayroll
+    {
+        private const string Kind = "Unipay";
+
+        /// <summary>Starts the fields of a new template.</summary>
+        public static bool ExportAttn_UnipayPayroll_Create(string templateID)
+        {
+            // The row that the template screen's own statement stores the leave types in.
+            return clsSQL.ExportAttn_TemplateFields_Create(Kind, templateID)
+                && clsCommon.SQLUpdateCommand("INSERT INTO iAS_ExportAttn_PayrollTemplate (tbTemplateID) VALUES (@id)",
+                       new System.Collections.Generic.Dictionary<string, object> { { "@id", clsCommon.ToInt(templateID) } });
+        }
+
+        /// <summary>Every template's fields, a row each.</summary>
+        public static DataTable ExportAttn_UnipayPayroll_Get()
+        {
+            return clsSQL.ExportAttn_TemplateFields_GetAll(Kind);
+        }
+
+        /// <summary>A template's fields: one row, none when it has none.</summary>
+        public static DataTable ExportAttn_UnipayPayroll_Get(string templateID)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID);
+        }
+
+        /// <summary>Sets one field of a template.</summary>
+        public static bool ExportAttn_UnipayPayroll_UpdateSingleRecord(string templateID, string name, string value)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { name }, new[] { value });
+        }
+
+        /// <summary>Sets fields of a template, names[i] to values[i].</summary>
+        public static bool ExportAttn_UnipayPayroll_UpdateMultiRecord(string templateID, IList names, IList values)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, names, values);
+        }
+    
+        /// <summary>Writes the attendance of the export's users and period to its file (Unipay.csv in a folder); false when there is none.</summary>
+        public static bool ExportToUnipayPayroll(ObjExportAusPayroll export)
+        {
+            return PayrollExport.Export(export, "Unipay.csv");
+        }
+    }
+}

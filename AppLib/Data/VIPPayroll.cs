@@ -1,0 +1,46 @@
+using System.Collections;
+using System.Data;
+using AppLib.lib;
+
+namespace AppLib.Data
+{
+    /// <summary>
+    /// The VIP payroll export: its templates' settings.
+    /// </summary>
+    public static partial class VIPPayroll
+    {
+        private const string Kind = "VIP";
+
+        /// <summary>Starts the fields of a new template.</summary>
+        public static bool Create(string templateID)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Create(Kind, templateID);
+        }
+
+        /// <summary>A template's fields: one row, none when it has none.</summary>
+        public static DataTable GetByTemplateId(string templateID)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID);
+        }
+
+        /// <summary>Sets one field of a template.</summary>
+        public static bool UpdateSingleRecord(string templateID, string name, string value)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { name }, new[] { value });
+        }
+
+        /// <summary>Sets fields of a template, names[i] to values[i].</summary>
+        public static bool UpdateMultiRecords(string templateID, IList names, IList values)
+        {
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, names, values);
+        }
+    
+        /// <summary>Writes the attendance of the chosen users (all when IsAllUsersSelected) and period to the export's file; false when there is none.</summary>
+        public static bool ExportToFile(ObjExportVIPPayroll export)
+        {
+            System.Collections.Generic.List<string> users = export.IsAllUsersSelected ? null
+                : new System.Collections.Generic.List<string>(System.Array.ConvertAll((export.UsersSelected ?? string.Empty).Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries), u => u.Trim().Trim('\'')));
+            return PayrollExport.WriteCsv(PayrollExport.DailyAttendance(users, export.StartDate, export.EndDate), PayrollExport.FilePath(export.Path, "VIP.csv"));
+        }
+    }
+}
