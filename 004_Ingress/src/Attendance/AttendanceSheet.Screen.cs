@@ -146,6 +146,17 @@ namespace Ingress.Attendance
 
         #region Screen state
 
+        // The remarks, by ID and text.
+        private static List<Remark> Remarks_Get()
+        {
+            List<Remark> list = new List<Remark>();
+            using (DataTable dt = clsSQL.Remark_Get())
+                if (dt != null)
+                    foreach (DataRow row in dt.Rows)
+                        list.Add(new Remark { iRemark = clsCommon.ToInt(row["RemarkID"]), sRemark = row["Remark"].ToString(), bRemark = false });
+            return list;
+        }
+
         private void itmDayType_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             ComboBoxEditItem item = sender as ComboBoxEditItem;

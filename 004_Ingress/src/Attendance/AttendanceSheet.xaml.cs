@@ -157,7 +157,7 @@ namespace Ingress.Attendance
                 {
                     Worker.DoWork += (sender, e) =>
                     {
-                        _remarkCollection = AppLib.lib.clsSQL.Remarks_Get();
+                        _remarkCollection = Remarks_Get();
                         if (_remarkCollection != null && _remarkCollection.Count > 0)
                         {
                             AttendanceCore.flatSelect = flat;
@@ -177,7 +177,7 @@ namespace Ingress.Attendance
                             // refreshed list.
                             if (m_sDateSelection.Equals(SystemSettings.ModuleName))
                             {
-                                _remarkCollection = AppLib.lib.clsSQL.Remarks_Get();
+                                _remarkCollection = Remarks_Get();
                             }
                             if (dtSheet.Rows.Count > 0 && _remarkCollection!=null && _remarkCollection.Count>0)
                             {
@@ -202,7 +202,7 @@ namespace Ingress.Attendance
                                                     // the style lookup, so style matching does not
                                                     // depend on the case or padding of the stored
                                                     // remark.
-                                                    _inRemarkStr = _remarkCollection.Where(c => c.RemarkId == _remarkId).FirstOrDefault().Remarks.ToUpper().Trim();
+                                                    _inRemarkStr = _remarkCollection.Where(c => c.iRemark == _remarkId).FirstOrDefault().sRemark.ToUpper().Trim();
                                                     _remarkStyle style = _remarkStyleGet(_inRemarkStr);
                                                     if (style != null)
                                                     {
@@ -239,7 +239,7 @@ namespace Ingress.Attendance
                                                 if (_remarkId1 > 0)
                                                 {
 
-                                                    _outRemarkStr = _remarkCollection.Where(c => c.RemarkId == _remarkId1).FirstOrDefault().Remarks.ToUpper().Trim();
+                                                    _outRemarkStr = _remarkCollection.Where(c => c.iRemark == _remarkId1).FirstOrDefault().sRemark.ToUpper().Trim();
                                                     _remarkStyle style = _remarkStyleGet(_outRemarkStr);
                                                     if (style != null)
                                                     {
@@ -442,7 +442,7 @@ namespace Ingress.Attendance
                 {
                     Worker.DoWork += (sender, e) =>
                     {
-                        _remarkCollection = AppLib.lib.clsSQL.Remarks_Get();
+                        _remarkCollection = Remarks_Get();
                         if (_remarkCollection != null && _remarkCollection.Count > 0)
                         {
                             // Unlike the period variant, this call passes no progress callback, so
@@ -464,7 +464,7 @@ namespace Ingress.Attendance
                                                 if (_remarkId > 0)
                                                 {
 
-                                                    _inRemarkStr = _remarkCollection.Where(c => c.RemarkId == _remarkId).FirstOrDefault().Remarks.ToUpper().Trim();
+                                                    _inRemarkStr = _remarkCollection.Where(c => c.iRemark == _remarkId).FirstOrDefault().sRemark.ToUpper().Trim();
                                                     _remarkStyle style = _remarkStyleGet(_inRemarkStr);
                                                     if (style != null)
                                                     {
@@ -494,7 +494,7 @@ namespace Ingress.Attendance
                                                 if (_remarkId1 > 0)
                                                 {
 
-                                                    _outRemarkStr = _remarkCollection.Where(c => c.RemarkId == _remarkId1).FirstOrDefault().Remarks.ToUpper().Trim();
+                                                    _outRemarkStr = _remarkCollection.Where(c => c.iRemark == _remarkId1).FirstOrDefault().sRemark.ToUpper().Trim();
                                                     _remarkStyle style = _remarkStyleGet(_outRemarkStr);
                                                     if (style != null)
                                                     {
