@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 
 namespace AppLib.lib
@@ -14,12 +13,6 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT u.UserID AS PersonID, u.Name, u.DepartmentID, u.CardNo AS AttCode, '1' AS Assigned, " +
                 "u.EmployeeID AS HouseTag, u.DutyGroup AS SubgroupName FROM users u JOIN userinfo i ON i.UserID = u.UserID " +
                 "WHERE i.PayClassID = @payclassid ORDER BY u.UserID", P("@payclassid", payClassID));
-        }
-
-        /// <summary>Deletes the attendance records (punches) taken before a date.</summary>
-        public static bool AuditData_DeleteBefore(DateTime before)
-        {
-            return clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE checktime < @before", P("@before", before));
         }
     }
 }

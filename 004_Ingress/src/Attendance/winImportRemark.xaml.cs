@@ -67,18 +67,18 @@ namespace Ingress.Attendance
 
         private void Controller_MultilangualSettings()
         {            
-            this.Title = clsFuncs.PopulateMultilangual(Languages.Language.MsgId1690136);
-            grcNo.Header = clsFuncs.PopulateMultilangual(Languages.Language.MsgId1690168);
-            grcWorkcode.Header = clsFuncs.PopulateMultilangual(Languages.Language.MsgId1690176);
-            grcRemark.Header = clsFuncs.PopulateMultilangual(Languages.Language.MsgId1690196);
+            this.Title = clsFuncs.PopulateMultilangual(global::Languages.Language.MsgId1690136);
+            grcNo.Header = clsFuncs.PopulateMultilangual(global::Languages.Language.MsgId1690168);
+            grcWorkcode.Header = clsFuncs.PopulateMultilangual(global::Languages.Language.MsgId1690176);
+            grcRemark.Header = clsFuncs.PopulateMultilangual(global::Languages.Language.MsgId1690196);
             // group control
-            grpDate.Header = clsFuncs.PopulateMultilangual(Languages.Language.MsgId1690222);
-            tblDateSelection.Text = clsFuncs.PopulateMultilangual(Languages.Language.MsgId1690234);
-            tblDateRange.Text = clsFuncs.PopulateMultilangual(Languages.Language.MsgId1690246);
+            grpDate.Header = clsFuncs.PopulateMultilangual(global::Languages.Language.MsgId1690222);
+            tblDateSelection.Text = clsFuncs.PopulateMultilangual(global::Languages.Language.MsgId1690234);
+            tblDateRange.Text = clsFuncs.PopulateMultilangual(global::Languages.Language.MsgId1690246);
             // button
-            btnImport.Content = clsFuncs.PopulateMultilangual(Languages.Language.MsgId1690270);
-            btnSearch.Content = clsFuncs.PopulateMultilangual(Languages.Language.MsgId1690286);
-            btnClose.Content = clsFuncs.PopulateMultilangual(Languages.Language.MsgId1690304);
+            btnImport.Content = clsFuncs.PopulateMultilangual(global::Languages.Language.MsgId1690270);
+            btnSearch.Content = clsFuncs.PopulateMultilangual(global::Languages.Language.MsgId1690286);
+            btnClose.Content = clsFuncs.PopulateMultilangual(global::Languages.Language.MsgId1690304);
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace Ingress.Attendance
                     // leaving the previous grid and window size unchanged.
                     if (eDate < sDate)
                     {
-                        MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(Languages.Language.MsgId1690320), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(global::Languages.Language.MsgId1690320), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
                 }
@@ -214,17 +214,17 @@ namespace Ingress.Attendance
                 // no content
                 if (dtNo.Rows.Count == 0)
                 {
-                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(Languages.Language.MsgId1690872), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(global::Languages.Language.MsgId1690872), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 
                     // The count text is set even though the grid row is collapsed to one pixel
                     // right after, so it only becomes visible on the next successful search.
-                    tblResult.Text = "0 " + clsFuncs.PopulateMultilangual(Languages.Language.MsgId1690910);
+                    tblResult.Text = "0 " + clsFuncs.PopulateMultilangual(global::Languages.Language.MsgId1690910);
 
                     Controller_SearchStatus(false);
                 }
                 else
                 {
-                    tblResult.Text = dtNo.Rows.Count.ToString() + " " + clsFuncs.PopulateMultilangual(Languages.Language.MsgId1690944);
+                    tblResult.Text = dtNo.Rows.Count.ToString() + " " + clsFuncs.PopulateMultilangual(global::Languages.Language.MsgId1690944);
                     Controller_SearchStatus(true);
 
                     // dtNo is still the grid's ItemsSource after this block, so the table is bound
