@@ -26,7 +26,7 @@ namespace Ingress.Attendance
             // next time.
             if (usVHBid37Th != SystemSettings.LanguageCode)
             {
-                LoadLanguages();
+                HandleLanguageChanges();
                 usVHBid37Th = SystemSettings.LanguageCode;
             }
 
@@ -59,7 +59,7 @@ namespace Ingress.Attendance
                 grcDoneRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentDoneName, System.Windows.Media.Colors.Black);
             }
 
-            sNSHBNRulSe = UIHelper.List_GetObjectDayType(false);
+            sNSHBNRulSe = Ingress.Common.GetListDayTypeForTimeHub(false);
             cWWHBpPTkIi = clsFuncs.List_GetRounding();
 
             SetCombobox(cboRoundIn);
@@ -255,7 +255,7 @@ namespace Ingress.Attendance
                 using (DataTable dtSchedule = clsSQL.Schedule_GetScheduleWeekday(JK6HB47ypUv.ToString(), sDayFormat))
                 {
                     dtSchedule_AddColumn(dtSchedule);
-                    BindData();
+                    LoadScheduleDetails();
                 }
 
                 // The auto-add-break rule is hidden when either break-exclusion option is checked.
