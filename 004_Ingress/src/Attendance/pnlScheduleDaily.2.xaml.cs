@@ -239,7 +239,7 @@ namespace Ingress.Attendance
                 // table are also seen by gridControl2.
                 LoadGridData(dt);
                 LoadGridData2(dt);
-                LoadDataValue();
+                SetControlData();
             }
 
             // For example, schedule 12 named "Day" gives "12 : Day : ". This uses sName_old, which
