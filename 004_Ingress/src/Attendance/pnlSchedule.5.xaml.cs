@@ -59,7 +59,7 @@ namespace Ingress.Attendance
                 if (sName_old != txtName.Text.Trim())
                 {
                     // Name uniqueness is checked against the schedule tree, not the database.
-                    if (!CommonMethod.CheckScheduleName(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                    if (!a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Schedule name already exists."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         txtName.Text = sName_old;
@@ -130,7 +130,7 @@ namespace Ingress.Attendance
                 if (isUpdateTreeView)
                 {
                     TreeViewItem item = MainWindow.YPMBulAOhq;
-                    item.Header = CommonMethod.GetTreeNodeImage(txtName.Text.Trim(), PC.Common.TreeViewItemType.Schedule.ToString(), false, false);
+                    item.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), PC.Common.TreeViewItemType.Schedule.ToString(), false, false);
                     // Tag layout is {ID, name, 0, "Schedule"}; the audit write above reads the
                     // name from index 1, and UpdateLabel writes the ID into index 0.
                     item.Tag = new object[] { JK6HB47ypUv, txtName.Text.Trim(), 0, "Schedule" };

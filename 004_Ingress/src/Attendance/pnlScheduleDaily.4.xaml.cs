@@ -63,7 +63,7 @@ namespace Ingress.Attendance
                 {
                     // The new name is rejected when this check returns false, so the helper's
                     // result is read as "name is free" despite its name.
-                    if (!TreeviewHelper.Treeview_NodeDoesExisted(MainWindow.YPMBulAOhq,txtName.Text.Trim()))
+                    if (!a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq,txtName.Text.Trim()))
                     {
                         MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("The Schedule Name already existed! Please use other Schedule Name"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                         txtName.Text = sName_old;
@@ -122,7 +122,7 @@ namespace Ingress.Attendance
                 if (isUpdated)
                 {
                     TreeViewItem tvItem = MainWindow.YPMBulAOhq;
-                    tvItem.Header = TreeviewHelper.tBoxHeader((txtName.Text.Trim()), "Schedule.png", false, false);
+                    tvItem.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu((txtName.Text.Trim()), "Schedule.png", false, false);
                     // The tag layout is id, name, 1, "Schedule"; other code reads the id from slot
                     // 0.
                     tvItem.Tag = new object[] { GHXH46JLt5d, txtName.Text.Trim(), 1, "Schedule" };

@@ -120,7 +120,7 @@ namespace Ingress.Attendance
                 {
                     // A name that is in use elsewhere in the tree cancels the save after any ID
                     // change above has already been written.
-                    if (!treeMenu.IsNameAvailable(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                    if (!a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("This schedule name has been existed in database, please change to another name!"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                         txtName.Text = sName_old;
@@ -266,7 +266,7 @@ namespace Ingress.Attendance
                 // attempted worked.
                 if (blSuccess)
                 {
-                    MainWindow.YPMBulAOhq.Header = treeMenu.CreateHeader(txtName.Text.Trim(), "Schedule (ID: " + txtScheduleID.Text.Trim() + ")", false, false);
+                    MainWindow.YPMBulAOhq.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), "Schedule (ID: " + txtScheduleID.Text.Trim() + ")", false, false);
                     MainWindow.YPMBulAOhq.Tag = new object[] { LN0HkkgR06X, txtName.Text.Trim(), (int)treeMenu.TreeMenuStatus.Edit, "Schedule" };
                     treeMenu.UpdateNodeID(MainWindow.YPMBulAOhq, txtScheduleID.Text.Trim(), "Schedule");
                 }
