@@ -235,7 +235,7 @@ namespace Ingress.Attendance
     private void gridControl1_PreviewKeyDown(object sender, KeyEventArgs e)
     {
       if (IngressLib.SystemSettings.TimeFormat != 0) return;
-      clsAllowedKeys.IsAllowedKey(e.Key.ToString(), sender);
+      TreeViewHelpers.ControlInvoker.HandleTimeInputKey(e.Key.ToString(), sender);
     }
 
 

@@ -224,7 +224,7 @@ namespace Ingress.Attendance
         // Numeric Decimal OnKeyDown Event
         private void numEdit_OnKeyDown(object sender, KeyEventArgs e)
         {
-            AppLib.IngressLib.InterFace.NumericKeyDown(sender, e.Key.ToString());
+            TreeViewHelpers.ControlInvoker.HandleKeyInput(sender, e.Key.ToString());
         }
         #endregion
 
