@@ -11,7 +11,7 @@ namespace Ingress.Attendance
 {
     public partial class pnlPayClass : UserControl
     {
-        private void SaveRoundSettings(EnumSave saveType, DataTable dt)
+        private void SaveRoundSettings(DoThreadDelegate1 saveType, DataTable dt)
         {
             string condition = string.Empty;
             string worksTimeRoundUnit = string.Empty, overTimeRoundUnit = string.Empty, shortTimeRoundUnit = string.Empty, worksTimeRoundMethod = string.Empty, overTimeRoundMethod = string.Empty, shortTimeRoundMethod = string.Empty;
@@ -35,22 +35,22 @@ namespace Ingress.Attendance
                 goingOvertimeRoundWindowEnd = clsFuncs.ProcessDateTimeFormat(txtLastRoundTo.Text.Trim(), true);
                 goingOvertimeRoundTime = clsFuncs.ProcessDateTimeFormat(txtLastRound.Text.Trim(), true);
 
-                condition += ReturnStringWhenChanged(worksTimeRoundUnit, DataTableColumn.SCHEDULESETTINGS_GENERAL_WORKROUNDINGUNIT, DataTableColumn.SCHEDULESETTINGS_GENERAL_WKROUNDINGUNITDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_WORKROUNDINGUNIT].ToString());
-                condition += ReturnStringWhenChanged(overTimeRoundUnit, DataTableColumn.SCHEDULESETTINGS_GENERAL_OVERTIMEROUNDINGUNIT, DataTableColumn.SCHEDULESETTINGS_GENERAL_OTROUNDINGUNITDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_OVERTIMEROUNDINGUNIT].ToString());
-                condition += ReturnStringWhenChanged(shortTimeRoundUnit, DataTableColumn.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDINGUNIT, DataTableColumn.SCHEDULESETTINGS_GENERAL_STROUNDINGUNITDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDINGUNIT].ToString());
+                condition += FormatSomeComponents(worksTimeRoundUnit, DataTableColumn.SCHEDULESETTINGS_GENERAL_WORKROUNDINGUNIT, DataTableColumn.SCHEDULESETTINGS_GENERAL_WKROUNDINGUNITDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_WORKROUNDINGUNIT].ToString());
+                condition += FormatSomeComponents(overTimeRoundUnit, DataTableColumn.SCHEDULESETTINGS_GENERAL_OVERTIMEROUNDINGUNIT, DataTableColumn.SCHEDULESETTINGS_GENERAL_OTROUNDINGUNITDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_OVERTIMEROUNDINGUNIT].ToString());
+                condition += FormatSomeComponents(shortTimeRoundUnit, DataTableColumn.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDINGUNIT, DataTableColumn.SCHEDULESETTINGS_GENERAL_STROUNDINGUNITDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDINGUNIT].ToString());
 
-                condition += ReturnStringWhenChanged(worksTimeRoundMethod, DataTableColumn.SCHEDULESETTINGS_GENERAL_WORKROUNDING, DataTableColumn.SCHEDULESETTINGS_GENERAL_WKROUNDINGDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_WORKROUNDING].ToString());
-                condition += ReturnStringWhenChanged(overTimeRoundMethod, DataTableColumn.SCHEDULESETTINGS_GENERAL_OVERTIMEROUNDING, DataTableColumn.SCHEDULESETTINGS_GENERAL_OTROUNDINGDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_OVERTIMEROUNDING].ToString());
-                condition += ReturnStringWhenChanged(shortTimeRoundMethod, DataTableColumn.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDING, DataTableColumn.SCHEDULESETTINGS_GENERAL_STROUNDINGDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDING].ToString());
+                condition += FormatSomeComponents(worksTimeRoundMethod, DataTableColumn.SCHEDULESETTINGS_GENERAL_WORKROUNDING, DataTableColumn.SCHEDULESETTINGS_GENERAL_WKROUNDINGDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_WORKROUNDING].ToString());
+                condition += FormatSomeComponents(overTimeRoundMethod, DataTableColumn.SCHEDULESETTINGS_GENERAL_OVERTIMEROUNDING, DataTableColumn.SCHEDULESETTINGS_GENERAL_OTROUNDINGDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_OVERTIMEROUNDING].ToString());
+                condition += FormatSomeComponents(shortTimeRoundMethod, DataTableColumn.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDING, DataTableColumn.SCHEDULESETTINGS_GENERAL_STROUNDINGDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDING].ToString());
 
-                condition += ReturnStringWhenChanged(commingRoundWindowBegin, DataTableColumn.SCHEDULESETTINGS_GENERAL_COMMINGOTBEGINWINDOW, DataTableColumn.SCHEDULESETTINGS_GENERAL_COMMINGOTBEGINWINDOWDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_COMMINGOTBEGINWINDOW].ToString());
-                condition += ReturnStringWhenChanged(commingRoundWindowEnd, DataTableColumn.SCHEDULESETTINGS_GENERAL_COMMINGOTENDWINDOW, DataTableColumn.SCHEDULESETTINGS_GENERAL_COMMINGOTENDWINDOWDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_COMMINGOTENDWINDOW].ToString());
+                condition += FormatSomeComponents(commingRoundWindowBegin, DataTableColumn.SCHEDULESETTINGS_GENERAL_COMMINGOTBEGINWINDOW, DataTableColumn.SCHEDULESETTINGS_GENERAL_COMMINGOTBEGINWINDOWDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_COMMINGOTBEGINWINDOW].ToString());
+                condition += FormatSomeComponents(commingRoundWindowEnd, DataTableColumn.SCHEDULESETTINGS_GENERAL_COMMINGOTENDWINDOW, DataTableColumn.SCHEDULESETTINGS_GENERAL_COMMINGOTENDWINDOWDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_COMMINGOTENDWINDOW].ToString());
 
-                condition += ReturnStringWhenChanged(goingOvertimeRoundWindowBegin, DataTableColumn.SCHEDULESETTINGS_GENERAL_GOINGOTBEGINWINDOW, DataTableColumn.SCHEDULESETTINGS_GENERAL_GOINGOTBEGINWINDOWDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_GOINGOTBEGINWINDOW].ToString());
-                condition += ReturnStringWhenChanged(goingOvertimeRoundWindowEnd, DataTableColumn.SCHEDULESETTINGS_GENERAL_GOINGOTENDWINDOW, DataTableColumn.SCHEDULESETTINGS_GENERAL_GOINGOTENDWINDOWDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_GOINGOTENDWINDOW].ToString());
+                condition += FormatSomeComponents(goingOvertimeRoundWindowBegin, DataTableColumn.SCHEDULESETTINGS_GENERAL_GOINGOTBEGINWINDOW, DataTableColumn.SCHEDULESETTINGS_GENERAL_GOINGOTBEGINWINDOWDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_GOINGOTBEGINWINDOW].ToString());
+                condition += FormatSomeComponents(goingOvertimeRoundWindowEnd, DataTableColumn.SCHEDULESETTINGS_GENERAL_GOINGOTENDWINDOW, DataTableColumn.SCHEDULESETTINGS_GENERAL_GOINGOTENDWINDOWDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_GOINGOTENDWINDOW].ToString());
 
-                condition += ReturnStringWhenChanged(commingRoundTime, DataTableColumn.SCHEDULESETTINGS_GENERAL_COMMINGOTROUNDTIME, DataTableColumn.SCHEDULESETTINGS_GENERAL_COMMINGOTROUNDTIMEDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_COMMINGOTROUNDTIME].ToString());
-                condition += ReturnStringWhenChanged(goingOvertimeRoundTime, DataTableColumn.SCHEDULESETTINGS_GENERAL_GOINGOTROUNDTIME, DataTableColumn.SCHEDULESETTINGS_GENERAL_GOINGOTROUNDTIMEDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_GOINGOTROUNDTIME].ToString());
+                condition += FormatSomeComponents(commingRoundTime, DataTableColumn.SCHEDULESETTINGS_GENERAL_COMMINGOTROUNDTIME, DataTableColumn.SCHEDULESETTINGS_GENERAL_COMMINGOTROUNDTIMEDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_COMMINGOTROUNDTIME].ToString());
+                condition += FormatSomeComponents(goingOvertimeRoundTime, DataTableColumn.SCHEDULESETTINGS_GENERAL_GOINGOTROUNDTIME, DataTableColumn.SCHEDULESETTINGS_GENERAL_GOINGOTROUNDTIMEDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_GENERAL_GOINGOTROUNDTIME].ToString());
 
                 if (condition != string.Empty)
                 {
@@ -63,10 +63,10 @@ namespace Ingress.Attendance
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, DataTableColumn.SCHEDULESETTINGS_GENERAL_TABLENAME, "SaveRoundSettings", ex.ToString());
             }
 
-            CallUpdateSchedule(saveType, 2);
+            UpdateProgress(saveType, 2);
         }
 
-        private void SaveExceedandDeductSettings(EnumSave saveType, DataTable dt)
+        private void SaveExceedandDeductSettings(DoThreadDelegate1 saveType, DataTable dt)
         {
             string condition = string.Empty;
             string autoUseSimpleScheduleChecked = string.Empty, autoDeductChecked = string.Empty, autoAddChecked = string.Empty, deductBreakTimeFromOT = string.Empty, overTimeExceed = string.Empty, deductBreakTime = string.Empty, totalTimeExceed = string.Empty, autoAddTime = string.Empty, workSurpassedLeaveEarly = string.Empty;
@@ -99,18 +99,18 @@ namespace Ingress.Attendance
                 }
 
 
-                condition += ReturnStringWhenChanged(autoUseSimpleScheduleChecked, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTOUSESIMPLESCHEDULED, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTOUSESIMPLESCHEDULEDDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTOUSESIMPLESCHEDULED].ToString());
-                condition += ReturnStringWhenChanged(autoDeductChecked, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTODEDUCTIONTICKED, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTODEDUCTIONTICKEDDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTODEDUCTIONTICKED].ToString());
-                condition += ReturnStringWhenChanged(autoAddChecked, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTOADDTIMETICKED, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTOADDTIMETICKEDDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTOADDTIMETICKED].ToString());
+                condition += FormatSomeComponents(autoUseSimpleScheduleChecked, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTOUSESIMPLESCHEDULED, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTOUSESIMPLESCHEDULEDDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTOUSESIMPLESCHEDULED].ToString());
+                condition += FormatSomeComponents(autoDeductChecked, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTODEDUCTIONTICKED, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTODEDUCTIONTICKEDDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTODEDUCTIONTICKED].ToString());
+                condition += FormatSomeComponents(autoAddChecked, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTOADDTIMETICKED, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTOADDTIMETICKEDDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTOADDTIMETICKED].ToString());
 
-                condition += ReturnStringWhenChanged(deductBreakTimeFromOT, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_DEDUCTBREAKFROMOT, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_DEDUCTBREAKFROMOTDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_SPECIFIC_DEDUCTBREAKFROMOT].ToString());
-                condition += ReturnStringWhenChanged(overTimeExceed, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_OVERTIMEEXCEED, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_OVERTIMEEXCEEDDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_SPECIFIC_OVERTIMEEXCEED].ToString());
+                condition += FormatSomeComponents(deductBreakTimeFromOT, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_DEDUCTBREAKFROMOT, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_DEDUCTBREAKFROMOTDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_SPECIFIC_DEDUCTBREAKFROMOT].ToString());
+                condition += FormatSomeComponents(overTimeExceed, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_OVERTIMEEXCEED, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_OVERTIMEEXCEEDDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_SPECIFIC_OVERTIMEEXCEED].ToString());
 
-                condition += ReturnStringWhenChanged(deductBreakTime, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_DEDUCTBREAKFROMWORK, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_DEDUCTBREAKFROMWORKDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_SPECIFIC_DEDUCTBREAKFROMWORK].ToString());
-                condition += ReturnStringWhenChanged(totalTimeExceed, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEEXCEED, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEEXCEEDDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEEXCEED].ToString());
+                condition += FormatSomeComponents(deductBreakTime, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_DEDUCTBREAKFROMWORK, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_DEDUCTBREAKFROMWORKDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_SPECIFIC_DEDUCTBREAKFROMWORK].ToString());
+                condition += FormatSomeComponents(totalTimeExceed, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEEXCEED, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEEXCEEDDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEEXCEED].ToString());
 
-                condition += ReturnStringWhenChanged(autoAddTime, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTOADDTIME, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTOADDTIMEDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTOADDTIME].ToString());
-                condition += ReturnStringWhenChanged(workSurpassedLeaveEarly, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEPASSEDLEAVEEARLY, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEPASSEDLEAVEEARLYDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEPASSEDLEAVEEARLY].ToString());
+                condition += FormatSomeComponents(autoAddTime, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTOADDTIME, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTOADDTIMEDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_SPECIFIC_AUTOADDTIME].ToString());
+                condition += FormatSomeComponents(workSurpassedLeaveEarly, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEPASSEDLEAVEEARLY, DataTableColumn.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEPASSEDLEAVEEARLYDEFAULT, dt.Rows[0][DataTableColumn.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEPASSEDLEAVEEARLY].ToString());
 
                 if (condition != string.Empty)
                 {
@@ -123,7 +123,7 @@ namespace Ingress.Attendance
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, DataTableColumn.SCHEDULESETTINGS_GENERAL_TABLENAME, "SaveExceedandDeductSettings", ex.ToString());
             }
 
-            CallUpdateSchedule(saveType, 3);
+            UpdateProgress(saveType, 3);
         }
     }
 }

@@ -25,14 +25,14 @@ namespace Ingress.Attendance
 
             try
             {
-                ProgressBar pBar = null;
+                SetControlValue2 pBar = null;
                 
                 barProgress.Maximum = MtfH2mpryxS.Rows.Count;
-                UpdateProgressBar(pBar, 0);
+                SetControlValue(pBar, 0);
                 barProgress.Visibility = Visibility.Visible;
                 List<Task> lstTask = new List<Task>();
 
-                if (AppLib.IngressLib.SystemSettings.ShowPayClass == AppLib.DisplaySetting.YES)
+                if (AppLib.IngressLib.SystemSettings.ShowPayClass == "True")
                 {
                     iPayClass = AppLib.lib.clsCommon.ToInt(cboPayClass.EditValue ?? 0);
                     if (iPayClass != frZH246cvBG)
@@ -92,7 +92,7 @@ namespace Ingress.Attendance
 
                             UpdateRosterValue(iMonth + 1, iDay, sVal_LeaveType, sVal_DayType, sVal_Sche1, sVal_Sche2, sVal_Sche3, sVal_Punch1, sVal_Punch2, sCol_LeaveType, sCol_DayType, sCol_Sche1, sCol_Sche2, sCol_Sche3
                                                                 , dRowRoster, dRowPublic, dRowUserRoster, dTimeNow);
-                            UpdateProgressBar(pBar, iCount);
+                            SetControlValue(pBar, iCount);
                             DoEvents();
                             iCount += 1;
                         }
@@ -157,7 +157,7 @@ namespace Ingress.Attendance
                                     DoEvents();
                                     if (t.IsCompleted)
                                     {
-                                        UpdateProgressBar(pBar, iCount);
+                                        SetControlValue(pBar, iCount);
                                         DoEvents();
                                         // Removing from the list ends the foreach at once, because
                                         // the enumerator fails on the next MoveNext after a
@@ -268,7 +268,7 @@ namespace Ingress.Attendance
                 }
 
                 // For Specific Wages Class
-                if (AppLib.IngressLib.SystemSettings.ShowPayClass == AppLib.DisplaySetting.YES)
+                if (AppLib.IngressLib.SystemSettings.ShowPayClass == "True")
                 {
                     // This makes one database read per day. Any stored class other than NEG_1
                     // replaces the wages from both the roster and the plan.
@@ -392,7 +392,7 @@ namespace Ingress.Attendance
         {
             string sheader = column.HeaderCaption.ToString();
             string[] headername = sheader.Split('_');
-            if (!SystemSetting.IsColumn_Editable(column, fUdH2B6Btos, pmDH2TtyIDu))
+            if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(column, fUdH2B6Btos, pmDH2TtyIDu))
                 return;
             string sOldVal = ((object)gridControl1.GetCellValue(fUdH2B6Btos, "LEAVE_UNIT" + headername[1])).ToString();
             // NEG_2 marks a leave unit that must not be overwritten, so such a cell keeps its day

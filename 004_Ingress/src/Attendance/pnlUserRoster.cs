@@ -37,6 +37,15 @@ namespace Ingress.Attendance
         DataTable dtLeave, dtabs;
         AutoSchedule frmAuto;
         pnlUserList userlist;
+        // The user, duty group and year the panel shows (set by ShowPanel), and the working state
+        // of the roster grid.
+        int CvuH2UPw2R2, YXcH2pHUPRv, KsbH2N7waKA, fUdH2B6Btos, frZH246cvBG;
+        string OvcH2ZrO7vJ, ia6H2C5HsQ9, DrUH2iojura, G77H220fVU8, tyFH27iFqu1, aNSH2xRNkK7, l07H2kt1yLv;
+        string KqoH2LfHVhs, iR0H2r3GwNW, IXmH2j11Spj, wx2H2n0URKh, OWTH2tCKbtF, XCiH2EJANAh, pNxH28w8xRV, FPiH29r8NXW, MtxH2KuHQon;
+        DateTime pFPH25q9EWA, IqbH2I5HNM7, EpyH2A5sNYC, JJ4H2Mp27ND;
+        bool csFH2wQ3VxT, duaH2hXGyXb, iSoH2ealMR3, ysyH2W0n0jo, pmDH2TtyIDu;
+        DataTable GL6H2aEh6Ia, ad5H2l8Bxd7, MtfH2mpryxS, _dtPlanner;
+        DataRow rPlH2YXtKjs;
 
         public pnlUserRoster()
         {
@@ -69,9 +78,9 @@ namespace Ingress.Attendance
             Wages.Content = clsFuncs.PopulateMultilangual("Menu_"+ Lists.Menu.DayType.ToString()) + "(Q)";
             Remark.Content = clsFuncs.PopulateMultilangual("Menu_"+ Lists.Menu.Holiday.ToString()) + "(RRR)"; 
             // A new clsGeneral is created for each glyph; each call loads the named image file.
-            Schedule.Glyph = new lib.clsGeneral().BitmapToBitmapImage("rosterSchedule.png");
-            Wages.Glyph = new lib.clsGeneral().BitmapToBitmapImage("RosterHoliday.png");
-            Remark.Glyph = new lib.clsGeneral().BitmapToBitmapImage("rostercomment.png");                
+            Schedule.Glyph = clsFuncs.GetImageSource("rosterSchedule.png");
+            Wages.Glyph = clsFuncs.GetImageSource("RosterHoliday.png");
+            Remark.Glyph = clsFuncs.GetImageSource("rostercomment.png");                
             grcMonth.Header = clsFuncs.PopulateMultilangual("month");
             btnAuto.Content = clsFuncs.PopulateMultilangual("AUTO_ROSTER");
             btnDefault.Content = clsFuncs.PopulateMultilangual("Default");

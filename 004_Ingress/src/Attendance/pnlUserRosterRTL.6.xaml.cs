@@ -40,11 +40,11 @@ namespace Ingress.Attendance
                 if (selectedRowHandle < 0)
                     return;
 
-                // This call fills yearStart, yearEnd and isLeapYear for selectedYear. The
+                // This call fills yearStart, yearEnd and isLeapYear for _Year. The
                 // DateTime.Now values given at declaration only satisfy the ref parameters and are
                 // overwritten. isLeapYear drives the last month of both Hijri calendars and month
                 // row 1 in the Gregorian branch.
-                clsFuncs.Get_CurrentYearStartEnd(selectedYear, ref yearStart, ref yearEnd, ref isLeapYear);
+                clsFuncs.Get_CurrentYearStartEnd(_Year, ref yearStart, ref yearEnd, ref isLeapYear);
 
                 // The row handle is used directly as a zero-based month offset from the start of
                 // the year. Row 0 is the first month, and row 11 is the last. Every length rule
@@ -73,7 +73,7 @@ namespace Ingress.Attendance
                             // 1 to 9 have 29, and row 11 has 30 in a leap year, otherwise 29. For
                             // example, row 3 at i = 30 hides columns 30 and 31, while at i = 29 it
                             // falls through with dayExists still true.
-                            case CalendarType.Hijri:
+                            case FarsiLibrary.FX.Utils.CalendarType.Hijri:
 
                                 if ((selectedRowHandle == 0 ||
                                      selectedRowHandle == 2 ||
@@ -145,7 +145,7 @@ namespace Ingress.Attendance
                             // Solar Hijri lengths by row: rows 0 to 5 match no branch here, so
                             // they keep all 31 columns. Rows 6 to 10 have 30 days, and row 11 has
                             // 30 in a leap year, otherwise 29.
-                            case CalendarType.Persian:
+                            case FarsiLibrary.FX.Utils.CalendarType.Persian:
 
                                 if ((selectedRowHandle == 6 ||
                                      selectedRowHandle == 7 ||

@@ -1264,7 +1264,7 @@ namespace Ingress.Attendance
                     checksum = foundRow1[i]["checksum"].ToString() == "" ? AttendanceAlgorithm.AuditData_GetCheckSum(clsCommon.ToDateTime(sIssueTime), sUserID, sDeviceSerial, "AuditData_Insert") : foundRow1[i]["checksum"].ToString();
 
                     query.Append(clsSQL.AuditData_CreateQuery(sDeviceSerial, sUserID, sCheckType, sIssueTime, sVerifyType, sWorkCode, sDateTimeStart, checksum, "AuditData_Insert"));
-                    query1.Append(clsSQL.TransactionLog_Device(sDeviceSerial, sUserID, clsCommon.ToInt(sCheckType), sIssueTime, clsCommon.ToInt(sVerifyType), clsCommon.ToInt(sWorkCode), sDateTimeStart, iTransactionMode: 0));
+                    query1.Append(clsSQL.TransactionLog_Device(sDeviceSerial, sUserID, clsCommon.ToInt(sCheckType), sIssueTime, clsCommon.ToInt(sVerifyType), clsCommon.ToInt(sWorkCode), sDateTimeStart, Updated: 0));
 
                     num++;
                     if (num == 2000)
@@ -1441,7 +1441,7 @@ namespace Ingress.Attendance
             int num = 0;
             int num1 = 0;
 
-            List<AuditData> auditList = new List<AuditData>();
+            List<AppLib.model.AuditData> auditList = new List<AppLib.model.AuditData>();
 
             AppLib.lib.clsCommon.SetLocale();
 
@@ -1462,7 +1462,7 @@ namespace Ingress.Attendance
                         continue;
                     }
 
-                    AuditData a = new AuditData();
+                    AppLib.model.AuditData a = new AppLib.model.AuditData();
                     a.id = drowFirstLog["ID"].ToString();
                     a.cDate = cDate;
                     a.isKeep = isRowExisted;
@@ -1496,7 +1496,7 @@ namespace Ingress.Attendance
                 num1 = 0;
 
                 //update audit's attn_date and attn_slot
-                foreach (AuditData audi in auditList)
+                foreach (AppLib.model.AuditData audi in auditList)
                 {
                     tmpWhereID = tmpWhereID + "UPDATE auditdata SET attn_date = '" + audi.attendDate.ToString("yyyy-MM-dd")
                                      + "', attn_slot = '" + audi.attendSlot.ToString()
@@ -1780,7 +1780,7 @@ namespace Ingress.Attendance
                         }
                         else
                         {
-                            sData += Encoding.UTF8.GetString(bData, 0, iDataRead).TrimEnd('\0').TrimStart('\0');
+                            sData += System.Text.Encoding.UTF8.GetString(bData, 0, iDataRead).TrimEnd('\0').TrimStart('\0');
                             bData = new Byte[iDataSize];
 
                             if (isFirstLineOnly)
@@ -1817,7 +1817,7 @@ namespace Ingress.Attendance
                         }
                         else
                         {
-                            sData += Encoding.UTF8.GetString(bData, 0, iDataRead).TrimEnd('\0').TrimStart('\0');
+                            sData += System.Text.Encoding.UTF8.GetString(bData, 0, iDataRead).TrimEnd('\0').TrimStart('\0');
                             bData = new Byte[iDataSize];
 
                             if (isFirstLineOnly)

@@ -12,11 +12,8 @@ using AppLib.lib;
 using AppLib.model;
 using System.Threading.Tasks;
 using AppLib.Data.api;
-using DevExpress.Data.Mask;
 using DevExpress.Xpf.Core.Native;
-using DevExpress.Xpf.Editors.Popups.Calendar.Native;
 using Ingress;
-using Type = AppLib.model.Type;
 
 namespace Ingress.User
 {
@@ -92,20 +89,20 @@ namespace Ingress.User
 					// are set, so nothing needs restoring.
 					if (!clsSQL.Device_GetConnectionStatus(sDeviceID))
 					{
-						ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Error : Device is offline"), showMessageBox: false, statusOutput);
+						ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Error : Device is offline"), isError: false, sb);
 						return;
 					}
 					int deviceCommunicationMode = clsFuncs.GetDeviceCommunicationMode(sDeviceID);
 					if (deviceCommunicationMode == 9 || deviceCommunicationMode == 6)
 					{
-						ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Device No Supported"), showMessageBox: false, statusOutput);
+						ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Device No Supported"), isError: false, sb);
 						return;
 					}
 					((FrameworkElement)this).Cursor = System.Windows.Input.Cursors.Wait;
 					EnableControls(blnEnable: false);
 					await Task.Run(async () =>
 					{
-						dt = await GetDeviceUsersAsync(sDeviceID);
+						dt = await GetUserInfoFromDeviceAsync(sDeviceID);
 					});
 				}
 				if (dt.Rows.Count > 0)
@@ -146,7 +143,7 @@ namespace Ingress.User
 					MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("You must have at least one choice."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 					return;
 				}
-				System.Data.DataTable userDataSource = GetSelectedUsers();
+				System.Data.DataTable userDataSource = GetUserRemoveFromDevice();
 				if (userDataSource.Rows.Count == 0)
 				{
 					MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("You must select at least one user."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -160,7 +157,7 @@ namespace Ingress.User
 					return;
 				}
 				EnableControls(blnEnable: false);
-				await DeleteUsersAsync(userDataSource, loadedDevice, isAllDeviceSelected);
+				await DeleteUserAsync(userDataSource, loadedDevice, isAllDeviceSelected);
 			}
 			catch (Exception ex)
 			{

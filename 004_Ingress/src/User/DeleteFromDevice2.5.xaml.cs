@@ -14,7 +14,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Diagnostics;
 using System.IO;
-using static AppLib.MyDelegate;
 using System.Windows.Input;
 using System.Timers;
 using TreeViewHelpers;
@@ -23,230 +22,6 @@ namespace Ingress.User
 {
     public partial class DeleteFromDevice2 : DXWindow
     {
-		internal Grid GridRHS;
-		internal Grid gridSearch;
-		internal TextBox txtSearch;
-		internal TextBlock tblSearch;
-		internal TreeView DeviceTreeView;
-		internal Grid GridLHS;
-		internal TextBlock tblTitle1;
-		internal ListBoxEdit listBoxEdit1;
-		internal System.Windows.Controls.GroupBox groupBox2;
-		internal CheckBox chkSelectData;
-		internal CheckBox chkFingerprint;
-		internal TextBlock tblFingerprint;
-		internal CheckBox chkFaceID;
-		internal TextBlock tblFaceID;
-		internal CheckBox chkCardID;
-		internal TextBlock tblCardID;
-		internal CheckBox chkAccessGroup;
-		internal TextBlock tblAccessGroup;
-		internal CheckBox chkUserInfo;
-		internal TextBlock tblUserInfo;
-		internal CheckEdit chkSearch;
-		internal Grid GridUser;
-		internal GridControl gridControl1;
-		internal GridColumn Select;
-		internal GridColumn grcNo;
-		internal GridColumn grcCardNo;
-		internal GridColumn grcUserID;
-		internal GridColumn grcPassword;
-		internal GridColumn grcGroup;
-		internal GridColumn grcStartTime;
-		internal GridColumn grcEndTime;
-		internal GridColumn grcUsername;
-		internal GridColumn grcSuperAuthorize;
-		internal GridColumn grcName;
-		internal GridColumn grcLastName;
-		internal GridColumn grcSearchMatch;
-		internal System.Windows.Controls.GroupBox grpLog;
-		internal System.Windows.Forms.Integration.WindowsFormsHost windowsFormsHost2;
-		internal Grid GridBottom;
-		internal System.Windows.Controls.Button btnErrorLog;
-		internal ProgressBarEdit barProgressDevice;
-		internal System.Windows.Controls.Button btnAddToScheduler;
-		internal System.Windows.Controls.Button btnDelete;
-		internal System.Windows.Controls.Button btnClose;
-
-		/// <summary>
-		/// Builds the window in code. Column 1 holds the device tree at a fixed 260 width, and
-		/// GridBottom spans both columns. tblSearch sits over txtSearch with hit-testing off, so
-		/// clicks reach the text box. The Select cell's CheckBox binds two-way to the cell's Value,
-		/// so a click writes back to the row.
-		/// </summary>
-		public void InitializeComponent()
-		{
-			DataTemplate comboBoxTemplate = new DataTemplate();
-			FrameworkElementFactory comboBoxFactory = new FrameworkElementFactory(typeof(ComboBoxEdit));
-			comboBoxFactory.AddHandler(BaseEdit.EditValueChangedEvent, new EditValueChangedEventHandler(ComboBoxEdit_EditValueChanged));
-			comboBoxTemplate.VisualTree = comboBoxFactory;
-			Resources.Add("ComboBoxEditTemplate", comboBoxTemplate);
-
-			Grid root = new Grid();
-			root.RowDefinitions.Add(new RowDefinition());
-			root.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-			root.ColumnDefinitions.Add(new ColumnDefinition());
-			root.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(260) });
-
-			GridRHS = new Grid { Name = "GridRHS" };
-			GridRHS.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-			GridRHS.RowDefinitions.Add(new RowDefinition());
-
-			gridSearch = new Grid { Name = "gridSearch" };
-			txtSearch = new TextBox { Name = "txtSearch" };
-			txtSearch.TextChanged += new TextChangedEventHandler(txtSearch_TextChanged);
-			gridSearch.Children.Add(txtSearch);
-			tblSearch = new TextBlock { Name = "tblSearch", IsHitTestVisible = false };
-			gridSearch.Children.Add(tblSearch);
-			AddToGrid(GridRHS, gridSearch, 0, 0);
-
-			DeviceTreeView = new TreeView { Name = "DeviceTreeView" };
-			DeviceTreeView.PreviewMouseLeftButtonDown += new MouseButtonEventHandler(DeviceTreeView_PreviewMouseLeftButtonDown);
-			DeviceTreeView.PreviewMouseRightButtonDown += new MouseButtonEventHandler(DeviceTreeView_PreviewMouseRightButtonDown);
-			AddToGrid(GridRHS, DeviceTreeView, 1, 0);
-			AddToGrid(root, GridRHS, 0, 1);
-
-			GridLHS = new Grid { Name = "GridLHS" };
-			GridLHS.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-			GridLHS.RowDefinitions.Add(new RowDefinition { Height = new GridLength(100) });
-			GridLHS.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-			GridLHS.RowDefinitions.Add(new RowDefinition());
-			GridLHS.RowDefinitions.Add(new RowDefinition { Height = new GridLength(120) });
-
-			tblTitle1 = new TextBlock { Name = "tblTitle1" };
-			AddToGrid(GridLHS, tblTitle1, 0, 0);
-
-			listBoxEdit1 = new ListBoxEdit { Name = "listBoxEdit1" };
-			listBoxEdit1.MouseDoubleClick += new MouseButtonEventHandler(listBoxEdit1_MouseDoubleClick);
-			AddToGrid(GridLHS, listBoxEdit1, 1, 0);
-
-			groupBox2 = new System.Windows.Controls.GroupBox { Name = "groupBox2" };
-			WrapPanel dataPanel = new WrapPanel();
-			chkSelectData = new CheckBox { Name = "chkSelectData" };
-			chkSelectData.Checked += new RoutedEventHandler(chkSelectData_Checked);
-			chkSelectData.Unchecked += new RoutedEventHandler(chkSelectData_Unchecked);
-			dataPanel.Children.Add(chkSelectData);
-
-			tblFingerprint = new TextBlock { Name = "tblFingerprint" };
-			chkFingerprint = CreateDataCheckBox("chkFingerprint", tblFingerprint);
-			dataPanel.Children.Add(chkFingerprint);
-
-			tblFaceID = new TextBlock { Name = "tblFaceID" };
-			chkFaceID = CreateDataCheckBox("chkFaceID", tblFaceID);
-			dataPanel.Children.Add(chkFaceID);
-
-			tblCardID = new TextBlock { Name = "tblCardID" };
-			chkCardID = CreateDataCheckBox("chkCardID", tblCardID);
-			dataPanel.Children.Add(chkCardID);
-
-			tblAccessGroup = new TextBlock { Name = "tblAccessGroup" };
-			chkAccessGroup = CreateDataCheckBox("chkAccessGroup", tblAccessGroup);
-			dataPanel.Children.Add(chkAccessGroup);
-
-			tblUserInfo = new TextBlock { Name = "tblUserInfo" };
-			chkUserInfo = CreateDataCheckBox("chkUserInfo", tblUserInfo);
-			dataPanel.Children.Add(chkUserInfo);
-
-			chkSearch = new CheckEdit { Name = "chkSearch" };
-			dataPanel.Children.Add(chkSearch);
-			groupBox2.Content = dataPanel;
-			AddToGrid(GridLHS, groupBox2, 2, 0);
-
-			GridUser = new Grid { Name = "GridUser" };
-			gridControl1 = new GridControl { Name = "gridControl1" };
-			gridControl1.MouseDown += new MouseButtonEventHandler(gridControl1_MouseDown);
-			gridControl1.KeyUp += new KeyEventHandler(gridControl1_KeyUp);
-			gridControl1.KeyDown += new KeyEventHandler(gridControl1_KeyDown);
-			gridControl1.CustomColumnDisplayText += new CustomColumnDisplayTextEventHandler(gridControl1_CustomColumnDisplayText);
-			gridControl1.CustomColumnSort += new CustomColumnSortEventHandler(gridControl1_CustomColumnSort);
-
-			Select = new GridColumn { Name = "Select" };
-			DataTemplate selectTemplate = new DataTemplate();
-			FrameworkElementFactory selectFactory = new FrameworkElementFactory(typeof(CheckBox));
-			selectFactory.SetBinding(CheckBox.IsCheckedProperty, new System.Windows.Data.Binding("Value") { Mode = System.Windows.Data.BindingMode.TwoWay });
-			selectFactory.AddHandler(CheckBox.ClickEvent, new RoutedEventHandler(chkSelect_Click));
-			selectTemplate.VisualTree = selectFactory;
-			Select.CellTemplate = selectTemplate;
-			gridControl1.Columns.Add(Select);
-
-			grcNo = AddColumn("grcNo");
-			grcCardNo = AddColumn("grcCardNo");
-			grcUserID = AddColumn("grcUserID");
-			grcPassword = AddColumn("grcPassword");
-			grcGroup = AddColumn("grcGroup");
-			grcStartTime = AddColumn("grcStartTime");
-			grcEndTime = AddColumn("grcEndTime");
-			grcUsername = AddColumn("grcUsername");
-			grcSuperAuthorize = AddColumn("grcSuperAuthorize");
-			grcName = AddColumn("grcName");
-			grcLastName = AddColumn("grcLastName");
-			grcSearchMatch = AddColumn("grcSearchMatch");
-			GridUser.Children.Add(gridControl1);
-			AddToGrid(GridLHS, GridUser, 3, 0);
-
-			grpLog = new System.Windows.Controls.GroupBox { Name = "grpLog" };
-			windowsFormsHost2 = new System.Windows.Forms.Integration.WindowsFormsHost { Name = "windowsFormsHost2" };
-			grpLog.Content = windowsFormsHost2;
-			AddToGrid(GridLHS, grpLog, 4, 0);
-			AddToGrid(root, GridLHS, 0, 0);
-
-			GridBottom = new Grid { Name = "GridBottom" };
-			GridBottom.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
-			GridBottom.ColumnDefinitions.Add(new ColumnDefinition());
-			GridBottom.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
-			GridBottom.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
-			GridBottom.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
-
-			btnErrorLog = new System.Windows.Controls.Button { Name = "btnErrorLog" };
-			btnErrorLog.Click += new RoutedEventHandler(btnErrorLog_Click);
-			AddToGrid(GridBottom, btnErrorLog, 0, 0);
-
-			barProgressDevice = new ProgressBarEdit { Name = "barProgressDevice" };
-			AddToGrid(GridBottom, barProgressDevice, 0, 1);
-
-			btnAddToScheduler = new System.Windows.Controls.Button { Name = "btnAddToScheduler" };
-			btnAddToScheduler.Click += new RoutedEventHandler(btnAddToScheduler_Click);
-			AddToGrid(GridBottom, btnAddToScheduler, 0, 2);
-
-			btnDelete = new System.Windows.Controls.Button { Name = "btnDelete" };
-			btnDelete.Click += new RoutedEventHandler(btnDelete_Click);
-			AddToGrid(GridBottom, btnDelete, 0, 3);
-
-			btnClose = new System.Windows.Controls.Button { Name = "btnClose" };
-			btnClose.Click += new RoutedEventHandler(btnClose_Click);
-			AddToGrid(GridBottom, btnClose, 0, 4);
-
-			AddToGrid(root, GridBottom, 1, 0);
-			Grid.SetColumnSpan(GridBottom, 2);
-
-			Content = root;
-		}
-
-		private static void AddToGrid(Grid grid, UIElement element, int row, int column)
-		{
-			Grid.SetRow(element, row);
-			Grid.SetColumn(element, column);
-			grid.Children.Add(element);
-		}
-
-		private CheckBox CreateDataCheckBox(string name, TextBlock label)
-		{
-			// All five data boxes share the same handlers, which branch on Name. The name given
-			// here must match the strings tested in chkData_Checked, or that box will never tick
-			// chkSelectData.
-			CheckBox checkBox = new CheckBox { Name = name, Content = label };
-			checkBox.Checked += new RoutedEventHandler(chkData_Checked);
-			checkBox.Unchecked += new RoutedEventHandler(chkData_Unchecked);
-			return checkBox;
-		}
-
-		private GridColumn AddColumn(string name)
-		{
-			GridColumn column = new GridColumn { Name = name };
-			gridControl1.Columns.Add(column);
-			return column;
-		}
-
 		private void chkData_Checked(object a, RoutedEventArgs b)
 		{
 			String text = String.Empty;
@@ -325,13 +100,13 @@ namespace Ingress.User
 			string text2 = string.Empty;
 		    try {
 		        // The log folder is created on first use. Each click overwrites
-		        // DeleteFromDevice.txt with the whole of logBuilder.
+		        // DeleteFromDevice.txt with the whole of sb.
 		        text = SystemSettings.StartupPath + "\\Log";
 		        if (!Directory.Exists(text)) {
 		            Directory.CreateDirectory(text);
 		        }
 		        text2 = text + "\\DeleteFromDevice.txt";
-		        File.WriteAllText(text2, logBuilder.ToString());
+		        File.WriteAllText(text2, sb.ToString());
 		        // Opens the file with whatever program the shell associates with .txt. Any failure
 		        // in writing or opening is swallowed without a message.
 		        Process.Start(text2);

@@ -47,7 +47,7 @@ namespace Ingress.User
                 // A deactivated device stops the load before any connection is made.
                 if (!AppLib.lib.clsFuncs.IsValidDevice(objDevice.DeviceID))
                 {
-                    ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DeviceDeactivated)), true, lbStatus);
+                    ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DeviceDeactivated)), true, sb);
 
                     return dtDeviceUser;
                 }
@@ -60,7 +60,7 @@ namespace Ingress.User
 
                 if (objDevice.ControllerFlag == "1")
                 {
-                    ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.ConnectingTo)), false, lbStatus);
+                    ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.ConnectingTo)), false, sb);
 
                     string sCmdID = Client.Client_GetUserInfo(objDevice.DeviceID, "");
 
@@ -69,19 +69,19 @@ namespace Ingress.User
                         MainWindow.SendCommandToServer(sCmdID);
                         System.Timers.Timer CommandTimer = new System.Timers.Timer();
                         CommandTimer.Interval = 10000;
-                        CommandTimer.Elapsed += new ElapsedEventHandler(OnCommandTimedEvent);
+                        CommandTimer.Elapsed += new ElapsedEventHandler(timer_Elapsed);
                         CommandTimer.Start();
                         // The flag is reset before polling so that a timeout from an earlier run
                         // does not end this loop at once.
-                        bIsCommandTimedOut = false;
+                        timerElapsed = false;
                         // Status 1 means the server command is still pending. The loop keeps
-                        // polling until the status changes or bIsCommandTimedOut is set, and the
+                        // polling until the status changes or timerElapsed is set, and the
                         // timer raises its event every 10000 ms.
                         while (DownloadCmdID == 1)
                         {
                             DownloadCmdID = AppLib.lib.clsSQL.ClientCmd_GetStatus(sCmdID);
 
-                            if (bIsCommandTimedOut) break;
+                            if (timerElapsed) break;
                         }
                         CommandTimer.Stop();
                         CommandTimer.Dispose();
@@ -90,13 +90,13 @@ namespace Ingress.User
                         // a timeout that is still 1, is reported as a download error.
                         if (DownloadCmdID == 0)
                         {
-                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DownloadingUserInfo)), false, lbStatus);
+                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DownloadingUserInfo)), false, sb);
 
                             int iCount = 0;
                             string sData = clsSQL.ClientCmd_GetCmdCommand(sCmdID);
                             string[] sUserData = System.Text.RegularExpressions.Regex.Split(sData, split);
 
-                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.UpdatingDatabase)), false, lbStatus);
+                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.UpdatingDatabase)), false, sb);
 
                             using (DataTable dtFullname = clsSQL.User_GetFullName())
                             {
@@ -195,11 +195,11 @@ namespace Ingress.User
                                 }
                             }
 
-                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, lbStatus);
+                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, sb);
                         }
                         else
                         {
-                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(AppLib.lib.clsFuncs.getErrMsg(AppLib.lib.clsFuncs.ErrFlag.DownloadUserInfoError)), true, lbStatus);
+                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(AppLib.lib.clsFuncs.getErrMsg(AppLib.lib.clsFuncs.ErrFlag.DownloadUserInfoError)), true, sb);
                         }
                     }
                     // The controller path fills and returns dtControllerUser. The other paths use
@@ -211,25 +211,25 @@ namespace Ingress.User
                 {
                     // Mode 10 needs a working web service connection before the activation check,
                     // and it returns the empty device table on failure.
-                    if (!await ConnectWDMS())
+                    if (!await IsWdmsConnectedAsync())
                     {
-                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.ConnectionFailed)), true, lbStatus);
+                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.ConnectionFailed)), true, sb);
                         return dtDeviceUser;
                     }
 
                     if (!AppLib.lib.clsFuncs.IsDeviceActivationValid(objDevice.DeviceID, objDevice.SerialNo))
                     {
-                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DeviceActivationIsNotValid)), true, lbStatus);
+                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DeviceActivationIsNotValid)), true, sb);
                         return dtDeviceUser;
                     }
 
-                    ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DownloadingUserInfo)), false, lbStatus);
+                    ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DownloadingUserInfo)), false, sb);
                     using (DataTable dtFullname = clsSQL.User_GetFullName())
                     {
                         // The users are written directly into dtDeviceUser.
                         await LoadWDMSData(dtDeviceUser, objDevice);
                     }
-                    ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, lbStatus);
+                    ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, sb);
 
                 }
                 else if (objDevice.CommunicationMode == 12)
@@ -255,7 +255,7 @@ namespace Ingress.User
 
                         if (!AppLib.lib.clsFuncs.IsDeviceActivationValid(objDevice.DeviceID, sSerialNo))
                         {
-                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DeviceActivationIsNotValid)), true, lbStatus);
+                            ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DeviceActivationIsNotValid)), true, sb);
 
                             // The device data is refreshed before disconnecting, even though
                             // nothing is downloaded.
@@ -266,7 +266,7 @@ namespace Ingress.User
                             return dtDeviceUser;
                         }
 
-                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DownloadingUserInfo)), false, lbStatus);
+                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.DownloadingUserInfo)), false, sb);
 
                         // The device is taken out of service only when the setting allows it, so
                         // that it is not used while the list is read.
@@ -334,7 +334,7 @@ namespace Ingress.User
 
                                 }
 
-                                ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, lbStatus);
+                                ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, sb);
                             }
                             else
                             {
@@ -378,7 +378,7 @@ namespace Ingress.User
 
                                 }
 
-                                ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, lbStatus);
+                                ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, sb);
                             }
                         }
                         // The device is always re-enabled here, whether or not it was disabled
@@ -386,11 +386,11 @@ namespace Ingress.User
                         axCZKEM1.EnableDevice(objDevice.MachineNo, true);
                         axCZKEM1.Disconnect();
 
-                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, lbStatus);
+                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.Complete)), false, sb);
                     }
                     else
                     {
-                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.ConnectionFailed)), true, lbStatus);
+                        ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(clsFuncs.getErrMsg(clsFuncs.ErrFlag.ConnectionFailed)), true, sb);
                     }
                     return dtDeviceUser;
                 }

@@ -37,7 +37,7 @@ namespace Ingress.User {
                 objDevice = clsFuncs.GetDeviceInfo(isPrivilege);
 
                 barProgress.Visibility = Visibility.Visible;
-                SetValueDelegate objSetValue = null;
+                SetValueHandler objSetValue = null;
                 barProgress.Maximum = (double)dTableUser.Rows.Count;
 
                 Task<string> taskAreaId = GetWdmsDeviceAreaIdAsync(objDevice.SerialNo);
@@ -54,7 +54,7 @@ namespace Ingress.User {
                 await Task.WhenAll(taskAreaId, taskAreaUser);
 
                 foreach (DataRow dr in dTableUser.Rows) {
-                    objSetValue = new SetValueDelegate(barProgress.SetValue);
+                    objSetValue = new SetValueHandler(barProgress.SetValue);
                     // procress bar
                     this.Dispatcher.Invoke(objSetValue, DispatcherPriority.Background, RangeBaseEdit.ValueProperty, (Double)isCounter);
 
@@ -80,10 +80,10 @@ namespace Ingress.User {
 
                             if (!clsSQL.User_CheckUserExisted(strUID)) {
                                 // ໃນກໍລະນີ ຫາໃນຖານຂໍ້ມູນບໍ່ພົບ ເພີ່ມໃໝ່
-                                InsertUser(strUID, strUserID, strName, iUpdateTime, strCardNo, bExistWiegand, false);
+                                InsertUserWithCard(strUID, strUserID, strName, iUpdateTime, strCardNo, bExistWiegand, false);
                             } else {
                                 // ໃນກໍລະນີ ຫາໃນຖານຂໍ້ມູນເພີ່ມ
-                                UpdateUser(strUID, strCardNo);
+                                UpdateUserCard(strUID, strCardNo);
                             }
                         }
                     }
@@ -117,12 +117,12 @@ namespace Ingress.User {
 
             try {
                 barProgress.Visibility = Visibility.Visible;
-                SetValueDelegate objSetValue = null;
+                SetValueHandler objSetValue = null;
                 barProgress.Maximum = (double)dTableUser.Rows.Count;
 
                 #region delete old index
                 foreach (DataRow dr in dTableUser.Rows) {
-                    objSetValue = new SetValueDelegate(barProgress.SetValue);
+                    objSetValue = new SetValueHandler(barProgress.SetValue);
                     this.Dispatcher.Invoke(objSetValue, DispatcherPriority.Background, RangeBaseEdit.ValueProperty, (Double)isCounter);
 
                     // strNumber and strUID hold the same UID. One keys local storage and the other
@@ -149,9 +149,9 @@ namespace Ingress.User {
                                     // present, so running the import twice leaves one template per
                                     // finger.
                                     if (!clsSQL.User_CheckFPFingerIndexExisted(strNumber, iFingerIndex, true)) {
-                                        InsertFP(strNumber, fpType, strTempdata, iFingerIndex, 1, "");
+                                        InsertFPTemplate(strNumber, fpType, strTempdata, iFingerIndex, 1, "");
                                     } else {
-                                        UpdateFP(strNumber, fpType, strTempdata, iFingerIndex, 1, "");
+                                        UpdateFPTemplate(strNumber, fpType, strTempdata, iFingerIndex, 1, "");
                                     }
                                 }
                             }
@@ -203,11 +203,11 @@ namespace Ingress.User {
             try {
                 #region Write UserInfo
                 barProgress.Visibility = Visibility.Visible;
-                SetValueDelegate objSetValue = null;
+                SetValueHandler objSetValue = null;
                 barProgress.Maximum = (double)dTableUser.Rows.Count;
                 
                 foreach (DataRow dr in dTableUser.Rows) {
-                    objSetValue = new SetValueDelegate(barProgress.SetValue);
+                    objSetValue = new SetValueHandler(barProgress.SetValue);
                     this.Dispatcher.Invoke(objSetValue, DispatcherPriority.Background, RangeBaseEdit.ValueProperty, (Double)isCounter);
 
                     strNumber = dr["UID"].ToString();
@@ -229,9 +229,9 @@ namespace Ingress.User {
                                     strTempdata = d["Template"].ToString();
 
                                     if (!clsSQL.User_CheckFPFingerIndexExisted(strNumber, iFingerIndex, true)) {
-                                        InsertFP(strNumber, fpType, strTempdata, iFingerIndex, 1, "");
+                                        InsertFPTemplate(strNumber, fpType, strTempdata, iFingerIndex, 1, "");
                                     } else {
-                                        UpdateFP(strNumber, fpType, strTempdata, iFingerIndex, 1, "");
+                                        UpdateFPTemplate(strNumber, fpType, strTempdata, iFingerIndex, 1, "");
                                     }
                                 }
                             }

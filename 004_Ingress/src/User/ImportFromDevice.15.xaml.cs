@@ -1,8 +1,6 @@
 using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Grid.TreeList;
-using FarsiLibrary.Utils;
-using Ingress.User.Class;
+using Languages;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -78,17 +76,17 @@ namespace Ingress.User
                     // The shared department selection in the main window is updated only when the
                     // text differs. That keeps the chosen department for the next screen that
                     // reads it.
-                    if (((object[])MainWindow.DepartmentSelection.Tag)[1].ToString() != txtDepartment.Text.Trim())
+                    if (((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() != txtDepartment.Text.Trim())
                     {
-                        ((object[])MainWindow.DepartmentSelection.Tag)[0] = this.selectedDepartmentId;
-                        ((object[])MainWindow.DepartmentSelection.Tag)[1] = txtDepartment.Text.Trim();
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[0] = this.hPqEZ7vZ2k;
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1] = txtDepartment.Text.Trim();
                     }
 
 
                     // User data runs before fingerprints. Both add to the counters used in the
                     // summary below.
-                    await ImportUserData(dtDeviceUser, isUserInfo, isCard, isFace, isPhoto, 11);
-                    await ImportFingerprints(dtDeviceUser, isFinger);
+                    await ImportPersonsFromAdms(dtDeviceUser, isUserInfo, isCard, isFace, isPhoto, 11);
+                    await ImportBioTemplatesFromAdms(dtDeviceUser, isFinger);
 
                     if (isUserInfo)
                     {
@@ -108,9 +106,9 @@ namespace Ingress.User
                         else
                         {
                             if (messageCount != 0)
-                                personMessage = "\n" + clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.PersonelNothingChange);
+                                personMessage = "\n" + clsFuncs.PopulateMultilangual(Languages.Resource.PersonelNothingChange);
                             else
-                                personMessage = clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.PersonelNothingChange);
+                                personMessage = clsFuncs.PopulateMultilangual(Languages.Resource.PersonelNothingChange);
                         }
                         messageCount++;
                     }
@@ -122,14 +120,14 @@ namespace Ingress.User
                             if (messageCount != 0)
                                 cardMessage = "\n" + clsFuncs.PopulateMultilangual(Resource.CardCountUpdated).Replace("$count", updatedCardCount.ToString());
                             else
-                                cardMessage = clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.CardCountUpdated).Replace("$count", updatedCardCount.ToString());
+                                cardMessage = clsFuncs.PopulateMultilangual(Languages.Resource.CardCountUpdated).Replace("$count", updatedCardCount.ToString());
                         }
                         else
                         {
                             if (messageCount != 0)
-                                cardMessage = "\n" + clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.CardNothingChange);
+                                cardMessage = "\n" + clsFuncs.PopulateMultilangual(Languages.Resource.CardNothingChange);
                             else
-                                cardMessage = clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.CardNothingChange);
+                                cardMessage = clsFuncs.PopulateMultilangual(Languages.Resource.CardNothingChange);
                         }
                         messageCount++;
                     }
@@ -156,11 +154,11 @@ namespace Ingress.User
                         {
                             if (messageCount != 0)
                             {
-                                fingerMessage = "\n" + clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.fingerprint);
+                                fingerMessage = "\n" + clsFuncs.PopulateMultilangual(Languages.Resource.fingerprint);
                             }
                             else
                             {
-                                fingerMessage = clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.fingerprint);
+                                fingerMessage = clsFuncs.PopulateMultilangual(Languages.Resource.fingerprint);
                             }
                         }
 
@@ -170,11 +168,11 @@ namespace Ingress.User
                         {
                             if (messageCount != 0)
                             {
-                                fingerMessage = "\n" + clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.Additionfinger).Replace("$Nfinger", additionalFingerCount.ToString());
+                                fingerMessage = "\n" + clsFuncs.PopulateMultilangual(Languages.Resource.Additionfinger).Replace("$Nfinger", additionalFingerCount.ToString());
                             }
                             else
                             {
-                                fingerMessage = clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.Additionfinger).Replace("$Nfinger", additionalFingerCount.ToString());
+                                fingerMessage = clsFuncs.PopulateMultilangual(Languages.Resource.Additionfinger).Replace("$Nfinger", additionalFingerCount.ToString());
                             }
                             if (specifiedTemplateCount > 0)
                                 fingerMessage += clsFuncs.PopulateMultilangual(Resource.SpecifyTemplate).Replace("$FPCount", specifiedTemplateCount.ToString());
@@ -188,11 +186,11 @@ namespace Ingress.User
                         {
                             if (messageCount != 0)
                             {
-                                faceMessage = "\n" + clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.FaceDataImport).Replace("$FaceCount", updatedFaceCount.ToString());
+                                faceMessage = "\n" + clsFuncs.PopulateMultilangual(Languages.Resource.FaceDataImport).Replace("$FaceCount", updatedFaceCount.ToString());
                             }
                             else
                             {
-                                faceMessage = clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.FaceDataImport).Replace("$FaceCount", updatedFaceCount.ToString());
+                                faceMessage = clsFuncs.PopulateMultilangual(Languages.Resource.FaceDataImport).Replace("$FaceCount", updatedFaceCount.ToString());
                             }
                             if (updatedFaceTemplateCount > 0)
                                 faceMessage += clsFuncs.PopulateMultilangual(Resource.TemplateUpdated).Replace("$FPVCount", updatedFaceTemplateCount.ToString());
@@ -201,11 +199,11 @@ namespace Ingress.User
                         {
                             if (messageCount != 0)
                             {
-                                faceMessage = "\n" + clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.FaceExtraction);
+                                faceMessage = "\n" + clsFuncs.PopulateMultilangual(Languages.Resource.FaceExtraction);
                             }
                             else
                             {
-                                faceMessage = clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.FaceExtraction);
+                                faceMessage = clsFuncs.PopulateMultilangual(Languages.Resource.FaceExtraction);
                             }
                         }
                         // Its final value is unused after this point. It only matters while the
@@ -225,14 +223,14 @@ namespace Ingress.User
             }
             catch (Exception exp)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, "ImportFromDevice.GetImportData(DataTable _dt, bool isUserInfo, bool isCard, bool isFace, bool isPhoto, int CommMode)", Ingress.Languages.Resource.ReceivingData, exp.ToString());
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, "ImportFromDevice.GetImportData(DataTable _dt, bool isUserInfo, bool isCard, bool isFace, bool isPhoto, int CommMode)", Languages.Resource.ReceivingData, exp.ToString());
             }
 
             // A photo-only import still counts as data for the confirmation question. Template
             // counts, not-updated counts and extra-finger counts alone do not.
             if (!(updatedCardCount > 0 || updatedPersonCount > 0 || updatedFingerCount > 0 || updatedFaceCount > 0) && updatedPhotoCount <= 0)
             {
-                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(Ingress.Lib.Resources.NoDataImported), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(Languages.Resource.NoDataImported), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
             }
             else
             {
@@ -255,7 +253,7 @@ namespace Ingress.User
             // was imported.
             if (dtUnregisteredUsers.Rows.Count > 0)
             {
-                wMessageBox win = new wMessageBox(clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.UsersNotRegisteredDoYouWantToDeleteThem),
+                wMessageBox win = new wMessageBox(clsFuncs.PopulateMultilangual(Languages.Resource.UsersNotRegisteredDoYouWantToDeleteThem),
                     IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Information, MessageBoxResult.None);
                 win.ShowDialog();
                 if (win.Result == MessageBoxResult.Yes)
@@ -287,7 +285,7 @@ namespace Ingress.User
                                 // The log entry records the quoted ID list exactly as it was sent
                                 // to the delete call.
                                 clsFuncs.WriteClientAttendanceLog(IngressLib.SystemSettings.ModuleName, UserIDs, "دریافت اطلاعات - حذف  کاربر", "حذف شد", "", "");
-                                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(Ingress.Languages.Resource.NumberUsersRemoved).Replace("$count", count), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(Languages.Resource.NumberUsersRemoved).Replace("$count", count), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                             }
                             else
                             {
