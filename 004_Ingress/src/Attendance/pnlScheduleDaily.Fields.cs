@@ -78,5 +78,13 @@ namespace Ingress.Attendance
             cbo.DisplayMember = "sLeave";
             cbo.ValueMember = "iLeave";
         }
+
+        /// <summary>Fills a rounding box from the rounding methods (caption Name, stored value Code).</summary>
+        private void BindRoundingList(ComboBoxEdit cbo)
+        {
+            cbo.ItemsSource = roundingList;
+            cbo.DisplayMember = "Name";
+            cbo.ValueMember = "Code";
+        }
     }
 }
