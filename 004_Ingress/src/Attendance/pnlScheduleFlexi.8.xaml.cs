@@ -228,7 +228,7 @@ namespace Ingress.Attendance
         }
         #endregion
 
-        #region [ Private Methods ( SetValueDelegate )]
+        #region [ Private Methods ( DoEvents )]
         private void MyInvoke(SetValueDelegate Ev, int Value)
         {
             // The Ev argument is replaced, so whatever delegate the caller passes has no effect
