@@ -224,11 +224,11 @@ namespace Ingress.Attendance
         // Numeric Decimal OnKeyDown Event
         private void numEdit_OnKeyDown(object sender, KeyEventArgs e)
         {
-            AppLib.IngressLib.InterFace.NumericKeyDown(sender, e.Key.ToString());
+            TreeViewHelpers.ControlInvoker.HandleKeyInput(sender, e.Key.ToString());
         }
         #endregion
 
-        #region [ Private Methods ( SetValueDelegate )]
+        #region [ Private Methods ( DoEvents )]
         private void MyInvoke(SetValueDelegate Ev, int Value)
         {
             // The Ev argument is replaced, so whatever delegate the caller passes has no effect
