@@ -72,6 +72,41 @@ namespace Ingress.Attendance
         /// <summary>
         /// Returns the 31 day columns in day order, so index i holds day i + 1.
         /// </summary>
+        /// <summary>The schedule ticked in the schedule dialog goes into the selected day's cell.</summary>
+        private void btnOK_Click_Sche(object sender, System.Windows.RoutedEventArgs e)
+        {
+            try
+            {
+                GridColumn col = gridControl1.CurrentColumn as GridColumn;
+                foreach (AppLib.model.Schedule sche in wsid._scheCollection)
+                    if (sche.bIsChecked)
+                    {
+                        updateSel_Grid(col, sche.iSchedule.ToString());
+                        break;
+                    }
+            }
+            catch (Exception ex)
+            { clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "btnOK_Click_Sche", "", ex.ToString()); }
+        }
+
+        /// <summary>The leave type ticked in the leave dialog and its hours go into the selected day's leave cell ("id|hours").</summary>
+        private void btnOK_Click_Leave(object sender, System.Windows.RoutedEventArgs e)
+        {
+            try
+            {
+                GridColumn col = gridControl1.CurrentColumn as GridColumn;
+                string[] sd = col.HeaderCaption.ToString().Split('_');
+                foreach (LeaveType leave in wltid._leaveCollection)
+                    if (leave.bLeave)
+                    {
+                        gridControl1.SetCellValue(iSelectedHandle, "H" + sd[1], leave.iLeave.ToString() + "|" + wltid.txtLeaveHour.Text);
+                        break;
+                    }
+            }
+            catch (Exception ex)
+            { clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "btnOK_Click_Leave", "", ex.ToString()); }
+        }
+
         protected List<GridColumn> lstGC()
         {
             List<GridColumn> objLstGC = new List<GridColumn>();
