@@ -407,6 +407,25 @@ namespace Ingress.Attendance
 
         }
 
+        /// <summary>The schedule ticked in the schedule dialog is entered in the selected day.</summary>
+        private void BtnOK_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                GridColumn gcol = gridControl_Shift1.CurrentColumn as GridColumn;
+                foreach (AppLib.model.Schedule sche in winS._scheCollection)
+                    if (sche.bIsChecked)
+                    {
+                        ShowEntryColumns(gcol, sche.iSchedule.ToString());
+                        break;
+                    }
+            }
+            catch (Exception exc)
+            {
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, this.GetType().Name + ":BtnOK_Click()", exc.Message, exc.ToString());
+            }
+        }
+
         private void gridControl_Shift1_EditorShowingEditor()
         {
             int ShiftId = 0;

@@ -374,5 +374,43 @@ namespace Ingress.Attendance
 				default: GridColumn_BestFitMode0(); break;
 			}
 		}
+
+		/// <summary>The schedule ticked in the schedule dialog goes into the selected day's cell.</summary>
+		private void winSchedule_btn_Click(object sender, RoutedEventArgs e)
+		{
+			foreach (AppLib.model.Schedule sche in formSch._scheCollection)
+				if (sche.bIsChecked)
+				{
+					gridControl1.SetCellValue(fUdH2B6Btos, gridControl1.CurrentColumn, sche.iSchedule);
+					break;
+				}
+		}
+
+		/// <summary>The leave type ticked in the leave dialog and its hours go into the day's Schedule_ cell ("id|hours"), as the dialog's opener reads it.</summary>
+		private void winLeaveType_btn_Click(object sender, RoutedEventArgs e)
+		{
+			string[] col_caption = gridControl1.CurrentColumn.HeaderCaption.ToString().Split('_');
+			foreach (LeaveType leave in formLeaveType._leaveCollection)
+				if (leave.bLeave)
+				{
+					gridControl1.SetCellValue(fUdH2B6Btos, "Schedule_" + col_caption[1], leave.iLeave.ToString() + "|" + formLeaveType.txtLeaveHour.Text);
+					break;
+				}
+		}
+
+		/// <summary>The wages of the wages dialog go into the day's Schedule_ cell ("day type|work|OT|diff OT"), as the dialog's opener reads it.</summary>
+		private void winWages_btnOK_Click(object sender, RoutedEventArgs e)
+		{
+			string[] col_caption = gridControl1.CurrentColumn.HeaderCaption.ToString().Split('_');
+			gridControl1.SetCellValue(fUdH2B6Btos, "Schedule_" + col_caption[1],
+				formWages.lstrDayType + "|" + formWages.txtWork.Text + "|" + formWages.txtOT.Text + "|" + formWages.txtDiffOT.Text);
+		}
+
+		/// <summary>The remark of the remark dialog goes into the day's Schedule_ cell, which its opener shows in the dialog.</summary>
+		private void winRemark_btnOK_Click(object sender, RoutedEventArgs e)
+		{
+			string[] col_caption = gridControl1.CurrentColumn.HeaderCaption.ToString().Split('_');
+			gridControl1.SetCellValue(fUdH2B6Btos, "Schedule_" + col_caption[1], formHoliday.txtRemark.Text);
+		}
 	}
 }
