@@ -169,6 +169,44 @@ namespace Ingress.Attendance
 			}
 		}
 
+		/// <summary>The schedule ticked in the schedule dialog goes into the selected day's cell.</summary>
+		void ScheduleWin_OKButtonClicked(object sender, RoutedEventArgs e)
+		{
+			foreach (AppLib.model.Schedule sche in _schedule._scheCollection)
+				if (sche.bIsChecked)
+				{
+					gridControl1.SetCellValue(selectedRowHandle, gridControl1.CurrentColumn, sche.iSchedule);
+					break;
+				}
+		}
+
+		/// <summary>The leave type ticked in the leave dialog and its hours go into the day's CScheduleHCode cell ("id|hours"), as its opener reads it.</summary>
+		void pnlUserRosterRTL_btnOKClicked(object sender, RoutedEventArgs e)
+		{
+			string[] cSplit = gridControl1.CurrentColumn.HeaderCaption.ToString().Split('_');
+			foreach (LeaveType leave in _leaveType._leaveCollection)
+				if (leave.bLeave)
+				{
+					gridControl1.SetCellValue(selectedRowHandle, "CScheduleHCode" + cSplit[1], leave.iLeave.ToString() + "|" + _leaveType.txtLeaveHour.Text);
+					break;
+				}
+		}
+
+		/// <summary>The wages of the wages dialog go into the day's CPayClass cell ("wages|pay class|leave units|pay type"), as its opener reads it.</summary>
+		void WagesWin_OKButtonClicked(object sender, RoutedEventArgs e)
+		{
+			string[] cSplit = gridControl1.CurrentColumn.HeaderCaption.ToString().Split('_');
+			gridControl1.SetCellValue(selectedRowHandle, "CPayClass" + cSplit[1],
+				_wages.lstrDayType + "|" + _wages.txtWork.Text + "|" + _wages.txtOT.Text + "|" + _wages.txtDiffOT.Text);
+		}
+
+		/// <summary>The remark of the remark dialog goes into the day's CPayTypeT cell, where its opener reads it.</summary>
+		void pnlUserRosterRTL_btnOK2Clicked(object sender, RoutedEventArgs e)
+		{
+			string[] cSplit = gridControl1.CurrentColumn.HeaderCaption.ToString().Split('_');
+			gridControl1.SetCellValue(selectedRowHandle, "CPayTypeT" + cSplit[1], _remark.txtRemark.Text);
+		}
+
 		void DataReloader(DevExpress.Xpf.Grid.GridColumn selectedColumn, string cValue)
 		{
 			// Column captions are expected to look like "prefix_N". The part after the underscore
