@@ -14,7 +14,7 @@ namespace Ingress.Attendance
     /// </summary>
     public partial class pnlUserPayClass : UserControl
     {
-        public Ingress.User.wUserPayClass WinPayClass;
+        public Window WinPayClass;
         public bool IsPopup;
         string sUserID = string.Empty;
 
@@ -51,7 +51,6 @@ namespace Ingress.Attendance
 
         private void btnSave_Click(object sender, RoutedEventArgs e)
         {
-            if (MainWindow.IsServerConfigurationChange()) return;
             try
             {
                 string sPayClassID = cboPayClass.EditValue == null ? "NULL" : clsCommon.ToInt(cboPayClass.EditValue).ToString();

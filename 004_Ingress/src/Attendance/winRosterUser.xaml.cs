@@ -23,7 +23,6 @@ namespace Ingress.Attendance
         public winRosterUser()
         {
             InitializeComponent();
-            Ingress.Helpers.AppHelper.InitializeWindow(this);
         }
 
         public void ShowPanel(GridControl gridUsers, DataTable dtUsers)
