@@ -250,12 +250,12 @@ namespace Ingress.Attendance
                     // the old state and the opposite value is applied to the node.
                     if (checkItem.IsChecked == true)
                     {
-                        Helpers.SetChecked(tr, false);
+                        Ingress.Classes.TreeViewControlHelper.SetChecked(tr, false);
                         Helpers.SetEnableSelected(tr);
                     }
                     else
                     {
-                        Helpers.SetChecked(tr, true);
+                        Ingress.Classes.TreeViewControlHelper.SetChecked(tr, true);
                         Helpers.SetEnableSelected(tr);
                     }
                     // The selected mode radio button decides how the checked nodes map to staff:

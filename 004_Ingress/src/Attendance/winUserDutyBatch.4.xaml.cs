@@ -117,8 +117,8 @@ namespace Ingress.Attendance
 			this.grpDepartment = new System.Windows.Controls.GroupBox { Margin = new System.Windows.Thickness(5) };
 			System.Windows.Controls.Grid.SetColumn(this.grpDepartment, 0);
 			this.DepartmentTreeView = new System.Windows.Controls.TreeView();
-			this.DepartmentTreeView.PreviewMouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(this.DepartmentTreeView_PreviewMouseLeftButtonDown);
-			this.DepartmentTreeView.PreviewMouseRightButtonDown += new System.Windows.Input.MouseButtonEventHandler(this.DepartmentTreeView_PreviewMouseRightButtonDown);
+			this.DepartmentTreeView.PreviewMouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(this.TVItemMemberCB_PreviewMouseDown);
+			this.DepartmentTreeView.PreviewMouseRightButtonDown += new System.Windows.Input.MouseButtonEventHandler(this.TVItem_PreviewMouseUp);
 			this.grpDepartment.Content = this.DepartmentTreeView;
 			gridMain.Children.Add(this.grpDepartment);
 
@@ -180,8 +180,8 @@ namespace Ingress.Attendance
 
 			System.Windows.Controls.StackPanel pnlSchedule = new System.Windows.Controls.StackPanel { Orientation = System.Windows.Controls.Orientation.Horizontal, Margin = new System.Windows.Thickness(0, 2, 0, 2) };
 			this.chkSche = new DevExpress.Xpf.Editors.CheckEdit { VerticalAlignment = System.Windows.VerticalAlignment.Center };
-			this.chkSche.Checked += new System.Windows.RoutedEventHandler(this.chkOption_Checked);
-			this.chkSche.Unchecked += new System.Windows.RoutedEventHandler(this.chkOption_Unchecked);
+			this.chkSche.Checked += new System.Windows.RoutedEventHandler(this.rdbtn_Checked);
+			this.chkSche.Unchecked += new System.Windows.RoutedEventHandler(this.rdbtn_UnChecked);
 			this.tblAttendanceSchedule = new System.Windows.Controls.TextBlock { Width = 100, VerticalAlignment = System.Windows.VerticalAlignment.Center };
 			this.cboAttendanceSchedule1 = new DevExpress.Xpf.Editors.ComboBoxEdit { Width = 150, Margin = new System.Windows.Thickness(0, 0, 5, 0) };
 			this.cboAttendanceSchedule2 = new DevExpress.Xpf.Editors.ComboBoxEdit { Width = 150, Margin = new System.Windows.Thickness(0, 0, 5, 0) };
@@ -195,8 +195,8 @@ namespace Ingress.Attendance
 
 			System.Windows.Controls.StackPanel pnlDayType = new System.Windows.Controls.StackPanel { Orientation = System.Windows.Controls.Orientation.Horizontal, Margin = new System.Windows.Thickness(0, 2, 0, 2) };
 			this.chkDayType = new DevExpress.Xpf.Editors.CheckEdit { VerticalAlignment = System.Windows.VerticalAlignment.Center };
-			this.chkDayType.Checked += new System.Windows.RoutedEventHandler(this.chkOption_Checked);
-			this.chkDayType.Unchecked += new System.Windows.RoutedEventHandler(this.chkOption_Unchecked);
+			this.chkDayType.Checked += new System.Windows.RoutedEventHandler(this.rdbtn_Checked);
+			this.chkDayType.Unchecked += new System.Windows.RoutedEventHandler(this.rdbtn_UnChecked);
 			this.tblAttendanceDayType = new System.Windows.Controls.TextBlock { Width = 100, VerticalAlignment = System.Windows.VerticalAlignment.Center };
 			this.cboAttendanceDaytype = new DevExpress.Xpf.Editors.ComboBoxEdit { Width = 150 };
 			pnlDayType.Children.Add(this.chkDayType);
@@ -206,8 +206,8 @@ namespace Ingress.Attendance
 
 			System.Windows.Controls.StackPanel pnlLeaveType = new System.Windows.Controls.StackPanel { Orientation = System.Windows.Controls.Orientation.Horizontal, Margin = new System.Windows.Thickness(0, 2, 0, 2) };
 			this.chkLeaveType = new DevExpress.Xpf.Editors.CheckEdit { VerticalAlignment = System.Windows.VerticalAlignment.Center };
-			this.chkLeaveType.Checked += new System.Windows.RoutedEventHandler(this.chkOption_Checked);
-			this.chkLeaveType.Unchecked += new System.Windows.RoutedEventHandler(this.chkOption_Unchecked);
+			this.chkLeaveType.Checked += new System.Windows.RoutedEventHandler(this.rdbtn_Checked);
+			this.chkLeaveType.Unchecked += new System.Windows.RoutedEventHandler(this.rdbtn_UnChecked);
 			this.tblAttendanceLeaveType = new System.Windows.Controls.TextBlock { Width = 100, VerticalAlignment = System.Windows.VerticalAlignment.Center };
 			this.cboAttendanceLeaveType = new DevExpress.Xpf.Editors.ComboBoxEdit { Width = 150, Margin = new System.Windows.Thickness(0, 0, 5, 0) };
 			this.cboAttendanceLeaveType.EditValueChanged += new DevExpress.Xpf.Editors.EditValueChangedEventHandler(this.txtWork_EditValueChanged);
@@ -220,8 +220,8 @@ namespace Ingress.Attendance
 
 			System.Windows.Controls.StackPanel pnlWages = new System.Windows.Controls.StackPanel { Orientation = System.Windows.Controls.Orientation.Horizontal, Margin = new System.Windows.Thickness(0, 2, 0, 2) };
 			this.chkWages = new DevExpress.Xpf.Editors.CheckEdit { VerticalAlignment = System.Windows.VerticalAlignment.Center };
-			this.chkWages.Checked += new System.Windows.RoutedEventHandler(this.chkOption_Checked);
-			this.chkWages.Unchecked += new System.Windows.RoutedEventHandler(this.chkOption_Unchecked);
+			this.chkWages.Checked += new System.Windows.RoutedEventHandler(this.rdbtn_Checked);
+			this.chkWages.Unchecked += new System.Windows.RoutedEventHandler(this.rdbtn_UnChecked);
 			this.tblAttendanceWages = new System.Windows.Controls.TextBlock { Width = 100, VerticalAlignment = System.Windows.VerticalAlignment.Center };
 			this.tblWorkHour = new System.Windows.Controls.TextBlock { VerticalAlignment = System.Windows.VerticalAlignment.Center, Margin = new System.Windows.Thickness(0, 0, 5, 0) };
 			this.txtWork = new DevExpress.Xpf.Editors.SpinEdit { Width = 70, Margin = new System.Windows.Thickness(0, 0, 10, 0) };
@@ -247,8 +247,8 @@ namespace Ingress.Attendance
 
 			System.Windows.Controls.StackPanel pnlRemark = new System.Windows.Controls.StackPanel { Orientation = System.Windows.Controls.Orientation.Horizontal, Margin = new System.Windows.Thickness(0, 2, 0, 2) };
 			this.chkRemark = new DevExpress.Xpf.Editors.CheckEdit { VerticalAlignment = System.Windows.VerticalAlignment.Center };
-			this.chkRemark.Checked += new System.Windows.RoutedEventHandler(this.chkOption_Checked);
-			this.chkRemark.Unchecked += new System.Windows.RoutedEventHandler(this.chkOption_Unchecked);
+			this.chkRemark.Checked += new System.Windows.RoutedEventHandler(this.rdbtn_Checked);
+			this.chkRemark.Unchecked += new System.Windows.RoutedEventHandler(this.rdbtn_UnChecked);
 			this.tblAttendanceRemark = new System.Windows.Controls.TextBlock { Width = 100, VerticalAlignment = System.Windows.VerticalAlignment.Center };
 			this.txtRemark = new DevExpress.Xpf.Editors.TextEdit { Width = 460 };
 			pnlRemark.Children.Add(this.chkRemark);

@@ -18,34 +18,6 @@ namespace Ingress.Attendance
         // The last key pressed in the user grid.
         private string RQRHuR4uCWM = string.Empty;
 
-        /// <summary>
-        /// An option box (schedule, day type, leave type, wages, remark) enables the inputs of its
-        /// row while ticked; the wage hours and leave hour follow their own rules once enabled.
-        /// </summary>
-        private void chkOption_Checked(object sender, RoutedEventArgs e)
-        {
-            SetOptionInputs(sender, true);
-        }
-
-        private void chkOption_Unchecked(object sender, RoutedEventArgs e)
-        {
-            SetOptionInputs(sender, false);
-        }
-
-        private void SetOptionInputs(object sender, bool isEnabled)
-        {
-            if (sender == chkSche)
-                cboAttendanceSchedule1.IsEnabled = cboAttendanceSchedule2.IsEnabled = cboAttendanceSchedule3.IsEnabled = isEnabled;
-            else if (sender == chkDayType)
-                cboAttendanceDaytype.IsEnabled = isEnabled;
-            else if (sender == chkLeaveType)
-                cboAttendanceLeaveType.IsEnabled = txtAttendanceLeaveHour.IsEnabled = isEnabled;
-            else if (sender == chkWages)
-                txtWork.IsEnabled = txtOT.IsEnabled = txtDiffOT.IsEnabled = btnReset.IsEnabled = isEnabled;
-            else if (sender == chkRemark)
-                txtRemark.IsEnabled = isEnabled;
-        }
-
         /// <summary>Sets the duties of the chosen users and keeps the window open for the next batch.</summary>
         private void btnSetCont_Click(object sender, RoutedEventArgs e)
         {
