@@ -38,5 +38,14 @@ namespace AppLib.Data
                 "FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID " + sWhere + " ORDER BY u.UserID",
                 new Dictionary<string, object> { { "@id", sRosterID ?? string.Empty } });
         }
+
+        /// <summary>The numbers of shifts a roster day can have (one to three), for the shift roster's shift list.</summary>
+        public static List<AppLib.model.ShiftCollection> List_ShiftCollection()
+        {
+            List<AppLib.model.ShiftCollection> lstShift = new List<AppLib.model.ShiftCollection>();
+            for (int i = 1; i <= 3; i++)
+                lstShift.Add(new AppLib.model.ShiftCollection { Id = i, ShiftType = i.ToString() + " " + clsFuncs.PopulateMultilangual("Shift") });
+            return lstShift;
+        }
     }
 }

@@ -51,5 +51,21 @@ namespace AppLib.lib
         {
             return PopulateMultilangual(iValue == 1 ? "Yes" : "No");
         }
+
+        /// <summary>
+        /// The day types of a roster day (0 workday, 1 rest day, 2 off day, 3 holiday, as the roster
+        /// calendar stores them) with their captions in the chosen language; first a blank entry
+        /// when asked for, so a day type can be cleared.
+        /// </summary>
+        public static List<DayType> Get_DayTypesCollection(bool withBlank)
+        {
+            List<DayType> lstDayType = new List<DayType>();
+            if (withBlank)
+                lstDayType.Add(new DayType { fDayType = string.Empty, sDayType = string.Empty });
+            string[] captions = { "Workday", "Restday", "Offday", "Holiday" };
+            for (int i = 0; i < captions.Length; i++)
+                lstDayType.Add(new DayType { fDayType = i.ToString(), sDayType = PopulateMultilangual(captions[i]) });
+            return lstDayType;
+        }
     }
 }

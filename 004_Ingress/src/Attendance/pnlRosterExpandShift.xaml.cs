@@ -168,7 +168,7 @@ namespace Ingress.Attendance
                 } // if
             }
 
-            _daytypeCollection = clsFunctions.Get_DayTypesCollection(true);
+            _daytypeCollection = clsFuncs.Get_DayTypesCollection(true);
         }
         private void InitExpandAutoSchedule()
         {
