@@ -50,12 +50,12 @@ namespace Ingress.User
                 {
                     await RemoveSequentialAsync(_device, dTableUser, _is_All, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, IsChecked_access, 1, updatePbDelegate, sb);
                     // Runs only after every device has been handled, in both branches.
-                    ObGhiKm0rU(w8AhPm61Ci, dTableUser);
+                    DoDelete(w8AhPm61Ci, dTableUser);
                 }
                 else
                 {
                     await RemoveConcurrentAsync(_device, dTableUser, _is_All, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, IsChecked_access, 1, updatePbDelegate, sb);
-                    ObGhiKm0rU(w8AhPm61Ci, dTableUser);
+                    DoDelete(w8AhPm61Ci, dTableUser);
                 }
 
                 updatePbDelegate = null;
@@ -77,7 +77,7 @@ namespace Ingress.User
             {
                 foreach (var newDevice in _device)
                 {
-                    await ICahNDKRl3(newDevice, dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access, str);
+                    await AsyncDeleteFromDevice(newDevice, dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access, str);
                     // Progress counts from 1 per finished device, so three devices report 1, 2 and
                     // 3.
                     dfd_SetProgressPos(updatePbDelegate, iPercentCount);
@@ -87,7 +87,7 @@ namespace Ingress.User
 
                 if (isADMS)
                 {
-                    await RemoveUsersFromDeviceAsync(dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access, str);
+                    await UserInfoRemoveFromDevice(dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access, str);
                     dfd_SetProgressPos(updatePbDelegate, iPercentCount);
                     iPercentCount++;
                 }
@@ -117,7 +117,7 @@ namespace Ingress.User
                             await concurrencySemaphore.WaitAsync().ConfigureAwait(false);
                             try
                             {
-                                await ICahNDKRl3(newDevice, dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access, str);
+                                await AsyncDeleteFromDevice(newDevice, dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access, str);
                             }
                             finally
                             {
@@ -134,7 +134,7 @@ namespace Ingress.User
                             await concurrencySemaphore.WaitAsync().ConfigureAwait(false);
                             try
                             {
-                                await RemoveUsersFromDeviceAsync(dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access, str);
+                                await UserInfoRemoveFromDevice(dtUserRemove, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access, str);
                             }
                             finally
                             {

@@ -14,5 +14,7 @@ namespace Ingress.User
         private int iCountError;
         private int deleteFailCount;
         private int failedCount;
+        // Count handed to DoDelete when a run ends.
+        private int w8AhPm61Ci;
     }
 }
