@@ -114,7 +114,7 @@ namespace Ingress.User
                         // When user info is not being imported, the selected users are still
                         // passed to ResetUserInfo, and this happens before the fingerprint, card
                         // and other steps.
-                        ResetUserInfo(t1);
+                        UpdateIssueDateAndGroup(t1);
                     }
                     if (isFinger)
                     {
@@ -207,7 +207,7 @@ namespace Ingress.User
                             }
                             else
                             {
-                                ResetUserInfo(t1);
+                                UpdateIssueDateAndGroup(t1);
                             }
                             // On this route cards are read before fingerprints. The summary order
                             // stays fixed because it depends on msg1..msg5, not on the call order.
@@ -411,7 +411,7 @@ namespace Ingress.User
                             }
                             else
                             {
-                                ResetUserInfo(t1);
+                                UpdateIssueDateAndGroup(t1);
                             }
                             if (isFinger)
                             {

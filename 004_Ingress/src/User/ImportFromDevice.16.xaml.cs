@@ -176,7 +176,7 @@ namespace Ingress.User
                             string personPhoto2 = admsPerson.personPhoto;
                             if (!string.IsNullOrEmpty(personPhoto2))
                             {
-                                SaveFacePhoto(text, personPhoto2);
+                                ImportFacePhoto(text, personPhoto2);
                             }
                             else
                             {
@@ -187,7 +187,7 @@ namespace Ingress.User
                                 personPhoto2 = ADMSapi.GetPhoto(text9);
                                 if (!string.IsNullOrEmpty(personPhoto2))
                                 {
-                                    SaveFacePhoto(text, personPhoto2);
+                                    ImportFacePhoto(text, personPhoto2);
                                     UpdateUserPhoto(text, personPhoto2);
                                 }
                                 text9 = null;
@@ -294,7 +294,7 @@ namespace Ingress.User
                                             flag = true;
                                         }
                                     }
-                                    SaveFingerTemplate(userID, item3);
+                                    ImportFingerprintTemplate(userID, item3);
                                 }
                                 if (isFinger && item3.version == "12.0")
                                 {
