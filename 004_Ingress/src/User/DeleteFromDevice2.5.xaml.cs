@@ -120,14 +120,14 @@ namespace Ingress.User
 			if (MainWindow.IsServerConfigurationChange()) {return;}
 			this.Cursor = Cursors.Wait;
 		    try {
-		        List<string> listDeviceSerialID = GetSelectedDeviceIDs();
+		        List<string> listDeviceSerialID = GetSelectedDevices();
 		        // Only null is rejected here. The same holds for the user list below.
 		        if (listDeviceSerialID == null) {
 		            this.Cursor = Cursors.Arrow;
 		            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual((string) "Please select target device first."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 		            return;
 		        }
-		        List<string> listUserCode = GetSelectedUserCodes();
+		        List<string> listUserCode = GetSelectedUsers();
 		        if (listUserCode == null) {
 		            this.Cursor = Cursors.Arrow;
 		            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual((string) "Please select user first."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);

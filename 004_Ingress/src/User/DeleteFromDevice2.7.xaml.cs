@@ -134,12 +134,12 @@ namespace Ingress.User
                 if (SystemSettings.ConcurrentConnectSDK <= 1)
                 {
                     await DeleteData_sequencit(_device, dtUserRemove, isADMS, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access, iPercentCount, updatePbDelegate);
-                    updateProgressRemove(iProgressCount);
+                    ShowBarProgressDeviceMessage(iProgressCount);
                 }
                 else
                 {
                     await DeleteData_concurrency(_device, dtUserRemove, isADMS, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, isChecked_access, iPercentCount, updatePbDelegate);
-                    updateProgressRemove(iProgressCount);
+                    ShowBarProgressDeviceMessage(iProgressCount);
                 }
                 //END OF THREAD
 

@@ -44,6 +44,7 @@ namespace Ingress.User
         private bool timerElapsed;
         private bool bIsAlphanumeric;
         private bool isWarningHasDateFormatiInvalid;
+        private bool IsInvalidFormat_users;
 
         private int iFailCount;
         private int _errorCount;
