@@ -254,7 +254,7 @@ namespace Ingress.User
         public bool ReadFromGridControl()
         {
             // Both counters are reset before the save so the summary shows only this run;
-            // SaveGridAttendance is expected to fill them, e.g. 12 inserted and 3 failed give two
+            // ImportUser is expected to fill them, e.g. 12 inserted and 3 failed give two
             // messages joined into one.
             aAdnNmHhOr = 0;
             i3knpHYne6 = 0;
@@ -272,7 +272,7 @@ namespace Ingress.User
                 // the save.
                 EnabledController(false);
 
-                isSuccess = SaveGridAttendance();
+                isSuccess = ImportUser();
 
                 if (aAdnNmHhOr > 0)
                     attendanceInserted =

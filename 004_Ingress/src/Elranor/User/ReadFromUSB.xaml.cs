@@ -25,7 +25,7 @@ namespace Ingress.User
         {
             string sUserID = string.Empty;
             string sDepartment = string.Empty;
-            DataTable tblAdd = CopyToDataTable(this.gridControl1);
+            DataTable tblAdd = GetSelectedRowInTableView(this.gridControl1);
             int iLoop = 0;
             if (tblAdd.Rows.Count == 0)
             {
