@@ -4,7 +4,7 @@ namespace Ingress
     /// Names shared by the screens that read a terminal's USB files: the columns of the tables
     /// they build, the members the department list shows, and the error-log mode.
     /// </summary>
-    public static class clsGeneral
+    public static partial class clsGeneral
     {
         public const string WRT_ERR_MODE = "WRT_ERR_MODE";
 
