@@ -1,5 +1,5 @@
-// The column names of the shift roster's user table (a constants class of 004 that exists nowhere); each value
-// is its own name.
+// The column names that the shift roster's user table and the download window read (a constants class of 004
+// that exists nowhere); each roster value is its own name.
 namespace Ingress.Attendance
 {
     public static class DBField
@@ -16,5 +16,14 @@ namespace Ingress.Attendance
         public const string SELECT = "SELECT";
         public const string USERGROUP_ID = "USERGROUP_ID";
         public const string YEAR = "YEAR";
+
+        /// <summary>The device table's columns that the download window reads.</summary>
+        public static class TB_DEVICE
+        {
+            public const string SN = "SerialNo";
+            public const string ACTIVATION_KEY = "ActivationKey";
+            public const string DEVICE_TYPE_ID = "DEVICE_TYPE_ID";
+            public const string STORAGE_NAME = "STORAGE_NAME";
+        }
     }
 }

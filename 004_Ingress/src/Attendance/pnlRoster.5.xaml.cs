@@ -266,6 +266,9 @@ namespace Ingress.Attendance
             return dtRosterChange;
         }
 
+        /// <summary>Matches DependencyObject.SetValue, so the progress bar is set through the Dispatcher.</summary>
+        private delegate void ThreadCallBackDelegate(DependencyProperty dp, object value);
+
         /// <summary>
         /// The incoming delegate is replaced, so the progress bar's SetValue always runs on the UI
         /// thread at background priority.
@@ -309,13 +312,13 @@ namespace Ingress.Attendance
             // Flips edit mode and keeps the global IsEditState equal to the local flag.
             if (FUMH1yYSNVS)
             {
-                ToggleControlEditState(false);
+                Roster_EnableDisableController(false);
                 FUMH1yYSNVS = false;
                 AppLib.IngressLib.SystemSettings.IsEditState = false;
             }
             else
             {
-                ToggleControlEditState(true);
+                Roster_EnableDisableController(true);
                 FUMH1yYSNVS = true;
                 AppLib.IngressLib.SystemSettings.IsEditState = true;
             }
@@ -325,13 +328,13 @@ namespace Ingress.Attendance
         {
             if (FUMH1yYSNVS)
             {
-                ToggleControlEditState(false);
+                Roster_EnableDisableController(false);
                 FUMH1yYSNVS = false;
                 AppLib.IngressLib.SystemSettings.IsEditState = false;
             }
             else
             {
-                ToggleControlEditState(true);
+                Roster_EnableDisableController(true);
                 FUMH1yYSNVS = true;
                 AppLib.IngressLib.SystemSettings.IsEditState = true;
             }

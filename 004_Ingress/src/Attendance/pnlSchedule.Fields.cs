@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using AppLib.Data;
+using System.Data;
 using System.Windows;
 using AppLib;
 using AppLib.IngressLib;
@@ -9,11 +11,14 @@ using AppLib.model;
 namespace Ingress.Attendance
 {
     /// <summary>
-    /// The state the pieces of pnlSchedule share: the schedule shown, its values as loaded (to tell
-    /// what changed) and the lists its boxes offer.
+    /// The constructor of pnlSchedule, the state its pieces share (the schedule shown, its values as
+    /// loaded, the lists its boxes offer) and the handlers its wiring names that no piece holds.
     /// </summary>
     public partial class pnlSchedule
     {
+        /// <summary>Sets a value of the progress bar (its SetValue).</summary>
+        internal delegate void Callback(DependencyProperty dp, object value);
+
         public pnlSchedule()
         {
             InitializeComponent();
@@ -72,6 +77,38 @@ namespace Ingress.Attendance
             txt.Text = SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute
                 ? clsFuncs.ConvertHHTOHM(txt.Text)
                 : clsFuncs.ConvertHMToHH(clsFuncs.ConvertHHTOHM(txt.Text));
+        }
+
+        /// <summary>The IDs of the listed device names, comma-separated; names of no device are left out.</summary>
+        private string GetLocationID(string[] deviceNames)
+        {
+            List<string> ids = new List<string>();
+            using (DataTable devices = Function.Device())
+                foreach (string name in deviceNames)
+                    foreach (DataRow row in devices.Rows)
+                        if (row["DeviceName"].ToString() == name.Trim())
+                            ids.Add(row["DeviceID"].ToString());
+            return string.Join(",", ids);
+        }
+
+        private void chkDoubleTime_Checked(object sender, RoutedEventArgs e) { ShowDoubleIgnore(sender, true); }
+
+        private void chkDoubleTime_Unchecked(object sender, RoutedEventArgs e) { ShowDoubleIgnore(sender, false); }
+
+        /// <summary>
+        /// Double pay switched on for a kind of day (chkDoubleTime, _O, _H): its "ignore" option
+        /// shows; switched off: the option hides and is cleared.
+        /// </summary>
+        private void ShowDoubleIgnore(object sender, bool show)
+        {
+            CheckEdit chk = sender as CheckEdit;
+            if (chk == null) return;
+            string[] parts = chk.Name.Split('_');
+            string kind = parts.Length == 1 ? string.Empty : parts[1];
+            System.Windows.Controls.TextBlock tbl = kind == "H" ? tblDoubleIgnore_H : kind == "O" ? tblDoubleIgnore_O : tblDoubleIgnore_R;
+            CheckEdit ignore = kind == "H" ? chkDoubleIgnore_H : kind == "O" ? chkDoubleIgnore_O : chkDoubleIgnore;
+            tbl.Visibility = ignore.Visibility = show ? Visibility.Visible : Visibility.Hidden;
+            if (!show) ignore.IsChecked = false;
         }
     }
 }

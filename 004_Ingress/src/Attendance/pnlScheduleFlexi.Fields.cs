@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data;
 using System.Windows;
 using AppLib;
 using AppLib.IngressLib;
@@ -8,7 +9,8 @@ using DevExpress.Xpf.Editors;
 namespace Ingress.Attendance
 {
     /// <summary>
-    /// The state the pieces of pnlScheduleFlexi share.
+    /// The constructor of pnlScheduleFlexi, the state its pieces share and the handlers its wiring
+    /// names that no piece holds.
     /// </summary>
     public partial class pnlScheduleFlexi
     {
@@ -67,6 +69,54 @@ namespace Ingress.Attendance
             txt.Text = SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute
                 ? clsFuncs.ConvertHHTOHM(txt.Text)
                 : clsFuncs.ConvertHMToHH(clsFuncs.ConvertHHTOHM(txt.Text));
+        }
+
+        private void chkFILO_Checked(object sender, RoutedEventArgs e) { laVt(true); }
+
+        private void chkFILO_Unchecked(object sender, RoutedEventArgs e) { laVt(false); }
+
+        private void chkAutoDeduction_Checked(object sender, RoutedEventArgs e) { Adt(true); }
+
+        private void chkAutoDeduction_Unchecked(object sender, RoutedEventArgs e) { Adt(false); }
+
+        private void chkAutoAddition_Checked(object sender, RoutedEventArgs e) { Avs(true); }
+
+        private void chkAutoAddition_Unchecked(object sender, RoutedEventArgs e) { Avs(false); }
+
+        /// <summary>A pay class chosen: the panel shows its settings.</summary>
+        private void cboPayClass_SelectedIndexChanged(object sender, RoutedEventArgs e)
+        {
+            if (!_isloaded) return;
+            LoadPayClassSettings(cboPayClass.SelectedIndex);
+        }
+
+        /// <summary>Edit switches the panel between view and edit mode.</summary>
+        private void btnEdit_Click(object sender, RoutedEventArgs e)
+        {
+            EnabledController();
+        }
+
+        /// <summary>Cancel leaves edit mode and shows the stored schedule again.</summary>
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            EnabledController();
+            ShowPanel();
+        }
+
+        private void btnApply_Click(object sender, RoutedEventArgs e)
+        {
+            ApplyChanged();
+        }
+
+        /// <summary>The names of the listed device IDs, comma-separated, from the device table; IDs of no device are left out.</summary>
+        private string GetDeviceNames(string[] deviceIDs, DataTable devices)
+        {
+            List<string> names = new List<string>();
+            foreach (string id in deviceIDs)
+                foreach (DataRow row in devices.Rows)
+                    if (row["DeviceID"].ToString() == id.Trim())
+                        names.Add(row["DeviceName"].ToString());
+            return string.Join(",", names);
         }
     }
 }
