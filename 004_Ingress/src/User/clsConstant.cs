@@ -1,4 +1,4 @@
-namespace Ingress
+namespace Ingress.User
 {
     /// <summary>
     /// Column names, option names and values that the user import screens share.

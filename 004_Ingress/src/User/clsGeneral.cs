@@ -1,4 +1,4 @@
-namespace Ingress
+namespace Ingress.User
 {
     /// <summary>
     /// Names shared by the screens that read a terminal's USB files: the columns of the tables
