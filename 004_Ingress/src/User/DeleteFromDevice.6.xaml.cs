@@ -175,7 +175,7 @@ namespace Ingress.User
                                 // If the user is not on the device, nothing is deleted and no line
                                 // is written. Name and Privilege come from this read and are
                                 // written back when the card is cleared.
-                                if (axCZKEM1.SSR_GetUserInfo(objDevice.Machine, userId, out string Name, out string Password, out int Privilege, out bool Enabled))
+                                if (axCZKEM1.SSR_GetUserInfo(objDevice.MachineNo, userId, out string Name, out string Password, out int Privilege, out bool Enabled))
                                 {
 
                                     int isentry = Convert.ToInt32(itemRow["isentry"].ToString());
@@ -190,7 +190,7 @@ namespace Ingress.User
                                         // Every deletion for this user depends on this call
                                         // returning true. If it returns false, a "not enabled"
                                         // line is written and nothing is removed.
-                                        if (MoveToPositiveMinusLastUpdate(axCZKEM1, objDevice.Machine, Name, userId, 2))
+                                        if (MoveToPositiveMinusLastUpdate(axCZKEM1, objDevice.MachineNo, Name, userId, 2))
                                         {
                                             if (IsChecked_fingerprint)
                                             {
@@ -218,7 +218,7 @@ namespace Ingress.User
                                                 // before the write because SSR_SetUserInfo takes it
                                                 // from the SDK's pending card value.
                                                 axCZKEM1.SetStrCardNumber(userId);
-                                                if (axCZKEM1.SSR_SetUserInfo(objDevice.Machine, userId, Name, "", Privilege, false))
+                                                if (axCZKEM1.SSR_SetUserInfo(objDevice.MachineNo, userId, Name, "", Privilege, false))
                                                 {
                                                     strError.AppendLine("Card حذف روی دستگاه برای " + Name);
 
@@ -256,7 +256,7 @@ namespace Ingress.User
                                     }
                                     else if (isentry == 0 && isexit == 1)
                                     {
-                                        if (MoveToPositiveMinusLastUpdate(axCZKEM1, objDevice.Machine, Name, userId, 1))
+                                        if (MoveToPositiveMinusLastUpdate(axCZKEM1, objDevice.MachineNo, Name, userId, 1))
                                         {
                                             if (IsChecked_fingerprint)
                                             {
@@ -275,7 +275,7 @@ namespace Ingress.User
                                             if (IsChecked_card)
                                             {
                                                 axCZKEM1.SetStrCardNumber(userId);
-                                                if (axCZKEM1.SSR_SetUserInfo(objDevice.Machine, userId, Name, "", Privilege, false))
+                                                if (axCZKEM1.SSR_SetUserInfo(objDevice.MachineNo, userId, Name, "", Privilege, false))
                                                 {
                                                     strError.AppendLine("Card حذف روی دستگاه برای " + Name);
 
@@ -308,7 +308,7 @@ namespace Ingress.User
 
                                     else if (isentry == 1 && isexit == 1)
                                     {
-                                        if (MoveToPositiveMinusLastUpdate(axCZKEM1, objDevice.Machine, Name, userId, 1))
+                                        if (MoveToPositiveMinusLastUpdate(axCZKEM1, objDevice.MachineNo, Name, userId, 1))
                                         {
                                             if (IsChecked_fingerprint)
                                             {
@@ -327,7 +327,7 @@ namespace Ingress.User
                                             if (IsChecked_card)
                                             {
                                                 axCZKEM1.SetStrCardNumber(userId);
-                                                if (axCZKEM1.SSR_SetUserInfo(objDevice.Machine, userId, Name, "", Privilege, false))
+                                                if (axCZKEM1.SSR_SetUserInfo(objDevice.MachineNo, userId, Name, "", Privilege, false))
                                                 {
                                                     strError.AppendLine("Card حذف روی دستگاه برای " + Name);
 

@@ -315,11 +315,11 @@ namespace Ingress.User
                         int nRow = gridControl1.View.FocusedRowHandle;
                         int nRows = 0;
 
-                        bool bVal = clsCommon.ToBoolean(gridControl1.GetFocusedRowCellValue(DMS_GPR.rChecked.ToString()));
+                        bool bVal = clsCommon.ToBoolean(gridControl1.GetFocusedRowCellValue(rTICK));
 
                         if (GVR3MYEhxJ == Key.Enter.ToString() || GVR3MYEhxJ == Key.Space.ToString())
                         {
-                            gridControl1.SetFocusedRowCellValue(DMS_GPR.rChecked.ToString(), !bVal);
+                            gridControl1.SetFocusedRowCellValue(rTICK, !bVal);
                         }                        
                         else if (GVR3MYEhxJ == Key.LeftShift.ToString() || GVR3MYEhxJ == Key.RightShift.ToString())
                         {
@@ -333,13 +333,13 @@ namespace Ingress.User
 
                                 if (gridControl1.IsGroupRowHandle(RowHandle)) continue;
 
-                                gridControl1.SetCellValue(RowHandle, DMS_GPR.rChecked.ToString(), false);
+                                gridControl1.SetCellValue(RowHandle, rTICK, false);
                             }
 
                             //multi rows
                             foreach (DataRowView row in ((gridControl1.View as TableView).SelectedRows))
                             {
-                                row[DMS_GPR.rChecked.ToString()] = true;
+                                row[rTICK] = true;
                                 nRows++;
                             }
 
