@@ -117,7 +117,7 @@ namespace AppLib.Data.api
         public static Task<bool> RemoveBioFingerprint(int bioNo, string personId, string pin) { return Ok(Delete("api/biotemplate/fingerprint?no=" + bioNo + "&personId=" + Q(personId) + "&pin=" + Q(pin))); }
 
         /// <summary>Stores one fingerprint template of a person, waiting for the answer.</summary>
-        public static bool SaveTemplateV2(string personId, string templateNo, string templateValue, int majorVer, int minorVer, int duressFlag, bool isBackup, string template, int backup1)
+        public static bool SaveTemplateV2(string personId, string templateNo, string templateValue, int? majorVer, int? minorVer, int duressFlag, bool isBackup, string template, int backup1)
         {
             return Ok(Post("api/biotemplate", new { companyId = CompanyId, personId, templateNo, templateValue, majorVer, minorVer, duressFlag, isBackup, template, backup1 }))
                 .GetAwaiter().GetResult();

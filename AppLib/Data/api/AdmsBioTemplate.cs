@@ -8,10 +8,10 @@ namespace AppLib.Data.api
         public int backup1 { get; set; }
         public int backup2 { get; set; }
         public string companyId { get; set; }
-        public int duressFlag { get; set; }
+        public int? duressFlag { get; set; }
         public List<AdmsTemplateInfo> fpList { get; set; }
-        public int majorVer { get; set; }
-        public int minorVer { get; set; }
+        public int? majorVer { get; set; }
+        public int? minorVer { get; set; }
         public string personId { get; set; }
         public string personIdAdms { get; set; }
         public string pin { get; set; }
