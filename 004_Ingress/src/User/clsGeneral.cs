@@ -1,10 +1,10 @@
-namespace Ingress
+namespace Ingress.User
 {
     /// <summary>
     /// Names shared by the screens that read a terminal's USB files: the columns of the tables
     /// they build, the members the department list shows, and the error-log mode.
     /// </summary>
-    public static class clsGeneral
+    public static partial class clsGeneral
     {
         public const string WRT_ERR_MODE = "WRT_ERR_MODE";
 
