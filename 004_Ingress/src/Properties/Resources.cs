@@ -16,6 +16,13 @@ namespace Ingress.Properties
         public static string Display_TimeZone_StartTiemGreaterOrEqualEndTime => "Display_TimeZone_StartTiemGreaterOrEqualEndTime";
         public static string STR_5 => "STR_5";
         public static string STR_6 => "STR_6";
+        public static string SendAlarmPush_Tag => "SendAlarmPush_Tag";
+        public static string ADD_Tag => "ADD_Tag";
+        public static string DELETE_Tag => "DELETE_Tag";
+        public static string UserPriorityID => "UserPriorityID";
+        public static string UserID_Tag => "UserID_Tag";
+        public static string NewValue_Tag => "NewValue_Tag";
+        public static string OldValue_Tag => "OldValue_Tag";
 
         public static Stream Windows_Foreground =>
             typeof(Resources).Assembly.GetManifestResourceStream("Ingress.Properties.Windows_Foreground.wav");
