@@ -158,7 +158,7 @@ namespace Ingress.reports
 
             if (sRegionalTimeFormat != AppLib.IngressLib.SystemSettings.TimeFormat.ToString())
             {
-                clsFuncs.SetTimeEditFormat(txtStartTime, txtEndTime);
+                clsCommon.SetTimeFormat(txtStartTime, txtEndTime);
                 sRegionalTimeFormat = AppLib.IngressLib.SystemSettings.TimeFormat.ToString();
             }
 

@@ -171,7 +171,7 @@ namespace Ingress.reports
             // Time Format - Start
             if (timeFormat != SystemSettings.TimeFormat.ToString())
             {
-                clsFuncs.SetTimeFormat(txtStartTime, txtEndTime);
+                clsCommon.SetTimeFormat(txtStartTime, txtEndTime);
                 timeFormat = SystemSettings.TimeFormat.ToString();
             }
 
