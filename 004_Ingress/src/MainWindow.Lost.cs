@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
+using System.Threading.Tasks;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using AppLib.lib;
@@ -56,6 +58,40 @@ namespace Ingress
         {
             get { return Current.iClientIdleSec; }
             set { Current.iClientIdleSec = value; }
+        }
+
+        /// <summary>
+        /// The real-time poll of the readers: whether its thread runs and the events it read
+        /// last. Nothing in this program starts it, so it stays off.
+        /// </summary>
+        private static class clsWphyPoll
+        {
+            public static bool RTThreadStarted;
+            public static List<AppLib.model.EventLog> Result_RT_Latest;
+        }
+
+        /// <summary>The database side of the real-time poll: its connection and the clearing of the server's cached results.</summary>
+        private static class clsMLTADatabase
+        {
+            public static DbConnection GetValidOpenedSqlCon()
+            {
+                return clsCommon.OpenConnection();
+            }
+
+            /// <summary>
+            /// Drops the results the MySQL server has cached and the events the poll read, so
+            /// what is read next comes fresh from the tables; closes the connection.
+            /// </summary>
+            public static async Task MySql_Buffer_Clear(DbConnection connection)
+            {
+                using (connection)
+                using (DbCommand command = connection.CreateCommand())
+                {
+                    command.CommandText = "RESET QUERY CACHE";
+                    await command.ExecuteNonQueryAsync();
+                }
+                clsWphyPoll.Result_RT_Latest?.Clear();
+            }
         }
 
         private static void SetMasterCode(string masterCode)

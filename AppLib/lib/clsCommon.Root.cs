@@ -16,5 +16,13 @@ namespace AppLib.lib
         {
             return string.Join(",", list.Keys);
         }
+    
+        /// <summary>An opened connection to the program's database (SystemSettings.Database and ConnectionString); the caller closes it.</summary>
+        public static System.Data.Common.DbConnection OpenConnection()
+        {
+            System.Data.Common.DbConnection connection = CreateConnection();
+            connection.Open();
+            return connection;
+        }
     }
 }
