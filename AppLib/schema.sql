@@ -1270,3 +1270,7 @@ ALTER TABLE device ADD COLUMN IF NOT EXISTS TFTMachine TINYINT NOT NULL DEFAULT 
 -- The number of days a time set's second and third time zones apply to (pnlTime).
 ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Zone2Days INT NOT NULL DEFAULT 0;
 ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Zone3Days INT NOT NULL DEFAULT 0;
+-- Monitoring centre (winMonitor.ConnectDevice, Ingress.Monitoring.mod): a door device's second device to fall back on (empty: none).
+ALTER TABLE device ADD COLUMN IF NOT EXISTS DeviceName2 VARCHAR(200) NOT NULL DEFAULT '';
+ALTER TABLE device ADD COLUMN IF NOT EXISTS IPAddress2 VARCHAR(100) NOT NULL DEFAULT '';
+ALTER TABLE device ADD COLUMN IF NOT EXISTS Port2 INT NOT NULL DEFAULT 0;

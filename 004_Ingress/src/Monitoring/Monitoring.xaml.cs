@@ -121,16 +121,16 @@ namespace Ingress.Monitoring
             else
                 NewEvent.accamera = "";
 
-            lock (threadLock)
+            lock (Lock_DoorMonitorThread)
             {
                 // Only the first thread with this door's name is aborted and removed. The loop
                 // stops right after RemoveAt, so the shifted indexes are never visited.
-                for (int i = 0; i <= alarmThreads.Count - 1; i++)
+                for (int i = 0; i <= DoorMonitorThread.Count - 1; i++)
                 {
-                    if (alarmThreads[i].Name == sDoorID)
+                    if (DoorMonitorThread[i].Name == sDoorID)
                     {
-                        alarmThreads[i].Abort();
-                        alarmThreads.RemoveAt(i);
+                        DoorMonitorThread[i].Abort();
+                        DoorMonitorThread.RemoveAt(i);
                         break;
                     }
                 }
@@ -282,9 +282,9 @@ namespace Ingress.Monitoring
 
             // deviceLock is released before doorLock is taken, so this method never holds both
             // locks at once.
-            lock (deviceLock)
+            lock (Lock_OnTreeNodeSelected)
             {
-                foreach (KeyValuePair<string, TreeViewSelectedDeviceModel> item in devices)
+                foreach (KeyValuePair<string, TreeViewSelectedDeviceModel> item in objTreeViewSelectedDevice)
                 {
                     if (item.Key == sDeviceID.ToString())
                     {
@@ -304,7 +304,7 @@ namespace Ingress.Monitoring
 
                 // Only the first other device with the same DoorID is read, so at most two devices
                 // are merged into one door status.
-                foreach (KeyValuePair<string, TreeViewSelectedDeviceModel> item in devices)
+                foreach (KeyValuePair<string, TreeViewSelectedDeviceModel> item in objTreeViewSelectedDevice)
                 {
                     if (item.Value.DoorID == sDoorID && item.Key != sDeviceID.ToString())
                     {
@@ -317,9 +317,9 @@ namespace Ingress.Monitoring
                 }
             }
 
-            lock (doorLock)
+            lock (Lock_MonitoringDoor)
             {
-                MonitoringDoorModel dev1 = doors.Find(x => x.DoorID == sDoorID);
+                MonitoringDoorModel dev1 = objMonitoringDoor.Find(x => x.DoorID == sDoorID);
                 if (dev1 != null)
                 {
                     // The door status is derived from the just-updated device and its pair, as
@@ -333,9 +333,9 @@ namespace Ingress.Monitoring
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         public int GetDeviceStatusByID(int sDeviceID)
         {
-            lock (deviceLock)
+            lock (Lock_OnTreeNodeSelected)
             {
-                foreach (KeyValuePair<string, TreeViewSelectedDeviceModel> item in devices)
+                foreach (KeyValuePair<string, TreeViewSelectedDeviceModel> item in objTreeViewSelectedDevice)
                 {
                     if (item.Key == sDeviceID.ToString())
                     {
@@ -390,7 +390,7 @@ namespace Ingress.Monitoring
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         protected string GetDoorStatusByDoorID(string sDoorID)
         {
-            MonitoringDoorModel dev = doors.Find(x => x.DoorID == sDoorID);
+            MonitoringDoorModel dev = objMonitoringDoor.Find(x => x.DoorID == sDoorID);
             if (dev != null)
             {
                 return dev.DoorStatus;
@@ -437,9 +437,9 @@ namespace Ingress.Monitoring
                     thThreadLogs.Name = idDoor;
                     // The thread joins the list before Start, so a stop request that arrives right
                     // away can already find and abort it.
-                    lock (threadLock)
+                    lock (Lock_DoorMonitorThread)
                     {
-                        alarmThreads.Add(thThreadLogs);
+                        DoorMonitorThread.Add(thThreadLogs);
                     }
                     thThreadLogs.Start(idDoor);
                 }
@@ -466,9 +466,9 @@ namespace Ingress.Monitoring
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         protected bool IsDoorThreadExist(string idDoor)
         {
-            lock (threadLock)
+            lock (Lock_DoorMonitorThread)
             {
-                foreach (Thread item in alarmThreads)
+                foreach (Thread item in DoorMonitorThread)
                 {
                     if (item.Name == idDoor)
                     {
@@ -499,7 +499,7 @@ namespace Ingress.Monitoring
                 MainWindow.bIsClosingWinMonitoringCentre = true;
                 try
                 {
-                    foreach (Thread alarmthread in alarmThreads)
+                    foreach (Thread alarmthread in DoorMonitorThread)
                     {
                         alarmthread.Abort();
                     }
@@ -509,7 +509,7 @@ namespace Ingress.Monitoring
                 // skip disconnecting devices.
                 try
                 {
-                    foreach (KeyValuePair<string, DeviceConnectionHost.DeviceConnection> item in deviceConnections)
+                    foreach (KeyValuePair<string, MonitorDevice> item in deviceConnections)
                     {
                         // Only connected devices are disconnected.
                         if (item.Value.Connected)

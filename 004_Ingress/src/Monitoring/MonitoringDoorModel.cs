@@ -12,6 +12,9 @@ namespace Ingress.Monitoring
         public string Camera { get; set; }
         public string DoorStatus { get; set; }
         public string DoorStatusDesc { get; set; }
+        public string CameraID { get; set; }
+        public string DoorStatusImgUrl { get; set; }
+        public string CommTime { get; set; }
 
         /// <summary>
         /// Starts every door with the status string "4096" rather than null, so the status is never

@@ -47,7 +47,7 @@ namespace Ingress.Monitoring
             InitializeComponent();
             _isTrial = trial;
 
-            ImagingTools.SetIcon(this, Properties.Resources.ingress);
+            Ingress.Helpers.AppHelper.SetWindowIcon(this);
             PopulateMultilangual();
             GetVMSInfo();
         }
@@ -94,9 +94,9 @@ namespace Ingress.Monitoring
                     {
                         // A HealthCheck server reads its own licence file. Any other software type
                         // asks the HealthCheck server for the licence and waits for its reply.
-                        if (SoftwareType == TypeOfSoftware.HealthCheck_Server) // For HealthCheck Server
+                        if (SystemSettings.SoftwareType == TypeOfSoftware.HealthCheck_Server) // For HealthCheck Server
                         {
-                            string Cmd = core.Client.Client_GetHealthCheckActivationInfo();
+                            string Cmd = AppLib.core.Client.Client_GetHealthCheckActivationInfo();
                             string LicenseFile = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\" + clsConst.Application_Name + "\\" + clsConst.LicenseProperties;
                             string sLic = string.Empty;
                             if (System.IO.File.Exists(LicenseFile))
@@ -122,7 +122,7 @@ namespace Ingress.Monitoring
                         }
                         else // else For DVMS Server
                         {
-                            string Cmd = core.Client.Client_GetHealthCheckActivationInfo();
+                            string Cmd = AppLib.core.Client.Client_GetHealthCheckActivationInfo();
 
                             // Block User Interface and wait for Health Check Server to return results
                             if (MainWindow.SendCommandToServer_BlockClientUI(AppLib.core.Client.Client_GetCommandAppFrom() + Cmd, Cmd) == 0)
@@ -142,7 +142,7 @@ namespace Ingress.Monitoring
                             // afterwards.
                             if (e.Result != null && e.Result.ToString() != "")
                             {
-                                string[] Reply = clsFuncs.GetCmdContentByID(e.Result.ToString().Trim());
+                                string Reply = clsFuncs.GetCmdContentByID(e.Result.ToString().Trim());
                                 string[] lstLic = clsFuncs.GetHealthCheckActivationDetails(Reply);
 
                                 // Field order returned by GetHealthCheckActivationDetails: product

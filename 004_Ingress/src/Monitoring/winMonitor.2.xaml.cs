@@ -22,7 +22,7 @@ namespace Ingress.Monitoring
         {
             try
             {
-                lock (TrF1tgjBUih)
+                lock (Lock_MonitoringDoor)
                 {
                     // The node's Tag is read as an object array: index 0 is the door ID, 1 the
                     // name, 4 the door type and 7 the camera flag.
@@ -34,7 +34,7 @@ namespace Ingress.Monitoring
                     {
                         // Door IDs are compared as strings, so each ID should appear at most once
                         // in the list; only the first match is used.
-                        List<MonitoringDoorModel> lst = M4Y1tXkbGaG.FindAll(
+                        List<MonitoringDoorModel> lst = objMonitoringDoor.FindAll(
                              delegate (MonitoringDoorModel drDoor)
                              {
                                  return (drDoor.DoorID == selContact[0].ToString());
@@ -58,7 +58,7 @@ namespace Ingress.Monitoring
                         {
                             // The second device starts empty so that BuildDoorToolTip shows the
                             // single-device layout.
-                            M4Y1tXkbGaG.Add(new MonitoringDoorModel
+                            objMonitoringDoor.Add(new MonitoringDoorModel
                             {
                                 DoorID = selContact[0].ToString(),
                                 DoorName = selContact[1].ToString(),
@@ -199,9 +199,9 @@ namespace Ingress.Monitoring
                     grdToolTip.RowDefinitions.Add(GetRowDefination());
                     grdToolTip.Height = 75;
 
-                    BindToolTip(qTn1tKXk1Mv, obj.DoorName, 0, grdToolTip);
-                    BindToolTip(JhM1trCveb2, obj.DeviceName + " (" + obj.DeviceIP + ")", 1, grdToolTip);
-                    BindToolTip(hrn1tAwlOVF, clsFuncs.ConvertDoorStatusToMultilangual(obj.DoorStatus), 2, grdToolTip);
+                    BindToolTip(m_sToolCaption_Name, obj.DoorName, 0, grdToolTip);
+                    BindToolTip(m_sToolCaption_SelectedDevice, obj.DeviceName + " (" + obj.DeviceIP + ")", 1, grdToolTip);
+                    BindToolTip(m_sToolCaption_Door, clsFuncs.ConvertDoorStatusToMultilangual(obj.DoorStatus), 2, grdToolTip);
                 }
                 else
                 {
@@ -211,10 +211,10 @@ namespace Ingress.Monitoring
                     grdToolTip.RowDefinitions.Add(GetRowDefination());
                     grdToolTip.Height = 100;
 
-                    BindToolTip(qTn1tKXk1Mv, obj.DoorName, 0, grdToolTip);
-                    BindToolTip(JhM1trCveb2 + " 1", obj.DeviceName + " (" + obj.DeviceIP + ")", 1, grdToolTip);
-                    BindToolTip(JhM1trCveb2 + " 2", obj.DeviceName2 + " (" + obj.DeviceIP2 + ")", 2, grdToolTip);
-                    BindToolTip(hrn1tAwlOVF, clsFuncs.ConvertDoorStatusToMultilangual(obj.DoorStatus), 3, grdToolTip);
+                    BindToolTip(m_sToolCaption_Name, obj.DoorName, 0, grdToolTip);
+                    BindToolTip(m_sToolCaption_SelectedDevice + " 1", obj.DeviceName + " (" + obj.DeviceIP + ")", 1, grdToolTip);
+                    BindToolTip(m_sToolCaption_SelectedDevice + " 2", obj.DeviceName2 + " (" + obj.DeviceIP2 + ")", 2, grdToolTip);
+                    BindToolTip(m_sToolCaption_Door, clsFuncs.ConvertDoorStatusToMultilangual(obj.DoorStatus), 3, grdToolTip);
                 }
                 grd.ToolTip = grdToolTip;
             }
@@ -229,7 +229,7 @@ namespace Ingress.Monitoring
         /// </summary>
         protected void RefreshDoorToolTip(Grid grd, string idDoor)
         {
-            List<MonitoringDoorModel> lst = M4Y1tXkbGaG.FindAll(
+            List<MonitoringDoorModel> lst = objMonitoringDoor.FindAll(
                              delegate (MonitoringDoorModel drDoor)
                              {
                                  return (drDoor.DoorID == idDoor);
@@ -311,18 +311,18 @@ namespace Ingress.Monitoring
                 if (grd != null)
                 {
                     SetDoorSelected(grd);
-                    // kow1tTV4HhB has already been replaced by SetDoorSelected, so the tag read
+                    // m_gDoorDevice has already been replaced by SetDoorSelected, so the tag read
                     // here belongs to the clicked door.
-                    UpdateDoorEventButtonAndBarItem(((object[])kow1tTV4HhB.Tag)[0].ToString(), AppLib.lib.clsCommon.ToBoolean(((object[])kow1tTV4HhB.Tag)[2].ToString()), ((object[])kow1tTV4HhB.Tag)[3].ToString());
+                    UpdateDoorEventButtonAndBarItem(((object[])m_gDoorDevice.Tag)[0].ToString(), AppLib.lib.clsCommon.ToBoolean(((object[])m_gDoorDevice.Tag)[2].ToString()), ((object[])m_gDoorDevice.Tag)[3].ToString());
 
                     ScaleTransform scaleTransform = new ScaleTransform();
                     scaleTransform.ScaleX = 1.1;
                     scaleTransform.ScaleY = 1.1;
-                    kow1tTV4HhB.RenderTransform = scaleTransform;
+                    m_gDoorDevice.RenderTransform = scaleTransform;
 
                     if (e.ClickCount == 2)
                     {
-                        ShowLiveView(((object[])kow1tTV4HhB.Tag)[0].ToString());
+                        ShowLiveView(((object[])m_gDoorDevice.Tag)[0].ToString());
                     }
                 }
             }
@@ -344,12 +344,12 @@ namespace Ingress.Monitoring
                 if (grd != null)
                 {
                     SetDoorSelected(grd);
-                    UpdateDoorEventButtonAndBarItem(((object[])kow1tTV4HhB.Tag)[0].ToString(), AppLib.lib.clsCommon.ToBoolean(((object[])kow1tTV4HhB.Tag)[2].ToString()), ((object[])kow1tTV4HhB.Tag)[3].ToString());
+                    UpdateDoorEventButtonAndBarItem(((object[])m_gDoorDevice.Tag)[0].ToString(), AppLib.lib.clsCommon.ToBoolean(((object[])m_gDoorDevice.Tag)[2].ToString()), ((object[])m_gDoorDevice.Tag)[3].ToString());
 
                     ScaleTransform scaleTransform = new ScaleTransform();
                     scaleTransform.ScaleX = 1.1;
                     scaleTransform.ScaleY = 1.1;
-                    kow1tTV4HhB.RenderTransform = scaleTransform;
+                    m_gDoorDevice.RenderTransform = scaleTransform;
                 }
             }
             catch
@@ -373,14 +373,14 @@ namespace Ingress.Monitoring
 
             try
             {
-                if (kow1tTV4HhB != null)
+                if (m_gDoorDevice != null)
                 {
-                    kow1tTV4HhB.Effect = null;
+                    m_gDoorDevice.Effect = null;
 
                     ScaleTransform scaleTransform = new ScaleTransform();
                     scaleTransform.ScaleX = 1;
                     scaleTransform.ScaleY = 1;
-                    kow1tTV4HhB.RenderTransform = scaleTransform;
+                    m_gDoorDevice.RenderTransform = scaleTransform;
 
                 }
 
@@ -396,7 +396,7 @@ namespace Ingress.Monitoring
 
                     // This field is the single current selection read by GetSelectedDoorID and the
                     // mouse handlers.
-                    kow1tTV4HhB = door;
+                    m_gDoorDevice = door;
                 }
             }
             catch
@@ -426,7 +426,7 @@ namespace Ingress.Monitoring
                 Grid grd = sender as Grid;
                 // The selected door keeps its enlarged state; only doors that are not selected
                 // play the shrink-back animation.
-                if (grd != kow1tTV4HhB)
+                if (grd != m_gDoorDevice)
                 {
                     Storyboard story = (Storyboard)this.FindResource("BACKStoryboard");
                     grd.BeginStoryboard(story);
@@ -492,7 +492,7 @@ namespace Ingress.Monitoring
 
                 // Only the first entry is shown; an empty list leaves the last-verified panel as
                 // it was.
-                objLastVeriedUserInfo lastUserInfo = PHF1tsQdBLH.Count > 0 ? PHF1tsQdBLH[0] : null;
+                objLastVeriedUserInfo lastUserInfo = Monitoring_LastVerifiedUserInfo.Count > 0 ? Monitoring_LastVerifiedUserInfo[0] : null;
                 bool load_image = true;
                 string filePath = string.Empty;
                 BitmapImage bitmapImage = null;
@@ -613,11 +613,11 @@ namespace Ingress.Monitoring
             {
                 // The loop runs under a lock so that the collection is not changed while it is
                 // being walked.
-                lock (Kwe1tdLneHD)
+                lock (Lock_DoorMonitorThread)
                 {
-                    for(int i = 0; i < Wuk1tyDSaSP.Count; i++)
+                    for(int i = 0; i < DoorMonitorThread.Count; i++)
                     {
-                        string doorID = Wuk1tyDSaSP[i].Name;
+                        string doorID = DoorMonitorThread[i].Name;
                         if (!string.IsNullOrEmpty(doorID)) RemoteAction(doorID, 2);
                     }
                 }
@@ -637,16 +637,16 @@ namespace Ingress.Monitoring
             // Returns an empty string, never null, when nothing is selected; callers test with
             // IsNullOrEmpty.
             string doorID = "";
-            if (kow1tTV4HhB != null)
+            if (m_gDoorDevice != null)
             {
-                doorID = ((object[])kow1tTV4HhB.Tag)[0].ToString();
+                doorID = ((object[])m_gDoorDevice.Tag)[0].ToString();
             }
             return doorID;
         }
 
         public Grid GetSelectedDoor()
         {
-            return kow1tTV4HhB;
+            return m_gDoorDevice;
         }
 
         /// <summary>
@@ -676,8 +676,8 @@ namespace Ingress.Monitoring
 
                 // If the sender is not a menu item or grid, an empty ID and name are still written
                 // as the single filter row.
-                h001thNeEZb.Rows.Clear();
-                h001thNeEZb.Rows.Add(new string[] { doorId, doorNm, "" });
+                m_tblDevice.Rows.Clear();
+                m_tblDevice.Rows.Add(new string[] { doorId, doorNm, "" });
                 FQf1ttBJVGt = false;
                 txtDeviceIDFilter.Text = doorNm;
 

@@ -93,7 +93,7 @@ namespace Ingress.Monitoring
                 Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
                 try
                 {
-                    DeviceConnectionHost.DeviceConnection sdk = new DeviceConnectionHost.DeviceConnection(
+                    MonitorDevice sdk = new MonitorDevice(
                        AppLib.lib.clsCommon.ToInt(dtDeviceData.Rows[0]["DeviceType"]),
                        dtDeviceData.Rows[0]["ConnectionType"].ToString(),
                        dtDeviceData.Rows[0]["SerialNumber"].ToString(),

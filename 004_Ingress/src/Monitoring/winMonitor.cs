@@ -35,44 +35,44 @@ namespace Ingress.Monitoring
                 // varies with status.
                 if (doorType == "Event")
                 {
-                    if (hasCamera) return PIq1tjlKVP8;
-                    return aGx1tDWBEu9;
+                    if (hasCamera) return cmDoorNode;
+                    return cmDoorNodeChild_InActive1;
                 }
                 switch (doorStatus)
                 {
                     case "Unknown":
-                        if (hasCamera) return PIq1tjlKVP8;
-                        return aGx1tDWBEu9;
+                        if (hasCamera) return cmDoorNode;
+                        return cmDoorNodeChild_InActive1;
                     // Opening, Open and OpenTooLong share one pair of menus, and AlarmState has a
                     // pair of its own. Every other status, including unrecognised ones, falls back
                     // to the default pair.
                     case "Opening":
-                        if (hasCamera) return e8e1tw1kQmH;
-                        return sql1teGTgnl;
+                        if (hasCamera) return cmDoorNodeSubGroup;
+                        return cmDoorNodeChild_InActive2;
                     case "Open":
-                        if (hasCamera) return e8e1tw1kQmH;
-                        return sql1teGTgnl;
+                        if (hasCamera) return cmDoorNodeSubGroup;
+                        return cmDoorNodeChild_InActive2;
                     case "OpenTooLong":
-                        if (hasCamera) return e8e1tw1kQmH;
-                        return sql1teGTgnl;
+                        if (hasCamera) return cmDoorNodeSubGroup;
+                        return cmDoorNodeChild_InActive2;
                     case "Closing":
-                        if (hasCamera) return PIq1tjlKVP8;
-                        return aGx1tDWBEu9;
+                        if (hasCamera) return cmDoorNode;
+                        return cmDoorNodeChild_InActive1;
                     case "Closed":
-                        if (hasCamera) return PIq1tjlKVP8;
-                        return aGx1tDWBEu9;
+                        if (hasCamera) return cmDoorNode;
+                        return cmDoorNodeChild_InActive1;
                     case "AlarmState":
-                        if (hasCamera) return OPF1topQHSK;
-                        return Vlr1tW267cX;
+                        if (hasCamera) return cmDoorNodeChild_Active;
+                        return cmDoorNodeChild_FD;
                     default:
-                        if (hasCamera) return PIq1tjlKVP8;
-                        return aGx1tDWBEu9;
+                        if (hasCamera) return cmDoorNode;
+                        return cmDoorNodeChild_InActive1;
                 }
             }
             catch
             {
-                if (hasCamera) return PIq1tjlKVP8;
-                return aGx1tDWBEu9;
+                if (hasCamera) return cmDoorNode;
+                return cmDoorNodeChild_InActive1;
             }
         }
 
@@ -85,25 +85,25 @@ namespace Ingress.Monitoring
         {
             Task.Factory.StartNew(() =>
             {
-                lock (K9t1tlLQONw)
+                lock (Lock_Monitoring_DeviceIDSelected)
                 {
                     // A table with a "No" column is the normal case. Without one, the else branch
                     // adds a row only once the table already holds more than 9000 rows.
-                    if (lUi1tOkWi2n.Columns.Contains("No"))
+                    if (m_tblDoorHistoryData.Columns.Contains("No"))
                     {
-                        DataRow dr = lUi1tOkWi2n.NewRow();
+                        DataRow dr = m_tblDoorHistoryData.NewRow();
                         dr.BeginEdit();
                         // The 0 is a placeholder; the renumbering loop below overwrites it.
                         dr["No"] = 0;
-                        dr["Time"] = log.Time.ToString("yyyy-MM-dd HH:mm:ss");
+                        dr["Time"] = log.Time;
                         dr["StateName"] = log.Name;
                         dr["DoorName"] = log.DoorName;
                         // Door icons are matched on path and limited to Building or Room images.
                         // Cardholder photos below are matched on path and limited to ID images.
                         dr["DoorIconPath"] = SystemSettings.ImagesList.Find(x => x.ImagePath == log.DoorIconPath && (x.ImageType == ImageType.Building || x.ImageType == ImageType.Room)).ImageStream;
                         dr["Location"] = log.Location;
-                        dr["Cardholder"] = log.CardHolder.FirstName + " " + log.CardHolder.LastName;
-                        dr["UserPicPath"] = SystemSettings.ImagesList.Find(x => x.ImagePath == log.CardHolder.Image && x.ImageType == ImageType.ID).ImageStream;
+                        dr["Cardholder"] = log.CardHolder;
+                        dr["UserPicPath"] = SystemSettings.ImagesList.Find(x => x.ImagePath == log.PersonImagePath && x.ImageType == ImageType.ID).ImageStream;
                         dr["CredentialSerialNumber"] = log.CardNumber;
                         dr["DoorID"] = log.DoorId;
                         dr["TypeID"] = log.TypeId;
@@ -111,16 +111,16 @@ namespace Ingress.Monitoring
                         // otherwise. No other values are written here.
                         dr["GrantedDenied"] = AppLib.lib.clsFuncs.GetEventState(log) ? 1 : 3;
                         // Taken before the insert, so with 250 rows the new row gets Priority 251.
-                        dr["Priority"] = lUi1tOkWi2n.Rows.Count + 1;
+                        dr["Priority"] = m_tblDoorHistoryData.Rows.Count + 1;
 
                         dr.EndEdit();
                         // Newest rows go to index 0, so after renumbering "No" 1 is always the
                         // latest event.
-                        lUi1tOkWi2n.Rows.InsertAt(dr, 0);
+                        m_tblDoorHistoryData.Rows.InsertAt(dr, 0);
                         // Renumbers every row after each insert, so the cost grows with table
                         // size. For example, 5000 rows means 5000 writes per event.
-                        for (int i = 0; i < lUi1tOkWi2n.Rows.Count; i++)
-                            lUi1tOkWi2n.Rows[i]["No"] = i + 1;
+                        for (int i = 0; i < m_tblDoorHistoryData.Rows.Count; i++)
+                            m_tblDoorHistoryData.Rows[i]["No"] = i + 1;
 
                         dr = null;
 
@@ -135,30 +135,30 @@ namespace Ingress.Monitoring
                         AppLib.clsLoger.LoggerInstance.WriteLate(clsLogEnum.DEBUG, "No2@RealTimeRefreshGrid(EventLog log, int type)", "not Exist");
                         // Select("") returns all rows. Only the count is used, as the trigger for
                         // the 9000-row branch.
-                        DataRow[] myTempArray = (DataRow[])lUi1tOkWi2n.Select("");
+                        DataRow[] myTempArray = (DataRow[])m_tblDoorHistoryData.Select("");
                         if (myTempArray.Length > 9000)
                         {
                             AppLib.clsLoger.LoggerInstance.WriteLate(clsLogEnum.DEBUG, "No3@RealTimeRefreshGrid(EventLog log, int type)", myTempArray.Length.ToString());
-                            DataRow dr = lUi1tOkWi2n.NewRow();
+                            DataRow dr = m_tblDoorHistoryData.NewRow();
                             dr.BeginEdit();
                             dr["No"] = 0;
-                            dr["Time"] = log.Time.ToString("yyyy-MM-dd HH:mm:ss");
+                            dr["Time"] = log.Time;
                             dr["StateName"] = log.Name;
                             dr["DoorName"] = log.DoorName;
                             dr["DoorIconPath"] = SystemSettings.ImagesList.Find(x => x.ImagePath == log.DoorIconPath && (x.ImageType == ImageType.Building || x.ImageType == ImageType.Room)).ImageStream;
                             dr["Location"] = log.Location;
-                            dr["Cardholder"] = log.CardHolder.FirstName + " " + log.CardHolder.LastName;
-                            dr["UserPicPath"] = SystemSettings.ImagesList.Find(x => x.ImagePath == log.CardHolder.Image && x.ImageType == ImageType.ID).ImageStream;
+                            dr["Cardholder"] = log.CardHolder;
+                            dr["UserPicPath"] = SystemSettings.ImagesList.Find(x => x.ImagePath == log.PersonImagePath && x.ImageType == ImageType.ID).ImageStream;
                             dr["CredentialSerialNumber"] = log.CardNumber;
                             dr["DoorID"] = log.DoorId;
                             dr["TypeID"] = log.TypeId;
                             dr["GrantedDenied"] = AppLib.lib.clsFuncs.GetEventState(log) ? 1 : 3;
-                            dr["Priority"] = lUi1tOkWi2n.Rows.Count + 1;
+                            dr["Priority"] = m_tblDoorHistoryData.Rows.Count + 1;
 
                             dr.EndEdit();
-                            lUi1tOkWi2n.Rows.InsertAt(dr, 0);
-                            for (int i = 0; i < lUi1tOkWi2n.Rows.Count; i++)
-                                lUi1tOkWi2n.Rows[i]["No"] = i + 1;
+                            m_tblDoorHistoryData.Rows.InsertAt(dr, 0);
+                            for (int i = 0; i < m_tblDoorHistoryData.Rows.Count; i++)
+                                m_tblDoorHistoryData.Rows[i]["No"] = i + 1;
 
                             dr = null;
 
@@ -177,12 +177,12 @@ namespace Ingress.Monitoring
         {
             Task.Factory.StartNew(() =>
             {
-                lock (K9t1tlLQONw)
+                lock (Lock_Monitoring_DeviceIDSelected)
                 {
                     // The copy carries the existing rows, so new rows are inserted ahead of them.
-                    DataTable tempTable = lUi1tOkWi2n.Copy();
+                    DataTable tempTable = m_tblDoorHistoryData.Copy();
 
-                    if (lUi1tOkWi2n.Columns.Contains("No"))
+                    if (m_tblDoorHistoryData.Columns.Contains("No"))
                     {
                         for (int num = 0; num < list.Count; num++)
                         {
@@ -190,14 +190,14 @@ namespace Ingress.Monitoring
                             dr.BeginEdit();
                             // Provisional number only; the loop after the swap renumbers every row
                             // from 1.
-                            dr["No"] = lUi1tOkWi2n.Rows.Count + num + 1;
-                            dr["Time"] = list[num].Time.ToString("yyyy-MM-dd HH:mm:ss");
+                            dr["No"] = m_tblDoorHistoryData.Rows.Count + num + 1;
+                            dr["Time"] = list[num].Time;
                             dr["StateName"] = list[num].Name;
                             dr["DoorName"] = list[num].DoorName;
                             dr["DoorIconPath"] = SystemSettings.ImagesList.Find(x => x.ImagePath == list[num].DoorIconPath && (x.ImageType == ImageType.Building || x.ImageType == ImageType.Room)).ImageStream;
                             dr["Location"] = list[num].Location;
-                            dr["Cardholder"] = list[num].CardHolder.FirstName + " " + list[num].CardHolder.LastName;
-                            dr["UserPicPath"] = SystemSettings.ImagesList.Find(x => x.ImagePath == list[num].CardHolder.Image && x.ImageType == ImageType.ID).ImageStream;
+                            dr["Cardholder"] = list[num].CardHolder;
+                            dr["UserPicPath"] = SystemSettings.ImagesList.Find(x => x.ImagePath == list[num].PersonImagePath && x.ImageType == ImageType.ID).ImageStream;
                             dr["CredentialSerialNumber"] = list[num].CardNumber;
                             dr["DoorID"] = list[num].DoorId;
                             dr["TypeID"] = list[num].TypeId;
@@ -211,17 +211,17 @@ namespace Ingress.Monitoring
                             tempTable.Rows.InsertAt(dr, 0);
                             dr = null;
                         }
-                        lUi1tOkWi2n.BeginLoadData();
+                        m_tblDoorHistoryData.BeginLoadData();
                         // The field now refers to the copy. Code still holding the old table
                         // instance does not see these rows.
-                        lUi1tOkWi2n = tempTable;
-                        lUi1tOkWi2n.EndLoadData();
-                        lUi1tOkWi2n.AcceptChanges();
+                        m_tblDoorHistoryData = tempTable;
+                        m_tblDoorHistoryData.EndLoadData();
+                        m_tblDoorHistoryData.AcceptChanges();
 
                         // Renumbers after the swap so "No" follows the final row order, newest
                         // first.
-                        for (int i = 0; i < lUi1tOkWi2n.Rows.Count; i++)
-                            lUi1tOkWi2n.Rows[i]["No"] = i + 1;
+                        for (int i = 0; i < m_tblDoorHistoryData.Rows.Count; i++)
+                            m_tblDoorHistoryData.Rows[i]["No"] = i + 1;
 
                         CheckNeedDeleteRow();
                     }
@@ -229,8 +229,8 @@ namespace Ingress.Monitoring
                     {
                         // Without a "No" column, the batch is discarded and only the renumbering
                         // runs.
-                        for (int i = 0; i < lUi1tOkWi2n.Rows.Count; i++)
-                            lUi1tOkWi2n.Rows[i]["No"] = i + 1;
+                        for (int i = 0; i < m_tblDoorHistoryData.Rows.Count; i++)
+                            m_tblDoorHistoryData.Rows[i]["No"] = i + 1;
                     }
                 }
             });
@@ -246,11 +246,11 @@ namespace Ingress.Monitoring
             {
                 // The count is checked before the lock is taken. Callers in this file already hold
                 // the lock.
-                if (lUi1tOkWi2n.Rows.Count > SystemSettings.TotalRowDeleteCount)
+                if (m_tblDoorHistoryData.Rows.Count > SystemSettings.TotalRowDeleteCount)
                 {
-                    lock (K9t1tlLQONw)
+                    lock (Lock_Monitoring_DeviceIDSelected)
                     {
-                        using (DataTable table = lUi1tOkWi2n.Copy())
+                        using (DataTable table = m_tblDoorHistoryData.Copy())
                         {
                             int rowcount = table.Rows.Count;
                             // Removes RowDeleteCount rows from the bottom. With 1200 rows and a
@@ -263,12 +263,12 @@ namespace Ingress.Monitoring
                                 table.Rows.RemoveAt(rowcount - i);
                                 table.AcceptChanges();
                             }
-                            lUi1tOkWi2n.BeginLoadData();
+                            m_tblDoorHistoryData.BeginLoadData();
                             // The field is swapped to the trimmed copy, and the using block
                             // disposes that same instance on exit.
-                            lUi1tOkWi2n = table;
-                            lUi1tOkWi2n.EndLoadData();
-                            lUi1tOkWi2n.AcceptChanges();
+                            m_tblDoorHistoryData = table;
+                            m_tblDoorHistoryData.EndLoadData();
+                            m_tblDoorHistoryData.AcceptChanges();
                         }
                     }
                 }
@@ -305,19 +305,18 @@ namespace Ingress.Monitoring
         }
 
         /// <summary>
-        /// Opens playback only when the door's first camera is found. The result from
-        /// GetDoorFirstCameraInfo is cast to FQID.
+        /// Opens playback only when the door's first camera is found.
         /// </summary>
         protected void CameraPlayback(string doorID, string eventtime)
         {
-            object obj = null;
+            Camera obj = null;
             if (AppLib.lib.clsFuncs.GetDoorFirstCameraInfo(doorID, ref obj))
             {
                 // The window is created through the application dispatcher so it is built on the
                 // UI thread even when this is called from elsewhere.
                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(delegate
                 {
-                    winPlayback winplayback = new winPlayback(doorID, "", eventtime, (FQID)obj);
+                    wCamera_Playback winplayback = new wCamera_Playback(eventtime, obj);
                     winplayback.Owner = this;
                     winplayback.ShowInTaskbar = false;
                     winplayback.Show();
@@ -332,7 +331,7 @@ namespace Ingress.Monitoring
         {
             if (idDoor == "") RefreshDoor_Image();
             else RefreshSingleDoor_Image(idDoor);
-            SetDoorSelected(kow1tTV4HhB);
+            SetDoorSelected(m_gDoorDevice);
         }
 
         /// <summary>
@@ -343,7 +342,7 @@ namespace Ingress.Monitoring
         {
             if (!Dispatcher.CheckAccess())
             {
-                Dispatcher.BeginInvoke(DispatcherPriority.Normal, new RefreshDoorImageEventHandler(RefreshDoor_Image));
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal, new RefreshHandler(RefreshDoor_Image));
             }
             else
             {
@@ -363,7 +362,7 @@ namespace Ingress.Monitoring
                         string doorStatus = GetDoorStatusByDoorID(sDoorID);
                         imgDoor.Source = GetDoorImageByDoorStatus(doorStatus, hasCamera);
                         grd.ContextMenu = GetContextMenuByDoorStatus(doorStatus, hasCamera, grd.Get_ObjByIndex(3));
-                        MonitoringDoorModel model = M4Y1tXkbGaG.Find(x => x.DoorID == sDoorID);                        
+                        MonitoringDoorModel model = objMonitoringDoor.Find(x => x.DoorID == sDoorID);                        
                         // Doors without a monitoring model keep their previous tooltip.
                         if (model != null)
                         {
@@ -372,13 +371,13 @@ namespace Ingress.Monitoring
                     }
                     // Command buttons follow the selected door; with none selected they are reset
                     // through UpdateDoorEventButton with no camera.
-                    if (kow1tTV4HhB != null)
+                    if (m_gDoorDevice != null)
                     {
-                        UpdateDoorEventButtonAndBarItem(((object[])kow1tTV4HhB.Tag)[0].ToString(), clsCommon.ToBoolean(((object[])kow1tTV4HhB.Tag)[2].ToString()), kow1tTV4HhB.Get_ObjByIndex(3));
+                        UpdateDoorEventButtonAndBarItem(((object[])m_gDoorDevice.Tag)[0].ToString(), clsCommon.ToBoolean(((object[])m_gDoorDevice.Tag)[2].ToString()), m_gDoorDevice.Get_ObjByIndex(3));
                     }
                     else
                     {
-                        UpdateDoorEventButton(Language.Normal, false, "");
+                        UpdateDoorEventButton(global::Language.Normal, false, "");
                     }
                 }
                 catch { }
@@ -393,7 +392,7 @@ namespace Ingress.Monitoring
         {
             if (!Dispatcher.CheckAccess())
             {
-                Dispatcher.BeginInvoke(DispatcherPriority.Normal, new RefreshDoorSingleImageEventHandler(RefreshSingleDoor_Image), idDoor);
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal, new DoorIdHandler(RefreshSingleDoor_Image), idDoor);
             }
             else
             {
@@ -410,22 +409,22 @@ namespace Ingress.Monitoring
                             bool hasCamera = clsCommon.ToBoolean(grd.Get_ObjByIndex(2));
                             imgDoor.Source = GetDoorImageByDoorStatus(doorStatus, hasCamera);
                             grd.ContextMenu = GetContextMenuByDoorStatus(doorStatus, hasCamera, grd.Get_ObjByIndex(3));
-                            MonitoringDoorModel model = M4Y1tXkbGaG.Find(x => x.DoorID == grdID);
+                            MonitoringDoorModel model = objMonitoringDoor.Find(x => x.DoorID == grdID);
                             if (model != null)
                             {
                                 BuildDoorToolTip(grd, model);
                             }
-                            if (kow1tTV4HhB != null)
+                            if (m_gDoorDevice != null)
                             {
                                 // Buttons change only when the refreshed door is the selected one.
-                                if (((object[])kow1tTV4HhB.Tag)[0].ToString() == idDoor)
+                                if (((object[])m_gDoorDevice.Tag)[0].ToString() == idDoor)
                                 {
-                                    UpdateDoorEventButtonAndBarItem(kow1tTV4HhB.Get_ObjByIndex(0), clsCommon.ToBoolean(kow1tTV4HhB.Get_ObjByIndex(2)), kow1tTV4HhB.Get_ObjByIndex(3));
+                                    UpdateDoorEventButtonAndBarItem(m_gDoorDevice.Get_ObjByIndex(0), clsCommon.ToBoolean(m_gDoorDevice.Get_ObjByIndex(2)), m_gDoorDevice.Get_ObjByIndex(3));
                                 }
                             }
                             else
                             {
-                                UpdateDoorEventButton(Language.Normal, false, "");
+                                UpdateDoorEventButton(global::Language.Normal, false, "");
                             }
                             break;
                         }
@@ -486,23 +485,23 @@ namespace Ingress.Monitoring
         {
             try
             {
-                lock (Kwe1tdLneHD)
+                lock (Lock_DoorMonitorThread)
                 {
-                    for (int i = 0; i <= Wuk1tyDSaSP.Count - 1; i++)
+                    for (int i = 0; i <= DoorMonitorThread.Count - 1; i++)
                     {
                         string iddoor;
-                        iddoor = Wuk1tyDSaSP[i].Name;
-                        List<MonitoringDoorModel> model = M4Y1tXkbGaG.FindAll(x => x.DoorID == iddoor);
+                        iddoor = DoorMonitorThread[i].Name;
+                        List<MonitoringDoorModel> model = objMonitoringDoor.FindAll(x => x.DoorID == iddoor);
                         if (model.Count > 0)
                         {
                             // The old thread is aborted before being replaced, so each door has
                             // only one blinking thread from this list.
-                            Wuk1tyDSaSP[i].Abort();
-                            Wuk1tyDSaSP[i] = new Thread(new ParameterizedThreadStart(AlarmControl));
-                            Wuk1tyDSaSP[i].SetApartmentState(ApartmentState.MTA);
-                            Wuk1tyDSaSP[i].IsBackground = true;
-                            Wuk1tyDSaSP[i].Name = iddoor;
-                            Wuk1tyDSaSP[i].Start(iddoor);
+                            DoorMonitorThread[i].Abort();
+                            DoorMonitorThread[i] = new Thread(new ParameterizedThreadStart(AlarmControl));
+                            DoorMonitorThread[i].SetApartmentState(ApartmentState.MTA);
+                            DoorMonitorThread[i].IsBackground = true;
+                            DoorMonitorThread[i].Name = iddoor;
+                            DoorMonitorThread[i].Start(iddoor);
                         }
                     }
                 }
@@ -539,7 +538,7 @@ namespace Ingress.Monitoring
         {
             if (!Dispatcher.CheckAccess())
             {
-                return (Grid)Dispatcher.Invoke(DispatcherPriority.Normal, new GetDoorByDoorIDEventHandler(GetDoorByDoorID), idDoor);
+                return (Grid)Dispatcher.Invoke(DispatcherPriority.Normal, new DoorGridProvider(GetDoorByDoorID), idDoor);
             }
             else
             {
@@ -569,7 +568,7 @@ namespace Ingress.Monitoring
             {
                 // Invoke blocks the blink thread until the image is set, so the one-second sleeps
                 // measure time after each redraw.
-                Dispatcher.Invoke(DispatcherPriority.Normal, new DoorSetAlarmEventHandler(DoorSetAlarm), grd, border);
+                Dispatcher.Invoke(DispatcherPriority.Normal, new GridBorderHandler(DoorSetAlarm), grd, border);
             }
             else
             {

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using System.Windows.Media;
+using DevExpress.XtraBars.Alerter;
+using Ingress.Monitoring;
+
+namespace Ingress
+{
+    /// <summary>
+    /// The main window's state that the monitoring screens share: the camera windows they open,
+    /// the door the live events are narrowed to, the access statistics and the event notices.
+    /// </summary>
+    public partial class MainWindow
+    {
+        // The open live-view and playback windows of the door cameras.
+        internal static List<wCamera_live> lstwCamera_live = new List<wCamera_live>();
+        internal static List<wCamera_Playback> lstwCamera_Playback = new List<wCamera_Playback>();
+
+        // The door whose live events alone are shown (empty: every door).
+        internal static string SelectedDoor = string.Empty;
+
+        internal static pnlStatictics objpnlStatictics = new pnlStatictics();
+
+        /// <summary>Shows an event notice in the corner of the screen that closes by itself (no OK button).</summary>
+        internal static void ShowFlyMessageWithoutOK(string sMessage, string sCaption, Brush background, Brush foreground)
+        {
+            alertFloatingAlarm.Show(null, new AlertInfo(sCaption, sMessage));
+        }
+    }
+}
