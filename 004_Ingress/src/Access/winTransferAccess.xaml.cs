@@ -8,6 +8,8 @@ using System.Data;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using System.Windows.Media;
+using System.Windows.Threading;
 using System.Threading.Tasks;
 using zkemkeeper;
 using System.Linq;
@@ -578,6 +580,87 @@ namespace Ingress.Access
                             }
                         }
                     }
+                }
+            }
+        }
+
+        private static void DispatcherRefresh()
+        {
+            //--
+            //-- https://msdn.microsoft.com/en-us/library/system.windows.threading.dispatcherpriority(v=vs.110).aspx
+            //-- I had the same problem, and I think I have found a solution. The reason the progress bar isn't updating is because the window rendering is lower priority than the binding updates.
+            //-- What seems to feel really clunky, but works just sweet, is to add a DispatcherPriority.Background priority dispatcher call. 
+            //-- Background is lower priority than binding, which will force the GUI to update after the binding has occurred.
+            //--
+            DispatcherFrame frame = new DispatcherFrame();
+            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background,
+                 new System.Threading.SendOrPostCallback(f => ((DispatcherFrame)f).Continue = false), frame);
+            // Runs a nested dispatcher loop until the Background-priority callback clears
+            // Continue. This drains every pending higher-priority work item, including rendering,
+            // before returning.
+            Dispatcher.PushFrame(frame);
+        }
+
+        protected void ShowCurrentUpdateStatus(String sAccess, String sTarget, String sMessage, bool isError)
+        {
+            // A call with all three strings empty writes nothing; the transfer code uses sAccess
+            // "" together with a non-empty device name.
+            if ((sAccess == string.Empty) && (sTarget == string.Empty) && (sMessage == string.Empty))
+                return;
+
+            if (!Dispatcher.CheckAccess())
+            {
+                // Calls from worker threads are queued to the UI thread and the method re-enters
+                // there; this is a BeginInvoke, so the caller does not wait for the line to
+                // appear.
+                Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new TransferMessageHandler(ShowCurrentUpdateStatus), sAccess, new object[] { sTarget, sMessage, isError });
+            }
+            else
+            {
+                try
+                {
+                    p = new Paragraph();
+                    p.LineHeight = 0.5;
+
+                    // A target of "-" writes a plain black separator line with no timestamp and no
+                    // message.
+                    if (sTarget == "-")
+                    {
+                        p.Foreground = Brushes.Black;
+
+                        p.Inlines.Add(sTarget);
+                    }
+                    else
+                    {
+                        p.Foreground = isError ? Brushes.Red : Brushes.Black;
+                        if (sAccess == string.Empty)
+                        {
+                            p.Inlines.Add(AppLib.lib.clsFuncs.Process_Time(DateTime.Now) + " >> " + sTarget + "\t: " + sMessage);
+                        }
+                        else
+                        {
+                            p.Inlines.Add(AppLib.lib.clsFuncs.Process_Time(DateTime.Now) + " >> " + sAccess + "\t: " + sTarget + "\t: " + sMessage);
+                        }
+                    }
+
+                    // The first paragraph is appended and the counter bumped; every later line is
+                    // inserted before the first block, so the newest status is always at the top.
+                    if (iTotalCountClick == 0)
+                    {
+                        doc.Blocks.Add(p);
+                        iTotalCountClick = iTotalCountClick + 1;
+                    }
+                    else
+                        doc.Blocks.InsertBefore(doc.Blocks.FirstBlock, p);
+
+                    // The refresh lets each status line render at once, even while this same
+                    // thread carries on with the long transfer.
+                    DispatcherRefresh();
+
+                    return;
+                }
+                catch
+                {
                 }
             }
         }
