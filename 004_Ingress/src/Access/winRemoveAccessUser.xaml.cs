@@ -435,5 +435,117 @@ namespace Ingress.Access
             }
         }
         #endregion
+
+        protected void ShowCurrentUpdateStatus(string sTarget, string sMessage, bool isError)
+        {
+            // Returns only when both target and message are empty. One empty value alone still
+            // produces a line.
+            if (sTarget == string.Empty && sMessage == string.Empty) return;
+
+            // Calls from a background thread are re-queued onto the UI thread, because the
+            // document blocks may only be changed on the dispatcher thread.
+            if (!this.Dispatcher.CheckAccess())
+                this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new ShowMessageDelegate(ShowCurrentUpdateStatus), sTarget, new object[] { sMessage, isError });
+            else
+            {
+                try
+                {
+                    // Create the Paragraph 
+                    this.para = new Paragraph();
+                    // Distance between paragraphs.
+                    this.para.LineHeight = 0.5;   // LineHeight * 96
+
+                    if (sTarget == "Result")
+                    {
+                        para.Foreground = Brushes.Black;
+                        para.Inlines.Add(sTarget);
+                    }
+                    else
+                    {
+                        para.Foreground = (isError == true) ? System.Windows.Media.Brushes.Red : System.Windows.Media.Brushes.Black;
+                        para.Inlines.Add(clsFuncs.Process_Time(System.DateTime.Now) + " :: " + sTarget + " :: " + sMessage);
+
+                    }
+                    // The first paragraph is added to the empty block collection. Later ones are
+                    // inserted before FirstBlock, so the newest line shows at the top.
+                    if (f35HvU5hTDX == 0)
+                    {
+                        this.doc.Blocks.Add(this.para);
+                        f35HvU5hTDX++;
+                    }
+                    else
+                        this.doc.Blocks.InsertBefore(this.doc.Blocks.FirstBlock, this.para);
+                    
+                    UpdateStatusViewer();
+                }
+                catch
+                {
+                }
+            }
+        }
+
+        private void TreeView_PreviewMouseDown_1(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                if (e.Source is CheckBox)
+                {
+                    CheckBox chkbox = e.Source as CheckBox;
+                    StackPanel stackP = chkbox.Parent as StackPanel;
+                    TreeViewItem tvi = stackP.Parent as TreeViewItem;
+                    tvi.IsSelected = true;
+                    // PreviewMouseDown fires before the checkbox toggles, so IsChecked still holds
+                    // the state from before the click.
+                    if (chkbox.IsChecked == true)
+                    {
+                        // cascade select
+                        TreeViewItemExtensions.PopulateCheckedState(tvi, false);
+                        
+                        // [update parent selection status]
+                        TreeViewItemExtensions.SetParentSelected(tvi);
+                    }
+                    else
+                    {
+                        // cascade select
+                        TreeViewItemExtensions.PopulateCheckedState(tvi, true);
+                        // [update parent selection status]
+                        TreeViewItemExtensions.SetParentSelected(tvi);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "TreeView_PreviewMouseDown_1 @Ucontroller", "Error at", ex.ToString());
+            }
+        }
+        private void TreeView_PreviewMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                if (e.Source is CheckBox)
+                {
+                    CheckBox chkbox = e.Source as CheckBox;
+                    StackPanel stackP = chkbox.Parent as StackPanel;
+                    TreeViewItem tvi = stackP.Parent as TreeViewItem;
+                    tvi.IsSelected = true;
+                }
+                else if (e.Source is TreeViewItem)
+                {
+                    TreeViewItem tView = e.Source as TreeViewItem;
+                    tView.IsSelected = true;
+                }
+                else if (e.Source is System.Windows.Controls.Image)
+                {
+                    System.Windows.Controls.Image impactedImage = e.Source as System.Windows.Controls.Image;
+                    StackPanel stackP = impactedImage.Parent as StackPanel;
+                    TreeViewItem tvi = stackP.Parent as TreeViewItem;
+                    tvi.IsSelected = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "TreeView_PreviewMouseDown @Ucontroller", "Error at stkPs_MouseLeftButtonDown", ex.ToString());
+            }
+        }
     }
 }
