@@ -1300,3 +1300,7 @@ CREATE TABLE IF NOT EXISTS logusergroupsync (
   CreatedTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
   Flag VARCHAR(1) NOT NULL DEFAULT '0'
 );
+-- Monitoring centre (winMonitor.ConnectDevice, Ingress.Monitoring.mod): a door device's second device to fall back on (empty: none).
+ALTER TABLE device ADD COLUMN IF NOT EXISTS DeviceName2 VARCHAR(200) NOT NULL DEFAULT '';
+ALTER TABLE device ADD COLUMN IF NOT EXISTS IPAddress2 VARCHAR(100) NOT NULL DEFAULT '';
+ALTER TABLE device ADD COLUMN IF NOT EXISTS Port2 INT NOT NULL DEFAULT 0;
