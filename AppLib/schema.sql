@@ -1202,11 +1202,71 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('WriteDebugLog', '0'),
   ('CalendarType', '0');
 
+-- Attendance export (att-export): the leave types that the payroll export templates store with
+-- their own statement (winTemplate).
+CREATE TABLE IF NOT EXISTS iAS_ExportAttn_PayrollTemplate (
+  tbTemplateID INT NOT NULL PRIMARY KEY,
+  tbLeaveType_Str TEXT NULL
+);
+-- User: the fingerprint templates that the enrolment window (winOFIS) stores, one table for
+-- each template format (the column names are ColNames').
+CREATE TABLE IF NOT EXISTS HR_Employee_FingerPrint (
+  code VARCHAR(50) NOT NULL,
+  nFPSize INT NOT NULL DEFAULT 0,
+  sTmpValue LONGTEXT NOT NULL,
+  nFP_No INT NOT NULL DEFAULT 0,
+  nDeviceID INT NOT NULL DEFAULT 0,
+  fpVersion VARCHAR(100) NOT NULL DEFAULT '',
+  nFPSourceType INT NOT NULL DEFAULT 0,
+  KEY ix_hr_employee_fingerprint_code (code)
+);
+CREATE TABLE IF NOT EXISTS HR_Employee_FingerPrint_fp10 (
+  code VARCHAR(50) NOT NULL,
+  nFPSize INT NOT NULL DEFAULT 0,
+  sTmpValue LONGTEXT NOT NULL,
+  nFP_No INT NOT NULL DEFAULT 0,
+  nDeviceID INT NOT NULL DEFAULT 0,
+  fpVersion VARCHAR(100) NOT NULL DEFAULT '',
+  nFPSourceType INT NOT NULL DEFAULT 0,
+  KEY ix_hr_employee_fingerprint_fp10_code (code)
+);
 -- Access, Monitoring, Device, Door (helper acc-mon-dev): a verify type's description; a terminal's
 -- kind (face terminal, ID link) as the door's device tree reads them.
 ALTER TABLE verify ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NOT NULL DEFAULT '';
 ALTER TABLE device ADD COLUMN IF NOT EXISTS IsFace TINYINT(1) NOT NULL DEFAULT 0;
 ALTER TABLE device ADD COLUMN IF NOT EXISTS IsIDLink TINYINT(1) NOT NULL DEFAULT 0;
+-- root + MainWindow (clsFuncs.MainWindow.cs): the day types' wage rates, a row each in day type
+-- order (GetAllDayTypeWages), and which devices are door controllers (IsControllerDoor).
+CREATE TABLE IF NOT EXISTS daytypewages (
+  DayTypeID INT NOT NULL PRIMARY KEY,
+  WorkHour INT NOT NULL DEFAULT 100,
+  OTHour INT NOT NULL DEFAULT 100,
+  DiffOTHour INT NOT NULL DEFAULT 100,
+  IncludeInTotal VARCHAR(1) NOT NULL DEFAULT 'Y'
+);
+ALTER TABLE device ADD COLUMN IF NOT EXISTS ControllerFlag VARCHAR(10) NOT NULL DEFAULT '0';
+-- root + systemsetting (clsFuncs.UpdateEventLastView): the newest event of each kind (eventlog.source) the user has seen.
+CREATE TABLE IF NOT EXISTS eventlastviewsource (
+  Source VARCHAR(20) NOT NULL PRIMARY KEY,
+  LastID INT NOT NULL DEFAULT 0
+);
+-- root (Function.ClockingTypes.cs): the clocking types' names (Mode DefaultContent or CustomContent)
+-- and the colours of the user scheduler's states.
+CREATE TABLE IF NOT EXISTS systemclockingtype (
+  ClockingTypeID INT NOT NULL PRIMARY KEY,
+  Tag VARCHAR(20) NOT NULL,
+  Mode VARCHAR(20) NOT NULL DEFAULT 'DefaultContent',
+  Name VARCHAR(100) NOT NULL DEFAULT ''
+);
+INSERT IGNORE INTO systemclockingtype (ClockingTypeID, Tag) VALUES (0, 'IN'), (1, 'Break'), (2, 'Resume'), (3, 'OUT'), (4, 'OT'), (5, 'Done');
+CREATE TABLE IF NOT EXISTS userschedulerstatus (
+  StatusID INT NOT NULL PRIMARY KEY,
+  Status VARCHAR(50) NOT NULL,
+  Color VARCHAR(20) NOT NULL DEFAULT 'Transparent'
+);
+INSERT IGNORE INTO userschedulerstatus (StatusID, Status) VALUES (0, 'OnHold'), (1, 'Pending'), (2, 'Overdue'), (3, 'Failed'), (4, 'Complete');
+-- root (clsFuncs.IsTFTMachine): whether the terminal is a colour-screen model.
+ALTER TABLE device ADD COLUMN IF NOT EXISTS TFTMachine TINYINT NOT NULL DEFAULT 0;
 -- The number of days a time set's second and third time zones apply to (pnlTime).
 ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Zone2Days INT NOT NULL DEFAULT 0;
 ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Zone3Days INT NOT NULL DEFAULT 0;

@@ -14,172 +14,6 @@ namespace Ingress.Attendance
 
         private delegate void SetValueDelegate(DependencyProperty dp, object value);
 
-        internal ScrollViewer scrollViewer;
-        internal Grid grid1;
-        internal GroupBox groupBox1;
-        internal Label lblAsterixID;
-        internal TextBlock tblScheduleID;
-        internal TextBlock tblWork;
-        internal TextBlock tblPayClass;
-        internal TextEdit txtScheduleID;
-        internal TextEdit txtWork;
-        internal ComboBoxEdit cboPayClass;
-        internal Label lblAsterixID1;
-        internal TextBlock tblName;
-        internal TextBlock tblDesc;
-        internal TextEdit txtName;
-        internal TextEdit txtDesc;
-        internal Grid grid2;
-        internal DevExpress.Xpf.Core.DXTabControl dXTabControl1;
-        internal DevExpress.Xpf.Core.DXTabItem dXTabItem1;
-        internal RowDefinition rdfSche;
-        internal DevExpress.Xpf.Grid.GridControl gridControl1;
-        internal DevExpress.Xpf.Grid.GridColumn grcWeekday;
-        internal DevExpress.Xpf.Grid.GridColumn grcDayType;
-        internal DevExpress.Xpf.Grid.GridColumn grcIn;
-        internal DevExpress.Xpf.Grid.GridColumn grcBreak;
-        internal DevExpress.Xpf.Grid.GridColumn grcResume;
-        internal DevExpress.Xpf.Grid.GridColumn grcOut;
-        internal DevExpress.Xpf.Grid.GridColumn grcOT;
-        internal DevExpress.Xpf.Grid.GridColumn grcDone;
-        internal DevExpress.Xpf.Grid.GridColumn grcRate;
-        internal DevExpress.Xpf.Grid.TableView tableView1;
-        internal CheckEdit chkAutofill;
-        internal TextBlock tblRoundingNearest;
-        internal TextEdit txtRoundIn;
-        internal TextEdit txtRoundBreak;
-        internal TextEdit txtRoundResume;
-        internal TextEdit txtRoundOut;
-        internal TextEdit txtRoundOT;
-        internal TextEdit txtRoundDone;
-        internal TextBlock tblRounding;
-        internal ComboBoxEdit cboRoundIn;
-        internal ComboBoxEdit cboRoundBreak;
-        internal ComboBoxEdit cboRoundResume;
-        internal ComboBoxEdit cboRoundOut;
-        internal ComboBoxEdit cboRoundOT;
-        internal ComboBoxEdit cboRoundDone;
-        internal CheckEdit chkRounding;
-        internal TextBlock tblCertainDevice;
-        internal MultiSelectComboBoxControl cboDeviceIn;
-        internal MultiSelectComboBoxControl cboDeviceBreak;
-        internal MultiSelectComboBoxControl cboDeviceResume;
-        internal MultiSelectComboBoxControl cboDeviceOut;
-        internal MultiSelectComboBoxControl cboDeviceOT;
-        internal MultiSelectComboBoxControl cboDeviceDone;
-        internal TextBlock tblFlexibleBreak;
-        internal TextEdit txtFlexiBreak;
-        internal TextEdit txtFlexiOTBreak;
-        internal DevExpress.Xpf.Core.DXTabItem dXTabItem2;
-        internal DevExpress.Xpf.Core.DXTabItem dXTabItem3;
-        internal TextBlock tblFILO;
-        internal TextBlock tblPairs;
-        internal TextBlock tblInOut;
-        internal TextBlock tblInOutDesc;
-        internal TextBlock tblWorkCode;
-        internal TextBlock tblWorkCodeDesc;
-        internal TextBlock tblMaxWorkHours;
-        internal TextBlock tblSeparationHours;
-        internal TextBlock tblSeparationHoursDesc;
-        internal TextBlock tblLastOut;
-        internal TextBlock tblLastOutDesc;
-        internal TextBlock tblDoublePunch;
-        internal TextBlock tblDoublePunchDesc;
-        internal CheckEdit chkFILO;
-        internal ComboBoxEdit cboPairs;
-        internal CheckEdit chkInOut;
-        internal CheckEdit chkWorkCode;
-        internal TextEdit txtMaxWorkHours;
-        internal TextEdit txtSeparationHours;
-        internal TextEdit txtLastOut;
-        internal TextEdit txtDoublePunch;
-        internal DevExpress.Xpf.Core.DXTabItem dXTabItem4;
-        internal TextBlock tblRoundWork;
-        internal TextBlock tblRoundOvertime;
-        internal TextBlock tblRoundShort;
-        internal TextBlock tblFirstRound;
-        internal TextBlock tblLastRound;
-        internal TextEdit txtRoundWork;
-        internal TextBlock tblRounding1;
-        internal ComboBoxEdit cboRoundWork;
-        internal TextEdit txtRoundOvertime;
-        internal TextBlock tblRounding2;
-        internal ComboBoxEdit cboRoundOvertime;
-        internal TextEdit txtRoundShort;
-        internal TextBlock tblRounding3;
-        internal ComboBoxEdit cboRoundShort;
-        internal TextEdit txtFirstRoundFrom;
-        internal TextEdit txtFirstRoundTo;
-        internal TextBlock tblRoundTo1;
-        internal TextEdit txtFirstRound;
-        internal TextEdit txtLastRoundFrom;
-        internal TextEdit txtLastRoundTo;
-        internal TextBlock tblRoundTo2;
-        internal TextEdit txtLastRound;
-        internal DevExpress.Xpf.Core.DXTabItem dXTabItem5;
-        internal TextBlock tblIgnoreBreak;
-        internal TextBlock tblIgnoreBreakDesc;
-        internal TextBlock tblAutoAddBreak;
-        internal TextBlock tblBreakPaid;
-        internal TextBlock tblBreakTime;
-        internal TextBlock tblIncludeBreak;
-        internal TextBlock tblExcludeBreak;
-        internal TextBlock tblDeductBreakFromOT;
-        internal TextBlock tblOvertimeExceed;
-        internal TextBlock tblDeductBreakFromWork;
-        internal TextBlock tblTotalWorkExceed;
-        internal TextBlock tblAutoAddTime;
-        internal TextBlock tblWorkSurpassed;
-        internal TextBlock tblAutoDeduction;
-        internal TextBlock tblAutoAddition;
-        internal CheckEdit chkIgnoreBreak;
-        internal CheckEdit chkAutoAddBreak;
-        internal CheckEdit chkBreakPaid;
-        internal CheckEdit chkIncludeBreak;
-        internal CheckEdit chkExcludeBreak;
-        internal CheckEdit chkAutoDeduction;
-        internal CheckEdit chkAutoAddition;
-        internal TextEdit txtBreakTime;
-        internal TextEdit txtDeductBreakFromOT;
-        internal TextEdit txtOvertimeExceed;
-        internal TextEdit txtDeductBreakFromWork;
-        internal TextEdit txtTotalWorkExceed;
-        internal TextEdit txtAutoAddTime;
-        internal TextEdit txtWorkSurpassed;
-        internal DevExpress.Xpf.Core.DXTabItem dXTabItem6;
-        internal Grid grid_settings0;
-        internal TextBlock tblWorkExceeds;
-        internal TextEdit txtWorkExceeds;
-        internal Grid grid_settings1;
-        internal TextBlock tblDifferentialOvertime;
-        internal TextEdit txtDifferentialOvertime;
-        internal Grid grid_settings2;
-        internal TextBlock tblMinMinute;
-        internal TextEdit txtMinOT;
-        internal Grid grid_settings3;
-        internal TextBlock tblMaxHour;
-        internal TextEdit txtMaxOT;
-        internal GroupBox grpDouble;
-        internal Grid grid_settings7;
-        internal TextBlock tblDoubleTime_R;
-        internal CheckEdit chkDoubleTime;
-        internal TextBlock tblDoubleIgnore_R;
-        internal CheckEdit chkDoubleIgnore;
-        internal Grid grid_settings8;
-        internal TextBlock tblDoubleTime_O;
-        internal CheckEdit chkDoubleTime_O;
-        internal TextBlock tblDoubleIgnore_O;
-        internal CheckEdit chkDoubleIgnore_O;
-        internal Grid grid_settings9;
-        internal TextBlock tblDoubleTime_H;
-        internal CheckEdit chkDoubleTime_H;
-        internal TextBlock tblDoubleIgnore_H;
-        internal CheckEdit chkDoubleIgnore_H;
-        internal ProgressBarEdit barProgress;
-        internal Button btnEdit;
-        internal Button btnCancel;
-        internal Button btnApply;
-
         #endregion
 
         #region Layout
@@ -372,7 +206,7 @@ namespace Ingress.Attendance
             dXTabControl1.SelectionChanged += dXTabControl1_SelectionChanged;
             // Grid cell edits in the weekday schedule arrive through the view's CellValueChanged,
             // not through the grid control. A replacement view must carry this subscription over.
-            tableView1.CellValueChanged += tableView1_CellValueChanged;
+            tableView1.CellValueChanged += gridControl1_CellValueChanged;
 
             // The six punch-rounding boxes share one LostFocus handler, so it has to tell them
             // apart by sender. Any new box added to this group needs that handler to recognise it.
@@ -386,8 +220,8 @@ namespace Ingress.Attendance
             // Rounding uses a Checked and Unchecked pair, so both states of the box run their own
             // code. Dropping either subscription leaves dependent controls stuck in the last
             // state.
-            chkRounding.Checked += chkRounding_Checked;
-            chkRounding.Unchecked += chkRounding_Unchecked;
+            chkRounding.Checked += btnRoundBreak_Clicked;
+            chkRounding.Unchecked += btnRoundBreak_Unclicked;
 
             // The flexible break boxes reuse the generic value handler rather than the
             // break-setting handler used on the deduction tab.
@@ -409,7 +243,7 @@ namespace Ingress.Attendance
             // down to the editor before the editor handles the key, so a key the filter marks
             // handled never reaches the text.
             txtLastOut.LostFocus += txtLastOut_LostFocus;
-            txtLastOut.PreviewKeyDown += txtNumeric_PreviewKeyDown;
+            txtLastOut.PreviewKeyDown += numEdit_OnKeyDown;
             // Double punch is wired like the rounding boxes, through the generic value handler,
             // although it sits on the pairing tab beside the hour fields.
             txtDoublePunch.LostFocus += txtValue_LostFocus;
@@ -420,19 +254,19 @@ namespace Ingress.Attendance
             // The first and last rounding windows rely only on the numeric key filter and have no
             // LostFocus handler. Text pasted into these boxes does not pass through a key event,
             // so the filter alone does not check it.
-            txtFirstRoundFrom.PreviewKeyDown += txtNumeric_PreviewKeyDown;
-            txtFirstRoundTo.PreviewKeyDown += txtNumeric_PreviewKeyDown;
-            txtFirstRound.PreviewKeyDown += txtNumeric_PreviewKeyDown;
-            txtLastRoundFrom.PreviewKeyDown += txtNumeric_PreviewKeyDown;
-            txtLastRoundTo.PreviewKeyDown += txtNumeric_PreviewKeyDown;
-            txtLastRound.PreviewKeyDown += txtNumeric_PreviewKeyDown;
+            txtFirstRoundFrom.PreviewKeyDown += numEdit_OnKeyDown;
+            txtFirstRoundTo.PreviewKeyDown += numEdit_OnKeyDown;
+            txtFirstRound.PreviewKeyDown += numEdit_OnKeyDown;
+            txtLastRoundFrom.PreviewKeyDown += numEdit_OnKeyDown;
+            txtLastRoundTo.PreviewKeyDown += numEdit_OnKeyDown;
+            txtLastRound.PreviewKeyDown += numEdit_OnKeyDown;
 
             // Auto-add break has both Checked and Unchecked handlers. The three break options
             // below subscribe only to Checked, so clearing one of them runs no code here. Any
             // state that depends on those boxes being cleared must be reset by the handler that
             // checks another option.
-            chkAutoAddBreak.Checked += chkAutoAddBreak_Checked;
-            chkAutoAddBreak.Unchecked += chkAutoAddBreak_Unchecked;
+            chkAutoAddBreak.Checked += pnlSchedule_CheckedBreak;
+            chkAutoAddBreak.Unchecked += pnlSchedule_UncheckedBreak;
             // The paid, include and exclude break options share one Checked handler, which must
             // tell them apart by sender.
             chkBreakPaid.Checked += chkBreakOption_Checked;
@@ -467,12 +301,12 @@ namespace Ingress.Attendance
             // Regular, overtime and holiday double-time boxes share one Checked and Unchecked
             // pair, so those handlers have to tell the three rows apart by sender, for example to
             // find the matching ignore box.
-            chkDoubleTime.Checked += chkDoubleTime_Checked;
-            chkDoubleTime.Unchecked += chkDoubleTime_Unchecked;
-            chkDoubleTime_O.Checked += chkDoubleTime_Checked;
-            chkDoubleTime_O.Unchecked += chkDoubleTime_Unchecked;
-            chkDoubleTime_H.Checked += chkDoubleTime_Checked;
-            chkDoubleTime_H.Unchecked += chkDoubleTime_Unchecked;
+            chkDoubleTime.Checked += ChkDoubleIgnore_Checked;
+            chkDoubleTime.Unchecked += ChkDoubleIgnore_Unchecked;
+            chkDoubleTime_O.Checked += ChkDoubleIgnore_Checked;
+            chkDoubleTime_O.Unchecked += ChkDoubleIgnore_Unchecked;
+            chkDoubleTime_H.Checked += ChkDoubleIgnore_Checked;
+            chkDoubleTime_H.Unchecked += ChkDoubleIgnore_Unchecked;
 
             // Edit, cancel and apply are the panel's only command buttons. Their handlers control
             // whether the fields above can be edited and when changes are saved.

@@ -65,7 +65,16 @@ namespace Ingress.Attendance
         winSchedule winS;
         winLeaveType winLeave;
         AutoSchedule winAutoSche;
-        winImportRoster winRiss;
+        winImportRosterFile winRiss;
+        // The selected cells and the working state of the shift grid.
+        int rowHandle, _SelectedRowHnadler;
+        string CchH0kGgHki, _HexaCode, CvOH02q2qlt, ucbH0iuj0CG;
+        bool trNH0n62H9B, UUkH0DtslYe, IYyH0oibCDV, _IsPreloadingState, _IsPostLoadingState, _IsAdvancedScheduleEnabled, _IsEditState, _IsStart, _IsYearState, _IsRosterChange;
+        DataTable exdH0ETF1X3, voeH0L1r2wb, qfhH03U2PBq, _dtRosterSchedule, QRYH0taRhnL, tblDate, em0H0hnQkRG, _dtRosterConstraint;
+        DataRow rwDate;
+        DateTime _StartDate, _EndDate;
+        /// <summary>The calendar of the system's settings, whose months the roster's rows are.</summary>
+        System.Globalization.Calendar CurrentCalendar { get { return clsFuncs.GetSystemCalendar(); } }
         #endregion End-Variables
         //------------------------------------------------
         public pnlRosterShift()
@@ -228,12 +237,12 @@ namespace Ingress.Attendance
 
             // Legend glyphs take the global day-type colours, so changes there show up here on the
             // next load.
-            Holiday_1.Glyph = GlyphHelper.CreateColorGlyph(MainWindow.gColorHoliday);
-            LeaveType_1.Glyph = GlyphHelper.CreateColorGlyph(MainWindow.gColorLeaveType);
-            Offday_1.Glyph = GlyphHelper.CreateColorGlyph(MainWindow.gColorOffday);
-            Restday_1.Glyph = GlyphHelper.CreateColorGlyph(MainWindow.gColorRestday);
-            Workday_1.Glyph = GlyphHelper.CreateColorGlyph(MainWindow.gColorWorkday);
-            Schedule_1.Glyph = GlyphHelper.LoadImage("Images/Schedule.png");
+            Holiday_1.Glyph = clsFuncs.ConvertColor(MainWindow.gColorHoliday);
+            LeaveType_1.Glyph = clsFuncs.ConvertColor(MainWindow.gColorLeaveType);
+            Offday_1.Glyph = clsFuncs.ConvertColor(MainWindow.gColorOffday);
+            Restday_1.Glyph = clsFuncs.ConvertColor(MainWindow.gColorRestday);
+            Workday_1.Glyph = clsFuncs.ConvertColor(MainWindow.gColorWorkday);
+            Schedule_1.Glyph = clsFuncs.GetImageSource("Images/Schedule.png");
 
             // Editing is allowed only for users with the EditRoster privilege; the button is
             // re-checked on every load.

@@ -37,13 +37,13 @@ namespace Ingress.Attendance
                 // masks from the same format.
                 if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
                 {
-                    MaskManager.SetDateTimeAdvancingCaretMask(this.txtDiffOT_Start, "DIB093");
-                    MaskManager.SetDateTimeAdvancingCaretMask(this.txtDiffOT_End, "DIB094");
+                    TreeViewHelpers.ControlInvoker.SetTimeTextEditMask(this.txtDiffOT_Start, "DIB093");
+                    TreeViewHelpers.ControlInvoker.SetTimeTextEditMask(this.txtDiffOT_End, "DIB094");
                 }
                 else
                 {
-                    MaskManager.SetDateTimeAdvancingCaretMask(this.txtDiffOT_Start, "DIB111");
-                    MaskManager.SetDateTimeAdvancingCaretMask(this.txtDiffOT_End, "DIB112");
+                    TreeViewHelpers.ControlInvoker.SetTimeTextEditMask(this.txtDiffOT_Start, "DIB111");
+                    TreeViewHelpers.ControlInvoker.SetTimeTextEditMask(this.txtDiffOT_End, "DIB112");
                 }
             }
             catch (Exception ex)
@@ -59,7 +59,7 @@ namespace Ingress.Attendance
         private void GotFocus_SelectAll(object target, RoutedEventArgs e)
         {
             TextEdit sender = target as TextEdit;
-            MaskManager.AiSelectAllText(sender);
+            clsFuncs.TextEditSelectAll(sender);
         }
 
         /// <summary>
@@ -81,12 +81,12 @@ namespace Ingress.Attendance
             if (SystemSettings.TimeFormat != DateTimeFormat_TimeFormat.Hour12)
                 return;
 
-            MaskManager.CheckTimePeriod(e.Key.ToString(), target);
+            TreeViewHelpers.ControlInvoker.HandleTimeInputKey(e.Key.ToString(), target);
         }
 
         private void PreviewKeDownCheckInput(object target, KeyEventArgs e)
         {
-            MaskManager.CheckInput(target, e.Key.ToString());
+            TreeViewHelpers.ControlInvoker.HandleKeyInput(target, e.Key.ToString());
         }
 
         #endregion
@@ -206,13 +206,13 @@ namespace Ingress.Attendance
         {
             if (cboOTDoneToWork.SelectedIndex == 0)
             {
-                grcOT.HeaderTemplate = MaskManager.ColorHeader(clsFuncs.PopulateMultilangual("XML479"), Colors.Blue);
-                grcDone.HeaderTemplate = MaskManager.ColorHeader(clsFuncs.PopulateMultilangual("XML480"), Colors.Blue);
+                grcOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(clsFuncs.PopulateMultilangual("XML479"), Colors.Blue);
+                grcDone.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(clsFuncs.PopulateMultilangual("XML480"), Colors.Blue);
             }
             else
             {
-                grcOT.HeaderTemplate = MaskManager.GetHeaderTemplate(clsFuncs.PopulateMultilangual("XML479"));
-                grcDone.HeaderTemplate = MaskManager.GetHeaderTemplate(clsFuncs.PopulateMultilangual("XML480"));
+                grcOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("XML479"));
+                grcDone.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("XML480"));
             }
         }
 
@@ -301,13 +301,13 @@ namespace Ingress.Attendance
                 // headers are correct even when setting the index above did not change it.
                 if (cboOTDoneToWork.SelectedIndex == 0)
                 {
-                    grcOT.HeaderTemplate = MaskManager.ColorHeader(clsFuncs.PopulateMultilangual("XML479"), Colors.Blue);
-                    grcDone.HeaderTemplate = MaskManager.ColorHeader(clsFuncs.PopulateMultilangual("XML480"), Colors.Blue);
+                    grcOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(clsFuncs.PopulateMultilangual("XML479"), Colors.Blue);
+                    grcDone.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(clsFuncs.PopulateMultilangual("XML480"), Colors.Blue);
                 }
                 else
                 {
-                    grcOT.HeaderTemplate = MaskManager.GetHeaderTemplate(clsFuncs.PopulateMultilangual("XML479"));
-                    grcDone.HeaderTemplate = MaskManager.GetHeaderTemplate(clsFuncs.PopulateMultilangual("XML480"));
+                    grcOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("XML479"));
+                    grcDone.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(clsFuncs.PopulateMultilangual("XML480"));
                 }
             }
             catch (Exception ex)

@@ -187,7 +187,7 @@ namespace Ingress.User
             {
                 // The header template is rebuilt with the new state rather than toggled, and the
                 // same click handler is bound again.
-                gridControl1.Columns[0].HeaderTemplate = Panel.CreateCheckBoxHeaderTemplate(status, ColumnHeader_MouseLeftButtonDown);
+                gridControl1.Columns[0].HeaderTemplate = Ingress.Defines.CreateCheckEditTemplate(status, ColumnHeader_MouseLeftButtonDown);
             }
             catch (Exception ex)
             {
@@ -231,7 +231,7 @@ namespace Ingress.User
             ShowResultDialog(dtbl);
             // The first argument is passed as the target, so the message key itself is written to
             // the log view, not its translated text.
-            ShowCurrentUpdateStatus(AppLib.MessageTable.UpdateDevice_DoDelete, "", false, Uu0h5pOaWD);
+            ShowCurrentUpdateStatus(AppLib.MessageTable.UpdateDevice_DoDelete, "", false, sb);
             barProgressDevice.Visibility = Visibility.Visible;
             EnableFunction(true);
 
@@ -286,7 +286,7 @@ namespace Ingress.User
 
             // The error log button appears only when at least one failure was appended to the
             // builder.
-            if (Uu0h5pOaWD.Length > 0) btnErrorLog.Visibility = Visibility.Visible;
+            if (sb.Length > 0) btnErrorLog.Visibility = Visibility.Visible;
 
         }
 
@@ -294,7 +294,7 @@ namespace Ingress.User
         /// Whatever delegate is passed in is replaced, so only barProgressDevice.SetValue is ever
         /// called. Dispatcher.Invoke blocks the caller until the progress bar has taken the value.
         /// </summary>
-        private void dfd_SetProgressPos(MyDelegate sd, int iValue)
+        private void dfd_SetProgressPos(SetPropertyCallback sd, int iValue)
         {
             try
             {
@@ -330,7 +330,7 @@ namespace Ingress.User
             // sent.
             if (!base.Dispatcher.CheckAccess())
             {
-                base.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new delegateSendMessage(ShowCurrentUpdateStatus), sTarget, new Object[] { sMessage, isError, stringBuilder });
+                base.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new UpdateStatusCallback(ShowCurrentUpdateStatus), sTarget, new Object[] { sMessage, isError, stringBuilder });
             }
             else
             {
@@ -340,14 +340,14 @@ namespace Ingress.User
                     // message.
                     if (sTarget == AppLib.MessageTable.InsertDevice_Number)
                     {
-                        goWhuPihHt.WriteMessage(sTarget);
+                        lWin.WriteMessage(sTarget);
                     }
                     else
                     {
                         if (sTarget == string.Empty)
-                            goWhuPihHt.WriteMessage(clsFuncs.Process_Time(DateTime.Now) + " - " + sMessage);
+                            lWin.WriteMessage(clsFuncs.Process_Time(DateTime.Now) + " - " + sMessage);
                         else
-                            goWhuPihHt.WriteMessage(clsFuncs.Process_Time(DateTime.Now) + " - " + sTarget + " - " + sMessage);
+                            lWin.WriteMessage(clsFuncs.Process_Time(DateTime.Now) + " - " + sTarget + " - " + sMessage);
                     }
 
                     // Only errors go into the builder, and they always include the target, even
@@ -377,7 +377,7 @@ namespace Ingress.User
         private List<string> GetSelectDevice()
         {
             TreeViewItem RootItem = DeviceTreeView.Items[0] as TreeViewItem;
-            CheckBox RootItemCheckBox = MainWindow.FindTreeViewItemCheckBox(RootItem);
+            CheckBox RootItemCheckBox = Ingress.Classes.TreeViewControlHelper.GetCheckBox(RootItem);
 
             //根節點勾選且其下節點皆可用時，回傳空集合
             if (RootItemCheckBox.IsChecked == true)
@@ -386,7 +386,7 @@ namespace Ingress.User
 
                 foreach (TreeViewItem item in RootItem.Items)
                 {
-                    CheckBox itemCheckBox = MainWindow.FindTreeViewItemCheckBox(item);
+                    CheckBox itemCheckBox = Ingress.Classes.TreeViewControlHelper.GetCheckBox(item);
                     if (itemCheckBox.IsEnabled == false)
                     {
                         isAllChildEnabled = false;
@@ -415,7 +415,7 @@ namespace Ingress.User
                     case IngressLib.SystemSettings.OLS:
                         foreach (TreeViewItem item2 in item.Items)
                         {
-                            CheckBox item_CheckBox = MainWindow.FindTreeViewItemCheckBox(item2);
+                            CheckBox item_CheckBox = Ingress.Classes.TreeViewControlHelper.GetCheckBox(item2);
 
                             if (item_CheckBox.IsChecked == true)
                             {
@@ -426,7 +426,7 @@ namespace Ingress.User
                         break;
 
                     default:
-                        CheckBox CheckBoxChk = MainWindow.FindTreeViewItemCheckBox(item);
+                        CheckBox CheckBoxChk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(item);
 
                         if (CheckBoxChk.IsChecked == true)
                         {

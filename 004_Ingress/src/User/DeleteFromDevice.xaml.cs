@@ -10,8 +10,6 @@ using AppLib.Data.api;
 using AppLib.lib;
 using AppLib.model;
 using DevExpress.Xpf.Grid;
-using Ingress.util;
-using WindowsFormsControlLibrary1;
 using IngressLib = AppLib.IngressLib;
 
 namespace Ingress.User
@@ -37,7 +35,7 @@ namespace Ingress.User
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public DeleteFromDevice()
         {
-            lWin = new Log(31757);
+            lWin = new Log("31757");
             sb = new StringBuilder();
             message = string.Empty;
             active = false;
@@ -46,7 +44,7 @@ namespace Ingress.User
             // The fields are set before InitializeComponent, and the populate calls come after it,
             // because they touch the named controls.
             InitializeComponent();
-            gClass.InitWindow(this);
+            Ingress.Helpers.AppHelper.InitializeWindow(this);
             PopulateMultilingual();
             PopulateTreeView();
             PopulateGridView();
@@ -107,7 +105,7 @@ namespace Ingress.User
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected void GenerateTreeView(bool isExpanded)
         {
-            gClass.allClick(DeviceTreeView);
+            TreeViewHelpers.ControlInvoker.BuildDeviceTree(DeviceTreeView);
 
             DeviceTreeView.ItemContainerStyle = FindResource("TreeViewItemStyle") as Style;
 

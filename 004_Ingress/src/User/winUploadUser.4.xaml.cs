@@ -102,7 +102,7 @@ namespace Ingress.User
 
                                     try
                                     {
-                                        await UploadToDevice(newDevice, _user, dTableDevAct, dTableAccess, is_UserInfo, is_FP, is_Card, is_Face, is_Photo, is_Access, isKeep, isWDMSConnected);
+                                        await uploadUserInfoToDevices(newDevice, _user, dTableDevAct, dTableAccess, is_UserInfo, is_FP, is_Card, is_Face, is_Photo, is_Access, isKeep, isWDMSConnected);
                                     }
                                     finally
                                     {
@@ -144,7 +144,7 @@ namespace Ingress.User
                                         foreach (string info in messageSuccess)
                                         {
                                             // show on status bar with count info for manage user
-                                            this.thrContext.ShowCurrentUpdateStatus(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(2062086), info, false, statusBarItem);
+                                            this.exportToDevice.ShowCurrentUpdateStatus(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(2062086), info, false, sbText);
                                         }
                                     }
                                     else
@@ -152,7 +152,7 @@ namespace Ingress.User
                                         foreach (string info in messageFailed)
                                         {
                                             // show on status bar with count info for manage user
-                                            this.thrContext.ShowCurrentUpdateStatus(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(2062098), info, false, statusBarItem);
+                                            this.exportToDevice.ShowCurrentUpdateStatus(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(2062098), info, false, sbText);
                                         }
                                     }
 
@@ -185,7 +185,7 @@ namespace Ingress.User
                                     // example, with three direct terminals and one server command
                                     // task, the values 1, 2, 3, 4 are reported in completion
                                     // order.
-                                    this.AddCall2Context(updatePbDelegate, iPercentCount);
+                                    this.ShowProgressStatus(updatePbDelegate, iPercentCount);
                                     iPercentCount++;
 
                                     break;

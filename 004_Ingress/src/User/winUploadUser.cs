@@ -1,4 +1,3 @@
-using DevExpress.Mvvm.UI.Native;
 using DevExpress.Xpf.Grid;
 using Ingressus;
 using AppLib.model;
@@ -43,13 +42,13 @@ namespace Ingress.User
                 // When the replace box is ticked, isKeep is true and is passed to every upload
                 // path.
                 bool isKeep = exportToDevice.chkReplace.IsChecked == true;
-                sbErrorLog = new StringBuilder();
+                sbText = new StringBuilder();
                 barProgressDevice.Visibility = Visibility.Visible;
                 UpdateProgressBarDelegate updatePbDelegate = null;
 
                 // 进度条初始化
                 barProgressDevice.Maximum = _device.Count;
-                PB_PerformStepDelegate(updatePbDelegate, 0);
+                ShowProgressStatus(updatePbDelegate, 0);
                 BeginProgressBar();
 
                 // Uploads run one device at a time when concurrent SDK connections are limited to
@@ -60,12 +59,12 @@ namespace Ingress.User
                     await Upload_SequentialAsync(_user, _device, dTableDevAct, dTableAccess,
                         is_FP, is_Face, is_Card, is_UserInfo, is_Photo, is_Access, updatePbDelegate, isKeep, isWDMSConnected);
                 else
-                    await Upload_ParallelAsync(_user, _device, dTableDevAct, dTableAccess, is_FP, is_Face, is_Card, is_UserInfo, is_Photo, is_Access,
+                    await UploadToDevices(_user, _device, dTableDevAct, dTableAccess, is_FP, is_Face, is_Card, is_UserInfo, is_Photo, is_Access,
                         updatePbDelegate, isKeep, isWDMSConnected);
 
                 // 进度条显示中间-完成，进度条完成
                 exportToDevice.ShowCurrentUpdateStatus(
-                    "Done", "", false, sbErrorLog);
+                    "Done", "", false, sbText);
 
                 // This pause blocks the UI thread for three seconds, so the final "Done" status
                 // stays on screen before the bar is hidden.
@@ -90,9 +89,9 @@ namespace Ingress.User
                 MainWindow.ShowMessageBox(sUploadResult, AppLib.IngressLib.SystemSettings.SoftwareName,
                    MessageBoxButton.OK, MessageBoxImage.Asterisk);
 
-                // The error log button only appears when some device wrote to sbErrorLog during
+                // The error log button only appears when some device wrote to sbText during
                 // this run.
-                if (sbErrorLog.Length > 0)
+                if (sbText.Length > 0)
                     btnErrorLog.Visibility = Visibility.Visible;
                 updatePbDelegate = null;
                 sUploadResult = null;
@@ -150,18 +149,18 @@ namespace Ingress.User
                         commandUpload.Add(setArea);
                     }
                     else
-                        await UploadUserDeviceSDKAsync(dev, _user, dTableDevAct, dTableAccess, is_UserInfo, is_FP, is_Card, is_Face,
+                        await uploadUserInfoToDevices(dev, _user, dTableDevAct, dTableAccess, is_UserInfo, is_FP, is_Card, is_Face,
                             is_Photo, is_Access, isKeep, isWDMSConnected);
 
                     // The progress step counts every device, including mode-12 devices that are
                     // only queued, so the bar reaches the device count when the loop ends.
-                    PB_PerformStepDelegate(updatePbDelegate, bCount);
+                    ShowProgressStatus(updatePbDelegate, bCount);
                     bCount += 1;
                 }
                 // The WDMS/ADMS step runs after all SDK devices and also when only mode-12 devices
                 // were selected, because commandUpload is then non-empty even if isHasWDMSDevice
                 // is false.
-                if (isHasWDMSDevice || commandUpload.Count > 0) // 如果包含 WDMS 设备 / Adms 设备，执行 WDMS/Adms 调度
+                if (isWDMSConnected || commandUpload.Count > 0) // 如果包含 WDMS 设备 / Adms 设备，执行 WDMS/Adms 调度
                 {
                     await AWDMS_UploadProcess(_user, is_UserInfo, is_FP, is_Card, is_Face, is_Photo, is_Access, isKeep);
 
@@ -177,17 +176,17 @@ namespace Ingress.User
                             // The reported count is the total number of selected users, not a
                             // count the terminal sent back.
                             exportToDevice.ShowCurrentUpdateStatus(deviceInfo.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("upload user successfully: ({0})")
-                                .Replace("{0}", _user.Count.ToString()), false, sbErrorLog);
+                                .Replace("{0}", _user.Count.ToString()), false, sbText);
                         }
                         else
                         {
                             exportToDevice.ShowCurrentUpdateStatus(deviceInfo.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("upload user failed: ({0})")
-                               .Replace("{0}", _user.Count.ToString()), false, sbErrorLog);
+                               .Replace("{0}", _user.Count.ToString()), false, sbText);
                         }
                     }
                     // This extra step pushes the value one past the maximum, which was set to the
                     // device count; the progress bar keeps values within its maximum.
-                    PB_PerformStepDelegate(updatePbDelegate, bCount);
+                    ShowProgressStatus(updatePbDelegate, bCount);
                     bCount += 1;
                 }
             }
