@@ -263,13 +263,6 @@ namespace AppLib.lib
                 Params("@id", clsCommon.ToInt(sDeviceID)))) > 0;
         }
 
-        /// <summary>True when the door is served by an Ingressus controller.</summary>
-        public static bool IsControllerDoor(string sDoorID)
-        {
-            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM door r INNER JOIN device d ON d.DeviceID = r.DeviceID WHERE r.DoorID = @id AND " + DEVICE_IS_INGRESSUS,
-                Params("@id", clsCommon.ToInt(sDoorID)))) > 0;
-        }
-
         /// <summary>True when the door belongs to the ADMS server (it has an ADMS ID).</summary>
         public static bool IsAdmsDoor(string sDoorID)
         {
@@ -351,20 +344,6 @@ namespace AppLib.lib
         #endregion
 
         #region Device connection details
-
-        /// <summary>
-        /// How to reach a device, under each name the device screens read: IDDevice, DeviceId,
-        /// IDNo, DeviceName, Name, DeviceIP, IPAddress, DeviceUrl, URL, Port, SerialPort, Baudrate,
-        /// CommKey, CommunicationKey, CommMode, CommunicationMode, MachineNo, PortForwarding,
-        /// UseLatestPortForwarding, Authentication, DeviceMode.
-        /// </summary>
-        public static DataTable GetConnectDeviceBasicInfo(string sDeviceID)
-        {
-            return clsCommon.SQLDataTable("SELECT DeviceID AS IDDevice, DeviceID AS DeviceId, DeviceID AS IDNo, DeviceName, DeviceName AS Name, IPAddress AS DeviceIP, IPAddress, " +
-                "URL AS DeviceUrl, URL, Port, SerialPort, Baudrate, CommKey, CommKey AS CommunicationKey, CommMode, CommMode AS CommunicationMode, MachineNo, " +
-                "PortForwarding, PortForwarding AS UseLatestPortForwarding, ActivationKey AS Authentication, Model AS DeviceMode FROM device WHERE DeviceID = @id",
-                Params("@id", clsCommon.ToInt(sDeviceID)));
-        }
 
         /// <summary>
         /// A device's stored details for the export (address, model, serial number, firmware, last

@@ -76,12 +76,18 @@ namespace AppLib.lib
         /// <summary>
         /// A reader's connection details, under the names the remote door command reads them by
         /// (delFlag, devID, useMode, commTimeout (the comm key), commtype, strIP, swDNS, useDHCP,
-        /// swPort, strComPort, iBaudRate, iComAddress).
+        /// swPort, strComPort, iBaudRate, iComAddress), and under the names the device screens
+        /// read (IDDevice, DeviceId, IDNo, DeviceName, Name, DeviceIP, IPAddress, DeviceUrl, URL,
+        /// Port, SerialPort, Baudrate, CommKey, CommunicationKey, CommMode, CommunicationMode,
+        /// MachineNo, PortForwarding, UseLatestPortForwarding, Authentication, DeviceMode).
         /// </summary>
         public static DataTable GetConnectDeviceBasicInfo(string sDeviceID)
         {
             return clsCommon.SQLDataTable("SELECT '0' AS delFlag, DeviceID AS devID, CASE WHEN Enabled = 1 THEN '1' ELSE '0' END AS useMode, CommKey AS commTimeout, " +
-                "CommMode AS commtype, IPAddress AS strIP, URL AS swDNS, '0' AS useDHCP, Port AS swPort, SerialPort AS strComPort, Baudrate AS iBaudRate, MachineNo AS iComAddress " +
+                "CommMode AS commtype, IPAddress AS strIP, URL AS swDNS, '0' AS useDHCP, Port AS swPort, SerialPort AS strComPort, Baudrate AS iBaudRate, MachineNo AS iComAddress, " +
+                "DeviceID AS IDDevice, DeviceID AS DeviceId, DeviceID AS IDNo, DeviceName, DeviceName AS Name, IPAddress AS DeviceIP, IPAddress, " +
+                "URL AS DeviceUrl, URL, Port, SerialPort, Baudrate, CommKey, CommKey AS CommunicationKey, CommMode, CommMode AS CommunicationMode, MachineNo, " +
+                "PortForwarding, PortForwarding AS UseLatestPortForwarding, ActivationKey AS Authentication, Model AS DeviceMode " +
                 "FROM device WHERE DeviceID = @id", Params("@id", clsCommon.ToInt(sDeviceID)));
         }
 
