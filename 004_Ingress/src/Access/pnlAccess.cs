@@ -490,7 +490,7 @@ namespace Ingress.Access
                         if (((object[])item.Tag)[0].ToString().Equals(sAccessID))
                         {
                             MainWindow.intTreeCtrID = item;
-                            MainWindow._IntNodeID = clsCommon.ToInt(sAccessID);
+                            MainWindow.KoEB5fXsgN = clsCommon.ToInt(sAccessID);
                             item.IsSelected = true;
                             item.Focus();
                             item.BringIntoView();

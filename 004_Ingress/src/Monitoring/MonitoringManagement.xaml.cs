@@ -61,7 +61,7 @@ namespace Ingress.Monitoring
             TreeViewItem item = e.OriginalSource as TreeViewItem;
             if (item == null) return;
             MainWindow.YPMBulAOhq = item;
-            MainWindow.Current_Selected_TreeNode = item;
+            MainWindow.YPMBulAOhq = item;
 
             object[] tag = (object[])item.Tag;
             switch (tag[3].ToString())

@@ -111,7 +111,7 @@ namespace Ingress.Monitoring
 
                 wCamera_Playback win = new wCamera_Playback(eventTime.ToString(), obj);
                 // The window is added to the MainWindow list before it is shown.
-                MainWindow.lstwCamera_Playback.Add(win);
+                MainWindow.gTempListOfFloatingWindow_CP.Add(win);
                 win.Show();
                 System.Windows.Threading.Dispatcher.Run();
             }
@@ -127,7 +127,7 @@ namespace Ingress.Monitoring
             {
                 wCamera_live win = new wCamera_live(obj);
                 // The window is added to the MainWindow list before it is shown.
-                MainWindow.lstwCamera_live.Add(win);
+                MainWindow.gTempListOfFloatingWindow.Add(win);
                 win.Show();
                 System.Windows.Threading.Dispatcher.Run();
             }

@@ -316,7 +316,7 @@ namespace Ingress.Monitoring
             // compared with the frame time. Frames up to one second past the end are still shown.
             // A later frame pauses playback and resets the speed to 0.
             DateTime s = Convert.ToDateTime(this.GetGotoDateTo());
-            s = s.Add(MainWindow.objSettings.gCurrentOffset);
+            s = s.Add(MainWindow.cameraSettings.gCurrentOffset);
             if (t <= s.AddSeconds(1))
             {
                 if (c != null)
@@ -325,7 +325,7 @@ namespace Ingress.Monitoring
                     {
                         // The frame time is moved back to local time by removing the offset. The
                         // seek bar position is the number of seconds since _startTime.
-                        _currentTime = n.Subtract(MainWindow.objSettings.gCurrentOffset);
+                        _currentTime = n.Subtract(MainWindow.cameraSettings.gCurrentOffset);
                         txtCurrentShowingTime.Content = (_currentTime.ToString(SystemSettings.DateTimeFormat));
                         // For example, if _startTime is 10:00:00 and the frame is at 10:02:30, the
                         // seek bar is set to 150.
@@ -487,7 +487,7 @@ namespace Ingress.Monitoring
             if (seekBar.Value < 0)
                 seekBar.Value = 0;
             DateTime n = _startTime.AddSeconds(seekBar.Value);
-            DateTime manager = n.Add(MainWindow.objSettings.gCurrentOffset).ToUniversalTime();
+            DateTime manager = n.Add(MainWindow.cameraSettings.gCurrentOffset).ToUniversalTime();
             Milestone.VideoGotoCommand(_playbackController, manager);
             txtCurrentShowingTime.Content = (n.ToString(SystemSettings.DateTimeFormat));
         }
@@ -629,7 +629,7 @@ namespace Ingress.Monitoring
                         // Export times are converted to UTC first and then shifted by
                         // gCurrentOffset. A false return shows the exporter error, and EndExport
                         // is still called.
-                        bool flag3 = _exporter.StartExport(dateFrom.ToUniversalTime().Add(MainWindow.objSettings.gCurrentOffset), dateTo.ToUniversalTime().Add(MainWindow.objSettings.gCurrentOffset));
+                        bool flag3 = _exporter.StartExport(dateFrom.ToUniversalTime().Add(MainWindow.cameraSettings.gCurrentOffset), dateTo.ToUniversalTime().Add(MainWindow.cameraSettings.gCurrentOffset));
                         if (flag3)
                         {
                             BlockWindow(true);
@@ -721,7 +721,7 @@ namespace Ingress.Monitoring
         protected void GotoIntialTime_Milestone()
         {
 
-            int monthsBack = MainWindow.objSettings.Milestone_VideoStorage * -1;
+            int monthsBack = MainWindow.cameraSettings.Milestone_VideoStorage * -1;
 
             DateTime dtStart = this.GetGotoDateFrom();
 
@@ -735,7 +735,7 @@ namespace Ingress.Monitoring
 
                 // The goto target is the local start time, shifted by gCurrentOffset and then
                 // converted to UTC. This is the same order ShowTime uses.
-                DateTime manager = dtStart.Add(MainWindow.objSettings.gCurrentOffset);
+                DateTime manager = dtStart.Add(MainWindow.cameraSettings.gCurrentOffset);
                 manager = manager.ToUniversalTime();
                 Milestone.VideoGotoCommand(_playbackController, manager);
                 TimeSpan timeSpan2 = dtEnd.Subtract(dtStart);
@@ -1097,9 +1097,9 @@ namespace Ingress.Monitoring
 		private void Window_Closing(object a, CancelEventArgs b)
 		{
 			this.DisposeObject();
-			lock (MainWindow.lstwCamera_Playback)
+			lock (MainWindow.gTempListOfFloatingWindow_CP)
 			{
-				MainWindow.lstwCamera_Playback.Remove(this);
+				MainWindow.gTempListOfFloatingWindow_CP.Remove(this);
 			}
 		}
 

@@ -126,7 +126,7 @@ namespace Ingress.Monitoring
                         // With a snapshot address the picture refreshes every second; otherwise
                         // the configured interval in seconds is used, so a setting of 5 gives 5000
                         // ms.
-                        this.timer.Interval = string.IsNullOrEmpty(cam.snapshoturl) ? MainWindow.config.EpiCamera_Interval * 1000 : 1000;
+                        this.timer.Interval = string.IsNullOrEmpty(cam.snapshoturl) ? MainWindow.cameraSettings.EpiCamera_Interval * 1000 : 1000;
                         this.timer.Tick += new EventHandler(this.timer_Tick1);
                         EpiCamera.Login();
                         // Loads the first picture right away instead of waiting one full interval.
@@ -309,9 +309,9 @@ namespace Ingress.Monitoring
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             DisposeObject();
-            lock (MainWindow.lstwCamera_live)
+            lock (MainWindow.gTempListOfFloatingWindow)
             {
-                MainWindow.lstwCamera_live.Remove(this);
+                MainWindow.gTempListOfFloatingWindow.Remove(this);
             }
         }
         /// <summary>

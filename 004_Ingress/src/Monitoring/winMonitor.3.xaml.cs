@@ -51,7 +51,7 @@ namespace Ingress.Monitoring
             try
             {
                 Ingress.Monitoring.wCamera_Playback dlg = new Ingress.Monitoring.wCamera_Playback(eventTime.ToString(), obj);
-                MainWindow.lstpopupPlayback.Add(dlg);
+                MainWindow.gTempListOfFloatingWindow_CP.Add(dlg);
                 dlg.Show();
                 // Dispatcher.Run starts a nested message loop on the current thread, so this call
                 // does not return while that loop runs. Exceptions are swallowed.
@@ -71,7 +71,7 @@ namespace Ingress.Monitoring
             try
             {
                 Ingress.Monitoring.wCamera_live dlg = new Ingress.Monitoring.wCamera_live(obj);
-                MainWindow.lstpopupLive.Add(dlg);
+                MainWindow.gTempListOfFloatingWindow.Add(dlg);
                 dlg.Show();
                 System.Windows.Threading.Dispatcher.Run();
             }
