@@ -30,7 +30,7 @@ namespace AppLib.lib
         }
 
         /// <summary>A time of day ("HH:mm", "hh:mm tt") as minutes after midnight; 0 when it is not a time.</summary>
-        public static int Convert_ProperMinute(this string sTime)
+        public static int Convert_ProperMinute(string sTime)
         {
             TimeSpan? tsTime = ParseTimeOfDay(sTime);
             return tsTime.HasValue ? (int)tsTime.Value.TotalMinutes : 0;
