@@ -89,7 +89,7 @@ namespace Ingress.Device
 
                     AdmsAreaPersonPins pins = await ADMSapi.GetAreaPersonPinsByCode(MainWindow.SelectedDeviceId.ToString());
 
-                    if(pins.pins.Count > 0)
+                    if(pins.pins.Length > 0)
                     {
                         AdmsAreaPersonSet apin = new AdmsAreaPersonSet()
                         {
