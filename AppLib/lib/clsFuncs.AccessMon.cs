@@ -457,5 +457,53 @@ namespace AppLib.lib
         }
 
         #endregion
+
+        #region Device module tree
+
+        /// <summary>The devices of one zone with their settings.</summary>
+        public static DataTable GetAllZoneDevice(string sZoneID)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM zonedevice WHERE ZoneID = @id", Params("@id", clsCommon.ToInt(sZoneID)));
+        }
+
+        /// <summary>True when a door controller (an Ingressus device) has been added to the program.</summary>
+        public static bool IsControllerAddedToSoftware()
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM device d WHERE " + DEVICE_IS_INGRESSUS)) > 0;
+        }
+
+        /// <summary>The Wiegand settings of the system (the settings whose code starts with Wiegand).</summary>
+        public static DataTable GetSystemSettings_Wiegand()
+        {
+            return clsCommon.SQLDataTable("SELECT Code, Value FROM systemsettings WHERE Code LIKE 'Wiegand%' ORDER BY Code");
+        }
+
+        /// <summary>The header of a device tree node: the image of its kind and its name.</summary>
+        public static System.Windows.Controls.StackPanel SetHeader(string sKind, string sName)
+        {
+            System.Windows.Controls.StackPanel panel = new System.Windows.Controls.StackPanel { Orientation = System.Windows.Controls.Orientation.Horizontal };
+            panel.Children.Add(new System.Windows.Controls.TextBlock { Text = sName, Tag = sKind, Margin = new System.Windows.Thickness(5, 0, 5, 0) });
+            return panel;
+        }
+
+        /// <summary>Takes a removed device's serial number out of the scheduled reports' device lists.</summary>
+        public static bool UpdateScheSettings_RemoveDevice(string sSerialNo)
+        {
+            Dictionary<string, object> p = Params("@serial", (sSerialNo ?? string.Empty).Trim());
+            using (DataTable dt = clsCommon.SQLDataTable("SELECT ScheduleID, Name, Value FROM schedulesetting WHERE Value LIKE @pattern", Params("@pattern", "%" + p["@serial"] + "%")))
+            {
+                foreach (DataRow row in dt.Rows)
+                {
+                    List<string> items = new List<string>(row["Value"].ToString().Split(','));
+                    if (!items.Remove(p["@serial"].ToString()))
+                        continue;
+                    clsCommon.SQLUpdateCommand("UPDATE schedulesetting SET Value = @value WHERE ScheduleID = @id AND Name = @name",
+                        Params("@value", string.Join(",", items), "@id", row["ScheduleID"].ToString(), "@name", row["Name"].ToString()));
+                }
+            }
+            return true;
+        }
+
+        #endregion
     }
 }

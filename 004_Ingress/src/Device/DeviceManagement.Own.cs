@@ -93,6 +93,30 @@ namespace Ingress.Device
             blnTreeNodeObjectEditState = isEditing;
         }
 
+        /// <summary>Asks whether to remove the selected device.</summary>
+        private System.Threading.Tasks.Task<bool> ShowDeleteDeviceMsg()
+        {
+            string name = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+            bool yes = MainWindow.ShowMessageBox(clsCommon.ShowStringMessage_AddItemName(clsFuncs.PopulateMultilangual(strWantToDeleteTheDevice), name),
+                AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes;
+            return System.Threading.Tasks.Task.FromResult(yes);
+        }
+
+        /// <summary>Removes the selected device (as DeviceFunc removes devices) and its node; true when it was removed.</summary>
+        private bool DeleteDeviceNode()
+        {
+            bool removed = DeviceFunc.RemoveDevice(MainWindow.KoEB5fXsgN);
+            if (removed && MainWindow.YPMBulAOhq?.Parent is ItemsControl parent)
+                parent.Items.Remove(MainWindow.YPMBulAOhq);
+            return removed;
+        }
+
+        /// <summary>Tells whether the device was removed.</summary>
+        private void DisplayDevice(bool isRemoved)
+        {
+            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(isRemoved ? strRemoveSuccess : strRemoveFail), isRemoved ? MessageBoxImage.Asterisk : MessageBoxImage.Exclamation);
+        }
+
         /// <summary>Leaving the name box ends the editing of a device's name.</summary>
         private void TexBox_LostFocus(object sender, RoutedEventArgs e)
         {
