@@ -6,7 +6,6 @@ namespace Ingress
     public static class ConstantVariable
     {
         public const string NODETYPEZONE = "NODETYPEZONE";
-        public const string ZONE = "ZONE";
         public const string FIRSTDOORGRANTGROUP = "FIRSTDOORGRANTGROUP";
         public const string MULTICARDDOORCOMBINATIONZONE = "MULTICARDDOORCOMBINATIONZONE";
         public const string MULTICARDZONEUSERGROUP = "MULTICARDZONEUSERGROUP";
