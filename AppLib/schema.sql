@@ -1290,3 +1290,20 @@ CREATE TABLE IF NOT EXISTS antipassbackmode (
   Description VARCHAR(100) NOT NULL DEFAULT '',
   PRIMARY KEY (ModeID, ZoneTypeID, DoorCount)
 );
+-- The pictures the terminals show: themes and advertisements, by screen area (SQT) (pnlMultimediaManagement).
+CREATE TABLE IF NOT EXISTS pic_multimedia_theme (
+  ImageId INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  SQT INT NOT NULL DEFAULT 0,
+  FileId INT NOT NULL DEFAULT 0,
+  ImageName VARCHAR(200) NOT NULL DEFAULT '',
+  Content LONGTEXT NULL,
+  Thumbnail LONGBLOB NULL
+);
+CREATE TABLE IF NOT EXISTS pic_multimedia_advertisement (
+  ImageId INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  SQT INT NOT NULL DEFAULT 0,
+  FileId INT NOT NULL DEFAULT 0,
+  ImageName VARCHAR(200) NOT NULL DEFAULT '',
+  Content LONGTEXT NULL,
+  Thumbnail LONGBLOB NULL
+);

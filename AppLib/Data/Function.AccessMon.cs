@@ -179,5 +179,17 @@ namespace AppLib.Data
         {
             return clsFuncs.GetStandAloneStatusByDevice(sDeviceID, sFrom, sTo);
         }
+
+        /// <summary>Every multimedia theme picture of the terminals' screens.</summary>
+        public static DataTable GetAllMultimediaTheme()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM pic_multimedia_theme ORDER BY SQT, ImageId");
+        }
+
+        /// <summary>Every multimedia advertisement picture of the terminals' screens.</summary>
+        public static DataTable GetAllMultimediaAdvertisement()
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM pic_multimedia_advertisement ORDER BY SQT, ImageId");
+        }
     }
 }

@@ -5,7 +5,7 @@ using AppLib.lib;
 namespace AppLib.Data
 {
     /// <summary>Punches left in the database by users who no longer exist, and their removal.</summary>
-    public static class cls_dbms
+    public static partial class cls_dbms
     {
         /// <summary>Named parameters for a list of user IDs written "'a','b'"; false for an empty list.</summary>
         private static bool UserList(string quotedIDs, Dictionary<string, object> parameters, out string names)

@@ -8,6 +8,31 @@ namespace Ingress
         /// <summary>Controller flag of a controller device ('X' marks a stand-alone device).</summary>
         public const string CONTROLLER_FLAG = "Y";
 
+        /// <summary>Gives a device window the program's look and placement.</summary>
+        public static void InitializeWindow(DevExpress.Xpf.Core.DXWindow window)
+        {
+            Ingress.Helpers.AppHelper.InitializeWindow(window);
+        }
+
+        /// <summary>The nearest element of the type above the given one.</summary>
+        public static T FindAncestor<T>(System.Windows.DependencyObject current) where T : System.Windows.DependencyObject
+        {
+            return Contraints.FindAncestor<T>(current);
+        }
+
+        /// <summary>Hides the failure mark (the image) shown beside a progress bar in the same panel.</summary>
+        public static void HideCrossImage(System.Windows.FrameworkElement progressBar)
+        {
+            if (progressBar.Parent is System.Windows.Controls.Panel panel)
+            {
+                foreach (System.Windows.UIElement child in panel.Children)
+                {
+                    if (child is System.Windows.Controls.Image)
+                        child.Visibility = System.Windows.Visibility.Collapsed;
+                }
+            }
+        }
+
         /// <summary>The module code of the device module; named by itself.</summary>
         public const string DEVICE_MODULE = "DEVICE_MODULE";
     }
