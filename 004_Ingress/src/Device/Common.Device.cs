@@ -8,18 +8,6 @@ namespace Ingress
         /// <summary>Controller flag of a controller device ('X' marks a stand-alone device).</summary>
         public const string CONTROLLER_FLAG = "Y";
 
-        /// <summary>Gives a device window the program's look and placement.</summary>
-        public static void InitializeWindow(DevExpress.Xpf.Core.DXWindow window)
-        {
-            Ingress.Helpers.AppHelper.InitializeWindow(window);
-        }
-
-        /// <summary>The nearest element of the type above the given one.</summary>
-        public static T FindAncestor<T>(System.Windows.DependencyObject current) where T : System.Windows.DependencyObject
-        {
-            return Contraints.FindAncestor<T>(current);
-        }
-
         /// <summary>Hides the failure mark (the image) shown beside a progress bar in the same panel.</summary>
         public static void HideCrossImage(System.Windows.FrameworkElement progressBar)
         {

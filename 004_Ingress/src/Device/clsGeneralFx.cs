@@ -23,9 +23,9 @@ namespace Ingress
         }
 
         /// <summary>The header of a device tree node: its image and its name.</summary>
-        public static System.Windows.Controls.StackPanel GenerateTreeViewHeader(string image, string text)
+        public static object GenerateTreeViewHeader(string image, string text)
         {
-            return TreeViewHelpers.ControlInvoker.CreateHeader(image, text, false, true, false);
+            return TreeViewHelpers.ControlInvoker.populateTreeViewMenu(text, image, false, false);
         }
 
         public enum DeviceVendor

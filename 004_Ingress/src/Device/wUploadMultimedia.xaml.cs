@@ -57,7 +57,7 @@ namespace Ingress.Device
             _dtMultimediaInfo_FMM = dtData_FMM;
 
             // Runs after the flags and tables are set, and before the texts and tree are built.
-            Common.InitializeWindow(this);
+            Ingress.Helpers.AppHelper.InitializeWindow(this);
 
             //Load the multilingual strings into the components
             PopulateMultilangual();
@@ -192,7 +192,7 @@ namespace Ingress.Device
             //Ensures that events are not handled multiple times
             try
             {
-                TreeViewItem objSource = Common.FindAncestor<TreeViewItem>((DependencyObject)sender);
+                TreeViewItem objSource = Contraints.FindAncestor<TreeViewItem>((DependencyObject)sender);
                 if (objSource != null)
                 {
                     objSource.Focus();

@@ -12,9 +12,9 @@ namespace Ingress.Door
         }
 
         /// <summary>A tree node's header: its image and its name.</summary>
-        public static StackPanel CreateTreeViewHeader(string image, string text)
+        public static object CreateTreeViewHeader(string image, string text)
         {
-            return TreeViewHelpers.ControlInvoker.CreateHeader(image, text, false, true, false);
+            return TreeViewHelpers.ControlInvoker.populateTreeViewMenu(text, image, false, false);
         }
     }
 }
