@@ -49,5 +49,15 @@ namespace AppLib.lib
         }
 
         #endregion
+
+        /// <summary>
+        /// Sets up the time zone of a new holiday time set: no time spans yet (every day closed)
+        /// and its number among the holiday time zones (those there were before it, plus one).
+        /// </summary>
+        public static bool Access_CreateHolidayTimeZone(string timeZoneID, int holidayTZCount)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE timezone SET TimeSpans = @spans, Description = @number WHERE TimeZoneID = @id AND IsHoliday = 1",
+                P("@spans", AppLib.Constants.TIMEZONE.NULL_TIMEZONE, "@number", (holidayTZCount + 1).ToString(), "@id", timeZoneID.ToInt()));
+        }
     }
 }

@@ -63,10 +63,10 @@ namespace Ingress.Access
             clsFuncs.ImportCheckboxTreeStyle(DeviceTreeView);
             // The style name carries the current theme as a suffix, so each theme has its own tree
             // item style resource.
-            DeviceTreeView.ItemContainerStyle = this.FindResource("CheckboxTreeViewItemStyle" + MainWindow.gTheme) as Style;
+            DeviceTreeView.ItemContainerStyle = this.FindResource("CheckboxTreeViewItemStyle" + AppLib.IngressLib.SystemSettings.ThemeName) as Style;
             //populate device
             TreeViewItem item = DeviceTreeView.Items[0] as TreeViewItem;
-            item.ItemContainerStyle = this.FindResource("CheckboxTreeViewItemHeaderStyle" + MainWindow.gTheme) as Style;
+            item.ItemContainerStyle = this.FindResource("CheckboxTreeViewItemHeaderStyle" + AppLib.IngressLib.SystemSettings.ThemeName) as Style;
             clsFuncs.Tree_Collapse(item);
             clsFuncs.Tree_SelectItems(item, true);
 
@@ -84,12 +84,12 @@ namespace Ingress.Access
         {
             try
             {
-                TreeViewItem itemTimeSetRoot = clsFuncs.Controller_CreateTreeViewItem(clsFuncs.PopulateMultilangual("Time Zone"), MainWindow.AppTheme, true, false);
+                TreeViewItem itemTimeSetRoot = clsFuncs.Controller_CreateTreeViewItem(clsFuncs.PopulateMultilangual("Time Zone"), AppLib.IngressLib.SystemSettings.ThemeName, true, false);
                 // The root's Tag starts with id 0; LoopingTimeSetTreeview uses that 0 to skip the
                 // root's own checkbox.
                 itemTimeSetRoot.Tag = new object[] { 0, clsFuncs.PopulateMultilangual("Root"), "Disable", "" };
 
-                TimeSetTreeView.ItemContainerStyle = this.FindResource("CheckboxTreeViewItemStyle" + MainWindow.gTheme) as Style;
+                TimeSetTreeView.ItemContainerStyle = this.FindResource("CheckboxTreeViewItemStyle" + AppLib.IngressLib.SystemSettings.ThemeName) as Style;
                 TimeSetTreeView.Items.Add(itemTimeSetRoot);
                 using (DataTable dtTimeSet = clsSQL.Access_GetTimeSet())
                 {
@@ -98,7 +98,7 @@ namespace Ingress.Access
                         foreach (DataRow dr in dtTimeSet.Rows)
                         {
                             int TimeSetID = Convert.ToInt32(dr["TimeSetID"]);
-                            TreeViewItem itemTimeSet = clsFuncs.Controller_CreateTreeViewItem(dr["TimeSetName"].ToString(), MainWindow.AppTheme, true, false);
+                            TreeViewItem itemTimeSet = clsFuncs.Controller_CreateTreeViewItem(dr["TimeSetName"].ToString(), AppLib.IngressLib.SystemSettings.ThemeName, true, false);
                             // Tag layout for every entry in this tree: [0] id, [1] group, [2] zone
                             // or segment value, [3] type ("TimeZone" or "Holiday").
                             itemTimeSet.Tag = new object[] { TimeSetID, dr["Group"].ToString(), dr["StandardTimeZone"].ToString(), "TimeZone" };
@@ -114,7 +114,7 @@ namespace Ingress.Access
                         foreach (DataRow dr in dtHolidayTimeZone.Rows)
                         {
                             int HolidayTZID = Convert.ToInt32(dr["HolidayTZID"]);
-                            TreeViewItem itemHoliday = clsFuncs.Controller_CreateTreeViewItem(dr["HolidayTZName"].ToString(), MainWindow.AppTheme, true, false);
+                            TreeViewItem itemHoliday = clsFuncs.Controller_CreateTreeViewItem(dr["HolidayTZName"].ToString(), AppLib.IngressLib.SystemSettings.ThemeName, true, false);
                             itemHoliday.Tag = new object[] { HolidayTZID, dr["Group"].ToString(), dr["HolidayTZSegID"].ToString(), "Holiday" };
                             itemTimeSetRoot.Items.Add(itemHoliday);
                         }
@@ -124,7 +124,7 @@ namespace Ingress.Access
                 //count children
                 clsFuncs.Tree_CountChildren(itemTimeSetRoot, itemTimeSetRoot.Items.Count, " TimeSet exist");
                 //insert style
-                itemTimeSetRoot.ItemContainerStyle = this.FindResource("CheckboxTreeViewItemHeaderStyle" + MainWindow.gTheme) as Style;
+                itemTimeSetRoot.ItemContainerStyle = this.FindResource("CheckboxTreeViewItemHeaderStyle" + AppLib.IngressLib.SystemSettings.ThemeName) as Style;
                 itemTimeSetRoot.IsExpanded = true;
 
                 clsFuncs.Tree_Collapse(itemTimeSetRoot);
