@@ -11,10 +11,6 @@ namespace Ingress
     /// </summary>
     public partial class MainWindow
     {
-        // The open live-view and playback windows of the door cameras.
-        internal static List<wCamera_live> lstwCamera_live = new List<wCamera_live>();
-        internal static List<wCamera_Playback> lstwCamera_Playback = new List<wCamera_Playback>();
-
         // The door whose live events alone are shown (empty: every door).
         internal static string SelectedDoor = string.Empty;
 

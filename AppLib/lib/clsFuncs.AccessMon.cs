@@ -263,13 +263,6 @@ namespace AppLib.lib
                 Params("@id", clsCommon.ToInt(sDeviceID)))) > 0;
         }
 
-        /// <summary>True when the door is served by an Ingressus controller.</summary>
-        public static bool IsControllerDoor(string sDoorID)
-        {
-            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM door r INNER JOIN device d ON d.DeviceID = r.DeviceID WHERE r.DoorID = @id AND " + DEVICE_IS_INGRESSUS,
-                Params("@id", clsCommon.ToInt(sDoorID)))) > 0;
-        }
-
         /// <summary>True when the door belongs to the ADMS server (it has an ADMS ID).</summary>
         public static bool IsAdmsDoor(string sDoorID)
         {
@@ -351,24 +344,6 @@ namespace AppLib.lib
         #endregion
 
         #region Device connection details
-
-        /// <summary>
-        /// How to reach a device, under each name the device screens read: IDDevice, DeviceId,
-        /// IDNo, DeviceName, Name, DeviceIP, IPAddress, DeviceUrl, URL, Port, SerialPort, Baudrate,
-        /// CommKey, CommunicationKey, CommMode, CommunicationMode, MachineNo, PortForwarding,
-        /// UseLatestPortForwarding, Authentication, DeviceMode; and those the remote door command
-        /// reads (delFlag, devID, useMode, commTimeout (the comm key), commtype, strIP, swDNS,
-        /// useDHCP, swPort, strComPort, iBaudRate, iComAddress).
-        /// </summary>
-        public static DataTable GetConnectDeviceBasicInfo(string sDeviceID)
-        {
-            return clsCommon.SQLDataTable("SELECT DeviceID AS IDDevice, DeviceID AS DeviceId, DeviceID AS IDNo, DeviceName, DeviceName AS Name, IPAddress AS DeviceIP, IPAddress, " +
-                "URL AS DeviceUrl, URL, Port, SerialPort, Baudrate, CommKey, CommKey AS CommunicationKey, CommMode, CommMode AS CommunicationMode, MachineNo, " +
-                "PortForwarding, PortForwarding AS UseLatestPortForwarding, ActivationKey AS Authentication, Model AS DeviceMode, " +
-                "'0' AS delFlag, DeviceID AS devID, CASE WHEN Enabled = 1 THEN '1' ELSE '0' END AS useMode, CommKey AS commTimeout, CommMode AS commtype, IPAddress AS strIP, " +
-                "URL AS swDNS, '0' AS useDHCP, Port AS swPort, SerialPort AS strComPort, Baudrate AS iBaudRate, MachineNo AS iComAddress FROM device WHERE DeviceID = @id",
-                Params("@id", clsCommon.ToInt(sDeviceID)));
-        }
 
         /// <summary>
         /// A device's stored details for the export (address, model, serial number, firmware, last
@@ -479,6 +454,54 @@ namespace AppLib.lib
         public static string GetFireAlarm_OutputAddressDescription(string sLanguageCode, string sOutType, string sOutAddress)
         {
             return (PopulateMultilangual("FireAlarm_Output_" + sOutType) + " " + sOutAddress).Trim();
+        }
+
+        #endregion
+
+        #region Device module tree
+
+        /// <summary>The devices of one zone with their settings.</summary>
+        public static DataTable GetAllZoneDevice(string sZoneID)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM zonedevice WHERE ZoneID = @id", Params("@id", clsCommon.ToInt(sZoneID)));
+        }
+
+        /// <summary>True when a door controller (an Ingressus device) has been added to the program.</summary>
+        public static bool IsControllerAddedToSoftware()
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM device d WHERE " + DEVICE_IS_INGRESSUS)) > 0;
+        }
+
+        /// <summary>The Wiegand settings of the system (the settings whose code starts with Wiegand).</summary>
+        public static DataTable GetSystemSettings_Wiegand()
+        {
+            return clsCommon.SQLDataTable("SELECT Code, Value FROM systemsettings WHERE Code LIKE 'Wiegand%' ORDER BY Code");
+        }
+
+        /// <summary>The header of a device tree node: the image of its kind and its name.</summary>
+        public static System.Windows.Controls.StackPanel SetHeader(string sKind, string sName)
+        {
+            System.Windows.Controls.StackPanel panel = new System.Windows.Controls.StackPanel { Orientation = System.Windows.Controls.Orientation.Horizontal };
+            panel.Children.Add(new System.Windows.Controls.TextBlock { Text = sName, Tag = sKind, Margin = new System.Windows.Thickness(5, 0, 5, 0) });
+            return panel;
+        }
+
+        /// <summary>Takes a removed device's serial number out of the scheduled reports' device lists.</summary>
+        public static bool UpdateScheSettings_RemoveDevice(string sSerialNo)
+        {
+            Dictionary<string, object> p = Params("@serial", (sSerialNo ?? string.Empty).Trim());
+            using (DataTable dt = clsCommon.SQLDataTable("SELECT ScheduleID, Name, Value FROM schedulesetting WHERE Value LIKE @pattern", Params("@pattern", "%" + p["@serial"] + "%")))
+            {
+                foreach (DataRow row in dt.Rows)
+                {
+                    List<string> items = new List<string>(row["Value"].ToString().Split(','));
+                    if (!items.Remove(p["@serial"].ToString()))
+                        continue;
+                    clsCommon.SQLUpdateCommand("UPDATE schedulesetting SET Value = @value WHERE ScheduleID = @id AND Name = @name",
+                        Params("@value", string.Join(",", items), "@id", row["ScheduleID"].ToString(), "@name", row["Name"].ToString()));
+                }
+            }
+            return true;
         }
 
         #endregion

@@ -25,6 +25,13 @@ namespace AppLib.lib
                 Params("@name", (sName ?? string.Empty).Trim())));
         }
 
+        /// <summary>Whether the door is served by a door controller (driven through the server, not its readers).</summary>
+        public static bool IsControllerDoor(string sDoorID)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM door r INNER JOIN device d ON d.DeviceID = r.DeviceID WHERE r.DoorID = @door AND d.ControllerFlag = '1'",
+                Params("@door", clsCommon.ToInt(sDoorID)))) > 0;
+        }
+
         /// <summary>
         /// With <paramref name="bAsParent"/>, whether the department has departments under it;
         /// else whether the department exists.
@@ -64,6 +71,24 @@ namespace AppLib.lib
         {
             return clsCommon.SQLDataTable("SELECT s.DoorID, COALESCE(MIN(v.VisualMapID), 0) AS VisualMapID, s.Status AS EventType FROM doorstate s " +
                 "LEFT JOIN visualmapdoor v ON v.iddoor = s.DoorID WHERE s.Status IN ('DOOR_FORCED', 'DOOR_LEFT_OPEN') GROUP BY s.DoorID, s.Status");
+        }
+
+        /// <summary>
+        /// A reader's connection details, under the names the remote door command reads them by
+        /// (delFlag, devID, useMode, commTimeout (the comm key), commtype, strIP, swDNS, useDHCP,
+        /// swPort, strComPort, iBaudRate, iComAddress), and under the names the device screens
+        /// read (IDDevice, DeviceId, IDNo, DeviceName, Name, DeviceIP, IPAddress, DeviceUrl, URL,
+        /// Port, SerialPort, Baudrate, CommKey, CommunicationKey, CommMode, CommunicationMode,
+        /// MachineNo, PortForwarding, UseLatestPortForwarding, Authentication, DeviceMode).
+        /// </summary>
+        public static DataTable GetConnectDeviceBasicInfo(string sDeviceID)
+        {
+            return clsCommon.SQLDataTable("SELECT '0' AS delFlag, DeviceID AS devID, CASE WHEN Enabled = 1 THEN '1' ELSE '0' END AS useMode, CommKey AS commTimeout, " +
+                "CommMode AS commtype, IPAddress AS strIP, URL AS swDNS, '0' AS useDHCP, Port AS swPort, SerialPort AS strComPort, Baudrate AS iBaudRate, MachineNo AS iComAddress, " +
+                "DeviceID AS IDDevice, DeviceID AS DeviceId, DeviceID AS IDNo, DeviceName, DeviceName AS Name, IPAddress AS DeviceIP, IPAddress, " +
+                "URL AS DeviceUrl, URL, Port, SerialPort, Baudrate, CommKey, CommKey AS CommunicationKey, CommMode, CommMode AS CommunicationMode, MachineNo, " +
+                "PortForwarding, PortForwarding AS UseLatestPortForwarding, ActivationKey AS Authentication, Model AS DeviceMode " +
+                "FROM device WHERE DeviceID = @id", Params("@id", clsCommon.ToInt(sDeviceID)));
         }
 
         /// <summary>The screen is laid out from right to left when the chosen language is written so.</summary>
@@ -152,49 +177,6 @@ namespace AppLib.lib
         public static bool IsTFTMachine(int iDeviceID)
         {
             return clsCommon.SQLGetSingleRecord("SELECT TFTMachine FROM device WHERE DeviceID = @id", Params("@id", iDeviceID)) == "1";
-        }
-
-        /// <summary>
-        /// The event types of the standalone terminals, to choose from: their ID, name and the
-        /// name's key in the language file (column 000055, which the popup translates).
-        /// </summary>
-        public static DataTable GetAllEventTypeStandAlone_Multilangual()
-        {
-            return EventTypesToChoose("stand");
-        }
-
-        /// <summary>The event types of the door controllers, as GetAllEventTypeStandAlone_Multilangual gives the terminals'.</summary>
-        public static DataTable GetAllEventTypeIngressus_Multilangual()
-        {
-            return EventTypesToChoose("controller");
-        }
-
-        private static DataTable EventTypesToChoose(string sKind)
-        {
-            return clsCommon.SQLDataTable("SELECT EventID, Value AS Name, Value AS `000055`, '' AS Status FROM eventtype WHERE Kind = @kind ORDER BY EventID", Params("@kind", sKind));
-        }
-
-        /// <summary>
-        /// The users not yet synchronised to the terminals after their group changed, of one
-        /// kind of change (1 to 6), with their remark (a language key) and whether the change
-        /// was acknowledged (Select1).
-        /// </summary>
-        public static DataTable GetSyncDetailGrid(int iSource)
-        {
-            return clsCommon.SQLDataTable("SELECT '' AS No, ID, UserID, Remark, CreatedTime, Flag, Flag = '1' AS Select1 FROM logusergroupsync WHERE Source = @source AND Flag <> '1' ORDER BY ID",
-                Params("@source", iSource));
-        }
-
-        /// <summary>Every change waiting is acknowledged.</summary>
-        public static bool UpdateAllLogUserGroupSynchronizeAcknowledge()
-        {
-            return clsCommon.SQLUpdateCommand("UPDATE logusergroupsync SET Flag = '1'");
-        }
-
-        /// <summary>The user's changes are acknowledged, or no longer.</summary>
-        public static bool UpdateLogUserGroupSynchronizeFlag(string sUserID, bool isAcknowledged)
-        {
-            return clsCommon.SQLUpdateCommand("UPDATE logusergroupsync SET Flag = @flag WHERE UserID = @user", Params("@flag", isAcknowledged ? "1" : "0", "@user", sUserID ?? string.Empty));
         }
 
         /// <summary>The first schedule (the one new users get) becomes a flexible one (type 1).</summary>

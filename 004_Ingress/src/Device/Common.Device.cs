@@ -8,6 +8,19 @@ namespace Ingress
         /// <summary>Controller flag of a controller device ('X' marks a stand-alone device).</summary>
         public const string CONTROLLER_FLAG = "Y";
 
+        /// <summary>Hides the failure mark (the image) shown beside a progress bar in the same panel.</summary>
+        public static void HideCrossImage(System.Windows.FrameworkElement progressBar)
+        {
+            if (progressBar.Parent is System.Windows.Controls.Panel panel)
+            {
+                foreach (System.Windows.UIElement child in panel.Children)
+                {
+                    if (child is System.Windows.Controls.Image)
+                        child.Visibility = System.Windows.Visibility.Collapsed;
+                }
+            }
+        }
+
         /// <summary>The module code of the device module; named by itself.</summary>
         public const string DEVICE_MODULE = "DEVICE_MODULE";
     }

@@ -1097,9 +1097,9 @@ namespace Ingress.Monitoring
 		private void Window_Closing(object a, CancelEventArgs b)
 		{
 			this.DisposeObject();
-			lock (MainWindow.lstwCamera_Playback)
+			lock (MainWindow.gTempListOfFloatingWindow_CP)
 			{
-				MainWindow.lstwCamera_Playback.Remove(this);
+				MainWindow.gTempListOfFloatingWindow_CP.Remove(this);
 			}
 		}
 

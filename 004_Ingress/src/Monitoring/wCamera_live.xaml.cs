@@ -309,9 +309,9 @@ namespace Ingress.Monitoring
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             DisposeObject();
-            lock (MainWindow.lstwCamera_live)
+            lock (MainWindow.gTempListOfFloatingWindow)
             {
-                MainWindow.lstwCamera_live.Remove(this);
+                MainWindow.gTempListOfFloatingWindow.Remove(this);
             }
         }
         /// <summary>
