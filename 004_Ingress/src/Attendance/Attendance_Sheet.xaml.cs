@@ -157,7 +157,7 @@ namespace Ingress.Attendance
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, clsModules.QVADetailGridModName, clsModules.DetailGridQueryName, ex.ToString());
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, lib.clsModules.QVADetailGridModName, lib.clsModules.DetailGridQueryName, ex.ToString());
             }
         }
         #endregion

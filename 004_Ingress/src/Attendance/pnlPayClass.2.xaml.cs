@@ -320,8 +320,8 @@ namespace Ingress.Attendance
       // fields are used.
       OMU1vCjcwhs = sID_old + "|" + sName_old + "|";
 
-      XML_Show();
-      Set_Status();
+      LoadScheduleSettings();
+      SetEditMode(false);
     }
     #endregion
 

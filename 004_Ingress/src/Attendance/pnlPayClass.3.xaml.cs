@@ -334,7 +334,7 @@ namespace Ingress.Attendance
                 // The header template is replaced rather than toggled, and Column_MouseDown is
                 // wired into each new template so that select-all clicks keep working after a
                 // rebuild.
-                gridControl2.Columns[0].HeaderTemplate = (DataTemplate)AttBuilder_Center.HeaderTemplate(status, Column_MouseDown);
+                gridControl2.Columns[0].HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateCheckHeaderTemplate(status, userViewHeaderCheck_Checked);
             }
             catch (Exception ex)
             {
