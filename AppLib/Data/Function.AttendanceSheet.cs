@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Text.RegularExpressions;
 using AppLib.lib;
 
 namespace AppLib.Data
@@ -30,6 +32,73 @@ namespace AppLib.Data
         {
             DateTime_Select(selection, ref from, ref to);
             return clsSQL.Attn_Sheet_Get(isAllUser, null, users, from, to, limit);
+        }
+
+        // The punches as the attendance record list shows them, with their terminal's name and
+        // their user's employee ID and name; each filter is a comma list ("(a,b)" or "a,b"),
+        // empty for all.
+        private const string AuditListSql = "SELECT a.id AS nLogID, a.checktime AS nLogDate, a.checktime AS dTimeStamp, d.DeviceName AS device_name, " +
+            "a.userid AS user_id, u.EmployeeID AS employee_id, u.Name AS user_name, a.verifytype AS verify, a.checktype AS check_type, " +
+            "a.verifytype AS verify_code, a.workcode, a.checktime AS timestamp, a.downloadtime AS createddate, a.verifytype AS verify_type, " +
+            "'' AS Photo, '' AS Photo1, '' AS MarkerID, 1 AS IsValid, a.checktime, a.serialno AS device_serialno " +
+            "FROM auditdata a LEFT JOIN device d ON d.SerialNo = a.serialno LEFT JOIN users u ON u.UserID = a.userid WHERE 1 = 1";
+
+        private static string AuditListFilter(string column, string values, string prefix, Dictionary<string, object> parameters)
+        {
+            List<string> names = new List<string>();
+            foreach (string part in (values ?? string.Empty).Trim().TrimStart('(').TrimEnd(')').Split(','))
+            {
+                string value = part.Trim().Trim('\'', '"').Trim();
+                if (value.Length == 0) continue;
+                string name = "@" + prefix + names.Count;
+                names.Add(name);
+                parameters[name] = value;
+            }
+            return names.Count == 0 ? string.Empty : " AND " + column + " IN (" + string.Join(",", names) + ")";
+        }
+
+        private static DataTable AuditList(string where, Dictionary<string, object> parameters, string users, string doors, string workCodes,
+            string checkTypes, string verifyTypes, string order, string limit)
+        {
+            string sql = AuditListSql + where + AuditListFilter("a.userid", users, "u", parameters) + AuditListFilter("a.serialno", doors, "d", parameters)
+                + AuditListFilter("a.workcode", workCodes, "w", parameters) + AuditListFilter("a.checktype", checkTypes, "c", parameters)
+                + AuditListFilter("a.verifytype", verifyTypes, "v", parameters) + " ORDER BY a.checktime " + order;
+            DataTable dt = clsCommon.SQLDataTable(sql, parameters);
+            Match m = Regex.Match(limit ?? string.Empty, @"\d+");
+            if (m.Success)
+                for (int max = int.Parse(m.Value), i = dt.Rows.Count - 1; i >= max; i--) dt.Rows.RemoveAt(i);
+            return dt;
+        }
+
+        /// <summary>
+        /// The punches between two times for the attendance record list, of the listed users,
+        /// terminals, work codes, check types and verify types (each empty for all), with a row cap
+        /// ("LIMIT n", empty for none).
+        /// </summary>
+        public static DataTable AuditData_GetPanelMerged(string dateFrom, string dateTo, string users, string doors, string workCodes,
+            string checkTypes, string verifyTypes, string limit)
+        {
+            Dictionary<string, object> parameters = new Dictionary<string, object> { { "@from", clsCommon.ToDateTime(dateFrom) }, { "@to", clsCommon.ToDateTime(dateTo) } };
+            return AuditList(" AND a.checktime >= @from AND a.checktime <= @to", parameters, users, doors, workCodes, checkTypes, verifyTypes, "ASC", limit);
+        }
+
+        /// <summary>The latest 100 punches of the listed users, terminals, work codes, check types and verify types, latest first.</summary>
+        public static DataTable AuditData_Get100TransLog(string users, string doors, string workCodes, string checkTypes, string verifyTypes, bool isLatestFirst)
+        {
+            return AuditList(string.Empty, new Dictionary<string, object>(), users, doors, workCodes, checkTypes, verifyTypes, isLatestFirst ? "DESC" : "ASC", "100");
+        }
+
+        /// <summary>
+        /// The punches between two times that a terminal took a photo with (the photo's ID as
+        /// MarkerID), of every user or of the listed users.
+        /// </summary>
+        public static DataTable AuditData_GetLight(bool isAllUser, string dateFrom, string dateTo, string users)
+        {
+            Dictionary<string, object> parameters = new Dictionary<string, object> { { "@from", clsCommon.ToDateTime(dateFrom) }, { "@to", clsCommon.ToDateTime(dateTo) } };
+            string sql = "SELECT a.id AS nLogID, a.checktime AS nLogDate, a.checktime AS dTimeStamp, p.id AS MarkerID FROM auditdata a " +
+                "JOIN attnphoto p ON p.userid = a.userid AND p.checktime = a.checktime WHERE a.checktime >= @from AND a.checktime <= @to";
+            if (!isAllUser) sql += AuditListFilter("a.userid", users, "u", parameters);
+            return clsCommon.SQLDataTable(sql, parameters);
         }
     }
 }

@@ -54,7 +54,7 @@ namespace Ingress.Attendance
         public winDownloadAttUSB()
         {
             InitializeComponent();
-            clsFuncs.SetStyle(this);
+            TreeViewHelpers.ControlInvoker.ApplyWindowSettings(this);
             this.DataContext = MainWindow.objMainWindow;
 
             Init_Label();
@@ -105,7 +105,7 @@ namespace Ingress.Attendance
             {
                 Init_DriveList();
 
-                clsFuncs.InitTimeBox(txtStartTime, txtEndTime);
+                clsCommon.SetTimeFormat(txtStartTime, txtEndTime);
 
                 datStart.DisplayDate_FirstDayOfMonth();
                 datEnd.DisplayDate(DateTime.Now.AddDays(1));
