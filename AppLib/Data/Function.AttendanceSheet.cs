@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Text.RegularExpressions;
 using AppLib.lib;
 
@@ -99,6 +100,28 @@ namespace AppLib.Data
                 "JOIN attnphoto p ON p.userid = a.userid AND p.checktime = a.checktime WHERE a.checktime >= @from AND a.checktime <= @to";
             if (!isAllUser) sql += AuditListFilter("a.userid", users, "u", parameters);
             return clsCommon.SQLDataTable(sql, parameters);
+        }
+
+        /// <summary>The access verify types (the verify table's ID and name).</summary>
+        public static List<AppLib.model.VerifyTypeCollection> List_GetVerifyType()
+        {
+            List<AppLib.model.VerifyTypeCollection> list = new List<AppLib.model.VerifyTypeCollection>();
+            foreach (DataRow row in clsCommon.SQLDataTable("SELECT VerifyID, Name FROM verify ORDER BY VerifyID").Rows)
+                list.Add(new AppLib.model.VerifyTypeCollection { iVerify = clsCommon.ToInt(row["VerifyID"]), sVerify = row["Name"].ToString() });
+            return list;
+        }
+
+        /// <summary>
+        /// The punches of users no longer on the user list, one row per such user: num (1, 2, ...),
+        /// UserID, their first and last punch (MinLog, MaxLog) and how many (LogCount).
+        /// </summary>
+        public static List<DataRow> AuditData_GetDeletedUserAuditData()
+        {
+            DataTable dt = clsCommon.SQLDataTable("SELECT a.userid AS UserID, MIN(a.checktime) AS MinLog, MAX(a.checktime) AS MaxLog, COUNT(*) AS LogCount " +
+                "FROM auditdata a LEFT JOIN users u ON u.UserID = a.userid WHERE u.UserID IS NULL GROUP BY a.userid ORDER BY a.userid");
+            dt.Columns.Add("num", typeof(int));
+            for (int i = 0; i < dt.Rows.Count; i++) dt.Rows[i]["num"] = i + 1;
+            return dt.Rows.Cast<DataRow>().ToList();
         }
     }
 }

@@ -116,7 +116,7 @@ namespace Ingress.Attendance
                     FileInfo Fi = new FileInfo(txtFileName.Text.Trim());
                     if (Fi.Extension == ".xlsx" || Fi.Extension == ".xls") //excel file
                     {
-                        sConnection = AppLib.Data.Function.Excel_ConnectionStringHeader(txtFileName.Text.Trim(), true);
+                        sConnection = AppLib.lib.clsCommon.Excel_ConnectionString(txtFileName.Text.Trim(), true);
                         using (OleDbConnection objConn = new OleDbConnection(sConnection))
                         {
                             objConn.Open();
