@@ -2,7 +2,6 @@ namespace Ingress.Attendance
 {
 	using DevExpress.Xpf.Editors;
 	using DevExpress.Xpf.Grid;
-	using DevExpress.Xpf.Grid.Native;
 	using System;
 	using System.Data;
 	using System.Windows.Controls;

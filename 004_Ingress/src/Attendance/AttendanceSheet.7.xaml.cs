@@ -86,7 +86,7 @@ namespace Ingress.Attendance
                                 // The schedule is reloaded only when the schedule id changes from
                                 // the previous day. Consecutive days on the same schedule reuse
                                 // the objects filled earlier.
-                                if (objScheFixed.ScheduleID != int_final_miss)
+                                if (objScheFixed.ScheduleID != int_final_miss.ToString())
                                     clsFuncs.SetObjectSchedule(objScheFixed, objSche, day, int_final_miss);
 
                                 #endregion CountMissCheck>0 > Set Color && Check Schedule

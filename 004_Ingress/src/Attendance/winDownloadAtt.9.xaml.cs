@@ -3,8 +3,6 @@ namespace Ingress.Attendance
     using AppLib.Data.api;
     using AppLib.IngressLib;
     using AppLib.lib;
-    using DevExpress.Mvvm.Native;
-    using DevExpress.Mvvm.UI;
     using DevExpress.Xpf.Core;
     using DevExpress.Xpf.Editors;
     using Ingressus;
