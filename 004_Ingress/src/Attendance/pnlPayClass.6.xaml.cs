@@ -157,7 +157,7 @@ namespace Ingress.Attendance
 
         private void UserControl_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            KeyInputHelper.ProcessKey(sender, e.Key.ToString());
+            TimeInput.ConvertToHourMinute(e.Key.ToString(), sender);
         }
 
         private void UpdateProgress(DoThreadDelegate1 del, int iProgressValue)
