@@ -6,5 +6,11 @@ namespace Ingress.Attendance
     public class uc
     {
         public DataRow dRowLeave { get; set; }
+
+        // The leave type that the row names (its LeaveType text).
+        public bool Find(LeaveType leaveType)
+        {
+            return leaveType != null && leaveType.sLeave == dRowLeave["LeaveType"].ToString();
+        }
     }
 }
