@@ -25,7 +25,7 @@ namespace Ingress.Attendance {
                     m_isFreezeUI = true;
                     // The combo tag is read here on the UI thread because both worker delegates
                     // capture it.
-                    string sDateSelection = ((DateComboBoxItem)cboDate.SelectedItem).Tag.ToString();
+                    string sDateSelection = ((DevExpress.Xpf.Editors.ComboBoxEditItem)cboDate.SelectedItem).Tag.ToString();
 
                     // These flags are written in DoWork and read in RunWorkerCompleted, which runs
                     // only after DoWork has finished.

@@ -89,7 +89,7 @@ namespace Ingress.Attendance
                 }
 
 
-                IsClicked(true);
+                setControlsEnabled(true);
                 this.Cursor = Cursors.Arrow;
                 // More than 15 messages are shown in a separate list window instead of one message
                 // box.
