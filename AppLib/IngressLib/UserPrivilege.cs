@@ -10,7 +10,7 @@ namespace AppLib.IngressLib
     /// administrator holds all. The keys of the role in SystemSettings.UserRolesID are read once
     /// and read again when the role changes.
     /// </summary>
-    public static class UserPrivilege
+    public static partial class UserPrivilege
     {
         private static string loadedRole;
         private static bool isAdministrator;

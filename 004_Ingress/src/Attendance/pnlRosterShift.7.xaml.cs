@@ -41,10 +41,10 @@ namespace Ingress.Attendance
                 // row set.
                 if (rowHandle < 0)
                     return;
-                // dt1 comes back as the start of the current period for FrmType. IsSpecDate is
+                // dt1 comes back as the start of the current period for iYear_Now. IsSpecDate is
                 // also filled here and later decides how many days the final row keeps. dt2 is
                 // filled but not read in this method.
-                clsFuncs.Get_CurrentYearStartEnd(FrmType, ref dt1, ref dt2, ref IsSpecDate);
+                clsFuncs.Get_CurrentYearStartEnd(iYear_Now, ref dt1, ref dt2, ref IsSpecDate);
                 // Rows are months counted from the period start, so row 3 is three months after
                 // dt1. Only dt1 is shifted; IsSpecDate still describes the period as a whole.
                 dt1 = dt1.AddMonths(rowHandle);

@@ -41,7 +41,7 @@ namespace Ingress.Attendance
                 return;
 
             // Changes made by an administrator are never recorded in dtRosterShift.
-            if (IsAdministrator)
+            if (IngressLib.UserPrivilege.IsAdministrator)
                 return;
 
             string sFieldName = "";
