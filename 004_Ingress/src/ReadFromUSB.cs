@@ -38,7 +38,7 @@ namespace Ingress
                 {
                     TreeViewItem parentItem = new TreeViewItem();
                     {
-                        parentItem = clsTreeView.CreateTreeViewItem(new DirectoryInfo(txtUSBPath.Text.Trim()).Name, "USB", false, false);
+                        parentItem = clsFuncs.Controller_CreateTreeViewItem(new DirectoryInfo(txtUSBPath.Text.Trim()).Name, "USB", false, false);
                         // The root node gets an empty relative path, so selecting it makes the
                         // loaders build a path from the drive root alone.
                         parentItem.Tag = new object[] { 0, "" };
@@ -72,9 +72,9 @@ namespace Ingress
                                 // the backslash stripped for display only. The Tag keeps the
                                 // unstripped path.
                                 if (dir.StartsWith("\\"))
-                                    childItem = clsTreeView.CreateTreeViewItem(dir.Substring(1), "Subdir", false, false);
+                                    childItem = clsFuncs.Controller_CreateTreeViewItem(dir.Substring(1), "Subdir", false, false);
                                 else
-                                    childItem = clsTreeView.CreateTreeViewItem(dir, "Folder", false, false);
+                                    childItem = clsFuncs.Controller_CreateTreeViewItem(dir, "Folder", false, false);
                                 // Tag layout { 2, relative path } is what LoadUSBData and
                                 // LoadSecureUSBData read back through index 1; keep both elements
                                 // in this order.
@@ -111,9 +111,9 @@ namespace Ingress
                             {
                                 TreeViewItem childItem = new TreeViewItem();
                                 if (file.StartsWith("\\"))
-                                    childItem = clsTreeView.CreateTreeViewItem(file.Substring(1), "DataType1", false, false);
+                                    childItem = clsFuncs.Controller_CreateTreeViewItem(file.Substring(1), "DataType1", false, false);
                                 else
-                                    childItem = clsTreeView.CreateTreeViewItem(file, "DataBio1", false, false);
+                                    childItem = clsFuncs.Controller_CreateTreeViewItem(file, "DataBio1", false, false);
                                 childItem.Tag = new object[2] { 2, file };
                                 childItem.ItemContainerStyle = FindResource("DataTypeStyle") as Style;
                                 parentItem.Items.Add(childItem);

@@ -175,7 +175,7 @@ namespace Ingress.User
                         // Palm templates come from an in-memory list rather than a table. The
                         // boolean passed to User_Palm_Add reports whether the user already has
                         // palm data.
-                        List<ObjBioTemplate> offlineTemplates = this.objBioTemplate.FindAll(template => template.UserId == sUserID);
+                        List<ObjBioTemplate> offlineTemplates = this.objBioTemplate.FindAll(template => template.userId == sUserID);
                         if (Function.User_Palm_Check(sUserID))
                         {
                             Function.User_Palm_Add(offlineTemplates, true);
