@@ -191,5 +191,49 @@ namespace AppLib.Data
         {
             return clsCommon.SQLDataTable("SELECT * FROM pic_multimedia_advertisement ORDER BY SQT, ImageId");
         }
+
+        #region Devices imported from the ADMS/WDMS servers (rows of the import list)
+
+        private static string RowText(DataRow row, string column)
+        {
+            return row.Table.Columns.Contains(column) ? row[column].ToString() : string.Empty;
+        }
+
+        /// <summary>
+        /// Adds (or, when replacing, renames) an access device of the import list (serialNo,
+        /// deviceName, devId) with a door for each of the server's doors of the device; false
+        /// when it is there already and is not to be replaced.
+        /// </summary>
+        public static bool InsertAwdmsDeviceIntoIngress(DataRow row, DataTable dtSecret, bool isReplace, DataTable dtDoor, List<AdmsAccDoor> doors, string sSchedule)
+        {
+            string sDeviceID = clsCommon.SQLGetSingleRecord("SELECT MIN(DeviceID) FROM device WHERE SerialNo = @serial",
+                new Dictionary<string, object> { { "@serial", RowText(row, "serialNo") } });
+            if (clsCommon.ToInt(sDeviceID) > 0)
+                return isReplace && UpdateAwdmsDeviceIngress(sDeviceID, RowText(row, "deviceName"), "0");
+            return InsertAwdmsDeviceIntoIngress(RowText(row, "serialNo"), RowText(row, "deviceName"), RowText(row, "deviceType"), RowText(row, "devId"), doors, "0");
+        }
+
+        /// <summary>Adds (or, when replacing, renames) an attendance device of the import list; its new ID in code.</summary>
+        public static bool InsertAwdmsAttDeviceIntoIngress(DataRow row, DataTable dtSecret, bool isReplace, string sSchedule, ref long code)
+        {
+            string sDeviceID = clsCommon.SQLGetSingleRecord("SELECT MIN(DeviceID) FROM device WHERE SerialNo = @serial",
+                new Dictionary<string, object> { { "@serial", RowText(row, "serialNo") } });
+            if (clsCommon.ToInt(sDeviceID) > 0)
+            {
+                code = clsCommon.ToLong(sDeviceID);
+                return isReplace && UpdateAwdmsDeviceIngress(sDeviceID, RowText(row, "deviceName"), "0");
+            }
+            code = InsertAwdmsAttDeviceIntoIngress(RowText(row, "serialNo"), RowText(row, "deviceName"), string.Empty);
+            return code != 0;
+        }
+
+        /// <summary>Adds (or, when replacing, renames) a device of the WDMS server's import list.</summary>
+        public static System.Threading.Tasks.Task<bool> InsertWDMSDeviceIntoIngressAsync(DataRow row, DataTable dtSecret, bool isReplace)
+        {
+            long code = 0;
+            return System.Threading.Tasks.Task.FromResult(InsertAwdmsAttDeviceIntoIngress(row, dtSecret, isReplace, string.Empty, ref code));
+        }
+
+        #endregion
     }
 }
