@@ -235,5 +235,12 @@ namespace AppLib.Data
         }
 
         #endregion
+
+        /// <summary>The devices to send to the cloud: ID, name, group, serial number, model, firmware and state.</summary>
+        public static DataTable GetDevice_ExportCloud()
+        {
+            return clsCommon.SQLDataTable("SELECT d.DeviceID, d.DeviceName, COALESCE(g.Name, '') AS DeviceGroup, d.SerialNo AS SerialNumber, d.Model AS DeviceModel, " +
+                "d.Firmware, d.ConnectionStatus AS Status FROM device d LEFT JOIN devicegroup g ON g.ID = d.DeviceGroupID ORDER BY d.DeviceName");
+        }
     }
 }

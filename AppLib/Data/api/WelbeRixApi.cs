@@ -10,7 +10,7 @@ namespace AppLib.Data.api
     /// The client of the WelbeRix time-attendance cloud, at the server address of its stored
     /// sign-in (Function.GetWebsterInfo_login).
     /// </summary>
-    public static class WelbeRixApi
+    public static partial class WelbeRixApi
     {
         private static readonly JsonApi Api = new JsonApi();
 
