@@ -411,7 +411,7 @@ namespace Ingress.Door
                 // The root item's count is refreshed from a fresh total door count, so it stays
                 // right whatever the tree shows.
                 TreeViewHelpers.ControlInvoker.jOl1satlLu7((System.Windows.Controls.TreeViewItem)treeView.Items[0], AppLib.lib.clsFuncs.GetAllDoor(true).Rows.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792260));
-                jLy1FqmvoAj(newitem, Ingress.MainWindow.YPMBulAOhq, true, true);
+                BuildQuickAccessButtonForAllChildrenNode(newitem, Ingress.MainWindow.YPMBulAOhq, true, true);
             }
             catch (System.Exception ex)
             {
