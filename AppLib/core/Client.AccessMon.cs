@@ -5,6 +5,12 @@ namespace AppLib.core
 {
     public static partial class Client
     {
+        // The door values of a user's authorisation on a door controller (door 1 to 4 as bits).
+        public const string SDK_Login1 = "1";
+        public const string SDK_Login2 = "2";
+        public const string SDK_Login3 = "4";
+        public const string SDK_Login4 = "8";
+
         /// <summary>
         /// Stores a new device (address, URL, port, serial port, baud rate, name, communication
         /// mode, comm key, machine number), gives its new ID, and the server request ADDDEVICE for

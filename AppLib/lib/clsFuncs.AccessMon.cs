@@ -505,5 +505,63 @@ namespace AppLib.lib
         }
 
         #endregion
+
+        #region Door controller user tables
+
+        /// <summary>The value of the first of the columns the row has; empty when it has none of them.</summary>
+        private static string RowValue(DataRow row, params string[] columns)
+        {
+            foreach (string column in columns)
+            {
+                if (row.Table.Columns.Contains(column))
+                    return row[column].ToString().Trim();
+            }
+            return string.Empty;
+        }
+
+        /// <summary>The door controller's user table rows of the users (Pin, CardNo, Password), one a user.</summary>
+        public static List<string> Controller_GetCardNumberFromDataTable(DataTable dt)
+        {
+            List<string> rows = new List<string>();
+            foreach (DataRow row in dt.Rows)
+                rows.Add("Pin=" + RowValue(row, "Pin", "UserID", "userid", "User_ID") + "\tCardNo=" + RowValue(row, "CardNo", "CardNumber", "cardno", "Card_Number") +
+                    "\tPassword=" + RowValue(row, "Password", "password"));
+            return rows;
+        }
+
+        /// <summary>The door controller's fingerprint table rows of the users' templates (Pin, FingerID, Valid, Template).</summary>
+        public static List<string> Controller_GetUserFPFromDataTable(DataTable dt)
+        {
+            List<string> rows = new List<string>();
+            foreach (DataRow row in dt.Rows)
+            {
+                string template = RowValue(row, "Template", "FPTemplate", "template");
+                if (template == string.Empty)
+                    continue;
+                rows.Add("Pin=" + RowValue(row, "Pin", "UserID", "userid", "User_ID") + "\tFingerID=" + RowValue(row, "FingerID", "FingerIndex", "fingerid") +
+                    "\tValid=1\tTemplate=" + template);
+            }
+            return rows;
+        }
+
+        /// <summary>The door controller's authorisation rows of the users: the doors (as a door bit mask) and the time zone of the group.</summary>
+        public static List<string> Controller_GetUserAuthorizeFromDataTable_Batch(DataTable dt, string sDoors, int iTimeZone)
+        {
+            List<string> rows = new List<string>();
+            foreach (DataRow row in dt.Rows)
+                rows.Add("Pin=" + RowValue(row, "Pin", "UserID", "userid", "User_ID") + "\tAuthorizeTimezoneId=" + iTimeZone + "\tAuthorizeDoorId=" + sDoors);
+            return rows;
+        }
+
+        /// <summary>The controller's index of the time zones of the rows (their TZIndex, else their ID), comma separated.</summary>
+        public static string Access_GetTZIndex_ByTimeSetID(DataRow[] timeZoneRows)
+        {
+            List<string> indexes = new List<string>();
+            foreach (DataRow row in timeZoneRows ?? new DataRow[0])
+                indexes.Add(RowValue(row, "TZIndex", "TimeZoneID"));
+            return string.Join(",", indexes);
+        }
+
+        #endregion
     }
 }
