@@ -1224,3 +1224,30 @@ CREATE TABLE IF NOT EXISTS HR_Employee_FingerPrint_fp10 (
   nFPSourceType INT NOT NULL DEFAULT 0,
   KEY ix_hr_employee_fingerprint_fp10_code (code)
 );
+
+-- User: the user scheduler's tasks (AppLib.Data.Function.GetAllListObjUserScheduler, InsertUserScheduler
+-- and the rest; run by UserSchedulerFunction) and the colour of each task status.
+CREATE TABLE IF NOT EXISTS userscheduler (
+  iUserSchedulerID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  SystemUserID INT NOT NULL DEFAULT 0,
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  iAction INT NOT NULL DEFAULT 0,
+  iEnabled INT NOT NULL DEFAULT 1,
+  OptUser TEXT NULL,
+  OptDepartment TEXT NULL,
+  OptDevice TEXT NULL,
+  OptUserInfo INT NOT NULL DEFAULT 0,
+  OptFp INT NOT NULL DEFAULT 0,
+  OptFace INT NOT NULL DEFAULT 0,
+  OptCardNo INT NOT NULL DEFAULT 0,
+  OptPhoto INT NOT NULL DEFAULT 0,
+  OptAccess INT NOT NULL DEFAULT 0,
+  StartRun VARCHAR(20) NOT NULL DEFAULT '',
+  RunTime VARCHAR(20) NOT NULL DEFAULT '',
+  CommandStart VARCHAR(30) NOT NULL DEFAULT '',
+  CommandExecute VARCHAR(30) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS userschedulerstatus (
+  StatusID INT NOT NULL PRIMARY KEY,
+  Color VARCHAR(10) NOT NULL DEFAULT '0'
+);

@@ -235,7 +235,7 @@ namespace Ingress.User
         {
             try
             {
-                bIsExpressWithoutLogin = SoftwareType == TypeOfSoftware.Express && !SystemSettings.IsEnableLoginScreen;
+                bIsExpressWithoutLogin = SystemSettings.SoftwareType == TypeOfSoftware.Express && !SystemSettings.IsEnableLoginScreen;
                 bViewAll = chkViewAll.IsChecked == true;
                 CheckColumns(); // Show Hide column based on condition
 
@@ -514,7 +514,7 @@ namespace Ingress.User
                     if (optCardNo == 1) strData = strData + clsFuncs.PopulateMultilangual("Card No") + " (64), ";
                     if (optPhoto == 1) strData = strData + clsFuncs.PopulateMultilangual("User Photo") + " (4), ";
                     if (optAccess == 1)
-                        strData += SoftwareType == TypeOfSoftware.Express ?
+                        strData += SystemSettings.SoftwareType == TypeOfSoftware.Express ?
                                     clsFuncs.PopulateMultilangual("User Access Express") + " (150Kb/User)" + ", " :
                                     clsFuncs.PopulateMultilangual("User Access") + " (150Kb/User)" + ", ";
                     break;
@@ -531,7 +531,7 @@ namespace Ingress.User
                     if (optFp == 1) strData = strData + clsFuncs.PopulateMultilangual("Fingerprint Template") + " (128), ";
                     if (optFace == 1) strData = strData + clsFuncs.PopulateMultilangual("Face Template") + " (128), ";
                     if (optCardNo == 1) strData = strData + clsFuncs.PopulateMultilangual("Card No") + " (64), ";
-                    if (optAccess == 1) strData += SoftwareType == TypeOfSoftware.Express ?
+                    if (optAccess == 1) strData += SystemSettings.SoftwareType == TypeOfSoftware.Express ?
                                     clsFuncs.PopulateMultilangual("User Access Express") + " (150Kb/User)" + ", " :
                                     clsFuncs.PopulateMultilangual("User Access") + " (150Kb/User)" + ", ";
                     // In a download, user info is listed last under the name "Users List".
