@@ -6,5 +6,6 @@ namespace AppLib.Data.api
     public class WelbeRix_User
     {
         public List<UserModel> users { get; set; } = new List<UserModel>();
+        public string calledBy { get; set; }
     }
 }
