@@ -46,8 +46,8 @@ namespace Ingress.User
             datExpiry.IgnoreBlank = true;
             // Start and end date fields share one change handler, so any edit to either field runs
             // the same logic.
-            datStart.textEdit1.EditValueChanged += textEdit1_EditValueChanged;
-            datEnd.textEdit1.EditValueChanged += textEdit1_EditValueChanged;
+            datStart.textEdit1.EditValueChanged += cboDateRange_EditValueChanged;
+            datEnd.textEdit1.EditValueChanged += cboDateRange_EditValueChanged;
 
             // The verify-type values are the codes saved with the record and are not contiguous;
             // the display text is built from translated label keys joined with " /", so the same

@@ -51,14 +51,14 @@ namespace Ingress.User
             if (MainWindow.IsServerConfigurationChange()) return;
             try
             {
-                seLKuAAkYp = new winCard();
-                seLKuAAkYp.LoadUI(SystemSettings.Module_ADD, "", "",DateTime.Now, false);
+                cardWin = new winCard();
+                cardWin.LoadUI(SystemSettings.Module_ADD, "", "",DateTime.Now, false);
 
                 // The handler is removed before it is added so one save click never runs saveItem
                 // twice.
-                seLKuAAkYp.btnSave2.Click -= BtnSaveStudentItem2_Click;
-                seLKuAAkYp.btnSave2.Click += BtnSaveStudentItem2_Click;
-                seLKuAAkYp.ShowDialog();
+                cardWin.btnSave2.Click -= BtnSaveStudentItem2_Click;
+                cardWin.btnSave2.Click += BtnSaveStudentItem2_Click;
+                cardWin.ShowDialog();
             }
             catch (Exception ex) { clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "btnReadID_Click", "", ex.ToString()); }
         }
@@ -66,7 +66,7 @@ namespace Ingress.User
         {
             if (MainWindow.IsServerConfigurationChange()) return;
             int rowHandle = -1;
-            rowHandle = DataCardInfo();
+            rowHandle = GetSelectedRow();
             if (rowHandle == -1)
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Please select a Card."), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -86,14 +86,14 @@ namespace Ingress.User
                 expirydate = Convert.ToDateTime(gridControl1.GetCellValue(rowHandle, "dExpiry"));
                 isdisable = Convert.ToBoolean(gridControl1.GetCellValue(rowHandle, "sDisable"));
 
-                seLKuAAkYp = new winCard();
-                seLKuAAkYp.LoadUI(SystemSettings.Module_UPDATE, securitycode, cardnumber, expirydate, isdisable);
+                cardWin = new winCard();
+                cardWin.LoadUI(SystemSettings.Module_UPDATE, securitycode, cardnumber, expirydate, isdisable);
 
                 // As with adding, removing first keeps a single BtnUpdate2_Click on the save
                 // button.
-                seLKuAAkYp.btnSave2.Click -= BtnUpdate2_Click;
-                seLKuAAkYp.btnSave2.Click += BtnUpdate2_Click;
-                seLKuAAkYp.ShowDialog();
+                cardWin.btnSave2.Click -= BtnUpdate2_Click;
+                cardWin.btnSave2.Click += BtnUpdate2_Click;
+                cardWin.ShowDialog();
             }
             catch (Exception ex) { clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "ItemUpdate2_Click", "", ex.ToString()); }
         }
@@ -103,13 +103,13 @@ namespace Ingress.User
             int rowHandle = -1;
             try
             {
-                rowHandle = DataCardInfo();
+                rowHandle = GetSelectedRow();
                 if (rowHandle == -1)
                 {
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Please select a Card."), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     return;
                 }
-                temRemove();
+                InitImgBTN();
             }
             catch (Exception ex) { clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "ItemRemove2_Click", "", ex.ToString()); }
         }
@@ -117,7 +117,7 @@ namespace Ingress.User
         {
             try
             {
-                saveItem();
+                btnCardAdd_Click();
             }
             catch (Exception ex) { clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "BtnSaveStudentItem2_Click", "", ex.ToString()); }
         }
@@ -125,7 +125,7 @@ namespace Ingress.User
         {
             try
             {
-                updateItem();
+                btnCardUpdate_Click();
             }
             catch (Exception ex) { clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "BtnUpdate2_Click", "", ex.ToString()); }
         }
@@ -152,12 +152,12 @@ namespace Ingress.User
                 expirydate = Convert.ToDateTime(gridControl1.GetCellValue(selectedRow, "dExpiry").ToString());
                 isdisable = Convert.ToBoolean(gridControl1.GetCellValue(selectedRow, "sDisable"));
 
-                seLKuAAkYp = new winCard();
-                seLKuAAkYp.LoadUI(SystemSettings.Module_UPDATE, securitycode, cardnumber, expirydate, isdisable);
+                cardWin = new winCard();
+                cardWin.LoadUI(SystemSettings.Module_UPDATE, securitycode, cardnumber, expirydate, isdisable);
 
-                seLKuAAkYp.btnSave2.Click -= BtnUpdate2_Click;
-                seLKuAAkYp.btnSave2.Click += BtnUpdate2_Click;
-                seLKuAAkYp.ShowDialog();
+                cardWin.btnSave2.Click -= BtnUpdate2_Click;
+                cardWin.btnSave2.Click += BtnUpdate2_Click;
+                cardWin.ShowDialog();
             }
             catch (Exception ex) { clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "dbl_click_Event", "", ex.ToString()); }
         }

@@ -26,9 +26,8 @@ namespace Ingress.User
         DateTime XwKKOEiDWk = DateTime.Now;
         RosterCalendar ELdKsTBUWw = new RosterCalendar();
         List<RosterCalendar> QEWKPSHr1r = new List<RosterCalendar>();
-        DataTable hWiKIuFhib = new DataTable();
+        DataTable hWiKIuFhib = new DataTable { Columns = { { "UID", typeof(int) } } };
         DataRow a6SKls4Hem;
-        winCard seLKuAAkYp;
         winRegenerateSheet sX8KqCR0TA;
         winOFIS CtpK5WKdTL;
         List<VerifyType> ltVerifyType = new List<VerifyType>();
@@ -79,6 +78,18 @@ namespace Ingress.User
         private void LoadDept()
         {
             DisplayDepartment(objUser.iDepartment);
+        }
+
+        /// <summary>The first card row whose box is ticked; -1 when none is.</summary>
+        private int GetSelectedRow()
+        {
+            for (int i = 0; i < gridControl1.VisibleRowCount; i++)
+            {
+                int rowHandle = gridControl1.GetRowHandleByVisibleIndex(i);
+                if (!gridControl1.IsGroupRowHandle(rowHandle) && Convert.ToBoolean(gridControl1.GetCellValue(rowHandle, "checkBoxColumn")))
+                    return rowHandle;
+            }
+            return -1;
         }
 
         /// <summary>Gives the schedule grid's rows the height that fills the grid.</summary>
