@@ -50,7 +50,7 @@ namespace Ingress.User
                             switch (Convert.ToInt32(dr["XType"]))
                             {
                                 case 0: //Text
-                                    TextEdit txt = GetTextEditBox(ii);
+                                    TextEdit txt = Get_Txt(ii);
                                     // Trimming means whitespace-only edits count as no change.
                                     if (_lstrField[i] != txt.Text.Trim())
                                     {
@@ -64,7 +64,7 @@ namespace Ingress.User
                                     }
                                     break;
                                 case 1: //Combo
-                                    ComboBoxEdit cbo = GetComboBoxEdit(ii);
+                                    ComboBoxEdit cbo = Get_Cbo(ii);
                                     // The comparison and the log use the display text, but the
                                     // database receives EditValue, the underlying key. A null
                                     // EditValue throws here and ends the loop.
@@ -80,7 +80,7 @@ namespace Ingress.User
                                     }
                                     break;
                                 case 2: //Boolean
-                                    CheckEdit chk = GetCheckBox(ii);
+                                    CheckEdit chk = Get_Chk(ii);
                                     // A Boolean is stored and compared as "1" or "0". The stored
                                     // value must use the same form, or every save logs a change.
                                     string sCheck = chk.IsChecked == true ? "1" : "0";
@@ -96,7 +96,7 @@ namespace Ingress.User
                                     }
                                     break;
                                 case 3: //Date
-                                    FarsiDateControl dat = GetFarsiDateControl(ii);
+                                    FarsiDateControl dat = Get_Dat(ii);
                                     // An empty date control means the value was cleared, handled
                                     // in the else branch below. A non-empty one either sets the
                                     // value or changes it.

@@ -318,8 +318,8 @@ namespace Ingress.User
                     // most weeks a month grid needs. For example, with a 640-pixel grid, a
                     // 40-pixel header and 5 weeks, each row is 120 pixels.
                     if (dtTable.Rows.Count < 6)
-                        DynamicRowHeight((gridSche.ActualHeight - columnHeader.ActualHeight) / dtTable.Rows.Count);
-                    else DynamicRowHeight((gridSche.ActualHeight - columnHeader.ActualHeight) / 6);
+                        SetupRowHeight((gridSche.ActualHeight - columnHeader.ActualHeight) / dtTable.Rows.Count);
+                    else SetupRowHeight((gridSche.ActualHeight - columnHeader.ActualHeight) / 6);
                 }
 
                 // The first schedule picker is always shown. The second and third depend on the

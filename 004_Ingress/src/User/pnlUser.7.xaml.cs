@@ -238,7 +238,7 @@ namespace Ingress.User
                 // No it stays and the restored rows are written alongside it.
                 if (cls_dbms.CheckUserExistPreviously(sUID))
                 {
-                    var mw = new wMessageBox(clsFuncs.PopulateMultilangual("Account with the specified user ID exists previously. Do you want to delete previous data?"), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Asterisk);
+                    var mw = new wMessageBox(clsFuncs.PopulateMultilangual("Account with the specified user ID exists previously. Do you want to delete previous data?"), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Asterisk, MessageBoxResult.No);
 
                     mw.ShowDialog();
 
@@ -259,7 +259,7 @@ namespace Ingress.User
                         int iProcessed = 0;
 
                         
-                        RefreshGrid(null, 0);
+                        UpdateProgressBar(null, 0);
 
                         barProgress.Visibility = Visibility.Visible;
                         barProgress.Maximum = iTotalRecords;
@@ -278,7 +278,7 @@ namespace Ingress.User
 
                             // The progress bar's maximum is the row count, so the value passed
                             // here counts rows processed, not a percentage.
-                            RefreshGrid(null, iProcessed);
+                            UpdateProgressBar(null, iProcessed);
                         }
 
                         barProgress.Visibility = Visibility.Hidden;
@@ -357,7 +357,7 @@ namespace Ingress.User
                 // The maximum is 100 here, so the RefreshGrid values below are fixed percentages:
                 // 20 after row generation, 60 after regeneration and 100 at the end.
                 barProgress.Maximum = 100;
-                RefreshGrid(null, 0);
+                UpdateProgressBar(null, 0);
 
                 // Hire and expiry dates limit the per-day recalculation below.
                 DateTime dtHired = comn.ToDateTime(objUser.sIssueDate), dtExpiry = comn.ToDateTime(objUser.sExpiryDate);
@@ -392,7 +392,7 @@ namespace Ingress.User
                             {
                                 c.GenerateAttendanceRow(dtRosterDetails, dtTimePlanner, dtRoster, dtAttnSheetOriginal, objUser.sUserID, dtStart, dtEnd, objUser.sIssueDate, objUser.sExpiryDate, iYear, keepOriginalRemarks);
 
-                                RefreshGrid(null, 20);
+                                UpdateProgressBar(null, 20);
 
                                 using (DataTable dtAttnSheet = clsSQL.Attn_Get(objUser.sUserID, dtStart, dtEnd))
                                 {
@@ -402,7 +402,7 @@ namespace Ingress.User
                                     }
                                 }
 
-                                RefreshGrid(null, 60);
+                                UpdateProgressBar(null, 60);
 
                                 // Attendance is read again after regeneration so that each day's
                                 // recalculation works on the regenerated rows.
@@ -423,7 +423,7 @@ namespace Ingress.User
                                     }
                                 }
 
-                                RefreshGrid(null, 100);
+                                UpdateProgressBar(null, 100);
                             }
                         }
                     }

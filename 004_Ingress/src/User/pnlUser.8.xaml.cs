@@ -350,7 +350,7 @@ namespace Ingress.User
             // previous-month and month-picker paths reload it every time.
             if (FillMasterRosterCalendar((g8bKM8Q7gP + 1)))
             {
-                FillScheduleListData();
+                PopulateTimeAttendanceComboBox();
             }
             this.Cursor = Cursors.Arrow;
         }
@@ -358,7 +358,7 @@ namespace Ingress.User
         {
             this.Cursor = Cursors.Wait;
             FillMasterRosterCalendar((g8bKM8Q7gP - 1));
-            FillScheduleListData();
+            PopulateTimeAttendanceComboBox();
             this.Cursor = Cursors.Arrow;
         }
         private void cboRosterMonth_PopupClosed(object sender, ClosePopupEventArgs e)
@@ -369,7 +369,7 @@ namespace Ingress.User
                 // The month picker's index starts at zero and months start at one, so the first
                 // entry loads month 1.
                 FillMasterRosterCalendar((cboRosterMonth.SelectedIndex + 1));
-                FillScheduleListData();
+                PopulateTimeAttendanceComboBox();
 
                 this.Cursor = Cursors.Arrow;
             }

@@ -215,7 +215,7 @@ namespace Ingress.User
                     return;
                 // The space below the header is shared among the visible rows. For example, 600
                 // high with a 40 header and 7 rows gives rows of 80.
-                DynamicRowHeight((e.NewSize.Height - header.ActualHeight) / gridSche.VisibleRowCount);
+                SetupRowHeight((e.NewSize.Height - header.ActualHeight) / gridSche.VisibleRowCount);
             }
             catch
             {
@@ -231,7 +231,7 @@ namespace Ingress.User
                 return;
             // This is the same sizing as on resize, using the grid's own height once it has
             // loaded.
-            DynamicRowHeight((gridSche.ActualHeight - header.ActualHeight) / gridSche.VisibleRowCount);
+            SetupRowHeight((gridSche.ActualHeight - header.ActualHeight) / gridSche.VisibleRowCount);
         }
         
         private void btnDeptNoChild_Click(object sender, RoutedEventArgs e)

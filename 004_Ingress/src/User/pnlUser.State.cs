@@ -74,6 +74,22 @@ namespace Ingress.User
             Load_UserDefined();
         }
 
+        /// <summary>Shows the roster of the month (1 to 12) in the schedule grid.</summary>
+        private void loadSchedule(int iMonth)
+        {
+            g8bKM8Q7gP = iMonth;
+            Load_Schedule();
+        }
+
+        /// <summary>Shows the roster of the month in the schedule grid; false (nothing shown) for a month outside 1 to 12.</summary>
+        private bool FillMasterRosterCalendar(int iMonth)
+        {
+            if (iMonth < 1 || iMonth > 12)
+                return false;
+            loadSchedule(iMonth);
+            return true;
+        }
+
         /// <summary>Shows the user's department in the department combo.</summary>
         private void LoadDept()
         {
@@ -92,11 +108,5 @@ namespace Ingress.User
             return -1;
         }
 
-        /// <summary>Gives the schedule grid's rows the height that fills the grid.</summary>
-        private void DynamicRowHeight(double dHeight)
-        {
-            if (dHeight > 0 && !double.IsInfinity(dHeight))
-                gridSche.RowHeight = dHeight;
-        }
     }
 }
