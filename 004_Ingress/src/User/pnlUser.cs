@@ -32,8 +32,8 @@ namespace Ingress.User
         public int pkid = 0;
         public string sTargetID = string.Empty;
         public List<string> _lstrField = new List<string>();
-        public static ObjUser objUser;
-        public static ObjUserInfo objUserInfo;
+        public static ObjUser objUser = new ObjUser();
+        public static ObjUserInfo objUserInfo = new ObjUserInfo();
         public static string sFp;
         public static string sFpTab;
         bool bSubmit = false;
