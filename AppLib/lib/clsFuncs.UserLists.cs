@@ -78,6 +78,26 @@ namespace AppLib.lib
             return list;
         }
 
+        /// <summary>The name of a marital status code (the code itself when the list has no such entry).</summary>
+        public static string ReturnStringMaritalStatus(string sCode)
+        {
+            return SelectionName(List_GetMaritalStatus(), sCode);
+        }
+
+        /// <summary>The name of a religion code (the code itself when the list has no such entry).</summary>
+        public static string ReturnStringReligion(string sCode)
+        {
+            return SelectionName(List_GetReligion(), sCode);
+        }
+
+        private static string SelectionName(List<Combo> list, string sCode)
+        {
+            foreach (Combo item in list)
+                if (item.iValue.ToString() == (sCode ?? string.Empty).Trim())
+                    return item.sDisplay;
+            return sCode ?? string.Empty;
+        }
+
         private static List<Combo> ListSelection(string sSelectionType)
         {
             return ListCombo("SELECT id, Name FROM hrselection WHERE SelectionType = @type ORDER BY Name", new Dictionary<string, object> { { "@type", sSelectionType } });

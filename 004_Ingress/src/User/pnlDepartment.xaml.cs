@@ -201,7 +201,7 @@ namespace Ingress.User
                         DataRow[] hasGroupDutyRoster = AllGroupDutyRoster.Select("ID=" + AppLib.lib.clsCommon.ToInt(TableUser.Rows[i]["DutyRosterGroup"]).ToString() + "");
                         NewRow["GroupDutyRoster"] = hasGroupDutyRoster.Length > 0 ? hasGroupDutyRoster[0]["Name"].ToString() : "";
 
-                        NewRow["Privilege"] = AppLib.lib.clsFuncs.ReturnStringPrivilegeByPrivilege(TableUser.Rows[i]["Usertype"].ToString());
+                        NewRow["Privilege"] = AppLib.lib.clsFuncs.ReturnStringPrivilegeByIntPrivilege(AppLib.lib.clsCommon.ToInt(TableUser.Rows[i]["Usertype"]));
                         NewRow["IssueDate"] = TableUser.Rows[i]["StartDate"];
                         NewRow["ExpiryDate"] = TableUser.Rows[i]["EndDate"];
                         NewRow["FaceCount"] = TableUser.Rows[i]["FaceCount"];

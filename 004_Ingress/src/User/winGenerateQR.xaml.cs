@@ -57,7 +57,7 @@ namespace Ingress.User
             usingEmployeeID = AppLib.Data.Function.SystemUserIDModeIsEmployeeID();
 
             // Populate multilingual
-            this.PopulateMultilangual();
+            AppLib.lib.clsFuncs.PopulateMultilangual(this);
         }
 
         public void LoadUI(QRCodeObject qrcode)
