@@ -316,13 +316,13 @@ namespace Ingress.User
                     tvi.IsSelected = true;
                     if (chk.IsChecked == true)
                     {
-                        Traverse.TraverseChildNodesCheckBox(tvi, false);
-                        Traverse.TraverseChildNodesSelected(tvi);
+                        Ingress.Modules.TreeViewHelper.SetChildrenChecked(tvi, false);
+                        Ingress.Modules.TreeViewHelper.UpdateParentChecked(tvi);
                     }
                     else
                     {
-                        Traverse.TraverseChildNodesCheckBox(tvi, true);
-                        Traverse.TraverseChildNodesSelected(tvi);
+                        Ingress.Modules.TreeViewHelper.SetChildrenChecked(tvi, true);
+                        Ingress.Modules.TreeViewHelper.UpdateParentChecked(tvi);
                     }
                 }
             }

@@ -138,7 +138,7 @@ namespace Ingress.User
                 Select2(dtG, ref k);
 
                 TreeViewItem tv = this.DepartmentTreeView.Items[0] as TreeViewItem;
-                CheckBox chk = TreeItemHelper.GetItemCheckBox(tv);
+                CheckBox chk = Ingress.Modules.TreeViewHelper.GetHeaderCheckBox(tv);
                 if (tv == item)
                 {
                     // When the root is clicked while its box reads unchecked, rows from the whole
@@ -249,7 +249,7 @@ namespace Ingress.User
             string checkedDepts = string.Empty;
             //*******for maintaining new changes matching->درحال مچ کردن دیتاهایی که چک شده اند
 
-            CheckBox parentChk = TreeItemHelper.GetItemCheckBox(parent);
+            CheckBox parentChk = Ingress.Modules.TreeViewHelper.GetHeaderCheckBox(parent);
             // The clicked node counts when its box still reads unchecked. Every other node counts
             // only when its box reads checked.
             if (parent == item)

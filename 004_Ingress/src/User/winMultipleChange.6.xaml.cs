@@ -49,13 +49,13 @@ namespace Ingress.User
                     {
                         // Children are pushed first so that CheckUncheckParentRecursive then
                         // recomputes the parent state from the updated subtree.
-                        clsHierarchicalTree.CheckUncheckSubItemsRecursive(tvItem, false);
-                        clsHierarchicalTree.CheckUncheckParentRecursive(tvItem);
+                        Ingress.Modules.TreeViewHelper.SetChildrenChecked(tvItem, false);
+                        Ingress.Modules.TreeViewHelper.UpdateParentChecked(tvItem);
                     }
                     else
                     {
-                        clsHierarchicalTree.CheckUncheckSubItemsRecursive(tvItem, true);
-                        clsHierarchicalTree.CheckUncheckParentRecursive(tvItem);
+                        Ingress.Modules.TreeViewHelper.SetChildrenChecked(tvItem, true);
+                        Ingress.Modules.TreeViewHelper.UpdateParentChecked(tvItem);
                     }
                     // Refreshes the selected panel only after the whole tree state has settled, so
                     // it reflects both the child and parent changes.
