@@ -39,7 +39,7 @@ namespace Ingress.User
         public winExportUser()
         {
             InitializeComponent();
-            this.SetDefaultLanguage();
+            AppLib.lib.clsFuncs.PopulateMultilangual(this);
             this.DataContext = MainWindow.objMainWindow;
 
             // CSVFormat 0 selects "." and any other value ",". This is the separator for .txt
