@@ -103,7 +103,7 @@ namespace Ingress.User
             {
                 // Item 0 of the tree is used as the "all departments" root. Its children get the
                 // checkable style and the root's direct container style has no check box.
-                helpers.tv.GlobalFunction.createTreeView(DepartmentTreeView, dTableSQL, dTableGlobal);
+                Ingress.Modules.TreeViewHelper.PopulateTreeView(DepartmentTreeView, dTableSQL, dTableGlobal);
 
                 DepartmentTreeView.ItemContainerStyle = this.FindResource("TreeViewItemStyle") as Style;
                 TreeViewItem root = DepartmentTreeView.Items[0] as TreeViewItem;
@@ -114,17 +114,17 @@ namespace Ingress.User
                 // means every department, so the root and all children start checked.
                 if (((object[])MainWindow.mymainwindow.Tag)[0].ToString() == "0")
                 {
-                    helpers.tv.GlobalFunction.checkFirstItem(root);
-                    helpers.tv.GlobalFunction.checkChildItem(root, true);
+                    Ingress.Modules.TreeViewHelper.ToggleCheckBox(root, true);
+                    Ingress.Modules.TreeViewHelper.SetChildrenChecked(root, true);
                 }
                 else
                 {
-                    helpers.tv.GlobalFunction.setSelectedItemById(clsCommon.ToInt(((object[])MainWindow.mymainwindow.Tag)[0]), DepartmentTreeView);
+                    Ingress.Modules.TreeViewHelper.CheckNodeById(clsCommon.ToInt(((object[])MainWindow.mymainwindow.Tag)[0]), DepartmentTreeView);
                     // When the preselected group's first child ends up checked, the root check box
                     // is checked too.
                     if (helpers.tv.GlobalFunction.fistChildChecked(root))
                     {
-                        helpers.tv.GlobalFunction.checkFirstItem(root);
+                        Ingress.Modules.TreeViewHelper.ToggleCheckBox(root, true);
                     }
                 }
             }
@@ -515,7 +515,7 @@ namespace Ingress.User
 
                 //For All Department
                 TreeViewItem root = DepartmentTreeView.Items[0] as TreeViewItem;
-                System.Windows.Controls.CheckBox cbox = helpers.tv.GlobalFunction.getFirstCheckBox(root);
+                System.Windows.Controls.CheckBox cbox = Ingress.Modules.TreeViewHelper.GetHeaderCheckBox(root);
                 if (root == tree)
                 {
 
@@ -624,7 +624,7 @@ namespace Ingress.User
         {
             string filter = string.Empty;
 
-            System.Windows.Controls.CheckBox cbox = helpers.tv.GlobalFunction.getFirstCheckBox(item);
+            System.Windows.Controls.CheckBox cbox = Ingress.Modules.TreeViewHelper.GetHeaderCheckBox(item);
 
             if (item == tree)
             {
@@ -1257,13 +1257,13 @@ namespace Ingress.User
                     {
                         // IsChecked is still the state before this click, so a true value means
                         // the branch is being unchecked.
-                        helpers.tv.GlobalFunction.checkChildItem(treeViewItem, false);
-                        helpers.tv.GlobalFunction.selectParentItem(treeViewItem);
+                        Ingress.Modules.TreeViewHelper.SetChildrenChecked(treeViewItem, false);
+                        Ingress.Modules.TreeViewHelper.UpdateParentChecked(treeViewItem);
                     }
                     else
                     {
-                        helpers.tv.GlobalFunction.checkChildItem(treeViewItem, true);
-                        helpers.tv.GlobalFunction.selectParentItem(treeViewItem);
+                        Ingress.Modules.TreeViewHelper.SetChildrenChecked(treeViewItem, true);
+                        Ingress.Modules.TreeViewHelper.UpdateParentChecked(treeViewItem);
                     }
                     functionFilterGridByTreeView(treeViewItem);
                 }
