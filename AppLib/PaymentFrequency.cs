@@ -6,6 +6,7 @@ namespace AppLib
     public enum PaymentFrequency
     {
         Monthly,
-        Weekly
+        Weekly,
+        Fortnightly
     }
 }

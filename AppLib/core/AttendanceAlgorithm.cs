@@ -42,7 +42,8 @@ namespace AppLib.core
 
         /// <summary>
         /// The pay period that holds <paramref name="date"/>. Weekly: from the last
-        /// <paramref name="firstDayOfWeek"/> on or before the date, seven days. Monthly: from the
+        /// <paramref name="firstDayOfWeek"/> on or before the date, seven days; fortnightly: from
+        /// the same day, fourteen days. Monthly: from the
         /// payroll day (<paramref name="payrollDate"/>, day of the month; 1 when empty, the month's
         /// last day when the month is shorter) on or before the date, to the day before the next.
         /// </summary>
@@ -50,10 +51,10 @@ namespace AppLib.core
             ref DateTime startDate, ref DateTime endDate)
         {
             date = date.Date;
-            if (frequency == PaymentFrequency.Weekly)
+            if (frequency == PaymentFrequency.Weekly || frequency == PaymentFrequency.Fortnightly)
             {
                 startDate = date.AddDays(-(((int)date.DayOfWeek - (int)firstDayOfWeek + 7) % 7));
-                endDate = startDate.AddDays(6);
+                endDate = startDate.AddDays(frequency == PaymentFrequency.Weekly ? 6 : 13);
                 return;
             }
             int day = int.TryParse(payrollDate, out int d) && d >= 1 && d <= 31 ? d : 1;
