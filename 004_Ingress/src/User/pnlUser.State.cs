@@ -26,9 +26,8 @@ namespace Ingress.User
         DateTime XwKKOEiDWk = DateTime.Now;
         RosterCalendar ELdKsTBUWw = new RosterCalendar();
         List<RosterCalendar> QEWKPSHr1r = new List<RosterCalendar>();
-        DataTable hWiKIuFhib = new DataTable();
+        DataTable hWiKIuFhib = new DataTable { Columns = { { "UID", typeof(int) } } };
         DataRow a6SKls4Hem;
-        winCard seLKuAAkYp;
         winRegenerateSheet sX8KqCR0TA;
         winOFIS CtpK5WKdTL;
         List<VerifyType> ltVerifyType = new List<VerifyType>();
@@ -75,17 +74,39 @@ namespace Ingress.User
             Load_UserDefined();
         }
 
+        /// <summary>Shows the roster of the month (1 to 12) in the schedule grid.</summary>
+        private void loadSchedule(int iMonth)
+        {
+            g8bKM8Q7gP = iMonth;
+            Load_Schedule();
+        }
+
+        /// <summary>Shows the roster of the month in the schedule grid; false (nothing shown) for a month outside 1 to 12.</summary>
+        private bool FillMasterRosterCalendar(int iMonth)
+        {
+            if (iMonth < 1 || iMonth > 12)
+                return false;
+            loadSchedule(iMonth);
+            return true;
+        }
+
         /// <summary>Shows the user's department in the department combo.</summary>
         private void LoadDept()
         {
             DisplayDepartment(objUser.iDepartment);
         }
 
-        /// <summary>Gives the schedule grid's rows the height that fills the grid.</summary>
-        private void DynamicRowHeight(double dHeight)
+        /// <summary>The first card row whose box is ticked; -1 when none is.</summary>
+        private int GetSelectedRow()
         {
-            if (dHeight > 0 && !double.IsInfinity(dHeight))
-                gridSche.RowHeight = dHeight;
+            for (int i = 0; i < gridControl1.VisibleRowCount; i++)
+            {
+                int rowHandle = gridControl1.GetRowHandleByVisibleIndex(i);
+                if (!gridControl1.IsGroupRowHandle(rowHandle) && Convert.ToBoolean(gridControl1.GetCellValue(rowHandle, "checkBoxColumn")))
+                    return rowHandle;
+            }
+            return -1;
         }
+
     }
 }
