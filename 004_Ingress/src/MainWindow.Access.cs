@@ -7,7 +7,7 @@ namespace Ingress
     /// holds ID, name and access role, as Framework.OPERATOR_TYPE orders them; the access
     /// administrator until a login names another) and the access
     /// maintenance item chosen (its Tag's fourth value: AppLib.lib.clsConst.VerType_Empty for the
-    /// verification types, else the access controls).
+    /// verification types, else the access controls), and the access-profile view.
     /// </summary>
     public partial class MainWindow
     {
@@ -15,6 +15,10 @@ namespace Ingress
         {
             Tag = new object[] { string.Empty, string.Empty, Framework.ROLE_TYPE.ACCESS_ADMIN }
         };
+
+        // The access-profile view of the access module (none until one is shown) and its order.
+        internal static DevExpress.Xpf.Grid.GridControl ViewAccessProfileView;
+        internal static string SortValueAccessProfileView = string.Empty;
 
         internal static MenuItem mnuMaintenanceAccess = new MenuItem { Tag = new object[] { 0, string.Empty, string.Empty, string.Empty } };
     }

@@ -61,14 +61,14 @@ namespace Ingress.Access
                     }
                 }
 
-                UpdateProgressBarUpdateProgressBarNewTask updatePbDelegate = null;
+                UpdateProgressBarDelegate updatePbDelegate = null;
                 // The bar is reset to zero before it is shown, so a previous run's 100% is never
                 // visible.
-                UpdateProgressBarNew(updatePbDelegate, 0);
+                UpdateProgressBar(updatePbDelegate, 0);
                 barProgressDevice.Visibility = Visibility.Visible;
                 // The panel stays disabled until the completion handler re-enables it, so a second
                 // run cannot start while one is in progress.
-                DevicePanelEnable(false);
+                SetFormControlStatus(false);
 
                 var _task = new List<Task>();
                 using (BackgroundWorker oBackgroundWorker = new BackgroundWorker())
@@ -118,10 +118,10 @@ namespace Ingress.Access
                             // final state stays on screen briefly.
                             winRemoveAccessUser.PauseHere(2, gCancellationTokenSource);
 
-                            UpdateProgressBarNew(updatePbDelegate, 100);
+                            UpdateProgressBar(updatePbDelegate, 100);
 
                             barProgressDevice.Visibility = Visibility.Hidden;
-                            DevicePanelEnable(true);
+                            SetFormControlStatus(true);
 
 
                             var msg = string.Empty;

@@ -127,7 +127,7 @@ namespace Ingress.Access
 
                         barProgressDevice.Visibility = Visibility.Hidden;
 
-                        this.EnableControls(true);
+                        SetFormControlStatus(true);
 
                         string sMsg = string.Empty;
                         // The "%d" placeholder in the localized text is replaced with the failure
@@ -144,7 +144,7 @@ namespace Ingress.Access
             {
                 AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "AccessRemoveAccessUser", ex.Message, ex.ToString());
                 ShowCurrentUpdateStatus("", ResourcesString._3267 + ex.Message, true);
-                this.EnableControls(true);
+                SetFormControlStatus(true);
             }
         }
 
