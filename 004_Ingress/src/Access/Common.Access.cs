@@ -9,13 +9,10 @@ namespace Ingress
     /// <summary>What the access windows build their door trees and grids with.</summary>
     partial class Common
     {
-        /// <summary>A window of the access module takes the program's icon and theme.</summary>
+        /// <summary>A window of the access module takes the program's theme.</summary>
         public static void SetupWindow(Window window)
         {
-            if (window is DevExpress.Xpf.Core.DXWindow dxWindow)
-                Helpers.AppHelper.InitializeWindow(dxWindow);
-            else
-                Helpers.AppHelper.ApplyTheme(window);
+            DevExpress.Xpf.Core.ThemeManager.SetThemeName(window, AppLib.IngressLib.SystemSettings.ThemeName);
         }
 
         /// <summary>

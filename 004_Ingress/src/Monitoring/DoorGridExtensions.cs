@@ -7,7 +7,7 @@ namespace Ingress.Monitoring
     {
         public static string Get_ObjByIndex(this Grid grdDoor, int index)
         {
-            return TreeViewHelpers.ControlInvoker.GetTagValue(grdDoor, index);
+            return ((object[])grdDoor.Tag)[index]?.ToString();
         }
 
         public static Image Get_DoorImage(this Grid grdDoor)

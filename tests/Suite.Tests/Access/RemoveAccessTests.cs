@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.Access
+{
+    /// <summary>Removing users' access to doors (winRemoveAccessUser): only the access controls of those doors lose them.</summary>
+    [Collection("SystemSettings")]
+    public class RemoveAccessTests
+    {
+        private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+
+        [Fact]
+        public void UsersLeaveOnlyTheAccessControlsOfTheDoors()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            int group = new Random().Next(100000, 999999), door = group;
+            var p = new Dictionary<string, object> { ["@g1"] = group, ["@g2"] = group + 1, ["@d1"] = door, ["@d2"] = door + 1 };
+            clsCommon.SQLUpdateCommand("INSERT INTO accessgroup_door (AccessGroupID, DoorID) VALUES (@g1, @d1), (@g2, @d2)", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO accessgroup_user (AccessGroupID, UserID) VALUES (@g1, 'u1'), (@g1, 'u2'), (@g2, 'u1')", p);
+
+            Assert.Equal(0, clsSQL.Access_DeleteAccessProfile(door.ToString(), string.Empty));
+            Assert.Equal(1, clsSQL.Access_DeleteAccessProfile(door.ToString(), "u1"));
+
+            Assert.Equal("u2", clsCommon.SQLGetSingleRecord("SELECT GROUP_CONCAT(UserID) FROM accessgroup_user WHERE AccessGroupID = @g1", p));
+            Assert.Equal("u1", clsCommon.SQLGetSingleRecord("SELECT GROUP_CONCAT(UserID) FROM accessgroup_user WHERE AccessGroupID = @g2", p));
+            clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE AccessGroupID IN (@g1, @g2)", p);
+            clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_door WHERE AccessGroupID IN (@g1, @g2)", p);
+        }
+    }
+}
