@@ -938,6 +938,8 @@ namespace Ingress.Monitoring
                             monitoringDoorModel.CommTime = clsCommon.GetCurrentTime();
                         }
 
+                        lock (deviceConnectionsLock) deviceConnections[sDeviceID] = sdk;
+
 
                         IMonitoringInfoCallback monitoringInfoCallback = null;
                         if (listMClient.TryGetValue(sKeyClient, out monitoringInfoCallback))

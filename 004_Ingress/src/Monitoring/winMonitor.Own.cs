@@ -136,11 +136,30 @@ namespace Ingress.Monitoring
             bwDevices.RunWorkerAsync();
         }
 
-        /// <summary>A device that couldn't be found or reached: the reason goes to the error log.</summary>
+        /// <summary>
+        /// A device that couldn't be found or reached: the reason goes to the error log, and the
+        /// device leaves the watched devices (its box cleared and free again).
+        /// </summary>
         protected void LoadDevicefail(ref DataRow dr, string sMessage, string sIPAddress = "")
         {
             string sDevice = dr != null && dr.Table.Columns.Contains("devicename") ? dr["devicename"].ToString() : string.Empty;
             clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "winMonitor", "LoadDevicefail", sDevice + " " + sIPAddress + ": " + sMessage);
+            if (dr == null || !dr.Table.Columns.Contains("iddevice")) return;
+            string sDeviceID = dr["iddevice"].ToString();
+            TreeViewSelectedDeviceModel device;
+            lock (Lock_OnTreeNodeSelected)
+            {
+                if (!objTreeViewSelectedDevice.TryGetValue(sDeviceID, out device)) return;
+                objTreeViewSelectedDevice.Remove(sDeviceID);
+            }
+            AppLib.Data.Function.UpdateDeviceRealTimeFlag(sDeviceID, false);
+            Dispatcher.BeginInvoke(new System.Action(() =>
+            {
+                CheckBox chk = TreeViewHelper.FindCheckBox(device.Item);
+                chk.IsChecked = false;
+                chk.IsEnabled = true;
+                UpdateToolCaption();
+            }));
         }
 
         /// <summary>Tells a monitoring client the doors now watched.</summary>
