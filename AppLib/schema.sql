@@ -1274,3 +1274,33 @@ ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Zone3Days INT NOT NULL DEFAULT 0;
 ALTER TABLE device ADD COLUMN IF NOT EXISTS DeviceName2 VARCHAR(200) NOT NULL DEFAULT '';
 ALTER TABLE device ADD COLUMN IF NOT EXISTS IPAddress2 VARCHAR(100) NOT NULL DEFAULT '';
 ALTER TABLE device ADD COLUMN IF NOT EXISTS Port2 INT NOT NULL DEFAULT 0;
+-- The operation logs downloaded from the terminals (pnlDevice).
+CREATE TABLE IF NOT EXISTS deviceoplog (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  SerialNo VARCHAR(50) NOT NULL DEFAULT '',
+  OpTime DATETIME NULL,
+  Admin VARCHAR(50) NOT NULL DEFAULT '',
+  Operation VARCHAR(50) NOT NULL DEFAULT '',
+  Param1 VARCHAR(50) NOT NULL DEFAULT '',
+  Param2 VARCHAR(50) NOT NULL DEFAULT '',
+  Param3 VARCHAR(50) NOT NULL DEFAULT '',
+  Param4 VARCHAR(50) NOT NULL DEFAULT ''
+);
+-- The anti-passback and interlocking modes each zone type offers for a number of doors (pnlZoneDevice).
+CREATE TABLE IF NOT EXISTS antipassbackmode (
+  ModeID INT NOT NULL,
+  ZoneTypeID INT NOT NULL DEFAULT 0,
+  DoorCount INT NOT NULL DEFAULT 0,
+  Description VARCHAR(100) NOT NULL DEFAULT '',
+  PRIMARY KEY (ModeID, ZoneTypeID, DoorCount)
+);
+-- root (clsFuncs.GetSyncDetailGrid and the rest): the users whose group changed and who wait to be
+-- synchronised to the terminals, by kind of change (Source 1 to 6); Flag '1' once acknowledged.
+CREATE TABLE IF NOT EXISTS logusergroupsync (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Source INT NOT NULL DEFAULT 1,
+  UserID VARCHAR(50) NOT NULL,
+  Remark VARCHAR(200) NOT NULL DEFAULT '',
+  CreatedTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  Flag VARCHAR(1) NOT NULL DEFAULT '0'
+);

@@ -1,6 +1,7 @@
 using AppLib;
 using AppLib.core;
 using AppLib.lib;
+using Ingress.core;
 using Ingressus;
 using System;
 using System.Data;
@@ -45,7 +46,7 @@ namespace Ingress
                     using (DataTable dtRemark_Rates = clsFuncs.GetAllRemarkRate())
                     {
                         prgMigrate.Value = 875;
-                        RefreshProgress();
+                        DoEvents();
 
                         double dCounter = 75d / dtRemark.Rows.Count;
                         bool bFound = false;
@@ -96,7 +97,7 @@ namespace Ingress
                             }
 
                             prgMigrate.Value += dCounter;
-                            RefreshProgress();
+                            DoEvents();
                         }
                     }
                 }
@@ -113,7 +114,7 @@ namespace Ingress
                 using (DataTable dtDeviceExist = clsFuncs.GetAllDeviceInfo_TreeView())
                 {
                     prgMigrate.Value = 1000;
-                    RefreshProgress();
+                    DoEvents();
 
                     double dCounter = 100d / dtDevices.Rows.Count;
                     bool bFound = false;
@@ -174,7 +175,7 @@ namespace Ingress
                         }
 
                         prgMigrate.Value += dCounter;
-                        RefreshProgress();
+                        DoEvents();
                     }
                 }
             }
@@ -188,7 +189,7 @@ namespace Ingress
             try
             {
                 prgMigrate.Value = 1110;
-                RefreshProgress();
+                DoEvents();
 
                 string sSQLInsert = "INSERT INTO " + cls_AuditData.TableName + " (" + cls_AuditData.AssoDeviceID + ", " + cls_AuditData.InOutMode + ", "
                                                                                     + cls_AuditData.LogTime + ", " + cls_AuditData.Remark + ", " + cls_AuditData.WorkCode + ", "
@@ -208,7 +209,7 @@ namespace Ingress
                 RemoveAuditDataRecords(conn);
 
                 prgMigrate.Value = 1120;
-                RefreshProgress();
+                DoEvents();
 
                 //read from audit data
                 using (OleDbCommand cmd = new OleDbCommand("SELECT " + cls_AuditData.AssoDeviceID + "," + cls_AuditData.InOutMode + ","
@@ -304,7 +305,7 @@ namespace Ingress
                                 }
 
                                 prgMigrate.Value += dCounter;
-                                RefreshProgress();
+                                DoEvents();
                             }
                             if (i != 0)
                             {
@@ -377,7 +378,7 @@ namespace Ingress
                                 }
 
                                 prgMigrate.Value += dCounter;
-                                RefreshProgress();
+                                DoEvents();
                             }
                             if (i != 0)
                             {
@@ -408,7 +409,7 @@ namespace Ingress
                 while (oProcessAuditDataManagement.IsProcessing)
                 {
                     prgMigrate.Value = oProcessAuditDataManagement.ProgressBarValue;
-                    RefreshProgress();
+                    DoEvents();
                     System.Threading.Thread.Sleep(500);
                 }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 
@@ -247,6 +248,237 @@ namespace AppLib.lib
         public static bool IsPortForwarding()
         {
             return clsCommon.ToInt(GetSystemSettingsValue("DevicePortForwarding")) == 1;
+        }
+
+        #endregion
+
+        #region Door and device logs and details
+
+        private const string DEVICE_IS_INGRESSUS = "(d.Model LIKE '%Ingressus%' OR d.Firmware LIKE '%Ingressus%' OR d.DeviceName LIKE '%Ingressus%')";
+
+        /// <summary>True when the device is an Ingressus controller.</summary>
+        public static bool IsIngressus(string sDeviceID)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM device d WHERE d.DeviceID = @id AND " + DEVICE_IS_INGRESSUS,
+                Params("@id", clsCommon.ToInt(sDeviceID)))) > 0;
+        }
+
+        /// <summary>True when the door is served by an Ingressus controller.</summary>
+        public static bool IsControllerDoor(string sDoorID)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM door r INNER JOIN device d ON d.DeviceID = r.DeviceID WHERE r.DoorID = @id AND " + DEVICE_IS_INGRESSUS,
+                Params("@id", clsCommon.ToInt(sDoorID)))) > 0;
+        }
+
+        /// <summary>True when the door belongs to the ADMS server (it has an ADMS ID).</summary>
+        public static bool IsAdmsDoor(string sDoorID)
+        {
+            return !string.IsNullOrEmpty(clsCommon.SQLGetSingleRecord("SELECT AdmsID FROM door WHERE DoorID = @id", Params("@id", clsCommon.ToInt(sDoorID))));
+        }
+
+        /// <summary>A door's name, number, device and remark (DoorName or name, DoorNo, DeviceID, Remark or description).</summary>
+        public static DataTable GetDoorDetails(string sDoorID)
+        {
+            return clsCommon.SQLDataTable("SELECT DoorID, DoorName, DoorName AS name, DoorNo, DeviceID, DoorGroupID, Description AS Remark, Description AS description FROM door WHERE DoorID = @id", Params("@id", clsCommon.ToInt(sDoorID)));
+        }
+
+        /// <summary>A door's settings (its row of the door table; the passage holiday time zone also as DoorPassageHolidayGrp).</summary>
+        public static DataTable GetDoorSettings(string sDoorID)
+        {
+            return clsCommon.SQLDataTable("SELECT d.*, d.DoorPsgHolidayTZ AS DoorPassageHolidayGrp FROM door d WHERE d.DoorID = @id", Params("@id", clsCommon.ToInt(sDoorID)));
+        }
+
+        /// <summary>The access groups that open a door.</summary>
+        public static DataTable GetDoorAccessGroup(string sDoorID)
+        {
+            return clsCommon.SQLDataTable("SELECT g.* FROM accessgroup g INNER JOIN accessgroup_door ad ON ad.AccessGroupID = g.AccessGroupID WHERE ad.DoorID = @id ORDER BY g.Name",
+                Params("@id", clsCommon.ToInt(sDoorID)));
+        }
+
+        // The event columns that the device and door log grids merge: Timestamp, TimestampText,
+        // Eventname (device panel) and LogDateTime, Event, EventDoorName (door panel).
+        private const string LOG_COLUMNS = "e.eventtime AS Timestamp, e.eventtime AS TimestampText, e.description AS Eventname, e.eventtime AS LogDateTime, e.description AS Event, " +
+            "COALESCE(r.DoorName, '') AS EventDoorName FROM eventlog e LEFT JOIN device d ON d.DeviceID = e.deviceid " +
+            "LEFT JOIN door r ON r.DoorID = (SELECT MIN(x.DoorID) FROM door x WHERE x.DeviceID = e.deviceid) ";
+
+        private static DataTable EventLogBetween(string sWhere, Dictionary<string, object> p, string sFrom, string sTo)
+        {
+            p["@from"] = clsCommon.ToDateTime(sFrom);
+            p["@to"] = clsCommon.ToDateTime(sTo);
+            return clsCommon.SQLDataTable("SELECT " + LOG_COLUMNS + "WHERE " + sWhere + " AND e.eventtime >= @from AND e.eventtime < @to ORDER BY e.eventtime", p);
+        }
+
+        /// <summary>The events of an Ingressus controller (by its serial number) between two times.</summary>
+        public static DataTable GetIngressusEventLogBySerialNo(string sSerialNo, string sFrom, string sTo)
+        {
+            return EventLogBetween("e.source = 'controller' AND d.SerialNo = @serial", Params("@serial", (sSerialNo ?? string.Empty).Trim()), sFrom, sTo);
+        }
+
+        /// <summary>The events of the Ingressus controller of a door between two times.</summary>
+        public static DataTable GetIngressusEventLogByDoor(string sDoorID, string sFrom, string sTo)
+        {
+            return EventLogBetween("e.source = 'controller' AND e.deviceid = (SELECT DeviceID FROM door WHERE DoorID = @door)", Params("@door", clsCommon.ToInt(sDoorID)), sFrom, sTo);
+        }
+
+        /// <summary>A standalone terminal's door events between two times.</summary>
+        public static DataTable GetStandAloneDoorEventLogByDevice(string sDeviceID, string sFrom, string sTo)
+        {
+            return EventLogBetween("e.source = 'door' AND e.deviceid = @device", Params("@device", clsCommon.ToInt(sDeviceID)), sFrom, sTo);
+        }
+
+        /// <summary>The remote openings and closings of a door between two times.</summary>
+        public static DataTable GetStandAloneDoorRemoteEventLogByDoor(string sDoorID, string sFrom, string sTo)
+        {
+            return EventLogBetween("e.source = 'remote' AND e.deviceid = (SELECT DeviceID FROM door WHERE DoorID = @door)", Params("@door", clsCommon.ToInt(sDoorID)), sFrom, sTo);
+        }
+
+        /// <summary>A standalone terminal's transactions between two times, in the columns of the log grids.</summary>
+        public static DataTable GetStandAloneTransactionByDevice(string sDeviceID, string sFrom, string sTo)
+        {
+            return clsCommon.SQLDataTable("SELECT t.logtime AS Timestamp, t.logtime AS TimestampText, t.description AS Eventname, t.logtime AS LogDateTime, t.description AS Event, " +
+                "COALESCE(r.DoorName, '') AS EventDoorName FROM devicetransactionlog t INNER JOIN device d ON d.SerialNo = t.serialno " +
+                "LEFT JOIN door r ON r.DoorID = (SELECT MIN(x.DoorID) FROM door x WHERE x.DeviceID = d.DeviceID) " +
+                "WHERE d.DeviceID = @device AND t.logtime >= @from AND t.logtime < @to ORDER BY t.logtime",
+                Params("@device", clsCommon.ToInt(sDeviceID), "@from", clsCommon.ToDateTime(sFrom), "@to", clsCommon.ToDateTime(sTo)));
+        }
+
+        /// <summary>A standalone terminal's states between two times.</summary>
+        internal static DataTable GetStandAloneStatusByDevice(string sDeviceID, string sFrom, string sTo)
+        {
+            return EventLogBetween("e.source = 'status' AND e.deviceid = @device", Params("@device", clsCommon.ToInt(sDeviceID)), sFrom, sTo);
+        }
+
+        #endregion
+
+        #region Device connection details
+
+        /// <summary>
+        /// How to reach a device, under each name the device screens read: IDDevice, DeviceId,
+        /// IDNo, DeviceName, Name, DeviceIP, IPAddress, DeviceUrl, URL, Port, SerialPort, Baudrate,
+        /// CommKey, CommunicationKey, CommMode, CommunicationMode, MachineNo, PortForwarding,
+        /// UseLatestPortForwarding, Authentication, DeviceMode; and those the remote door command
+        /// reads (delFlag, devID, useMode, commTimeout (the comm key), commtype, strIP, swDNS,
+        /// useDHCP, swPort, strComPort, iBaudRate, iComAddress).
+        /// </summary>
+        public static DataTable GetConnectDeviceBasicInfo(string sDeviceID)
+        {
+            return clsCommon.SQLDataTable("SELECT DeviceID AS IDDevice, DeviceID AS DeviceId, DeviceID AS IDNo, DeviceName, DeviceName AS Name, IPAddress AS DeviceIP, IPAddress, " +
+                "URL AS DeviceUrl, URL, Port, SerialPort, Baudrate, CommKey, CommKey AS CommunicationKey, CommMode, CommMode AS CommunicationMode, MachineNo, " +
+                "PortForwarding, PortForwarding AS UseLatestPortForwarding, ActivationKey AS Authentication, Model AS DeviceMode, " +
+                "'0' AS delFlag, DeviceID AS devID, CASE WHEN Enabled = 1 THEN '1' ELSE '0' END AS useMode, CommKey AS commTimeout, CommMode AS commtype, IPAddress AS strIP, " +
+                "URL AS swDNS, '0' AS useDHCP, Port AS swPort, SerialPort AS strComPort, Baudrate AS iBaudRate, MachineNo AS iComAddress FROM device WHERE DeviceID = @id",
+                Params("@id", clsCommon.ToInt(sDeviceID)));
+        }
+
+        /// <summary>
+        /// A device's stored details for the export (address, model, serial number, firmware, last
+        /// data download); the counts a terminal reports are 0 until it is read.
+        /// </summary>
+        public static DataTable GetDeviceExportInfo(int iDeviceID)
+        {
+            return clsCommon.SQLDataTable("SELECT IPAddress, URL, Model, SerialNo, SerialNo AS ControllerSN, Firmware AS FirmwareVersion, LastDownloadTime AS LastDataSync, " +
+                "'' AS ProductTime, 0 AS AdministratorCount, 0 AS ManagerCount, 0 AS UserCount, 0 AS TotalUserCount, 0 AS FingerCount, 0 AS FaceCount, 0 AS PalmCount, " +
+                "0 AS CardCount, 0 AS PasswordCount, 0 AS AttendanceCount, 0 AS AlarmCount, 0 AS AlarmLogCount, 0 AS InputCount, 0 AS OutputCount FROM device WHERE DeviceID = @id",
+                Params("@id", iDeviceID));
+        }
+
+        /// <summary>Reads an Ingressus controller and stores what it reports, without making its doors; false when it can't be reached.</summary>
+        public static bool DownloadIngressusInfoToDB_NoCreateDoor(int iDeviceID, string sDeviceName, string sIPAddress, string sURL, int iPort, string sSerialPort,
+            string sBaudrate, int iCommMode, string sCommKey, int iMachineNo)
+        {
+            using (DataTable dt = GetIngressusInfo(sIPAddress, iPort, sSerialPort, sBaudrate, iCommMode, sCommKey, iMachineNo))
+                return StoreIngressusInfoToDB(iDeviceID, sDeviceName, iCommMode, false, dt);
+        }
+
+        /// <summary>Whether a device type (its model text) is a key lock.</summary>
+        public static bool IsKeylock(string sDeviceType)
+        {
+            return (sDeviceType ?? string.Empty).IndexOf("keylock", StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        #endregion
+
+        #region Device panel
+
+        /// <summary>A device's stored record (its type is its model, its IP address as IP_Address).</summary>
+        public static DataTable GetAllDeviceInfo(string sDeviceID)
+        {
+            return clsCommon.SQLDataTable("SELECT d.*, d.Model AS DeviceType, d.IPAddress AS IP_Address FROM device d WHERE d.DeviceID = @id", Params("@id", clsCommon.ToInt(sDeviceID)));
+        }
+
+        /// <summary>Whether terminals of the model take an administrator card (the models listed, comma separated, in the system setting AdminCardModels).</summary>
+        public static bool IsAvailableAdminCard(string sModel)
+        {
+            foreach (string sListed in GetSystemSettingsValue("AdminCardModels").Split(','))
+            {
+                if (sListed.Trim() != string.Empty && string.Equals(sListed.Trim(), (sModel ?? string.Empty).Trim(), StringComparison.OrdinalIgnoreCase))
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>The device's record when it is turned on for the monitor; no row otherwise.</summary>
+        public static DataTable GetMonitorEnabledTerminal(int iDeviceID)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM device WHERE DeviceID = @id AND Enabled = 1", Params("@id", iDeviceID));
+        }
+
+        /// <summary>Removes the stored operation log of a terminal.</summary>
+        public static bool DeleteDeviceOPLogBySerialNo(string sSerialNo)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM deviceoplog WHERE SerialNo = @serial", Params("@serial", sSerialNo ?? string.Empty));
+        }
+
+        /// <summary>Stores one operation a terminal logged (time, administrator, operation, four parameters).</summary>
+        public static bool InsertDeviceOPLog(string sSerialNo, string sOpTime, string sAdmin, string sOperation, string sParam1, string sParam2, string sParam3, string sParam4)
+        {
+            return clsCommon.SQLUpdateCommand("INSERT INTO deviceoplog (SerialNo, OpTime, Admin, Operation, Param1, Param2, Param3, Param4) " +
+                "VALUES (@serial, @time, @admin, @operation, @p1, @p2, @p3, @p4)",
+                Params("@serial", sSerialNo ?? string.Empty, "@time", clsCommon.ToDateTime(sOpTime), "@admin", sAdmin ?? string.Empty, "@operation", sOperation ?? string.Empty,
+                       "@p1", sParam1 ?? string.Empty, "@p2", sParam2 ?? string.Empty, "@p3", sParam3 ?? string.Empty, "@p4", sParam4 ?? string.Empty));
+        }
+
+        /// <summary>A terminal's stored operations (Timestamp, Admin, Operation, Param1..4) between two times, or all of them.</summary>
+        public static DataTable GetDeviceOperationLog(string sSerialNo, string sFrom, string sTo, bool isIgnoreDateRange)
+        {
+            Dictionary<string, object> p = Params("@serial", (sSerialNo ?? string.Empty).Trim(), "@from", clsCommon.ToDateTime(sFrom), "@to", clsCommon.ToDateTime(sTo));
+            return clsCommon.SQLDataTable("SELECT OpTime AS Timestamp, Admin, Operation, Param1, Param2, Param3, Param4 FROM deviceoplog WHERE SerialNo = @serial" +
+                (isIgnoreDateRange ? string.Empty : " AND OpTime >= @from AND OpTime < @to") + " ORDER BY OpTime", p);
+        }
+
+        #endregion
+
+        #region Zone devices
+
+        /// <summary>The controllers' event types (EventID, Description).</summary>
+        public static DataTable GetAllControllerEventType()
+        {
+            return clsCommon.SQLDataTable("SELECT EventID, Value AS Description FROM eventtype WHERE Kind = 'controller' ORDER BY EventID");
+        }
+
+        /// <summary>The description of a controller event type; empty when there is none.</summary>
+        public static string GetControllerEventDescriptionByID(string sEventID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT Value FROM eventtype WHERE Kind = 'controller' AND EventID = @id", Params("@id", sEventID ?? string.Empty)) ?? string.Empty;
+        }
+
+        /// <summary>The anti-passback and interlocking modes a zone type offers for a number of doors (ModeID, Description as language key).</summary>
+        public static DataTable GetZoneTypeAntipassbackAndInterlockDefaultSelection(string sZoneTypeID, int iDoorCount)
+        {
+            return clsCommon.SQLDataTable("SELECT ModeID, Description FROM antipassbackmode WHERE ZoneTypeID = @type AND DoorCount = @doors ORDER BY ModeID",
+                Params("@type", clsCommon.ToInt(sZoneTypeID), "@doors", iDoorCount));
+        }
+
+        /// <summary>The description (language key) of an anti-passback or interlocking mode; empty when there is none.</summary>
+        public static string GetAntipassbackInterlockingDescriptionByRowID(string sModeID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT MIN(Description) FROM antipassbackmode WHERE ModeID = @id", Params("@id", clsCommon.ToInt(sModeID))) ?? string.Empty;
+        }
+
+        /// <summary>The text of a fire alarm output: its type's caption in the language, then its address.</summary>
+        public static string GetFireAlarm_OutputAddressDescription(string sLanguageCode, string sOutType, string sOutAddress)
+        {
+            return (PopulateMultilangual("FireAlarm_Output_" + sOutType) + " " + sOutAddress).Trim();
         }
 
         #endregion

@@ -248,7 +248,8 @@ namespace Ingress.Attendance
             if (chkAbsent.IsChecked == true) parts.Add("[Absent] <> ''");
             if (chkLateIn.IsChecked == true) parts.Add("[LATE_IN] > 0");
             if (chkEarlyOut.IsChecked == true) parts.Add("[EARLY_OUT] > 0");
-            gridControl1.FilterString = string.Join(" And ", parts);
+            DataTable dt = gridControl1.ItemsSource as DataTable;
+            if (dt != null) dt.DefaultView.RowFilter = string.Join(" AND ", parts.Where(p => dt.Columns.Contains(p.Substring(1, p.IndexOf(']') - 1))));
         }
 
         private void RefreshGridLayout()
@@ -261,6 +262,13 @@ namespace Ingress.Attendance
         {
             if (!dt.Columns.Contains("Chk")) return;
             foreach (DataRow row in dt.Rows) row["Chk"] = check == 1;
+        }
+
+        // A caption shown in a colour: the text block takes the colour, the text is handed back.
+        private static string FormatColoredText(System.Windows.Controls.TextBlock block, string text, System.Windows.Media.Color color)
+        {
+            block.Foreground = new System.Windows.Media.SolidColorBrush(color);
+            return text;
         }
 
         // Lets the window draw while a long job runs on this thread.

@@ -7,8 +7,8 @@ using Ingress.Model_View_ViewModel;
 namespace Ingress.Attendance
 {
     /// <summary>
-    /// The state the pieces of pnlScheExpandWeekly share: the two weekday tables, the schedule being
-    /// edited and the templates and schedules the copy-from and template boxes offer.
+    /// The constructor of pnlScheExpandWeekly and the state its pieces share: the two weekday tables,
+    /// the schedule being edited and the templates and schedules the copy-from and template boxes offer.
     /// </summary>
     public partial class pnlScheExpandWeekly
     {
@@ -81,5 +81,11 @@ namespace Ingress.Attendance
         private bool OnScan;
         private bool bReplaced;
         private bool QtnH6eYu3bv;
+
+        /// <summary>The items of the overtime and lunch calculation boxes, of the auto-break column and of the shift columns.</summary>
+        private object f8wH6Gc0amk;
+        private object EGCH6BBmjYq;
+        private object xFpH6Ntwt5l;
+        private object drpSource;
     }
 }
