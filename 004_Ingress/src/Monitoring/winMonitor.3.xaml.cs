@@ -113,10 +113,10 @@ namespace Ingress.Monitoring
         {
             try
             {
-                if (kow1tTV4HhB == null)
+                if (m_gDoorDevice == null)
                     return;
                 // Element 0 of the focused door grid's Tag is taken to be the door ID.
-                ShowLiveView(((object[])kow1tTV4HhB.Tag)[0].ToString());
+                ShowLiveView(((object[])m_gDoorDevice.Tag)[0].ToString());
             }
             catch { }
 
@@ -277,11 +277,11 @@ namespace Ingress.Monitoring
 
         private void txtDeviceIDFilter_click(object sender, RoutedEventArgs e)
         {
-            reports.popup.wDoor wDoor = new reports.popup.wDoor(h001thNeEZb, txtDeviceIDFilter.Text.Trim(), FQf1ttBJVGt, true, 2);
+            reports.popup.wDoor wDoor = new reports.popup.wDoor(m_tblDevice, txtDeviceIDFilter.Text.Trim(), FQf1ttBJVGt, true, 2);
             bool? result = wDoor.ShowDialog();
             if (result == true)
             {
-                h001thNeEZb = wDoor.DoorInfo;
+                m_tblDevice = wDoor.DoorInfo;
                 FQf1ttBJVGt = wDoor.AllSelected;
                 txtDeviceIDFilter.Text = wDoor.DoorName;
             }
@@ -346,7 +346,7 @@ namespace Ingress.Monitoring
                     string sKey = dr[modMonitoring.DEVICE_COLUMN].ToString();
                     TreeViewItem item = null;
 
-                    if (EH31EfVEJ1X.TryGetValue(sKey, out item))
+                    if (objTreeDevice.TryGetValue(sKey, out item))
                     {
                         System.Windows.Controls.CheckBox chkBox = TreeViewHelper.FindCheckBox(item);
                         chkBox.IsChecked = true;
@@ -378,7 +378,7 @@ namespace Ingress.Monitoring
                 // loop never ends.
                 while (true)
                 {
-                    if (gMA1E1teSdn.Count == gbK1tzj0PMg.Count && gMA1E1teSdn.Count != 0)
+                    if (deviceConnections.Count == objTreeViewSelectedDevice.Count && deviceConnections.Count != 0)
                     {
                         break;
                     }
@@ -392,7 +392,7 @@ namespace Ingress.Monitoring
                 // ends the wait.
                 while (true)
                 {
-                    if (gMA1E1teSdn.Count == gbK1tzj0PMg.Count)
+                    if (deviceConnections.Count == objTreeViewSelectedDevice.Count)
                     {
                         break;
                     }
@@ -628,24 +628,24 @@ namespace Ingress.Monitoring
             {
                 try
                 {
-                    lock (t5i1tvVhXeB)
+                    lock (Lock_OnTreeNodeSelected)
                     {
                         // A device key that is already selected returns early. This keeps a double
                         // check from opening a second connection or adding the device twice.
                         TreeViewSelectedDeviceModel objUItem = null;
-                        if (gbK1tzj0PMg.TryGetValue(sKey, out objUItem))
+                        if (objTreeViewSelectedDevice.TryGetValue(sKey, out objUItem))
                         {
                             // connected device already, double selected ?, return
                             return;
                         }
 
-                        gbK1tzj0PMg.Add(sKey, new TreeViewSelectedDeviceModel { Item = node, Connected = false, Connecting = true, DoorID = sDoorID });
+                        objTreeViewSelectedDevice.Add(sKey, new TreeViewSelectedDeviceModel { Item = node, Connected = false, Connecting = true, DoorID = sDoorID });
                     }
 
                     // The warning only fires once the selection count goes past UtH1tIdHB4m. It
                     // also clears qHg1t826fYG, so the rest of a recursive group select goes on
                     // without repeating the warning. The device is still connected either way.
-                    if (isShowWarning && gbK1tzj0PMg.Count > UtH1tIdHB4m)
+                    if (isShowWarning && objTreeViewSelectedDevice.Count > UtH1tIdHB4m)
                     {
                         qHg1t826fYG = false;
                         string msg = clsFuncs.PopulateMultilangual(modMonitoring.TREEVIEW_WARN_CONNECT_WARN_COUNT);
@@ -664,7 +664,7 @@ namespace Ingress.Monitoring
                     else
                     {
                         Grid grdDX = null;
-                        if (UJp1EHeA4W1.TryGetValue(sDoorID, out grdDX))
+                        if (objDoorDevice.TryGetValue(sDoorID, out grdDX))
                         {
                             RefreshDoorToolTip(grdDX, sDoorID);
                         }
@@ -685,10 +685,10 @@ namespace Ingress.Monitoring
                     // After removing the device, it looks for another selected device on the same
                     // door. That device's status, or -1 while it is still connecting, is what the
                     // door shows from now on. -2 means no other device remains.
-                    lock (t5i1tvVhXeB)
+                    lock (Lock_OnTreeNodeSelected)
                     {
-                        gbK1tzj0PMg.Remove(sKey);
-                        foreach (KeyValuePair<string, TreeViewSelectedDeviceModel> pair in gbK1tzj0PMg)
+                        objTreeViewSelectedDevice.Remove(sKey);
+                        foreach (KeyValuePair<string, TreeViewSelectedDeviceModel> pair in objTreeViewSelectedDevice)
                         {
                             if (pair.Value.DoorID == sDoorID)
                             {
@@ -702,9 +702,9 @@ namespace Ingress.Monitoring
                         }
                     }
 
-                    lock (TrF1tgjBUih)
+                    lock (Lock_MonitoringDoor)
                     {
-                        List<MonitoringDoorModel> listMonitorDoorModelFind = this.M4Y1tXkbGaG.FindAll(m => m.DoorID == sDoorID);
+                        List<MonitoringDoorModel> listMonitorDoorModelFind = this.objMonitoringDoor.FindAll(m => m.DoorID == sDoorID);
                         if (listMonitorDoorModelFind.Count > 0)
                         {
                             string sKeyDevice = ((object[])node.Tag)[1].ToString().Trim();
@@ -720,7 +720,7 @@ namespace Ingress.Monitoring
                             {
                                 if (string.IsNullOrEmpty(sMName2))
                                 {
-                                    this.M4Y1tXkbGaG.Remove(listMonitorDoorModelFind[0]);
+                                    this.objMonitoringDoor.Remove(listMonitorDoorModelFind[0]);
                                     bDelDoor = true;
                                 }
                                 else
@@ -747,7 +747,7 @@ namespace Ingress.Monitoring
 
                     AppLib.Data.Function.UpdateDeviceRealTimeFlag(sKey, false);
 
-                    if (UJp1EHeA4W1.TryGetValue(sDoorID, out grdDX))
+                    if (objDoorDevice.TryGetValue(sDoorID, out grdDX))
                     {
 
                     }
@@ -757,10 +757,10 @@ namespace Ingress.Monitoring
                     // not read a detached grid.
                     if (bDelDoor)
                     {
-                        if (grdDX != null && this.kow1tTV4HhB == grdDX)
-                            this.kow1tTV4HhB = null;
+                        if (grdDX != null && this.m_gDoorDevice == grdDX)
+                            this.m_gDoorDevice = null;
 
-                        UJp1EHeA4W1.Remove(sDoorID);
+                        objDoorDevice.Remove(sDoorID);
                         pnlDoor.Children.Remove(grdDX);
 
                         LoadDoorZoneIconList();
@@ -869,10 +869,10 @@ namespace Ingress.Monitoring
                         // A status of -2 from the first query (true) leads to a retry with false.
                         // If it is still -2, typeCode is forced to 1, so the device is marked
                         // connected with status 0.
-                        deviceStatus = clsCommon.SQLValue(sdk, true);
+                        deviceStatus = clsDevice.GetDeviceStatus(sdk, true);
 
                         if (deviceStatus == -2)
-                            deviceStatus = clsCommon.SQLValue(sdk, false);
+                            deviceStatus = clsDevice.GetDeviceStatus(sdk, false);
 
                         if (deviceStatus == -2)
                             typeCode = 1;
@@ -882,27 +882,27 @@ namespace Ingress.Monitoring
                         // Connecting.
                         if (typeCode == 1)
                         {
-                            lock (t5i1tvVhXeB)
+                            lock (Lock_OnTreeNodeSelected)
                             {
                                 TreeViewSelectedDeviceModel objUItem = null;
-                                if (gbK1tzj0PMg.TryGetValue(sDeviceID, out objUItem))
+                                if (objTreeViewSelectedDevice.TryGetValue(sDeviceID, out objUItem))
                                 {
-                                    gbK1tzj0PMg[sDeviceID].DeviceStatus = (deviceStatus == -2) ? 0 : deviceStatus;
-                                    gbK1tzj0PMg[sDeviceID].Connected = true;
-                                    gbK1tzj0PMg[sDeviceID].Connecting = false;
+                                    objTreeViewSelectedDevice[sDeviceID].DeviceStatus = (deviceStatus == -2) ? 0 : deviceStatus;
+                                    objTreeViewSelectedDevice[sDeviceID].Connected = true;
+                                    objTreeViewSelectedDevice[sDeviceID].Connecting = false;
                                 }
                             }
                         }
                         else if (typeCode == 2)
                         {
-                            lock (t5i1tvVhXeB)
+                            lock (Lock_OnTreeNodeSelected)
                             {
                                 TreeViewSelectedDeviceModel objUItem = null;
-                                if (gbK1tzj0PMg.TryGetValue(sDeviceID, out objUItem))
+                                if (objTreeViewSelectedDevice.TryGetValue(sDeviceID, out objUItem))
                                 {
-                                    gbK1tzj0PMg[sDeviceID].DeviceStatus = 1;
-                                    gbK1tzj0PMg[sDeviceID].Connected = true;
-                                    gbK1tzj0PMg[sDeviceID].Connecting = false;
+                                    objTreeViewSelectedDevice[sDeviceID].DeviceStatus = 1;
+                                    objTreeViewSelectedDevice[sDeviceID].Connected = true;
+                                    objTreeViewSelectedDevice[sDeviceID].Connecting = false;
                                 }
                             }
                         }
@@ -910,10 +910,10 @@ namespace Ingress.Monitoring
                         // Reuses the first model already kept for this door, or adds a new one.
                         // All fields are overwritten, so the device just connected becomes the
                         // door's primary and secondary names and addresses as read from the table.
-                        lock (TrF1tgjBUih)
+                        lock (Lock_MonitoringDoor)
                         {
                             MonitoringDoorModel monitoringDoorModel = null;
-                            List<MonitoringDoorModel> listMonitorDoorModelFind = this.M4Y1tXkbGaG.FindAll(m => m.DoorID == sDoorID);
+                            List<MonitoringDoorModel> listMonitorDoorModelFind = this.objMonitoringDoor.FindAll(m => m.DoorID == sDoorID);
                             if (listMonitorDoorModelFind.Count > 0)
                             {
                                 monitoringDoorModel = listMonitorDoorModelFind[0];
@@ -921,7 +921,7 @@ namespace Ingress.Monitoring
                             else
                             {
                                 monitoringDoorModel = new MonitoringDoorModel();
-                                this.M4Y1tXkbGaG.Add(monitoringDoorModel);
+                                this.objMonitoringDoor.Add(monitoringDoorModel);
                             }
 
                             monitoringDoorModel.DoorID = sDoorID;
@@ -935,7 +935,7 @@ namespace Ingress.Monitoring
                             // A status of 0 gives an empty string here, and every other status
                             // gives null.
                             monitoringDoorModel.DoorStatusImgUrl = deviceStatus == 0 ? "" : null;
-                            monitoringDoorModel.CommTime = LibFuncs.GetCurrentTime();
+                            monitoringDoorModel.CommTime = clsCommon.GetCurrentTime();
                         }
 
                         lock (deviceConnectionsLock) deviceConnections[sDeviceID] = sdk;
@@ -951,19 +951,19 @@ namespace Ingress.Monitoring
                     {
                         LoadDevicefail(ref dr, clsFuncs.PopulateMultilangual(modMonitoring.RESULTMSG_CANNOT_CONNECT_DEVICE) + modMonitoring.RESULTMSG_SPLIT + clsFuncs.PopulateMultilangual(modMonitoring.RESULTMSG_STATUS_DESC_CANNOT_CONNECT), ip);
 
-                        lock (t5i1tvVhXeB)
+                        lock (Lock_OnTreeNodeSelected)
                         {
                             TreeViewSelectedDeviceModel objUItem = null;
-                            if (gbK1tzj0PMg.TryGetValue(sDeviceID, out objUItem))
+                            if (objTreeViewSelectedDevice.TryGetValue(sDeviceID, out objUItem))
                             {
-                                gbK1tzj0PMg[sDeviceID].Connecting = false;
+                                objTreeViewSelectedDevice[sDeviceID].Connecting = false;
                             }
                         }
                     }
                 });
                 // The connect work runs on its own STA background thread, so it cannot hold the
                 // process open on exit. dr and the selection map are changed from this thread,
-                // which is why the map updates are done under t5i1tvVhXeB.
+                // which is why the map updates are done under Lock_OnTreeNodeSelected.
                 thread.SetApartmentState(ApartmentState.STA);
                 thread.IsBackground = true;
                 thread.Start();
@@ -974,14 +974,14 @@ namespace Ingress.Monitoring
         {
             try
             {
-                lock (o361E0MrN2a) 
+                lock (deviceConnectionsLock) 
                 {
                     MonitorDevice sdk = null;
-                    if (gMA1E1teSdn.TryGetValue(sDeviceID, out sdk))
+                    if (deviceConnections.TryGetValue(sDeviceID, out sdk))
                     {
                         sdk.Stop(true);
                         sdk.Disconnect();
-                        gMA1E1teSdn.Remove(sDeviceID);
+                        deviceConnections.Remove(sDeviceID);
                     }
                 }
             }
@@ -998,7 +998,7 @@ namespace Ingress.Monitoring
             try
             {
                 bool bExists = false;
-                foreach (KeyValuePair<string, MonitorDevice> pair in gMA1E1teSdn)
+                foreach (KeyValuePair<string, MonitorDevice> pair in deviceConnections)
                 {
                     MonitorDevice sdk = pair.Value;
 
