@@ -66,12 +66,12 @@ namespace Ingress.Attendance
                 // processed one by one.
                 if (SystemSettings.ConcurrentConnectSDK > 1 && SystemSettings.Database != DatabaseType.MDB)
                 {
-                    var sbQueryDoneTask = ProcessDevicesParallel(_device, options, dTableDone);
+                    var sbQueryDoneTask = GetDevicesUserAttConcurrent(_device, options, dTableDone);
                     sbQueryDone = await sbQueryDoneTask;
                 }
                 else
                 {
-                    var sbQueryDoneTask = ProcessDevices(_device, options, dTableDone);
+                    var sbQueryDoneTask = GetDevicesUserAtt(_device, options, dTableDone);
                     sbQueryDone = await sbQueryDoneTask;
                 }
                 // Success data is processed only after the whole device set has finished,

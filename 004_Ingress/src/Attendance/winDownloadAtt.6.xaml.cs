@@ -50,11 +50,11 @@ namespace Ingress.Attendance
                     {
                         if (clsCommon.ToInt(device.drDevice[enDevice.DeviceType]) == (int)enDeviceType.SRV_SDK)
                         {
-                            strAudit = await srv_sdk_User_GetUserAtt(device, options, dTableUser, dTableDone);
+                            strAudit = await DownloadAttLogWdmsDevices(device, dTableUser, dTableDone, options);
                         }
                         else if (clsCommon.ToInt(device.drDevice[enDevice.DeviceType]) == (int)enDeviceType.ADMS || clsCommon.ToInt(device.drDevice[enDevice.DeviceType]) == (int)enDeviceType.CLOUD)
                         {
-                            strAudit = await adms_User_GetUserAtt(device, options, dTableUser, dTableDone);
+                            strAudit = await DownloadInitialTransaction(device, options, dTableUser, dTableDone);
                         }
                         else
                         {
@@ -172,11 +172,11 @@ namespace Ingress.Attendance
                         {
                             if (awdmsDevice.drDevice[enDevice.DeviceType].ToString() == enDeviceType.SRV_SDK.ToString())
                             {
-                                strAudit = await srv_sdk_User_GetUserAtt(awdmsDevice, options, dTableUser, dTableDone);
+                                strAudit = await DownloadAttLogWdmsDevices(awdmsDevice, dTableUser, dTableDone, options);
                             }
                             else
                             {
-                                strAudit = await adms_User_GetUserAtt(awdmsDevice, options, dTableUser, dTableDone);
+                                strAudit = await DownloadInitialTransaction(awdmsDevice, options, dTableUser, dTableDone);
                             }
                             output.Add(strAudit);
                         }
