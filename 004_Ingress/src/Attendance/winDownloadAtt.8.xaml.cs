@@ -60,7 +60,7 @@ namespace Ingress.Attendance
                     return errLog;
                 }
 
-                var isLoggedIn = await ADMSapi.LoginAsync(gAdmsUsername, gAdmsPassword, gAdmsDomainUrl);
+                var isLoggedIn = await ADMSapi.LoginAsync(MainWindow.gAdmsUsername, MainWindow.gAdmsPassword, MainWindow.gAdmsDomainUrl);
                 if (isLoggedIn)
                 {
                     strLog.AppendLine($"{clsCommon.GetCurrentTime_StatusFormat()}{clsFuncs.PopulateMultilangual("2029")}");
