@@ -78,7 +78,7 @@ namespace Ingress.Attendance
                         else
                         {
                             string res = AppLib.core.Client.Client_GetHealthCheckActivationInfo();
-                            if (MainWindow.SendCommandToServer_BlockClientUI(AppLib.IngressLib.sCMD_GETHEALTHACTIVATIONINFO + res, res) == 0)
+                            if (MainWindow.SendCommandToServer_BlockClientUI(AppLib.core.cCommand.sCMD_GETHEALTHACTIVATIONINFO + res, res) == 0)
                             {
                                 e.Result = AppLib.lib.clsFuncs.GetCmdContentByID(res);
                             }

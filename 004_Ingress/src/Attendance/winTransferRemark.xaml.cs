@@ -280,7 +280,7 @@ namespace Ingress.Attendance
             int iFailed = 0;
             List<DeviceInfo> _device = new List<DeviceInfo>();
             bool isADMS = false;
-            _device = upload.DeviceTreeView.GetCheckedDeviceList(out isADMS);
+            _device = clsFuncs.Device_GetSelected(upload.DeviceTreeView, out isADMS);
 
             // The check passes if either terminals or the ADMS node are ticked. With only ADMS
             // ticked, the device loop is empty and the bar maximum is 0.

@@ -82,6 +82,18 @@ namespace AppLib.Data.api
             return Get("api/company?id=" + Q(companyId)).ContinueWith(t => JsonApi.ToTable(t.Result));
         }
 
+        /// <summary>The punches that the server holds for a terminal over a period (empty when it cannot be reached).</summary>
+        public static DataTable GetTransaction(string sn, DateTime start, DateTime end)
+        {
+            return JsonApi.ToTable(Task.Run(() => Get("api/transaction?sn=" + Q(sn) + "&start=" + Q(start.ToString("yyyy-MM-dd HH:mm:ss")) + "&end=" + Q(end.ToString("yyyy-MM-dd HH:mm:ss")))).Result);
+        }
+
+        /// <summary>The punch photos that the server holds for a terminal over a period (empty when it cannot be reached).</summary>
+        public static DataTable GetTransactionPhoto(string sn, DateTime start, DateTime end)
+        {
+            return JsonApi.ToTable(Task.Run(() => Get("api/transaction/photo?sn=" + Q(sn) + "&start=" + Q(start.ToString("yyyy-MM-dd HH:mm:ss")) + "&end=" + Q(end.ToString("yyyy-MM-dd HH:mm:ss")))).Result);
+        }
+
         public static Task<AdmsLicenseInfo> GetLicenseInfo() { return One<AdmsLicenseInfo>(Get("api/license")); }
 
         /// <summary>Asks the server to activate the licence; true only when the server accepts it.</summary>

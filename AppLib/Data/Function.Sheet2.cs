@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using AppLib.Data.api;
+using AppLib.lib;
+
+namespace AppLib.Data
+{
+    public static partial class Function
+    {
+        /// <summary>
+        /// The check types that the attendance record list shows (the codes of the check type
+        /// filter: check in, check out, overtime in and out, card, fingerprint).
+        /// </summary>
+        public static List<AppLib.model.VerifyTypeCollection> List_GetCheckType()
+        {
+            List<AppLib.model.VerifyTypeCollection> list = new List<AppLib.model.VerifyTypeCollection>();
+            string[] names = { "Checking", "CheckOut", "OverTimeIn", "OverTimeOut" };
+            for (int i = 0; i < names.Length; i++)
+                list.Add(new AppLib.model.VerifyTypeCollection { iVerify = i + 2, sVerify = clsFuncs.PopulateMultilangual(names[i]) });
+            list.Add(new AppLib.model.VerifyTypeCollection { iVerify = 100, sVerify = clsFuncs.PopulateMultilangual("Card") });
+            list.Add(new AppLib.model.VerifyTypeCollection { iVerify = 101, sVerify = clsFuncs.PopulateMultilangual("Fingerprint") });
+            return list;
+        }
+
+        /// <summary>The attendance photos of a user on one day (USERID, id, checktime).</summary>
+        public static DataTable AttendancePhoto(DateTime date, string userID)
+        {
+            return clsCommon.SQLDataTable("SELECT userid AS USERID, id, checktime FROM attnphoto WHERE userid = @user AND checktime >= @from AND checktime < @to ORDER BY checktime",
+                P("@user", userID, "@from", date.Date, "@to", date.Date.AddDays(1)));
+        }
+
+        /// <summary>The attendance records with a remark (UserID, Remark) from one date/time to another.</summary>
+        public static DataTable Attendance_GetRemarkFromAuditList(string from, string to)
+        {
+            return clsCommon.SQLDataTable("SELECT userid AS UserID, memo AS Remark FROM auditdata WHERE checktime >= @from AND checktime <= @to AND memo <> '' ORDER BY userid, checktime",
+                P("@from", clsCommon.ToDateTime(from), "@to", clsCommon.ToDateTime(to)));
+        }
+
+        /// <summary>Every attendance record (UserID, Remark) from one date/time to another.</summary>
+        public static DataTable Attendance_GetAllRemarkFromAuditList(string from, string to)
+        {
+            return clsCommon.SQLDataTable("SELECT userid AS UserID, memo AS Remark FROM auditdata WHERE checktime >= @from AND checktime <= @to ORDER BY userid, checktime",
+                P("@from", clsCommon.ToDateTime(from), "@to", clsCommon.ToDateTime(to)));
+        }
+
+        /// <summary>The punches that the face terminals' web server holds for a terminal over a period.</summary>
+        public static DataTable HepTransaction(string serialNo, DateTime start, DateTime end)
+        {
+            return ADMSapi.GetTransaction(serialNo, start, end);
+        }
+
+        /// <summary>The punch photos that the face terminals' web server holds for a terminal over a period.</summary>
+        public static DataTable HepTransactionPhoto(string serialNo, DateTime start, DateTime end)
+        {
+            return ADMSapi.GetTransactionPhoto(serialNo, start, end);
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace AppLib.lib
+{
+    public static partial class clsFuncs
+    {
+        /// <summary>
+        /// Keeps a time box numeric: drops from the box's text (a text box, given as object) every
+        /// character but digits and the time separator, whatever key was pressed.
+        /// </summary>
+        public static void CheckNumericValue(object sender, string key)
+        {
+            System.Reflection.PropertyInfo text = sender?.GetType().GetProperty("Text");
+            if (text == null || !text.CanWrite) return;
+            string value = text.GetValue(sender) as string ?? string.Empty;
+            string kept = Regex.Replace(value, "[^0-9:]", string.Empty);
+            if (kept != value) text.SetValue(sender, kept);
+        }
+
+        /// <summary>
+        /// Breaks a text into lines that fit a width in pixels (about 7 pixels a character), at the
+        /// spaces where it can, e.g. a holiday name in a calendar cell.
+        /// </summary>
+        public static string ReorderString(string text, int width)
+        {
+            int max = width / 7 < 1 ? 1 : width / 7;
+            StringBuilder result = new StringBuilder();
+            int lineLength = 0;
+            foreach (string word in (text ?? string.Empty).Split(' '))
+            {
+                string rest = word;
+                if (lineLength > 0 && lineLength + 1 + rest.Length > max) { result.Append('\n'); lineLength = 0; }
+                else if (lineLength > 0) { result.Append(' '); lineLength++; }
+                while (rest.Length > max) { result.Append(rest.Substring(0, max)).Append('\n'); rest = rest.Substring(max); }
+                result.Append(rest);
+                lineLength += rest.Length;
+            }
+            return result.ToString();
+        }
+    }
+}
