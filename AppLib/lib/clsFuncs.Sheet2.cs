@@ -38,5 +38,29 @@ namespace AppLib.lib
             }
             return result.ToString();
         }
+
+        /// <summary>The work codes for a work code picker: the code (fieldname, ActualHeader) and its remark (Header).</summary>
+        public static System.Collections.Generic.List<AppLib.model.DefaultColumnName> List_GetWorkCode()
+        {
+            System.Collections.Generic.List<AppLib.model.DefaultColumnName> list = new System.Collections.Generic.List<AppLib.model.DefaultColumnName>();
+            foreach (System.Data.DataRow row in clsCommon.SQLDataTable("SELECT WorkCode, Remark FROM remark ORDER BY WorkCode").Rows)
+                list.Add(new AppLib.model.DefaultColumnName { fieldname = row["WorkCode"].ToString(), ActualHeader = row["WorkCode"].ToString(), Header = row["Remark"].ToString() });
+            return list;
+        }
+
+        /// <summary>
+        /// An empty buffer of attendance sheet fields (UserID, WorkDate, ShiftNo, Name, Value, as the
+        /// attendance sheet table holds them) that AttendanceAlgorithm.ConvertAuditData fills.
+        /// </summary>
+        public static System.Data.DataTable TableBuffer_Init()
+        {
+            System.Data.DataTable buffer = new System.Data.DataTable();
+            buffer.Columns.Add("UserID", typeof(string));
+            buffer.Columns.Add("WorkDate", typeof(System.DateTime));
+            buffer.Columns.Add("ShiftNo", typeof(int));
+            buffer.Columns.Add("Name", typeof(string));
+            buffer.Columns.Add("Value", typeof(string));
+            return buffer;
+        }
     }
 }

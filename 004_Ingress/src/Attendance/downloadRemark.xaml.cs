@@ -22,6 +22,7 @@ using System.Runtime.Versioning;
 using zkemkeeper;
 
 using IngressLib = AppLib.IngressLib;
+using DeviceInfo = AppLib.model.DeviceInfo;
 namespace Ingress.Attendance
 {
     /// <summary>
@@ -84,9 +85,9 @@ namespace Ingress.Attendance
                                 }
 
                                 if (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.ENM)
-                                    sLocation = App.DEVICE_DISABLE_IMG;
+                                    sLocation = AccessIcons.ImageUris.DeviceDisableIcon;
                                 else
-                                    sLocation = (dr["connection_status"].ToString() != "1" && dr["device_status"].ToString() != "1") ? App.DEVICE_DISABLE_IMG : App.DEVICE_ENABLE_IMG;
+                                    sLocation = (dr["connection_status"].ToString() != "1" && dr["device_status"].ToString() != "1") ? AccessIcons.ImageUris.DeviceDisableIcon : AccessIcons.ImageUris.DeviceEnableIcon;
 
                                 sImage = (dr["device_type"].ToString() == IngressLib.DeviceType.RemoteIn) ? IngressLib.DeviceType.RemoteInIcon : IngressLib.DeviceType.RemoteOutIcon;
                                 arrDeviceInfo.Add(new DeviceInfo
@@ -476,7 +477,7 @@ namespace Ingress.Attendance
                     log.LineHeight = .5;
                     // A separator line is written as-is in black, with no timestamp and ignoring
                     // isError.
-                    if (sTarget == app.LINE)
+                    if (sTarget == LINE)
                     {
                         log.Foreground = Brushes.Black;
                         log.Inlines.Add(sTarget);

@@ -701,7 +701,7 @@ namespace Ingress.Attendance
                                               "",
                                               "",
                                               "",
-                                              sActivity: "Import Timing data from Device " + sDeviceSerialNo);
+                                              objRemark: "Import Timing data from Device " + sDeviceSerialNo);
 
                     EnableGrid(false);
 
