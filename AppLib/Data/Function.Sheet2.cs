@@ -55,5 +55,32 @@ namespace AppLib.Data
         {
             return ADMSapi.GetTransactionPhoto(serialNo, start, end);
         }
+
+        /// <summary>The persons that the ADMS server keeps (empty when it cannot be reached).</summary>
+        public static List<AdmsPerson> GetAllUser_AwdmsDB()
+        {
+            return System.Threading.Tasks.Task.Run(() => ADMSapi.GetAllPerson()).Result;
+        }
+
+        /// <summary>
+        /// The attendance punches that the ADMS server keeps for a device (its storage name or
+        /// serial number) from a time on (all when empty); count is set to the punches with no user.
+        /// </summary>
+        public static DataTable GetAllAttTransaction(string serialNo, string startTime, ref int count)
+        {
+            DataTable dt = ToDataTable(System.Threading.Tasks.Task.Run(() => ADMSapi.GetAttTransactionBySn(serialNo, startTime ?? string.Empty, string.Empty)).Result);
+            count = dt.Select("pin IS NULL OR pin = ''").Length;
+            return dt;
+        }
+
+        /// <summary>The access events that the ADMS server keeps for a device from a time on (all when empty); count is set to the events with no user.</summary>
+        public static DataTable GetAllAccTransaction(string serialNo, string startTime, ref int count)
+        {
+            DateTime from = clsCommon.ToDateTime(startTime);
+            List<AdmsAccTransaction> events = System.Threading.Tasks.Task.Run(() => ADMSapi.GetAccTransactionByDeviceSN(serialNo)).Result;
+            DataTable dt = ToDataTable(events.FindAll(e => string.IsNullOrEmpty(startTime) || clsCommon.ToDateTime(e.checkTime) > from));
+            count = dt.Select("pin IS NULL OR pin = ''").Length;
+            return dt;
+        }
     }
 }

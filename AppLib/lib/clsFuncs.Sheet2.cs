@@ -62,5 +62,39 @@ namespace AppLib.lib
             buffer.Columns.Add("Value", typeof(string));
             return buffer;
         }
+
+        // A mobile terminal's event files that have been stored keep the extension ".res".
+        private const string StoredEventExtension = ".res";
+
+        /// <summary>
+        /// How many event files of a mobile terminal's folder are waiting to be marked stored, under
+        /// the key folder + "_/Event/" (the folder's Event subfolder).
+        /// </summary>
+        public static System.Threading.Tasks.Task<System.Collections.Generic.Dictionary<string, int>> CompletedLogFileCount(string folder)
+        {
+            return System.Threading.Tasks.Task.Run(() =>
+            {
+                string events = System.IO.Path.Combine(folder, Constant.Event);
+                int count = 0;
+                if (System.IO.Directory.Exists(events))
+                    foreach (string file in System.IO.Directory.GetFiles(events))
+                        if (!file.EndsWith(StoredEventExtension, System.StringComparison.OrdinalIgnoreCase)) count++;
+                return new System.Collections.Generic.Dictionary<string, int> { { folder + "_" + "/Event/", count } };
+            });
+        }
+
+        /// <summary>Marks the event files under a CompletedLogFileCount key (folder + "_/Event/") as stored.</summary>
+        public static System.Threading.Tasks.Task ChangeResFileExtension(string key)
+        {
+            return System.Threading.Tasks.Task.Run(() =>
+            {
+                string folder = key.EndsWith("_/Event/") ? key.Substring(0, key.Length - "_/Event/".Length) : key;
+                string events = System.IO.Path.Combine(folder, Constant.Event);
+                if (!System.IO.Directory.Exists(events)) return;
+                foreach (string file in System.IO.Directory.GetFiles(events))
+                    if (!file.EndsWith(StoredEventExtension, System.StringComparison.OrdinalIgnoreCase))
+                        System.IO.File.Move(file, System.IO.Path.ChangeExtension(file, StoredEventExtension));
+            });
+        }
     }
 }

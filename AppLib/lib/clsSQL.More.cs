@@ -52,9 +52,9 @@ namespace AppLib.lib
         }
 
         /// <summary>When the device of this serial number was last downloaded (empty when never).</summary>
-        public static DataTable AuditData_GetLastDownload(string serialNo)
+        public static string AuditData_GetLastDownload(string serialNo)
         {
-            return clsCommon.SQLDataTable("SELECT LastDownloadTime FROM device WHERE SerialNo = @serial", P("@serial", serialNo));
+            return clsCommon.SQLGetSingleRecord("SELECT LastDownloadTime FROM device WHERE SerialNo = @serial", P("@serial", serialNo));
         }
 
         /// <summary>True when the user has an attendance record at this time.</summary>

@@ -51,5 +51,26 @@ namespace AppLib.lib
             }
             return ok;
         }
+
+        /// <summary>
+        /// Stores a punch that a mobile terminal left as a photo file (c_/t_/f_... .jpg) as an
+        /// attendance record of the device under the given log ID, with the photo beside it.
+        /// </summary>
+        public static System.Threading.Tasks.Task<bool> Device_SaveEventLog(string fileName, int deviceID, int classNum, string employeeID, string location,
+            long logID, int verifyMode, int verifyType, System.DateTime eventTime, string photoFolder)
+        {
+            return System.Threading.Tasks.Task.Run(() =>
+            {
+                string serialNo = clsCommon.SQLGetSingleRecord("SELECT SerialNo FROM device WHERE DeviceID = @id", P("@id", deviceID));
+                Dictionary<string, object> p = P("@id", logID, "@serial", serialNo ?? string.Empty, "@user", employeeID, "@verify", verifyType.ToString(),
+                    "@time", eventTime, "@check", verifyMode.ToString(), "@memo", location);
+                bool ok = clsCommon.SQLUpdateCommand("INSERT INTO auditdata (id, serialno, userid, verifytype, checktime, checktype, memo) VALUES (@id, @serial, @user, @verify, @time, @check, @memo)", p);
+                string photo = System.IO.Path.Combine(photoFolder, fileName);
+                if (ok && System.IO.File.Exists(photo))
+                    ok = clsCommon.SQLUpdateCommand("INSERT INTO attnphoto (serialno, userid, checktime, flag, photo) VALUES (@serial, @user, @time, 'event', @photo)",
+                        P("@serial", serialNo ?? string.Empty, "@user", employeeID, "@time", eventTime, "@photo", System.Convert.ToBase64String(System.IO.File.ReadAllBytes(photo))));
+                return ok;
+            });
+        }
     }
 }

@@ -74,6 +74,19 @@ namespace zkemkeeper
             return false;
         }
 
+        public bool GetPhotoNamesByTime(int dwMachineNumber, int iFlag, string sTime, string eTime, out string AllPhotoName)
+        {
+            AllPhotoName = string.Empty;
+            return false;
+        }
+
+        public bool GetPhotoByName(int dwMachineNumber, string PhotoName, out byte[] PhotoData, out int PhotoLength)
+        {
+            PhotoData = null;
+            PhotoLength = 0;
+            return false;
+        }
+
         public bool GetSerialNumber(int dwMachineNumber, out string dwSerialNumber)
         {
             dwSerialNumber = string.Empty;

@@ -282,7 +282,7 @@ namespace Ingress.Attendance
                         sbResult.AppendLine(clsCommon.GetCurrentTime_StatusFormat() + strDevice + clsFuncs.PopulateMultilangual(" - Device is reading logs. Please wait..."));
                         UpdateProgressBar(objDevice.prgBar, 40);
 
-                        REALTIME_TnaZKEM(objDevice, axCZKEM1, dtUser, dtDone, sbResult, sbLog, options);
+                        DownloadAttendanceLogs(objDevice, axCZKEM1, dtUser, dtDone, sbResult, sbLog, options);
 
                         // Same rule as the network branch: clear the device only when the
                         // collected log holds more than two line breaks, otherwise drop the log
@@ -291,7 +291,7 @@ namespace Ingress.Attendance
                         {
                             sbResult.AppendLine(clsCommon.GetCurrentTime_StatusFormat() + strDevice + clsFuncs.PopulateMultilangual(" - Saving attendance logs to device. Do not close this software. Please wait..."));
                             UpdateProgressBar(objDevice.prgBar, 80);
-                            ClearZKEM(axCZKEM1, idwErrorCode, sbResult);
+                            ClearDeviceLogs(axCZKEM1, idwErrorCode, sbResult);
                             clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.ACTION_ATTENDANCE.ToString(), "Delete Logs", objDevice.objTag[1].ToString(), "", "", "", objDevice.drDevice["NAME"].ToString(), "");
                         }
                         else

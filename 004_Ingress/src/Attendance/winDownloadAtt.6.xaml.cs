@@ -58,7 +58,7 @@ namespace Ingress.Attendance
                         }
                         else
                         {
-                            strAudit = sdk_User_GetUserAtt(device, options, dTableUser, dTableDone);
+                            strAudit = downloadDeviceLogs(device, options, dTableUser, dTableDone);
                         }
                         output.Add(strAudit);
                     }
@@ -129,7 +129,7 @@ namespace Ingress.Attendance
                                     semaphore.WaitOne();
                                     try
                                     {
-                                        var deviceAudit = sdk_User_GetUserAtt(newDevice, options, dTableUser, dTableDone);
+                                        var deviceAudit = downloadDeviceLogs(newDevice, options, dTableUser, dTableDone);
                                         // Tasks finish in any order, so the list is locked while
                                         // adding. Audit order follows completion, not the device
                                         // list.

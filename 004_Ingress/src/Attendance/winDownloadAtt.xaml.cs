@@ -389,7 +389,7 @@ namespace Ingress.Attendance
                                 // allowance for entries containing FR, is below the device count.
                                 // For example, 3 activated plus an allowance of 1 against 5
                                 // devices is reported.
-                                if (_activate + ((licenseItem.IndexOf("FR") >= 0) ? IngressLib.NumberDeviceScanLivePhotoOverLicense : 0) < _totalDevice)
+                                if (_activate + ((licenseItem.IndexOf("FR") >= 0) ? IngressLib.SystemSettings.NumberDeviceScanLivePhotoOverLicense : 0) < _totalDevice)
                                 {
                                     isReachLic = false;
                                     // Shows serial number of the device that lost license
@@ -491,7 +491,7 @@ namespace Ingress.Attendance
                 // The download time is saved before any checks, so it changes even for devices
                 // that are skipped or fail below.
                 await clsSQL.Device_UpdateDownloadTime(info.iClassNum, DateTime.Now);
-                await IngressLib.loadDevice(info.iClassNum);
+                await IngressLib.SystemSettings.loadDevice(info.iClassNum);
 
                 try
                 {
