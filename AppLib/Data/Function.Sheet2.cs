@@ -82,5 +82,34 @@ namespace AppLib.Data
             count = dt.Select("pin IS NULL OR pin = ''").Length;
             return dt;
         }
+
+        /// <summary>Whether any roster, any leave type and any holiday is set up.</summary>
+        public static void Roster_CheckOptions(ref bool hasRoster, ref bool hasLeaveType, ref bool hasHoliday)
+        {
+            hasRoster = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM roster")) > 0;
+            hasLeaveType = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM leavetype")) > 0;
+            hasHoliday = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM holiday")) > 0;
+        }
+
+        /// <summary>
+        /// Whether a screen option (its key, with the condition text that describes it) is set to
+        /// the expected value in the system settings; the default when it isn't set.
+        /// </summary>
+        public static bool CheckCommandScript(string key, string condition, string expected, bool defaultValue)
+        {
+            string value = SystemSettings_Get(key);
+            return string.IsNullOrEmpty(value) ? defaultValue : value == expected;
+        }
+
+        /// <summary>
+        /// The style settings that a remark (by its text, any case) keeps with its rates
+        /// (RateName, RateValue: Color, Sequence, PreceedBy1, PreceedBy2, Abbr).
+        /// </summary>
+        public static DataTable Remark_GetStyle(string remark)
+        {
+            return clsCommon.SQLDataTable("SELECT r.RateName, r.RateValue FROM remarkrate r JOIN remark m ON m.RemarkID = r.RemarkID " +
+                "WHERE UPPER(TRIM(m.Remark)) = @remark AND r.RateName IN ('Color', 'Sequence', 'PreceedBy1', 'PreceedBy2', 'Abbr')",
+                P("@remark", (remark ?? string.Empty).Trim().ToUpperInvariant()));
+        }
     }
 }

@@ -8,7 +8,8 @@ namespace AppLib.core
     public static partial class AttendanceAlgorithm
     {
         // A punch goes on the sheet day of its date, in the user's next free time slot of that day
-        // (field TimeN of shift 0, "HH:mm"); the slots already taken come from the stored sheet
+        // (slots 1, 2, 3, ... are the fields In1, Out1, In2, ... of shift 0, "HH:mm", as
+        // clsFuncs.RegenerateAttendanceSheet writes them); the slots already taken come from the stored sheet
         // and from the punches of this run (the buffer of clsFuncs.TableBuffer_Init). The state
         // array (user, day, slot) carries the last punch placed over to the next call, so a run of
         // one user's punches of a day takes slot after slot.
@@ -45,7 +46,7 @@ namespace AppLib.core
             audit.attendDate = day;
             audit.attendSlot = slot;
             if (isInsert)
-                buffer.Rows.Add(audit.userid, day, 0, "Time" + slot, audit.cDate.ToString("HH:mm"));
+                buffer.Rows.Add(audit.userid, day, 0, SlotField(slot), audit.cDate.ToString("HH:mm"));
             if (previous != null && previous.Length > 2)
             {
                 previous[0] = user;
@@ -61,13 +62,73 @@ namespace AppLib.core
             if (sheet != null && sheet.Columns.Contains("UserID") && sheet.Columns.Contains("WorkDate"))
                 foreach (DataRow row in sheet.Rows)
                     if (row["UserID"].ToString() == userID && clsCommon.ToDateTime(row["WorkDate"]).Date == day)
-                        for (int slot = 1; sheet.Columns.Contains("Time" + slot); slot++)
-                            if (row["Time" + slot] != DBNull.Value && row["Time" + slot].ToString() != string.Empty && slot > taken)
+                        for (int slot = 1; sheet.Columns.Contains(SlotField(slot)); slot++)
+                            if (row[SlotField(slot)] != DBNull.Value && row[SlotField(slot)].ToString() != string.Empty && slot > taken)
                                 taken = slot;
             foreach (DataRow row in buffer.Rows)
-                if (row["UserID"].ToString() == userID && (DateTime)row["WorkDate"] == day && row["Name"].ToString().StartsWith("Time"))
-                    taken = Math.Max(taken, clsCommon.ToInt(row["Name"].ToString().Substring(4)));
+                if (row["UserID"].ToString() == userID && (DateTime)row["WorkDate"] == day)
+                    taken = Math.Max(taken, SlotOf(row["Name"].ToString()));
             return taken;
+        }
+
+        // The sheet field of a time slot: 1 In1, 2 Out1, 3 In2, ...
+        private static string SlotField(int slot)
+        {
+            return (slot % 2 == 1 ? "In" : "Out") + ((slot + 1) / 2);
+        }
+
+        // The time slot of a sheet field (In1 1, Out1 2, In2 3, ...); 0 for other fields.
+        private static int SlotOf(string field)
+        {
+            int n = field.StartsWith("In") ? clsCommon.ToInt(field.Substring(2)) : field.StartsWith("Out") ? clsCommon.ToInt(field.Substring(3)) : 0;
+            if (n <= 0) return 0;
+            return field.StartsWith("In") ? 2 * n - 1 : 2 * n;
+        }
+
+        /// <summary>
+        /// The pay periods (each a range of days, none running past a pay period's end) from a day
+        /// to another, for the approval of a screen.
+        /// </summary>
+        public static ObjCustomDateRange_v3 GetListOfCustomDateRange(string userID, DateTime from, DateTime to, ApprovalPageMode mode)
+        {
+            ObjCustomDateRange_v3 ranges = new ObjCustomDateRange_v3();
+            for (DateTime start = from.Date; start <= to.Date;)
+            {
+                DateTime end = clsFuncs.GetEndDatePayPeriod(start).Date;
+                if (end < start || end > to.Date) end = to.Date;
+                ranges.objDataRange.Add(new ObjDateRange { dSDate = start, dEDate = end, blCTEPP = false });
+                start = end.AddDays(1);
+            }
+            return ranges;
+        }
+
+        /// <summary>
+        /// Works the overtime of a period's totals (rows of clsSQL.Attn_Sheet_GetTotalSum) under the
+        /// roster's "overtime only after" hours: the worked time (WorkTime) beyond them goes into
+        /// the row's OTOnlyAfter ("H:mm").
+        /// </summary>
+        public static void InsertAttendanceTotalsSum(ObjRoster roster, DataTable totals, AppLib.SetupData.PaysliparamSet payslip)
+        {
+            OvertimeOnlyAfter(roster, totals);
+        }
+
+        /// <summary>As the payslip form, with the day types that count as mandatory (rows of DayType_Get).</summary>
+        public static void InsertAttendanceTotalsSum(ObjRoster roster, DataTable totals, bool[] mandatoryDayTypes)
+        {
+            OvertimeOnlyAfter(roster, totals);
+        }
+
+        private static void OvertimeOnlyAfter(ObjRoster roster, DataTable totals)
+        {
+            if (totals == null || !totals.Columns.Contains("WorkTime")) return;
+            if (!totals.Columns.Contains("OTOnlyAfter")) totals.Columns.Add("OTOnlyAfter");
+            foreach (DataRow row in totals.Rows)
+            {
+                string[] parts = row["WorkTime"].ToString().Split(':');
+                int worked = parts.Length == 2 ? clsCommon.ToInt(parts[0]) * 60 + clsCommon.ToInt(parts[1]) : 0;
+                int over = Math.Max(0, worked - roster.OT_Only_After * 60);
+                row["OTOnlyAfter"] = (over / 60) + ":" + (over % 60).ToString("00");
+            }
         }
     }
 }

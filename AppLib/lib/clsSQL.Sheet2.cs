@@ -72,5 +72,38 @@ namespace AppLib.lib
                 return ok;
             });
         }
+
+        /// <summary>Marks an attendance record worked (processed is the flag) with the sheet day and time slot it went to.</summary>
+        public static bool AuditData_SetProcessed(string id, int flag, System.DateTime attendDate, int attendSlot)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE auditdata SET processed = @flag, attn_date = @date, attn_slot = @slot WHERE id = @id",
+                P("@flag", flag, "@date", attendDate == System.DateTime.MinValue ? (object)System.DBNull.Value : attendDate.Date, "@slot", attendSlot, "@id", clsCommon.ToLong(id)));
+        }
+
+        /// <summary>
+        /// True when the user has an attendance record on the day at the time a sheet cell was
+        /// given (the value, its quotes dropped; the field and the cell's stored time are not needed).
+        /// </summary>
+        public static bool AuditData_CheckExisted(string userID, System.DateTime day, string field, string storedTime, string value)
+        {
+            System.DateTime time = clsCommon.ToDateTime(day.Date.ToString("yyyy-MM-dd") + " " + (value ?? string.Empty).Trim('\'', ' '));
+            return time != System.DateTime.MinValue && AuditData_CheckExisted(userID, time);
+        }
+
+        /// <summary>Keeps when a screen (its name) last looked the records over (the time given); the flag tells nothing more here.</summary>
+        public static bool Scanner_UpdateWhenOpenSpecific(string screen, System.DateTime scanDate, bool isForced)
+        {
+            Dictionary<string, object> p = P("@code", "Scanner." + screen, "@value", scanDate.ToString("yyyy-MM-dd HH:mm:ss"));
+            return clsCommon.SQLUpdateCommand("DELETE FROM systemsettings WHERE Code = @code", p)
+                && clsCommon.SQLUpdateCommand("INSERT INTO systemsettings (Code, Value) VALUES (@code, @value)", p);
+        }
+
+        /// <summary>Marks the planned days whose schedule keeps job costing (plannerfield JobCosting = 1) where they aren't yet.</summary>
+        public static bool Plan_InsertJobTimeCostFromM_talaSch()
+        {
+            return clsCommon.SQLUpdateCommand("INSERT INTO plannerfield (UserID, WorkDate, Name, Value) SELECT p.UserID, p.WorkDate, @name, '1' FROM planner p " +
+                "JOIN schedulesetting s ON s.ScheduleID = p.Code AND s.Name = @name AND s.Value = '1' " +
+                "WHERE NOT EXISTS (SELECT 1 FROM plannerfield f WHERE f.UserID = p.UserID AND f.WorkDate = p.WorkDate AND f.Name = @name)", P("@name", "JobCosting"));
+        }
     }
 }

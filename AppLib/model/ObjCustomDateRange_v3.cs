@@ -4,6 +4,6 @@ namespace AppLib.model
 {
     public class ObjCustomDateRange_v3
     {
-        public List<string> objDataRange { get; set; }
+        public List<ObjDateRange> objDataRange { get; set; } = new List<ObjDateRange>();
     }
 }

@@ -410,7 +410,7 @@ namespace Ingress.Attendance
                 {
                     case Constants.COUNTRY_NAME_EU: new winPayrollUS().ShowDialog(); break;
                     case Constants.COUNTRY_NAME_US: new winPayrollUS().ShowDialog(); break;
-                    case Constants.COUNTRY_NAME_EXPORT: new winExportPayroll().ShowDialog(); break;
+                    case Constants.COUNTRY_NAME_EXPORT: new Elranor.Attendance.winExportPayroll().ShowDialog(); break;
                     case Constants.COUNTRY_NAME_HK: new winPayrollHK().ShowDialog(); break;
                     case Constants.COUNTRY_NAME_AU: new winPayrollAU().ShowDialog(); break;
                     case Constants.COUNTRY_NAME_DE: new winPayrollDE().ShowDialog(); break;
