@@ -105,5 +105,19 @@ namespace AppLib.lib
                 "JOIN schedulesetting s ON s.ScheduleID = p.Code AND s.Name = @name AND s.Value = '1' " +
                 "WHERE NOT EXISTS (SELECT 1 FROM plannerfield f WHERE f.UserID = p.UserID AND f.WorkDate = p.WorkDate AND f.Name = @name)", P("@name", "JobCosting"));
         }
+
+        /// <summary>Removes a holiday.</summary>
+        public static bool Holiday_Remove(int holidayID)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM holiday WHERE HolidayID = @id", P("@id", holidayID));
+        }
+
+        /// <summary>Adds a holiday from its first to its last day (an end before the start falls in the next year).</summary>
+        public static bool Holiday_Create(string name, System.DateTime start, System.DateTime end)
+        {
+            if (end < start) end = end.AddYears(1);
+            return clsCommon.SQLUpdateCommand("INSERT INTO holiday (Name, StartDate, EndDate) VALUES (@name, @start, @end)",
+                P("@name", (name ?? string.Empty).Trim(), "@start", start.Date, "@end", end.Date));
+        }
     }
 }
