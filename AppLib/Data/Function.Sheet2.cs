@@ -83,14 +83,6 @@ namespace AppLib.Data
             return dt;
         }
 
-        /// <summary>Whether any roster, any leave type and any holiday is set up.</summary>
-        public static void Roster_CheckOptions(ref bool hasRoster, ref bool hasLeaveType, ref bool hasHoliday)
-        {
-            hasRoster = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM roster")) > 0;
-            hasLeaveType = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM leavetype")) > 0;
-            hasHoliday = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM holiday")) > 0;
-        }
-
         /// <summary>
         /// Whether a screen option (its key, with the condition text that describes it) is set to
         /// the expected value in the system settings; the default when it isn't set.
