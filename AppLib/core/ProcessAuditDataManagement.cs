@@ -29,7 +29,7 @@ namespace AppLib.core
             this.progressFrom = progressFrom;
             this.progressTo = progressTo;
             ProgressBarValue = progressFrom;
-            return true;
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM auditdata WHERE processed = 0")) > 0;
         }
 
         public void Start()
