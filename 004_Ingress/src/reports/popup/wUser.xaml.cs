@@ -44,17 +44,17 @@ namespace Ingress.reports.popup
 
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public wUser(DataTable dt, string UserName, bool AllUserSelected, bool MustSelectOne, bool bShowDeptRosterSelection,
-            bool HasLimit = false)
+        public wUser(DataTable dt, string UserName, bool AllUserSelected, bool ischeckall, bool isOperation,
+            bool bLimit = false)
         {
             InitializeComponent();
             dtUser = dt;
-            _boolMustSelect = MustSelectOne;
+            _boolMustSelect = ischeckall;
             _boolAllCheck = AllUserSelected;
             _boolAllDepartmentCheck = AllUserSelected;
             _boolAllRosterCheck = AllUserSelected;
-            _bShowDeptRosterSelection = bShowDeptRosterSelection;
-            _bHasLimit = HasLimit;
+            _bShowDeptRosterSelection = isOperation;
+            _bHasLimit = bLimit;
 
             RegisterEvents();
 
