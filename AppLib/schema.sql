@@ -1344,3 +1344,18 @@ CREATE TABLE IF NOT EXISTS userscheduler (
   CommandStart VARCHAR(30) NOT NULL DEFAULT '',
   CommandExecute VARCHAR(30) NOT NULL DEFAULT ''
 );
+
+-- reports/systemsetting (r2-reports): the tables chosen for backup (Function.GetSelectedBackupTables) and the
+-- modules of the system roles (clsFuncs.GetAllModules, GetSystemUserRoleModuleDetails).
+CREATE TABLE IF NOT EXISTS backuptable (
+  tablename VARCHAR(100) NOT NULL PRIMARY KEY,
+  tablegroup VARCHAR(50) NOT NULL DEFAULT 'Common_Files'
+);
+
+CREATE TABLE IF NOT EXISTS systemmodule (
+  ModuleID INT NOT NULL PRIMARY KEY,
+  ModuleName VARCHAR(200) NOT NULL DEFAULT '',
+  ModuleRelatedID INT NOT NULL DEFAULT 0,
+  IsVisibleStandardVersion TINYINT(1) NOT NULL DEFAULT 1
+);
+
