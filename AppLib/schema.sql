@@ -1359,3 +1359,25 @@ CREATE TABLE IF NOT EXISTS systemmodule (
   IsVisibleStandardVersion TINYINT(1) NOT NULL DEFAULT 1
 );
 
+-- systemsetting (r2-reports): the payroll systems an export can be made for, by country (Function.GetAllExportPayrollType).
+CREATE TABLE IF NOT EXISTS exportpayrolltype (
+  PayrollID INT NOT NULL PRIMARY KEY,
+  PayrollName VARCHAR(100) NOT NULL DEFAULT '',
+  CountryName VARCHAR(100) NOT NULL DEFAULT ''
+);
+
+-- systemsetting (r2-reports): the countries with their ADMS names and continents (Function.ADMS_CountryName,
+-- Return_Continents) and the system users' temporary records (clsFuncs.RemoveSystemUserTempData).
+CREATE TABLE IF NOT EXISTS country (
+  CountryName VARCHAR(100) NOT NULL PRIMARY KEY,
+  AdmsName VARCHAR(100) NOT NULL DEFAULT '',
+  Continent VARCHAR(50) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE IF NOT EXISTS systemusertemp (
+  SystemUserID INT NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Value LONGTEXT NULL,
+  PRIMARY KEY (SystemUserID, Name)
+);
+

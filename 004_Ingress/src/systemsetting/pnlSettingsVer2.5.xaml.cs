@@ -1,4 +1,5 @@
 using DevExpress.Xpf.Editors;
+using ListItemCollection = System.Collections.ObjectModel.ObservableCollection<object>;
 using AppLib;
 using AppLib.Data;
 using AppLib.core;
@@ -179,7 +180,7 @@ namespace Ingress.systemsetting
         {
             // GetIndex must return a valid position in cboLanguage.Items; an out-of-range result
             // throws here, because this method has no try block of its own.
-            int iAppLanguage = GetIndex(IngressLib.MultiLanguageSetting.SoftwarePrimary); 
+            int iAppLanguage = GetIndex(SystemSettings.LanguageCode); 
             ListItemCollection source = cboLanguage.Items;
             ComboBoxEditItem node = (ComboBoxEditItem)cboLanguage.Items[iAppLanguage];
             // The item is marked selected and also set through SelectedItem and SelectedIndex, so
@@ -193,7 +194,7 @@ namespace Ingress.systemsetting
         {
             // This works like SetLanguageDisplay but reads the secondary language from
             // m_objMultiLanguage. The same index precondition applies to cboVMSLanguage.
-            int iAppLanguage = GetIndex(clsCommon.ToString(m_objMultiLanguage[clsGlobal.AppSecondaryLanguage]));
+            int iAppLanguage = GetIndex(m_LangCodeVMS);
             ListItemCollection source = cboVMSLanguage.Items;
             ComboBoxEditItem node = (ComboBoxEditItem)cboVMSLanguage.Items[iAppLanguage];
             node.IsSelected = true;

@@ -2,6 +2,6 @@ namespace AppLib.Data.api
 {
     public class AdmsLicenseInfo
     {
-        public string company { get; set; }
+        public AdmsLicenseCompany company { get; set; }
     }
 }

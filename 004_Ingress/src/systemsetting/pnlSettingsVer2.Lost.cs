@@ -1,0 +1,18 @@
+namespace Ingress.systemsetting
+{
+    // Members of pnlSettingsVer2 that its pieces call and whose piece is lost.
+    public partial class pnlSettingsVer2
+    {
+        /// <summary>The position of the language (its code) in the language lists; the first when it is not listed.</summary>
+        private int GetIndex(string languageCode)
+        {
+            for (int i = 0; i < cboLanguage.Items.Count; i++)
+            {
+                object item = cboLanguage.Items[i];
+                if (item != null && (item.ToString() == languageCode || (item is DevExpress.Xpf.Editors.ComboBoxEditItem cbi && cbi.Tag != null && cbi.Tag.ToString() == languageCode)))
+                    return i;
+            }
+            return 0;
+        }
+    }
+}
