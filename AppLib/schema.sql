@@ -1381,3 +1381,23 @@ CREATE TABLE IF NOT EXISTS systemusertemp (
   PRIMARY KEY (SystemUserID, Name)
 );
 
+-- reports (r2-reports): the reports the program makes, their type (group) and whether they are made for
+-- chosen users or departments (Function.GetAllReportObject, GetSchedulerReportTypeName, Report_HasUserDeptSelection).
+CREATE TABLE IF NOT EXISTS reportlist (
+  ReportID INT NOT NULL PRIMARY KEY,
+  ReportName VARCHAR(200) NOT NULL DEFAULT '',
+  ReportTypeID VARCHAR(20) NOT NULL DEFAULT '',
+  ReportType VARCHAR(100) NOT NULL DEFAULT '',
+  HasUserDept TINYINT NOT NULL DEFAULT 0
+);
+
+-- reports (r2-reports): the requests to the scheduler service to run a report or export now
+-- (clsFuncs.InsertReportSchedulerCommand, Function.InsertSchedulerExportCommand); Status 0 until it has run.
+CREATE TABLE IF NOT EXISTS schedulercommand (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Kind VARCHAR(20) NOT NULL,
+  Command TEXT NOT NULL,
+  Status INT NOT NULL DEFAULT 0,
+  CreatedTime DATETIME NULL
+);
+

@@ -1,4 +1,6 @@
+using System;
 using System.Data;
+using System.IO;
 
 namespace AppLib.lib
 {
@@ -28,6 +30,40 @@ namespace AppLib.lib
         {
             return clsCommon.SQLUpdateCommand("DELETE FROM systemusertemp WHERE SystemUserID = @id",
                 new System.Collections.Generic.Dictionary<string, object> { { "@id", clsCommon.ToInt(sSystemUserID) } });
+        }
+
+        /// <summary>The entries of the error log files of the days from start to end (time, module, class, method, message).</summary>
+        internal static DataTable ReadErrorLog(DateTime start, DateTime end)
+        {
+            DataTable dt = new DataTable("dtErrorLog");
+            dt.Columns.Add("LogTime", typeof(DateTime));
+            foreach (string c in new[] { "Module", "Class", "Method", "Message" }) dt.Columns.Add(c);
+            for (DateTime day = start.Date; day <= end.Date; day = day.AddDays(1))
+            {
+                string file = Path.Combine(GetLogFolder(), "ErrorLog_" + day.ToString("yyyyMMdd") + ".txt");
+                if (!File.Exists(file)) continue;
+                foreach (string line in File.ReadAllLines(file))
+                {
+                    string[] f = line.Split('\t');
+                    DateTime time;
+                    if (f.Length < 5 || !DateTime.TryParse(f[0], out time) || time < start || time > end) continue;
+                    dt.Rows.Add(time, f[1], f[2], f[3], string.Join("\t", f, 4, f.Length - 4));
+                }
+            }
+            return dt;
+        }
+
+        /// <summary>Whether the scheduler service makes the scheduled reports (system setting "ReportSchedulerPerformJob").</summary>
+        public static bool UpdateReportSchedulerPerformJob(bool perform)
+        {
+            return UpdateSystemSettings("ReportSchedulerPerformJob", perform ? "1" : "0");
+        }
+
+        /// <summary>Asks the scheduler service to make a scheduled report now; true when the request is queued.</summary>
+        public static bool InsertReportSchedulerCommand(string reportSchedulerID)
+        {
+            return clsCommon.SQLUpdateCommand("INSERT INTO schedulercommand (Kind, Command, CreatedTime) VALUES ('report', @cmd, @now)",
+                new System.Collections.Generic.Dictionary<string, object> { { "@cmd", reportSchedulerID }, { "@now", DateTime.Now } });
         }
     }
 }

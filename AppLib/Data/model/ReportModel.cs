@@ -5,5 +5,6 @@ namespace AppLib.Data.model
         public int ReportID { get; set; }
         public string ReportName { get; set; }
         public string ReportTypeID { get; set; }
+        public string ReportType { get; set; }
     }
 }
