@@ -1401,3 +1401,9 @@ CREATE TABLE IF NOT EXISTS schedulercommand (
   CreatedTime DATETIME NULL
 );
 
+-- reports (r2-reports): the kinds of export the export scheduler makes (Function.ExportScheduler_GetAllExportType).
+CREATE TABLE IF NOT EXISTS exporttype (
+  ExportTypeID INT NOT NULL PRIMARY KEY,
+  ExportTypeName VARCHAR(200) NOT NULL DEFAULT ''
+);
+

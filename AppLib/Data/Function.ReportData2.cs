@@ -19,10 +19,11 @@ namespace AppLib.Data
         /// the entries store it; "0" or empty: all) and one system user (empty: all), sorted by
         /// time, user or module (order 0, 1, 2).
         /// </summary>
-        public static DataSet Report_GetAuditTrail(DateTime start, DateTime end, string module, string userName, int orderBy, string direction,
+        public static DataSet Report_GetAuditTrail(string startDate, string endDate, string module, string userName, int orderBy, string direction,
             string userRoleDepartment, string languageCode)
         {
-            Dictionary<string, object> p = P("@start", start, "@end", end.Date.AddDays(1).AddSeconds(-1), "@module", module ?? string.Empty, "@user", userName ?? string.Empty);
+            DateTime start = clsCommon.ToDateTime(startDate), end = clsCommon.ToDateTime(endDate);
+            Dictionary<string, object> p = P("@start", start.Date, "@end", end.Date.AddDays(1).AddSeconds(-1), "@module", module ?? string.Empty, "@user", userName ?? string.Empty);
             string sql = "SELECT a.logtime, a.tablename, a.action, a.userid, a.username, a.oldvalue, a.newvalue, a.remark, a.description FROM audittrail a" +
                 " WHERE a.logtime BETWEEN @start AND @end" +
                 (string.IsNullOrEmpty(module) || module == "0" ? string.Empty : " AND (a.tablename = @module OR a.tablename = (SELECT ModuleName FROM systemmodule WHERE CAST(ModuleID AS CHAR) = @module))") +
@@ -39,9 +40,9 @@ namespace AppLib.Data
         /// The error log's entries between two times, of one module (its position in the module list;
         /// "0": all), sorted by time, module or method (order 0, 1, 2).
         /// </summary>
-        public static DataTable Report_GetErrorLog(DateTime start, DateTime end, string moduleIndex, int orderBy, string direction, string languageCode)
+        public static DataTable Report_GetErrorLog(string startDate, string endDate, string moduleIndex, int orderBy, string direction, string languageCode)
         {
-            DataTable dt = clsFuncs.ReadErrorLog(start, end.Date.AddDays(1).AddSeconds(-1));
+            DataTable dt = clsFuncs.ReadErrorLog(clsCommon.ToDateTime(startDate).Date, clsCommon.ToDateTime(endDate).Date.AddDays(1).AddSeconds(-1));
             int index = clsCommon.ToInt(moduleIndex);
             if (index > 0)
             {

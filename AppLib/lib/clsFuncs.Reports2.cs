@@ -65,5 +65,50 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("INSERT INTO schedulercommand (Kind, Command, CreatedTime) VALUES ('report', @cmd, @now)",
                 new System.Collections.Generic.Dictionary<string, object> { { "@cmd", reportSchedulerID }, { "@now", DateTime.Now } });
         }
+
+        /// <summary>The event types of the standalone terminals (EventID, Description).</summary>
+        public static DataTable GetAllEventTypeStandAlone_Multilangual()
+        {
+            return clsCommon.SQLDataTable("SELECT EventID, Value AS Description FROM eventtype WHERE Kind = 'stand' ORDER BY EventID");
+        }
+
+        /// <summary>The event types of the door controllers (EventID, Description).</summary>
+        public static DataTable GetAllEventTypeIngressus_Multilangual()
+        {
+            return clsCommon.SQLDataTable("SELECT EventID, Value AS Description FROM eventtype WHERE Kind = 'controller' ORDER BY EventID");
+        }
+
+        /// <summary>The standalone terminals' event types of a stored selection ("...: id,id"), by ID.</summary>
+        public static System.Collections.Generic.Dictionary<string, string> GerReportSchedulerDetail_StandAloneEvent(string sSelection)
+        {
+            return EventsOfSelection("stand", sSelection);
+        }
+
+        /// <summary>The door controllers' event types of a stored selection ("...: id,id"), by ID.</summary>
+        public static System.Collections.Generic.Dictionary<string, string> GerReportSchedulerDetail_IngressusEvent(string sSelection)
+        {
+            return EventsOfSelection("controller", sSelection);
+        }
+
+        private static System.Collections.Generic.Dictionary<string, string> EventsOfSelection(string sKind, string sSelection)
+        {
+            System.Collections.Generic.Dictionary<string, string> events = new System.Collections.Generic.Dictionary<string, string>();
+            string sList = sSelection ?? string.Empty;
+            if (sList.IndexOf(':') >= 0) sList = sList.Substring(sList.IndexOf(':') + 1);
+            foreach (string sID in sList.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string id = sID.Trim().Trim('\'');
+                string value = clsCommon.SQLGetSingleRecord("SELECT Value FROM eventtype WHERE Kind = @kind AND EventID = @id",
+                    new System.Collections.Generic.Dictionary<string, object> { { "@kind", sKind }, { "@id", id } });
+                events[id] = string.IsNullOrEmpty(value) ? id : value;
+            }
+            return events;
+        }
+
+        /// <summary>The column of the pickers' tables that holds the name as the user chose to show it.</summary>
+        public static string GetMultiLanguageDataColumn()
+        {
+            return "NAMEORIENT";
+        }
     }
 }

@@ -38,7 +38,7 @@ namespace Ingress.reports
         {
             try
             {
-                DateSel.init();
+                DateSel.RefreshLocalization();
                 DeviceSel.init();
                 this.SortOrderSel.init();
 

@@ -108,7 +108,7 @@ namespace Ingress.reports
 					// being hidden.
 					if (c.ReportID == 91)
 					{
-						c.ReportName = c.ReportName.Replace("Delux", clsFuncs.PopulateMultilangual((string)Language.return_words_sorted_by_idx(1188)));
+						c.ReportName = c.ReportName.Replace("Delux", clsFuncs.PopulateMultilangual((string)global::Language.return_words_sorted_by_idx(1188)));
 					}
 					return c;
 				})

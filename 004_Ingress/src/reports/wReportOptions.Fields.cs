@@ -63,7 +63,7 @@ namespace Ingress.reports
         private DataTable cdt149INXAJ = new DataTable();
         private DataTable R0F14KgxKwW = new DataTable();
         private Dictionary<string, string> V6Q14qMFGJM = new Dictionary<string, string>();
-        private DataTable JjQ14MS3huw = new DataTable();
+        private Dictionary<string, string> JjQ14MS3huw = new Dictionary<string, string>();
         private DataTable Iru148KBuFc = new DataTable();
         private DataTable XTE14AoJnV2 = new DataTable();
         private DataTable t1d14SwoKGd = new DataTable();

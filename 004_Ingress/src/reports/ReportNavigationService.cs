@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using AppLib.IngressLib;
+using AppLib.lib;
+
+namespace Ingress.reports
+{
+    /// <summary>The signed-in system user's rights: the screens (modules) their role may use, and whether it is an administrator role.</summary>
+    internal class ReportNavigationService
+    {
+        /// <summary>Whether the role may use the screen (form) of the ID; the right asked for ("view_report") is that use.</summary>
+        public bool IsValidFormType(string formID, string right)
+        {
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM systemrolemodule WHERE SystemRoleID = " + clsCommon.ToInt(SystemSettings.UserRolesID) +
+                " AND ModuleID = '" + clsCommon.ToInt(formID) + "' AND Status = 1")) > 0;
+        }
+
+        /// <summary>Whether the role is an administrator role; null when no role is signed in.</summary>
+        public bool? IsAdmin
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(SystemSettings.UserRolesID)) return null;
+                return clsCommon.SQLGetSingleRecord("SELECT IsAdministrator FROM systemrole WHERE SystemRoleID = " + clsCommon.ToInt(SystemSettings.UserRolesID)) == "1";
+            }
+        }
+    }
+}
