@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using AppLib.lib;
+
+namespace AppLib.Data.model
+{
+    /// <summary>
+    /// The job cost analysis report options a system user saved, fields separated by ';' in this order:
+    /// CboDateSelectedIndex, DateStart, DateEnd, bAllUser, dtUser, CboOrderBy, CboDirection, ChkGroupByDept, ChkOriginalClock, ChkRatePerHr. Defaults when none are saved.
+    /// </summary>
+    public class JobCostAnalysisReport
+    {
+        public int CboDateSelectedIndex { get; set; }
+        public int CboDirection { get; set; }
+        public int CboOrderBy { get; set; }
+        public bool ChkGroupByDept { get; set; }
+        public bool ChkOriginalClock { get; set; }
+        public bool ChkRatePerHr { get; set; }
+        public string DateEnd { get; set; }
+        public string DateStart { get; set; }
+        public bool bAllUser { get; set; }
+        public DataTable dtUser { get; set; }
+
+        public JobCostAnalysisReport(int systemUserID)
+        {
+            DateEnd = DateTime.Today.AddDays(1).AddMinutes(-1).ToString("dd MMM yyyy hh:mm tt");
+            DateStart = DateTime.Today.ToString("dd MMM yyyy hh:mm tt");
+            bAllUser = true;
+            dtUser = ReportSettingFields.NewSelection();
+            ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Job_Cost_Analysis"));
+            if (f.Count == 0) return;
+            CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
+            if (f.At(1) != string.Empty) DateStart = f.At(1);
+            if (f.At(2) != string.Empty) DateEnd = f.At(2);
+            bAllUser = f.Flag(3, true);
+            dtUser = ReportSettingFields.Selection(f.At(4));
+            CboOrderBy = clsCommon.ToInt(f.At(5));
+            CboDirection = clsCommon.ToInt(f.At(6));
+            ChkGroupByDept = f.Flag(7, false);
+            ChkOriginalClock = f.Flag(8, false);
+            ChkRatePerHr = f.Flag(9, false);
+        }
+    }
+}

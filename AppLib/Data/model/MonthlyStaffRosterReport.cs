@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using AppLib.lib;
+
+namespace AppLib.Data.model
+{
+    /// <summary>
+    /// The monthly staff roster report options a system user saved, fields separated by ';' in this order:
+    /// CboDateSelectedIndex, DateStart, DateEnd, bAllDuty, dtDuty, CboOrderBy, CboDirection, ChkScheCount, sDesignation. Defaults when none are saved.
+    /// </summary>
+    public class MonthlyStaffRosterReport
+    {
+        public int CboDateSelectedIndex { get; set; }
+        public int CboDirection { get; set; }
+        public int CboOrderBy { get; set; }
+        public bool ChkScheCount { get; set; }
+        public string DateEnd { get; set; }
+        public string DateStart { get; set; }
+        public bool bAllDuty { get; set; }
+        public DataTable dtDuty { get; set; }
+        public string sDesignation { get; set; }
+
+        public MonthlyStaffRosterReport(int systemUserID)
+        {
+            DateEnd = DateTime.Today.AddDays(1).AddMinutes(-1).ToString("dd MMM yyyy hh:mm tt");
+            DateStart = DateTime.Today.ToString("dd MMM yyyy hh:mm tt");
+            bAllDuty = true;
+            dtDuty = ReportSettingFields.NewSelection();
+            sDesignation = string.Empty;
+            ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Monthly_Staff_Roster"));
+            if (f.Count == 0) return;
+            CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
+            if (f.At(1) != string.Empty) DateStart = f.At(1);
+            if (f.At(2) != string.Empty) DateEnd = f.At(2);
+            bAllDuty = f.Flag(3, true);
+            dtDuty = ReportSettingFields.Selection(f.At(4));
+            CboOrderBy = clsCommon.ToInt(f.At(5));
+            CboDirection = clsCommon.ToInt(f.At(6));
+            ChkScheCount = f.Flag(7, false);
+            sDesignation = f.At(8);
+        }
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+namespace AppLib.Data.model
+{
+    /// <summary>
+    /// The fields of a report's saved options (';'-separated). A list of chosen items is "All" or
+    /// IDs separated by ','; pairs are "id=name" separated by ','.
+    /// </summary>
+    public class ReportSettingFields
+    {
+        private readonly string[] fields;
+
+        public ReportSettingFields(string saved)
+        {
+            fields = string.IsNullOrEmpty(saved) ? new string[0] : saved.Split(';');
+        }
+
+        public int Count { get { return fields.Length; } }
+
+        public string At(int index)
+        {
+            return index < fields.Length ? fields[index] : string.Empty;
+        }
+
+        /// <summary>A flag field ("1", "True" or "All"); the default when it is missing.</summary>
+        public bool Flag(int index, bool defaultValue)
+        {
+            if (index >= fields.Length || fields[index] == string.Empty) return defaultValue;
+            return fields[index] == "1" || fields[index] == "All" || string.Equals(fields[index], "True", StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>An empty table of chosen items (their ID, also as Badge_ID, and the shown text Combine).</summary>
+        public static DataTable NewSelection()
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("ID");
+            dt.Columns.Add("Badge_ID");
+            dt.Columns.Add("Combine");
+            return dt;
+        }
+
+        /// <summary>The chosen items of a list field ("All" or empty gives none).</summary>
+        public static DataTable Selection(string list)
+        {
+            DataTable dt = NewSelection();
+            if (list == "All") return dt;
+            foreach (string id in list.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                dt.Rows.Add(id.Trim(), id.Trim(), id.Trim());
+            return dt;
+        }
+
+        /// <summary>The pairs of a field ("id=name,id=name"; an item without '=' is its own name).</summary>
+        public static Dictionary<string, string> Pairs(string list)
+        {
+            Dictionary<string, string> pairs = new Dictionary<string, string>();
+            foreach (string item in list.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                int eq = item.IndexOf('=');
+                pairs[(eq < 0 ? item : item.Substring(0, eq)).Trim()] = (eq < 0 ? item : item.Substring(eq + 1)).Trim();
+            }
+            return pairs;
+        }
+    }
+}
