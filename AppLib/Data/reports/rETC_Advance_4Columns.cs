@@ -1,0 +1,17 @@
+using AppLib.model;
+using DevExpress.XtraReports.UI;
+
+namespace AppLib.Data.reports
+{
+    /// <summary>The rETC_Advance_4Columns report: its rows are the DataSource its panel hands it; the options it was made with are kept.</summary>
+    public class rETC_Advance_4Columns : XtraReport
+    {
+        public Report Options { get; }
+
+        public rETC_Advance_4Columns(Report options)
+        {
+            Options = options;
+            DisplayName = "rETC_Advance_4Columns";
+        }
+    }
+}
