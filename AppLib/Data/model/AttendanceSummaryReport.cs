@@ -35,8 +35,8 @@ namespace AppLib.Data.model
             ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Attendance_Summary"));
             if (f.Count == 0) return;
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
-            if (f.At(1) != string.Empty) DateStart = f.At(1);
-            if (f.At(2) != string.Empty) DateEnd = f.At(2);
+            DateStart = ReportSettingFields.DateText(f.At(1), DateStart);
+            DateEnd = ReportSettingFields.DateText(f.At(2), DateEnd);
             bAllUser = f.Flag(3, true);
             dtUser = ReportSettingFields.Selection(f.At(4));
             CboOrderBy = clsCommon.ToInt(f.At(5));

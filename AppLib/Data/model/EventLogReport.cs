@@ -40,8 +40,8 @@ namespace AppLib.Data.model
             ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Event_Log"));
             if (f.Count == 0) return;
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
-            if (f.At(1) != string.Empty) DateStart = f.At(1);
-            if (f.At(2) != string.Empty) DateEnd = f.At(2);
+            DateStart = ReportSettingFields.DateText(f.At(1), DateStart);
+            DateEnd = ReportSettingFields.DateText(f.At(2), DateEnd);
             IngressusList = ReportSettingFields.Pairs(f.At(3));
             StandaloneList = ReportSettingFields.Pairs(f.At(4));
             bAllDoor = f.Flag(5, true);

@@ -33,8 +33,8 @@ namespace AppLib.Data.model
             ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Health_Screen_Visitor"));
             if (f.Count == 0) return;
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
-            if (f.At(1) != string.Empty) DateStart = f.At(1);
-            if (f.At(2) != string.Empty) DateEnd = f.At(2);
+            DateStart = ReportSettingFields.DateText(f.At(1), DateStart);
+            DateEnd = ReportSettingFields.DateText(f.At(2), DateEnd);
             bAllDoor = f.Flag(3, true);
             dtDoor = ReportSettingFields.Selection(f.At(4));
             CboOrderBy = clsCommon.ToInt(f.At(5));

@@ -12,9 +12,37 @@ namespace AppLib.Data.model
     {
         private readonly string[] fields;
 
-        public ReportSettingFields(string saved)
+        public ReportSettingFields(string saved) : this(saved, ";")
         {
-            fields = string.IsNullOrEmpty(saved) ? new string[0] : saved.Split(';');
+        }
+
+        public ReportSettingFields(string saved, string separator)
+        {
+            fields = string.IsNullOrEmpty(saved) ? new string[0] : saved.Split(new[] { separator }, StringSplitOptions.None);
+        }
+
+        /// <summary>
+        /// Takes the items of a list out of the saved text (each a match of the pattern, its first
+        /// group the ID) and leaves the token "U" in their place, so the rest splits into its fields.
+        /// </summary>
+        public static string TakeList(string saved, string itemPattern, string separatorPattern, out DataTable items)
+        {
+            items = NewSelection();
+            System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(saved ?? string.Empty, itemPattern + "(" + separatorPattern + itemPattern + ")*");
+            if (!m.Success) return saved ?? string.Empty;
+            foreach (System.Text.RegularExpressions.Match item in System.Text.RegularExpressions.Regex.Matches(m.Value, itemPattern))
+                items.Rows.Add(item.Groups[1].Value, item.Groups[1].Value, item.Groups[1].Value);
+            return saved.Substring(0, m.Index) + "U" + saved.Substring(m.Index + m.Length);
+        }
+
+        /// <summary>A saved date (yyyyMMdd, yyyy-MM-dd or any form the culture reads) as the date boxes show it; the default when it is none.</summary>
+        public static string DateText(string saved, string defaultValue)
+        {
+            DateTime date;
+            if (DateTime.TryParseExact(saved, new[] { "yyyyMMdd", "yyyy-MM-dd", "dd/MM/yyyy HH:mm:ss" }, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out date)
+                || DateTime.TryParse(saved, out date))
+                return date.ToString("dd MMM yyyy hh:mm tt");
+            return defaultValue;
         }
 
         public int Count { get { return fields.Length; } }

@@ -6,8 +6,7 @@ using AppLib.lib;
 namespace AppLib.Data.model
 {
     /// <summary>
-    /// The reserved visitor report options a system user saved, fields separated by ';' in this order:
-    /// CboDateSelectedIndex, DateStart, DateEnd, CompanyName, Email, IdCard, MobileNo, Name, iTotalRecord, sLanguageCode, sUserName. Defaults when none are saved.
+    /// The visitor report options a system user saved under 'ReservedVisitorProfile' (date index##start##end##name##company##ID card##e-mail##mobile); defaults when none are saved.
     /// </summary>
     public class ReservedVisitorReport
     {
@@ -34,19 +33,17 @@ namespace AppLib.Data.model
             Name = string.Empty;
             sLanguageCode = string.Empty;
             sUserName = string.Empty;
-            ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Reserved_Visitor"));
+            string saved = Function.GetReportSettingsSelectedField(systemUserID, "'ReservedVisitorProfile'");
+            ReportSettingFields f = new ReportSettingFields(saved, "##");
             if (f.Count == 0) return;
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
-            if (f.At(1) != string.Empty) DateStart = f.At(1);
-            if (f.At(2) != string.Empty) DateEnd = f.At(2);
-            CompanyName = f.At(3);
-            Email = f.At(4);
+            DateStart = ReportSettingFields.DateText(f.At(1), DateStart);
+            DateEnd = ReportSettingFields.DateText(f.At(2), DateEnd);
+            Name = f.At(3);
+            CompanyName = f.At(4);
             IdCard = f.At(5);
-            MobileNo = f.At(6);
-            Name = f.At(7);
-            iTotalRecord = clsCommon.ToInt(f.At(8));
-            sLanguageCode = f.At(9);
-            sUserName = f.At(10);
+            Email = f.At(6);
+            MobileNo = f.At(7);
         }
     }
 }

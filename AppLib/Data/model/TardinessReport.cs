@@ -6,8 +6,9 @@ using AppLib.lib;
 namespace AppLib.Data.model
 {
     /// <summary>
-    /// The tardiness report options a system user saved, fields separated by ';' in this order:
-    /// CboDateSelectedIndex, DateStart, DateEnd, bAllUser, dtUser, CboOrderBy, CboDirection, CboOperator, ChkGroupByDept, ChkOriginalClock, ChkTardinessAbsent, ChkTardinessEarlyOut, ChkTardinessExtBreak, ChkTardinessLateIn, ChkTardinessMissPunch, ChkTardinessOnLeave, ChkTardinessOvertime, ChkWorkOtTotal, RbAll, sTotal. Defaults when none are saved.
+    /// The tardiness report options a system user saved (pnlReport_Tardiness.SaveSettings: date index;start;end;users
+    /// ("All User(s)" or "(ID;),(ID;)");order;direction;group;work/OT total;original clocking;the seven kinds;all/either;
+    /// operator;total); defaults when none are saved.
     /// </summary>
     public class TardinessReport
     {
@@ -40,28 +41,29 @@ namespace AppLib.Data.model
             bAllUser = true;
             dtUser = ReportSettingFields.NewSelection();
             sTotal = string.Empty;
-            ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Tardiness"));
+            string saved = ReportSettingFields.TakeList(Function.GetReportSettingsSelectedField(systemUserID, "Tardiness"), @"\(([^;()]*);\)", ",", out DataTable users);
+            ReportSettingFields f = new ReportSettingFields(saved, ";");
             if (f.Count == 0) return;
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
-            if (f.At(1) != string.Empty) DateStart = f.At(1);
-            if (f.At(2) != string.Empty) DateEnd = f.At(2);
-            bAllUser = f.Flag(3, true);
-            dtUser = ReportSettingFields.Selection(f.At(4));
-            CboOrderBy = clsCommon.ToInt(f.At(5));
-            CboDirection = clsCommon.ToInt(f.At(6));
-            CboOperator = clsCommon.ToInt(f.At(7));
-            ChkGroupByDept = f.Flag(8, false);
-            ChkOriginalClock = f.Flag(9, false);
-            ChkTardinessAbsent = f.Flag(10, false);
-            ChkTardinessEarlyOut = f.Flag(11, false);
-            ChkTardinessExtBreak = f.Flag(12, false);
-            ChkTardinessLateIn = f.Flag(13, false);
-            ChkTardinessMissPunch = f.Flag(14, false);
-            ChkTardinessOnLeave = f.Flag(15, false);
-            ChkTardinessOvertime = f.Flag(16, false);
-            ChkWorkOtTotal = f.Flag(17, false);
-            RbAll = f.Flag(18, true);
-            sTotal = f.At(19);
+            DateStart = ReportSettingFields.DateText(f.At(1), DateStart);
+            DateEnd = ReportSettingFields.DateText(f.At(2), DateEnd);
+            bAllUser = users.Rows.Count == 0;
+            dtUser = users;
+            CboOrderBy = clsCommon.ToInt(f.At(4));
+            CboDirection = clsCommon.ToInt(f.At(5));
+            ChkGroupByDept = f.Flag(6, false);
+            ChkWorkOtTotal = f.Flag(7, false);
+            ChkOriginalClock = f.Flag(8, false);
+            ChkTardinessAbsent = f.Flag(9, false);
+            ChkTardinessEarlyOut = f.Flag(10, false);
+            ChkTardinessExtBreak = f.Flag(11, false);
+            ChkTardinessLateIn = f.Flag(12, false);
+            ChkTardinessMissPunch = f.Flag(13, false);
+            ChkTardinessOnLeave = f.Flag(14, false);
+            ChkTardinessOvertime = f.Flag(15, false);
+            RbAll = f.Flag(16, true);
+            CboOperator = clsCommon.ToInt(f.At(17));
+            sTotal = f.At(18);
         }
     }
 }

@@ -6,8 +6,7 @@ using AppLib.lib;
 namespace AppLib.Data.model
 {
     /// <summary>
-    /// The weekly wages report options a system user saved, fields separated by ';' in this order:
-    /// CboDateSelectedIndex, DateStart, DateEnd, bAllUser, dtUser, CboOrderBy, CboDirection, ChkGroupByDept, ChkJobCost, ChkRatePerHr, ChkShowZeroHour. Defaults when none are saved.
+    /// The WeeklyWagesReport options a system user saved (date index,start,end,users ("*" or {"UserID":"..."} items),order,direction); defaults when none are saved.
     /// </summary>
     public class WeeklyWagesReport
     {
@@ -29,19 +28,16 @@ namespace AppLib.Data.model
             DateStart = DateTime.Today.ToString("dd MMM yyyy hh:mm tt");
             bAllUser = true;
             dtUser = ReportSettingFields.NewSelection();
-            ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Weekly_Wages"));
+            string saved = ReportSettingFields.TakeList(Function.GetReportSettingsSelectedField(systemUserID, "WeeklyWagesReport"), "\\{\"UserID\":\"([^\"]*)\"\\}", ",", out DataTable users);
+            ReportSettingFields f = new ReportSettingFields(saved, ",");
             if (f.Count == 0) return;
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
-            if (f.At(1) != string.Empty) DateStart = f.At(1);
-            if (f.At(2) != string.Empty) DateEnd = f.At(2);
-            bAllUser = f.Flag(3, true);
-            dtUser = ReportSettingFields.Selection(f.At(4));
-            CboOrderBy = clsCommon.ToInt(f.At(5));
-            CboDirection = clsCommon.ToInt(f.At(6));
-            ChkGroupByDept = f.Flag(7, false);
-            ChkJobCost = f.Flag(8, false);
-            ChkRatePerHr = f.Flag(9, false);
-            ChkShowZeroHour = f.Flag(10, false);
+            DateStart = ReportSettingFields.DateText(f.At(1), DateStart);
+            DateEnd = ReportSettingFields.DateText(f.At(2), DateEnd);
+            bAllUser = users.Rows.Count == 0;
+            dtUser = users;
+            CboOrderBy = clsCommon.ToInt(f.At(4));
+            CboDirection = clsCommon.ToInt(f.At(5));
         }
     }
 }

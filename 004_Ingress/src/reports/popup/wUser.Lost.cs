@@ -205,8 +205,11 @@ namespace Ingress.reports.popup
             bool all = UiHelper.getNodeEnable(root);
             HashSet<string> keys = new HashSet<string>();
             CollectCheckedKeys(root, keys);
+            // On opening, the users the caller had chosen before (its table, as this window handed it back) are ticked again.
+            HashSet<string> previous = new HashSet<string>(firstLoad && dtUser != null && dtUser.Columns.Contains("屬性ID")
+                ? dtUser.Rows.Cast<DataRow>().Select(r => r["屬性ID"].ToString()) : Enumerable.Empty<string>());
             foreach (DataRow row in dtList.Rows)
-                row["選擇"] = all || keys.Contains(row["Group"].ToString());
+                row["選擇"] = all || keys.Contains(row["Group"].ToString()) || previous.Contains(row["屬性ID"].ToString());
             SetViewHeaderChecked(all);
         }
 

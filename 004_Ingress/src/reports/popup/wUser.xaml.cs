@@ -70,9 +70,7 @@ namespace Ingress.reports.popup
             dtSelected.Columns.Add("級別", typeof(string));
             dtSelected.Columns.Add("工資級別", typeof(string));
             dtSelected.Columns.Add("是否符合搜尋", typeof(bool));
-            // The issue-date column is computed from 會員發出日期 by an expression, so rows added to it
-            // never hold their own value; a null date becomes 0.
-            dtSelected.Columns.Add("發出日期", typeof(int), "ISNULL(CONVERT(會員發出日期, 'System.Int32'),0) as 會員發出日期");
+            dtSelected.Columns.Add("發出日期", typeof(int));
             dtSelected.Columns.Add("到期日期", typeof(int));
             // The constructor only starts the worker and returns. The grids and tree get filled in
             // Bgw_RunWorkerCompleted, which runs once the background column set-up is done.
