@@ -1344,3 +1344,82 @@ CREATE TABLE IF NOT EXISTS userscheduler (
   CommandStart VARCHAR(30) NOT NULL DEFAULT '',
   CommandExecute VARCHAR(30) NOT NULL DEFAULT ''
 );
+
+-- reports/systemsetting (r2-reports): the tables chosen for backup (Function.GetSelectedBackupTables) and the
+-- modules of the system roles (clsFuncs.GetAllModules, GetSystemUserRoleModuleDetails).
+CREATE TABLE IF NOT EXISTS backuptable (
+  tablename VARCHAR(100) NOT NULL PRIMARY KEY,
+  tablegroup VARCHAR(50) NOT NULL DEFAULT 'Common_Files'
+);
+
+CREATE TABLE IF NOT EXISTS systemmodule (
+  ModuleID INT NOT NULL PRIMARY KEY,
+  ModuleName VARCHAR(200) NOT NULL DEFAULT '',
+  ModuleRelatedID INT NOT NULL DEFAULT 0,
+  IsVisibleStandardVersion TINYINT(1) NOT NULL DEFAULT 1
+);
+
+-- systemsetting (r2-reports): the payroll systems an export can be made for, by country (Function.GetAllExportPayrollType).
+CREATE TABLE IF NOT EXISTS exportpayrolltype (
+  PayrollID INT NOT NULL PRIMARY KEY,
+  PayrollName VARCHAR(100) NOT NULL DEFAULT '',
+  CountryName VARCHAR(100) NOT NULL DEFAULT ''
+);
+
+-- systemsetting (r2-reports): the countries with their ADMS names and continents (Function.ADMS_CountryName,
+-- Return_Continents) and the system users' temporary records (clsFuncs.RemoveSystemUserTempData).
+CREATE TABLE IF NOT EXISTS country (
+  CountryName VARCHAR(100) NOT NULL PRIMARY KEY,
+  AdmsName VARCHAR(100) NOT NULL DEFAULT '',
+  Continent VARCHAR(50) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE IF NOT EXISTS systemusertemp (
+  SystemUserID INT NOT NULL,
+  Name VARCHAR(100) NOT NULL,
+  Value LONGTEXT NULL,
+  PRIMARY KEY (SystemUserID, Name)
+);
+
+-- reports (r2-reports): the reports the program makes, their type (group) and whether they are made for
+-- chosen users or departments (Function.GetAllReportObject, GetSchedulerReportTypeName, Report_HasUserDeptSelection).
+CREATE TABLE IF NOT EXISTS reportlist (
+  ReportID INT NOT NULL PRIMARY KEY,
+  ReportName VARCHAR(200) NOT NULL DEFAULT '',
+  ReportTypeID VARCHAR(20) NOT NULL DEFAULT '',
+  ReportType VARCHAR(100) NOT NULL DEFAULT '',
+  HasUserDept TINYINT NOT NULL DEFAULT 0
+);
+
+-- reports (r2-reports): the requests to the scheduler service to run a report or export now
+-- (clsFuncs.InsertReportSchedulerCommand, Function.InsertSchedulerExportCommand); Status 0 until it has run.
+CREATE TABLE IF NOT EXISTS schedulercommand (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Kind VARCHAR(20) NOT NULL,
+  Command TEXT NOT NULL,
+  Status INT NOT NULL DEFAULT 0,
+  CreatedTime DATETIME NULL
+);
+
+-- reports (r2-reports): the kinds of export the export scheduler makes (Function.ExportScheduler_GetAllExportType).
+CREATE TABLE IF NOT EXISTS exporttype (
+  ExportTypeID INT NOT NULL PRIMARY KEY,
+  ExportTypeName VARCHAR(200) NOT NULL DEFAULT ''
+);
+
+-- reports (r2-reports): the visitors and their visits (clsSQL.VMS_Report_*).
+CREATE TABLE IF NOT EXISTS visitor (
+  VisitorID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  Name VARCHAR(200) NOT NULL DEFAULT '',
+  IDCard VARCHAR(100) NOT NULL DEFAULT '',
+  CompanyName VARCHAR(200) NOT NULL DEFAULT '',
+  Email VARCHAR(200) NOT NULL DEFAULT '',
+  MobileNo VARCHAR(50) NOT NULL DEFAULT '',
+  RegisterDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IsBlacklisted TINYINT NOT NULL DEFAULT 0,
+  IsPrebook TINYINT NOT NULL DEFAULT 0,
+  PrebookDate DATETIME NULL,
+  CheckIn DATETIME NULL,
+  CheckOut DATETIME NULL
+);
+

@@ -1,0 +1,114 @@
+using System;
+using System.Data;
+using System.IO;
+
+namespace AppLib.lib
+{
+    public static partial class clsFuncs
+    {
+        /// <summary>The program's modules: ModuleID (also Module), ModuleName (also Menu_Code), the module it belongs under.</summary>
+        public static DataTable GetAllModules()
+        {
+            return clsCommon.SQLDataTable("SELECT ModuleID, ModuleName, ModuleID AS Module, ModuleName AS Menu_Code, ModuleRelatedID, IsVisibleStandardVersion FROM systemmodule ORDER BY ModuleID");
+        }
+
+        /// <summary>The modules a system role can be given, with the module each belongs under (ModuleRelatedID).</summary>
+        public static DataTable GetSystemUserRoleModuleDetails()
+        {
+            return clsCommon.SQLDataTable("SELECT ModuleID, ModuleName, ModuleRelatedID, IsVisibleStandardVersion FROM systemmodule ORDER BY ModuleRelatedID, ModuleID");
+        }
+
+        /// <summary>Whether differential overtime is worked out per fortnight: a bi-weekly pay period and a roster with differential overtime.</summary>
+        public static bool IsRosterDiffOvertimeUsingBiweekly()
+        {
+            return IngressLib.SystemSettings.PayrollCycle == PayrollCycle.BiWeekly
+                && clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM roster WHERE DiffOTOnlyAfter <> ''")) > 0;
+        }
+
+        /// <summary>Empties the system user's temporary records (kept while the account window is open).</summary>
+        public static bool RemoveSystemUserTempData(string sSystemUserID)
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM systemusertemp WHERE SystemUserID = @id",
+                new System.Collections.Generic.Dictionary<string, object> { { "@id", clsCommon.ToInt(sSystemUserID) } });
+        }
+
+        /// <summary>The entries of the error log files of the days from start to end (time, module, class, method, message).</summary>
+        internal static DataTable ReadErrorLog(DateTime start, DateTime end)
+        {
+            DataTable dt = new DataTable("dtErrorLog");
+            dt.Columns.Add("LogTime", typeof(DateTime));
+            foreach (string c in new[] { "Module", "Class", "Method", "Message" }) dt.Columns.Add(c);
+            for (DateTime day = start.Date; day <= end.Date; day = day.AddDays(1))
+            {
+                string file = Path.Combine(GetLogFolder(), "ErrorLog_" + day.ToString("yyyyMMdd") + ".txt");
+                if (!File.Exists(file)) continue;
+                foreach (string line in File.ReadAllLines(file))
+                {
+                    string[] f = line.Split('\t');
+                    DateTime time;
+                    if (f.Length < 5 || !DateTime.TryParse(f[0], out time) || time < start || time > end) continue;
+                    dt.Rows.Add(time, f[1], f[2], f[3], string.Join("\t", f, 4, f.Length - 4));
+                }
+            }
+            return dt;
+        }
+
+        /// <summary>Whether the scheduler service makes the scheduled reports (system setting "ReportSchedulerPerformJob").</summary>
+        public static bool UpdateReportSchedulerPerformJob(bool perform)
+        {
+            return UpdateSystemSettings("ReportSchedulerPerformJob", perform ? "1" : "0");
+        }
+
+        /// <summary>Asks the scheduler service to make a scheduled report now; true when the request is queued.</summary>
+        public static bool InsertReportSchedulerCommand(string reportSchedulerID)
+        {
+            return clsCommon.SQLUpdateCommand("INSERT INTO schedulercommand (Kind, Command, CreatedTime) VALUES ('report', @cmd, @now)",
+                new System.Collections.Generic.Dictionary<string, object> { { "@cmd", reportSchedulerID }, { "@now", DateTime.Now } });
+        }
+
+        /// <summary>The event types of the standalone terminals (EventID, Description).</summary>
+        public static DataTable GetAllEventTypeStandAlone_Multilangual()
+        {
+            return clsCommon.SQLDataTable("SELECT EventID, Value AS Description FROM eventtype WHERE Kind = 'stand' ORDER BY EventID");
+        }
+
+        /// <summary>The event types of the door controllers (EventID, Description).</summary>
+        public static DataTable GetAllEventTypeIngressus_Multilangual()
+        {
+            return clsCommon.SQLDataTable("SELECT EventID, Value AS Description FROM eventtype WHERE Kind = 'controller' ORDER BY EventID");
+        }
+
+        /// <summary>The standalone terminals' event types of a stored selection ("...: id,id"), by ID.</summary>
+        public static System.Collections.Generic.Dictionary<string, string> GerReportSchedulerDetail_StandAloneEvent(string sSelection)
+        {
+            return EventsOfSelection("stand", sSelection);
+        }
+
+        /// <summary>The door controllers' event types of a stored selection ("...: id,id"), by ID.</summary>
+        public static System.Collections.Generic.Dictionary<string, string> GerReportSchedulerDetail_IngressusEvent(string sSelection)
+        {
+            return EventsOfSelection("controller", sSelection);
+        }
+
+        private static System.Collections.Generic.Dictionary<string, string> EventsOfSelection(string sKind, string sSelection)
+        {
+            System.Collections.Generic.Dictionary<string, string> events = new System.Collections.Generic.Dictionary<string, string>();
+            string sList = sSelection ?? string.Empty;
+            if (sList.IndexOf(':') >= 0) sList = sList.Substring(sList.IndexOf(':') + 1);
+            foreach (string sID in sList.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string id = sID.Trim().Trim('\'');
+                string value = clsCommon.SQLGetSingleRecord("SELECT Value FROM eventtype WHERE Kind = @kind AND EventID = @id",
+                    new System.Collections.Generic.Dictionary<string, object> { { "@kind", sKind }, { "@id", id } });
+                events[id] = string.IsNullOrEmpty(value) ? id : value;
+            }
+            return events;
+        }
+
+        /// <summary>The column of the pickers' tables that holds the name as the user chose to show it.</summary>
+        public static string GetMultiLanguageDataColumn()
+        {
+            return "NAMEORIENT";
+        }
+    }
+}
