@@ -22,9 +22,9 @@ namespace Ingress.Attendance
         {
             InitializeComponent();
             DataTable dtWeek = new DataTable();
-            dtWeek.Columns.Add(Properties.Settings.Default.ROSTER_GRIDCOLUMN_ID, typeof(int));
-            dtWeek.Columns.Add(Properties.Settings.Default.ROSTER_GRIDCOLUMN_NAME, typeof(string));
-            dtWeek.Columns.Add(Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER, typeof(string));
+            dtWeek.Columns.Add(global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ID, typeof(int));
+            dtWeek.Columns.Add(global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_NAME, typeof(string));
+            dtWeek.Columns.Add(global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER, typeof(string));
             DataTable dtRestday = new DataTable();
             dtRestday.Columns.Add("ID", typeof(int));
             dtRestday.Columns.Add("Name", typeof(string));
