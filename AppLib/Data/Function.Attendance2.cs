@@ -10,5 +10,17 @@ namespace AppLib.Data
         {
             return clsSQL.Roster_Calendar_GetMonth(year, month);
         }
+
+        /// <summary>The first day of the five-day working week that starts on the given day (a WorkdaySelection name), e.g. "Monday".</summary>
+        public static string WorkDayStartID(string workingDay)
+        {
+            return ((System.DayOfWeek)System.Enum.Parse(typeof(System.DayOfWeek), workingDay, true)).ToString();
+        }
+
+        /// <summary>The last day of the five-day working week that starts on the given day, e.g. "Friday" for "Monday".</summary>
+        public static string WorkDayEndID(string workingDay)
+        {
+            return (System.DayOfWeek)(((int)System.Enum.Parse(typeof(System.DayOfWeek), workingDay, true) + 4) % 7) + "";
+        }
     }
 }

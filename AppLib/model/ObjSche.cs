@@ -6,7 +6,7 @@ namespace AppLib.model
     {
         public List<string> break_device { get; set; }
         public int break_grace { get; set; }
-        public bool define_in_out { get; set; }
+        public string define_in_out { get; set; }
         public List<string> done_device { get; set; }
         public int done_grace { get; set; }
         public int double_punch { get; set; }

@@ -2,7 +2,7 @@ namespace AppLib.model
 {
     public partial class ObjScheSettings
     {
-        public bool auto_add_break { get; set; }
+        public string auto_add_break { get; set; }
         public int auto_add_time { get; set; }
         public bool auto_addition { get; set; }
         public bool auto_deduction { get; set; }
@@ -11,10 +11,10 @@ namespace AppLib.model
         public int deduct_break_from_ot { get; set; }
         public int deduct_break_from_work { get; set; }
         public int diff_ot { get; set; }
-        public bool double_time { get; set; }
+        public string double_time { get; set; }
         public bool exclude_break { get; set; }
         public bool ignore_break { get; set; }
-        public bool include_break { get; set; }
+        public string include_break { get; set; }
         public int max_ot { get; set; }
         public int min_ot { get; set; }
         public int ot_exceeded { get; set; }

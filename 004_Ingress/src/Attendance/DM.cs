@@ -5,7 +5,7 @@ namespace Ingress.Attendance
     /// </summary>
     internal static class DM
     {
-        public const bool True = true;
-        public const bool False = false;
+        public const string True = "1";
+        public const string False = "0";
     }
 }

@@ -76,13 +76,13 @@ namespace Ingress.Attendance
             oSet.ignore_break = (chkIgnoreBreak.IsChecked == true) ? SM.IsTrue : SM.IsFalse;
 
             //AUTO ADD BREAK
-            oSet.auto_add_break = (chkAutoAddBreak.IsChecked == true) ? SM.IsTrue : SM.IsFalse;
+            oSet.auto_add_break = (chkAutoAddBreak.IsChecked == true) ? "1" : "0";
 
             //BREAK PAID
             oSet.break_paid = (chkBreakPaid.IsChecked == true) ? SM.IsTrue : SM.IsFalse;
 
             //INCLUDE BREAK
-            oSet.include_break = (chkIncludeBreak.IsChecked == true) ? SM.IsTrue : SM.IsFalse;
+            oSet.include_break = (chkIncludeBreak.IsChecked == true) ? "1" : "0";
 
             //EXCLUDE BREAK
             oSet.exclude_break = (chkExcludeBreak.IsChecked == true) ? SM.IsTrue : SM.IsFalse;
@@ -147,7 +147,7 @@ namespace Ingress.Attendance
             oSet.min_ot = clsCommon.ToInt(minOt);
             oSet.max_ot = clsFuncs.GetTotalMinuteByHour(maxOt);
             
-            oSet.double_time = (chkDoubleTime.IsChecked == true) ? SM.IsTrue : SM.IsFalse;
+            oSet.double_time = (chkDoubleTime.IsChecked == true) ? "1" : "0";
 
             #endregion
         }

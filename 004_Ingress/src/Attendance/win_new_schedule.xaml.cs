@@ -267,7 +267,7 @@ namespace Ingress.Attendance
                 deduct_break_from_ot_value = deduct_break_from_ot_value == "11:11" ? "00:00" : deduct_break_from_ot_value.Replace("00", "").TrimStart('0');
                 ot_exceeded_value = ot_exceeded_value == "11:11" ? "00:00" : ot_exceeded_value.Replace("00", "").TrimStart('0');
 
-                double_time = _objScheSettings[iIndex].double_time;
+                double_time = _objScheSettings[iIndex].double_time == "1";
                 double_time_o = _objScheSettings[iIndex].double_time_o;
                 double_time_h = _objScheSettings[iIndex].double_time_h;
                 double_ignore = _objScheSettings[iIndex].double_ignore;
