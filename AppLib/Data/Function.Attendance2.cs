@@ -11,6 +11,12 @@ namespace AppLib.Data
             return clsSQL.Roster_Calendar_GetMonth(year, month);
         }
 
+        /// <summary>Whether overtime done counts as work: Yes (1) first, then No (0).</summary>
+        public static System.Collections.Generic.List<AppLib.model.Combo> List_OTDoneToWorkCollection()
+        {
+            return List_YesNoCollection();
+        }
+
         /// <summary>The first day of the five-day working week that starts on the given day (a WorkdaySelection name), e.g. "Monday".</summary>
         public static string WorkDayStartID(string workingDay)
         {

@@ -80,7 +80,7 @@ namespace Ingress.Attendance
 
                 // A default caption is set only when the field is an empty string, so a value set
                 // earlier survives. A null value fails the comparison and stays null.
-                if (SystemSettings.TimeFormat == TimeFormatEnum.Eastern)
+                if (SystemSettings.CurrentCalendar is System.Globalization.PersianCalendar)
                 {
                     fDayCap = fDayCap == string.Empty ? "ابتدا" : fDayCap;
                     hDayCap = hDayCap == string.Empty ? "انتها" : hDayCap;

@@ -1,0 +1,25 @@
+using System;
+using DevExpress.Xpf.Editors;
+using AppLib.lib;
+
+namespace a74wBAekZNVu8Cli7n
+{
+  // The time boxes (HH:mm) of the attendance schedule panels.
+  internal partial class YB2I083JXfADqShqnZ
+  {
+    /// <summary>On focus the whole time is selected, so typing replaces it.</summary>
+    public static void pf81OkISI9c(TextEdit txtEdit)
+    {
+      clsFuncs.TextEditSelectAll(txtEdit);
+    }
+
+    /// <summary>On leaving, a time the box holds is written again in the given format; an empty or unreadable box stays as it is.</summary>
+    public static void KbR1O4ovsq0(TextEdit txtEdit, string format)
+    {
+      if (txtEdit == null || txtEdit.Text.Trim() == string.Empty) return;
+      DateTime time;
+      if (DateTime.TryParse(clsFuncs.ProcessDateTimeFormat(txtEdit.Text.Trim(), true), out time))
+        txtEdit.Text = time.ToString(format);
+    }
+  }
+}
