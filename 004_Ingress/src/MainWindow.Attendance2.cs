@@ -12,9 +12,12 @@ namespace Ingress
         internal static LayoutPanel MainDocumentPanel => Current.Tool1;
         internal static LayoutPanel MainPanel => Current.Tool1;
         internal static LayoutPanel DW_Schedule => Current.Tool1;
+        internal static LayoutPanel gLayoutPanel => Current.Tool1;
+        internal static LayoutPanel barRoster => Current.Tool1;
 
         // The module's tree (set by AttendanceManagement) and its selected node.
         internal static TreeView tvwDepartment => _treeViewObj;
         internal static TreeViewItem ssTable => YPMBulAOhq;
+        internal static TreeViewItem spnlRoster => YPMBulAOhq;
     }
 }

@@ -168,7 +168,7 @@ namespace Ingress.Attendance
                         // Cells whose DutyName already equals the auto-schedule start character
                         // are left untouched, so such days survive re-generation. GetCellValue
                         // returning null here would throw inside the try and abort the whole fill.
-                        if (gridControl1.GetCellValue(i, strControlName2).ToString() != Properties.Settings.Default.AUTO_SCHEDULE_START_CHARACTER)
+                        if (gridControl1.GetCellValue(i, strControlName2).ToString() != global::Ingress.Properties.Settings.Default.AUTO_SCHEDULE_START_CHARACTER)
                         {
                             // The seven weekday branches differ only in which parameters and
                             // dialog row they use. A change to one branch has to be repeated in
@@ -195,12 +195,12 @@ namespace Ingress.Attendance
                                                 // days in the same call, so one rest week changes
                                                 // this weekday's code for every following date until
                                                 // another branch reassigns it.
-                                                strSunday = Properties.Settings.Default.DEFAULT_ATTENDANCE_CODE;
+                                                strSunday = global::Ingress.Properties.Settings.Default.DEFAULT_ATTENDANCE_CODE;
                                             }
 
                                             else
                                             {
-                                                strSunday = frmAuto.gridControl1.GetCellDisplayText(SundayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(SundayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strSunday;
+                                                strSunday = frmAuto.gridControl1.GetCellDisplayText(SundayRow, global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(SundayRow, global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strSunday;
                                             }
                                         }
 
@@ -222,7 +222,7 @@ namespace Ingress.Attendance
 
                                         else
                                         {
-                                            gridControl1.SetCellValue(i, strControlName2, Properties.Settings.Default.SYSTEM_TIME_00);
+                                            gridControl1.SetCellValue(i, strControlName2, global::Ingress.Properties.Settings.Default.SYSTEM_TIME_00);
                                         }
 
                                         // Sunday alone repeats the DutyName write and uses a
@@ -254,12 +254,12 @@ namespace Ingress.Attendance
                                                 || ((element == 4) && (intRestWeek4 == 1))
                                                 || ((element == 5) && (intRestWeek5 == 1))))
                                             {
-                                                strMonday = Properties.Settings.Default.DEFAULT_ATTENDANCE_CODE;
+                                                strMonday = global::Ingress.Properties.Settings.Default.DEFAULT_ATTENDANCE_CODE;
                                             }
 
                                             else
                                             {
-                                                strMonday = frmAuto.gridControl1.GetCellDisplayText(MondayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(MondayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strMonday;
+                                                strMonday = frmAuto.gridControl1.GetCellDisplayText(MondayRow, global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(MondayRow, global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strMonday;
                                             }
                                         }
 
@@ -279,7 +279,7 @@ namespace Ingress.Attendance
 
                                         else
                                         {
-                                            gridControl1.SetCellValue(i, strControlName2, Properties.Settings.Default.SYSTEM_TIME_00);
+                                            gridControl1.SetCellValue(i, strControlName2, global::Ingress.Properties.Settings.Default.SYSTEM_TIME_00);
                                         }
 
                                         gridControl1.SetCellValue(i, strControlName3, null);
@@ -297,12 +297,12 @@ namespace Ingress.Attendance
                                                 || ((element == 4) && (intRestWeek4 == 1))
                                                 || ((element == 5) && (intRestWeek5 == 1))))
                                             {
-                                                strTuesday = Properties.Settings.Default.DEFAULT_ATTENDANCE_CODE;
+                                                strTuesday = global::Ingress.Properties.Settings.Default.DEFAULT_ATTENDANCE_CODE;
                                             }
 
                                             else
                                             {
-                                                strTuesday = frmAuto.gridControl1.GetCellDisplayText(TuesdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(TuesdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strTuesday;
+                                                strTuesday = frmAuto.gridControl1.GetCellDisplayText(TuesdayRow, global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(TuesdayRow, global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strTuesday;
                                             }
                                         }
 
@@ -322,7 +322,7 @@ namespace Ingress.Attendance
 
                                         else
                                         {
-                                            gridControl1.SetCellValue(i, strControlName2, Properties.Settings.Default.SYSTEM_TIME_00);
+                                            gridControl1.SetCellValue(i, strControlName2, global::Ingress.Properties.Settings.Default.SYSTEM_TIME_00);
                                         }
 
                                         gridControl1.SetCellValue(i, strControlName3, null);
@@ -340,12 +340,12 @@ namespace Ingress.Attendance
                                                 || ((element == 4) && (intRestWeek4 == 1))
                                                 || ((element == 5) && (intRestWeek5 == 1))))
                                             {
-                                                strWednesday = Properties.Settings.Default.DEFAULT_ATTENDANCE_CODE;
+                                                strWednesday = global::Ingress.Properties.Settings.Default.DEFAULT_ATTENDANCE_CODE;
                                             }
 
                                             else
                                             {
-                                                strWednesday = frmAuto.gridControl1.GetCellDisplayText(WednesdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(WednesdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strWednesday;
+                                                strWednesday = frmAuto.gridControl1.GetCellDisplayText(WednesdayRow, global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(WednesdayRow, global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strWednesday;
                                             }
                                         }
 
@@ -365,7 +365,7 @@ namespace Ingress.Attendance
 
                                         else
                                         {
-                                            gridControl1.SetCellValue(i, strControlName2, Properties.Settings.Default.SYSTEM_TIME_00);
+                                            gridControl1.SetCellValue(i, strControlName2, global::Ingress.Properties.Settings.Default.SYSTEM_TIME_00);
                                         }
 
                                         gridControl1.SetCellValue(i, strControlName3, null);
@@ -383,12 +383,12 @@ namespace Ingress.Attendance
                                                 || ((element == 4) && (intRestWeek4 == 1))
                                                 || ((element == 5) && (intRestWeek5 == 1))))
                                             {
-                                                strThursday = Properties.Settings.Default.DEFAULT_ATTENDANCE_CODE;
+                                                strThursday = global::Ingress.Properties.Settings.Default.DEFAULT_ATTENDANCE_CODE;
                                             }
 
                                             else
                                             {
-                                                strThursday = frmAuto.gridControl1.GetCellDisplayText(ThursdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(ThursdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strThursday;
+                                                strThursday = frmAuto.gridControl1.GetCellDisplayText(ThursdayRow, global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(ThursdayRow, global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strThursday;
                                             }
                                         }
 
@@ -408,7 +408,7 @@ namespace Ingress.Attendance
 
                                         else
                                         {
-                                            gridControl1.SetCellValue(i, strControlName2, Properties.Settings.Default.SYSTEM_TIME_00);
+                                            gridControl1.SetCellValue(i, strControlName2, global::Ingress.Properties.Settings.Default.SYSTEM_TIME_00);
                                         }
 
                                         gridControl1.SetCellValue(i, strControlName3, null);
@@ -426,12 +426,12 @@ namespace Ingress.Attendance
                                                 || ((element == 4) && (intRestWeek4 == 1))
                                                 || ((element == 5) && (intRestWeek5 == 1))))
                                             {
-                                                strFriday = Properties.Settings.Default.DEFAULT_ATTENDANCE_CODE;
+                                                strFriday = global::Ingress.Properties.Settings.Default.DEFAULT_ATTENDANCE_CODE;
                                             }
 
                                             else
                                             {
-                                                strFriday = frmAuto.gridControl1.GetCellDisplayText(FridayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(FridayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strFriday;
+                                                strFriday = frmAuto.gridControl1.GetCellDisplayText(FridayRow, global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(FridayRow, global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strFriday;
                                             }
                                         }
 
@@ -451,7 +451,7 @@ namespace Ingress.Attendance
 
                                         else
                                         {
-                                            gridControl1.SetCellValue(i, strControlName2, Properties.Settings.Default.SYSTEM_TIME_00);
+                                            gridControl1.SetCellValue(i, strControlName2, global::Ingress.Properties.Settings.Default.SYSTEM_TIME_00);
                                         }
 
                                         gridControl1.SetCellValue(i, strControlName3, null);
@@ -469,12 +469,12 @@ namespace Ingress.Attendance
                                                 || ((element == 4) && (intRestWeek4 == 1))
                                                 || ((element == 5) && (intRestWeek5 == 1))))
                                             {
-                                                strSaturday = Properties.Settings.Default.DEFAULT_ATTENDANCE_CODE;
+                                                strSaturday = global::Ingress.Properties.Settings.Default.DEFAULT_ATTENDANCE_CODE;
                                             }
 
                                             else
                                             {
-                                                strSaturday = frmAuto.gridControl1.GetCellDisplayText(SaturdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(SaturdayRow, Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strSaturday;
+                                                strSaturday = frmAuto.gridControl1.GetCellDisplayText(SaturdayRow, global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() != string.Empty ? frmAuto.gridControl1.GetCellValue(SaturdayRow, global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER).ToString() : strSaturday;
                                             }
                                         }
 
@@ -494,7 +494,7 @@ namespace Ingress.Attendance
 
                                         else
                                         {
-                                            gridControl1.SetCellValue(i, strControlName2, Properties.Settings.Default.SYSTEM_TIME_00);
+                                            gridControl1.SetCellValue(i, strControlName2, global::Ingress.Properties.Settings.Default.SYSTEM_TIME_00);
                                         }
 
                                         gridControl1.SetCellValue(i, strControlName3, null);
@@ -614,7 +614,7 @@ namespace Ingress.Attendance
                         }
 
                         // Days marked with the auto-schedule start character are kept as they are.
-                        if (gridRoster.GetCellValue(i, strControlName2).ToString() != Properties.Settings.Default.AUTO_SCHEDULE_START_CHARACTER)
+                        if (gridRoster.GetCellValue(i, strControlName2).ToString() != global::Ingress.Properties.Settings.Default.AUTO_SCHEDULE_START_CHARACTER)
                         {
                             if (strDutyID[intElement5] == "")
                             {
@@ -668,7 +668,7 @@ namespace Ingress.Attendance
                             
                             else
                             {
-                                gridControl1.SetCellValue(i, strControlName2, Properties.Settings.Default.SYSTEM_TIME_05);
+                                gridControl1.SetCellValue(i, strControlName2, global::Ingress.Properties.Settings.Default.SYSTEM_TIME_05);
                             }
 
                             // Total hours are restored from the backing table's row i, so that
@@ -769,8 +769,8 @@ namespace Ingress.Attendance
         {
             // The ID/name table is rebuilt on every toggle, so earlier contents are discarded.
             MtfH2mpryxS = new System.Data.DataTable();
-            MtfH2mpryxS.Columns.Add(Properties.Settings.Default.ROSTER_GRIDCOLUMN_ID, typeof(int));
-            MtfH2mpryxS.Columns.Add(Properties.Settings.Default.ROSTER_GRIDCOLUMN_NAME, typeof(System.String));
+            MtfH2mpryxS.Columns.Add(global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ID, typeof(int));
+            MtfH2mpryxS.Columns.Add(global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_NAME, typeof(System.String));
 
             // The flag and the global IsEditState are flipped together so that other screens see
             // the same edit state.
@@ -928,8 +928,8 @@ namespace Ingress.Attendance
             try
             {
                 //カレンダー情報テーブルから、自動ダイヤ作成の"休日数"と"休日指定"を取得する
-                intMonthHoliday = AppLib.lib.clsCommon.ToInt(AppLib.lib.clsSQL.Roster_GetSingleRecord(this.CvuH2UPw2R2.ToString(), Properties.Settings.Default.ROSTER_GETSINGLERECORD_MONTH_HOLIDAY));
-                strAlternateRestday = AppLib.lib.clsSQL.Roster_GetSingleRecord(this.CvuH2UPw2R2.ToString(), Properties.Settings.Default.ROSTER_GETSINGLERECORD_ALTERNATE_RESTDAY);
+                intMonthHoliday = AppLib.lib.clsCommon.ToInt(AppLib.lib.clsSQL.Roster_GetSingleRecord(this.CvuH2UPw2R2.ToString(), global::Ingress.Properties.Settings.Default.ROSTER_GETSINGLERECORD_MONTH_HOLIDAY));
+                strAlternateRestday = AppLib.lib.clsSQL.Roster_GetSingleRecord(this.CvuH2UPw2R2.ToString(), global::Ingress.Properties.Settings.Default.ROSTER_GETSINGLERECORD_ALTERNATE_RESTDAY);
                 // A new dialog is built on every click, and its OK handler is attached before
                 // ShowDialog so that SetControlValue can read its check boxes and combo after OK
                 // is pressed.
