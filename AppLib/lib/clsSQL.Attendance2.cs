@@ -27,5 +27,30 @@ namespace AppLib.lib
             return Pivot(clsCommon.SQLDataTable("SELECT RosterID AS RosterCode, Name, Value FROM rostercalendar WHERE WorkDate BETWEEN @from AND @to ORDER BY RosterID, WorkDate",
                 P("@from", from, "@to", from.AddMonths(1).AddDays(-1))), "RosterCode");
         }
+        /// <summary>The schedules that count job costing (their number as RosterNo).</summary>
+        public static DataTable Schedule_GetJobCosting()
+        {
+            return clsCommon.SQLDataTable("SELECT ScheduleID AS RosterNo FROM schedulesetting WHERE Name = 'job_costing' AND Value = '1' ORDER BY ScheduleID");
+        }
+
+        /// <summary>The rosters whose calendar uses one of the schedules listed in the day filter ("... Day1 IN ( 3, 7 ) ..."), one row per RosterID.</summary>
+        public static DataTable Roster_Calendar_GetRosterID(string dayFilter)
+        {
+            Match list = Regex.Match(dayFilter ?? string.Empty, @"IN\s*\(([^)]*)\)");
+            List<object> pairs = new List<object>();
+            List<string> names = new List<string>();
+            if (list.Success)
+            {
+                foreach (string value in list.Groups[1].Value.Split(','))
+                {
+                    if (value.Trim() == string.Empty) continue;
+                    names.Add("@v" + names.Count);
+                    pairs.Add(names[names.Count - 1]);
+                    pairs.Add(value.Trim());
+                }
+            }
+            if (names.Count == 0) return clsCommon.SQLDataTable("SELECT DISTINCT RosterID FROM rostercalendar WHERE 1 = 0");
+            return clsCommon.SQLDataTable("SELECT DISTINCT RosterID FROM rostercalendar WHERE Value IN (" + string.Join(", ", names) + ") ORDER BY RosterID", P(pairs.ToArray()));
+        }
     }
 }
