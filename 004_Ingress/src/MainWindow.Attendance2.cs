@@ -14,6 +14,7 @@ namespace Ingress
         internal static LayoutPanel DW_Schedule => Current.Tool1;
         internal static LayoutPanel gLayoutPanel => Current.Tool1;
         internal static LayoutPanel barRoster => Current.Tool1;
+        internal static LayoutPanel dpLeaveType => Current.Tool1;
 
         // The module's tree (set by AttendanceManagement) and its selected node.
         internal static TreeView tvwDepartment => _treeViewObj;

@@ -17,6 +17,20 @@ namespace AppLib.Data
             return List_YesNoCollection();
         }
 
+        /// <summary>The punches in the period that carry a work code (the remark keyed on the terminal): UserID, Remark, CheckTime.</summary>
+        public static DataTable Attendance_GetRemarkFromAuditList(string from, string to)
+        {
+            return clsCommon.SQLDataTable("SELECT userid AS UserID, workcode AS Remark, checktime AS CheckTime FROM auditdata WHERE checktime BETWEEN @from AND @to AND workcode <> '' AND workcode <> '0' ORDER BY userid, checktime",
+                new System.Collections.Generic.Dictionary<string, object> { { "@from", clsCommon.ToDateTime(from) }, { "@to", clsCommon.ToDateTime(to) } });
+        }
+
+        /// <summary>Every punch in the period: UserID, Remark (the work code), CheckTime.</summary>
+        public static DataTable Attendance_GetAllRemarkFromAuditList(string from, string to)
+        {
+            return clsCommon.SQLDataTable("SELECT userid AS UserID, workcode AS Remark, checktime AS CheckTime FROM auditdata WHERE checktime BETWEEN @from AND @to ORDER BY userid, checktime",
+                new System.Collections.Generic.Dictionary<string, object> { { "@from", clsCommon.ToDateTime(from) }, { "@to", clsCommon.ToDateTime(to) } });
+        }
+
         /// <summary>The first day of the five-day working week that starts on the given day (a WorkdaySelection name), e.g. "Monday".</summary>
         public static string WorkDayStartID(string workingDay)
         {
