@@ -7,6 +7,12 @@ namespace a74wBAekZNVu8Cli7n
   // The time boxes (HH:mm) of the attendance schedule panels.
   internal partial class YB2I083JXfADqShqnZ
   {
+    /// <summary>The roster's tree entry shows its ID in its tooltip, after the given label.</summary>
+    public static void f4Y1scVxVZI(System.Windows.Controls.TreeViewItem item, string id, string label)
+    {
+      if (item != null) item.ToolTip = label + ": " + id;
+    }
+
     /// <summary>On focus the whole time is selected, so typing replaces it.</summary>
     public static void pf81OkISI9c(TextEdit txtEdit)
     {
