@@ -15,10 +15,12 @@ namespace Ingress
         internal static LayoutPanel gLayoutPanel => Current.Tool1;
         internal static LayoutPanel barRoster => Current.Tool1;
         internal static LayoutPanel dpLeaveType => Current.Tool1;
+        internal static LayoutPanel dxMain => Current.Tool1;
 
         // The module's tree (set by AttendanceManagement) and its selected node.
         internal static TreeView tvwDepartment => _treeViewObj;
         internal static TreeViewItem ssTable => YPMBulAOhq;
         internal static TreeViewItem spnlRoster => YPMBulAOhq;
+        internal static TreeViewItem CurrentMenuButton => YPMBulAOhq;
     }
 }
