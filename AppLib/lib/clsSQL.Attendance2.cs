@@ -52,5 +52,11 @@ namespace AppLib.lib
             if (names.Count == 0) return clsCommon.SQLDataTable("SELECT DISTINCT RosterID FROM rostercalendar WHERE 1 = 0");
             return clsCommon.SQLDataTable("SELECT DISTINCT RosterID FROM rostercalendar WHERE Value IN (" + string.Join(", ", names) + ") ORDER BY RosterID", P(pairs.ToArray()));
         }
+        /// <summary>Sets one field of the user's attendance sheet day in the given shift (empty: the day as a whole, shift 0).</summary>
+        public static bool Attendance_Sheet_UpdateSingleRecord_FromPlanner(string userID, DateTime workDate, string field, string value, string shiftNo)
+        {
+            return SetFields("attendancesheet", "UserID = @userid AND WorkDate = @workdate AND ShiftNo = @shiftno",
+                P("@userid", userID, "@workdate", workDate.Date, "@shiftno", clsCommon.ToInt(shiftNo)), new[] { field }, new[] { value });
+        }
     }
 }
