@@ -25,6 +25,23 @@ namespace Ingress.Attendance
             ListRosterShiftWithFillter();
         }
 
+        // After an edit toggle or a refresh: the shift calendar, the roster's users, and the ID
+        // column the user list shows.
+        private void znw1zxMeqwO()
+        {
+            ListRosterShiftWithFillter();
+        }
+
+        private void TJK1zk6OvZw()
+        {
+            ListRosterPerson(iRoster_ID);
+        }
+
+        private void tJq1zCtiNRv()
+        {
+            ControlEmployeeColumn();
+        }
+
         /// <summary>One, two or three shifts a day: the day columns of shifts 2 and 3 show only when used.</summary>
         private void enabledStatus(bool oneShift, bool twoShifts, bool threeShifts)
         {
