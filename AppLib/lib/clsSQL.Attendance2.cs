@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Text.RegularExpressions;
+
+namespace AppLib.lib
+{
+    public static partial class clsSQL
+    {
+        /// <summary>Sets fields of one day of the roster's calendar given as "name='value'" pairs (e.g. "dt12='H', s12='3'").</summary>
+        public static bool Roster_Calendar_UpdateMultiRecord(string rosterID, DateTime workDate, string assignments)
+        {
+            List<string> fields = new List<string>();
+            List<string> values = new List<string>();
+            foreach (Match m in Regex.Matches(assignments ?? string.Empty, @"(\w+)\s*=\s*'([^']*)'"))
+            {
+                fields.Add(m.Groups[1].Value);
+                values.Add(m.Groups[2].Value);
+            }
+            return fields.Count > 0 && Roster_Calendar_UpdateMultiRecord(rosterID, workDate, fields, values);
+        }
+
+        /// <summary>Every roster's calendar fields stored in one month, one row per roster (RosterCode and a column per field).</summary>
+        public static DataTable Roster_Calendar_GetMonth(int year, int month)
+        {
+            DateTime from = new DateTime(year, month, 1);
+            return Pivot(clsCommon.SQLDataTable("SELECT RosterID AS RosterCode, Name, Value FROM rostercalendar WHERE WorkDate BETWEEN @from AND @to ORDER BY RosterID, WorkDate",
+                P("@from", from, "@to", from.AddMonths(1).AddDays(-1))), "RosterCode");
+        }
+        /// <summary>The schedules that count job costing (their number as RosterNo).</summary>
+        public static DataTable Schedule_GetJobCosting()
+        {
+            return clsCommon.SQLDataTable("SELECT ScheduleID AS RosterNo FROM schedulesetting WHERE Name = 'job_costing' AND Value = '1' ORDER BY ScheduleID");
+        }
+
+        /// <summary>The rosters whose calendar uses one of the schedules listed in the day filter ("... Day1 IN ( 3, 7 ) ..."), one row per RosterID.</summary>
+        public static DataTable Roster_Calendar_GetRosterID(string dayFilter)
+        {
+            Match list = Regex.Match(dayFilter ?? string.Empty, @"IN\s*\(([^)]*)\)");
+            List<object> pairs = new List<object>();
+            List<string> names = new List<string>();
+            if (list.Success)
+            {
+                foreach (string value in list.Groups[1].Value.Split(','))
+                {
+                    if (value.Trim() == string.Empty) continue;
+                    names.Add("@v" + names.Count);
+                    pairs.Add(names[names.Count - 1]);
+                    pairs.Add(value.Trim());
+                }
+            }
+            if (names.Count == 0) return clsCommon.SQLDataTable("SELECT DISTINCT RosterID FROM rostercalendar WHERE 1 = 0");
+            return clsCommon.SQLDataTable("SELECT DISTINCT RosterID FROM rostercalendar WHERE Value IN (" + string.Join(", ", names) + ") ORDER BY RosterID", P(pairs.ToArray()));
+        }
+        /// <summary>Sets one field of the user's attendance sheet day in the given shift (empty: the day as a whole, shift 0).</summary>
+        public static bool Attendance_Sheet_UpdateSingleRecord_FromPlanner(string userID, DateTime workDate, string field, string value, string shiftNo)
+        {
+            return SetFields("attendancesheet", "UserID = @userid AND WorkDate = @workdate AND ShiftNo = @shiftno",
+                P("@userid", userID, "@workdate", workDate.Date, "@shiftno", clsCommon.ToInt(shiftNo)), new[] { field }, new[] { value });
+        }
+    }
+}
