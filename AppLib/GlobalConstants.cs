@@ -9,5 +9,7 @@ namespace AppLib
     {
         public const string ModuleIntegriti = "ModuleIntegriti";
         public const string REALTIME_ENVIMONITORING = "REALTIME_ENVIMONITORING";
+        // The module name under which the user import runs as the user service (ReadFromFile).
+        public const string UserServiceLibraryAPI = "UserServiceLibraryAPI";
     }
 }

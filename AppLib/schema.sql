@@ -1344,3 +1344,12 @@ CREATE TABLE IF NOT EXISTS userscheduler (
   CommandStart VARCHAR(30) NOT NULL DEFAULT '',
   CommandExecute VARCHAR(30) NOT NULL DEFAULT ''
 );
+
+-- User (round 2): the Active Directory attributes that the import from a directory maps
+-- (clsSQL.User_GetActiveDirectoryProperties): caption, attribute name, read for each account.
+CREATE TABLE IF NOT EXISTS adproperty (
+  ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  DisplayName VARCHAR(100) NOT NULL DEFAULT '',
+  Value VARCHAR(100) NOT NULL DEFAULT '',
+  IsRead TINYINT NOT NULL DEFAULT 1
+);

@@ -359,7 +359,7 @@ namespace Ingress.User
             dt.Columns.Add("No", typeof(int));
             dt.Columns.Add("IsChecked", typeof(bool));
             dt.Columns.Add("UserID", typeof(string));
-            dt.Columns.Add(MainWindow.strUser, typeof(string));
+            dt.Columns.Add("Username", typeof(string));
             dt.Columns.Add("FirstName", typeof(string));
             dt.Columns.Add("LastName", typeof(string));
             dt.Columns.Add("CardNo", typeof(string));
@@ -409,7 +409,7 @@ namespace Ingress.User
                     // one notice is shown after the load. The "No" column keeps counting dropped
                     // rows, but the displayed number comes from the row handle instead.
                     dr["UserID"] = clsFuncs.UserID_AutoCorrection(row[UserID].ToString());
-                    dr[MainWindow.strUser] = clsFuncs.Username_AutoCorrection(row[Username].ToString());
+                    dr["Username"] = clsFuncs.Username_AutoCorrection(row[Username].ToString());
                     dr["FirstName"] = FirstName != "" ? row[FirstName] : string.Empty;
                     dr["LastName"] = LastName != "" ? row[LastName] : string.Empty;
                     dr["CardNo"] = CardNo != "" ? row[CardNo] : string.Empty;
@@ -674,7 +674,7 @@ namespace Ingress.User
         {
             try
             {
-                gridControl1.Columns[0].HeaderTemplate = clsGridTemplate.GetCheckHeaderTemplate(status, new MouseButtonEventHandler(chkSelectAll_Click));
+                gridControl1.Columns[0].HeaderTemplate = Ingress.Defines.CreateCheckEditTemplate(status, new MouseButtonEventHandler(chkSelectAll_Click));
             }
             catch (Exception ex)
             {
@@ -1252,7 +1252,7 @@ namespace Ingress.User
 
                 barProgress.Visibility = Visibility.Hidden;
 
-                if (IngressLib.SystemSettings.ModuleName == SoftwareType.UserServiceLibraryAPI)
+                if (IngressLib.SystemSettings.ModuleName == AppLib.GlobalConstants.UserServiceLibraryAPI)
                 {
                     UserManagement um = new UserManagement();
                     um.StoreUserDetailsCallPanel(System.Net.Dns.GetHostName(), System.Net.Dns.GetHostName());

@@ -14,6 +14,7 @@ namespace Ingress.User
     public partial class UserTreeView : DevExpress.Xpf.Core.DXWindow
     {
         private Control target;
+        private string sMode = string.Empty;
 
         public UserTreeView()
         {
@@ -27,6 +28,7 @@ namespace Ingress.User
         public void GetTreeView(string sCaller, Control txtTarget, string sKey, string sDepartmentID, string sMode)
         {
             target = txtTarget;
+            this.sMode = sMode ?? string.Empty;
             tvDepartment.Items.Clear();
             List<Department> departments = AppLib.Data.Function.List_GetDepartment();
             foreach (Department root in departments.Where(d => d.ParentID == 0 || departments.All(p => p.DEPT_NO != d.ParentID)))
@@ -52,6 +54,10 @@ namespace Ingress.User
                 textBox.Text = sName;
             else if (target is DevExpress.Xpf.Editors.TextEdit textEdit)
                 textEdit.Text = sName;
+            if (target != null)
+                target.Tag = item.Tag;
+            if (sMode == "mgmt" && pnlUser.objUser != null)
+                pnlUser.objUser.iDepartment = (int)item.Tag;
 
             if (MainWindow.YPMBulAOhq?.Tag is object[] tag && tag.Length > 1)
             {

@@ -25,7 +25,7 @@ namespace Ingress.User {
         public winRemoveTemplate() {
 
             InitializeComponent();
-            ApplicationSetting.SetCurrentLanguageInWindow(this);
+            Ingress.Access.WindowLanguage.Apply(this);
             InitialFormLanguage();
         }
 
@@ -214,7 +214,7 @@ namespace Ingress.User {
             try {
                 // The header template is rebuilt on each call so its check state and click handler
                 // always match the current rows.
-                gridControl1.Columns[0].HeaderTemplate = ApplicationSetting.GetCheckEditHeaderTemplate(status, OnHeaderCheckChanged);
+                gridControl1.Columns[0].HeaderTemplate = Ingress.Defines.CreateCheckEditTemplate(status, OnHeaderCheckChanged);
             }
             catch (Exception ex) {
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "WinRemoveTemplate.xaml.cs - SetViewHeaderChecked()", "Error when SetViewHeaderChecked.", ex.ToString());

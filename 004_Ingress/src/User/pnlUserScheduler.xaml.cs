@@ -144,7 +144,7 @@ namespace Ingress.User
                 chkViewAll.IsChecked = false;
             }
 
-            MainWindow.LogLayoutPanel.Caption = clsFuncs.PopulateMultilangual("Logs");
+            MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("Logs");
             LoadDefault();
 
             // Cleared only after the first full load. Until then, tab selection changes return

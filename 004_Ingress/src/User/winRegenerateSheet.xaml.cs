@@ -46,7 +46,7 @@ namespace Ingress.User
             var shamsi = false;
             try
             {
-                DateSelection.FillDate(_lstDate, cboDate);
+                Ingress.Attendance.DateSelectionExtension.Populate_DateSelection(_lstDate, cboDate);
                 // Overwrites both dates with the current year's start and end, so the custom range
                 // defaults to this year; if this throws, both stay at DateTime.Now.
                 clsFuncs.Get_CurrentYearStartEnd(0, ref currentDate, ref endDate, ref shamsi);
