@@ -13,5 +13,14 @@ namespace AppLib.lib
                 return string.Empty;
             return sProductName.IndexOf("BRASARIX", System.StringComparison.OrdinalIgnoreCase) >= 0 ? sSensorSN : string.Empty;
         }
+
+        /// <summary>
+        /// Adds a cardholder with only an ID and a name (the setup wizard's simple list): in the
+        /// operator's first department, on the given work schedule (duty group).
+        /// </summary>
+        public static bool User_AddNewUser_Simple(string sUserID, string sUserName, string sWorkScheduleID)
+        {
+            return clsSQL.User_InsertUserInfo(sUserID, sUserName, string.Empty, 0, true, Get_UserRoles_FirstDepartment(), sWorkScheduleID ?? string.Empty);
+        }
     }
 }

@@ -1,6 +1,7 @@
 using AppLib.Data;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
+using Ingress.Device;
 using System;
 using System.Data;
 using System.Linq;
@@ -61,9 +62,9 @@ namespace Ingress.Wizard
 
         public void PopulateMultilangual(bool loadUserControl)
         {
-            tabBatchUpdate.Header = AppLib.lib.clsFuncs.PopulateMultilangual("CARD_HOLDER_TEXT1").WordWrap(200);
-            tabSimpleUser.Header = AppLib.lib.clsFuncs.PopulateMultilangual("SIMPLE_CARDHOLDER").WordWrap(200);
-            tabRealFile.Header = AppLib.lib.clsFuncs.PopulateMultilangual("FROM_TEXT_FILE").WordWrap(200);
+            tabBatchUpdate.Header = AppLib.lib.clsFuncs.PopulateMultilangual("CARD_HOLDER_TEXT1").WrapText(200);
+            tabSimpleUser.Header = AppLib.lib.clsFuncs.PopulateMultilangual("SIMPLE_CARDHOLDER").WrapText(200);
+            tabRealFile.Header = AppLib.lib.clsFuncs.PopulateMultilangual("FROM_TEXT_FILE").WrapText(200);
             txtUserMsg1.Text = AppLib.lib.clsFuncs.PopulateMultilangual("UI_USER_TEXT9");
             grdUser.Columns[0].Header = AppLib.lib.clsFuncs.PopulateMultilangual("COMMON_USER_ID");
             grdUser.Columns[1].Header = AppLib.lib.clsFuncs.PopulateMultilangual("COMMON_USER_NAME");
