@@ -79,5 +79,78 @@ namespace AppLib.Data
             }
             return list;
         }
+
+        /// <summary>
+        /// The users that a batch change names (their IDs in a list: 'a','b',...), with the fields
+        /// the change shows and logs: ID and Personnel_ID (the user ID), Department, Designation,
+        /// Gender, Issue_Date, Expiry_Date, Suspended_Date, Pay_Rate, Pay_Type, Paid_Payroll (pay
+        /// class), Privilege, Verify_Type, Access_Group_ID and GroupRosterName.
+        /// </summary>
+        public static DataTable User_GetMultipleChangeDisplay(string sUserList)
+        {
+            List<string> ids = UserIDList(sUserList);
+            Dictionary<string, object> parameters = new Dictionary<string, object>();
+            for (int i = 0; i < ids.Count; i++)
+                parameters["@u" + i] = ids[i];
+            string inList = ids.Count == 0 ? "''" : string.Join(", ", parameters.Keys);
+            return clsCommon.SQLDataTable("SELECT u.UserID AS ID, u.UserID AS Personnel_ID, u.DepartmentID AS Department, u.Designation, u.Gender, u.IssueDate AS Issue_Date, " +
+                "NULL AS Expiry_Date, u.SuspendedDate AS Suspended_Date, u.PayRate AS Pay_Rate, u.PayType AS Pay_Type, i.PayClass AS Paid_Payroll, u.Privilege, '' AS Verify_Type, " +
+                "(SELECT MIN(a.AccessGroupID) FROM accessgroup_user a WHERE a.UserID = u.UserID) AS Access_Group_ID, r.RosterName AS GroupRosterName " +
+                "FROM users u LEFT JOIN userinfo i ON i.UserID = u.UserID LEFT JOIN roster r ON r.RosterID = u.DutyGroup WHERE u.UserID IN (" + inList + ")", parameters);
+        }
+
+        /// <summary>The user IDs of a list as the screens write it ('a','b',... or a,b,...).</summary>
+        internal static List<string> UserIDList(string sUserList)
+        {
+            List<string> ids = new List<string>();
+            foreach (string part in (sUserList ?? string.Empty).Split(','))
+            {
+                string id = part.Trim().Trim('(', ')').Trim().Trim('\'', '"');
+                if (id != string.Empty)
+                    ids.Add(id);
+            }
+            return ids;
+        }
+
+        /// <summary>
+        /// The users to pick for an export to a file: UserID, UserName, FirstName, LastName,
+        /// DepartmentName, DeptID; of one department (0: all). The users' records mark no visitor,
+        /// so bVisitorGroup narrows nothing.
+        /// </summary>
+        public static DataTable User_GetTransferList(int iDepartmentID, bool bVisitorGroup)
+        {
+            return clsCommon.SQLDataTable("SELECT u.UserID, u.Name AS UserName, u.FirstName, u.LastName, d.DepartmentName, u.DepartmentID AS DeptID " +
+                "FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID WHERE (@dept = 0 OR u.DepartmentID = @dept) ORDER BY u.UserID",
+                P("@dept", iDepartmentID));
+        }
+
+        /// <summary>
+        /// The users as the cloud export lists them: DepartmentId, DepartmentName, FunCardID (card),
+        /// Title (designation), FirstName, LastName, Gender (1 male), Email, TelephoneNo, JoinDate
+        /// (issue date), LastUpdate, isValid and userIsValid (1: enabled, not terminated), EmployeeId.
+        /// </summary>
+        public static DataTable GetIngressUser_Cloud()
+        {
+            return CloudUsers(new List<string>());
+        }
+
+        /// <summary>The same, of the users of a list ('a','b',...).</summary>
+        public static DataTable User_GetTransferList_Info_New(string sUserList)
+        {
+            List<string> ids = UserIDList(sUserList);
+            return CloudUsers(ids.Count == 0 ? new List<string> { string.Empty } : ids);
+        }
+
+        private static DataTable CloudUsers(List<string> ids)
+        {
+            Dictionary<string, object> parameters = new Dictionary<string, object>();
+            for (int i = 0; i < ids.Count; i++)
+                parameters["@u" + i] = ids[i];
+            return clsCommon.SQLDataTable("SELECT u.DepartmentID AS DepartmentId, d.DepartmentName, u.CardNo AS FunCardID, u.Designation AS Title, u.FirstName, u.LastName, " +
+                "CASE WHEN u.Gender = 'M' THEN '1' ELSE '0' END AS Gender, u.Email, u.Phone AS TelephoneNo, u.IssueDate AS JoinDate, i.LastUpdate, " +
+                "CASE WHEN u.Enabled = 1 AND u.IsTerminated <> '1' THEN 1 ELSE 0 END AS isValid, CASE WHEN u.Enabled = 1 AND u.IsTerminated <> '1' THEN 1 ELSE 0 END AS userIsValid, u.UserID AS EmployeeId " +
+                "FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID LEFT JOIN userinfo i ON i.UserID = u.UserID" +
+                (ids.Count == 0 ? "" : " WHERE u.UserID IN (" + string.Join(", ", parameters.Keys) + ")") + " ORDER BY u.UserID", parameters);
+        }
     }
 }

@@ -38,5 +38,30 @@ namespace AppLib.lib
             using (DataTable dt = clsCommon.SQLDataTable("SELECT Value FROM adproperty WHERE IsRead = @read ORDER BY ID", P("@read", iRead)))
                 return dt.Rows.Cast<DataRow>().Select(r => r["Value"].ToString()).ToArray();
         }
+
+        /// <summary>
+        /// Applies a batch change to the listed users ('a','b',...): the two assignment lists the
+        /// screen built (of the users' fields, as it writes them) and, when given, the new access
+        /// group in place of their current ones.
+        /// </summary>
+        public static bool User_UpdateMultipleChange(string sUserList, string sSetFields, string sSetOtherFields, string sAccessGroup)
+        {
+            System.Collections.Generic.List<string> ids = AppLib.Data.Function.UserIDList(sUserList);
+            if (ids.Count == 0)
+                return false;
+            System.Collections.Generic.Dictionary<string, object> parameters = new System.Collections.Generic.Dictionary<string, object>();
+            for (int i = 0; i < ids.Count; i++)
+                parameters["@u" + i] = ids[i];
+            string inList = string.Join(", ", parameters.Keys);
+            string set = string.Join(", ", new[] { sSetFields, sSetOtherFields }.Select(f => (f ?? string.Empty).Trim().TrimEnd(',').Trim()).Where(f => f != string.Empty));
+            bool ok = set == string.Empty || clsCommon.SQLUpdateCommand("UPDATE users SET " + set + " WHERE UserID IN (" + inList + ")", parameters);
+            if (ok && !string.IsNullOrEmpty(sAccessGroup))
+            {
+                parameters["@group"] = sAccessGroup.ToInt();
+                ok = clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE UserID IN (" + inList + ")", parameters)
+                    && clsCommon.SQLUpdateCommand("INSERT INTO accessgroup_user (AccessGroupID, UserID) SELECT @group, UserID FROM users WHERE UserID IN (" + inList + ")", parameters);
+            }
+            return ok;
+        }
     }
 }

@@ -122,7 +122,7 @@ namespace Ingress.User
                     Ingress.Modules.TreeViewHelper.CheckNodeById(clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0]), DepartmentTreeView);
                     // When the preselected group's first child ends up checked, the root check box
                     // is checked too.
-                    if (helpers.tv.GlobalFunction.fistChildChecked(root))
+                    if (root.Items.Count > 0 && Ingress.Modules.TreeViewHelper.IsChecked(root.Items[0] as TreeViewItem))
                     {
                         Ingress.Modules.TreeViewHelper.ToggleCheckBox(root, true);
                     }
@@ -739,7 +739,7 @@ namespace Ingress.User
             {
                 // The header check box is rebuilt as a new template each time, instead of toggling
                 // the existing one.
-                gridControl1.Columns[0].HeaderTemplate = helpers.tv.GlobalFunction.Populate_HeaderTemplateCheck(status, new MouseButtonEventHandler(Header_Template_MouseDown));
+                gridControl1.Columns[0].HeaderTemplate = Ingress.Defines.CreateCheckEditTemplate(status, new MouseButtonEventHandler(Header_Template_MouseDown));
             }
             catch (Exception ex)
             {
@@ -1319,7 +1319,7 @@ namespace Ingress.User
         {
             try
             {
-                helpers.tv.GlobalFunction.searchItem(DepartmentTreeView, txtSearch.Text);
+                TreeViewHelpers.ControlInvoker.SearchTreeView(DepartmentTreeView, txtSearch.Text);
             }
             catch
             {

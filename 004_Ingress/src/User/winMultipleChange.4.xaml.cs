@@ -109,7 +109,7 @@ namespace Ingress.User
         {
             // The placement is fixed from the enabled state at call time, so any later change to
             // IsEnabled needs another call.
-            Binding nullValueButtonPlacementPropertyBinding = UIHelper.CreateNullValueButtonBinding(comboBox.IsEnabled);
+            Binding nullValueButtonPlacementPropertyBinding = a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.xU31lOGQOuH(comboBox.IsEnabled);
             comboBox.SetBinding(ButtonEdit.NullValueButtonPlacementProperty, nullValueButtonPlacementPropertyBinding);
         }
 
@@ -156,7 +156,7 @@ namespace Ingress.User
             {
                 // The template replaces the header of column 0, so the tick column has to stay
                 // first.
-                gridControl1.Columns[0].HeaderTemplate = UIHelper.CreateCheckHeaderTemplate(status, new MouseButtonEventHandler(OnHeaderCheckMouseDown));
+                gridControl1.Columns[0].HeaderTemplate = Ingress.Defines.CreateCheckEditTemplate(status, new MouseButtonEventHandler(OnHeaderCheckMouseDown));
             }
             catch (Exception ex)
             {

@@ -72,7 +72,7 @@ namespace Ingress.User
                     }
                 }
 
-                strLogText2 = GetOperatorDeviceRights(dtmIssueDateDT, dtmExpDateDT, ref blnHasUser);
+                strLogText2 = GetSelectedEmployeeList(dtmIssueDateDT, dtmExpDateDT, ref blnHasUser);
 
                 if (!blnHasUser)
                 {

@@ -545,7 +545,7 @@ namespace Ingress.User
         {
             try
             {
-                clsHierarchicalTree.GetTreeViewItemsBySearch(DepartmentTreeView, txtSearch.Text);
+                TreeViewHelpers.ControlInvoker.SearchTreeView(DepartmentTreeView, txtSearch.Text);
             }
             catch
             {
