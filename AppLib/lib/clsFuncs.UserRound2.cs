@@ -22,5 +22,23 @@ namespace AppLib.lib
         {
             return clsSQL.User_InsertUserInfo(sUserID, sUserName, string.Empty, 0, true, Get_UserRoles_FirstDepartment(), sWorkScheduleID ?? string.Empty);
         }
+
+        /// <summary>
+        /// Writes the user's sheet day for each shift that has a schedule (its ScheduleID), unless
+        /// the day is there already and kept as modified; a day without a schedule on an open
+        /// roster gets an empty schedule, to be matched to the punches later.
+        /// </summary>
+        public static void CreateNewAttendanceRow(System.Data.DataTable dtRosters, System.Data.DataTable dtPlanner, System.Data.DataTable dtUserRoster,
+            System.Data.DataTable dtAttn, string sUserID, System.DateTime dDate, int[] iSche, bool isKeepModified, bool[] isRowExisted, bool isOpenSche)
+        {
+            for (int i = 0; i < (iSche ?? new int[0]).Length; i++)
+            {
+                if (iSche[i] < 0 && !(i == 0 && isOpenSche))
+                    continue;
+                if (isKeepModified && isRowExisted != null && i < isRowExisted.Length && isRowExisted[i])
+                    continue;
+                clsSQL.Attn_Sheet_UpdateMultiRecord(sUserID, dDate, i.ToString(), new[] { "ScheduleID" }, new[] { iSche[i] < 0 ? string.Empty : iSche[i].ToString() });
+            }
+        }
     }
 }

@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using AppLib.lib;
+
+namespace AppLib.core
+{
+    public static partial class AttendanceAlgorithm
+    {
+        /// <summary>
+        /// The schedules of the user's shifts (up to three) on a date: the planner's code for the
+        /// user's day (or the public day) first, else the schedules that the user's roster
+        /// (users.DutyGroup) calendar gives the date; a day that gives none keeps the previous
+        /// day's. isRowExisted tells per shift whether the sheet (dtAttn: UserID, WorkDate,
+        /// ShiftNo) already holds the day; isOpenSche whether the user's roster (of dtRosters)
+        /// works on an open schedule (OpenSchedCode set).
+        /// </summary>
+        public static int[] GetCurrentSchedule(string userID, DateTime date, DataTable dtRosters, DataTable dtUserRoster, DataTable dtPlanner,
+            DataTable dtAttn, int[] iPrevSche, ref bool[] isRowExisted, ref bool isOpenSche)
+        {
+            int[] iSche = iPrevSche == null ? new[] { -1, -1, -1 } : (int[])iPrevSche.Clone();
+            List<int> found = new List<int>();
+
+            if (dtPlanner != null && dtPlanner.Columns.Contains("UserID") && dtPlanner.Columns.Contains("WorkDate") && dtPlanner.Columns.Contains("Code"))
+            {
+                DataRow day = dtPlanner.Rows.Cast<DataRow>()
+                    .Where(r => Convert.ToDateTime(r["WorkDate"]).Date == date.Date && (r["UserID"].ToString() == userID || r["UserID"].ToString() == string.Empty))
+                    .OrderByDescending(r => r["UserID"].ToString() == userID).FirstOrDefault();
+                if (day != null && int.TryParse(day["Code"].ToString(), out int code))
+                    found.Add(code);
+            }
+            if (found.Count == 0)
+            {
+                using (DataTable dt = clsCommon.SQLDataTable("SELECT rc.Value FROM users u INNER JOIN rostercalendar rc ON rc.RosterID = u.DutyGroup " +
+                    "WHERE u.UserID = @userid AND rc.WorkDate = @date AND rc.Name <> @daytype ORDER BY rc.Name",
+                    new Dictionary<string, object> { { "@userid", userID }, { "@date", date.Date }, { "@daytype", clsSQL.RosterCalendar_DayType } }))
+                    foreach (DataRow row in dt.Rows)
+                        if (int.TryParse(row["Value"].ToString(), out int sche))
+                            found.Add(sche);
+            }
+            if (found.Count > 0)
+                for (int i = 0; i < iSche.Length; i++)
+                    iSche[i] = i < found.Count ? found[i] : -1;
+
+            if (isRowExisted == null || isRowExisted.Length < iSche.Length)
+                isRowExisted = new bool[iSche.Length];
+            for (int i = 0; i < iSche.Length; i++)
+                isRowExisted[i] = dtAttn != null && dtAttn.Columns.Contains("UserID") && dtAttn.Columns.Contains("WorkDate") && dtAttn.Columns.Contains("ShiftNo")
+                    && dtAttn.Rows.Cast<DataRow>().Any(r => r["UserID"].ToString() == userID && Convert.ToDateTime(r["WorkDate"]).Date == date.Date && r["ShiftNo"].ToInt() == i);
+
+            string dutyGroup = dtUserRoster != null && dtUserRoster.Columns.Contains("UserID") && dtUserRoster.Columns.Contains("DutyGroup")
+                ? dtUserRoster.Rows.Cast<DataRow>().Where(r => r["UserID"].ToString() == userID).Select(r => r["DutyGroup"].ToString()).FirstOrDefault() : null;
+            isOpenSche = dutyGroup != null && dtRosters != null && dtRosters.Columns.Contains("RosterID") && dtRosters.Columns.Contains("OpenSchedCode")
+                && dtRosters.Rows.Cast<DataRow>().Any(r => r["RosterID"].ToString() == dutyGroup && r["OpenSchedCode"].ToString() != string.Empty);
+            return iSche;
+        }
+    }
+}
