@@ -218,7 +218,7 @@ namespace Ingress.User
                     // both rebuilt so the node shows and carries the new name.
                     if (objUser.sUsername != txtUsername.Text.Trim())
                     {
-                        TreeViewItem itm = MainWindow.myTvItemUser;
+                        TreeViewItem itm = MainWindow.YPMBulAOhq;
                         itm.Header= $"<font size='11'>{txtUsername.Text.Trim()}</font>";
                         itm.Tag = new object[] { objUser.sUserID, txtUsername.Text.Trim(), 0, "Employee" };
                     }
@@ -229,7 +229,7 @@ namespace Ingress.User
                     {
                         UserManagement va = new UserManagement();
                         va.StoreUserDetailsCallPanel(objUser.iDepartment.ToString(), objUser.sUserID);
-                        MainWindow.oPanel.Content = va;
+                        MainWindow.layoutPanel_Outer.Content = va;
                     }
 
                     // Here an empty expiry means now rather than 9/9/9999. DateTime.Now is read
@@ -243,7 +243,7 @@ namespace Ingress.User
                     {
                         UserManagement va = new UserManagement();
                         va.StoreDepartmentDetailsCallPanel(objUser.iDepartment.ToString());
-                        MainWindow.oPanel.Content = va;
+                        MainWindow.layoutPanel_Outer.Content = va;
                     }
 
                     if (returnvalue)
