@@ -63,5 +63,22 @@ namespace AppLib.lib
             }
             return ok;
         }
+
+        /// <summary>The number of face templates the user has (userface), as text.</summary>
+        public static string User_CalcCountFace(string sUserID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM userface WHERE UserID = @id", P("@id", sUserID)).ToInt().ToString();
+        }
+
+        /// <summary>
+        /// The user's card as the card tab lists it: CardNumber, Attempt, DateInserted and
+        /// DateInsertedTime (the issue date), DateIssued, Memo (the remark) and Terminated
+        /// ("No Terminate Date" while the user is not terminated, else the suspension date).
+        /// </summary>
+        public static DataTable User_GetCardDisplay(string sUserID)
+        {
+            return clsCommon.SQLDataTable("SELECT CardNo AS CardNumber, 0 AS Attempt, IssueDate AS DateInserted, IssueDate AS DateInsertedTime, IssueDate AS DateIssued, Remark AS Memo, " +
+                "CASE WHEN IsTerminated = '1' THEN COALESCE(SuspendedDate, '') ELSE 'No Terminate Date' END AS Terminated FROM users WHERE UserID = @id AND CardNo <> ''", P("@id", sUserID));
+        }
     }
 }
