@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using AppLib.lib;
 using AppLib.model;
 
@@ -151,6 +152,30 @@ namespace AppLib.Data
                 "CASE WHEN u.Enabled = 1 AND u.IsTerminated <> '1' THEN 1 ELSE 0 END AS isValid, CASE WHEN u.Enabled = 1 AND u.IsTerminated <> '1' THEN 1 ELSE 0 END AS userIsValid, u.UserID AS EmployeeId " +
                 "FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID LEFT JOIN userinfo i ON i.UserID = u.UserID" +
                 (ids.Count == 0 ? "" : " WHERE u.UserID IN (" + string.Join(", ", parameters.Keys) + ")") + " ORDER BY u.UserID", parameters);
+        }
+
+        /// <summary>
+        /// The values of a user's own fields (the list names them UD_name, UD_name2, ...): one row
+        /// with a column of each, read from the user's settings under the field's name (empty when
+        /// not set).
+        /// </summary>
+        public static DataTable User_GetOthers(string sUserID, string sFieldList)
+        {
+            DataTable dt = new DataTable();
+            List<string> fields = (sFieldList ?? string.Empty).Split(',').Select(f => f.Trim()).Where(f => f != string.Empty).ToList();
+            foreach (string field in fields)
+                if (!dt.Columns.Contains(field))
+                    dt.Columns.Add(field);
+            DataRow row = dt.NewRow();
+            using (DataTable values = clsCommon.SQLDataTable("SELECT SettingName, Value FROM usersetting WHERE UserID = @id", P("@id", sUserID)))
+                foreach (string field in fields)
+                {
+                    string name = field.StartsWith("UD_") ? field.Substring(3) : field;
+                    DataRow found = values.Rows.Cast<DataRow>().FirstOrDefault(r => r["SettingName"].ToString() == name);
+                    row[field] = found == null ? string.Empty : found["Value"].ToString();
+                }
+            dt.Rows.Add(row);
+            return dt;
         }
     }
 }

@@ -377,8 +377,8 @@ namespace Ingress.User
                         sX8KqCR0TA = new winRegenerateSheet();
                         // Detaching before attaching keeps the handler from being added twice.
                         // This runs each time a roster change prompts regeneration.
-                        sX8KqCR0TA.btnOK.Click -= btnRegenerateOK_Click;
-                        sX8KqCR0TA.btnOK.Click += btnRegenerateOK_Click;
+                        sX8KqCR0TA.btnOK.Click -= btnRegenerate_Click;
+                        sX8KqCR0TA.btnOK.Click += btnRegenerate_Click;
                         sX8KqCR0TA.ShowDialog();
                     }
                 }

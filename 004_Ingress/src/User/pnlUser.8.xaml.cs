@@ -274,7 +274,7 @@ namespace Ingress.User
             {
                 // The header check box is rebuilt as a new template each time, with the select-all
                 // handler attached, so its state matches the rows.
-                gridControl1.Columns[0].HeaderTemplate = HelpFunctions.CreateHeaderCheckEdit(status, SelectAllEditValueChangedHandler);
+                gridControl1.Columns[0].HeaderTemplate = Ingress.Defines.CreateCheckEditTemplate(status, SelectAllEditValueChangedHandler);
             }
             catch (Exception ex) { clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "SetViewHeaderChecked", "", ex.ToString()); }
         }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using AppLib.lib;
+using System.Windows;
 using DevExpress.Xpf.Editors;
 
 namespace Ingress.User
@@ -24,6 +25,50 @@ namespace Ingress.User
         private void LoadCustomDateRange()
         {
             cboDate.SelectedIndex = (int)CommonRange.None;
+        }
+
+        /// <summary>Ticks or clears every row of the grid (its Action column).</summary>
+        private void SetAction(bool bAction)
+        {
+            for (int i = 0; i < gridControl1.VisibleRowCount; i++)
+            {
+                int rowHandle = gridControl1.GetRowHandleByVisibleIndex(i);
+                if (!gridControl1.IsGroupRowHandle(rowHandle))
+                    gridControl1.SetCellValue(rowHandle, "Action", bAction);
+            }
+        }
+
+        /// <summary>The header's check box shows whether every row of the grid is ticked.</summary>
+        private void HeaderCheckedViewItemAction()
+        {
+            int iChecked = 0, iRows = 0;
+            for (int i = 0; i < gridControl1.VisibleRowCount; i++)
+            {
+                int rowHandle = gridControl1.GetRowHandleByVisibleIndex(i);
+                if (gridControl1.IsGroupRowHandle(rowHandle))
+                    continue;
+                iRows++;
+                if (clsCommon.ToBoolean(gridControl1.GetCellValue(rowHandle, "Action")))
+                    iChecked++;
+            }
+            SetViewHeaderChecked(iRows > 0 && iChecked == iRows);
+        }
+
+        /// <summary>
+        /// After the change-of-ID dialog's own OK: the panel shows the user under the ID now in
+        /// its box, once that ID is stored.
+        /// </summary>
+        private void btnOK_Click(object sender, RoutedEventArgs e)
+        {
+            string sUserID = txtUserID.Text.Trim();
+            if (sUserID != objUser.sUserID && clsSQL.User_CheckUserExisted(sUserID))
+                ShowPanelByDoubleClick(sUserID);
+        }
+
+        /// <summary>The change of ID was cancelled: the box shows the user's stored ID again.</summary>
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            txtUserID.Text = objUser.sUserID;
         }
     }
 }
