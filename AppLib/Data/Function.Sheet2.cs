@@ -30,20 +30,6 @@ namespace AppLib.Data
                 P("@user", userID, "@from", date.Date, "@to", date.Date.AddDays(1)));
         }
 
-        /// <summary>The attendance records with a remark (UserID, Remark) from one date/time to another.</summary>
-        public static DataTable Attendance_GetRemarkFromAuditList(string from, string to)
-        {
-            return clsCommon.SQLDataTable("SELECT userid AS UserID, memo AS Remark FROM auditdata WHERE checktime >= @from AND checktime <= @to AND memo <> '' ORDER BY userid, checktime",
-                P("@from", clsCommon.ToDateTime(from), "@to", clsCommon.ToDateTime(to)));
-        }
-
-        /// <summary>Every attendance record (UserID, Remark) from one date/time to another.</summary>
-        public static DataTable Attendance_GetAllRemarkFromAuditList(string from, string to)
-        {
-            return clsCommon.SQLDataTable("SELECT userid AS UserID, memo AS Remark FROM auditdata WHERE checktime >= @from AND checktime <= @to ORDER BY userid, checktime",
-                P("@from", clsCommon.ToDateTime(from), "@to", clsCommon.ToDateTime(to)));
-        }
-
         /// <summary>The punches that the face terminals' web server holds for a terminal over a period.</summary>
         public static DataTable HepTransaction(string serialNo, DateTime start, DateTime end)
         {

@@ -5,12 +5,6 @@ namespace AppLib.lib
 {
     public static partial class clsSQL
     {
-        /// <summary>The schedules that keep job costing (ScheduleID).</summary>
-        public static DataTable Schedule_GetJobCosting()
-        {
-            return clsCommon.SQLDataTable("SELECT ScheduleID FROM schedulesetting WHERE Name = 'JobCosting' AND Value = '1' ORDER BY ScheduleID");
-        }
-
         /// <summary>The rosters (RosterID) whose calendar uses one of the schedules of a comma list.</summary>
         public static DataTable Roster_GetScheduleExisted(string scheduleIDs)
         {

@@ -231,7 +231,7 @@ namespace Ingress.Attendance
             try
             {
                 int[] sWD = new int[] { -1, -1, -1 };
-                int[] iWorkday = AppLib.core.AttendanceAlgorithm.GetCurrentSchedule(sEmpCode, start, dtSche, dtEmp, dtL, dt, sWD, out bOT, out bReturnCompleteInReportingManager);
+                int[] iWorkday = AppLib.core.AttendanceAlgorithm.GetCurrentSchedule(sEmpCode, start, dtSche, dtEmp, dtL, dt, sWD, ref bOT, ref bReturnCompleteInReportingManager);
 
                 clsFuncs.RegenerateAttendanceSheet(db, dtEmp, dtL, dt, dtSche, sEmpCode, start, iWorkday, bEmpRegenerate);
             }
@@ -251,7 +251,7 @@ namespace Ingress.Attendance
                 if (sDateStart > sDateEnd) return;
 
                 int[] sWD = new int[] { -1, -1, -1 };
-                int[] iWorkday = AppLib.core.AttendanceAlgorithm.GetCurrentSchedule(sEmpCode, sDateEnd, dtSche, dtEmp, dtL, dt, sWD, out bOT, out bReturnCompleteInReportingManager);
+                int[] iWorkday = AppLib.core.AttendanceAlgorithm.GetCurrentSchedule(sEmpCode, sDateEnd, dtSche, dtEmp, dtL, dt, sWD, ref bOT, ref bReturnCompleteInReportingManager);
                 AppLib.lib.clsFuncs.ReCalculateAttendanceSheet(db, dtEmp, dtL, dt, dtSche, sEmpCode, sDateEnd, iWorkday, bEmpRegenerate);
             }
             catch
