@@ -225,11 +225,11 @@ namespace Ingress.Door
             try
             {
                 int iVisualMapType = clsFuncs.GetVisualMapIDByDoorID(iddoor);
-                // A map id of zero, or one equal to MainWindow.VisualMapCount, counts as not
+                // A map id of zero, or one equal to MainWindow.selectedVisualMapID, counts as not
                 // placed; any other id blocks the door.
                 if (iVisualMapType == 0)
                     return false;
-                else if (iVisualMapType == MainWindow.VisualMapCount)
+                else if (iVisualMapType == MainWindow.selectedVisualMapID)
                     return false;
                 else
                     return true;

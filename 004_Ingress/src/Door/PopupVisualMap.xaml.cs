@@ -850,7 +850,7 @@ namespace Ingress.Door
                     string role = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
                     if (role == MainWindow.ESSRoleName || role == MainWindow.ESSPLUSUserRole)
                     {
-                        if (MainWindow.CurrentGicComboPanelID == clsCommon.ToInt(idVisualMap))
+                        if (MainWindow.selectedVisualMapID == clsCommon.ToInt(idVisualMap))
                         {
                             if (((DevExpress.Xpf.Docking.ContentItem)MainWindow.ActiveContentItem).Content is Ingress.Monitoring.MonitoringManagement)
                             {

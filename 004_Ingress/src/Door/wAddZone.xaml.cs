@@ -107,7 +107,7 @@ namespace Ingress.Door
                         TreeViewItem newZone = new TreeViewItem();
                         // Tag layout must match what GetZoneTreeViewParentByZoneType reads:
                         // element 4 is the zone type name, element 0 the new zone ID.
-                        newZone.Tag = new object[] { res_add.ToString(), txtName.Text.Trim(), MainWindow.Control.Zone.NoLocation, MainWindow.Control.Zone.NoDevice, zoneTypeName };
+                        newZone.Tag = new object[] { res_add.ToString(), txtName.Text.Trim(), AppLib.lib.clsConst.TREE_NODE_TYPE_ZONE, AppLib.lib.clsConst.TREE_NODE_TYPE_ZONE, zoneTypeName };
                         newZone.Header = MainWindow.AddTreeNode(MainWindow.Node.Zone + "," + zoneTypeName, txtName.Text.Trim());
                         newZone.ContextMenu = DeviceManagement.GetZoneContextMenu(zoneTypeName);
                         tviZoneParent.Items.Add(newZone);
