@@ -39,6 +39,13 @@ namespace Ingress
         private static List<string> _cameraList = new List<string>();
         private static Item _camera;
 
+        // The ids of the video server's messages that the playback panels listen for.
+        public static class MilestoneMessage
+        {
+            // The playback controller's current-time message (its Data is the shown DateTime).
+            public const string MilestoneMessage_Time = "SmartClient.PlaybackCurrentTimeIndication";
+        }
+
         public static void Init()
         {
             // The flag makes repeated calls harmless; the three SDK environments are initialized

@@ -345,7 +345,7 @@ namespace Ingress.Device
                     }
                     else {
                         // Server-Client mode                        
-                        MainWindow.SendCommandToServer(core.Client.Client_ConnectDevice(DeviceID));                       
+                        MainWindow.SendCommandToServer(AppLib.core.Client.Client_ConnectDevice(DeviceID));                       
                     }
 
                     // The buttons and the audit entry are updated as soon as the enable call or
@@ -363,7 +363,7 @@ namespace Ingress.Device
                     }
                     else {
                         // Server-Client mode 
-                        MainWindow.SendCommandToServer(core.Client.Client_DisconnectDevice(GetParentItemID()));
+                        MainWindow.SendCommandToServer(AppLib.core.Client.Client_DisconnectDevice(GetParentItemID()));
                     }
                     
                     ShowDeviceEnabledState(false);

@@ -173,7 +173,7 @@ namespace Ingress.Door
                 btnEdit.IsEnabled = UserPrivilege.Door.EditPermenantDoorOpenCloseTimezone;
 
                 using (DataTable ldtbl = AppLib.Data.Function.GetPermenantDoorOpenTimezoneDetails(
-                                                                    MainWindow.strDBTS.ToString()))
+                                                                    lstrTSID.ToString()))
                 {
                     // An empty result throws here. The catch below logs it, and the fields stay
                     // cleared.

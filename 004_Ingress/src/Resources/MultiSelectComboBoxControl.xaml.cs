@@ -310,7 +310,7 @@ namespace Ingress.Resources
         public void SetHeaderChecked(bool status)
         {
             // Get Header And Replace
-            dg.Columns[0].HeaderTemplate = GridHeaderTemplates.HeaderButton_SourceTemplate(status, chkSelectAll_PreviewMouseLeftButtonDown);
+            dg.Columns[0].HeaderTemplate = Ingress.Defines.CreateCheckEditTemplate(status, chkSelectAll_PreviewMouseLeftButtonDown);
         }
 
         /// <summary>
