@@ -17,12 +17,12 @@ namespace Ingress
         public wWelberixTAexport()
         {
             InitializeComponent();
-            Template.TemplateBasicHelper.SetWindowStyle(this);
-            Template.TemplateBasicHelper.SetProgressBarStyle(prgMigrate);
+            global::Ingress.Template.TemplateBasicHelper.SetWindowStyle(this);
+            global::Ingress.Template.TemplateBasicHelper.SetProgressBarStyle(prgMigrate);
             // The main window is used as the data context, so bindings in this window resolve
             // against it.
             this.DataContext = MainWindow.objMainWindow;
-            DevExpress.Xpf.Core.ThemeManager.SetThemeName(tabControl1, Global.sSkinName);
+            DevExpress.Xpf.Core.ThemeManager.SetThemeName(tabControl1, AppLib.IngressLib.SystemSettings.ThemeName);
             InitLanguage();
         }
 
@@ -32,7 +32,7 @@ namespace Ingress
             this.Title = AppLib.lib.clsFuncs.PopulateMultilangual("Migration");
 
             Style templateTabPrimary = FindResource("TemplateTab_Primary") as Style;
-            tabItem1.Header = Template.TemplateBasicHelper.GetBasicTabTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("Migration"), 150, 35, 14, templateTabPrimary);
+            tabItem1.Header = global::Ingress.Template.TemplateBasicHelper.GetBasicTabTemplate(AppLib.lib.clsFuncs.PopulateMultilangual("Migration"), 150, 35, 14, templateTabPrimary);
             textBlockInfo1.Text = AppLib.lib.clsFuncs.PopulateMultilangual("To_export_structure_welberix_ta_v9_(.xls)");
             textBlockinfo2.Text = AppLib.lib.clsFuncs.PopulateMultilangual("Select_path_and_click_export_button.");
             btnMigrate_WelbeRix.Content = AppLib.lib.clsFuncs.PopulateMultilangual("Export");
