@@ -45,7 +45,7 @@ namespace Ingress
             }
             // Only the DuplicateTime column is affected. When the PC uses "." as the decimal
             // separator, "1.30" becomes "1:30".
-            if (sColumn == "DuplicateTime" && IngressLib.SystemSettings.CulturePC.NumberFormat.NumberDecimalSeparator == ".")
+            if (sColumn == "DuplicateTime" && AppLib.IngressLib.SystemSettings.CulturePC.NumberFormat.NumberDecimalSeparator == ".")
                 sValue = sValue.Replace(".", ":");
             return sColumn + " = '" + SqlEscape(sValue.Trim()) + "'";
         }
