@@ -1344,3 +1344,6 @@ CREATE TABLE IF NOT EXISTS userscheduler (
   CommandStart VARCHAR(30) NOT NULL DEFAULT '',
   CommandExecute VARCHAR(30) NOT NULL DEFAULT ''
 );
+-- root (wTCMSMigrationWizard, clsFuncs.UpdateRemarkRate): the pay rates of the remarks get a row number.
+ALTER TABLE remarkrate ADD COLUMN IF NOT EXISTS AutoNumberGenerated INT NOT NULL AUTO_INCREMENT UNIQUE;
+

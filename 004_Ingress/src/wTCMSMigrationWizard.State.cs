@@ -29,7 +29,7 @@ namespace Ingress
 
         // Whether the source's check was made, and its answer.
         private bool jE7ckKu8Sw;
-        private bool BJNcBtHM6R;
+        private int BJNcBtHM6R;
 
         /// <summary>The names under which a user's own settings are kept (clsFuncs.UpdateUserSettings).</summary>
         private static class SettingName

@@ -143,7 +143,7 @@ namespace Ingress
         {
             try
             {
-                grdDetail.Columns["Select1"].HeaderTemplate = clsFuncs.GenHeaderDetail(status, this.HeaderCheckbox_Click);
+                grdDetail.Columns["Select1"].HeaderTemplate = Ingress.Defines.CreateCheckEditTemplate(status, this.HeaderCheckbox_Click);
                 bolSelectAll = status;
             }
             catch { }
