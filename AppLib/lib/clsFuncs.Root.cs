@@ -109,5 +109,26 @@ namespace AppLib.lib
                        "@card", (sCardNo ?? string.Empty).Trim(), "@enabled", clsCommon.ToBoolean(sEnabled) ? 1 : 0, "@privilege", sPrivilege ?? string.Empty,
                        "@privilegeValue", clsCommon.ToInt(sPrivilege), "@user", (sUserID ?? string.Empty).Trim()));
         }
+
+
+        /// <summary>
+        /// The doors as the cloud server's doors: DeviceID (the door's ID), DeviceName, PassModeTimeSetId
+        /// (its passage time zone), MagneticTimeout (lock open duration), MeglockMode (sensor),
+        /// MeglockTimeout (status delay), DevVMode (verify mode), DuressPIN, MasterPIN (emergency
+        /// password) and AlarmOnSensor ("0" when its alarm is off).
+        /// </summary>
+        public static DataTable Door_GetAccess()
+        {
+            DataTable dt = new DataTable();
+            foreach (string column in new[] { "DeviceID", "DeviceName", "PassModeTimeSetId", "MagneticTimeout", "MeglockMode", "MeglockTimeout", "DevVMode", "DuressPIN", "MasterPIN", "AlarmOnSensor" })
+                dt.Columns.Add(column, typeof(string));
+            using (DataTable doors = clsCommon.SQLDataTable("SELECT DoorID, DoorName, DoorPassageTZ, LockOpenDuration, DoorSensor, DoorStatusDelay, VerifyMode, " +
+                "DuressPassword, EmergencyPassword, DisableAlarm FROM door ORDER BY DoorID"))
+                foreach (DataRow r in doors.Rows)
+                    dt.Rows.Add(r["DoorID"].ToString(), r["DoorName"].ToString(), clsCommon.ToInt(r["DoorPassageTZ"]).ToString(), clsCommon.ToInt(r["LockOpenDuration"]).ToString(),
+                        clsCommon.ToInt(r["DoorSensor"]).ToString(), clsCommon.ToInt(r["DoorStatusDelay"]).ToString(), clsCommon.ToInt(r["VerifyMode"]).ToString(),
+                        r["DuressPassword"].ToString(), r["EmergencyPassword"].ToString(), clsCommon.ToBoolean(r["DisableAlarm"]) ? "0" : "1");
+            return dt;
+        }
     }
 }
