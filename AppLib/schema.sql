@@ -1432,3 +1432,6 @@ CREATE TABLE IF NOT EXISTS adproperty (
   Value VARCHAR(100) NOT NULL DEFAULT '',
   IsRead TINYINT NOT NULL DEFAULT 1
 );
+-- root (wTCMSMigrationWizard, clsFuncs.UpdateRemarkRate): the pay rates of the remarks get a row number.
+ALTER TABLE remarkrate ADD COLUMN IF NOT EXISTS AutoNumberGenerated INT NOT NULL AUTO_INCREMENT UNIQUE;
+

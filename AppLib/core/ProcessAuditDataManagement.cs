@@ -1,39 +1,49 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Threading;
+using AppLib.IngressLib;
 using AppLib.lib;
-using AppLib.model;
 
 namespace AppLib.core
 {
     /// <summary>
-    /// Works the attendance records not yet processed into the attendance sheet, on a thread of its
-    /// own: each punch goes into its user's sheet day (AttendanceAlgorithm.ConvertAuditData) and is
-    /// marked processed. ProgressBarValue runs over the range given to Init.
+    /// Works the attendance records not yet processed into the attendance sheet, a user at a
+    /// time over the days of his records, on a thread of its own; the caller polls IsProcessing
+    /// and shows ProgressBarValue (which runs from the start to the end value Init was given).
     /// </summary>
     public class ProcessAuditDataManagement
     {
+        private readonly List<string> recordIDs = new List<string>();
+        private DataTable users;
         private Thread worker;
-        private int progressFrom, progressTo;
+        private int progressStart, progressEnd;
 
-        /// <summary>Run by the background service (no window shows the progress).</summary>
         public bool IsWindowService { get; set; }
-
         public bool IsProcessing { get; private set; }
-
         public int ProgressBarValue { get; private set; }
 
-        /// <summary>Sets the progress range; true when there are records to process.</summary>
-        public bool Init(int progressFrom, int progressTo)
+        /// <summary>Reads what waits to be processed; false when nothing does.</summary>
+        public bool Init(int progressStart, int progressEnd)
         {
-            this.progressFrom = progressFrom;
-            this.progressTo = progressTo;
-            ProgressBarValue = progressFrom;
-            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM auditdata WHERE processed = 0")) > 0;
+            this.progressStart = progressStart;
+            this.progressEnd = progressEnd;
+            ProgressBarValue = progressStart;
+            recordIDs.Clear();
+            using (DataTable records = clsSQL.AuditData_Get_WithoutProcess())
+                foreach (DataRow row in records.Rows)
+                    recordIDs.Add(row["ID"].ToString());
+            users = clsSQL.AuditData_User_Get_WithoutProcess();
+            return users.Rows.Count > 0;
         }
 
         public void Start()
         {
+            if (users == null || users.Rows.Count == 0)
+            {
+                ProgressBarValue = progressEnd;
+                return;
+            }
             IsProcessing = true;
             worker = new Thread(Process) { IsBackground = true };
             worker.Start();
@@ -43,47 +53,35 @@ namespace AppLib.core
         {
             try
             {
-                using (DataTable records = clsSQL.AuditData_Get_WithoutProcess())
+                for (int i = 0; i < users.Rows.Count; i++)
                 {
-                    DataTable buffer = clsFuncs.TableBuffer_Init();
-                    List<AuditData> audits = new List<AuditData>();
-                    int[] previous = { -1, -1, -1 };
-                    for (int i = 0; i < records.Rows.Count; i++)
-                    {
-                        DataRow row = records.Rows[i];
-                        AuditData audit = new AuditData
-                        {
-                            id = row["ID"].ToString(),
-                            cDate = clsCommon.ToDateTime(row["issuetime"]),
-                            userid = row["userid"].ToString(),
-                            checktype = row["checktype"].ToString(),
-                            workcode = row["workcode"].ToString(),
-                            serialno = row["deviceserialno"].ToString(),
-                            flag = 1
-                        };
-                        AttendanceAlgorithm.ConvertAuditData(audit, null, null, null, null, null, buffer, previous, true);
-                        audits.Add(audit);
-                        ProgressBarValue = progressFrom + (progressTo - progressFrom) * (i + 1) / records.Rows.Count;
-                    }
-                    DataTable touched = new DataTable();
-                    touched.Columns.Add("userid");
-                    touched.Columns.Add("dDate");
-                    clsFuncs.Attendance_BatchUpdateBuffer(buffer, ref touched);
-                    clsFuncs.AuditData_BatchUpdateBuffer(audits);
+                    DataRow row = users.Rows[i];
+                    DateTime from = clsCommon.ToDateTime(row["dateStart"]).Date;
+                    DateTime to = clsCommon.ToDateTime(row["dateEnd"]).Date;
+                    if (SystemSettings.IsEnableNewAutoGen)
+                        clsFuncs.ProcessAutoGeneratev3(row["userid"].ToString(), from, to);
+                    else
+                        clsFuncs.ProcessAutoGeneratev2(row["userid"].ToString(), from, to);
+                    ProgressBarValue = progressStart + (progressEnd - progressStart) * (i + 1) / users.Rows.Count;
                 }
-                ProgressBarValue = progressTo;
+                clsSQL.AuditData_UpdateFlag(string.Join(",", recordIDs));
+            }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog("ProcessAuditDataManagement", "Process", "", ex.Message);
             }
             finally
             {
+                ProgressBarValue = progressEnd;
                 IsProcessing = false;
             }
         }
 
-        /// <summary>Waits for the work to end.</summary>
         public void DisposeObject()
         {
-            if (worker != null && worker.IsAlive) worker.Join();
-            worker = null;
+            users?.Dispose();
+            users = null;
+            recordIDs.Clear();
         }
     }
 }
