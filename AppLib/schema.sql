@@ -1344,3 +1344,22 @@ CREATE TABLE IF NOT EXISTS userscheduler (
   CommandStart VARCHAR(30) NOT NULL DEFAULT '',
   CommandExecute VARCHAR(30) NOT NULL DEFAULT ''
 );
+
+-- User upload/import (r2-user2): the users' bio templates read from and sent to the terminals
+-- (bio_type 8 palm, 9 visible-light face, ...), keyed by the user's ID (workcode).
+CREATE TABLE IF NOT EXISTS userbiotemplate (
+  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  workcode VARCHAR(50) NOT NULL,
+  bio_type INT NOT NULL DEFAULT 0,
+  bio_index INT NOT NULL DEFAULT 0,
+  indexno INT NOT NULL DEFAULT 0,
+  bio_no INT NOT NULL DEFAULT 0,
+  bio_format INT NOT NULL DEFAULT 0,
+  template LONGTEXT NOT NULL,
+  majorver VARCHAR(20) NOT NULL DEFAULT '',
+  minorver VARCHAR(20) NOT NULL DEFAULT '',
+  valid INT NOT NULL DEFAULT 1,
+  duress INT NOT NULL DEFAULT 0,
+  KEY ix_userbiotemplate_workcode (workcode)
+);
+

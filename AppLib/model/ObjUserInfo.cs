@@ -8,9 +8,9 @@ namespace AppLib.model
         public string Card { get; set; }
         public string EmployeeID { get; set; }
         public int Enabled { get; set; }
-        public List<string> FaceData { get; set; }
+        public List<ObjTemplateData> FaceData { get; set; }
         public int Finger { get; set; }
-        public List<string> FP { get; set; }
+        public List<ObjTemplateData> FP { get; set; }
         public string Gender { get; set; }
         public int iPrivilege { get; set; }
         public bool isEnabled { get; set; }

@@ -53,7 +53,7 @@ namespace Ingress.User
                 {
                     // The name is converted in place on the caller's object, so the list holds the
                     // device form of the name after this method.
-                    objUser.sUsername = objUser.sUsername.ToDeviceUsername();
+                    objUser.sUsername = AppLib.Data.Function.ToDeviceUsername(objUser.sUsername);
                     strSuccess = "";
                     strFailed = "";
 

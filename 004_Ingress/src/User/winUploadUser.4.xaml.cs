@@ -72,7 +72,7 @@ namespace Ingress.User
                         foreach (DeviceInfo newDevice in _device)
                         {
                             //ADMS UPLOAD
-                            if (newDevice.CommunicationMode == (int)CommunicationMode.ADMS)
+                            if (newDevice.CommunicationMode == (int)clsConstantValue.CommMode.ADMS)
                             {
                                 // Server-managed terminals are not contacted here. One command is
                                 // queued per batch for each such terminal and sent later in one

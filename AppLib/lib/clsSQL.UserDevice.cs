@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using System.Data;
+
+namespace AppLib.lib
+{
+    public static partial class clsSQL
+    {
+        /// <summary>
+        /// The doors of access groups (a comma-separated list of their names) with their devices
+        /// and time sets: AccessGroup, AccessGroupID, DoorID, DoorNo, DeviceID, TimeSetID.
+        /// </summary>
+        public static DataTable Access_GetAccess_Device_User(string accessGroupNames)
+        {
+            Dictionary<string, object> p = P();
+            return clsCommon.SQLDataTable("SELECT g.Name AS AccessGroup, g.AccessGroupID, d.DoorID, d.DoorNo, d.DeviceID, g.TimeSetID FROM accessgroup g " +
+                "INNER JOIN accessgroup_door ad ON ad.AccessGroupID = g.AccessGroupID INNER JOIN door d ON d.DoorID = ad.DoorID " +
+                "WHERE g.Name IN (" + InList(accessGroupNames, p, "g") + ") ORDER BY g.AccessGroupID, d.DeviceID, d.DoorNo", p);
+        }
+    }
+}
