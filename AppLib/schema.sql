@@ -1360,6 +1360,7 @@ CREATE TABLE IF NOT EXISTS userbiotemplate (
   minorver VARCHAR(20) NOT NULL DEFAULT '',
   valid INT NOT NULL DEFAULT 1,
   duress INT NOT NULL DEFAULT 0,
+  LastUpdateTime VARCHAR(30) NOT NULL DEFAULT '',
   KEY ix_userbiotemplate_workcode (workcode)
 );
 

@@ -11,5 +11,9 @@ namespace AppLib.IngressLib
         public const string RemoteIn = "RemoteIn";
         public const string RemoteInIcon = "RemoteInIcon";
         public const string RemoteOutIcon = "RemoteOutIcon";
+
+        // The kinds of terminal that the user delete tells apart (clsDevice.GetDeviceType).
+        public const string ACCESSCONTROL = "ACCESSCONTROL";
+        public const string BIO_ENTRY_PRO = "BIO_ENTRY_PRO";
     }
 }

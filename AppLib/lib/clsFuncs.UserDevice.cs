@@ -23,5 +23,11 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT DeviceID, SerialNo, ActivationKey FROM device" +
                 (names.Count == 0 ? string.Empty : " WHERE DeviceID IN (" + string.Join(", ", names) + ")") + " ORDER BY DeviceID", p);
         }
+    
+        /// <summary>The stored record of the device of that name (ControllerFlag, Model, ...); none when there is no such device.</summary>
+        public static DataTable GetDeviceByName(string deviceName)
+        {
+            return clsCommon.SQLDataTable("SELECT * FROM device WHERE DeviceName = @name", new Dictionary<string, object> { { "@name", deviceName ?? string.Empty } });
+        }
     }
 }

@@ -4,7 +4,7 @@ namespace Ingress
     /// The device columns the terminal upload screens read: the device table's column where one
     /// holds the value, else the name itself.
     /// </summary>
-    public static class clsDevice
+    public static partial class clsDevice
     {
         public const string Field_IsActive = "Field_IsActive";
         public const string Field_DeviceModuleID = "Field_DeviceModuleID";
