@@ -5,6 +5,8 @@ namespace Ingress
     /// </summary>
     public static class Message
     {
+        public const string Loaded = "Loaded";
+        public const string Failed = "Failed";
         public const string Unknown_Error = "Unknown_Error";
         public const string System_Connection_Connected_Failed = "System_Connection_Connected_Failed";
         public const string Common_DoAdd = "Common_DoAdd";

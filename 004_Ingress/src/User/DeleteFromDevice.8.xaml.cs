@@ -86,7 +86,7 @@ namespace Ingress.User
                     UserManagement obj = new UserManagement();
                     // The first element of the department box Tag selects the department whose
                     // details are reloaded.
-                    obj.StoreDepartmentDetailsCallPanel(((object[])MainWindow.cmbDepartment.Tag)[0].ToString());
+                    obj.StoreDepartmentDetailsCallPanel(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
 
                     PopulateGridView();
 
