@@ -70,6 +70,29 @@ namespace AppLib.Data
             return list;
         }
 
+        /// <summary>Removes the user records whose ID is empty (what an interrupted terminal read can leave).</summary>
+        public static bool ClearCorruptedUserID()
+        {
+            return clsCommon.SQLUpdateCommand("DELETE FROM users WHERE TRIM(UserID) = ''");
+        }
+
+        /// <summary>The tooltip of a terminal in a list: its serial port (isSerialComm "1") or its network port.</summary>
+        public static System.Windows.Controls.Grid GetConnectionString(string isSerialComm, string comPortNo, string commPort, string imagePath)
+        {
+            System.Windows.Controls.Grid grid = new System.Windows.Controls.Grid();
+            grid.Children.Add(new System.Windows.Controls.TextBlock { Text = isSerialComm == "1" ? "COM" + comPortNo : commPort });
+            return grid;
+        }
+
+        /// <summary>The ADMS server (signed in) as an entry of a terminal list, with the ID 0; null when it is not set up.</summary>
+        public static DeviceInfo GetAnvizWDMSDevice()
+        {
+            DataTable login = GetADMSLogin();
+            if (login == null || login.Rows.Count == 0) return null;
+            string server = login.Rows[0]["sServer"].ToString();
+            return new DeviceInfo { DeviceName = "AWDMS", IdDevice = 0, IPaddress = server, IPAddress = server };
+        }
+
         #region The ADMS server's users (AWDMS)
 
         /// <summary>The company of the ADMS server sign-in, whose default access level the uploads use.</summary>

@@ -14,6 +14,7 @@ using AppLib.model;
 using AppLib.viewmodel;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
+using DevExpress.Xpf.Core.Native;
 
 namespace Ingress.User
 {
@@ -53,7 +54,7 @@ namespace Ingress.User
 					return userList;
 				}
 
-				Ingress.Resources.Function.ClearCorruptedUserID();
+				AppLib.Data.Function.ClearCorruptedUserID();
 
 				if (objDevice.ControllerFlag == "L") //LNPR
 				{
@@ -350,7 +351,7 @@ namespace Ingress.User
 				this.zTJEogeQ2k = new List<string>();
 				this.XP6Ewu5vVy = new List<string>();
 				this.mcFlowDoc = new FlowDocument();
-				this.mcFlowDoc.SectionMargin = new Thickness();
+				this.mcFlowDoc.PagePadding = new Thickness();
 				this.S7BE78lr1K = 0;
 
 				var objDevice = clsFuncs.GetDeviceInfo(clsCommon.ToInt(((TextBlock)sender).Tag));
