@@ -47,7 +47,7 @@ namespace AppLib.lib
         /// (AccessDeviceTypeNo: 1 a BioStar controller, by its model; 2 any other terminal),
         /// DeviceSN, DeviceIP, DevicePort; only enabled ones when <paramref name="enabledOnly"/> is 1.
         /// </summary>
-        public static DataTable Core_attendance_GetAccessDevice_byDepartmentDeviceSearch(string departmentNo, int enabledOnly, int deviceGroupID, int zoneID, int deviceID)
+        public static DataTable Core_attendance_GetAccessDevice_byDepartmentDeviceSearch(int departmentNo, int enabledOnly, int deviceGroupID, int zoneID, int deviceID)
         {
             return clsCommon.SQLDataTable("SELECT DeviceID, CASE WHEN Model LIKE '%BioStar%' THEN '1' ELSE '2' END AS AccessDeviceTypeNo, SerialNo AS DeviceSN, " +
                 "IPAddress AS DeviceIP, Port AS DevicePort FROM device WHERE (@enabled = 0 OR Enabled = 1) AND (@group = 0 OR DeviceGroupID = @group) " +
@@ -75,14 +75,14 @@ namespace AppLib.lib
         }
 
         /// <summary>The users of a department: UserNo, UserFirstName, UserLastName.</summary>
-        public static DataTable Core_attendance_DownloadFromDevice_GetEmployee_byDepartmentNo(string departmentNo)
+        public static DataTable Core_attendance_DownloadFromDevice_GetEmployee_byDepartmentNo(int departmentNo)
         {
             return clsCommon.SQLDataTable("SELECT UserID AS UserNo, FirstName AS UserFirstName, LastName AS UserLastName FROM users WHERE DepartmentID = @dept ORDER BY UserID",
-                P("@dept", clsCommon.ToInt(departmentNo)));
+                P("@dept", departmentNo));
         }
 
         /// <summary>Puts the users of the table (UserID, UserFirstName, UserLastName) into the department, adding those that are not stored.</summary>
-        public static bool Core_attendance_DownloadFromDevice_SaveEmployeeInfo(string departmentNo, int systemUserNo, DataTable users)
+        public static bool Core_attendance_DownloadFromDevice_SaveEmployeeInfo(int departmentNo, int systemUserNo, DataTable users)
         {
             bool ok = true;
             if (users == null) return ok;
@@ -90,7 +90,7 @@ namespace AppLib.lib
             {
                 string id = row["UserID"].ToString();
                 if (id == string.Empty) continue;
-                Dictionary<string, object> p = P("@id", id, "@first", row["UserFirstName"].ToString(), "@last", row["UserLastName"].ToString(), "@dept", clsCommon.ToInt(departmentNo));
+                Dictionary<string, object> p = P("@id", id, "@first", row["UserFirstName"].ToString(), "@last", row["UserLastName"].ToString(), "@dept", departmentNo);
                 if (clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM users WHERE UserID = @id", P("@id", id))) > 0)
                     ok &= clsCommon.SQLUpdateCommand("UPDATE users SET FirstName = @first, LastName = @last, DepartmentID = @dept WHERE UserID = @id", p);
                 else
