@@ -42,12 +42,6 @@ namespace AppLib.Data
             return ADMSapi.GetTransactionPhoto(serialNo, start, end);
         }
 
-        /// <summary>The persons that the ADMS server keeps (empty when it cannot be reached).</summary>
-        public static List<AdmsPerson> GetAllUser_AwdmsDB()
-        {
-            return System.Threading.Tasks.Task.Run(() => ADMSapi.GetAllPerson()).Result;
-        }
-
         /// <summary>
         /// The attendance punches that the ADMS server keeps for a device (its storage name or
         /// serial number) from a time on (all when empty); count is set to the punches with no user.
