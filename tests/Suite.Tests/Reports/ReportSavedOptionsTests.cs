@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using AppLib;
+using AppLib.Data;
+using AppLib.Data.model;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.Reports
+{
+    /// <summary>The options the tardiness and wages report screens save, read back when they open again.</summary>
+    [Collection("SystemSettings")]
+    public class ReportSavedOptionsTests
+    {
+        private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+
+        private static int NewSystemUser()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            return new Random().Next(100000, 999999);
+        }
+
+        private static void Forget(int user)
+        {
+            clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = @user", new Dictionary<string, object> { ["@user"] = user });
+        }
+
+        [Fact]
+        public void SavedTardinessOptionsComeBackWithTheChosenUsers()
+        {
+            int user = NewSystemUser();
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0;20261201;20261205;(12;),(15;);2;1;1;0;1;1;0;0;1;0;0;1;0;3;45", "Tardiness"));
+
+            TardinessReport o = new TardinessReport(user);
+
+            Assert.False(o.bAllUser);
+            Assert.Equal(new[] { "12", "15" }, o.dtUser.Rows.Cast<System.Data.DataRow>().Select(r => r["Badge_ID"].ToString()));
+            Assert.Equal(new DateTime(2026, 12, 1), DateTime.Parse(o.DateStart));
+            Assert.Equal(2, o.CboOrderBy);
+            Assert.Equal(1, o.CboDirection);
+            Assert.True(o.ChkGroupByDept);
+            Assert.True(o.ChkTardinessAbsent);
+            Assert.True(o.ChkTardinessLateIn);
+            Assert.False(o.RbAll);
+            Assert.Equal(3, o.CboOperator);
+            Assert.Equal("45", o.sTotal);
+            Forget(user);
+        }
+
+        [Fact]
+        public void TardinessSavedForAllUsersChoosesNoOne()
+        {
+            int user = NewSystemUser();
+            Assert.True(Function.InsertReportSettingSelectedField(user, "1;20261201;20261205;All User(s);0;0;0;0;0;1;1;1;1;1;1;1;1;0;", "Tardiness"));
+
+            TardinessReport o = new TardinessReport(user);
+
+            Assert.True(o.bAllUser);
+            Assert.Equal(0, o.dtUser.Rows.Count);
+            Assert.Equal(1, o.CboDateSelectedIndex);
+            Assert.True(o.RbAll);
+            Forget(user);
+        }
+
+        [Fact]
+        public void SavedGrossWagesOptionsComeBackWithTheChosenUsers()
+        {
+            int user = NewSystemUser();
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0,2026-11-01,2026-11-30,{\"UserID\":\"7\"},{\"UserID\":\"9\"},1,0,0,1,1,0", "GrossWagesReport"));
+
+            GrossWagesReport o = new GrossWagesReport(user);
+
+            Assert.False(o.bAllUser);
+            Assert.Equal(2, o.dtUser.Rows.Count);
+            Assert.Equal(new DateTime(2026, 11, 30), DateTime.Parse(o.DateEnd));
+            Assert.Equal(1, o.CboOrderBy);
+            Assert.False(o.ChkGroupByDept);
+            Assert.True(o.ChkShowZeroHour);
+            Assert.True(o.ChkRatePerHr);
+            Assert.False(o.ChkJobCost);
+            Forget(user);
+        }
+    }
+}
