@@ -6,8 +6,8 @@ using AppLib.lib;
 namespace AppLib.Data.model
 {
     /// <summary>
-    /// The event log report options a system user saved, fields separated by ';' in this order:
-    /// CboDateSelectedIndex, DateStart, DateEnd, IngressusList, StandaloneList, bAllDoor, bAllIngressus, bAllStand, bAllUser, dtDoor, dtUser, CboOrderBy, CboDirection. Defaults when none are saved.
+    /// The event log report options a system user saved (pnlReport_AccessControl_Event: date index&lt;@&gt;start&lt;@&gt;end&lt;@&gt;
+    /// events&lt;@&gt;doors ("True": all)&lt;@&gt;users ("True": all)&lt;@&gt;order&lt;@&gt;direction); defaults when none are saved.
     /// </summary>
     public class EventLogReport
     {
@@ -37,21 +37,23 @@ namespace AppLib.Data.model
             bAllUser = true;
             dtDoor = ReportSettingFields.NewSelection();
             dtUser = ReportSettingFields.NewSelection();
-            ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Event_Log"));
+            ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "AccessControlEvent"), "<@>");
             if (f.Count == 0) return;
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
             DateStart = ReportSettingFields.DateText(f.At(1), DateStart);
             DateEnd = ReportSettingFields.DateText(f.At(2), DateEnd);
-            IngressusList = ReportSettingFields.Pairs(f.At(3));
-            StandaloneList = ReportSettingFields.Pairs(f.At(4));
-            bAllDoor = f.Flag(5, true);
-            bAllIngressus = f.Flag(6, true);
-            bAllStand = f.Flag(7, true);
-            bAllUser = f.Flag(8, true);
-            dtDoor = ReportSettingFields.Selection(f.At(9));
-            dtUser = ReportSettingFields.Selection(f.At(10));
-            CboOrderBy = clsCommon.ToInt(f.At(11));
-            CboDirection = clsCommon.ToInt(f.At(12));
+            // The events: all controller events;all terminal events;controller event IDs;terminal event IDs.
+            ReportSettingFields events = new ReportSettingFields(f.At(3));
+            bAllIngressus = events.Flag(0, true);
+            bAllStand = events.Flag(1, true);
+            IngressusList = ReportSettingFields.Pairs(events.At(2));
+            StandaloneList = ReportSettingFields.Pairs(events.At(3));
+            bAllDoor = f.Flag(4, true);
+            dtDoor = ReportSettingFields.Selection(f.At(4));
+            bAllUser = f.Flag(5, true);
+            dtUser = ReportSettingFields.Selection(f.At(5));
+            CboOrderBy = clsCommon.ToInt(f.At(6));
+            CboDirection = clsCommon.ToInt(f.At(7));
         }
     }
 }

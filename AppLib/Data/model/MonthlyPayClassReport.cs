@@ -6,8 +6,8 @@ using AppLib.lib;
 namespace AppLib.Data.model
 {
     /// <summary>
-    /// The monthly payclass report options a system user saved, fields separated by ';' in this order:
-    /// CboDateSelectedIndex, bAllPayClass, dtPayClass, CboOrderBy, CboDirection. Defaults when none are saved.
+    /// The monthly pay class report options a system user saved (date index:=:start|end:=:pay class names ("All")
+    /// :=:order:=:direction); defaults when none are saved.
     /// </summary>
     public class MonthlyPayClassReport
     {
@@ -21,11 +21,16 @@ namespace AppLib.Data.model
         {
             bAllPayClass = true;
             dtPayClass = ReportSettingFields.NewSelection();
-            ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Monthly_PayClass"));
+            ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "system_SchedulerReport_MonthlyPayPunchClock"), ":=:");
             if (f.Count == 0) return;
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
-            bAllPayClass = f.Flag(1, true);
-            dtPayClass = ReportSettingFields.Selection(f.At(2));
+            bAllPayClass = f.At(2) == "All" || f.At(2) == string.Empty;
+            dtPayClass = new DataTable();
+            dtPayClass.Columns.Add("spay_class_name");
+            dtPayClass.Columns.Add("spay_class_code");
+            if (!bAllPayClass)
+                foreach (string name in f.At(2).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                    dtPayClass.Rows.Add(name, clsCommon.SQLGetSingleRecord("SELECT PayClassID FROM payclass WHERE Name = @name", new Dictionary<string, object> { { "@name", name } }));
             CboOrderBy = clsCommon.ToInt(f.At(3));
             CboDirection = clsCommon.ToInt(f.At(4));
         }

@@ -31,7 +31,7 @@ namespace AppLib.Data.model
             System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(saved ?? string.Empty, itemPattern + "(" + separatorPattern + itemPattern + ")*");
             if (!m.Success) return saved ?? string.Empty;
             foreach (System.Text.RegularExpressions.Match item in System.Text.RegularExpressions.Regex.Matches(m.Value, itemPattern))
-                items.Rows.Add(item.Groups[1].Value, item.Groups[1].Value, item.Groups[1].Value);
+                items.Rows.Add(item.Groups[1].Value, item.Groups[1].Value, item.Groups[1].Value, item.Groups[1].Value, item.Groups[1].Value);
             return saved.Substring(0, m.Index) + "U" + saved.Substring(m.Index + m.Length);
         }
 
@@ -59,13 +59,12 @@ namespace AppLib.Data.model
             return fields[index] == "1" || fields[index] == "All" || string.Equals(fields[index], "True", StringComparison.OrdinalIgnoreCase);
         }
 
-        /// <summary>An empty table of chosen items (their ID, also as Badge_ID, and the shown text Combine).</summary>
+        /// <summary>An empty table of chosen items (their ID, also as Badge_ID, UserID and ControllerID as the selection controls read it, and the shown text Combine).</summary>
         public static DataTable NewSelection()
         {
             DataTable dt = new DataTable();
-            dt.Columns.Add("ID");
-            dt.Columns.Add("Badge_ID");
-            dt.Columns.Add("Combine");
+            foreach (string column in new[] { "ID", "Badge_ID", "Combine", "UserID", "ControllerID" })
+                dt.Columns.Add(column);
             return dt;
         }
 
@@ -73,9 +72,9 @@ namespace AppLib.Data.model
         public static DataTable Selection(string list)
         {
             DataTable dt = NewSelection();
-            if (list == "All") return dt;
+            if (list == "All" || list == "True" || list == "*") return dt;
             foreach (string id in list.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
-                dt.Rows.Add(id.Trim(), id.Trim(), id.Trim());
+                dt.Rows.Add(id.Trim(), id.Trim(), id.Trim(), id.Trim(), id.Trim());
             return dt;
         }
 
