@@ -6,8 +6,8 @@ using AppLib.lib;
 namespace AppLib.Data.model
 {
     /// <summary>
-    /// The detailed etc report options a system user saved, fields separated by ';' in this order:
-    /// CboDateSelectedIndex, DateStart, DateEnd, bAllUser, dtUser, CboOrderBy, CboDirection, ChkDetailedShort, ChkGroupByDept, ChkOriginalClock, ChkRatePerHr, ChkShowZeroHour, ChkWorkOtTotal. Defaults when none are saved.
+    /// The detailed attendance report options a system user saved (pnlReport_DetailedETC: date index|start|end|users ("All|" or
+    /// "{ID};{ID}")|order|direction|group|work/OT total|original clocking|rate per hour|zero hour|short); defaults when none are saved.
     /// </summary>
     public class DetailedETCReport
     {
@@ -31,21 +31,24 @@ namespace AppLib.Data.model
             DateStart = DateTime.Today.ToString("dd MMM yyyy hh:mm tt");
             bAllUser = true;
             dtUser = ReportSettingFields.NewSelection();
-            ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Detailed_ETC"));
+            string saved = ReportSettingFields.TakeList(Function.GetReportSettingsSelectedField(systemUserID, "M8B"), @"\{([^}]*)\}", ";", out DataTable users);
+            ReportSettingFields f = new ReportSettingFields(saved, "|");
             if (f.Count == 0) return;
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
             DateStart = ReportSettingFields.DateText(f.At(1), DateStart);
             DateEnd = ReportSettingFields.DateText(f.At(2), DateEnd);
-            bAllUser = f.Flag(3, true);
-            dtUser = ReportSettingFields.Selection(f.At(4));
-            CboOrderBy = clsCommon.ToInt(f.At(5));
-            CboDirection = clsCommon.ToInt(f.At(6));
-            ChkDetailedShort = f.Flag(7, false);
-            ChkGroupByDept = f.Flag(8, false);
-            ChkOriginalClock = f.Flag(9, false);
-            ChkRatePerHr = f.Flag(10, false);
-            ChkShowZeroHour = f.Flag(11, false);
-            ChkWorkOtTotal = f.Flag(12, false);
+            bAllUser = users.Rows.Count == 0;
+            dtUser = users;
+            // "All" is saved with an empty field after it.
+            int k = f.At(3) == "All" ? 5 : 4;
+            CboOrderBy = clsCommon.ToInt(f.At(k));
+            CboDirection = clsCommon.ToInt(f.At(k + 1));
+            ChkGroupByDept = f.Flag(k + 2, false);
+            ChkWorkOtTotal = f.Flag(k + 3, false);
+            ChkOriginalClock = f.Flag(k + 4, false);
+            ChkRatePerHr = f.Flag(k + 5, false);
+            ChkShowZeroHour = f.Flag(k + 6, false);
+            ChkDetailedShort = f.Flag(k + 7, false);
         }
     }
 }

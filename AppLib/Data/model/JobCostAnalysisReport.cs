@@ -6,8 +6,8 @@ using AppLib.lib;
 namespace AppLib.Data.model
 {
     /// <summary>
-    /// The job cost analysis report options a system user saved, fields separated by ';' in this order:
-    /// CboDateSelectedIndex, DateStart, DateEnd, bAllUser, dtUser, CboOrderBy, CboDirection, ChkGroupByDept, ChkOriginalClock, ChkRatePerHr. Defaults when none are saved.
+    /// The job cost analysis options a system user saved (pnlReport_JobCostAnalysis, fields split by its tags: date index, start,
+    /// end, users (&lt;UserID&gt; items), order, direction, group, rate per hour, original clocking); defaults when none are saved.
     /// </summary>
     public class JobCostAnalysisReport
     {
@@ -28,18 +28,20 @@ namespace AppLib.Data.model
             DateStart = DateTime.Today.ToString("dd MMM yyyy hh:mm tt");
             bAllUser = true;
             dtUser = ReportSettingFields.NewSelection();
-            ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Job_Cost_Analysis"));
+            string saved = Function.GetReportSettingsSelectedField(systemUserID, "4007").Replace("</Content/>", "</SplitText/>");
+            ReportSettingFields f = new ReportSettingFields(saved, "</SplitText/>");
             if (f.Count == 0) return;
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
             DateStart = ReportSettingFields.DateText(f.At(1), DateStart);
             DateEnd = ReportSettingFields.DateText(f.At(2), DateEnd);
-            bAllUser = f.Flag(3, true);
-            dtUser = ReportSettingFields.Selection(f.At(4));
-            CboOrderBy = clsCommon.ToInt(f.At(5));
-            CboDirection = clsCommon.ToInt(f.At(6));
-            ChkGroupByDept = f.Flag(7, false);
+            ReportSettingFields.TakeList(f.At(3), "<UserID>([^<]*)</UserID>", "<--->?", out DataTable users);
+            bAllUser = users.Rows.Count == 0;
+            dtUser = users;
+            CboOrderBy = clsCommon.ToInt(f.At(4));
+            CboDirection = clsCommon.ToInt(f.At(5));
+            ChkGroupByDept = f.Flag(6, false);
+            ChkRatePerHr = f.Flag(7, false);
             ChkOriginalClock = f.Flag(8, false);
-            ChkRatePerHr = f.Flag(9, false);
         }
     }
 }

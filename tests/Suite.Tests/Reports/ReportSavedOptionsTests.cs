@@ -83,5 +83,40 @@ namespace Suite.Tests.Reports
             Assert.False(o.ChkJobCost);
             Forget(user);
         }
+
+        [Fact]
+        public void SavedEventLogOptionsComeBackWithTheChosenEventsDoorsAndUsers()
+        {
+            int user = NewSystemUser();
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0<@>01/12/2026 00:00<@>05/12/2026 23:59<@>False;True;5,6;<@>True<@>12,15<@>1<@>0<@>1", "AccessControlEvent"));
+
+            EventLogReport o = new EventLogReport(user);
+
+            Assert.False(o.bAllIngressus);
+            Assert.True(o.bAllStand);
+            Assert.Equal(new[] { "5", "6" }, o.IngressusList.Keys);
+            Assert.True(o.bAllDoor);
+            Assert.False(o.bAllUser);
+            Assert.Equal(2, o.dtUser.Rows.Count);
+            Assert.Equal(1, o.CboOrderBy);
+            Forget(user);
+        }
+
+        [Fact]
+        public void DetailedETCSavedForAllUsersKeepsItsSortAndChecks()
+        {
+            int user = NewSystemUser();
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0|01 Dec 2026|05 Dec 2026|All||2|1|1|0|0|1|0|1", "M8B"));
+
+            DetailedETCReport o = new DetailedETCReport(user);
+
+            Assert.True(o.bAllUser);
+            Assert.Equal(2, o.CboOrderBy);
+            Assert.Equal(1, o.CboDirection);
+            Assert.True(o.ChkGroupByDept);
+            Assert.True(o.ChkRatePerHr);
+            Assert.True(o.ChkDetailedShort);
+            Forget(user);
+        }
     }
 }
