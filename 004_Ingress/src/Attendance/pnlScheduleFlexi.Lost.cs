@@ -1,3 +1,4 @@
+using System.Windows.Controls;
 using System;
 using System.Windows;
 using AppLib.lib;
@@ -73,6 +74,25 @@ namespace Ingress.Attendance
         {
             int row = gridControl1.FindRowByValue("cllDayname", day.ToString());
             if (row >= 0) gridControl1.SetCellValue(row, "cllEnabled", enabled);
+        }
+
+        /// <summary>The state of an entry of the attendance tree, and the change of its ID.</summary>
+        private static class treeMenu
+        {
+            /// <summary>Stored in Tag[2] of an entry: how it came to be (new) or was last changed (edited).</summary>
+            public enum TreeMenuStatus
+            {
+                New,
+                Edit
+            }
+
+            /// <summary>The entry (and, when selected, the main window's selected ID) takes the new ID.</summary>
+            public static void UpdateNodeID(TreeViewItem item, string id, string kind)
+            {
+                if (item == null || !(item.Tag is object[] tag) || tag.Length == 0) return;
+                tag[0] = clsCommon.ToInt(id);
+                if (item == MainWindow.YPMBulAOhq) MainWindow.KoEB5fXsgN = clsCommon.ToInt(id);
+            }
         }
     }
 }
