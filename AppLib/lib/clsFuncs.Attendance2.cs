@@ -24,5 +24,14 @@ namespace AppLib.lib
             }
             return sql.ToString();
         }
+        /// <summary>Empties the roster's calendar of the year (of the system's calendar) that the auto schedule filled.</summary>
+        public static bool Roster_AutoSchedule_Empty(int rosterID, int year)
+        {
+            DateTime from = DateTime.MinValue, to = DateTime.MinValue;
+            bool isLeapYear = false;
+            Get_CurrentYearStartEnd(year, ref from, ref to, ref isLeapYear);
+            return clsCommon.SQLUpdateCommand("DELETE FROM rostercalendar WHERE RosterID = @id AND WorkDate BETWEEN @from AND @to",
+                new Dictionary<string, object> { { "@id", rosterID.ToString() }, { "@from", from.Date }, { "@to", to.Date } });
+        }
     }
 }
