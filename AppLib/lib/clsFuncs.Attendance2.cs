@@ -33,5 +33,44 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("DELETE FROM rostercalendar WHERE RosterID = @id AND WorkDate BETWEEN @from AND @to",
                 new Dictionary<string, object> { { "@id", rosterID.ToString() }, { "@from", from.Date }, { "@to", to.Date } });
         }
+        /// <summary>The glyph of a legend bar item: the program's image of that name (Images/&lt;name&gt;.png).</summary>
+        public static System.Windows.Media.ImageSource ConvertColorToGlyph(string name)
+        {
+            return GetImageSource("Images/" + name + ".png");
+        }
+        /// <summary>The roster calendar in Hijri dates: its days from start to end, each with its Hijri Month and Day.</summary>
+        public static System.Data.DataTable ProcessHijriCalendar(System.Data.DataTable calendar, DateTime start, DateTime end, bool isLeapYear, int year)
+        {
+            return CalendarDays(calendar, start, end, new System.Globalization.HijriCalendar());
+        }
+
+        /// <summary>The roster calendar in Persian dates: its days from start to end, each with its Persian Month and Day.</summary>
+        public static System.Data.DataTable ProcessPersianCalendar(System.Data.DataTable calendar, DateTime start, DateTime end, bool isLeapYear)
+        {
+            return CalendarDays(calendar, start, end, new System.Globalization.PersianCalendar());
+        }
+
+        /// <summary>
+        /// A copy of the calendar's rows that fall from start to end (by WorkDate; rows without a
+        /// date are all kept), with the Month and Day of each date in the given calendar.
+        /// </summary>
+        private static System.Data.DataTable CalendarDays(System.Data.DataTable calendar, DateTime start, DateTime end, System.Globalization.Calendar system)
+        {
+            System.Data.DataTable result = calendar.Clone();
+            if (!result.Columns.Contains("Month")) result.Columns.Add("Month", typeof(int));
+            if (!result.Columns.Contains("Day")) result.Columns.Add("Day", typeof(int));
+            bool hasDate = calendar.Columns.Contains("WorkDate");
+            foreach (System.Data.DataRow row in calendar.Rows)
+            {
+                if (!hasDate) { result.ImportRow(row); continue; }
+                DateTime date = Convert.ToDateTime(row["WorkDate"]).Date;
+                if (date < start.Date || date > end.Date) continue;
+                result.ImportRow(row);
+                System.Data.DataRow added = result.Rows[result.Rows.Count - 1];
+                added["Month"] = system.GetMonth(date);
+                added["Day"] = system.GetDayOfMonth(date);
+            }
+            return result;
+        }
     }
 }

@@ -60,5 +60,63 @@ namespace Ingress.Attendance
             if (column == null || iSelectedHandle < 0) return;
             SaveCalendarSetting(iSelectedHandle, gridControl1.GetCellDisplayText(iSelectedHandle, column), gridControl1.Columns.IndexOf(column));
         }
+        /// <summary>Marks the day (the column's day, from its caption "..._day") of the selected rows (or the clicked row) with a colour; an empty colour clears the mark.</summary>
+        private void SaveSelectedRow2(GridColumn column, string colour)
+        {
+            string[] sd = column.HeaderCaption.ToString().Split('_');
+            if (sd.Length < 2) return;
+            string field = "Color" + sd[1];
+            System.Collections.Generic.List<System.Data.DataRow> rows = new System.Collections.Generic.List<System.Data.DataRow>();
+            foreach (object item in gridControl1.SelectedItems)
+                if (item is System.Data.DataRowView view) rows.Add(view.Row);
+            if (rows.Count == 0 && iSelectedHandle >= 0 && gridControl1.GetRow(iSelectedHandle) is System.Data.DataRowView clicked) rows.Add(clicked.Row);
+            foreach (System.Data.DataRow row in rows)
+            {
+                if (!row.Table.Columns.Contains(field)) row.Table.Columns.Add(field, typeof(string));
+                row[field] = colour;
+            }
+            gridControl1.RefreshData();
+        }
+        /// <summary>Whether the year must be regenerated after the apply: when the calendar holds changes; returns the roster the regeneration is for.</summary>
+        private string xiPH112TaUH(ref bool isRegenerate)
+        {
+            isRegenerate = I68HHH2pWoE != null && I68HHH2pWoE.Rows.Count > 0;
+            return isRegenerate ? _iRosterNo.ToString() : string.Empty;
+        }
+
+        /// <summary>The regeneration dialog's OK: the year is regenerated.</summary>
+        private void Cc3H1CFZPOp(object sender, RoutedEventArgs e)
+        {
+            ApplyEditYear();
+        }
+
+        /// <summary>The rows the roster import brought in.</summary>
+        private System.Data.DataTable NZmH1QrxWta()
+        {
+            return wirid.dTableCurrent ?? new System.Data.DataTable();
+        }
+
+        // The year's generation steps: a month's changed days and holidays become calendar update
+        // statements; each imported row is saved as its day of the roster calendar.
+        private void GGBH1dm0smQ(System.Data.DataRow[] monthRows, System.Text.StringBuilder sql)
+        {
+            sql.Append(CopyCalendarToEmployees(monthRows, false));
+        }
+
+        private void rreH17X97U9(System.Data.DataRow[] holidayRows, System.Text.StringBuilder sql)
+        {
+            string statements = CopyCalendarToEmployees(holidayRows, false);
+            lock (sql) sql.Append(statements);
+        }
+
+        private void eWgH1fZQ3D4(System.Data.DataRow importedRow)
+        {
+            SaveCalendarSetting_UpdateSingleDay(importedRow);
+        }
+
+        private void WSoH1Tr0R5p(System.Data.DataRow importedRow, System.Text.StringBuilder sql)
+        {
+            SaveCalendarSetting_UpdateSingleDay(importedRow);
+        }
     }
 }
