@@ -113,5 +113,150 @@ namespace Ingress.Attendance
             string[] values = Array.ConvertAll(fields, f => importedRow[f].ToString());
             clsSQL.Planner_UpdateMultiRecord(importedRow["userid"].ToString(), clsCommon.ToDateTime(importedRow["date_value"]), fields, values);
         }
+        /// <summary>
+        /// Loads the roster's calendar of the chosen year (of the system's calendar) into the year
+        /// grid's table: one row per month (Month), and per day its shift (SCH), schedule (SSCH),
+        /// hours (SHRS) and leave type (SLV), from the calendar's SHIFT_, SCHEDIN_, HOURS_ and
+        /// LEAVE_ fields of that day; SCH&lt;day&gt;_OLD keeps the shift as loaded.
+        /// </summary>
+        private void RosterShiftWorker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        {
+            int year = (int)Dispatcher.Invoke(new Func<int>(() => clsCommon.ToInt(cboYear_1.EditValue)));
+            System.Globalization.Calendar calendar = AppLib.IngressLib.SystemSettings.CurrentCalendar;
+            System.Data.DataTable grid = new System.Data.DataTable();
+            grid.Columns.Add("Month", typeof(int));
+            for (int day = 1; day <= 31; day++)
+                foreach (string prefix in new[] { "SCH", "SSCH", "SHRS", "SLV" }) grid.Columns.Add(prefix + day, typeof(string));
+            for (int day = 1; day <= 31; day++) grid.Columns.Add("SCH" + day + "_OLD", typeof(string));
+            int months = calendar.GetMonthsInYear(year);
+            for (int month = 1; month <= months; month++) grid.Rows.Add(month);
+
+            DateTime first = calendar.ToDateTime(year, 1, 1, 0, 0, 0, 0);
+            DateTime last = calendar.ToDateTime(year, months, calendar.GetDaysInMonth(year, months), 0, 0, 0, 0);
+            using (System.Data.DataTable days = clsSQL.Roster_GetRosterCalendarDisplay(iRoster_ID.ToString(), first, last))
+            {
+                foreach (System.Data.DataRow dayRow in days.Rows)
+                {
+                    DateTime date = Convert.ToDateTime(dayRow["WorkDate"]);
+                    System.Data.DataRow row = grid.Rows[calendar.GetMonth(date) - 1];
+                    int day = calendar.GetDayOfMonth(date);
+                    string[,] map = { { "SCH", "SHIFT_" }, { "SSCH", "SCHEDIN_" }, { "SHRS", "HOURS_" }, { "SLV", "LEAVE_" } };
+                    for (int i = 0; i < map.GetLength(0); i++)
+                        if (days.Columns.Contains(map[i, 1] + day)) row[map[i, 0] + day] = dayRow[map[i, 1] + day].ToString();
+                    row["SCH" + day + "_OLD"] = row["SCH" + day];
+                }
+            }
+            e.Result = grid;
+        }
+
+        /// <summary>The loaded year is shown and the panel's buttons come back.</summary>
+        private void RosterShiftWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null)
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "ROSTER SHIFT", "RosterShiftWorker_DoWork", e.Error.ToString());
+            else
+                gridControl_Shift1.ItemsSource = e.Result;
+            gridControl_Shift1.ShowLoadingPanel = false;
+            ControlShiftMode(false);
+        }
+        // The year's regeneration steps: a changed day (its day type and shifts "1|2|3") or a
+        // holiday becomes a calendar update statement, added to the batch under the lock.
+        private void UpdateRosterRegularChangeShift(int sheetDay, int dayType, int shift1, int shift2, int shift3, object objLock, System.Text.StringBuilder sql)
+        {
+            DateTime date = RosterSheetDay(sheetDay);
+            string shifts = string.Join("|", Array.FindAll(new[] { shift1, shift2, shift3 }, x => x > 0));
+            string statements = clsFuncs.Roster_Calendar_ReturnUpdateQuery(iRoster_ID.ToString(), date,
+                "DAYTYPE_" + date.Day + "='" + dayType + "', SHIFT_" + date.Day + "='" + shifts + "'");
+            lock (objLock) sql.Append(statements);
+        }
+
+        private void UpdateRosterRegular_Holiday(int sheetDay, int dayType, object objLock, System.Text.StringBuilder sql)
+        {
+            DateTime date = RosterSheetDay(sheetDay);
+            string statements = clsFuncs.Roster_Calendar_ReturnUpdateQuery(iRoster_ID.ToString(), date, "DAYTYPE_" + date.Day + "='" + dayType + "'");
+            lock (objLock) sql.Append(statements);
+        }
+
+        /// <summary>The date of a sheet day (1 = the first day) of the chosen year of the system's calendar.</summary>
+        private DateTime RosterSheetDay(int sheetDay)
+        {
+            int year = (int)Dispatcher.Invoke(new Func<int>(() => clsCommon.ToInt(cboYear_1.EditValue)));
+            System.Globalization.Calendar calendar = AppLib.IngressLib.SystemSettings.CurrentCalendar;
+            return calendar.AddDays(calendar.ToDateTime(year, 1, 1, 0, 0, 0, 0), sheetDay - 1);
+        }
+        /// <summary>
+        /// The auto-schedule dialog's OK: its weekly pattern (the shift code of each row, in
+        /// order) fills the whole chosen year of the grid, and the next apply writes the roster's
+        /// auto-schedule settings.
+        /// </summary>
+        private void vxD1zPytGtY(object sender, System.Windows.RoutedEventArgs e)
+        {
+            int rows = winAutoSche.gridControl1.VisibleRowCount;
+            if (rows <= 0) return;
+            string[] codes = new string[31], schedules = new string[31], hours = new string[31], leaves = new string[31];
+            for (int i = 0; i < 31; i++)
+            {
+                int handle = winAutoSche.gridControl1.GetRowHandleByVisibleIndex(i % rows);
+                codes[i] = schedules[i] = Convert.ToString(winAutoSche.gridControl1.GetCellValue(handle, global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ORDER));
+                hours[i] = leaves[i] = string.Empty;
+            }
+            int year = clsCommon.ToInt(cboYear_1.EditValue);
+            System.Globalization.Calendar calendar = AppLib.IngressLib.SystemSettings.CurrentCalendar;
+            int months = calendar.GetMonthsInYear(year);
+            FillRosterCells(gridControl_Shift1, year, rows, 1, months, 1, calendar.GetDaysInMonth(year, months), codes, schedules, hours, leaves, true);
+            UUkH0DtslYe = true;
+        }
+
+        /// <summary>Creates the roster's calendar of the coming year when it is missing, and shows the roster again.</summary>
+        private void n7H1z8IR4Dp()
+        {
+            clsFuncs.Roster_CheckNextYear(iRoster_ID, 1);
+            PopulateData();
+        }
+        /// <summary>The day of the year grid under the selection (row, current column "..._day"), or 0.</summary>
+        private int SelectedShiftDay(GridColumn column)
+        {
+            if (column == null || _SelectedRowHnadler < 0) return 0;
+            string[] caption = column.HeaderCaption.ToString().Split('_');
+            return caption.Length < 2 ? 0 : clsCommon.ToInt(caption[1]);
+        }
+
+        /// <summary>The selected day takes the roster's default (automatic) shift.</summary>
+        private void BTNAutoshift()
+        {
+            int day = SelectedShiftDay(gridControl_Shift1.CurrentColumn as GridColumn);
+            if (day > 0) gridControl_Shift1.SetCellValue(_SelectedRowHnadler, "SCH" + day, clsDbConsts.DEFAULT_SHIFT);
+        }
+
+        /// <summary>The selected day has no shift.</summary>
+        private void BTUNAutoShift()
+        {
+            int day = SelectedShiftDay(gridControl_Shift1.CurrentColumn as GridColumn);
+            if (day > 0) gridControl_Shift1.SetCellValue(_SelectedRowHnadler, "SCH" + day, string.Empty);
+        }
+
+        /// <summary>
+        /// Copies the selected day's shift: "All" to the same day of every month (line), "WL" to
+        /// the whole line (every day of the month), "OL"/"SLO" to the rest of the line (the
+        /// following days of the month).
+        /// </summary>
+        private void ShiftCopyFormula(GridColumn column, string scope)
+        {
+            int day = SelectedShiftDay(column);
+            if (day <= 0) return;
+            object shift = gridControl_Shift1.GetCellValue(_SelectedRowHnadler, "SCH" + day);
+            gridControl_Shift1.BeginDataUpdate();
+            if (scope == "All")
+            {
+                for (int i = 0; i < gridControl_Shift1.VisibleRowCount; i++)
+                    gridControl_Shift1.SetCellValue(gridControl_Shift1.GetRowHandleByVisibleIndex(i), "SCH" + day, shift);
+            }
+            else
+            {
+                for (int d = scope == "WL" ? 1 : day + 1; d <= 31; d++)
+                    gridControl_Shift1.SetCellValue(_SelectedRowHnadler, "SCH" + d, shift);
+            }
+            gridControl_Shift1.EndDataUpdate();
+        }
     }
 }
