@@ -85,7 +85,7 @@ namespace Ingress.Device
         // The selected Tprx device's details (its doors' scan mode) are shown again.
         public void SelectTprxModel_TreeViewItem_Update_ScanModalByDoor()
         {
-            if (treeView.SelectedItem is TreeViewItem tvi && IsDeviceOfModel(tvi, "Tprx"))
+            if (treeView.SelectedItem is TreeViewItem tvi && IsDeviceOfModel(tvi, "Tprx", tblDevice))
                 DisplayTreeNodeDetails();
         }
 
@@ -94,16 +94,17 @@ namespace Ingress.Device
         private void SelectFirstDeviceOfModel(string model)
         {
             if (DeviceRoot == null) return;
-            TreeViewItem first = AllNodes(DeviceRoot).FirstOrDefault(n => IsDeviceOfModel(n, model));
+            System.Data.DataTable devices = tblDevice;
+            TreeViewItem first = AllNodes(DeviceRoot).FirstOrDefault(n => IsDeviceOfModel(n, model, devices));
             if (first != null)
                 first.IsSelected = true;
         }
 
-        private bool IsDeviceOfModel(TreeViewItem node, string model)
+        private static bool IsDeviceOfModel(TreeViewItem node, string model, System.Data.DataTable devices)
         {
             object[] tag = node.Tag as object[];
             if (tag == null || tag.Length < 4 || tag[3] as string != "Device") return false;
-            return tblDevice.Select("id = " + clsCommon.ToInt(tag[0]))
+            return devices.Select("id = " + clsCommon.ToInt(tag[0]))
                 .Any(r => r["controller_module"].ToString().IndexOf(model, System.StringComparison.OrdinalIgnoreCase) >= 0);
         }
 
