@@ -223,7 +223,7 @@ namespace Ingress
                     isValidInterface = sdk.Connect_Net(obj.IPAddress, obj.Port);
                 else if (obj.CommunicationMode == 1)
                     // ZKemClient RS232/RS485
-                    isValidInterface = sdk.Connect_Com(obj.ComPort, obj.MachineNo, obj.Baudrate);
+                    isValidInterface = sdk.Connect_Com(AppLib.lib.clsCommon.ToInt(obj.ComPort), obj.MachineNo, obj.Baudrate);
                 else if (obj.CommunicationMode == 4)
                     // ZKemClient USB
                     isValidInterface = sdk.Connect_USB(obj.MachineNo);

@@ -48,7 +48,7 @@ namespace Ingress
                 accessUsers.Columns.Add(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228124));
                 accessUsers.Columns.Add(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228148));
             }
-            MBL6AQbFmG(device, zk, accessUsers, true);
+            SyncU(device, zk, accessUsers, true);
         }
         /// <summary>
         /// Clears all 24 holiday slots. TFT devices overwrite each slot with zeros, while other

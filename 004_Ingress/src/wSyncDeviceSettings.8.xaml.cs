@@ -89,7 +89,7 @@ namespace Ingress
                     }
                     // Reports one step for every device, valid or not, so the progress bar should
                     // reach its maximum when set to the list count.
-                    worker.ReportProgress(1);
+                    ((BackgroundWorker)sender).ReportProgress(1);
                 }
                 
                 // Reboot runs only after every terminal has been synchronized, never between
