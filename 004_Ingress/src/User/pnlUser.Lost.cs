@@ -70,5 +70,83 @@ namespace Ingress.User
         {
             txtUserID.Text = objUser.sUserID;
         }
+
+        // The Check*Changed steps of a save compare what the panel shows with the user's record
+        // as it was loaded (objUser, objUserInfo).
+
+        private static bool Differs(object shown, string stored)
+        {
+            return (shown == null ? string.Empty : shown.ToString().Trim()) != (stored ?? string.Empty).Trim();
+        }
+
+        private bool CheckBasicInfoChanged()
+        {
+            return Differs(txtUsername.Text, objUser.sUsername) || Differs(txtName.Text, objUser.sFirstName) || Differs(txtLName.Text, objUser.sLastName)
+                || Differs(txtEmployeeID.Text, objUser.sEmployeeNo) || Differs(txtID.Text, objUser.sIC) || Differs(txtEmail.Text, objUser.sEmail)
+                || Differs(txtPhone.Text, objUser.sPhoneNo) || Differs(txtAddress.Text, objUser.sAddress) || Differs(cboDesignation.EditValue, objUser.sDesignation)
+                || Differs(cboNationality.EditValue, objUser.sNationality) || Differs(cboRace.EditValue, objUser.sRace)
+                || Differs(cboMaritalStatus.EditValue, objUser.iMaritalStatus.ToString()) || Differs(cboReligion.EditValue, objUser.iReligion.ToString())
+                || Differs(txtEmergencyName.Text, objUser.sEmergencyName) || Differs(txtEmergencyContact.Text, objUser.sEmergencyContact)
+                || Differs(txtEmergencyRelation.Text, objUser.sEmergencyRelation);
+        }
+
+        private bool CheckFPCardChanged()
+        {
+            return Differs(txtCard.Text, objUserInfo.sCardNo);
+        }
+
+        private bool CheckThirdPartyChanged()
+        {
+            return Differs(cboAccessGroup.EditValue, objUser.sAccess);
+        }
+
+        private bool CheckFPFaceChanged()
+        {
+            return Differs(txtFace.Text, clsSQL.User_CalcCountFace(objUser.sUserID));
+        }
+
+        private bool CheckPaymentChanged()
+        {
+            return Differs(cboPayClass.EditValue, objUser.sPayClass) || Differs(txtPayRate.Text, objUser.sPayRate);
+        }
+
+        private bool CheckLeaveChanged()
+        {
+            bool bSuspended = !string.IsNullOrEmpty(objUser.sSuspendedDate);
+            string sExpiry = datExpiry.DisplayDateTime == string.Empty ? string.Empty : datExpiry.DateTime.ToString("yyyy-MM-dd");
+            string sStoredExpiry = objUser.sExpiryDate == string.Empty ? string.Empty : System.Convert.ToDateTime(objUser.sExpiryDate).ToString("yyyy-MM-dd");
+            return (chkSuspended.IsChecked == true) != bSuspended || sExpiry != sStoredExpiry;
+        }
+
+        private bool CheckShiftChanged()
+        {
+            return Differs(cboRoster.EditValue, objUser.sRoster);
+        }
+
+        /// <summary>
+        /// Stores the user's own fields from their slots (the order User_GetUserDefined gives, as
+        /// the load shows them): text, pick-list position, "True"/"False", or the date; each in
+        /// the user's settings under the field's name.
+        /// </summary>
+        private void SaveCustomFields()
+        {
+            using (System.Data.DataTable dtUserDefined = clsSQL.User_GetUserDefined())
+            {
+                int i = 1;
+                foreach (System.Data.DataRow dr in dtUserDefined.Rows)
+                {
+                    string sValue;
+                    switch (System.Convert.ToInt32(dr[AppLib.model.UserDefinedStore.FIELD_TYPE]))
+                    {
+                        case 1: sValue = Get_Cbo(i).EditValue == null ? string.Empty : Get_Cbo(i).EditValue.ToString(); break;
+                        case 2: sValue = (Get_Chk(i).IsChecked == true).ToString(); break;
+                        case 3: sValue = Get_Dat(i).DisplayDateTime == string.Empty ? string.Empty : Get_Dat(i).DateTime.ToString("yyyy-MM-dd"); break;
+                        default: sValue = Get_Txt(i).Text.Trim(); break;
+                    }
+                    clsFuncs.UpdateUserSettings(objUser.sUserID, dr[AppLib.model.UserDefinedStore.FIELD_NAME].ToString(), sValue);
+                    i++;
+                }
+            }
+        }
     }
 }
