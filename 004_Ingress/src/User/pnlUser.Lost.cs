@@ -148,5 +148,50 @@ namespace Ingress.User
                 }
             }
         }
+
+        // The groups of fields that every save writes (each save step writes its field only when
+        // it changed, and logs it).
+
+        /// <summary>The account: name, password, department, date of birth, class.</summary>
+        private void UserSettings()
+        {
+            saveUsername();
+            savePassword();
+            Save_User_Department();
+            Save_User_DOB();
+            Save_User_Class();
+        }
+
+        /// <summary>The card's validity: issue and expiry dates, suspension.</summary>
+        private void CardSettings()
+        {
+            saveDateIssue();
+            saveDateExpiry();
+            saveIsSuspended();
+        }
+
+        /// <summary>The personal details: nationality, marital status, religion, race, emergency contact.</summary>
+        private void OtherSettings()
+        {
+            saveNationality();
+            saveMaritalStatus();
+            saveReligion();
+            saveRace();
+            Save();
+        }
+
+        /// <summary>What the terminals hold of the user: privilege and verification type.</summary>
+        private void DeviceSettings()
+        {
+            saveUserPrivilege();
+            saveUserVerificationType();
+        }
+
+        /// <summary>The time-attendance assignment: roster and pay class.</summary>
+        private void AdditionalSettings()
+        {
+            Save_User_Roster();
+            Save_User_PayClass();
+        }
     }
 }
