@@ -268,7 +268,7 @@ namespace Ingress.User
                         PopulateGrid();
                         break;
                     case 2:
-                        List<ReadUser> _readTempList = ValidateData();
+                        List<ReadUser> _readTempList = GetReadUserList();
                         if (_readTempList.Count == 0)
                         {
                             Cursor = Cursors.Arrow;

@@ -27,7 +27,7 @@ namespace Ingress.User
             
             try
             {
-                using (DataTable _dt = (Parent.gridControl1.ItemsSource as DataTable))
+                using (DataTable _dt = (populateUserGrid.gridControl1.ItemsSource as DataTable))
                 {
                     TotalRecCount = _dt.Rows.Count;
                     if (uStag.isDepartment.isSelected == true)
@@ -55,7 +55,7 @@ namespace Ingress.User
                     using (DataTable UserVerifyType_Get = AppLib.Data.Function.UserVerifyType_Get())
                     using (DataTable AccessGroup_Get = clsSQL.Access_GetTreeView(SystemSettings.UserRoleDepartment))
                     {
-                        foreach (DataRow _Row in (Parent.gridControl1.ItemsSource as DataTable).Rows)
+                        foreach (DataRow _Row in (populateUserGrid.gridControl1.ItemsSource as DataTable).Rows)
                         {
                             bool _isSelected = Convert.ToBoolean(_Row[MultiLanguage.ConvertText(427362)].ToString());
 
