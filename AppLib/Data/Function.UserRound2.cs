@@ -177,5 +177,11 @@ namespace AppLib.Data
             dt.Rows.Add(row);
             return dt;
         }
+
+        /// <summary>The verification types a user can take (VerifyID, Name).</summary>
+        public static DataTable UserVerifyType_Get()
+        {
+            return clsCommon.SQLDataTable("SELECT VerifyID, Name FROM verify ORDER BY VerifyID");
+        }
     }
 }
