@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using System.Windows.Controls;
+
+namespace Ingress.User
+{
+    public partial class winChangeUserID
+    {
+        /// <summary>The nodes under a tree node (itself included) whose check box is ticked.</summary>
+        private List<TreeViewItem> GetCheckedItem(TreeViewItem item)
+        {
+            List<TreeViewItem> list = new List<TreeViewItem>();
+            if (item == null)
+                return list;
+            if (Ingress.Modules.TreeViewHelper.IsChecked(item))
+                list.Add(item);
+            foreach (object child in item.Items)
+                list.AddRange(GetCheckedItem(child as TreeViewItem));
+            return list;
+        }
+    }
+}
