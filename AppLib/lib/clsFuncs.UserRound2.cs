@@ -67,5 +67,11 @@ namespace AppLib.lib
                 "FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID LEFT JOIN userinfo i ON i.UserID = u.UserID WHERE u.UserID = @id",
                 new System.Collections.Generic.Dictionary<string, object> { { "@id", sUserID } });
         }
+
+        /// <summary>True when a device of the list works through the push service (ADMS): it is in push mode.</summary>
+        public static bool HasADMSDevice(System.Collections.Generic.List<AppLib.model.DeviceInfo> lstDevice)
+        {
+            return lstDevice != null && lstDevice.Exists(d => d != null && d.PushMode);
+        }
     }
 }
