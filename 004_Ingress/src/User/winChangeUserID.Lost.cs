@@ -17,5 +17,11 @@ namespace Ingress.User
                 list.AddRange(GetCheckedItem(child as TreeViewItem));
             return list;
         }
+
+        /// <summary>Lets the terminal take punches again after its log was read.</summary>
+        private void EnableDeviceWithMacthineNo(zkemkeeper.CZKEMClass objDLL, int iMachineNo)
+        {
+            objDLL.EnableDevice(iMachineNo, true);
+        }
     }
 }
