@@ -204,7 +204,7 @@ namespace Ingress
                             System.Data.DataRow[] foundCardInfo = xg5n4gPYu8.Select(string.Format("UserIdEqual", dtAcc.Rows[i]["AcUserID"]));
                             // Convert.ToInt32 throws on a non-numeric or DBNull AcUserID, which
                             // ends the whole load in the catch block with an empty grid.
-                            var foundBios = objBioTemplate.FindAll(ud => ud.UserID == Convert.ToInt32(dtAcc.Rows[i]["AcUserID"]));                            
+                            var foundBios = objBioTemplate.FindAll(ud => clsCommon.ToInt(ud.userId) == Convert.ToInt32(dtAcc.Rows[i]["AcUserID"]));                            
                             dtAcc.Rows[i]["AcAc_Fingerprint"] = foundRows.Length;
                             dtAcc.Rows[i]["AcAc_Card"] = foundCardInfo.Length;
                             dtAcc.Rows[i]["AcGeo"] = 0;
@@ -227,7 +227,7 @@ namespace Ingress
                             DataRow[] foundPinInfo = Kw5nkMRLfw.Select("USERID =  '" + dtColor.Rows[i]["OriginalPassword"]?.ToString() + "'   AND PinStatus =1 ");
                             // Bio templates are matched on OriginalPassword here, while
                             // fingerprints are matched on UserID.
-                            var foundBios = objBioTemplate.FindAll(ud => ud.UserID == Convert.ToInt32(dtColor.Rows[i]["OriginalPassword"]));
+                            var foundBios = objBioTemplate.FindAll(ud => clsCommon.ToInt(ud.userId) == Convert.ToInt32(dtColor.Rows[i]["OriginalPassword"]));
                             dtColor.Rows[i]["Fingerprint"] = foundRows.Length;
                             dtColor.Rows[i]["Card"] = foundCardInfo.Length;
                             dtColor.Rows[i]["Pin"] = foundPinInfo.Length;                            

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Threading.Tasks;
 using AppLib.Data.api;
-using AppLib.Data.model;
 using AppLib.lib;
 using AppLib.model;
 
@@ -54,20 +53,6 @@ namespace AppLib.Data
         {
             if (string.IsNullOrEmpty(template)) return string.Empty;
             return template.Split('|')[0].Trim();
-        }
-
-        /// <summary>A stored face text split into its templates ('|'-separated), numbered from 0, for the WDMS server.</summary>
-        public static List<User_WDMS_Face_Model> WDMSFaceList(string faceData)
-        {
-            List<User_WDMS_Face_Model> list = new List<User_WDMS_Face_Model>();
-            string[] parts = (faceData ?? string.Empty).Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
-            for (int i = 0; i < parts.Length; i++)
-            {
-                string template = parts[i].Trim();
-                list.Add(new User_WDMS_Face_Model { FID = i, sTemplateId = i.ToString(), sTemplateData = template, TMP = template,
-                    iTmpLength = template.Length.ToString(), SIZE = template.Length, VALID = 1 });
-            }
-            return list;
         }
 
         /// <summary>Removes the user records whose ID is empty (what an interrupted terminal read can leave).</summary>
