@@ -194,11 +194,18 @@ namespace AppLib.Data
                 P("@userid", userID, "@type", BioTypePalm)).ToInt() > 0;
         }
 
-        /// <summary>The user's palm templates (Id, workcode, bio_index, template, ...).</summary>
-        public static DataTable User_GetPalm(string userID)
+        /// <summary>
+        /// The palm templates of a user, or of the users of a list written "#a##b#": Id, workcode,
+        /// bio_index, template, majorver, minorver, and the same as the USB export names them
+        /// (PalmUserPIN, BioNumber, BioData, BioTypeNo, Major_Ver, Minor_Ver, BioFormat, BioTemp_Format, BioQuality, BioTempSize).
+        /// </summary>
+        public static DataTable User_GetPalm(string userIDs)
         {
-            return clsCommon.SQLDataTable("SELECT id AS Id, workcode, bio_index, template, majorver, minorver FROM userbiotemplate WHERE workcode = @userid AND bio_type = @type ORDER BY bio_index",
-                P("@userid", userID, "@type", BioTypePalm));
+            Dictionary<string, object> p = P("@type", BioTypePalm);
+            string list = UserDeviceList(string.Join(",", (userIDs ?? string.Empty).Split('#')), p, "u");
+            return clsCommon.SQLDataTable("SELECT id AS Id, workcode, bio_index, template, majorver, minorver, workcode AS PalmUserPIN, bio_index AS BioNumber, " +
+                "template AS BioData, bio_type AS BioTypeNo, majorver AS Major_Ver, minorver AS Minor_Ver, bio_format AS BioFormat, bio_format AS BioTemp_Format, " +
+                "valid AS BioQuality, LENGTH(template) AS BioTempSize FROM userbiotemplate WHERE bio_type = @type AND workcode IN (" + list + ") ORDER BY workcode, bio_index", p);
         }
 
         /// <summary>Stores one palm template of a user.</summary>

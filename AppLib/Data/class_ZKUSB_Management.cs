@@ -191,5 +191,136 @@ namespace AppLib.Data
             template = Convert.ToBase64String(r.Data);
             return 0;
         }
+
+        #region Writing the files for a terminal
+
+        private readonly List<byte[]> userOut = new List<byte[]>();
+        private readonly Dictionary<string, int> pinOfUser = new Dictionary<string, int>();
+        private readonly List<byte[]> templateOut = new List<byte[]>();
+        private readonly List<byte[]> finger10Out = new List<byte[]>();
+        private readonly List<byte[]> faceOut = new List<byte[]>();
+        private readonly List<byte[]> bioOut = new List<byte[]>();
+
+        /// <summary>The terminal model's reserved user flags, written into each user record.</summary>
+        public int Reserved { get; set; }
+
+        /// <summary>The size of one face template block of the terminal model.</summary>
+        public int FaceBlockSize { get; set; }
+
+        private static void PutText(byte[] record, int offset, int length, string value)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(value ?? string.Empty);
+            Array.Copy(bytes, 0, record, offset, Math.Min(bytes.Length, length));
+        }
+
+        /// <summary>Adds a user (72-byte SSR record) by its number; its card as decimal or hexadecimal ("FFFFFFFF": none).</summary>
+        public int SSR_PutUserFileDataCard(int pin, string userID, string name, int privilege, int enabled, string password, string card, int total)
+        {
+            byte[] record = new byte[SsrUserSize];
+            BitConverter.GetBytes((ushort)pin).CopyTo(record, 0);
+            record[2] = (byte)(((privilege & 0x07) << 1) | (enabled == 1 ? 0 : 1) | (Reserved << 4));
+            PutText(record, 3, 8, password);
+            PutText(record, 11, 24, name);
+            uint cardNo;
+            if (string.IsNullOrEmpty(card) || card.Equals("FFFFFFFF", StringComparison.OrdinalIgnoreCase)) cardNo = 0;
+            else if (!uint.TryParse(card, out cardNo)) uint.TryParse(card, System.Globalization.NumberStyles.HexNumber, null, out cardNo);
+            BitConverter.GetBytes(cardNo).CopyTo(record, 35);
+            record[39] = 1;
+            PutText(record, 48, 24, string.IsNullOrEmpty(userID) ? pin.ToString() : userID);
+            userOut.Add(record);
+            pinOfUser[string.IsNullOrEmpty(userID) ? pin.ToString() : userID] = pin;
+            return 0;
+        }
+
+        /// <summary>Adds a user whose ID is text: its number is its place in the file.</summary>
+        public int SSR_PutUserFileDataCard(string userID, string pinText, string name, int privilege, int enabled, string password, string card, int total)
+        {
+            int pin = userOut.Count + 1;
+            int ret = SSR_PutUserFileDataCard(pin, userID, name, privilege, enabled, password, card, total);
+            pinOfUser[userID ?? string.Empty] = pin;
+            return ret;
+        }
+
+        private int PinOf(string userID)
+        {
+            return pinOfUser.TryGetValue(userID ?? string.Empty, out int pin) ? pin : (int.TryParse(userID, out pin) ? pin : 0);
+        }
+
+        private static byte[] TemplateRecordOf(int pin, int index, int valid, string base64)
+        {
+            byte[] data;
+            try { data = Convert.FromBase64String(base64 ?? string.Empty); }
+            catch (FormatException) { data = Encoding.UTF8.GetBytes(base64 ?? string.Empty); }
+            byte[] record = new byte[data.Length + 6];
+            BitConverter.GetBytes((ushort)record.Length).CopyTo(record, 0);
+            BitConverter.GetBytes((ushort)pin).CopyTo(record, 2);
+            record[4] = (byte)index;
+            record[5] = (byte)valid;
+            data.CopyTo(record, 6);
+            return record;
+        }
+
+        public int PutTemplateFileData(int pin, int fingerIndex, string template, int total) { templateOut.Add(TemplateRecordOf(pin, fingerIndex, 1, template)); return 0; }
+
+        public int PutTemplateFileData(string userID, int fingerIndex, string template, int total) { return PutTemplateFileData(PinOf(userID), fingerIndex, template, total); }
+
+        public int PutFinger10FileData(int pin, int fingerIndex, string template, int total) { finger10Out.Add(TemplateRecordOf(pin, fingerIndex, 1, template)); return 0; }
+
+        public int PutFinger10FileData(string userID, int fingerIndex, string template, int total) { return PutFinger10FileData(PinOf(userID), fingerIndex, template, total); }
+
+        public int PutFaceFileData(int pin, string template, int total) { faceOut.Add(TemplateRecordOf(pin, faceOut.Count, 1, template)); return 0; }
+
+        /// <summary>Adds a bio template (palm, ...) of a user; its number is the record's index.</summary>
+        public int PutBiotemplateFileData(string userID, int bioNo, string data, int bioType, int majorVersion, int minorVersion, int format, int templateFormat, int quality, int size, int total)
+        {
+            bioOut.Add(TemplateRecordOf(PinOf(userID), bioNo, 1, data));
+            return 0;
+        }
+
+        private static int Write(string path, List<byte[]> records)
+        {
+            try
+            {
+                using (FileStream file = File.Create(path))
+                    foreach (byte[] record in records) file.Write(record, 0, record.Length);
+                return 0;
+            }
+            catch (IOException) { return -1; }
+            catch (UnauthorizedAccessException) { return -1; }
+        }
+
+        /// <summary>Adds a user of the older terminals (28-byte record): number, name, second ID, privilege, enabled flag, password, card.</summary>
+        public int PutUserFileDataCard(int pin, string name, string pin2, int privilege, int enabled, string password, string card, int total)
+        {
+            byte[] record = new byte[UserSize];
+            BitConverter.GetBytes((ushort)pin).CopyTo(record, 0);
+            record[2] = (byte)(((privilege & 0x07) << 1) | (enabled == 1 ? 0 : 1));
+            PutText(record, 3, 5, password);
+            PutText(record, 8, 8, name);
+            uint cardNo;
+            if (string.IsNullOrEmpty(card) || card.Equals("FFFFFFFF", StringComparison.OrdinalIgnoreCase)) cardNo = 0;
+            else if (!uint.TryParse(card, out cardNo)) uint.TryParse(card, System.Globalization.NumberStyles.HexNumber, null, out cardNo);
+            BitConverter.GetBytes(cardNo).CopyTo(record, 17);
+            record[21] = 1;
+            uint.TryParse(pin2, out uint second);
+            BitConverter.GetBytes(second).CopyTo(record, 24);
+            userOut.Add(record);
+            pinOfUser[pin.ToString()] = pin;
+            return 0;
+        }
+
+        public int WriteUserFile(string path) { return Write(path, userOut); }
+
+        public int SSR_WriteUserFile(string path) { return Write(path, userOut); }
+
+        public int WriteTemplateFile(string path) { return Write(path, templateOut); }
+
+        public int WriteFinger10File(string path) { return Write(path, finger10Out); }
+
+        public int WriteFaceFile(string path) { return Write(path, faceOut); }
+
+        public int WriteBiotemplateFile(string path) { return Write(path, bioOut); }
+
+        #endregion
     }
 }

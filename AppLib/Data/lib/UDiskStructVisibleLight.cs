@@ -37,5 +37,16 @@ namespace AppLib.Data.lib
             }
             return table;
         }
+
+        /// <summary>A number as the visible-light files store it: its bytes, least significant first, without the high zero bytes (at least one byte).</summary>
+        public byte[] ConvertNumberToByte(int value)
+        {
+            byte[] bytes = System.BitConverter.GetBytes(value);
+            int length = bytes.Length;
+            while (length > 1 && bytes[length - 1] == 0) length--;
+            byte[] result = new byte[length];
+            System.Array.Copy(bytes, result, length);
+            return result;
+        }
     }
 }
