@@ -17,11 +17,18 @@ namespace AppLib.Data
     {
         private const int BioTypePalm = 8;
 
-        /// <summary>"@prefix0, @prefix1, ..." for a comma-separated list, added to the parameters ("NULL" when empty).</summary>
+        /// <summary>
+        /// "@prefix0, @prefix1, ..." for a comma-separated list, added to the parameters ("NULL" when
+        /// empty); a filter of quoted values ("workcode = 'a' or workcode = 'b'") gives its values.
+        /// </summary>
         private static string UserDeviceList(string list, Dictionary<string, object> parameters, string prefix)
         {
             List<string> names = new List<string>();
-            foreach (string item in (list ?? string.Empty).Split(','))
+            IEnumerable<string> items = (list ?? string.Empty).Contains("=")
+                ? System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<System.Text.RegularExpressions.Match>(
+                    System.Text.RegularExpressions.Regex.Matches(list, "'((?:[^']|'')*)'")), m => m.Groups[1].Value.Replace("''", "'"))
+                : (list ?? string.Empty).Split(',');
+            foreach (string item in items)
             {
                 string v = item.Trim().Trim('\'');
                 if (v == string.Empty) continue;
