@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Threading.Tasks;
 using AppLib.Data.api;
-using AppLib.Data.model;
 using AppLib.lib;
 using AppLib.model;
 
@@ -18,11 +17,18 @@ namespace AppLib.Data
     {
         private const int BioTypePalm = 8;
 
-        /// <summary>"@prefix0, @prefix1, ..." for a comma-separated list, added to the parameters ("NULL" when empty).</summary>
+        /// <summary>
+        /// "@prefix0, @prefix1, ..." for a comma-separated list, added to the parameters ("NULL" when
+        /// empty); a filter of quoted values ("workcode = 'a' or workcode = 'b'") gives its values.
+        /// </summary>
         private static string UserDeviceList(string list, Dictionary<string, object> parameters, string prefix)
         {
             List<string> names = new List<string>();
-            foreach (string item in (list ?? string.Empty).Split(','))
+            IEnumerable<string> items = (list ?? string.Empty).Contains("=")
+                ? System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<System.Text.RegularExpressions.Match>(
+                    System.Text.RegularExpressions.Regex.Matches(list, "'((?:[^']|'')*)'")), m => m.Groups[1].Value.Replace("''", "'"))
+                : (list ?? string.Empty).Split(',');
+            foreach (string item in items)
             {
                 string v = item.Trim().Trim('\'');
                 if (v == string.Empty) continue;
@@ -54,20 +60,6 @@ namespace AppLib.Data
         {
             if (string.IsNullOrEmpty(template)) return string.Empty;
             return template.Split('|')[0].Trim();
-        }
-
-        /// <summary>A stored face text split into its templates ('|'-separated), numbered from 0, for the WDMS server.</summary>
-        public static List<User_WDMS_Face_Model> WDMSFaceList(string faceData)
-        {
-            List<User_WDMS_Face_Model> list = new List<User_WDMS_Face_Model>();
-            string[] parts = (faceData ?? string.Empty).Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
-            for (int i = 0; i < parts.Length; i++)
-            {
-                string template = parts[i].Trim();
-                list.Add(new User_WDMS_Face_Model { FID = i, sTemplateId = i.ToString(), sTemplateData = template, TMP = template,
-                    iTmpLength = template.Length.ToString(), SIZE = template.Length, VALID = 1 });
-            }
-            return list;
         }
 
         /// <summary>Removes the user records whose ID is empty (what an interrupted terminal read can leave).</summary>
@@ -209,11 +201,18 @@ namespace AppLib.Data
                 P("@userid", userID, "@type", BioTypePalm)).ToInt() > 0;
         }
 
-        /// <summary>The user's palm templates (Id, workcode, bio_index, template, ...).</summary>
-        public static DataTable User_GetPalm(string userID)
+        /// <summary>
+        /// The palm templates of a user, or of the users of a list written "#a##b#": Id, workcode,
+        /// bio_index, template, majorver, minorver, and the same as the USB export names them
+        /// (PalmUserPIN, BioNumber, BioData, BioTypeNo, Major_Ver, Minor_Ver, BioFormat, BioTemp_Format, BioQuality, BioTempSize).
+        /// </summary>
+        public static DataTable User_GetPalm(string userIDs)
         {
-            return clsCommon.SQLDataTable("SELECT id AS Id, workcode, bio_index, template, majorver, minorver FROM userbiotemplate WHERE workcode = @userid AND bio_type = @type ORDER BY bio_index",
-                P("@userid", userID, "@type", BioTypePalm));
+            Dictionary<string, object> p = P("@type", BioTypePalm);
+            string list = UserDeviceList(string.Join(",", (userIDs ?? string.Empty).Split('#')), p, "u");
+            return clsCommon.SQLDataTable("SELECT id AS Id, workcode, bio_index, template, majorver, minorver, workcode AS PalmUserPIN, bio_index AS BioNumber, " +
+                "template AS BioData, bio_type AS BioTypeNo, majorver AS Major_Ver, minorver AS Minor_Ver, bio_format AS BioFormat, bio_format AS BioTemp_Format, " +
+                "valid AS BioQuality, LENGTH(template) AS BioTempSize FROM userbiotemplate WHERE bio_type = @type AND workcode IN (" + list + ") ORDER BY workcode, bio_index", p);
         }
 
         /// <summary>Stores one palm template of a user.</summary>
