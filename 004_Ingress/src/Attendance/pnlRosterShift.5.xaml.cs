@@ -303,7 +303,7 @@ namespace Ingress.Attendance
             {
                 int[] sched = new int[3] { -1, -1, -1 };
                 // IsShifted and IsScheduled are filled by reference but not read here.
-                iSchedArr = AttendanceAlgorithm.GetCurrentSchedule(BranchId, Dt_Day, dtSettings, dtLeave, dtHoliday, dtTime, sched, out IsShifted, out IsScheduled);
+                iSchedArr = AttendanceAlgorithm.GetCurrentSchedule(BranchId, Dt_Day, dtSettings, dtLeave, dtHoliday, dtTime, sched, ref IsShifted, ref IsScheduled);
                 clsFuncs.RegenerateAttendanceSheet(dtBasic, dtSettings, dtLeave, dtTime, dtHoliday, BranchId, Dt_Day, iSchedArr,
                                                    twopair_flag_new);
             }
@@ -326,7 +326,7 @@ namespace Ingress.Attendance
             try
             {
                 int[] sched = new int[3] { -1, -1, -1 };
-                iSchedArr = AttendanceAlgorithm.GetCurrentSchedule(BranchId, dtTo, dtSettings, dtLeave, dtHoliday, dtTime, sched, out IsShifted, out IsScheduled);
+                iSchedArr = AttendanceAlgorithm.GetCurrentSchedule(BranchId, dtTo, dtSettings, dtLeave, dtHoliday, dtTime, sched, ref IsShifted, ref IsScheduled);
                 clsFuncs.ReCalculateAttendanceSheet(dtBasic, dtSettings, dtLeave, dtTime, dtHoliday, BranchId, dtTo, iSchedArr,
                                                     twopair_flag_new);
             }
