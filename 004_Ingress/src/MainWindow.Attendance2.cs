@@ -14,7 +14,6 @@ namespace Ingress
         internal static LayoutPanel DW_Schedule => Current.Tool1;
         internal static LayoutPanel gLayoutPanel => Current.Tool1;
         internal static LayoutPanel barRoster => Current.Tool1;
-        internal static LayoutPanel dpLeaveType => Current.Tool1;
         internal static LayoutPanel dxMain => Current.Tool1;
 
         // The module's tree (set by AttendanceManagement) and its selected node.

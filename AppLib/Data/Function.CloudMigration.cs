@@ -152,6 +152,64 @@ namespace AppLib.Data
                 new[] { "devsn", "SerialNo" }, new[] { "verifycode", "VerifyCode" }, new[] { "workcode", "WorkCode" });
         }
 
+        /// <summary>Runs a query on the Webster database (SQL Server); null when it can't be read.</summary>
+        private static DataTable WebsterQuery(string connectionString, string sql, Dictionary<string, object> parameters)
+        {
+            try
+            {
+                using (SqlConnection conn = new SqlConnection(connectionString))
+                using (SqlCommand cmd = new SqlCommand(sql, conn))
+                {
+                    foreach (KeyValuePair<string, object> p in parameters ?? new Dictionary<string, object>())
+                        cmd.Parameters.AddWithValue(p.Key, p.Value ?? DBNull.Value);
+                    DataTable dt = new DataTable();
+                    new SqlDataAdapter(cmd).Fill(dt);
+                    return dt;
+                }
+            }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog("Function", "WebsterQuery", "", ex.Message);
+                return null;
+            }
+        }
+
+        /// <summary>The Webster database's terminals.</summary>
+        public static DataTable GetWebsterTerminal(string connectionString)
+        {
+            return WebsterQuery(connectionString, "SELECT * FROM Terminal", null);
+        }
+
+        /// <summary>The Webster database's employees (EmpNo, EmpName, CardNo, Password), of one employee number and terminal when given.</summary>
+        public static DataTable GetWebsterUserInfo(string connectionString, string empID, string serialNo)
+        {
+            return WebsterQuery(connectionString, "SELECT * FROM Employee WHERE (@emp = '' OR EmpNo = @emp) AND (@sn = '' OR SerialNo = @sn)",
+                P("@emp", (empID ?? string.Empty).Trim(), "@sn", (serialNo ?? string.Empty).Trim()));
+        }
+
+        /// <summary>The fingerprints of a template table of the Webster database, of the listed employees (comma separated, quotes allowed; empty: all).</summary>
+        public static DataTable GetWebsterUserFP(string connectionString, string templateTable, string userIDs)
+        {
+            Dictionary<string, object> parameters = new Dictionary<string, object>();
+            List<string> names = new List<string>();
+            foreach (string id in (userIDs ?? string.Empty).Split(','))
+            {
+                string s = id.Trim().Trim('\'');
+                if (s == string.Empty) continue;
+                names.Add("@id" + names.Count);
+                parameters[names[names.Count - 1]] = s;
+            }
+            string sql = "SELECT * FROM [" + (templateTable ?? string.Empty).Replace("]", "]]") + "]" + (names.Count > 0 ? " WHERE EmpNo IN (" + string.Join(", ", names) + ")" : string.Empty);
+            return WebsterQuery(connectionString, sql, parameters);
+        }
+
+        /// <summary>The Webster database's punches (EmpID, LogTime) in a date range; with onlyNew those after the given transaction ID.</summary>
+        public static DataTable GetWebsterTransactionLog(string connectionString, bool onlyNew, string lastTransactionID, string dateStart, string dateEnd)
+        {
+            return WebsterQuery(connectionString, "SELECT * FROM TransactionLog WHERE (@new = 0 OR TxnID > @txn) AND (@start = '' OR LogTime >= @start) AND (@end = '' OR LogTime <= @end) ORDER BY LogTime",
+                P("@new", onlyNew ? 1 : 0, "@txn", clsCommon.ToInt(lastTransactionID), "@start", dateStart ?? string.Empty, "@end", dateEnd ?? string.Empty));
+        }
+
         /// <summary>True when the Webster database answers at that connection string.</summary>
         public static bool WebsterTestConnection(string connectionString)
         {

@@ -147,5 +147,41 @@ namespace AppLib.Data
         {
             return clsCommon.SQLDataTable("SELECT VerifyID, Name FROM verify ORDER BY VerifyID");
         }
+
+        /// <summary>
+        /// Splits a user's face data into the templates that the WDMS server takes one by one. The
+        /// data holds one template a line, as the terminal writes it (PIN=..\tFID=..\tSIZE=..\tVALID=..\tTMP=..);
+        /// a line without those keys is one whole template.
+        /// </summary>
+        public static List<AppLib.Data.model.User_WDMS_Face_Model> WDMSFaceList(string sTmpData)
+        {
+            var list = new List<AppLib.Data.model.User_WDMS_Face_Model>();
+            if (string.IsNullOrEmpty(sTmpData))
+                return list;
+            foreach (string line in sTmpData.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                Dictionary<string, string> fields = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                foreach (string part in line.Trim().Split('\t'))
+                {
+                    int eq = part.IndexOf('=');
+                    if (eq > 0)
+                        fields[part.Substring(0, eq).Trim().Replace("FACE ", "")] = part.Substring(eq + 1);
+                }
+                string tmp = fields.ContainsKey("TMP") ? fields["TMP"] : line.Trim();
+                var face = new AppLib.Data.model.User_WDMS_Face_Model
+                {
+                    PIN = fields.ContainsKey("PIN") ? fields["PIN"] : string.Empty,
+                    FID = fields.ContainsKey("FID") ? clsCommon.ToInt(fields["FID"]) : list.Count,
+                    SIZE = fields.ContainsKey("SIZE") ? clsCommon.ToInt(fields["SIZE"]) : tmp.Length,
+                    VALID = fields.ContainsKey("VALID") ? clsCommon.ToInt(fields["VALID"]) : 1,
+                    TMP = tmp
+                };
+                face.sTemplateData = face.TMP;
+                face.sTemplateId = face.FID.ToString();
+                face.iTmpLength = face.SIZE.ToString();
+                list.Add(face);
+            }
+            return list;
+        }
     }
 }

@@ -93,6 +93,26 @@ namespace Ingress.User
             return Task.CompletedTask;
         }
 
+        /// <summary>
+        /// The import from the ADMS server (winAddUser's Import when the ADMS entry is chosen):
+        /// with isUserInfo the persons it holds that are not stored yet become users; false when
+        /// the server can't be reached.
+        /// </summary>
+        public async Task<bool> AWDMS_DownloadProcess(bool isFinger, bool isFace, bool isCard, bool isUserInfo, bool isPhoto)
+        {
+            List<AdmsPerson> persons = await ADMSapi.GetAllPerson();
+            if (persons == null)
+            {
+                ShowCurrentUpdateStatus(string.Empty, clsFuncs.PopulateMultilangual("Unable to connect to AWDMS"), true);
+                return false;
+            }
+            if (isUserInfo)
+                foreach (AdmsPerson person in persons)
+                    if (!string.IsNullOrEmpty(person.pin) && !clsSQL.User_CheckUserExisted(person.pin))
+                        ImportUserRecord(person.pin, person.name, person.password ?? string.Empty, 0, true, datIssueDate.DateTime, true);
+            return true;
+        }
+
         /// <summary>Writes the audit entry of a user added from a terminal.</summary>
         private void WriteUserInsertLog(string userId, string userName, string status)
         {
