@@ -21,6 +21,13 @@ namespace AppLib.core
         /// <summary>A parameter of the connected controller; with none connected, empty.</summary>
         public string GetDeviceParam(string name) => string.Empty;
 
+        /// <summary>The rows of a table of the connected controller; with none connected, none.</summary>
+        public DataTable GetDeviceData(string table, string fieldNames, string filter) => new DataTable(table);
+
+        public bool DeleteDeviceData(string table, string filter) => false;
+
+        public void Disconnect() { }
+
         public bool ModifyDeviceIP(string macAddress, string ipAddress, string gateway, string subnet) => false;
     }
 }

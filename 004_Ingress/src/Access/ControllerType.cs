@@ -4,5 +4,6 @@ namespace Ingress.Access
     public static class ControllerType
     {
         public const string ADMS = "ADMS";
+        public const string OHX = "OHX";
     }
 }

@@ -16,6 +16,7 @@ using zkemkeeper;
 using AppLib.core;
 using static AppLib.lib.clsConst;
 using static AppLib.lib.clsFuncs;
+using Ingress.Access;
 
 namespace Ingress.User
 {
