@@ -222,7 +222,7 @@ namespace Ingress.User
                 }
                 if (row.Length == 0)
                 {
-                    result = clsSQL.User_Insert(_User);
+                    result = User_Insert(_User);
                     if (result)
                     {
                         _totalInsert++;
@@ -288,7 +288,7 @@ namespace Ingress.User
                     _isUpdatedListing.Add(uStag.isEmergencyRelation.isSelected);
 
 
-                    result = clsSQL.User_Update(_User, _isUpdatedListing);
+                    result = User_Update(_User, _isUpdatedListing);
                     if (result)
                     {
                         _totalUpdate++;
