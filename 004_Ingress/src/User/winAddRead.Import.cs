@@ -223,14 +223,17 @@ namespace Ingress.User
                 return conflicts.Rows.Count > 0;
             }
 
-            /// <summary>True when the user cannot be saved (no user ID or name); strAction says why.</summary>
+            /// <summary>True when the user cannot be saved (no user ID or name, or its card is another user's); strAction says why.</summary>
             public bool ValidateDuplicateRecord(ReadUser user, out string strAction)
             {
+                string sCardOwner = string.Empty;
                 strAction = string.Empty;
                 if (string.IsNullOrWhiteSpace(user.objUser.UserID))
                     strAction = clsFuncs.PopulateMultilangual("User ID is empty");
                 else if (string.IsNullOrWhiteSpace(user.objUser.Username))
                     strAction = clsFuncs.PopulateMultilangual("Username is empty");
+                else if (owner.uStag.isCardNo.isSelected && clsSQL.User_CheckCardNoExisted(user.objUser.UserID, user.objUserInfo.CardNumber, ref sCardOwner))
+                    strAction = clsFuncs.PopulateMultilangual("Card number already exist") + " (" + sCardOwner + ")";
                 return strAction != string.Empty;
             }
 
@@ -238,6 +241,8 @@ namespace Ingress.User
             public int Insert(ReadUser user, out string strAction)
             {
                 bool ok = User_Insert(user);
+                if (ok)
+                    SaveCardAndAccessGroup(user, false);
                 strAction = ok ? string.Empty : clsFuncs.PopulateMultilangual("IN0849", 1);
                 return ok ? 2 : 1;
             }
@@ -246,8 +251,33 @@ namespace Ingress.User
             public int Update(ReadUser user, out string strAction)
             {
                 bool ok = owner.User_Update(user, owner.UpdatedFields());
+                if (ok)
+                    SaveCardAndAccessGroup(user, true);
                 strAction = ok ? string.Empty : clsFuncs.PopulateMultilangual("IN0850", 1);
                 return ok ? 2 : 1;
+            }
+
+            /// <summary>The chosen card and access group of a saved user, and its log entries, as PopulateUser stores them.</summary>
+            private void SaveCardAndAccessGroup(ReadUser user, bool isUpdate)
+            {
+                string sUserID = user.objUser.UserID;
+                if (owner.uStag.isCardNo.isSelected && user.objUserInfo.CardNumber != string.Empty && clsSQL.User_UpdateCardNo(sUserID, user.objUserInfo.CardNumber))
+                    clsFuncs.InsertCardClientLog(sUserID, user.objUser.Username, user.objUserInfo.CardNumber, string.Empty);
+                if (owner.uStag.isAccessLevel.isSelected)
+                {
+                    string sGroupID = user.objUserInfo.AccessGroup.ToString();
+                    if (isUpdate)
+                        clsSQL.User_RemoveAccessGroup(sUserID);
+                    if (user.objUserInfo.AccessGroup != 0)
+                    {
+                        string sGroupName = clsSQL.Access_AccessGroup_GetSingleRecord(sGroupID, MultiLanguage.ConvertText(429048));
+                        if (isUpdate)
+                            clsSQL.User_UpdateAccessGroup(sUserID, sGroupID, sGroupName);
+                        else
+                            clsSQL.Access_CreateAccessGroup_User(sGroupID, sGroupName, sUserID);
+                    }
+                }
+                clsFuncs.InsertUserClientLog(sUserID, user.objUser.Username, isUpdate ? MultiLanguage.ConvertText(429168) : MultiLanguage.ConvertText(429070));
             }
         }
     }
