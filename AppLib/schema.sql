@@ -1455,3 +1455,7 @@ CREATE TABLE IF NOT EXISTS userbiotemplate (
   KEY ix_userbiotemplate_workcode (workcode)
 );
 
+-- wSyncDeviceSettings (r3-c): whether a zone's fire/burglar alarm was sent to its controllers.
+ALTER TABLE zonefirealarm ADD COLUMN IF NOT EXISTS SyncFlag VARCHAR(1) NOT NULL DEFAULT '0';
+ALTER TABLE zoneburglaralarm ADD COLUMN IF NOT EXISTS SyncFlag VARCHAR(1) NOT NULL DEFAULT '0';
+
