@@ -106,7 +106,7 @@ namespace AppLib.core
         /// <summary>Whether a door of the device is marked full access (every user may pass).</summary>
         public bool IsFullAccessDevice(string sDeviceID)
         {
-            return Doors(sDeviceID).Any(r => r["IIDFullAccess"].ToString() == clsConst.True);
+            return Doors(sDeviceID).Any(r => r["IIDFullAccess"].ToString() == "1" || r["IIDFullAccess"].ToString() == clsConst.True);
         }
 
         public DataTable GetAccessLevelUser(string sAccessGroupID)
@@ -150,14 +150,22 @@ namespace AppLib.core
             return dr.Length == 0 ? 0 : clsCommon.ToInt(dr[0]["VerifyID"].ToString());
         }
 
+        /// <summary>The anti-passback mode of the controller's zone (empty when it is in none).</summary>
         public string GetControllerAntipassbackState(int iDeviceID)
         {
-            return Doors(iDeviceID).Any(r => r["alarm"].ToString() == clsConst.True) ? clsConst.True : clsConst.False;
+            return ZoneMode("ModeAntipassback", iDeviceID);
         }
 
+        /// <summary>The interlocking mode of the controller's zone (empty when it is in none).</summary>
         public string GetControllerInterlockingState(int iDeviceID)
         {
-            return Doors(iDeviceID).Length > 1 && Doors(iDeviceID).Any(r => r["sensor_mode"].ToString() == clsConst.True) ? clsConst.True : clsConst.False;
+            return ZoneMode("ModeInterlocking", iDeviceID);
+        }
+
+        private static string ZoneMode(string sColumn, int iDeviceID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT " + sColumn + " FROM zonedevice WHERE DeviceID = @iddevice LIMIT 1",
+                new Dictionary<string, object> { { "@iddevice", iDeviceID } }) ?? string.Empty;
         }
 
         /// <summary>Appends the door settings of each door of the controller.</summary>
