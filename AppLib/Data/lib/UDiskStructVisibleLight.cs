@@ -39,7 +39,7 @@ namespace AppLib.Data.lib
         }
 
         /// <summary>A number as the visible-light files store it: its bytes, least significant first, without the high zero bytes (at least one byte).</summary>
-        public byte[] ConvertNumberToByte(int value)
+        public byte[] ConvertNumberToByte(long value)
         {
             byte[] bytes = System.BitConverter.GetBytes(value);
             int length = bytes.Length;

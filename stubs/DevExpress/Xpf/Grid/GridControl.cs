@@ -32,6 +32,7 @@ namespace DevExpress.Xpf.Grid
         public ObservableCollection<GridControlBand> Bands { get; } = new ObservableCollection<GridControlBand>();
 
         public ObservableCollection<GridSummaryItem> GroupSummary { get; } = new ObservableCollection<GridSummaryItem>();
+        public ObservableCollection<GridSummaryItem> TotalSummary { get; } = new ObservableCollection<GridSummaryItem>();
 
         public DetailDescriptorBase DetailDescriptor { get; set; }
 

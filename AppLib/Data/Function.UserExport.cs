@@ -1,0 +1,52 @@
+using System;
+using System.Data;
+using System.IO;
+using AppLib.lib;
+
+namespace AppLib.Data
+{
+    public static partial class Function
+    {
+        /// <summary>
+        /// The column that an export column (its number, ActualHeader) is read from: "User_" and
+        /// the number, which the export's order table is searched by.
+        /// </summary>
+        public static string export_user_GetColumnName(string actualHeader, DataTable tblUserDefined)
+        {
+            return "User_" + (actualHeader ?? string.Empty).Trim();
+        }
+
+        /// <summary>
+        /// Writes the stored photos of the users in the list ("#5##7#": each ID between '#') as
+        /// JPEG files on the USB drive: "photo\ID.jpg", or for face photos "biophoto\ID.jpg".
+        /// False when a photo could not be written.
+        /// </summary>
+        public static bool UploadUserPictureUSB(string sUSBPath, string sPersons, bool isFace)
+        {
+            try
+            {
+                string sDir = Path.Combine(sUSBPath, isFace ? "biophoto" : "photo");
+                Directory.CreateDirectory(sDir);
+                foreach (string sUserID in (sPersons ?? string.Empty).Split(new[] { '#' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string sPhoto = clsCommon.SQLGetSingleRecord("SELECT Photo FROM users WHERE UserID = @id", P("@id", sUserID));
+                    if (!string.IsNullOrEmpty(sPhoto))
+                        File.WriteAllBytes(Path.Combine(sDir, sUserID + ".jpg"), Convert.FromBase64String(sPhoto));
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Function", "UploadUserPictureUSB", ex.ToString());
+                return false;
+            }
+        }
+
+        /// <summary>The access devices that the ADMS server manages (DeviceAccID, SerialNo, DeviceName).</summary>
+        public static DataTable GetAllAwdms_DeviceAcc()
+        {
+            return clsCommon.SQLDataTable("SELECT DeviceID AS DeviceAccID, SerialNo, DeviceName FROM device WHERE Remark LIKE @acc AND Remark NOT LIKE @att ORDER BY DeviceID",
+                P("@acc", "ADMS %", "@att", "ADMS ATT%"));
+        }
+    }
+}
