@@ -31,12 +31,6 @@ namespace AppLib.lib
             }
         }
 
-        /// <summary>A holiday flag as text: 1 is "Yes", anything else "No", in the chosen language.</summary>
-        public static string ReturnStringHolidayFlag(int iFlag)
-        {
-            return PopulateMultilangual(iFlag == 1 ? "Yes" : "No");
-        }
-
         /// <summary>The name of a weekday counted from 1 (1 = Sunday) in the chosen language.</summary>
         public static string ReturnStringWeekday(int iDay)
         {
