@@ -15,6 +15,13 @@ namespace Ingress
             InitializeComponent();
         }
 
+        /// <summary>Raised when the date in the box changes (the box's own EditValueChanged).</summary>
+        public event DevExpress.Xpf.Editors.EditValueChangedEventHandler EditValueChanged
+        {
+            add { textEdit1.EditValueChanged += value; }
+            remove { textEdit1.EditValueChanged -= value; }
+        }
+
         public DateTime DateTime
         {
             get
