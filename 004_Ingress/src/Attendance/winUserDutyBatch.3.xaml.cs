@@ -238,7 +238,7 @@ namespace Ingress.Attendance
                         CtrlLock(true);
 
                         if (SystemSettings.AutoSave == true)
-                            new AddingFunction().Update(clsConstant.AutoSaveTreeName.EmplView.ToString(), Ingressus.Onvif.Events.MvxLib.clsMvxFunc.GetCurrentLogonID(), SystemSettings.LogonServerAddress);
+                            new AddingFunction().Update(clsConstant.AutoSaveTreeName.EmplView.ToString(), SystemSettings.SystemUserID, SystemSettings.LogonServerAddress);
                         MainWindow.ShowMessageBox((clsFuncs.PopulateMultilangual(vChdUmS9oLXzyBgeMrWp.FFijmekjtA3yCkwXNaHL.KEtimrP8YEP(677674))), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
 
                     };

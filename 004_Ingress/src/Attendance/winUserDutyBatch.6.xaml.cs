@@ -8,7 +8,7 @@ namespace Ingress.Attendance
         // Set while the window loads its lists; the radio, hour and leave handlers do nothing then.
         private bool isLoading = true;
         // The users the background load fills, and the value and display columns of the lists.
-        private DataTable dtUsers = new DataTable();
+        private DataTable dtUsers = NewUsersTable();
         private string valueMember = string.Empty;
         private string displayMember = string.Empty;
         // Whether the duty, department and centre trees have a node ticked, and the users those trees
