@@ -134,15 +134,15 @@ namespace Ingress.Attendance
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "Attendance User", "rdUser_Checked", ex.Message);
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance User", "rdUser_Checked", ex.Message);
             }
             Cursor = Cursors.Arrow;
         }
 
-        /// <summary>The combo box of a cell: its new value goes into the grid's row.</summary>
+        /// <summary>The combo box of a cell: the grid shows the row with its new value.</summary>
         private void cboTemplate_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
-            (gridControl1.View as TableView)?.PostEditor();
+            gridControl1.RefreshData();
         }
 
         private void gridControl1_MouseDown(object sender, MouseButtonEventArgs e)
@@ -153,7 +153,6 @@ namespace Ingress.Attendance
 
         private void chkSelect_Click(object sender, RoutedEventArgs e)
         {
-            (gridControl1.View as TableView)?.PostEditor();
             SetViewFlag();
         }
 
