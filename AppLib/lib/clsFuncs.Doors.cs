@@ -188,10 +188,10 @@ namespace AppLib.lib
                    IsDeviceConnected_ping(clsCommon.SQLGetSingleRecord("SELECT IPAddress FROM device WHERE DeviceID = @iddevice", DeviceIDParam(sDeviceID)));
         }
 
-        /// <summary>The activation key and serial number stored for the device (one row, in that order).</summary>
+        /// <summary>The activation key and serial number stored for the device (one row, in that order; the key also as ActivationCode).</summary>
         public static DataTable GetDeviceActivationInfo(string sDeviceID)
         {
-            return clsCommon.SQLDataTable("SELECT ActivationKey, SerialNo FROM device WHERE DeviceID = @iddevice", DeviceIDParam(sDeviceID));
+            return clsCommon.SQLDataTable("SELECT ActivationKey, SerialNo, ActivationKey AS ActivationCode FROM device WHERE DeviceID = @iddevice", DeviceIDParam(sDeviceID));
         }
 
         /// <summary>The image at the path or pack URI ("/Ingress;component/Resources/x.png"); null when it can't be loaded.</summary>

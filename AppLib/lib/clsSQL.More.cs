@@ -114,10 +114,10 @@ namespace AppLib.lib
             return GetColumn("accessgroup", "AccessGroupID", accessGroupID.ToString(), "UserGroup").ToInt();
         }
 
-        /// <summary>The members of the access groups.</summary>
+        /// <summary>The members of the access groups (AccessGroupID, also as access_id, and the user).</summary>
         public static DataTable Access_GetAccessGroup_User()
         {
-            return Access_GetAccess_User();
+            return clsCommon.SQLDataTable("SELECT g.AccessGroupID, g.AccessGroupID AS access_id, u.* FROM accessgroup_user g INNER JOIN users u ON u.UserID = g.UserID ORDER BY g.AccessGroupID, u.UserID");
         }
 
         /// <summary>The members of the access groups.</summary>
@@ -242,10 +242,10 @@ namespace AppLib.lib
         #endregion
         #region Access groups by door and device
 
-        /// <summary>The doors of the access groups (AccessGroupID, door_id and the door).</summary>
+        /// <summary>The doors of the access groups (AccessGroupID, also as access_id, door_id and the door).</summary>
         public static DataTable Access_GetAccessGroup_Door()
         {
-            return clsCommon.SQLDataTable("SELECT g.AccessGroupID, d.DoorID AS door_id, d.* FROM accessgroup_door g INNER JOIN door d ON d.DoorID = g.DoorID ORDER BY g.AccessGroupID, d.DoorID");
+            return clsCommon.SQLDataTable("SELECT g.AccessGroupID, g.AccessGroupID AS access_id, d.DoorID AS door_id, d.* FROM accessgroup_door g INNER JOIN door d ON d.DoorID = g.DoorID ORDER BY g.AccessGroupID, d.DoorID");
         }
 
         /// <summary>The access groups that hold doors of the device.</summary>
