@@ -176,10 +176,10 @@ namespace AppLib.lib
             return ExportAttn_Template_Get(templateID);
         }
 
-        /// <summary>The export templates of either of two types (TemplateID, TemplateName).</summary>
+        /// <summary>The export templates of either of two types (TemplateID, TemplateName; also as fID, fCaption).</summary>
         public static DataTable ExportAttn_GetTemplate_Check(string templateType, string otherType)
         {
-            return clsCommon.SQLDataTable("SELECT TemplateID, TemplateName, TemplateType FROM exporttemplate WHERE TemplateType IN (@type1, @type2) ORDER BY TemplateName",
+            return clsCommon.SQLDataTable("SELECT TemplateID, TemplateName, TemplateType, TemplateName AS fCaption, TemplateID AS fID FROM exporttemplate WHERE TemplateType IN (@type1, @type2) ORDER BY TemplateName",
                 P("@type1", templateType, "@type2", otherType));
         }
 
