@@ -1,49 +1,8 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
-using AppLib.lib;
-
 namespace AppLib.Data.model
 {
-    /// <summary>
-    /// The visitor report options a system user saved under 'CurrentStatus' (date index##start##end##name##company##ID card##e-mail##mobile); defaults when none are saved.
-    /// </summary>
-    public class CurrentStatusReport
+    /// <summary>The current status report options a system user saved (VisitorReportOptions).</summary>
+    public class CurrentStatusReport : VisitorReportOptions
     {
-        public int CboDateSelectedIndex { get; set; }
-        public string CompanyName { get; set; }
-        public string DateEnd { get; set; }
-        public string DateStart { get; set; }
-        public string Email { get; set; }
-        public string IdCard { get; set; }
-        public string MobileNo { get; set; }
-        public string Name { get; set; }
-        public int iTotalRecord { get; set; }
-        public string sLanguageCode { get; set; }
-        public string sUserName { get; set; }
-
-        public CurrentStatusReport(int systemUserID)
-        {
-            CompanyName = string.Empty;
-            DateEnd = DateTime.Today.AddDays(1).AddMinutes(-1).ToString("dd MMM yyyy hh:mm tt");
-            DateStart = DateTime.Today.ToString("dd MMM yyyy hh:mm tt");
-            Email = string.Empty;
-            IdCard = string.Empty;
-            MobileNo = string.Empty;
-            Name = string.Empty;
-            sLanguageCode = string.Empty;
-            sUserName = string.Empty;
-            string saved = Function.GetReportSettingsSelectedField(systemUserID, "'CurrentStatus'");
-            ReportSettingFields f = new ReportSettingFields(saved, "##");
-            if (f.Count == 0) return;
-            CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
-            DateStart = ReportSettingFields.DateText(f.At(1), DateStart);
-            DateEnd = ReportSettingFields.DateText(f.At(2), DateEnd);
-            Name = f.At(3);
-            CompanyName = f.At(4);
-            IdCard = f.At(5);
-            Email = f.At(6);
-            MobileNo = f.At(7);
-        }
+        public CurrentStatusReport(int systemUserID) : base(systemUserID, "'CurrentStatus'") { }
     }
 }
