@@ -1,13 +1,11 @@
+// Stand-in for a BioStar access controller (the device and its SDK, which no registry serves). No
+// controller can be reached: it answers as one that can't be reached, with no users.
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
 namespace Ingress.User
 {
-    /// <summary>
-    /// A BioStar access controller. The program holds no BioStar SDK, so a controller is never
-    /// reached: it answers as one that can't be reached, with no users.
-    /// </summary>
-    internal class BioStar
+    public class BioStar
     {
         public string SerialNo { get; }
         public string Address { get; }
