@@ -1,7 +1,14 @@
 using System;
+using System.Configuration;
 using System.Data;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using AppLib;
 using AppLib.core;
@@ -10,6 +17,7 @@ using AppLib.lib;
 using BRASARIX;
 using MySqlConnector;
 using Xunit;
+using Timer = System.Windows.Forms.Timer;
 
 namespace Suite.Tests.Terminal
 {
@@ -186,6 +194,127 @@ namespace Suite.Tests.Terminal
             Assert.NotNull(listedFor);
             Assert.Contains(EmployeeID, listedFor);
             Assert.Contains(EmployeeName, listedFor);
+        }
+
+        private static void Wait(int milliseconds)
+        {
+            for (DateTime end = DateTime.Now.AddMilliseconds(milliseconds); DateTime.Now < end; Thread.Sleep(20))
+                Application.DoEvents();
+        }
+
+        [Fact]
+        public void TheClockShowsTheDateAndWeekdayAndRuns()
+        {
+            using (var closer = new MessageBoxCloser())
+            using (Form1 terminal = StartTerminal())
+            {
+                terminal.Show();
+                Assert.Equal(DateTime.Now.ToString("dd/MM/yyyy") + " / " + DateTime.Now.DayOfWeek, Field<Label>(terminal, "lblDate").Text);
+                Label time = Field<Label>(terminal, "lblTime");
+                Wait(700);
+                string first = time.Text;
+                Wait(1100);
+                Assert.NotEqual(first, time.Text);
+                Assert.InRange((DateTime.Now.TimeOfDay - TimeSpan.Parse(time.Text)).TotalSeconds, -2, 2);
+            }
+        }
+
+        [Fact]
+        public void APunchModeIsPickedByAClickOrByF1ToF6AndItIsThePunchesType()
+        {
+            using (var closer = new MessageBoxCloser())
+            using (Form1 terminal = StartTerminal())
+            {
+                terminal.Show();
+                Action<int> shown = mode => Assert.Equal(Enumerable.Range(1, 6).Select(i => i == mode),
+                    Enumerable.Range(1, 6).Select(i => Field<Label>(terminal, "lblMode" + i).Font.Bold));
+                for (int mode = 1; mode <= 6; mode++)
+                {
+                    Call(terminal, "lblMode" + mode + "_Click", terminal, EventArgs.Empty);
+                    shown(mode);
+                    Call(terminal, "Form1_KeyDown", terminal, new KeyEventArgs(Keys.F1 + 6 - mode));
+                    shown(7 - mode);
+                }
+                Call(terminal, "Form1_KeyDown", terminal, new KeyEventArgs(Keys.F5));
+                Call(terminal, "VerifyUser", Template);
+            }
+            Assert.Equal("4", Sql("SELECT checktype FROM auditdata WHERE userid = @id", "@id", EmployeeID).Rows[0][0].ToString());
+        }
+
+        [Fact]
+        public void AChosenLanguageIsSavedAndTheTextsReloaded()
+        {
+            var settings = (ApplicationSettingsBase)typeof(Form1).Assembly.GetType("BRASARIX.Properties.Settings").GetProperty("Default").GetValue(null);
+            using (var closer = new MessageBoxCloser())
+            {
+                using (Form1 terminal = StartTerminal())
+                {
+                    terminal.Show();
+                    Label mode1 = Field<Label>(terminal, "lblMode1");
+                    mode1.Text = string.Empty;
+                    Field<ComboBox>(terminal, "cboLanguage").SelectedIndex = 3;
+                    Assert.Equal(clsFuncs.PopulateMultilangual(clsConst.MULTILANGUAL_BASIC_15), mode1.Text);
+                }
+                settings.Reload();
+                using (Form1 again = StartTerminal())
+                {
+                    ComboBox language = Field<ComboBox>(again, "cboLanguage");
+                    Assert.Equal(3, language.SelectedIndex);
+                    language.SelectedIndex = 0;
+                }
+                Assert.Empty(closer.Shown);
+            }
+        }
+
+        [Fact]
+        public void ClosingOrEscapeAsksLogoutAndCancelKeepsTheTerminalRunning()
+        {
+            int asked = 0;
+            using (var closer = new MessageBoxCloser())
+            using (Form1 terminal = StartTerminal())
+            using (var timer = new Timer { Interval = 100 })
+            {
+                terminal.Show();
+                timer.Tick += (s, e) => Application.OpenForms.OfType<Logout>().ToList().ForEach(logout => { asked++; logout.CancelButton.PerformClick(); });
+                timer.Start();
+                terminal.Close();
+                Call(terminal, "Form1_KeyDown", terminal, new KeyEventArgs(Keys.Escape));
+                Assert.Equal(2, asked);
+                Assert.True(terminal.Visible);
+            }
+        }
+
+        [Fact]
+        public void AStartWhoseActivationCannotBeVerifiedShowsTheServersTime()
+        {
+            string pairing = Application.StartupPath + "\\FaceDatabase.pam", config = AppDomain.CurrentDomain.BaseDirectory + "Server.config", address = Path.GetTempFileName();
+            var server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            File.WriteAllText(address, "ip=127.0.0.1\r\nport=" + ((IPEndPoint)server.LocalEndpoint).Port);
+            File.WriteAllText(config, "<configuration><appSettings><add key=\"ServerSettings\" value=\"" + address +
+                "\"/><add key=\"ByPass\" value=\"false\"/></appSettings></configuration>");
+            File.WriteAllText(pairing, string.Empty);
+            Task.Run(() =>
+            {
+                using (TcpClient client = server.AcceptTcpClient())
+                {
+                    client.GetStream().Read(new byte[1024], 0, 1024);
+                    client.GetStream().Write(Encoding.ASCII.GetBytes("2001-02-03 04:05:06"), 0, 19);
+                }
+            });
+            try
+            {
+                using (var closer = new MessageBoxCloser())
+                using (Form1 terminal = StartTerminal())
+                    Assert.Equal("03/02/2001 / Saturday", Field<Label>(terminal, "lblDate").Text);
+            }
+            finally
+            {
+                File.Delete(pairing);
+                File.Delete(config);
+                File.Delete(address);
+                server.Stop();
+            }
         }
     }
 }
