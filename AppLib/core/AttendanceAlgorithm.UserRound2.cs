@@ -9,9 +9,10 @@ namespace AppLib.core
     public static partial class AttendanceAlgorithm
     {
         /// <summary>
-        /// The schedules of the user's shifts (up to three) on a date: the planner's code for the
-        /// user's day (or the public day) first, else the schedules that the user's roster
-        /// (users.DutyGroup) calendar gives the date; a day that gives none keeps the previous
+        /// The schedules of the user's shifts (up to three) on a date: the planner's day of the
+        /// user (or the public day) first, its duty's Sche1..Sche3 (as the duty batch sets them, "id"
+        /// or "id-name") else its code, else the schedules that the user's roster (the DutyGroup of
+        /// dtUserRoster, else users.DutyGroup) calendar gives the date; a day that gives none keeps the previous
         /// day's. isRowExisted tells per shift whether the sheet (dtAttn: UserID, WorkDate,
         /// ShiftNo) already holds the day; isOpenSche whether the user's roster (of dtRosters)
         /// works on an open schedule (OpenSchedCode set).
@@ -27,14 +28,19 @@ namespace AppLib.core
                 DataRow day = dtPlanner.Rows.Cast<DataRow>()
                     .Where(r => Convert.ToDateTime(r["WorkDate"]).Date == date.Date && (r["UserID"].ToString() == userID || r["UserID"].ToString() == string.Empty))
                     .OrderByDescending(r => r["UserID"].ToString() == userID).FirstOrDefault();
-                if (day != null && int.TryParse(day["Code"].ToString(), out int code))
+                foreach (string duty in new[] { "Sche1", "Sche2", "Sche3" })
+                    if (day != null && dtPlanner.Columns.Contains(duty) && int.TryParse(day[duty].ToString().Split('-')[0], out int sche))
+                        found.Add(sche);
+                if (found.Count == 0 && day != null && int.TryParse(day["Code"].ToString(), out int code))
                     found.Add(code);
             }
+            string dutyGroup = dtUserRoster != null && dtUserRoster.Columns.Contains("UserID") && dtUserRoster.Columns.Contains("DutyGroup")
+                ? dtUserRoster.Rows.Cast<DataRow>().Where(r => r["UserID"].ToString() == userID).Select(r => r["DutyGroup"].ToString()).FirstOrDefault() : null;
             if (found.Count == 0)
             {
-                using (DataTable dt = clsCommon.SQLDataTable("SELECT rc.Value FROM users u INNER JOIN rostercalendar rc ON rc.RosterID = u.DutyGroup " +
-                    "WHERE u.UserID = @userid AND rc.WorkDate = @date AND rc.Name <> @daytype ORDER BY rc.Name",
-                    new Dictionary<string, object> { { "@userid", userID }, { "@date", date.Date }, { "@daytype", clsSQL.RosterCalendar_DayType } }))
+                using (DataTable dt = clsCommon.SQLDataTable("SELECT rc.Value FROM rostercalendar rc WHERE rc.RosterID = COALESCE(@group, (SELECT u.DutyGroup FROM users u WHERE u.UserID = @userid)) " +
+                    "AND rc.WorkDate = @date AND rc.Name <> @daytype ORDER BY rc.Name",
+                    new Dictionary<string, object> { { "@group", (object)dutyGroup ?? DBNull.Value }, { "@userid", userID }, { "@date", date.Date }, { "@daytype", clsSQL.RosterCalendar_DayType } }))
                     foreach (DataRow row in dt.Rows)
                         if (int.TryParse(row["Value"].ToString(), out int sche))
                             found.Add(sche);
@@ -49,8 +55,6 @@ namespace AppLib.core
                 isRowExisted[i] = dtAttn != null && dtAttn.Columns.Contains("UserID") && dtAttn.Columns.Contains("WorkDate") && dtAttn.Columns.Contains("ShiftNo")
                     && dtAttn.Rows.Cast<DataRow>().Any(r => r["UserID"].ToString() == userID && Convert.ToDateTime(r["WorkDate"]).Date == date.Date && r["ShiftNo"].ToInt() == i);
 
-            string dutyGroup = dtUserRoster != null && dtUserRoster.Columns.Contains("UserID") && dtUserRoster.Columns.Contains("DutyGroup")
-                ? dtUserRoster.Rows.Cast<DataRow>().Where(r => r["UserID"].ToString() == userID).Select(r => r["DutyGroup"].ToString()).FirstOrDefault() : null;
             isOpenSche = dutyGroup != null && dtRosters != null && dtRosters.Columns.Contains("RosterID") && dtRosters.Columns.Contains("OpenSchedCode")
                 && dtRosters.Rows.Cast<DataRow>().Any(r => r["RosterID"].ToString() == dutyGroup && r["OpenSchedCode"].ToString() != string.Empty);
             return iSche;

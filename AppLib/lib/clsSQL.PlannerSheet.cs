@@ -6,21 +6,21 @@ namespace AppLib.lib
     {
         /// <summary>
         /// Writes a day planned on the right-to-left roster into the user's attendance sheet
-        /// (shift 0, named values): the roster, schedule, pay class, pay type and leave of the day.
+        /// (shift 0, named values): the roster, schedule (ScheduleID, "0" none), pay class, pay type and leave of the day.
         /// The values handed by ref are kept as they are.
         /// </summary>
         public static void Planner_UpdateAttendanceSheet(string rosterID, string userID, DateTime date, ref int[] leaveMarks, ref string scheduleCode,
             string rosterScheduleCode, ref string payClass, string rosterPayClass, ref string payTypeID, string leaveUnits, ref string leaveTypeID,
             string payTypeIDShown, ref string leaveTypeCode, string payTypeName)
         {
-            UpdateSheetDay(userID, date, "RosterID", rosterID, "Schedule", scheduleCode, "PayClass", payClass, "PayTypeID", payTypeID,
+            UpdateSheetDay(userID, date, "RosterID", rosterID, "ScheduleID", scheduleCode == "0" ? string.Empty : scheduleCode, "PayClass", payClass, "PayTypeID", payTypeID,
                 "LeaveUnits", leaveUnits, "LeaveTypeID", leaveTypeID, "LeaveTypeCode", leaveTypeCode);
         }
 
         /// <summary>
         /// Writes a day planned on the user roster into the user's attendance sheet (shift 0, named
-        /// values): the roster, leave type, day type, the three shifts' schedules and the public
-        /// holiday's name; the day's schedules are handed back in newSchedules (-1 none). The other
+        /// values): the roster, leave type, day type and the public holiday's name, and each shift's
+        /// schedule as that shift's ScheduleID (the first shift's always, the others' when set); the day's schedules are handed back in newSchedules (-1 none). The other
         /// values handed by ref are kept as they are.
         /// </summary>
         public static void Planner_UpdateAttendanceSheet(string rosterID, string userID, DateTime date, ref int[] newSchedules, ref string newColumn,
@@ -31,9 +31,11 @@ namespace AppLib.lib
             if (newSchedules == null || newSchedules.Length < schedules.Length)
                 newSchedules = new int[schedules.Length];
             for (int i = 0; i < schedules.Length; i++)
+            {
                 newSchedules[i] = int.TryParse(schedules[i], out int sche) ? sche : -1;
-            UpdateSheetDay(userID, date, "RosterID", rosterID, "LeaveType", leaveType, "DayType", dayType, "Schedule1", schedule1,
-                "Schedule2", schedule2, "Schedule3", schedule3, "PublicName", publicName);
+                if (i == 0 || newSchedules[i] >= 0) Attn_Sheet_UpdateSingleRecord(userID, date, i.ToString(), "ScheduleID", newSchedules[i] < 0 ? string.Empty : newSchedules[i].ToString());
+            }
+            UpdateSheetDay(userID, date, "RosterID", rosterID, "LeaveType", leaveType, "DayType", dayType, "PublicName", publicName);
         }
 
         /// <summary>Stores named values of a user's day (shift 0) in the attendance sheet.</summary>

@@ -56,7 +56,10 @@ namespace Ingress.Attendance
             }
             if (fields.Count == 0) return;
             foreach (DateTime day in clsFuncs.EachDay(start, end))
+            {
+                if (!clsSQL.Planner_CheckExisted(userID, day)) clsSQL.Planner_Create(userID, day, string.Empty);
                 clsSQL.Planner_UpdateMultiRecord(userID, day, fields, values);
+            }
         }
     }
 }
