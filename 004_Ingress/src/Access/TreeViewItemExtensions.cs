@@ -12,6 +12,12 @@ namespace Ingress.Access
             clsFuncs.Tree_SelectItems(item, isChecked);
         }
 
+        /// <summary>The item's own tick box.</summary>
+        public static CheckBox FindCheckBox(TreeViewItem item)
+        {
+            return clsFuncs.Tree_GetCheckbox(item);
+        }
+
         /// <summary>Sets the boxes above the item, whose box is about to toggle, by their items.</summary>
         public static void SetParentSelected(TreeViewItem item)
         {

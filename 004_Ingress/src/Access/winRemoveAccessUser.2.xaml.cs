@@ -38,7 +38,7 @@ namespace Ingress.Access
 
             try
             {
-                sDoorList = GetIfCheckedDevicesAccessIds();
+                sDoorList = GetAllSelectedAccessLevelList();
                 // An empty door list ends the method before any UI is disabled, so nothing needs
                 // restoring.
                 if (sDoorList == string.Empty)

@@ -728,32 +728,6 @@ namespace Ingress.Access
                     sdk_value = live20.SetHolidayParam(nHandle, i, 1, 0, 0, 0, 0);
             }
         }
-        private string GetAllSelectedAccessLevelList()
-        {
-            string _zones = string.Empty;
-            try
-            {
-                TreeViewItem treeParent = DoorTreeView.Items[0] as TreeViewItem;
-                foreach (TreeViewItem item in treeParent.Items)
-                {
-                    CheckBox Checker = TreeViewItemExtensions.FindCheckBox(item);
-                    if (Checker.IsChecked == true)
-                    {
-                        _zones += ((object[])item.Tag)[0].ToString();
-                        _zones += ",";
-                    }
-                }
-                // The trailing comma is removed. An empty selection stays empty instead of failing
-                // on Remove.
-                _zones = (_zones != string.Empty) ? _zones.Remove(_zones.Length - 1, 1) : _zones;
-            }
-            catch (Exception ex)
-            {
-                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "GetFinalSelectedZoneList @uc_zone", "Error at ", ex.ToString());
-            }
-
-            return _zones;
-        }
         private string GetAllDoorList()
         {
             string _doorList = string.Empty;

@@ -58,15 +58,6 @@ namespace Ingress.Access
                 SetDevice(child, ref sDoorList);
         }
 
-        /// <summary>The ticked doors, comma-separated (empty when none).</summary>
-        private string GetIfCheckedDevicesAccessIds()
-        {
-            string sDoorList = string.Empty;
-            foreach (TreeViewItem item in DoorTreeView.Items.OfType<TreeViewItem>())
-                SetDevice(item, ref sDoorList);
-            return sDoorList.TrimEnd(',');
-        }
-
         /// <summary>The users ticked in the grid, comma-separated (empty when none).</summary>
         private string GetSelectedUsersAccessIds()
         {

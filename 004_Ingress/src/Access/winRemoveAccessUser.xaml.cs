@@ -547,5 +547,32 @@ namespace Ingress.Access
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "TreeView_PreviewMouseDown @Ucontroller", "Error at stkPs_MouseLeftButtonDown", ex.ToString());
             }
         }
+
+        private string GetAllSelectedAccessLevelList()
+        {
+            string _zones = string.Empty;
+            try
+            {
+                TreeViewItem treeParent = DoorTreeView.Items[0] as TreeViewItem;
+                foreach (TreeViewItem item in treeParent.Items)
+                {
+                    CheckBox Checker = TreeViewItemExtensions.FindCheckBox(item);
+                    if (Checker.IsChecked == true)
+                    {
+                        _zones += ((object[])item.Tag)[0].ToString();
+                        _zones += ",";
+                    }
+                }
+                // The trailing comma is removed. An empty selection stays empty instead of failing
+                // on Remove.
+                _zones = (_zones != string.Empty) ? _zones.Remove(_zones.Length - 1, 1) : _zones;
+            }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "GetFinalSelectedZoneList @uc_zone", "Error at ", ex.ToString());
+            }
+
+            return _zones;
+        }
     }
 }
