@@ -109,7 +109,7 @@ namespace Ingress
                         DataTable dt = ex.Result as DataTable;
                         if (dt != null)
                         {
-                            DataRow[] drCheck = dt.Select("Select=1");
+                            DataRow[] drCheck = dt.Select("Select1=1");
                             if (drCheck != null && drCheck.Length == dt.Rows.Count && dt.Rows.Count != 0)
                                 this.SetViewHeaderChecked(true);
                             else

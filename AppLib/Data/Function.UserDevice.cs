@@ -17,33 +17,11 @@ namespace AppLib.Data
     {
         private const int BioTypePalm = 8;
 
-        /// <summary>
-        /// "@prefix0, @prefix1, ..." for a comma-separated list, added to the parameters ("NULL" when
-        /// empty); a filter of quoted values ("workcode = 'a' or workcode = 'b'") gives its values.
-        /// </summary>
-        private static string UserDeviceList(string list, Dictionary<string, object> parameters, string prefix)
-        {
-            List<string> names = new List<string>();
-            IEnumerable<string> items = (list ?? string.Empty).Contains("=")
-                ? System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<System.Text.RegularExpressions.Match>(
-                    System.Text.RegularExpressions.Regex.Matches(list, "'((?:[^']|'')*)'")), m => m.Groups[1].Value.Replace("''", "'"))
-                : (list ?? string.Empty).Split(',');
-            foreach (string item in items)
-            {
-                string v = item.Trim().Trim('\'');
-                if (v == string.Empty) continue;
-                string name = "@" + prefix + names.Count;
-                parameters[name] = v;
-                names.Add(name);
-            }
-            return names.Count == 0 ? "NULL" : string.Join(", ", names);
-        }
-
         /// <summary>The bio templates of the listed users (workcode, bio_type, bio_index, indexno, template, majorver, minorver, ...).</summary>
         public static DataTable User_GetBioTemplateByUserID(string userIDs)
         {
             Dictionary<string, object> p = P();
-            return clsCommon.SQLDataTable("SELECT * FROM userbiotemplate WHERE workcode IN (" + UserDeviceList(userIDs, p, "u") + ") ORDER BY workcode, bio_type, bio_index", p);
+            return clsCommon.SQLDataTable("SELECT * FROM userbiotemplate WHERE workcode IN (" + clsSQL.InList(userIDs, p, "u") + ") ORDER BY workcode, bio_type, bio_index", p);
         }
 
         /// <summary>The listed users with the name of their access group (AccGroupName) and their verify type.</summary>
@@ -52,7 +30,7 @@ namespace AppLib.Data
             Dictionary<string, object> p = P();
             return clsCommon.SQLDataTable("SELECT u.*, COALESCE(MIN(g.Name), '') AS AccGroupName, '' AS UserVerifyType FROM users u " +
                 "LEFT JOIN accessgroup_user au ON au.UserID = u.UserID LEFT JOIN accessgroup g ON g.AccessGroupID = au.AccessGroupID " +
-                "WHERE u.UserID IN (" + UserDeviceList(userIDs, p, "u") + ") GROUP BY u.UserID ORDER BY u.UserID", p);
+                "WHERE u.UserID IN (" + clsSQL.InList(userIDs, p, "u") + ") GROUP BY u.UserID ORDER BY u.UserID", p);
         }
 
         /// <summary>The first template of a stored template text that holds several ('|'-separated).</summary>
@@ -209,7 +187,7 @@ namespace AppLib.Data
         public static DataTable User_GetPalm(string userIDs)
         {
             Dictionary<string, object> p = P("@type", BioTypePalm);
-            string list = UserDeviceList(string.Join(",", (userIDs ?? string.Empty).Split('#')), p, "u");
+            string list = clsSQL.InList(userIDs, p, "u");
             return clsCommon.SQLDataTable("SELECT id AS Id, workcode, bio_index, template, majorver, minorver, workcode AS PalmUserPIN, bio_index AS BioNumber, " +
                 "template AS BioData, bio_type AS BioTypeNo, majorver AS Major_Ver, minorver AS Minor_Ver, bio_format AS BioFormat, bio_format AS BioTemp_Format, " +
                 "valid AS BioQuality, LENGTH(template) AS BioTempSize FROM userbiotemplate WHERE bio_type = @type AND workcode IN (" + list + ") ORDER BY workcode, bio_index", p);
@@ -247,7 +225,7 @@ namespace AppLib.Data
         public static bool User_Palm_Remove_byId(string ids)
         {
             Dictionary<string, object> p = P("@type", BioTypePalm);
-            return clsCommon.SQLUpdateCommand("DELETE FROM userbiotemplate WHERE bio_type = @type AND id IN (" + UserDeviceList(ids, p, "i") + ")", p);
+            return clsCommon.SQLUpdateCommand("DELETE FROM userbiotemplate WHERE bio_type = @type AND id IN (" + clsSQL.InList(ids, p, "i") + ")", p);
         }
 
         #endregion

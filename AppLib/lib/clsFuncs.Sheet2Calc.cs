@@ -43,16 +43,19 @@ namespace AppLib.lib
         }
 
         /// <summary>
-        /// The job costing of a day's job list (rows with "time" punches in pairs): [0] its work
+        /// The job costing of a day's job list (LogIn_Time_DL to LogOut_Time_DL a row): [0] its work
         /// time up to the planned work time plus the setup time, [1] the overtime beyond it, [2] the
-        /// planned work not worked. The break (minutes) is taken off the worked time.
+        /// planned work not worked. The break (minutes) is taken off the worked time. A punch list
+        /// of a sheet day (no job times) gives back the special-day type it was handed ("-" when
+        /// none) and no special calendars ("-").
         /// </summary>
         public static string[] CalculateWorkOTShortJobCosting(ObjSche sche, DataTable jobs, int setupTime, string breakTime, int breakMinute, string workTime)
         {
             int worked = 0;
-            if (jobs != null && jobs.Columns.Contains("LogIn_Time_DL") && jobs.Columns.Contains("LogOut_Time_DL"))
-                foreach (DataRow row in jobs.Rows)
-                    worked += Span(GetTotalMinute(row["LogIn_Time_DL"].ToString()), GetTotalMinute(row["LogOut_Time_DL"].ToString()), row["LogIn_Time_DL"].ToString(), row["LogOut_Time_DL"].ToString());
+            if (jobs == null || !jobs.Columns.Contains("LogIn_Time_DL") || !jobs.Columns.Contains("LogOut_Time_DL"))
+                return new[] { string.IsNullOrEmpty(breakTime) ? "-" : breakTime, "-", "-" };
+            foreach (DataRow row in jobs.Rows)
+                worked += Span(GetTotalMinute(row["LogIn_Time_DL"].ToString()), GetTotalMinute(row["LogOut_Time_DL"].ToString()), row["LogIn_Time_DL"].ToString(), row["LogOut_Time_DL"].ToString());
             worked = Math.Max(0, worked - breakMinute);
             int planned = GetTotalMinute(workTime) + setupTime;
             return new[] { GetTotalHourByMinut(Math.Min(worked, planned)), GetTotalHourByMinut(Math.Max(0, worked - planned)), GetTotalHourByMinut(Math.Max(0, planned - worked)) };

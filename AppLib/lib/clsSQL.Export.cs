@@ -176,11 +176,19 @@ namespace AppLib.lib
             return ExportAttn_Template_Get(templateID);
         }
 
-        /// <summary>The export templates of either of two types (TemplateID, TemplateName; also as fID, fCaption).</summary>
+        /// <summary>
+        /// The export templates of either of two types, by name, RowOrder from 1; ID and name also
+        /// under the names the template lists and payroll screens read them by.
+        /// </summary>
         public static DataTable ExportAttn_GetTemplate_Check(string templateType, string otherType)
         {
-            return clsCommon.SQLDataTable("SELECT TemplateID, TemplateName, TemplateType, TemplateName AS fCaption, TemplateID AS fID FROM exporttemplate WHERE TemplateType IN (@type1, @type2) ORDER BY TemplateName",
+            DataTable dt = clsCommon.SQLDataTable("SELECT TemplateID, TemplateName, TemplateType, TemplateType AS Type, TemplateName AS fCaption, TemplateID AS fID, TemplateID AS id, TemplateName AS name," +
+                " TemplateID AS SQLID, TemplateID AS fExportKey, TemplateName AS sExportKey, TemplateName AS DayTypeList, TemplateID AS DayTypeShortForm, TemplateID AS export_attendance_id," +
+                " TemplateName AS export_attendance_name, LastUpdateTime AS last_update_datetime, LastUpdateUser AS last_update_user FROM exporttemplate WHERE TemplateType IN (@type1, @type2) ORDER BY TemplateName",
                 P("@type1", templateType, "@type2", otherType));
+            dt.Columns.Add("RowOrder", typeof(int));
+            for (int i = 0; i < dt.Rows.Count; i++) dt.Rows[i]["RowOrder"] = i + 1;
+            return dt;
         }
 
         /// <summary>Sets one column of an export template and notes who changed it when.</summary>

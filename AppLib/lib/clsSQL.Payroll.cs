@@ -20,10 +20,16 @@ namespace AppLib.lib
             return SetTemplateFields("Payroll", templateID, names, values);
         }
 
-        /// <summary>Sets fields of a US payroll export template.</summary>
+        // The flags of a US payroll template that its export tests against "true" (winPayrollUS).
+        private static readonly string[] USPayrollTextFlags = { "SeparateFile", "Warn_MissPunch", "Warn_DataDownload" };
+
+        /// <summary>Sets fields of a US payroll export template; the export's flags are stored "true"/"false" (the template window hands them as "1"/"0").</summary>
         public static bool ExportAttn_USPayroll_UpdateMultiRecord(string templateID, System.Collections.IList names, System.Collections.IList values)
         {
-            return SetTemplateFields("USPayroll", templateID, names, values);
+            object[] stored = new object[values.Count];
+            for (int i = 0; i < stored.Length; i++)
+                stored[i] = i < names.Count && System.Array.IndexOf(USPayrollTextFlags, names[i]?.ToString()) >= 0 ? (clsCommon.ToBoolean(values[i]) ? "true" : "false") : values[i];
+            return SetTemplateFields("USPayroll", templateID, names, stored);
         }
 
         /// <summary>The export templates of a type: ID and Description (the template's name).</summary>

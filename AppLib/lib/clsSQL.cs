@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Text.RegularExpressions;
 using AppLib.core;
 
@@ -28,11 +29,18 @@ namespace AppLib.lib
             return DatabaseManagement.SQL_ReservedWord(name);
         }
 
-        /// <summary>"@prefix0, @prefix1, ..." for the comma-separated values of a list, added to the parameters.</summary>
-        private static string InList(string list, Dictionary<string, object> parameters, string prefix)
+        /// <summary>
+        /// "@prefix0, @prefix1, ..." for the values of a list, added to the parameters ("NULL" when
+        /// empty): comma-separated, a filter of quoted values ("workcode = 'a' or workcode = 'b'")
+        /// or the user export's "person #a#,#b#".
+        /// </summary>
+        internal static string InList(string list, Dictionary<string, object> parameters, string prefix)
         {
             List<string> names = new List<string>();
-            foreach (string item in (list ?? string.Empty).Split(','))
+            list = list ?? string.Empty;
+            IEnumerable<string> items = list.Contains("=") ? Regex.Matches(list, "'((?:[^']|'')*)'").Cast<Match>().Select(m => m.Groups[1].Value.Replace("''", "'"))
+                : list.Contains("#") ? Regex.Matches(list, "#([^#]*)#").Cast<Match>().Select(m => m.Groups[1].Value) : list.Split(',');
+            foreach (string item in items)
             {
                 string v = item.Trim().Trim('\'');
                 if (v == string.Empty) continue;

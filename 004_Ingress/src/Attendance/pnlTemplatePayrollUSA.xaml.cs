@@ -92,9 +92,9 @@ namespace Ingress.Attendance
                 cboPayPeriod.EditValue = string.IsNullOrEmpty(objPayroll.pay_period) ? "Weekly" : objPayroll.pay_period;
                 cboSalaryColumn.EditValue = string.IsNullOrEmpty(objPayroll.salary_column) ? "1" : objPayroll.salary_column;
 
-                chkSeparateFile.IsChecked = objPayroll.separate_file == "1";
-                chkWarnMissPunch.IsChecked = objPayroll.warn_miss_punch == "1";
-                chkWarnDataDownload.IsChecked = objPayroll.warn_data_download == "1";
+                chkSeparateFile.IsChecked = objPayroll.separate_file == "true";
+                chkWarnMissPunch.IsChecked = objPayroll.warn_miss_punch == "true";
+                chkWarnDataDownload.IsChecked = objPayroll.warn_data_download == "true";
                 chkIncludeUser.IsChecked = objPayroll.include_no_hours == "1";
                 chkExportEmpty.IsChecked = objPayroll.export_empty == "1";
                 chkAddAmount.IsChecked = objPayroll.add_amount == "1";

@@ -25,7 +25,7 @@ namespace AppLib.Data.model
             DateStart = DateTime.Today.ToString("dd MMM yyyy hh:mm tt");
             DeviceSerialNo = string.Empty;
             bAllDevice = true;
-            ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Device_Activity"));
+            ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "PTADReportNo"));
             if (f.Count == 0) return;
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
             DateStart = ReportSettingFields.DateText(f.At(1), DateStart);

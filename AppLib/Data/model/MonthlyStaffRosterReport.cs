@@ -28,7 +28,7 @@ namespace AppLib.Data.model
             bAllDuty = true;
             dtDuty = ReportSettingFields.NewSelection();
             sDesignation = string.Empty;
-            ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Monthly_Staff_Roster"));
+            ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, clsLanguage.MonthlyStaffRoster));
             if (f.Count == 0) return;
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
             DateStart = ReportSettingFields.DateText(f.At(1), DateStart);
