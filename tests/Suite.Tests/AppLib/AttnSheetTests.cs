@@ -35,5 +35,22 @@ namespace Suite.Tests.AppLibTests
             Assert.False(sum.Columns.Contains("Remark"));
             clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = @user", new Dictionary<string, object> { ["@user"] = user });
         }
+
+        [Fact]
+        public void JobCostingGivesWorkOvertimeAndShortForAJobSheetAndTheSpecialDayForAPunchList()
+        {
+            DataTable jobs = new DataTable();
+            jobs.Columns.Add("LogIn_Time_DL");
+            jobs.Columns.Add("LogOut_Time_DL");
+            jobs.Rows.Add("08:00", "12:00");
+            jobs.Rows.Add("13:00", "18:30");
+            Assert.Equal(new[] { "08:00", "01:00", "00:00" }, clsFuncs.CalculateWorkOTShortJobCosting(new AppLib.model.ObjSche(), jobs, 0, "00:30", 30, "08:00"));
+
+            DataTable punches = new DataTable();
+            foreach (string column in new[] { "time", "in_out_id", "hr_time" }) punches.Columns.Add(column);
+            punches.Rows.Add("08:00", "0", "0");
+            Assert.Equal(new[] { "PH", "-", "-" }, clsFuncs.CalculateWorkOTShortJobCosting(new AppLib.model.ObjSche(), punches, 1, "PH", 480, ""));
+            Assert.Equal("-", clsFuncs.CalculateWorkOTShortJobCosting(new AppLib.model.ObjSche(), punches, 1, "", 480, "")[0]);
+        }
     }
 }

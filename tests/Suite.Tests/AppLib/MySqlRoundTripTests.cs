@@ -101,5 +101,88 @@ namespace Suite.Tests.AppLibTests
                 clsCommon.SQLUpdateCommand("DELETE FROM systemrole WHERE SystemRoleID = 901");
             }
         }
+
+        [Fact]
+        public void SyncDetailRowsAreTickedByTheirSelect1ColumnAndLeaveWhenAcknowledged()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string user = "Y" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            clsCommon.SQLUpdateCommand("INSERT INTO logusergroupsync (Source, UserID, Remark) VALUES (6, @user, 'moved')", new Dictionary<string, object> { ["@user"] = user });
+
+            DataTable dt = clsFuncs.GetSyncDetailGrid(6);
+            DataRow row = dt.Select("UserID = '" + user + "'")[0];
+            Assert.DoesNotContain(row, dt.Select("Select1=1"));
+            row["Select1"] = true;
+            Assert.Contains(row, dt.Select("Select1=1"));
+
+            Assert.True(clsFuncs.UpdateLogUserGroupSynchronizeFlag(user, true));
+            Assert.Empty(clsFuncs.GetSyncDetailGrid(6).Select("UserID = '" + user + "'"));
+            clsCommon.SQLUpdateCommand("DELETE FROM logusergroupsync WHERE UserID = @user", new Dictionary<string, object> { ["@user"] = user });
+        }
+
+        [Fact]
+        public void TemplatesOfATypeCarryTheColumnsEachListReads()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string type = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long b = clsSQL.ExportAttn_Template_Create(type, "B");
+            long a = clsSQL.ExportAttn_Template_Create(type, "A");
+            try
+            {
+                DataTable dt = clsSQL.ExportAttn_GetTemplate_Check(type, "Template");
+                Assert.Equal(new[] { 1, 2 }, new[] { Convert.ToInt32(dt.Rows[0]["RowOrder"]), Convert.ToInt32(dt.Rows[1]["RowOrder"]) });
+                Assert.Equal(a, Convert.ToInt64(dt.Rows[0]["export_attendance_id"]));
+                Assert.Equal("A", dt.Rows[0]["export_attendance_name"]);
+                Assert.Equal(a.ToString(), dt.Rows[0]["fExportKey"].ToString());
+                Assert.Equal("B", dt.Rows[1]["sExportKey"]);
+                Assert.Equal(b, clsCommon.ToInt(dt.Rows[1]["DayTypeShortForm"]));
+                Assert.Equal(b, clsCommon.ToInt(dt.Rows[1]["SQLID"]));
+            }
+            finally
+            {
+                clsSQL.ExportAttn_Template_Remove(a.ToString());
+                clsSQL.ExportAttn_Template_Remove(b.ToString());
+            }
+        }
+
+        [Fact]
+        public void USPayrollFlagsSavedByTheTemplateWindowReadTrueForTheExport()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string id = new Random().Next(100000, 999999).ToString();
+            Assert.True(clsSQL.ExportAttn_USPayroll_UpdateMultiRecord(id, new List<string> { "SeparateFile", "Warn_MissPunch", "IncludeNoHours" }, new List<string> { "1", "0", "1" }));
+
+            DataRow row = clsSQL.ExportAttn_USPayroll_Get(id).Rows[0];
+            Assert.Equal("true", row["SeparateFile"]);
+            Assert.Equal("false", row["Warn_MissPunch"]);
+            Assert.Equal("1", row["IncludeNoHours"]);
+            clsSQL.ExportAttn_Template_Remove(id);
+        }
+
+        [Fact]
+        public void TemplatesOfTheUsersAreFoundInEveryFormTheirListIsPassed()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string a = "P" + Guid.NewGuid().ToString("N").Substring(0, 8), b = "O'" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            clsSQL.User_InsertFPTemplate(a, 3, "TA", 0, 0, 10);
+            clsSQL.User_InsertFPTemplate(b, 4, "TB", 0, 0, 10);
+            try
+            {
+                DataTable upload = clsSQL.User_GetFPTemplate_UserList("workcode = '" + a + "' or workcode = '" + b.Replace("'", "''") + "' ", true);
+                Assert.Equal(2, upload.Rows.Count);
+                Assert.Equal(4, clsCommon.ToInt(upload.Select("workcode = '" + b.Replace("'", "''") + "'")[0]["fingerid"]));
+                Assert.Equal(2, clsSQL.User_GetFPTotalCount("person #" + a + "#,#" + b + "#", true));
+                Assert.Equal(2, clsSQL.User_GetFPTemplate_UserList(a + "," + b, true).Rows.Count);
+                Assert.Equal(0, clsSQL.User_GetFPTemplate_UserList(a, false).Rows.Count);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID IN (@a, @b)", new Dictionary<string, object> { ["@a"] = a, ["@b"] = b });
+            }
+        }
     }
 }

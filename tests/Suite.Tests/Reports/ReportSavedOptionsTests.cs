@@ -118,5 +118,22 @@ namespace Suite.Tests.Reports
             Assert.True(o.ChkDetailedShort);
             Forget(user);
         }
+
+        [Fact]
+        public void DeviceActivityAndMonthlyStaffRosterOpenWithWhatTheirScreensSaved()
+        {
+            int user = NewSystemUser();
+            Assert.True(Function.InsertReportSettingSelectedField(user, "1;01 Dec 2026;05 Dec 2026;0;2;1;SN9", "PTADReportNo"));
+            Assert.True(Function.InsertReportSettingSelectedField(user, "1;01 Dec 2026;05 Dec 2026;1;;2;1;1;", clsLanguage.MonthlyStaffRoster));
+
+            DeviceActivityReport device = new DeviceActivityReport(user);
+            MonthlyStaffRosterReport roster = new MonthlyStaffRosterReport(user);
+
+            Assert.False(device.bAllDevice);
+            Assert.Equal("SN9", device.DeviceSerialNo);
+            Assert.Equal(2, roster.CboOrderBy);
+            Assert.True(roster.ChkScheCount);
+            Forget(user);
+        }
     }
 }
