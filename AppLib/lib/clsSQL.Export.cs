@@ -133,16 +133,18 @@ namespace AppLib.lib
             return AllTemplateFields("USPayroll");
         }
 
-        /// <summary>The fields of a US payroll export template.</summary>
+        /// <summary>The fields of a US payroll export template, with its TemplateName.</summary>
         public static DataTable ExportAttn_USPayroll_Get(string templateID)
         {
-            return TemplateFields("USPayroll", templateID);
+            DataTable dt = TemplateFields("USPayroll", templateID);
+            dt.Columns.Add(new DataColumn("TemplateName", typeof(string)) { DefaultValue = clsCommon.SQLGetSingleRecord("SELECT TemplateName FROM exporttemplate WHERE TemplateID = @id", P("@id", clsCommon.ToLong(templateID))) });
+            return dt;
         }
 
-        /// <summary>Sets one field of a US payroll export template.</summary>
+        /// <summary>Sets one field of a US payroll export template; the unnamed one is its Path (as the template window saves it).</summary>
         public static bool ExportAttn_USPayroll_UpdateSingleRecord(string templateID, string name, string value)
         {
-            return SetTemplateFields("USPayroll", templateID, new[] { name }, new[] { value });
+            return SetTemplateFields("USPayroll", templateID, new[] { string.IsNullOrEmpty(name) ? "Path" : name }, new[] { value });
         }
         // The export templates themselves: ID, name, type and when and by whom they were last changed.
 

@@ -152,10 +152,13 @@ namespace Suite.Tests.AppLibTests
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
-            string id = new Random().Next(100000, 999999).ToString();
+            string id = clsSQL.ExportAttn_Template_Create("US", "Weekly US").ToString();
             Assert.True(clsSQL.ExportAttn_USPayroll_UpdateMultiRecord(id, new List<string> { "SeparateFile", "Warn_MissPunch", "IncludeNoHours" }, new List<string> { "1", "0", "1" }));
+            Assert.True(clsSQL.ExportAttn_USPayroll_UpdateSingleRecord(id, "", "/tmp/us.csv"));
 
             DataRow row = clsSQL.ExportAttn_USPayroll_Get(id).Rows[0];
+            Assert.Equal("Weekly US", row["TemplateName"]);
+            Assert.Equal("/tmp/us.csv", row["Path"]);
             Assert.Equal("true", row["SeparateFile"]);
             Assert.Equal("false", row["Warn_MissPunch"]);
             Assert.Equal("1", row["IncludeNoHours"]);
