@@ -55,13 +55,20 @@ namespace AppLib.lib
             return VisitorRows("v.CheckOut IS NULL", start, end, "CheckIn", "Name", name, "CompanyName", company, "MobileNo", mobile);
         }
 
-        /// <summary>The visits between two times counted by day and company, narrowed by company and name.</summary>
+        /// <summary>
+        /// The visits between two times counted by day (TotalCount, also as Value), narrowed by
+        /// company and name; the day as text: ReportDate yyyy-MM-dd, ReportMonth its month's first day.
+        /// </summary>
         public static DataTable VMS_Report_Statistical(DateTime start, DateTime end, string company, string name)
         {
             Dictionary<string, object> p = P("@start", start, "@end", end);
             string where = VisitorFilter(p, "CompanyName", company, "Name", name);
-            return clsCommon.SQLDataTable("SELECT DATE(v.CheckIn) AS VisitDate, v.CompanyName, COUNT(*) AS Visits FROM visitor v" +
-                " WHERE v.CheckIn BETWEEN @start AND @end" + where + " GROUP BY DATE(v.CheckIn), v.CompanyName ORDER BY VisitDate, v.CompanyName", p);
+            DataTable dt = new DataTable("Data");
+            foreach (string column in new[] { "ReportDate", "ReportMonth", "TotalCount", "Value" }) dt.Columns.Add(column);
+            foreach (DataRow r in clsCommon.SQLDataTable("SELECT DATE(v.CheckIn) AS VisitDate, COUNT(*) AS Visits FROM visitor v" +
+                " WHERE v.CheckIn BETWEEN @start AND @end" + where + " GROUP BY DATE(v.CheckIn) ORDER BY VisitDate", p).Rows)
+                dt.Rows.Add(clsCommon.ToDateTime(r["VisitDate"]).ToString("yyyy-MM-dd"), clsCommon.ToDateTime(r["VisitDate"]).ToString("yyyy-MM-01"), r["Visits"].ToString(), r["Visits"].ToString());
+            return dt;
         }
 
         #endregion

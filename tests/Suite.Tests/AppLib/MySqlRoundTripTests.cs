@@ -187,5 +187,21 @@ namespace Suite.Tests.AppLibTests
                 clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID IN (@a, @b)", new Dictionary<string, object> { ["@a"] = a, ["@b"] = b });
             }
         }
+
+        [Fact]
+        public void VisitsAreTotalledADayAsTheStatisticalReportReadsThem()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string company = "C" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            foreach (string time in new[] { "2026-05-04 09:00:00", "2026-05-04 15:00:00", "2026-05-06 10:00:00" })
+                clsCommon.SQLUpdateCommand("INSERT INTO visitor (Name, CompanyName, CheckIn) VALUES ('V', @c, @t)", new Dictionary<string, object> { ["@c"] = company, ["@t"] = DateTime.Parse(time) });
+
+            DataTable dt = clsSQL.VMS_Report_Statistical(new DateTime(2026, 5, 1), new DateTime(2026, 5, 31, 23, 59, 59), company, "");
+            Assert.Equal("2", dt.Select("ReportDate = '2026-05-04'")[0]["TotalCount"]);
+            Assert.Equal("1", dt.Select("ReportDate = '2026-05-06'")[0]["TotalCount"]);
+            Assert.Equal(5, clsCommon.ToDateTime(dt.Rows[0]["ReportMonth"]).Month);
+            clsCommon.SQLUpdateCommand("DELETE FROM visitor WHERE CompanyName = @c", new Dictionary<string, object> { ["@c"] = company });
+        }
     }
 }
