@@ -80,8 +80,8 @@ namespace AppLib.Data
         /// </summary>
         public static bool ExportGarleroPayroll(Kakitangan export, System.DateTime dateFrom, System.DateTime dateTo)
         {
-            string[] ids = (export.UserID ?? string.Empty).Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
-            DataTable dt = PayrollExport.DailyAttendance(ids.Length == 0 ? null : System.Array.ConvertAll(ids, u => u.Trim().Trim('\'')), dateFrom, dateTo);
+            System.Collections.Generic.List<string> ids = PayrollExport.UserIDs(export.UserID);
+            DataTable dt = PayrollExport.DailyAttendance(ids.Count == 0 ? null : ids, dateFrom, dateTo);
             var allowances = new[]
             {
                 System.Tuple.Create(export.General_Selected, "General", export.Allowance_General), System.Tuple.Create(export.Meal_Selected, "Meal", export.Allowance_Meal),

@@ -75,6 +75,18 @@ namespace AppLib.Data
             return true;
         }
 
+        /// <summary>The user IDs of a comma-separated list, quoted or not.</summary>
+        public static List<string> UserIDs(string list)
+        {
+            return (list ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(u => u.Trim().Trim('\'')).ToList();
+        }
+
+        /// <summary>Writes the attendance of the listed users (all when allUsers) and period to the file (or to the named file in its folder).</summary>
+        public static bool Export(bool allUsers, string userIDs, DateTime from, DateTime to, string path, string defaultName)
+        {
+            return WriteCsv(DailyAttendance(allUsers ? null : UserIDs(userIDs), from, to), FilePath(path, defaultName));
+        }
+
         /// <summary>Writes an export's attendance to its file (or to the named file in its folder).</summary>
         public static bool Export(ObjExportPayroll export, string defaultName)
         {

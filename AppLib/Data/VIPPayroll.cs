@@ -38,9 +38,7 @@ namespace AppLib.Data
         /// <summary>Writes the attendance of the chosen users (all when IsAllUsersSelected) and period to the export's file; false when there is none.</summary>
         public static bool ExportToFile(ObjExportVIPPayroll export)
         {
-            System.Collections.Generic.List<string> users = export.IsAllUsersSelected ? null
-                : new System.Collections.Generic.List<string>(System.Array.ConvertAll((export.UsersSelected ?? string.Empty).Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries), u => u.Trim().Trim('\'')));
-            return PayrollExport.WriteCsv(PayrollExport.DailyAttendance(users, export.StartDate, export.EndDate), PayrollExport.FilePath(export.Path, "VIP.csv"));
+            return PayrollExport.Export(export.IsAllUsersSelected, export.UsersSelected, export.StartDate, export.EndDate, export.Path, "VIP.csv");
         }
     }
 }

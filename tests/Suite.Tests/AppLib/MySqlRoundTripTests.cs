@@ -203,5 +203,31 @@ namespace Suite.Tests.AppLibTests
             Assert.Equal(5, clsCommon.ToDateTime(dt.Rows[0]["ReportMonth"]).Month);
             clsCommon.SQLUpdateCommand("DELETE FROM visitor WHERE CompanyName = @c", new Dictionary<string, object> { ["@c"] = company });
         }
+
+        [Fact]
+        public void PastelAndGarleroExportTheChosenUsersOrAll()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string a = "E" + Guid.NewGuid().ToString("N").Substring(0, 8), b = "E" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            DateTime day = new DateTime(2026, 6, 3);
+            foreach (string user in new[] { a, b })
+                Assert.True(clsSQL.AuditData_Create("SN1", user, "1", day.AddHours(8).ToString("yyyy-MM-dd HH:mm:ss"), "0", "0", "tester", "x", "T"));
+            string pastel = System.IO.Path.GetTempFileName(), garlero = System.IO.Path.GetTempFileName();
+            try
+            {
+                Assert.True(AppLib.Data.PastelPayroll.ExportToFile(new AppLib.Data.ObjExportPastelPayroll { UsersSelected = "'" + a + "'", StartDate = day, EndDate = day, Path = pastel }));
+                Assert.True(AppLib.Data.GarleroPayroll.ExportGarleroPayroll(new AppLib.Data.GarleroPayroll.Kakitangan { UserID = "", PayrollPath = garlero }, day, day));
+                string chosen = System.IO.File.ReadAllText(pastel), all = System.IO.File.ReadAllText(garlero);
+                Assert.True(chosen.Contains(a) && !chosen.Contains(b));
+                Assert.True(all.Contains(a) && all.Contains(b));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid IN (@a, @b)", new Dictionary<string, object> { ["@a"] = a, ["@b"] = b });
+                System.IO.File.Delete(pastel);
+                System.IO.File.Delete(garlero);
+            }
+        }
     }
 }
