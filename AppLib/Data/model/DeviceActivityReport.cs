@@ -19,13 +19,15 @@ namespace AppLib.Data.model
         public string DeviceSerialNo { get; set; }
         public bool bAllDevice { get; set; }
 
-        public DeviceActivityReport(int systemUserID)
+        public DeviceActivityReport(int systemUserID) : this(systemUserID, "PTADReportNo") { }
+
+        protected DeviceActivityReport(int systemUserID, string reportKey)
         {
             DateEnd = DateTime.Today.AddDays(1).AddMinutes(-1).ToString("dd MMM yyyy hh:mm tt");
             DateStart = DateTime.Today.ToString("dd MMM yyyy hh:mm tt");
             DeviceSerialNo = string.Empty;
             bAllDevice = true;
-            ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "PTADReportNo"));
+            ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, reportKey));
             if (f.Count == 0) return;
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
             DateStart = ReportSettingFields.DateText(f.At(1), DateStart);

@@ -22,13 +22,15 @@ namespace AppLib.Data.model
         public bool bAllUser { get; set; }
         public DataTable dtUser { get; set; }
 
-        public GrossWagesReport(int systemUserID)
+        public GrossWagesReport(int systemUserID) : this(systemUserID, "GrossWagesReport") { }
+
+        protected GrossWagesReport(int systemUserID, string reportKey)
         {
             DateEnd = DateTime.Today.AddDays(1).AddMinutes(-1).ToString("dd MMM yyyy hh:mm tt");
             DateStart = DateTime.Today.ToString("dd MMM yyyy hh:mm tt");
             bAllUser = true;
             dtUser = ReportSettingFields.NewSelection();
-            string saved = ReportSettingFields.TakeList(Function.GetReportSettingsSelectedField(systemUserID, "GrossWagesReport"), "\\{\"UserID\":\"([^\"]*)\"\\}", ",", out DataTable users);
+            string saved = ReportSettingFields.TakeList(Function.GetReportSettingsSelectedField(systemUserID, reportKey), "\\{\"UserID\":\"([^\"]*)\"\\}", ",", out DataTable users);
             ReportSettingFields f = new ReportSettingFields(saved, ",");
             if (f.Count == 0) return;
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));

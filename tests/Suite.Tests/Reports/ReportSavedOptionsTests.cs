@@ -81,6 +81,10 @@ namespace Suite.Tests.Reports
             Assert.True(o.ChkShowZeroHour);
             Assert.True(o.ChkRatePerHr);
             Assert.False(o.ChkJobCost);
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0,2026-11-01,2026-11-30,*,2,1", "WeeklyWagesReport"));
+            WeeklyWagesReport weekly = new WeeklyWagesReport(user);
+            Assert.True(weekly.bAllUser);
+            Assert.Equal(2, weekly.CboOrderBy);
             Forget(user);
         }
 
