@@ -133,16 +133,18 @@ namespace AppLib.lib
             return AllTemplateFields("USPayroll");
         }
 
-        /// <summary>The fields of a US payroll export template.</summary>
+        /// <summary>The fields of a US payroll export template, with its TemplateName.</summary>
         public static DataTable ExportAttn_USPayroll_Get(string templateID)
         {
-            return TemplateFields("USPayroll", templateID);
+            DataTable dt = TemplateFields("USPayroll", templateID);
+            dt.Columns.Add(new DataColumn("TemplateName", typeof(string)) { DefaultValue = clsCommon.SQLGetSingleRecord("SELECT TemplateName FROM exporttemplate WHERE TemplateID = @id", P("@id", clsCommon.ToLong(templateID))) });
+            return dt;
         }
 
-        /// <summary>Sets one field of a US payroll export template.</summary>
+        /// <summary>Sets one field of a US payroll export template; the unnamed one is its Path (as the template window saves it).</summary>
         public static bool ExportAttn_USPayroll_UpdateSingleRecord(string templateID, string name, string value)
         {
-            return SetTemplateFields("USPayroll", templateID, new[] { name }, new[] { value });
+            return SetTemplateFields("USPayroll", templateID, new[] { string.IsNullOrEmpty(name) ? "Path" : name }, new[] { value });
         }
         // The export templates themselves: ID, name, type and when and by whom they were last changed.
 
@@ -176,11 +178,19 @@ namespace AppLib.lib
             return ExportAttn_Template_Get(templateID);
         }
 
-        /// <summary>The export templates of either of two types (TemplateID, TemplateName; also as fID, fCaption).</summary>
+        /// <summary>
+        /// The export templates of either of two types, by name, RowOrder from 1; ID and name also
+        /// under the names the template lists and payroll screens read them by.
+        /// </summary>
         public static DataTable ExportAttn_GetTemplate_Check(string templateType, string otherType)
         {
-            return clsCommon.SQLDataTable("SELECT TemplateID, TemplateName, TemplateType, TemplateName AS fCaption, TemplateID AS fID FROM exporttemplate WHERE TemplateType IN (@type1, @type2) ORDER BY TemplateName",
+            DataTable dt = clsCommon.SQLDataTable("SELECT TemplateID, TemplateName, TemplateType, TemplateType AS Type, TemplateName AS fCaption, TemplateID AS fID, TemplateID AS id, TemplateName AS name," +
+                " TemplateID AS SQLID, TemplateID AS fExportKey, TemplateName AS sExportKey, TemplateName AS DayTypeList, TemplateID AS DayTypeShortForm, TemplateID AS export_attendance_id," +
+                " TemplateName AS export_attendance_name, LastUpdateTime AS last_update_datetime, LastUpdateUser AS last_update_user FROM exporttemplate WHERE TemplateType IN (@type1, @type2) ORDER BY TemplateName",
                 P("@type1", templateType, "@type2", otherType));
+            dt.Columns.Add("RowOrder", typeof(int));
+            for (int i = 0; i < dt.Rows.Count; i++) dt.Rows[i]["RowOrder"] = i + 1;
+            return dt;
         }
 
         /// <summary>Sets one column of an export template and notes who changed it when.</summary>

@@ -81,6 +81,10 @@ namespace Suite.Tests.Reports
             Assert.True(o.ChkShowZeroHour);
             Assert.True(o.ChkRatePerHr);
             Assert.False(o.ChkJobCost);
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0,2026-11-01,2026-11-30,*,2,1", "WeeklyWagesReport"));
+            WeeklyWagesReport weekly = new WeeklyWagesReport(user);
+            Assert.True(weekly.bAllUser);
+            Assert.Equal(2, weekly.CboOrderBy);
             Forget(user);
         }
 
@@ -116,6 +120,23 @@ namespace Suite.Tests.Reports
             Assert.True(o.ChkGroupByDept);
             Assert.True(o.ChkRatePerHr);
             Assert.True(o.ChkDetailedShort);
+            Forget(user);
+        }
+
+        [Fact]
+        public void DeviceActivityAndMonthlyStaffRosterOpenWithWhatTheirScreensSaved()
+        {
+            int user = NewSystemUser();
+            Assert.True(Function.InsertReportSettingSelectedField(user, "1;01 Dec 2026;05 Dec 2026;0;2;1;SN9", "PTADReportNo"));
+            Assert.True(Function.InsertReportSettingSelectedField(user, "1;01 Dec 2026;05 Dec 2026;1;;2;1;1;", clsLanguage.MonthlyStaffRoster));
+
+            DeviceActivityReport device = new DeviceActivityReport(user);
+            MonthlyStaffRosterReport roster = new MonthlyStaffRosterReport(user);
+
+            Assert.False(device.bAllDevice);
+            Assert.Equal("SN9", device.DeviceSerialNo);
+            Assert.Equal(2, roster.CboOrderBy);
+            Assert.True(roster.ChkScheCount);
             Forget(user);
         }
     }
