@@ -11,10 +11,6 @@ namespace Ingress.Attendance
         private DataTable dtUsers = NewUsersTable();
         private string valueMember = string.Empty;
         private string displayMember = string.Empty;
-        // Whether the duty, department and centre trees have a node ticked, and the users those trees
-        // last filtered to.
-        private bool DxlHu7lW1Dh, fNtHuZLcdwJ, XyWHuC6HWK1;
-        private DataTable WI5HuJn2YLr;
         // The last key pressed in the user grid.
         private string RQRHuR4uCWM = string.Empty;
 

@@ -145,15 +145,6 @@ namespace Ingress.Modules
             foreach (TreeViewItem child in item.Items.OfType<TreeViewItem>()) SetNodeChecked(child, isChecked);
         }
 
-        public static void CheckParentAndChildren(TreeViewItem item, bool isChecked) { SetNodeChecked(item, isChecked); }
-
-        /// <summary>Each node above is ticked when all its children are, else cleared.</summary>
-        public static void CheckAccessGroupLevel(TreeViewItem item)
-        {
-            for (TreeViewItem parent = item.Parent as TreeViewItem; parent != null; parent = parent.Parent as TreeViewItem)
-                ToggleCheckBox(parent, parent.Items.Count > 0 && parent.Items.OfType<TreeViewItem>().All(IsChecked));
-        }
-
         public static void ExpandAll(TreeViewItem item)
         {
             item.IsExpanded = true;
