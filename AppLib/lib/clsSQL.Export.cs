@@ -133,10 +133,12 @@ namespace AppLib.lib
             return AllTemplateFields("USPayroll");
         }
 
-        /// <summary>The fields of a US payroll export template, with its TemplateName.</summary>
+        /// <summary>The fields of a US payroll export template (empty where never saved), with its TemplateName.</summary>
         public static DataTable ExportAttn_USPayroll_Get(string templateID)
         {
             DataTable dt = TemplateFields("USPayroll", templateID);
+            foreach (string name in new List<string>(model.ObjPayrollUSA.StoredNames.Values) { "Path" })
+                if (!dt.Columns.Contains(name)) dt.Columns.Add(new DataColumn(name, typeof(string)) { DefaultValue = string.Empty });
             dt.Columns.Add(new DataColumn("TemplateName", typeof(string)) { DefaultValue = clsCommon.SQLGetSingleRecord("SELECT TemplateName FROM exporttemplate WHERE TemplateID = @id", P("@id", clsCommon.ToLong(templateID))) });
             return dt;
         }

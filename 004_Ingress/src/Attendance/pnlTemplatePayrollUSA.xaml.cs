@@ -22,29 +22,6 @@ namespace Ingress.Attendance
         public string sPath_old = string.Empty;
         public ObjPayrollUSA objPayroll = new ObjPayrollUSA();
 
-        /// <summary>The name each setting (an ObjPayrollUSA property) is stored under, as winPayrollUS reads it.</summary>
-        private static readonly System.Collections.Generic.Dictionary<string, string> SettingNames = new System.Collections.Generic.Dictionary<string, string>
-        {
-            { "export_type", "ExportType" }, { "sort_order", "SortOrder" }, { "pay_period", "PayPeriod" },
-            { "separate_file", "SeparateFile" }, { "warn_miss_punch", "Warn_MissPunch" },
-            { "warn_data_download", "Warn_DataDownload" }, { "include_no_hours", "IncludeNoHours" }, { "wd_work", "WD_Work" },
-            { "wd_ot", "WD_OT" }, { "wd_diffot", "WD_DiffOT" }, { "hd_work", "HD_Work" }, { "hd_ot", "HD_OT" },
-            { "hd_diffot", "HD_DiffOT" }, { "rd_work", "RD_Work" }, { "rd_ot", "RD_OT" }, { "rd_diffot", "RD_DiffOT" },
-            { "od_work", "OD_Work" }, { "od_ot", "OD_OT" }, { "od_diffot", "OD_DiffOT" }, { "export_empty", "ExportEmpty" },
-            { "add_amount", "AddAmount" }, { "absent", "Absent" }, { "leave_1", "Leave_1" }, { "leave_2", "Leave_2" },
-            { "leave_3", "Leave_3" }, { "leave_4", "Leave_4" }, { "leave_5", "Leave_5" }, { "leave_6", "Leave_6" },
-            { "leave_7", "Leave_7" }, { "leave_8", "Leave_8" }, { "leave_9", "Leave_9" }, { "leave_10", "Leave_10" },
-            { "leave_11", "Leave_11" }, { "leave_12", "Leave_12" }, { "leave_13", "Leave_13" }, { "leave_14", "Leave_14" },
-            { "leave_15", "Leave_15" }, { "leave_16", "Leave_16" }, { "leave_17", "Leave_17" }, { "leave_18", "Leave_18" },
-            { "leave_19", "Leave_19" }, { "leave_20", "Leave_20" }, { "leave_21", "Leave_21" }, { "leave_22", "Leave_22" },
-            { "leave_23", "Leave_23" }, { "leave_24", "Leave_24" }, { "leave_25", "Leave_25" }, { "leave_26", "Leave_26" },
-            { "leave_27", "Leave_27" }, { "leave_28", "Leave_28" }, { "leave_29", "Leave_29" }, { "leave_30", "Leave_30" },
-            { "salary_include", "Salary_Include" }, { "salary_column", "Salary_AddAmountColumn" },
-            { "salary_code", "Salary_PayrollCode" }, { "holiday_pay_non", "HolidayPayNon" }, { "holiday_hours", "HolidayHours" },
-            { "holiday_code", "Holiday_PayrollCode" }, { "export_department", "Export_Department" },
-            { "export_detail", "Export_Detail" }
-        };
-
         public pnlTemplatePayrollUSA()
         {
             InitializeComponent();
@@ -81,7 +58,7 @@ namespace Ingress.Attendance
                 }
                 using (DataTable dt = clsSQL.ExportAttn_USPayroll_Get(lstrTemplateID.ToString()))
                 {
-                    foreach (var setting in SettingNames)
+                    foreach (var setting in ObjPayrollUSA.StoredNames)
                         typeof(ObjPayrollUSA).GetProperty(setting.Key).SetValue(objPayroll,
                             dt != null && dt.Rows.Count > 0 && dt.Columns.Contains(setting.Value) ? dt.Rows[0][setting.Value].ToString() : string.Empty);
                     txtPath.Text = sPath_old = dt != null && dt.Rows.Count > 0 && dt.Columns.Contains("Path") ? dt.Rows[0]["Path"].ToString() : string.Empty;

@@ -162,6 +162,7 @@ namespace Suite.Tests.AppLibTests
             Assert.Equal("true", row["SeparateFile"]);
             Assert.Equal("false", row["Warn_MissPunch"]);
             Assert.Equal("1", row["IncludeNoHours"]);
+            Assert.Equal("", row["WD_Work"]);
             clsSQL.ExportAttn_Template_Remove(id);
         }
 
