@@ -10,8 +10,8 @@ namespace Ingress.reports
         /// <summary>Whether the role may use the screen (form) of the ID; the right asked for ("view_report") is that use.</summary>
         public bool IsValidFormType(string formID, string right)
         {
-            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM systemrolemodule WHERE SystemRoleID = " + clsCommon.ToInt(SystemSettings.UserRolesID) +
-                " AND ModuleID = '" + clsCommon.ToInt(formID) + "' AND Status = 1")) > 0;
+            return clsFuncs.GetSystemUserRoleGroupModuleDetailsByRolesID(SystemSettings.UserRolesID)
+                .Select("ModuleID = '" + clsCommon.ToInt(formID) + "' AND Status = 1").Length > 0;
         }
 
         /// <summary>Whether the role is an administrator role; null when no role is signed in.</summary>
@@ -20,7 +20,7 @@ namespace Ingress.reports
             get
             {
                 if (string.IsNullOrEmpty(SystemSettings.UserRolesID)) return null;
-                return clsCommon.SQLGetSingleRecord("SELECT IsAdministrator FROM systemrole WHERE SystemRoleID = " + clsCommon.ToInt(SystemSettings.UserRolesID)) == "1";
+                return UserPrivilege.IsAdministrator;
             }
         }
     }
