@@ -13,6 +13,13 @@ namespace Ingress
             get { return File.GetLastWriteTime(typeof(MainWindow).Assembly.Location).ToString("yyyyMMdd"); }
         }
 
+        /// <summary>A report item of the ribbon opens its report: its Tag is the report's name in LoadUI_Report.</summary>
+        private void bbiReport_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
+        {
+            u8VBExEE3T = (string)e.Item.Tag;
+            LoadUI_Report();
+        }
+
         /// <summary>
         /// Tells the open child windows that the database changed ("update"): they are closed, so
         /// none goes on with records read before the change.
