@@ -785,8 +785,8 @@ namespace AppLib.lib
 
         public enum MonitoringDoorRemoteAction
         {
-            CLOSE_DOOR,
             OPEN_DOOR,
+            CLOSE_DOOR,
             STOP_ALARM
         }
 

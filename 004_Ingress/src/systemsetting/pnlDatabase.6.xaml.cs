@@ -586,6 +586,8 @@ namespace Ingress.systemsetting
                 barProgress.Visibility = Visibility.Visible;
                 using (BackgroundWorker bWorker = new BackgroundWorker())
                 {
+                    bWorker.DoWork += DoWork;
+                    bWorker.RunWorkerCompleted += WorkerCompleted;
                     bWorker.RunWorkerAsync();
                 }
             }
