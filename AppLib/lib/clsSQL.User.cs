@@ -22,6 +22,15 @@ namespace AppLib.lib
             return n >= 0;
         }
 
+        /// <summary>1 when the user's access group on the device keeps holidays (a holiday time zone in its time set), else 0.</summary>
+        public static int Access_GetHolidayFlag(string deviceID, string userID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM accessgroup_user au INNER JOIN accessgroup g ON g.AccessGroupID = au.AccessGroupID " +
+                "INNER JOIN accessgroup_door ad ON ad.AccessGroupID = g.AccessGroupID INNER JOIN door d ON d.DoorID = ad.DoorID " +
+                "INNER JOIN timeset ts ON ts.TimeSetID = g.TimeSetID INNER JOIN timezone tz ON tz.TimeZoneID IN (ts.Zone1, ts.Zone2, ts.Zone3) " +
+                "WHERE d.DeviceID = @device AND au.UserID = @userid AND tz.IsHoliday = 1", P("@device", deviceID.ToInt(), "@userid", userID)).ToInt() > 0 ? 1 : 0;
+        }
+
         /// <summary>One column of a user's details; empty when there is none.</summary>
         public static string UserInfo_GetSingleRecord(string userID, string column)
         {

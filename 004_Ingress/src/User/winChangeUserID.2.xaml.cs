@@ -205,7 +205,7 @@ namespace Ingress.User
                                             }
                                             #endregion
                                         }
-                                        this.ck0AMYMa8o();
+                                        this.UpdateProgress();
                                     }
                                     // Sends the last partial batch; sbAudit and sbLog are always
                                     // filled together, so checking one length covers both.
@@ -497,34 +497,6 @@ namespace Ingress.User
             #endregion
         }
         #endregion
-
-        private async Task UploadUserToController(ObjUserInfo obj, DataTable dt9, DataTable dt10, DataTable dtFace, string sSerialno)
-        {
-            #region Controller
-            // Only serial numbers with at least one controller receive fingerprints; only dt10
-            // templates are sent, and dt9 and faces are not.
-            if (clsSQL.Controller_GetControllerBySerialNo(sSerialno) > 0)
-            {
-                await UploadFingerprintToController(obj, dt10);
-            }
-            #endregion
-        }
-
-        private async Task UploadFingerprintToController(ObjUserInfo obj, DataTable dt10)
-        {
-            #region Fingerprint
-
-            foreach (DataRow drrd in dt10.Rows)
-            {
-                // Each template is sent to the controller ten times in a row.
-                for (int i = 0; i < 10; i++)
-                {
-                    DataAccess2021.Controller.Device_AddFingerprint(obj.sUserID, drrd["FingerID"].ToString(), ref obj.sFingerPrint, Client.Finger_GetDataViaDrv.AC, drrd["Template"].ToString());
-                }
-            }
-
-            #endregion
-        }
 
         protected int GetOriginalLengthInBytes(string base64string)
         {

@@ -178,7 +178,7 @@ namespace Ingress.User
                         chkTree.IsEnabled = enable;
                     }
                 }
-                Traverse.SetTreeViewItemEnabled(tvi, enable);
+                UIHelper.SetTreeViewItemEnabled(tvi, enable);
             }
             btnOK.IsEnabled = enable;
             btnCancel.IsEnabled = enable;
@@ -217,13 +217,13 @@ namespace Ingress.User
                         Traverse.TaskList();
                         if (SystemSettings.ConcurrentConnectSDK > 1 && SystemSettings.Database != AppLib.DatabaseType.SQLite)
                         {
-                            List<StringBuilder> _result = await ProceedWithMultiThread(_devs, isADMS);
-                            TaskResult(_result);
+                            List<StringBuilder> _result = await TransferToDevicesAsync(_devs, isADMS);
+                            ShowResult(_result);
                         }
                         else
                         {
-                            List<StringBuilder> _result = await ProceedWithSingleThread(_devs, isADMS);
-                            TaskResult(_result);
+                            List<StringBuilder> _result = await TransferToDeviceListAsync(_devs, isADMS);
+                            ShowResult(_result);
                         }
                     }
                     else

@@ -6,7 +6,5 @@ namespace Ingress.User
     public partial class winChangeUserID : DXWindow
     {
         bool xPWAdISqqH = false;
-        bool isChangeInProgress = false;
-        string auditUser = string.Empty;
     }
 }

@@ -274,8 +274,8 @@ namespace Ingress.User
                 // acknowledged, then the user's photo is deleted.
                 if (objDevice.ControllerFlag == ControllerType.OHX)
                 {
-                    FetchOHXLog(objDevice, sBuilderAudit);
-                    AcknowledgeOHXTransaction(objDevice.DeviceID);
+                    DownloadTransactions(objDevice, sBuilderAudit);
+                    DeleteTransaction(objDevice.DeviceID);
                     DeleteUserPhoto(UserInfo_Existing, objDevice.DeviceID);
                 }
                 else
@@ -310,7 +310,7 @@ namespace Ingress.User
                             AppLib.lib.clsFuncs.WriteAuditTrail((ClientLog_TableName.Log_Sync).ToString(), "Push_User", UserID_New, "", "", "", objDevice.SerialNo,
                               "Change User Code");
 
-                            ChangeUserIDOnDevice(UserInfo_Existing, dtUserTemplateFP9, dtUserTemplateFP10, dtUserFace, objDevice.DeviceID, objDLL, objDevice.MachineNo);
+                            UploadUser(UserInfo_Existing, dtUserTemplateFP9, dtUserTemplateFP10, dtUserFace, objDevice.DeviceID, objDLL, objDevice.MachineNo);
 
                             // RefreshData makes the terminal apply the changed enrollment before
                             // it is enabled again and the connection is closed.
@@ -521,12 +521,12 @@ namespace Ingress.User
 
         async Task FetchLogAsync(DeviceInfo objDevice, StringBuilder sBuilderAudit)
         {
-            await Task.Run(() => FetchOHXLog(objDevice, sBuilderAudit));
+            await Task.Run(() => DownloadTransactions(objDevice, sBuilderAudit));
         }
 
         async Task<StringBuilder> AcknowledgeAsync()
         {
-            var tasks = Task.Run(() => AcknowledgeOHXTransaction(0));
+            var tasks = Task.Run(() => { DeleteTransaction(0); return new StringBuilder(); });
             var result = await tasks;
             return result;
         }
