@@ -304,7 +304,7 @@ namespace Ingress.User
 
             try
             {
-                List<string> lstDevices = GetSelectedDeviceIds();
+                List<string> lstDevices = GetSelectDevice();
 
                 // A null list counts as no device chosen. An empty list passes this check; it is
                 // caught below and leaves OptDevice empty.
@@ -315,7 +315,7 @@ namespace Ingress.User
                     return;
                 }
 
-                List<string> lstUsers = GetSelectedUserIds();
+                List<string> lstUsers = GetSelectUserID();
 
                 if (lstUsers == null)
                 {

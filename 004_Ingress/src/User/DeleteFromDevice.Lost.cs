@@ -83,24 +83,6 @@ namespace Ingress.User
             return removed;
         }
     
-        /// <summary>The IDs of the ticked terminals; null when none is ticked.</summary>
-        private System.Collections.Generic.List<string> GetSelectedDeviceIds()
-        {
-            bool isAll = false;
-            System.Collections.Generic.List<string> ids = DeviceTreeHelper.GetSelectedDevices(DeviceTreeView, ref isAll).ConvertAll(d => d.DeviceID.ToString());
-            return ids.Count == 0 ? null : ids;
-        }
-
-        /// <summary>The IDs of the ticked users of the grid; null when none is ticked or the grid can't be read.</summary>
-        private System.Collections.Generic.List<string> GetSelectedUserIds()
-        {
-            DataTable users = GetUserRemove();
-            if (users == null || users.Rows.Count == 0) return null;
-            System.Collections.Generic.List<string> ids = new System.Collections.Generic.List<string>();
-            foreach (DataRow row in users.Rows) ids.Add(row["UserID"].ToString());
-            return ids;
-        }
-
         /// <summary>Removes the users of the table (UserID) from the program's records (with their templates, faces and access groups), not from the terminals.</summary>
         private void UserInfoRemoveFromPulse(DataTable dtUserRemove)
         {
