@@ -15,6 +15,7 @@ using AppLib.Data;
 using AppLib.Data.api;
 using AppLib.lib;
 using IngressLib = AppLib.IngressLib;
+using Resource = Languages.Resource;
 
 namespace Ingress.User
 {

@@ -93,24 +93,37 @@ namespace Ingress.User
             return Task.CompletedTask;
         }
 
-        /// <summary>
-        /// The import from the ADMS server (winAddUser's Import when the ADMS entry is chosen):
-        /// with isUserInfo the persons it holds that are not stored yet become users; false when
-        /// the server can't be reached.
-        /// </summary>
-        public async Task<bool> AWDMS_DownloadProcess(bool isFinger, bool isFace, bool isCard, bool isUserInfo, bool isPhoto)
+        /// <summary>The ticked users of the import grid (the ADMS server's persons) as the ADMS import reads them (id, Name).</summary>
+        private DataTable GetDeviceUsers()
         {
-            List<AdmsPerson> persons = await ADMSapi.GetAllPerson();
-            if (persons == null)
+            DataTable users = new DataTable();
+            users.Columns.Add("id", typeof(string));
+            users.Columns.Add("Name", typeof(string));
+            if (gridControl1.ItemsSource is DataTable grid && grid.Columns.Contains("User ID"))
+                foreach (DataRow row in grid.Rows)
+                    if (clsCommon.ToBoolean(row["Select"]))
+                        users.Rows.Add(row["User ID"].ToString(), row["Name"].ToString());
+            return users;
+        }
+
+        /// <summary>The users of the list that no stored user has, as the purge window lists them.</summary>
+        private DataTable GetUnregisteredUsers(DataTable users)
+        {
+            DataTable result = new DataTable();
+            result.Columns.Add("Select", typeof(bool));
+            result.Columns.Add("No", typeof(int));
+            result.Columns.Add("UserID", typeof(string));
+            result.Columns.Add("Username", typeof(string));
+            result.Columns.Add("Name", typeof(string));
+            result.Columns.Add("LastName", typeof(string));
+            int no = 1;
+            foreach (DataRow row in users.Rows)
             {
-                ShowCurrentUpdateStatus(string.Empty, clsFuncs.PopulateMultilangual("Unable to connect to AWDMS"), true);
-                return false;
+                string id = row["id"].ToString();
+                if (id != string.Empty && !clsSQL.User_CheckUserExisted(id))
+                    result.Rows.Add(false, no++, id, row["Name"].ToString(), row["Name"].ToString(), string.Empty);
             }
-            if (isUserInfo)
-                foreach (AdmsPerson person in persons)
-                    if (!string.IsNullOrEmpty(person.pin) && !clsSQL.User_CheckUserExisted(person.pin))
-                        ImportUserRecord(person.pin, person.name, person.password ?? string.Empty, 0, true, datIssueDate.DateTime, true);
-            return true;
+            return result;
         }
 
         /// <summary>Writes the audit entry of a user added from a terminal.</summary>

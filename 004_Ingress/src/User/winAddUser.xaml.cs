@@ -160,7 +160,7 @@ namespace Ingress.User
                         {
                             if (_ImportWindow.IsSelectedAWDMS)
                             {
-                                bSucceed = await _ImportWindow.AWDMS_DownloadProcess(bIsSelectedFPMatcher, bIsSelectedFDMatcher, bIsSelectedRFIDMatcher, bIsSelectedUserInfo, bIsSelectedAccessInfo);
+                                bSucceed = await _ImportWindow.GetImportData(bIsSelectedFPMatcher, bIsSelectedFDMatcher, bIsSelectedRFIDMatcher, bIsSelectedUserInfo, bIsSelectedAccessInfo);
                             }
                             else
                             {
