@@ -266,62 +266,6 @@ namespace Ingress.User
                 return 0;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private DateTime ToDateOnly(string sv)
-        {
-            // Empty text yields the current date and time, not midnight.
-            if (sv == string.Empty)
-                return DateTime.Now;
-            else
-            {
-                // Parts that are missing because the text is too short fall back to today's year,
-                // month or day.
-                string year = DateTime.Now.ToString("yyyy");
-                string month = DateTime.Now.ToString("MM");
-                string day = DateTime.Now.ToString("dd");
-
-                switch (SystemSettings.DateFormat)
-                {
-                    case "yyyy/MM/dd":
-                        //0----10----20
-                        //2019/06/07
-                        //yyyy/MM/dd
-                        year = (sv.Length > 3) ? sv.Substring(0, 4) : year;
-                        month = (sv.Length > 6) ? sv.Substring(5, 2) : month;
-                        day = (sv.Length > 9) ? sv.Substring(8, 2) : day;
-                        break;
-
-                    case "dd/MM/yyyy":
-                        //0----10
-                        //07/06/2019
-                        //dd/MM/yyyy
-                        month = (sv.Length > 1) ? sv.Substring(0, 2) : month;
-                        day = (sv.Length > 4) ? sv.Substring(3, 2) : day;
-                        year = (sv.Length > 9) ? sv.Substring(6, 4) : year;
-                        break;
-
-                    case "MM/dd/yyyy":
-                        //0----10
-                        //06/07/2019
-                        //MM/dd/yyyy
-                        day = (sv.Length > 1) ? sv.Substring(0, 2) : day;
-                        month = (sv.Length > 4) ? sv.Substring(3, 2) : month;
-                        year = (sv.Length > 9) ? sv.Substring(6, 4) : year;
-                        break;
-                }
-
-                // For Persian and Islamic the parts are read as dates in that calendar and handed
-                // over for conversion. Otherwise they are used as Gregorian parts directly.
-                if (SystemSettings.Calendar == CalendarType.Persian || SystemSettings.Calendar == CalendarType.Hijri)
-                {
-                    return clsFuncs.Convert_ToActualDateTime(clsCommon.ToInt(year), clsCommon.ToInt(month), clsCommon.ToInt(day));
-                }
-                else
-                {
-                    return new DateTime(clsCommon.ToInt(year), clsCommon.ToInt(month), clsCommon.ToInt(day));
-                }
-            }
-        }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string ToDataBase(string spd)
         {
             // 1900-01-01 is compared with each parse result. A result equal to it falls through to
