@@ -5,7 +5,6 @@ using AppLib.core;
 using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.model;
-using zkemkeeper;
 
 namespace Ingress.User
 {
@@ -22,12 +21,6 @@ namespace Ingress.User
             foreach (object child in item.Items)
                 list.AddRange(GetCheckedItem(child as TreeViewItem));
             return list;
-        }
-
-        /// <summary>Lets the terminal take punches again after its log was read.</summary>
-        private void EnableDeviceWithMacthineNo(zkemkeeper.CZKEMClass objDLL, int iMachineNo)
-        {
-            objDLL.EnableDevice(iMachineNo, true);
         }
 
         int iRecordCount = 0;

@@ -306,7 +306,7 @@ namespace Ingress.User
                             // The log is fetched before the ID change, so that punches already
                             // stored under the old number reach the database first.
                             FetchAttendanceLog(objDevice, objDLL, sBuilderAudit);
-                            EnableDeviceWithMacthineNo(objDLL, objDevice.MachineNo);
+                            ClearDeviceLog(objDLL, objDevice.MachineNo);
                             AppLib.lib.clsFuncs.WriteAuditTrail((ClientLog_TableName.Log_Sync).ToString(), "Push_User", UserID_New, "", "", "", objDevice.SerialNo,
                               "Change User Code");
 
