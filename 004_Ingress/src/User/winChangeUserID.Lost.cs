@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
-using AppLib.core;
-using AppLib.IngressLib;
-using AppLib.lib;
-using AppLib.model;
 
 namespace Ingress.User
 {
@@ -30,19 +26,6 @@ namespace Ingress.User
         {
             int count = System.Threading.Interlocked.Increment(ref iRecordCount);
             Dispatcher.BeginInvoke((Action)(() => lblStatus.Content = count.ToString()));
-        }
-
-        /// <summary>Removes the user's photo (under the old user ID) from the door controller.</summary>
-        private void DeleteUserPhoto(ObjUserInfo obj, int deviceID)
-        {
-            DeviceInfo objDevice = clsFuncs.GetDeviceInfo(deviceID);
-            if (objDevice == null)
-                return;
-            PullSDK sdk = new PullSDK();
-            if (!sdk.Connect_Net(objDevice.TCPIPAddress, objDevice.PortNo, 5000))
-                return;
-            sdk.DeleteDeviceData("userpic", "Pin=" + obj.sUserID);
-            sdk.Disconnect();
         }
     }
 }

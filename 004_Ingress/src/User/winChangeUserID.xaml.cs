@@ -271,12 +271,12 @@ namespace Ingress.User
                 }
 
                 // OHX controllers do not use the zkemkeeper connection. Their log is fetched and
-                // acknowledged, then the user's photo is deleted.
+                // acknowledged, then the user is moved to the new ID on the controller.
                 if (objDevice.ControllerFlag == ControllerType.OHX)
                 {
                     DownloadTransactions(objDevice, sBuilderAudit);
                     DeleteTransaction(objDevice.DeviceID);
-                    DeleteUserPhoto(UserInfo_Existing, objDevice.DeviceID);
+                    ChangeUserID(UserInfo_Existing, objDevice.DeviceID);
                 }
                 else
                 {
