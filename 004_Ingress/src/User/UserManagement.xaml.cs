@@ -66,7 +66,7 @@ namespace Ingress.User
             try
             {
 
-                TreeViewItem destinationItem = lclFuncs.FindAncestor<TreeViewItem>((DependencyObject)e.Source);
+                TreeViewItem destinationItem = Contraints.FindAncestor<TreeViewItem>((DependencyObject)e.Source);
                 // The data key "myCurrentNode" must match the format under which the dragged item
                 // was packed. DoDragDrop is given a TreeViewItem directly, so the key is taken
                 // from how that data object exposes it.
@@ -518,7 +518,7 @@ namespace Ingress.User
             {
                 bool bSaved = false;
                 bool bSavedResult = false;
-                TreeViewItem item = lclFuncs.FindTreeViewItem(e.OriginalSource as DependencyObject);
+                TreeViewItem item = Defines.FindTreeViewItem(e.OriginalSource as DependencyObject);
                 if (item != null)
                 {
                     // Group id "0" is the root. A rename is committed only when a real node is

@@ -94,19 +94,6 @@ namespace Ingress.User
             return false;
         }
 
-        /// <summary>The nearest element of the type at or above the element in the visual tree.</summary>
-        public static T FindAncestor<T>(DependencyObject current) where T : DependencyObject
-        {
-            while (current != null && !(current is T))
-                current = current is Visual ? VisualTreeHelper.GetParent(current) : LogicalTreeHelper.GetParent(current);
-            return current as T;
-        }
-
-        public static TreeViewItem FindTreeViewItem(DependencyObject source)
-        {
-            return FindAncestor<TreeViewItem>(source);
-        }
-
         /// <summary>Selects and shows the child of the node whose ID is the key.</summary>
         public static void Find_FindForTVItem(TreeViewItem item, string sKey)
         {
