@@ -11,7 +11,6 @@ namespace Ingress.User
         private bool suppressSelectDataEvents;
         // Key held over the grid.
         private string x5bhIGDaBo = "";
-        private int iCountError;
         private int deleteFailCount;
         private int failedCount;
         // Count handed to DoDelete when a run ends.

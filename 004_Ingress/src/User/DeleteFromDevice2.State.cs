@@ -9,12 +9,6 @@ namespace Ingress.User
     {
         // Columns of the device-user tables (gc83SrOIvX, iXi3AMB43a) that the loaders fill.
         private const string rTICK = "Select";
-        private const string iUID = "EnrollNumber";
-        private const string UID = "DeviceUserID";
-        private const string UIDNO = "IsUserInfo";
-        private const string FULLNAME = "FullName";
-        private const string CARDNO = "CardNumber";
-        private const string FPCOUNT = "FingerCount";
 
         // A role limited to door groups only (the department role is not "RD", the door group role is "RDG").
         private const string DEF_ROLE_DEPARTMENT = "RD";
@@ -42,7 +36,6 @@ namespace Ingress.User
         private bool checkAll;
         // Set by timer_Elapsed when a server command has been waited on too long.
         private bool timerElapsed;
-        private bool bIsAlphanumeric;
         private bool isWarningHasDateFormatiInvalid;
         private bool IsInvalidFormat_users;
 

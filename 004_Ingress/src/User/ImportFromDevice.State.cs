@@ -18,28 +18,21 @@ namespace Ingress.User
         // Set when the load timer elapses; set when every device has been read.
         private bool UOeEYH1IKx;
         private bool GcsExsPnVo;
-        private bool hasNonDigitUserId;
         private bool hasInvalidUserId;
 
         private DataTable dtStatus;
-        private DataTable dtUserInfo_Data;
         private DataTable dtUnregisteredUsers = new DataTable();
         private DataTable ZKEMsignattureColorCodes = new DataTable();
         private DataTable dtApiUsers = new DataTable();
         private DataTable W2sEjh1rqg = new DataTable();
 
-        // Totals before (S) and after (E) an import, per kind of data.
-        private int intUserTotalS, intUserTotalE, intFPTotalS, intFPTotalE, intCardTotalS, intCardTotalE;
-        private int intFaceTotalS, intFaceTotalE, intPhotoTotalS, intPhotoTotalE, intTemplateTotalS, intTemplateTotalE;
-
         // Progress and result counters of the import runs.
-        private int progressIndex, iProgress, isCounter, iCounter, iImport, iImportErr;
+        private int progressIndex;
         private int rejectedCount, successCount, failureCount, cardUpdatedCount, photoUpdatedCount, photoFailedCount;
         private int importedPalmCount, failedPalmCount, miscCount1, miscCount2;
         private int updatedPersonCount, notUpdatedPersonCount, updatedFingerCount, updatedCardCount, updatedFaceCount, updatedPhotoCount;
         private int updatedFingerTemplateCount, updatedFaceTemplateCount, specifiedTemplateCount, additionalFingerCount;
         private int fingerprintSuccessCount, fingerprintFailCount, facePhotoSuccessCount, facePhotoFailCount;
         private int fBLEbABVTQ, i80Epybpsv, GqlEJsYWao, eFlEUl2Egn;
-        private const string e001 = "e001";
     }
 }

@@ -11,13 +11,10 @@ namespace Ingress.User
         int OFEoQ773qr = 0;
         int _totalInsert = 0;
         int _totalUpdate = 0;
-        int iSuccessCount = 0;
         bool wGmoVBIdDH = false;
         bool _isReturn = false;
         string _isSameEmpId = string.Empty;
         string _isSameEmail = string.Empty;
-        string RLKo6fjgEO = string.Empty;
-        string usyoJ9fnCI = string.Empty;
         DataTable YxloUs0sFY = new DataTable();
         DataTable dtError = new DataTable();
         DataTable dtSucc = new DataTable();
