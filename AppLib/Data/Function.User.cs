@@ -45,18 +45,6 @@ namespace AppLib.Data
             return clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @userid", P("@userid", userID));
         }
 
-        /// <summary>True when fingerprint templates of the user are stored.</summary>
-        public static bool User_BioTemplate_Check_FP(string userID)
-        {
-            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM usertemplate WHERE UserID = @userid", P("@userid", userID)).ToInt() > 0;
-        }
-
-        /// <summary>True when face templates of the user are stored.</summary>
-        public static bool User_BioTemplate_Check_Face(string userID)
-        {
-            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM userface WHERE UserID = @userid", P("@userid", userID)).ToInt() > 0;
-        }
-
         /// <summary>True when a photo of the user is stored.</summary>
         public static bool User_BioTemplate_Check_FacePhoto(string userID)
         {
