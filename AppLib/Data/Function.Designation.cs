@@ -15,12 +15,6 @@ namespace AppLib.Data
             return clsCommon.SQLDataTable("SELECT " + DesignationColumns + " FROM designation ORDER BY sDsgDesignation");
         }
 
-        /// <summary>All designations, for the designation tree of the user screens.</summary>
-        public static DataTable User_GetDesignation()
-        {
-            return GetDesignation();
-        }
-
         /// <summary>Adds a designation under the top level and returns its ID; 0 when it failed.</summary>
         public static long InsertDesignation(string designation, int systemUserID)
         {

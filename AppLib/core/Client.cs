@@ -101,12 +101,6 @@ namespace AppLib.core
             return Request("DELALLUSERINFO", args);
         }
 
-        /// <summary>The server request DELHOLIDAY with the given arguments.</summary>
-        public static string Client_DelHoliday(params object[] args)
-        {
-            return Request("DELHOLIDAY", args);
-        }
-
         /// <summary>The server request DELTIMEZONE with the given arguments.</summary>
         public static string Client_DelTimezone(params object[] args)
         {

@@ -95,21 +95,5 @@ namespace AppLib.lib
             }
         }
 
-        /// <summary>
-        /// Sets the next ID of the client commands to one past the highest in the table, so the
-        /// command built next takes a new ID.
-        /// </summary>
-        public static bool SetClientCmdAutoIDForNewId()
-        {
-            long next = ToLong(SQLGetSingleRecord("SELECT MAX(CmdID) FROM clientcmd")) + 1;
-            switch (IngressLib.SystemSettings.Database)
-            {
-                case DatabaseType.MySQL:
-                    return SQLUpdateCommand("ALTER TABLE clientcmd AUTO_INCREMENT = " + next);
-                case DatabaseType.MSSQLServer:
-                    return SQLUpdateCommand("DBCC CHECKIDENT ('clientcmd', RESEED, " + (next - 1) + ")");
-            }
-            return true;
-        }
     }
 }

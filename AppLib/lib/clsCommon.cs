@@ -436,12 +436,6 @@ namespace AppLib.lib
             return Regex.IsMatch(value ?? string.Empty, @"[^\p{L}\p{Nd}\s]");
         }
 
-        /// <summary>Only the printable ASCII characters of the text.</summary>
-        public static string RemoveNonEngChar(string value)
-        {
-            return Regex.Replace(value ?? string.Empty, @"[^\x20-\x7E]", string.Empty);
-        }
-
         /// <summary>The text in double quotes.</summary>
         public static string WrapWithQuotes(string value)
         {
@@ -508,14 +502,6 @@ namespace AppLib.lib
         public static string ReplaceStringMessage_AddConfirmNodeName(string message, string nodeName)
         {
             return ShowStringMessage_AddItemName(message, nodeName);
-        }
-
-        /// <summary>Hex text with the order of its bytes (pairs of digits) reversed.</summary>
-        public static string ReverseHexOrder(string value)
-        {
-            StringBuilder sb = new StringBuilder();
-            for (int i = (value ?? string.Empty).Length - 2; i >= 0; i -= 2) sb.Append(value, i, 2);
-            return sb.ToString();
         }
 
         /// <summary>The Data entries of an exception, one "key: value" a line.</summary>

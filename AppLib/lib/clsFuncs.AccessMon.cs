@@ -544,24 +544,6 @@ namespace AppLib.lib
             return rows;
         }
 
-        /// <summary>The door controller's authorisation rows of the users: the doors (as a door bit mask) and the time zone of the group.</summary>
-        public static List<string> Controller_GetUserAuthorizeFromDataTable_Batch(DataTable dt, string sDoors, int iTimeZone)
-        {
-            List<string> rows = new List<string>();
-            foreach (DataRow row in dt.Rows)
-                rows.Add("Pin=" + RowValue(row, "Pin", "UserID", "userid", "User_ID") + "\tAuthorizeTimezoneId=" + iTimeZone + "\tAuthorizeDoorId=" + sDoors);
-            return rows;
-        }
-
-        /// <summary>The controller's index of the time zones of the rows (their TZIndex, else their ID), comma separated.</summary>
-        public static string Access_GetTZIndex_ByTimeSetID(DataRow[] timeZoneRows)
-        {
-            List<string> indexes = new List<string>();
-            foreach (DataRow row in timeZoneRows ?? new DataRow[0])
-                indexes.Add(RowValue(row, "TZIndex", "TimeZoneID"));
-            return string.Join(",", indexes);
-        }
-
         #endregion
     }
 }

@@ -49,13 +49,6 @@ namespace AppLib.lib
         {
             return new string('*', (sPassword ?? string.Empty).Length);
         }
-        /// <summary>The class and method that call this one ("Class.Method"), for the error log.</summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public static string ErrorLocation()
-        {
-            System.Reflection.MethodBase method = new StackFrame(1).GetMethod();
-            return method == null ? string.Empty : (method.DeclaringType != null ? method.DeclaringType.Name + "." : string.Empty) + method.Name;
-        }
 
         /// <summary>The program's name and version with the exception, for the error log.</summary>
         public static string ExceptionProductInfoShow(Exception ex)
@@ -123,11 +116,6 @@ namespace AppLib.lib
                     sb.Append(c);
             }
             return sb.ToString();
-        }
-        /// <summary>Whether the text is an e-mail address (name@domain.tld).</summary>
-        public static bool IsValidEmail(string sEmail)
-        {
-            return System.Text.RegularExpressions.Regex.IsMatch((sEmail ?? string.Empty).Trim(), @"^[^@\s]+@[^@\s]+\.[^@\s]+$");
         }
 
         /// <summary>Whether the address answers a ping (as IsDeviceConnected_ping).</summary>

@@ -80,15 +80,6 @@ namespace AppLib.lib
                 "WHERE v.VerifyID IN (" + list + ") ORDER BY v.VerifyID, vd.Weekday", p);
         }
 
-        /// <summary>The doors of a comma-separated list with their devices (DoorID, DoorNo, DeviceID); the devices go to <paramref name="deviceList"/>.</summary>
-        public static DataTable Access_GetAccess_Device(object currentUser, string doorList, ref string deviceList)
-        {
-            Dictionary<string, object> p = P();
-            DataTable dt = clsCommon.SQLDataTable("SELECT DoorID, DoorNo, DeviceID FROM door WHERE DoorID IN (" + InList(doorList, p, "d") + ") ORDER BY DeviceID, DoorNo", p);
-            deviceList = JoinColumn(dt, "DeviceID");
-            return dt;
-        }
-
         /// <summary>The doors of a comma-separated list that use a verify type, with their devices; the devices go to <paramref name="deviceList"/>.</summary>
         public static DataTable Access_GetVerify_DeviceList(string verifyID, string doorList, ref string deviceList)
         {

@@ -83,12 +83,6 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT DISTINCT cardno AS CardNo FROM devicetransactionlog WHERE userid = @userid AND cardno IS NOT NULL", P("@userid", userID));
         }
 
-        /// <summary>True when a device has this serial number.</summary>
-        public static bool Controller_GetControllerBySerialNo(string serialNo)
-        {
-            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM device WHERE SerialNo = @serial", P("@serial", serialNo)).ToInt() > 0;
-        }
-
         #endregion
 
         #region Access control (further)
@@ -124,14 +118,6 @@ namespace AppLib.lib
         public static DataTable Access_User()
         {
             return Access_GetAccess_User();
-        }
-
-        /// <summary>The access groups of the listed users.</summary>
-        public static DataTable Access_GetAccess_SelectByUser(string userIDs)
-        {
-            Dictionary<string, object> p = P();
-            return clsCommon.SQLDataTable("SELECT u.UserID, g.* FROM accessgroup_user u INNER JOIN accessgroup g ON g.AccessGroupID = u.AccessGroupID " +
-                "WHERE u.UserID IN (" + InList(userIDs, p, "u") + ") ORDER BY u.UserID", p);
         }
 
         /// <summary>The verify types with the modes of their week days.</summary>
@@ -260,14 +246,6 @@ namespace AppLib.lib
         {
             return clsCommon.SQLDataTable("SELECT d.DoorID AS door_id, d.* FROM accessgroup_door g INNER JOIN door d ON d.DoorID = g.DoorID WHERE g.AccessGroupID = @id ORDER BY d.DoorName",
                 P("@id", accessGroupID.ToInt()));
-        }
-
-        /// <summary>The doors of an access group on a device, with the group's time set and user group.</summary>
-        public static DataTable Access_GetAccessGroup_Device(string accessGroupID, string deviceID)
-        {
-            return clsCommon.SQLDataTable("SELECT d.DoorNo AS door_no, a.TimeSetID AS FLD_INT_ACCESS_TZ, a.UserGroup AS user_group, d.* FROM accessgroup a " +
-                "INNER JOIN accessgroup_door g ON g.AccessGroupID = a.AccessGroupID INNER JOIN door d ON d.DoorID = g.DoorID " +
-                "WHERE a.AccessGroupID = @id AND d.DeviceID = @device ORDER BY d.DoorNo", P("@id", accessGroupID.ToInt(), "@device", deviceID.ToInt()));
         }
 
         /// <summary>The doors of the user's access groups (door_id and the door).</summary>

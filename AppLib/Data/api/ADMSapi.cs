@@ -111,13 +111,6 @@ namespace AppLib.Data.api
         public static Task<bool> DeletePersonCropFacePhoto(string pin) { return Ok(Delete("api/person/" + Q(pin) + "/cropface")); }
         public static Task<bool> SetPersonPrivilege(string personId, string privilege) { return Ok(Post("api/person/" + Q(personId) + "/privilege", new { privilege })); }
         public static Task<bool> DeletePersonAccLevel(string personId, string accLevelIds) { return Ok(Post("api/person/" + Q(personId) + "/acclevel/delete", new { accLevelIds })); }
-        public static Task<bool> UpdateDeviceUser(WDMS_User_Update_Model user) { return Ok(Post("api/person/update", user)); }
-        public static Task<bool> CreateUser(List<WDMS_User_Info_Model> users) { return Ok(Post("api/person/batch", users)); }
-        public static Task<bool> CreateMultiAccLevel(List<int> cardIds) { return Ok(Post("api/acclevel/batch", cardIds)); }
-        public static Task<bool> CreateMultiAccessGroup(List<WDMS_User_AccessGroup_Model> groups) { return Ok(Post("api/accessgroup/batch", groups)); }
-        public static Task<bool> CreateMultiFP9(List<WDMS_User_FP_Create_Model> templates) { return Ok(Post("api/biotemplate/fp9/batch", templates)); }
-        public static Task<bool> CreateMultiFP10(List<WDMS_User_FP_Create_Model> templates) { return Ok(Post("api/biotemplate/fp10/batch", templates)); }
-        public static Task<bool> CreateMultiFace(List<User_WDMS_Face_Model> faces) { return Ok(Post("api/biotemplate/face/batch", faces)); }
 
         public static Task<AdmsBioTemplate> GetPersonBioTemplate(string personId) { return One<AdmsBioTemplate>(Get("api/person/" + Q(personId) + "/biotemplate")); }
         public static Task<AdmsBioTemplate> GetBioTemplate(string personId, string pin) { return One<AdmsBioTemplate>(Get("api/biotemplate?personId=" + Q(personId) + "&pin=" + Q(pin))); }

@@ -74,14 +74,6 @@ namespace AppLib.Data.api
         public static Task<bool> DeleteUserFp(string id) { return Ok(Api.Delete("api/fingerprint/" + Q(id))); }
         public static Task<bool> DeleteUserFace(string id) { return Ok(Api.Delete("api/face/" + Q(id))); }
 
-        /// <summary>The user's photo as Base64 text; empty when there is none.</summary>
-        public static async Task<string> GetUserPhoto(string userID, int pageSize)
-        {
-            JToken data = await Api.Get("api/user/photo?pin=" + Q(userID) + "&page_size=" + pageSize).ConfigureAwait(false);
-            if (data is JArray array) data = array.Count > 0 ? array[0] : null;
-            return data is JObject o ? (string)o["pic_body"] ?? string.Empty : string.Empty;
-        }
-
         public static Task<bool> AddUserPhoto(WDMS_User_Photo_Model photo) { return Ok(Api.Post("api/user/photo", photo)); }
         public static Task<bool> DeleteUserPhoto(WDMS_User_Photo_Delete_Model photo) { return Ok(Api.Post("api/user/photo/delete", photo)); }
 
