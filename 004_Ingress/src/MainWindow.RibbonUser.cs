@@ -4,8 +4,8 @@ using DevExpress.Xpf.Ribbon;
 namespace Ingress
 {
     /// <summary>
-    /// The user page's import and export items: each opens winAddUser or winExportUser in the mode
-    /// that its LoadUI names.
+    /// Handlers of the user page's items. The import and export items open winAddUser or
+    /// winExportUser in the mode that its LoadUI names.
     /// </summary>
     public partial class MainWindow : DXRibbonWindow
     {
@@ -42,6 +42,11 @@ namespace Ingress
         private void barUserExport_ItemClick(object sender, ItemClickEventArgs e)
         {
             ExportUser("EXPORT_TO_FILE");
+        }
+
+        private void bbiSystemVisitorRole_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            objSystemManagement.ShowPanelDetails(systemsetting.SettingController.DefaultSystemSetting.VisitorRole);
         }
     }
 }
