@@ -43,10 +43,5 @@ namespace Ingress
         {
             ExportUser("EXPORT_TO_FILE");
         }
-
-        private void bbiSystemVisitorRole_ItemClick(object sender, ItemClickEventArgs e)
-        {
-            objSystemManagement.ShowPanelDetails(systemsetting.SettingController.DefaultSystemSetting.VisitorRole);
-        }
     }
 }
