@@ -696,11 +696,6 @@ namespace AppLib.lib
             public const string TreeNodeTextBox = "TreeNodeTextBox";
         }
 
-        public static class Controller_Flag
-        {
-            public const string TCPClient = "TCPClient";
-        }
-
         public static class DEVICE_TYPE
         {
             public const string DoorController = "DoorController";
@@ -762,11 +757,6 @@ namespace AppLib.lib
         public static class LogFunctions
         {
             public const string DoorPanel = "DoorPanel";
-        }
-
-        public static class LogType
-        {
-            public const string Exception = "Exception";
         }
 
         public static class MilestoneInfo
@@ -891,21 +881,6 @@ namespace AppLib.lib
             public const string Interlocking = "Interlocking";
         }
 
-        public static class cls_Table_Holday
-        {
-            public const string Col_HolidayDay = "Col_HolidayDay";
-            public const string Col_HolidayID = "Col_HolidayID";
-            public const string Col_HolidayMonth = "Col_HolidayMonth";
-            public const string Col_HolidayYear = "Col_HolidayYear";
-            public const string Col_Loop = "Col_Loop";
-            public const string Col_TimezoneID = "Col_TimezoneID";
-        }
-
-        public static class cls_TransferAccess_Door
-        {
-            public const string Col_DOOR_DOORIDX = "Col_DOOR_DOORIDX";
-        }
-
         public static class ddlClassname
         {
             public const string DoorGrant = "DoorGrant";
@@ -928,22 +903,5 @@ namespace AppLib.lib
             }
         }
 
-        public static class TableField
-        {
-            public static class All
-            {
-                public const string Result = "Result";
-            }
-            public static class UserInfo
-            {
-                public const string CardNo = "CardNo";
-                public const string FieldAccessTimezone = "FieldAccessTimezone";
-                public const string IsEnabled = "IsEnabled";
-                public const string Password = "Password";
-                public const string UserID = "UserID";
-                public const string UserLevel = "UserLevel";
-                public const string UserName = "UserName";
-            }
-        }
     }
 }
