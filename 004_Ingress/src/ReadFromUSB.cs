@@ -197,7 +197,7 @@ namespace Ingress
                         dtAcc = ReadAccUsers(path, folderPath, scFileName, scData, ref isZeroData);
                         T0KnBPpuwr = ReadAccTemplateData(false);
                         xg5n4gPYu8 = ReadAccTemplateData(true);
-                        objBioTemplate = ReadAccBioTemplates();
+                        objBioTemplate = GetUDiskOTPRYTemplate();
                         for (int i = 0; i < dtAcc.Rows.Count; i++)
                         {
                             System.Data.DataRow[] foundRows = T0KnBPpuwr.Select(string.Format("AcUserIDEqual", dtAcc.Rows[i]["AcUserID"]));
@@ -320,12 +320,12 @@ namespace Ingress
                             }
                             else
                             {
-                                // Card data is read before user data because ReadSecureUserData
+                                // Card data is read before user data because ListDataBio
                                 // receives the card table as input.
                                 if (clsFuncs.IsDeviceActivationValid(eSerial, madeKey))
                                 {
                                     xg5n4gPYu8 = ReadSecureCardData(objIngress, folderPath);
-                                    dtUsers = ReadSecureUserData(objIngress, xg5n4gPYu8, folderPath, ref isIsEnrolCVSecVal);
+                                    dtUsers = ListDataBio(objIngress, xg5n4gPYu8, folderPath, ref isIsEnrolCVSecVal);
                                     if (dtUsers.Rows.Count <= 0 && !isIsEnrolCVSecVal)
                                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("NoRecord"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                                 }
@@ -343,7 +343,7 @@ namespace Ingress
                     ((ComboBoxEditSettings)gridControl1.Columns["Page_2"].EditSettings).ItemsSource = clsFuncs.List_GetPrivilege();
                     ((ComboBoxEditSettings)gridControl1.Columns["BathroomCheck0Column1"].EditSettings).ItemsSource = mcomboBoxCollection;
                     SetViewHeaderChecked(gridControl1, false);
-                    // isIsEnrolCVSecVal is set by ReadSecureUserData and replaces the "NoRecord"
+                    // isIsEnrolCVSecVal is set by ListDataBio and replaces the "NoRecord"
                     // message with its own.
                     if (isIsEnrolCVSecVal)
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Selected"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);

@@ -6,7 +6,7 @@ using AppLib.model;
 
 namespace Ingress.User
 {
-    /// <summary>The readers of the USB files that LoadUSBData and LoadSecureUSBData call (lost from the pieces).</summary>
+    /// <summary>The readers of the USB files that LoadUSBData and LoadSecureUSBData call and that no piece holds.</summary>
     public partial class ReadFromUSB
     {
         // The folder of the access terminal's files read last (ReadAccUsers), which its template readers use.
@@ -52,9 +52,15 @@ namespace Ingress.User
             return dt;
         }
 
+        /// <summary>test2's users, with the ID, number and count columns that LoadUSBData reads and fills.</summary>
         private DataTable ReadBlackWhiteUsers(class_ZKUSB_Management zk, string path, DataTable fingerprints, DataTable cards, DataTable pins, ref bool isZeroData)
         {
-            return ReadUsbUsers(zk, path, false, ref isZeroData);
+            DataTable users = test2(zk, path, fingerprints, cards, pins, ref isZeroData);
+            users.Columns.Add("UserID", typeof(string), "code");
+            users.Columns.Add("OriginalPassword", typeof(string), "username");
+            foreach (string count in new[] { "Fingerprint", "Card", "Pin", "bio", "FVFacePhoto" })
+                users.Columns.Add(count, typeof(int));
+            return users;
         }
 
         private DataTable ReadColorUsers(class_ZKUSB_Management zk, string path, string scFileName, string scData, ref bool isZeroData)
@@ -123,25 +129,15 @@ namespace Ingress.User
             return list;
         }
 
-        /// <summary>The users of an access terminal's user file: AcUserID, AcName, and the counts (AcAc_Fingerprint, AcAc_Card, AcGeo, AcFVFacePhoto).</summary>
+        /// <summary>ListDeviceBioLight's users, with the ID and count columns that LoadUSBData reads and fills.</summary>
         private DataTable ReadAccUsers(string path, string folderPath, string scFileName, string scData, ref bool isZeroData)
         {
             sAccFolder = Path.GetDirectoryName(path) ?? string.Empty;
-            DataTable dt = new DataTable();
-            dt.Columns.Add("bSelected", typeof(bool));
-            dt.Columns.Add("iRow", typeof(int));
-            dt.Columns.Add("AcUserID", typeof(string));
-            dt.Columns.Add("AcName", typeof(string));
-            dt.Columns.Add("AcCardNo", typeof(string));
-            dt.Columns.Add("AcAc_Fingerprint", typeof(int));
-            dt.Columns.Add("AcAc_Card", typeof(int));
-            dt.Columns.Add("AcGeo", typeof(int));
-            dt.Columns.Add("AcFVFacePhoto", typeof(int));
-            bool isZero = false;
-            foreach (DataRow row in ReadUsbUsers(new class_ZKUSB_Management(), path, true, ref isZero).Rows)
-                dt.Rows.Add(false, row["iRow"], row["sUserID"], row["sName"], row["sCardNum"], 0, 0, 0, 0);
-            isZeroData = isZero;
-            return dt;
+            DataTable users = ListDeviceBioLight(path, folderPath, scFileName, scData, ref isZeroData);
+            users.Columns.Add("AcUserID", typeof(string), "[User ID]");
+            foreach (string count in new[] { "AcAc_Fingerprint", "AcAc_Card", "AcGeo", "AcFVFacePhoto" })
+                users.Columns.Add(count, typeof(int));
+            return users;
         }
 
         /// <summary>The access terminal's fingerprint templates (AcUserID, FingerIndex, Template), or with <paramref name="isCard"/> its cards (UserId, CardNo).</summary>
@@ -163,12 +159,6 @@ namespace Ingress.User
             return templates;
         }
 
-        /// <summary>The access terminal's bio templates (biodata.dat of its folder).</summary>
-        private List<ObjBioTemplate> ReadAccBioTemplates()
-        {
-            return ReadBioTemplates(new class_ZKUSB_Management(), Path.Combine(sAccFolder, "user.dat"));
-        }
-
         /// <summary>The cards of a secured USB disk's users, as the key-lock reader hands them out (UserId, CardNo).</summary>
         private DataTable ReadSecureCardData(Ingressus.Ingressus reader, string folderPath)
         {
@@ -178,18 +168,6 @@ namespace Ingress.User
             if (!reader.Keylock_ReadAllDeviceData(folderPath, "card")) return dt;
             while (reader.GetUserInfo(out int id, out int role, out string name, out string badge, out int privilege, out string password, out string prox, out string card))
                 if (!string.IsNullOrEmpty(card)) dt.Rows.Add(id.ToString(), card);
-            return dt;
-        }
-
-        /// <summary>The users of a secured USB disk (the grid's table); isEnrolCVSecVal when the disk was read but holds none.</summary>
-        private DataTable ReadSecureUserData(Ingressus.Ingressus reader, DataTable cards, string folderPath, ref bool isEnrolCVSecVal)
-        {
-            DataTable dt = NewUsbUserTable();
-            if (!reader.Keylock_ReadAllDeviceData(folderPath, "user")) return dt;
-            int no = 1;
-            while (reader.GetUserInfo(out int id, out int role, out string name, out string badge, out int privilege, out string password, out string prox, out string card))
-                dt.Rows.Add(false, no++, id.ToString(), id.ToString(), id.ToString(), name, password, privilege, card, 0, string.IsNullOrEmpty(card) ? 0 : 1, string.IsNullOrEmpty(password) ? 0 : 1, 0, 0);
-            isEnrolCVSecVal = dt.Rows.Count == 0;
             return dt;
         }
     }
