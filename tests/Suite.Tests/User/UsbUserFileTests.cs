@@ -71,5 +71,25 @@ namespace Suite.Tests.User
                 Assert.Equal(DBNull.Value, table.Rows[0]["Badgenumber"]);
             }
         }
+
+        [Fact]
+        public void VisibleLightFileIsReadByItsPath()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(file, "USER UserID=5\tName=Cy\tCardNumber=77\n");
+                using (var table = new UDiskStructVisibleLight().BufferToProtocolData(file))
+                {
+                    Assert.Single(table.Rows);
+                    Assert.Equal("5", table.Rows[0]["UserID"]);
+                    Assert.Equal("77", table.Rows[0]["CardNumber"]);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }
