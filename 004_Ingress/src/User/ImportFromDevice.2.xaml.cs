@@ -375,7 +375,7 @@ namespace Ingress.User
 				// a second load starting while this one runs.
 				var gridControl = ((System.Windows.Documents.TextElement)((System.Windows.Documents.Hyperlink)e.OriginalSource).Inlines.FirstInline).Parent as Hyperlink;
 				gridControl.IsEnabled = false;
-				((ProgressViewWindow)LayoutHelper.FindParentObject<ProgressViewWindow>(this)).btnImport.IsEnabled = false;
+				this.SetImportLinkEnabled(false);
 
 				this.UOeEYH1IKx = false;
 				var timer = new System.Timers.Timer();
@@ -408,8 +408,8 @@ namespace Ingress.User
 						#endregion
 					}
 				}
-				// The grid is loaded only if the progress window's cancel flag is not set.
-				if (!((FrameworkContentElement)((ProgressViewWindow)LayoutHelper.FindParentObject<ProgressViewWindow>(this)).DataContext).GetValue(AppLib.viewmodel.ExportToServerModel.IsCancelProperty).ToString().ToBoolean())
+				// The grid is loaded unless a hosting progress window's cancel flag is set; in winAddUser there is none.
+				if (!((LayoutHelper.FindParentObject<ProgressViewWindow>(this)?.DataContext as FrameworkContentElement)?.GetValue(AppLib.viewmodel.ExportToServerModel.IsCancelProperty)?.ToString().ToBoolean() ?? false))
 				{
 					this.LoadGridView(dt, objDevice.DeviceID);
 

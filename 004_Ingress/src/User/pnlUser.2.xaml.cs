@@ -89,6 +89,14 @@ namespace Ingress.User
 
             txtUserID.SetProperty();
             txtUsername.SetUsernameProperty();
+            LoadDateSelection();
+        }
+
+        private void LoadDateSelection()
+        {
+            // An empty list is handed over. The helper fills it and binds cboDate.
+            List<AppLib.Data.model.SelectionDateClass> dates = new List<AppLib.Data.model.SelectionDateClass>();
+            AppLib.Data.Function.ComboBoxEdit_Selection_Date(dates, cboDate);
         }
 
         /// <summary>

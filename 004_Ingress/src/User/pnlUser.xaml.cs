@@ -84,13 +84,6 @@ namespace Ingress.User
             departmentHasSubChild = AppLib.Data.Function.IsDepartmentHaveSubChild();
         }
 
-        private void LoadDateSelection()
-        {
-            // An empty list is handed over. The helper fills it and binds cboDate.
-            List<SelectionDateClass> dates = new List<SelectionDateClass>();
-            AppLib.Data.Function.ComboBoxEdit_Selection_Date(dates, cboDate);
-        }
-
         private void ApplyLanguage()
         {
             // Tab headers take two localized strings, combined by HeaderFormatter. Tabs 8 and 9
