@@ -25,7 +25,11 @@ namespace AppLib.Data
                 new[] { "&&Last 7 Days;", DateSelection.Last7day.ToString() },
                 new[] { "&&Last 30 Days;", DateSelection.Last30day.ToString() },
                 new[] { "&&Last 90 Days;", DateSelection.Last90day.ToString() },
-                new[] { "&&This Month;", DateSelection.ThisMonth.ToString() }
+                new[] { "&&This Month;", DateSelection.ThisMonth.ToString() },
+                new[] { "&&Last Month;", DateSelection.LastMonth.ToString() },
+                new[] { "&&Next Month;", DateSelection.NextMonth.ToString() },
+                new[] { "&&Yesterday;", DateSelection.Yesterday.ToString() },
+                new[] { "&&This Year;", DateSelection.ThisYear.ToString() }
             };
             list.Clear();
             foreach (string[] preset in presets)

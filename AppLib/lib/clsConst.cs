@@ -152,8 +152,8 @@ namespace AppLib.lib
         public const string IntercomYellowLink = "pack://application:,,,/Ingress;component/Images/IntercomYellowLink.png";
         public const string Key_Database_Prefix = "Key_Database_Prefix";
         public const string Key_Database_Suffix = "Key_Database_Suffix";
-        public const string LASTMONTH = "LASTMONTH";
-        public const string LASTWEEK = "LASTWEEK";
+        public const string LASTMONTH = "LastMonth";
+        public const string LASTWEEK = "LastWeek";
         public const string Label_Name = "Label_Name";
         public const string Label_No = "Label_No";
         public const string Label_WavFileSize = "Label_WavFileSize";
@@ -252,7 +252,7 @@ namespace AppLib.lib
         public const string Msg_NoEventProceed = "Msg_NoEventProceed";
         public const string Msg_ShutDown_Main = "Msg_ShutDown_Main";
         public const string MySQLBackupLogPath = "MySQLBackupLogPath";
-        public const string NEXTMONTH = "NEXTMONTH";
+        public const string NEXTMONTH = "NextMonth";
         public const string No = "No";
         public const string NoCommError = "NoCommError";
         public const string NullTimeZone = "NullTimeZone";
@@ -403,12 +403,12 @@ namespace AppLib.lib
         public const string SystemLog_UpdateUserData = "SystemLog_UpdateUserData";
         public const string SystemLog_classmethod = "SystemLog_classmethod";
         public const string System_Node = "System_Node";
-        public const string THISMONTH = "THISMONTH";
-        public const string THISWEEK = "THISWEEK";
-        public const string THISYEAR = "THISYEAR";
+        public const string THISMONTH = "ThisMonth";
+        public const string THISWEEK = "ThisWeek";
+        public const string THISYEAR = "ThisYear";
         public const string TIMETABLE_DEFAULT_ID = "0";
         public const string TNTask_tbl = "TNTask_tbl";
-        public const string TODAY = "TODAY";
+        public const string TODAY = "Today";
         public const string TREE_NODE_DEFAULT_ZONE = "TREE_NODE_DEFAULT_ZONE";
         public const string TREE_NODE_DEFAULT_ZONE_ANTIPASSBACK = "TREE_NODE_DEFAULT_ZONE_ANTIPASSBACK";
         public const string TREE_NODE_DEFAULT_ZONE_FIREAIARM = "TREE_NODE_DEFAULT_ZONE_FIREAIARM";
@@ -448,7 +448,7 @@ namespace AppLib.lib
         public const string WebsiteLogPath = "WebsiteLogPath";
         public const string WelberixLogPath = "WelberixLogPath";
         public const string WiegandPath = "WiegandPath";
-        public const string YESTERDAY = "YESTERDAY";
+        public const string YESTERDAY = "Yesterday";
         public const string Yes = "Yes";
         public const string YesNo_N = "N";
         public const string YesNo_Y = "Y";

@@ -404,8 +404,8 @@ namespace Ingress.User
         // All Checkbox unchecked on UI header..
         private void chkAll_Unchecked(object sender, RoutedEventArgs e)
         {
-            // While Mha3IgVZ63 is set, unchecking "All" leaves the individual options alone.
-            if (this.Mha3IgVZ63) return;
+            // While checkAll is set, unchecking "All" leaves the individual options alone.
+            if (this.checkAll) return;
 
             try
             {

@@ -32,7 +32,6 @@ namespace Ingress.User
         private string f1s3uhhxpd = "";
 
         // Set while "All" is changed from code, so its handlers leave the single options alone.
-        private bool Mha3IgVZ63;
         private bool checkAll;
         // Set by timer_Elapsed when a server command has been waited on too long.
         private bool timerElapsed;
