@@ -23,10 +23,13 @@ namespace AppLib.Data
             return clsSQL.ExportAttn_TemplateFields_GetAll("Datev");
         }
 
-        /// <summary>A DATEV export template's settings: one row, none when it has none.</summary>
+        // The settings that the DATEV template panel and export read by name.
+        private static readonly string[] DatevNames = { "Path", "ConsultantNumber", "CompanyNumber", "FilePath", "ArbnehmerId", "ZahlungID" };
+
+        /// <summary>A DATEV export template's settings: one row (empty where never saved), none when it has none.</summary>
         public static DataTable ExportAttn_DatevPayroll_Get(string templateID)
         {
-            return clsSQL.ExportAttn_TemplateFields_Get("Datev", templateID);
+            return clsSQL.ExportAttn_TemplateFields_Get("Datev", templateID, DatevNames);
         }
 
         /// <summary>Sets one setting of a DATEV export template.</summary>

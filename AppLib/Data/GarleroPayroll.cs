@@ -17,10 +17,13 @@ namespace AppLib.Data
             return clsSQL.ExportAttn_TemplateFields_Create(Kind, templateID);
         }
 
-        /// <summary>A template's fields: one row, none when it has none.</summary>
+        // The fields that the payroll screens read by name.
+        private static readonly string[] Names = { "EmpCode" };
+
+        /// <summary>A template's fields: one row (empty where never saved), none when it has none.</summary>
         public static DataTable ExportAttn_Payroll_Get(string templateID)
         {
-            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID);
+            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID, Names);
         }
 
         /// <summary>Sets one field of a template.</summary>

@@ -33,15 +33,23 @@ namespace AppLib.lib
             return SetFields("exportsetting", "Code = @code", P("@code", code.ToString()), names, values);
         }
 
-        private static DataTable TemplateFields(string kind, string templateID)
+        private static DataTable TemplateFields(string kind, string templateID, IEnumerable<string> names = null)
         {
-            return Pivot(clsCommon.SQLDataTable("SELECT TemplateID, Name, Value FROM exporttemplatefield WHERE Kind = @kind AND TemplateID = @templateid",
-                P("@kind", kind, "@templateid", templateID)), "TemplateID");
+            return WithFields(Pivot(clsCommon.SQLDataTable("SELECT TemplateID, Name, Value FROM exporttemplatefield WHERE Kind = @kind AND TemplateID = @templateid",
+                P("@kind", kind, "@templateid", templateID)), "TemplateID"), names);
         }
 
-        private static DataTable AllTemplateFields(string kind)
+        private static DataTable AllTemplateFields(string kind, IEnumerable<string> names = null)
         {
-            return Pivot(clsCommon.SQLDataTable("SELECT TemplateID, Name, Value FROM exporttemplatefield WHERE Kind = @kind ORDER BY TemplateID", P("@kind", kind)), "TemplateID");
+            return WithFields(Pivot(clsCommon.SQLDataTable("SELECT TemplateID, Name, Value FROM exporttemplatefield WHERE Kind = @kind ORDER BY TemplateID", P("@kind", kind)), "TemplateID"), names);
+        }
+
+        // The fields a kind's readers read by name: a field never saved reads as empty.
+        private static DataTable WithFields(DataTable dt, IEnumerable<string> names)
+        {
+            foreach (string name in names ?? new string[0])
+                if (!dt.Columns.Contains(name)) dt.Columns.Add(new DataColumn(name, typeof(string)) { DefaultValue = string.Empty });
+            return dt;
         }
 
         private static bool SetTemplateFields(string kind, string templateID, System.Collections.IList names, System.Collections.IList values)
@@ -55,10 +63,14 @@ namespace AppLib.lib
                 P("@kind", kind, "@templateid", templateID, "@name", name));
         }
 
-        /// <summary>The fields of a payroll export template.</summary>
+        // The fields that the payroll template panel and the payroll exports read by name.
+        private static readonly string[] PayrollNames = { "path", "company", "selected_fields", "sum", "meal", "part_shift", "export_ot", "USERID",
+            "EMPLOYEEID", "export_leave", "half_pm", "late_early", "EXPORTPAYROLLTO", "options", "EmpCode", "FilePath" };
+
+        /// <summary>The fields of a payroll export template (empty where never saved).</summary>
         public static DataTable ExportAttn_Payroll_Get(string templateID)
         {
-            return TemplateFields("Payroll", templateID);
+            return TemplateFields("Payroll", templateID, PayrollNames);
         }
 
         /// <summary>Sets one field of a payroll export template.</summary>
@@ -136,9 +148,7 @@ namespace AppLib.lib
         /// <summary>The fields of a US payroll export template (empty where never saved), with its TemplateName.</summary>
         public static DataTable ExportAttn_USPayroll_Get(string templateID)
         {
-            DataTable dt = TemplateFields("USPayroll", templateID);
-            foreach (string name in new List<string>(model.ObjPayrollUSA.StoredNames.Values) { "Path" })
-                if (!dt.Columns.Contains(name)) dt.Columns.Add(new DataColumn(name, typeof(string)) { DefaultValue = string.Empty });
+            DataTable dt = TemplateFields("USPayroll", templateID, new List<string>(model.ObjPayrollUSA.StoredNames.Values) { "Path" });
             dt.Columns.Add(new DataColumn("TemplateName", typeof(string)) { DefaultValue = clsCommon.SQLGetSingleRecord("SELECT TemplateName FROM exporttemplate WHERE TemplateID = @id", P("@id", clsCommon.ToLong(templateID))) });
             return dt;
         }

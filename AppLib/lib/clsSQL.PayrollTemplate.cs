@@ -8,16 +8,16 @@ namespace AppLib.lib
         // like the other export templates' fields (exporttemplatefield); a new template gets its
         // TemplateID field, so that reading it gives its one row.
 
-        /// <summary>The fields of a template of a payroll export: one row, none when it has none.</summary>
-        public static DataTable ExportAttn_TemplateFields_Get(string kind, string templateID)
+        /// <summary>The fields of a template of a payroll export: one row, none when it has none; names it lacks read as empty.</summary>
+        public static DataTable ExportAttn_TemplateFields_Get(string kind, string templateID, System.Collections.Generic.IEnumerable<string> names = null)
         {
-            return TemplateFields(kind, templateID);
+            return TemplateFields(kind, templateID, names);
         }
 
         /// <summary>The fields of every template of a payroll export, a row each.</summary>
-        public static DataTable ExportAttn_TemplateFields_GetAll(string kind)
+        public static DataTable ExportAttn_TemplateFields_GetAll(string kind, System.Collections.Generic.IEnumerable<string> names = null)
         {
-            return AllTemplateFields(kind);
+            return AllTemplateFields(kind, names);
         }
 
         /// <summary>Sets fields of a template of a payroll export.</summary>
