@@ -167,6 +167,21 @@ namespace Suite.Tests.AppLibTests
         }
 
         [Fact]
+        public void ADatevTemplateReadsEmptyForASettingNeverSaved()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string id = clsSQL.ExportAttn_Template_Create("Datev", "Monthly DATEV").ToString();
+            Assert.True(AppLib.Data.Function.ExportAttn_DatevPayroll_UpdateSingleRecord(id, "Path", "/tmp/datev.txt"));
+
+            DataRow row = AppLib.Data.Function.ExportAttn_DatevPayroll_Get(id).Rows[0];
+            Assert.Equal("/tmp/datev.txt", row["Path"]);
+            Assert.Equal("", row["ConsultantNumber"]);
+            Assert.Equal("", row["ZahlungID"]);
+            clsSQL.ExportAttn_Template_Remove(id);
+        }
+
+        [Fact]
         public void TemplatesOfTheUsersAreFoundInEveryFormTheirListIsPassed()
         {
             SystemSettings.Database = DatabaseType.MySQL;
