@@ -24,10 +24,17 @@ namespace AppLib.Data
                 && clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { "PayType" }, new[] { payType });
         }
 
-        /// <summary>A template's fields: one row, none when it has none.</summary>
+        // The fields that the MILLION template panel, the Singapore payroll window and the export scheduler read by name.
+        private static readonly string[] Names =
+        {
+            "FilePath", "UserID", "EmploymentID", "SelectedOT", "ExportTemplate", clsCommon.REPORT_LOCATION, clsCommon.REPORT_EXPORT,
+            clsCommon.REPORT_FILENAME, clsCommon.REPORT_ATT_T3, clsCommon.REPORT_ATT_T4, clsCommon.REPORT_COMPANY_CODE
+        };
+
+        /// <summary>A template's fields: one row (empty where never saved), none when it has none.</summary>
         public static DataTable ExportAttn_MillionPayroll_Get(string templateID)
         {
-            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID);
+            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID, Names);
         }
 
         /// <summary>A template's fields, for the file layout of a country (the fields are the same for all).</summary>
@@ -36,11 +43,10 @@ namespace AppLib.Data
             return ExportAttn_MillionPayroll_Get(templateID);
         }
 
-        /// <summary>Every template's fields, a row each; rowid is the template's ID.</summary>
+        /// <summary>Every template's fields, a row each (the leave screen's fields empty where never saved); rowid is the template's ID.</summary>
         public static DataTable ExportAttn_MillionPayroll_GetAll()
         {
-            DataTable dt = clsSQL.ExportAttn_TemplateFields_GetAll(Kind);
-            if (!dt.Columns.Contains("data_objMatch")) dt.Columns.Add("data_objMatch", typeof(string));
+            DataTable dt = clsSQL.ExportAttn_TemplateFields_GetAll(Kind, new[] { "data_objMatch", "line_nameMatch", "data" });
             dt.Columns.Add("rowid", typeof(string), "TemplateID");
             foreach (DataRow row in dt.Rows) if (row["data_objMatch"] == System.DBNull.Value) row["data_objMatch"] = string.Empty;
             return dt;

@@ -26,10 +26,19 @@ namespace AppLib.Data
             return clsSQL.ExportAttn_TemplateFields_GetAll(Kind);
         }
 
-        /// <summary>A template's fields: one row, none when it has none.</summary>
+        // The fields that the MYOB template panel, the Australian payroll window and the export scheduler read by name.
+        private static readonly string[] Names =
+        {
+            "PathID", "UserID", "EmploymentID", "Wd", "Wdo", "Wddo", "Hd", "Hdo", "Hddo", "Rd", "Rdo", "Rddo", "Od", "Odo", "Oddo", "Ad", "Ado",
+            "Addo", "LeaveType", "EmpCode", "XMLDirLocation", "ImportFile_Name", "EmpIDCol", "WorkedTimeCol", "RDOAdjustCol", "SickLeaveCol",
+            "AnnualLeaveCol", "HolidayLeaveCol", "LSLAccruedCol", "PPLLAccruedCol", "IPPLAccruedCol", "SPRAccruedCol", "UnpaidLeaveCol", "Spread",
+            "DeferredLeaveCol", "CumaCol", "JurswRDOCol", "LSLTakenCol", "ShiftAllowanceCol", "FilePath"
+        };
+
+        /// <summary>A template's fields: one row (empty where never saved), none when it has none.</summary>
         public static DataTable ExportAttn_MyobPayroll_Get(string templateID)
         {
-            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID);
+            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID, Names);
         }
 
         /// <summary>Sets one field of a template.</summary>

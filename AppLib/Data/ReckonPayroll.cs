@@ -23,10 +23,16 @@ namespace AppLib.Data
             return clsSQL.ExportAttn_TemplateFields_GetAll(Kind);
         }
 
-        /// <summary>A template's fields: one row, none when it has none.</summary>
+        // The fields that the Reckon template panel, the Hong Kong payroll window and the export scheduler read by name.
+        private static readonly string[] Names =
+        {
+            "ArchiveFolderPath", "IdentityType", "sExportFilePath", "sOutFilesPath", "sOutFilesFormat", "FilePath"
+        };
+
+        /// <summary>A template's fields: one row (empty where never saved), none when it has none.</summary>
         public static DataTable ExportAttn_ReckonPayroll_Get(string templateID)
         {
-            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID);
+            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID, Names);
         }
 
         /// <summary>Sets one field of a template.</summary>

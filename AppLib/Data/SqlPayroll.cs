@@ -23,10 +23,17 @@ namespace AppLib.Data
             return clsSQL.ExportAttn_TemplateFields_GetAll(Kind);
         }
 
-        /// <summary>A template's fields: one row, none when it has none.</summary>
+        // The fields that the SQL payroll template panel and the export scheduler read by name.
+        private static readonly string[] Names =
+        {
+            "RefPath_Leave", "RefPath_OT", "RefPath_Short", "ExportOT", "ExportLeave", "ExportShort", "WdW", "WdO", "WddO", "HdW", "HdO", "HddO",
+            "RdW", "RdO", "RddO", "OdW", "OdO", "OddO", "AB", "UserID", "EmploymentID", "ExportOTWorkUnit", "FilePath"
+        };
+
+        /// <summary>A template's fields: one row (empty where never saved), none when it has none.</summary>
         public static DataTable ExportAttn_SQLPayroll_Get(string templateID)
         {
-            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID);
+            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID, Names);
         }
 
         /// <summary>Sets one field of a template.</summary>

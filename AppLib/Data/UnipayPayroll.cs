@@ -26,10 +26,20 @@ namespace AppLib.Data
             return clsSQL.ExportAttn_TemplateFields_GetAll(Kind);
         }
 
-        /// <summary>A template's fields: one row, none when it has none.</summary>
+        // The fields that the Unipay template panel, the Australian payroll window and the export scheduler read by name.
+        private static readonly string[] Names =
+        {
+            "FileBankTransfer", "UserOrEmployeeID", "LeaveType", "AdditionalLeaveWorkday", "AdditionalLeaveDayoff", "AdditionalLeaveDayoffHoliday",
+            "UnpaidLeaveWorkday", "UnpaidLeaveDayoff", "UnpaidLeaveDayoffHoliday", "OvertimeNormal", "OvertimeRestday", "OvertimeHoliday", "DiffTime",
+            "DiffDayoff", "DiffHoliday", "AbsentWorkday", "AbsentDayoff", "AbsentHoliday", "LeaveTypeData", "EmpCode", "XMLDirLocation", "ClientRef",
+            "FromDate", "ToDate", "Week1Mon", "RDOCol", "SICKCol", "HLMCol", "UPLFCol", "LSLPCol", "PPLLCol", "IPPLCol", "BRVMCol", "LWOPCol",
+            "SPRSCol", "PPPLCol", "JSDRCol", "CCFRCol", "SLOTCol", "FilePath"
+        };
+
+        /// <summary>A template's fields: one row (empty where never saved), none when it has none.</summary>
         public static DataTable ExportAttn_UnipayPayroll_Get(string templateID)
         {
-            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID);
+            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID, Names);
         }
 
         /// <summary>Sets one field of a template.</summary>

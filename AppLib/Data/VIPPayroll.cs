@@ -17,10 +17,17 @@ namespace AppLib.Data
             return clsSQL.ExportAttn_TemplateFields_Create(Kind, templateID);
         }
 
-        /// <summary>A template's fields: one row, none when it has none.</summary>
+        // The fields that the VIP template panel, the South African payroll window and the export scheduler read by name.
+        private static readonly string[] Names =
+        {
+            "path", "id_selection", "company_code", "OT", "RD", "Offday", "HD", "fUserID", "fPath", "fIDType", "fCompanyCode", "fIsOvertime",
+            "fIsRestday", "fIsOffday", "fIsHolidays", "FilePath"
+        };
+
+        /// <summary>A template's fields: one row (empty where never saved), none when it has none.</summary>
         public static DataTable GetByTemplateId(string templateID)
         {
-            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID);
+            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID, Names);
         }
 
         /// <summary>Sets one field of a template.</summary>

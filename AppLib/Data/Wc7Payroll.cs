@@ -23,10 +23,17 @@ namespace AppLib.Data
             return clsSQL.ExportAttn_TemplateFields_GetAll(Kind);
         }
 
-        /// <summary>A template's fields: one row, none when it has none.</summary>
+        // The fields that the Wc7 template panel and the export scheduler read by name.
+        private static readonly string[] Names =
+        {
+            "FilePath", "UserID", "EmploymentID", "UpdateInfo", "Hour", "DeductionCode", "LeaveCode", "WorkingHours", "Overtime", "ShortMinutes",
+            "Absent", "WD", "WDO", "HD", "HDO", "RD", "RDO", "OD", "ODO"
+        };
+
+        /// <summary>A template's fields: one row (empty where never saved), none when it has none.</summary>
         public static DataTable ExportAttn_Wc7Payroll_Get(string templateID)
         {
-            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID);
+            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID, Names);
         }
 
         /// <summary>Sets one field of a template.</summary>
