@@ -79,16 +79,23 @@ namespace AppLib.lib
             return SetTemplateFields("Payroll", templateID, new[] { name }, new[] { value });
         }
 
-        /// <summary>The fields of every summary export template.</summary>
+        // The fields that the template panel and the export window read by name, each in its spelling.
+        private static readonly string[] SummaryNames = { "SelectedFields", "ExportPath", "Delimited", "Hundredth", "Append", "Separated", "LeaveHour", "MDB",
+            "ODBC_Username", "ODBC_Password", "ODBC_Table", "HourFormat", "Occurrence", "ColumnHeader", "Selected_fields", "Export_path", "Delimited_", "Append_",
+            "Align", "Access_91" };
+
+        /// <summary>The fields of every summary export template (the leave screen's empty where never saved; id is the template's ID).</summary>
         public static DataTable ExportAttn_Summary_Get()
         {
-            return AllTemplateFields("Summary");
+            DataTable dt = AllTemplateFields("Summary", new[] { "export_format", "index_excel" });
+            if (!dt.Columns.Contains("id")) dt.Columns.Add("id", typeof(string), "TemplateID");
+            return dt;
         }
 
-        /// <summary>The fields of a summary export template.</summary>
+        /// <summary>The fields of a summary export template (empty where never saved).</summary>
         public static DataTable ExportAttn_Summary_Get(string templateID)
         {
-            return TemplateFields("Summary", templateID);
+            return TemplateFields("Summary", templateID, SummaryNames);
         }
 
         /// <summary>Sets one field of a summary export template.</summary>
@@ -115,10 +122,16 @@ namespace AppLib.lib
             return TemplateField("Summary", templateID, name);
         }
 
-        /// <summary>The fields of a details export template.</summary>
+        // The fields that the template panel and the export window read by name, each in its spelling.
+        private static readonly string[] DetailsNames = { "SelectedFields", "ExportPath", "Delimited", "Hundredth", "Append", "JobCosting", "TerminalID", "Separated",
+            "SplitTerminalID", "MDB", "ODBC_Username", "ODBC_Password", "ODBC_Table", "HourFormat", "DateFormat", "TerminalIDLength", "ColumnHeader", "HourLength",
+            "GroupBy", "Selected_fields", "Export_path", "Append_", "Job_Costing", "Align", "Terminal_ID", "Split_Terminal_ID", "Access_91", "Terminal_ID_Length",
+            "ExtraClientFields" };
+
+        /// <summary>The fields of a details export template (empty where never saved).</summary>
         public static DataTable ExportAttn_Details_Get(string templateID)
         {
-            return TemplateFields("Details", templateID);
+            return TemplateFields("Details", templateID, DetailsNames);
         }
 
         /// <summary>Sets one field of a details export template.</summary>
