@@ -5,11 +5,11 @@ using AppLib.lib;
 namespace AppLib.Data
 {
     /// <summary>
-    /// The Sage UBS payroll export: its templates' settings.
+    /// The Sage UBS payroll export: its templates' settings, kept with the payroll template's fields (the payroll template panel sets them and reads them back).
     /// </summary>
     public static partial class UbsPayroll
     {
-        private const string Kind = "UBS";
+        private const string Kind = "Payroll";
 
         /// <summary>Sets one field of a template.</summary>
         public static bool ExportAttn_UBSPayroll_UpdateSingleRecord(string templateID, string name, string value)
