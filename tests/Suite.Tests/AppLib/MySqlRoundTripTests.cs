@@ -182,6 +182,20 @@ namespace Suite.Tests.AppLibTests
         }
 
         [Fact]
+        public void EverySummaryTemplateReadsItsIdAndEmptyForALeaveFieldNeverSaved()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string id = clsSQL.ExportAttn_Template_Create("Summary", "Leave summary").ToString();
+            Assert.True(clsSQL.ExportAttn_Summary_UpdateSingleRecord(id, "export_format", "3,5"));
+
+            DataRow row = clsSQL.ExportAttn_Summary_Get().Select("id = '" + id + "'")[0];
+            Assert.Equal("3,5", row["export_format"]);
+            Assert.Equal("", row["index_excel"].ToString());
+            clsSQL.ExportAttn_Template_Remove(id);
+        }
+
+        [Fact]
         public void TemplatesOfTheUsersAreFoundInEveryFormTheirListIsPassed()
         {
             SystemSettings.Database = DatabaseType.MySQL;
