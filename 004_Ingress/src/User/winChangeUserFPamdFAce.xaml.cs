@@ -247,5 +247,311 @@ namespace Ingress.User
             }
             
         }
+
+        private async Task Task_GetUserInfo(ObjUserInfo obj, DataTable dtFP9, DataTable dtFP10, DataTable dtFace, string sSerialno)
+        {
+
+            bool bLoggedIn = false;
+            bool bFazPass = false;
+            bool bFazPassNotRegistered = false;
+
+            int DONOTSYNC = 0;
+            string sOwnerPass = string.Empty;
+            string sInstitutionId = string.Empty;
+            int AuthorityShareID = 0;
+            string sEmployeeID = string.Empty;
+            int GrpNameID = 0;
+            string GrpName = string.Empty;
+            int BioCondition = 0;
+            int WarningType = 0;
+
+            try
+            {
+                if (AppLib.IngressLib.SystemSettings.DomainPc.Length > 1 && AppLib.IngressLib.SystemSettings.Database == DatabaseType.MSSQLServer)
+                {
+                    DevExpress.Xpf.Core.ThemedWindow.CloseSplashScreenWindow();
+                    System.Windows.MessageBox.Show("Please switch to Mysql Database before Sync WDMS.");
+                    return;
+                }
+                bLoggedIn = await AppLib.Data.api.ADMSapi.LoginAsync(MainWindow.gAdmsUsername, MainWindow.gAdmsPassword,MainWindow.gAdmsDomainUrl);
+                if (bLoggedIn == true)
+                {
+                    var objUserList = new List<WDMS_User_Info_Model>{
+                        new WDMS_User_Info_Model{
+                            ObjectType = (obj.ObjectType.ToString() == "2" ? "4" : obj.ObjectType.ToString()),
+                            UserId = obj.UserId,
+                            Password = clsCommon.RemoveNonEngChar(clsCommon.ReverseHexOrder(Ingress.Crypto.Encrypt(obj.Password))),
+                            Password1 = obj.Card,
+                            DisplayName = clsCommon.RemoveNonEngChar(obj.Name),
+                            Gender_Id = obj.Gender,
+                            DONOTSYNC = DONOTSYNC,
+                            UserGroup = obj.UserGroup.ToString(),
+                            OwnerPass = sOwnerPass,
+                            Institution_Id = sInstitutionId,
+                            AuthorityShareID = AuthorityShareID,
+                            UserCode = obj.UserID,
+                            EmpIdentityCode = obj.EmployeeID,
+                            GrpNameID = GrpNameID,
+                            GrpName = GrpName,
+                            Memo_Info = obj.Memo,
+                            BioCondition = BioCondition,
+                            WarningType = WarningType
+                        }
+                    };
+
+                    var objCreateMultiUser = await AppLib.Data.api.ADMSapi.CreateUser(objUserList);
+                    
+                    
+                    if (objCreateMultiUser)
+                    {                        
+                        #region sync Card
+
+                        var lstCardID = new List<int>();
+                        var objUserUpdate = new WDMS_User_Update_Model
+                        {
+                            Devices_Sn = sSerialno,
+                            UserId = Convert.ToInt32(obj.UserId.ToString()),
+                            CardNo = string.Empty,                            
+                            Password = clsCommon.RemoveNonEngChar(clsCommon.ReverseHexOrder(Ingress.Crypto.Encrypt(obj.Password))),
+                            VerificationMethod = obj.Finger > 0 ? "2" : (obj.Finger == 0 && obj.Card != string.Empty) ? "3" : "22",
+                            TimeZoneInfo = obj.TimeZone,
+                            IsActivated = 0,
+                            IsDeleted = (obj.Enabled == 0 ? 1 : 0),
+                            ObjectCategory = obj.ObjectType.ToString() == "2" ? "ETCOM" : "ATT"
+                        };
+
+                        var objCreateMultiDevice = await ADMSapi.UpdateDeviceUser(objUserUpdate);
+                        if (bLoggedIn == true)
+                        {
+                            if (DateTime.Now <= MainWindow.gAdmsExpiryDate)
+                            {
+                                var bloguserdevice = await ADMSapi.CreateMultiAccLevel(lstCardID);
+                            }
+                        }
+
+                        //Access Group Links
+
+                        if (obj.AccessGroup != 0)
+                        {
+                            var objAccessGroup = new List<WDMS_User_AccessGroup_Model>{
+                                new WDMS_User_AccessGroup_Model{
+                                    AccessGroup_Id = obj.AccessGroup.ToString(),
+                                    UserId = (objCreateMultiUser == true ? obj.UserId : AppLib.Data.api.ADMSapi.Wdms_UserId)
+                                }
+                            };
+                            if (bLoggedIn == true)
+                            {
+                                if (DateTime.Now <= MainWindow.gAdmsExpiryDate)
+                                {
+                                    var bAccessGroup = await ADMSapi.CreateMultiAccessGroup(objAccessGroup);
+                                }
+                            }
+                        }
+
+                        #endregion
+
+                        #region sync FP9
+
+                        if (dtFP9.Rows.Count > 0)
+                        {
+                            string sFPTemp = string.Empty;
+                            string sFPTemp9 = string.Empty;
+
+                            var objFPList = new List<WDMS_User_FP_Create_Model>();
+
+                            foreach (DataRow dr in dtFP9.Rows)
+                            {
+                                if (!string.IsNullOrEmpty(dr["FpStr"].ToString()))
+                                {
+                                    sFPTemp = dr["FpStr"].ToString();
+
+                                    sFPTemp9 = clsCommon.ReverseByteStr(sFPTemp);
+
+                                    var objFP = new WDMS_User_FP_Create_Model
+                                    {
+                                        UserId = (objCreateMultiUser == true ? obj.UserId : AppLib.Data.api.ADMSapi.Wdms_UserId),
+                                        FingerId = Convert.ToInt32(dr["FingerID"].ToString()),
+                                        Valid = 1,
+                                        Duress = 0,
+                                        FpTmp =
+                                            AppLib.lib.clsCommon.ToInt(dr["DevMacID"].ToString()) == 60 ? sFPTemp : (AppLib.lib.clsCommon.ToInt(dr["DevMacID"].ToString()) == 50
+                                                ? sFPTemp : sFPTemp9)
+                                    };
+
+                                    objFPList.Add(objFP);
+                                }
+
+                            }
+                            if (objFPList.Any())
+                            {
+                                if (bLoggedIn == true)
+                                {
+                                    if (DateTime.Now <= MainWindow.gAdmsExpiryDate)
+                                    {
+                                        var objFP_Success = await AppLib.Data.api.ADMSapi.CreateMultiFP9(objFPList);
+                                    }
+                                }
+                            }
+                        }
+
+                        #endregion
+
+                        #region sync FP10
+
+                        if (dtFP10.Rows.Count > 0)
+                        {
+                            string sFPTemp = string.Empty;
+
+                            string rFPTemp10 = string.Empty;
+
+                            var objFPList = new List<WDMS_User_FP_Create_Model>();
+
+                            foreach (DataRow dr in dtFP10.Rows)
+                            {
+                                if (!string.IsNullOrEmpty(dr["FpStr"].ToString()))
+                                {
+                                    sFPTemp = dr["FpStr"].ToString();
+
+                                    rFPTemp10 = clsCommon.ReverseByteStr(sFPTemp);
+
+                                    #region include MB Device 50, 60
+
+                                    var objFP = new WDMS_User_FP_Create_Model();
+
+                                    if (clsCommon.ToInt(dr["DevMacID"].ToString()) == 60)
+                                    {
+                                        objFP = new WDMS_User_FP_Create_Model
+                                        {
+                                            UserId = (objCreateMultiUser == true ? obj.UserId : AppLib.Data.api.ADMSapi.Wdms_UserId),
+                                            FingerId = Convert.ToInt32(dr["FingerID"].ToString()),
+                                            Valid = 1,
+                                            Duress = 0,
+                                            FpTmp = sFPTemp
+                                        };
+
+                                    }
+                                    else
+                                    {
+                                        if (clsCommon.ToInt(dr["DevMacID"].ToString()) == 50)
+                                        {
+                                            objFP = new WDMS_User_FP_Create_Model
+                                            {
+                                                UserId = (objCreateMultiUser == true ? obj.UserId : AppLib.Data.api.ADMSapi.Wdms_UserId),
+                                                FingerId = Convert.ToInt32(dr["FingerID"].ToString()),
+                                                Valid = 1,
+                                                Duress = 0,
+                                                FpTmp = sFPTemp
+                                            };
+
+                                        }
+                                        else
+                                        {
+                                            objFP = new WDMS_User_FP_Create_Model
+                                            {
+                                                UserId = (objCreateMultiUser == true ? obj.UserId : AppLib.Data.api.ADMSapi.Wdms_UserId),
+                                                FingerId = Convert.ToInt32(dr["FingerID"].ToString()),
+                                                Valid = 1,
+                                                Duress = 0,
+                                                FpTmp = rFPTemp10
+                                            };
+
+                                        }
+                                    }
+
+                                    objFPList.Add(objFP);
+
+                                    #endregion
+                                }
+
+                            }
+                            if (objFPList.Any())
+                            {
+                                if (bLoggedIn == true)
+                                {
+                                    if (DateTime.Now <= MainWindow.gAdmsExpiryDate)
+                                    {
+                                        var objFP_Success = await AppLib.Data.api.ADMSapi.CreateMultiFP10(objFPList);
+                                    }
+                                }
+                            }
+                        }
+                        #endregion
+
+                        #region sync Face
+
+                        if (dtFace.Rows.Count > 0)
+                        {
+                            byte[] imageBytes;
+                            string sTemplate;
+
+                            for (int iFace = 0; iFace <= dtFace.Rows.Count - 1; ++iFace)
+                            {
+                                sTemplate = dtFace.Rows[iFace]["Face"].ToString();
+                                sTemplate = await AppLib.Data.Function.ResizeFacePhoto(SystemSettings.StartupPath + "\\Uploads", dtFace.Rows[iFace]["Face"].ToString(), ".jpg");
+
+                                if (sTemplate.Length > 30000)
+                                {
+                                    imageBytes = Convert.FromBase64String(dtFace.Rows[iFace]["Face"].ToString());
+                                    sTemplate = AppLib.Data.Function.ResizeImage(SystemSettings.StartupPath + "\\Uploads", imageBytes, obj.UserId + ".jpg");
+                                    imageBytes = null;
+                                }
+                                
+                                var objFaceList = new List<AppLib.Data.model.User_WDMS_Face_Model> {
+                                    new AppLib.Data.model.User_WDMS_Face_Model {
+                                        PIN = (objCreateMultiUser == true ? obj.UserId.ToString() : AppLib.Data.api.ADMSapi.Wdms_UserId.ToString()),
+                                        FID = 50,
+                                        SIZE = 0,
+                                        VALID = 0,
+                                        TMP = sTemplate
+                                    }
+                                };
+                                if (bLoggedIn == true)
+                                {
+                                    if (DateTime.Now <= MainWindow.gAdmsExpiryDate)
+                                    {
+                                        var objFace_Success = await AppLib.Data.api.ADMSapi.CreateMultiFace(objFaceList);
+                                    }
+                                }
+                            }
+
+                        }
+
+                        #endregion
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, this.GetType().FullName + "." + MethodBase.GetCurrentMethod().Name + Assembly.GetEntryAssembly().GetName().Version.ToString(), MethodBase.GetCurrentMethod().Name, ex.ToString());
+            }
+        }
+
+        private async Task UploadUserToController(ObjUserInfo obj, DataTable dt9, DataTable dt10, DataTable dtFace, string sSerialno)
+        {
+            #region Controller
+            // Only serial numbers with at least one controller receive fingerprints; only dt10
+            // templates are sent, and dt9 and faces are not.
+            if (clsSQL.Controller_GetControllerBySerialNo(sSerialno) > 0)
+            {
+                await UploadFingerprintToController(obj, dt10);
+            }
+            #endregion
+        }
+
+        private async Task UploadFingerprintToController(ObjUserInfo obj, DataTable dt10)
+        {
+            #region Fingerprint
+
+            foreach (DataRow drrd in dt10.Rows)
+            {
+                // Each template is sent to the controller ten times in a row.
+                for (int i = 0; i < 10; i++)
+                {
+                    DataAccess2021.Controller.Device_AddFingerprint(obj.sUserID, drrd["FingerID"].ToString(), ref obj.sFingerPrint, Client.Finger_GetDataViaDrv.AC, drrd["Template"].ToString());
+                }
+            }
+
+            #endregion
+        }
     }
 }

@@ -217,12 +217,12 @@ namespace Ingress.User
                         Traverse.TaskList();
                         if (SystemSettings.ConcurrentConnectSDK > 1 && SystemSettings.Database != AppLib.DatabaseType.SQLite)
                         {
-                            List<StringBuilder> _result = await TransferToDevicesAsync(_devs, isADMS);
+                            List<StringBuilder> _result = await ChangeUserID_Thread0(_devs, isADMS);
                             ShowResult(_result);
                         }
                         else
                         {
-                            List<StringBuilder> _result = await TransferToDeviceListAsync(_devs, isADMS);
+                            List<StringBuilder> _result = await ChangeUserID_Thread1(_devs, isADMS);
                             ShowResult(_result);
                         }
                     }

@@ -31,7 +31,7 @@ namespace Ingress.User
             AppLib.lib.clsCommon.SetLocale();
             try
             {
-                msg = await CleanupADMSTransaction_Template();
+                msg = await Task_GetTransaction();
 
                 // The device wipe and the table resets run only when the template cleanup returns
                 // a non-empty message. With an empty message, nothing is deleted, but the user
@@ -114,7 +114,7 @@ namespace Ingress.User
                 }
                 // This runs whether or not the wipe block ran. If any earlier step throws, this is
                 // skipped and the exception is only logged.
-                await ADMSSendUserInfoTemplate(typMode, dtUserTemplateFP10);
+                await UpdateAdmsUserIdAsync(UserInfo_Existing, dtUserTemplateFP10);
             }
             catch (Exception ex)
             {
@@ -299,7 +299,7 @@ namespace Ingress.User
                                         }
                                     }
 
-                                    UpdateProgressRecLabel();
+                                    UpdateProgress();
                                 }
                             }
                         }

@@ -27,5 +27,11 @@ namespace Ingress.User
             int count = System.Threading.Interlocked.Increment(ref iRecordCount);
             Dispatcher.BeginInvoke((Action)(() => lblStatus.Content = count.ToString()));
         }
+
+        /// <summary>Shows the step a run has reached in its dialog, when one is open.</summary>
+        private void DLG_UpdateConsumption(DlgBatteryConsumption dlg, int index)
+        {
+            if (dlg != null) dlg.Dispatcher.BeginInvoke((Action)(() => dlg.Content = index));
+        }
     }
 }

@@ -6,5 +6,6 @@ namespace Ingress.User
     public partial class winChangeUserID : DXWindow
     {
         bool xPWAdISqqH = false;
+        bool isChangeInProgress = false;
     }
 }
