@@ -526,6 +526,80 @@ namespace Ingress.User
             }
         }
 
+        /// <summary>
+        /// Updates one device and returns its audit text. Invalid devices, and devices whose
+        /// activation does not match their serial number, return an empty builder. Mode 12 devices
+        /// are left unchanged.
+        /// </summary>
+        private async Task<StringBuilder> ChangeUserID_Thread2(DeviceInfo objDevice, ObjUserInfo obj, DataTable dtUserTemplateFP9, DataTable dtUserTemplateFP10, DataTable dtUserFace, bool isDownloadAttnPhoto)
+        {
+            StringBuilder contextAudit = new StringBuilder();
+            clsCommon.SetLocale();
+            try
+            {
+                if (!clsFuncs.IsValidDevice(objDevice.DeviceID)) return contextAudit;
+
+                // Devices with ControllerFlag "4" are handled through the ADMS path and never open
+                // an SDK connection.
+                if (objDevice.ControllerFlag == "4")
+                {
+                    ChangeUserID_ThreadADMSDataIP(objDevice, contextAudit);
+                    ChangeUserID_DownloadUserID_ADMS(objDevice.DeviceID);
+                    UpdateInDB_ADMS(UserInfo_Existing, objDevice.DeviceID);
+                    return contextAudit;
+                }
+
+                bool IsConnected = false;
+
+                if (objDevice.CommunicationMode == 10)
+                {
+                    #region --- For SAC Controller ---
+
+                    #region --- Connect to SAC Controller ---
+                    await ChangeUserID_ConnectSAC(objDevice, contextAudit);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), "ChangeUserID_SAC", auditUser, "", "", "", objDevice.SerialNo, "Comminication In Progress");
+                    #endregion
+
+                    #region --- Transfer User ---
+                    await UpdateUserIDInSAC(UserInfo_Existing, dtUserTemplateFP9, dtUserTemplateFP10, dtUserFace, objDevice.SerialNo);
+                    #endregion
+
+                    #endregion
+                }
+                else if (objDevice.CommunicationMode != 12)
+                {
+                    CZKEMClass axCZKEM1 = new CZKEMClass();
+                    IsConnected = clsFuncs.ConnectDevice(axCZKEM1, objDevice);
+                    if (IsConnected)
+                    {
+                        string serialnumber = "";
+                        axCZKEM1.GetSerialNumber(objDevice.MachineNo, out serialnumber);
+                        // The connection is closed before returning so the session is not left
+                        // open on an unactivated device.
+                        if (!clsFuncs.IsDeviceActivationValid(objDevice.DeviceID, serialnumber)) { axCZKEM1.Disconnect(); return contextAudit; }
+                        // The device is disabled during the update and re-enabled after
+                        // RefreshData. If an exception occurs between these calls, the catch below
+                        // does not re-enable or disconnect the device.
+                        axCZKEM1.EnableDevice(objDevice.MachineNo, false);
+                        ChangeUserID_ThreadZKTecoDataIP(objDevice, axCZKEM1, contextAudit);
+                        ChangeUserID_DownloadUserID(axCZKEM1, objDevice.MachineNo);
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), "ChangeUserID_", auditUser, "", "", "", objDevice.SerialNo, "Comminication In Progress");
+                        UpdateInDevice(UserInfo_Existing, dtUserTemplateFP9, dtUserTemplateFP10, dtUserFace, objDevice.DeviceID, axCZKEM1, objDevice.MachineNo);
+                        axCZKEM1.RefreshData(objDevice.MachineNo);
+                        axCZKEM1.EnableDevice(objDevice.MachineNo, true);
+                        axCZKEM1.Disconnect();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                // Exceptions are only logged, so one failing device does not stop the other
+                // devices.
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "winChange1", "ChangeUserIDInProgress", ex.ToString());
+            }
+            return contextAudit;
+        }
+
         private async Task UploadUserToController(ObjUserInfo obj, DataTable dt9, DataTable dt10, DataTable dtFace, string sSerialno)
         {
             #region Controller
