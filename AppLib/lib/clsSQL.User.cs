@@ -155,10 +155,15 @@ namespace AppLib.lib
             return User_GetFPTemplate(userID, true);
         }
 
-        /// <summary>The fingerprint templates of one user, of the version-10 or the older format.</summary>
+        /// <summary>
+        /// The fingerprint templates of one user, of the version-10 or the older format; the finger
+        /// and template also stand under the names the export (FP_Index, FP_Template) and the ADMS
+        /// move (FPID10Index, FPTemplateData_30) read them by.
+        /// </summary>
         public static DataTable User_GetFPTemplate(string userID, bool isVersion10)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM usertemplate WHERE UserID = @userid AND Version = @version ORDER BY FingerIndex",
+            return clsCommon.SQLDataTable("SELECT *, FingerIndex AS FP_Index, Template AS FP_Template, FingerIndex AS FPID10Index, Template AS FPTemplateData_30" +
+                " FROM usertemplate WHERE UserID = @userid AND Version = @version ORDER BY FingerIndex",
                 P("@userid", userID, "@version", isVersion10 ? 10 : 9));
         }
 
