@@ -9,34 +9,10 @@ namespace Ingress
     /// </summary>
     public partial class MainWindow : DXRibbonWindow
     {
-        private void barUserDownload_ItemClick(object sender, ItemClickEventArgs e)
+        /// <summary>An import item opens winAddUser in the mode its Tag names.</summary>
+        private void barUserAddUser_ItemClick(object sender, ItemClickEventArgs e)
         {
-            AddUserByMAnual("Import");
-        }
-
-        private void barUserImport_ItemClick(object sender, ItemClickEventArgs e)
-        {
-            AddUserByMAnual("FromFile");
-        }
-
-        private void barUserBatchCreateUser_ItemClick(object sender, ItemClickEventArgs e)
-        {
-            AddUserByMAnual("LoopSequence");
-        }
-
-        private void barUserReadUserFromUSB_ItemClick(object sender, ItemClickEventArgs e)
-        {
-            AddUserByMAnual("ReadUSB");
-        }
-
-        private void barUserImportFromUBS_ItemClick(object sender, ItemClickEventArgs e)
-        {
-            AddUserByMAnual("FromUBS");
-        }
-
-        private void barUserImportFromAD_ItemClick(object sender, ItemClickEventArgs e)
-        {
-            AddUserByMAnual("ReadAD");
+            AddUserByMAnual((string)e.Item.Tag);
         }
 
         private void barUserExport_ItemClick(object sender, ItemClickEventArgs e)
