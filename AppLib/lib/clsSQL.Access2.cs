@@ -46,22 +46,24 @@ namespace AppLib.lib
 
         /// <summary>
         /// The doors of access groups (a comma-separated list) with their devices: AccessGroupID,
-        /// DoorID, DoorNo, DeviceID; the devices go to <paramref name="deviceList"/>.
+        /// DoorID, DoorNo, DeviceID, the group's UserGroup and TimeZone ("z1:z2:z3"); the devices go to <paramref name="deviceList"/>.
         /// </summary>
         public static DataTable Access_GetAccess_Device_Group(string accessList, ref string deviceList)
         {
             Dictionary<string, object> p = P();
-            DataTable dt = clsCommon.SQLDataTable("SELECT ad.AccessGroupID, d.DoorID, d.DoorNo, d.DeviceID FROM accessgroup_door ad INNER JOIN door d ON d.DoorID = ad.DoorID " +
+            DataTable dt = clsCommon.SQLDataTable("SELECT ad.AccessGroupID, d.DoorID, d.DoorNo, d.DeviceID, g.UserGroup, CONCAT(t.Zone1, ':', t.Zone2, ':', t.Zone3) AS TimeZone FROM accessgroup_door ad INNER JOIN door d ON d.DoorID = ad.DoorID " +
+                "INNER JOIN accessgroup g ON g.AccessGroupID = ad.AccessGroupID LEFT JOIN timeset t ON t.TimeSetID = g.TimeSetID " +
                 "WHERE ad.AccessGroupID IN (" + InList(accessList, p, "g") + ") ORDER BY d.DeviceID, d.DoorNo", p);
             deviceList = JoinColumn(dt, "DeviceID");
             return dt;
         }
 
-        /// <summary>The users of access groups (a comma-separated list), with the group; the users go to <paramref name="userList"/>.</summary>
+        /// <summary>The users of access groups (a comma-separated list), with the group (also as AccessID) and the user also under the names the device sync reads; the users go to <paramref name="userList"/>.</summary>
         public static DataTable Access_GetAccess_User_Group(string accessList, ref string userList)
         {
             Dictionary<string, object> p = P();
-            DataTable dt = clsCommon.SQLDataTable("SELECT g.AccessGroupID, u.* FROM accessgroup_user g INNER JOIN users u ON u.UserID = g.UserID " +
+            DataTable dt = clsCommon.SQLDataTable("SELECT g.AccessGroupID, g.AccessGroupID AS AccessID, u.*, u.UserID AS UserCode, u.UserID AS EmployeeCode, u.Name AS Title, u.Password AS StaffPassword, " +
+                "u.Privilege AS CardHasPin, u.Enabled AS CardIsActive, u.CardNo AS FormattedCardID, '0' AS CardVerifyType FROM accessgroup_user g INNER JOIN users u ON u.UserID = g.UserID " +
                 "WHERE g.AccessGroupID IN (" + InList(accessList, p, "g") + ") ORDER BY g.AccessGroupID, u.UserID", p);
             userList = JoinColumn(dt, "UserID");
             return dt;

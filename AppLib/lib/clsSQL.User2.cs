@@ -121,18 +121,18 @@ namespace AppLib.lib
 
         #region Templates
 
-        /// <summary>The fingerprint templates of the listed users, of the version-10 or the older format (user also as workcode, finger as fingerid).</summary>
+        /// <summary>The fingerprint templates of the listed users, of the version-10 or the older format (user also as workcode and AccessID, finger as fingerid and TemplateNo, template as FingerData).</summary>
         public static DataTable User_GetFPTemplate_UserList(string userIDs, bool isVersion10)
         {
             Dictionary<string, object> p = P("@version", isVersion10 ? 10 : 9);
-            return clsCommon.SQLDataTable("SELECT *, UserID AS workcode, FingerIndex AS fingerid FROM usertemplate WHERE Version = @version AND UserID IN (" + InList(userIDs, p, "u") + ") ORDER BY UserID, FingerIndex", p);
+            return clsCommon.SQLDataTable("SELECT *, UserID AS workcode, FingerIndex AS fingerid, UserID AS AccessID, FingerIndex AS TemplateNo, Template AS FingerData FROM usertemplate WHERE Version = @version AND UserID IN (" + InList(userIDs, p, "u") + ") ORDER BY UserID, FingerIndex", p);
         }
 
-        /// <summary>The face templates of the listed users (user also as fid, length as tmplength).</summary>
+        /// <summary>The face templates of the listed users (user also as fid and AccessID, index as TemplateNo, template as FaceData, length as tmplength).</summary>
         public static DataTable User_GetFaceTemplate_UserList(string userIDs)
         {
             Dictionary<string, object> p = P();
-            return clsCommon.SQLDataTable("SELECT *, UserID AS fid, Length AS tmplength FROM userface WHERE UserID IN (" + InList(userIDs, p, "u") + ") ORDER BY UserID, FaceIndex", p);
+            return clsCommon.SQLDataTable("SELECT *, UserID AS fid, Length AS tmplength, UserID AS AccessID, FaceIndex AS TemplateNo, Template AS FaceData FROM userface WHERE UserID IN (" + InList(userIDs, p, "u") + ") ORDER BY UserID, FaceIndex", p);
         }
 
         /// <summary>The user's fingerprint templates of the version-10 or the older format, for display.</summary>

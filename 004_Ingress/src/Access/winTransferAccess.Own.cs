@@ -14,8 +14,7 @@ namespace Ingress.Access
 {
     /// <summary>
     /// The members of winTransferAccess that its pieces and its markup call and that no piece
-    /// holds: the buttons, the tree's check boxes, the progress bar and the upload of one device's
-    /// access controls.
+    /// holds: the buttons, the tree's check boxes, the progress bar and the helpers of the device sync.
     /// </summary>
     public partial class winTransferAccess
     {
@@ -93,70 +92,73 @@ namespace Ingress.Access
             Close();
         }
 
-        /// <summary>
-        /// Gives the device the access controls of its doors: each user of those access controls
-        /// joins the device's group of that access control (with "upload only new" (_BoolList[0])
-        /// a user the device already holds is left as it is). False when the device can't be
-        /// used or a user can't be written.
-        /// </summary>
-        private bool UploadAccessControlToDevice_Each(DataTable dtTableAccess_Device, DataTable dtTableAccess_User, DataTable dtTableDevice, DataTable dtTableFP10, DataTable dtTableFP9, DataTable dtTableFace, DataTable dtTableTS, DataTable dtTableTZ, DataTable dtTableHoliday, DeviceInfo objDevice, List<bool> _BoolList)
+        /// <summary>The users the device already holds a fingerprint or a face of, as Badgenumber.</summary>
+        private DataTable GetAllBiometric(CZKEMClass axCZKEM1, int machineNo, ref bool result)
         {
-            try
+            DataTable dt = new DataTable();
+            dt.Columns.Add("Badgenumber");
+            result = axCZKEM1.ReadAllUserID(machineNo) && axCZKEM1.ReadAllTemplate(machineNo);
+            if (!result) return dt;
+            while (axCZKEM1.SSR_GetAllUserInfo(machineNo, out string sEnrollNo, out _, out _, out _, out _))
             {
-                if (!clsFuncs.IsValidDevice(objDevice.DeviceID))
-                {
-                    ShowCurrentUpdateStatus("", objDevice.DeviceName, clsFuncs.PopulateMultilangual("Invalid_Device"), true);
-                    return false;
-                }
-                if (objDevice.ControllerFlag == ControllerType.ADMS)
-                {
-                    ShowCurrentUpdateStatus("", objDevice.DeviceName, clsFuncs.PopulateMultilangual("No_Effect_Upload_To_ADMS"), true);
-                    return false;
-                }
-
-                CZKEM axCZKEM1 = new CZKEM();
-                ShowCurrentUpdateStatus("", objDevice.DeviceName, clsFuncs.PopulateMultilangual("Connecting_Device"), false);
-                if (!clsFuncs.ConnectDevice(axCZKEM1, objDevice))
-                {
-                    ShowCurrentUpdateStatus("", objDevice.DeviceName, clsFuncs.PopulateMultilangual("Failed_to_connect_Device"), true);
-                    return false;
-                }
-
-                string strNum = string.Empty;
-                axCZKEM1.GetSerialNumber(objDevice.MachineNo, out strNum);
-                if (!clsFuncs.IsDeviceActivationValid(objDevice.DeviceID, strNum))
-                {
-                    ShowCurrentUpdateStatus("", objDevice.DeviceName, clsFuncs.PopulateMultilangual("Please_Check_License_key"), true);
-                    axCZKEM1.Disconnect();
-                    return false;
-                }
-                ShowCurrentUpdateStatus("", objDevice.DeviceName, clsFuncs.PopulateMultilangual("Connected"), false);
-                if (SystemSettings.IsEnableDeviceWorkingStatus)
-                    axCZKEM1.EnableDevice(objDevice.MachineNo, false);
-
-                HashSet<string> accessGroups = new HashSet<string>(dtTableAccess_Device.Rows.Cast<DataRow>()
-                    .Where(r => r["DeviceID"].ToString() == objDevice.DeviceID.ToString()).Select(r => r["AccessGroupID"].ToString()));
-                bool isDone = true;
-                foreach (DataRow rowUser in dtTableAccess_User.Rows)
-                {
-                    if (!accessGroups.Contains(rowUser["AccessGroupID"].ToString())) continue;
-                    string sEnrollNo = rowUser["UserID"].ToString();
-                    if (_BoolList[0] && axCZKEM1.SSR_GetUserInfo(objDevice.MachineNo, sEnrollNo, out _, out _, out _, out _)) continue;
-                    if (!axCZKEM1.SetUserGroup(objDevice.MachineNo, sEnrollNo, clsCommon.ToInt(rowUser["AccessGroupID"])))
-                        isDone = false;
-                }
-                axCZKEM1.RefreshData(objDevice.MachineNo);
-                axCZKEM1.EnableDevice(objDevice.MachineNo, true);
-                axCZKEM1.Disconnect();
-                ShowCurrentUpdateStatus("", objDevice.DeviceName, clsFuncs.PopulateMultilangual(isDone ? "Access_Control_Uploaded" : "Upload_Access_Control_Failed"), !isDone);
-                ShowCurrentUpdateStatus("", objDevice.DeviceName, clsFuncs.PopulateMultilangual("Disconnected"), false);
-                return isDone;
+                bool hasBiometric = false;
+                for (int finger = 0; finger < 10 && !hasBiometric; finger++)
+                    hasBiometric = axCZKEM1.GetUserTmpExStr(machineNo, sEnrollNo, finger, out _, out _, out _);
+                string face = string.Empty;
+                int length = 0;
+                if (hasBiometric || axCZKEM1.GetUserFaceStr(machineNo, sEnrollNo, 50, ref face, ref length))
+                    dt.Rows.Add(sEnrollNo);
             }
-            catch
+            return dt;
+        }
+
+        /// <summary>Writes the fingerprint templates of the table (user in AccessID, TemplateNo, FingerData) to the device.</summary>
+        private void UpdateAccess_Fingerprint(DataTable tbTemplate, CZKEMClass axCZKEM1, int machineNo, ref bool result)
+        {
+            foreach (DataRow dr in tbTemplate.Rows)
+                result = axCZKEM1.SSR_SetUserTmpStr(machineNo, dr["AccessID"].ToString(), Convert.ToInt32(dr["TemplateNo"]), dr["FingerData"].ToString());
+        }
+
+        /// <summary>Writes the face templates of the table (user in AccessID, TemplateNo, FaceData, Length) to the device.</summary>
+        private void UpdateStaff_Fingerprint(DataTable tbFace, CZKEMClass axCZKEM1, int machineNo, ref bool result)
+        {
+            foreach (DataRow dr in tbFace.Rows)
+                result = axCZKEM1.SetUserFaceStr(machineNo, dr["AccessID"].ToString(), Convert.ToInt32(dr["TemplateNo"]), dr["FaceData"].ToString(), Convert.ToInt32(dr["Length"]));
+        }
+
+        /// <summary>On a back-door device the ordinary users (privilege 0) the device holds take the back-door time zone.</summary>
+        private void ReApply_BackDoor(CZKEMClass axCZKEM1, int machineNo, ref bool result)
+        {
+            if (!axCZKEM1.ReadAllUserID(machineNo)) return;
+            while (axCZKEM1.SSR_GetAllUserInfo(machineNo, out string sEnrollNo, out _, out _, out int privilege, out _))
+                if (privilege == 0)
+                    result = axCZKEM1.SetUserTZStr(machineNo, sEnrollNo, clsConst.Access_TimeZone_BackDoor);
+        }
+
+        /// <summary>On a back-door device the staff (privilege above 0) the device holds take the back-door time zone.</summary>
+        private void ReApply_StaffBackDoor(CZKEMClass axCZKEM1, int machineNo, ref bool result)
+        {
+            if (!axCZKEM1.ReadAllUserID(machineNo)) return;
+            while (axCZKEM1.SSR_GetAllUserInfo(machineNo, out string sEnrollNo, out _, out _, out int privilege, out _))
+                if (privilege > 0)
+                    result = axCZKEM1.SetUserTZStr(machineNo, sEnrollNo, clsConst.Access_TimeZone_BackDoor);
+        }
+
+        /// <summary>
+        /// A door controller takes the access groups through the pull SDK. The pull SDK has no call
+        /// that writes a table, so a controller it reaches is reported as not done.
+        /// </summary>
+        private void ProcessControllerSync(DeviceInfo _device, List<AccessDetails> objAccess, AccessDetails _access, DataTable tbUser, DataTable tbStaff, DataTable tbStaffFace, List<bool> _options)
+        {
+            AppLib.core.PullSDK pullSDK = new AppLib.core.PullSDK();
+            ShowCurrentUpdateStatus("", _device.DeviceName, clsFuncs.PopulateMultilangual("Msg_ConnectingDevice"), false);
+            if (!pullSDK.Connect_Net(_device.IPAddress, _device.Port, 5000))
             {
-                ShowCurrentUpdateStatus("", objDevice.DeviceName, clsFuncs.PopulateMultilangual("Error"), true);
-                return false;
+                ShowCurrentUpdateStatus("", _device.DeviceName, clsFuncs.PopulateMultilangual("Err_ConnectionFailed"), true);
+                return;
             }
+            ShowCurrentUpdateStatus("", _device.DeviceName, clsFuncs.PopulateMultilangual("Err_AssignaccessParamNotCompleted"), true);
+            pullSDK.Disconnect();
         }
     }
 }

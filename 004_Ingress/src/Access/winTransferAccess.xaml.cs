@@ -435,7 +435,7 @@ namespace Ingress.Access
             List<bool> _BoolList = new List<bool>();
             // The order of _BoolList is positional. [0] is upload-only-new, [1] is
             // do-not-upload-others, and [2] is true only when the ADMS username, password and
-            // domain URL are all non-empty. UploadAccessControlToDevice_Each must read them in
+            // domain URL are all non-empty. ProcessSyncDevice must read them in
             // this order.
             _BoolList.Add(chkUploadNew.IsChecked == true);
             _BoolList.Add(chkDoNotUploadOthers.IsChecked == true);
@@ -519,10 +519,9 @@ namespace Ingress.Access
                                                                 // Each device counts as at most one failure here,
                                                                 // unlike the verification path, which counts per
                                                                 // type.
-                                                                if (!UploadAccessControlToDevice_Each(dtTableAccess_Device, dtTableAccess_User, dtTableDevice, dtTableFP10, dtTableFP9, dtTableFace, dtTableTS, dtTableTZ, dtTableHoliday, objDevice, _BoolList))
-                                                                {
-                                                                    iFailed++;
-                                                                }
+                                                                List<AccessDetails> objAccess = dtTableAccess_Device.Select("DeviceID = " + objDevice.DeviceID).GroupBy(r => r["AccessGroupID"].ToString())
+                                                                    .Select(g => new AccessDetails { AccessID = clsCommon.ToInt(g.Key), UserGroup = clsCommon.ToInt(g.First()["UserGroup"]), TimeZone = g.First()["TimeZone"].ToString() }).ToList();
+                                                                ProcessSyncDevice(objDevice, objAccess, dtTableAccess_User, dtTableFP9, dtTableFP10, dtTableFace, new DataTable(), new DataTable(), new DataTable(), _BoolList, ref iFailed);
                                                             }
                                                             iCount++;
                                                             // Float percentage for the bar. The integer value
