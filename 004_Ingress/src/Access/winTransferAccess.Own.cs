@@ -145,20 +145,29 @@ namespace Ingress.Access
         }
 
         /// <summary>
-        /// A door controller takes the access groups through the pull SDK. The pull SDK has no call
-        /// that writes a table, so a controller it reaches is reported as not done.
+        /// A door controller takes the users of its access groups through the server: their user
+        /// rows, then each one's authorization for the controller's doors in the group's time zone
+        /// (its user group), sent as one batch.
         /// </summary>
         private void ProcessControllerSync(DeviceInfo _device, List<AccessDetails> objAccess, AccessDetails _access, DataTable tbUser, DataTable tbStaff, DataTable tbStaffFace, List<bool> _options)
         {
-            AppLib.core.PullSDK pullSDK = new AppLib.core.PullSDK();
-            ShowCurrentUpdateStatus("", _device.DeviceName, clsFuncs.PopulateMultilangual("Msg_ConnectingDevice"), false);
-            if (!pullSDK.Connect_Net(_device.IPAddress, _device.Port, 5000))
+            List<string> commands = new List<string>();
+            string doors;
+            using (DataTable dtDoor = clsFuncs.GetAllDoorUnderController(_device.DeviceID.ToString()))
+                doors = string.Join(",", dtDoor.Rows.Cast<DataRow>().Select(r => r["DoorNo"].ToString()));
+            foreach (AccessDetails access in objAccess)
             {
-                ShowCurrentUpdateStatus("", _device.DeviceName, clsFuncs.PopulateMultilangual("Err_ConnectionFailed"), true);
-                return;
+                DataTable dtUsers = tbUser.Clone();
+                foreach (DataRow dr in tbUser.Select("AccessID = " + access.AccessID))
+                    dtUsers.ImportRow(dr);
+                foreach (string s in clsFuncs.Controller_GetCardNumberFromDataTable(dtUsers))
+                    commands.Add(AppLib.core.Client.Client_SetUserInfo(_device.DeviceID, s));
+                foreach (DataRow dr in dtUsers.Rows)
+                    commands.Add(AppLib.core.Client.Client_SetUserAuthorize(_device.DeviceID, clsFuncs.Controller_GetUserAuthorizeFromDataTable(dr["UserCode"].ToString(), doors, access.UserGroup)));
             }
-            ShowCurrentUpdateStatus("", _device.DeviceName, clsFuncs.PopulateMultilangual("Err_AssignaccessParamNotCompleted"), true);
-            pullSDK.Disconnect();
+            if (commands.Count == 0) return;
+            bool sent = MainWindow.SendCommandToServer(string.Join(";", commands)) == 0;
+            ShowCurrentUpdateStatus("", _device.DeviceName, clsFuncs.PopulateMultilangual(sent ? "Msg_AccessSyncing" : "Err_AssignaccessParamNotCompleted"), !sent);
         }
     }
 }
