@@ -6,6 +6,7 @@ namespace AppLib.model
         public int AccessID { get; set; }
         public int UserGroup { get; set; }
         public string TimeZone { get; set; } = string.Empty;
+        public string TimeSet { get; set; } = string.Empty;
         public int HolidayFlag { get; set; }
         public int VerifyType { get; set; }
     }

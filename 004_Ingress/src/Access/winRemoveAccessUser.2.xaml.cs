@@ -21,13 +21,13 @@ namespace Ingress.Access
     {
         public void InsertUserTZIntoTerminal()
         {
-            int iPercentCount = 1;
-            int iFailed = 0;
-            var sDoorList = string.Empty;
-            var sDeviceList = string.Empty;
-            var sUserList = string.Empty;
-            var sUserListSelected = string.Empty;
-            var _BoolList = new List<bool>();
+            iPercentCount = 1;
+            iFailed = 0;
+            sDoorList = string.Empty;
+            sDeviceList = string.Empty;
+            sUserList = string.Empty;
+            sUserListSelected = string.Empty;
+            _BoolList = new List<bool>();
             // The three flags are read here on the UI thread because the completion handler reads
             // them later through _BoolList. Index 0 is the upload-new box, 1 is the
             // do-not-upload-others box, 2 is whether all three cloud settings are non-empty.
@@ -61,7 +61,7 @@ namespace Ingress.Access
                     }
                 }
 
-                UpdateProgressBarDelegate updatePbDelegate = null;
+                updatePbDelegate = null;
                 // The bar is reset to zero before it is shown, so a previous run's 100% is never
                 // visible.
                 UpdateProgressBar(updatePbDelegate, 0);
@@ -70,7 +70,7 @@ namespace Ingress.Access
                 // run cannot start while one is in progress.
                 SetFormControlStatus(false);
 
-                var _task = new List<Task>();
+                _task = new List<Task>();
                 using (BackgroundWorker oBackgroundWorker = new BackgroundWorker())
                 {
                     oBackgroundWorker.DoWork += new DoWorkEventHandler(delegate(object o, DoWorkEventArgs args)
@@ -80,6 +80,7 @@ namespace Ingress.Access
                             var rowsaffected = AccessProfileLibrary.DeleteAccessProfile(sDoorList, sUserListSelected);
                         }
                     });
+                    AttachRemoveUserWork(oBackgroundWorker);
                     // BackgroundWorker raises RunWorkerCompleted on the thread that called
                     // RunWorkerAsync, here the UI thread. That is why the handler can touch the
                     // progress bar and panel directly.

@@ -64,7 +64,7 @@ namespace Ingress.Access
                     // they can be matched against dtUserInfo.
                     if (_options[0] == true)
                     {
-                        dtUserAuth = GetControllerUserInfo(info.DeviceID, ref CName);
+                        dtUserAuth = getUser(info.DeviceID, ref CName);
                     }
 
                     //UPDATE REMAINING INFO
@@ -154,7 +154,7 @@ namespace Ingress.Access
                     string cmdUserAuthID = "";
                     // Access groups for this device are looked up using the window's userID, not
                     // rows from dtUserInfo.
-                    DataTable dtAccessDevice = clsSQL.Access_GetAccessGroup_Device(userID.ToString(), info.DeviceID.ToString());
+                    DataTable dtAccessDevice = clsSQL.Access_GetAccessGroup_Device(m_iAccessID.ToString(), info.DeviceID.ToString());
 
                     try
                     {
@@ -262,7 +262,7 @@ namespace Ingress.Access
                             // none were queued this is an empty string.
                             iStat = clsSQL.ClientCmd_GetStatus(cmdUserAuthID);
 
-                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Controller.ToString(), "Removed " + clsFuncs.PopulateMultilangual("TriWar.Popup.Users") + " " + userID.ToString(), info.DeviceID.ToString(), info.DeviceName, "", "", "", clsFuncs.GetLogInfo());
+                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Controller.ToString(), "Removed " + clsFuncs.PopulateMultilangual("TriWar.Popup.Users") + " " + m_iAccessID.ToString(), info.DeviceID.ToString(), info.DeviceName, "", "", "", clsFuncs.GetLogInfo());
                         }
                     }
                 }
@@ -291,7 +291,7 @@ namespace Ingress.Access
                             return;
                         }
 
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Controller.ToString(), "Remove " + clsFuncs.PopulateMultilangual("TriWar.Popup.Users") + " " + userID.ToString(), info.DeviceID.ToString(), info.DeviceName, "", "", "", clsFuncs.GetLogInfo());
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Controller.ToString(), "Remove " + clsFuncs.PopulateMultilangual("TriWar.Popup.Users") + " " + m_iAccessID.ToString(), info.DeviceID.ToString(), info.DeviceName, "", "", "", clsFuncs.GetLogInfo());
 
                         ShowCurrentUpdateStatus(info.DeviceName, clsFuncs.PopulateMultilangual("KSync.Update.ClearRecentLogs"), false);
                         // The device is disabled only when the setting is on. It is re-enabled
@@ -333,7 +333,7 @@ namespace Ingress.Access
 
                         if (_options[0] == true)
                         {
-                            dtUserAuth = GetDeviceUserInfo(axCZKEM1, info.MachineNo, ref CheckValue);
+                            dtUserAuth = getUser(axCZKEM1, info.MachineNo, ref CheckValue);
                         }
 
                         if (!_options[1])
@@ -345,7 +345,7 @@ namespace Ingress.Access
                             ShowCurrentUpdateStatus(info.DeviceName, clsFuncs.PopulateMultilangual("KSync.Update.Status").Replace(clsConst.TableField.All.Result, clsFuncs.PopulateMultilangual("KSync.Update.Completed")), false);
 
                             ShowCurrentUpdateStatus(info.DeviceName, clsFuncs.PopulateMultilangual("KSync.Update.Holiday"), false);
-                            if (isBackDoorAlwaysOpen == false) UpdateHoliday(dtHoliday, axCZKEM1, info.MachineNo, ref CheckValue); else RemoveHoliday(axCZKEM1, info.MachineNo, ref CheckValue);
+                            if (isBackDoorAlwaysOpen == false) InsertHolidayToDevice(dtHoliday, axCZKEM1, info.MachineNo, ref CheckValue); else ClearHolidayAndSet24HourTimeZone(axCZKEM1, info.MachineNo, ref CheckValue);
                             ShowCurrentUpdateStatus(info.DeviceName, clsFuncs.PopulateMultilangual("KSync.Update.Status").Replace(clsConst.TableField.All.Result, clsFuncs.PopulateMultilangual("KSync.Update.Completed")), false);
                         }
 

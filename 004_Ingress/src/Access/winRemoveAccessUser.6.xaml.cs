@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using AppLib.lib;
 using AppLib.model;
+using AppLib.IngressLib;
 
 namespace Ingress.Access
 {
@@ -23,8 +24,8 @@ namespace Ingress.Access
 		        // sUserList through ref, and the device and template queries below read those
 		        // lists. All tables are loaded once for the whole run and disposed when the work
 		        // ends.
-		        using (DataTable dTableAccess_Device = AppLib.lib.clsSQL.Access_GetAccess_Device(MainWindow.CurrentUser, this.sDoorList, ref this.sDeviceList))
-		        using (DataTable dTableAccess_User = AppLib.lib.clsSQL.Access_GetAccess_User(MainWindow.CurrentUser, this.sUserListSelected, ref this.sUserList))
+		        using (DataTable dTableAccess_Device = AppLib.lib.clsSQL.Access_GetAccess_Device(SystemSettings.SystemUserID, this.sDoorList, ref this.sDeviceList))
+		        using (DataTable dTableAccess_User = AppLib.lib.clsSQL.Access_GetAccess_User(SystemSettings.SystemUserID, this.sUserListSelected, ref this.sUserList))
 		        using (DataTable dataTable = AppLib.lib.clsSQL.Device_Get(this.sDeviceList))
 		        using (DataTable dTableFP9 = AppLib.lib.clsSQL.User_GetFPTemplate_UserList(this.sUserList, false))
 		        using (DataTable dTableFP10 = AppLib.lib.clsSQL.User_GetFPTemplate_UserList(this.sUserList, true))
@@ -104,7 +105,7 @@ namespace Ingress.Access
 							        objAccess.VerifyType = clsCommon.ToInt(dRowsController_Selected[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(2052912)]);
 							        // iFailed is passed by ref here so that failures inside the
 							        // controller update reach the shared count.
-							        this.RemoveUsersFromController(objDevice, dRowsController_Selected, objAccess, dTableAccess_User, dTableFP9, dTableFP10, dTableFace, dTableTS, dTableTZ, dTableHoliday, this._BoolList, ref this.iFailed);
+							        this.Update_RemoveToDevice(objDevice, dRowsController_Selected, objAccess, dTableAccess_User, dTableFP9, dTableFP10, dTableFace, dTableTS, dTableTZ, dTableHoliday, this._BoolList, ref this.iFailed);
 						        }
 					        }
 				        }
@@ -155,13 +156,13 @@ namespace Ingress.Access
 							        }
 							        objAccess.HolidayFlag = clsCommon.ToInt(dataRow2[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(2053338)]);
 							        objAccess.VerifyType = clsCommon.ToInt(dataRow2[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(2053356)]);
-							        this.RemoveUsersFromDevice(objDevice, objAccess, dTableAccess_User, dTableFP9, dTableFP10, dTableFace, dTableTS, dTableTZ, dTableHoliday, this._BoolList, ref this.iFailed);
+							        this.UpdateAccessDeviceUser(objDevice, objAccess, dTableAccess_User, dTableFP9, dTableFP10, dTableFace, dTableTS, dTableTZ, dTableHoliday, this._BoolList, ref this.iFailed);
 						        }
 						        // On this path the bar advances once for each device handled in
 						        // this loop.
 						        int iPercentCount = this.iPercentCount;
 						        this.iPercentCount = iPercentCount + 1;
-						        this.InvokeProgressUpdate(updatePbDelegate, this.iPercentCount);
+						        this.UpdateProgressBar(updatePbDelegate, this.iPercentCount);
 					        }
 				        }
 			        }
@@ -251,7 +252,7 @@ namespace Ingress.Access
 									        this._task.Remove(task);
 									        int iPercentCount = this.iPercentCount;
 									        this.iPercentCount = iPercentCount + 1;
-									        this.InvokeProgressUpdate(updatePbDelegate, this.iPercentCount);
+									        this.UpdateProgressBar(updatePbDelegate, this.iPercentCount);
 									        break;
 								        }
 							        }
@@ -334,7 +335,7 @@ namespace Ingress.Access
 								        this._task.Remove(task);
 								        int iPercentCount = this.iPercentCount;
 								        this.iPercentCount = iPercentCount + 1;
-								        this.InvokeProgressUpdate(updatePbDelegate, this.iPercentCount);
+								        this.UpdateProgressBar(updatePbDelegate, this.iPercentCount);
 								        break;
 							        }
 						        }
