@@ -162,20 +162,22 @@ namespace AppLib.lib
 
         /// <summary>
         /// The holidays as the terminals take them: a row per day of each holiday (day, month,
-        /// year), not repeated yearly (loop 0), type 0, with the holiday's time zone.
+        /// year), not repeated yearly (loop 0), type 0, with the holiday's time zone and its number
+        /// on the terminal (ID, from 1).
         /// </summary>
         public static DataTable Holiday_GetGlobalization()
         {
             DataTable dtResult = new DataTable();
             foreach (string sColumn in new[] { clsConst.HolidayColumn_Day, clsConst.HolidayColumn_Month, clsConst.HolidayColumn_Year, clsConst.HolidayColumn_Loop, clsConst.HolidayColumn_Type, clsConst.HolidayColumn_TimeZone })
                 dtResult.Columns.Add(sColumn, typeof(int));
+            dtResult.Columns.Add(ClientCmd_Field.ID, typeof(int));
             using (DataTable dtHoliday = clsCommon.SQLDataTable("SELECT StartDate, EndDate, TimeZoneID FROM holiday ORDER BY StartDate"))
             {
                 foreach (DataRow dr in dtHoliday.Rows)
                 {
                     DateTime dtEnd = Convert.ToDateTime(dr["EndDate"]).Date;
                     for (DateTime dtDay = Convert.ToDateTime(dr["StartDate"]).Date; dtDay <= dtEnd; dtDay = dtDay.AddDays(1))
-                        dtResult.Rows.Add(dtDay.Day, dtDay.Month, dtDay.Year, 0, 0, clsCommon.ToInt(dr["TimeZoneID"]));
+                        dtResult.Rows.Add(dtDay.Day, dtDay.Month, dtDay.Year, 0, 0, clsCommon.ToInt(dr["TimeZoneID"]), dtResult.Rows.Count + 1);
                 }
             }
             return dtResult;

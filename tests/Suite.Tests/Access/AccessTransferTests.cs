@@ -29,6 +29,7 @@ namespace Suite.Tests.Access
                 Assert.Equal(31, rows[0][clsConst.HolidayColumn_Day]);
                 Assert.Equal(2027, rows[2][clsConst.HolidayColumn_Year]);
                 Assert.Equal(1, rows[2][clsConst.HolidayColumn_Month]);
+                Assert.Equal(clsCommon.ToInt(rows[0][ClientCmd_Field.ID]) + 2, rows[2][ClientCmd_Field.ID]);
                 string controller = clsFuncs.Controller_GetHolidayFromDataTable(new DataView(dt, clsConst.HolidayColumn_TimeZone + " = " + zone, "", DataViewRowState.CurrentRows).ToTable());
                 Assert.Equal("Holiday=20261231\tHolidayType=0\tLoop=0\r\nHoliday=20270101\tHolidayType=0\tLoop=0\r\nHoliday=20270102\tHolidayType=0\tLoop=0", controller);
             }
