@@ -7,29 +7,11 @@ namespace AppLib.lib
     {
         /// <summary>
         /// A door controller's transaction rows (Name=Value fields joined by tabs, one row a line)
-        /// as a table, one column per field name.
+        /// as a table, one column per field name (read as the terminal's USB records are).
         /// </summary>
         public static DataTable Controller_SetTransactionToDataTable(string sData)
         {
-            DataTable dt = new DataTable();
-            foreach (string line in (sData ?? string.Empty).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                if (line.IndexOf('=') < 0)
-                    continue;
-                DataRow dr = dt.NewRow();
-                foreach (string field in line.Split('\t'))
-                {
-                    int i = field.IndexOf('=');
-                    if (i <= 0)
-                        continue;
-                    string name = field.Substring(0, i).Trim();
-                    if (!dt.Columns.Contains(name))
-                        dt.Columns.Add(name);
-                    dr[name] = field.Substring(i + 1);
-                }
-                dt.Rows.Add(dr);
-            }
-            return dt;
+            return new Data.lib.UDiskStructVisibleLight().BufferToProtocolData(sData);
         }
 
         /// <summary>The transaction rows of the queued commands' replies (their Command text) as one table.</summary>

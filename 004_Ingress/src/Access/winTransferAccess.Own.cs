@@ -129,18 +129,20 @@ namespace Ingress.Access
         /// <summary>On a back-door device the ordinary users (privilege 0) the device holds take the back-door time zone.</summary>
         private void ReApply_BackDoor(CZKEMClass axCZKEM1, int machineNo, ref bool result)
         {
-            if (!axCZKEM1.ReadAllUserID(machineNo)) return;
-            while (axCZKEM1.SSR_GetAllUserInfo(machineNo, out string sEnrollNo, out _, out _, out int privilege, out _))
-                if (privilege == 0)
-                    result = axCZKEM1.SetUserTZStr(machineNo, sEnrollNo, clsConst.Access_TimeZone_BackDoor);
+            ReApply_BackDoor(axCZKEM1, machineNo, false, ref result);
         }
 
         /// <summary>On a back-door device the staff (privilege above 0) the device holds take the back-door time zone.</summary>
         private void ReApply_StaffBackDoor(CZKEMClass axCZKEM1, int machineNo, ref bool result)
         {
+            ReApply_BackDoor(axCZKEM1, machineNo, true, ref result);
+        }
+
+        private void ReApply_BackDoor(CZKEMClass axCZKEM1, int machineNo, bool staff, ref bool result)
+        {
             if (!axCZKEM1.ReadAllUserID(machineNo)) return;
             while (axCZKEM1.SSR_GetAllUserInfo(machineNo, out string sEnrollNo, out _, out _, out int privilege, out _))
-                if (privilege > 0)
+                if ((privilege > 0) == staff)
                     result = axCZKEM1.SetUserTZStr(machineNo, sEnrollNo, clsConst.Access_TimeZone_BackDoor);
         }
 
