@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using AppLib.lib;
+
 namespace AppLib.core
 {
     /// <summary>
@@ -9,6 +13,22 @@ namespace AppLib.core
         private static string Request(string command, params object[] args)
         {
             return args == null || args.Length == 0 ? command : command + "," + string.Join(",", args);
+        }
+
+        /// <summary>
+        /// Queues a device request for the server as a clientcmd row, waiting (status 1) until the
+        /// server has carried it out (0) or failed it (below 0); its CmdID, which the callers send
+        /// the server and poll, or ClientErrorCode.DatabaseError when it cannot be stored.
+        /// </summary>
+        private static string Queue(string command, object[] args, int deviceArg = 0)
+        {
+            Dictionary<string, object> p = new Dictionary<string, object>
+            {
+                { "@device", args != null && args.Length > deviceArg ? clsCommon.ToInt(args[deviceArg]) : 0 },
+                { "@command", Request(command, args) }, { "@time", DateTime.Now }
+            };
+            string id = clsCommon.SQLGetSingleRecord("INSERT INTO clientcmd (DeviceID, Command, Status, CreatedTime) VALUES (@device, @command, 1, @time); SELECT LAST_INSERT_ID()", p);
+            return id != string.Empty ? id : ClientErrorCode.DatabaseError.ToString();
         }
 
         /// <summary>Asks the server for the database connection (encrypted reply, or 13 when it has none).</summary>
@@ -35,10 +55,10 @@ namespace AppLib.core
             return Request("AUTOSTARTUPSERVER", args);
         }
 
-        /// <summary>The server request CHANGEDEVICEIP with the given arguments.</summary>
+        /// <summary>Queues the device request CHANGEDEVICEIP with the given arguments (device first); its CmdID.</summary>
         public static string Client_ChangeDeviceIP(params object[] args)
         {
-            return Request("CHANGEDEVICEIP", args);
+            return Queue("CHANGEDEVICEIP", args);
         }
 
         /// <summary>The server request CHANGESMTPEMAIL with the given arguments.</summary>
@@ -65,22 +85,22 @@ namespace AppLib.core
             return Request("CHECKSERVERISESTABLISH", args);
         }
 
-        /// <summary>The server request CLEARALLADMINPRIVILEGE with the given arguments.</summary>
+        /// <summary>Queues the device request CLEARALLADMINPRIVILEGE with the given arguments (device first); its CmdID.</summary>
         public static string Client_ClearAllAdminPrivilege(params object[] args)
         {
-            return Request("CLEARALLADMINPRIVILEGE", args);
+            return Queue("CLEARALLADMINPRIVILEGE", args);
         }
 
-        /// <summary>The server request CLEARALLDEVICEDATA with the given arguments.</summary>
+        /// <summary>Queues the device request CLEARALLDEVICEDATA with the given arguments (device first); its CmdID.</summary>
         public static string Client_ClearAllDeviceData(params object[] args)
         {
-            return Request("CLEARALLDEVICEDATA", args);
+            return Queue("CLEARALLDEVICEDATA", args);
         }
 
-        /// <summary>The server request CLEARALLTRANSACTIONLOG with the given arguments.</summary>
+        /// <summary>Queues the device request CLEARALLTRANSACTIONLOG with the given arguments (device first); its CmdID.</summary>
         public static string Client_ClearAllTransactionLog(params object[] args)
         {
-            return Request("CLEARALLTRANSACTIONLOG", args);
+            return Queue("CLEARALLTRANSACTIONLOG", args);
         }
 
         /// <summary>The server request CONNECTDEVICE with the given arguments.</summary>
@@ -89,70 +109,70 @@ namespace AppLib.core
             return Request("CONNECTDEVICE", args);
         }
 
-        /// <summary>The server request DELALLACCESSLEVEL with the given arguments.</summary>
+        /// <summary>Queues the device request DELALLACCESSLEVEL with the given arguments (device first); its CmdID.</summary>
         public static string Client_DelAllAccessLevel(params object[] args)
         {
-            return Request("DELALLACCESSLEVEL", args);
+            return Queue("DELALLACCESSLEVEL", args);
         }
 
-        /// <summary>The server request DELALLUSERINFO with the given arguments.</summary>
+        /// <summary>Queues the device request DELALLUSERINFO with the given arguments (device first); its CmdID.</summary>
         public static string Client_DelAllUserInfo(params object[] args)
         {
-            return Request("DELALLUSERINFO", args);
+            return Queue("DELALLUSERINFO", args);
         }
 
-        /// <summary>The server request DELTIMEZONE with the given arguments.</summary>
+        /// <summary>Queues the device request DELTIMEZONE with the given arguments (device first); its CmdID.</summary>
         public static string Client_DelTimezone(params object[] args)
         {
-            return Request("DELTIMEZONE", args);
+            return Queue("DELTIMEZONE", args);
         }
 
-        /// <summary>The server request DELTRANSACTION with the given arguments.</summary>
+        /// <summary>Queues the device request DELTRANSACTION with the given arguments (device first); its CmdID.</summary>
         public static string Client_DelTransaction(params object[] args)
         {
-            return Request("DELTRANSACTION", args);
+            return Queue("DELTRANSACTION", args);
         }
 
-        /// <summary>The server request DELUSERAUTHORIZE with the given arguments.</summary>
+        /// <summary>Queues the device request DELUSERAUTHORIZE with the given arguments (device first); its CmdID.</summary>
         public static string Client_DelUserAuthorize(params object[] args)
         {
-            return Request("DELUSERAUTHORIZE", args);
+            return Queue("DELUSERAUTHORIZE", args);
         }
 
-        /// <summary>The server request DELUSERFP with the given arguments.</summary>
+        /// <summary>Queues the device request DELUSERFP with the given arguments (device first); its CmdID.</summary>
         public static string Client_DelUserFP(params object[] args)
         {
-            return Request("DELUSERFP", args);
+            return Queue("DELUSERFP", args);
         }
 
-        /// <summary>The server request DELUSERINFO with the given arguments.</summary>
+        /// <summary>Queues the device request DELUSERINFO with the given arguments (device first); its CmdID.</summary>
         public static string Client_DelUserInfo(params object[] args)
         {
-            return Request("DELUSERINFO", args);
+            return Queue("DELUSERINFO", args);
         }
 
-        /// <summary>The server request DELETECARD with the given arguments.</summary>
+        /// <summary>Queues the device request DELETECARD with the given arguments (users, device); its CmdID.</summary>
         public static string Client_DeleteCard(params object[] args)
         {
-            return Request("DELETECARD", args);
+            return Queue("DELETECARD", args, 1);
         }
 
-        /// <summary>The server request DELETEFACE with the given arguments.</summary>
+        /// <summary>Queues the device request DELETEFACE with the given arguments (users, device); its CmdID.</summary>
         public static string Client_DeleteFace(params object[] args)
         {
-            return Request("DELETEFACE", args);
+            return Queue("DELETEFACE", args, 1);
         }
 
-        /// <summary>The server request DELETEFINGERPRINT with the given arguments.</summary>
+        /// <summary>Queues the device request DELETEFINGERPRINT with the given arguments (users, device); its CmdID.</summary>
         public static string Client_DeleteFingerprint(params object[] args)
         {
-            return Request("DELETEFINGERPRINT", args);
+            return Queue("DELETEFINGERPRINT", args, 1);
         }
 
-        /// <summary>The server request DELETEUSERINFO with the given arguments.</summary>
+        /// <summary>Queues the device request DELETEUSERINFO with the given arguments (users, device); its CmdID.</summary>
         public static string Client_DeleteUserInfo(params object[] args)
         {
-            return Request("DELETEUSERINFO", args);
+            return Queue("DELETEUSERINFO", args, 1);
         }
 
         /// <summary>The server request DISCONNECTDEVICE with the given arguments.</summary>
@@ -167,34 +187,34 @@ namespace AppLib.core
             return Request("GETCOMMANDAPPFROM", args);
         }
 
-        /// <summary>The server request GETHEALTHCHECKACTIVATIONINFO with the given arguments.</summary>
+        /// <summary>Queues the device request GETHEALTHCHECKACTIVATIONINFO with the given arguments (device first); its CmdID.</summary>
         public static string Client_GetHealthCheckActivationInfo(params object[] args)
         {
-            return Request("GETHEALTHCHECKACTIVATIONINFO", args);
+            return Queue("GETHEALTHCHECKACTIVATIONINFO", args);
         }
 
-        /// <summary>The server request GETTRANSACTION with the given arguments.</summary>
+        /// <summary>Queues the device request GETTRANSACTION with the given arguments (device first); its CmdID.</summary>
         public static string Client_GetTransaction(params object[] args)
         {
-            return Request("GETTRANSACTION", args);
+            return Queue("GETTRANSACTION", args);
         }
 
-        /// <summary>The server request GETUSERFP with the given arguments.</summary>
+        /// <summary>Queues the device request GETUSERFP with the given arguments (device first); its CmdID.</summary>
         public static string Client_GetUserFP(params object[] args)
         {
-            return Request("GETUSERFP", args);
+            return Queue("GETUSERFP", args);
         }
 
-        /// <summary>The server request GETUSERINFO with the given arguments.</summary>
+        /// <summary>Queues the device request GETUSERINFO with the given arguments (device first); its CmdID.</summary>
         public static string Client_GetUserInfo(params object[] args)
         {
-            return Request("GETUSERINFO", args);
+            return Queue("GETUSERINFO", args);
         }
 
-        /// <summary>The server request GETVMSACTIVATIONINFO with the given arguments.</summary>
+        /// <summary>Queues the device request GETVMSACTIVATIONINFO with the given arguments (device first); its CmdID.</summary>
         public static string Client_GetVMSActivationInfo(params object[] args)
         {
-            return Request("GETVMSACTIVATIONINFO", args);
+            return Queue("GETVMSACTIVATIONINFO", args);
         }
 
         /// <summary>The server request LOGIN with the given arguments.</summary>
@@ -215,10 +235,10 @@ namespace AppLib.core
             return Request("PINGREPLY", args);
         }
 
-        /// <summary>The server request POWEROFFDEVICE with the given arguments.</summary>
+        /// <summary>Queues the device request POWEROFFDEVICE with the given arguments (device first); its CmdID.</summary>
         public static string Client_PowerOffDevice(params object[] args)
         {
-            return Request("POWEROFFDEVICE", args);
+            return Queue("POWEROFFDEVICE", args);
         }
 
         /// <summary>The server request PROCESSINGRESSUSCOMMAND with the given arguments.</summary>
@@ -227,10 +247,10 @@ namespace AppLib.core
             return Request("PROCESSINGRESSUSCOMMAND", args);
         }
 
-        /// <summary>The server request REBOOTDEVICE with the given arguments.</summary>
+        /// <summary>Queues the device request REBOOTDEVICE with the given arguments (device first); its CmdID.</summary>
         public static string Client_RebootDevice(params object[] args)
         {
-            return Request("REBOOTDEVICE", args);
+            return Queue("REBOOTDEVICE", args);
         }
 
         /// <summary>The server request REMOTECLOSEDOOR with the given arguments.</summary>
@@ -275,40 +295,40 @@ namespace AppLib.core
             return Request("RESETNORMALOPENTIMEZONE", args);
         }
 
-        /// <summary>The server request SETACCESSCONTROL with the given arguments.</summary>
+        /// <summary>Queues the device request SETACCESSCONTROL with the given arguments (device first); its CmdID.</summary>
         public static string Client_SetAccessControl(params object[] args)
         {
-            return Request("SETACCESSCONTROL", args);
+            return Queue("SETACCESSCONTROL", args);
         }
 
-        /// <summary>The server request SETHOLIDAY with the given arguments.</summary>
+        /// <summary>Queues the device request SETHOLIDAY with the given arguments (device first); its CmdID.</summary>
         public static string Client_SetHoliday(params object[] args)
         {
-            return Request("SETHOLIDAY", args);
+            return Queue("SETHOLIDAY", args);
         }
 
-        /// <summary>The server request SETTIMEZONE with the given arguments.</summary>
+        /// <summary>Queues the device request SETTIMEZONE with the given arguments (device first); its CmdID.</summary>
         public static string Client_SetTimezone(params object[] args)
         {
-            return Request("SETTIMEZONE", args);
+            return Queue("SETTIMEZONE", args);
         }
 
-        /// <summary>The server request SETUSERAUTHORIZE with the given arguments.</summary>
+        /// <summary>Queues the device request SETUSERAUTHORIZE with the given arguments (device first); its CmdID.</summary>
         public static string Client_SetUserAuthorize(params object[] args)
         {
-            return Request("SETUSERAUTHORIZE", args);
+            return Queue("SETUSERAUTHORIZE", args);
         }
 
-        /// <summary>The server request SETUSERFP with the given arguments.</summary>
+        /// <summary>Queues the device request SETUSERFP with the given arguments (device first); its CmdID.</summary>
         public static string Client_SetUserFP(params object[] args)
         {
-            return Request("SETUSERFP", args);
+            return Queue("SETUSERFP", args);
         }
 
-        /// <summary>The server request SETUSERINFO with the given arguments.</summary>
+        /// <summary>Queues the device request SETUSERINFO with the given arguments (device first); its CmdID.</summary>
         public static string Client_SetUserInfo(params object[] args)
         {
-            return Request("SETUSERINFO", args);
+            return Queue("SETUSERINFO", args);
         }
 
         /// <summary>The server request STOPALARM with the given arguments.</summary>
@@ -317,10 +337,10 @@ namespace AppLib.core
             return Request("STOPALARM", args);
         }
 
-        /// <summary>The server request SYNCDEVICEDATETIME with the given arguments.</summary>
+        /// <summary>Queues the device request SYNCDEVICEDATETIME with the given arguments (device first); its CmdID.</summary>
         public static string Client_SyncDeviceDatetime(params object[] args)
         {
-            return Request("SYNCDEVICEDATETIME", args);
+            return Queue("SYNCDEVICEDATETIME", args);
         }
 
         /// <summary>The server request UPDATEBURGLARALARM with the given arguments.</summary>
@@ -329,10 +349,10 @@ namespace AppLib.core
             return Request("UPDATEBURGLARALARM", args);
         }
 
-        /// <summary>The server request UPDATECONTROLLERINFO with the given arguments.</summary>
+        /// <summary>Queues the device request UPDATECONTROLLERINFO with the given arguments (device first); its CmdID.</summary>
         public static string Client_UpdateControllerInfo(params object[] args)
         {
-            return Request("UPDATECONTROLLERINFO", args);
+            return Queue("UPDATECONTROLLERINFO", args);
         }
 
         /// <summary>The server request UPDATEDOORDETAILS_SETDOORACTIVETIMEZONE with the given arguments.</summary>

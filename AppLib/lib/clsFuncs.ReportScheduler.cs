@@ -87,16 +87,16 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("DELETE FROM reportscheduleremail WHERE SchedulerID = @id", Params("@id", clsCommon.ToInt(sSchedulerID)));
         }
 
-        /// <summary>Whether the application server has finished a queued command (its status is no longer 0, waiting).</summary>
+        /// <summary>Whether the application server has finished a queued command (its status is no longer 1, waiting).</summary>
         public static bool CheckClientCommandIsCompleted(int iCmdID)
         {
-            return clsCommon.ToInt(clsSQL.ClientCmd_GetStatus(iCmdID)) != 0;
+            return clsCommon.ToInt(clsSQL.ClientCmd_GetStatus(iCmdID)) != 1;
         }
 
         /// <summary>Marks a queued command failed (status -1) because the application server could not be reached.</summary>
         public static bool UpdateClientCommandServerNotConnected(int iCmdID)
         {
-            return clsCommon.SQLUpdateCommand("UPDATE clientcmd SET Status = -1, ErrorCode = @error WHERE CmdID = @id AND Status = 0",
+            return clsCommon.SQLUpdateCommand("UPDATE clientcmd SET Status = -1, ErrorCode = @error WHERE CmdID = @id AND Status = 1",
                 Params("@error", "SERVER_NOT_CONNECTED", "@id", iCmdID));
         }
     }
