@@ -22,13 +22,19 @@ namespace Suite.Tests.Ingress
     {
         private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
 
-        [Fact]
-        public void TheStartReachesTheServerItsDatabaseAndTheLogin()
+        private static Server StartServer()
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
             Server server = new Server("127.0.0.1", 0, Connection, DatabaseType.MySQL);
             server.Start();
+            return server;
+        }
+
+        [Fact]
+        public void TheStartReachesTheServerItsDatabaseAndTheLogin()
+        {
+            Server server = StartServer();
             string configFile = Helper.GetConfigFilePath();
             string savedConfig = File.Exists(configFile) ? File.ReadAllText(configFile) : null;
             try
@@ -57,10 +63,7 @@ namespace Suite.Tests.Ingress
         [Fact]
         public void AQueuedDeviceCommandFailsOnceTheServerIsSentItsID()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
-            Server server = new Server("127.0.0.1", 0, Connection, DatabaseType.MySQL);
-            server.Start();
+            Server server = StartServer();
             string id = Client.Client_RebootDevice(987654);
             try
             {
