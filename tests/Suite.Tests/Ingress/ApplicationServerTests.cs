@@ -31,6 +31,12 @@ namespace Suite.Tests.Ingress
             return server;
         }
 
+        private static void StopServer(Server server)
+        {
+            server.Stop();
+            clsCommon.SQLUpdateCommand("DELETE FROM systemsettings WHERE Code IN ('ServerIPAddress', 'ServerPort')");
+        }
+
         [Fact]
         public void TheStartReachesTheServerItsDatabaseAndTheLogin()
         {
@@ -53,10 +59,10 @@ namespace Suite.Tests.Ingress
             }
             finally
             {
-                server.Stop();
                 if (savedConfig == null) File.Delete(configFile); else File.WriteAllText(configFile, savedConfig);
                 SystemSettings.Database = DatabaseType.MySQL;
                 SystemSettings.ConnectionString = Connection;
+                StopServer(server);
             }
         }
 
@@ -88,7 +94,7 @@ namespace Suite.Tests.Ingress
             }
             finally
             {
-                server.Stop();
+                StopServer(server);
                 clsCommon.SQLUpdateCommand("DELETE FROM clientcmd WHERE DeviceID = 987654");
             }
         }
