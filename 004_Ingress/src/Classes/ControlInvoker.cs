@@ -27,14 +27,14 @@ namespace TreeViewHelpers
     {
         #region Headers
 
-        /// <summary>An image named by its file under Images/ (or a full pack address); none when it can't be loaded.</summary>
+        /// <summary>An image named by its file under Images/ (a name with a folder, e.g. "Lib/Resources/place.png", from the root; or a full pack address); none when it can't be loaded.</summary>
         static Image NodeImage(string image)
         {
             Image img = new Image { Name = "Image", Width = 15, Height = 15, Margin = new Thickness(5, 0, 0, 0), VerticalAlignment = VerticalAlignment.Center };
             if (string.IsNullOrEmpty(image)) { img.Visibility = Visibility.Collapsed; return img; }
             try
             {
-                string uri = image.Contains("://") ? image : "pack://application:,,,/Ingress;component/Images/" + image + (image.Contains(".") ? "" : ".png");
+                string uri = image.Contains("://") ? image : "pack://application:,,,/Ingress;component/" + (image.Contains("/") ? image.TrimStart('.', '/') : "Images/" + image) + (image.Contains(".") ? "" : ".png");
                 img.Source = new BitmapImage(new Uri(uri));
             }
             catch (Exception) { img.Visibility = Visibility.Collapsed; }
