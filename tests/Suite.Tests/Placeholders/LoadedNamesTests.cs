@@ -40,7 +40,8 @@ namespace Suite.Tests.Placeholders
         /// <summary>The (unescaped) resource paths of the assembly's WPF resources.</summary>
         private static HashSet<string> PackPaths(string dir, string assembly)
         {
-            Assembly asm = Assembly.LoadFrom(Path.Combine(dir, assembly + (assembly == "Ingress" ? ".exe" : ".dll")));
+            string exe = Path.Combine(dir, assembly + ".exe");
+            Assembly asm = Assembly.LoadFrom(File.Exists(exe) ? exe : Path.Combine(dir, assembly + ".dll"));
             using (var reader = new ResourceReader(asm.GetManifestResourceStream(assembly + ".g.resources")))
                 return new HashSet<string>(reader.Cast<DictionaryEntry>().Select(e => Uri.UnescapeDataString((string)e.Key)));
         }
@@ -68,6 +69,15 @@ namespace Suite.Tests.Placeholders
                 return !packs[kind].Contains(path.ToLowerInvariant());
             }).Select(p => p[0] + " -> " + p[1]).ToList();
             Assert.Empty(missing);
+        }
+
+        [Theory]
+        [InlineData("004_Ingress/src/App.xaml", "Ingress")]
+        [InlineData("003_IngressCheckUpdates/src/IngressCheckUpdates/App.xaml", "IngressCheckUpdates")]
+        public void TheStartupUriNamesACompiledPage(string app, string assembly)
+        {
+            string startup = XDocument.Load(Path.Combine(Root(), app)).Root.Attribute("StartupUri").Value;
+            Assert.Contains(Regex.Replace(startup.ToLowerInvariant(), "\\.xaml$", ".baml"), PackPaths(AppDomain.CurrentDomain.BaseDirectory, assembly));
         }
     }
 }
