@@ -7,6 +7,11 @@ namespace DevExpress.Xpf.Charts
 {
     public class ChartControl : Control
     {
+        static ChartControl()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(ChartControl), new FrameworkPropertyMetadata(typeof(ChartControl)));
+        }
+
         public object DataSource { get; set; }
 
         public Diagram Diagram { get; set; }

@@ -10,6 +10,11 @@ namespace DevExpress.Xpf.Docking
 
         public static readonly DependencyProperty ItemWidthProperty = DependencyProperty.Register("ItemWidth", typeof(GridLength), typeof(BaseLayoutItem), new PropertyMetadata(new GridLength(1, GridUnitType.Star)));
 
+        static BaseLayoutItem()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(BaseLayoutItem), new FrameworkPropertyMetadata(typeof(BaseLayoutItem)));
+        }
+
         public object Caption { get { return GetValue(CaptionProperty); } set { SetValue(CaptionProperty, value); } }
         public GridLength ItemWidth { get { return (GridLength)GetValue(ItemWidthProperty); } set { SetValue(ItemWidthProperty, value); } }
     }

@@ -8,6 +8,11 @@ namespace DevExpress.Xpf.Editors
         public static readonly DependencyProperty StyleSettingsProperty = DependencyProperty.Register("StyleSettings", typeof(BaseEditStyleSettings), typeof(BarCodeEdit));
         public static readonly DependencyProperty ShowTextProperty = DependencyProperty.Register("ShowText", typeof(bool), typeof(BarCodeEdit), new PropertyMetadata(true));
 
+        static BarCodeEdit()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(BarCodeEdit), new FrameworkPropertyMetadata(typeof(BarCodeEdit)));
+        }
+
         public BaseEditStyleSettings StyleSettings { get { return (BaseEditStyleSettings)GetValue(StyleSettingsProperty); } set { SetValue(StyleSettingsProperty, value); } }
         public bool ShowText { get { return (bool)GetValue(ShowTextProperty); } set { SetValue(ShowTextProperty, value); } }
     }

@@ -28,6 +28,11 @@ namespace DevExpress.Xpf.Editors
 
         public static readonly RoutedEvent ClickEvent = ButtonBase.ClickEvent.AddOwner(typeof(CheckEdit));
 
+        static CheckEdit()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(CheckEdit), new FrameworkPropertyMetadata(typeof(CheckEdit)));
+        }
+
         public CheckEdit()
         {
             EditValue = false;

@@ -16,6 +16,11 @@ namespace DevExpress.Xpf.Editors
         public static readonly DependencyProperty ShowMenuProperty = DependencyProperty.Register(
             "ShowMenu", typeof(bool), typeof(ImageEdit), new PropertyMetadata(true));
 
+        static ImageEdit()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(ImageEdit), new FrameworkPropertyMetadata(typeof(ImageEdit)));
+        }
+
         private bool syncing;
 
         public ImageSource Source { get { return (ImageSource)GetValue(SourceProperty); } set { SetValue(SourceProperty, value); } }

@@ -4,6 +4,8 @@
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 
 namespace DevExpress.Xpf.Editors
 {
@@ -26,7 +28,13 @@ namespace DevExpress.Xpf.Editors
         public static readonly DependencyProperty ItemContainerStyleProperty = DependencyProperty.Register(
             "ItemContainerStyle", typeof(Style), typeof(ListBoxEdit));
 
+        static ListBoxEdit()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(ListBoxEdit), new FrameworkPropertyMetadata(typeof(ListBoxEdit)));
+        }
+
         private bool selecting;
+        private Selector shown;
 
         public ListBoxEdit()
         {
@@ -51,6 +59,39 @@ namespace DevExpress.Xpf.Editors
         // The stand-in draws no item containers, so there is nothing to scroll.
         public void ScrollIntoView(object item)
         {
+        }
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            shown = GetTemplateChild("PART_Items") as Selector;
+            if (shown == null)
+                return;
+            // A pick in the ListBox selects the item; its own SelectionChanged, which would bubble to the
+            // screen's handlers as if from another control, stops here.
+            shown.SelectionChanged += (sender, e) =>
+            {
+                e.Handled = true;
+                if (!selecting)
+                    SelectedIndex = shown.SelectedIndex;
+            };
+            ShowItems();
+        }
+
+        // Shows the items (ItemsSource, else Items) by their DisplayMember or ItemTemplate, and the selected one.
+        private void ShowItems()
+        {
+            if (shown == null)
+                return;
+            selecting = true;
+            try
+            {
+                shown.ItemTemplate = ItemTemplate;
+                shown.DisplayMemberPath = ItemTemplate == null ? DisplayMember : null;
+                shown.ItemsSource = ItemsList;
+                shown.SetCurrentValue(Selector.SelectedIndexProperty, SelectedIndex);
+            }
+            finally { selecting = false; }
         }
 
         private IList ItemsList
@@ -93,6 +134,7 @@ namespace DevExpress.Xpf.Editors
         private static void OnItemsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ListBoxEdit edit = (ListBoxEdit)d;
+            edit.ShowItems();
             edit.OnEditValueChanged(null, edit.EditValue);
         }
 

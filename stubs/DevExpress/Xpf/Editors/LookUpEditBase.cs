@@ -5,6 +5,8 @@ using System;
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 
 namespace DevExpress.Xpf.Editors
 {
@@ -32,7 +34,13 @@ namespace DevExpress.Xpf.Editors
         public static readonly RoutedEvent ProcessNewValueEvent = EventManager.RegisterRoutedEvent(
             "ProcessNewValue", RoutingStrategy.Direct, typeof(ProcessNewValueEventHandler), typeof(LookUpEditBase));
 
+        static LookUpEditBase()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(LookUpEditBase), new FrameworkPropertyMetadata(typeof(LookUpEditBase)));
+        }
+
         private bool selecting;
+        private Selector shown;
 
         public LookUpEditBase()
         {
@@ -84,6 +92,39 @@ namespace DevExpress.Xpf.Editors
         {
             IList list = ItemsList;
             return index >= 0 && index < list.Count ? ItemMember.Get(list[index], DisplayMember) : null;
+        }
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            shown = GetTemplateChild("PART_Items") as Selector;
+            if (shown == null)
+                return;
+            // A pick in the ComboBox selects the item; its own SelectionChanged, which would bubble to the
+            // screen's handlers as if from another control, stops here.
+            shown.SelectionChanged += (sender, e) =>
+            {
+                e.Handled = true;
+                if (!selecting)
+                    SelectedIndex = shown.SelectedIndex;
+            };
+            ShowItems();
+        }
+
+        // Shows the items (ItemsSource, else Items) by their DisplayMember or ItemTemplate, and the selected one.
+        private void ShowItems()
+        {
+            if (shown == null)
+                return;
+            selecting = true;
+            try
+            {
+                shown.ItemTemplate = ItemTemplate;
+                shown.DisplayMemberPath = ItemTemplate == null ? DisplayMember : null;
+                shown.ItemsSource = ItemsList;
+                shown.SetCurrentValue(Selector.SelectedIndexProperty, SelectedIndex);
+            }
+            finally { selecting = false; }
         }
 
         private IList ItemsList
@@ -143,6 +184,7 @@ namespace DevExpress.Xpf.Editors
         private static void OnItemsChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             LookUpEditBase edit = (LookUpEditBase)d;
+            edit.ShowItems();
             edit.SelectByValue(edit.EditValue);
         }
 

@@ -10,6 +10,11 @@ namespace DevExpress.Xpf.Editors
         public static readonly DependencyProperty IsPercentProperty = DependencyProperty.Register("IsPercent", typeof(bool), typeof(ProgressBarEdit));
         public static readonly DependencyProperty ShowTitleProperty = DependencyProperty.Register("ShowTitle", typeof(bool), typeof(ProgressBarEdit));
 
+        static ProgressBarEdit()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(ProgressBarEdit), new FrameworkPropertyMetadata(typeof(ProgressBarEdit)));
+        }
+
         public BaseEditStyleSettings StyleSettings { get { return (BaseEditStyleSettings)GetValue(StyleSettingsProperty); } set { SetValue(StyleSettingsProperty, value); } }
         public ContentDisplayMode ContentDisplayMode { get { return (ContentDisplayMode)GetValue(ContentDisplayModeProperty); } set { SetValue(ContentDisplayModeProperty, value); } }
         public bool IsPercent { get { return (bool)GetValue(IsPercentProperty); } set { SetValue(IsPercentProperty, value); } }

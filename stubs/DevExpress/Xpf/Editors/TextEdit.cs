@@ -19,6 +19,11 @@ namespace DevExpress.Xpf.Editors
         public static readonly DependencyProperty NullTextProperty = DependencyProperty.Register("NullText", typeof(string), typeof(TextEdit));
         public static readonly DependencyProperty AllowNullInputProperty = DependencyProperty.Register("AllowNullInput", typeof(bool), typeof(TextEdit));
 
+        static TextEdit()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(TextEdit), new FrameworkPropertyMetadata(typeof(TextEdit)));
+        }
+
         public string Mask { get { return (string)GetValue(MaskProperty); } set { SetValue(MaskProperty, value); } }
         public MaskType MaskType { get { return (MaskType)GetValue(MaskTypeProperty); } set { SetValue(MaskTypeProperty, value); } }
         public AutoCompleteType MaskAutoComplete { get { return (AutoCompleteType)GetValue(MaskAutoCompleteProperty); } set { SetValue(MaskAutoCompleteProperty, value); } }

@@ -65,6 +65,12 @@ namespace DevExpress.Xpf.Grid
             FocusedRowHandle = DataControl.FocusedRowHandle;
         }
 
+        internal void RaiseCellValueChanged(CellValueChangedEventArgs e)
+        {
+            if (CellValueChanged != null)
+                CellValueChanged(this, e);
+        }
+
         // No cell editor is left open by this view, so there is no pending value to post.
         public bool CommitEditing()
         {

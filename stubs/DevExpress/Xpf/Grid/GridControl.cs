@@ -1,19 +1,35 @@
 // Stand-in for DevExpress WPF grid: DevExpress.Xpf.Grid.GridControl, a grid over the rows of its
-// ItemsSource, shown through its View (a TableView).
+// ItemsSource, shown through its View (a TableView). It shows a table (Themes/Generic.xaml) of its rows
+// in its columns (GridCellColumn); a click there focuses and selects the row.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
 using DevExpress.Xpf.Editors.Settings;
 
 namespace DevExpress.Xpf.Grid
 {
     public class GridControl : DataControlBase
     {
+        static GridControl()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(GridControl), new FrameworkPropertyMetadata(typeof(GridControl)));
+        }
+
         private readonly Dictionary<KeyValuePair<object, string>, object> unboundValues = new Dictionary<KeyValuePair<object, string>, object>();
         private DataViewBase view;
+        private DataGrid table;
+        private bool showingSelection;
+
+        public GridControl()
+        {
+            Columns.CollectionChanged += (sender, e) => ShowRows();
+            DataChanged += (sender, e) => ShowRows();
+        }
 
         public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
 
@@ -67,6 +83,95 @@ namespace DevExpress.Xpf.Grid
         {
             if (view != null)
                 view.SyncFocusedRowHandle();
+            ShowSelection();
+        }
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            table = GetTemplateChild("PART_Rows") as DataGrid;
+            if (table == null)
+                return;
+            table.SelectionChanged += OnTableSelectionChanged;
+            ShowRows();
+        }
+
+        // The table's columns (the grid's and its bands' columns, in VisibleIndex order; the source's
+        // fields where the grid has none) over the rows.
+        private void ShowRows()
+        {
+            if (table == null)
+                return;
+            List<GridColumn> columns = Columns.Concat(Bands.SelectMany(band => band.Columns)).OrderBy(c => c.VisibleIndex < 0 ? int.MaxValue : c.VisibleIndex).ToList();
+            table.Columns.Clear();
+            foreach (GridColumn column in columns)
+                table.Columns.Add(new GridCellColumn(this, column));
+            table.AutoGenerateColumns = columns.Count == 0;
+            table.SelectionMode = SelectionMode == MultiSelectMode.None ? DataGridSelectionMode.Single : DataGridSelectionMode.Extended;
+            IList rows = Rows;
+            showingSelection = true;
+            try
+            {
+                if (table.ItemsSource == rows)
+                    table.Items.Refresh();
+                else
+                    table.ItemsSource = rows;
+            }
+            finally { showingSelection = false; }
+            ShowSelection();
+        }
+
+        // Shows the focused row and the selected rows in the table.
+        private void ShowSelection()
+        {
+            if (table == null || showingSelection)
+                return;
+            showingSelection = true;
+            try
+            {
+                table.SelectedItem = GetFocusedRow();
+                if (table.SelectionMode == DataGridSelectionMode.Extended)
+                {
+                    foreach (object row in SelectedItems)
+                    {
+                        if (!table.SelectedItems.Contains(row) && table.Items.Contains(row))
+                            table.SelectedItems.Add(row);
+                    }
+                }
+                if (table.SelectedItem != null)
+                    table.ScrollIntoView(table.SelectedItem);
+            }
+            finally { showingSelection = false; }
+        }
+
+        // A click in the table focuses the row (raising SelectedItemChanged) and selects the rows
+        // picked; the table's own SelectionChanged, which would bubble to the screen's handlers, stops here.
+        private void OnTableSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            e.Handled = true;
+            if (showingSelection)
+                return;
+            showingSelection = true;
+            try
+            {
+                FocusedRowHandle = GetRowHandleByRow(table.SelectedItem);
+                if (SelectionMode != MultiSelectMode.None)
+                {
+                    SelectedItems.Clear();
+                    foreach (object row in table.SelectedItems)
+                        SelectedItems.Add(row);
+                }
+            }
+            finally { showingSelection = false; }
+        }
+
+        // A cell's new value from its cell (GridCellData.Value): written to the row, then the view's
+        // CellValueChanged.
+        internal void PostCellValue(RowData rowData, ColumnBase column, object oldValue, object value)
+        {
+            SetRowValue(rowData.Row, column.FieldName, value);
+            if (view != null)
+                view.RaiseCellValueChanged(new CellValueChangedEventArgs(rowData.Row, rowData.RowHandle.Value, column, value, oldValue));
         }
 
         // The value's text: a combo box column's display member for the value, else the value; then

@@ -15,6 +15,11 @@ namespace DevExpress.Xpf.Ribbon
         public static readonly DependencyProperty IsMinimizedRibbonCollapsedProperty = DependencyProperty.Register(
             "IsMinimizedRibbonCollapsed", typeof(bool), typeof(RibbonControl), new PropertyMetadata(true));
 
+        static RibbonControl()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(RibbonControl), new FrameworkPropertyMetadata(typeof(RibbonControl)));
+        }
+
         public RibbonControl()
         {
             Pages = new ObservableCollection<RibbonPage>();
