@@ -103,10 +103,11 @@ namespace DevExpress.Xpf.Grid
             if (table == null)
                 return;
             List<GridColumn> columns = Columns.Concat(Bands.SelectMany(band => band.Columns)).OrderBy(c => c.VisibleIndex < 0 ? int.MaxValue : c.VisibleIndex).ToList();
-            table.Columns.Clear();
+            table.AutoGenerateColumns = columns.Count == 0;
+            if (columns.Count > 0)
+                table.Columns.Clear();
             foreach (GridColumn column in columns)
                 table.Columns.Add(new GridCellColumn(this, column));
-            table.AutoGenerateColumns = columns.Count == 0;
             table.SelectionMode = SelectionMode == MultiSelectMode.None ? DataGridSelectionMode.Single : DataGridSelectionMode.Extended;
             IList rows = Rows;
             showingSelection = true;
