@@ -56,9 +56,10 @@ namespace DevExpress.Xpf.Editors
             get { return SelectedItem != null ? System.Convert.ToString(ItemMember.Get(SelectedItem, DisplayMember)) : base.DisplayText; }
         }
 
-        // The stand-in draws no item containers, so there is nothing to scroll.
         public void ScrollIntoView(object item)
         {
+            if (shown is ListBox list)
+                list.ScrollIntoView(item);
         }
 
         public override void OnApplyTemplate()

@@ -83,7 +83,7 @@ namespace DevExpress.Xpf.Grid
             get { return DataControl == null ? new object[0] : DataControl.SelectedItems; }
         }
 
-        // Cells are selected by the user in the shown table; none is shown here.
+        // The table here selects whole rows, so no cell is selected on its own.
         public IList<TableCell> SelectedCells { get; } = new List<TableCell>();
 
         public TableCell FocusedCell
@@ -113,7 +113,7 @@ namespace DevExpress.Xpf.Grid
                 DataControl.DeleteRow(rowHandle);
         }
 
-        // Columns have no measured content here, so their widths stay as set.
+        // The table sizes its columns to their content itself.
         public void BestFitColumns()
         {
         }
