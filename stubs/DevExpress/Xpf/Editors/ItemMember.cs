@@ -1,8 +1,11 @@
 // Stand-in for DevExpress WPF: reads the display or value member of a list editor's item
-// (a property of an object, a column of a DataRowView, or the content of an editor item).
+// (a property of an object, a column of a DataRowView, or the content of an editor item), and shows
+// a list editor's items in its list.
 using System.Collections;
 using System.ComponentModel;
+using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 
 namespace DevExpress.Xpf.Editors
 {
@@ -30,6 +33,15 @@ namespace DevExpress.Xpf.Editors
             foreach (object item in (IEnumerable)itemsSource)
                 copy.Add(item);
             return copy;
+        }
+
+        // Shows a list editor's items in its list (by their display member or item template) and the selected one.
+        public static void Show(Selector list, IList items, DataTemplate itemTemplate, string displayMember, int selectedIndex)
+        {
+            list.ItemTemplate = itemTemplate;
+            list.DisplayMemberPath = itemTemplate == null ? displayMember : null;
+            list.ItemsSource = items;
+            list.SetCurrentValue(Selector.SelectedIndexProperty, selectedIndex);
         }
     }
 }

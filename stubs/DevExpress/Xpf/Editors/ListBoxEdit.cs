@@ -79,19 +79,13 @@ namespace DevExpress.Xpf.Editors
             ShowItems();
         }
 
-        // Shows the items (ItemsSource, else Items) by their DisplayMember or ItemTemplate, and the selected one.
+        // Shows the items (ItemsSource, else Items) and the selected one.
         private void ShowItems()
         {
             if (shown == null)
                 return;
             selecting = true;
-            try
-            {
-                shown.ItemTemplate = ItemTemplate;
-                shown.DisplayMemberPath = ItemTemplate == null ? DisplayMember : null;
-                shown.ItemsSource = ItemsList;
-                shown.SetCurrentValue(Selector.SelectedIndexProperty, SelectedIndex);
-            }
+            try { ItemMember.Show(shown, ItemsList, ItemTemplate, DisplayMember, SelectedIndex); }
             finally { selecting = false; }
         }
 
