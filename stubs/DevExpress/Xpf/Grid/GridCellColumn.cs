@@ -31,6 +31,7 @@ namespace DevExpress.Xpf.Grid
         {
             Border host = new Border();
             host.DataContextChanged += (sender, e) => host.Child = CreateCell(e.NewValue);
+            host.Child = CreateCell(dataItem);
             return host;
         }
 
