@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using DevExpress.Xpf.Editors.Settings;
 
 namespace DevExpress.Xpf.Grid
@@ -24,6 +25,7 @@ namespace DevExpress.Xpf.Grid
         private DataViewBase view;
         private DataGrid table;
         private bool showingSelection;
+        private bool pressTaken;
 
         public GridControl()
         {
@@ -93,6 +95,10 @@ namespace DevExpress.Xpf.Grid
             if (table == null)
                 return;
             table.SelectionChanged += OnTableSelectionChanged;
+            // The table's cells take the mouse press to select their row; the grid's own MouseDown
+            // handlers still get it (after the row is focused), the elements around the grid do not.
+            table.AddHandler(MouseDownEvent, new MouseButtonEventHandler((sender, e) => { pressTaken = e.Handled; e.Handled = false; }), true);
+            AddHandler(MouseDownEvent, new MouseButtonEventHandler((sender, e) => { e.Handled |= pressTaken; pressTaken = false; }), true);
             ShowRows();
         }
 
