@@ -71,6 +71,12 @@ namespace DevExpress.Xpf.Grid
                 CellValueChanged(this, e);
         }
 
+        internal void RaiseHiddenEditor(EditorEventArgs e)
+        {
+            if (HiddenEditor != null)
+                HiddenEditor(this, e);
+        }
+
         // No cell editor is left open by this view, so there is no pending value to post.
         public bool CommitEditing()
         {

@@ -1,11 +1,14 @@
 // Stand-in for DevExpress WPF grid: the column of the table that shows a grid column (GridControl's
 // look): its Header / HeaderTemplate, its Visible state, and each cell as the column's CellTemplate
 // over the cell's GridCellData, else a check box (CheckEditSettings or a bool value), else the
-// cell's display text.
+// cell's display text. Where editing is allowed, a text cell opens a text box (a combo box of the
+// list for ComboBoxEditSettings) whose value is written to the row when the edit ends.
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using DevExpress.Utils;
+using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Settings;
 
 namespace DevExpress.Xpf.Grid
@@ -35,9 +38,41 @@ namespace DevExpress.Xpf.Grid
             return host;
         }
 
+        // Whether the view and the column let the user change the column's cells.
+        private bool AllowsEditing
+        {
+            get { return (grid.View == null || grid.View.AllowEditing) && column.AllowEditing != DefaultBoolean.False && !column.ReadOnly; }
+        }
+
+        // A template's or a check box's cell is changed in place; the others open an editor.
+        internal bool OpensEditor(object row)
+        {
+            return AllowsEditing && column.CellTemplate == null && column.CellTemplateSelector == null && !(column.EditSettings is CheckEditSettings)
+                && !(grid.GetCellValue(grid.GetRowHandleByRow(row), column) is bool);
+        }
+
         protected override FrameworkElement GenerateEditingElement(DataGridCell cell, object dataItem)
         {
-            return GenerateElement(cell, dataItem);
+            object value = grid.GetCellValue(grid.GetRowHandleByRow(dataItem), column);
+            if (column.EditSettings is ComboBoxEditSettings combo)
+                return new ComboBox { ItemsSource = ItemMember.List(combo.ItemsSource, null), DisplayMemberPath = combo.DisplayMember, SelectedValuePath = combo.ValueMember, SelectedValue = value };
+            return new TextBox { Text = Convert.ToString(value) };
+        }
+
+        protected override object PrepareCellForEdit(FrameworkElement editingElement, RoutedEventArgs editingEventArgs)
+        {
+            editingElement.Focus();
+            return null;
+        }
+
+        // A value the row's field cannot take keeps the cell open.
+        protected override bool CommitCellEdit(FrameworkElement editingElement)
+        {
+            string text = (editingElement as TextBox)?.Text;
+            object value = editingElement is ComboBox box ? box.SelectedValue : text == string.Empty ? null : text;
+            try { grid.CommitCell(editingElement.DataContext, column, value); }
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidCastException) { return false; }
+            return true;
         }
 
         private UIElement CreateCell(object row)
@@ -56,7 +91,7 @@ namespace DevExpress.Xpf.Grid
             else if (column.EditSettings is CheckEditSettings || data.Value is bool)
             {
                 CheckBox box = new CheckBox { IsChecked = data.Value as bool? ?? false, HorizontalAlignment = HorizontalAlignment.Center };
-                box.IsEnabled = (grid.View == null || grid.View.AllowEditing) && column.AllowEditing != DefaultBoolean.False && !column.ReadOnly;
+                box.IsEnabled = AllowsEditing;
                 box.Click += (sender, e) => data.Value = box.IsChecked;
                 presenter.Content = box;
             }

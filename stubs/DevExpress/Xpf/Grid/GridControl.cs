@@ -26,6 +26,8 @@ namespace DevExpress.Xpf.Grid
         private DataGrid table;
         private bool showingSelection;
         private bool pressTaken;
+        private bool committingCell;
+        private bool refreshAfterCommit;
 
         public GridControl()
         {
@@ -95,6 +97,7 @@ namespace DevExpress.Xpf.Grid
             if (table == null)
                 return;
             table.SelectionChanged += OnTableSelectionChanged;
+            table.BeginningEdit += (sender, e) => e.Cancel = !(e.Column is GridCellColumn column && column.OpensEditor(e.Row.Item));
             // The table's cells take the mouse press to select their row; the grid's own MouseDown
             // handlers still get it (after the row is focused), the elements around the grid do not.
             table.AddHandler(MouseDownEvent, new MouseButtonEventHandler((sender, e) => { pressTaken = e.Handled; e.Handled = false; }), true);
@@ -108,6 +111,12 @@ namespace DevExpress.Xpf.Grid
         {
             if (table == null)
                 return;
+            if (committingCell)
+            {
+                refreshAfterCommit = true;
+                return;
+            }
+            table.CommitEdit(DataGridEditingUnit.Row, true);
             List<GridColumn> columns = Columns.Concat(Bands.SelectMany(band => band.Columns)).OrderBy(c => c.VisibleIndex < 0 ? int.MaxValue : c.VisibleIndex).ToList();
             table.AutoGenerateColumns = columns.Count == 0;
             if (columns.Count > 0)
@@ -170,6 +179,32 @@ namespace DevExpress.Xpf.Grid
                 }
             }
             finally { showingSelection = false; }
+        }
+
+        // An edited cell's value (GridCellColumn): written to the row (CellValueChanged), then the view's
+        // HiddenEditor. The table's edit of the row ends, and a refresh that the handlers ask for is
+        // made, once the table is done with the cell.
+        internal void CommitCell(object row, ColumnBase column, object value)
+        {
+            GridCellData data = new GridCellData(this, new RowData(GetRowHandleByRow(row), row), column);
+            committingCell = true;
+            try
+            {
+                if (Convert.ToString(data.Value) != Convert.ToString(value))
+                    data.Value = value;
+                if (view != null)
+                    view.RaiseHiddenEditor(new EditorEventArgs(data.RowData.RowHandle.Value, column));
+            }
+            finally { committingCell = false; }
+            Dispatcher.BeginInvoke(new Action(() =>
+            {
+                table.CommitEdit(DataGridEditingUnit.Row, true);
+                if (refreshAfterCommit)
+                {
+                    refreshAfterCommit = false;
+                    ShowRows();
+                }
+            }));
         }
 
         // A cell's new value from its cell (GridCellData.Value): written to the row, then the view's
