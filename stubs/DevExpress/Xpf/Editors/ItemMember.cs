@@ -38,8 +38,10 @@ namespace DevExpress.Xpf.Editors
         // Shows a list editor's items in its list (by their display member or item template) and the selected one.
         public static void Show(Selector list, IList items, DataTemplate itemTemplate, string displayMember, int selectedIndex)
         {
-            list.ItemTemplate = itemTemplate;
+            // A list takes a display member path or an item template, never both at once.
+            list.ItemTemplate = null;
             list.DisplayMemberPath = itemTemplate == null ? displayMember : null;
+            list.ItemTemplate = itemTemplate;
             list.ItemsSource = items;
             list.SetCurrentValue(Selector.SelectedIndexProperty, selectedIndex);
         }
