@@ -25,13 +25,14 @@ namespace AppLib.core
         }
 
         /// <summary>
-        /// The checksum stored with an attendance record: MD5 of its time (to the second), user,
-        /// device serial number and the caller's key, so a changed record no longer matches.
+        /// The checksum stored with an attendance record: MD5 of its time (to the second), user
+        /// and device serial number, so a changed record no longer matches. The caller's key (the
+        /// way the record came in, which writers and checkers name differently) is not hashed.
         /// </summary>
         public static string AuditData_GetCheckSum(DateTime dateTime, string userID, string serialNo, string key)
         {
             return FTEncryption.MD5_Hash(dateTime.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture)
-                + "|" + (userID ?? string.Empty).Trim() + "|" + (serialNo ?? string.Empty).Trim() + "|" + key);
+                + "|" + (userID ?? string.Empty).Trim() + "|" + (serialNo ?? string.Empty).Trim());
         }
 
         /// <summary>True when the record's checksum is the one AuditData_GetCheckSum gives for its values.</summary>
