@@ -21,7 +21,8 @@ namespace AppLib.Data
         public static bool ExportAttn_MillionPayroll_Create(string templateID, string payType)
         {
             return clsSQL.ExportAttn_TemplateFields_Create(Kind, templateID)
-                && clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { "PayType" }, new[] { payType });
+                && clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { "PayType" }, new[] { payType })
+                && clsCommon.SQLUpdateCommand("INSERT INTO tblattnexporttemplate (TemplateID) VALUES (@id)", LeaveKey(templateID));
         }
 
         // The fields that the MILLION template panel, the Singapore payroll window and the export scheduler read by name.
@@ -34,7 +35,21 @@ namespace AppLib.Data
         /// <summary>A template's fields: one row (empty where never saved), none when it has none.</summary>
         public static DataTable ExportAttn_MillionPayroll_Get(string templateID)
         {
-            return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID, Names);
+            DataTable dt = clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID, Names);
+            foreach (DataRow row in dt.Rows) row["ExportTemplate"] = LeaveMatch(templateID);
+            return dt;
+        }
+
+        // The template's matched leave types ("id,name|" each), which the template window saves
+        // into tblattnexporttemplate.Import_Leave.
+        private static string LeaveMatch(string templateID)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT Import_Leave FROM tblattnexporttemplate WHERE TemplateID = @id", LeaveKey(templateID));
+        }
+
+        private static System.Collections.Generic.Dictionary<string, object> LeaveKey(string templateID)
+        {
+            return new System.Collections.Generic.Dictionary<string, object> { { "@id", clsCommon.ToLong(templateID) } };
         }
 
         /// <summary>A template's fields, for the file layout of a country (the fields are the same for all).</summary>
@@ -48,14 +63,15 @@ namespace AppLib.Data
         {
             DataTable dt = clsSQL.ExportAttn_TemplateFields_GetAll(Kind, new[] { "data_objMatch", "line_nameMatch", "data" });
             dt.Columns.Add("rowid", typeof(string), "TemplateID");
-            foreach (DataRow row in dt.Rows) if (row["data_objMatch"] == System.DBNull.Value) row["data_objMatch"] = string.Empty;
+            foreach (DataRow row in dt.Rows) row["data_objMatch"] = LeaveMatch(row["TemplateID"].ToString());
             return dt;
         }
 
         /// <summary>Sets the grid of matched leave and OT types of a template.</summary>
         public static bool ExportAttn_MillionPayroll_UpdateExportTemplate(string templateID, string data)
         {
-            return ExportAttn_MillionPayroll_UpdateSingleRecord(templateID, "data_objMatch", data);
+            return clsCommon.SQLUpdateCommand("UPDATE tblattnexporttemplate SET Import_Leave = @data WHERE TemplateID = @id",
+                new System.Collections.Generic.Dictionary<string, object> { { "@data", data }, { "@id", clsCommon.ToLong(templateID) } });
         }
 
         /// <summary>Sets one field of a template.</summary>
