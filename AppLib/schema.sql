@@ -398,6 +398,25 @@ CREATE TABLE IF NOT EXISTS plannerfield (
   PRIMARY KEY (UserID, WorkDate, Name)
 );
 
+-- Roster days imported from a file: a row per user and day (code, "dd/MM/yyyy").
+CREATE TABLE IF NOT EXISTS ts_t_planner (
+  userid VARCHAR(50) NOT NULL,
+  code VARCHAR(20) NOT NULL,
+  remark VARCHAR(200) NOT NULL DEFAULT '',
+  sche_id VARCHAR(50) NULL,
+  sche_id2 VARCHAR(50) NULL,
+  sche_id3 VARCHAR(50) NULL,
+  day_type VARCHAR(10) NULL,
+  wages_work VARCHAR(20) NULL,
+  wages_work_str VARCHAR(20) NULL,
+  wages_ot VARCHAR(20) NULL,
+  wages_diffot VARCHAR(20) NULL,
+  leave_hour VARCHAR(20) NULL,
+  leave_type VARCHAR(50) NULL,
+  change_date VARCHAR(30) NULL,
+  PRIMARY KEY (userid, code)
+);
+
 -- Attendance sheet: the worked-out fields of each user's day, by shift (0: the day as a whole).
 CREATE TABLE IF NOT EXISTS attendancesheet (
   UserID VARCHAR(50) NOT NULL,
@@ -430,6 +449,12 @@ CREATE TABLE IF NOT EXISTS exporttemplatefield (
   Name VARCHAR(100) NOT NULL,
   Value TEXT NULL,
   PRIMARY KEY (Kind, TemplateID, Name)
+);
+
+-- The leave types that a MILLION payroll template matches ("id,name|" each).
+CREATE TABLE IF NOT EXISTS tblattnexporttemplate (
+  TemplateID INT NOT NULL PRIMARY KEY,
+  Import_Leave TEXT NULL
 );
 
 -- Attendance records (punches) with their checksums.
