@@ -521,7 +521,7 @@ namespace Ingress
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        DataRow[] dr = dt.Select("UserID = '" + sUserID + "'");
+                        DataRow[] dr = dt.Select("ID = '" + sUserID + "' AND Select1 = true");
                         if (dr.Length > 0)
                         {
                             dr = null;
@@ -549,8 +549,8 @@ namespace Ingress
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        // Only rows with IsMark = 1 are counted.
-                        DataRow[] dr = dt.Select("IsMark = 1");
+                        // Only ticked rows (Select1) are counted.
+                        DataRow[] dr = dt.Select("Select1 = true");
                         return dr.Length;
                     }
                 }

@@ -36,9 +36,9 @@ namespace Ingress
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("لیست اجزای مربوط به انتقال خالی میباشد"), MessageBoxImage.Exclamation);
                         return;
                     }
-                    // Only rows whose IsMigrate column is true count as selected. The migration
+                    // Only ticked rows (Select1) count as selected. The migration
                     // starts only when at least one row is ticked.
-                    DataRow[] array = dataTable.Select("IsMigrate = true");
+                    DataRow[] array = dataTable.Select("Select1 = true");
                     if (array.Length == 0)
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("هیچ موردی برای انتقال انتخاب نشده است"), MessageBoxImage.Exclamation);
