@@ -45,21 +45,26 @@ namespace AppLib.lib
 
         /// <summary>
         /// Turns a user's punches (auditdata) from one date to another into the days of the
-        /// attendance sheet: each day's punches in time order are its in, break, resume, out,
-        /// overtime and done times ("HH:mm", shift 0); the punches are then marked processed.
+        /// attendance sheet, as the sheet's own generation does: each day takes the user's schedule
+        /// (the planner's, else the roster calendar's, else the day before's) and its punches in
+        /// time order (In1, Out1, In2, ... of shift 0), and is then worked out
+        /// (ReCalculateAttendanceSheet); the punches are then marked processed.
         /// </summary>
         public static void ProcessAutoGeneratev3(string userID, DateTime from, DateTime to)
         {
-            string[] slots = { "in", "break", "resume", "out", "ot", "done" };
             DateTime start = from.Date, end = to.Date.AddDays(1);
-            DataTable punches = clsCommon.SQLDataTable("SELECT checktime FROM auditdata WHERE userid = @userid AND checktime >= @from AND checktime < @to ORDER BY checktime",
-                Params("@userid", userID, "@from", start, "@to", end));
-            foreach (var day in punches.Rows.Cast<DataRow>().Select(r => Convert.ToDateTime(r["checktime"])).GroupBy(t => t.Date))
-            {
-                int slot = 0;
-                foreach (DateTime time in day.Take(slots.Length))
-                    clsSQL.Attn_Sheet_UpdateSingleRecord(userID, day.Key, "0", slots[slot++], time.ToString("HH:mm"));
-            }
+            int[] sche = null;
+            using (DataTable punches = clsSQL.AttnSheet_GetAuditData(userID, start, to.Date))
+            using (DataTable planner = clsSQL.Planner_Get(start, to.Date))
+                foreach (DateTime day in EachDay(start, to.Date))
+                {
+                    bool[] isRowExisted = null;
+                    bool isOpenSche = false;
+                    sche = AppLib.core.AttendanceAlgorithm.GetCurrentSchedule(userID, day, null, null, planner, null, sche, ref isRowExisted, ref isOpenSche);
+                    RegenerateAttendanceSheet(null, null, null, null, null, punches, userID, day, day, sche, false);
+                    using (DataTable sheet = clsSQL.Attn_Get(userID, day, day))
+                        ReCalculateAttendanceSheet(null, null, null, sheet, null, userID, day, sche, false);
+                }
             clsCommon.SQLUpdateCommand("UPDATE auditdata SET processed = 1 WHERE userid = @userid AND checktime >= @from AND checktime < @to",
                 Params("@userid", userID, "@from", start, "@to", end));
         }
