@@ -104,7 +104,7 @@ namespace AppLib.core
 
         /// <summary>
         /// Works the overtime of a period's totals (rows of clsSQL.Attn_Sheet_GetTotalSum) under the
-        /// roster's "overtime only after" hours: the worked time (WorkTime) beyond them goes into
+        /// roster's "overtime only after" hours: the worked time (Total) beyond them goes into
         /// the row's OTOnlyAfter ("H:mm").
         /// </summary>
         public static void InsertAttendanceTotalsSum(ObjRoster roster, DataTable totals, AppLib.SetupData.PaysliparamSet payslip)
@@ -120,11 +120,11 @@ namespace AppLib.core
 
         private static void OvertimeOnlyAfter(ObjRoster roster, DataTable totals)
         {
-            if (totals == null || !totals.Columns.Contains("WorkTime")) return;
+            if (totals == null || !totals.Columns.Contains("Total")) return;
             if (!totals.Columns.Contains("OTOnlyAfter")) totals.Columns.Add("OTOnlyAfter");
             foreach (DataRow row in totals.Rows)
             {
-                string[] parts = row["WorkTime"].ToString().Split(':');
+                string[] parts = row["Total"].ToString().Split(':');
                 int worked = parts.Length == 2 ? clsCommon.ToInt(parts[0]) * 60 + clsCommon.ToInt(parts[1]) : 0;
                 int over = Math.Max(0, worked - roster.OT_Only_After * 60);
                 row["OTOnlyAfter"] = (over / 60) + ":" + (over % 60).ToString("00");

@@ -189,10 +189,17 @@ namespace AppLib.lib
         }
 
         /// <summary>
-        /// Works out the user's sheet day from its punches and schedule: the worked time (each In
-        /// to the next Out), the minutes late after the schedule's start (sche_in, with in_grace)
-        /// and those left before its end (sche_out, with out_grace), as "H:mm". Days marked
-        /// Modified are kept when asked.
+        /// Works out the user's sheet day from its punches (In1, Out1, In2, ... as generated) and
+        /// its schedule, under the names that the sheet's totals read: InTime and OutTime (the first
+        /// punch rounded by round_in, the last by round_out), the worked time within the schedule
+        /// (WorkHour) and beyond it (OT, none under min_ot, at most max_ot), their sum (Total),
+        /// the time between the pairs (Break) and beyond the schedule's break (ExtendedBreak),
+        /// WorkDays (1 when worked), the minutes late after sche_in and in_grace (LateIn) and left
+        /// before sche_out and out_grace (EarlyOut), "H:mm"; MissPunch (a pair not closed) and
+        /// Absent (a workday without punches) as 1, and the holiday's name (Holiday). A holiday,
+        /// a leave day (LeaveType) or a day that the roster does not make a workday (DayType)
+        /// has no scheduled work: all its work is overtime and it is neither late nor absent. Days
+        /// marked Modified are kept when asked.
         /// </summary>
         public static void ReCalculateAttendanceSheet(DataTable dtSchedule, DataTable dtRosterDetails, DataTable dtRoster, DataTable dtAttn, DataTable dtPlanner,
             string sUserID, DateTime dDate, int[] iSche, bool isKeepModified)
@@ -200,24 +207,57 @@ namespace AppLib.lib
             DataRow day = SheetDay(dtAttn, sUserID, dDate);
             if (day == null || (isKeepModified && day.Table.Columns.Contains("Modified") && day["Modified"].ToString() == "1")) return;
             int iScheduleID = day.Table.Columns.Contains("ScheduleID") && day["ScheduleID"].ToString() != string.Empty ? day["ScheduleID"].ToInt() : FirstSchedule(iSche);
-            if (iScheduleID < 0) return;
             ObjSche sche = new ObjSche();
-            SetObjectSchedule(sche, new ObjScheSettings(), dDate, iScheduleID);
+            ObjScheSettings settings = new ObjScheSettings();
+            if (iScheduleID >= 0) SetObjectSchedule(sche, settings, dDate, iScheduleID);
 
-            int worked = 0, firstIn = -1, lastOut = -1;
+            List<int> punches = new List<int>();
             for (int i = 1; day.Table.Columns.Contains("In" + i); i++)
-            {
-                int iIn = Minute(day["In" + i]), iOut = day.Table.Columns.Contains("Out" + i) ? Minute(day["Out" + i]) : -1;
-                if (iIn < 0) continue;
-                if (firstIn < 0) firstIn = iIn;
-                if (iOut < iIn) continue;
-                worked += iOut - iIn;
-                lastOut = iOut;
-            }
-            int late = firstIn >= 0 && sche.sche_in > 0 ? Math.Max(0, firstIn - sche.sche_in - sche.in_grace) : 0;
-            int early = lastOut >= 0 && sche.sche_out > 0 ? Math.Max(0, sche.sche_out - sche.out_grace - lastOut) : 0;
+                punches.AddRange(new[] { Minute(day["In" + i]), day.Table.Columns.Contains("Out" + i) ? Minute(day["Out" + i]) : -1 });
+            while (punches.Count > 0 && punches[punches.Count - 1] < 0) punches.RemoveAt(punches.Count - 1);
+            string inTime = string.Empty, outTime = string.Empty;
+            int firstIn = -1, lastOut = -1, worked = 0, breaks = 0;
+            if (punches.Count > 0) AttendanceAlgorithm.Get_Rounding_Audit(sche, sche.round_in, sche.round_in_min, punches[0], string.Empty, ref firstIn, ref inTime);
+            if (punches.Count > 1 && punches.Count % 2 == 0) AttendanceAlgorithm.Get_Rounding_Audit(sche, sche.round_out, sche.round_out_min, punches[punches.Count - 1], string.Empty, ref lastOut, ref outTime);
+            if (firstIn >= 0) punches[0] = firstIn;
+            if (lastOut >= 0) punches[punches.Count - 1] = lastOut;
+            for (int i = 0; i + 1 < punches.Count; i++)
+                if (punches[i] >= 0 && punches[i + 1] >= 0)
+                {
+                    if (i % 2 == 0) worked += Span(punches[i], punches[i + 1], "x", "x");
+                    else breaks += Span(punches[i], punches[i + 1], "x", "x");
+                }
+
+            string leave = Field(day, "LeaveType"), holiday = HolidayName(dDate), dayType = Field(day, "DayType");
+            if (holiday == string.Empty) holiday = Field(day, "PublicName");
+            if (dayType == string.Empty) dayType = AttendanceAlgorithm.GetOriginalDayType(sUserID, dDate);
+            bool isWorkday = iScheduleID >= 0 && leave == string.Empty && holiday == string.Empty && (dayType == string.Empty || dayType == "0");
+            bool hasTimes = sche.sche_in != sche.sche_out;
+            int scheduleBreak = Span(sche.sche_break, sche.sche_resume, "x", "x");
+            int scheduled = !isWorkday ? 0 : hasTimes ? Span(sche.sche_in, sche.sche_out, "x", "x") - (settings.break_paid ? 0 : scheduleBreak) : worked;
+            int overtime = Math.Max(0, worked - scheduled);
+            if (overtime < settings.min_ot) overtime = 0;
+            if (settings.max_ot > 0) overtime = Math.Min(overtime, settings.max_ot);
+            int work = Math.Min(worked, scheduled);
+            int late = isWorkday && hasTimes && firstIn >= 0 ? Math.Max(0, firstIn - sche.sche_in - sche.in_grace) : 0;
+            int early = isWorkday && hasTimes && lastOut >= 0 ? Math.Max(0, sche.sche_out - sche.out_grace - lastOut) : 0;
             clsSQL.Attn_Sheet_UpdateMultiRecord(sUserID, dDate, day.Table.Columns.Contains("ShiftNo") ? day["ShiftNo"].ToString() : "0",
-                new[] { "WorkTime", "Late", "EarlyOut" }, new[] { HoursMinutes(worked), HoursMinutes(late), HoursMinutes(early) });
+                new[] { "InTime", "OutTime", "WorkHour", "OT", "Total", "Break", "ExtendedBreak", "WorkDays", "LateIn", "EarlyOut", "MissPunch", "Absent", "Holiday" },
+                new[] { inTime, outTime, HoursMinutes(work), HoursMinutes(overtime), HoursMinutes(work + overtime), HoursMinutes(breaks),
+                    HoursMinutes(scheduleBreak > 0 ? Math.Max(0, breaks - scheduleBreak) : 0), worked > 0 ? "1" : "0", HoursMinutes(late), HoursMinutes(early),
+                    punches.Contains(-1) || punches.Count % 2 == 1 ? "1" : string.Empty, isWorkday && punches.Count == 0 ? "1" : string.Empty, holiday });
+        }
+
+        private static string Field(DataRow row, string column)
+        {
+            return row.Table.Columns.Contains(column) ? row[column].ToString() : string.Empty;
+        }
+
+        // The name of the holiday (holiday table) that a date falls in; empty when none.
+        private static string HolidayName(DateTime dDate)
+        {
+            return clsCommon.SQLGetSingleRecord("SELECT Name FROM holiday WHERE @date BETWEEN StartDate AND EndDate ORDER BY StartDate",
+                new Dictionary<string, object> { { "@date", dDate.Date } });
         }
 
         private static DataRow SheetDay(DataTable dtAttn, string sUserID, DateTime dDate)

@@ -37,20 +37,20 @@ namespace Ingress.Attendance
         #region Late / early minutes on the grid row
 
         // Late minutes of an "in" punch on the grid row: past the grace, the full gap to the
-        // scheduled time; written to the row's LATE_IN cell.
+        // scheduled time; written to the row's LateIn cell.
         private void In(int rowHandle, int sche, int total, int grace, string mode, int leave, int hour)
         {
             decimal late = 0;
             fTimeRoundOK(rowHandle, sche, total, grace, mode, leave, hour, ref late);
-            gridControl1.SetCellValue(rowHandle, "LATE_IN", late);
+            gridControl1.SetCellValue(rowHandle, "LateIn", late);
         }
 
         // Early minutes of an "out" punch: before the grace, the full gap to the scheduled time;
-        // written to the row's EARLY_OUT cell.
+        // written to the row's EarlyOut cell.
         private void Out(int rowHandle, int sche, int total, int grace, string mode, int leave, int hour)
         {
             decimal early = (sche == -1 || total == -1 || sche - grace <= total) ? 0 : Convert.ToDecimal(clsFuncs.GetTotalShort(sche - total));
-            gridControl1.SetCellValue(rowHandle, "EARLY_OUT", early);
+            gridControl1.SetCellValue(rowHandle, "EarlyOut", early);
         }
 
         private void fTimeRoundOK(int rowHandle, int sche, int total, int grace, string mode, int leave, int hour, ref decimal late)
@@ -62,8 +62,8 @@ namespace Ingress.Attendance
         private void SetLeaveAndMC(ObjAttendance att, ObjSche sche, int rowHandle)
         {
             if (att.leavehour <= 0) return;
-            gridControl1.SetCellValue(rowHandle, "LATE_IN", 0m);
-            gridControl1.SetCellValue(rowHandle, "EARLY_OUT", 0m);
+            gridControl1.SetCellValue(rowHandle, "LateIn", 0m);
+            gridControl1.SetCellValue(rowHandle, "EarlyOut", 0m);
         }
 
         #endregion
@@ -257,8 +257,8 @@ namespace Ingress.Attendance
             if (isFilterResetting) return;
             List<string> parts = new List<string>();
             if (chkAbsent.IsChecked == true) parts.Add("[Absent] <> ''");
-            if (chkLateIn.IsChecked == true) parts.Add("[LATE_IN] > 0");
-            if (chkEarlyOut.IsChecked == true) parts.Add("[EARLY_OUT] > 0");
+            if (chkLateIn.IsChecked == true) parts.Add("[LateIn] NOT IN ('', '0', '0:00')");
+            if (chkEarlyOut.IsChecked == true) parts.Add("[EarlyOut] NOT IN ('', '0', '0:00')");
             DataTable dt = gridControl1.ItemsSource as DataTable;
             if (dt != null) dt.DefaultView.RowFilter = string.Join(" AND ", parts.Where(p => dt.Columns.Contains(p.Substring(1, p.IndexOf(']') - 1))));
         }

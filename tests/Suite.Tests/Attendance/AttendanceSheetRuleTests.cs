@@ -41,8 +41,8 @@ namespace Suite.Tests.Attendance
 
                 DataRow sheet = clsSQL.Attn_Get(user, day, day).Rows[0];
                 Assert.Equal(sche, sheet["ScheduleID"]);
-                Assert.Equal("8:10", sheet["WorkTime"]);
-                Assert.Equal("0:15", sheet["Late"]);
+                Assert.Equal("8:10", sheet["WorkHour"]);
+                Assert.Equal("0:15", sheet["LateIn"]);
                 Assert.Equal("0:30", sheet["EarlyOut"]);
             }
             finally
