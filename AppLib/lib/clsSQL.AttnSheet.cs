@@ -43,8 +43,21 @@ namespace AppLib.lib
             Match m = Regex.Match(limit ?? string.Empty, @"\d+");
             if (m.Success)
                 for (int max = int.Parse(m.Value), i = dt.Rows.Count - 1; i >= max; i--) dt.Rows.RemoveAt(i);
+            foreach (string column in SheetTotals)
+                if (!dt.Columns.Contains(column)) dt.Columns.Add(column);
+            dt.Columns.Add("DateValue", typeof(DateTime));
+            dt.Columns.Add("DateString");
+            foreach (DataRow row in dt.Rows)
+            {
+                row["DateValue"] = row["WorkDate"];
+                row["DateString"] = ((DateTime)row["WorkDate"]).ToString("yyyy-MM-dd");
+            }
             return dt;
         }
+
+        // The fields of a sheet day that the sheet's totals read (those a day has not been given are empty).
+        private static readonly string[] SheetTotals = { "InTime", "OutTime", "WorkHour", "OT", "DiffOT", "Break", "WorkDays", "Total", "LateIn", "EarlyOut",
+            "Overtime", "LeaveType", "DiffOTDay", "ExtendedBreak", "MissPunch", "Absent" };
 
         /// <summary>One field of a user's attendance sheet day (shift 0 when none is given); "NULL" when the day has no value for it.</summary>
         public static string Attn_Sheet_GetSingleRecord(string userID, DateTime workDate, string shiftNo, string field)

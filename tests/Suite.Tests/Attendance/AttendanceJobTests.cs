@@ -112,6 +112,14 @@ namespace Suite.Tests.Attendance
                 Assert.Equal(new object[] { user, "0:00", "2:00", "0:00", "" }, Values(onHoliday, "Holiday", "WorkHour", "OT", "LateIn", "Absent"));
                 Assert.Equal(new object[] { "AL", "", "0" }, Values(onLeave, "LeaveType", "Absent", "WorkDays"));
                 Assert.Empty(clsSQL.AuditData_User_Get_WithoutProcess().Select("userid = '" + user + "'"));
+
+                // The sheet screen's table and its totals' absent count (AttendanceSheet.GetGroupSummaries).
+                DataTable users = new DataTable();
+                users.Columns.Add("UserID");
+                users.Rows.Add(user);
+                DataTable grid = clsSQL.Attn_Sheet_Get(false, null, users, day, leave, string.Empty);
+                DataRow[] absentDays = grid.Select("(InTime IS NULL OR InTime = '') AND (OutTime IS NULL OR OutTime = '') AND (LeaveType IS NULL OR LeaveType = '')", "DateValue");
+                Assert.Equal(day.AddDays(1), Assert.Single(absentDays)["DateValue"]);
             }
             finally
             {
