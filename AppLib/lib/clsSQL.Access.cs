@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Text.RegularExpressions;
 
 namespace AppLib.lib
 {
@@ -222,12 +223,15 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT * FROM verifyday WHERE VerifyID = @id AND Weekday = @day", P("@id", verifyID.ToInt(), "@day", weekday.ToInt()));
         }
 
-        /// <summary>Sets the verify mode of one week day of a verify type.</summary>
-        public static bool Access_Verify_UpdateVerifyType(string verifyID, string weekday, string verifyMode, string timeSpan)
+        /// <summary>
+        /// Sets the verify modes (two digits a time zone) of one week day of a verify type and, when
+        /// given as "TimeZone&lt;n&gt; = 'HHmmHHmm'", the start and end of one of its time zones.
+        /// </summary>
+        public static bool Access_Verify_UpdateVerifyType(string verifyID, string weekday, string timeZone, string verifyMode)
         {
-            Dictionary<string, object> p = P("@id", verifyID.ToInt(), "@day", weekday.ToInt(), "@mode", verifyMode, "@span", timeSpan);
-            return clsCommon.SQLUpdateCommand("DELETE FROM verifyday WHERE VerifyID = @id AND Weekday = @day", p)
-                && clsCommon.SQLUpdateCommand("INSERT INTO verifyday (VerifyID, Weekday, VerifyMode, TimeSpan) VALUES (@id, @day, @mode, @span)", p);
+            Match zone = Regex.Match(timeZone ?? string.Empty, @"^\s*(TimeZone\d+)\s*=\s*'(\d{8})'\s*$");
+            return clsCommon.SQLUpdateCommand("UPDATE verifyday SET VerifyMode = @mode" + (zone.Success ? ", " + zone.Groups[1].Value + " = @zone" : string.Empty) +
+                " WHERE VerifyID = @id AND Weekday = @day", P("@id", verifyID.ToInt(), "@day", weekday.ToInt(), "@mode", verifyMode, "@zone", zone.Groups[2].Value));
         }
 
         /// <summary>Adds a verify type; its new ID, 0 when it was not added.</summary>

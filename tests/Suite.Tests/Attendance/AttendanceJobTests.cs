@@ -131,6 +131,34 @@ namespace Suite.Tests.Attendance
             }
         }
 
+        [Fact]
+        public void AVerifyTypesTimeZoneAndVerifyModeAreSavedWhereItsPanelReadsThem()
+        {
+            Connect();
+            int id = clsSQL.Access_CreateVerify("V" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            try
+            {
+                Assert.True(clsSQL.Access_CreateVerify_TZ(id.ToString()));
+                // pnlVerify's save of time zone 1 of Monday (day 2): 08:00-17:00, verify mode 03.
+                DataRow day = clsSQL.Access_GetVerify_TimeZone(id.ToString(), "2").Rows[0];
+                string modes = day["VerifyMode"].ToString().Remove(0, 2).Insert(0, "03");
+                Assert.True(clsSQL.Access_Verify_UpdateVerifyType(id.ToString(), "2", "TimeZone1 = '08001700'", modes));
+
+                // What the panel shows: the week's second row, its TimeZone1 and the first two digits of its modes.
+                DataRow shown = clsSQL.Access_GetVerify_TimeZone(id.ToString()).Rows[1];
+                Assert.Equal("08001700", shown["TimeZone1"]);
+                Assert.Equal("03", shown["VerifyMode"].ToString().Substring(0, 2));
+
+                Assert.True(clsSQL.Access_RemoveVerifyType_Verify(id.ToString(), "2", "TimeZone1", modes.Remove(0, 2).Insert(0, "00")));
+                Assert.Equal("00000000", clsSQL.Access_GetVerify_TimeZone(id.ToString(), "2").Rows[0]["TimeZone1"]);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM verifyday WHERE VerifyID = @id", P("@id", id));
+                clsCommon.SQLUpdateCommand("DELETE FROM verify WHERE VerifyID = @id", P("@id", id));
+            }
+        }
+
         private static object[] Values(DataRow row, params string[] columns)
         {
             return Array.ConvertAll(columns, c => (object)row[c].ToString());
