@@ -99,10 +99,11 @@ namespace AppLib.lib
 
         #region Leave types, remarks (work codes), pay classes, day types
 
-        /// <summary>Every leave type (also as iID and sName).</summary>
+        /// <summary>Every leave type, its ID and name also under the names its screens read them by (the name is its code).</summary>
         public static DataTable LeaveType_Get()
         {
-            return clsCommon.SQLDataTable("SELECT LeaveTypeID, Name, Description, LeaveTypeID AS iID, Name AS sName FROM leavetype ORDER BY LeaveTypeID");
+            return clsCommon.SQLDataTable("SELECT LeaveTypeID, Name, Description, LeaveTypeID AS iID, Name AS sName, LeaveTypeID AS Id, LeaveTypeID AS LeaveId, LeaveTypeID AS LeaveType_ID, " +
+                "Name AS LeaveName, Name AS Leave_Name, Description AS Leave_Description, Name AS SymbolCode, Name AS code FROM leavetype ORDER BY LeaveTypeID");
         }
 
         /// <summary>Adds a leave type; its new ID, 0 when it was not added.</summary>

@@ -159,6 +159,21 @@ namespace Suite.Tests.Attendance
             }
         }
 
+        [Fact]
+        public void ANewLeaveTypeIsListedUnderTheNamesItsScreensRead()
+        {
+            Connect();
+            string name = "L" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long id = clsSQL.LeaveType_Create(name, "Annual");
+            try
+            {
+                // pnlLeaveType reads Id, the roster import finds a leave by its code, the schedule panel reads Leave_Name.
+                DataRow row = clsSQL.LeaveType_Get().Select("code = '" + name + "'")[0];
+                Assert.Equal(new object[] { id.ToString(), name, "Annual", name }, Values(row, "Id", "Name", "Leave_Description", "Leave_Name"));
+            }
+            finally { clsSQL.LeaveType_Remove(id.ToString()); }
+        }
+
         private static object[] Values(DataRow row, params string[] columns)
         {
             return Array.ConvertAll(columns, c => (object)row[c].ToString());
