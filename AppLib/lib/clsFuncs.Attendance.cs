@@ -106,11 +106,14 @@ namespace AppLib.lib
 
         private static void SetNamedValue(object target, string name, object value)
         {
-            PropertyInfo property = target?.GetType().GetProperty(name);
+            // The schedule panels store the day's times as MIN_IN, MIN_OUT, ... ("HH:mm") and the
+            // rules in capitals (IN_GRACE, ROUND_IN, ...).
+            if (name.StartsWith("MIN_", StringComparison.OrdinalIgnoreCase)) name = "sche_" + name.Substring(4);
+            PropertyInfo property = target?.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
             if (property == null || !property.CanWrite || property.Name == "ScheduleID") return;
             string text = Convert.ToString(value) ?? string.Empty;
             if (property.PropertyType == typeof(string)) property.SetValue(target, text);
-            else if (property.PropertyType == typeof(int)) property.SetValue(target, text.ToInt());
+            else if (property.PropertyType == typeof(int)) property.SetValue(target, text.Contains(":") ? Minute(text) : text.ToInt());
             else if (property.PropertyType == typeof(bool)) property.SetValue(target, text == "1" || text.Equals("Y", StringComparison.OrdinalIgnoreCase) || text.Equals("True", StringComparison.OrdinalIgnoreCase));
             else if (property.PropertyType == typeof(List<string>)) property.SetValue(target, new List<string>(Array.ConvertAll(text.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries), Trim)));
         }

@@ -174,6 +174,26 @@ namespace Suite.Tests.Attendance
             finally { clsSQL.LeaveType_Remove(id.ToString()); }
         }
 
+        [Fact]
+        public void AScheduleSavedByItsPanelGivesTheSheetItsTimesAndGrace()
+        {
+            Connect();
+            string sche = new Random().Next(100000, 999999).ToString();
+            DateTime day = new DateTime(2031, 7, 10);
+            try
+            {
+                Assert.True(clsSQL.Schedule_Create(sche, "Weekly", "", 0));
+                // pnlSchedule's save: the week day's times and the schedule's grace and rounding.
+                Assert.True(clsSQL.Schedule_Weekday_UpdateMultiRecord(sche, ((int)day.DayOfWeek).ToString(), new[] { "MIN_IN", "MIN_BREAK", "MIN_RESUME", "MIN_OUT" }, new[] { "09:00", "13:00", "14:00", "18:00" }));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "IN_GRACE", "OUT_GRACE" }, new[] { "10", "5" }));
+
+                AppLib.model.ObjSche read = new AppLib.model.ObjSche();
+                clsFuncs.SetObjectSchedule(read, new AppLib.model.ObjScheSettings(), day, int.Parse(sche));
+                Assert.Equal(new[] { 540, 780, 840, 1080, 10, 5 }, new[] { read.sche_in, read.sche_break, read.sche_resume, read.sche_out, read.in_grace, read.out_grace });
+            }
+            finally { clsSQL.Schedule_Remove(sche); }
+        }
+
         private static object[] Values(DataRow row, params string[] columns)
         {
             return Array.ConvertAll(columns, c => (object)row[c].ToString());
