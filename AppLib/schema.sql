@@ -293,6 +293,8 @@ CREATE TABLE IF NOT EXISTS daytype (
   Color VARCHAR(20) NOT NULL DEFAULT '',
   IsCalculate TINYINT NOT NULL DEFAULT 1
 );
+-- The four day types that the sheet and the roster read by position (IsCalculate: its work counts in the period's totals).
+INSERT IGNORE INTO daytype (DayTypeID, Name) VALUES (0, 'Workday'), (1, 'Rest day'), (2, 'Off day'), (3, 'Holiday');
 
 -- Devices (terminals and door controllers).
 CREATE TABLE IF NOT EXISTS device (

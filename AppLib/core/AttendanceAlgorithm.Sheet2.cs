@@ -103,32 +103,46 @@ namespace AppLib.core
         }
 
         /// <summary>
-        /// Works the overtime of a period's totals (rows of clsSQL.Attn_Sheet_GetTotalSum) under the
-        /// roster's "overtime only after" hours: the worked time (Total) beyond them goes into
-        /// the row's OTOnlyAfter ("H:mm").
+        /// Works the overtime of a period's totals (the row of clsSQL.Attn_Sheet_GetTotalSum, with
+        /// its user and dates) as the payslip's mandatory day types (weekMandatory) count them.
         /// </summary>
         public static void InsertAttendanceTotalsSum(ObjRoster roster, DataTable totals, AppLib.SetupData.PaysliparamSet payslip)
         {
-            OvertimeOnlyAfter(roster, totals);
+            InsertAttendanceTotalsSum(roster, totals, payslip?.weekMandatory);
         }
 
-        /// <summary>As the payslip form, with the day types that count as mandatory (rows of DayType_Get).</summary>
+        /// <summary>
+        /// Works the overtime of a period's totals under the roster's rules and writes it on the
+        /// sheet (shift 0): the worked time (Total) of the period's days whose day type counts
+        /// (rows 0 to 3 of DayType_Get: workday, rest day, off day, holiday; all when none are
+        /// given) beyond the "overtime only after" minutes goes into OTOnlyAfter ("H:mm") of the
+        /// totals and of the period's last day; with seventh-day overtime on, each day that is the
+        /// seventh or later worked day in a row takes its worked time as OT7thDay.
+        /// </summary>
         public static void InsertAttendanceTotalsSum(ObjRoster roster, DataTable totals, bool[] mandatoryDayTypes)
         {
-            OvertimeOnlyAfter(roster, totals);
-        }
-
-        private static void OvertimeOnlyAfter(ObjRoster roster, DataTable totals)
-        {
-            if (totals == null || !totals.Columns.Contains("Total")) return;
+            if (roster == null || totals == null || totals.Rows.Count == 0 || !totals.Columns.Contains("UserID")) return;
+            DataRow sum = totals.Rows[0];
+            string userID = sum["UserID"].ToString();
+            DateTime to = clsCommon.ToDateTime(sum["DateTo"]);
+            int worked = 0, inRow = 0;
+            DateTime previous = DateTime.MinValue;
+            using (DataTable days = clsSQL.Attn_Get(userID, clsCommon.ToDateTime(sum["DateFrom"]), to))
+                foreach (DataRow day in days.Select("ShiftNo = 0", "WorkDate"))
+                {
+                    int minutes = days.Columns.Contains("Total") ? Minutes(day["Total"].ToString()) : 0;
+                    int type = days.Columns.Contains("DayType") ? clsCommon.ToInt(day["DayType"]) : 0;
+                    if (mandatoryDayTypes == null || type < 0 || type >= mandatoryDayTypes.Length || mandatoryDayTypes[type]) worked += minutes;
+                    DateTime date = clsCommon.ToDateTime(day["WorkDate"]);
+                    inRow = minutes == 0 ? 0 : date == previous.AddDays(1) ? inRow + 1 : 1;
+                    previous = date;
+                    if (roster.Seventh_Day_OT != 0 && inRow >= 7) clsSQL.Attn_Sheet_7thDaysOT_Update(userID, date, "0", day["Total"].ToString());
+                }
+            if (roster.OT_Only_After == 0) return;
             if (!totals.Columns.Contains("OTOnlyAfter")) totals.Columns.Add("OTOnlyAfter");
-            foreach (DataRow row in totals.Rows)
-            {
-                string[] parts = row["Total"].ToString().Split(':');
-                int worked = parts.Length == 2 ? clsCommon.ToInt(parts[0]) * 60 + clsCommon.ToInt(parts[1]) : 0;
-                int over = Math.Max(0, worked - roster.OT_Only_After * 60);
-                row["OTOnlyAfter"] = (over / 60) + ":" + (over % 60).ToString("00");
-            }
+            int over = Math.Max(0, worked - roster.OT_Only_After);
+            sum["OTOnlyAfter"] = (over / 60) + ":" + (over % 60).ToString("00");
+            clsSQL.Attn_Sheet_UpdateSingleRecord(userID, to, "0", "OTOnlyAfter", sum["OTOnlyAfter"].ToString());
         }
     }
 }

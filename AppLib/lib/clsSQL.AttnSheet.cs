@@ -101,8 +101,8 @@ namespace AppLib.lib
 
         /// <summary>
         /// The totals of a user's sheet from one date to another (one shift when it is given): one
-        /// row with the sum of each field that holds hours ("H:mm"), as "H:mm"; no row when the
-        /// sheet has no day there.
+        /// row with the sum of each field that holds hours ("H:mm"), as "H:mm", and the user and
+        /// the dates (UserID, DateFrom, DateTo); no row when the sheet has no day there.
         /// </summary>
         public static DataTable Attn_Sheet_GetTotalSum(string userID, DateTime from, DateTime to, string shiftNo)
         {
@@ -128,6 +128,10 @@ namespace AppLib.lib
                 sum.Columns.Add(c.ColumnName);
                 totals.Add((minutes < 0 ? "-" : string.Empty) + (Math.Abs(minutes) / 60) + ":" + (Math.Abs(minutes) % 60).ToString("00"));
             }
+            sum.Columns.Add("UserID");
+            sum.Columns.Add("DateFrom", typeof(DateTime));
+            sum.Columns.Add("DateTo", typeof(DateTime));
+            totals.AddRange(new[] { userID, from.Date.ToString("yyyy-MM-dd"), to.Date.ToString("yyyy-MM-dd") });
             sum.Rows.Add(totals.ToArray());
             return sum;
         }

@@ -33,7 +33,7 @@ namespace Ingress.Attendance
         private const string COL_DATE_IN_2 = "COL_DATE_IN_2";
         private const string COL_DATE_OUT_1 = "COL_DATE_OUT_1";
         private const string COL_DATE_OUT_2 = "COL_DATE_OUT_2";
-        private const string COL_DAY_TYPE_STATUS = "COL_DAY_TYPE_STATUS";
+        private const string COL_DAY_TYPE_STATUS = "IsCalculate";
         private const string COL_EA = "COL_EA";
         private const string COL_EARLY_OUT = "COL_EARLY_OUT";
         private const string COL_EARN = "COL_EARN";
