@@ -201,8 +201,8 @@ namespace AppLib.lib
         /// before sche_out and out_grace (EarlyOut), "H:mm"; MissPunch (a pair not closed) and
         /// Absent (a workday without punches) as 1, and the holiday's name (Holiday). A holiday,
         /// a leave day (LeaveType) or a day that the roster does not make a workday (DayType)
-        /// has no scheduled work: all its work is overtime and it is neither late nor absent. Days
-        /// marked Modified are kept when asked.
+        /// has no scheduled work: all its work is overtime and it is neither late nor absent; on a
+        /// day without a schedule all work is work. Days marked Modified are kept when asked.
         /// </summary>
         public static void ReCalculateAttendanceSheet(DataTable dtSchedule, DataTable dtRosterDetails, DataTable dtRoster, DataTable dtAttn, DataTable dtPlanner,
             string sUserID, DateTime dDate, int[] iSche, bool isKeepModified)
@@ -234,10 +234,11 @@ namespace AppLib.lib
             string leave = Field(day, "LeaveType"), holiday = HolidayName(dDate), dayType = Field(day, "DayType");
             if (holiday == string.Empty) holiday = Field(day, "PublicName");
             if (dayType == string.Empty) dayType = AttendanceAlgorithm.GetOriginalDayType(sUserID, dDate);
-            bool isWorkday = iScheduleID >= 0 && leave == string.Empty && holiday == string.Empty && (dayType == string.Empty || dayType == "0");
+            bool isDayOff = leave != string.Empty || holiday != string.Empty || (dayType != string.Empty && dayType != "0");
+            bool isWorkday = iScheduleID >= 0 && !isDayOff;
             bool hasTimes = sche.sche_in != sche.sche_out;
             int scheduleBreak = Span(sche.sche_break, sche.sche_resume, "x", "x");
-            int scheduled = !isWorkday ? 0 : hasTimes ? Span(sche.sche_in, sche.sche_out, "x", "x") - (settings.break_paid ? 0 : scheduleBreak) : worked;
+            int scheduled = isDayOff ? 0 : isWorkday && hasTimes ? Span(sche.sche_in, sche.sche_out, "x", "x") - (settings.break_paid ? 0 : scheduleBreak) : worked;
             int overtime = Math.Max(0, worked - scheduled);
             if (overtime < settings.min_ot) overtime = 0;
             if (settings.max_ot > 0) overtime = Math.Min(overtime, settings.max_ot);
