@@ -173,11 +173,63 @@ CREATE TABLE IF NOT EXISTS verify (
   Name VARCHAR(200) NOT NULL
 );
 
+-- A verify type's week days: the verify mode of each of its 50 time zones (two digits each)
+-- and each time zone's start and end ("HHmmHHmm", TimeZone1..TimeZone50).
 CREATE TABLE IF NOT EXISTS verifyday (
   VerifyID INT NOT NULL,
   Weekday INT NOT NULL,
-  VerifyMode VARCHAR(50) NOT NULL DEFAULT '',
+  VerifyMode VARCHAR(100) NOT NULL DEFAULT '0000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000',
   TimeSpan VARCHAR(100) NOT NULL DEFAULT '',
+  TimeZone1 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone2 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone3 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone4 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone5 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone6 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone7 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone8 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone9 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone10 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone11 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone12 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone13 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone14 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone15 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone16 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone17 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone18 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone19 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone20 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone21 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone22 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone23 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone24 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone25 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone26 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone27 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone28 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone29 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone30 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone31 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone32 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone33 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone34 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone35 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone36 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone37 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone38 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone39 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone40 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone41 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone42 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone43 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone44 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone45 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone46 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone47 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone48 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone49 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone50 CHAR(8) NOT NULL DEFAULT '00000000',
   PRIMARY KEY (VerifyID, Weekday)
 );
 
@@ -241,6 +293,8 @@ CREATE TABLE IF NOT EXISTS daytype (
   Color VARCHAR(20) NOT NULL DEFAULT '',
   IsCalculate TINYINT NOT NULL DEFAULT 1
 );
+-- The four day types that the sheet and the roster read by position (IsCalculate: its work counts in the period's totals).
+INSERT IGNORE INTO daytype (DayTypeID, Name) VALUES (0, 'Workday'), (1, 'Rest day'), (2, 'Off day'), (3, 'Holiday');
 
 -- Devices (terminals and door controllers).
 CREATE TABLE IF NOT EXISTS device (
@@ -398,6 +452,25 @@ CREATE TABLE IF NOT EXISTS plannerfield (
   PRIMARY KEY (UserID, WorkDate, Name)
 );
 
+-- Roster days imported from a file: a row per user and day (code, "dd/MM/yyyy").
+CREATE TABLE IF NOT EXISTS ts_t_planner (
+  userid VARCHAR(50) NOT NULL,
+  code VARCHAR(20) NOT NULL,
+  remark VARCHAR(200) NOT NULL DEFAULT '',
+  sche_id VARCHAR(50) NULL,
+  sche_id2 VARCHAR(50) NULL,
+  sche_id3 VARCHAR(50) NULL,
+  day_type VARCHAR(10) NULL,
+  wages_work VARCHAR(20) NULL,
+  wages_work_str VARCHAR(20) NULL,
+  wages_ot VARCHAR(20) NULL,
+  wages_diffot VARCHAR(20) NULL,
+  leave_hour VARCHAR(20) NULL,
+  leave_type VARCHAR(50) NULL,
+  change_date VARCHAR(30) NULL,
+  PRIMARY KEY (userid, code)
+);
+
 -- Attendance sheet: the worked-out fields of each user's day, by shift (0: the day as a whole).
 CREATE TABLE IF NOT EXISTS attendancesheet (
   UserID VARCHAR(50) NOT NULL,
@@ -430,6 +503,12 @@ CREATE TABLE IF NOT EXISTS exporttemplatefield (
   Name VARCHAR(100) NOT NULL,
   Value TEXT NULL,
   PRIMARY KEY (Kind, TemplateID, Name)
+);
+
+-- The leave types that a MILLION payroll template matches ("id,name|" each).
+CREATE TABLE IF NOT EXISTS tblattnexporttemplate (
+  TemplateID INT NOT NULL PRIMARY KEY,
+  Import_Leave TEXT NULL
 );
 
 -- Attendance records (punches) with their checksums.

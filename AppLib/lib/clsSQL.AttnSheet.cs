@@ -43,8 +43,21 @@ namespace AppLib.lib
             Match m = Regex.Match(limit ?? string.Empty, @"\d+");
             if (m.Success)
                 for (int max = int.Parse(m.Value), i = dt.Rows.Count - 1; i >= max; i--) dt.Rows.RemoveAt(i);
+            foreach (string column in SheetTotals)
+                if (!dt.Columns.Contains(column)) dt.Columns.Add(column);
+            dt.Columns.Add("DateValue", typeof(DateTime));
+            dt.Columns.Add("DateString");
+            foreach (DataRow row in dt.Rows)
+            {
+                row["DateValue"] = row["WorkDate"];
+                row["DateString"] = ((DateTime)row["WorkDate"]).ToString("yyyy-MM-dd");
+            }
             return dt;
         }
+
+        // The fields of a sheet day that the sheet's totals read (those a day has not been given are empty).
+        private static readonly string[] SheetTotals = { "InTime", "OutTime", "WorkHour", "OT", "DiffOT", "Break", "WorkDays", "Total", "LateIn", "EarlyOut",
+            "Overtime", "LeaveType", "DiffOTDay", "ExtendedBreak", "MissPunch", "Absent" };
 
         /// <summary>One field of a user's attendance sheet day (shift 0 when none is given); "NULL" when the day has no value for it.</summary>
         public static string Attn_Sheet_GetSingleRecord(string userID, DateTime workDate, string shiftNo, string field)
@@ -88,8 +101,8 @@ namespace AppLib.lib
 
         /// <summary>
         /// The totals of a user's sheet from one date to another (one shift when it is given): one
-        /// row with the sum of each field that holds hours ("H:mm"), as "H:mm"; no row when the
-        /// sheet has no day there.
+        /// row with the sum of each field that holds hours ("H:mm"), as "H:mm", and the user and
+        /// the dates (UserID, DateFrom, DateTo); no row when the sheet has no day there.
         /// </summary>
         public static DataTable Attn_Sheet_GetTotalSum(string userID, DateTime from, DateTime to, string shiftNo)
         {
@@ -115,6 +128,10 @@ namespace AppLib.lib
                 sum.Columns.Add(c.ColumnName);
                 totals.Add((minutes < 0 ? "-" : string.Empty) + (Math.Abs(minutes) / 60) + ":" + (Math.Abs(minutes) % 60).ToString("00"));
             }
+            sum.Columns.Add("UserID");
+            sum.Columns.Add("DateFrom", typeof(DateTime));
+            sum.Columns.Add("DateTo", typeof(DateTime));
+            totals.AddRange(new[] { userID, from.Date.ToString("yyyy-MM-dd"), to.Date.ToString("yyyy-MM-dd") });
             sum.Rows.Add(totals.ToArray());
             return sum;
         }

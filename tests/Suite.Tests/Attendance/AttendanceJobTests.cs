@@ -1,0 +1,226 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using AppLib;
+using AppLib.core;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.Attendance
+{
+    /// <summary>The attendance jobs as their screens call AppLib, against the MariaDB that .ci/db starts.</summary>
+    [Collection("SystemSettings")]
+    public class AttendanceJobTests
+    {
+        private static void Connect()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+        }
+
+        private static Dictionary<string, object> P(string name, object value)
+        {
+            return new Dictionary<string, object> { { name, value } };
+        }
+
+        [Fact]
+        public void APunchImportedFromUSBPassesTheChecksumOfTheProcessingStep()
+        {
+            Connect();
+            string user = "U" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string time = "2026-03-05 08:02:00";
+            // winDownloadAttUSB writes the record (its checksum under "AuditData_Insert") and then checks it under "Insert".
+            string sum = AttendanceAlgorithm.AuditData_GetCheckSum(clsCommon.ToDateTime(time), user, "USB1", "AuditData_Insert");
+            try
+            {
+                Assert.True(clsCommon.SQLUpdateCommand(clsSQL.AuditData_CreateQuery("USB1", user, "0", time, "1", "0", "1900-01-01 00:00:00", sum, "AuditData_Insert")));
+                DataRow row = clsSQL.AuditData_Get_WithoutProcess().Select("userid = '" + user + "'")[0];
+                Assert.True(AttendanceAlgorithm.AuditData_IsValidCheckSum(clsCommon.ToDateTime(row["issuetime"].ToString()), row["checksum"].ToString(), row["userid"].ToString(), row["deviceserialno"].ToString(), "Insert"));
+            }
+            finally { clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid = @u", P("@u", user)); }
+        }
+
+        [Fact]
+        public void AMillionTemplatesSavedLeaveTypesAreReadBackByItsPanelAndTheLeaveScreen()
+        {
+            Connect();
+            long id = AppLib.Data.MillionPayroll.ExportAttn_Template_CreateMillionPayroll("T" + Guid.NewGuid().ToString("N").Substring(0, 8), "1");
+            try
+            {
+                Assert.True(AppLib.Data.MillionPayroll.ExportAttn_MillionPayroll_Create(id.ToString(), "1"));
+                // winTemplate's save of the MILLION template's leave grid.
+                Assert.True(AppLib.Data.Function.ExportAttn_Payroll_Leave("UPDATE tblattnexporttemplate SET Import_Leave='5,Annual|7,Sick|' where TemplateID = " + id));
+
+                Assert.Equal("5,Annual|7,Sick|", AppLib.Data.MillionPayroll.ExportAttn_MillionPayroll_Get(id.ToString(), "ESP").Rows[0]["ExportTemplate"]);
+                Assert.Equal("5,Annual|7,Sick|", AppLib.Data.MillionPayroll.ExportAttn_MillionPayroll_GetAll().Select("rowid = '" + id + "'")[0]["data_objMatch"]);
+            }
+            finally
+            {
+                clsSQL.ExportAttn_Template_Remove(id.ToString());
+                clsCommon.SQLUpdateCommand("DELETE FROM tblattnexporttemplate WHERE TemplateID = @id", P("@id", id));
+            }
+        }
+
+        [Fact]
+        public void AnImportedRosterDayIsWrittenAndUpdated()
+        {
+            Connect();
+            string user = "R" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            try
+            {
+                // winImportRosterFile's insert of a new day, then its update of that day.
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO ts_t_planner (userid, remark, sche_id, day_type, code, change_date) VALUES ('" + user + "', 'night', '3', 'R', '05/03/2026', '" + clsSQL.gSqlGetDate + "');"));
+                Assert.True(clsCommon.SQLUpdateCommand("UPDATE ts_t_planner SET remark = 'day' , sche_id = '4' WHERE userid ='" + user + "' and code = '05/03/2026';"));
+                Assert.Equal("4", clsCommon.SQLGetSingleRecord("SELECT sche_id FROM ts_t_planner WHERE userid = '" + user + "'"));
+            }
+            finally { clsCommon.SQLUpdateCommand("DELETE FROM ts_t_planner WHERE userid = @u", P("@u", user)); }
+        }
+
+        [Fact]
+        public void GeneratingTheSheetWorksOutEachDayAgainstItsScheduleHolidayAndLeave()
+        {
+            Connect();
+            string sche = new Random().Next(100000, 999999).ToString(), user = "G" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            DateTime day = new DateTime(2031, 7, 10), holiday = day.AddDays(2), leave = day.AddDays(3);
+            try
+            {
+                // 08:00-17:00, lunch 12:00-13:00, 5 minutes' grace, the first punch rounded up to a quarter, overtime from 0:30 to 2:00.
+                Assert.True(clsSQL.Schedule_Create(sche, "Office", "", 0));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "sche_in", "sche_out", "sche_break", "sche_resume", "in_grace", "round_in", "round_in_min", "min_ot", "max_ot" },
+                    new[] { "480", "1020", "720", "780", "5", "1", "15", "30", "120" }));
+                for (int i = 0; i < 4; i++) Assert.True(clsSQL.Planner_Create(user, day.AddDays(i), sche));
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO holiday (Name, StartDate, EndDate) VALUES (@n, @d, @d)", new Dictionary<string, object> { { "@n", user }, { "@d", holiday } }));
+                clsSQL.Attn_Sheet_UpdateSingleRecord(user, leave, "0", "LeaveType", "AL");
+                foreach (string t in new[] { "08:07", "12:00", "13:10", "18:40" })
+                    Assert.True(clsSQL.AuditData_Create("SN7", user, "1", day.ToString("yyyy-MM-dd ") + t + ":00", "0", "0", "", "", ""));
+                foreach (string t in new[] { "09:00", "12:30" })
+                    Assert.True(clsSQL.AuditData_Create("SN7", user, "1", holiday.ToString("yyyy-MM-dd ") + t + ":00", "0", "0", "", "", ""));
+
+                clsFuncs.ProcessAutoGeneratev3(user, day, leave);
+
+                DataTable sheet = clsSQL.Attn_Get(user, day, leave);
+                Assert.Equal(4, sheet.Rows.Count);
+                DataRow worked = sheet.Rows[0], absent = sheet.Rows[1], onHoliday = sheet.Rows[2], onLeave = sheet.Rows[3];
+                // In 08:07 rounds up to 08:15: 08:15-12:00 and 13:10-18:40 are 9:15 worked, 8:00 of it
+                // scheduled (9 hours less the hour's lunch), 1:15 overtime; late 08:15 - 08:05 = 0:10;
+                // 1:10 lunch taken, 0:10 over the hour.
+                Assert.Equal(new object[] { "08:15", "18:40", "8:00", "1:15", "9:15", "1:10", "0:10", "1", "0:10", "0:00", "", "" },
+                    Values(worked, "InTime", "OutTime", "WorkHour", "OT", "Total", "Break", "ExtendedBreak", "WorkDays", "LateIn", "EarlyOut", "MissPunch", "Absent"));
+                Assert.Equal(new object[] { "1", "0:00", "0" }, Values(absent, "Absent", "WorkHour", "WorkDays"));
+                // A holiday has no scheduled work: its 3:30 are overtime, held to the 2:00 maximum.
+                Assert.Equal(new object[] { user, "0:00", "2:00", "0:00", "" }, Values(onHoliday, "Holiday", "WorkHour", "OT", "LateIn", "Absent"));
+                Assert.Equal(new object[] { "AL", "", "0" }, Values(onLeave, "LeaveType", "Absent", "WorkDays"));
+                Assert.Empty(clsSQL.AuditData_User_Get_WithoutProcess().Select("userid = '" + user + "'"));
+
+                // The sheet screen's table and its totals' absent count (AttendanceSheet.GetGroupSummaries).
+                DataTable users = new DataTable();
+                users.Columns.Add("UserID");
+                users.Rows.Add(user);
+                DataTable grid = clsSQL.Attn_Sheet_Get(false, null, users, day, leave, string.Empty);
+                DataRow[] absentDays = grid.Select("(InTime IS NULL OR InTime = '') AND (OutTime IS NULL OR OutTime = '') AND (LeaveType IS NULL OR LeaveType = '')", "DateValue");
+                Assert.Equal(day.AddDays(1), Assert.Single(absentDays)["DateValue"]);
+            }
+            finally
+            {
+                foreach (string table in new[] { "attendancesheet", "planner" })
+                    clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @u", P("@u", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid = @u", P("@u", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM holiday WHERE Name = @u", P("@u", user));
+                clsSQL.Schedule_Remove(sche);
+            }
+        }
+
+        [Fact]
+        public void AVerifyTypesTimeZoneAndVerifyModeAreSavedWhereItsPanelReadsThem()
+        {
+            Connect();
+            int id = clsSQL.Access_CreateVerify("V" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            try
+            {
+                Assert.True(clsSQL.Access_CreateVerify_TZ(id.ToString()));
+                // pnlVerify's save of time zone 1 of Monday (day 2): 08:00-17:00, verify mode 03.
+                DataRow day = clsSQL.Access_GetVerify_TimeZone(id.ToString(), "2").Rows[0];
+                string modes = day["VerifyMode"].ToString().Remove(0, 2).Insert(0, "03");
+                Assert.True(clsSQL.Access_Verify_UpdateVerifyType(id.ToString(), "2", "TimeZone1 = '08001700'", modes));
+
+                // What the panel shows: the week's second row, its TimeZone1 and the first two digits of its modes.
+                DataRow shown = clsSQL.Access_GetVerify_TimeZone(id.ToString()).Rows[1];
+                Assert.Equal("08001700", shown["TimeZone1"]);
+                Assert.Equal("03", shown["VerifyMode"].ToString().Substring(0, 2));
+
+                Assert.True(clsSQL.Access_RemoveVerifyType_Verify(id.ToString(), "2", "TimeZone1", modes.Remove(0, 2).Insert(0, "00")));
+                Assert.Equal("00000000", clsSQL.Access_GetVerify_TimeZone(id.ToString(), "2").Rows[0]["TimeZone1"]);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM verifyday WHERE VerifyID = @id", P("@id", id));
+                clsCommon.SQLUpdateCommand("DELETE FROM verify WHERE VerifyID = @id", P("@id", id));
+            }
+        }
+
+        [Fact]
+        public void ANewLeaveTypeIsListedUnderTheNamesItsScreensRead()
+        {
+            Connect();
+            string name = "L" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long id = clsSQL.LeaveType_Create(name, "Annual");
+            try
+            {
+                // pnlLeaveType reads Id, the roster import finds a leave by its code, the schedule panel reads Leave_Name.
+                DataRow row = clsSQL.LeaveType_Get().Select("code = '" + name + "'")[0];
+                Assert.Equal(new object[] { id.ToString(), name, "Annual", name }, Values(row, "Id", "Name", "Leave_Description", "Leave_Name"));
+            }
+            finally { clsSQL.LeaveType_Remove(id.ToString()); }
+        }
+
+        [Fact]
+        public void AScheduleSavedByItsPanelGivesTheSheetItsTimesAndGrace()
+        {
+            Connect();
+            string sche = new Random().Next(100000, 999999).ToString();
+            DateTime day = new DateTime(2031, 7, 10);
+            try
+            {
+                Assert.True(clsSQL.Schedule_Create(sche, "Weekly", "", 0));
+                // pnlSchedule's save: the week day's times and the schedule's grace and rounding.
+                Assert.True(clsSQL.Schedule_Weekday_UpdateMultiRecord(sche, ((int)day.DayOfWeek).ToString(), new[] { "MIN_IN", "MIN_BREAK", "MIN_RESUME", "MIN_OUT" }, new[] { "09:00", "13:00", "14:00", "18:00" }));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "IN_GRACE", "OUT_GRACE" }, new[] { "10", "5" }));
+
+                AppLib.model.ObjSche read = new AppLib.model.ObjSche();
+                clsFuncs.SetObjectSchedule(read, new AppLib.model.ObjScheSettings(), day, int.Parse(sche));
+                Assert.Equal(new[] { 540, 780, 840, 1080, 10, 5 }, new[] { read.sche_in, read.sche_break, read.sche_resume, read.sche_out, read.in_grace, read.out_grace });
+            }
+            finally { clsSQL.Schedule_Remove(sche); }
+        }
+
+        [Fact]
+        public void APeriodsOvertimeAfterItsHoursAndTheSeventhDayInARowAreWrittenOnTheSheet()
+        {
+            Connect();
+            string user = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            DateTime from = new DateTime(2031, 8, 4), to = from.AddDays(6);
+            try
+            {
+                for (int i = 0; i < 7; i++)
+                    clsSQL.Attn_Sheet_UpdateMultiRecord(user, from.AddDays(i), "0", new[] { "Total", "DayType" }, new[] { "8:00", i == 6 ? "1" : "0" });
+                // The roster: overtime only after 40:00 of the week, seventh-day overtime on; rest days (type 1) do not count.
+                AppLib.model.ObjRoster roster = new AppLib.model.ObjRoster { OT_Only_After = 2400, Seventh_Day_OT = 1 };
+                DataTable totals = clsSQL.Attn_Sheet_GetTotalSum(user, from, to, "0");
+                AttendanceAlgorithm.InsertAttendanceTotalsSum(roster, totals, new[] { true, false, true, true });
+
+                // Six counted days of 8:00 are 48:00, 8:00 past the 40:00; the seventh day in a row takes its 8:00.
+                Assert.Equal("8:00", totals.Rows[0]["OTOnlyAfter"]);
+                Assert.Equal("8:00", clsSQL.Attn_Sheet_GetSingleRecord(user, to, "0", "OTOnlyAfter"));
+                Assert.Equal("8:00", clsSQL.Attn_Sheet_GetSingleRecord(user, to, "0", "OT7thDay"));
+                Assert.Equal("NULL", clsSQL.Attn_Sheet_GetSingleRecord(user, to.AddDays(-1), "0", "OT7thDay"));
+            }
+            finally { clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = @u", P("@u", user)); }
+        }
+
+        private static object[] Values(DataRow row, params string[] columns)
+        {
+            return Array.ConvertAll(columns, c => (object)row[c].ToString());
+        }
+    }
+}
