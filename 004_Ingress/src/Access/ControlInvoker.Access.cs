@@ -43,7 +43,7 @@ namespace TreeViewHelpers
             return clsTreeViewHelper.GetTreeViewNameValidator(node, name);
         }
 
-        /// <summary>A tree node's header holding the caption (as the access tree builds them).</summary>
+        /// <summary>A tree node's header holding the icon and the caption (as the access tree builds them).</summary>
         public static object populateTreeViewMenu(string text, string menuKind, bool isChecked, bool isEditing)
         {
             TreeViewItem item = clsTreeViewHelper.CreateTreeViewItem(text, menuKind, isChecked, isEditing);

@@ -31,7 +31,7 @@ namespace Ingress.Access
             return clsTreeViewHelper.GetTreeViewNameValidator(node, name);
         }
 
-        /// <summary>A tree node's header holding the caption.</summary>
+        /// <summary>A tree node's header holding the icon and the caption.</summary>
         public static object GetHeaderContent(string text, string icon, bool isChecked, bool isEditing)
         {
             return ControlInvoker.populateTreeViewMenu(text, icon, isChecked, isEditing);

@@ -10,12 +10,13 @@ namespace Ingress.Access
     /// </summary>
     public static class HelpUI
     {
-        /// <summary>A node whose header holds a check box (when asked for) and the caption. The icon names the node kind.</summary>
+        /// <summary>A node whose header holds a check box (when asked for), the icon and the caption.</summary>
         public static TreeViewItem GenerateTreeViewItem(string text, string icon, bool hasCheckBox)
         {
             StackPanel header = new StackPanel { Orientation = Orientation.Horizontal };
             if (hasCheckBox)
                 header.Children.Add(new CheckBox { VerticalAlignment = VerticalAlignment.Center });
+            header.Children.Add(TreeViewHelpers.ControlInvoker.NodeImage(icon));
             header.Children.Add(new TextBlock { Text = text, VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(5, 0, 5, 0) });
             return new TreeViewItem { Header = header };
         }

@@ -11,9 +11,8 @@ namespace Ingress.Access
     public static class clsTreeViewHelper
     {
         /// <summary>
-        /// A node whose header holds the caption ("tblockInlineEdit"), the box that edits it in
-        /// place ("txtInlineEdit", hidden until a rename) and the folder's count ("tblockCount").
-        /// The icon names the node kind; the tree shows no icons.
+        /// A node whose header holds the icon, the caption ("tblockInlineEdit"), the box that edits
+        /// it in place ("txtInlineEdit", hidden until a rename) and the folder's count ("tblockCount").
         /// </summary>
         public static TreeViewItem CreateTreeViewItem(string text, string icon, bool isChecked, bool isEditing)
         {
@@ -22,6 +21,7 @@ namespace Ingress.Access
             TextBox editor = new TextBox { Name = "txtInlineEdit", Text = text, MinWidth = 100, Visibility = isEditing ? Visibility.Visible : Visibility.Collapsed };
             TextBlock count = new TextBlock { Name = "tblockCount", VerticalAlignment = VerticalAlignment.Center };
             if (isEditing) caption.Visibility = Visibility.Collapsed;
+            header.Children.Add(TreeViewHelpers.ControlInvoker.NodeImage(icon));
             header.Children.Add(caption);
             header.Children.Add(editor);
             header.Children.Add(count);

@@ -28,7 +28,7 @@ namespace TreeViewHelpers
         #region Headers
 
         /// <summary>An image named by its file under Images/ (a name with a folder, e.g. "Lib/Resources/place.png", from the root; or a full pack address); none when it can't be loaded.</summary>
-        static Image NodeImage(string image)
+        internal static Image NodeImage(string image)
         {
             Image img = new Image { Name = "Image", Width = 15, Height = 15, Margin = new Thickness(5, 0, 0, 0), VerticalAlignment = VerticalAlignment.Center };
             if (string.IsNullOrEmpty(image)) { img.Visibility = Visibility.Collapsed; return img; }

@@ -10,15 +10,16 @@ namespace Ingress.Monitoring
     /// </summary>
     public static class WPFUIUtility
     {
-        /// <summary>A node header: the caption (the icon names the node kind; the tree shows no icons).</summary>
+        /// <summary>A node header: the icon and the caption.</summary>
         public static StackPanel CreateTreeViewItemHeader(string icon, string text, bool isChecked, bool isEditable)
         {
             StackPanel header = new StackPanel { Orientation = Orientation.Horizontal };
+            header.Children.Add(TreeViewHelpers.ControlInvoker.NodeImage(icon));
             header.Children.Add(new TextBlock { Text = text, VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(5, 0, 5, 0) });
             return header;
         }
 
-        /// <summary>A camera node header: a check box (raising click when ticked or cleared) and the caption.</summary>
+        /// <summary>A camera node header: a check box (raising click when ticked or cleared), the icon and the caption.</summary>
         public static StackPanel CreateOnvifCameraTreeViewItemHeader(string icon, string text, bool hasCheckBox, bool isEnabled, RoutedEventHandler click)
         {
             StackPanel header = CreateTreeViewItemHeader(icon, text, false, false);

@@ -7,12 +7,13 @@ namespace Ingress
     // The picker trees' nodes (a check box and a text in the header) and the window's captions.
     internal static partial class UiHelper
     {
-        /// <summary>A node with a check box (when withCheckBox) and the text; the icon is not shown.</summary>
+        /// <summary>A node with a check box (when withCheckBox), the icon and the text.</summary>
         public static TreeViewItem CreateTreeViewItem(string text, string icon, bool withCheckBox, bool isChecked)
         {
             StackPanel header = new StackPanel { Orientation = Orientation.Horizontal };
             if (withCheckBox)
                 header.Children.Add(new CheckBox { IsChecked = isChecked, VerticalAlignment = VerticalAlignment.Center });
+            header.Children.Add(TreeViewHelpers.ControlInvoker.NodeImage(icon));
             header.Children.Add(new TextBlock { Text = text, Margin = new Thickness(3, 0, 0, 0), VerticalAlignment = VerticalAlignment.Center });
             return new TreeViewItem { Header = header };
         }
