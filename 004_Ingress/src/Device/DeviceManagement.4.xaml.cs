@@ -19,7 +19,7 @@ namespace Ingress.Device
         /// object[] {id-or-label, name, group, type, zoneType}, and slot 3 is what the
         /// selection-restore code matches on.
         /// </summary>
-        protected void LoadDefaultZoneTypeParentNode(DataTable dtZone, DataTable dtZoneDevice, Style treeStyle, TreeViewItem parentNode, string name, string zoneGroupType, string zoneType, string bitmapImagePath)
+        protected void LoadDefaultZoneTypeParentNode(DataTable dtZone, DataTable dtZoneDevice, Style treeStyle, TreeViewItem parentNode, string name, string bitmapImagePath, string zoneType, string zoneGroupType)
         {
             int intCount, intCombinationCount;
             TreeViewItem myTVI = new TreeViewItem();
