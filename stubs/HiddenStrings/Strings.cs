@@ -1,5 +1,6 @@
 // Stand-in for the hidden-string class Ingressus.Properties.Strings: each key is given by name, and its
-// placeholder is the name; nothing decoded.
+// placeholder is the name; nothing decoded. The two keys that open the lines of the saved server file
+// end in '=', the separator that file's reader (Helper.ReadServerConfig) splits on.
 namespace Ingressus.Properties
 {
     public static class Strings
@@ -94,11 +95,11 @@ namespace Ingressus.Properties
 
         public static string q70z1ypoR4X => nameof(q70z1ypoR4X);
 
-        public static string qnaVd1a79v87 => nameof(qnaVd1a79v87);
+        public static string qnaVd1a79v87 => nameof(qnaVd1a79v87) + "=";
 
         public static string tquNj1t8B5c => nameof(tquNj1t8B5c);
 
-        public static string uCRwc1c3dnF8 => nameof(uCRwc1c3dnF8);
+        public static string uCRwc1c3dnF8 => nameof(uCRwc1c3dnF8) + "=";
 
         public static string vbISU1YFO0q => nameof(vbISU1YFO0q);
 
