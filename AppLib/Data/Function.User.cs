@@ -11,10 +11,10 @@ namespace AppLib.Data
             return clsCommon.SQLDataTable("SELECT * FROM systemuser ORDER BY SystemUserID");
         }
 
-        /// <summary>The system user with that ID (none when there is no such user).</summary>
+        /// <summary>The system user with that ID (none when there is no such user), with the names the fingerprint login reads.</summary>
         public static DataTable SystemUser_Get(string systemUserID)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM systemuser WHERE SystemUserID = @id", P("@id", clsCommon.ToInt(systemUserID)));
+            return clsCommon.SQLDataTable(clsFuncs.SystemUserLoginSelect + " WHERE SystemUserID = @id", P("@id", clsCommon.ToInt(systemUserID)));
         }
 
         /// <summary>True when another user already has this (non-empty) password.</summary>

@@ -10,12 +10,22 @@ namespace AppLib.lib
         private static string sLoginTemporaryKey = string.Empty;
 
         /// <summary>
+        /// A system user's row with the names the main program's login reads beside its own:
+        /// UserID, UserRoles (the role's ID), Status ("Active" when it may log in) and
+        /// DefaultHomePage (none is stored: the main window then picks the page itself).
+        /// </summary>
+        internal const string SystemUserLoginSelect = "SELECT *, SystemUserID AS UserID, SystemRoleID AS UserRoles, " + SystemUserStatus + " AS Status, '' AS DefaultHomePage FROM systemuser";
+
+        /// <summary>The account's status as the screens show and compare it: "Active" when it may log in, else "Inactive".</summary>
+        internal const string SystemUserStatus = "CASE WHEN AllowLogin = '1' THEN 'Active' ELSE 'Inactive' END";
+
+        /// <summary>
         /// The system user whose name and password these are (the password is stored as its
         /// FTEncryption.MD5_Hash); no rows when they do not match.
         /// </summary>
         public static DataTable GetSystemUserInfo(string sUsername, string sPassword)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM systemuser WHERE Username = @username AND Password = @password",
+            return clsCommon.SQLDataTable(SystemUserLoginSelect + " WHERE Username = @username AND Password = @password",
                 new Dictionary<string, object> { { "@username", (sUsername ?? string.Empty).Trim() }, { "@password", FTEncryption.MD5_Hash(sPassword ?? string.Empty) } });
         }
 
