@@ -651,6 +651,8 @@ Please check your network connection then start the application again", SystemSe
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static async void InitApplicationSettingsAsync(bool getCamera)
         {
+            UpdateSettings(getCamera);
+
             try
             {
                 IHLSConfig resultHLSm = await DataManager.GetInstance().GetHLSConfiguration();
