@@ -832,7 +832,7 @@ namespace AppLib.lib
             public const string IsEnableCheckUpdate = "IsEnableCheckUpdate";
             public const string IsEnableTroubleshootLog = "WriteDebugLog";
             public const string IsShowWorkCode = "WorkCode";
-            public const string PasswordExpiryDays = "PasswordExpiryDays";
+            public const string PasswordExpiryDays = "PasswordExpiryDay";
             public const string TemperatureThreshold = "TemperatureThreshold";
             public const string TimeFormat = "TimeFormat";
         }
