@@ -1,0 +1,107 @@
+using System.Data;
+using System.IO;
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Ingress;
+using Helper = Ingress.Utilities.Helper;
+using Xunit;
+
+namespace Suite.Tests.MainWindowStart
+{
+    /// <summary>The main program's start, from the saved server to the home page, against the MariaDB that .ci/db starts.</summary>
+    [Collection("SystemSettings")]
+    public class StartTests
+    {
+        public StartTests()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+        }
+
+        [Fact]
+        public void TheSavedServerReadsBack()
+        {
+            string path = Helper.GetConfigFilePath();
+            string saved = File.Exists(path) ? File.ReadAllText(path) : null;
+            try
+            {
+                Assert.True(Helper.SaveServerConfig("127.0.0.1", "8001"));
+                Assert.Equal(new[] { "127.0.0.1", "8001" }, Helper.ReadServerConfig());
+            }
+            finally
+            {
+                if (saved == null) File.Delete(path); else File.WriteAllText(path, saved);
+            }
+        }
+
+        [Fact]
+        public void TheLoginReadsTheAccountUnderItsNamesAndOnlyAnAllowedOneIsActive()
+        {
+            clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username IN ('StartTests1', 'StartTests2')");
+            Assert.True(clsFuncs.InsertSystemUser("StartTests1", "pw1", "1", "Y", "") > 0);
+            Assert.True(clsFuncs.InsertSystemUser("StartTests2", "pw2", "1", "N", "") > 0);
+            try
+            {
+                // As LoginScreen.SuccessLogin reads it.
+                using (DataTable dt = clsFuncs.GetSystemUserInfo("StartTests1", "pw1"))
+                {
+                    Assert.Equal("Active", dt.Rows[0]["Status"].ToString());
+                    Assert.Equal(clsFuncs.GetSystemUserIDByUserName("StartTests1"), dt.Rows[0]["UserID"].ToString());
+                    Assert.Equal("StartTests1", dt.Rows[0]["UserName"].ToString());
+                    Assert.Equal("1", dt.Rows[0]["UserRoles"].ToString());
+                    Assert.Equal("", dt.Rows[0]["DefaultHomePage"].ToString());
+                    // and as the terminal's login reads it
+                    Assert.Equal("1", dt.Rows[0]["AllowLogin"].ToString());
+                    Assert.Equal("1", dt.Rows[0]["SystemRoleID"].ToString());
+
+                    // the fingerprint login's read of the same account
+                    using (DataTable fp = AppLib.Data.Function.SystemUser_Get(dt.Rows[0]["UserID"].ToString()))
+                        Assert.Equal("Active", fp.Rows[0]["Status"].ToString());
+                }
+                using (DataTable dt = clsFuncs.GetSystemUserInfo("StartTests2", "pw2"))
+                    Assert.NotEqual("Active", dt.Rows[0]["Status"].ToString());
+                Assert.Equal(0, clsFuncs.GetSystemUserInfo("StartTests1", "pw2").Rows.Count);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username IN ('StartTests1', 'StartTests2')");
+            }
+        }
+
+        [Fact]
+        public void EachModuleOfLoadModulesIsTheNameOfItsRibbonPage()
+        {
+            Assert.Equal(RibbonModuleType.Real, clsConst.Ingress_Module_Monitoring);
+            Assert.Equal(RibbonModuleType.Device, clsConst.Ingress_Module_Device);
+            Assert.Equal(RibbonModuleType.User, clsConst.Ingress_Module_User);
+            Assert.Equal(RibbonModuleType.Door, clsConst.Ingress_Module_Door);
+            Assert.Equal(RibbonModuleType.Access, clsConst.Ingress_Module_AccessLevels);
+            Assert.Equal(RibbonModuleType.Schedule, clsConst.Ingress_Module_Attendance);
+            Assert.Equal(RibbonModuleType.Report, clsConst.Ingress_Module_Report);
+            Assert.Equal(RibbonModuleType.SystemSetting, clsConst.Ingress_Module_SystemManage);
+            // the start's own fallback pages
+            Assert.Equal(clsConst.Const_Module_Name_Device, clsConst.Ingress_Module_Device);
+            Assert.Equal(clsConst.Const_Module_Name_SystemUser, clsConst.Ingress_Module_User);
+            Assert.Equal(clsConst.Const_Module_Name_SystemSettings, clsConst.Ingress_Module_SystemManage);
+        }
+
+        [Fact]
+        public void ThePasswordExpirySavedIsReadBackByTheSettingsPageAndTheLogin()
+        {
+            string before = clsFuncs.GetSystemSettingsValue(clsConst.SystemSettingKey.PasswordExpiryDays);
+            try
+            {
+                Assert.True(clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.PasswordExpiryDays, "30"));
+                // as pnlSettingsVer2.3 reads it
+                using (DataTable dtTemp = clsFuncs.GetAllSystemSettings())
+                    Assert.Equal(30, clsCommon.ToInt(dtTemp.Select("fdSettingName='PasswordExpiryDay'")[0][1]));
+                Assert.Equal("30", AppLib.Data.Function.IsSystemSettingPasswordPolicyEnabled());
+            }
+            finally
+            {
+                clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.PasswordExpiryDays, before);
+            }
+        }
+    }
+}
