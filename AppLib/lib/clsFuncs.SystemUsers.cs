@@ -50,23 +50,26 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT * FROM systemuser WHERE SystemUserID = @id", Params("@id", clsCommon.ToInt(sSystemUserID)));
         }
 
-        /// <summary>All system users with their role names, for the grid.</summary>
+        /// <summary>All system users with their role names, under the accounts grid's names (no login time is kept).</summary>
         public static DataTable GetAllSystemUser_GridView()
         {
-            return clsCommon.SQLDataTable("SELECT u.SystemUserID, u.Username, u.SystemRoleID, r.RoleName, u.AllowLogin, u.Remark FROM systemuser u" +
+            return clsCommon.SQLDataTable("SELECT CAST(u.SystemUserID AS CHAR) AS ID, u.Username AS Account, r.RoleName AS Role, '' AS LastLoginTime, u.Remark, " + SystemUserStatus + " AS Status FROM systemuser u" +
                                           " LEFT JOIN systemrole r ON r.SystemRoleID = u.SystemRoleID ORDER BY u.Username");
         }
 
-        /// <summary>All system roles.</summary>
+        /// <summary>All system roles: ID (as text), name and description, by position and by the roles grid's names.</summary>
         public static DataTable GetAllSystemUserRoles()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM systemrole ORDER BY RoleName");
+            return clsCommon.SQLDataTable("SELECT CAST(SystemRoleID AS CHAR) AS RoleID, RoleName AS Name, Remark AS Description FROM systemrole ORDER BY RoleName");
         }
 
-        /// <summary>The role's row.</summary>
+        /// <summary>
+        /// The role's name, remark, departments, door groups and type, in the order the role
+        /// editor reads them; the type it saves as 0 or 1 is read as "Read Only" or "Full Right".
+        /// </summary>
         public static DataTable GetSystemUserRoles(string sSystemRoleID)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM systemrole WHERE SystemRoleID = @id", Params("@id", clsCommon.ToInt(sSystemRoleID)));
+            return clsCommon.SQLDataTable("SELECT RoleName, Remark, Departments, DoorGroups, CASE RolesType WHEN '0' THEN 'Read Only' WHEN '1' THEN 'Full Right' ELSE RolesType END FROM systemrole WHERE SystemRoleID = @id", Params("@id", clsCommon.ToInt(sSystemRoleID)));
         }
 
         /// <summary>The type of the role; empty when there is no such role.</summary>
