@@ -58,7 +58,9 @@ namespace AppLib.lib
         /// <summary>Stores one field of a system role.</summary>
         public static bool UpdateSystemUserRolesDetails(string sSystemRoleID, string sFieldName, string sValue)
         {
-            return UpdateColumnByKey("systemrole", "SystemRoleID", clsCommon.ToInt(sSystemRoleID), sFieldName, sValue);
+            // The role editor names the fields Name, Department and DoorGroup.
+            string sColumn = sFieldName == "Name" ? "RoleName" : sFieldName == "Department" || sFieldName == "DoorGroup" ? sFieldName + "s" : sFieldName;
+            return UpdateColumnByKey("systemrole", "SystemRoleID", clsCommon.ToInt(sSystemRoleID), sColumn, sValue);
         }
 
         /// <summary>Stores one field of the day type of the given name.</summary>
