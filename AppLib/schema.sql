@@ -1189,6 +1189,10 @@ CREATE TABLE IF NOT EXISTS systemeventpriorityevent (
 -- The administrator role.
 INSERT IGNORE INTO systemrole (SystemRoleID, RoleName, CanLoginBRASARIX, IsAdministrator) VALUES (1, 'Administrator', '1', 1);
 
+-- The company's one row and the five alarm priorities, which the settings pages read before they save.
+INSERT IGNORE INTO companyinfo (CompanyInfoID) VALUES (1);
+INSERT IGNORE INTO systemeventpriority (Priority) VALUES (1), (2), (3), (4), (5);
+
 -- Defaults that the programs read at start.
 INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('AppLastUpdatedTime', ''),
