@@ -25,12 +25,15 @@ namespace AppLib.lib
                 Params("@name", (sName ?? string.Empty).Trim(), "@email", (sEmail ?? string.Empty).Trim(), "@id", clsCommon.ToInt(sRecipientID)));
         }
 
-        /// <summary>Removes the e-mail recipients whose IDs the comma-separated list holds.</summary>
+        /// <summary>
+        /// Removes the e-mail recipients that the list of kept IDs (quoted and comma-separated,
+        /// "'3','7'") does not hold; all of them when it holds none.
+        /// </summary>
         public static bool RemoveSystemEmailByID(string sRecipientIDList)
         {
             Dictionary<string, object> dictParams = new Dictionary<string, object>();
-            string sIn = InListOfIDs(sRecipientIDList, dictParams);
-            return sIn == null || clsCommon.SQLUpdateCommand("DELETE FROM systememail WHERE RecipientID " + sIn, dictParams);
+            string sIn = InListOfIDs((sRecipientIDList ?? string.Empty).Replace("'", string.Empty), dictParams);
+            return clsCommon.SQLUpdateCommand("DELETE FROM systememail" + (sIn == null ? string.Empty : " WHERE RecipientID NOT " + sIn), dictParams);
         }
 
         /// <summary>Removes all e-mail recipients.</summary>
