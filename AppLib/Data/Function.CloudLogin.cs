@@ -42,10 +42,13 @@ namespace AppLib.Data
             return clsCommon.SQLUpdateCommand("UPDATE cloudlogin SET " + field + " = @value WHERE Name = @name", P("@value", value, "@name", name));
         }
 
-        /// <summary>The login of a cloud service.</summary>
+        /// <summary>
+        /// The login of a cloud service. The database upload asks for Ingress's: that is the
+        /// reporting (PowerBI) login, which its settings page saves.
+        /// </summary>
         public static DataTable GetWebsterInfo_login(WelbeRixCloudSolutions solution)
         {
-            return GetCloudLogin(solution.ToString());
+            return GetCloudLogin((solution == WelbeRixCloudSolutions.Ingress ? WelbeRixCloudSolutions.PowerBI : solution).ToString());
         }
 
         /// <summary>The login of the time-attendance cloud service.</summary>
