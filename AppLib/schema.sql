@@ -1395,16 +1395,6 @@ CREATE TABLE IF NOT EXISTS reportlist (
   HasUserDept TINYINT NOT NULL DEFAULT 0
 );
 
--- reports (r2-reports): the requests to the scheduler service to run a report or export now
--- (clsFuncs.InsertReportSchedulerCommand, Function.InsertSchedulerExportCommand); Status 0 until it has run.
-CREATE TABLE IF NOT EXISTS schedulercommand (
-  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
-  Kind VARCHAR(20) NOT NULL,
-  Command TEXT NOT NULL,
-  Status INT NOT NULL DEFAULT 0,
-  CreatedTime DATETIME NULL
-);
-
 -- reports (r2-reports): the kinds of export the export scheduler makes (Function.ExportScheduler_GetAllExportType).
 CREATE TABLE IF NOT EXISTS exporttype (
   ExportTypeID INT NOT NULL PRIMARY KEY,

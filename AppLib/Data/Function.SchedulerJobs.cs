@@ -47,11 +47,10 @@ namespace AppLib.Data
             return true;
         }
 
-        /// <summary>Asks the scheduler service to run an export now (its command); true when the request is queued.</summary>
+        /// <summary>Asks the application server to run an export now (its command); true when the request is sent.</summary>
         public static bool InsertSchedulerExportCommand(string command)
         {
-            return clsCommon.SQLUpdateCommand("INSERT INTO schedulercommand (Kind, Command, CreatedTime) VALUES ('export', @cmd, @now)",
-                P("@cmd", command, "@now", DateTime.Now));
+            return core.Client.SendCommandToServer(core.Client.Client_RunExportScheduler(command));
         }
     }
 }

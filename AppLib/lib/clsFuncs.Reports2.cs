@@ -59,11 +59,10 @@ namespace AppLib.lib
             return UpdateSystemSettings("ReportSchedulerPerformJob", perform ? "1" : "0");
         }
 
-        /// <summary>Asks the scheduler service to make a scheduled report now; true when the request is queued.</summary>
+        /// <summary>Asks the application server to make a scheduled report now; true when the request is sent.</summary>
         public static bool InsertReportSchedulerCommand(string reportSchedulerID)
         {
-            return clsCommon.SQLUpdateCommand("INSERT INTO schedulercommand (Kind, Command, CreatedTime) VALUES ('report', @cmd, @now)",
-                new System.Collections.Generic.Dictionary<string, object> { { "@cmd", reportSchedulerID }, { "@now", DateTime.Now } });
+            return core.Client.SendCommandToServer(core.Client.Client_RunReportScheduler(reportSchedulerID));
         }
 
         /// <summary>The event types of the standalone terminals (EventID, Description).</summary>
