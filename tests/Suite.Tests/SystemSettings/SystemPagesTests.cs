@@ -1,0 +1,165 @@
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using AppLib;
+using AppLib.Data;
+using AppLib.Data.model;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.SystemSettingsTests
+{
+    /// <summary>
+    /// The System Settings pages' jobs (accounts, roles, company, alarms, e-mail, cloud upload) and
+    /// the schedulers' run, read as the screens read them, against the MariaDB that .ci/db starts.
+    /// </summary>
+    [Collection("SystemSettings")]
+    public class SystemPagesTests
+    {
+        public SystemPagesTests()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+        }
+
+        private static Dictionary<string, object> P(string name, object value)
+        {
+            return new Dictionary<string, object> { [name] = value };
+        }
+
+        [Fact]
+        public void TheAccountsListShowsEachAccountUnderTheGridsFields()
+        {
+            clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username = 'SystemPagesTests'");
+            long id = clsFuncs.InsertSystemUser("SystemPagesTests", "pw", "1", "N", "");
+            try
+            {
+                using (DataTable dt = clsFuncs.GetAllSystemUser_GridView())
+                {
+                    DataRow row = dt.Select("Account = 'SystemPagesTests'").Single();
+                    // pnlSystemUser reads the ID "as string"
+                    Assert.Equal(id.ToString(), row["ID"] as string);
+                    Assert.Equal("Administrator", row["Role"].ToString());
+                    Assert.Equal("Inactive", row["Status"].ToString());
+                    Assert.Equal("", row["LastLoginTime"].ToString());
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username = 'SystemPagesTests'");
+            }
+        }
+
+        [Fact]
+        public void ARoleIsListedAndItsEditsAreReadBackByTheEditor()
+        {
+            string id = clsFuncs.InsertSystemUserRoles("SystemPagesTests role", "before", "5", "7", 1).ToString();
+            try
+            {
+                using (DataTable dt = clsFuncs.GetAllSystemUserRoles())
+                {
+                    DataRow row = dt.Select("Name = 'SystemPagesTests role'").Single();
+                    Assert.Equal(id, row["RoleID"] as string);
+                    Assert.Equal("before", row["Description"].ToString());
+                }
+
+                Assert.True(clsFuncs.UpdateSystemUserRolesDetails(id, "Name", "SystemPagesTests role 2"));
+                Assert.True(clsFuncs.UpdateSystemUserRolesDetails(id, "Department", "9"));
+                Assert.True(clsFuncs.UpdateSystemUserRolesDetails(id, "DoorGroup", "3"));
+                Assert.True(clsFuncs.UpdateSystemUserRolesDetails(id, "RolesType", "0"));
+                using (DataTable dt = clsFuncs.GetSystemUserRoles(id))
+                    Assert.Equal(new object[] { "SystemPagesTests role 2", "before", "9", "3", "Read Only" }, dt.Rows[0].ItemArray);
+            }
+            finally
+            {
+                clsFuncs.RemoveSystemUserRole(id);
+            }
+        }
+
+        [Fact]
+        public void AFreshDatabaseHoldsTheCompanyAndTheFiveAlarmPriorities()
+        {
+            Assert.Equal(1, clsFuncs.GetAllCompanyInfo().Rows.Count);
+            for (int priority = 1; priority <= 5; priority++)
+                Assert.Equal(1, clsFuncs.GetSystemEventPriorityDetails(priority.ToString()).Rows.Count);
+        }
+
+        [Fact]
+        public void TheRecipientsNotKeptAreRemoved()
+        {
+            Assert.True(clsFuncs.InsertSystemEmailRecipient("SystemPagesTests kept", "kept@localhost"));
+            Assert.True(clsFuncs.InsertSystemEmailRecipient("SystemPagesTests gone", "gone@localhost"));
+            string gone = clsFuncs.GetSystemEventRecipientIDByEmail("gone@localhost");
+            try
+            {
+                // as pnlEvents_Email lists the kept IDs
+                string kept = string.Join(",", clsFuncs.GetAllSystemEmail().Rows.Cast<DataRow>()
+                    .Select(r => r["RecipientID"].ToString()).Where(r => r != gone).Select(r => "'" + r + "'"));
+                Assert.True(clsFuncs.RemoveSystemEmailByID(kept));
+
+                Assert.Equal("", clsFuncs.GetSystemEventRecipientIDByEmail("gone@localhost"));
+                Assert.NotEqual("", clsFuncs.GetSystemEventRecipientIDByEmail("kept@localhost"));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM systememail WHERE Email IN ('kept@localhost', 'gone@localhost')");
+            }
+        }
+
+        [Fact]
+        public void TheDatabaseUploadReadsTheLoginTheReportingPageSaves()
+        {
+            string before = clsCommon.SQLGetSingleRecord("SELECT licenseKey FROM cloudlogin WHERE Name = 'PowerBI'");
+            try
+            {
+                Assert.True(Function.UpdateApiKey("SystemPagesTests key"));
+                using (DataTable dt = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.Ingress))
+                    Assert.Equal("SystemPagesTests key", dt.Rows[0]["licence_key"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("UPDATE cloudlogin SET licenseKey = @key WHERE Name = 'PowerBI'", P("@key", before));
+            }
+        }
+
+        [Fact]
+        public void TheSchedulersRunIsSentToTheServer()
+        {
+            long id = Function.InsertSchedulerExport(new objExportReport { ExportType = "SystemPagesTests", Enabled = clsConst.YesNo_Yes });
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                // the export list's run reads status and commandSchedule
+                DataRow row = Function.GetAllExportScheduler_All().Select("reportID = " + id).Single();
+                Assert.Equal("1", row["status"].ToString());
+
+                SystemSettings.ClientStream = null;
+                Assert.False(clsFuncs.InsertReportSchedulerCommand("7"));
+                using (TcpClient client = new TcpClient())
+                {
+                    client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
+                    SystemSettings.ClientStream = client.GetStream();
+                    using (TcpClient server = listener.AcceptTcpClient())
+                    using (StreamReader reader = new StreamReader(server.GetStream()))
+                    {
+                        Assert.True(clsFuncs.InsertReportSchedulerCommand("7"));
+                        Assert.True(Function.InsertSchedulerExportCommand(row["commandSchedule"].ToString()));
+                        Assert.Equal("RUNREPORTSCHEDULER,7", reader.ReadLine());
+                        Assert.Equal("RUNEXPORTSCHEDULER," + id, reader.ReadLine());
+                    }
+                }
+            }
+            finally
+            {
+                SystemSettings.ClientStream = null;
+                listener.Stop();
+                clsCommon.SQLUpdateCommand("DELETE FROM exportscheduler WHERE ID = @id", P("@id", id));
+            }
+        }
+    }
+}
