@@ -161,5 +161,24 @@ namespace Suite.Tests.SystemSettingsTests
                 clsCommon.SQLUpdateCommand("DELETE FROM exportscheduler WHERE ID = @id", P("@id", id));
             }
         }
+
+        [Fact]
+        public void TheTerminalsRegistrationIsReadAndItsActivationCheckRefusesIt()
+        {
+            string serial = BRASARIX.Form1.GetBRASARIXSerialNumber("SPT31SERIAL");
+            Dictionary<string, object> p = P("@serial", serial);
+            clsCommon.SQLUpdateCommand("REPLACE INTO registrationinfo (SerialNo, ActivationKey, RegistrationDate) VALUES (@serial, 'AAA-BBB-CCC', '2026-01-01')", p);
+            try
+            {
+                Assert.Equal("AAA-BBB-CCC", clsCommon.SQLGetSingleRecord("SELECT ActivationKey FROM registrationinfo WHERE SerialNo = @serial", p));
+                bool restored = false;
+                Assert.NotEqual(0, clsFuncs.IsDeviceActivationValid_TrailCheck(serial, "AAA-BBB-CCC", "2026-01-01", false, ref restored));
+                Assert.False(BRASARIX.Form1.IsBRASARIXActivated("SPT31SERIAL"));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM registrationinfo WHERE SerialNo = @serial", p);
+            }
+        }
     }
 }
