@@ -867,13 +867,13 @@ namespace AppLib.lib
             return SQLDataTable(sql).Rows.Count > 0;
         }
 
-        /// <summary>A query on the push-device (ADMS) tables, which live in the same database.</summary>
+        /// <summary>A query on the push-device (ADMS) tables: no setting names their own database, so it runs on the main one.</summary>
         public static DataTable SQLDataTable_Awdms(string sql)
         {
             return SQLDataTable(sql);
         }
 
-        /// <summary>A statement on the push-device (ADMS) tables, which live in the same database.</summary>
+        /// <summary>A statement on the push-device (ADMS) tables: no setting names their own database, so it runs on the main one.</summary>
         public static bool SQLUpdateCommand_Awdms(string sql)
         {
             return SQLUpdateCommand(sql);
