@@ -6,10 +6,10 @@ namespace AppLib.Data
 {
     public static partial class Function
     {
-        /// <summary>The alert settings of the event activities: item, value, email, content.</summary>
+        /// <summary>The alert settings of the event activities: item, value, email (also as emailto, the recipients' box), content.</summary>
         public static DataTable GetEventActivity()
         {
-            return clsCommon.SQLDataTable("SELECT item, value, email, content FROM eventactivity ORDER BY item");
+            return clsCommon.SQLDataTable("SELECT item, value, email, email AS emailto, content FROM eventactivity ORDER BY item");
         }
 
         /// <summary>The alert settings of the event activities (as <see cref="GetEventActivity"/>).</summary>
@@ -18,13 +18,18 @@ namespace AppLib.Data
             return GetEventActivity();
         }
 
-        /// <summary>Stores the alert setting of one event activity (value, e-mail recipients, message), adding it when new.</summary>
+        /// <summary>
+        /// Stores the alert setting of one event activity (e-mail recipients, message), adding it
+        /// when new. value is the page's list of changes (";emailto;1;-content"): its 1 or 0 is
+        /// the alert's new state, kept as it was when the list holds neither.
+        /// </summary>
         public static bool Event_Activity_Update(string item, string value, string email, string content)
         {
-            var parameters = P("@item", item, "@value", value, "@email", email, "@content", content);
+            string state = Array.FindLast((value ?? string.Empty).Split(';'), change => change == "1" || change == "0");
+            var parameters = P("@item", item, "@value", state ?? string.Empty, "@email", email, "@content", content);
             if (clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM eventactivity WHERE item = @item", parameters).ToInt() == 0)
                 return clsCommon.SQLUpdateCommand("INSERT INTO eventactivity (item, value, email, content) VALUES (@item, @value, @email, @content)", parameters);
-            return clsCommon.SQLUpdateCommand("UPDATE eventactivity SET value = @value, email = @email, content = @content WHERE item = @item", parameters);
+            return clsCommon.SQLUpdateCommand("UPDATE eventactivity SET value = CASE WHEN @value = '' THEN value ELSE @value END, email = @email, content = @content WHERE item = @item", parameters);
         }
 
         /// <summary>
