@@ -197,10 +197,11 @@ namespace AppLib.lib
                 new Dictionary<string, object> { { "@id", clsCommon.ToInt(sSystemUserID) } });
         }
 
-        /// <summary>All system users.</summary>
+        /// <summary>All system users under the names the push recipients' list reads: UserID, Name, MobileToken (none is kept), Remark, Role.</summary>
         public static DataTable GetAllSystemUser()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM systemuser ORDER BY Username");
+            return clsCommon.SQLDataTable("SELECT u.SystemUserID AS UserID, u.Username AS Name, '' AS MobileToken, u.Remark, r.RoleName AS Role FROM systemuser u" +
+                                          " LEFT JOIN systemrole r ON r.SystemRoleID = u.SystemRoleID ORDER BY u.Username");
         }
 
         /// <summary>All users (employees); only those still employed when isActiveOnly.</summary>
