@@ -5,10 +5,13 @@ namespace AppLib.lib
 {
     public static partial class clsFuncs
     {
-        /// <summary>All e-mail recipients of the system's messages (ID, name, address).</summary>
+        /// <summary>
+        /// All e-mail recipients of the system's messages: ID, name, address, and the same under
+        /// the names the recipient pickers read (MemberName, EmailAddress, Value, an empty Display).
+        /// </summary>
         public static DataTable GetAllSystemEmail()
         {
-            return clsCommon.SQLDataTable("SELECT RecipientID, Name, Email FROM systememail ORDER BY Name");
+            return clsCommon.SQLDataTable("SELECT RecipientID, Name, Email, Name AS MemberName, Email AS EmailAddress, Email AS Value, '' AS Display FROM systememail ORDER BY Name");
         }
 
         /// <summary>Adds an e-mail recipient.</summary>

@@ -4,10 +4,10 @@ namespace AppLib.lib
 {
     public static partial class clsFuncs
     {
-        /// <summary>The users that have an e-mail address, for the activity e-mail's recipients: ClientName, DepartmentName, Email.</summary>
+        /// <summary>The users that have an e-mail address, for the e-mail recipient pickers: ClientName, DepartmentName, Email, Lastname, Firstname, UserLogin (the user's ID).</summary>
         public static DataTable GetAllUserEmails()
         {
-            return clsCommon.SQLDataTable("SELECT u.Name AS ClientName, COALESCE(d.DepartmentName, '') AS DepartmentName, u.Email FROM users u " +
+            return clsCommon.SQLDataTable("SELECT u.Name AS ClientName, COALESCE(d.DepartmentName, '') AS DepartmentName, u.Email, u.LastName AS Lastname, u.FirstName AS Firstname, u.UserID AS UserLogin FROM users u " +
                 "LEFT JOIN department d ON d.DepartmentID = u.DepartmentID WHERE u.Email <> '' ORDER BY u.Name");
         }
 
