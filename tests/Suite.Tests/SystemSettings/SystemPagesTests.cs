@@ -180,5 +180,48 @@ namespace Suite.Tests.SystemSettingsTests
                 clsCommon.SQLUpdateCommand("DELETE FROM registrationinfo WHERE SerialNo = @serial", p);
             }
         }
+
+        [Fact]
+        public void AnActivityAlertSwitchedOnIsReadBackOnAndItsRecipientsStay()
+        {
+            clsCommon.SQLUpdateCommand("DELETE FROM eventactivity WHERE item = 'SystemPagesTests_item1'");
+            try
+            {
+                // as pnlActivity.ApplyChange sends its list of changes
+                Assert.True(Function.Event_Activity_Update("SystemPagesTests_item1", ";emailto;1", "a@localhost;", "text"));
+                Assert.True(Function.Event_Activity_Update("SystemPagesTests_item1", ";-content", "a@localhost;", "text 2"));
+                DataRow row = Function.GetEventActivity().Select("item = 'SystemPagesTests_item1'").Single();
+                Assert.Equal("1", row["value"].ToString());
+                Assert.Equal("a@localhost;", row["emailto"].ToString());
+                Assert.Equal("text 2", row["content"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM eventactivity WHERE item = 'SystemPagesTests_item1'");
+            }
+        }
+
+        [Fact]
+        public void TheRecipientPickersReadTheSystemUsersAndRecipientsUnderTheirNames()
+        {
+            clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username = 'SystemPagesTests push'");
+            long id = clsFuncs.InsertSystemUser("SystemPagesTests push", "pw", "1", "Y", "note");
+            Assert.True(clsFuncs.InsertSystemEmailRecipient("SystemPagesTests pick", "pick@localhost"));
+            try
+            {
+                // wSystem_Alarm_Push
+                DataRow user = clsFuncs.GetAllSystemUser().Select("Name = 'SystemPagesTests push'").Single();
+                Assert.Equal(new[] { id.ToString(), "", "note", "Administrator" },
+                    new[] { user["UserID"].ToString(), user["MobileToken"].ToString(), user["Remark"].ToString(), user["Role"].ToString() });
+                // wActivity_Email and wExportOptions
+                DataRow email = clsFuncs.GetAllSystemEmail().Select("Value = 'pick@localhost'").Single();
+                Assert.Equal(new[] { "SystemPagesTests pick", "pick@localhost" }, new[] { email["MemberName"].ToString(), email["EmailAddress"].ToString() });
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username = 'SystemPagesTests push'");
+                clsCommon.SQLUpdateCommand("DELETE FROM systememail WHERE Email = 'pick@localhost'");
+            }
+        }
     }
 }
