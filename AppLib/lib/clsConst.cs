@@ -819,17 +819,17 @@ namespace AppLib.lib
         public static class SystemSettingKey
         {
             public const string CalendarType = "CalendarType";
-            public const string ClientBufferTime = "ClientBufferTime";
+            public const string ClientBufferTime = "ClientLogOffTime";
             public const string CsvFormat = "CSVFormat";
             public const string CurrencySymbol = "CurrencySymbol";
             public const string DateFormat = "DateFormat";
             public const string FirstDayOfWeek = "FirstDayOfWeek";
-            public const string HourDateFormat = "HourDateFormat";
+            public const string HourDateFormat = "DateTimeFormat";
             public const string HourFormat = "HourFormat";
-            public const string HourMiniMapCount = "HourMiniMapCount";
+            public const string HourMiniMapCount = "MiniMapCount";
             public const string IsDisplayCountTreeView = "isDisplayCountTreeView";
             public const string IsEnableAuthentication = "IsEnableAuthentication";
-            public const string IsEnableCheckUpdate = "IsEnableCheckUpdate";
+            public const string IsEnableCheckUpdate = "CheckUpdate";
             public const string IsEnableTroubleshootLog = "WriteDebugLog";
             public const string IsShowWorkCode = "WorkCode";
             public const string PasswordExpiryDays = "PasswordExpiryDay";
