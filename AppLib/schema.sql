@@ -1206,6 +1206,29 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('WriteDebugLog', '0'),
   ('CalendarType', '0');
 
+-- The settings page (pnlSettingsVer2.3) reads each of these rows, and the watermark columns of the
+-- company's row, before it shows any; empty until saved.
+INSERT IGNORE INTO systemsettings (Code, Value) VALUES
+  ('HourFormat', ''), ('MiniMapCount', ''), ('ClientLogOffTime', ''),
+  ('IsEnableAuthentication', ''), ('CSVFormat', ''), ('PasswordExpiryDay', ''),
+  ('IsDisplayCountTreeView', ''), ('ConnectionTimeOut', ''), ('SyncUserTerminal', ''),
+  ('WiegandSetup', ''), ('CheckUpdate', ''), ('AutoUpdate', ''), ('TroubleshootLog', ''),
+  ('RemoveTerminalOffline', ''), ('DisableRealTime', ''), ('DisableOffline', ''),
+  ('DeviceWorkingAutoSyncTime', ''), ('EnableDeviceWorkingStatus', ''),
+  ('EnableDisplayTimezone', ''), ('DisplayTimezone', ''), ('EnableDetectionTemperature', ''),
+  ('DisableRealTimeADMS', ''), ('SpecifyTime', ''), ('ShowPayClassSetting', ''),
+  ('AcceptEditData', ''), ('ShowWorkCode', ''), ('FirstDayOfWork', ''), ('PayrollStartDate', ''),
+  ('Currency', ''), ('AbsentShortName', ''), ('UserIDFormat', ''), ('ShowSuspendUser', ''),
+  ('EmployeeIDSel', ''), ('EnableUserIDEditable', ''), ('ShowLastNameFirst', ''),
+  ('DuplicatedPassword', ''), ('FilterUser', ''), ('Payrate3Dp', ''), ('IsDuplicatedEmpID', ''),
+  ('EmployeePhotoConvert', ''), ('DisableManualDownload', ''), ('AutoDownloadTimingStart', ''),
+  ('AutoDownloadTimingEnd', ''), ('DeleteAttendanceFromDevice', ''),
+  ('DownloadPhotoWithAttendance', ''), ('SpecifyTimeFirst', ''), ('SpecifyTimeSecond', ''),
+  ('GenerateAfterComplete', ''), ('DeletePhotoFromDevice', ''), ('CreateUserOnDevice', ''),
+  ('VMSStartUser', ''), ('VMSEndUser', ''), ('VMSVisitorPhoto', ''), ('VMSLanguageCode', '');
+ALTER TABLE companyinfo ADD COLUMN IF NOT EXISTS fdShowWatermark TEXT NULL, ADD COLUMN IF NOT EXISTS fdWatermarkText TEXT NULL,
+  ADD COLUMN IF NOT EXISTS fdTimingPath TEXT NULL, ADD COLUMN IF NOT EXISTS fdLogo TEXT NULL;
+
 -- Attendance export (att-export): the leave types that the payroll export templates store with
 -- their own statement (winTemplate).
 CREATE TABLE IF NOT EXISTS iAS_ExportAttn_PayrollTemplate (
