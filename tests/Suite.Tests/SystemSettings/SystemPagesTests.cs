@@ -223,5 +223,38 @@ namespace Suite.Tests.SystemSettingsTests
                 clsCommon.SQLUpdateCommand("DELETE FROM systememail WHERE Email = 'pick@localhost'");
             }
         }
+
+        [Fact]
+        public void WhatTheSettingsPageSavesIsWhatItsLoadReads()
+        {
+            // pnlSettingsVer2.6 saves under clsConst.SystemSettingKey; pnlSettingsVer2.3 reads these names
+            var saved = new Dictionary<string, string>
+            {
+                [clsConst.SystemSettingKey.HourDateFormat] = "DatetimeFormat",
+                [clsConst.SystemSettingKey.HourMiniMapCount] = "MiniMapCount",
+                [clsConst.SystemSettingKey.ClientBufferTime] = "ClientLogOffTime",
+                [clsConst.SystemSettingKey.IsEnableCheckUpdate] = "CheckUpdate",
+            };
+            Dictionary<string, string> before = saved.Keys.ToDictionary(k => k, clsFuncs.GetSystemSettingsValue);
+            try
+            {
+                foreach (string key in saved.Keys)
+                    Assert.True(clsFuncs.UpdateSystemSettings(key, "SystemPagesTests " + key));
+                using (DataTable dtTemp = clsFuncs.GetAllSystemSettings())
+                {
+                    foreach (KeyValuePair<string, string> pair in saved)
+                        Assert.Equal("SystemPagesTests " + pair.Key, dtTemp.Select("fdSettingName='" + pair.Value + "'")[0][1].ToString());
+                    // a row the page reads that nothing saved before
+                    Assert.Single(dtTemp.Select("fdSettingName='VMSLanguageCode'"));
+                }
+                using (DataTable dtWatermark = clsFuncs.GetAllCompanyInfo())
+                    Assert.Equal("", dtWatermark.Rows[0]["fdLogo"].ToString());
+            }
+            finally
+            {
+                foreach (KeyValuePair<string, string> pair in before)
+                    clsFuncs.UpdateSystemSettings(pair.Key, pair.Value);
+            }
+        }
     }
 }
