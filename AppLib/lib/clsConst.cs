@@ -45,10 +45,10 @@ namespace AppLib.lib
         public const string Client_DeviceType_IStand = "Client_DeviceType_IStand";
         public const string Client_Err = "Client_Err";
         public const string CmdReturnTextSeparator = "CmdReturnTextSeparator";
-        public const string ColNameClientSoundID = "ColNameClientSoundID";
-        public const string ColNameFlag = "ColNameFlag";
-        public const string ColNameSoundMediaName = "ColNameSoundMediaName";
-        public const string ColNameSoundNo = "ColNameSoundNo";
+        public const string ColNameClientSoundID = "ID";
+        public const string ColNameFlag = "Flag";
+        public const string ColNameSoundMediaName = "MediaName";
+        public const string ColNameSoundNo = "No";
         public const string Column_Name = "Column_Name";
         public const string Const_Module_Name_Device = "pDevice";
         public const string Const_Module_Name_SystemSettings = "pSystemSetting";
