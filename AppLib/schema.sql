@@ -1268,6 +1268,10 @@ CREATE TABLE IF NOT EXISTS systemeventpriorityevent (
 -- The administrator role.
 INSERT IGNORE INTO systemrole (SystemRoleID, RoleName, CanLoginBRASARIX, IsAdministrator) VALUES (1, 'Administrator', '1', 1);
 
+-- The company's one row and the five alarm priorities, which the settings pages read before they save.
+INSERT IGNORE INTO companyinfo (CompanyInfoID) VALUES (1);
+INSERT IGNORE INTO systemeventpriority (Priority) VALUES (1), (2), (3), (4), (5);
+
 -- Defaults that the programs read at start.
 INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('AppLastUpdatedTime', ''),
@@ -1280,6 +1284,29 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('WorkCode', '0'),
   ('WriteDebugLog', '0'),
   ('CalendarType', '0');
+
+-- The settings page (pnlSettingsVer2.3) reads each of these rows, and the watermark columns of the
+-- company's row, before it shows any; empty until saved.
+INSERT IGNORE INTO systemsettings (Code, Value) VALUES
+  ('HourFormat', ''), ('MiniMapCount', ''), ('ClientLogOffTime', ''),
+  ('IsEnableAuthentication', ''), ('CSVFormat', ''), ('PasswordExpiryDay', ''),
+  ('IsDisplayCountTreeView', ''), ('ConnectionTimeOut', ''), ('SyncUserTerminal', ''),
+  ('WiegandSetup', ''), ('CheckUpdate', ''), ('AutoUpdate', ''), ('TroubleshootLog', ''),
+  ('RemoveTerminalOffline', ''), ('DisableRealTime', ''), ('DisableOffline', ''),
+  ('DeviceWorkingAutoSyncTime', ''), ('EnableDeviceWorkingStatus', ''),
+  ('EnableDisplayTimezone', ''), ('DisplayTimezone', ''), ('EnableDetectionTemperature', ''),
+  ('DisableRealTimeADMS', ''), ('SpecifyTime', ''), ('ShowPayClassSetting', ''),
+  ('AcceptEditData', ''), ('ShowWorkCode', ''), ('FirstDayOfWork', ''), ('PayrollStartDate', ''),
+  ('Currency', ''), ('AbsentShortName', ''), ('UserIDFormat', ''), ('ShowSuspendUser', ''),
+  ('EmployeeIDSel', ''), ('EnableUserIDEditable', ''), ('ShowLastNameFirst', ''),
+  ('DuplicatedPassword', ''), ('FilterUser', ''), ('Payrate3Dp', ''), ('IsDuplicatedEmpID', ''),
+  ('EmployeePhotoConvert', ''), ('DisableManualDownload', ''), ('AutoDownloadTimingStart', ''),
+  ('AutoDownloadTimingEnd', ''), ('DeleteAttendanceFromDevice', ''),
+  ('DownloadPhotoWithAttendance', ''), ('SpecifyTimeFirst', ''), ('SpecifyTimeSecond', ''),
+  ('GenerateAfterComplete', ''), ('DeletePhotoFromDevice', ''), ('CreateUserOnDevice', ''),
+  ('VMSStartUser', ''), ('VMSEndUser', ''), ('VMSVisitorPhoto', ''), ('VMSLanguageCode', '');
+ALTER TABLE companyinfo ADD COLUMN IF NOT EXISTS fdShowWatermark TEXT NULL, ADD COLUMN IF NOT EXISTS fdWatermarkText TEXT NULL,
+  ADD COLUMN IF NOT EXISTS fdTimingPath TEXT NULL, ADD COLUMN IF NOT EXISTS fdLogo TEXT NULL;
 
 -- Attendance export (att-export): the leave types that the payroll export templates store with
 -- their own statement (winTemplate).
@@ -1470,16 +1497,6 @@ CREATE TABLE IF NOT EXISTS reportlist (
   HasUserDept TINYINT NOT NULL DEFAULT 0
 );
 
--- reports (r2-reports): the requests to the scheduler service to run a report or export now
--- (clsFuncs.InsertReportSchedulerCommand, Function.InsertSchedulerExportCommand); Status 0 until it has run.
-CREATE TABLE IF NOT EXISTS schedulercommand (
-  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
-  Kind VARCHAR(20) NOT NULL,
-  Command TEXT NOT NULL,
-  Status INT NOT NULL DEFAULT 0,
-  CreatedTime DATETIME NULL
-);
-
 -- reports (r2-reports): the kinds of export the export scheduler makes (Function.ExportScheduler_GetAllExportType).
 CREATE TABLE IF NOT EXISTS exporttype (
   ExportTypeID INT NOT NULL PRIMARY KEY,
@@ -1538,3 +1555,61 @@ CREATE TABLE IF NOT EXISTS userbiotemplate (
 ALTER TABLE zonefirealarm ADD COLUMN IF NOT EXISTS SyncFlag VARCHAR(1) NOT NULL DEFAULT '0';
 ALTER TABLE zoneburglaralarm ADD COLUMN IF NOT EXISTS SyncFlag VARCHAR(1) NOT NULL DEFAULT '0';
 
+
+-- Tables that the programs' own SQL names (sy-31).
+-- The terminal's registration (BRASARIX Form1.IsBRASARIXActivated, clsApp); the activation check decides.
+CREATE TABLE IF NOT EXISTS registrationinfo (
+  SerialNo VARCHAR(100) NOT NULL PRIMARY KEY,
+  ActivationKey VARCHAR(500) NOT NULL DEFAULT '',
+  RegistrationDate VARCHAR(30) NOT NULL DEFAULT ''
+);
+-- The login screen's release-date tooltip (LoginScreen.ShowToolTip).
+CREATE TABLE IF NOT EXISTS SystemSetting (
+  ServerAddress VARCHAR(100) NOT NULL DEFAULT ''
+);
+-- The roster calendar that the database page rebuilds (pnlDatabase.InsertNewRoster).
+CREATE TABLE IF NOT EXISTS tblroster (
+  rosterid INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  rostertype INT NOT NULL DEFAULT 0,
+  rosterdate DATETIME NULL,
+  rosterweek INT NOT NULL DEFAULT 0,
+  rostermonth INT NOT NULL DEFAULT 0,
+  rosterday INT NOT NULL DEFAULT 0,
+  rosteryear INT NOT NULL DEFAULT 0,
+  locked INT NOT NULL DEFAULT 0,
+  remark VARCHAR(100) NOT NULL DEFAULT ''
+);
+-- The user ID tables that the new user's ID is read from (AddNewUser.GetLastUserID).
+CREATE TABLE IF NOT EXISTS USERINFO_1 (UserID INT NOT NULL PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS USERINFO_2 (UserID INT NOT NULL PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS USERINFO_3 (UserID INT NOT NULL PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS USERINFO_4 (UserID INT NOT NULL PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS USERINFO_5 (UserID INT NOT NULL PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS USERINFO_6 (UserID INT NOT NULL PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS USERINFO_7 (UserID INT NOT NULL PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS USERINFO_8 (UserID INT NOT NULL PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS USERINFO_9 (UserID INT NOT NULL PRIMARY KEY);
+-- The work schedule that the setup wizard gives its new users (pnlWUser).
+CREATE TABLE IF NOT EXISTS TMP_SYS_TIMED_TABLE_LIST (
+  WORK_SCHEDULE_ID VARCHAR(50) NOT NULL DEFAULT '',
+  DISPLAY_TYPE VARCHAR(50) NOT NULL DEFAULT ''
+);
+-- The HR lookups whose names a renamed tree item is checked against (YB2I083JXfADqShqnZ.IsTreeItemNameValid).
+CREATE TABLE IF NOT EXISTS ClassificationMain (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS ClassificationMainHolding (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS ClassificationPlace (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS ClassificationSub (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS ClassificationSubHolding (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS ClassificationWork (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS DeveloperConCat (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS PositionTypes (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS Cities (CityID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', AlmnuName VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS Countries (CountryID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', AlmnuName VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS CoreBusiness (ID INT NOT NULL PRIMARY KEY, BizName VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS Devisions (ID INT NOT NULL PRIMARY KEY, Devisions VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS HRDepartmants (Code INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS HRSections (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS HRUnits (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS IsicNames (ID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS Nationalities (ID INT NOT NULL PRIMARY KEY, CountryName VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS PostTypes (CatID INT NOT NULL PRIMARY KEY, Type VARCHAR(200) NOT NULL DEFAULT '');

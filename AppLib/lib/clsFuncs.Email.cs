@@ -5,10 +5,13 @@ namespace AppLib.lib
 {
     public static partial class clsFuncs
     {
-        /// <summary>All e-mail recipients of the system's messages (ID, name, address).</summary>
+        /// <summary>
+        /// All e-mail recipients of the system's messages: ID, name, address, and the same under
+        /// the names the recipient pickers read (MemberName, EmailAddress, Value, an empty Display).
+        /// </summary>
         public static DataTable GetAllSystemEmail()
         {
-            return clsCommon.SQLDataTable("SELECT RecipientID, Name, Email FROM systememail ORDER BY Name");
+            return clsCommon.SQLDataTable("SELECT RecipientID, Name, Email, Name AS MemberName, Email AS EmailAddress, Email AS Value, '' AS Display FROM systememail ORDER BY Name");
         }
 
         /// <summary>Adds an e-mail recipient.</summary>
@@ -25,12 +28,15 @@ namespace AppLib.lib
                 Params("@name", (sName ?? string.Empty).Trim(), "@email", (sEmail ?? string.Empty).Trim(), "@id", clsCommon.ToInt(sRecipientID)));
         }
 
-        /// <summary>Removes the e-mail recipients whose IDs the comma-separated list holds.</summary>
+        /// <summary>
+        /// Removes the e-mail recipients that the list of kept IDs (quoted and comma-separated,
+        /// "'3','7'") does not hold; all of them when it holds none.
+        /// </summary>
         public static bool RemoveSystemEmailByID(string sRecipientIDList)
         {
             Dictionary<string, object> dictParams = new Dictionary<string, object>();
-            string sIn = InListOfIDs(sRecipientIDList, dictParams);
-            return sIn == null || clsCommon.SQLUpdateCommand("DELETE FROM systememail WHERE RecipientID " + sIn, dictParams);
+            string sIn = InListOfIDs((sRecipientIDList ?? string.Empty).Replace("'", string.Empty), dictParams);
+            return clsCommon.SQLUpdateCommand("DELETE FROM systememail" + (sIn == null ? string.Empty : " WHERE RecipientID NOT " + sIn), dictParams);
         }
 
         /// <summary>Removes all e-mail recipients.</summary>
