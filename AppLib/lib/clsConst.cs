@@ -49,7 +49,7 @@ namespace AppLib.lib
         public const string ColNameFlag = "ColNameFlag";
         public const string ColNameSoundMediaName = "ColNameSoundMediaName";
         public const string ColNameSoundNo = "ColNameSoundNo";
-        public const string Column_Name = "Column_Name";
+        public const string Column_Name = "DeviceName";
         public const string Const_Module_Name_Device = "pDevice";
         public const string Const_Module_Name_SystemSettings = "pSystemSetting";
         public const string Const_Module_Name_SystemUser = "pUser";
