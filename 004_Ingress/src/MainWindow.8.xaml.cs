@@ -56,6 +56,7 @@ namespace Ingress
                 switch (((object[])YPMBulAOhq.Tag)[3].ToString())
                 {
                     case "11":
+                    case clsMapping.NodeType_All:
                         {                            
                             barDeviceAdd.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.AddDevice;
                             barImportFromWDMS.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.AddDevice;
@@ -82,6 +83,7 @@ namespace Ingress
                         }
 
                     case "12":
+                    case clsMapping.NodeType_SubGroup:
                         {
                             barDeviceAdd.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.AddDevice;
                             barImportFromWDMS.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.AddDevice;
@@ -103,6 +105,7 @@ namespace Ingress
                         }
 
                     case "13":
+                    case clsMapping.NodeType_Device:
                         {
                             barDeviceAdd.IsEnabled = false;
                             barImportFromWDMS.IsEnabled = false;
