@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
@@ -37,6 +38,13 @@ namespace Ingress.Monitoring
 
         private const int DoorTileWidth = 80;
         private const int DoorTileHeight = 70;
+
+        /// <summary>The door tree's item style, kept under the key GenerateTreeView looks it up by.</summary>
+        protected override void OnInitialized(EventArgs e)
+        {
+            Resources[EncodedStrings.Get(1040160)] = new Style(typeof(TreeViewItem));
+            base.OnInitialized(e);
+        }
 
         /// <summary>
         /// One node a door (its Tag: ID, name, group, "Yes" as a door, type, -, -, camera
