@@ -40,13 +40,14 @@ namespace Ingress
 
         // The nodes and IDs kept between screens.
         internal static TreeViewItem trNode, selDeviceGroup, trvDoor_CurrentMaterial, tviParent, tvTree, tvDeviceInZone, pnlVisualMapDoor_TreeNode;
-        internal static int trNodeID, selDeviceGroupID, idDevice, SelectedDoorId, SelectedMachineID, iZoneID, nTVID, nowSelectedDoorGroupID, pnlMap_SelectedID, selectedVisualMapID;
+        internal static int trNodeID, selDeviceGroupID, idDevice, SelectedDoorId, iZoneID, nTVID, nowSelectedDoorGroupID, pnlMap_SelectedID, selectedVisualMapID;
         internal static string selDeviceGroupIDString, currentParentFilterID;
         internal static object trvDoor_CurrentTreeTag;
         // The device tree's selected node and its ID are the module's (YPMBulAOhq, KoEB5fXsgN).
         internal static TreeViewItem objOldSelectedTreeNode { get => YPMBulAOhq; set => YPMBulAOhq = value; }
         internal static int StructureRootID { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
         internal static int SelectedDeviceId { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
+        internal static int SelectedMachineID { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
 
         // The alarm threads of the doors shown on the visual maps (each named by its door's ID).
         internal static List<Thread> lstThreadAlarm = new List<Thread>();

@@ -163,15 +163,15 @@ namespace AppLib.Data
         }
 
         /// <summary>
-        /// The devices whose machine number, name, serial number and model contain the given
-        /// texts (empty: any), with a running count: count, DeviceID, MachineID, DeviceName,
-        /// SerialNo, Model.
+        /// The devices whose machine ID (the device's ID, as the device tree keys its nodes), name,
+        /// serial number and model contain the given texts (empty: any), with a running count:
+        /// count, DeviceID, MachineID, DeviceName, SerialNo, Model.
         /// </summary>
         public static DataTable Device_Search(string machine, string deviceName, string serialNo, string model)
         {
-            string sql = "SELECT DeviceID, MachineNo AS MachineID, DeviceName, SerialNo, Model FROM device WHERE 1 = 1";
+            string sql = "SELECT DeviceID, DeviceID AS MachineID, DeviceName, SerialNo, Model FROM device WHERE 1 = 1";
             Dictionary<string, object> parameters = new Dictionary<string, object>();
-            if (!string.IsNullOrEmpty(machine)) { sql += " AND CAST(MachineNo AS CHAR(10)) LIKE @machine"; parameters["@machine"] = "%" + machine + "%"; }
+            if (!string.IsNullOrEmpty(machine)) { sql += " AND CAST(DeviceID AS CHAR(10)) LIKE @machine"; parameters["@machine"] = "%" + machine + "%"; }
             if (!string.IsNullOrEmpty(deviceName)) { sql += " AND DeviceName LIKE @name"; parameters["@name"] = "%" + deviceName + "%"; }
             if (!string.IsNullOrEmpty(serialNo)) { sql += " AND SerialNo LIKE @sn"; parameters["@sn"] = "%" + serialNo + "%"; }
             if (!string.IsNullOrEmpty(model)) { sql += " AND Model LIKE @model"; parameters["@model"] = "%" + model + "%"; }

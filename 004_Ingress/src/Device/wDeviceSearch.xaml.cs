@@ -222,7 +222,7 @@ namespace Ingress.Device
             {
                 // Only the first root item of the device tree is searched. An empty tree throws
                 // here and is logged, and the dialog still closes.
-                var parentNode = (System.Windows.Controls.TreeViewItem)MainWindow._DeviceTreeView.Items[0];
+                var parentNode = (System.Windows.Controls.TreeViewItem)MainWindow.selected_treeview.Items[0];
                 LocateNode(sMachineID, parentNode);
             }
             catch (Exception ex)
@@ -245,11 +245,11 @@ namespace Ingress.Device
                 var childrenNodes = parentNode.Items;
                 foreach (System.Windows.Controls.TreeViewItem node in childrenNodes)
                 {
-                    // Tag is read as an object array. Index 3 equal to "T" marks a device leaf and
-                    // index 0 holds its machine ID. Any other value is treated as a folder and
+                    // Tag is read as an object array. Index 3 equal to the device type marks a device
+                    // leaf and index 0 holds its machine ID. Any other value is treated as a folder and
                     // searched recursively. A Tag that is not an array with at least four entries
                     // throws, and the catch below ends the search of that branch.
-                    if (((object[])node.Tag)[3].ToString().Equals("T"))
+                    if (((object[])node.Tag)[3].ToString().Equals(clsMapping.NodeType_Device))
                     {
                         if (((object[])node.Tag)[0].ToString().Equals(sMachineID))
                         {
