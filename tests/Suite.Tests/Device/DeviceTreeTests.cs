@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Reflection;
+using AppLib;
+using AppLib.Data;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.Device
+{
+    /// <summary>The reads the device tree, its panels, the device search and the monitoring centre's door tree take, as the screens call them.</summary>
+    [Collection("SystemSettings")]
+    public class DeviceTreeTests
+    {
+        private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+
+        private static long AddDevice(string name, int group)
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            return Function.InsertDevice_WithDeviceGroup("127.0.0.1", "", 4370, name, "0", name, 0, "0", "1", 1, "", group);
+        }
+
+        private static void Remove(long device, params long[] groups)
+        {
+            clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DeviceID = @id", new Dictionary<string, object> { ["@id"] = device });
+            clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @id", new Dictionary<string, object> { ["@id"] = device });
+            foreach (long group in groups)
+                Function.DeleteDeviceGroupByID(group.ToString());
+        }
+
+        [Fact]
+        public void TreeNestsGroupsAndListsTheirDevices()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string name = "Tree" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long top = Function.DeviceGroup_Create(name, "0", name);
+            long child = Function.DeviceGroup_Create(name + "B", top.ToString(), name + "B");
+            long device = AddDevice(name, (int)child);
+
+            // As DeviceManagement.LoadDefaultCreateDeviceNode relates and walks them.
+            using (DataTable devices = clsFuncs.GetAllDeviceInfo_TreeView())
+            using (DataTable groups = Function.GetAllDeviceGroup())
+            {
+                DataSet dataSet = new DataSet();
+                dataSet.Tables.Add(groups);
+                dataSet.Relations.Add("GroupRelation", groups.Columns["id"], groups.Columns["group_id"]);
+                DataRow topRow = groups.Select("id = " + top)[0];
+                Assert.True(topRow.IsNull("group_id"));
+                DataRow childRow = Assert.Single(topRow.GetChildRows("GroupRelation"));
+                Assert.Equal(name + "B", childRow["Name"].ToString());
+                DataRow deviceRow = Assert.Single(devices.Select("id >0 and group_id =" + childRow["id"] + " AND controller_id = 0"));
+                Assert.Equal(name, deviceRow["Name"].ToString());
+            }
+            // pnlGroup's list of the selected group's devices.
+            using (DataTable list = Function.GetGridViewDeviceInfo_New())
+                Assert.Single(list.Select("iddevicegroup = " + child));
+            Remove(device, child, top);
+        }
+
+        [Fact]
+        public void DevicePanelReadsAndSavesItsColumns()
+        {
+            string name = "Panel" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long device = AddDevice(name, 0);
+            List<string> columns = new List<string> { "SN", "DeviceCode", "DeviceGrp", "iDevice", "sName", "siocommport", "siocommparam", "commmode",
+                "commkey", "machineno", "SupportedFunction", "OutputFormat", "OutputType", "InputFormat", "InputFormatSpecific", "WPulseWidth",
+                "WPulseInterval", "WiegandBits", "InputType", "FPThr1_1", "FPThr1_N", "FaceThr1_1", "FaceThr1_N", "Multi1_1Enable", "FPAlgVer",
+                "FaceAlgVer", clsConst.Column_Name };
+            foreach (FieldInfo field in typeof(global::Ingress.lib.DeviceInformation.Column).GetFields())
+                columns.Add((string)field.GetValue(null));
+
+            using (DataTable d = clsFuncs.GetAllDeviceInfo(device.ToString()))
+            {
+                foreach (string column in columns)
+                    Assert.True(d.Columns.Contains(column), column);
+                Assert.Equal(name, d.Rows[0]["sName"].ToString());
+                Assert.Equal(name, d.Rows[0][clsConst.Column_Name].ToString());
+
+                // The Apply of the Wiegand tab and of the group, as pnlDevice stores them.
+                Assert.True(clsFuncs.UpdateDeviceSettingByIDDevice(device.ToString(), "OutputFormat", "2"));
+                Assert.True(Function.Device_UpdateSingleRecord(d.Rows[0]["iDevice"].ToString(), "DeviceGrp", null, "7", DbType.Int32));
+            }
+            using (DataTable d = clsFuncs.GetAllDeviceInfo(device.ToString()))
+            {
+                Assert.Equal("2", d.Rows[0]["OutputFormat"].ToString());
+                Assert.Equal("7", d.Rows[0]["DeviceGrp"].ToString());
+            }
+            Remove(device);
+        }
+
+        [Fact]
+        public void SearchGivesTheIDTheTreeKeysDevicesBy()
+        {
+            string name = "Search" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long device = AddDevice(name, 0);
+            using (DataTable dt = Function.Device_Search(string.Empty, name, string.Empty, string.Empty))
+                Assert.Equal(device.ToString(), Assert.Single(dt.Select())["MachineID"].ToString());
+            using (DataTable dt = clsFuncs.GetAllDeviceInfo_TreeView())
+                Assert.Equal(name, dt.Select("id = " + device)[0]["Name"].ToString());
+            Remove(device);
+        }
+
+        [Fact]
+        public void MonitoringCentreDoorTreeListsDoorsWithTheirDevice()
+        {
+            string name = "Monitor" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long device = AddDevice(name, 0);
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DoorType, DeviceID) VALUES (@name, 'Door', @id)",
+                new Dictionary<string, object> { ["@name"] = name, ["@id"] = device });
+
+            // As winMonitor.LoadTreeView_DoorNode reads it.
+            using (DataTable dt = Function.GetWinMonitorDoorDeviceList())
+            {
+                DataRow row = Assert.Single(dt.Select("DoorName = '" + name + "'"));
+                Assert.Equal(device.ToString(), row["iddevice"].ToString());
+                Assert.Equal(name, row["devicename"].ToString());
+                Assert.Equal("127.0.0.1", row["ipaddress"].ToString());
+                Assert.Equal("No", row["HasCamera"].ToString());
+                Assert.Equal("Door", row["DoorType"].ToString());
+            }
+            Remove(device);
+        }
+    }
+}
