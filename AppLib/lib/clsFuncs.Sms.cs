@@ -4,22 +4,22 @@ namespace AppLib.lib
 {
     public static partial class clsFuncs
     {
-        /// <summary>All short messages for the terminals (row number, message ID, text, start and end, user type).</summary>
+        /// <summary>All short messages for the terminals (row number, message ID, text, start and end, user type, and sType: '0' for the terminals' messages, '1' for the users').</summary>
         public static DataTable GetAllSMS()
         {
-            return clsCommon.SQLDataTable("SELECT nNo, nSMSID, sSMSID, sSMS, sStartDate, sEndDate, nUserType FROM sms ORDER BY nNo");
+            return clsCommon.SQLDataTable("SELECT nNo, nSMSID, sSMSID, sSMS, sStartDate, sEndDate, nUserType, CASE WHEN nUserType = 1 THEN '0' ELSE '1' END AS sType FROM sms ORDER BY nNo");
         }
 
-        /// <summary>The short messages for all users of the terminals (user type 0).</summary>
+        /// <summary>The short messages for all users of the terminals (user type 1, as pnlSMS stores them).</summary>
         public static DataTable GetAllTerminalSMS()
         {
-            return clsCommon.SQLDataTable("SELECT nNo, nSMSID, sSMSID, sSMS, sStartDate, sEndDate, nUserType FROM sms WHERE nUserType = 0 ORDER BY nNo");
+            return clsCommon.SQLDataTable("SELECT nNo, nSMSID, sSMSID, sSMS, sStartDate, sEndDate, nUserType FROM sms WHERE nUserType = 1 ORDER BY nNo");
         }
 
-        /// <summary>The short messages for single users (user type other than 0).</summary>
+        /// <summary>The short messages for single users (user type other than 1).</summary>
         public static DataTable GetAllUserSMS()
         {
-            return clsCommon.SQLDataTable("SELECT nNo, nSMSID, sSMSID, sSMS, sStartDate, sEndDate, nUserType FROM sms WHERE nUserType <> 0 ORDER BY nNo");
+            return clsCommon.SQLDataTable("SELECT nNo, nSMSID, sSMSID, sSMS, sStartDate, sEndDate, nUserType FROM sms WHERE nUserType <> 1 ORDER BY nNo");
         }
 
         /// <summary>The terminals that can show short messages (the enabled devices) with their status.</summary>
@@ -42,13 +42,13 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("DELETE FROM sms WHERE nSMSID = @id", Params("@id", clsCommon.ToInt(sSMSID)));
         }
 
-        /// <summary>Stores one field of the short message (row number given).</summary>
+        /// <summary>Stores one field of the short message (its message ID given, as RemoveSMS takes it).</summary>
         public static bool UpdateSMSByID(string sNo, string sFieldName, string sValue)
         {
-            return UpdateColumnByKey("sms", "nNo", clsCommon.ToInt(sNo), sFieldName, sValue);
+            return UpdateColumnByKey("sms", "nSMSID", clsCommon.ToInt(sNo), sFieldName, sValue);
         }
 
-        /// <summary>Stores one date field of the short message (row number given).</summary>
+        /// <summary>Stores one date field of the short message (its message ID given).</summary>
         public static bool UpdateSMSDateByID(string sNo, string sFieldName, string sValue)
         {
             return UpdateSMSByID(sNo, sFieldName, sValue);
