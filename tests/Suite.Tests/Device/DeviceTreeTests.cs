@@ -105,6 +105,26 @@ namespace Suite.Tests.Device
         }
 
         [Fact]
+        public void SmsPanelListsWhatItSavesUnderItsTab()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string id = new Random().Next(100000, 999999).ToString();
+            // pnlSMS.btnApply: a new terminal message (user type 1), then an edit of its text.
+            Assert.True(clsFuncs.InsertSMS(id, "Hello", "20240101", "20241231", 1));
+            Assert.True(clsFuncs.UpdateSMSByID(id, "sSMS", "Changed"));
+            using (DataTable dt = clsFuncs.GetAllSMS())
+            {
+                DataRow row = Assert.Single(dt.Select("sSMSID = '" + id + "'"));
+                Assert.Equal("0", row["sType"].ToString());
+                Assert.Equal("Changed", row["sSMS"].ToString());
+            }
+            using (DataTable dt = clsFuncs.GetAllTerminalSMS())
+                Assert.Single(dt.Select("sSMSID = '" + id + "'"));
+            Assert.True(clsFuncs.RemoveSMS(id));
+        }
+
+        [Fact]
         public void MonitoringCentreDoorTreeListsDoorsWithTheirDevice()
         {
             string name = "Monitor" + Guid.NewGuid().ToString("N").Substring(0, 8);
