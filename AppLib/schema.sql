@@ -1305,7 +1305,7 @@ ALTER TABLE device ADD COLUMN IF NOT EXISTS DeviceName2 VARCHAR(200) NOT NULL DE
 ALTER TABLE device ADD COLUMN IF NOT EXISTS IPAddress2 VARCHAR(100) NOT NULL DEFAULT '';
 ALTER TABLE device ADD COLUMN IF NOT EXISTS Port2 INT NOT NULL DEFAULT 0;
 -- Device panel (pnlDevice): the settings a device reports, read under these names and written by
--- UpdateDeviceSettingByIDDevice (text as the panel compares it).
+-- UpdateDeviceSettingByIDDevice (text as the panel compares it; SetConnTypeTimeOut as wAddDevice stores it).
 ALTER TABLE device
   ADD COLUMN IF NOT EXISTS Auto_Learning_Begin_Time VARCHAR(100) NOT NULL DEFAULT '',
   ADD COLUMN IF NOT EXISTS Auto_Learning_Capture_Quantity VARCHAR(100) NOT NULL DEFAULT '',
@@ -1383,7 +1383,8 @@ ALTER TABLE device
   ADD COLUMN IF NOT EXISTS FaceThr1_N VARCHAR(100) NOT NULL DEFAULT '',
   ADD COLUMN IF NOT EXISTS Multi1_1Enable VARCHAR(100) NOT NULL DEFAULT '',
   ADD COLUMN IF NOT EXISTS FPAlgVer VARCHAR(100) NOT NULL DEFAULT '',
-  ADD COLUMN IF NOT EXISTS FaceAlgVer VARCHAR(100) NOT NULL DEFAULT '';
+  ADD COLUMN IF NOT EXISTS FaceAlgVer VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS SetConnTypeTimeOut VARCHAR(100) NOT NULL DEFAULT '';
 -- The pictures the terminals show: themes and advertisements, by screen area (SQT) (pnlMultimediaManagement).
 CREATE TABLE IF NOT EXISTS pic_multimedia_theme (
   ImageId INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
