@@ -93,6 +93,16 @@ namespace Suite.Tests.Device
         }
 
         [Fact]
+        public void RemovingTheSelectedDeviceDeletesItsRow()
+        {
+            long device = AddDevice("Remove" + Guid.NewGuid().ToString("N").Substring(0, 8), 0);
+            // DeviceManagement.DeleteDeviceNode removes the device of the selected node's ID.
+            Assert.True(global::Ingress.Device.DeviceFunc.RemoveDevice((int)device));
+            using (DataTable d = clsFuncs.GetAllDeviceInfo(device.ToString()))
+                Assert.Empty(d.Rows);
+        }
+
+        [Fact]
         public void SearchGivesTheIDTheTreeKeysDevicesBy()
         {
             string name = "Search" + Guid.NewGuid().ToString("N").Substring(0, 8);
