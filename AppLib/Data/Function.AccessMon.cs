@@ -77,7 +77,8 @@ namespace AppLib.Data
             return clsCommon.SQLDataTable("SELECT DeviceID AS iddevice, DeviceName AS devicename, DeviceGroupID AS iddevicegroup, IPAddress AS ipaddress, Port AS ipport, " +
                 "SerialNo AS serialno, SerialNo AS machinesn, Model AS modelno, Firmware AS version, Firmware AS IVersion, LastDownloadTime AS lastupdatedatetime, " +
                 "'0' AS offsetTime, '0' AS offsetDay, '' AS imgActivate, '' AS imgActive, '0' AS UserNum, '0' AS FingerPrintNum, '' AS UserDate, '' AS FpDate, " +
-                "'' AS FaceDate, '' AS OneTDate, '' AS SSRung, '0' AS cardsize, '0' AS oneidsize, '0' AS passwordsize, '0' AS totalpinsize FROM device ORDER BY DeviceName");
+                "'' AS FaceDate, '' AS OneTDate, '' AS SSRung, '0' AS cardsize, '0' AS oneidsize, '0' AS passwordsize, '0' AS totalpinsize, '0' AS facesize, " +
+                "'' AS imgActivationVisible FROM device ORDER BY DeviceName");
         }
 
         #region Devices added through the ADMS server

@@ -57,7 +57,11 @@ namespace Suite.Tests.Device
             }
             // pnlGroup's list of the selected group's devices.
             using (DataTable list = Function.GetGridViewDeviceInfo_New())
-                Assert.Single(list.Select("iddevicegroup = " + child));
+            {
+                Assert.Equal(name, Assert.Single(list.Select("iddevicegroup = " + child))["devicename"].ToString());
+                foreach (string column in new[] { "devicename", "ipport", "imgActivationVisible", "facesize", "FingerPrintNum", "lastupdatedatetime" })
+                    Assert.True(list.Columns.Contains(column), column);
+            }
             Remove(device, child, top);
         }
 
