@@ -7,10 +7,10 @@ namespace AppLib.Data
 {
     public static partial class Function
     {
-        /// <summary>All device groups (ID, Name, ParentID, FullName, and group_id: the parent, null at the top level, as the device tree reads it), by name.</summary>
+        /// <summary>All device groups (ID, Name, ParentID, FullName, and group_id: the parent, null at the top level, as the device tree reads it; IDGroup and GroupName as the batch update reads them), by name.</summary>
         public static DataTable GetAllDeviceGroup()
         {
-            return clsCommon.SQLDataTable("SELECT ID, Name, ParentID, FullName, NULLIF(ParentID, 0) AS group_id FROM devicegroup ORDER BY Name");
+            return clsCommon.SQLDataTable("SELECT ID, Name, ParentID, FullName, NULLIF(ParentID, 0) AS group_id, ID AS IDGroup, Name AS GroupName FROM devicegroup ORDER BY Name");
         }
 
         /// <summary>Adds a device group under <paramref name="parentID"/> (empty or "0": top level) and returns its ID; 0 when it failed.</summary>

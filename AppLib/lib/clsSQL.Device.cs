@@ -7,10 +7,16 @@ namespace AppLib.lib
     {
         #region Devices and doors
 
-        /// <summary>The enabled devices to which data can be sent.</summary>
+        /// <summary>
+        /// The enabled devices to which data can be sent, with the names the batch update's tree
+        /// reads too: ID, GroupNo, DeviceIP, DeviceURL, DeviceType (model), Disable, DeviceStatus,
+        /// and UserFlag, FPCount, ModuleAddress empty until a terminal is read.
+        /// </summary>
         public static DataTable Device_GetTransferList()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM device WHERE Enabled = 1 ORDER BY DeviceName");
+            return clsCommon.SQLDataTable("SELECT d.*, d.DeviceID AS ID, d.DeviceGroupID AS GroupNo, d.IPAddress AS DeviceIP, d.URL AS DeviceURL, d.Model AS DeviceType, " +
+                "CASE WHEN d.Enabled = 1 THEN '0' ELSE '1' END AS Disable, d.ConnectionStatus AS DeviceStatus, '0' AS UserFlag, '0' AS FPCount, '' AS ModuleAddress " +
+                "FROM device d WHERE d.Enabled = 1 ORDER BY d.DeviceName");
         }
 
         /// <summary>Every device.</summary>

@@ -107,6 +107,31 @@ namespace Suite.Tests.Device
         }
 
         [Fact]
+        public void BatchUpdateTreeListsEachGroupsEnabledDevices()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string name = "Batch" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long group = Function.DeviceGroup_Create(name, "0", name);
+            long device = AddDevice(name, (int)group);
+
+            // As wBatchDeviceUpdate.GenerateTreeView and CreateTreeNode read them.
+            using (DataTable devices = AppLib.lib.clsSQL.Device_GetTransferList())
+            using (DataTable groups = Function.GetAllDeviceGroup())
+            {
+                DataRow groupRow = groups.Select("IDGroup = " + group)[0];
+                Assert.Equal(name, groupRow["GroupName"].ToString());
+                DataRow row = Assert.Single(devices.Select("GroupNo = " + groupRow["IDGroup"]));
+                Assert.Equal(device.ToString(), row["ID"].ToString());
+                Assert.Equal("0", row["Disable"].ToString());
+                Assert.Equal("127.0.0.1", row["DeviceIP"].ToString());
+                foreach (string column in new[] { "ControllerFlag", "UserFlag", "FPCount", "DeviceType", "ModuleAddress", "DeviceStatus", "DeviceURL" })
+                    Assert.True(devices.Columns.Contains(column), column);
+            }
+            Remove(device, group);
+        }
+
+        [Fact]
         public void SearchGivesTheIDTheTreeKeysDevicesBy()
         {
             string name = "Search" + Guid.NewGuid().ToString("N").Substring(0, 8);
