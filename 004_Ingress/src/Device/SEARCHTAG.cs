@@ -1,11 +1,12 @@
 namespace Ingress
 {
     /// <summary>
-    /// The node types wUploadSMS searches its tree for.
+    /// The node types pnlGroup searches the device tree for (as the tree tags them): a device and
+    /// a top-level group.
     /// </summary>
     public static class SEARCHTAG
     {
-        public const string DEVICE = "DEVICE";
-        public const string DEVICEGROUP = "DEVICEGROUP";
+        public const string DEVICE = clsMapping.NodeType_Device;
+        public const string DEVICEGROUP = clsMapping.NodeType_SubGroup;
     }
 }
