@@ -21,7 +21,7 @@ namespace Ingress
             }
         }
 
-        /// <summary>The module code of the device module; named by itself.</summary>
-        public const string DEVICE_MODULE = "DEVICE_MODULE";
+        /// <summary>The module name of the device module, as MainWindow sets SystemSettings.ModuleName.</summary>
+        public const string DEVICE_MODULE = AppLib.lib.clsConst.Const_Module_Name_Device;
     }
 }
