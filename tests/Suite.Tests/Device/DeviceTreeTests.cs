@@ -16,10 +16,16 @@ namespace Suite.Tests.Device
     {
         private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
 
-        private static long AddDevice(string name, int group)
+        /// <summary>Points AppLib at the test database and gives a name no other row has.</summary>
+        private static string NewName(string prefix)
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        private static long AddDevice(string name, int group)
+        {
             return Function.InsertDevice_WithDeviceGroup("127.0.0.1", "", 4370, name, "0", name, 0, "0", "1", 1, "", group);
         }
 
@@ -34,9 +40,7 @@ namespace Suite.Tests.Device
         [Fact]
         public void TreeNestsGroupsAndListsTheirDevices()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
-            string name = "Tree" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string name = NewName("Tree");
             long top = Function.DeviceGroup_Create(name, "0", name);
             long child = Function.DeviceGroup_Create(name + "B", top.ToString(), name + "B");
             long device = AddDevice(name, (int)child);
@@ -68,7 +72,7 @@ namespace Suite.Tests.Device
         [Fact]
         public void DevicePanelReadsAndSavesItsColumns()
         {
-            string name = "Panel" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string name = NewName("Panel");
             long device = AddDevice(name, 0);
             List<string> columns = new List<string> { "SN", "DeviceCode", "DeviceGrp", "iDevice", "sName", "siocommport", "siocommparam", "commmode",
                 "commkey", "machineno", "SupportedFunction", "OutputFormat", "OutputType", "InputFormat", "InputFormatSpecific", "WPulseWidth",
@@ -99,7 +103,7 @@ namespace Suite.Tests.Device
         [Fact]
         public void RemovingTheSelectedDeviceDeletesItsRow()
         {
-            long device = AddDevice("Remove" + Guid.NewGuid().ToString("N").Substring(0, 8), 0);
+            long device = AddDevice(NewName("Remove"), 0);
             // DeviceManagement.DeleteDeviceNode removes the device of the selected node's ID.
             Assert.True(global::Ingress.Device.DeviceFunc.RemoveDevice((int)device));
             using (DataTable d = clsFuncs.GetAllDeviceInfo(device.ToString()))
@@ -109,9 +113,7 @@ namespace Suite.Tests.Device
         [Fact]
         public void BatchUpdateTreeListsEachGroupsEnabledDevices()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
-            string name = "Batch" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string name = NewName("Batch");
             long group = Function.DeviceGroup_Create(name, "0", name);
             long device = AddDevice(name, (int)group);
 
@@ -134,7 +136,7 @@ namespace Suite.Tests.Device
         [Fact]
         public void SearchGivesTheIDTheTreeKeysDevicesBy()
         {
-            string name = "Search" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string name = NewName("Search");
             long device = AddDevice(name, 0);
             using (DataTable dt = Function.Device_Search(string.Empty, name, string.Empty, string.Empty))
                 Assert.Equal(device.ToString(), Assert.Single(dt.Select())["MachineID"].ToString());
@@ -146,8 +148,7 @@ namespace Suite.Tests.Device
         [Fact]
         public void SmsPanelListsWhatItSavesUnderItsTab()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
+            NewName(string.Empty);
             string id = new Random().Next(100000, 999999).ToString();
             // pnlSMS.btnApply: a new terminal message (user type 1), then an edit of its text.
             Assert.True(clsFuncs.InsertSMS(id, "Hello", "20240101", "20241231", 1));
@@ -166,7 +167,7 @@ namespace Suite.Tests.Device
         [Fact]
         public void MonitoringCentreDoorTreeListsDoorsWithTheirDevice()
         {
-            string name = "Monitor" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string name = NewName("Monitor");
             long device = AddDevice(name, 0);
             clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DoorType, DeviceID) VALUES (@name, 'Door', @id)",
                 new Dictionary<string, object> { ["@name"] = name, ["@id"] = device });
