@@ -56,7 +56,7 @@ namespace Ingress
                 switch (((object[])YPMBulAOhq.Tag)[3].ToString())
                 {
                     case "11":
-                    case clsMapping.NodeType_All:
+                    case clsMapping.NodeType_SubGroup:
                         {                            
                             barDeviceAdd.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.AddDevice;
                             barImportFromWDMS.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.AddDevice;
@@ -83,7 +83,7 @@ namespace Ingress
                         }
 
                     case "12":
-                    case clsMapping.NodeType_SubGroup:
+                    case clsMapping.NodeType_All:
                         {
                             barDeviceAdd.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.AddDevice;
                             barImportFromWDMS.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.AddDevice;

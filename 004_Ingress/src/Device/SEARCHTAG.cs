@@ -7,6 +7,6 @@ namespace Ingress
     public static class SEARCHTAG
     {
         public const string DEVICE = clsMapping.NodeType_Device;
-        public const string DEVICEGROUP = clsMapping.NodeType_SubGroup;
+        public const string DEVICEGROUP = clsMapping.NodeType_All;
     }
 }

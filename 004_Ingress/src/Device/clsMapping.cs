@@ -2,13 +2,14 @@ namespace Ingress
 {
     /// <summary>
     /// The node types of DeviceManagement's tree, as GenerateTreeView tags its nodes (element 3): the
-    /// root (All), a top-level group (SubGroup), a device, and the two management nodes (SMS,
-    /// MultimediaMgt); the root's code (element 0) is "0". The others are named by themselves.
+    /// root, under which devices are added (SubGroup), a top-level group (All), a device, and the two
+    /// management nodes (SMS, MultimediaMgt); the root's code (element 0) is "0". The others are
+    /// named by themselves.
     /// </summary>
     public static class clsMapping
     {
-        public const string NodeType_SubGroup = "123314";
-        public const string NodeType_All = "4502";
+        public const string NodeType_SubGroup = "4502";
+        public const string NodeType_All = "123314";
         public const string NodeType_Device = "Device";
         public const string NodeType_DoorZone = "NodeType_DoorZone";
         public const string NodeType_AddCombinationForMultiCard = "NodeType_AddCombinationForMultiCard";
