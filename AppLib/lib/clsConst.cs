@@ -49,7 +49,7 @@ namespace AppLib.lib
         public const string ColNameFlag = "Flag";
         public const string ColNameSoundMediaName = "MediaName";
         public const string ColNameSoundNo = "No";
-        public const string Column_Name = "Column_Name";
+        public const string Column_Name = "DeviceName";
         public const string Const_Module_Name_Device = "pDevice";
         public const string Const_Module_Name_SystemSettings = "pSystemSetting";
         public const string Const_Module_Name_SystemUser = "pUser";
