@@ -437,13 +437,6 @@ CREATE TABLE IF NOT EXISTS rostercalendar (
 
 -- Planner: the code (schedule, leave, day type) of each user's day (user "" for all users),
 -- and further fields of the day.
-CREATE TABLE IF NOT EXISTS planner (
-  UserID VARCHAR(50) NOT NULL,
-  WorkDate DATE NOT NULL,
-  Code VARCHAR(50) NOT NULL DEFAULT '',
-  PRIMARY KEY (UserID, WorkDate)
-);
-
 CREATE TABLE IF NOT EXISTS plannerfield (
   UserID VARCHAR(50) NOT NULL,
   WorkDate DATE NOT NULL,
@@ -452,10 +445,13 @@ CREATE TABLE IF NOT EXISTS plannerfield (
   PRIMARY KEY (UserID, WorkDate, Name)
 );
 
--- Roster days imported from a file: a row per user and day (code, "dd/MM/yyyy").
+-- The planner: a row per user (or '' for all users) and day (code, "dd/MM/yyyy", as the roster
+-- import writes it; WorkDate, the same day as a date); plan_code, the code the screens give the day.
 CREATE TABLE IF NOT EXISTS ts_t_planner (
   userid VARCHAR(50) NOT NULL,
   code VARCHAR(20) NOT NULL,
+  WorkDate DATE AS (STR_TO_DATE(code, '%d/%m/%Y')) PERSISTENT,
+  plan_code VARCHAR(50) NULL,
   remark VARCHAR(200) NOT NULL DEFAULT '',
   sche_id VARCHAR(50) NULL,
   sche_id2 VARCHAR(50) NULL,

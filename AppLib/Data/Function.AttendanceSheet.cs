@@ -10,6 +10,19 @@ namespace AppLib.Data
     public static partial class Function
     {
         /// <summary>
+        /// The planner days of the listed users (the roster import's "a','b" list of user or
+        /// employee IDs): userid and code, the day (a date, as the import matches its rows' dates).
+        /// </summary>
+        public static DataTable Planner_GetUser(string userIDs)
+        {
+            Dictionary<string, object> p = new Dictionary<string, object> { { "@u", string.Empty } };
+            foreach (string id in userIDs.Split(new[] { "','" }, StringSplitOptions.RemoveEmptyEntries)) p.Add("@u" + p.Count, id);
+            string list = string.Join(", ", p.Keys);
+            return clsCommon.SQLDataTable("SELECT userid, WorkDate AS code, code AS PlannerDay FROM ts_t_planner WHERE userid IN (" + list + ") " +
+                "OR userid IN (SELECT UserID FROM users WHERE EmployeeID IN (" + list + "))", p);
+        }
+
+        /// <summary>
         /// How many sheet rows (user-days) the attendance sheet holds over a preset period (the
         /// preset fills the dates), of every user or of the users of a table.
         /// </summary>

@@ -159,7 +159,7 @@ namespace AppLib.Data
         /// <summary>The IDs and names of all schedules.</summary>
         public static DataTable Schedule_GetScheduleID()
         {
-            return clsCommon.SQLDataTable("SELECT ScheduleID, ScheduleName FROM schedule ORDER BY ScheduleID");
+            return clsCommon.SQLDataTable("SELECT ScheduleID, ScheduleName, ScheduleID AS scheid FROM schedule ORDER BY ScheduleID");
         }
 
         /// <summary>

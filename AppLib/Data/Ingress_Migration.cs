@@ -20,7 +20,7 @@ namespace AppLib.Data
         public static DataTable GetSchedule_weekday() { return clsCommon.SQLDataTable("SELECT * FROM scheduleweekday"); }
         public static DataTable GetDutyRoster() { return clsCommon.SQLDataTable("SELECT * FROM roster ORDER BY RosterID"); }
         public static DataTable GetDutyRosterCalendar() { return clsCommon.SQLDataTable("SELECT * FROM rostercalendar ORDER BY RosterID, WorkDate"); }
-        public static DataTable GetPlanner() { return clsCommon.SQLDataTable("SELECT * FROM planner ORDER BY UserID, WorkDate"); }
+        public static DataTable GetPlanner() { return clsCommon.SQLDataTable("SELECT * FROM ts_t_planner ORDER BY userid, WorkDate"); }
         public static DataTable Getuser() { return clsCommon.SQLDataTable("SELECT u.*, i.PayClass, i.PayClassID FROM users u LEFT JOIN userinfo i ON i.UserID = u.UserID ORDER BY u.UserID"); }
         public static DataTable GetUserLogin() { return clsCommon.SQLDataTable("SELECT * FROM systemuser ORDER BY SystemUserID"); }
         public static DataTable GetUserFace() { return clsCommon.SQLDataTable("SELECT * FROM userface ORDER BY UserID, FaceIndex"); }

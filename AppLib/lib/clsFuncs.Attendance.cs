@@ -64,7 +64,7 @@ namespace AppLib.lib
         public static void Update_RosterPlanner(object objID, DateTime dStart, DateTime dEnd, DataTable dtCalendar, ref DataTable dtPlanner)
         {
             dtPlanner = new DataTable();
-            using (DataTable planner = clsCommon.SQLDataTable("SELECT UserID, WorkDate, Code FROM planner WHERE (UserID = @id OR UserID = '') AND WorkDate BETWEEN @from AND @to ORDER BY WorkDate, UserID DESC",
+            using (DataTable planner = clsCommon.SQLDataTable("SELECT userid AS UserID, WorkDate, COALESCE(plan_code, sche_id, '') AS Code, code AS PlannerDay FROM ts_t_planner WHERE (UserID = @id OR UserID = '') AND WorkDate BETWEEN @from AND @to ORDER BY WorkDate, UserID DESC",
                 new Dictionary<string, object> { { "@id", Convert.ToString(objID) }, { "@from", dStart.Date }, { "@to", dEnd.Date } }))
             {
                 foreach (DataRow row in planner.Rows)

@@ -175,14 +175,14 @@ namespace AppLib.lib
         /// <summary>True when the user has a planner day on the date.</summary>
         public static bool Planner_CheckExisted(string userID, DateTime date)
         {
-            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM planner WHERE UserID = @userid AND WorkDate = @date",
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM ts_t_planner WHERE UserID = @userid AND WorkDate = @date",
                 P("@userid", userID, "@date", date.Date)).ToInt() > 0;
         }
 
         /// <summary>The users that have planner days.</summary>
         public static DataTable Planner_GetUser()
         {
-            return clsCommon.SQLDataTable("SELECT DISTINCT u.UserID, u.Name FROM planner p INNER JOIN users u ON u.UserID = p.UserID ORDER BY u.UserID");
+            return clsCommon.SQLDataTable("SELECT DISTINCT u.UserID, u.Name FROM ts_t_planner p INNER JOIN users u ON u.UserID = p.userid ORDER BY u.UserID");
         }
 
         /// <summary>All planner days of the user.</summary>

@@ -50,7 +50,7 @@ namespace AppLib.lib
         public static bool Schedule_CheckInUsed(string scheduleID)
         {
             return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM rostercalendar WHERE Value = @id", P("@id", scheduleID)).ToInt() > 0
-                || clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM planner WHERE Code = @id", P("@id", scheduleID)).ToInt() > 0;
+                || clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM ts_t_planner WHERE plan_code = @id OR sche_id = @id", P("@id", scheduleID)).ToInt() > 0;
         }
 
         /// <summary>Adds a schedule (ID, name, description, type).</summary>
@@ -294,8 +294,8 @@ namespace AppLib.lib
 
         private static DataTable PlannerRows(string where, Dictionary<string, object> p)
         {
-            DataTable days = clsCommon.SQLDataTable("SELECT p.UserID, p.WorkDate, p.Code FROM planner p " + where + " ORDER BY p.UserID, p.WorkDate", p);
-            DataTable fields = Pivot(clsCommon.SQLDataTable("SELECT f.UserID, f.WorkDate, f.Name, f.Value FROM plannerfield f INNER JOIN planner p ON p.UserID = f.UserID AND p.WorkDate = f.WorkDate " + where, p),
+            DataTable days = clsCommon.SQLDataTable("SELECT p.userid AS UserID, p.WorkDate, COALESCE(p.plan_code, p.sche_id, '') AS Code, p.code AS PlannerDay FROM ts_t_planner p " + where + " ORDER BY p.UserID, p.WorkDate", p);
+            DataTable fields = Pivot(clsCommon.SQLDataTable("SELECT f.UserID, f.WorkDate, f.Name, f.Value FROM plannerfield f INNER JOIN ts_t_planner p ON p.userid = f.UserID AND p.WorkDate = f.WorkDate " + where, p),
                 "UserID", "WorkDate");
             days.PrimaryKey = new[] { days.Columns["UserID"], days.Columns["WorkDate"] };
             days.Merge(fields, false, MissingSchemaAction.Add);
@@ -305,9 +305,9 @@ namespace AppLib.lib
         /// <summary>Puts a code (schedule, leave or day type) on the user's planner day.</summary>
         public static bool Planner_Create(string userID, DateTime workDate, string code)
         {
-            Dictionary<string, object> p = P("@userid", userID, "@workdate", workDate.Date, "@code", code);
-            return clsCommon.SQLUpdateCommand("DELETE FROM planner WHERE UserID = @userid AND WorkDate = @workdate", p)
-                && clsCommon.SQLUpdateCommand("INSERT INTO planner (UserID, WorkDate, Code) VALUES (@userid, @workdate, @code)", p);
+            Dictionary<string, object> p = P("@userid", userID, "@day", workDate.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture), "@code", code);
+            return clsCommon.SQLUpdateCommand("DELETE FROM ts_t_planner WHERE userid = @userid AND code = @day", p)
+                && clsCommon.SQLUpdateCommand("INSERT INTO ts_t_planner (userid, code, plan_code) VALUES (@userid, @day, @code)", p);
         }
 
         /// <summary>Sets fields of the user's planner day.</summary>
@@ -321,7 +321,7 @@ namespace AppLib.lib
         {
             Dictionary<string, object> p = P("@userid", userID, "@workdate", workDate.Date);
             return clsCommon.SQLUpdateCommand("DELETE FROM plannerfield WHERE UserID = @userid AND WorkDate = @workdate", p)
-                && clsCommon.SQLUpdateCommand("DELETE FROM planner WHERE UserID = @userid AND WorkDate = @workdate", p);
+                && clsCommon.SQLUpdateCommand("DELETE FROM ts_t_planner WHERE userid = @userid AND WorkDate = @workdate", p);
         }
 
         /// <summary>Sets one field of the user's attendance sheet day as a whole (shift 0), as the planner gives it.</summary>
@@ -391,7 +391,7 @@ namespace AppLib.lib
         {
             Dictionary<string, object> p = P("@userid", userID, "@date", date.Date);
             bool ok = true;
-            foreach (string table in new[] { "plannerfield", "planner" })
+            foreach (string table in new[] { "plannerfield", "ts_t_planner" })
             {
                 if (beforeDate) ok &= clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @userid AND WorkDate < @date", p);
                 if (afterDate) ok &= clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @userid AND WorkDate > @date", p);

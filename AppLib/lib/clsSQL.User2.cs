@@ -112,7 +112,7 @@ namespace AppLib.lib
         {
             Dictionary<string, object> p = P("@new", newID, "@old", oldID);
             bool ok = true;
-            foreach (string table in new[] { "users", "userinfo", "usertemplate", "userface", "accessgroup_user", "planner", "plannerfield", "attendancesheet" })
+            foreach (string table in new[] { "users", "userinfo", "usertemplate", "userface", "accessgroup_user", "ts_t_planner", "plannerfield", "attendancesheet" })
                 ok &= clsCommon.SQLUpdateCommand("UPDATE " + table + " SET UserID = @new WHERE UserID = @old", p);
             return ok;
         }

@@ -368,7 +368,7 @@ namespace Ingress.Attendance
                     }
                 }
 
-                this.strEmpID = this.strEmpID.Length > 0 ? this.strEmpID.Remove(this.strEmpID.Length - 1, 1) : this.strEmpID;
+                this.strEmpID = this.strEmpID.Length > 0 ? this.strEmpID.Remove(0, 3) : this.strEmpID;
 
                 // Kept in the field for btnImport_Click. Import works only on the rows of the last
                 // successfully loaded file.
@@ -694,7 +694,7 @@ namespace Ingress.Attendance
                         // Fetches the existing planner records only for the staff ids collected
                         // while the grid was loaded. The match on code below then decides between
                         // update and insert.
-                        using (DataTable dt = clsSQL.Planner_GetUserAll(strEmpID))
+                        using (DataTable dt = Function.Planner_GetUser(strEmpID))
                         using (DataTable dt2 = dtGlobal)
                         {
                             // The maximum is the full row count, and rejected rows also advance
@@ -765,7 +765,7 @@ namespace Ingress.Attendance
                                     sQuery = "UPDATE ts_t_planner SET "
                                         + "remark = '" + EscapeSql(dt2.Rows[i]["remark"].ToString()) + "' "
                                         + sQueryString + " "
-                                        + "WHERE userid ='" + EscapeSql(drSelect[0]["userid"]?.ToString()) + "' and code = '" + actualDt + "';";
+                                        + "WHERE userid ='" + EscapeSql(drSelect[0]["userid"]?.ToString()) + "' and code = '" + actualDt.ToString("dd/MM/yyyy") + "';";
 
                                     clsCommon.SQLUpdateCommand(sQuery);
                                 }

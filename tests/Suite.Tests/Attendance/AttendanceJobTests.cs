@@ -67,12 +67,17 @@ namespace Suite.Tests.Attendance
         {
             Connect();
             string user = "R" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            DateTime day = new DateTime(2026, 3, 5);
             try
             {
-                // winImportRosterFile's insert of a new day, then its update of that day.
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO ts_t_planner (userid, remark, sche_id, day_type, code, change_date) VALUES ('" + user + "', 'night', '3', 'R', '05/03/2026', '" + clsSQL.gSqlGetDate + "');"));
-                Assert.True(clsCommon.SQLUpdateCommand("UPDATE ts_t_planner SET remark = 'day' , sche_id = '4' WHERE userid ='" + user + "' and code = '05/03/2026';"));
-                Assert.Equal("4", clsCommon.SQLGetSingleRecord("SELECT sche_id FROM ts_t_planner WHERE userid = '" + user + "'"));
+                // winImportRosterFile's insert of a new day; a re-import finds it (its user list "','user" less
+                // its leading separator) and updates it; the planner's readers see the day's schedule.
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO ts_t_planner (userid, remark, sche_id, day_type, code, change_date) VALUES ('" + user + "', 'night', '3', 'R', '" + day.ToString("dd/MM/yyyy") + "', '" + clsSQL.gSqlGetDate + "');"));
+                Assert.Single(AppLib.Data.Function.Planner_GetUser(user).Select("userid = '" + user + "' and code = '" + day.ToString() + "'"));
+                Assert.True(clsCommon.SQLUpdateCommand("UPDATE ts_t_planner SET remark = 'day' , sche_id = '4' WHERE userid ='" + user + "' and code = '" + day.ToString("dd/MM/yyyy") + "';"));
+                bool[] existed = null;
+                bool open = false;
+                Assert.Equal(4, AttendanceAlgorithm.GetCurrentSchedule(user, day, null, null, clsSQL.Planner_Get(day, day), null, null, ref existed, ref open)[0]);
             }
             finally { clsCommon.SQLUpdateCommand("DELETE FROM ts_t_planner WHERE userid = @u", P("@u", user)); }
         }
@@ -123,7 +128,7 @@ namespace Suite.Tests.Attendance
             }
             finally
             {
-                foreach (string table in new[] { "attendancesheet", "planner" })
+                foreach (string table in new[] { "attendancesheet", "ts_t_planner" })
                     clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @u", P("@u", user));
                 clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid = @u", P("@u", user));
                 clsCommon.SQLUpdateCommand("DELETE FROM holiday WHERE Name = @u", P("@u", user));

@@ -23,7 +23,7 @@ namespace Suite.Tests.Attendance
 
         private static void Remove(string user)
         {
-            foreach (string table in new[] { "planner", "plannerfield", "attendancesheet" })
+            foreach (string table in new[] { "ts_t_planner", "plannerfield", "attendancesheet" })
                 clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @id", new Dictionary<string, object> { ["@id"] = user });
         }
 
