@@ -9,7 +9,7 @@ namespace AppLib.Data
     {
         /// <summary>
         /// The device settings of a schedule (DeviceIn, DeviceBreak, DeviceResume, DeviceOut,
-        /// DeviceOT, DeviceDone, with its other settings) as one row; no row when it has none.
+        /// DeviceOT, DeviceDone, with its other settings) as one row.
         /// </summary>
         public static DataTable ExportScheduleSetting_Device_Get(string scheduleID)
         {

@@ -97,10 +97,48 @@ namespace AppLib.lib
             return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM schedule").ToInt();
         }
 
-        /// <summary>The settings of a schedule as one row (ScheduleID and a column per setting); no row when it has none.</summary>
+        // The weekly schedule panel loads these settings under the first name and saves them under the second.
+        private static readonly string[,] ScheduleSettingAliases =
+        {
+            { "IN_Round", "ROUND_IN" }, { "BRK_Round", "ROUND_BREAK" }, { "SBRK_Round", "ROUND_RESUME" }, { "OUT_Round", "ROUND_OUT" }, { "OT_Round", "ROUND_OT" }, { "EOD_Round", "ROUND_DONE" },
+            { "IN_RoundType", "ROUND_IN_UNIT" }, { "BRK_RoundType", "ROUND_BREAK_UNIT" }, { "SBRK_RoundType", "ROUND_RESUME_UNIT" }, { "OUT_RoundType", "ROUND_OUT_UNIT" },
+            { "OT_RoundType", "ROUND_OT_UNIT" }, { "EOD_RoundType", "ROUND_DONE_UNIT" }, { "IN_Grace", "IN_GRACE" }, { "BRK_Grace", "BREAK_GRACE" }, { "SBRK_Grace", "RESUME_GRACE" },
+            { "OUT_Grace", "OUT_GRACE" }, { "OT_Grace", "OT_GRACE" }, { "EOD_Grace", "DONE_GRACE" }, { "FBrk_Mins", "FLEXI_BREAK" }, { "FOTBrk_Mins", "OT_FLEXI_BREAK" },
+            { "FBrk_ExclDayHrs", "IS_EXCLUDED" }, { "FOTBrk_ExclDayHrs", "IS_OT_EXCLUDED" },
+        };
+
+        // The other settings that the weekly panel, the expanded week, the daily panel's devices and the sheet read from the row, empty when not set.
+        private static readonly string[] ScheduleSettingNames = ("Required IN_Req BRK_Req SBRK_Req OUT_Req OT_Req EOD_Req IN_Alert BRK_Alert SBRK_Alert OUT_Alert OT_Alert EOD_Alert " +
+            "IN_Device BRK_Device SBRK_Device OUT_Device OT_Device EOD_Device isIN_All isOUT_All DayType LateIn_Deduct LateIn_Exceed LateIn_Hrs EarlyOut_Deduct EarlyOut_Exceed " +
+            "EarlyOut_Hrs LateIn_Leave EarlyOut_Leave Work_Round Short_Round Work_Type OT_Type Short_Type LB_Start_12Hour LB_Start LB_End_12Hour LB_End LB_Round_Round_12Hour " +
+            "LB_Round SLB_Start_12Hour SLB_Start SLB_End_12Hour SLB_End SLB_Round_Round_12Hour SLB_Round IncludeLunch_ND_Half Auto_Add_Break Auto_Break_Deduct_Exceed " +
+            "Deduct_Break_If_Above_Hrs Include_Break_If_Less_Hrs N_Hrs OT_Exceed OT_Min OT_Max OT_Early_Start_12Hour OT_Early_Start OT_Early_End_12Hour OT_Early_End " +
+            "Use_Scheduled_In_Hrs OT_Early_Exceed Deduct_Short_If_Exceed_Hrs OT_Add OT_Add_Exceed DT DT_Overtime DT_Holiday DT_Ignore DT_Ignore_Overtime DT_Ignore_Holiday " +
+            "in_r break_r resume_r out_r ot_r done_r resume_device round_in_min round_break_min round_resume_min round_out_min round_ot_min round_done_min flexi_lunch lunch " +
+            "flexi_dinner dinner min_ot max_ot round_work_min round_overtime_min round_short_min round_work round_overtime round_short first_rounding_from first_rounding_to " +
+            "last_rounding_from last_rounding_to first_rounding last_rounding diff_ot_in diff_ot_out diff_ot early_hour deduct_short deduct_lunch otdonetowork define_in_out " +
+            "deduct_extra_break include_break deduct_break_from_ot ot_exceeded rotational_qualify_min double_time double_time_o double_time_h double_ignore double_ignore_o " +
+            "double_ignore_h sche_break_collect_times sche_break_hour sche_resume_collect_times sche_resume_hour formula_and_or out_as_in ot_as_in sche_break_late_minus " +
+            "sche_minus_mandatory sche_ot_alone_minus DeviceIn DeviceBreak DeviceResume DeviceOut DeviceOT DeviceDone").Split(' ');
+
+        /// <summary>
+        /// The settings of a schedule as one row (ScheduleID and a column per setting), also for a
+        /// schedule that has none yet (its save compares with Rows[0]); each setting the weekly
+        /// panel saves under one name and loads under another is there under both.
+        /// </summary>
         public static DataTable Schedule_GetScheduleSettings(string scheduleID)
         {
-            return Pivot(clsCommon.SQLDataTable("SELECT ScheduleID, Name, Value FROM schedulesetting WHERE ScheduleID = @scheduleid", P("@scheduleid", scheduleID)), "ScheduleID");
+            DataTable dt = Pivot(clsCommon.SQLDataTable("SELECT ScheduleID, Name, Value FROM schedulesetting WHERE ScheduleID = @scheduleid", P("@scheduleid", scheduleID)), "ScheduleID");
+            if (dt.Rows.Count == 0) dt.Rows.Add(scheduleID);
+            for (int i = 0; i < ScheduleSettingAliases.GetLength(0); i++)
+            {
+                string saved = ScheduleSettingAliases[i, 1], loaded = ScheduleSettingAliases[i, 0];
+                if (!dt.Columns.Contains(saved)) dt.Columns.Add(saved, typeof(string));
+                if (!dt.Columns.Contains(loaded)) dt.Columns.Add(loaded, typeof(string), "[" + saved + "]");
+            }
+            foreach (string name in ScheduleSettingNames)
+                if (!dt.Columns.Contains(name)) dt.Columns.Add(name, typeof(string));
+            return dt;
         }
 
         /// <summary>Sets settings of a schedule, field by field.</summary>

@@ -223,6 +223,25 @@ namespace Suite.Tests.Attendance
             finally { clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = @u", P("@u", user)); }
         }
 
+        [Fact]
+        public void AWeeklySchedulesFirstSaveIsLoadedBackByItsPanel()
+        {
+            Connect();
+            string sche = new Random().Next(100000, 999999).ToString();
+            try
+            {
+                Assert.True(clsSQL.Schedule_Create(sche, "Week", "", 0));
+                // pnlSchedule's save of a new schedule compares with the stored row and writes what differs.
+                DataTable stored = clsSQL.Schedule_GetScheduleSettings(sche);
+                Assert.Equal("", stored.Rows[0]["ROUND_IN"].ToString());
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new List<string> { "ROUND_IN", "ROUND_IN_UNIT", "BREAK_GRACE", "FLEXI_BREAK" }, new List<string> { "15", "2", "5", "30" }));
+                // Its load.
+                DataRow loaded = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0];
+                Assert.Equal(new object[] { "15", "2", "5", "30", "" }, Values(loaded, "IN_Round", "IN_RoundType", "BRK_Grace", "FBrk_Mins", "OT_Max"));
+            }
+            finally { clsSQL.Schedule_Remove(sche); }
+        }
+
         private static object[] Values(DataRow row, params string[] columns)
         {
             return Array.ConvertAll(columns, c => (object)row[c].ToString());
