@@ -211,10 +211,12 @@ namespace AppLib.lib
                 InList(r, p, "d") + ") ORDER BY r.RosterID", p);
         }
 
-        /// <summary>One roster with all its columns.</summary>
+        /// <summary>One roster with all its columns, the ones the roster panel saves also under the names its load reads.</summary>
         public static DataTable Roster_GetAllInfo(string rosterID)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM roster WHERE RosterID = @id", P("@id", rosterID));
+            return clsCommon.SQLDataTable("SELECT *, Description AS Descr, OpenSchedCode AS OpenBreakHour, OTOnlyAfterIf AS OTAfterStatus, DiffOTOnlyAfterIf AS DiffOTOnlyAfterStatus, " +
+                "`7thDayOT` AS AutoCalSnDayOT, AutoSche_DayType AS AutoSchedule, AutoSche_Sche_1 AS AutoSchedule_Schedule_1, AutoSche_Sche_2 AS AutoSchedule_Schedule_2, " +
+                "AutoSche_Sche_3 AS AutoSchedule_Schedule_3, NULL AS AutoSchedule_Rest FROM roster WHERE RosterID = @id", P("@id", rosterID));
         }
 
         /// <summary>Every visitor role.</summary>

@@ -242,6 +242,26 @@ namespace Suite.Tests.Attendance
             finally { clsSQL.Schedule_Remove(sche); }
         }
 
+        [Fact]
+        public void ARostersDetailsAndAutoScheduleAreLoadedBackByItsPanel()
+        {
+            Connect();
+            string roster = "S" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            try
+            {
+                Assert.True(clsSQL.Roster_Create(roster, "Shift", "night shift", 0));
+                // pnlRoster's save of its details, pnlRosterShift's of the auto schedule.
+                Assert.True(clsFuncs.Update_RosterDetails("Y", "", "7thDayOT", roster, "Roster", "_7thDayOTChanged"));
+                Assert.True(clsFuncs.Update_RosterDetails("1", "", "OTOnlyAfterIf", roster, "Roster", "OTOnlyAfterIfChanged"));
+                Assert.True(clsSQL.Roster_UpdateSingleRecord(roster, "OpenSchedCode", "12"));
+                Assert.True(clsSQL.Roster_UpdateMultiRecord(roster, new[] { "AutoSche_DayType", "AutoSche_Sche_1", "AutoSche_Sche_2", "AutoSche_Sche_3" }, new[] { "1", "5", "", "" }));
+                // pnlRoster's load.
+                Assert.Equal(new object[] { "night shift", "12", "1", "Y", "1", "5", "" },
+                    Values(clsSQL.Roster_GetAllInfo(roster).Rows[0], "Descr", "OpenBreakHour", "OTAfterStatus", "AutoCalSnDayOT", "AutoSchedule", "AutoSchedule_Schedule_1", "AutoSchedule_Rest"));
+            }
+            finally { clsCommon.SQLUpdateCommand("DELETE FROM roster WHERE RosterID = @r", P("@r", roster)); }
+        }
+
         private static object[] Values(DataRow row, params string[] columns)
         {
             return Array.ConvertAll(columns, c => (object)row[c].ToString());
