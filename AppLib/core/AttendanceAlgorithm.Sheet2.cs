@@ -7,7 +7,9 @@ namespace AppLib.core
 {
     public static partial class AttendanceAlgorithm
     {
-        // A punch goes on the sheet day of its date, in the user's next free time slot of that day
+        // A punch goes on the sheet day of its date (or of the day before, when that day's schedule
+        // runs past midnight and the punch is no later than its end, as the sheet screen rolls a
+        // day's times before its schedule's start to the next day), in the user's next free time slot of that day
         // (slots 1, 2, 3, ... are the fields In1, Out1, In2, ... of shift 0, "HH:mm", as
         // clsFuncs.RegenerateAttendanceSheet writes them); the slots already taken come from the stored sheet
         // and from the punches of this run (the buffer of clsFuncs.TableBuffer_Init). The state
@@ -20,7 +22,14 @@ namespace AppLib.core
         /// </summary>
         public static void ConvertAuditData(AuditData audit, DataTable schedules, DataTable rosters, DataTable users, DataTable planner, DataTable sheet, DataTable buffer, int[] previous, bool isInsert)
         {
-            PlacePunch(audit, sheet, buffer, previous, isInsert);
+            DateTime before = audit.cDate.Date.AddDays(-1);
+            bool[] existed = null;
+            bool isOpen = false;
+            int sche = GetCurrentSchedule(audit.userid, before, rosters, users, planner, null, null, ref existed, ref isOpen)[0];
+            ObjSche schedule = new ObjSche();
+            if (sche >= 0) clsFuncs.SetObjectSchedule(schedule, new ObjScheSettings(), before, sche);
+            bool overnight = sche >= 0 && schedule.sche_out < schedule.sche_in && audit.cDate.TimeOfDay.TotalMinutes <= schedule.sche_out;
+            PlacePunch(audit, overnight ? before : audit.cDate.Date, sheet, buffer, previous, isInsert);
         }
 
         /// <summary>
@@ -29,12 +38,11 @@ namespace AppLib.core
         /// </summary>
         public static void ConvertAuditData(AuditData audit, DataTable rosterShifts, DataTable workCodes, DataTable leaveTypes, DataTable leaves, DataTable holidays, DataTable buffer, int[] previous, bool[] allowNextDayLeave, bool isInsert)
         {
-            PlacePunch(audit, null, buffer, previous, isInsert);
+            PlacePunch(audit, audit.cDate.Date, null, buffer, previous, isInsert);
         }
 
-        private static void PlacePunch(AuditData audit, DataTable sheet, DataTable buffer, int[] previous, bool isInsert)
+        private static void PlacePunch(AuditData audit, DateTime day, DataTable sheet, DataTable buffer, int[] previous, bool isInsert)
         {
-            DateTime day = audit.cDate.Date;
             int user = audit.userid == null ? 0 : audit.userid.GetHashCode();
             int dayNumber = (int)(day.Ticks / TimeSpan.TicksPerDay);
             int slot;

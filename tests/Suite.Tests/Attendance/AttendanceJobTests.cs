@@ -262,6 +262,32 @@ namespace Suite.Tests.Attendance
             finally { clsCommon.SQLUpdateCommand("DELETE FROM roster WHERE RosterID = @r", P("@r", roster)); }
         }
 
+        [Fact]
+        public void APunchAfterMidnightOfANightShiftGoesOnTheShiftsDay()
+        {
+            Connect();
+            string sche = new Random().Next(100000, 999999).ToString(), user = "N" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            DateTime day = new DateTime(2031, 9, 1);
+            try
+            {
+                // 22:00 to 06:00, the user's planned schedule of the day (the planner the USB import hands in).
+                Assert.True(clsSQL.Schedule_Create(sche, "Night", "", 0));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "sche_in", "sche_out" }, new[] { "1320", "360" }));
+                DataTable planner = new DataTable();
+                planner.Columns.Add("UserID");
+                planner.Columns.Add("WorkDate", typeof(DateTime));
+                planner.Columns.Add("Code");
+                planner.Rows.Add(user, day, sche);
+                DataTable buffer = clsFuncs.TableBuffer_Init();
+                int[] previous = { -1, -1, -1 };
+                // winDownloadAttUSB's step: 21:58 and the next morning's 05:57 go on the shift's day; 07:00 is past the shift.
+                foreach (DateTime punch in new[] { day.AddHours(21).AddMinutes(58), day.AddDays(1).AddMinutes(357), day.AddDays(1).AddHours(7) })
+                    AttendanceAlgorithm.ConvertAuditData(new AppLib.model.AuditData { userid = user, cDate = punch }, null, null, null, planner, null, buffer, previous, true);
+                Assert.Equal(new object[] { day, "In1", day, "Out1", day.AddDays(1), "In1" }, new object[] { buffer.Rows[0]["WorkDate"], buffer.Rows[0]["Name"], buffer.Rows[1]["WorkDate"], buffer.Rows[1]["Name"], buffer.Rows[2]["WorkDate"], buffer.Rows[2]["Name"] });
+            }
+            finally { clsSQL.Schedule_Remove(sche); }
+        }
+
         private static object[] Values(DataRow row, params string[] columns)
         {
             return Array.ConvertAll(columns, c => (object)row[c].ToString());
