@@ -471,6 +471,30 @@ CREATE TABLE IF NOT EXISTS ts_t_planner (
   PRIMARY KEY (userid, code)
 );
 
+-- The tables that the first commit's own SQL names beside AppLib's: a roster's month of schedules
+-- (winHolidaySche: A1..A31 a day each), the company's base and nights (pnlUserRosterRTL), and the
+-- schedule wizard's week and flexible rules (pnlWScheFlexi).
+CREATE TABLE IF NOT EXISTS Atnd_RosterCalendar (
+  RosterCode VARCHAR(50) NOT NULL,
+  AYear INT NOT NULL,
+  AMonth INT NOT NULL,
+  A1 VARCHAR(50) NULL, A2 VARCHAR(50) NULL, A3 VARCHAR(50) NULL, A4 VARCHAR(50) NULL, A5 VARCHAR(50) NULL, A6 VARCHAR(50) NULL, A7 VARCHAR(50) NULL, A8 VARCHAR(50) NULL, A9 VARCHAR(50) NULL, A10 VARCHAR(50) NULL, A11 VARCHAR(50) NULL, A12 VARCHAR(50) NULL, A13 VARCHAR(50) NULL, A14 VARCHAR(50) NULL, A15 VARCHAR(50) NULL, A16 VARCHAR(50) NULL, A17 VARCHAR(50) NULL, A18 VARCHAR(50) NULL, A19 VARCHAR(50) NULL, A20 VARCHAR(50) NULL, A21 VARCHAR(50) NULL, A22 VARCHAR(50) NULL, A23 VARCHAR(50) NULL, A24 VARCHAR(50) NULL, A25 VARCHAR(50) NULL, A26 VARCHAR(50) NULL, A27 VARCHAR(50) NULL, A28 VARCHAR(50) NULL, A29 VARCHAR(50) NULL, A30 VARCHAR(50) NULL, A31 VARCHAR(50) NULL,
+  PRIMARY KEY (RosterCode, AYear, AMonth)
+);
+
+CREATE TABLE IF NOT EXISTS TM_Company (F_CompanyID INT NOT NULL PRIMARY KEY, F_CompanyBase VARCHAR(50) NULL, F_Nights VARCHAR(50) NULL);
+
+CREATE TABLE IF NOT EXISTS Schedule_Weekly_New (Sche_ID VARCHAR(50) NOT NULL, Sche_W_New_ID INT NOT NULL, Sche_W_New_IsWork VARCHAR(10) NULL, PRIMARY KEY (Sche_ID, Sche_W_New_ID));
+
+CREATE TABLE IF NOT EXISTS Schedule_Flexi_New (
+  Sche_ID VARCHAR(50) NOT NULL PRIMARY KEY,
+  Sche_F_New_LateIn VARCHAR(50) NULL, Sche_F_New_ClockOut VARCHAR(50) NULL, Sche_F_New_Double VARCHAR(50) NULL,
+  Sche_F_New_RoundWork INT NULL, Sche_F_New_RoundOT INT NULL, Sche_F_New_RoundShort INT NULL,
+  Sche_F_New_RoundMethod_Work VARCHAR(50) NULL, Sche_F_New_RoundMethod_OT VARCHAR(50) NULL, Sche_F_New_RoundMethod_Short VARCHAR(50) NULL,
+  Sche_F_New_BreakAllowed VARCHAR(50) NULL, Sche_F_New_BreakDuration1 VARCHAR(50) NULL, Sche_F_New_BreakDuration2 VARCHAR(50) NULL,
+  Sche_F_New_Extracted_Start VARCHAR(50) NULL, Sche_F_New_MinOT VARCHAR(50) NULL, Sche_F_New_MaxOT VARCHAR(50) NULL
+);
+
 -- Attendance sheet: the worked-out fields of each user's day, by shift (0: the day as a whole).
 CREATE TABLE IF NOT EXISTS attendancesheet (
   UserID VARCHAR(50) NOT NULL,
