@@ -107,24 +107,46 @@ namespace AppLib.lib
             { "FBrk_ExclDayHrs", "IS_EXCLUDED" }, { "FOTBrk_ExclDayHrs", "IS_OT_EXCLUDED" },
         };
 
-        // The other settings that the weekly panel, the expanded week, the daily panel's devices and the sheet read from the row, empty when not set.
-        private static readonly string[] ScheduleSettingNames = ("Required IN_Req BRK_Req SBRK_Req OUT_Req OT_Req EOD_Req IN_Alert BRK_Alert SBRK_Alert OUT_Alert OT_Alert EOD_Alert " +
-            "IN_Device BRK_Device SBRK_Device OUT_Device OT_Device EOD_Device isIN_All isOUT_All DayType LateIn_Deduct LateIn_Exceed LateIn_Hrs EarlyOut_Deduct EarlyOut_Exceed " +
-            "EarlyOut_Hrs LateIn_Leave EarlyOut_Leave Work_Round Short_Round Work_Type OT_Type Short_Type LB_Start_12Hour LB_Start LB_End_12Hour LB_End LB_Round_Round_12Hour " +
-            "LB_Round SLB_Start_12Hour SLB_Start SLB_End_12Hour SLB_End SLB_Round_Round_12Hour SLB_Round IncludeLunch_ND_Half Auto_Add_Break Auto_Break_Deduct_Exceed " +
-            "Deduct_Break_If_Above_Hrs Include_Break_If_Less_Hrs N_Hrs OT_Exceed OT_Min OT_Max OT_Early_Start_12Hour OT_Early_Start OT_Early_End_12Hour OT_Early_End " +
-            "Use_Scheduled_In_Hrs OT_Early_Exceed Deduct_Short_If_Exceed_Hrs OT_Add OT_Add_Exceed DT DT_Overtime DT_Holiday DT_Ignore DT_Ignore_Overtime DT_Ignore_Holiday " +
-            "in_r break_r resume_r out_r ot_r done_r resume_device round_in_min round_break_min round_resume_min round_out_min round_ot_min round_done_min flexi_lunch lunch " +
-            "flexi_dinner dinner min_ot max_ot round_work_min round_overtime_min round_short_min round_work round_overtime round_short first_rounding_from first_rounding_to " +
-            "last_rounding_from last_rounding_to first_rounding last_rounding diff_ot_in diff_ot_out diff_ot early_hour deduct_short deduct_lunch otdonetowork define_in_out " +
-            "deduct_extra_break include_break deduct_break_from_ot ot_exceeded rotational_qualify_min double_time double_time_o double_time_h double_ignore double_ignore_o " +
-            "double_ignore_h sche_break_collect_times sche_break_hour sche_resume_collect_times sche_resume_hour formula_and_or out_as_in ot_as_in sche_break_late_minus " +
-            "sche_minus_mandatory sche_ot_alone_minus DeviceIn DeviceBreak DeviceResume DeviceOut DeviceOT DeviceDone").Split(' ');
+        // The other settings that the schedule, pay class and sheet screens read from the row, empty when not set.
+        private static readonly string[] ScheduleSettingNames = (
+            "AbsentDouble AbsentIgnore AddOTAfterShift AddOTAfterShiftExceed AddOTAfterShiftExceedHH AddOTAfterShiftHH AddOvertimeFrom Approved_OT " +
+            "Approved_Wrk_Exceeds_OT auto_add_break Auto_Addition Auto_Break_Deduct_Exceed Auto_Deduction AutoAddBreak AutoAddition AutoAddTime AutoDeduction " +
+            "AutoIOBreak AutoIODone AutoIOIn AutoIOOT AutoIOOut AutoIOResume break_device Break_Paid break_r Break_Time BreakPaid BRK_Alert BRK_Device BRK_Req " +
+            "CaptureBreak CaptureBreakDeviceCode CaptureDone CaptureDoneDeviceCode CaptureIn CaptureInDeviceCode CaptureOT CaptureOTDeviceCode CaptureOut " +
+            "CaptureOutDeviceCode CaptureResume CaptureResumeDeviceCode Compensate_overtime DayType Ded_break_from_OT deduct_break_from_ot " +
+            "Deduct_Break_If_Above_Hrs deduct_extra_break deduct_lunch deduct_short Deduct_Short_If_Exceed_Hrs DeductBreak DeductBreakAuto DeductBreakFromOT " +
+            "DeductBreakFromWork DeductLunchHalfDay DeductShort define_in_out DefineInOut Desc DeviceBreak DeviceBreak_Zone DeviceDone DeviceDone_Zone DeviceIn " +
+            "DeviceIn_Zone DeviceOT DeviceOT_Zone DeviceOut DeviceOut_Zone DeviceResume DeviceResume_Zone diff_ot diff_ot_in diff_ot_out " +
+            "Difference_OT_Extts_MIn_OT DifferentialOvertime DiffOTTime_End DiffOTTime_End12 DiffOTTime_Start DiffOTTime_Start12 dinner done_device done_r " +
+            "double_ignore double_ignore_h double_ignore_o double_time double_time_h Double_Time_Half_Day double_time_o DoubleIgnore DoubleIgnore_H DoubleIgnore_O " +
+            "DoublePunch DoubleTime DoubleTime_H DoubleTime_O DT DT_Holiday DT_Ignore DT_Ignore_Holiday DT_Ignore_Overtime DT_Overtime early_hour EarlyOut_Deduct " +
+            "EarlyOut_Exceed EarlyOut_Hrs EarlyOut_Leave EarlyOutDeduct EarlyOutDeductHH EarlyOutExceed EarlyOutExceedHH EarlyOutHour EarlyOutHourHH " +
+            "EarlyTimeExceed EOD_Alert EOD_Device EOD_Req Exclude_Break ExcludeBreak ExcludeOTBreak first_rounding first_rounding_from first_rounding_to " +
+            "FirstFooter FirstHeader FirstReportHeader FirstRound FirstRound12 FirstRoundFrom FirstRoundFrom12 FirstRoundTo FirstRoundTo12 flexi_dinner " +
+            "flexi_lunch FlexiBreak FlexiOTBreak formula_and_or GraceBreak GraceDone GraceIn GraceOT GraceOut GraceResume Holiday_OT HolidayDeductBreakTime " +
+            "HolidayDouble HolidayDoubleTime HolidayIgnore Ignore_Breaks Ignore_Dbl_Tm_Half_Day Ignore_Holiday_OT Ignore_Off_Day_OT IgnoreBreak IN_Alert IN_Device " +
+            "in_r IN_Req include_break Include_Break_If_Less_Hrs IncludeBreak IncludeLunch_ND_Half InOutMethod InTimeFlag IOP isFILO isIN_All isOUT_All isWorkCode " +
+            "last_rounding last_rounding_from last_rounding_to LastFooter LastHeader LastOut LastOutTime LastReportHeader LastRound LastRound12 LastRoundFrom " +
+            "LastRoundFrom12 LastRoundTo LastRoundTo12 LateIn_Deduct LateIn_Exceed LateIn_Hrs LateIn_Leave LateInDeduct LateInDeductHH LateInExceed LateInExceedHH " +
+            "LateInHour LateInHourHH LB_End LB_End_12Hour LB_Round LB_Round_Round_12Hour LB_Start LB_Start_12Hour LeaveEarlyOut LeaveLateIn lunch Mandatory_OT " +
+            "max_ot MaxOAfterShift MaxOT MaxWork MaxWorkHours min_ot MinOT MinOTAfterShift N_Hrs Name NoofHours NoofHoursHH Off_Day_OT OffdayDeductBreakTime " +
+            "OffDayDouble OffdayDoubleTime OffDayIgnore OT_Add OT_Add_Exceed OT_Alert ot_as_in ot_device OT_Early_End OT_Early_End_12Hour OT_Early_Exceed " +
+            "OT_Early_Start OT_Early_Start_12Hour OT_Exceed ot_exceeded OT_Max OT_Min ot_r OT_Req OT_Type otdonetowork OUT_Alert out_as_in out_device out_r " +
+            "OUT_Req OvertimeExceed OvertimeExceedHH PairID Processing Required RestdayDeductBreakTime RestdayDoubleTime resume_device resume_r " +
+            "rotational_qualify_min RotationalQualifyMin round_break_min round_done_min round_in_min round_ot_min round_out_min round_overtime round_overtime_min " +
+            "round_resume_min round_short round_short_min round_work round_work_min RoundBreak RoundBreakMinute RoundBreakType RoundDone RoundDoneMinute " +
+            "RoundDoneType RoundIn Rounding RoundInMinute RoundInType RoundOT RoundOTMinute RoundOTType RoundOut RoundOutMinute RoundOutType RoundOvertime " +
+            "RoundOvertime_By_PayClass RoundOvertimeForm RoundOvertimeType RoundResume RoundResumeMinute RoundResumeType RoundShort RoundShort_By_PayClass " +
+            "RoundShortType RoundWork RoundWork_By_PayClass RoundWorkForm RoundWorkType SBRK_Alert SBRK_Device SBRK_Req sche_break_collect_times sche_break_hour " +
+            "sche_break_late_minus sche_minus_mandatory sche_ot_alone_minus sche_resume_collect_times sche_resume_hour ScheduleID SeparationHours SepHours " +
+            "ShiftType Short_Round Short_Type SLB_End SLB_End_12Hour SLB_Round SLB_Round_Round_12Hour SLB_Start SLB_Start_12Hour Total_Surpass_Limit " +
+            "TotalWorkAddOT TotalWorkExceed Use_Scheduled_In_Hrs Work_Round Work_Type WorkExceeds WorkSurpassed").Split(' ');
 
         /// <summary>
         /// The settings of a schedule as one row (ScheduleID and a column per setting), also for a
-        /// schedule that has none yet (its save compares with Rows[0]); each setting the weekly
-        /// panel saves under one name and loads under another is there under both.
+        /// schedule that has none yet (the panels' saves compare with Rows[0]); each setting the
+        /// weekly panel saves under one name and loads under another is there under both, and
+        /// every other setting the screens read is there, empty when not set.
         /// </summary>
         public static DataTable Schedule_GetScheduleSettings(string scheduleID)
         {
