@@ -366,8 +366,9 @@ namespace AppLib.lib
         public static bool Planner_Create(string userID, DateTime workDate, string code)
         {
             Dictionary<string, object> p = P("@userid", userID, "@day", workDate.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture), "@code", code);
-            return clsCommon.SQLUpdateCommand("DELETE FROM ts_t_planner WHERE userid = @userid AND code = @day", p)
-                && clsCommon.SQLUpdateCommand("INSERT INTO ts_t_planner (userid, code, plan_code) VALUES (@userid, @day, @code)", p);
+            return Planner_CheckExisted(userID, workDate)
+                ? clsCommon.SQLUpdateCommand("UPDATE ts_t_planner SET plan_code = @code WHERE userid = @userid AND code = @day", p)
+                : clsCommon.SQLUpdateCommand("INSERT INTO ts_t_planner (userid, code, plan_code) VALUES (@userid, @day, @code)", p);
         }
 
         /// <summary>Sets fields of the user's planner day.</summary>
