@@ -66,10 +66,10 @@ namespace AppLib.lib
                 P("@id", clsCommon.ToLong(lastID), "@serial", serialNo));
         }
 
-        /// <summary>One attendance record.</summary>
+        /// <summary>One attendance record, its time also under the names the attendance download reads (TransDateTime, LatestLogTime).</summary>
         public static DataTable AuditData_GetByID(string id)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM auditdata WHERE id = @id", P("@id", clsCommon.ToLong(id)));
+            return clsCommon.SQLDataTable("SELECT *, checktime AS TransDateTime, checktime AS LatestLogTime FROM auditdata WHERE id = @id", P("@id", clsCommon.ToLong(id)));
         }
 
         /// <summary>A device's attendance records, newest first.</summary>

@@ -220,10 +220,10 @@ namespace AppLib.lib
             return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM userinfo WHERE PayClassID = @id", P("@id", id)).ToInt() > 0;
         }
 
-        /// <summary>Every day type.</summary>
+        /// <summary>Every day type; IsCalculate also as X, the flag the sheet's payslip reads of the four.</summary>
         public static DataTable DayType_Get()
         {
-            return clsCommon.SQLDataTable("SELECT DayTypeID, Name, Color, IsCalculate FROM daytype ORDER BY DayTypeID");
+            return clsCommon.SQLDataTable("SELECT DayTypeID, Name, Color, IsCalculate, IsCalculate AS X FROM daytype ORDER BY DayTypeID");
         }
 
         #endregion

@@ -288,6 +288,32 @@ namespace Suite.Tests.Attendance
             finally { clsSQL.Schedule_Remove(sche); }
         }
 
+        [Fact]
+        public void TheDownloadReadsTheTimeOfTheLastRecordItKept()
+        {
+            Connect();
+            string user = "L" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            try
+            {
+                Assert.True(clsSQL.AuditData_Create("SN9", user, "1", "2031-10-02 07:45:00", "0", "0", "", "", ""));
+                string id = clsCommon.SQLGetSingleRecord("SELECT id FROM auditdata WHERE userid = @u", P("@u", user));
+                // winDownloadAtt's resume point: the stored record's TransDateTime (and LatestLogTime).
+                DataRow row = clsSQL.AuditData_GetByID(id).Rows[0];
+                Assert.Equal(new DateTime(2031, 10, 2, 7, 45, 0), clsCommon.ToDateTime(row["TransDateTime"].ToString()));
+                Assert.Equal(row["TransDateTime"].ToString(), row["LatestLogTime"].ToString());
+            }
+            finally { clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid = @u", P("@u", user)); }
+        }
+
+        [Fact]
+        public void TheSheetsPayslipTakesTheDayTypesThatCount()
+        {
+            Connect();
+            // AttendanceSheet's payslip flags: rows 0 to 3 of the day types, X 1 when the day type counts.
+            DataTable dayTypes = clsSQL.DayType_Get();
+            for (int y = 0; y <= 3; y++) Assert.Equal(dayTypes.Rows[y]["IsCalculate"].ToString(), dayTypes.Rows[y]["X"].ToString());
+        }
+
         private static object[] Values(DataRow row, params string[] columns)
         {
             return Array.ConvertAll(columns, c => (object)row[c].ToString());
