@@ -8,12 +8,16 @@ namespace AppLib.lib
     {
         #region User lists
 
-        /// <summary>The users of a comma-separated list of IDs; all users when the list is empty.</summary>
+        /// <summary>
+        /// The users of a comma-separated list of IDs (their ID, employee ID and names also under the
+        /// names the payroll exports read: US, SA, HK, DE); all users when the list is empty.
+        /// </summary>
         public static DataTable User_GetTransferList_New(string userIDs)
         {
             if (string.IsNullOrWhiteSpace(userIDs)) return User_GetUser();
             Dictionary<string, object> p = P();
-            return clsCommon.SQLDataTable("SELECT * FROM users WHERE UserID IN (" + InList(userIDs, p, "u") + ") ORDER BY UserID", p);
+            return clsCommon.SQLDataTable("SELECT *, UserID AS TransferID, EmployeeID AS IDCode, Name AS UserName, UserID AS fUserID, UserID AS fEnrollNumber, Name AS fName, " +
+                "FirstName AS sFirstName, EmployeeID AS sEmployeeNo, EmployeeID AS EmployeeCode, UserID AS UserInfoID FROM users WHERE UserID IN (" + InList(userIDs, p, "u") + ") ORDER BY UserID", p);
         }
 
         /// <summary>One user.</summary>

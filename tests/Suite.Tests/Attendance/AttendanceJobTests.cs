@@ -314,6 +314,21 @@ namespace Suite.Tests.Attendance
             for (int y = 0; y <= 3; y++) Assert.Equal(dayTypes.Rows[y]["IsCalculate"].ToString(), dayTypes.Rows[y]["X"].ToString());
         }
 
+        [Fact]
+        public void APayrollExportsChosenUsersAreReadUnderItsNames()
+        {
+            Connect();
+            string user = "Y" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            try
+            {
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, FirstName, EmployeeID) VALUES (@u, 'Ann Lee', 'Ann', 'E77')", P("@u", user)));
+                // winPayrollUS, winPayrollSA and winPayrollHK read the chosen users so.
+                Assert.Equal(new object[] { user, "E77", "Ann Lee", user, "Ann Lee", "Ann", "E77" },
+                    Values(clsSQL.User_GetTransferList_New(user).Rows[0], "TransferID", "IDCode", "UserName", "fEnrollNumber", "fName", "sFirstName", "sEmployeeNo"));
+            }
+            finally { clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", P("@u", user)); }
+        }
+
         private static object[] Values(DataRow row, params string[] columns)
         {
             return Array.ConvertAll(columns, c => (object)row[c].ToString());
