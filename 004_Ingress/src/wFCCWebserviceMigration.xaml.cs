@@ -806,12 +806,12 @@ namespace Ingress
                     int rowHandle = gridControl1.GetRowHandleByVisibleIndex(rowIndex);
                     if (!gridControl1.IsGroupRowHandle(rowHandle))
                     {
-                        bool isSelected = clsCommon.ToBoolean(gridControl1.GetCellValue(rowHandle, gridControl1.Columns[0].FieldName));
+                        bool isSelected = clsCommon.ToBoolean(gridControl1.GetCellValue(rowHandle, "IsSelected"));
 
                         if (isSelected)
                         {
                             i++;
-                            gridControl1.SetCellValue(rowHandle, gridControl1.Columns[0].FieldName, true);
+                            gridControl1.SetCellValue(rowHandle, "IsSelected", true);
                             // Commits the pending checkbox edit so the grid value matches the
                             // click.
                             gridControl1.View.CommitEditing();
@@ -852,7 +852,7 @@ namespace Ingress
             {
                 if (!isTerminalList)
                 {
-                    // Column 0 must stay the tick column, because the XAML declares the
+                    // Column 0 must stay the IsSelected column, because the XAML declares the
                     // checkbox column first.
                     grdEmployeeList.Columns[0].HeaderTemplate =
                                ControlInvoker.CheckComboBoxHeader(status, new MouseButtonEventHandler(CheckBoxChanged));
@@ -883,7 +883,7 @@ namespace Ingress
                     int rowHandle = gridcontrol1.GetRowHandleByVisibleIndex(rowIndex);
                     if (!gridcontrol1.IsGroupRowHandle(rowHandle))
                     {
-                        gridcontrol1.SetCellValue(rowHandle, gridcontrol1.Columns[0].FieldName, bSelected);
+                        gridcontrol1.SetCellValue(rowHandle, "IsSelected", bSelected);
                     }
                 }
             }
