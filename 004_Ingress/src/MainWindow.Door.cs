@@ -39,12 +39,14 @@ namespace Ingress
         internal static TreeView selected_treeview;
 
         // The nodes and IDs kept between screens.
-        internal static TreeViewItem trNode, selDeviceGroup, trvDoor_CurrentMaterial, tviParent, tvTree, tvDeviceInZone, pnlVisualMapDoor_TreeNode;
-        internal static int trNodeID, selDeviceGroupID, idDevice, SelectedDoorId, iZoneID, nTVID, nowSelectedDoorGroupID, pnlMap_SelectedID, selectedVisualMapID;
+        internal static TreeViewItem trNode, trvDoor_CurrentMaterial, tviParent, tvTree, tvDeviceInZone, pnlVisualMapDoor_TreeNode;
+        internal static int trNodeID, idDevice, SelectedDoorId, iZoneID, nTVID, nowSelectedDoorGroupID, pnlMap_SelectedID, selectedVisualMapID;
         internal static string selDeviceGroupIDString, currentParentFilterID;
         internal static object trvDoor_CurrentTreeTag;
         // The device tree's selected node and its ID are the module's (YPMBulAOhq, KoEB5fXsgN).
         internal static TreeViewItem objOldSelectedTreeNode { get => YPMBulAOhq; set => YPMBulAOhq = value; }
+        internal static TreeViewItem selDeviceGroup { get => YPMBulAOhq; set => YPMBulAOhq = value; }
+        internal static int selDeviceGroupID { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
         internal static int StructureRootID { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
         internal static int SelectedDeviceId { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
         internal static int SelectedMachineID { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }

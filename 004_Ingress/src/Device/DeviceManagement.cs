@@ -330,7 +330,7 @@ namespace Ingress.Device
 
 		public void AddDeviceGroup()
 		{
-			if (((object[]) MainWindow.selDeviceGroup.Tag)[3].ToString() != "groupfolder") return;
+			if (((object[]) MainWindow.selDeviceGroup.Tag)[3].ToString() != clsMapping.NodeType_SubGroup) return;
 			if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
 			{
 				return;
@@ -343,7 +343,7 @@ namespace Ingress.Device
 			// Tag layout is id, name, parent id, node kind, and item count. The drag, drop and
 			// context code reads these by index.
 			TreeViewItem newNode = TreeViewHelper.BuildImagedNode(name, cxo1udABKdU, false, false);
-			newNode.Tag = new object[] {group_ID, name, "0", "group", 0};
+			newNode.Tag = new object[] {group_ID, name, "0", clsMapping.NodeType_All, 0};
 			newNode.ContextMenu = cmsDevice_Group;
 			TreeViewHelper.SetNodeItemCount(newNode, newNode.Items.Count, "ITEM(S)");
 			newNode.ItemContainerStyle = FindResource("DefaultAECTreeviewStyle") as Style;
