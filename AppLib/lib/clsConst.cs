@@ -851,12 +851,13 @@ namespace AppLib.lib
             ZoneType
         }
 
+        // The places in the device tree's node tags (id, name, parent, node type) that its rename reads.
         public enum TreeView_Tag
         {
             Idx,
-            TreeType,
+            TreeVal2,
             TreeVal1,
-            TreeVal2
+            TreeType
         }
 
         public enum UserIDFormat
@@ -896,9 +897,10 @@ namespace AppLib.lib
             public static class TreeType
             {
                 public const string d = "d";
-                public const string g = "g";
+                // The device tree's group and device node types (Ingress.clsMapping's All and Device).
+                public const string g = "123314";
                 public const string u = "u";
-                public const string z = "z";
+                public const string z = "Device";
                 public const string zo = "zo";
             }
         }

@@ -44,11 +44,11 @@ namespace Ingress.Device
                     // Only these five tree types can be renamed. Any other type leaves the node
                     // untouched, with no message.
                     if (!(
-                        ty == "z" ||
+                        ty == clsConst.Node.TreeType.z ||
                         ty == clsConst.Node.TreeType.zo ||
                         ty == "d" ||
                         ty == "u" ||
-                        ty == "g"
+                        ty == clsConst.Node.TreeType.g
                         )) return;
                     switch (ty)
                     {

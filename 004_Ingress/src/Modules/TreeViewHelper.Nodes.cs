@@ -11,8 +11,9 @@ namespace Ingress.Modules
 {
     /// <summary>
     /// The node builders and finders that the device, door, monitoring, user and access trees call:
-    /// a header is a horizontal StackPanel of an image, the text and a "Count" text that the count
-    /// setters fill; a check box, where there is one, comes first.
+    /// a header is a horizontal StackPanel of an image, the text, its hidden edit box (which the device
+    /// tree's rename shows) and a "Count" text that the count setters fill; a check box, where there is
+    /// one, comes first.
     /// </summary>
     internal partial class TreeViewHelper
     {
@@ -35,7 +36,8 @@ namespace Ingress.Modules
             StackPanel panel = new StackPanel { Orientation = Orientation.Horizontal };
             if (hasCheckBox) panel.Children.Add(new CheckBox { Name = "CheckBox", IsChecked = isChecked, VerticalAlignment = VerticalAlignment.Center });
             panel.Children.Add(HeaderImage(image));
-            panel.Children.Add(new TextBlock { Name = "TextBlock", Text = text, VerticalAlignment = VerticalAlignment.Center });
+            panel.Children.Add(new TextBlock { Name = clsConst.ControlName.TreeNodeTextBlock, Text = text, VerticalAlignment = VerticalAlignment.Center });
+            panel.Children.Add(new TextBox { Name = clsConst.ControlName.TreeNodeTextBox, Text = text, Visibility = Visibility.Collapsed });
             panel.Children.Add(new TextBlock { Name = "Count", Margin = new Thickness(4, 0, 0, 0), VerticalAlignment = VerticalAlignment.Center });
             return panel;
         }

@@ -184,5 +184,40 @@ namespace Suite.Tests.Device
             }
             Remove(device);
         }
+
+        [Fact]
+        public void GroupAddedAtTheRootIsATopLevelGroup()
+        {
+            string name = NewName("Add");
+            // DeviceManagement.InsertNewDeviceGroup, from the root node (selDeviceGroupIDString not "-1").
+            long group = Function.DeviceGroup_Create(name, "", Environment.MachineName + " > " + name);
+            using (DataTable groups = Function.GetAllDeviceGroup())
+                Assert.True(Assert.Single(groups.Select("id = " + group)).IsNull("group_id"));
+            Function.DeleteDeviceGroupByID(group.ToString());
+        }
+
+        [Fact]
+        public void RenameReadsTheTreeTagsAndStoresTheNames()
+        {
+            string name = NewName("Rename");
+            long group = Function.DeviceGroup_Create(name, "0", name);
+            long device = AddDevice(name, (int)group);
+            using (DataTable dt = clsFuncs.GetAllDeviceInfo_TreeView())
+            {
+                // The device node's tag as DeviceManagement.LoadDefaultDeviceInTreeView writes it, read as Rename_Node reads it.
+                DataRow dr = dt.Select("id = " + device)[0];
+                object[] tag = { dr["id"].ToString(), dr["Name"].ToString(), dr["controller_id"].ToString(), global::Ingress.clsMapping.NodeType_Device };
+                Assert.Equal(clsConst.Node.TreeType.z, tag[(int)clsConst.TreeView_Tag.TreeType]);
+                Assert.Equal(name, tag[(int)clsConst.TreeView_Tag.TreeVal2]);
+                Assert.True(clsFuncs.UpdateDeviceNameByIDDevice(name + "D", tag[(int)clsConst.TreeView_Tag.Idx].ToString()));
+            }
+            Assert.Equal(global::Ingress.clsMapping.NodeType_All, clsConst.Node.TreeType.g);
+            Assert.True(Function.UpdateDeviceGroupNameByID(name + "G", group.ToString()));
+            using (DataTable dt = clsFuncs.GetAllDeviceInfo_TreeView())
+                Assert.Equal(name + "D", dt.Select("id = " + device)[0]["Name"].ToString());
+            using (DataTable groups = Function.GetAllDeviceGroup())
+                Assert.Equal(name + "G", groups.Select("id = " + group)[0]["Name"].ToString());
+            Remove(device, group);
+        }
     }
 }
