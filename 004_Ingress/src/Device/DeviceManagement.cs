@@ -257,9 +257,9 @@ namespace Ingress.Device
 
 		public void RemoveDeviceGroup()
 		{
-			// Groups can only be added or removed from a "groupfolder" node. The action is also
+			// Only a top-level group node can be removed. The action is also
 			// blocked while a server configuration change is pending or an edit is in progress.
-			if (((object[]) MainWindow.selDeviceGroup.Tag)[3].ToString() != "groupfolder") return;
+			if (((object[]) MainWindow.selDeviceGroup.Tag)[3].ToString() != clsMapping.NodeType_All) return;
 			if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
 			{
 				return;
