@@ -150,10 +150,10 @@ namespace AppLib.lib
             return GetColumn("clientcmd", "CmdID", cmdID.ToString(), "ErrorCode");
         }
 
-        /// <summary>A queued command with its details.</summary>
+        /// <summary>A queued command with its details; its text also as CmdCommand, as the import reads it.</summary>
         public static DataTable ClientCmd_GetCmdCommandDetails(object cmdID)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM clientcmd WHERE CmdID = @id", P("@id", cmdID.ToInt()));
+            return clsCommon.SQLDataTable("SELECT *, Command AS CmdCommand FROM clientcmd WHERE CmdID = @id", P("@id", cmdID.ToInt()));
         }
 
         #endregion

@@ -219,5 +219,19 @@ namespace Suite.Tests.Device
                 Assert.Equal(name + "G", groups.Select("id = " + group)[0]["Name"].ToString());
             Remove(device, group);
         }
+
+        [Fact]
+        public void QueuedCommandsReplyIsReadAsCmdCommand()
+        {
+            NewName(string.Empty);
+            string id = clsCommon.SQLGetSingleRecord("INSERT INTO clientcmd (DeviceID, Command, Status) VALUES (987653, 'GetUserTemp', 1); SELECT LAST_INSERT_ID()");
+            string reply = "<GetUserTempByClient TempsList=\"0,0,1,7,T,1,0,1";
+            Assert.True(clsFuncs.UpdateClientCommand(id, reply));
+            // As ImportFromDevice's template import and winChangeUserID read the reply.
+            using (DataTable dt = clsSQL.ClientCmd_GetCmdCommandDetails(id))
+                Assert.Equal(reply, dt.Rows[0]["CmdCommand"].ToString());
+            Assert.Equal(reply, clsSQL.ClientCmd_GetCmdCommand(id));
+            clsCommon.SQLUpdateCommand("DELETE FROM clientcmd WHERE DeviceID = 987653");
+        }
     }
 }
