@@ -12,8 +12,8 @@ namespace AppLib.IngressLib
 {
     public static partial class SystemSettings
     {
-        /// <summary>The images (door icons, ID photos) that the monitoring screens show, loaded once.</summary>
-        public static List<ImageItem> ImagesList = new List<ImageItem>();
+        /// <summary>The images (door icons, ID photos) that the monitoring screens show, loaded once; an event with no door icon or photo finds the empty ones.</summary>
+        public static List<ImageItem> ImagesList = new List<ImageItem> { new ImageItem { ImageType = ImageType.Room }, new ImageItem { ImageType = ImageType.ID } };
 
         /// <summary>The days of the user roster that the user roster screen shows (filled off the screen's thread).</summary>
         public static List<AttendanceRoster> lstAttendanceRoster = new List<AttendanceRoster>();

@@ -122,7 +122,17 @@ namespace Ingress.Monitoring
             }
             pnlDoor.Height = ((index + perRow - 1) / perRow) * DoorTileHeight;
             if (m_gDoorDevice != null && !pnlDoor.Children.Contains(m_gDoorDevice)) SetDoorSelected(null);
+            // The event list shows the history table, with the fields RealTimeRefreshGrid writes its rows under.
+            lock (Lock_Monitoring_DeviceIDSelected)
+            {
+                foreach (string column in HistoryColumns)
+                    if (!m_tblDoorHistoryData.Columns.Contains(column)) m_tblDoorHistoryData.Columns.Add(column, typeof(object));
+                grdListMonitor.ItemsSource = m_tblDoorHistoryData.DefaultView;
+            }
         }
+
+        private static readonly string[] HistoryColumns = { "No", "Time", "StateName", "DoorName", "DoorIconPath", "Location", "Cardholder",
+            "UserPicPath", "CredentialSerialNumber", "DoorID", "TypeID", "GrantedDenied", "Priority" };
 
         /// <summary>Reads the cameras (on the loading worker), which the door menus offer live view for.</summary>
         protected void LoadCameraToGridWindow()

@@ -233,5 +233,18 @@ namespace Suite.Tests.Device
             Assert.Equal(reply, clsSQL.ClientCmd_GetCmdCommand(id));
             clsCommon.SQLUpdateCommand("DELETE FROM clientcmd WHERE DeviceID = 987653");
         }
+
+        [Fact]
+        public void MonitoringCentreListReadsTheEventAsItIsFilled()
+        {
+            // winMonitor.InsertTransactionLog fills the event, RealTimeRefreshGrid writes its row from it.
+            AppLib.model.EventLog log = new AppLib.model.EventLog { eventtime = "2024-01-02 08:00:00", description = "Opened", doorname = "Gate",
+                devicename = "T1", username = "Ann", cardnum = "77", iddoor = "5", eventType = "22" };
+            Assert.Equal(new[] { "2024-01-02 08:00:00", "Opened", "Gate", "T1", "Ann", "77", "5", "22" },
+                new[] { log.Time, log.Name, log.DoorName, log.Location, log.CardHolder, log.CardNumber, log.DoorId, log.TypeId });
+            Assert.Null(SystemSettings.ImagesList.Find(x => x.ImagePath == log.DoorIconPath && (x.ImageType == AppLib.model.ImageType.Building || x.ImageType == AppLib.model.ImageType.Room)).ImageStream);
+            Assert.Null(SystemSettings.ImagesList.Find(x => x.ImagePath == log.PersonImagePath && x.ImageType == AppLib.model.ImageType.ID).ImageStream);
+            Assert.True(clsFuncs.GetEventState(log));
+        }
     }
 }
