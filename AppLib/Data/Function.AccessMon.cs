@@ -181,16 +181,19 @@ namespace AppLib.Data
             return clsFuncs.GetStandAloneStatusByDevice(sDeviceID, sFrom, sTo);
         }
 
+        // The picture columns, ImageId as text (pnlMultimediaManagement reads it as a string).
+        internal const string MultimediaColumns = "CAST(ImageId AS CHAR) AS ImageId, SQT, FileId, ImageName, Content, Thumbnail";
+
         /// <summary>Every multimedia theme picture of the terminals' screens.</summary>
         public static DataTable GetAllMultimediaTheme()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM pic_multimedia_theme ORDER BY SQT, ImageId");
+            return clsCommon.SQLDataTable("SELECT " + MultimediaColumns + " FROM pic_multimedia_theme p ORDER BY SQT, p.ImageId");
         }
 
         /// <summary>Every multimedia advertisement picture of the terminals' screens.</summary>
         public static DataTable GetAllMultimediaAdvertisement()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM pic_multimedia_advertisement ORDER BY SQT, ImageId");
+            return clsCommon.SQLDataTable("SELECT " + MultimediaColumns + " FROM pic_multimedia_advertisement p ORDER BY SQT, p.ImageId");
         }
 
         #region Devices imported from the ADMS/WDMS servers (rows of the import list)

@@ -10,7 +10,7 @@ namespace AppLib.Data
         {
             if (tableName != "pic_multimedia_theme" && tableName != "pic_multimedia_advertisement")
                 return new DataTable();
-            return clsCommon.SQLDataTable("SELECT * FROM " + tableName + " WHERE SQT = @sqt ORDER BY ImageId",
+            return clsCommon.SQLDataTable("SELECT " + Function.MultimediaColumns + " FROM " + tableName + " p WHERE SQT = @sqt ORDER BY p.ImageId",
                 new System.Collections.Generic.Dictionary<string, object> { { "@sqt", iSQT } });
         }
     }

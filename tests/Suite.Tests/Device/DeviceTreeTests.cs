@@ -246,5 +246,23 @@ namespace Suite.Tests.Device
             Assert.Null(SystemSettings.ImagesList.Find(x => x.ImagePath == log.PersonImagePath && x.ImageType == AppLib.model.ImageType.ID).ImageStream);
             Assert.True(clsFuncs.GetEventState(log));
         }
+
+        [Fact]
+        public void MultimediaPanelReadsItsPictures()
+        {
+            NewName(string.Empty);
+            string id = clsCommon.SQLGetSingleRecord("INSERT INTO pic_multimedia_theme (SQT, FileId, ImageName, Content) VALUES (987, 1, 'Pic', 'x'); SELECT LAST_INSERT_ID()");
+            // As pnlMultimediaManagement builds its slots: (string)item["ImageId"], (string)item["ImageName"], Convert.ToInt32(item["FileId"]).
+            using (DataTable dt = Function.GetAllMultimediaTheme())
+            {
+                DataRow row = Assert.Single(dt.Select("SQT = 987"));
+                Assert.Equal(id, (string)row["ImageId"]);
+                Assert.Equal("Pic", (string)row["ImageName"]);
+                Assert.Equal(1, Convert.ToInt32(row["FileId"]));
+            }
+            using (DataTable dt = AppLib.Data.cls_dbms.GetMultimediaAllData(987, "pic_multimedia_theme"))
+                Assert.Equal(id, (string)dt.Rows[0]["ImageId"]);
+            clsCommon.SQLUpdateCommand("DELETE FROM pic_multimedia_theme WHERE SQT = 987");
+        }
     }
 }
