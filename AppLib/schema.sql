@@ -86,6 +86,7 @@ CREATE TABLE IF NOT EXISTS users (
 -- Further details of the employees (one row each, added when first set).
 CREATE TABLE IF NOT EXISTS userinfo (
   UserID VARCHAR(50) NOT NULL PRIMARY KEY,
+  Name VARCHAR(200) NULL,
   PayClass VARCHAR(50) NULL,
   PayClassID VARCHAR(50) NULL,
   SchedulePair_ID VARCHAR(50) NULL,

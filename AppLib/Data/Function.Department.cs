@@ -44,14 +44,15 @@ namespace AppLib.Data
         /// All departments with their colours and the department above each, under the names the
         /// department screens read: DepartmentNumber / DepartmentID, Name / DepartmentName,
         /// DesColor, Fk_Department (parent, 0 at the top), GroupDepartmentID (parent, null at the
-        /// top) and GroupDeptName (the parent's name).
+        /// top) and GroupDeptName (the parent's name); for the user tree Level and Memo0 (the
+        /// department), ParentLevel and Memo2 (the parent, null at the top).
         /// </summary>
         public static DataTable RearrangeDepartmentColor_Get()
         {
             return clsCommon.SQLDataTable(
                 "SELECT d.DepartmentID AS DepartmentNumber, d.DepartmentID, d.DepartmentName AS Name, d.DepartmentName, d.Color AS DesColor, " +
                 "d.ParentID AS Fk_Department, CASE WHEN d.ParentID = 0 THEN NULL ELSE d.ParentID END AS GroupDepartmentID, " +
-                "COALESCE(p.DepartmentName, '') AS GroupDeptName " +
+                "COALESCE(p.DepartmentName, '') AS GroupDeptName, d.DepartmentID AS Level, d.DepartmentID AS Memo0, NULLIF(d.ParentID, 0) AS ParentLevel, NULLIF(d.ParentID, 0) AS Memo2 " +
                 "FROM department d LEFT JOIN department p ON p.DepartmentID = d.ParentID ORDER BY d.ParentID, d.DepartmentName");
         }
     }

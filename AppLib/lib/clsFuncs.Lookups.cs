@@ -14,7 +14,7 @@ namespace AppLib.lib
         public const string const_ChildRows_Memo0 = "Memo0";
         public const string const_ChildRows_ParentLevel = "ParentLevel";
         public const string const_Object_Department = "Department";
-        public const string const_UserGroup_AllUsers = "const_UserGroup_AllUsers";
+        public const string const_UserGroup_AllUsers = "0";
 
         /// <summary>The nearest element of type T that holds the element (the element itself or an ancestor); null when there is none.</summary>
         public static T FindAnchestor<T>(DependencyObject current) where T : DependencyObject
@@ -84,7 +84,7 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT UserID FROM users ORDER BY UserID");
         }
         /// <summary>Names of the user tree's relation and columns, and of its root item.</summary>
-        public const string const_UserChildRows = "const_UserChildRows";
+        public const string const_UserChildRows = "UserChildRows";
         public const string const_Memo0 = "Memo0";
         public const string const_DepartmentName = "DepartmentName";
         public const string const_ImageNameDepartment = "Department";

@@ -10,13 +10,13 @@ namespace AppLib.lib
         /// <summary>Every department.</summary>
         public static DataTable Department_Get()
         {
-            return clsCommon.SQLDataTable("SELECT DepartmentID, DepartmentName, ParentID, Description, Color FROM department ORDER BY DepartmentName");
+            return clsCommon.SQLDataTable("SELECT DepartmentID, DepartmentID AS ID, DepartmentName, ParentID, Description, Color FROM department ORDER BY DepartmentName");
         }
 
         /// <summary>The departments under a parent.</summary>
         public static DataTable Department_Get(string parentID)
         {
-            return clsCommon.SQLDataTable("SELECT DepartmentID, DepartmentName, ParentID, Description, Color FROM department WHERE ParentID = @parent ORDER BY DepartmentName",
+            return clsCommon.SQLDataTable("SELECT DepartmentID, DepartmentID AS ID, DepartmentName, ParentID, Description, Color FROM department WHERE ParentID = @parent ORDER BY DepartmentName",
                 P("@parent", parentID.ToInt()));
         }
 

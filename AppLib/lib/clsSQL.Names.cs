@@ -5,18 +5,18 @@ namespace AppLib.lib
         // Names that the screens use with this SQL: the columns it reads and writes, and the
         // texts that the logs use; the rest hold their own name.
 
-        public const string const_UserTable_UserID = "UserID";
+        public const string const_UserTable_UserID = "Name";
         public const string const_UserTable_FirstName = "Name";
         public const string const_UserTable_UserGroup = "DepartmentID";
-        public const string const_UserInfoTable_UserID = "UserID";
+        public const string const_UserInfoTable_UserID = "Name";
         public const string const_UserInfoTable_Fullname = "Name";
         public const string const_UserGroupTable_Memo0 = "Description";
         public const string const_UserGroupTable_ColorCode = "Color";
-        public const string const_ReportingServerParent_Level = "DepartmentID";
-        public const string const_ChildRows_Memo0 = "Description";
+        public const string const_ReportingServerParent_Level = "ID";
+        public const string const_ChildRows_Memo0 = "Memo0";
         public const string const_Memo0 = "Description";
-        public const string const_Memo1 = "const_Memo1";
-        public const string const_Memo2 = "const_Memo2";
+        public const string const_Memo1 = "Memo1";
+        public const string const_Memo2 = "Color";
         public const string const_Memo3 = "const_Memo3";
 
         /// <summary>The department ID that stands for all users (as SystemSettings.UserRoleDepartment "0").</summary>

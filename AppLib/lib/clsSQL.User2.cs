@@ -28,10 +28,13 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT UserID, Name FROM users ORDER BY UserID");
         }
 
+        /// <summary>A user's node of the user tree: ID, name (DepartmentName is the text shown), department (Level, Memo0) and kind.</summary>
+        private const string TreeViewItemColumns = "u.UserID AS ID, u.Name AS DepartmentName, u.Name AS Memo1, u.DepartmentID AS Level, u.DepartmentID AS Memo0, 0 AS UserType ";
+
         /// <summary>The users with their departments, for the user tree.</summary>
         public static DataTable User_GetUser_TreeViewItem()
         {
-            return clsCommon.SQLDataTable("SELECT u.UserID, u.Name AS FullName, u.CardNo, u.DepartmentID, d.DepartmentName, d.ParentID " +
+            return clsCommon.SQLDataTable("SELECT u.UserID, u.Name AS FullName, u.CardNo, u.DepartmentID, d.ParentID, " + TreeViewItemColumns +
                 "FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID ORDER BY u.UserID");
         }
 
@@ -39,7 +42,7 @@ namespace AppLib.lib
         public static DataTable User_GetUser_TreeViewItem(string departmentIDs)
         {
             Dictionary<string, object> p = P();
-            return clsCommon.SQLDataTable("SELECT u.UserID, u.Name AS FullName, u.CardNo, u.DepartmentID, d.DepartmentName, d.ParentID " +
+            return clsCommon.SQLDataTable("SELECT u.UserID, u.Name AS FullName, u.CardNo, u.DepartmentID, d.ParentID, " + TreeViewItemColumns +
                 "FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID WHERE u.DepartmentID IN (" + InList(departmentIDs, p, "d") + ") ORDER BY u.UserID", p);
         }
 

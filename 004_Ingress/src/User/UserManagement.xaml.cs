@@ -726,11 +726,11 @@ namespace Ingress.User
                             DataSet dataSet = new DataSet();
 
                             dataSet.Tables.Add(dt_changeImage);
-                            // The "UserChildRows" relation links each department's Memo2 value to
-                            // the Level of its children. GetChildRows in the model methods relies
+                            // The "UserChildRows" relation links each department's Level value to
+                            // the Memo2 of its children. GetChildRows in the model methods relies
                             // on this name.
-                            dataSet.Relations.Add("UserChildRows", dataSet.Tables[0].Columns["Memo2"],
-                                dataSet.Tables[0].Columns["Level"]);
+                            dataSet.Relations.Add("UserChildRows", dataSet.Tables[0].Columns["Level"],
+                                dataSet.Tables[0].Columns["Memo2"]);
                             MainWindow.dictionaryUserList = new Dictionary<int, DataTable>();
                             foreach (DataRow parentRow in dataSet.Tables[0].Rows)
                             {
