@@ -27,11 +27,18 @@ namespace AppLib.Data
 
         /// <summary>
         /// The users of the department panel: GroupID (department), OnlineID (user ID), Name,
-        /// LastName, DepartmentNumber and the rest of each user's record.
+        /// LastName, DepartmentNumber, CIPHCode (password), Suspend (Yes/No), FP9 / FP10 / PalmPrint
+        /// (numbers of templates), AccessGroup, DutyRosterGroup, Usertype (privilege), StartDate /
+        /// EndDate (issue / expiry), Card, Citizen (nationality), Status (marital status), WorkGroup
+        /// (race) and the rest of each user's record.
         /// </summary>
         public static DataTable User_GetPanel()
         {
-            return clsCommon.SQLDataTable("SELECT u.*, u.DepartmentID AS GroupID, u.UserID AS OnlineID, u.DepartmentID AS DepartmentNumber FROM users u ORDER BY u.UserID");
+            return clsCommon.SQLDataTable("SELECT u.*, u.DepartmentID AS GroupID, u.UserID AS OnlineID, u.DepartmentID AS DepartmentNumber, u.Password AS CIPHCode, " +
+                "CASE WHEN u.IsSuspended = 1 THEN 'Yes' ELSE 'No' END AS Suspend, (SELECT COUNT(*) FROM usertemplate t WHERE t.UserID = u.UserID AND t.Version = 9) AS FP9, " +
+                "(SELECT COUNT(*) FROM usertemplate t WHERE t.UserID = u.UserID AND t.Version = 10) AS FP10, (SELECT COUNT(*) FROM userbiotemplate b WHERE b.workcode = u.UserID AND b.bio_type = 8) AS PalmPrint, " +
+                "(SELECT MIN(a.AccessGroupID) FROM accessgroup_user a WHERE a.UserID = u.UserID) AS AccessGroup, u.DutyGroup AS DutyRosterGroup, u.Privilege AS Usertype, " +
+                "u.IssueDate AS StartDate, u.ExpiryDate AS EndDate, u.CardNo AS Card, u.Nationality AS Citizen, u.MaritalStatus AS Status, u.Race AS WorkGroup FROM users u ORDER BY u.UserID");
         }
 
         /// <summary>

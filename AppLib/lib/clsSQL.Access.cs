@@ -259,7 +259,7 @@ namespace AppLib.lib
         /// <summary>ID and name of every access group.</summary>
         public static DataTable Access_All_Get_IDName()
         {
-            return clsCommon.SQLDataTable("SELECT AccessGroupID, Name FROM accessgroup ORDER BY AccessGroupID");
+            return clsCommon.SQLDataTable("SELECT AccessGroupID, AccessGroupID AS ID, Name FROM accessgroup ORDER BY AccessGroupID");
         }
 
         /// <summary>One column of an access group.</summary>

@@ -1,21 +1,45 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 
 namespace AppLib.lib
 {
     public static partial class clsSQL
     {
-        /// <summary>Sets one column of a user; the text "NULL" clears it. True when it ran.</summary>
+        /// <summary>The users' columns under the names that the user screens (pnlUser, winAddNew) write them.</summary>
+        private static readonly Dictionary<string, string> UserFieldColumns = new Dictionary<string, string>
+        {
+            { "E-MailAddr", "Email" }, { "EmpCode", "EmployeeID" }, { "Remarks", "Remark" }, { "sUsername", "Name" },
+            { "sNationality", "Nationality" }, { "iMaritalStatus", "MaritalStatus" }, { "iReligion", "Religion" }, { "sRace", "Race" },
+            { "sIssueDate", "IssueDate" }, { "cValidFrom", "IssueDate" }, { "sExpiryDate", "ExpiryDate" }, { "cValidTo", "ExpiryDate" },
+            { "cDOB", "DOB" }, { "emergency_name", "EmergencyName" }, { "emergency_contact", "EmergencyContact" }, { "emergency_relation", "EmergencyRelation" }
+        };
+
+        /// <summary>The date formats that the user screens write dates in (pnlUser, winAddNew).</summary>
+        private static readonly string[] UserDateFormats = { "yyyy-MM-dd", "dd MMMM yyyy", "dd/MM/yyyy" };
+
+        private static string UserField(string name)
+        {
+            return UserFieldColumns.TryGetValue(name ?? string.Empty, out string column) ? column : name;
+        }
+
+        /// <summary>Sets one column of a user; the text "NULL" clears it; a date column takes the screens' date text. True when it ran.</summary>
         public static bool User_UpdateSingleRecord(string userID, string column, string caption, string value, DbType dbType)
         {
+            column = UserField(column);
+            object v = value == "NULL" ? null : value;
+            if ((column == "IssueDate" || column == "ExpiryDate" || column == "DOB") && DateTime.TryParseExact(value, UserDateFormats, CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime date))
+                v = date;
             return clsCommon.SQLUpdateCommand("UPDATE users SET " + Col(column) + " = @value WHERE UserID = @userid",
-                P("@value", value == "NULL" ? null : value, "@userid", userID));
+                P("@value", v, "@userid", userID));
         }
 
         /// <summary>Sets one column of a user's details, adding the details row when it is missing. True when it ran.</summary>
         public static bool UserInfo_UpdateSingleRecord(string userID, string column, string caption, string value, DbType dbType)
         {
             object v = value == "NULL" ? null : value;
+            column = UserField(column);
             int n = clsCommon.SQLExecute("UPDATE userinfo SET " + Col(column) + " = @value WHERE UserID = @userid", P("@value", v, "@userid", userID));
             if (n == 0)
                 n = clsCommon.SQLExecute("INSERT INTO userinfo (UserID, " + Col(column) + ") VALUES (@userid, @value)", P("@value", v, "@userid", userID));

@@ -26,18 +26,18 @@ namespace Ingress.User
                 // Each field is written only when its trimmed text differs from the loaded value,
                 // and the change is logged only if the update call returns true, so a failed write
                 // leaves no log entry.
-                if (objUser.sEmergencyName != this.txtEmergencyName.Text.Trim() && AppLib.lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "user_level", "emergency_name", this.txtEmergencyName.Text.Trim(), DbType.String))
+                if (objUser.sEmergencyName != this.txtEmergencyName.Text.Trim() && AppLib.lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "emergency_name", "user_level", this.txtEmergencyName.Text.Trim(), DbType.String))
                 {
                     // The log keeps the old value from the loaded user alongside the new one;
                     // objUser is not updated here, so a second save compares against the same old
                     // values.
                     AppLib.lib.clsFuncs.WriteClientUserLog("13", this.sTargetID, "sEmergencyName", "Emergency", objUser.sEmergencyName, this.txtEmergencyName.Text.Trim());
                 }
-                if (objUser.sEmergencyContact != this.txtEmergencyContact.Text.Trim() && AppLib.lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "user_level", "emergency_contact", this.txtEmergencyContact.Text.Trim(), DbType.String))
+                if (objUser.sEmergencyContact != this.txtEmergencyContact.Text.Trim() && AppLib.lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "emergency_contact", "user_level", this.txtEmergencyContact.Text.Trim(), DbType.String))
                 {
                     AppLib.lib.clsFuncs.WriteClientUserLog("13", this.sTargetID, "sEmergencyContact", "Emergency", objUser.sEmergencyContact, this.txtEmergencyContact.Text.Trim());
                 }
-                if (objUser.sEmergencyRelation != this.txtEmergencyRelation.Text.Trim() && AppLib.lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "user_level", "emergency_relation", this.txtEmergencyRelation.Text.Trim(), DbType.String))
+                if (objUser.sEmergencyRelation != this.txtEmergencyRelation.Text.Trim() && AppLib.lib.clsSQL.User_UpdateSingleRecord(objUser.sUserID, "emergency_relation", "user_level", this.txtEmergencyRelation.Text.Trim(), DbType.String))
                 {
                     AppLib.lib.clsFuncs.WriteClientUserLog("13", this.sTargetID, "sEmergencyRelation", "Emergency", objUser.sEmergencyRelation, this.txtEmergencyRelation.Text.Trim());
                 }
