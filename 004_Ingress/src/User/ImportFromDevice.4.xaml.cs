@@ -304,21 +304,21 @@ namespace Ingress.User
                     {
                         for (iIndexNo = 0; iIndexNo < 10; iIndexNo++)
                         {
-                            // The commPwd out value is what gets stored as the second
-                            // insert/update argument. The type argument is always 1.
+                            // The commPwd out value (the template's length) is stored as its
+                            // size. The type argument is always 1.
                             if (axCZKEM1.GetUserTmpExStr(iClientNo, strUserID, iIndexNo, out iFlag, out strTemplate, out iCommPwd))
                             {
                                 if (string.IsNullOrEmpty(strTemplate)) continue;
 
                                 if (strAccessLevels == "0" || strAccessLevels == "")
                                 {
-                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, false)) InsertFPTemplate(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
-                                    else UpdateFPTemplate(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
+                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, false)) InsertFPTemplate(strUserID, iIndexNo, strTemplate, iCommPwd, 1, "");
+                                    else UpdateFPTemplate(strUserID, iIndexNo, strTemplate, iCommPwd, 1, "");
                                 }
                                 else if (strAccessLevels == "1")
                                 {
-                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, true)) InsertFPTemplate(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
-                                    else UpdateFPTemplate(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
+                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, true)) InsertFPTemplate(strUserID, iIndexNo, strTemplate, iCommPwd, 1, "");
+                                    else UpdateFPTemplate(strUserID, iIndexNo, strTemplate, iCommPwd, 1, "");
                                 }
                             }
                         }
@@ -335,13 +335,13 @@ namespace Ingress.User
 
                                 if (strAccessLevels == "0" || strAccessLevels == "")
                                 {
-                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, false)) InsertFPTemplate(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
-                                    else UpdateFPTemplate(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
+                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, false)) InsertFPTemplate(strUserID, iIndexNo, strTemplate, iCommPwd, 1, "");
+                                    else UpdateFPTemplate(strUserID, iIndexNo, strTemplate, iCommPwd, 1, "");
                                 }
                                 else if (strAccessLevels == "1")
                                 {
-                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, true)) InsertFPTemplate(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
-                                    else UpdateFPTemplate(strUserID, iCommPwd, strTemplate, iIndexNo, 1, "");
+                                    if (!AppLib.lib.clsSQL.User_CheckFPFingerIndexExisted(strUserID, iIndexNo, true)) InsertFPTemplate(strUserID, iIndexNo, strTemplate, iCommPwd, 1, "");
+                                    else UpdateFPTemplate(strUserID, iIndexNo, strTemplate, iCommPwd, 1, "");
                                 }
                             }
                         }

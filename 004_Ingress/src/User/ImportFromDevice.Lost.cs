@@ -23,6 +23,25 @@ namespace Ingress.User
     /// <summary>Members that ImportFromDevice's pieces call and that none of them holds.</summary>
     public partial class ImportFromDevice
     {
+        /// <summary>The ZK terminals that the download reads hand their users to this window's importers.</summary>
+        protected override void OnInitialized(EventArgs e)
+        {
+            base.OnInitialized(e);
+            ZK.Importer = this;
+        }
+
+        /// <summary>Reads the cards (with the users' details), fingerprints and faces of a terminal's users into the program.</summary>
+        internal void ImportFromTerminal(zkemkeeper.CZKEMClass axCZKEM, AppLib.model.DeviceInfo device, DataTable users, bool isFinger, bool isFace, bool isCard)
+        {
+            if (isCard) ImportUserInfor(axCZKEM, users, device.MachineNo);
+            if (isFinger)
+            {
+                axCZKEM.ReadAllTemplate(device.MachineNo);
+                ImportUserTempBySDK(axCZKEM, users, device.MachineNo);
+            }
+            if (isFace) ImportUserTempFaceBySDK(device, axCZKEM, users);
+        }
+
         /// <summary>Enables or disables the Import button of the window that hosts the panel, if any.</summary>
         private void SetImportLinkEnabled(bool isEnabled)
         {
