@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using AppLib.Data;
 using AppLib.model;
 
@@ -11,6 +12,8 @@ namespace Ingress.User
     {
         // The folder of the access terminal's files read last (ReadAccUsers), which its template readers use.
         private string sAccFolder = string.Empty;
+        // The IDs of the users read last, whose fingerprints LoadUSBData looks up.
+        private List<string> usbUserIDs = new List<string>();
 
         /// <summary>The users' table of the grid (and the counts that the loaders fill).</summary>
         private static DataTable NewUsbUserTable()
@@ -30,7 +33,31 @@ namespace Ingress.User
             dt.Columns.Add("Pin", typeof(int));
             dt.Columns.Add("bio", typeof(int));
             dt.Columns.Add("FVFacePhoto", typeof(int));
+            AddLoadImportColumns(dt, "iRow", "sName", "iPrivilege", "sCardNum");
             return dt;
+        }
+
+        /// <summary>
+        /// The names over a reader's users that LoadUSBData sorts on and gives pick lists, and that
+        /// the import (GetSelectedRowInTableView, ImportUser) reads: the tick, the ID, the name,
+        /// the card and the counts; the files hold no last name, department, phone, face or palm.
+        /// </summary>
+        private static void AddLoadImportColumns(DataTable users, string number, string name, string privilege, string card)
+        {
+            users.Columns.Add("Select", typeof(bool)).DefaultValue = false;
+            foreach (string sort in new[] { "Page_DESCSortFile", "Page_ASCSortFile", "Page_ASCSort" })
+                users.Columns.Add(sort, typeof(int), number);
+            users.Columns.Add("Page_2", typeof(int), privilege);
+            users.Columns.Add("colUserID", typeof(string), "UserID");
+            users.Columns.Add("colFirstName", typeof(string), name);
+            users.Columns.Add("colIsActive", typeof(string), card);
+            foreach (string text in new[] { "colLastName", "colDepartment", "colPhoneNo", "colModuleNo" })
+                users.Columns.Add(text, typeof(string), "''");
+            foreach (string count in new[] { "NoOf_Fingerprint", "FingerprintColumn1" })
+                users.Columns.Add(count, typeof(int), "Fingerprint");
+            users.Columns.Add("FVFacePhotoColumn1", typeof(int), "FVFacePhoto");
+            foreach (string none in new[] { "NoOf_Face", "NoOf_FaceSearch", "NoOf_Palm", "NoOf_Photo", "BathroomCheck0Column1", "GroupColumn1" })
+                users.Columns.Add(none, typeof(int), "0");
         }
 
         /// <summary>The users of a user file (SSR records, else the older ones); isZeroData when the file was read but holds none.</summary>
@@ -48,6 +75,7 @@ namespace Ingress.User
                 string id = isSsr ? userID : pin.ToString();
                 dt.Rows.Add(false, no++, id, id, pin.ToString(), name, password, privilege, card, 0, 0, 0, 0, 0);
             }
+            usbUserIDs = dt.AsEnumerable().Select(r => r["UserID"].ToString()).Distinct().ToList();
             isZeroData = dt.Rows.Count == 0;
             return dt;
         }
@@ -60,6 +88,8 @@ namespace Ingress.User
             users.Columns.Add("OriginalPassword", typeof(string), "username");
             foreach (string count in new[] { "Fingerprint", "Card", "Pin", "bio", "FVFacePhoto" })
                 users.Columns.Add(count, typeof(int));
+            AddLoadImportColumns(users, "userpin", "username", "privilege", "cardnumber");
+            usbUserIDs = users.AsEnumerable().Select(r => r["UserID"].ToString()).Distinct().ToList();
             return users;
         }
 
@@ -68,7 +98,11 @@ namespace Ingress.User
             return ReadUsbUsers(zk, path, true, ref isZeroData);
         }
 
-        /// <summary>The fingerprint templates beside a user file (template.fp10, else template.dat): UserId, FingerIndex, Template.</summary>
+        /// <summary>
+        /// The fingerprint templates beside a user file (template.fp10, else template.dat): UserId,
+        /// FingerIndex, Template, under ImportUser's names too (colUserId, colFingerNo, colTempData,
+        /// colTempFormat), with the test of each user read last that LoadUSBData selects on.
+        /// </summary>
         private DataTable ReadFingerprintData(class_ZKUSB_Management zk, string path)
         {
             DataTable dt = new DataTable();
@@ -82,6 +116,12 @@ namespace Ingress.User
             if (zk.ReadFinger10File(file) != 0) return dt;
             while (zk.GetFinger10FileData(ref pin, ref finger, ref template) == 0)
                 dt.Rows.Add(pin.ToString(), finger, template);
+            dt.Columns.Add("colUserId", typeof(string), "UserId");
+            dt.Columns.Add("colFingerNo", typeof(int), "FingerIndex");
+            dt.Columns.Add("colTempData", typeof(string), "Template");
+            dt.Columns.Add("colTempFormat", typeof(string), "'10'");
+            foreach (string id in usbUserIDs)
+                dt.Columns.Add("UserIdEqual1" + id + "sPrivilegeEqual0Select", typeof(bool), "UserId = '" + id.Replace("'", "''") + "'");
             return dt;
         }
 

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Suite.Tests.User
 {
-    /// <summary>Import from a terminal (ImportFromDevice's importers) as they store a user's card and fingerprints.</summary>
+    /// <summary>Import from a terminal (ImportFromDevice's importers) and from a USB disk (ReadFromUSB.ImportUser) as they store a user.</summary>
     [Collection("SystemSettings")]
     public class UserImportJobTests
     {
@@ -40,6 +40,31 @@ namespace Suite.Tests.User
                 DataRow row = clsSQL.User_GetBioMetric_UserList(user).Rows[0];
                 Assert.Equal(1, clsCommon.ToInt(row["FingerCount"]));
                 Assert.Equal("TPL2", clsCommon.SQLGetSingleRecord("SELECT Template FROM usertemplate WHERE UserID = @u AND FingerIndex = 6", P("@u", user)));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", P("@u", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = @u", P("@u", user));
+            }
+        }
+
+        [Fact]
+        public void UsbUserIsAddedWithNameIssueDateAndFingerprint()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string user = "ub" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            try
+            {
+                Assert.True(clsSQL.User_InsertUserInfo(user, "Ann", "", 0, true, "0", string.Empty));
+                Assert.True(clsSQL.User_UpdateUserRead(user, true, true, true, false, false, false, "Ann", "Lee", "", "", new DateTime(2024, 2, 3).ToString("yyyy-MM-dd"), "", ""));
+                Assert.False(Function.CheckFP_Existed("USBTPL" + user, "10", false));
+                Assert.True(clsSQL.User_InsertFPTemplate(user, 2, "USBTPL" + user, 10, 1, 10));
+                Assert.True(Function.CheckFP_Existed("USBTPL" + user, "10", false));
+
+                DataRow row = clsFuncs.GetSingleUserInformation(user).Rows[0];
+                Assert.Equal("Ann", row["name"]);
+                Assert.Equal(new DateTime(2024, 2, 3), clsCommon.ToDateTime(row["issueDate"].ToString()));
             }
             finally
             {
