@@ -23,9 +23,9 @@ namespace AppLib.lib
         public const string const_UserGroup_AllUsers = "0";
 
         public const string const_UserType_User = "0";
-        public const string const_Object_Department = "const_Object_Department";
+        public const string const_Object_Department = "Department";
         public const string const_Object_Role = "const_Object_Role";
-        public const string const_Object_User = "const_Object_User";
+        public const string const_Object_User = "User";
         public const string const_Log_Info = "const_Log_Info";
         public const string const_Log_Audit = "const_Log_Audit";
         public const string const_Log_SoftwareMessage = "const_Log_SoftwareMessage";

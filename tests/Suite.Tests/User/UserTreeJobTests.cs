@@ -51,6 +51,9 @@ namespace Suite.Tests.User
                     Assert.Equal("Ann", loaded[0][clsSQL.const_Memo1]);
                 }
                 Assert.Equal("0", clsFuncs.const_UserGroup_AllUsers);
+                // The ribbon's delete (MainWindow.CloudDeleteUser) opens for the nodes' kinds.
+                Assert.Equal("Department", clsSQL.const_Object_Department);
+                Assert.Equal("User", clsSQL.const_Object_User);
 
                 Assert.True(clsSQL.User_UpdateSingleRecord(user, clsSQL.const_UserTable_UserID, clsSQL.const_UserTable_FirstName, "Bob", DbType.String));
                 Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, clsSQL.const_UserInfoTable_UserID, clsSQL.const_UserInfoTable_Fullname, "Bob", DbType.String));
