@@ -129,6 +129,10 @@ CREATE TABLE IF NOT EXISTS usertemplate (
   FingerIndex INT NOT NULL DEFAULT 0,
   Template LONGTEXT NOT NULL,
   Version INT NOT NULL DEFAULT 10,
+  nFPSize INT NOT NULL DEFAULT 0,
+  nDeviceID INT NOT NULL DEFAULT 0,
+  fpVersion VARCHAR(100) NOT NULL DEFAULT '',
+  nFPSourceType INT NOT NULL DEFAULT 0,
   KEY ix_usertemplate_userid (UserID)
 );
 
@@ -1210,28 +1214,6 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
 CREATE TABLE IF NOT EXISTS iAS_ExportAttn_PayrollTemplate (
   tbTemplateID INT NOT NULL PRIMARY KEY,
   tbLeaveType_Str TEXT NULL
-);
--- User: the fingerprint templates that the enrolment window (winOFIS) stores, one table for
--- each template format (the column names are ColNames').
-CREATE TABLE IF NOT EXISTS HR_Employee_FingerPrint (
-  code VARCHAR(50) NOT NULL,
-  nFPSize INT NOT NULL DEFAULT 0,
-  sTmpValue LONGTEXT NOT NULL,
-  nFP_No INT NOT NULL DEFAULT 0,
-  nDeviceID INT NOT NULL DEFAULT 0,
-  fpVersion VARCHAR(100) NOT NULL DEFAULT '',
-  nFPSourceType INT NOT NULL DEFAULT 0,
-  KEY ix_hr_employee_fingerprint_code (code)
-);
-CREATE TABLE IF NOT EXISTS HR_Employee_FingerPrint_fp10 (
-  code VARCHAR(50) NOT NULL,
-  nFPSize INT NOT NULL DEFAULT 0,
-  sTmpValue LONGTEXT NOT NULL,
-  nFP_No INT NOT NULL DEFAULT 0,
-  nDeviceID INT NOT NULL DEFAULT 0,
-  fpVersion VARCHAR(100) NOT NULL DEFAULT '',
-  nFPSourceType INT NOT NULL DEFAULT 0,
-  KEY ix_hr_employee_fingerprint_fp10_code (code)
 );
 -- Access, Monitoring, Device, Door (helper acc-mon-dev): a verify type's description; a terminal's
 -- kind (face terminal, ID link) as the door's device tree reads them.
