@@ -55,14 +55,26 @@ namespace Ingress.User
         }
 
         /// <summary>
-        /// After the change-of-ID dialog's own OK: the panel shows the user under the ID now in
-        /// its box, once that ID is stored.
+        /// After the change-of-ID dialog's own OK (which changes it on the ticked terminals): the
+        /// user and its records, attendance included, are stored under the ID now in the box, and
+        /// the panel shows the user under it.
         /// </summary>
         private void btnOK_Click(object sender, RoutedEventArgs e)
         {
             string sUserID = txtUserID.Text.Trim();
-            if (sUserID != objUser.sUserID && clsSQL.User_CheckUserExisted(sUserID))
-                ShowPanelByDoubleClick(sUserID);
+            if (sUserID == objUser.sUserID || clsSQL.User_CheckUserExisted(sUserID))
+                return;
+            using (System.Data.DataTable dt = clsSQL.User_GetAuditData(objUser.sUserID))
+            {
+                if (!clsSQL.User_UpdateUserID(sUserID, objUser.sUserID))
+                    return;
+                foreach (System.Data.DataRow row in dt.Rows)
+                {
+                    string sUpdate = clsSQL.AuditData_GetControlSum(row, sUserID, objUser.sUserID);
+                    if (!string.IsNullOrEmpty(sUpdate)) clsCommon.SQLUpdateCommand(sUpdate);
+                }
+            }
+            ShowPanelByDoubleClick(sUserID);
         }
 
         /// <summary>The change of ID was cancelled: the box shows the user's stored ID again.</summary>
