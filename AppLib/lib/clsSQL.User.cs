@@ -225,10 +225,10 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("DELETE FROM userface WHERE UserID = @userid", P("@userid", userID));
         }
 
-        /// <summary>The user's face templates.</summary>
+        /// <summary>The user's face templates (the template also as Face_Template).</summary>
         public static DataTable User_GetFaceTemplate(string userID)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM userface WHERE UserID = @userid ORDER BY FaceIndex", P("@userid", userID));
+            return clsCommon.SQLDataTable("SELECT *, Template AS Face_Template FROM userface WHERE UserID = @userid ORDER BY FaceIndex", P("@userid", userID));
         }
 
         /// <summary>True when the user has a face template.</summary>

@@ -54,10 +54,18 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT u.UserID, u.Name, u.DutyGroup, r.RosterName FROM users u LEFT JOIN roster r ON r.RosterID = u.DutyGroup" + where + " ORDER BY u.UserID", p);
         }
 
-        /// <summary>The fields that the users' records define beyond the standard ones.</summary>
+        /// <summary>
+        /// The fields that the users' records define beyond the standard ones; for the user export
+        /// also as its field list: Field "USR_n " (n from 34, as ExportToFile numbers them), Header,
+        /// Type and ListOfValue.
+        /// </summary>
         public static DataTable User_GetUserDefined()
         {
-            return clsCommon.SQLDataTable("SELECT XTypeNo, XTitle, XType, Alias FROM userdefinedfield ORDER BY XTypeNo");
+            DataTable dt = clsCommon.SQLDataTable("SELECT XTypeNo, XTitle, XType, Alias, Alias AS Header, XType AS Type, '' AS ListOfValue FROM userdefinedfield ORDER BY XTypeNo");
+            dt.Columns.Add("Field", typeof(string));
+            for (int i = 0; i < dt.Rows.Count; i++)
+                dt.Rows[i]["Field"] = "USR_" + (34 + i) + " ";
+            return dt;
         }
 
         /// <summary>The listed users (all when the list is empty) with their numbers of fingerprints and faces.</summary>

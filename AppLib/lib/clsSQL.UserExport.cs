@@ -9,7 +9,11 @@ namespace AppLib.lib
     {
         /// <summary>
         /// The chosen columns (comma-separated column names, "alias.column" allowed) of the listed
-        /// users (comma-separated IDs, quoted or not), as the user export reads them.
+        /// users (comma-separated IDs, quoted or not), as the user export reads them; "USR_n" is
+        /// the user-defined field of that number in User_GetUserDefined's list, under the name the
+        /// export gives its header. The validity dates (From_Date, To_Date) and the record's
+        /// creation and last edit (USR_CreateDate, USR_LastEdit; not kept), which the export
+        /// reformats, come with them.
         /// </summary>
         public static DataTable User_Export(string userIDs, string columns)
         {
@@ -17,7 +21,18 @@ namespace AppLib.lib
             if (cols.Count == 0 || cols.Any(c => !Regex.IsMatch(c, @"^([\p{L}\p{Nd}_]+\.)?[\p{L}\p{Nd}_]+$")))
                 return new DataTable();
             Dictionary<string, object> p = P();
-            return clsCommon.SQLDataTable("SELECT " + string.Join(", ", cols) + " FROM users u LEFT JOIN userinfo i ON i.UserID = u.UserID WHERE u.UserID IN (" + InList(userIDs, p, "u") + ")", p);
+            using (DataTable fields = User_GetUserDefined())
+                for (int i = 0; i < cols.Count; i++)
+                {
+                    Match field = Regex.Match(cols[i], @"^USR_(\d+)$");
+                    int k = field.Success ? int.Parse(field.Groups[1].Value) - 34 : -1;
+                    if (k < 0 || k >= fields.Rows.Count) continue;
+                    p["@field" + i] = fields.Rows[k]["XTitle"].ToString();
+                    cols[i] = "(SELECT s.Value FROM usersetting s WHERE s.UserID = u.UserID AND s.SettingName = @field" + i + ") AS `" +
+                        fields.Rows[k]["Header"].ToString().Replace(' ', '_').Replace("&", string.Empty).Replace("User_", string.Empty).Replace("`", "``") + "`";
+                }
+            return clsCommon.SQLDataTable("SELECT " + string.Join(", ", cols) + ", DATE_FORMAT(u.IssueDate, '%Y-%m-%d') AS From_Date, DATE_FORMAT(u.ExpiryDate, '%Y-%m-%d') AS To_Date, " +
+                "CAST(NULL AS CHAR) AS USR_CreateDate, CAST(NULL AS CHAR) AS USR_LastEdit FROM users u LEFT JOIN userinfo i ON i.UserID = u.UserID WHERE u.UserID IN (" + InList(userIDs, p, "u") + ")", p);
         }
 
         /// <summary>The number of palm templates (bio type 8) of the listed users.</summary>

@@ -739,7 +739,7 @@ namespace Ingress.User
                             cardNo = rows["USR_IDCard"].ToString();
                     }
 
-                    string pinNo = rows["USR_UserName"].ToString();
+                    string pinNo = rows["USR_ID"].ToString();
 
                     // UserIDFormat 0 sends IDs as numbers. A non-numeric ID becomes whatever ToInt
                     // returns. Other formats send the ID text unchanged.
@@ -934,7 +934,7 @@ namespace Ingress.User
                             cardNo = rows["USR_IDCard"].ToString();
                     }
 
-                    clZK.PutUserFileDataCard(iUserIndex, rows["USR_Name"].ToString(), rows["USR_UserName"].ToString(), AppLib.lib.clsCommon.ToInt(rows["USR_Category"]), 1, "", cardNo, iTotalUser);
+                    clZK.PutUserFileDataCard(iUserIndex, rows["USR_Name"].ToString(), rows["USR_ID"].ToString(), AppLib.lib.clsCommon.ToInt(rows["USR_Category"]), 1, "", cardNo, iTotalUser);
 
                     if (_exportToUSB.chkFP.IsChecked == true)
                     {
