@@ -1,0 +1,354 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using AppLib;
+using AppLib.core;
+using AppLib.Data;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Ingress.User;
+using Xunit;
+
+namespace Suite.Tests.User
+{
+    /// <summary>
+    /// The user module's jobs as their screens call AppLib: the user tree and its rename, the
+    /// department panel's list, a user's save, import from a terminal and from USB, the PC
+    /// reader's enrolment, export to a file and to USB, and a change of ID.
+    /// </summary>
+    [Collection("SystemSettings")]
+    public class UserJobTests
+    {
+        private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+
+        private static Dictionary<string, object> P(string name, object value) => new Dictionary<string, object> { [name] = value };
+
+        private static void UseDatabase()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+        }
+
+        [Fact]
+        public void TreeRelatesSubdepartmentsAndFindsTheirUsersAndRenameSetsTheName()
+        {
+            UseDatabase();
+            string user = "tr" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int top = 0, sub = 0;
+            try
+            {
+                top = clsSQL.Department_Create("TreeTop", clsSQL.const_UserGroup_AllUsers, "TreeTop");
+                sub = clsSQL.Department_Create("TreeSub", top.ToString(), "TreeSub");
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DepartmentID) VALUES (@u, 'Ann', @d)", new Dictionary<string, object> { ["@u"] = user, ["@d"] = sub });
+
+                using (DataTable dtUsers = clsSQL.User_GetUser_TreeViewItem())
+                using (DataTable dtChangeImage = Function.RearrangeDepartmentColor_Get())
+                {
+                    DataSet dataSet = new DataSet();
+                    dataSet.Tables.Add(dtChangeImage);
+                    dataSet.Relations.Add("UserChildRows", dataSet.Tables[0].Columns["Level"], dataSet.Tables[0].Columns["Memo2"]);
+                    DataRow parentRow = dataSet.Tables[0].Select("Level=" + top)[0];
+                    Assert.True(parentRow.IsNull("ParentLevel"));
+                    Assert.NotEqual(clsFuncs.const_UserGroup_AllUsers, parentRow[clsSQL.const_ChildRows_Memo0].ToString());
+
+                    DataRow[] children = parentRow.GetChildRows(clsFuncs.const_UserChildRows);
+                    Assert.Single(children);
+                    Assert.Equal("TreeSub", children[0][clsFuncs.const_ChildRows_DepartmentName]);
+                    DataRow[] users = dtUsers.Select("Level=" + children[0][clsFuncs.const_ChildRows_Level] + " and UserType=" + clsSQL.const_UserType_User);
+                    Assert.Single(users);
+                    DataRow[] loaded = dtUsers.Select("Memo0=" + clsCommon.ToInt(children[0][clsFuncs.const_Memo0]) + " and UserType=0");
+                    Assert.Equal(user, loaded[0][clsSQL.const_ReportingServerParent_Level]);
+                    Assert.Equal("Ann", loaded[0][clsFuncs.const_ChildRows_DepartmentName]);
+                    Assert.Equal("Ann", loaded[0][clsSQL.const_Memo1]);
+                }
+                Assert.Equal("0", clsFuncs.const_UserGroup_AllUsers);
+                // The ribbon's delete (MainWindow.CloudDeleteUser) opens for the nodes' kinds.
+                Assert.Equal("Department", clsSQL.const_Object_Department);
+                Assert.Equal("User", clsSQL.const_Object_User);
+
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, clsSQL.const_UserTable_UserID, clsSQL.const_UserTable_FirstName, "Bob", DbType.String));
+                Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, clsSQL.const_UserInfoTable_UserID, clsSQL.const_UserInfoTable_Fullname, "Bob", DbType.String));
+                Assert.Equal("Bob", clsCommon.SQLGetSingleRecord("SELECT Name FROM users WHERE UserID = @u", P("@u", user)));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", P("@u", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM userinfo WHERE UserID = @u", P("@u", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID IN (@a, @b)", new Dictionary<string, object> { ["@a"] = top, ["@b"] = sub });
+            }
+        }
+    
+
+        [Fact]
+        public void DepartmentPanelReadsEveryColumnItShowsAndFindsTheUsersGroups()
+        {
+            UseDatabase();
+            string user = "ul" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int group = 0;
+            string roster = new Random().Next(900000, 999999).ToString();
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO roster (RosterID, RosterName) VALUES (@r, 'PanelRoster')", P("@r", roster));
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, CardNo, Password, IsSuspended, Privilege, DutyGroup) VALUES (@u, 'Ann', '77', 'pw', 1, 2, @r)", new Dictionary<string, object> { ["@u"] = user, ["@r"] = roster });
+                clsCommon.SQLUpdateCommand("INSERT INTO usertemplate (UserID, FingerIndex, Template, Version) VALUES (@u, 1, 'x', 9)", P("@u", user));
+                clsCommon.SQLUpdateCommand("INSERT INTO accessgroup (Name) VALUES ('PanelGroup')");
+                group = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT MAX(AccessGroupID) FROM accessgroup"));
+                clsCommon.SQLUpdateCommand("INSERT INTO accessgroup_user (AccessGroupID, UserID) VALUES (@g, @u)", new Dictionary<string, object> { ["@g"] = group, ["@u"] = user });
+
+                using (DataTable allAccessGroup = clsSQL.Access_All_Get_IDName())
+                using (DataTable allRoster = clsSQL.Roster_All_Get_IDName())
+                using (DataTable tableUser = Function.User_GetPanel())
+                {
+                    DataRow row = tableUser.Select("OnlineID = '" + user + "'")[0];
+                    foreach (string column in new[] { "GroupID", "Name", "LastName", "DepartmentNumber", "EmployeeID", "Gender", "FaceCount", "StartDate", "EndDate", "Citizen", "Status", "Religion", "WorkGroup" })
+                        Assert.True(tableUser.Columns.Contains(column), column);
+                    Assert.Equal("pw", row["CIPHCode"]);
+                    Assert.Equal("Yes", row["Suspend"]);
+                    Assert.Equal(1, clsCommon.ToInt(row["FP9"]));
+                    Assert.Equal(0, clsCommon.ToInt(row["FP10"]));
+                    Assert.Equal(0, clsCommon.ToInt(row["PalmPrint"]));
+                    Assert.Equal("77", row["Card"]);
+                    Assert.Equal(2, clsCommon.ToInt(row["Usertype"]));
+                    Assert.Equal("PanelGroup", allAccessGroup.Select("ID=" + clsCommon.ToInt(row["AccessGroup"]))[0]["Name"]);
+                    Assert.Equal("PanelRoster", allRoster.Select("ID=" + clsCommon.ToInt(row["DutyRosterGroup"]))[0]["Name"]);
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", P("@u", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = @u", P("@u", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE UserID = @u", P("@u", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM accessgroup WHERE AccessGroupID = @g", P("@g", group));
+                clsCommon.SQLUpdateCommand("DELETE FROM roster WHERE RosterID = @r", P("@r", roster));
+            }
+        }
+
+        [Fact]
+        public void UserSaveWritesTheFieldsThePanelReadsBack()
+        {
+            UseDatabase();
+            string user = "us" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@u, 'Ann')", P("@u", user));
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "E-MailAddr", SystemSettings.TB_USERSTAMP_1, "a@b.c", DbType.String));
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "EmpCode", SystemSettings.TB_USERSTAMP_1, "E1", DbType.String));
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "Remarks", SystemSettings.TB_USERSTAMP_1, "R", DbType.String));
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "sUsername", "sUsernameNew", "Bea", DbType.String));
+                Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "sUsername", "sUsername", "Bea", DbType.String));
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "iReligion", "iReligionNew", "2", DbType.Int32));
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "sIssueDate", "dtIssueDate", "2024-03-01", DbType.Date));
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "cValidTo", "dtValidTo", new DateTime(2025, 4, 2).ToString("dd MMMM yyyy"), DbType.String));
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "cDOB", "dtDOB", new DateTime(1990, 5, 6).ToString("dd/MM/yyyy"), DbType.String));
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "emergency_contact", "user_level", "555", DbType.String));
+
+                DataRow row = clsFuncs.GetSingleUserInformation(user).Rows[0];
+                Assert.Equal("a@b.c", row["email"]);
+                Assert.Equal("E1", row["employeeNo"]);
+                Assert.Equal("R", row["Remark"]);
+                Assert.Equal("Bea", row["userName"]);
+                Assert.Equal(2, clsCommon.ToInt(row["Religion"]));
+                Assert.Equal(new DateTime(2024, 3, 1), clsCommon.ToDateTime(row["issueDate"].ToString()));
+                Assert.Equal(new DateTime(2025, 4, 2), clsCommon.ToDateTime(row["expiryDate"].ToString()));
+                Assert.Equal(new DateTime(1990, 5, 6), clsCommon.ToDateTime(row["DOB"].ToString()));
+                Assert.Equal("555", row["EmergencyContact"]);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", P("@u", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM userinfo WHERE UserID = @u", P("@u", user));
+            }
+        }
+    
+
+        [Fact]
+        public void TerminalCardAndFingerprintsReachTheUsersRecordAndCounts()
+        {
+            UseDatabase();
+            string user = "im" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            try
+            {
+                Assert.True(clsSQL.User_InsertUserInfo(user, Function.FromDeviceUsername("Ann"), "", 0, true, "0", string.Empty));
+                string owner = string.Empty;
+                Assert.False(clsSQL.User_CheckCardNoExisted(user, "4455", ref owner));
+                Assert.True(Function.User_UpdateCardNo(user, user, "4455", string.Empty));
+
+                // ImportUserTempBySDK: the finger index, then the template and its length.
+                Assert.False(clsSQL.User_CheckFPFingerIndexExisted(user, 6, true));
+                Assert.True(clsSQL.User_InsertFPTemplate(user, 6, "TPL", 3, 1, ""));
+                Assert.True(clsSQL.User_CheckFPFingerIndexExisted(user, 6, true));
+                Assert.True(clsSQL.User_UpdateFPTemplate(user, 6, "TPL2", 4, 1, ""));
+
+                Assert.Equal("4455", clsCommon.SQLGetSingleRecord("SELECT CardNo FROM users WHERE UserID = @u", P("@u", user)));
+                DataRow row = clsSQL.User_GetBioMetric_UserList(user).Rows[0];
+                Assert.Equal(1, clsCommon.ToInt(row["FingerCount"]));
+                Assert.Equal("TPL2", clsCommon.SQLGetSingleRecord("SELECT Template FROM usertemplate WHERE UserID = @u AND FingerIndex = 6", P("@u", user)));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", P("@u", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = @u", P("@u", user));
+            }
+        }
+
+        [Fact]
+        public void UsbUserIsAddedWithNameIssueDateAndFingerprint()
+        {
+            UseDatabase();
+            string user = "ub" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            try
+            {
+                Assert.True(clsSQL.User_InsertUserInfo(user, "Ann", "", 0, true, "0", string.Empty));
+                Assert.True(clsSQL.User_UpdateUserRead(user, true, true, true, false, false, false, "Ann", "Lee", "", "", new DateTime(2024, 2, 3).ToString("yyyy-MM-dd"), "", ""));
+                Assert.False(Function.CheckFP_Existed("USBTPL" + user, "10", false));
+                Assert.True(clsSQL.User_InsertFPTemplate(user, 2, "USBTPL" + user, 10, 1, 10));
+                Assert.True(Function.CheckFP_Existed("USBTPL" + user, "10", false));
+
+                DataRow row = clsFuncs.GetSingleUserInformation(user).Rows[0];
+                Assert.Equal("Ann", row["name"]);
+                Assert.Equal(new DateTime(2024, 2, 3), clsCommon.ToDateTime(row["issueDate"].ToString()));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", P("@u", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = @u", P("@u", user));
+            }
+        }
+    
+
+        [Fact]
+        public void EnrolledFingerIsStoredWhereTheUserScreensCountIt()
+        {
+            UseDatabase();
+            string user = "en" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@u"] = user };
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@u, 'Ann')", p);
+                foreach (string table in new[] { ColNames.Table_HR_Employee_FingerPrint, ColNames.Table_HR_Employee_FingerPrint_fp10 })
+                {
+                    string sql = "INSERT INTO " + table + "(" + ColNames.code + "," + ColNames.nFPSize + "," + ColNames.sTmpValue + "," + ColNames.nFP_No + "," +
+                        ColNames.nDeviceID + "," + ColNames.fpVersion + "," + ColNames.nFPSourceType + ") VALUES ('" + user + "', '512', 'TPL', '3', '0', 'SN1', '2')";
+                    Assert.True(Function.winOfis_user_template_Create(sql));
+                }
+                Assert.Equal(2, clsCommon.ToInt(clsSQL.User_GetBioMetric_UserList(user).Rows[0]["FingerCount"]));
+                Assert.True(clsSQL.User_CheckFPFingerIndexExisted(user, 3, true));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = @u", p);
+            }
+        }
+    
+
+        [Fact]
+        public void ChosenUserDefinedFieldIsReadUnderItsHeaderWithTheDatesTheExportReformats()
+        {
+            UseDatabase();
+            string user = "ex" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int typeNo = new Random().Next(900000, 999999);
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@u"] = user, ["@t"] = typeNo, ["@title"] = "T" + typeNo };
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, IssueDate) VALUES (@u, 'Ann', '2024-05-06')", p);
+                clsCommon.SQLUpdateCommand("INSERT INTO userdefinedfield (XTypeNo, XTitle, XType, Alias) VALUES (@t, @title, '0', 'Shoe Size')", p);
+                Assert.True(clsFuncs.UpdateUserSettings(user, "T" + typeNo, "42"));
+
+                DataRow field = clsSQL.User_GetUserDefined().Select("XTypeNo = " + typeNo)[0];
+                string header = field["Field"] + ",", users = "'" + user + "',";
+                using (DataTable source = clsSQL.User_Export(users.Remove(users.Length - 2, 2), header.Remove(header.Length - 2, 2)))
+                {
+                    DataRow row = source.Rows[0];
+                    Assert.Equal("42", row["Shoe_Size"]);
+                    Assert.Equal("2024-05-06", row["From_Date"]);
+                    foreach (string column in new[] { "To_Date", "USR_CreateDate", "USR_LastEdit" })
+                        Assert.True(source.Columns.Contains(column), column);
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM usersetting WHERE UserID = @u", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM userdefinedfield WHERE XTypeNo = @t", p);
+            }
+        }
+
+        [Fact]
+        public void UsbExportWritesTheUserAndTheTemplatesTheScreenReads()
+        {
+            UseDatabase();
+            string user = new Random().Next(900000, 999999).ToString();
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@u"] = user };
+            string folder = Path.Combine(Path.GetTempPath(), "usbexport" + user);
+            Directory.CreateDirectory(folder);
+            try
+            {
+                Assert.True(clsSQL.User_InsertFPTemplate(user, 4, "VFBMMTA=", 5, 1, 10));
+                Assert.True(clsSQL.User_InsertFaceTemplate(user, "FACE", 50, 0));
+                class_ZKUSB_Management clZK = new class_ZKUSB_Management();
+                // ExportColorUser: the user's number and ID, then its templates and faces.
+                Assert.Equal(0, clZK.SSR_PutUserFileDataCard(clsCommon.ToInt(user), user, "Ann", 0, 1, "", "FFFFFFFF", 1));
+                foreach (DataRow fp in clsSQL.User_GetFPTemplate(user, true).Rows)
+                    clZK.PutFinger10FileData(clsCommon.ToInt(user), clsCommon.ToInt(fp["FP_Index"]), fp["FP_Template"].ToString(), 1);
+                Assert.Equal("FACE", clsSQL.User_GetFaceTemplate(user).Rows[0]["Face_Template"]);
+                Assert.Equal(0, clZK.SSR_WriteUserFile(Path.Combine(folder, "USERINFO.BIO")));
+                Assert.Equal(0, clZK.WriteFinger10File(Path.Combine(folder, "FINGER10.BIO")));
+
+                class_ZKUSB_Management reader = new class_ZKUSB_Management();
+                Assert.Equal(0, reader.ReadFinger10File(Path.Combine(folder, "FINGER10.BIO")));
+                int pin = 0, finger = 0;
+                string template = string.Empty;
+                Assert.Equal(0, reader.GetFinger10FileData(ref pin, ref finger, ref template));
+                Assert.Equal(4, finger);
+                Assert.Equal("VFBMMTA=", template);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = @u", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM userface WHERE UserID = @u", p);
+                Directory.Delete(folder, true);
+            }
+        }
+    
+
+        [Fact]
+        public void NewIDTakesTheUserItsTemplatesAndItsAttendance()
+        {
+            UseDatabase();
+            string oldID = "co" + Guid.NewGuid().ToString("N").Substring(0, 8), newID = "cn" + oldID.Substring(2);
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@o"] = oldID, ["@n"] = newID };
+            DateTime time = new DateTime(2026, 3, 4, 9, 0, 0);
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@o, 'Ann')", p);
+                Assert.True(clsSQL.User_InsertFPTemplate(oldID, 1, "TPL", 3, 1, 10));
+                Assert.True(clsSQL.AuditData_Create("SN7", oldID, "1", time.ToString("yyyy-MM-dd HH:mm:ss"), "0", "0", "t",
+                    AttendanceAlgorithm.AuditData_GetCheckSum(time, oldID, "SN7", "Insert"), ""));
+
+                Assert.False(clsSQL.User_CheckUserExisted(newID));
+                using (DataTable dt = clsSQL.User_GetAuditData(oldID))
+                {
+                    Assert.True(clsSQL.User_UpdateUserID(newID, oldID));
+                    foreach (DataRow row in dt.Rows)
+                        Assert.True(clsCommon.SQLUpdateCommand(clsSQL.AuditData_GetControlSum(row, newID, oldID)));
+                }
+
+                Assert.True(clsSQL.User_CheckUserExisted(newID));
+                Assert.False(clsSQL.User_CheckUserExisted(oldID));
+                Assert.True(clsSQL.User_CheckFPFingerIndexExisted(newID, 1, true));
+                DataRow moved = clsSQL.User_GetAuditData(newID).Rows[0];
+                Assert.True(AttendanceAlgorithm.AuditData_IsValidCheckSum(time, moved["checksum"].ToString(), newID, "SN7", "Insert"));
+                Assert.Equal(0, clsSQL.User_GetAuditData(oldID).Rows.Count);
+            }
+            finally
+            {
+                foreach (string table in new[] { "users", "usertemplate" })
+                    clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID IN (@o, @n)", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid IN (@o, @n)", p);
+            }
+        }
+    
+    }
+}
