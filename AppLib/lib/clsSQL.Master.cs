@@ -35,8 +35,8 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("UPDATE department SET DepartmentName = @name WHERE DepartmentID = @id", P("@name", name, "@id", departmentID.ToInt()));
         }
 
-        /// <summary>Sets one column of a department.</summary>
-        public static bool Department_UpdateSingleRecord(string departmentID, string column, string caption, string value, DbType dbType)
+        /// <summary>Sets one column of a department (the screens name its key column as they call it: DepartmentNumber, Memo0, Memo2).</summary>
+        public static bool Department_UpdateSingleRecord(string departmentID, string keyColumn, string column, string value, DbType dbType)
         {
             string old = null;
             return UpdateColumn("department", "DepartmentID", departmentID, column, value, ref old);

@@ -16,7 +16,7 @@ namespace AppLib.lib
         public const string const_ChildRows_Memo0 = "Memo0";
         public const string const_Memo0 = "Description";
         public const string const_Memo1 = "Memo1";
-        public const string const_Memo2 = "Color";
+        public const string const_Memo2 = "const_Memo2";
         public const string const_Memo3 = "const_Memo3";
 
         /// <summary>The department ID that stands for all users (as SystemSettings.UserRoleDepartment "0").</summary>

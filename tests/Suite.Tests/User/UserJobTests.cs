@@ -70,6 +70,10 @@ namespace Suite.Tests.User
                 Assert.True(clsSQL.User_UpdateSingleRecord(user, clsSQL.const_UserTable_UserID, clsSQL.const_UserTable_FirstName, "Bob", DbType.String));
                 Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, clsSQL.const_UserInfoTable_UserID, clsSQL.const_UserInfoTable_Fullname, "Bob", DbType.String));
                 Assert.Equal("Bob", clsCommon.SQLGetSingleRecord("SELECT Name FROM users WHERE UserID = @u", P("@u", user)));
+
+                // The department panel's colour (pnlDepartment.grdcomplete_Click) names the key column first.
+                Assert.True(clsSQL.Department_UpdateSingleRecord(top.ToString(), "DepartmentNumber", "Color", "#FF0000", DbType.String));
+                Assert.Equal("#FF0000", Function.RearrangeDepartmentColor_Get().Select("DepartmentNumber = " + top)[0]["DesColor"]);
             }
             finally
             {
