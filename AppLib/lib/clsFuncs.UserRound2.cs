@@ -53,8 +53,8 @@ namespace AppLib.lib
         /// payType, isPayType, payRate, Gender, cardNo, Password, Privilege, Roster, PayClass,
         /// issueDate, expiryDate, suspendedDate, DOB, Remark, Nationality, Marital_Status, Religion,
         /// Race, the emergency contact, Profile_Pic (and Profile_Pic_Exist 1 when set) and
-        /// enroll_exist (the user ID, for the template checks); the record keeps no class, area or
-        /// verification, which read as none.
+        /// enroll_exist (the user ID, for the template checks); the record keeps no class or area,
+        /// which read as none.
         /// </summary>
         public static System.Data.DataTable GetSingleUserInformation(string sUserID)
         {
@@ -62,7 +62,7 @@ namespace AppLib.lib
                 "u.EmployeeID AS employeeNo, u.IC AS ic, u.Email AS email, u.FirstName AS firstName, u.LastName AS lastName, u.Designation AS desigation, u.Phone AS phone, " +
                 "u.PayType AS payType, u.PayType AS isPayType, u.PayRate AS payRate, u.Gender, u.CardNo AS cardNo, u.Password, u.Privilege, u.DutyGroup AS Roster, i.PayClass, " +
                 "u.IssueDate AS issueDate, u.ExpiryDate AS expiryDate, u.SuspendedDate AS suspendedDate, u.DOB, u.Remark, u.Nationality, u.MaritalStatus AS Marital_Status, u.Religion, u.Race, " +
-                "u.EmergencyName, u.EmergencyContact, u.EmergencyRelation, 0 AS Class, 0 AS Area, 0 AS Verified, '' AS isFace, '' AS VerificationType, '' AS verifyType, " +
+                "u.EmergencyName, u.EmergencyContact, u.EmergencyRelation, 0 AS Class, 0 AS Area, 0 AS Verified, '' AS isFace, COALESCE(i.VerifyType, '') AS VerificationType, COALESCE(i.VerifyType, '') AS verifyType, " +
                 "u.Photo AS Profile_Pic, CASE WHEN u.Photo IS NULL OR u.Photo = '' THEN 0 ELSE 1 END AS Profile_Pic_Exist, u.UserID AS enroll_exist " +
                 "FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID LEFT JOIN userinfo i ON i.UserID = u.UserID WHERE u.UserID = @id",
                 new System.Collections.Generic.Dictionary<string, object> { { "@id", sUserID } });

@@ -13,7 +13,8 @@ namespace AppLib.lib
             { "E-MailAddr", "Email" }, { "EmpCode", "EmployeeID" }, { "Remarks", "Remark" }, { "sUsername", "Name" },
             { "sNationality", "Nationality" }, { "iMaritalStatus", "MaritalStatus" }, { "iReligion", "Religion" }, { "sRace", "Race" },
             { "sIssueDate", "IssueDate" }, { "cValidFrom", "IssueDate" }, { "sExpiryDate", "ExpiryDate" }, { "cValidTo", "ExpiryDate" },
-            { "cDOB", "DOB" }, { "emergency_name", "EmergencyName" }, { "emergency_contact", "EmergencyContact" }, { "emergency_relation", "EmergencyRelation" }
+            { "cDOB", "DOB" }, { "emergency_name", "EmergencyName" }, { "emergency_contact", "EmergencyContact" }, { "emergency_relation", "EmergencyRelation" },
+            { "sPassword", "Password" }, { "iPrivilege", "Privilege" }, { "iUserVerifyType", "VerifyType" }
         };
 
         /// <summary>The date formats that the user screens write dates in (pnlUser, winAddNew).</summary>
@@ -35,11 +36,17 @@ namespace AppLib.lib
                 P("@value", v, "@userid", userID));
         }
 
-        /// <summary>Sets one column of a user's details, adding the details row when it is missing. True when it ran.</summary>
+        /// <summary>
+        /// Sets one column of a user's details, adding the details row when it is missing; the
+        /// password and privilege, which the terminals take from the user's record, are set there.
+        /// True when it ran.
+        /// </summary>
         public static bool UserInfo_UpdateSingleRecord(string userID, string column, string caption, string value, DbType dbType)
         {
             object v = value == "NULL" ? null : value;
             column = UserField(column);
+            if (column == "Password" || column == "Privilege")
+                return User_UpdateSingleRecord(userID, column, caption, value, dbType);
             int n = clsCommon.SQLExecute("UPDATE userinfo SET " + Col(column) + " = @value WHERE UserID = @userid", P("@value", v, "@userid", userID));
             if (n == 0)
                 n = clsCommon.SQLExecute("INSERT INTO userinfo (UserID, " + Col(column) + ") VALUES (@userid, @value)", P("@value", v, "@userid", userID));

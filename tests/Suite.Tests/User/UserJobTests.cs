@@ -146,6 +146,9 @@ namespace Suite.Tests.User
                 Assert.True(clsSQL.User_UpdateSingleRecord(user, "cValidTo", "dtValidTo", new DateTime(2025, 4, 2).ToString("dd MMMM yyyy"), DbType.String));
                 Assert.True(clsSQL.User_UpdateSingleRecord(user, "cDOB", "dtDOB", new DateTime(1990, 5, 6).ToString("dd/MM/yyyy"), DbType.String));
                 Assert.True(clsSQL.User_UpdateSingleRecord(user, "emergency_contact", "user_level", "555", DbType.String));
+                Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "sPassword", "sPasswordNew", "9876", DbType.String));
+                Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "iPrivilege", "sPrivilege", "3", DbType.String));
+                Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "iUserVerifyType", "iUserVerifyTypeNew", "4", DbType.String));
 
                 DataRow row = clsFuncs.GetSingleUserInformation(user).Rows[0];
                 Assert.Equal("a@b.c", row["email"]);
@@ -157,6 +160,9 @@ namespace Suite.Tests.User
                 Assert.Equal(new DateTime(2025, 4, 2), clsCommon.ToDateTime(row["expiryDate"].ToString()));
                 Assert.Equal(new DateTime(1990, 5, 6), clsCommon.ToDateTime(row["DOB"].ToString()));
                 Assert.Equal("555", row["EmergencyContact"]);
+                Assert.Equal("9876", row["Password"]);
+                Assert.Equal(3, clsCommon.ToInt(row["Privilege"]));
+                Assert.Equal(4, clsCommon.ToInt(row["verifyType"]));
             }
             finally
             {
