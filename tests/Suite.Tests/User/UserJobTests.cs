@@ -149,6 +149,7 @@ namespace Suite.Tests.User
                 Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "sPassword", "sPasswordNew", "9876", DbType.String));
                 Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "iPrivilege", "sPrivilege", "3", DbType.String));
                 Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "iUserVerifyType", "iUserVerifyTypeNew", "4", DbType.String));
+                Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "RosterID", "", "R7", DbType.String));
 
                 DataRow row = clsFuncs.GetSingleUserInformation(user).Rows[0];
                 Assert.Equal("a@b.c", row["email"]);
@@ -163,6 +164,7 @@ namespace Suite.Tests.User
                 Assert.Equal("9876", row["Password"]);
                 Assert.Equal(3, clsCommon.ToInt(row["Privilege"]));
                 Assert.Equal(4, clsCommon.ToInt(row["verifyType"]));
+                Assert.Equal("R7", row["Roster"]);
             }
             finally
             {
