@@ -162,7 +162,7 @@ namespace AppLib.IngressLib
         public const string ShiftPerDay_1 = "1";
         public const string SelTimecode = "SelTimecode";
         public const string OLS = "OLS";
-        public const string UserIDNumber_Name = "UserIDNumber_Name";
+        public const string UserIDNumber_Name = "UserID";
         public const string FunctionName_SaveSchedule = "SaveSchedule";
         public const string LogUpdate = "Update";
         public const string LogScheduleID = "ScheduleID";

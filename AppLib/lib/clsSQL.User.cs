@@ -141,10 +141,17 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE UserID = @userid", P("@userid", userID));
         }
 
-        /// <summary>ID and full name of every user.</summary>
+        /// <summary>
+        /// ID and full name of every user, under the names the user import and delete screens
+        /// read too: the ID as PIN, User_ID and f_userid; the name as FULL_NAME and DT_Full_Name;
+        /// Users_First_Name, Users_Last_Name, IDNumber (IC), and the department as
+        /// Ingress_Department / COL4 (name) and Ingress_OfficialDeptNO (its ID).
+        /// </summary>
         public static DataTable User_GetFullName()
         {
-            return clsCommon.SQLDataTable("SELECT UserID, Name AS FullName FROM users ORDER BY UserID");
+            return clsCommon.SQLDataTable("SELECT u.UserID, u.Name AS FullName, u.UserID AS PIN, u.UserID AS User_ID, u.UserID AS f_userid, u.Name AS FULL_NAME, u.Name AS DT_Full_Name, " +
+                "u.FirstName AS Users_First_Name, u.LastName AS Users_Last_Name, u.IC AS IDNumber, COALESCE(d.DepartmentName, '') AS Ingress_Department, " +
+                "COALESCE(d.DepartmentName, '') AS COL4, u.DepartmentID AS Ingress_OfficialDeptNO FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID ORDER BY u.UserID");
         }
 
         /// <summary>Every user.</summary>

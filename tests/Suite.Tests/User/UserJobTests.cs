@@ -362,5 +362,31 @@ namespace Suite.Tests.User
             }
         }
     
+
+        [Fact]
+        public void AdmsImportAndDeleteFindTheUserUnderTheNamesTheyFilterOn()
+        {
+            UseDatabase();
+            string user = new Random().Next(900000, 999999).ToString();
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, FirstName, LastName) VALUES (@u, 'Ann Lee', 'Ann', 'Lee')", P("@u", user));
+                using (DataTable fullNames = clsSQL.User_GetFullName())
+                {
+                    Assert.Equal("Ann Lee", fullNames.Select(SystemSettings.UserIDNumber_Name + "='" + user + "'")[0]["FULL_NAME"]);
+                    Assert.Equal("Lee", fullNames.Select("User_ID = '" + user + "'")[0]["Users_Last_Name"]);
+                    Assert.Single(fullNames.Select("PIN = '" + user + "'"));
+                }
+                using (DataTable tree = clsSQL.User_GetUser_TreeViewItem())
+                {
+                    Assert.Single(tree.Select("HIDDEN_ID=" + user));
+                    Assert.Single(tree.Select("admissionID = '" + user + "'"));
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", P("@u", user));
+            }
+        }
     }
 }
