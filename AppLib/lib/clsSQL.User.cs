@@ -39,8 +39,7 @@ namespace AppLib.lib
         /// <summary>
         /// Sets one column of a user's details, adding the details row when it is missing; the
         /// password, privilege and roster, which the terminals and rosters take from the user's
-        /// record, are set there.
-        /// True when it ran.
+        /// record, are set there. True when it ran.
         /// </summary>
         public static bool UserInfo_UpdateSingleRecord(string userID, string column, string caption, string value, DbType dbType)
         {
