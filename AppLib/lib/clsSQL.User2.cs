@@ -28,10 +28,18 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT UserID, Name FROM users ORDER BY UserID");
         }
 
+        /// <summary>
+        /// A user's node of the user tree: ID, name (DepartmentName is the text shown), department
+        /// (Level, Memo0) and kind; the ID also as the ADMS import and delete read it (admissionID,
+        /// HIDDEN_ID as a number).
+        /// </summary>
+        private const string TreeViewItemColumns = "u.UserID AS ID, u.Name AS DepartmentName, u.Name AS Memo1, u.DepartmentID AS Level, u.DepartmentID AS Memo0, 0 AS UserType, " +
+            "u.UserID AS admissionID, CAST(u.UserID AS SIGNED) AS HIDDEN_ID ";
+
         /// <summary>The users with their departments, for the user tree.</summary>
         public static DataTable User_GetUser_TreeViewItem()
         {
-            return clsCommon.SQLDataTable("SELECT u.UserID, u.Name AS FullName, u.CardNo, u.DepartmentID, d.DepartmentName, d.ParentID " +
+            return clsCommon.SQLDataTable("SELECT u.UserID, u.Name AS FullName, u.CardNo, u.DepartmentID, d.ParentID, " + TreeViewItemColumns +
                 "FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID ORDER BY u.UserID");
         }
 
@@ -39,7 +47,7 @@ namespace AppLib.lib
         public static DataTable User_GetUser_TreeViewItem(string departmentIDs)
         {
             Dictionary<string, object> p = P();
-            return clsCommon.SQLDataTable("SELECT u.UserID, u.Name AS FullName, u.CardNo, u.DepartmentID, d.DepartmentName, d.ParentID " +
+            return clsCommon.SQLDataTable("SELECT u.UserID, u.Name AS FullName, u.CardNo, u.DepartmentID, d.ParentID, " + TreeViewItemColumns +
                 "FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID WHERE u.DepartmentID IN (" + InList(departmentIDs, p, "d") + ") ORDER BY u.UserID", p);
         }
 
@@ -51,10 +59,18 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT u.UserID, u.Name, u.DutyGroup, r.RosterName FROM users u LEFT JOIN roster r ON r.RosterID = u.DutyGroup" + where + " ORDER BY u.UserID", p);
         }
 
-        /// <summary>The fields that the users' records define beyond the standard ones.</summary>
+        /// <summary>
+        /// The fields that the users' records define beyond the standard ones; for the user export
+        /// also as its field list: Field "USR_n " (n from 34, as ExportToFile numbers them), Header,
+        /// Type and ListOfValue.
+        /// </summary>
         public static DataTable User_GetUserDefined()
         {
-            return clsCommon.SQLDataTable("SELECT XTypeNo, XTitle, XType, Alias FROM userdefinedfield ORDER BY XTypeNo");
+            DataTable dt = clsCommon.SQLDataTable("SELECT XTypeNo, XTitle, XType, Alias, Alias AS Header, XType AS Type, '' AS ListOfValue FROM userdefinedfield ORDER BY XTypeNo");
+            dt.Columns.Add("Field", typeof(string));
+            for (int i = 0; i < dt.Rows.Count; i++)
+                dt.Rows[i]["Field"] = "USR_" + (34 + i) + " ";
+            return dt;
         }
 
         /// <summary>The listed users (all when the list is empty) with their numbers of fingerprints and faces.</summary>
