@@ -14,6 +14,13 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT " + CAMERA_COLUMNS + " FROM camera WHERE doorid = @door ORDER BY id", Params("@door", clsCommon.ToInt(sDoorID)));
         }
 
+        /// <summary>The cameras as the door tree shows them under their doors (Cam_ID, Cam_Name, Door_ID, Enabled, Server_indx: its type, Cam_Note: its description or else its name).</summary>
+        public static DataTable GetAllCamera_TreeView()
+        {
+            return clsCommon.SQLDataTable("SELECT id AS Cam_ID, name AS Cam_Name, doorid AS Door_ID, 1 AS Enabled, cameratype AS Server_indx, " +
+                "CASE WHEN description = '' THEN name ELSE description END AS Cam_Note FROM camera ORDER BY id");
+        }
+
         /// <summary>Whether the door has a camera.</summary>
         public static bool IsDoorHasCCTV(string sDoorID)
         {

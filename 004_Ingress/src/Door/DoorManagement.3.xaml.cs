@@ -15,9 +15,9 @@ namespace Ingress.Door
         protected void LoadDeviceNode(TreeViewItem parentnode, Style treeStyle, string iddevice, string deviceType, string deviceName)
         {
             TreeViewItem node = new TreeViewItem();
-            // Tag layout for device nodes is id, name, two "-1" slots, then the device type; index
+            // Tag layout for device nodes is id, name, "-1", the device kind, then the device type; index
             // 4 is what distinguishes the FPC, Keylock and other branches later.
-            node.Tag = new object[] { iddevice, deviceName, "-1", "-1", deviceType };
+            node.Tag = new object[] { iddevice, deviceName, "-1", Glo.RowType.DOORDEVICE, deviceType };
             node.ItemContainerStyle = treeStyle;
             // Only "FPC" and "Keylock" get their own icon and menu; every other type string falls
             // through to the generic slave icon and menu.
@@ -44,7 +44,7 @@ namespace Ingress.Door
             TreeViewItem node = new TreeViewItem();
             // Index 4 is fixed to "Reader", which lets the rename code accept a duplicate reader
             // name instead of rejecting it.
-            node.Tag = new object[] { idSlave, slaveName, "-1", "-1", "Reader" };
+            node.Tag = new object[] { idSlave, slaveName, "-1", Glo.RowType.DOORDEVICE, "Reader" };
             node.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("device_tag.png", slaveName);
             node.ItemContainerStyle = treeStyle;
 
@@ -69,7 +69,7 @@ namespace Ingress.Door
                 TreeViewItem node = new TreeViewItem();
                 // Unlike device nodes, index 4 here holds the camera's server index, not a type
                 // name.
-                node.Tag = new object[] { row["Cam_ID"].ToString(), row["Cam_Name"].ToString(), "-1", "-1", row["Server_indx"].ToString() };
+                node.Tag = new object[] { row["Cam_ID"].ToString(), row["Cam_Name"].ToString(), "-1", Glo.RowType.CAMERA, row["Server_indx"].ToString() };
                 node.ItemContainerStyle = treeStyle;
                 // The header shows Cam_Note, while the tag keeps Cam_Name.
                 node.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("cctv_concept_black", row["Cam_Note"].ToString(), false, false);
@@ -114,8 +114,8 @@ namespace Ingress.Door
                     {
                         TreeViewItem node = new TreeViewItem();
                         node.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("calendar_exclude_weekend.png", r["DoorOpenTimezoneName"].ToString());
-                        // Timezone tags hold id, timezone type, "", then "Timezone".
-                        node.Tag = new object[] { r["PermenantDoorOpenTimezone_ID"].ToString(), r["TimezoneType"].ToString(), "", "Timezone" };
+                        // Timezone tags hold id, timezone type, "", then the holiday or time-zone kind.
+                        node.Tag = new object[] { r["PermenantDoorOpenTimezone_ID"].ToString(), r["TimezoneType"].ToString(), "", Glo.RowType.TIMEZONEHOLIDAY };
                         node.ContextMenu = cmsHolidayTimezone;
                         node.ItemContainerStyle = treeStyle;
                         parentNode.Items.Add(node);
@@ -124,7 +124,7 @@ namespace Ingress.Door
                     {
                         TreeViewItem node = new TreeViewItem();
                         node.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("access_timezone.png", r["DoorOpenTimezoneName"].ToString());
-                        node.Tag = new object[] { r["PermenantDoorOpenTimezone_ID"].ToString(), r["TimezoneType"].ToString(), "", "Timezone" };
+                        node.Tag = new object[] { r["PermenantDoorOpenTimezone_ID"].ToString(), r["TimezoneType"].ToString(), "", Glo.RowType.DOORCYCLE };
                         node.ContextMenu = cmsTimezone;
                         node.ItemContainerStyle = treeStyle;
                         parentNode.Items.Add(node);

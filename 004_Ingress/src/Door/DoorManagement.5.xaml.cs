@@ -57,7 +57,7 @@ namespace Ingress.Door
         /// </summary>
         public void RemoveDeviceFromDoor()
         {
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != "door")
+            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != Glo.RowType.DOORDEVICE)
                 return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
@@ -211,9 +211,9 @@ namespace Ingress.Door
                 string tName = GetAddNewTimezoneName();
                 long iDoorOpenId = clsFuncs.InsertNewDoorTimezone(tName, 0);
                 TreeViewItem item = new TreeViewItem();
-                // The Tag layout matches the other tree nodes: id, name, kind, and one spare slot.
+                // The Tag layout matches the other tree nodes: id, name, one spare slot, and the kind.
                 // The kind string is what RemoveDoorTimezone checks.
-                item.Tag = new object[] { iDoorOpenId.ToString(), tName, "doorTimezone", "" };
+                item.Tag = new object[] { iDoorOpenId.ToString(), tName, "", "doorTimezone" };
                 item.ContextMenu = cmsTimezone;
                 item.Header = clsFuncs.PopulateMultilangual("Current timezone", tName);
                 item.ItemContainerStyle = FindResource("BlueSilverBorder") as System.Windows.Style;
@@ -378,7 +378,7 @@ namespace Ingress.Door
                 string tName = GetAddNewTimezoneName_Holiday();
                 long iDoorOpenId = clsFuncs.InsertNewDoorTimezone(tName, 1);
                 TreeViewItem item = new TreeViewItem();
-                item.Tag = new object[] { iDoorOpenId.ToString(), tName, "doorHolidayTimezone", "" };
+                item.Tag = new object[] { iDoorOpenId.ToString(), tName, "", "doorHolidayTimezone" };
                 item.ContextMenu = cmsHolidayTimezone;
                 item.Header = clsFuncs.PopulateMultilangual("Current holiday timezone", tName);
                 item.ItemContainerStyle = FindResource("BlueSilverBorder") as System.Windows.Style;

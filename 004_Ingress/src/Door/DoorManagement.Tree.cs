@@ -7,7 +7,7 @@ namespace Ingress.Door
 {
     /// <summary>
     /// Members of DoorManagement whose piece is lost: its captions, the building of the door tree
-    /// (door groups, their doors with their devices, then the time zones) and the door counts of
+    /// (door groups, their doors with their devices and cameras, then the time zones) and the door counts of
     /// the group nodes.
     /// </summary>
     public partial class DoorManagement
@@ -34,14 +34,15 @@ namespace Ingress.Door
                 ContextMenu = cmsDoorGroup,
                 ItemContainerStyle = style
             };
-            AddDoorGroupItems(root, "0", style);
+            using (DataTable cameras = clsFuncs.GetAllCamera_TreeView())
+                AddDoorGroupItems(root, "0", style, cameras);
             treeView.Items.Add(root);
             root.IsExpanded = true;
             BuildQuickAccessButtonForAllChildrenNode(root, root, true, true);
             LoadTreeView_TimezoneNode(style);
         }
 
-        private void AddDoorGroupItems(TreeViewItem parent, string sGroupID, Style style)
+        private void AddDoorGroupItems(TreeViewItem parent, string sGroupID, Style style, DataTable cameras)
         {
             using (DataTable groups = clsFuncs.GetAllDoorGroupInDoorGroup(sGroupID))
             {
@@ -55,7 +56,7 @@ namespace Ingress.Door
                         ContextMenu = cmsDoorGroup,
                         ItemContainerStyle = style
                     };
-                    AddDoorGroupItems(node, id, style);
+                    AddDoorGroupItems(node, id, style, cameras);
                     parent.Items.Add(node);
                 }
             }
@@ -76,6 +77,7 @@ namespace Ingress.Door
                         foreach (DataRow device in devices.Rows)
                             LoadDeviceNode(node, style, device["DeviceID"].ToString(), row["DoorType"].ToString(), device["ControllerNameId"].ToString());
                     }
+                    LoadCamera(cameras, node, style, id);
                     parent.Items.Add(node);
                 }
             }
