@@ -424,7 +424,7 @@ namespace AppLib.lib
         public const string TREE_NODE_TYPE_MULTICARD_COMBINATION_COMBINATIONZONE = "TREE_NODE_TYPE_MULTICARD_COMBINATION_COMBINATIONZONE";
         public const string TREE_NODE_TYPE_MULTICARD_USERGROUP = "TREE_NODE_TYPE_MULTICARD_USERGROUP";
         public const string TREE_NODE_TYPE_MULTICARD_USERGROUP_GROUPUSER = "TREE_NODE_TYPE_MULTICARD_USERGROUP_GROUPUSER";
-        public const string TREE_NODE_TYPE_ZONE = "TREE_NODE_TYPE_ZONE";
+        public const string TREE_NODE_TYPE_ZONE = "zone";
         public const string TableDoorCamera_Description = "description";
         public const string TransactionLogPath = "TransactionLogPath";
         public const string TreeNodeType_Device = Rtree_SlaveUnit;
@@ -865,21 +865,22 @@ namespace AppLib.lib
             Alphanumeric
         }
 
+        // The zone types by name (zonetype.ZoneTypeName, as wAddZone keeps them) and by ID.
         public static class ZONE_TYPE
         {
-            public const string AP = "AP";
-            public const string FireAlarm = "FireAlarm";
-            public const string FirstCardUnlock = "FirstCardUnlock";
+            public const string AP = "Antipassback";
+            public const string FireAlarm = "Fire Alarm";
+            public const string FirstCardUnlock = "First Card Unlock";
             public const string Interlocking = "Interlocking";
             public const string MulticardCombination = "MulticardCombination";
         }
 
         public static class Zone_Type_ID
         {
-            public const string Antipassback = "Antipassback";
-            public const string FireAlarm = "FireAlarm";
-            public const string FirstCardUnlock = "FirstCardUnlock";
-            public const string Interlocking = "Interlocking";
+            public const string Antipassback = "1";
+            public const string FireAlarm = "3";
+            public const string FirstCardUnlock = "4";
+            public const string Interlocking = "2";
         }
 
         public static class ddlClassname

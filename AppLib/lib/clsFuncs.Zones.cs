@@ -135,16 +135,16 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT * FROM zone ORDER BY ZoneName");
         }
 
-        /// <summary>All zone types (ID, name).</summary>
+        /// <summary>All zone types: Name (the value the zone windows keep), Display (the text to translate for the list) and ID.</summary>
         public static DataTable GetAllZoneTypeName()
         {
-            return clsCommon.SQLDataTable("SELECT ZoneTypeID, ZoneTypeName FROM zonetype ORDER BY ZoneTypeID");
+            return clsCommon.SQLDataTable("SELECT ZoneTypeName AS Name, ZoneTypeName AS Display, ZoneTypeID AS ID FROM zonetype ORDER BY ZoneTypeID");
         }
 
         /// <summary>All zone types with their names in the chosen language.</summary>
         public static DataTable GetAllZoneType_Multilangual()
         {
-            return PopulateMultilangual_DataTable(GetAllZoneTypeName(), "ZoneTypeName");
+            return PopulateMultilangual_DataTable(GetAllZoneTypeName(), "Name");
         }
 
         /// <summary>The zones of a type (given as its ID or its name).</summary>

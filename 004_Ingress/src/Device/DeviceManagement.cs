@@ -429,9 +429,9 @@ namespace Ingress.Device
 				if (new_zoneID != 0)
 				{
 					TreeViewItem newNode = new TreeViewItem();
-					// A zone tag is ordered differently from a group tag: id, name, "zone", empty,
-					// zone type.
-					newNode.Tag = new object[] {new_zoneID.ToString(), zone_name, "zone", "", zone_type};
+					// A zone tag is ordered differently from a group tag: id, name, "zone" twice (as
+					// the zone tree's nodes), zone type.
+					newNode.Tag = new object[] {new_zoneID.ToString(), zone_name, "zone", "zone", zone_type};
 					newNode.Header = TreeViewHelper.BuildNodeImagePath(TreeViewHelper.GetZoneImageByZoneType(zone_type),
 						zone_name);
 					newNode.ItemContainerStyle = FindResource("DefaultAECTreeviewStyle") as Style;
