@@ -37,23 +37,27 @@ namespace AppLib.lib
         /// Every door with the columns the door screens read: id, doorid, name, description,
         /// parentgroup (its door group), doortype and waccess (its type), ioaddress (the ID its
         /// cameras name), status (its state code, 255 when normal), doorstatus (its state) and
-        /// hascamera. The door list holds no per-role list, so isMaster gives the same doors.
+        /// hascamera; doorName, doorgroupID and IconPath (none) as the door picker (DoorTree) reads
+        /// them. The door list holds no per-role list, so isMaster gives the same doors.
         /// </summary>
         public static DataTable GetAllDoor(bool isMaster = false)
         {
             return clsCommon.SQLDataTable("SELECT d.DoorID AS id, d.DoorID AS doorid, d.DoorName AS name, d.DoorName AS description, d.DoorGroupID AS parentgroup, " +
                 "d.DoorType AS doortype, d.DoorType AS waccess, d.DoorID AS ioaddress, COALESCE(s.StatusCode, 255) AS status, COALESCE(s.Status, '') AS doorstatus, " +
-                "CASE WHEN EXISTS (SELECT 1 FROM camera c WHERE c.DoorID = d.DoorID) THEN 'True' ELSE 'False' END AS hascamera " +
+                "CASE WHEN EXISTS (SELECT 1 FROM camera c WHERE c.DoorID = d.DoorID) THEN 'True' ELSE 'False' END AS hascamera, " +
+                "d.DoorName AS doorName, d.DoorGroupID AS doorgroupID, '' AS IconPath " +
                 "FROM door d LEFT JOIN doorstate s ON s.DoorID = d.DoorID ORDER BY d.DoorName");
         }
 
         /// <summary>
         /// The door groups as a tree: id, parentid (null for a top group), name, description and
-        /// permission ("1": shown under the user's door-group role).
+        /// permission ("1": shown under the user's door-group role); doorGroupID, doorGroupname and
+        /// IconPath (none) as the door picker (DoorTree) reads them.
         /// </summary>
         public static DataTable GetAllDoorGroup(bool isMaster = false)
         {
-            return clsCommon.SQLDataTable("SELECT DoorGroupID AS id, CASE WHEN ParentID = 0 THEN NULL ELSE ParentID END AS parentid, Name AS name, Name AS description, '1' AS permission " +
+            return clsCommon.SQLDataTable("SELECT DoorGroupID AS id, CASE WHEN ParentID = 0 THEN NULL ELSE ParentID END AS parentid, Name AS name, Name AS description, '1' AS permission, " +
+                "DoorGroupID AS doorGroupID, Name AS doorGroupname, '' AS IconPath " +
                 "FROM doorgroup ORDER BY Name");
         }
 

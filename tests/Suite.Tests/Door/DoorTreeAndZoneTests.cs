@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.Door
+{
+    /// <summary>The door tree's nodes and reads, the door picker of the visual map, and adding a zone (against the MariaDB that .ci/db starts).</summary>
+    [Collection("SystemSettings")]
+    public class DoorTreeAndZoneTests
+    {
+        private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+
+        [Fact]
+        public void TreeNodeKindsAreTheValuesTheHandlersCompare()
+        {
+            // BindAddNewDoorGroup compares "6", the door's device and time zone items "door", the time zone removals their own kinds.
+            Assert.Equal("6", global::Ingress.Glo.RowType.DOORGROUP);
+            Assert.Equal("door", global::Ingress.Glo.RowType.DOOR);
+            Assert.Equal("doorTimezone", global::Ingress.Glo.RowType.DOORCYCLE);
+            Assert.Equal("doorHolidayTimezone", global::Ingress.Glo.RowType.TIMEZONEHOLIDAY);
+            Assert.Equal(clsConst.Rtree_CCTV, global::Ingress.Glo.RowType.CAMERA);
+            Assert.Equal(clsConst.TreeNodeType_Device, global::Ingress.Glo.RowType.DOORDEVICE);
+        }
+
+        [Fact]
+        public void ADoorsCameraIsReadAsTheTreeLoadsIt()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string name = "D" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long door = clsFuncs.InsertNewDoor(name, 0, "1");
+            try
+            {
+                long camera = clsFuncs.InsertCamera_Milestone(name + "cam", door.ToString());
+                using (DataTable dt = clsFuncs.GetAllCamera_TreeView())
+                {
+                    DataRow[] rows = dt.Select("Door_ID = " + door + " AND Enabled = 1");
+                    Assert.Single(rows);
+                    Assert.Equal(camera.ToString(), rows[0]["Cam_ID"].ToString());
+                    Assert.Equal(name + "cam", rows[0]["Cam_Name"].ToString());
+                    Assert.Equal(name + "cam", rows[0]["Cam_Note"].ToString());
+                    Assert.NotEqual("0", rows[0]["Server_indx"].ToString());
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM camera WHERE doorid = @door", new Dictionary<string, object> { ["@door"] = door });
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", new Dictionary<string, object> { ["@door"] = door });
+            }
+        }
+
+        [Fact]
+        public void TheDoorPickerFindsADoorUnderItsNestedGroup()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string name = "G" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long top = clsFuncs.InsertNewDoorGroup(name, "0", 0);
+            long sub = clsFuncs.InsertNewDoorGroup(name + "s", top.ToString(), 1);
+            long door = clsFuncs.InsertNewDoor(name + "d", sub, "1");
+            try
+            {
+                using (DataTable doors = clsFuncs.GetAllDoor())
+                using (DataTable groups = clsFuncs.GetAllDoorGroup())
+                using (DataSet ds = new DataSet())
+                {
+                    ds.Tables.Add(groups);
+                    ds.Relations.Add("ParentChild", ds.Tables[0].Columns["doorGroupID"], ds.Tables[0].Columns["ParentID"]);
+                    DataRow topRow = groups.Select("doorGroupID = " + top)[0];
+                    Assert.True(topRow.IsNull("ParentID"));
+                    DataRow subRow = Assert.Single(topRow.GetChildRows("ParentChild"));
+                    Assert.Equal(name + "s", subRow["doorGroupname"].ToString());
+                    DataRow doorRow = Assert.Single(doors.Select("doorgroupID = " + subRow["doorGroupID"]));
+                    Assert.Equal(door.ToString(), doorRow["doorID"].ToString());
+                    Assert.Equal(name + "d", doorRow["doorName"].ToString());
+                    Assert.Equal("1", doorRow["doorType"].ToString());
+                    Assert.Equal(string.Empty, doorRow["IconPath"].ToString());
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", new Dictionary<string, object> { ["@door"] = door });
+                clsCommon.SQLUpdateCommand("DELETE FROM doorgroup WHERE DoorGroupID IN (@top, @sub)", new Dictionary<string, object> { ["@top"] = top, ["@sub"] = sub });
+            }
+        }
+
+        [Fact]
+        public void AZoneIsAddedUnderTheTypeTheWindowOffers()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string zoneTypeName = null;
+            using (DataTable types = clsFuncs.GetAllZoneTypeName())
+            {
+                foreach (DataRow row in types.Rows)
+                    if (row[0].ToString() == "Antipassback")
+                        zoneTypeName = row[0].ToString();
+            }
+            Assert.Equal(clsConst.ZONE_TYPE.AP, zoneTypeName);
+            string zoneTypeID = clsFuncs.GetZoneTypeIDByZoneTypeName(zoneTypeName);
+            Assert.Equal(clsConst.Zone_Type_ID.Antipassback, zoneTypeID);
+
+            string name = "Z" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Assert.Equal(0, clsFuncs.GetZoneIDByZoneName(name, zoneTypeID));
+            long zone = clsFuncs.InsertNewZone(name, zoneTypeID);
+            try
+            {
+                Assert.True(zone > 0);
+                Assert.Equal(zoneTypeName, clsFuncs.GetZoneTypeByZoneID(zone.ToString()));
+                Assert.Equal(clsConst.Zone_Type_ID.Antipassback, clsFuncs.GetZoneTypeIDByZoneID(zone.ToString()));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM zone WHERE ZoneID = @zone", new Dictionary<string, object> { ["@zone"] = zone });
+            }
+        }
+    }
+}
