@@ -17,6 +17,14 @@ namespace AppLib.lib
             return clsCommon.SQLGetSingleRecord("SELECT MAX(" + idColumn + ") FROM " + table + " WHERE Name = @name", p).ToInt();
         }
 
+        /// <summary>
+        /// A time zone's columns with its times as TimeZone and TMZ_Timezone, and as the door time
+        /// zone list reads it: intDTZ_TimeZoneID, intTS_ID (its time set), strGRP_Description (its
+        /// name), no door (intDTZ_DoorID, intGRP_ID 0, strDRPG_Description empty).
+        /// </summary>
+        private const string TimeZoneColumns = "z.*, z.TimeSpans AS TimeZone, z.TimeSpans AS TMZ_Timezone, z.TimeZoneID AS intDTZ_TimeZoneID, " +
+            "COALESCE(s.TimeSetID, 0) AS intTS_ID, z.Name AS strGRP_Description, 0 AS intDTZ_DoorID, 0 AS intGRP_ID, '' AS strDRPG_Description";
+
         private static int Count(string sql, Dictionary<string, object> p)
         {
             return clsCommon.SQLGetSingleRecord(sql, p).ToInt();
@@ -40,22 +48,40 @@ namespace AppLib.lib
             return InsertAndGetID("timeset", "TimeSetID", name);
         }
 
-        /// <summary>Sets the first time zone of a time set.</summary>
-        public static bool Access_TimeSet_UpdateTimeZone_1(string timeSetID, string timeZoneID)
+        /// <summary>Sets the times ("HHmmHHmm" a day, as the time set screen builds them) of a time set's first time zone.</summary>
+        public static bool Access_TimeSet_UpdateTimeZone_1(string timeSetID, string timeZone)
         {
-            return clsCommon.SQLUpdateCommand("UPDATE timeset SET Zone1 = @zone WHERE TimeSetID = @id", P("@zone", timeZoneID.ToInt(), "@id", timeSetID.ToInt()));
+            return Access_TimeSet_SetZoneTimes(timeSetID, 1, timeZone);
         }
 
-        /// <summary>Sets the second time zone of a time set.</summary>
-        public static bool Access_TimeSet_UpdateTimeZone_2(string timeSetID, string timeZoneID)
+        /// <summary>Sets the times of a time set's second time zone.</summary>
+        public static bool Access_TimeSet_UpdateTimeZone_2(string timeSetID, string timeZone)
         {
-            return clsCommon.SQLUpdateCommand("UPDATE timeset SET Zone2 = @zone WHERE TimeSetID = @id", P("@zone", timeZoneID.ToInt(), "@id", timeSetID.ToInt()));
+            return Access_TimeSet_SetZoneTimes(timeSetID, 2, timeZone);
         }
 
-        /// <summary>Sets the third time zone of a time set.</summary>
-        public static bool Access_TimeSet_UpdateTimeZone_3(string timeSetID, string timeZoneID)
+        /// <summary>Sets the times of a time set's third time zone.</summary>
+        public static bool Access_TimeSet_UpdateTimeZone_3(string timeSetID, string timeZone)
         {
-            return clsCommon.SQLUpdateCommand("UPDATE timeset SET Zone3 = @zone WHERE TimeSetID = @id", P("@zone", timeZoneID.ToInt(), "@id", timeSetID.ToInt()));
+            return Access_TimeSet_SetZoneTimes(timeSetID, 3, timeZone);
+        }
+
+        /// <summary>
+        /// Stores the times in the time zone that the time set links under Zone1..3 (TimeSpans,
+        /// where the readers of a time set's time zones take them); a time set with none there
+        /// gets a new time zone named after it, linked in that place.
+        /// </summary>
+        private static bool Access_TimeSet_SetZoneTimes(string timeSetID, int zone, string timeZone)
+        {
+            string column = "Zone" + zone;
+            int zoneID = GetColumn("timeset", "TimeSetID", timeSetID.ToInt().ToString(), column).ToInt();
+            if (zoneID == 0)
+            {
+                zoneID = InsertAndGetID("timezone", "TimeZoneID", "TS" + timeSetID);
+                if (zoneID == 0 || !clsCommon.SQLUpdateCommand("UPDATE timeset SET " + column + " = @zone WHERE TimeSetID = @id", P("@zone", zoneID, "@id", timeSetID.ToInt())))
+                    return false;
+            }
+            return Access_TimeZone_UpdateTimeZone(zoneID.ToString(), timeZone);
         }
 
         /// <summary>Removes a time set.</summary>
@@ -109,14 +135,17 @@ namespace AppLib.lib
         /// <summary>The time zones of a time set, in its order.</summary>
         public static DataTable Access_GetTimeZone_ByTimeSetID(string timeSetID)
         {
-            return clsCommon.SQLDataTable("SELECT z.* FROM timeset s INNER JOIN timezone z ON z.TimeZoneID IN (s.Zone1, s.Zone2, s.Zone3) " +
-                "WHERE s.TimeSetID = @id ORDER BY CASE z.TimeZoneID WHEN s.Zone1 THEN 1 WHEN s.Zone2 THEN 2 ELSE 3 END", P("@id", timeSetID.ToInt()));
+            return clsCommon.SQLDataTable("SELECT " + TimeZoneColumns + ", z.TimeZoneID AS TZIndex, CONCAT('TZ', n.No) AS TMZ_Day " +
+                "FROM timeset s INNER JOIN (SELECT 1 AS No UNION ALL SELECT 2 UNION ALL SELECT 3) n " +
+                "INNER JOIN timezone z ON z.TimeZoneID = CASE n.No WHEN 1 THEN s.Zone1 WHEN 2 THEN s.Zone2 ELSE s.Zone3 END " +
+                "WHERE s.TimeSetID = @id ORDER BY n.No", P("@id", timeSetID.ToInt()));
         }
 
         /// <summary>The time zones that are not holiday time zones.</summary>
         public static DataTable Access_GetTimeZone_WithoutHolidayTZ()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM timezone WHERE IsHoliday = 0 ORDER BY TimeZoneID");
+            return clsCommon.SQLDataTable("SELECT " + TimeZoneColumns + " FROM timezone z LEFT JOIN timeset s ON z.TimeZoneID IN (s.Zone1, s.Zone2, s.Zone3) " +
+                "WHERE z.IsHoliday = 0 ORDER BY z.TimeZoneID");
         }
 
         /// <summary>The holiday time zones among the time zones.</summary>
@@ -149,10 +178,10 @@ namespace AppLib.lib
             return Access_GetTimeZone_Holiday();
         }
 
-        /// <summary>One holiday time zone.</summary>
+        /// <summary>One holiday time zone, its name as Description and its description as Remarks (as pnlTimeZone reads them).</summary>
         public static DataTable Access_GetHolidayTimeZone(string timeZoneID)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM timezone WHERE IsHoliday = 1 AND TimeZoneID = @id", P("@id", timeZoneID.ToInt()));
+            return clsCommon.SQLDataTable("SELECT TimeZoneID, Name, TimeSpans, IsHoliday, Name AS Description, Description AS Remarks FROM timezone WHERE IsHoliday = 1 AND TimeZoneID = @id", P("@id", timeZoneID.ToInt()));
         }
 
         /// <summary>Adds a holiday time zone; its new ID, 0 when it was not added.</summary>

@@ -34,18 +34,18 @@ namespace AppLib.lib
 
         #region Time sets: a window's days
 
-        /// <summary>Sets the second time zone of a time set with the number of days it applies to.</summary>
-        public static bool Access_TimeSet_UpdateTimeZone_2(string timeSetID, string timeZoneID, int dayCount)
+        /// <summary>Sets the times of a time set's second time zone with the number of days it applies to.</summary>
+        public static bool Access_TimeSet_UpdateTimeZone_2(string timeSetID, string timeZone, int dayCount)
         {
-            return clsCommon.SQLUpdateCommand("UPDATE timeset SET Zone2 = @zone, Zone2Days = @days WHERE TimeSetID = @id",
-                P("@zone", timeZoneID.ToInt(), "@days", dayCount, "@id", timeSetID.ToInt()));
+            return Access_TimeSet_UpdateTimeZone_2(timeSetID, timeZone) &&
+                clsCommon.SQLUpdateCommand("UPDATE timeset SET Zone2Days = @days WHERE TimeSetID = @id", P("@days", dayCount, "@id", timeSetID.ToInt()));
         }
 
-        /// <summary>Sets the third time zone of a time set with the number of days it applies to.</summary>
-        public static bool Access_TimeSet_UpdateTimeZone_3(string timeSetID, string timeZoneID, int dayCount)
+        /// <summary>Sets the times of a time set's third time zone with the number of days it applies to.</summary>
+        public static bool Access_TimeSet_UpdateTimeZone_3(string timeSetID, string timeZone, int dayCount)
         {
-            return clsCommon.SQLUpdateCommand("UPDATE timeset SET Zone3 = @zone, Zone3Days = @days WHERE TimeSetID = @id",
-                P("@zone", timeZoneID.ToInt(), "@days", dayCount, "@id", timeSetID.ToInt()));
+            return Access_TimeSet_UpdateTimeZone_3(timeSetID, timeZone) &&
+                clsCommon.SQLUpdateCommand("UPDATE timeset SET Zone3Days = @days WHERE TimeSetID = @id", P("@days", dayCount, "@id", timeSetID.ToInt()));
         }
 
         #endregion

@@ -99,7 +99,7 @@ namespace AppLib.lib
         public static bool Access_CreateTimeZone(string timeSetID)
         {
             int zone = InsertAndGetID("timezone", "TimeZoneID", "TS" + timeSetID);
-            return zone > 0 && Access_TimeSet_UpdateTimeZone_1(timeSetID, zone.ToString());
+            return zone > 0 && clsCommon.SQLUpdateCommand("UPDATE timeset SET Zone1 = @zone WHERE TimeSetID = @id", P("@zone", zone, "@id", timeSetID.ToInt()));
         }
 
         /// <summary>The user group of an access group.</summary>

@@ -1257,7 +1257,7 @@ namespace Ingress.Access
 
             // For a new time set, the door time zone rows created with it are mirrored into the
             // door time zone folder so they appear without a refresh.
-            if (((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "TimeZone_Normal")
+            if (SystemSettings.IsEnableTimezone && ((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "TimeZone_Normal")
             {
                 if (iNum != 0)
                 {
@@ -1427,7 +1427,7 @@ namespace Ingress.Access
 
 
             // m_CurrTreeNode still refers to the removed node, so its Tag remains readable here.
-            if (((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "TimeZone_Normal")
+            if (SystemSettings.IsEnableTimezone && ((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "TimeZone_Normal")
             {
                 TreeViewItem currTreeNode = (TreeViewItem)AccessTreeView.Items[2];
                 // FromID matches on Tag[4], the time set id, of each door time zone node. It is
