@@ -1272,6 +1272,8 @@ ALTER TABLE device ADD COLUMN IF NOT EXISTS TFTMachine TINYINT NOT NULL DEFAULT 
 -- The number of days a time set's second and third time zones apply to (pnlTime).
 ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Zone2Days INT NOT NULL DEFAULT 0;
 ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Zone3Days INT NOT NULL DEFAULT 0;
+-- A time set's description (pnlTime's Apply stores it).
+ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NOT NULL DEFAULT '';
 -- The operation logs downloaded from the terminals (pnlDevice).
 CREATE TABLE IF NOT EXISTS deviceoplog (
   id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,

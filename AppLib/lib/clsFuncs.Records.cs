@@ -73,11 +73,34 @@ namespace AppLib.lib
             return UpdateColumnByKey("door", "DoorID", clsCommon.ToInt(sDoorID), sFieldName, objValue);
         }
         /// <summary>
+        /// The access screens' names (table/key column/value column) of the fields they store, and
+        /// the schema's: a time set's name and description (pnlTime), a holiday time zone's name
+        /// and remarks (AccessManagement, pnlTimeZone), a verify type's name.
+        /// </summary>
+        private static readonly Dictionary<string, string[]> AccessInformationNames = new Dictionary<string, string[]>
+        {
+            ["TimeSet/UpdateName/Update"] = new[] { "timeset", "TimeSetID", "Name" },
+            ["TimeSet/UpdateDescription/Update"] = new[] { "timeset", "TimeSetID", "Description" },
+            ["HolidayTimeZone/intZone_ID/strZone_Description"] = new[] { "timezone", "TimeZoneID", "Name" },
+            ["Holiday/intZone_ID/strZone_Description"] = new[] { "timezone", "TimeZoneID", "Name" },
+            ["TimeZoneAccessInformation/TimeZoneID/Description"] = new[] { "timezone", "TimeZoneID", "Name" },
+            ["TimeZoneAccessInformation/TimeZoneID/Remarks"] = new[] { "timezone", "TimeZoneID", "Description" },
+            ["Verify/intType_ID/strType_Name"] = new[] { "verify", "VerifyID", "Name" },
+        };
+
+        /// <summary>
         /// Renames an access control item (stores the new text in the value column of its row in
         /// the table) and records the change in the client access log.
         /// </summary>
         public static bool Update_AccessInformation(string sNewValue, string sOldValue, string sTable, string sIDColumn, string sValueColumn, object objID, string sLogTitle, string sAction, string sLogCategory)
         {
+            string[] arrNames;
+            if (AccessInformationNames.TryGetValue(sTable + "/" + sIDColumn + "/" + sValueColumn, out arrNames))
+            {
+                sTable = arrNames[0];
+                sIDColumn = arrNames[1];
+                sValueColumn = arrNames[2];
+            }
             if (!IsPlainColumnName(sTable) || !IsPlainColumnName(sIDColumn))
                 return false;
             if (!UpdateColumnByKey(sTable, sIDColumn, objID, sValueColumn, sNewValue))

@@ -581,12 +581,12 @@ namespace Ingress.Access
 
                         // Only a successful name update refreshes the tree node's header and Tag
                         // further down.
-                        isChangeName = AppLib.lib.clsFuncs.Update_AccessInformation(txtName.Text.Trim(), sName_old, "Description", "", "TimeZoneAccessInformation", lstrTZID, "TimeZoneID", loginInfo, "Name");
+                        isChangeName = AppLib.lib.clsFuncs.Update_AccessInformation(txtName.Text.Trim(), sName_old, "TimeZoneAccessInformation", "TimeZoneID", "Description", lstrTZID, "", loginInfo, "Name");
                     }
 
                     if (sDesc_old != txtDesc.Text.Trim())
                     {
-                        AppLib.lib.clsFuncs.Update_AccessInformation(txtDesc.Text.Trim(), sDesc_old, "Remarks", "", "TimeZoneAccessInformation", lstrTZID, "TimeZoneID", loginInfo, "Description");
+                        AppLib.lib.clsFuncs.Update_AccessInformation(txtDesc.Text.Trim(), sDesc_old, "TimeZoneAccessInformation", "TimeZoneID", "Remarks", lstrTZID, "", loginInfo, "Description");
                     }
                 }
 

@@ -667,12 +667,12 @@ namespace Ingress.Access
 
                     // isSaved reflects only the name update. It decides whether the tree node
                     // caption is refreshed below.
-                    isSaved = clsFuncs.Update_AccessInformation(txtName.Text.Trim(), sName_old, clsTable.VERIFYTYPE, clsVerification.VERIFYNAME, clsVerification.VERIFYTYPEID, lstrVerifyID, clsTable.VERIFYTYPE, clientLanguageCode, "Nama");
+                    isSaved = clsFuncs.Update_AccessInformation(txtName.Text.Trim(), sName_old, clsTable.VERIFYTYPE, clsVerification.VERIFYTYPEID, clsVerification.VERIFYNAME, lstrVerifyID, clsTable.VERIFYTYPE, clientLanguageCode, "Nama");
                 }
 
                 if (sDesc_old != txtDesc.Text.Trim())
                 {
-                    clsFuncs.Update_AccessInformation(txtDesc.Text.Trim(), sDesc_old, clsTable.VERIFYTYPE, clsVerification.VERIFYDESC, clsVerification.VERIFYTYPEID, lstrVerifyID, clsTable.VERIFYTYPE, clientLanguageCode, "Keterangan");
+                    clsFuncs.Update_AccessInformation(txtDesc.Text.Trim(), sDesc_old, clsTable.VERIFYTYPE, clsVerification.VERIFYTYPEID, clsVerification.VERIFYDESC, lstrVerifyID, clsTable.VERIFYTYPE, clientLanguageCode, "Keterangan");
                 }
 
                 // Only the tab currently shown is saved. Edits left on the other tab are not

@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.Access
+{
+    /// <summary>Time sets as the access screens make, apply and rename them, and the renames of holiday time zones and verify types (against the MariaDB that .ci/db starts).</summary>
+    [Collection("SystemSettings")]
+    public class TimeSetTests
+    {
+        private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+
+        private static readonly string Week = string.Concat(System.Linq.Enumerable.Repeat("08001700", 7));
+
+        [Fact]
+        public void AppliedTimesAreReadBackAsTheTransferAndExportReadThem()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string name = "TS" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int timeSet = clsSQL.Access_CreateTimeSet(name);
+            try
+            {
+                Assert.True(clsSQL.Access_CreateTimeZone(timeSet.ToString()));
+                string zone1 = clsCommon.SQLGetSingleRecord("SELECT Zone1 FROM timeset WHERE TimeSetID = @id", new Dictionary<string, object> { ["@id"] = timeSet });
+
+                Assert.True(clsSQL.Access_TimeSet_UpdateTimeZone_1(timeSet.ToString(), Week));
+                Assert.True(clsSQL.Access_TimeSet_UpdateTimeZone_2(timeSet.ToString(), Week.Replace("0800", "1800"), 2));
+                Assert.Equal(zone1, clsCommon.SQLGetSingleRecord("SELECT Zone1 FROM timeset WHERE TimeSetID = @id", new Dictionary<string, object> { ["@id"] = timeSet }));
+
+                using (DataTable dt = clsSQL.Access_GetTimeZone_ByTimeSetID(timeSet.ToString()))
+                {
+                    Assert.Equal(2, dt.Rows.Count);
+                    Assert.Equal("TZ1", dt.Rows[0]["TMZ_Day"].ToString());
+                    Assert.Equal(Week, dt.Rows[0]["TMZ_Timezone"].ToString());
+                    Assert.Equal(Week, dt.Rows[0]["TimeZone"].ToString());
+                    Assert.Equal(zone1, dt.Rows[0]["TZIndex"].ToString());
+                    Assert.Equal("TZ2", dt.Rows[1]["TMZ_Day"].ToString());
+                    Assert.StartsWith("18001700", dt.Rows[1]["TimeZone"].ToString());
+                    // The access tree's door time zone node of a new time set.
+                    Assert.Equal(timeSet.ToString(), dt.Rows[0]["intTS_ID"].ToString());
+                    Assert.Equal(zone1, dt.Rows[0]["intDTZ_TimeZoneID"].ToString());
+                    Assert.Equal(string.Empty, dt.Rows[0]["strDRPG_Description"].ToString());
+                    Assert.Equal("0", dt.Rows[0]["intDTZ_DoorID"].ToString());
+                    Assert.Equal("0", dt.Rows[0]["intGRP_ID"].ToString());
+                }
+                using (DataTable dt = clsSQL.Access_GetTimeZone_WithoutHolidayTZ())
+                    Assert.Equal(timeSet.ToString(), dt.Select("intDTZ_TimeZoneID = " + zone1)[0]["intTS_ID"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = @name", new Dictionary<string, object> { ["@name"] = "TS" + timeSet });
+                clsSQL.Access_RemoveTimeSet(timeSet.ToString());
+            }
+        }
+
+        [Fact]
+        public void RenamesAndDescriptionsLandUnderTheNamesTheScreensPass()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string name = "R" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int timeSet = clsSQL.Access_CreateTimeSet(name);
+            int holiday = clsSQL.Access_CreateHolidayTimeSet(name + "h");
+            int verify = clsSQL.Access_CreateVerify(name + "v");
+            try
+            {
+                // pnlTime's Apply.
+                Assert.True(clsFuncs.Update_AccessInformation(name + "2", name, "TimeSet", "UpdateName", "Update", timeSet, "", "", "admin"));
+                Assert.True(clsFuncs.Update_AccessInformation("night", "", "TimeSet", "UpdateDescription", "Update", timeSet, "", "", "admin"));
+                DataRow set = clsSQL.Access_GetTimeSet(timeSet.ToString()).Rows[0];
+                Assert.Equal(name + "2", set["Name"].ToString());
+                Assert.Equal("night", set["Description"].ToString());
+
+                // The access tree's rename of a holiday time zone, then pnlTimeZone's save of its remarks.
+                Assert.True(clsFuncs.Update_AccessInformation(name + "H", name + "h", "HolidayTimeZone", "intZone_ID", "strZone_Description", holiday, "Holiday TimeSet", "", "Holiday TimeSet"));
+                Assert.True(clsFuncs.Update_AccessInformation("closed", "", "TimeZoneAccessInformation", "TimeZoneID", "Remarks", holiday, "", "", "Description"));
+                DataRow zone = clsSQL.Access_GetHolidayTimeZone(holiday.ToString()).Rows[0];
+                Assert.Equal(name + "H", zone["Description"].ToString());
+                Assert.Equal("closed", zone["Remarks"].ToString());
+
+                // The access tree's rename of a verify type, then pnlVerify's description.
+                Assert.True(clsFuncs.Update_AccessInformation(name + "V", name + "v", "Verify", "intType_ID", "strType_Name", verify, "Verify", "", "Verify"));
+                Assert.True(clsFuncs.Update_AccessInformation("card", "", "verify", "VerifyID", "Description", verify, "verify", "", "Keterangan"));
+                Assert.Equal(name + "V|card", clsCommon.SQLGetSingleRecord("SELECT CONCAT(Name, '|', Description) FROM verify WHERE VerifyID = @id", new Dictionary<string, object> { ["@id"] = verify }));
+            }
+            finally
+            {
+                clsSQL.Access_RemoveTimeSet(timeSet.ToString());
+                clsSQL.Access_RemoveHolidayTimeZone(holiday.ToString());
+                clsCommon.SQLUpdateCommand("DELETE FROM verify WHERE VerifyID = @id", new Dictionary<string, object> { ["@id"] = verify });
+            }
+        }
+    }
+}
