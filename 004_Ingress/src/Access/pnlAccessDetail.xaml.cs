@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using AppLib.IngressLib;
@@ -9,8 +10,8 @@ namespace Ingress.Access
 {
     /// <summary>
     /// One access group (the tree node MainWindow.m_CurrTreeNode, Tag[0] its ID): its name, its
-    /// time set, its doors and its users. EnabledController switches the name and time set in and
-    /// out of editing; ApplyChanged saves them.
+    /// time set, its doors and its users (every door and user, those of the group ticked). Edit
+    /// (EnabledController) switches them in and out of editing; Apply (ApplyChanged) saves them.
     /// </summary>
     public partial class pnlAccessDetail : UserControl
     {
@@ -36,6 +37,8 @@ namespace Ingress.Access
                     grcDoorName.Header = clsFuncs.PopulateMultilangual("&&Door Name;");
                     grcUserID.Header = clsFuncs.PopulateMultilangual("&&User ID;");
                     grcUserName.Header = clsFuncs.PopulateMultilangual("&&Name;");
+                    btnEdit.Content = clsFuncs.PopulateMultilangual("&&Edit;");
+                    btnApply.Content = clsFuncs.PopulateMultilangual("&&Apply;");
                     language = SystemSettings.LanguageCode;
                 }
 
@@ -45,8 +48,8 @@ namespace Ingress.Access
                 cboTimeSet.ValueMember = "TimeSetID";
                 cboTimeSet.ItemsSource = clsSQL.Access_GetTimeSet().DefaultView;
                 cboTimeSet.EditValue = clsCommon.ToInt(clsSQL.Access_AccessGroup_GetSingleRecord(accessGroupID, "TimeSetID"));
-                grdDoor.ItemsSource = clsSQL.Access_GetDoorDisplay(accessGroupID).DefaultView;
-                grdUser.ItemsSource = clsSQL.Access_GetAccess_User(accessGroupID).DefaultView;
+                grdDoor.ItemsSource = clsSQL.Access_GetAccessGroup_DoorSelection(accessGroupID).DefaultView;
+                grdUser.ItemsSource = clsSQL.Access_GetAccessGroup_UserSelection(accessGroupID).DefaultView;
 
                 isEditing = false;
                 SetEditable(false);
@@ -69,9 +72,28 @@ namespace Ingress.Access
         {
             txtName.IsReadOnly = !isEnabled;
             cboTimeSet.IsEnabled = isEnabled;
+            grdDoor.IsEnabled = grdUser.IsEnabled = isEnabled;
+            btnApply.Visibility = isEnabled ? Visibility.Visible : Visibility.Hidden;
         }
 
-        /// <summary>Saves the name and time set; false (nothing saved) when the name is empty or the save fails.</summary>
+        private void Edit_Click(object sender, RoutedEventArgs e)
+        {
+            EnabledController();
+        }
+
+        private void Apply_Click(object sender, RoutedEventArgs e)
+        {
+            if (!MainWindow.IsServerConfigurationChange() && ApplyChanged())
+                ShowPanel();
+        }
+
+        /// <summary>The IDs of the ticked rows of a grid.</summary>
+        private static string[] SelectedIDs(DevExpress.Xpf.Grid.GridControl grid, string column)
+        {
+            return ((DataView)grid.ItemsSource).Table.Select("Selected <> 0").Select(r => r[column].ToString()).ToArray();
+        }
+
+        /// <summary>Saves the name, time set, doors and users; false (nothing saved) when the name is empty or the save fails.</summary>
         public bool ApplyChanged()
         {
             string name = (txtName.Text ?? string.Empty).Trim();
@@ -81,7 +103,9 @@ namespace Ingress.Access
                 return false;
             }
 
-            if (!clsSQL.Access_UpdateAccessGroup(accessGroupID, name, (cboTimeSet.EditValue ?? "0").ToString()))
+            if (!clsSQL.Access_UpdateAccessGroup(accessGroupID, name, (cboTimeSet.EditValue ?? "0").ToString())
+                || !clsSQL.Access_UpdateAccessGroup_Door(accessGroupID, SelectedIDs(grdDoor, "DoorID"))
+                || !clsSQL.Access_UpdateAccessGroup_User(accessGroupID, SelectedIDs(grdUser, "UserID")))
                 return false;
 
             TreeViewItem node = MainWindow.YPMBulAOhq as TreeViewItem;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
@@ -8,7 +9,7 @@ using Xunit;
 
 namespace Suite.Tests.Access
 {
-    /// <summary>Time sets as the access screens make, apply and rename them, and the renames of holiday time zones and verify types (against the MariaDB that .ci/db starts).</summary>
+    /// <summary>Time sets as the access screens make, apply and rename them, the renames of holiday time zones and verify types, an access group's doors and users (against the MariaDB that .ci/db starts).</summary>
     [Collection("SystemSettings")]
     public class TimeSetTests
     {
@@ -93,6 +94,41 @@ namespace Suite.Tests.Access
                 clsSQL.Access_RemoveTimeSet(timeSet.ToString());
                 clsSQL.Access_RemoveHolidayTimeZone(holiday.ToString());
                 clsCommon.SQLUpdateCommand("DELETE FROM verify WHERE VerifyID = @id", new Dictionary<string, object> { ["@id"] = verify });
+            }
+        }
+
+        [Fact]
+        public void AnAccessGroupSavesTheTickedDoorsAndUsers()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string name = "A" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int group = clsSQL.Access_CreateAccessGroup(name, clsSQL.Access_GetUserGroup());
+            long door = clsFuncs.InsertNewDoor(name, 0, "1");
+            var p = new Dictionary<string, object> { ["@user"] = name, ["@door"] = door, ["@group"] = group };
+            clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@user, @user)", p);
+            try
+            {
+                DataRow doorRow = clsSQL.Access_GetAccessGroup_DoorSelection(group.ToString()).Select("DoorID = " + door)[0];
+                Assert.Equal(0, Convert.ToInt32(doorRow["Selected"]));
+                Assert.Equal(0, clsSQL.Access_GetDoorDisplay(group.ToString()).Rows.Count);
+
+                Assert.True(clsSQL.Access_UpdateAccessGroup_Door(group.ToString(), new[] { door.ToString() }));
+                Assert.True(clsSQL.Access_UpdateAccessGroup_User(group.ToString(), new[] { name }));
+
+                Assert.Equal(door.ToString(), Assert.Single(clsSQL.Access_GetDoorDisplay(group.ToString()).Rows.Cast<DataRow>())["door_id"].ToString());
+                Assert.Equal(name, Assert.Single(clsSQL.Access_GetAccess_User(group.ToString()).Rows.Cast<DataRow>())["UserID"].ToString());
+                Assert.Equal(1, Convert.ToInt32(clsSQL.Access_GetAccessGroup_UserSelection(group.ToString()).Select("UserID = '" + name + "'")[0]["Selected"]));
+
+                Assert.True(clsSQL.Access_UpdateAccessGroup_Door(group.ToString(), new string[0]));
+                Assert.Equal(0, clsSQL.Access_GetDoorDisplay(group.ToString()).Rows.Count);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE AccessGroupID = @group", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @user", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
+                clsSQL.Access_RemoveAccessGroup(group.ToString());
             }
         }
     }
