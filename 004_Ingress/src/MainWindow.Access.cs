@@ -21,5 +21,22 @@ namespace Ingress
         internal static string SortValueAccessProfileView = string.Empty;
 
         internal static MenuItem mnuMaintenanceAccess = new MenuItem { Tag = new object[] { 0, string.Empty, string.Empty, string.Empty } };
+
+        /// <summary>The transfer window (winTransferAccess) about to open is for the verification types, or else the access controls.</summary>
+        internal static void SetMaintenanceAccess(bool isVerification)
+        {
+            ((object[])mnuMaintenanceAccess.Tag)[3] = isVerification ? AppLib.lib.clsConst.VerType_Empty : string.Empty;
+        }
+
+        // The holiday items of the access and attendance pages: the add and delete of the holiday list shown.
+        private void HolidayAdd_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
+        {
+            (layoutPanel_Inner.Content as Attendance.pnlHolidayList)?.btnAdd.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
+        }
+
+        private void HolidayDelete_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
+        {
+            (layoutPanel_Inner.Content as Attendance.pnlHolidayList)?.btnDelete.RaiseEvent(new System.Windows.RoutedEventArgs(System.Windows.Controls.Primitives.ButtonBase.ClickEvent));
+        }
     }
 }

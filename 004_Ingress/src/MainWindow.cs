@@ -204,6 +204,7 @@ namespace Ingress
 		{
 			if (((object[])YPMBulAOhq.Tag)[0].ToString() == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(273552))
 			{
+				SetMaintenanceAccess(false);
 				winTransferAccess winTransferAccess = new winTransferAccess();
 				winTransferAccess.ShowDialog();
 				return;
@@ -277,6 +278,7 @@ namespace Ingress
 		{
 			if (((object[])YPMBulAOhq.Tag)[0].ToString() == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(273652))
 			{
+				SetMaintenanceAccess(true);
 				winTransferAccess winTransferAccess = new winTransferAccess();
 				winTransferAccess.ShowDialog();
 				return;

@@ -1072,6 +1072,7 @@ namespace Ingress.Access
             if (MainWindow.IsServerConfigurationChange())
                 return;
 
+            MainWindow.SetMaintenanceAccess(false);
             winTransferAccess winTransfer = new winTransferAccess();
             winTransfer.ShowDialog();
         }
@@ -1102,6 +1103,7 @@ namespace Ingress.Access
             if (MainWindow.IsServerConfigurationChange())
                 return;
 
+            MainWindow.SetMaintenanceAccess(true);
             winTransferAccess winTransfer = new winTransferAccess();
             winTransfer.ShowDialog();
         }

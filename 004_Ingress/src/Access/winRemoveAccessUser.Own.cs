@@ -31,8 +31,8 @@ namespace Ingress.Access
         private List<Task> _task;
         private UpdateProgressBarDelegate updatePbDelegate;
 
-        // The user group of the devices that the users are set in.
-        private int AccessTimeZone1 = 1;
+        // The user group of the devices that the users are set in: the access group's.
+        private int AccessTimeZone1 => m_iUserGroup;
 
         // Ends the pause after a removal early when cancelled.
         private CancellationTokenSource gCancellationTokenSource = new CancellationTokenSource();

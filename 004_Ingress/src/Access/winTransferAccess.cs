@@ -41,7 +41,7 @@ namespace Ingress.Access
                     return;
                 }
 
-                if (_device.ControllerFlag == "Y")
+                if (_device.ControllerFlag == "1")
                 {
                     // objAccess[0] is passed directly. An empty list throws here and lands in the
                     // catch, which counts the device as failed.

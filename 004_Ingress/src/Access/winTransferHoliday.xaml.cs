@@ -347,7 +347,7 @@ namespace Ingress.Access
                     return;
                 }
 
-                if (newDevice.ControllerFlag == "Y")
+                if (newDevice.ControllerFlag == "1")
                 {
                     // Remove all first
                     if (!isReplace)

@@ -103,7 +103,8 @@ namespace Suite.Tests.Access
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
             string name = "A" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            int group = clsSQL.Access_CreateAccessGroup(name, clsSQL.Access_GetUserGroup());
+            int userGroup = clsSQL.Access_GetUserGroup();
+            int group = clsSQL.Access_CreateAccessGroup(name, userGroup);
             long door = clsFuncs.InsertNewDoor(name, 0, "1");
             var p = new Dictionary<string, object> { ["@user"] = name, ["@door"] = door, ["@group"] = group };
             clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@user, @user)", p);
@@ -119,6 +120,9 @@ namespace Suite.Tests.Access
                 Assert.Equal(door.ToString(), Assert.Single(clsSQL.Access_GetDoorDisplay(group.ToString()).Rows.Cast<DataRow>())["door_id"].ToString());
                 Assert.Equal(name, Assert.Single(clsSQL.Access_GetAccess_User(group.ToString()).Rows.Cast<DataRow>())["UserID"].ToString());
                 Assert.Equal(1, Convert.ToInt32(clsSQL.Access_GetAccessGroup_UserSelection(group.ToString()).Select("UserID = '" + name + "'")[0]["Selected"]));
+
+                // The user group winRemoveAccessUser sets the remaining users in.
+                Assert.Equal(userGroup, clsSQL.Access_GetUserGroup(group));
 
                 Assert.True(clsSQL.Access_UpdateAccessGroup_Door(group.ToString(), new string[0]));
                 Assert.Equal(0, clsSQL.Access_GetDoorDisplay(group.ToString()).Rows.Count);
