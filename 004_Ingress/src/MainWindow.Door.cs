@@ -39,10 +39,16 @@ namespace Ingress
         internal static TreeView selected_treeview;
 
         // The nodes and IDs kept between screens.
-        internal static TreeViewItem trNode, selDeviceGroup, objOldSelectedTreeNode, trvDoor_CurrentMaterial, tviParent, tvTree, tvDeviceInZone, pnlVisualMapDoor_TreeNode;
-        internal static int trNodeID, selDeviceGroupID, StructureRootID, SelectedDeviceId, idDevice, SelectedDoorId, SelectedMachineID, iZoneID, nTVID, nowSelectedDoorGroupID, pnlMap_SelectedID, selectedVisualMapID;
+        internal static TreeViewItem trNode, selDeviceGroup, objOldSelectedTreeNode, tviParent, tvTree, tvDeviceInZone, pnlVisualMapDoor_TreeNode;
+        internal static int trNodeID, selDeviceGroupID, StructureRootID, SelectedDeviceId, idDevice, SelectedMachineID, iZoneID, nTVID, pnlMap_SelectedID, selectedVisualMapID;
         internal static string selDeviceGroupIDString, currentParentFilterID;
-        internal static object trvDoor_CurrentTreeTag;
+
+        // The door tree's selected node and its ID, as the door's device and camera pickers
+        // (DeviceTree, wCamera) and the door group panel name them.
+        internal static TreeViewItem trvDoor_CurrentMaterial { get => YPMBulAOhq; set => YPMBulAOhq = value; }
+        internal static object trvDoor_CurrentTreeTag { get => KoEB5fXsgN; set => KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(value); }
+        internal static int SelectedDoorId { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
+        internal static int nowSelectedDoorGroupID { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
 
         // The alarm threads of the doors shown on the visual maps (each named by its door's ID).
         internal static List<Thread> lstThreadAlarm = new List<Thread>();
