@@ -113,14 +113,14 @@ namespace AppLib.lib
         /// <summary>
         /// The doors (and, when asked, the door groups as rows of DoorModel "DoorGroup") as the
         /// door grid reads them: id, name, device, FKIdDoorGroup, DoorModel, DoorStatusDelayID,
-        /// strLockOpenDuration, verifymode, sensorType, controllerDoorNo.
+        /// strLockOpenDuration (also LockOpenDurationID), verifymode, sensorType, controllerDoorNo.
         /// </summary>
         public static DataTable GetGridViewDoor(bool isWithGroups)
         {
             string sql = "SELECT DoorID AS id, DoorName AS name, DoorID AS device, DoorGroupID AS FKIdDoorGroup, 'Door' AS DoorModel, DoorStatusDelay AS DoorStatusDelayID, " +
-                "LockOpenDuration AS strLockOpenDuration, VerifyMode AS verifymode, DoorSensor AS sensorType, DoorNo AS controllerDoorNo FROM door";
+                "LockOpenDuration AS strLockOpenDuration, VerifyMode AS verifymode, DoorSensor AS sensorType, DoorNo AS controllerDoorNo, LockOpenDuration AS LockOpenDurationID FROM door";
             if (isWithGroups)
-                sql += " UNION ALL SELECT DoorGroupID, Name, 0, ParentID, 'DoorGroup', '', '', '', '', 0 FROM doorgroup";
+                sql += " UNION ALL SELECT DoorGroupID, Name, 0, ParentID, 'DoorGroup', '', '', '', '', 0, '' FROM doorgroup";
             return clsCommon.SQLDataTable(sql + " ORDER BY name");
         }
 

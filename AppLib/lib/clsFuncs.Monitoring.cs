@@ -52,12 +52,13 @@ namespace AppLib.lib
         /// <summary>
         /// The door groups as a tree: id, parentid (null for a top group), name, description and
         /// permission ("1": shown under the user's door-group role); doorGroupID, doorGroupname and
-        /// IconPath (none) as the door picker (DoorTree) reads them.
+        /// IconPath (none) as the door picker (DoorTree) reads them; FKIdDoorGroup (its parent, 0 at
+        /// the top) as the door group panel walks them.
         /// </summary>
         public static DataTable GetAllDoorGroup(bool isMaster = false)
         {
             return clsCommon.SQLDataTable("SELECT DoorGroupID AS id, CASE WHEN ParentID = 0 THEN NULL ELSE ParentID END AS parentid, Name AS name, Name AS description, '1' AS permission, " +
-                "DoorGroupID AS doorGroupID, Name AS doorGroupname, '' AS IconPath " +
+                "DoorGroupID AS doorGroupID, Name AS doorGroupname, '' AS IconPath, ParentID AS FKIdDoorGroup " +
                 "FROM doorgroup ORDER BY Name");
         }
 

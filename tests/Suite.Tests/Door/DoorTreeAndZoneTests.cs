@@ -89,6 +89,40 @@ namespace Suite.Tests.Door
         }
 
         [Fact]
+        public void TheDoorGroupPanelWalksAGroupsSubgroupsToTheirDoorsAndDevices()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string name = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long top = clsFuncs.InsertNewDoorGroup(name, "0", 0);
+            long sub = clsFuncs.InsertNewDoorGroup(name + "s", top.ToString(), 1);
+            long door = clsFuncs.InsertNewDoor(name + "d", sub, "1");
+            var p = new Dictionary<string, object> { ["@name"] = name, ["@door"] = door, ["@top"] = top, ["@sub"] = sub };
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceName, Model) VALUES (@name, 'F18')", p);
+            clsCommon.SQLUpdateCommand("UPDATE door SET DeviceID = (SELECT DeviceID FROM device WHERE DeviceName = @name), LockOpenDuration = '5' WHERE DoorID = @door", p);
+            try
+            {
+                using (DataTable groups = clsFuncs.GetAllDoorGroup(true))
+                using (DataTable doors = clsFuncs.GetGridViewDoor(true))
+                using (DataTable devices = clsFuncs.GetAllDoorDevice())
+                {
+                    DataRow subRow = Assert.Single(groups.Select("FKIdDoorGroup=" + top));
+                    DataRow doorRow = doors.Select("FKIdDoorGroup=" + subRow["id"] + " AND DoorModel = 'Door'")[0];
+                    Assert.Equal("5", doorRow["LockOpenDurationID"].ToString());
+                    DataRow deviceRow = Assert.Single(devices.Select("FKIdDoor=" + doorRow["device"] + " and FKIdAccessEvent=28"));
+                    Assert.Equal("F18", deviceRow["modelname"].ToString());
+                    Assert.Equal(name, deviceRow["code"].ToString());
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceName = @name", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM doorgroup WHERE DoorGroupID IN (@top, @sub)", p);
+            }
+        }
+
+        [Fact]
         public void AZoneIsAddedUnderTheTypeTheWindowOffers()
         {
             SystemSettings.Database = DatabaseType.MySQL;
