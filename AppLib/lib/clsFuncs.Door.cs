@@ -9,10 +9,17 @@ namespace AppLib.lib
         // for a week time zone, 1 for a holiday time zone; Timezone holds the day ranges as text.
         private static readonly string[] arrDoorOpenTimezoneColumns = { "Name", "Description", "Timezone", "DateTimeStart", "DateTimeEnd", "ForceOpenClose", "TimezoneType" };
 
-        /// <summary>The door open time zones as the door tree shows them (ID, name, type).</summary>
+        /// <summary>
+        /// The door open time zones as the door tree shows them (PermenantDoorOpenTimezone_ID,
+        /// DoorOpenTimezoneName, TimezoneType "Holiday" for a holiday one), as the time zone group's
+        /// grid lists them (id, name, description) and as the door panel offers them (TimeZoneName,
+        /// Basic_Holiday, PermenantTimeZone, PermenantTimeZoneForStand).
+        /// </summary>
         public static DataTable GetAllPermenantDoorOpenTimezone_TreeView()
         {
-            return clsCommon.SQLDataTable("SELECT PermenantDoorOpenTimezone_ID, Name AS DoorOpenTimezoneName, TimezoneType FROM permenantdooropentimezone ORDER BY PermenantDoorOpenTimezone_ID");
+            return clsCommon.SQLDataTable("SELECT PermenantDoorOpenTimezone_ID, Name AS DoorOpenTimezoneName, CASE WHEN TimezoneType = 1 THEN 'Holiday' ELSE '' END AS TimezoneType, " +
+                "PermenantDoorOpenTimezone_ID AS id, Name AS name, Description AS description, Name AS TimeZoneName, CASE WHEN TimezoneType = 1 THEN 'Holiday' ELSE '' END AS Basic_Holiday, " +
+                "PermenantDoorOpenTimezone_ID AS PermenantTimeZone, PermenantDoorOpenTimezone_ID AS PermenantTimeZoneForStand FROM permenantdooropentimezone ORDER BY PermenantDoorOpenTimezone_ID");
         }
 
         /// <summary>The names of the door open time zones (first column), to find a free name.</summary>

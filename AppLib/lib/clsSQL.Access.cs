@@ -30,10 +30,10 @@ namespace AppLib.lib
             return clsCommon.SQLGetSingleRecord(sql, p).ToInt();
         }
 
-        /// <summary>Every time set.</summary>
+        /// <summary>Every time set (its ID and name also as TZ_ID, TZ_Name, as the door panel's passage list reads them).</summary>
         public static DataTable Access_GetTimeSet()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM timeset ORDER BY TimeSetID");
+            return clsCommon.SQLDataTable("SELECT *, TimeSetID AS TZ_ID, Name AS TZ_Name FROM timeset ORDER BY TimeSetID");
         }
 
         /// <summary>One time set.</summary>

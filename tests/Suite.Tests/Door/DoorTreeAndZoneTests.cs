@@ -123,6 +123,33 @@ namespace Suite.Tests.Door
         }
 
         [Fact]
+        public void AHolidayDoorTimeZoneIsTakenForOneByTheTreeAndTheDoorPanel()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string name = "H" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long holiday = clsFuncs.InsertNewDoorTimezone(name, 1);
+            long week = clsFuncs.InsertNewDoorTimezone(name + "w", 0);
+            try
+            {
+                using (DataTable dt = clsFuncs.GetAllPermenantDoorOpenTimezone_TreeView())
+                {
+                    DataRow h = dt.Select("PermenantDoorOpenTimezone_ID = " + holiday)[0], w = dt.Select("PermenantDoorOpenTimezone_ID = " + week)[0];
+                    Assert.Equal("Holiday", h["TimezoneType"].ToString());
+                    Assert.Equal("Holiday", h["Basic_Holiday"].ToString());
+                    Assert.NotEqual("Holiday", w["TimezoneType"].ToString());
+                    Assert.Equal(name, h["TimeZoneName"].ToString());
+                    Assert.Equal(holiday.ToString(), h["PermenantTimeZoneForStand"].ToString());
+                    Assert.Equal(name + "w", w["name"].ToString());
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM permenantdooropentimezone WHERE PermenantDoorOpenTimezone_ID IN (@h, @w)", new Dictionary<string, object> { ["@h"] = holiday, ["@w"] = week });
+            }
+        }
+
+        [Fact]
         public void AZoneIsAddedUnderTheTypeTheWindowOffers()
         {
             SystemSettings.Database = DatabaseType.MySQL;
