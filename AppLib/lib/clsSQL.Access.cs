@@ -30,10 +30,14 @@ namespace AppLib.lib
             return clsCommon.SQLGetSingleRecord(sql, p).ToInt();
         }
 
-        /// <summary>Every time set (its ID and name also as TZ_ID, TZ_Name, as the door panel's passage list reads them).</summary>
+        /// <summary>
+        /// Every time set; its ID and name also as TZ_ID, TZ_Name (the door panel's passage list),
+        /// its name as TimeSetName, its time zones as StandardTimeZone ("z1:z2:z3") and no Group
+        /// (the time set transfer's tree).
+        /// </summary>
         public static DataTable Access_GetTimeSet()
         {
-            return clsCommon.SQLDataTable("SELECT *, TimeSetID AS TZ_ID, Name AS TZ_Name FROM timeset ORDER BY TimeSetID");
+            return clsCommon.SQLDataTable("SELECT *, TimeSetID AS TZ_ID, Name AS TZ_Name, Name AS TimeSetName, CONCAT(Zone1, ':', Zone2, ':', Zone3) AS StandardTimeZone, '' AS `Group` FROM timeset ORDER BY TimeSetID");
         }
 
         /// <summary>One time set.</summary>
@@ -148,10 +152,10 @@ namespace AppLib.lib
                 "WHERE z.IsHoliday = 0 ORDER BY z.TimeZoneID");
         }
 
-        /// <summary>The holiday time zones among the time zones.</summary>
+        /// <summary>The holiday time zones among the time zones (also HolidayTZID, HolidayTZName, HolidayTZSegID and no Group, as the time set transfer's tree reads them).</summary>
         public static DataTable Access_GetTimeZone_Holiday()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM timezone WHERE IsHoliday = 1 ORDER BY TimeZoneID");
+            return clsCommon.SQLDataTable("SELECT *, TimeZoneID AS HolidayTZID, Name AS HolidayTZName, TimeZoneID AS HolidayTZSegID, '' AS `Group` FROM timezone WHERE IsHoliday = 1 ORDER BY TimeZoneID");
         }
 
         /// <summary>One holiday time zone (its time spans), as Access_GetTimeZone_ByTimeSetID gives a time set's.</summary>

@@ -340,10 +340,10 @@ namespace Ingress.Access
                     iFailed += 1;
                     return;
                 }
-                // Controllers flagged "C" are not reached through the SDK. A command string is
+                // Controllers (flagged "1") are not reached through the SDK. A command string is
                 // built and sent through the server, and the method returns before any direct
                 // connection is made.
-                if(device.ControllerFlag == "C")
+                if(device.ControllerFlag == "1")
                 {
                     if (!isReplace)
                         Client_Device_TimeZone = Client.Client_DelTimezone(device.DeviceID, "") + "#";
@@ -540,8 +540,8 @@ namespace Ingress.Access
                 if (chk.IsChecked == true)
                 {
                     DataRow dr = dt.NewRow();
-                    dr["TimeSetType"] = ((object[])tvi.Tag)[0].ToString();
-                    dr["StandardTZ"] = ((object[])tvi.Tag)[3].ToString();
+                    dr["TimeSetType"] = ((object[])tvi.Tag)[3].ToString();
+                    dr["StandardTZ"] = ((object[])tvi.Tag)[0].ToString();
                     dt.Rows.Add(dr);
                 }
             }

@@ -49,6 +49,10 @@ namespace Suite.Tests.Access
                     Assert.Equal("0", dt.Rows[0]["intDTZ_DoorID"].ToString());
                     Assert.Equal("0", dt.Rows[0]["intGRP_ID"].ToString());
                 }
+                // The time set transfer's tree.
+                DataRow set = clsSQL.Access_GetTimeSet().Select("TimeSetID = " + timeSet)[0];
+                Assert.Equal(name, set["TimeSetName"].ToString());
+                Assert.Matches("^" + zone1 + ":[1-9][0-9]*:0$", set["StandardTimeZone"].ToString());
                 using (DataTable dt = clsSQL.Access_GetTimeZone_WithoutHolidayTZ())
                     Assert.Equal(timeSet.ToString(), dt.Select("intDTZ_TimeZoneID = " + zone1)[0]["intTS_ID"].ToString());
             }
@@ -81,6 +85,7 @@ namespace Suite.Tests.Access
                 Assert.True(clsFuncs.Update_AccessInformation(name + "H", name + "h", "HolidayTimeZone", "intZone_ID", "strZone_Description", holiday, "Holiday TimeSet", "", "Holiday TimeSet"));
                 Assert.True(clsFuncs.Update_AccessInformation("closed", "", "TimeZoneAccessInformation", "TimeZoneID", "Remarks", holiday, "", "", "Description"));
                 DataRow zone = clsSQL.Access_GetHolidayTimeZone(holiday.ToString()).Rows[0];
+                Assert.Equal(name + "H", clsSQL.Access_GetHolidayTimeZone().Select("HolidayTZID = " + holiday)[0]["HolidayTZName"].ToString());
                 Assert.Equal(name + "H", zone["Description"].ToString());
                 Assert.Equal("closed", zone["Remarks"].ToString());
 
