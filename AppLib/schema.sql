@@ -173,11 +173,63 @@ CREATE TABLE IF NOT EXISTS verify (
   Name VARCHAR(200) NOT NULL
 );
 
+-- A verify type's week days: the verify mode of each of its 50 time zones (two digits each)
+-- and each time zone's start and end ("HHmmHHmm", TimeZone1..TimeZone50).
 CREATE TABLE IF NOT EXISTS verifyday (
   VerifyID INT NOT NULL,
   Weekday INT NOT NULL,
-  VerifyMode VARCHAR(50) NOT NULL DEFAULT '',
+  VerifyMode VARCHAR(100) NOT NULL DEFAULT '0000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000',
   TimeSpan VARCHAR(100) NOT NULL DEFAULT '',
+  TimeZone1 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone2 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone3 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone4 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone5 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone6 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone7 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone8 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone9 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone10 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone11 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone12 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone13 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone14 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone15 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone16 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone17 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone18 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone19 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone20 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone21 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone22 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone23 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone24 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone25 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone26 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone27 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone28 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone29 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone30 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone31 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone32 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone33 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone34 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone35 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone36 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone37 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone38 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone39 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone40 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone41 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone42 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone43 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone44 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone45 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone46 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone47 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone48 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone49 CHAR(8) NOT NULL DEFAULT '00000000',
+  TimeZone50 CHAR(8) NOT NULL DEFAULT '00000000',
   PRIMARY KEY (VerifyID, Weekday)
 );
 
@@ -241,6 +293,8 @@ CREATE TABLE IF NOT EXISTS daytype (
   Color VARCHAR(20) NOT NULL DEFAULT '',
   IsCalculate TINYINT NOT NULL DEFAULT 1
 );
+-- The four day types that the sheet and the roster read by position (IsCalculate: its work counts in the period's totals).
+INSERT IGNORE INTO daytype (DayTypeID, Name) VALUES (0, 'Workday'), (1, 'Rest day'), (2, 'Off day'), (3, 'Holiday');
 
 -- Devices (terminals and door controllers).
 CREATE TABLE IF NOT EXISTS device (
@@ -398,6 +452,25 @@ CREATE TABLE IF NOT EXISTS plannerfield (
   PRIMARY KEY (UserID, WorkDate, Name)
 );
 
+-- Roster days imported from a file: a row per user and day (code, "dd/MM/yyyy").
+CREATE TABLE IF NOT EXISTS ts_t_planner (
+  userid VARCHAR(50) NOT NULL,
+  code VARCHAR(20) NOT NULL,
+  remark VARCHAR(200) NOT NULL DEFAULT '',
+  sche_id VARCHAR(50) NULL,
+  sche_id2 VARCHAR(50) NULL,
+  sche_id3 VARCHAR(50) NULL,
+  day_type VARCHAR(10) NULL,
+  wages_work VARCHAR(20) NULL,
+  wages_work_str VARCHAR(20) NULL,
+  wages_ot VARCHAR(20) NULL,
+  wages_diffot VARCHAR(20) NULL,
+  leave_hour VARCHAR(20) NULL,
+  leave_type VARCHAR(50) NULL,
+  change_date VARCHAR(30) NULL,
+  PRIMARY KEY (userid, code)
+);
+
 -- Attendance sheet: the worked-out fields of each user's day, by shift (0: the day as a whole).
 CREATE TABLE IF NOT EXISTS attendancesheet (
   UserID VARCHAR(50) NOT NULL,
@@ -430,6 +503,12 @@ CREATE TABLE IF NOT EXISTS exporttemplatefield (
   Name VARCHAR(100) NOT NULL,
   Value TEXT NULL,
   PRIMARY KEY (Kind, TemplateID, Name)
+);
+
+-- The leave types that a MILLION payroll template matches ("id,name|" each).
+CREATE TABLE IF NOT EXISTS tblattnexporttemplate (
+  TemplateID INT NOT NULL PRIMARY KEY,
+  Import_Leave TEXT NULL
 );
 
 -- Attendance records (punches) with their checksums.
@@ -1191,6 +1270,10 @@ CREATE TABLE IF NOT EXISTS systemeventpriorityevent (
 -- The administrator role.
 INSERT IGNORE INTO systemrole (SystemRoleID, RoleName, CanLoginBRASARIX, IsAdministrator) VALUES (1, 'Administrator', '1', 1);
 
+-- The company's one row and the five alarm priorities, which the settings pages read before they save.
+INSERT IGNORE INTO companyinfo (CompanyInfoID) VALUES (1);
+INSERT IGNORE INTO systemeventpriority (Priority) VALUES (1), (2), (3), (4), (5);
+
 -- Defaults that the programs read at start.
 INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('AppLastUpdatedTime', ''),
@@ -1203,6 +1286,29 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('WorkCode', '0'),
   ('WriteDebugLog', '0'),
   ('CalendarType', '0');
+
+-- The settings page (pnlSettingsVer2.3) reads each of these rows, and the watermark columns of the
+-- company's row, before it shows any; empty until saved.
+INSERT IGNORE INTO systemsettings (Code, Value) VALUES
+  ('HourFormat', ''), ('MiniMapCount', ''), ('ClientLogOffTime', ''),
+  ('IsEnableAuthentication', ''), ('CSVFormat', ''), ('PasswordExpiryDay', ''),
+  ('IsDisplayCountTreeView', ''), ('ConnectionTimeOut', ''), ('SyncUserTerminal', ''),
+  ('WiegandSetup', ''), ('CheckUpdate', ''), ('AutoUpdate', ''), ('TroubleshootLog', ''),
+  ('RemoveTerminalOffline', ''), ('DisableRealTime', ''), ('DisableOffline', ''),
+  ('DeviceWorkingAutoSyncTime', ''), ('EnableDeviceWorkingStatus', ''),
+  ('EnableDisplayTimezone', ''), ('DisplayTimezone', ''), ('EnableDetectionTemperature', ''),
+  ('DisableRealTimeADMS', ''), ('SpecifyTime', ''), ('ShowPayClassSetting', ''),
+  ('AcceptEditData', ''), ('ShowWorkCode', ''), ('FirstDayOfWork', ''), ('PayrollStartDate', ''),
+  ('Currency', ''), ('AbsentShortName', ''), ('UserIDFormat', ''), ('ShowSuspendUser', ''),
+  ('EmployeeIDSel', ''), ('EnableUserIDEditable', ''), ('ShowLastNameFirst', ''),
+  ('DuplicatedPassword', ''), ('FilterUser', ''), ('Payrate3Dp', ''), ('IsDuplicatedEmpID', ''),
+  ('EmployeePhotoConvert', ''), ('DisableManualDownload', ''), ('AutoDownloadTimingStart', ''),
+  ('AutoDownloadTimingEnd', ''), ('DeleteAttendanceFromDevice', ''),
+  ('DownloadPhotoWithAttendance', ''), ('SpecifyTimeFirst', ''), ('SpecifyTimeSecond', ''),
+  ('GenerateAfterComplete', ''), ('DeletePhotoFromDevice', ''), ('CreateUserOnDevice', ''),
+  ('VMSStartUser', ''), ('VMSEndUser', ''), ('VMSVisitorPhoto', ''), ('VMSLanguageCode', '');
+ALTER TABLE companyinfo ADD COLUMN IF NOT EXISTS fdShowWatermark TEXT NULL, ADD COLUMN IF NOT EXISTS fdWatermarkText TEXT NULL,
+  ADD COLUMN IF NOT EXISTS fdTimingPath TEXT NULL, ADD COLUMN IF NOT EXISTS fdLogo TEXT NULL;
 
 -- Attendance export (att-export): the leave types that the payroll export templates store with
 -- their own statement (winTemplate).
@@ -1308,6 +1414,87 @@ CREATE TABLE IF NOT EXISTS logusergroupsync (
 ALTER TABLE device ADD COLUMN IF NOT EXISTS DeviceName2 VARCHAR(200) NOT NULL DEFAULT '';
 ALTER TABLE device ADD COLUMN IF NOT EXISTS IPAddress2 VARCHAR(100) NOT NULL DEFAULT '';
 ALTER TABLE device ADD COLUMN IF NOT EXISTS Port2 INT NOT NULL DEFAULT 0;
+-- Device panel (pnlDevice): the settings a device reports, read under these names and written by
+-- UpdateDeviceSettingByIDDevice (text as the panel compares it; SetConnTypeTimeOut as wAddDevice stores it).
+ALTER TABLE device
+  ADD COLUMN IF NOT EXISTS Auto_Learning_Begin_Time VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Auto_Learning_Capture_Quantity VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Auto_Learning_Threshold VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Auto_Learning_Time_Period VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Aux1AlarmDurationMinute VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Aux2AlarmDurationMinute VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS AuxInputCount VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Buzzer_Volume VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Capture_FP_Level VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS DNS_Address VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Enabled_Face VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Enabled_Fingerprint VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Face_Compare_Level VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Fingerprint_Compare_Level VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Fingerprint_Image_Display VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Fingerprint_Sensor VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Gateway_Address VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS IsClockOnly VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS IsDHCP VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS LED_Power VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Last_Checktime VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS LockCount VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Low_Battery_Alarm VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Low_Battery_Alarm_Threshold VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS MAC_Address VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Outage_Alarm_Delay_Seconds VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS RS232_Baudrate VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS RS232_Device_Type VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS RS485_Baudrate VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS RS485_Device_ID VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS RS485_Device_Type VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS ReaderCount VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS ReaderInFormat VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS ReaderInType VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS ReaderOutFormat VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS ReaderOutType VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Reader_Power VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS SensorCount VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS SensorType VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS ServerIP VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS ServerPort VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Subnet_Mask VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS TCPIP_Device_IP VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS TCPIP_Device_Port VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS TCPIP_Device_Timeout VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS UPS VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Verification_Method VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Verification_Mode VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Verification_Timeout VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Wiegand_Bits VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Wiegand_Format_Number VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Wiegand_Format_Type VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Wiegand_Option_CompanyCode VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Wiegand_Option_Control VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Wiegand_Option_ConvertType VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Wiegand_Option_Facility_Code VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Wiegand_PIN_Type VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Wiegand_Pulse_Width VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Wiegand_Systemcard_IDType VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS SupportedFunction VARCHAR(500) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS OutputFormat VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS OutputType VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS InputFormat VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS InputFormatSpecific VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS WPulseWidth VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS WPulseInterval VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS WiegandBits VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS InputType VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS OutputWidth VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS OutputInterval VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS FPThr1_1 VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS FPThr1_N VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS FaceThr1_1 VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS FaceThr1_N VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS Multi1_1Enable VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS FPAlgVer VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS FaceAlgVer VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS SetConnTypeTimeOut VARCHAR(100) NOT NULL DEFAULT '';
 -- The pictures the terminals show: themes and advertisements, by screen area (SQT) (pnlMultimediaManagement).
 CREATE TABLE IF NOT EXISTS pic_multimedia_theme (
   ImageId INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
@@ -1395,16 +1582,6 @@ CREATE TABLE IF NOT EXISTS reportlist (
   HasUserDept TINYINT NOT NULL DEFAULT 0
 );
 
--- reports (r2-reports): the requests to the scheduler service to run a report or export now
--- (clsFuncs.InsertReportSchedulerCommand, Function.InsertSchedulerExportCommand); Status 0 until it has run.
-CREATE TABLE IF NOT EXISTS schedulercommand (
-  id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
-  Kind VARCHAR(20) NOT NULL,
-  Command TEXT NOT NULL,
-  Status INT NOT NULL DEFAULT 0,
-  CreatedTime DATETIME NULL
-);
-
 -- reports (r2-reports): the kinds of export the export scheduler makes (Function.ExportScheduler_GetAllExportType).
 CREATE TABLE IF NOT EXISTS exporttype (
   ExportTypeID INT NOT NULL PRIMARY KEY,
@@ -1463,3 +1640,61 @@ CREATE TABLE IF NOT EXISTS userbiotemplate (
 ALTER TABLE zonefirealarm ADD COLUMN IF NOT EXISTS SyncFlag VARCHAR(1) NOT NULL DEFAULT '0';
 ALTER TABLE zoneburglaralarm ADD COLUMN IF NOT EXISTS SyncFlag VARCHAR(1) NOT NULL DEFAULT '0';
 
+
+-- Tables that the programs' own SQL names (sy-31).
+-- The terminal's registration (BRASARIX Form1.IsBRASARIXActivated, clsApp); the activation check decides.
+CREATE TABLE IF NOT EXISTS registrationinfo (
+  SerialNo VARCHAR(100) NOT NULL PRIMARY KEY,
+  ActivationKey VARCHAR(500) NOT NULL DEFAULT '',
+  RegistrationDate VARCHAR(30) NOT NULL DEFAULT ''
+);
+-- The login screen's release-date tooltip (LoginScreen.ShowToolTip).
+CREATE TABLE IF NOT EXISTS SystemSetting (
+  ServerAddress VARCHAR(100) NOT NULL DEFAULT ''
+);
+-- The roster calendar that the database page rebuilds (pnlDatabase.InsertNewRoster).
+CREATE TABLE IF NOT EXISTS tblroster (
+  rosterid INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  rostertype INT NOT NULL DEFAULT 0,
+  rosterdate DATETIME NULL,
+  rosterweek INT NOT NULL DEFAULT 0,
+  rostermonth INT NOT NULL DEFAULT 0,
+  rosterday INT NOT NULL DEFAULT 0,
+  rosteryear INT NOT NULL DEFAULT 0,
+  locked INT NOT NULL DEFAULT 0,
+  remark VARCHAR(100) NOT NULL DEFAULT ''
+);
+-- The user ID tables that the new user's ID is read from (AddNewUser.GetLastUserID).
+CREATE TABLE IF NOT EXISTS USERINFO_1 (UserID INT NOT NULL PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS USERINFO_2 (UserID INT NOT NULL PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS USERINFO_3 (UserID INT NOT NULL PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS USERINFO_4 (UserID INT NOT NULL PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS USERINFO_5 (UserID INT NOT NULL PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS USERINFO_6 (UserID INT NOT NULL PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS USERINFO_7 (UserID INT NOT NULL PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS USERINFO_8 (UserID INT NOT NULL PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS USERINFO_9 (UserID INT NOT NULL PRIMARY KEY);
+-- The work schedule that the setup wizard gives its new users (pnlWUser).
+CREATE TABLE IF NOT EXISTS TMP_SYS_TIMED_TABLE_LIST (
+  WORK_SCHEDULE_ID VARCHAR(50) NOT NULL DEFAULT '',
+  DISPLAY_TYPE VARCHAR(50) NOT NULL DEFAULT ''
+);
+-- The HR lookups whose names a renamed tree item is checked against (YB2I083JXfADqShqnZ.IsTreeItemNameValid).
+CREATE TABLE IF NOT EXISTS ClassificationMain (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS ClassificationMainHolding (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS ClassificationPlace (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS ClassificationSub (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS ClassificationSubHolding (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS ClassificationWork (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS DeveloperConCat (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS PositionTypes (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS Cities (CityID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', AlmnuName VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS Countries (CountryID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', AlmnuName VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS CoreBusiness (ID INT NOT NULL PRIMARY KEY, BizName VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS Devisions (ID INT NOT NULL PRIMARY KEY, Devisions VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS HRDepartmants (Code INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS HRSections (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS HRUnits (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS IsicNames (ID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS Nationalities (ID INT NOT NULL PRIMARY KEY, CountryName VARCHAR(200) NOT NULL DEFAULT '');
+CREATE TABLE IF NOT EXISTS PostTypes (CatID INT NOT NULL PRIMARY KEY, Type VARCHAR(200) NOT NULL DEFAULT '');

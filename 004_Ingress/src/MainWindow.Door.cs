@@ -39,9 +39,14 @@ namespace Ingress
         internal static TreeView selected_treeview;
 
         // The nodes and IDs kept between screens.
-        internal static TreeViewItem trNode, selDeviceGroup, objOldSelectedTreeNode, tviParent, tvTree, tvDeviceInZone, pnlVisualMapDoor_TreeNode;
-        internal static int trNodeID, selDeviceGroupID, StructureRootID, SelectedDeviceId, idDevice, SelectedMachineID, iZoneID, nTVID, pnlMap_SelectedID, selectedVisualMapID;
+        internal static TreeViewItem trNode, selDeviceGroup, tviParent, tvTree, tvDeviceInZone, pnlVisualMapDoor_TreeNode;
+        internal static int trNodeID, selDeviceGroupID, idDevice, iZoneID, nTVID, pnlMap_SelectedID, selectedVisualMapID;
         internal static string selDeviceGroupIDString, currentParentFilterID;
+        // The device tree's selected node and its ID are the module's (YPMBulAOhq, KoEB5fXsgN).
+        internal static TreeViewItem objOldSelectedTreeNode { get => YPMBulAOhq; set => YPMBulAOhq = value; }
+        internal static int StructureRootID { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
+        internal static int SelectedDeviceId { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
+        internal static int SelectedMachineID { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
 
         // The door tree's selected node and its ID, as the door's device and camera pickers
         // (DeviceTree, wCamera) and the door group panel name them.

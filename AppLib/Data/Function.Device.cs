@@ -7,10 +7,10 @@ namespace AppLib.Data
 {
     public static partial class Function
     {
-        /// <summary>All device groups (ID, Name, ParentID, FullName), by name.</summary>
+        /// <summary>All device groups (ID, Name, ParentID, FullName, and group_id: the parent, null at the top level, as the device tree reads it; IDGroup and GroupName as the batch update reads them), by name.</summary>
         public static DataTable GetAllDeviceGroup()
         {
-            return clsCommon.SQLDataTable("SELECT ID, Name, ParentID, FullName FROM devicegroup ORDER BY Name");
+            return clsCommon.SQLDataTable("SELECT ID, Name, ParentID, FullName, NULLIF(ParentID, 0) AS group_id, ID AS IDGroup, Name AS GroupName FROM devicegroup ORDER BY Name");
         }
 
         /// <summary>Adds a device group under <paramref name="parentID"/> (empty or "0": top level) and returns its ID; 0 when it failed.</summary>
@@ -163,15 +163,15 @@ namespace AppLib.Data
         }
 
         /// <summary>
-        /// The devices whose machine number, name, serial number and model contain the given
-        /// texts (empty: any), with a running count: count, DeviceID, MachineID, DeviceName,
-        /// SerialNo, Model.
+        /// The devices whose machine ID (the device's ID, as the device tree keys its nodes), name,
+        /// serial number and model contain the given texts (empty: any), with a running count:
+        /// count, DeviceID, MachineID, DeviceName, SerialNo, Model.
         /// </summary>
         public static DataTable Device_Search(string machine, string deviceName, string serialNo, string model)
         {
-            string sql = "SELECT DeviceID, MachineNo AS MachineID, DeviceName, SerialNo, Model FROM device WHERE 1 = 1";
+            string sql = "SELECT DeviceID, DeviceID AS MachineID, DeviceName, SerialNo, Model FROM device WHERE 1 = 1";
             Dictionary<string, object> parameters = new Dictionary<string, object>();
-            if (!string.IsNullOrEmpty(machine)) { sql += " AND CAST(MachineNo AS CHAR(10)) LIKE @machine"; parameters["@machine"] = "%" + machine + "%"; }
+            if (!string.IsNullOrEmpty(machine)) { sql += " AND CAST(DeviceID AS CHAR(10)) LIKE @machine"; parameters["@machine"] = "%" + machine + "%"; }
             if (!string.IsNullOrEmpty(deviceName)) { sql += " AND DeviceName LIKE @name"; parameters["@name"] = "%" + deviceName + "%"; }
             if (!string.IsNullOrEmpty(serialNo)) { sql += " AND SerialNo LIKE @sn"; parameters["@sn"] = "%" + serialNo + "%"; }
             if (!string.IsNullOrEmpty(model)) { sql += " AND Model LIKE @model"; parameters["@model"] = "%" + model + "%"; }

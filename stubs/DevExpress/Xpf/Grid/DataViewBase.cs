@@ -65,6 +65,18 @@ namespace DevExpress.Xpf.Grid
             FocusedRowHandle = DataControl.FocusedRowHandle;
         }
 
+        internal void RaiseCellValueChanged(CellValueChangedEventArgs e)
+        {
+            if (CellValueChanged != null)
+                CellValueChanged(this, e);
+        }
+
+        internal void RaiseHiddenEditor(EditorEventArgs e)
+        {
+            if (HiddenEditor != null)
+                HiddenEditor(this, e);
+        }
+
         // No cell editor is left open by this view, so there is no pending value to post.
         public bool CommitEditing()
         {
