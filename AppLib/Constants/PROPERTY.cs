@@ -1,11 +1,11 @@
 namespace AppLib.Constants
 {
-    /// <summary>The zone types that a zone tree item carries.</summary>
+    /// <summary>The zone types that a zone tree item carries (their names, as zonetype and clsConst.ZONE_TYPE hold them).</summary>
     public static class PROPERTY
     {
-        public const string ZONE_TYPE_ANTIPASSBACK = "ZONE_TYPE_ANTIPASSBACK";
-        public const string ZONE_TYPE_FIRE_ALARM = "ZONE_TYPE_FIRE_ALARM";
-        public const string ZONE_TYPE_FIRST_CARD_UNLOCK = "ZONE_TYPE_FIRST_CARD_UNLOCK";
-        public const string ZONE_TYPE_INTERLOCKING = "ZONE_TYPE_INTERLOCKING";
+        public const string ZONE_TYPE_ANTIPASSBACK = lib.clsConst.ZONE_TYPE.AP;
+        public const string ZONE_TYPE_FIRE_ALARM = lib.clsConst.ZONE_TYPE.FireAlarm;
+        public const string ZONE_TYPE_FIRST_CARD_UNLOCK = lib.clsConst.ZONE_TYPE.FirstCardUnlock;
+        public const string ZONE_TYPE_INTERLOCKING = lib.clsConst.ZONE_TYPE.Interlocking;
     }
 }
