@@ -38,7 +38,7 @@ namespace AppLib.lib
         /// </summary>
         public static DataTable Access_GetTimeSet()
         {
-            return clsCommon.SQLDataTable("SELECT *, TimeSetID AS TZ_ID, Name AS TZ_Name, Name AS TimeSetName, CONCAT(Zone1, ':', Zone2, ':', Zone3) AS StandardTimeZone, '' AS `Group` FROM timeset ORDER BY TimeSetID");
+            return clsCommon.SQLDataTable("SELECT *, TimeSetID AS TZ_ID, Name AS TZ_Name, Name AS TimeSetName, CONCAT(Zone1, ':', Zone2, ':', Zone3) AS StandardTimeZone, '' AS " + Col("Group") + " FROM timeset ORDER BY TimeSetID");
         }
 
         /// <summary>One time set.</summary>
@@ -156,7 +156,7 @@ namespace AppLib.lib
         /// <summary>The holiday time zones among the time zones (also HolidayTZID, HolidayTZName, HolidayTZSegID and no Group, as the time set transfer's tree reads them).</summary>
         public static DataTable Access_GetTimeZone_Holiday()
         {
-            return clsCommon.SQLDataTable("SELECT *, TimeZoneID AS HolidayTZID, Name AS HolidayTZName, TimeZoneID AS HolidayTZSegID, '' AS `Group` FROM timezone WHERE IsHoliday = 1 ORDER BY TimeZoneID");
+            return clsCommon.SQLDataTable("SELECT *, TimeZoneID AS HolidayTZID, Name AS HolidayTZName, TimeZoneID AS HolidayTZSegID, '' AS " + Col("Group") + " FROM timezone WHERE IsHoliday = 1 ORDER BY TimeZoneID");
         }
 
         /// <summary>One holiday time zone (its time spans), as Access_GetTimeZone_ByTimeSetID gives a time set's.</summary>
