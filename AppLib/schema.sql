@@ -680,6 +680,8 @@ CREATE TABLE IF NOT EXISTS zonetype (
   ZoneTypeID INT NOT NULL PRIMARY KEY,
   ZoneTypeName VARCHAR(100) NOT NULL DEFAULT ''
 );
+-- The zone types wAddZone offers and audits by name (anti-passback is type 1, see IsDeviceAllowAddIntoZone).
+INSERT IGNORE INTO zonetype (ZoneTypeID, ZoneTypeName) VALUES (1, 'Antipassback'), (2, 'Interlocking'), (3, 'Fire Alarm'), (4, 'First Card Unlock'), (5, 'Rght Group Unlock'), (6, 'Turnstile Lift');
 
 CREATE TABLE IF NOT EXISTS zone (
   ZoneID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
@@ -1362,6 +1364,8 @@ ALTER TABLE device ADD COLUMN IF NOT EXISTS TFTMachine TINYINT NOT NULL DEFAULT 
 -- The number of days a time set's second and third time zones apply to (pnlTime).
 ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Zone2Days INT NOT NULL DEFAULT 0;
 ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Zone3Days INT NOT NULL DEFAULT 0;
+-- A time set's description (pnlTime's Apply stores it).
+ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NOT NULL DEFAULT '';
 -- The operation logs downloaded from the terminals (pnlDevice).
 CREATE TABLE IF NOT EXISTS deviceoplog (
   id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
