@@ -65,28 +65,14 @@ namespace DevExpress.Xpf.Editors
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
-            shown = GetTemplateChild("PART_Items") as Selector;
-            if (shown == null)
-                return;
-            // A pick in the ListBox selects the item; its own SelectionChanged, which would bubble to the
-            // screen's handlers as if from another control, stops here.
-            shown.SelectionChanged += (sender, e) =>
-            {
-                e.Handled = true;
-                if (!selecting)
-                    SelectedIndex = shown.SelectedIndex;
-            };
+            shown = ItemMember.Take(GetTemplateChild("PART_Items"), () => selecting, index => SelectedIndex = index);
             ShowItems();
         }
 
         // Shows the items (ItemsSource, else Items) and the selected one.
         private void ShowItems()
         {
-            if (shown == null)
-                return;
-            selecting = true;
-            try { ItemMember.Show(shown, ItemsList, ItemTemplate, DisplayMember, SelectedIndex); }
-            finally { selecting = false; }
+            ItemMember.Show(shown, ref selecting, ItemsList, ItemTemplate, DisplayMember, SelectedIndex);
         }
 
         private IList ItemsList

@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 
 namespace DevExpress.Xpf.Editors
@@ -97,28 +96,14 @@ namespace DevExpress.Xpf.Editors
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
-            shown = GetTemplateChild("PART_Items") as Selector;
-            if (shown == null)
-                return;
-            // A pick in the ComboBox selects the item; its own SelectionChanged, which would bubble to the
-            // screen's handlers as if from another control, stops here.
-            shown.SelectionChanged += (sender, e) =>
-            {
-                e.Handled = true;
-                if (!selecting)
-                    SelectedIndex = shown.SelectedIndex;
-            };
+            shown = ItemMember.Take(GetTemplateChild("PART_Items"), () => selecting, index => SelectedIndex = index);
             ShowItems();
         }
 
         // Shows the items (ItemsSource, else Items) and the selected one.
         private void ShowItems()
         {
-            if (shown == null)
-                return;
-            selecting = true;
-            try { ItemMember.Show(shown, ItemsList, ItemTemplate, DisplayMember, SelectedIndex); }
-            finally { selecting = false; }
+            ItemMember.Show(shown, ref selecting, ItemsList, ItemTemplate, DisplayMember, SelectedIndex);
         }
 
         private IList ItemsList
