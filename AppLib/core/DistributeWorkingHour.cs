@@ -11,12 +11,12 @@ namespace AppLib.core
         /// <summary>
         /// For each sheet day of the table (UserID, WorkDate, ShiftNo and its fields) that is not a
         /// working day of the user (a holiday, or a day with no schedule), sets the day's
-        /// NonWorkingDayOT to its worked time (WorkTime) and clears its WorkTime.
+        /// NonWorkingDayOT to its worked time (WorkHour) and clears its WorkHour.
         /// </summary>
         public static void ProcessNonWorkingDayOT(DataTable rosterTotalShift, DataTable leaveTypes, DataTable leaves, DataTable days, DataTable holidays,
             string userID, bool isKeepModified, bool isDaily, PaysliparamSet payslip)
         {
-            if (days == null || !days.Columns.Contains("WorkDate") || !days.Columns.Contains("WorkTime")) return;
+            if (days == null || !days.Columns.Contains("WorkDate") || !days.Columns.Contains("WorkHour")) return;
             foreach (DataRow day in days.Rows)
             {
                 if (isKeepModified && days.Columns.Contains("Modified") && day["Modified"].ToString() == "1") continue;
@@ -26,10 +26,10 @@ namespace AppLib.core
                     foreach (DataRow holiday in holidays.Rows)
                         if (clsCommon.ToDateTime(holiday["StartDate"]).Date <= workDate && clsCommon.ToDateTime(holiday["EndDate"]).Date >= workDate) isHoliday = true;
                 bool hasSchedule = days.Columns.Contains("ScheduleID") && day["ScheduleID"].ToString() != string.Empty;
-                string worked = day["WorkTime"].ToString();
+                string worked = day["WorkHour"].ToString();
                 if ((isHoliday || !hasSchedule) && worked != string.Empty)
                     clsSQL.Attn_Sheet_UpdateMultiRecord(userID, workDate, days.Columns.Contains("ShiftNo") ? day["ShiftNo"].ToString() : "0",
-                        new[] { "NonWorkingDayOT", "WorkTime" }, new[] { worked, string.Empty });
+                        new[] { "NonWorkingDayOT", "WorkHour" }, new[] { worked, string.Empty });
             }
         }
     }
