@@ -94,23 +94,5 @@ namespace Suite.Tests.MainWindowStart
             Assert.Equal(clsConst.Const_Module_Name_SystemUser, clsConst.Ingress_Module_User);
             Assert.Equal(clsConst.Const_Module_Name_SystemSettings, clsConst.Ingress_Module_SystemManage);
         }
-
-        [Fact]
-        public void ThePasswordExpirySavedIsReadBackByTheSettingsPageAndTheLogin()
-        {
-            string before = clsFuncs.GetSystemSettingsValue(clsConst.SystemSettingKey.PasswordExpiryDays);
-            try
-            {
-                Assert.True(clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.PasswordExpiryDays, "30"));
-                // as pnlSettingsVer2.3 reads it
-                using (DataTable dtTemp = clsFuncs.GetAllSystemSettings())
-                    Assert.Equal(30, clsCommon.ToInt(dtTemp.Select("fdSettingName='PasswordExpiryDay'")[0][1]));
-                Assert.Equal("30", AppLib.Data.Function.IsSystemSettingPasswordPolicyEnabled());
-            }
-            finally
-            {
-                clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.PasswordExpiryDays, before);
-            }
-        }
     }
 }

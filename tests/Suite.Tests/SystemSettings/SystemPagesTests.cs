@@ -234,6 +234,7 @@ namespace Suite.Tests.SystemSettingsTests
                 [clsConst.SystemSettingKey.HourMiniMapCount] = "MiniMapCount",
                 [clsConst.SystemSettingKey.ClientBufferTime] = "ClientLogOffTime",
                 [clsConst.SystemSettingKey.IsEnableCheckUpdate] = "CheckUpdate",
+                [clsConst.SystemSettingKey.PasswordExpiryDays] = "PasswordExpiryDay",
             };
             Dictionary<string, string> before = saved.Keys.ToDictionary(k => k, clsFuncs.GetSystemSettingsValue);
             try
