@@ -271,13 +271,14 @@ namespace AppLib.lib
         public const string ResourceKey_Updated = "ResourceKey_Updated";
         public const string ResourceKey_VisualMapImage = "ResourceKey_VisualMapImage";
         public const string ResourceURL_AddDevice = "ResourceURL_AddDevice";
-        public const string Rtree_CCTV = "Rtree_CCTV";
-        public const string Rtree_Door = "Rtree_Door";
-        public const string Rtree_DoorGroup = "Rtree_DoorGroup";
-        public const string Rtree_DoorTimezone = "Rtree_DoorTimezone";
-        public const string Rtree_DoorTimezone_2 = "Rtree_DoorTimezone_2";
+        // The kinds of the door tree's nodes (Tag[3]), as DoorManagement's handlers compare them.
+        public const string Rtree_CCTV = "CAMERA";
+        public const string Rtree_Door = "door";
+        public const string Rtree_DoorGroup = "6";
+        public const string Rtree_DoorTimezone = "doorTimezone";
+        public const string Rtree_DoorTimezone_2 = "doorHolidayTimezone";
         public const string Rtree_Server = "Rtree_Server";
-        public const string Rtree_SlaveUnit = "Rtree_SlaveUnit";
+        public const string Rtree_SlaveUnit = "DOORDEVICE";
         public const string SETTINGS_CODE_1 = "AppLastUpdatedTime";
         public const string SETTINGS_CODE_2 = "DateFormat";
         public const string SETTINGS_CODE_4 = "DateTimeFormat";
@@ -423,15 +424,15 @@ namespace AppLib.lib
         public const string TREE_NODE_TYPE_MULTICARD_COMBINATION_COMBINATIONZONE = "TREE_NODE_TYPE_MULTICARD_COMBINATION_COMBINATIONZONE";
         public const string TREE_NODE_TYPE_MULTICARD_USERGROUP = "TREE_NODE_TYPE_MULTICARD_USERGROUP";
         public const string TREE_NODE_TYPE_MULTICARD_USERGROUP_GROUPUSER = "TREE_NODE_TYPE_MULTICARD_USERGROUP_GROUPUSER";
-        public const string TREE_NODE_TYPE_ZONE = "TREE_NODE_TYPE_ZONE";
+        public const string TREE_NODE_TYPE_ZONE = "zone";
         public const string TableDoorCamera_Description = "description";
         public const string TransactionLogPath = "TransactionLogPath";
-        public const string TreeNodeType_Device = "TreeNodeType_Device";
-        public const string TreeNodeType_Door = "TreeNodeType_Door";
-        public const string TreeNodeType_DoorGroup = "TreeNodeType_DoorGroup";
-        public const string TreeNodeType_Holidays = "TreeNodeType_Holidays";
+        public const string TreeNodeType_Device = Rtree_SlaveUnit;
+        public const string TreeNodeType_Door = Rtree_Door;
+        public const string TreeNodeType_DoorGroup = Rtree_DoorGroup;
+        public const string TreeNodeType_Holidays = Rtree_DoorTimezone_2;
         public const string TreeNodeType_Root = "TreeNodeType_Root";
-        public const string TreeNodeType_Timezone = "TreeNodeType_Timezone";
+        public const string TreeNodeType_Timezone = Rtree_DoorTimezone;
         public const string TreeView_AccessIcon = "TreeView_AccessIcon";
         public const string TreeView_ActionTypeIcon = "TreeView_ActionTypeIcon";
         public const string TreeView_All = "TreeView_All";
@@ -865,21 +866,22 @@ namespace AppLib.lib
             Alphanumeric
         }
 
+        // The zone types by name (zonetype.ZoneTypeName, as wAddZone keeps them) and by ID.
         public static class ZONE_TYPE
         {
-            public const string AP = "AP";
-            public const string FireAlarm = "FireAlarm";
-            public const string FirstCardUnlock = "FirstCardUnlock";
+            public const string AP = "Antipassback";
+            public const string FireAlarm = "Fire Alarm";
+            public const string FirstCardUnlock = "First Card Unlock";
             public const string Interlocking = "Interlocking";
             public const string MulticardCombination = "MulticardCombination";
         }
 
         public static class Zone_Type_ID
         {
-            public const string Antipassback = "Antipassback";
-            public const string FireAlarm = "FireAlarm";
-            public const string FirstCardUnlock = "FirstCardUnlock";
-            public const string Interlocking = "Interlocking";
+            public const string Antipassback = "1";
+            public const string FireAlarm = "3";
+            public const string FirstCardUnlock = "4";
+            public const string Interlocking = "2";
         }
 
         public static class ddlClassname

@@ -5,17 +5,17 @@ namespace AppLib.lib
         // Names that the screens use with this SQL: the columns it reads and writes, and the
         // texts that the logs use; the rest hold their own name.
 
-        public const string const_UserTable_UserID = "UserID";
+        public const string const_UserTable_UserID = "Name";
         public const string const_UserTable_FirstName = "Name";
         public const string const_UserTable_UserGroup = "DepartmentID";
-        public const string const_UserInfoTable_UserID = "UserID";
+        public const string const_UserInfoTable_UserID = "Name";
         public const string const_UserInfoTable_Fullname = "Name";
         public const string const_UserGroupTable_Memo0 = "Description";
         public const string const_UserGroupTable_ColorCode = "Color";
-        public const string const_ReportingServerParent_Level = "DepartmentID";
-        public const string const_ChildRows_Memo0 = "Description";
+        public const string const_ReportingServerParent_Level = "ID";
+        public const string const_ChildRows_Memo0 = "Memo0";
         public const string const_Memo0 = "Description";
-        public const string const_Memo1 = "const_Memo1";
+        public const string const_Memo1 = "Memo1";
         public const string const_Memo2 = "const_Memo2";
         public const string const_Memo3 = "const_Memo3";
 
@@ -23,9 +23,9 @@ namespace AppLib.lib
         public const string const_UserGroup_AllUsers = "0";
 
         public const string const_UserType_User = "0";
-        public const string const_Object_Department = "const_Object_Department";
+        public const string const_Object_Department = "Department";
         public const string const_Object_Role = "const_Object_Role";
-        public const string const_Object_User = "const_Object_User";
+        public const string const_Object_User = "User";
         public const string const_Log_Info = "const_Log_Info";
         public const string const_Log_Audit = "const_Log_Audit";
         public const string const_Log_SoftwareMessage = "const_Log_SoftwareMessage";
