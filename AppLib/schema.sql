@@ -58,6 +58,8 @@ CREATE TABLE IF NOT EXISTS users (
   LastName VARCHAR(100) NOT NULL DEFAULT '',
   EmployeeID VARCHAR(50) NOT NULL DEFAULT '',
   IssueDate DATETIME NULL,
+  ExpiryDate DATETIME NULL,
+  DOB DATETIME NULL,
   IsSuspended TINYINT NOT NULL DEFAULT 0,
   SuspendedDate DATETIME NULL,
   FPCount INT NOT NULL DEFAULT 0,
@@ -86,6 +88,8 @@ CREATE TABLE IF NOT EXISTS users (
 -- Further details of the employees (one row each, added when first set).
 CREATE TABLE IF NOT EXISTS userinfo (
   UserID VARCHAR(50) NOT NULL PRIMARY KEY,
+  Name VARCHAR(200) NULL,
+  VerifyType VARCHAR(20) NULL,
   PayClass VARCHAR(50) NULL,
   PayClassID VARCHAR(50) NULL,
   SchedulePair_ID VARCHAR(50) NULL,
@@ -126,6 +130,10 @@ CREATE TABLE IF NOT EXISTS usertemplate (
   FingerIndex INT NOT NULL DEFAULT 0,
   Template LONGTEXT NOT NULL,
   Version INT NOT NULL DEFAULT 10,
+  nFPSize INT NOT NULL DEFAULT 0,
+  nDeviceID INT NOT NULL DEFAULT 0,
+  fpVersion VARCHAR(100) NOT NULL DEFAULT '',
+  nFPSourceType INT NOT NULL DEFAULT 0,
   KEY ix_usertemplate_userid (UserID)
 );
 
@@ -696,6 +704,8 @@ CREATE TABLE IF NOT EXISTS zonetype (
   ZoneTypeID INT NOT NULL PRIMARY KEY,
   ZoneTypeName VARCHAR(100) NOT NULL DEFAULT ''
 );
+-- The zone types wAddZone offers and audits by name (anti-passback is type 1, see IsDeviceAllowAddIntoZone).
+INSERT IGNORE INTO zonetype (ZoneTypeID, ZoneTypeName) VALUES (1, 'Antipassback'), (2, 'Interlocking'), (3, 'Fire Alarm'), (4, 'First Card Unlock'), (5, 'Rght Group Unlock'), (6, 'Turnstile Lift');
 
 CREATE TABLE IF NOT EXISTS zone (
   ZoneID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
@@ -1338,28 +1348,6 @@ CREATE TABLE IF NOT EXISTS iAS_ExportAttn_PayrollTemplate (
   tbTemplateID INT NOT NULL PRIMARY KEY,
   tbLeaveType_Str TEXT NULL
 );
--- User: the fingerprint templates that the enrolment window (winOFIS) stores, one table for
--- each template format (the column names are ColNames').
-CREATE TABLE IF NOT EXISTS HR_Employee_FingerPrint (
-  code VARCHAR(50) NOT NULL,
-  nFPSize INT NOT NULL DEFAULT 0,
-  sTmpValue LONGTEXT NOT NULL,
-  nFP_No INT NOT NULL DEFAULT 0,
-  nDeviceID INT NOT NULL DEFAULT 0,
-  fpVersion VARCHAR(100) NOT NULL DEFAULT '',
-  nFPSourceType INT NOT NULL DEFAULT 0,
-  KEY ix_hr_employee_fingerprint_code (code)
-);
-CREATE TABLE IF NOT EXISTS HR_Employee_FingerPrint_fp10 (
-  code VARCHAR(50) NOT NULL,
-  nFPSize INT NOT NULL DEFAULT 0,
-  sTmpValue LONGTEXT NOT NULL,
-  nFP_No INT NOT NULL DEFAULT 0,
-  nDeviceID INT NOT NULL DEFAULT 0,
-  fpVersion VARCHAR(100) NOT NULL DEFAULT '',
-  nFPSourceType INT NOT NULL DEFAULT 0,
-  KEY ix_hr_employee_fingerprint_fp10_code (code)
-);
 -- Access, Monitoring, Device, Door (helper acc-mon-dev): a verify type's description; a terminal's
 -- kind (face terminal, ID link) as the door's device tree reads them.
 ALTER TABLE verify ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NOT NULL DEFAULT '';
@@ -1400,6 +1388,8 @@ ALTER TABLE device ADD COLUMN IF NOT EXISTS TFTMachine TINYINT NOT NULL DEFAULT 
 -- The number of days a time set's second and third time zones apply to (pnlTime).
 ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Zone2Days INT NOT NULL DEFAULT 0;
 ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Zone3Days INT NOT NULL DEFAULT 0;
+-- A time set's description (pnlTime's Apply stores it).
+ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NOT NULL DEFAULT '';
 -- The operation logs downloaded from the terminals (pnlDevice).
 CREATE TABLE IF NOT EXISTS deviceoplog (
   id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,

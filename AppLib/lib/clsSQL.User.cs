@@ -1,21 +1,52 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 
 namespace AppLib.lib
 {
     public static partial class clsSQL
     {
-        /// <summary>Sets one column of a user; the text "NULL" clears it. True when it ran.</summary>
-        public static bool User_UpdateSingleRecord(string userID, string column, string caption, string value, DbType dbType)
+        /// <summary>The users' columns under the names that the user screens (pnlUser, winAddNew) write them.</summary>
+        private static readonly Dictionary<string, string> UserFieldColumns = new Dictionary<string, string>
         {
-            return clsCommon.SQLUpdateCommand("UPDATE users SET " + Col(column) + " = @value WHERE UserID = @userid",
-                P("@value", value == "NULL" ? null : value, "@userid", userID));
+            { "E-MailAddr", "Email" }, { "EmpCode", "EmployeeID" }, { "Remarks", "Remark" }, { "sUsername", "Name" },
+            { "sNationality", "Nationality" }, { "iMaritalStatus", "MaritalStatus" }, { "iReligion", "Religion" }, { "sRace", "Race" },
+            { "sIssueDate", "IssueDate" }, { "cValidFrom", "IssueDate" }, { "sExpiryDate", "ExpiryDate" }, { "cValidTo", "ExpiryDate" },
+            { "cDOB", "DOB" }, { "emergency_name", "EmergencyName" }, { "emergency_contact", "EmergencyContact" }, { "emergency_relation", "EmergencyRelation" },
+            { "sPassword", "Password" }, { "iPrivilege", "Privilege" }, { "iUserVerifyType", "VerifyType" }, { "RosterID", "DutyGroup" }
+        };
+
+        /// <summary>The date formats that the user screens write dates in (pnlUser, winAddNew).</summary>
+        private static readonly string[] UserDateFormats = { "yyyy-MM-dd", "dd MMMM yyyy", "dd/MM/yyyy" };
+
+        private static string UserField(string name)
+        {
+            return UserFieldColumns.TryGetValue(name ?? string.Empty, out string column) ? column : name;
         }
 
-        /// <summary>Sets one column of a user's details, adding the details row when it is missing. True when it ran.</summary>
+        /// <summary>Sets one column of a user; the text "NULL" clears it; a date column takes the screens' date text. True when it ran.</summary>
+        public static bool User_UpdateSingleRecord(string userID, string column, string caption, string value, DbType dbType)
+        {
+            column = UserField(column);
+            object v = value == "NULL" ? null : value;
+            if ((column == "IssueDate" || column == "ExpiryDate" || column == "DOB") && DateTime.TryParseExact(value, UserDateFormats, CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime date))
+                v = date;
+            return clsCommon.SQLUpdateCommand("UPDATE users SET " + Col(column) + " = @value WHERE UserID = @userid",
+                P("@value", v, "@userid", userID));
+        }
+
+        /// <summary>
+        /// Sets one column of a user's details, adding the details row when it is missing; the
+        /// password, privilege and roster, which the terminals and rosters take from the user's
+        /// record, are set there. True when it ran.
+        /// </summary>
         public static bool UserInfo_UpdateSingleRecord(string userID, string column, string caption, string value, DbType dbType)
         {
             object v = value == "NULL" ? null : value;
+            column = UserField(column);
+            if (column == "Password" || column == "Privilege" || column == "DutyGroup")
+                return User_UpdateSingleRecord(userID, column, caption, value, dbType);
             int n = clsCommon.SQLExecute("UPDATE userinfo SET " + Col(column) + " = @value WHERE UserID = @userid", P("@value", v, "@userid", userID));
             if (n == 0)
                 n = clsCommon.SQLExecute("INSERT INTO userinfo (UserID, " + Col(column) + ") VALUES (@userid, @value)", P("@value", v, "@userid", userID));
@@ -109,10 +140,17 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE UserID = @userid", P("@userid", userID));
         }
 
-        /// <summary>ID and full name of every user.</summary>
+        /// <summary>
+        /// ID and full name of every user, under the names the user import and delete screens
+        /// read too: the ID as PIN, User_ID and f_userid; the name as FULL_NAME and DT_Full_Name;
+        /// Users_First_Name, Users_Last_Name, IDNumber (IC), and the department as
+        /// Ingress_Department / COL4 (name) and Ingress_OfficialDeptNO (its ID).
+        /// </summary>
         public static DataTable User_GetFullName()
         {
-            return clsCommon.SQLDataTable("SELECT UserID, Name AS FullName FROM users ORDER BY UserID");
+            return clsCommon.SQLDataTable("SELECT u.UserID, u.Name AS FullName, u.UserID AS PIN, u.UserID AS User_ID, u.UserID AS f_userid, u.Name AS FULL_NAME, u.Name AS DT_Full_Name, " +
+                "u.FirstName AS Users_First_Name, u.LastName AS Users_Last_Name, u.IC AS IDNumber, COALESCE(d.DepartmentName, '') AS Ingress_Department, " +
+                "COALESCE(d.DepartmentName, '') AS COL4, u.DepartmentID AS Ingress_OfficialDeptNO FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID ORDER BY u.UserID");
         }
 
         /// <summary>Every user.</summary>
@@ -201,10 +239,10 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("DELETE FROM userface WHERE UserID = @userid", P("@userid", userID));
         }
 
-        /// <summary>The user's face templates.</summary>
+        /// <summary>The user's face templates (the template also as Face_Template).</summary>
         public static DataTable User_GetFaceTemplate(string userID)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM userface WHERE UserID = @userid ORDER BY FaceIndex", P("@userid", userID));
+            return clsCommon.SQLDataTable("SELECT *, Template AS Face_Template FROM userface WHERE UserID = @userid ORDER BY FaceIndex", P("@userid", userID));
         }
 
         /// <summary>True when the user has a face template.</summary>

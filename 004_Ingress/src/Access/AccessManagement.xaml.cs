@@ -1072,6 +1072,7 @@ namespace Ingress.Access
             if (MainWindow.IsServerConfigurationChange())
                 return;
 
+            MainWindow.SetMaintenanceAccess(false);
             winTransferAccess winTransfer = new winTransferAccess();
             winTransfer.ShowDialog();
         }
@@ -1102,6 +1103,7 @@ namespace Ingress.Access
             if (MainWindow.IsServerConfigurationChange())
                 return;
 
+            MainWindow.SetMaintenanceAccess(true);
             winTransferAccess winTransfer = new winTransferAccess();
             winTransfer.ShowDialog();
         }
@@ -1257,7 +1259,7 @@ namespace Ingress.Access
 
             // For a new time set, the door time zone rows created with it are mirrored into the
             // door time zone folder so they appear without a refresh.
-            if (((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "TimeZone_Normal")
+            if (SystemSettings.IsEnableTimezone && ((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "TimeZone_Normal")
             {
                 if (iNum != 0)
                 {
@@ -1427,7 +1429,7 @@ namespace Ingress.Access
 
 
             // m_CurrTreeNode still refers to the removed node, so its Tag remains readable here.
-            if (((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "TimeZone_Normal")
+            if (SystemSettings.IsEnableTimezone && ((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "TimeZone_Normal")
             {
                 TreeViewItem currTreeNode = (TreeViewItem)AccessTreeView.Items[2];
                 // FromID matches on Tag[4], the time set id, of each door time zone node. It is

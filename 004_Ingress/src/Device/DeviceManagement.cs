@@ -257,9 +257,9 @@ namespace Ingress.Device
 
 		public void RemoveDeviceGroup()
 		{
-			// Groups can only be added or removed from a "groupfolder" node. The action is also
+			// Only a top-level group node can be removed. The action is also
 			// blocked while a server configuration change is pending or an edit is in progress.
-			if (((object[]) MainWindow.selDeviceGroup.Tag)[3].ToString() != "groupfolder") return;
+			if (((object[]) MainWindow.selDeviceGroup.Tag)[3].ToString() != clsMapping.NodeType_All) return;
 			if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
 			{
 				return;
@@ -330,7 +330,7 @@ namespace Ingress.Device
 
 		public void AddDeviceGroup()
 		{
-			if (((object[]) MainWindow.selDeviceGroup.Tag)[3].ToString() != "groupfolder") return;
+			if (((object[]) MainWindow.selDeviceGroup.Tag)[3].ToString() != clsMapping.NodeType_SubGroup) return;
 			if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
 			{
 				return;
@@ -343,7 +343,7 @@ namespace Ingress.Device
 			// Tag layout is id, name, parent id, node kind, and item count. The drag, drop and
 			// context code reads these by index.
 			TreeViewItem newNode = TreeViewHelper.BuildImagedNode(name, cxo1udABKdU, false, false);
-			newNode.Tag = new object[] {group_ID, name, "0", "group", 0};
+			newNode.Tag = new object[] {group_ID, name, "0", clsMapping.NodeType_All, 0};
 			newNode.ContextMenu = cmsDevice_Group;
 			TreeViewHelper.SetNodeItemCount(newNode, newNode.Items.Count, "ITEM(S)");
 			newNode.ItemContainerStyle = FindResource("DefaultAECTreeviewStyle") as Style;
@@ -429,9 +429,9 @@ namespace Ingress.Device
 				if (new_zoneID != 0)
 				{
 					TreeViewItem newNode = new TreeViewItem();
-					// A zone tag is ordered differently from a group tag: id, name, "zone", empty,
-					// zone type.
-					newNode.Tag = new object[] {new_zoneID.ToString(), zone_name, "zone", "", zone_type};
+					// A zone tag is ordered differently from a group tag: id, name, "zone" twice (as
+					// the zone tree's nodes), zone type.
+					newNode.Tag = new object[] {new_zoneID.ToString(), zone_name, "zone", "zone", zone_type};
 					newNode.Header = TreeViewHelper.BuildNodeImagePath(TreeViewHelper.GetZoneImageByZoneType(zone_type),
 						zone_name);
 					newNode.ItemContainerStyle = FindResource("DefaultAECTreeviewStyle") as Style;

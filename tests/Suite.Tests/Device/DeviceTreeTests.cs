@@ -184,5 +184,85 @@ namespace Suite.Tests.Device
             }
             Remove(device);
         }
+
+        [Fact]
+        public void GroupAddedAtTheRootIsATopLevelGroup()
+        {
+            string name = NewName("Add");
+            // DeviceManagement.InsertNewDeviceGroup, from the root node (selDeviceGroupIDString not "-1").
+            long group = Function.DeviceGroup_Create(name, "", Environment.MachineName + " > " + name);
+            using (DataTable groups = Function.GetAllDeviceGroup())
+                Assert.True(Assert.Single(groups.Select("id = " + group)).IsNull("group_id"));
+            Function.DeleteDeviceGroupByID(group.ToString());
+        }
+
+        [Fact]
+        public void RenameReadsTheTreeTagsAndStoresTheNames()
+        {
+            string name = NewName("Rename");
+            long group = Function.DeviceGroup_Create(name, "0", name);
+            long device = AddDevice(name, (int)group);
+            using (DataTable dt = clsFuncs.GetAllDeviceInfo_TreeView())
+            {
+                // The device node's tag as DeviceManagement.LoadDefaultDeviceInTreeView writes it, read as Rename_Node reads it.
+                DataRow dr = dt.Select("id = " + device)[0];
+                object[] tag = { dr["id"].ToString(), dr["Name"].ToString(), dr["controller_id"].ToString(), global::Ingress.clsMapping.NodeType_Device };
+                Assert.Equal(clsConst.Node.TreeType.z, tag[(int)clsConst.TreeView_Tag.TreeType]);
+                Assert.Equal(name, tag[(int)clsConst.TreeView_Tag.TreeVal2]);
+                Assert.True(clsFuncs.UpdateDeviceNameByIDDevice(name + "D", tag[(int)clsConst.TreeView_Tag.Idx].ToString()));
+            }
+            Assert.Equal(global::Ingress.clsMapping.NodeType_All, clsConst.Node.TreeType.g);
+            Assert.True(Function.UpdateDeviceGroupNameByID(name + "G", group.ToString()));
+            using (DataTable dt = clsFuncs.GetAllDeviceInfo_TreeView())
+                Assert.Equal(name + "D", dt.Select("id = " + device)[0]["Name"].ToString());
+            using (DataTable groups = Function.GetAllDeviceGroup())
+                Assert.Equal(name + "G", groups.Select("id = " + group)[0]["Name"].ToString());
+            Remove(device, group);
+        }
+
+        [Fact]
+        public void QueuedCommandsReplyIsReadAsCmdCommand()
+        {
+            NewName(string.Empty);
+            string id = clsCommon.SQLGetSingleRecord("INSERT INTO clientcmd (DeviceID, Command, Status) VALUES (987653, 'GetUserTemp', 1); SELECT LAST_INSERT_ID()");
+            string reply = "<GetUserTempByClient TempsList=\"0,0,1,7,T,1,0,1";
+            Assert.True(clsFuncs.UpdateClientCommand(id, reply));
+            // As ImportFromDevice's template import and winChangeUserID read the reply.
+            using (DataTable dt = clsSQL.ClientCmd_GetCmdCommandDetails(id))
+                Assert.Equal(reply, dt.Rows[0]["CmdCommand"].ToString());
+            Assert.Equal(reply, clsSQL.ClientCmd_GetCmdCommand(id));
+            clsCommon.SQLUpdateCommand("DELETE FROM clientcmd WHERE DeviceID = 987653");
+        }
+
+        [Fact]
+        public void MonitoringCentreListReadsTheEventAsItIsFilled()
+        {
+            // winMonitor.InsertTransactionLog fills the event, RealTimeRefreshGrid writes its row from it.
+            AppLib.model.EventLog log = new AppLib.model.EventLog { eventtime = "2024-01-02 08:00:00", description = "Opened", doorname = "Gate",
+                devicename = "T1", username = "Ann", cardnum = "77", iddoor = "5", eventType = "22" };
+            Assert.Equal(new[] { "2024-01-02 08:00:00", "Opened", "Gate", "T1", "Ann", "77", "5", "22" },
+                new[] { log.Time, log.Name, log.DoorName, log.Location, log.CardHolder, log.CardNumber, log.DoorId, log.TypeId });
+            Assert.Null(SystemSettings.ImagesList.Find(x => x.ImagePath == log.DoorIconPath && (x.ImageType == AppLib.model.ImageType.Building || x.ImageType == AppLib.model.ImageType.Room)).ImageStream);
+            Assert.Null(SystemSettings.ImagesList.Find(x => x.ImagePath == log.PersonImagePath && x.ImageType == AppLib.model.ImageType.ID).ImageStream);
+            Assert.True(clsFuncs.GetEventState(log));
+        }
+
+        [Fact]
+        public void MultimediaPanelReadsItsPictures()
+        {
+            NewName(string.Empty);
+            string id = clsCommon.SQLGetSingleRecord("INSERT INTO pic_multimedia_theme (SQT, FileId, ImageName, Content) VALUES (987, 1, 'Pic', 'x'); SELECT LAST_INSERT_ID()");
+            // As pnlMultimediaManagement builds its slots: (string)item["ImageId"], (string)item["ImageName"], Convert.ToInt32(item["FileId"]).
+            using (DataTable dt = Function.GetAllMultimediaTheme())
+            {
+                DataRow row = Assert.Single(dt.Select("SQT = 987"));
+                Assert.Equal(id, (string)row["ImageId"]);
+                Assert.Equal("Pic", (string)row["ImageName"]);
+                Assert.Equal(1, Convert.ToInt32(row["FileId"]));
+            }
+            using (DataTable dt = AppLib.Data.cls_dbms.GetMultimediaAllData(987, "pic_multimedia_theme"))
+                Assert.Equal(id, (string)dt.Rows[0]["ImageId"]);
+            clsCommon.SQLUpdateCommand("DELETE FROM pic_multimedia_theme WHERE SQT = 987");
+        }
     }
 }
