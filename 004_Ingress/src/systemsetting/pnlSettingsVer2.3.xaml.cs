@@ -181,7 +181,7 @@ namespace Ingress.systemsetting
 
 					row = dtTemp.Select("fdSettingName='CheckUpdate'");
 					fdCheckUpdate = row[0][1].ToString();
-					chkAutoCheckUpdate.IsChecked = fdCheckUpdate == "Y" ? true : false;
+					chkAutoCheckUpdate.IsChecked = fdCheckUpdate == "1" ? true : false;
 
 					row = dtTemp.Select("fdSettingName='AutoUpdate'");
 					fdAutoUpdate = row[0][1].ToString();
