@@ -13,12 +13,15 @@ namespace AppLib.Data
                 P("@user", systemUserID, "@report", reportName)).ToInt() > 0;
         }
 
-        /// <summary>Replaces the system user's saved options of the report.</summary>
+        /// <summary>
+        /// Replaces the system user's saved options of the report. The visitor reports pass the name
+        /// quoted here ('VisitorProfile') and plain to CheckReportExisted: it is kept without the quotes.
+        /// </summary>
         public static bool SaveReportSettingsSelectedField(int systemUserID, string selectedField, string reportName)
         {
             return clsCommon.SQLUpdateCommand(
                 "UPDATE reportsetting SET SelectedField = @field WHERE SystemUserID = @user AND ReportName = @report",
-                P("@field", selectedField, "@user", systemUserID, "@report", reportName));
+                P("@field", selectedField, "@user", systemUserID, "@report", reportName.Trim('\'')));
         }
 
         /// <summary>Stores the system user's first options of the report.</summary>
@@ -26,7 +29,7 @@ namespace AppLib.Data
         {
             return clsCommon.SQLUpdateCommand(
                 "INSERT INTO reportsetting (SystemUserID, ReportName, SelectedField) VALUES (@user, @report, @field)",
-                P("@user", systemUserID, "@report", reportName, "@field", selectedField));
+                P("@user", systemUserID, "@report", reportName.Trim('\''), "@field", selectedField));
         }
 
         /// <summary>The system user's saved options of the report; empty when none are saved.</summary>
@@ -34,7 +37,7 @@ namespace AppLib.Data
         {
             return clsCommon.SQLGetSingleRecord(
                 "SELECT SelectedField FROM reportsetting WHERE SystemUserID = @user AND ReportName = @report",
-                P("@user", systemUserID, "@report", reportName));
+                P("@user", systemUserID, "@report", reportName.Trim('\'')));
         }
 
         // The options a report screen hands to the scheduler when it adds itself as a scheduled report.
