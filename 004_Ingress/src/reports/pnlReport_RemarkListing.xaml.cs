@@ -110,11 +110,11 @@ namespace Ingress.reports
             // The existing settings row for this user is updated; otherwise a new one is inserted.
             if (AppLib.Data.Function.CheckReportExisted(userid, "RemarkListing"))
             {
-                AppLib.Data.Function.SaveReportSettingsSelectedField(userid, s, "Update Report Settings Selected Fields");
+                AppLib.Data.Function.SaveReportSettingsSelectedField(userid, s, "RemarkListing");
             }
             else
             {
-                AppLib.Data.Function.InsertReportSettingSelectedField(userid, s, "Insert Report Settings Selected Fields");
+                AppLib.Data.Function.InsertReportSettingSelectedField(userid, s, "RemarkListing");
             }            
         }
 

@@ -35,5 +35,27 @@ namespace Suite.Tests.Reports
                 clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = @user", new Dictionary<string, object> { ["@user"] = user });
             }
         }
+
+        [Fact]
+        public void RemarkListingOptionsAreSavedUnderTheNameItsCheckAndReaderUse()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            int user = new Random().Next(100000, 999999);
+            try
+            {
+                // pnlReport_RemarkListing.SaveSettings: "order,direction" under "RemarkListing"
+                Assert.True(Function.InsertReportSettingSelectedField(user, "2,1", "RemarkListing"));
+                Assert.True(Function.CheckReportExisted(user, "RemarkListing"));
+
+                RemarkListingReport o = new RemarkListingReport(user);
+                Assert.Equal(2, o.CboOrderBy);
+                Assert.Equal(1, o.CboDirection);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = @user", new Dictionary<string, object> { ["@user"] = user });
+            }
+        }
     }
 }
