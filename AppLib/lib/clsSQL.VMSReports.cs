@@ -22,10 +22,17 @@ namespace AppLib.lib
             return where;
         }
 
+        /// <summary>
+        /// The visitors of a report under the names pnlReport_VMS reads: no stored photo (profile_photo_pass empty, so the
+        /// default image), type_of_visitor D or B (blacklisted), later_date_and_time the booked time, ReservedType 1 booked
+        /// or 0 walk-in, timeInOut the time in as text.
+        /// </summary>
         private static DataTable VisitorRows(string condition, DateTime start, DateTime end, string dateColumn, params string[] columnValues)
         {
             Dictionary<string, object> p = P("@start", start, "@end", end);
             DataTable dt = clsCommon.SQLDataTable("SELECT v.VisitorID, v.Name, v.IDCard, v.CompanyName, v.Email, v.MobileNo, v.RegisterDate, v.PrebookDate, v.CheckIn, v.CheckOut" +
+                ", '' AS profile_photo_pass, CASE WHEN v.IsBlacklisted = 1 THEN 'B' ELSE 'D' END AS type_of_visitor, v.PrebookDate AS later_date_and_time" +
+                ", CASE WHEN v.IsPrebook = 1 THEN 1 ELSE 0 END AS ReservedType, CAST(v.CheckIn AS CHAR) AS timeInOut" +
                 " FROM visitor v WHERE " + condition + " AND v." + dateColumn + " BETWEEN @start AND @end" + VisitorFilter(p, columnValues) + " ORDER BY v." + dateColumn + ", v.Name", p);
             dt.TableName = "DATA";
             return dt;
