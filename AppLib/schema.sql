@@ -1315,6 +1315,8 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('DownloadPhotoWithAttendance', ''), ('SpecifyTimeFirst', ''), ('SpecifyTimeSecond', ''),
   ('GenerateAfterComplete', ''), ('DeletePhotoFromDevice', ''), ('CreateUserOnDevice', ''),
   ('VMSStartUser', ''), ('VMSEndUser', ''), ('VMSVisitorPhoto', ''), ('VMSLanguageCode', '');
+-- The e-mail page writes its SSL box only over the opposite stored literal ("0" or "1").
+INSERT IGNORE INTO systemsettings (Code, Value) VALUES ('SMTPSSLRequired', '0');
 ALTER TABLE companyinfo ADD COLUMN IF NOT EXISTS fdShowWatermark TEXT NULL, ADD COLUMN IF NOT EXISTS fdWatermarkText TEXT NULL,
   ADD COLUMN IF NOT EXISTS fdTimingPath TEXT NULL, ADD COLUMN IF NOT EXISTS fdLogo TEXT NULL;
 

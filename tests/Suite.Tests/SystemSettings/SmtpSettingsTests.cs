@@ -34,5 +34,17 @@ namespace Suite.Tests.SystemSettingsTests
                 for (int i = 0; i < names.Length; i++) clsFuncs.UpdateSystemSettings(names[i], before[i]);
             }
         }
+
+        [Fact]
+        public void TheSslSettingHoldsALiteralTheEmailPageCanFlip()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string user = "", password = "", server = "", port = "", ssl = "";
+            clsFuncs.GetSystemEventEmailSMTP(ref user, ref password, ref server, ref port, ref ssl);
+
+            // pnlEvents_Email.StoreServerEmailInfo writes "1" only over "0" and "0" only over "1"
+            Assert.Contains(ssl, new[] { "0", "1" });
+        }
     }
 }
