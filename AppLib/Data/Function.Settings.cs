@@ -70,14 +70,18 @@ namespace AppLib.Data
             return clsCommon.SQLDataTable("SELECT Activity, DBcleaning, ExecutionTime FROM dbcleaning ORDER BY Activity");
         }
 
-        /// <summary>Stores how long the records of an activity are kept, when it differs from <paramref name="oldDuration"/>; the row is made when there is none.</summary>
+        /// <summary>
+        /// Stores how long the records of an activity are kept, when it differs from <paramref name="oldDuration"/>; the row is made when there is none.
+        /// The empty activity is the cleaning's execution time, kept as the ExecutionTime of its row, which the plan lists first.
+        /// </summary>
         public static bool DbCleaningUpdate(string duration, string oldDuration, string activity)
         {
             if (duration == oldDuration) return true;
+            string column = activity == string.Empty ? "ExecutionTime" : "DBcleaning";
             if (clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM dbcleaning WHERE Activity = @activity", P("@activity", activity)).ToInt() == 0)
-                return clsCommon.SQLUpdateCommand("INSERT INTO dbcleaning (Activity, DBcleaning) VALUES (@activity, @duration)",
+                return clsCommon.SQLUpdateCommand("INSERT INTO dbcleaning (Activity, " + column + ") VALUES (@activity, @duration)",
                     P("@activity", activity, "@duration", duration));
-            return clsCommon.SQLUpdateCommand("UPDATE dbcleaning SET DBcleaning = @duration WHERE Activity = @activity",
+            return clsCommon.SQLUpdateCommand("UPDATE dbcleaning SET " + column + " = @duration WHERE Activity = @activity",
                 P("@duration", duration, "@activity", activity));
         }
     }
