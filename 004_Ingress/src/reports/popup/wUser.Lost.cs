@@ -206,8 +206,8 @@ namespace Ingress.reports.popup
             HashSet<string> keys = new HashSet<string>();
             CollectCheckedKeys(root, keys);
             // On opening, the users the caller had chosen before (its table, as this window handed it back) are ticked again.
-            HashSet<string> previous = new HashSet<string>(firstLoad && dtUser != null && dtUser.Columns.Contains("屬性ID")
-                ? dtUser.Rows.Cast<DataRow>().Select(r => r["屬性ID"].ToString()) : Enumerable.Empty<string>());
+            HashSet<string> previous = new HashSet<string>(firstLoad && dtUser != null && dtUser.Columns.Contains("Badge_ID")
+                ? dtUser.Rows.Cast<DataRow>().Select(r => r["Badge_ID"].ToString()) : Enumerable.Empty<string>());
             foreach (DataRow row in dtList.Rows)
                 row["選擇"] = all || keys.Contains(row["Group"].ToString()) || previous.Contains(row["屬性ID"].ToString());
             SetViewHeaderChecked(all);
@@ -235,6 +235,9 @@ namespace Ingress.reports.popup
             if (_boolMustSelect && rows.Length == 0) return;
             _boolAllCheck = rows.Length == dtList.Rows.Count;
             dtSelected.Rows.Clear();
+            // UserSelection reads the chosen users' IDs as Badge_ID (GetUser) and their shown text as Combine, the report panels as UserID.
+            foreach (string column in new[] { "Badge_ID", "UserID", "Combine" })
+                if (!dtSelected.Columns.Contains(column)) dtSelected.Columns.Add(column);
             strFinalUserName.Clear();
             strFinalUserID.Clear();
             strFinalFullName.Clear();
@@ -249,6 +252,8 @@ namespace Ingress.reports.popup
                 n["班組"] = row["班組"];
                 n["級別"] = row["級別"];
                 n["是否符合搜尋"] = true;
+                n["Badge_ID"] = n["UserID"] = row["屬性ID"];
+                n["Combine"] = row["姓名"];
                 dtSelected.Rows.Add(n);
                 strFinalUserName.Add(row["屬性ID"].ToString());
                 strFinalUserID.Add(row["屬性ID"].ToString());
