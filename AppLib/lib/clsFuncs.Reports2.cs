@@ -65,16 +65,23 @@ namespace AppLib.lib
             return core.Client.SendCommandToServer(core.Client.Client_RunReportScheduler(reportSchedulerID));
         }
 
-        /// <summary>The event types of the standalone terminals (EventID, Description).</summary>
+        /// <summary>The event types of the standalone terminals (EventID, Description, also as Name, and the alarm Priority the event has, empty for none), as wEventType lists them.</summary>
         public static DataTable GetAllEventTypeStandAlone_Multilangual()
         {
-            return clsCommon.SQLDataTable("SELECT EventID, Value AS Description FROM eventtype WHERE Kind = 'stand' ORDER BY EventID");
+            return EventTypesWithPriority("stand", "Access");
         }
 
-        /// <summary>The event types of the door controllers (EventID, Description).</summary>
+        /// <summary>The event types of the door controllers, as GetAllEventTypeStandAlone_Multilangual gives them.</summary>
         public static DataTable GetAllEventTypeIngressus_Multilangual()
         {
-            return clsCommon.SQLDataTable("SELECT EventID, Value AS Description FROM eventtype WHERE Kind = 'controller' ORDER BY EventID");
+            return EventTypesWithPriority("controller", "Ingress");
+        }
+
+        private static DataTable EventTypesWithPriority(string sKind, string sPriorityType)
+        {
+            return clsCommon.SQLDataTable("SELECT e.EventID, e.Value AS Description, e.Value AS Name, p.Priority FROM eventtype e" +
+                " LEFT JOIN systemeventpriorityevent p ON p.EventID = e.EventID AND p.EventType = @type WHERE e.Kind = @kind ORDER BY e.EventID",
+                Params("@type", sPriorityType, "@kind", sKind));
         }
 
         /// <summary>The standalone terminals' event types of a stored selection ("...: id,id"), by ID.</summary>

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using System.Data;
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.Reports
+{
+    /// <summary>The event types wEventType lists (the event report's and the alarm page's picker).</summary>
+    [Collection("SystemSettings")]
+    public class EventPickerTests
+    {
+        [Fact]
+        public void EachEventComesWithItsNameAndTheAlarmPriorityItHas()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            var p = new Dictionary<string, object> { ["@a"] = "99901", ["@b"] = "99902" };
+            clsCommon.SQLUpdateCommand("INSERT INTO eventtype (Kind, EventID, Value) VALUES ('stand', @a, 'Door held'), ('stand', @b, 'Door forced')", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO systemeventpriorityevent (Priority, EventType, EventID) VALUES (3, 'Access', @a)", p);
+            try
+            {
+                DataTable dt = clsFuncs.GetAllEventTypeStandAlone_Multilangual();
+
+                // DisableGridCheckbox reads Priority (empty: a system event), the grid and ListAddItem Name
+                Assert.Equal("Door held", dt.Select("EventID = '99901'")[0]["Name"]);
+                Assert.Equal("3", dt.Select("EventID = '99901'")[0]["Priority"].ToString());
+                Assert.Equal("", dt.Select("EventID = '99902'")[0]["Priority"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM eventtype WHERE Kind = 'stand' AND EventID IN (@a, @b)", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM systemeventpriorityevent WHERE EventType = 'Access' AND EventID = @a", p);
+            }
+        }
+    }
+}
