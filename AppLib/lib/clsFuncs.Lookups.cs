@@ -60,10 +60,10 @@ namespace AppLib.lib
                 new Dictionary<string, object> { { "@doorid", clsCommon.ToInt(sDoorID) } });
         }
 
-        /// <summary>All leave types.</summary>
+        /// <summary>All leave types, the ID also as ID (which wOnLeaveLeaveType's list takes in and picks by).</summary>
         public static DataTable GetAllLeaveType()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM leavetype ORDER BY Name");
+            return clsCommon.SQLDataTable("SELECT *, LeaveTypeID AS ID FROM leavetype ORDER BY Name");
         }
 
         /// <summary>All departments.</summary>

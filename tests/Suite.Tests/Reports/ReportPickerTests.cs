@@ -7,9 +7,9 @@ using Xunit;
 
 namespace Suite.Tests.Reports
 {
-    /// <summary>The event types wEventType lists (the event report's and the alarm page's picker).</summary>
+    /// <summary>The lists of the report pickers: the event types wEventType lists (the event report's and the alarm page's picker), the leave types wOnLeaveLeaveType lists.</summary>
     [Collection("SystemSettings")]
-    public class EventPickerTests
+    public class ReportPickerTests
     {
         [Fact]
         public void EachEventComesWithItsNameAndTheAlarmPriorityItHas()
@@ -32,6 +32,28 @@ namespace Suite.Tests.Reports
             {
                 clsCommon.SQLUpdateCommand("DELETE FROM eventtype WHERE Kind = 'stand' AND EventID IN (@a, @b)", p);
                 clsCommon.SQLUpdateCommand("DELETE FROM systemeventpriorityevent WHERE EventType = 'Access' AND EventID = @a", p);
+            }
+        }
+
+        [Fact]
+        public void TheLeaveTypePickerTakesInEachLeaveTypeWithItsID()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            var p = new Dictionary<string, object> { ["@name"] = "ReportPickerTests leave" };
+            clsCommon.SQLUpdateCommand("INSERT INTO leavetype (Name, Description) VALUES (@name, '')", p);
+            try
+            {
+                // wOnLeaveLeaveType.LoadDefault: ImportRow into its ID/Name/Description table, picks by ID
+                DataTable dt = new DataTable();
+                foreach (string column in new[] { "ID", "Name", "Description" }) dt.Columns.Add(column);
+                foreach (DataRow dr in clsFuncs.GetAllLeaveType().Rows) dt.ImportRow(dr);
+
+                Assert.Equal(clsCommon.SQLGetSingleRecord("SELECT LeaveTypeID FROM leavetype WHERE Name = @name", p), dt.Select("Name = 'ReportPickerTests leave'")[0]["ID"]);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM leavetype WHERE Name = @name", p);
             }
         }
     }
