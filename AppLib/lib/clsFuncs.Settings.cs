@@ -10,10 +10,10 @@ namespace AppLib.lib
     {
         private const string SettingsTimeStampFormat = "yyyy-MM-dd HH:mm:ss";
 
-        /// <summary>Every system setting as rows of name (column 0, fdSettingName) and value (column 1, fdSettingValue).</summary>
+        /// <summary>Every system setting as rows of name (column 0, fdSettingName) and value (column 1, fdSettingValue); the name also as module, which the ADMS page selects by.</summary>
         public static DataTable GetAllSystemSettings()
         {
-            return clsCommon.SQLDataTable("SELECT Code AS fdSettingName, Value AS fdSettingValue FROM systemsettings");
+            return clsCommon.SQLDataTable("SELECT Code AS fdSettingName, Value AS fdSettingValue, Code AS module FROM systemsettings");
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using AppLib;
 using AppLib.Data;
 using AppLib.IngressLib;
+using AppLib.lib;
 using Xunit;
 
 namespace Suite.Tests.SystemSettingsTests
@@ -23,6 +24,22 @@ namespace Suite.Tests.SystemSettingsTests
             var dt = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.PowerBI);
             Assert.Equal(1, dt.Rows.Count);
             Assert.Equal("KEY-2", dt.Rows[0]["licence_key"]);
+        }
+
+        [Fact]
+        public void TheImportTimeSavedIsTheOneThePageSelectsOnLoad()
+        {
+            string before = clsFuncs.GetSystemSettingsValue("webimportTime");
+            try
+            {
+                // pnlWdmsSetting: UpdateSystemSettings("webimportTime", ...), then Select("module = 'webimportTime'")[0][1]
+                Assert.True(clsFuncs.UpdateSystemSettings("webimportTime", "06:15"));
+                Assert.Equal("06:15", clsFuncs.GetAllSystemSettings().Select("module = 'webimportTime'")[0][1]);
+            }
+            finally
+            {
+                clsFuncs.UpdateSystemSettings("webimportTime", before);
+            }
         }
     }
 }
