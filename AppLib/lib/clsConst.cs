@@ -296,19 +296,20 @@ namespace AppLib.lib
         public const string SQL_COLUMN_139 = "UserID";
         public const string SQL_COLUMN_236 = "SQL_COLUMN_236";
         public const string SQL_COLUMN_237 = "SQL_COLUMN_237";
-        public const string SQL_INDEX_ZONEDEVICE_DEVICENAME = "SQL_INDEX_ZONEDEVICE_DEVICENAME";
+        // DeviceManagement's zone tree: its DataTable.Select filters and columns on GetAllZone (ordered by name) and GetAllZoneDevice.
+        public const string SQL_INDEX_ZONEDEVICE_DEVICENAME = Column_Name;
         public const string SQL_INDEX_ZONEMULTICARDGROUP_ID = "SQL_INDEX_ZONEMULTICARDGROUP_ID";
         public const string SQL_INDEX_ZONEMULTICARDGROUP_NAME = "SQL_INDEX_ZONEMULTICARDGROUP_NAME";
-        public const string SQL_INDEX_ZONE_ID = "SQL_INDEX_ZONE_ID";
-        public const string SQL_INDEX_ZONE_ZONENAME = "SQL_INDEX_ZONE_ZONENAME";
-        public const string SQL_QUERY_ZONEDEVICE_BYZONEID = "SQL_QUERY_ZONEDEVICE_BYZONEID";
-        public const string SQL_QUERY_ZONEDEVICE_DEVICEID = "SQL_QUERY_ZONEDEVICE_DEVICEID";
-        public const string SQL_QUERY_ZONE_BYZONEORDERBYZONENAME = "SQL_QUERY_ZONE_BYZONEORDERBYZONENAME";
-        public const string SQL_QUERY_ZONE_BYZONEUSAGETYPEID = "SQL_QUERY_ZONE_BYZONEUSAGETYPEID";
-        public const string SQL_QUERY_ZONE_BYZONEUSAGETYPEID1 = "SQL_QUERY_ZONE_BYZONEUSAGETYPEID1";
-        public const string SQL_QUERY_ZONE_BYZONEUSAGETYPEID2 = "SQL_QUERY_ZONE_BYZONEUSAGETYPEID2";
-        public const string SQL_QUERY_ZONE_BYZONEUSAGETYPEID3 = "SQL_QUERY_ZONE_BYZONEUSAGETYPEID3";
-        public const string SQL_QUERY_ZONE_BYZONEUSAGETYPEID4 = "SQL_QUERY_ZONE_BYZONEUSAGETYPEID4";
+        public const string SQL_INDEX_ZONE_ID = "ZoneID";
+        public const string SQL_INDEX_ZONE_ZONENAME = "ZoneName";
+        public const string SQL_QUERY_ZONEDEVICE_BYZONEID = "ZoneID = ";
+        public const string SQL_QUERY_ZONEDEVICE_DEVICEID = "DeviceID";
+        public const string SQL_QUERY_ZONE_BYZONEORDERBYZONENAME = "";
+        public const string SQL_QUERY_ZONE_BYZONEUSAGETYPEID = "ZoneTypeID = ";
+        public const string SQL_QUERY_ZONE_BYZONEUSAGETYPEID1 = SQL_QUERY_ZONE_BYZONEUSAGETYPEID;
+        public const string SQL_QUERY_ZONE_BYZONEUSAGETYPEID2 = SQL_QUERY_ZONE_BYZONEUSAGETYPEID;
+        public const string SQL_QUERY_ZONE_BYZONEUSAGETYPEID3 = SQL_QUERY_ZONE_BYZONEUSAGETYPEID;
+        public const string SQL_QUERY_ZONE_BYZONEUSAGETYPEID4 = SQL_QUERY_ZONE_BYZONEUSAGETYPEID;
         public const string SQL_TraceScheduleStart = "SQL_TraceScheduleStart";
         public const string STRING_VALUE_7 = "1";
         public const string STRING_VALUE_10 = "1";
@@ -411,11 +412,12 @@ namespace AppLib.lib
         public const string TNTask_tbl = "TNTask_tbl";
         public const string TODAY = "Today";
         public const string TREE_NODE_DEFAULT_ZONE = "TREE_NODE_DEFAULT_ZONE";
-        public const string TREE_NODE_DEFAULT_ZONE_ANTIPASSBACK = "TREE_NODE_DEFAULT_ZONE_ANTIPASSBACK";
-        public const string TREE_NODE_DEFAULT_ZONE_FIREAIARM = "TREE_NODE_DEFAULT_ZONE_FIREAIARM";
-        public const string TREE_NODE_DEFAULT_ZONE_FIRSTCARDUNLOCK = "TREE_NODE_DEFAULT_ZONE_FIRSTCARDUNLOCK";
-        public const string TREE_NODE_DEFAULT_ZONE_INTERLOCKING = "TREE_NODE_DEFAULT_ZONE_INTERLOCKING";
-        public const string TREE_NODE_DEFAULT_ZONE_MULTICARD = "TREE_NODE_DEFAULT_ZONE_MULTICARD";
+        // The zone tree's type branches (Tag[3]), as DeviceManagement.3 builds them for zone types 1-5 (zonetype).
+        public const string TREE_NODE_DEFAULT_ZONE_ANTIPASSBACK = "126392";
+        public const string TREE_NODE_DEFAULT_ZONE_FIREAIARM = "132022";
+        public const string TREE_NODE_DEFAULT_ZONE_FIRSTCARDUNLOCK = "130484";
+        public const string TREE_NODE_DEFAULT_ZONE_INTERLOCKING = "129310";
+        public const string TREE_NODE_DEFAULT_ZONE_MULTICARD = "128226";
         public const string TREE_NODE_TYPE_CONFIG = "TREE_NODE_TYPE_CONFIG";
         public const string TREE_NODE_TYPE_DEFAULT_ZONE = "TREE_NODE_TYPE_DEFAULT_ZONE";
         public const string TREE_NODE_TYPE_DEVICEZONE = "TREE_NODE_TYPE_DEVICEZONE";
@@ -865,22 +867,22 @@ namespace AppLib.lib
             Alphanumeric
         }
 
-        // The zone types by name (zonetype.ZoneTypeName, as wAddZone keeps them) and by ID.
+        // The zone types as the zone tree's nodes carry them (Tag[4], the zonetype ID) and by ID.
         public static class ZONE_TYPE
         {
-            public const string AP = "Antipassback";
-            public const string FireAlarm = "Fire Alarm";
-            public const string FirstCardUnlock = "First Card Unlock";
-            public const string Interlocking = "Interlocking";
+            public const string AP = Zone_Type_ID.Antipassback;
+            public const string FireAlarm = Zone_Type_ID.FireAlarm;
+            public const string FirstCardUnlock = Zone_Type_ID.FirstCardUnlock;
+            public const string Interlocking = Zone_Type_ID.Interlocking;
             public const string MulticardCombination = "MulticardCombination";
         }
 
         public static class Zone_Type_ID
         {
             public const string Antipassback = "1";
-            public const string FireAlarm = "3";
+            public const string FireAlarm = "5";
             public const string FirstCardUnlock = "4";
-            public const string Interlocking = "2";
+            public const string Interlocking = "3";
         }
 
         public static class ddlClassname

@@ -154,19 +154,19 @@ namespace AppLib.lib
                                           " WHERE t.ZoneTypeID = @type OR t.ZoneTypeName = @type ORDER BY z.ZoneName", Params("@type", (sZoneType ?? string.Empty).Trim()));
         }
 
-        /// <summary>The ID of the zone of that name (of the given type name, when given); 0 when there is none.</summary>
+        /// <summary>The ID of the zone of that name (of the given type, by name or ID, when given); 0 when there is none.</summary>
         public static int GetZoneIDByZoneName(string sName, string sZoneTypeName = null)
         {
             if (sZoneTypeName == null)
                 return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT ZoneID FROM zone WHERE ZoneName = @name", Params("@name", (sName ?? string.Empty).Trim())));
-            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT z.ZoneID FROM zone z INNER JOIN zonetype t ON t.ZoneTypeID = z.ZoneTypeID WHERE z.ZoneName = @name AND t.ZoneTypeName = @type",
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT z.ZoneID FROM zone z INNER JOIN zonetype t ON t.ZoneTypeID = z.ZoneTypeID WHERE z.ZoneName = @name AND (t.ZoneTypeID = @type OR t.ZoneTypeName = @type)",
                 Params("@name", (sName ?? string.Empty).Trim(), "@type", sZoneTypeName)));
         }
 
-        /// <summary>The ID of the zone type of that name; empty when there is none.</summary>
+        /// <summary>The ID of the zone type of that name (or ID, as the zone tree's nodes carry it); empty when there is none.</summary>
         public static string GetZoneTypeIDByZoneTypeName(string sZoneTypeName)
         {
-            return clsCommon.SQLGetSingleRecord("SELECT ZoneTypeID FROM zonetype WHERE ZoneTypeName = @name", Params("@name", (sZoneTypeName ?? string.Empty).Trim()));
+            return clsCommon.SQLGetSingleRecord("SELECT ZoneTypeID FROM zonetype WHERE ZoneTypeID = @name OR ZoneTypeName = @name", Params("@name", (sZoneTypeName ?? string.Empty).Trim()));
         }
 
         /// <summary>The type ID of the zone; empty when there is no such zone.</summary>
@@ -204,10 +204,10 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("DELETE FROM zone WHERE ZoneID = @id", dictParams);
         }
 
-        /// <summary>All devices of all zones with their settings.</summary>
+        /// <summary>All devices of all zones with their settings and the device's name.</summary>
         public static DataTable GetAllZoneDevice()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM zonedevice");
+            return clsCommon.SQLDataTable("SELECT zd.*, d." + clsConst.Column_Name + " FROM zonedevice zd LEFT JOIN device d ON d.DeviceID = zd.DeviceID");
         }
 
         /// <summary>Adds the device to the zone.</summary>

@@ -1,12 +1,13 @@
 namespace Ingress
 {
     /// <summary>
-    /// The zone node types of DeviceManagement's tree, each named by itself.
+    /// The zone node types of DeviceManagement's tree: a zone node and the first-card zone type as the
+    /// tree carries them (Tag[3], Tag[4]), the others each named by itself.
     /// </summary>
     public static class ConstantVariable
     {
-        public const string NODETYPEZONE = "NODETYPEZONE";
-        public const string FIRSTDOORGRANTGROUP = "FIRSTDOORGRANTGROUP";
+        public const string NODETYPEZONE = AppLib.lib.clsConst.TREE_NODE_TYPE_ZONE;
+        public const string FIRSTDOORGRANTGROUP = AppLib.lib.clsConst.Zone_Type_ID.FirstCardUnlock;
         public const string MULTICARDDOORCOMBINATIONZONE = "MULTICARDDOORCOMBINATIONZONE";
         public const string MULTICARDZONEUSERGROUP = "MULTICARDZONEUSERGROUP";
         public const string DOORCONTROLGROUP = "DOORCONTROLGROUP";

@@ -76,7 +76,7 @@ namespace Ingress.Door
             }
             string zoneTypeName = cboType.EditValue.ToString();
 
-            TreeViewItem tviZoneParent = GetZoneTreeViewParentByZoneType(zoneTypeName);
+            TreeViewItem tviZoneParent = GetZoneTreeViewParentByZoneType(clsFuncs.GetZoneTypeIDByZoneTypeName(zoneTypeName));
             // With no matching branch the zone could not be shown in the tree, so the dialog
             // closes without saving.
             if (tviZoneParent == null)
@@ -106,10 +106,10 @@ namespace Ingress.Door
                     {
                         TreeViewItem newZone = new TreeViewItem();
                         // Tag layout must match what GetZoneTreeViewParentByZoneType reads:
-                        // element 4 is the zone type name, element 0 the new zone ID.
-                        newZone.Tag = new object[] { res_add.ToString(), txtName.Text.Trim(), AppLib.lib.clsConst.TREE_NODE_TYPE_ZONE, AppLib.lib.clsConst.TREE_NODE_TYPE_ZONE, zoneTypeName };
+                        // element 4 is the zone type ID, element 0 the new zone ID.
+                        newZone.Tag = new object[] { res_add.ToString(), txtName.Text.Trim(), AppLib.lib.clsConst.TREE_NODE_TYPE_ZONE, AppLib.lib.clsConst.TREE_NODE_TYPE_ZONE, zoneTypeID };
                         newZone.Header = MainWindow.AddTreeNode(MainWindow.Node.Zone + "," + zoneTypeName, txtName.Text.Trim());
-                        newZone.ContextMenu = DeviceManagement.GetZoneContextMenu(zoneTypeName);
+                        newZone.ContextMenu = DeviceManagement.GetZoneContextMenu(zoneTypeID);
                         tviZoneParent.Items.Add(newZone);
                         tviZoneParent.IsExpanded = true;
 
@@ -154,7 +154,7 @@ namespace Ingress.Door
             try
             {
                 // The zone-type branches are taken from the second child of the tree root; each
-                // branch's Tag is an object[] whose element 4 holds the zone type name, matching
+                // branch's Tag is an object[] whose element 4 holds the zone type ID, matching
                 // the value stored on new zone nodes.
                 TreeViewItem tviParent = (TreeViewItem)MainWindow.tviRoot.Items[1];
 

@@ -150,33 +150,36 @@ namespace Suite.Tests.Door
         }
 
         [Fact]
-        public void AZoneIsAddedUnderTheTypeTheWindowOffers()
+        public void AZoneAddedOnATypeBranchOrThroughTheWindowIsListedUnderThatBranch()
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
-            string zoneTypeName = null;
-            using (DataTable types = clsFuncs.GetAllZoneTypeName())
-            {
-                foreach (DataRow row in types.Rows)
-                    if (row[0].ToString() == "Antipassback")
-                        zoneTypeName = row[0].ToString();
-            }
-            Assert.Equal(clsConst.ZONE_TYPE.AP, zoneTypeName);
-            string zoneTypeID = clsFuncs.GetZoneTypeIDByZoneTypeName(zoneTypeName);
-            Assert.Equal(clsConst.Zone_Type_ID.Antipassback, zoneTypeID);
-
+            // The anti-passback branch carries zone type "1" in Tag[4] (DeviceManagement.3); ZoneAddZone reads it by name,
+            // wAddZone finds that branch by the ID of the name it offers.
+            Assert.Equal("1", clsFuncs.GetZoneTypeIDByZoneTypeName("1"));
+            Assert.Equal(clsConst.ZONE_TYPE.AP, clsFuncs.GetZoneTypeIDByZoneTypeName("Antipassback"));
             string name = "Z" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            Assert.Equal(0, clsFuncs.GetZoneIDByZoneName(name, zoneTypeID));
-            long zone = clsFuncs.InsertNewZone(name, zoneTypeID);
+            long zone = clsFuncs.InsertNewZone(name, clsFuncs.GetZoneTypeIDByZoneTypeName("1"));
+            var p = new Dictionary<string, object> { ["@zone"] = zone, ["@name"] = name };
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceName) VALUES (@name)", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO zonedevice (ZoneID, DeviceID) SELECT @zone, DeviceID FROM device WHERE DeviceName = @name", p);
             try
             {
-                Assert.True(zone > 0);
-                Assert.Equal(zoneTypeName, clsFuncs.GetZoneTypeByZoneID(zone.ToString()));
-                Assert.Equal(clsConst.Zone_Type_ID.Antipassback, clsFuncs.GetZoneTypeIDByZoneID(zone.ToString()));
+                Assert.Equal((int)zone, clsFuncs.GetZoneIDByZoneName(name, "1"));
+                using (DataTable zones = clsFuncs.GetAllZone())
+                using (DataTable zoneDevices = clsFuncs.GetAllZoneDevice())
+                {
+                    DataRow row = Assert.Single(zones.Select(clsConst.SQL_QUERY_ZONE_BYZONEUSAGETYPEID + "1" + clsConst.SQL_QUERY_ZONE_BYZONEORDERBYZONENAME), r => r[clsConst.SQL_INDEX_ZONE_ZONENAME].ToString() == name);
+                    Assert.Equal(zone.ToString(), row[clsConst.SQL_INDEX_ZONE_ID].ToString());
+                    DataRow device = Assert.Single(zoneDevices.Select(clsConst.SQL_QUERY_ZONEDEVICE_BYZONEID + zone));
+                    Assert.Equal(name, device[clsConst.SQL_INDEX_ZONEDEVICE_DEVICENAME].ToString());
+                }
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM zone WHERE ZoneID = @zone", new Dictionary<string, object> { ["@zone"] = zone });
+                clsCommon.SQLUpdateCommand("DELETE FROM zonedevice WHERE ZoneID = @zone", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceName = @name", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM zone WHERE ZoneID = @zone", p);
             }
         }
     }
