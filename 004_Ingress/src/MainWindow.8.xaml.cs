@@ -428,6 +428,7 @@ namespace Ingress
                         }
 
                     case "32":
+                    case Glo.RowType.DOOR:
                         {
                             barDoorAddDoorGroup.IsEnabled = false;
                             barDoorRemoveDoorGroup.IsEnabled = false;
@@ -497,6 +498,7 @@ namespace Ingress
                         }
 
                     case "57":
+                    case Glo.RowType.TIMEZONEGROUP:
                         {
                             barDoorAddDoorGroup.IsEnabled = false;
                             barDoorRemoveDoorGroup.IsEnabled = false;
@@ -517,6 +519,7 @@ namespace Ingress
                         }
 
                     case "58":
+                    case Glo.RowType.DOORCYCLE:
                         {
                             barDoorAddDoorGroup.IsEnabled = false;
                             barDoorRemoveDoorGroup.IsEnabled = false;
@@ -534,6 +537,7 @@ namespace Ingress
                         }
 
                     case "59":
+                    case Glo.RowType.TIMEZONEHOLIDAY:
                         {
                             barDoorAddDoorGroup.IsEnabled = false;
                             barDoorRemoveDoorGroup.IsEnabled = false;

@@ -271,14 +271,15 @@ namespace AppLib.lib
         public const string ResourceKey_Updated = "ResourceKey_Updated";
         public const string ResourceKey_VisualMapImage = "ResourceKey_VisualMapImage";
         public const string ResourceURL_AddDevice = "ResourceURL_AddDevice";
-        // The kinds of the door tree's nodes (Tag[3]), as DoorManagement's handlers compare them.
-        public const string Rtree_CCTV = "CAMERA";
+        // The kinds of the door tree's nodes (Tag[3]), as DoorManagement's handlers compare them; devices and cameras,
+        // which only these constants name, as MainWindow.8's door ribbon cases ("33", "34").
+        public const string Rtree_CCTV = "34";
         public const string Rtree_Door = "door";
         public const string Rtree_DoorGroup = "6";
         public const string Rtree_DoorTimezone = "doorTimezone";
         public const string Rtree_DoorTimezone_2 = "doorHolidayTimezone";
         public const string Rtree_Server = "Rtree_Server";
-        public const string Rtree_SlaveUnit = "DOORDEVICE";
+        public const string Rtree_SlaveUnit = "33";
         public const string SETTINGS_CODE_1 = "AppLastUpdatedTime";
         public const string SETTINGS_CODE_2 = "DateFormat";
         public const string SETTINGS_CODE_4 = "DateTimeFormat";

@@ -24,6 +24,29 @@ namespace Suite.Tests.Door
             Assert.Equal("doorHolidayTimezone", global::Ingress.Glo.RowType.TIMEZONEHOLIDAY);
             Assert.Equal(clsConst.Rtree_CCTV, global::Ingress.Glo.RowType.CAMERA);
             Assert.Equal(clsConst.TreeNodeType_Device, global::Ingress.Glo.RowType.DOORDEVICE);
+            // The door ribbon (MainWindow.8) enables its device and camera items on "33" and "34".
+            Assert.Equal("33", global::Ingress.Glo.RowType.DOORDEVICE);
+            Assert.Equal("34", global::Ingress.Glo.RowType.CAMERA);
+        }
+
+        [Fact]
+        public void ASelectedDoorOffersRemoveAndAddDeviceUntilItHasAMasterDevice()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            long door = clsFuncs.InsertNewDoor("R" + Guid.NewGuid().ToString("N").Substring(0, 8), 0, "1");
+            var p = new Dictionary<string, object> { ["@door"] = door };
+            try
+            {
+                Assert.True(clsFuncs.IsDoorAbleToRemove(door.ToString()));
+                Assert.True(clsFuncs.IsDoorAvailableAddDevice(door.ToString()));
+                clsCommon.SQLUpdateCommand("UPDATE door SET DeviceID = 1 WHERE DoorID = @door", p);
+                Assert.False(clsFuncs.IsDoorAvailableAddDevice(door.ToString()));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
+            }
         }
 
         [Fact]
