@@ -46,22 +46,22 @@ namespace Ingress
 
         private void DoorManagementCreator_IngressToolbarAddDoorTimezone(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            objDoorManagement.AddDoorTimeZone();
+            DoorModule?.AddDoorTimeZone();
         }
 
         private void DoorManagementCreator_IngressToolbarRemoveDoorTimezone(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            objDoorManagement.RemoveDoorTimezone();
+            DoorModule?.RemoveDoorTimezone();
         }
 
         private void DoorManagementCreator_IngressToolbarAddDoorHolidayTimezone(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            objDoorManagement.AddDoorTimeZone_Holiday();
+            DoorModule?.AddDoorTimeZone_Holiday();
         }
 
         private void DoorManagementCreator_IngressToolbarRemoveDoorHolidayTimezone(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            objDoorManagement.RemoveDoorTimezone_Holiday();
+            DoorModule?.RemoveDoorTimezone_Holiday();
         }
 
         private void monitoringManagementCreator_IngressToolbarImportVisualMap(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)

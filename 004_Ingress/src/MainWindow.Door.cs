@@ -58,6 +58,23 @@ namespace Ingress
         // The alarm threads of the doors shown on the visual maps (each named by its door's ID).
         internal static List<Thread> lstThreadAlarm = new List<Thread>();
 
+        /// <summary>
+        /// The door module for the door time-zone items of the program's page, which can be used
+        /// before the Door page was opened: created as LoadModules creates it.
+        /// </summary>
+        private Door.DoorManagement DoorModule
+        {
+            get
+            {
+                if (objDoorManagement == null && AppLib.IngressLib.UserPrivilege.Door.View)
+                {
+                    objDoorManagement = new Door.DoorManagement();
+                    DoEvents();
+                }
+                return objDoorManagement;
+            }
+        }
+
         /// <summary>A window of these modules opens in the middle of the screen.</summary>
         internal static void SetWindowStartupLocationToCenter(Window window)
         {
