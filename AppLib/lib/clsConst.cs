@@ -253,7 +253,8 @@ namespace AppLib.lib
         public const string Msg_ShutDown_Main = "Msg_ShutDown_Main";
         public const string MySQLBackupLogPath = "MySQLBackupLogPath";
         public const string NEXTMONTH = "NextMonth";
-        public const string No = "No";
+        // pnlDoor's save of a door's check boxes, as its load reads them ("1" checked).
+        public const string No = "0";
         public const string NoCommError = "NoCommError";
         public const string NullTimeZone = "NullTimeZone";
         public const string NumFive = "5";
@@ -453,7 +454,7 @@ namespace AppLib.lib
         public const string WelberixLogPath = "WelberixLogPath";
         public const string WiegandPath = "WiegandPath";
         public const string YESTERDAY = "Yesterday";
-        public const string Yes = "Yes";
+        public const string Yes = "1";
         public const string YesNo_N = "N";
         public const string YesNo_Y = "Y";
         public const string YesNo_Yes = "Yes";

@@ -275,10 +275,19 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT DoorID, DoorName, DoorName AS name, DoorNo, DeviceID, DoorGroupID, Description AS Remark, Description AS description FROM door WHERE DoorID = @id", Params("@id", clsCommon.ToInt(sDoorID)));
         }
 
-        /// <summary>A door's settings (its row of the door table; the passage holiday time zone also as DoorPassageHolidayGrp).</summary>
+        /// <summary>
+        /// A door's settings: its row of the door table (as pnlDoor's save reads and writes them by
+        /// clsConst.Client_Door), each also under the names pnlDoor's controller, ADMS and
+        /// standalone tabs read it.
+        /// </summary>
         public static DataTable GetDoorSettings(string sDoorID)
         {
-            return clsCommon.SQLDataTable("SELECT d.*, d.DoorPsgHolidayTZ AS DoorPassageHolidayGrp FROM door d WHERE d.DoorID = @id", Params("@id", clsCommon.ToInt(sDoorID)));
+            return clsCommon.SQLDataTable("SELECT d.*, d.DoorPsgHolidayTZ AS DoorPassageHolidayGrp, d.DuressPassword AS DoorDuressPwd, d.EmergencyPassword AS DoorEmergencyPwd," +
+                " d.EmergencyPassword AS openDoorPassword, d.LockOpenDuration AS RelayLockOpenDuration, d.LockOpenDuration AS openDelay, d.DoorSensor AS DoorSensorType," +
+                " d.DoorSensor AS sensorSignal, d.IIDEntryDevice AS DoorSensorDevice, d.IIDEntryDevice AS IsVirtualDoor, d.IIDFullAccess AS NormalDevice," +
+                " d.CloseAndReverseAlarm AS DoorIfReverseLock, d.EmergencyDoor AS DoorIfTempEgress, d.EmergencyDoor AS isEmergency, d.VerifyMode AS doorInOutMode," +
+                " d.DoorPassageTZ AS downloadLockDelayTimezone, d.DoorPassageTZ AS DoorTcKeepOpenTZ, d.DoorStatusDelay AS AlarmWarningDelay, d.ErrorTimesAlarm AS RetryTimes," +
+                " d.Duress11 AS DoorDuressDI_1, d.Duress1N AS DoorDuressDI_2, d.DuressPwd AS DoorDuressDI_3 FROM door d WHERE d.DoorID = @id", Params("@id", clsCommon.ToInt(sDoorID)));
         }
 
         /// <summary>The access groups that open a door.</summary>

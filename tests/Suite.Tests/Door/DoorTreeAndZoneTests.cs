@@ -205,5 +205,37 @@ namespace Suite.Tests.Door
                 clsCommon.SQLUpdateCommand("DELETE FROM zone WHERE ZoneID = @zone", p);
             }
         }
+
+        [Fact]
+        public void TheDoorPanelReadsBackWhatItsSaveWrote()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            long door = clsFuncs.InsertNewDoor("S" + Guid.NewGuid().ToString("N").Substring(0, 8), 0, "1");
+            try
+            {
+                // pnlDoor_Save writes by clsConst.Client_Door; pnlDoor.3's tabs read these names.
+                Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.EmergencyDoor.ToString(), clsConst.Yes));
+                Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.LockOpenDuration.ToString(), "7"));
+                Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.IIDEntryDevice.ToString(), "3"));
+                using (DataTable dt = clsFuncs.GetDoorSettings(door.ToString()))
+                {
+                    Assert.Equal(1, dt.Rows.Count);
+                    DataRow row = dt.Rows[0];
+                    Assert.Equal("1", row["DoorIfTempEgress"].ToString());
+                    Assert.Equal("1", row["isEmergency"].ToString());
+                    Assert.Equal("7", row["RelayLockOpenDuration"].ToString());
+                    Assert.Equal("7", row["openDelay"].ToString());
+                    Assert.Equal("3", row["DoorSensorDevice"].ToString());
+                    foreach (string name in new[] { "AlarmWarningDelay", "DoorDuressPwd", "DoorEmergencyPwd", "DoorIfReverseLock", "DoorPassageHolidayGrp", "DoorSensorType", "DoorTcKeepOpenTZ",
+                        "IsVirtualDoor", "NormalDevice", "RetryTimes", "DoorDuressDI_1", "DoorDuressDI_2", "DoorDuressDI_3", "doorInOutMode", "downloadLockDelayTimezone", "duressPassword", "openDoorPassword", "sensorSignal" })
+                        Assert.True(dt.Columns.Contains(name), name);
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", new Dictionary<string, object> { ["@door"] = door });
+            }
+        }
     }
 }
