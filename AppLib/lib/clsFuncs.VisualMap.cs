@@ -33,10 +33,30 @@ namespace AppLib.lib
             return GetAllDoorUnderVisualMap(objVisualMapID);
         }
 
-        /// <summary>The background image of the visual map (its bytes, as ImageFile and image).</summary>
+        /// <summary>
+        /// The background image of the visual map as the map screens decode it: base64 text (as
+        /// ImageFile, image and visualMapBackgroundBase64) with its size in pixels
+        /// (visualMapImageWidth, visualMapImageHeight).
+        /// </summary>
         public static DataTable GetVisualMapInfoFromDB(object objVisualMapID)
         {
-            return clsCommon.SQLDataTable("SELECT ImageFile, ImageFile AS image, VisualMapBackgroundLocation FROM visualmap WHERE VisualMapID = @map", Params("@map", clsCommon.ToInt(objVisualMapID)));
+            DataTable dt = clsCommon.SQLDataTable("SELECT ImageFile AS Bytes, VisualMapBackgroundLocation FROM visualmap WHERE VisualMapID = @map", Params("@map", clsCommon.ToInt(objVisualMapID)));
+            foreach (string sName in new[] { "ImageFile", "image", "visualMapBackgroundBase64", "visualMapImageWidth", "visualMapImageHeight" })
+                dt.Columns.Add(sName);
+            foreach (DataRow row in dt.Rows)
+            {
+                byte[] arrImage = row["Bytes"] as byte[] ?? new byte[0];
+                row["ImageFile"] = row["image"] = row["visualMapBackgroundBase64"] = System.Convert.ToBase64String(arrImage);
+                if (arrImage.Length == 0)
+                    continue;
+                using (System.IO.MemoryStream ms = new System.IO.MemoryStream(arrImage))
+                using (System.Drawing.Image image = System.Drawing.Image.FromStream(ms))
+                {
+                    row["visualMapImageWidth"] = image.Width;
+                    row["visualMapImageHeight"] = image.Height;
+                }
+            }
+            return dt;
         }
 
         /// <summary>The name, description and background file type of the visual map.</summary>

@@ -237,5 +237,49 @@ namespace Suite.Tests.Door
                 clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", new Dictionary<string, object> { ["@door"] = door });
             }
         }
+
+        [Fact]
+        public void AMapsSavedBackgroundAndPlacedDoorAreReadBackByTheMapScreen()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string name = "M" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int map = clsFuncs.InsertNewVisualMap(name);
+            long door = clsFuncs.InsertNewDoor(name, 0, "1");
+            byte[] image;
+            using (var bitmap = new System.Drawing.Bitmap(30, 20))
+            using (var ms = new System.IO.MemoryStream())
+            {
+                bitmap.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                image = ms.ToArray();
+            }
+            var p = new Dictionary<string, object> { ["@map"] = map, ["@door"] = door };
+            try
+            {
+                // pnlMap's Apply: UploadImageToServer, then UpdateMap_DoorBackground with the canvas's places.
+                Assert.True(clsFuncs.UploadVisualImageToDB(map, image, ".jpg"));
+                Assert.True(clsFuncs.InsertDoorToVisualMap(map.ToString(), door.ToString(), "40.5", "12", "40", "40"));
+                using (DataTable dt = clsFuncs.GetVisualMapInfoFromDB(map.ToString()))
+                {
+                    Assert.Equal(Convert.ToBase64String(image), dt.Rows[0]["visualMapBackgroundBase64"].ToString());
+                    Assert.Equal(Convert.ToBase64String(image), dt.Rows[0]["ImageFile"].ToString());
+                    Assert.Equal("30", dt.Rows[0]["visualMapImageWidth"].ToString());
+                    Assert.Equal("20", dt.Rows[0]["visualMapImageHeight"].ToString());
+                }
+                using (DataTable dt = clsFuncs.GetAllDoorDetailsUnderVisualMap(map.ToString()))
+                {
+                    DataRow row = dt.Rows[0];
+                    Assert.Equal(door.ToString(), row["idDoor"].ToString());
+                    Assert.Equal(name, row["doorName"].ToString());
+                    Assert.Equal(40, clsCommon.ToInt(row["location_x"].ToString()));
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM visualmapdoor WHERE VisualMapID = @map", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM visualmap WHERE VisualMapID = @map", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
+            }
+        }
     }
 }
