@@ -8,10 +8,10 @@ namespace AppLib.lib
 
         private const string CAMERA_COLUMNS = "id, name, doorid, description, cameratype AS Type, camid, videourl, snapshoturl, cameralogin, camerapassword";
 
-        /// <summary>The cameras of a door, first added first.</summary>
-        public static DataTable GetAllCameraInfo(string sDoorID)
+        /// <summary>The camera the camera panel shows (by its ID, the selected camera node's).</summary>
+        public static DataTable GetAllCameraInfo(string sCameraID)
         {
-            return clsCommon.SQLDataTable("SELECT " + CAMERA_COLUMNS + " FROM camera WHERE doorid = @door ORDER BY id", Params("@door", clsCommon.ToInt(sDoorID)));
+            return clsCommon.SQLDataTable("SELECT " + CAMERA_COLUMNS + " FROM camera WHERE id = @id", Params("@id", clsCommon.ToInt(sCameraID)));
         }
 
         /// <summary>The cameras as the door tree shows them under their doors (Cam_ID, Cam_Name, Door_ID, Enabled, Server_indx: its type, Cam_Note: its description or else its name).</summary>
@@ -24,7 +24,7 @@ namespace AppLib.lib
         /// <summary>Whether the door has a camera.</summary>
         public static bool IsDoorHasCCTV(string sDoorID)
         {
-            return GetAllCameraInfo(sDoorID).Rows.Count > 0;
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM camera WHERE doorid = @door", Params("@door", clsCommon.ToInt(sDoorID)))) > 0;
         }
 
         /// <summary>Whether a camera is already added: a video server camera by its name (isMilestone), else by its camera ID.</summary>
@@ -63,18 +63,18 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("DELETE FROM camera WHERE id = @id", Params("@id", iCameraID));
         }
 
-        /// <summary>The description of a door's camera (the first one, as the camera panel shows it).</summary>
-        public static string GetCameraDescription(string sDoorID)
+        /// <summary>The description of the camera (by its ID, as the camera panel shows it).</summary>
+        public static string GetCameraDescription(string sCameraID)
         {
-            using (DataTable dt = GetAllCameraInfo(sDoorID))
+            using (DataTable dt = GetAllCameraInfo(sCameraID))
                 return dt.Rows.Count > 0 ? dt.Rows[0]["description"].ToString() : string.Empty;
         }
 
-        /// <summary>Stores the description of a door's camera.</summary>
-        public static bool UpdateCameraDescription(string sDoorID, string sDescription)
+        /// <summary>Stores the description of the camera (by its ID).</summary>
+        public static bool UpdateCameraDescription(string sCameraID, string sDescription)
         {
-            return clsCommon.SQLUpdateCommand("UPDATE camera SET description = @description WHERE doorid = @door",
-                Params("@description", (sDescription ?? string.Empty).Trim(), "@door", clsCommon.ToInt(sDoorID)));
+            return clsCommon.SQLUpdateCommand("UPDATE camera SET description = @description WHERE id = @id",
+                Params("@description", (sDescription ?? string.Empty).Trim(), "@id", clsCommon.ToInt(sCameraID)));
         }
     }
 }

@@ -68,6 +68,11 @@ namespace Suite.Tests.Door
                     Assert.Equal(name + "cam", rows[0]["Cam_Note"].ToString());
                     Assert.NotEqual("0", rows[0]["Server_indx"].ToString());
                 }
+                // Selecting the camera node (its ID) shows and saves that camera in pnlCamera; the map asks the door.
+                Assert.True(clsFuncs.UpdateCameraDescription(camera.ToString(), "lobby"));
+                Assert.Equal("lobby", clsFuncs.GetAllCameraInfo(camera.ToString()).Rows[0]["Description"].ToString());
+                Assert.Equal("lobby", clsFuncs.GetCameraDescription(camera.ToString()));
+                Assert.True(clsFuncs.IsDoorHasCCTV(door.ToString()));
             }
             finally
             {
