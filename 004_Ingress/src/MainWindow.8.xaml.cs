@@ -185,6 +185,7 @@ namespace Ingress
                         }
 
                     case "5":
+                    case clsConst.TREE_NODE_DEFAULT_ZONE_ANTIPASSBACK:
                         {
                             barDoorZoneZoneAddAntipassback.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.Zone.Antipassback_Add;
                             barDoorZoneZoneRemove.IsEnabled = false;
@@ -199,6 +200,7 @@ namespace Ingress
                         }
 
                     case "6":
+                    case clsConst.TREE_NODE_DEFAULT_ZONE_FIREAIARM:
                         {
                             barDoorZoneZoneAddAntipassback.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.Zone.FireAlarm_Add;
                             barDoorZoneZoneRemove.IsEnabled = false;
@@ -213,6 +215,7 @@ namespace Ingress
                         }
 
                     case "7":
+                    case clsConst.TREE_NODE_DEFAULT_ZONE_INTERLOCKING:
                         {
                             barDoorZoneZoneAddAntipassback.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.Zone.Interlocking_Add;
                             barDoorZoneZoneRemove.IsEnabled = false;
@@ -271,6 +274,7 @@ namespace Ingress
                         }
 
                     case "14":
+                    case clsConst.TREE_NODE_DEFAULT_ZONE_FIRSTCARDUNLOCK:
                         {
                             barDoorZoneZoneAddAntipassback.IsEnabled = AppLib.IngressLib.UserPrivilege.Device.Zone.FirstCardUnlock_Add;
                             barDoorZoneZoneRemove.IsEnabled = false;
