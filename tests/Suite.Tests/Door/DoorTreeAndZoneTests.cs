@@ -14,6 +14,12 @@ namespace Suite.Tests.Door
     {
         private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
 
+        public DoorTreeAndZoneTests()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+        }
+
         [Fact]
         public void TreeNodeKindsAreTheValuesTheHandlersCompare()
         {
@@ -32,8 +38,6 @@ namespace Suite.Tests.Door
         [Fact]
         public void ASelectedDoorOffersRemoveAndAddDeviceUntilItHasAMasterDevice()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
             long door = clsFuncs.InsertNewDoor("R" + Guid.NewGuid().ToString("N").Substring(0, 8), 0, "1");
             var p = new Dictionary<string, object> { ["@door"] = door };
             try
@@ -52,8 +56,6 @@ namespace Suite.Tests.Door
         [Fact]
         public void ADoorsCameraIsReadAsTheTreeLoadsIt()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
             string name = "D" + Guid.NewGuid().ToString("N").Substring(0, 8);
             long door = clsFuncs.InsertNewDoor(name, 0, "1");
             try
@@ -84,8 +86,6 @@ namespace Suite.Tests.Door
         [Fact]
         public void TheDoorPickerFindsADoorUnderItsNestedGroup()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
             string name = "G" + Guid.NewGuid().ToString("N").Substring(0, 8);
             long top = clsFuncs.InsertNewDoorGroup(name, "0", 0);
             long sub = clsFuncs.InsertNewDoorGroup(name + "s", top.ToString(), 1);
@@ -119,8 +119,6 @@ namespace Suite.Tests.Door
         [Fact]
         public void TheDoorGroupPanelWalksAGroupsSubgroupsToTheirDoorsAndDevices()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
             string name = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
             long top = clsFuncs.InsertNewDoorGroup(name, "0", 0);
             long sub = clsFuncs.InsertNewDoorGroup(name + "s", top.ToString(), 1);
@@ -153,8 +151,6 @@ namespace Suite.Tests.Door
         [Fact]
         public void AHolidayDoorTimeZoneIsTakenForOneByTheTreeAndTheDoorPanel()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
             string name = "H" + Guid.NewGuid().ToString("N").Substring(0, 8);
             long holiday = clsFuncs.InsertNewDoorTimezone(name, 1);
             long week = clsFuncs.InsertNewDoorTimezone(name + "w", 0);
@@ -180,8 +176,6 @@ namespace Suite.Tests.Door
         [Fact]
         public void AZoneAddedOnATypeBranchOrThroughTheWindowIsListedUnderThatBranch()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
             // The anti-passback branch carries zone type "1" in Tag[4] (DeviceManagement.3); ZoneAddZone reads it by name,
             // wAddZone finds that branch by the ID of the name it offers.
             Assert.Equal("1", clsFuncs.GetZoneTypeIDByZoneTypeName("1"));
@@ -214,8 +208,6 @@ namespace Suite.Tests.Door
         [Fact]
         public void TheDoorPanelReadsBackWhatItsSaveWrote()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
             long door = clsFuncs.InsertNewDoor("S" + Guid.NewGuid().ToString("N").Substring(0, 8), 0, "1");
             try
             {
@@ -246,8 +238,6 @@ namespace Suite.Tests.Door
         [Fact]
         public void AMapsSavedBackgroundAndPlacedDoorAreReadBackByTheMapScreen()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
             string name = "M" + Guid.NewGuid().ToString("N").Substring(0, 8);
             int map = clsFuncs.InsertNewVisualMap(name);
             long door = clsFuncs.InsertNewDoor(name, 0, "1");
