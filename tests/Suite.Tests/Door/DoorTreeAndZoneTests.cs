@@ -184,9 +184,13 @@ namespace Suite.Tests.Door
             long zone = clsFuncs.InsertNewZone(name, clsFuncs.GetZoneTypeIDByZoneTypeName("1"));
             var p = new Dictionary<string, object> { ["@zone"] = zone, ["@name"] = name };
             clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceName) VALUES (@name)", p);
-            clsCommon.SQLUpdateCommand("INSERT INTO zonedevice (ZoneID, DeviceID) SELECT @zone, DeviceID FROM device WHERE DeviceName = @name", p);
+            string deviceID = clsCommon.SQLGetSingleRecord("SELECT DeviceID FROM device WHERE DeviceName = @name", p);
             try
             {
+                // wZoneAddDevice: the zone's type by its ID, then the device into the zone.
+                string zoneTypeID = clsFuncs.GetZoneTypeIDByZoneID(zone.ToString());
+                Assert.True(clsFuncs.IsDeviceAllowAddIntoZone(zone.ToString(), zoneTypeID, deviceID));
+                Assert.True(clsFuncs.AddDeviceToZone(zone.ToString(), deviceID));
                 Assert.Equal((int)zone, clsFuncs.GetZoneIDByZoneName(name, "1"));
                 using (DataTable zones = clsFuncs.GetAllZone())
                 using (DataTable zoneDevices = clsFuncs.GetAllZoneDevice())
