@@ -14,6 +14,12 @@ namespace Suite.Tests.Door
     {
         private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
 
+        public DoorTreeAndZoneTests()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+        }
+
         [Fact]
         public void TreeNodeKindsAreTheValuesTheHandlersCompare()
         {
@@ -24,13 +30,32 @@ namespace Suite.Tests.Door
             Assert.Equal("doorHolidayTimezone", global::Ingress.Glo.RowType.TIMEZONEHOLIDAY);
             Assert.Equal(clsConst.Rtree_CCTV, global::Ingress.Glo.RowType.CAMERA);
             Assert.Equal(clsConst.TreeNodeType_Device, global::Ingress.Glo.RowType.DOORDEVICE);
+            // The door ribbon (MainWindow.8) enables its device and camera items on "33" and "34".
+            Assert.Equal("33", global::Ingress.Glo.RowType.DOORDEVICE);
+            Assert.Equal("34", global::Ingress.Glo.RowType.CAMERA);
+        }
+
+        [Fact]
+        public void ASelectedDoorOffersRemoveAndAddDeviceUntilItHasAMasterDevice()
+        {
+            long door = clsFuncs.InsertNewDoor("R" + Guid.NewGuid().ToString("N").Substring(0, 8), 0, "1");
+            var p = new Dictionary<string, object> { ["@door"] = door };
+            try
+            {
+                Assert.True(clsFuncs.IsDoorAbleToRemove(door.ToString()));
+                Assert.True(clsFuncs.IsDoorAvailableAddDevice(door.ToString()));
+                clsCommon.SQLUpdateCommand("UPDATE door SET DeviceID = 1 WHERE DoorID = @door", p);
+                Assert.False(clsFuncs.IsDoorAvailableAddDevice(door.ToString()));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
+            }
         }
 
         [Fact]
         public void ADoorsCameraIsReadAsTheTreeLoadsIt()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
             string name = "D" + Guid.NewGuid().ToString("N").Substring(0, 8);
             long door = clsFuncs.InsertNewDoor(name, 0, "1");
             try
@@ -45,6 +70,11 @@ namespace Suite.Tests.Door
                     Assert.Equal(name + "cam", rows[0]["Cam_Note"].ToString());
                     Assert.NotEqual("0", rows[0]["Server_indx"].ToString());
                 }
+                // Selecting the camera node (its ID) shows and saves that camera in pnlCamera; the map asks the door.
+                Assert.True(clsFuncs.UpdateCameraDescription(camera.ToString(), "lobby"));
+                Assert.Equal("lobby", clsFuncs.GetAllCameraInfo(camera.ToString()).Rows[0]["Description"].ToString());
+                Assert.Equal("lobby", clsFuncs.GetCameraDescription(camera.ToString()));
+                Assert.True(clsFuncs.IsDoorHasCCTV(door.ToString()));
             }
             finally
             {
@@ -56,8 +86,6 @@ namespace Suite.Tests.Door
         [Fact]
         public void TheDoorPickerFindsADoorUnderItsNestedGroup()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
             string name = "G" + Guid.NewGuid().ToString("N").Substring(0, 8);
             long top = clsFuncs.InsertNewDoorGroup(name, "0", 0);
             long sub = clsFuncs.InsertNewDoorGroup(name + "s", top.ToString(), 1);
@@ -91,8 +119,6 @@ namespace Suite.Tests.Door
         [Fact]
         public void TheDoorGroupPanelWalksAGroupsSubgroupsToTheirDoorsAndDevices()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
             string name = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
             long top = clsFuncs.InsertNewDoorGroup(name, "0", 0);
             long sub = clsFuncs.InsertNewDoorGroup(name + "s", top.ToString(), 1);
@@ -125,8 +151,6 @@ namespace Suite.Tests.Door
         [Fact]
         public void AHolidayDoorTimeZoneIsTakenForOneByTheTreeAndTheDoorPanel()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
             string name = "H" + Guid.NewGuid().ToString("N").Substring(0, 8);
             long holiday = clsFuncs.InsertNewDoorTimezone(name, 1);
             long week = clsFuncs.InsertNewDoorTimezone(name + "w", 0);
@@ -150,33 +174,110 @@ namespace Suite.Tests.Door
         }
 
         [Fact]
-        public void AZoneIsAddedUnderTheTypeTheWindowOffers()
+        public void AZoneAddedOnATypeBranchOrThroughTheWindowIsListedUnderThatBranch()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
-            string zoneTypeName = null;
-            using (DataTable types = clsFuncs.GetAllZoneTypeName())
-            {
-                foreach (DataRow row in types.Rows)
-                    if (row[0].ToString() == "Antipassback")
-                        zoneTypeName = row[0].ToString();
-            }
-            Assert.Equal(clsConst.ZONE_TYPE.AP, zoneTypeName);
-            string zoneTypeID = clsFuncs.GetZoneTypeIDByZoneTypeName(zoneTypeName);
-            Assert.Equal(clsConst.Zone_Type_ID.Antipassback, zoneTypeID);
-
+            // The anti-passback branch carries zone type "1" in Tag[4] (DeviceManagement.3); ZoneAddZone reads it by name,
+            // wAddZone finds that branch by the ID of the name it offers.
+            Assert.Equal("1", clsFuncs.GetZoneTypeIDByZoneTypeName("1"));
+            Assert.Equal(clsConst.ZONE_TYPE.AP, clsFuncs.GetZoneTypeIDByZoneTypeName("Antipassback"));
             string name = "Z" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            Assert.Equal(0, clsFuncs.GetZoneIDByZoneName(name, zoneTypeID));
-            long zone = clsFuncs.InsertNewZone(name, zoneTypeID);
+            long zone = clsFuncs.InsertNewZone(name, clsFuncs.GetZoneTypeIDByZoneTypeName("1"));
+            var p = new Dictionary<string, object> { ["@zone"] = zone, ["@name"] = name };
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceName) VALUES (@name)", p);
+            string deviceID = clsCommon.SQLGetSingleRecord("SELECT DeviceID FROM device WHERE DeviceName = @name", p);
             try
             {
-                Assert.True(zone > 0);
-                Assert.Equal(zoneTypeName, clsFuncs.GetZoneTypeByZoneID(zone.ToString()));
-                Assert.Equal(clsConst.Zone_Type_ID.Antipassback, clsFuncs.GetZoneTypeIDByZoneID(zone.ToString()));
+                // wZoneAddDevice: the zone's type by its ID, then the device into the zone.
+                string zoneTypeID = clsFuncs.GetZoneTypeIDByZoneID(zone.ToString());
+                Assert.True(clsFuncs.IsDeviceAllowAddIntoZone(zone.ToString(), zoneTypeID, deviceID));
+                Assert.True(clsFuncs.AddDeviceToZone(zone.ToString(), deviceID));
+                Assert.Equal((int)zone, clsFuncs.GetZoneIDByZoneName(name, "1"));
+                using (DataTable zones = clsFuncs.GetAllZone())
+                using (DataTable zoneDevices = clsFuncs.GetAllZoneDevice())
+                {
+                    DataRow row = Assert.Single(zones.Select(clsConst.SQL_QUERY_ZONE_BYZONEUSAGETYPEID + "1" + clsConst.SQL_QUERY_ZONE_BYZONEORDERBYZONENAME), r => r[clsConst.SQL_INDEX_ZONE_ZONENAME].ToString() == name);
+                    Assert.Equal(zone.ToString(), row[clsConst.SQL_INDEX_ZONE_ID].ToString());
+                    DataRow device = Assert.Single(zoneDevices.Select(clsConst.SQL_QUERY_ZONEDEVICE_BYZONEID + zone));
+                    Assert.Equal(name, device[clsConst.SQL_INDEX_ZONEDEVICE_DEVICENAME].ToString());
+                }
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM zone WHERE ZoneID = @zone", new Dictionary<string, object> { ["@zone"] = zone });
+                clsCommon.SQLUpdateCommand("DELETE FROM zonedevice WHERE ZoneID = @zone", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceName = @name", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM zone WHERE ZoneID = @zone", p);
+            }
+        }
+
+        [Fact]
+        public void TheDoorPanelReadsBackWhatItsSaveWrote()
+        {
+            long door = clsFuncs.InsertNewDoor("S" + Guid.NewGuid().ToString("N").Substring(0, 8), 0, "1");
+            try
+            {
+                // pnlDoor_Save writes by clsConst.Client_Door; pnlDoor.3's tabs read these names.
+                Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.EmergencyDoor.ToString(), clsConst.Yes));
+                Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.LockOpenDuration.ToString(), "7"));
+                Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.IIDEntryDevice.ToString(), "3"));
+                using (DataTable dt = clsFuncs.GetDoorSettings(door.ToString()))
+                {
+                    Assert.Equal(1, dt.Rows.Count);
+                    DataRow row = dt.Rows[0];
+                    Assert.Equal("1", row["DoorIfTempEgress"].ToString());
+                    Assert.Equal("1", row["isEmergency"].ToString());
+                    Assert.Equal("7", row["RelayLockOpenDuration"].ToString());
+                    Assert.Equal("7", row["openDelay"].ToString());
+                    Assert.Equal("3", row["DoorSensorDevice"].ToString());
+                    foreach (string name in new[] { "AlarmWarningDelay", "DoorDuressPwd", "DoorEmergencyPwd", "DoorIfReverseLock", "DoorPassageHolidayGrp", "DoorSensorType", "DoorTcKeepOpenTZ",
+                        "IsVirtualDoor", "NormalDevice", "RetryTimes", "DoorDuressDI_1", "DoorDuressDI_2", "DoorDuressDI_3", "doorInOutMode", "downloadLockDelayTimezone", "duressPassword", "openDoorPassword", "sensorSignal" })
+                        Assert.True(dt.Columns.Contains(name), name);
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", new Dictionary<string, object> { ["@door"] = door });
+            }
+        }
+
+        [Fact]
+        public void AMapsSavedBackgroundAndPlacedDoorAreReadBackByTheMapScreen()
+        {
+            string name = "M" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int map = clsFuncs.InsertNewVisualMap(name);
+            long door = clsFuncs.InsertNewDoor(name, 0, "1");
+            byte[] image;
+            using (var bitmap = new System.Drawing.Bitmap(30, 20))
+            using (var ms = new System.IO.MemoryStream())
+            {
+                bitmap.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                image = ms.ToArray();
+            }
+            var p = new Dictionary<string, object> { ["@map"] = map, ["@door"] = door };
+            try
+            {
+                // pnlMap's Apply: UploadImageToServer, then UpdateMap_DoorBackground with the canvas's places.
+                Assert.True(clsFuncs.UploadVisualImageToDB(map, image, ".jpg"));
+                Assert.True(clsFuncs.InsertDoorToVisualMap(map.ToString(), door.ToString(), "40.5", "12", "40", "40"));
+                using (DataTable dt = clsFuncs.GetVisualMapInfoFromDB(map.ToString()))
+                {
+                    Assert.Equal(Convert.ToBase64String(image), dt.Rows[0]["visualMapBackgroundBase64"].ToString());
+                    Assert.Equal(Convert.ToBase64String(image), dt.Rows[0]["ImageFile"].ToString());
+                    Assert.Equal("30", dt.Rows[0]["visualMapImageWidth"].ToString());
+                    Assert.Equal("20", dt.Rows[0]["visualMapImageHeight"].ToString());
+                }
+                using (DataTable dt = clsFuncs.GetAllDoorDetailsUnderVisualMap(map.ToString()))
+                {
+                    DataRow row = dt.Rows[0];
+                    Assert.Equal(door.ToString(), row["idDoor"].ToString());
+                    Assert.Equal(name, row["doorName"].ToString());
+                    Assert.Equal(40, clsCommon.ToInt(row["location_x"].ToString()));
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM visualmapdoor WHERE VisualMapID = @map", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM visualmap WHERE VisualMapID = @map", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
             }
         }
     }
