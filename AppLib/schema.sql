@@ -82,6 +82,17 @@ CREATE TABLE IF NOT EXISTS users (
   EmergencyRelation VARCHAR(100) NOT NULL DEFAULT '',
   Remark VARCHAR(500) NOT NULL DEFAULT '',
   IdAdms VARCHAR(100) NOT NULL DEFAULT '',
+  -- The user-defined fields (userdefinedfield's XTypeNo 1 to 10, the panel's ten slots) as pnlUser saves them.
+  CustomText1 VARCHAR(500) NULL, CustomBoolean1 TINYINT(1) NULL, CustomDate1 DATETIME NULL,
+  CustomText2 VARCHAR(500) NULL, CustomBoolean2 TINYINT(1) NULL, CustomDate2 DATETIME NULL,
+  CustomText3 VARCHAR(500) NULL, CustomBoolean3 TINYINT(1) NULL, CustomDate3 DATETIME NULL,
+  CustomText4 VARCHAR(500) NULL, CustomBoolean4 TINYINT(1) NULL, CustomDate4 DATETIME NULL,
+  CustomText5 VARCHAR(500) NULL, CustomBoolean5 TINYINT(1) NULL, CustomDate5 DATETIME NULL,
+  CustomText6 VARCHAR(500) NULL, CustomBoolean6 TINYINT(1) NULL, CustomDate6 DATETIME NULL,
+  CustomText7 VARCHAR(500) NULL, CustomBoolean7 TINYINT(1) NULL, CustomDate7 DATETIME NULL,
+  CustomText8 VARCHAR(500) NULL, CustomBoolean8 TINYINT(1) NULL, CustomDate8 DATETIME NULL,
+  CustomText9 VARCHAR(500) NULL, CustomBoolean9 TINYINT(1) NULL, CustomDate9 DATETIME NULL,
+  CustomText10 VARCHAR(500) NULL, CustomBoolean10 TINYINT(1) NULL, CustomDate10 DATETIME NULL,
   KEY ix_users_cardno (CardNo)
 );
 

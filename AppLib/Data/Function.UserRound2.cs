@@ -127,8 +127,8 @@ namespace AppLib.Data
 
         /// <summary>
         /// The values of a user's own fields (the list names them UD_name, UD_name2, ...): one row
-        /// with a column of each, read from the user's settings under the field's name (empty when
-        /// not set).
+        /// with a column of each, read from the users' column that holds the field of that name
+        /// (empty when not set).
         /// </summary>
         public static DataTable User_GetOthers(string sUserID, string sFieldList)
         {
@@ -138,12 +138,13 @@ namespace AppLib.Data
                 if (!dt.Columns.Contains(field))
                     dt.Columns.Add(field);
             DataRow row = dt.NewRow();
-            using (DataTable values = clsCommon.SQLDataTable("SELECT SettingName, Value FROM usersetting WHERE UserID = @id", P("@id", sUserID)))
+            using (DataTable defined = clsSQL.User_GetUserDefined())
+            using (DataTable user = clsCommon.SQLDataTable("SELECT * FROM users WHERE UserID = @id", P("@id", sUserID)))
                 foreach (string field in fields)
                 {
                     string name = field.StartsWith("UD_") ? field.Substring(3) : field;
-                    DataRow found = values.Rows.Cast<DataRow>().FirstOrDefault(r => r["SettingName"].ToString() == name);
-                    row[field] = found == null ? string.Empty : found["Value"].ToString();
+                    DataRow found = defined.Rows.Cast<DataRow>().FirstOrDefault(r => r["XTitle"].ToString() == name);
+                    row[field] = found == null || user.Rows.Count == 0 ? string.Empty : user.Rows[0][clsSQL.UserDefinedColumn(found)].ToString();
                 }
             dt.Rows.Add(row);
             return dt;

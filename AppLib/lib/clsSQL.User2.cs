@@ -73,6 +73,13 @@ namespace AppLib.lib
             return dt;
         }
 
+        /// <summary>The users' column that holds a user-defined field (a row of User_GetUserDefined), as pnlUser saves it: CustomText (text, pick list), CustomBoolean or CustomDate and the field's number.</summary>
+        internal static string UserDefinedColumn(DataRow field)
+        {
+            string type = field["XType"].ToString();
+            return "Custom" + (type == "2" ? "Boolean" : type == "3" ? "Date" : "Text") + field["XTypeNo"];
+        }
+
         /// <summary>The listed users (all when the list is empty) with their numbers of fingerprints and faces.</summary>
         public static DataTable User_GetBioMetric_UserList(string userIDs)
         {

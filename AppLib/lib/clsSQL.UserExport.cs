@@ -10,7 +10,7 @@ namespace AppLib.lib
         /// <summary>
         /// The chosen columns (comma-separated column names, "alias.column" allowed) of the listed
         /// users (comma-separated IDs, quoted or not), as the user export reads them; "USR_n" is
-        /// the user-defined field of that number in User_GetUserDefined's list, under the name the
+        /// the user-defined field of that number in User_GetUserDefined's list (its users' column), under the name the
         /// export gives its header. The validity dates (From_Date, To_Date) and the record's
         /// creation and last edit (USR_CreateDate, USR_LastEdit; not kept), which the export
         /// reformats, come with them.
@@ -27,8 +27,7 @@ namespace AppLib.lib
                     Match field = Regex.Match(cols[i], @"^USR_(\d+)$");
                     int k = field.Success ? int.Parse(field.Groups[1].Value) - 34 : -1;
                     if (k < 0 || k >= fields.Rows.Count) continue;
-                    p["@field" + i] = fields.Rows[k]["XTitle"].ToString();
-                    cols[i] = "(SELECT s.Value FROM usersetting s WHERE s.UserID = u.UserID AND s.SettingName = @field" + i + ") AS `" +
+                    cols[i] = "u." + Col(UserDefinedColumn(fields.Rows[k])) + " AS `" +
                         fields.Rows[k]["Header"].ToString().Replace(' ', '_').Replace("&", string.Empty).Replace("User_", string.Empty).Replace("`", "``") + "`";
                 }
             return clsCommon.SQLDataTable("SELECT " + string.Join(", ", cols) + ", DATE_FORMAT(u.IssueDate, '%Y-%m-%d') AS From_Date, DATE_FORMAT(u.ExpiryDate, '%Y-%m-%d') AS To_Date, " +

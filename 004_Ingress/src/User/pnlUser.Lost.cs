@@ -136,29 +136,13 @@ namespace Ingress.User
         }
 
         /// <summary>
-        /// Stores the user's own fields from their slots (the order User_GetUserDefined gives, as
-        /// the load shows them): text, pick-list position, "True"/"False", or the date; each in
-        /// the user's settings under the field's name.
+        /// The user's own fields are written by Save_User_Class, which every save runs first
+        /// (UserSettings); their tab takes them back, so that the next save compares with what is
+        /// stored.
         /// </summary>
         private void SaveCustomFields()
         {
-            using (System.Data.DataTable dtUserDefined = clsSQL.User_GetUserDefined())
-            {
-                int i = 1;
-                foreach (System.Data.DataRow dr in dtUserDefined.Rows)
-                {
-                    string sValue;
-                    switch (System.Convert.ToInt32(dr[AppLib.model.UserDefinedStore.FIELD_TYPE]))
-                    {
-                        case 1: sValue = Get_Cbo(i).EditValue == null ? string.Empty : Get_Cbo(i).EditValue.ToString(); break;
-                        case 2: sValue = (Get_Chk(i).IsChecked == true).ToString(); break;
-                        case 3: sValue = Get_Dat(i).DisplayDateTime == string.Empty ? string.Empty : Get_Dat(i).DateTime.ToString("yyyy-MM-dd"); break;
-                        default: sValue = Get_Txt(i).Text.Trim(); break;
-                    }
-                    clsFuncs.UpdateUserSettings(objUser.sUserID, dr[AppLib.model.UserDefinedStore.FIELD_NAME].ToString(), sValue);
-                    i++;
-                }
-            }
+            Load_UserDefined();
         }
 
         // The groups of fields that every save writes (each save step writes its field only when

@@ -260,13 +260,14 @@ namespace Suite.Tests.User
         {
             UseDatabase();
             string user = "ex" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            int typeNo = new Random().Next(900000, 999999);
+            int typeNo = 10;
             Dictionary<string, object> p = new Dictionary<string, object> { ["@u"] = user, ["@t"] = typeNo, ["@title"] = "T" + typeNo };
             try
             {
                 clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, IssueDate) VALUES (@u, 'Ann', '2024-05-06')", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM userdefinedfield WHERE XTypeNo = @t", p);
                 clsCommon.SQLUpdateCommand("INSERT INTO userdefinedfield (XTypeNo, XTitle, XType, Alias) VALUES (@t, @title, '0', 'Shoe Size')", p);
-                Assert.True(clsFuncs.UpdateUserSettings(user, "T" + typeNo, "42"));
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "CustomText" + typeNo, "'", "42", DbType.String));
 
                 DataRow field = clsSQL.User_GetUserDefined().Select("XTypeNo = " + typeNo)[0];
                 string header = field["Field"] + ",", users = "'" + user + "',";
@@ -282,7 +283,6 @@ namespace Suite.Tests.User
             finally
             {
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
-                clsCommon.SQLUpdateCommand("DELETE FROM usersetting WHERE UserID = @u", p);
                 clsCommon.SQLUpdateCommand("DELETE FROM userdefinedfield WHERE XTypeNo = @t", p);
             }
         }

@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.User
+{
+    /// <summary>
+    /// The user screens' remaining jobs as they call AppLib: the user-defined fields' save and
+    /// load, the export of the standard fields to a file, the card tab's save and load.
+    /// </summary>
+    [Collection("SystemSettings")]
+    public class UserFieldTests
+    {
+        private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+
+        private static void UseDatabase()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+        }
+
+        [Fact]
+        public void UserDefinedFieldsSavedAsTheSaveNamesThemAreReadBackAsTheTabReadsThem()
+        {
+            UseDatabase();
+            string user = "ud" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@u"] = user };
+            string fields = "DELETE FROM userdefinedfield WHERE XTypeNo IN (8, 9, 10)";
+            try
+            {
+                clsCommon.SQLUpdateCommand(fields);
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@u, 'Ann')", p);
+                clsCommon.SQLUpdateCommand("INSERT INTO userdefinedfield (XTypeNo, XTitle, XType, Alias) VALUES (8, 'Shoe', '0', 'Shoe'), (9, 'Driver', '2', 'Driver'), (10, 'Joined', '3', 'Joined')");
+
+                // pnlUser.Save_User_Class's writes, then Load_UserDefined's read.
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "CustomText8", "'", "42", DbType.String));
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "CustomBoolean9", "'", "1", DbType.String));
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "CustomDate10", "'", "2024-05-06", DbType.String));
+                using (DataTable dt = AppLib.Data.Function.User_GetOthers(user, "UD_Shoe, UD_Driver, UD_Joined"))
+                {
+                    Assert.Equal("42", dt.Rows[0]["UD_Shoe"]);
+                    Assert.Equal("True", dt.Rows[0]["UD_Driver"]);
+                    Assert.Equal(new DateTime(2024, 5, 6), clsCommon.ToDateTime(dt.Rows[0]["UD_Joined"]));
+                }
+                Assert.True(clsSQL.User_UpdateSingleRecord_ToNull(user, "CustomDate10"));
+                Assert.Equal("", AppLib.Data.Function.User_GetOthers(user, "UD_Joined").Rows[0]["UD_Joined"]);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
+                clsCommon.SQLUpdateCommand(fields);
+            }
+        }
+    }
+}
