@@ -9,11 +9,26 @@ namespace AppLib.Data
     {
         /// <summary>
         /// The column that an export column (its number, ActualHeader) is read from: "User_" and
-        /// the number, which the export's order table is searched by.
+        /// the number, which the export's order table is searched by. A standard field (1 to 33)
+        /// joins the export's field list (Field "USR_n ", Header), which holds the user-defined
+        /// fields, so that the export takes it too.
         /// </summary>
         public static string export_user_GetColumnName(string actualHeader, DataTable tblUserDefined)
         {
-            return "User_" + (actualHeader ?? string.Empty).Trim();
+            string key = (actualHeader ?? string.Empty).Trim();
+            int n = clsCommon.ToInt(key);
+            if (n >= 1 && n <= clsSQL.UserExportFields.Length && tblUserDefined != null && tblUserDefined.Select("Field = 'USR_" + n + " '").Length == 0)
+            {
+                tblUserDefined.PrimaryKey = null;
+                tblUserDefined.Constraints.Clear();
+                foreach (DataColumn column in tblUserDefined.Columns)
+                    column.AllowDBNull = true;
+                DataRow field = tblUserDefined.NewRow();
+                field["Field"] = "USR_" + n + " ";
+                field["Header"] = clsFuncs.PopulateMultilangual(clsSQL.UserExportFields[n - 1][0]);
+                tblUserDefined.Rows.Add(field);
+            }
+            return "User_" + key;
         }
 
         /// <summary>

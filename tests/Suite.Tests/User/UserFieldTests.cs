@@ -55,5 +55,33 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand(fields);
             }
         }
+
+        [Fact]
+        public void StandardFieldsChosenForTheFileExportJoinItsFieldListAndAreReadUnderTheirHeaders()
+        {
+            UseDatabase();
+            string user = "sx" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@u"] = user };
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, Email) VALUES (@u, 'Ann', 'ann@example.com')", p);
+                // winExportUser: clsSetMessageColumn names each chosen key, Export gathers the list's USR_ fields.
+                DataTable list = clsSQL.User_GetUserDefined();
+                foreach (string key in new[] { "3", "26" })
+                    Assert.Equal("User_" + key, AppLib.Data.Function.export_user_GetColumnName(key, list));
+                string header = string.Empty;
+                foreach (DataRow row in list.Select("Field LIKE 'USR_%'"))
+                    header += row["Field"] + ",";
+                using (DataTable source = clsSQL.User_Export("'" + user + "'", header.Remove(header.Length - 2, 2)))
+                {
+                    Assert.Equal("Ann", source.Rows[0][clsFuncs.PopulateMultilangual("User Name").Replace(' ', '_').Replace("User_", "")]);
+                    Assert.Equal("ann@example.com", source.Rows[0][clsFuncs.PopulateMultilangual("E-Mail")]);
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
+            }
+        }
     }
 }
