@@ -19,7 +19,7 @@ namespace Ingress.User
             LoadKeylocks();
         }
 
-        /// <summary>The employed users, none ticked (Selected, ID, UserID, Name, Category, ID_Card, FaceIndex, Picture).</summary>
+        /// <summary>The employed users, none ticked (Selected, ID, UserID, Name, Category, ID_Card, FaceIndex, Picture, Contact, Address).</summary>
         void LoadUsers()
         {
             DataTable tbl = new DataTable();
@@ -31,12 +31,14 @@ namespace Ingress.User
             tbl.Columns.Add("ID_Card", typeof(string));
             tbl.Columns.Add("FaceIndex", typeof(int));
             tbl.Columns.Add("Picture", typeof(int));
+            tbl.Columns.Add("Contact", typeof(string));
+            tbl.Columns.Add("Address", typeof(string));
             using (DataTable users = clsFuncs.GetAllUser(true))
             {
                 if (users != null)
                     foreach (DataRow r in users.Rows)
                         tbl.Rows.Add(false, r["UserID"].ToString(), r["UserID"].ToString(), r["Name"].ToString(), clsCommon.ToInt(r["Privilege"]),
-                            r["CardNo"].ToString(), clsCommon.ToInt(r["FaceCount"]), string.IsNullOrEmpty(r["Photo"].ToString()) ? 0 : 1);
+                            r["CardNo"].ToString(), clsCommon.ToInt(r["FaceCount"]), string.IsNullOrEmpty(r["Photo"].ToString()) ? 0 : 1, r["Phone"].ToString(), r["Address"].ToString());
             }
             gridControl1.ItemsSource = tbl;
         }

@@ -1884,6 +1884,8 @@ namespace Ingress.User
             source.Columns.Add("USR_IDCard", typeof(string));
             source.Columns.Add("USR_Membership", typeof(int));
             source.Columns.Add("USR_Picture", typeof(int));
+            source.Columns.Add("USR_Contact", typeof(string));
+            source.Columns.Add("USR_Address", typeof(string));
 
             try
             {
@@ -1905,6 +1907,8 @@ namespace Ingress.User
                             newRow["USR_IDCard"] = this._exportToUSB.gridControl1.GetCellValue(rowHandle, "ID_Card").ToString();
                             newRow["USR_Membership"] = AppLib.lib.clsCommon.ToInt(this._exportToUSB.gridControl1.GetCellValue(rowHandle, "FaceIndex"));
                             newRow["USR_Picture"] = AppLib.lib.clsCommon.ToInt(this._exportToUSB.gridControl1.GetCellValue(rowHandle, "Picture"));
+                            newRow["USR_Contact"] = this._exportToUSB.gridControl1.GetCellValue(rowHandle, "Contact")?.ToString();
+                            newRow["USR_Address"] = this._exportToUSB.gridControl1.GetCellValue(rowHandle, "Address")?.ToString();
                             source.Rows.Add(newRow);
                         }
                     }
