@@ -77,10 +77,10 @@ namespace AppLib.lib
                 P("@userid", userID, "@from", clsCommon.ToDateTime(from), "@to", clsCommon.ToDateTime(to)));
         }
 
-        /// <summary>The cards that the user's transactions were made with.</summary>
+        /// <summary>The user's card log (the audit trail's CardLog entries that clsFuncs.SQLInsertCardLog writes), latest input first: CardID, CardNo.</summary>
         public static DataTable User_GetCardLog(string userID)
         {
-            return clsCommon.SQLDataTable("SELECT DISTINCT cardno AS CardNo FROM devicetransactionlog WHERE userid = @userid AND cardno IS NOT NULL", P("@userid", userID));
+            return clsCommon.SQLDataTable("SELECT id AS CardID, newvalue AS CardNo FROM audittrail WHERE tablename = 'CardLog' AND userid = @userid ORDER BY remark DESC, id DESC", P("@userid", userID));
         }
 
         #endregion

@@ -14,7 +14,8 @@ namespace AppLib.lib
             { "sNationality", "Nationality" }, { "iMaritalStatus", "MaritalStatus" }, { "iReligion", "Religion" }, { "sRace", "Race" },
             { "sIssueDate", "IssueDate" }, { "cValidFrom", "IssueDate" }, { "sExpiryDate", "ExpiryDate" }, { "cValidTo", "ExpiryDate" },
             { "cDOB", "DOB" }, { "emergency_name", "EmergencyName" }, { "emergency_contact", "EmergencyContact" }, { "emergency_relation", "EmergencyRelation" },
-            { "sPassword", "Password" }, { "iPrivilege", "Privilege" }, { "iUserVerifyType", "VerifyType" }, { "RosterID", "DutyGroup" }
+            { "sPassword", "Password" }, { "iPrivilege", "Privilege" }, { "iUserVerifyType", "VerifyType" }, { "RosterID", "DutyGroup" },
+            { "IDCard", "CardNo" }
         };
 
         /// <summary>The date formats that the user screens write dates in (pnlUser, winAddNew).</summary>
@@ -38,14 +39,14 @@ namespace AppLib.lib
 
         /// <summary>
         /// Sets one column of a user's details, adding the details row when it is missing; the
-        /// password, privilege and roster, which the terminals and rosters take from the user's
-        /// record, are set there. True when it ran.
+        /// password, privilege, roster and card, which the terminals and rosters take from the
+        /// user's record, are set there. True when it ran.
         /// </summary>
         public static bool UserInfo_UpdateSingleRecord(string userID, string column, string caption, string value, DbType dbType)
         {
             object v = value == "NULL" ? null : value;
             column = UserField(column);
-            if (column == "Password" || column == "Privilege" || column == "DutyGroup")
+            if (column == "Password" || column == "Privilege" || column == "DutyGroup" || column == "CardNo")
                 return User_UpdateSingleRecord(userID, column, caption, value, dbType);
             int n = clsCommon.SQLExecute("UPDATE userinfo SET " + Col(column) + " = @value WHERE UserID = @userid", P("@value", v, "@userid", userID));
             if (n == 0)

@@ -78,7 +78,7 @@ namespace AppLib.lib
         public static DataTable User_GetCardDisplay(string sUserID)
         {
             return clsCommon.SQLDataTable("SELECT CardNo AS CardNumber, 0 AS Attempt, IssueDate AS DateInserted, IssueDate AS DateInsertedTime, IssueDate AS DateIssued, Remark AS Memo, " +
-                "CASE WHEN IsTerminated = '1' THEN COALESCE(SuspendedDate, '') ELSE 'No Terminate Date' END AS Terminated FROM users WHERE UserID = @id AND CardNo <> ''", P("@id", sUserID));
+                "CASE WHEN IsTerminated = '1' THEN COALESCE(SuspendedDate, '') ELSE 'No Terminate Date' END AS " + Col("Terminated") + " FROM users WHERE UserID = @id AND CardNo <> ''", P("@id", sUserID));
         }
     }
 }

@@ -338,14 +338,14 @@ namespace Ingress.User
                     if (!gridControl1.IsGroupRowHandle(dataRowHandle))
                     {
                         // Values are read from display text, so parsing depends on the grid's
-                        // display format. For example, colInputTime must parse under the current
+                        // display format. For example, globalDateTime must parse under the current
                         // culture.
-                        intCardID = Convert.ToInt32(gridControl1.GetCellDisplayText(dataRowHandle, "colCardID"));
-                        strCardNo = gridControl1.GetCellDisplayText(dataRowHandle, "colCardNo").ToString();
+                        intCardID = Convert.ToInt32(gridControl1.GetCellDisplayText(dataRowHandle, "userCardId"));
+                        strCardNo = gridControl1.GetCellDisplayText(dataRowHandle, "userCardNo").ToString();
                         strInputBy = gridControl1.GetCellDisplayText(dataRowHandle, "colInputBy").ToString();
-                        strRemark = gridControl1.GetCellDisplayText(dataRowHandle, "colRemark").ToString();
-                        DateTime dtInputTime = Convert.ToDateTime(gridControl1.GetCellDisplayText(dataRowHandle, "colInputTime").ToString());
-                        intStatus = Convert.ToBoolean(gridControl1.GetCellValue(dataRowHandle, "colIsUsed")) == true ? 1 : 0;
+                        strRemark = gridControl1.GetCellDisplayText(dataRowHandle, "userRemark").ToString();
+                        DateTime dtInputTime = Convert.ToDateTime(gridControl1.GetCellDisplayText(dataRowHandle, "globalDateTime").ToString());
+                        intStatus = Convert.ToBoolean(gridControl1.GetCellValue(dataRowHandle, "activeFlag")) == true ? 1 : 0;
 
                         // A card ID of 0 marks a row added in this session, which is inserted. Any
                         // other ID updates the existing log entry.

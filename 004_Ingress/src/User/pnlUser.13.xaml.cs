@@ -197,10 +197,9 @@ namespace Ingress.User
                     dataRow["activeFlag"] = false;
                     dataRow["userCardId"] = 0;
                     dataRow["userDateTime"] = AppLib.lib.clsFuncs.Process_DateTime(now, now.ToString(AppLib.lib.clsFuncs.Card_ConvertDateTime()), true, true);
-                    // This fixed format with milliseconds is what the update path compares against
-                    // to decide whether the issue date changed, so both sides must keep the same
-                    // pattern.
-                    dataRow["globalDateTime"] = now.ToString("yyyy-MM-dd HH:mm:ss:fff");
+                    // This fixed format with milliseconds is what the update path and the save
+                    // parse back (the update compares it to the millisecond), so it must parse.
+                    dataRow["globalDateTime"] = now.ToString("yyyy-MM-dd HH:mm:ss.fff");
                     dataRow["userCardNo"] = this.cardWin.txtCardNo.Text.Trim();
                     dataRow["userRemark"] = this.cardWin.txtRemark.Text.Trim();
                     DataRow newRow = dataRow;

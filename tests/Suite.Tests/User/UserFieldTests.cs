@@ -83,5 +83,35 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
             }
         }
+
+        [Fact]
+        public void CardAddedOnTheCardTabIsLoggedMadeTheUsersCardAndShownOnLoad()
+        {
+            UseDatabase();
+            string user = "cd" + Guid.NewGuid().ToString("N").Substring(0, 8), card = new Random().Next(10000000, 99999999).ToString(), owner = string.Empty;
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@u"] = user };
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@u, 'Ann')", p);
+                // pnlUser.SaveCardLog: the added row (userCardId 0) is logged, the latest log entry becomes the user's card.
+                DateTime input = Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
+                Assert.True(clsFuncs.SQLInsertCardLog(user, card, "", input, 1));
+                using (DataTable log = clsSQL.User_GetCardLog(user))
+                {
+                    Assert.Equal(card, log.Rows[0]["CardNo"].ToString());
+                    Assert.False(clsSQL.User_CheckCardNoExisted(user, card, ref owner));
+                    Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "IDCard", SystemSettings.TB_USERSTAMP_1, log.Rows[0]["CardNo"].ToString(), DbType.String));
+                }
+                // pnlUser.LoadProfileCard
+                using (DataTable cards = clsSQL.User_GetCardDisplay(user))
+                    Assert.Equal(card, cards.Rows[0]["CardNumber"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM userinfo WHERE UserID = @u", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM audittrail WHERE tablename = 'CardLog' AND userid = @u", p);
+            }
+        }
     }
 }
