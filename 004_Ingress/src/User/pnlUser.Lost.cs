@@ -55,26 +55,34 @@ namespace Ingress.User
         }
 
         /// <summary>
-        /// After the change-of-ID dialog's own OK (which changes it on the ticked terminals): the
-        /// user and its records, attendance included, are stored under the ID now in the box, and
-        /// the panel shows the user under it.
+        /// After the change-of-ID dialog's own OK (which changes it on the ticked terminals, reading
+        /// the user under the old ID until they are done and the dialog closes): once the dialog
+        /// has closed (at once when its OK closed it already), the user and its records,
+        /// attendance included, are stored under the ID now in the box, and the panel shows the
+        /// user under it.
         /// </summary>
         private void btnOK_Click(object sender, RoutedEventArgs e)
         {
             string sUserID = txtUserID.Text.Trim();
             if (sUserID == objUser.sUserID || clsSQL.User_CheckUserExisted(sUserID))
                 return;
-            using (System.Data.DataTable dt = clsSQL.User_GetAuditData(objUser.sUserID))
+            void Store()
             {
-                if (!clsSQL.User_UpdateUserID(sUserID, objUser.sUserID))
-                    return;
-                foreach (System.Data.DataRow row in dt.Rows)
+                using (System.Data.DataTable dt = clsSQL.User_GetAuditData(objUser.sUserID))
                 {
-                    string sUpdate = clsSQL.AuditData_GetControlSum(row, sUserID, objUser.sUserID);
-                    if (!string.IsNullOrEmpty(sUpdate)) clsCommon.SQLUpdateCommand(sUpdate);
+                    if (!clsSQL.User_UpdateUserID(sUserID, objUser.sUserID))
+                        return;
+                    foreach (System.Data.DataRow row in dt.Rows)
+                    {
+                        string sUpdate = clsSQL.AuditData_GetControlSum(row, sUserID, objUser.sUserID);
+                        if (!string.IsNullOrEmpty(sUpdate)) clsCommon.SQLUpdateCommand(sUpdate);
+                    }
                 }
+                ShowPanelByDoubleClick(sUserID);
             }
-            ShowPanelByDoubleClick(sUserID);
+            Window win = Window.GetWindow((DependencyObject)sender);
+            if (win.IsVisible) win.Closed += (s, a) => Store();
+            else Store();
         }
 
         /// <summary>The change of ID was cancelled: the box shows the user's stored ID again.</summary>
