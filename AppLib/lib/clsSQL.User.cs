@@ -15,7 +15,7 @@ namespace AppLib.lib
             { "sIssueDate", "IssueDate" }, { "cValidFrom", "IssueDate" }, { "sExpiryDate", "ExpiryDate" }, { "cValidTo", "ExpiryDate" },
             { "cDOB", "DOB" }, { "emergency_name", "EmergencyName" }, { "emergency_contact", "EmergencyContact" }, { "emergency_relation", "EmergencyRelation" },
             { "sPassword", "Password" }, { "iPrivilege", "Privilege" }, { "iUserVerifyType", "VerifyType" }, { "RosterID", "DutyGroup" },
-            { "IDCard", "CardNo" }
+            { "IDCard", "CardNo" }, { "iDepartment", "DepartmentID" }, { "Dep_Code", "DepartmentID" }, { "Department", "DepartmentID" }
         };
 
         /// <summary>The date formats that the user screens write dates in (pnlUser, winAddNew).</summary>
@@ -63,16 +63,18 @@ namespace AppLib.lib
                 "WHERE d.DeviceID = @device AND au.UserID = @userid AND tz.IsHoliday = 1", P("@device", deviceID.ToInt(), "@userid", userID)).ToInt() > 0 ? 1 : 0;
         }
 
-        /// <summary>One column of a user's details; empty when there is none.</summary>
+        /// <summary>One column of a user's details (Access: the user's access group, as the user's save keeps it); empty when there is none.</summary>
         public static string UserInfo_GetSingleRecord(string userID, string column)
         {
+            if (column == "Access")
+                return clsCommon.SQLGetSingleRecord("SELECT MIN(AccessGroupID) FROM accessgroup_user WHERE UserID = @userid", P("@userid", userID));
             return clsCommon.SQLGetSingleRecord("SELECT " + Col(column) + " FROM userinfo WHERE UserID = @userid", P("@userid", userID));
         }
 
-        /// <summary>One column of a user; empty when there is none.</summary>
+        /// <summary>One column of a user (under the names the user screens give it); empty when there is none.</summary>
         public static string User_GetSingleRecord(string userID, string column)
         {
-            return clsCommon.SQLGetSingleRecord("SELECT " + Col(column) + " FROM users WHERE UserID = @userid", P("@userid", userID));
+            return clsCommon.SQLGetSingleRecord("SELECT " + Col(UserField(column)) + " FROM users WHERE UserID = @userid", P("@userid", userID));
         }
 
         /// <summary>True when a user of this ID exists.</summary>

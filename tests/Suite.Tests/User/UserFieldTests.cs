@@ -113,5 +113,26 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("DELETE FROM audittrail WHERE tablename = 'CardLog' AND userid = @u", p);
             }
         }
+
+        [Fact]
+        public void PanelLoadReadsTheDepartmentAndTheAccessGroupTheSaveKept()
+        {
+            UseDatabase();
+            string user = "ag" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@u"] = user };
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DepartmentID) VALUES (@u, 'Ann', 7)", p);
+                // pnlUser.ShowPanelByDoubleClick; SaveAccessGroup, then LoadAccessGroup.
+                Assert.Equal("7", clsSQL.User_GetSingleRecord(user, "iDepartment"));
+                Assert.True(clsSQL.User_RemoveAccessGroup(user) && clsSQL.User_UpdateAccessGroup(user, "5", "Day"));
+                Assert.Equal("5", clsSQL.UserInfo_GetSingleRecord(user, "Access"));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE UserID = @u", p);
+            }
+        }
     }
 }
