@@ -8,12 +8,13 @@ namespace AppLib.lib
     {
         #region User lists
 
-        /// <summary>The users of a comma-separated list of IDs; all users when the list is empty.</summary>
+        /// <summary>The users of a comma-separated list of IDs (all users when the list is empty), numbered (No) and with their department's name (Department), as the upload list shows them.</summary>
         public static DataTable User_GetTransferList_New(string userIDs)
         {
-            if (string.IsNullOrWhiteSpace(userIDs)) return User_GetUser();
             Dictionary<string, object> p = P();
-            return clsCommon.SQLDataTable("SELECT * FROM users WHERE UserID IN (" + InList(userIDs, p, "u") + ") ORDER BY UserID", p);
+            string where = string.IsNullOrWhiteSpace(userIDs) ? string.Empty : " WHERE u.UserID IN (" + InList(userIDs, p, "u") + ")";
+            return clsCommon.SQLDataTable("SELECT u.*, ROW_NUMBER() OVER (ORDER BY u.UserID) AS No, d.DepartmentName AS Department FROM users u " +
+                "LEFT JOIN department d ON d.DepartmentID = u.DepartmentID" + where + " ORDER BY u.UserID", p);
         }
 
         /// <summary>One user.</summary>

@@ -248,7 +248,7 @@ namespace Ingress.User
                 UserIds = UserIds + "','" + dr["UserID"]?.ToString().Replace("'", "''") + "'";
             }
 
-            UserIds = UserIds != string.Empty ? UserIds.Remove(UserIds.Length - 2, 2) : UserIds;
+            UserIds = UserIds != string.Empty ? UserIds.Remove(0, 2) : UserIds;
 
             return UserIds;
         }
@@ -836,7 +836,7 @@ namespace Ingress.User
                 }
                 else
                 {
-                    DataRow[] rows = this.dTable.Select("TransferLogLastUpdate >= #" + FromDT.ToString("MM/dd/yyyy") + "#");
+                    DataRow[] rows = this.dTable.Select("LastUpdate >= #" + FromDT.ToString("MM/dd/yyyy") + "#");
                     // CopyToDataTable throws on an empty sequence, so an empty match clears the
                     // grid instead.
                     if (rows.Length > 0)

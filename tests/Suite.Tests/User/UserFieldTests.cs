@@ -134,5 +134,28 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE UserID = @u", p);
             }
         }
+
+        [Fact]
+        public void UploadOfChosenUsersListsEachWithItsNumberAndDepartment()
+        {
+            UseDatabase();
+            string a = "ua" + Guid.NewGuid().ToString("N").Substring(0, 8), b = "ub" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@a"] = a, ["@b"] = b };
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@a, 'Ann'), (@b, 'Bob')", p);
+                // ExportToDevice.Bind_Sel: the IDs as CreateTempUserIdScriptFrom joins them.
+                using (DataTable dt = clsSQL.User_GetTransferList_New("'" + a + "'','" + b + "'"))
+                {
+                    Assert.Equal(new[] { a, b }, new[] { dt.Rows[0]["UserID"].ToString(), dt.Rows[1]["UserID"].ToString() });
+                    Assert.Equal("2", dt.Rows[1]["No"].ToString());
+                    Assert.True(dt.Columns.Contains("Department"));
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID IN (@a, @b)", p);
+            }
+        }
     }
 }
