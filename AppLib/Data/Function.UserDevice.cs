@@ -24,12 +24,12 @@ namespace AppLib.Data
             return clsCommon.SQLDataTable("SELECT * FROM userbiotemplate WHERE workcode IN (" + clsSQL.InList(userIDs, p, "u") + ") ORDER BY workcode, bio_type, bio_index", p);
         }
 
-        /// <summary>The listed users with the name of their access group (AccGroupName) and their verify type.</summary>
+        /// <summary>The listed users with the name of their access group (AccGroupName) and their verify type as the user's save keeps it (UserVerifyType).</summary>
         public static DataTable User_GetUserInfo_UserList(string userIDs)
         {
             Dictionary<string, object> p = P();
-            return clsCommon.SQLDataTable("SELECT u.*, COALESCE(MIN(g.Name), '') AS AccGroupName, '' AS UserVerifyType FROM users u " +
-                "LEFT JOIN accessgroup_user au ON au.UserID = u.UserID LEFT JOIN accessgroup g ON g.AccessGroupID = au.AccessGroupID " +
+            return clsCommon.SQLDataTable("SELECT u.*, COALESCE(MIN(g.Name), '') AS AccGroupName, COALESCE(MIN(i.VerifyType), '') AS UserVerifyType FROM users u " +
+                "LEFT JOIN accessgroup_user au ON au.UserID = u.UserID LEFT JOIN accessgroup g ON g.AccessGroupID = au.AccessGroupID LEFT JOIN userinfo i ON i.UserID = u.UserID " +
                 "WHERE u.UserID IN (" + clsSQL.InList(userIDs, p, "u") + ") GROUP BY u.UserID ORDER BY u.UserID", p);
         }
 

@@ -157,5 +157,26 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID IN (@a, @b)", p);
             }
         }
+
+        [Fact]
+        public void VerifyTypeAndExpiryThePanelSavedReachTheUploadAndTheBatchChange()
+        {
+            UseDatabase();
+            string user = "vt" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@u"] = user };
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, ExpiryDate) VALUES (@u, 'Ann', '2030-01-02')", p);
+                // pnlUser.saveUserVerificationType, then winUploadUser's and winMultipleChange's reads.
+                Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "iUserVerifyType", "iUserVerifyTypeNew", "3", DbType.String));
+                Assert.Equal("3", AppLib.Data.Function.User_GetUserInfo_UserList("'" + user + "'").Rows[0]["UserVerifyType"].ToString());
+                Assert.Equal(new DateTime(2030, 1, 2), clsCommon.ToDateTime(AppLib.Data.Function.User_GetMultipleChangeDisplay("'" + user + "'").Rows[0]["Expiry_Date"]));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM userinfo WHERE UserID = @u", p);
+            }
+        }
     }
 }
