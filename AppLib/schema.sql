@@ -112,7 +112,8 @@ CREATE TABLE IF NOT EXISTS userdefinedfield (
   XTypeNo INT NOT NULL PRIMARY KEY,
   XTitle VARCHAR(100) NOT NULL DEFAULT '',
   XType VARCHAR(20) NOT NULL DEFAULT '',
-  Alias VARCHAR(100) NOT NULL DEFAULT ''
+  Alias VARCHAR(100) NOT NULL DEFAULT '',
+  ListOfValue VARCHAR(1000) NOT NULL DEFAULT ''
 );
 
 -- Visitor roles and vehicle types.

@@ -27,11 +27,16 @@ namespace AppLib.lib
             return Sche_Get();
         }
 
-        /// <summary>Every schedule, also under the names the schedule list reads (its type as IsFlexible, its place in the list as Serial).</summary>
+        /// <summary>
+        /// Every schedule, also under the names the schedule list reads (its type as IsFlexible, its
+        /// place in the list as Serial) and the user panel's pickers label it by (the week's first
+        /// in-time and last out-time, ScheduleStore.COL_INTIME and COL_OUTTIME).
+        /// </summary>
         public static DataTable Schedule_Get()
         {
             return clsCommon.SQLDataTable("SELECT *, ScheduleID AS WorkScheduleID, ScheduleName AS Name, Long_Description AS Description, ScheduleType AS IsFlexible, "
-                + "ROW_NUMBER() OVER (ORDER BY ScheduleID) AS Serial FROM schedule ORDER BY ScheduleID");
+                + "ROW_NUMBER() OVER (ORDER BY ScheduleID) AS Serial, (SELECT MIN(w.Value) FROM scheduleweekday w WHERE w.ScheduleID = schedule.ScheduleID AND w.Name = 'MIN_IN') AS COL_INTIME, "
+                + "(SELECT MAX(w.Value) FROM scheduleweekday w WHERE w.ScheduleID = schedule.ScheduleID AND w.Name = 'MIN_OUT') AS COL_OUTTIME FROM schedule ORDER BY ScheduleID");
         }
 
         /// <summary>True when a schedule of this ID exists.</summary>

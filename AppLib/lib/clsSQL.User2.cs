@@ -63,11 +63,12 @@ namespace AppLib.lib
         /// <summary>
         /// The fields that the users' records define beyond the standard ones; for the user export
         /// also as its field list: Field "USR_n " (n from 34, as ExportToFile numbers them), Header,
-        /// Type and ListOfValue.
+        /// Type and ListOfValue; a pick list's options (';'-separated) also as FIELD_VALUE, as the
+        /// user panel reads them.
         /// </summary>
         public static DataTable User_GetUserDefined()
         {
-            DataTable dt = clsCommon.SQLDataTable("SELECT XTypeNo, XTitle, XType, Alias, Alias AS Header, XType AS Type, '' AS ListOfValue FROM userdefinedfield ORDER BY XTypeNo");
+            DataTable dt = clsCommon.SQLDataTable("SELECT XTypeNo, XTitle, XType, Alias, Alias AS Header, XType AS Type, ListOfValue, ListOfValue AS FIELD_VALUE FROM userdefinedfield ORDER BY XTypeNo");
             dt.Columns.Add("Field", typeof(string));
             for (int i = 0; i < dt.Rows.Count; i++)
                 dt.Rows[i]["Field"] = "USR_" + (34 + i) + " ";

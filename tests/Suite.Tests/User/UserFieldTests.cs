@@ -34,15 +34,17 @@ namespace Suite.Tests.User
             {
                 clsCommon.SQLUpdateCommand(fields);
                 clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@u, 'Ann')", p);
-                clsCommon.SQLUpdateCommand("INSERT INTO userdefinedfield (XTypeNo, XTitle, XType, Alias) VALUES (8, 'Shoe', '0', 'Shoe'), (9, 'Driver', '2', 'Driver'), (10, 'Joined', '3', 'Joined')");
+                clsCommon.SQLUpdateCommand("INSERT INTO userdefinedfield (XTypeNo, XTitle, XType, Alias) VALUES (8, 'Shoe', '1', 'Shoe'), (9, 'Driver', '2', 'Driver'), (10, 'Joined', '3', 'Joined')");
+                clsCommon.SQLUpdateCommand("UPDATE userdefinedfield SET ListOfValue = 'S;M;L' WHERE XTypeNo = 8");
+                Assert.Equal("S;M;L", clsSQL.User_GetUserDefined().Select("XTypeNo = 8")[0][AppLib.model.UserDefinedStore.FIELD_VALUE]);
 
                 // pnlUser.Save_User_Class's writes, then Load_UserDefined's read.
-                Assert.True(clsSQL.User_UpdateSingleRecord(user, "CustomText8", "'", "42", DbType.String));
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "CustomText8", "'", "2", DbType.String));
                 Assert.True(clsSQL.User_UpdateSingleRecord(user, "CustomBoolean9", "'", "1", DbType.String));
                 Assert.True(clsSQL.User_UpdateSingleRecord(user, "CustomDate10", "'", "2024-05-06", DbType.String));
                 using (DataTable dt = AppLib.Data.Function.User_GetOthers(user, "UD_Shoe, UD_Driver, UD_Joined"))
                 {
-                    Assert.Equal("42", dt.Rows[0]["UD_Shoe"]);
+                    Assert.Equal("2", dt.Rows[0]["UD_Shoe"]);
                     Assert.Equal("True", dt.Rows[0]["UD_Driver"]);
                     Assert.Equal(new DateTime(2024, 5, 6), clsCommon.ToDateTime(dt.Rows[0]["UD_Joined"]));
                 }
@@ -176,6 +178,27 @@ namespace Suite.Tests.User
             {
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
                 clsCommon.SQLUpdateCommand("DELETE FROM userinfo WHERE UserID = @u", p);
+            }
+        }
+
+        [Fact]
+        public void SchedulePickersOfTheUserPanelGetTheScheduleTimes()
+        {
+            UseDatabase();
+            string sche = "s" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@s"] = sche };
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO schedule (ScheduleID, ScheduleName) VALUES (@s, 'Day')", p);
+                Assert.True(clsSQL.Schedule_Weekday_UpdateMultiRecord(sche, "1", new[] { "MIN_IN", "MIN_OUT" }, new[] { "08:00", "17:00" }));
+                // pnlUser.PopulateTimeAttendanceComboBox
+                DataRow row = clsSQL.Schedule_Get().Select("ScheduleID = '" + sche + "'")[0];
+                Assert.Equal("08:00 - 17:00", row[AppLib.model.ScheduleStore.COL_INTIME] + " - " + row[AppLib.model.ScheduleStore.COL_OUTTIME]);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM scheduleweekday WHERE ScheduleID = @s", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM schedule WHERE ScheduleID = @s", p);
             }
         }
     }
