@@ -48,15 +48,17 @@ namespace AppLib.lib
             DataTable all = clsCommon.SQLDataTable("SELECT u.UserID, u.Name, u.LastName, u.DepartmentID, d.DepartmentName AS Department, i.LastUpdate AS dtUpdate FROM users u " +
                 "LEFT JOIN department d ON d.DepartmentID = u.DepartmentID LEFT JOIN userinfo i ON i.UserID = u.UserID ORDER BY u.UserID");
             DataTable dt = all.Clone();
+            dt.Columns["dtUpdate"].MaxLength = -1;
             dt.Columns["dtUpdate"].DataType = typeof(object);
             dt.Columns.Add("No", typeof(int)).SetOrdinal(0);
             foreach (DataRow row in all.Rows)
             {
                 if (!isAdmin && !Department_CheckUserRight(row["DepartmentID"].ToInt(), IngressLib.SystemSettings.UserRoleDepartment)) continue;
-                DataRow r = dt.Rows.Add();
+                DataRow r = dt.NewRow();
                 foreach (DataColumn c in all.Columns) r[c.ColumnName] = row[c];
                 r["dtUpdate"] = clsCommon.ToDateTime(row["dtUpdate"]) == System.DateTime.MinValue ? (object)System.DBNull.Value : clsCommon.ToDateTime(row["dtUpdate"]);
-                r["No"] = dt.Rows.Count;
+                r["No"] = dt.Rows.Count + 1;
+                dt.Rows.Add(r);
             }
             return dt;
         }

@@ -138,7 +138,7 @@ namespace Suite.Tests.User
         }
 
         [Fact]
-        public void UploadOfChosenUsersListsEachWithItsNumberAndDepartment()
+        public void UploadListsTheUsersEachWithItsNumberAndDepartment()
         {
             UseDatabase();
             string a = "ua" + Guid.NewGuid().ToString("N").Substring(0, 8), b = "ub" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -146,7 +146,9 @@ namespace Suite.Tests.User
             try
             {
                 clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@a, 'Ann'), (@b, 'Bob')", p);
-                // ExportToDevice.Bind_Sel: the IDs as CreateTempUserIdScriptFrom joins them.
+                // ExportToDevice.Bind_Grid (an administrator), then Bind_Sel with the IDs as CreateTempUserIdScriptFrom joins them.
+                using (DataTable dt = clsSQL.User_GetUploadList("1", true))
+                    Assert.Single(dt.Select("UserID = '" + a + "' AND Department IS NULL AND No > 0"));
                 using (DataTable dt = clsSQL.User_GetTransferList_New("'" + a + "'','" + b + "'"))
                 {
                     Assert.Equal(new[] { a, b }, new[] { dt.Rows[0]["UserID"].ToString(), dt.Rows[1]["UserID"].ToString() });
