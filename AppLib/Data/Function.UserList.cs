@@ -30,7 +30,7 @@ namespace AppLib.Data
         }
         /// <summary>
         /// Stores the terminal-side details of a user just added (card, password, privilege, enabled), its employee ID,
-        /// duty roster group and pay class. The access group is linked by its own call.
+        /// duty roster group, pay class and verify type. The access group is linked by its own call.
         /// </summary>
         public static bool User_AddNewUserInfo(ObjUserInfo userInfo, string employeeID, string accessGroup, string dutyGroup, string payClass)
         {
@@ -38,7 +38,8 @@ namespace AppLib.Data
                 "EmployeeID = @emp, DutyGroup = @duty WHERE UserID = @userid",
                 P("@card", userInfo.sCardNo ?? string.Empty, "@pwd", userInfo.sPassword ?? string.Empty, "@priv", userInfo.iPrivilege,
                   "@enabled", userInfo.isEnabled ? 1 : 0, "@emp", employeeID ?? string.Empty, "@duty", dutyGroup ?? string.Empty, "@userid", userInfo.sUserID));
-            return isOK && clsSQL.UserInfo_UpdateSingleRecord(userInfo.sUserID, "PayClass", "PayClass", payClass ?? string.Empty, System.Data.DbType.String);
+            return isOK && clsSQL.UserInfo_UpdateSingleRecord(userInfo.sUserID, "PayClass", "PayClass", payClass ?? string.Empty, System.Data.DbType.String)
+                && clsSQL.UserInfo_UpdateSingleRecord(userInfo.sUserID, "VerifyType", "VerifyType", userInfo.UserVerifyType.ToString(), System.Data.DbType.String);
         }
     }
 }

@@ -203,5 +203,25 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("DELETE FROM schedule WHERE ScheduleID = @s", p);
             }
         }
+
+        [Fact]
+        public void NewUsersVerifyTypeIsTheOneThePanelShows()
+        {
+            UseDatabase();
+            string user = "nu" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@u"] = user };
+            try
+            {
+                // winAddNew's OK, then pnlUser's load.
+                Assert.True(clsSQL.User_AddNewUser(new AppLib.model.ObjUser { sUserID = user, sUsername = "Ann" }, ""));
+                Assert.True(AppLib.Data.Function.User_AddNewUserInfo(new AppLib.model.ObjUserInfo { sUserID = user, UserVerifyType = 4 }, "", "", "", ""));
+                Assert.Equal("4", clsFuncs.GetSingleUserInformation(user).Rows[0]["verifyType"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM userinfo WHERE UserID = @u", p);
+            }
+        }
     }
 }
