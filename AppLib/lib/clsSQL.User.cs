@@ -26,11 +26,11 @@ namespace AppLib.lib
             return UserFieldColumns.TryGetValue(name ?? string.Empty, out string column) ? column : name;
         }
 
-        /// <summary>Sets one column of a user; the text "NULL" clears it; a date column takes the screens' date text. True when it ran.</summary>
+        /// <summary>Sets one column of a user; the text "NULL" clears it, an empty department is none (0); a date column takes the screens' date text. True when it ran.</summary>
         public static bool User_UpdateSingleRecord(string userID, string column, string caption, string value, DbType dbType)
         {
             column = UserField(column);
-            object v = value == "NULL" ? null : value;
+            object v = value == "NULL" ? null : column == "DepartmentID" && value == string.Empty ? (object)0 : value;
             if ((column == "IssueDate" || column == "ExpiryDate" || column == "DOB") && DateTime.TryParseExact(value, UserDateFormats, CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime date))
                 v = date;
             return clsCommon.SQLUpdateCommand("UPDATE users SET " + Col(column) + " = @value WHERE UserID = @userid",

@@ -127,6 +127,9 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DepartmentID) VALUES (@u, 'Ann', 7)", p);
                 // pnlUser.ShowPanelByDoubleClick; SaveAccessGroup, then LoadAccessGroup.
                 Assert.Equal("7", clsSQL.User_GetSingleRecord(user, "iDepartment"));
+                // Save_User_Department with no department chosen.
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "DepartmentID", "'", "", DbType.String));
+                Assert.Equal("0", clsSQL.User_GetSingleRecord(user, "iDepartment"));
                 Assert.True(clsSQL.User_RemoveAccessGroup(user) && clsSQL.User_UpdateAccessGroup(user, "5", "Day"));
                 Assert.Equal("5", clsSQL.UserInfo_GetSingleRecord(user, "Access"));
             }
