@@ -130,11 +130,11 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("UPDATE users SET Photo = NULL WHERE UserID = @userid", P("@userid", userID));
         }
 
-        /// <summary>Suspends the user from the date, or lifts the suspension.</summary>
-        public static bool User_UpdateSuspendedDate(string userID, bool suspended, object date)
+        /// <summary>Suspends the user from the date, or lifts the suspension (lifted: pnlUser passes true when its box is cleared).</summary>
+        public static bool User_UpdateSuspendedDate(string userID, bool lifted, object date)
         {
             return clsCommon.SQLUpdateCommand("UPDATE users SET IsSuspended = @suspended, SuspendedDate = @date WHERE UserID = @userid",
-                P("@suspended", suspended ? 1 : 0, "@date", suspended ? (object)clsCommon.ToDateTime(date) : null, "@userid", userID));
+                P("@suspended", lifted ? 0 : 1, "@date", lifted ? null : (object)clsCommon.ToDateTime(date), "@userid", userID));
         }
 
         /// <summary>Takes the user out of every access group.</summary>

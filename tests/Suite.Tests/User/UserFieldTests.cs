@@ -226,5 +226,26 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("DELETE FROM userinfo WHERE UserID = @u", p);
             }
         }
+
+        [Fact]
+        public void SuspensionTickedOnThePanelIsStoredAndClearedWhenUnticked()
+        {
+            UseDatabase();
+            string user = "su" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@u"] = user };
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@u, 'Ann')", p);
+                // pnlUser.saveIsSuspended: ticked, then cleared.
+                Assert.True(clsSQL.User_UpdateSuspendedDate(user, false, new DateTime(2026, 3, 4)));
+                Assert.Equal(new DateTime(2026, 3, 4), clsCommon.ToDateTime(clsFuncs.GetSingleUserInformation(user).Rows[0]["suspendedDate"]));
+                Assert.True(clsSQL.User_UpdateSuspendedDate(user, true, DateTime.Now));
+                Assert.Equal("", clsFuncs.GetSingleUserInformation(user).Rows[0]["suspendedDate"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
+            }
+        }
     }
 }
