@@ -9,26 +9,26 @@ namespace AppLib.Data
     {
         /// <summary>
         /// The column that an export column (its number, ActualHeader) is read from: "User_" and
-        /// the number, which the export's order table is searched by. A standard field (1 to 33)
-        /// joins the export's field list (Field "USR_n ", Header), which holds the user-defined
-        /// fields, so that the export takes it too.
+        /// the number in two digits, which the export's order table is searched by (LIKE, so that
+        /// 2 does not find 21). A standard field (1 to 33) joins the export's field list (Field
+        /// "USR_nn ", Header), which holds the user-defined fields, so that the export takes it too.
         /// </summary>
         public static string export_user_GetColumnName(string actualHeader, DataTable tblUserDefined)
         {
             string key = (actualHeader ?? string.Empty).Trim();
             int n = clsCommon.ToInt(key);
-            if (n >= 1 && n <= clsSQL.UserExportFields.Length && tblUserDefined != null && tblUserDefined.Select("Field = 'USR_" + n + " '").Length == 0)
+            if (n >= 1 && n <= clsSQL.UserExportFields.Length && tblUserDefined != null && tblUserDefined.Select("Field = 'USR_" + n.ToString("00") + " '").Length == 0)
             {
                 tblUserDefined.PrimaryKey = null;
                 tblUserDefined.Constraints.Clear();
                 foreach (DataColumn column in tblUserDefined.Columns)
                     column.AllowDBNull = true;
                 DataRow field = tblUserDefined.NewRow();
-                field["Field"] = "USR_" + n + " ";
+                field["Field"] = "USR_" + n.ToString("00") + " ";
                 field["Header"] = clsFuncs.PopulateMultilangual(clsSQL.UserExportFields[n - 1][0]);
                 tblUserDefined.Rows.Add(field);
             }
-            return "User_" + key;
+            return "User_" + (n > 0 ? n.ToString("00") : key);
         }
 
         /// <summary>

@@ -68,15 +68,19 @@ namespace Suite.Tests.User
             {
                 clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, Email) VALUES (@u, 'Ann', 'ann@example.com')", p);
                 // winExportUser: clsSetMessageColumn names each chosen key, Export gathers the list's USR_ fields.
-                DataTable list = clsSQL.User_GetUserDefined();
-                foreach (string key in new[] { "3", "26" })
-                    Assert.Equal("User_" + key, AppLib.Data.Function.export_user_GetColumnName(key, list));
+                DataTable list = clsSQL.User_GetUserDefined(), order = new DataTable();
+                order.Columns.Add("ColField");
+                foreach (string key in new[] { "26", "2" })
+                    order.Rows.Add(AppLib.Data.Function.export_user_GetColumnName(key, list));
                 string header = string.Empty;
                 foreach (DataRow row in list.Select("Field LIKE 'USR_%'"))
+                {
                     header += row["Field"] + ",";
+                    Assert.Single(order.Select("ColField LIKE '%User_" + row["Field"].ToString().Split('_')[1].Split(' ')[0] + "%'"));
+                }
                 using (DataTable source = clsSQL.User_Export("'" + user + "'", header.Remove(header.Length - 2, 2)))
                 {
-                    Assert.Equal("Ann", source.Rows[0][clsFuncs.PopulateMultilangual("User Name").Replace(' ', '_').Replace("User_", "")]);
+                    Assert.Equal(user, source.Rows[0][clsFuncs.PopulateMultilangual("User ID").Replace(' ', '_').Replace("User_", "")]);
                     Assert.Equal("ann@example.com", source.Rows[0][clsFuncs.PopulateMultilangual("E-Mail")]);
                 }
             }
