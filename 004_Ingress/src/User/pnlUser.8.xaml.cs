@@ -81,10 +81,10 @@ namespace Ingress.User
                 // The context-menu edit sets nsgKLAOTlO to false and the double-click edit sets it
                 // to true, so the update path can tell which one opened the card window.
                 nsgKLAOTlO = false;
-                securitycode = gridControl1.GetCellValue(rowHandle, "sSecurityCode").ToString();
-                cardnumber = gridControl1.GetCellValue(rowHandle, "sCardNo").ToString();
-                expirydate = Convert.ToDateTime(gridControl1.GetCellValue(rowHandle, "dExpiry"));
-                isdisable = Convert.ToBoolean(gridControl1.GetCellValue(rowHandle, "sDisable"));
+                securitycode = gridControl1.GetCellValue(rowHandle, "userCardNo").ToString();
+                cardnumber = gridControl1.GetCellValue(rowHandle, "userRemark").ToString();
+                expirydate = Convert.ToDateTime(gridControl1.GetCellValue(rowHandle, "globalDateTime"));
+                isdisable = Convert.ToBoolean(gridControl1.GetCellValue(rowHandle, "activeFlag"));
 
                 cardWin = new winCard();
                 cardWin.LoadUI(SystemSettings.Module_UPDATE, securitycode, cardnumber, expirydate, isdisable);
@@ -147,10 +147,10 @@ namespace Ingress.User
             try
             {
                 nsgKLAOTlO = true;
-                securitycode = gridControl1.GetCellValue(selectedRow, "sSecurityCode").ToString();
-                cardnumber = gridControl1.GetCellValue(selectedRow, "sCardNo").ToString();
-                expirydate = Convert.ToDateTime(gridControl1.GetCellValue(selectedRow, "dExpiry").ToString());
-                isdisable = Convert.ToBoolean(gridControl1.GetCellValue(selectedRow, "sDisable"));
+                securitycode = gridControl1.GetCellValue(selectedRow, "userCardNo").ToString();
+                cardnumber = gridControl1.GetCellValue(selectedRow, "userRemark").ToString();
+                expirydate = Convert.ToDateTime(gridControl1.GetCellValue(selectedRow, "globalDateTime").ToString());
+                isdisable = Convert.ToBoolean(gridControl1.GetCellValue(selectedRow, "activeFlag"));
 
                 cardWin = new winCard();
                 cardWin.LoadUI(SystemSettings.Module_UPDATE, securitycode, cardnumber, expirydate, isdisable);
