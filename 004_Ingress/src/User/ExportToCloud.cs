@@ -1248,7 +1248,7 @@ namespace Ingress.User
                 else
                 {
                     // Rows with no LastUpdate fail the comparison and are left out.
-                    DataRow[] foundRows = dTable.Select("(LastUpdate >= '" + dateTime.ToString("yyyy-MM-dd HH:mm:ss:fff") + "')");
+                    DataRow[] foundRows = dTable.Select("(LastUpdate >= '" + dateTime.ToString("yyyy-MM-dd HH:mm:ss.fff") + "')");
                     if (foundRows.Length > 0)
                     {
                         gridControl1.ItemsSource = dGridSourcebk = foundRows.CopyToDataTable();
