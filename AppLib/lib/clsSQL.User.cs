@@ -14,7 +14,8 @@ namespace AppLib.lib
             { "sNationality", "Nationality" }, { "iMaritalStatus", "MaritalStatus" }, { "iReligion", "Religion" }, { "sRace", "Race" },
             { "sIssueDate", "IssueDate" }, { "cValidFrom", "IssueDate" }, { "sExpiryDate", "ExpiryDate" }, { "cValidTo", "ExpiryDate" },
             { "cDOB", "DOB" }, { "emergency_name", "EmergencyName" }, { "emergency_contact", "EmergencyContact" }, { "emergency_relation", "EmergencyRelation" },
-            { "sPassword", "Password" }, { "iPrivilege", "Privilege" }, { "iUserVerifyType", "VerifyType" }, { "RosterID", "DutyGroup" }
+            { "sPassword", "Password" }, { "iPrivilege", "Privilege" }, { "iUserVerifyType", "VerifyType" }, { "RosterID", "DutyGroup" },
+            { "IDCard", "CardNo" }, { "iDepartment", "DepartmentID" }, { "Dep_Code", "DepartmentID" }, { "Department", "DepartmentID" }
         };
 
         /// <summary>The date formats that the user screens write dates in (pnlUser, winAddNew).</summary>
@@ -25,11 +26,11 @@ namespace AppLib.lib
             return UserFieldColumns.TryGetValue(name ?? string.Empty, out string column) ? column : name;
         }
 
-        /// <summary>Sets one column of a user; the text "NULL" clears it; a date column takes the screens' date text. True when it ran.</summary>
+        /// <summary>Sets one column of a user; the text "NULL" clears it, an empty department is none (0); a date column takes the screens' date text. True when it ran.</summary>
         public static bool User_UpdateSingleRecord(string userID, string column, string caption, string value, DbType dbType)
         {
             column = UserField(column);
-            object v = value == "NULL" ? null : value;
+            object v = value == "NULL" ? null : column == "DepartmentID" && value == string.Empty ? (object)0 : value;
             if ((column == "IssueDate" || column == "ExpiryDate" || column == "DOB") && DateTime.TryParseExact(value, UserDateFormats, CultureInfo.CurrentCulture, DateTimeStyles.None, out DateTime date))
                 v = date;
             return clsCommon.SQLUpdateCommand("UPDATE users SET " + Col(column) + " = @value WHERE UserID = @userid",
@@ -38,14 +39,14 @@ namespace AppLib.lib
 
         /// <summary>
         /// Sets one column of a user's details, adding the details row when it is missing; the
-        /// password, privilege and roster, which the terminals and rosters take from the user's
-        /// record, are set there. True when it ran.
+        /// password, privilege, roster and card, which the terminals and rosters take from the
+        /// user's record, are set there. True when it ran.
         /// </summary>
         public static bool UserInfo_UpdateSingleRecord(string userID, string column, string caption, string value, DbType dbType)
         {
             object v = value == "NULL" ? null : value;
             column = UserField(column);
-            if (column == "Password" || column == "Privilege" || column == "DutyGroup")
+            if (column == "Password" || column == "Privilege" || column == "DutyGroup" || column == "CardNo")
                 return User_UpdateSingleRecord(userID, column, caption, value, dbType);
             int n = clsCommon.SQLExecute("UPDATE userinfo SET " + Col(column) + " = @value WHERE UserID = @userid", P("@value", v, "@userid", userID));
             if (n == 0)
@@ -62,16 +63,18 @@ namespace AppLib.lib
                 "WHERE d.DeviceID = @device AND au.UserID = @userid AND tz.IsHoliday = 1", P("@device", deviceID.ToInt(), "@userid", userID)).ToInt() > 0 ? 1 : 0;
         }
 
-        /// <summary>One column of a user's details; empty when there is none.</summary>
+        /// <summary>One column of a user's details (Access: the user's access group, as the user's save keeps it); empty when there is none.</summary>
         public static string UserInfo_GetSingleRecord(string userID, string column)
         {
+            if (column == "Access")
+                return clsCommon.SQLGetSingleRecord("SELECT MIN(AccessGroupID) FROM accessgroup_user WHERE UserID = @userid", P("@userid", userID));
             return clsCommon.SQLGetSingleRecord("SELECT " + Col(column) + " FROM userinfo WHERE UserID = @userid", P("@userid", userID));
         }
 
-        /// <summary>One column of a user; empty when there is none.</summary>
+        /// <summary>One column of a user (under the names the user screens give it); empty when there is none.</summary>
         public static string User_GetSingleRecord(string userID, string column)
         {
-            return clsCommon.SQLGetSingleRecord("SELECT " + Col(column) + " FROM users WHERE UserID = @userid", P("@userid", userID));
+            return clsCommon.SQLGetSingleRecord("SELECT " + Col(UserField(column)) + " FROM users WHERE UserID = @userid", P("@userid", userID));
         }
 
         /// <summary>True when a user of this ID exists.</summary>
@@ -127,11 +130,11 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("UPDATE users SET Photo = NULL WHERE UserID = @userid", P("@userid", userID));
         }
 
-        /// <summary>Suspends the user from the date, or lifts the suspension.</summary>
-        public static bool User_UpdateSuspendedDate(string userID, bool suspended, object date)
+        /// <summary>Suspends the user from the date, or lifts the suspension (lifted: pnlUser passes true when its box is cleared).</summary>
+        public static bool User_UpdateSuspendedDate(string userID, bool lifted, object date)
         {
             return clsCommon.SQLUpdateCommand("UPDATE users SET IsSuspended = @suspended, SuspendedDate = @date WHERE UserID = @userid",
-                P("@suspended", suspended ? 1 : 0, "@date", suspended ? (object)clsCommon.ToDateTime(date) : null, "@userid", userID));
+                P("@suspended", lifted ? 0 : 1, "@date", lifted ? null : (object)clsCommon.ToDateTime(date), "@userid", userID));
         }
 
         /// <summary>Takes the user out of every access group.</summary>

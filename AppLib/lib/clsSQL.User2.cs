@@ -9,15 +9,18 @@ namespace AppLib.lib
         #region User lists
 
         /// <summary>
-        /// The users of a comma-separated list of IDs (their ID, employee ID and names also under the
-        /// names the payroll exports read: US, SA, HK, DE); all users when the list is empty.
+        /// The users of a comma-separated list of IDs (all users when the list is empty), numbered (No)
+        /// and with their department's name (Department), as the upload list shows them; their ID,
+        /// employee ID and names also under the names the payroll exports read (US, SA, HK, DE).
         /// </summary>
         public static DataTable User_GetTransferList_New(string userIDs)
         {
-            if (string.IsNullOrWhiteSpace(userIDs)) return User_GetUser();
             Dictionary<string, object> p = P();
-            return clsCommon.SQLDataTable("SELECT *, UserID AS TransferID, EmployeeID AS IDCode, Name AS UserName, UserID AS fUserID, UserID AS fEnrollNumber, Name AS fName, " +
-                "FirstName AS sFirstName, EmployeeID AS sEmployeeNo, EmployeeID AS EmployeeCode, UserID AS UserInfoID FROM users WHERE UserID IN (" + InList(userIDs, p, "u") + ") ORDER BY UserID", p);
+            string where = string.IsNullOrWhiteSpace(userIDs) ? string.Empty : " WHERE u.UserID IN (" + InList(userIDs, p, "u") + ")";
+            return clsCommon.SQLDataTable("SELECT u.*, ROW_NUMBER() OVER (ORDER BY u.UserID) AS No, d.DepartmentName AS Department, " +
+                "u.UserID AS TransferID, u.EmployeeID AS IDCode, u.Name AS UserName, u.UserID AS fUserID, u.UserID AS fEnrollNumber, u.Name AS fName, " +
+                "u.FirstName AS sFirstName, u.EmployeeID AS sEmployeeNo, u.EmployeeID AS EmployeeCode, u.UserID AS UserInfoID FROM users u " +
+                "LEFT JOIN department d ON d.DepartmentID = u.DepartmentID" + where + " ORDER BY u.UserID", p);
         }
 
         /// <summary>One user.</summary>
@@ -66,15 +69,23 @@ namespace AppLib.lib
         /// <summary>
         /// The fields that the users' records define beyond the standard ones; for the user export
         /// also as its field list: Field "USR_n " (n from 34, as ExportToFile numbers them), Header,
-        /// Type and ListOfValue.
+        /// Type and ListOfValue; a pick list's options (';'-separated) also as FIELD_VALUE, as the
+        /// user panel reads them.
         /// </summary>
         public static DataTable User_GetUserDefined()
         {
-            DataTable dt = clsCommon.SQLDataTable("SELECT XTypeNo, XTitle, XType, Alias, Alias AS Header, XType AS Type, '' AS ListOfValue FROM userdefinedfield ORDER BY XTypeNo");
+            DataTable dt = clsCommon.SQLDataTable("SELECT XTypeNo, XTitle, XType, Alias, Alias AS Header, XType AS Type, ListOfValue, ListOfValue AS FIELD_VALUE FROM userdefinedfield ORDER BY XTypeNo");
             dt.Columns.Add("Field", typeof(string));
             for (int i = 0; i < dt.Rows.Count; i++)
                 dt.Rows[i]["Field"] = "USR_" + (34 + i) + " ";
             return dt;
+        }
+
+        /// <summary>The users' column that holds a user-defined field (a row of User_GetUserDefined), as pnlUser saves it: CustomText (text, pick list), CustomBoolean or CustomDate and the field's number.</summary>
+        internal static string UserDefinedColumn(DataRow field)
+        {
+            string type = field["XType"].ToString();
+            return "Custom" + (type == "2" ? "Boolean" : type == "3" ? "Date" : "Text") + field["XTypeNo"];
         }
 
         /// <summary>The listed users (all when the list is empty) with their numbers of fingerprints and faces.</summary>

@@ -55,26 +55,34 @@ namespace Ingress.User
         }
 
         /// <summary>
-        /// After the change-of-ID dialog's own OK (which changes it on the ticked terminals): the
-        /// user and its records, attendance included, are stored under the ID now in the box, and
-        /// the panel shows the user under it.
+        /// After the change-of-ID dialog's own OK (which changes it on the ticked terminals, reading
+        /// the user under the old ID until they are done and the dialog closes): once the dialog
+        /// has closed (at once when its OK closed it already), the user and its records,
+        /// attendance included, are stored under the ID now in the box, and the panel shows the
+        /// user under it.
         /// </summary>
         private void btnOK_Click(object sender, RoutedEventArgs e)
         {
             string sUserID = txtUserID.Text.Trim();
             if (sUserID == objUser.sUserID || clsSQL.User_CheckUserExisted(sUserID))
                 return;
-            using (System.Data.DataTable dt = clsSQL.User_GetAuditData(objUser.sUserID))
+            void Store()
             {
-                if (!clsSQL.User_UpdateUserID(sUserID, objUser.sUserID))
-                    return;
-                foreach (System.Data.DataRow row in dt.Rows)
+                using (System.Data.DataTable dt = clsSQL.User_GetAuditData(objUser.sUserID))
                 {
-                    string sUpdate = clsSQL.AuditData_GetControlSum(row, sUserID, objUser.sUserID);
-                    if (!string.IsNullOrEmpty(sUpdate)) clsCommon.SQLUpdateCommand(sUpdate);
+                    if (!clsSQL.User_UpdateUserID(sUserID, objUser.sUserID))
+                        return;
+                    foreach (System.Data.DataRow row in dt.Rows)
+                    {
+                        string sUpdate = clsSQL.AuditData_GetControlSum(row, sUserID, objUser.sUserID);
+                        if (!string.IsNullOrEmpty(sUpdate)) clsCommon.SQLUpdateCommand(sUpdate);
+                    }
                 }
+                ShowPanelByDoubleClick(sUserID);
             }
-            ShowPanelByDoubleClick(sUserID);
+            Window win = Window.GetWindow((DependencyObject)sender);
+            if (win.IsVisible) win.Closed += (s, a) => Store();
+            else Store();
         }
 
         /// <summary>The change of ID was cancelled: the box shows the user's stored ID again.</summary>
@@ -136,29 +144,13 @@ namespace Ingress.User
         }
 
         /// <summary>
-        /// Stores the user's own fields from their slots (the order User_GetUserDefined gives, as
-        /// the load shows them): text, pick-list position, "True"/"False", or the date; each in
-        /// the user's settings under the field's name.
+        /// The user's own fields are written by Save_User_Class, which every save runs first
+        /// (UserSettings); their tab takes them back, so that the next save compares with what is
+        /// stored.
         /// </summary>
         private void SaveCustomFields()
         {
-            using (System.Data.DataTable dtUserDefined = clsSQL.User_GetUserDefined())
-            {
-                int i = 1;
-                foreach (System.Data.DataRow dr in dtUserDefined.Rows)
-                {
-                    string sValue;
-                    switch (System.Convert.ToInt32(dr[AppLib.model.UserDefinedStore.FIELD_TYPE]))
-                    {
-                        case 1: sValue = Get_Cbo(i).EditValue == null ? string.Empty : Get_Cbo(i).EditValue.ToString(); break;
-                        case 2: sValue = (Get_Chk(i).IsChecked == true).ToString(); break;
-                        case 3: sValue = Get_Dat(i).DisplayDateTime == string.Empty ? string.Empty : Get_Dat(i).DateTime.ToString("yyyy-MM-dd"); break;
-                        default: sValue = Get_Txt(i).Text.Trim(); break;
-                    }
-                    clsFuncs.UpdateUserSettings(objUser.sUserID, dr[AppLib.model.UserDefinedStore.FIELD_NAME].ToString(), sValue);
-                    i++;
-                }
-            }
+            Load_UserDefined();
         }
 
         // The groups of fields that every save writes (each save step writes its field only when
