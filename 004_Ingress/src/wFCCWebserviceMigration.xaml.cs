@@ -914,7 +914,7 @@ namespace Ingress
                     {
                         foreach (DataRow dr in dt.Rows)
                         {
-                            if (dr["SelectEmp"].ToString() == "True")
+                            if (clsCommon.ToBoolean(grdEmployeeList.GetCellValue(grdEmployeeList.FindRowByValue("EmpID", dr["EmpID"]), "IsSelected")))
                             {
                                 s = s + "'" + dr["EmpNo"].ToString() + "',";
                                 j++;
