@@ -466,7 +466,7 @@ namespace Ingress
                         }
                         if (prop.Name == "EmpID")
                         {
-                            row[prop.Name] = AppLib.lib.clsCommon.ToDateTime(row["EmpID"].ToString());
+                            row[prop.Name] = AppLib.lib.clsCommon.ToInt(row["EmpID"].ToString());
                         }
                         if (prop.Name == "LastUpdateTime")
                         {
