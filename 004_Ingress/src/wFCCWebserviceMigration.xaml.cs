@@ -466,7 +466,7 @@ namespace Ingress
                         }
                         if (prop.Name == "EmpID")
                         {
-                            row[prop.Name] = AppLib.lib.clsCommon.ToDateTime(row["EmpID"].ToString());
+                            row[prop.Name] = AppLib.lib.clsCommon.ToInt(row["EmpID"].ToString());
                         }
                         if (prop.Name == "LastUpdateTime")
                         {
@@ -914,7 +914,7 @@ namespace Ingress
                     {
                         foreach (DataRow dr in dt.Rows)
                         {
-                            if (dr["SelectEmp"].ToString() == "True")
+                            if (clsCommon.ToBoolean(grdEmployeeList.GetCellValue(grdEmployeeList.FindRowByValue("EmpID", dr["EmpID"]), "IsSelected")))
                             {
                                 s = s + "'" + dr["EmpNo"].ToString() + "',";
                                 j++;
