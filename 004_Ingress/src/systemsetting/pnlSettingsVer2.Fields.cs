@@ -7,17 +7,12 @@ namespace Ingress.systemsetting
     // loaded from the settings (compared on saving to see what changed) and the working values.
     public partial class pnlSettingsVer2
     {
-        private string a1K58v6JOL;
-        private string a3IIQGgiaP;
-        private string aqdIaIk3B0;
         private int aUQIoS7uho;
         private int BBhIDHg5ju;
         private bool blnUseStandardColor;
-        private string BoIIULq2HP;
         private bool boolChange;
         private bool bPayrollStartDateChanged;
         private int currentTabIndex;
-        private int de1I4FZJan;
         private string displayTemperatureLevel;
         private string displayTimezone;
         private string downloadAttendancePhoto;
@@ -27,9 +22,6 @@ namespace Ingress.systemsetting
         private string s_PrintingAllPages;
         private DataTable dtCompanyInfo;
         private DataTable dtDayTypeWage;
-        private string dU9IHWam1S;
-        private string EAE5rdg5l1;
-        private string eCy5sQPlWb;
         private string enableDisplayTimezone;
         private string enableUserEditable;
         private int encodingCsv;
@@ -62,14 +54,10 @@ namespace Ingress.systemsetting
         private string fdWorkStatus;
         private bool finishUpdate;
         private int FirstDayOfWorkTmp;
-        private int ggkIk5MwED;
         private int gR0Ipvjlts;
-        private string HmIINvU7oO;
         private DateTimeFormat_HourFormat HourDisplayOption;
         private int iAutoDownloadLogInterval;
         private int iAutoGenerateAuditInterval;
-        private DateTimeFormat_HourFormat iAw5762uox;
-        private string iCq5tulHSk;
         private int intCalendarType;
         private int intClientLogOff;
         private int intColorHolidayID;
@@ -91,15 +79,8 @@ namespace Ingress.systemsetting
         private bool isLoading;
         private int Jk0Ij01hLb;
         private int JnjIGguKtF;
-        private string l0Q55l8bgH;
-        private string lDW5lMgopd;
-        private string Lug5IcD4Fu;
         private string m_LangCode;
         private string m_LangCodeVMS;
-        private string nE65LBvPWq;
-        private int NswI73vZEB;
-        private string NVV59KqrjZ;
-        private string o3eI1vguuQ;
         private string o_AcceptEditedData;
         private string o_ContentAbsent;
         private string o_DefaultPayroll;
@@ -110,14 +91,8 @@ namespace Ingress.systemsetting
         private string oriStartUser;
         private int oriVisitorPhoto;
         private string oriVMSLanguage;
-        private string oXP5KCclCr;
         private int PayrollCycleTmp;
-        private string q1Q5AjuMNT;
-        private string QdB5M8aeSn;
-        private string qgH5EuImnO;
-        private string qW15SL2Xc0;
         private string rOn5wguacF;
-        private int RXbIiNPEQa;
         private bool RXNIesNXs3;
         private string showLastNameFirst;
         private string showWorkCode;
@@ -132,21 +107,48 @@ namespace Ingress.systemsetting
         private string strWatermarkMoveInstance;
         private string strWatermarkSingleInstance;
         private string strWatermarkTileInstance;
-        private string t4j5P5hmt6;
-        private string Te15W64SlL;
         private string tmpDateFormat;
         private string txtDefaultPayroll;
         private string txtNameAbsent;
-        private string UqE5qQ0XOK;
         private int UserIDFormatTmp;
         private int visitorStartPhoto;
-        private int VR2IBQ3IOB;
-        private string vVuIm86RRd;
         private int x2UInEltoh;
-        private string xsg5ye6arf;
         private int xsmIwgOG9b;
-        private string xt45uMj7Xa;
-        private string YbJ5gaNQPb;
-        private string YSpIVWpXNr;
+
+        // The loaded values under the names that the saves compare them by.
+        private string UqE5qQ0XOK => fdCheckUpdate;
+        private string Lug5IcD4Fu => fdTroubleshoot;
+        private string lDW5lMgopd => strEnabled;
+        private string l0Q55l8bgH => strfdtotal;
+        private string t4j5P5hmt6 => fdCurrency;
+        private string nE65LBvPWq => showWorkCode;
+        private int VR2IBQ3IOB => encodingCsv;
+        private int de1I4FZJan => intExpDay;
+        private string o3eI1vguuQ => displayTemperatureLevel;
+        private string iCq5tulHSk => tmpDateFormat;
+        private DateTimeFormat_HourFormat iAw5762uox => HourDisplayOption;
+        private int NswI73vZEB => intCalendarType;
+        private int RXbIiNPEQa => FirstDayOfWorkTmp;
+        private int YSpIVWpXNr => intMiniMapCount;
+        private int BoIIULq2HP => intClientLogOff;
+        private int HmIINvU7oO => intTimeOutValue;
+        private string EAE5rdg5l1 => fdSyncUser;
+        private string qW15SL2Xc0 => fdWiegand;
+        private string aqdIaIk3B0 => fdWorkStatus;
+        private string vVuIm86RRd => enableDisplayTimezone;
+        private string eCy5sQPlWb => fdRemoveOffline;
+        private string YbJ5gaNQPb => fdDisableRealTime;
+        private string xsg5ye6arf => fdDisableOffline;
+        private string dU9IHWam1S => fdAutoSyncTime;
+        private string a3IIQGgiaP => fdDisableRealTimeADMS;
+        private string Te15W64SlL => fdDeleteAtt;
+        private string qgH5EuImnO => downloadAttendancePhoto;
+        private string q1Q5AjuMNT => fdSpecifyTimeFirst;
+        private string QdB5M8aeSn => fdSpecifyTimeSecond;
+        private int ggkIk5MwED => intSpecify;
+        private string NVV59KqrjZ => fdGenerate;
+        private string a1K58v6JOL => fdDeleteAttPhoto;
+        private string oXP5KCclCr => fdCreateUser;
+        private string xt45uMj7Xa => fdAutoUpdate;
     }
 }
