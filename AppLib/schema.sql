@@ -1312,10 +1312,9 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('DateFormat', 'dd/MM/yyyy'),
   ('DateTimeFormat', 'dd/MM/yyyy HH:mm:ss'),
   ('TimeFormat', '24'),
-  ('FirstDayOfWeek', 'Monday'),
+  ('FirstDayOfWeek', '1'),
   ('PayrollCycle', 'Monthly'),
   ('PayrollDate', '1'),
-  ('WorkCode', '0'),
   ('WriteDebugLog', '0'),
   ('CalendarType', '0');
 
@@ -1324,20 +1323,20 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
 INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('HourFormat', ''), ('MiniMapCount', ''), ('ClientLogOffTime', ''),
   ('IsEnableAuthentication', ''), ('CSVFormat', ''), ('PasswordExpiryDay', ''),
-  ('IsDisplayCountTreeView', ''), ('ConnectionTimeOut', ''), ('SyncUserTerminal', ''),
-  ('WiegandSetup', ''), ('CheckUpdate', ''), ('AutoUpdate', ''), ('TroubleshootLog', ''),
-  ('RemoveTerminalOffline', ''), ('DisableRealTime', ''), ('DisableOffline', ''),
-  ('DeviceWorkingAutoSyncTime', ''), ('EnableDeviceWorkingStatus', ''),
-  ('EnableDisplayTimezone', ''), ('DisplayTimezone', ''), ('EnableDetectionTemperature', ''),
-  ('DisableRealTimeADMS', ''), ('SpecifyTime', ''), ('ShowPayClassSetting', ''),
-  ('AcceptEditData', ''), ('ShowWorkCode', ''), ('FirstDayOfWork', ''), ('PayrollStartDate', ''),
-  ('Currency', ''), ('AbsentShortName', ''), ('UserIDFormat', ''), ('ShowSuspendUser', ''),
+  ('IsDisplayCountTreeView', ''), ('DeviceConnectionTimeout', ''), ('SyncUserTerminal', '0'),
+  ('WiegandSetup', '0'), ('CheckUpdate', ''), ('AutoUpdate', ''),
+  ('RemoveTerminalOffline', '0'), ('DisableRTEvents', '0'), ('DisableOffline', '0'),
+  ('DeviceWorkingAutoSyncTime', ''), ('isEnableDeviceWorkingStatus', '0'),
+  ('EnableDisplayTimezone', '0'), ('DisplayTimezone', ''), ('TemperatureThreshold', ''),
+  ('DisableRealTimeADMS', '0'), ('SpecifyTime', ''), ('ShowPayClassSetting', ''),
+  ('AcceptEditData', ''), ('ShowWorkCode', ''), ('PayrollStartDate', ''),
+  ('CurrencySymbol', ''), ('AbsentShortName', ''), ('UserIDFormat', ''), ('ShowSuspendUser', ''),
   ('EmployeeIDSel', ''), ('EnableUserIDEditable', ''), ('ShowLastNameFirst', ''),
   ('DuplicatedPassword', ''), ('FilterUser', ''), ('Payrate3Dp', ''), ('IsDuplicatedEmpID', ''),
   ('EmployeePhotoConvert', ''), ('DisableManualDownload', ''), ('AutoDownloadTimingStart', ''),
-  ('AutoDownloadTimingEnd', ''), ('DeleteAttendanceFromDevice', ''),
-  ('DownloadPhotoWithAttendance', ''), ('SpecifyTimeFirst', ''), ('SpecifyTimeSecond', ''),
-  ('GenerateAfterComplete', ''), ('DeletePhotoFromDevice', ''), ('CreateUserOnDevice', ''),
+  ('AutoDownloadTimingEnd', ''), ('DeleteAttendanceFromDevice', 'N'),
+  ('DownloadPhotoWithAttendance', 'N'), ('SpecifyTimeFirst', ''), ('SpecifyTimeSecond', ''),
+  ('GenerateAfterComplete', 'N'), ('DeletePhotoFromDevice', 'N'), ('CreateUserOnDevice', 'N'),
   ('VMSStartUser', ''), ('VMSEndUser', ''), ('VMSVisitorPhoto', ''), ('VMSLanguageCode', '');
 -- The e-mail page writes its SSL box only over the opposite stored literal ("0" or "1").
 INSERT IGNORE INTO systemsettings (Code, Value) VALUES ('SMTPSSLRequired', '0');

@@ -61,14 +61,14 @@ namespace Ingress
                 // The comparison is inverted: the flag is true only when the stored text is
                 // exactly "False".
                 SystemSettings.IsEditedDataAsOriginalClocking = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "EditedDataOriginalClock") == "False";
-                SystemSettings.IsShowWorkCode = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "WorkCode") == "1";
+                SystemSettings.IsShowWorkCode = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "ShowWorkCode") == "Yes";
                 SystemSettings.IsWriteDebugLog = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "WriteDebugLog") == "1";
                 SystemSettings.DisableRealTimeEvents = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "DisableRTEvents") == "1";
                 SystemSettings.UserIDFormat = clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "UserIDFormat"));
                 SystemSettings.SystemUserIDMode = clsFuncs.GetEnum_SystemUserIDMode(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "SystemUserIDMode"));
                 // Flags are compared case-sensitively against either "1" or "True", depending on
                 // the setting, so any other spelling reads as false.
-                SystemSettings.IsEnableTimezone = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "isEnableTimezone") == "True";
+                SystemSettings.IsEnableTimezone = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "EnableDisplayTimezone") == "1";
                 SystemSettings.IsEnableDeviceWorkingStatus = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "isEnableDeviceWorkingStatus") == "1";
                 SystemSettings.IsUserIDEditable = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "isUserIDEditable") == "1";
                 SystemSettings.IsLastNameFirst = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "IsLastNameFirst") == "True";
@@ -82,7 +82,7 @@ namespace Ingress
                 SystemSettings.WorkingDay = (WorkdaySelection)clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "WorkingDay"));
                 SystemSettings.RestingDay = (RestdaySelection)clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "RestingDay"));
                 SystemSettings.IsEmpIdChecking = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "isEmpIDChecking") == "True";
-                SystemSettings.IsDisplayCountTreeView = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "isDisplayCountTreeView") == "True";
+                SystemSettings.IsDisplayCountTreeView = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "isDisplayCountTreeView") == "Yes";
                 SystemSettings.IsPayRate3DecimalPlaces = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "IsPayRate3DecimalPlaces") == "True";
                 SystemSettings.TemperatureThreshold = clsCommon.ToDouble(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "TemperatureThreshold"));
                 SystemSettings.IsAutoFill = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "AutoFill") == "1";

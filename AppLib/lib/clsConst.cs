@@ -286,7 +286,7 @@ namespace AppLib.lib
         public const string SETTINGS_CODE_7 = "FirstDayOfWeek";
         public const string SETTINGS_CODE_10 = "PayrollCycle";
         public const string SETTINGS_CODE_11 = "PayrollDate";
-        public const string SETTINGS_CODE_46 = "WorkCode";
+        public const string SETTINGS_CODE_46 = "ShowWorkCode";
         public const string SETTINGS_CODE_67 = "WriteDebugLog";
         public const string SETTINGS_CODE_80 = "CalendarType";
         public const string SQL_COLUMN_26 = "Photo";
@@ -310,7 +310,7 @@ namespace AppLib.lib
         public const string SQL_QUERY_ZONE_BYZONEUSAGETYPEID3 = "SQL_QUERY_ZONE_BYZONEUSAGETYPEID3";
         public const string SQL_QUERY_ZONE_BYZONEUSAGETYPEID4 = "SQL_QUERY_ZONE_BYZONEUSAGETYPEID4";
         public const string SQL_TraceScheduleStart = "SQL_TraceScheduleStart";
-        public const string STRING_VALUE_7 = "1";
+        public const string STRING_VALUE_7 = "Yes";
         public const string STRING_VALUE_10 = "1";
         public const string STRING_VALUE_56 = "STRING_VALUE_56";
         public const string STRING_VALUE_57 = "STRING_VALUE_57";
@@ -832,7 +832,7 @@ namespace AppLib.lib
             public const string IsEnableAuthentication = "IsEnableAuthentication";
             public const string IsEnableCheckUpdate = "CheckUpdate";
             public const string IsEnableTroubleshootLog = "WriteDebugLog";
-            public const string IsShowWorkCode = "WorkCode";
+            public const string IsShowWorkCode = "ShowWorkCode";
             public const string PasswordExpiryDays = "PasswordExpiryDay";
             public const string TemperatureThreshold = "TemperatureThreshold";
             public const string TimeFormat = "TimeFormat";

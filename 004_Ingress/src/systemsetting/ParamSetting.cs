@@ -13,6 +13,6 @@ namespace Ingress.systemsetting
         public const string UpdateDeleteCardHolderPhotosAfterDownload = "DeletePhotoFromDevice";
         public const string UpdateCreateCardholderAfterRegistration = "CreateUserOnDevice";
         public const string UpdateAutoGenerateAuditDataFromLogsEvery = "UpdateAutoGenerateAuditDataFromLogsEvery";
-        public const string AutoUpServer = "AutoUpServer";
+        public const string AutoUpServer = "AutoUpdate";
     }
 }

@@ -13,12 +13,12 @@ namespace Ingress
 
         public const string TIMEOUTKEYNAME = "DeviceConnectionTimeout";
         public const string DEVICEWORKINGSTATUS = "isEnableDeviceWorkingStatus";
-        public const string ENABLETIMEZONESKEYNAME = "isEnableTimezone";
+        public const string ENABLETIMEZONESKEYNAME = "EnableDisplayTimezone";
         public const string TEMPERATURE_THRESHOLD = "TemperatureThreshold";
-        public const string ALLOWSYNCTERMINALKEYNAME = "ALLOWSYNCTERMINALKEYNAME";
-        public const string WIEGANDPROPERTYKEYNAME = "WIEGANDPROPERTYKEYNAME";
-        public const string REMOVETERMINALSOFFLINEKEYNAME = "REMOVETERMINALSOFFLINEKEYNAME";
-        public const string DISABLEOFFLINEEVENTS = "DISABLEOFFLINEEVENTS";
-        public const string AUTOSYNCTIME = "AUTOSYNCTIME";
+        public const string ALLOWSYNCTERMINALKEYNAME = "SyncUserTerminal";
+        public const string WIEGANDPROPERTYKEYNAME = "WiegandSetup";
+        public const string REMOVETERMINALSOFFLINEKEYNAME = "RemoveTerminalOffline";
+        public const string DISABLEOFFLINEEVENTS = "DisableOffline";
+        public const string AUTOSYNCTIME = "DeviceWorkingAutoSyncTime";
     }
 }

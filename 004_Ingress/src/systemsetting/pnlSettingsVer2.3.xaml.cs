@@ -144,7 +144,7 @@ namespace Ingress.systemsetting
 
 					row = dtTemp.Select("fdSettingName='IsEnableAuthentication'");
 					strEnabled = row[0][1].ToString();
-					chkEnableAuthentication.IsChecked = strEnabled == "Y" ? true : false;
+					chkEnableAuthentication.IsChecked = strEnabled == "1" ? true : false;
 
 					row = dtTemp.Select("fdSettingName='CSVFormat'");
 					encodingCsv = clsCommon.ToInt(row[0][1]);
@@ -161,23 +161,23 @@ namespace Ingress.systemsetting
 
 					// This assignment inside the condition also updates the cached SystemSettings
 					// flag, not just the checkbox.
-					chkTotalCount.IsChecked = (SystemSettings.IsDisplayCountTreeView = strfdtotal == "Y") ? true : false;
+					chkTotalCount.IsChecked = (SystemSettings.IsDisplayCountTreeView = strfdtotal == "Yes") ? true : false;
 					// The cached CSV format is refreshed from the database value read above,
 					// replacing the one copied into encodingCsv before the table was opened.
 					SystemSettings.CSVFormat = encodingCsv;
 
-					row = dtTemp.Select("fdSettingName='ConnectionTimeOut'");
+					row = dtTemp.Select("fdSettingName='DeviceConnectionTimeout'");
 					intTimeOutValue = clsCommon.ToInt(row[0][1].ToString());
 
 					txtConnectionTimeOut.Text = intTimeOutValue.ToString();
 
 					row = dtTemp.Select("fdSettingName='SyncUserTerminal'");
 					fdSyncUser = row[0][1].ToString();
-					chkSyncUserTerminal.IsChecked = fdSyncUser == "Y" ? true : false;
+					chkSyncUserTerminal.IsChecked = fdSyncUser == "1" ? true : false;
 
 					row = dtTemp.Select("fdSettingName='WiegandSetup'");
 					fdWiegand = row[0][1].ToString();
-					chkAllowWiegandSettings.IsChecked = fdWiegand == "Y" ? true : false;
+					chkAllowWiegandSettings.IsChecked = fdWiegand == "1" ? true : false;
 
 					row = dtTemp.Select("fdSettingName='CheckUpdate'");
 					fdCheckUpdate = row[0][1].ToString();
@@ -185,23 +185,23 @@ namespace Ingress.systemsetting
 
 					row = dtTemp.Select("fdSettingName='AutoUpdate'");
 					fdAutoUpdate = row[0][1].ToString();
-					chkAutoUpServer.IsChecked = fdAutoUpdate == "Y" ? true : false;
+					chkAutoUpServer.IsChecked = fdAutoUpdate == "1" ? true : false;
 
-					row = dtTemp.Select("fdSettingName='TroubleshootLog'");
+					row = dtTemp.Select("fdSettingName='WriteDebugLog'");
 					fdTroubleshoot = row[0][1].ToString();
-					chkEnableTroubleshootLog.IsChecked = fdTroubleshoot == "Y" ? true : false;
+					chkEnableTroubleshootLog.IsChecked = fdTroubleshoot == "1" ? true : false;
 
 					row = dtTemp.Select("fdSettingName='RemoveTerminalOffline'");
 					fdRemoveOffline = row[0][1].ToString();
-					chkRemoveTerminalOffline.IsChecked = fdRemoveOffline == "Y" ? true : false;
+					chkRemoveTerminalOffline.IsChecked = fdRemoveOffline == "1" ? true : false;
 
-					row = dtTemp.Select("fdSettingName='DisableRealTime'");
+					row = dtTemp.Select("fdSettingName='DisableRTEvents'");
 					fdDisableRealTime = row[0][1].ToString();
-					chkDisableRealTime.IsChecked = fdDisableRealTime == "Y" ? true : false;
+					chkDisableRealTime.IsChecked = fdDisableRealTime == "1" ? true : false;
 
 					row = dtTemp.Select("fdSettingName='DisableOffline'");
 					fdDisableOffline = row[0][1].ToString();
-					chkDisableOffline.IsChecked = fdDisableOffline == "Y" ? true : false;
+					chkDisableOffline.IsChecked = fdDisableOffline == "1" ? true : false;
 
 					row = dtTemp.Select("fdSettingName='DeviceWorkingAutoSyncTime'");
 					if (SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12)
@@ -210,13 +210,13 @@ namespace Ingress.systemsetting
 						fdAutoSyncTime = row[0][1].ToString();
 					txtAutoSyncTime.Text = fdAutoSyncTime;
 
-					row = dtTemp.Select("fdSettingName='EnableDeviceWorkingStatus'");
+					row = dtTemp.Select("fdSettingName='isEnableDeviceWorkingStatus'");
 					fdWorkStatus = row[0][1].ToString();
-					chkEnableDeviceWorkingStatus.IsChecked = fdWorkStatus == "Y" ? true : false;
+					chkEnableDeviceWorkingStatus.IsChecked = fdWorkStatus == "1" ? true : false;
 
 					row = dtTemp.Select("fdSettingName='EnableDisplayTimezone'");
 					enableDisplayTimezone = row[0][1].ToString();
-					chkEnableTimezoneSettings.IsChecked = enableDisplayTimezone == "Y" ? true : false;
+					chkEnableTimezoneSettings.IsChecked = enableDisplayTimezone == "1" ? true : false;
 
 					row = dtTemp.Select("fdSettingName='DisplayTimezone'");
 					displayTimezone = row[0][1].ToString();
@@ -233,7 +233,7 @@ namespace Ingress.systemsetting
 						imgInformation.Visibility = Visibility.Hidden;
 					}
 
-					row = dtTemp.Select("fdSettingName='EnableDetectionTemperature'");
+					row = dtTemp.Select("fdSettingName='TemperatureThreshold'");
 					displayTemperatureLevel = row[0][1].ToString();
 					// The one stored threshold fills both temperature boxes; which one is visible
 					// depends on the edition below.
@@ -242,7 +242,7 @@ namespace Ingress.systemsetting
 
 					row = dtTemp.Select("fdSettingName='DisableRealTimeADMS'");
 					fdDisableRealTimeADMS = row[0][1].ToString();
-					chkDisableRealTimeADMS.IsChecked = fdDisableRealTimeADMS == "Y" ? true : false;
+					chkDisableRealTimeADMS.IsChecked = fdDisableRealTimeADMS == "1" ? true : false;
 
 					row = dtTemp.Select("fdSettingName='SpecifyTime'");
 					intSpecify = clsCommon.ToInt(row[0][1].ToString());
@@ -258,9 +258,9 @@ namespace Ingress.systemsetting
 
 					row = dtTemp.Select("fdSettingName='ShowWorkCode'");
 					showWorkCode = row[0][1].ToString();
-					chkShowWorkCode.IsChecked = showWorkCode == "Y" ? true : false;
+					chkShowWorkCode.IsChecked = showWorkCode == "Yes" ? true : false;
 
-					row = dtTemp.Select("fdSettingName='FirstDayOfWork'");
+					row = dtTemp.Select("fdSettingName='FirstDayOfWeek'");
 					FirstDayOfWorkTmp = clsCommon.ToInt(row[0][1].ToString());
 					cboFirstDayWork.SelectedIndex = FirstDayOfWorkTmp;
 
@@ -281,7 +281,7 @@ namespace Ingress.systemsetting
 						txtPayrollStartDate.DisplayDate(fdPayrollStartDate);
 					}
 
-					row = dtTemp.Select("fdSettingName='Currency'");
+					row = dtTemp.Select("fdSettingName='CurrencySymbol'");
 					fdCurrency = row[0][1].ToString();
 					txtCurrency.Text = fdCurrency;
 
