@@ -55,7 +55,7 @@ namespace Ingress
                 SystemSettings.FirstDayOfWeek = clsFuncs.GetEnum_DayOfWeek(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "FirstDayOfWeek"));
                 SystemSettings.PayrollCycle = clsFuncs.GetEnum_PayrollCycle(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "PayrollCycle"));
                 SystemSettings.CurrencySymbol = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "CurrencySymbol");
-                SystemSettings.ShowTerminatedUser = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "Terminated");
+                SystemSettings.ShowTerminatedUser = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "ShowSuspendUser");
                 SystemSettings.ShowPayClass = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "ShowPayClass");
                 SystemSettings.IsVerifyAllFP = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "VerifyAllFP") == "1";
                 // The comparison is inverted: the flag is true only when the stored text is
@@ -65,28 +65,28 @@ namespace Ingress
                 SystemSettings.IsWriteDebugLog = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "WriteDebugLog") == "1";
                 SystemSettings.DisableRealTimeEvents = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "DisableRTEvents") == "1";
                 SystemSettings.UserIDFormat = clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "UserIDFormat"));
-                SystemSettings.SystemUserIDMode = clsFuncs.GetEnum_SystemUserIDMode(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "SystemUserIDMode"));
+                SystemSettings.SystemUserIDMode = clsFuncs.GetEnum_SystemUserIDMode(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "EmployeeIDSel"));
                 // Flags are compared case-sensitively against either "1" or "True", depending on
                 // the setting, so any other spelling reads as false.
                 SystemSettings.IsEnableTimezone = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "EnableDisplayTimezone") == "1";
                 SystemSettings.IsEnableDeviceWorkingStatus = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "isEnableDeviceWorkingStatus") == "1";
-                SystemSettings.IsUserIDEditable = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "isUserIDEditable") == "1";
-                SystemSettings.IsLastNameFirst = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "IsLastNameFirst") == "True";
+                SystemSettings.IsUserIDEditable = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "EnableUserIDEditable") == "Y";
+                SystemSettings.IsLastNameFirst = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "ShowLastNameFirst") == "Y";
                 SystemSettings.DefaultPayroll = clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "DefaultPayroll"));
                 SystemSettings.CSVFormat = clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "CSVFormat"));
-                SystemSettings.IsPasswordChecking = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "isPasswordChecking") == "True";
+                SystemSettings.IsPasswordChecking = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "DuplicatedPassword") == "Y";
                 SystemSettings.DefaultExportFormat = clsFuncs.GetEnum_ExporFormat(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "DefaultExportFormat"));
                 // Stored integers are cast straight to enums without a range check, so an unknown
                 // number passes through as an undefined enum value.
-                SystemSettings.UserFilterBy = (AppLib.UserSelection)clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "UserFilterBy"));
+                SystemSettings.UserFilterBy = (AppLib.UserSelection)clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "FilterUser"));
                 SystemSettings.WorkingDay = (WorkdaySelection)clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "WorkingDay"));
                 SystemSettings.RestingDay = (RestdaySelection)clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "RestingDay"));
-                SystemSettings.IsEmpIdChecking = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "isEmpIDChecking") == "True";
+                SystemSettings.IsEmpIdChecking = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "IsDuplicatedEmpID") == "Y";
                 SystemSettings.IsDisplayCountTreeView = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "isDisplayCountTreeView") == "Yes";
-                SystemSettings.IsPayRate3DecimalPlaces = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "IsPayRate3DecimalPlaces") == "True";
+                SystemSettings.IsPayRate3DecimalPlaces = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "Payrate3Dp") == "Y";
                 SystemSettings.TemperatureThreshold = clsCommon.ToDouble(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "TemperatureThreshold"));
                 SystemSettings.IsAutoFill = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "AutoFill") == "1";
-                SystemSettings.IsConvertPhotoToFace = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "IsConvertPhotoToFace") == "True";
+                SystemSettings.IsConvertPhotoToFace = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "EmployeePhotoConvert") == "Y";
                 int rowDelete = clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "RowDeleteCount"));
                 int rowTotalDelete = clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "TotalRowDeleteCount"));
 

@@ -24,11 +24,13 @@ namespace AppLib.lib
             return current as T;
         }
 
-        /// <summary>The user ID mode that the setting holds, as its number or its name; the user ID when unreadable.</summary>
+        /// <summary>The user ID mode that the setting holds: "Y" (the settings page's employee ID selection) is the employee ID, else its number or its name; the user ID when unreadable.</summary>
         public static SystemUserIDMode GetEnum_SystemUserIDMode(string sValue)
         {
             string sText = (sValue ?? string.Empty).Trim();
             SystemUserIDMode mode;
+            if (sText == "Y")
+                return SystemUserIDMode.EmployeeID;
             if (int.TryParse(sText, out int iValue))
                 return System.Enum.IsDefined(typeof(SystemUserIDMode), iValue) ? (SystemUserIDMode)iValue : SystemUserIDMode.UserID;
             return System.Enum.TryParse(sText, true, out mode) ? mode : SystemUserIDMode.UserID;

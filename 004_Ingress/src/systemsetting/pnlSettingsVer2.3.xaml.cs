@@ -346,7 +346,7 @@ namespace Ingress.systemsetting
 
 					row = dtTemp.Select("fdSettingName='ShowSuspendUser'");
 					fdShowSuspend = row[0][1].ToString();
-					chkShowSuspendUser.IsChecked = fdShowSuspend == "Y" ? true : false;
+					chkShowSuspendUser.IsChecked = fdShowSuspend == "1" ? true : false;
 
 					row = dtTemp.Select("fdSettingName='EmployeeIDSel'");
 					fdEmpSel = row[0][1].ToString();

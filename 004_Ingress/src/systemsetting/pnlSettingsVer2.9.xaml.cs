@@ -29,7 +29,7 @@ namespace Ingress.systemsetting
             // produces no write and no audit entry.
             if (clsCommon.ToInt(cboUserIDFormat.SelectedIndex) != this.UserIDFormatTmp)
             {
-                if (clsFuncs.UpdateSystemSettings("USER-IDFORMAT", cboUserIDFormat.SelectedIndex.ToString()))
+                if (clsFuncs.UpdateSystemSettings("UserIDFormat", cboUserIDFormat.SelectedIndex.ToString()))
                 {
                     IngressLib.SystemSettings.UserIDFormat = clsCommon.ToInt(cboUserIDFormat.SelectedIndex);
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User ID Format", this.UserIDFormatTmp.ToString(), cboUserIDFormat.SelectedIndex.ToString(), clsLanguage.Modified_Successfully);
@@ -53,12 +53,12 @@ namespace Ingress.systemsetting
                 bool flag = true;
                 showSuspendOff = isChecked.GetValueOrDefault() != flag ? 1 : 0;
             }
-            string showSuspend = showSuspendOff != 0 ? "N" : "Y";
+            string showSuspend = showSuspendOff != 0 ? "0" : "1";
             // The field fdShowSuspend holds the previous "Y"/"N" value. It is compared as a string,
             // so a stored value in any other form always counts as a change.
             if (this.fdShowSuspend != showSuspend)
             {
-                if (clsFuncs.UpdateSystemSettings("USER-SHOWSUSPEND", showSuspend))
+                if (clsFuncs.UpdateSystemSettings("ShowSuspendUser", showSuspend))
                 {
                     IngressLib.SystemSettings.ShowTerminatedUser = showSuspend;
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - Show Suspend User", GetYesNoDesc(this.fdShowSuspend), GetYesNoDesc(showSuspend), clsLanguage.Modified_Successfully);
@@ -82,7 +82,7 @@ namespace Ingress.systemsetting
             string employeeIDSel = employeeIDSelOff != 0 ? "N" : "Y";
             if (this.fdEmpSel != employeeIDSel)
             {
-                if (clsFuncs.UpdateSystemSettings("USER-EMPLOYEEIDSELECTION", employeeIDSel))
+                if (clsFuncs.UpdateSystemSettings("EmployeeIDSel", employeeIDSel))
                 {
                     // The mode is derived from the "Y"/"N" string by
                     // clsFuncs.GetEnum_SystemUserIDMode rather than stored as a bool.
@@ -108,7 +108,7 @@ namespace Ingress.systemsetting
             string userIDEditable = userIDEditableOff != 0 ? "N" : "Y";
             if (this.enableUserEditable != userIDEditable)
             {
-                if (clsFuncs.UpdateSystemSettings("USER-EDITABLE", userIDEditable))
+                if (clsFuncs.UpdateSystemSettings("EnableUserIDEditable", userIDEditable))
                 {
                     IngressLib.SystemSettings.IsUserIDEditable = userIDEditable == "Y";
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - User ID Editable", GetYesNoDesc(this.enableUserEditable), GetYesNoDesc(userIDEditable), clsLanguage.Modified_Successfully);
@@ -132,7 +132,7 @@ namespace Ingress.systemsetting
             string lastNameFirst = lastNameFirstOff != 0 ? "N" : "Y";
             if (this.showLastNameFirst != lastNameFirst)
             {
-                if (clsFuncs.UpdateSystemSettings("USER-SHOWLASTNAMEFIRST", lastNameFirst))
+                if (clsFuncs.UpdateSystemSettings("ShowLastNameFirst", lastNameFirst))
                 {
                     IngressLib.SystemSettings.IsLastNameFirst = lastNameFirst == "Y";
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - Show Last Name First", GetYesNoDesc(this.showLastNameFirst), GetYesNoDesc(lastNameFirst), clsLanguage.Modified_Successfully);
@@ -156,7 +156,7 @@ namespace Ingress.systemsetting
             string checkPassword = checkPasswordOff != 0 ? "N" : "Y";
             if (this.fdDuplicatedPassword != checkPassword)
             {
-                if (clsFuncs.UpdateSystemSettings("USER-CHECKPASS", checkPassword))
+                if (clsFuncs.UpdateSystemSettings("DuplicatedPassword", checkPassword))
                 {
                     // Existing users are listed only when the check is turned on, and only after
                     // the setting has been saved. The dialog is modal, so saving the remaining
@@ -183,7 +183,7 @@ namespace Ingress.systemsetting
             }
             if (clsCommon.ToInt(cboFilterUser.SelectedIndex) != this.intFilterUser)
             {
-                if (clsFuncs.UpdateSystemSettings("USER-FILTERBY", cboFilterUser.SelectedIndex.ToString()))
+                if (clsFuncs.UpdateSystemSettings("FilterUser", cboFilterUser.SelectedIndex.ToString()))
                 {
                     // The selected index is cast straight to UserSelection, so the combo box items
                     // must stay in the same order as the enum values.
@@ -209,7 +209,7 @@ namespace Ingress.systemsetting
             string payrate3dp = payrate3dpOff != 0 ? "N" : "Y";
             if (this.fdPayrate3dp != payrate3dp)
             {
-                if (clsFuncs.UpdateSystemSettings("USER-PAYRATE3DP", payrate3dp))
+                if (clsFuncs.UpdateSystemSettings("Payrate3Dp", payrate3dp))
                 {
                     IngressLib.SystemSettings.IsPayRate3DecimalPlaces = payrate3dp == "Y";
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Option Settings - PayRate 3 Decimal Places", GetYesNoDesc(this.fdPayrate3dp), GetYesNoDesc(payrate3dp), clsLanguage.Modified_Successfully);
@@ -233,7 +233,7 @@ namespace Ingress.systemsetting
             string checkEmpID = checkEmpIDOff != 0 ? "N" : "Y";
             if (this.IsDuplicated != checkEmpID)
             {
-                if (clsFuncs.UpdateSystemSettings("USER-CHECKEMPID", checkEmpID))
+                if (clsFuncs.UpdateSystemSettings("IsDuplicatedEmpID", checkEmpID))
                 {
                     IngressLib.SystemSettings.IsEmpIdChecking = checkEmpID == "Y";
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - New User Duplicated Employee ID", GetYesNoDesc(this.IsDuplicated), GetYesNoDesc(checkEmpID), clsLanguage.Modified_Successfully);
@@ -257,7 +257,7 @@ namespace Ingress.systemsetting
             string convertPhoto = convertPhotoOff != 0 ? "N" : "Y";
             if (this.isConvertPhoto != convertPhoto)
             {
-                if (clsFuncs.UpdateSystemSettings("USER-CONVERTPHOTO", convertPhoto))
+                if (clsFuncs.UpdateSystemSettings("EmployeePhotoConvert", convertPhoto))
                 {
                     IngressLib.SystemSettings.IsConvertPhotoToFace = convertPhoto == "Y";
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - Is Convert Employee Photo to Face", GetYesNoDesc(this.isConvertPhoto), GetYesNoDesc(convertPhoto), clsLanguage.Modified_Successfully);
