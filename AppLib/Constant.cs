@@ -3,8 +3,8 @@ namespace AppLib
     /// <summary>The stored answers of the yes/no options, and the door time zones' defaults.</summary>
     public static partial class Constant
     {
-        public const string AnswerYes = "Yes";
-        public const string AnswerNo = "No";
+        public const string AnswerYes = "1";
+        public const string AnswerNo = "0";
 
         /// <summary>A door time zone's day with no access (start 23:59, end 00:00, as the time zone panel reads it), the 7 days' default block of such days, and the 7 holiday flags off.</summary>
         public const string stringDefaultTZInTZString = "23590000";

@@ -1313,8 +1313,8 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('DateTimeFormat', 'dd/MM/yyyy HH:mm:ss'),
   ('TimeFormat', '24'),
   ('FirstDayOfWeek', '1'),
-  ('PayrollCycle', 'Monthly'),
-  ('PayrollDate', '1'),
+  ('PayrollCycle', '1'),
+  ('PayrollDate', ''),
   ('WriteDebugLog', '0'),
   ('CalendarType', '0');
 
@@ -1328,9 +1328,9 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('RemoveTerminalOffline', '0'), ('DisableRTEvents', '0'), ('DisableOffline', '0'),
   ('DeviceWorkingAutoSyncTime', ''), ('isEnableDeviceWorkingStatus', '0'),
   ('EnableDisplayTimezone', '0'), ('DisplayTimezone', ''), ('TemperatureThreshold', ''),
-  ('DisableRealTimeADMS', '0'), ('SpecifyTime', ''), ('ShowPayClassSetting', ''),
-  ('AcceptEditData', ''), ('ShowWorkCode', ''), ('PayrollStartDate', ''),
-  ('CurrencySymbol', ''), ('AbsentShortName', ''), ('UserIDFormat', ''), ('ShowSuspendUser', ''),
+  ('DisableRealTimeADMS', '0'), ('SpecifyTime', ''), ('ShowPayClass', ''),
+  ('AcceptEditData', ''), ('ShowWorkCode', ''),
+  ('CurrencySymbol', ''), ('ContentAbsent', ''), ('UserIDFormat', ''), ('ShowSuspendUser', ''),
   ('EmployeeIDSel', ''), ('EnableUserIDEditable', ''), ('ShowLastNameFirst', ''),
   ('DuplicatedPassword', ''), ('FilterUser', ''), ('Payrate3Dp', ''), ('IsDuplicatedEmpID', ''),
   ('EmployeePhotoConvert', ''), ('DisableManualDownload', ''), ('AutoDownloadTimingStart', ''),

@@ -60,7 +60,7 @@ namespace Ingress
                 SystemSettings.IsVerifyAllFP = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "VerifyAllFP") == "1";
                 // The comparison is inverted: the flag is true only when the stored text is
                 // exactly "False".
-                SystemSettings.IsEditedDataAsOriginalClocking = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "EditedDataOriginalClock") == "False";
+                SystemSettings.IsEditedDataAsOriginalClocking = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "AcceptEditData") == "1";
                 SystemSettings.IsShowWorkCode = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "ShowWorkCode") == "Yes";
                 SystemSettings.IsWriteDebugLog = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "WriteDebugLog") == "1";
                 SystemSettings.DisableRealTimeEvents = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "DisableRTEvents") == "1";

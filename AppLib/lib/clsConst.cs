@@ -468,13 +468,13 @@ namespace AppLib.lib
         public const string strColor_ID = "strColor_ID";
         public const string strDescription = "strDescription";
         public const string strEndMessageUser = "strEndMessageUser";
-        public const string strEndUser = "strEndUser";
+        public const string strEndUser = "VMSEndUser";
         public const string strStartMessageUser = "strStartMessageUser";
-        public const string strStartUser = "strStartUser";
+        public const string strStartUser = "VMSStartUser";
         public const string strSystemCompany_MachineLogo = "strSystemCompany_MachineLogo";
-        public const string strVMS_Language = "strVMS_Language";
-        public const string strVisitor_Photo = "strVisitor_Photo";
-        public const string strWorkingDay = "strWorkingDay";
+        public const string strVMS_Language = "VMSLanguageCode";
+        public const string strVisitor_Photo = "VMSVisitorPhoto";
+        public const string strWorkingDay = "WorkingDay";
         public const string systemsetting_Storage_ID = "systemsetting_Storage_ID";
         /// <summary>The scanner program that the main window starts with the scanned data.</summary>
         public static string pathIngressFsmApp()

@@ -7,7 +7,7 @@ namespace Ingress.systemsetting
         public const string str_PayrollCycle = "PayrollCycle";
         public const string str_PayrollDate = "PayrollDate";
         public const string str_ShowPayClass = "ShowPayClass";
-        public const string str_EditedData = "EditedDataOriginalClock";
+        public const string str_EditedData = "AcceptEditData";
         public const string str_DefaultPayroll = "DefaultPayroll";
     }
 }

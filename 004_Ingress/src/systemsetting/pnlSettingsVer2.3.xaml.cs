@@ -248,13 +248,13 @@ namespace Ingress.systemsetting
 					intSpecify = clsCommon.ToInt(row[0][1].ToString());
 					chkSpecify.IsChecked = intSpecify != 0 ? true : false;
 
-					row = dtTemp.Select("fdSettingName='ShowPayClassSetting'");
+					row = dtTemp.Select("fdSettingName='ShowPayClass'");
 					fdClassSetting = row[0][1].ToString();
-					chkShowPayClassSetting.IsChecked = fdClassSetting == "Y" ? true : false;
+					chkShowPayClassSetting.IsChecked = fdClassSetting == "1" ? true : false;
 
 					row = dtTemp.Select("fdSettingName='AcceptEditData'");
 					fdAcceptEditData = row[0][1].ToString();
-					chkAcceptEditedData.IsChecked = fdAcceptEditData == "Y" ? true : false;
+					chkAcceptEditedData.IsChecked = fdAcceptEditData == "1" ? true : false;
 
 					row = dtTemp.Select("fdSettingName='ShowWorkCode'");
 					showWorkCode = row[0][1].ToString();
@@ -270,7 +270,7 @@ namespace Ingress.systemsetting
 					// 1 selects the first item. A stored 0 gives index -1.
 					cboPayrollCycle.SelectedIndex = PayrollCycleTmp - 1;
 
-					row = dtTemp.Select("fdSettingName='PayrollStartDate'");
+					row = dtTemp.Select("fdSettingName='PayrollDate'");
 					fdPayrollStartDate = row[0][1].ToString();
 					if (fdPayrollStartDate == "")
 					{
@@ -326,7 +326,7 @@ namespace Ingress.systemsetting
 					cboDay_Working.SelectedIndex = (int)SystemSettings.WorkingDay;
 					cboDay_Restday.SelectedIndex = (int)SystemSettings.RestingDay;
 
-					row = dtTemp.Select("fdSettingName='AbsentShortName'");
+					row = dtTemp.Select("fdSettingName='ContentAbsent'");
 					txtNameAbsent = row[0][1].ToString();
 					// An empty value or the translated default "Absent" shows the placeholder text
 					// with the original name. Any custom short name is shown as stored.

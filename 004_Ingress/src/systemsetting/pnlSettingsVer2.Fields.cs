@@ -81,16 +81,6 @@ namespace Ingress.systemsetting
         private int JnjIGguKtF;
         private string m_LangCode;
         private string m_LangCodeVMS;
-        private string o_AcceptEditedData;
-        private string o_ContentAbsent;
-        private string o_DefaultPayroll;
-        private int o_PayrollCycle;
-        private string o_PayrollStartDate;
-        private string o_ShowPayClassControl;
-        private string oriEndUser;
-        private string oriStartUser;
-        private int oriVisitorPhoto;
-        private string oriVMSLanguage;
         private int PayrollCycleTmp;
         private string rOn5wguacF;
         private bool RXNIesNXs3;
@@ -150,5 +140,15 @@ namespace Ingress.systemsetting
         private string a1K58v6JOL => fdDeleteAttPhoto;
         private string oXP5KCclCr => fdCreateUser;
         private string xt45uMj7Xa => fdAutoUpdate;
+        private string o_ContentAbsent => txtNameAbsent;
+        private int o_PayrollCycle => PayrollCycleTmp;
+        private string o_PayrollStartDate => fdPayrollStartDate;
+        private string o_ShowPayClassControl => fdClassSetting;
+        private string o_AcceptEditedData => fdAcceptEditData;
+        private string o_DefaultPayroll => txtDefaultPayroll;
+        private string oriStartUser => startCreateUser;
+        private string oriEndUser => endCreateUser;
+        private int oriVisitorPhoto => visitorStartPhoto;
+        private string oriVMSLanguage => m_LangCodeVMS;
     }
 }
