@@ -225,28 +225,72 @@ namespace Suite.Tests.SystemSettingsTests
         }
 
         [Fact]
-        public void WhatTheSettingsPageSavesIsWhatItsLoadReads()
+        public void WhatTheSettingsPageSavesIsWhatItsLoadAndTheStartRead()
         {
-            // pnlSettingsVer2.6 saves under clsConst.SystemSettingKey; pnlSettingsVer2.3 reads these names
-            var saved = new Dictionary<string, string>
+            // the key a pnlSettingsVer2 save writes, the value it writes for a checked box (or a value),
+            // the name LoadUI (pnlSettingsVer2.3) reads and compares that value with, the name
+            // UpdateSettings (MainWindow.20) reads it under (null: not read at the start)
+            string[][] settings =
             {
-                [clsConst.SystemSettingKey.HourDateFormat] = "DatetimeFormat",
-                [clsConst.SystemSettingKey.HourMiniMapCount] = "MiniMapCount",
-                [clsConst.SystemSettingKey.ClientBufferTime] = "ClientLogOffTime",
-                [clsConst.SystemSettingKey.IsEnableCheckUpdate] = "CheckUpdate",
-                [clsConst.SystemSettingKey.PasswordExpiryDays] = "PasswordExpiryDay",
+                new[] { clsConst.SystemSettingKey.HourDateFormat, "dd/MM/yyyy HH:mm", "DatetimeFormat", "DateTimeFormat" },
+                new[] { clsConst.SystemSettingKey.HourMiniMapCount, "2", "MiniMapCount", null },
+                new[] { clsConst.SystemSettingKey.ClientBufferTime, "900", "ClientLogOffTime", null },
+                new[] { clsConst.SystemSettingKey.IsEnableCheckUpdate, "1", "CheckUpdate", null },
+                new[] { clsConst.SystemSettingKey.PasswordExpiryDays, "30", "PasswordExpiryDay", null },
+                new[] { clsConst.SystemSettingKey.IsEnableTroubleshootLog, "1", "WriteDebugLog", "WriteDebugLog" },
+                new[] { clsConst.SystemSettingKey.IsEnableAuthentication, "1", "IsEnableAuthentication", null },
+                new[] { clsConst.SystemSettingKey.IsDisplayCountTreeView, "Yes", "IsDisplayCountTreeView", "isDisplayCountTreeView" },
+                new[] { clsConst.SystemSettingKey.CurrencySymbol, "RM", "CurrencySymbol", "CurrencySymbol" },
+                new[] { clsConst.SystemSettingKey.IsShowWorkCode, "Yes", "ShowWorkCode", "ShowWorkCode" },
+                new[] { clsConst.SystemSettingKey.FirstDayOfWeek, "3", "FirstDayOfWeek", "FirstDayOfWeek" },
+                new[] { clsConst.SystemSettingKey.TemperatureThreshold, "38", "TemperatureThreshold", "TemperatureThreshold" },
+                new[] { global::Ingress.clsGlobal.TIMEOUTKEYNAME, "7", "DeviceConnectionTimeout", "DeviceConnectionTimeout" },
+                new[] { global::Ingress.clsGlobal.ALLOWSYNCTERMINALKEYNAME, "1", "SyncUserTerminal", null },
+                new[] { global::Ingress.clsGlobal.WIEGANDPROPERTYKEYNAME, "1", "WiegandSetup", null },
+                new[] { global::Ingress.clsGlobal.REMOVETERMINALSOFFLINEKEYNAME, "1", "RemoveTerminalOffline", null },
+                new[] { global::Ingress.clsGlobal.DISABLEOFFLINEEVENTS, "1", "DisableOffline", null },
+                new[] { global::Ingress.clsGlobal.AUTOSYNCTIME, "08:00", "DeviceWorkingAutoSyncTime", null },
+                new[] { global::Ingress.clsGlobal.DEVICEWORKINGSTATUS, "1", "isEnableDeviceWorkingStatus", "isEnableDeviceWorkingStatus" },
+                new[] { global::Ingress.clsGlobal.ENABLETIMEZONESKEYNAME, "1", "EnableDisplayTimezone", "EnableDisplayTimezone" },
+                new[] { "DisableRTEvents", "1", "DisableRTEvents", "DisableRTEvents" },
+                new[] { global::Ingress.systemsetting.ParamSetting.AutoUpServer, "1", "AutoUpdate", null },
+                new[] { "UserIDFormat", "1", "UserIDFormat", "UserIDFormat" },
+                new[] { "ShowSuspendUser", "1", "ShowSuspendUser", "ShowSuspendUser" },
+                new[] { "EmployeeIDSel", "Y", "EmployeeIDSel", "EmployeeIDSel" },
+                new[] { "EnableUserIDEditable", "Y", "EnableUserIDEditable", "EnableUserIDEditable" },
+                new[] { "ShowLastNameFirst", "Y", "ShowLastNameFirst", "ShowLastNameFirst" },
+                new[] { "DuplicatedPassword", "Y", "DuplicatedPassword", "DuplicatedPassword" },
+                new[] { "FilterUser", "2", "FilterUser", "FilterUser" },
+                new[] { "Payrate3Dp", "Y", "Payrate3Dp", "Payrate3Dp" },
+                new[] { "IsDuplicatedEmpID", "Y", "IsDuplicatedEmpID", "IsDuplicatedEmpID" },
+                new[] { "EmployeePhotoConvert", "Y", "EmployeePhotoConvert", "EmployeePhotoConvert" },
+                new[] { global::Ingress.systemsetting.SystemSetting.str_ShowPayClass, Constant.AnswerYes, "ShowPayClass", "ShowPayClass" },
+                new[] { global::Ingress.systemsetting.SystemSetting.str_EditedData, Constant.AnswerYes, "AcceptEditData", "AcceptEditData" },
+                new[] { global::Ingress.systemsetting.SystemSetting.str_PayrollDate, "2026-01-01", "PayrollDate", "PayrollDate" },
+                new[] { global::Ingress.systemsetting.SystemSetting.str_ContentAbsent, "Abs", "ContentAbsent", "ContentAbsent" },
+                new[] { global::Ingress.systemsetting.SystemSetting.str_PayrollCycle, "2", "PayrollCycle", "PayrollCycle" },
+                new[] { clsConst.strStartUser, "100", "VMSStartUser", null },
+                new[] { clsConst.strEndUser, "200", "VMSEndUser", null },
+                new[] { clsConst.strVisitor_Photo, "1", "VMSVisitorPhoto", null },
+                new[] { clsConst.strVMS_Language, "en", "VMSLanguageCode", null },
+                new[] { clsConst.strWorkingDay, "1", null, "WorkingDay" },
             };
-            Dictionary<string, string> before = saved.Keys.ToDictionary(k => k, clsFuncs.GetSystemSettingsValue);
+            Dictionary<string, string> before = settings.ToDictionary(s => s[0], s => clsFuncs.GetSystemSettingsValue(s[0]));
             try
             {
-                foreach (string key in saved.Keys)
-                    Assert.True(clsFuncs.UpdateSystemSettings(key, "SystemPagesTests " + key));
+                // LoadUI reads row[0] of each: a fresh database holds every row it reads
+                using (DataTable dtTemp = clsFuncs.GetAllSystemSettings())
+                    foreach (string[] setting in settings.Where(s => s[2] != null))
+                        Assert.Single(dtTemp.Select("fdSettingName='" + setting[2] + "'"));
+                foreach (string[] setting in settings)
+                    Assert.True(clsFuncs.UpdateSystemSettings(setting[0], setting[1]));
                 using (DataTable dtTemp = clsFuncs.GetAllSystemSettings())
                 {
-                    foreach (KeyValuePair<string, string> pair in saved)
-                        Assert.Equal("SystemPagesTests " + pair.Key, dtTemp.Select("fdSettingName='" + pair.Value + "'")[0][1].ToString());
-                    // a row the page reads that nothing saved before
-                    Assert.Single(dtTemp.Select("fdSettingName='VMSLanguageCode'"));
+                    foreach (string[] setting in settings.Where(s => s[2] != null))
+                        Assert.Equal(setting[1], dtTemp.Select("fdSettingName='" + setting[2] + "'")[0][1].ToString());
+                    foreach (string[] setting in settings.Where(s => s[3] != null))
+                        Assert.Equal(setting[1], clsFuncs.GetDataTableValue_Settings(dtTemp, setting[3]));
+                    Assert.Equal(SystemUserIDMode.EmployeeID, clsFuncs.GetEnum_SystemUserIDMode(clsFuncs.GetDataTableValue_Settings(dtTemp, "EmployeeIDSel")));
                 }
                 using (DataTable dtWatermark = clsFuncs.GetAllCompanyInfo())
                     Assert.Equal("", dtWatermark.Rows[0]["fdLogo"].ToString());
