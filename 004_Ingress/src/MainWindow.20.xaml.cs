@@ -58,16 +58,14 @@ namespace Ingress
                 SystemSettings.ShowTerminatedUser = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "ShowSuspendUser");
                 SystemSettings.ShowPayClass = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "ShowPayClass");
                 SystemSettings.IsVerifyAllFP = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "VerifyAllFP") == "1";
-                // The comparison is inverted: the flag is true only when the stored text is
-                // exactly "False".
                 SystemSettings.IsEditedDataAsOriginalClocking = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "AcceptEditData") == "1";
                 SystemSettings.IsShowWorkCode = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "ShowWorkCode") == "Yes";
                 SystemSettings.IsWriteDebugLog = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "WriteDebugLog") == "1";
                 SystemSettings.DisableRealTimeEvents = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "DisableRTEvents") == "1";
                 SystemSettings.UserIDFormat = clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "UserIDFormat"));
                 SystemSettings.SystemUserIDMode = clsFuncs.GetEnum_SystemUserIDMode(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "EmployeeIDSel"));
-                // Flags are compared case-sensitively against either "1" or "True", depending on
-                // the setting, so any other spelling reads as false.
+                // Flags are compared case-sensitively against the form the settings page saves
+                // ("1", "Y" or "Yes", depending on the setting), so any other spelling reads as false.
                 SystemSettings.IsEnableTimezone = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "EnableDisplayTimezone") == "1";
                 SystemSettings.IsEnableDeviceWorkingStatus = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "isEnableDeviceWorkingStatus") == "1";
                 SystemSettings.IsUserIDEditable = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "EnableUserIDEditable") == "Y";

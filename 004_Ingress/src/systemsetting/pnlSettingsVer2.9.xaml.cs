@@ -54,7 +54,7 @@ namespace Ingress.systemsetting
                 showSuspendOff = isChecked.GetValueOrDefault() != flag ? 1 : 0;
             }
             string showSuspend = showSuspendOff != 0 ? "0" : "1";
-            // The field fdShowSuspend holds the previous "Y"/"N" value. It is compared as a string,
+            // The field fdShowSuspend holds the previous "1"/"0" value. It is compared as a string,
             // so a stored value in any other form always counts as a change.
             if (this.fdShowSuspend != showSuspend)
             {
