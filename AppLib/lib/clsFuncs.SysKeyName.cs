@@ -7,7 +7,7 @@ namespace AppLib.lib
         {
             public const string CalendarTypeBetweenDate = "CalendarTypeBetweenDate";
             public const string DateFormat = "DateFormat";
-            public const string DayStartWork = "DayStartWork";
+            public const string DayStartWork = "FirstDayOfWeek";
             public const string HourFormat = "HourFormat";
         }
     }

@@ -243,6 +243,8 @@ namespace Suite.Tests.SystemSettingsTests
                 new[] { clsConst.SystemSettingKey.CurrencySymbol, "RM", "CurrencySymbol", "CurrencySymbol" },
                 new[] { clsConst.SystemSettingKey.IsShowWorkCode, "Yes", "ShowWorkCode", "ShowWorkCode" },
                 new[] { clsConst.SystemSettingKey.FirstDayOfWeek, "3", "FirstDayOfWeek", "FirstDayOfWeek" },
+                // the first-start wizard's first working day (Function.UpdateSystemDateTimeFormat)
+                new[] { clsFuncs.SysKeyName.DayStartWork, "3", "FirstDayOfWeek", "FirstDayOfWeek" },
                 new[] { clsConst.SystemSettingKey.TemperatureThreshold, "38", "TemperatureThreshold", "TemperatureThreshold" },
                 new[] { global::Ingress.clsGlobal.TIMEOUTKEYNAME, "7", "DeviceConnectionTimeout", "DeviceConnectionTimeout" },
                 new[] { global::Ingress.clsGlobal.ALLOWSYNCTERMINALKEYNAME, "1", "SyncUserTerminal", null },
@@ -275,7 +277,7 @@ namespace Suite.Tests.SystemSettingsTests
                 new[] { clsConst.strVMS_Language, "en", "VMSLanguageCode", null },
                 new[] { clsConst.strWorkingDay, "1", null, "WorkingDay" },
             };
-            Dictionary<string, string> before = settings.ToDictionary(s => s[0], s => clsFuncs.GetSystemSettingsValue(s[0]));
+            Dictionary<string, string> before = settings.Select(s => s[0]).Distinct().ToDictionary(k => k, clsFuncs.GetSystemSettingsValue);
             try
             {
                 // LoadUI reads row[0] of each: a fresh database holds every row it reads
