@@ -288,7 +288,7 @@ namespace AppLib.lib
         public const string SETTINGS_CODE_7 = "FirstDayOfWeek";
         public const string SETTINGS_CODE_10 = "PayrollCycle";
         public const string SETTINGS_CODE_11 = "PayrollDate";
-        public const string SETTINGS_CODE_46 = "WorkCode";
+        public const string SETTINGS_CODE_46 = "ShowWorkCode";
         public const string SETTINGS_CODE_67 = "WriteDebugLog";
         public const string SETTINGS_CODE_80 = "CalendarType";
         public const string SQL_COLUMN_26 = "Photo";
@@ -313,7 +313,7 @@ namespace AppLib.lib
         public const string SQL_QUERY_ZONE_BYZONEUSAGETYPEID3 = SQL_QUERY_ZONE_BYZONEUSAGETYPEID;
         public const string SQL_QUERY_ZONE_BYZONEUSAGETYPEID4 = SQL_QUERY_ZONE_BYZONEUSAGETYPEID;
         public const string SQL_TraceScheduleStart = "SQL_TraceScheduleStart";
-        public const string STRING_VALUE_7 = "1";
+        public const string STRING_VALUE_7 = "Yes";
         public const string STRING_VALUE_10 = "1";
         public const string STRING_VALUE_56 = "STRING_VALUE_56";
         public const string STRING_VALUE_57 = "STRING_VALUE_57";
@@ -472,13 +472,13 @@ namespace AppLib.lib
         public const string strColor_ID = "strColor_ID";
         public const string strDescription = "strDescription";
         public const string strEndMessageUser = "strEndMessageUser";
-        public const string strEndUser = "strEndUser";
+        public const string strEndUser = "VMSEndUser";
         public const string strStartMessageUser = "strStartMessageUser";
-        public const string strStartUser = "strStartUser";
+        public const string strStartUser = "VMSStartUser";
         public const string strSystemCompany_MachineLogo = "strSystemCompany_MachineLogo";
-        public const string strVMS_Language = "strVMS_Language";
-        public const string strVisitor_Photo = "strVisitor_Photo";
-        public const string strWorkingDay = "strWorkingDay";
+        public const string strVMS_Language = "VMSLanguageCode";
+        public const string strVisitor_Photo = "VMSVisitorPhoto";
+        public const string strWorkingDay = "WorkingDay";
         public const string systemsetting_Storage_ID = "systemsetting_Storage_ID";
         /// <summary>The scanner program that the main window starts with the scanned data.</summary>
         public static string pathIngressFsmApp()
@@ -836,7 +836,7 @@ namespace AppLib.lib
             public const string IsEnableAuthentication = "IsEnableAuthentication";
             public const string IsEnableCheckUpdate = "CheckUpdate";
             public const string IsEnableTroubleshootLog = "WriteDebugLog";
-            public const string IsShowWorkCode = "WorkCode";
+            public const string IsShowWorkCode = "ShowWorkCode";
             public const string PasswordExpiryDays = "PasswordExpiryDay";
             public const string TemperatureThreshold = "TemperatureThreshold";
             public const string TimeFormat = "TimeFormat";
