@@ -20,12 +20,10 @@ namespace AppLib.lib
             return fields.Count > 0 && Roster_Calendar_UpdateMultiRecord(rosterID, workDate, fields, values);
         }
 
-        /// <summary>Every roster's calendar fields stored in one month, one row per roster (RosterCode and a column per field).</summary>
+        /// <summary>Every roster's month of schedules (Atnd_RosterCalendar, which winHolidaySche updates): RosterCode and A1..A31.</summary>
         public static DataTable Roster_Calendar_GetMonth(int year, int month)
         {
-            DateTime from = new DateTime(year, month, 1);
-            return Pivot(clsCommon.SQLDataTable("SELECT RosterID AS RosterCode, Name, Value FROM rostercalendar WHERE WorkDate BETWEEN @from AND @to ORDER BY RosterID, WorkDate",
-                P("@from", from, "@to", from.AddMonths(1).AddDays(-1))), "RosterCode");
+            return clsCommon.SQLDataTable("SELECT * FROM Atnd_RosterCalendar WHERE AYear = @year AND AMonth = @month ORDER BY RosterCode", P("@year", year, "@month", month));
         }
         /// <summary>The schedules that count job costing (their number as RosterNo).</summary>
         public static DataTable Schedule_GetJobCosting()

@@ -13,7 +13,7 @@ namespace AppLib.lib
         /// <summary>
         /// Lays out a year of the roster's calendar by the week: the rest day of the settings
         /// (SystemSettings.RestingDay) is a rest day (1), every other day a workday (0). Days that
-        /// already have a day type keep it. True when written (or nothing was missing).
+        /// already have a day type keep it; its months get their rows of schedules (Atnd_RosterCalendar). True when written (or nothing was missing).
         /// </summary>
         public static bool Roster_Weekly_Create_Simple(string rosterID, int year)
         {
@@ -43,6 +43,8 @@ namespace AppLib.lib
             }
             if (values.Count > 0)
                 ok &= clsCommon.SQLUpdateCommand("INSERT INTO rostercalendar (RosterID, WorkDate, Name, Value) VALUES " + string.Join(", ", values), p);
+            for (int month = 1; month <= 12; month++)
+                ok &= clsCommon.SQLUpdateCommand("INSERT IGNORE INTO Atnd_RosterCalendar (RosterCode, AYear, AMonth) VALUES (@id, @year, @month)", P("@id", rosterID, "@year", year, "@month", month));
             return ok;
         }
 

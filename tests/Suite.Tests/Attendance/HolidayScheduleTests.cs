@@ -1,0 +1,46 @@
+using System;
+using System.Data;
+using AppLib;
+using AppLib.core;
+using AppLib.Data;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.Attendance
+{
+    /// <summary>winHolidaySche's schedule for a roster's holiday, read back by the dialog and the sheet, against MariaDB.</summary>
+    [Collection("SystemSettings")]
+    public class HolidayScheduleTests
+    {
+        [Fact]
+        public void AHolidaysScheduleIsWhatTheDialogAndTheSheetRead()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string id = new Random().Next(100000, 999999).ToString();
+            Assert.True(clsSQL.Roster_Weekly_Create_Simple(id, 2031));
+            try
+            {
+                // The statement btnUpdate_Click builds for a one-day holiday (5 March).
+                Assert.True(clsCommon.SQLUpdateCommand("Update Atnd_RosterCalendar Set A5 = 7 Where RosterCode = '" + id + "' and AYear = 2031 and AMonth = 3;"));
+
+                DataRow[] month = Function.RosterCalendar_GetYearandMonth(2031, 3).Select("RosterCode=" + id);
+                Assert.Equal("7", month[0]["A5"].ToString());
+
+                DataTable users = new DataTable();
+                users.Columns.Add("UserID");
+                users.Columns.Add("DutyGroup");
+                users.Rows.Add("U" + id, id);
+                bool[] existed = null;
+                bool open = false;
+                Assert.Equal(7, AttendanceAlgorithm.GetCurrentSchedule("U" + id, new DateTime(2031, 3, 5), null, users, null, null, null, ref existed, ref open)[0]);
+            }
+            finally
+            {
+                clsSQL.Roster_Remove(id);
+                clsCommon.SQLUpdateCommand("DELETE FROM Atnd_RosterCalendar WHERE RosterCode = @id", new System.Collections.Generic.Dictionary<string, object> { { "@id", id } });
+            }
+        }
+    }
+}
