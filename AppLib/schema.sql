@@ -1520,23 +1520,29 @@ ALTER TABLE device
   ADD COLUMN IF NOT EXISTS FPAlgVer VARCHAR(100) NOT NULL DEFAULT '',
   ADD COLUMN IF NOT EXISTS FaceAlgVer VARCHAR(100) NOT NULL DEFAULT '',
   ADD COLUMN IF NOT EXISTS SetConnTypeTimeOut VARCHAR(100) NOT NULL DEFAULT '';
--- The pictures the terminals show: themes and advertisements, by screen area (SQT) (pnlMultimediaManagement).
+-- The pictures the terminals show: themes and advertisements, by screen area (SQT) and slot (pnlMultimediaManagement).
 CREATE TABLE IF NOT EXISTS pic_multimedia_theme (
-  ImageId INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  ImageId INT NOT NULL DEFAULT 0,
   SQT INT NOT NULL DEFAULT 0,
   FileId INT NOT NULL DEFAULT 0,
   ImageName VARCHAR(200) NOT NULL DEFAULT '',
   Content LONGTEXT NULL,
-  Thumbnail LONGBLOB NULL
+  PRIMARY KEY (SQT, ImageId)
 );
 CREATE TABLE IF NOT EXISTS pic_multimedia_advertisement (
-  ImageId INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  ImageId INT NOT NULL DEFAULT 0,
   SQT INT NOT NULL DEFAULT 0,
   FileId INT NOT NULL DEFAULT 0,
   ImageName VARCHAR(200) NOT NULL DEFAULT '',
   Content LONGTEXT NULL,
-  Thumbnail LONGBLOB NULL
+  PRIMARY KEY (SQT, ImageId)
 );
+-- The slots the panel updates (it only updates): themes 3 at SQT 1 and 2 at SQT 2, advertisements 10 at
+-- each SQT 1..4; ImageId (and FileId, the slot button's number) is the slot's place in its gallery.
+INSERT IGNORE INTO pic_multimedia_theme (SQT, ImageId, FileId) VALUES (1, 0, 0), (1, 1, 1), (1, 2, 2), (2, 0, 0), (2, 1, 1);
+INSERT IGNORE INTO pic_multimedia_advertisement (SQT, ImageId, FileId) VALUES
+  (1, 0, 0), (1, 1, 1), (1, 2, 2), (1, 3, 3), (1, 4, 4), (1, 5, 5), (1, 6, 6), (1, 7, 7), (1, 8, 8), (1, 9, 9), (2, 0, 0), (2, 1, 1), (2, 2, 2), (2, 3, 3), (2, 4, 4), (2, 5, 5), (2, 6, 6), (2, 7, 7), (2, 8, 8), (2, 9, 9),
+  (3, 0, 0), (3, 1, 1), (3, 2, 2), (3, 3, 3), (3, 4, 4), (3, 5, 5), (3, 6, 6), (3, 7, 7), (3, 8, 8), (3, 9, 9), (4, 0, 0), (4, 1, 1), (4, 2, 2), (4, 3, 3), (4, 4, 4), (4, 5, 5), (4, 6, 6), (4, 7, 7), (4, 8, 8), (4, 9, 9);
 
 -- User: the user scheduler's tasks (AppLib.Data.Function.GetAllListObjUserScheduler, InsertUserScheduler
 -- and the rest; run by UserSchedulerFunction) and the colour of each task status.

@@ -181,8 +181,9 @@ namespace AppLib.Data
             return clsFuncs.GetStandAloneStatusByDevice(sDeviceID, sFrom, sTo);
         }
 
-        // The picture columns, ImageId as text (pnlMultimediaManagement reads it as a string).
-        internal const string MultimediaColumns = "CAST(ImageId AS CHAR) AS ImageId, SQT, FileId, ImageName, Content, Thumbnail";
+        // The picture columns, ImageId as text (pnlMultimediaManagement reads it as a string) and the stored picture (base64) also as the Thumbnail it shows;
+        // the slot's key (SQT, ImageId) comes as expressions, so that DataTable.Load keys no column and keeps every slot.
+        internal const string MultimediaColumns = "CAST(ImageId AS CHAR) AS ImageId, CAST(SQT AS SIGNED) AS SQT, FileId, ImageName, Content, Content AS Thumbnail";
 
         /// <summary>Every multimedia theme picture of the terminals' screens.</summary>
         public static DataTable GetAllMultimediaTheme()

@@ -248,21 +248,31 @@ namespace Suite.Tests.Device
         }
 
         [Fact]
-        public void MultimediaPanelReadsItsPictures()
+        public void MultimediaPanelStoresAPictureInItsSlot()
         {
             NewName(string.Empty);
-            string id = clsCommon.SQLGetSingleRecord("INSERT INTO pic_multimedia_theme (SQT, FileId, ImageName, Content) VALUES (987, 1, 'Pic', 'x'); SELECT LAST_INSERT_ID()");
-            // As pnlMultimediaManagement builds its slots: (string)item["ImageId"], (string)item["ImageName"], Convert.ToInt32(item["FileId"]).
-            using (DataTable dt = Function.GetAllMultimediaTheme())
+            // UpdateMultimediaRecord's statement for the 4th slot of the 400x218 advertisements (ApplyChanges: "thumbnail_multimedia", SQT 4).
+            Assert.True(clsCommon.SQLUpdateCommand("UPDATE pic_multimedia_advertisement SET Content = 'eA==' WHERE ImageId = 3 AND SQT = 4"));
+            try
             {
-                DataRow row = Assert.Single(dt.Select("SQT = 987"));
-                Assert.Equal(id, (string)row["ImageId"]);
-                Assert.Equal("Pic", (string)row["ImageName"]);
-                Assert.Equal(1, Convert.ToInt32(row["FileId"]));
+                // As pnlMultimediaManagement builds its slots: (string)item["ImageId"], (string)item["ImageName"], Convert.ToInt32(item["FileId"]), getImage(item["Thumbnail"]).
+                using (DataTable dt = Function.GetAllMultimediaAdvertisement())
+                    Assert.Equal(10, dt.Select("SQT = 4").Length);
+                using (DataTable dt = AppLib.Data.cls_dbms.GetMultimediaAllData(4, "pic_multimedia_advertisement"))
+                {
+                    DataRow row = dt.Rows[3];
+                    Assert.Equal("3", (string)row["ImageId"]);
+                    Assert.Equal(3, Convert.ToInt32(row["FileId"]));
+                    Assert.Equal(string.Empty, (string)row["ImageName"]);
+                    Assert.Equal("eA==", row["Thumbnail"].ToString());
+                }
+                using (DataTable dt = Function.GetAllMultimediaTheme())
+                    Assert.Equal(new[] { 3, 2 }, new[] { dt.Select("SQT = 1").Length, dt.Select("SQT = 2").Length });
             }
-            using (DataTable dt = AppLib.Data.cls_dbms.GetMultimediaAllData(987, "pic_multimedia_theme"))
-                Assert.Equal(id, (string)dt.Rows[0]["ImageId"]);
-            clsCommon.SQLUpdateCommand("DELETE FROM pic_multimedia_theme WHERE SQT = 987");
+            finally
+            {
+                clsCommon.SQLUpdateCommand("UPDATE pic_multimedia_advertisement SET Content = NULL WHERE ImageId = 3 AND SQT = 4");
+            }
         }
     }
 }
