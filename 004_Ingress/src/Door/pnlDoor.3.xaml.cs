@@ -128,7 +128,7 @@ namespace Ingress.Door
 							else
 							{
 								this.cboDoorKeepOpen.EditValue = clsCommon.ToInt(doorSettings.Rows[0]["DoorTcKeepOpenTZ"]);
-								this.cboDoorPassageHoliday_stand.EditValue = clsCommon.ToInt(doorSettings.Rows[0]["DoorPassageTZ"]);
+								this.cboDoorPassageHoliday_stand.EditValue = clsCommon.ToInt(doorSettings.Rows[0]["DoorPsgHolidayTZ"]);
 								this.txtLockOpenDuration_Stand.Text = doorSettings.Rows[0]["RelayLockOpenDuration"].ToString();
 								this.txtAlarmDelay_Stand.Text = doorSettings.Rows[0]["AlarmDelay"].ToString();
 								this.SetDoorSensorType_Stand(doorSettings.Rows[0]["DoorSensorType"].ToString());
@@ -139,7 +139,7 @@ namespace Ingress.Door
 								this.SetDuressDropdownItems(this.cboDuress1N, doorSettings.Rows[0]["DoorDuressDI_2"].ToString());
 								this.SetDuressDropdownItems(this.cboDuressPwd, doorSettings.Rows[0]["DoorDuressDI_3"].ToString());
 								this.txtDuressAlarmDelay.Text = doorSettings.Rows[0]["DuressAlarmDelay"].ToString();
-								if (doorSettings.Rows[0]["DisableAlarm"].ToString() == "1")
+								if (doorSettings.Rows[0]["EmergencyDoor"].ToString() == "1")
 								{
 									this.chkEmergencyDoor_Stand.IsChecked = new bool?(true);
 								}

@@ -219,10 +219,14 @@ namespace Suite.Tests.Door
                 Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.EmergencyDoor.ToString(), clsConst.Yes));
                 Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.LockOpenDuration.ToString(), "7"));
                 Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.IIDEntryDevice.ToString(), "3"));
+                // The standalone tab's keep-open and holiday time zones.
+                Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.DoorPassageTZ.ToString(), "2"));
+                Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.DoorPsgHolidayTZ.ToString(), "4"));
                 using (DataTable dt = clsFuncs.GetDoorSettings(door.ToString()))
                 {
                     Assert.Equal(1, dt.Rows.Count);
                     DataRow row = dt.Rows[0];
+                    Assert.Equal(new[] { "2", "4", "1" }, new[] { row["DoorTcKeepOpenTZ"].ToString(), row["DoorPsgHolidayTZ"].ToString(), row["EmergencyDoor"].ToString() });
                     Assert.Equal("1", row["DoorIfTempEgress"].ToString());
                     Assert.Equal("1", row["isEmergency"].ToString());
                     Assert.Equal("7", row["RelayLockOpenDuration"].ToString());
