@@ -7,7 +7,7 @@ namespace Ingress.Door
 {
     /// <summary>
     /// Members of DoorManagement whose piece is lost: its captions, the building of the door tree
-    /// (door groups, their doors with their devices and cameras, then the time zones) and the door counts of
+    /// (door groups, their doors with their devices, slave readers and cameras, then the time zones) and the door counts of
     /// the group nodes.
     /// </summary>
     public partial class DoorManagement
@@ -77,6 +77,9 @@ namespace Ingress.Door
                         foreach (DataRow device in devices.Rows)
                             LoadDeviceNode(node, style, device["DeviceID"].ToString(), row["DoorType"].ToString(), device["ControllerNameId"].ToString());
                     }
+                    using (DataTable readers = clsFuncs.GetAllSlaveReaderUnderDoor(id))
+                        foreach (DataRow reader in readers.Rows)
+                            LoadSlaveNode(node, style, reader["ReaderID"].ToString(), reader["ReaderName"].ToString(), clsFuncs.IsControllerDoor(id));
                     LoadCamera(cameras, node, style, id);
                     parent.Items.Add(node);
                 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
@@ -49,6 +50,27 @@ namespace Suite.Tests.Door
             }
             finally
             {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
+            }
+        }
+
+        [Fact]
+        public void ASlaveReaderIsBuiltUnderItsDoorAndRemovedByItsNodesName()
+        {
+            long door = clsFuncs.InsertNewDoor("P" + Guid.NewGuid().ToString("N").Substring(0, 8), 0, "1");
+            var p = new Dictionary<string, object> { ["@door"] = door };
+            try
+            {
+                // DeviceTree adds the reader; the door tree builds its node from ReaderID and ReaderName; RemoveDeviceFromDoor removes it by the node's name (Tag[1]).
+                long reader = clsFuncs.AddSlaveReaderToDoor(door.ToString(), "Gate");
+                DataRow row = Assert.Single(clsFuncs.GetAllSlaveReaderUnderDoor(door.ToString()).Rows.Cast<DataRow>());
+                Assert.Equal(new[] { reader.ToString(), "Gate" }, new[] { row["ReaderID"].ToString(), row["ReaderName"].ToString() });
+                Assert.True(clsFuncs.RemoveSlaveReader(door.ToString(), row["ReaderName"].ToString()));
+                Assert.False(clsFuncs.IsSlaveReaderExistUnderDoor(door.ToString()));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM doorslavereader WHERE DoorID = @door", p);
                 clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
             }
         }
