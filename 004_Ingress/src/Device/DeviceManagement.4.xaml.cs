@@ -144,21 +144,21 @@ namespace Ingress.Device
             // Slot 3 is always DEVICEZONEDEVICE, whatever deviceType is, because the restore code
             // finds device nodes by this value.
             myTVI.Tag = new object[] { iddevice, deviceName, deviceGroup, AppLib.lib.clsConst.TREE_NODE_TYPE_DEVICEZONEDEVICE, deviceType };
-            if (zoneType == AppLib.lib.clsConst.TREE_NODE_DEFAULT_ZONE_ANTIPASSBACK)
+            if (zoneType == AppLib.lib.clsConst.ZONE_TYPE.AP)
             {
                 if (AppLib.IngressLib.UserPrivilege.Device.Zone.Antipassback_RemoveDevice)
                     myTVI.ContextMenu = cmsDevice_Remove;
                 else
                     myTVI.ContextMenu = cmsDevice_DisableRemove;
             }
-            else if (zoneType == AppLib.lib.clsConst.TREE_NODE_DEFAULT_ZONE_FIREAIARM)
+            else if (zoneType == AppLib.lib.clsConst.ZONE_TYPE.FireAlarm)
             {
                 if (AppLib.IngressLib.UserPrivilege.Device.Zone.FireAlarm_RemoveDevice)
                     myTVI.ContextMenu = cmsDevice_Remove;
                 else
                     myTVI.ContextMenu = cmsDevice_DisableRemove;
             }
-            else if (zoneType == AppLib.lib.clsConst.TREE_NODE_DEFAULT_ZONE_INTERLOCKING)
+            else if (zoneType == AppLib.lib.clsConst.ZONE_TYPE.Interlocking)
             {
                 if (AppLib.IngressLib.UserPrivilege.Device.Zone.Interlocking_RemoveDevice)
                     myTVI.ContextMenu = cmsDevice_Remove;

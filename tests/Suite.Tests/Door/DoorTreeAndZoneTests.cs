@@ -211,6 +211,8 @@ namespace Suite.Tests.Door
             {
                 // wZoneAddDevice: the zone's type by its ID, then the device into the zone.
                 string zoneTypeID = clsFuncs.GetZoneTypeIDByZoneID(zone.ToString());
+                // The zone's devices get their remove menu by this type (wZoneAddDevice's "1", DeviceManagement.4's ZONE_TYPE.AP).
+                Assert.Equal(clsConst.ZONE_TYPE.AP, zoneTypeID);
                 Assert.True(clsFuncs.IsDeviceAllowAddIntoZone(zone.ToString(), zoneTypeID, deviceID));
                 Assert.True(clsFuncs.AddDeviceToZone(zone.ToString(), deviceID));
                 Assert.Equal((int)zone, clsFuncs.GetZoneIDByZoneName(name, "1"));
