@@ -219,10 +219,15 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT * FROM holiday ORDER BY StartDate");
         }
 
-        /// <summary>The holidays that fall in the years from one to another.</summary>
+        /// <summary>
+        /// The holidays that fall in the years from one to another, also as pnlHolidayList's list reads them: the name as
+        /// Description, the first day's year as idHolidayDay, the first and last days' month and day (startMonth, startDay,
+        /// endMonth, endDay), idHolidayMonth (the ID) and HolidayLocale (none kept).
+        /// </summary>
         public static DataTable Access_GetHoliday(int startYear, int endYear)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM holiday WHERE StartDate <= @to AND EndDate >= @from ORDER BY StartDate",
+            return clsCommon.SQLDataTable("SELECT HolidayID, Name, StartDate, EndDate, TimeZoneID, Name AS Description, HolidayID AS idHolidayMonth, YEAR(StartDate) AS idHolidayDay, " +
+                "MONTH(StartDate) AS startMonth, DAY(StartDate) AS startDay, MONTH(EndDate) AS endMonth, DAY(EndDate) AS endDay, '' AS HolidayLocale FROM holiday WHERE StartDate <= @to AND EndDate >= @from ORDER BY StartDate",
                 P("@from", new System.DateTime(startYear, 1, 1), "@to", new System.DateTime(endYear, 12, 31)));
         }
 

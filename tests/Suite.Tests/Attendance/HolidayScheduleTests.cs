@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using AppLib;
 using AppLib.core;
 using AppLib.Data;
@@ -9,7 +10,7 @@ using Xunit;
 
 namespace Suite.Tests.Attendance
 {
-    /// <summary>winHolidaySche's schedule for a roster's holiday, read back by the dialog and the sheet, against MariaDB.</summary>
+    /// <summary>The holiday list and winHolidaySche's schedule for a roster's holiday, read back as the list, the dialog and the sheet read them, against MariaDB.</summary>
     [Collection("SystemSettings")]
     public class HolidayScheduleTests
     {
@@ -40,6 +41,28 @@ namespace Suite.Tests.Attendance
             {
                 clsSQL.Roster_Remove(id);
                 clsCommon.SQLUpdateCommand("DELETE FROM Atnd_RosterCalendar WHERE RosterCode = @id", new System.Collections.Generic.Dictionary<string, object> { { "@id", id } });
+            }
+        }
+
+        [Fact]
+        public void TheHolidayListReadsASavedHolidayUnderItsColumns()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string name = "H" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            // The list's save: a holiday from 30 December to 2 January of 2032.
+            Assert.True(clsSQL.Holiday_Create(name, new DateTime(2032, 12, 30), new DateTime(2032, 1, 2)));
+            try
+            {
+                // Access_ShowData's reads of the year's holidays.
+                DataRow row = clsSQL.Access_GetHoliday(2032, 2032).Select("Description = '" + name + "'")[0];
+                Assert.Equal(new[] { 2032, 12, 30, 1, 2 }, new[] { "idHolidayDay", "startMonth", "startDay", "endMonth", "endDay" }.Select(c => clsCommon.ToInt(row[c])).ToArray());
+                Assert.Equal(row["HolidayID"].ToString(), row["idHolidayMonth"].ToString());
+                Assert.Equal(string.Empty, row["HolidayLocale"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM holiday WHERE Name = @name", new System.Collections.Generic.Dictionary<string, object> { { "@name", name } });
             }
         }
     }
