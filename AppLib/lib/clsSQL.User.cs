@@ -7,7 +7,7 @@ namespace AppLib.lib
 {
     public static partial class clsSQL
     {
-        /// <summary>The users' columns under the names that the user screens (pnlUser, winAddNew) write them.</summary>
+        /// <summary>The users' columns under the names that the user screens (pnlUser, winAddNew) and the pay class's user list (pnlPayClass) write them.</summary>
         private static readonly Dictionary<string, string> UserFieldColumns = new Dictionary<string, string>
         {
             { "E-MailAddr", "Email" }, { "EmpCode", "EmployeeID" }, { "Remarks", "Remark" }, { "sUsername", "Name" },
@@ -15,7 +15,8 @@ namespace AppLib.lib
             { "sIssueDate", "IssueDate" }, { "cValidFrom", "IssueDate" }, { "sExpiryDate", "ExpiryDate" }, { "cValidTo", "ExpiryDate" },
             { "cDOB", "DOB" }, { "emergency_name", "EmergencyName" }, { "emergency_contact", "EmergencyContact" }, { "emergency_relation", "EmergencyRelation" },
             { "sPassword", "Password" }, { "iPrivilege", "Privilege" }, { "iUserVerifyType", "VerifyType" }, { "RosterID", "DutyGroup" },
-            { "IDCard", "CardNo" }, { "iDepartment", "DepartmentID" }, { "Dep_Code", "DepartmentID" }, { "Department", "DepartmentID" }
+            { "IDCard", "CardNo" }, { "iDepartment", "DepartmentID" }, { "Dep_Code", "DepartmentID" }, { "Department", "DepartmentID" },
+            { "SchedulePair_ID", "PayClassID" }
         };
 
         /// <summary>The date formats that the user screens write dates in (pnlUser, winAddNew).</summary>
