@@ -274,19 +274,21 @@ namespace AppLib.lib
             return GetColumn("roster", "RosterID", rosterID, column);
         }
 
-        /// <summary>Gives a roster a new ID, with its calendar.</summary>
+        /// <summary>Gives a roster a new ID, with its calendar and its months of schedules.</summary>
         public static bool Roster_UpdateRosterID(string newID, string oldID)
         {
             Dictionary<string, object> p = P("@new", newID, "@old", oldID);
             return clsCommon.SQLUpdateCommand("UPDATE roster SET RosterID = @new WHERE RosterID = @old", p)
-                && clsCommon.SQLUpdateCommand("UPDATE rostercalendar SET RosterID = @new WHERE RosterID = @old", p);
+                && clsCommon.SQLUpdateCommand("UPDATE rostercalendar SET RosterID = @new WHERE RosterID = @old", p)
+                && clsCommon.SQLUpdateCommand("UPDATE Atnd_RosterCalendar SET RosterCode = @new WHERE RosterCode = @old", p);
         }
 
-        /// <summary>Removes a roster with its calendar.</summary>
+        /// <summary>Removes a roster with its calendar and its months of schedules.</summary>
         public static bool Roster_Remove(string rosterID)
         {
             Dictionary<string, object> p = P("@id", rosterID);
             return clsCommon.SQLUpdateCommand("DELETE FROM rostercalendar WHERE RosterID = @id", p)
+                && clsCommon.SQLUpdateCommand("DELETE FROM Atnd_RosterCalendar WHERE RosterCode = @id", p)
                 && clsCommon.SQLUpdateCommand("DELETE FROM roster WHERE RosterID = @id", p);
         }
 

@@ -40,7 +40,6 @@ namespace Suite.Tests.Attendance
             finally
             {
                 clsSQL.Roster_Remove(id);
-                clsCommon.SQLUpdateCommand("DELETE FROM Atnd_RosterCalendar WHERE RosterCode = @id", new System.Collections.Generic.Dictionary<string, object> { { "@id", id } });
             }
         }
 
