@@ -226,10 +226,13 @@ namespace AppLib.lib
             return UpdateColumn("systemuser", "SystemUserID", systemUserID.ToString(), column, value, ref old);
         }
 
-        /// <summary>Every roster.</summary>
+        /// <summary>
+        /// Every roster, also as winHolidaySche and pnlNewSchedule read them: its ID as RosterCode and RosterPublicID,
+        /// Status "Active" (every roster kept is in use) and ScheCode (none kept).
+        /// </summary>
         public static DataTable Roster_Get()
         {
-            return Roster_All_Get();
+            return clsCommon.SQLDataTable("SELECT *, RosterID AS RosterCode, RosterID AS RosterPublicID, 'Active' AS Status, NULL AS ScheCode FROM roster ORDER BY RosterID");
         }
 
         /// <summary>The rosters that the role may see (its departments' users' rosters; all for "0", "A", "*").</summary>

@@ -20,10 +20,17 @@ namespace Suite.Tests.Attendance
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
             string id = new Random().Next(100000, 999999).ToString();
+            Assert.True(clsSQL.Roster_Create(id, id, "", 0));
             Assert.True(clsSQL.Roster_Weekly_Create_Simple(id, 2031));
             try
             {
-                // The statement btnUpdate_Click builds for a one-day holiday (5 March).
+                // DisplayMain: the active rosters (Status, RosterID, ScheCode, RosterName) and their month by RosterCode.
+                DataRow roster = clsSQL.Roster_Get().Select("RosterID = '" + id + "'")[0];
+                Assert.Equal("Active", roster["Status"].ToString());
+                Assert.Equal(DBNull.Value, roster["ScheCode"]);
+                Assert.Single(Function.RosterCalendar_GetYearandMonth(2031, 3).Select("RosterCode=" + roster["RosterCode"]));
+
+                // The statement btnUpdate_Click builds when schedule 7 is picked for a one-day holiday (5 March).
                 Assert.True(clsCommon.SQLUpdateCommand("Update Atnd_RosterCalendar Set A5 = 7 Where RosterCode = '" + id + "' and AYear = 2031 and AMonth = 3;"));
 
                 DataRow[] month = Function.RosterCalendar_GetYearandMonth(2031, 3).Select("RosterCode=" + id);
