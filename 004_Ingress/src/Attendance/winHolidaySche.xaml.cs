@@ -179,23 +179,23 @@ namespace Ingress.Attendance
                                 {
                                     for (int i = _startDay; i <= mDaysTo; i++)
                                     {
-                                        sDate_mul += "A" + i.ToString() + " = " + dr["ScheCode"].ToString() + ", ";
+                                        sDate_mul += "A" + i.ToString() + " = " + dr["Schedule"].ToString() + ", ";
                                     }
                                     for (int i = 1; i <= _endDay; i++)
                                     {
-                                        sDate += "A" + i.ToString() + " = " + dr["ScheCode"].ToString() + ", ";
+                                        sDate += "A" + i.ToString() + " = " + dr["Schedule"].ToString() + ", ";
                                     }
                                 }
                                 else
                                 {
                                     for (int i = _startDay; i <= _endDay; i++)
                                     {
-                                        sDate_mul += "A" + i.ToString() + " = " + dr["ScheCode"].ToString() + ", ";
+                                        sDate_mul += "A" + i.ToString() + " = " + dr["Schedule"].ToString() + ", ";
                                     }
                                 }
                             }
                             else
-                                sDate_mul += "A" + _startDay.ToString() + " = " + dr["ScheCode"].ToString() + ", ";
+                                sDate_mul += "A" + _startDay.ToString() + " = " + dr["Schedule"].ToString() + ", ";
 
                             sDate_mul = sDate_mul.Remove(sDate_mul.Length - 2, 2); //Remove ", "
                             if (_startMonth != _endMonth)
