@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
@@ -49,6 +50,27 @@ namespace Suite.Tests.Door
             }
             finally
             {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
+            }
+        }
+
+        [Fact]
+        public void ASlaveReaderIsBuiltUnderItsDoorAndRemovedByItsNodesName()
+        {
+            long door = clsFuncs.InsertNewDoor("P" + Guid.NewGuid().ToString("N").Substring(0, 8), 0, "1");
+            var p = new Dictionary<string, object> { ["@door"] = door };
+            try
+            {
+                // DeviceTree adds the reader; the door tree builds its node from ReaderID and ReaderName; RemoveDeviceFromDoor removes it by the node's name (Tag[1]).
+                long reader = clsFuncs.AddSlaveReaderToDoor(door.ToString(), "Gate");
+                DataRow row = Assert.Single(clsFuncs.GetAllSlaveReaderUnderDoor(door.ToString()).Rows.Cast<DataRow>());
+                Assert.Equal(new[] { reader.ToString(), "Gate" }, new[] { row["ReaderID"].ToString(), row["ReaderName"].ToString() });
+                Assert.True(clsFuncs.RemoveSlaveReader(door.ToString(), row["ReaderName"].ToString()));
+                Assert.False(clsFuncs.IsSlaveReaderExistUnderDoor(door.ToString()));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM doorslavereader WHERE DoorID = @door", p);
                 clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
             }
         }
@@ -189,6 +211,8 @@ namespace Suite.Tests.Door
             {
                 // wZoneAddDevice: the zone's type by its ID, then the device into the zone.
                 string zoneTypeID = clsFuncs.GetZoneTypeIDByZoneID(zone.ToString());
+                // The zone's devices get their remove menu by this type (wZoneAddDevice's "1", DeviceManagement.4's ZONE_TYPE.AP).
+                Assert.Equal(clsConst.ZONE_TYPE.AP, zoneTypeID);
                 Assert.True(clsFuncs.IsDeviceAllowAddIntoZone(zone.ToString(), zoneTypeID, deviceID));
                 Assert.True(clsFuncs.AddDeviceToZone(zone.ToString(), deviceID));
                 Assert.Equal((int)zone, clsFuncs.GetZoneIDByZoneName(name, "1"));
@@ -219,10 +243,14 @@ namespace Suite.Tests.Door
                 Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.EmergencyDoor.ToString(), clsConst.Yes));
                 Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.LockOpenDuration.ToString(), "7"));
                 Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.IIDEntryDevice.ToString(), "3"));
+                // The standalone tab's keep-open and holiday time zones.
+                Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.DoorPassageTZ.ToString(), "2"));
+                Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.DoorPsgHolidayTZ.ToString(), "4"));
                 using (DataTable dt = clsFuncs.GetDoorSettings(door.ToString()))
                 {
                     Assert.Equal(1, dt.Rows.Count);
                     DataRow row = dt.Rows[0];
+                    Assert.Equal(new[] { "2", "4", "1" }, new[] { row["DoorTcKeepOpenTZ"].ToString(), row["DoorPsgHolidayTZ"].ToString(), row["EmergencyDoor"].ToString() });
                     Assert.Equal("1", row["DoorIfTempEgress"].ToString());
                     Assert.Equal("1", row["isEmergency"].ToString());
                     Assert.Equal("7", row["RelayLockOpenDuration"].ToString());

@@ -1,0 +1,75 @@
+using System;
+using System.Data;
+using System.Linq;
+using AppLib;
+using AppLib.core;
+using AppLib.Data;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.Attendance
+{
+    /// <summary>The holiday list and winHolidaySche's schedule for a roster's holiday, read back as the list, the dialog and the sheet read them, against MariaDB.</summary>
+    [Collection("SystemSettings")]
+    public class HolidayScheduleTests
+    {
+        [Fact]
+        public void AHolidaysScheduleIsWhatTheDialogAndTheSheetRead()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string id = new Random().Next(100000, 999999).ToString();
+            Assert.True(clsSQL.Roster_Create(id, id, "", 0));
+            Assert.True(clsSQL.Roster_Weekly_Create_Simple(id, 2031));
+            try
+            {
+                // DisplayMain: the active rosters (Status, RosterID, ScheCode, RosterName) and their month by RosterCode.
+                DataRow roster = clsSQL.Roster_Get().Select("RosterID = '" + id + "'")[0];
+                Assert.Equal("Active", roster["Status"].ToString());
+                Assert.Equal(DBNull.Value, roster["ScheCode"]);
+                Assert.Single(Function.RosterCalendar_GetYearandMonth(2031, 3).Select("RosterCode=" + roster["RosterCode"]));
+
+                // The statement btnUpdate_Click builds when schedule 7 is picked for a one-day holiday (5 March).
+                Assert.True(clsCommon.SQLUpdateCommand("Update Atnd_RosterCalendar Set A5 = 7 Where RosterCode = '" + id + "' and AYear = 2031 and AMonth = 3;"));
+
+                DataRow[] month = Function.RosterCalendar_GetYearandMonth(2031, 3).Select("RosterCode=" + id);
+                Assert.Equal("7", month[0]["A5"].ToString());
+
+                DataTable users = new DataTable();
+                users.Columns.Add("UserID");
+                users.Columns.Add("DutyGroup");
+                users.Rows.Add("U" + id, id);
+                bool[] existed = null;
+                bool open = false;
+                Assert.Equal(7, AttendanceAlgorithm.GetCurrentSchedule("U" + id, new DateTime(2031, 3, 5), null, users, null, null, null, ref existed, ref open)[0]);
+            }
+            finally
+            {
+                clsSQL.Roster_Remove(id);
+            }
+        }
+
+        [Fact]
+        public void TheHolidayListReadsASavedHolidayUnderItsColumns()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string name = "H" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            // The list's save: a holiday from 30 December to 2 January of 2032.
+            Assert.True(clsSQL.Holiday_Create(name, new DateTime(2032, 12, 30), new DateTime(2032, 1, 2)));
+            try
+            {
+                // Access_ShowData's reads of the year's holidays.
+                DataRow row = clsSQL.Access_GetHoliday(2032, 2032).Select("Description = '" + name + "'")[0];
+                Assert.Equal(new[] { 2032, 12, 30, 1, 2 }, new[] { "idHolidayDay", "startMonth", "startDay", "endMonth", "endDay" }.Select(c => clsCommon.ToInt(row[c])).ToArray());
+                Assert.Equal(row["HolidayID"].ToString(), row["idHolidayMonth"].ToString());
+                Assert.Equal(string.Empty, row["HolidayLocale"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM holiday WHERE Name = @name", new System.Collections.Generic.Dictionary<string, object> { { "@name", name } });
+            }
+        }
+    }
+}
