@@ -83,7 +83,7 @@ namespace Ingress.Door
                     // the last master device on the door.
                     int iCount = clsFuncs.CountTotalMasterDeviceUnderDoor(strDoorId);
 
-                    if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "slave")
+                    if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "Reader")
                     {
                         // Slave readers are matched against the entry device column as negated
                         // ids, so id 5 becomes -5. This keeps them from colliding with master
