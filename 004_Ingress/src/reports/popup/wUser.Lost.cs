@@ -78,6 +78,8 @@ namespace Ingress.reports.popup
             dtList.Columns.Add("班組", typeof(string));
             dtList.Columns.Add("級別", typeof(string));
             dtList.Columns.Add("Group", typeof(string));
+            dtList.Columns.Add("DepartmentID", typeof(string));
+            dtList.Columns.Add("DutyGroup", typeof(string));
             string sql = "SELECT u.UserID, u.EmployeeID, u.Name, u.DepartmentID, d.DepartmentName, u.DutyGroup, r.RosterName, u.Designation " +
                 "FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID LEFT JOIN roster r ON r.RosterID = u.DutyGroup ORDER BY u.UserID";
             using (DataTable dt = clsCommon.SQLDataTable(sql))
@@ -85,7 +87,8 @@ namespace Ingress.reports.popup
                 int no = 0;
                 foreach (DataRow row in dt.Rows)
                     dtList.Rows.Add(false, ++no, row["UserID"].ToString(), row["EmployeeID"].ToString(), row["Name"].ToString(),
-                        row["DepartmentName"].ToString(), row["RosterName"].ToString(), row["Designation"].ToString(), row[groupColumn].ToString());
+                        row["DepartmentName"].ToString(), row["RosterName"].ToString(), row["Designation"].ToString(), row[groupColumn].ToString(),
+                        row["DepartmentID"].ToString(), row["DutyGroup"].ToString());
             }
             gridControl1.ItemsSource = dtList;
         }
@@ -235,8 +238,12 @@ namespace Ingress.reports.popup
             if (_boolMustSelect && rows.Length == 0) return;
             _boolAllCheck = rows.Length == dtList.Rows.Count;
             dtSelected.Rows.Clear();
-            // UserSelection reads the chosen users' IDs as Badge_ID (GetUser) and their shown text as Combine, the report panels as UserID.
-            foreach (string column in new[] { "Badge_ID", "UserID", "Combine" })
+            // UserSelection reads the chosen users' IDs as Badge_ID (GetUser) and their shown text as Combine; the report panels
+            // read the ID, name, department, roster and the picking mode under their own names (CackID, Status, UserKeyID,
+            // WiegandNumber and Expr are read and never used, so stay empty).
+            foreach (string column in new[] { "Badge_ID", "UserID", "Combine", "CardID", "CackID", "Status", "UserKeyID", "WiegandNumber",
+                "FullName", "Type", "deptID", "groupID", "EmployeeID", "EmployeeName", "Mode", "UserName", "UserIDnUserName",
+                "UserSystemID", "DepartmentCode", "DepartmentDesp", "DisplayName", "Expr" })
                 if (!dtSelected.Columns.Contains(column)) dtSelected.Columns.Add(column);
             strFinalUserName.Clear();
             strFinalUserID.Clear();
@@ -252,8 +259,13 @@ namespace Ingress.reports.popup
                 n["班組"] = row["班組"];
                 n["級別"] = row["級別"];
                 n["是否符合搜尋"] = true;
-                n["Badge_ID"] = n["UserID"] = row["屬性ID"];
-                n["Combine"] = row["姓名"];
+                n["Badge_ID"] = n["UserID"] = n["CardID"] = n["EmployeeID"] = n["UserSystemID"] = row["屬性ID"];
+                n["Combine"] = n["FullName"] = n["EmployeeName"] = n["UserName"] = n["DisplayName"] = row["姓名"];
+                n["UserIDnUserName"] = row["屬性ID"] + " " + row["姓名"];
+                n["deptID"] = n["DepartmentCode"] = row["DepartmentID"];
+                n["DepartmentDesp"] = row["部門"];
+                n["groupID"] = row["DutyGroup"];
+                n["Type"] = n["Mode"] = selectedUserType.ToString();
                 dtSelected.Rows.Add(n);
                 strFinalUserName.Add(row["屬性ID"].ToString());
                 strFinalUserID.Add(row["屬性ID"].ToString());
