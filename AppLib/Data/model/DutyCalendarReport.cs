@@ -24,9 +24,7 @@ namespace AppLib.Data.model
             DateStart = DateTime.Today.ToString("yyyy/MM/dd HH:mm");
             DateEnd = DateTime.Today.AddDays(1).AddMinutes(-1).ToString("yyyy/MM/dd HH:mm");
             bAllDuty = true;
-            dtDuty = new DataTable();
-            dtDuty.Columns.Add("DutyRosterID");
-            dtDuty.Columns.Add("DutyRosterID1");
+            dtDuty = ReportSettingFields.NewRosterSelection("DutyRosterID", "DutyRosterID1", "RosterID");
 
             string[] f = Function.GetReportSettingsSelectedField(systemUserID, "DutyCalendar").Split(';');
             if (f.Length < 7) return;

@@ -26,7 +26,8 @@ namespace AppLib.Data.model
             DateEnd = DateTime.Today.AddDays(1).AddMinutes(-1).ToString("dd MMM yyyy hh:mm tt");
             DateStart = DateTime.Today.ToString("dd MMM yyyy hh:mm tt");
             bAllDuty = true;
-            dtDuty = ReportSettingFields.NewSelection();
+            dtDuty = ReportSettingFields.NewRosterSelection("Roster_ID");
+            dtDuty.Columns.Add("Roster_Name", typeof(string), "name");
             sDesignation = string.Empty;
             ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, clsLanguage.MonthlyStaffRoster));
             if (f.Count == 0) return;
@@ -34,7 +35,8 @@ namespace AppLib.Data.model
             DateStart = ReportSettingFields.DateText(f.At(1), DateStart);
             DateEnd = ReportSettingFields.DateText(f.At(2), DateEnd);
             bAllDuty = f.Flag(3, true);
-            dtDuty = ReportSettingFields.Selection(f.At(4));
+            foreach (string id in f.At(4).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                dtDuty.Rows.Add(id.Trim(), id.Trim());
             CboOrderBy = clsCommon.ToInt(f.At(5));
             CboDirection = clsCommon.ToInt(f.At(6));
             ChkScheCount = f.Flag(7, false);

@@ -68,6 +68,18 @@ namespace AppLib.Data.model
             return dt;
         }
 
+        /// <summary>An empty table of chosen rosters as RosterSelection reads it (layer_code, the roster's ID, and name; the roster
+        /// picker adds each pick in that order), with the ID also under each of the names given, which the roster reports read.</summary>
+        public static DataTable NewRosterSelection(params string[] idColumns)
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add("layer_code");
+            dt.Columns.Add("name");
+            foreach (string column in idColumns)
+                dt.Columns.Add(column, typeof(string), "layer_code");
+            return dt;
+        }
+
         /// <summary>The chosen items of a list field ("All" or empty gives none).</summary>
         public static DataTable Selection(string list)
         {

@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using AppLib;
+using AppLib.Data;
+using AppLib.Data.model;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.Reports
+{
+    /// <summary>The chosen doors, users and rosters a report screen opens with (its saved options), which its selection control and the
+    /// first-commit pickers then fill by position, read under the names the screens read.</summary>
+    [Collection("SystemSettings")]
+    public class ReportSelectionTests
+    {
+        private static int NewSystemUser()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            return new Random().Next(100000, 999999);
+        }
+
+        private static void Forget(int user)
+        {
+            clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = @user", new Dictionary<string, object> { ["@user"] = user });
+        }
+
+        [Fact]
+        public void TheRosterReportsReadAPickedRosterUnderTheirNames()
+        {
+            int user = NewSystemUser();
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0;2026/01/02 08:00;2026/01/09 17:00;[5],;2;1;1", "DutyCalendar"));
+            try
+            {
+                // RosterSelection.dtGroupDutyRoster (a copy), then wAttendance adds (the roster's ID, its name)
+                DataTable duty = new DutyCalendarReport(user).dtDuty.Copy();
+                duty.Rows.Add("7", "Night");
+                DataTable weekly = new WeeklyStaffRosterReport(user).dtDuty.Copy();
+                weekly.Rows.Add("7", "Night");
+                DataTable monthly = new MonthlyStaffRosterReport(user).dtDuty.Copy();
+                monthly.Rows.Add("7", "Night");
+
+                // GetRosterID and DisplayRoster read layer_code and name
+                Assert.Equal("5", duty.Rows[0]["layer_code"]);
+                Assert.Equal("7", duty.Rows[1]["DutyRosterID"]);
+                Assert.Equal("7", duty.Rows[1]["RosterID"]);
+                Assert.Equal("7", weekly.Rows[0]["DepartmentId"]);
+                Assert.Equal("7", monthly.Rows[0]["Roster_ID"]);
+                Assert.Equal("Night", monthly.Rows[0]["Roster_Name"]);
+            }
+            finally
+            {
+                Forget(user);
+            }
+        }
+    }
+}
