@@ -35,7 +35,7 @@ namespace AppLib.Data.model
             bAllIngressus = true;
             bAllStand = true;
             bAllUser = true;
-            dtDoor = ReportSettingFields.NewSelection();
+            dtDoor = ReportSettingFields.DoorSelection(string.Empty);
             dtUser = ReportSettingFields.NewSelection();
             ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "AccessControlEvent"), "<@>");
             if (f.Count == 0) return;
@@ -49,7 +49,7 @@ namespace AppLib.Data.model
             IngressusList = ReportSettingFields.Pairs(events.At(2));
             StandaloneList = ReportSettingFields.Pairs(events.At(3));
             bAllDoor = f.Flag(4, true);
-            dtDoor = ReportSettingFields.Selection(f.At(4));
+            dtDoor = ReportSettingFields.DoorSelection(f.At(4));
             bAllUser = f.Flag(5, true);
             dtUser = ReportSettingFields.Selection(f.At(5));
             CboOrderBy = clsCommon.ToInt(f.At(6));

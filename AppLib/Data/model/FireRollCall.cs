@@ -30,7 +30,7 @@ namespace AppLib.Data.model
             bAllDept = true;
             bAllEmgDoor = true;
             dtDept = ReportSettingFields.NewSelection();
-            dtEmgDoor = ReportSettingFields.NewSelection();
+            dtEmgDoor = ReportSettingFields.DoorSelection(string.Empty);
             ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Fire_Roll_Call"));
             if (f.Count == 0) return;
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
@@ -39,7 +39,7 @@ namespace AppLib.Data.model
             bAllDept = f.Flag(3, true);
             bAllEmgDoor = f.Flag(4, true);
             dtDept = ReportSettingFields.Selection(f.At(5));
-            dtEmgDoor = ReportSettingFields.Selection(f.At(6));
+            dtEmgDoor = ReportSettingFields.DoorSelection(f.At(6));
             CboOrderBy = clsCommon.ToInt(f.At(7));
             CboDirection = clsCommon.ToInt(f.At(8));
             ChkGroupByDept = f.Flag(9, false);

@@ -29,14 +29,14 @@ namespace AppLib.Data.model
             DateStart = DateTime.Today.ToString("dd MMM yyyy hh:mm tt");
             RbAll = true;
             bAllDoor = true;
-            dtDoor = ReportSettingFields.NewSelection();
+            dtDoor = ReportSettingFields.DoorSelection(string.Empty);
             ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Health_Screen_Visitor"));
             if (f.Count == 0) return;
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
             DateStart = ReportSettingFields.DateText(f.At(1), DateStart);
             DateEnd = ReportSettingFields.DateText(f.At(2), DateEnd);
             bAllDoor = f.Flag(3, true);
-            dtDoor = ReportSettingFields.Selection(f.At(4));
+            dtDoor = ReportSettingFields.DoorSelection(f.At(4));
             CboOrderBy = clsCommon.ToInt(f.At(5));
             CboDirection = clsCommon.ToInt(f.At(6));
             ChkGroupByDoor = f.Flag(7, false);

@@ -68,6 +68,20 @@ namespace AppLib.Data.model
             return dt;
         }
 
+        /// <summary>The chosen doors of a list field as the door selections keep them (DoorID, DoorName, Index: the door picker adds each
+        /// pick's ID, name and group in that order; a saved door shows its ID), with the ID also as ControllerID and the ControllerChannel
+        /// and IntercomID that the event report reads.</summary>
+        public static DataTable DoorSelection(string list)
+        {
+            DataTable dt = new DataTable();
+            foreach (string column in new[] { "DoorID", "DoorName", "Index", "ControllerChannel", "IntercomID" })
+                dt.Columns.Add(column);
+            dt.Columns.Add("ControllerID", typeof(string), "DoorID");
+            foreach (DataRow row in Selection(list).Rows)
+                dt.Rows.Add(row["ID"], row["ID"]);
+            return dt;
+        }
+
         /// <summary>An empty table of chosen rosters as RosterSelection reads it (layer_code, the roster's ID, and name; the roster
         /// picker adds each pick in that order), with the ID also under each of the names given, which the roster reports read.</summary>
         public static DataTable NewRosterSelection(params string[] idColumns)
