@@ -29,6 +29,8 @@ namespace AppLib.Data.model
             dtUser.Columns.Add("EmployeeID");
             dtUser.Columns.Add("EmployeeName");
             dtUser.Columns.Add("Mode");
+            dtUser.Columns.Add("Badge_ID", typeof(string), "EmployeeID");
+            dtUser.Columns.Add("Combine", typeof(string), "EmployeeID");
 
             string[] f = Function.GetReportSettingsSelectedField(systemUserID, "HealthScreenSummaryReport").Split(new[] { "(Split)" }, StringSplitOptions.None);
             if (f.Length < 8) return;

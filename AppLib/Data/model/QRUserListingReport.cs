@@ -23,6 +23,8 @@ namespace AppLib.Data.model
             dtUser.Columns.Add("UserSystemID");
             dtUser.Columns.Add("DepartmentCode");
             dtUser.Columns.Add("DepartmentDesp");
+            dtUser.Columns.Add("Badge_ID", typeof(string), "UserSystemID");
+            dtUser.Columns.Add("Combine", typeof(string), "UserSystemID");
 
             string[] f = Function.GetReportSettingsSelectedField(systemUserID, "QR Code User Listing").Split('&');
             if (f.Length < 4) return;

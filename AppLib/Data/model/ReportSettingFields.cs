@@ -59,11 +59,13 @@ namespace AppLib.Data.model
             return fields[index] == "1" || fields[index] == "All" || string.Equals(fields[index], "True", StringComparison.OrdinalIgnoreCase);
         }
 
-        /// <summary>An empty table of chosen items (their ID, also as Badge_ID, UserID and ControllerID as the selection controls read it, and the shown text Combine).</summary>
+        /// <summary>An empty table of chosen items (their ID, also as Badge_ID, UserID and ControllerID as the selection controls read it, and the shown text Combine),
+        /// with the other names under which the report screens read a chosen user (left empty: only the ID is saved).</summary>
         public static DataTable NewSelection()
         {
             DataTable dt = new DataTable();
-            foreach (string column in new[] { "ID", "Badge_ID", "Combine", "UserID", "ControllerID" })
+            foreach (string column in new[] { "ID", "Badge_ID", "Combine", "UserID", "ControllerID", "UserKeyID", "WiegandNumber", "FullName", "Type",
+                "deptID", "groupID", "UserName", "UserIDnUserName", "DisplayName", "Expr" })
                 dt.Columns.Add(column);
             return dt;
         }

@@ -42,6 +42,8 @@ namespace Suite.Tests.Reports
                 Assert.Equal(new[] { "4", "6", "9" }, new[] { doors.Rows[0]["ControllerID"], doors.Rows[1]["ControllerID"], doors.Rows[2]["ControllerID"] });
                 Assert.Equal("Back door", doors.Rows[2]["DoorName"]);
                 Assert.Equal("", doors.Rows[2]["IntercomID"].ToString() + doors.Rows[2]["ControllerChannel"]);
+                Assert.Equal("12", o.dtUser.Rows[0]["Badge_ID"]);
+                Assert.Equal("", o.dtUser.Rows[0]["UserKeyID"].ToString() + o.dtUser.Rows[0]["WiegandNumber"]);
             }
             finally
             {
@@ -71,6 +73,24 @@ namespace Suite.Tests.Reports
                 Assert.Equal("7", weekly.Rows[0]["DepartmentId"]);
                 Assert.Equal("7", monthly.Rows[0]["Roster_ID"]);
                 Assert.Equal("Night", monthly.Rows[0]["Roster_Name"]);
+            }
+            finally
+            {
+                Forget(user);
+            }
+        }
+
+        [Fact]
+        public void SavedHealthScreenAndQRUsersComeBackAsTheUserSelectionReadsThem()
+        {
+            int user = NewSystemUser();
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0(Split)2026/12/01(Split)2026/12/05(Split)EmployeeID:12(Mode)(Split)1(Split)0(Split)1(Split)0", "HealthScreenSummaryReport"));
+            Assert.True(Function.InsertReportSettingSelectedField(user, "~15|&1&0&1", "QR Code User Listing"));
+            try
+            {
+                // UserSelection.GetUser reads Badge_ID, DisplayUser Combine
+                Assert.Equal("12", new HealthScreenSummary(user).dtUser.Rows[0]["Badge_ID"]);
+                Assert.Equal("15", new QRUserListingReport(user).dtUser.Rows[0]["Badge_ID"]);
             }
             finally
             {
