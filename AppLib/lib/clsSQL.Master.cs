@@ -7,10 +7,12 @@ namespace AppLib.lib
     {
         #region Departments
 
-        /// <summary>Every department.</summary>
+        /// <summary>Every department; also as the user picker's department tree reads it (DEPTCODE, PARENTDEPT: none at the top,
+        /// NAMEORIENT, IsCompany: a top department).</summary>
         public static DataTable Department_Get()
         {
-            return clsCommon.SQLDataTable("SELECT DepartmentID, DepartmentID AS ID, DepartmentName, ParentID, Description, Color FROM department ORDER BY DepartmentName");
+            return clsCommon.SQLDataTable("SELECT DepartmentID, DepartmentID AS ID, DepartmentName, ParentID, Description, Color, DepartmentID AS DEPTCODE, " +
+                "NULLIF(ParentID, 0) AS PARENTDEPT, DepartmentName AS NAMEORIENT, CASE WHEN ParentID = 0 THEN 1 ELSE 0 END AS IsCompany FROM department ORDER BY DepartmentName");
         }
 
         /// <summary>The departments under a parent.</summary>

@@ -37,11 +37,11 @@ namespace AppLib.lib
 
         /// <summary>
         /// A user's node of the user tree: ID, name (DepartmentName is the text shown), department
-        /// (Level, Memo0) and kind; the ID also as the ADMS import and delete read it (admissionID,
+        /// (Level, Memo0; DEPTCODEORG, as the user picker's department tree counts it) and kind; the ID also as the ADMS import and delete read it (admissionID,
         /// HIDDEN_ID as a number).
         /// </summary>
         private const string TreeViewItemColumns = "u.UserID AS ID, u.Name AS DepartmentName, u.Name AS Memo1, u.DepartmentID AS Level, u.DepartmentID AS Memo0, 0 AS UserType, " +
-            "u.UserID AS admissionID, CAST(u.UserID AS SIGNED) AS HIDDEN_ID ";
+            "u.UserID AS admissionID, CAST(u.UserID AS SIGNED) AS HIDDEN_ID, u.DepartmentID AS DEPTCODEORG ";
 
         /// <summary>The users with their departments, for the user tree.</summary>
         public static DataTable User_GetUser_TreeViewItem()

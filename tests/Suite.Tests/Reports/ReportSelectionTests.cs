@@ -97,5 +97,36 @@ namespace Suite.Tests.Reports
                 Forget(user);
             }
         }
+
+        [Fact]
+        public void TheUserPickersDepartmentTreeHangsEachDepartmentAndItsUsersUnderItsCompany()
+        {
+            NewSystemUser();
+            var p = new Dictionary<string, object> { ["@name"] = "ReportSelectionTests co", ["@user"] = "RST1" };
+            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID) VALUES (@name, 0)", p);
+            p["@co"] = clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = @name", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID) VALUES ('ReportSelectionTests dept', @co)", p);
+            p["@dept"] = clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = 'ReportSelectionTests dept'", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DepartmentID) VALUES (@user, 'Ann', @dept)", p);
+            try
+            {
+                // wUser.LoadDepartmentTreeView: the TABLERELATION of DEPTCODE to PARENTDEPT; a top row (no PARENTDEPT, IsCompany) is a company
+                DataSet set = new DataSet();
+                set.Tables.Add(clsSQL.Department_Get());
+                set.Relations.Add("TABLERELATION", set.Tables[0].Columns["DEPTCODE"], set.Tables[0].Columns["PARENTDEPT"]);
+                DataRow company = set.Tables[0].Select("DEPTCODE = " + p["@co"])[0];
+                DataRow child = company.GetChildRows("TABLERELATION")[0];
+
+                Assert.True(company.IsNull("PARENTDEPT"));
+                Assert.NotEqual("0", company["IsCompany"].ToString());
+                Assert.Equal("ReportSelectionTests dept", child["NAMEORIENT"]);
+                Assert.Single(clsSQL.User_GetUser_TreeViewItem().Select("DEPTCODEORG = " + child["DEPTCODE"]));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @user", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentName LIKE 'ReportSelectionTests%'", p);
+            }
+        }
     }
 }
