@@ -71,7 +71,7 @@ namespace Ingress.reports.popup
                 foreach (DataRow row in dt.Rows)
                 {
                     string id = row[0].ToString();
-                    lstItems.Items.Add(new CheckBox { Content = row[1].ToString(), Tag = id, IsChecked = all || (users == UserSelection && previous.Contains(id)) });
+                    lstItems.Items.Add(new CheckBox { Content = row[users ? "Name" : "DepartmentName"].ToString(), Tag = id, IsChecked = all || (users == UserSelection && previous.Contains(id)) });
                 }
             }
             chkAll.IsChecked = all;
