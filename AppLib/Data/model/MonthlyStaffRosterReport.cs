@@ -6,8 +6,9 @@ using AppLib.lib;
 namespace AppLib.Data.model
 {
     /// <summary>
-    /// The monthly staff roster report options a system user saved, fields separated by ';' in this order:
-    /// CboDateSelectedIndex, DateStart, DateEnd, bAllDuty, dtDuty, CboOrderBy, CboDirection, ChkScheCount, sDesignation. Defaults when none are saved.
+    /// The monthly staff roster report options a system user saved, as pnlReport_MonthlyStaffRoster writes them, separated by ',':
+    /// CboDateSelectedIndex, DateStart, DateEnd, the roster IDs ("All" for all; as many fields as rosters), CboOrderBy, CboDirection,
+    /// ChkScheCount, sDesignation. Defaults when none are saved.
     /// </summary>
     public class MonthlyStaffRosterReport
     {
@@ -29,18 +30,18 @@ namespace AppLib.Data.model
             dtDuty = ReportSettingFields.NewRosterSelection("Roster_ID");
             dtDuty.Columns.Add("Roster_Name", typeof(string), "name");
             sDesignation = string.Empty;
-            ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, clsLanguage.MonthlyStaffRoster));
-            if (f.Count == 0) return;
-            CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
-            DateStart = ReportSettingFields.DateText(f.At(1), DateStart);
-            DateEnd = ReportSettingFields.DateText(f.At(2), DateEnd);
-            bAllDuty = f.Flag(3, true);
-            foreach (string id in f.At(4).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
-                dtDuty.Rows.Add(id.Trim(), id.Trim());
-            CboOrderBy = clsCommon.ToInt(f.At(5));
-            CboDirection = clsCommon.ToInt(f.At(6));
-            ChkScheCount = f.Flag(7, false);
-            sDesignation = f.At(8);
+            string[] f = Function.GetReportSettingsSelectedField(systemUserID, clsLanguage.MonthlyStaffRoster).Split(',');
+            if (f.Length < 8) return;
+            CboDateSelectedIndex = clsCommon.ToInt(f[0]);
+            DateStart = ReportSettingFields.DateText(f[1], DateStart);
+            DateEnd = ReportSettingFields.DateText(f[2], DateEnd);
+            bAllDuty = f[3] == "All";
+            for (int i = 3; !bAllDuty && i < f.Length - 4; i++)
+                dtDuty.Rows.Add(f[i], f[i]);
+            CboOrderBy = clsCommon.ToInt(f[f.Length - 4]);
+            CboDirection = clsCommon.ToInt(f[f.Length - 3]);
+            ChkScheCount = f[f.Length - 2] == "1";
+            sDesignation = f[f.Length - 1].Trim();
         }
     }
 }

@@ -128,7 +128,7 @@ namespace Suite.Tests.Reports
         {
             int user = NewSystemUser();
             Assert.True(Function.InsertReportSettingSelectedField(user, "1;01 Dec 2026;05 Dec 2026;0;2;1;SN9", "PTADReportNo"));
-            Assert.True(Function.InsertReportSettingSelectedField(user, "1;01 Dec 2026;05 Dec 2026;1;;2;1;1;", clsLanguage.MonthlyStaffRoster));
+            Assert.True(Function.InsertReportSettingSelectedField(user, "1,2026-12-01,2026-12-05,All,2,1,1, ", clsLanguage.MonthlyStaffRoster));
 
             DeviceActivityReport device = new DeviceActivityReport(user);
             MonthlyStaffRosterReport roster = new MonthlyStaffRosterReport(user);

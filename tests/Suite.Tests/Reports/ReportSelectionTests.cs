@@ -56,6 +56,8 @@ namespace Suite.Tests.Reports
         {
             int user = NewSystemUser();
             Assert.True(Function.InsertReportSettingSelectedField(user, "0;2026/01/02 08:00;2026/01/09 17:00;[5],;2;1;1", "DutyCalendar"));
+            // pnlReport_MonthlyStaffRoster.SaveSettings: the roster IDs as fields of their own
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0,2026-01-02,2026-01-09,3,4,2,1,1, ", clsLanguage.MonthlyStaffRoster));
             try
             {
                 // RosterSelection.dtGroupDutyRoster (a copy), then wAttendance adds (the roster's ID, its name)
@@ -63,7 +65,8 @@ namespace Suite.Tests.Reports
                 duty.Rows.Add("7", "Night");
                 DataTable weekly = new WeeklyStaffRosterReport(user).dtDuty.Copy();
                 weekly.Rows.Add("7", "Night");
-                DataTable monthly = new MonthlyStaffRosterReport(user).dtDuty.Copy();
+                MonthlyStaffRosterReport saved = new MonthlyStaffRosterReport(user);
+                DataTable monthly = saved.dtDuty.Copy();
                 monthly.Rows.Add("7", "Night");
 
                 // GetRosterID and DisplayRoster read layer_code and name
@@ -71,8 +74,9 @@ namespace Suite.Tests.Reports
                 Assert.Equal("7", duty.Rows[1]["DutyRosterID"]);
                 Assert.Equal("7", duty.Rows[1]["RosterID"]);
                 Assert.Equal("7", weekly.Rows[0]["DepartmentId"]);
-                Assert.Equal("7", monthly.Rows[0]["Roster_ID"]);
-                Assert.Equal("Night", monthly.Rows[0]["Roster_Name"]);
+                Assert.Equal(new[] { "3", "4", "7" }, new[] { monthly.Rows[0]["Roster_ID"], monthly.Rows[1]["Roster_ID"], monthly.Rows[2]["Roster_ID"] });
+                Assert.Equal("Night", monthly.Rows[2]["Roster_Name"]);
+                Assert.Equal(2, saved.CboOrderBy);
             }
             finally
             {
