@@ -27,12 +27,12 @@ namespace AppLib.Data
             return clsCommon.SQLDataTable(sql + " ORDER BY d.DeviceName", parameters);
         }
 
-        /// <summary>The emergency doors (door type "2"), with the columns of clsFuncs.GetAllDoor and their TYPE.</summary>
+        /// <summary>The emergency doors (door type "2"), with the columns of clsFuncs.GetAllDoor (and of its wDoor ones) and their TYPE.</summary>
         public static DataTable GetAllEmergencyDoor()
         {
             return clsCommon.SQLDataTable("SELECT d.DoorID AS id, d.DoorID AS doorid, d.DoorName AS name, d.DoorName AS description, d.DoorGroupID AS parentgroup, " +
                 "d.DoorType AS doortype, d.DoorType AS waccess, d.DoorType AS TYPE, d.DoorID AS ioaddress, COALESCE(s.StatusCode, 255) AS status, COALESCE(s.Status, '') AS doorstatus, " +
-                "CASE WHEN EXISTS (SELECT 1 FROM camera c WHERE c.DoorID = d.DoorID) THEN 'True' ELSE 'False' END AS hascamera " +
+                "CASE WHEN EXISTS (SELECT 1 FROM camera c WHERE c.DoorID = d.DoorID) THEN 'True' ELSE 'False' END AS hascamera, " + clsFuncs.WDoorColumns +
                 "FROM door d LEFT JOIN doorstate s ON s.DoorID = d.DoorID WHERE d.DoorType = '2' ORDER BY d.DoorName");
         }
 

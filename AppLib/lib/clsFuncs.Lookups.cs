@@ -72,10 +72,10 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT * FROM department ORDER BY DepartmentName");
         }
 
-        /// <summary>All door groups.</summary>
+        /// <summary>All door groups (each also under its key in the reports' door picker, Door_Group_LEVEL_ID).</summary>
         public static DataTable GetTable_DoorGroup()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM doorgroup ORDER BY Name");
+            return clsCommon.SQLDataTable("SELECT *, CAST(DoorGroupID AS CHAR) AS Door_Group_LEVEL_ID FROM doorgroup ORDER BY Name");
         }
 
         /// <summary>The IDs of all users (employees).</summary>

@@ -33,19 +33,24 @@ namespace AppLib.lib
             return names.Count == 0 ? "1=1" : sColumn + " IN (" + string.Join(", ", names) + ")";
         }
 
+        /// <summary>A door's group as the reports' door picker (wDoor) reads it: DOOR_GROUP, its group's key there (ROOT_GROUP_ID for none), and DOOR_TYPE.</summary>
+        internal const string WDoorColumns = "CASE WHEN d.DoorGroupID = 0 THEN 'ROOT_GROUP_ID' ELSE CAST(d.DoorGroupID AS CHAR) END AS DOOR_GROUP, d.DoorType AS DOOR_TYPE ";
+
         /// <summary>
         /// Every door with the columns the door screens read: id, doorid, name, description,
         /// parentgroup (its door group), doortype and waccess (its type), ioaddress (the ID its
         /// cameras name), status (its state code, 255 when normal), doorstatus (its state) and
         /// hascamera; doorName, doorgroupID and IconPath (none) as the door picker (DoorTree) reads
-        /// them. The door list holds no per-role list, so isMaster gives the same doors.
+        /// them; DOOR_GROUP (its group's Door_Group_LEVEL_ID, ROOT_GROUP_ID for none) and DOOR_TYPE as
+        /// the reports' door picker (wDoor) reads them. The door list holds no per-role list, so
+        /// isMaster gives the same doors.
         /// </summary>
         public static DataTable GetAllDoor(bool isMaster = false)
         {
             return clsCommon.SQLDataTable("SELECT d.DoorID AS id, d.DoorID AS doorid, d.DoorName AS name, d.DoorName AS description, d.DoorGroupID AS parentgroup, " +
                 "d.DoorType AS doortype, d.DoorType AS waccess, d.DoorID AS ioaddress, COALESCE(s.StatusCode, 255) AS status, COALESCE(s.Status, '') AS doorstatus, " +
                 "CASE WHEN EXISTS (SELECT 1 FROM camera c WHERE c.DoorID = d.DoorID) THEN 'True' ELSE 'False' END AS hascamera, " +
-                "d.DoorName AS doorName, d.DoorGroupID AS doorgroupID, '' AS IconPath " +
+                "d.DoorName AS doorName, d.DoorGroupID AS doorgroupID, '' AS IconPath, " + WDoorColumns +
                 "FROM door d LEFT JOIN doorstate s ON s.DoorID = d.DoorID ORDER BY d.DoorName");
         }
 
@@ -53,12 +58,16 @@ namespace AppLib.lib
         /// The door groups as a tree: id, parentid (null for a top group), name, description and
         /// permission ("1": shown under the user's door-group role); doorGroupID, doorGroupname and
         /// IconPath (none) as the door picker (DoorTree) reads them; FKIdDoorGroup (its parent, 0 at
-        /// the top) as the door group panel walks them.
+        /// the top) as the door group panel walks them; Door_Group_LEVEL_ID, DOOR_GROUP_PARENTID (null at
+        /// the top), DOOR_GROUP_LEVEL, DOOR_GROUP_ID and DOOR_GROUP_NAME as the reports' door picker
+        /// (wDoor) builds its tree of them.
         /// </summary>
         public static DataTable GetAllDoorGroup(bool isMaster = false)
         {
             return clsCommon.SQLDataTable("SELECT DoorGroupID AS id, CASE WHEN ParentID = 0 THEN NULL ELSE ParentID END AS parentid, Name AS name, Name AS description, '1' AS permission, " +
-                "DoorGroupID AS doorGroupID, Name AS doorGroupname, '' AS IconPath, ParentID AS FKIdDoorGroup " +
+                "DoorGroupID AS doorGroupID, Name AS doorGroupname, '' AS IconPath, ParentID AS FKIdDoorGroup, CAST(DoorGroupID AS CHAR) AS Door_Group_LEVEL_ID, " +
+                "CASE WHEN ParentID = 0 THEN NULL ELSE CAST(ParentID AS CHAR) END AS DOOR_GROUP_PARENTID, CAST(DoorGroupID AS CHAR) AS DOOR_GROUP_LEVEL, " +
+                "DoorGroupID AS DOOR_GROUP_ID, Name AS DOOR_GROUP_NAME " +
                 "FROM doorgroup ORDER BY Name");
         }
 

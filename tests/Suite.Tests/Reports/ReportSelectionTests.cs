@@ -132,5 +132,39 @@ namespace Suite.Tests.Reports
                 clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentName LIKE 'ReportSelectionTests%'", p);
             }
         }
+
+        [Fact]
+        public void TheDoorPickerHangsEachDoorUnderItsGroupAndTheUngroupedUnderTheRoot()
+        {
+            NewSystemUser();
+            var p = new Dictionary<string, object> { ["@name"] = "ReportSelectionTests group" };
+            clsCommon.SQLUpdateCommand("INSERT INTO doorgroup (Name, ParentID) VALUES (@name, 0)", p);
+            p["@top"] = clsCommon.SQLGetSingleRecord("SELECT DoorGroupID FROM doorgroup WHERE Name = @name", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO doorgroup (Name, ParentID) VALUES ('ReportSelectionTests sub', @top)", p);
+            p["@sub"] = clsCommon.SQLGetSingleRecord("SELECT DoorGroupID FROM doorgroup WHERE Name = 'ReportSelectionTests sub'", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DoorGroupID) VALUES ('ReportSelectionTests in', @sub), ('ReportSelectionTests out', 0)", p);
+            try
+            {
+                // wDoor.LoadDefaultCreateDoorGroupNode: the relation of Door_Group_LEVEL_ID to DOOR_GROUP_PARENTID, doors by DOOR_GROUP
+                DataSet set = new DataSet();
+                set.Tables.Add(clsFuncs.GetAllDoorGroup(false));
+                set.Relations.Add("Door_Group_LEVEL_ID", set.Tables[0].Columns["Door_Group_LEVEL_ID"], set.Tables[0].Columns["DOOR_GROUP_PARENTID"]);
+                DataRow top = set.Tables[0].Select("DOOR_GROUP_ID = " + p["@top"])[0];
+                DataRow sub = top.GetChildRows("Door_Group_LEVEL_ID")[0];
+                DataTable doors = clsFuncs.GetAllDoor(true);
+
+                Assert.True(top.IsNull("DOOR_GROUP_PARENTID"));
+                Assert.Equal("ReportSelectionTests sub", sub["DOOR_GROUP_NAME"]);
+                Assert.Equal("ReportSelectionTests in", doors.Select("DOOR_GROUP = '" + sub["Door_Group_LEVEL_ID"] + "'")[0]["NAME"]);
+                Assert.Contains(doors.Select("DOOR_GROUP = 'ROOT_GROUP_ID'"), r => r["NAME"].ToString() == "ReportSelectionTests out");
+                // the role check's lookup of a top group's parent finds none and does not throw
+                Assert.Empty(clsFuncs.GetTable_DoorGroup().Select("Door_Group_LEVEL_ID = ''"));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorName LIKE 'ReportSelectionTests%'", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM doorgroup WHERE Name LIKE 'ReportSelectionTests%'", p);
+            }
+        }
     }
 }
