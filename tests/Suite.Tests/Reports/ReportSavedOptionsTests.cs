@@ -16,14 +16,14 @@ namespace Suite.Tests.Reports
     {
         private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
 
-        private static int NewSystemUser()
+        internal static int NewSystemUser()
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
             return new Random().Next(100000, 999999);
         }
 
-        private static void Forget(int user)
+        internal static void Forget(int user)
         {
             clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = @user", new Dictionary<string, object> { ["@user"] = user });
         }

@@ -1,10 +1,7 @@
-using System;
 using System.Collections.Generic;
 using System.Data;
-using AppLib;
 using AppLib.Data;
 using AppLib.Data.model;
-using AppLib.IngressLib;
 using AppLib.lib;
 using Xunit;
 
@@ -15,22 +12,10 @@ namespace Suite.Tests.Reports
     [Collection("SystemSettings")]
     public class ReportSelectionTests
     {
-        private static int NewSystemUser()
-        {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
-            return new Random().Next(100000, 999999);
-        }
-
-        private static void Forget(int user)
-        {
-            clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = @user", new Dictionary<string, object> { ["@user"] = user });
-        }
-
         [Fact]
         public void TheEventReportsDoorsAndUsersComeUnderTheNamesItSavesThemBy()
         {
-            int user = NewSystemUser();
+            int user = ReportSavedOptionsTests.NewSystemUser();
             Assert.True(Function.InsertReportSettingSelectedField(user, "0<@>x<@>y<@>True;True;;<@>4,6<@>12<@>1<@>0<@>1", "AccessControlEvent"));
             try
             {
@@ -47,14 +32,14 @@ namespace Suite.Tests.Reports
             }
             finally
             {
-                Forget(user);
+                ReportSavedOptionsTests.Forget(user);
             }
         }
 
         [Fact]
         public void TheRosterReportsReadAPickedRosterUnderTheirNames()
         {
-            int user = NewSystemUser();
+            int user = ReportSavedOptionsTests.NewSystemUser();
             Assert.True(Function.InsertReportSettingSelectedField(user, "0;2026/01/02 08:00;2026/01/09 17:00;[5],;2;1;1", "DutyCalendar"));
             // pnlReport_MonthlyStaffRoster.SaveSettings: the roster IDs as fields of their own
             Assert.True(Function.InsertReportSettingSelectedField(user, "0,2026-01-02,2026-01-09,3,4,2,1,1, ", clsLanguage.MonthlyStaffRoster));
@@ -80,14 +65,14 @@ namespace Suite.Tests.Reports
             }
             finally
             {
-                Forget(user);
+                ReportSavedOptionsTests.Forget(user);
             }
         }
 
         [Fact]
         public void SavedHealthScreenAndQRUsersComeBackAsTheUserSelectionReadsThem()
         {
-            int user = NewSystemUser();
+            int user = ReportSavedOptionsTests.NewSystemUser();
             Assert.True(Function.InsertReportSettingSelectedField(user, "0(Split)2026/12/01(Split)2026/12/05(Split)EmployeeID:12(Mode)(Split)1(Split)0(Split)1(Split)0", "HealthScreenSummaryReport"));
             Assert.True(Function.InsertReportSettingSelectedField(user, "~15|&1&0&1", "QR Code User Listing"));
             try
@@ -98,14 +83,14 @@ namespace Suite.Tests.Reports
             }
             finally
             {
-                Forget(user);
+                ReportSavedOptionsTests.Forget(user);
             }
         }
 
         [Fact]
         public void TheUserPickersDepartmentTreeHangsEachDepartmentAndItsUsersUnderItsCompany()
         {
-            NewSystemUser();
+            ReportSavedOptionsTests.NewSystemUser();
             var p = new Dictionary<string, object> { ["@name"] = "ReportSelectionTests co", ["@user"] = "RST1" };
             clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID) VALUES (@name, 0)", p);
             p["@co"] = clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = @name", p);
@@ -136,7 +121,7 @@ namespace Suite.Tests.Reports
         [Fact]
         public void TheDoorPickerHangsEachDoorUnderItsGroupAndTheUngroupedUnderTheRoot()
         {
-            NewSystemUser();
+            ReportSavedOptionsTests.NewSystemUser();
             var p = new Dictionary<string, object> { ["@name"] = "ReportSelectionTests group" };
             clsCommon.SQLUpdateCommand("INSERT INTO doorgroup (Name, ParentID) VALUES (@name, 0)", p);
             p["@top"] = clsCommon.SQLGetSingleRecord("SELECT DoorGroupID FROM doorgroup WHERE Name = @name", p);
