@@ -19,11 +19,12 @@ namespace AppLib.Data.model
         public ClockingScheduleReport(int systemUserID)
         {
             bAllSchedule = true;
-            dtSchedule = ReportSettingFields.NewSelection();
+            dtSchedule = ReportSettingFields.NewPickedSelection("road_group_layer_code", "schedule");
             ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Clocking_Schedule"));
             if (f.Count == 0) return;
             bAllSchedule = f.Flag(0, true);
-            dtSchedule = ReportSettingFields.Selection(f.At(1));
+            foreach (DataRow row in ReportSettingFields.Selection(f.At(1)).Rows)
+                dtSchedule.Rows.Add(row["ID"], row["ID"]);
             CboOrderBy = clsCommon.ToInt(f.At(2));
             CboDirection = clsCommon.ToInt(f.At(3));
         }

@@ -24,7 +24,7 @@ namespace AppLib.Data.model
             DateStart = DateTime.Today.ToString("yyyy/MM/dd HH:mm");
             DateEnd = DateTime.Today.AddDays(1).AddMinutes(-1).ToString("yyyy/MM/dd HH:mm");
             bAllDuty = true;
-            dtDuty = ReportSettingFields.NewRosterSelection("DutyRosterID", "DutyRosterID1", "RosterID");
+            dtDuty = ReportSettingFields.NewPickedSelection("layer_code", "roster", "DutyRosterID", "DutyRosterID1", "RosterID");
 
             string[] f = Function.GetReportSettingsSelectedField(systemUserID, "DutyCalendar").Split(';');
             if (f.Length < 7) return;

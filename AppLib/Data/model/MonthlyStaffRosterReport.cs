@@ -27,7 +27,7 @@ namespace AppLib.Data.model
             DateEnd = DateTime.Today.AddDays(1).AddMinutes(-1).ToString("dd MMM yyyy hh:mm tt");
             DateStart = DateTime.Today.ToString("dd MMM yyyy hh:mm tt");
             bAllDuty = true;
-            dtDuty = ReportSettingFields.NewRosterSelection("Roster_ID");
+            dtDuty = ReportSettingFields.NewPickedSelection("layer_code", "roster", "Roster_ID");
             dtDuty.Columns.Add("Roster_Name", typeof(string), "name");
             sDesignation = string.Empty;
             string[] f = Function.GetReportSettingsSelectedField(systemUserID, clsLanguage.MonthlyStaffRoster).Split(',');

@@ -84,15 +84,18 @@ namespace AppLib.Data.model
             return dt;
         }
 
-        /// <summary>An empty table of chosen rosters as RosterSelection reads it (layer_code, the roster's ID, and name; the roster
-        /// picker adds each pick in that order), with the ID also under each of the names given, which the roster reports read.</summary>
-        public static DataTable NewRosterSelection(params string[] idColumns)
+        /// <summary>An empty table of chosen rosters or schedules as RosterSelection and ScheduleSelection read it (the ID under
+        /// keyColumn, and name; the roster and schedule picker, wAttendance, adds each pick in that order and ticks the earlier picks
+        /// it finds by Key1 and Type), with the ID also under each of the names given, which the roster reports read.</summary>
+        public static DataTable NewPickedSelection(string keyColumn, string type, params string[] idColumns)
         {
             DataTable dt = new DataTable();
-            dt.Columns.Add("layer_code");
+            dt.Columns.Add(keyColumn);
             dt.Columns.Add("name");
+            dt.Columns.Add("Key1", typeof(string), keyColumn);
+            dt.Columns.Add("Type", typeof(string), "'" + type + "'");
             foreach (string column in idColumns)
-                dt.Columns.Add(column, typeof(string), "layer_code");
+                dt.Columns.Add(column, typeof(string), keyColumn);
             return dt;
         }
 

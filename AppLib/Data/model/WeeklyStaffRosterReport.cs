@@ -23,7 +23,7 @@ namespace AppLib.Data.model
             DateStart = DateTime.Today.ToString("dd MMM yyyy hh:mm tt");
             DateEnd = DateTime.Today.AddDays(1).AddMinutes(-1).ToString("dd MMM yyyy hh:mm tt");
             bAllDuty = true;
-            dtDuty = ReportSettingFields.NewRosterSelection("DepartmentId", "DutyId");
+            dtDuty = ReportSettingFields.NewPickedSelection("layer_code", "roster", "DepartmentId", "DutyId");
 
             string[] f = Function.GetReportSettingsSelectedField(systemUserID, "40").Split('|');
             if (f.Length < 6) return;

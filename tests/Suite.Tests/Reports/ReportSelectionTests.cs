@@ -37,7 +37,7 @@ namespace Suite.Tests.Reports
         }
 
         [Fact]
-        public void TheRosterReportsReadAPickedRosterUnderTheirNames()
+        public void TheRosterAndScheduleReportsReadAPickedRosterUnderTheirNames()
         {
             int user = ReportSavedOptionsTests.NewSystemUser();
             Assert.True(Function.InsertReportSettingSelectedField(user, "0;2026/01/02 08:00;2026/01/09 17:00;[5],;2;1;1", "DutyCalendar"));
@@ -62,6 +62,11 @@ namespace Suite.Tests.Reports
                 Assert.Equal(new[] { "3", "4", "7" }, new[] { monthly.Rows[0]["Roster_ID"], monthly.Rows[1]["Roster_ID"], monthly.Rows[2]["Roster_ID"] });
                 Assert.Equal("Night", monthly.Rows[2]["Roster_Name"]);
                 Assert.Equal(2, saved.CboOrderBy);
+                // wAttendance ticks the earlier picks it finds by Key1 and Type (a schedule's Key1 as a number)
+                Assert.Single(duty.Select("Key1='7' and Type='roster'"));
+                DataTable schedules = new ClockingScheduleReport(user).dtSchedule.Copy();
+                schedules.Rows.Add("3", "Day");
+                Assert.Equal("3", schedules.Select("Type='schedule' and Key1=3")[0]["road_group_layer_code"]);
             }
             finally
             {
