@@ -59,12 +59,43 @@ namespace AppLib.Data.model
             return fields[index] == "1" || fields[index] == "All" || string.Equals(fields[index], "True", StringComparison.OrdinalIgnoreCase);
         }
 
-        /// <summary>An empty table of chosen items (their ID, also as Badge_ID, UserID and ControllerID as the selection controls read it, and the shown text Combine).</summary>
+        /// <summary>An empty table of chosen items (their ID, also as Badge_ID, UserID and ControllerID as the selection controls read it, and the shown text Combine),
+        /// with the other names under which the report screens read a chosen user (left empty: only the ID is saved).</summary>
         public static DataTable NewSelection()
         {
             DataTable dt = new DataTable();
-            foreach (string column in new[] { "ID", "Badge_ID", "Combine", "UserID", "ControllerID" })
+            foreach (string column in new[] { "ID", "Badge_ID", "Combine", "UserID", "ControllerID", "UserKeyID", "WiegandNumber", "FullName", "Type",
+                "deptID", "groupID", "UserName", "UserIDnUserName", "DisplayName", "Expr" })
                 dt.Columns.Add(column);
+            return dt;
+        }
+
+        /// <summary>The chosen doors of a list field as the door selections keep them (DoorID, DoorName, Index: the door picker adds each
+        /// pick's ID, name and group in that order; a saved door shows its ID), with the ID also as ControllerID and the ControllerChannel
+        /// and IntercomID that the event report reads.</summary>
+        public static DataTable DoorSelection(string list)
+        {
+            DataTable dt = new DataTable();
+            foreach (string column in new[] { "DoorID", "DoorName", "Index", "ControllerChannel", "IntercomID" })
+                dt.Columns.Add(column);
+            dt.Columns.Add("ControllerID", typeof(string), "DoorID");
+            foreach (DataRow row in Selection(list).Rows)
+                dt.Rows.Add(row["ID"], row["ID"]);
+            return dt;
+        }
+
+        /// <summary>An empty table of chosen rosters or schedules as RosterSelection and ScheduleSelection read it (the ID under
+        /// keyColumn, and name; the roster and schedule picker, wAttendance, adds each pick in that order and ticks the earlier picks
+        /// it finds by Key1 and Type), with the ID also under each of the names given, which the roster reports read.</summary>
+        public static DataTable NewPickedSelection(string keyColumn, string type, params string[] idColumns)
+        {
+            DataTable dt = new DataTable();
+            dt.Columns.Add(keyColumn);
+            dt.Columns.Add("name");
+            dt.Columns.Add("Key1", typeof(string), keyColumn);
+            dt.Columns.Add("Type", typeof(string), "'" + type + "'");
+            foreach (string column in idColumns)
+                dt.Columns.Add(column, typeof(string), keyColumn);
             return dt;
         }
 

@@ -16,14 +16,14 @@ namespace Suite.Tests.Reports
     {
         private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
 
-        private static int NewSystemUser()
+        internal static int NewSystemUser()
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
             return new Random().Next(100000, 999999);
         }
 
-        private static void Forget(int user)
+        internal static void Forget(int user)
         {
             clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = @user", new Dictionary<string, object> { ["@user"] = user });
         }
@@ -128,7 +128,7 @@ namespace Suite.Tests.Reports
         {
             int user = NewSystemUser();
             Assert.True(Function.InsertReportSettingSelectedField(user, "1;01 Dec 2026;05 Dec 2026;0;2;1;SN9", "PTADReportNo"));
-            Assert.True(Function.InsertReportSettingSelectedField(user, "1;01 Dec 2026;05 Dec 2026;1;;2;1;1;", clsLanguage.MonthlyStaffRoster));
+            Assert.True(Function.InsertReportSettingSelectedField(user, "1,2026-12-01,2026-12-05,All,2,1,1, ", clsLanguage.MonthlyStaffRoster));
 
             DeviceActivityReport device = new DeviceActivityReport(user);
             MonthlyStaffRosterReport roster = new MonthlyStaffRosterReport(user);

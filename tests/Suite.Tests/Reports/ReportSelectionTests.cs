@@ -1,0 +1,160 @@
+using System.Collections.Generic;
+using System.Data;
+using AppLib.Data;
+using AppLib.Data.model;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.Reports
+{
+    /// <summary>The chosen doors, users and rosters a report screen opens with (its saved options), which its selection control and the
+    /// first-commit pickers then fill by position, read under the names the screens read.</summary>
+    [Collection("SystemSettings")]
+    public class ReportSelectionTests
+    {
+        [Fact]
+        public void TheEventReportsDoorsAndUsersComeUnderTheNamesItSavesThemBy()
+        {
+            int user = ReportSavedOptionsTests.NewSystemUser();
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0<@>x<@>y<@>True;True;;<@>4,6<@>12<@>1<@>0<@>1", "AccessControlEvent"));
+            try
+            {
+                EventLogReport o = new EventLogReport(user);
+                // pnlReport_AccessControl_Event: DoorSel.dtDoor (a copy), then wDoor adds (id, name, group)
+                DataTable doors = o.dtDoor.Copy();
+                doors.Rows.Add("9", "Back door", "");
+
+                Assert.Equal(new[] { "4", "6", "9" }, new[] { doors.Rows[0]["ControllerID"], doors.Rows[1]["ControllerID"], doors.Rows[2]["ControllerID"] });
+                Assert.Equal("Back door", doors.Rows[2]["DoorName"]);
+                Assert.Equal("", doors.Rows[2]["IntercomID"].ToString() + doors.Rows[2]["ControllerChannel"]);
+                Assert.Equal("12", o.dtUser.Rows[0]["Badge_ID"]);
+                Assert.Equal("", o.dtUser.Rows[0]["UserKeyID"].ToString() + o.dtUser.Rows[0]["WiegandNumber"]);
+            }
+            finally
+            {
+                ReportSavedOptionsTests.Forget(user);
+            }
+        }
+
+        [Fact]
+        public void TheRosterAndScheduleReportsReadAPickedRosterUnderTheirNames()
+        {
+            int user = ReportSavedOptionsTests.NewSystemUser();
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0;2026/01/02 08:00;2026/01/09 17:00;[5],;2;1;1", "DutyCalendar"));
+            // pnlReport_MonthlyStaffRoster.SaveSettings: the roster IDs as fields of their own
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0,2026-01-02,2026-01-09,3,4,2,1,1, ", clsLanguage.MonthlyStaffRoster));
+            try
+            {
+                // RosterSelection.dtGroupDutyRoster (a copy), then wAttendance adds (the roster's ID, its name)
+                DataTable duty = new DutyCalendarReport(user).dtDuty.Copy();
+                duty.Rows.Add("7", "Night");
+                DataTable weekly = new WeeklyStaffRosterReport(user).dtDuty.Copy();
+                weekly.Rows.Add("7", "Night");
+                MonthlyStaffRosterReport saved = new MonthlyStaffRosterReport(user);
+                DataTable monthly = saved.dtDuty.Copy();
+                monthly.Rows.Add("7", "Night");
+
+                // GetRosterID and DisplayRoster read layer_code and name
+                Assert.Equal("5", duty.Rows[0]["layer_code"]);
+                Assert.Equal("7", duty.Rows[1]["DutyRosterID"]);
+                Assert.Equal("7", duty.Rows[1]["RosterID"]);
+                Assert.Equal("7", weekly.Rows[0]["DepartmentId"]);
+                Assert.Equal(new[] { "3", "4", "7" }, new[] { monthly.Rows[0]["Roster_ID"], monthly.Rows[1]["Roster_ID"], monthly.Rows[2]["Roster_ID"] });
+                Assert.Equal("Night", monthly.Rows[2]["Roster_Name"]);
+                Assert.Equal(2, saved.CboOrderBy);
+                // wAttendance ticks the earlier picks it finds by Key1 and Type (a schedule's Key1 as a number)
+                Assert.Single(duty.Select("Key1='7' and Type='roster'"));
+                DataTable schedules = new ClockingScheduleReport(user).dtSchedule.Copy();
+                schedules.Rows.Add("3", "Day");
+                Assert.Equal("3", schedules.Select("Type='schedule' and Key1=3")[0]["road_group_layer_code"]);
+            }
+            finally
+            {
+                ReportSavedOptionsTests.Forget(user);
+            }
+        }
+
+        [Fact]
+        public void SavedHealthScreenAndQRUsersComeBackAsTheUserSelectionReadsThem()
+        {
+            int user = ReportSavedOptionsTests.NewSystemUser();
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0(Split)2026/12/01(Split)2026/12/05(Split)EmployeeID:12(Mode)(Split)1(Split)0(Split)1(Split)0", "HealthScreenSummaryReport"));
+            Assert.True(Function.InsertReportSettingSelectedField(user, "~15|&1&0&1", "QR Code User Listing"));
+            try
+            {
+                // UserSelection.GetUser reads Badge_ID, DisplayUser Combine
+                Assert.Equal("12", new HealthScreenSummary(user).dtUser.Rows[0]["Badge_ID"]);
+                Assert.Equal("15", new QRUserListingReport(user).dtUser.Rows[0]["Badge_ID"]);
+            }
+            finally
+            {
+                ReportSavedOptionsTests.Forget(user);
+            }
+        }
+
+        [Fact]
+        public void TheUserPickersDepartmentTreeHangsEachDepartmentAndItsUsersUnderItsCompany()
+        {
+            ReportSavedOptionsTests.NewSystemUser();
+            var p = new Dictionary<string, object> { ["@name"] = "ReportSelectionTests co", ["@user"] = "RST1" };
+            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID) VALUES (@name, 0)", p);
+            p["@co"] = clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = @name", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID) VALUES ('ReportSelectionTests dept', @co)", p);
+            p["@dept"] = clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = 'ReportSelectionTests dept'", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DepartmentID) VALUES (@user, 'Ann', @dept)", p);
+            try
+            {
+                // wUser.LoadDepartmentTreeView: the TABLERELATION of DEPTCODE to PARENTDEPT; a top row (no PARENTDEPT, IsCompany) is a company
+                DataSet set = new DataSet();
+                set.Tables.Add(clsSQL.Department_Get());
+                set.Relations.Add("TABLERELATION", set.Tables[0].Columns["DEPTCODE"], set.Tables[0].Columns["PARENTDEPT"]);
+                DataRow company = set.Tables[0].Select("DEPTCODE = " + p["@co"])[0];
+                DataRow child = company.GetChildRows("TABLERELATION")[0];
+
+                Assert.True(company.IsNull("PARENTDEPT"));
+                Assert.NotEqual("0", company["IsCompany"].ToString());
+                Assert.Equal("ReportSelectionTests dept", child["NAMEORIENT"]);
+                Assert.Single(clsSQL.User_GetUser_TreeViewItem().Select("DEPTCODEORG = " + child["DEPTCODE"]));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @user", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentName LIKE 'ReportSelectionTests%'", p);
+            }
+        }
+
+        [Fact]
+        public void TheDoorPickerHangsEachDoorUnderItsGroupAndTheUngroupedUnderTheRoot()
+        {
+            ReportSavedOptionsTests.NewSystemUser();
+            var p = new Dictionary<string, object> { ["@name"] = "ReportSelectionTests group" };
+            clsCommon.SQLUpdateCommand("INSERT INTO doorgroup (Name, ParentID) VALUES (@name, 0)", p);
+            p["@top"] = clsCommon.SQLGetSingleRecord("SELECT DoorGroupID FROM doorgroup WHERE Name = @name", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO doorgroup (Name, ParentID) VALUES ('ReportSelectionTests sub', @top)", p);
+            p["@sub"] = clsCommon.SQLGetSingleRecord("SELECT DoorGroupID FROM doorgroup WHERE Name = 'ReportSelectionTests sub'", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DoorGroupID) VALUES ('ReportSelectionTests in', @sub), ('ReportSelectionTests out', 0)", p);
+            try
+            {
+                // wDoor.LoadDefaultCreateDoorGroupNode: the relation of Door_Group_LEVEL_ID to DOOR_GROUP_PARENTID, doors by DOOR_GROUP
+                DataSet set = new DataSet();
+                set.Tables.Add(clsFuncs.GetAllDoorGroup(false));
+                set.Relations.Add("Door_Group_LEVEL_ID", set.Tables[0].Columns["Door_Group_LEVEL_ID"], set.Tables[0].Columns["DOOR_GROUP_PARENTID"]);
+                DataRow top = set.Tables[0].Select("DOOR_GROUP_ID = " + p["@top"])[0];
+                DataRow sub = top.GetChildRows("Door_Group_LEVEL_ID")[0];
+                DataTable doors = clsFuncs.GetAllDoor(true);
+
+                Assert.True(top.IsNull("DOOR_GROUP_PARENTID"));
+                Assert.Equal("ReportSelectionTests sub", sub["DOOR_GROUP_NAME"]);
+                Assert.Equal("ReportSelectionTests in", doors.Select("DOOR_GROUP = '" + sub["Door_Group_LEVEL_ID"] + "'")[0]["NAME"]);
+                Assert.Contains(doors.Select("DOOR_GROUP = 'ROOT_GROUP_ID'"), r => r["NAME"].ToString() == "ReportSelectionTests out");
+                // the role check's lookup of a top group's parent finds none and does not throw
+                Assert.Empty(clsFuncs.GetTable_DoorGroup().Select("Door_Group_LEVEL_ID = ''"));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorName LIKE 'ReportSelectionTests%'", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM doorgroup WHERE Name LIKE 'ReportSelectionTests%'", p);
+            }
+        }
+    }
+}
