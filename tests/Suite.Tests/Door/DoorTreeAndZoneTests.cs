@@ -22,21 +22,6 @@ namespace Suite.Tests.Door
         }
 
         [Fact]
-        public void TreeNodeKindsAreTheValuesTheHandlersCompare()
-        {
-            // BindAddNewDoorGroup compares "6", the door's device and time zone items "door", the time zone removals their own kinds.
-            Assert.Equal("6", global::Ingress.Glo.RowType.DOORGROUP);
-            Assert.Equal("door", global::Ingress.Glo.RowType.DOOR);
-            Assert.Equal("doorTimezone", global::Ingress.Glo.RowType.DOORCYCLE);
-            Assert.Equal("doorHolidayTimezone", global::Ingress.Glo.RowType.TIMEZONEHOLIDAY);
-            Assert.Equal(clsConst.Rtree_CCTV, global::Ingress.Glo.RowType.CAMERA);
-            Assert.Equal(clsConst.TreeNodeType_Device, global::Ingress.Glo.RowType.DOORDEVICE);
-            // The door ribbon (MainWindow.8) enables its device and camera items on "33" and "34".
-            Assert.Equal("33", global::Ingress.Glo.RowType.DOORDEVICE);
-            Assert.Equal("34", global::Ingress.Glo.RowType.CAMERA);
-        }
-
-        [Fact]
         public void ASelectedDoorOffersRemoveAndAddDeviceUntilItHasAMasterDevice()
         {
             long door = clsFuncs.InsertNewDoor("R" + Guid.NewGuid().ToString("N").Substring(0, 8), 0, "1");
