@@ -1,6 +1,6 @@
 namespace AppLib.Constants
 {
-    /// <summary>The zone types that a zone tree item carries (their names, as zonetype and clsConst.ZONE_TYPE hold them).</summary>
+    /// <summary>The zone types that a zone tree item carries (their zonetype IDs, as clsConst.ZONE_TYPE holds them).</summary>
     public static class PROPERTY
     {
         public const string ZONE_TYPE_ANTIPASSBACK = lib.clsConst.ZONE_TYPE.AP;
