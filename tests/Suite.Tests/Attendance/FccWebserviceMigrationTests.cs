@@ -29,19 +29,20 @@ namespace Suite.Tests.Attendance
             row["EmpNo"] = empNo;
             row["Password"] = "****";
             row["CardNo"] = "445566";
+            var p = new System.Collections.Generic.Dictionary<string, object> { ["@id"] = empNo };
             try
             {
                 Assert.True(Function.SyncWebsterUserIntoIngress(row, false, null, null));
                 Assert.False(Function.SyncWebsterUserIntoIngress(row, false, null, null));
 
-                DataTable user = clsCommon.SQLDataTable("SELECT Name, CardNo, Password FROM users WHERE UserID = '" + empNo + "'");
+                DataTable user = clsCommon.SQLDataTable("SELECT Name, CardNo, Password FROM users WHERE UserID = @id", p);
                 Assert.Equal("Ann Lee", user.Rows[0]["Name"].ToString());
                 Assert.Equal("445566", user.Rows[0]["CardNo"].ToString());
                 Assert.Equal("", user.Rows[0]["Password"].ToString());
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = '" + empNo + "'");
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @id", p);
             }
         }
     }

@@ -29,7 +29,7 @@ namespace Suite.Tests.SystemSettingsTests
             finally
             {
                 if (before.Rows.Count == 0) clsCommon.SQLUpdateCommand("DELETE FROM dbcleaning WHERE Activity = ''");
-                else clsCommon.SQLUpdateCommand("UPDATE dbcleaning SET ExecutionTime = '" + before.Rows[0][0] + "' WHERE Activity = ''");
+                else clsCommon.SQLUpdateCommand("UPDATE dbcleaning SET ExecutionTime = @time WHERE Activity = ''", new System.Collections.Generic.Dictionary<string, object> { ["@time"] = before.Rows[0][0] });
             }
         }
     }
