@@ -104,7 +104,9 @@ CREATE TABLE IF NOT EXISTS userinfo (
   PayClass VARCHAR(50) NULL,
   PayClassID VARCHAR(50) NULL,
   SchedulePair_ID VARCHAR(50) NULL,
-  LastUpdate VARCHAR(50) NULL
+  LastUpdate VARCHAR(50) NULL,
+  WGParent INT NOT NULL DEFAULT 0,
+  HolidayFlag INT NOT NULL DEFAULT 0
 );
 
 -- Fields that the users' records define beyond the standard ones.

@@ -63,11 +63,16 @@ namespace AppLib.lib
                 "WHERE d.DeviceID = @device AND au.UserID = @userid AND tz.IsHoliday = 1", P("@device", deviceID.ToInt(), "@userid", userID)).ToInt() > 0 ? 1 : 0;
         }
 
-        /// <summary>One column of a user's details (Access: the user's access group, as the user's save keeps it); empty when there is none.</summary>
+        /// <summary>
+        /// One column of a user's details (Access: the user's access group, as the user's save
+        /// keeps it); a user with no details row yet gets one of the table's defaults first.
+        /// Empty when there is none.
+        /// </summary>
         public static string UserInfo_GetSingleRecord(string userID, string column)
         {
             if (column == "Access")
                 return clsCommon.SQLGetSingleRecord("SELECT MIN(AccessGroupID) FROM accessgroup_user WHERE UserID = @userid", P("@userid", userID));
+            clsCommon.SQLExecute("INSERT INTO userinfo (UserID) SELECT UserID FROM users WHERE UserID = @userid AND NOT EXISTS (SELECT 1 FROM userinfo WHERE UserID = @userid)", P("@userid", userID));
             return clsCommon.SQLGetSingleRecord("SELECT " + Col(column) + " FROM userinfo WHERE UserID = @userid", P("@userid", userID));
         }
 

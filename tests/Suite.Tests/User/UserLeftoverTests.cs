@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.User
+{
+    /// <summary>The user screens' reads of columns the earlier rounds left out, as the screens call AppLib.</summary>
+    [Collection("SystemSettings")]
+    public class UserLeftoverTests
+    {
+        private static Dictionary<string, object> P(string name, object value) => new Dictionary<string, object> { [name] = value };
+
+        private static void UseDatabase()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+        }
+
+        [Fact]
+        public void ChangeOfIDOnAControllerReadsTheUsersDoorGroupAndHolidayFlagAsNumbers()
+        {
+            UseDatabase();
+            string user = "wg" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            try
+            {
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@id, @id)", P("@id", user)));
+
+                // winChangeUserID.3:54 and .2:425, for a user whose details were never set.
+                Assert.Equal(0, Convert.ToInt32(clsSQL.UserInfo_GetSingleRecord(user, "WGParent")));
+                Assert.Equal("0", clsSQL.UserInfo_GetSingleRecord(user, "HolidayFlag"));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM userinfo WHERE UserID = @id", P("@id", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @id", P("@id", user));
+            }
+        }
+    }
+}
