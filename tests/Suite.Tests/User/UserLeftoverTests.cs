@@ -38,5 +38,25 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @id", P("@id", user));
             }
         }
+            [Fact]
+        public void NewUsersAccessGroupReadsItsMonitorsAndLinksTheUser()
+        {
+            UseDatabase();
+            string user = "mo" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int group = clsSQL.Access_CreateAccessGroup(user, 0);
+            try
+            {
+                // winAddNew.xaml.cs:365-368
+                clsCommon.LastException = null;
+                string sMonitorIDs = clsSQL.Access_AccessGroup_GetSingleRecord(group.ToString(), "MonitorID");
+                Assert.Null(clsCommon.LastException);
+                Assert.True(clsSQL.Access_CreateAccessGroup_User(group.ToString(), sMonitorIDs, user));
+                Assert.Equal(group.ToString(), clsSQL.UserInfo_GetSingleRecord(user, "Access"));
+            }
+            finally
+            {
+                clsSQL.Access_RemoveAccessGroup(group.ToString());
+            }
+        }
     }
 }
