@@ -51,7 +51,7 @@ namespace AppLib.Data
 
         /// <summary>
         /// The doors of the access groups: access_id, door_id, full_path (device &gt; door),
-        /// door_no, door_name and door_sensor_type, with DoorOpenDuration, DoorName and
+        /// door_no, door_name, door_sensor_type and device_name, with DoorOpenDuration, DoorName and
         /// DoorSensorTypeName left for the panel to fill.
         /// </summary>
         public static DataTable Access_GetDoorInfo_AccessGroup(string deptID)
@@ -65,12 +65,13 @@ namespace AppLib.Data
             dt.Columns.Add("door_no", typeof(string));
             dt.Columns.Add("door_name", typeof(string));
             dt.Columns.Add("door_sensor_type", typeof(string));
+            dt.Columns.Add("device_name", typeof(string));
             dt.Columns.Add("DoorOpenDuration", typeof(string));
             dt.Columns.Add("DoorName", typeof(string));
             dt.Columns.Add("DoorSensorTypeName", typeof(string));
             foreach (DataRow r in src.Rows)
                 dt.Rows.Add(clsCommon.ToInt(r["AccessGroupID"]), clsCommon.ToInt(r["DoorID"]), r["DeviceName"] + " > " + r["DoorName"],
-                    r["DoorNo"].ToString(), r["DoorName"].ToString(), r["DoorSensor"].ToString(), string.Empty, string.Empty, string.Empty);
+                    r["DoorNo"].ToString(), r["DoorName"].ToString(), r["DoorSensor"].ToString(), r["DeviceName"].ToString(), string.Empty, string.Empty, string.Empty);
             return dt;
         }
     }

@@ -34,11 +34,13 @@ namespace AppLib.lib
         /// <summary>
         /// Every time set; its ID and name also as TZ_ID, TZ_Name (the door panel's passage list),
         /// its name as TimeSetName, its time zones as StandardTimeZone ("z1:z2:z3") and no Group
-        /// (the time set transfer's tree).
+        /// (the time set transfer's tree); row_num, time_id and time_str (the zones) for the access
+        /// panel's list.
         /// </summary>
         public static DataTable Access_GetTimeSet()
         {
-            return clsCommon.SQLDataTable("SELECT *, TimeSetID AS TZ_ID, Name AS TZ_Name, Name AS TimeSetName, CONCAT(Zone1, ':', Zone2, ':', Zone3) AS StandardTimeZone, '' AS " + Col("Group") + " FROM timeset ORDER BY TimeSetID");
+            return clsCommon.SQLDataTable("SELECT *, TimeSetID AS TZ_ID, Name AS TZ_Name, Name AS TimeSetName, CONCAT(Zone1, ':', Zone2, ':', Zone3) AS StandardTimeZone, '' AS " + Col("Group") +
+                ", ROW_NUMBER() OVER (ORDER BY TimeSetID) AS row_num, TimeSetID AS time_id, CONCAT(Zone1, ':', Zone2, ':', Zone3) AS time_str FROM timeset ORDER BY TimeSetID");
         }
 
         /// <summary>One time set.</summary>
@@ -146,17 +148,22 @@ namespace AppLib.lib
                 "WHERE s.TimeSetID = @id ORDER BY n.No", P("@id", timeSetID.ToInt()));
         }
 
-        /// <summary>The time zones that are not holiday time zones.</summary>
+        /// <summary>The time zones that are not holiday time zones (with row_num, timezone_id and no timezone_type for the access panel's list).</summary>
         public static DataTable Access_GetTimeZone_WithoutHolidayTZ()
         {
-            return clsCommon.SQLDataTable("SELECT " + TimeZoneColumns + " FROM timezone z LEFT JOIN timeset s ON z.TimeZoneID IN (s.Zone1, s.Zone2, s.Zone3) " +
+            return clsCommon.SQLDataTable("SELECT " + TimeZoneColumns + ", ROW_NUMBER() OVER (ORDER BY z.TimeZoneID) AS row_num, z.TimeZoneID AS timezone_id, '' AS timezone_type FROM timezone z LEFT JOIN timeset s ON z.TimeZoneID IN (s.Zone1, s.Zone2, s.Zone3) " +
                 "WHERE z.IsHoliday = 0 ORDER BY z.TimeZoneID");
         }
 
-        /// <summary>The holiday time zones among the time zones (also HolidayTZID, HolidayTZName, HolidayTZSegID and no Group, as the time set transfer's tree reads them).</summary>
+        /// <summary>
+        /// The holiday time zones among the time zones (also HolidayTZID, HolidayTZName,
+        /// HolidayTZSegID and no Group, as the time set transfer's tree reads them; row_num,
+        /// holtimezone_id and time_str, the time spans, as the access panel's list does).
+        /// </summary>
         public static DataTable Access_GetTimeZone_Holiday()
         {
-            return clsCommon.SQLDataTable("SELECT *, TimeZoneID AS HolidayTZID, Name AS HolidayTZName, TimeZoneID AS HolidayTZSegID, '' AS " + Col("Group") + " FROM timezone WHERE IsHoliday = 1 ORDER BY TimeZoneID");
+            return clsCommon.SQLDataTable("SELECT *, TimeZoneID AS HolidayTZID, Name AS HolidayTZName, TimeZoneID AS HolidayTZSegID, '' AS " + Col("Group") +
+                ", ROW_NUMBER() OVER (ORDER BY TimeZoneID) AS row_num, TimeZoneID AS holtimezone_id, TimeSpans AS time_str FROM timezone WHERE IsHoliday = 1 ORDER BY TimeZoneID");
         }
 
         /// <summary>One holiday time zone (its time spans), as Access_GetTimeZone_ByTimeSetID gives a time set's.</summary>
@@ -226,10 +233,10 @@ namespace AppLib.lib
                 P("@from", new System.DateTime(startYear, 1, 1), "@to", new System.DateTime(endYear, 12, 31)));
         }
 
-        /// <summary>Every verify type.</summary>
+        /// <summary>Every verify type (with row_num, verifytype_id and no time_str for the access panel's list).</summary>
         public static DataTable Access_GetVerify()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM verify ORDER BY VerifyID");
+            return clsCommon.SQLDataTable("SELECT *, ROW_NUMBER() OVER (ORDER BY VerifyID) AS row_num, VerifyID AS verifytype_id, '' AS time_str FROM verify ORDER BY VerifyID");
         }
 
         /// <summary>One verify type.</summary>

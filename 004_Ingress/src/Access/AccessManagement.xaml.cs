@@ -467,7 +467,7 @@ namespace Ingress.Access
                 {
                     case "TimeZone":
                         MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(10353);
-                        PanelAccess.ShowPanel("TimeZone", PanelAccessDetail, PanelAccessTimeDetail, PanelAccessTimeZoneDetail, PanelAccessHolidayDetail, PanelAccessVerifyDetail, PanelAccessTZDetail);
+                        PanelAccess.ShowPanel("Time", PanelAccessDetail, PanelAccessTimeDetail, PanelAccessTimeZoneDetail, PanelAccessHolidayDetail, PanelAccessVerifyDetail, PanelAccessTZDetail);
                         break;
                     // The holiday folder has its own panel, which TreeViewItem_Selected opens, so
                     // nothing is shown from here.
@@ -475,15 +475,15 @@ namespace Ingress.Access
                         break;
                     case "TZ":
                         MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(9562);
-                        PanelAccess.ShowPanel("TZ", PanelAccessDetail, PanelAccessTimeDetail, PanelAccessTimeZoneDetail, PanelAccessHolidayDetail, PanelAccessVerifyDetail, PanelAccessTZDetail);
+                        PanelAccess.ShowPanel("HolidayType", PanelAccessDetail, PanelAccessTimeDetail, PanelAccessTimeZoneDetail, PanelAccessHolidayDetail, PanelAccessVerifyDetail, PanelAccessTZDetail);
                         break;
                     case "Verify_Type":
                         MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(9912);
-                        PanelAccess.ShowPanel("Verify_Type", PanelAccessDetail, PanelAccessTimeDetail, PanelAccessTimeZoneDetail, PanelAccessHolidayDetail, PanelAccessVerifyDetail, PanelAccessTZDetail);
+                        PanelAccess.ShowPanel("Verify", PanelAccessDetail, PanelAccessTimeDetail, PanelAccessTimeZoneDetail, PanelAccessHolidayDetail, PanelAccessVerifyDetail, PanelAccessTZDetail);
                         break;
                     default:
                         MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(9365);
-                        PanelAccess.ShowPanel("Group", PanelAccessDetail, PanelAccessTimeDetail, PanelAccessTimeZoneDetail, PanelAccessHolidayDetail, PanelAccessVerifyDetail, PanelAccessTZDetail);
+                        PanelAccess.ShowPanel("AccessGroup", PanelAccessDetail, PanelAccessTimeDetail, PanelAccessTimeZoneDetail, PanelAccessHolidayDetail, PanelAccessVerifyDetail, PanelAccessTZDetail);
                         break;
                 }
 

@@ -1,0 +1,63 @@
+using System;
+using System.Data;
+using System.Linq;
+using AppLib;
+using AppLib.Data;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.Access
+{
+    /// <summary>The access page's list (pnlAccess.ShowPanel) for each folder, read as the panel reads AppLib.</summary>
+    [Collection("SystemSettings")]
+    public class AccessPanelListTests
+    {
+        [Fact]
+        public void EachFolderListsItsRowsUnderTheColumnsThePanelReads()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string name = "AP" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int timeSet = clsSQL.Access_CreateTimeSet(name), holiday = clsSQL.Access_CreateHolidayTimeSet(name + "H");
+            int verify = clsSQL.Access_CreateVerify(name + "V"), group = clsSQL.Access_CreateAccessGroup(name + "G", 0);
+            try
+            {
+                Assert.True(clsSQL.Access_CreateTimeZone(timeSet.ToString()));
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@id, @id)", new System.Collections.Generic.Dictionary<string, object> { ["@id"] = name }));
+                Assert.True(clsSQL.Access_CreateAccessGroup_User(group.ToString(), "", name));
+
+                // "AccessGroup" (pnlAccess.cs:110-140)
+                // (Field<int> there unboxes: the ids must come back as int.)
+                DataRow g = Function.Access_GetTreeView("").Rows.Cast<DataRow>().Single(x => (int)x["access_id"] == group);
+                Assert.Equal(0, (int)g["dept_id"]);
+                Assert.Equal(1, clsSQL.Access_GetAccessGroup_User().Rows.Cast<DataRow>().Count(x => ((int)x["access_id"]).Equals(group)));
+                Assert.True(Function.Access_GetDoorInfo_AccessGroup("0").Columns.Contains("device_name"));
+                // "Time" (pnlAccess.cs:200-226)
+                DataRow set = clsSQL.Access_GetTimeSet().Select("time_id = " + timeSet)[0];
+                Assert.True(Convert.ToInt32(set["row_num"]) > 0);
+                Assert.Equal(name, set["name"]);
+                Assert.Matches("^[1-9][0-9]*:0:0$", set["time_str"].ToString());
+                DataRow hol = clsSQL.Access_GetHolidayTimeZone().Select("holtimezone_id = " + holiday)[0];
+                Assert.Equal(name + "H", hol["name"]);
+                Assert.True(Convert.ToInt32(hol["row_num"]) > 0 && hol.Table.Columns.Contains("time_str"));
+                // "HolidayType" (pnlAccess.cs:259-271)
+                DataRow zone = clsSQL.Access_GetTimeZone_WithoutHolidayTZ().Select("intTS_ID = " + timeSet)[0];
+                Assert.Equal(zone["TimeZoneID"], zone["timezone_id"]);
+                Assert.True(Convert.ToInt32(zone["row_num"]) > 0 && zone.Table.Columns.Contains("timezone_type"));
+                // "Verify" (pnlAccess.cs:310-320)
+                DataRow ver = clsSQL.Access_GetVerify().Select("verifytype_id = " + verify)[0];
+                Assert.Equal(name + "V", ver["name"]);
+                Assert.True(Convert.ToInt32(ver["row_num"]) > 0 && ver.Table.Columns.Contains("time_str"));
+            }
+            finally
+            {
+                clsSQL.Access_RemoveAccessGroup(group.ToString());
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @id", new System.Collections.Generic.Dictionary<string, object> { ["@id"] = name });
+                clsSQL.Access_RemoveVerifyType(verify.ToString());
+                clsSQL.Access_RemoveHolidayTimeZone(holiday.ToString());
+                clsSQL.Access_RemoveTimeSet(timeSet.ToString());
+            }
+        }
+    }
+}
