@@ -81,17 +81,17 @@ namespace AppLib.lib
                 P("@id", deviceID.ToInt())).ToInt() > 0;
         }
 
-        /// <summary>Every door with its group (sDoorGroupName, iDoorGroupUID, iParentDoorGrpUID).</summary>
+        /// <summary>Every door with its group (sDoorGroupName, iDoorGroupUID, iParentDoorGrpUID; its group also as DoorGroup_ID and its type as AccessType, as the door picker reads them).</summary>
         public static DataTable Door_Get()
         {
-            return clsCommon.SQLDataTable("SELECT d.*, g.Name AS sDoorGroupName, g.DoorGroupID AS iDoorGroupUID, g.ParentID AS iParentDoorGrpUID " +
+            return clsCommon.SQLDataTable("SELECT d.*, g.Name AS sDoorGroupName, g.DoorGroupID AS iDoorGroupUID, g.ParentID AS iParentDoorGrpUID, d.DoorGroupID AS DoorGroup_ID, d.DoorType AS AccessType " +
                 "FROM door d LEFT JOIN doorgroup g ON g.DoorGroupID = d.DoorGroupID ORDER BY d.DoorName");
         }
 
-        /// <summary>The door groups (sDoorGroupName, iDoorGroupUID, iParentDoorGrpUID).</summary>
+        /// <summary>The door groups (sDoorGroupName, iDoorGroupUID, iParentDoorGrpUID; also DoorGroupID, DoorGroupName and ParentID, empty for a top group, as the door picker relates them).</summary>
         public static DataTable Door_GetDoorGroup()
         {
-            return clsCommon.SQLDataTable("SELECT Name AS sDoorGroupName, DoorGroupID AS iDoorGroupUID, ParentID AS iParentDoorGrpUID FROM doorgroup ORDER BY Name");
+            return clsCommon.SQLDataTable("SELECT Name AS sDoorGroupName, DoorGroupID AS iDoorGroupUID, ParentID AS iParentDoorGrpUID, DoorGroupID, Name AS DoorGroupName, NULLIF(ParentID, 0) AS ParentID FROM doorgroup ORDER BY Name");
         }
 
         /// <summary>The doors of a comma-separated list of IDs, with their devices.</summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using AppLib;
@@ -9,10 +10,12 @@ using Xunit;
 
 namespace Suite.Tests.Access
 {
-    /// <summary>The access page's list (pnlAccess.ShowPanel) for each folder, read as the panel reads AppLib.</summary>
+    /// <summary>The access page's list (pnlAccess.ShowPanel) for each folder and the verify type's door picker, read as the screens read AppLib.</summary>
     [Collection("SystemSettings")]
-    public class AccessPanelListTests
+    public class AccessLeftoverTests
     {
+        private static Dictionary<string, object> P(string name, object value) => new Dictionary<string, object> { [name] = value };
+
         [Fact]
         public void EachFolderListsItsRowsUnderTheColumnsThePanelReads()
         {
@@ -24,7 +27,7 @@ namespace Suite.Tests.Access
             try
             {
                 Assert.True(clsSQL.Access_CreateTimeZone(timeSet.ToString()));
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@id, @id)", new System.Collections.Generic.Dictionary<string, object> { ["@id"] = name }));
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@id, @id)", P("@id", name)));
                 Assert.True(clsSQL.Access_CreateAccessGroup_User(group.ToString(), "", name));
 
                 // "AccessGroup" (pnlAccess.cs:110-140)
@@ -53,10 +56,44 @@ namespace Suite.Tests.Access
             finally
             {
                 clsSQL.Access_RemoveAccessGroup(group.ToString());
-                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @id", new System.Collections.Generic.Dictionary<string, object> { ["@id"] = name });
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @id", P("@id", name));
                 clsSQL.Access_RemoveVerifyType(verify.ToString());
                 clsSQL.Access_RemoveHolidayTimeZone(holiday.ToString());
                 clsSQL.Access_RemoveTimeSet(timeSet.ToString());
+            }
+        }
+            [Fact]
+        public void DoorPickerRelatesTheDoorGroupsAndFindsTheirDoors()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string name = "DP" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            clsCommon.SQLUpdateCommand("INSERT INTO doorgroup (Name) VALUES (@n)", P("@n", name));
+            string top = clsCommon.SQLGetSingleRecord("SELECT DoorGroupID FROM doorgroup WHERE Name = @n", P("@n", name));
+            clsCommon.SQLUpdateCommand("INSERT INTO doorgroup (Name, ParentID) VALUES (@n, @p)", new Dictionary<string, object> { ["@n"] = name + "S", ["@p"] = top });
+            string sub = clsCommon.SQLGetSingleRecord("SELECT DoorGroupID FROM doorgroup WHERE Name = @n", P("@n", name + "S"));
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DoorGroupID) VALUES (@n, @g)", new Dictionary<string, object> { ["@n"] = name, ["@g"] = sub });
+            try
+            {
+                // TreeViewDevice.GenerateTreeView (TreeViewDevice.cs:80-125)
+                using (DataTable dtDoorTreeView = clsSQL.Door_Get())
+                using (DataTable dtDoorGroup = clsSQL.Door_GetDoorGroup())
+                {
+                    DataSet ds0 = new DataSet();
+                    ds0.Tables.Add(dtDoorGroup);
+                    ds0.Relations.Add("NodeRelation", ds0.Tables[0].Columns["DoorGroupID"], ds0.Tables[0].Columns["ParentID"]);
+                    DataRow drTop = dtDoorGroup.Select("DoorGroupName = '" + name + "'")[0];
+                    Assert.True(drTop.IsNull("ParentID"));
+                    DataRow drSub = drTop.GetChildRows("NodeRelation").Single();
+                    DataRow door = dtDoorTreeView.Select("DoorGroup_ID = " + drSub["DoorGroupID"])[0];
+                    Assert.Equal(name, door["DoorName"]);
+                    Assert.NotEqual("8", door["AccessType"].ToString());
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorName = @n", P("@n", name));
+                clsCommon.SQLUpdateCommand("DELETE FROM doorgroup WHERE Name LIKE @n", P("@n", name + "%"));
             }
         }
     }
