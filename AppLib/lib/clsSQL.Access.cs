@@ -35,12 +35,12 @@ namespace AppLib.lib
         /// Every time set; its ID and name also as TZ_ID, TZ_Name (the door panel's passage list),
         /// its name as TimeSetName, its time zones as StandardTimeZone ("z1:z2:z3") and no Group
         /// (the time set transfer's tree); row_num, time_id and time_str (the zones) for the access
-        /// panel's list.
+        /// panel's list; its ID as TimeSet_ID (the keylock export).
         /// </summary>
         public static DataTable Access_GetTimeSet()
         {
             return clsCommon.SQLDataTable("SELECT *, TimeSetID AS TZ_ID, Name AS TZ_Name, Name AS TimeSetName, CONCAT(Zone1, ':', Zone2, ':', Zone3) AS StandardTimeZone, '' AS " + Col("Group") +
-                ", ROW_NUMBER() OVER (ORDER BY TimeSetID) AS row_num, TimeSetID AS time_id, CONCAT(Zone1, ':', Zone2, ':', Zone3) AS time_str FROM timeset ORDER BY TimeSetID");
+                ", ROW_NUMBER() OVER (ORDER BY TimeSetID) AS row_num, TimeSetID AS time_id, CONCAT(Zone1, ':', Zone2, ':', Zone3) AS time_str, TimeSetID AS TimeSet_ID FROM timeset ORDER BY TimeSetID");
         }
 
         /// <summary>One time set.</summary>
@@ -158,12 +158,14 @@ namespace AppLib.lib
         /// <summary>
         /// The holiday time zones among the time zones (also HolidayTZID, HolidayTZName,
         /// HolidayTZSegID and no Group, as the time set transfer's tree reads them; row_num,
-        /// holtimezone_id and time_str, the time spans, as the access panel's list does).
+        /// holtimezone_id and time_str, the time spans, as the access panel's list does; the time
+        /// spans as Holiday and its number among them as TMZ_Day, "TZ1".., as the keylock export does).
         /// </summary>
         public static DataTable Access_GetTimeZone_Holiday()
         {
             return clsCommon.SQLDataTable("SELECT *, TimeZoneID AS HolidayTZID, Name AS HolidayTZName, TimeZoneID AS HolidayTZSegID, '' AS " + Col("Group") +
-                ", ROW_NUMBER() OVER (ORDER BY TimeZoneID) AS row_num, TimeZoneID AS holtimezone_id, TimeSpans AS time_str FROM timezone WHERE IsHoliday = 1 ORDER BY TimeZoneID");
+                ", ROW_NUMBER() OVER (ORDER BY TimeZoneID) AS row_num, TimeZoneID AS holtimezone_id, TimeSpans AS time_str, TimeSpans AS Holiday, " +
+                "CONCAT('TZ', ROW_NUMBER() OVER (ORDER BY TimeZoneID)) AS TMZ_Day FROM timezone WHERE IsHoliday = 1 ORDER BY TimeZoneID");
         }
 
         /// <summary>One holiday time zone (its time spans), as Access_GetTimeZone_ByTimeSetID gives a time set's.</summary>

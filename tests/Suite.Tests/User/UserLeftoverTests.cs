@@ -58,5 +58,27 @@ namespace Suite.Tests.User
                 clsSQL.Access_RemoveAccessGroup(group.ToString());
             }
         }
+            [Fact]
+        public void KeylockUsbExportReadsTheTimeSetsAndTheHolidaySlots()
+        {
+            UseDatabase();
+            string name = "KL" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int timeSet = clsSQL.Access_CreateTimeSet(name), holiday = clsSQL.Access_CreateHolidayTimeSet(name);
+            try
+            {
+                Assert.True(clsSQL.Access_CreateHolidayTimeZone(holiday.ToString(), 0));
+                // winExportUser.ExportKeylockUser (winExportUser.xaml.cs:1587-1650)
+                System.Data.DataRow set = clsSQL.Access_GetTimeSet().Select("TimeSetID = " + timeSet)[0];
+                Assert.Equal(timeSet, clsCommon.ToInt(set["TimeSet_ID"]));
+                System.Data.DataRow hol = clsSQL.Access_GetTimeZone_Holiday().Select("TimeZoneID = " + holiday)[0];
+                Assert.Equal(0, clsFuncs.ConvertTimezoneTimeFormat_ToDecimal(hol["Holiday"].ToString().Substring(0, 8)));
+                Assert.Matches("^TZ[1-9][0-9]*$", hol["TMZ_Day"].ToString());
+            }
+            finally
+            {
+                clsSQL.Access_RemoveHolidayTimeZone(holiday.ToString());
+                clsSQL.Access_RemoveTimeSet(timeSet.ToString());
+            }
+        }
     }
 }
