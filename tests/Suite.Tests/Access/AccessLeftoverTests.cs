@@ -96,5 +96,28 @@ namespace Suite.Tests.Access
                 clsCommon.SQLUpdateCommand("DELETE FROM doorgroup WHERE Name LIKE @n", P("@n", name + "%"));
             }
         }
+            [Fact]
+        public void TimeZonePanelShowsTheZonesIDNameAndWeekTimes()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string name = "TZ" + Guid.NewGuid().ToString("N").Substring(0, 8), week = string.Concat(Enumerable.Repeat("08001700", 7));
+            int timeSet = clsSQL.Access_CreateTimeSet(name);
+            try
+            {
+                Assert.True(clsSQL.Access_CreateTimeZone(timeSet.ToString()));
+                string zone = clsCommon.SQLGetSingleRecord("SELECT Zone1 FROM timeset WHERE TimeSetID = " + timeSet);
+                Assert.True(clsSQL.Access_TimeZone_UpdateTimeZone_ByTZIndex(zone, week));
+                // pnlTZ.Panel_ShowPanel / Panel_PopulateDateAndTimeInformation (pnlTZ.xaml.cs:194-199, 269-275)
+                Assert.Equal(zone, clsSQL.Access_GetTimeZone(zone).Rows[0]["TZID"].ToString());
+                Assert.Equal("0800", clsSQL.Access_GetTimeZone_ByTZIndex(zone).Rows[0]["WeekInfo"].ToString().Substring(0, 4));
+                // pnlTimeZone (pnlTimeZone.xaml.cs:186-192)
+                Assert.Equal(week, clsSQL.Access_GetTimeZone_ByTimeZoneID(zone).Rows[0]["TimeZone"].ToString());
+            }
+            finally
+            {
+                clsSQL.Access_RemoveTimeSet(timeSet.ToString());
+            }
+        }
     }
 }
