@@ -248,10 +248,17 @@ namespace AppLib.lib
                 P("@id", accessGroupID.ToInt()));
         }
 
-        /// <summary>The doors of the user's access groups (door_id and the door).</summary>
+        /// <summary>
+        /// The doors of the user's access group as the user's access tab shows them: door_id,
+        /// dev_id, door_name, the group's time set in and out (inzone_map_id, inzone_map_name,
+        /// outzone_map_id) and doorhh_flag (1 when the time set holds a holiday time zone).
+        /// </summary>
         public static DataTable User_GetAllAccessInfo(string accessGroupID)
         {
-            return Access_GetDoorDisplay(accessGroupID);
+            return clsCommon.SQLDataTable("SELECT d.DoorID AS door_id, d.DeviceID AS dev_id, d.DoorName AS door_name, g.TimeSetID AS inzone_map_id, COALESCE(t.Name, '') AS inzone_map_name, " +
+                "g.TimeSetID AS outzone_map_id, CASE WHEN EXISTS (SELECT 1 FROM timezone z WHERE z.TimeZoneID IN (t.Zone1, t.Zone2, t.Zone3) AND z.IsHoliday = 1) THEN 1 ELSE 0 END AS doorhh_flag " +
+                "FROM accessgroup_door ad INNER JOIN door d ON d.DoorID = ad.DoorID INNER JOIN accessgroup g ON g.AccessGroupID = ad.AccessGroupID LEFT JOIN timeset t ON t.TimeSetID = g.TimeSetID " +
+                "WHERE ad.AccessGroupID = @id ORDER BY d.DoorName", P("@id", accessGroupID.ToInt()));
         }
 
         #endregion

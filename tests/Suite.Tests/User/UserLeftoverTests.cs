@@ -80,5 +80,34 @@ namespace Suite.Tests.User
                 clsSQL.Access_RemoveTimeSet(timeSet.ToString());
             }
         }
+            [Fact]
+        public void AccessTabListsTheGroupsDoorsWithTheirTimeSet()
+        {
+            UseDatabase();
+            string name = "AT" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int group = clsSQL.Access_CreateAccessGroup(name, 0), timeSet = clsSQL.Access_CreateTimeSet(name);
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DeviceID) VALUES (@id, 7)", P("@id", name));
+            string door = clsCommon.SQLGetSingleRecord("SELECT DoorID FROM door WHERE DoorName = @id", P("@id", name));
+            try
+            {
+                clsCommon.SQLUpdateCommand("UPDATE accessgroup SET TimeSetID = " + timeSet + " WHERE AccessGroupID = " + group);
+                Assert.True(clsSQL.Access_UpdateAccessGroup_Door(group.ToString(), new[] { door }));
+                // pnlUser.PopulateGridDoor (pnlUser.13.xaml.cs:77-94)
+                System.Data.DataRow row = clsSQL.User_GetAllAccessInfo(group.ToString()).Rows[0];
+                Assert.Equal(door, row["door_id"].ToString());
+                Assert.Equal(7, clsCommon.ToInt(row["dev_id"]));
+                Assert.Equal(name, row["door_name"].ToString());
+                Assert.Equal(timeSet, clsCommon.ToInt(row["inzone_map_id"]));
+                Assert.Equal(name, row["inzone_map_name"].ToString());
+                Assert.Equal(timeSet, clsCommon.ToInt(row["outzone_map_id"]));
+                Assert.Equal(0, clsCommon.ToInt(row["doorhh_flag"].ToString()));
+            }
+            finally
+            {
+                clsSQL.Access_RemoveAccessGroup(group.ToString());
+                clsSQL.Access_RemoveTimeSet(timeSet.ToString());
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorName = @id", P("@id", name));
+            }
+        }
     }
 }
