@@ -70,10 +70,17 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT * FROM auditdata WHERE userid = @userid ORDER BY checktime DESC", P("@userid", userID));
         }
 
-        /// <summary>The user's device transactions from one time to another.</summary>
+        /// <summary>
+        /// The user's device transactions from one time to another, with the log tab's Time (as
+        /// text), DeviceName, DoorNo, DoorName (the device's first door), IC, EvDesc (the
+        /// description) and EventDesc (which the tab sets).
+        /// </summary>
         public static DataTable User_GetEventLog(string userID, object from, object to)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM devicetransactionlog WHERE userid = @userid AND logtime BETWEEN @from AND @to ORDER BY logtime",
+            return clsCommon.SQLDataTable("SELECT l.*, CAST(l.logtime AS CHAR(100)) AS Time, COALESCE(v.DeviceName, '') AS DeviceName, " +
+                "COALESCE((SELECT MIN(o.DoorNo) FROM door o WHERE o.DeviceID = v.DeviceID), '') AS DoorNo, COALESCE((SELECT MIN(o.DoorName) FROM door o WHERE o.DeviceID = v.DeviceID), '') AS DoorName, " +
+                "'' AS IC, l.description AS EvDesc, l.description AS EventDesc FROM devicetransactionlog l LEFT JOIN device v ON v.SerialNo = l.serialno " +
+                "WHERE l.userid = @userid AND l.logtime BETWEEN @from AND @to ORDER BY l.logtime",
                 P("@userid", userID, "@from", clsCommon.ToDateTime(from), "@to", clsCommon.ToDateTime(to)));
         }
 

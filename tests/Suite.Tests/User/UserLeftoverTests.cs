@@ -109,5 +109,36 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorName = @id", P("@id", name));
             }
         }
+            [Fact]
+        public void LogTabSearchShowsTheUsersTransactionsWithTheirDoor()
+        {
+            UseDatabase();
+            string user = "lg" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceName, SerialNo) VALUES (@id, @id)", P("@id", user));
+            string device = clsCommon.SQLGetSingleRecord("SELECT DeviceID FROM device WHERE SerialNo = @id", P("@id", user));
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DoorNo, DeviceID) VALUES (@id, 2, " + device + ")", P("@id", user));
+            clsCommon.SQLUpdateCommand("INSERT INTO devicetransactionlog (serialno, userid, logtime, description) VALUES (@id, @id, '2026-03-04 08:05:00', 'in')", P("@id", user));
+            try
+            {
+                // pnlUser.btnRegenerateSheet_Click (pnlUser.7.xaml.cs:201-215)
+                using (System.Data.DataTable dt = clsSQL.User_GetEventLog(user, new DateTime(2026, 3, 4), new DateTime(2026, 3, 5)))
+                {
+                    System.Data.DataRow row = dt.Rows[0];
+                    Assert.Equal(new DateTime(2026, 3, 4, 8, 5, 0), clsCommon.ToDateTime(row["Time"].ToString()));
+                    row["Time"] = clsFuncs.Process_DateTime(clsCommon.ToDateTime(row["Time"].ToString()), row["DoorNo"].ToString(), false, true);
+                    row["EventDesc"] = row["IC"].ToString() == "F" ? string.Empty : row["EvDesc"].ToString();
+                    Assert.EndsWith(" - 2", row["Time"].ToString());
+                    Assert.Equal("in", row["EventDesc"]);
+                    Assert.Equal(user, row["DeviceName"]);
+                    Assert.Equal(user, row["DoorName"]);
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM devicetransactionlog WHERE userid = @id", P("@id", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorName = @id", P("@id", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE SerialNo = @id", P("@id", user));
+            }
+        }
     }
 }
