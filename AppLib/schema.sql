@@ -148,6 +148,7 @@ CREATE TABLE IF NOT EXISTS usertemplate (
   nDeviceID INT NOT NULL DEFAULT 0,
   fpVersion VARCHAR(100) NOT NULL DEFAULT '',
   nFPSourceType INT NOT NULL DEFAULT 0,
+  DateCreate DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
   KEY ix_usertemplate_userid (UserID)
 );
 

@@ -166,10 +166,10 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT *, UserID AS fid, Length AS tmplength, UserID AS AccessID, FaceIndex AS TemplateNo, Template AS FaceData FROM userface WHERE UserID IN (" + InList(userIDs, p, "u") + ") ORDER BY UserID, FaceIndex", p);
         }
 
-        /// <summary>The user's fingerprint templates of the version-10 or the older format, for display.</summary>
+        /// <summary>The user's fingerprint templates of the version-10 or the older format, for display (with their DateCreate and no FP_VerTime detail).</summary>
         public static DataTable User_GetFPTemplateDisplay(string userID, bool isVersion10)
         {
-            return clsCommon.SQLDataTable("SELECT id AS FP_ID, FingerIndex AS FP_Finger_ID, Template AS FP_Template FROM usertemplate WHERE UserID = @userid AND Version = @version ORDER BY FingerIndex",
+            return clsCommon.SQLDataTable("SELECT id AS FP_ID, FingerIndex AS FP_Finger_ID, Template AS FP_Template, DateCreate, '' AS FP_VerTime FROM usertemplate WHERE UserID = @userid AND Version = @version ORDER BY FingerIndex",
                 P("@userid", userID, "@version", isVersion10 ? 10 : 9));
         }
 

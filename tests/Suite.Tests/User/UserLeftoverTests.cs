@@ -140,5 +140,23 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("DELETE FROM device WHERE SerialNo = @id", P("@id", user));
             }
         }
+            [Fact]
+        public void FingerprintTabShowsEachEnrolledFingersDate()
+        {
+            UseDatabase();
+            string user = "fp" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            clsCommon.SQLUpdateCommand("INSERT INTO usertemplate (UserID, FingerIndex, Template, Version) VALUES (@id, 3, 'T', 9)", P("@id", user));
+            try
+            {
+                // pnlUser.LoadFP (pnlUser.4.xaml.cs:52-78)
+                System.Data.DataTable dtFinger = clsSQL.User_GetFPTemplateDisplay(user, false);
+                string shown = clsFuncs.Process_DateTime(clsCommon.ToDateTime(dtFinger.Rows[0]["DateCreate"].ToString()), dtFinger.Rows[0]["FP_VerTime"].ToString(), false, false);
+                Assert.Equal(clsFuncs.Process_DateTime(DateTime.Now, "", false, false), shown);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = @id", P("@id", user));
+            }
+        }
     }
 }
