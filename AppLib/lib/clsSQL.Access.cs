@@ -235,10 +235,10 @@ namespace AppLib.lib
                 P("@from", new System.DateTime(startYear, 1, 1), "@to", new System.DateTime(endYear, 12, 31)));
         }
 
-        /// <summary>Every verify type (with row_num, verifytype_id and no time_str for the access panel's list).</summary>
+        /// <summary>Every verify type (with row_num, verifytype_id and no time_str for the access panel's list; VerType_No, VerType_Name and no VerType_Code for the transfer's tree).</summary>
         public static DataTable Access_GetVerify()
         {
-            return clsCommon.SQLDataTable("SELECT *, ROW_NUMBER() OVER (ORDER BY VerifyID) AS row_num, VerifyID AS verifytype_id, '' AS time_str FROM verify ORDER BY VerifyID");
+            return clsCommon.SQLDataTable("SELECT *, ROW_NUMBER() OVER (ORDER BY VerifyID) AS row_num, VerifyID AS verifytype_id, '' AS time_str, VerifyID AS VerType_No, Name AS VerType_Name, '' AS VerType_Code FROM verify ORDER BY VerifyID");
         }
 
         /// <summary>One verify type.</summary>
@@ -296,10 +296,10 @@ namespace AppLib.lib
             return Count("SELECT COUNT(*) FROM door WHERE VerifyID = @id", P("@id", verifyID.ToInt()));
         }
 
-        /// <summary>Every access group.</summary>
+        /// <summary>Every access group (also Access_ID, Access_Name and no Remark or Rec_Status, as the transfer's tree reads them).</summary>
         public static DataTable Access_Get()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM accessgroup ORDER BY AccessGroupID");
+            return clsCommon.SQLDataTable("SELECT *, AccessGroupID AS Access_ID, Name AS Access_Name, '' AS Remark, '' AS Rec_Status FROM accessgroup ORDER BY AccessGroupID");
         }
 
         /// <summary>ID and name of every access group.</summary>

@@ -119,5 +119,28 @@ namespace Suite.Tests.Access
                 clsSQL.Access_RemoveTimeSet(timeSet.ToString());
             }
         }
+            [Fact]
+        public void TransferTreeListsTheAccessGroupsAndVerifyTypes()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string name = "TT" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int group = clsSQL.Access_CreateAccessGroup(name, 0), verify = clsSQL.Access_CreateVerify(name);
+            try
+            {
+                // winTransferAccess.PopulateAccessData / PopulateVerificationData (winTransferAccess.xaml.cs:86-101, 127-137)
+                DataRow g = clsSQL.Access_Get().Select("AccessGroupID = " + group)[0];
+                Assert.Equal(group, Convert.ToInt32(g["Access_ID"]));
+                Assert.Equal(name, g["Access_Name"].ToString() + g["Remark"] + g["Rec_Status"]);
+                DataRow v = clsSQL.Access_GetVerify().Select("VerifyID = " + verify)[0];
+                Assert.Equal(verify.ToString(), v["VerType_No"].ToString());
+                Assert.Equal(name, v["VerType_Name"].ToString() + v["VerType_Code"]);
+            }
+            finally
+            {
+                clsSQL.Access_RemoveAccessGroup(group.ToString());
+                clsSQL.Access_RemoveVerifyType(verify.ToString());
+            }
+        }
     }
 }
