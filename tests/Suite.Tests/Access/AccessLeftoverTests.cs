@@ -16,11 +16,16 @@ namespace Suite.Tests.Access
     {
         private static Dictionary<string, object> P(string name, object value) => new Dictionary<string, object> { [name] = value };
 
-        [Fact]
-        public void EachFolderListsItsRowsUnderTheColumnsThePanelReads()
+        private static void UseDatabase()
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+        }
+
+        [Fact]
+        public void EachFolderListsItsRowsUnderTheColumnsThePanelReads()
+        {
+            UseDatabase();
             string name = "AP" + Guid.NewGuid().ToString("N").Substring(0, 8);
             int timeSet = clsSQL.Access_CreateTimeSet(name), holiday = clsSQL.Access_CreateHolidayTimeSet(name + "H");
             int verify = clsSQL.Access_CreateVerify(name + "V"), group = clsSQL.Access_CreateAccessGroup(name + "G", 0);
@@ -65,8 +70,7 @@ namespace Suite.Tests.Access
             [Fact]
         public void DoorPickerRelatesTheDoorGroupsAndFindsTheirDoors()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            UseDatabase();
             string name = "DP" + Guid.NewGuid().ToString("N").Substring(0, 8);
             clsCommon.SQLUpdateCommand("INSERT INTO doorgroup (Name) VALUES (@n)", P("@n", name));
             string top = clsCommon.SQLGetSingleRecord("SELECT DoorGroupID FROM doorgroup WHERE Name = @n", P("@n", name));
@@ -99,8 +103,7 @@ namespace Suite.Tests.Access
             [Fact]
         public void TimeZonePanelShowsTheZonesIDNameAndWeekTimes()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            UseDatabase();
             string name = "TZ" + Guid.NewGuid().ToString("N").Substring(0, 8), week = string.Concat(Enumerable.Repeat("08001700", 7));
             int timeSet = clsSQL.Access_CreateTimeSet(name);
             try
@@ -122,8 +125,7 @@ namespace Suite.Tests.Access
             [Fact]
         public void TransferTreeListsTheAccessGroupsAndVerifyTypes()
         {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            UseDatabase();
             string name = "TT" + Guid.NewGuid().ToString("N").Substring(0, 8);
             int group = clsSQL.Access_CreateAccessGroup(name, 0), verify = clsSQL.Access_CreateVerify(name);
             try
