@@ -308,10 +308,10 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT AccessGroupID, AccessGroupID AS ID, Name FROM accessgroup ORDER BY AccessGroupID");
         }
 
-        /// <summary>One column of an access group.</summary>
+        /// <summary>One column of an access group (AccessGroup: its name, as the multiple change logs it).</summary>
         public static string Access_AccessGroup_GetSingleRecord(string accessGroupID, string column)
         {
-            return GetColumn("accessgroup", "AccessGroupID", accessGroupID, column);
+            return GetColumn("accessgroup", "AccessGroupID", accessGroupID, column == "AccessGroup" ? "Name" : column);
         }
 
         /// <summary>The user group for a new access group: the one after the highest in use (1 for the first).</summary>
