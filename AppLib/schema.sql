@@ -104,7 +104,9 @@ CREATE TABLE IF NOT EXISTS userinfo (
   PayClass VARCHAR(50) NULL,
   PayClassID VARCHAR(50) NULL,
   SchedulePair_ID VARCHAR(50) NULL,
-  LastUpdate VARCHAR(50) NULL
+  LastUpdate VARCHAR(50) NULL,
+  WGParent INT NOT NULL DEFAULT 0,
+  HolidayFlag INT NOT NULL DEFAULT 0
 );
 
 -- Fields that the users' records define beyond the standard ones.
@@ -146,6 +148,7 @@ CREATE TABLE IF NOT EXISTS usertemplate (
   nDeviceID INT NOT NULL DEFAULT 0,
   fpVersion VARCHAR(100) NOT NULL DEFAULT '',
   nFPSourceType INT NOT NULL DEFAULT 0,
+  DateCreate DATETIME NULL DEFAULT CURRENT_TIMESTAMP,
   KEY ix_usertemplate_userid (UserID)
 );
 
@@ -257,7 +260,8 @@ CREATE TABLE IF NOT EXISTS accessgroup (
   AccessGroupID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   Name VARCHAR(200) NOT NULL,
   UserGroup INT NOT NULL DEFAULT 0,
-  TimeSetID INT NOT NULL DEFAULT 0
+  TimeSetID INT NOT NULL DEFAULT 0,
+  MonitorID VARCHAR(500) NOT NULL DEFAULT ''
 );
 
 -- Members of the access groups.

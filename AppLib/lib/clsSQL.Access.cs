@@ -34,11 +34,13 @@ namespace AppLib.lib
         /// <summary>
         /// Every time set; its ID and name also as TZ_ID, TZ_Name (the door panel's passage list),
         /// its name as TimeSetName, its time zones as StandardTimeZone ("z1:z2:z3") and no Group
-        /// (the time set transfer's tree).
+        /// (the time set transfer's tree); row_num, time_id and time_str (the zones) for the access
+        /// panel's list; its ID as TimeSet_ID (the keylock export).
         /// </summary>
         public static DataTable Access_GetTimeSet()
         {
-            return clsCommon.SQLDataTable("SELECT *, TimeSetID AS TZ_ID, Name AS TZ_Name, Name AS TimeSetName, CONCAT(Zone1, ':', Zone2, ':', Zone3) AS StandardTimeZone, '' AS " + Col("Group") + " FROM timeset ORDER BY TimeSetID");
+            return clsCommon.SQLDataTable("SELECT *, TimeSetID AS TZ_ID, Name AS TZ_Name, Name AS TimeSetName, CONCAT(Zone1, ':', Zone2, ':', Zone3) AS StandardTimeZone, '' AS " + Col("Group") +
+                ", ROW_NUMBER() OVER (ORDER BY TimeSetID) AS row_num, TimeSetID AS time_id, CONCAT(Zone1, ':', Zone2, ':', Zone3) AS time_str, TimeSetID AS TimeSet_ID FROM timeset ORDER BY TimeSetID");
         }
 
         /// <summary>One time set.</summary>
@@ -125,10 +127,10 @@ namespace AppLib.lib
             return Access_GetTimeZone_ByTimeZoneID(timeZoneID);
         }
 
-        /// <summary>One time zone.</summary>
+        /// <summary>One time zone (its ID also as TZID, its time spans also as WeekInfo and TimeZone, as the time zone panels read them).</summary>
         public static DataTable Access_GetTimeZone_ByTimeZoneID(string timeZoneID)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM timezone WHERE TimeZoneID = @id", P("@id", timeZoneID.ToInt()));
+            return clsCommon.SQLDataTable("SELECT *, TimeZoneID AS TZID, TimeSpans AS WeekInfo, TimeSpans AS TimeZone FROM timezone WHERE TimeZoneID = @id", P("@id", timeZoneID.ToInt()));
         }
 
         /// <summary>One time zone.</summary>
@@ -146,17 +148,24 @@ namespace AppLib.lib
                 "WHERE s.TimeSetID = @id ORDER BY n.No", P("@id", timeSetID.ToInt()));
         }
 
-        /// <summary>The time zones that are not holiday time zones.</summary>
+        /// <summary>The time zones that are not holiday time zones (with row_num, timezone_id and no timezone_type for the access panel's list).</summary>
         public static DataTable Access_GetTimeZone_WithoutHolidayTZ()
         {
-            return clsCommon.SQLDataTable("SELECT " + TimeZoneColumns + " FROM timezone z LEFT JOIN timeset s ON z.TimeZoneID IN (s.Zone1, s.Zone2, s.Zone3) " +
+            return clsCommon.SQLDataTable("SELECT " + TimeZoneColumns + ", ROW_NUMBER() OVER (ORDER BY z.TimeZoneID) AS row_num, z.TimeZoneID AS timezone_id, '' AS timezone_type FROM timezone z LEFT JOIN timeset s ON z.TimeZoneID IN (s.Zone1, s.Zone2, s.Zone3) " +
                 "WHERE z.IsHoliday = 0 ORDER BY z.TimeZoneID");
         }
 
-        /// <summary>The holiday time zones among the time zones (also HolidayTZID, HolidayTZName, HolidayTZSegID and no Group, as the time set transfer's tree reads them).</summary>
+        /// <summary>
+        /// The holiday time zones among the time zones (also HolidayTZID, HolidayTZName,
+        /// HolidayTZSegID and no Group, as the time set transfer's tree reads them; row_num,
+        /// holtimezone_id and time_str, the time spans, as the access panel's list does; the time
+        /// spans as Holiday and its number among them as TMZ_Day, "TZ1".., as the keylock export does).
+        /// </summary>
         public static DataTable Access_GetTimeZone_Holiday()
         {
-            return clsCommon.SQLDataTable("SELECT *, TimeZoneID AS HolidayTZID, Name AS HolidayTZName, TimeZoneID AS HolidayTZSegID, '' AS " + Col("Group") + " FROM timezone WHERE IsHoliday = 1 ORDER BY TimeZoneID");
+            return clsCommon.SQLDataTable("SELECT *, TimeZoneID AS HolidayTZID, Name AS HolidayTZName, TimeZoneID AS HolidayTZSegID, '' AS " + Col("Group") +
+                ", ROW_NUMBER() OVER (ORDER BY TimeZoneID) AS row_num, TimeZoneID AS holtimezone_id, TimeSpans AS time_str, TimeSpans AS Holiday, " +
+                "CONCAT('TZ', ROW_NUMBER() OVER (ORDER BY TimeZoneID)) AS TMZ_Day FROM timezone WHERE IsHoliday = 1 ORDER BY TimeZoneID");
         }
 
         /// <summary>One holiday time zone (its time spans), as Access_GetTimeZone_ByTimeSetID gives a time set's.</summary>
@@ -231,10 +240,10 @@ namespace AppLib.lib
                 P("@from", new System.DateTime(startYear, 1, 1), "@to", new System.DateTime(endYear, 12, 31)));
         }
 
-        /// <summary>Every verify type.</summary>
+        /// <summary>Every verify type (with row_num, verifytype_id and no time_str for the access panel's list; VerType_No, VerType_Name and no VerType_Code for the transfer's tree).</summary>
         public static DataTable Access_GetVerify()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM verify ORDER BY VerifyID");
+            return clsCommon.SQLDataTable("SELECT *, ROW_NUMBER() OVER (ORDER BY VerifyID) AS row_num, VerifyID AS verifytype_id, '' AS time_str, VerifyID AS VerType_No, Name AS VerType_Name, '' AS VerType_Code FROM verify ORDER BY VerifyID");
         }
 
         /// <summary>One verify type.</summary>
@@ -292,10 +301,10 @@ namespace AppLib.lib
             return Count("SELECT COUNT(*) FROM door WHERE VerifyID = @id", P("@id", verifyID.ToInt()));
         }
 
-        /// <summary>Every access group.</summary>
+        /// <summary>Every access group (also Access_ID, Access_Name and no Remark or Rec_Status, as the transfer's tree reads them).</summary>
         public static DataTable Access_Get()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM accessgroup ORDER BY AccessGroupID");
+            return clsCommon.SQLDataTable("SELECT *, AccessGroupID AS Access_ID, Name AS Access_Name, '' AS Remark, '' AS Rec_Status FROM accessgroup ORDER BY AccessGroupID");
         }
 
         /// <summary>ID and name of every access group.</summary>
@@ -304,10 +313,10 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT AccessGroupID, AccessGroupID AS ID, Name FROM accessgroup ORDER BY AccessGroupID");
         }
 
-        /// <summary>One column of an access group.</summary>
+        /// <summary>One column of an access group (AccessGroup: its name, as the multiple change logs it).</summary>
         public static string Access_AccessGroup_GetSingleRecord(string accessGroupID, string column)
         {
-            return GetColumn("accessgroup", "AccessGroupID", accessGroupID, column);
+            return GetColumn("accessgroup", "AccessGroupID", accessGroupID, column == "AccessGroup" ? "Name" : column);
         }
 
         /// <summary>The user group for a new access group: the one after the highest in use (1 for the first).</summary>
