@@ -348,7 +348,7 @@ namespace Ingress.Attendance
 
                if (!gridControl1.IsGroupRowHandle(rh))
                {
-                  strDescription = gridControl1.GetCellDisplayText(rh, "name").ToString();
+                  strDescription = gridControl1.GetCellDisplayText(rh, "Description").ToString();
                   startMonth = clsCommon.ToInt(gridControl1.GetCellValue(rh, "StartMonth"));
                   startDay = clsCommon.ToInt(gridControl1.GetCellValue(rh, "StartDay"));
                   endMonth = clsCommon.ToInt(gridControl1.GetCellValue(rh, "EndMonth"));

@@ -18,7 +18,7 @@ namespace Ingress.Attendance
                         clsSQL.Holiday_Remove(clsCommon.ToInt(row["HolidayID"]));
         }
 
-        /// <summary>Adds the grid's holidays (Name, MonthStart, DayStart, MonthEnd, DayEnd) for the shown year.</summary>
+        /// <summary>Adds the grid's holidays (Description, StartMonth, StartDay, EndMonth, EndDay, as ApplyChanged reads them) for the shown year.</summary>
         private void InsertHolidayIntoHolidayGroup()
         {
             int year = clsCommon.ToInt(cboYear.EditValue);
@@ -26,9 +26,9 @@ namespace Ingress.Attendance
             {
                 int rowHandle = gridControl1.GetRowHandleByVisibleIndex(i);
                 if (gridControl1.IsGroupRowHandle(rowHandle)) continue;
-                clsSQL.Holiday_Create(gridControl1.GetCellValue(rowHandle, "Name")?.ToString(),
-                    clsFuncs.Convert_ToActualDateTime(year, clsCommon.ToInt(gridControl1.GetCellValue(rowHandle, "MonthStart")), clsCommon.ToInt(gridControl1.GetCellValue(rowHandle, "DayStart"))),
-                    clsFuncs.Convert_ToActualDateTime(year, clsCommon.ToInt(gridControl1.GetCellValue(rowHandle, "MonthEnd")), clsCommon.ToInt(gridControl1.GetCellValue(rowHandle, "DayEnd"))));
+                clsSQL.Holiday_Create(gridControl1.GetCellValue(rowHandle, "Description")?.ToString(),
+                    clsFuncs.Convert_ToActualDateTime(year, clsCommon.ToInt(gridControl1.GetCellValue(rowHandle, "StartMonth")), clsCommon.ToInt(gridControl1.GetCellValue(rowHandle, "StartDay"))),
+                    clsFuncs.Convert_ToActualDateTime(year, clsCommon.ToInt(gridControl1.GetCellValue(rowHandle, "EndMonth")), clsCommon.ToInt(gridControl1.GetCellValue(rowHandle, "EndDay"))));
             }
         }
 
