@@ -207,7 +207,7 @@ namespace Ingress.Attendance
                 // end, not for each cell.
                 gridControl1.BeginDataUpdate();
 
-                if (SystemSettings.ShowPayClass == "True")
+                if (SystemSettings.ShowPayClass == "1")
                 {
                     // The pay class is read once per load. A zero result means no pay class is
                     // recorded for the employee, and only a message is shown.
@@ -377,7 +377,7 @@ namespace Ingress.Attendance
 
             try
             {
-                if (SystemSettings.ShowPayClass == "True")
+                if (SystemSettings.ShowPayClass == "1")
                 {
                     // The pay class is read once per load. A zero result means no pay class is
                     // recorded for the employee, and only a message is shown.

@@ -32,7 +32,7 @@ namespace Ingress.Attendance
                 barProgress.Visibility = Visibility.Visible;
                 List<Task> lstTask = new List<Task>();
 
-                if (AppLib.IngressLib.SystemSettings.ShowPayClass == "True")
+                if (AppLib.IngressLib.SystemSettings.ShowPayClass == "1")
                 {
                     iPayClass = AppLib.lib.clsCommon.ToInt(cboPayClass.EditValue ?? 0);
                     if (iPayClass != frZH246cvBG)
@@ -268,7 +268,7 @@ namespace Ingress.Attendance
                 }
 
                 // For Specific Wages Class
-                if (AppLib.IngressLib.SystemSettings.ShowPayClass == "True")
+                if (AppLib.IngressLib.SystemSettings.ShowPayClass == "1")
                 {
                     // This makes one database read per day. Any stored class other than NEG_1
                     // replaces the wages from both the roster and the plan.

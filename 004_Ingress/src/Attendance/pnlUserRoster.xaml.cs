@@ -97,7 +97,7 @@ namespace Ingress.Attendance
                 }
 
                 // แสดงคอลัมน์ Payclass ถ้าระบบเปิดการใช้งาน
-                if (SystemSettings.ShowPayClass == "True")
+                if (SystemSettings.ShowPayClass == "1")
                 {
                     tblPayClass.Visibility = Visibility.Visible;
                     cboPayClass.Visibility = Visibility.Visible;

@@ -72,7 +72,7 @@ namespace Ingress.Attendance
                     if (dt != null && dt.Rows.Count > 0)
                         foreach (DataRow row in dt.Rows)
                         {
-                            if (AppLib.IngressLib.SystemSettings.ShowPayClass == "N" && AppLib.lib.clsCommon.ToInt(row["Status"]) == 3)
+                            if (AppLib.IngressLib.SystemSettings.ShowPayClass == "0" && AppLib.lib.clsCommon.ToInt(row["Status"]) == 3)
                                 continue;
 
                             // "Fixed" lists every schedule left after the filter. Any other status
