@@ -47,7 +47,7 @@ namespace Ingress
                 prgScanDevice.Value = 0;
                 DoEvents();
 
-                _pvtSyncManagement.IsSynchronizeTerminalUser = (AppLib.lib.clsFuncs.GetSystemSettingsValue(AppLib.IngressLib.SystemSettings.Name_SynchronizeTerminalUser) == AppLib.lib.clsConst.True);
+                _pvtSyncManagement.IsSynchronizeTerminalUser = (AppLib.lib.clsFuncs.GetSystemSettingsValue(AppLib.IngressLib.SystemSettings.Name_SynchronizeTerminalUser) == AppLib.lib.clsConst.Yes);
 
                 #region "Sync Device"
                 //*Sync Device*//

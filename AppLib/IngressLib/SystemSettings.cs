@@ -166,7 +166,7 @@ namespace AppLib.IngressLib
         public const string FunctionName_SaveSchedule = "SaveSchedule";
         public const string LogUpdate = "Update";
         public const string LogScheduleID = "ScheduleID";
-        public const string Name_SynchronizeTerminalUser = "SynchronizeTerminalUser";
+        public const string Name_SynchronizeTerminalUser = "SyncUserTerminal";
 
         /// <summary>
         /// A system message by its number, handed out like the program's other numbered texts: the

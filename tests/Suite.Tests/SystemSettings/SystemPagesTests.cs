@@ -294,6 +294,8 @@ namespace Suite.Tests.SystemSettingsTests
                         Assert.Equal(setting[1], clsFuncs.GetDataTableValue_Settings(dtTemp, setting[3]));
                     Assert.Equal(SystemUserIDMode.EmployeeID, clsFuncs.GetEnum_SystemUserIDMode(clsFuncs.GetDataTableValue_Settings(dtTemp, "EmployeeIDSel")));
                 }
+                // the terminal sync window's read of the sync box (wSyncDeviceSettings)
+                Assert.Equal(clsConst.Yes, clsFuncs.GetSystemSettingsValue(SystemSettings.Name_SynchronizeTerminalUser));
                 using (DataTable dtWatermark = clsFuncs.GetAllCompanyInfo())
                     Assert.Equal("", dtWatermark.Rows[0]["fdLogo"].ToString());
             }
