@@ -105,7 +105,7 @@ namespace Ingress.Attendance
             // The two pay-class groups are inserted right after the parent and ahead of Schedule
             // and Roster. This flag therefore moves the positions that
             // StoreAttendanceDetailsCallPanel indexes into.
-            if (AppLib.IngressLib.SystemSettings.ShowPayClass == "True")
+            if (AppLib.IngressLib.SystemSettings.ShowPayClass == "1")
             {
                 GeneratePayClassItems();
                 GenerateUserPayClassItem();
@@ -914,7 +914,7 @@ namespace Ingress.Attendance
                 if (oTV_Previous != null)
                 {
                     // The top-level indices used below follow the order in GenerateTreeView. With
-                    // ShowPayClass "True" the items are 0 Parent, 1 PayClass, 2 Use of PayClass, 3
+                    // ShowPayClass "1" the items are 0 Parent, 1 PayClass, 2 Use of PayClass, 3
                     // Schedule and 4 Roster. Otherwise they are 0 Parent, 1 Schedule and 2 Roster.
                     // Adding, removing or reordering a group there shifts these indices.
                     if (((object[])oTV_Previous.Tag)[3].ToString() == "AttendanceSheetReport")
@@ -925,14 +925,14 @@ namespace Ingress.Attendance
                         CallUserPanel("Pay Class List");
                     else if (((object[])oTV_Previous.Tag)[3].ToString() == "Schedule")
                     {
-                        if (AppLib.IngressLib.SystemSettings.ShowPayClass == "True")
+                        if (AppLib.IngressLib.SystemSettings.ShowPayClass == "1")
                             TreeViewHelpers.ControlInvoker.FindNode_CallPanelAndHilight((TreeViewItem)AttendanceTreeView.Items[3], oTV_Previous, iGroup.ToString());
                         else
                             TreeViewHelpers.ControlInvoker.FindNode_CallPanelAndHilight((TreeViewItem)AttendanceTreeView.Items[1], oTV_Previous, iGroup.ToString());
                     }
                     else if (((object[])oTV_Previous.Tag)[3].ToString() == "Roster")
                     {
-                        if (AppLib.IngressLib.SystemSettings.ShowPayClass == "True")
+                        if (AppLib.IngressLib.SystemSettings.ShowPayClass == "1")
                             TreeViewHelpers.ControlInvoker.FindNode_CallPanelAndHilight((TreeViewItem)AttendanceTreeView.Items[4], oTV_Previous, iGroup.ToString());
                         else
                             TreeViewHelpers.ControlInvoker.FindNode_CallPanelAndHilight((TreeViewItem)AttendanceTreeView.Items[2], oTV_Previous, iGroup.ToString());
@@ -967,13 +967,13 @@ namespace Ingress.Attendance
                         TreeViewHelpers.ControlInvoker.FindNode_CallPanelAndHilight((TreeViewItem)AttendanceTreeView.Items[1], iGroup.ToString());
                         break;
                     case "Schedule":
-                        if (AppLib.IngressLib.SystemSettings.ShowPayClass == "True")
+                        if (AppLib.IngressLib.SystemSettings.ShowPayClass == "1")
                             TreeViewHelpers.ControlInvoker.FindNode_CallPanelAndHilight((TreeViewItem)AttendanceTreeView.Items[3], iGroup.ToString());
                         else
                             TreeViewHelpers.ControlInvoker.FindNode_CallPanelAndHilight((TreeViewItem)AttendanceTreeView.Items[1], iGroup.ToString());
                         break;
                     case "Roster":
-                        if (AppLib.IngressLib.SystemSettings.ShowPayClass == "True")
+                        if (AppLib.IngressLib.SystemSettings.ShowPayClass == "1")
                             TreeViewHelpers.ControlInvoker.FindNode_CallPanelAndHilight((TreeViewItem)AttendanceTreeView.Items[4], iGroup.ToString());
                         else
                             TreeViewHelpers.ControlInvoker.FindNode_CallPanelAndHilight((TreeViewItem)AttendanceTreeView.Items[2], iGroup.ToString());

@@ -16,7 +16,7 @@ namespace Ingress.Attendance
         public const string GlobalValue_Blank = "";
         public const string GlobalValue_DotSpace = ". ";
         public const string GlobalValue_SpaceDash = " - ";
-        public const string GlobalValue_True = "True";
+        public const string GlobalValue_True = "1";
         public const string GlobalValue_iSchedule = "iSchedule";
         public const string GlobalValue_sSchedule = "sSchedule";
         public const string GlobalValue_sUserName = "sUserName";

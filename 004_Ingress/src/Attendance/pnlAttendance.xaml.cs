@@ -419,7 +419,7 @@ namespace Ingress.Attendance
                         intID = System.Convert.ToInt32(gridControl1.GetFocusedRowCellValue("ID"));
                         // When pay classes are shown their branch sits at the top of the tree, so
                         // the schedule branch moves from index 1 to 3.
-                        if (SystemSettings.ShowPayClass == "True")
+                        if (SystemSettings.ShowPayClass == "1")
                             treeviewitem = (System.Windows.Controls.TreeViewItem)MainWindow._treeViewObj.Items[3];
                         else
                             treeviewitem = (System.Windows.Controls.TreeViewItem)MainWindow._treeViewObj.Items[1];
@@ -429,7 +429,7 @@ namespace Ingress.Attendance
                         intID = System.Convert.ToInt32(gridControl1.GetFocusedRowCellValue("ID"));
                         // The same shift applies to the roster branch, which moves from index 2 to
                         // 4.
-                        if (SystemSettings.ShowPayClass == "True")
+                        if (SystemSettings.ShowPayClass == "1")
                             treeviewitem = (System.Windows.Controls.TreeViewItem)MainWindow._treeViewObj.Items[4];
                         else
                             treeviewitem = (System.Windows.Controls.TreeViewItem)MainWindow._treeViewObj.Items[2];

@@ -183,8 +183,8 @@ namespace Ingress.Attendance
                 }
                 else
                 {
-                    // For Break, the hint appears only when the ShowPayClass setting is "T".
-                    if (SystemSettings.ShowPayClass == "T" && sStatus == "Break")
+                    // For Break, the hint appears only when the ShowPayClass setting is "1".
+                    if (SystemSettings.ShowPayClass == "1" && sStatus == "Break")
                     {
                         txtID.Margin = new Thickness(10, 0, 25, 0);
                         lblHintID.Visibility = Visibility.Visible;

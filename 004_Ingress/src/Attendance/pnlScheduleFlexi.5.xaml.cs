@@ -159,7 +159,7 @@ namespace Ingress.Attendance
                 barProgress.Visibility = Visibility.Visible;
 
                 // Update payclass first
-                if (SystemSettings.ShowPayClass == "True")
+                if (SystemSettings.ShowPayClass == "1")
                 {
                     if (cboPayClass.EditValue.ToString() == "None")
                     {

@@ -171,7 +171,7 @@ namespace Ingress.Attendance
             {
                 gridControl1.BeginDataUpdate();
 
-                if (SystemSettings.ShowPayClass == "True")
+                if (SystemSettings.ShowPayClass == "1")
                 {
                     int iPayClass_Current = clsCommon.ToInt(clsSQL.UserInfo_GetSingleRecord(_UserID, "PayClass"));
 
@@ -285,7 +285,7 @@ namespace Ingress.Attendance
 
             try
             {
-                if (SystemSettings.ShowPayClass == "True")
+                if (SystemSettings.ShowPayClass == "1")
                 {
                     int iPayClass_Current = clsCommon.ToInt(clsSQL.UserInfo_GetSingleRecord(_UserID, "PayClass"));
 
@@ -382,7 +382,7 @@ namespace Ingress.Attendance
 
                 List<Task> lsTasks = new List<Task>();
 
-                if (SystemSettings.ShowPayClass == "True")
+                if (SystemSettings.ShowPayClass == "1")
                 {
                     iPayClass_New = clsCommon.ToInt(cboPayClass.EditValue ?? 0);
                     // dLFHZfDPrPl is compared against the combo value; when they match, neither

@@ -78,7 +78,7 @@ namespace Ingress.Attendance
 					}
 				// The setting is compared as the text "True". A pay class of "-1" from the user
 				// record means none is set, so the earlier value is kept.
-				if (IngressLib.SystemSettings.ShowPayClass == "True")
+				if (IngressLib.SystemSettings.ShowPayClass == "1")
 				{
 					string tmpUserPayClassID = clsSQL.UserInfo_GetSingleRecord(_UserID, "PayClassID");
 					tmp_LUnits2 = tmpUserPayClassID != "-1" ? tmpUserPayClassID : tmp_LUnits2;

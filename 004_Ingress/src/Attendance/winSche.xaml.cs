@@ -69,9 +69,9 @@ namespace Ingress.Attendance
                     {
                         foreach (DataRow row in dt.Rows)
                         {
-                            // When ShowPayClass is "N", schedules with status 3 are left out.
+                            // When ShowPayClass is "0", schedules with status 3 are left out.
                             // winSchedule applies the same filter.
-                            if (AppLib.IngressLib.SystemSettings.ShowPayClass == "N" && AppLib.lib.clsCommon.ToInt(row["Status"]) == 3)
+                            if (AppLib.IngressLib.SystemSettings.ShowPayClass == "0" && AppLib.lib.clsCommon.ToInt(row["Status"]) == 3)
                                 continue;
 
                             TreeViewItem item2 = new TreeViewItem();
