@@ -53,10 +53,10 @@ namespace AppLib.lib
             return dt;
         }
 
-        /// <summary>Whether the scheduler service makes the scheduled reports (system setting "ReportSchedulerPerformJob").</summary>
+        /// <summary>Whether the scheduler service makes the scheduled reports (system setting "Report_Scheduler_Run", "True"/"False" as pnlReportScheduler reads it).</summary>
         public static bool UpdateReportSchedulerPerformJob(bool perform)
         {
-            return UpdateSystemSettings("ReportSchedulerPerformJob", perform ? "1" : "0");
+            return UpdateSystemSettings("Report_Scheduler_Run", perform ? "True" : "False");
         }
 
         /// <summary>Asks the application server to make a scheduled report now; true when the request is sent.</summary>
