@@ -138,14 +138,14 @@ namespace Ingress.Attendance
                 /******************************* AUTOFILL IF IN-OUT PAIR MISSING ***************************************/
                 if (SystemSettings.IsAutoFill != chkAutofill.IsChecked)
                 {
-                    // The auto-fill flag is a system-wide setting stored as "Y" or "N", not a
+                    // The auto-fill flag is a system-wide setting stored as "True" or "False", not a
                     // per-schedule value.
-                    var strAf = chkAutofill.IsChecked == true ? "Y" : "N";
-                    if (clsFuncs.UpdateSystemSettings("IsAutoFill", strAf))
+                    var strAf = chkAutofill.IsChecked == true ? "True" : "False";
+                    if (clsFuncs.UpdateSystemSettings("AutoFill", strAf))
                     {
                         // The cached setting is only changed and logged after the database update
                         // succeeds, so the two stay in step.
-                        SystemSettings.IsAutoFill = strAf == "Y" ? true : false;
+                        SystemSettings.IsAutoFill = strAf == "True" ? true : false;
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Schedule.ToString(), "ECL0108", MainWindow.KoEB5fXsgN.ToString(), MainWindow.YPMBulAOhq.Tag.CastTo<object[]>()[1].ToString(), string.Empty, string.Empty, strAf, "Update AutoFill IN-OUT pair Missing Configuration");
                     }
                 }

@@ -276,6 +276,9 @@ namespace Suite.Tests.SystemSettingsTests
                 new[] { clsConst.strVisitor_Photo, "1", "VMSVisitorPhoto", null },
                 new[] { clsConst.strVMS_Language, "en", "VMSLanguageCode", null },
                 new[] { clsConst.strWorkingDay, "1", null, "WorkingDay" },
+                // the schedule panels' auto-fill box (pnlSchedule.5; pnlScheduleFlexi.5 writes "AutoFill" too)
+                new[] { global::Ingress.Attendance.PC.Common.ACS_Settings.AutoFill.ToString(), "True", null, "AutoFill" },
+                new[] { "Report_Scheduler_Run", "False", null, null },
             };
             Dictionary<string, string> before = settings.Select(s => s[0]).Distinct().ToDictionary(k => k, clsFuncs.GetSystemSettingsValue);
             try
@@ -296,6 +299,9 @@ namespace Suite.Tests.SystemSettingsTests
                 }
                 // the terminal sync window's read of the sync box (wSyncDeviceSettings)
                 Assert.Equal(clsConst.Yes, clsFuncs.GetSystemSettingsValue(SystemSettings.Name_SynchronizeTerminalUser));
+                // the report scheduler's box (pnlReportScheduler), saved through AppLib and read back checked
+                Assert.True(clsFuncs.UpdateReportSchedulerPerformJob(true));
+                Assert.Equal("True", clsFuncs.GetSystemSettingsValue("Report_Scheduler_Run"));
                 using (DataTable dtWatermark = clsFuncs.GetAllCompanyInfo())
                     Assert.Equal("", dtWatermark.Rows[0]["fdLogo"].ToString());
             }
