@@ -158,10 +158,10 @@ namespace AppLib.lib
             WriteClientSystemLog("Open", screen?.GetType().Name ?? string.Empty, "Screen", string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
         }
 
-        /// <summary>True when the system setting says a terminal's offline events are cleared once they are read.</summary>
+        /// <summary>True when the system setting says a terminal's offline events are cleared once they are read (RemoveTerminalOffline, as the settings page saves it).</summary>
         public static bool IsClearTerminalOffline()
         {
-            return clsCommon.ToInt(GetSystemSettingsValue("ClearTerminalOffline")) == 1;
+            return clsCommon.ToInt(GetSystemSettingsValue("RemoveTerminalOffline")) == 1;
         }
 
         /// <summary>Places a window in the middle of the primary screen, a little above the centre.</summary>
