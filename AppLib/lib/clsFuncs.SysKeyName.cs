@@ -5,7 +5,7 @@ namespace AppLib.lib
         /// <summary>Codes of system settings (GetSystemSettingsValue, UpdateSystemSettings).</summary>
         public static class SysKeyName
         {
-            public const string CalendarTypeBetweenDate = "CalendarTypeBetweenDate";
+            public const string CalendarTypeBetweenDate = "CalendarType";
             public const string DateFormat = "DateFormat";
             public const string DayStartWork = "FirstDayOfWeek";
             public const string HourFormat = "HourFormat";

@@ -245,6 +245,7 @@ namespace Suite.Tests.SystemSettingsTests
                 new[] { clsConst.SystemSettingKey.FirstDayOfWeek, "3", "FirstDayOfWeek", "FirstDayOfWeek" },
                 // the first-start wizard's first working day (Function.UpdateSystemDateTimeFormat)
                 new[] { clsFuncs.SysKeyName.DayStartWork, "3", "FirstDayOfWeek", "FirstDayOfWeek" },
+                new[] { clsFuncs.SysKeyName.CalendarTypeBetweenDate, "1", "CalendarType", null },
                 new[] { clsConst.SystemSettingKey.TemperatureThreshold, "38", "TemperatureThreshold", "TemperatureThreshold" },
                 new[] { global::Ingress.clsGlobal.TIMEOUTKEYNAME, "7", "DeviceConnectionTimeout", "DeviceConnectionTimeout" },
                 new[] { global::Ingress.clsGlobal.ALLOWSYNCTERMINALKEYNAME, "1", "SyncUserTerminal", null },
@@ -299,6 +300,8 @@ namespace Suite.Tests.SystemSettingsTests
                 }
                 // the terminal sync window's read of the sync box (wSyncDeviceSettings)
                 Assert.Equal(clsConst.Yes, clsFuncs.GetSystemSettingsValue(SystemSettings.Name_SynchronizeTerminalUser));
+                // adding a terminal clears its offline events as the device tab's box says (wAddDevice, wAddStand)
+                Assert.True(clsFuncs.IsClearTerminalOffline());
                 // the report scheduler's box (pnlReportScheduler), saved through AppLib and read back checked
                 Assert.True(clsFuncs.UpdateReportSchedulerPerformJob(true));
                 Assert.Equal("True", clsFuncs.GetSystemSettingsValue("Report_Scheduler_Run"));
