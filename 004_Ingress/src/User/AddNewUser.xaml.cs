@@ -147,7 +147,7 @@ namespace Ingress.User
                     this.lblAccessLevel.Visibility = Visibility.Hidden;
                     this.cboAccessLevel.Visibility = Visibility.Hidden;
 
-                    if (AppLib.IngressLib.SystemSettings.ShowPayClass == "No")
+                    if (AppLib.IngressLib.SystemSettings.ShowPayClass == "0")
                     {
                         this.gridRemarkAndPayClass.Children.Remove(this.lblPayClass);
                         this.gridRemarkAndPayClass.Children.Remove(this.cboPayClass);
@@ -247,9 +247,9 @@ namespace Ingress.User
                 else
                 {
                     // Outside the hostel edition the controls stay where they are. Only visibility
-                    // and column widths change with ShowPayClass. Any value other than "Yes" hides
+                    // and column widths change with ShowPayClass. Any value other than "1" hides
                     // Pay Class.
-                    if (AppLib.IngressLib.SystemSettings.ShowPayClass == "Yes")
+                    if (AppLib.IngressLib.SystemSettings.ShowPayClass == "1")
                     {
                         this.cboPayClass.Visibility = Visibility.Visible;
                         this.lblPayClass.Visibility = Visibility.Visible;

@@ -151,7 +151,7 @@ namespace Ingress.User
 
                     strLogText1 = strLogText1 + (chkVerifyType.IsChecked == true ? " 156555650606595570570505500 " + strVerifyType + " 5500,5002" : string.Empty);
 
-                    if (SystemSettings.ShowPayClass == "false")
+                    if (SystemSettings.ShowPayClass == "0")
                     {
                         strLogText1 = strLogText1 + (chkPayClass.IsChecked == true ? " 135565755550655550505500 " + strPayClass + " 5500,5002" : string.Empty);
                     }

@@ -202,9 +202,9 @@ namespace Ingress.User
 					rdfPersonal3.Height = new GridLength(0, GridUnitType.Star);
 				}
 
-                // Pay class is shown only when the system setting is exactly "Y"; any other value,
+                // Pay class is shown only when the system setting is exactly "1"; any other value,
                 // including an empty one, takes the hidden branch.
-                if (IngressLib.SystemSettings.ShowPayClass == "Y")
+                if (IngressLib.SystemSettings.ShowPayClass == "1")
                 {
                     // On ePass, pay class takes column 0 of row 6, which was freed by moving
                     // controls up in the block above, so this block must run after it.
