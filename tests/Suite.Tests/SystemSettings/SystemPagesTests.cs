@@ -245,6 +245,7 @@ namespace Suite.Tests.SystemSettingsTests
                 new[] { clsConst.SystemSettingKey.FirstDayOfWeek, "3", "FirstDayOfWeek", "FirstDayOfWeek" },
                 // the first-start wizard's first working day (Function.UpdateSystemDateTimeFormat)
                 new[] { clsFuncs.SysKeyName.DayStartWork, "3", "FirstDayOfWeek", "FirstDayOfWeek" },
+                new[] { clsFuncs.SysKeyName.CalendarTypeBetweenDate, "1", "CalendarType", null },
                 new[] { clsConst.SystemSettingKey.TemperatureThreshold, "38", "TemperatureThreshold", "TemperatureThreshold" },
                 new[] { global::Ingress.clsGlobal.TIMEOUTKEYNAME, "7", "DeviceConnectionTimeout", "DeviceConnectionTimeout" },
                 new[] { global::Ingress.clsGlobal.ALLOWSYNCTERMINALKEYNAME, "1", "SyncUserTerminal", null },
@@ -276,6 +277,9 @@ namespace Suite.Tests.SystemSettingsTests
                 new[] { clsConst.strVisitor_Photo, "1", "VMSVisitorPhoto", null },
                 new[] { clsConst.strVMS_Language, "en", "VMSLanguageCode", null },
                 new[] { clsConst.strWorkingDay, "1", null, "WorkingDay" },
+                // the schedule panels' auto-fill box (pnlSchedule.5; pnlScheduleFlexi.5 writes "AutoFill" too)
+                new[] { global::Ingress.Attendance.PC.Common.ACS_Settings.AutoFill.ToString(), "True", null, "AutoFill" },
+                new[] { "Report_Scheduler_Run", "False", null, null },
             };
             Dictionary<string, string> before = settings.Select(s => s[0]).Distinct().ToDictionary(k => k, clsFuncs.GetSystemSettingsValue);
             try
@@ -294,6 +298,13 @@ namespace Suite.Tests.SystemSettingsTests
                         Assert.Equal(setting[1], clsFuncs.GetDataTableValue_Settings(dtTemp, setting[3]));
                     Assert.Equal(SystemUserIDMode.EmployeeID, clsFuncs.GetEnum_SystemUserIDMode(clsFuncs.GetDataTableValue_Settings(dtTemp, "EmployeeIDSel")));
                 }
+                // the terminal sync window's read of the sync box (wSyncDeviceSettings)
+                Assert.Equal(clsConst.Yes, clsFuncs.GetSystemSettingsValue(SystemSettings.Name_SynchronizeTerminalUser));
+                // adding a terminal clears its offline events as the device tab's box says (wAddDevice, wAddStand)
+                Assert.True(clsFuncs.IsClearTerminalOffline());
+                // the report scheduler's box (pnlReportScheduler), saved through AppLib and read back checked
+                Assert.True(clsFuncs.UpdateReportSchedulerPerformJob(true));
+                Assert.Equal("True", clsFuncs.GetSystemSettingsValue("Report_Scheduler_Run"));
                 using (DataTable dtWatermark = clsFuncs.GetAllCompanyInfo())
                     Assert.Equal("", dtWatermark.Rows[0]["fdLogo"].ToString());
             }
