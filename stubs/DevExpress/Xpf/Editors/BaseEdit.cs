@@ -2,6 +2,7 @@
 // and raises EditValueChanging (cancelable) and EditValueChanged with the old and new value.
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 
 namespace DevExpress.Xpf.Editors
 {
@@ -19,6 +20,12 @@ namespace DevExpress.Xpf.Editors
 
         public static readonly RoutedEvent EditValueChangingEvent = EventManager.RegisterRoutedEvent(
             "EditValueChanging", RoutingStrategy.Direct, typeof(EditValueChangingEventHandler), typeof(BaseEdit));
+
+        // The editor is no tab stop of its own: Tab and Focus() reach the field of its look (OnGotKeyboardFocus).
+        static BaseEdit()
+        {
+            IsTabStopProperty.OverrideMetadata(typeof(BaseEdit), new FrameworkPropertyMetadata(false));
+        }
 
         public object EditValue
         {
@@ -47,6 +54,13 @@ namespace DevExpress.Xpf.Editors
         {
             add { AddHandler(EditValueChangingEvent, value); }
             remove { RemoveHandler(EditValueChangingEvent, value); }
+        }
+
+        protected override void OnGotKeyboardFocus(KeyboardFocusChangedEventArgs e)
+        {
+            base.OnGotKeyboardFocus(e);
+            if (e.NewFocus == this)
+                MoveFocus(new TraversalRequest(FocusNavigationDirection.First));
         }
 
         // Called after EditValue changed, before EditValueChanged is raised: derived editors bring
