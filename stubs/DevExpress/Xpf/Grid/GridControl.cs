@@ -102,6 +102,8 @@ namespace DevExpress.Xpf.Grid
             // handlers still get it (after the row is focused), the elements around the grid do not.
             table.AddHandler(MouseDownEvent, new MouseButtonEventHandler((sender, e) => { pressTaken = e.Handled; e.Handled = false; }), true);
             AddHandler(MouseDownEvent, new MouseButtonEventHandler((sender, e) => { e.Handled |= pressTaken; pressTaken = false; }), true);
+            // A right click on a cell asks the view for its cell menu (ShowGridMenu, sent by the cell).
+            table.MouseRightButtonUp += (sender, e) => (view as GridViewBase)?.RaiseShowGridMenu(Core.Native.LayoutHelper.FindParentObject<GridCellContentPresenter>(e.OriginalSource as DependencyObject));
             ShowRows();
         }
 

@@ -11,6 +11,12 @@ namespace DevExpress.Xpf.Grid
 
         public DataControlPopupMenu GridMenu { get; } = new DataControlPopupMenu();
 
+        internal void RaiseShowGridMenu(GridCellContentPresenter cell)
+        {
+            if (cell != null)
+                ShowGridMenu?.Invoke(cell, new GridMenuEventArgs(GridMenuType.RowCell, cell));
+        }
+
         public GridControl Grid
         {
             get { return DataControl as GridControl; }
