@@ -74,9 +74,9 @@ namespace DevExpress.Xpf.Editors
             remove { RemoveHandler(ClickEvent, value); }
         }
 
-        protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
+        protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
         {
-            base.OnMouseLeftButtonUp(e);
+            base.OnMouseLeftButtonDown(e);
             if (IsReadOnly || !IsEnabled)
                 return;
             if (IsChecked == true)
