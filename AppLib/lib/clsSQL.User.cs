@@ -66,15 +66,15 @@ namespace AppLib.lib
 
         /// <summary>
         /// One column of a user's details (Access: the user's access group, as the user's save
-        /// keeps it); a user with no details row yet gets one of the table's defaults first.
+        /// keeps it); for a user with no details row yet, the column's default.
         /// Empty when there is none.
         /// </summary>
         public static string UserInfo_GetSingleRecord(string userID, string column)
         {
             if (column == "Access")
                 return clsCommon.SQLGetSingleRecord("SELECT MIN(AccessGroupID) FROM accessgroup_user WHERE UserID = @userid", P("@userid", userID));
-            clsCommon.SQLExecute("INSERT INTO userinfo (UserID) SELECT UserID FROM users WHERE UserID = @userid AND NOT EXISTS (SELECT 1 FROM userinfo WHERE UserID = @userid)", P("@userid", userID));
-            return clsCommon.SQLGetSingleRecord("SELECT " + Col(column) + " FROM userinfo WHERE UserID = @userid", P("@userid", userID));
+            return clsCommon.SQLGetSingleRecord("SELECT COALESCE((SELECT " + Col(column) + " FROM userinfo WHERE UserID = @userid), (SELECT NULLIF(COLUMN_DEFAULT, 'NULL') FROM information_schema.columns " +
+                "WHERE table_schema = DATABASE() AND table_name = 'userinfo' AND column_name = @column))", P("@userid", userID, "@column", column));
         }
 
         /// <summary>One column of a user (under the names the user screens give it); empty when there is none.</summary>

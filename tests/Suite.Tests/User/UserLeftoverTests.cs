@@ -34,7 +34,6 @@ namespace Suite.Tests.User
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM userinfo WHERE UserID = @id", P("@id", user));
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @id", P("@id", user));
             }
         }
