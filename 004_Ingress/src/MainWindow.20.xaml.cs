@@ -83,7 +83,7 @@ namespace Ingress
                 SystemSettings.IsDisplayCountTreeView = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "isDisplayCountTreeView") == "Yes";
                 SystemSettings.IsPayRate3DecimalPlaces = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "Payrate3Dp") == "Y";
                 SystemSettings.TemperatureThreshold = clsCommon.ToDouble(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "TemperatureThreshold"));
-                SystemSettings.IsAutoFill = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "AutoFill") == "True";
+                SystemSettings.IsAutoFill = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "Auto_Fill_Schedule") == "True";
                 SystemSettings.IsConvertPhotoToFace = clsFuncs.GetDataTableValue_Settings(dtm_Setting, "EmployeePhotoConvert") == "Y";
                 int rowDelete = clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "RowDeleteCount"));
                 int rowTotalDelete = clsCommon.ToInt(clsFuncs.GetDataTableValue_Settings(dtm_Setting, "TotalRowDeleteCount"));

@@ -10,7 +10,7 @@ namespace Ingress.Attendance.PC
 
         public enum ACS_SYSTEMLOG_EVENTS { Schedule_Name, Schedule_Description, Auto_Update }
 
-        public enum ACS_Settings { AutoFill }
+        public enum ACS_Settings { Auto_Fill_Schedule }
 
         public enum TreeViewItemType { Schedule }
 

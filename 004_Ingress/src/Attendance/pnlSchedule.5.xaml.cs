@@ -77,7 +77,7 @@ namespace Ingress.Attendance
                     // The setting is stored as the string "True" or "False"; an unset (null) check
                     // box is saved as "False".
                     string autofill = chkAutofill.IsChecked == true ? "True" : "False";
-                    if (clsFuncs.UpdateSystemSettings(PC.Common.ACS_Settings.AutoFill.ToString(), autofill))
+                    if (clsFuncs.UpdateSystemSettings(PC.Common.ACS_Settings.Auto_Fill_Schedule.ToString(), autofill))
                     {
                         // The in-memory setting changes only after the stored setting is written,
                         // so the two don't drift apart.

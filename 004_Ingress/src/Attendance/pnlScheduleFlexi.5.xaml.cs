@@ -141,7 +141,7 @@ namespace Ingress.Attendance
                     // The auto-fill flag is a system-wide setting stored as "True" or "False", not a
                     // per-schedule value.
                     var strAf = chkAutofill.IsChecked == true ? "True" : "False";
-                    if (clsFuncs.UpdateSystemSettings("AutoFill", strAf))
+                    if (clsFuncs.UpdateSystemSettings("Auto_Fill_Schedule", strAf))
                     {
                         // The cached setting is only changed and logged after the database update
                         // succeeds, so the two stay in step.

@@ -277,8 +277,8 @@ namespace Suite.Tests.SystemSettingsTests
                 new[] { clsConst.strVisitor_Photo, "1", "VMSVisitorPhoto", null },
                 new[] { clsConst.strVMS_Language, "en", "VMSLanguageCode", null },
                 new[] { clsConst.strWorkingDay, "1", null, "WorkingDay" },
-                // the schedule panels' auto-fill box (pnlSchedule.5; pnlScheduleFlexi.5 writes "AutoFill" too)
-                new[] { global::Ingress.Attendance.PC.Common.ACS_Settings.AutoFill.ToString(), "True", null, "AutoFill" },
+                // the schedule panels' auto-fill box (pnlSchedule.5; pnlScheduleFlexi.5 writes "Auto_Fill_Schedule" too)
+                new[] { global::Ingress.Attendance.PC.Common.ACS_Settings.Auto_Fill_Schedule.ToString(), "True", null, "Auto_Fill_Schedule" },
                 new[] { "Report_Scheduler_Run", "False", null, null },
             };
             Dictionary<string, string> before = settings.Select(s => s[0]).Distinct().ToDictionary(k => k, clsFuncs.GetSystemSettingsValue);
