@@ -109,7 +109,7 @@ namespace Suite.Tests.Access
             try
             {
                 Assert.True(clsSQL.Access_CreateTimeZone(timeSet.ToString()));
-                string zone = clsCommon.SQLGetSingleRecord("SELECT Zone1 FROM timeset WHERE TimeSetID = " + timeSet);
+                string zone = clsCommon.SQLGetSingleRecord("SELECT Zone1 FROM timeset WHERE TimeSetID = @id", P("@id", timeSet));
                 Assert.True(clsSQL.Access_TimeZone_UpdateTimeZone_ByTZIndex(zone, week));
                 // pnlTZ.Panel_ShowPanel / Panel_PopulateDateAndTimeInformation (pnlTZ.xaml.cs:194-199, 269-275)
                 Assert.Equal(zone, clsSQL.Access_GetTimeZone(zone).Rows[0]["TZID"].ToString());

@@ -91,7 +91,7 @@ namespace Suite.Tests.User
             string door = clsCommon.SQLGetSingleRecord("SELECT DoorID FROM door WHERE DoorName = @id", P("@id", name));
             try
             {
-                clsCommon.SQLUpdateCommand("UPDATE accessgroup SET TimeSetID = " + timeSet + " WHERE AccessGroupID = " + group);
+                clsCommon.SQLUpdateCommand("UPDATE accessgroup SET TimeSetID = @set WHERE AccessGroupID = @id", new Dictionary<string, object> { ["@set"] = timeSet, ["@id"] = group });
                 Assert.True(clsSQL.Access_UpdateAccessGroup_Door(group.ToString(), new[] { door }));
                 // pnlUser.PopulateGridDoor (pnlUser.13.xaml.cs:77-94)
                 System.Data.DataRow row = clsSQL.User_GetAllAccessInfo(group.ToString()).Rows[0];
@@ -117,7 +117,7 @@ namespace Suite.Tests.User
             string user = "lg" + Guid.NewGuid().ToString("N").Substring(0, 8);
             clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceName, SerialNo) VALUES (@id, @id)", P("@id", user));
             string device = clsCommon.SQLGetSingleRecord("SELECT DeviceID FROM device WHERE SerialNo = @id", P("@id", user));
-            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DoorNo, DeviceID) VALUES (@id, 2, " + device + ")", P("@id", user));
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DoorNo, DeviceID) VALUES (@id, 2, @dev)", new Dictionary<string, object> { ["@id"] = user, ["@dev"] = device });
             clsCommon.SQLUpdateCommand("INSERT INTO devicetransactionlog (serialno, userid, logtime, description) VALUES (@id, @id, '2026-03-04 08:05:00', 'in')", P("@id", user));
             try
             {
