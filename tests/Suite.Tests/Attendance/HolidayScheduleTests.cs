@@ -56,14 +56,8 @@ namespace Suite.Tests.Attendance
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
             string name = "H" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            // A row as Add puts it in the list (30 December to 2 January), saved as Apply reads it
-            // (Description, StartMonth, StartDay, EndMonth, EndDay) for 2032.
-            DataTable list = new DataTable();
-            foreach (string column in new[] { "Description", "startMonth", "startDay", "endMonth", "endDay" }) list.Columns.Add(column);
-            DataRow added = list.Rows.Add(name, 12, 30, 1, 2);
-            Assert.True(clsSQL.Holiday_Create(added["Description"].ToString(),
-                clsFuncs.Convert_ToActualDateTime(2032, clsCommon.ToInt(added["StartMonth"]), clsCommon.ToInt(added["StartDay"])),
-                clsFuncs.Convert_ToActualDateTime(2032, clsCommon.ToInt(added["EndMonth"]), clsCommon.ToInt(added["EndDay"]))));
+            // The list's save (pnlHolidayList.Lost.cs): a holiday from 30 December to 2 January of 2032.
+            Assert.True(clsSQL.Holiday_Create(name, clsFuncs.Convert_ToActualDateTime(2032, 12, 30), clsFuncs.Convert_ToActualDateTime(2032, 1, 2)));
             try
             {
                 // Access_ShowData's reads of the year's holidays.
