@@ -76,7 +76,7 @@ namespace Ingress.Attendance
 						tmp_PTName = dt_UserPlanner.Rows[0]["PayTypeCode"].ToString() != "" ? dt_UserPlanner.Rows[0]["PayTypeCode"].ToString() : tmp_PTName;
 						#endregion
 					}
-				// The setting is compared as the text "True". A pay class of "-1" from the user
+				// The setting is compared as the text "1". A pay class of "-1" from the user
 				// record means none is set, so the earlier value is kept.
 				if (IngressLib.SystemSettings.ShowPayClass == "1")
 				{

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Suite.Tests.User
 {
-    /// <summary>The user screens' reads of columns the earlier rounds left out, as the screens call AppLib.</summary>
+    /// <summary>The user screens' reads of a user's details, access, fingerprints and log, as the screens call AppLib.</summary>
     [Collection("SystemSettings")]
     public class UserLeftoverTests
     {
