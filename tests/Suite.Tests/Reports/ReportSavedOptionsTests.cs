@@ -92,16 +92,24 @@ namespace Suite.Tests.Reports
         public void SavedEventLogOptionsComeBackWithTheChosenEventsDoorsAndUsers()
         {
             int user = NewSystemUser();
-            Assert.True(Function.InsertReportSettingSelectedField(user, "0<@>01/12/2026 00:00<@>05/12/2026 23:59<@>False;True;5,6;<@>True<@>12,15<@>1<@>0<@>1", "AccessControlEvent"));
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0<@>01/12/2026 00:00<@>05/12/2026 23:59<@>False;True;5,6;<@>4,6<@>12,15<@>1<@>0<@>1", "AccessControlEvent"));
 
             EventLogReport o = new EventLogReport(user);
 
             Assert.False(o.bAllIngressus);
             Assert.True(o.bAllStand);
             Assert.Equal(new[] { "5", "6" }, o.IngressusList.Keys);
-            Assert.True(o.bAllDoor);
+            Assert.False(o.bAllDoor);
+            // pnlReport_AccessControl_Event: DoorSel.dtDoor (a copy), then wDoor adds (id, name, group)
+            System.Data.DataTable doors = o.dtDoor.Copy();
+            doors.Rows.Add("9", "Back door", "");
+            Assert.Equal(new[] { "4", "6", "9" }, new[] { doors.Rows[0]["ControllerID"], doors.Rows[1]["ControllerID"], doors.Rows[2]["ControllerID"] });
+            Assert.Equal("Back door", doors.Rows[2]["DoorName"]);
+            Assert.Equal("", doors.Rows[2]["IntercomID"].ToString() + doors.Rows[2]["ControllerChannel"]);
             Assert.False(o.bAllUser);
             Assert.Equal(2, o.dtUser.Rows.Count);
+            Assert.Equal("12", o.dtUser.Rows[0]["Badge_ID"]);
+            Assert.Equal("", o.dtUser.Rows[0]["UserKeyID"].ToString() + o.dtUser.Rows[0]["WiegandNumber"]);
             Assert.Equal(1, o.CboOrderBy);
             Forget(user);
         }

@@ -13,30 +13,6 @@ namespace Suite.Tests.Reports
     public class ReportSelectionTests
     {
         [Fact]
-        public void TheEventReportsDoorsAndUsersComeUnderTheNamesItSavesThemBy()
-        {
-            int user = ReportSavedOptionsTests.NewSystemUser();
-            Assert.True(Function.InsertReportSettingSelectedField(user, "0<@>x<@>y<@>True;True;;<@>4,6<@>12<@>1<@>0<@>1", "AccessControlEvent"));
-            try
-            {
-                EventLogReport o = new EventLogReport(user);
-                // pnlReport_AccessControl_Event: DoorSel.dtDoor (a copy), then wDoor adds (id, name, group)
-                DataTable doors = o.dtDoor.Copy();
-                doors.Rows.Add("9", "Back door", "");
-
-                Assert.Equal(new[] { "4", "6", "9" }, new[] { doors.Rows[0]["ControllerID"], doors.Rows[1]["ControllerID"], doors.Rows[2]["ControllerID"] });
-                Assert.Equal("Back door", doors.Rows[2]["DoorName"]);
-                Assert.Equal("", doors.Rows[2]["IntercomID"].ToString() + doors.Rows[2]["ControllerChannel"]);
-                Assert.Equal("12", o.dtUser.Rows[0]["Badge_ID"]);
-                Assert.Equal("", o.dtUser.Rows[0]["UserKeyID"].ToString() + o.dtUser.Rows[0]["WiegandNumber"]);
-            }
-            finally
-            {
-                ReportSavedOptionsTests.Forget(user);
-            }
-        }
-
-        [Fact]
         public void TheRosterAndScheduleReportsReadAPickedRosterUnderTheirNames()
         {
             int user = ReportSavedOptionsTests.NewSystemUser();
