@@ -14,9 +14,9 @@ namespace Suite.Tests.Access
     [Collection("SystemSettings")]
     public class AccessLeftoverTests
     {
-        private static Dictionary<string, object> P(string name, object value) => new Dictionary<string, object> { [name] = value };
+        internal static Dictionary<string, object> P(string name, object value) => new Dictionary<string, object> { [name] = value };
 
-        private static void UseDatabase()
+        internal static void UseDatabase()
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
-using AppLib;
-using AppLib.IngressLib;
 using AppLib.lib;
 using Xunit;
+using static Suite.Tests.Access.AccessLeftoverTests;
 
 namespace Suite.Tests.User
 {
@@ -11,14 +10,6 @@ namespace Suite.Tests.User
     [Collection("SystemSettings")]
     public class UserLeftoverTests
     {
-        private static Dictionary<string, object> P(string name, object value) => new Dictionary<string, object> { [name] = value };
-
-        private static void UseDatabase()
-        {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
-        }
-
         [Fact]
         public void ChangeOfIDOnAControllerReadsTheUsersDoorGroupAndHolidayFlagAsNumbers()
         {
