@@ -64,6 +64,7 @@ namespace Suite.Tests.Access
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @id", P("@id", name));
                 clsSQL.Access_RemoveVerifyType(verify.ToString());
                 clsSQL.Access_RemoveHolidayTimeZone(holiday.ToString());
+                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = @n", P("@n", "TS" + timeSet));
                 clsSQL.Access_RemoveTimeSet(timeSet.ToString());
             }
         }
@@ -119,6 +120,7 @@ namespace Suite.Tests.Access
             }
             finally
             {
+                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = @n", P("@n", "TS" + timeSet));
                 clsSQL.Access_RemoveTimeSet(timeSet.ToString());
             }
         }
