@@ -68,7 +68,8 @@ namespace Suite.Tests.Access
                 clsSQL.Access_RemoveTimeSet(timeSet.ToString());
             }
         }
-            [Fact]
+
+        [Fact]
         public void DoorPickerRelatesTheDoorGroupsAndFindsTheirDoors()
         {
             UseDatabase();
@@ -101,7 +102,8 @@ namespace Suite.Tests.Access
                 clsCommon.SQLUpdateCommand("DELETE FROM doorgroup WHERE Name LIKE @n", P("@n", name + "%"));
             }
         }
-            [Fact]
+
+        [Fact]
         public void TimeZonePanelShowsTheZonesIDNameAndWeekTimes()
         {
             UseDatabase();
@@ -124,7 +126,8 @@ namespace Suite.Tests.Access
                 clsSQL.Access_RemoveTimeSet(timeSet.ToString());
             }
         }
-            [Fact]
+
+        [Fact]
         public void TransferTreeListsTheAccessGroupsAndVerifyTypes()
         {
             UseDatabase();

@@ -28,7 +28,8 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @id", P("@id", user));
             }
         }
-            [Fact]
+
+        [Fact]
         public void NewUsersAccessGroupReadsItsMonitorsAndLinksTheUser()
         {
             UseDatabase();
@@ -50,7 +51,8 @@ namespace Suite.Tests.User
                 clsSQL.Access_RemoveAccessGroup(group.ToString());
             }
         }
-            [Fact]
+
+        [Fact]
         public void KeylockUsbExportReadsTheTimeSetsAndTheHolidaySlots()
         {
             UseDatabase();
@@ -72,7 +74,8 @@ namespace Suite.Tests.User
                 clsSQL.Access_RemoveTimeSet(timeSet.ToString());
             }
         }
-            [Fact]
+
+        [Fact]
         public void AccessTabListsTheGroupsDoorsWithTheirTimeSet()
         {
             UseDatabase();
@@ -101,7 +104,8 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorName = @id", P("@id", name));
             }
         }
-            [Fact]
+
+        [Fact]
         public void LogTabSearchShowsTheUsersTransactionsWithTheirDoor()
         {
             UseDatabase();
@@ -132,7 +136,8 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("DELETE FROM device WHERE SerialNo = @id", P("@id", user));
             }
         }
-            [Fact]
+
+        [Fact]
         public void FingerprintTabShowsEachEnrolledFingersDate()
         {
             UseDatabase();
