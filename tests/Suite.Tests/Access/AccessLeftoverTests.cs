@@ -14,9 +14,9 @@ namespace Suite.Tests.Access
     [Collection("SystemSettings")]
     public class AccessLeftoverTests
     {
-        private static Dictionary<string, object> P(string name, object value) => new Dictionary<string, object> { [name] = value };
+        internal static Dictionary<string, object> P(string name, object value) => new Dictionary<string, object> { [name] = value };
 
-        private static void UseDatabase()
+        internal static void UseDatabase()
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
@@ -64,10 +64,12 @@ namespace Suite.Tests.Access
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @id", P("@id", name));
                 clsSQL.Access_RemoveVerifyType(verify.ToString());
                 clsSQL.Access_RemoveHolidayTimeZone(holiday.ToString());
+                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = @n", P("@n", "TS" + timeSet));
                 clsSQL.Access_RemoveTimeSet(timeSet.ToString());
             }
         }
-            [Fact]
+
+        [Fact]
         public void DoorPickerRelatesTheDoorGroupsAndFindsTheirDoors()
         {
             UseDatabase();
@@ -100,7 +102,8 @@ namespace Suite.Tests.Access
                 clsCommon.SQLUpdateCommand("DELETE FROM doorgroup WHERE Name LIKE @n", P("@n", name + "%"));
             }
         }
-            [Fact]
+
+        [Fact]
         public void TimeZonePanelShowsTheZonesIDNameAndWeekTimes()
         {
             UseDatabase();
@@ -109,7 +112,7 @@ namespace Suite.Tests.Access
             try
             {
                 Assert.True(clsSQL.Access_CreateTimeZone(timeSet.ToString()));
-                string zone = clsCommon.SQLGetSingleRecord("SELECT Zone1 FROM timeset WHERE TimeSetID = " + timeSet);
+                string zone = clsCommon.SQLGetSingleRecord("SELECT Zone1 FROM timeset WHERE TimeSetID = @id", P("@id", timeSet));
                 Assert.True(clsSQL.Access_TimeZone_UpdateTimeZone_ByTZIndex(zone, week));
                 // pnlTZ.Panel_ShowPanel / Panel_PopulateDateAndTimeInformation (pnlTZ.xaml.cs:194-199, 269-275)
                 Assert.Equal(zone, clsSQL.Access_GetTimeZone(zone).Rows[0]["TZID"].ToString());
@@ -119,10 +122,12 @@ namespace Suite.Tests.Access
             }
             finally
             {
+                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = @n", P("@n", "TS" + timeSet));
                 clsSQL.Access_RemoveTimeSet(timeSet.ToString());
             }
         }
-            [Fact]
+
+        [Fact]
         public void TransferTreeListsTheAccessGroupsAndVerifyTypes()
         {
             UseDatabase();

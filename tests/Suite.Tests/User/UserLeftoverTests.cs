@@ -1,24 +1,15 @@
 using System;
 using System.Collections.Generic;
-using AppLib;
-using AppLib.IngressLib;
 using AppLib.lib;
 using Xunit;
+using static Suite.Tests.Access.AccessLeftoverTests;
 
 namespace Suite.Tests.User
 {
-    /// <summary>The user screens' reads of columns the earlier rounds left out, as the screens call AppLib.</summary>
+    /// <summary>The user screens' reads of a user's details, access, fingerprints and log, as the screens call AppLib.</summary>
     [Collection("SystemSettings")]
     public class UserLeftoverTests
     {
-        private static Dictionary<string, object> P(string name, object value) => new Dictionary<string, object> { [name] = value };
-
-        private static void UseDatabase()
-        {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
-        }
-
         [Fact]
         public void ChangeOfIDOnAControllerReadsTheUsersDoorGroupAndHolidayFlagAsNumbers()
         {
@@ -34,11 +25,11 @@ namespace Suite.Tests.User
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM userinfo WHERE UserID = @id", P("@id", user));
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @id", P("@id", user));
             }
         }
-            [Fact]
+
+        [Fact]
         public void NewUsersAccessGroupReadsItsMonitorsAndLinksTheUser()
         {
             UseDatabase();
@@ -60,7 +51,8 @@ namespace Suite.Tests.User
                 clsSQL.Access_RemoveAccessGroup(group.ToString());
             }
         }
-            [Fact]
+
+        [Fact]
         public void KeylockUsbExportReadsTheTimeSetsAndTheHolidaySlots()
         {
             UseDatabase();
@@ -82,7 +74,8 @@ namespace Suite.Tests.User
                 clsSQL.Access_RemoveTimeSet(timeSet.ToString());
             }
         }
-            [Fact]
+
+        [Fact]
         public void AccessTabListsTheGroupsDoorsWithTheirTimeSet()
         {
             UseDatabase();
@@ -92,7 +85,7 @@ namespace Suite.Tests.User
             string door = clsCommon.SQLGetSingleRecord("SELECT DoorID FROM door WHERE DoorName = @id", P("@id", name));
             try
             {
-                clsCommon.SQLUpdateCommand("UPDATE accessgroup SET TimeSetID = " + timeSet + " WHERE AccessGroupID = " + group);
+                clsCommon.SQLUpdateCommand("UPDATE accessgroup SET TimeSetID = @set WHERE AccessGroupID = @id", new Dictionary<string, object> { ["@set"] = timeSet, ["@id"] = group });
                 Assert.True(clsSQL.Access_UpdateAccessGroup_Door(group.ToString(), new[] { door }));
                 // pnlUser.PopulateGridDoor (pnlUser.13.xaml.cs:77-94)
                 System.Data.DataRow row = clsSQL.User_GetAllAccessInfo(group.ToString()).Rows[0];
@@ -111,14 +104,15 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorName = @id", P("@id", name));
             }
         }
-            [Fact]
+
+        [Fact]
         public void LogTabSearchShowsTheUsersTransactionsWithTheirDoor()
         {
             UseDatabase();
             string user = "lg" + Guid.NewGuid().ToString("N").Substring(0, 8);
             clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceName, SerialNo) VALUES (@id, @id)", P("@id", user));
             string device = clsCommon.SQLGetSingleRecord("SELECT DeviceID FROM device WHERE SerialNo = @id", P("@id", user));
-            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DoorNo, DeviceID) VALUES (@id, 2, " + device + ")", P("@id", user));
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DoorNo, DeviceID) VALUES (@id, 2, @dev)", new Dictionary<string, object> { ["@id"] = user, ["@dev"] = device });
             clsCommon.SQLUpdateCommand("INSERT INTO devicetransactionlog (serialno, userid, logtime, description) VALUES (@id, @id, '2026-03-04 08:05:00', 'in')", P("@id", user));
             try
             {
@@ -142,7 +136,8 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("DELETE FROM device WHERE SerialNo = @id", P("@id", user));
             }
         }
-            [Fact]
+
+        [Fact]
         public void FingerprintTabShowsEachEnrolledFingersDate()
         {
             UseDatabase();
