@@ -69,19 +69,21 @@ namespace AppLib.lib
         public const string DeviceImageMark_Cross = "DeviceImageMark_Cross";
         public const string DeviceImageMark_Door = "DeviceImageMark_Door";
         public const string DeviceImageMark_RoundCross = "DeviceImageMark_RoundCross";
-        public const string DeviceSetting_AntipassbackMasterState_FieldName = "DeviceSetting_AntipassbackMasterState_FieldName";
-        public const string DeviceSetting_Antipassback_FieldName = "DeviceSetting_Antipassback_FieldName";
-        public const string DeviceSetting_H2IAdminCardNo_FieldName = "DeviceSetting_H2IAdminCardNo_FieldName";
-        public const string DeviceSetting_IdleAction_FieldName = "DeviceSetting_IdleAction_FieldName";
-        public const string DeviceSetting_IdleTime_FieldName = "DeviceSetting_IdleTime_FieldName";
+        // pnlDevice's Power and Access Control tabs save each field in the device column LoadDefaultDeviceDetails
+        // loads it from (DeviceInformation.Column, by place in arrPower and arrAccessControl); TableName is the row's table.
+        public const string DeviceSetting_AntipassbackMasterState_FieldName = "Reader_Power";
+        public const string DeviceSetting_Antipassback_FieldName = "Verification_Timeout";
+        public const string DeviceSetting_H2IAdminCardNo_FieldName = "Buzzer_Volume";
+        public const string DeviceSetting_IdleAction_FieldName = "UPS";
+        public const string DeviceSetting_IdleTime_FieldName = "Low_Battery_Alarm";
         public const string DeviceSetting_IdleTime_KeyID = "DeviceSetting_IdleTime_KeyID";
-        public const string DeviceSetting_PowerOffTime_FieldName = "DeviceSetting_PowerOffTime_FieldName";
+        public const string DeviceSetting_PowerOffTime_FieldName = "Low_Battery_Alarm_Threshold";
         public const string DeviceSetting_PowerOffTime_KeyID = "DeviceSetting_PowerOffTime_KeyID";
-        public const string DeviceSetting_PowerOnTime_FieldName = "DeviceSetting_PowerOnTime_FieldName";
+        public const string DeviceSetting_PowerOnTime_FieldName = "Outage_Alarm_Delay_Seconds";
         public const string DeviceSetting_PowerOnTime_KeyID = "DeviceSetting_PowerOnTime_KeyID";
-        public const string DeviceSetting_SaveAttendance_FieldName = "DeviceSetting_SaveAttendance_FieldName";
-        public const string DeviceSetting_SaveFailLog_FieldName = "DeviceSetting_SaveFailLog_FieldName";
-        public const string DeviceSetting_TableName_FieldName = "DeviceSetting_TableName_FieldName";
+        public const string DeviceSetting_SaveAttendance_FieldName = "Verification_Method";
+        public const string DeviceSetting_SaveFailLog_FieldName = "LED_Power";
+        public const string DeviceSetting_TableName_FieldName = "TableName";
         public const string DeviceType_Zone = "DeviceType_Zone";
         public const string Device_BackDoorAlwaysOpenTimeZoneSpanTime = "Device_BackDoorAlwaysOpenTimeZoneSpanTime";
         public const string Device_Synchronize_FailedToUploadComponentInformation = "Device_Synchronize_FailedToUploadComponentInformation";

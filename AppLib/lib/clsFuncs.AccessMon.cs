@@ -387,12 +387,13 @@ namespace AppLib.lib
         /// <summary>
         /// A device's stored record (its type is its model, its IP address as IP_Address), with the
         /// names the device panel reads too: iDevice, sName, SN and DeviceCode (serial number),
-        /// DeviceGrp, siocommport and siocommparam (serial port and baud rate).
+        /// DeviceGrp, siocommport and siocommparam (serial port and baud rate), and its table (clsConst.Device_Table).
         /// </summary>
         public static DataTable GetAllDeviceInfo(string sDeviceID)
         {
             return clsCommon.SQLDataTable("SELECT d.*, d.Model AS DeviceType, d.IPAddress AS IP_Address, d.DeviceID AS iDevice, d.DeviceName AS sName, d.SerialNo AS SN," +
-                " d.SerialNo AS DeviceCode, d.DeviceGroupID AS DeviceGrp, d.SerialPort AS siocommport, d.Baudrate AS siocommparam FROM device d WHERE d.DeviceID = @id", Params("@id", clsCommon.ToInt(sDeviceID)));
+                " d.SerialNo AS DeviceCode, d.DeviceGroupID AS DeviceGrp, d.SerialPort AS siocommport, d.Baudrate AS siocommparam, @table AS " + clsConst.DeviceSetting_TableName_FieldName +
+                " FROM device d WHERE d.DeviceID = @id", Params("@id", clsCommon.ToInt(sDeviceID), "@table", clsConst.Device_Table));
         }
 
         /// <summary>Whether terminals of the model take an administrator card (the models listed, comma separated, in the system setting AdminCardModels).</summary>

@@ -7,6 +7,7 @@ using AppLib.Data;
 using AppLib.IngressLib;
 using AppLib.lib;
 using Xunit;
+using Column = global::Ingress.lib.DeviceInformation.Column;
 
 namespace Suite.Tests.Device
 {
@@ -98,6 +99,36 @@ namespace Suite.Tests.Device
                 Assert.Equal("7", d.Rows[0]["DeviceGrp"].ToString());
             }
             Remove(device);
+        }
+
+        [Fact]
+        public void PowerAndAccessControlTabsLoadWhatTheySave()
+        {
+            string id = AddDevice(NewName("Power"), 0).ToString();
+            // UpdatePowerTab and UpdateAccessControlTab: the combos' indexes, the idle time, the power times as
+            // ProcessDateTimeFormat stores them, the admin card; each under the row's table, which ReloadSelectedItem compares.
+            string[] fields = { clsConst.DeviceSetting_IdleAction_FieldName, clsConst.DeviceSetting_IdleTime_FieldName,
+                clsConst.DeviceSetting_PowerOnTime_FieldName, clsConst.DeviceSetting_PowerOffTime_FieldName,
+                clsConst.DeviceSetting_SaveAttendance_FieldName, clsConst.DeviceSetting_Antipassback_FieldName,
+                clsConst.DeviceSetting_AntipassbackMasterState_FieldName, clsConst.DeviceSetting_SaveFailLog_FieldName,
+                clsConst.DeviceSetting_H2IAdminCardNo_FieldName };
+            string[] values = { "1", "30", clsFuncs.ProcessDateTimeFormat("07:30", false), clsFuncs.ProcessDateTimeFormat("18:45", false), "1", "3", "1", "1", "12345" };
+            using (DataTable d = clsFuncs.GetAllDeviceInfo(id))
+                Assert.Equal(clsConst.Device_Table, d.Rows[0][clsConst.DeviceSetting_TableName_FieldName].ToString());
+            for (int i = 0; i < fields.Length; i++)
+                Assert.True(clsFuncs.UpdateDeviceSettingByIDDevice(id, fields[i], values[i]), fields[i]);
+
+            // LoadDefaultDeviceDetails hands the tabs arrPower and arrAccessControl; their workers read them by place.
+            using (DataTable d = clsFuncs.GetAllDeviceInfo(id))
+            {
+                DataRow r = d.Rows[0];
+                string[] power = { r[Column.UPS].ToString(), r[Column.Low_Battery_Alarm].ToString(), r[Column.Outage_Alarm_Delay_Seconds].ToString(), r[Column.Low_Battery_Alarm_Threshold].ToString() };
+                string[] access = { r[Column.Verification_Method].ToString(), r[Column.Verification_Mode].ToString(), r[Column.Verification_Timeout].ToString(),
+                    r[Column.Reader_Power].ToString(), r[Column.LED_Power].ToString(), r[Column.Buzzer_Volume].ToString() };
+                Assert.Equal(new[] { "1", "30", "07:30", "18:45" }, new[] { power[0], power[1], power[2].Remove(2, 2) + ":" + power[2].Remove(0, 2), power[3].Remove(2, 2) + ":" + power[3].Remove(0, 2) });
+                Assert.Equal(new[] { "1", "3", "1", "1", "12345" }, new[] { access[0], access[2], access[3], access[4], access[5] });
+            }
+            Remove(long.Parse(id));
         }
 
         [Fact]
