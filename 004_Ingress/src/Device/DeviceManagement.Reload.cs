@@ -103,7 +103,7 @@ namespace Ingress.Device
         private static bool IsDeviceOfModel(TreeViewItem node, string model, System.Data.DataTable devices)
         {
             object[] tag = node.Tag as object[];
-            if (tag == null || tag.Length < 4 || tag[3] as string != "Device") return false;
+            if (tag == null || tag.Length < 4 || tag[3]?.ToString() != "Device") return false;
             return devices.Select("id = " + clsCommon.ToInt(tag[0]))
                 .Any(r => r["controller_module"].ToString().IndexOf(model, System.StringComparison.OrdinalIgnoreCase) >= 0);
         }

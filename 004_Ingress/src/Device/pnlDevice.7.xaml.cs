@@ -327,13 +327,13 @@ namespace Ingress.Device
                 //===for current Tree View Selected Item===
                 if (clsGeneralFx.SystemModule.AccessControlSystem.ToString() == AppLib.IngressLib.SystemSettings.ModuleName)
                 {
-                    // The Tag array layout is { id, name, item type, vendor, image path }. Other
-                    // code indexes into it by position, so the order must stay the same.
-                    parentItem.Tag = new object[] { GetParentItemID().ToString(), txtName.Text.Trim(), clsGeneralFx.TreeViewItemType.Device, clsGeneralFx.DeviceVendor.Suprema.ToString(), imagePath };
+                    // The Tag array layout is { id, name, vendor, item type, image path }: the item
+                    // type stays at index 3, where the device tree puts it and other code reads it.
+                    parentItem.Tag = new object[] { GetParentItemID().ToString(), txtName.Text.Trim(), clsGeneralFx.DeviceVendor.Suprema.ToString(), clsGeneralFx.TreeViewItemType.Device, imagePath };
                 }
                 else
                 {
-                    parentItem.Tag = new object[] { GetParentItemID().ToString(), txtName.Text.Trim(), clsGeneralFx.TreeViewItemType.Device, clsGeneralFx.DeviceVendor.Unknown.ToString(), imagePath };
+                    parentItem.Tag = new object[] { GetParentItemID().ToString(), txtName.Text.Trim(), clsGeneralFx.DeviceVendor.Unknown.ToString(), clsGeneralFx.TreeViewItemType.Device, imagePath };
                 }
             }
             catch
@@ -390,10 +390,8 @@ namespace Ingress.Device
 
         public void DownloadDeviceSettings()
         {
-            // Index 3 of the tree item's Tag is the slot that ReloadSelectedItem fills with a
-            // vendor string, not the item type, so this comparison depends on what the Tag array
-            // holds at that position. Any non-Device value returns before the edit-state checks or
-            // any prompt.
+            // Index 3 of the tree item's Tag is the item type. Any non-Device value returns
+            // before the edit-state checks or any prompt.
             if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() !=
                     clsGeneralFx.TreeViewItemType.Device.ToString())
             {
