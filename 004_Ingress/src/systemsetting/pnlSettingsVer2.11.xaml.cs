@@ -516,7 +516,7 @@ namespace Ingress.systemsetting
             switch (format)
             {
                 case "MM/DD/YYYY":
-                    format = "MM/DD/yyyy";
+                    format = "MM/dd/yyyy";
                     break;
                 case "DD/MM/YYYY":
                     format = "dd/MM/yyyy";

@@ -105,17 +105,17 @@ namespace Ingress.systemsetting
 					cboDateFormat.SelectedItem = strDateFormat[0].ToUpper();
 
 					// The stored value is a date pattern and a time pattern joined by one space,
-					// for example "dd/MM/yyyy HH:mm". The second part picks the time format, and
+					// for example "dd/MM/yyyy HH:mm:ss". The second part picks the time format, and
 					// any pattern other than these two leaves bTimeFormat at its default.
-					if (strDateFormat[1] == "HH:mm")
+					if (strDateFormat[1] == "HH:mm:ss")
 					{
 						bTimeFormat = DateTimeFormat_TimeFormat.Hour24;
-						cboTimeFormat.SelectedItem = "24 hours";
+						cboTimeFormat.SelectedItem = "24 Hours";
 					}
-					else if (strDateFormat[1] == "h:mmtt")
+					else if (strDateFormat[1] == "hh:mm:ss")
 					{
 						bTimeFormat = DateTimeFormat_TimeFormat.Hour12;
-						cboTimeFormat.SelectedItem = "12 hours";
+						cboTimeFormat.SelectedItem = "12 Hours";
 					}
 
 					row = dtTemp.Select("fdSettingName='HourFormat'");
@@ -455,11 +455,11 @@ namespace Ingress.systemsetting
 					chkCreateUser.IsChecked = fdCreateUser == "Y" ? true : false;
 
 					// The cached settings are replaced only when the stored date/time or hour
-					// format differs from them. The date part gets " MM/yyyy" appended, so
-					// "DD/MM/YYYY HH:mm" yields DateFormat "DD/MM/YYYY MM/yyyy".
+					// format differs from them. The date part gets " 24" appended, as the save stores it, so
+					// "dd/MM/yyyy HH:mm:ss" yields DateFormat "dd/MM/yyyy 24".
 					if (boolChange)
 					{
-						SystemSettings.DateFormat = strDateFormat[0].ToUpper() + " MM/yyyy";
+						SystemSettings.DateFormat = strDateFormat[0] + " 24";
 						SystemSettings.TimeFormat = bTimeFormat;
 						SystemSettings.HourFormat = HourDisplayOption;
 						SystemSettings.DateTimeFormat = tmpDateFormat;

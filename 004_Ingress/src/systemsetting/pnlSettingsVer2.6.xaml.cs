@@ -135,10 +135,10 @@ namespace Ingress.systemsetting
             }
 
             // Save DateTime Format
-            string sDateTimeFormat = sDateFormat + " 24" + " " + sTimeFormat;
+            string sDateTimeFormat = sDateFormat + " " + sTimeFormat;
             // Always rewritten, even when nothing changed, because it is built from the date and
             // time parts above. Example: a date part "dd/MM/yyyy" with 12 hours gives "dd/MM/yyyy
-            // 24 hh:mm:ss".
+            // hh:mm:ss", whose second part LoadUI reads back as the time format.
             if (!clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.HourDateFormat, sDateTimeFormat))
                 return false;
             // End Save DateTime Format

@@ -142,19 +142,19 @@ namespace Ingress.systemsetting
         protected void LoadDropdownItems()
         {
             cboDateFormat.Items.Clear();
-            cboDateFormat.Items.Add("DMY");
-            cboDateFormat.Items.Add("YMD");
-            cboDateFormat.Items.Add("MDY");
+            cboDateFormat.Items.Add("DD/MM/YYYY");
+            cboDateFormat.Items.Add("DD-MM-YYYY");
+            cboDateFormat.Items.Add("MM/DD/YYYY");
 
             cboTimeFormat.Items.Clear();
-            cboTimeFormat.Items.Add("HHMM");
-            cboTimeFormat.Items.Add("HHMMSS");
+            cboTimeFormat.Items.Add("24 Hours");
+            cboTimeFormat.Items.Add("12 Hours");
 
             cboHourFormat.Items.Clear();
-            // The 24-hour entry is added first and the 12-hour entry second, so index 0 is
-            // 24-hour; code that reads the selection by index depends on this order.
-            cboHourFormat.Items.Add("24 Hour Format");
-            cboHourFormat.Items.Add("12 Hour Format");
+            // The hours-and-minutes entry is added first and the decimal entry second, so index 0
+            // is hours and minutes; code that reads the selection by index depends on this order.
+            cboHourFormat.Items.Add("ACTUAL");
+            cboHourFormat.Items.Add("DECIMAL");
 
             // The mini-map count is offered only as the text values 1 to 3 and must be parsed
             // before it is stored in _MiniMapCount.
