@@ -1326,9 +1326,9 @@ INSERT IGNORE INTO systemeventpriority (Priority) VALUES (1), (2), (3), (4), (5)
 -- Defaults that the programs read at start.
 INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('AppLastUpdatedTime', ''),
-  ('DateFormat', 'dd/MM/yyyy'),
+  ('DateFormat', 'dd/MM/yyyy 24'),
   ('DateTimeFormat', 'dd/MM/yyyy HH:mm:ss'),
-  ('TimeFormat', '24'),
+  ('TimeFormat', '24 Hours'),
   ('FirstDayOfWeek', '1'),
   ('PayrollCycle', '1'),
   ('PayrollDate', ''),
@@ -1338,7 +1338,7 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
 -- The settings page (pnlSettingsVer2.3) reads each of these rows, and the watermark columns of the
 -- company's row, before it shows any; empty until saved.
 INSERT IGNORE INTO systemsettings (Code, Value) VALUES
-  ('HourFormat', ''), ('MiniMapCount', ''), ('ClientLogOffTime', ''),
+  ('HourFormat', 'ACTUAL'), ('MiniMapCount', ''), ('ClientLogOffTime', ''),
   ('IsEnableAuthentication', ''), ('CSVFormat', ''), ('PasswordExpiryDay', ''),
   ('IsDisplayCountTreeView', ''), ('DeviceConnectionTimeout', ''), ('SyncUserTerminal', '0'),
   ('WiegandSetup', '0'), ('CheckUpdate', ''), ('AutoUpdate', ''),
