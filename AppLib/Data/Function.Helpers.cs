@@ -40,7 +40,7 @@ namespace AppLib.Data
         public static string ToDateFormatByCalendarType(string value)
         {
             if (!DateTime.TryParse(value, out DateTime date)) return value;
-            return clsCommon.ToDateTimeFormatByCalendarType(date, string.IsNullOrEmpty(SystemSettings.DateFormat) ? "d" : SystemSettings.DateFormat);
+            return clsCommon.ToDateTimeFormatByCalendarType(date, string.IsNullOrEmpty(SystemSettings.DateFormat) ? "d" : clsFuncs.GetToStringDateFormat());
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace AppLib.Data
             if (string.IsNullOrEmpty(format))
             {
                 if (dateOnly)
-                    format = string.IsNullOrEmpty(SystemSettings.DateFormat) ? "d" : SystemSettings.DateFormat;
+                    format = string.IsNullOrEmpty(SystemSettings.DateFormat) ? "d" : clsFuncs.GetToStringDateFormat();
                 else
                 {
                     format = string.IsNullOrEmpty(SystemSettings.DateTimeFormat) ? "G" : SystemSettings.DateTimeFormat;

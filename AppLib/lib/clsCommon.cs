@@ -107,10 +107,10 @@ namespace AppLib.lib
             return dt == DateTime.MinValue ? string.Empty : dt.ToString(format);
         }
 
-        /// <summary>The value as a date in SystemSettings.DateFormat; empty when it is no date.</summary>
+        /// <summary>The value as a date in the date part of SystemSettings.DateFormat; empty when it is no date.</summary>
         public static string ToDateFormat(object value)
         {
-            return ToDateFormat(value, SystemSettings.DateFormat);
+            return ToDateFormat(value, clsFuncs.GetToStringDateFormat());
         }
 
         /// <summary>The value as yyyy-MM-dd HH:mm:ss (24-hour); empty when it is no date.</summary>
