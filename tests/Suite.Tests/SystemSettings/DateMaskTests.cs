@@ -16,9 +16,11 @@ namespace Suite.Tests.SystemSettingsTests
             string format = SystemSettings.DateFormat;
             try
             {
-                SystemSettings.DateFormat = "dd/MM/yyyy HH:mm";
+                // the date format as the settings page stores it (its date part, then " 24")
+                SystemSettings.DateFormat = "dd/MM/yyyy 24";
                 SystemSettings.Calendar = CalendarType.Gregorian;
                 Assert.Equal("dd/MM/yyyy", clsFuncs.GetSystemDateFormat_Regex());
+                Assert.Equal("14/12/2026", clsCommon.ToDateFormat(new System.DateTime(2026, 12, 14)));
 
                 SystemSettings.Calendar = CalendarType.Persian;
                 Assert.Equal(@"\d{2}/\d{2}/\d{4}", clsFuncs.GetSystemDateFormat_Regex());

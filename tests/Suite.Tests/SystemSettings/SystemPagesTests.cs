@@ -232,7 +232,11 @@ namespace Suite.Tests.SystemSettingsTests
             // UpdateSettings (MainWindow.20) reads it under (null: not read at the start)
             string[][] settings =
             {
-                new[] { clsConst.SystemSettingKey.HourDateFormat, "dd/MM/yyyy HH:mm", "DatetimeFormat", "DateTimeFormat" },
+                // the formats as the save stores the combos' "DD/MM/YYYY", "12 Hours" and "DECIMAL"
+                new[] { clsConst.SystemSettingKey.HourDateFormat, "dd/MM/yyyy hh:mm:ss", "DatetimeFormat", "DateTimeFormat" },
+                new[] { clsConst.SystemSettingKey.DateFormat, "dd/MM/yyyy 24", null, "DateFormat" },
+                new[] { clsConst.SystemSettingKey.TimeFormat, "12 Hours", null, "TimeFormat" },
+                new[] { clsConst.SystemSettingKey.HourFormat, "DECIMAL", "HourFormat", "HourFormat" },
                 new[] { clsConst.SystemSettingKey.HourMiniMapCount, "2", "MiniMapCount", null },
                 new[] { clsConst.SystemSettingKey.ClientBufferTime, "900", "ClientLogOffTime", null },
                 new[] { clsConst.SystemSettingKey.IsEnableCheckUpdate, "1", "CheckUpdate", null },
@@ -297,6 +301,14 @@ namespace Suite.Tests.SystemSettingsTests
                     foreach (string[] setting in settings.Where(s => s[3] != null))
                         Assert.Equal(setting[1], clsFuncs.GetDataTableValue_Settings(dtTemp, setting[3]));
                     Assert.Equal(SystemUserIDMode.EmployeeID, clsFuncs.GetEnum_SystemUserIDMode(clsFuncs.GetDataTableValue_Settings(dtTemp, "EmployeeIDSel")));
+                    // cut as LoadUI cuts them back into the combos' items, the start into its enums, and
+                    // the licence and activation screens into the date pattern (Remove of the last three)
+                    string[] dateTime = clsFuncs.GetDataTableValue_Settings(dtTemp, "DateTimeFormat").Split(' ');
+                    Assert.Equal("DD/MM/YYYY hh:mm:ss", dateTime[0].ToUpper() + " " + dateTime[1]);
+                    Assert.Equal(DateTimeFormat_TimeFormat.Hour12, clsFuncs.GetEnum_TimeFormat(clsFuncs.GetDataTableValue_Settings(dtTemp, "TimeFormat")));
+                    Assert.Equal("DECIMAL", clsFuncs.GetEnumValue_HourFormat(clsFuncs.GetEnum_HourFormat(clsFuncs.GetDataTableValue_Settings(dtTemp, "HourFormat"))));
+                    string date = clsFuncs.GetDataTableValue_Settings(dtTemp, "DateFormat");
+                    Assert.Equal("dd/MM/yyyy", date.Remove(date.Length - 3, 3));
                 }
                 // the terminal sync window's read of the sync box (wSyncDeviceSettings)
                 Assert.Equal(clsConst.Yes, clsFuncs.GetSystemSettingsValue(SystemSettings.Name_SynchronizeTerminalUser));
