@@ -521,8 +521,8 @@ namespace Ingress.systemsetting
                 case "DD/MM/YYYY":
                     format = "dd/MM/yyyy";
                     break;
-                case "DD-MM-YYYY":
-                    format = "dd-MM-yyyy";
+                case "YYYY/MM/DD":
+                    format = "yyyy/MM/dd";
                     break;
                 default:
                     break;

@@ -143,7 +143,7 @@ namespace Ingress.systemsetting
         {
             cboDateFormat.Items.Clear();
             cboDateFormat.Items.Add("DD/MM/YYYY");
-            cboDateFormat.Items.Add("DD-MM-YYYY");
+            cboDateFormat.Items.Add("YYYY/MM/DD");
             cboDateFormat.Items.Add("MM/DD/YYYY");
 
             cboTimeFormat.Items.Clear();
