@@ -52,14 +52,17 @@ namespace AppLib.Data
         }
     
         /// <summary>
-        /// Stores the date and time settings of the setup wizard as it reads them back: the date
-        /// format with the 12-hour flag ("1"; "0" 24 hours) after it, the time format ("12" or
-        /// "24"), the hour format, the calendar type and the first working day (their indices).
+        /// Stores the date and time settings of the setup wizard in the form the settings page saves:
+        /// the date pattern of its letter ("d" dd/MM/yyyy, "M" MM/dd/yyyy, "y" yyyy/MM/dd) with " 24"
+        /// after it, that pattern with the time's ("HH" 24 hours), the time format ("24 Hours" or
+        /// "12 Hours"), the hour format, the calendar type and the first working day (their indices).
         /// </summary>
         public static bool UpdateSystemDateTimeFormat(string dateFormat, string timeFormat, string hourFormat, string hourType, string calendarType, string dayStartWork)
         {
-            return clsFuncs.UpdateSystemSettings(clsFuncs.SysKeyName.DateFormat, dateFormat + " " + timeFormat)
-                && clsFuncs.UpdateSystemSettings("TimeFormat", hourFormat == "HH" ? "24" : "12")
+            string datePattern = dateFormat == "M" ? "MM/dd/yyyy" : dateFormat == "y" ? "yyyy/MM/dd" : "dd/MM/yyyy";
+            return clsFuncs.UpdateSystemSettings(clsFuncs.SysKeyName.DateFormat, datePattern + " 24")
+                && clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.HourDateFormat, datePattern + (hourFormat == "HH" ? " HH:mm:ss" : " hh:mm:ss"))
+                && clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.TimeFormat, hourFormat == "HH" ? "24 Hours" : "12 Hours")
                 && clsFuncs.UpdateSystemSettings(clsFuncs.SysKeyName.HourFormat, hourType)
                 && clsFuncs.UpdateSystemSettings(clsFuncs.SysKeyName.CalendarTypeBetweenDate, calendarType)
                 && clsFuncs.UpdateSystemSettings(clsFuncs.SysKeyName.DayStartWork, dayStartWork);

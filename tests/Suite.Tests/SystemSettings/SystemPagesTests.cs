@@ -310,6 +310,11 @@ namespace Suite.Tests.SystemSettingsTests
                     string date = clsFuncs.GetDataTableValue_Settings(dtTemp, "DateFormat");
                     Assert.Equal("dd/MM/yyyy", date.Remove(date.Length - 3, 3));
                 }
+                // the setup wizard's save (year first, 12 hours) stores the same form, read back the same way
+                Assert.True(Function.UpdateSystemDateTimeFormat("y", "1", "h", "DECIMAL", "0", "3"));
+                Assert.Equal("yyyy/MM/dd 24", clsFuncs.GetSystemSettingsValue(clsConst.SystemSettingKey.DateFormat));
+                Assert.Equal("yyyy/MM/dd hh:mm:ss", clsFuncs.GetSystemSettingsValue(clsConst.SystemSettingKey.HourDateFormat));
+                Assert.Equal(DateTimeFormat_TimeFormat.Hour12, clsFuncs.GetEnum_TimeFormat(clsFuncs.GetSystemSettingsValue(clsConst.SystemSettingKey.TimeFormat)));
                 // the terminal sync window's read of the sync box (wSyncDeviceSettings)
                 Assert.Equal(clsConst.Yes, clsFuncs.GetSystemSettingsValue(SystemSettings.Name_SynchronizeTerminalUser));
                 // adding a terminal clears its offline events as the device tab's box says (wAddDevice, wAddStand)
