@@ -516,13 +516,13 @@ namespace Ingress.systemsetting
             switch (format)
             {
                 case "MM/DD/YYYY":
-                    format = "MM/DD/yyyy";
+                    format = "MM/dd/yyyy";
                     break;
                 case "DD/MM/YYYY":
                     format = "dd/MM/yyyy";
                     break;
-                case "DD-MM-YYYY":
-                    format = "dd-MM-yyyy";
+                case "YYYY/MM/DD":
+                    format = "yyyy/MM/dd";
                     break;
                 default:
                     break;
