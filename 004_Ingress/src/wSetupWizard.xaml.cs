@@ -200,20 +200,19 @@ namespace Ingress
                 }
                 else
                 {
-                    // The stored value must hold at least two space-separated parts. The first
-                    // part, upper-cased, has to match a cboDateFormat item. The second part is "1"
-                    // for 12-hour or "0" for 24-hour, and any other value leaves the time format
-                    // as it is.
+                    // The first part of the stored value (the date pattern before " 24"),
+                    // upper-cased, has to match a cboDateFormat item. The time format is read
+                    // from the stored TimeFormat ("12 Hours" or "24 Hours").
                     string[] arrDateFormat = clsFuncs.GetSystemSettingsValue(clsFuncs.SysKeyName.DateFormat).Split(' ');
                     cboDateFormat.Text = arrDateFormat[0].ToUpper();
                     cboDateFormat.SelectedItem = arrDateFormat[0].ToUpper();
 
-                    if (arrDateFormat[1] == "1")
+                    if (clsFuncs.GetEnum_TimeFormat(clsFuncs.GetSystemSettingsValue(clsConst.SystemSettingKey.TimeFormat)) == DateTimeFormat_TimeFormat.Hour12)
                     {
                         cboTimeFormat.Text = "12HRS";
                         cboTimeFormat.SelectedItem = "12HRS";
                     }
-                    else if (arrDateFormat[1] == "0")
+                    else
                     {
                         cboTimeFormat.Text = "24HRS";
                         cboTimeFormat.SelectedItem = "24HRS";
@@ -678,8 +677,8 @@ namespace Ingress
                 //save value to system table
                 string strDateFormat = GetDateFormat();
                 string strTimeFormat = string.Empty, strHourFormat = string.Empty;
-                // The "0"/"1" flag written here is the second part that LoadDefault_Initial reads
-                // back. If nothing is selected, ToString throws and the catch shows the save
+                // The hour format chosen here is stored as the TimeFormat that LoadDefault_Initial
+                // reads back. If nothing is selected, ToString throws and the catch shows the save
                 // error.
                 if (cboTimeFormat.SelectedItem.ToString() == "24HRS")
                 {

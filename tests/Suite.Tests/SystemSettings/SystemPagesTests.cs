@@ -315,6 +315,8 @@ namespace Suite.Tests.SystemSettingsTests
                 Assert.Equal("yyyy/MM/dd 24", clsFuncs.GetSystemSettingsValue(clsConst.SystemSettingKey.DateFormat));
                 Assert.Equal("yyyy/MM/dd hh:mm:ss", clsFuncs.GetSystemSettingsValue(clsConst.SystemSettingKey.HourDateFormat));
                 Assert.Equal(DateTimeFormat_TimeFormat.Hour12, clsFuncs.GetEnum_TimeFormat(clsFuncs.GetSystemSettingsValue(clsConst.SystemSettingKey.TimeFormat)));
+                // the wizard reopened (LoadDefault_Initial) selects its date item from the pattern, its time item from TimeFormat
+                Assert.Equal("YYYY/MM/DD", clsFuncs.GetSystemSettingsValue(clsFuncs.SysKeyName.DateFormat).Split(' ')[0].ToUpper());
                 // the terminal sync window's read of the sync box (wSyncDeviceSettings)
                 Assert.Equal(clsConst.Yes, clsFuncs.GetSystemSettingsValue(SystemSettings.Name_SynchronizeTerminalUser));
                 // adding a terminal clears its offline events as the device tab's box says (wAddDevice, wAddStand)
