@@ -466,10 +466,10 @@ namespace Ingress
                             barDoorDoorOpenedCloseHolidayTimeCycleRemove.IsEnabled = false;
 
                             // As with zone devices, the decision uses the parent node: only a
-                            // parent of kind "35" allows Remove Device, and its element 0 is the
+                            // parent of kind "35" (a door) allows Remove Device, and its element 0 is the
                             // id passed to the door checks.
                             var p33id14 = YPMBulAOhq.Parent as TreeViewItem;
-                            if (((object[])p33id14.Tag)[3].ToString() == "35")
+                            if (((object[])p33id14.Tag)[3].ToString() is "35" or Glo.RowType.DOOR)
                             {
                                 // Devices on controller doors or keylock doors are never removable
                                 // from here, whatever the privilege.

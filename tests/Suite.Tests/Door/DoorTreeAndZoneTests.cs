@@ -40,6 +40,30 @@ namespace Suite.Tests.Door
         }
 
         [Fact]
+        public void TheRibbonsRemoveDeviceOnADoorsDeviceTakesItOffTheDoor()
+        {
+            string name = "V" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long door = clsFuncs.InsertNewDoor(name, 0, "1");
+            var p = new Dictionary<string, object> { ["@door"] = door, ["@name"] = name };
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceName) VALUES (@name)", p);
+            clsCommon.SQLUpdateCommand("UPDATE door SET DeviceID = (SELECT DeviceID FROM device WHERE DeviceName = @name) WHERE DoorID = @door", p);
+            try
+            {
+                // MainWindow.8 case "33" on the device node under its door ("door"): a plain door, so Remove Device is on;
+                // RemoveDeviceFromDoor then takes the device off the door the tree reads
+                string device = Assert.Single(clsFuncs.GetAllDeviceUnderDoor_TreeView(door.ToString()).Rows.Cast<DataRow>())["DeviceID"].ToString();
+                Assert.False(clsFuncs.IsControllerDoor(door.ToString()) || clsFuncs.IsKeylockDoor(door.ToString()));
+                Assert.True(clsFuncs.RemoveDeviceFromDoor(door.ToString(), device));
+                Assert.Empty(clsFuncs.GetAllDeviceUnderDoor_TreeView(door.ToString()).Rows);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceName = @name", p);
+            }
+        }
+
+        [Fact]
         public void ASlaveReaderIsBuiltUnderItsDoorAndRemovedByItsNodesName()
         {
             long door = clsFuncs.InsertNewDoor("P" + Guid.NewGuid().ToString("N").Substring(0, 8), 0, "1");
