@@ -461,8 +461,8 @@ namespace Ingress
             if (!this._pvtDeviceOnly)//delete all user,accesslevel if not single device
             {
                 //delete all user 
-                strCommand += Client.Client_DelAllUserInfo(obj.DeviceID, "");
-                strCommand += Client.Client_DelAllAccessLevel(obj.DeviceID, "");
+                strCommand += Client.Client_DelAllUserInfo(obj.DeviceID, "") + clsConst.b4NextDevice;
+                strCommand += Client.Client_DelAllAccessLevel(obj.DeviceID, "") + clsConst.b4NextDevice;
             }
 
             strCommand += Client.Client_UpdateControllerInfo(obj.DeviceID, clsConst.False) + clsConst.b4NextDevice;

@@ -98,5 +98,34 @@ namespace Suite.Tests.Ingress
                 clsCommon.SQLUpdateCommand("DELETE FROM clientcmd WHERE DeviceID = 987654");
             }
         }
+
+        [Fact]
+        public void TheControllerSyncsDeleteAllCommandsReachTheServerEachByItsID()
+        {
+            Server server = StartServer();
+            // wSyncDeviceSettings.UpdateDevice_Controller_Command: each command ID and its separator, the last trimmed as UpdateDevice_Controller does
+            string users = Client.Client_DelAllUserInfo(987653, ""), levels = Client.Client_DelAllAccessLevel(987653, "");
+            string command = clsCommon.RemoveLastChar(users + clsConst.b4NextDevice + levels + clsConst.b4NextDevice, 1);
+            try
+            {
+                using (TcpClient client = new TcpClient("127.0.0.1", server.Port))
+                {
+                    NetworkStream stream = client.GetStream();
+                    byte[] login = Encoding.ASCII.GetBytes(Client.Client_Login());
+                    stream.Write(login, 0, login.Length);
+                    stream.Read(new byte[16], 0, 16);
+                    byte[] bytes = Encoding.ASCII.GetBytes(command + "\r\n");
+                    stream.Write(bytes, 0, bytes.Length);
+                    for (int i = 0; i < 50 && clsSQL.ClientCmd_GetStatus(levels) == 1; i++) Thread.Sleep(100);
+                }
+                Assert.Equal(-1, clsSQL.ClientCmd_GetStatus(users));
+                Assert.Equal(-1, clsSQL.ClientCmd_GetStatus(levels));
+            }
+            finally
+            {
+                StopServer(server);
+                clsCommon.SQLUpdateCommand("DELETE FROM clientcmd WHERE DeviceID = 987653");
+            }
+        }
     }
 }
