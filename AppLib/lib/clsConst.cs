@@ -465,7 +465,7 @@ namespace AppLib.lib
         public const string ZONETYPE_DEFAULT_FIRSTCARDUNLOCK_NAME = "ZONETYPE_DEFAULT_FIRSTCARDUNLOCK_NAME";
         public const string ZONETYPE_DEFAULT_INTERLOCKING_NAME = "ZONETYPE_DEFAULT_INTERLOCKING_NAME";
         public const string ZONETYPE_DEFAULT_MULTICARD_NAME = "ZONETYPE_DEFAULT_MULTICARD_NAME";
-        public const string b4NextDevice = "b4NextDevice";
+        public const string b4NextDevice = ",";
         public const string const_GlobalSetting_Estream_BaseUrl = "const_GlobalSetting_Estream_BaseUrl";
         public const string const_GlobalSetting_Estream_OrgId = "const_GlobalSetting_Estream_OrgId";
         public const string const_GlobalSetting_HLS_BaseUrl = "const_GlobalSetting_HLS_BaseUrl";
