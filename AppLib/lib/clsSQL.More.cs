@@ -84,10 +84,14 @@ namespace AppLib.lib
                 P("@userid", userID, "@from", clsCommon.ToDateTime(from), "@to", clsCommon.ToDateTime(to)));
         }
 
-        /// <summary>The user's card log (the audit trail's CardLog entries that clsFuncs.SQLInsertCardLog writes), latest input first: CardID, CardNo.</summary>
+        /// <summary>
+        /// The user's card log (the audit trail's CardLog entries that clsFuncs.SQLInsertCardLog
+        /// writes), latest input first: CardID, CardNo, InputBy, InputTime and Status ("1"/"0").
+        /// </summary>
         public static DataTable User_GetCardLog(string userID)
         {
-            return clsCommon.SQLDataTable("SELECT id AS CardID, newvalue AS CardNo FROM audittrail WHERE tablename = 'CardLog' AND userid = @userid ORDER BY remark DESC, id DESC", P("@userid", userID));
+            return clsCommon.SQLDataTable("SELECT id AS CardID, newvalue AS CardNo, username AS InputBy, remark AS InputTime, description AS Status FROM audittrail " +
+                "WHERE tablename = 'CardLog' AND userid = @userid ORDER BY remark DESC, id DESC", P("@userid", userID));
         }
 
         #endregion

@@ -27,14 +27,14 @@ namespace Ingress.User
             cboDate.SelectedIndex = (int)CommonRange.None;
         }
 
-        /// <summary>Ticks or clears every row of the grid (its Action column).</summary>
+        /// <summary>Ticks or clears every card of the grid (its checkBoxColumn, which the edit and removal read).</summary>
         private void SetAction(bool bAction)
         {
             for (int i = 0; i < gridControl1.VisibleRowCount; i++)
             {
                 int rowHandle = gridControl1.GetRowHandleByVisibleIndex(i);
                 if (!gridControl1.IsGroupRowHandle(rowHandle))
-                    gridControl1.SetCellValue(rowHandle, "Action", bAction);
+                    gridControl1.SetCellValue(rowHandle, "checkBoxColumn", bAction);
             }
         }
 
@@ -48,7 +48,7 @@ namespace Ingress.User
                 if (gridControl1.IsGroupRowHandle(rowHandle))
                     continue;
                 iRows++;
-                if (clsCommon.ToBoolean(gridControl1.GetCellValue(rowHandle, "Action")))
+                if (clsCommon.ToBoolean(gridControl1.GetCellValue(rowHandle, "checkBoxColumn")))
                     iChecked++;
             }
             SetViewHeaderChecked(iRows > 0 && iChecked == iRows);

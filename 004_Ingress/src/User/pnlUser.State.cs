@@ -66,12 +66,36 @@ namespace Ingress.User
             GenerateComboBox();
             GenerateCombo();
             DisplayUser();
-            LoadProfileCard();
+            LoadCardLog();
             LoadAccessGroup();
             Load_Schedule();
             Load_LogTime();
             SetUserDefinedColumns();
             Load_UserDefined();
+        }
+
+        /// <summary>
+        /// Shows the user's card log in the card tab under the columns that the card add builds and
+        /// the edit and SaveCardLog read; a logged card keeps its entry's ID in userCardId, so a
+        /// save after an edit rewrites that entry. The log keeps no remark.
+        /// </summary>
+        private void LoadCardLog()
+        {
+            DataTable dtCards = new DataTable();
+            foreach (string sColumn in new[] { "index", "activeFlag", "userCardId", "userDateTime", "userCardNo", "userRemark", "globalDateTime", "checkBoxColumn" })
+                dtCards.Columns.Add(sColumn, sColumn == "index" || sColumn == "userCardId" ? typeof(int) : sColumn == "activeFlag" || sColumn == "checkBoxColumn" ? typeof(bool) : typeof(string));
+            using (DataTable dtLog = AppLib.lib.clsSQL.User_GetCardLog(objUser.sUserID))
+            {
+                foreach (DataRow dr in dtLog.Rows)
+                {
+                    DateTime dtInput = AppLib.lib.clsCommon.ToDateTime(dr["InputTime"].ToString());
+                    dtCards.Rows.Add(dtCards.Rows.Count + 1, dr["Status"].ToString() == "1", AppLib.lib.clsCommon.ToInt(dr["CardID"]),
+                        AppLib.lib.clsFuncs.Process_DateTime(dtInput, dtInput.ToString(AppLib.lib.clsFuncs.Card_ConvertDateTime()), true, true),
+                        dr["CardNo"].ToString(), string.Empty, dtInput.ToString("yyyy-MM-dd HH:mm:ss.fff"), false);
+                }
+            }
+            gridControl1.ItemsSource = dtCards;
+            SetViewHeaderChecked(false);
         }
 
         /// <summary>Shows the roster of the month (1 to 12) in the schedule grid.</summary>

@@ -91,7 +91,7 @@ namespace Suite.Tests.User
         }
 
         [Fact]
-        public void CardAddedOnTheCardTabIsLoggedMadeTheUsersCardAndShownOnLoad()
+        public void CardAddedOnTheCardTabIsLoggedMadeTheUsersCardAndReloadedForEdit()
         {
             UseDatabase();
             string user = "cd" + Guid.NewGuid().ToString("N").Substring(0, 8), card = new Random().Next(10000000, 99999999).ToString(), owner = string.Empty;
@@ -108,9 +108,21 @@ namespace Suite.Tests.User
                     Assert.False(clsSQL.User_CheckCardNoExisted(user, card, ref owner));
                     Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "IDCard", SystemSettings.TB_USERSTAMP_1, log.Rows[0]["CardNo"].ToString(), DbType.String));
                 }
-                // pnlUser.LoadProfileCard
-                using (DataTable cards = clsSQL.User_GetCardDisplay(user))
-                    Assert.Equal(card, cards.Rows[0]["CardNumber"].ToString());
+                // pnlUser.LoadCardLog (reload), then an edit of that row and SaveCardLog again: the entry is rewritten.
+                int cardID;
+                using (DataTable log = clsSQL.User_GetCardLog(user))
+                {
+                    Assert.Equal("1", log.Rows[0]["Status"].ToString());
+                    Assert.Equal(input.ToString("yyyy-MM-dd HH:mm:ss"), clsCommon.ToDateTime(log.Rows[0]["InputTime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss"));
+                    cardID = clsCommon.ToInt(log.Rows[0]["CardID"]);
+                }
+                Assert.True(clsFuncs.SQLUpdateCardLog(cardID, user, card + "9", "", input.AddDays(1), 0));
+                using (DataTable log = clsSQL.User_GetCardLog(user))
+                {
+                    Assert.Single(log.Rows);
+                    Assert.Equal(card + "9", log.Rows[0]["CardNo"].ToString());
+                    Assert.Equal("0", log.Rows[0]["Status"].ToString());
+                }
             }
             finally
             {
