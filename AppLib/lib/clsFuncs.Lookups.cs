@@ -68,10 +68,19 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT *, LeaveTypeID AS ID FROM leavetype ORDER BY Name");
         }
 
-        /// <summary>All departments.</summary>
+        /// <summary>
+        /// The departments the signed-in role may see (SystemSettings.UserRoleDepartment: all for
+        /// "0", else the IDs it lists), each also under Level (its ID), on which the user tree's
+        /// branch for a role limited to some departments selects.
+        /// </summary>
         public static DataTable GetTable_Department()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM department ORDER BY DepartmentName");
+            DataTable dt = clsCommon.SQLDataTable("SELECT *, DepartmentID AS Level FROM department ORDER BY DepartmentName");
+            foreach (DataRow dr in dt.Select())
+                if (!clsSQL.Department_CheckUserRight(clsCommon.ToInt(dr["DepartmentID"]), IngressLib.SystemSettings.UserRoleDepartment))
+                    dr.Delete();
+            dt.AcceptChanges();
+            return dt;
         }
 
         /// <summary>All door groups (each also under its key in the reports' door picker, Door_Group_LEVEL_ID).</summary>
@@ -114,7 +123,7 @@ namespace AppLib.lib
         /// <summary>All departments.</summary>
         public static DataTable GetAllDepartment()
         {
-            return GetTable_Department();
+            return clsCommon.SQLDataTable("SELECT * FROM department ORDER BY DepartmentName");
         }
 
         /// <summary>All remarks (with their work codes).</summary>

@@ -746,9 +746,9 @@ namespace Ingress.User
                                 else
                                 {
                                     // With unrestricted rights, every department below the root
-                                    // gets the full menu. With restricted rights, only departments
-                                    // whose parent exists in the permitted table are shown. Their
-                                    // menu is then chosen by a right check.
+                                    // gets the full menu. With restricted rights, only top-level
+                                    // departments in the permitted table are shown. Their menu is
+                                    // then chosen by a right check.
                                     if ((parentRow[clsSQL.const_ChildRows_Memo0].ToString() != clsFuncs.const_UserGroup_AllUsers)
                                         && (SystemSettings.UserRoleDepartment == clsFuncs.const_UserGroup_AllUsers))
                                     {
@@ -774,7 +774,7 @@ namespace Ingress.User
                                     {
                                         if (parentRow[clsFuncs.const_ChildRows_Memo0].ToString() != clsFuncs.const_UserGroup_AllUsers)
                                         {
-                                            DataRow[] myRows = dt_Department.Select("Level=" + parentRow[clsFuncs.const_ChildRows_ParentLevel]?.ToString());
+                                            DataRow[] myRows = dt_Department.Select("Level=" + parentRow[clsFuncs.const_ChildRows_Level]?.ToString());
                                             if (myRows.Length > 0)
                                             {
                                                 TreeViewItem item = lclFuncs.CreateTreeViewItem(parentRow[clsFuncs.const_ChildRows_DepartmentName].ToString(), sDepartmentImage,

@@ -85,6 +85,35 @@ namespace Suite.Tests.User
     
 
         [Fact]
+        public void TreeOfARoleLimitedToSomeDepartmentsShowsThoseAndTheirSubdepartments()
+        {
+            UseDatabase();
+            string role = SystemSettings.UserRoleDepartment;
+            int top = 0, other = 0, sub = 0;
+            try
+            {
+                top = clsSQL.Department_Create("RoleTop", clsSQL.const_UserGroup_AllUsers, "RoleTop");
+                other = clsSQL.Department_Create("RoleOther", clsSQL.const_UserGroup_AllUsers, "RoleOther");
+                sub = clsSQL.Department_Create("RoleSub", top.ToString(), "RoleSub");
+                SystemSettings.UserRoleDepartment = top + "," + sub;
+                // UserManagement.GenerateTreeView's restricted branch, then RestrictedDepartmentUserModel.
+                using (DataTable dtDepartment = clsFuncs.GetTable_Department())
+                using (DataTable dtChangeImage = Function.RearrangeDepartmentColor_Get())
+                {
+                    DataRow rowTop = dtChangeImage.Select("Level=" + top)[0], rowOther = dtChangeImage.Select("Level=" + other)[0];
+                    Assert.Single(dtDepartment.Select("Level=" + rowTop[clsFuncs.const_ChildRows_Level]));
+                    Assert.Empty(dtDepartment.Select("Level=" + rowOther[clsFuncs.const_ChildRows_Level]));
+                    Assert.Single(dtDepartment.Select("Level=" + dtChangeImage.Select("Level=" + sub)[0][clsFuncs.const_ChildRows_ParentLevel]));
+                }
+            }
+            finally
+            {
+                SystemSettings.UserRoleDepartment = role;
+                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID IN (@a, @b, @c)", new Dictionary<string, object> { ["@a"] = top, ["@b"] = other, ["@c"] = sub });
+            }
+        }
+
+        [Fact]
         public void DepartmentPanelReadsEveryColumnItShowsAndFindsTheUsersGroups()
         {
             UseDatabase();
