@@ -19,11 +19,13 @@ namespace AppLib.lib
         /// <summary>
         /// Every door with its device: door_id, DoorName, DoorNo, DoorGroupID, iddevice, devicename,
         /// device_ipaddr, device_model, device_serial; as the door group panel reads them: FKIdDoor,
-        /// FKIdAccessEvent (28, a door's device), modelname, code (the device's name).
+        /// FKIdAccessEvent (28, a door's device), modelname, code (the device's name); as the verify
+        /// transfer's tree reads them: DoorID, DeviceID, IPAddress, Model, SerialNo.
         /// </summary>
         public static DataTable GetAllDoorDevice()
         {
             return clsCommon.SQLDataTable("SELECT r.DoorID AS door_id, r.DoorName, r.DoorNo, r.DoorGroupID, d.DeviceID AS iddevice, d.DeviceName AS devicename," +
+                                          " r.DoorID, d.DeviceID, d.IPAddress, d.Model, d.SerialNo," +
                                           " d.IPAddress AS device_ipaddr, d.Model AS device_model, d.SerialNo AS device_serial," +
                                           " r.DoorID AS FKIdDoor, 28 AS FKIdAccessEvent, d.Model AS modelname, d.DeviceName AS code" +
                                           " FROM door r INNER JOIN device d ON d.DeviceID = r.DeviceID ORDER BY r.DoorName");

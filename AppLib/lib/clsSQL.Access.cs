@@ -127,10 +127,10 @@ namespace AppLib.lib
             return Access_GetTimeZone_ByTimeZoneID(timeZoneID);
         }
 
-        /// <summary>One time zone (its ID also as TZID, its time spans also as WeekInfo and TimeZone, as the time zone panels read them).</summary>
+        /// <summary>One time zone (its ID also as TZID and TZIndex, its time spans also as WeekInfo and TimeZone, as the time zone panels and the single time set transfer read them).</summary>
         public static DataTable Access_GetTimeZone_ByTimeZoneID(string timeZoneID)
         {
-            return clsCommon.SQLDataTable("SELECT *, TimeZoneID AS TZID, TimeSpans AS WeekInfo, TimeSpans AS TimeZone FROM timezone WHERE TimeZoneID = @id", P("@id", timeZoneID.ToInt()));
+            return clsCommon.SQLDataTable("SELECT *, TimeZoneID AS TZID, TimeZoneID AS TZIndex, TimeSpans AS WeekInfo, TimeSpans AS TimeZone FROM timezone WHERE TimeZoneID = @id", P("@id", timeZoneID.ToInt()));
         }
 
         /// <summary>One time zone.</summary>

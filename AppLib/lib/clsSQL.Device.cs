@@ -10,12 +10,14 @@ namespace AppLib.lib
         /// <summary>
         /// The enabled devices to which data can be sent, with the names the batch update's tree
         /// reads too: ID, GroupNo, DeviceIP, DeviceURL, DeviceType (model), Disable, DeviceStatus,
-        /// and UserFlag, FPCount, ModuleAddress empty until a terminal is read.
+        /// and UserFlag, FPCount, ModuleAddress empty until a terminal is read; the ID also as
+        /// idTransfer and the connection status as reader_group_status (winRemoveAccessUser's door tree).
         /// </summary>
         public static DataTable Device_GetTransferList()
         {
             return clsCommon.SQLDataTable("SELECT d.*, d.DeviceID AS ID, d.DeviceGroupID AS GroupNo, d.IPAddress AS DeviceIP, d.URL AS DeviceURL, d.Model AS DeviceType, " +
-                "CASE WHEN d.Enabled = 1 THEN '0' ELSE '1' END AS Disable, d.ConnectionStatus AS DeviceStatus, '0' AS UserFlag, '0' AS FPCount, '' AS ModuleAddress " +
+                "CASE WHEN d.Enabled = 1 THEN '0' ELSE '1' END AS Disable, d.ConnectionStatus AS DeviceStatus, '0' AS UserFlag, '0' AS FPCount, '' AS ModuleAddress, " +
+                "d.DeviceID AS idTransfer, d.ConnectionStatus AS reader_group_status " +
                 "FROM device d WHERE d.Enabled = 1 ORDER BY d.DeviceName");
         }
 
@@ -94,11 +96,14 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT Name AS sDoorGroupName, DoorGroupID AS iDoorGroupUID, ParentID AS iParentDoorGrpUID, DoorGroupID, Name AS DoorGroupName, NULLIF(ParentID, 0) AS ParentID FROM doorgroup ORDER BY Name");
         }
 
-        /// <summary>The doors of a comma-separated list of IDs, with their devices.</summary>
+        /// <summary>
+        /// The doors of a comma-separated list of IDs, with their devices; also DoorID, DoorName,
+        /// DoorType and an empty AccessMode (no door stores one), as the verify transfer's tree reads them.
+        /// </summary>
         public static DataTable Door_GetList(string doorIDs)
         {
             Dictionary<string, object> p = P();
-            return clsCommon.SQLDataTable("SELECT d.DoorID AS door_id, d.DoorName AS door_name, d.DoorType AS door_type, v.DeviceID AS iddevice, v.DeviceName AS devicename, " +
+            return clsCommon.SQLDataTable("SELECT d.DoorID AS door_id, d.DoorName AS door_name, d.DoorType AS door_type, d.DoorID, d.DoorName, d.DoorType, '' AS AccessMode, v.DeviceID AS iddevice, v.DeviceName AS devicename, " +
                 "v.IPAddress AS device_ipaddr, v.Model AS device_model, v.SerialNo AS device_serial FROM door d INNER JOIN device v ON v.DeviceID = d.DeviceID " +
                 "WHERE d.DoorID IN (" + InList(doorIDs, p, "d") + ")", p);
         }

@@ -127,10 +127,10 @@ namespace AppLib.lib
             return Access_GetAccess_User();
         }
 
-        /// <summary>The verify types with the modes of their week days.</summary>
+        /// <summary>Each door with its verify type (DoorID, VerifyID: 0 for none), which pnlVerify's door save looks the doors up in.</summary>
         public static DataTable Access_VerifyType()
         {
-            return clsCommon.SQLDataTable("SELECT v.VerifyID, v.Name, d.Weekday, d.VerifyMode, d.TimeSpan FROM verify v LEFT JOIN verifyday d ON d.VerifyID = v.VerifyID ORDER BY v.VerifyID, d.Weekday");
+            return clsCommon.SQLDataTable("SELECT DoorID, VerifyID FROM door ORDER BY DoorID");
         }
 
         /// <summary>Gives the door the verify type.</summary>
