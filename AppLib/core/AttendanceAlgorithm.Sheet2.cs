@@ -22,14 +22,26 @@ namespace AppLib.core
         /// </summary>
         public static void ConvertAuditData(AuditData audit, DataTable schedules, DataTable rosters, DataTable users, DataTable planner, DataTable sheet, DataTable buffer, int[] previous, bool isInsert)
         {
-            DateTime before = audit.cDate.Date.AddDays(-1);
+            PlacePunch(audit, AttendDay(audit.userid, audit.cDate, rosters, users, planner), sheet, buffer, previous, isInsert);
+        }
+
+        /// <summary>
+        /// The sheet day of a punch: the day before its date when that day's schedule (of the
+        /// rosters, users and planner at hand; the planner of that day when none is handed in)
+        /// runs past midnight and the punch is no later than its end, else its date.
+        /// </summary>
+        internal static DateTime AttendDay(string userID, DateTime punch, DataTable rosters, DataTable users, DataTable planner)
+        {
+            DateTime before = punch.Date.AddDays(-1);
             bool[] existed = null;
             bool isOpen = false;
-            int sche = GetCurrentSchedule(audit.userid, before, rosters, users, planner, null, null, ref existed, ref isOpen)[0];
+            int sche;
+            using (DataTable dayPlanner = planner == null ? clsSQL.Planner_Get(before, before) : null)
+                sche = GetCurrentSchedule(userID, before, rosters, users, planner ?? dayPlanner, null, null, ref existed, ref isOpen)[0];
             ObjSche schedule = new ObjSche();
             if (sche >= 0) clsFuncs.SetObjectSchedule(schedule, new ObjScheSettings(), before, sche);
-            bool overnight = sche >= 0 && schedule.sche_out < schedule.sche_in && audit.cDate.TimeOfDay.TotalMinutes <= schedule.sche_out;
-            PlacePunch(audit, overnight ? before : audit.cDate.Date, sheet, buffer, previous, isInsert);
+            bool overnight = sche >= 0 && schedule.sche_out < schedule.sche_in && punch.TimeOfDay.TotalMinutes <= schedule.sche_out;
+            return overnight ? before : punch.Date;
         }
 
         /// <summary>
@@ -38,7 +50,7 @@ namespace AppLib.core
         /// </summary>
         public static void ConvertAuditData(AuditData audit, DataTable rosterShifts, DataTable workCodes, DataTable leaveTypes, DataTable leaves, DataTable holidays, DataTable buffer, int[] previous, bool[] allowNextDayLeave, bool isInsert)
         {
-            PlacePunch(audit, audit.cDate.Date, null, buffer, previous, isInsert);
+            PlacePunch(audit, AttendDay(audit.userid, audit.cDate, null, null, null), null, buffer, previous, isInsert);
         }
 
         private static void PlacePunch(AuditData audit, DateTime day, DataTable sheet, DataTable buffer, int[] previous, bool isInsert)

@@ -122,7 +122,8 @@ namespace AppLib.lib
         /// Writes the user's sheet days between two dates (the user: a user row or the user ID;
         /// within the user's issue and expiry dates, when the user row gives them): each day's schedule (the planner's code of the
         /// day when it names a schedule, else the one handed in) and its punches (In/Out, in
-        /// order, from the attendance records). Days marked Modified are kept when asked.
+        /// order, from the attendance records; a punch goes on the day AttendanceAlgorithm.AttendDay
+        /// gives it, so one after midnight that ends a night shift goes on the shift's day). Days marked Modified are kept when asked.
         /// <paramref name="iSche"/> holds the schedules of the day's shifts (-1 none), carried
         /// from one day to the next: its first is the day's schedule after each day.
         /// </summary>
@@ -143,7 +144,10 @@ namespace AppLib.lib
                 List<string> fields = new List<string> { "ScheduleID" }, values = new List<string> { iDaySche < 0 ? string.Empty : iDaySche.ToString() };
                 List<DateTime> punches = new List<DateTime>();
                 foreach (DataRow r in dtAuditData == null ? new DataRow[0] : dtAuditData.Select())
-                    if (r["userid"].ToString() == sUserID && Convert.ToDateTime(r["checktime"]).Date == day) punches.Add(Convert.ToDateTime(r["checktime"]));
+                {
+                    DateTime t = Convert.ToDateTime(r["checktime"]);
+                    if (r["userid"].ToString() == sUserID && (t.Date == day || t.Date == day.AddDays(1)) && AttendanceAlgorithm.AttendDay(sUserID, t, null, null, null) == day) punches.Add(t);
+                }
                 punches.Sort();
                 for (int i = 0; i < punches.Count; i++)
                 {

@@ -54,7 +54,7 @@ namespace AppLib.lib
         {
             DateTime start = from.Date, end = to.Date.AddDays(1);
             int[] sche = null;
-            using (DataTable punches = clsSQL.AttnSheet_GetAuditData(userID, start, to.Date))
+            using (DataTable punches = clsSQL.AttnSheet_GetAuditData(userID, start, end))
             using (DataTable planner = clsSQL.Planner_Get(start, to.Date))
                 foreach (DateTime day in EachDay(start, to.Date))
                 {

@@ -289,6 +289,42 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void TheSheetScreenAndGeneratePutANightShiftsMorningPunchOnTheShiftsDay()
+        {
+            Connect();
+            string sche = new Random().Next(100000, 999999).ToString(), user = "M" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            DateTime day = new DateTime(2031, 9, 8);
+            try
+            {
+                // 22:00 to 06:00, planned for the user on the 8th.
+                Assert.True(clsSQL.Schedule_Create(sche, "Night", "", 0));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "sche_in", "sche_out" }, new[] { "1320", "360" }));
+                Assert.True(clsSQL.Planner_Create(user, day, sche));
+                DateTime[] punches = { day.AddHours(21).AddMinutes(58), day.AddDays(1).AddMinutes(357) };
+
+                // The sheet screen's step (ProcessRawDataAttendance_v2).
+                DataTable buffer = clsFuncs.TableBuffer_Init();
+                int[] previous = { -1, -1, -1 };
+                foreach (DateTime punch in punches)
+                    AttendanceAlgorithm.ConvertAuditData(new AppLib.model.AuditData { userid = user, cDate = punch }, null, null, null, null, null, buffer, previous, new bool[3], true);
+                Assert.Equal(new object[] { day, "In1", day, "Out1" }, new object[] { buffer.Rows[0]["WorkDate"], buffer.Rows[0]["Name"], buffer.Rows[1]["WorkDate"], buffer.Rows[1]["Name"] });
+
+                // Generate: 21:58 to 05:57 are 7:59 worked of the 8:00 scheduled, 0:03 early, not late.
+                foreach (DateTime punch in punches)
+                    Assert.True(clsSQL.AuditData_Create("SN7", user, "1", punch.ToString("yyyy-MM-dd HH:mm:ss"), "0", "0", "", "", ""));
+                clsFuncs.ProcessAutoGeneratev3(user, day, day);
+                DataRow sheet = clsSQL.Attn_Get(user, day, day).Rows[0];
+                Assert.Equal(new object[] { "21:58", "05:57", "7:59", "0:00", "0:00", "0:03" }, Values(sheet, "In1", "Out1", "WorkHour", "OT", "LateIn", "EarlyOut"));
+            }
+            finally
+            {
+                foreach (string table in new[] { "attendancesheet", "ts_t_planner", "auditdata" })
+                    clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @u", P("@u", user));
+                clsSQL.Schedule_Remove(sche);
+            }
+        }
+
+        [Fact]
         public void TheDownloadReadsTheTimeOfTheLastRecordItKept()
         {
             Connect();
