@@ -12,7 +12,9 @@ namespace AppLib.core
         /// The schedules of the user's shifts (up to three) on a date: the planner's day of the
         /// user (or the public day) first, its duty's Sche1..Sche3 (as the duty batch sets them, "id"
         /// or "id-name") else its code, else the schedules that the user's roster (the DutyGroup of
-        /// dtUserRoster, else users.DutyGroup) gives the date: its month of schedules (Atnd_RosterCalendar's A&lt;day&gt;, as winHolidaySche sets it) first, then its calendar; a day that gives none keeps the previous
+        /// dtUserRoster, else users.DutyGroup) gives the date: its month's schedule of the day (Atnd_RosterCalendar's A&lt;day&gt;, as
+        /// winHolidaySche sets it and a roster page's save of the day clears it), else its calendar's shifts of the day
+        /// (SHIFT_&lt;day&gt;, "1|2|3", as the roster pages save them); a day that gives none keeps the previous
         /// day's. isRowExisted tells per shift whether the sheet (dtAttn: UserID, WorkDate,
         /// ShiftNo) already holds the day; isOpenSche whether the user's roster (of dtRosters)
         /// works on an open schedule (OpenSchedCode set).
@@ -38,14 +40,13 @@ namespace AppLib.core
                 ? dtUserRoster.Rows.Cast<DataRow>().Where(r => r["UserID"].ToString() == userID).Select(r => r["DutyGroup"].ToString()).FirstOrDefault() : null;
             if (found.Count == 0)
             {
-                using (DataTable dt = clsCommon.SQLDataTable("SELECT a.A" + date.Day + " AS Value, '' AS Name FROM Atnd_RosterCalendar a WHERE a.RosterCode = COALESCE(@group, (SELECT u.DutyGroup FROM users u WHERE u.UserID = @userid)) " +
-                    "AND a.AYear = @year AND a.AMonth = @month AND a.A" + date.Day + " IS NOT NULL UNION ALL " +
-                    "SELECT rc.Value, rc.Name FROM rostercalendar rc WHERE rc.RosterID = COALESCE(@group, (SELECT u.DutyGroup FROM users u WHERE u.UserID = @userid)) " +
-                    "AND rc.WorkDate = @date AND rc.Name <> @daytype ORDER BY Name",
-                    new Dictionary<string, object> { { "@group", (object)dutyGroup ?? DBNull.Value }, { "@userid", userID }, { "@date", date.Date }, { "@daytype", clsSQL.RosterCalendar_DayType }, { "@year", date.Year }, { "@month", date.Month } }))
-                    foreach (DataRow row in dt.Rows)
-                        if (int.TryParse(row["Value"].ToString(), out int sche))
-                            found.Add(sche);
+                string roster = "COALESCE(@group, (SELECT u.DutyGroup FROM users u WHERE u.UserID = @userid))";
+                string shifts = clsCommon.SQLGetSingleRecord("SELECT COALESCE(NULLIF((SELECT a.A" + date.Day + " FROM Atnd_RosterCalendar a WHERE a.RosterCode = " + roster + " AND a.AYear = @year AND a.AMonth = @month), ''), " +
+                    "(SELECT rc.Value FROM rostercalendar rc WHERE rc.RosterID = " + roster + " AND rc.WorkDate = @date AND rc.Name = @name))",
+                    new Dictionary<string, object> { { "@group", (object)dutyGroup ?? DBNull.Value }, { "@userid", userID }, { "@date", date.Date }, { "@name", clsSQL.RosterCalendar_Shift + date.Day }, { "@year", date.Year }, { "@month", date.Month } });
+                foreach (string shift in shifts.Split('|'))
+                    if (int.TryParse(shift, out int sche))
+                        found.Add(sche);
             }
             if (found.Count > 0)
                 for (int i = 0; i < iSche.Length; i++)

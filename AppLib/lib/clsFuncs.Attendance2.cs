@@ -9,7 +9,9 @@ namespace AppLib.lib
     {
         /// <summary>
         /// The statements that write fields of one day of the roster's calendar, given as
-        /// "name='value'" pairs (e.g. "s12='3', dt12='H'"), for the caller to run as one batch.
+        /// "name='value'" pairs (e.g. "s12='3', dt12='H'"), for the caller to run as one batch; a
+        /// save of the day's shifts (SHIFT_&lt;day&gt;) also clears winHolidaySche's schedule of that day, as
+        /// clsSQL.Roster_Calendar_UpdateMultiRecord does.
         /// </summary>
         public static string Roster_Calendar_ReturnUpdateQuery(string rosterID, DateTime workDate, string assignments)
         {
@@ -21,6 +23,9 @@ namespace AppLib.lib
                    .Append(workDate.ToString("yyyy-MM-dd")).Append("', '")
                    .Append(m.Groups[1].Value.Replace("'", "''")).Append("', '")
                    .Append(m.Groups[2].Value).Append("');");
+                if (string.Equals(m.Groups[1].Value, clsSQL.RosterCalendar_Shift + workDate.Day, StringComparison.OrdinalIgnoreCase))
+                    sql.Append("UPDATE Atnd_RosterCalendar SET A").Append(workDate.Day).Append(" = NULL WHERE RosterCode = '").Append(rosterID.Replace("'", "''"))
+                       .Append("' AND AYear = ").Append(workDate.Year).Append(" AND AMonth = ").Append(workDate.Month).Append(";");
             }
             return sql.ToString();
         }

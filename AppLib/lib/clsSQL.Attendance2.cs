@@ -20,10 +20,21 @@ namespace AppLib.lib
             return fields.Count > 0 && Roster_Calendar_UpdateMultiRecord(rosterID, workDate, fields, values);
         }
 
-        /// <summary>Every roster's month of schedules (Atnd_RosterCalendar, which winHolidaySche updates): RosterCode and A1..A31.</summary>
+        /// <summary>
+        /// Every roster's month of schedules (Atnd_RosterCalendar, which winHolidaySche updates):
+        /// RosterCode and A1..A31; a day it does not set shows the first of the shifts that the
+        /// roster's calendar holds for the day (SHIFT_&lt;day&gt;), the schedule Generate takes then.
+        /// </summary>
         public static DataTable Roster_Calendar_GetMonth(int year, int month)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM Atnd_RosterCalendar WHERE AYear = @year AND AMonth = @month ORDER BY RosterCode", P("@year", year, "@month", month));
+            DataTable dt = clsCommon.SQLDataTable("SELECT * FROM Atnd_RosterCalendar WHERE AYear = @year AND AMonth = @month ORDER BY RosterCode", P("@year", year, "@month", month));
+            DateTime first = new DateTime(year, month, 1);
+            foreach (DataRow day in clsCommon.SQLDataTable("SELECT RosterID, WorkDate, Value FROM rostercalendar WHERE WorkDate BETWEEN @from AND @to AND Name = CONCAT(@name, DAY(WorkDate))",
+                P("@from", first, "@to", first.AddMonths(1).AddDays(-1), "@name", RosterCalendar_Shift)).Rows)
+                foreach (DataRow row in dt.Select("RosterCode = '" + day["RosterID"].ToString().Replace("'", "''") + "'"))
+                    if (row["A" + clsCommon.ToDateTime(day["WorkDate"]).Day].ToString() == string.Empty)
+                        row["A" + clsCommon.ToDateTime(day["WorkDate"]).Day] = day["Value"].ToString().Split('|')[0];
+            return dt;
         }
         /// <summary>The schedules that count job costing (their number as RosterNo).</summary>
         public static DataTable Schedule_GetJobCosting()

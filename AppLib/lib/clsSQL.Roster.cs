@@ -10,6 +10,9 @@ namespace AppLib.lib
         /// <summary>The day type that a roster's calendar day holds (0 workday, 1 rest day, 2 off day, 3 holiday).</summary>
         public const string RosterCalendar_DayType = "DayType";
 
+        /// <summary>The name (with the day of the month after it) under which a roster's calendar day holds its shifts' schedules ("1|2|3").</summary>
+        public const string RosterCalendar_Shift = "SHIFT_";
+
         /// <summary>
         /// Lays out a year of the roster's calendar by the week: the rest day of the settings
         /// (SystemSettings.RestingDay) is a rest day (1), every other day a workday (0). Days that

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 
 namespace AppLib.lib
 {
@@ -319,9 +320,15 @@ namespace AppLib.lib
             return Roster_GetRosterCalendarDisplay(rosterID, from, from.AddMonths(1).AddDays(-1));
         }
 
-        /// <summary>Sets fields of one day of the roster's calendar.</summary>
+        /// <summary>
+        /// Sets fields of one day of the roster's calendar; a save of the day's shifts (SHIFT_&lt;day&gt;)
+        /// clears winHolidaySche's schedule of that day (Atnd_RosterCalendar), so Generate takes the shifts saved last.
+        /// </summary>
         public static bool Roster_Calendar_UpdateMultiRecord(string rosterID, DateTime workDate, System.Collections.IList fields, System.Collections.IList values)
         {
+            if (fields.Cast<object>().Any(f => string.Equals(Convert.ToString(f), RosterCalendar_Shift + workDate.Day, StringComparison.OrdinalIgnoreCase)))
+                clsCommon.SQLUpdateCommand("UPDATE Atnd_RosterCalendar SET A" + workDate.Day + " = NULL WHERE RosterCode = @rosterid AND AYear = @year AND AMonth = @month",
+                    P("@rosterid", rosterID, "@year", workDate.Year, "@month", workDate.Month));
             return SetFields("rostercalendar", "RosterID = @rosterid AND WorkDate = @workdate", P("@rosterid", rosterID, "@workdate", workDate.Date), fields, values);
         }
 

@@ -166,14 +166,14 @@ namespace Ingress.Attendance
             DateTime date = RosterSheetDay(sheetDay);
             string shifts = string.Join("|", Array.FindAll(new[] { shift1, shift2, shift3 }, x => x > 0));
             string statements = clsFuncs.Roster_Calendar_ReturnUpdateQuery(iRoster_ID.ToString(), date,
-                "DAYTYPE_" + date.Day + "='" + dayType + "', SHIFT_" + date.Day + "='" + shifts + "'");
+                clsSQL.RosterCalendar_DayType + "='" + dayType + "', SHIFT_" + date.Day + "='" + shifts + "'");
             lock (objLock) sql.Append(statements);
         }
 
         private void UpdateRosterRegular_Holiday(int sheetDay, int dayType, object objLock, System.Text.StringBuilder sql)
         {
             DateTime date = RosterSheetDay(sheetDay);
-            string statements = clsFuncs.Roster_Calendar_ReturnUpdateQuery(iRoster_ID.ToString(), date, "DAYTYPE_" + date.Day + "='" + dayType + "'");
+            string statements = clsFuncs.Roster_Calendar_ReturnUpdateQuery(iRoster_ID.ToString(), date, clsSQL.RosterCalendar_DayType + "='" + dayType + "'");
             lock (objLock) sql.Append(statements);
         }
 

@@ -51,6 +51,43 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void GenerateReadsTheRosterDaySavedLastByTheRosterPageOrTheHolidayDialog()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string id = new Random().Next(100000, 999999).ToString();
+            DateTime day = new DateTime(2031, 3, 5);
+            Assert.True(clsSQL.Roster_Create(id, id, "", 0));
+            Assert.True(clsSQL.Roster_Weekly_Create_Simple(id, 2031));
+            DataTable users = new DataTable();
+            users.Columns.Add("UserID");
+            users.Columns.Add("DutyGroup");
+            users.Rows.Add("U" + id, id);
+            bool[] existed = null;
+            bool open = false;
+            Func<int[]> generate = () => AttendanceAlgorithm.GetCurrentSchedule("U" + id, day, null, users, null, null, null, ref existed, ref open);
+            // pnlRosterShift's regeneration of a workday (day type 0) with shifts 3 and 4, as it commits it.
+            string rosterPage = clsFuncs.Roster_Calendar_ReturnUpdateQuery(id, day, clsSQL.RosterCalendar_DayType + "='0', SHIFT_5='3|4'");
+            try
+            {
+                Assert.True(clsCommon.SQLUpdateCommand(rosterPage));
+                Assert.Equal(new[] { 3, 4, -1 }, generate());
+                Assert.Equal("0", clsSQL.Roster_GetRosterCalendarDisplay(id, day, day).Rows[0][clsSQL.RosterCalendar_DayType].ToString());
+                Assert.Equal("3", Function.RosterCalendar_GetYearandMonth(2031, 3).Select("RosterCode=" + id)[0]["A5"].ToString());
+
+                // winHolidaySche picks schedule 7, then the roster page saves the day again: the last save is what Generate reads.
+                Assert.True(clsCommon.SQLUpdateCommand("Update Atnd_RosterCalendar Set A5 = 7 Where RosterCode = '" + id + "' and AYear = 2031 and AMonth = 3;"));
+                Assert.Equal(new[] { 7, -1, -1 }, generate());
+                Assert.True(clsCommon.SQLUpdateCommand(rosterPage));
+                Assert.Equal(new[] { 3, 4, -1 }, generate());
+            }
+            finally
+            {
+                clsSQL.Roster_Remove(id);
+            }
+        }
+
+        [Fact]
         public void TheHolidayListReadsASavedHolidayUnderItsColumns()
         {
             SystemSettings.Database = DatabaseType.MySQL;
