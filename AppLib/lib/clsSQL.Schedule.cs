@@ -146,7 +146,11 @@ namespace AppLib.lib
             "RoundShortType RoundWork RoundWork_By_PayClass RoundWorkForm RoundWorkType SBRK_Alert SBRK_Device SBRK_Req sche_break_collect_times sche_break_hour " +
             "sche_break_late_minus sche_minus_mandatory sche_ot_alone_minus sche_resume_collect_times sche_resume_hour ScheduleID SeparationHours SepHours " +
             "ShiftType Short_Round Short_Type SLB_End SLB_End_12Hour SLB_Round SLB_Round_Round_12Hour SLB_Start SLB_Start_12Hour Total_Surpass_Limit " +
-            "TotalWorkAddOT TotalWorkExceed Use_Scheduled_In_Hrs Work_Round Work_Type WorkExceeds WorkSurpassed").Split(' ');
+            "TotalWorkAddOT TotalWorkExceed Use_Scheduled_In_Hrs Work_Round Work_Type WorkExceeds WorkSurpassed " +
+            "F_In_Auto_Add F_Method F_Min_Deduct F_No_Of_Hours F_Out_Auto_Min F_Out_Min_Deduct F_Overtime_Exceed R_First R_First_From R_First_To R_Last " +
+            "R_Last_From R_Last_To R_Overtime R_Overtime_Type R_Short R_Short_Type R_Work R_Work_Type Work_ActEarlyToleranceMINS " +
+            "Work_ActEarlyToleranceMINS_Deduct Work_ActEarlyToleranceMINS_Hours Work_ActEarlyToleranceMINS_Leave Work_ActGrace Work_ActToleranceMINS " +
+            "Work_ActToleranceMINS_Deduct Work_ActToleranceMINS_Hours Work_ActToleranceMINS_Leave Work_ActWork").Split(' ');
 
         /// <summary>
         /// The settings of a schedule as one row (ScheduleID and a column per setting), also for a

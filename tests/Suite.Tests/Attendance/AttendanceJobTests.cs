@@ -180,6 +180,22 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void TheSchedulePanelsApplyStepsReadTheSettingsTheyCompareWith()
+        {
+            Connect();
+            string sche = new Random().Next(100000, 999999).ToString();
+            try
+            {
+                Assert.True(clsSQL.Schedule_Create(sche, "Weekly", "", 0));
+                // pnlSchedule's apply (BindScheduleSetting, BindRoundingType, BindOtherSettings) compares with these columns of the row.
+                using (DataTable settings = clsSQL.Schedule_GetScheduleSettings(sche))
+                    foreach (string column in new[] { "Work_ActWork", "Work_ActGrace", "Work_ActToleranceMINS_Leave", "Work_ActEarlyToleranceMINS_Hours", "R_Work_Type", "R_Last_To", "F_Method", "F_Overtime_Exceed" })
+                        Assert.Equal(string.Empty, settings.Rows[0][column].ToString());
+            }
+            finally { clsSQL.Schedule_Remove(sche); }
+        }
+
+        [Fact]
         public void AScheduleSavedByItsPanelGivesTheSheetItsTimesAndGrace()
         {
             Connect();
