@@ -27,7 +27,7 @@ namespace AppLib.core
 
         /// <summary>
         /// The sheet day of a punch: the day before its date when that day's schedule (of the
-        /// rosters, users and planner at hand; the planner of that day when none is handed in)
+        /// rosters, users and planner at hand; the planner of that day when no planner is handed in)
         /// runs past midnight and the punch is no later than its end, else its date.
         /// </summary>
         internal static DateTime AttendDay(string userID, DateTime punch, DataTable rosters, DataTable users, DataTable planner)
@@ -36,8 +36,9 @@ namespace AppLib.core
             bool[] existed = null;
             bool isOpen = false;
             int sche;
-            using (DataTable dayPlanner = planner == null ? clsSQL.Planner_Get(before, before) : null)
-                sche = GetCurrentSchedule(userID, before, rosters, users, planner ?? dayPlanner, null, null, ref existed, ref isOpen)[0];
+            bool isPlanner = planner != null && planner.Columns.Contains("UserID") && planner.Columns.Contains("WorkDate") && planner.Columns.Contains("Code");
+            using (DataTable dayPlanner = isPlanner ? null : clsSQL.Planner_Get(before, before))
+                sche = GetCurrentSchedule(userID, before, rosters, users, isPlanner ? planner : dayPlanner, null, null, ref existed, ref isOpen)[0];
             ObjSche schedule = new ObjSche();
             if (sche >= 0) clsFuncs.SetObjectSchedule(schedule, new ObjScheSettings(), before, sche);
             bool overnight = sche >= 0 && schedule.sche_out < schedule.sche_in && punch.TimeOfDay.TotalMinutes <= schedule.sche_out;

@@ -61,7 +61,7 @@ namespace AppLib.lib
                     bool[] isRowExisted = null;
                     bool isOpenSche = false;
                     sche = AppLib.core.AttendanceAlgorithm.GetCurrentSchedule(userID, day, null, null, planner, null, sche, ref isRowExisted, ref isOpenSche);
-                    RegenerateAttendanceSheet(null, null, null, null, null, punches, userID, day, day, sche, false);
+                    RegenerateAttendanceSheet(null, null, null, null, planner, punches, userID, day, day, sche, false);
                     using (DataTable sheet = clsSQL.Attn_Get(userID, day, day))
                         ReCalculateAttendanceSheet(null, null, null, sheet, null, userID, day, sche, false);
                 }
