@@ -54,14 +54,14 @@ namespace AppLib.lib
         {
             DateTime start = from.Date, end = to.Date.AddDays(1);
             int[] sche = null;
-            using (DataTable punches = clsSQL.AttnSheet_GetAuditData(userID, start, to.Date))
+            using (DataTable punches = clsSQL.AttnSheet_GetAuditData(userID, start, end))
             using (DataTable planner = clsSQL.Planner_Get(start, to.Date))
                 foreach (DateTime day in EachDay(start, to.Date))
                 {
                     bool[] isRowExisted = null;
                     bool isOpenSche = false;
                     sche = AppLib.core.AttendanceAlgorithm.GetCurrentSchedule(userID, day, null, null, planner, null, sche, ref isRowExisted, ref isOpenSche);
-                    RegenerateAttendanceSheet(null, null, null, null, null, punches, userID, day, day, sche, false);
+                    RegenerateAttendanceSheet(null, null, null, null, planner, punches, userID, day, day, sche, false);
                     using (DataTable sheet = clsSQL.Attn_Get(userID, day, day))
                         ReCalculateAttendanceSheet(null, null, null, sheet, null, userID, day, sche, false);
                 }
