@@ -117,16 +117,16 @@ namespace AppLib.lib
             return GetTable_Department();
         }
 
-        /// <summary>All remarks (with their work codes).</summary>
+        /// <summary>All remarks as the TCMS migration reads them: the work code as RemarkID, the remark's own ID as AutoNumberGenerated, its text as RemarkDesc.</summary>
         public static DataTable GetAllRemark()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM remark ORDER BY Remark");
+            return clsCommon.SQLDataTable("SELECT RemarkID AS AutoNumberGenerated, WorkCode AS RemarkID, Remark AS RemarkDesc, Description FROM remark ORDER BY Remark");
         }
 
-        /// <summary>All pay rates of the remarks.</summary>
+        /// <summary>All pay rates of the remarks, each with its remark's work code as AssoRemarkID (as the TCMS migration reads them).</summary>
         public static DataTable GetAllRemarkRate()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM remarkrate ORDER BY RemarkID, RateName");
+            return clsCommon.SQLDataTable("SELECT r.*, m.WorkCode AS AssoRemarkID FROM remarkrate r JOIN remark m ON m.RemarkID = r.RemarkID ORDER BY r.RemarkID, r.RateName");
         }
 
         /// <summary>Renames the leave type.</summary>

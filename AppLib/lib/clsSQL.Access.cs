@@ -222,10 +222,10 @@ namespace AppLib.lib
             return Count("SELECT COUNT(*) FROM timezone WHERE IsHoliday = 1", P());
         }
 
-        /// <summary>Every holiday.</summary>
+        /// <summary>Every holiday; its ID and first day also as the TCMS migration reads them (h_HolidayID, h_Year, h_Month, h_Day).</summary>
         public static DataTable Access_GetHoliday()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM holiday ORDER BY StartDate");
+            return clsCommon.SQLDataTable("SELECT *, HolidayID AS h_HolidayID, YEAR(StartDate) AS h_Year, MONTH(StartDate) AS h_Month, DAY(StartDate) AS h_Day FROM holiday ORDER BY StartDate");
         }
 
         /// <summary>

@@ -183,10 +183,10 @@ namespace AppLib.lib
                 && clsCommon.SQLUpdateCommand("DELETE FROM remark WHERE RemarkID = @id", P("@id", id));
         }
 
-        /// <summary>Adds a rate of a remark.</summary>
+        /// <summary>Adds a rate of the remark of a work code (the TCMS migration names its remarks by their work code).</summary>
         public static bool Remark_Rate_Create(string remarkID, string rateName, string rateValue)
         {
-            return clsCommon.SQLUpdateCommand("INSERT INTO remarkrate (RemarkID, RateName, RateValue) VALUES (@id, @name, @value)",
+            return clsCommon.SQLUpdateCommand("INSERT INTO remarkrate (RemarkID, RateName, RateValue) SELECT MAX(RemarkID), @name, @value FROM remark WHERE WorkCode = @id HAVING COUNT(*) > 0",
                 P("@id", remarkID, "@name", rateName, "@value", rateValue));
         }
 

@@ -157,10 +157,10 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT * FROM door WHERE VerifyID = @id ORDER BY DoorName", P("@id", verifyID.ToInt()));
         }
 
-        /// <summary>The lowest holiday ID; 0 when there is none.</summary>
+        /// <summary>The ID a new holiday takes (the TCMS migration adds its holidays under it).</summary>
         public static int Access_GetHolidayID()
         {
-            return clsCommon.SQLGetSingleRecord("SELECT MIN(HolidayID) FROM holiday").ToInt();
+            return clsCommon.SQLGetSingleRecord("SELECT IFNULL(MAX(HolidayID), 0) + 1 FROM holiday").ToInt();
         }
 
         /// <summary>The first holiday time zone; 0 when there is none.</summary>

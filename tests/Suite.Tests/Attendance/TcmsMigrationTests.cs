@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.Attendance
+{
+    /// <summary>The TCMS migration's leave types, remarks and holidays against the MariaDB that .ci/db starts.</summary>
+    [Collection("SystemSettings")]
+    public class TcmsMigrationTests
+    {
+        public TcmsMigrationTests()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+        }
+
+        [Fact]
+        public void AMigratedLeaveNameFindsTheLeaveTypeOfThatNameAndRespellsIt()
+        {
+            string name = "l" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long id = clsSQL.LeaveType_Create(name, "");
+            try
+            {
+                // wTCMSMigrationWizard.ProcessLeaveType (replace ticked): the name is matched case-blind under LeaveTypeName.
+                DataRow row = clsSQL.LeaveType_Get().Rows.Cast<DataRow>().First(r => r["LeaveTypeName"].ToString().Equals(name.ToUpper(), StringComparison.InvariantCultureIgnoreCase));
+                Assert.True(clsFuncs.UpdateLeaveTypeName(row["LeaveTypeID"].ToString(), name.ToUpper()));
+                Assert.Equal(name.ToUpper(), clsSQL.LeaveType_GetSingleRecord(id.ToString(), "Name"));
+            }
+            finally { clsSQL.LeaveType_Remove(id.ToString()); }
+        }
+    
+        [Fact]
+        public void AMigratedRemarkAndItsRateAreFoundByTheWorkCodeAndUpdated()
+        {
+            string code = new Random().Next(100000, 999999).ToString();
+            long id = clsSQL.Remark_Create("Site A", code, "");
+            try
+            {
+                // wTCMSMigrationWizard.ProcessRemark: the source's remark ID is matched against RemarkID, renamed by AutoNumberGenerated.
+                DataRow remark = clsFuncs.GetAllRemark().Rows.Cast<DataRow>().First(r => clsCommon.ToInt(r["RemarkID"]) == int.Parse(code));
+                Assert.True(clsFuncs.UpdateRemark(remark["AutoNumberGenerated"].ToString(), "Site B"));
+                // A new rate is added under it, an existing one found by AssoRemarkID and RateName and set.
+                Assert.True(clsSQL.Remark_Rate_Create(code, "OT", "1.50"));
+                DataRow[] rate = clsFuncs.GetAllRemarkRate().Select("AssoRemarkID = " + code + " AND RateName IN ('OT')");
+                Assert.Single(rate);
+                Assert.True(clsFuncs.UpdateRemarkRate(rate[0]["AutoNumberGenerated"].ToString(), "2.00"));
+
+                DataTable style = clsCommon.SQLDataTable("SELECT RateValue FROM remarkrate WHERE RemarkID = @id", new Dictionary<string, object> { ["@id"] = id });
+                Assert.Equal("2.00", style.Rows[0]["RateValue"].ToString());
+                Assert.Equal("Site B", clsFuncs.GetAllRemark().Select("AutoNumberGenerated = " + id)[0]["RemarkDesc"]);
+            }
+            finally { clsSQL.Remark_Remove(id.ToString()); }
+        }
+
+        [Fact]
+        public void AMigratedHolidayOnADayAlreadyHeldRenamesThatHoliday()
+        {
+            int id = clsSQL.Access_GetHolidayID();
+            try
+            {
+                Assert.True(clsFuncs.InsertHoliday("Old", id.ToString(), 2033, 5, 9, 5, 9, 0));
+                // wTCMSMigrationWizard.ProcessHoliday: a holiday exists when h_Year/h_Month/h_Day give the source's date.
+                DataRow held = clsSQL.Access_GetHoliday().Rows.Cast<DataRow>().First(r => clsCommon.ToInt(r["h_HolidayID"]) == id);
+                Assert.Equal(new DateTime(2033, 5, 9), new DateTime(clsCommon.ToInt(held["h_Year"]), clsCommon.ToInt(held["h_Month"]), clsCommon.ToInt(held["h_Day"])));
+                Assert.True(clsFuncs.UpdateHolidayName(held["h_HolidayID"].ToString(), "New"));
+                Assert.Equal("New", clsSQL.Access_GetHoliday().Select("HolidayID = " + id)[0]["Name"]);
+            }
+            finally { clsCommon.SQLUpdateCommand("DELETE FROM holiday WHERE HolidayID = @id", new Dictionary<string, object> { ["@id"] = id }); }
+        }
+    }
+}
