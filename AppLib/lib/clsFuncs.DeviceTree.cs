@@ -13,7 +13,7 @@ namespace AppLib.lib
         public static DataTable GetAllDeviceInfo_TreeView()
         {
             return clsCommon.SQLDataTable("SELECT d.*, d.DeviceID AS id, d.DeviceName AS Name, d.DeviceGroupID AS group_id, d.ZoneID AS zone_id," +
-                                          " d.Model AS controller_module, 0 AS controller_id FROM device d ORDER BY d.DeviceName");
+                                          " d.Model AS controller_module, 0 AS controller_id, d.IPAddress AS IP FROM device d ORDER BY d.DeviceName");
         }
 
         /// <summary>

@@ -72,5 +72,20 @@ namespace Suite.Tests.Attendance
             }
             finally { clsCommon.SQLUpdateCommand("DELETE FROM holiday WHERE HolidayID = @id", new Dictionary<string, object> { ["@id"] = id }); }
         }
+    
+        [Fact]
+        public void AMigratedTerminalAtTheIPOfAStoredDeviceRenamesThatDevice()
+        {
+            string ip = "10.9." + new Random().Next(1, 250) + "." + new Random().Next(1, 250);
+            long id = clsFuncs.InsertDevice(ip, "", 4370, "TCMS" + ip, "0", "Old", 0, "0", "1", 1, "");
+            try
+            {
+                // wTCMSMigrationWizard.ProcessDevice (replace ticked): the source's IP is matched against the stored devices' IP.
+                DataRow held = clsFuncs.GetAllDeviceInfo_TreeView().Rows.Cast<DataRow>().First(r => ip.Equals(r["IP"].ToString(), StringComparison.InvariantCultureIgnoreCase));
+                Assert.True(clsFuncs.UpdateDeviceNetworkInfo(held["DeviceID"].ToString(), 0, "R0", "New", "", "", ""));
+                Assert.Equal("New", clsCommon.SQLGetSingleRecord("SELECT DeviceName FROM device WHERE DeviceID = @id", new Dictionary<string, object> { ["@id"] = id }));
+            }
+            finally { clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @id", new Dictionary<string, object> { ["@id"] = id }); }
+        }
     }
 }
