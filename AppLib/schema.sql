@@ -1649,6 +1649,14 @@ CREATE TABLE IF NOT EXISTS adproperty (
 );
 -- root (wTCMSMigrationWizard, clsFuncs.UpdateRemarkRate): the pay rates of the remarks get a row number.
 ALTER TABLE remarkrate ADD COLUMN IF NOT EXISTS AutoNumberGenerated INT NOT NULL AUTO_INCREMENT UNIQUE;
+-- Attendance (wTCMSMigrationWizard.Roster_InsertRosterSetting): the roster settings that the TCMS
+-- migration's own statement sets before it lays out the roster's calendars.
+ALTER TABLE roster ADD COLUMN IF NOT EXISTS AllowFlexDuration TINYINT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS AllowFlexScheduling TINYINT NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS AllowFlexOTCalculation TINYINT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS DurationDays VARCHAR(50) NULL, ADD COLUMN IF NOT EXISTS DurationHours VARCHAR(50) NULL,
+  ADD COLUMN IF NOT EXISTS DayTypePHOLPayCode VARCHAR(10) NULL, ADD COLUMN IF NOT EXISTS DayTypeRSTPayCode VARCHAR(10) NULL,
+  ADD COLUMN IF NOT EXISTS DayTypeSetting TEXT NULL, ADD COLUMN IF NOT EXISTS DayTypeWorkingDaySche TEXT NULL,
+  ADD COLUMN IF NOT EXISTS DayTypeHolidaySche TEXT NULL, ADD COLUMN IF NOT EXISTS DayTypeRestDaySche TEXT NULL;
 
 
 -- User upload/import (r2-user2): the users' bio templates read from and sent to the terminals

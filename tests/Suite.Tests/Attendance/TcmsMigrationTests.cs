@@ -87,5 +87,24 @@ namespace Suite.Tests.Attendance
             }
             finally { clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @id", new Dictionary<string, object> { ["@id"] = id }); }
         }
+    
+        [Fact]
+        public void AMigratedRostersSettingsAreStoredAndItsCalendarsLaidOut()
+        {
+            string id = new Random().Next(100000, 999999).ToString();
+            try
+            {
+                Assert.True(clsSQL.Roster_Create(id, id, "Shift A", 1));
+                Assert.True(clsSQL.Roster_UpdateSingleRecord(id, "DuplicateTime", "24"));
+                // The statement Roster_InsertRosterSetting builds for a weekly TCMS roster.
+                Assert.True(clsCommon.SQLUpdateCommand("update Roster SET AllowFlexDuration = 1, AllowFlexScheduling = 0, AllowFlexOTCalculation = 0, DurationDays = '7', " +
+                    "DayTypePHOLPayCode = 'O', DayTypeRSTPayCode = 'O', DayTypeSetting = 'W, W, R, 5, 5, ', DayTypeWorkingDaySche = '1, 4, 0, 0, 0, ' WHERE RosterID = '" + id + "'"));
+                // Roster_UpdateRosterCalendar then lays out next year's calendar when it is missing.
+                Assert.False(clsSQL.Roster_CheckCalendarExisted(id, DateTime.Now.Year + 1));
+                Assert.True(clsSQL.Roster_Migration_Create(id, DateTime.Now.Year + 1));
+                Assert.True(clsSQL.Roster_CheckCalendarExisted(id, DateTime.Now.Year + 1));
+            }
+            finally { clsSQL.Roster_Remove(id); }
+        }
     }
 }
