@@ -32,10 +32,10 @@ namespace AppLib.Data
             return clsSQL.ExportAttn_TemplateFields_Get("Datev", templateID, DatevNames);
         }
 
-        /// <summary>Sets one setting of a DATEV export template.</summary>
+        /// <summary>Sets one setting of a DATEV export template; the unnamed one is its Path (as the template window saves the path).</summary>
         public static bool ExportAttn_DatevPayroll_UpdateSingleRecord(string templateID, string name, string value)
         {
-            return clsSQL.ExportAttn_TemplateFields_Update("Datev", templateID, new[] { name }, new[] { value });
+            return clsSQL.ExportAttn_TemplateFields_Update("Datev", templateID, new[] { string.IsNullOrEmpty(name) ? "Path" : name }, new[] { value });
         }
     
         /// <summary>A new export schedule to start from: the exportscheduler columns, one empty row.</summary>

@@ -74,10 +74,10 @@ namespace AppLib.Data
                 new System.Collections.Generic.Dictionary<string, object> { { "@data", data }, { "@id", clsCommon.ToLong(templateID) } });
         }
 
-        /// <summary>Sets one field of a template.</summary>
+        /// <summary>Sets one field of a template; the unnamed one is its FilePath (as the template window saves the path).</summary>
         public static bool ExportAttn_MillionPayroll_UpdateSingleRecord(string templateID, string name, string value)
         {
-            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { name }, new[] { value });
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { string.IsNullOrEmpty(name) ? "FilePath" : name }, new[] { value });
         }
 
         /// <summary>Sets fields of a template, names[i] to values[i].</summary>

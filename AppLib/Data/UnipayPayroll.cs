@@ -42,10 +42,10 @@ namespace AppLib.Data
             return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID, Names);
         }
 
-        /// <summary>Sets one field of a template.</summary>
+        /// <summary>Sets one field of a template; the unnamed one is its FileBankTransfer (as the template window saves the path).</summary>
         public static bool ExportAttn_UnipayPayroll_UpdateSingleRecord(string templateID, string name, string value)
         {
-            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { name }, new[] { value });
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { string.IsNullOrEmpty(name) ? "FileBankTransfer" : name }, new[] { value });
         }
 
         /// <summary>Sets fields of a template, names[i] to values[i].</summary>

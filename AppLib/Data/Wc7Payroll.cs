@@ -36,16 +36,28 @@ namespace AppLib.Data
             return clsSQL.ExportAttn_TemplateFields_Get(Kind, templateID, Names);
         }
 
+        // The template window saves the fields as "s" + the name they are read by (sWorkHour is
+        // WorkingHours) and the path without a name.
+        private static string Stored(object name)
+        {
+            string s = (name ?? string.Empty).ToString();
+            if (s == string.Empty) return "FilePath";
+            if (s == "sWorkHour") return "WorkingHours";
+            return System.Array.Find(Names, n => string.Equals("s" + n, s, System.StringComparison.OrdinalIgnoreCase)) ?? s;
+        }
+
         /// <summary>Sets one field of a template.</summary>
         public static bool ExportAttn_Wc7Payroll_UpdateSingleRecord(string templateID, string name, string value)
         {
-            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { name }, new[] { value });
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { Stored(name) }, new[] { value });
         }
 
         /// <summary>Sets fields of a template, names[i] to values[i].</summary>
         public static bool ExportAttn_Wc7Payroll_UpdateMultiRecord(string templateID, IList names, IList values)
         {
-            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, names, values);
+            string[] stored = new string[names.Count];
+            for (int i = 0; i < names.Count; i++) stored[i] = Stored(names[i]);
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, stored, values);
         }
     
         /// <summary>Writes the attendance of the export's users and period to its file (WC7.csv in a folder); false when there is none.</summary>

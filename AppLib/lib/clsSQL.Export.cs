@@ -73,10 +73,10 @@ namespace AppLib.lib
             return TemplateFields("Payroll", templateID, PayrollNames);
         }
 
-        /// <summary>Sets one field of a payroll export template.</summary>
+        /// <summary>Sets one field of a payroll export template; the unnamed one is its path (as the template window saves the path).</summary>
         public static bool ExportAttn_Payroll_UpdateSingleRecord(string templateID, string name, string value)
         {
-            return SetTemplateFields("Payroll", templateID, new[] { name }, new[] { value });
+            return SetTemplateFields("Payroll", templateID, new[] { string.IsNullOrEmpty(name) ? "path" : name }, new[] { value });
         }
 
         // The fields that the template panel and the export window read by name, each in its spelling.
@@ -98,10 +98,10 @@ namespace AppLib.lib
             return TemplateFields("Summary", templateID, SummaryNames);
         }
 
-        /// <summary>Sets one field of a summary export template.</summary>
+        /// <summary>Sets one field of a summary export template; the unnamed one is its ExportPath (as the template window saves the path).</summary>
         public static bool ExportAttn_Summary_UpdateSingleRecord(string templateID, string name, string value)
         {
-            return SetTemplateFields("Summary", templateID, new[] { name }, new[] { value });
+            return SetTemplateFields("Summary", templateID, new[] { string.IsNullOrEmpty(name) ? "ExportPath" : name }, new[] { value });
         }
 
         /// <summary>Sets one field of a summary export template.</summary>
@@ -134,10 +134,10 @@ namespace AppLib.lib
             return TemplateFields("Details", templateID, DetailsNames);
         }
 
-        /// <summary>Sets one field of a details export template.</summary>
+        /// <summary>Sets one field of a details export template; the unnamed one is its ExportPath (as the template window saves the path).</summary>
         public static bool ExportAttn_Details_UpdateSingleRecord(string templateID, string name, string value)
         {
-            return SetTemplateFields("Details", templateID, new[] { name }, new[] { value });
+            return SetTemplateFields("Details", templateID, new[] { string.IsNullOrEmpty(name) ? "ExportPath" : name }, new[] { value });
         }
 
         /// <summary>Sets fields of a details export template.</summary>
@@ -185,13 +185,18 @@ namespace AppLib.lib
         /// <summary>
         /// One export template; every template when the ID is empty. Its columns also stand under
         /// the names the template panels read them by (ID, Name, LastUpdate, and the user who
-        /// changed it last as the detail shown beside that date).
+        /// changed it last as the detail shown beside that date; the Wc7, SQL, VIP, MILLION and
+        /// e-Payroll panels' own names, the ID and type as the parts of their log target).
         /// </summary>
         public static DataTable ExportAttn_Template_Get(string templateID)
         {
             const string select = "SELECT *, TemplateID AS ID, TemplateID AS TargetID, TemplateID AS ed_Version, TemplateName AS Name, TemplateName AS TargetName," +
                 " TemplateName AS ed_Name, TemplateType AS TemplateTypeID, TemplateType AS ed_Language, LastUpdateTime AS LastUpdate, LastUpdateTime AS LastUpdated," +
-                " LastUpdateTime AS ed_UpdateDate, LastUpdateUser AS ed_UpdatedBy, LastUpdateUser AS DateFormat, LastUpdateUser AS DateTimeFormat FROM exporttemplate";
+                " LastUpdateTime AS ed_UpdateDate, LastUpdateUser AS ed_UpdatedBy, LastUpdateUser AS DateFormat, LastUpdateUser AS DateTimeFormat," +
+                " LastUpdateUser AS LastUpdateBy, TemplateID AS RowID, TemplateName AS ExportName, LastUpdateTime AS InsertDateTime, LastUpdateUser AS dateDMY," +
+                " LastUpdateUser AS UserName, TemplateType AS LocationName, TemplateName AS Template_Name, LastUpdateTime AS UpdDateTime, LastUpdateUser AS UpdSBU," +
+                " TemplateType AS TargetID_Ext, LastUpdateUser AS CalendarType, TemplateType AS AppModuleID, TemplateID AS ModuleID, TemplateName AS attn_template_name," +
+                " LastUpdateTime AS last_update_date, LastUpdateUser AS last_update_id, TemplateType AS directory, TemplateName AS filename FROM exporttemplate";
             if (string.IsNullOrWhiteSpace(templateID))
                 return clsCommon.SQLDataTable(select + " ORDER BY TemplateID");
             return clsCommon.SQLDataTable(select + " WHERE TemplateID = @id", P("@id", clsCommon.ToLong(templateID)));

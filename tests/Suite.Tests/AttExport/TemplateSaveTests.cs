@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using AppLib;
+using AppLib.Data;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.AttExport
+{
+    /// <summary>The export template window's saves read back by the template panels, against the MariaDB that .ci/db starts.</summary>
+    [Collection("SystemSettings")]
+    public class TemplateSaveTests
+    {
+        public TemplateSaveTests()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+        }
+
+        [Fact]
+        public void AWc7TemplatesSavedOptionsAndPathAreLoadedBackByItsPanel()
+        {
+            long id = clsSQL.ExportAttn_Template_Create("Wc7 Payroll", "T" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            try
+            {
+                // winTemplate.btnUpdate_Click and UpdateExportTemplate, as they save.
+                Assert.True(Wc7Payroll.ExportAttn_Wc7Payroll_UpdateMultiRecord(id.ToString(), new List<string> { "sUserID", "sWorkHour", "sHour", "sWd" }, new List<string> { "1", "1", "7.50", "W1" }));
+                Assert.True(Wc7Payroll.ExportAttn_Wc7Payroll_UpdateSingleRecord(id.ToString(), "", @"C:\out\wc7.csv"));
+
+                // pnlTemplatePayrollWc7's load: the template's header, then its fields.
+                DataRow header = clsSQL.ExportAttn_Template_Get(id.ToString(), "1").Rows[0];
+                Assert.Equal(id.ToString(), header["RowID"].ToString());
+                Assert.Equal(header["LastUpdateUser"], header["LastUpdateBy"]);
+                DataRow row = Wc7Payroll.ExportAttn_Wc7Payroll_Get(id.ToString()).Rows[0];
+                Assert.Equal(new[] { @"C:\out\wc7.csv", "1", "1", "7.50", "W1" },
+                    new[] { row["FilePath"].ToString(), row["UserID"].ToString(), row["WorkingHours"].ToString(), row["Hour"].ToString(), row["WD"].ToString() });
+            }
+            finally { clsSQL.ExportAttn_Template_Remove(id.ToString()); }
+        }
+
+        [Fact]
+        public void AMillionTemplatesPathIsLoadedBackUnderItsPanelsHeader()
+        {
+            long id = clsSQL.ExportAttn_Template_Create("Million ePayroll", "M" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            try
+            {
+                Assert.True(MillionPayroll.ExportAttn_MillionPayroll_Create(id.ToString(), "2"));
+                Assert.True(MillionPayroll.ExportAttn_MillionPayroll_UpdateSingleRecord(id.ToString(), "", @"C:\out\million"));
+
+                // pnlTemplatePayrollMillion's load reads CalendarType, AppModuleID and ModuleID before the fields.
+                DataRow header = clsSQL.ExportAttn_Template_Get(id.ToString(), "MILLION_PAYROLL").Rows[0];
+                Assert.Equal(new object[] { id.ToString(), "Million ePayroll", header["LastUpdateUser"] }, new object[] { header["ModuleID"].ToString(), header["AppModuleID"], header["CalendarType"] });
+                Assert.Equal(@"C:\out\million", MillionPayroll.ExportAttn_MillionPayroll_Get(id.ToString(), "ESP").Rows[0]["FilePath"]);
+            }
+            finally
+            {
+                clsSQL.ExportAttn_Template_Remove(id.ToString());
+                clsCommon.SQLUpdateCommand("DELETE FROM tblattnexporttemplate WHERE TemplateID = @id", new Dictionary<string, object> { ["@id"] = id });
+            }
+        }
+    }
+}
