@@ -42,10 +42,23 @@ namespace AppLib.Data
             return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { name }, new[] { value });
         }
 
-        /// <summary>Sets fields of a template, names[i] to values[i].</summary>
+        /// <summary>
+        /// Sets fields of a template, names[i] to values[i]; the template window's "s" + name
+        /// (sAb_code: AB) is stored under the name its panel reads, and its overtime unit's
+        /// "1"/"0" as the Hour/Minute the panel picks its unit by.
+        /// </summary>
         public static bool ExportAttn_SQLPayroll_UpdateMultiRecord(string templateID, IList names, IList values)
         {
-            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, names, values);
+            string[] stored = new string[names.Count];
+            object[] storedValues = new object[names.Count];
+            for (int i = 0; i < names.Count; i++)
+            {
+                string name = (names[i] ?? string.Empty).ToString();
+                stored[i] = name == "sAb_code" ? "AB" : System.Array.Find(Names, n => string.Equals("s" + n, name, System.StringComparison.OrdinalIgnoreCase)) ?? name;
+                storedValues[i] = i < values.Count ? values[i] : null;
+                if (name == "sExportOTWorkUnit") storedValues[i] = (storedValues[i] ?? string.Empty).ToString() == "1" ? "Hour" : "Minute";
+            }
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, stored, storedValues);
         }
     
         /// <summary>Which files the last export wrote.</summary>

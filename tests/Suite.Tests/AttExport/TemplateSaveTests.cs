@@ -60,5 +60,21 @@ namespace Suite.Tests.AttExport
                 clsCommon.SQLUpdateCommand("DELETE FROM tblattnexporttemplate WHERE TemplateID = @id", new Dictionary<string, object> { ["@id"] = id });
             }
         }
+    
+        [Fact]
+        public void AnSqlTemplatesSavedOptionsAreLoadedBackByItsPanel()
+        {
+            string name = "S" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long id = clsSQL.ExportAttn_Template_Create("SQL Payroll", name);
+            try
+            {
+                // winTemplate.btnUpdate_Click_SQL, as it saves; pnlTemplatePayrollSQL's load picks the unit by Hour/Minute.
+                Assert.True(SqlPayroll.ExportAttn_SQLPayroll_UpdateMultiRecord(id.ToString(), new List<string> { "sExportOT", "sWdw", "sAb_code", "sExportOTWorkUnit" }, new List<string> { "1", "W", "AB1", "0" }));
+                DataRow row = SqlPayroll.ExportAttn_SQLPayroll_Get(id.ToString()).Rows[0];
+                Assert.Equal(new[] { "1", "W", "AB1", "Minute" }, new[] { row["ExportOT"].ToString(), row["WdW"].ToString(), row["AB"].ToString(), row["ExportOTWorkUnit"].ToString() });
+                Assert.Equal(name, clsSQL.ExportAttn_Template_Get(id.ToString(), "Ref").Rows[0]["ExportName"]);
+            }
+            finally { clsSQL.ExportAttn_Template_Remove(id.ToString()); }
+        }
     }
 }
