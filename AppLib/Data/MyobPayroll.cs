@@ -47,10 +47,25 @@ namespace AppLib.Data
             return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { string.IsNullOrEmpty(name) ? "PathID" : name }, new[] { value });
         }
 
-        /// <summary>Sets fields of a template, names[i] to values[i].</summary>
+        /// <summary>
+        /// Sets fields of a template, names[i] to values[i]. The template window saves the day
+        /// fields as p + day kind + Day/DayOT/DayDOT (pWeekendsDay, pHolidaysDayOT, ...) and the ID
+        /// choice as pidentificationID/pemploymentid ("pUserID", "pEmploymentID"; "pEmploymentCode"
+        /// when not chosen): they are stored as the Wd/Hdo/... and the U/E that its panel loads.
+        /// </summary>
         public static bool ExportAttn_MyobPayroll_UpdateMultiRecord(string templateID, IList names, IList values)
         {
-            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, names, values);
+            string[] stored = new string[names.Count];
+            object[] storedValues = new object[names.Count];
+            for (int i = 0; i < names.Count; i++)
+            {
+                string name = (names[i] ?? string.Empty).ToString(), value = i < values.Count ? (values[i] ?? string.Empty).ToString() : string.Empty;
+                System.Text.RegularExpressions.Match day = System.Text.RegularExpressions.Regex.Match(name, "^p(Weekends|Holidays|Rest|Ordinary|Absent)Day(|OT|DOT)$");
+                stored[i] = day.Success ? day.Groups[1].Value.Substring(0, 1) + (day.Groups[2].Value == "" ? "d" : day.Groups[2].Value == "OT" ? "do" : "ddo")
+                    : name == "pidentificationID" ? "UserID" : name == "pemploymentid" ? "EmploymentID" : name;
+                storedValues[i] = name == "pidentificationID" || name == "pemploymentid" ? (value == "pUserID" ? "U" : value == "pEmploymentID" ? "E" : string.Empty) : (object)value;
+            }
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, stored, storedValues);
         }
     
         /// <summary>Writes the attendance of the export's users and period to its file (MYOB.csv in a folder); false when there is none.</summary>

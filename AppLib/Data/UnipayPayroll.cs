@@ -48,10 +48,34 @@ namespace AppLib.Data
             return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { string.IsNullOrEmpty(name) ? "FileBankTransfer" : name }, new[] { value });
         }
 
-        /// <summary>Sets fields of a template, names[i] to values[i].</summary>
+        // The names the template window saves the fields under (pWeekendsDay, ...: another
+        // naming than its panel's) and the names the panel loads them by, box by box.
+        private static readonly System.Collections.Generic.Dictionary<string, string> WindowNames = new System.Collections.Generic.Dictionary<string, string>
+        {
+            { "pidentificationID", "UserOrEmployeeID" }, { "pemploymentid", "LeaveType" },
+            { "pWeekendsDay", "AdditionalLeaveWorkday" }, { "pWeekendsDayOT", "AdditionalLeaveDayoff" }, { "pWeekendsDayDOT", "AdditionalLeaveDayoffHoliday" },
+            { "pHolidaysDay", "UnpaidLeaveWorkday" }, { "pHolidaysDayOT", "UnpaidLeaveDayoff" }, { "pHolidaysDayDOT", "UnpaidLeaveDayoffHoliday" },
+            { "pRestDay", "OvertimeNormal" }, { "pRestDayOT", "OvertimeRestday" }, { "pRestDayDOT", "OvertimeHoliday" },
+            { "pOrdinaryDay", "DiffTime" }, { "pOrdinaryDayOT", "DiffDayoff" }, { "pOrdinaryDayDOT", "DiffHoliday" },
+            { "pAbsentDay", "AbsentWorkday" }, { "pAbsentDayOT", "AbsentDayoff" }, { "pAbsentDayDOT", "AbsentHoliday" }
+        };
+
+        /// <summary>
+        /// Sets fields of a template, names[i] to values[i]; the template window's names are stored
+        /// under its panel's, and its ID choice ("pUserID", "pEmploymentID"; "pEmploymentCode" when
+        /// not chosen) as the UserID/EmploymentID the panel compares.
+        /// </summary>
         public static bool ExportAttn_UnipayPayroll_UpdateMultiRecord(string templateID, IList names, IList values)
         {
-            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, names, values);
+            string[] stored = new string[names.Count];
+            object[] storedValues = new object[names.Count];
+            for (int i = 0; i < names.Count; i++)
+            {
+                string name = (names[i] ?? string.Empty).ToString(), value = i < values.Count ? (values[i] ?? string.Empty).ToString() : string.Empty;
+                stored[i] = WindowNames.TryGetValue(name, out string panelName) ? panelName : name;
+                storedValues[i] = name == "pidentificationID" || name == "pemploymentid" ? (value == "pUserID" ? "UserID" : value == "pEmploymentID" ? "EmploymentID" : string.Empty) : value;
+            }
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, stored, storedValues);
         }
     
         /// <summary>Writes the attendance of the export's users and period to its file (Unipay.csv in a folder); false when there is none.</summary>

@@ -76,5 +76,35 @@ namespace Suite.Tests.AttExport
             }
             finally { clsSQL.ExportAttn_Template_Remove(id.ToString()); }
         }
+    
+        [Fact]
+        public void AMyobTemplatesSavedBoxesAndIDChoiceAreLoadedBackByItsPanel()
+        {
+            long id = clsSQL.ExportAttn_Template_Create("MYOB Payroll", "Y" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            try
+            {
+                // winTemplate.SaveMyobTemplate's fields, as it saves them with the employment ID chosen.
+                Assert.True(MyobPayroll.ExportAttn_MyobPayroll_UpdateMultiRecord(id.ToString(), new List<string> { "pidentificationID", "pemploymentid", "pHolidaysDayOT", "pAbsentDayDOT" },
+                    new List<string> { "pEmploymentCode", "pEmploymentID", "H2", "A3" }));
+                DataRow row = MyobPayroll.ExportAttn_MyobPayroll_Get(id.ToString()).Rows[0];
+                Assert.Equal(new[] { "", "E", "H2", "A3" }, new[] { row["UserID"].ToString(), row["EmploymentID"].ToString(), row["Hdo"].ToString(), row["Addo"].ToString() });
+            }
+            finally { clsSQL.ExportAttn_Template_Remove(id.ToString()); }
+        }
+
+        [Fact]
+        public void AUnipayTemplatesSavedBoxesAndIDChoiceAreLoadedBackByItsPanel()
+        {
+            long id = clsSQL.ExportAttn_Template_Create("Unipay Payroll", "U" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            try
+            {
+                // winTemplate.SaveUnipayTemplate's fields, as it saves them with the user ID chosen.
+                Assert.True(UnipayPayroll.ExportAttn_UnipayPayroll_UpdateMultiRecord(id.ToString(), new List<string> { "pidentificationID", "pemploymentid", "pRestDay", "pOrdinaryDayOT" },
+                    new List<string> { "pUserID", "pEmploymentCode", "R1", "O2" }));
+                DataRow row = UnipayPayroll.ExportAttn_UnipayPayroll_Get(id.ToString()).Rows[0];
+                Assert.Equal(new[] { "UserID", "", "R1", "O2" }, new[] { row["UserOrEmployeeID"].ToString(), row["LeaveType"].ToString(), row["OvertimeNormal"].ToString(), row["DiffDayoff"].ToString() });
+            }
+            finally { clsSQL.ExportAttn_Template_Remove(id.ToString()); }
+        }
     }
 }
