@@ -41,10 +41,24 @@ namespace AppLib.Data
             return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, new[] { string.IsNullOrEmpty(name) ? "ArchiveFolderPath" : name }, new[] { value });
         }
 
-        /// <summary>Sets fields of a template, names[i] to values[i].</summary>
+        /// <summary>
+        /// Sets fields of a template, names[i] to values[i]. The template window saves its ID choice
+        /// as pidentificationID/pemploymentid ("pUserID", "pEmploymentID"; "pEmploymentCode" when
+        /// not chosen): the chosen one is stored as the IdentityType its panel loads ("1" user ID,
+        /// "T" employment number).
+        /// </summary>
         public static bool ExportAttn_ReckonPayroll_UpdateMultiRecord(string templateID, IList names, IList values)
         {
-            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, names, values);
+            System.Collections.Generic.List<string> stored = new System.Collections.Generic.List<string>(), storedValues = new System.Collections.Generic.List<string>();
+            for (int i = 0; i < names.Count && i < values.Count; i++)
+            {
+                string name = (names[i] ?? string.Empty).ToString(), value = (values[i] ?? string.Empty).ToString();
+                bool choice = name == "pidentificationID" || name == "pemploymentid";
+                if (choice && value != "pUserID" && value != "pEmploymentID") continue;
+                stored.Add(choice ? "IdentityType" : name);
+                storedValues.Add(choice ? (value == "pUserID" ? "1" : "T") : value);
+            }
+            return clsSQL.ExportAttn_TemplateFields_Update(Kind, templateID, stored, storedValues);
         }
     
         /// <summary>Writes the attendance of the export's users and period to its file (Reckon.csv in a folder); false when there is none.</summary>

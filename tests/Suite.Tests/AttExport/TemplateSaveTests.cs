@@ -106,5 +106,18 @@ namespace Suite.Tests.AttExport
             }
             finally { clsSQL.ExportAttn_Template_Remove(id.ToString()); }
         }
+    
+        [Fact]
+        public void AReckonTemplatesIDChoiceIsLoadedBackByItsPanel()
+        {
+            long id = clsSQL.ExportAttn_Template_Create("Reckon Payroll", "K" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            try
+            {
+                // winTemplate.SaveReckonTemplate with the employment number chosen; pnlTemplatePayrollReckon checks it on "T".
+                Assert.True(ReckonPayroll.ExportAttn_ReckonPayroll_UpdateMultiRecord(id.ToString(), new List<string> { "pidentificationID", "pemploymentid" }, new List<string> { "pEmploymentCode", "pEmploymentID" }));
+                Assert.Equal("T", ReckonPayroll.ExportAttn_ReckonPayroll_Get(id.ToString()).Rows[0]["IdentityType"]);
+            }
+            finally { clsSQL.ExportAttn_Template_Remove(id.ToString()); }
+        }
     }
 }
