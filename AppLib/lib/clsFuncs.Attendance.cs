@@ -104,11 +104,21 @@ namespace AppLib.lib
             }
         }
 
+        // The rules that the weekly schedule panel saves under its own names (grace minutes, rounding
+        // minutes, and rounding method: List_GetRounding's code, 1 up, 2 down, 3 nearest).
+        private static readonly Dictionary<string, string> ScheduleRuleNames = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "GraceIn", "in_grace" }, { "GraceBreak", "break_grace" }, { "GraceResume", "resume_grace" }, { "GraceOut", "out_grace" }, { "GraceOT", "ot_grace" }, { "GraceDone", "done_grace" },
+            { "RoundIn", "round_in_min" }, { "RoundBreak", "round_break_min" }, { "RoundResume", "round_resume_min" }, { "RoundOut", "round_out_min" }, { "RoundOT", "round_ot_min" }, { "RoundDone", "round_done_min" },
+            { "RoundInUnit", "round_in" }, { "RoundBreakUnit", "round_break" }, { "RoundResumeUnit", "round_resume" }, { "RoundOutUnit", "round_out" }, { "RoundOTUnit", "round_ot" }, { "RoundDoneUnit", "round_done" },
+        };
+
         private static void SetNamedValue(object target, string name, object value)
         {
             // The schedule panels store the day's times as MIN_IN, MIN_OUT, ... ("HH:mm") and the
-            // rules in capitals (IN_GRACE, ROUND_IN, ...).
+            // rules under the names of ScheduleRuleNames.
             if (name.StartsWith("MIN_", StringComparison.OrdinalIgnoreCase)) name = "sche_" + name.Substring(4);
+            if (ScheduleRuleNames.TryGetValue(name, out string rule)) name = rule;
             PropertyInfo property = target?.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
             if (property == null || !property.CanWrite || property.Name == "ScheduleID") return;
             string text = Convert.ToString(value) ?? string.Empty;

@@ -32,7 +32,7 @@ namespace AppLib.lib
             return PopulateMultilangual("WorkSchedule" + iType);
         }
 
-        /// <summary>The rounding methods a pay class offers, each with its caption (Name) and stored value (Code).</summary>
+        /// <summary>The rounding methods a pay class or schedule offers, each with its caption (Name, ActualHeader) and stored value (Code, Header).</summary>
         public static IEnumerable List_GetRounding()
         {
             DataTable dt = new DataTable();
@@ -40,6 +40,9 @@ namespace AppLib.lib
             dt.Columns.Add("Code");
             string[] names = { "Rounding_None", "Rounding_Up", "Rounding_Down", "Rounding_Nearest" };
             for (int i = 0; i < names.Length; i++) dt.Rows.Add(PopulateMultilangual(names[i]), i.ToString());
+            // pnlSchedule binds the list by ActualHeader (shown) and Header (value).
+            dt.Columns.Add("ActualHeader", typeof(string), "Name");
+            dt.Columns.Add("Header", typeof(string), "Code");
             return dt.DefaultView;
         }
 

@@ -103,14 +103,15 @@ namespace AppLib.lib
             return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM schedule").ToInt();
         }
 
-        // The weekly schedule panel loads these settings under the first name and saves them under the second.
+        // The weekly schedule panel (pnlSchedule) loads these settings under the first name, compares with the stored one under the second and saves them under the third.
         private static readonly string[,] ScheduleSettingAliases =
         {
-            { "IN_Round", "ROUND_IN" }, { "BRK_Round", "ROUND_BREAK" }, { "SBRK_Round", "ROUND_RESUME" }, { "OUT_Round", "ROUND_OUT" }, { "OT_Round", "ROUND_OT" }, { "EOD_Round", "ROUND_DONE" },
-            { "IN_RoundType", "ROUND_IN_UNIT" }, { "BRK_RoundType", "ROUND_BREAK_UNIT" }, { "SBRK_RoundType", "ROUND_RESUME_UNIT" }, { "OUT_RoundType", "ROUND_OUT_UNIT" },
-            { "OT_RoundType", "ROUND_OT_UNIT" }, { "EOD_RoundType", "ROUND_DONE_UNIT" }, { "IN_Grace", "IN_GRACE" }, { "BRK_Grace", "BREAK_GRACE" }, { "SBRK_Grace", "RESUME_GRACE" },
-            { "OUT_Grace", "OUT_GRACE" }, { "OT_Grace", "OT_GRACE" }, { "EOD_Grace", "DONE_GRACE" }, { "FBrk_Mins", "FLEXI_BREAK" }, { "FOTBrk_Mins", "OT_FLEXI_BREAK" },
-            { "FBrk_ExclDayHrs", "IS_EXCLUDED" }, { "FOTBrk_ExclDayHrs", "IS_OT_EXCLUDED" },
+            { "IN_Round", "ROUND_IN", "RoundIn" }, { "BRK_Round", "ROUND_BREAK", "RoundBreak" }, { "SBRK_Round", "ROUND_RESUME", "RoundResume" }, { "OUT_Round", "ROUND_OUT", "RoundOut" },
+            { "OT_Round", "ROUND_OT", "RoundOT" }, { "EOD_Round", "ROUND_DONE", "RoundDone" }, { "IN_RoundType", "ROUND_IN_UNIT", "RoundInUnit" }, { "BRK_RoundType", "ROUND_BREAK_UNIT", "RoundBreakUnit" },
+            { "SBRK_RoundType", "ROUND_RESUME_UNIT", "RoundResumeUnit" }, { "OUT_RoundType", "ROUND_OUT_UNIT", "RoundOutUnit" }, { "OT_RoundType", "ROUND_OT_UNIT", "RoundOTUnit" },
+            { "EOD_RoundType", "ROUND_DONE_UNIT", "RoundDoneUnit" }, { "IN_Grace", "IN_GRACE", "GraceIn" }, { "BRK_Grace", "BREAK_GRACE", "GraceBreak" }, { "SBRK_Grace", "RESUME_GRACE", "GraceResume" },
+            { "OUT_Grace", "OUT_GRACE", "GraceOut" }, { "OT_Grace", "OT_GRACE", "GraceOT" }, { "EOD_Grace", "DONE_GRACE", "GraceDone" }, { "FBrk_Mins", "FLEXI_BREAK", "FlexiBreak" },
+            { "FOTBrk_Mins", "OT_FLEXI_BREAK", "FlexiOTBreak" }, { "FBrk_ExclDayHrs", "IS_EXCLUDED", "ExcludeBreak" }, { "FOTBrk_ExclDayHrs", "IS_OT_EXCLUDED", "ExcludeOTBreak" },
         };
 
         // The other settings that the schedule, pay class and sheet screens read from the row, empty when not set.
@@ -155,7 +156,7 @@ namespace AppLib.lib
         /// <summary>
         /// The settings of a schedule as one row (ScheduleID and a column per setting), also for a
         /// schedule that has none yet (the panels' saves compare with Rows[0]); each setting the
-        /// weekly panel saves under one name and loads under another is there under both, and
+        /// weekly panel saves under one name, compares under another and loads under a third is there under all three, and
         /// every other setting the screens read is there, empty when not set.
         /// </summary>
         public static DataTable Schedule_GetScheduleSettings(string scheduleID)
@@ -164,9 +165,10 @@ namespace AppLib.lib
             if (dt.Rows.Count == 0) dt.Rows.Add(scheduleID);
             for (int i = 0; i < ScheduleSettingAliases.GetLength(0); i++)
             {
-                string saved = ScheduleSettingAliases[i, 1], loaded = ScheduleSettingAliases[i, 0];
+                string saved = ScheduleSettingAliases[i, 2];
                 if (!dt.Columns.Contains(saved)) dt.Columns.Add(saved, typeof(string));
-                if (!dt.Columns.Contains(loaded)) dt.Columns.Add(loaded, typeof(string), "[" + saved + "]");
+                for (int j = 0; j < 2; j++)
+                    if (!dt.Columns.Contains(ScheduleSettingAliases[i, j])) dt.Columns.Add(ScheduleSettingAliases[i, j], typeof(string), "[" + saved + "]");
             }
             foreach (string name in ScheduleSettingNames)
                 if (!dt.Columns.Contains(name)) dt.Columns.Add(name, typeof(string));

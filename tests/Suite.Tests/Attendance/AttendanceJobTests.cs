@@ -206,11 +206,11 @@ namespace Suite.Tests.Attendance
                 Assert.True(clsSQL.Schedule_Create(sche, "Weekly", "", 0));
                 // pnlSchedule's save: the week day's times and the schedule's grace and rounding.
                 Assert.True(clsSQL.Schedule_Weekday_UpdateMultiRecord(sche, ((int)day.DayOfWeek).ToString(), new[] { "MIN_IN", "MIN_BREAK", "MIN_RESUME", "MIN_OUT" }, new[] { "09:00", "13:00", "14:00", "18:00" }));
-                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "IN_GRACE", "OUT_GRACE" }, new[] { "10", "5" }));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "GraceIn", "GraceOut", "RoundIn", "RoundInUnit" }, new[] { "10", "5", "15", "1" }));
 
                 AppLib.model.ObjSche read = new AppLib.model.ObjSche();
                 clsFuncs.SetObjectSchedule(read, new AppLib.model.ObjScheSettings(), day, int.Parse(sche));
-                Assert.Equal(new[] { 540, 780, 840, 1080, 10, 5 }, new[] { read.sche_in, read.sche_break, read.sche_resume, read.sche_out, read.in_grace, read.out_grace });
+                Assert.Equal(new[] { 540, 780, 840, 1080, 10, 5, 15, 1 }, new[] { read.sche_in, read.sche_break, read.sche_resume, read.sche_out, read.in_grace, read.out_grace, read.round_in_min, read.round_in });
             }
             finally { clsSQL.Schedule_Remove(sche); }
         }
@@ -250,10 +250,11 @@ namespace Suite.Tests.Attendance
                 // pnlSchedule's save of a new schedule compares with the stored row and writes what differs.
                 DataTable stored = clsSQL.Schedule_GetScheduleSettings(sche);
                 Assert.Equal("", stored.Rows[0]["ROUND_IN"].ToString());
-                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new List<string> { "ROUND_IN", "ROUND_IN_UNIT", "BREAK_GRACE", "FLEXI_BREAK" }, new List<string> { "15", "2", "5", "30" }));
-                // Its load.
+                // AddChangedValue (pnlSchedule.8) lists its second argument: RoundIn, RoundInUnit, GraceBreak, FlexiBreak (pnlSchedule.6).
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new List<string> { "RoundIn", "RoundInUnit", "GraceBreak", "FlexiBreak" }, new List<string> { "15", "2", "5", "30" }));
+                // Its load, and the next save's comparison.
                 DataRow loaded = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0];
-                Assert.Equal(new object[] { "15", "2", "5", "30", "" }, Values(loaded, "IN_Round", "IN_RoundType", "BRK_Grace", "FBrk_Mins", "OT_Max"));
+                Assert.Equal(new object[] { "15", "2", "5", "30", "", "15", "5" }, Values(loaded, "IN_Round", "IN_RoundType", "BRK_Grace", "FBrk_Mins", "OT_Max", "ROUND_IN", "BREAK_GRACE"));
             }
             finally { clsSQL.Schedule_Remove(sche); }
         }
