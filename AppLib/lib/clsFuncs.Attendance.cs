@@ -248,7 +248,8 @@ namespace AppLib.lib
             if (settings.max_ot > 0) overtime = Math.Min(overtime, settings.max_ot);
             int work = Math.Min(worked, scheduled);
             int late = isWorkday && hasTimes && firstIn >= 0 ? Math.Max(0, firstIn - sche.sche_in - sche.in_grace) : 0;
-            int early = isWorkday && hasTimes && lastOut >= 0 ? Math.Max(0, sche.sche_out - sche.out_grace - lastOut) : 0;
+            // On a shift that ends after midnight, a last punch on the evening side is the shift's first calendar day.
+            int early = isWorkday && hasTimes && lastOut >= 0 ? Math.Max(0, sche.sche_out - sche.out_grace - lastOut + (sche.sche_out < sche.sche_in && lastOut > (sche.sche_in + sche.sche_out) / 2 ? 1440 : 0)) : 0;
             clsSQL.Attn_Sheet_UpdateMultiRecord(sUserID, dDate, day.Table.Columns.Contains("ShiftNo") ? day["ShiftNo"].ToString() : "0",
                 new[] { "InTime", "OutTime", "WorkHour", "OT", "Total", "Break", "ExtendedBreak", "WorkDays", "LateIn", "EarlyOut", "MissPunch", "Absent", "Holiday" },
                 new[] { inTime, outTime, HoursMinutes(work), HoursMinutes(overtime), HoursMinutes(work + overtime), HoursMinutes(breaks),

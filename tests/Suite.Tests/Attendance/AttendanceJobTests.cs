@@ -331,6 +331,14 @@ namespace Suite.Tests.Attendance
                 clsFuncs.ProcessAutoGeneratev3(user, day, day);
                 DataRow sheet = clsSQL.Attn_Get(user, day, day).Rows[0];
                 Assert.Equal(new object[] { "21:58", "05:57", "7:59", "0:00", "0:00", "0:03" }, Values(sheet, "In1", "Out1", "WorkHour", "OT", "LateIn", "EarlyOut"));
+
+                // A week later the user leaves at 23:50, before midnight: 6:10 early.
+                DateTime later = day.AddDays(7);
+                Assert.True(clsSQL.Planner_Create(user, later, sche));
+                foreach (DateTime punch in new[] { later.AddHours(21).AddMinutes(58), later.AddHours(23).AddMinutes(50) })
+                    Assert.True(clsSQL.AuditData_Create("SN7", user, "1", punch.ToString("yyyy-MM-dd HH:mm:ss"), "0", "0", "", "", ""));
+                clsFuncs.ProcessAutoGeneratev3(user, later, later);
+                Assert.Equal("6:10", clsSQL.Attn_Get(user, later, later).Rows[0]["EarlyOut"].ToString());
             }
             finally
             {
