@@ -310,11 +310,23 @@ namespace AppLib.lib
                 P("@id", rosterID, "@from", new DateTime(year, 1, 1), "@to", new DateTime(year, 12, 31))).ToInt() > 0;
         }
 
-        /// <summary>The roster's calendar from one date to another, one row per day (RosterID, WorkDate and a column per field).</summary>
+        /// <summary>
+        /// The roster's calendar from one date to another, one row a month (RosterID, YearImposed,
+        /// RosterMonth) with each day's fields under their name ending in the day (SHIFT_5, 班DE5;
+        /// the day type as DayType5), as the roster screens read it.
+        /// </summary>
         public static DataTable Roster_GetRosterCalendarDisplay(string rosterID, DateTime from, DateTime to)
         {
-            return Pivot(clsCommon.SQLDataTable("SELECT RosterID, WorkDate, Name, Value FROM rostercalendar WHERE RosterID = @id AND WorkDate BETWEEN @from AND @to ORDER BY WorkDate",
-                P("@id", rosterID, "@from", from.Date, "@to", to.Date)), "RosterID", "WorkDate");
+            DataTable days = clsCommon.SQLDataTable("SELECT RosterID, WorkDate, Name, Value, 0 AS YearImposed, 0 AS RosterMonth FROM rostercalendar WHERE RosterID = @id AND WorkDate BETWEEN @from AND @to ORDER BY WorkDate",
+                P("@id", rosterID, "@from", from.Date, "@to", to.Date));
+            foreach (DataRow row in days.Rows)
+            {
+                DateTime date = Convert.ToDateTime(row["WorkDate"]);
+                row["YearImposed"] = date.Year;
+                row["RosterMonth"] = date.Month;
+                if (!row["Name"].ToString().EndsWith(date.Day.ToString())) row["Name"] = row["Name"] + date.Day.ToString();
+            }
+            return Pivot(days, "RosterID", "YearImposed", "RosterMonth");
         }
 
         /// <summary>The roster's calendar of one month.</summary>

@@ -135,16 +135,17 @@ namespace Ingress.Attendance
             DateTime last = calendar.ToDateTime(year, months, calendar.GetDaysInMonth(year, months), 0, 0, 0, 0);
             using (System.Data.DataTable days = clsSQL.Roster_GetRosterCalendarDisplay(iRoster_ID.ToString(), first, last))
             {
-                foreach (System.Data.DataRow dayRow in days.Rows)
-                {
-                    DateTime date = Convert.ToDateTime(dayRow["WorkDate"]);
-                    System.Data.DataRow row = grid.Rows[calendar.GetMonth(date) - 1];
-                    int day = calendar.GetDayOfMonth(date);
-                    string[,] map = { { "SCH", "SHIFT_" }, { "SSCH", "SCHEDIN_" }, { "SHRS", "HOURS_" }, { "SLV", "LEAVE_" } };
-                    for (int i = 0; i < map.GetLength(0); i++)
-                        if (days.Columns.Contains(map[i, 1] + day)) row[map[i, 0] + day] = dayRow[map[i, 1] + day].ToString();
-                    row["SCH" + day + "_OLD"] = row["SCH" + day];
-                }
+                foreach (System.Data.DataRow monthRow in days.Rows)
+                    for (DateTime date = new DateTime(Convert.ToInt32(monthRow["YearImposed"]), Convert.ToInt32(monthRow["RosterMonth"]), 1), end = date.AddMonths(1); date < end; date = date.AddDays(1))
+                    {
+                        if (date < first || date > last) continue;
+                        System.Data.DataRow row = grid.Rows[calendar.GetMonth(date) - 1];
+                        int day = calendar.GetDayOfMonth(date);
+                        string[,] map = { { "SCH", "SHIFT_" }, { "SSCH", "SCHEDIN_" }, { "SHRS", "HOURS_" }, { "SLV", "LEAVE_" } };
+                        for (int i = 0; i < map.GetLength(0); i++)
+                            if (days.Columns.Contains(map[i, 1] + date.Day)) row[map[i, 0] + day] = monthRow[map[i, 1] + date.Day].ToString();
+                        row["SCH" + day + "_OLD"] = row["SCH" + day];
+                    }
             }
             e.Result = grid;
         }

@@ -25,10 +25,10 @@ namespace Suite.Tests.AppLibTests
             Assert.True(clsSQL.Roster_Weekly_Create_Simple(roster, 2026));
 
             DataTable days = clsSQL.Roster_GetRosterCalendarDisplay(roster, new DateTime(2026, 1, 1), new DateTime(2026, 12, 31));
-            Assert.Equal(365, days.Rows.Count);
-            Assert.Equal("1", days.Select("WorkDate = #2026-01-04#")[0]["DayType"]);
-            Assert.Equal("0", days.Select("WorkDate = #2026-01-06#")[0]["DayType"]);
-            Assert.Equal("3", days.Select("WorkDate = #2026-01-05#")[0]["DayType"]);
+            Assert.Equal(12, days.Rows.Count);
+            Assert.Equal("1", days.Rows[0]["DayType4"]);
+            Assert.Equal("0", days.Rows[0]["DayType6"]);
+            Assert.Equal("3", days.Rows[0]["DayType5"]);
             clsCommon.SQLUpdateCommand("DELETE FROM rostercalendar WHERE RosterID = @roster", new Dictionary<string, object> { ["@roster"] = roster });
         }
     }

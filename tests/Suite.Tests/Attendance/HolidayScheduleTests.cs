@@ -72,7 +72,7 @@ namespace Suite.Tests.Attendance
             {
                 Assert.True(clsCommon.SQLUpdateCommand(rosterPage));
                 Assert.Equal(new[] { 3, 4, -1 }, generate());
-                Assert.Equal("0", clsSQL.Roster_GetRosterCalendarDisplay(id, day, day).Rows[0][clsSQL.RosterCalendar_DayType].ToString());
+                Assert.Equal("0", clsSQL.Roster_GetRosterCalendarDisplay(id, day, day).Rows[0][clsSQL.RosterCalendar_DayType + day.Day].ToString());
                 Assert.Equal("3", Function.RosterCalendar_GetYearandMonth(2031, 3).Select("RosterCode=" + id)[0]["A5"].ToString());
 
                 // winHolidaySche picks schedule 7, then the roster page saves the day again: the last save is what Generate reads.

@@ -32,7 +32,36 @@ namespace Suite.Tests.Attendance
             clsFuncs.Roster_CheckNextYear(id, 0);
 
             DataTable days = clsSQL.Roster_GetRosterCalendarDisplay(id, new DateTime(nextYear, 1, 1), new DateTime(nextYear, 12, 31));
-            Assert.Equal(DateTime.IsLeapYear(nextYear) ? 366 : 365, days.Rows.Count);
+            Assert.Equal(12, days.Rows.Count);
+        }
+
+        [Fact]
+        public void TheRosterPageLoadsTheDaysItSavedAsTwelveMonths()
+        {
+            UseMariaDb();
+            string id = "Y" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            DateTime start = DateTime.MinValue, end = DateTime.MinValue;
+            bool isLeapYear = false;
+            try
+            {
+                Assert.True(clsSQL.Roster_Weekly_Create_Simple(id, 2032));
+                // pnlRoster's save of a day (SaveCalendarSetting_UpdateSingleDay): its shift, user and event.
+                Assert.True(clsSQL.Roster_Calendar_UpdateMultiRecord(id, new DateTime(2032, 3, 5), new[] { "班DE5", "日DE5", "選DE5" }, new[] { "3", "(默認)", "(默認)" }));
+
+                // pnlRoster's load (pnlRoster.7): the year's months found by YearImposed and RosterMonth, then its own W1..W31.
+                clsFuncs.Get_CurrentYearStartEnd(2032, ref start, ref end, ref isLeapYear);
+                DataTable dt = clsSQL.Roster_GetRosterCalendarDisplay(id, start, end);
+                for (int day = 1; day <= 31; day++) dt.Columns.Add(new DataColumn("W" + day, typeof(int)) { DefaultValue = day });
+                Assert.Equal(12, dt.Rows.Count);
+                DataRow march = dt.Select("YearImposed = '2032' AND RosterMonth = '3'")[0];
+                Assert.Equal(new object[] { "3", "(默認)", "(默認)" }, new[] { march["班DE5"], march["日DE5"], march["選DE5"] });
+            }
+            finally
+            {
+                var p = new System.Collections.Generic.Dictionary<string, object> { ["@id"] = id };
+                clsCommon.SQLUpdateCommand("DELETE FROM rostercalendar WHERE RosterID = @id", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM Atnd_RosterCalendar WHERE RosterCode = @id", p);
+            }
         }
 
         [Fact]
