@@ -47,9 +47,22 @@ namespace Ingress.Attendance
             this.populateMultilangual();
         }
 
-        /// <summary>Opened from a roster panel (its grid, year and table): the same file import.</summary>
+        /// <summary>
+        /// Opened from a roster panel: the same file import, and once it has run, each imported
+        /// schedule of the panel's year is shown in the panel's grid (a month a row) under its
+        /// day: SCH&lt;day&gt; on the shift roster, Schedule&lt;day&gt; on the roster.
+        /// </summary>
         public winImportRosterFile(DevExpress.Xpf.Grid.GridControl gridRoster, int iYear, DataTable dTableRoster, bool isShift) : this()
         {
+            Closed += delegate
+            {
+                System.Globalization.Calendar calendar = SystemSettings.CurrentCalendar;
+                foreach (DataRow row in isImportSuccess ? dtGlobal.Select("isValid = '0' AND sche_id <> ''") : new DataRow[0])
+                {
+                    DateTime date = clsCommon.ToDateTime(row["date"].ToString());
+                    if (calendar.GetYear(date) == iYear) gridRoster.SetCellValue(calendar.GetMonth(date) - 1, (isShift ? "SCH" : "Schedule") + calendar.GetDayOfMonth(date), row["sche_id"]);
+                }
+            };
         }
 
         private void populateMultilangual()
