@@ -7,16 +7,23 @@ namespace AppLib.lib
 {
     public static partial class clsSQL
     {
-        /// <summary>Sets fields of one day of the roster's calendar given as "name='value'" pairs (e.g. "dt12='H', s12='3'").</summary>
+        /// <summary>
+        /// Sets fields of one day of the roster's calendar given as "name='value'" pairs (e.g.
+        /// "dt12='H', s12='3'"); winRosterBatch's schedules of the day (s&lt;day&gt;, then so&lt;day&gt;
+        /// of the roster's further shifts) are also the day's shifts that Generate reads (SHIFT_&lt;day&gt;, "1|2|3").
+        /// </summary>
         public static bool Roster_Calendar_UpdateMultiRecord(string rosterID, DateTime workDate, string assignments)
         {
             List<string> fields = new List<string>();
             List<string> values = new List<string>();
+            List<string> shifts = new List<string>();
             foreach (Match m in Regex.Matches(assignments ?? string.Empty, @"(\w+)\s*=\s*'([^']*)'"))
             {
                 fields.Add(m.Groups[1].Value);
                 values.Add(m.Groups[2].Value);
+                if (Regex.IsMatch(m.Groups[1].Value, "^so?" + workDate.Day + "$")) shifts.Add(m.Groups[2].Value);
             }
+            if (shifts.Count > 0) { fields.Add(RosterCalendar_Shift + workDate.Day); values.Add(string.Join("|", shifts)); }
             return fields.Count > 0 && Roster_Calendar_UpdateMultiRecord(rosterID, workDate, fields, values);
         }
 

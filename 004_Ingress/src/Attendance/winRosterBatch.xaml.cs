@@ -429,7 +429,7 @@ namespace Ingress.Attendance
           sContent = (bDayType == true) ? (sDayType != "") ? ", dt" + day.Day.ToString() + "='" + sDayType + "'" : string.Empty : string.Empty;
           sContent = (bLeaveType == true) ? (iLeave != 0) ? ", lt" + day.Day.ToString() + ",lg" + day.Day.ToString() + "='" + iLeave.ToString() + "'" : sContent : sContent;
           sContent += (bSche == true) ? (iSche1 != 0) ? ", s" + day.Day.ToString() + "='" + iSche1.ToString() + "'" : string.Empty : string.Empty;
-          sContent = (sContent != string.Empty) ? sContent.Remove(sContent.Length - 2, 2) : sContent;
+          sContent = (sContent != string.Empty) ? sContent.Remove(0, 2) : sContent;
 
           foreach (DataRow dr in dtRoster.Rows)
           {
@@ -455,7 +455,7 @@ namespace Ingress.Attendance
             if (sContent != string.Empty || sScheOff != string.Empty)
             {
               string sInfo = dr["UserNo"].ToString() + ", " + dr["Name"].ToString() + ", ";
-              sScheOff = (sScheOff != string.Empty) ? sScheOff.Remove(sScheOff.Length - 2, 2) : sScheOff;
+              sScheOff = (sScheOff != string.Empty) ? sScheOff.Remove(0, 2) : sScheOff;
 
               // Log entries are written only after the update call reports success.
               if (clsSQL.Roster_Calendar_UpdateMultiRecord(dr["Id"].ToString(), day, sContent + sScheOff))

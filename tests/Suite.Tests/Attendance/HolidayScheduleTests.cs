@@ -80,6 +80,10 @@ namespace Suite.Tests.Attendance
                 Assert.Equal(new[] { 7, -1, -1 }, generate());
                 Assert.True(clsCommon.SQLUpdateCommand(rosterPage));
                 Assert.Equal(new[] { 3, 4, -1 }, generate());
+
+                // winRosterBatch sets schedule 5 and, on a "Level1" roster, shift-off schedule 6 (its SaveData's pairs).
+                Assert.True(clsSQL.Roster_Calendar_UpdateMultiRecord(id, day, "s5='5'so, so5='6'"));
+                Assert.Equal(new[] { 5, 6, -1 }, generate());
             }
             finally
             {
