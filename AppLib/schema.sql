@@ -1000,6 +1000,9 @@ CREATE TABLE IF NOT EXISTS cloudlogin (
   Email VARCHAR(200) NULL,
   txnId VARCHAR(100) NULL
 );
+-- The last download marker of the time-attendance cloud login, which its settings page shows (pnlTASetting).
+ALTER TABLE cloudlogin ADD COLUMN IF NOT EXISTS UpdateInfoDatetime VARCHAR(50) NULL;
+ALTER TABLE cloudlogin ADD COLUMN IF NOT EXISTS LastLogID VARCHAR(50) NULL;
 
 -- Designations (job titles), a tree: Root is the parent's ID, 0 at the top.
 CREATE TABLE IF NOT EXISTS designation (

@@ -22,10 +22,18 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT nNo, nSMSID, sSMSID, sSMS, sStartDate, sEndDate, nUserType FROM sms WHERE nUserType <> 1 ORDER BY nNo");
         }
 
-        /// <summary>The terminals that can show short messages (the enabled devices) with their status.</summary>
+        /// <summary>
+        /// The terminals that can show short messages (the enabled devices) with their status, and
+        /// their connection details also under the names the short-message and multimedia uploads
+        /// read (ID, Name, InnerIP, TerminalType "TCP" for a network one, ActivationID: the DeviceID
+        /// whose stored key is checked, ...).
+        /// </summary>
         public static DataTable GetSMSTerminalList()
         {
-            return clsCommon.SQLDataTable("SELECT DeviceID, DeviceName, IPAddress, SerialNo, ConnectionStatus AS DeviceStatus FROM device WHERE Enabled = 1 ORDER BY DeviceName");
+            return clsCommon.SQLDataTable("SELECT d.*, d.DeviceID AS ID, d.DeviceName AS Name, d.IPAddress AS InnerIP, d.SerialNo AS SerialNumber, d.ConnectionStatus AS DeviceStatus, " +
+                "CASE WHEN d.CommMode = 0 THEN 'TCP' ELSE '' END AS TerminalType, '' AS SDKType, 0 AS PanelType, 0 AS BrandCode, '' AS BrandType, '0' AS CloudMode, " +
+                "d.DeviceID AS ActivationID, d.Baudrate AS BaudiRate, d.CommKey AS Password, d.CommKey AS CommPassword, d.MachineNo AS MachineNumber, d.CommMode AS ConnectionType " +
+                "FROM device d WHERE d.Enabled = 1 ORDER BY d.DeviceName");
         }
 
         /// <summary>Adds a short message (its ID, text, start, end and user type).</summary>

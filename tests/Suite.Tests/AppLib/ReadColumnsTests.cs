@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using AppLib;
+using AppLib.Data;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.AppLibTests
+{
+    /// <summary>AppLib's reads return the columns their screens read, from the schema's tables.</summary>
+    [Collection("SystemSettings")]
+    public class ReadColumnsTests
+    {
+        [Fact]
+        public void TheUploadTerminalListAndTheCloudLoginReturnTheColumnsTheirScreensRead()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string name = "sweep" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long device = Function.InsertDevice_WithDeviceGroup("10.1.2.3", "", 4370, name, "0", name, 0, "0", "1", 1, "", 0);
+            try
+            {
+                // wUploadUserSMS: the terminal of a ticked node, by its ID.
+                DataRow[] rows = clsFuncs.GetSMSTerminalList().Select("ID = '" + device + "'");
+                Assert.Single(rows);
+                Assert.Equal("TCP", rows[0]["TerminalType"].ToString());
+                Assert.Equal("10.1.2.3", rows[0]["InnerIP"].ToString());
+                Assert.Equal(device.ToString(), rows[0]["ActivationID"].ToString());
+                Assert.Equal(name, rows[0]["SerialNumber"].ToString());
+                // pnlTASetting: the time-attendance login's download marker.
+                DataTable login = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TimeAttendance);
+                Assert.True(login.Columns.Contains("UpdateInfoDatetime") && login.Columns.Contains("LastLogID"));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @id", new Dictionary<string, object> { ["@id"] = device });
+            }
+        }
+    }
+}
