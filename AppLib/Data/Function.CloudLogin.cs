@@ -20,7 +20,7 @@ namespace AppLib.Data
             return clsCommon.SQLDataTable(
                 "SELECT username, password, token, sServer, iPort, URL, adminUrl, sServer AS ip_address, URL AS s_URL_Address, sServer AS Domain_Hostname, " +
                 "CompanyName, CompanyName AS user_company, password AS user_password, password AS WebsterPassword, Email, remark, last_upload, " +
-                "licenseKey, licenseKey AS licence_key, version, enabled, softwareTypes, appId, txnId, port, UpdateInfoDatetime, LastLogID " +
+                "licenseKey, licenseKey AS licence_key, version, enabled, softwareTypes, appId, txnId, port, UpdateInfoDatetime, LastLogID, password AS EncryptPwd, username AS userId, password AS userPass " +
                 "FROM cloudlogin WHERE Name = @name", P("@name", name));
         }
 

@@ -166,7 +166,7 @@ namespace AppLib.lib
         /// <summary>The device that serves the door (its device row).</summary>
         public static DataTable GetAllDeviceUnderDoor(string sDoorID)
         {
-            return clsCommon.SQLDataTable("SELECT d.* FROM device d INNER JOIN door o ON o.DeviceID = d.DeviceID WHERE o.DoorID = @id", Params("@id", clsCommon.ToInt(sDoorID)));
+            return clsCommon.SQLDataTable("SELECT d.*, d.DeviceID AS iddevice FROM device d INNER JOIN door o ON o.DeviceID = d.DeviceID WHERE o.DoorID = @id", Params("@id", clsCommon.ToInt(sDoorID)));
         }
 
         /// <summary>The device that serves the door (its device row).</summary>

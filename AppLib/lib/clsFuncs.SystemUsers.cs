@@ -119,7 +119,7 @@ namespace AppLib.lib
         /// <summary>The modules the role may use (module, status).</summary>
         public static DataTable GetSystemUserRoleGroupModuleDetailsByRolesID(string sSystemRoleID)
         {
-            return clsCommon.SQLDataTable("SELECT ModuleID, Status FROM systemrolemodule WHERE SystemRoleID = @role", Params("@role", clsCommon.ToInt(sSystemRoleID)));
+            return clsCommon.SQLDataTable("SELECT ModuleID, Status, Status AS Value FROM systemrolemodule WHERE SystemRoleID = @role", Params("@role", clsCommon.ToInt(sSystemRoleID)));
         }
     }
 }

@@ -40,7 +40,7 @@ namespace AppLib.lib
         /// </summary>
         public static DataTable GetVisualMapInfoFromDB(object objVisualMapID)
         {
-            DataTable dt = clsCommon.SQLDataTable("SELECT ImageFile AS Bytes, VisualMapBackgroundLocation FROM visualmap WHERE VisualMapID = @map", Params("@map", clsCommon.ToInt(objVisualMapID)));
+            DataTable dt = clsCommon.SQLDataTable("SELECT ImageFile AS Bytes, VisualMapBackgroundLocation, VisualMapName AS Address FROM visualmap WHERE VisualMapID = @map", Params("@map", clsCommon.ToInt(objVisualMapID)));
             foreach (string sName in new[] { "ImageFile", "image", "visualMapBackgroundBase64", "visualMapImageWidth", "visualMapImageHeight" })
                 dt.Columns.Add(sName);
             foreach (DataRow row in dt.Rows)

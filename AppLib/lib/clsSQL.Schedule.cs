@@ -233,7 +233,7 @@ namespace AppLib.lib
         /// <summary>ID and name of every roster.</summary>
         public static DataTable Roster_All_Get_IDName()
         {
-            return clsCommon.SQLDataTable("SELECT RosterID, RosterName, CAST(RosterID AS SIGNED) AS ID, RosterName AS Name FROM roster ORDER BY RosterID");
+            return clsCommon.SQLDataTable("SELECT RosterID, RosterName, CAST(RosterID AS SIGNED) AS ID, RosterName AS Name, CAST(RosterID AS SIGNED) AS DutyRosterID, RosterName AS DutyRosterName FROM roster ORDER BY RosterID");
         }
 
         /// <summary>True when a roster of this ID exists.</summary>

@@ -29,7 +29,7 @@ namespace AppLib.lib
         /// </summary>
         public static DataTable User_GetTransferList(int languageID, bool multilanguage)
         {
-            DataTable dt = clsCommon.SQLDataTable("SELECT u.UserID, u.Name, u.LastName, d.DepartmentName AS Department, u.Name AS Username " +
+            DataTable dt = clsCommon.SQLDataTable("SELECT u.UserID, u.Name, u.LastName, d.DepartmentName AS Department, u.Name AS Username, ROW_NUMBER() OVER (ORDER BY u.UserID) AS ID, u.Name AS Code, u.LastName AS Surname " +
                 "FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID ORDER BY u.UserID");
             dt.Columns.Add("No", typeof(int)).SetOrdinal(0);
             for (int i = 0; i < dt.Rows.Count; i++) dt.Rows[i]["No"] = i + 1;

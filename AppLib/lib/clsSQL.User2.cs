@@ -41,7 +41,7 @@ namespace AppLib.lib
         /// HIDDEN_ID as a number).
         /// </summary>
         private const string TreeViewItemColumns = "u.UserID AS ID, u.Name AS DepartmentName, u.Name AS Memo1, u.DepartmentID AS Level, u.DepartmentID AS Memo0, 0 AS UserType, " +
-            "u.UserID AS admissionID, CAST(u.UserID AS SIGNED) AS HIDDEN_ID, u.DepartmentID AS DEPTCODEORG ";
+            "u.UserID AS admissionID, CAST(u.UserID AS SIGNED) AS HIDDEN_ID, u.DepartmentID AS DEPTCODEORG, u.UserID AS UserIID ";
 
         /// <summary>The users with their departments, for the user tree.</summary>
         public static DataTable User_GetUser_TreeViewItem()

@@ -14,7 +14,7 @@ namespace Suite.Tests.AppLibTests
     public class ReadColumnsTests
     {
         [Fact]
-        public void TheUploadTerminalListAndTheCloudLoginReturnTheColumnsTheirScreensRead()
+        public void TheUploadTerminalListCloudLoginAndRoleModulesReturnTheColumnsTheirScreensRead()
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
@@ -32,6 +32,8 @@ namespace Suite.Tests.AppLibTests
                 // pnlTASetting: the time-attendance login's download marker.
                 DataTable login = Function.GetWebsterInfo_login(WelbeRixCloudSolutions.TimeAttendance);
                 Assert.True(login.Columns.Contains("UpdateInfoDatetime") && login.Columns.Contains("LastLogID"));
+                // Role: the role's modules, filtered as its tree checks them.
+                Assert.Empty(clsFuncs.GetSystemUserRoleGroupModuleDetailsByRolesID("-1").Select("ModuleID=1 and Value=1"));
             }
             finally
             {
