@@ -89,7 +89,7 @@ namespace AppLib.Data
         // The columns of pnlReportScheduler's lists.
         private const string ReportSchedulerList =
                 "SELECT ri.*, ri.ReportName AS reportid, ri.ReportName AS name, ri.`Desc` AS description, ri.export_language AS language," +
-                " ri.Opt_user AS userbyip, ri.Opt_department AS departmentids," +
+                " ri.Opt_user AS userbyip, ri.Opt_department AS departmentids, ri.email_body AS email_content," +
                 " CASE WHEN ri.Opt_user = 'ALL' THEN 'All' WHEN IFNULL(ri.Opt_department, '') <> '' THEN 'Department' ELSE '' END AS userselection," +
                 " su.Username AS username";
 

@@ -6,7 +6,7 @@ namespace AppLib.lib
 {
     public static partial class clsFuncs
     {
-        private const string VisualMapDoorColumns = "m.VisualMapID, m.iddoor, o.DoorName, o.DoorType, m.location_x, m.location_y, m.width, m.height";
+        private const string VisualMapDoorColumns = "m.VisualMapID, m.iddoor, o.DoorName, o.DoorType, o.DoorType AS door_type, m.location_x, m.location_y, m.width, m.height";
 
         /// <summary>The visual map that shows the door (the first one); 0 when none does.</summary>
         public static int GetVisualMapIDByDoorID(object objDoorID)
