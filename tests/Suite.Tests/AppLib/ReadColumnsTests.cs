@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using AppLib;
 using AppLib.Data;
 using AppLib.IngressLib;
@@ -34,6 +35,8 @@ namespace Suite.Tests.AppLibTests
                 Assert.True(login.Columns.Contains("UpdateInfoDatetime") && login.Columns.Contains("LastLogID"));
                 // Role: the role's modules, filtered as its tree checks them.
                 Assert.Empty(clsFuncs.GetSystemUserRoleGroupModuleDetailsByRolesID("-1").Select("ModuleID=1 and Value=1"));
+                // winUserDutyBatch: the numbered users (numbered by a session variable before, which the connector refused).
+                Assert.Contains(Function.Attendance_GetUsers(string.Empty, name).Columns.Cast<DataColumn>(), c => c.ColumnName == "No");
             }
             finally
             {
