@@ -4,7 +4,7 @@ namespace AppLib.lib
 {
     public static partial class clsFuncs
     {
-        private const string DOOR_COLUMNS = "DoorID, DoorName, DoorType, DoorNo, DeviceID, DoorGroupID, '' AS IconPath";
+        private const string DOOR_COLUMNS = "DoorID, DoorName, DoorType, DoorNo, DeviceID, DoorGroupID, '' AS IconPath, DoorID AS iddoor, DoorName AS door_name, DoorType AS transaction_code";
 
         /// <summary>The doors directly in a door group (ID, then name, first); isAll as the callers pass it.</summary>
         public static DataTable GetAllDoorByDoorGroup(string sDoorGroupID, bool isAll = true)

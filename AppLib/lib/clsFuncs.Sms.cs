@@ -16,7 +16,7 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT nNo, nSMSID, sSMSID, sSMS, sStartDate, sEndDate, nUserType FROM sms WHERE nUserType = 1 ORDER BY nNo");
         }
 
-        /// <summary>The short messages for single users (user type other than 1).</summary>
+        /// <summary>The short messages for single users (user type other than 1); message ID and text also as ID and Msg.</summary>
         public static DataTable GetAllUserSMS()
         {
             return clsCommon.SQLDataTable("SELECT nNo, nSMSID, sSMSID, sSMS, sStartDate, sEndDate, nUserType, nSMSID AS ID, sSMS AS Msg FROM sms WHERE nUserType <> 1 ORDER BY nNo");

@@ -116,7 +116,7 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("DELETE FROM systemrolemodule WHERE SystemRoleID = @role", Params("@role", clsCommon.ToInt(sSystemRoleID)));
         }
 
-        /// <summary>The modules the role may use (module, status).</summary>
+        /// <summary>The modules the role may use (module, status; the status also as Value, which the role page filters on).</summary>
         public static DataTable GetSystemUserRoleGroupModuleDetailsByRolesID(string sSystemRoleID)
         {
             return clsCommon.SQLDataTable("SELECT ModuleID, Status, Status AS Value FROM systemrolemodule WHERE SystemRoleID = @role", Params("@role", clsCommon.ToInt(sSystemRoleID)));

@@ -19,10 +19,10 @@ namespace AppLib.lib
                 "FROM device d WHERE d.Enabled = 1 ORDER BY d.DeviceName");
         }
 
-        /// <summary>Every device.</summary>
+        /// <summary>Every device; its name also as name (the e-mail preview).</summary>
         public static DataTable Device_Get()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM device ORDER BY DeviceName");
+            return clsCommon.SQLDataTable("SELECT d.*, d.DeviceName AS name FROM device d ORDER BY d.DeviceName");
         }
 
         /// <summary>The devices of a comma-separated list of IDs.</summary>

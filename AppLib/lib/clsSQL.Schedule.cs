@@ -230,7 +230,7 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT * FROM roster WHERE DutyGroup = @group ORDER BY RosterID", P("@group", dutyGroup));
         }
 
-        /// <summary>ID and name of every roster.</summary>
+        /// <summary>ID and name of every roster (also as DutyRosterID and DutyRosterName, which the chart details read).</summary>
         public static DataTable Roster_All_Get_IDName()
         {
             return clsCommon.SQLDataTable("SELECT RosterID, RosterName, CAST(RosterID AS SIGNED) AS ID, RosterName AS Name, CAST(RosterID AS SIGNED) AS DutyRosterID, RosterName AS DutyRosterName FROM roster ORDER BY RosterID");

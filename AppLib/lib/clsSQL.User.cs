@@ -162,10 +162,10 @@ namespace AppLib.lib
                 "COALESCE(d.DepartmentName, '') AS COL4, u.DepartmentID AS Ingress_OfficialDeptNO FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID ORDER BY u.UserID");
         }
 
-        /// <summary>Every user.</summary>
+        /// <summary>Every user; ID and name also as user_code and user_name (the USB log download), last name as SurName (the export popup).</summary>
         public static DataTable User_GetUser()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM users ORDER BY UserID");
+            return clsCommon.SQLDataTable("SELECT u.*, u.UserID AS user_code, u.Name AS user_name, u.LastName AS SurName FROM users u ORDER BY u.UserID");
         }
 
         /// <summary>Every user with the details.</summary>
