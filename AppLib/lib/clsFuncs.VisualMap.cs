@@ -6,7 +6,7 @@ namespace AppLib.lib
 {
     public static partial class clsFuncs
     {
-        private const string VisualMapDoorColumns = "m.VisualMapID, m.iddoor, o.DoorName, o.DoorType, m.location_x, m.location_y, m.width, m.height";
+        private const string VisualMapDoorColumns = "m.VisualMapID, m.iddoor, o.DoorName, o.DoorType, o.DoorType AS door_type, m.location_x, m.location_y, m.width, m.height";
 
         /// <summary>The visual map that shows the door (the first one); 0 when none does.</summary>
         public static int GetVisualMapIDByDoorID(object objDoorID)
@@ -40,7 +40,7 @@ namespace AppLib.lib
         /// </summary>
         public static DataTable GetVisualMapInfoFromDB(object objVisualMapID)
         {
-            DataTable dt = clsCommon.SQLDataTable("SELECT ImageFile AS Bytes, VisualMapBackgroundLocation FROM visualmap WHERE VisualMapID = @map", Params("@map", clsCommon.ToInt(objVisualMapID)));
+            DataTable dt = clsCommon.SQLDataTable("SELECT ImageFile AS Bytes, VisualMapBackgroundLocation, VisualMapName AS Address FROM visualmap WHERE VisualMapID = @map", Params("@map", clsCommon.ToInt(objVisualMapID)));
             foreach (string sName in new[] { "ImageFile", "image", "visualMapBackgroundBase64", "visualMapImageWidth", "visualMapImageHeight" })
                 dt.Columns.Add(sName);
             foreach (DataRow row in dt.Rows)
