@@ -319,6 +319,14 @@ CREATE TABLE IF NOT EXISTS daytype (
 );
 -- The four day types that the sheet and the roster read by position (IsCalculate: its work counts in the period's totals).
 INSERT IGNORE INTO daytype (DayTypeID, Name) VALUES (0, 'Workday'), (1, 'Rest day'), (2, 'Off day'), (3, 'Holiday');
+-- The settings page's day types (clsFuncs.UpdateSystemDayType): the name it gives (Description, empty:
+-- the default), the colour ID of its palette (Color; false_log_color on the false-log row) and the
+-- wage rates with IsCalculate (GetAllDayTypeWages); rows 4 and 5 hold the leave and false-log colours.
+ALTER TABLE daytype ADD COLUMN IF NOT EXISTS Description VARCHAR(100) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS false_log_color VARCHAR(20) NOT NULL DEFAULT '',
+  ADD COLUMN IF NOT EXISTS WorkHour INT NOT NULL DEFAULT 100, ADD COLUMN IF NOT EXISTS OTHour INT NOT NULL DEFAULT 100,
+  ADD COLUMN IF NOT EXISTS DiffOTHour INT NOT NULL DEFAULT 100;
+INSERT IGNORE INTO daytype (DayTypeID, Name) VALUES (4, 'Leave'), (5, 'False log');
 
 -- Devices (terminals and door controllers).
 CREATE TABLE IF NOT EXISTS device (
@@ -1374,15 +1382,7 @@ CREATE TABLE IF NOT EXISTS iAS_ExportAttn_PayrollTemplate (
 ALTER TABLE verify ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NOT NULL DEFAULT '';
 ALTER TABLE device ADD COLUMN IF NOT EXISTS IsFace TINYINT(1) NOT NULL DEFAULT 0;
 ALTER TABLE device ADD COLUMN IF NOT EXISTS IsIDLink TINYINT(1) NOT NULL DEFAULT 0;
--- root + MainWindow (clsFuncs.MainWindow.cs): the day types' wage rates, a row each in day type
--- order (GetAllDayTypeWages), and which devices are door controllers (IsControllerDoor).
-CREATE TABLE IF NOT EXISTS daytypewages (
-  DayTypeID INT NOT NULL PRIMARY KEY,
-  WorkHour INT NOT NULL DEFAULT 100,
-  OTHour INT NOT NULL DEFAULT 100,
-  DiffOTHour INT NOT NULL DEFAULT 100,
-  IncludeInTotal VARCHAR(1) NOT NULL DEFAULT 'Y'
-);
+-- root + MainWindow (clsFuncs.MainWindow.cs): which devices are door controllers (IsControllerDoor).
 ALTER TABLE device ADD COLUMN IF NOT EXISTS ControllerFlag VARCHAR(10) NOT NULL DEFAULT '0';
 -- root + systemsetting (clsFuncs.UpdateEventLastView): the newest event of each kind (eventlog.source) the user has seen.
 CREATE TABLE IF NOT EXISTS eventlastviewsource (

@@ -152,10 +152,10 @@ namespace AppLib.lib
                 Params("@name", (sName ?? string.Empty).Trim(), "@parent", clsCommon.ToInt(sParentID)));
         }
 
-        /// <summary>The names and colours of the day types.</summary>
+        /// <summary>The names that the settings page gave the day types (empty: the default) and their colour IDs, the false-log row's as sColor.</summary>
         public static DataTable GetAllDayTypeNameAndColor()
         {
-            return clsCommon.SQLDataTable("SELECT Name, Color FROM daytype ORDER BY DayTypeID");
+            return clsCommon.SQLDataTable("SELECT Description AS Name, Color, false_log_color AS sColor FROM daytype ORDER BY DayTypeID");
         }
         /// <summary>Whether any access group holds the door.</summary>
         public static bool IsDoorUsedInAccessGroup(string sDoorID)

@@ -11,11 +11,11 @@ namespace AppLib.lib
         /// <summary>
         /// The wages of the day types, a row each in day type order (workday, rest day, off day,
         /// holiday): work, overtime and different overtime rates (per cent) and whether the day
-        /// counts in the total ("Y"/"N").
+        /// counts in the total (its IsCalculate as "Y"/"N").
         /// </summary>
         public static DataTable GetAllDayTypeWages()
         {
-            return clsCommon.SQLDataTable("SELECT WorkHour AS WORKHOUR, OTHour AS OTHOUR, DiffOTHour AS DIFFOTHOUR, IncludeInTotal FROM daytypewages ORDER BY DayTypeID");
+            return clsCommon.SQLDataTable("SELECT WorkHour AS WORKHOUR, OTHour AS OTHOUR, DiffOTHour AS DIFFOTHOUR, CASE WHEN IsCalculate = 1 THEN 'Y' ELSE 'N' END AS IncludeInTotal FROM daytype WHERE DayTypeID <= 3 ORDER BY DayTypeID");
         }
 
         /// <summary>The ID of the door time zone of that name; 0 when there is none.</summary>

@@ -63,10 +63,18 @@ namespace AppLib.lib
             return UpdateColumnByKey("systemrole", "SystemRoleID", clsCommon.ToInt(sSystemRoleID), sColumn, sValue);
         }
 
-        /// <summary>Stores one field of the day type of the given name.</summary>
+        /// <summary>
+        /// Stores one field of a day type (the settings page's SingleDayType_* name is its
+        /// DayTypeID). A wage rate or the include flag comes as the day type's own setting in the
+        /// first place and the day type in the second ("SetRestdayOTHour", SingleDayType_Restday):
+        /// its WorkHour, OTHour, DiffOTHour or IsCalculate.
+        /// </summary>
         public static bool UpdateSystemDayType(string sDayTypeName, string sFieldName, string sValue)
         {
-            return UpdateColumnByKey("daytype", "Name", sDayTypeName ?? string.Empty, sFieldName, sValue);
+            Match wage = Regex.Match(sDayTypeName ?? string.Empty, "^(?:Set|Attendance)(?:Work|Rest|Off|Holi)day(WorkHour|OTHour|DiffOTHour|IncludeInTotalWorkingDays)$", RegexOptions.IgnoreCase);
+            if (wage.Success)
+                return UpdateColumnByKey("daytype", "DayTypeID", clsCommon.ToInt(sFieldName), wage.Groups[1].Value == "IncludeInTotalWorkingDays" ? "IsCalculate" : wage.Groups[1].Value, sValue);
+            return UpdateColumnByKey("daytype", "DayTypeID", clsCommon.ToInt(sDayTypeName), sFieldName, sValue);
         }
 
         /// <summary>Stores one setting of a door (its column of that name).</summary>

@@ -12,9 +12,10 @@ namespace Ingress.Functions
             public const string CustomContent = "CustomContent";
         }
 
-        /// <summary>The brush of a colour name or code ("Black", "#FF0000").</summary>
+        /// <summary>The brush of a colour name or code ("Black", "#FF0000"), or of a false-log colour ID that the settings page stores ("4").</summary>
         private static SolidColorBrush GetBrushFromString(string color)
         {
+            if (int.TryParse(color, out _)) return Common.clsHelper.GetColor2(color);
             return new SolidColorBrush((Color)ColorConverter.ConvertFromString(color));
         }
 

@@ -16,7 +16,8 @@ namespace Ingress.systemsetting
         private string displayTemperatureLevel;
         private string displayTimezone;
         private string downloadAttendancePhoto;
-        private DataTable dtAttendance;
+        /// <summary>The day type wages that LoadUI loaded (Store_Attendance compares with them).</summary>
+        private DataTable dtAttendance => dtDayTypeWage;
         private string s_FirstPageOnly;
         private string s_LastPageOnly;
         private string s_PrintingAllPages;
