@@ -27,11 +27,11 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT d.*, d.DeviceName AS name FROM device d ORDER BY d.DeviceName");
         }
 
-        /// <summary>The devices of a comma-separated list of IDs.</summary>
+        /// <summary>The devices of a comma-separated list of IDs; hasIdle '0' (no device is held idle), as the access transfer reads it.</summary>
         public static DataTable Device_Get(string deviceIDs)
         {
             Dictionary<string, object> p = P();
-            return clsCommon.SQLDataTable("SELECT * FROM device WHERE DeviceID IN (" + InList(deviceIDs, p, "d") + ") ORDER BY DeviceName", p);
+            return clsCommon.SQLDataTable("SELECT *, '0' AS hasIdle FROM device WHERE DeviceID IN (" + InList(deviceIDs, p, "d") + ") ORDER BY DeviceName", p);
         }
 
         /// <summary>True when the device was last seen connected.</summary>
