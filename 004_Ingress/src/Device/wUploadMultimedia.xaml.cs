@@ -482,7 +482,7 @@ namespace Ingress.Device
                 {
                     string sSDKType = clsFuncs.ResolveDeviceIPAddress(drDevices[0]["SDKType"].ToString(), drDevices[0]["IPAddress"].ToString());
                     strSerialNo = drDevices[0]["SerialNo"].ToString();
-                    int iActivationKey = clsCommon.ToInt(drDevices[0]["ActivationKey"]);
+                    int iActivationKey = clsCommon.ToInt(drDevices[0]["ActivationID"]);
                     int iPort = clsCommon.ToInt(drDevices[0]["Port"]);
                     int iCommPort = clsFuncs.GetDeviceComPortBySerialPort(drDevices[0]["SerialPort"].ToString());
                     int iBaudRate = clsCommon.ToInt(drDevices[0]["BaudRate"]);
@@ -693,7 +693,7 @@ namespace Ingress.Device
                 {
                     string sSDKType = clsFuncs.ResolveDeviceIPAddress(drDevices[0]["SDKType"].ToString(), drDevices[0]["IPAddress"].ToString());
                     strSerialNo = drDevices[0]["SerialNo"].ToString();
-                    int iActivationKey = clsCommon.ToInt(drDevices[0]["ActivationKey"]);
+                    int iActivationKey = clsCommon.ToInt(drDevices[0]["ActivationID"]);
                     int iPort = clsCommon.ToInt(drDevices[0]["Port"]);
                     int iCommPort = clsFuncs.GetDeviceComPortBySerialPort(drDevices[0]["SerialPort"].ToString());
                     int iBaudRate = clsCommon.ToInt(drDevices[0]["BaudRate"]);
@@ -889,7 +889,7 @@ namespace Ingress.Device
                 {
                     string sSDKType = clsFuncs.ResolveDeviceIPAddress(drDevices[0]["SDKType"].ToString(), drDevices[0]["IPAddress"].ToString());
                     strSerialNo = drDevices[0]["SerialNo"].ToString();
-                    int iActivationKey = clsCommon.ToInt(drDevices[0]["ActivationKey"]);
+                    int iActivationKey = clsCommon.ToInt(drDevices[0]["ActivationID"]);
                     int iPort = clsCommon.ToInt(drDevices[0]["Port"]);
                     int iCommPort = clsFuncs.GetDeviceComPortBySerialPort(drDevices[0]["SerialPort"].ToString());
                     int iBaudRate = clsCommon.ToInt(drDevices[0]["BaudRate"]);
