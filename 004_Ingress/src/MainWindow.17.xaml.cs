@@ -257,23 +257,23 @@ namespace Ingress
               {
                 // Rows marked as deleted, rows with no devID, and readers whose useMode is not "1"
                 // are skipped with no message.
-                if ((dtt.Rows.Count > 0) && (dtt.Rows[i]["delFlag"].ToString() == "0") && (dtt.Rows[i]["devID"].ToString() != ""))
+                if ((dtt.Rows.Count > 0) && (dtt.Rows[0]["delFlag"].ToString() == "0") && (dtt.Rows[0]["devID"].ToString() != ""))
                 {
-                  if (dtt.Rows[i]["useMode"].ToString() == "1")
+                  if (dtt.Rows[0]["useMode"].ToString() == "1")
                   {
                     bool isConnected = false;
                     CZKEMClass axCZKEM1 = new CZKEMClass();
 
-                    axCZKEM1.SetCommPassword(clsCommon.ToInt(dtt.Rows[i]["commTimeout"].ToString()));
+                    axCZKEM1.SetCommPassword(clsCommon.ToInt(dtt.Rows[0]["commTimeout"].ToString()));
 
-                    switch (clsCommon.ToInt(dtt.Rows[i]["commtype"].ToString()))
+                    switch (clsCommon.ToInt(dtt.Rows[0]["commtype"].ToString()))
                     {
                       case 0: //TCP/IP
-              string devip = clsFuncs.ResolveDeviceIPAddress(dtt.Rows[i]["strIP"].ToString(), dtt.Rows[i]["swDNS"].ToString());
+              string devip = clsFuncs.ResolveDeviceIPAddress(dtt.Rows[0]["strIP"].ToString(), dtt.Rows[0]["swDNS"].ToString());
 
                         // For DHCP readers, a ping is tried first so that a host that cannot be
                         // reached is skipped quickly instead of waiting on Connect_Net.
-                        if (dtt.Rows[i]["useDHCP"].ToString() == "1")
+                        if (dtt.Rows[0]["useDHCP"].ToString() == "1")
                         {
                           if (clsFuncs.IsDeviceConnected_ping(devip) == false)
                           {
@@ -285,10 +285,10 @@ namespace Ingress
                           }
                         }
 
-                        isConnected = axCZKEM1.Connect_Net(devip, clsCommon.ToInt(dtt.Rows[i]["swPort"].ToString()));
+                        isConnected = axCZKEM1.Connect_Net(devip, clsCommon.ToInt(dtt.Rows[0]["swPort"].ToString()));
                         break;
                       case 1: //COM
-                        isConnected = axCZKEM1.Connect_Com(clsCommon.ToInt(clsFuncs.GetDeviceComPortBySerialPort(dtt.Rows[i]["strComPort"].ToString()).ToString().Replace("COM", string.Empty)), clsCommon.ToInt(dtt.Rows[i]["iBaudRate"].ToString()), clsCommon.ToInt(dtt.Rows[i]["iComAddress"].ToString()));
+                        isConnected = axCZKEM1.Connect_Com(clsCommon.ToInt(clsFuncs.GetDeviceComPortBySerialPort(dtt.Rows[0]["strComPort"].ToString()).ToString().Replace("COM", string.Empty)), clsCommon.ToInt(dtt.Rows[0]["iBaudRate"].ToString()), clsCommon.ToInt(dtt.Rows[0]["iComAddress"].ToString()));
                         break;
                       // Connects over the COM-style link using the port and key found by
                       // GetZkem_USBCommPortInfo. If that lookup fails, isConnected stays false and
@@ -297,11 +297,11 @@ namespace Ingress
                         int ikey = 0, cPort = 0;
                         if (clsCommon.GetZkem_USBCommPortInfo(ref cPort, ref ikey) == true)
                         {
-                          isConnected = axCZKEM1.Connect_Com(ikey, clsCommon.ToInt(dtt.Rows[i]["iComAddress"].ToString()), cPort);
+                          isConnected = axCZKEM1.Connect_Com(ikey, clsCommon.ToInt(dtt.Rows[0]["iComAddress"].ToString()), cPort);
                         }
                         break;
                       case 4: //USB                            
-                        isConnected = axCZKEM1.Connect_USB(clsCommon.ToInt(dtt.Rows[i]["USBNumber"].ToString()));
+                        isConnected = axCZKEM1.Connect_USB(clsCommon.ToInt(dtt.Rows[0]["USBNumber"].ToString()));
                         break;
                     }
 
@@ -365,7 +365,7 @@ namespace Ingress
 
                       // The failed connection is logged for every reader, not only the last one.
                       // The log names the reader by IP address or serial port.
-                      clsFuncs.WriteErrorLog_("Door", "Connect failed when remotely open / close door", "", "Device IP address / serial port: " + clsFuncs.GetIPAddressDisplay(dtt.Rows[i]["strIP"].ToString(), dtt.Rows[i]["strComPort"].ToString()));
+                      clsFuncs.WriteErrorLog_("Door", "Connect failed when remotely open / close door", "", "Device IP address / serial port: " + clsFuncs.GetIPAddressDisplay(dtt.Rows[0]["strIP"].ToString(), dtt.Rows[0]["strComPort"].ToString()));
                      }
                   }
                 }
