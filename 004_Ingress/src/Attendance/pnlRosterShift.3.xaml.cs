@@ -323,7 +323,7 @@ namespace Ingress.Attendance
                 // expected to be zero-based.
                 for (int iCount = 0; iCount <= 11; iCount++)
                 {
-                    var dRowsSelect = qfhH03U2PBq.Select("SheetMonth = " + iCount.ToString() + " AND SheetID = ");
+                    var dRowsSelect = qfhH03U2PBq.Select("SheetMonth = " + iCount.ToString() + " AND SheetID = " + sheetID);
                     if (dRowsSelect.Length > 0)
                     {
                         // Each month's rows go to their own task. The rows are copied into a local
@@ -349,7 +349,7 @@ namespace Ingress.Attendance
                         taskQueue.Add(tasks);
                     }
 
-                    var dRowsHol = exdH0ETF1X3.Select("SheetMonth = " + iCount.ToString() + " AND SheetID = ");
+                    var dRowsHol = exdH0ETF1X3.Select("SheetMonth = " + iCount.ToString() + " AND SheetID = " + sheetID);
                     if (dRowsHol.Length > 0)
                     {
                         var task = Task.Factory.StartNew(() =>
