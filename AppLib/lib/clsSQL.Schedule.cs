@@ -315,9 +315,31 @@ namespace AppLib.lib
         /// <summary>
         /// The roster's calendar from one date to another, one row a month (RosterID, YearImposed,
         /// RosterMonth) with each day's fields under their name ending in the day (SHIFT_5, 班DE5;
-        /// the day type as DayType5), as the roster screens read it.
+        /// the day type as DayType5), as the roster screens read it. Each day 1..31 also gives what
+        /// pnlRoster's grid, day menu and saves read of its stored 班DE/日DE/選DE: the day's schedule
+        /// as Schedule5 and 班次_5, the saves' chosen schedule 選取班次_5 following Schedule5 (the
+        /// cell the day menu and import set), the user as 原始班次_5 and 用戶名_5, the event as
+        /// 事件_5; Status5 and H5 (a lock, a leave) are empty, no save stores them.
         /// </summary>
         public static DataTable Roster_GetRosterCalendarDisplay(string rosterID, DateTime from, DateTime to)
+        {
+            DataTable months = Roster_GetRosterCalendarMonths(rosterID, from, to);
+            for (int day = 1; day <= 31; day++)
+            {
+                string[,] names = { { "Schedule", "班DE" }, { "班次_", "班DE" }, { "原始班次_", "日DE" }, { "用戶名_", "日DE" }, { "事件_", "選DE" }, { "Status", "" }, { "H", "" } };
+                for (int i = 0; i < names.GetLength(0); i++)
+                {
+                    if (months.Columns.Contains(names[i, 0] + day)) continue;
+                    months.Columns.Add(names[i, 0] + day, typeof(string));
+                    foreach (DataRow row in months.Rows)
+                        row[names[i, 0] + day] = months.Columns.Contains(names[i, 1] + day) ? row[names[i, 1] + day] : string.Empty;
+                }
+                if (!months.Columns.Contains("選取班次_" + day)) months.Columns.Add("選取班次_" + day, typeof(string), "[Schedule" + day + "]");
+            }
+            return months;
+        }
+
+        private static DataTable Roster_GetRosterCalendarMonths(string rosterID, DateTime from, DateTime to)
         {
             DataTable days = clsCommon.SQLDataTable("SELECT RosterID, WorkDate, Name, Value, 0 AS YearImposed, 0 AS RosterMonth FROM rostercalendar WHERE RosterID = @id AND WorkDate BETWEEN @from AND @to ORDER BY WorkDate",
                 P("@id", rosterID, "@from", from.Date, "@to", to.Date));
@@ -340,10 +362,17 @@ namespace AppLib.lib
 
         /// <summary>
         /// Sets fields of one day of the roster's calendar; a save of the day's shifts (SHIFT_&lt;day&gt;)
-        /// clears winHolidaySche's schedule of that day (Atnd_RosterCalendar), so Generate takes the shifts saved last.
+        /// clears winHolidaySche's schedule of that day (Atnd_RosterCalendar), so Generate takes the shifts saved last;
+        /// pnlRoster's schedule of the day (班DE&lt;day&gt;) is also stored as those shifts.
         /// </summary>
         public static bool Roster_Calendar_UpdateMultiRecord(string rosterID, DateTime workDate, System.Collections.IList fields, System.Collections.IList values)
         {
+            int shift = fields.Cast<object>().Select(Convert.ToString).ToList().IndexOf("班DE" + workDate.Day);
+            if (shift >= 0 && shift < values.Count)
+            {
+                fields = fields.Cast<object>().Concat(new object[] { RosterCalendar_Shift + workDate.Day }).ToList();
+                values = values.Cast<object>().Concat(new[] { values[shift] }).ToList();
+            }
             if (fields.Cast<object>().Any(f => string.Equals(Convert.ToString(f), RosterCalendar_Shift + workDate.Day, StringComparison.OrdinalIgnoreCase)))
                 clsCommon.SQLUpdateCommand("UPDATE Atnd_RosterCalendar SET A" + workDate.Day + " = NULL WHERE RosterCode = @rosterid AND AYear = @year AND AMonth = @month",
                     P("@rosterid", rosterID, "@year", workDate.Year, "@month", workDate.Month));

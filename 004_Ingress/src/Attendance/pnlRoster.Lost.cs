@@ -10,15 +10,17 @@ namespace Ingress.Attendance
     /// <summary>Members of pnlRoster that its pieces call and that no piece held.</summary>
     public partial class pnlRoster
     {
-        /// <summary>The loading text goes away once the roster is shown.</summary>
+        /// <summary>The loading text goes away once the roster is shown; from then on a click on a day saves it.</summary>
         private void HideLoadingText()
         {
             ShowLoadingUI(false);
+            bSuspendInit = true;
         }
 
-        /// <summary>Shows the roster's calendar and its users again (after an edit or a regeneration).</summary>
+        /// <summary>Shows the roster's calendar and its users again (after an edit or a regeneration); no click saves while it loads.</summary>
         private void LoadCompareGridAndEmployeeGrid()
         {
+            bSuspendInit = false;
             GetSituation();
             Roster_PopulateRosterUser(_iRosterNo);
         }
@@ -53,12 +55,12 @@ namespace Ingress.Attendance
             KqSH1vOmYh9 = false;
         }
 
-        /// <summary>The clicked day of the calendar (the row under the mouse, the current column) is saved to the roster calendar and the sheet.</summary>
+        /// <summary>The clicked day of the calendar (the row under the mouse, the day of the current column "..._day") is saved to the roster calendar and the sheet.</summary>
         private void SaveEditedRow()
         {
             GridColumn column = gridControl1.CurrentColumn as GridColumn;
-            if (column == null || iSelectedHandle < 0) return;
-            SaveCalendarSetting(iSelectedHandle, gridControl1.GetCellDisplayText(iSelectedHandle, column), gridControl1.Columns.IndexOf(column));
+            if (column == null || iSelectedHandle < 0 || !Ingress.Helpers.UiHelpers.IsValidDayColumn(column, iSelectedHandle, o2IHH01wP4T)) return;
+            SaveCalendarSetting(iSelectedHandle, column.HeaderCaption.ToString().Split('_')[1], gridControl1.Columns.IndexOf(column));
         }
         /// <summary>Marks the day (the column's day, from its caption "..._day") of the selected rows (or the clicked row) with a colour; an empty colour clears the mark.</summary>
         private void SaveSelectedRow2(GridColumn column, string colour)

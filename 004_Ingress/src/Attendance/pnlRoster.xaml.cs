@@ -39,7 +39,9 @@ namespace Ingress.Attendance
         int iSelectedHandleMonth, iSelectedHandle;
         string TE2H1uy5rfn, IDSH1IBSNok, VwVH1lQqQuD, sCurrentRoster;
         bool FUMH1yYSNVS, KqSH1vOmYh9, XH1H1z1oPUj, bSuspendInit, o2IHH01wP4T, isLeapYear_Roster;
-        DataTable sRHHHFudjwd, UeUHHfBMYJh, I68HHH2pWoE, VCCHHmuEbTj, dTableRoster_KeepUnchanged, qxMHH1kM00h;
+        DataTable sRHHHFudjwd, I68HHH2pWoE, VCCHHmuEbTj, dTableRoster_KeepUnchanged, qxMHH1kM00h;
+        // The calendar as loaded (kept by GetSituation), which the saves compare the grid's edits with.
+        DataTable UeUHHfBMYJh { get { return dTableRoster_KeepUnchanged; } }
         DateTime ax9HHcp43nu, zrZHHJfnWVH, dTimeStart_Roster, dTimeEnd_Roster;
 
         /// <summary>
