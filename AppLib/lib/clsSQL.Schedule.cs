@@ -407,10 +407,12 @@ namespace AppLib.lib
             return PlannerRows("WHERE p.UserID = ''", P());
         }
 
-        /// <summary>The public planner day of a date.</summary>
+        /// <summary>The public planner day of a date; its code also as 班次, the public shift pnlRoster's save reads.</summary>
         public static DataTable Planner_GetPublic(DateTime date)
         {
-            return PlannerRows("WHERE p.UserID = '' AND p.WorkDate = @date", P("@date", date.Date));
+            DataTable day = PlannerRows("WHERE p.UserID = '' AND p.WorkDate = @date", P("@date", date.Date));
+            day.Columns.Add("班次", typeof(string), "Code");
+            return day;
         }
 
         private static DataTable PlannerRows(string where, Dictionary<string, object> p)

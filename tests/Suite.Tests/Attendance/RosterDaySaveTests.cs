@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Suite.Tests.Attendance
 {
-    /// <summary>pnlRoster's day: set by its day menu, saved by a click (SaveCalendarSetting), loaded again and read by Generate, against MariaDB.</summary>
+    /// <summary>pnlRoster's day: set in its cell, saved by a click (SaveCalendarSetting), loaded again and read by Generate, against MariaDB.</summary>
     [Collection("SystemSettings")]
     public class RosterDaySaveTests
     {
@@ -28,11 +28,13 @@ namespace Suite.Tests.Attendance
                 clsFuncs.Get_CurrentYearStartEnd(2032, ref start, ref end, ref isLeapYear);
                 DataTable grid = clsSQL.Roster_GetRosterCalendarDisplay(id, start, end);
                 DataTable loaded = grid.Copy();
-                // The day menu (updateSel_Grid) puts schedule 7 on March 5.
+                // The import (or the day menu's updateSel_Grid) puts schedule 7 in March 5's cell; a public holiday that day.
                 Assert.Equal(string.Empty, grid.Rows[2]["Status5"].ToString());
                 grid.Rows[2]["Schedule5"] = "7";
 
-                // SaveCalendarSetting(2, "5", ..): the loaded shift, user and event against the grid's.
+                // SaveCalendarSetting(2, "5", ..): the public shift, then the loaded shift, user and event against the grid's.
+                Assert.True(clsSQL.Planner_Create(string.Empty, day, "H"));
+                Assert.Equal("H", clsSQL.Planner_GetPublic(day).Rows[0]["班次"].ToString());
                 Assert.Equal(string.Empty, loaded.Rows[2]["班次_5"].ToString());
                 Assert.Equal("7", grid.Rows[2]["選取班次_5"].ToString());
                 Assert.Equal(loaded.Rows[2]["原始班次_5"].ToString(), grid.Rows[2]["用戶名_5"].ToString());
@@ -52,6 +54,7 @@ namespace Suite.Tests.Attendance
             }
             finally
             {
+                clsSQL.Planner_Remove(string.Empty, day);
                 clsSQL.Roster_Remove(id);
             }
         }
