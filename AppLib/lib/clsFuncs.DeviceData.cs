@@ -117,7 +117,7 @@ namespace AppLib.lib
             if (cols.Contains("CommKey")) info.CommKey = dr["CommKey"].ToString();
             if (cols.Contains("MachineNo")) info.MachineNo = clsCommon.ToInt(dr["MachineNo"]);
             if (cols.Contains("SerialNo")) info.SerialNo = dr["SerialNo"].ToString();
-            if (cols.Contains("Enabled")) info.Enabled = clsCommon.ToInt(dr["Enabled"]) == 1;
+            if (cols.Contains("Enabled")) info.Enabled = clsCommon.ToBoolean(dr["Enabled"]);
             if (cols.Contains("CommMode")) info.CommunicationMode = clsCommon.ToInt(dr["CommMode"]);
             if (cols.Contains("Baudrate")) info.Baudrate = clsCommon.ToInt(dr["Baudrate"]);
             if (cols.Contains("URL")) info.URL = dr["URL"].ToString();

@@ -11,13 +11,23 @@ namespace AppLib.lib
         /// The enabled devices to which data can be sent, with the names the batch update's tree
         /// reads too: ID, GroupNo, DeviceIP, DeviceURL, DeviceType (model), Disable, DeviceStatus,
         /// and UserFlag, FPCount, ModuleAddress empty until a terminal is read; the ID also as
-        /// idTransfer and the connection status as reader_group_status (winRemoveAccessUser's door tree).
+        /// idTransfer and the connection status as reader_group_status (winRemoveAccessUser's door tree);
+        /// the same columns also under the names the remark download (id_device, device_name ...),
+        /// the terminal import (idDevice, sDeviceName ...) and the change of user ID (TCPIPAddress,
+        /// PortNo ..., Enabled as "True", ahead of the stored one) read.
         /// </summary>
         public static DataTable Device_GetTransferList()
         {
-            return clsCommon.SQLDataTable("SELECT d.*, d.DeviceID AS ID, d.DeviceGroupID AS GroupNo, d.IPAddress AS DeviceIP, d.URL AS DeviceURL, d.Model AS DeviceType, " +
+            return clsCommon.SQLDataTable("SELECT CASE WHEN d.Enabled = 1 THEN 'True' ELSE 'False' END AS Enabled, d.*, d.DeviceID AS ID, d.DeviceGroupID AS GroupNo, d.IPAddress AS DeviceIP, d.URL AS DeviceURL, d.Model AS DeviceType, " +
                 "CASE WHEN d.Enabled = 1 THEN '0' ELSE '1' END AS Disable, d.ConnectionStatus AS DeviceStatus, '0' AS UserFlag, '0' AS FPCount, '' AS ModuleAddress, " +
-                "d.DeviceID AS idTransfer, d.ConnectionStatus AS reader_group_status " +
+                "d.DeviceID AS idTransfer, d.ConnectionStatus AS reader_group_status, " +
+                "d.DeviceID AS id_device, d.DeviceName AS device_name, d.IPAddress AS device_ipaddress, d.Model AS device_type, d.SerialNo AS device_sn, " +
+                "d.LastDownloadTime AS device_lastsync_time, d.ConnectionStatus AS connection_status, d.ConnectionStatus AS device_status, " +
+                "d.DeviceID AS idDevice, d.DeviceName AS sDeviceName, d.IPAddress AS sIPAddress, d.Port AS sCommPort, d.SerialPort AS sComportNo, " +
+                "CASE WHEN d.CommMode = 1 THEN '1' ELSE '0' END AS isSerialComm, 0 AS idDeviceType, CASE WHEN d.IsFace = 1 THEN '1' ELSE '0' END AS idFacePhotoAccEnable, " +
+                "'0' AS isSpecialFun, d.ConnectionStatus AS isActive, 0 AS VerifyDefaultID, d.CommMode AS CommunicationMode, d.IPAddress AS TCPIPAddress, d.Port AS PortNo, " +
+                "CAST(REPLACE(UPPER(d.SerialPort), 'COM', '') AS UNSIGNED) AS COMPort, CAST(d.CommKey AS UNSIGNED) AS PIN, d.SerialNo AS SerialNumber, d.Model AS ProductName, " +
+                "d.ControllerFlag AS ControllerType " +
                 "FROM device d WHERE d.Enabled = 1 ORDER BY d.DeviceName");
         }
 
