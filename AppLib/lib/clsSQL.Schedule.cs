@@ -66,10 +66,11 @@ namespace AppLib.lib
                 P("@id", scheduleID, "@name", name, "@description", description, "@type", scheduleType.ToInt()));
         }
 
-        /// <summary>Sets one column of a schedule.</summary>
+        /// <summary>Sets one column of a schedule; "Schedule" (pnlPay) and "sch_id" (pnlScheduleDaily) name its ID.</summary>
         public static bool Schedule_UpdateSingleRecord(string scheduleID, string column, string value)
         {
             string old = null;
+            if (column == "Schedule" || column == "sch_id") column = "ScheduleID";
             return UpdateColumn("schedule", "ScheduleID", scheduleID, column, value, ref old);
         }
 
