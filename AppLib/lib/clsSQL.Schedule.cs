@@ -9,10 +9,10 @@ namespace AppLib.lib
     {
         #region Schedules
 
-        /// <summary>Every schedule.</summary>
+        /// <summary>Every schedule; its ID, name, description and type also as ID, Schedule, RuleDescription and Status (the schedule pickers winSchedule and winSche).</summary>
         public static DataTable Sche_Get()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM schedule ORDER BY ScheduleID");
+            return clsCommon.SQLDataTable("SELECT *, ScheduleID AS ID, ScheduleName AS Schedule, Long_Description AS RuleDescription, ScheduleType AS Status FROM schedule ORDER BY ScheduleID");
         }
 
         /// <summary>One schedule, its name, description and type also under the names the schedule panels read.</summary>

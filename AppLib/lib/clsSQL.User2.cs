@@ -245,10 +245,16 @@ namespace AppLib.lib
                 InList(r, p, "d") + ") ORDER BY r.RosterID", p);
         }
 
-        /// <summary>One roster with all its columns, the ones the roster panel saves also under the names its load reads.</summary>
+        /// <summary>
+        /// One roster with all its columns, the ones the roster panel saves also under the names its load reads;
+        /// its shifts a day also as Days ("1"-"3", pnlUserRosterRTL) and RosterCode ("05"-"07", pnlUserRoster), and
+        /// the five auto-schedule codes those panels hand AutoSchedule (Name_1-5, bg*), which nothing stores: empty.
+        /// </summary>
         public static DataTable Roster_GetAllInfo(string rosterID)
         {
             return clsCommon.SQLDataTable("SELECT *, Description AS Descr, OpenSchedCode AS OpenBreakHour, OTOnlyAfterIf AS OTAfterStatus, DiffOTOnlyAfterIf AS DiffOTOnlyAfterStatus, " +
+                "ShiftsDay AS Days, LPAD(ShiftsDay + 4, 2, '0') AS RosterCode, '' AS Name_1, '' AS Name_2, '' AS Name_3, '' AS Name_4, '' AS Name_5, " +
+                "'' AS bgStart, '' AS bgThis, '' AS bgStartNext, '' AS bgDayBeforeRest, '' AS bgStartBeforeDay, " +
                 "`7thDayOT` AS AutoCalSnDayOT, AutoSche_DayType AS AutoSchedule, AutoSche_Sche_1 AS AutoSchedule_Schedule_1, AutoSche_Sche_2 AS AutoSchedule_Schedule_2, " +
                 "AutoSche_Sche_3 AS AutoSchedule_Schedule_3, NULL AS AutoSchedule_Rest FROM roster WHERE RosterID = @id", P("@id", rosterID));
         }
