@@ -361,7 +361,7 @@ namespace AppLib.lib
 
         #region Planner and attendance sheet
 
-        /// <summary>The user's planner days (UserID, WorkDate, Code and a column per field) from one date to another.</summary>
+        /// <summary>The user's planner days (UserID, WorkDate, Code and a column per field; the date also as PlannerDate and CurrentDate, the user roster panels' reset) from one date to another.</summary>
         public static DataTable Planner_Get(string userID, DateTime from, DateTime to)
         {
             return PlannerRows("WHERE p.UserID = @userid AND p.WorkDate BETWEEN @from AND @to", P("@userid", userID, "@from", from.Date, "@to", to.Date));
@@ -387,7 +387,7 @@ namespace AppLib.lib
 
         private static DataTable PlannerRows(string where, Dictionary<string, object> p)
         {
-            DataTable days = clsCommon.SQLDataTable("SELECT p.userid AS UserID, p.WorkDate, COALESCE(p.plan_code, p.sche_id, '') AS Code, p.code AS PlannerDay FROM ts_t_planner p " + where + " ORDER BY p.UserID, p.WorkDate", p);
+            DataTable days = clsCommon.SQLDataTable("SELECT p.userid AS UserID, p.WorkDate, COALESCE(p.plan_code, p.sche_id, '') AS Code, p.code AS PlannerDay, p.WorkDate AS PlannerDate, p.WorkDate AS CurrentDate FROM ts_t_planner p " + where + " ORDER BY p.UserID, p.WorkDate", p);
             DataTable fields = Pivot(clsCommon.SQLDataTable("SELECT f.UserID, f.WorkDate, f.Name, f.Value FROM plannerfield f INNER JOIN ts_t_planner p ON p.userid = f.UserID AND p.WorkDate = f.WorkDate " + where, p),
                 "UserID", "WorkDate");
             days.PrimaryKey = new[] { days.Columns["UserID"], days.Columns["WorkDate"] };

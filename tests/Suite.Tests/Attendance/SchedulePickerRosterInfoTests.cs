@@ -60,5 +60,24 @@ namespace Suite.Tests.Attendance
                 clsSQL.Roster_Remove(id);
             }
         }
+
+        [Fact]
+        public void TheUserRosterResetFindsThePlannerDays()
+        {
+            string user = "P" + NewID();
+            DateTime day = new DateTime(2031, 3, 14);
+            Assert.True(clsSQL.Planner_Create(user, day, "7"));
+            try
+            {
+                DataRow dr = clsSQL.Planner_Get(user, new DateTime(2031, 1, 1), new DateTime(2031, 12, 31)).Rows[0];
+                // ResetDefaultCalendar: pnlUserRosterRTL.4.xaml.cs:408-412 and pnllUserRoster.xaml.cs:255-259 (row month-1, column day).
+                Assert.Equal(day, Convert.ToDateTime(dr["PlannerDate"]));
+                Assert.Equal(day, Convert.ToDateTime(dr["CurrentDate"]));
+            }
+            finally
+            {
+                clsSQL.Planner_Remove(user, day);
+            }
+        }
     }
 }
