@@ -9,10 +9,10 @@ namespace AppLib.lib
     {
         #region Schedules
 
-        /// <summary>Every schedule.</summary>
+        /// <summary>Every schedule; its ID, name, description and type also as ID, Schedule, RuleDescription and Status (the schedule pickers winSchedule and winSche).</summary>
         public static DataTable Sche_Get()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM schedule ORDER BY ScheduleID");
+            return clsCommon.SQLDataTable("SELECT *, ScheduleID AS ID, ScheduleName AS Schedule, Long_Description AS RuleDescription, ScheduleType AS Status FROM schedule ORDER BY ScheduleID");
         }
 
         /// <summary>One schedule, its name, description and type also under the names the schedule panels read.</summary>
@@ -66,10 +66,11 @@ namespace AppLib.lib
                 P("@id", scheduleID, "@name", name, "@description", description, "@type", scheduleType.ToInt()));
         }
 
-        /// <summary>Sets one column of a schedule.</summary>
+        /// <summary>Sets one column of a schedule; "Schedule" (pnlPay) and "sch_id" (pnlScheduleDaily) name its ID.</summary>
         public static bool Schedule_UpdateSingleRecord(string scheduleID, string column, string value)
         {
             string old = null;
+            if (column == "Schedule" || column == "sch_id") column = "ScheduleID";
             return UpdateColumn("schedule", "ScheduleID", scheduleID, column, value, ref old);
         }
 
@@ -389,7 +390,7 @@ namespace AppLib.lib
 
         #region Planner and attendance sheet
 
-        /// <summary>The user's planner days (UserID, WorkDate, Code and a column per field) from one date to another.</summary>
+        /// <summary>The user's planner days (UserID, WorkDate, Code and a column per field; the date also as PlannerDate and CurrentDate, the user roster panels' reset) from one date to another.</summary>
         public static DataTable Planner_Get(string userID, DateTime from, DateTime to)
         {
             return PlannerRows("WHERE p.UserID = @userid AND p.WorkDate BETWEEN @from AND @to", P("@userid", userID, "@from", from.Date, "@to", to.Date));
@@ -417,7 +418,7 @@ namespace AppLib.lib
 
         private static DataTable PlannerRows(string where, Dictionary<string, object> p)
         {
-            DataTable days = clsCommon.SQLDataTable("SELECT p.userid AS UserID, p.WorkDate, COALESCE(p.plan_code, p.sche_id, '') AS Code, p.code AS PlannerDay FROM ts_t_planner p " + where + " ORDER BY p.UserID, p.WorkDate", p);
+            DataTable days = clsCommon.SQLDataTable("SELECT p.userid AS UserID, p.WorkDate, COALESCE(p.plan_code, p.sche_id, '') AS Code, p.code AS PlannerDay, p.WorkDate AS PlannerDate, p.WorkDate AS CurrentDate FROM ts_t_planner p " + where + " ORDER BY p.UserID, p.WorkDate", p);
             DataTable fields = Pivot(clsCommon.SQLDataTable("SELECT f.UserID, f.WorkDate, f.Name, f.Value FROM plannerfield f INNER JOIN ts_t_planner p ON p.userid = f.UserID AND p.WorkDate = f.WorkDate " + where, p),
                 "UserID", "WorkDate");
             days.PrimaryKey = new[] { days.Columns["UserID"], days.Columns["WorkDate"] };
