@@ -14,7 +14,8 @@ namespace AppLib.lib
         /// idTransfer and the connection status as reader_group_status (winRemoveAccessUser's door tree);
         /// the same columns also under the names the remark download (id_device, device_name ...),
         /// the terminal import (idDevice, sDeviceName ...) and the change of user ID (TCPIPAddress,
-        /// PortNo ..., Enabled as "True", ahead of the stored one) read.
+        /// PortNo ..., Enabled as "True", ahead of the stored one) read; IsPalm empty (no device stores a
+        /// palm reader), as the attendance download's tree reads it.
         /// </summary>
         public static DataTable Device_GetTransferList()
         {
@@ -27,7 +28,7 @@ namespace AppLib.lib
                 "CASE WHEN d.CommMode = 1 THEN '1' ELSE '0' END AS isSerialComm, 0 AS idDeviceType, CASE WHEN d.IsFace = 1 THEN '1' ELSE '0' END AS idFacePhotoAccEnable, " +
                 "'0' AS isSpecialFun, d.ConnectionStatus AS isActive, 0 AS VerifyDefaultID, d.CommMode AS CommunicationMode, d.IPAddress AS TCPIPAddress, d.Port AS PortNo, " +
                 "CAST(REPLACE(UPPER(d.SerialPort), 'COM', '') AS UNSIGNED) AS COMPort, CAST(d.CommKey AS UNSIGNED) AS PIN, d.SerialNo AS SerialNumber, d.Model AS ProductName, " +
-                "d.ControllerFlag AS ControllerType " +
+                "d.ControllerFlag AS ControllerType, '' AS IsPalm " +
                 "FROM device d WHERE d.Enabled = 1 ORDER BY d.DeviceName");
         }
 

@@ -6,14 +6,15 @@ namespace Ingress.Attendance
     /// </summary>
     public static class Constants
     {
-        // Columns of the device table (clsSQL.Device_GetTransferList).
+        // Columns of clsSQL.Device_GetTransferList: FlagOff "0" for an enabled device, the face
+        // flag "1" for a face terminal, the device type number that the tree compares.
         public const string LocationIDField = "DeviceGroupID";
         public const string SerialNumberField = "SerialNo";
         public const string ClassNumField = "ClassNum";
-        public const string FlagOff = "Enabled";
-        public const string DeviceTypeField = "DeviceTypeField";
-        public const string FaceField = "FaceField";
-        public const string IsPalmField = "IsPalmField";
+        public const string FlagOff = "Disable";
+        public const string DeviceTypeField = "idDeviceType";
+        public const string FaceField = "idFacePhotoAccEnable";
+        public const string IsPalmField = "IsPalm";
 
         public const string CATEGORY_TIMECLOCK = "CATEGORY_TIMECLOCK";
         public const string CHECKBOX = "CHECKBOX";
