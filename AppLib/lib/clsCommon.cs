@@ -603,7 +603,8 @@ namespace AppLib.lib
         public const string sPresence_In = "sPresence_In";
         public const string sPresence_Out = "sPresence_Out";
         public const string sAuditVerificationNumber = "sAuditVerificationNumber";
-        public const string iAutoSchedule = "iAutoSchedule";
+        // pnlRosterExpandShift names an automatic roster so and lists the schedules only for it.
+        public const string iAutoSchedule = "Automatic Schedule";
         public const string sSW_ERROR_CODE = "sSW_ERROR_CODE";
         public const string PUB = "PUB";
         public const string WATERMARKDISPLAY_SINGLE = "WATERMARKDISPLAY_SINGLE";

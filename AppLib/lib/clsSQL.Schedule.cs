@@ -9,10 +9,19 @@ namespace AppLib.lib
     {
         #region Schedules
 
-        /// <summary>Every schedule; its ID, name, description and type also as ID, Schedule, RuleDescription and Status (the schedule pickers winSchedule and winSche).</summary>
+        /// <summary>
+        /// Every schedule by its number; its ID, name, description and type also under the names the
+        /// schedule lists read: ID, Schedule, RuleDescription, Status (winSchedule, winSche); iID,
+        /// sName, sCode, iType (AttendanceSheet); Schedule_ID, Name (winUserDutyBatch); sSchedule
+        /// (winRosterBatch, with iId); Sche_ID, the number as an INT (nine digits at most) for
+        /// winUserDutyChangeList's Field&lt;int&gt;, and Sche_Name (pnlRosterExpandShift, pnlWScheFlexi,
+        /// winHolidaySche as SCHE_NAME); SCHE_CODE (winHolidaySche); SchedulePublicID (pnlNewSchedule).
+        /// </summary>
         public static DataTable Sche_Get()
         {
-            return clsCommon.SQLDataTable("SELECT *, ScheduleID AS ID, ScheduleName AS Schedule, Long_Description AS RuleDescription, ScheduleType AS Status FROM schedule ORDER BY ScheduleID");
+            return clsCommon.SQLDataTable("SELECT *, ScheduleID AS ID, ScheduleName AS Schedule, Long_Description AS RuleDescription, ScheduleType AS Status, "
+                + "ScheduleID AS iID, ScheduleName AS sName, ScheduleID AS sCode, ScheduleType AS iType, ScheduleID AS Schedule_ID, ScheduleName AS Name, ScheduleName AS sSchedule, "
+                + "CAST(LEFT(ScheduleID, 9) AS SIGNED) AS Sche_ID, ScheduleName AS Sche_Name, ScheduleID AS SCHE_CODE, ScheduleID AS SchedulePublicID FROM schedule ORDER BY Sche_ID, ScheduleID");
         }
 
         /// <summary>One schedule, its name, description and type also under the names the schedule panels read.</summary>
@@ -416,13 +425,26 @@ namespace AppLib.lib
             return day;
         }
 
+        private static readonly string[][] DutyChangeNames =
+        {
+            new[] { "Sche1", "Sche1ID" }, new[] { "Sche2", "Sche2ID" }, new[] { "Sche3", "Sche3ID" }, new[] { "DayType", "DayTypeID" }, new[] { "LeaveType", "LeaveTypeID" },
+            new[] { "WagesWork", "Wages_Work" }, new[] { "WagesOT", "Wages_OT" }, new[] { "WagesDiffOT", "Wages_DiffOT" }, new[] { "Description", "UserRemark" },
+        };
+
         private static DataTable PlannerRows(string where, Dictionary<string, object> p)
         {
-            DataTable days = clsCommon.SQLDataTable("SELECT p.userid AS UserID, p.WorkDate, COALESCE(p.plan_code, p.sche_id, '') AS Code, p.code AS PlannerDay, p.WorkDate AS PlannerDate, p.WorkDate AS CurrentDate FROM ts_t_planner p " + where + " ORDER BY p.UserID, p.WorkDate", p);
+            DataTable days = clsCommon.SQLDataTable("SELECT p.userid AS UserID, p.WorkDate, COALESCE(p.plan_code, p.sche_id, '') AS Code, p.code AS PlannerDay, p.WorkDate AS PlannerDate, p.WorkDate AS CurrentDate, "
+                + "p.sche_id AS Sche1ID, p.sche_id2 AS Sche2ID, p.sche_id3 AS Sche3ID, p.day_type AS DayTypeID, p.leave_type AS LeaveTypeID, p.change_date AS TimeModify, "
+                + "p.wages_work AS Wages_Work, p.wages_ot AS Wages_OT, p.wages_diffot AS Wages_DiffOT, p.remark AS UserRemark FROM ts_t_planner p " + where + " ORDER BY p.UserID, p.WorkDate", p);
             DataTable fields = Pivot(clsCommon.SQLDataTable("SELECT f.UserID, f.WorkDate, f.Name, f.Value FROM plannerfield f INNER JOIN ts_t_planner p ON p.userid = f.UserID AND p.WorkDate = f.WorkDate " + where, p),
                 "UserID", "WorkDate");
             days.PrimaryKey = new[] { days.Columns["UserID"], days.Columns["WorkDate"] };
             days.Merge(fields, false, MissingSchemaAction.Add);
+            // The duty batch's fields of the day, where set, under the names the duty change list reads.
+            foreach (string[] name in DutyChangeNames)
+                if (days.Columns.Contains(name[0]))
+                    foreach (DataRow day in days.Rows)
+                        if (day[name[0]].ToString() != string.Empty) day[name[1]] = day[name[0]];
             return days;
         }
 

@@ -1,0 +1,95 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Ingress.Attendance;
+using Xunit;
+
+namespace Suite.Tests.Attendance
+{
+    /// <summary>The schedule lists of the sheet, the batches, the roster and holiday dialogs, the wizards and the duty change list, as they read AppLib, against MariaDB.</summary>
+    [Collection("SystemSettings")]
+    public class ScheduleListCallersTests
+    {
+        private static string NewID()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            return new Random().Next(100000, 999999).ToString();
+        }
+
+        [Fact]
+        public void TheScheduleCombosListTheScheduleUnderTheirNames()
+        {
+            string id = NewID();
+            Assert.True(clsSQL.Schedule_Create(id, "Day", "", 0));
+            try
+            {
+                DataRow row = clsSQL.Sche_Get().Select("ScheduleID = '" + id + "'")[0];
+                // AttendanceSheet.3.xaml.cs:182-186, winUserDutyBatch.xaml.cs:263-266, winRosterBatch.xaml.cs:99-102,
+                // pnlRosterExpandShift.xaml.cs:157-158, winHolidaySche.xaml.cs:88-89, pnlNewSchedule.xaml.cs:286.
+                Assert.Equal(new object[] { Convert.ToInt32(id), 0, "Day [" + id }, new object[] { clsCommon.ToInt(row["iID"]), clsCommon.ToInt(row["iType"]), row["sName"] + " [" + row["sCode"] });
+                Assert.Equal(id + "-Day", clsCommon.ToInt(row["Schedule_ID"]) + "-" + row["Name"]);
+                Assert.Equal(id + ") Day", clsCommon.ToInt(row["iId"]) + ") " + row["sSchedule"]);
+                Assert.Equal(id + " | Day", clsCommon.ToInt(row["Sche_Id"]) + " | " + row["Sche_Name"]);
+                Assert.Equal(id + " - Day", clsCommon.ToInt(row["SCHE_CODE"]) + " - " + row["SCHE_NAME"]);
+                Assert.Equal(Convert.ToInt32(id), clsCommon.ToInt(row["SchedulePublicID"]));
+            }
+            finally
+            {
+                clsSQL.Schedule_Remove(id);
+            }
+        }
+
+        [Fact]
+        public void TheWizardsCountTheScheduleNumbersInOrder()
+        {
+            string id = NewID(), a = "9" + id.Substring(1), b = "1" + id;
+            Assert.True(clsSQL.Schedule_Create(b, "B", "", 2));
+            Assert.True(clsSQL.Schedule_Create(a, "A", "", 2));
+            try
+            {
+                // pnlWScheFlexi.getScheduleNewID (pnlWScheFlexi.xaml.cs:698-707) and pnlNewSchedule (:282-291) look for the first gap in this order.
+                List<int> numbers = clsSQL.Sche_Get().Rows.Cast<DataRow>().Select(r => clsCommon.ToInt(r["Sche_ID"])).ToList();
+                Assert.True(numbers.IndexOf(Convert.ToInt32(a)) < numbers.IndexOf(Convert.ToInt32(b)));
+            }
+            finally
+            {
+                clsSQL.Schedule_Remove(a);
+                clsSQL.Schedule_Remove(b);
+            }
+        }
+
+        [Fact]
+        public void TheDutyChangeListShowsTheDutyBatchsDay()
+        {
+            string id = NewID(), user = "C" + id;
+            DateTime day = new DateTime(2031, 5, 6);
+            long leave = clsSQL.LeaveType_Create("Sick" + id, "");
+            Assert.True(clsSQL.Schedule_Create(id, "Night", "", 0));
+            try
+            {
+                DataTable users = new DataTable();
+                users.Columns.Add("UserID");
+                users.Rows.Add(user);
+                new UserDutySetBatch(new UserDutyPlanner { IsSche = true, Sche1 = id, IsLeaveType = true, LeaveType = leave.ToString(), IsRemark = true, Desc = "swap" }, user, day, day).SetData(users.Rows[0]);
+
+                // winUserDutyChangeList.GetData (winUserDutyChangeList.xaml.cs:94-125); its Field<int> unboxes as (int) does.
+                DataRow dr = clsSQL.Planner_Get(user, new DateTime(2031, 1, 1), new DateTime(2031, 12, 31)).Rows[0];
+                string sche1 = dr["Sche1ID"].ToString(), leaveID = dr["LeaveTypeID"].ToString();
+                Assert.Equal("Night", clsSQL.Sche_Get().Rows.Cast<DataRow>().Where(x => (int)x["Sche_ID"] == clsCommon.ToInt(sche1)).Select(x => (string)x["Sche_Name"]).FirstOrDefault());
+                Assert.Equal("Sick" + id, clsSQL.LeaveType_Get().Rows.Cast<DataRow>().Where(x => (int)x["LeaveType_ID"] == clsCommon.ToInt(leaveID)).Select(x => (string)x["LeaveType_Name"]).FirstOrDefault());
+                Assert.Equal("swap", dr["UserRemark"].ToString());
+            }
+            finally
+            {
+                clsSQL.Planner_Remove(user, day);
+                clsSQL.LeaveType_Remove(leave.ToString());
+                clsSQL.Schedule_Remove(id);
+            }
+        }
+    }
+}
