@@ -58,12 +58,13 @@ namespace Ingress.User
         /// After the change-of-ID dialog's own OK (which changes it on the ticked terminals, reading
         /// the user under the old ID until they are done and the dialog closes): once the dialog
         /// has closed (at once when its OK closed it already), the user and its records,
-        /// attendance included, are stored under the ID now in the box, and the panel shows the
-        /// user under it.
+        /// attendance included, are stored under the ID the terminals got (the box's, leading
+        /// zeros stripped as the save does). The rest of the save then writes under it, and the
+        /// panel's reload after the save (from the tree node) shows the user under it.
         /// </summary>
         private void btnOK_Click(object sender, RoutedEventArgs e)
         {
-            string sUserID = txtUserID.Text.Trim();
+            string sUserID = txtUserID.Text.TrimStart(new char[] { '0' }).Trim();
             if (sUserID == objUser.sUserID || clsSQL.User_CheckUserExisted(sUserID))
                 return;
             void Store()
@@ -78,7 +79,8 @@ namespace Ingress.User
                         if (!string.IsNullOrEmpty(sUpdate)) clsCommon.SQLUpdateCommand(sUpdate);
                     }
                 }
-                ShowPanelByDoubleClick(sUserID);
+                objUser.sUserID = objUserInfo.sUserID = sUserID;
+                ((object[])MainWindow.YPMBulAOhq.Tag)[0] = sUserID;
             }
             Window win = Window.GetWindow((DependencyObject)sender);
             if (win.IsVisible) win.Closed += (s, a) => Store();
