@@ -216,7 +216,12 @@ namespace AppLib.lib
         /// Absent (a workday without punches) as 1, and the holiday's name (Holiday). A holiday,
         /// a leave day (LeaveType) or a day that the roster does not make a workday (DayType)
         /// has no scheduled work: all its work is overtime and it is neither late nor absent; on a
-        /// day without a schedule all work is work. Days marked Modified are kept when asked.
+        /// day without a schedule all work is work. A sheet day without its own LeaveType or DayType
+        /// takes those the planner gives the day (Planner_Get's LeaveTypeID and DayTypeID: the duty
+        /// batch's, the roster import's, the holiday list's public day), and its LeaveType is written.
+        /// The overtime that takes the roster period's overtime past the differential threshold is
+        /// DiffOT, not OT (AttendanceSheet.7's second tier); Overtime and DiffOTDay mark (1) a day
+        /// with overtime and with DiffOT, which the sheet's summary counts. Days marked Modified are kept when asked.
         /// </summary>
         public static void ReCalculateAttendanceSheet(DataTable dtSchedule, DataTable dtRosterDetails, DataTable dtRoster, DataTable dtAttn, DataTable dtPlanner,
             string sUserID, DateTime dDate, int[] iSche, bool isKeepModified)
@@ -246,9 +251,12 @@ namespace AppLib.lib
                 }
 
             string leave = Field(day, "LeaveType"), holiday = HolidayName(dDate), dayType = Field(day, "DayType");
+            if (leave == string.Empty) leave = PlannedDay(dtPlanner, sUserID, dDate, "LeaveTypeID");
+            if (dayType == string.Empty) dayType = PlannedDay(dtPlanner, sUserID, dDate, "DayTypeID");
             if (holiday == string.Empty) holiday = Field(day, "PublicName");
             if (dayType == string.Empty) dayType = AttendanceAlgorithm.GetOriginalDayType(sUserID, dDate);
-            bool isDayOff = leave != string.Empty || holiday != string.Empty || (dayType != string.Empty && dayType != "0");
+            // A workday: the roster calendar's 0, the roster import's R.
+            bool isDayOff = leave != string.Empty || holiday != string.Empty || (dayType != string.Empty && dayType != "0" && dayType != "R");
             bool isWorkday = iScheduleID >= 0 && !isDayOff;
             bool hasTimes = sche.sche_in != sche.sche_out;
             int scheduleBreak = Span(sche.sche_break, sche.sche_resume, "x", "x");
@@ -256,15 +264,43 @@ namespace AppLib.lib
             int overtime = Math.Max(0, worked - scheduled);
             if (overtime < settings.min_ot) overtime = 0;
             if (settings.max_ot > 0) overtime = Math.Min(overtime, settings.max_ot);
+            int diffOvertime = DiffOvertime(sUserID, dDate, overtime);
+            overtime -= diffOvertime;
             int work = Math.Min(worked, scheduled);
             int late = isWorkday && hasTimes && firstIn >= 0 ? Math.Max(0, firstIn - sche.sche_in - sche.in_grace) : 0;
             // On a shift that ends after midnight, a last punch on the evening side is the shift's first calendar day.
             int early = isWorkday && hasTimes && lastOut >= 0 ? Math.Max(0, sche.sche_out - sche.out_grace - lastOut + (sche.sche_out < sche.sche_in && lastOut > (sche.sche_in + sche.sche_out) / 2 ? 1440 : 0)) : 0;
             clsSQL.Attn_Sheet_UpdateMultiRecord(sUserID, dDate, day.Table.Columns.Contains("ShiftNo") ? day["ShiftNo"].ToString() : "0",
-                new[] { "InTime", "OutTime", "WorkHour", "OT", "Total", "Break", "ExtendedBreak", "WorkDays", "LateIn", "EarlyOut", "MissPunch", "Absent", "Holiday" },
-                new[] { inTime, outTime, HoursMinutes(work), HoursMinutes(overtime), HoursMinutes(work + overtime), HoursMinutes(breaks),
+                new[] { "InTime", "OutTime", "WorkHour", "OT", "DiffOT", "Total", "Break", "ExtendedBreak", "WorkDays", "LateIn", "EarlyOut", "MissPunch", "Absent", "Holiday",
+                    "LeaveType", "Overtime", "DiffOTDay" },
+                new[] { inTime, outTime, HoursMinutes(work), HoursMinutes(overtime), HoursMinutes(diffOvertime), HoursMinutes(work + overtime + diffOvertime), HoursMinutes(breaks),
                     HoursMinutes(scheduleBreak > 0 ? Math.Max(0, breaks - scheduleBreak) : 0), worked > 0 ? "1" : "0", HoursMinutes(late), HoursMinutes(early),
-                    punches.Contains(-1) || punches.Count % 2 == 1 ? "1" : string.Empty, isWorkday && punches.Count == 0 ? "1" : string.Empty, holiday });
+                    punches.Contains(-1) || punches.Count % 2 == 1 ? "1" : string.Empty, isWorkday && punches.Count == 0 ? "1" : string.Empty, holiday,
+                    leave, overtime + diffOvertime > 0 ? "1" : string.Empty, diffOvertime > 0 ? "1" : string.Empty });
+        }
+
+        // A field of the user's planner day (Planner_Get's columns; read when the table handed in lacks them), else of the public (all users') day.
+        private static string PlannedDay(DataTable dtPlanner, string sUserID, DateTime dDate, string column)
+        {
+            DataTable planner = dtPlanner != null && dtPlanner.Columns.Contains(column) && dtPlanner.Columns.Contains("UserID") && dtPlanner.Columns.Contains("WorkDate") ? dtPlanner : clsSQL.Planner_Get(dDate, dDate);
+            return planner.Rows.Cast<DataRow>().Where(r => Convert.ToDateTime(r["WorkDate"]).Date == dDate.Date && (r["UserID"].ToString() == sUserID || r["UserID"].ToString() == string.Empty))
+                .OrderByDescending(r => r["UserID"].ToString() == sUserID).Select(r => r[column].ToString()).FirstOrDefault(v => v != string.Empty) ?? string.Empty;
+        }
+
+        // The part of a day's overtime that takes the overtime (OT and DiffOT) of the roster's period (its
+        // "overtime only after" week or month) beyond DiffOT_Only_After less OT_Only_After; 0 when the roster sets none.
+        private static int DiffOvertime(string sUserID, DateTime dDate, int overtime)
+        {
+            ObjRoster roster = new ObjRoster();
+            AttendanceAlgorithm.GetCurrentRoster(roster, sUserID);
+            if (roster.DiffOT_Only_After <= 0 || overtime <= 0) return 0;
+            DateTime from = dDate, to = dDate;
+            AttendanceAlgorithm.GetNextAndLastPaymentDate(IngressLib.SystemSettings.PayrollDate, dDate, ReturnCurrentSelectionDate(roster.OT_Only_After_If), IngressLib.SystemSettings.FirstDayOfWeek, ref from, ref to);
+            int before = 0;
+            using (DataTable days = clsSQL.Attn_Get(sUserID, from, dDate.AddDays(-1)))
+                foreach (DataRow row in days.Rows)
+                    before += GetTotalMinuteByHour(Field(row, "OT")) + GetTotalMinuteByHour(Field(row, "DiffOT"));
+            return Math.Min(overtime, Math.Max(0, before + overtime - Math.Max(0, roster.DiffOT_Only_After - roster.OT_Only_After)));
         }
 
         private static string Field(DataRow row, string column)

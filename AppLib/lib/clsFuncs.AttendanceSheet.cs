@@ -51,7 +51,7 @@ namespace AppLib.lib
         /// attendance sheet, as the sheet's own generation does: each day takes the user's schedule
         /// (the planner's, else the roster calendar's, else the day before's) and its punches in
         /// time order (In1, Out1, In2, ... of shift 0), and is then worked out
-        /// (ReCalculateAttendanceSheet); the punches are then marked processed.
+        /// (ReCalculateAttendanceSheet, with the planner's leave and day type); the punches are then marked processed.
         /// </summary>
         public static void ProcessAutoGeneratev3(string userID, DateTime from, DateTime to)
         {
@@ -66,7 +66,7 @@ namespace AppLib.lib
                     sche = AppLib.core.AttendanceAlgorithm.GetCurrentSchedule(userID, day, null, null, planner, null, sche, ref isRowExisted, ref isOpenSche);
                     RegenerateAttendanceSheet(null, null, null, null, planner, punches, userID, day, day, sche, false);
                     using (DataTable sheet = clsSQL.Attn_Get(userID, day, day))
-                        ReCalculateAttendanceSheet(null, null, null, sheet, null, userID, day, sche, false);
+                        ReCalculateAttendanceSheet(null, null, null, sheet, planner, userID, day, sche, false);
                 }
             clsCommon.SQLUpdateCommand("UPDATE auditdata SET processed = 1 WHERE userid = @userid AND checktime >= @from AND checktime < @to",
                 Params("@userid", userID, "@from", start, "@to", end));

@@ -14,7 +14,7 @@ namespace AppLib.lib
             string payTypeIDShown, ref string leaveTypeCode, string payTypeName)
         {
             UpdateSheetDay(userID, date, "RosterID", rosterID, "ScheduleID", scheduleCode == "0" ? string.Empty : scheduleCode, "PayClass", payClass, "PayTypeID", payTypeID,
-                "LeaveUnits", leaveUnits, "LeaveTypeID", leaveTypeID, "LeaveTypeCode", leaveTypeCode);
+                "LeaveUnits", leaveUnits, "LeaveType", leaveTypeID, "LeaveTypeCode", leaveTypeCode);
         }
 
         /// <summary>

@@ -87,14 +87,24 @@ namespace Suite.Tests.Attendance
         {
             Connect();
             string sche = new Random().Next(100000, 999999).ToString(), user = "G" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            DateTime day = new DateTime(2031, 7, 10), holiday = day.AddDays(2), leave = day.AddDays(3);
+            DateTime day = new DateTime(2031, 7, 10), holiday = day.AddDays(2), leave = day.AddDays(3), plannedLeave = day.AddDays(4);
+            string annual = clsSQL.LeaveType_Create(user, "Annual").ToString();
             try
             {
                 // 08:00-17:00, lunch 12:00-13:00, 5 minutes' grace, the first punch rounded up to a quarter, overtime from 0:30 to 2:00.
                 Assert.True(clsSQL.Schedule_Create(sche, "Office", "", 0));
                 Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "sche_in", "sche_out", "sche_break", "sche_resume", "in_grace", "round_in", "round_in_min", "min_ot", "max_ot" },
                     new[] { "480", "1020", "720", "780", "5", "1", "15", "30", "120" }));
-                for (int i = 0; i < 4; i++) Assert.True(clsSQL.Planner_Create(user, day.AddDays(i), sche));
+                for (int i = 0; i < 5; i++) Assert.True(clsSQL.Planner_Create(user, day.AddDays(i), sche));
+                // The user's roster moves overtime past 2:00 a month (OTOnlyAfterIf not 1) to differential overtime.
+                Assert.True(clsSQL.Roster_Create(user, user, "", 0));
+                Assert.True(clsCommon.SQLUpdateCommand("UPDATE roster SET DiffOTOnlyAfter = '2:00' WHERE RosterID = @u", P("@u", user)));
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DutyGroup) VALUES (@u, @u, @u)", P("@u", user)));
+                // The duty batch (winUserDutyBatch) plans the last day as annual leave.
+                DataTable batchUsers = new DataTable();
+                batchUsers.Columns.Add("UserID");
+                new global::Ingress.Attendance.UserDutySetBatch(new global::Ingress.Attendance.UserDutyPlanner { IsLeaveType = true, LeaveType = annual, LeaveHour = "8" }, user, plannedLeave, plannedLeave)
+                    .SetData(batchUsers.Rows.Add(user));
                 Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO holiday (Name, StartDate, EndDate) VALUES (@n, @d, @d)", new Dictionary<string, object> { { "@n", user }, { "@d", holiday } }));
                 clsSQL.Attn_Sheet_UpdateSingleRecord(user, leave, "0", "LeaveType", "AL");
                 foreach (string t in new[] { "08:07", "12:00", "13:10", "18:40" })
@@ -102,37 +112,43 @@ namespace Suite.Tests.Attendance
                 foreach (string t in new[] { "09:00", "12:30" })
                     Assert.True(clsSQL.AuditData_Create("SN7", user, "1", holiday.ToString("yyyy-MM-dd ") + t + ":00", "0", "0", "", "", ""));
 
-                clsFuncs.ProcessAutoGeneratev3(user, day, leave);
+                clsFuncs.ProcessAutoGeneratev3(user, day, plannedLeave);
 
-                DataTable sheet = clsSQL.Attn_Get(user, day, leave);
-                Assert.Equal(4, sheet.Rows.Count);
-                DataRow worked = sheet.Rows[0], absent = sheet.Rows[1], onHoliday = sheet.Rows[2], onLeave = sheet.Rows[3];
+                DataTable sheet = clsSQL.Attn_Get(user, day, plannedLeave);
+                Assert.Equal(5, sheet.Rows.Count);
+                DataRow worked = sheet.Rows[0], absent = sheet.Rows[1], onHoliday = sheet.Rows[2], onLeave = sheet.Rows[3], onPlannedLeave = sheet.Rows[4];
                 // In 08:07 rounds up to 08:15: 08:15-12:00 and 13:10-18:40 are 9:15 worked, 8:00 of it
                 // scheduled (9 hours less the hour's lunch), 1:15 overtime; late 08:15 - 08:05 = 0:10;
                 // 1:10 lunch taken, 0:10 over the hour.
-                Assert.Equal(new object[] { "08:15", "18:40", "8:00", "1:15", "9:15", "1:10", "0:10", "1", "0:10", "0:00", "", "" },
-                    Values(worked, "InTime", "OutTime", "WorkHour", "OT", "Total", "Break", "ExtendedBreak", "WorkDays", "LateIn", "EarlyOut", "MissPunch", "Absent"));
+                // The month's overtime stays within 2:00: no differential overtime.
+                Assert.Equal(new object[] { "08:15", "18:40", "8:00", "1:15", "9:15", "1:10", "0:10", "1", "0:10", "0:00", "", "", "0:00", "1", "" },
+                    Values(worked, "InTime", "OutTime", "WorkHour", "OT", "Total", "Break", "ExtendedBreak", "WorkDays", "LateIn", "EarlyOut", "MissPunch", "Absent", "DiffOT", "Overtime", "DiffOTDay"));
                 Assert.Equal(new object[] { "1", "0:00", "0" }, Values(absent, "Absent", "WorkHour", "WorkDays"));
-                // A holiday has no scheduled work: its 3:30 are overtime, held to the 2:00 maximum.
-                Assert.Equal(new object[] { user, "0:00", "2:00", "0:00", "" }, Values(onHoliday, "Holiday", "WorkHour", "OT", "LateIn", "Absent"));
+                // A holiday has no scheduled work: its 3:30 are overtime, held to the 2:00 maximum;
+                // with the month's 1:15 before it, 3:15 passes 2:00 by 1:15: 0:45 OT, 1:15 DiffOT.
+                Assert.Equal(new object[] { user, "0:00", "0:45", "1:15", "2:00", "1", "1", "0:00", "" },
+                    Values(onHoliday, "Holiday", "WorkHour", "OT", "DiffOT", "Total", "Overtime", "DiffOTDay", "LateIn", "Absent"));
                 Assert.Equal(new object[] { "AL", "", "0" }, Values(onLeave, "LeaveType", "Absent", "WorkDays"));
+                Assert.Equal(new object[] { annual, "", "0", "0:00" }, Values(onPlannedLeave, "LeaveType", "Absent", "WorkDays", "WorkHour"));
                 Assert.Empty(clsSQL.AuditData_User_Get_WithoutProcess().Select("userid = '" + user + "'"));
 
                 // The sheet screen's table and its totals' absent count (AttendanceSheet.GetGroupSummaries).
                 DataTable users = new DataTable();
                 users.Columns.Add("UserID");
                 users.Rows.Add(user);
-                DataTable grid = clsSQL.Attn_Sheet_Get(false, null, users, day, leave, string.Empty);
+                DataTable grid = clsSQL.Attn_Sheet_Get(false, null, users, day, plannedLeave, string.Empty);
                 DataRow[] absentDays = grid.Select("(InTime IS NULL OR InTime = '') AND (OutTime IS NULL OR OutTime = '') AND (LeaveType IS NULL OR LeaveType = '')", "DateValue");
                 Assert.Equal(day.AddDays(1), Assert.Single(absentDays)["DateValue"]);
             }
             finally
             {
-                foreach (string table in new[] { "attendancesheet", "ts_t_planner" })
+                foreach (string table in new[] { "attendancesheet", "plannerfield", "ts_t_planner", "users" })
                     clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @u", P("@u", user));
                 clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid = @u", P("@u", user));
                 clsCommon.SQLUpdateCommand("DELETE FROM holiday WHERE Name = @u", P("@u", user));
                 clsSQL.Schedule_Remove(sche);
+                clsSQL.Roster_Remove(user);
+                clsSQL.LeaveType_Remove(annual);
             }
         }
 
