@@ -190,16 +190,26 @@ namespace AppLib.lib
                 P("@id", remarkID, "@name", rateName, "@value", rateValue));
         }
 
-        /// <summary>Every pay class.</summary>
+        /// <summary>
+        /// Every pay class, also as the pay class list numbers it (Serial) and the attendance tree reads
+        /// its nodes (f_Index/f_sID its ID, f_Name; f_ExpiryDate, which nothing stores: empty).
+        /// </summary>
         public static DataTable PayClass_Get()
         {
-            return clsCommon.SQLDataTable("SELECT PayClassID, Name, Description FROM payclass ORDER BY Name");
+            return clsCommon.SQLDataTable("SELECT PayClassID, Name, Description, ROW_NUMBER() OVER (ORDER BY Name) AS Serial, PayClassID AS f_Index, Name AS f_Name, "
+                + "PayClassID AS f_sID, NULL AS f_ExpiryDate FROM payclass ORDER BY Name");
         }
 
-        /// <summary>The users with their pay classes.</summary>
+        /// <summary>
+        /// The users with their pay classes, also as the pay class user list reads them: rowNumber, EmployeeID,
+        /// Department (its name), UserName, UserLatinName (the last name) and GroupDutyRoster (the roster's name).
+        /// </summary>
         public static DataTable PayClass_GetUser()
         {
-            return clsCommon.SQLDataTable("SELECT u.UserID, u.Name, i.PayClassID FROM users u LEFT JOIN userinfo i ON i.UserID = u.UserID ORDER BY u.UserID");
+            return clsCommon.SQLDataTable("SELECT u.UserID, u.Name, i.PayClassID, ROW_NUMBER() OVER (ORDER BY u.UserID) AS rowNumber, u.EmployeeID, "
+                + "COALESCE(d.DepartmentName, '') AS Department, u.Name AS UserName, u.LastName AS UserLatinName, COALESCE(r.RosterName, '') AS GroupDutyRoster "
+                + "FROM users u LEFT JOIN userinfo i ON i.UserID = u.UserID LEFT JOIN department d ON d.DepartmentID = u.DepartmentID "
+                + "LEFT JOIN roster r ON r.RosterID = u.DutyGroup ORDER BY u.UserID");
         }
 
         /// <summary>Takes the user out of its pay class.</summary>

@@ -235,14 +235,21 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT *, RosterID AS RosterCode, RosterID AS RosterPublicID, 'Active' AS Status, NULL AS ScheCode FROM roster ORDER BY RosterID");
         }
 
-        /// <summary>The rosters that the role may see (its departments' users' rosters; all for "0", "A", "*").</summary>
+        /// <summary>
+        /// The rosters that the role may see (its departments' users' rosters; all for "0", "A", "*"), also as
+        /// the attendance tree reads its nodes (h_Index/h_sID its ID, h_Name; h_ExpiryDate, which nothing
+        /// stores: empty) and the roster list its rows (Serial, Name, its type as Slip, OvertimeOnlyAfter;
+        /// RosterOrderMethod, RosterPercentage, ByGroup and a UserID group, which nothing stores: empty, 0).
+        /// </summary>
         public static DataTable Roster_Get(string roleDepartments)
         {
             string r = (roleDepartments ?? string.Empty).Trim();
-            if (r == "0" || r == "A" || r == "*" || r == string.Empty) return Roster_All_Get();
             Dictionary<string, object> p = P();
-            return clsCommon.SQLDataTable("SELECT DISTINCT r.* FROM roster r INNER JOIN users u ON u.DutyGroup = r.RosterID WHERE u.DepartmentID IN (" +
-                InList(r, p, "d") + ") ORDER BY r.RosterID", p);
+            string where = r == "0" || r == "A" || r == "*" || r == string.Empty ? string.Empty
+                : " WHERE r.RosterID IN (SELECT u.DutyGroup FROM users u WHERE u.DepartmentID IN (" + InList(r, p, "d") + "))";
+            return clsCommon.SQLDataTable("SELECT r.*, r.RosterID AS h_Index, r.RosterName AS h_Name, r.RosterID AS h_sID, NULL AS h_ExpiryDate, "
+                + "ROW_NUMBER() OVER (ORDER BY r.RosterID) AS Serial, r.RosterName AS Name, r.RosterType AS Slip, r.OTOnlyAfter AS OvertimeOnlyAfter, "
+                + "NULL AS RosterOrderMethod, NULL AS RosterPercentage, NULL AS ByGroup, 0 AS UserID FROM roster r" + where + " ORDER BY r.RosterID", p);
         }
 
         /// <summary>

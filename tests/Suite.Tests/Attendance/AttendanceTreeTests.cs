@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using AppLib;
+using AppLib.IngressLib;
+using AppLib.lib;
+using Xunit;
+
+namespace Suite.Tests.Attendance
+{
+    /// <summary>The attendance tree's nodes and the lists it opens, as they read AppLib, against MariaDB.</summary>
+    [Collection("SystemSettings")]
+    public class AttendanceTreeTests
+    {
+        [Fact]
+        public void TheTreeAndItsListsShowAStoredPayClassScheduleAndRoster()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string id = new Random().Next(100000, 999999).ToString(), user = "T" + id;
+            var p = new Dictionary<string, object> { ["@id"] = id, ["@user"] = user };
+            clsCommon.SQLUpdateCommand("INSERT INTO payclass (PayClassID, Name) VALUES (@id, 'PC')", p);
+            Assert.True(clsSQL.Schedule_Create(id, "Day", "Office", 0));
+            Assert.True(clsSQL.Roster_Create(id, "Shift", "", 1));
+            clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, LastName, DutyGroup) VALUES (@user, 'Ann', 'Lee', @id)", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO ts_t_planner (userid, code) VALUES (@user, '01/01/2026')", p);
+            try
+            {
+                // Window1.xaml.cs:145-155, 186-194, 239-250: each node's ID, name, sID and (empty) expiry.
+                Func<DataTable, string, string> node = (t, x) => t.Rows.Cast<DataRow>().Where(r => r[x + "_sID"].ToString() == id)
+                    .Select(r => Convert.ToInt32(r[x + "_Index"]) + "|" + r[x + "_Name"] + "|" + r[x + "_ExpiryDate"]).Single();
+                Assert.Equal(id + "|PC|", node(clsSQL.PayClass_Get(), "f"));
+                Assert.Equal(id + "|Day|", node(clsSQL.Schedule_Get(), "d"));
+                Assert.Equal(id + "|Shift|", node(clsSQL.Roster_Get("0"), "h"));
+
+                // pnlAttendance.LoadSchedule (:172-178) and LoadRoster (:222-232) and the Use of Roster list (pnlUserList:115-127).
+                DataRow sche = clsSQL.Schedule_Get().Select("ScheduleID = '" + id + "'")[0];
+                Assert.Equal("Office", sche["Remark1"]);
+                DataRow roster = clsSQL.Roster_Get("0").Select("RosterID = '" + id + "'")[0];
+                Assert.Equal("Shift 1 0", roster["Name"] + " " + roster["Slip"] + " " + roster["UserID"]);
+                DataRow planned = clsSQL.Planner_GetUser().Select("UserID = '" + user + "'")[0];
+                Assert.Equal("Ann Lee " + id + " Shift", planned["Name"] + " " + planned["lName"] + " " + planned["RosterGroupID"] + " " + planned["RosterGroupName"]);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM ts_t_planner WHERE userid = @user", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @user", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM payclass WHERE PayClassID = @id", p);
+                clsSQL.Schedule_Remove(id);
+                clsSQL.Roster_Remove(id);
+            }
+        }
+    }
+}
