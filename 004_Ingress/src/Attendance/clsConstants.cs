@@ -1,5 +1,5 @@
 // The captions, column names and fixed values of the right-to-left user roster (a constants class of 004
-// that exists nowhere); a value the callers do not show is its own name.
+// that exists nowhere); a value the callers do not show is its own name; the pay class combo reads PayClass_Get's PayClassID and Name.
 namespace Ingress.Attendance
 {
     public static class clsConstants
@@ -10,8 +10,8 @@ namespace Ingress.Attendance
         public const string Field_CodeText = "Field_CodeText";
         public const string Field_User_CName = "Field_User_CName";
         public const string Field_User_UserName = "Field_User_UserName";
-        public const string Field_cName = "Field_cName";
-        public const string Field_psPayClass_ID = "Field_psPayClass_ID";
+        public const string Field_cName = "Name";
+        public const string Field_psPayClass_ID = "PayClassID";
         public const string Field_sCode = "Field_sCode";
         public const string GlobalValue_Blank = "";
         public const string GlobalValue_DotSpace = ". ";

@@ -34,13 +34,16 @@ namespace Suite.Tests.Attendance
                 Assert.Equal(id + "|Day|", node(clsSQL.Schedule_Get(), "d"));
                 Assert.Equal(id + "|Shift|", node(clsSQL.Roster_Get("0"), "h"));
 
-                // pnlAttendance.LoadSchedule (:172-178) and LoadRoster (:222-232) and the Use of Roster list (pnlUserList:115-127).
+                // pnlAttendance.LoadSchedule (:172-178), LoadRoster (:222-232) and the Use of Roster list (pnlUserList:115-127).
                 DataRow sche = clsSQL.Schedule_Get().Select("ScheduleID = '" + id + "'")[0];
                 Assert.Equal("Office", sche["Remark1"]);
                 DataRow roster = clsSQL.Roster_Get("0").Select("RosterID = '" + id + "'")[0];
                 Assert.Equal("Shift 1 0", roster["Name"] + " " + roster["Slip"] + " " + roster["UserID"]);
                 DataRow planned = clsSQL.Planner_GetUser().Select("UserID = '" + user + "'")[0];
                 Assert.Equal("Ann Lee " + id + " Shift", planned["Name"] + " " + planned["lName"] + " " + planned["RosterGroupID"] + " " + planned["RosterGroupName"]);
+                // The sheet's saved user selection (Window1.xaml.cs:1360-1366).
+                DataRow picked = clsSQL.User_GetTransferList_New(user).Rows[0];
+                Assert.Equal(user + " Ann", picked["f_USN"] + " " + picked["f_UserName"]);
             }
             finally
             {
