@@ -11,7 +11,8 @@ namespace AppLib.lib
         /// <summary>
         /// The users of a comma-separated list of IDs (all users when the list is empty), numbered (No)
         /// and with their department's name (Department), as the upload list shows them; their ID,
-        /// employee ID and names also under the names the payroll exports read (US, SA, HK, DE).
+        /// employee ID and names also under the names the payroll exports read (US, SA, HK, DE) and the
+        /// attendance sheet's saved user selection (f_USN, f_UserName, f_Department).
         /// </summary>
         public static DataTable User_GetTransferList_New(string userIDs)
         {
@@ -19,7 +20,8 @@ namespace AppLib.lib
             string where = string.IsNullOrWhiteSpace(userIDs) ? string.Empty : " WHERE u.UserID IN (" + InList(userIDs, p, "u") + ")";
             return clsCommon.SQLDataTable("SELECT u.*, ROW_NUMBER() OVER (ORDER BY u.UserID) AS No, d.DepartmentName AS Department, " +
                 "u.UserID AS TransferID, u.EmployeeID AS IDCode, u.Name AS UserName, u.UserID AS fUserID, u.UserID AS fEnrollNumber, u.Name AS fName, " +
-                "u.FirstName AS sFirstName, u.EmployeeID AS sEmployeeNo, u.EmployeeID AS EmployeeCode, u.UserID AS UserInfoID FROM users u " +
+                "u.FirstName AS sFirstName, u.EmployeeID AS sEmployeeNo, u.EmployeeID AS EmployeeCode, u.UserID AS UserInfoID, u.UserID AS f_USN, u.Name AS f_UserName, " +
+                "d.DepartmentName AS f_Department FROM users u " +
                 "LEFT JOIN department d ON d.DepartmentID = u.DepartmentID" + where + " ORDER BY u.UserID", p);
         }
 
@@ -235,14 +237,21 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT *, RosterID AS RosterCode, RosterID AS RosterPublicID, 'Active' AS Status, NULL AS ScheCode FROM roster ORDER BY RosterID");
         }
 
-        /// <summary>The rosters that the role may see (its departments' users' rosters; all for "0", "A", "*").</summary>
+        /// <summary>
+        /// The rosters that the role may see (its departments' users' rosters; all for "0", "A", "*"), also as
+        /// the attendance tree reads its nodes (h_Index/h_sID its ID, h_Name; h_ExpiryDate, which nothing
+        /// stores: empty) and the roster list its rows (Serial, Name, its type as Slip, OvertimeOnlyAfter;
+        /// RosterOrderMethod, RosterPercentage, ByGroup and a UserID group, which nothing stores: empty, 0).
+        /// </summary>
         public static DataTable Roster_Get(string roleDepartments)
         {
             string r = (roleDepartments ?? string.Empty).Trim();
-            if (r == "0" || r == "A" || r == "*" || r == string.Empty) return Roster_All_Get();
             Dictionary<string, object> p = P();
-            return clsCommon.SQLDataTable("SELECT DISTINCT r.* FROM roster r INNER JOIN users u ON u.DutyGroup = r.RosterID WHERE u.DepartmentID IN (" +
-                InList(r, p, "d") + ") ORDER BY r.RosterID", p);
+            string where = r == "0" || r == "A" || r == "*" || r == string.Empty ? string.Empty
+                : " WHERE r.RosterID IN (SELECT u.DutyGroup FROM users u WHERE u.DepartmentID IN (" + InList(r, p, "d") + "))";
+            return clsCommon.SQLDataTable("SELECT r.*, r.RosterID AS h_Index, r.RosterName AS h_Name, r.RosterID AS h_sID, NULL AS h_ExpiryDate, "
+                + "ROW_NUMBER() OVER (ORDER BY r.RosterID) AS Serial, r.RosterName AS Name, r.RosterType AS Slip, r.OTOnlyAfter AS OvertimeOnlyAfter, "
+                + "NULL AS RosterOrderMethod, NULL AS RosterPercentage, NULL AS ByGroup, 0 AS UserID FROM roster r" + where + " ORDER BY r.RosterID", p);
         }
 
         /// <summary>
