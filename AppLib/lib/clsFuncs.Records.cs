@@ -85,7 +85,8 @@ namespace AppLib.lib
         /// <summary>
         /// The access screens' names (table/key column/value column) of the fields they store, and
         /// the schema's: a time set's name and description (pnlTime), a holiday time zone's name
-        /// and remarks (AccessManagement, pnlTimeZone), a verify type's name.
+        /// and remarks (AccessManagement, pnlTimeZone), a verify type's name, an access group's and a
+        /// time set's name (AccessManagement).
         /// </summary>
         private static readonly Dictionary<string, string[]> AccessInformationNames = new Dictionary<string, string[]>
         {
@@ -96,6 +97,8 @@ namespace AppLib.lib
             ["TimeZoneAccessInformation/TimeZoneID/Description"] = new[] { "timezone", "TimeZoneID", "Name" },
             ["TimeZoneAccessInformation/TimeZoneID/Remarks"] = new[] { "timezone", "TimeZoneID", "Description" },
             ["Verify/intType_ID/strType_Name"] = new[] { "verify", "VerifyID", "Name" },
+            ["AccessGroup/intGRP_ID/strGRP_Description"] = new[] { "accessgroup", "AccessGroupID", "Name" },
+            ["TimeSet/intTS_ID/strTS_Description"] = new[] { "timeset", "TimeSetID", "Name" },
         };
 
         /// <summary>

@@ -35,12 +35,13 @@ namespace AppLib.lib
         /// Every time set; its ID and name also as TZ_ID, TZ_Name (the door panel's passage list),
         /// its name as TimeSetName, its time zones as StandardTimeZone ("z1:z2:z3") and no Group
         /// (the time set transfer's tree); row_num, time_id and time_str (the zones) for the access
-        /// panel's list; its ID as TimeSet_ID (the keylock export).
+        /// panel's list; its ID as TimeSet_ID (the keylock export); its ID and name as intTS_ID,
+        /// strTS_Description (the access tree).
         /// </summary>
         public static DataTable Access_GetTimeSet()
         {
             return clsCommon.SQLDataTable("SELECT *, TimeSetID AS TZ_ID, Name AS TZ_Name, Name AS TimeSetName, CONCAT(Zone1, ':', Zone2, ':', Zone3) AS StandardTimeZone, '' AS " + Col("Group") +
-                ", ROW_NUMBER() OVER (ORDER BY TimeSetID) AS row_num, TimeSetID AS time_id, CONCAT(Zone1, ':', Zone2, ':', Zone3) AS time_str, TimeSetID AS TimeSet_ID FROM timeset ORDER BY TimeSetID");
+                ", ROW_NUMBER() OVER (ORDER BY TimeSetID) AS row_num, TimeSetID AS time_id, CONCAT(Zone1, ':', Zone2, ':', Zone3) AS time_str, TimeSetID AS TimeSet_ID, TimeSetID AS intTS_ID, Name AS strTS_Description FROM timeset ORDER BY TimeSetID");
         }
 
         /// <summary>One time set.</summary>
@@ -103,10 +104,10 @@ namespace AppLib.lib
             return Count("SELECT COUNT(*) FROM accessgroup WHERE TimeSetID = @id", P("@id", timeSetID.ToInt())) > 0;
         }
 
-        /// <summary>True when a time set uses the time zone.</summary>
-        public static bool Access_CheckTimeSetUsed_Zone(string timeZoneID)
+        /// <summary>True when a zone (a first-card zone's unlock time set) uses the time set.</summary>
+        public static bool Access_CheckTimeSetUsed_Zone(string timeSetID)
         {
-            return Count("SELECT COUNT(*) FROM timeset WHERE Zone1 = @id OR Zone2 = @id OR Zone3 = @id", P("@id", timeZoneID.ToInt())) > 0;
+            return Count("SELECT COUNT(*) FROM zonefirstcardtimeset WHERE TimeSetID = @id", P("@id", timeSetID.ToInt())) > 0;
         }
 
         /// <summary>The number of time sets.</summary>
@@ -159,13 +160,14 @@ namespace AppLib.lib
         /// The holiday time zones among the time zones (also HolidayTZID, HolidayTZName,
         /// HolidayTZSegID and no Group, as the time set transfer's tree reads them; row_num,
         /// holtimezone_id and time_str, the time spans, as the access panel's list does; the time
-        /// spans as Holiday and its number among them as TMZ_Day, "TZ1".., as the keylock export does).
+        /// spans as Holiday and its number among them as TMZ_Day, "TZ1".., as the keylock export does;
+        /// its ID and name as intZone_ID, strZone_Description, as the access tree does).
         /// </summary>
         public static DataTable Access_GetTimeZone_Holiday()
         {
             return clsCommon.SQLDataTable("SELECT *, TimeZoneID AS HolidayTZID, Name AS HolidayTZName, TimeZoneID AS HolidayTZSegID, '' AS " + Col("Group") +
                 ", ROW_NUMBER() OVER (ORDER BY TimeZoneID) AS row_num, TimeZoneID AS holtimezone_id, TimeSpans AS time_str, TimeSpans AS Holiday, " +
-                "CONCAT('TZ', ROW_NUMBER() OVER (ORDER BY TimeZoneID)) AS TMZ_Day FROM timezone WHERE IsHoliday = 1 ORDER BY TimeZoneID");
+                "CONCAT('TZ', ROW_NUMBER() OVER (ORDER BY TimeZoneID)) AS TMZ_Day, TimeZoneID AS intZone_ID, Name AS strZone_Description FROM timezone WHERE IsHoliday = 1 ORDER BY TimeZoneID");
         }
 
         /// <summary>One holiday time zone (its time spans), as Access_GetTimeZone_ByTimeSetID gives a time set's.</summary>
@@ -240,10 +242,10 @@ namespace AppLib.lib
                 P("@from", new System.DateTime(startYear, 1, 1), "@to", new System.DateTime(endYear, 12, 31)));
         }
 
-        /// <summary>Every verify type (with row_num, verifytype_id and no time_str for the access panel's list; VerType_No, VerType_Name and no VerType_Code for the transfer's tree).</summary>
+        /// <summary>Every verify type (with row_num, verifytype_id and no time_str for the access panel's list; VerType_No, VerType_Name and no VerType_Code for the transfer's tree; intType_ID, strType_Name for the access tree).</summary>
         public static DataTable Access_GetVerify()
         {
-            return clsCommon.SQLDataTable("SELECT *, ROW_NUMBER() OVER (ORDER BY VerifyID) AS row_num, VerifyID AS verifytype_id, '' AS time_str, VerifyID AS VerType_No, Name AS VerType_Name, '' AS VerType_Code FROM verify ORDER BY VerifyID");
+            return clsCommon.SQLDataTable("SELECT *, ROW_NUMBER() OVER (ORDER BY VerifyID) AS row_num, VerifyID AS verifytype_id, '' AS time_str, VerifyID AS VerType_No, Name AS VerType_Name, '' AS VerType_Code, VerifyID AS intType_ID, Name AS strType_Name FROM verify ORDER BY VerifyID");
         }
 
         /// <summary>One verify type.</summary>

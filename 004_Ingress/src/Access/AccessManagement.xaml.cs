@@ -172,15 +172,15 @@ namespace Ingress.Access
                     // are told apart only by Tag[3] and their context menu.
                     foreach (DataRow rowTime in tbTime.Rows)
                     {
-                        TreeViewItem treeViewItemDept = clsTreeViewHelper.CreateTreeViewItem(rowTime["Name"].ToString(), "Time.ico", false, false);
-                        treeViewItemDept.Tag = new object[] { rowTime["TimeSetID"], rowTime["Name"], rowTime["Name"], "TimeZone_Normal" };
+                        TreeViewItem treeViewItemDept = clsTreeViewHelper.CreateTreeViewItem(rowTime["strTS_Description"].ToString(), "Time.ico", false, false);
+                        treeViewItemDept.Tag = new object[] { rowTime["intTS_ID"], rowTime["strTS_Description"], rowTime["strTS_Description"], "TimeZone_Normal" };
                         treeViewItemDept.ContextMenu = conTimeZone;
                         treeViewItem.Items.Add(treeViewItemDept);
                     }
                     foreach (DataRow rowTime in tbHolidayTZ.Rows)
                     {
-                        TreeViewItem treeViewItemDept = clsTreeViewHelper.CreateTreeViewItem(rowTime["Name"].ToString(), "Time.ico", false, false);
-                        treeViewItemDept.Tag = new object[] { rowTime["TimeZoneID"], rowTime["Name"], rowTime["Name"], "TimeZone_Holiday" };
+                        TreeViewItem treeViewItemDept = clsTreeViewHelper.CreateTreeViewItem(rowTime["strZone_Description"].ToString(), "Time.ico", false, false);
+                        treeViewItemDept.Tag = new object[] { rowTime["intZone_ID"], rowTime["strZone_Description"], rowTime["strZone_Description"], "TimeZone_Holiday" };
                         treeViewItemDept.ContextMenu = conHolidayTimeZone;
                         treeViewItem.Items.Add(treeViewItemDept);
                     }
@@ -274,8 +274,8 @@ namespace Ingress.Access
 
                     foreach (DataRow row in tbVerify.Rows)
                     {
-                        TreeViewItem treeViewItemDept = clsTreeViewHelper.CreateTreeViewItem(row["Name"].ToString(), "VerifyType.ico", false, false);
-                        treeViewItemDept.Tag = new object[] { row["VerifyID"], row["Name"], row["Name"], "Verify_Type_Item" };
+                        TreeViewItem treeViewItemDept = clsTreeViewHelper.CreateTreeViewItem(row["strType_Name"].ToString(), "VerifyType.ico", false, false);
+                        treeViewItemDept.Tag = new object[] { row["intType_ID"], row["strType_Name"], row["strType_Name"], "Verify_Type_Item" };
                         treeViewItemDept.ContextMenu = conVerifyItem;
                         treeViewItem.Items.Add(treeViewItemDept);
                     }
@@ -926,7 +926,7 @@ namespace Ingress.Access
                 switch (((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
                 {
                     case "Group":
-                        if (clsFuncs.Update_AccessInformation(sNewValue, sOldValue, "accessgroup", "AccessGroupID", "Name", MainWindow.KoEB5fXsgN, "AccessControl Group", sAction, "AccessControl Group"))
+                        if (clsFuncs.Update_AccessInformation(sNewValue, sOldValue, "AccessGroup", "intGRP_ID", "strGRP_Description", MainWindow.KoEB5fXsgN, "AccessControl Group", sAction, "AccessControl Group"))
                         {
                             ((Object[])MainWindow.YPMBulAOhq.Tag)[1] = sName;
 
@@ -935,7 +935,7 @@ namespace Ingress.Access
                         }
                         break;
                     case "TimeZone_Normal":
-                        if (clsFuncs.Update_AccessInformation(sNewValue, sOldValue, "timeset", "TimeSetID", "Name", MainWindow.KoEB5fXsgN, "TimeSet", sAction, "TimeSet"))
+                        if (clsFuncs.Update_AccessInformation(sNewValue, sOldValue, "TimeSet", "intTS_ID", "strTS_Description", MainWindow.KoEB5fXsgN, "TimeSet", sAction, "TimeSet"))
                         {
                             ((Object[])MainWindow.YPMBulAOhq.Tag)[1] = sName;
                             CallTimeDetailPanel();

@@ -72,6 +72,7 @@ namespace Suite.Tests.Access
             int timeSet = clsSQL.Access_CreateTimeSet(name);
             int holiday = clsSQL.Access_CreateHolidayTimeSet(name + "h");
             int verify = clsSQL.Access_CreateVerify(name + "v");
+            int group = clsSQL.Access_CreateAccessGroup(name, clsSQL.Access_GetUserGroup());
             try
             {
                 // pnlTime's Apply.
@@ -80,6 +81,11 @@ namespace Suite.Tests.Access
                 DataRow set = clsSQL.Access_GetTimeSet(timeSet.ToString()).Rows[0];
                 Assert.Equal(name + "2", set["Name"].ToString());
                 Assert.Equal("night", set["Description"].ToString());
+                // The access tree's renames of a time set and an access group, and the time set's node.
+                Assert.True(clsFuncs.Update_AccessInformation(name + "T", name + "2", "TimeSet", "intTS_ID", "strTS_Description", timeSet, "TimeSet", "", "TimeSet"));
+                Assert.Equal(name + "T", clsSQL.Access_GetTimeSet().Select("intTS_ID = " + timeSet)[0]["strTS_Description"].ToString());
+                Assert.True(clsFuncs.Update_AccessInformation(name + "G", name, "AccessGroup", "intGRP_ID", "strGRP_Description", group, "AccessControl Group", "", "AccessControl Group"));
+                Assert.Equal(name + "G", clsSQL.Access_AccessGroup_GetSingleRecord(group.ToString(), "Name"));
 
                 // The access tree's rename of a holiday time zone, then pnlTimeZone's save of its remarks.
                 Assert.True(clsFuncs.Update_AccessInformation(name + "H", name + "h", "HolidayTimeZone", "intZone_ID", "strZone_Description", holiday, "Holiday TimeSet", "", "Holiday TimeSet"));
@@ -87,11 +93,13 @@ namespace Suite.Tests.Access
                 DataRow zone = clsSQL.Access_GetHolidayTimeZone(holiday.ToString()).Rows[0];
                 Assert.Equal(name + "H", clsSQL.Access_GetHolidayTimeZone().Select("HolidayTZID = " + holiday)[0]["HolidayTZName"].ToString());
                 Assert.Equal(name + "H", zone["Description"].ToString());
+                Assert.Equal(name + "H", clsSQL.Access_GetHolidayTimeZone().Select("intZone_ID = " + holiday)[0]["strZone_Description"].ToString());
                 Assert.Equal("closed", zone["Remarks"].ToString());
 
                 // The access tree's rename of a verify type, then pnlVerify's description.
                 Assert.True(clsFuncs.Update_AccessInformation(name + "V", name + "v", "Verify", "intType_ID", "strType_Name", verify, "Verify", "", "Verify"));
                 Assert.True(clsFuncs.Update_AccessInformation("card", "", "verify", "VerifyID", "Description", verify, "verify", "", "Keterangan"));
+                Assert.Equal(name + "V", clsSQL.Access_GetVerify().Select("intType_ID = " + verify)[0]["strType_Name"].ToString());
                 Assert.Equal(name + "V|card", clsCommon.SQLGetSingleRecord("SELECT CONCAT(Name, '|', Description) FROM verify WHERE VerifyID = @id", new Dictionary<string, object> { ["@id"] = verify }));
             }
             finally
@@ -99,6 +107,7 @@ namespace Suite.Tests.Access
                 clsSQL.Access_RemoveTimeSet(timeSet.ToString());
                 clsSQL.Access_RemoveHolidayTimeZone(holiday.ToString());
                 clsCommon.SQLUpdateCommand("DELETE FROM verify WHERE VerifyID = @id", new Dictionary<string, object> { ["@id"] = verify });
+                clsSQL.Access_RemoveAccessGroup(group.ToString());
             }
         }
 
@@ -138,6 +147,37 @@ namespace Suite.Tests.Access
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @user", p);
                 clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
                 clsSQL.Access_RemoveAccessGroup(group.ToString());
+            }
+        }
+
+        [Fact]
+        public void ATimeSetIsDeletedUnlessAGroupOrAZoneUsesIt()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string name = "D" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int unused = clsSQL.Access_CreateTimeSet(name);
+            int used = clsSQL.Access_CreateTimeSet(name + "u");
+            int group = clsSQL.Access_CreateAccessGroup(name, clsSQL.Access_GetUserGroup());
+            int zone = new Random().Next(100000, 999999);
+            try
+            {
+                // AccessManagement's delete of a time set: refused while either check holds.
+                Assert.False(clsSQL.Access_CheckTimeSetUsed_AccessGroup(unused.ToString()) || clsSQL.Access_CheckTimeSetUsed_Zone(unused.ToString()));
+                Assert.True(clsSQL.Access_RemoveTimeSet(unused.ToString()));
+                Assert.Empty(clsSQL.Access_GetTimeSet(unused.ToString()).Rows);
+
+                Assert.True(clsSQL.Access_UpdateAccessGroup(group.ToString(), name, used.ToString()));
+                Assert.True(clsSQL.Access_CheckTimeSetUsed_AccessGroup(used.ToString()));
+                Assert.True(clsFuncs.InsertZoneFirstCardUnlockTimeset(zone.ToString(), used.ToString()));
+                Assert.True(clsSQL.Access_CheckTimeSetUsed_Zone(used.ToString()));
+            }
+            finally
+            {
+                clsFuncs.RemoveZoneFirstCardUnlock(zone.ToString());
+                clsSQL.Access_RemoveAccessGroup(group.ToString());
+                clsSQL.Access_RemoveTimeSet(unused.ToString());
+                clsSQL.Access_RemoveTimeSet(used.ToString());
             }
         }
     }
