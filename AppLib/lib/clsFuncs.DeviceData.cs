@@ -121,6 +121,7 @@ namespace AppLib.lib
             if (cols.Contains("CommMode")) info.CommunicationMode = clsCommon.ToInt(dr["CommMode"]);
             if (cols.Contains("Baudrate")) info.Baudrate = clsCommon.ToInt(dr["Baudrate"]);
             if (cols.Contains("URL")) info.URL = dr["URL"].ToString();
+            if (cols.Contains("ControllerFlag")) info.ControllerFlag = dr["ControllerFlag"].ToString();
             return info;
         }
 
