@@ -118,6 +118,7 @@ namespace Ingress.Attendance
             GenerateRemarkItem();
             GenerateDataAuditListItem();
             GenerateExportSchedulerItem();
+            GenerateAttendanceSheetItem();
 
             MainWindow._treeViewObj = AttendanceTreeView;
         }
