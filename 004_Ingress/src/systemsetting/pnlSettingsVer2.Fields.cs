@@ -16,8 +16,19 @@ namespace Ingress.systemsetting
         private string displayTemperatureLevel;
         private string displayTimezone;
         private string downloadAttendancePhoto;
-        /// <summary>The day type wages that LoadUI loaded (Store_Attendance compares with them).</summary>
-        private DataTable dtAttendance => dtDayTypeWage;
+        /// <summary>
+        /// The day type wages that LoadUI loaded, which Store_Attendance compares with: its
+        /// include flag (column 3) as the 1/0 that the save compares, where LoadUI reads Y/N.
+        /// </summary>
+        private DataTable dtAttendance
+        {
+            get
+            {
+                DataTable dt = dtDayTypeWage.Copy();
+                foreach (DataRow row in dt.Rows) row[3] = row[3].ToString() == "Y" ? "1" : "0";
+                return dt;
+            }
+        }
         private string s_FirstPageOnly;
         private string s_LastPageOnly;
         private string s_PrintingAllPages;
