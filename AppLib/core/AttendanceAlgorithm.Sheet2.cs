@@ -136,7 +136,8 @@ namespace AppLib.core
         /// Works the overtime of a period's totals under the roster's rules and writes it on the
         /// sheet (shift 0): the worked time (Total) of the period's days whose day type counts
         /// (rows 0 to 3 of DayType_Get: workday, rest day, off day, holiday; all when none are
-        /// given) beyond the "overtime only after" minutes goes into OTOnlyAfter ("H:mm") of the
+        /// given; a day's type as clsFuncs.SheetDayType reads it, a holiday as type 3, none as a
+        /// workday) beyond the "overtime only after" minutes goes into OTOnlyAfter ("H:mm") of the
         /// totals and of the period's last day; with seventh-day overtime on, each day that is the
         /// seventh or later worked day in a row takes its worked time as OT7thDay.
         /// </summary>
@@ -145,16 +146,18 @@ namespace AppLib.core
             if (roster == null || totals == null || totals.Rows.Count == 0 || !totals.Columns.Contains("UserID")) return;
             DataRow sum = totals.Rows[0];
             string userID = sum["UserID"].ToString();
-            DateTime to = clsCommon.ToDateTime(sum["DateTo"]);
+            DateTime from = clsCommon.ToDateTime(sum["DateFrom"]), to = clsCommon.ToDateTime(sum["DateTo"]);
             int worked = 0, inRow = 0;
             DateTime previous = DateTime.MinValue;
-            using (DataTable days = clsSQL.Attn_Get(userID, clsCommon.ToDateTime(sum["DateFrom"]), to))
+            using (DataTable days = clsSQL.Attn_Get(userID, from, to))
+            using (DataTable planner = clsSQL.Planner_Get(from, to))
                 foreach (DataRow day in days.Select("ShiftNo = 0", "WorkDate"))
                 {
                     int minutes = days.Columns.Contains("Total") ? Minutes(day["Total"].ToString()) : 0;
-                    int type = days.Columns.Contains("DayType") ? clsCommon.ToInt(day["DayType"]) : 0;
-                    if (mandatoryDayTypes == null || type < 0 || type >= mandatoryDayTypes.Length || mandatoryDayTypes[type]) worked += minutes;
                     DateTime date = clsCommon.ToDateTime(day["WorkDate"]);
+                    // A day that Generate found a holiday (its Holiday) is of the holiday type.
+                    int type = days.Columns.Contains("Holiday") && day["Holiday"].ToString() != string.Empty ? 3 : Math.Max(0, clsFuncs.SheetDayType(day, planner, userID, date));
+                    if (mandatoryDayTypes == null || type >= mandatoryDayTypes.Length || mandatoryDayTypes[type]) worked += minutes;
                     inRow = minutes == 0 ? 0 : date == previous.AddDays(1) ? inRow + 1 : 1;
                     previous = date;
                     if (roster.Seventh_Day_OT != 0 && inRow >= 7) clsSQL.Attn_Sheet_7thDaysOT_Update(userID, date, "0", day["Total"].ToString());

@@ -250,13 +250,10 @@ namespace AppLib.lib
                     else breaks += Span(punches[i], punches[i + 1], "x", "x");
                 }
 
-            string leave = Field(day, "LeaveType"), holiday = HolidayName(dDate), dayType = Field(day, "DayType");
+            string leave = Field(day, "LeaveType"), holiday = HolidayName(dDate);
             if (leave == string.Empty) leave = PlannedDay(dtPlanner, sUserID, dDate, "LeaveTypeID");
-            if (dayType == string.Empty) dayType = PlannedDay(dtPlanner, sUserID, dDate, "DayTypeID");
             if (holiday == string.Empty) holiday = Field(day, "PublicName");
-            if (dayType == string.Empty) dayType = AttendanceAlgorithm.GetOriginalDayType(sUserID, dDate);
-            // A workday: the roster calendar's 0, the roster import's R.
-            bool isDayOff = leave != string.Empty || holiday != string.Empty || (dayType != string.Empty && dayType != "0" && dayType != "R");
+            bool isDayOff = leave != string.Empty || holiday != string.Empty || SheetDayType(day, dtPlanner, sUserID, dDate) > 0;
             bool isWorkday = iScheduleID >= 0 && !isDayOff;
             bool hasTimes = sche.sche_in != sche.sche_out;
             int scheduleBreak = Span(sche.sche_break, sche.sche_resume, "x", "x");
@@ -277,6 +274,28 @@ namespace AppLib.lib
                     HoursMinutes(scheduleBreak > 0 ? Math.Max(0, breaks - scheduleBreak) : 0), worked > 0 ? "1" : "0", HoursMinutes(late), HoursMinutes(early),
                     punches.Contains(-1) || punches.Count % 2 == 1 ? "1" : string.Empty, isWorkday && punches.Count == 0 ? "1" : string.Empty, holiday,
                     leave, overtime + diffOvertime > 0 ? "1" : string.Empty, diffOvertime > 0 ? "1" : string.Empty });
+        }
+
+        /// <summary>
+        /// The day type of a sheet day (0 workday, 1 rest day, 2 off day, 3 holiday, else the day type's ID; -1 none):
+        /// its own DayType, else the planner's (Planner_Get's DayTypeID), else the roster calendar's.
+        /// </summary>
+        internal static int SheetDayType(DataRow day, DataTable dtPlanner, string sUserID, DateTime dDate)
+        {
+            int dayType = DayTypeNumber(Field(day, "DayType"));
+            if (dayType < 0) dayType = DayTypeNumber(PlannedDay(dtPlanner, sUserID, dDate, "DayTypeID"));
+            if (dayType < 0) dayType = DayTypeNumber(AttendanceAlgorithm.GetOriginalDayType(sUserID, dDate));
+            return dayType;
+        }
+
+        // A day type as its writers store it: the roster calendar's and the duty batch's number, the roster
+        // import's R, O, F, H (workday, rest day, off day, holiday), the holiday list's "Holiday"; -1 none (the user roster's NEG_1).
+        private static int DayTypeNumber(string dayType)
+        {
+            int letter = Array.IndexOf(new[] { "R", "O", "F", "H" }, dayType);
+            if (letter >= 0) return letter;
+            if (dayType == "Holiday") return 3;
+            return int.TryParse(dayType, out int number) && number >= 0 ? number : -1;
         }
 
         // A field of the user's planner day (Planner_Get's columns; read when the table handed in lacks them), else of the public (all users') day.

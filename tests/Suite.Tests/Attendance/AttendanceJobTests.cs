@@ -240,13 +240,13 @@ namespace Suite.Tests.Attendance
             try
             {
                 for (int i = 0; i < 7; i++)
-                    clsSQL.Attn_Sheet_UpdateMultiRecord(user, from.AddDays(i), "0", new[] { "Total", "DayType" }, new[] { "8:00", i == 6 ? "1" : "0" });
-                // The roster: overtime only after 40:00 of the week, seventh-day overtime on; rest days (type 1) do not count.
-                AppLib.model.ObjRoster roster = new AppLib.model.ObjRoster { OT_Only_After = 2400, Seventh_Day_OT = 1 };
+                    clsSQL.Attn_Sheet_UpdateMultiRecord(user, from.AddDays(i), "0", new[] { "Total", "DayType" }, new[] { "8:00", i == 6 ? "1" : i == 5 ? "Holiday" : "0" });
+                // The roster: overtime only after 32:00 of the week, seventh-day overtime on; rest days (type 1) and holidays (the holiday list's "Holiday") do not count.
+                AppLib.model.ObjRoster roster = new AppLib.model.ObjRoster { OT_Only_After = 1920, Seventh_Day_OT = 1 };
                 DataTable totals = clsSQL.Attn_Sheet_GetTotalSum(user, from, to, "0");
-                AttendanceAlgorithm.InsertAttendanceTotalsSum(roster, totals, new[] { true, false, true, true });
+                AttendanceAlgorithm.InsertAttendanceTotalsSum(roster, totals, new[] { true, false, true, false });
 
-                // Six counted days of 8:00 are 48:00, 8:00 past the 40:00; the seventh day in a row takes its 8:00.
+                // Five counted days of 8:00 are 40:00, 8:00 past the 32:00; the seventh day in a row takes its 8:00.
                 Assert.Equal("8:00", totals.Rows[0]["OTOnlyAfter"]);
                 Assert.Equal("8:00", clsSQL.Attn_Sheet_GetSingleRecord(user, to, "0", "OTOnlyAfter"));
                 Assert.Equal("8:00", clsSQL.Attn_Sheet_GetSingleRecord(user, to, "0", "OT7thDay"));
