@@ -86,17 +86,24 @@ namespace AppLib.Data
 
         public static DataSet Report_GetDetailedETC(object start, object end, string userIDs, bool workOTTotal, int originalClocking, bool showZeroHour, bool ratePerHour, bool shortOnly, string userRoleDepartment, string languageCode, bool activeOnly)
         {
-            return InDataSet(AttendanceRows(start, end, userIDs, userRoleDepartment), "dtDetailedETC");
+            return InDataSet(AttendanceRows(start, end, userIDs, userRoleDepartment), "ReportResult");
         }
 
-        /// <summary>The tardiness values (the kinds chosen, ';'-separated, e.g. "LateIn;EarlyOut"; empty: all) of the users.</summary>
+        // The sheet values (as Generate writes them) of the tardiness panel's kinds, in its flags' order: Absent;EarlyOut;ExtendedBreak;LateIn;MissPunch;OnLeave;OT.
+        private static readonly string[] TardinessNames = { "Absent", "EarlyOut", "ExtendedBreak", "LateIn", "MissPunch", "LeaveType", "OT" };
+
+        /// <summary>
+        /// The tardiness values of the users: those of the kinds whose flag is 1 (the panel's
+        /// "1;0;0;1;0;0;0;..." in the order of TardinessNames, ';' or ','; none: all), of the days that have them (not empty, 0 or 0:00).
+        /// </summary>
         public static DataSet Report_GetTardiness(object start, object end, string userIDs, string kinds, bool departmentTotal, int groupTotalType, string userRoleDepartment, string languageCode, bool activeOnly)
         {
             DataTable dt = AttendanceRows(start, end, userIDs, userRoleDepartment);
-            HashSet<string> wanted = new HashSet<string>((kinds ?? string.Empty).Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(k => k.Trim()), StringComparer.OrdinalIgnoreCase);
+            string[] flags = (kinds ?? string.Empty).Split(';', ',');
+            HashSet<string> wanted = new HashSet<string>(TardinessNames.Where((name, i) => i < flags.Length && flags[i].Trim() == "1"));
             if (wanted.Count > 0)
             {
-                foreach (DataRow row in dt.Select().Where(r => !wanted.Contains(r["Name"].ToString())))
+                foreach (DataRow row in dt.Select().Where(r => !wanted.Contains(r["Name"].ToString()) || new[] { "", "0", "0:00" }.Contains(r["Value"].ToString())))
                     row.Delete();
                 dt.AcceptChanges();
             }
@@ -122,12 +129,12 @@ namespace AppLib.Data
 
         public static DataSet Report_GetGrossWages(object start, object end, string userIDs, string userRoleDepartment, bool showZeroHour, bool showRateHour, bool showJobCost, object wages, bool activeOnly)
         {
-            return InDataSet(WagesRows(start, end, userIDs, userRoleDepartment), "dtGrossWages");
+            return InDataSet(WagesRows(start, end, userIDs, userRoleDepartment), "Gross_Wages");
         }
 
         public static DataSet Report_GetWeeklyWages(object start, object end, string userIDs, string userRoleDepartment, bool activeOnly)
         {
-            return InDataSet(WagesRows(start, end, userIDs, userRoleDepartment), "dtWeeklyWages");
+            return InDataSet(WagesRows(start, end, userIDs, userRoleDepartment), "Weekly_Wages");
         }
 
         /// <summary>The users of the pay classes (a list of IDs; empty: all) with their values between two days.</summary>
