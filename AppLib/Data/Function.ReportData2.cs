@@ -72,7 +72,7 @@ namespace AppLib.Data
 
         /// <summary>
         /// The calendar days of the rosters (a list of IDs; empty: all) between two dates (table
-        /// "dtDutyCalendar"); with showEmployee also the rosters' users (table "dtEmployee").
+        /// "Work", the DataMember pnlReport_DutyCalendar binds); with showEmployee also the rosters' users (table "dtEmployee").
         /// </summary>
         public static DataSet Report_GetDutyCalendar(DateTime from, DateTime to, string rosterIDs, bool showEmployee, string userRoleDepartment)
         {
@@ -81,7 +81,7 @@ namespace AppLib.Data
             DataTable days = clsCommon.SQLDataTable("SELECT c.RosterID, r.RosterName, c.WorkDate, c.Name, c.Value FROM rostercalendar c JOIN roster r ON r.RosterID = c.RosterID" +
                 " WHERE c.WorkDate BETWEEN @from AND @to" + InList("c.RosterID", rosterIDs, p, "r") + " ORDER BY r.RosterName, c.WorkDate, c.Name", p);
             if (days.Rows.Count == 0) return ds;
-            days.TableName = "dtDutyCalendar";
+            days.TableName = "Work";
             ds.Tables.Add(days);
             if (showEmployee)
             {

@@ -110,7 +110,7 @@ namespace AppLib.Data
         {
             DataSet dataSet = new DataSet();
             DataTable remarks = clsCommon.SQLDataTable("SELECT RemarkID, Remark, WorkCode, Description FROM remark ORDER BY Remark");
-            remarks.TableName = "Remark";
+            remarks.TableName = "Remark_DB"; // the DataMember pnlReport_RemarkListing binds
             dataSet.Tables.Add(remarks);
             DataTable rates = clsCommon.SQLDataTable("SELECT r.RemarkID, r.RateName, r.RateValue FROM remarkrate r ORDER BY r.RemarkID, r.RateName");
             rates.TableName = "RemarkRate";

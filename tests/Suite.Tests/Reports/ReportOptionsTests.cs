@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using AppLib;
 using AppLib.Data;
 using AppLib.Data.model;
@@ -88,6 +90,30 @@ namespace Suite.Tests.Reports
             finally
             {
                 clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = @user", new Dictionary<string, object> { ["@user"] = user });
+            }
+        }
+
+        [Fact]
+        public void TheDutyCalendarAndRemarkListingHandTheirRowsUnderTheTablesTheirPanelsBind()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string roster = new Random().Next(100000, 999999).ToString();
+            DateTime day = new DateTime(2031, 9, 3);
+            var p = new Dictionary<string, object> { ["@r"] = "Remark " + roster };
+            try
+            {
+                clsSQL.Roster_Create(roster, roster, "Shift A", 1);
+                clsSQL.Roster_Calendar_UpdateSingleRecord(roster, day, "SHIFT_3", "5");
+                clsCommon.SQLUpdateCommand("INSERT INTO remark (Remark) VALUES (@r)", p);
+                // pnlReport_DutyCalendar binds DataMember "Work", pnlReport_RemarkListing "Remark_DB".
+                Assert.Contains(Function.Report_GetDutyCalendar(day, day, roster, false, "0").Tables["Work"].Rows.Cast<DataRow>(), r => r["Value"].ToString() == "5");
+                Assert.Contains(Function.Report_GetRemarkListing().Tables["Remark_DB"].Rows.Cast<DataRow>(), r => r["Remark"].Equals(p["@r"]));
+            }
+            finally
+            {
+                clsSQL.Roster_Remove(roster);
+                clsCommon.SQLUpdateCommand("DELETE FROM remark WHERE Remark = @r", p);
             }
         }
     }
