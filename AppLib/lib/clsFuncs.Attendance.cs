@@ -251,7 +251,9 @@ namespace AppLib.lib
                 }
 
             string leave = Field(day, "LeaveType"), holiday = HolidayName(dDate);
-            if (leave == string.Empty) leave = PlannedDay(dtPlanner, sUserID, dDate, "LeaveTypeID");
+            // "-1" is the user roster's empty leave cell (NEG_1), as for its day type.
+            if (leave == string.Empty || leave == "-1") leave = PlannedDay(dtPlanner, sUserID, dDate, "LeaveTypeID");
+            if (leave == "-1") leave = string.Empty;
             if (holiday == string.Empty) holiday = Field(day, "PublicName");
             bool isDayOff = leave != string.Empty || holiday != string.Empty || SheetDayType(day, dtPlanner, sUserID, dDate) > 0;
             bool isWorkday = iScheduleID >= 0 && !isDayOff;

@@ -107,6 +107,9 @@ namespace Suite.Tests.Attendance
                     .SetData(batchUsers.Rows.Add(user));
                 Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO holiday (Name, StartDate, EndDate) VALUES (@n, @d, @d)", new Dictionary<string, object> { { "@n", user }, { "@d", holiday } }));
                 clsSQL.Attn_Sheet_UpdateSingleRecord(user, leave, "0", "LeaveType", "AL");
+                // The user roster stores its empty leave and day type cells as -1 (the second day stays a workday).
+                clsSQL.Attn_Sheet_UpdateSingleRecord(user, day.AddDays(1), "0", "LeaveType", "-1");
+                clsSQL.Attn_Sheet_UpdateSingleRecord(user, day.AddDays(1), "0", "DayType", "-1");
                 foreach (string t in new[] { "08:07", "12:00", "13:10", "18:40" })
                     Assert.True(clsSQL.AuditData_Create("SN7", user, "1", day.ToString("yyyy-MM-dd ") + t + ":00", "0", "0", "", "", ""));
                 foreach (string t in new[] { "09:00", "12:30" })
