@@ -47,7 +47,7 @@ namespace Ingress.reports
             this.fRowPrgBar.Height = new GridLength(0, GridUnitType.Pixel);
             this.btnGenerate.Content = clsFuncs.PopulateMultilangual("Generate");
 
-            DateTime start = DateTime.Now, end = DateTime.Now;
+            DateTime start = DateTime.Today, end = DateTime.Today;
             if (mode == "WEEKLY")
                 Function.GetDateSelection_kw(AppLib.Data.DateSelection.ThisWeek, ref start, ref end);
             else if (mode != "DAILY")
