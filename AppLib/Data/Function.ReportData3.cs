@@ -89,6 +89,20 @@ namespace AppLib.Data
             return InDataSet(AttendanceRows(start, end, userIDs, userRoleDepartment), "ReportResult");
         }
 
+        /// <summary>
+        /// The users' leave days between two days as Generate leaves them (the sheet's LeaveType: a leave
+        /// type's ID, or its code, which is its name; none is empty or -1), with the leave type's name
+        /// (table "dtOnLeaveListing", the DataMember pnlReport_OnLeaveListing binds).
+        /// </summary>
+        public static DataSet Report_GetOnLeaveListing(DateTime from, DateTime to, string userIDs, string userRoleDepartment)
+        {
+            Dictionary<string, object> p = P("@from", from.Date, "@to", to.Date);
+            return InDataSet(clsCommon.SQLDataTable("SELECT a.UserID, u.Name AS UserName, u.EmployeeID, COALESCE(d.DepartmentName, '') AS DepartmentName, a.WorkDate, a.Value AS LeaveType," +
+                " COALESCE(l.Name, a.Value) AS LeaveTypeName FROM attendancesheet a JOIN users u ON u.UserID = a.UserID LEFT JOIN department d ON d.DepartmentID = u.DepartmentID" +
+                " LEFT JOIN leavetype l ON CAST(l.LeaveTypeID AS CHAR) = a.Value WHERE a.Name = 'LeaveType' AND a.Value NOT IN ('', '-1') AND a.WorkDate BETWEEN @from AND @to" +
+                InList("a.UserID", userIDs, p, "u") + RoleDepartments("u.DepartmentID", userRoleDepartment, p) + " ORDER BY DepartmentName, a.UserID, a.WorkDate", p), "dtOnLeaveListing");
+        }
+
         // The sheet values (as Generate writes them) of the tardiness panel's kinds, in its flags' order: Absent;EarlyOut;ExtendedBreak;LateIn;MissPunch;OnLeave;OT.
         private static readonly string[] TardinessNames = { "Absent", "EarlyOut", "ExtendedBreak", "LateIn", "MissPunch", "LeaveType", "OT" };
 

@@ -85,5 +85,23 @@ namespace Suite.Tests.Reports
                 Assert.Equal("0:40", Value(dt, "OT"));
             });
         }
+
+        [Fact]
+        public void TheOnLeaveListingShowsTheLeaveDayWithItsLeaveTypesNameUnderTheTableItsPanelShows()
+        {
+            OnGeneratedDay(user =>
+            {
+                string annual = clsSQL.LeaveType_Create(user, "Annual").ToString();
+                try
+                {
+                    // The day planned as the leave type (its ID on the sheet), generated again: Generate keeps it.
+                    clsSQL.Attn_Sheet_UpdateSingleRecord(user, Day, "0", "LeaveType", annual);
+                    clsFuncs.ReCalculateAttendanceSheet(clsSQL.Sche_Get(), null, null, clsSQL.Attn_Get(user, Day, Day), null, user, Day, new[] { -1, -1, -1 }, false);
+                    DataRow row = Function.Report_GetOnLeaveListing(Day, Day, user, "0").Tables["dtOnLeaveListing"].Rows.Cast<DataRow>().Single();
+                    Assert.Equal(new object[] { Day, annual, user }, new[] { row["WorkDate"], row["LeaveType"], row["LeaveTypeName"] });
+                }
+                finally { clsSQL.LeaveType_Remove(annual); }
+            });
+        }
     }
 }
