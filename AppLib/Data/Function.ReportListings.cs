@@ -128,6 +128,22 @@ namespace AppLib.Data
             return clsCommon.SQLDataTable(sql, parameters);
         }
     
+        /// <summary>
+        /// The departments (within the system user's), each with the department above it (empty at
+        /// the top) and how many active users it holds; table "Department".
+        /// </summary>
+        public static DataSet Report_GetDepartmentListing(string userRoleDepartment)
+        {
+            Dictionary<string, object> parameters = new Dictionary<string, object>();
+            DataTable departments = clsCommon.SQLDataTable("SELECT d.DepartmentID, d.DepartmentName, COALESCE(p.DepartmentName, '') AS ParentName, " +
+                "(SELECT COUNT(*) FROM users u WHERE u.DepartmentID = d.DepartmentID AND u.IsTerminated = '0') AS UserCount FROM department d " +
+                "LEFT JOIN department p ON p.DepartmentID = d.ParentID WHERE 1 = 1" + RoleDepartments("d.DepartmentID", userRoleDepartment, parameters) + " ORDER BY d.DepartmentName", parameters);
+            departments.TableName = "Department"; // the DataMember pnlReport_DepartmentListing binds
+            DataSet dataSet = new DataSet();
+            dataSet.Tables.Add(departments);
+            return dataSet;
+        }
+
         /// <summary>The users listed (all when none), limited to the system user's departments, with their department and card.</summary>
         public static DataTable Report_GetUserListing(string userIDs, string userRoleDepartment, string languageCode, bool activeOnly)
         {
