@@ -221,7 +221,7 @@ namespace AppLib.Data
                 " LEFT JOIN eventtype t ON t.EventID = e.eventtype AND t.Kind = e.source LEFT JOIN users u ON u.UserID = e.userid" +
                 " WHERE e.eventtime BETWEEN @from AND @to" + events + doors + InList("e.userid", userIDs, p, "u") +
                 " ORDER BY " + OrderColumn(new[] { "e.eventtime", "e.userid", "e.eventtype" }, sortBy) + SortDirection(direction), p);
-            dt.TableName = "dtEventLog";
+            dt.TableName = "tblEventLog";
             return dt;
         }
 
