@@ -62,6 +62,7 @@ namespace Ingress.reports
                 if (this.dtDateFrom > this.dtDateTo)
                 {
                     MainWindow.ShowMessageBox(clsLanguage.Msg_EndDateStartDate, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    this.fRowPrgBar.Height = new GridLength(0, GridUnitType.Pixel);
                     return;
                 }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using AppLib;
 using AppLib.Data;
 using AppLib.IngressLib;
@@ -9,7 +10,7 @@ using Xunit;
 
 namespace Suite.Tests.Reports
 {
-    /// <summary>The entry/exit report's read of the door events, as pnlReport_EntryExit calls it, against the MariaDB that .ci/db starts.</summary>
+    /// <summary>The entry/exit, transaction and health screen listings' reads, as their panels call them, against the MariaDB that .ci/db starts.</summary>
     [Collection("SystemSettings")]
     public class EntryExitReportTests
     {
@@ -32,6 +33,32 @@ namespace Suite.Tests.Reports
             finally
             {
                 clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE userid = @u", p);
+            }
+        }
+
+        [Fact]
+        public void TheTransactionAndHealthScreenListingsShowTheUsersPunchAndScreeningOfThePeriod()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string user = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var p = new Dictionary<string, object> { ["@u"] = user };
+            DateTime day = new DateTime(2031, 9, 3);
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@u, 'Ann')", p);
+                Assert.True(clsSQL.AuditData_Create("SN7", user, "1", "2031-09-03 08:20:00", "0", "0", "", "", ""));
+                Assert.True(Function.HealthScreening_SaveRow("", user, "08:20", "2031-09-03", "36.6", "Yes", ""));
+                // pnlReport_TransactionListing and pnlReport_HealthScreenListing, the day's range and the user picked.
+                DataTable punches = Function.Report_GetUserMovement("'" + user + "'", "0", "EN", day, day.AddDays(1).AddSeconds(-1), true, false);
+                Assert.Equal(new DateTime(2031, 9, 3, 8, 20, 0), Convert.ToDateTime(Assert.Single(punches.Rows.Cast<DataRow>())["checktime"]));
+                Assert.Equal("36.6", Assert.Single(Function.Report_GetHealthScreenSummary(day, day, "'" + user + "'", "0", "EN", 0, true)).Temperature);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid = @u", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM healthscreening WHERE UserId = @u", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
             }
         }
     }
