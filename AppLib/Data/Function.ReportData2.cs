@@ -15,7 +15,7 @@ namespace AppLib.Data
         }
 
         /// <summary>
-        /// The audit trail between two times (table "dtAuditTrail"), of one module (its name as
+        /// The audit trail between two times (table "dtResult", the DataMember pnlReport_Log_Client binds), of one module (its name as
         /// the entries store it; "0" or empty: all) and one system user (empty: all), sorted by
         /// time, user or module (order 0, 1, 2).
         /// </summary>
@@ -30,7 +30,7 @@ namespace AppLib.Data
                 (string.IsNullOrEmpty(userName) ? string.Empty : " AND a.username = @user") +
                 " ORDER BY " + OrderColumn(new[] { "a.logtime", "a.username", "a.tablename" }, orderBy) + SortDirection(direction);
             DataTable dt = clsCommon.SQLDataTable(sql, p);
-            dt.TableName = "dtAuditTrail";
+            dt.TableName = "dtResult";
             DataSet ds = new DataSet();
             ds.Tables.Add(dt);
             return ds;
