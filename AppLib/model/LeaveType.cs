@@ -7,5 +7,9 @@ namespace AppLib.model
         public string sLeave { get; set; }
         public string sLeaveTypeName { get; set; }
         public int iLeaveTypeCode { get; set; }
+        public int LeaveTypeID { get { return iLeave; } }
+        public int iLean { get { return iLeave; } }
+        public string LeaveTypeName { get { return sLeave; } }
+        public string sLean { get { return sLeave; } }
     }
 }

@@ -1,9 +1,12 @@
 namespace AppLib.Data.model
 {
-    /// <summary>An access group as the user screen's access group combo lists it.</summary>
+    /// <summary>An access group as the user screens' access group combos list it
+    /// (also under the new user window's names).</summary>
     public class AccessGroupSelection
     {
         public int accessLic { get; set; }
         public string accessName { get; set; }
+        public int Acc_Timezone_ID { get { return accessLic; } }
+        public string NAME { get { return accessName; } }
     }
 }

@@ -4,5 +4,7 @@ namespace AppLib.Data.model
     {
         public string Selection { get; set; }
         public int Time { get; set; }
+        public string TimeValue { get { return Selection; } }
+        public int TimeKey { get { return Time; } }
     }
 }

@@ -43,5 +43,33 @@ namespace Suite.Tests.AppLibTests
                 clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @id", new Dictionary<string, object> { ["@id"] = device });
             }
         }
+
+        [Fact]
+        public void TheUserAndRosterPickListsHaveTheMembersTheirScreensBind()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            // Each list with the display and value members its screens set (AddNewUser, pnlUser, winMultipleChange,
+            // ReadFromFile/USB/AD, ImportFromDevice, pnlRoster, pnlRosterShift, winUserDutyBatch, winRosterBatch, ExportToDevice).
+            var bound = new List<Tuple<System.Collections.IList, string[]>>
+            {
+                Tuple.Create((System.Collections.IList)clsFuncs.List_GetPrivilege(), new[] { "PrivilegeName", "PrivilegeID", "de", "lic", "UsergroupName" }),
+                Tuple.Create((System.Collections.IList)clsFuncs.List_GetAllPayClass(), new[] { "PayClassName", "PayClassID", "PayClass", "description", "value" }),
+                Tuple.Create((System.Collections.IList)clsFuncs.List_GetMaritalStatus(), new[] { "NAME", "ID", "DisplayName", "ValueMember" }),
+                Tuple.Create((System.Collections.IList)clsFuncs.List_GetAllRoster(), new[] { "GroupName", "GroupID", "RosterGroupID", "sName", "iGroupRosterID", "hName", "hID", "sDescription", "idRoster", "dpName", "dpLic" }),
+                Tuple.Create((System.Collections.IList)clsFuncs.List_GetPayType(), new[] { "PayTypeName", "PayTypeID", "payDescr", "payLic" }),
+                Tuple.Create((System.Collections.IList)Function.List_GetAllAccess(), new[] { "NAME", "Acc_Timezone_ID" }),
+                Tuple.Create((System.Collections.IList)Function.List_GetDepartment(), new[] { "DeptName", "DeptID", "sDescription", "idDepartment", "section", "deptID" }),
+                Tuple.Create((System.Collections.IList)clsFuncs.List_GetYear(2026), new[] { "YearList", "Year", "Text", "Value" }),
+                Tuple.Create((System.Collections.IList)clsFuncs.List_GetAllLeaveType(), new[] { "LeaveTypeName", "LeaveTypeID", "sLean", "iLean" }),
+                Tuple.Create((System.Collections.IList)Function.List_GetUserRecentTimeOption(), new[] { "TimeValue", "TimeKey" }),
+            };
+            foreach (var list in bound)
+                foreach (string member in list.Item2)
+                    Assert.True(System.ComponentModel.TypeDescriptor.GetProperties(list.Item1.GetType().GetGenericArguments()[0]).Find(member, true) != null, member);
+            var year = clsFuncs.List_GetYear(2026).Last();
+            Assert.Equal(2027, year.Year);
+            Assert.Equal("2027", year.YearList);
+        }
     }
 }
