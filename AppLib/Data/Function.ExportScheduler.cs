@@ -49,13 +49,13 @@ namespace AppLib.Data
         }
 
         // The columns of pnlExportSchedular's list: the users and departments as ID lists (userID/UserName, deptID/DeptName)
-        // and empty username/userCount that the list fills in; status ("1" when enabled) and commandSchedule (its ID) for its run.
+        // and empty username/userCount that the list fills in; imgEnabled (the Enabled flag its column shows); status ("1" when enabled) and commandSchedule (its ID) for its run.
         private const string ExportSchedulerList =
             "SELECT e.ID AS reportID, ExportType AS name, ExportType, TemplateType AS ReportTemplateType, Every AS every, Data AS data," +
             " RunTime AS runtime, Start_Run AS startRun, Enabled AS enabled, Description AS description, '' AS language, LastRun, createdate," +
             " IFNULL(Opt_user, '') AS userID, IFNULL(Opt_user, '') AS UserName, IFNULL(Opt_department, '') AS deptID," +
             " IFNULL(Opt_department, '') AS DeptName, '' AS username, '' AS userCount," +
-            " CASE WHEN Enabled = '" + clsConst.YesNo_Yes + "' THEN '1' ELSE '0' END AS status, CAST(e.ID AS CHAR) AS commandSchedule FROM exportscheduler e";
+            " CASE WHEN Enabled = '" + clsConst.YesNo_Yes + "' THEN '1' ELSE '0' END AS status, CAST(e.ID AS CHAR) AS commandSchedule, Enabled AS imgEnabled FROM exportscheduler e";
 
         /// <summary>The current system user's export schedules.</summary>
         public static DataTable GetAllExportScheduler()

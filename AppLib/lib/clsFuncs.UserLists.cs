@@ -73,7 +73,7 @@ namespace AppLib.lib
             using (DataTable dt = clsCommon.SQLDataTable("SELECT LeaveTypeID, Name FROM leavetype ORDER BY Name"))
             {
                 foreach (DataRow row in dt.Rows)
-                    list.Add(new LeaveType { iLeave = clsCommon.ToInt(row["LeaveTypeID"]), sLeave = row["Name"].ToString(), sLeaveTypeName = row["Name"].ToString() });
+                    list.Add(new LeaveType { iLeave = clsCommon.ToInt(row["LeaveTypeID"]), sLeave = row["Name"].ToString(), sLeaveTypeName = row["Name"].ToString(), iLeaveTypeCode = clsCommon.ToInt(row["LeaveTypeID"]) });
             }
             return list;
         }

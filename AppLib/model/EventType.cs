@@ -4,5 +4,6 @@ namespace AppLib.model
     {
         public string sEventType { get; set; }
         public string sName { get; set; }
+        public string Name { get { return sName; } }
     }
 }

@@ -71,5 +71,31 @@ namespace Suite.Tests.AppLibTests
             Assert.Equal(2027, year.Year);
             Assert.Equal("2027", year.YearList);
         }
+
+        [Fact]
+        public void TheSchedulerListsZoneEventAndUserLeavePickersHaveWhatTheirScreensBind()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            // pnlExportSchedular's and pnlReportScheduler's imgEnabled columns.
+            Assert.True(Function.GetAllExportScheduler_All().Columns.Contains("imgEnabled"));
+            Assert.True(Function.GetAllReportScheduler(string.Empty).Columns.Contains("imgEnabled"));
+            // pnlZoneDevice's trigger conditions: display and value members of its AppLib.model.EventType items.
+            var eventType = System.ComponentModel.TypeDescriptor.GetProperties(typeof(AppLib.model.EventType));
+            Assert.NotNull(eventType.Find(AppLib.Constants.SYMBOL.NAME, true));
+            Assert.NotNull(eventType.Find(AppLib.Constants.DeviceManagement.COL_EVENT_TYPE, true));
+            // pnlUser's leave type picker returns the leave type's ID (its value member iLeaveTypeCode).
+            string name = "sweep" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            clsCommon.SQLUpdateCommand("INSERT INTO leavetype (Name) VALUES (@n)", new Dictionary<string, object> { ["@n"] = name });
+            try
+            {
+                int id = clsCommon.ToInt(clsCommon.SQLDataTable("SELECT LeaveTypeID FROM leavetype WHERE Name = @n", new Dictionary<string, object> { ["@n"] = name }).Rows[0][0]);
+                Assert.Equal(id, clsFuncs.List_GetAllLeaveType().Single(l => l.sLeaveTypeName == name).iLeaveTypeCode);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM leavetype WHERE Name = @n", new Dictionary<string, object> { ["@n"] = name });
+            }
+        }
     }
 }
