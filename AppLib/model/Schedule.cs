@@ -5,5 +5,6 @@ namespace AppLib.model
         public bool bIsChecked { get; set; }
         public int iSchedule { get; set; }
         public string sSchedule { get; set; }
+        public int ScheduleID { get { return iSchedule; } }
     }
 }

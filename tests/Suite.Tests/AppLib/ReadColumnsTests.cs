@@ -84,6 +84,8 @@ namespace Suite.Tests.AppLibTests
             var eventType = System.ComponentModel.TypeDescriptor.GetProperties(typeof(AppLib.model.EventType));
             Assert.NotNull(eventType.Find(AppLib.Constants.SYMBOL.NAME, true));
             Assert.NotNull(eventType.Find(AppLib.Constants.DeviceManagement.COL_EVENT_TYPE, true));
+            // pnlUser's schedule pickers: ScheduleStore.COL_SCHEDULE on its AppLib.model.Schedule items.
+            Assert.NotNull(System.ComponentModel.TypeDescriptor.GetProperties(typeof(AppLib.model.Schedule)).Find(AppLib.model.ScheduleStore.COL_SCHEDULE, true));
             // pnlUser's leave type picker returns the leave type's ID (its value member iLeaveTypeCode).
             string name = "sweep" + Guid.NewGuid().ToString("N").Substring(0, 8);
             clsCommon.SQLUpdateCommand("INSERT INTO leavetype (Name) VALUES (@n)", new Dictionary<string, object> { ["@n"] = name });
