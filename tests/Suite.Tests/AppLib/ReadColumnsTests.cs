@@ -43,5 +43,61 @@ namespace Suite.Tests.AppLibTests
                 clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @id", new Dictionary<string, object> { ["@id"] = device });
             }
         }
+
+        [Fact]
+        public void TheUserAndRosterPickListsHaveTheMembersTheirScreensBind()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            // Each list with the display and value members its screens set (AddNewUser, pnlUser, winMultipleChange,
+            // ReadFromFile/USB/AD, ImportFromDevice, pnlRoster, pnlRosterShift, winUserDutyBatch, winRosterBatch, ExportToDevice).
+            var bound = new List<Tuple<System.Collections.IList, string[]>>
+            {
+                Tuple.Create((System.Collections.IList)clsFuncs.List_GetPrivilege(), new[] { "PrivilegeName", "PrivilegeID", "de", "lic", "UsergroupName" }),
+                Tuple.Create((System.Collections.IList)clsFuncs.List_GetAllPayClass(), new[] { "PayClassName", "PayClassID", "PayClass", "description", "value" }),
+                Tuple.Create((System.Collections.IList)clsFuncs.List_GetMaritalStatus(), new[] { "NAME", "ID", "DisplayName", "ValueMember" }),
+                Tuple.Create((System.Collections.IList)clsFuncs.List_GetAllRoster(), new[] { "GroupName", "GroupID", "RosterGroupID", "sName", "iGroupRosterID", "hName", "hID", "sDescription", "idRoster", "dpName", "dpLic" }),
+                Tuple.Create((System.Collections.IList)clsFuncs.List_GetPayType(), new[] { "PayTypeName", "PayTypeID", "payDescr", "payLic" }),
+                Tuple.Create((System.Collections.IList)Function.List_GetAllAccess(), new[] { "NAME", "Acc_Timezone_ID" }),
+                Tuple.Create((System.Collections.IList)Function.List_GetDepartment(), new[] { "DeptName", "DeptID", "sDescription", "idDepartment", "section", "deptID" }),
+                Tuple.Create((System.Collections.IList)clsFuncs.List_GetYear(2026), new[] { "YearList", "Year", "Text", "Value" }),
+                Tuple.Create((System.Collections.IList)clsFuncs.List_GetAllLeaveType(), new[] { "LeaveTypeName", "LeaveTypeID", "sLean", "iLean" }),
+                Tuple.Create((System.Collections.IList)Function.List_GetUserRecentTimeOption(), new[] { "TimeValue", "TimeKey" }),
+            };
+            foreach (var list in bound)
+                foreach (string member in list.Item2)
+                    Assert.True(System.ComponentModel.TypeDescriptor.GetProperties(list.Item1.GetType().GetGenericArguments()[0]).Find(member, true) != null, member);
+            var year = clsFuncs.List_GetYear(2026).Last();
+            Assert.Equal(2027, year.Year);
+            Assert.Equal("2027", year.YearList);
+        }
+
+        [Fact]
+        public void TheSchedulerListsZoneEventAndUserLeavePickersHaveWhatTheirScreensBind()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            // pnlExportSchedular's and pnlReportScheduler's imgEnabled columns.
+            Assert.True(Function.GetAllExportScheduler_All().Columns.Contains("imgEnabled"));
+            Assert.True(Function.GetAllReportScheduler(string.Empty).Columns.Contains("imgEnabled"));
+            // pnlZoneDevice's trigger conditions: display and value members of its AppLib.model.EventType items.
+            var eventType = System.ComponentModel.TypeDescriptor.GetProperties(typeof(AppLib.model.EventType));
+            Assert.NotNull(eventType.Find(AppLib.Constants.SYMBOL.NAME, true));
+            Assert.NotNull(eventType.Find(AppLib.Constants.DeviceManagement.COL_EVENT_TYPE, true));
+            // pnlUser's schedule pickers: ScheduleStore.COL_SCHEDULE on its AppLib.model.Schedule items.
+            Assert.NotNull(System.ComponentModel.TypeDescriptor.GetProperties(typeof(AppLib.model.Schedule)).Find(AppLib.model.ScheduleStore.COL_SCHEDULE, true));
+            // pnlUser's leave type picker returns the leave type's ID (its value member iLeaveTypeCode).
+            string name = "sweep" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            clsCommon.SQLUpdateCommand("INSERT INTO leavetype (Name) VALUES (@n)", new Dictionary<string, object> { ["@n"] = name });
+            try
+            {
+                int id = clsCommon.ToInt(clsCommon.SQLDataTable("SELECT LeaveTypeID FROM leavetype WHERE Name = @n", new Dictionary<string, object> { ["@n"] = name }).Rows[0][0]);
+                Assert.Equal(id, clsFuncs.List_GetAllLeaveType().Single(l => l.sLeaveTypeName == name).iLeaveTypeCode);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM leavetype WHERE Name = @n", new Dictionary<string, object> { ["@n"] = name });
+            }
+        }
     }
 }
