@@ -215,11 +215,31 @@ namespace AppLib.lib
             return clsCommon.SQLGetSingleRecord("SELECT Value FROM schedulesetting WHERE ScheduleID = @id AND Name = @name", P("@id", scheduleID, "@name", name));
         }
 
-        /// <summary>The week days of a schedule, one row per day (ScheduleID, Weekday and a column per field).</summary>
+        // The weekly schedule panel (pnlSchedule) shows and reads a day's fields under the first name, saves them under the second
+        // (the day itself as ID, its name as WEEK_DAY, which its save compares with Day).
+        private static readonly string[,] ScheduleWeekdayAliases =
+        {
+            { "ID", "Weekday" }, { "WeekDay", "WEEK_DAY" }, { "Day", "WEEK_DAY" }, { "MinIn", "MIN_IN" }, { "MinBreak", "MIN_BREAK" },
+            { "MinResume", "MIN_RESUME" }, { "MinOut", "MIN_OUT" }, { "MinOT", "MIN_OT" }, { "MinDone", "MIN_DONE" },
+        };
+
+        /// <summary>
+        /// The week days of a schedule, one row per day (ScheduleID, Weekday and a column per field); the
+        /// weekly panel's fields also under the names its week grid shows (editable copies, not expressions).
+        /// </summary>
         public static DataTable Schedule_GetScheduleWeekday(string scheduleID)
         {
-            return Pivot(clsCommon.SQLDataTable("SELECT ScheduleID, Weekday, Name, Value FROM scheduleweekday WHERE ScheduleID = @id ORDER BY Weekday",
+            DataTable dt = Pivot(clsCommon.SQLDataTable("SELECT ScheduleID, Weekday, Name, Value FROM scheduleweekday WHERE ScheduleID = @id ORDER BY Weekday",
                 P("@id", scheduleID)), "ScheduleID", "Weekday");
+            for (int i = 0; i < ScheduleWeekdayAliases.GetLength(0); i++)
+            {
+                string alias = ScheduleWeekdayAliases[i, 0], saved = ScheduleWeekdayAliases[i, 1];
+                if (!dt.Columns.Contains(saved)) dt.Columns.Add(saved, typeof(string));
+                if (dt.Columns.Cast<DataColumn>().Any(c => c.ColumnName == alias)) continue;
+                dt.Columns.Add(alias, dt.Columns[saved].DataType);
+                foreach (DataRow row in dt.Rows) row[alias] = row[saved];
+            }
+            return dt;
         }
 
         /// <summary>The week days of a schedule (the day-name format is the screen's concern).</summary>

@@ -274,6 +274,9 @@ namespace Suite.Tests.Attendance
                 // Its load, and the next save's comparison.
                 DataRow loaded = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0];
                 Assert.Equal(new object[] { "15", "2", "5", "30", "", "15", "5" }, Values(loaded, "IN_Round", "IN_RoundType", "BRK_Grace", "FBrk_Mins", "OT_Max", "ROUND_IN", "BREAK_GRACE"));
+                // Its week grid's save (pnlSchedule.6) of a day, the grid's load (pnlSchedule.2) and the next save's comparison.
+                Assert.True(clsSQL.Schedule_Weekday_UpdateMultiRecord(sche, "1", new[] { "WEEK_DAY", "MIN_IN", "MIN_OUT" }, new[] { "Monday", "08:00", "17:00" }));
+                Assert.Equal(new object[] { "1", "Monday", "08:00", "17:00", "", "Monday", "08:00" }, Values(clsSQL.Schedule_GetScheduleWeekday(sche, "").Rows[0], "ID", "WeekDay", "MinIn", "MinOut", "MinOT", "Day", "MIN_IN"));
             }
             finally { clsSQL.Schedule_Remove(sche); }
         }
