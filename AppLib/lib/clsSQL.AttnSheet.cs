@@ -45,6 +45,9 @@ namespace AppLib.lib
                 for (int max = int.Parse(m.Value), i = dt.Rows.Count - 1; i >= max; i--) dt.Rows.RemoveAt(i);
             foreach (string column in SheetTotals)
                 if (!dt.Columns.Contains(column)) dt.Columns.Add(column);
+            // The job-cost columns the sheet screen filters on before it binds the grid (GetJobCostData): nothing stores them, so they are empty.
+            foreach (string column in new[] { "TMP_Job_Hour_C", "user_group" })
+                if (!dt.Columns.Contains(column)) dt.Columns.Add(column);
             dt.Columns.Add("DateValue", typeof(DateTime));
             dt.Columns.Add("DateString");
             foreach (DataRow row in dt.Rows)

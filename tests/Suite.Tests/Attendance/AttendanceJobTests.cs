@@ -142,6 +142,8 @@ namespace Suite.Tests.Attendance
                 DataTable grid = clsSQL.Attn_Sheet_Get(false, null, users, day, plannedLeave, string.Empty);
                 DataRow[] absentDays = grid.Select("(InTime IS NULL OR InTime = '') AND (OutTime IS NULL OR OutTime = '') AND (LeaveType IS NULL OR LeaveType = '')", "DateValue");
                 Assert.Equal(day.AddDays(1), Assert.Single(absentDays)["DateValue"]);
+                // The filter GetJobCostData runs on it before it binds the grid.
+                Assert.Empty(grid.Select(" TMP_Job_Hour_C <> '00:00' AND user_group = 3"));
             }
             finally
             {
