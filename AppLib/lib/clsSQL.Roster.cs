@@ -69,10 +69,22 @@ namespace AppLib.lib
             return Roster_Weekly_Create_Simple(rosterID, year);
         }
 
-        /// <summary>The week days of a daily schedule (the time format is the screen's concern).</summary>
+        /// <summary>
+        /// The week days of a daily schedule (the time format is the screen's concern), with each
+        /// range time that pnlScheduleDaily saves as strWorking_IO .. strDone_IO also under the
+        /// name its range grid shows and saves it from (strWorking .. strDone).
+        /// </summary>
         public static DataTable Schedule_GetScheduleWeekday_Daily(string scheduleID, string format)
         {
-            return Schedule_GetScheduleWeekday(scheduleID);
+            DataTable dt = Schedule_GetScheduleWeekday(scheduleID);
+            foreach (string name in new[] { "strWorking", "strBreak", "strResume", "strOut", "strOT", "strDone" })
+            {
+                if (dt.Columns.Contains(name)) continue;
+                dt.Columns.Add(name);
+                if (dt.Columns.Contains(name + "_IO"))
+                    foreach (DataRow row in dt.Rows) row[name] = row[name + "_IO"];
+            }
+            return dt;
         }
     }
 }

@@ -60,5 +60,25 @@ namespace Suite.Tests.Attendance
                 clsSQL.Schedule_Remove(sche);
             }
         }
+
+        [Fact]
+        public void ADailySchedulesRangeTimesAreLoadedBackUnderTheNamesItsGridSavesThemFrom()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string sche = new Random().Next(100000, 999999).ToString();
+            try
+            {
+                Assert.True(clsSQL.Schedule_Create(sche, "Daily", "", 1));
+                // pnlScheduleDaily's save of the range grid's row.
+                Assert.True(clsSQL.Schedule_Weekday_UpdateMultiRecord(sche, "list", new[] { "strWorking_IO", "strDone_IO" }, new[] { "08:00", "17:00" }));
+                DataRow range = clsSQL.Schedule_GetScheduleWeekday_Daily(sche, "").Rows.Cast<DataRow>().Single();
+                Assert.Equal(new object[] { "08:00", "17:00", "" }, new[] { range["strWorking"], range["strDone"], range["strBreak"] }.Select(v => (object)v.ToString()).ToArray());
+            }
+            finally
+            {
+                clsSQL.Schedule_Remove(sche);
+            }
+        }
     }
 }
