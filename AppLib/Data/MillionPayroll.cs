@@ -5,7 +5,7 @@ using AppLib.lib;
 namespace AppLib.Data
 {
     /// <summary>
-    /// The MILLION payroll export: its templates' settings; a template's pay type (1 Australia, 2 others) is its PayType field, the grid of matched leave and OT types its data_objMatch field.
+    /// The MILLION payroll export: its templates' settings; a template's pay type (1 Australia, 2 others) is its PayType field, the grid of matched leave and OT types is kept in tblattnexporttemplate.Import_Leave (read back as data_objMatch).
     /// </summary>
     public static partial class MillionPayroll
     {
@@ -70,8 +70,9 @@ namespace AppLib.Data
         /// <summary>Sets the grid of matched leave and OT types of a template.</summary>
         public static bool ExportAttn_MillionPayroll_UpdateExportTemplate(string templateID, string data)
         {
-            return clsCommon.SQLUpdateCommand("UPDATE tblattnexporttemplate SET Import_Leave = @data WHERE TemplateID = @id",
-                new System.Collections.Generic.Dictionary<string, object> { { "@data", data }, { "@id", clsCommon.ToLong(templateID) } });
+            var p = LeaveKey(templateID);
+            p["@data"] = data;
+            return clsCommon.SQLUpdateCommand("UPDATE tblattnexporttemplate SET Import_Leave = @data WHERE TemplateID = @id", p);
         }
 
         /// <summary>Sets one field of a template; the unnamed one is its FilePath (as the template window saves the path).</summary>

@@ -86,11 +86,11 @@ namespace AppLib.lib
 
         /// <summary>
         /// The user's card log (the audit trail's CardLog entries that clsFuncs.SQLInsertCardLog
-        /// writes), latest input first: CardID, CardNo, InputBy, InputTime and Status ("1"/"0").
+        /// writes), latest input first: CardID, CardNo, InputTime and Status ("1"/"0").
         /// </summary>
         public static DataTable User_GetCardLog(string userID)
         {
-            return clsCommon.SQLDataTable("SELECT id AS CardID, newvalue AS CardNo, username AS InputBy, remark AS InputTime, description AS Status FROM audittrail " +
+            return clsCommon.SQLDataTable("SELECT id AS CardID, newvalue AS CardNo, remark AS InputTime, description AS Status FROM audittrail " +
                 "WHERE tablename = 'CardLog' AND userid = @userid ORDER BY remark DESC, id DESC", P("@userid", userID));
         }
 

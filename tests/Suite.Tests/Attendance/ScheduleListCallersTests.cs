@@ -37,6 +37,9 @@ namespace Suite.Tests.Attendance
                 Assert.Equal(id + " | Day", clsCommon.ToInt(row["Sche_Id"]) + " | " + row["Sche_Name"]);
                 Assert.Equal(id + " - Day", clsCommon.ToInt(row["SCHE_CODE"]) + " - " + row["SCHE_NAME"]);
                 Assert.Equal(Convert.ToInt32(id), clsCommon.ToInt(row["SchedulePublicID"]));
+                // winSchedule.xaml.cs:75-95 ("ID name", status 0) and winSche.xaml.cs:81-91 (the node's tag).
+                Assert.Equal(new object[] { Convert.ToInt32(id), "Day", "", "0" },
+                    new object[] { Convert.ToInt32(row["ID"]), row["Schedule"].ToString(), row["RuleDescription"].ToString(), row["Status"].ToString() });
             }
             finally
             {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Suite.Tests.Attendance
 {
-    /// <summary>The schedule pickers' list and the user roster panels' roster row, as those screens read AppLib, against MariaDB.</summary>
+    /// <summary>The user roster panels' roster row, as those screens read AppLib, against MariaDB.</summary>
     [Collection("SystemSettings")]
     public class SchedulePickerRosterInfoTests
     {
@@ -16,27 +16,6 @@ namespace Suite.Tests.Attendance
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
             return new Random().Next(100000, 999999).ToString();
-        }
-
-        [Fact]
-        public void ThePickersListTheScheduleByIDNameAndStatus()
-        {
-            string id = NewID();
-            Assert.True(clsSQL.Schedule_Create(id, "Day" + id, "8 to 5", 0));
-            try
-            {
-                DataRow row = clsSQL.Sche_Get().Select("ScheduleID = '" + id + "'")[0];
-                // winSchedule.xaml.cs:75-95: a status-0 schedule is listed as "ID name".
-                Assert.Equal("0", row["Status"].ToString());
-                Assert.Equal(id + " Day" + id, clsCommon.ToInt(row["ID"]) + " " + row["Schedule"]);
-                // winSche.xaml.cs:81-91: the node's tag.
-                Assert.Equal(new object[] { Convert.ToInt32(id), "Day" + id, "8 to 5", "0" },
-                    new object[] { Convert.ToInt32(row["ID"]), row["Schedule"].ToString(), row["RuleDescription"].ToString(), row["Status"].ToString() });
-            }
-            finally
-            {
-                clsSQL.Schedule_Remove(id);
-            }
         }
 
         [Fact]

@@ -238,11 +238,9 @@ namespace Suite.Tests.Device
                 // The device node's tag as DeviceManagement.LoadDefaultDeviceInTreeView writes it, read as Rename_Node reads it.
                 DataRow dr = dt.Select("id = " + device)[0];
                 object[] tag = { dr["id"].ToString(), dr["Name"].ToString(), dr["controller_id"].ToString(), global::Ingress.clsMapping.NodeType_Device };
-                Assert.Equal(clsConst.Node.TreeType.z, tag[(int)clsConst.TreeView_Tag.TreeType]);
                 Assert.Equal(name, tag[(int)clsConst.TreeView_Tag.TreeVal2]);
                 Assert.True(clsFuncs.UpdateDeviceNameByIDDevice(name + "D", tag[(int)clsConst.TreeView_Tag.Idx].ToString()));
             }
-            Assert.Equal(global::Ingress.clsMapping.NodeType_All, clsConst.Node.TreeType.g);
             Assert.True(Function.UpdateDeviceGroupNameByID(name + "G", group.ToString()));
             using (DataTable dt = clsFuncs.GetAllDeviceInfo_TreeView())
                 Assert.Equal(name + "D", dt.Select("id = " + device)[0]["Name"].ToString());

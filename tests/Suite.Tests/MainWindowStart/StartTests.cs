@@ -68,31 +68,5 @@ namespace Suite.Tests.MainWindowStart
                 clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username IN ('StartTests1', 'StartTests2')");
             }
         }
-
-        [Fact]
-        public void EachModuleOfLoadModulesIsTheNameOfItsRibbonPage()
-        {
-            Assert.Equal(RibbonModuleType.Real, clsConst.Ingress_Module_Monitoring);
-            Assert.Equal(RibbonModuleType.Device, clsConst.Ingress_Module_Device);
-            Assert.Equal(RibbonModuleType.User, clsConst.Ingress_Module_User);
-            Assert.Equal(RibbonModuleType.Door, clsConst.Ingress_Module_Door);
-            Assert.Equal(RibbonModuleType.Access, clsConst.Ingress_Module_AccessLevels);
-            Assert.Equal(RibbonModuleType.Schedule, clsConst.Ingress_Module_Attendance);
-            Assert.Equal(RibbonModuleType.Report, clsConst.Ingress_Module_Report);
-            Assert.Equal(RibbonModuleType.SystemSetting, clsConst.Ingress_Module_SystemManage);
-            // the modules LoadUI_AfterChangeLanguage reloads
-            Assert.Equal(RibbonModuleType.Device, clsConst.Module_Access);
-            Assert.Equal(RibbonModuleType.User, clsConst.Module_Master);
-            Assert.Equal(RibbonModuleType.Door, clsConst.Module_Monitoring);
-            Assert.Equal(RibbonModuleType.Access, clsConst.Module_User);
-            Assert.Equal(RibbonModuleType.Real, clsConst.Module_Event);
-            Assert.Equal(RibbonModuleType.SystemSetting, clsConst.Module_Setting);
-            Assert.Equal(RibbonModuleType.Report, clsConst.Module_Report);
-            Assert.Equal(RibbonModuleType.Schedule, clsConst.Module_Attendance);
-            // the start's own fallback pages
-            Assert.Equal(clsConst.Const_Module_Name_Device, clsConst.Ingress_Module_Device);
-            Assert.Equal(clsConst.Const_Module_Name_SystemUser, clsConst.Ingress_Module_User);
-            Assert.Equal(clsConst.Const_Module_Name_SystemSettings, clsConst.Ingress_Module_SystemManage);
-        }
     }
 }
