@@ -223,12 +223,14 @@ namespace AppLib.Data
         /// <summary>
         /// The door controllers' events between two times, of the doors' devices, the event types
         /// (controller and terminal lists) and the users chosen, sorted by time, user or event (0, 1, 2).
+        /// Each list narrows its own kind ("": all of that kind, "-1": none): the controllers' events
+        /// (source 'controller') and the standalone terminals' (the other sources).
         /// </summary>
         public static DataTable Report_GetEventLog(string startDate, string endDate, string doorIDs, string controllerEvents, string standEvents, string userIDs,
             string userRoleDepartment, string userRoleDoorGroup, string languageCode, int sortBy, string direction, bool activeOnly)
         {
             Dictionary<string, object> p = P("@from", clsCommon.ToDateTime(startDate), "@to", clsCommon.ToDateTime(endDate));
-            string events = InList("e.eventtype", (controllerEvents ?? string.Empty) + "," + (standEvents ?? string.Empty), p, "ev");
+            string events = " AND ((e.source = 'controller'" + InList("e.eventtype", controllerEvents, p, "ce") + ") OR (e.source <> 'controller'" + InList("e.eventtype", standEvents, p, "se") + "))";
             string doors = string.IsNullOrWhiteSpace(doorIDs) ? string.Empty : " AND e.deviceid IN (SELECT DeviceID FROM door WHERE 1 = 1" + InList("DoorID", doorIDs, p, "door") + ")";
             DataTable dt = clsCommon.SQLDataTable("SELECT e.eventtime, e.source, COALESCE(d.DeviceName, '') AS DeviceName, e.eventtype, COALESCE(t.Value, e.description) AS EventName," +
                 " e.userid AS UserID, COALESCE(u.Name, '') AS UserName, e.cardno, e.inoutstate FROM eventlog e LEFT JOIN device d ON d.DeviceID = e.deviceid" +

@@ -52,7 +52,8 @@ namespace AppLib.Data
         /// <summary>
         /// The schedules of the scheduler list, with the columns the list shows. The condition
         /// comes after a ":" (" : list_order >= 0 AND ri.created_by = 5"); removed schedules
-        /// have list_order -1.
+        /// have list_order -1. Enabled is "True" for a schedule stored enabled ("1", as
+        /// wReportOptions stores its box), the text the list's run checks, else "False".
         /// </summary>
         public static DataTable GetAllReportScheduler(string strWhere)
         {
@@ -60,9 +61,12 @@ namespace AppLib.Data
             int colon = condition.IndexOf(':');
             if (colon >= 0)
                 condition = condition.Substring(colon + 1);
-            return clsCommon.SQLDataTable(ReportSchedulerList + " FROM reportscheduler ri LEFT JOIN systemuser su ON su.SystemUserID = ri.created_by" +
+            DataTable dt = clsCommon.SQLDataTable(ReportSchedulerList + " FROM reportscheduler ri LEFT JOIN systemuser su ON su.SystemUserID = ri.created_by" +
                 (condition.Trim() == string.Empty ? string.Empty : " WHERE " + condition) +
                 " ORDER BY ri.list_order");
+            foreach (DataRow row in dt.Rows)
+                row["Enabled"] = (row["Enabled"].ToString() == "1").ToString();
+            return dt;
         }
 
         /// <summary>The runs of every schedule (reportscheduler_id, creationdate), for the list's last run.</summary>

@@ -6,9 +6,11 @@ namespace AppLib.IngressLib
 {
     /// <summary>
     /// What the signed-in system user's role may do. Each privilege is a key ("User.View",
-    /// "Device.Zone.FireAlarm_Add") granted to the role in systemroleprivilege; a role marked
-    /// administrator holds all. The keys of the role in SystemSettings.UserRolesID are read once
-    /// and read again when the role changes.
+    /// "Device.Zone.FireAlarm_Add"), the Privilege of a module in systemmodule: a customised role
+    /// holds the modules the role editor stored for it in systemrolemodule, a read-only role
+    /// (RolesType 0) the modules named "Enabled" (the view rights the editor ticks for it), a full
+    /// right role (RolesType 1) or one marked administrator all. The keys of the role in
+    /// SystemSettings.UserRolesID are read once and read again when the role changes.
     /// </summary>
     public static partial class UserPrivilege
     {
@@ -23,9 +25,10 @@ namespace AppLib.IngressLib
             if (role != loadedRole)
             {
                 Dictionary<string, object> p = new Dictionary<string, object> { { "@role", role.ToInt() } };
-                isAdministrator = clsCommon.SQLGetSingleRecord("SELECT IsAdministrator FROM systemrole WHERE SystemRoleID = @role", p) == "1";
+                isAdministrator = clsCommon.SQLGetSingleRecord("SELECT IsAdministrator = 1 OR RolesType = '1' FROM systemrole WHERE SystemRoleID = @role", p) == "1";
                 HashSet<string> keys = new HashSet<string>();
-                foreach (DataRow row in clsCommon.SQLDataTable("SELECT Privilege FROM systemroleprivilege WHERE SystemRoleID = @role", p).Rows)
+                foreach (DataRow row in clsCommon.SQLDataTable("SELECT m.Privilege FROM systemmodule m WHERE CAST(m.ModuleID AS CHAR) IN (SELECT ModuleID FROM systemrolemodule WHERE SystemRoleID = @role AND Status = 1)" +
+                    " OR (m.ModuleName = 'Enabled' AND (SELECT RolesType FROM systemrole WHERE SystemRoleID = @role) = '0')", p).Rows)
                     keys.Add(row["Privilege"].ToString());
                 granted = keys;
                 loadedRole = role;

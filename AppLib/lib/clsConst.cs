@@ -459,7 +459,7 @@ namespace AppLib.lib
         public const string Yes = "1";
         public const string YesNo_N = "N";
         public const string YesNo_Y = "Y";
-        public const string YesNo_Yes = "Yes";
+        public const string YesNo_Yes = "1";
         public const string ZONETYPE_DEFAULT_ANTIPASSBACK_NAME = "ZONETYPE_DEFAULT_ANTIPASSBACK_NAME";
         public const string ZONETYPE_DEFAULT_FIREALARM_NAME = "ZONETYPE_DEFAULT_FIREALARM_NAME";
         public const string ZONETYPE_DEFAULT_FIRSTCARDUNLOCK_NAME = "ZONETYPE_DEFAULT_FIRSTCARDUNLOCK_NAME";
@@ -470,7 +470,7 @@ namespace AppLib.lib
         public const string const_GlobalSetting_Estream_OrgId = "const_GlobalSetting_Estream_OrgId";
         public const string const_GlobalSetting_HLS_BaseUrl = "const_GlobalSetting_HLS_BaseUrl";
         public const string folder_sound = "folder_sound";
-        public const string sPasswordExpiryDaysDefaultValue = "sPasswordExpiryDaysDefaultValue";
+        public const string sPasswordExpiryDaysDefaultValue = "0";
         public const string strColor_ID = "Color";
         public const string strDescription = "Description";
         public const string strEndMessageUser = "strEndMessageUser";

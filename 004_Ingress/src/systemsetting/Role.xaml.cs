@@ -495,12 +495,12 @@ namespace Ingress.systemsetting
             treeView.Items.Add(node);
 
             // The checkbox is registered in dictModuleCheckBoxes unless IsEnabled is "False". The
-            // key is the IsEnabled text, and Dictionary.Add throws on a duplicate key.
+            // key is the IsEnabled text.
             if (IsEnabled != "False")
             {
                 CheckBox chk = Ingress.Classes.TreeViewControlHelper.GetCheckBox(node);
                 chk.Tag = IsEnabled;
-                dictModuleCheckBoxes.Add(IsEnabled, chk);
+                dictModuleCheckBoxes[IsEnabled] = chk;
             }
 
             return (node);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using AppLib;
 using AppLib.core;
 using AppLib.IngressLib;
@@ -80,25 +81,38 @@ namespace Suite.Tests.AppLibTests
             }
         }
         [Fact]
-        public void PrivilegesFollowTheSignedInRole()
+        public void ARolesTickedRightsAndOnlyThoseAreItsUsersAndAFullRightRoleHasAll()
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
-            clsCommon.SQLUpdateCommand("REPLACE INTO systemrole (SystemRoleID, RoleName) VALUES (901, 'Clerk')");
-            clsCommon.SQLUpdateCommand("REPLACE INTO systemroleprivilege (SystemRoleID, Privilege) VALUES (901, 'User.View')");
+            // the role editor's tree: the Device (38) and Personnel (53) masters' modules it shows, as wSystem_Role1.CreateSubNode selects them
+            DataTable modules = clsFuncs.GetSystemUserRoleModuleDetails();
+            string addDevice = modules.Select("ModuleRelatedID=38 and IsVisibleStandardVersion=true").Single(r => r["ModuleName"].ToString() == "Device.AddDevice")["ModuleID"].ToString();
+            string userView = modules.Select("ModuleRelatedID=53 and IsVisibleStandardVersion=true")[0]["ModuleID"].ToString();
+            // its save: a customised role (2) with the two ticked, and a full right role (1)
+            long custom = clsFuncs.InsertSystemUserRoles("MySqlRoundTripTests custom", "", "-1", "-1", 2);
+            long full = clsFuncs.InsertSystemUserRoles("MySqlRoundTripTests full", "", "-1", "-1", 1);
             try
             {
-                SystemSettings.UserRolesID = "901";
+                Assert.True(clsFuncs.InsertSystemUserRolesModulesDetails(custom, addDevice, 1));
+                Assert.True(clsFuncs.InsertSystemUserRolesModulesDetails(custom, userView, 1));
+
+                SystemSettings.UserRolesID = custom.ToString();
+                Assert.True(UserPrivilege.Device.AddDevice);
                 Assert.True(UserPrivilege.User.View);
-                Assert.False(UserPrivilege.Device.View);
-                SystemSettings.UserRolesID = "1";
-                Assert.True(UserPrivilege.Device.View);
+                Assert.False(UserPrivilege.User.AddUser);
+                Assert.False(UserPrivilege.SystemSettings.UserAccount);
+
+                SystemSettings.UserRolesID = full.ToString();
+                Assert.True(UserPrivilege.Device.AddDevice);
+                Assert.True(UserPrivilege.User.AddUser);
+                Assert.True(UserPrivilege.SystemSettings.UserAccount);
             }
             finally
             {
                 SystemSettings.UserRolesID = string.Empty;
-                clsCommon.SQLUpdateCommand("DELETE FROM systemroleprivilege WHERE SystemRoleID = 901");
-                clsCommon.SQLUpdateCommand("DELETE FROM systemrole WHERE SystemRoleID = 901");
+                clsFuncs.RemoveSystemUserRole(custom.ToString());
+                clsFuncs.RemoveSystemUserRole(full.ToString());
             }
         }
 

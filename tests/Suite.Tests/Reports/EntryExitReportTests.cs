@@ -37,6 +37,29 @@ namespace Suite.Tests.Reports
         }
 
         [Fact]
+        public void TheDoorEventListingKeepsEachKindsAllWhateverTheOtherKindsPick()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string user = "V" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var p = new Dictionary<string, object> { ["@u"] = user, ["@t"] = new DateTime(2031, 9, 4, 8, 20, 0) };
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO eventlog (source, eventtime, eventtype, userid) VALUES ('controller', @t, '5', @u), ('door', @t, '7', @u)", p);
+                // pnlReport_AccessControl_Event's two event pickers: "" all of that kind, "-1" none, else the types picked
+                Func<string, string, int> listed = (controller, stand) => Function.Report_GetEventLog(new DateTime(2031, 9, 4).ToString(clsCommon.DateFormatOdbc),
+                    new DateTime(2031, 9, 4, 23, 59, 59).ToString(clsCommon.DateFormatOdbc), "", controller, stand, "'" + user + "'", "0", "", "EN", 0, "0", true).Rows.Count;
+                Assert.Equal(2, listed("", ""));
+                Assert.Equal(2, listed("", "7"));
+                Assert.Equal(1, listed("", "-1"));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE userid = @u", p);
+            }
+        }
+
+        [Fact]
         public void TheTransactionAndHealthScreenListingsShowTheUsersPunchAndScreeningOfThePeriod()
         {
             SystemSettings.Database = DatabaseType.MySQL;

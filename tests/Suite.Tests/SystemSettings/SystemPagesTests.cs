@@ -127,19 +127,25 @@ namespace Suite.Tests.SystemSettingsTests
         }
 
         [Fact]
-        public void TheSchedulersRunIsSentToTheServer()
+        public void AScheduleEachEditorSavesEnabledIsListedEnabledReopensTickedAndItsRunIsSentToTheServer()
         {
-            long id = Function.InsertSchedulerExport(new objExportReport { ExportType = "SystemPagesTests", Enabled = clsConst.YesNo_Yes });
+            // wReportOptions and wExportOptions store their Enabled box as GetCheckBoxValue gives it
+            long report = Function.AddUpdateReportScheduler(new objReportOptions { ReportName = "3", Desc = "SystemPagesTests", Enabled = "1" }, "new");
+            long id = Function.InsertSchedulerExport(new objExportReport { ExportType = "SystemPagesTests", Enabled = "1" });
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             try
             {
-                // the export list's run reads status and commandSchedule
+                // the report list's run reads enabled and id
+                DataRow reportRow = Function.GetAllReportScheduler(" : list_order >= 0 ").Select("id = " + report).Single();
+                Assert.Equal("True", reportRow["enabled"].ToString());
+                // the export list's run reads status and commandSchedule; wExportOptions ticks Enabled when it is clsConst.YesNo_Yes
                 DataRow row = Function.GetAllExportScheduler_All().Select("reportID = " + id).Single();
                 Assert.Equal("1", row["status"].ToString());
+                Assert.Equal(clsConst.YesNo_Yes, Function.GetExportScheduler(id.ToString()).Rows[0]["Enabled"].ToString());
 
                 SystemSettings.ClientStream = null;
-                Assert.False(clsFuncs.InsertReportSchedulerCommand("7"));
+                Assert.False(clsFuncs.InsertReportSchedulerCommand(reportRow["id"].ToString()));
                 using (TcpClient client = new TcpClient())
                 {
                     client.Connect(IPAddress.Loopback, ((IPEndPoint)listener.LocalEndpoint).Port);
@@ -147,9 +153,9 @@ namespace Suite.Tests.SystemSettingsTests
                     using (TcpClient server = listener.AcceptTcpClient())
                     using (StreamReader reader = new StreamReader(server.GetStream()))
                     {
-                        Assert.True(clsFuncs.InsertReportSchedulerCommand("7"));
+                        Assert.True(clsFuncs.InsertReportSchedulerCommand(reportRow["id"].ToString()));
                         Assert.True(Function.InsertSchedulerExportCommand(row["commandSchedule"].ToString()));
-                        Assert.Equal("RUNREPORTSCHEDULER,7", reader.ReadLine());
+                        Assert.Equal("RUNREPORTSCHEDULER," + report, reader.ReadLine());
                         Assert.Equal("RUNEXPORTSCHEDULER," + id, reader.ReadLine());
                     }
                 }
@@ -158,6 +164,7 @@ namespace Suite.Tests.SystemSettingsTests
             {
                 SystemSettings.ClientStream = null;
                 listener.Stop();
+                clsCommon.SQLUpdateCommand("DELETE FROM reportscheduler WHERE id = @id", P("@id", report));
                 clsCommon.SQLUpdateCommand("DELETE FROM exportscheduler WHERE ID = @id", P("@id", id));
             }
         }
