@@ -482,6 +482,7 @@ namespace Ingress.Device
 			// An empty zone type means no zone matches the selected id.
 			if (zone_type != "")
 			{
+				MainWindow.tvDeviceInZone = MainWindow.selDeviceGroup;
 				wZoneAddDevice wZoneAddDevice = new wZoneAddDevice();
 				if (wZoneAddDevice.ShowDialog() == true)
 				{
