@@ -265,10 +265,10 @@ namespace AppLib.core
             return Request("REMOTEOPENDOOR", args);
         }
 
-        /// <summary>The server request REMOVEDEVICE with the given arguments.</summary>
+        /// <summary>Queues the device request REMOVEDEVICE with the given arguments (device first); its CmdID.</summary>
         public static string Client_RemoveDevice(params object[] args)
         {
-            return Request("REMOVEDEVICE", args);
+            return Queue("REMOVEDEVICE", args);
         }
 
         /// <summary>The server request RESETAUTODOWNLOADTIMER with the given arguments.</summary>

@@ -7,8 +7,9 @@ namespace Ingress.Device
     public static class DeviceFunc
     {
         /// <summary>
-        /// Removes every device of the table (its id column): frees its activation, asks the
-        /// server to drop it, takes it out of the scheduled reports and deletes it with its state.
+        /// Removes every device of the table (its id column): frees its activation, queues the
+        /// server's request to drop it and sends the server its ID (on the main window's
+        /// connection), takes it out of the scheduled reports and deletes it with its state.
         /// </summary>
         public static void RemoveDevice(DataTable dt)
         {
@@ -23,7 +24,7 @@ namespace Ingress.Device
         {
             string sSerialNo = clsFuncs.GetSerialNoByIdDevice(iDeviceID.ToString());
             clsFuncs.InsertDeviceActivation_RemoveDevice(iDeviceID);
-            AppLib.core.Client.Client_RemoveDevice(iDeviceID);
+            AppLib.core.Client.SendCommandToServer(AppLib.core.Client.Client_RemoveDevice(iDeviceID));
             clsFuncs.UpdateScheSettings_RemoveDevice(sSerialNo);
             return clsFuncs.RemoveDeviceAndDeviceStatus(iDeviceID);
         }

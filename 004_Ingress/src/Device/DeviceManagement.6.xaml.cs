@@ -182,6 +182,7 @@ namespace Ingress.Device
             switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
             {
                 case clsMapping.NodeType_SubGroup:
+                case clsMapping.NodeType_All:
 
                     CanAdd = true;
                     break;
@@ -303,12 +304,12 @@ namespace Ingress.Device
                 {
                     // This removes every device currently listed in the tree view, not only the
                     // selected node.
-                    DataTable dt = clsFuncs.GetAllDeviceInfo_TreeView();
+                    DataTable dt = clsTreeView.GetAllCurrentTreeViewDevice();
 
                     DeviceFunc.RemoveDevice(dt);
 
                     //Reload Treeview
-                    RefreshTreeView();
+                    Dispatcher.Invoke(RefreshTreeView);
 
                 }
                 catch (Exception ex)

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading;
 using AppLib;
 using AppLib.Data;
 using AppLib.IngressLib;
@@ -132,13 +135,59 @@ namespace Suite.Tests.Device
         }
 
         [Fact]
-        public void RemovingTheSelectedDeviceDeletesItsRow()
+        public void RemoveDeviceTakesOnlyTheSelectedDeviceAndQueuesItsRequest()
         {
-            long device = AddDevice(NewName("Remove"), 0);
-            // DeviceManagement.DeleteDeviceNode removes the device of the selected node's ID.
-            Assert.True(global::Ingress.Device.DeviceFunc.RemoveDevice((int)device));
-            using (DataTable d = clsFuncs.GetAllDeviceInfo(device.ToString()))
-                Assert.Empty(d.Rows);
+            string name = NewName("Remove");
+            long selected = AddDevice(name, 0), other = AddDevice(name + "B", 0);
+            var p = new Dictionary<string, object> { ["@id"] = selected, ["@cmd"] = "REMOVEDEVICE," + selected };
+            IngressServer.Server server = new IngressServer.Server("127.0.0.1", 0, Connection, DatabaseType.MySQL);
+            server.Start();
+            TcpClient client = new TcpClient("127.0.0.1", server.Port);
+            try
+            {
+                // The main window's connection to the application server (Main.xaml.cs), logged in.
+                SystemSettings.ClientStream = client.GetStream();
+                byte[] login = Encoding.ASCII.GetBytes(AppLib.core.Client.Client_Login());
+                SystemSettings.ClientStream.Write(login, 0, login.Length);
+                SystemSettings.ClientStream.Read(new byte[16], 0, 16);
+
+                // The ribbon's Remove Device (DeviceManagement.RemoveDevice) on the selected device node; the menu's DeleteDeviceNode removes the same ID.
+                global::Ingress.Device.DeviceFunc.RemoveDevice(global::Ingress.clsTreeView.GetAllCurrentTreeViewDevice((int)selected));
+                using (DataTable dt = clsFuncs.GetAllDeviceInfo_TreeView())
+                {
+                    Assert.Empty(dt.Select("id = " + selected));
+                    Assert.Single(dt.Select("id = " + other));
+                }
+                // Its REMOVEDEVICE request is queued and the server, sent its ID, ends it (no device answers here).
+                const string status = "SELECT Status FROM clientcmd WHERE DeviceID = @id AND Command = @cmd";
+                for (int i = 0; i < 50 && clsCommon.SQLGetSingleRecord(status, p) == "1"; i++) Thread.Sleep(100);
+                Assert.Equal("-1", clsCommon.SQLGetSingleRecord(status, p));
+            }
+            finally
+            {
+                SystemSettings.ClientStream = null;
+                client.Close();
+                server.Stop();
+                clsCommon.SQLUpdateCommand("DELETE FROM systemsettings WHERE Code IN ('ServerIPAddress', 'ServerPort')");
+                clsCommon.SQLUpdateCommand("DELETE FROM clientcmd WHERE DeviceID = @id", p);
+                Remove(selected);
+                Remove(other);
+            }
+        }
+
+        [Fact]
+        public void ADeviceAddedFromAGroupNodeIsWrittenIntoThatGroup()
+        {
+            string name = NewName("AddTo");
+            long group = Function.DeviceGroup_Create(name, "0", name);
+            int device = 0;
+            // A top-level group's node as LoadDefaultCreateDeviceNode tags it; DisplayAddDeviceWindow opens wAddDevice on it,
+            // whose add stores the device in the group of the node's Tag[0].
+            object[] tag = { group, name, "-1", global::Ingress.clsMapping.NodeType_All, 0 };
+            Function.Client_AddDevice_WithDeviceGroup("127.0.0.1", "", 4370, "", "115200", name, 0, "0", 0, clsCommon.ToInt(tag[0].ToString()), ref device);
+            using (DataTable dt = clsFuncs.GetAllDeviceInfo_TreeView())
+                Assert.Equal(device.ToString(), Assert.Single(dt.Select("id >0 and group_id =" + group + " AND controller_id = 0"))["id"].ToString());
+            Remove(device, group);
         }
 
         [Fact]
