@@ -302,8 +302,6 @@ namespace Ingress.Device
             {
                 try
                 {
-                    // This removes every device currently listed in the tree view, not only the
-                    // selected node.
                     DataTable dt = clsTreeView.GetAllCurrentTreeViewDevice();
 
                     DeviceFunc.RemoveDevice(dt);
