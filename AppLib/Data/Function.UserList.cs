@@ -38,7 +38,7 @@ namespace AppLib.Data
                 "EmployeeID = @emp, DutyGroup = @duty WHERE UserID = @userid",
                 P("@card", userInfo.sCardNo ?? string.Empty, "@pwd", userInfo.sPassword ?? string.Empty, "@priv", userInfo.iPrivilege,
                   "@enabled", userInfo.isEnabled ? 1 : 0, "@emp", employeeID ?? string.Empty, "@duty", dutyGroup ?? string.Empty, "@userid", userInfo.sUserID));
-            return isOK && clsSQL.UserInfo_UpdateSingleRecord(userInfo.sUserID, "PayClass", "PayClass", payClass ?? string.Empty, System.Data.DbType.String)
+            return isOK && clsSQL.UserInfo_UpdateSingleRecord(userInfo.sUserID, "PayClassID", "PayClass", payClass ?? string.Empty, System.Data.DbType.String)
                 && clsSQL.UserInfo_UpdateSingleRecord(userInfo.sUserID, "VerifyType", "VerifyType", userInfo.UserVerifyType.ToString(), System.Data.DbType.String);
         }
     }

@@ -66,7 +66,7 @@ namespace AppLib.Data
                 parameters["@u" + i] = ids[i];
             string inList = ids.Count == 0 ? "''" : string.Join(", ", parameters.Keys);
             return clsCommon.SQLDataTable("SELECT u.UserID AS ID, u.UserID AS Personnel_ID, u.DepartmentID AS Department, u.Designation, u.Gender, u.IssueDate AS Issue_Date, " +
-                "u.ExpiryDate AS Expiry_Date, u.SuspendedDate AS Suspended_Date, u.PayRate AS Pay_Rate, u.PayType AS Pay_Type, i.PayClass AS Paid_Payroll, u.Privilege, " +
+                "u.ExpiryDate AS Expiry_Date, u.SuspendedDate AS Suspended_Date, u.PayRate AS Pay_Rate, u.PayType AS Pay_Type, i.PayClassID AS Paid_Payroll, u.Privilege, " +
                 "(SELECT v.Name FROM verify v WHERE v.VerifyID = i.VerifyType) AS Verify_Type, " +
                 "(SELECT MIN(a.AccessGroupID) FROM accessgroup_user a WHERE a.UserID = u.UserID) AS Access_Group_ID, r.RosterName AS GroupRosterName " +
                 "FROM users u LEFT JOIN userinfo i ON i.UserID = u.UserID LEFT JOIN roster r ON r.RosterID = u.DutyGroup WHERE u.UserID IN (" + inList + ")", parameters);

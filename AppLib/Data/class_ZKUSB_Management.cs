@@ -18,6 +18,7 @@ namespace AppLib.Data
         private const int UserSize = 28;
 
         private byte[] userData = new byte[0];
+        private int userSize = UserSize;
         private int userPos;
         private readonly List<TemplateRecord> templates = new List<TemplateRecord>();
         private int templatePos;
@@ -49,6 +50,7 @@ namespace AppLib.Data
             byte[] data = Load(path);
             if (data == null || data.Length == 0 || data.Length % recordSize != 0) return -1;
             userData = data;
+            userSize = recordSize;
             userPos = 0;
             return 0;
         }
@@ -89,11 +91,11 @@ namespace AppLib.Data
         }
 
         /// <summary>
-        /// The next user of an older user file: its number, name, password, privilege, enabled flag,
-        /// card number (as a number, or as hexadecimal text unless <paramref name="isCardNumberInteger"/>)
-        /// and its second ID.
+        /// The next user of an older user file: its number, name, password, privilege, enabled flag
+        /// and card number (as a number, or as hexadecimal text unless <paramref name="isCardNumberInteger"/>),
+        /// the card also as the last value, where the black-and-white disk's reader (test2) takes it.
         /// </summary>
-        public int GetUserFileDataCard(ref int pin, ref string name, ref string password, ref int privilege, ref int enabled, ref string card, ref string pin2, bool isCardNumberInteger)
+        public int GetUserFileDataCard(ref int pin, ref string name, ref string password, ref int privilege, ref int enabled, ref string card, ref string cardNumber, bool isCardNumberInteger)
         {
             if (userPos + UserSize > userData.Length) return -1;
             int o = userPos;
@@ -104,7 +106,7 @@ namespace AppLib.Data
             name = Text(userData, o + 8, 8);
             uint cardNo = BitConverter.ToUInt32(userData, o + 17);
             card = cardNo == 0 ? string.Empty : isCardNumberInteger ? cardNo.ToString() : cardNo.ToString("X");
-            pin2 = BitConverter.ToUInt32(userData, o + 24).ToString();
+            cardNumber = card;
             userPos += UserSize;
             return 0;
         }
@@ -162,13 +164,23 @@ namespace AppLib.Data
             return GetTemplateFileData(ref pin, ref fingerIndex, ref template);
         }
 
-        /// <summary>The next version-10 fingerprint template, with the user's number as text.</summary>
-        public int GetFinger10FileData(ref string pin, ref int fingerIndex, ref string template)
+        /// <summary>
+        /// The next version-10 fingerprint template, with its user's ID: the ID that the SSR user
+        /// file read last gives the user's number, else the number as text.
+        /// </summary>
+        public int GetFinger10FileData(ref string userID, ref int fingerIndex, ref string template)
         {
             int number = 0;
             int ret = GetTemplateFileData(ref number, ref fingerIndex, ref template);
-            if (ret == 0) pin = number.ToString();
+            if (ret == 0) userID = UserIDOf(number);
             return ret;
+        }
+
+        private string UserIDOf(int pin)
+        {
+            for (int o = 0; userSize == SsrUserSize && o + SsrUserSize <= userData.Length; o += SsrUserSize)
+                if (BitConverter.ToUInt16(userData, o) == pin) return Text(userData, o + 48, 24);
+            return pin.ToString();
         }
 
         /// <summary>The next face template: its index and the template (base64).</summary>

@@ -8,8 +8,8 @@ namespace AppLib.lib
         /// <summary>
         /// Takes the signed-in system user's role (SystemSettings.SystemUserID) into the settings:
         /// its ID (UserRolesID, which UserPrivilege reads) and the departments and door groups it may
-        /// see (UserRoleDepartment, UserRoleDoorGroup; "0", all, when its list is empty). False when
-        /// the user or the role is not found.
+        /// see (UserRoleDepartment, UserRoleDoorGroup; "0", all, when its list is empty or is the
+        /// role editor's "-1", All). False when the user or the role is not found.
         /// </summary>
         public static bool AssignSystemUserRoles()
         {
@@ -21,8 +21,8 @@ namespace AppLib.lib
                 string sDepartments = dt.Rows[0]["Departments"].ToString().Trim();
                 string sDoorGroups = dt.Rows[0]["DoorGroups"].ToString().Trim();
                 SystemSettings.UserRolesID = dt.Rows[0]["SystemRoleID"].ToString();
-                SystemSettings.UserRoleDepartment = sDepartments == string.Empty ? "0" : sDepartments;
-                SystemSettings.UserRoleDoorGroup = sDoorGroups == string.Empty ? "0" : sDoorGroups;
+                SystemSettings.UserRoleDepartment = sDepartments == string.Empty || sDepartments == "-1" ? "0" : sDepartments;
+                SystemSettings.UserRoleDoorGroup = sDoorGroups == string.Empty || sDoorGroups == "-1" ? "0" : sDoorGroups;
                 return true;
             }
         }

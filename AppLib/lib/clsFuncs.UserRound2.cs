@@ -60,7 +60,7 @@ namespace AppLib.lib
         {
             return clsCommon.SQLDataTable("SELECT u.UserID AS pkid, u.UserID AS userID, u.Name AS userName, u.Name AS name, u.Address AS address, d.DepartmentName AS department, " +
                 "u.EmployeeID AS employeeNo, u.IC AS ic, u.Email AS email, u.FirstName AS firstName, u.LastName AS lastName, u.Designation AS desigation, u.Phone AS phone, " +
-                "u.PayType AS payType, u.PayType AS isPayType, u.PayRate AS payRate, u.Gender, u.CardNo AS cardNo, u.Password, u.Privilege, u.DutyGroup AS Roster, i.PayClass, " +
+                "u.PayType AS payType, u.PayType AS isPayType, u.PayRate AS payRate, u.Gender, u.CardNo AS cardNo, u.Password, u.Privilege, u.DutyGroup AS Roster, i.PayClassID AS PayClass, " +
                 "u.IssueDate AS issueDate, u.ExpiryDate AS expiryDate, u.SuspendedDate AS suspendedDate, u.DOB, u.Remark, u.Nationality, u.MaritalStatus AS Marital_Status, u.Religion, u.Race, " +
                 "u.EmergencyName, u.EmergencyContact, u.EmergencyRelation, 0 AS Class, 0 AS Area, 0 AS Verified, '' AS isFace, COALESCE(i.VerifyType, '') AS VerificationType, COALESCE(i.VerifyType, '') AS verifyType, " +
                 "u.Photo AS Profile_Pic, CASE WHEN u.Photo IS NULL OR u.Photo = '' THEN 0 ELSE 1 END AS Profile_Pic_Exist, u.UserID AS enroll_exist " +

@@ -88,7 +88,7 @@ namespace Ingress.User
             users.Columns.Add("OriginalPassword", typeof(string), "username");
             foreach (string count in new[] { "Fingerprint", "Card", "Pin", "bio", "FVFacePhoto" })
                 users.Columns.Add(count, typeof(int));
-            AddLoadImportColumns(users, "userpin", "username", "privilege", "cardnumber");
+            AddLoadImportColumns(users, "userpin", "password", "privilege", "cardnumber");
             usbUserIDs = users.AsEnumerable().Select(r => r["UserID"].ToString()).Distinct().ToList();
             return users;
         }
@@ -99,8 +99,8 @@ namespace Ingress.User
         }
 
         /// <summary>
-        /// The fingerprint templates beside a user file (template.fp10, else template.dat): UserId,
-        /// FingerIndex, Template, under ImportUser's names too (colUserId, colFingerNo, colTempData,
+        /// The fingerprint templates beside a user file (template.fp10, else template.dat): UserId
+        /// (the ID of the user of that number in the user file read last), FingerIndex, Template, under ImportUser's names too (colUserId, colFingerNo, colTempData,
         /// colTempFormat), with the test of each user read last that LoadUSBData selects on.
         /// </summary>
         private DataTable ReadFingerprintData(class_ZKUSB_Management zk, string path)
@@ -111,11 +111,11 @@ namespace Ingress.User
             dt.Columns.Add("Template", typeof(string));
             string folder = Path.GetDirectoryName(path) ?? string.Empty;
             string file = File.Exists(Path.Combine(folder, "template.fp10")) ? Path.Combine(folder, "template.fp10") : Path.Combine(folder, "template.dat");
-            int pin = 0, finger = 0;
-            string template = string.Empty;
+            int finger = 0;
+            string userID = string.Empty, template = string.Empty;
             if (zk.ReadFinger10File(file) != 0) return dt;
-            while (zk.GetFinger10FileData(ref pin, ref finger, ref template) == 0)
-                dt.Rows.Add(pin.ToString(), finger, template);
+            while (zk.GetFinger10FileData(ref userID, ref finger, ref template) == 0)
+                dt.Rows.Add(userID, finger, template);
             dt.Columns.Add("colUserId", typeof(string), "UserId");
             dt.Columns.Add("colFingerNo", typeof(int), "FingerIndex");
             dt.Columns.Add("colTempData", typeof(string), "Template");

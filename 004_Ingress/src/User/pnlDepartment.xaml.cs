@@ -214,8 +214,8 @@ namespace Ingress.User
                         NewRow["Religion"] = AppLib.lib.clsFuncs.ReturnStringReligion(TableUser.Rows[i]["Religion"].ToString());
                         NewRow["Race"] = TableUser.Rows[i]["WorkGroup"];
 
-                        // 999 = ALL Access Department
-                        if (SystemSettings.UserRoleDepartment == "999")
+                        // 0 = ALL Access Department
+                        if (SystemSettings.UserRoleDepartment == "0")
                         {
                             // With access to all departments, rows are added without the
                             // ShowTerminatedUser check, so suspended users are listed too.

@@ -42,5 +42,37 @@ namespace Suite.Tests.AppLibTests
                 SystemSettings.SystemUserID = 0;
             }
         }
+
+        [Fact]
+        public void ARoleSavedWithAllDepartmentsSeesEveryUser()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string role = clsCommon.SQLGetSingleRecord("SELECT COALESCE(MAX(SystemRoleID), 0) + 1 FROM systemrole");
+            string name = "R" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@role"] = role, ["@name"] = name };
+            try
+            {
+                // Role.xaml.cs saves "All" as "-1".
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO systemrole (SystemRoleID, RoleName, Departments, DoorGroups) VALUES (@role, @name, '-1', '-1')", p));
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO systemuser (Username, SystemRoleID) VALUES (@name, @role)", p));
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DepartmentID) VALUES (@name, 'N', 5)", p));
+                SystemSettings.SystemUserID = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT SystemUserID FROM systemuser WHERE Username = @name", p));
+
+                // MainWindow.InitializeModules; then the Users items (MainWindow.8), the tree's add
+                // items (UserManagement) and the department panel's rows (pnlDepartment) take "0" as all.
+                Assert.True(clsFuncs.AssignSystemUserRoles());
+                Assert.Equal("0", SystemSettings.UserRoleDepartment);
+                Assert.Equal("0", SystemSettings.UserRoleDoorGroup);
+                Assert.Single(AppLib.Data.Function.User_Search(name, SystemSettings.UserRoleDepartment).Rows);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @name", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username = @name", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM systemrole WHERE SystemRoleID = @role", p);
+                SystemSettings.SystemUserID = 0;
+            }
+        }
     }
 }

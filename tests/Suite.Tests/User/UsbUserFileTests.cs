@@ -30,15 +30,41 @@ namespace Suite.Tests.User
                 Assert.Equal((7, "Ann", "1234", 3, 1, "12345", "A007"), (pin, name, password, privilege, enabled, card, userID));
                 Assert.Equal(-1, reader.SSR_GetUserFileDataCard(ref pin, ref name, ref password, ref privilege, ref enabled, ref card, ref userID));
 
+                // The colour disk's templates (ReadFromUSB.ReadFingerprintData) under the user ID that
+                // the import looks them up by, not the user's number 7.
                 Assert.Equal(0, reader.ReadFinger10File(Path.Combine(folder, "template.fp10")));
                 int finger = 0;
-                string template = "";
-                Assert.Equal(0, reader.GetFinger10FileData(ref pin, ref finger, ref template));
-                Assert.Equal((7, 6, Convert.ToBase64String(new byte[] { 1, 2, 3 })), (pin, finger, template));
+                string template = "", templateUserID = "";
+                Assert.Equal(0, reader.GetFinger10FileData(ref templateUserID, ref finger, ref template));
+                Assert.Equal(("A007", 6, Convert.ToBase64String(new byte[] { 1, 2, 3 })), (templateUserID, finger, template));
             }
             finally
             {
                 Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void BlackAndWhiteDiskGivesTheNameAndTheCardWhereTest2TakesThem()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                class_ZKUSB_Management writer = new class_ZKUSB_Management();
+                writer.PutUserFileDataCard(701, "UABob", "701", 0, 1, "", "123456", 1);
+                Assert.Equal(0, writer.WriteUserFile(file));
+
+                // ReadFromUSB.test2 with "Card Number" chosen: the name in the second value, the card in the seventh.
+                class_ZKUSB_Management reader = new class_ZKUSB_Management();
+                Assert.Equal(0, reader.ReadUserFile(file));
+                int pin = 0, privilege = 0, enabled = 0;
+                string name = "", password = "", card = "", cardNumber = "";
+                Assert.Equal(0, reader.GetUserFileDataCard(ref pin, ref name, ref password, ref privilege, ref enabled, ref card, ref cardNumber, true));
+                Assert.Equal((701, "UABob", "123456"), (pin, name, cardNumber));
+            }
+            finally
+            {
+                File.Delete(file);
             }
         }
 

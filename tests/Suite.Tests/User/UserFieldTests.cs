@@ -224,7 +224,7 @@ namespace Suite.Tests.User
         }
 
         [Fact]
-        public void NewUsersVerifyTypeIsTheOneThePanelShows()
+        public void NewUsersVerifyTypeAndPayClassAreTheOnesThePanelShowsAndThePanelsPayClassReadsBack()
         {
             UseDatabase();
             string user = "nu" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -233,8 +233,12 @@ namespace Suite.Tests.User
             {
                 // winAddNew's OK, then pnlUser's load.
                 Assert.True(clsSQL.User_AddNewUser(new AppLib.model.ObjUser { sUserID = user, sUsername = "Ann" }, ""));
-                Assert.True(AppLib.Data.Function.User_AddNewUserInfo(new AppLib.model.ObjUserInfo { sUserID = user, UserVerifyType = 4 }, "", "", "", ""));
+                Assert.True(AppLib.Data.Function.User_AddNewUserInfo(new AppLib.model.ObjUserInfo { sUserID = user, UserVerifyType = 4 }, "", "", "", "1"));
                 Assert.Equal("4", clsFuncs.GetSingleUserInformation(user).Rows[0]["verifyType"].ToString());
+                Assert.Equal("1", clsFuncs.GetSingleUserInformation(user).Rows[0]["PayClass"].ToString());
+                // pnlUser.Save_User_PayClass, then the load again.
+                Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "PayClassID", "", "2", DbType.String));
+                Assert.Equal("2", clsFuncs.GetSingleUserInformation(user).Rows[0]["PayClass"].ToString());
             }
             finally
             {
