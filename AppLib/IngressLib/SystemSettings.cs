@@ -26,7 +26,18 @@ namespace AppLib.IngressLib
         public static string SoftwareName = string.Empty;
         public static string SystemName = string.Empty;
         public static string AppVersion = string.Empty;
-        public static string ModuleName = string.Empty;
+        /// <summary>
+        /// The module shown, by the name of its ribbon page (the module constants, the home pages
+        /// and MainWindow.GetSelectedPageByModuleName use these); the start's fallbacks name the
+        /// system settings and monitoring modules "pSystemSettings" and "pMonitoring", kept under
+        /// their pages' names.
+        /// </summary>
+        public static string ModuleName
+        {
+            get { return moduleName; }
+            set { moduleName = value == "pSystemSettings" ? "pSystemSetting" : value == "pMonitoring" ? "pReal" : value; }
+        }
+        private static string moduleName = string.Empty;
         public static string ModuleName_UserManagement = "UserManagement";
         public static string StartupPath = string.Empty;
         public static string ServerPath = string.Empty;

@@ -76,7 +76,7 @@ namespace IngressCheckUpdates
                 panel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
                 panel.AppendChild(checkbox);
                 template.VisualTree = panel;
-                grdSoftware.Columns["Select"].HeaderTemplate = template;
+                grdSoftware.Columns["Select1"].HeaderTemplate = template;
                 headerChecked = status;
             }
             catch { }

@@ -1,6 +1,9 @@
 // Stand-in for DevExpress WPF (DevExpress.Xpf.Ribbon.RibbonControl): the ribbon, holding its pages
-// and the selected page; a minimized ribbon can be expanded again.
+// and the selected page (the first page until another is selected); a minimized ribbon can be
+// expanded again.
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
@@ -23,6 +26,7 @@ namespace DevExpress.Xpf.Ribbon
         public RibbonControl()
         {
             Pages = new ObservableCollection<RibbonPage>();
+            Pages.CollectionChanged += OnPagesChanged;
         }
 
         public ObservableCollection<RibbonPage> Pages { get; }
@@ -33,6 +37,16 @@ namespace DevExpress.Xpf.Ribbon
         public void ExpandMinimizedRibbon()
         {
             IsMinimizedRibbonCollapsed = false;
+        }
+
+        private void OnPagesChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            foreach (RibbonPage page in e.NewItems?.Cast<RibbonPage>() ?? Enumerable.Empty<RibbonPage>())
+            {
+                page.Ribbon = this;
+                if (SelectedPage == null || page.IsSelected)
+                    SelectedPage = page;
+            }
         }
 
         private static void OnSelectedPageChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
