@@ -36,6 +36,43 @@ namespace Suite.Tests.MainWindowStart
         }
 
         [Fact]
+        public void AnAdministratorOnADatabaseWithADeviceStartsOnTheModuleThatLoadModulesCreates()
+        {
+            clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username = 'StartTests3'");
+            clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = 35001");
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName) VALUES (35001, 'StartTests')");
+            Assert.True(clsFuncs.InsertSystemUser("StartTests3", "pw3", "1", "Y", "") > 0);
+            int userID = SystemSettings.SystemUserID;
+            try
+            {
+                // As MainWindow's start: the login read, then InitializeModules with the role's rights.
+                using (DataTable dt = clsFuncs.GetSystemUserInfo("StartTests3", "pw3"))
+                {
+                    SystemSettings.SystemUserID = clsCommon.ToInt(dt.Rows[0]["UserID"]);
+                    SystemSettings.SystemUserDefaultHomePage = dt.Rows[0]["DefaultHomePage"].ToString();
+                }
+                Assert.True(clsFuncs.AssignSystemUserRoles());
+                Assert.True(UserPrivilege.SystemSettings.View);
+                Assert.True(clsFuncs.HasAtLeastOneDevice());
+                // its first fallback (MainWindow.3.xaml.cs), which no saved home page replaces
+                SystemSettings.ModuleName = "";
+                SystemSettings.ModuleName = (SystemSettings.ModuleName == "") ? "pSystemSettings" : SystemSettings.ModuleName;
+                Assert.Equal("", SystemSettings.SystemUserDefaultHomePage);
+
+                // LoadModules' case that creates SystemManagement, on the page GetSelectedPageByModuleName selects
+                Assert.Equal(clsConst.Ingress_Module_SystemManage, SystemSettings.ModuleName);
+                Assert.Equal("pSystemSetting", SystemSettings.ModuleName);
+            }
+            finally
+            {
+                SystemSettings.SystemUserID = userID;
+                SystemSettings.ModuleName = "";
+                clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username = 'StartTests3'");
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = 35001");
+            }
+        }
+
+        [Fact]
         public void TheLoginReadsTheAccountUnderItsNamesAndOnlyAnAllowedOneIsActive()
         {
             clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username IN ('StartTests1', 'StartTests2')");
