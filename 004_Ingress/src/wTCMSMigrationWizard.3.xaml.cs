@@ -521,7 +521,7 @@ namespace Ingress
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        DataRow[] dr = dt.Select("ID = '" + sUserID + "'");
+                        DataRow[] dr = dt.Select("ID = '" + sUserID + "' AND Select1 = true");
                         if (dr.Length > 0)
                         {
                             dr = null;

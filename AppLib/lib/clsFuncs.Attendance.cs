@@ -211,8 +211,8 @@ namespace AppLib.lib
         /// punch rounded by round_in, the last by round_out), the worked time within the schedule
         /// (WorkHour) and beyond it (OT, none under min_ot, at most max_ot), their sum (Total),
         /// the time between the pairs (Break) and beyond the schedule's break (ExtendedBreak),
-        /// WorkDays (1 when worked), the minutes late after sche_in and in_grace (LateIn) and left
-        /// before sche_out and out_grace (EarlyOut), "H:mm"; MissPunch (a pair not closed) and
+        /// WorkDays (1 when worked), the minutes late after sche_in and left before sche_out, once past
+        /// in_grace (LateIn) and out_grace (EarlyOut), as the sheet counts them, "H:mm"; MissPunch (a pair not closed) and
         /// Absent (a workday without punches) as 1, and the holiday's name (Holiday). A holiday,
         /// a leave day (LeaveType) or a day that the roster does not make a workday (DayType)
         /// has no scheduled work: all its work is overtime and it is neither late nor absent; on a
@@ -266,9 +266,10 @@ namespace AppLib.lib
             int diffOvertime = DiffOvertime(sUserID, dDate, overtime);
             overtime -= diffOvertime;
             int work = Math.Min(worked, scheduled);
-            int late = isWorkday && hasTimes && firstIn >= 0 ? Math.Max(0, firstIn - sche.sche_in - sche.in_grace) : 0;
+            int late = isWorkday && hasTimes && firstIn > sche.sche_in + sche.in_grace ? firstIn - sche.sche_in : 0;
             // On a shift that ends after midnight, a last punch on the evening side is the shift's first calendar day.
-            int early = isWorkday && hasTimes && lastOut >= 0 ? Math.Max(0, sche.sche_out - sche.out_grace - lastOut + (sche.sche_out < sche.sche_in && lastOut > (sche.sche_in + sche.sche_out) / 2 ? 1440 : 0)) : 0;
+            int early = sche.sche_out - lastOut + (sche.sche_out < sche.sche_in && lastOut > (sche.sche_in + sche.sche_out) / 2 ? 1440 : 0);
+            if (!isWorkday || !hasTimes || lastOut < 0 || early <= sche.out_grace) early = 0;
             clsSQL.Attn_Sheet_UpdateMultiRecord(sUserID, dDate, day.Table.Columns.Contains("ShiftNo") ? day["ShiftNo"].ToString() : "0",
                 new[] { "InTime", "OutTime", "WorkHour", "OT", "DiffOT", "Total", "Break", "ExtendedBreak", "WorkDays", "LateIn", "EarlyOut", "MissPunch", "Absent", "Holiday",
                     "LeaveType", "Overtime", "DiffOTDay" },

@@ -50,10 +50,18 @@ namespace AppLib.lib
                 if (!dt.Columns.Contains(column)) dt.Columns.Add(column);
             dt.Columns.Add("DateValue", typeof(DateTime));
             dt.Columns.Add("DateString");
+            // The user's name and roster (the name column, and Run's roster filter "RosterName like").
+            dt.Columns.Add("UserName");
+            dt.Columns.Add("RosterName");
+            Dictionary<string, DataRow> info = new Dictionary<string, DataRow>();
+            foreach (DataRow user in User_GetUserInfo_RosterInfo().Rows) info[user["UserID"].ToString()] = user;
             foreach (DataRow row in dt.Rows)
             {
                 row["DateValue"] = row["WorkDate"];
                 row["DateString"] = ((DateTime)row["WorkDate"]).ToString("yyyy-MM-dd");
+                info.TryGetValue(row["UserID"].ToString(), out DataRow user);
+                row["UserName"] = user == null ? string.Empty : user["Name"].ToString();
+                row["RosterName"] = user == null ? string.Empty : user["RosterName"].ToString();
             }
             return dt;
         }

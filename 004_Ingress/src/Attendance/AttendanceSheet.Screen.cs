@@ -190,7 +190,21 @@ namespace Ingress.Attendance
         // The sheet reloads for the users now chosen.
         private void GetSheetIndex()
         {
+            LoadSheet();
             ShowPanel(m_sDateSelection, false, m_isFromOriginal);
+        }
+
+        private void AttendanceSheet_Loaded(object sender, RoutedEventArgs e)
+        {
+            LoadSheet();
+        }
+
+        // The sheet of the screen's users over the period picker's dates: the rows that Run shows
+        // without a day type (and that the filters and totals count).
+        private void LoadSheet()
+        {
+            DateRange range = dateRange1.EditValue;
+            dtAttnSheet = clsSQL.Attn_Sheet_Get(bAllUser, userSelection, dtUser, range.Start ?? DateTime.Today, range.End ?? DateTime.Today, string.Empty);
         }
 
         // The readable name of a date choice.
@@ -314,15 +328,17 @@ namespace Ingress.Attendance
             ShowPanel(m_sDateSelection, false, false);
         }
 
-        // Generates the sheet of the shown users over the shown dates.
+        // Generates the sheet of the users ticked in the generate dialog over its period.
         private void w_DoWork(object sender, DoWorkEventArgs e)
         {
             BackgroundWorker worker = sender as BackgroundWorker;
-            if (dtUser == null) return;
+            List<string> users = null;
+            DateTime start = DateTime.Now, end = DateTime.Now;
+            Dispatcher.Invoke(new Action(() => users = generate_sheet.GetChoice(ref start, ref end)));
             int count = 0;
-            foreach (DataRow row in dtUser.Rows)
+            foreach (string user in users)
             {
-                clsFuncs.ProcessAutoGeneratev3(row["UserID"].ToString(), m_dTimeStart, m_dTimeEnd);
+                clsFuncs.ProcessAutoGeneratev3(user, start, end);
                 worker.ReportProgress(++count);
             }
         }

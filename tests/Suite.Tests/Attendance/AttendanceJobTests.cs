@@ -121,10 +121,10 @@ namespace Suite.Tests.Attendance
                 Assert.Equal(5, sheet.Rows.Count);
                 DataRow worked = sheet.Rows[0], absent = sheet.Rows[1], onHoliday = sheet.Rows[2], onLeave = sheet.Rows[3], onPlannedLeave = sheet.Rows[4];
                 // In 08:07 rounds up to 08:15: 08:15-12:00 and 13:10-18:40 are 9:15 worked, 8:00 of it
-                // scheduled (9 hours less the hour's lunch), 1:15 overtime; late 08:15 - 08:05 = 0:10;
+                // scheduled (9 hours less the hour's lunch), 1:15 overtime; 08:15 is past the 5 minutes' grace: late 08:15 - 08:00 = 0:15;
                 // 1:10 lunch taken, 0:10 over the hour.
                 // The month's overtime stays within 2:00: no differential overtime.
-                Assert.Equal(new object[] { "08:15", "18:40", "8:00", "1:15", "9:15", "1:10", "0:10", "1", "0:10", "0:00", "", "", "0:00", "1", "" },
+                Assert.Equal(new object[] { "08:15", "18:40", "8:00", "1:15", "9:15", "1:10", "0:10", "1", "0:15", "0:00", "", "", "0:00", "1", "" },
                     Values(worked, "InTime", "OutTime", "WorkHour", "OT", "Total", "Break", "ExtendedBreak", "WorkDays", "LateIn", "EarlyOut", "MissPunch", "Absent", "DiffOT", "Overtime", "DiffOTDay"));
                 Assert.Equal(new object[] { "1", "0:00", "0" }, Values(absent, "Absent", "WorkHour", "WorkDays"));
                 // A holiday has no scheduled work: its 3:30 are overtime, held to the 2:00 maximum;
@@ -144,6 +144,11 @@ namespace Suite.Tests.Attendance
                 Assert.Equal(day.AddDays(1), Assert.Single(absentDays)["DateValue"]);
                 // The filter GetJobCostData runs on it before it binds the grid.
                 Assert.Empty(grid.Select(" TMP_Job_Hour_C <> '00:00' AND user_group = 3"));
+                // Run with a day type keeps the rows of the roster typed (AttendanceSheet.16: "RosterName like"); the name column shows the user's name.
+                DataRow[] rostered = clsSQL.Attn_Sheet_Get(false, null, users, day, plannedLeave, string.Empty).Select("RosterName like '%" + user.Substring(2) + "%'");
+                Assert.Equal(5, rostered.Length);
+                Assert.Equal(user, rostered[0]["UserName"]);
+                Assert.Empty(grid.Select("RosterName like '%" + user + "x%'"));
             }
             finally
             {

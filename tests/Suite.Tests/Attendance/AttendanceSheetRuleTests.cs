@@ -25,7 +25,8 @@ namespace Suite.Tests.Attendance
             try
             {
                 Assert.True(clsSQL.Schedule_Create(sche, "Day shift", "", 0));
-                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "sche_in", "in_grace", "sche_out", "out_grace" }, new[] { "480", "5", "1020", "0" }));
+                // 09:00-18:00, 10 minutes' grace in, 5 out.
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "sche_in", "in_grace", "sche_out", "out_grace" }, new[] { "540", "10", "1080", "5" }));
 
                 DataTable users = new DataTable();
                 users.Columns.Add("UserID");
@@ -33,17 +34,21 @@ namespace Suite.Tests.Attendance
                 DataTable audit = new DataTable();
                 audit.Columns.Add("userid");
                 audit.Columns.Add("checktime", typeof(DateTime));
-                audit.Rows.Add(user, day.AddHours(8).AddMinutes(20));
-                audit.Rows.Add(user, day.AddHours(16).AddMinutes(30));
+                foreach (DateTime t in new[] { day.AddHours(9).AddMinutes(25), day.AddHours(17).AddMinutes(30), day.AddDays(1).AddHours(9).AddMinutes(10), day.AddDays(1).AddHours(17).AddMinutes(55) })
+                    audit.Rows.Add(user, t);
 
-                clsFuncs.RegenerateAttendanceSheet(clsSQL.Sche_Get(), null, users, null, null, audit, row, day, day, new[] { int.Parse(sche), -1, -1 }, false);
-                clsFuncs.ReCalculateAttendanceSheet(clsSQL.Sche_Get(), null, users, clsSQL.Attn_Get(user, day, day), null, user, day, new[] { -1, -1, -1 }, false);
+                clsFuncs.RegenerateAttendanceSheet(clsSQL.Sche_Get(), null, users, null, null, audit, row, day, day.AddDays(1), new[] { int.Parse(sche), -1, -1 }, false);
+                foreach (DateTime d in new[] { day, day.AddDays(1) })
+                    clsFuncs.ReCalculateAttendanceSheet(clsSQL.Sche_Get(), null, users, clsSQL.Attn_Get(user, d, d), null, user, d, new[] { -1, -1, -1 }, false);
 
-                DataRow sheet = clsSQL.Attn_Get(user, day, day).Rows[0];
-                Assert.Equal(sche, sheet["ScheduleID"]);
-                Assert.Equal("8:10", sheet["WorkHour"]);
-                Assert.Equal("0:15", sheet["LateIn"]);
-                Assert.Equal("0:30", sheet["EarlyOut"]);
+                DataTable sheet = clsSQL.Attn_Get(user, day, day.AddDays(1));
+                Assert.Equal(sche, sheet.Rows[0]["ScheduleID"]);
+                // 09:25-17:30: 8:05 worked; past the grace the whole gap counts, as the sheet's own
+                // code counts it (AttendanceSheet.6: total > sche_in + in_grace gives total - sche_in):
+                // late 09:25 - 09:00 = 0:25, early 18:00 - 17:30 = 0:30.
+                Assert.Equal(new object[] { "8:05", "0:25", "0:30" }, new[] { sheet.Rows[0]["WorkHour"], sheet.Rows[0]["LateIn"], sheet.Rows[0]["EarlyOut"] });
+                // 09:10 and 17:55 are within the grace: neither late nor early.
+                Assert.Equal(new object[] { "8:45", "0:00", "0:00" }, new[] { sheet.Rows[1]["WorkHour"], sheet.Rows[1]["LateIn"], sheet.Rows[1]["EarlyOut"] });
             }
             finally
             {

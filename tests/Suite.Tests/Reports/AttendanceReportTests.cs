@@ -61,7 +61,7 @@ namespace Suite.Tests.Reports
                 // pnlReport_Tardiness's flags: Late In and Early Out ticked, "All", "> 0"; the day is late, not early.
                 DataTable dt = Function.Report_GetTardiness(Day, Day, user, "0;1;0;1;0;0;0;1;>;0", false, 0, "0", "EN", true).Tables["dtTardiness"];
                 Assert.Equal("LateIn", dt.Rows.Cast<DataRow>().Single()["Name"]);
-                Assert.Equal("0:15", Value(dt, "LateIn"));
+                Assert.Equal("0:20", Value(dt, "LateIn"));
             });
         }
 
