@@ -482,12 +482,11 @@ CREATE TABLE IF NOT EXISTS plannerfield (
 );
 
 -- The planner: a row per user (or '' for all users) and day (code, "dd/MM/yyyy", as the roster
--- import writes it; WorkDate, the same day as a date); plan_code, the code the screens give the day.
+-- import writes it; WorkDate, the same day as a date); sche_id, the day's code (its first schedule) that the import and the screens give it.
 CREATE TABLE IF NOT EXISTS ts_t_planner (
   userid VARCHAR(50) NOT NULL,
   code VARCHAR(20) NOT NULL,
   WorkDate DATE AS (STR_TO_DATE(code, '%d/%m/%Y')) PERSISTENT,
-  plan_code VARCHAR(50) NULL,
   remark VARCHAR(200) NOT NULL DEFAULT '',
   sche_id VARCHAR(50) NULL,
   sche_id2 VARCHAR(50) NULL,

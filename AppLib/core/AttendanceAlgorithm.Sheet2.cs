@@ -8,7 +8,7 @@ namespace AppLib.core
     public static partial class AttendanceAlgorithm
     {
         // A punch goes on the sheet day of its date (or of the day before, when that day's schedule
-        // runs past midnight and the punch is no later than its end, as the sheet screen rolls a
+        // runs past midnight and the punch is nearer its end than the next start, as the sheet screen rolls a
         // day's times before its schedule's start to the next day), in the user's next free time slot of that day
         // (slots 1, 2, 3, ... are the fields In1, Out1, In2, ... of shift 0, "HH:mm", as
         // clsFuncs.RegenerateAttendanceSheet writes them); the slots already taken come from the stored sheet
@@ -27,21 +27,27 @@ namespace AppLib.core
 
         /// <summary>
         /// The sheet day of a punch: the day before its date when that day's schedule (of the
-        /// rosters, users and planner at hand; the planner of that day when no planner is handed in)
-        /// runs past midnight and the punch is no later than its end, else its date.
+        /// rosters, users and planner at hand; the planner of those days when no planner is handed in)
+        /// runs past midnight and the punch is nearer its end than the next start (of the punch
+        /// date's own schedule, else of the same shift again), else its date.
         /// </summary>
         internal static DateTime AttendDay(string userID, DateTime punch, DataTable rosters, DataTable users, DataTable planner)
         {
             DateTime before = punch.Date.AddDays(-1);
             bool[] existed = null;
             bool isOpen = false;
-            int sche;
+            int sche, next;
             bool isPlanner = planner != null && planner.Columns.Contains("UserID") && planner.Columns.Contains("WorkDate") && planner.Columns.Contains("Code");
-            using (DataTable dayPlanner = isPlanner ? null : clsSQL.Planner_Get(before, before))
+            using (DataTable dayPlanner = isPlanner ? null : clsSQL.Planner_Get(before, punch.Date))
+            {
                 sche = GetCurrentSchedule(userID, before, rosters, users, isPlanner ? planner : dayPlanner, null, null, ref existed, ref isOpen)[0];
-            ObjSche schedule = new ObjSche();
+                next = GetCurrentSchedule(userID, punch.Date, rosters, users, isPlanner ? planner : dayPlanner, null, null, ref existed, ref isOpen)[0];
+            }
+            ObjSche schedule = new ObjSche(), nextSchedule = new ObjSche();
             if (sche >= 0) clsFuncs.SetObjectSchedule(schedule, new ObjScheSettings(), before, sche);
-            bool overnight = sche >= 0 && schedule.sche_out < schedule.sche_in && punch.TimeOfDay.TotalMinutes <= schedule.sche_out;
+            if (next >= 0) clsFuncs.SetObjectSchedule(nextSchedule, new ObjScheSettings(), punch.Date, next);
+            int start = next >= 0 && nextSchedule.sche_in != nextSchedule.sche_out ? nextSchedule.sche_in : schedule.sche_in;
+            bool overnight = sche >= 0 && schedule.sche_out < schedule.sche_in && punch.TimeOfDay.TotalMinutes <= (schedule.sche_out + Math.Max(schedule.sche_out, start)) / 2.0;
             return overnight ? before : punch.Date;
         }
 

@@ -10,7 +10,7 @@ namespace AppLib.core
     {
         /// <summary>
         /// The schedules of the user's shifts (up to three) on a date: the planner's day of the
-        /// user (or the public day) first, its duty's Sche1..Sche3 (as the duty batch sets them, "id"
+        /// user (or the public day) first, its shifts' Sche1ID..Sche3ID (Planner_Get's: the roster import's "a|b|c" or the duty batch's Sche1..Sche3, "id"
         /// or "id-name") else its code, else the schedules that the user's roster (the DutyGroup of
         /// dtUserRoster, else users.DutyGroup) gives the date: its month's schedule of the day (Atnd_RosterCalendar's A&lt;day&gt;, as
         /// winHolidaySche sets it and a roster page's save of the day clears it), else its calendar's shifts of the day
@@ -30,7 +30,7 @@ namespace AppLib.core
                 DataRow day = dtPlanner.Rows.Cast<DataRow>()
                     .Where(r => Convert.ToDateTime(r["WorkDate"]).Date == date.Date && (r["UserID"].ToString() == userID || r["UserID"].ToString() == string.Empty))
                     .OrderByDescending(r => r["UserID"].ToString() == userID).FirstOrDefault();
-                foreach (string duty in new[] { "Sche1", "Sche2", "Sche3" })
+                foreach (string duty in new[] { "Sche1ID", "Sche2ID", "Sche3ID" })
                     if (day != null && dtPlanner.Columns.Contains(duty) && int.TryParse(day[duty].ToString().Split('-')[0], out int sche))
                         found.Add(sche);
                 if (found.Count == 0 && day != null && int.TryParse(day["Code"].ToString(), out int code))

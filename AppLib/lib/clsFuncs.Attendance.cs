@@ -64,7 +64,7 @@ namespace AppLib.lib
         public static void Update_RosterPlanner(object objID, DateTime dStart, DateTime dEnd, DataTable dtCalendar, ref DataTable dtPlanner)
         {
             dtPlanner = new DataTable();
-            using (DataTable planner = clsCommon.SQLDataTable("SELECT userid AS UserID, WorkDate, COALESCE(plan_code, sche_id, '') AS Code, code AS PlannerDay FROM ts_t_planner WHERE (UserID = @id OR UserID = '') AND WorkDate BETWEEN @from AND @to ORDER BY WorkDate, UserID DESC",
+            using (DataTable planner = clsCommon.SQLDataTable("SELECT userid AS UserID, WorkDate, COALESCE(sche_id, '') AS Code, code AS PlannerDay FROM ts_t_planner WHERE (UserID = @id OR UserID = '') AND WorkDate BETWEEN @from AND @to ORDER BY WorkDate, UserID DESC",
                 new Dictionary<string, object> { { "@id", Convert.ToString(objID) }, { "@from", dStart.Date }, { "@to", dEnd.Date } }))
             {
                 foreach (DataRow row in planner.Rows)
@@ -280,13 +280,16 @@ namespace AppLib.lib
 
         /// <summary>
         /// The day type of a sheet day (0 workday, 1 rest day, 2 off day, 3 holiday, else the day type's ID; -1 none):
-        /// its own DayType, else the planner's (Planner_Get's DayTypeID), else the roster calendar's.
+        /// its own DayType, else the planner's (Planner_Get's DayTypeID), else the roster calendar's, else
+        /// that of its schedule's week day (Day_Type, as schedule creation and pnlSchedule store it).
         /// </summary>
         internal static int SheetDayType(DataRow day, DataTable dtPlanner, string sUserID, DateTime dDate)
         {
             int dayType = DayTypeNumber(Field(day, "DayType"));
             if (dayType < 0) dayType = DayTypeNumber(PlannedDay(dtPlanner, sUserID, dDate, "DayTypeID"));
             if (dayType < 0) dayType = DayTypeNumber(AttendanceAlgorithm.GetOriginalDayType(sUserID, dDate));
+            if (dayType < 0) dayType = DayTypeNumber(clsCommon.SQLGetSingleRecord("SELECT Value FROM scheduleweekday WHERE ScheduleID = @id AND Weekday = @day AND Name = @name",
+                new Dictionary<string, object> { { "@id", Field(day, "ScheduleID") }, { "@day", (int)dDate.DayOfWeek }, { "@name", clsSQL.ScheduleWeekday_DayType } }));
             return dayType;
         }
 

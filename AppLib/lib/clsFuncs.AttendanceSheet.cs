@@ -49,7 +49,8 @@ namespace AppLib.lib
         /// <summary>
         /// Turns a user's punches (auditdata) from one date to another into the days of the
         /// attendance sheet, as the sheet's own generation does: each day takes the user's schedule
-        /// (the planner's, else the roster calendar's, else the day before's) and its punches in
+        /// (the planner's, else the roster calendar's, else the day before's, carried from the week
+        /// before the first day) and its punches in
         /// time order (In1, Out1, In2, ... of shift 0), and is then worked out
         /// (ReCalculateAttendanceSheet, with the planner's leave and day type); the punches are then marked processed.
         /// </summary>
@@ -58,12 +59,13 @@ namespace AppLib.lib
             DateTime start = from.Date, end = to.Date.AddDays(1);
             int[] sche = null;
             using (DataTable punches = clsSQL.AttnSheet_GetAuditData(userID, start, end))
-            using (DataTable planner = clsSQL.Planner_Get(start, to.Date))
-                foreach (DateTime day in EachDay(start, to.Date))
+            using (DataTable planner = clsSQL.Planner_Get(start.AddDays(-7), to.Date))
+                foreach (DateTime day in EachDay(start.AddDays(-7), to.Date))
                 {
                     bool[] isRowExisted = null;
                     bool isOpenSche = false;
                     sche = AppLib.core.AttendanceAlgorithm.GetCurrentSchedule(userID, day, null, null, planner, null, sche, ref isRowExisted, ref isOpenSche);
+                    if (day < start) continue;
                     RegenerateAttendanceSheet(null, null, null, null, planner, punches, userID, day, day, sche, false);
                     using (DataTable sheet = clsSQL.Attn_Get(userID, day, day))
                         ReCalculateAttendanceSheet(null, null, null, sheet, planner, userID, day, sche, false);

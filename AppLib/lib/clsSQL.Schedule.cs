@@ -68,7 +68,7 @@ namespace AppLib.lib
         public static bool Schedule_CheckInUsed(string scheduleID)
         {
             return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM rostercalendar WHERE Value = @id", P("@id", scheduleID)).ToInt() > 0
-                || clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM ts_t_planner WHERE plan_code = @id OR sche_id = @id", P("@id", scheduleID)).ToInt() > 0;
+                || clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM ts_t_planner WHERE sche_id = @id", P("@id", scheduleID)).ToInt() > 0;
         }
 
         /// <summary>Adds a schedule (ID, name, description, type).</summary>
@@ -125,6 +125,12 @@ namespace AppLib.lib
             { "EOD_RoundType", "ROUND_DONE_UNIT", "RoundDoneUnit" }, { "IN_Grace", "IN_GRACE", "GraceIn" }, { "BRK_Grace", "BREAK_GRACE", "GraceBreak" }, { "SBRK_Grace", "RESUME_GRACE", "GraceResume" },
             { "OUT_Grace", "OUT_GRACE", "GraceOut" }, { "OT_Grace", "OT_GRACE", "GraceOT" }, { "EOD_Grace", "DONE_GRACE", "GraceDone" }, { "FBrk_Mins", "FLEXI_BREAK", "FlexiBreak" },
             { "FOTBrk_Mins", "OT_FLEXI_BREAK", "FlexiOTBreak" }, { "FBrk_ExclDayHrs", "IS_EXCLUDED", "ExcludeBreak" }, { "FOTBrk_ExclDayHrs", "IS_OT_EXCLUDED", "ExcludeOTBreak" },
+            // The daily panel (pnlScheduleDaily) saves and compares under the second name, loads under the first.
+            { "RoundIn", "InRoundValue", "RoundIn" }, { "RoundBreak", "BreakRoundValue", "RoundBreak" }, { "RoundResume", "ResumeRoundValue", "RoundResume" },
+            { "RoundOut", "OutRoundValue", "RoundOut" }, { "RoundOT", "OTRoundValue", "RoundOT" }, { "RoundDone", "OTDoneRoundValue", "RoundDone" },
+            { "RoundInType", "InRoundBy", "RoundInUnit" }, { "RoundBreakType", "BreakRoundBy", "RoundBreakUnit" }, { "RoundResumeType", "ResumeRoundBy", "RoundResumeUnit" },
+            { "RoundOutType", "OutRoundBy", "RoundOutUnit" }, { "RoundOTType", "OTRoundBy", "RoundOTUnit" }, { "RoundDoneType", "OTDoneRoundBy", "RoundDoneUnit" },
+            { "GraceDone", "GraceOTDone", "GraceDone" },
         };
 
         // The other settings that the schedule, pay class and sheet screens read from the row, empty when not set.
@@ -169,7 +175,7 @@ namespace AppLib.lib
         /// <summary>
         /// The settings of a schedule as one row (ScheduleID and a column per setting), also for a
         /// schedule that has none yet (the panels' saves compare with Rows[0]); each setting the
-        /// weekly panel saves under one name, compares under another and loads under a third is there under all three, and
+        /// weekly or daily panel saves under one name, compares under another and loads under a third is there under all three, and
         /// every other setting the screens read is there, empty when not set.
         /// </summary>
         public static DataTable Schedule_GetScheduleSettings(string scheduleID)
@@ -188,10 +194,18 @@ namespace AppLib.lib
             return dt;
         }
 
-        /// <summary>Sets settings of a schedule, field by field.</summary>
+        /// <summary>Sets settings of a schedule, field by field (a setting a panel names otherwise, under its saved name).</summary>
         public static bool Schedule_Settings_UpdateMultiRecord(string scheduleID, System.Collections.IList fields, System.Collections.IList values)
         {
-            return SetFields("schedulesetting", "ScheduleID = @scheduleid", P("@scheduleid", scheduleID), fields, values);
+            return SetFields("schedulesetting", "ScheduleID = @scheduleid", P("@scheduleid", scheduleID), SavedNames(fields, ScheduleSettingAliases), values);
+        }
+
+        // The fields under the name they are saved under (the last of their row of aliases).
+        private static List<string> SavedNames(System.Collections.IList fields, string[,] aliases)
+        {
+            int saved = aliases.GetLength(1) - 1;
+            return fields.Cast<object>().Select(f => Convert.ToString(f)).Select(f => Enumerable.Range(0, aliases.GetLength(0))
+                .Where(i => Enumerable.Range(0, saved).Any(j => aliases[i, j] == f)).Select(i => aliases[i, saved]).DefaultIfEmpty(f).First()).ToList();
         }
 
         /// <summary>
@@ -221,11 +235,14 @@ namespace AppLib.lib
         {
             { "ID", "Weekday" }, { "WeekDay", "WEEK_DAY" }, { "Day", "WEEK_DAY" }, { "MinIn", "MIN_IN" }, { "MinBreak", "MIN_BREAK" },
             { "MinResume", "MIN_RESUME" }, { "MinOut", "MIN_OUT" }, { "MinOT", "MIN_OT" }, { "MinDone", "MIN_DONE" },
+            // The daily panel (pnlScheduleDaily) shows and saves a day's times under the first name and compares under the second.
+            { "InTime", "MIN_IN" }, { "BreakTime", "MIN_BREAK" }, { "ResumeTime", "MIN_RESUME" }, { "OutTime", "MIN_OUT" }, { "OTTime", "MIN_OT" }, { "OT2Time", "MIN_DONE" },
+            { "GraceIn", "MIN_IN" }, { "GraceBreak", "MIN_BREAK" }, { "GraceResume", "MIN_RESUME" }, { "GraceOut", "MIN_OUT" }, { "GraceOT", "MIN_OT" }, { "GraceOTDone", "MIN_DONE" },
         };
 
         /// <summary>
         /// The week days of a schedule, one row per day (ScheduleID, Weekday and a column per field); the
-        /// weekly panel's fields also under the names its week grid shows (editable copies, not expressions).
+        /// weekly and daily panels' fields also under the names their week grids show and their saves compare with (editable copies, not expressions).
         /// </summary>
         public static DataTable Schedule_GetScheduleWeekday(string scheduleID)
         {
@@ -248,10 +265,10 @@ namespace AppLib.lib
             return Schedule_GetScheduleWeekday(scheduleID);
         }
 
-        /// <summary>Sets fields of one week day of a schedule.</summary>
+        /// <summary>Sets fields of one week day of a schedule (a field a panel names otherwise, under its saved name).</summary>
         public static bool Schedule_Weekday_UpdateMultiRecord(string scheduleID, string weekday, System.Collections.IList fields, System.Collections.IList values)
         {
-            return SetFields("scheduleweekday", "ScheduleID = @scheduleid AND Weekday = @weekday", P("@scheduleid", scheduleID, "@weekday", weekday.ToInt()), fields, values);
+            return SetFields("scheduleweekday", "ScheduleID = @scheduleid AND Weekday = @weekday", P("@scheduleid", scheduleID, "@weekday", weekday.ToInt()), SavedNames(fields, ScheduleWeekdayAliases), values);
         }
 
         #endregion
@@ -456,7 +473,7 @@ namespace AppLib.lib
 
         private static DataTable PlannerRows(string where, Dictionary<string, object> p)
         {
-            DataTable days = clsCommon.SQLDataTable("SELECT p.userid AS UserID, p.WorkDate, COALESCE(p.plan_code, p.sche_id, '') AS Code, p.code AS PlannerDay, p.WorkDate AS PlannerDate, p.WorkDate AS CurrentDate, "
+            DataTable days = clsCommon.SQLDataTable("SELECT p.userid AS UserID, p.WorkDate, COALESCE(p.sche_id, '') AS Code, p.code AS PlannerDay, p.WorkDate AS PlannerDate, p.WorkDate AS CurrentDate, "
                 + "p.sche_id AS Sche1ID, p.sche_id2 AS Sche2ID, p.sche_id3 AS Sche3ID, p.day_type AS DayTypeID, p.leave_type AS LeaveTypeID, p.change_date AS TimeModify, "
                 + "p.wages_work AS Wages_Work, p.wages_ot AS Wages_OT, p.wages_diffot AS Wages_DiffOT, p.remark AS UserRemark FROM ts_t_planner p " + where + " ORDER BY p.UserID, p.WorkDate", p);
             DataTable fields = Pivot(clsCommon.SQLDataTable("SELECT f.UserID, f.WorkDate, f.Name, f.Value FROM plannerfield f INNER JOIN ts_t_planner p ON p.userid = f.UserID AND p.WorkDate = f.WorkDate " + where, p),
@@ -471,13 +488,13 @@ namespace AppLib.lib
             return days;
         }
 
-        /// <summary>Puts a code (schedule, leave or day type) on the user's planner day.</summary>
+        /// <summary>Puts a code (schedule, leave or day type) on the user's planner day, as its first schedule (sche_id, where the roster import writes it, so the last of the two to set the day gives its schedule).</summary>
         public static bool Planner_Create(string userID, DateTime workDate, string code)
         {
             Dictionary<string, object> p = P("@userid", userID, "@day", workDate.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture), "@code", code);
             return Planner_CheckExisted(userID, workDate)
-                ? clsCommon.SQLUpdateCommand("UPDATE ts_t_planner SET plan_code = @code WHERE userid = @userid AND code = @day", p)
-                : clsCommon.SQLUpdateCommand("INSERT INTO ts_t_planner (userid, code, plan_code) VALUES (@userid, @day, @code)", p);
+                ? clsCommon.SQLUpdateCommand("UPDATE ts_t_planner SET sche_id = @code WHERE userid = @userid AND code = @day", p)
+                : clsCommon.SQLUpdateCommand("INSERT INTO ts_t_planner (userid, code, sche_id) VALUES (@userid, @day, @code)", p);
         }
 
         /// <summary>Sets fields of the user's planner day.</summary>

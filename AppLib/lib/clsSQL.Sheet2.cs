@@ -96,7 +96,7 @@ namespace AppLib.lib
         public static bool Plan_InsertJobTimeCostFromM_talaSch()
         {
             return clsCommon.SQLUpdateCommand("INSERT INTO plannerfield (UserID, WorkDate, Name, Value) SELECT p.UserID, p.WorkDate, @name, '1' FROM ts_t_planner p " +
-                "JOIN schedulesetting s ON s.ScheduleID = COALESCE(p.plan_code, p.sche_id) AND s.Name = @name AND s.Value = '1' " +
+                "JOIN schedulesetting s ON s.ScheduleID = p.sche_id AND s.Name = @name AND s.Value = '1' " +
                 "WHERE NOT EXISTS (SELECT 1 FROM plannerfield f WHERE f.UserID = p.UserID AND f.WorkDate = p.WorkDate AND f.Name = @name)", P("@name", "JobCosting"));
         }
 

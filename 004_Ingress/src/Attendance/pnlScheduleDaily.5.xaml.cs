@@ -46,7 +46,7 @@ namespace Ingress.Attendance
                     // Group rows have no time cells, so only data rows are read and saved.
                     if (!gridControl1.IsGroupRowHandle(rowHandle))
                     {
-                        int rowIndex = 0;
+                        int rowIndex = i;
                         // The cell's display text is read, not its edit value, so the time goes
                         // through ProcessDateTimeFormat as the user sees it formatted.
                         strIn = AppLib.lib.clsFuncs.ProcessDateTimeFormat((gridControl1.GetCellDisplayText(rowHandle, gridControl1.Columns[2])).ToString(), true);

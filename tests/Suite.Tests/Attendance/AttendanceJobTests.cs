@@ -67,17 +67,21 @@ namespace Suite.Tests.Attendance
         {
             Connect();
             string user = "R" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            DateTime day = new DateTime(2026, 3, 5);
+            DateTime day = new DateTime(2026, 3, 5), planned = day.AddDays(1);
             try
             {
-                // winImportRosterFile's insert of a new day; a re-import finds it (its user list "','user" less
-                // its leading separator) and updates it; the planner's readers see the day's schedule.
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO ts_t_planner (userid, remark, sche_id, day_type, code, change_date) VALUES ('" + user + "', 'night', '3', 'R', '" + day.ToString("dd/MM/yyyy") + "', '" + clsSQL.gSqlGetDate + "');"));
-                Assert.Single(AppLib.Data.Function.Planner_GetUser(user).Select("userid = '" + user + "' and code = '" + day.ToString() + "'"));
-                Assert.True(clsCommon.SQLUpdateCommand("UPDATE ts_t_planner SET remark = 'day' , sche_id = '4' WHERE userid ='" + user + "' and code = '" + day.ToString("dd/MM/yyyy") + "';"));
+                // winImportRosterFile's insert of a new day with two shifts ("770003|770004"); the planner's readers see both.
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO ts_t_planner (userid, remark, sche_id, sche_id2, day_type, code, change_date) VALUES ('" + user + "', 'night', '770003', '770004', 'R', '" + day.ToString("dd/MM/yyyy") + "', '" + clsSQL.gSqlGetDate + "');"));
                 bool[] existed = null;
                 bool open = false;
-                Assert.Equal(4, AttendanceAlgorithm.GetCurrentSchedule(user, day, null, null, clsSQL.Planner_Get(day, day), null, null, ref existed, ref open)[0]);
+                Assert.Equal(new[] { 770003, 770004, -1 }, AttendanceAlgorithm.GetCurrentSchedule(user, day, null, null, clsSQL.Planner_Get(day, day), null, null, ref existed, ref open));
+
+                // The user roster sets the next day to 770001; a re-import finds the day (its user list "','user" less
+                // its leading separator) and updates it to 770002, which the day then has.
+                Assert.True(clsSQL.Planner_Create(user, planned, "770001"));
+                Assert.Single(AppLib.Data.Function.Planner_GetUser(user).Select("userid = '" + user + "' and code = '" + planned.ToString() + "'"));
+                Assert.True(clsCommon.SQLUpdateCommand("UPDATE ts_t_planner SET remark = 'day' , sche_id = '770002' WHERE userid ='" + user + "' and code = '" + planned.ToString("dd/MM/yyyy") + "';"));
+                Assert.Equal(new[] { 770002, -1, -1 }, AttendanceAlgorithm.GetCurrentSchedule(user, planned, null, null, clsSQL.Planner_Get(planned, planned), null, null, ref existed, ref open));
             }
             finally { clsCommon.SQLUpdateCommand("DELETE FROM ts_t_planner WHERE userid = @u", P("@u", user)); }
         }
@@ -321,8 +325,8 @@ namespace Suite.Tests.Attendance
                 planner.Rows.Add(user, day, sche);
                 DataTable buffer = clsFuncs.TableBuffer_Init();
                 int[] previous = { -1, -1, -1 };
-                // winDownloadAttUSB's step: 21:58 and the next morning's 05:57 go on the shift's day; 07:00 is past the shift.
-                foreach (DateTime punch in new[] { day.AddHours(21).AddMinutes(58), day.AddDays(1).AddMinutes(357), day.AddDays(1).AddHours(7) })
+                // winDownloadAttUSB's step: 21:58 and the next morning's 05:57 go on the shift's day; 15:00 is nearer the next 22:00 than the shift's 06:00 end.
+                foreach (DateTime punch in new[] { day.AddHours(21).AddMinutes(58), day.AddDays(1).AddMinutes(357), day.AddDays(1).AddHours(15) })
                     AttendanceAlgorithm.ConvertAuditData(new AppLib.model.AuditData { userid = user, cDate = punch }, null, null, null, planner, null, buffer, previous, true);
                 Assert.Equal(new object[] { day, "In1", day, "Out1", day.AddDays(1), "In1" }, new object[] { buffer.Rows[0]["WorkDate"], buffer.Rows[0]["Name"], buffer.Rows[1]["WorkDate"], buffer.Rows[1]["Name"], buffer.Rows[2]["WorkDate"], buffer.Rows[2]["Name"] });
             }
@@ -337,25 +341,30 @@ namespace Suite.Tests.Attendance
             DateTime day = new DateTime(2031, 9, 8);
             try
             {
-                // 22:00 to 06:00, planned for the user on the 8th.
+                // 22:00 to 06:00, planned for the user on Monday the 8th and Tuesday the 9th.
                 Assert.True(clsSQL.Schedule_Create(sche, "Night", "", 0));
                 Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "sche_in", "sche_out" }, new[] { "1320", "360" }));
                 Assert.True(clsSQL.Planner_Create(user, day, sche));
-                DateTime[] punches = { day.AddHours(21).AddMinutes(58), day.AddDays(1).AddMinutes(357) };
+                Assert.True(clsSQL.Planner_Create(user, day.AddDays(1), sche));
+                // Monday 21:55 to Tuesday 06:03 (out after the shift's end), Tuesday 22:10 to Wednesday 05:40.
+                DateTime[] punches = { day.AddHours(21).AddMinutes(55), day.AddDays(1).AddMinutes(363), day.AddDays(1).AddHours(22).AddMinutes(10), day.AddDays(2).AddMinutes(340) };
 
                 // The sheet screen's step (ProcessRawDataAttendance_v2).
                 DataTable buffer = clsFuncs.TableBuffer_Init();
                 int[] previous = { -1, -1, -1 };
                 foreach (DateTime punch in punches)
                     AttendanceAlgorithm.ConvertAuditData(new AppLib.model.AuditData { userid = user, cDate = punch }, null, null, null, null, null, buffer, previous, new bool[3], true);
-                Assert.Equal(new object[] { day, "In1", day, "Out1" }, new object[] { buffer.Rows[0]["WorkDate"], buffer.Rows[0]["Name"], buffer.Rows[1]["WorkDate"], buffer.Rows[1]["Name"] });
+                Assert.Equal(new object[] { day, "In1", day, "Out1", day.AddDays(1), "In1", day.AddDays(1), "Out1" },
+                    new object[] { buffer.Rows[0]["WorkDate"], buffer.Rows[0]["Name"], buffer.Rows[1]["WorkDate"], buffer.Rows[1]["Name"], buffer.Rows[2]["WorkDate"], buffer.Rows[2]["Name"], buffer.Rows[3]["WorkDate"], buffer.Rows[3]["Name"] });
 
-                // Generate: 21:58 to 05:57 are 7:59 worked of the 8:00 scheduled, 0:03 early, not late.
+                // Generate: Monday 21:55 to 06:03 are 8:08 worked, 8:00 of the 8:00 scheduled and 0:08 OT, neither late nor early;
+                // Tuesday 22:10 to 05:40 are 7:30, 0:10 late, 0:20 early.
                 foreach (DateTime punch in punches)
                     Assert.True(clsSQL.AuditData_Create("SN7", user, "1", punch.ToString("yyyy-MM-dd HH:mm:ss"), "0", "0", "", "", ""));
-                clsFuncs.ProcessAutoGeneratev3(user, day, day);
-                DataRow sheet = clsSQL.Attn_Get(user, day, day).Rows[0];
-                Assert.Equal(new object[] { "21:58", "05:57", "7:59", "0:00", "0:00", "0:03" }, Values(sheet, "In1", "Out1", "WorkHour", "OT", "LateIn", "EarlyOut"));
+                clsFuncs.ProcessAutoGeneratev3(user, day, day.AddDays(1));
+                DataTable sheet = clsSQL.Attn_Get(user, day, day.AddDays(1));
+                Assert.Equal(new object[] { "21:55", "06:03", "8:00", "0:08", "0:00", "0:00", "" }, Values(sheet.Rows[0], "In1", "Out1", "WorkHour", "OT", "LateIn", "EarlyOut", "MissPunch"));
+                Assert.Equal(new object[] { "22:10", "05:40", "7:30", "0:00", "0:10", "0:20" }, Values(sheet.Rows[1], "In1", "Out1", "WorkHour", "OT", "LateIn", "EarlyOut"));
 
                 // A week later the user leaves at 23:50, before midnight: 6:10 early.
                 DateTime later = day.AddDays(7);
@@ -364,6 +373,82 @@ namespace Suite.Tests.Attendance
                     Assert.True(clsSQL.AuditData_Create("SN7", user, "1", punch.ToString("yyyy-MM-dd HH:mm:ss"), "0", "0", "", "", ""));
                 clsFuncs.ProcessAutoGeneratev3(user, later, later);
                 Assert.Equal("6:10", clsSQL.Attn_Get(user, later, later).Rows[0]["EarlyOut"].ToString());
+            }
+            finally
+            {
+                foreach (string table in new[] { "attendancesheet", "ts_t_planner", "auditdata" })
+                    clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @u", P("@u", user));
+                clsSQL.Schedule_Remove(sche);
+            }
+        }
+
+        [Fact]
+        public void AWeeklySchedulesRestDaysAreNoAbsenceAndTakeTheScheduleInARunOfTheirOwn()
+        {
+            Connect();
+            string sche = new Random().Next(100000, 999999).ToString(), user = "W" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            DateTime saturday = new DateTime(2031, 10, 4), sunday = saturday.AddDays(1);
+            try
+            {
+                // A weekly schedule, 09:00-18:00 every day (pnlSchedule's week grid), grace in 10, out 5;
+                // its day type grid makes Saturday and Sunday rest days.
+                Assert.True(clsSQL.Schedule_Create(sche, "Week", "", 0));
+                Assert.True(clsSQL.Schedule_Weekly_Create(sche));
+                for (int d = 0; d < 7; d++)
+                    Assert.True(clsSQL.Schedule_Weekday_UpdateMultiRecord(sche, d.ToString(), new[] { "MIN_IN", "MIN_OUT" }, new[] { "09:00", "18:00" }));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "GraceIn", "GraceOut" }, new[] { "10", "5" }));
+                foreach (string d in new[] { "6", "0" })
+                    Assert.True(clsSQL.Schedule_Weekday_UpdateMultiRecord(sche, d, new[] { clsSQL.ScheduleWeekday_DayType }, new[] { "1" }));
+                // The user works it from Monday to Friday (the user roster's days); Saturday 10:00 to 12:00.
+                for (int d = 1; d <= 5; d++) Assert.True(clsSQL.Planner_Create(user, saturday.AddDays(d - 6), sche));
+                foreach (string t in new[] { "10:00", "12:00" })
+                    Assert.True(clsSQL.AuditData_Create("SN7", user, "1", saturday.ToString("yyyy-MM-dd ") + t + ":00", "0", "0", "", "", ""));
+
+                // Generate of Saturday and Sunday alone: both carry Friday's schedule; a rest day has no
+                // scheduled work, so Saturday's 2:00 are overtime, and neither day is late or absent.
+                clsFuncs.ProcessAutoGeneratev3(user, saturday, sunday);
+                DataTable sheet = clsSQL.Attn_Get(user, saturday, sunday);
+                Assert.Equal(new object[] { sche, "0:00", "2:00", "0:00", "0:00", "" }, Values(sheet.Rows[0], "ScheduleID", "WorkHour", "OT", "LateIn", "EarlyOut", "Absent"));
+                Assert.Equal(new object[] { sche, "0:00", "0", "" }, Values(sheet.Rows[1], "ScheduleID", "WorkHour", "WorkDays", "Absent"));
+            }
+            finally
+            {
+                foreach (string table in new[] { "attendancesheet", "ts_t_planner", "auditdata" })
+                    clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @u", P("@u", user));
+                clsSQL.Schedule_Remove(sche);
+            }
+        }
+
+        [Fact]
+        public void ADailyScheduleSavedByItsPanelIsLoadedBackAndGenerated()
+        {
+            Connect();
+            string sche = new Random().Next(100000, 999999).ToString(), user = "Y" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            DateTime wednesday = new DateTime(2031, 10, 8);
+            try
+            {
+                Assert.True(clsSQL.Schedule_Create(sche, "Daily", "", 1));
+                Assert.True(clsSQL.Schedule_Daily_Create(sche));
+                // pnlScheduleDaily's save (callWebServiceDailySaveData) compares with these columns of the week days and settings it loads.
+                DataTable weekdays = clsSQL.Schedule_GetScheduleWeekday(sche), settings = clsSQL.Schedule_GetScheduleSettings(sche);
+                Assert.Equal(new object[] { "", "", "" }, Values(weekdays.Rows[3], "GraceIn", "GraceOut", "GraceOTDone"));
+                Assert.Equal(new object[] { "", "", "" }, Values(settings.Rows[0], "InRoundValue", "InRoundBy", "GraceOTDone"));
+                // Its writes for Wednesday's row (the grid's fourth) changed to 08:00-17:00, lunch 12:00-13:00, and for
+                // the changed rules: the first punch rounded up (1) to a quarter, grace in 5, out 10, done 3.
+                Assert.True(clsSQL.Schedule_Weekday_UpdateMultiRecord(sche, "3", new[] { "InTime", "BreakTime", "ResumeTime", "OutTime", "OTTime", "OT2Time" }, new[] { "08:00", "12:00", "13:00", "17:00", "", "" }));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new List<string> { "InRoundValue", "InRoundBy", "GraceIn", "GraceOut", "GraceOTDone" }, new List<string> { "15", "1", "5", "10", "3" }));
+
+                // Its load (genCode1's grid, SetControlData) and the next save's comparison.
+                Assert.Equal(new object[] { "08:00", "17:00", "08:00" }, Values(clsSQL.Schedule_GetScheduleWeekday_Daily(sche, "").Rows[3], "InTime", "OutTime", "GraceIn"));
+                Assert.Equal(new object[] { "15", "1", "5", "10", "3", "15", "3" }, Values(clsSQL.Schedule_GetScheduleSettings(sche).Rows[0], "RoundIn", "RoundInType", "GraceIn", "GraceOut", "GraceDone", "InRoundValue", "GraceOTDone"));
+
+                // Generate of a user planned on it: 08:07 rounds up to 08:15, 0:10 past 08:00 and the grace;
+                // 08:15-12:00 and 13:00-16:40 are 7:25 of the 8:00 scheduled; 16:40 is 0:10 before 17:00 less the grace.
+                Assert.True(clsSQL.Planner_Create(user, wednesday, sche));
+                foreach (string t in new[] { "08:07", "12:00", "13:00", "16:40" })
+                    Assert.True(clsSQL.AuditData_Create("SN7", user, "1", wednesday.ToString("yyyy-MM-dd ") + t + ":00", "0", "0", "", "", ""));
+                clsFuncs.ProcessAutoGeneratev3(user, wednesday, wednesday);
+                Assert.Equal(new object[] { "08:15", "7:25", "0:00", "0:10", "0:10", "" }, Values(clsSQL.Attn_Get(user, wednesday, wednesday).Rows[0], "InTime", "WorkHour", "OT", "LateIn", "EarlyOut", "Absent"));
             }
             finally
             {
