@@ -219,10 +219,7 @@ namespace Ingress
                     #region ************** System Setting Module **************
                     if (IngressLib.UserPrivilege.SystemSettings.View)
                     {
-                        // The "== \"\"" test keeps an earlier choice. If the user may view both
-                        // system settings and users, ModuleName stays "pSystemSettings". Note that
-                        // this value differs from the "pSystemSetting" used for the start page
-                        // further down.
+                        // The "== \"\"" test keeps an earlier choice.
                         SystemSettings.ModuleName = (SystemSettings.ModuleName == "") ? "pSystemSettings" : SystemSettings.ModuleName;
                         this.pSystemSetting.IsVisible = true;
                     }
@@ -294,8 +291,7 @@ namespace Ingress
                         this.pReal.IsVisible = true;
 
                         // The map monitoring panel is only created when the user may view
-                        // monitoring. The fallback name here is "pMonitoring", while the ribbon
-                        // page and the home-page case use "pReal".
+                        // monitoring.
                         pnlMonitoring = new Monitoring.pnlMonitor();
                     }
                     else

@@ -447,13 +447,13 @@ namespace Suite.Tests.Attendance
                 Assert.Equal(new object[] { "08:00", "17:00", "08:00" }, Values(clsSQL.Schedule_GetScheduleWeekday_Daily(sche, "").Rows[3], "InTime", "OutTime", "GraceIn"));
                 Assert.Equal(new object[] { "15", "1", "5", "10", "3", "15", "3" }, Values(clsSQL.Schedule_GetScheduleSettings(sche).Rows[0], "RoundIn", "RoundInType", "GraceIn", "GraceOut", "GraceDone", "InRoundValue", "GraceOTDone"));
 
-                // Generate of a user planned on it: 08:07 rounds up to 08:15, 0:10 past 08:00 and the grace;
-                // 08:15-12:00 and 13:00-16:40 are 7:25 of the 8:00 scheduled; 16:40 is 0:10 before 17:00 less the grace.
+                // Generate of a user planned on it: 08:07 rounds up to 08:15, past 08:00 and the grace, so 0:15 late;
+                // 08:15-12:00 and 13:00-16:40 are 7:25 of the 8:00 scheduled; 16:40 is 0:20 before 17:00, past the grace.
                 Assert.True(clsSQL.Planner_Create(user, wednesday, sche));
                 foreach (string t in new[] { "08:07", "12:00", "13:00", "16:40" })
                     Assert.True(clsSQL.AuditData_Create("SN7", user, "1", wednesday.ToString("yyyy-MM-dd ") + t + ":00", "0", "0", "", "", ""));
                 clsFuncs.ProcessAutoGeneratev3(user, wednesday, wednesday);
-                Assert.Equal(new object[] { "08:15", "7:25", "0:00", "0:10", "0:10", "" }, Values(clsSQL.Attn_Get(user, wednesday, wednesday).Rows[0], "InTime", "WorkHour", "OT", "LateIn", "EarlyOut", "Absent"));
+                Assert.Equal(new object[] { "08:15", "7:25", "0:00", "0:15", "0:20", "" }, Values(clsSQL.Attn_Get(user, wednesday, wednesday).Rows[0], "InTime", "WorkHour", "OT", "LateIn", "EarlyOut", "Absent"));
             }
             finally
             {
