@@ -16,7 +16,7 @@ namespace AppLib.lib
             { "cDOB", "DOB" }, { "emergency_name", "EmergencyName" }, { "emergency_contact", "EmergencyContact" }, { "emergency_relation", "EmergencyRelation" },
             { "sPassword", "Password" }, { "iPrivilege", "Privilege" }, { "iUserVerifyType", "VerifyType" }, { "RosterID", "DutyGroup" },
             { "IDCard", "CardNo" }, { "iDepartment", "DepartmentID" }, { "Dep_Code", "DepartmentID" }, { "Department", "DepartmentID" },
-            { "SchedulePair_ID", "PayClassID" }
+            { "SchedulePair_ID", "PayClassID" }, { "PayClass", "PayClassID" }, { "WAGES_CLASS", "PayClassID" }
         };
 
         /// <summary>The date formats that the user screens write dates in (pnlUser, winAddNew).</summary>
@@ -65,7 +65,7 @@ namespace AppLib.lib
         }
 
         /// <summary>
-        /// One column of a user's details (Access: the user's access group, as the user's save
+        /// One column of a user's details, under the names the screens give it (Access: the user's access group, as the user's save
         /// keeps it); for a user with no details row yet, the column's default.
         /// Empty when there is none.
         /// </summary>
@@ -73,6 +73,7 @@ namespace AppLib.lib
         {
             if (column == "Access")
                 return clsCommon.SQLGetSingleRecord("SELECT MIN(AccessGroupID) FROM accessgroup_user WHERE UserID = @userid", P("@userid", userID));
+            column = UserField(column);
             return clsCommon.SQLGetSingleRecord("SELECT COALESCE((SELECT " + Col(column) + " FROM userinfo WHERE UserID = @userid), (SELECT NULLIF(COLUMN_DEFAULT, 'NULL') FROM information_schema.columns " +
                 "WHERE table_schema = DATABASE() AND table_name = 'userinfo' AND column_name = @column))", P("@userid", userID, "@column", column));
         }
