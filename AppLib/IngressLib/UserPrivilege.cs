@@ -15,7 +15,7 @@ namespace AppLib.IngressLib
     public static partial class UserPrivilege
     {
         private static string loadedRole;
-        private static bool isAdministrator;
+        private static bool isAdministrator, isFullRight;
         private static HashSet<string> granted = new HashSet<string>();
 
         /// <summary>True when the current role holds the privilege.</summary>
@@ -25,7 +25,8 @@ namespace AppLib.IngressLib
             if (role != loadedRole)
             {
                 Dictionary<string, object> p = new Dictionary<string, object> { { "@role", role.ToInt() } };
-                isAdministrator = clsCommon.SQLGetSingleRecord("SELECT IsAdministrator = 1 OR RolesType = '1' FROM systemrole WHERE SystemRoleID = @role", p) == "1";
+                isAdministrator = clsCommon.SQLGetSingleRecord("SELECT IsAdministrator FROM systemrole WHERE SystemRoleID = @role", p) == "1";
+                isFullRight = clsCommon.SQLGetSingleRecord("SELECT RolesType FROM systemrole WHERE SystemRoleID = @role", p) == "1";
                 HashSet<string> keys = new HashSet<string>();
                 foreach (DataRow row in clsCommon.SQLDataTable("SELECT m.Privilege FROM systemmodule m WHERE CAST(m.ModuleID AS CHAR) IN (SELECT ModuleID FROM systemrolemodule WHERE SystemRoleID = @role AND Status = 1)" +
                     " OR (m.ModuleName = 'Enabled' AND (SELECT RolesType FROM systemrole WHERE SystemRoleID = @role) = '0')", p).Rows)
@@ -33,7 +34,7 @@ namespace AppLib.IngressLib
                 granted = keys;
                 loadedRole = role;
             }
-            return isAdministrator || granted.Contains(key);
+            return isAdministrator || isFullRight || granted.Contains(key);
         }
 
         public static bool DataSynchronize => Has("DataSynchronize");
