@@ -199,6 +199,14 @@ namespace Ingress.Attendance
             LoadSheet();
         }
 
+        // Run reads the rows already loaded when no day type is chosen, and adds its job-cost column
+        // to them: each Run gets the sheet of the period and users chosen now, as generated so far.
+        private void btnRun_LoadSheet(object sender, RoutedEventArgs e)
+        {
+            LoadSheet();
+            btnRun_Click(sender, e);
+        }
+
         // The sheet of the screen's users over the period picker's dates: the rows that Run shows
         // without a day type (and that the filters and totals count).
         private void LoadSheet()
