@@ -61,10 +61,14 @@ namespace AppLib.Data
             return digits.Length >= start + 4 ? digits.Substring(start, 2) + ":" + digits.Substring(start + 2, 2) : "00:00";
         }
 
-        /// <summary>The terminals (not the door controllers) with their kind, for the door's device tree.</summary>
+        /// <summary>
+        /// The terminals (not the door controllers) with their kind, for the door's device tree;
+        /// IsIDLink is the door the terminal serves, empty when it serves none (the tree offers only those).
+        /// </summary>
         public static DataTable GetAllStandAloneDevice()
         {
-            return clsCommon.SQLDataTable("SELECT DeviceID, DeviceName, IsFace, IsIDLink FROM device WHERE NOT (Model LIKE '%Ingressus%' OR Firmware LIKE '%Ingressus%') ORDER BY DeviceName");
+            return clsCommon.SQLDataTable("SELECT d.DeviceID, d.DeviceName, d.IsFace, COALESCE((SELECT CAST(MIN(r.DoorID) AS CHAR) FROM door r WHERE r.DeviceID = d.DeviceID), '') AS IsIDLink " +
+                "FROM device d WHERE NOT (d.Model LIKE '%Ingressus%' OR d.Firmware LIKE '%Ingressus%') ORDER BY d.DeviceName");
         }
 
         /// <summary>

@@ -64,6 +64,28 @@ namespace Suite.Tests.Door
         }
 
         [Fact]
+        public void TheDoorsDevicePickerOffersAFreeTerminalAndNotOneAddedToADoor()
+        {
+            string name = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            long door = clsFuncs.InsertNewDoor(name, 0, "1");
+            var p = new Dictionary<string, object> { ["@door"] = door, ["@name"] = name };
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceName) VALUES (@name)", p);
+            try
+            {
+                // DeviceTree.DisabledAddedDevice disables a node whose IsIDLink (Tag[5]) is not empty; AddDeviceToDoor adds the ticked one.
+                Func<DataRow> row = () => Assert.Single(AppLib.Data.Function.GetAllStandAloneDevice().Select("DeviceName = '" + name + "'"));
+                Assert.Equal("", row()[clsConst.Field_IsIDLink].ToString());
+                Assert.True(clsFuncs.AddDeviceToDoor(door.ToString(), row()[clsConst.Field_DeviceID].ToString()));
+                Assert.Equal(door.ToString(), row()[clsConst.Field_IsIDLink].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceName = @name", p);
+            }
+        }
+
+        [Fact]
         public void ASlaveReaderIsBuiltUnderItsDoorAndRemovedByItsNodesName()
         {
             long door = clsFuncs.InsertNewDoor("P" + Guid.NewGuid().ToString("N").Substring(0, 8), 0, "1");
