@@ -71,11 +71,13 @@ namespace AppLib.lib
         /// <summary>
         /// The departments the signed-in role may see (SystemSettings.UserRoleDepartment: all for
         /// "0", else the IDs it lists), each also under Level (its ID), on which the user tree's
-        /// branch for a role limited to some departments selects.
+        /// branch for a role limited to some departments selects, and as the report user picker
+        /// (wUser) selects them: a top department (a company) under COMPCODE with no DEPTCODE, the others under DEPTCODE.
         /// </summary>
         public static DataTable GetTable_Department()
         {
-            DataTable dt = clsCommon.SQLDataTable("SELECT *, DepartmentID AS Level FROM department ORDER BY DepartmentName");
+            DataTable dt = clsCommon.SQLDataTable("SELECT *, DepartmentID AS Level, CASE WHEN ParentID = 0 THEN NULL ELSE DepartmentID END AS DEPTCODE, " +
+                "CASE WHEN ParentID = 0 THEN DepartmentID END AS COMPCODE FROM department ORDER BY DepartmentName");
             foreach (DataRow dr in dt.Select())
                 if (!clsSQL.Department_CheckUserRight(clsCommon.ToInt(dr["DepartmentID"]), IngressLib.SystemSettings.UserRoleDepartment))
                     dr.Delete();

@@ -18,7 +18,7 @@ namespace AppLib.lib
             new[] { "Group", "d.DepartmentName" }, new[] { "Date", null }, new[] { "Day", null }, new[] { "Time", null }, new[] { "Log Message", null },
             new[] { "Status", null }, new[] { "E-Code", "u.EmployeeID" }, new[] { "Terminal", null }, new[] { "Area", null }, new[] { "Reader", null },
             new[] { "IN/OUT", null }, new[] { "Earliest Time", null }, new[] { "Lastest Time", null }, new[] { "Duress", null }, new[] { "M&E", null },
-            new[] { "Special Duty", null }, new[] { "Flex Time", null }, new[] { "Payment Rule", "i.PayClass" }, new[] { "Flag", null },
+            new[] { "Special Duty", null }, new[] { "Flex Time", null }, new[] { "Payment Rule", "i.PayClassID" }, new[] { "Flag", null },
             new[] { "Remarks", "u.Remark" }, new[] { "PIN", "u.UserID" }, new[] { "Match Type", "i.VerifyType" }, new[] { "E-Mail", "u.Email" },
             new[] { "Remaining Annual Leave", null }, new[] { "Remaining Medical Leave", null }, new[] { "Off Day Earned", null }, new[] { "Day Type", null },
             new[] { "Private flag", null }, new[] { "Attachment Path", null }, new[] { "Clock Time", null }

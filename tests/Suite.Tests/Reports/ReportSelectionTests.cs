@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Data;
 using AppLib.Data;
 using AppLib.Data.model;
+using AppLib.IngressLib;
 using AppLib.lib;
 using Xunit;
 
@@ -96,6 +97,36 @@ namespace Suite.Tests.Reports
             {
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @user", p);
                 clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentName LIKE 'ReportSelectionTests%'", p);
+            }
+        }
+
+        [Fact]
+        public void TheUserPickerOfARoleLimitedToACompanyShowsItAndItsDepartmentsOnly()
+        {
+            ReportSavedOptionsTests.NewSystemUser();
+            string role = SystemSettings.UserRoleDepartment;
+            var p = new Dictionary<string, object> { ["@co"] = "RSL co", ["@other"] = "RSL other" };
+            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID) VALUES (@co, 0), (@other, 0)", p);
+            string co = clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = @co", p);
+            string other = clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = @other", p);
+            p["@parent"] = co;
+            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID) VALUES ('RSL dept', @parent)", p);
+            string dept = clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = 'RSL dept'", p);
+            try
+            {
+                // wUser.LoadDepartmentTreeView's branch for a role that lists departments, then AddCompanyDepartments.
+                SystemSettings.UserRoleDepartment = co + "," + dept;
+                using (DataTable dtDepartment = clsFuncs.GetTable_Department())
+                {
+                    Assert.Single(dtDepartment.Select("DEPTCODE IS NULL AND COMPCODE =" + co));
+                    Assert.Empty(dtDepartment.Select("DEPTCODE IS NULL AND COMPCODE =" + other));
+                    Assert.Single(dtDepartment.Select("DEPTCODE = " + dept));
+                }
+            }
+            finally
+            {
+                SystemSettings.UserRoleDepartment = role;
+                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentName LIKE 'RSL %'");
             }
         }
 

@@ -243,6 +243,8 @@ namespace Suite.Tests.User
                 Assert.Equal("2", clsSQL.UserInfo_GetSingleRecord(user, "PayClass"));
                 Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "WAGES_CLASS", "", "3", DbType.String));
                 Assert.Equal("3", clsFuncs.GetSingleUserInformation(user).Rows[0]["PayClass"].ToString());
+                // winExportUser's Payment Rule (USR_21) exports it.
+                Assert.Equal("3", clsSQL.User_Export(user, "USR_21").Rows[0][0].ToString());
             }
             finally
             {
