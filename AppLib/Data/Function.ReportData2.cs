@@ -15,18 +15,18 @@ namespace AppLib.Data
         }
 
         /// <summary>
-        /// The audit trail between two times (table "dtResult", the DataMember pnlReport_Log_Client binds), of one module (its name as
-        /// the entries store it; "0" or empty: all) and one system user (empty: all), sorted by
+        /// The audit trail between two times (table "dtResult", the DataMember pnlReport_Log_Client binds), of one module (its position
+        /// in the module picker, clsFuncs.GetAllModules' ModuleID; "0" or empty: all) and one system user (empty: all), sorted by
         /// time, user or module (order 0, 1, 2).
         /// </summary>
         public static DataSet Report_GetAuditTrail(string startDate, string endDate, string module, string userName, int orderBy, string direction,
             string userRoleDepartment, string languageCode)
         {
             DateTime start = clsCommon.ToDateTime(startDate), end = clsCommon.ToDateTime(endDate);
-            Dictionary<string, object> p = P("@start", start.Date, "@end", end.Date.AddDays(1).AddSeconds(-1), "@module", module ?? string.Empty, "@user", userName ?? string.Empty);
+            Dictionary<string, object> p = P("@start", start.Date, "@end", end.Date.AddDays(1).AddSeconds(-1), "@module", ModuleAt(module), "@user", userName ?? string.Empty);
             string sql = "SELECT a.logtime, a.tablename, a.action, a.userid, a.username, a.oldvalue, a.newvalue, a.remark, a.description FROM audittrail a" +
                 " WHERE a.logtime BETWEEN @start AND @end" +
-                (string.IsNullOrEmpty(module) || module == "0" ? string.Empty : " AND (a.tablename = @module OR a.tablename = (SELECT ModuleName FROM systemmodule WHERE CAST(ModuleID AS CHAR) = @module))") +
+                (clsCommon.ToInt(module) <= 0 ? string.Empty : " AND a.tablename = @module") +
                 (string.IsNullOrEmpty(userName) ? string.Empty : " AND a.username = @user") +
                 " ORDER BY " + OrderColumn(new[] { "a.logtime", "a.username", "a.tablename" }, orderBy) + SortDirection(direction);
             DataTable dt = clsCommon.SQLDataTable(sql, p);
@@ -36,6 +36,15 @@ namespace AppLib.Data
             return ds;
         }
 
+        private static string ModuleAt(string position)
+        {
+            using (DataTable modules = clsFuncs.GetAllModules())
+            {
+                int index = clsCommon.ToInt(position);
+                return index > 0 && index <= modules.Rows.Count ? modules.Rows[index - 1]["ModuleName"].ToString() : string.Empty;
+            }
+        }
+
         /// <summary>
         /// The error log's entries between two times, of one module (its position in the module list;
         /// "0": all), sorted by time, module or method (order 0, 1, 2).
@@ -43,16 +52,12 @@ namespace AppLib.Data
         public static DataTable Report_GetErrorLog(string startDate, string endDate, string moduleIndex, int orderBy, string direction, string languageCode)
         {
             DataTable dt = clsFuncs.ReadErrorLog(clsCommon.ToDateTime(startDate).Date, clsCommon.ToDateTime(endDate).Date.AddDays(1).AddSeconds(-1));
-            int index = clsCommon.ToInt(moduleIndex);
-            if (index > 0)
+            if (clsCommon.ToInt(moduleIndex) > 0)
             {
-                using (DataTable modules = clsFuncs.GetAllModules())
-                {
-                    string name = index <= modules.Rows.Count ? modules.Rows[index - 1]["ModuleName"].ToString() : string.Empty;
-                    foreach (DataRow row in dt.Select().Where(r => r["Module"].ToString() != name))
-                        row.Delete();
-                    dt.AcceptChanges();
-                }
+                string name = ModuleAt(moduleIndex);
+                foreach (DataRow row in dt.Select().Where(r => r["Module"].ToString() != name))
+                    row.Delete();
+                dt.AcceptChanges();
             }
             dt.DefaultView.Sort = OrderColumn(new[] { "LogTime", "Module", "Method" }, orderBy) + SortDirection(direction);
             return dt.DefaultView.ToTable("dtErrorLog");

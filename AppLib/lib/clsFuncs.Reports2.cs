@@ -1,15 +1,24 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 
 namespace AppLib.lib
 {
     public static partial class clsFuncs
     {
-        /// <summary>The program's modules: ModuleID (also Module), ModuleName (also Menu_Code), the module it belongs under.</summary>
+        /// <summary>
+        /// The modules that audit entries are written under (the ClientLog_TableName the screens write, then the client logs'
+        /// kinds): ModuleID (also Module) is the module's position in the report pickers, after their blank "all" entry; ModuleName (also Menu_Code) is the name the entries store.
+        /// </summary>
         public static DataTable GetAllModules()
         {
-            return clsCommon.SQLDataTable("SELECT ModuleID, ModuleName, ModuleID AS Module, ModuleName AS Menu_Code, ModuleRelatedID, IsVisibleStandardVersion FROM systemmodule ORDER BY ModuleID");
+            DataTable dt = new DataTable("dtModule");
+            foreach (string c in new[] { "ModuleID", "ModuleName", "Module", "Menu_Code" }) dt.Columns.Add(c);
+            string[] names = Enum.GetNames(typeof(clsConst.ClientLog_TableName));
+            names = names.Concat(new[] { "ClientAttendanceLog", "ClientUserLog", "ClientAccessLog", "ClientSystemLog", "ClientCardLog", "CardLog" }).ToArray();
+            for (int i = 0; i < names.Length; i++) dt.Rows.Add((i + 1).ToString(), names[i], (i + 1).ToString(), names[i]);
+            return dt;
         }
 
         /// <summary>The modules a system role can be given, with the module each belongs under (ModuleRelatedID).</summary>

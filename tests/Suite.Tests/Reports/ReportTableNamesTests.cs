@@ -14,23 +14,27 @@ namespace Suite.Tests.Reports
     public class ReportTableNamesTests
     {
         [Fact]
-        public void TheAuditTrailReportReadsItsEntriesUnderTheTableItsPanelBinds()
+        public void TheAuditTrailReportReadsItsEntriesUnderTheTableItsPanelBindsAndThePickedModule()
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
-            string user = "A" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            var p = new Dictionary<string, object> { ["@u"] = user, ["@t"] = new DateTime(2031, 9, 4, 10, 0, 0) };
+            string id = "A" + Guid.NewGuid().ToString("N").Substring(0, 8);
             try
             {
-                clsCommon.SQLUpdateCommand("INSERT INTO audittrail (logtime, tablename, userid, username) VALUES (@t, 'User', @u, @u)", p);
-                DataSet ds = Function.Report_GetAuditTrail(clsCommon.ToDate(new DateTime(2031, 9, 4)), clsCommon.ToDate(new DateTime(2031, 9, 4)), "0", "", 0, "0", "0", "EN");
-                DataTable dt = ds.Tables["dtResult"]; // pnlReport_Log_Client's DataMember
-                Assert.Equal("dtResult", dt.TableName);
-                Assert.Contains(dt.Select(), r => r["userid"].ToString() == user);
+                // as pnlDoor_Save writes a door's change
+                clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Door.ToString(), clsLanguage.AuditTrail_MsgSource_Door, id, "1", clsLanguage.AuditTrail_PassageTimezone, "TZ1", "TZ2", clsLanguage.AuditTrail_Edit);
+                // pnlReport_Log_Client's picker: the blank "all" entry, then a row per module; the report gets the picked position
+                List<string> picker = new List<string> { "" };
+                foreach (DataRow r in clsFuncs.GetAllModules().Rows) picker.Add(r["Menu_Code"].ToString());
+                string today = clsCommon.ToDate(DateTime.Today);
+                Func<string, DataTable> run = m => Function.Report_GetAuditTrail(today, today, m, "", 0, "0", "0", "EN").Tables["dtResult"]; // the panel's DataMember
+                Assert.Contains(run("0").Select(), r => r["userid"].ToString() == id);
+                Assert.Contains(run(picker.IndexOf("Door").ToString()).Select(), r => r["userid"].ToString() == id);
+                Assert.DoesNotContain(run(picker.IndexOf("Zone").ToString()).Select(), r => r["userid"].ToString() == id);
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM audittrail WHERE userid = @u", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM audittrail WHERE userid = @u", new Dictionary<string, object> { ["@u"] = id });
             }
         }
     }
