@@ -10,10 +10,21 @@ namespace AppLib.lib
         // The attendance sheet as the screens read it: one row per user, day and shift
         // (UserID, WorkDate, ShiftNo) with a column per field stored for it.
 
-        /// <summary>Every user's attendance sheet from one date to another (the sheet screen's view of all users).</summary>
+        /// <summary>
+        /// Every user's attendance sheet from one date to another (the sheet screen's view of all users); the user and the
+        /// day also as user_id and date ("yyyy-MM-dd"), the names the sheet screen's load selects and cuts by.
+        /// </summary>
         public static DataTable Attn_Sheet_Get(bool isFromOriginal, DateTime from, DateTime to, string dateSelection)
         {
-            return Attn_Get_Sche(from, to);
+            DataTable dt = Attn_Get_Sche(from, to);
+            dt.Columns.Add("user_id");
+            dt.Columns.Add("date");
+            foreach (DataRow row in dt.Rows)
+            {
+                row["user_id"] = row["UserID"];
+                row["date"] = ((DateTime)row["WorkDate"]).ToString("yyyy-MM-dd");
+            }
+            return dt;
         }
 
         /// <summary>The attendance sheet of the users of a comma-separated list from one date to another.</summary>

@@ -469,12 +469,13 @@ namespace AppLib.lib
         {
             new[] { "Sche1", "Sche1ID" }, new[] { "Sche2", "Sche2ID" }, new[] { "Sche3", "Sche3ID" }, new[] { "DayType", "DayTypeID" }, new[] { "LeaveType", "LeaveTypeID" },
             new[] { "WagesWork", "Wages_Work" }, new[] { "WagesOT", "Wages_OT" }, new[] { "WagesDiffOT", "Wages_DiffOT" }, new[] { "Description", "UserRemark" },
+            new[] { "LeaveHour", "Leave_Hour" },
         };
 
         private static DataTable PlannerRows(string where, Dictionary<string, object> p)
         {
             DataTable days = clsCommon.SQLDataTable("SELECT p.userid AS UserID, p.WorkDate, COALESCE(p.sche_id, '') AS Code, p.code AS PlannerDay, p.WorkDate AS PlannerDate, p.WorkDate AS CurrentDate, "
-                + "p.sche_id AS Sche1ID, p.sche_id2 AS Sche2ID, p.sche_id3 AS Sche3ID, p.day_type AS DayTypeID, p.leave_type AS LeaveTypeID, p.change_date AS TimeModify, "
+                + "p.sche_id AS Sche1ID, p.sche_id2 AS Sche2ID, p.sche_id3 AS Sche3ID, p.day_type AS DayTypeID, p.leave_type AS LeaveTypeID, p.leave_hour AS Leave_Hour, p.change_date AS TimeModify, "
                 + "p.wages_work AS Wages_Work, p.wages_ot AS Wages_OT, p.wages_diffot AS Wages_DiffOT, p.remark AS UserRemark FROM ts_t_planner p " + where + " ORDER BY p.UserID, p.WorkDate", p);
             DataTable fields = Pivot(clsCommon.SQLDataTable("SELECT f.UserID, f.WorkDate, f.Name, f.Value FROM plannerfield f INNER JOIN ts_t_planner p ON p.userid = f.UserID AND p.WorkDate = f.WorkDate " + where, p),
                 "UserID", "WorkDate");
@@ -486,6 +487,28 @@ namespace AppLib.lib
                     foreach (DataRow day in days.Rows)
                         if (day[name[0]].ToString() != string.Empty) day[name[1]] = day[name[0]];
             return days;
+        }
+
+        /// <summary>
+        /// The planner's leave days of every user from one date to another, under the names the sheet screen reads its leaves by
+        /// (AttendanceSheet.ShowPanel): user_id, leave_type_id, leave_start and leave_end (the day), the same as first given
+        /// (leave_start_o, leave_end_o), and total_min, the planned leave hours in minutes.
+        /// </summary>
+        public static DataTable Planner_GetLeave(DateTime from, DateTime to)
+        {
+            DataTable leaves = new DataTable();
+            leaves.Columns.Add("user_id");
+            leaves.Columns.Add("leave_type_id", typeof(int));
+            foreach (string column in new[] { "leave_start", "leave_end", "leave_start_o", "leave_end_o" }) leaves.Columns.Add(column, typeof(DateTime));
+            leaves.Columns.Add("total_min", typeof(int));
+            foreach (DataRow day in Planner_Get(from, to).Rows)
+            {
+                int type = day["LeaveTypeID"].ToInt();
+                if (type <= 0) continue;
+                DateTime start = (DateTime)day["WorkDate"];
+                leaves.Rows.Add(day["UserID"], type, start, start.AddDays(1), start, start.AddDays(1), (int)Math.Round(day["Leave_Hour"].ToDouble() * 60));
+            }
+            return leaves;
         }
 
         /// <summary>Puts a code (schedule, leave or day type) on the user's planner day, as its first schedule (sche_id, where the roster import writes it, so the last of the two to set the day gives its schedule).</summary>

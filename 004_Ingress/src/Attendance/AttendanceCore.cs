@@ -24,17 +24,20 @@ namespace Ingress.Attendance
             string dateSelection, string lateColor, ref List<LeaveType> leaves, ref DataTable dtLeave, ref DateTime dateStart, ref DateTime dateEnd,
             ref bool isLimit, ref string sLimit, ref List<AppLib.model.Schedule> schedules, Action<List<Remark>> refreshRemarks, Action<int> progress = null)
         {
-            if (!hasAccess) return new DataTable();
             if (Array.IndexOf(GivenRanges, dateSelection) < 0) AppLib.Data.Function.DateTime_Select(dateSelection, ref dateStart, ref dateEnd);
+            // The period's leaves, and the first and last user-day kept ("user;date;user;date"), empty when none is cut.
+            dtLeave = clsSQL.Planner_GetLeave(dateStart, dateEnd);
+            sLimit = ";;;";
+            if (!hasAccess) return new DataTable();
 
             DataTable dt = clsSQL.Attn_Sheet_Get(readFromOriginal, dateStart, dateEnd, dateSelection);
             isLimit = dateStart.Date != dateEnd.Date && dt.Rows.Count > MainWindow.gAttendanceSheet_DisplayCount;
             if (isLimit)
             {
-                sLimit = clsFuncs.SQLGetRow(MainWindow.gAttendanceSheet_DisplayCount);
                 for (int i = dt.Rows.Count - 1; i >= MainWindow.gAttendanceSheet_DisplayCount; i--) dt.Rows.RemoveAt(i);
+                DataRow first = dt.Rows[0], last = dt.Rows[dt.Rows.Count - 1];
+                sLimit = string.Join(";", first["user_id"], first["date"], last["user_id"], last["date"]);
             }
-            if (dtLeave == null) dtLeave = clsSQL.LeaveType_Get();
             if (progress != null) progress(dt.Rows.Count);
             return dt;
         }

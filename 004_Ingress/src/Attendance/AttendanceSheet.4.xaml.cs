@@ -161,17 +161,17 @@ namespace Ingress.Attendance
         }
 
 		/// <summary>
-		/// Toggles between view and edit mode.
+		/// Sets the controls for the current mode, view or edit.
 		/// </summary>
 		public void EnabledController()
         {
             if (isEditState)
             {
-                SetEditMode(false);
+                SetEditMode(true);
             }
             else
             {
-                SetEditMode(true); 
+                SetEditMode(false); 
             }
         }
 

@@ -97,7 +97,7 @@ namespace Ingress.Attendance
         private DataRow FMkHa1YZCGs;
         private Hashtable aj8HaH3jmaS;
         private Dictionary<string, string> MblHaijvDND = new Dictionary<string, string>();
-        private bool FjXHmy7nCfN, E9uHmODuMIN, DoZHmXbAgOS, HjjHmsdxcPE, IsCHmPBvgI0, inlHmdRWUr4, Lg7Ha4yrAug;
+        private bool FjXHmy7nCfN, DoZHmXbAgOS, HjjHmsdxcPE, IsCHmPBvgI0, inlHmdRWUr4, Lg7Ha4yrAug;
         private bool QF7HaGoG8aW, HZ7HaB0wcc1, TDHHaUqU0pd, FyEHaptdOTf, e2XHaN3yHBH;
         private string SANHaQin8p5 = string.Empty, aglHmSPlkXU = string.Empty, gv7Hmur2dXE = string.Empty;
         private string strQuery = string.Empty, remarkAuditTrail = string.Empty;
@@ -105,6 +105,8 @@ namespace Ingress.Attendance
         private DataTable attendanceData = NewAttendanceData();
         private DataRow selectedRow;
         private bool isFilterResetting, isEditState, isInitialized, firstChangeIgnored, isLoading, skipAuditCheck;
+        // Edit mode under the name the Edit, Cancel and Generate buttons and the grid's edit handlers read it by.
+        private bool E9uHmODuMIN { get { return isEditState; } set { isEditState = value; } }
         private bool ExternalChange, isDontScan, m_isFreezeSheet, m_isRecalculateAll;
         private DateTime dtTimeClick, scanDate = DateTime.Now;
 

@@ -194,6 +194,13 @@ namespace Ingress.Attendance
             ShowPanel(m_sDateSelection, false, m_isFromOriginal);
         }
 
+        // The generate dialog that each load of the sheet hands its period and users to (ShowPanel), made with the
+        // screen; owned by the main window, so that it closes with it.
+        private void AttendanceSheet_Initialized(object sender, EventArgs e)
+        {
+            generate_sheet = new GenerateSheet { Owner = MainWindow.AppWindow };
+        }
+
         private void AttendanceSheet_Loaded(object sender, RoutedEventArgs e)
         {
             LoadSheet();
@@ -234,14 +241,13 @@ namespace Ingress.Attendance
             return string.Join(",", users.Rows.Cast<DataRow>().Select(r => r["UserID"].ToString()));
         }
 
-        // Edit, generate and download are open to an operator who may change attendance; the
+        // Edit, generate and download stay open to an operator whose rights allow them; the
         // original punches are read only.
         private void SetAccessAttendanceAndPermission(bool isFromOriginal)
         {
-            bool canEdit = !isFromOriginal && SystemSettings.IsEditState;
-            btnEdit.IsEnabled = canEdit;
-            btnGenerate.IsEnabled = !isFromOriginal;
-            btnDownload.IsEnabled = !isFromOriginal;
+            btnEdit.IsEnabled = btnEdit.IsEnabled && !isFromOriginal;
+            btnGenerate.IsEnabled = btnGenerate.IsEnabled && !isFromOriginal;
+            btnDownload.IsEnabled = btnDownload.IsEnabled && !isFromOriginal;
         }
 
         // The absent filter's caption carries the configured absent name.

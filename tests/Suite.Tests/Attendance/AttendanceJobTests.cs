@@ -153,6 +153,12 @@ namespace Suite.Tests.Attendance
                 Assert.Equal(5, rostered.Length);
                 Assert.Equal(user, rostered[0]["UserName"]);
                 Assert.Empty(grid.Select("RosterName like '%" + user + "x%'"));
+
+                // The screen's open and each Generate load the sheet (AttendanceCore) and select it by user_id and date, and read
+                // the period's leaves (ShowPanel's completion): the duty batch's 8 hours of annual leave are 480 minutes of the last day.
+                Assert.Single(clsSQL.Attn_Sheet_Get(false, day, plannedLeave, "DateRange").Select("user_id = '" + user + "' AND date = '" + plannedLeave.ToString("yyyy-MM-dd") + "'"));
+                DataRow planned = Assert.Single(clsSQL.Planner_GetLeave(day, plannedLeave).Select("user_id = '" + user + "'"));
+                Assert.Equal(new object[] { annual, plannedLeave.ToString(), plannedLeave.AddDays(1).ToString(), "480" }, Values(planned, "leave_type_id", "leave_start_o", "leave_end_o", "total_min"));
             }
             finally
             {
