@@ -69,8 +69,7 @@ namespace Ingress.Attendance
         }
 
         /// <summary>
-        /// This handler toggles the same way but never changes E9uHmODuMIN. It then reloads the
-        /// view.
+        /// This handler toggles the same way. It then reloads the view.
         /// </summary>
         private void OEOHFyKTxGh(object sender, RoutedEventArgs e)
         {

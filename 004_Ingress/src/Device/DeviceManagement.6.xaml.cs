@@ -176,7 +176,7 @@ namespace Ingress.Device
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DisplayAddDeviceWindow()
         {
-            // Devices can be added only while a subgroup or device node is selected. Any other
+            // Devices can be added only while a subgroup, group or device node is selected. Any other
             // node type returns without opening the dialog.
             bool CanAdd = false;
             switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
