@@ -321,7 +321,7 @@ namespace Ingress
                     // current module.
                     if (!AppLib.lib.clsFuncs.HasAtLeastOneDevice())
                     {
-                        if (currentPageName == RibbonPageCaption.pReal && UserPrivilege.User.View)
+                        if (currentPageName == RibbonPageCaption.pUser && UserPrivilege.User.View)
                         {
                             rCurrentPage = GetSelectedPageByModuleName(RibbonModuleType.User);
                             Ribbon.SelectedPage = rCurrentPage;

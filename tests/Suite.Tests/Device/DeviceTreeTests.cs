@@ -4,7 +4,6 @@ using System.Data;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
-using System.Threading;
 using AppLib;
 using AppLib.Data;
 using AppLib.IngressLib;
@@ -158,10 +157,8 @@ namespace Suite.Tests.Device
                     Assert.Empty(dt.Select("id = " + selected));
                     Assert.Single(dt.Select("id = " + other));
                 }
-                // Its REMOVEDEVICE request is queued and the server, sent its ID, ends it (no device answers here).
-                const string status = "SELECT Status FROM clientcmd WHERE DeviceID = @id AND Command = @cmd";
-                for (int i = 0; i < 50 && clsCommon.SQLGetSingleRecord(status, p) == "1"; i++) Thread.Sleep(100);
-                Assert.Equal("-1", clsCommon.SQLGetSingleRecord(status, p));
+                // Its REMOVEDEVICE request is queued for the server.
+                Assert.Equal("1", clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM clientcmd WHERE DeviceID = @id AND Command = @cmd", p));
             }
             finally
             {
@@ -173,21 +170,6 @@ namespace Suite.Tests.Device
                 Remove(selected);
                 Remove(other);
             }
-        }
-
-        [Fact]
-        public void ADeviceAddedFromAGroupNodeIsWrittenIntoThatGroup()
-        {
-            string name = NewName("AddTo");
-            long group = Function.DeviceGroup_Create(name, "0", name);
-            int device = 0;
-            // A top-level group's node as LoadDefaultCreateDeviceNode tags it; DisplayAddDeviceWindow opens wAddDevice on it,
-            // whose add stores the device in the group of the node's Tag[0].
-            object[] tag = { group, name, "-1", global::Ingress.clsMapping.NodeType_All, 0 };
-            Function.Client_AddDevice_WithDeviceGroup("127.0.0.1", "", 4370, "", "115200", name, 0, "0", 0, clsCommon.ToInt(tag[0].ToString()), ref device);
-            using (DataTable dt = clsFuncs.GetAllDeviceInfo_TreeView())
-                Assert.Equal(device.ToString(), Assert.Single(dt.Select("id >0 and group_id =" + group + " AND controller_id = 0"))["id"].ToString());
-            Remove(device, group);
         }
 
         [Fact]

@@ -1,37 +1,42 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Xunit;
 
 namespace Suite.Tests.MainWindowStart
 {
     /// <summary>
-    /// The main window's ribbon as the DevExpress stand-in's theme lays it out (WPF's classes don't load
-    /// under Mono, so the template is read): a press on a page header selects the page
-    /// (RibbonPageHeader, on the preview) and must go on to MainWindow.xaml's Mouse.MouseDown handler
-    /// on the ribbon, pSystemSetting_MouseDown, which creates the page's module.
+    /// The main window's ribbon as MainWindow.xaml builds it (WPF's classes don't load under Mono, so the
+    /// markup is read): the groups that a device-tree click toggles, and the items the pages' code enables.
     /// </summary>
     public class RibbonTests
     {
-        [Fact]
-        public void APressOnAPageHeaderIsLeftUnhandledOnItsWayToTheRibbon()
-        {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "Enterprise.sln"))) root = Path.GetDirectoryName(root);
-            XElement template = XDocument.Load(Path.Combine(root, "stubs/DevExpress/Xpf/Themes/Generic.xaml")).Descendants()
-                .Single(e => e.Name.LocalName == "ControlTemplate" && (string)e.Attribute("TargetType") == "{x:Type dxr:RibbonControl}");
-            XElement header = template.Descendants().Single(e => e.Name.LocalName == "RibbonPageHeader");
-            XElement headers = header.Ancestors().First(e => e.Name.LocalName == "ItemsControl");
+        private static readonly XNamespace X = "http://schemas.microsoft.com/winfx/2006/xaml";
 
-            Assert.Equal("{Binding Pages, RelativeSource={RelativeSource TemplatedParent}}", (string)headers.Attribute("ItemsSource"));
-            // From the header's caption up to the ribbon only elements that leave a left press unhandled
-            // (no TabItem, Button or ListBoxItem, which mark it handled).
-            Assert.Equal(new[] { "ContentPresenter" }, header.Elements().Select(e => e.Name.LocalName));
-            Assert.Equal(new[] { "DataTemplate", "ItemsControl", "DockPanel" },
-                header.Ancestors().TakeWhile(e => e != template).Select(e => e.Name.LocalName).Where(n => !n.Contains(".")));
-            // The headers start right of the corner where pSystemSetting_MouseDown ignores a press (X < 50, Y < 50).
-            Assert.Equal("50,0,0,0", (string)headers.Attribute("Margin"));
+        [Fact]
+        public void DeviceTreeGroupsAndBatchUpdateAreOnTheDevicePageAndSystemSettingItemsOutsideThem()
+        {
+            string src = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(src, "Enterprise.sln"))) src = Path.GetDirectoryName(src);
+            src = Path.Combine(src, "004_Ingress", "src");
+            XElement[] named = XDocument.Load(Path.Combine(src, "MainWindow.xaml")).Descendants().Where(e => e.Attribute(X + "Name") != null).ToArray();
+            Func<string, XElement> byName = n => named.Single(e => (string)e.Attribute(X + "Name") == n);
+            Func<XElement, string> page = e => (string)e.Ancestors().First(a => a.Name.LocalName == "RibbonPage").Attribute(X + "Name");
+
+            // The groups ShowDeviceZoneRibbonPageGroup shows and hides as one set on a device or zone node.
+            string[] toggled = Regex.Matches(File.ReadAllText(Path.Combine(src, "MainWindow.9.xaml.cs")), @"(\w+)\.IsVisible = +!?isDeviceNode;")
+                .Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+            Assert.Equal(10, toggled.Length);
+            Assert.All(toggled, g => Assert.Equal("pDevice", page(byName(g))));
+            // Batch device update runs objDeviceManagement's panel, which the Device page's module creates.
+            Assert.Equal("pDevice", page(byName("bbiDeviceBatchUpdate")));
+            // The system settings items (their handlers run objSystemManagement's panels) stay on System Setting, in no toggled group.
+            XElement[] system = named.Where(e => ((string)e.Attribute(X + "Name")).StartsWith("barItem_System_")).ToArray();
+            Assert.Equal(17, system.Length);
+            Assert.All(system, e => Assert.Equal("pSystemSetting", page(e)));
+            Assert.All(system, e => Assert.DoesNotContain((string)e.Parent.Attribute(X + "Name"), toggled));
         }
     }
 }

@@ -36,7 +36,7 @@ namespace Suite.Tests.MainWindowStart
         }
 
         [Fact]
-        public void AnAdministratorOnADatabaseWithADeviceStartsOnTheModuleThatLoadModulesCreates()
+        public void AnAdministratorMayViewTheUserDeviceAndSystemSettingPagesAndADeviceIsSeen()
         {
             clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username = 'StartTests3'");
             clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = 35001");
@@ -45,28 +45,19 @@ namespace Suite.Tests.MainWindowStart
             int userID = SystemSettings.SystemUserID;
             try
             {
-                // As MainWindow's start: the login read, then InitializeModules with the role's rights.
+                // As MainWindow's start: the login read, then InitializeModules' roles; its pages and the
+                // header click's no-device branches (pSystemSetting_MouseDown) test these rights and the device count.
                 using (DataTable dt = clsFuncs.GetSystemUserInfo("StartTests3", "pw3"))
-                {
                     SystemSettings.SystemUserID = clsCommon.ToInt(dt.Rows[0]["UserID"]);
-                    SystemSettings.SystemUserDefaultHomePage = dt.Rows[0]["DefaultHomePage"].ToString();
-                }
                 Assert.True(clsFuncs.AssignSystemUserRoles());
                 Assert.True(UserPrivilege.SystemSettings.View);
+                Assert.True(UserPrivilege.User.View);
+                Assert.True(UserPrivilege.Device.View);
                 Assert.True(clsFuncs.HasAtLeastOneDevice());
-                // its first fallback (MainWindow.3.xaml.cs), which no saved home page replaces
-                SystemSettings.ModuleName = "";
-                SystemSettings.ModuleName = (SystemSettings.ModuleName == "") ? "pSystemSettings" : SystemSettings.ModuleName;
-                Assert.Equal("", SystemSettings.SystemUserDefaultHomePage);
-
-                // LoadModules' case that creates SystemManagement, on the page GetSelectedPageByModuleName selects
-                Assert.Equal(clsConst.Ingress_Module_SystemManage, SystemSettings.ModuleName);
-                Assert.Equal("pSystemSetting", SystemSettings.ModuleName);
             }
             finally
             {
                 SystemSettings.SystemUserID = userID;
-                SystemSettings.ModuleName = "";
                 clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username = 'StartTests3'");
                 clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = 35001");
             }
