@@ -10,8 +10,8 @@ namespace AppLib.core
     {
         /// <summary>
         /// The schedules of the user's shifts (up to three) on a date: the planner's day of the
-        /// user (or the public day) first, its shifts' Sche1ID..Sche3ID (Planner_Get's: the roster import's "a|b|c" or the duty batch's Sche1..Sche3, "id"
-        /// or "id-name") else its code, else the schedules that the user's roster (the DutyGroup of
+        /// user (or the public day) first, its shifts' Sche1ID..Sche3ID (Planner_Get's sche_id..sche_id3: the roster import's "a|b|c" or the duty batch's Sche1..Sche3, "id"
+        /// or "id-name", whichever wrote the day last) else its code, else the schedules that the user's roster (the DutyGroup of
         /// dtUserRoster, else users.DutyGroup) gives the date: its month's schedule of the day (Atnd_RosterCalendar's A&lt;day&gt;, as
         /// winHolidaySche sets it and a roster page's save of the day clears it), else its calendar's shifts of the day
         /// (SHIFT_&lt;day&gt;, "1|2|3", as the roster pages save them); a day that gives none keeps the previous

@@ -135,7 +135,10 @@ namespace AppLib.lib
         /// order, from the attendance records; a punch goes on the day AttendanceAlgorithm.AttendDay
         /// gives it, so one after midnight that ends a night shift goes on the shift's day). Days marked Modified are kept when asked.
         /// <paramref name="iSche"/> holds the schedules of the day's shifts (-1 none), carried
-        /// from one day to the next: its first is the day's schedule after each day.
+        /// from one day to the next: its first is the day's schedule after each day. A run of one day
+        /// gives each further shift of <paramref name="iSche"/> its row too (ShiftNo 1, 2) with its
+        /// schedule, and each shift the punches that PunchShift gives it (the slots of the day's other
+        /// shifts' punches emptied).
         /// </summary>
         public static void RegenerateAttendanceSheet(DataTable dtSchedule, DataTable dtRosterDetails, DataTable dtRoster, DataTable dtAttn, DataTable dtPlanner, DataTable dtAuditData,
             object objUser, DateTime dStart, DateTime dEnd, int[] iSche, bool isKeepModified)
@@ -151,7 +154,8 @@ namespace AppLib.lib
 
                 int iDaySche = DaySchedule(dtSchedule, dtPlanner, sUserID, day, iSche);
                 if (iSche != null && iSche.Length > 0) iSche[0] = iDaySche;
-                List<string> fields = new List<string> { "ScheduleID" }, values = new List<string> { iDaySche < 0 ? string.Empty : iDaySche.ToString() };
+                List<int> shifts = new List<int> { iDaySche };
+                if (iSche != null && dStart.Date == dEnd.Date) shifts.AddRange(iSche.Skip(1).TakeWhile(s => s >= 0));
                 List<DateTime> punches = new List<DateTime>();
                 foreach (DataRow r in dtAuditData == null ? new DataRow[0] : dtAuditData.Select())
                 {
@@ -159,13 +163,36 @@ namespace AppLib.lib
                     if (r["userid"].ToString() == sUserID && (t.Date == day || t.Date == day.AddDays(1)) && AttendanceAlgorithm.AttendDay(sUserID, t, null, null, dtPlanner) == day) punches.Add(t);
                 }
                 punches.Sort();
-                for (int i = 0; i < punches.Count; i++)
+                for (int shift = 0; shift < shifts.Count; shift++)
                 {
-                    fields.Add((i % 2 == 0 ? "In" : "Out") + (i / 2 + 1));
-                    values.Add(punches[i].ToString("HH:mm"));
+                    List<DateTime> own = punches.Where(t => shifts.Count == 1 || PunchShift(shifts, day, t) == shift).ToList();
+                    List<string> fields = new List<string> { "ScheduleID" }, values = new List<string> { shifts[shift] < 0 ? string.Empty : shifts[shift].ToString() };
+                    for (int i = 0; i < punches.Count; i++)
+                    {
+                        fields.Add((i % 2 == 0 ? "In" : "Out") + (i / 2 + 1));
+                        values.Add(i < own.Count ? own[i].ToString("HH:mm") : string.Empty);
+                    }
+                    clsSQL.Attn_Sheet_UpdateMultiRecord(sUserID, day, shift.ToString(), fields, values);
                 }
-                clsSQL.Attn_Sheet_UpdateMultiRecord(sUserID, day, "0", fields, values);
             }
+        }
+
+        // The shift of a day that a punch belongs to: the one whose schedule's span (start to end, past
+        // midnight for a night shift) it falls in or is nearest to, the earlier on a tie, as a punch
+        // between a night shift's end and the next start goes to the night shift up to halfway.
+        private static int PunchShift(List<int> shifts, DateTime day, DateTime punch)
+        {
+            double minute = (punch - day.Date).TotalMinutes, nearest = double.MaxValue;
+            int found = 0;
+            for (int shift = 0; shift < shifts.Count; shift++)
+            {
+                ObjSche sche = new ObjSche();
+                SetObjectSchedule(sche, new ObjScheSettings(), day, shifts[shift]);
+                int end = sche.sche_out < sche.sche_in ? sche.sche_out + 1440 : sche.sche_out;
+                double distance = Math.Max(0, Math.Max(sche.sche_in - minute, minute - end));
+                if (distance < nearest) { nearest = distance; found = shift; }
+            }
+            return found;
         }
 
         /// <summary>
@@ -226,8 +253,14 @@ namespace AppLib.lib
         public static void ReCalculateAttendanceSheet(DataTable dtSchedule, DataTable dtRosterDetails, DataTable dtRoster, DataTable dtAttn, DataTable dtPlanner,
             string sUserID, DateTime dDate, int[] iSche, bool isKeepModified)
         {
-            DataRow day = SheetDay(dtAttn, sUserID, dDate);
-            if (day == null || (isKeepModified && day.Table.Columns.Contains("Modified") && day["Modified"].ToString() == "1")) return;
+            // Each shift of the day (its row, ShiftNo 0, 1, 2) is worked out on its own.
+            foreach (DataRow day in SheetDays(dtAttn, sUserID, dDate))
+                ReCalculateShift(day, dtPlanner, sUserID, dDate, iSche, isKeepModified);
+        }
+
+        private static void ReCalculateShift(DataRow day, DataTable dtPlanner, string sUserID, DateTime dDate, int[] iSche, bool isKeepModified)
+        {
+            if (isKeepModified && day.Table.Columns.Contains("Modified") && day["Modified"].ToString() == "1") return;
             int iScheduleID = day.Table.Columns.Contains("ScheduleID") && day["ScheduleID"].ToString() != string.Empty ? day["ScheduleID"].ToInt() : FirstSchedule(iSche);
             ObjSche sche = new ObjSche();
             ObjScheSettings settings = new ObjScheSettings();
@@ -342,8 +375,13 @@ namespace AppLib.lib
 
         private static DataRow SheetDay(DataTable dtAttn, string sUserID, DateTime dDate)
         {
-            if (dtAttn == null || !dtAttn.Columns.Contains("UserID") || !dtAttn.Columns.Contains("WorkDate")) return null;
-            return dtAttn.Rows.Cast<DataRow>().FirstOrDefault(r => r["UserID"].ToString() == sUserID && Convert.ToDateTime(r["WorkDate"]).Date == dDate.Date);
+            return SheetDays(dtAttn, sUserID, dDate).FirstOrDefault();
+        }
+
+        private static IEnumerable<DataRow> SheetDays(DataTable dtAttn, string sUserID, DateTime dDate)
+        {
+            if (dtAttn == null || !dtAttn.Columns.Contains("UserID") || !dtAttn.Columns.Contains("WorkDate")) return new DataRow[0];
+            return dtAttn.Rows.Cast<DataRow>().Where(r => r["UserID"].ToString() == sUserID && Convert.ToDateTime(r["WorkDate"]).Date == dDate.Date).ToList();
         }
 
         private static int FirstSchedule(int[] iSche)

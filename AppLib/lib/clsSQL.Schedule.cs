@@ -467,7 +467,7 @@ namespace AppLib.lib
 
         private static readonly string[][] DutyChangeNames =
         {
-            new[] { "Sche1", "Sche1ID" }, new[] { "Sche2", "Sche2ID" }, new[] { "Sche3", "Sche3ID" }, new[] { "DayType", "DayTypeID" }, new[] { "LeaveType", "LeaveTypeID" },
+            new[] { "DayType", "DayTypeID" }, new[] { "LeaveType", "LeaveTypeID" },
             new[] { "WagesWork", "Wages_Work" }, new[] { "WagesOT", "Wages_OT" }, new[] { "WagesDiffOT", "Wages_DiffOT" }, new[] { "Description", "UserRemark" },
             new[] { "LeaveHour", "Leave_Hour" },
         };
@@ -520,10 +520,18 @@ namespace AppLib.lib
                 : clsCommon.SQLUpdateCommand("INSERT INTO ts_t_planner (userid, code, sche_id) VALUES (@userid, @day, @code)", p);
         }
 
-        /// <summary>Sets fields of the user's planner day.</summary>
+        /// <summary>Sets fields of the user's planner day; its schedules (Sche1..Sche3) go to sche_id..sche_id3, where the roster import writes them, so the last writer of the day gives its schedules.</summary>
         public static bool Planner_UpdateMultiRecord(string userID, DateTime workDate, System.Collections.IList fields, System.Collections.IList values)
         {
-            return SetFields("plannerfield", "UserID = @userid AND WorkDate = @workdate", P("@userid", userID, "@workdate", workDate.Date), fields, values);
+            List<object> names = new List<object>(), kept = new List<object>();
+            for (int i = 0; i < fields.Count && i < values.Count; i++)
+            {
+                int shift = Array.IndexOf(new[] { "Sche1", "Sche2", "Sche3" }, Convert.ToString(fields[i]));
+                if (shift >= 0) clsCommon.SQLUpdateCommand("UPDATE ts_t_planner SET sche_id" + (shift == 0 ? string.Empty : (shift + 1).ToString()) + " = @value WHERE userid = @userid AND WorkDate = @workdate",
+                    P("@userid", userID, "@workdate", workDate.Date, "@value", Convert.ToString(values[i])));
+                else { names.Add(fields[i]); kept.Add(values[i]); }
+            }
+            return SetFields("plannerfield", "UserID = @userid AND WorkDate = @workdate", P("@userid", userID, "@workdate", workDate.Date), names, kept);
         }
 
         /// <summary>Removes the user's planner day.</summary>

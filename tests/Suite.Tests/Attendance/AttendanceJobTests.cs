@@ -394,6 +394,47 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void GenerateGivesEachShiftOfATwoShiftDayItsRowFromThePunchesThatFallInIt()
+        {
+            Connect();
+            string morning = new Random().Next(100000, 499999).ToString(), afternoon = (int.Parse(morning) + 500000).ToString(), user = "S" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            DateTime day = new DateTime(2033, 5, 17);
+            try
+            {
+                // 08:00-12:00 and 13:00-17:00, 10 minutes' grace in and 5 out; the duty batch plans both on the day.
+                Assert.True(clsSQL.Schedule_Create(morning, "Morning", "", 0));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(morning, new[] { "sche_in", "sche_out", "in_grace", "out_grace" }, new[] { "480", "720", "10", "5" }));
+                Assert.True(clsSQL.Schedule_Create(afternoon, "Afternoon", "", 0));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(afternoon, new[] { "sche_in", "sche_out", "in_grace", "out_grace" }, new[] { "780", "1020", "10", "5" }));
+                DataTable users = new DataTable();
+                users.Columns.Add("UserID");
+                new global::Ingress.Attendance.UserDutySetBatch(new global::Ingress.Attendance.UserDutyPlanner { IsSche = true, Sche1 = morning, Sche2 = afternoon, Sche3 = "" }, user, day, day)
+                    .SetData(users.Rows.Add(user));
+                foreach (string t in new[] { "08:05", "12:00", "13:20", "17:10" })
+                    Assert.True(clsSQL.AuditData_Create("SN7", user, "1", day.ToString("yyyy-MM-dd ") + t + ":00", "0", "0", "", "", ""));
+
+                clsFuncs.ProcessAutoGeneratev3(user, day, day);
+
+                // 08:05 and 12:00 fall in the morning, 13:20 in the afternoon, 17:10 is 10 minutes past its end (the morning is 5:10 away).
+                // Morning: 08:05-12:00 are 3:55 of its 4:00, 0:05 late within the grace, out on time.
+                // Afternoon: 13:20-17:10 are 3:50 of its 4:00, 13:20 past the grace: late 13:20 - 13:00 = 0:20; out after the end.
+                DataTable sheet = clsSQL.Attn_Get(user, day, day);
+                Assert.Equal(2, sheet.Rows.Count);
+                Assert.Equal(new object[] { "0", morning, "08:05", "12:00", "3:55", "0:00", "3:55", "0:00", "0:00", "" },
+                    Values(sheet.Rows[0], "ShiftNo", "ScheduleID", "In1", "Out1", "WorkHour", "OT", "Total", "LateIn", "EarlyOut", "MissPunch"));
+                Assert.Equal(new object[] { "1", afternoon, "13:20", "17:10", "3:50", "0:00", "3:50", "0:20", "0:00", "" },
+                    Values(sheet.Rows[1], "ShiftNo", "ScheduleID", "In1", "Out1", "WorkHour", "OT", "Total", "LateIn", "EarlyOut", "MissPunch"));
+            }
+            finally
+            {
+                foreach (string table in new[] { "attendancesheet", "ts_t_planner", "plannerfield", "auditdata" })
+                    clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @u", P("@u", user));
+                clsSQL.Schedule_Remove(morning);
+                clsSQL.Schedule_Remove(afternoon);
+            }
+        }
+
+        [Fact]
         public void AWeeklySchedulesRestDaysAreNoAbsenceAndTakeTheScheduleInARunOfTheirOwn()
         {
             Connect();

@@ -45,6 +45,29 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void TheScheduleWrittenLastOfTheDutyBatchAndTheRosterImportIsTheDays()
+        {
+            string user = NewID();
+            DateTime day = new DateTime(2026, 4, 9);
+            DataTable users = new DataTable();
+            users.Columns.Add("UserID");
+            users.Rows.Add(user);
+            bool[] existed = null;
+            bool open = false;
+            try
+            {
+                new UserDutySetBatch(new UserDutyPlanner { IsSche = true, Sche1 = "12", Sche2 = "", Sche3 = "" }, user, day, day).SetData(users.Rows[0]);
+                // winImportRosterFile's update of the day the batch made, to the file's schedule 14.
+                Assert.True(clsCommon.SQLUpdateCommand("UPDATE ts_t_planner SET remark = '' , sche_id = '14' WHERE userid ='" + user + "' and code = '" + day.ToString("dd/MM/yyyy") + "';"));
+                Assert.Equal(new[] { 14, -1, -1 }, AttendanceAlgorithm.GetCurrentSchedule(user, day, null, null, clsSQL.Planner_Get(day, day), null, null, ref existed, ref open));
+
+                new UserDutySetBatch(new UserDutyPlanner { IsSche = true, Sche1 = "12", Sche2 = "13", Sche3 = "" }, user, day, day).SetData(users.Rows[0]);
+                Assert.Equal(new[] { 12, 13, -1 }, AttendanceAlgorithm.GetCurrentSchedule(user, day, null, null, clsSQL.Planner_Get(day, day), null, null, ref existed, ref open));
+            }
+            finally { Remove(user); }
+        }
+
+        [Fact]
         public void ADayWithoutAPlanTakesTheRosterOfTheDutyGroupHandedIn()
         {
             string user = NewID(), roster = NewID();
