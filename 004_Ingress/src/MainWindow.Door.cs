@@ -57,6 +57,9 @@ namespace Ingress
         internal static int SelectedDoorId { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
         internal static int nowSelectedDoorGroupID { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
 
+        // Whether a tree node's box can be used (the map's door picker disables a door placed on another map).
+        internal static bool GetCheckBoxStatus(TreeViewItem item) => Classes.TreeViewControlHelper.IsCheckBoxEnabled(item);
+
         // The alarm threads of the doors shown on the visual maps (each named by its door's ID).
         internal static List<Thread> lstThreadAlarm = new List<Thread>();
 

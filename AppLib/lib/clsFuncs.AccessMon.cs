@@ -136,18 +136,21 @@ namespace AppLib.lib
 
         #region Ingressus controllers
 
-        private const string INGRESSUS_DEVICE = " FROM device WHERE Model LIKE '%Ingressus%' OR Firmware LIKE '%Ingressus%' OR DeviceName LIKE '%Ingressus%' ORDER BY DeviceName";
+        // The zones' controllers: the all-in-one controllers, by the model the device tree tests
+        // (controller_module, DeviceManagement.3) when it builds the zone branch.
+        private const string ALL_IN_ONE_CONTROLLER = "B-CU02 (All-in-one Controller)";
+        private const string INGRESSUS_DEVICE = " FROM device WHERE Model = @model ORDER BY DeviceName";
 
-        /// <summary>The Ingressus controllers for the device tree of a zone (DeviceID, DeviceName, ProductName, HardwareVersion).</summary>
+        /// <summary>The all-in-one controllers for the device tree of a zone (DeviceID, DeviceName, ProductName, HardwareVersion).</summary>
         public static DataTable GetAllTreeViewDeviceInfo_Ingressus()
         {
-            return clsCommon.SQLDataTable("SELECT DeviceID, DeviceName, Model AS ProductName, Firmware AS HardwareVersion" + INGRESSUS_DEVICE);
+            return clsCommon.SQLDataTable("SELECT DeviceID, DeviceName, Model AS ProductName, Firmware AS HardwareVersion" + INGRESSUS_DEVICE, Params("@model", ALL_IN_ONE_CONTROLLER));
         }
 
-        /// <summary>The Ingressus controllers (_ID_, _Name_, _DeviceID_).</summary>
+        /// <summary>The all-in-one controllers (_ID_, _Name_, _DeviceID_).</summary>
         public static DataTable GetAllIngressus()
         {
-            return clsCommon.SQLDataTable("SELECT DeviceID AS _ID_, DeviceName AS _Name_, DeviceID AS _DeviceID_" + INGRESSUS_DEVICE);
+            return clsCommon.SQLDataTable("SELECT DeviceID AS _ID_, DeviceName AS _Name_, DeviceID AS _DeviceID_" + INGRESSUS_DEVICE, Params("@model", ALL_IN_ONE_CONTROLLER));
         }
 
         #endregion
@@ -481,10 +484,10 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT * FROM zonedevice WHERE ZoneID = @id", Params("@id", clsCommon.ToInt(sZoneID)));
         }
 
-        /// <summary>True when a door controller (an Ingressus device) has been added to the program.</summary>
+        /// <summary>True when an all-in-one controller has been added to the program.</summary>
         public static bool IsControllerAddedToSoftware()
         {
-            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM device d WHERE " + DEVICE_IS_INGRESSUS)) > 0;
+            return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM device WHERE Model = @model", Params("@model", ALL_IN_ONE_CONTROLLER))) > 0;
         }
 
         /// <summary>The Wiegand settings of the system (the settings whose code starts with Wiegand).</summary>

@@ -26,8 +26,10 @@ namespace Ingress
         public static StackPanel CreateTreeViewItem(string icon, string text, bool hasCheckBox, bool isEnrollmentStation, bool isChecked)
         {
             StackPanel header = TreeViewHelpers.ControlInvoker.CreateHeader(icon, text, hasCheckBox, true, isChecked);
-            CheckBox box = TreeViewHelpers.ControlInvoker.GetCheckBox_OrNull(new TreeViewItem { Header = header });
-            if (box != null) box.Tag = isEnrollmentStation;
+            // DeviceTree looks the box up as "cbNode". It is taken from the header directly: a node
+            // made only to find it would keep the header as its logical child.
+            CheckBox box = header.Children[0] as CheckBox;
+            if (box != null) { box.Tag = isEnrollmentStation; box.Name = "cbNode"; }
             return header;
         }
 

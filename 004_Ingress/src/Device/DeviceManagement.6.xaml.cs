@@ -76,10 +76,10 @@ namespace Ingress.Device
                         MainWindow.layoutPanel_Inner.Content = pnlDv;
                         break;
                     case clsMapping.NodeType_DoorZone:
-                        // A door-zone node whose index 4 holds the SubGroup type is the
+                        // A door-zone node whose index 4 holds the first-card zone type is the
                         // first-card-unlock node. Every other door-zone node opens the plain zone
                         // panel.
-                        if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == clsMapping.NodeType_SubGroup)
+                        if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == ConstantVariable.FIRSTDOORGRANTGROUP)
                         {
                             MainWindow.layoutPanel_Inner.Caption = currentDeviceNodeTag;
                             pnlFirstCardUnlock.LoadUI();
@@ -376,9 +376,9 @@ namespace Ingress.Device
                                 pnlDv.StoreDeviceDetails();
                             break;
                         case clsMapping.NodeType_DoorZone:
-                            // Index 4 equal to SubGroup marks the first-card-unlock door-zone
-                            // node, which is the only door-zone node that stores here.
-                            if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == clsMapping.NodeType_SubGroup)//FirstCard
+                            // Index 4 equal to the first-card zone type marks the first-card-unlock
+                            // door-zone node, which is the only door-zone node that stores here.
+                            if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == ConstantVariable.FIRSTDOORGRANTGROUP)//FirstCard
                             {
                                 if (pnlFirstCardUnlock != null)
                                     pnlFirstCardUnlock.StoreFirstCardUnlock();

@@ -486,7 +486,7 @@ namespace Ingress.Device
 				wZoneAddDevice wZoneAddDevice = new wZoneAddDevice();
 				if (wZoneAddDevice.ShowDialog() == true)
 				{
-					pDevice.LoadUI();
+					pnlZone.LoadUI();
 				}
 			}
 			else

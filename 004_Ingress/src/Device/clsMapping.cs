@@ -3,18 +3,19 @@ namespace Ingress
     /// <summary>
     /// The node types of DeviceManagement's tree, as GenerateTreeView tags its nodes (element 3): the
     /// root, under which devices are added (SubGroup), a top-level group (All), a device, and the two
-    /// management nodes (SMS, MultimediaMgt); the root's code (element 0) is "0". The others are
-    /// named by themselves.
+    /// management nodes (SMS, MultimediaMgt); the root's code (element 0) is "0". The zone branch's
+    /// zone, zone device and multi-card group nodes carry AppLib's zone tree types
+    /// (DeviceManagement.4). The others are named by themselves.
     /// </summary>
     public static class clsMapping
     {
         public const string NodeType_SubGroup = "4502";
         public const string NodeType_All = "123314";
         public const string NodeType_Device = "Device";
-        public const string NodeType_DoorZone = "NodeType_DoorZone";
-        public const string NodeType_AddCombinationForMultiCard = "NodeType_AddCombinationForMultiCard";
-        public const string NodeType_AddUserGroupForMultiCard = "NodeType_AddUserGroupForMultiCard";
-        public const string NodeType_EventToDeviceZone = "NodeType_EventToDeviceZone";
+        public const string NodeType_DoorZone = AppLib.lib.clsConst.TREE_NODE_TYPE_ZONE;
+        public const string NodeType_AddCombinationForMultiCard = AppLib.lib.clsConst.TREE_NODE_TYPE_MULTICARD_COMBINATION;
+        public const string NodeType_AddUserGroupForMultiCard = AppLib.lib.clsConst.TREE_NODE_TYPE_MULTICARD_USERGROUP;
+        public const string NodeType_EventToDeviceZone = AppLib.lib.clsConst.TREE_NODE_TYPE_DEVICEZONEDEVICE;
         public const string NodeType_EventToDeviceDoor = "NodeType_EventToDeviceDoor";
         public const string NodeType_MultimediaMgt = "125334";
         public const string NodeType_SMS = "124656";

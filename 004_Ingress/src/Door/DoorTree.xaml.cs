@@ -280,7 +280,7 @@ namespace Ingress.Door
                 if (((object[])item.Tag)[3].ToString() == clsTreeView.Door)
                 {
                     // Clicks on doors whose checkbox is disabled are ignored.
-                    if (TreeViewHelpers.ControlInvoker.IsCheckBoxChecked(item))
+                    if (MainWindow.GetCheckBoxStatus(item))
                     {
                         // Clicking the current door toggles it; clicking another door moves the
                         // single check from the old one to the new one.

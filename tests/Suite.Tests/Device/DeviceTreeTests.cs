@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
@@ -350,6 +351,151 @@ namespace Suite.Tests.Device
             finally
             {
                 clsCommon.SQLUpdateCommand("UPDATE pic_multimedia_advertisement SET Content = NULL WHERE ImageId = 3 AND SQT = 4");
+            }
+        }
+
+        /// <summary>The panel DisplayTreeNodeDetails (DeviceManagement.6) opens for a node's Tag, by its cases' node types.</summary>
+        private static string ZoneBranchPanel(object[] tag)
+        {
+            switch (tag[3].ToString())
+            {
+                case global::Ingress.clsMapping.NodeType_SubGroup:
+                    return "pnlGroup";
+                case global::Ingress.clsMapping.NodeType_DoorZone:
+                    return tag[4].ToString() == global::Ingress.ConstantVariable.FIRSTDOORGRANTGROUP ? "pnlZone_FirstCardUnlock" : "pnlZone";
+                case global::Ingress.clsMapping.NodeType_AddCombinationForMultiCard:
+                    return "pnlZone_MulticardAddCombination";
+                case global::Ingress.clsMapping.NodeType_AddUserGroupForMultiCard:
+                    return "pnlZone_MulticardAddUserGroup";
+                case global::Ingress.clsMapping.NodeType_EventToDeviceZone:
+                    return "pnlZoneDevice";
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>A zone node's Tag as DeviceManagement.4 builds it from GetAllZone for the zone type DeviceManagement.3 passes.</summary>
+        private static object[] ZoneNodeTag(DataTable zones, string zoneType, long zone)
+        {
+            DataRow row = Assert.Single(zones.Select(clsConst.SQL_QUERY_ZONE_BYZONEUSAGETYPEID + zoneType + clsConst.SQL_QUERY_ZONE_BYZONEORDERBYZONENAME), r => r[clsConst.SQL_INDEX_ZONE_ID].ToString() == zone.ToString());
+            return new object[] { row[clsConst.SQL_INDEX_ZONE_ID].ToString(), row[clsConst.SQL_INDEX_ZONE_ZONENAME].ToString(), clsConst.TREE_NODE_TYPE_ZONE, clsConst.TREE_NODE_TYPE_ZONE, zoneType };
+        }
+
+        [Fact]
+        public void EachZoneBranchNodeOpensItsPanelWhoseApplyStoresUnderTheNodesID()
+        {
+            string name = NewName("Zn");
+            long first = clsFuncs.InsertNewZone(name + "f", "4");
+            long ap = clsFuncs.InsertNewZone(name + "a", "1");
+            long device = AddDevice(name, 0);
+            long group = clsFuncs.InsertNewZoneMulticardUserGroup(name + "g");
+            long combination = clsFuncs.InsertNewZoneMulticardCombinationGroup(name + "c");
+            long door = clsFuncs.InsertNewDoor(name + "d", 0, "1");
+            Assert.True(clsFuncs.AddDeviceToZone(ap.ToString(), device.ToString()));
+            try
+            {
+                // The root keeps its panel; a first-card zone (type "4") and an anti-passback zone (type "1") open theirs.
+                Assert.Equal("pnlGroup", ZoneBranchPanel(new object[] { "0", name, null, "4502" }));
+                object[] firstTag, groupTag, combinationTag;
+                using (DataTable zones = clsFuncs.GetAllZone())
+                using (DataTable zoneDevices = clsFuncs.GetAllZoneDevice())
+                {
+                    firstTag = ZoneNodeTag(zones, "4", first);
+                    Assert.Equal("pnlZone_FirstCardUnlock", ZoneBranchPanel(firstTag));
+                    Assert.Equal("pnlZone", ZoneBranchPanel(ZoneNodeTag(zones, "1", ap)));
+                    DataRow row = Assert.Single(zoneDevices.Select(clsConst.SQL_QUERY_ZONEDEVICE_BYZONEID + ap));
+                    Assert.Equal("pnlZoneDevice", ZoneBranchPanel(new object[] { row[clsConst.SQL_QUERY_ZONEDEVICE_DEVICEID].ToString(), row[clsConst.SQL_INDEX_ZONEDEVICE_DEVICENAME].ToString(),
+                        clsConst.TREE_NODE_TYPE_DEVICEZONE, clsConst.TREE_NODE_TYPE_DEVICEZONEDEVICE, clsConst.TREE_NODE_TYPE_DEVICEZONEDEVICE }));
+                }
+                // The multi-card groups' nodes (LoadDefaultCreateMulticardSubNode_UserGroup / _CombinationGroup).
+                DataRow g = Assert.Single(clsFuncs.GetAllZoneMulticardUserGroup().Select("intUserGroupID = " + group));
+                groupTag = new object[] { g[clsConst.SQL_INDEX_ZONEMULTICARDGROUP_ID].ToString(), g[clsConst.SQL_INDEX_ZONEMULTICARDGROUP_NAME].ToString(), clsConst.TREE_NODE_TYPE_MULTICARD_USERGROUP, clsConst.TREE_NODE_TYPE_MULTICARD_USERGROUP };
+                Assert.Equal("pnlZone_MulticardAddUserGroup", ZoneBranchPanel(groupTag));
+                DataRow c = Assert.Single(clsFuncs.GetAllZoneMulticardCombinationGroup().Select("ID = " + combination));
+                combinationTag = new object[] { c[clsConst.SQL_INDEX_ZONEMULTICARDGROUP_ID].ToString(), c[clsConst.SQL_INDEX_ZONEMULTICARDGROUP_NAME].ToString(), clsConst.TREE_NODE_TYPE_MULTICARD_COMBINATION, clsConst.TREE_NODE_TYPE_MULTICARD_COMBINATION };
+                Assert.Equal("pnlZone_MulticardAddCombination", ZoneBranchPanel(combinationTag));
+
+                // Each panel's Apply stores under the node's ID (Tag[0], MainWindow.KoEB5fXsgN): the first-card doors, the group's users, the combination's doors.
+                Assert.True(clsFuncs.RemoveAllZoneFirstCardUnclockDoor(firstTag[0].ToString()) && clsFuncs.InsertZoneFirstCardUnlockDoor(firstTag[0].ToString(), door.ToString()));
+                Assert.Equal(door.ToString(), Assert.Single(clsFuncs.GetAllZoneFirstCardDoor(first.ToString()).Rows.Cast<DataRow>())["DoorID"].ToString());
+                Assert.True(clsFuncs.RemoveZoneMulticardUserGroup(groupTag[0].ToString()) && clsFuncs.InsertZoneMulticardUserGroup(groupTag[0].ToString(), name));
+                Assert.Equal(name, Assert.Single(clsFuncs.GetAllZoneMulticardUserGroupUser(group.ToString()).Rows.Cast<DataRow>())["UserID"].ToString());
+                Assert.True(clsFuncs.RemoveZoneMulticardCombinationGroupDoor(combinationTag[0].ToString()) && clsFuncs.InsertZoneMulticardCombinationGroupDoor(combinationTag[0].ToString(), door.ToString()));
+                Assert.Equal(door.ToString(), Assert.Single(clsFuncs.GetAllZoneMulticardCombinationDoor(combination.ToString()).Rows.Cast<DataRow>())["DoorID"].ToString());
+            }
+            finally
+            {
+                clsFuncs.RemoveAllZoneFirstCardUnclockDoor(first.ToString());
+                clsFuncs.RemoveMulticardUserGroup(group.ToString());
+                clsFuncs.RemoveMulticardCombinationGroup(combination.ToString());
+                clsFuncs.RemoveZone(first.ToString());
+                clsFuncs.RemoveZone(ap.ToString());
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @id", new Dictionary<string, object> { ["@id"] = door });
+                Remove(device);
+            }
+        }
+
+        [Fact]
+        public void AddDeviceToZoneRunsOnAZoneNodeWhosePanelIsBuiltAndReturnsWithTheDeviceInTheZone()
+        {
+            string name = NewName("Zd");
+            long zone = clsFuncs.InsertNewZone(name, "3");
+            long device = AddDevice(name, 0);
+            var p = new Dictionary<string, object> { ["@zone"] = zone, ["@id"] = device };
+            clsCommon.SQLUpdateCommand("UPDATE device SET Model = 'B-CU02 (All-in-one Controller)' WHERE DeviceID = @id", p);
+            try
+            {
+                // ZoneAddDevice runs on a node tagged "zone" (DeviceManagement.cs): the zone node, whose click builds and shows
+                // the zone panel it reloads after the dialog (pnlZone), not the zone device panel (pDevice, built by a zone device's click).
+                object[] tag;
+                using (DataTable zones = clsFuncs.GetAllZone())
+                    tag = ZoneNodeTag(zones, "3", zone);
+                Assert.Equal("zone", tag[3]);
+                Assert.Equal("pnlZone", ZoneBranchPanel(tag));
+                Assert.NotEqual("", clsFuncs.GetZoneTypeByZoneID(tag[0].ToString()));
+                // wZoneAddDevice: the picked controller goes into the zone; the zone's device row is written once.
+                string zoneTypeID = clsFuncs.GetZoneTypeIDByZoneID(tag[0].ToString());
+                Assert.Single(clsFuncs.GetAllTreeViewDeviceInfo_Ingressus().Select("DeviceID = " + device));
+                Assert.Equal("0", clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM zonedevice WHERE ZoneID = @zone", p));
+                Assert.True(clsFuncs.IsDeviceAllowAddIntoZone(tag[0].ToString(), zoneTypeID, device.ToString()));
+                Assert.True(clsFuncs.AddDeviceToZone(tag[0].ToString(), device.ToString()));
+                Assert.Equal("1", clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM zonedevice WHERE ZoneID = @zone", p));
+                Assert.False(clsFuncs.IsDeviceAllowAddIntoZone(tag[0].ToString(), zoneTypeID, device.ToString()));
+                Assert.Equal(device.ToString(), Assert.Single(clsFuncs.GetAllDeviceUnderZone(tag[0].ToString()).Rows.Cast<DataRow>())["DeviceID"].ToString());
+            }
+            finally
+            {
+                clsFuncs.RemoveZone(zone.ToString());
+                Remove(device);
+            }
+        }
+
+        [Fact]
+        public void TheZonesDevicePickerListsTheAllInOneControllerThatBuildsTheZoneBranch()
+        {
+            string name = NewName("Ingressus");
+            long controller = AddDevice(name + "c", 0);
+            long other = AddDevice(name, 0);
+            var p = new Dictionary<string, object> { ["@id"] = controller };
+            clsCommon.SQLUpdateCommand("UPDATE device SET Model = 'B-CU02 (All-in-one Controller)' WHERE DeviceID = @id", p);
+            try
+            {
+                // DeviceManagement.3 builds the zone branch for a device whose controller_module is the all-in-one controller's,
+                // and keeps it on a refresh while IsControllerAddedToSoftware; the zone's device and door pickers list that device.
+                using (DataTable tree = clsFuncs.GetAllDeviceInfo_TreeView())
+                    Assert.Equal("B-CU02 (All-in-one Controller)", tree.Select("id = " + controller)[0]["controller_module"].ToString());
+                Assert.True(clsFuncs.IsControllerAddedToSoftware());
+                using (DataTable picker = clsFuncs.GetAllTreeViewDeviceInfo_Ingressus())
+                {
+                    Assert.Equal(name + "c", Assert.Single(picker.Select("DeviceID = " + controller))["DeviceName"].ToString());
+                    Assert.Empty(picker.Select("DeviceID = " + other));
+                }
+                Assert.Single(clsFuncs.GetAllIngressus().Select("_DeviceID_ = " + controller));
+            }
+            finally
+            {
+                Remove(controller);
+                Remove(other);
             }
         }
     }

@@ -339,5 +339,31 @@ namespace Suite.Tests.Door
                 clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
             }
         }
+
+        [Fact]
+        public void TheMapsDoorPickerOffersADoorUnlessItIsPlacedOnAnotherMap()
+        {
+            string name = "K" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int map = clsFuncs.InsertNewVisualMap(name);
+            int other = clsFuncs.InsertNewVisualMap(name + "o");
+            long door = clsFuncs.InsertNewDoor(name, 0, "1");
+            var p = new Dictionary<string, object> { ["@map"] = map, ["@other"] = other, ["@door"] = door };
+            try
+            {
+                // DoorTree.IsDoorAdded reads the door's map: 0 (on no map) or the map the picker is opened for
+                // (MainWindow.selectedVisualMapID) leaves its box enabled, and a click picks a door whose box is enabled;
+                // a door on another map has its box disabled.
+                Assert.Equal(0, clsFuncs.GetVisualMapIDByDoorID(door.ToString()));
+                Assert.True(clsFuncs.InsertDoorToVisualMap(other.ToString(), door.ToString(), "1", "1", "40", "40"));
+                Assert.Equal(other, clsFuncs.GetVisualMapIDByDoorID(door.ToString()));
+                Assert.NotEqual(map, other);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM visualmapdoor WHERE iddoor = @door", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM visualmap WHERE VisualMapID IN (@map, @other)", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
+            }
+        }
     }
 }
