@@ -1115,6 +1115,11 @@ CREATE TABLE IF NOT EXISTS eventtype (
   Value VARCHAR(200) NOT NULL DEFAULT '',
   PRIMARY KEY (Kind, EventID)
 );
+-- The standalone terminals' door events that the program logs (source 'door' and 'remote'), under
+-- the language keys that the monitor names them by (winMonitor.GetEventTypeDescription), the door
+-- close it logs itself (DoorEvent.EF_CLOSE) and the error card that InsertServerErrorCardLog
+-- writes. No code of the programs writes or names a controller's event ('controller').
+INSERT IGNORE INTO eventtype (Kind, EventID, Value) VALUES ('stand', '1', '[l]$EventTypeStart[/l]'), ('stand', '2', 'EF_CLOSE'), ('stand', '4', '[l]$EventTypeGreetings[/l]'), ('stand', '5', '[l]$EventTypeButtonOpen[/l]'), ('stand', '7', '[l]$EventTypeRemoteOpenDoor[/l]'), ('stand', '8', '[l]$EventTypeRemoteCloseDoor[/l]'), ('stand', '9', '[l]$EventTypeLinkageTriggerOpen[/l]'), ('stand', '10', '[l]$EventTypeLinkageTriggerClose[/l]'), ('stand', '11', '[l]$EventTypeLinkageFirstCardOpen[/l]'), ('stand', '22', '[l]$EventTypeOpenByCard[/l]'), ('stand', '23', '[l]$EventTypeOpenByFuncCode[/l]'), ('stand', '34', '[l]$EventTypeFacepassOpen[/l]'), ('stand', '53', '[l]$EventTypeOpenByVerifycode[/l]'), ('stand', '55', '[l]$EventTypeElevatorOperationNormalArrival[/l]'), ('stand', '58', '[l]$EventTypeElevatorOperationNormalDispatch[/l]'), ('stand', '100', '[l]$EventTypeDoorNotClosed[/l]'), ('stand', '101', '[l]$EventTypeDuress[/l]'), ('stand', '300', '[l]$EventTypeAlarmStart[/l]'), ('stand', '301', '[l]$EventTypeAlarmStopped[/l]'), ('stand', '302', '[l]$EventTypeAlarmStoppedLocally[/l]'), ('stand', 'ErrorCard', 'ErrorCard');
 
 -- Door events: of the controllers ('controller') and of standalone terminals' doors ('door'),
 -- remote openings ('remote') and terminal states ('status').

@@ -224,7 +224,9 @@ namespace AppLib.Data
         /// The door controllers' events between two times, of the doors' devices, the event types
         /// (controller and terminal lists) and the users chosen, sorted by time, user or event (0, 1, 2).
         /// Each list narrows its own kind ("": all of that kind, "-1": none): the controllers' events
-        /// (source 'controller') and the standalone terminals' (the other sources).
+        /// (source 'controller') and the standalone terminals' (the other sources). Limited, as the
+        /// user listing, to the system user's departments (the events' users) and door groups (the
+        /// events' doors); "0" or none: all.
         /// </summary>
         public static DataTable Report_GetEventLog(string startDate, string endDate, string doorIDs, string controllerEvents, string standEvents, string userIDs,
             string userRoleDepartment, string userRoleDoorGroup, string languageCode, int sortBy, string direction, bool activeOnly)
@@ -232,10 +234,12 @@ namespace AppLib.Data
             Dictionary<string, object> p = P("@from", clsCommon.ToDateTime(startDate), "@to", clsCommon.ToDateTime(endDate));
             string events = " AND ((e.source = 'controller'" + InList("e.eventtype", controllerEvents, p, "ce") + ") OR (e.source <> 'controller'" + InList("e.eventtype", standEvents, p, "se") + "))";
             string doors = string.IsNullOrWhiteSpace(doorIDs) ? string.Empty : " AND e.deviceid IN (SELECT DeviceID FROM door WHERE 1 = 1" + InList("DoorID", doorIDs, p, "door") + ")";
+            if (!string.IsNullOrWhiteSpace(userRoleDoorGroup) && userRoleDoorGroup.Trim() != "0")
+                doors += " AND e.deviceid IN (SELECT DeviceID FROM door WHERE 1 = 1" + InList("DoorGroupID", userRoleDoorGroup, p, "grp") + ")";
             DataTable dt = clsCommon.SQLDataTable("SELECT e.eventtime, e.source, COALESCE(d.DeviceName, '') AS DeviceName, e.eventtype, COALESCE(t.Value, e.description) AS EventName," +
                 " e.userid AS UserID, COALESCE(u.Name, '') AS UserName, e.cardno, e.inoutstate FROM eventlog e LEFT JOIN device d ON d.DeviceID = e.deviceid" +
                 " LEFT JOIN eventtype t ON t.EventID = e.eventtype AND t.Kind = e.source LEFT JOIN users u ON u.UserID = e.userid" +
-                " WHERE e.eventtime BETWEEN @from AND @to" + events + doors + InList("e.userid", userIDs, p, "u") +
+                " WHERE e.eventtime BETWEEN @from AND @to" + events + doors + InList("e.userid", userIDs, p, "u") + RoleDepartments("u.DepartmentID", userRoleDepartment, p) +
                 " ORDER BY " + OrderColumn(new[] { "e.eventtime", "e.userid", "e.eventtype" }, sortBy) + SortDirection(direction), p);
             dt.TableName = "tblEventLog";
             return dt;

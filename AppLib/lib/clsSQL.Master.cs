@@ -31,10 +31,11 @@ namespace AppLib.lib
             return clsCommon.SQLGetSingleRecord("SELECT MAX(DepartmentID) FROM department WHERE DepartmentName = @name AND ParentID = @parent", p).ToInt();
         }
 
-        /// <summary>Renames a department.</summary>
+        /// <summary>Renames a department; a given hierarchy is stored as its path (Description, as Department_Create stores it).</summary>
         public static bool Department_Update(string departmentID, string name, string oldName, string hierarchy = "")
         {
-            return clsCommon.SQLUpdateCommand("UPDATE department SET DepartmentName = @name WHERE DepartmentID = @id", P("@name", name, "@id", departmentID.ToInt()));
+            return clsCommon.SQLUpdateCommand("UPDATE department SET DepartmentName = @name, Description = CASE WHEN @path = '' THEN Description ELSE @path END WHERE DepartmentID = @id",
+                P("@name", name, "@id", departmentID.ToInt(), "@path", hierarchy ?? string.Empty));
         }
 
         /// <summary>Sets one column of a department (the screens name its key column as they call it: DepartmentNumber, Memo0, Memo2).</summary>

@@ -14,10 +14,10 @@ namespace AppLib.lib
         public const string const_UserGroupTable_ColorCode = "Color";
         public const string const_ReportingServerParent_Level = "ID";
         public const string const_ChildRows_Memo0 = "Memo0";
-        public const string const_Memo0 = "Description";
+        public const string const_Memo0 = "DepartmentID";
         public const string const_Memo1 = "Memo1";
         public const string const_Memo2 = "const_Memo2";
-        public const string const_Memo3 = "const_Memo3";
+        public const string const_Memo3 = "Description";
 
         /// <summary>The department ID that stands for all users (as SystemSettings.UserRoleDepartment "0").</summary>
         public const string const_UserGroup_AllUsers = "0";

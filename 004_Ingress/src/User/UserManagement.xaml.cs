@@ -1524,7 +1524,7 @@ namespace Ingress.User
         /// <summary>
         /// Rewrites the stored hierarchy text of every descendant of the given department, depth
         /// first. Each child's new value is the parent's hierarchy, then the separator, then the
-        /// child's own stored value. The recursion goes down through the child's own level, so a
+        /// child's own name. The recursion goes down through the child's own level, so a
         /// cycle in the parent links would never end. Any failure is only logged, which can leave
         /// the descendants partly updated.
         /// </summary>
@@ -1538,10 +1538,10 @@ namespace Ingress.User
                     {
                         clsSQL.Department_UpdateSingleRecord(row[clsSQL.const_ReportingServerParent_Level].ToString(),
                             clsSQL.const_UserGroupTable_Memo0, clsSQL.const_Memo3,
-                            sHierarchyName + clsuserrole.const_SeperatorTxt + row[clsSQL.const_Memo3].ToString(), DbType.String);
+                            sHierarchyName + clsuserrole.const_SeperatorTxt + row[clsFuncs.const_ChildRows_DepartmentName].ToString(), DbType.String);
 
                         UpdateDepartmentHierarchy(clsCommon.ToInt(row[clsSQL.const_Memo0]),
-                            sHierarchyName + clsuserrole.const_SeperatorTxt + row[clsSQL.const_Memo3].ToString());
+                            sHierarchyName + clsuserrole.const_SeperatorTxt + row[clsFuncs.const_ChildRows_DepartmentName].ToString());
                     }
                 }
             }

@@ -57,7 +57,8 @@ namespace Ingress.User
         /// <summary>
         /// After the change-of-ID dialog's own OK (which changes it on the ticked terminals, reading
         /// the user under the old ID until they are done and the dialog closes): once the dialog
-        /// has closed (at once when its OK closed it already), the user and its records,
+        /// has closed (at once when its OK closed it already) and only when it accepted the change
+        /// (its DialogResult true, set when the terminals were done), the user and its records,
         /// attendance included, are stored under the ID the terminals got (the box's, leading
         /// zeros stripped as the save does). The rest of the save then writes under it, and the
         /// panel's reload after the save (from the tree node) shows the user under it.
@@ -83,8 +84,8 @@ namespace Ingress.User
                 ((object[])MainWindow.YPMBulAOhq.Tag)[0] = sUserID;
             }
             Window win = Window.GetWindow((DependencyObject)sender);
-            if (win.IsVisible) win.Closed += (s, a) => Store();
-            else Store();
+            if (win.IsVisible) win.Closed += (s, a) => { if (win.DialogResult == true) Store(); };
+            else if (win.DialogResult == true) Store();
         }
 
         /// <summary>The change of ID was cancelled: the box shows the user's stored ID again.</summary>

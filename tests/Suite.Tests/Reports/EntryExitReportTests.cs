@@ -60,6 +60,46 @@ namespace Suite.Tests.Reports
         }
 
         [Fact]
+        public void TheDoorEventListingKeepsToTheRolesDepartmentsAndDoorGroups()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+            int device = new Random().Next(700000, 799999), deptA = 0, deptB = 0;
+            var p = new Dictionary<string, object> { ["@a"] = "A" + tag, ["@b"] = "B" + tag, ["@t"] = new DateTime(2031, 9, 5, 8, 20, 0), ["@dev"] = device, ["@g"] = "G" + tag };
+            try
+            {
+                deptA = clsSQL.Department_Create("A" + tag, "0", "A" + tag);
+                deptB = clsSQL.Department_Create("B" + tag, "0", "B" + tag);
+                p["@da"] = deptA; p["@db"] = deptB;
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DepartmentID) VALUES (@a, 'Ann', @da), (@b, 'Bob', @db)", p);
+                clsCommon.SQLUpdateCommand("INSERT INTO doorgroup (Name) VALUES (@g)", p);
+                string group = clsCommon.SQLGetSingleRecord("SELECT MAX(DoorGroupID) FROM doorgroup WHERE Name = @g", p);
+                p["@grp"] = group;
+                clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DeviceID, DoorGroupID) VALUES (@g, @dev, @grp)", p);
+                // Ann at the group's door, Bob at another device
+                clsCommon.SQLUpdateCommand("INSERT INTO eventlog (source, eventtime, deviceid, eventtype, userid) VALUES ('controller', @t, @dev, '5', @a), ('controller', @t, @dev + 1, '5', @b)", p);
+
+                // pnlReport_AccessControl_Event passes SystemSettings.UserRoleDepartment and UserRoleDoorGroup ("0": all, as AssignSystemUserRoles sets them)
+                Func<string, string, string[]> listed = (departments, doorGroups) => Function.Report_GetEventLog(new DateTime(2031, 9, 5).ToString(clsCommon.DateFormatOdbc),
+                    new DateTime(2031, 9, 5, 23, 59, 59).ToString(clsCommon.DateFormatOdbc), "", "", "", "'A" + tag + "','B" + tag + "'", departments, doorGroups, "EN", 1, "0", true)
+                    .Rows.Cast<DataRow>().Select(r => r["UserID"].ToString()).ToArray();
+                Assert.Equal(new[] { "A" + tag, "B" + tag }, listed("0", "0"));
+                Assert.Equal(new[] { "B" + tag }, listed(deptB.ToString(), "0"));
+                Assert.Equal(new[] { "A" + tag }, listed("0", group));
+                Assert.Empty(listed(deptB.ToString(), group));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE userid IN (@a, @b)", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID IN (@a, @b)", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DeviceID = @dev", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM doorgroup WHERE Name = @g", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID IN (@da, @db)", p);
+            }
+        }
+
+        [Fact]
         public void TheTransactionAndHealthScreenListingsShowTheUsersPunchAndScreeningOfThePeriod()
         {
             SystemSettings.Database = DatabaseType.MySQL;

@@ -36,6 +36,35 @@ namespace Suite.Tests.Reports
         }
 
         [Fact]
+        public void TheStandaloneEventPickerListsTheDoorEventsTheProgramLogs()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            var p = new Dictionary<string, object> { ["@device"] = new System.Random().Next(800000, 899999) };
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DeviceID) VALUES ('Picker', @device)", p);
+            string door = clsCommon.SQLGetSingleRecord("SELECT MAX(DoorID) FROM door WHERE DeviceID = @device", p);
+            try
+            {
+                // the monitor's remote open and door close (winMonitor.InsertDoorRemoteLog, InsertDoorEventLog)
+                Assert.True(clsFuncs.InsertDoorRemoteEventLog(7, door));
+                Assert.True(clsFuncs.InsertDoorEventLog(2, p["@device"].ToString(), 0));
+                DataTable dt = clsFuncs.GetAllEventTypeStandAlone_Multilangual();
+                using (DataTable logged = clsCommon.SQLDataTable("SELECT eventtype FROM eventlog WHERE deviceid = @device", p))
+                {
+                    Assert.Equal(2, logged.Rows.Count);
+                    foreach (DataRow row in logged.Rows)
+                        Assert.Single(dt.Select("EventID = '" + row["eventtype"] + "'"));
+                }
+                Assert.Equal("[l]$EventTypeRemoteOpenDoor[/l]", dt.Select("EventID = '7'")[0]["Name"]);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE deviceid = @device", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DeviceID = @device", p);
+            }
+        }
+
+        [Fact]
         public void TheLeaveTypePickerTakesInEachLeaveTypeWithItsID()
         {
             SystemSettings.Database = DatabaseType.MySQL;

@@ -66,5 +66,46 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("DELETE FROM systemrole WHERE SystemRoleID = @role", new Dictionary<string, object> { ["@role"] = role });
             }
         }
+
+        [Fact]
+        public void RenamedDepartmentsNewNameReachesTheStoredPathOfEachSubdepartment()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string name = "Rn" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            int top = 0, mid = 0, leaf = 0;
+            Func<int, string> path = id => clsCommon.SQLGetSingleRecord("SELECT Description FROM department WHERE DepartmentID = @id", new Dictionary<string, object> { ["@id"] = id });
+            try
+            {
+                // UserManagement.CreateDepartment: the top's path is its name, a sub-department's its parent's path, "/" and its name
+                top = clsSQL.Department_Create(name, clsSQL.const_UserGroup_AllUsers, name);
+                mid = clsSQL.Department_Create("Mid", top.ToString(), name + SystemSettings.DefaultDepartmentDelimiter + "Mid");
+                leaf = clsSQL.Department_Create("Leaf", mid.ToString(), name + "/Mid" + SystemSettings.DefaultDepartmentDelimiter + "Leaf");
+
+                // UpdateDepartmentName on a top department: its hierarchy is the new name; then UpdateDepartmentHierarchy(top, new name)
+                string renamed = name + "X";
+                Assert.True(clsSQL.Department_Update(top.ToString(), renamed, name, renamed));
+                Action<int, string> updateHierarchy = null;
+                updateHierarchy = (iLevel, sHierarchyName) =>
+                {
+                    foreach (System.Data.DataRow row in clsSQL.Department_Get(iLevel.ToString()).Rows)
+                    {
+                        Assert.True(clsSQL.Department_UpdateSingleRecord(row[clsSQL.const_ReportingServerParent_Level].ToString(), clsSQL.const_UserGroupTable_Memo0, clsSQL.const_Memo3,
+                            sHierarchyName + clsuserrole.const_SeperatorTxt + row[clsFuncs.const_ChildRows_DepartmentName].ToString(), System.Data.DbType.String));
+                        updateHierarchy(clsCommon.ToInt(row[clsSQL.const_Memo0]), sHierarchyName + clsuserrole.const_SeperatorTxt + row[clsFuncs.const_ChildRows_DepartmentName].ToString());
+                    }
+                };
+                updateHierarchy(top, renamed);
+
+                Assert.Equal(renamed, path(top));
+                Assert.Equal(renamed + "/Mid", path(mid));
+                Assert.Equal(renamed + "/Mid/Leaf", path(leaf));
+                Assert.Equal("Leaf", clsSQL.Department_GetSingleRecord(leaf.ToString(), "DepartmentName"));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID IN (@a, @b, @c)", new Dictionary<string, object> { ["@a"] = top, ["@b"] = mid, ["@c"] = leaf });
+            }
+        }
     }
 }

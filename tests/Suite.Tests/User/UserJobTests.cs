@@ -417,5 +417,35 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", P("@u", user));
             }
         }
+
+        [Fact]
+        public void DeletedUsersDetailsGoWithThemSoANewUserUnderTheIDStartsWithout()
+        {
+            UseDatabase();
+            string user = "dl" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int dept = 0;
+            try
+            {
+                dept = clsSQL.Department_Create("DelDept", clsSQL.const_UserGroup_AllUsers, "DelDept");
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DepartmentID) VALUES (@u, 'Ann', @d)", new Dictionary<string, object> { ["@u"] = user, ["@d"] = dept });
+                Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "PayClass", "PayClass", "PC9", DbType.String));
+
+                Assert.Equal("PC9", clsSQL.UserInfo_GetSingleRecord(user, "PayClass"));
+
+                // wInteractionBox's delete of a department's users: each row of User_GetUser_TreeViewItem(departments)
+                DataRow row = clsSQL.User_GetUser_TreeViewItem(dept.ToString()).Rows[0];
+                Assert.True(clsFuncs.RemoveSingleUserAllInfo(row["UserIID"].ToString(), row["UserID"].ToString()));
+                Assert.Equal("0", clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM userinfo WHERE UserID = @u", P("@u", user)));
+
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@u, 'Bob')", P("@u", user));
+                Assert.Equal(string.Empty, clsSQL.UserInfo_GetSingleRecord(user, "PayClass"));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", P("@u", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM userinfo WHERE UserID = @u", P("@u", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID = @d", P("@d", dept));
+            }
+        }
     }
 }
