@@ -125,10 +125,10 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("INSERT INTO userface (UserID, FaceIndex, Template, Length) VALUES (@userid, @index, @template, @length)", dictParams);
         }
 
-        /// <summary>Removes the user with their details, templates, faces and access groups.</summary>
+        /// <summary>Removes the user (the first ID; callers pass the name, card or device beside it) with their details, templates, faces and access groups.</summary>
         public static bool RemoveSingleUserAllInfo(string sUserIID, string sUserID)
         {
-            Dictionary<string, object> dictParams = UserIDParam(sUserID);
+            Dictionary<string, object> dictParams = UserIDParam(sUserIID);
             bool isRemoved = clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = @userid", dictParams);
             isRemoved &= clsCommon.SQLUpdateCommand("DELETE FROM userface WHERE UserID = @userid", dictParams);
             isRemoved &= clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE UserID = @userid", dictParams);

@@ -38,6 +38,13 @@ namespace AppLib.lib
                 P("@name", name, "@id", departmentID.ToInt(), "@path", hierarchy ?? string.Empty));
         }
 
+        /// <summary>Moves a department under a parent ("0": the top) with the path it takes there.</summary>
+        public static bool Department_Update(string departmentID, string parentID, string hierarchy)
+        {
+            return clsCommon.SQLUpdateCommand("UPDATE department SET ParentID = @parent, Description = @path WHERE DepartmentID = @id",
+                P("@parent", parentID.ToInt(), "@path", hierarchy, "@id", departmentID.ToInt()));
+        }
+
         /// <summary>Sets one column of a department (the screens name its key column as they call it: DepartmentNumber, Memo0, Memo2).</summary>
         public static bool Department_UpdateSingleRecord(string departmentID, string keyColumn, string column, string value, DbType dbType)
         {

@@ -10,7 +10,7 @@ namespace AppLib.lib
         public const string const_UserTable_UserGroup = "DepartmentID";
         public const string const_UserInfoTable_UserID = "Name";
         public const string const_UserInfoTable_Fullname = "Name";
-        public const string const_UserGroupTable_Memo0 = "Description";
+        public const string const_UserGroupTable_Memo0 = "ParentID";
         public const string const_UserGroupTable_ColorCode = "Color";
         public const string const_ReportingServerParent_Level = "ID";
         public const string const_ChildRows_Memo0 = "Memo0";

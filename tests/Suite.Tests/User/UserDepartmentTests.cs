@@ -68,7 +68,7 @@ namespace Suite.Tests.User
         }
 
         [Fact]
-        public void RenamedDepartmentsNewNameReachesTheStoredPathOfEachSubdepartment()
+        public void RenamedDepartmentsNewNameReachesTheStoredPathOfEachSubdepartmentAndAMovedOneTakesItsNewParent()
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
@@ -100,6 +100,14 @@ namespace Suite.Tests.User
                 Assert.Equal(renamed, path(top));
                 Assert.Equal(renamed + "/Mid", path(mid));
                 Assert.Equal(renamed + "/Mid/Leaf", path(leaf));
+                Assert.Equal("Leaf", clsSQL.Department_GetSingleRecord(leaf.ToString(), "DepartmentName"));
+
+                // A drag onto another department (UserManagement's drop): Department_Update(id, destination, its path there) moves it, keeping its name.
+                Assert.True(clsSQL.Department_Update(leaf.ToString(), top.ToString(), renamed + SystemSettings.DefaultDepartmentDelimiter + "Leaf"));
+                // Find user walks the parent links up (GetDepartmentLevel) to expand the tree down to the department.
+                Assert.Equal(top.ToString(), clsSQL.Department_GetSingleRecord(leaf.ToString(), clsSQL.const_UserGroupTable_Memo0));
+                Assert.Equal("0", clsSQL.Department_GetSingleRecord(top.ToString(), clsSQL.const_UserGroupTable_Memo0));
+                Assert.Equal(renamed + "/Leaf", path(leaf));
                 Assert.Equal("Leaf", clsSQL.Department_GetSingleRecord(leaf.ToString(), "DepartmentName"));
             }
             finally

@@ -439,6 +439,10 @@ namespace Suite.Tests.User
 
                 clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@u, 'Bob')", P("@u", user));
                 Assert.Equal(string.Empty, clsSQL.UserInfo_GetSingleRecord(user, "PayClass"));
+
+                // ImportFromDevice without Replace removes the terminal's user first: its enroll number, then its name.
+                Assert.True(clsFuncs.RemoveSingleUserAllInfo(user, "Bob"));
+                Assert.Equal("0", clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM users WHERE UserID = @u", P("@u", user)));
             }
             finally
             {
