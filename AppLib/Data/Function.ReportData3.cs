@@ -238,7 +238,7 @@ namespace AppLib.Data
                 doors += " AND e.deviceid IN (SELECT DeviceID FROM door WHERE 1 = 1" + InList("DoorGroupID", userRoleDoorGroup, p, "grp") + ")";
             DataTable dt = clsCommon.SQLDataTable("SELECT e.eventtime, e.source, COALESCE(d.DeviceName, '') AS DeviceName, e.eventtype, COALESCE(t.Value, e.description) AS EventName," +
                 " e.userid AS UserID, COALESCE(u.Name, '') AS UserName, e.cardno, e.inoutstate FROM eventlog e LEFT JOIN device d ON d.DeviceID = e.deviceid" +
-                " LEFT JOIN eventtype t ON t.EventID = e.eventtype AND t.Kind = e.source LEFT JOIN users u ON u.UserID = e.userid" +
+                " LEFT JOIN eventtype t ON t.EventID = e.eventtype AND t.Kind = CASE WHEN e.source = 'controller' THEN 'controller' ELSE 'stand' END LEFT JOIN users u ON u.UserID = e.userid" +
                 " WHERE e.eventtime BETWEEN @from AND @to" + events + doors + InList("e.userid", userIDs, p, "u") + RoleDepartments("u.DepartmentID", userRoleDepartment, p) +
                 " ORDER BY " + OrderColumn(new[] { "e.eventtime", "e.userid", "e.eventtype" }, sortBy) + SortDirection(direction), p);
             dt.TableName = "tblEventLog";

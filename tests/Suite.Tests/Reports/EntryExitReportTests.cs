@@ -88,6 +88,10 @@ namespace Suite.Tests.Reports
                 Assert.Equal(new[] { "B" + tag }, listed(deptB.ToString(), "0"));
                 Assert.Equal(new[] { "A" + tag }, listed("0", group));
                 Assert.Empty(listed(deptB.ToString(), group));
+                // A standalone terminal's door event (source 'door') is named by the standalone kinds the event picker lists.
+                clsCommon.SQLUpdateCommand("UPDATE eventlog SET source = 'door' WHERE userid = @a", p);
+                Assert.Equal("[l]$EventTypeButtonOpen[/l]", Function.Report_GetEventLog(new DateTime(2031, 9, 5).ToString(clsCommon.DateFormatOdbc), new DateTime(2031, 9, 5, 23, 59, 59).ToString(clsCommon.DateFormatOdbc),
+                    "", "", "", "'A" + tag + "'", "0", "0", "EN", 1, "0", true).Rows[0]["EventName"]);
             }
             finally
             {
