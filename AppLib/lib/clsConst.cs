@@ -425,8 +425,10 @@ namespace AppLib.lib
         public const string TREE_NODE_TYPE_CONFIG = "TREE_NODE_TYPE_CONFIG";
         public const string TREE_NODE_TYPE_DEFAULT_ZONE = "TREE_NODE_TYPE_DEFAULT_ZONE";
         public const string TREE_NODE_TYPE_DEVICEZONE = "TREE_NODE_TYPE_DEVICEZONE";
-        public const string TREE_NODE_TYPE_DEVICEZONEDEVICE = "TREE_NODE_TYPE_DEVICEZONEDEVICE";
-        public const string TREE_NODE_TYPE_MULTICARD_COMBINATION = "TREE_NODE_TYPE_MULTICARD_COMBINATION";
+        // A zone device node's and a multi-card combination node's type (Tag[3]): as wZoneAddDevice tags the
+        // device nodes it adds and as RemoveMulticardCombinationGroup (DeviceManagement.8) reads it.
+        public const string TREE_NODE_TYPE_DEVICEZONEDEVICE = "-";
+        public const string TREE_NODE_TYPE_MULTICARD_COMBINATION = "SPR";
         public const string TREE_NODE_TYPE_MULTICARD_COMBINATION_COMBINATIONZONE = "TREE_NODE_TYPE_MULTICARD_COMBINATION_COMBINATIONZONE";
         public const string TREE_NODE_TYPE_MULTICARD_USERGROUP = "TREE_NODE_TYPE_MULTICARD_USERGROUP";
         public const string TREE_NODE_TYPE_MULTICARD_USERGROUP_GROUPUSER = "TREE_NODE_TYPE_MULTICARD_USERGROUP_GROUPUSER";
@@ -851,11 +853,12 @@ namespace AppLib.lib
             ATTENDANCE
         }
 
+        // The places in the zone tree's node tags (id, name, group, node type, zone type) that DeviceManagement.8 reads.
         public enum TV_Field
         {
-            Name,
-            Type,
-            ZoneType
+            Name = 1,
+            Type = 3,
+            ZoneType = 4
         }
 
         // The places in the device tree's node tags (id, name, parent, node type) that its rename reads.

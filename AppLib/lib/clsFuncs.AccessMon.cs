@@ -124,12 +124,11 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable(sql + " ORDER BY name");
         }
 
-        /// <summary>The zones of a zone type for the zone grid; a building or zone node shows every zone.</summary>
+        /// <summary>The devices of a zone as the zone panel's grid reads them (DeviceId, Device), by name; the node type only picks the grid's columns.</summary>
         public static DataTable GetGridViewZone(string sID, string sNodeType)
         {
-            if (sNodeType == "Building" || sNodeType == "Zone" || string.IsNullOrEmpty(sNodeType))
-                return clsCommon.SQLDataTable(ZONE_GRID_SELECT + " ORDER BY z.ZoneName");
-            return GetGridViewZone(sID);
+            return clsCommon.SQLDataTable("SELECT zd.DeviceID AS DeviceId, d.DeviceName AS Device FROM zonedevice zd LEFT JOIN device d ON d.DeviceID = zd.DeviceID WHERE zd.ZoneID = @zone ORDER BY d.DeviceName",
+                Params("@zone", clsCommon.ToInt(sID)));
         }
 
         #endregion

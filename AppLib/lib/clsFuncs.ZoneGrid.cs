@@ -32,7 +32,7 @@ namespace AppLib.lib
         /// </summary>
         public static bool IsDeviceAllowAddIntoZone(string sZoneID, string sZoneTypeID, string sDeviceID)
         {
-            if (GetDeviceInfoFromZone(sDeviceID, sZoneID).Rows.Count > 0)
+            if (GetDeviceInfoFromZone(sZoneID, sDeviceID).Rows.Count > 0)
                 return false;
             if ((sZoneTypeID ?? string.Empty).Trim() == "1")
                 return true;

@@ -12,19 +12,19 @@ namespace AppLib.lib
         }
 
         /// <summary>The settings of a device in a zone: its anti-passback and interlocking modes and its fire alarm (ID).</summary>
-        public static DataTable GetDeviceInfoFromZone(string sDeviceID, string sZoneID)
+        public static DataTable GetDeviceInfoFromZone(string sZoneID, string sDeviceID)
         {
             return clsCommon.SQLDataTable("SELECT * FROM zonedevice WHERE DeviceID = @device AND ZoneID = @zone", ZoneDeviceParams(sDeviceID, sZoneID));
         }
 
         /// <summary>The settings of a device in a zone (as GetDeviceInfoFromZone).</summary>
-        public static DataTable GetAllZoneDeviceInfo(string sDeviceID, string sZoneID)
+        public static DataTable GetAllZoneDeviceInfo(string sZoneID, string sDeviceID)
         {
-            return GetDeviceInfoFromZone(sDeviceID, sZoneID);
+            return GetDeviceInfoFromZone(sZoneID, sDeviceID);
         }
 
         /// <summary>Stores the anti-passback mode of a device in a zone.</summary>
-        public static bool UpdateZoneAntipassback(string sDeviceID, string sZoneID, string sMode)
+        public static bool UpdateZoneAntipassback(string sZoneID, string sDeviceID, string sMode)
         {
             Dictionary<string, object> dictParams = ZoneDeviceParams(sDeviceID, sZoneID);
             dictParams.Add("@value", sMode ?? string.Empty);
@@ -32,7 +32,7 @@ namespace AppLib.lib
         }
 
         /// <summary>Stores the interlocking mode of a device in a zone.</summary>
-        public static bool UpdateZoneInterlocking(string sDeviceID, string sZoneID, string sMode)
+        public static bool UpdateZoneInterlocking(string sZoneID, string sDeviceID, string sMode)
         {
             Dictionary<string, object> dictParams = ZoneDeviceParams(sDeviceID, sZoneID);
             dictParams.Add("@value", sMode ?? string.Empty);

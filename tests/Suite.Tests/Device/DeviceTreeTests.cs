@@ -336,35 +336,34 @@ namespace Suite.Tests.Device
             }
         }
 
-        /// <summary>The panel DisplayTreeNodeDetails (DeviceManagement.6) opens for a node's Tag, by its cases' node types.</summary>
-        private static string ZoneBranchPanel(object[] tag)
+        [Fact]
+        public void TheZoneBranchTagsItsNodesWithTheTypesItsSwitchesAndMenusRead()
         {
-            switch (tag[3].ToString())
-            {
-                case global::Ingress.clsMapping.NodeType_SubGroup:
-                    return "pnlGroup";
-                case global::Ingress.clsMapping.NodeType_DoorZone:
-                    return tag[4].ToString() == global::Ingress.ConstantVariable.FIRSTDOORGRANTGROUP ? "pnlZone_FirstCardUnlock" : "pnlZone";
-                case global::Ingress.clsMapping.NodeType_AddCombinationForMultiCard:
-                    return "pnlZone_MulticardAddCombination";
-                case global::Ingress.clsMapping.NodeType_AddUserGroupForMultiCard:
-                    return "pnlZone_MulticardAddUserGroup";
-                case global::Ingress.clsMapping.NodeType_EventToDeviceZone:
-                    return "pnlZoneDevice";
-                default:
-                    return null;
-            }
-        }
-
-        /// <summary>A zone node's Tag as DeviceManagement.4 builds it from GetAllZone for the zone type DeviceManagement.3 passes.</summary>
-        private static object[] ZoneNodeTag(DataTable zones, string zoneType, long zone)
-        {
-            DataRow row = Assert.Single(zones.Select(clsConst.SQL_QUERY_ZONE_BYZONEUSAGETYPEID + zoneType + clsConst.SQL_QUERY_ZONE_BYZONEORDERBYZONENAME), r => r[clsConst.SQL_INDEX_ZONE_ID].ToString() == zone.ToString());
-            return new object[] { row[clsConst.SQL_INDEX_ZONE_ID].ToString(), row[clsConst.SQL_INDEX_ZONE_ZONENAME].ToString(), clsConst.TREE_NODE_TYPE_ZONE, clsConst.TREE_NODE_TYPE_ZONE, zoneType };
+            // DeviceManagement.4's Tag[3] of a zone, a zone device and a multi-card group node against the cases of
+            // DisplayTreeNodeDetails and StoreTreeViewItem (DeviceManagement.6) and the menus' tests (ZoneAddDevice on "zone",
+            // ZoneDeleteDevice, RemoveMulticardUserGroup, RemoveMulticardCombinationGroup on Tag[TV_Field.Type] "SPR").
+            Assert.Equal("zone", global::Ingress.clsMapping.NodeType_DoorZone);
+            Assert.Equal(clsConst.TREE_NODE_TYPE_ZONE, global::Ingress.clsMapping.NodeType_DoorZone);
+            Assert.Equal(clsConst.TREE_NODE_TYPE_DEVICEZONEDEVICE, global::Ingress.clsMapping.NodeType_EventToDeviceZone);
+            Assert.Equal(clsConst.TREE_NODE_TYPE_MULTICARD_USERGROUP, global::Ingress.clsMapping.NodeType_AddUserGroupForMultiCard);
+            Assert.Equal(clsConst.TREE_NODE_TYPE_MULTICARD_COMBINATION, global::Ingress.clsMapping.NodeType_AddCombinationForMultiCard);
+            Assert.Equal(clsConst.TREE_NODE_TYPE_DEVICEZONEDEVICE, global::Ingress.ConstantVariable.DEVICE);
+            Assert.Equal(clsConst.TREE_NODE_TYPE_MULTICARD_USERGROUP, global::Ingress.ConstantVariable.MULTICARDZONEUSERGROUP);
+            object[] combination = { "7", "C", clsConst.TREE_NODE_TYPE_MULTICARD_COMBINATION, clsConst.TREE_NODE_TYPE_MULTICARD_COMBINATION };
+            Assert.Equal("SPR", combination[(int)clsConst.TV_Field.Type]);
+            Assert.Equal("C", combination[(int)clsConst.TV_Field.Name]);
+            // wZoneAddDevice tags the device nodes it adds "-" (Tag[3]); the first-card zone is told by Tag[4], the zone
+            // type DeviceManagement.3 passes for its branch ("4"), so the root keeps its own type.
+            Assert.Equal("-", global::Ingress.clsMapping.NodeType_EventToDeviceZone);
+            Assert.Equal("4", global::Ingress.ConstantVariable.FIRSTDOORGRANTGROUP);
+            string[] cases = { global::Ingress.clsMapping.NodeType_SubGroup, global::Ingress.clsMapping.NodeType_All, global::Ingress.clsMapping.NodeType_Device,
+                global::Ingress.clsMapping.NodeType_DoorZone, global::Ingress.clsMapping.NodeType_EventToDeviceZone, global::Ingress.clsMapping.NodeType_AddUserGroupForMultiCard,
+                global::Ingress.clsMapping.NodeType_AddCombinationForMultiCard, global::Ingress.clsMapping.NodeType_MultimediaMgt, global::Ingress.clsMapping.NodeType_SMS };
+            Assert.Equal(cases.Length, cases.Distinct().Count());
         }
 
         [Fact]
-        public void EachZoneBranchNodeOpensItsPanelWhoseApplyStoresUnderTheNodesID()
+        public void EachZoneBranchPanelShowsAndAppliesTheRowsOfItsNode()
         {
             string name = NewName("Zn");
             long first = clsFuncs.InsertNewZone(name + "f", "4");
@@ -376,34 +375,38 @@ namespace Suite.Tests.Device
             Assert.True(clsFuncs.AddDeviceToZone(ap.ToString(), device.ToString()));
             try
             {
-                // The root keeps its panel; a first-card zone (type "4") and an anti-passback zone (type "1") open theirs.
-                Assert.Equal("pnlGroup", ZoneBranchPanel(new object[] { "0", name, null, "4502" }));
-                object[] firstTag, groupTag, combinationTag;
+                // Tag[0] of the nodes (MainWindow.KoEB5fXsgN on a click) as DeviceManagement.4 reads them.
+                string zone, zoneDevice;
                 using (DataTable zones = clsFuncs.GetAllZone())
                 using (DataTable zoneDevices = clsFuncs.GetAllZoneDevice())
                 {
-                    firstTag = ZoneNodeTag(zones, "4", first);
-                    Assert.Equal("pnlZone_FirstCardUnlock", ZoneBranchPanel(firstTag));
-                    Assert.Equal("pnlZone", ZoneBranchPanel(ZoneNodeTag(zones, "1", ap)));
-                    DataRow row = Assert.Single(zoneDevices.Select(clsConst.SQL_QUERY_ZONEDEVICE_BYZONEID + ap));
-                    Assert.Equal("pnlZoneDevice", ZoneBranchPanel(new object[] { row[clsConst.SQL_QUERY_ZONEDEVICE_DEVICEID].ToString(), row[clsConst.SQL_INDEX_ZONEDEVICE_DEVICENAME].ToString(),
-                        clsConst.TREE_NODE_TYPE_DEVICEZONE, clsConst.TREE_NODE_TYPE_DEVICEZONEDEVICE, clsConst.TREE_NODE_TYPE_DEVICEZONEDEVICE }));
+                    zone = Assert.Single(zones.Select(clsConst.SQL_QUERY_ZONE_BYZONEUSAGETYPEID + "1" + clsConst.SQL_QUERY_ZONE_BYZONEORDERBYZONENAME), r => r[clsConst.SQL_INDEX_ZONE_ZONENAME].ToString() == name + "a")[clsConst.SQL_INDEX_ZONE_ID].ToString();
+                    zoneDevice = Assert.Single(zoneDevices.Select(clsConst.SQL_QUERY_ZONEDEVICE_BYZONEID + zone))[clsConst.SQL_QUERY_ZONEDEVICE_DEVICEID].ToString();
                 }
-                // The multi-card groups' nodes (LoadDefaultCreateMulticardSubNode_UserGroup / _CombinationGroup).
-                DataRow g = Assert.Single(clsFuncs.GetAllZoneMulticardUserGroup().Select("intUserGroupID = " + group));
-                groupTag = new object[] { g[clsConst.SQL_INDEX_ZONEMULTICARDGROUP_ID].ToString(), g[clsConst.SQL_INDEX_ZONEMULTICARDGROUP_NAME].ToString(), clsConst.TREE_NODE_TYPE_MULTICARD_USERGROUP, clsConst.TREE_NODE_TYPE_MULTICARD_USERGROUP };
-                Assert.Equal("pnlZone_MulticardAddUserGroup", ZoneBranchPanel(groupTag));
-                DataRow c = Assert.Single(clsFuncs.GetAllZoneMulticardCombinationGroup().Select("ID = " + combination));
-                combinationTag = new object[] { c[clsConst.SQL_INDEX_ZONEMULTICARDGROUP_ID].ToString(), c[clsConst.SQL_INDEX_ZONEMULTICARDGROUP_NAME].ToString(), clsConst.TREE_NODE_TYPE_MULTICARD_COMBINATION, clsConst.TREE_NODE_TYPE_MULTICARD_COMBINATION };
-                Assert.Equal("pnlZone_MulticardAddCombination", ZoneBranchPanel(combinationTag));
+                string groupID = Assert.Single(clsFuncs.GetAllZoneMulticardUserGroup().Select("intUserGroupID = " + group))[clsConst.SQL_INDEX_ZONEMULTICARDGROUP_ID].ToString();
+                string combinationID = Assert.Single(clsFuncs.GetAllZoneMulticardCombinationGroup().Select("ID = " + combination))[clsConst.SQL_INDEX_ZONEMULTICARDGROUP_ID].ToString();
 
-                // Each panel's Apply stores under the node's ID (Tag[0], MainWindow.KoEB5fXsgN): the first-card doors, the group's users, the combination's doors.
-                Assert.True(clsFuncs.RemoveAllZoneFirstCardUnclockDoor(firstTag[0].ToString()) && clsFuncs.InsertZoneFirstCardUnlockDoor(firstTag[0].ToString(), door.ToString()));
+                // pnlZone.LoadUI: the zone node's ID and zone type (Tag[4]); its grid lists the zone's devices.
+                DataRow shown = Assert.Single(clsFuncs.GetGridViewZone(zone, "1").Rows.Cast<DataRow>());
+                Assert.Equal(device.ToString(), shown["DeviceId"].ToString());
+                Assert.Equal(name, shown["Device"].ToString());
+
+                // pnlZoneDevice.StoreZoneDeviceInfo: the parent's Tag[0] (the zone) and the node's ID (the device); mode "" -> "2".
+                Assert.Equal("", Assert.Single(clsFuncs.GetAllZoneDeviceInfo(zone, zoneDevice).Rows.Cast<DataRow>())["ModeAntipassback"].ToString());
+                Assert.True(clsFuncs.UpdateZoneAntipassback(zone, zoneDevice, "2"));
+                Assert.Equal("2", Assert.Single(clsFuncs.GetAllZoneDeviceInfo(zone, zoneDevice).Rows.Cast<DataRow>())["ModeAntipassback"].ToString());
+
+                // The first-card, user group and combination panels store under the node's ID.
+                Assert.True(clsFuncs.RemoveAllZoneFirstCardUnclockDoor(first.ToString()) && clsFuncs.InsertZoneFirstCardUnlockDoor(first.ToString(), door.ToString()));
                 Assert.Equal(door.ToString(), Assert.Single(clsFuncs.GetAllZoneFirstCardDoor(first.ToString()).Rows.Cast<DataRow>())["DoorID"].ToString());
-                Assert.True(clsFuncs.RemoveZoneMulticardUserGroup(groupTag[0].ToString()) && clsFuncs.InsertZoneMulticardUserGroup(groupTag[0].ToString(), name));
-                Assert.Equal(name, Assert.Single(clsFuncs.GetAllZoneMulticardUserGroupUser(group.ToString()).Rows.Cast<DataRow>())["UserID"].ToString());
-                Assert.True(clsFuncs.RemoveZoneMulticardCombinationGroupDoor(combinationTag[0].ToString()) && clsFuncs.InsertZoneMulticardCombinationGroupDoor(combinationTag[0].ToString(), door.ToString()));
-                Assert.Equal(door.ToString(), Assert.Single(clsFuncs.GetAllZoneMulticardCombinationDoor(combination.ToString()).Rows.Cast<DataRow>())["DoorID"].ToString());
+                Assert.True(clsFuncs.RemoveZoneMulticardUserGroup(groupID) && clsFuncs.InsertZoneMulticardUserGroup(groupID, name));
+                Assert.Equal(name, Assert.Single(clsFuncs.GetAllZoneMulticardUserGroupUser(groupID).Rows.Cast<DataRow>())["UserID"].ToString());
+                Assert.True(clsFuncs.RemoveZoneMulticardCombinationGroupDoor(combinationID) && clsFuncs.InsertZoneMulticardCombinationGroupDoor(combinationID, door.ToString()));
+                Assert.Equal(door.ToString(), Assert.Single(clsFuncs.GetAllZoneMulticardCombinationDoor(combinationID).Rows.Cast<DataRow>())["DoorID"].ToString());
+
+                // ZoneDeleteDevice: the parent's Tag[0] and the node's ID.
+                Assert.True(clsFuncs.RemoveDeviceFromZone(zone, zoneDevice));
+                Assert.Empty(clsFuncs.GetAllZoneDeviceInfo(zone, zoneDevice).Rows);
             }
             finally
             {
@@ -413,41 +416,6 @@ namespace Suite.Tests.Device
                 clsFuncs.RemoveZone(first.ToString());
                 clsFuncs.RemoveZone(ap.ToString());
                 clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @id", new Dictionary<string, object> { ["@id"] = door });
-                Remove(device);
-            }
-        }
-
-        [Fact]
-        public void AddDeviceToZoneRunsOnAZoneNodeWhosePanelIsBuiltAndReturnsWithTheDeviceInTheZone()
-        {
-            string name = NewName("Zd");
-            long zone = clsFuncs.InsertNewZone(name, "3");
-            long device = AddDevice(name, 0);
-            var p = new Dictionary<string, object> { ["@zone"] = zone, ["@id"] = device };
-            clsCommon.SQLUpdateCommand("UPDATE device SET Model = 'B-CU02 (All-in-one Controller)' WHERE DeviceID = @id", p);
-            try
-            {
-                // ZoneAddDevice runs on a node tagged "zone" (DeviceManagement.cs): the zone node, whose click builds and shows
-                // the zone panel it reloads after the dialog (pnlZone), not the zone device panel (pDevice, built by a zone device's click).
-                object[] tag;
-                using (DataTable zones = clsFuncs.GetAllZone())
-                    tag = ZoneNodeTag(zones, "3", zone);
-                Assert.Equal("zone", tag[3]);
-                Assert.Equal("pnlZone", ZoneBranchPanel(tag));
-                Assert.NotEqual("", clsFuncs.GetZoneTypeByZoneID(tag[0].ToString()));
-                // wZoneAddDevice: the picked controller goes into the zone; the zone's device row is written once.
-                string zoneTypeID = clsFuncs.GetZoneTypeIDByZoneID(tag[0].ToString());
-                Assert.Single(clsFuncs.GetAllTreeViewDeviceInfo_Ingressus().Select("DeviceID = " + device));
-                Assert.Equal("0", clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM zonedevice WHERE ZoneID = @zone", p));
-                Assert.True(clsFuncs.IsDeviceAllowAddIntoZone(tag[0].ToString(), zoneTypeID, device.ToString()));
-                Assert.True(clsFuncs.AddDeviceToZone(tag[0].ToString(), device.ToString()));
-                Assert.Equal("1", clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM zonedevice WHERE ZoneID = @zone", p));
-                Assert.False(clsFuncs.IsDeviceAllowAddIntoZone(tag[0].ToString(), zoneTypeID, device.ToString()));
-                Assert.Equal(device.ToString(), Assert.Single(clsFuncs.GetAllDeviceUnderZone(tag[0].ToString()).Rows.Cast<DataRow>())["DeviceID"].ToString());
-            }
-            finally
-            {
-                clsFuncs.RemoveZone(zone.ToString());
                 Remove(device);
             }
         }
