@@ -16,7 +16,7 @@ namespace Suite.Tests.MainWindowStart
         private static readonly XNamespace X = "http://schemas.microsoft.com/winfx/2006/xaml";
 
         [Fact]
-        public void DeviceTreeGroupsAndBatchUpdateAreOnTheDevicePageAndSystemSettingItemsOutsideThem()
+        public void TheItemsAndGroupsTheCodeSetsTogetherSitOnTheirModulesPage()
         {
             string src = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(src, "Enterprise.sln"))) src = Path.GetDirectoryName(src);
@@ -37,6 +37,8 @@ namespace Suite.Tests.MainWindowStart
             Assert.Equal(17, system.Length);
             Assert.All(system, e => Assert.Equal("pSystemSetting", page(e)));
             Assert.All(system, e => Assert.DoesNotContain((string)e.Parent.Attribute(X + "Name"), toggled));
+            // The monitoring tree's nodes (MainWindow.8, cases 41-45) set the barShow* options together: all on Monitoring.
+            Assert.All(named.Where(e => ((string)e.Attribute(X + "Name")).StartsWith("barShow")), e => Assert.Equal("pReal", page(e)));
         }
     }
 }
