@@ -57,11 +57,12 @@ namespace Ingress.Device
             }
         }
 
-        /// <summary>Shows the module ready (tree usable, arrow cursor) or busy (tree locked, wait cursor).</summary>
+        /// <summary>Shows the module ready (tree usable, arrow cursor) or busy (tree locked, wait cursor) until the work that follows (ZoneAddDevice's dialog) has shown.</summary>
         private void SetModuleStatus(bool isReady, bool isBusy)
         {
             treeView.IsEnabled = isReady && !isBusy;
             Cursor = isBusy ? Cursors.Wait : Cursors.Arrow;
+            if (isBusy) Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, new System.Action(() => SetModuleStatus(true, false)));
         }
 
         /// <summary>Shows the number of items under a node in its tool tip.</summary>

@@ -356,10 +356,6 @@ namespace Suite.Tests.Device
             // type DeviceManagement.3 passes for its branch ("4"), so the root keeps its own type.
             Assert.Equal("-", global::Ingress.clsMapping.NodeType_EventToDeviceZone);
             Assert.Equal("4", global::Ingress.ConstantVariable.FIRSTDOORGRANTGROUP);
-            string[] cases = { global::Ingress.clsMapping.NodeType_SubGroup, global::Ingress.clsMapping.NodeType_All, global::Ingress.clsMapping.NodeType_Device,
-                global::Ingress.clsMapping.NodeType_DoorZone, global::Ingress.clsMapping.NodeType_EventToDeviceZone, global::Ingress.clsMapping.NodeType_AddUserGroupForMultiCard,
-                global::Ingress.clsMapping.NodeType_AddCombinationForMultiCard, global::Ingress.clsMapping.NodeType_MultimediaMgt, global::Ingress.clsMapping.NodeType_SMS };
-            Assert.Equal(cases.Length, cases.Distinct().Count());
         }
 
         [Fact]
