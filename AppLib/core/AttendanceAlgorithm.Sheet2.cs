@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using AppLib.lib;
 using AppLib.model;
 
@@ -140,7 +141,7 @@ namespace AppLib.core
 
         /// <summary>
         /// Works the overtime of a period's totals under the roster's rules and writes it on the
-        /// sheet (shift 0): the worked time (Total) of the period's days whose day type counts
+        /// sheet (shift 0): the worked time (Total, of all the day's shifts) of the period's days whose day type counts
         /// (rows 0 to 3 of DayType_Get: workday, rest day, off day, holiday; all when none are
         /// given; a day's type as clsFuncs.SheetDayType reads it, a holiday as type 3, none as a
         /// workday) beyond the "overtime only after" minutes goes into OTOnlyAfter ("H:mm") of the
@@ -159,14 +160,14 @@ namespace AppLib.core
             using (DataTable planner = clsSQL.Planner_Get(from, to))
                 foreach (DataRow day in days.Select("ShiftNo = 0", "WorkDate"))
                 {
-                    int minutes = days.Columns.Contains("Total") ? Minutes(day["Total"].ToString()) : 0;
+                    int minutes = days.Columns.Contains("Total") ? days.Rows.Cast<DataRow>().Where(r => r["WorkDate"].Equals(day["WorkDate"])).Sum(r => Minutes(r["Total"].ToString())) : 0;
                     DateTime date = clsCommon.ToDateTime(day["WorkDate"]);
                     // A day that Generate found a holiday (its Holiday) is of the holiday type.
                     int type = days.Columns.Contains("Holiday") && day["Holiday"].ToString() != string.Empty ? 3 : Math.Max(0, clsFuncs.SheetDayType(day, planner, userID, date));
                     if (mandatoryDayTypes == null || type >= mandatoryDayTypes.Length || mandatoryDayTypes[type]) worked += minutes;
                     inRow = minutes == 0 ? 0 : date == previous.AddDays(1) ? inRow + 1 : 1;
                     previous = date;
-                    if (roster.Seventh_Day_OT != 0 && inRow >= 7) clsSQL.Attn_Sheet_7thDaysOT_Update(userID, date, "0", day["Total"].ToString());
+                    if (roster.Seventh_Day_OT != 0 && inRow >= 7) clsSQL.Attn_Sheet_7thDaysOT_Update(userID, date, "0", (minutes / 60) + ":" + (minutes % 60).ToString("00"));
                 }
             if (roster.OT_Only_After == 0) return;
             if (!totals.Columns.Contains("OTOnlyAfter")) totals.Columns.Add("OTOnlyAfter");

@@ -95,7 +95,7 @@ namespace Ingress.Attendance
         // day, to this roster's calendar day, and to the planner day's details.
         private void UpdateRosterSummaryForImportSQL(System.Data.DataRow importedRow)
         {
-            string code = importedRow["sche_id"].ToString();
+            string code = importedRow["sche_id"].ToString().Split('|')[0];
             if (code == string.Empty) code = importedRow["leave_type"].ToString();
             if (code == string.Empty) code = importedRow["day_type"].ToString();
             clsSQL.Planner_Create(importedRow["userid"].ToString(), clsCommon.ToDateTime(importedRow["date_value"]), code);

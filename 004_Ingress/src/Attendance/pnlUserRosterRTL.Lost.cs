@@ -32,7 +32,7 @@ namespace Ingress.Attendance
             Update_UserRoster(dTimeStart, dTimeEnd, isLeapYear, _UserID, LoDHZeH26YL, wCJHZWjArhW);
         }
 
-        /// <summary>Writes a day of the user's planner (month and day of the shown year): its code (first schedule, else leave, else day type) and its fields.</summary>
+        /// <summary>Writes a day of the user's planner (month and day of the shown year): its code (first schedule, else leave, else day type) and its fields, the second and third schedules as Sche2 and Sche3.</summary>
         private void Planner_Update(int month, int day, string leaveType, string dayType, string sche1, string sche2, string sche3,
             string colLeaveType, string colDayType, string colSche1, string colSche2, string colSche3)
         {
@@ -41,7 +41,7 @@ namespace Ingress.Attendance
             DateTime date = calendar.ToDateTime(_Year, month, day, 0, 0, 0, 0);
             string code = sche1 != string.Empty ? sche1 : leaveType != string.Empty ? leaveType : dayType;
             clsSQL.Planner_Create(_UserID, date, code);
-            clsSQL.Planner_UpdateMultiRecord(_UserID, date, new[] { colLeaveType, colDayType, colSche1, colSche2, colSche3 },
+            clsSQL.Planner_UpdateMultiRecord(_UserID, date, new[] { colLeaveType, colDayType, colSche1, "Sche2", "Sche3" },
                 new[] { leaveType, dayType, sche1, sche2, sche3 });
         }
 

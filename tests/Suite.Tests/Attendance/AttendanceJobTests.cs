@@ -424,6 +424,11 @@ namespace Suite.Tests.Attendance
                     Values(sheet.Rows[0], "ShiftNo", "ScheduleID", "In1", "Out1", "WorkHour", "OT", "Total", "LateIn", "EarlyOut", "MissPunch"));
                 Assert.Equal(new object[] { "1", afternoon, "13:20", "17:10", "3:50", "0:00", "3:50", "0:20", "0:00", "" },
                     Values(sheet.Rows[1], "ShiftNo", "ScheduleID", "In1", "Out1", "WorkHour", "OT", "Total", "LateIn", "EarlyOut", "MissPunch"));
+
+                // The period's totals after an edit (AttendanceSheet.5) count both shifts: 3:55 + 3:50 = 7:45, 0:45 past overtime-only-after 7:00.
+                DataTable totals = clsSQL.Attn_Sheet_GetTotalSum(user, day, day, false, false);
+                AttendanceAlgorithm.InsertAttendanceTotalsSum(new AppLib.model.ObjRoster { OT_Only_After = 420 }, totals, (bool[])null);
+                Assert.Equal(new object[] { "7:45", "0:45" }, Values(totals.Rows[0], "Total", "OTOnlyAfter"));
             }
             finally
             {
