@@ -17,7 +17,6 @@ namespace Ingress
         public const string DEVICE = AppLib.lib.clsConst.TREE_NODE_TYPE_DEVICEZONEDEVICE;
         public const string DEVICEREMOVED = "DEVICEREMOVED";
         public const string ZONENAME_FIREALARM = "ZONENAME_FIREALARM";
-        public const string MULTICARDZONEGROUP = "MULTICARDZONEGROUP";
         public const string IMAGEZONE = "IMAGEZONE";
         public const string ZONE = "ZONE";
         public const string ADDMUTLICARDDOORCOMBINATIONZONE = "ADDMUTLICARDDOORCOMBINATIONZONE";

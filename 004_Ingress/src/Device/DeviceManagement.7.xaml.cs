@@ -274,7 +274,7 @@ namespace Ingress.Device
 
             // New groups always go under the multicard zone parent; if that parent does not exist
             // the user is told to create the multicard zone first.
-            TreeViewItem selTreeViewItem = GetMulticardZoneTreeViewParent(ConstantVariable.MULTICARDZONEGROUP);
+            TreeViewItem selTreeViewItem = GetMulticardZoneTreeViewParent(ConstantVariable.MULTICARDZONEUSERGROUP);
             if (selTreeViewItem != null)
             {
                 string groupName = GetAddNewMulticardGroupName_UserGroup();
@@ -285,7 +285,7 @@ namespace Ingress.Device
                     TreeViewItem tviM1Card = new TreeViewItem();
                     // The four-entry Tag (id, name, image, node type) is what RemoveZone and
                     // RemoveMulticardUserGroup later read at indexes 1 and 3.
-                    tviM1Card.Tag = new object[] { newGroupID.ToString(), groupName, ConstantVariable.IMAGEZONE, "MultiCardZoneUserGroup" };
+                    tviM1Card.Tag = new object[] { newGroupID.ToString(), groupName, ConstantVariable.IMAGEZONE, ConstantVariable.MULTICARDZONEUSERGROUP };
                     tviM1Card.Header = clsFuncs.SetHeader(ConstantVariable.ZONE, groupName);
                     tviM1Card.ContextMenu = cmsZone_Multicard_UserGroup;
                     tviM1Card.ItemContainerStyle = FindResource("folderTreeViewItem") as Style;
@@ -381,7 +381,7 @@ namespace Ingress.Device
             }
             EnableDisableMenuItem(false, true);
 
-            TreeViewItem selTreeViewItem = GetMulticardZoneTreeViewParent(ConstantVariable.MULTICARDZONEGROUP);
+            TreeViewItem selTreeViewItem = GetMulticardZoneTreeViewParent(clsConst.TREE_NODE_TYPE_MULTICARD_COMBINATION);
             if (selTreeViewItem != null)
             {
                 string groupName = GetAddNewMulticardGroupName_CombinationGroup();
@@ -389,7 +389,7 @@ namespace Ingress.Device
                 if (newGroupID != 0)
                 {
                     TreeViewItem tviM1Card = new TreeViewItem();
-                    tviM1Card.Tag = new object[] { newGroupID.ToString(), groupName, ConstantVariable.IMAGEZONE, "MultiCardDoorCombinationZone" };
+                    tviM1Card.Tag = new object[] { newGroupID.ToString(), groupName, ConstantVariable.IMAGEZONE, clsConst.TREE_NODE_TYPE_MULTICARD_COMBINATION };
                     tviM1Card.Header = clsFuncs.SetHeader(ConstantVariable.ZONE, groupName);
                     tviM1Card.ContextMenu = cmsZone_Multicard_Combination;
                     tviM1Card.ItemContainerStyle = FindResource("folderTreeViewItem") as Style;

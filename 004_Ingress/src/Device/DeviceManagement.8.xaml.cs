@@ -42,9 +42,9 @@ namespace Ingress.Device {
         {
             try
             {
-                // Multicard groups sit under the zone node whose type is "MZ". If that node is
+                // Multicard groups sit under the zone node whose type is "2". If that node is
                 // missing, there is no match.
-                TreeViewItem itemZone = GetZoneTreeViewParentByZoneType("MZ");
+                TreeViewItem itemZone = GetZoneTreeViewParentByZoneType("2");
                 if (itemZone != null)
                 {
                     foreach (TreeViewItem item in itemZone.Items)

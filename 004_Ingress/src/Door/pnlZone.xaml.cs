@@ -176,9 +176,9 @@ namespace Ingress.Door
             foreach (TreeViewItem tnChild in tn.Items)
             {
                 // Only direct children of the given node are searched, and only those whose tag
-                // slot 3 reads "Zone"; a matching id deeper in the tree is not found, and the
+                // slot 3 marks a zone device; a matching id deeper in the tree is not found, and the
                 // first match wins.
-                if (((object[])tnChild.Tag)[3].ToString().Equals("Zone"))
+                if (((object[])tnChild.Tag)[3].ToString().Equals(ConstantVariable.DEVICE))
                 {
                     if (((object[])tnChild.Tag)[0].ToString().Equals(idDevice.ToString()))
                     {
