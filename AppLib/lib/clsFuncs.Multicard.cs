@@ -20,12 +20,12 @@ namespace AppLib.lib
 
         // ---- multicard user groups: groups of users, so many cards open a door together ----
 
-        /// <summary>The multicard user groups (intUserGroupID, StrUserGroupName, strInput for the number of users a combination asks of it).</summary>
+        /// <summary>The multicard user groups (intUserGroupID, strUserGroupName, strInput for the number of users a combination asks of it).</summary>
         public static DataTable GetAllZoneMulticardUserGroup()
         {
-            DataTable dt = clsCommon.SQLDataTable("SELECT ID AS intUserGroupID, Name AS StrUserGroupName, '' AS strInput FROM zonemulticardusergroup ORDER BY Name");
+            DataTable dt = clsCommon.SQLDataTable("SELECT ID AS intUserGroupID, Name AS strUserGroupName, '' AS strInput FROM zonemulticardusergroup ORDER BY Name");
             AddColumnCopy(dt, "intUserGroupID", clsConst.SQL_INDEX_ZONEMULTICARDGROUP_ID);
-            return AddColumnCopy(dt, "StrUserGroupName", clsConst.SQL_INDEX_ZONEMULTICARDGROUP_NAME);
+            return AddColumnCopy(dt, "strUserGroupName", clsConst.SQL_INDEX_ZONEMULTICARDGROUP_NAME);
         }
 
         /// <summary>The names of the multicard user groups (first column).</summary>

@@ -7,7 +7,7 @@ namespace AppLib.lib
         /// <summary>Every user (the user row with its department's name as Department and its ID as NodeID), by user ID.</summary>
         public static DataTable GetAllUserOrderByUserID()
         {
-            return clsCommon.SQLDataTable("SELECT u.*, d.DepartmentName AS Department, u.DepartmentID AS NodeID FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID ORDER BY u.UserID");
+            return clsCommon.SQLDataTable("SELECT u.*, d.DepartmentName AS Department FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID ORDER BY u.UserID");
         }
 
         /// <summary>A user's photo (Base64 text) as the employee card shows it: V_IsHasBioPhoto "Y" when there is one, V_BioPhotoInString.</summary>

@@ -5,6 +5,7 @@ using System.Linq;
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
+using Ingress.Door.zone;
 using Xunit;
 
 namespace Suite.Tests.Door
@@ -363,6 +364,107 @@ namespace Suite.Tests.Door
                 clsCommon.SQLUpdateCommand("DELETE FROM visualmapdoor WHERE iddoor = @door", p);
                 clsCommon.SQLUpdateCommand("DELETE FROM visualmap WHERE VisualMapID IN (@map, @other)", p);
                 clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
+            }
+        }
+
+        // A user (numeric ID, as the first-card panel's Convert(UserID) asks), its department, a door on a device and a time set.
+        private static string[] AddZonePanelRows(string name, Dictionary<string, object> p)
+        {
+            p["@name"] = name;
+            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName) VALUES (@name)", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, FirstName, DepartmentID) SELECT @user, @name, @name, DepartmentID FROM department WHERE DepartmentName = @name", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceName) VALUES (@name)", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO timeset (Name) VALUES (@name)", p);
+            long door = clsFuncs.InsertNewDoor(name + "d", 0, "1");
+            p["@door"] = door;
+            clsCommon.SQLUpdateCommand("UPDATE door SET DeviceID = (SELECT DeviceID FROM device WHERE DeviceName = @name) WHERE DoorID = @door", p);
+            return new[] { door.ToString(), name + "d" };
+        }
+
+        private static void RemoveZonePanelRows(Dictionary<string, object> p)
+        {
+            foreach (string sql in new[] { "DELETE FROM users WHERE UserID = @user", "DELETE FROM department WHERE DepartmentName = @name",
+                "DELETE FROM device WHERE DeviceName = @name", "DELETE FROM timeset WHERE Name = @name", "DELETE FROM door WHERE DoorID = @door" })
+                clsCommon.SQLUpdateCommand(sql, p);
+        }
+
+        [Fact]
+        public void TheFirstCardUnlockPanelReloadsTheTimesetDoorAndUserItsApplyWrote()
+        {
+            string name = "K" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var p = new Dictionary<string, object> { ["@user"] = "9" + new Random().Next(1000000, 9999999) };
+            string[] door = AddZonePanelRows(name, p);
+            string zone = clsFuncs.InsertNewZone(name, "4").ToString();
+            try
+            {
+                // btnAddPersonel (all users): the user ID, name and department read under the panel's column names.
+                DataRow picked = Assert.Single(clsFuncs.GetAllUserOrderByUserID().Select("UserID = '" + p["@user"] + "'"));
+                string user = picked[SourceFiles.grcolItemID].ToString();
+                Assert.Equal(p["@user"], user);
+                Assert.Equal(name, picked[SourceFiles.grfullname].ToString());
+                Assert.Equal(name, picked[SourceFiles.grgroupname].ToString());
+
+                // StoreFirstCardUnlock: the chosen time set, the door (DeviceDoorTree's {device, door ID, door name}) and the user row's UserID.
+                Assert.True(clsFuncs.RemoveZoneFirstCardUnlock(zone));
+                Assert.True(clsFuncs.InsertZoneFirstCardUnlockTimeset(zone, clsFuncs.GetTimesetIDByTimesetName(name)));
+                Assert.True(clsFuncs.RemoveAllZoneFirstCardUnclockDoor(zone) && clsFuncs.InsertZoneFirstCardUnlockDoor(zone, door[0]));
+                Assert.True(clsFuncs.RemoveAllZoneFirstCardUnclockUser(zone) && clsFuncs.InsertZoneFirstCardUnlockUser(zone, user));
+
+                // LoadDefault: the time set the combo selects, users item[0..2], doors item[0] ID, item[2] device, item[1] door.
+                Assert.Equal(name, clsFuncs.GetZoneFirstCardUnclockTimesetName(zone));
+                Assert.Contains(clsFuncs.GetAllTimesetName().Rows.Cast<DataRow>(), r => r[0].ToString() == name);
+                DataRow u = Assert.Single(clsFuncs.GetAllZoneFirstCardUser(zone).Rows.Cast<DataRow>());
+                Assert.Equal(new[] { user, name, name }, new[] { u[0].ToString(), u[1].ToString(), u[2].ToString() });
+                DataRow d = Assert.Single(clsFuncs.GetAllZoneFirstCardDoor(zone).Rows.Cast<DataRow>());
+                Assert.Equal(new[] { door[0], name, door[1] }, new[] { d[0].ToString(), d[2].ToString(), d[1].ToString() });
+            }
+            finally
+            {
+                clsFuncs.RemoveZoneFirstCardUnlock(zone);
+                clsFuncs.RemoveAllZoneFirstCardUnclockDoor(zone);
+                clsFuncs.RemoveAllZoneFirstCardUnclockUser(zone);
+                clsFuncs.RemoveZone(zone);
+                RemoveZonePanelRows(p);
+            }
+        }
+
+        [Fact]
+        public void TheMulticardPanelsReloadTheGroupsUsersAndTheCombinationTheirApplyWrote()
+        {
+            string name = "M" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var p = new Dictionary<string, object> { ["@user"] = name };
+            string[] door = AddZonePanelRows(name, p);
+            string group = clsFuncs.InsertNewZoneMulticardUserGroup(name + "g").ToString();
+            string combination = clsFuncs.InsertNewZoneMulticardCombinationGroup(name + "c").ToString();
+            try
+            {
+                // pnlZone_MulticardAddUserGroup.btnAddPersonel (all users): the clone takes its NodeID column; UserID, FirstName, Department.
+                DataTable all = clsFuncs.GetAllUserOrderByUserID();
+                all.Clone().Columns.Add("NodeID", typeof(int), "0");
+                DataRow picked = Assert.Single(all.Select("UserID = '" + name + "'"));
+                Assert.True(clsFuncs.RemoveZoneMulticardUserGroup(group) && clsFuncs.InsertZoneMulticardUserGroup(group, picked["UserID"].ToString()));
+                DataRow shown = Assert.Single(clsFuncs.GetZoneMulticardUserGroupByID(group).Rows.Cast<DataRow>());
+                Assert.Equal(new[] { name, picked["FirstName"].ToString(), picked["Department"].ToString() },
+                    new[] { shown["UserID"].ToString(), shown["FirstName"].ToString(), shown["Department"].ToString() });
+
+                // pnlZone_MulticardAddCombination: the group's row read as "strUserGroupName" and 2 picked; its door.
+                DataRow row = Assert.Single(clsFuncs.GetAllZoneMulticardUserGroup().Select("intUserGroupID = " + group));
+                Assert.Contains("strUserGroupName", row.Table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+                Assert.True(clsFuncs.RemoveZoneMulticardCombinationGroupUser(combination) &&
+                            clsFuncs.InsertZoneMulticardCombinationGroupUser(combination, row["strUserGroupName"].ToString(), 2));
+                Assert.True(clsFuncs.RemoveZoneMulticardCombinationGroupDoor(combination) && clsFuncs.InsertZoneMulticardCombinationGroupDoor(combination, door[0]));
+
+                // LoadDefault: strUserCount, strUserGroupTotal (Total Quantity) and the door row's dr[0] ID, dr[2] device, dr[1] door.
+                Assert.Equal(1, clsFuncs.GetZoneMulticardUserGroupUserCount(row["intUserGroupID"].ToString()));
+                Assert.Equal(2, clsFuncs.GetZoneMulticardCombinationAndUserGroupTotalUser(combination, row["intUserGroupID"].ToString()));
+                DataRow d = Assert.Single(clsFuncs.GetAllZoneMulticardCombinationDoor(combination).Rows.Cast<DataRow>());
+                Assert.Equal(new[] { door[0], name, door[1] }, new[] { d[0].ToString(), d[2].ToString(), d[1].ToString() });
+            }
+            finally
+            {
+                clsFuncs.RemoveMulticardUserGroup(group);
+                clsFuncs.RemoveMulticardCombinationGroup(combination);
+                RemoveZonePanelRows(p);
             }
         }
     }

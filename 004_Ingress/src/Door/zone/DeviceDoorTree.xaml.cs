@@ -210,8 +210,8 @@ namespace Ingress.Door.zone
         }
 
         /// <summary>
-        /// Linear scan that compares as strings. A row whose _DoorID_ is 7 matches a door id of
-        /// "7". A missing column lands in the catch and gives false.
+        /// Linear scan that compares as strings. A row whose door ID (column 1) is 7 matches a door
+        /// id of "7". A missing column lands in the catch and gives false.
         /// </summary>
         protected bool CheckItemsIsSelected(DataTable dtData, string idDoor)
         {
@@ -219,7 +219,7 @@ namespace Ingress.Door.zone
             {
                 foreach (DataRow DR in dtData.Rows)
                 {
-                    if (DR["_DoorID_"].ToString() == idDoor)
+                    if (DR[1].ToString() == idDoor)
                         return true;
                 }
                 return false;
@@ -244,7 +244,7 @@ namespace Ingress.Door.zone
                 {
                     foreach (TreeViewItem Door in _Item)
                     {
-                        if (((object[])Door.Tag)[3].ToString().Equals("_PaFhPdS_"))
+                        if (((object[])Door.Tag)[3].ToString().Equals("__"))
                         {
                             // Example: controller tag {"5","12",…} and door tag {3,"Lobby",…} give
                             // the entry {"12","3","Lobby"}.

@@ -18,7 +18,7 @@ namespace Ingress.Door.zone
         public const string btnAdd = "btnAdd";
         public const string btnRemove = "btnRemove";
         public const string grcolSelect = "Select";
-        public const string grcolItemID = "DoorID";
+        public const string grcolItemID = "UserID";
         public const string LoadDefault200 = "LoadDefault200";
         public const string LoadDefault = "LoadDefault";
         public const string grcolSelID = "grcolSelID";

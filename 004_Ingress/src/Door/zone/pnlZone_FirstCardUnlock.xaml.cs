@@ -804,9 +804,9 @@ namespace Ingress.Door.zone
                                 int RowHandle = grdUser.GetRowHandleByVisibleIndex(nIndex);
                                 if (!grdUser.IsGroupRowHandle(RowHandle))
                                 {
-                                    // The ID is read from the grcolSelID column. When that cell is
+                                    // The ID is read from the UserID column. When that cell is
                                     // not a string, the display text below is the fallback.
-                                    string personelID = grdUser.GetCellValue(RowHandle, SourceFiles.grcolSelID) as string;
+                                    string personelID = grdUser.GetCellValue(RowHandle, SourceFiles.UserID) as string;
                                     if (personelID != null && personelID != "")
                                     {
                                         clsFuncs.InsertZoneFirstCardUnlockUser(MainWindow.KoEB5fXsgN.ToString(), personelID);
@@ -814,7 +814,7 @@ namespace Ingress.Door.zone
                                     }
                                     else
                                     {
-                                        personelID = grdUser.GetCellDisplayText(RowHandle, SourceFiles.grcolSelID);
+                                        personelID = grdUser.GetCellDisplayText(RowHandle, SourceFiles.UserID);
                                         if (personelID != null && personelID != "")
                                         {
                                             clsFuncs.InsertZoneFirstCardUnlockUser(MainWindow.KoEB5fXsgN.ToString(), personelID);
