@@ -140,10 +140,10 @@ namespace AppLib.lib
         private const string ALL_IN_ONE_CONTROLLER = "B-CU02 (All-in-one Controller)";
         private const string INGRESSUS_DEVICE = " FROM device WHERE Model = @model ORDER BY DeviceName";
 
-        /// <summary>The all-in-one controllers for the device tree of a zone (DeviceID, DeviceName, ProductName, HardwareVersion).</summary>
+        /// <summary>The all-in-one controllers for the device tree of a zone (DeviceID, DeviceName, ProductName: the name the zone's new node shows and the zone tree reads back, HardwareVersion).</summary>
         public static DataTable GetAllTreeViewDeviceInfo_Ingressus()
         {
-            return clsCommon.SQLDataTable("SELECT DeviceID, DeviceName, Model AS ProductName, Firmware AS HardwareVersion" + INGRESSUS_DEVICE, Params("@model", ALL_IN_ONE_CONTROLLER));
+            return clsCommon.SQLDataTable("SELECT DeviceID, DeviceName, DeviceName AS ProductName, Firmware AS HardwareVersion" + INGRESSUS_DEVICE, Params("@model", ALL_IN_ONE_CONTROLLER));
         }
 
         /// <summary>The all-in-one controllers (_ID_, _Name_, _DeviceID_).</summary>
@@ -477,10 +477,11 @@ namespace AppLib.lib
 
         #region Device module tree
 
-        /// <summary>The devices of one zone with their settings.</summary>
+        /// <summary>The devices of one zone as its removal audits them: ID, name, then Device_ID and Device_Type (the model), which WriteAuditTrail_ZoneDevice reads.</summary>
         public static DataTable GetAllZoneDevice(string sZoneID)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM zonedevice WHERE ZoneID = @id", Params("@id", clsCommon.ToInt(sZoneID)));
+            return clsCommon.SQLDataTable("SELECT zd.DeviceID, d.DeviceName, zd.DeviceID AS " + clsConst.FA_BA_Device_Field.Device_ID + ", d.Model AS " + clsConst.FA_BA_Device_Field.Device_Type +
+                                          " FROM zonedevice zd LEFT JOIN device d ON d.DeviceID = zd.DeviceID WHERE zd.ZoneID = @id", Params("@id", clsCommon.ToInt(sZoneID)));
         }
 
         /// <summary>True when an all-in-one controller has been added to the program.</summary>

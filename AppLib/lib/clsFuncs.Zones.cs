@@ -147,10 +147,10 @@ namespace AppLib.lib
             return PopulateMultilangual_DataTable(GetAllZoneTypeName(), "Name");
         }
 
-        /// <summary>The zones of a type (given as its ID or its name).</summary>
+        /// <summary>The zones of a type (given as its ID or its name): the name first, as the new zone's name check reads it, then the ID.</summary>
         public static DataTable GetAllZoneNameByZoneType(string sZoneType)
         {
-            return clsCommon.SQLDataTable("SELECT z.ZoneID, z.ZoneName FROM zone z INNER JOIN zonetype t ON t.ZoneTypeID = z.ZoneTypeID" +
+            return clsCommon.SQLDataTable("SELECT z.ZoneName, z.ZoneID FROM zone z INNER JOIN zonetype t ON t.ZoneTypeID = z.ZoneTypeID" +
                                           " WHERE t.ZoneTypeID = @type OR t.ZoneTypeName = @type ORDER BY z.ZoneName", Params("@type", (sZoneType ?? string.Empty).Trim()));
         }
 
@@ -175,16 +175,16 @@ namespace AppLib.lib
             return clsCommon.SQLGetSingleRecord("SELECT ZoneTypeID FROM zone WHERE ZoneID = @id", Params("@id", clsCommon.ToInt(sZoneID)));
         }
 
-        /// <summary>The type name of the zone; empty when there is no such zone.</summary>
+        /// <summary>The type of the zone by its ID, as its callers compare it (Zone_Type_ID, "1".."6"); empty when there is no such zone.</summary>
         public static string GetZoneTypeByZoneID(string sZoneID)
         {
-            return clsCommon.SQLGetSingleRecord("SELECT t.ZoneTypeName FROM zone z INNER JOIN zonetype t ON t.ZoneTypeID = z.ZoneTypeID WHERE z.ZoneID = @id", Params("@id", clsCommon.ToInt(sZoneID)));
+            return GetZoneTypeIDByZoneID(sZoneID);
         }
 
-        /// <summary>Adds a zone of the type and gives its new ID; 0 when it can't be added.</summary>
+        /// <summary>Adds a zone of the type under the name as given (the tree's node carries it so) and gives its new ID; 0 when it can't be added.</summary>
         public static long InsertNewZone(string sName, string sZoneTypeID)
         {
-            Dictionary<string, object> dictParams = Params("@name", (sName ?? string.Empty).Trim(), "@type", clsCommon.ToInt(sZoneTypeID));
+            Dictionary<string, object> dictParams = Params("@name", sName ?? string.Empty, "@type", clsCommon.ToInt(sZoneTypeID));
             if (!clsCommon.SQLUpdateCommand("INSERT INTO zone (ZoneName, ZoneTypeID) VALUES (@name, @type)", dictParams))
                 return 0;
             return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT MAX(ZoneID) FROM zone WHERE ZoneName = @name AND ZoneTypeID = @type", dictParams));
@@ -196,11 +196,15 @@ namespace AppLib.lib
             return UpdateColumnByKey("zone", "ZoneID", clsCommon.ToInt(sZoneID), "ZoneName", (sName ?? string.Empty).Trim());
         }
 
-        /// <summary>Removes the zone with its devices' settings in it.</summary>
+        /// <summary>Removes the zone with its devices' settings and fire alarms in it and its first-card doors, users and time set.</summary>
         public static bool RemoveZone(string sZoneID)
         {
             Dictionary<string, object> dictParams = Params("@id", clsCommon.ToInt(sZoneID));
+            RemoveZoneDeviceFireAlarms("ZoneID = @id", dictParams);
             clsCommon.SQLUpdateCommand("DELETE FROM zonedevice WHERE ZoneID = @id", dictParams);
+            RemoveAllZoneFirstCardUnclockDoor(sZoneID);
+            RemoveAllZoneFirstCardUnclockUser(sZoneID);
+            RemoveZoneFirstCardUnlock(sZoneID);
             return clsCommon.SQLUpdateCommand("DELETE FROM zone WHERE ZoneID = @id", dictParams);
         }
 
@@ -216,10 +220,21 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("INSERT INTO zonedevice (ZoneID, DeviceID) VALUES (@zone, @device)", ZoneDeviceParams(sDeviceID, sZoneID));
         }
 
-        /// <summary>Takes the device out of the zone.</summary>
+        /// <summary>Takes the device out of the zone, with its fire alarm there.</summary>
         public static bool RemoveDeviceFromZone(string sZoneID, string sDeviceID)
         {
-            return clsCommon.SQLUpdateCommand("DELETE FROM zonedevice WHERE ZoneID = @zone AND DeviceID = @device", ZoneDeviceParams(sDeviceID, sZoneID));
+            Dictionary<string, object> dictParams = ZoneDeviceParams(sDeviceID, sZoneID);
+            RemoveZoneDeviceFireAlarms("ZoneID = @zone AND DeviceID = @device", dictParams);
+            return clsCommon.SQLUpdateCommand("DELETE FROM zonedevice WHERE ZoneID = @zone AND DeviceID = @device", dictParams);
+        }
+
+        /// <summary>Removes the fire alarms (with their burglar alarms) that the zone device rows under the condition hold.</summary>
+        private static void RemoveZoneDeviceFireAlarms(string sWhere, Dictionary<string, object> dictParams)
+        {
+            using (DataTable dt = clsCommon.SQLDataTable("SELECT " + ZoneDevice.column_IsFireAlarMode + " FROM zonedevice WHERE " + sWhere, dictParams))
+                foreach (DataRow dr in dt.Rows)
+                    if (clsCommon.ToInt(dr[0]) > 0)
+                        RemoveZoneFireAlarm(dr[0].ToString());
         }
 
         /// <summary>The devices of the zone (device rows).</summary>

@@ -417,6 +417,53 @@ namespace Suite.Tests.Device
         }
 
         [Fact]
+        public void RemovingAZoneOrItsDeviceLeavesNoRowOfItBehind()
+        {
+            string name = NewName("Rz");
+            long fire = clsFuncs.InsertNewZone(name + "f", "5"), first = clsFuncs.InsertNewZone(name + "u", "4");
+            long kept = AddDevice(name, 0), taken = AddDevice(name + "t", 0);
+            var p = new Dictionary<string, object> { ["@fire"] = fire, ["@first"] = first };
+            Func<string, int> count = sql => clsCommon.ToInt(clsCommon.SQLGetSingleRecord(sql, p));
+            const string Alarms = "SELECT (SELECT COUNT(*) FROM zonefirealarm WHERE FireAlarmID = @alarm) + (SELECT COUNT(*) FROM zoneburglaralarm WHERE BurglarAlarmID = @alarm)";
+            try
+            {
+                // pnlZoneDevice: each device of the fire alarm zone gets its fire and burglar alarm; pnlZone_FirstCardUnlock: door, user, time set.
+                var alarm = new Dictionary<long, long>();
+                foreach (long device in new[] { kept, taken })
+                {
+                    Assert.True(clsFuncs.AddDeviceToZone(fire.ToString(), device.ToString()));
+                    alarm[device] = clsFuncs.InsertNewFireAlarm("", "1", "0", "0", "", "5", "1", "0", "", "0", "0");
+                    Assert.True(clsFuncs.InsertNewBurglarAlarm(alarm[device].ToString(), "", "1", "0", "0", "", "5", "1", "", "", "0"));
+                    Assert.True(clsFuncs.UpdateZoneFireAlarm(fire.ToString(), device.ToString(), alarm[device].ToString()));
+                }
+                Assert.True(clsFuncs.InsertZoneFirstCardUnlockDoor(first.ToString(), "987001") && clsFuncs.InsertZoneFirstCardUnlockUser(first.ToString(), name) && clsFuncs.InsertZoneFirstCardUnlockTimeset(first.ToString(), "1"));
+
+                // ZoneDeleteDevice: the zone's type from its ID, as WriteSyncLog compares it; the device goes with its alarms.
+                Assert.Equal(global::Ingress.ConstantVariable.FIRSTDOORGRANTGROUP, clsFuncs.GetZoneTypeByZoneID(first.ToString()));
+                Assert.True(clsFuncs.RemoveDeviceFromZone(fire.ToString(), taken.ToString()));
+                p["@alarm"] = alarm[taken];
+                Assert.Equal(0, count(Alarms));
+
+                // RemoveZone reads the zone's devices first; WriteAuditTrail_ZoneDevice takes ID and name by place and these two by name.
+                DataRow row = Assert.Single(clsFuncs.GetAllZoneDevice(fire.ToString()).Rows.Cast<DataRow>());
+                Assert.Equal(new[] { kept.ToString(), name, kept.ToString() }, new[] { row[0].ToString(), row[1].ToString(), row[clsConst.FA_BA_Device_Field.Device_ID].ToString() });
+                Assert.NotEqual(clsConst.DEVICE_TYPE.DoorController, row[clsConst.FA_BA_Device_Field.Device_Type].ToString());
+                p["@alarm"] = alarm[kept];
+                Assert.Equal(2, count(Alarms));
+                Assert.True(clsFuncs.RemoveZone(fire.ToString()) && clsFuncs.RemoveZone(first.ToString()));
+                Assert.Equal(0, count(Alarms + " + (SELECT COUNT(*) FROM zonedevice WHERE ZoneID = @fire) + (SELECT COUNT(*) FROM zonefirstcarddoor WHERE ZoneID = @first)" +
+                    " + (SELECT COUNT(*) FROM zonefirstcarduser WHERE ZoneID = @first) + (SELECT COUNT(*) FROM zonefirstcardtimeset WHERE ZoneID = @first)"));
+            }
+            finally
+            {
+                clsFuncs.RemoveZone(fire.ToString());
+                clsFuncs.RemoveZone(first.ToString());
+                Remove(kept);
+                Remove(taken);
+            }
+        }
+
+        [Fact]
         public void TheZonesDevicePickerListsTheAllInOneControllerThatBuildsTheZoneBranch()
         {
             string name = NewName("Ingressus");

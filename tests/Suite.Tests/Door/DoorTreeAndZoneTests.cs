@@ -265,6 +265,24 @@ namespace Suite.Tests.Door
         }
 
         [Fact]
+        public void ANameTheZoneBranchMakesIsStoredAsMadeAndCheckedAgainstTheStoredNames()
+        {
+            // DeviceManagement.GetAddNewZoneName on the anti-passback branch (Tag[4] "1") makes "<name> 1 " for a taken name and
+            // checks it against column 0 of the type's stored zones; ZoneAddZone stores it and its node carries it as made.
+            string name = "Z" + Guid.NewGuid().ToString("N").Substring(0, 8) + " 1 ";
+            long zone = clsFuncs.InsertNewZone(name, clsFuncs.GetZoneTypeIDByZoneTypeName("1"));
+            try
+            {
+                using (DataTable existing = clsFuncs.GetAllZoneNameByZoneType(clsFuncs.GetZoneTypeIDByZoneTypeName("1")))
+                    Assert.Contains(name, existing.Rows.Cast<DataRow>().Select(r => r[0].ToString()));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM zone WHERE ZoneID = @zone", new Dictionary<string, object> { ["@zone"] = zone });
+            }
+        }
+
+        [Fact]
         public void TheDoorPanelReadsBackWhatItsSaveWrote()
         {
             long door = clsFuncs.InsertNewDoor("S" + Guid.NewGuid().ToString("N").Substring(0, 8), 0, "1");
