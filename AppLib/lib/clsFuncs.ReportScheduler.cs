@@ -36,10 +36,10 @@ namespace AppLib.lib
             return GetRowsBySelection("SELECT * FROM users", "UserID", sSelection, "UserID");
         }
 
-        /// <summary>The doors of a stored door selection (door rows, the door's name also as LockName and its device's as ParentName).</summary>
+        /// <summary>The doors of a stored door selection (door rows, the door's ID also as LockName, the slot the zone device panel saves its doors from, and its device's name as ParentName).</summary>
         public static DataTable GetReportSchedulerDetail_Door(string sSelection)
         {
-            return GetRowsBySelection("SELECT r.*, r.DoorName AS " + DoorTreePanel.column_LockName + ", d.DeviceName AS " + DoorTreePanel.column_ParentName +
+            return GetRowsBySelection("SELECT r.*, r.DoorID AS " + DoorTreePanel.column_LockName + ", d.DeviceName AS " + DoorTreePanel.column_ParentName +
                                       " FROM door r LEFT JOIN device d ON d.DeviceID = r.DeviceID", "r.DoorID", sSelection, "r.DoorName");
         }
 

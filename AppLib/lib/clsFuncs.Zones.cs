@@ -65,16 +65,16 @@ namespace AppLib.lib
             return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT MAX(FireAlarmID) FROM zonefirealarm"));
         }
 
-        /// <summary>Adds the burglar alarm that goes with a fire alarm (same ID): trigger event, input, outputs, out time, on or off, schedule, all-day days, manual sync.</summary>
+        /// <summary>Adds the burglar alarm that goes with a fire alarm (same ID): trigger event, input, outputs, out time, on or off, schedule, all-day days, manual sync; its stop-alarm confirmation on, as the panel's unticked box saves it.</summary>
         public static bool InsertNewBurglarAlarm(string sFireAlarmID, string sBurglarAlarmID, string sEventType, string sInAddress, string sOutType, string sOutAddress, string sOutTime, string sIsEnabled, string sTimeZone, string sIsAllDay, string sIsManualSyncEnabled)
         {
             return clsCommon.SQLUpdateCommand("INSERT INTO zoneburglaralarm (BurglarAlarmID, " + ZBurglarAlarm.column_EventType + ", " + ZBurglarAlarm.column_InAddress + ", " + ZBurglarAlarm.column_OutType + ", " +
                                               ZBurglarAlarm.column_OutAddress + ", " + ZBurglarAlarm.column_OutTime + ", " + ZBurglarAlarm.column_IsEnabled + ", " + ZBurglarAlarm.column_TimeZone + ", " +
-                                              ZBurglarAlarm.column_IsAllDay + ", " + ZBurglarAlarm.column_IsManualSyncEnabled + ")" +
-                                              " VALUES (@id, @eventtype, @inaddress, @outtype, @outaddress, @outtime, @enabled, @timezone, @allday, @manualsync)",
+                                              ZBurglarAlarm.column_IsAllDay + ", " + ZBurglarAlarm.column_IsManualSyncEnabled + ", " + ZBurglarAlarm.column_IsActionConfirmationEnabled + ")" +
+                                              " VALUES (@id, @eventtype, @inaddress, @outtype, @outaddress, @outtime, @enabled, @timezone, @allday, @manualsync, @confirm)",
                 Params("@id", clsCommon.ToInt(sFireAlarmID), "@eventtype", sEventType ?? string.Empty, "@inaddress", sInAddress ?? string.Empty, "@outtype", sOutType ?? string.Empty,
                        "@outaddress", sOutAddress ?? string.Empty, "@outtime", sOutTime ?? string.Empty, "@enabled", sIsEnabled ?? string.Empty, "@timezone", sTimeZone ?? string.Empty,
-                       "@allday", sIsAllDay ?? string.Empty, "@manualsync", sIsManualSyncEnabled ?? string.Empty));
+                       "@allday", sIsAllDay ?? string.Empty, "@manualsync", sIsManualSyncEnabled ?? string.Empty, "@confirm", ZBurglarAlarm.IS_ACTION_CONFIRMATION_ENABLED));
         }
 
         /// <summary>The fire alarm's settings (one row).</summary>

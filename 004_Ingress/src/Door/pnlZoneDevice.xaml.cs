@@ -349,10 +349,7 @@ namespace Ingress.Door
                                     // Timezone and all-day values live in fields, not controls,
                                     // because they are edited in the wBurglarTimezone dialog.
                                     burglarTimezone = dtBurglarAlarm.Rows[0][AppLib.Constants.Database.ZBurglarAlarm.column_TimeZone].ToString();
-                                    // Although named all-day, this takes the enabled column;
-                                    // SetBurglarAlarmSettingMode later compares burglarAllDay
-                                    // against the all-day column.
-                                    burglarAllDay = dtBurglarAlarm.Rows[0][AppLib.Constants.Database.ZBurglarAlarm.column_IsEnabled].ToString();
+                                    burglarAllDay = dtBurglarAlarm.Rows[0][AppLib.Constants.Database.ZBurglarAlarm.column_IsAllDay].ToString();
 
                                     chkName_Burglar.IsChecked = dtBurglarAlarm.Rows[0][AppLib.Constants.Database.ZBurglarAlarm.column_IsEnabled].ToString() == AppLib.Constants.Database.ZBurglarAlarm.IS_ENABLED;
                                     chkManualSync.IsChecked = dtBurglarAlarm.Rows[0][AppLib.Constants.Database.ZBurglarAlarm.column_IsManualSyncEnabled].ToString() == AppLib.Constants.Database.ZBurglarAlarm.IS_MANUAL_SYNC_ENABLED;

@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using AppLib;
+using AppLib.Constants.Database;
 using AppLib.Data;
 using AppLib.IngressLib;
 using AppLib.lib;
@@ -412,6 +413,52 @@ namespace Suite.Tests.Device
                 clsFuncs.RemoveZone(first.ToString());
                 clsFuncs.RemoveZone(ap.ToString());
                 clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @id", new Dictionary<string, object> { ["@id"] = door });
+                Remove(device);
+            }
+        }
+
+        [Fact]
+        public void AFireAlarmZoneDeviceReloadsWhatItsApplyStored()
+        {
+            string name = NewName("Fz");
+            long zone = clsFuncs.InsertNewZone(name, "5");
+            long device = AddDevice(name, 0);
+            var p = new Dictionary<string, object> { ["@device"] = device, ["@name"] = name + "%" };
+            long doorA = clsFuncs.InsertNewDoor(name + "A", 0, "1"), doorB = clsFuncs.InsertNewDoor(name + "B", 0, "1");
+            clsCommon.SQLUpdateCommand("UPDATE door SET DeviceID = @device WHERE DoorName LIKE @name", p);
+            Assert.True(clsFuncs.AddDeviceToZone(zone.ToString(), device.ToString()));
+            string z = zone.ToString(), d = device.ToString(), doors = doorA + "," + doorB, id = "";
+            try
+            {
+                // pnlZoneDevice.SetFireAlarmSettingMode on a device with no IsFireAlarMode yet (2 doors, Panel 1, range 5 s,
+                // stop alarm unticked, doors A and B by their ID (GetDoor), range 3 s), then its burglar row (unticked, defaults).
+                Assert.Equal("", clsFuncs.GetDeviceInfoFromZone(z, d).Rows[0][ZoneDevice.column_IsFireAlarMode].ToString());
+                id = clsFuncs.InsertNewFireAlarm("", "E9", "1", ZFireAlarm.DEFAULT_234_DOOR, ZBurglarAlarm.OUT_ADDRESS_NULL, "5", ZFireAlarm.IS_ENABLED, ZFireAlarm.IS_ACTION_CONFIRMATION_ENABLED, doors, "1", "3").ToString();
+                Assert.True(clsFuncs.UpdateZoneFireAlarm(z, d, id));
+                Assert.True(clsFuncs.InsertNewBurglarAlarm(id, "", "E9", "0", ZBurglarAlarm.DEFAULT_234_DOOR, ZFireAlarm.OUT_ADDRESS_NULL, ZBurglarAlarmSettingMode.OUT_TIME_LOCK_UNTIL_CLOSE,
+                    ZBurglarAlarm.IS_DISABLED, AppLib.Constants.TIMEZONE.NULL_TIMEZONE, AppLib.Constants.TIMEZONE.ALLDAY, ZBurglarAlarm.IS_MANUAL_SYNC_DISABLED));
+
+                // LoadDefaultZoneTypeDetails: the rows under IsFireAlarMode, the door list (its LockName is what GetDoor saves
+                // again, column 1 the names shown) and the burglar stop alarm read unticked (!= IS_ENABLED) as it was saved.
+                string mode = clsFuncs.GetDeviceInfoFromZone(z, d).Rows[0][ZoneDevice.column_IsFireAlarMode].ToString();
+                DataRow fire = clsFuncs.GetAllInfoFromZoneFireAlarm(mode).Rows[0], burglar = clsFuncs.GetAllInfoFromZoneBurglarAlarm(mode).Rows[0];
+                Assert.Equal(new[] { "1", "E9", "1", "1,1,0,0,1,1,0,0", "5", "1", doors, "1", "3" }, new[] { ZFireAlarm.column_IsEnabled, ZFireAlarm.column_EventType, ZFireAlarm.column_InAddress,
+                    ZFireAlarm.column_OutType, ZFireAlarm.column_OutTime, ZFireAlarm.column_IsActionConfirmationEnabled, ZFireAlarm.column_QueryString,
+                    ZFireAlarm.column_ActionDoorOnceAlarmTriggeredType, ZFireAlarm.column_ActionDoorOnceAlarmTriggeredDelay }.Select(c => fire[c].ToString()));
+                DataTable shown = clsFuncs.GetReportSchedulerDetail_Door(fire[ZFireAlarm.column_QueryString].ToString());
+                Assert.Equal(doors, string.Join(",", shown.Rows.Cast<DataRow>().Select(r => r[AppLib.Constants.DoorTreePanel.column_LockName].ToString())));
+                Assert.Equal(name + "A," + name + "B", clsCommon.GetQueryString(shown, 1));
+                Assert.Equal(new[] { "0", "1,1,1,1,1,1,1", "1" }, new[] { ZBurglarAlarm.column_IsEnabled, ZBurglarAlarm.column_IsAllDay, ZBurglarAlarm.column_IsActionConfirmationEnabled }.Select(c => burglar[c].ToString()));
+
+                // A change is stored per column under the shared ID, each in its own row.
+                Assert.True(clsFuncs.UpdateZoneFireAlarmSettings(mode, ZFireAlarm.column_OutType, "1,0,0,0,0,0,0,0") && clsFuncs.UpdateZoneBurglarAlarmSettings(mode, ZBurglarAlarm.column_IsEnabled, ZBurglarAlarm.IS_ENABLED));
+                Assert.Equal("1,0,0,0,0,0,0,0", clsFuncs.GetAllInfoFromZoneFireAlarm(mode).Rows[0][ZFireAlarm.column_OutType].ToString());
+                Assert.Equal(new[] { "1,1,0,0,1,1,0,0", "1" }, new[] { ZBurglarAlarm.column_OutType, ZBurglarAlarm.column_IsEnabled }.Select(c => clsFuncs.GetAllInfoFromZoneBurglarAlarm(mode).Rows[0][c].ToString()));
+            }
+            finally
+            {
+                clsFuncs.RemoveZoneFireAlarm(id);
+                clsFuncs.RemoveZone(z);
                 Remove(device);
             }
         }
