@@ -4,6 +4,6 @@ namespace AppLib.Constants
     public static class DeviceManagement
     {
         public const string COL_EVENT_TYPE = "sEventType";
-        public const string OBJECT_RDO = "rdo";
+        public const string OBJECT_RDO = "rdo_";
     }
 }

@@ -16,7 +16,7 @@ namespace Ingress
         public const string PERSONALVERifyGROUP = "PERSONALVERifyGROUP";
         public const string DEVICE = AppLib.lib.clsConst.TREE_NODE_TYPE_DEVICEZONEDEVICE;
         public const string DEVICEREMOVED = "DEVICEREMOVED";
-        public const string ZONENAME_FIREALARM = "ZONENAME_FIREALARM";
+        public const string ZONENAME_FIREALARM = AppLib.lib.clsConst.Zone_Type_ID.FireAlarm;
         public const string IMAGEZONE = "IMAGEZONE";
         public const string ZONE = "ZONE";
         public const string ADDMUTLICARDDOORCOMBINATIONZONE = "ADDMUTLICARDDOORCOMBINATIONZONE";

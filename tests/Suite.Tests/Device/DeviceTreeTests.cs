@@ -475,21 +475,23 @@ namespace Suite.Tests.Device
             clsCommon.SQLUpdateCommand("UPDATE door SET DeviceID = @device WHERE DoorName LIKE @name", p);
             Assert.True(clsFuncs.AddDeviceToZone(zone.ToString(), device.ToString()));
             string z = zone.ToString(), d = device.ToString(), doors = doorA + "," + doorB, id = "";
+            // LoadDropdownlistTriggerCondition preselects CODE_NONE for a new setting; Apply stores the combo's value.
+            string trigger = Assert.Single(clsFuncs.GetAllControllerEventType().Select("EventID = '" + ControllerEventType.CODE_NONE + "'"))[0].ToString();
             try
             {
                 // pnlZoneDevice.SetFireAlarmSettingMode on a device with no IsFireAlarMode yet (2 doors, Panel 1, range 5 s,
                 // stop alarm unticked, doors A and B by their ID (GetDoor), range 3 s), then its burglar row (unticked, defaults).
                 Assert.Equal("", clsFuncs.GetDeviceInfoFromZone(z, d).Rows[0][ZoneDevice.column_IsFireAlarMode].ToString());
-                id = clsFuncs.InsertNewFireAlarm("", "E9", "1", ZFireAlarm.DEFAULT_234_DOOR, ZBurglarAlarm.OUT_ADDRESS_NULL, "5", ZFireAlarm.IS_ENABLED, ZFireAlarm.IS_ACTION_CONFIRMATION_ENABLED, doors, "1", "3").ToString();
+                id = clsFuncs.InsertNewFireAlarm("", trigger, "1", ZFireAlarm.DEFAULT_234_DOOR, ZBurglarAlarm.OUT_ADDRESS_NULL, "5", ZFireAlarm.IS_ENABLED, ZFireAlarm.IS_ACTION_CONFIRMATION_ENABLED, doors, "1", "3").ToString();
                 Assert.True(clsFuncs.UpdateZoneFireAlarm(z, d, id));
-                Assert.True(clsFuncs.InsertNewBurglarAlarm(id, "", "E9", "0", ZBurglarAlarm.DEFAULT_234_DOOR, ZFireAlarm.OUT_ADDRESS_NULL, ZBurglarAlarmSettingMode.OUT_TIME_LOCK_UNTIL_CLOSE,
+                Assert.True(clsFuncs.InsertNewBurglarAlarm(id, "", trigger, "0", ZBurglarAlarm.DEFAULT_234_DOOR, ZFireAlarm.OUT_ADDRESS_NULL, ZBurglarAlarmSettingMode.OUT_TIME_LOCK_UNTIL_CLOSE,
                     ZBurglarAlarm.IS_DISABLED, AppLib.Constants.TIMEZONE.NULL_TIMEZONE, AppLib.Constants.TIMEZONE.ALLDAY, ZBurglarAlarm.IS_MANUAL_SYNC_DISABLED));
 
                 // LoadDefaultZoneTypeDetails: the rows under IsFireAlarMode, the door list (its LockName is what GetDoor saves
                 // again, column 1 the names shown) and the burglar stop alarm read unticked (!= IS_ENABLED) as it was saved.
                 string mode = clsFuncs.GetDeviceInfoFromZone(z, d).Rows[0][ZoneDevice.column_IsFireAlarMode].ToString();
                 DataRow fire = clsFuncs.GetAllInfoFromZoneFireAlarm(mode).Rows[0], burglar = clsFuncs.GetAllInfoFromZoneBurglarAlarm(mode).Rows[0];
-                Assert.Equal(new[] { "1", "E9", "1", "1,1,0,0,1,1,0,0", "5", "1", doors, "1", "3" }, new[] { ZFireAlarm.column_IsEnabled, ZFireAlarm.column_EventType, ZFireAlarm.column_InAddress,
+                Assert.Equal(new[] { "1", trigger, "1", "1,1,0,0,1,1,0,0", "5", "1", doors, "1", "3" }, new[] { ZFireAlarm.column_IsEnabled, ZFireAlarm.column_EventType, ZFireAlarm.column_InAddress,
                     ZFireAlarm.column_OutType, ZFireAlarm.column_OutTime, ZFireAlarm.column_IsActionConfirmationEnabled, ZFireAlarm.column_QueryString,
                     ZFireAlarm.column_ActionDoorOnceAlarmTriggeredType, ZFireAlarm.column_ActionDoorOnceAlarmTriggeredDelay }.Select(c => fire[c].ToString()));
                 DataTable shown = clsFuncs.GetReportSchedulerDetail_Door(fire[ZFireAlarm.column_QueryString].ToString());
