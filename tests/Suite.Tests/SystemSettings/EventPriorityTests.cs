@@ -31,6 +31,7 @@ namespace Suite.Tests.SystemSettingsTests
 
             Assert.True(clsFuncs.RemoveSystemEventPriorityEventType("96"));
             Assert.Equal(string.Empty, clsFuncs.GetEventPriority("Ingress", "9601"));
+            clsCommon.SQLUpdateCommand("DELETE FROM eventtype WHERE Kind = 'controller' AND EventID = '9601'");
         }
     }
 }
