@@ -1111,17 +1111,17 @@ CREATE TABLE IF NOT EXISTS doorstate (
 -- Event types of the door controllers (Kind 'controller') and standalone terminals (Kind 'stand').
 CREATE TABLE IF NOT EXISTS eventtype (
   Kind VARCHAR(20) NOT NULL,
-  EventID VARCHAR(50) NOT NULL,
+  EventID VARCHAR(20) NOT NULL,
   Value VARCHAR(200) NOT NULL DEFAULT '',
   PRIMARY KEY (Kind, EventID)
 );
 -- The standalone terminals' door events that the program logs (source 'door' and 'remote'), under
 -- the language keys that the monitor names them by (winMonitor.GetEventTypeDescription), the door
 -- close it logs itself (DoorEvent.EF_CLOSE) and the error card that InsertServerErrorCardLog
--- writes; the controller events ('controller') that the zone device panel names as its alarms'
--- trigger conditions (ControllerEventType, ZFireAlarm/ZBurglarAlarm.DEFAULT_EVENT_RTE_3).
-INSERT IGNORE INTO eventtype (Kind, EventID, Value) VALUES ('stand', '1', '[l]$EventTypeStart[/l]'), ('stand', '2', 'EF_CLOSE'), ('stand', '4', '[l]$EventTypeGreetings[/l]'), ('stand', '5', '[l]$EventTypeButtonOpen[/l]'), ('stand', '7', '[l]$EventTypeRemoteOpenDoor[/l]'), ('stand', '8', '[l]$EventTypeRemoteCloseDoor[/l]'), ('stand', '9', '[l]$EventTypeLinkageTriggerOpen[/l]'), ('stand', '10', '[l]$EventTypeLinkageTriggerClose[/l]'), ('stand', '11', '[l]$EventTypeLinkageFirstCardOpen[/l]'), ('stand', '22', '[l]$EventTypeOpenByCard[/l]'), ('stand', '23', '[l]$EventTypeOpenByFuncCode[/l]'), ('stand', '34', '[l]$EventTypeFacepassOpen[/l]'), ('stand', '53', '[l]$EventTypeOpenByVerifycode[/l]'), ('stand', '55', '[l]$EventTypeElevatorOperationNormalArrival[/l]'), ('stand', '58', '[l]$EventTypeElevatorOperationNormalDispatch[/l]'), ('stand', '100', '[l]$EventTypeDoorNotClosed[/l]'), ('stand', '101', '[l]$EventTypeDuress[/l]'), ('stand', '300', '[l]$EventTypeAlarmStart[/l]'), ('stand', '301', '[l]$EventTypeAlarmStopped[/l]'), ('stand', '302', '[l]$EventTypeAlarmStoppedLocally[/l]'), ('stand', 'ErrorCard', 'ErrorCard'),
-  ('controller', 'CODE_NONE', 'CODE_NONE'), ('controller', 'EVENT_REQUEST_TO_EXIT', 'EVENT_REQUEST_TO_EXIT'), ('controller', 'EVENT_REQUEST_TO_EXIT_AUX', 'EVENT_REQUEST_TO_EXIT_AUX'), ('controller', 'DEFAULT_EVENT_RTE_3', 'DEFAULT_EVENT_RTE_3');
+-- writes; of the controllers' events ('controller', integer IDs as the alarm priority page reads
+-- them) the one that the zone device panel preselects as a new alarm's trigger condition
+-- (ControllerEventType.CODE_NONE).
+INSERT IGNORE INTO eventtype (Kind, EventID, Value) VALUES ('stand', '1', '[l]$EventTypeStart[/l]'), ('stand', '2', 'EF_CLOSE'), ('stand', '4', '[l]$EventTypeGreetings[/l]'), ('stand', '5', '[l]$EventTypeButtonOpen[/l]'), ('stand', '7', '[l]$EventTypeRemoteOpenDoor[/l]'), ('stand', '8', '[l]$EventTypeRemoteCloseDoor[/l]'), ('stand', '9', '[l]$EventTypeLinkageTriggerOpen[/l]'), ('stand', '10', '[l]$EventTypeLinkageTriggerClose[/l]'), ('stand', '11', '[l]$EventTypeLinkageFirstCardOpen[/l]'), ('stand', '22', '[l]$EventTypeOpenByCard[/l]'), ('stand', '23', '[l]$EventTypeOpenByFuncCode[/l]'), ('stand', '34', '[l]$EventTypeFacepassOpen[/l]'), ('stand', '53', '[l]$EventTypeOpenByVerifycode[/l]'), ('stand', '55', '[l]$EventTypeElevatorOperationNormalArrival[/l]'), ('stand', '58', '[l]$EventTypeElevatorOperationNormalDispatch[/l]'), ('stand', '100', '[l]$EventTypeDoorNotClosed[/l]'), ('stand', '101', '[l]$EventTypeDuress[/l]'), ('stand', '300', '[l]$EventTypeAlarmStart[/l]'), ('stand', '301', '[l]$EventTypeAlarmStopped[/l]'), ('stand', '302', '[l]$EventTypeAlarmStoppedLocally[/l]'), ('stand', 'ErrorCard', 'ErrorCard'), ('controller', '0', 'CODE_NONE');
 
 -- Door events: of the controllers ('controller') and of standalone terminals' doors ('door'),
 -- remote openings ('remote') and terminal states ('status').

@@ -4,7 +4,7 @@ namespace AppLib.Constants.Database
     public static class ControllerEventType
     {
         public const string CATEGORY_GLOBAL = "CATEGORY_GLOBAL";
-        public const string CODE_NONE = "CODE_NONE";
+        public const string CODE_NONE = "0";
         public const string EVENT_REQUEST_TO_EXIT = "EVENT_REQUEST_TO_EXIT";
         public const string EVENT_REQUEST_TO_EXIT_AUX = "EVENT_REQUEST_TO_EXIT_AUX";
         public const string POSTFIX_ANTIPASSBACK = "POSTFIX_ANTIPASSBACK";
