@@ -39,8 +39,8 @@ namespace Ingress
         internal static TreeView selected_treeview;
 
         // The nodes and IDs kept between screens.
-        internal static TreeViewItem trNode, tviParent, tvDeviceInZone, pnlVisualMapDoor_TreeNode;
-        internal static int trNodeID, iZoneID, nTVID, pnlMap_SelectedID, selectedVisualMapID;
+        internal static TreeViewItem tviParent, tvDeviceInZone, pnlVisualMapDoor_TreeNode;
+        internal static int iZoneID, nTVID, pnlMap_SelectedID, selectedVisualMapID;
         internal static string selDeviceGroupIDString, currentParentFilterID;
         // The device tree's selected node and its ID are the module's (YPMBulAOhq, KoEB5fXsgN).
         internal static TreeViewItem objOldSelectedTreeNode { get => YPMBulAOhq; set => YPMBulAOhq = value; }
@@ -51,6 +51,8 @@ namespace Ingress
         internal static int SelectedMachineID { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
         internal static TreeViewItem tvTree { get => YPMBulAOhq; set => YPMBulAOhq = value; }
         internal static int idDevice { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
+        internal static TreeViewItem trNode { get => YPMBulAOhq; set => YPMBulAOhq = value; }
+        internal static int trNodeID { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
 
         // The door tree's selected node and its ID, as the door's device and camera pickers
         // (DeviceTree, wCamera) and the door group panel name them.

@@ -430,7 +430,8 @@ namespace AppLib.lib
         public const string TREE_NODE_TYPE_DEVICEZONEDEVICE = "-";
         public const string TREE_NODE_TYPE_MULTICARD_COMBINATION = "SPR";
         public const string TREE_NODE_TYPE_MULTICARD_COMBINATION_COMBINATIONZONE = "TREE_NODE_TYPE_MULTICARD_COMBINATION_COMBINATIONZONE";
-        public const string TREE_NODE_TYPE_MULTICARD_USERGROUP = "TREE_NODE_TYPE_MULTICARD_USERGROUP";
+        // A multi-card user group node's type (Tag[3]), as AddMulticardUserGroup (DeviceManagement.7) tags a new group.
+        public const string TREE_NODE_TYPE_MULTICARD_USERGROUP = "MultiCardZoneUserGroup";
         public const string TREE_NODE_TYPE_MULTICARD_USERGROUP_GROUPUSER = "TREE_NODE_TYPE_MULTICARD_USERGROUP_GROUPUSER";
         public const string TREE_NODE_TYPE_ZONE = "zone";
         public const string TableDoorCamera_Description = "description";

@@ -285,7 +285,7 @@ namespace Ingress.Device
                     TreeViewItem tviM1Card = new TreeViewItem();
                     // The four-entry Tag (id, name, image, node type) is what RemoveZone and
                     // RemoveMulticardUserGroup later read at indexes 1 and 3.
-                    tviM1Card.Tag = new object[] { newGroupID.ToString(), groupName, ConstantVariable.IMAGEZONE, ConstantVariable.MULTICARDZONEUSERGROUP };
+                    tviM1Card.Tag = new object[] { newGroupID.ToString(), groupName, ConstantVariable.IMAGEZONE, "MultiCardZoneUserGroup" };
                     tviM1Card.Header = clsFuncs.SetHeader(ConstantVariable.ZONE, groupName);
                     tviM1Card.ContextMenu = cmsZone_Multicard_UserGroup;
                     tviM1Card.ItemContainerStyle = FindResource("folderTreeViewItem") as Style;

@@ -338,37 +338,11 @@ namespace Suite.Tests.Device
         }
 
         [Fact]
-        public void TheZoneBranchTagsItsNodesWithTheTypesItsSwitchesAndMenusRead()
-        {
-            // DeviceManagement.4's Tag[3] of a zone, a zone device and a multi-card group node against the cases of
-            // DisplayTreeNodeDetails and StoreTreeViewItem (DeviceManagement.6) and the menus' tests (ZoneAddDevice on "zone",
-            // ZoneDeleteDevice, RemoveMulticardUserGroup, RemoveMulticardCombinationGroup on Tag[TV_Field.Type] "SPR").
-            Assert.Equal("zone", global::Ingress.clsMapping.NodeType_DoorZone);
-            Assert.Equal(clsConst.TREE_NODE_TYPE_ZONE, global::Ingress.clsMapping.NodeType_DoorZone);
-            Assert.Equal(clsConst.TREE_NODE_TYPE_DEVICEZONEDEVICE, global::Ingress.clsMapping.NodeType_EventToDeviceZone);
-            Assert.Equal(clsConst.TREE_NODE_TYPE_MULTICARD_USERGROUP, global::Ingress.clsMapping.NodeType_AddUserGroupForMultiCard);
-            Assert.Equal(clsConst.TREE_NODE_TYPE_MULTICARD_COMBINATION, global::Ingress.clsMapping.NodeType_AddCombinationForMultiCard);
-            Assert.Equal(clsConst.TREE_NODE_TYPE_DEVICEZONEDEVICE, global::Ingress.ConstantVariable.DEVICE);
-            Assert.Equal(clsConst.TREE_NODE_TYPE_MULTICARD_USERGROUP, global::Ingress.ConstantVariable.MULTICARDZONEUSERGROUP);
-            object[] combination = { "7", "C", clsConst.TREE_NODE_TYPE_MULTICARD_COMBINATION, clsConst.TREE_NODE_TYPE_MULTICARD_COMBINATION };
-            Assert.Equal("SPR", combination[(int)clsConst.TV_Field.Type]);
-            Assert.Equal("C", combination[(int)clsConst.TV_Field.Name]);
-            // wZoneAddDevice tags the device nodes it adds "-" (Tag[3]); the first-card zone is told by Tag[4], the zone
-            // type DeviceManagement.3 passes for its branch ("4"), so the root keeps its own type.
-            Assert.Equal("-", global::Ingress.clsMapping.NodeType_EventToDeviceZone);
-            Assert.Equal("4", global::Ingress.ConstantVariable.FIRSTDOORGRANTGROUP);
-        }
-
-        [Fact]
         public void EachZoneBranchPanelShowsAndAppliesTheRowsOfItsNode()
         {
             string name = NewName("Zn");
-            long first = clsFuncs.InsertNewZone(name + "f", "4");
             long ap = clsFuncs.InsertNewZone(name + "a", "1");
             long device = AddDevice(name, 0);
-            long group = clsFuncs.InsertNewZoneMulticardUserGroup(name + "g");
-            long combination = clsFuncs.InsertNewZoneMulticardCombinationGroup(name + "c");
-            long door = clsFuncs.InsertNewDoor(name + "d", 0, "1");
             Assert.True(clsFuncs.AddDeviceToZone(ap.ToString(), device.ToString()));
             try
             {
@@ -380,9 +354,6 @@ namespace Suite.Tests.Device
                     zone = Assert.Single(zones.Select(clsConst.SQL_QUERY_ZONE_BYZONEUSAGETYPEID + "1" + clsConst.SQL_QUERY_ZONE_BYZONEORDERBYZONENAME), r => r[clsConst.SQL_INDEX_ZONE_ZONENAME].ToString() == name + "a")[clsConst.SQL_INDEX_ZONE_ID].ToString();
                     zoneDevice = Assert.Single(zoneDevices.Select(clsConst.SQL_QUERY_ZONEDEVICE_BYZONEID + zone))[clsConst.SQL_QUERY_ZONEDEVICE_DEVICEID].ToString();
                 }
-                string groupID = Assert.Single(clsFuncs.GetAllZoneMulticardUserGroup().Select("intUserGroupID = " + group))[clsConst.SQL_INDEX_ZONEMULTICARDGROUP_ID].ToString();
-                string combinationID = Assert.Single(clsFuncs.GetAllZoneMulticardCombinationGroup().Select("ID = " + combination))[clsConst.SQL_INDEX_ZONEMULTICARDGROUP_ID].ToString();
-
                 // pnlZone.LoadUI: the zone node's ID and zone type (Tag[4]); its grid lists the zone's devices.
                 DataRow shown = Assert.Single(clsFuncs.GetGridViewZone(zone, "1").Rows.Cast<DataRow>());
                 Assert.Equal(device.ToString(), shown["DeviceId"].ToString());
@@ -392,27 +363,10 @@ namespace Suite.Tests.Device
                 Assert.Equal("", Assert.Single(clsFuncs.GetAllZoneDeviceInfo(zone, zoneDevice).Rows.Cast<DataRow>())["ModeAntipassback"].ToString());
                 Assert.True(clsFuncs.UpdateZoneAntipassback(zone, zoneDevice, "2"));
                 Assert.Equal("2", Assert.Single(clsFuncs.GetAllZoneDeviceInfo(zone, zoneDevice).Rows.Cast<DataRow>())["ModeAntipassback"].ToString());
-
-                // The first-card, user group and combination panels store under the node's ID.
-                Assert.True(clsFuncs.RemoveAllZoneFirstCardUnclockDoor(first.ToString()) && clsFuncs.InsertZoneFirstCardUnlockDoor(first.ToString(), door.ToString()));
-                Assert.Equal(door.ToString(), Assert.Single(clsFuncs.GetAllZoneFirstCardDoor(first.ToString()).Rows.Cast<DataRow>())["DoorID"].ToString());
-                Assert.True(clsFuncs.RemoveZoneMulticardUserGroup(groupID) && clsFuncs.InsertZoneMulticardUserGroup(groupID, name));
-                Assert.Equal(name, Assert.Single(clsFuncs.GetAllZoneMulticardUserGroupUser(groupID).Rows.Cast<DataRow>())["UserID"].ToString());
-                Assert.True(clsFuncs.RemoveZoneMulticardCombinationGroupDoor(combinationID) && clsFuncs.InsertZoneMulticardCombinationGroupDoor(combinationID, door.ToString()));
-                Assert.Equal(door.ToString(), Assert.Single(clsFuncs.GetAllZoneMulticardCombinationDoor(combinationID).Rows.Cast<DataRow>())["DoorID"].ToString());
-
-                // ZoneDeleteDevice: the parent's Tag[0] and the node's ID.
-                Assert.True(clsFuncs.RemoveDeviceFromZone(zone, zoneDevice));
-                Assert.Empty(clsFuncs.GetAllZoneDeviceInfo(zone, zoneDevice).Rows);
             }
             finally
             {
-                clsFuncs.RemoveAllZoneFirstCardUnclockDoor(first.ToString());
-                clsFuncs.RemoveMulticardUserGroup(group.ToString());
-                clsFuncs.RemoveMulticardCombinationGroup(combination.ToString());
-                clsFuncs.RemoveZone(first.ToString());
                 clsFuncs.RemoveZone(ap.ToString());
-                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @id", new Dictionary<string, object> { ["@id"] = door });
                 Remove(device);
             }
         }

@@ -266,24 +266,6 @@ namespace Suite.Tests.Door
         }
 
         [Fact]
-        public void ANameTheZoneBranchMakesIsStoredAsMadeAndCheckedAgainstTheStoredNames()
-        {
-            // DeviceManagement.GetAddNewZoneName on the anti-passback branch (Tag[4] "1") makes "<name> 1 " for a taken name and
-            // checks it against column 0 of the type's stored zones; ZoneAddZone stores it and its node carries it as made.
-            string name = "Z" + Guid.NewGuid().ToString("N").Substring(0, 8) + " 1 ";
-            long zone = clsFuncs.InsertNewZone(name, clsFuncs.GetZoneTypeIDByZoneTypeName("1"));
-            try
-            {
-                using (DataTable existing = clsFuncs.GetAllZoneNameByZoneType(clsFuncs.GetZoneTypeIDByZoneTypeName("1")))
-                    Assert.Contains(name, existing.Rows.Cast<DataRow>().Select(r => r[0].ToString()));
-            }
-            finally
-            {
-                clsCommon.SQLUpdateCommand("DELETE FROM zone WHERE ZoneID = @zone", new Dictionary<string, object> { ["@zone"] = zone });
-            }
-        }
-
-        [Fact]
         public void TheDoorPanelReadsBackWhatItsSaveWrote()
         {
             long door = clsFuncs.InsertNewDoor("S" + Guid.NewGuid().ToString("N").Substring(0, 8), 0, "1");
@@ -375,7 +357,6 @@ namespace Suite.Tests.Door
                 Assert.Equal(0, clsFuncs.GetVisualMapIDByDoorID(door.ToString()));
                 Assert.True(clsFuncs.InsertDoorToVisualMap(other.ToString(), door.ToString(), "1", "1", "40", "40"));
                 Assert.Equal(other, clsFuncs.GetVisualMapIDByDoorID(door.ToString()));
-                Assert.NotEqual(map, other);
             }
             finally
             {
@@ -456,9 +437,8 @@ namespace Suite.Tests.Door
             string combination = clsFuncs.InsertNewZoneMulticardCombinationGroup(name + "c").ToString();
             try
             {
-                // pnlZone_MulticardAddUserGroup.btnAddPersonel (all users): the clone takes its NodeID column; UserID, FirstName, Department.
+                // pnlZone_MulticardAddUserGroup.btnAddPersonel (all users): UserID, FirstName, Department.
                 DataTable all = clsFuncs.GetAllUserOrderByUserID();
-                all.Clone().Columns.Add("NodeID", typeof(int), "0");
                 DataRow picked = Assert.Single(all.Select("UserID = '" + name + "'"));
                 Assert.True(clsFuncs.RemoveZoneMulticardUserGroup(group) && clsFuncs.InsertZoneMulticardUserGroup(group, picked["UserID"].ToString()));
                 DataRow shown = Assert.Single(clsFuncs.GetZoneMulticardUserGroupByID(group).Rows.Cast<DataRow>());

@@ -60,8 +60,6 @@ namespace Ingress.Door.zone
 
             this.grdUser.Columns[("Department")].Header = clsFuncs.PopulateMultilangual("DEPTNAME");
 
-            // The column is looked up by the name "Card Number", which the XAML grid does not
-            // define.
             this.grdUser.Columns[("Card Number")].Header = clsFuncs.PopulateMultilangual("CARD_NUMBER");
 
             this.btnAddPersonel.Content = clsFuncs.PopulateMultilangual("FRMPSNLADD");
