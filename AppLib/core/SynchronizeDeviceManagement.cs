@@ -164,7 +164,7 @@ namespace AppLib.core
 
         private static string ZoneMode(string sColumn, int iDeviceID)
         {
-            return clsCommon.SQLGetSingleRecord("SELECT " + sColumn + " FROM zonedevice WHERE DeviceID = @iddevice LIMIT 1",
+            return clsCommon.SQLGetSingleRecord("SELECT " + sColumn + " FROM zonedevice WHERE DeviceID = @iddevice AND " + sColumn + " <> '' LIMIT 1",
                 new Dictionary<string, object> { { "@iddevice", iDeviceID } }) ?? string.Empty;
         }
 

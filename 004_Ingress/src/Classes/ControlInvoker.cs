@@ -475,10 +475,10 @@ namespace TreeViewHelpers
 
         public static bool GetChecked(TreeViewItem item) { return IsBoxTicked(item); }
 
-        public static bool gNL1dKXHpZd(TreeViewItem item) { return IsBoxTicked(item); }
+        public static bool tR11dE6jk7n(TreeViewItem item) { return IsBoxTicked(item); }
 
         /// <summary>True when the node's box can be used.</summary>
-        public static bool tR11dE6jk7n(TreeViewItem item)
+        public static bool gNL1dKXHpZd(TreeViewItem item)
         {
             CheckBox box = GetCheckBox_OrNull(item);
             return box != null && box.IsEnabled;
