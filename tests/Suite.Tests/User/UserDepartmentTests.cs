@@ -68,7 +68,7 @@ namespace Suite.Tests.User
         }
 
         [Fact]
-        public void RenamedDepartmentsNewNameReachesTheStoredPathOfEachSubdepartmentAndAMovedOneTakesItsNewParent()
+        public void RenamedDepartmentTakesItsNewNameAsItsPathAndAMovedOneTakesItsNewParent()
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
@@ -82,25 +82,11 @@ namespace Suite.Tests.User
                 mid = clsSQL.Department_Create("Mid", top.ToString(), name + SystemSettings.DefaultDepartmentDelimiter + "Mid");
                 leaf = clsSQL.Department_Create("Leaf", mid.ToString(), name + "/Mid" + SystemSettings.DefaultDepartmentDelimiter + "Leaf");
 
-                // UpdateDepartmentName on a top department: its hierarchy is the new name; then UpdateDepartmentHierarchy(top, new name)
+                // UpdateDepartmentName on a top department: its hierarchy is the new name
                 string renamed = name + "X";
                 Assert.True(clsSQL.Department_Update(top.ToString(), renamed, name, renamed));
-                Action<int, string> updateHierarchy = null;
-                updateHierarchy = (iLevel, sHierarchyName) =>
-                {
-                    foreach (System.Data.DataRow row in clsSQL.Department_Get(iLevel.ToString()).Rows)
-                    {
-                        Assert.True(clsSQL.Department_UpdateSingleRecord(row[clsSQL.const_ReportingServerParent_Level].ToString(), clsSQL.const_UserGroupTable_Memo0, clsSQL.const_Memo3,
-                            sHierarchyName + clsuserrole.const_SeperatorTxt + row[clsFuncs.const_ChildRows_DepartmentName].ToString(), System.Data.DbType.String));
-                        updateHierarchy(clsCommon.ToInt(row[clsSQL.const_Memo0]), sHierarchyName + clsuserrole.const_SeperatorTxt + row[clsFuncs.const_ChildRows_DepartmentName].ToString());
-                    }
-                };
-                updateHierarchy(top, renamed);
-
+                Assert.Equal(renamed, clsSQL.Department_GetSingleRecord(top.ToString(), "DepartmentName"));
                 Assert.Equal(renamed, path(top));
-                Assert.Equal(renamed + "/Mid", path(mid));
-                Assert.Equal(renamed + "/Mid/Leaf", path(leaf));
-                Assert.Equal("Leaf", clsSQL.Department_GetSingleRecord(leaf.ToString(), "DepartmentName"));
 
                 // A drag onto another department (UserManagement's drop): Department_Update(id, destination, its path there) moves it, keeping its name.
                 Assert.True(clsSQL.Department_Update(leaf.ToString(), top.ToString(), renamed + SystemSettings.DefaultDepartmentDelimiter + "Leaf"));

@@ -7,6 +7,7 @@ using AppLib.core;
 using AppLib.Data;
 using AppLib.IngressLib;
 using AppLib.lib;
+using AppLib.model;
 using Ingress.User;
 using Xunit;
 
@@ -431,6 +432,17 @@ namespace Suite.Tests.User
                 Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "PayClass", "PayClass", "PC9", DbType.String));
 
                 Assert.Equal("PC9", clsSQL.UserInfo_GetSingleRecord(user, "PayClass"));
+                // winProfileDetails' Apply on each tab
+                DateTime day = new DateTime(2020, 1, 1);
+                Assert.True(Function.UpdateEducation(new ObjEducation { UserId = user, DurationStart = day, DurationEnd = day, Institution = "Uni" }));
+                Assert.True(Function.UpdateCert(new ObjCert { UserId = user, Certifications = "Cert", Year = 2020 }));
+                Assert.True(Function.UpdateSkill(new ObjSkill { UserId = user, Skill = "Weld" }));
+                Assert.True(Function.UpdateLanguage(new ObjLanguage { UserId = user, Language = 1 }));
+                Assert.True(Function.UpdateJob(new ObjJob { UserId = user, JoinedDate = day, LeaveDate = day, CompanyName = "Co" }));
+                Assert.True(Function.UpdateFamily(new ObjFamily { UserId = user, Name = "OldSpouse", Relation = "Spouse" }));
+                Func<DataTable>[] profile = { () => clsSQL.User_GetEducationDisplay(user), () => clsSQL.User_GetCertifications(user), () => clsSQL.User_GetSkills(user),
+                    () => clsSQL.User_GetLanguages(user), () => clsSQL.User_GetJobExperience(user), () => clsSQL.User_GetFamilyDetails(user) };
+                foreach (Func<DataTable> tab in profile) Assert.Equal(1, tab().Rows.Count);
 
                 // wInteractionBox's delete of a department's users: each row of User_GetUser_TreeViewItem(departments)
                 DataRow row = clsSQL.User_GetUser_TreeViewItem(dept.ToString()).Rows[0];
@@ -439,15 +451,14 @@ namespace Suite.Tests.User
 
                 clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@u, 'Bob')", P("@u", user));
                 Assert.Equal(string.Empty, clsSQL.UserInfo_GetSingleRecord(user, "PayClass"));
-
-                // ImportFromDevice without Replace removes the terminal's user first: its enroll number, then its name.
-                Assert.True(clsFuncs.RemoveSingleUserAllInfo(user, "Bob"));
-                Assert.Equal("0", clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM users WHERE UserID = @u", P("@u", user)));
+                foreach (Func<DataTable> tab in profile) Assert.Equal(0, tab().Rows.Count);
             }
             finally
             {
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", P("@u", user));
                 clsCommon.SQLUpdateCommand("DELETE FROM userinfo WHERE UserID = @u", P("@u", user));
+                foreach (string table in new[] { "usereducation", "usercertification", "userskill", "userlanguage", "userjob", "userfamily" })
+                    clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE userid = @u", P("@u", user));
                 clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID = @d", P("@d", dept));
             }
         }
