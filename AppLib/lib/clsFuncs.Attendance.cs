@@ -135,10 +135,10 @@ namespace AppLib.lib
         /// order, from the attendance records; a punch goes on the day AttendanceAlgorithm.AttendDay
         /// gives it, so one after midnight that ends a night shift goes on the shift's day). Days marked Modified are kept when asked.
         /// <paramref name="iSche"/> holds the schedules of the day's shifts (-1 none), carried
-        /// from one day to the next: its first is the day's schedule after each day. A run of one day
-        /// gives each further shift of <paramref name="iSche"/> its row too (ShiftNo 1, 2) with its
-        /// schedule, and each shift the punches that PunchShift gives it (the slots of the day's other
-        /// shifts' punches emptied).
+        /// from one day to the next: its first is the day's schedule after each day. Each day gives
+        /// each further shift of its plan (AttendanceAlgorithm.GetCurrentSchedule of the day) its row
+        /// too (ShiftNo 1, 2) with its schedule, and each shift the punches that PunchShift gives it
+        /// (the slots of the day's other shifts' punches emptied); the day's rows of other shifts go.
         /// </summary>
         public static void RegenerateAttendanceSheet(DataTable dtSchedule, DataTable dtRosterDetails, DataTable dtRoster, DataTable dtAttn, DataTable dtPlanner, DataTable dtAuditData,
             object objUser, DateTime dStart, DateTime dEnd, int[] iSche, bool isKeepModified)
@@ -155,7 +155,9 @@ namespace AppLib.lib
                 int iDaySche = DaySchedule(dtSchedule, dtPlanner, sUserID, day, iSche);
                 if (iSche != null && iSche.Length > 0) iSche[0] = iDaySche;
                 List<int> shifts = new List<int> { iDaySche };
-                if (iSche != null && dStart.Date == dEnd.Date) shifts.AddRange(iSche.Skip(1).TakeWhile(s => s >= 0));
+                bool[] isRowExisted = null;
+                bool isOpenSche = false;
+                shifts.AddRange(AttendanceAlgorithm.GetCurrentSchedule(sUserID, day, null, null, dtPlanner, null, null, ref isRowExisted, ref isOpenSche).Skip(1).TakeWhile(s => s >= 0));
                 List<DateTime> punches = new List<DateTime>();
                 foreach (DataRow r in dtAuditData == null ? new DataRow[0] : dtAuditData.Select())
                 {
@@ -174,6 +176,7 @@ namespace AppLib.lib
                     }
                     clsSQL.Attn_Sheet_UpdateMultiRecord(sUserID, day, shift.ToString(), fields, values);
                 }
+                clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = @userid AND WorkDate = @workdate AND ShiftNo >= @shifts", Params("@userid", sUserID, "@workdate", day, "@shifts", shifts.Count));
             }
         }
 

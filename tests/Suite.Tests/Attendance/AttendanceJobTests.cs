@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using AppLib;
 using AppLib.core;
 using AppLib.IngressLib;
@@ -394,11 +395,12 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
-        public void GenerateGivesEachShiftOfATwoShiftDayItsRowFromThePunchesThatFallInIt()
+        public void EveryRunGivesEachShiftOfADayItsRowFromThePunchesThatFallInItAndNoRowOfAShiftPlannedAway()
         {
             Connect();
-            string morning = new Random().Next(100000, 499999).ToString(), afternoon = (int.Parse(morning) + 500000).ToString(), user = "S" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            DateTime day = new DateTime(2033, 5, 17);
+            string morning = new Random().Next(100000, 499999).ToString(), afternoon = (int.Parse(morning) + 500000).ToString(), whole = (int.Parse(morning) + 400000).ToString();
+            string user = "S" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            DateTime day = new DateTime(2033, 5, 17), monday = day.AddDays(-1), sunday = day.AddDays(5);
             try
             {
                 // 08:00-12:00 and 13:00-17:00, 10 minutes' grace in and 5 out; the duty batch plans both on the day.
@@ -429,6 +431,29 @@ namespace Suite.Tests.Attendance
                 DataTable totals = clsSQL.Attn_Sheet_GetTotalSum(user, day, day, false, false);
                 AttendanceAlgorithm.InsertAttendanceTotalsSum(new AppLib.model.ObjRoster { OT_Only_After = 420 }, totals, (bool[])null);
                 Assert.Equal(new object[] { "7:45", "0:45" }, Values(totals.Rows[0], "Total", "OTOnlyAfter"));
+
+                // The user panel's regenerate over the week (pnlUser.7: the schedules, the week's planner, the shifts' seed new int[3]) gives the day the same two rows.
+                using (DataTable planner = clsSQL.Planner_Get(monday, sunday))
+                {
+                    clsFuncs.RegenerateAttendanceSheet(clsSQL.Sche_All_Get(), null, users, clsSQL.Attn_Get_Sche(monday, sunday), planner, clsSQL.AttnSheet_GetAuditData(user, monday, sunday),
+                        users.Rows[0], monday, sunday, new int[3], false);
+                    clsFuncs.ReCalculateAttendanceSheet(clsSQL.Sche_All_Get(), null, users, clsSQL.Attn_Get(user, monday, sunday), planner, user, day, new[] { -1, -1, -1 }, false);
+                }
+                sheet = clsSQL.Attn_Get(user, day, day);
+                Assert.Equal(2, sheet.Rows.Count);
+                Assert.Equal(new object[] { "0", morning, "08:05", "12:00", "", "3:55" }, Values(sheet.Rows[0], "ShiftNo", "ScheduleID", "In1", "Out1", "In2", "Total"));
+                Assert.Equal(new object[] { "1", afternoon, "13:20", "17:10", "", "3:50" }, Values(sheet.Rows[1], "ShiftNo", "ScheduleID", "In1", "Out1", "In2", "Total"));
+
+                // Replanned to one shift, 08:00-17:00, and generated again: one row. 08:05-12:00 and 13:20-17:10 are 7:45 of its 9:00,
+                // 0:05 late within the grace, out after the end; 1:20 between the pairs.
+                Assert.True(clsSQL.Schedule_Create(whole, "Day", "", 0));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(whole, new[] { "sche_in", "sche_out", "in_grace", "out_grace" }, new[] { "480", "1020", "10", "5" }));
+                new global::Ingress.Attendance.UserDutySetBatch(new global::Ingress.Attendance.UserDutyPlanner { IsSche = true, Sche1 = whole, Sche2 = "", Sche3 = "" }, user, day, day)
+                    .SetData(users.Rows[0]);
+                clsFuncs.ProcessAutoGeneratev3(user, day, day);
+                sheet = clsSQL.Attn_Get(user, day, day);
+                Assert.Equal(new object[] { "0", whole, "08:05", "12:00", "13:20", "17:10", "7:45", "0:00", "7:45", "1:20", "0:00", "0:00", "" },
+                    Values(Assert.Single(sheet.Rows.Cast<DataRow>()), "ShiftNo", "ScheduleID", "In1", "Out1", "In2", "Out2", "WorkHour", "OT", "Total", "Break", "LateIn", "EarlyOut", "MissPunch"));
             }
             finally
             {
@@ -436,6 +461,7 @@ namespace Suite.Tests.Attendance
                     clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @u", P("@u", user));
                 clsSQL.Schedule_Remove(morning);
                 clsSQL.Schedule_Remove(afternoon);
+                clsSQL.Schedule_Remove(whole);
             }
         }
 
