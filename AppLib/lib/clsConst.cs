@@ -422,7 +422,8 @@ namespace AppLib.lib
         public const string TREE_NODE_DEFAULT_ZONE_FIRSTCARDUNLOCK = "130484";
         public const string TREE_NODE_DEFAULT_ZONE_INTERLOCKING = "129310";
         public const string TREE_NODE_DEFAULT_ZONE_MULTICARD = "128226";
-        public const string TREE_NODE_TYPE_CONFIG = "TREE_NODE_TYPE_CONFIG";
+        // The device tree's first node's type (Tag[3]), as DeviceManagement.3 tags its root: ShowSelectionNode restores it as the first node.
+        public const string TREE_NODE_TYPE_CONFIG = "4502";
         public const string TREE_NODE_TYPE_DEFAULT_ZONE = "TREE_NODE_TYPE_DEFAULT_ZONE";
         public const string TREE_NODE_TYPE_DEVICEZONE = "TREE_NODE_TYPE_DEVICEZONE";
         // A zone device node's and a multi-card combination node's type (Tag[3]): as wZoneAddDevice tags the

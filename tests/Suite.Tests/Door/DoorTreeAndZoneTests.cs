@@ -245,6 +245,8 @@ namespace Suite.Tests.Door
                 string zoneTypeID = clsFuncs.GetZoneTypeIDByZoneID(zone.ToString());
                 // The zone's devices get their remove menu by this type (wZoneAddDevice's "1", DeviceManagement.4's ZONE_TYPE.AP).
                 Assert.Equal(clsConst.ZONE_TYPE.AP, zoneTypeID);
+                // DeviceManagement.GetAddNewZoneName checks a new name against column 0 of the type's stored zones.
+                Assert.Contains(name, clsFuncs.GetAllZoneNameByZoneType(clsFuncs.GetZoneTypeIDByZoneTypeName("1")).Rows.Cast<DataRow>().Select(r => r[0].ToString()));
                 Assert.True(clsFuncs.IsDeviceAllowAddIntoZone(zone.ToString(), zoneTypeID, deviceID));
                 Assert.True(clsFuncs.AddDeviceToZone(zone.ToString(), deviceID));
                 Assert.Equal((int)zone, clsFuncs.GetZoneIDByZoneName(name, "1"));
@@ -444,6 +446,10 @@ namespace Suite.Tests.Door
                 DataRow shown = Assert.Single(clsFuncs.GetZoneMulticardUserGroupByID(group).Rows.Cast<DataRow>());
                 Assert.Equal(new[] { name, picked["FirstName"].ToString(), picked["Department"].ToString() },
                     new[] { shown["UserID"].ToString(), shown["FirstName"].ToString(), shown["Department"].ToString() });
+
+                // DeviceManagement.4: the zone branch's group nodes take their ID (Tag[0]) and name from these columns.
+                Assert.Equal(name + "g", Assert.Single(clsFuncs.GetAllZoneMulticardUserGroup().Select(clsConst.SQL_INDEX_ZONEMULTICARDGROUP_ID + " = " + group))[clsConst.SQL_INDEX_ZONEMULTICARDGROUP_NAME].ToString());
+                Assert.Equal(name + "c", Assert.Single(clsFuncs.GetAllZoneMulticardCombinationGroup().Select(clsConst.SQL_INDEX_ZONEMULTICARDGROUP_ID + " = " + combination))[clsConst.SQL_INDEX_ZONEMULTICARDGROUP_NAME].ToString());
 
                 // pnlZone_MulticardAddCombination: the group's row read as "strUserGroupName" and 2 picked; its door.
                 DataRow row = Assert.Single(clsFuncs.GetAllZoneMulticardUserGroup().Select("intUserGroupID = " + group));
