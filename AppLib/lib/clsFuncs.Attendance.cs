@@ -131,12 +131,13 @@ namespace AppLib.lib
         /// <summary>
         /// Writes the user's sheet days between two dates (the user: a user row or the user ID;
         /// within the user's issue and expiry dates, when the user row gives them): each day's schedule (the planner's code of the
-        /// day when it names a schedule, else the one handed in) and its punches (In/Out, in
+        /// day when it names a schedule, else the first of the day's plan, else the one handed in) and its punches (In/Out, in
         /// order, from the attendance records; a punch goes on the day AttendanceAlgorithm.AttendDay
         /// gives it, so one after midnight that ends a night shift goes on the shift's day). Days marked Modified are kept when asked.
         /// <paramref name="iSche"/> holds the schedules of the day's shifts (-1 none), carried
         /// from one day to the next: its first is the day's schedule after each day. Each day gives
-        /// each further shift of its plan (AttendanceAlgorithm.GetCurrentSchedule of the day) its row
+        /// each further shift of its plan (AttendanceAlgorithm.GetCurrentSchedule of the day, a day without
+        /// one keeping the day before's; a run of one day starts from the shifts handed in) its row
         /// too (ShiftNo 1, 2) with its schedule, and each shift the punches that PunchShift gives it
         /// (the slots of the day's other shifts' punches emptied); the day's rows of other shifts go.
         /// </summary>
@@ -146,18 +147,20 @@ namespace AppLib.lib
             DataRow drUser = objUser as DataRow;
             string sUserID = drUser == null ? Convert.ToString(objUser) : (drUser.Table.Columns.Contains("UserID") ? drUser["UserID"] : drUser[0]).ToString();
             DateTime dIssue = DateOf(drUser, "issueDate", DateTime.MinValue), dExpiry = DateOf(drUser, "expiryDate", DateTime.MaxValue);
+            int[] plan = dStart.Date == dEnd.Date ? iSche : null;
             foreach (DateTime day in EachDay(dStart.Date, dEnd.Date))
             {
+                bool[] isRowExisted = null;
+                bool isOpenSche = false;
+                plan = AttendanceAlgorithm.GetCurrentSchedule(sUserID, day, null, null, dtPlanner, null, plan, ref isRowExisted, ref isOpenSche);
                 if (day < dIssue.Date || day > dExpiry.Date) continue;
                 DataRow old = SheetDay(dtAttn, sUserID, day);
                 if (isKeepModified && old != null && old.Table.Columns.Contains("Modified") && old["Modified"].ToString() == "1") continue;
 
-                int iDaySche = DaySchedule(dtSchedule, dtPlanner, sUserID, day, iSche);
+                int iDaySche = DaySchedule(dtSchedule, dtPlanner, sUserID, day, plan[0] < 0 ? iSche : plan);
                 if (iSche != null && iSche.Length > 0) iSche[0] = iDaySche;
                 List<int> shifts = new List<int> { iDaySche };
-                bool[] isRowExisted = null;
-                bool isOpenSche = false;
-                shifts.AddRange(AttendanceAlgorithm.GetCurrentSchedule(sUserID, day, null, null, dtPlanner, null, null, ref isRowExisted, ref isOpenSche).Skip(1).TakeWhile(s => s >= 0));
+                shifts.AddRange(plan.Skip(1).TakeWhile(s => s >= 0));
                 List<DateTime> punches = new List<DateTime>();
                 foreach (DataRow r in dtAuditData == null ? new DataRow[0] : dtAuditData.Select())
                 {

@@ -441,7 +441,7 @@ namespace Ingress.User
                                                     continue;
                                                 }
                                                 clsFuncs.ReCalculateAttendanceSheet(dtSchedule, dtRoster,
-                                                    attendanceTable, expectationTable, plannerTable, rn, dt, prevIndexes, isActiveTimeTable);
+                                                    attendanceTable, clsSQL.Attn_Get(rn, dt, dt), plannerTable, rn, dt, prevIndexes, isActiveTimeTable);
                                             }
 
                                             #endregion

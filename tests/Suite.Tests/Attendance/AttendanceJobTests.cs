@@ -466,6 +466,49 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void ARosterCalendarDayTakesItsShiftsInARangeRunAndADayWithoutAPlanKeepsTheDayBeforesInEveryRun()
+        {
+            Connect();
+            string morning = new Random().Next(100000, 499999).ToString(), afternoon = (int.Parse(morning) + 500000).ToString(), roster = "R" + morning;
+            string user = "S" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            DateTime day = new DateTime(2033, 5, 17), next = day.AddDays(1), monday = day.AddDays(-1), sunday = day.AddDays(5);
+            try
+            {
+                // 08:00-12:00 and 13:00-17:00; the user's roster (users.DutyGroup) gives the 17th both (winRosterBatch's s17, so17), the 18th nothing.
+                Assert.True(clsSQL.Schedule_Create(morning, "Morning", "", 0));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(morning, new[] { "sche_in", "sche_out" }, new[] { "480", "720" }));
+                Assert.True(clsSQL.Schedule_Create(afternoon, "Afternoon", "", 0));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(afternoon, new[] { "sche_in", "sche_out" }, new[] { "780", "1020" }));
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DutyGroup) VALUES (@u, 'Rose', @r)", new Dictionary<string, object> { { "@u", user }, { "@r", roster } }));
+                Assert.True(clsSQL.Roster_Calendar_UpdateMultiRecord(roster, day, "s17='" + morning + "', so17='" + afternoon + "'"));
+                foreach (DateTime d in new[] { day, next })
+                    foreach (string t in new[] { "08:05", "12:00", "13:20", "17:10" })
+                        Assert.True(clsSQL.AuditData_Create("SN7", user, "1", d.ToString("yyyy-MM-dd ") + t + ":00", "0", "0", "", "", ""));
+                object[][] split = { new object[] { "0", morning, "08:05", "12:00", "" }, new object[] { "1", afternoon, "13:20", "17:10", "" } };
+
+                // The sheet's Generate of the 18th alone: the 17th's two shifts, each with its punches.
+                clsFuncs.ProcessAutoGeneratev3(user, next, next);
+                Assert.Equal(split, clsSQL.Attn_Get(user, next, next).Rows.Cast<DataRow>().Select(r => Values(r, "ShiftNo", "ScheduleID", "In1", "Out1", "In2")).ToArray());
+
+                // The user panel's regenerate over the week (pnlUser.7's values): the 17th and the 18th the same two rows.
+                DataTable users = new DataTable();
+                users.Columns.Add("UserID");
+                using (DataTable planner = clsSQL.Planner_Get(monday, sunday))
+                    clsFuncs.RegenerateAttendanceSheet(clsSQL.Sche_All_Get(), null, users, clsSQL.Attn_Get_Sche(monday, sunday), planner, clsSQL.AttnSheet_GetAuditData(user, monday, sunday),
+                        users.Rows.Add(user), monday, sunday, new int[3], false);
+                Assert.Equal(split.Concat(split), clsSQL.Attn_Get(user, day, next).Rows.Cast<DataRow>().Select(r => Values(r, "ShiftNo", "ScheduleID", "In1", "Out1", "In2")));
+            }
+            finally
+            {
+                foreach (string table in new[] { "attendancesheet", "auditdata", "users" })
+                    clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @u", P("@u", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM rostercalendar WHERE RosterID = @r", P("@r", roster));
+                clsSQL.Schedule_Remove(morning);
+                clsSQL.Schedule_Remove(afternoon);
+            }
+        }
+
+        [Fact]
         public void AWeeklySchedulesRestDaysAreNoAbsenceAndTakeTheScheduleInARunOfTheirOwn()
         {
             Connect();
