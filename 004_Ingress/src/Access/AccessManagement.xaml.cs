@@ -1157,7 +1157,7 @@ namespace Ingress.Access
 
             switch (((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
             {
-                case "Group":
+                case "0":
                     // NewNameFolder builds a default name from the localized base text and the
                     // current node's children, so the validator accepts the new sibling without a
                     // clash.
@@ -1193,7 +1193,7 @@ namespace Ingress.Access
                         }
                     }
                     break;
-                case "TimeZone_Normal":
+                case "TimeZone":
                     sName = clsTreeViewHelper.NewNameFolder(clsFuncs.PopulateMultilangual(9843), MainWindow.YPMBulAOhq);
                     iNum = CreateTimeSet(sName);
                     // Time set id = 0
@@ -1227,7 +1227,7 @@ namespace Ingress.Access
                 // here.
                 case "TimeZone_Holiday":
                     break;
-                case "Verify_Type_Item":
+                case "Verify_Type":
                     sName = clsTreeViewHelper.NewNameFolder(clsFuncs.PopulateMultilangual(9622), MainWindow.YPMBulAOhq);
                     iNum = CreateVerifyType(sName);
                     if (iNum != 0)

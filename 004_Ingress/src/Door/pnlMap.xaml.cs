@@ -1189,7 +1189,7 @@ namespace Ingress.Door
                 string visualMapName = txtName.Text.Trim();
                 TreeViewItem tvi = MainWindow.YPMBulAOhq;
                 tvi.Header = clsGeneralFunction.FormatHeaderName("VisualMap", visualMapName);
-                tvi.Tag = (object[])new object[] { MainWindow.selectedVisualMapID.ToString(), visualMapName, "VisualMap", "" };
+                tvi.Tag = (object[])new object[] { MainWindow.selectedVisualMapID.ToString(), visualMapName, "VisualMap", "VisualMap" };
             }
             catch
             {

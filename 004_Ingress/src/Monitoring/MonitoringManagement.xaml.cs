@@ -52,7 +52,7 @@ namespace Ingress.Monitoring
         {
             TreeViewItem node = new TreeViewItem();
             node.Header = sName;
-            node.Tag = new object[] { sVisualMapID, sName, "Map", "Map" };
+            node.Tag = new object[] { sVisualMapID, sName, "VisualMap", "VisualMap" };
             return node;
         }
 
@@ -77,7 +77,7 @@ namespace Ingress.Monitoring
                     mapGp.LoadUI(map);
                     MainWindow.layoutPanel_Inner.Content = mapGp;
                     break;
-                case "Map":
+                case "VisualMap":
                     MainWindow.selectedVisualMapID = clsCommon.ToInt(tag[0]);
                     if (map == null) map = new pnlMap();
                     map.LoadUI();
@@ -101,7 +101,7 @@ namespace Ingress.Monitoring
         public void RemoveVisualMap()
         {
             TreeViewItem node = MainWindow.YPMBulAOhq as TreeViewItem;
-            if (node == null || ((object[])node.Tag)[3].ToString() != "Map") return;
+            if (node == null || ((object[])node.Tag)[3].ToString() != "VisualMap") return;
             if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("&&Remove the visual map?;"), AppLib.IngressLib.SystemSettings.SoftwareName,
                 MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)
                 return;

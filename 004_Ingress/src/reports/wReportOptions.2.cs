@@ -90,7 +90,7 @@ namespace Ingress.reports
 							bool? flag = navigationService.IsAdmin;
 							// A null IsAdmin counts as not admin.
 							bool valueOrDefault = flag.GetValueOrDefault();
-							result = ((num | (valueOrDefault ? 1 : 0)) != 0 ? 1 : 0);
+							result = ((num | (valueOrDefault ? 1 : 0)) == 0 ? 1 : 0);
 						}
 					}
 					else

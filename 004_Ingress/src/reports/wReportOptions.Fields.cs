@@ -11,25 +11,25 @@ namespace Ingress.reports
     public partial class wReportOptions
     {
         // The schedule being edited ("" for a new one), the template it copies, the row a report hands over.
-        private string schedulerId = string.Empty;
-        private string reportSchedulerID = string.Empty;
-        private string iReportID = string.Empty;
-        private DataTable dtReportTemplate = null;
+        private string schedulerId { get => MI91ik729Wo; set => MI91ik729Wo = value; }
+        private string reportSchedulerID => MI91ik729Wo;
+        private string iReportID => MI91ik729Wo;
+        private DataTable dtReportTemplate => dtData;
         private DataTable dtData = null;
         private List<ReportModel> objAllReports = new List<ReportModel>();
 
         // E-mail of the schedule.
         private objReportOptions emailSetting = new objReportOptions();
-        private List<objEmail> emailList = new List<objEmail>();
-        private List<objEmail> otherEmailList = new List<objEmail>();
-        private ObservableCollection<objEmail> chkRecipient = new ObservableCollection<objEmail>();
-        private ObservableCollection<objEmail> chkCC = new ObservableCollection<objEmail>();
+        private ObservableCollection<objEmail> emailList => _listEmail;
+        private ObservableCollection<objEmail> otherEmailList => _listEmail_CC;
+        private ObservableCollection<objEmail> chkRecipient => _listEmail;
+        private ObservableCollection<objEmail> chkCC => _listEmail_CC;
         private ObservableCollection<objEmail> _listEmail = new ObservableCollection<objEmail>();
         private ObservableCollection<objEmail> _listEmail_CC = new ObservableCollection<objEmail>();
-        private string sEmailSubject = string.Empty;
-        private string sEmailMessage = string.Empty;
-        private string FZg1iGmAcCY = string.Empty;
-        private string SZM1iBjeKRi = string.Empty;
+        private string sEmailSubject { get => emailSetting.email_subject; set => emailSetting.email_subject = value; }
+        private string sEmailMessage { get => emailSetting.email_body; set => emailSetting.email_body = value; }
+        private string FZg1iGmAcCY => sEmailSubject;
+        private string SZM1iBjeKRi => sEmailMessage;
 
         // Export.
         private objExportOptions exportOptions = new objExportOptions();
@@ -47,36 +47,49 @@ namespace Ingress.reports
         private string Chinese = "Chinese";
 
         // Filters: selections, their lists, texts and tooltips.
-        private bool isUserSelection = false;
+        private bool isUserSelection { get => IsUserSelection; set => IsUserSelection = value; }
         private bool IsUserSelection = false;
         private bool IsAllUser = false;
         private bool IsAllDevice = false;
         private bool IsAllDoor = false;
         private bool IsAllEvent_Ingressus = false;
         private bool IsAllEvent_StandAlone = false;
-        private bool all_dept, all_device, all_door, all_ingressusEvents_query, all_leavetype, all_roster, all_schedule, all_systemEvents_query, all_zone, include_subdept;
+        private bool all_ingressusEvents_query, all_leavetype, all_systemEvents_query, all_zone;
+        private bool all_dept { get => IsAllUser; set => IsAllUser = value; }
+        private bool include_subdept { get => IsUserSelection; set => IsUserSelection = value; }
+        private bool all_device { get => IsAllDevice; set => IsAllDevice = value; }
+        private bool all_door { get => IsAllDoor; set => IsAllDoor = value; }
+        private bool all_roster { get => G4114IKJ6jg; set => G4114IKJ6jg = value; }
+        private bool all_schedule { get => JMM145URgiP; set => JMM145URgiP = value; }
         private DataTable dtUser = new DataTable();
         private DataTable dtUserDept = new DataTable();
-        private DataTable dtDepartment = new DataTable();
+        private DataTable dtDepartment { get => dtUserDept; set => dtUserDept = value; }
         private DataTable dtDoor = new DataTable();
-        private DataTable dt_Door, dt_LeaveType, dt_Roster, dt_Schedule, dt_Zone;
+        private DataTable dt_LeaveType, dt_Zone;
+        private DataTable dt_Door { get => dtDoor; set => dtDoor = value; }
+        private DataTable dt_Roster { get => cdt149INXAJ; set => cdt149INXAJ = value; }
+        private DataTable dt_Schedule { get => R0F14KgxKwW; set => R0F14KgxKwW = value; }
         private DataTable cdt149INXAJ = new DataTable();
         private DataTable R0F14KgxKwW = new DataTable();
         private Dictionary<string, string> V6Q14qMFGJM = new Dictionary<string, string>();
         private Dictionary<string, string> JjQ14MS3huw = new Dictionary<string, string>();
-        private DataTable Iru148KBuFc = new DataTable();
+        private DataTable Iru148KBuFc => dtDoor;
         private DataTable XTE14AoJnV2 = new DataTable();
         private DataTable t1d14SwoKGd = new DataTable();
-        private DataTable FqY14tFHeev = new DataTable();
-        private DataTable jpk14EFV2md = new DataTable();
+        private DataTable FqY14tFHeev => dtUser;
+        private DataTable jpk14EFV2md => dtUserDept;
         private Dictionary<string, string> dicivtDevice = new Dictionary<string, string>();
         private Dictionary<string, string> dicisaDevice = new Dictionary<string, string>();
         private Dictionary<string, string> dictEvent = new Dictionary<string, string>();
         private Dictionary<string, string> dictEvent2 = new Dictionary<string, string>();
-        private bool G4114IKJ6jg, JMM145URgiP, Spb14dl1LsQ, ptw14umJr8C, Mkh14snFFBK, QTW14gkIXGA, Xg314yN92tg, iVk14Px8CIo, qZZ14lbSIdr, y1Y14Od9UVP;
+        private bool G4114IKJ6jg, JMM145URgiP, Spb14dl1LsQ, ptw14umJr8C, qZZ14lbSIdr, y1Y14Od9UVP;
+        private bool Mkh14snFFBK => IsAllUser;
+        private bool QTW14gkIXGA => IsUserSelection;
+        private bool Xg314yN92tg => IsAllDevice;
+        private bool iVk14Px8CIo => IsAllDoor;
         private string SelectedDevice = string.Empty;
         private string SelectedEvent = string.Empty;
-        private string deviceIDs = string.Empty;
+        private string deviceIDs { get => sIVTDevice_SN; set => sIVTDevice_SN = value; }
         private string device_filters = string.Empty;
         private string lookup_txtAll_Text = string.Empty;
         private string rDataDoor = string.Empty, rDataLeaveType = string.Empty, rDataRoster = string.Empty, rDataSchedule = string.Empty, rDataZone = string.Empty;
@@ -90,7 +103,8 @@ namespace Ingress.reports
         private string sEventType = string.Empty, sEventTypeIndex = string.Empty, sEventType_All = string.Empty, sEventType_hint = string.Empty;
         private string sFullName = string.Empty, sFullName_hint = string.Empty, sUserIDList = string.Empty, sUserListName = string.Empty;
         private string sUserDeptList = string.Empty, sUserDeptName = string.Empty, sUserDeptName_hint = string.Empty;
-        private string IHO1ki0ZTJX, IP51kCN3twU, KjX1kwNfscW, VEB1ko4VclN, XOG1im7c90n, Xfx1kBfdwLX, dh31kxaEcyF, fYt1kpVLLM8, g2F1kkZrqpY, gR91k2Xaetx, mmJ1kG5klAy, w6n1kZmDkkr, wg41kjXHsFk, yhV1iJvMwyT;
+        private string IHO1ki0ZTJX, IP51kCN3twU, KjX1kwNfscW, VEB1ko4VclN, XOG1im7c90n, Xfx1kBfdwLX, dh31kxaEcyF, fYt1kpVLLM8, g2F1kkZrqpY, gR91k2Xaetx, mmJ1kG5klAy, w6n1kZmDkkr, wg41kjXHsFk;
+        private string yhV1iJvMwyT => sIVTDevice_SN;
         private string advancedFilter1 = string.Empty, advancedFilter2 = string.Empty;
 
         // Options.
