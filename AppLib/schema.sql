@@ -1022,6 +1022,8 @@ CREATE TABLE IF NOT EXISTS hrselection (
   Category VARCHAR(50) NOT NULL DEFAULT '',
   Name VARCHAR(200) NOT NULL
 );
+-- The pay types (winAddRead's codes).
+INSERT IGNORE INTO hrselection (id, SelectionType, Name) VALUES (1, 'PayType', 'Daily'), (2, 'PayType', 'Hourly');
 
 -- Pay rate of a user for a work code (job costing).
 CREATE TABLE IF NOT EXISTS remarkuserrate (

@@ -7,10 +7,10 @@ namespace AppLib.Data
 {
     public static partial class Function
     {
-        /// <summary>All access groups, by name.</summary>
+        /// <summary>"(None)" (ID 0), then all access groups, by name.</summary>
         public static List<AccessGroupSelection> List_GetAllAccess()
         {
-            List<AccessGroupSelection> list = new List<AccessGroupSelection>();
+            List<AccessGroupSelection> list = new List<AccessGroupSelection> { new AccessGroupSelection { accessName = "(None)" } };
             using (DataTable dt = clsCommon.SQLDataTable("SELECT AccessGroupID, Name FROM accessgroup ORDER BY Name"))
             {
                 foreach (DataRow row in dt.Rows)

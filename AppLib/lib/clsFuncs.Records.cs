@@ -136,7 +136,7 @@ namespace AppLib.lib
         /// <summary>The company's country.</summary>
         public static string GetCountryName()
         {
-            return GetCompanyInfoField("country_name");
+            return GetCompanyInfoField("Country");
         }
 
         /// <summary>The company's time zone.</summary>

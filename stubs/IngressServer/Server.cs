@@ -112,6 +112,8 @@ namespace IngressServer
                 case "REQUESTDBCONFIG":
                     string type = DatabaseName();
                     return connectionString == string.Empty || type == null ? "13" : DatabaseManagement.Encrypt(connectionString + Strings.Wntdelw1zhZ + type);
+                case "GETSERVERDATETIME":
+                    return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 case "CHECKMULTILOGIN":
                 case "LOGIN":
                     return "11";

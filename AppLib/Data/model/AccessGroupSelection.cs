@@ -6,7 +6,7 @@ namespace AppLib.Data.model
     {
         public int accessLic { get; set; }
         public string accessName { get; set; }
-        public int Acc_Timezone_ID { get { return accessLic; } }
+        public string Acc_Timezone_ID { get { return accessLic == 0 ? accessName : accessLic.ToString(); } }
         public string NAME { get { return accessName; } }
     }
 }

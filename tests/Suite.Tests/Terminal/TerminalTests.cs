@@ -284,16 +284,33 @@ namespace Suite.Tests.Terminal
             }
         }
 
-        [Fact]
-        public void AStartWhoseActivationCannotBeVerifiedShowsTheServersTime()
+        /// <summary>Starts the terminal as paired software (FaceDatabase.pam) whose Server.config names a server on that port.</summary>
+        private static void StartPaired(int port, Action<Form1> run)
         {
             string pairing = Application.StartupPath + "\\FaceDatabase.pam", config = AppDomain.CurrentDomain.BaseDirectory + "Server.config", address = Path.GetTempFileName();
-            var server = new TcpListener(IPAddress.Loopback, 0);
-            server.Start();
-            File.WriteAllText(address, "ip=127.0.0.1\r\nport=" + ((IPEndPoint)server.LocalEndpoint).Port);
+            File.WriteAllText(address, "ip=127.0.0.1\r\nport=" + port);
             File.WriteAllText(config, "<configuration><appSettings><add key=\"ServerSettings\" value=\"" + address +
                 "\"/><add key=\"ByPass\" value=\"false\"/></appSettings></configuration>");
             File.WriteAllText(pairing, string.Empty);
+            try
+            {
+                using (var closer = new MessageBoxCloser())
+                using (Form1 terminal = StartTerminal())
+                    run(terminal);
+            }
+            finally
+            {
+                File.Delete(pairing);
+                File.Delete(config);
+                File.Delete(address);
+            }
+        }
+
+        [Fact]
+        public void AStartWhoseActivationCannotBeVerifiedShowsTheServersTime()
+        {
+            var server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
             Task.Run(() =>
             {
                 using (TcpClient client = server.AcceptTcpClient())
@@ -304,16 +321,35 @@ namespace Suite.Tests.Terminal
             });
             try
             {
-                using (var closer = new MessageBoxCloser())
-                using (Form1 terminal = StartTerminal())
-                    Assert.Equal("03/02/2001 / Saturday", Field<Label>(terminal, "lblDate").Text);
+                StartPaired(((IPEndPoint)server.LocalEndpoint).Port, terminal => Assert.Equal("03/02/2001 / Saturday", Field<Label>(terminal, "lblDate").Text));
             }
             finally
             {
-                File.Delete(pairing);
-                File.Delete(config);
-                File.Delete(address);
                 server.Stop();
+            }
+        }
+
+        [Fact]
+        public void APairedTerminalStartedWithTheServerStandInShowsTodayAndPunchesNow()
+        {
+            var server = new IngressServer.Server("127.0.0.1", 0, string.Empty, DatabaseType.MySQL);
+            server.Start();
+            try
+            {
+                StartPaired(server.Port, terminal =>
+                {
+                    terminal.Show();
+                    Assert.Equal(DateTime.Now.ToString("dd/MM/yyyy") + " / " + DateTime.Now.DayOfWeek, Field<Label>(terminal, "lblDate").Text);
+                    Call(terminal, "SelectMode2");
+                    Call(terminal, "VerifyUser", Template);
+                });
+                Assert.InRange((DateTime.Now - clsCommon.ToDateTime(Sql("SELECT checktime FROM auditdata WHERE userid = @id", "@id", EmployeeID).Rows[0][0])).TotalSeconds, -5, 60);
+            }
+            finally
+            {
+                server.Stop();
+                Sql("DELETE FROM auditdata WHERE userid = @id", "@id", EmployeeID);
+                Sql("DELETE FROM devicetransactionlog WHERE userid = @id", "@id", EmployeeID);
             }
         }
     }

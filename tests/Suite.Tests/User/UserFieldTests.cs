@@ -254,6 +254,35 @@ namespace Suite.Tests.User
         }
 
         [Fact]
+        public void NewUsersAreStoredWithThePayTypeAndTheAccessGroupPickedOrNone()
+        {
+            UseDatabase();
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@a"] = "956001", ["@b"] = "956002" };
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO accessgroup (AccessGroupID, Name) VALUES (956001, 'G956001'), (956002, 'G956002')");
+                // AddNewUser's combos (first items; then group G956002), winAddNew's Add, pnlUser's load.
+                foreach (string user in new[] { "956001", "956002" })
+                {
+                    var access = AppLib.Data.Function.List_GetAllAccess();
+                    string sAccess = "nil", picked = (user == "956001" ? access[0] : access.Find(a => a.NAME == "G956002")).Acc_Timezone_ID.ToString();
+                    if (picked != "(None)")
+                        clsSQL.Access_CreateAccessGroup_User(sAccess = picked, clsSQL.Access_AccessGroup_GetSingleRecord(picked, "MonitorID"), user);
+                    Assert.True(clsSQL.User_AddNewUser(new AppLib.model.ObjUser { sUserID = user, sPayType = clsFuncs.List_GetPayType()[0].PayTypeID.ToString() }, ""));
+                    Assert.True(AppLib.Data.Function.User_AddNewUserInfo(new AppLib.model.ObjUserInfo { sUserID = user }, "", sAccess, "", ""));
+                    Assert.Equal("1", clsFuncs.GetSingleUserInformation(user).Rows[0]["isPayType"].ToString());
+                    Assert.Equal(user == "956001" ? "(None)" : "G956002", access.Find(a => a.accessLic == clsCommon.ToInt(clsSQL.UserInfo_GetSingleRecord(user, "Access"))).NAME);
+                }
+            }
+            finally
+            {
+                foreach (string table in new[] { "users", "userinfo", "accessgroup_user" })
+                    clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID IN (@a, @b)", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM accessgroup WHERE AccessGroupID IN (@a, @b)", p);
+            }
+        }
+
+        [Fact]
         public void SuspensionTickedOnThePanelIsStoredAndClearedWhenUnticked()
         {
             UseDatabase();
