@@ -42,15 +42,15 @@ namespace AppLib.lib
         /// cameras name), status (its state code, 255 when normal), doorstatus (its state) and
         /// hascamera; doorName, doorgroupID and IconPath (none) as the door picker (DoorTree) reads
         /// them; DOOR_GROUP (its group's Door_Group_LEVEL_ID, ROOT_GROUP_ID for none) and DOOR_TYPE as
-        /// the reports' door picker (wDoor) reads them. The door list holds no per-role list, so
-        /// isMaster gives the same doors.
+        /// the reports' door picker (wDoor) reads them; logtype (none kept) as the door list's alarm tick
+        /// reads it. The door list holds no per-role list, so isMaster gives the same doors.
         /// </summary>
         public static DataTable GetAllDoor(bool isMaster = false)
         {
             return clsCommon.SQLDataTable("SELECT d.DoorID AS id, d.DoorID AS doorid, d.DoorName AS name, d.DoorName AS description, d.DoorGroupID AS parentgroup, " +
                 "d.DoorType AS doortype, d.DoorType AS waccess, d.DoorID AS ioaddress, COALESCE(s.StatusCode, 255) AS status, COALESCE(s.Status, '') AS doorstatus, " +
                 "CASE WHEN EXISTS (SELECT 1 FROM camera c WHERE c.DoorID = d.DoorID) THEN 'True' ELSE 'False' END AS hascamera, " +
-                "d.DoorName AS doorName, d.DoorGroupID AS doorgroupID, '' AS IconPath, " + WDoorColumns +
+                "d.DoorName AS doorName, d.DoorGroupID AS doorgroupID, '' AS IconPath, NULL AS logtype, " + WDoorColumns +
                 "FROM door d LEFT JOIN doorstate s ON s.DoorID = d.DoorID ORDER BY d.DoorName");
         }
 
@@ -154,15 +154,17 @@ namespace AppLib.lib
         /// <summary>
         /// Events of one source in [dateFrom, dateTo), newest first, in the columns of the log
         /// grid: rowNumber, Time, Times, RealTime, Flag, DeviceID, Bit5, InOut, Description,
-        /// Event Type, UserID, CardNo, CameraID, Cam.
+        /// Event Type, UserID, CardNo, CameraID, Cam, DoorName (the device's), UserName; any may be
+        /// null, as the grid merges them with the other logs' rows.
         /// </summary>
         private static DataTable MonitoringEventLog(string sSource, string dateFrom, string dateTo, string sDevices, string sEvents, string sCards)
         {
             Dictionary<string, object> p = Params("@source", sSource, "@from", clsCommon.ToDateTime(dateFrom), "@to", clsCommon.ToDateTime(dateTo));
             DataTable dt = clsCommon.SQLDataTable("SELECT '' AS rowNumber, e.eventtime AS Time, '' AS Times, '' AS RealTime, e.flag AS Flag, e.deviceid AS DeviceID, e.bit5 AS Bit5, " +
-                "'' AS InOutState, e.description AS Description, e.description AS EventType, e.userid AS UserID, e.cardno AS CardNo, e.cameraid AS CameraID, '' AS Cam " +
-                "FROM eventlog e WHERE e.source = @source AND e.eventtime >= @from AND e.eventtime < @to AND " + MonitorInList("e.deviceid", sDevices, p, "d") +
+                "'' AS InOutState, e.description AS Description, e.description AS EventType, e.userid AS UserID, e.cardno AS CardNo, e.cameraid AS CameraID, '' AS Cam, d.DeviceName AS DoorName, u.Name AS UserName " +
+                "FROM eventlog e LEFT JOIN device d ON d.DeviceID = e.deviceid LEFT JOIN users u ON u.UserID = e.userid WHERE e.source = @source AND e.eventtime >= @from AND e.eventtime < @to AND " + MonitorInList("e.deviceid", sDevices, p, "d") +
                 " AND " + MonitorInList("e.eventtype", sEvents, p, "e") + " AND " + MonitorInList("e.cardno", sCards, p, "c") + " ORDER BY e.eventtime DESC", p);
+            foreach (DataColumn c in dt.Columns) { c.AllowDBNull = true; c.MaxLength = -1; }
             dt.Columns["EventType"].ColumnName = "Event Type";
             dt.Columns["InOutState"].ColumnName = "InOut";
             return dt;
@@ -200,9 +202,10 @@ namespace AppLib.lib
         {
             Dictionary<string, object> p = Params("@from", clsCommon.ToDateTime(dateFrom), "@to", clsCommon.ToDateTime(dateTo));
             DataTable dt = clsCommon.SQLDataTable("SELECT '' AS rowNumber, t.logtime AS Time, '' AS Times, '' AS RealTime, 'S' AS Flag, d.DeviceID AS DeviceID, d.DeviceID AS ReaderID, " +
-                "t.verifytype AS VerifyMode, t.serialno AS SN, '' AS InOutState, t.description AS Description, t.description AS EventType, t.userid AS UserID, t.cardno AS CardNo, '' AS CameraID, '' AS Cam " +
-                "FROM devicetransactionlog t LEFT JOIN device d ON d.SerialNo = t.serialno WHERE t.logtime >= @from AND t.logtime < @to AND " + MonitorInList("d.DeviceID", sDevices, p, "d") +
+                "t.verifytype AS VerifyMode, t.serialno AS SN, '' AS InOutState, t.description AS Description, t.description AS EventType, t.userid AS UserID, t.cardno AS CardNo, '' AS CameraID, '' AS Cam, d.DeviceName AS DoorName, u.Name AS UserName " +
+                "FROM devicetransactionlog t LEFT JOIN device d ON d.SerialNo = t.serialno LEFT JOIN users u ON u.UserID = t.userid WHERE t.logtime >= @from AND t.logtime < @to AND " + MonitorInList("d.DeviceID", sDevices, p, "d") +
                 " AND " + MonitorInList("t.status", sEvents, p, "e") + " AND " + MonitorInList("t.cardno", sCards, p, "c") + " ORDER BY t.logtime DESC", p);
+            foreach (DataColumn c in dt.Columns) { c.AllowDBNull = true; c.MaxLength = -1; }
             dt.Columns["ReaderID"].ColumnName = "Reader. ID";
             dt.Columns["EventType"].ColumnName = "Event Type";
             dt.Columns["InOutState"].ColumnName = "InOut";
@@ -213,10 +216,11 @@ namespace AppLib.lib
         public static DataTable GetMonitoringBRASARIXTransaction(string dateFrom, string dateTo, string sEvents, string sCards)
         {
             Dictionary<string, object> p = Params("@from", clsCommon.ToDateTime(dateFrom), "@to", clsCommon.ToDateTime(dateTo));
-            DataTable dt = clsCommon.SQLDataTable("SELECT '' AS rowNumber, a.checktime AS Time, '' AS Times, '' AS RealTime, 'B' AS Flag, '' AS DeviceID, a.serialno AS SN, '' AS InOutState, " +
-                "a.memo AS Description, a.checktype AS EventType, a.userid AS UserID, u.CardNo AS CardNo, '' AS CameraID, '' AS Cam " +
+            DataTable dt = clsCommon.SQLDataTable("SELECT '' AS rowNumber, a.checktime AS Time, '' AS Times, '' AS RealTime, 'B' AS Flag, CAST(NULL AS SIGNED) AS DeviceID, a.serialno AS SN, '' AS InOutState, " +
+                "a.memo AS Description, a.checktype AS EventType, a.userid AS UserID, u.CardNo AS CardNo, '' AS CameraID, '' AS Cam, u.Name AS UserName " +
                 "FROM auditdata a LEFT JOIN users u ON u.UserID = a.userid WHERE a.checktime >= @from AND a.checktime < @to AND " + MonitorInList("u.CardNo", sCards, p, "c") +
                 " ORDER BY a.checktime DESC", p);
+            foreach (DataColumn c in dt.Columns) { c.AllowDBNull = true; c.MaxLength = -1; }
             dt.Columns["EventType"].ColumnName = "Event Type";
             dt.Columns["InOutState"].ColumnName = "InOut";
             return dt;

@@ -151,7 +151,7 @@ namespace Ingress.Monitoring
             {
                 using (DataTable doors = clsFuncs.GetAllDoor(false))
                 {
-                    string statusFilter = string.IsNullOrEmpty(oTY1KUa7o3J) ? " (1=1) " : oTY1KUa7o3J;
+                    string statusFilter = string.IsNullOrEmpty(oTY1KUa7o3J) || checkAll.IsChecked == true ? " (1=1) " : oTY1KUa7o3J;
                     string doorFilter = string.IsNullOrEmpty(DpJ1KNJEFaV) ? " (1=1) " : DpJ1KNJEFaV;
                     DataRow[] rows = doors.Select("(" + statusFilter + ") AND (" + doorFilter + ")");
                     HashSet<string> shown = new HashSet<string>(rows.Select(r => r["id"].ToString()));

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
@@ -33,6 +34,33 @@ namespace Suite.Tests.Monitoring
             }
             clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE deviceid = @device", new Dictionary<string, object> { ["@device"] = device });
             clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DeviceID = @device", new Dictionary<string, object> { ["@device"] = device });
+        }
+
+        [Fact]
+        public void DoorListStatusTicksListTheirDoors()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorID, DoorName) VALUES (958001, 'Normal'), (958002, 'Fail'), (958003, 'Alarm')");
+            clsCommon.SQLUpdateCommand("INSERT INTO doorstate (DoorID, Status, StatusCode) VALUES (958002, 'Fail', 16), (958003, 'Alarm', 5)");
+            try
+            {
+                using (DataTable doors = clsFuncs.GetAllDoor(false))
+                {
+                    // pnlMonitor.GetCheckFilter's text for one tick (leading " OR " dropped) or All, selected as LoadGridDoorZone does.
+                    Func<string, string> listed = filter => string.Join(",", doors.Select("(" + filter + ") AND ( (1=1) )", "id")
+                        .Select(r => (int)r["id"]).Where(id => id > 958000 && id < 958004));
+                    Assert.Equal("958002,958003", listed((" OR status <> 255 " + " OR not(logtype in(275,274) AND status=255)").Remove(0, 4)));
+                    Assert.Equal("958002", listed(" OR status in(16,17) ".Remove(0, 4)));
+                    Assert.Equal("958001", listed(" OR status=255 ".Remove(0, 4)));
+                    Assert.Equal("958001,958002,958003", listed(" (1=1) "));
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM doorstate WHERE DoorID BETWEEN 958001 AND 958003");
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID BETWEEN 958001 AND 958003");
+            }
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
@@ -38,6 +39,42 @@ namespace Suite.Tests.Monitoring
                 Assert.True(dt.Select("DeviceID = " + (device + 1)).Length == 1);
 
             clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE deviceid IN (@device, @next)", new Dictionary<string, object> { ["@device"] = device, ["@next"] = device + 1 });
+        }
+
+        [Fact]
+        public void LogMergesControllerStandaloneAndTerminalEvents()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            var user = new Dictionary<string, object> { ["@user"] = "U958001" };
+            clsCommon.SQLUpdateCommand("INSERT INTO eventlog (eventtime, deviceid, eventtype, description, userid, cardno, bit5) VALUES ('2022-03-05 08:00:00', 958001, '7', 'Opened', @user, '958001', '1')", user);
+            clsCommon.SQLUpdateCommand("INSERT INTO devicetransactionlog (serialno, userid, verifytype, logtime, description) VALUES ('SN958001', @user, 1, '2022-03-05 09:00:00', 'Granted')", user);
+            clsCommon.SQLUpdateCommand("INSERT INTO auditdata (serialno, userid, checktime, checktype) VALUES ('SN958001', @user, '2022-03-05 10:00:00', 'I')", user);
+            try
+            {
+                // pnlMonitor's log table as its constructor makes it, merged with each read that has rows, as BuildGridLog does.
+                DataTable log = new DataTable();
+                foreach (string c in "ID M_Type_ID MonitorDeviceID SerialNumber Name Is_Monitoring Advanced Warning_Count Error_Count OK_Count Check_Time Column12".Split(' '))
+                    log.Columns.Add(c);
+                string from = clsCommon.ToDate(new DateTime(2022, 3, 5)), to = clsCommon.ToDate(new DateTime(2022, 3, 5).AddDays(1));
+                foreach (DataTable dt in new[] { clsFuncs.GetMonitoringIngressusEventLog(from, to, "", "", ""), clsFuncs.GetMonitoringStandAloneTransaction(from, to, "", "", ""),
+                    clsFuncs.GetMonitoringStandAloneDoorEventLog(from, to, "", ""), AppLib.Data.Function.GetMonitoringStandAloneStatus(from, to, "", ""),
+                    clsFuncs.GetMonitoringStandAloneDoorRemoteLog(from, to, "", ""), clsFuncs.GetMonitoringBRASARIXTransaction(from, to, "", "") })
+                    if (dt.Rows.Count > 0) log.Merge(dt);
+
+                // Sorted newest first into a new table, then numbered and stamped as BuildGridLog does.
+                DataTable shown = new DataView(log) { Sort = "Time DESC" }.ToTable();
+                foreach (DataRow r in shown.Rows) { r["rowNumber"] = (shown.Rows.IndexOf(r) + 1).ToString(); r["Times"] = r["Time"]; r["Cam"] = "FactoryMediaDisable"; }
+                DataRow[] rows = shown.Select("UserID = 'U958001'");
+                Assert.Equal(new[] { "I", "Granted", "Opened" }, rows.Select(r => r["Event Type"].ToString()));
+                Assert.Equal(new[] { "", "", "958001" }, rows.Select(r => r["DeviceID"].ToString()));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE userid = @user", user);
+                clsCommon.SQLUpdateCommand("DELETE FROM devicetransactionlog WHERE userid = @user", user);
+                clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid = @user", user);
+            }
         }
 
         [Fact]
