@@ -41,7 +41,7 @@ namespace Ingress
         // The nodes and IDs kept between screens.
         internal static TreeViewItem tviParent, tvDeviceInZone, pnlVisualMapDoor_TreeNode;
         internal static int iZoneID, nTVID, pnlMap_SelectedID, selectedVisualMapID;
-        internal static string selDeviceGroupIDString, currentParentFilterID;
+        internal static string selDeviceGroupIDString;
         // The device tree's selected node and its ID are the module's (YPMBulAOhq, KoEB5fXsgN).
         internal static TreeViewItem objOldSelectedTreeNode { get => YPMBulAOhq; set => YPMBulAOhq = value; }
         internal static TreeViewItem selDeviceGroup { get => YPMBulAOhq; set => YPMBulAOhq = value; }
@@ -53,6 +53,7 @@ namespace Ingress
         internal static int idDevice { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
         internal static TreeViewItem trNode { get => YPMBulAOhq; set => YPMBulAOhq = value; }
         internal static int trNodeID { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
+        internal static string currentParentFilterID => KoEB5fXsgN.ToString();
 
         // The door tree's selected node and its ID, as the door's device and camera pickers
         // (DeviceTree, wCamera) and the door group panel name them.

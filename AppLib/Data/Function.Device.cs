@@ -181,10 +181,10 @@ namespace AppLib.Data
             return dt;
         }
 
-        /// <summary>Records a device that was removed, with when.</summary>
+        /// <summary>Removes a device of a removed group (as DeviceFunc.RemoveDevice takes one out) and records it, with when.</summary>
         public static bool InsertDeletedDevice(string deviceID, string serialNo, string deviceName)
         {
-            return clsCommon.SQLUpdateCommand("INSERT INTO deleteddevice (DeviceID, SerialNo, DeviceName, DeletedOn) VALUES (@id, @sn, @name, @on)",
+            return clsFuncs.RemoveDeviceAndDeviceStatus(clsCommon.ToInt(deviceID)) && clsCommon.SQLUpdateCommand("INSERT INTO deleteddevice (DeviceID, SerialNo, DeviceName, DeletedOn) VALUES (@id, @sn, @name, @on)",
                 P("@id", clsCommon.ToInt(deviceID), "@sn", serialNo, "@name", deviceName, "@on", DateTime.Now));
         }
 

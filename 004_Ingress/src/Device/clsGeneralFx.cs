@@ -22,10 +22,10 @@ namespace Ingress
             AccessControlSystem
         }
 
-        /// <summary>The header of a device tree node: its image and its name.</summary>
+        /// <summary>The header of a device tree node: its image and its name (with the edit box its rename finds).</summary>
         public static object GenerateTreeViewHeader(string image, string text)
         {
-            return TreeViewHelpers.ControlInvoker.populateTreeViewMenu(text, image, false, false);
+            return Modules.TreeViewHelper.BuildTreeViewHeader(image, text);
         }
 
         public enum DeviceVendor
