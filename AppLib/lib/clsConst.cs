@@ -703,8 +703,8 @@ namespace AppLib.lib
 
         public static class ControlName
         {
-            public const string TreeNodeTextBlock = "TreeNodeTextBlock";
-            public const string TreeNodeTextBox = "TreeNodeTextBox";
+            public const string TreeNodeTextBlock = "txtBlockName1";
+            public const string TreeNodeTextBox = "textBlockEdit";
         }
 
         public static class DEVICE_TYPE

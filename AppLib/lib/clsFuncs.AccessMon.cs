@@ -76,12 +76,14 @@ namespace AppLib.lib
 
         #region Doors
 
-        /// <summary>The stored name of a node of the door tree (a door group when its node type says so, else a door).</summary>
+        /// <summary>The stored name of a node of the door tree, from the table its node type (Tag[3]) renames: door group, reader, door time zone, else door.</summary>
         public static string GetTreeNodeOriginalName(string sID, string sNodeType)
         {
-            bool isGroup = (sNodeType ?? string.Empty).IndexOf("group", System.StringComparison.OrdinalIgnoreCase) >= 0;
-            return clsCommon.SQLGetSingleRecord(isGroup ? "SELECT Name FROM doorgroup WHERE DoorGroupID = @id" : "SELECT DoorName FROM door WHERE DoorID = @id",
-                Params("@id", clsCommon.ToInt(sID))) ?? string.Empty;
+            string sql = sNodeType == clsConst.Rtree_DoorGroup ? "SELECT Name FROM doorgroup WHERE DoorGroupID = @id"
+                : sNodeType == clsConst.Rtree_SlaveUnit ? "SELECT ReaderName FROM doorslavereader WHERE ReaderID = @id"
+                : sNodeType == clsConst.Rtree_DoorTimezone || sNodeType == clsConst.Rtree_DoorTimezone_2 ? "SELECT Name FROM permenantdooropentimezone WHERE PermenantDoorOpenTimezone_ID = @id"
+                : "SELECT DoorName FROM door WHERE DoorID = @id";
+            return clsCommon.SQLGetSingleRecord(sql, Params("@id", clsCommon.ToInt(sID))) ?? string.Empty;
         }
 
         /// <summary>True when a door of the device is in an alarm state.</summary>

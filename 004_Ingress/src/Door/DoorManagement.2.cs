@@ -41,7 +41,7 @@ namespace Ingress.Door
 
                             StackPanel nodePanel = (StackPanel)MainWindow.YPMBulAOhq.Header;
 
-                            TextBox LblChangedNodeName = (TextBox)LogicalTreeHelper.FindLogicalNode(nodePanel, "tbHeaderText");
+                            TextBox LblChangedNodeName = (TextBox)LogicalTreeHelper.FindLogicalNode(nodePanel, "textBlockEdit");
                             // With hit testing off, clicks on the header reach the tree item
                             // instead of the textbox.
                             LblChangedNodeName.IsHitTestVisible = false;

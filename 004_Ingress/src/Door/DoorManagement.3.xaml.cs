@@ -114,8 +114,8 @@ namespace Ingress.Door
                     {
                         TreeViewItem node = new TreeViewItem();
                         node.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("calendar_exclude_weekend.png", r["DoorOpenTimezoneName"].ToString());
-                        // Timezone tags hold id, timezone type, "", then the holiday or time-zone kind.
-                        node.Tag = new object[] { r["PermenantDoorOpenTimezone_ID"].ToString(), r["TimezoneType"].ToString(), "", Glo.RowType.TIMEZONEHOLIDAY };
+                        // Timezone tags hold id, name, "", then the holiday or time-zone kind.
+                        node.Tag = new object[] { r["PermenantDoorOpenTimezone_ID"].ToString(), r["DoorOpenTimezoneName"].ToString(), "", Glo.RowType.TIMEZONEHOLIDAY };
                         node.ContextMenu = cmsHolidayTimezone;
                         node.ItemContainerStyle = treeStyle;
                         parentNode.Items.Add(node);
@@ -124,7 +124,7 @@ namespace Ingress.Door
                     {
                         TreeViewItem node = new TreeViewItem();
                         node.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("access_timezone.png", r["DoorOpenTimezoneName"].ToString());
-                        node.Tag = new object[] { r["PermenantDoorOpenTimezone_ID"].ToString(), r["TimezoneType"].ToString(), "", Glo.RowType.DOORCYCLE };
+                        node.Tag = new object[] { r["PermenantDoorOpenTimezone_ID"].ToString(), r["DoorOpenTimezoneName"].ToString(), "", Glo.RowType.DOORCYCLE };
                         node.ContextMenu = cmsTimezone;
                         node.ItemContainerStyle = treeStyle;
                         parentNode.Items.Add(node);

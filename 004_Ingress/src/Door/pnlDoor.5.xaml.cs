@@ -171,10 +171,10 @@ namespace Ingress.Door
         {
             try
             {
-                // Tag[3] marks the node kind. A "C" node is its own parent; any other node uses
+                // Tag[3] marks the node kind. A "door" node is its own parent; any other node uses
                 // its TreeViewItem parent. If the Tag is missing or the cast fails, the selected
                 // item itself is returned.
-                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "C")
+                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "door")
                     return MainWindow.YPMBulAOhq;
 
                 TreeViewItem item = MainWindow.YPMBulAOhq.Parent as TreeViewItem;
@@ -191,9 +191,9 @@ namespace Ingress.Door
         {
             try
             {
-                // A "C" or "N" node, or any failure, maps to MainWindow.KoEB5fXsgN. Otherwise the
+                // A "door" or "N" node, or any failure, maps to MainWindow.KoEB5fXsgN. Otherwise the
                 // parent's Tag[0] is read as an integer ID.
-                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "C" ||
+                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "door" ||
                     ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "N")
                 {
                     return MainWindow.KoEB5fXsgN;

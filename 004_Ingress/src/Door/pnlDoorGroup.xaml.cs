@@ -275,7 +275,7 @@ namespace Ingress.Door
         }
 
         /// <summary>
-        /// Walks the tree recursively. Tag[3] equal to "0" marks a node whose Tag[0] is compared
+        /// Walks the tree recursively. Tag[3] equal to "door" marks a node whose Tag[0] is compared
         /// with the door id. A match selects and shows that node, then swaps the dock content to
         /// the door detail panel. return leaves only the current level of the recursion.
         /// </summary>
@@ -283,7 +283,7 @@ namespace Ingress.Door
         {
             foreach (TreeViewItem item in parent.Items)
             {
-                if (((object[])item.Tag)[3].ToString().Equals("0"))
+                if (((object[])item.Tag)[3].ToString().Equals("door"))
                 {
                     if (((object[])item.Tag)[0].ToString().Equals(iddoor))
                     {

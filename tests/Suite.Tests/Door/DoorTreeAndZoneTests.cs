@@ -471,5 +471,46 @@ namespace Suite.Tests.Door
                 RemoveZonePanelRows(p);
             }
         }
+
+        [Fact]
+        public void ARefusedRenameRestoresTheNameStoredForItsNodeType()
+        {
+            var p = new Dictionary<string, object> { ["@id"] = 953001 };
+            clsCommon.SQLUpdateCommand("INSERT INTO doorgroup (DoorGroupID, Name) VALUES (@id, 'G953001')", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorID, DoorName) VALUES (@id, 'D953001')", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO permenantdooropentimezone (PermenantDoorOpenTimezone_ID, Name) VALUES (@id, 'T953001')", p);
+            try
+            {
+                // DoorManagement.3's GetRenameNodeOriginalName passes the node's Tag[0] and Tag[3] as the tree writes them.
+                Assert.Equal("G953001", clsFuncs.GetTreeNodeOriginalName("953001", global::Ingress.Glo.RowType.DOORGROUP));
+                Assert.Equal("T953001", clsFuncs.GetTreeNodeOriginalName("953001", global::Ingress.Glo.RowType.DOORCYCLE));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM doorgroup WHERE DoorGroupID = @id", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @id", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM permenantdooropentimezone WHERE PermenantDoorOpenTimezone_ID = @id", p);
+            }
+        }
+
+        [Fact]
+        public void ADoorNodesPanelReadsThatDoor()
+        {
+            var p = new Dictionary<string, object> { ["@g"] = 953010, ["@d"] = 953550 };
+            clsCommon.SQLUpdateCommand("INSERT INTO doorgroup (DoorGroupID, Name) VALUES (@g, 'G953010')", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorID, DoorName, DoorGroupID) VALUES (@d, 'D953550', @g)", p);
+            try
+            {
+                // The door node's Tag[0] (a click's KoEB5fXsgN) is what pnlDoor.GetParentItemID gives for Tag[3] "door".
+                string id = Assert.Single(clsFuncs.GetAllDoorByDoorGroup("953010").Rows.Cast<DataRow>())["DoorID"].ToString();
+                Assert.Equal("D953550", Assert.Single(clsFuncs.GetDoorDetails(id).Rows.Cast<DataRow>())["DoorName"].ToString());
+                Assert.Single(clsFuncs.GetDoorSettings(id).Rows.Cast<DataRow>());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @d", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM doorgroup WHERE DoorGroupID = @g", p);
+            }
+        }
     }
 }
