@@ -139,14 +139,14 @@ namespace AppLib.lib
         /// each further shift of its plan (AttendanceAlgorithm.GetCurrentSchedule of the day, a day without
         /// one keeping the day before's; a run of one day starts from the shifts handed in) its row
         /// too (ShiftNo 1, 2) with its schedule, and each shift the punches that PunchShift gives it
-        /// (the slots of the day's other shifts' punches emptied); the day's rows of other shifts go.
+        /// (the slots of the day's other shifts' punches emptied); the day's rows of other shifts, and its older In/Out slots, go.
         /// </summary>
         public static void RegenerateAttendanceSheet(DataTable dtSchedule, DataTable dtRosterDetails, DataTable dtRoster, DataTable dtAttn, DataTable dtPlanner, DataTable dtAuditData,
             object objUser, DateTime dStart, DateTime dEnd, int[] iSche, bool isKeepModified)
         {
             DataRow drUser = objUser as DataRow;
             string sUserID = drUser == null ? Convert.ToString(objUser) : (drUser.Table.Columns.Contains("UserID") ? drUser["UserID"] : drUser[0]).ToString();
-            DateTime dIssue = DateOf(drUser, "issueDate", DateTime.MinValue), dExpiry = DateOf(drUser, "expiryDate", DateTime.MaxValue);
+            DateTime dIssue = DateOf(drUser, "issueDate", DateOf(drUser, "dtValidFrom", DateTime.MinValue)), dExpiry = DateOf(drUser, "expiryDate", DateOf(drUser, "dtValidTo", DateTime.MaxValue));
             int[] plan = dStart.Date == dEnd.Date ? iSche : null;
             foreach (DateTime day in EachDay(dStart.Date, dEnd.Date))
             {
@@ -168,6 +168,7 @@ namespace AppLib.lib
                     if (r["userid"].ToString() == sUserID && (t.Date == day || t.Date == day.AddDays(1)) && AttendanceAlgorithm.AttendDay(sUserID, t, null, null, dtPlanner) == day) punches.Add(t);
                 }
                 punches.Sort();
+                clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = @userid AND WorkDate = @workdate AND (Name LIKE 'In_' OR Name LIKE 'Out_')", Params("@userid", sUserID, "@workdate", day));
                 for (int shift = 0; shift < shifts.Count; shift++)
                 {
                     List<DateTime> own = punches.Where(t => shifts.Count == 1 || PunchShift(shifts, day, t) == shift).ToList();
@@ -230,7 +231,7 @@ namespace AppLib.lib
             }
         }
 
-        /// <summary>Regenerates one day of the user's sheet, from the user's attendance records of that day.</summary>
+        /// <summary>Regenerates one day of the user's sheet, from the user's attendance records of that day (and of the morning after).</summary>
         public static void RegenerateAttendanceSheet(DataTable dtSchedule, DataTable dtRosterDetails, DataTable dtRoster, DataTable dtAttn, DataTable dtPlanner,
             string sUserID, DateTime dDate, int[] iSche, bool isKeepModified)
         {

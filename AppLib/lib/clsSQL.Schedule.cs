@@ -563,11 +563,11 @@ namespace AppLib.lib
                 P("@from", from.Date, "@to", to.Date)), "UserID", "WorkDate", "ShiftNo");
         }
 
-        /// <summary>The user's attendance records (punches) from the start of one date to the end of another.</summary>
+        /// <summary>The user's attendance records (punches) from the start of one date to the end of the day after another (the morning that ends its night shift).</summary>
         public static DataTable AttnSheet_GetAuditData(string userID, DateTime from, DateTime to)
         {
             return clsCommon.SQLDataTable("SELECT * FROM auditdata WHERE userid = @userid AND checktime >= @from AND checktime < @to ORDER BY checktime",
-                P("@userid", userID, "@from", from.Date, "@to", to.Date.AddDays(1)));
+                P("@userid", userID, "@from", from.Date, "@to", to.Date.AddDays(2)));
         }
 
         /// <summary>

@@ -625,6 +625,95 @@ namespace Suite.Tests.Attendance
             finally { clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", P("@u", user)); }
         }
 
+        [Fact]
+        public void ANewUsersSheetFromTheAddScreenStartsOnTheIssueDate()
+        {
+            Connect();
+            string sche = "955541", user = "AT95541", roster = "AT95541";
+            DateTime start = new DateTime(2026, 12, 1), end = new DateTime(2026, 12, 31), issue = new DateTime(2026, 12, 10);
+            try
+            {
+                // The user's roster gives 08:00-17:00 every day of December; punches 08:00 and 17:00 on the 5th and the 11th.
+                Assert.True(clsSQL.Schedule_Create(sche, "Day", "", 0));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "sche_in", "sche_out" }, new[] { "480", "1020" }));
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DutyGroup) VALUES (@u, @u, @u)", P("@u", user)));
+                foreach (DateTime d in clsFuncs.EachDay(start, end)) Assert.True(clsSQL.Roster_Calendar_UpdateMultiRecord(roster, d, "s" + d.Day + "='" + sche + "'"));
+                foreach (string t in new[] { "05 08:00", "05 17:00", "11 08:00", "11 17:00" })
+                    Assert.True(clsSQL.AuditData_Create("SN7", user, "1", "2026-12-" + t + ":00", "0", "0", "", "", ""));
+
+                // winAddNew's AddAttendanceRow over the period: its user row, its loop from the issue date, the regenerate, the recalculation.
+                DataTable users = new DataTable();
+                foreach (string c in new[] { "UserID", "DutyGroup", "PayClass", "dtValidFrom", "dtValidTo" }) users.Columns.Add(c);
+                DataRow row = users.Rows.Add(user, roster, "", issue.ToString(), issue.AddYears(1).ToString());
+                int[] iSche = new int[1];
+                bool[] existed = new bool[3];
+                bool open = false;
+                using (DataTable all = clsSQL.Roster_All_Get(roster), sches = clsSQL.Sche_All_Get(), planner = clsSQL.Planner_Get(start, end), attn = clsSQL.Attn_Get_Sche(start, end))
+                {
+                    foreach (DateTime d in clsFuncs.EachDay(issue, end))
+                    {
+                        iSche = AttendanceAlgorithm.GetCurrentSchedule(user, d, all, users, planner, attn, iSche, ref existed, ref open);
+                        clsFuncs.CreateNewAttendanceRow(all, planner, users, attn, user, d, iSche, false, existed, open);
+                    }
+                    clsFuncs.RegenerateAttendanceSheet(sches, all, users, clsSQL.Attn_Get(user, start, end), planner, clsSQL.AttnSheet_GetAuditData(user, start, end), row, start, end, iSche, false);
+                    DataTable sheet = clsSQL.Attn_Get(user, start, end);
+                    foreach (DateTime d in clsFuncs.EachDay(issue, end)) clsFuncs.ReCalculateAttendanceSheet(sches, all, users, sheet, planner, user, d, iSche, false);
+                }
+                // The 10th to the 31st: 22 days, none before; the 11th's 08:00-17:00 are its 9:00.
+                Assert.Equal(22, clsSQL.Attn_Get(user, start, end).Rows.Count);
+                Assert.Equal(new object[] { "08:00", "17:00", "9:00" }, Values(clsSQL.Attn_Get(user, issue.AddDays(1), issue.AddDays(1)).Rows[0], "In1", "Out1", "WorkHour"));
+            }
+            finally
+            {
+                foreach (string table in new[] { "attendancesheet", "auditdata", "users" })
+                    clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @u", P("@u", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM rostercalendar WHERE RosterID = @r", P("@r", roster));
+                clsSQL.Schedule_Remove(sche);
+            }
+        }
+
+        [Fact]
+        public void TheUserPanelsRegenerateGivesTheLastNightShiftItsMorningPunchAndNoOlderSlot()
+        {
+            Connect();
+            string sche = "955542", user = "AT95542";
+            DateTime mon = new DateTime(2031, 9, 8), tue = mon.AddDays(1);
+            try
+            {
+                // 22:00 to 06:00 on Monday and Tuesday; Monday 21:55 to Tuesday 06:03, Tuesday 22:10 to Wednesday 05:40;
+                // Tuesday still holds In2/Out2 23:00/23:30 of an earlier run whose punches are gone.
+                Assert.True(clsSQL.Schedule_Create(sche, "Night", "", 0));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "sche_in", "sche_out" }, new[] { "1320", "360" }));
+                Assert.True(clsSQL.Planner_Create(user, mon, sche));
+                Assert.True(clsSQL.Planner_Create(user, tue, sche));
+                foreach (DateTime punch in new[] { mon.AddMinutes(1315), tue.AddMinutes(363), tue.AddMinutes(1330), tue.AddMinutes(1780) })
+                    Assert.True(clsSQL.AuditData_Create("SN7", user, "1", punch.ToString("yyyy-MM-dd HH:mm:ss"), "0", "0", "", "", ""));
+                clsSQL.Attn_Sheet_UpdateMultiRecord(user, tue, "0", new[] { "In2", "Out2" }, new[] { "23:00", "23:30" });
+
+                // pnlUser.7's calls over Monday and Tuesday: its user row, iYear { -1, -1, -1 }, iMonthIndex new int[3].
+                DataTable users = new DataTable();
+                foreach (string c in new[] { "UserID", "rosterName", "payClass", "issueDate", "expiryDate" }) users.Columns.Add(c);
+                DataRow row = users.Rows.Add(user, "", "", "", "");
+                int[] year = { -1, -1, -1 };
+                using (DataTable sches = clsSQL.Sche_All_Get(), planner = clsSQL.Planner_Get(mon, tue), original = clsSQL.Attn_Get_Sche(mon, tue))
+                {
+                    clsFuncs.GenerateAttendanceRow(null, planner, users, original, user, mon, tue, "", "", year, false);
+                    clsFuncs.RegenerateAttendanceSheet(sches, null, users, original, planner, clsSQL.AttnSheet_GetAuditData(user, mon, tue), row, mon, tue, new int[3], false);
+                    using (DataTable sheet = clsSQL.Attn_Get(user, mon, tue))
+                        foreach (DateTime d in new[] { mon, tue }) clsFuncs.ReCalculateAttendanceSheet(sches, null, users, sheet, planner, user, d, year, false);
+                }
+                // Tuesday 22:10 to 05:40: 7:30 of the 8:00, 22:10 - 22:00 = 0:10 late, 06:00 - 05:40 = 0:20 early, no pair open.
+                Assert.Equal(new object[] { "22:10", "05:40", "7:30", "0:00", "0:10", "0:20", "" },
+                    Values(clsSQL.Attn_Get(user, tue, tue).Rows[0], "In1", "Out1", "WorkHour", "OT", "LateIn", "EarlyOut", "MissPunch"));
+            }
+            finally
+            {
+                foreach (string table in new[] { "attendancesheet", "ts_t_planner", "plannerfield", "auditdata" })
+                    clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @u", P("@u", user));
+                clsSQL.Schedule_Remove(sche);
+            }
+        }
+
         private static object[] Values(DataRow row, params string[] columns)
         {
             return Array.ConvertAll(columns, c => (object)row[c].ToString());
