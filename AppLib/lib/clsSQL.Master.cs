@@ -199,13 +199,13 @@ namespace AppLib.lib
         }
 
         /// <summary>
-        /// Every pay class, also as the pay class list numbers it (Serial) and the attendance tree reads
-        /// its nodes (f_Index/f_sID its ID, f_Name; f_ExpiryDate, which nothing stores: empty).
+        /// Every pay class (a schedule of type 3, as the tree's Add PayClass makes it), also as the pay class list numbers it (Serial)
+        /// and the attendance tree reads its nodes (f_Index/f_sID its ID, f_Name; f_ExpiryDate, which nothing stores: empty).
         /// </summary>
         public static DataTable PayClass_Get()
         {
-            return clsCommon.SQLDataTable("SELECT PayClassID, Name, Description, ROW_NUMBER() OVER (ORDER BY Name) AS Serial, PayClassID AS f_Index, Name AS f_Name, "
-                + "PayClassID AS f_sID, NULL AS f_ExpiryDate FROM payclass ORDER BY Name");
+            return clsCommon.SQLDataTable("SELECT ScheduleID AS PayClassID, ScheduleName AS Name, Long_Description AS Description, ROW_NUMBER() OVER (ORDER BY ScheduleName) AS Serial, "
+                + "ScheduleID AS f_Index, ScheduleName AS f_Name, ScheduleID AS f_sID, NULL AS f_ExpiryDate FROM schedule WHERE ScheduleType = 3 ORDER BY ScheduleName");
         }
 
         /// <summary>
@@ -226,16 +226,16 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("UPDATE userinfo SET PayClassID = NULL WHERE UserID = @userid", P("@userid", userID));
         }
 
-        /// <summary>Removes a pay class.</summary>
+        /// <summary>Removes a pay class (its schedule, with its settings and week days).</summary>
         public static bool PayClass_Remove(string id)
         {
-            return clsCommon.SQLUpdateCommand("DELETE FROM payclass WHERE PayClassID = @id", P("@id", id));
+            return Schedule_Remove(id);
         }
 
         /// <summary>True when a pay class of this name exists.</summary>
         public static bool PayClass_CheckNameExisted(string name)
         {
-            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM payclass WHERE Name = @name", P("@name", name)).ToInt() > 0;
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM schedule WHERE ScheduleType = 3 AND ScheduleName = @name", P("@name", name)).ToInt() > 0;
         }
 
         /// <summary>True when a user is in the pay class.</summary>

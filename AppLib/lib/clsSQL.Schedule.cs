@@ -64,11 +64,11 @@ namespace AppLib.lib
             return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM schedule WHERE ScheduleName = @name", P("@name", name)).ToInt() > 0;
         }
 
-        /// <summary>True when a roster or a user uses the schedule.</summary>
+        /// <summary>True when a roster or a user uses the schedule (as any shift of a planner day).</summary>
         public static bool Schedule_CheckInUsed(string scheduleID)
         {
             return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM rostercalendar WHERE Value = @id", P("@id", scheduleID)).ToInt() > 0
-                || clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM ts_t_planner WHERE sche_id = @id", P("@id", scheduleID)).ToInt() > 0;
+                || clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM ts_t_planner WHERE @id IN (sche_id, sche_id2, sche_id3)", P("@id", scheduleID)).ToInt() > 0;
         }
 
         /// <summary>Adds a schedule (ID, name, description, type).</summary>
@@ -131,6 +131,8 @@ namespace AppLib.lib
             { "RoundInType", "InRoundBy", "RoundInUnit" }, { "RoundBreakType", "BreakRoundBy", "RoundBreakUnit" }, { "RoundResumeType", "ResumeRoundBy", "RoundResumeUnit" },
             { "RoundOutType", "OutRoundBy", "RoundOutUnit" }, { "RoundOTType", "OTRoundBy", "RoundOTUnit" }, { "RoundDoneType", "OTDoneRoundBy", "RoundDoneUnit" },
             { "GraceDone", "GraceOTDone", "GraceDone" },
+            // The pay class panel (pnlPayClass) saves and compares its General tab under the second name, loads it under the first.
+            { "InOutMethod", "IOP", "IOP" }, { "MaxWorkHours", "MaxWork", "MaxWork" }, { "SeparationHours", "SepHours", "SepHours" }, { "LastOutTime", "LastOut", "LastOut" },
         };
 
         // The other settings that the schedule, pay class and sheet screens read from the row, empty when not set.
@@ -175,7 +177,7 @@ namespace AppLib.lib
         /// <summary>
         /// The settings of a schedule as one row (ScheduleID and a column per setting), also for a
         /// schedule that has none yet (the panels' saves compare with Rows[0]); each setting the
-        /// weekly or daily panel saves under one name, compares under another and loads under a third is there under all three, and
+        /// weekly, daily or pay class panel saves under one name, compares under another and loads under a third is there under all three, and
         /// every other setting the screens read is there, empty when not set.
         /// </summary>
         public static DataTable Schedule_GetScheduleSettings(string scheduleID)

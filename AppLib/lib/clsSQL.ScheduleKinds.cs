@@ -46,10 +46,13 @@ namespace AppLib.lib
             return Schedule_Weekdays_Create(scheduleID);
         }
 
-        /// <summary>The week of a new pay class.</summary>
+        /// <summary>
+        /// The week of a new pay class, and its MaxOT in the form the pay class panel reads a MaxOT: one character past the
+        /// value ("0.00", what its Apply saves for an empty box in the default hour format), which the panel drops before it compares or shows it.
+        /// </summary>
         public static bool Schedule_PayClass_Create(string scheduleID)
         {
-            return Schedule_Weekdays_Create(scheduleID);
+            return Schedule_Weekdays_Create(scheduleID) && Schedule_Settings_UpdateMultiRecord(scheduleID, new[] { "MaxOT" }, new[] { "0.000" });
         }
     }
 }

@@ -54,7 +54,7 @@ namespace Ingress.Attendance
                 {
                     if (dt.Rows.Count > 0)
                     {
-                        if (dt.Rows[0]["InOutMethod"].ToString() == "InOut")
+                        if (dt.Rows[0]["InOutMethod"].ToString() == "Just In And Out")
                             chkInOut.IsChecked = true;
                         else
                             chkInOut.IsChecked = false;

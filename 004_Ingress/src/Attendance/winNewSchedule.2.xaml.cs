@@ -35,7 +35,7 @@ namespace Ingress.Attendance
                 }
                 else
                 {
-                    if (edLHEp3Pb4E == nameof(gc.en_frmUI.frmSchedule) || edLHEp3Pb4E == nameof(gc.en_frmUI.frmCopySchedule))
+                    if (edLHEp3Pb4E == nameof(gc.en_frmUI.frmSchedule) || edLHEp3Pb4E == nameof(gc.en_frmUI.frmCopySchedule) || edLHEp3Pb4E == nameof(gc.en_frmUI.frmRoster))
                     {
                         // The true branch builds the large layout with a Cancel-Change toggle and
                         // Reset; the false branch builds the compact 500x250 layout with an

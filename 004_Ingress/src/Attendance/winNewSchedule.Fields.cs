@@ -9,8 +9,8 @@ namespace Ingress.Attendance
     /// </summary>
     public partial class winNewSchedule
     {
-        /// <summary>The window's mode, one of the names of gc.en_frmUI.</summary>
-        private string edLHEp3Pb4E = nameof(gc.en_frmUI.frmSchedule);
+        /// <summary>The window's mode, one of the names of gc.en_frmUI: the one its opener's status means (OK's cases, Window1's Add).</summary>
+        private string edLHEp3Pb4E => sStatus == "Schedule" ? nameof(gc.en_frmUI.frmCopySchedule) : sStatus == "Roster" ? nameof(gc.en_frmUI.frmRoster) : nameof(gc.en_frmUI.frmSchedule);
         /// <summary>Set while the expanded layout is shown.</summary>
         private bool fDmHENKBivl;
         /// <summary>Set when the copied schedule is weekly (abBHtAhOryd) or a shift roster (ybxHtMjwfJH).</summary>

@@ -18,9 +18,9 @@ namespace Suite.Tests.Attendance
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
-            string id = new Random().Next(100000, 999999).ToString(), user = "T" + id;
+            string id = new Random().Next(100000, 999999).ToString(), user = "T" + id, pc = "1" + id;
             var p = new Dictionary<string, object> { ["@id"] = id, ["@user"] = user };
-            clsCommon.SQLUpdateCommand("INSERT INTO payclass (PayClassID, Name) VALUES (@id, 'PC')", p);
+            Assert.True(clsSQL.Schedule_Create(pc, "PC", "", 3));
             Assert.True(clsSQL.Schedule_Create(id, "Day", "Office", 0));
             Assert.True(clsSQL.Roster_Create(id, "Shift", "", 1));
             clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, LastName, DutyGroup) VALUES (@user, 'Ann', 'Lee', @id)", p);
@@ -28,9 +28,9 @@ namespace Suite.Tests.Attendance
             try
             {
                 // Window1.xaml.cs:145-155, 186-194, 239-250: each node's ID, name, sID and (empty) expiry.
-                Func<DataTable, string, string> node = (t, x) => t.Rows.Cast<DataRow>().Where(r => r[x + "_sID"].ToString() == id)
+                Func<DataTable, string, string> node = (t, x) => t.Rows.Cast<DataRow>().Where(r => r[x + "_sID"].ToString() == (x == "f" ? pc : id))
                     .Select(r => Convert.ToInt32(r[x + "_Index"]) + "|" + r[x + "_Name"] + "|" + r[x + "_ExpiryDate"]).Single();
-                Assert.Equal(id + "|PC|", node(clsSQL.PayClass_Get(), "f"));
+                Assert.Equal(pc + "|PC|", node(clsSQL.PayClass_Get(), "f"));
                 Assert.Equal(id + "|Day|", node(clsSQL.Schedule_Get(), "d"));
                 Assert.Equal(id + "|Shift|", node(clsSQL.Roster_Get("0"), "h"));
 
@@ -49,7 +49,7 @@ namespace Suite.Tests.Attendance
             {
                 clsCommon.SQLUpdateCommand("DELETE FROM ts_t_planner WHERE userid = @user", p);
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @user", p);
-                clsCommon.SQLUpdateCommand("DELETE FROM payclass WHERE PayClassID = @id", p);
+                clsSQL.Schedule_Remove(pc);
                 clsSQL.Schedule_Remove(id);
                 clsSQL.Roster_Remove(id);
             }
