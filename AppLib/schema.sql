@@ -632,7 +632,7 @@ CREATE TABLE IF NOT EXISTS companyinfo (
   State TEXT NULL,
   Zip TEXT NULL,
   Country TEXT NULL,
-  country_name TEXT NULL,
+  country_name TEXT AS (Country) VIRTUAL,
   Contact TEXT NULL,
   Phone TEXT NULL,
   Fax TEXT NULL,

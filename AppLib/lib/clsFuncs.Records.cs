@@ -136,7 +136,7 @@ namespace AppLib.lib
         /// <summary>The company's country.</summary>
         public static string GetCountryName()
         {
-            return GetCompanyInfoField("Country");
+            return GetCompanyInfoField("country_name");
         }
 
         /// <summary>The company's time zone.</summary>
