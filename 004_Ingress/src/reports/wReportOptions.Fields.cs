@@ -13,7 +13,7 @@ namespace Ingress.reports
         // The schedule being edited ("" for a new one), the template it copies, the row a report hands over.
         private string schedulerId { get => MI91ik729Wo; set => MI91ik729Wo = value; }
         private string reportSchedulerID => MI91ik729Wo;
-        private string iReportID => MI91ik729Wo;
+        private string iReportID = string.Empty;
         private DataTable dtReportTemplate => dtData;
         private DataTable dtData = null;
         private List<ReportModel> objAllReports = new List<ReportModel>();
@@ -54,9 +54,8 @@ namespace Ingress.reports
         private bool IsAllDoor = false;
         private bool IsAllEvent_Ingressus = false;
         private bool IsAllEvent_StandAlone = false;
-        private bool all_ingressusEvents_query, all_leavetype, all_systemEvents_query, all_zone;
+        private bool all_ingressusEvents_query, all_leavetype, all_systemEvents_query, all_zone, include_subdept;
         private bool all_dept { get => IsAllUser; set => IsAllUser = value; }
-        private bool include_subdept { get => IsUserSelection; set => IsUserSelection = value; }
         private bool all_device { get => IsAllDevice; set => IsAllDevice = value; }
         private bool all_door { get => IsAllDoor; set => IsAllDoor = value; }
         private bool all_roster { get => G4114IKJ6jg; set => G4114IKJ6jg = value; }

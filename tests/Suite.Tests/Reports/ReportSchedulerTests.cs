@@ -35,6 +35,8 @@ namespace Suite.Tests.Reports
 
             DataRow listed = Function.GetAllReportScheduler(own).Rows.Cast<DataRow>().Single();
             Assert.Equal(id.ToString(), listed["list_order"].ToString());
+            // Edit hands the list's id to wReportOptions.LoadUI, which opens and saves under it.
+            Assert.Equal(id.ToString(), listed["id"].ToString());
             Assert.Equal("a@x.com", clsFuncs.GetReportSchedulerDetail_Email(listed["list_order"].ToString()).Rows[0]["email_address"]);
 
             clsCommon.SQLUpdateCommand("INSERT INTO reportschedulerhistory (reportscheduler_id) VALUES (" + id + ")");
