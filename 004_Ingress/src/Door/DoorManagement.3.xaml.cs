@@ -23,17 +23,17 @@ namespace Ingress.Door
             // through to the generic slave icon and menu.
             if (deviceType == "FPC")
             {
-                node.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("hd_Controller.png", deviceName, false, false);
+                node.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("hd_Controller.png", deviceName);
                 node.ContextMenu = cmsControllerDevice;
             }
             else if (deviceType == "Keylock")
             {
-                node.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("RFM_Keylock.png", deviceName, false, false);
+                node.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("RFM_Keylock.png", deviceName);
                 node.ContextMenu = cmsKeylock;
             }
             else
             {
-                node.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("hd_slave.png", deviceName, false, false);
+                node.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("hd_slave.png", deviceName);
                 node.ContextMenu = cmsDevice;
             }
             parentnode.Items.Add(node);
@@ -114,8 +114,8 @@ namespace Ingress.Door
                     {
                         TreeViewItem node = new TreeViewItem();
                         node.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("calendar_exclude_weekend.png", r["DoorOpenTimezoneName"].ToString());
-                        // Timezone tags hold id, name, "", then the holiday or time-zone kind.
-                        node.Tag = new object[] { r["PermenantDoorOpenTimezone_ID"].ToString(), r["DoorOpenTimezoneName"].ToString(), "", Glo.RowType.TIMEZONEHOLIDAY };
+                        // Timezone tags hold id, name, "", then the holiday or time-zone kind (a holiday's rename also reads [4]).
+                        node.Tag = new object[] { r["PermenantDoorOpenTimezone_ID"].ToString(), r["DoorOpenTimezoneName"].ToString(), "", Glo.RowType.TIMEZONEHOLIDAY, "" };
                         node.ContextMenu = cmsHolidayTimezone;
                         node.ItemContainerStyle = treeStyle;
                         parentNode.Items.Add(node);

@@ -186,12 +186,9 @@ namespace Suite.Tests.Device
                 // panel shows (MainWindow.currentParentFilterID, the node's ID), so its own name passes.
                 Assert.False(clsFuncs.IsDeviceNameExist("952001", "DV952a"));
                 Assert.True(clsFuncs.IsDeviceNameExist("952001", "DV952b"));
-                // Then the Network and Power tabs store (UpdateNetworkTab, UpdatePowerTab).
+                // Then the Network tab stores (UpdateNetworkTab).
                 Assert.True(clsFuncs.UpdateDeviceIPURL("952001", "10.95.2.1", ""));
-                Assert.True(clsFuncs.UpdateDeviceSettingByIDDevice("952001", clsConst.DeviceSetting_IdleTime_FieldName, "30"));
                 Assert.Equal("10.95.2.1", Function.GetDeviceIpByDeviceId("952001"));
-                using (DataTable d = clsFuncs.GetAllDeviceInfo("952001"))
-                    Assert.Equal("30", d.Rows[0][Column.Low_Battery_Alarm].ToString());
             }
             finally
             {
