@@ -199,13 +199,15 @@ namespace AppLib.lib
         }
 
         /// <summary>
-        /// Every pay class (a schedule of type 3, as the tree's Add PayClass makes it), also as the pay class list numbers it (Serial)
-        /// and the attendance tree reads its nodes (f_Index/f_sID its ID, f_Name; f_ExpiryDate, which nothing stores: empty).
+        /// Every pay class (a schedule of type 3, as the tree's Add PayClass makes it), also as the pay class list numbers it (Serial),
+        /// the attendance tree reads its nodes (f_Index/f_sID its ID, f_Name; f_ExpiryDate, which nothing stores: empty) and the user roster's
+        /// combo its entries (iRecNo : sDescription, value iCode).
         /// </summary>
         public static DataTable PayClass_Get()
         {
             return clsCommon.SQLDataTable("SELECT ScheduleID AS PayClassID, ScheduleName AS Name, Long_Description AS Description, ROW_NUMBER() OVER (ORDER BY ScheduleName) AS Serial, "
-                + "ScheduleID AS f_Index, ScheduleName AS f_Name, ScheduleID AS f_sID, NULL AS f_ExpiryDate FROM schedule WHERE ScheduleType = 3 ORDER BY ScheduleName");
+                + "ScheduleID AS f_Index, ScheduleName AS f_Name, ScheduleID AS f_sID, NULL AS f_ExpiryDate, ROW_NUMBER() OVER (ORDER BY ScheduleName) AS iRecNo, "
+                + "ScheduleName AS sDescription, ScheduleID AS iCode FROM schedule WHERE ScheduleType = 3 ORDER BY ScheduleName");
         }
 
         /// <summary>

@@ -131,8 +131,11 @@ namespace AppLib.lib
             { "RoundInType", "InRoundBy", "RoundInUnit" }, { "RoundBreakType", "BreakRoundBy", "RoundBreakUnit" }, { "RoundResumeType", "ResumeRoundBy", "RoundResumeUnit" },
             { "RoundOutType", "OutRoundBy", "RoundOutUnit" }, { "RoundOTType", "OTRoundBy", "RoundOTUnit" }, { "RoundDoneType", "OTDoneRoundBy", "RoundDoneUnit" },
             { "GraceDone", "GraceOTDone", "GraceDone" },
-            // The pay class panel (pnlPayClass) saves and compares its General tab under the second name, loads it under the first.
+            // The pay class panel (pnlPayClass) saves and compares its General and overtime settings under the second name, loads them under the first.
             { "InOutMethod", "IOP", "IOP" }, { "MaxWorkHours", "MaxWork", "MaxWork" }, { "SeparationHours", "SepHours", "SepHours" }, { "LastOutTime", "LastOut", "LastOut" },
+            { "WorkExceeds", "AddOvertimeFrom", "AddOvertimeFrom" }, { "DifferentialOvertime", "TotalWorkAddOT", "TotalWorkAddOT" }, { "DoubleTime", "RestdayDoubleTime", "RestdayDoubleTime" },
+            { "DoubleTime_O", "OffdayDoubleTime", "OffdayDoubleTime" }, { "DoubleTime_H", "HolidayDoubleTime", "HolidayDoubleTime" }, { "DoubleIgnore", "RestdayDeductBreakTime", "RestdayDeductBreakTime" },
+            { "DoubleIgnore_O", "OffdayDeductBreakTime", "OffdayDeductBreakTime" }, { "DoubleIgnore_H", "HolidayDeductBreakTime", "HolidayDeductBreakTime" },
         };
 
         // The other settings that the schedule, pay class and sheet screens read from the row, empty when not set.

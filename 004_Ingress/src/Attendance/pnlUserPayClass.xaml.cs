@@ -8,7 +8,7 @@ using AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     /// <summary>
-    /// The pay class of one user: shows the user and picks the pay class (payclass table), saved
+    /// The pay class of one user: shows the user and picks the pay class (PayClass_Get), saved
     /// as the user's PayClassID. Opened in the main panel from the user pay class list, or inside
     /// wUserPayClass as a popup that closes once saved or cancelled.
     /// </summary>

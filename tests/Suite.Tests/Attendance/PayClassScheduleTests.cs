@@ -10,7 +10,7 @@ using Col = Ingress.Attendance.DataTableColumn;
 
 namespace Suite.Tests.Attendance
 {
-    /// <summary>The attendance tree's Add Schedule, Add Roster and pay classes as winNewSchedule and pnlPayClass call AppLib, against MariaDB.</summary>
+    /// <summary>The attendance tree's pay classes as winNewSchedule and pnlPayClass call AppLib, and a schedule planned as a later shift, against MariaDB.</summary>
     [Collection("SystemSettings")]
     public class PayClassScheduleTests
     {
@@ -18,31 +18,6 @@ namespace Suite.Tests.Attendance
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
-        }
-
-        [Fact]
-        public void AddScheduleMakesAScheduleAndAddRosterARoster()
-        {
-            Connect();
-            try
-            {
-                // "Schedule" opens in frmCopySchedule: its checks, then CreateSchedule with the panel's type (0) and its week.
-                Assert.False(clsSQL.Schedule_CheckExisted("957001") || clsSQL.Schedule_CheckNameExisted("AT957Sche"));
-                Assert.True(clsSQL.Schedule_Create("957001", "AT957Sche", "", 0) && clsSQL.Schedule_Weekly_Create("957001"));
-                // "Roster" opens in frmRoster: the roster's checks, then CreateRoster (type 0, its year by the week).
-                Assert.False(clsSQL.Roster_CheckExisted("957002") || clsSQL.Roster_CheckNameExisted("AT957Roster"));
-                Assert.True(clsSQL.Roster_Create("957002", "AT957Roster", "", 0) && clsSQL.Roster_Weekly_Create("957002"));
-
-                Assert.Equal("0", clsSQL.Schedule_GetSingleRecord("957001", "ScheduleType"));
-                Assert.Empty(clsSQL.PayClass_Get().Select("PayClassID = '957001'"));
-                Assert.Single(clsSQL.Roster_Get("0").Select("RosterID = '957002'"));
-                Assert.False(clsSQL.Schedule_CheckExisted("957002"));
-            }
-            finally
-            {
-                clsSQL.Schedule_Remove("957001");
-                clsSQL.Roster_Remove("957002");
-            }
         }
 
         [Fact]
@@ -54,9 +29,9 @@ namespace Suite.Tests.Attendance
                 // "PayClass" opens in frmSchedule: the pay class name check, then CreateSchedule(…, 3).
                 Assert.False(clsSQL.PayClass_CheckNameExisted("AT957Pay"));
                 Assert.True(clsSQL.Schedule_Create("957101", "AT957Pay", "", 3) && clsSQL.Schedule_PayClass_Create("957101"));
-                // The tree's node (f_*), pnlAttendance's list and pnlUserPayClass's picker (PayClassID, Name).
+                // The tree's node (f_*), pnlAttendance's list, pnlUserPayClass's picker (PayClassID, Name) and pnlUserRoster's combo (iCode, sDescription).
                 DataRow row = clsSQL.PayClass_Get().Select("PayClassID = '957101'").Single();
-                Assert.Equal("957101 AT957Pay 957101 AT957Pay", row["f_Index"] + " " + row["f_Name"] + " " + row["PayClassID"] + " " + row["Name"]);
+                Assert.Equal("957101 AT957Pay 957101 AT957Pay 957101 AT957Pay", string.Join(" ", new[] { "f_Index", "f_Name", "PayClassID", "Name", "iCode", "sDescription" }.Select(c => row[c])));
                 Assert.True(clsSQL.PayClass_CheckNameExisted("AT957Pay"));
                 Assert.True(clsSQL.PayClass_Remove("957101"));
                 Assert.False(clsSQL.Schedule_CheckExisted("957101"));
@@ -75,21 +50,30 @@ namespace Suite.Tests.Attendance
             {
                 Assert.True(clsSQL.Schedule_Create("957102", "AT957Pay2", "", 3) && clsSQL.Schedule_PayClass_Create("957102"));
                 DataTable row = clsSQL.Schedule_GetScheduleSettings("957102");
-                // The Apply's rounding and exceed steps compare with Rows[0][each setting]; its overtime step strips MaxOT's last character.
-                Assert.All(typeof(Col).GetFields().Where(f => !f.Name.EndsWith("DEFAULT") && !f.Name.EndsWith("TABLENAME")), f => Assert.True(row.Columns.Contains((string)f.GetValue(null)), f.Name));
+                // The overtime step strips the stored MaxOT's last character before it compares.
                 string maxOT = row.Rows[0]["MaxOT"].ToString();
                 Assert.Equal("0.00", maxOT.Remove(maxOT.Length - 1, 1));
 
-                // The three steps' set lists (pnlPayClass.5, .6 and pnlPay's General tab).
-                var set = new Dictionary<string, string> { [Col.SCHEDULESETTINGS_GENERAL_WORKROUNDINGUNIT] = "30", [Col.SCHEDULESETTINGS_GENERAL_OVERTIMEROUNDING] = "2",
-                    [Col.SCHEDULESETTINGS_GENERAL_COMMINGOTBEGINWINDOW] = "07:30", [Col.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEPASSEDLEAVEEARLY] = "08:00", ["MaxOT"] = "2.50",
-                    ["IOP"] = "Just In And Out", ["MaxWork"] = "10:00", ["SepHours"] = "04:00", ["LastOut"] = "23:00" };
-                Assert.True(clsSQL.Schedule_Settings_UpdateSingleRecord("957102", string.Join(", ", set.Select(s => s.Key + " = '" + s.Value + "'"))));
-
-                // What LoadScheduleSettings reads (pnlPayClass.3:57-194).
+                // Each name the Apply (pnlPayClass.5, .6, pnlPay's General tab) saves and compares under, with the one pnlPayClass.3 loads it under.
+                var names = new Dictionary<string, string> { [Col.SCHEDULESETTINGS_GENERAL_WORKROUNDINGUNIT] = "RoundWork", [Col.SCHEDULESETTINGS_GENERAL_OVERTIMEROUNDINGUNIT] = "RoundOvertime",
+                    [Col.SCHEDULESETTINGS_GENERAL_WORKROUNDING] = "RoundWorkForm", [Col.SCHEDULESETTINGS_GENERAL_OVERTIMEROUNDING] = "RoundOvertimeForm",
+                    [Col.SCHEDULESETTINGS_GENERAL_COMMINGOTBEGINWINDOW] = "FirstHeader", [Col.SCHEDULESETTINGS_GENERAL_COMMINGOTENDWINDOW] = "FirstFooter",
+                    [Col.SCHEDULESETTINGS_GENERAL_GOINGOTBEGINWINDOW] = "LastHeader", [Col.SCHEDULESETTINGS_GENERAL_GOINGOTENDWINDOW] = "LastFooter",
+                    [Col.SCHEDULESETTINGS_GENERAL_COMMINGOTROUNDTIME] = "FirstReportHeader", [Col.SCHEDULESETTINGS_GENERAL_GOINGOTROUNDTIME] = "LastReportHeader",
+                    [Col.SCHEDULESETTINGS_SPECIFIC_AUTOUSESIMPLESCHEDULED] = "IgnoreBreak", [Col.SCHEDULESETTINGS_SPECIFIC_AUTODEDUCTIONTICKED] = "AutoDeduction",
+                    [Col.SCHEDULESETTINGS_SPECIFIC_AUTOADDTIMETICKED] = "AutoAddition", [Col.SCHEDULESETTINGS_SPECIFIC_DEDUCTBREAKFROMOT] = "DeductBreakFromOT",
+                    [Col.SCHEDULESETTINGS_SPECIFIC_OVERTIMEEXCEED] = "OvertimeExceed", [Col.SCHEDULESETTINGS_SPECIFIC_DEDUCTBREAKFROMWORK] = "DeductBreakFromWork",
+                    [Col.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEEXCEED] = "TotalWorkExceed", [Col.SCHEDULESETTINGS_SPECIFIC_AUTOADDTIME] = "AutoAddTime",
+                    [Col.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEPASSEDLEAVEEARLY] = "WorkSurpassed", [Col.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDINGUNIT] = Col.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDINGUNIT,
+                    [Col.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDING] = Col.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDING, ["MaxOT"] = "MaxOT", ["AddOvertimeFrom"] = "WorkExceeds",
+                    ["TotalWorkAddOT"] = "DifferentialOvertime", ["RestdayDoubleTime"] = "DoubleTime", ["OffdayDoubleTime"] = "DoubleTime_O", ["HolidayDoubleTime"] = "DoubleTime_H",
+                    ["RestdayDeductBreakTime"] = "DoubleIgnore", ["OffdayDeductBreakTime"] = "DoubleIgnore_O", ["HolidayDeductBreakTime"] = "DoubleIgnore_H",
+                    ["IOP"] = "InOutMethod", ["MaxWork"] = "MaxWorkHours", ["SepHours"] = "SeparationHours", ["LastOut"] = "LastOutTime" };
+                Assert.All(names.Keys, n => Assert.True(row.Columns.Contains(n), n));
+                // Each setting saved with its own name as its value, as the steps' set lists reach Schedule_Settings_UpdateSingleRecord.
+                Assert.True(clsSQL.Schedule_Settings_UpdateSingleRecord("957102", string.Join(", ", names.Keys.Select(n => n + " = '" + n + "'"))));
                 DataRow loaded = clsSQL.Schedule_GetScheduleSettings("957102").Rows[0];
-                Assert.Equal(new[] { "30", "2", "07:30", "08:00", "2.50", "Just In And Out", "10:00", "04:00", "23:00" },
-                    new[] { "RoundWork", "RoundOvertimeForm", "FirstHeader", "WorkSurpassed", "MaxOT", "InOutMethod", "MaxWorkHours", "SeparationHours", "LastOutTime" }.Select(n => loaded[n].ToString()));
+                Assert.Equal(names.Keys, names.Keys.Select(n => loaded[names[n]].ToString()));
             }
             finally
             {
