@@ -296,13 +296,6 @@ CREATE TABLE IF NOT EXISTS remarkrate (
   PRIMARY KEY (RemarkID, RateName)
 );
 
--- Pay classes.
-CREATE TABLE IF NOT EXISTS payclass (
-  PayClassID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
-  Name VARCHAR(100) NOT NULL,
-  Description VARCHAR(500) NOT NULL DEFAULT ''
-);
-
 -- Day types (workday, rest day, off day, holiday ...).
 CREATE TABLE IF NOT EXISTS daytype (
   DayTypeID INT NOT NULL PRIMARY KEY,
@@ -416,6 +409,9 @@ CREATE TABLE IF NOT EXISTS schedule (
   PayClass VARCHAR(50) NOT NULL DEFAULT '',
   WorkMode VARCHAR(50) NOT NULL DEFAULT ''
 );
+
+-- Pay classes: the schedules of type 3 that the attendance tree's Add PayClass makes.
+CREATE OR REPLACE VIEW payclass AS SELECT ScheduleID AS PayClassID, ScheduleName AS Name, Long_Description AS Description FROM schedule WHERE ScheduleType = 3;
 
 CREATE TABLE IF NOT EXISTS schedulesetting (
   ScheduleID VARCHAR(50) NOT NULL,

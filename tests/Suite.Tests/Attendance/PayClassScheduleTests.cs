@@ -33,6 +33,10 @@ namespace Suite.Tests.Attendance
                 DataRow row = clsSQL.PayClass_Get().Select("PayClassID = '957101'").Single();
                 Assert.Equal("957101 AT957Pay 957101 AT957Pay 957101 AT957Pay", string.Join(" ", new[] { "f_Index", "f_Name", "PayClassID", "Name", "iCode", "sDescription" }.Select(c => row[c])));
                 Assert.True(clsSQL.PayClass_CheckNameExisted("AT957Pay"));
+                // The users' pay class combo (pnlUser, AddNewUser, winMultipleChange), then the tree's Rename.
+                Assert.Contains(clsFuncs.List_GetAllPayClass(), c => c.iValue == 957101 && c.sDisplay == "AT957Pay");
+                Assert.True(clsFuncs.Update_ScheduleInformation("AT957Pay2", "AT957Pay", "PayClass", "957101", "AT957Pay", "Rename"));
+                Assert.True(clsSQL.PayClass_CheckNameExisted("AT957Pay2"));
                 Assert.True(clsSQL.PayClass_Remove("957101"));
                 Assert.False(clsSQL.Schedule_CheckExisted("957101"));
             }
