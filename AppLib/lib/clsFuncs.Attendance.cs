@@ -165,7 +165,7 @@ namespace AppLib.lib
                 foreach (DataRow r in dtAuditData == null ? new DataRow[0] : dtAuditData.Select())
                 {
                     DateTime t = Convert.ToDateTime(r["checktime"]);
-                    if (r["userid"].ToString() == sUserID && (t.Date == day || t.Date == day.AddDays(1)) && AttendanceAlgorithm.AttendDay(sUserID, t, null, null, dtPlanner) == day) punches.Add(t);
+                    if (r["userid"].ToString() == sUserID && (t.Date == day || t.Date == day.AddDays(1)) && AttendanceAlgorithm.AttendDay(sUserID, t, null, null, null) == day) punches.Add(t);
                 }
                 punches.Sort();
                 clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = @userid AND WorkDate = @workdate AND (Name LIKE 'In_' OR Name LIKE 'Out_')", Params("@userid", sUserID, "@workdate", day));

@@ -676,17 +676,20 @@ namespace Suite.Tests.Attendance
         public void TheUserPanelsRegenerateGivesTheLastNightShiftItsMorningPunchAndNoOlderSlot()
         {
             Connect();
-            string sche = "955542", user = "AT95542";
+            string sche = "955542", day = "955543", user = "AT95542";
             DateTime mon = new DateTime(2031, 9, 8), tue = mon.AddDays(1);
             try
             {
-                // 22:00 to 06:00 on Monday and Tuesday; Monday 21:55 to Tuesday 06:03, Tuesday 22:10 to Wednesday 05:40;
-                // Tuesday still holds In2/Out2 23:00/23:30 of an earlier run whose punches are gone.
+                // 22:00 to 06:00 on Monday and Tuesday, 08:00 to 17:00 on Wednesday; Monday 21:55 to Tuesday 06:03, Tuesday 22:10 to Wednesday 05:40,
+                // Wednesday's 07:30 (nearer its 08:00 than the night's end); Tuesday still holds In2/Out2 23:00/23:30 of an earlier run whose punches are gone.
                 Assert.True(clsSQL.Schedule_Create(sche, "Night", "", 0));
                 Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "sche_in", "sche_out" }, new[] { "1320", "360" }));
+                Assert.True(clsSQL.Schedule_Create(day, "Day", "", 0));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(day, new[] { "sche_in", "sche_out" }, new[] { "480", "1020" }));
                 Assert.True(clsSQL.Planner_Create(user, mon, sche));
                 Assert.True(clsSQL.Planner_Create(user, tue, sche));
-                foreach (DateTime punch in new[] { mon.AddMinutes(1315), tue.AddMinutes(363), tue.AddMinutes(1330), tue.AddMinutes(1780) })
+                Assert.True(clsSQL.Planner_Create(user, tue.AddDays(1), day));
+                foreach (DateTime punch in new[] { mon.AddMinutes(1315), tue.AddMinutes(363), tue.AddMinutes(1330), tue.AddMinutes(1780), tue.AddMinutes(1890) })
                     Assert.True(clsSQL.AuditData_Create("SN7", user, "1", punch.ToString("yyyy-MM-dd HH:mm:ss"), "0", "0", "", "", ""));
                 clsSQL.Attn_Sheet_UpdateMultiRecord(user, tue, "0", new[] { "In2", "Out2" }, new[] { "23:00", "23:30" });
 
@@ -711,6 +714,7 @@ namespace Suite.Tests.Attendance
                 foreach (string table in new[] { "attendancesheet", "ts_t_planner", "plannerfield", "auditdata" })
                     clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @u", P("@u", user));
                 clsSQL.Schedule_Remove(sche);
+                clsSQL.Schedule_Remove(day);
             }
         }
 
