@@ -410,9 +410,6 @@ CREATE TABLE IF NOT EXISTS schedule (
   WorkMode VARCHAR(50) NOT NULL DEFAULT ''
 );
 
--- Pay classes: the schedules of type 3 that the attendance tree's Add PayClass makes.
-CREATE OR REPLACE VIEW payclass AS SELECT ScheduleID AS PayClassID, ScheduleName AS Name, Long_Description AS Description FROM schedule WHERE ScheduleType = 3;
-
 CREATE TABLE IF NOT EXISTS schedulesetting (
   ScheduleID VARCHAR(50) NOT NULL,
   Name VARCHAR(100) NOT NULL,

@@ -155,8 +155,8 @@ namespace AppLib.Data
         public static DataTable Report_GetMonthlyPayClass(object start, object end, string payClassIDs, string userRoleDepartment)
         {
             Dictionary<string, object> p = P("@from", ReportDate(start, false).Date, "@to", ReportDate(end, true).Date);
-            DataTable dt = clsCommon.SQLDataTable("SELECT i.PayClassID, COALESCE(c.Name, i.PayClass) AS PayClass, a.UserID, u.Name AS UserName, a.WorkDate, a.Name, a.Value" +
-                " FROM userinfo i JOIN users u ON u.UserID = i.UserID LEFT JOIN payclass c ON CAST(c.PayClassID AS CHAR) = i.PayClassID" +
+            DataTable dt = clsCommon.SQLDataTable("SELECT i.PayClassID, COALESCE(c.ScheduleName, i.PayClass) AS PayClass, a.UserID, u.Name AS UserName, a.WorkDate, a.Name, a.Value" +
+                " FROM userinfo i JOIN users u ON u.UserID = i.UserID LEFT JOIN schedule c ON c.ScheduleType = 3 AND c.ScheduleID = i.PayClassID" +
                 " JOIN attendancesheet a ON a.UserID = i.UserID WHERE a.WorkDate BETWEEN @from AND @to" + InList("i.PayClassID", payClassIDs, p, "pc") +
                 RoleDepartments("u.DepartmentID", userRoleDepartment, p) + " ORDER BY PayClass, a.UserID, a.WorkDate", p);
             dt.TableName = "dtMonthlyPayClass";

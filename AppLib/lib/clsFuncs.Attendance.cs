@@ -12,7 +12,7 @@ namespace AppLib.lib
     public static partial class clsFuncs
     {
         /// <summary>
-        /// Renames a schedule, changes its description, or renames a pay class ("PayClass"), and
+        /// Renames a schedule or a pay class (a schedule of type 3), or changes its description, and
         /// logs the change. The description is meant when the field or the log event speaks of a
         /// description or remarks; otherwise the name. False when nothing was written.
         /// </summary>
@@ -20,8 +20,6 @@ namespace AppLib.lib
         {
             if (sNewValue == sOldValue) return false;
             bool isDescription = Mentions(sField, "desc") || Mentions(sField, "remark") || Mentions(sLogEvent, "desc");
-            if (sField == "PayClass")
-                return UpdateInformation("payclass", "PayClassID", "Name", sNewValue, sOldValue, objID, sLogName, sLogEvent);
             return UpdateInformation("schedule", "ScheduleID", isDescription ? "Long_Description" : "ScheduleName", sNewValue, sOldValue, objID, sLogName, sLogEvent);
         }
 

@@ -19,7 +19,7 @@ namespace AppLib.lib
         /// <summary>The pay classes for a report's selection tree (PayClassID, PayClassName), by name.</summary>
         public static DataTable GetAllPayClass_TreeView()
         {
-            return clsCommon.SQLDataTable("SELECT PayClassID, Name AS PayClassName FROM payclass ORDER BY Name");
+            return clsCommon.SQLDataTable("SELECT ScheduleID AS PayClassID, ScheduleName AS PayClassName FROM schedule WHERE ScheduleType = 3 ORDER BY ScheduleName");
         }
     }
 }

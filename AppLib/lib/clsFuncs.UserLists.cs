@@ -30,7 +30,7 @@ namespace AppLib.lib
         /// <summary>Every pay class, by name.</summary>
         public static List<Combo> List_GetAllPayClass()
         {
-            return ListCombo("SELECT PayClassID, Name FROM payclass ORDER BY Name", null);
+            return ListCombo("SELECT ScheduleID, ScheduleName FROM schedule WHERE ScheduleType = 3 ORDER BY ScheduleName", null);
         }
 
         /// <summary>Every verification type that users can be given, by number.</summary>

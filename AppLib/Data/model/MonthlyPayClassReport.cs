@@ -30,7 +30,7 @@ namespace AppLib.Data.model
             dtPayClass.Columns.Add("spay_class_code");
             if (!bAllPayClass)
                 foreach (string name in f.At(2).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
-                    dtPayClass.Rows.Add(name, clsCommon.SQLGetSingleRecord("SELECT PayClassID FROM payclass WHERE Name = @name", new Dictionary<string, object> { { "@name", name } }));
+                    dtPayClass.Rows.Add(name, clsCommon.SQLGetSingleRecord("SELECT ScheduleID FROM schedule WHERE ScheduleType = 3 AND ScheduleName = @name", new Dictionary<string, object> { { "@name", name } }));
             CboOrderBy = clsCommon.ToInt(f.At(3));
             CboDirection = clsCommon.ToInt(f.At(4));
         }
