@@ -78,6 +78,40 @@ namespace Suite.Tests.Monitoring
         }
 
         [Fact]
+        public void LogRowGivesTheTimeAndDoorThatFindTheDoorsCamera()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            var p = new Dictionary<string, object> { ["@id"] = 974001, ["@sn"] = "SN974001" };
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, SerialNo) VALUES (@id, @sn)", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorID, DoorName, DeviceID) VALUES (@id, 'Cam door', @id)", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO camera (name, doorid) VALUES ('Cam 974001', @id)", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO devicetransactionlog (serialno, logtime, description) VALUES (@sn, '2021-09-14 09:30:15', 'Granted')", p);
+            try
+            {
+                // BuildGridLog's merge of the range's reads into the log table, sorted into a new one.
+                DataTable log = new DataTable();
+                foreach (DataTable dt in new[] { clsFuncs.GetMonitoringIngressusEventLog("2021-09-14", "2021-09-15", "", "", ""), clsFuncs.GetMonitoringStandAloneTransaction("2021-09-14", "2021-09-15", "", "", "") })
+                    if (dt.Rows.Count > 0) log.Merge(dt);
+                DataRow row = new DataView(log) { Sort = "Time DESC" }.ToTable().Select("SN = 'SN974001'").Single();
+
+                // grdLog_MouseDoubleClick's reads, then CameraPlayback's lookup and wCamera_Playback's time.
+                string eventTime = row["logtime"].ToString(), doorID = row["doorid"].ToString();
+                Camera camera = null;
+                Assert.True(clsFuncs.GetDoorFirstCameraInfo(doorID, ref camera));
+                Assert.Equal("Cam 974001", camera.name);
+                Assert.Equal(new DateTime(2021, 9, 14, 9, 30, 15), clsCommon.ToDateTime(eventTime));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM devicetransactionlog WHERE serialno = @sn", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM camera WHERE doorid = @id", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @id", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @id", p);
+            }
+        }
+
+        [Fact]
         public void HealthFeedGivesOnlyNewRecordsAndMovesOn()
         {
             SystemSettings.Database = DatabaseType.MySQL;
