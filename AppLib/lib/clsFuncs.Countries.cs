@@ -6,7 +6,7 @@ namespace AppLib.lib
 {
     public static partial class clsFuncs
     {
-        /// <summary>The names of the countries (first column, in English, by name) that the company may be in.</summary>
+        /// <summary>The names of the countries (first column, in English capitals, as the setup wizard selects and compares them: "MALAYSIA"; by name) that the company may be in.</summary>
         public static DataTable GetAllCounrtyName()
         {
             SortedSet<string> setNames = new SortedSet<string>();
@@ -14,7 +14,7 @@ namespace AppLib.lib
             {
                 try
                 {
-                    setNames.Add(new RegionInfo(culture.Name).EnglishName);
+                    setNames.Add(new RegionInfo(culture.Name).EnglishName.ToUpperInvariant());
                 }
                 catch (System.ArgumentException)
                 {

@@ -179,13 +179,13 @@ namespace AppLib.lib
             return clsCommon.SQLGetSingleRecord("SELECT TFTMachine FROM device WHERE DeviceID = @id", Params("@id", iDeviceID)) == "1";
         }
 
-        /// <summary>The first schedule (the one new users get) becomes a flexible one (type 1).</summary>
+        /// <summary>The first schedule (the one new users get) becomes a flexible one (type 2, as the wizard's flexi step makes them).</summary>
         public static bool SwitchDefaultScheduleToFlexi()
         {
             string sScheduleID = clsCommon.SQLGetSingleRecord("SELECT MIN(ScheduleID) FROM schedule");
             if (string.IsNullOrEmpty(sScheduleID))
                 return false;
-            return clsCommon.SQLUpdateCommand("UPDATE schedule SET ScheduleType = 1 WHERE ScheduleID = @id", Params("@id", sScheduleID));
+            return clsCommon.SQLUpdateCommand("UPDATE schedule SET ScheduleType = 2 WHERE ScheduleID = @id", Params("@id", sScheduleID));
         }
 
         /// <summary>

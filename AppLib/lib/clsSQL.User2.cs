@@ -134,10 +134,10 @@ namespace AppLib.lib
             return User_UpdateEnabled(userID, false);
         }
 
-        /// <summary>Puts the user in one access group (in place of the others).</summary>
+        /// <summary>Puts the user in one access group (in place of the others); "(None)" of List_GetAllAccess (ID 0) in none.</summary>
         public static bool User_UpdateAccessGroup(string userID, string accessGroupID, string groupName)
         {
-            return User_RemoveAccessGroup(userID) && Access_CreateAccessGroup_User(accessGroupID, groupName, userID);
+            return User_RemoveAccessGroup(userID) && (accessGroupID.ToInt() == 0 || Access_CreateAccessGroup_User(accessGroupID, groupName, userID));
         }
 
         /// <summary>Gives a user a new ID, with the records that name it.</summary>

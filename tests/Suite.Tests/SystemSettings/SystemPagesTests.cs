@@ -106,6 +106,29 @@ namespace Suite.Tests.SystemSettingsTests
         }
 
         [Fact]
+        public void AFirstStartsCompanyStepWithMalaysiaMakesTheDefaultScheduleFlexi()
+        {
+            // wSetupWizard lists these names (:94-101), selects "MALAYSIA" (:257) and with it switches the default schedule (:754-757).
+            Assert.Contains("MALAYSIA", clsFuncs.GetAllCounrtyName().Rows.Cast<DataRow>().Select(r => r[0].ToString().Trim()));
+            string before = clsCommon.SQLGetSingleRecord("SELECT ScheduleType FROM schedule WHERE ScheduleID = '1'");
+            if (string.IsNullOrEmpty(before))
+                Assert.True(clsSQL.Schedule_Create("1", "Default", "", 0));
+            try
+            {
+                Assert.True(clsFuncs.SwitchDefaultScheduleToFlexi());
+                // 2: flexible, as pnlWScheFlexi.xaml.cs:639 makes them; pnlSchedule.2.xaml.cs:249 shows Work_Hour.
+                Assert.Equal("2", clsSQL.Sche_Get("1").Rows[0]["Work_Hour"].ToString());
+            }
+            finally
+            {
+                if (string.IsNullOrEmpty(before))
+                    clsSQL.Schedule_Remove("1");
+                else
+                    clsCommon.SQLUpdateCommand("UPDATE schedule SET ScheduleType = @v WHERE ScheduleID = '1'", P("@v", before));
+            }
+        }
+
+        [Fact]
         public void TheRecipientsNotKeptAreRemoved()
         {
             Assert.True(clsFuncs.InsertSystemEmailRecipient("SystemPagesTests kept", "kept@localhost"));

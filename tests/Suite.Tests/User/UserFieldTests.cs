@@ -157,6 +157,25 @@ namespace Suite.Tests.User
         }
 
         [Fact]
+        public void NoneSavedFromTheUsersPanelStoresNoAccessGroup()
+        {
+            UseDatabase();
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@u"] = "972001" };
+            try
+            {
+                Assert.True(clsSQL.User_UpdateAccessGroup("972001", "5", "Day"));
+                // pnlUser.SaveAccessGroup (pnlUser.10.xaml.cs:421-430) with "(None)": its value and the name it falls back to.
+                string none = AppLib.Data.Function.List_GetAllAccess()[0].accessLic.ToString();
+                Assert.True(clsSQL.User_RemoveAccessGroup("972001") && clsSQL.User_UpdateAccessGroup("972001", none, "Access Day Group"));
+                Assert.Equal("0", clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM accessgroup_user WHERE UserID = @u", p));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE UserID = @u", p);
+            }
+        }
+
+        [Fact]
         public void UploadListsTheUsersEachWithItsNumberAndDepartment()
         {
             UseDatabase();
