@@ -409,6 +409,9 @@ CREATE TABLE IF NOT EXISTS schedule (
   PayClass VARCHAR(50) NOT NULL DEFAULT '',
   WorkMode VARCHAR(50) NOT NULL DEFAULT ''
 );
+-- The default schedule a new database starts with, which the setup wizard's first start with
+-- Malaysia makes flexible (clsFuncs.SwitchDefaultScheduleToFlexi).
+INSERT IGNORE INTO schedule (ScheduleID, ScheduleName) VALUES ('1', 'Default');
 
 CREATE TABLE IF NOT EXISTS schedulesetting (
   ScheduleID VARCHAR(50) NOT NULL,

@@ -213,12 +213,12 @@ namespace AppLib.lib
             return dt;
         }
 
-        /// <summary>The clock-in terminals' records of the range (the attendance records), in the log grid's columns.</summary>
+        /// <summary>The clock-in terminals' records of the range (the attendance records), in the log grid's columns; they have no door.</summary>
         public static DataTable GetMonitoringBRASARIXTransaction(string dateFrom, string dateTo, string sEvents, string sCards)
         {
             Dictionary<string, object> p = Params("@from", clsCommon.ToDateTime(dateFrom), "@to", clsCommon.ToDateTime(dateTo));
             DataTable dt = clsCommon.SQLDataTable("SELECT '' AS rowNumber, a.checktime AS Time, '' AS Times, '' AS RealTime, 'B' AS Flag, CAST(NULL AS SIGNED) AS DeviceID, a.serialno AS SN, '' AS InOutState, " +
-                "a.memo AS Description, a.checktype AS EventType, a.userid AS UserID, u.CardNo AS CardNo, '' AS CameraID, '' AS Cam, u.Name AS UserName " +
+                "a.memo AS Description, a.checktype AS EventType, a.userid AS UserID, u.CardNo AS CardNo, '' AS CameraID, '' AS Cam, CAST(NULL AS SIGNED) AS doorid, a.checktime AS logtime, u.Name AS UserName " +
                 "FROM auditdata a LEFT JOIN users u ON u.UserID = a.userid WHERE a.checktime >= @from AND a.checktime < @to AND " + MonitorInList("u.CardNo", sCards, p, "c") +
                 " ORDER BY a.checktime DESC", p);
             foreach (DataColumn c in dt.Columns) { c.AllowDBNull = true; c.MaxLength = -1; }

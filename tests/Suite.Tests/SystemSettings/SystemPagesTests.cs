@@ -110,9 +110,8 @@ namespace Suite.Tests.SystemSettingsTests
         {
             // wSetupWizard lists these names (:94-101), selects "MALAYSIA" (:257) and with it switches the default schedule (:754-757).
             Assert.Contains("MALAYSIA", clsFuncs.GetAllCounrtyName().Rows.Cast<DataRow>().Select(r => r[0].ToString().Trim()));
+            // schema.sql ships the default schedule, "1".
             string before = clsCommon.SQLGetSingleRecord("SELECT ScheduleType FROM schedule WHERE ScheduleID = '1'");
-            if (string.IsNullOrEmpty(before))
-                Assert.True(clsSQL.Schedule_Create("1", "Default", "", 0));
             try
             {
                 Assert.True(clsFuncs.SwitchDefaultScheduleToFlexi());
@@ -121,10 +120,7 @@ namespace Suite.Tests.SystemSettingsTests
             }
             finally
             {
-                if (string.IsNullOrEmpty(before))
-                    clsSQL.Schedule_Remove("1");
-                else
-                    clsCommon.SQLUpdateCommand("UPDATE schedule SET ScheduleType = @v WHERE ScheduleID = '1'", P("@v", before));
+                clsCommon.SQLUpdateCommand("UPDATE schedule SET ScheduleType = @v WHERE ScheduleID = '1'", P("@v", before));
             }
         }
 
