@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
@@ -40,6 +41,25 @@ namespace Suite.Tests.User
             finally
             {
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @id", new Dictionary<string, object> { ["@id"] = user });
+            }
+        }
+
+        [Fact]
+        public void AnImportedUsersPayClassNameIsStoredAsItsPayClass()
+        {
+            try
+            {
+                Assert.True(clsSQL.Schedule_Create("34150", "Night Pay", "", 3) && clsSQL.Schedule_PayClass_Create("34150"));
+                // winAddRead.VerifyPayClass (winAddRead.Lost.cs) on the file's "night pay", then UserColumns' PayClassID to User_Insert.
+                DataRow pc = clsSQL.PayClass_Get().Rows.Cast<DataRow>().Single(r => string.Equals(r["Name"].ToString().Trim(), "night pay", StringComparison.OrdinalIgnoreCase));
+                Assert.True(clsSQL.User_Insert(new Dictionary<string, object> { { "UserID", "971001" }, { "Name", "Ann" }, { "PayClassID", clsCommon.ToInt(pc["PayClassID"]).ToString() } }));
+                Assert.Equal("34150", clsSQL.PayClass_GetUser().Select("UserID = '971001'").Single()["PayClassID"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM userinfo WHERE UserID = '971001'");
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = '971001'");
+                clsSQL.Schedule_Remove("34150");
             }
         }
     }
