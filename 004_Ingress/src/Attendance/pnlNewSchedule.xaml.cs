@@ -90,7 +90,7 @@ namespace Ingress.Attendance
 
                         break;
 
-                    case "Break":
+                    case nameof(gc.en_frmUI.frmCopySchedule):
 
                         // Break types 0 to 2. The index string is stored as ActualHeader, so the
                         // combo's value is "0", "1" or "2".

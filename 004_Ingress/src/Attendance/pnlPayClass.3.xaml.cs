@@ -93,6 +93,7 @@ namespace Ingress.Attendance
 
                         cboRoundWork.EditValue = dt.Rows[0]["RoundWorkForm"].ToString();
                         cboRoundOvertime.EditValue = dt.Rows[0]["RoundOvertimeForm"].ToString();
+                        cboRoundShort.EditValue = dt.Rows[0]["RoundShortType"].ToString();
 
                         string header = string.Empty;
                         string footer = string.Empty;

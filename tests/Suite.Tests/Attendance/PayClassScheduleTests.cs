@@ -69,11 +69,13 @@ namespace Suite.Tests.Attendance
                     [Col.SCHEDULESETTINGS_SPECIFIC_OVERTIMEEXCEED] = "OvertimeExceed", [Col.SCHEDULESETTINGS_SPECIFIC_DEDUCTBREAKFROMWORK] = "DeductBreakFromWork",
                     [Col.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEEXCEED] = "TotalWorkExceed", [Col.SCHEDULESETTINGS_SPECIFIC_AUTOADDTIME] = "AutoAddTime",
                     [Col.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEPASSEDLEAVEEARLY] = "WorkSurpassed", [Col.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDINGUNIT] = Col.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDINGUNIT,
-                    [Col.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDING] = Col.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDING, ["MaxOT"] = "MaxOT", ["AddOvertimeFrom"] = "WorkExceeds",
+                    [Col.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDING] = "RoundShortType", ["MaxOT"] = "MaxOT", ["AddOvertimeFrom"] = "WorkExceeds",
                     ["TotalWorkAddOT"] = "DifferentialOvertime", ["RestdayDoubleTime"] = "DoubleTime", ["OffdayDoubleTime"] = "DoubleTime_O", ["HolidayDoubleTime"] = "DoubleTime_H",
                     ["RestdayDeductBreakTime"] = "DoubleIgnore", ["OffdayDeductBreakTime"] = "DoubleIgnore_O", ["HolidayDeductBreakTime"] = "DoubleIgnore_H",
                     ["IOP"] = "InOutMethod", ["MaxWork"] = "MaxWorkHours", ["SepHours"] = "SeparationHours", ["LastOut"] = "LastOutTime" };
                 Assert.All(names.Keys, n => Assert.True(row.Columns.Contains(n), n));
+                // A new pay class's rounding methods as pnlPayClass.3 puts them in cboRoundWork, cboRoundOvertime and cboRoundShort, which the round step reads with ToString().
+                Assert.All(new[] { "RoundWorkForm", "RoundOvertimeForm", "RoundShortType" }, n => Assert.Equal("", row.Rows[0][n].ToString()));
                 // Each setting saved with its own name as its value, as the steps' set lists reach Schedule_Settings_UpdateSingleRecord.
                 Assert.True(clsSQL.Schedule_Settings_UpdateSingleRecord("957102", string.Join(", ", names.Keys.Select(n => n + " = '" + n + "'"))));
                 DataRow loaded = clsSQL.Schedule_GetScheduleSettings("957102").Rows[0];
