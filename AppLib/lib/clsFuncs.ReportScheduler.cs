@@ -9,7 +9,8 @@ namespace AppLib.lib
     {
         /// <summary>
         /// The rows of a table whose key is in a stored selection: a comma-separated list of IDs,
-        /// which may start with a label ending in ":" ("All user:1,2,3"). Each ID is a parameter.
+        /// which may start with a label ending in ":" ("All user:1,2,3"), each maybe in quotes or
+        /// pipes ("|H1U1|,|H1U2|", as wReportOptions stores users). Each ID is a parameter.
         /// </summary>
         private static DataTable GetRowsBySelection(string sSelectColumns, string sKeyColumn, string sSelection, string sOrderBy)
         {
@@ -23,17 +24,17 @@ namespace AppLib.lib
             {
                 string sName = "@id" + lstNames.Count;
                 lstNames.Add(sName);
-                dictParams.Add(sName, sID.Trim().Trim('\''));
+                dictParams.Add(sName, sID.Trim().Trim('\'', '|'));
             }
             if (lstNames.Count == 0)
                 return clsCommon.SQLDataTable(sSelectColumns + " WHERE 1 = 0");
             return clsCommon.SQLDataTable(sSelectColumns + " WHERE " + sKeyColumn + " IN (" + string.Join(", ", lstNames) + ") ORDER BY " + sOrderBy, dictParams);
         }
 
-        /// <summary>The users of a report's stored user selection (their rows), by ID.</summary>
+        /// <summary>The users of a report's stored user selection (their rows, the ID also in the column wReportOptions stores from), by ID.</summary>
         public static DataTable GetReportSchedulerDetail_User(string sSelection)
         {
-            return GetRowsBySelection("SELECT * FROM users", "UserID", sSelection, "UserID");
+            return GetRowsBySelection("SELECT *, UserID AS " + GetMultiLanguageDataColumn() + " FROM users", "UserID", sSelection, "UserID");
         }
 
         /// <summary>The doors of a stored door selection (door rows, the door's ID also as LockName, the slot the zone device panel saves its doors from, and its device's name as ParentName).</summary>

@@ -63,7 +63,7 @@ namespace Ingress.reports
         private DataTable dtUser = new DataTable();
         private DataTable dtUserDept = new DataTable();
         private DataTable dtDepartment { get => dtUserDept; set => dtUserDept = value; }
-        private DataTable dtDoor = new DataTable();
+        private DataTable dtDoor = new DataTable { Columns = { "DoorID", "DoorName", "DoorGroup" } };
         private DataTable dt_LeaveType, dt_Zone;
         private DataTable dt_Door { get => dtDoor; set => dtDoor = value; }
         private DataTable dt_Roster { get => cdt149INXAJ; set => cdt149INXAJ = value; }
@@ -73,15 +73,17 @@ namespace Ingress.reports
         private Dictionary<string, string> V6Q14qMFGJM = new Dictionary<string, string>();
         private Dictionary<string, string> JjQ14MS3huw = new Dictionary<string, string>();
         private DataTable Iru148KBuFc => dtDoor;
-        private DataTable XTE14AoJnV2 = new DataTable();
-        private DataTable t1d14SwoKGd = new DataTable();
         private DataTable FqY14tFHeev => dtUser;
         private DataTable jpk14EFV2md => dtUserDept;
         private Dictionary<string, string> dicivtDevice = new Dictionary<string, string>();
         private Dictionary<string, string> dicisaDevice = new Dictionary<string, string>();
+        private Dictionary<string, string> t1d14SwoKGd => dicivtDevice;
+        private Dictionary<string, string> XTE14AoJnV2 => dicisaDevice;
         private Dictionary<string, string> dictEvent = new Dictionary<string, string>();
         private Dictionary<string, string> dictEvent2 = new Dictionary<string, string>();
-        private bool G4114IKJ6jg, JMM145URgiP, Spb14dl1LsQ, ptw14umJr8C, qZZ14lbSIdr, y1Y14Od9UVP;
+        private bool G4114IKJ6jg, JMM145URgiP, Spb14dl1LsQ, ptw14umJr8C;
+        private bool qZZ14lbSIdr => IsAllEvent_Ingressus;
+        private bool y1Y14Od9UVP => IsAllEvent_StandAlone;
         private bool Mkh14snFFBK => IsAllUser;
         private bool QTW14gkIXGA => IsUserSelection;
         private bool Xg314yN92tg => IsAllDevice;

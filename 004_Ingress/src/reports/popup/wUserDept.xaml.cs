@@ -10,7 +10,8 @@ namespace Ingress.reports.popup
     /// <summary>
     /// The picker of either users or departments: it opens with the mode, the earlier choice (the
     /// table) and the all flag it is given, and hands back the mode, the all flag, the chosen rows
-    /// and their names joined with commas.
+    /// (each with its ID also under clsFuncs.GetMultiLanguageDataColumn(), the column that
+    /// wReportOptions stores them by) and their names joined with commas.
     /// </summary>
     public partial class wUserDept : Window
     {
@@ -46,14 +47,14 @@ namespace Ingress.reports.popup
         private static DataTable NewUserTable()
         {
             DataTable dt = new DataTable();
-            foreach (string c in new[] { "user_id", "user_full_name", "UserId" }) dt.Columns.Add(c);
+            foreach (string c in new[] { "user_id", "user_full_name", "UserId", clsFuncs.GetMultiLanguageDataColumn() }) dt.Columns.Add(c);
             return dt;
         }
 
         private static DataTable NewDeptTable()
         {
             DataTable dt = new DataTable();
-            foreach (string c in new[] { "dept_id", "dept_name", "Display_ID", "Short_Name", "Dep_FullName" }) dt.Columns.Add(c);
+            foreach (string c in new[] { "dept_id", "dept_name", "Display_ID", "Short_Name", "Dep_FullName", clsFuncs.GetMultiLanguageDataColumn() }) dt.Columns.Add(c);
             return dt;
         }
 
@@ -95,9 +96,9 @@ namespace Ingress.reports.popup
             foreach (CheckBox box in ticked)
             {
                 if (UserSelection)
-                    UserInfo.Rows.Add(box.Tag, box.Content, box.Tag);
+                    UserInfo.Rows.Add(box.Tag, box.Content, box.Tag, box.Tag);
                 else
-                    DeptInfo.Rows.Add(box.Tag, box.Content, box.Tag, box.Content, box.Content);
+                    DeptInfo.Rows.Add(box.Tag, box.Content, box.Tag, box.Content, box.Content, box.Tag);
             }
             string names = IsSelected ? clsFuncs.PopulateMultilangual("All") : string.Join(",", ticked.Select(b => b.Content.ToString()));
             if (UserSelection) FullName = names; else DeptName = names;

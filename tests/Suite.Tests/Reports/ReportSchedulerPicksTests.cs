@@ -1,0 +1,98 @@
+using System.Data;
+using System.Linq;
+using AppLib.Data;
+using AppLib.Data.model;
+using AppLib.lib;
+using Suite.Tests.Access;
+using Xunit;
+
+namespace Suite.Tests.Reports
+{
+    /// <summary>
+    /// The users, departments, events and doors picked in wReportOptions: the option values its GetUser,
+    /// GetDepartment, GetEvent_Stand and GetDoor build from the pickers' results, saved as its StoreReport
+    /// saves them and read back by the detail calls its LoadUI makes.
+    /// </summary>
+    [Collection("SystemSettings")]
+    public class ReportSchedulerPicksTests
+    {
+        private static DataRow Store(objReportOptions options)
+        {
+            clsCommon.SQLUpdateCommand("INSERT IGNORE INTO reportscheduler (id, list_order) VALUES (34300, -1)");
+            Assert.Equal(34300, Function.AddUpdateReportScheduler(options, "34300"));
+            return Function.GetReportScheduler("34300").Rows[0];
+        }
+
+        // GetUser / GetDepartment: "|X|" of each row's GetMultiLanguageDataColumn() column, comma-joined.
+        private static string Joined(DataTable rows) => string.Join(",", rows.Rows.Cast<DataRow>().Select(r => "|" + r[clsFuncs.GetMultiLanguageDataColumn()] + "|"));
+
+        [Fact]
+        public void PickedUsersAndDepartmentAreStoredAndReadBack()
+        {
+            AccessLeftoverTests.UseDatabase();
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES ('973001', 'Ann'), ('973002', 'Bob'); INSERT INTO department (DepartmentID, DepartmentName) VALUES (973001, 'S21 Sales')");
+                // wUserDept hands back each ticked row of its list with the list's row[0] (the ID) under GetMultiLanguageDataColumn().
+                string users = string.Join(",", clsSQL.User_GetUser_light().Rows.Cast<DataRow>().Where(r => r[0].ToString().StartsWith("97300")).Select(r => "|" + r[0] + "|"));
+                string dept = string.Join(",", clsSQL.Department_Get().Rows.Cast<DataRow>().Where(r => r[0].ToString() == "973001").Select(r => "|" + r[0] + "|"));
+                DataRow stored = Store(new objReportOptions { ReportName = "3", Opt_user = users, Opt_department = dept });
+
+                Assert.Equal("|973001|,|973002|", stored["Opt_user"]);
+                DataTable read = clsFuncs.GetReportSchedulerDetail_User(stored["Opt_user"].ToString());
+                Assert.Equal("Ann,Bob", clsCommon.GetQueryString(read, 1));
+                Assert.Equal(users, Joined(read));
+                DataTable depts = Function.GetDepartmentNameByDepartmentId(stored["Opt_department"].ToString());
+                Assert.Equal("S21 Sales", depts.Rows.Cast<DataRow>().Single()["DepartmentName"]);
+                Assert.Equal("|973001|", Joined(depts));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID IN ('973001', '973002'); DELETE FROM department WHERE DepartmentID = 973001; DELETE FROM reportscheduler WHERE id = 34300");
+            }
+        }
+
+        [Fact]
+        public void PickedEventsAreStoredAndReadBack()
+        {
+            AccessLeftoverTests.UseDatabase();
+            try
+            {
+                // wEventType's ListStandAlone (EventID, Name) with two events ticked and no controller event: neither all flag is set.
+                var stand = clsFuncs.GetAllEventTypeStandAlone_Multilangual().Rows.Cast<DataRow>().Where(r => "5,22".Split(',').Contains(r["EventID"].ToString()))
+                    .ToDictionary(r => r["EventID"].ToString(), r => r["Name"].ToString());
+                DataRow stored = Store(new objReportOptions { ReportName = "3", Opt_event = clsCommon.GetQueryString(stand), Opt_event_ingressus = "A_L_L" });
+
+                Assert.Equal("22,5", stored["Opt_event"]);
+                Assert.Equal(stand, clsFuncs.GerReportSchedulerDetail_StandAloneEvent(stored["Opt_event"].ToString()));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM reportscheduler WHERE id = 34300");
+            }
+        }
+
+        [Fact]
+        public void PickedDoorsAreStoredAndReadBack()
+        {
+            AccessLeftoverTests.UseDatabase();
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName) VALUES (973001, 'S21 Panel'); INSERT INTO door (DoorID, DoorName, DeviceID) VALUES (973001, 'S21 Front', 973001), (973002, 'S21 Back', 973001)");
+                // wReportOptions' dtDoor, to which wDoor's OK adds (id, name, group) rows.
+                DataTable dtDoor = new DataTable { Columns = { "DoorID", "DoorName", "DoorGroup" } };
+                dtDoor.Rows.Add("973001", "S21 Front", "");
+                dtDoor.Rows.Add("973002", "S21 Back", "");
+                DataRow stored = Store(new objReportOptions { ReportName = "3", Opt_door = clsCommon.GetQueryString(dtDoor) });
+
+                Assert.Equal("973001,973002", stored["Opt_door"]);
+                DataTable read = clsFuncs.GetReportSchedulerDetail_Door(stored["Opt_door"].ToString());
+                Assert.Equal("S21 Back,S21 Front", clsCommon.GetQueryString(read, 1));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID IN (973001, 973002); DELETE FROM device WHERE DeviceID = 973001; DELETE FROM reportscheduler WHERE id = 34300");
+            }
+        }
+    }
+}
