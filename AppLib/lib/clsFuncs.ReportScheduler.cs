@@ -37,11 +37,13 @@ namespace AppLib.lib
             return GetRowsBySelection("SELECT *, UserID AS " + GetMultiLanguageDataColumn() + " FROM users", "UserID", sSelection, "UserID");
         }
 
-        /// <summary>The doors of a stored door selection (door rows, the door's ID also as LockName, the slot the zone device panel saves its doors from, and its device's name as ParentName).</summary>
+        /// <summary>The doors of a stored door selection (door rows, the door's ID also as LockName, the slot the zone device panel saves its doors from, and its device's name as ParentName); any cell may be empty, as wDoor's OK adds (id, name, group) rows to it.</summary>
         public static DataTable GetReportSchedulerDetail_Door(string sSelection)
         {
-            return GetRowsBySelection("SELECT r.*, r.DoorID AS " + DoorTreePanel.column_LockName + ", d.DeviceName AS " + DoorTreePanel.column_ParentName +
+            DataTable dt = GetRowsBySelection("SELECT r.*, r.DoorID AS " + DoorTreePanel.column_LockName + ", d.DeviceName AS " + DoorTreePanel.column_ParentName +
                                       " FROM door r LEFT JOIN device d ON d.DeviceID = r.DeviceID", "r.DoorID", sSelection, "r.DoorName");
+            foreach (DataColumn c in dt.Columns) { c.AllowDBNull = true; c.MaxLength = -1; }
+            return dt;
         }
 
         /// <summary>The zones of a report's stored zone selection.</summary>

@@ -54,7 +54,9 @@ namespace Ingress.reports
         private bool IsAllDoor = false;
         private bool IsAllEvent_Ingressus = false;
         private bool IsAllEvent_StandAlone = false;
-        private bool all_ingressusEvents_query, all_leavetype, all_systemEvents_query, all_zone, include_subdept;
+        private bool all_leavetype, all_zone, include_subdept;
+        private bool all_ingressusEvents_query { get => IsAllEvent_StandAlone; set => IsAllEvent_StandAlone = value; }
+        private bool all_systemEvents_query { get => IsAllEvent_Ingressus; set => IsAllEvent_Ingressus = value; }
         private bool all_dept { get => IsAllUser; set => IsAllUser = value; }
         private bool all_device { get => IsAllDevice; set => IsAllDevice = value; }
         private bool all_door { get => IsAllDoor; set => IsAllDoor = value; }
@@ -79,8 +81,8 @@ namespace Ingress.reports
         private Dictionary<string, string> dicisaDevice = new Dictionary<string, string>();
         private Dictionary<string, string> t1d14SwoKGd => dicivtDevice;
         private Dictionary<string, string> XTE14AoJnV2 => dicisaDevice;
-        private Dictionary<string, string> dictEvent = new Dictionary<string, string>();
-        private Dictionary<string, string> dictEvent2 = new Dictionary<string, string>();
+        private Dictionary<string, string> dictEvent { get => dicivtDevice; set => dicivtDevice = value; }
+        private Dictionary<string, string> dictEvent2 { get => dicisaDevice; set => dicisaDevice = value; }
         private bool G4114IKJ6jg, JMM145URgiP, Spb14dl1LsQ, ptw14umJr8C;
         private bool qZZ14lbSIdr => IsAllEvent_Ingressus;
         private bool y1Y14Od9UVP => IsAllEvent_StandAlone;

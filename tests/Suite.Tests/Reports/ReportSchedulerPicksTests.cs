@@ -88,6 +88,10 @@ namespace Suite.Tests.Reports
                 Assert.Equal("973001,973002", stored["Opt_door"]);
                 DataTable read = clsFuncs.GetReportSchedulerDetail_Door(stored["Opt_door"].ToString());
                 Assert.Equal("S21 Back,S21 Front", clsCommon.GetQueryString(read, 1));
+                // Picking again on the loaded schedule: wDoor's OK writes its (id, name, group) rows into that table.
+                read.Clear();
+                read.Rows.Add("973002", "S21 Back", "");
+                Assert.Equal("973002", clsCommon.GetQueryString(read));
             }
             finally
             {
