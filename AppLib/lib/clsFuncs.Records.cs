@@ -133,10 +133,10 @@ namespace AppLib.lib
             return GetCompanyInfoField("Company");
         }
 
-        /// <summary>The company's country.</summary>
+        /// <summary>The company's country (stored in capitals, as the country list gives it) in the form the screens compare it: winTemplate "Malaysia", "Singapore", wExportOptions "Australia"; the others ignore case.</summary>
         public static string GetCountryName()
         {
-            return GetCompanyInfoField("country_name");
+            return System.Globalization.CultureInfo.InvariantCulture.TextInfo.ToTitleCase(GetCompanyInfoField("country_name").ToLowerInvariant());
         }
 
         /// <summary>The company's time zone.</summary>
