@@ -132,7 +132,7 @@ namespace AppLib.lib
         /// day when it names a schedule, else the first of the day's plan, else the one handed in) and its punches (In/Out, in
         /// order, from the attendance records; a punch goes on the day AttendanceAlgorithm.AttendDay
         /// gives it, so one after midnight that ends a night shift goes on the shift's day). Days marked Modified are kept when asked.
-        /// <paramref name="iSche"/> holds the schedules of the day's shifts (-1 none), carried
+        /// <paramref name="iSche"/> holds the schedules of the day's shifts (-1 or 0 none: schedules number from 1), carried
         /// from one day to the next: its first is the day's schedule after each day. Each day gives
         /// each further shift of its plan (AttendanceAlgorithm.GetCurrentSchedule of the day, a day without
         /// one keeping the day before's; a run of one day starts from the shifts handed in) its row
@@ -392,7 +392,7 @@ namespace AppLib.lib
         private static int FirstSchedule(int[] iSche)
         {
             foreach (int i in iSche ?? new int[0])
-                if (i >= 0) return i;
+                if (i > 0) return i;
             return -1;
         }
 

@@ -138,7 +138,7 @@ namespace Ingress.User
         }
 
         /// <summary>
-        /// The users table's columns of a read user (and its pay class, which AppLib keeps with its details), each with the place of its field in the
+        /// The users table's columns of a read user (and its pay class and verify type, which AppLib keeps with its details), each with the place of its field in the
         /// replace's list of chosen fields (PopulateUser's order).
         /// </summary>
         private static List<Tuple<int, string, object>> UserColumns(ReadUser u)
@@ -154,7 +154,7 @@ namespace Ingress.User
                 Tuple.Create(14, "PayRate", (object)r.PayRate.ToString()), Tuple.Create(15, "PayType", (object)r.PayType.ToString()),
                 Tuple.Create(16, "EmployeeID", (object)a.EmployeeID), Tuple.Create(17, "Password", (object)a.Password), Tuple.Create(18, "Privilege", (object)a.Privilege),
                 Tuple.Create(21, "DutyGroup", (object)a.GroupRoster.ToString()), Tuple.Create(22, "PayClassID", (object)(a.PayClass == 0 ? string.Empty : a.PayClass.ToString())), Tuple.Create(23, "SuspendedDate", (object)r.SuspendedDate),
-                Tuple.Create(24, "Enabled", (object)(a.Enabled ? 1 : 0)), Tuple.Create(26, "Nationality", (object)r.Nationality),
+                Tuple.Create(24, "Enabled", (object)(a.Enabled ? 1 : 0)), Tuple.Create(25, "VerifyType", (object)a.UserVerifyType.ToString()), Tuple.Create(26, "Nationality", (object)r.Nationality),
                 Tuple.Create(27, "MaritalStatus", (object)r.MaritalStatus), Tuple.Create(28, "Religion", (object)r.Religion), Tuple.Create(29, "Race", (object)r.Race),
                 Tuple.Create(30, "EmergencyName", (object)r.EmergencyName), Tuple.Create(31, "EmergencyContact", (object)r.EmergencyContact),
                 Tuple.Create(32, "EmergencyRelation", (object)r.EmergencyRelation)

@@ -155,5 +155,37 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = @id", P("@id", user));
             }
         }
+
+        [Fact]
+        public void TheUserPanelsRegenerateLeavesADayWithoutAPlanUnscheduledAndNotAbsent()
+        {
+            UseDatabase();
+            string user = "978002";
+            DateTime mon = new DateTime(2031, 9, 8), tue = mon.AddDays(1);
+            try
+            {
+                // pnlUser.btnRegenerate_Click (pnlUser.7.xaml.cs:316-423) for a user whose roster plans nothing: iYear { -1, -1, -1 }, iMonthIndex new int[3].
+                System.Data.DataTable users = new System.Data.DataTable();
+                foreach (string c in new[] { "UserID", "rosterName", "payClass", "issueDate", "expiryDate" }) users.Columns.Add(c);
+                System.Data.DataRow row = users.Rows.Add(user, "", "", "", "");
+                int[] year = { -1, -1, -1 };
+                using (System.Data.DataTable sches = clsSQL.Sche_All_Get(), planner = clsSQL.Planner_Get(mon, tue), original = clsSQL.Attn_Get_Sche(mon, tue))
+                {
+                    clsFuncs.GenerateAttendanceRow(null, planner, users, original, user, mon, tue, "", "", year, false);
+                    clsFuncs.RegenerateAttendanceSheet(sches, null, users, original, planner, clsSQL.AttnSheet_GetAuditData(user, mon, tue), row, mon, tue, new int[3], false);
+                    using (System.Data.DataTable sheet = clsSQL.Attn_Get(user, mon, tue))
+                        foreach (DateTime d in new[] { mon, tue }) clsFuncs.ReCalculateAttendanceSheet(sches, null, users, sheet, planner, user, d, year, false);
+                }
+                // As the sheet's Generate leaves them: no schedule (none is numbered 0) and not absent.
+                System.Data.DataTable days = clsSQL.Attn_Get(user, mon, tue);
+                Assert.Equal(2, days.Rows.Count);
+                foreach (System.Data.DataRow d in days.Rows)
+                    Assert.Equal("|", d["ScheduleID"] + "|" + (days.Columns.Contains("Absent") ? d["Absent"] : ""));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = @id", P("@id", user));
+            }
+        }
     }
 }
