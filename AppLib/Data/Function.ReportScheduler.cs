@@ -93,8 +93,8 @@ namespace AppLib.Data
         // The columns of pnlReportScheduler's lists (imgEnabled: the Enabled flag its column shows).
         private const string ReportSchedulerList =
                 "SELECT ri.*, ri.ReportName AS reportid, ri.ReportName AS name, ri.`Desc` AS description, ri.export_language AS language," +
-                " ri.Opt_user AS userbyip, ri.Opt_department AS departmentids, ri.email_body AS email_content," +
-                " CASE WHEN ri.Opt_user = 'ALL' THEN 'All' WHEN IFNULL(ri.Opt_department, '') <> '' THEN 'Department' ELSE '' END AS userselection," +
+                " IF(ri.Opt_user = 'A_L_L', 'ALL', ri.Opt_user) AS userbyip, IF(ri.Opt_department = 'A_L_L', 'ALL', ri.Opt_department) AS departmentids, ri.email_body AS email_content," +
+                " CASE WHEN ri.Opt_user = 'A_L_L' THEN 'All' WHEN IFNULL(ri.Opt_department, '') <> '' THEN 'Department' ELSE '' END AS userselection," +
                 " su.Username AS username, ri.Enabled AS imgEnabled";
 
         /// <summary>Takes a schedule off the list (list_order -1); its row stays for its history.</summary>

@@ -46,10 +46,10 @@ namespace AppLib.lib
             return dt;
         }
 
-        /// <summary>The zones of a report's stored zone selection.</summary>
+        /// <summary>The zone types of a report's stored zone selection (the IDs wZoneZoneType lists): ID, name.</summary>
         public static DataTable GetReportSchedulerDetail_Zone(string sSelection)
         {
-            return GetRowsBySelection("SELECT * FROM zone", "ZoneID", sSelection, "ZoneName");
+            return GetRowsBySelection("SELECT ZoneTypeID, ZoneTypeName FROM zonetype", "ZoneTypeID", sSelection, "ZoneTypeName");
         }
 
         /// <summary>The leave types of a report's stored leave type selection.</summary>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
+using System.Linq;
 using AppLib.Data.model;
 using DevExpress.Xpf.Editors;
 using objEmail = Ingress.systemsetting.objActivityEmail;
@@ -54,7 +55,9 @@ namespace Ingress.reports
         private bool IsAllDoor = false;
         private bool IsAllEvent_Ingressus = false;
         private bool IsAllEvent_StandAlone = false;
-        private bool all_leavetype, all_zone, include_subdept;
+        private bool include_subdept;
+        private bool all_leavetype { get => Spb14dl1LsQ; set => Spb14dl1LsQ = value; }
+        private bool all_zone { get => ptw14umJr8C; set => ptw14umJr8C = value; }
         private bool all_ingressusEvents_query { get => IsAllEvent_StandAlone; set => IsAllEvent_StandAlone = value; }
         private bool all_systemEvents_query { get => IsAllEvent_Ingressus; set => IsAllEvent_Ingressus = value; }
         private bool all_dept { get => IsAllUser; set => IsAllUser = value; }
@@ -66,7 +69,11 @@ namespace Ingress.reports
         private DataTable dtUserDept = new DataTable();
         private DataTable dtDepartment { get => dtUserDept; set => dtUserDept = value; }
         private DataTable dtDoor = new DataTable { Columns = { "DoorID", "DoorName", "DoorGroup" } };
-        private DataTable dt_LeaveType, dt_Zone;
+        // A loaded schedule's leave types and zone types: their rows (ID, name) are also the pickers' choices that GetLeaveType / GetZone save.
+        private DataTable dt_LeaveType { get => dtLoadedLeaveType; set => V6Q14qMFGJM = IdsAndNames(dtLoadedLeaveType = value); }
+        private DataTable dt_Zone { get => dtLoadedZone; set => JjQ14MS3huw = IdsAndNames(dtLoadedZone = value); }
+        private DataTable dtLoadedLeaveType, dtLoadedZone;
+        private static Dictionary<string, string> IdsAndNames(DataTable rows) => rows.AsEnumerable().ToDictionary(r => r[0].ToString(), r => r[1].ToString());
         private DataTable dt_Door { get => dtDoor; set => dtDoor = value; }
         private DataTable dt_Roster { get => cdt149INXAJ; set => cdt149INXAJ = value; }
         private DataTable dt_Schedule { get => R0F14KgxKwW; set => R0F14KgxKwW = value; }
