@@ -38,15 +38,15 @@ namespace AppLib.lib
         }
 
         /// <summary>
-        /// Every schedule but the pay classes (type 3), also under the names the schedule list reads (its type as IsFlexible, its
-        /// place in the list as Serial) and the user panel's pickers label it by (the week's first
+        /// Every schedule but the pay classes (type 3), also under the names the schedule list reads (its type as IsFlexible, and as
+        /// col6 for pnlScheExpandWeekly's copy-from list, its place in the list as Serial) and the user panel's pickers label it by (the week's first
         /// in-time and last out-time, ScheduleStore.COL_INTIME and COL_OUTTIME), its description also as
         /// the list's Remark1 (headed Description) and as the attendance tree reads its nodes (d_Index/d_sID
         /// its ID, d_Name; d_ExpiryDate, which nothing stores: empty).
         /// </summary>
         public static DataTable Schedule_Get()
         {
-            return clsCommon.SQLDataTable("SELECT *, ScheduleID AS WorkScheduleID, ScheduleName AS Name, Long_Description AS Description, ScheduleType AS IsFlexible, "
+            return clsCommon.SQLDataTable("SELECT *, ScheduleID AS WorkScheduleID, ScheduleName AS Name, Long_Description AS Description, ScheduleType AS IsFlexible, ScheduleType AS col6, "
                 + "Long_Description AS Remark1, ScheduleID AS d_Index, ScheduleName AS d_Name, ScheduleID AS d_sID, NULL AS d_ExpiryDate, "
                 + "ROW_NUMBER() OVER (ORDER BY ScheduleID) AS Serial, (SELECT MIN(w.Value) FROM scheduleweekday w WHERE w.ScheduleID = schedule.ScheduleID AND w.Name = 'MIN_IN') AS COL_INTIME, "
                 + "(SELECT MAX(w.Value) FROM scheduleweekday w WHERE w.ScheduleID = schedule.ScheduleID AND w.Name = 'MIN_OUT') AS COL_OUTTIME FROM schedule WHERE ScheduleType <> 3 ORDER BY ScheduleID");

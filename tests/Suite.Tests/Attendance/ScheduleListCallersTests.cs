@@ -69,6 +69,23 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void TheWeeklyCopyFromListOffersTheWeeklyAndDailySchedules()
+        {
+            NewID();
+            try
+            {
+                Assert.True(clsSQL.Schedule_Create("34800", "W", "", 0) && clsSQL.Schedule_Create("34801", "D", "", 1) && clsSQL.Schedule_Create("34802", "F", "", 2));
+                // pnlScheExpandWeekly.LoadUI's copy-from list (pnlScheExpandWeekly.xaml.cs:52-57).
+                List<string> ids = clsSQL.Schedule_Get().Select("col6 <= '1'").Select(r => r[0].ToString()).ToList();
+                Assert.Equal(new[] { "34800", "34801" }, ids.Intersect(new[] { "34800", "34801", "34802" }));
+            }
+            finally
+            {
+                foreach (string id in new[] { "34800", "34801", "34802" }) clsSQL.Schedule_Remove(id);
+            }
+        }
+
+        [Fact]
         public void TheWizardsCountTheScheduleNumbersInOrder()
         {
             string id = NewID(), a = "9" + id.Substring(1), b = "1" + id;
