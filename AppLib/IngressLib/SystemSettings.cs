@@ -70,9 +70,9 @@ namespace AppLib.IngressLib
         public static string strHlsBaseUrl = string.Empty;
         public static string strEstreamOrgId = string.Empty;
         public static string strEstreamBaseUrl = string.Empty;
-        public static string SMTP_Host = string.Empty;
-        public static string SMTP_Service = string.Empty;
-        public static string SMTP_SenderEmail = string.Empty;
+        public static string SMTP_Host => AppLib.lib.clsFuncs.GetSystemSettingsValue("SMTPServer");
+        public static string SMTP_Service => AppLib.lib.clsFuncs.GetSystemSettingsValue("SMTPPort");
+        public static string SMTP_SenderEmail => AppLib.lib.clsFuncs.GetSystemSettingsValue("SMTPUsername");
 
         // Signed-in user
         public static int SystemUserID = 0;

@@ -27,6 +27,8 @@ namespace Suite.Tests.SystemSettingsTests
 
                 clsFuncs.GetSystemEventEmailSMTP(ref user, ref password, ref server, ref port, ref ssl);
                 Assert.Equal(new[] { "alerts@localhost", "secret", "127.0.0.1", "2525", "0" }, new[] { user, password, server, port, ssl });
+                // winGenerateQR offers its Send only when these read the saved account
+                Assert.Equal(new[] { "127.0.0.1", "2525", "alerts@localhost" }, new[] { SystemSettings.SMTP_Host, SystemSettings.SMTP_Service, SystemSettings.SMTP_SenderEmail });
             }
             finally
             {
