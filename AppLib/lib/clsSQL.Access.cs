@@ -92,10 +92,12 @@ namespace AppLib.lib
             return Access_TimeZone_UpdateTimeZone(zoneID.ToString(), timeZone);
         }
 
-        /// <summary>Removes a time set.</summary>
+        /// <summary>Removes a time set with its time zones.</summary>
         public static bool Access_RemoveTimeSet(string timeSetID)
         {
-            return clsCommon.SQLUpdateCommand("DELETE FROM timeset WHERE TimeSetID = @id", P("@id", timeSetID.ToInt()));
+            Dictionary<string, object> p = P("@id", timeSetID.ToInt());
+            return clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE IsHoliday = 0 AND EXISTS (SELECT 1 FROM timeset s WHERE s.TimeSetID = @id AND timezone.TimeZoneID IN (s.Zone1, s.Zone2, s.Zone3))", p)
+                && clsCommon.SQLUpdateCommand("DELETE FROM timeset WHERE TimeSetID = @id", p);
         }
 
         /// <summary>True when an access group uses the time set.</summary>

@@ -106,11 +106,16 @@ namespace AppLib.lib
             return UpdateColumn("timezone", "TimeZoneID", timeZoneID, column.Equals("NAME", StringComparison.OrdinalIgnoreCase) ? "Name" : "Description", newValue, ref old);
         }
 
-        /// <summary>Adds a time zone for a new time set (named after it), as its first time zone.</summary>
+        /// <summary>Adds the three time zones of a new time set (named after it), as its Zone1..Zone3 (the access tree adds and removes three door time zone nodes with a time set).</summary>
         public static bool Access_CreateTimeZone(string timeSetID)
         {
-            int zone = InsertAndGetID("timezone", "TimeZoneID", "TS" + timeSetID);
-            return zone > 0 && clsCommon.SQLUpdateCommand("UPDATE timeset SET Zone1 = @zone WHERE TimeSetID = @id", P("@zone", zone, "@id", timeSetID.ToInt()));
+            bool ok = true;
+            for (int n = 1; n <= 3; n++)
+            {
+                int zone = InsertAndGetID("timezone", "TimeZoneID", "TS" + timeSetID);
+                ok &= zone > 0 && clsCommon.SQLUpdateCommand("UPDATE timeset SET Zone" + n + " = @zone WHERE TimeSetID = @id", P("@zone", zone, "@id", timeSetID.ToInt()));
+            }
+            return ok;
         }
 
         /// <summary>The user group of an access group.</summary>

@@ -45,7 +45,7 @@ namespace Suite.Tests.Access
                 DataRow set = clsSQL.Access_GetTimeSet().Select("time_id = " + timeSet)[0];
                 Assert.True(Convert.ToInt32(set["row_num"]) > 0);
                 Assert.Equal(name, set["name"]);
-                Assert.Matches("^[1-9][0-9]*:0:0$", set["time_str"].ToString());
+                Assert.Matches("^[1-9][0-9]*:[1-9][0-9]*:[1-9][0-9]*$", set["time_str"].ToString());
                 DataRow hol = clsSQL.Access_GetHolidayTimeZone().Select("holtimezone_id = " + holiday)[0];
                 Assert.Equal(name + "H", hol["name"]);
                 Assert.True(Convert.ToInt32(hol["row_num"]) > 0 && hol.Table.Columns.Contains("time_str"));

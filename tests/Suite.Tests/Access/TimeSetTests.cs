@@ -35,7 +35,7 @@ namespace Suite.Tests.Access
 
                 using (DataTable dt = clsSQL.Access_GetTimeZone_ByTimeSetID(timeSet.ToString()))
                 {
-                    Assert.Equal(2, dt.Rows.Count);
+                    Assert.Equal(3, dt.Rows.Count);
                     Assert.Equal("TZ1", dt.Rows[0]["TMZ_Day"].ToString());
                     Assert.Equal(Week, dt.Rows[0]["TMZ_Timezone"].ToString());
                     Assert.Equal(Week, dt.Rows[0]["TimeZone"].ToString());
@@ -52,7 +52,7 @@ namespace Suite.Tests.Access
                 // The time set transfer's tree.
                 DataRow set = clsSQL.Access_GetTimeSet().Select("TimeSetID = " + timeSet)[0];
                 Assert.Equal(name, set["TimeSetName"].ToString());
-                Assert.Matches("^" + zone1 + ":[1-9][0-9]*:0$", set["StandardTimeZone"].ToString());
+                Assert.Matches("^" + zone1 + ":[1-9][0-9]*:[1-9][0-9]*$", set["StandardTimeZone"].ToString());
                 using (DataTable dt = clsSQL.Access_GetTimeZone_WithoutHolidayTZ())
                     Assert.Equal(timeSet.ToString(), dt.Select("intDTZ_TimeZoneID = " + zone1)[0]["intTS_ID"].ToString());
             }
@@ -147,6 +147,48 @@ namespace Suite.Tests.Access
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @user", p);
                 clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
                 clsSQL.Access_RemoveAccessGroup(group.ToString());
+            }
+        }
+
+        [Fact]
+        public void ANewTimeSetHasTheThreeTimeZonesTheTreeAddsAndRemoves()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            var p = new Dictionary<string, object> { ["@id"] = 981001 };
+            clsCommon.SQLUpdateCommand("INSERT INTO timeset (TimeSetID, Name) VALUES (@id, 'TS981001')", p);
+            try
+            {
+                // AccessManagement.CreateTimeSet, then AddNewAccess's door time zone nodes (RemoveAccess takes three away).
+                Assert.True(clsSQL.Access_CreateTimeZone("981001"));
+                using (DataTable dt = clsSQL.Access_GetTimeZone_ByTimeSetID("981001"))
+                    Assert.Equal("TZ1 TZ2 TZ3", string.Join(" ", dt.Rows.Cast<DataRow>().Select(r => r["TMZ_Day"] + (r["intTS_ID"].ToString() == "981001" ? "" : "?"))));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = 'TS981001'", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM timeset WHERE TimeSetID = @id", p);
+            }
+        }
+
+        [Fact]
+        public void ARemovedTimeSetTakesItsTimeZonesOutOfTheDoorTimeZoneList()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            var p = new Dictionary<string, object> { ["@id"] = 981002 };
+            clsCommon.SQLUpdateCommand("INSERT INTO timeset (TimeSetID, Name) VALUES (@id, 'TS981002')", p);
+            try
+            {
+                Assert.True(clsSQL.Access_CreateTimeZone("981002"));
+                // AccessManagement.RemoveAccess, then GenerateTimeZoneItems on the next load.
+                Assert.True(clsSQL.Access_RemoveTimeSet("981002"));
+                Assert.Empty(clsSQL.Access_GetTimeZone_WithoutHolidayTZ().Select("Name = 'TS981002'"));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = 'TS981002'", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM timeset WHERE TimeSetID = @id", p);
             }
         }
 
