@@ -241,7 +241,8 @@ namespace AppLib.lib
         /// The rosters that the role may see (its departments' users' rosters; all for "0", "A", "*"), also as
         /// the attendance tree reads its nodes (h_Index/h_sID its ID, h_Name; h_ExpiryDate, which nothing
         /// stores: empty) and the roster list its rows (Serial, Name, its type as Slip, OvertimeOnlyAfter;
-        /// RosterOrderMethod, RosterPercentage, ByGroup and a UserID group, which nothing stores: empty, 0).
+        /// RosterOrderMethod, RosterPercentage, ByGroup and a UserID group, which nothing stores: empty, 0),
+        /// and winRosterBatch its list (Id, UserNo its name, iMustRoster its type).
         /// </summary>
         public static DataTable Roster_Get(string roleDepartments)
         {
@@ -250,7 +251,7 @@ namespace AppLib.lib
             string where = r == "0" || r == "A" || r == "*" || r == string.Empty ? string.Empty
                 : " WHERE r.RosterID IN (SELECT u.DutyGroup FROM users u WHERE u.DepartmentID IN (" + InList(r, p, "d") + "))";
             return clsCommon.SQLDataTable("SELECT r.*, r.RosterID AS h_Index, r.RosterName AS h_Name, r.RosterID AS h_sID, NULL AS h_ExpiryDate, "
-                + "ROW_NUMBER() OVER (ORDER BY r.RosterID) AS Serial, r.RosterName AS Name, r.RosterType AS Slip, r.OTOnlyAfter AS OvertimeOnlyAfter, "
+                + "ROW_NUMBER() OVER (ORDER BY r.RosterID) AS Serial, r.RosterName AS Name, r.RosterType AS Slip, r.OTOnlyAfter AS OvertimeOnlyAfter, r.RosterID AS Id, r.RosterName AS UserNo, r.RosterType AS iMustRoster, "
                 + "NULL AS RosterOrderMethod, NULL AS RosterPercentage, NULL AS ByGroup, 0 AS UserID FROM roster r" + where + " ORDER BY r.RosterID", p);
         }
 
