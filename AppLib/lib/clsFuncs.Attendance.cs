@@ -158,7 +158,7 @@ namespace AppLib.lib
                 int iDaySche = DaySchedule(dtSchedule, dtPlanner, sUserID, day, plan[0] < 0 ? iSche : plan);
                 if (iSche != null && iSche.Length > 0) iSche[0] = iDaySche;
                 List<int> shifts = new List<int> { iDaySche };
-                shifts.AddRange(plan.Skip(1).TakeWhile(s => s >= 0));
+                shifts.AddRange(plan.Skip(1).TakeWhile(s => s > 0));
                 List<DateTime> punches = new List<DateTime>();
                 foreach (DataRow r in dtAuditData == null ? new DataRow[0] : dtAuditData.Select())
                 {

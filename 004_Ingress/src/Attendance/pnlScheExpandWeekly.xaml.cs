@@ -51,8 +51,9 @@ namespace Ingress.Attendance
 
                 using (DataTable objsch = clsSQL.Schedule_Get())
                 {
-                    // col6 is the schedule's type (a number: 0 weekly, 1 daily, 2 flexible), so
-                    // the weekly and daily schedules are offered and the flexible ones are not.
+                    // This is a string comparison on col6, so only rows whose col6 sorts at or
+                    // below "1" are offered. A value such as "10" also passes, because the
+                    // comparison is on text, not numbers.
                     DataRow[] rows = objsch.Select("col6 <= '1'");
                     if (rows.Length > 0)
                     {

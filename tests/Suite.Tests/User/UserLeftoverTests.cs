@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using AppLib.lib;
 using Xunit;
 using static Suite.Tests.Access.AccessLeftoverTests;
@@ -181,6 +182,30 @@ namespace Suite.Tests.User
                 Assert.Equal(2, days.Rows.Count);
                 foreach (System.Data.DataRow d in days.Rows)
                     Assert.Equal("|", d["ScheduleID"] + "|" + (days.Columns.Contains("Absent") ? d["Absent"] : ""));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = @id", P("@id", user));
+            }
+        }
+
+        [Fact]
+        public void TheUserPanelsRegenerateOfOneDayWithoutAPlanMakesNoFurtherShifts()
+        {
+            UseDatabase();
+            string user = "985001";
+            DateTime mon = new DateTime(2031, 9, 15);
+            try
+            {
+                // pnlUser.btnRegenerate_Click with start = end: RegenerateAttendanceSheet takes iMonthIndex (new int[3]) as the day's plan.
+                System.Data.DataTable users = new System.Data.DataTable();
+                foreach (string c in new[] { "UserID", "rosterName", "payClass", "issueDate", "expiryDate" }) users.Columns.Add(c);
+                System.Data.DataRow row = users.Rows.Add(user, "", "", "", "");
+                using (System.Data.DataTable sches = clsSQL.Sche_All_Get(), planner = clsSQL.Planner_Get(mon, mon))
+                    clsFuncs.RegenerateAttendanceSheet(sches, null, users, clsSQL.Attn_Get_Sche(mon, mon), planner, clsSQL.AttnSheet_GetAuditData(user, mon, mon), row, mon, mon, new int[3], false);
+                // One row (shift 0) without a schedule, no shifts 1 and 2 of schedule 0.
+                System.Data.DataTable days = clsSQL.Attn_Get(user, mon, mon);
+                Assert.Equal(new[] { "0|" }, days.Rows.Cast<System.Data.DataRow>().Select(d => d["ShiftNo"] + "|" + d["ScheduleID"]));
             }
             finally
             {
