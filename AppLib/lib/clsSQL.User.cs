@@ -140,7 +140,7 @@ namespace AppLib.lib
         /// <summary>Suspends the user from the date, or lifts the suspension (lifted: pnlUser passes true when its box is cleared).</summary>
         public static bool User_UpdateSuspendedDate(string userID, bool lifted, object date)
         {
-            return clsCommon.SQLUpdateCommand("UPDATE users SET IsSuspended = @suspended, SuspendedDate = @date WHERE UserID = @userid",
+            return clsCommon.SQLUpdateCommand("UPDATE users SET IsSuspended = @suspended, IsTerminated = @suspended, SuspendedDate = @date WHERE UserID = @userid",
                 P("@suspended", lifted ? 0 : 1, "@date", lifted ? null : (object)clsCommon.ToDateTime(date), "@userid", userID));
         }
 

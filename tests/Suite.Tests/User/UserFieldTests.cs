@@ -321,5 +321,29 @@ namespace Suite.Tests.User
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
             }
         }
+
+        [Fact]
+        public void SuspendedUserIsTerminatedOnTheCardTabAndOutOfTheActiveListsTillReactivated()
+        {
+            UseDatabase();
+            string user = "te" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@u"] = user };
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, CardNo) VALUES (@u, 'Ann', '986001')", p);
+                // pnlUser.saveIsSuspended ticked: the card tab (pnlUser.4) gives the card no access, the active listing drops the user.
+                Assert.True(clsSQL.User_UpdateSuspendedDate(user, false, new DateTime(2026, 3, 4)));
+                Assert.NotEqual("No Terminate Date", clsSQL.User_GetCardDisplay(user).Rows[0]["Terminated"].ToString());
+                Assert.Empty(AppLib.Data.Function.Report_GetUserListing(user, "0", "", true).Rows);
+                // Cleared: active again.
+                Assert.True(clsSQL.User_UpdateSuspendedDate(user, true, DateTime.Now));
+                Assert.Equal("No Terminate Date", clsSQL.User_GetCardDisplay(user).Rows[0]["Terminated"].ToString());
+                Assert.Single(AppLib.Data.Function.Report_GetUserListing(user, "0", "", true).Rows);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
+            }
+        }
     }
 }
