@@ -63,14 +63,14 @@ namespace AppLib.Data
             return dt.DefaultView.ToTable("dtErrorLog");
         }
 
-        /// <summary>The zones (a list of IDs; empty: all) with their type and their devices, a row per device.</summary>
+        /// <summary>The zones of the zone types (a list of IDs, as wZoneZoneType gives them; empty: all) with their type and their devices, a row per device.</summary>
         public static DataTable Report_GetZoneListing(string zoneIDs, string userRoleDepartment, string languageCode)
         {
             Dictionary<string, object> p = new Dictionary<string, object>();
             DataTable dt = clsCommon.SQLDataTable("SELECT z.ZoneID, z.ZoneName, COALESCE(t.ZoneTypeName, '') AS ZoneTypeName, COALESCE(d.DeviceName, '') AS DeviceName," +
                 " COALESCE(d.SerialNo, '') AS SerialNo, COALESCE(zd.ModeAntipassback, '') AS ModeAntipassback, COALESCE(zd.ModeInterlocking, '') AS ModeInterlocking" +
                 " FROM zone z LEFT JOIN zonetype t ON t.ZoneTypeID = z.ZoneTypeID LEFT JOIN zonedevice zd ON zd.ZoneID = z.ZoneID LEFT JOIN device d ON d.DeviceID = zd.DeviceID" +
-                " WHERE 1 = 1" + InList("z.ZoneID", zoneIDs, p, "zone") + " ORDER BY z.ZoneName, d.DeviceName", p);
+                " WHERE 1 = 1" + InList("z.ZoneTypeID", zoneIDs, p, "zone") + " ORDER BY z.ZoneName, d.DeviceName", p);
             dt.TableName = "dtZoneListing";
             return dt;
         }

@@ -5,8 +5,8 @@ using AppLib.lib;
 namespace AppLib.Data.model
 {
     /// <summary>
-    /// The zone listing options a system user saved ("all zones 1/0;zone IDs;order;direction;group by;show devices");
-    /// all zones when none are saved. The zones are keyed by ID, with their names as stored.
+    /// The zone listing options a system user saved ("all zones 1/0;zone type IDs;order;direction;group by;show devices");
+    /// all zones when none are saved. The zone types (wZoneZoneType's picks) are keyed by ID, with their names as stored.
     /// </summary>
     public class ZoneListingReport
     {
@@ -28,7 +28,7 @@ namespace AppLib.Data.model
             {
                 foreach (string id in f[1].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
                 {
-                    string name = clsCommon.SQLGetSingleRecord("SELECT ZoneName FROM zone WHERE ZoneID = @id", new Dictionary<string, object> { { "@id", id } });
+                    string name = clsCommon.SQLGetSingleRecord("SELECT ZoneTypeName FROM zonetype WHERE ZoneTypeID = @id", new Dictionary<string, object> { { "@id", id } });
                     ZoneList[id] = string.IsNullOrEmpty(name) ? id : name;
                 }
             }

@@ -18,23 +18,52 @@ namespace Suite.Tests.Reports
         private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
 
         [Fact]
-        public void SavedZoneListingOptionsComeBackWithTheZonesNames()
+        public void SavedZoneListingOptionsComeBackWithTheZoneTypesNames()
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
-            int user = new Random().Next(100000, 999999);
-            clsCommon.SQLUpdateCommand("INSERT INTO zone (ZoneID, ZoneName) VALUES (@user, 'Lobby')", new Dictionary<string, object> { ["@user"] = user });
-            Assert.True(Function.InsertReportSettingSelectedField(user, "0;" + user + ";2;1;0;1", "Zone_Listing"));
+            var p = new Dictionary<string, object> { ["@t"] = 989060 };
+            try
+            {
+                // wZoneZoneType's picks are zone types; a zone of the same ID must not name them
+                clsCommon.SQLUpdateCommand("INSERT INTO zonetype (ZoneTypeID, ZoneTypeName) VALUES (@t, 'Lift type'); INSERT INTO zone (ZoneID, ZoneName, ZoneTypeID) VALUES (@t, 'Lobby', 1)", p);
+                Assert.True(Function.InsertReportSettingSelectedField(989060, "0;989060;2;1;0;1", "Zone_Listing"));
 
-            ZoneListingReport o = new ZoneListingReport(user);
+                ZoneListingReport o = new ZoneListingReport(989060);
 
-            Assert.False(o.bAllZone);
-            Assert.Equal("Lobby", o.ZoneList[user.ToString()]);
-            Assert.Equal(2, o.CboOrderBy);
-            Assert.Equal(1, o.CboDirection);
-            Assert.True(o.ChkShowDevice);
-            clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = @user", new Dictionary<string, object> { ["@user"] = user });
-            clsCommon.SQLUpdateCommand("DELETE FROM zone WHERE ZoneID = @user", new Dictionary<string, object> { ["@user"] = user });
+                Assert.False(o.bAllZone);
+                Assert.Equal("Lift type", o.ZoneList["989060"]);
+                Assert.Equal(2, o.CboOrderBy);
+                Assert.Equal(1, o.CboDirection);
+                Assert.True(o.ChkShowDevice);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = @t; DELETE FROM zone WHERE ZoneID = @t; DELETE FROM zonetype WHERE ZoneTypeID = @t", p);
+            }
+        }
+
+        [Fact]
+        public void TheZoneListingListsTheZonesOfTheZoneTypesPicked()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            var p = new Dictionary<string, object> { ["@t"] = 989061, ["@z"] = 989062 };
+            try
+            {
+                // zone 989061 of type 1 (its ID is the picked type's), zone 989062 of type 989061
+                clsCommon.SQLUpdateCommand("INSERT INTO zonetype (ZoneTypeID, ZoneTypeName) VALUES (@t, 'Lift type'); " +
+                    "INSERT INTO zone (ZoneID, ZoneName, ZoneTypeID) VALUES (@t, 'Lobby', 1), (@z, 'Lift', @t)", p);
+                // pnlReport_Zone's GetZone(): the keys of wZoneZoneType's dictionary
+                DataTable dt = Function.Report_GetZoneListing(clsCommon.GetQueryString(new Dictionary<string, string> { ["989061"] = "Lift type" }), "0", "EN");
+                DataRow row = Assert.Single(dt.Select());
+                Assert.Equal("Lift", row["ZoneName"]);
+                Assert.Equal("Lift type", row["ZoneTypeName"]);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM zone WHERE ZoneID IN (@t, @z); DELETE FROM zonetype WHERE ZoneTypeID = @t", p);
+            }
         }
 
         [Fact]
