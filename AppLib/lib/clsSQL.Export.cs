@@ -9,10 +9,13 @@ namespace AppLib.lib
         // exporttemplatefield); each template kind (Payroll, Summary, Details, USPayroll) reads and
         // writes its own.
 
-        /// <summary>The settings of an export (one row, a column per setting; none when it has none).</summary>
+        // The settings that the export scheduler's field sequence reads and no screen writes.
+        private static readonly string[] SettingsNames = { "templatetype", "secondday" };
+
+        /// <summary>The settings of an export (one row, a column per setting; none when it has none; empty where never saved).</summary>
         public static DataTable Export_Settings_Get(object code)
         {
-            return Pivot(clsCommon.SQLDataTable("SELECT Code, Name, Value FROM exportsetting WHERE Code = @code", P("@code", code.ToString())), "Code");
+            return WithFields(Pivot(clsCommon.SQLDataTable("SELECT Code, Name, Value FROM exportsetting WHERE Code = @code", P("@code", code.ToString())), "Code"), SettingsNames);
         }
 
         /// <summary>True when the export has settings.</summary>

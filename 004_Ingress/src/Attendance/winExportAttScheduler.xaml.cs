@@ -161,7 +161,7 @@ namespace Ingress.Attendance
                 {
                     if (dtgetexportsettingsname != null && dtgetexportsettingsname.Rows.Count > 0)
                     {
-                        csvconfiguration = dtgetexportsettingsname.Rows[0]["configuration"].ToString();                                                                                                               
+                        csvconfiguration = dtgetexportsettingsname.Rows[0]["csv_configuration"].ToString();                                                                                                               
                         templatetypeconfiguration = dtgetexportsettingsname.Rows[0]["templatetype"].ToString();
                         seconddayshow = clsCommon.ToInt(dtgetexportsettingsname.Rows[0]["secondday"]);
                     }

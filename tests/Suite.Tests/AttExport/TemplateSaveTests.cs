@@ -119,5 +119,25 @@ namespace Suite.Tests.AttExport
             }
             finally { clsSQL.ExportAttn_Template_Remove(id.ToString()); }
         }
+
+        [Fact]
+        public void TheExportSchedulersSavedFieldSequenceIsReadBackWithTheSettingsItsLoadReads()
+        {
+            var p = new Dictionary<string, object> { ["@n"] = "csv_configuration" };
+            bool had = clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM exportsetting WHERE Code = '1' AND Name = @n", p).ToInt() > 0;
+            string old = clsCommon.SQLGetSingleRecord("SELECT Value FROM exportsetting WHERE Code = '1' AND Name = @n", p);
+            try
+            {
+                // winExportAttScheduler.Window_Closed saves the sequence (tab 0); LoadSettings reads record 1 back.
+                Assert.True(clsSQL.Export_Settings_UpdateMultiRecord(1, new List<string> { "csv_configuration" }, new List<string> { "userid:10,day:2" }));
+                DataRow row = clsSQL.Export_Settings_Get(1).Rows[0];
+                Assert.Equal(new object[] { "userid:10,day:2", "", 0 }, new object[] { row["csv_configuration"].ToString(), row["templatetype"].ToString(), clsCommon.ToInt(row["secondday"]) });
+            }
+            finally
+            {
+                if (had) clsSQL.Export_Settings_UpdateMultiRecord(1, new List<string> { "csv_configuration" }, new List<string> { old });
+                else clsCommon.SQLUpdateCommand("DELETE FROM exportsetting WHERE Code = '1' AND Name = @n", p);
+            }
+        }
     }
 }
