@@ -476,7 +476,7 @@ namespace Ingress.reports.popup
                         // lists can differ in length.
                         strSerialNo += serial + ",";
 
-                        string sField = serial.Contains('.') ? "IP Address" : "Serial No.";
+                        string sField = serial.Contains('.') ? "[IP Address]" : "[Serial No.]";
 
                         // Single quotes are doubled so that a serial containing an apostrophe does
                         // not break the Select expression.
