@@ -15,6 +15,7 @@ namespace AppLib.Data
         TotalCardNoUsers,
         MonthlyUsers,
         YearlyUsers,
-        Yearly
+        // wTotalUserChart passes a department, designation or roster slice as TotalFaceUsers; wChartDetails lists that slice's users on Yearly.
+        Yearly = TotalFaceUsers
     }
 }

@@ -61,5 +61,27 @@ namespace Suite.Tests.Root
             Assert.Equal(1, all.CboDirection);
             clsCommon.SQLUpdateCommand("DELETE FROM reportsetting WHERE SystemUserID = " + systemUser);
         }
+
+        [Fact]
+        public void ADepartmentSliceOfTheUserChartListsThatDepartmentsUsers()
+        {
+            UseDatabase();
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentID, DepartmentName) VALUES (994001, 'S25 Sales'), (994002, 'S25 HR')");
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DepartmentID, Enabled) VALUES ('994001', 'A', 994001, 1), ('994002', 'B', 994001, 0), ('994003', 'C', 994002, 1)");
+                clsCommon.SQLUpdateCommand("INSERT INTO userface (UserID, Template) VALUES ('994003', 'x')");
+                // wTotalUserChart's click on the "S25 Sales" slice: new wChartDetails(1, "S25 Sales", title, TotalFaceUsers); its Load_Data's choice.
+                ChartSeriesTitle series = ChartSeriesTitle.TotalFaceUsers;
+                DataTable dt = series == ChartSeriesTitle.Yearly ? Function.DepartmentUsersList("S25 Sales") : Function.TotalUsersList(1, series);
+                Assert.Equal(new[] { "994001", "994002" }, dt.Rows.Cast<DataRow>().Select(r => r["UserID"].ToString()).ToArray());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM userface WHERE UserID = '994003'");
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID IN ('994001', '994002', '994003')");
+                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID IN (994001, 994002)");
+            }
+        }
     }
 }
