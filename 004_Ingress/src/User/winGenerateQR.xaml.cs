@@ -410,9 +410,9 @@ namespace Ingress.User
 
             using (SmtpClient smtpClient = new SmtpClient(SMTP_Host, iSMTP_Port))
             {
-                // SSL is enabled only for the exact string "YES"; any other casing or value leaves
-                // it off.
-                smtpClient.EnableSsl = SMTP_SSLEnable == "YES";
+                // SSL is enabled only for "1", as the e-mail page saves SMTPSSLRequired; any other
+                // value leaves it off.
+                smtpClient.EnableSsl = SMTP_SSLEnable == "1";
                 smtpClient.UseDefaultCredentials = false;
 
                 // Credentials are attached only when a password is configured. Otherwise the

@@ -372,7 +372,7 @@ namespace Ingress.reports.popup
                 // The search text is wrapped in % wildcards for a substring LIKE match, and single
                 // quotes are doubled. Filtering yields a new table, so ticks made while filtered
                 // are carried in ListDevices, not in DeviceTable.
-                dataView.RowFilter = sOptionSearch + " LIKE '%" + txtSearch.Text.Trim().Replace("'", "''") + "%'";
+                dataView.RowFilter = "[" + sOptionSearch + "] LIKE '%" + txtSearch.Text.Trim().Replace("'", "''") + "%'";
 
                 DataTable dtTable = dataView.ToTable();
 
