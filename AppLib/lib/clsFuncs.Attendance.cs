@@ -242,7 +242,7 @@ namespace AppLib.lib
         /// its schedule, under the names that the sheet's totals read: InTime and OutTime (the first
         /// punch rounded by round_in, the last by round_out), the worked time within the schedule
         /// (WorkHour) and beyond it (OT, none under min_ot, at most max_ot), their sum (Total),
-        /// the time between the pairs (Break) and beyond the schedule's break (ExtendedBreak),
+        /// the time between the pairs (Break) and beyond the schedule's break (ExtendedBreak, empty when none, as the sheet's count takes any other value),
         /// WorkDays (1 when worked), the minutes late after sche_in and left before sche_out, once past
         /// in_grace (LateIn) and out_grace (EarlyOut), as the sheet counts them, "H:mm"; MissPunch (a pair not closed) and
         /// Absent (a workday without punches) as 1, and the holiday's name (Holiday). A holiday,
@@ -312,7 +312,7 @@ namespace AppLib.lib
                 new[] { "InTime", "OutTime", "WorkHour", "OT", "DiffOT", "Total", "Break", "ExtendedBreak", "WorkDays", "LateIn", "EarlyOut", "MissPunch", "Absent", "Holiday",
                     "LeaveType", "Overtime", "DiffOTDay" },
                 new[] { inTime, outTime, HoursMinutes(work), HoursMinutes(overtime), HoursMinutes(diffOvertime), HoursMinutes(work + overtime + diffOvertime), HoursMinutes(breaks),
-                    HoursMinutes(scheduleBreak > 0 ? Math.Max(0, breaks - scheduleBreak) : 0), worked > 0 ? "1" : "0", HoursMinutes(late), HoursMinutes(early),
+                    scheduleBreak > 0 && breaks > scheduleBreak ? HoursMinutes(breaks - scheduleBreak) : string.Empty, worked > 0 ? "1" : "0", HoursMinutes(late), HoursMinutes(early),
                     punches.Contains(-1) || punches.Count % 2 == 1 ? "1" : string.Empty, isWorkday && punches.Count == 0 ? "1" : string.Empty, holiday,
                     leave, overtime + diffOvertime > 0 ? "1" : string.Empty, diffOvertime > 0 ? "1" : string.Empty });
         }

@@ -116,5 +116,41 @@ namespace Suite.Tests.Attendance
                 clsSQL.Schedule_Remove(sche);
             }
         }
+
+        [Fact]
+        public void OnlyADayWithABreakPastTheSchedulesIsCountedByTheSheetsExtendedBreakFilter()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string sche = "35501", user = "993002";
+            var day = new DateTime(2037, 3, 5);
+            try
+            {
+                Assert.True(clsSQL.Schedule_Create(sche, "Day shift", "", 0));
+                // 09:00-18:00 with the 12:00-13:00 break.
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "sche_in", "sche_break", "sche_resume", "sche_out" }, new[] { "540", "720", "780", "1080" }));
+                DataTable users = new DataTable();
+                users.Columns.Add("UserID");
+                DataRow row = users.Rows.Add(user);
+                DataTable audit = new DataTable();
+                audit.Columns.Add("userid");
+                audit.Columns.Add("checktime", typeof(DateTime));
+                // Thursday no break; Friday 12:00-13:30, 0:30 past the hour.
+                foreach (double h in new[] { 9, 18, 24 + 9, 24 + 12, 24 + 13.5, 24 + 18 })
+                    audit.Rows.Add(user, day.AddHours(h));
+                clsFuncs.RegenerateAttendanceSheet(clsSQL.Sche_Get(), null, users, null, null, audit, row, day, day.AddDays(1), new[] { int.Parse(sche), -1, -1 }, false);
+                foreach (DateTime d in new[] { day, day.AddDays(1) })
+                    clsFuncs.ReCalculateAttendanceSheet(clsSQL.Sche_Get(), null, users, clsSQL.Attn_Get(user, d, d), null, user, d, new[] { -1, -1, -1 }, false);
+
+                // The sheet's Run table, counted by GetGroupSummaries' filter (AttendanceSheet.8).
+                DataRow[] extended = clsSQL.Attn_Sheet_Get(false, null, users, day, day.AddDays(1), "").Select("ExtendedBreak <> '' AND ExtendedBreak <> '00:00'");
+                Assert.Equal(new object[] { day.AddDays(1), "0:30" }, new[] { Assert.Single(extended)["DateValue"], extended[0]["ExtendedBreak"] });
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM attendancesheet WHERE UserID = @user", new Dictionary<string, object> { ["@user"] = user });
+                clsSQL.Schedule_Remove(sche);
+            }
+        }
     }
 }
