@@ -163,7 +163,7 @@ namespace AppLib.lib
             Dictionary<string, object> p = Params("@source", sSource, "@from", clsCommon.ToDateTime(dateFrom), "@to", clsCommon.ToDateTime(dateTo));
             DataTable dt = clsCommon.SQLDataTable("SELECT '' AS rowNumber, e.eventtime AS Time, '' AS Times, '' AS RealTime, e.flag AS Flag, e.deviceid AS DeviceID, e.bit5 AS Bit5, " +
                 "'' AS InOutState, e.description AS Description, e.description AS EventType, e.userid AS UserID, e.cardno AS CardNo, e.cameraid AS CameraID, '' AS Cam, r.DoorName, r.DoorID AS doorid, e.eventtime AS logtime, u.Name AS UserName " +
-                "FROM eventlog e LEFT JOIN door r ON r.DoorID = (SELECT MIN(x.DoorID) FROM door x WHERE x.DeviceID = e.deviceid) LEFT JOIN users u ON u.UserID = e.userid WHERE e.source = @source AND e.eventtime >= @from AND e.eventtime < @to AND " + MonitorInList("e.deviceid", sDevices, p, "d") +
+                "FROM eventlog e LEFT JOIN door r ON r.DoorID = (SELECT MIN(x.DoorID) FROM door x WHERE x.DeviceID = e.deviceid) LEFT JOIN users u ON u.UserID = e.userid WHERE e.source = @source AND e.eventtime >= @from AND e.eventtime < @to AND " + MonitorInList("r.DoorID", sDevices, p, "d") +
                 " AND " + MonitorInList("e.eventtype", sEvents, p, "e") + " AND " + MonitorInList("e.cardno", sCards, p, "c") + " ORDER BY e.eventtime DESC", p);
             foreach (DataColumn c in dt.Columns) { c.AllowDBNull = true; c.MaxLength = -1; }
             dt.Columns["EventType"].ColumnName = "Event Type";
@@ -171,7 +171,7 @@ namespace AppLib.lib
             return dt;
         }
 
-        /// <summary>The door controllers' events of the range (devices, event types and cards as the screen selected them).</summary>
+        /// <summary>The door controllers' events of the range (doors, event types and cards as the screen selected them; a door is its device's first door, as the log names it).</summary>
         public static DataTable GetMonitoringIngressusEventLog(string dateFrom, string dateTo, string sDevices, string sEvents, string sCards)
         {
             return MonitoringEventLog("controller", dateFrom, dateTo, sDevices, sEvents, sCards);
@@ -204,7 +204,7 @@ namespace AppLib.lib
             Dictionary<string, object> p = Params("@from", clsCommon.ToDateTime(dateFrom), "@to", clsCommon.ToDateTime(dateTo));
             DataTable dt = clsCommon.SQLDataTable("SELECT '' AS rowNumber, t.logtime AS Time, '' AS Times, '' AS RealTime, 'S' AS Flag, d.DeviceID AS DeviceID, d.DeviceID AS ReaderID, " +
                 "t.verifytype AS VerifyMode, t.serialno AS SN, '' AS InOutState, t.description AS Description, t.description AS EventType, t.userid AS UserID, t.cardno AS CardNo, '' AS CameraID, '' AS Cam, r.DoorName, r.DoorID AS doorid, t.logtime, u.Name AS UserName " +
-                "FROM devicetransactionlog t LEFT JOIN device d ON d.SerialNo = t.serialno LEFT JOIN door r ON r.DoorID = (SELECT MIN(x.DoorID) FROM door x WHERE x.DeviceID = d.DeviceID) LEFT JOIN users u ON u.UserID = t.userid WHERE t.logtime >= @from AND t.logtime < @to AND " + MonitorInList("d.DeviceID", sDevices, p, "d") +
+                "FROM devicetransactionlog t LEFT JOIN device d ON d.SerialNo = t.serialno LEFT JOIN door r ON r.DoorID = (SELECT MIN(x.DoorID) FROM door x WHERE x.DeviceID = d.DeviceID) LEFT JOIN users u ON u.UserID = t.userid WHERE t.logtime >= @from AND t.logtime < @to AND " + MonitorInList("r.DoorID", sDevices, p, "d") +
                 " AND " + MonitorInList("t.status", sEvents, p, "e") + " AND " + MonitorInList("t.cardno", sCards, p, "c") + " ORDER BY t.logtime DESC", p);
             foreach (DataColumn c in dt.Columns) { c.AllowDBNull = true; c.MaxLength = -1; }
             dt.Columns["ReaderID"].ColumnName = "Reader. ID";

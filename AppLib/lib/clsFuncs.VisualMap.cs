@@ -6,7 +6,7 @@ namespace AppLib.lib
 {
     public static partial class clsFuncs
     {
-        private const string VisualMapDoorColumns = "m.VisualMapID, m.iddoor, o.DoorName, o.DoorType, o.DoorType AS door_type, m.location_x, m.location_y, m.width, m.height";
+        private const string VisualMapDoorColumns = "m.iddoor, m.VisualMapID, o.DoorName, o.DoorType, o.DoorType AS door_type, m.location_x, m.location_y, m.width, m.height";
 
         /// <summary>The visual map that shows the door (the first one); 0 when none does.</summary>
         public static int GetVisualMapIDByDoorID(object objDoorID)
@@ -14,7 +14,7 @@ namespace AppLib.lib
             return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT MIN(VisualMapID) FROM visualmapdoor WHERE iddoor = @door", Params("@door", clsCommon.ToInt(objDoorID))));
         }
 
-        /// <summary>The doors on the visual map with their places and sizes.</summary>
+        /// <summary>The doors on the visual map (the door first, as the maps' alarm checks read it) with their places and sizes.</summary>
         public static DataTable GetAllDoorUnderVisualMap(object objVisualMapID)
         {
             return clsCommon.SQLDataTable("SELECT " + VisualMapDoorColumns + " FROM visualmapdoor m LEFT JOIN door o ON o.DoorID = m.iddoor WHERE m.VisualMapID = @map",

@@ -27,7 +27,7 @@ namespace Suite.Tests.Monitoring
             Assert.True(clsFuncs.InsertDoorRemoteEventLog(7, door));
 
             string from = DateTime.Now.AddHours(-1).ToString("yyyy-MM-dd HH:mm:ss"), to = DateTime.Now.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss");
-            using (DataTable dt = clsFuncs.GetMonitoringStandAloneDoorRemoteLog(from, to, device.ToString(), string.Empty))
+            using (DataTable dt = clsFuncs.GetMonitoringStandAloneDoorRemoteLog(from, to, door, string.Empty))
             {
                 Assert.Single(dt.Rows);
                 Assert.Equal("7", dt.Rows[0]["Event Type"].ToString());

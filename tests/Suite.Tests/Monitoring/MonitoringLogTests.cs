@@ -26,9 +26,10 @@ namespace Suite.Tests.Monitoring
             clsCommon.SQLUpdateCommand(insert, new Dictionary<string, object> { ["@at"] = "2026-03-01 10:00:00", ["@device"] = device });
             clsCommon.SQLUpdateCommand(insert, new Dictionary<string, object> { ["@at"] = "2026-03-05 10:00:00", ["@device"] = device });
             clsCommon.SQLUpdateCommand(insert, new Dictionary<string, object> { ["@at"] = "2026-03-01 11:00:00", ["@device"] = device + 1 });
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorID, DoorName, DeviceID) VALUES (992001, 'Log door', @device)", new Dictionary<string, object> { ["@device"] = device });
 
-            // The screen's list of selected doors: "'-1'," then one ID a line; empty means every door.
-            string selected = "'-1'," + Environment.NewLine + device + Environment.NewLine;
+            // The screen's list of the doors picked in wDoor (their IDs): "'-1'," then one ID a line; empty means every door.
+            string selected = "'-1'," + Environment.NewLine + "992001" + Environment.NewLine;
             using (DataTable dt = clsFuncs.GetMonitoringIngressusEventLog("2026-03-01", "2026-03-02", selected, string.Empty, string.Empty))
             {
                 Assert.Equal(1, dt.Rows.Count);
@@ -39,6 +40,7 @@ namespace Suite.Tests.Monitoring
                 Assert.True(dt.Select("DeviceID = " + (device + 1)).Length == 1);
 
             clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE deviceid IN (@device, @next)", new Dictionary<string, object> { ["@device"] = device, ["@next"] = device + 1 });
+            clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = 992001");
         }
 
         [Fact]

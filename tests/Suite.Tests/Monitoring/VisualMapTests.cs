@@ -29,5 +29,25 @@ namespace Suite.Tests.Monitoring
                 clsFuncs.DeleteVisualMap(id.ToString());
             }
         }
+
+        [Fact]
+        public void ADoorSavedOnAMapComesBackFirstInItsRowForTheMapsAlarmChecks()
+        {
+            AccessLeftoverTests.UseDatabase();
+            int id = clsFuncs.InsertNewVisualMap("Map 992001");
+            try
+            {
+                // pnlMap's Save of a door icon dropped at (120, 80), 40 x 40; the reload and CheckDoorUnderVisualMap/CheckIsThisVisualMapStillAlarming read the door at [0].
+                Assert.True(clsFuncs.InsertDoorToVisualMap(id.ToString(), "992002", "120", "80", "40", "40"));
+                DataRow door = clsFuncs.GetAllDoorUnderVisualMap(id.ToString()).Rows.Cast<DataRow>().Single();
+                Assert.Equal("992002", door[0].ToString());
+                Assert.Equal("120,80", door["location_x"] + "," + door["location_y"]);
+            }
+            finally
+            {
+                clsFuncs.RemoveDoorFromVisualMap("992002");
+                clsFuncs.DeleteVisualMap(id.ToString());
+            }
+        }
     }
 }
