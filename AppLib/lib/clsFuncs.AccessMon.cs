@@ -282,13 +282,15 @@ namespace AppLib.lib
         /// <summary>
         /// A door's settings: its row of the door table (as pnlDoor's save reads and writes them by
         /// clsConst.Client_Door), each also under the names pnlDoor's controller, ADMS and
-        /// standalone tabs read it.
+        /// standalone tabs read it; the sensor as each tab's loader reads it (a controller door's
+        /// stored 1/2 as "0"/"1", a standalone door's 2/3 as "01"/"02", the ADMS tab's 1/2 as NO/NC).
         /// </summary>
         public static DataTable GetDoorSettings(string sDoorID)
         {
             return clsCommon.SQLDataTable("SELECT d.*, d.DoorPsgHolidayTZ AS DoorPassageHolidayGrp, d.DuressPassword AS DoorDuressPwd, d.EmergencyPassword AS DoorEmergencyPwd," +
-                " d.EmergencyPassword AS openDoorPassword, d.LockOpenDuration AS RelayLockOpenDuration, d.LockOpenDuration AS openDelay, d.DoorSensor AS DoorSensorType," +
-                " d.DoorSensor AS sensorSignal, d.IIDEntryDevice AS DoorSensorDevice, d.IIDEntryDevice AS IsVirtualDoor, d.IIDFullAccess AS NormalDevice," +
+                " d.EmergencyPassword AS openDoorPassword, d.LockOpenDuration AS RelayLockOpenDuration, d.LockOpenDuration AS openDelay," +
+                " CASE d.DoorSensor WHEN '1' THEN '0' WHEN '3' THEN '02' WHEN '2' THEN CASE WHEN EXISTS (SELECT 1 FROM device v WHERE v.DeviceID = d.DeviceID AND v.ControllerFlag = '1') THEN '1' ELSE '01' END ELSE '' END AS DoorSensorType," +
+                " CASE d.DoorSensor WHEN '1' THEN 'NO' WHEN '2' THEN 'NC' ELSE '' END AS sensorSignal, d.IIDEntryDevice AS DoorSensorDevice, d.IIDEntryDevice AS IsVirtualDoor, d.IIDFullAccess AS NormalDevice," +
                 " d.CloseAndReverseAlarm AS DoorIfReverseLock, d.EmergencyDoor AS DoorIfTempEgress, d.EmergencyDoor AS isEmergency, d.VerifyMode AS doorInOutMode," +
                 " d.DoorPassageTZ AS downloadLockDelayTimezone, d.DoorPassageTZ AS DoorTcKeepOpenTZ, d.DoorStatusDelay AS AlarmWarningDelay, d.ErrorTimesAlarm AS RetryTimes," +
                 " d.Duress11 AS DoorDuressDI_1, d.Duress1N AS DoorDuressDI_2, d.DuressPwd AS DoorDuressDI_3 FROM door d WHERE d.DoorID = @id", Params("@id", clsCommon.ToInt(sDoorID)));

@@ -302,6 +302,30 @@ namespace Suite.Tests.Door
         }
 
         [Fact]
+        public void EachDoorTabsSensorTypeIsReadBackAsItsSaveStoredIt()
+        {
+            var p = new Dictionary<string, object> { ["@c"] = 991001, ["@s"] = 991002, ["@a"] = 991003, ["@v"] = 991001 };
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName, ControllerFlag) VALUES (@v, 'C991001', '1')", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorID, DoorName, DeviceID, AdmsID) VALUES (@c, 'C991001', @v, ''), (@s, 'S991002', 0, ''), (@a, 'A991003', 0, 'a1')", p);
+            try
+            {
+                // pnlDoor_Save stores Normal Close: a controller door its box's index 2, a standalone door GetStandDoorSensorType's "3";
+                // the ADMS tab Normal Open as index 1. pnlDoor.3 reads DoorSensorType ("1" / "02") and sensorSignal ("NO").
+                Assert.True(clsFuncs.UpdateDoorSettingsByID("991001", clsConst.Client_Door.DoorSensor.ToString(), "2"));
+                Assert.True(clsFuncs.UpdateDoorSettingsByID("991002", clsConst.Client_Door.DoorSensor.ToString(), "3"));
+                Assert.True(clsFuncs.UpdateDoorSettingsByID("991003", clsConst.Client_Door.DoorSensor.ToString(), "1"));
+                Assert.True(clsFuncs.IsControllerDoor("991001") && clsFuncs.IsAdmsDoor("991003"));
+                Assert.Equal(new[] { "1", "02", "NO" }, new[] { clsFuncs.GetDoorSettings("991001").Rows[0]["DoorSensorType"].ToString(),
+                    clsFuncs.GetDoorSettings("991002").Rows[0]["DoorSensorType"].ToString(), clsFuncs.GetDoorSettings("991003").Rows[0]["sensorSignal"].ToString() });
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID IN (@c, @s, @a)", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @v", p);
+            }
+        }
+
+        [Fact]
         public void AMapsSavedBackgroundAndPlacedDoorAreReadBackByTheMapScreen()
         {
             string name = "M" + Guid.NewGuid().ToString("N").Substring(0, 8);
