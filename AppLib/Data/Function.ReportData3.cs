@@ -108,7 +108,7 @@ namespace AppLib.Data
 
         /// <summary>
         /// The tardiness values of the users: those of the kinds whose flag is 1 (the panel's
-        /// "1;0;0;1;0;0;0;..." in the order of TardinessNames, ';' or ','; none: all), of the days that have them (not empty, 0 or 0:00).
+        /// "1;0;0;1;0;0;0;..." in the order of TardinessNames, ';' or ','; none: all), of the days that have them (not empty, 0, 0:00 or the user roster's empty cell -1).
         /// </summary>
         public static DataSet Report_GetTardiness(object start, object end, string userIDs, string kinds, bool departmentTotal, int groupTotalType, string userRoleDepartment, string languageCode, bool activeOnly)
         {
@@ -117,7 +117,7 @@ namespace AppLib.Data
             HashSet<string> wanted = new HashSet<string>(TardinessNames.Where((name, i) => i < flags.Length && flags[i].Trim() == "1"));
             if (wanted.Count > 0)
             {
-                foreach (DataRow row in dt.Select().Where(r => !wanted.Contains(r["Name"].ToString()) || new[] { "", "0", "0:00" }.Contains(r["Value"].ToString())))
+                foreach (DataRow row in dt.Select().Where(r => !wanted.Contains(r["Name"].ToString()) || new[] { "", "0", "0:00", "-1" }.Contains(r["Value"].ToString())))
                     row.Delete();
                 dt.AcceptChanges();
             }

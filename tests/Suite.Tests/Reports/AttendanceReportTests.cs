@@ -103,5 +103,28 @@ namespace Suite.Tests.Reports
                 finally { clsSQL.LeaveType_Remove(annual); }
             });
         }
+
+        [Fact]
+        public void TheTardinessReportsOnLeaveKeepsTheLeaveDaysNotTheUserRostersEmptyLeaveCells()
+        {
+            OnGeneratedDay(user =>
+            {
+                string annual = clsSQL.LeaveType_Create(user, "Annual").ToString();
+                try
+                {
+                    // The user roster's save of the next two days: Annual on the first, the empty leave cell (-1) on the second.
+                    foreach (var day in new[] { Tuple.Create(Day.AddDays(1), annual), Tuple.Create(Day.AddDays(2), "-1") })
+                    {
+                        int[] schedules = new int[3];
+                        string column = "", offDay = "", wages = "", inTime = "", outTime = "", color = "";
+                        clsSQL.Planner_UpdateAttendanceSheet("", user, day.Item1, ref schedules, ref column, day.Item2, ref offDay, "-1", ref wages, "-1", ref inTime, "-1", ref outTime, "-1", ref color, "");
+                    }
+                    // pnlReport_Tardiness with only On Leave ticked.
+                    DataRow row = Function.Report_GetTardiness(Day, Day.AddDays(2), user, "0;0;0;0;0;1;0;1;>;0", false, 0, "0", "EN", true).Tables["dtTardiness"].Rows.Cast<DataRow>().Single();
+                    Assert.Equal(new object[] { Day.AddDays(1), annual }, new[] { row["WorkDate"], row["Value"] });
+                }
+                finally { clsSQL.LeaveType_Remove(annual); }
+            });
+        }
     }
 }
