@@ -98,15 +98,15 @@ namespace AppLib.lib
         }
 
         /// <summary>
-        /// Stores the door of the access control wizard: its entry device (serving the door),
-        /// exit device, door sensor, lock open time and alarm delay; an exit device is added as
+        /// Stores the door of the access control wizard: its entry device (serving the door; the
+        /// wizard's "-1", no device, as 0), exit device, door sensor, lock open time and alarm delay; an exit device is added as
         /// the door's slave reader under the name given.
         /// </summary>
         public static bool UpdateDoorSimpleAccessControlSettings(string sDoorID, string sEntryDeviceID, string sExitDeviceID, string sSensorType, string sOpenTime, string sAlarmDelay, string sReaderName)
         {
-            int iDoorID = clsCommon.ToInt(sDoorID);
+            int iDoorID = clsCommon.ToInt(sDoorID), iEntryID = Math.Max(0, clsCommon.ToInt(sEntryDeviceID));
             bool bDone = clsCommon.SQLUpdateCommand("UPDATE door SET DeviceID = @device, IIDEntryDevice = @entry, DoorSensor = @sensor, LockOpenDuration = @open, AlarmDelay = @alarm WHERE DoorID = @door",
-                Params("@device", clsCommon.ToInt(sEntryDeviceID), "@entry", sEntryDeviceID ?? string.Empty, "@sensor", sSensorType ?? string.Empty,
+                Params("@device", iEntryID, "@entry", iEntryID.ToString(), "@sensor", sSensorType ?? string.Empty,
                        "@open", sOpenTime ?? string.Empty, "@alarm", sAlarmDelay ?? string.Empty, "@door", iDoorID));
             if (bDone && !string.IsNullOrWhiteSpace(sExitDeviceID) && !string.IsNullOrWhiteSpace(sReaderName))
                 bDone = clsCommon.SQLUpdateCommand("INSERT INTO doorslavereader (DoorID, ReaderName) VALUES (@door, @name)", Params("@door", iDoorID, "@name", sReaderName));

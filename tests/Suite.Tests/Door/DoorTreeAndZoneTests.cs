@@ -41,6 +41,23 @@ namespace Suite.Tests.Door
         }
 
         [Fact]
+        public void ADoorTheAccessControlWizardSavedWithNoDeviceTakesADeviceLater()
+        {
+            long door = clsFuncs.InsertNewDoor("W" + Guid.NewGuid().ToString("N").Substring(0, 8), 0, "1");
+            try
+            {
+                // wSetupWizard.Access_Control's Done on a row left at its defaults ("-1": no entry or exit device).
+                Assert.True(clsFuncs.UpdateDoorSimpleAccessControlSettings(door.ToString(), "-1", "-1", "No Sensor", "8", "10", ""));
+                Assert.True(clsFuncs.IsDoorAvailableAddDevice(door.ToString()));
+                Assert.Equal("0", clsFuncs.GetDoorFullAccessAndEntryDevice(door.ToString()).Rows[0]["IIDEntryDevice"].ToString());
+            }
+            finally
+            {
+                clsFuncs.RemoveDoorByID(door.ToString());
+            }
+        }
+
+        [Fact]
         public void TheRibbonsRemoveDeviceOnADoorsDeviceTakesItOffTheDoor()
         {
             string name = "V" + Guid.NewGuid().ToString("N").Substring(0, 8);
