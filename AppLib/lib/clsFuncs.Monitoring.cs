@@ -151,6 +151,13 @@ namespace AppLib.lib
             }
         }
 
+        /// <summary>Lets a read's columns take any value (nulls, any length), as a merge with other tables' rows or rows added to it needs.</summary>
+        private static DataTable Unconstrained(DataTable dt)
+        {
+            foreach (DataColumn c in dt.Columns) { c.AllowDBNull = true; c.MaxLength = -1; }
+            return dt;
+        }
+
         /// <summary>
         /// Events of one source in [dateFrom, dateTo), newest first, in the columns of the log
         /// grid: rowNumber, Time, Times, RealTime, Flag, DeviceID, Bit5, InOut, Description,
@@ -165,7 +172,7 @@ namespace AppLib.lib
                 "'' AS InOutState, e.description AS Description, e.description AS EventType, e.userid AS UserID, e.cardno AS CardNo, e.cameraid AS CameraID, '' AS Cam, r.DoorName, r.DoorID AS doorid, e.eventtime AS logtime, u.Name AS UserName " +
                 "FROM eventlog e LEFT JOIN door r ON r.DoorID = (SELECT MIN(x.DoorID) FROM door x WHERE x.DeviceID = e.deviceid) LEFT JOIN users u ON u.UserID = e.userid WHERE e.source = @source AND e.eventtime >= @from AND e.eventtime < @to AND " + MonitorInList("r.DoorID", sDevices, p, "d") +
                 " AND " + MonitorInList("e.eventtype", sEvents, p, "e") + " AND " + MonitorInList("e.cardno", sCards, p, "c") + " ORDER BY e.eventtime DESC", p);
-            foreach (DataColumn c in dt.Columns) { c.AllowDBNull = true; c.MaxLength = -1; }
+            Unconstrained(dt);
             dt.Columns["EventType"].ColumnName = "Event Type";
             dt.Columns["InOutState"].ColumnName = "InOut";
             return dt;
@@ -206,7 +213,7 @@ namespace AppLib.lib
                 "t.verifytype AS VerifyMode, t.serialno AS SN, '' AS InOutState, t.description AS Description, t.description AS EventType, t.userid AS UserID, t.cardno AS CardNo, '' AS CameraID, '' AS Cam, r.DoorName, r.DoorID AS doorid, t.logtime, u.Name AS UserName " +
                 "FROM devicetransactionlog t LEFT JOIN device d ON d.SerialNo = t.serialno LEFT JOIN door r ON r.DoorID = (SELECT MIN(x.DoorID) FROM door x WHERE x.DeviceID = d.DeviceID) LEFT JOIN users u ON u.UserID = t.userid WHERE t.logtime >= @from AND t.logtime < @to AND " + MonitorInList("r.DoorID", sDevices, p, "d") +
                 " AND " + MonitorInList("t.status", sEvents, p, "e") + " AND " + MonitorInList("t.cardno", sCards, p, "c") + " ORDER BY t.logtime DESC", p);
-            foreach (DataColumn c in dt.Columns) { c.AllowDBNull = true; c.MaxLength = -1; }
+            Unconstrained(dt);
             dt.Columns["ReaderID"].ColumnName = "Reader. ID";
             dt.Columns["EventType"].ColumnName = "Event Type";
             dt.Columns["InOutState"].ColumnName = "InOut";
@@ -221,7 +228,7 @@ namespace AppLib.lib
                 "a.memo AS Description, a.checktype AS EventType, a.userid AS UserID, u.CardNo AS CardNo, '' AS CameraID, '' AS Cam, CAST(NULL AS SIGNED) AS doorid, a.checktime AS logtime, u.Name AS UserName " +
                 "FROM auditdata a LEFT JOIN users u ON u.UserID = a.userid WHERE a.checktime >= @from AND a.checktime < @to AND " + MonitorInList("u.CardNo", sCards, p, "c") +
                 " ORDER BY a.checktime DESC", p);
-            foreach (DataColumn c in dt.Columns) { c.AllowDBNull = true; c.MaxLength = -1; }
+            Unconstrained(dt);
             dt.Columns["EventType"].ColumnName = "Event Type";
             dt.Columns["InOutState"].ColumnName = "InOut";
             return dt;

@@ -40,10 +40,8 @@ namespace AppLib.lib
         /// <summary>The doors of a stored door selection (door rows, the door's ID also as LockName, the slot the zone device panel saves its doors from, and its device's name as ParentName); any cell may be empty, as wDoor's OK adds (id, name, group) rows to it.</summary>
         public static DataTable GetReportSchedulerDetail_Door(string sSelection)
         {
-            DataTable dt = GetRowsBySelection("SELECT r.*, r.DoorID AS " + DoorTreePanel.column_LockName + ", d.DeviceName AS " + DoorTreePanel.column_ParentName +
-                                      " FROM door r LEFT JOIN device d ON d.DeviceID = r.DeviceID", "r.DoorID", sSelection, "r.DoorName");
-            foreach (DataColumn c in dt.Columns) { c.AllowDBNull = true; c.MaxLength = -1; }
-            return dt;
+            return Unconstrained(GetRowsBySelection("SELECT r.*, r.DoorID AS " + DoorTreePanel.column_LockName + ", d.DeviceName AS " + DoorTreePanel.column_ParentName +
+                                      " FROM door r LEFT JOIN device d ON d.DeviceID = r.DeviceID", "r.DoorID", sSelection, "r.DoorName"));
         }
 
         /// <summary>The zone types of a report's stored zone selection (the IDs wZoneZoneType lists): ID, name.</summary>
