@@ -14,6 +14,12 @@ namespace Ingress
         private DataTemplate LoginInfoTemplate_V3, LoginInfoTemplate_WithoutLogin, LoginInfoTemplate_Login;
         private DataTemplate bbiSDKVersion_DataTemplate;
 
+        // The bindable display settings that the windows and the setup wizard use, made once.
+        static MainWindow()
+        {
+            objMainWindow = new ObjMainWindow();
+        }
+
         /// <summary>The template of a status bar item that shows the text; without a text, the item's own template.</summary>
         private static DataTemplate CreateStatusBarTemplate(DataTemplate itemTemplate, string text)
         {

@@ -11,7 +11,7 @@ namespace Ingress.systemsetting
             for (int i = 0; i < cbo.Items.Count; i++)
             {
                 object item = cbo.Items[i];
-                if (item != null && (item.ToString() == value || (item is ComboBoxEditItem cbi && cbi.Tag != null && cbi.Tag.ToString() == value)))
+                if (item != null && (item.ToString() == value || (item is ComboBoxEditItem cbi && cbi.Tag is object[] tag && tag[0].ToString() == value)))
                 {
                     cbo.SelectedIndex = i;
                     return;

@@ -9,10 +9,17 @@ namespace Ingress.systemsetting
             for (int i = 0; i < cboLanguage.Items.Count; i++)
             {
                 object item = cboLanguage.Items[i];
-                if (item != null && (item.ToString() == languageCode || (item is DevExpress.Xpf.Editors.ComboBoxEditItem cbi && cbi.Tag != null && cbi.Tag.ToString() == languageCode)))
+                if (item != null && (item.ToString() == languageCode || (item is DevExpress.Xpf.Editors.ComboBoxEditItem cbi && cbi.Tag is object[] tag && tag[0].ToString() == languageCode)))
                     return i;
             }
             return 0;
+        }
+
+        /// <summary>Fills a language list (cboLanguage, cboVMSLanguage) with the languages as the setup wizard fills its own, the chosen one selected.</summary>
+        private void cboLanguage_Initialized(object sender, System.EventArgs e)
+        {
+            DevExpress.Xpf.Editors.ComboBoxEdit cbo = (DevExpress.Xpf.Editors.ComboBoxEdit)sender;
+            MainWindow.objMainWindow.LoadLanguage(ref cbo, AppLib.IngressLib.SystemSettings.LanguageCode);
         }
     }
 }
