@@ -129,9 +129,9 @@ namespace Ingress
                 DataRow dr;
                 string searchColumns, searchColumnsEmpID;
 
-                // Chart 9 is checked first and is taken whatever seriesTitle is. Its rows come
+                // Chart 10 is checked first and is taken whatever seriesTitle is. Its rows come
                 // from the year/month user list for the picked slice.
-                if (chartID == 9)
+                if (chartID == 10)
                 {
                     using (DataTable dtRoster = clsSQL.Roster_All_Get_IDName())
                     {
@@ -335,7 +335,7 @@ namespace Ingress
                 }
                 else
                 {
-                    // This covers the non-yearly periods for every chart except 9. The rows are
+                    // This covers the non-yearly periods for every chart except 10. The rows are
                     // chosen by chartID and period, not by the slice label.
                     using (DataTable dtRoster = clsSQL.Roster_All_Get_IDName())
                     {

@@ -9,12 +9,16 @@ namespace AppLib.Data
 {
     public static partial class Function
     {
-        /// <summary>The genders a user's record takes (users.Gender holds M or F).</summary>
+        /// <summary>
+        /// The genders a user's record takes (users.Gender holds M or F, empty for none), at the
+        /// positions pnlUser's DisplayGender selects them by: F at 2, M (unmatched) at 0.
+        /// </summary>
         public static List<Gender> List_GetGender()
         {
             return new List<Gender>
             {
                 new Gender { id = "M", GenderName = clsFuncs.PopulateMultilangual("Male") },
+                new Gender { id = string.Empty, GenderName = string.Empty },
                 new Gender { id = "F", GenderName = clsFuncs.PopulateMultilangual("Female") }
             };
         }

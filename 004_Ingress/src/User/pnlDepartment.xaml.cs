@@ -361,7 +361,7 @@ namespace Ingress.User
                 {
                     // Only department nodes are compared. Recursion goes into the other nodes,
                     // never into department nodes.
-                    if (((object[])child.Tag)[3].ToString().Equals("g"))
+                    if (((object[])child.Tag)[3].ToString().Equals(AppLib.lib.clsSQL.const_Object_Department))
                     {
                         if (((object[])child.Tag)[0].ToString().Equals(sGroupID))
                         {
@@ -581,7 +581,7 @@ namespace Ingress.User
             // Descends only into department nodes that lie on the ancestor path.
             foreach (TreeViewItem child in item.Items)
             {
-                if (((object[])child.Tag)[3].ToString().Equals("g"))
+                if (((object[])child.Tag)[3].ToString().Equals(AppLib.lib.clsSQL.const_Object_Department))
                 {
                     int iDeptid = AppLib.lib.clsCommon.ToInt(((object[])child.Tag)[0]);
                     if (ListDeptID.Contains(iDeptid))

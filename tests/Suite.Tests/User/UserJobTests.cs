@@ -205,6 +205,27 @@ namespace Suite.Tests.User
     
 
         [Fact]
+        public void AFemaleUserReloadsAsFemaleAtThePositionTheUserPanelSelectsHerGenderBy()
+        {
+            UseDatabase();
+            List<Gender> genders = Function.List_GetGender();
+            // pnlUser.DisplayGender selects index 2 for a stored "F", index 0 for an unmatched value.
+            Func<string> reloaded = () => genders[clsFuncs.GetSingleUserInformation("1040001").Rows[0]["Gender"].ToString() == "F" ? 2 : 0].id;
+            try
+            {
+                // winAddNew stores the picked item's GenderID, pnlUser's save the EditValue of the picked index.
+                Assert.True(clsSQL.User_AddNewUser(new ObjUser { sUserID = "1040001", sGender = genders.Find(g => g.GenderName == clsFuncs.PopulateMultilangual("Female")).GenderID }, ""));
+                Assert.Equal("F", reloaded());
+                Assert.True(clsSQL.User_UpdateSingleRecord("1040001", "Gender", SystemSettings.TB_USERSTAMP_1, genders[0].id, DbType.String));
+                Assert.Equal("M", reloaded());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = '1040001'");
+            }
+        }
+
+        [Fact]
         public void TerminalCardAndFingerprintsReachTheUsersRecordAndCounts()
         {
             UseDatabase();
