@@ -106,12 +106,12 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("DELETE FROM holiday WHERE HolidayID = @id", P("@id", holidayID));
         }
 
-        /// <summary>Adds a holiday from its first to its last day (an end before the start falls in the next year).</summary>
+        /// <summary>Adds a holiday from its first to its last day (an end before the start falls in the next year), with the first holiday time zone as the migration wizard gives its holidays (0, none, when there is no holiday time zone).</summary>
         public static bool Holiday_Create(string name, System.DateTime start, System.DateTime end)
         {
             if (end < start) end = end.AddYears(1);
-            return clsCommon.SQLUpdateCommand("INSERT INTO holiday (Name, StartDate, EndDate) VALUES (@name, @start, @end)",
-                P("@name", (name ?? string.Empty).Trim(), "@start", start.Date, "@end", end.Date));
+            return clsCommon.SQLUpdateCommand("INSERT INTO holiday (Name, StartDate, EndDate, TimeZoneID) VALUES (@name, @start, @end, @timezone)",
+                P("@name", (name ?? string.Empty).Trim(), "@start", start.Date, "@end", end.Date, "@timezone", Access_GetFirstHolidayTZ()));
         }
     }
 }

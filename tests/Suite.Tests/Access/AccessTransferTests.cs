@@ -37,6 +37,28 @@ namespace Suite.Tests.Access
         }
 
         [Fact]
+        public void AHolidaySavedFromTheHolidayListIsSentUnderTheFirstHolidayTimeZone()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            var p = new Dictionary<string, object> { ["@zone"] = 1020001, ["@name"] = "H" + Guid.NewGuid().ToString("N").Substring(0, 8) };
+            clsCommon.SQLUpdateCommand("INSERT INTO timezone (TimeZoneID, Name, IsHoliday) VALUES (@zone, @name, 1)", p);
+            try
+            {
+                // pnlHolidayList's save (InsertHolidayIntoHolidayGroup) of 1-2 May 2041; winTransferHoliday.SendCommand writes the rows whose time zone is not 0.
+                Assert.True(clsSQL.Holiday_Create(p["@name"].ToString(), clsFuncs.Convert_ToActualDateTime(2041, 5, 1), clsFuncs.Convert_ToActualDateTime(2041, 5, 2)));
+                DataRow[] rows = clsFuncs.Holiday_GetGlobalization().Select(clsConst.HolidayColumn_Year + " = 2041 AND " + clsConst.HolidayColumn_Month + " = 5");
+                Assert.Equal(2, rows.Length);
+                Assert.All(rows, r => Assert.Equal(clsSQL.Access_GetFirstHolidayTZ(), r[clsConst.HolidayColumn_TimeZone]));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM holiday WHERE Name = @name", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE TimeZoneID = @zone", p);
+            }
+        }
+
+        [Fact]
         public void NewAccessGroupTakesTheNextUserGroup()
         {
             SystemSettings.Database = DatabaseType.MySQL;
