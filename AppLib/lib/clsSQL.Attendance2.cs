@@ -10,7 +10,9 @@ namespace AppLib.lib
         /// <summary>
         /// Sets fields of one day of the roster's calendar given as "name='value'" pairs (e.g.
         /// "dt12='H', s12='3'"); winRosterBatch's schedules of the day (s&lt;day&gt;, then so&lt;day&gt;
-        /// of the roster's further shifts) are also the day's shifts that Generate reads (SHIFT_&lt;day&gt;, "1|2|3").
+        /// of the roster's further shifts) are also the day's shifts as pnlRoster saves them (班DE&lt;day&gt;, which it shows
+        /// and which is stored as the SHIFT_&lt;day&gt; that Generate reads, "1|2|3"), and its day type (dt&lt;day&gt;, the
+        /// day type's caption) also the day's DayType number that the sheet reads.
         /// </summary>
         public static bool Roster_Calendar_UpdateMultiRecord(string rosterID, DateTime workDate, string assignments)
         {
@@ -22,8 +24,9 @@ namespace AppLib.lib
                 fields.Add(m.Groups[1].Value);
                 values.Add(m.Groups[2].Value);
                 if (Regex.IsMatch(m.Groups[1].Value, "^so?" + workDate.Day + "$")) shifts.Add(m.Groups[2].Value);
+                if (m.Groups[1].Value == "dt" + workDate.Day) { fields.Add(RosterCalendar_DayType); values.Add(Array.IndexOf(new[] { IngressLib.SystemSettings.ContentWorkday, IngressLib.SystemSettings.ContentRestday, IngressLib.SystemSettings.ContentOffday, IngressLib.SystemSettings.ContentHoliday }, m.Groups[2].Value).ToString()); }
             }
-            if (shifts.Count > 0) { fields.Add(RosterCalendar_Shift + workDate.Day); values.Add(string.Join("|", shifts)); }
+            if (shifts.Count > 0) { fields.Add("班DE" + workDate.Day); values.Add(string.Join("|", shifts)); }
             return fields.Count > 0 && Roster_Calendar_UpdateMultiRecord(rosterID, workDate, fields, values);
         }
 
