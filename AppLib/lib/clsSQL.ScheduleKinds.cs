@@ -40,10 +40,13 @@ namespace AppLib.lib
             return Schedule_Weekdays_Create(scheduleID);
         }
 
-        /// <summary>The week of a new flexible schedule.</summary>
+        /// <summary>
+        /// The week of a new flexible schedule, and its Approved_Wrk_Exceeds_OT one character past "0.00" (the flexible
+        /// schedule panel's overtime Apply drops the stored one's last character before it compares, and saves nothing when there is none).
+        /// </summary>
         public static bool Schedule_Flexi_Create(string scheduleID)
         {
-            return Schedule_Weekdays_Create(scheduleID);
+            return Schedule_Weekdays_Create(scheduleID) && Schedule_Settings_UpdateMultiRecord(scheduleID, new[] { "Approved_Wrk_Exceeds_OT" }, new[] { "0.000" });
         }
 
         /// <summary>

@@ -174,6 +174,40 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void AFlexibleSchedulesMinAndMaxOTInDecimalHoursHoldTheGeneratedOvertime()
+        {
+            Connect();
+            string sche = "1030001", user = "1030002";
+            DateTime sunday = new DateTime(2042, 1, 5), nextSunday = sunday.AddDays(7);
+            try
+            {
+                // frmNewSchedule's Add of a flexible schedule (type 2): its week has Sunday, the resting day, off.
+                Assert.True(clsSQL.Schedule_Create(sche, "Flexi", "", 2) && clsSQL.Schedule_Flexi_Create(sche));
+                // pnlScheduleFlexi's Apply in decimal mode (UpdateSettings1): the stored work-exceeds less its last character
+                // against the empty box's "0.00", then Min OT "0.50" and Max OT "2.00" as typed.
+                string exceeds = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0]["Approved_Wrk_Exceeds_OT"].ToString();
+                Assert.Equal("0.00", exceeds.Remove(exceeds.Length - 1, 1));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new List<string> { "Min_OT", "Max_OT" }, new List<string> { "0.50", "2.00" }));
+                foreach (string t in new[] { "05 08:00", "05 13:00", "12 08:00", "12 08:20" })
+                    Assert.True(clsSQL.AuditData_Create("SN7", user, "1", "2042-01-" + t + ":00", "0", "0", "", "", ""));
+                foreach (DateTime day in new[] { sunday, nextSunday })
+                {
+                    Assert.True(clsSQL.Planner_Create(user, day, sche));
+                    clsFuncs.ProcessAutoGeneratev3(user, day, day);
+                }
+                // A rest day's work is all overtime: 5:00 held to the 2:00 maximum; 0:20 is under the 0:30 minimum.
+                Assert.Equal(new object[] { "2:00", "0:00" }, clsSQL.Attn_Get(user, sunday, nextSunday).Rows.Cast<DataRow>().Select(r => (object)r["OT"].ToString()).ToArray());
+            }
+            finally
+            {
+                foreach (string table in new[] { "attendancesheet", "ts_t_planner" })
+                    clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @u", P("@u", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid = @u", P("@u", user));
+                clsSQL.Schedule_Remove(sche);
+            }
+        }
+
+        [Fact]
         public void AVerifyTypesTimeZoneAndVerifyModeAreSavedWhereItsPanelReadsThem()
         {
             Connect();
