@@ -1368,8 +1368,10 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('VMSStartUser', ''), ('VMSEndUser', ''), ('VMSVisitorPhoto', ''), ('VMSLanguageCode', '');
 -- The e-mail page writes its SSL box only over the opposite stored literal ("0" or "1").
 INSERT IGNORE INTO systemsettings (Code, Value) VALUES ('SMTPSSLRequired', '0');
-ALTER TABLE companyinfo ADD COLUMN IF NOT EXISTS fdShowWatermark TEXT NULL, ADD COLUMN IF NOT EXISTS fdWatermarkText TEXT NULL,
-  ADD COLUMN IF NOT EXISTS fdTimingPath TEXT NULL, ADD COLUMN IF NOT EXISTS fdLogo TEXT NULL;
+-- The load reads under these names what the page's saves write (Store_Report, Store_ServerServices); the show box's 1/0 as the N it compares.
+ALTER TABLE companyinfo ADD COLUMN IF NOT EXISTS fdShowWatermark TEXT AS (IF(WatermarkToggle = '0', 'N', 'Y')) VIRTUAL,
+  ADD COLUMN IF NOT EXISTS fdWatermarkText TEXT AS (DisplayWatermark) VIRTUAL,
+  ADD COLUMN IF NOT EXISTS fdTimingPath TEXT AS (TimeZone) VIRTUAL, ADD COLUMN IF NOT EXISTS fdLogo TEXT AS (ImageFileSQLBase64) VIRTUAL;
 
 -- Attendance export (att-export): the leave types that the payroll export templates store with
 -- their own statement (winTemplate).

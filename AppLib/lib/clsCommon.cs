@@ -607,9 +607,10 @@ namespace AppLib.lib
         public const string iAutoSchedule = "Automatic Schedule";
         public const string sSW_ERROR_CODE = "sSW_ERROR_CODE";
         public const string PUB = "PUB";
-        public const string WATERMARKDISPLAY_SINGLE = "WATERMARKDISPLAY_SINGLE";
-        public const string WATERMARKDISPLAY_MULTIPLE = "WATERMARKDISPLAY_MULTIPLE";
-        public const string WATERMARKDISPLAY_MOVE = "WATERMARKDISPLAY_MOVE";
+        // The settings page's watermark display as Store_Report stores it: its place in the list.
+        public const string WATERMARKDISPLAY_SINGLE = "0";
+        public const string WATERMARKDISPLAY_MULTIPLE = "1";
+        public const string WATERMARKDISPLAY_MOVE = "2";
 
         /// <summary>Kinds of biometric templates.</summary>
         public enum BioType

@@ -66,10 +66,10 @@ namespace Ingress.systemsetting
         private string fdWorkStatus;
         private bool finishUpdate;
         private int FirstDayOfWorkTmp;
-        private int gR0Ipvjlts;
+        private int gR0Ipvjlts => intStartTimingSetting;
         private DateTimeFormat_HourFormat HourDisplayOption;
-        private int iAutoDownloadLogInterval;
-        private int iAutoGenerateAuditInterval;
+        private int iAutoDownloadLogInterval => intStartTimingSetting;
+        private int iAutoGenerateAuditInterval => intEndTimingSetting;
         private int intCalendarType;
         private int intClientLogOff;
         private int intColorHolidayID;
@@ -90,7 +90,7 @@ namespace Ingress.systemsetting
         private int iSelTabIndex;
         private bool isLoading;
         private int Jk0Ij01hLb;
-        private int JnjIGguKtF;
+        private int JnjIGguKtF => intEndTimingSetting;
         private string m_LangCode;
         private string m_LangCodeVMS;
         private int PayrollCycleTmp;
@@ -105,7 +105,7 @@ namespace Ingress.systemsetting
         private string strEnabled;
         private string strfdtotal;
         private string strUserSyncStatus;
-        private string strWatermarkImagePath;
+        private string strWatermarkImagePath => rOn5wguacF ?? string.Empty;
         private string strWatermarkMoveInstance;
         private string strWatermarkSingleInstance;
         private string strWatermarkTileInstance;
@@ -141,12 +141,12 @@ namespace Ingress.systemsetting
         private string eCy5sQPlWb => fdRemoveOffline;
         private string YbJ5gaNQPb => fdDisableRealTime;
         private string xsg5ye6arf => fdDisableOffline;
-        private string dU9IHWam1S => fdAutoSyncTime;
+        private string dU9IHWam1S => AppLib.lib.clsFuncs.ProcessDateTimeFormat(fdAutoSyncTime);
         private string a3IIQGgiaP => fdDisableRealTimeADMS;
         private string Te15W64SlL => fdDeleteAtt;
         private string qgH5EuImnO => downloadAttendancePhoto;
-        private string q1Q5AjuMNT => fdSpecifyTimeFirst;
-        private string QdB5M8aeSn => fdSpecifyTimeSecond;
+        private string q1Q5AjuMNT => AppLib.lib.clsFuncs.ProcessDateTimeFormat(fdSpecifyTimeFirst);
+        private string QdB5M8aeSn => AppLib.lib.clsFuncs.ProcessDateTimeFormat(fdSpecifyTimeSecond);
         private int ggkIk5MwED => intSpecify;
         private string NVV59KqrjZ => fdGenerate;
         private string a1K58v6JOL => fdDeleteAttPhoto;
