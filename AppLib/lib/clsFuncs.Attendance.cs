@@ -115,14 +115,14 @@ namespace AppLib.lib
         {
             // The schedule panels store the day's times as MIN_IN, MIN_OUT, ... ("HH:mm", in capitals:
             // the flexible schedule panel's Min_OT is its minimum overtime) and the rules under the
-            // names of ScheduleRuleNames; an amount in decimal hours (its Max_OT "2.00") is read as minutes.
+            // names of ScheduleRuleNames; an amount in decimal hours (its Max_OT "2.00", or "2", which its panel reads as hours) is read as minutes.
             if (name.StartsWith("MIN_", StringComparison.Ordinal)) name = "sche_" + name.Substring(4);
             if (ScheduleRuleNames.TryGetValue(name, out string rule)) name = rule;
             PropertyInfo property = target?.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
             if (property == null || !property.CanWrite || property.Name == "ScheduleID") return;
             string text = Convert.ToString(value) ?? string.Empty;
             if (property.PropertyType == typeof(string)) property.SetValue(target, text);
-            else if (property.PropertyType == typeof(int)) property.SetValue(target, text.Contains(":") ? Minute(text) : text.Contains(".") ? GetTotalMinuteByHour(text) : text.ToInt());
+            else if (property.PropertyType == typeof(int)) property.SetValue(target, text.Contains(":") ? Minute(text) : text.Contains(".") || name == "Max_OT" ? GetTotalMinuteByHour(text) : text.ToInt());
             else if (property.PropertyType == typeof(bool)) property.SetValue(target, text == "1" || text.Equals("Y", StringComparison.OrdinalIgnoreCase) || text.Equals("True", StringComparison.OrdinalIgnoreCase));
             else if (property.PropertyType == typeof(List<string>)) property.SetValue(target, new List<string>(Array.ConvertAll(text.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries), Trim)));
         }

@@ -208,6 +208,31 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void AnExpandedFlexibleSchedulesMaxOTInWholeDecimalHoursIsSavedAndHeldInHours()
+        {
+            Connect();
+            string sche = "1070001";
+            object[] args = new object[42];
+            args[0] = sche;
+            try
+            {
+                // frmNewSchedule's Add of a flexible schedule from its expanded panel, then pnlScheduleFlexi's Apply in decimal mode
+                // (UpdateSettings1: the stored work-exceeds less its last character, then Max OT "2" as typed).
+                Assert.True(clsSQL.Schedule_Create(sche, "Flexi", "", 2) && (bool)typeof(AppLib.Data.Function).GetMethod("Schedule_FlexiExpand_Create").Invoke(null, args));
+                string exceeds = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0]["Approved_Wrk_Exceeds_OT"].ToString();
+                Assert.Equal("0.00", exceeds.Remove(exceeds.Length - 1, 1));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new List<string> { "Max_OT" }, new List<string> { "2" }));
+                var settings = new AppLib.model.ObjScheSettings();
+                clsFuncs.SetObjectSchedule(new AppLib.model.ObjSche(), settings, new DateTime(2046, 1, 7), int.Parse(sche));
+                Assert.Equal(120, settings.max_ot);
+            }
+            finally
+            {
+                clsSQL.Schedule_Remove(sche);
+            }
+        }
+
+        [Fact]
         public void AVerifyTypesTimeZoneAndVerifyModeAreSavedWhereItsPanelReadsThem()
         {
             Connect();
