@@ -62,7 +62,7 @@ namespace AppLib.Data.model
             ChkTardinessOnLeave = f.Flag(14, false);
             ChkTardinessOvertime = f.Flag(15, false);
             RbAll = f.Flag(16, true);
-            CboOperator = clsCommon.ToInt(f.At(17));
+            CboOperator = Math.Max(0, Array.IndexOf(new[] { ">", "<", "=" }, f.At(17)));
             sTotal = f.At(18);
         }
     }

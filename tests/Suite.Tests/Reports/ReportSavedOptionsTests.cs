@@ -32,7 +32,8 @@ namespace Suite.Tests.Reports
         public void SavedTardinessOptionsComeBackWithTheChosenUsers()
         {
             int user = NewSystemUser();
-            Assert.True(Function.InsertReportSettingSelectedField(user, "0;20261201;20261205;(12;),(15;);2;1;1;0;1;1;0;0;1;0;0;1;0;3;45", "Tardiness"));
+            // pnlReport_Tardiness saves its operator box's text ("<", the second of ">", "<", "="), which its load restores as an index.
+            Assert.True(Function.InsertReportSettingSelectedField(user, "0;20261201;20261205;(12;),(15;);2;1;1;0;1;1;0;0;1;0;0;1;0;<;45", "Tardiness"));
 
             TardinessReport o = new TardinessReport(user);
 
@@ -45,7 +46,7 @@ namespace Suite.Tests.Reports
             Assert.True(o.ChkTardinessAbsent);
             Assert.True(o.ChkTardinessLateIn);
             Assert.False(o.RbAll);
-            Assert.Equal(3, o.CboOperator);
+            Assert.Equal(1, o.CboOperator);
             Assert.Equal("45", o.sTotal);
             Forget(user);
         }
