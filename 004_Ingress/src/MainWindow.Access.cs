@@ -7,7 +7,8 @@ namespace Ingress
     /// holds ID, name and access role, as Framework.OPERATOR_TYPE orders them; the access
     /// administrator until a login names another) and the access
     /// maintenance item chosen (its Tag's fourth value: AppLib.lib.clsConst.VerType_Empty for the
-    /// verification types, else the access controls), and the access-profile view.
+    /// access controls, whose tree and upload options winTransferAccess.Initialize then shows, else
+    /// the verification types), and the access-profile view.
     /// </summary>
     public partial class MainWindow
     {
@@ -25,7 +26,7 @@ namespace Ingress
         /// <summary>The transfer window (winTransferAccess) about to open is for the verification types, or else the access controls.</summary>
         internal static void SetMaintenanceAccess(bool isVerification)
         {
-            ((object[])mnuMaintenanceAccess.Tag)[3] = isVerification ? AppLib.lib.clsConst.VerType_Empty : string.Empty;
+            ((object[])mnuMaintenanceAccess.Tag)[3] = isVerification ? string.Empty : AppLib.lib.clsConst.VerType_Empty;
         }
 
         // The holiday items of the access and attendance pages: the add and delete of the holiday list shown.

@@ -265,10 +265,17 @@ namespace AppLib.core
             return Request("REMOTEOPENDOOR", args);
         }
 
-        /// <summary>Queues the device request REMOVEDEVICE with the given arguments (device first); its CmdID.</summary>
+        /// <summary>
+        /// Queues the device request REMOVEDEVICE with the given arguments (device first) and sends
+        /// the server its CmdID, as no caller sends or polls it: "0", or "1" when it could not be
+        /// queued (the device group's removal then keeps that device).
+        /// </summary>
         public static string Client_RemoveDevice(params object[] args)
         {
-            return Queue("REMOVEDEVICE", args);
+            string id = Queue("REMOVEDEVICE", args);
+            if (id == ClientErrorCode.DatabaseError.ToString()) return "1";
+            SendCommandToServer(id);
+            return "0";
         }
 
         /// <summary>The server request RESETAUTODOWNLOADTIMER with the given arguments.</summary>

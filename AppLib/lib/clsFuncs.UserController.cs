@@ -64,6 +64,13 @@ namespace AppLib.lib
             return "Pin=" + sUserID + "\tAuthorizeTimezoneId=" + iTimeZone + "\tAuthorizeDoorId=" + sDoors;
         }
 
+        /// <summary>The doors of an access group on a door controller as a user authorization names them: doors 1 to 4 as the bits 1, 2, 4 and 8, added up.</summary>
+        public static string Controller_GetAccessGroupDoors(string accessGroupID, string deviceID)
+        {
+            using (DataTable dt = clsSQL.Access_GetAccessGroup_Device(accessGroupID, deviceID))
+                return dt.Rows.Cast<DataRow>().Sum(r => 1 << (clsCommon.ToInt(r["DoorNo"]) - 1)).ToString();
+        }
+
         /// <summary>The time zone table of every time zone.</summary>
         public static string Controller_GetAllTimeAccess()
         {

@@ -142,10 +142,10 @@ namespace AppLib.lib
             return Access_GetTimeZone_ByTimeZoneID(timeZoneID);
         }
 
-        /// <summary>The time zones of a time set, in its order.</summary>
+        /// <summary>The time zones of a time set, in its order (the ID also as TimeSetID and the spans as StandardTZ: the slot and time zone the time set transfer gives a terminal).</summary>
         public static DataTable Access_GetTimeZone_ByTimeSetID(string timeSetID)
         {
-            return clsCommon.SQLDataTable("SELECT " + TimeZoneColumns + ", z.TimeZoneID AS TZIndex, CONCAT('TZ', n.No) AS TMZ_Day " +
+            return clsCommon.SQLDataTable("SELECT " + TimeZoneColumns + ", z.TimeZoneID AS TZIndex, CONCAT('TZ', n.No) AS TMZ_Day, z.TimeZoneID AS TimeSetID, z.TimeSpans AS StandardTZ " +
                 "FROM timeset s INNER JOIN (SELECT 1 AS No UNION ALL SELECT 2 UNION ALL SELECT 3) n " +
                 "INNER JOIN timezone z ON z.TimeZoneID = CASE n.No WHEN 1 THEN s.Zone1 WHEN 2 THEN s.Zone2 ELSE s.Zone3 END " +
                 "WHERE s.TimeSetID = @id ORDER BY n.No", P("@id", timeSetID.ToInt()));
@@ -175,7 +175,7 @@ namespace AppLib.lib
         /// <summary>One holiday time zone (its time spans), as Access_GetTimeZone_ByTimeSetID gives a time set's.</summary>
         public static DataTable Access_GetHolidayTimeZone_TZ(string timeZoneID)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM timezone WHERE TimeZoneID = @id AND IsHoliday = 1", P("@id", timeZoneID.ToInt()));
+            return clsCommon.SQLDataTable("SELECT *, TimeZoneID AS TimeSetID, TimeSpans AS StandardTZ FROM timezone WHERE TimeZoneID = @id AND IsHoliday = 1", P("@id", timeZoneID.ToInt()));
         }
 
         /// <summary>Sets the time spans of a time zone.</summary>

@@ -61,7 +61,7 @@ namespace Ingress.Access
         /// <summary>Uploads the ticked verification types or access controls to their devices.</summary>
         private void btnOK_Click(object sender, RoutedEventArgs e)
         {
-            bool isVerification = ((object[])MainWindow.mnuMaintenanceAccess.Tag)[3].ToString() == clsConst.VerType_Empty;
+            bool isVerification = ((object[])MainWindow.mnuMaintenanceAccess.Tag)[3].ToString() != clsConst.VerType_Empty;
             DataTable dtSelected = new DataTable();
             dtSelected.Columns.Add(isVerification ? "Row2" : "Access_ID");
             foreach (TreeViewItem root in AccessTreeView.Items.OfType<TreeViewItem>())
@@ -148,17 +148,15 @@ namespace Ingress.Access
 
         /// <summary>
         /// A door controller takes the users of its access groups through the server: their user
-        /// rows, then each one's authorization for the controller's doors in the group's time zone
-        /// (its user group), sent as one batch.
+        /// rows, then each one's authorization for the group's doors on the controller in the
+        /// group's time zone (its user group), sent as one batch.
         /// </summary>
         private void ProcessControllerSync(DeviceInfo _device, List<AccessDetails> objAccess, AccessDetails _access, DataTable tbUser, DataTable tbStaff, DataTable tbStaffFace, List<bool> _options)
         {
             List<string> commands = new List<string>();
-            string doors;
-            using (DataTable dtDoor = clsFuncs.GetAllDoorUnderController(_device.DeviceID.ToString()))
-                doors = string.Join(",", dtDoor.Rows.Cast<DataRow>().Select(r => r["DoorNo"].ToString()));
             foreach (AccessDetails access in objAccess)
             {
+                string doors = clsFuncs.Controller_GetAccessGroupDoors(access.AccessID.ToString(), _device.DeviceID.ToString());
                 DataTable dtUsers = tbUser.Clone();
                 foreach (DataRow dr in tbUser.Select("AccessID = " + access.AccessID))
                     dtUsers.ImportRow(dr);

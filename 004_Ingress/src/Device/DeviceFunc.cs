@@ -24,7 +24,7 @@ namespace Ingress.Device
         {
             string sSerialNo = clsFuncs.GetSerialNoByIdDevice(iDeviceID.ToString());
             clsFuncs.InsertDeviceActivation_RemoveDevice(iDeviceID);
-            AppLib.core.Client.SendCommandToServer(AppLib.core.Client.Client_RemoveDevice(iDeviceID));
+            AppLib.core.Client.Client_RemoveDevice(iDeviceID);
             clsFuncs.UpdateScheSettings_RemoveDevice(sSerialNo);
             return clsFuncs.RemoveDeviceAndDeviceStatus(iDeviceID);
         }

@@ -40,6 +40,9 @@ namespace Suite.Tests.Access
                     Assert.Equal(Week, dt.Rows[0]["TMZ_Timezone"].ToString());
                     Assert.Equal(Week, dt.Rows[0]["TimeZone"].ToString());
                     Assert.Equal(zone1, dt.Rows[0]["TZIndex"].ToString());
+                    // winTransferTimeSet.Machine_Action: a terminal's SetTZInfo(TimeSetID, StandardTZ).
+                    Assert.Equal(zone1, dt.Rows[0]["TimeSetID"].ToString());
+                    Assert.Equal(Week, dt.Rows[0]["StandardTZ"].ToString());
                     Assert.Equal("TZ2", dt.Rows[1]["TMZ_Day"].ToString());
                     Assert.StartsWith("18001700", dt.Rows[1]["TimeZone"].ToString());
                     // The access tree's door time zone node of a new time set.
