@@ -46,13 +46,12 @@ namespace AppLib.lib
 
         /// <summary>
         /// The doors of access groups (a comma-separated list) with their devices: AccessGroupID,
-        /// DoorID, DoorNo, DeviceID, the group's UserGroup and TimeZone ("z1:z2:z3:0", whose last two characters the device sync
-        /// drops for a terminal user's own zones); the devices go to <paramref name="deviceList"/>.
+        /// DoorID, DoorNo, DeviceID, the group's UserGroup and TimeZone ("z1:z2:z3"); the devices go to <paramref name="deviceList"/>.
         /// </summary>
         public static DataTable Access_GetAccess_Device_Group(string accessList, ref string deviceList)
         {
             Dictionary<string, object> p = P();
-            DataTable dt = clsCommon.SQLDataTable("SELECT ad.AccessGroupID, d.DoorID, d.DoorNo, d.DeviceID, g.UserGroup, CONCAT(t.Zone1, ':', t.Zone2, ':', t.Zone3, ':0') AS TimeZone FROM accessgroup_door ad INNER JOIN door d ON d.DoorID = ad.DoorID " +
+            DataTable dt = clsCommon.SQLDataTable("SELECT ad.AccessGroupID, d.DoorID, d.DoorNo, d.DeviceID, g.UserGroup, CONCAT(t.Zone1, ':', t.Zone2, ':', t.Zone3) AS TimeZone FROM accessgroup_door ad INNER JOIN door d ON d.DoorID = ad.DoorID " +
                 "INNER JOIN accessgroup g ON g.AccessGroupID = ad.AccessGroupID LEFT JOIN timeset t ON t.TimeSetID = g.TimeSetID " +
                 "WHERE ad.AccessGroupID IN (" + InList(accessList, p, "g") + ") ORDER BY d.DeviceID, d.DoorNo", p);
             deviceList = JoinColumn(dt, "DeviceID");

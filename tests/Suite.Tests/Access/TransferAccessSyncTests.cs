@@ -39,9 +39,7 @@ namespace Suite.Tests.Access
                 string devices = string.Empty, users = string.Empty;
                 DataTable doors = clsSQL.Access_GetAccess_Device_Group(id.ToString(), ref devices);
                 Assert.Equal(id.ToString(), devices);
-                // ProcessSyncDevice drops the last two characters for a terminal user's own zones (SetUserTZStr).
-                string zones = doors.Rows[0]["TimeZone"].ToString();
-                Assert.Equal("4:5:6", zones.Remove(zones.Length - 2));
+                Assert.Equal("4:5:6", doors.Rows[0]["TimeZone"].ToString());
                 Assert.Equal(7, Convert.ToInt32(doors.Rows[0]["UserGroup"]));
                 // ProcessControllerSync authorizes the group's door 1 of the controller's doors 1 and 2 (bit 1).
                 Assert.Equal("1", clsFuncs.Controller_GetAccessGroupDoors(id.ToString(), id.ToString()));
