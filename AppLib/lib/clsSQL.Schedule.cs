@@ -138,7 +138,27 @@ namespace AppLib.lib
             { "DoubleIgnore_O", "OffdayDeductBreakTime", "OffdayDeductBreakTime" }, { "DoubleIgnore_H", "HolidayDeductBreakTime", "HolidayDeductBreakTime" },
         };
 
-        // The other settings that the schedule, pay class and sheet screens read from the row, empty when not set.
+        // The flexible schedule panel (pnlScheduleFlexi) loads under the first name what its Apply saves under the second, in the form of the third
+        // ({0} the saved value): its check boxes saved as Y or N and loaded as "1" when ticked (its automatic and paid break as "0"), and its
+        // MaxOT one character past, as its load drops the last one. Joined where the schedule has no setting of the first name.
+        private const string Saved = "{0}", Ticked = "IIF({0} = 'Y', '1', '0')", Unticked = "IIF({0} = 'Y', '0', '1')", OnePast = "{0} + '0'";
+        private static readonly string[,] ScheduleFlexiNames =
+        {
+            { "RoundInMinute", "tb_round_tin", Saved }, { "RoundBreakMinute", "tb_round_tbreakout", Saved }, { "RoundResumeMinute", "tb_round_tresume", Saved },
+            { "RoundOutMinute", "tb_round_tout", Saved }, { "RoundOTMinute", "tb_round_tot", Saved }, { "RoundDoneMinute", "tb_round_tdone", Saved },
+            { "RoundIn", "tb_r_tin", Saved }, { "RoundBreak", "tb_r_tbreakout", Saved }, { "RoundResume", "tb_r_tresume", Saved }, { "RoundOut", "tb_r_tout", Saved },
+            { "RoundOT", "tb_r_tot", Saved }, { "RoundDone", "tb_r_done", Saved }, { "FlexiBreak", "flexi_break", Saved }, { "FlexiOTBreak", "flexi_otbreak", Saved },
+            { "Rounding", "is_round", Saved }, { "IgnoreBreak", "Ignore_Break", Ticked }, { "AutoAddBreak", "Auto_Add_Break", Unticked }, { "BreakPaid", "Break_Paid", Unticked },
+            { "IncludeBreak", "Include_Break", Ticked }, { "ExcludeBreak", "Exclude_Break", Ticked }, { "AutoDeduction", "Auto_Deduction", Ticked },
+            { "AutoAddition", "Auto_Addition", Ticked }, { "DeductBreak", "Break_Time", Saved }, { "DeductBreakFromOT", "Ded_break_from_OT", Saved },
+            { "OvertimeExceed", "Compensate_overtime", Saved }, { "DeductBreakFromWork", "Deduct_break_from _OT", Saved }, { "TotalWorkExceed", "Total_Surpass_Limit", Saved },
+            { "AutoAddTime", "Mandatory_OT", Saved }, { "WorkSurpassed", "Approved_OT", Saved }, { "WorkExceeds", "Approved_Wrk_Exceeds_OT", Saved },
+            { "DifferentialOvertime", "Difference_OT_Extts_MIn_OT", Saved }, { "MinOT", "Min_OT", Saved }, { "MaxOT", "Max_OT", OnePast },
+            { "DoubleTime", "Double_Time_Half_Day", Ticked }, { "DoubleTime_O", "Off_Day_OT", Ticked }, { "DoubleTime_H", "Holiday_OT", Ticked },
+            { "DoubleIgnore", "Ignore_Double_Time_Half_Day", Ticked }, { "DoubleIgnore_O", "Ignore_Off_Day_OT", Ticked }, { "DoubleIgnore_H", "Ignore_Holiday_OT", Ticked },
+        };
+
+        // The other settings that the schedule, pay class and sheet screens read from the row, empty when not set (ID the flexible panel's rounding and devices compare with).
         private static readonly string[] ScheduleSettingNames = (
             "AbsentDouble AbsentIgnore AddOTAfterShift AddOTAfterShiftExceed AddOTAfterShiftExceedHH AddOTAfterShiftHH AddOvertimeFrom Approved_OT " +
             "Approved_Wrk_Exceeds_OT auto_add_break Auto_Addition Auto_Break_Deduct_Exceed Auto_Deduction AutoAddBreak AutoAddition AutoAddTime AutoDeduction " +
@@ -155,7 +175,7 @@ namespace AppLib.lib
             "EarlyTimeExceed EOD_Alert EOD_Device EOD_Req Exclude_Break ExcludeBreak ExcludeOTBreak first_rounding first_rounding_from first_rounding_to " +
             "FirstFooter FirstHeader FirstReportHeader FirstRound FirstRound12 FirstRoundFrom FirstRoundFrom12 FirstRoundTo FirstRoundTo12 flexi_dinner " +
             "flexi_lunch FlexiBreak FlexiOTBreak formula_and_or GraceBreak GraceDone GraceIn GraceOT GraceOut GraceResume Holiday_OT HolidayDeductBreakTime " +
-            "HolidayDouble HolidayDoubleTime HolidayIgnore Ignore_Breaks Ignore_Dbl_Tm_Half_Day Ignore_Holiday_OT Ignore_Off_Day_OT IgnoreBreak IN_Alert IN_Device " +
+            "HolidayDouble HolidayDoubleTime HolidayIgnore ID Ignore_Breaks Ignore_Dbl_Tm_Half_Day Ignore_Holiday_OT Ignore_Off_Day_OT IgnoreBreak IN_Alert IN_Device " +
             "in_r IN_Req include_break Include_Break_If_Less_Hrs IncludeBreak IncludeLunch_ND_Half InOutMethod InTimeFlag IOP isFILO isIN_All isOUT_All isWorkCode " +
             "last_rounding last_rounding_from last_rounding_to LastFooter LastHeader LastOut LastOutTime LastReportHeader LastRound LastRound12 LastRoundFrom " +
             "LastRoundFrom12 LastRoundTo LastRoundTo12 LateIn_Deduct LateIn_Exceed LateIn_Hrs LateIn_Leave LateInDeduct LateInDeductHH LateInExceed LateInExceedHH " +
@@ -180,13 +200,16 @@ namespace AppLib.lib
         /// <summary>
         /// The settings of a schedule as one row (ScheduleID and a column per setting), also for a
         /// schedule that has none yet (the panels' saves compare with Rows[0]); each setting the
-        /// weekly, daily or pay class panel saves under one name, compares under another and loads under a third is there under all three, and
-        /// every other setting the screens read is there, empty when not set.
+        /// weekly, daily or pay class panel saves under one name, compares under another and loads under a third is there under all three,
+        /// each the flexible panel saves also under the name it loads it by, and every other setting the screens read is there, empty when not set.
         /// </summary>
         public static DataTable Schedule_GetScheduleSettings(string scheduleID)
         {
             DataTable dt = Pivot(clsCommon.SQLDataTable("SELECT ScheduleID, Name, Value FROM schedulesetting WHERE ScheduleID = @scheduleid", P("@scheduleid", scheduleID)), "ScheduleID");
             if (dt.Rows.Count == 0) dt.Rows.Add(scheduleID);
+            for (int i = 0; i < ScheduleFlexiNames.GetLength(0); i++)
+                if (!dt.Columns.Contains(ScheduleFlexiNames[i, 0]) && dt.Columns.Contains(ScheduleFlexiNames[i, 1]))
+                    dt.Columns.Add(ScheduleFlexiNames[i, 0], typeof(string), string.Format(ScheduleFlexiNames[i, 2], "[" + ScheduleFlexiNames[i, 1] + "]"));
             for (int i = 0; i < ScheduleSettingAliases.GetLength(0); i++)
             {
                 string saved = ScheduleSettingAliases[i, 2];

@@ -1,29 +1,30 @@
 namespace Ingress.Attendance
 {
     /// <summary>
-    /// Columns of the schedule settings table that the flexible schedule panel reads and writes.
+    /// Settings of a schedule that the flexible schedule panel saves and compares under the names its load
+    /// (pnlScheduleFlexi.9) reads them by.
     /// </summary>
     internal static class clsDBConstants
     {
-        public const string Fld_Schedule_Settings_Double = "Double";
-        public const string Fld_Schedule_Settings_FILO = "FILO";
-        public const string Fld_Schedule_Settings_First_Round = "First_Round";
-        public const string Fld_Schedule_Settings_First_Round_From = "First_Round_From";
-        public const string Fld_Schedule_Settings_First_Round_To = "First_Round_To";
-        public const string Fld_Schedule_Settings_InOut = "InOut";
+        public const string Fld_Schedule_Settings_Double = "DoublePunch";
+        public const string Fld_Schedule_Settings_FILO = "isFILO";
+        public const string Fld_Schedule_Settings_First_Round = "FirstRound";
+        public const string Fld_Schedule_Settings_First_Round_From = "FirstRoundFrom";
+        public const string Fld_Schedule_Settings_First_Round_To = "FirstRoundTo";
+        public const string Fld_Schedule_Settings_InOut = "DefineInOut";
         public const string Fld_Schedule_Settings_LastOut = "LastOut";
-        public const string Fld_Schedule_Settings_Last_Round = "Last_Round";
-        public const string Fld_Schedule_Settings_Last_Round_From = "Last_Round_From";
-        public const string Fld_Schedule_Settings_Last_Round_To = "Last_Round_To";
-        public const string Fld_Schedule_Settings_Max_Work_Hours = "Max_Work_Hours";
-        public const string Fld_Schedule_Settings_Round_Overtime = "Round_Overtime";
-        public const string Fld_Schedule_Settings_Round_Overtime_From = "Round_Overtime_From";
-        public const string Fld_Schedule_Settings_Round_Short = "Round_Short";
-        public const string Fld_Schedule_Settings_Round_Short_From = "Round_Short_From";
-        public const string Fld_Schedule_Settings_Round_Work = "Round_Work";
-        public const string Fld_Schedule_Settings_Round_Work_From = "Round_Work_From";
-        public const string Fld_Schedule_Settings_Separation_Hours = "Separation_Hours";
-        public const string Fld_Schedule_Settings_WPID = "WPID";
-        public const string Fld_Schedule_Settings_WorkCode = "WorkCode";
+        public const string Fld_Schedule_Settings_Last_Round = "LastRound";
+        public const string Fld_Schedule_Settings_Last_Round_From = "LastRoundFrom";
+        public const string Fld_Schedule_Settings_Last_Round_To = "LastRoundTo";
+        public const string Fld_Schedule_Settings_Max_Work_Hours = "MaxWorkHours";
+        public const string Fld_Schedule_Settings_Round_Overtime = "RoundOvertime";
+        public const string Fld_Schedule_Settings_Round_Overtime_From = "RoundOvertime_By_PayClass";
+        public const string Fld_Schedule_Settings_Round_Short = "RoundShort";
+        public const string Fld_Schedule_Settings_Round_Short_From = "RoundShort_By_PayClass";
+        public const string Fld_Schedule_Settings_Round_Work = "RoundWork";
+        public const string Fld_Schedule_Settings_Round_Work_From = "RoundWork_By_PayClass";
+        public const string Fld_Schedule_Settings_Separation_Hours = "SeparationHours";
+        public const string Fld_Schedule_Settings_WPID = "PairID";
+        public const string Fld_Schedule_Settings_WorkCode = "isWorkCode";
     }
 }

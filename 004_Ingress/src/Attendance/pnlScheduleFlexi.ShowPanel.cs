@@ -20,7 +20,8 @@ namespace Ingress.Attendance
 
         // Window1 opens the panel from the schedule tree after setting MainWindow.KoEB5fXsgN to the
         // chosen node's id. Fills the schedule's fields, keeps the old values that ApplyChanged
-        // compares against, and binds the weekday rows to the grid, as the other schedule panels do.
+        // compares against, binds the weekday rows to the grid, as the other schedule panels do, and
+        // fills the settings boxes from the stored settings (its pay class, "None" for none as Apply saves it).
         public void ShowPanel()
         {
             try
@@ -39,6 +40,8 @@ namespace Ingress.Attendance
                     }
                 }
                 gridControl1.ItemsSource = clsSQL.Schedule_GetScheduleWeekday(LN0HkkgR06X.ToString(), clsFuncs.Schedule_GetQueryTimeFormat(SystemSettings.TimeFormat));
+                cboPayClass.EditValue = sPayClass_old == string.Empty ? "None" : sPayClass_old;
+                LoadPayClassSettings(cboPayClass.SelectedIndex);
             }
             catch (Exception ex)
             {
