@@ -6,7 +6,8 @@ namespace Ingress
     /// <summary>
     /// What the main window shows once it is up (ShowFirstStartupWindow): the setup wizard on the
     /// program's first start (no company set up yet), then the change of password when the user
-    /// signed in with a temporary one.
+    /// signed in with a temporary one or the password is past the expiry days (as PasswordPolicy
+    /// after a re-login: not changing an expired one closes the program).
     /// </summary>
     internal class wFirstStartup
     {
@@ -28,10 +29,13 @@ namespace Ingress
                 wizard.ShowDialog();
                 shown = true;
             }
-            if (m_blnTempPasswordLogin)
+            MainWindow.sPasswordExpiryDay = AppLib.Data.Function.IsSystemSettingPasswordPolicyEnabled();
+            bool bPasswordExpired = AppLib.Data.Function.IsSystemUserPasswordExpired(SystemSettings.SystemUserID.ToString(), MainWindow.sPasswordExpiryDay);
+            if (m_blnTempPasswordLogin || bPasswordExpired)
             {
                 home.wChangePassword changePassword = new home.wChangePassword(true) { Owner = Owner };
-                changePassword.ShowDialog();
+                if (changePassword.ShowDialog() != true && bPasswordExpired)
+                    Application.Current.Shutdown();
                 shown = true;
             }
             return shown;

@@ -20,13 +20,14 @@ namespace AppLib.lib
         internal const string SystemUserStatus = "CASE WHEN AllowLogin = '1' THEN 'Active' ELSE 'Inactive' END";
 
         /// <summary>
-        /// The system user whose name and password these are (the password is stored as its
-        /// FTEncryption.MD5_Hash); no rows when they do not match.
+        /// The system user whose name and password these are (the password is stored as the
+        /// FTEncryption.MD5_Hash of the trimmed text the account and change-password windows
+        /// save); no rows when they do not match.
         /// </summary>
         public static DataTable GetSystemUserInfo(string sUsername, string sPassword)
         {
             return clsCommon.SQLDataTable(SystemUserLoginSelect + " WHERE Username = @username AND Password = @password",
-                new Dictionary<string, object> { { "@username", (sUsername ?? string.Empty).Trim() }, { "@password", FTEncryption.MD5_Hash(sPassword ?? string.Empty) } });
+                new Dictionary<string, object> { { "@username", (sUsername ?? string.Empty).Trim() }, { "@password", FTEncryption.MD5_Hash((sPassword ?? string.Empty).Trim()) } });
         }
 
         /// <summary>

@@ -64,6 +64,22 @@ namespace Suite.Tests.MainWindowStart
         }
 
         [Fact]
+        public void APasswordTypedWithSpacesAroundItLogsInToTheAccountSavedWithIt()
+        {
+            clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username = 'StartTests5'");
+            // wSystem_Account saves txtPassword.Text.Trim(); LoginScreen passes txtPassword.Text as typed.
+            Assert.True(clsFuncs.InsertSystemUser("StartTests5", " pw5 ".Trim(), "1", "Y", "") > 0);
+            try
+            {
+                Assert.Equal(1, clsFuncs.GetSystemUserInfo("StartTests5", " pw5 ").Rows.Count);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username = 'StartTests5'");
+            }
+        }
+
+        [Fact]
         public void TheLoginReadsTheAccountUnderItsNamesAndOnlyAnAllowedOneIsActive()
         {
             clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username IN ('StartTests1', 'StartTests2')");
