@@ -58,12 +58,15 @@ namespace AppLib.Data
             return ExportAttn_MillionPayroll_Get(templateID);
         }
 
-        /// <summary>Every template's fields, a row each (the leave screen's fields empty where never saved); rowid is the template's ID.</summary>
+        /// <summary>
+        /// Every template's fields, a row each; rowid is the template's ID. The leave screen's fields are the matched leave types as stored:
+        /// data_objMatch (to change), line_nameMatch (its "id,name" items) and data (to compare with).
+        /// </summary>
         public static DataTable ExportAttn_MillionPayroll_GetAll()
         {
             DataTable dt = clsSQL.ExportAttn_TemplateFields_GetAll(Kind, new[] { "data_objMatch", "line_nameMatch", "data" });
             dt.Columns.Add("rowid", typeof(string), "TemplateID");
-            foreach (DataRow row in dt.Rows) row["data_objMatch"] = LeaveMatch(row["TemplateID"].ToString());
+            foreach (DataRow row in dt.Rows) row["data_objMatch"] = row["line_nameMatch"] = row["data"] = LeaveMatch(row["TemplateID"].ToString());
             return dt;
         }
 

@@ -247,11 +247,11 @@ namespace AppLib.lib
         /// WorkDays (1 when worked), the minutes late after sche_in and left before sche_out, once past
         /// in_grace (LateIn) and out_grace (EarlyOut), as the sheet counts them, "H:mm"; MissPunch (a pair not closed) and
         /// Absent (a workday without punches) as 1, and the holiday's name (Holiday). A holiday,
-        /// a leave day (LeaveType) or a day that the roster does not make a workday (DayType)
+        /// a leave day (LeaveType; of fewer leave hours than the day: the rest) or a day that the roster does not make a workday (DayType)
         /// has no scheduled work: all its work is overtime and it is neither late nor absent; on a
         /// day without a schedule all work is work. A sheet day without its own LeaveType or DayType
         /// takes those the planner gives the day (Planner_Get's LeaveTypeID and DayTypeID: the duty
-        /// batch's, the roster import's, the holiday list's public day), and its LeaveType is written.
+        /// batch's, the roster import's, the holiday list's public day), and its LeaveType is written (and the planner's as PlannedLeave: a LeaveType so taken follows the planner).
         /// The overtime that takes the roster period's overtime past the differential threshold is
         /// DiffOT, not OT (AttendanceSheet.7's second tier); Overtime and DiffOTDay mark (1) a day
         /// with overtime and with DiffOT, which the sheet's summary counts. Days marked Modified are kept when asked.
@@ -289,16 +289,19 @@ namespace AppLib.lib
                     else breaks += Span(punches[i], punches[i + 1], "x", "x");
                 }
 
-            string leave = Field(day, "LeaveType"), holiday = HolidayName(dDate);
-            // "-1" is the user roster's empty leave cell (NEG_1), as for its day type.
-            if (leave == string.Empty || leave == "-1") leave = PlannedDay(dtPlanner, sUserID, dDate, "LeaveTypeID");
+            string leave = Field(day, "LeaveType"), planned = PlannedDay(dtPlanner, sUserID, dDate, "LeaveTypeID"), holiday = HolidayName(dDate);
+            // "-1" is the user roster's empty leave cell (NEG_1), as for its day type; a leave taken from the planner before (PlannedLeave) follows the planner.
+            if (leave == string.Empty || leave == "-1" || leave == Field(day, "PlannedLeave")) leave = planned;
             if (leave == "-1") leave = string.Empty;
             if (holiday == string.Empty) holiday = Field(day, "PublicName");
             bool isDayOff = leave != string.Empty || holiday != string.Empty || SheetDayType(day, dtPlanner, sUserID, dDate) > 0;
             bool isWorkday = iScheduleID >= 0 && !isDayOff;
             bool hasTimes = sche.sche_in != sche.sche_out;
             int scheduleBreak = Span(sche.sche_break, sche.sche_resume, "x", "x");
-            int scheduled = isDayOff ? 0 : isWorkday && hasTimes ? Span(sche.sche_in, sche.sche_out, "x", "x") - (settings.break_paid ? 0 : scheduleBreak) : worked;
+            int fullDay = Span(sche.sche_in, sche.sche_out, "x", "x") - (settings.break_paid ? 0 : scheduleBreak);
+            // Leave of fewer hours than the scheduled day (the planner's Leave_Hour, as Planner_GetLeave reads it; the duty batch gives a leave its day type) leaves the rest of the day scheduled work.
+            int partLeave = leave != string.Empty && holiday == string.Empty && iScheduleID >= 0 && hasTimes ? (int)Math.Round(PlannedDay(dtPlanner, sUserID, dDate, "Leave_Hour").ToDouble() * 60) : 0;
+            int scheduled = partLeave > 0 && partLeave < fullDay ? fullDay - partLeave : isDayOff ? 0 : isWorkday && hasTimes ? fullDay : worked;
             int overtime = Math.Max(0, worked - scheduled);
             if (overtime < settings.min_ot) overtime = 0;
             if (settings.max_ot > 0) overtime = Math.Min(overtime, settings.max_ot);
@@ -311,11 +314,11 @@ namespace AppLib.lib
             if (!isWorkday || !hasTimes || lastOut < 0 || early <= sche.out_grace) early = 0;
             clsSQL.Attn_Sheet_UpdateMultiRecord(sUserID, dDate, day.Table.Columns.Contains("ShiftNo") ? day["ShiftNo"].ToString() : "0",
                 new[] { "InTime", "OutTime", "WorkHour", "OT", "DiffOT", "Total", "Break", "ExtendedBreak", "WorkDays", "LateIn", "EarlyOut", "MissPunch", "Absent", "Holiday",
-                    "LeaveType", "Overtime", "DiffOTDay" },
+                    "LeaveType", "Overtime", "DiffOTDay", "PlannedLeave" },
                 new[] { inTime, outTime, HoursMinutes(work), HoursMinutes(overtime), HoursMinutes(diffOvertime), HoursMinutes(work + overtime + diffOvertime), HoursMinutes(breaks),
                     scheduleBreak > 0 && breaks > scheduleBreak ? HoursMinutes(breaks - scheduleBreak) : string.Empty, worked > 0 ? "1" : "0", HoursMinutes(late), HoursMinutes(early),
                     punches.Contains(-1) || punches.Count % 2 == 1 ? "1" : string.Empty, isWorkday && punches.Count == 0 ? "1" : string.Empty, holiday,
-                    leave, overtime + diffOvertime > 0 ? "1" : string.Empty, diffOvertime > 0 ? "1" : string.Empty });
+                    leave, overtime + diffOvertime > 0 ? "1" : string.Empty, diffOvertime > 0 ? "1" : string.Empty, planned });
         }
 
         /// <summary>

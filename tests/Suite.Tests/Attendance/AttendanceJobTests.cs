@@ -43,7 +43,7 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
-        public void AMillionTemplatesSavedLeaveTypesAreReadBackByItsPanelAndTheLeaveScreen()
+        public void AMillionTemplatesSavedLeaveTypesAreReadBackByItsPanelAndTheLeaveScreenWhichRemovesADeletedOne()
         {
             Connect();
             long id = AppLib.Data.MillionPayroll.ExportAttn_Template_CreateMillionPayroll("T" + Guid.NewGuid().ToString("N").Substring(0, 8), "1");
@@ -54,7 +54,15 @@ namespace Suite.Tests.Attendance
                 Assert.True(AppLib.Data.Function.ExportAttn_Payroll_Leave("UPDATE tblattnexporttemplate SET Import_Leave='5,Annual|7,Sick|' where TemplateID = " + id));
 
                 Assert.Equal("5,Annual|7,Sick|", AppLib.Data.MillionPayroll.ExportAttn_MillionPayroll_Get(id.ToString(), "ESP").Rows[0]["ExportTemplate"]);
-                Assert.Equal("5,Annual|7,Sick|", AppLib.Data.MillionPayroll.ExportAttn_MillionPayroll_GetAll().Select("rowid = '" + id + "'")[0]["data_objMatch"]);
+                DataRow row = AppLib.Data.MillionPayroll.ExportAttn_MillionPayroll_GetAll().Select("rowid = '" + id + "'")[0];
+                Assert.Equal("5,Annual|7,Sick|", row["data_objMatch"]);
+
+                // The leave screen's removal of leave type 7 (pnlLeaveType.DeleteLeaveFromDB) cuts its item out of the grid (it stayed).
+                string data = row["data_objMatch"].ToString();
+                foreach (string item in row["line_nameMatch"].ToString().Split('|'))
+                    if (item.Split(',')[0] == "7" && data.Contains(item)) data = data.Remove(data.IndexOf(item, 0), item.Length + 1);
+                if (data != row["data"].ToString()) AppLib.Data.MillionPayroll.ExportAttn_MillionPayroll_UpdateExportTemplate(row["rowid"].ToString(), data);
+                Assert.Equal("5,Annual|", AppLib.Data.MillionPayroll.ExportAttn_MillionPayroll_Get(id.ToString(), "ESP").Rows[0]["ExportTemplate"]);
             }
             finally
             {
@@ -171,6 +179,68 @@ namespace Suite.Tests.Attendance
                 clsSQL.Roster_Remove(user);
                 clsSQL.LeaveType_Remove(annual);
             }
+        }
+
+        // A user's day planned with the 08:00-17:00 schedule (lunch 12:00-13:00), and the duty batch's (winUserDutyBatch) leave on it.
+        private static void PlanLeave(string user, DateTime day, string leaveType, string leaveHour)
+        {
+            Assert.True(clsSQL.Schedule_Create(user, "Office", "", 0));
+            Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(user, new[] { "sche_in", "sche_out", "sche_break", "sche_resume" }, new[] { "480", "1020", "720", "780" }));
+            Assert.True(clsSQL.Planner_Create(user, day, user));
+            DataTable users = new DataTable();
+            users.Columns.Add("UserID");
+            new global::Ingress.Attendance.UserDutySetBatch(new global::Ingress.Attendance.UserDutyPlanner { IsLeaveType = true, LeaveType = leaveType, LeaveHour = leaveHour }, user, day, day)
+                .SetData(users.Rows.Add(user));
+        }
+
+        private static void RemovePlan(string user)
+        {
+            foreach (string table in new[] { "attendancesheet", "plannerfield", "ts_t_planner", "users" })
+                clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID = @u", P("@u", user));
+            clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid = @u", P("@u", user));
+            clsSQL.Schedule_Remove(user);
+        }
+
+        [Fact]
+        public void AHalfDaysLeaveHoursLeaveTheRestOfTheDayItsScheduledWork()
+        {
+            Connect();
+            string user = "1140001";
+            DateTime day = new DateTime(2051, 3, 9);
+            try
+            {
+                // 4 hours' leave of the 8-hour day, worked 08:00-12:00: 4:00 worked, no overtime (it was 0:00 worked, 4:00 OT).
+                PlanLeave(user, day, "1140001", "4");
+                foreach (string t in new[] { "08:00", "12:00" })
+                    Assert.True(clsSQL.AuditData_Create("SN7", user, "1", day.ToString("yyyy-MM-dd ") + t + ":00", "0", "0", "", "", ""));
+                clsFuncs.ProcessAutoGeneratev3(user, day, day);
+                Assert.Equal(new object[] { "1140001", "4:00", "0:00", "4:00", "1", "" },
+                    Values(clsSQL.Attn_Get(user, day, day).Rows[0], "LeaveType", "WorkHour", "OT", "Total", "WorkDays", "Absent"));
+            }
+            finally { RemovePlan(user); }
+        }
+
+        [Fact]
+        public void ALeaveTakenOffThePlannerAfterGenerateLeavesTheNextGeneratesSheetDayAndListing()
+        {
+            Connect();
+            string user = "1140002";
+            DateTime day = new DateTime(2051, 3, 8);
+            try
+            {
+                PlanLeave(user, day, "1140002", "8");
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@u, @u)", P("@u", user)));
+                clsFuncs.ProcessAutoGeneratev3(user, day, day);
+                Assert.Single(AppLib.Data.Function.Report_GetOnLeaveListing(day, day, user, "0").Tables[0].Rows);
+                // The leave is taken off the day (its planner day back to the schedule alone) and the sheet generated again:
+                // a workday without punches (the leave stayed on the sheet and in the On Leave listing).
+                Assert.True(clsSQL.Planner_Remove(user, day));
+                Assert.True(clsSQL.Planner_Create(user, day, user));
+                clsFuncs.ProcessAutoGeneratev3(user, day, day);
+                Assert.Equal(new object[] { "", "1" }, Values(clsSQL.Attn_Get(user, day, day).Rows[0], "LeaveType", "Absent"));
+                Assert.Empty(AppLib.Data.Function.Report_GetOnLeaveListing(day, day, user, "0").Tables);
+            }
+            finally { RemovePlan(user); }
         }
 
         [Fact]
