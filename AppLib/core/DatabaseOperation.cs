@@ -53,6 +53,7 @@ namespace AppLib.core
                 using (StreamWriter file = new StreamWriter(Path.Combine(folder, fileName + ".ingress"), false, new UTF8Encoding(false)))
                 {
                     file.WriteLine("SET FOREIGN_KEY_CHECKS=0;");
+                    file.WriteLine("SET SQL_MODE='NO_AUTO_VALUE_ON_ZERO';");
                     foreach (string table in tables)
                     {
                         if (!Progress) break;

@@ -18,12 +18,12 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT COALESCE(ImageFileSQLBase64, '') AS Watermark, DisplayWatermark, WatermarkToggle FROM companyinfo ORDER BY CompanyInfoID");
         }
 
-        /// <summary>The company's watermark as an image for the reports, with how it is shown; null when there is none or it can't be read.</summary>
+        /// <summary>The company's watermark as an image for the reports, with how it is shown; null when there is none, its show box is unticked or it can't be read.</summary>
         public static System.Drawing.Image GetWatermarkImageFromDB_Image(ref string sDisplayWatermark)
         {
             using (DataTable dt = GetSystemCompanyWatermark())
             {
-                if (dt.Rows.Count == 0 || dt.Rows[0]["Watermark"].ToString().Trim() == string.Empty)
+                if (dt.Rows.Count == 0 || dt.Rows[0]["Watermark"].ToString().Trim() == string.Empty || dt.Rows[0]["WatermarkToggle"].ToString() == "0")
                     return null;
                 sDisplayWatermark = dt.Rows[0]["DisplayWatermark"].ToString();
                 try

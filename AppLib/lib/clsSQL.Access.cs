@@ -172,10 +172,11 @@ namespace AppLib.lib
                 "CONCAT('TZ', ROW_NUMBER() OVER (ORDER BY TimeZoneID)) AS TMZ_Day, TimeZoneID AS intZone_ID, Name AS strZone_Description FROM timezone WHERE IsHoliday = 1 ORDER BY TimeZoneID");
         }
 
-        /// <summary>One holiday time zone (its time spans), as Access_GetTimeZone_ByTimeSetID gives a time set's.</summary>
+        /// <summary>One holiday time zone (its time spans), with the columns Access_GetTimeZone_ByTimeSetID gives a time set's (the time set transfer merges the two).</summary>
         public static DataTable Access_GetHolidayTimeZone_TZ(string timeZoneID)
         {
-            return clsCommon.SQLDataTable("SELECT *, TimeZoneID AS TimeSetID, TimeSpans AS StandardTZ FROM timezone WHERE TimeZoneID = @id AND IsHoliday = 1", P("@id", timeZoneID.ToInt()));
+            return clsCommon.SQLDataTable("SELECT " + TimeZoneColumns + ", z.TimeZoneID AS TZIndex, z.TimeZoneID AS TimeSetID, z.TimeSpans AS StandardTZ FROM timezone z " +
+                "LEFT JOIN timeset s ON z.TimeZoneID IN (s.Zone1, s.Zone2, s.Zone3) WHERE z.TimeZoneID = @id AND z.IsHoliday = 1", P("@id", timeZoneID.ToInt()));
         }
 
         /// <summary>Sets the time spans of a time zone.</summary>

@@ -24,6 +24,7 @@ namespace Suite.Tests.Access
             SystemSettings.ConnectionString = Connection;
             string name = "TS" + Guid.NewGuid().ToString("N").Substring(0, 8);
             int timeSet = clsSQL.Access_CreateTimeSet(name);
+            int holiday = clsSQL.Access_CreateHolidayTimeSet(name + "h");
             try
             {
                 Assert.True(clsSQL.Access_CreateTimeZone(timeSet.ToString()));
@@ -52,6 +53,11 @@ namespace Suite.Tests.Access
                     Assert.Equal("0", dt.Rows[0]["intDTZ_DoorID"].ToString());
                     Assert.Equal("0", dt.Rows[0]["intGRP_ID"].ToString());
                 }
+                // winTransferTimeSet.TZList: the ticked time set's zones and a ticked holiday time zone in one table.
+                DataTable merged = new DataTable();
+                merged.Merge(clsSQL.Access_GetTimeZone_ByTimeSetID(timeSet.ToString()));
+                merged.Merge(clsSQL.Access_GetHolidayTimeZone_TZ(holiday.ToString()));
+                Assert.Equal(holiday.ToString(), merged.Rows[3]["TimeSetID"].ToString());
                 // The time set transfer's tree.
                 DataRow set = clsSQL.Access_GetTimeSet().Select("TimeSetID = " + timeSet)[0];
                 Assert.Equal(name, set["TimeSetName"].ToString());
@@ -63,6 +69,7 @@ namespace Suite.Tests.Access
             {
                 clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = @name", new Dictionary<string, object> { ["@name"] = "TS" + timeSet });
                 clsSQL.Access_RemoveTimeSet(timeSet.ToString());
+                clsSQL.Access_RemoveHolidayTimeZone(holiday.ToString());
             }
         }
 

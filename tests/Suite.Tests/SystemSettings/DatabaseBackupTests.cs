@@ -22,8 +22,8 @@ namespace Suite.Tests.SystemSettingsTests
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
-            Assert.True(clsCommon.SQLUpdateCommand("CREATE TABLE " + table + " (id INT PRIMARY KEY, note TEXT NULL, at DATETIME NULL, data BLOB NULL)"));
-            Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO " + table + " VALUES (1, 'it''s a \\\\ path\nnext line', '2026-01-02 03:04:05', 0x00FF), (2, NULL, NULL, NULL)"));
+            Assert.True(clsCommon.SQLUpdateCommand("CREATE TABLE " + table + " (id INT PRIMARY KEY, note TEXT NULL, at DATETIME NULL, data BLOB NULL, gen TEXT AS (note) VIRTUAL)"));
+            Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO " + table + " VALUES (1, 'it''s a \\\\ path\nnext line', '2026-01-02 03:04:05', 0x00FF, DEFAULT), (2, NULL, NULL, NULL, DEFAULT)"));
         }
 
         public void Dispose()
