@@ -299,8 +299,9 @@ namespace AppLib.lib
             bool hasTimes = sche.sche_in != sche.sche_out;
             int scheduleBreak = Span(sche.sche_break, sche.sche_resume, "x", "x");
             int fullDay = Span(sche.sche_in, sche.sche_out, "x", "x") - (settings.break_paid ? 0 : scheduleBreak);
-            // Leave of fewer hours than the scheduled day (the planner's Leave_Hour, as Planner_GetLeave reads it; the duty batch gives a leave its day type) leaves the rest of the day scheduled work.
-            int partLeave = leave != string.Empty && holiday == string.Empty && iScheduleID >= 0 && hasTimes ? (int)Math.Round(PlannedDay(dtPlanner, sUserID, dDate, "Leave_Hour").ToDouble() * 60) : 0;
+            // Leave of fewer hours than the scheduled day (the planner's Leave_Hour, as Planner_GetLeave reads it; the duty batch gives a leave its day type) leaves the rest of the day scheduled work;
+            // on a rest, off or holiday day type (the roster import's O, F, H, the user roster's) there is none, so all its work stays overtime.
+            int partLeave = leave != string.Empty && holiday == string.Empty && iScheduleID >= 0 && hasTimes && !new[] { 1, 2, 3 }.Contains(SheetDayType(day, dtPlanner, sUserID, dDate)) ? (int)Math.Round(PlannedDay(dtPlanner, sUserID, dDate, "Leave_Hour").ToDouble() * 60) : 0;
             int scheduled = partLeave > 0 && partLeave < fullDay ? fullDay - partLeave : isDayOff ? 0 : isWorkday && hasTimes ? fullDay : worked;
             int overtime = Math.Max(0, worked - scheduled);
             if (overtime < settings.min_ot) overtime = 0;

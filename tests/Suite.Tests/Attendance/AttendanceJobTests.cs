@@ -221,6 +221,27 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void AHalfDaysLeaveOnARestDayLeavesAllItsWorkOvertime()
+        {
+            Connect();
+            string user = "1160001";
+            DateTime day = new DateTime(2053, 3, 4);
+            try
+            {
+                // The roster import (winImportRosterFile) gives the planned day the rest day type O and 4 hours' leave: worked 08:00-12:00 is all OT (it was 4:00 worked, 0:00 OT).
+                Assert.True(clsSQL.Schedule_Create(user, "Office", "", 0));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(user, new[] { "sche_in", "sche_out", "sche_break", "sche_resume" }, new[] { "480", "1020", "720", "780" }));
+                Assert.True(clsSQL.Planner_Create(user, day, user));
+                Assert.True(clsCommon.SQLUpdateCommand("UPDATE ts_t_planner SET day_type = 'O', leave_hour = '4', leave_type = @u WHERE userid = @u", P("@u", user)));
+                foreach (string t in new[] { "08:00", "12:00" })
+                    Assert.True(clsSQL.AuditData_Create("SN7", user, "1", day.ToString("yyyy-MM-dd ") + t + ":00", "0", "0", "", "", ""));
+                clsFuncs.ProcessAutoGeneratev3(user, day, day);
+                Assert.Equal(new object[] { "0:00", "4:00" }, Values(clsSQL.Attn_Get(user, day, day).Rows[0], "WorkHour", "OT"));
+            }
+            finally { RemovePlan(user); }
+        }
+
+        [Fact]
         public void ALeaveTakenOffThePlannerAfterGenerateLeavesTheNextGeneratesSheetDayAndListing()
         {
             Connect();
