@@ -136,12 +136,15 @@ namespace AppLib.lib
             { "WorkExceeds", "AddOvertimeFrom", "AddOvertimeFrom" }, { "DifferentialOvertime", "TotalWorkAddOT", "TotalWorkAddOT" }, { "DoubleTime", "RestdayDoubleTime", "RestdayDoubleTime" },
             { "DoubleTime_O", "OffdayDoubleTime", "OffdayDoubleTime" }, { "DoubleTime_H", "HolidayDoubleTime", "HolidayDoubleTime" }, { "DoubleIgnore", "RestdayDeductBreakTime", "RestdayDeductBreakTime" },
             { "DoubleIgnore_O", "OffdayDeductBreakTime", "OffdayDeductBreakTime" }, { "DoubleIgnore_H", "HolidayDeductBreakTime", "HolidayDeductBreakTime" },
+            // The daily and pay class panels' minimum and maximum overtime, saved under the flexible panel's names, which the calculation reads.
+            { "MinOT", "MinOT", "Min_OT" }, { "MaxOT", "MaxOT", "Max_OT" },
         };
 
         // The flexible schedule panel (pnlScheduleFlexi) loads under the first name what its Apply saves under the second, in the form of the third
         // ({0} the saved value): its check boxes saved as Y or N and loaded as "1" when ticked (its automatic and paid break as "0"), and its
-        // MaxOT one character past, as its load drops the last one. Joined where the schedule has no setting of the first name.
-        private const string Saved = "{0}", Ticked = "IIF({0} = 'Y', '1', '0')", Unticked = "IIF({0} = 'Y', '0', '1')", OnePast = "{0} + '0'";
+        // MaxOT one character past, as its load drops the last one; so too the daily panel's overtime (pnlScheduleDaily's UpdateSchedule_Settings
+        // saves, SetControlData loads; its boxes ticked as Yes, True, Include In Time). Joined where the schedule has no setting of the first name.
+        private const string Saved = "{0}", Ticked = "IIF({0} IN ('Y', 'Yes', 'True', 'Include In Time'), '1', '0')", Unticked = "IIF({0} = 'Y', '0', '1')", OnePast = "{0} + '0'";
         private static readonly string[,] ScheduleFlexiNames =
         {
             { "RoundInMinute", "tb_round_tin", Saved }, { "RoundBreakMinute", "tb_round_tbreakout", Saved }, { "RoundResumeMinute", "tb_round_tresume", Saved },
@@ -156,6 +159,11 @@ namespace AppLib.lib
             { "DifferentialOvertime", "Difference_OT_Extts_MIn_OT", Saved }, { "MinOT", "Min_OT", Saved }, { "MaxOT", "Max_OT", OnePast },
             { "DoubleTime", "Double_Time_Half_Day", Ticked }, { "DoubleTime_O", "Off_Day_OT", Ticked }, { "DoubleTime_H", "Holiday_OT", Ticked },
             { "DoubleIgnore", "Ignore_Double_Time_Half_Day", Ticked }, { "DoubleIgnore_O", "Ignore_Off_Day_OT", Ticked }, { "DoubleIgnore_H", "Ignore_Holiday_OT", Ticked },
+            { "MinOTAfterShift", "Min_OT", Saved }, { "MaxOAfterShift", "Max_OT", OnePast }, { "DiffOTTime_Start", "DiffOT_From", Saved }, { "DiffOTTime_Start12", "DiffOT_From", Saved },
+            { "DiffOTTime_End", "DiffOT_To", Saved }, { "DiffOTTime_End12", "DiffOT_To", Saved }, { "InTimeFlag", "InTime", Ticked }, { "AddOTAfterShift", "AddOT", Saved },
+            { "AddOTAfterShiftHH", "AddOT", Saved }, { "AddOTAfterShiftExceed", "AddOTExceed", Saved }, { "AddOTAfterShiftExceedHH", "AddOTExceed", Saved },
+            { "AbsentDouble", "RestdayDoubleTime", Ticked }, { "OffDayDouble", "OffdayDoubleTime", Ticked }, { "HolidayDouble", "HolidayDoubleTime", Ticked },
+            { "AbsentIgnore", "RestdayDeductBreakTime", Ticked }, { "OffDayIgnore", "OffdayDeductBreakTime", Ticked }, { "HolidayIgnore", "HolidayDeductBreakTime", Ticked },
         };
 
         // The other settings that the schedule, pay class and sheet screens read from the row, empty when not set (ID the flexible panel's rounding and devices compare with).
@@ -238,7 +246,7 @@ namespace AppLib.lib
 
         /// <summary>
         /// Sets settings of a schedule from the list that the pay class screens build:
-        /// "Name = 'value', Name2 = 'value2'" (quotes in values doubled).
+        /// "Name = 'value', Name2 = 'value2'" (quotes in values doubled); a setting a panel names otherwise, under its saved name.
         /// </summary>
         public static bool Schedule_Settings_UpdateSingleRecord(string scheduleID, string setList)
         {
@@ -248,7 +256,7 @@ namespace AppLib.lib
                 names.Add(m.Groups[1].Value);
                 values.Add(m.Groups[2].Value.Replace("''", "'"));
             }
-            return SetFields("schedulesetting", "ScheduleID = @scheduleid", P("@scheduleid", scheduleID), names, values);
+            return SetFields("schedulesetting", "ScheduleID = @scheduleid", P("@scheduleid", scheduleID), SavedNames(names, ScheduleSettingAliases), values);
         }
 
         /// <summary>One setting of a schedule; empty when it has none.</summary>

@@ -34,10 +34,13 @@ namespace AppLib.lib
             return Schedule_Weekdays_Create(scheduleID);
         }
 
-        /// <summary>The week of a new daily schedule, its times set later day by day.</summary>
+        /// <summary>
+        /// The week of a new daily schedule, its times set later day by day, and its maximum overtime "0.00" (none), which the daily panel's
+        /// overtime Apply compares with (less its last character; with none stored it threw and saved nothing of that step).
+        /// </summary>
         public static bool Schedule_Daily_Create(string scheduleID)
         {
-            return Schedule_Weekdays_Create(scheduleID);
+            return Schedule_Weekdays_Create(scheduleID) && Schedule_Settings_UpdateMultiRecord(scheduleID, new[] { "MaxOT" }, new[] { "0.00" });
         }
 
         /// <summary>
@@ -50,12 +53,12 @@ namespace AppLib.lib
         }
 
         /// <summary>
-        /// The week of a new pay class, and its MaxOT in the form the pay class panel reads a MaxOT: one character past the
-        /// value ("0.00", what its Apply saves for an empty box in the default hour format), which the panel drops before it compares or shows it.
+        /// The week of a new pay class, and its MaxOT "0.00" (what its Apply saves for an empty box in the default hour format), which the
+        /// panel reads one character past (Schedule_GetScheduleSettings) and drops the last one before it compares or shows it.
         /// </summary>
         public static bool Schedule_PayClass_Create(string scheduleID)
         {
-            return Schedule_Weekdays_Create(scheduleID) && Schedule_Settings_UpdateMultiRecord(scheduleID, new[] { "MaxOT" }, new[] { "0.000" });
+            return Schedule_Weekdays_Create(scheduleID) && Schedule_Settings_UpdateMultiRecord(scheduleID, new[] { "MaxOT" }, new[] { "0.00" });
         }
     }
 }

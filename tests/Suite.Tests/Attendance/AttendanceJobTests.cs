@@ -382,6 +382,23 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void ADailySchedulesMinAndMaxOTAreTheOnesTheCalculationReads()
+        {
+            Connect();
+            string sche = "1190002";
+            try
+            {
+                Assert.True(clsSQL.Schedule_Create(sche, "Daily2055", "", 1) && clsSQL.Schedule_Daily_Create(sche));
+                // pnlScheduleDaily's overtime Apply (UpdateSchedule_Settings): Min OT in minutes, Max OT "02:00" written "02.00".
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "MinOT", "MaxOT" }, new[] { "30", "02.00" }));
+                AppLib.model.ObjScheSettings read = new AppLib.model.ObjScheSettings();
+                clsFuncs.SetObjectSchedule(new AppLib.model.ObjSche(), read, new DateTime(2055, 3, 1), int.Parse(sche));
+                Assert.Equal(new[] { 30, 120 }, new[] { read.min_ot, read.max_ot });
+            }
+            finally { clsSQL.Schedule_Remove(sche); }
+        }
+
+        [Fact]
         public void APeriodsOvertimeAfterItsHoursAndTheSeventhDayInARowAreWrittenOnTheSheet()
         {
             Connect();

@@ -69,7 +69,7 @@ namespace Suite.Tests.Attendance
                     [Col.SCHEDULESETTINGS_SPECIFIC_OVERTIMEEXCEED] = "OvertimeExceed", [Col.SCHEDULESETTINGS_SPECIFIC_DEDUCTBREAKFROMWORK] = "DeductBreakFromWork",
                     [Col.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEEXCEED] = "TotalWorkExceed", [Col.SCHEDULESETTINGS_SPECIFIC_AUTOADDTIME] = "AutoAddTime",
                     [Col.SCHEDULESETTINGS_SPECIFIC_TOTALWORKSTIMEPASSEDLEAVEEARLY] = "WorkSurpassed", [Col.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDINGUNIT] = Col.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDINGUNIT,
-                    [Col.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDING] = "RoundShortType", ["MaxOT"] = "MaxOT", ["AddOvertimeFrom"] = "WorkExceeds",
+                    [Col.SCHEDULESETTINGS_GENERAL_SHORTTIMEROUNDING] = "RoundShortType", ["AddOvertimeFrom"] = "WorkExceeds",
                     ["TotalWorkAddOT"] = "DifferentialOvertime", ["RestdayDoubleTime"] = "DoubleTime", ["OffdayDoubleTime"] = "DoubleTime_O", ["HolidayDoubleTime"] = "DoubleTime_H",
                     ["RestdayDeductBreakTime"] = "DoubleIgnore", ["OffdayDeductBreakTime"] = "DoubleIgnore_O", ["HolidayDeductBreakTime"] = "DoubleIgnore_H",
                     ["IOP"] = "InOutMethod", ["MaxWork"] = "MaxWorkHours", ["SepHours"] = "SeparationHours", ["LastOut"] = "LastOutTime" };
@@ -84,6 +84,25 @@ namespace Suite.Tests.Attendance
             finally
             {
                 clsSQL.Schedule_Remove("957102");
+            }
+        }
+
+        [Fact]
+        public void APayClasssMaxOTIsShownAsItsApplySavedIt()
+        {
+            Connect();
+            try
+            {
+                Assert.True(clsSQL.Schedule_Create("1190004", "Pay2055", "", 3) && clsSQL.Schedule_PayClass_Create("1190004"));
+                // Schedule_RecordUpdate's set list; pnlPayClass.3 drops the loaded MaxOT's last character.
+                Assert.True(clsSQL.Schedule_Settings_UpdateSingleRecord("1190004", "MinOT = '30', MaxOT = '2.00'"));
+                DataRow row = clsSQL.Schedule_GetScheduleSettings("1190004").Rows[0];
+                string maxOT = row["MaxOT"].ToString();
+                Assert.Equal("30 2.00", row["MinOT"] + " " + maxOT.Remove(maxOT.Length - 1, 1));
+            }
+            finally
+            {
+                clsSQL.Schedule_Remove("1190004");
             }
         }
 

@@ -83,6 +83,32 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void ADailySchedulesOvertimeIsReloadedUnderTheNamesItsPanelLoadsThem()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string sche = "1190001";
+            try
+            {
+                Assert.True(clsSQL.Schedule_Create(sche, "Daily2055", "", 1) && clsSQL.Schedule_Daily_Create(sche));
+                // pnlScheduleDaily's overtime Apply (UpdateSchedule_Settings) drops the stored MaxOT's last character before it compares, then saves its boxes.
+                string maxOT = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0]["MaxOT"].ToString();
+                Assert.Equal("0.00", maxOT.Remove(maxOT.Length - 1, 1));
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "MinOT", "MaxOT", "DiffOT_From", "InTime", "AddOT", "DoubleTime", "DoubleIgnore_O" },
+                    new[] { "30", "02.00", "18:00", "Include In Time", "00:15", "Yes", "False" }));
+                // Its load (SetControlData) ticks on "1" and drops MaxOAfterShift's last character.
+                DataRow row = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0];
+                string maxShift = row["MaxOAfterShift"].ToString();
+                Assert.Equal("30 02.00 18:00 1 00:15 1 0", string.Join(" ", row["MinOTAfterShift"], maxShift.Remove(maxShift.Length - 1, 1), row["DiffOTTime_Start"],
+                    row["InTimeFlag"], row["AddOTAfterShift"], row["AbsentDouble"], row["OffDayIgnore"]));
+            }
+            finally
+            {
+                clsSQL.Schedule_Remove(sche);
+            }
+        }
+
+        [Fact]
         public void AFlexibleSchedulesRoundingBreakAndOvertimeAreReloadedUnderTheNamesItsPanelLoadsThem()
         {
             SystemSettings.Database = DatabaseType.MySQL;
