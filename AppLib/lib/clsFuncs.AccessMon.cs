@@ -283,7 +283,10 @@ namespace AppLib.lib
         /// A door's settings: its row of the door table (as pnlDoor's save reads and writes them by
         /// clsConst.Client_Door), each also under the names pnlDoor's controller, ADMS and
         /// standalone tabs read it; the sensor as each tab's loader reads it (a controller door's
-        /// stored 1/2 as "0"/"1", a standalone door's 2/3 as "01"/"02", the ADMS tab's 1/2 as NO/NC).
+        /// stored 1/2 as "0"/"1", a standalone door's 2/3 as "01"/"02", the ADMS tab's 1/2 as NO/NC);
+        /// close-and-reverse, which the save stores as clsConst.NumMax when ticked, as "1"; the verify
+        /// mode as SetVerifyMode's code of the item the save stored it from (the ADMS tab's index as
+        /// doorInOutMode, the controller tab's GetVerifyMode text as VerifyModeCode; a code passes).
         /// </summary>
         public static DataTable GetDoorSettings(string sDoorID)
         {
@@ -291,7 +294,11 @@ namespace AppLib.lib
                 " d.EmergencyPassword AS openDoorPassword, d.LockOpenDuration AS RelayLockOpenDuration, d.LockOpenDuration AS openDelay," +
                 " CASE d.DoorSensor WHEN '1' THEN '0' WHEN '3' THEN '02' WHEN '2' THEN CASE WHEN EXISTS (SELECT 1 FROM device v WHERE v.DeviceID = d.DeviceID AND v.ControllerFlag = '1') THEN '1' ELSE '01' END ELSE '' END AS DoorSensorType," +
                 " CASE d.DoorSensor WHEN '1' THEN 'NO' WHEN '2' THEN 'NC' ELSE '' END AS sensorSignal, d.IIDEntryDevice AS DoorSensorDevice, d.IIDEntryDevice AS IsVirtualDoor, d.IIDFullAccess AS NormalDevice," +
-                " d.CloseAndReverseAlarm AS DoorIfReverseLock, d.EmergencyDoor AS DoorIfTempEgress, d.EmergencyDoor AS isEmergency, d.VerifyMode AS doorInOutMode," +
+                " CASE WHEN d.CloseAndReverseAlarm IN ('', '0') THEN '0' ELSE '1' END AS DoorIfReverseLock, d.EmergencyDoor AS DoorIfTempEgress, d.EmergencyDoor AS isEmergency," +
+                " CASE d.VerifyMode WHEN '0' THEN '1047558' WHEN '1' THEN '565786' WHEN '2' THEN '950274' WHEN '3' THEN '458946' WHEN '4' THEN '196802' WHEN '5' THEN '33026' WHEN '6' THEN '35074' WHEN '7' THEN '34050' WHEN '8' THEN '38146'" +
+                " WHEN '9' THEN '36098' WHEN '10' THEN '37122' WHEN '11' THEN '40194' WHEN '12' THEN '32002' WHEN '13' THEN '30978' WHEN '14' THEN '29954' WHEN '15' THEN '784066' WHEN '16' THEN '580930' WHEN '17' THEN '532546'" +
+                " WHEN '18' THEN '516162' WHEN '19' THEN '960306' WHEN '20' THEN '927154' WHEN '21' THEN '915138' WHEN '22' THEN '662274' WHEN '23' THEN '1012642' WHEN '24' THEN '10370336' WHEN '25' THEN '9684962' WHEN '26' THEN '9576418' ELSE d.VerifyMode END AS doorInOutMode," +
+                " CASE d.VerifyMode WHEN 'FP' THEN '1' WHEN 'FP&Card' THEN '0' WHEN 'FP&Password' THEN '4' WHEN 'Fp&(Card OR Password)' THEN '6' WHEN 'FP and Card and Password' THEN '11' WHEN 'Card & Password' THEN '14' WHEN 'Card' THEN '17' ELSE d.VerifyMode END AS VerifyModeCode," +
                 " d.DoorPassageTZ AS downloadLockDelayTimezone, d.DoorPassageTZ AS DoorTcKeepOpenTZ, d.DoorStatusDelay AS AlarmWarningDelay, d.ErrorTimesAlarm AS RetryTimes," +
                 " d.Duress11 AS DoorDuressDI_1, d.Duress1N AS DoorDuressDI_2, d.DuressPwd AS DoorDuressDI_3 FROM door d WHERE d.DoorID = @id", Params("@id", clsCommon.ToInt(sDoorID)));
         }
@@ -391,14 +398,20 @@ namespace AppLib.lib
         #region Device panel
 
         /// <summary>
-        /// A device's stored record (its type is its model, its IP address as IP_Address), with the
+        /// A device's stored record (its type is its model; no comm key waiting to be sent), with the
         /// names the device panel reads too: iDevice, sName, SN and DeviceCode (serial number),
-        /// DeviceGrp, siocommport and siocommparam (serial port and baud rate), and its table (clsConst.Device_Table).
+        /// DeviceGrp, siocommport and siocommparam (serial port and baud rate), and its table (clsConst.Device_Table);
+        /// the Wiegand formats and the anti-passback master state as the loaders read them (the format codes
+        /// GetWiegandOutputFormatDesc takes, "0" a custom input format; the state's item index), which Apply
+        /// stores as the box's index ("123" the custom format; the state's index less one).
         /// </summary>
         public static DataTable GetAllDeviceInfo(string sDeviceID)
         {
-            return clsCommon.SQLDataTable("SELECT d.*, d.Model AS DeviceType, d.IPAddress AS IP_Address, d.DeviceID AS iDevice, d.DeviceName AS sName, d.SerialNo AS SN," +
+            return clsCommon.SQLDataTable("SELECT d.*, d.Model AS DeviceType, '' AS PendingCommKey, d.DeviceID AS iDevice, d.DeviceName AS sName, d.SerialNo AS SN," +
                 " d.SerialNo AS DeviceCode, d.DeviceGroupID AS DeviceGrp, d.SerialPort AS siocommport, d.Baudrate AS siocommparam, @table AS " + clsConst.DeviceSetting_TableName_FieldName +
+                ", CASE d.InputFormat WHEN '123' THEN '0' WHEN '1' THEN '34' WHEN '2' THEN '36' WHEN '3' THEN '37' ELSE '50' END AS InputFormatCode," +
+                " CASE d.OutputFormat WHEN '1' THEN '34' WHEN '2' THEN '36' WHEN '3' THEN '37' ELSE '50' END AS OutputFormatCode," +
+                " CASE d.Reader_Power WHEN '-1' THEN '0' WHEN '0' THEN '1' WHEN '1' THEN '2' ELSE '' END AS AntipassMasterStateCode" +
                 " FROM device d WHERE d.DeviceID = @id", Params("@id", clsCommon.ToInt(sDeviceID), "@table", clsConst.Device_Table));
         }
 

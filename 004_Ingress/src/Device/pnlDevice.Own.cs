@@ -6,7 +6,8 @@ namespace Ingress.Device
 {
     /// <summary>
     /// Members of pnlDevice whose piece is lost: the captions of its option lists (each its own
-    /// name as language key) and its cursor, progress and message-pump helpers.
+    /// name as language key, or the text its loaders select it by) and its cursor, progress and
+    /// message-pump helpers.
     /// </summary>
     public partial class pnlDevice
     {
@@ -18,18 +19,18 @@ namespace Ingress.Device
         private readonly string d7h15SYIBcf = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(d7h15SYIBcf));
         private readonly string Of015MQuDtt = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(Of015MQuDtt));
         private readonly string jq015qWOMPP = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(jq015qWOMPP));
-        private readonly string wpI15u0q8Yu = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(wpI15u0q8Yu));
-        private readonly string e8a15r90Vgc = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(e8a15r90Vgc));
-        private readonly string xaE15KLsFgj = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(xaE15KLsFgj));
-        private readonly string rfW155JfO1l = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(rfW155JfO1l));
-        private readonly string pTq15IwBw7u = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(pTq15IwBw7u));
-        private readonly string l5p15XkrtKf = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(l5p15XkrtKf));
-        private readonly string kr015vT9EOT = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(kr015vT9EOT));
-        private readonly string w5L15z3DsJG = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(w5L15z3DsJG));
+        private readonly string wpI15u0q8Yu = "Custom";
+        private readonly string e8a15r90Vgc = "OFF";
+        private readonly string xaE15KLsFgj = "ON";
+        private readonly string rfW155JfO1l = "Shutdown Device";
+        private readonly string pTq15IwBw7u = "Sleep Device";
+        private readonly string l5p15XkrtKf = "Only for one door";
+        private readonly string kr015vT9EOT = "Only for two door";
+        private readonly string w5L15z3DsJG = "Both";
         private readonly string Gl51I0Cocoq = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(Gl51I0Cocoq));
-        private readonly string sWO15g888ON = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(sWO15g888ON));
-        private readonly string O461I1GBvoY = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(O461I1GBvoY));
-        private readonly string yte1IHtpk3l = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(yte1IHtpk3l));
+        private readonly string sWO15g888ON = "NONE";
+        private readonly string O461I1GBvoY = "Console";
+        private readonly string yte1IHtpk3l = "Card Master";
         private readonly string nQL15PWuOPi = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(nQL15PWuOPi));
         private readonly string nlE15lOZgCt = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(nlE15lOZgCt));
         private readonly string Qyf15OB4JRv = AppLib.lib.clsFuncs.PopulateMultilangual(nameof(Qyf15OB4JRv));

@@ -59,7 +59,7 @@ namespace Ingress.Door
 								this.txtPunchInterval.Text = doorSettings.Rows[0]["PunchInterval"].ToString();
 								this.txtDoorStatusDelay.Text = doorSettings.Rows[0]["DoorStatusDelay"].ToString();
 								this.SetDoorSensorType(doorSettings.Rows[0]["DoorSensorType"].ToString());
-								this.SetVerifyMode(doorSettings.Rows[0]["VerifyMode"].ToString());
+								this.SetVerifyMode(doorSettings.Rows[0]["VerifyModeCode"].ToString());
 								this.LoadDropdownEntryDevice(this.cboEntryDevice, doorSettings.Rows[0]["DoorSensorDevice"].ToString(), clsCommon.ToInt(parent));
 								// Only the text "1" checks the box. Any other value, including
 								// empty, unchecks it.

@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
 using AppLib;
 using AppLib.Constants.Database;
 using AppLib.Data;
@@ -130,9 +133,102 @@ namespace Suite.Tests.Device
                 string[] access = { r[Column.Verification_Method].ToString(), r[Column.Verification_Mode].ToString(), r[Column.Verification_Timeout].ToString(),
                     r[Column.Reader_Power].ToString(), r[Column.LED_Power].ToString(), r[Column.Buzzer_Volume].ToString() };
                 Assert.Equal(new[] { "1", "30", "07:30", "18:45" }, new[] { power[0], power[1], power[2].Remove(2, 2) + ":" + power[2].Remove(0, 2), power[3].Remove(2, 2) + ":" + power[3].Remove(0, 2) });
-                Assert.Equal(new[] { "1", "3", "1", "1", "12345" }, new[] { access[0], access[2], access[3], access[4], access[5] });
+                // The master state is stored as its index less one ("1": Card Master, item 2), which its loader takes as the index.
+                Assert.Equal(new[] { "1", "3", "2", "1", "12345" }, new[] { access[0], access[2], access[3], access[4], access[5] });
             }
             Remove(long.Parse(id));
+        }
+
+        /// <summary>pnlDevice.xaml's element, read as markup (WPF's classes don't load under Mono).</summary>
+        private static XElement PanelMarkup(string file, out string folder)
+        {
+            folder = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(folder, "Enterprise.sln"))) folder = Path.GetDirectoryName(folder);
+            folder = Path.Combine(folder, "004_Ingress", "src", "Device");
+            return XDocument.Load(Path.Combine(folder, file)).Root;
+        }
+
+        [Fact]
+        public void EachDeviceTabSitsAtTheIndexItsEditAndApplyTakeItBy()
+        {
+            XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
+            XElement[] tabs = PanelMarkup("pnlDevice.xaml", out _).Descendants().Where(e => e.Name.LocalName == "TabItem").ToArray();
+            Func<int, string, bool> holds = (i, n) => tabs[i].Descendants().Any(e => (string)e.Attribute(x + "Name") == n);
+            // StoreDeviceInfo and EnableDisableControl: 3 Biometric, 4 Power (with the idle action and time), 5 Access Control.
+            Assert.True(holds(3, "cboFP11Thr") && holds(3, "cbo11Verify"));
+            Assert.True(holds(4, "cboIdleAction") && holds(4, "txtIdleTime") && holds(4, "chkPowerOn"));
+            Assert.True(holds(5, "cboSaveAttendance") && holds(5, "cboAntipassMode") && !holds(5, "cboIdleAction"));
+            // The thresholds are typed (.Text takes "10", "35" with no item listed): their boxes are editable.
+            Assert.All(new[] { "cboFP11Thr", "cboFP1NThr", "cboFace11Thr", "cboFace1NThr" },
+                n => Assert.Equal("True", (string)tabs[3].Descendants().Single(e => (string)e.Attribute(x + "Name") == n).Attribute("IsEditable")));
+        }
+
+        [Fact]
+        public void EachOptionATabsLoaderSelectsIsTheItemWhoseIndexItsApplyStoredForIt()
+        {
+            PanelMarkup("pnlDevice.xaml", out string folder);
+            string own = File.ReadAllText(Path.Combine(folder, "pnlDevice.Own.cs")), lists = File.ReadAllText(Path.Combine(folder, "pnlDevice.xaml.cs"));
+            Func<string, string[]> items = box => Regex.Matches(lists, box + @"\.Items\.Add\((\w+)\);").Cast<Match>()
+                .Select(m => Regex.Match(own, m.Groups[1].Value + @" = (?:""([^""]*)""|.*;)").Groups[1].Value).ToArray();
+            // workerPower/AccessControl/Wiegand_ProgressChanged select these texts for the stored codes, which UpdatePowerTab,
+            // UpdateAccessControlTab and UpdateWiegandTab store as the box's SelectedIndex (the master state as its index via GetAllDeviceInfo).
+            Assert.Equal(new[] { "Shutdown Device", "Sleep Device" }, items("cboIdleAction"));
+            Assert.Equal(new[] { "NONE", "Only for one door", "Only for two door", "Both" }, items("cboAntipassMode").Take(4));
+            Assert.Equal(new[] { "NONE", "Console", "Card Master" }, items("cboAntipassMasterState"));
+            Assert.Equal(new[] { "OFF", "ON" }, items("cboWiegandInput"));
+            Assert.Equal(new[] { "OFF", "ON" }, items("cboWiegandOutput"));
+            Assert.Equal("Custom", items("cboInputFormat")[4]);
+        }
+
+        [Fact]
+        public void WiegandAndBiometricTabsLoadWhatTheirApplyStored()
+        {
+            NewName(string.Empty);
+            var p = new Dictionary<string, object> { ["@id"] = 1170001 };
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName) VALUES (@id, 'DV1170001')", p);
+            try
+            {
+                // UpdateWiegandTab and UpdateBiometricTab with the third input format, output format 4, input OFF (index 0), output ON.
+                string[] stored = { "InputFormat", "2", "InputFormatSpecific", "", "WiegandBits", "34", "WPulseWidth", "120", "WPulseInterval", "6", "InputType", "0",
+                    "OutputFormat", "3", "OutputType", "1", "OutputWidth", "60", "OutputInterval", "3",
+                    "FPThr1_1", "12", "FPThr1_N", "40", "FaceThr1_1", "70", "FaceThr1_N", "85", "Multi1_1Enable", "1" };
+                for (int i = 0; i < stored.Length; i += 2)
+                    Assert.True(clsFuncs.UpdateDeviceSettingByIDDevice("1170001", stored[i], stored[i + 1]), stored[i]);
+                // LoadDefaultDeviceDetails's arrWiegand and arrBiometric, by place: format codes as GetWiegandOutputFormatDesc takes them.
+                Func<string[]> wiegand = () => { DataRow r = clsFuncs.GetAllDeviceInfo("1170001").Rows[0]; return new[] { Column.Wiegand_Format_Number, Column.Wiegand_Format_Type, Column.Wiegand_Bits,
+                    Column.Wiegand_Option_Control, Column.Wiegand_Option_Facility_Code, Column.Wiegand_Systemcard_IDType, Column.Wiegand_PIN_Type, Column.Wiegand_Option_CompanyCode,
+                    Column.Wiegand_Option_ConvertType, Column.Wiegand_Pulse_Width, Column.Enabled_Fingerprint, Column.Fingerprint_Compare_Level, Column.Fingerprint_Sensor,
+                    Column.Capture_FP_Level, Column.Auto_Learning_Threshold }.Select(c => r[c].ToString()).ToArray(); };
+                Assert.Equal(new[] { "", "34", "120", "6", "0", "37", "3", "60", "1", "36", "12", "40", "70", "85", "1" }, wiegand());
+                // The custom input format (index 4) is stored as "123" with its text: read back as "0" and the text.
+                Assert.True(clsFuncs.UpdateDeviceSettingByIDDevice("1170001", "InputFormat", "123") && clsFuncs.UpdateDeviceSettingByIDDevice("1170001", "InputFormatSpecific", "P16"));
+                Assert.Equal(new[] { "P16", "0" }, new[] { wiegand()[0], wiegand()[9] });
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @id", p);
+            }
+        }
+
+        [Fact]
+        public void ADevicesAddressPortAndCommKeyLoadIntoTheirNetworkBoxes()
+        {
+            NewName(string.Empty);
+            var p = new Dictionary<string, object> { ["@id"] = 1170002 };
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName, Port, CommKey, MachineNo, AutoSyncTime, PortForwarding) VALUES (@id, 'DV1170002', 5005, '123', 7, 1, 1)", p);
+            try
+            {
+                // The Network tab's Apply stores the address as UpdateDeviceIPURL does (a host name kept as the URL).
+                Assert.True(clsFuncs.UpdateDeviceIPURL("1170002", "10.117.0.2", "gate.example"));
+                // workerNetwork_ProgressChanged's places: 0 comm key, 3 IP, 4 port, 8 machine, 11 comm key waiting, 12 auto sync, 13 port forwarding, 15 URL.
+                DataRow r = clsFuncs.GetAllDeviceInfo("1170002").Rows[0];
+                Assert.Equal(new[] { "123", "10.117.0.2", "5005", "7", "", "1", "1", "gate.example" }, new[] { Column.RS485_Device_Type, Column.RS232_Device_Type, Column.RS232_Baudrate,
+                    Column.ServerPort, Column.IP_Address, Column.Subnet_Mask, Column.Gateway_Address, Column.TCPIP_Device_Timeout }.Select(c => r[c].ToString()));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @id", p);
+            }
         }
 
         [Fact]

@@ -343,6 +343,47 @@ namespace Suite.Tests.Door
         }
 
         [Fact]
+        public void AControllerDoorsTickedCloseAndReverseIsReadBackTicked()
+        {
+            var p = new Dictionary<string, object> { ["@d"] = 1170101 };
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorID, DoorName, AdmsID) VALUES (@d, 'C1170101', '')", p);
+            try
+            {
+                // pnlDoor_Save stores a ticked close-and-reverse as clsConst.NumMax, an unticked one as IntZeroStr; pnlDoor.3 ticks it on DoorIfReverseLock "1".
+                Assert.True(clsFuncs.UpdateDoorSettingsByID("1170101", clsConst.Client_Door.CloseAndReverseAlarm.ToString(), clsConst.NumMax));
+                Assert.Equal("1", clsFuncs.GetDoorSettings("1170101").Rows[0]["DoorIfReverseLock"].ToString());
+                Assert.True(clsFuncs.UpdateDoorSettingsByID("1170101", clsConst.Client_Door.CloseAndReverseAlarm.ToString(), clsConst.IntZeroStr));
+                Assert.Equal("0", clsFuncs.GetDoorSettings("1170101").Rows[0]["DoorIfReverseLock"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @d", p);
+            }
+        }
+
+        [Fact]
+        public void EachDoorTabsVerifyModeIsReadBackAsTheCodeOfTheItemItsSaveStoredItFrom()
+        {
+            var p = new Dictionary<string, object> { ["@c"] = 1170102, ["@a"] = 1170103 };
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorID, DoorName, AdmsID) VALUES (@c, 'C1170102', ''), (@a, 'A1170103', 'a1')", p);
+            try
+            {
+                // GetVerifyMode: the controller tab's item 2 (Card or FP) as "FP&Password", the ADMS tab's item 4 (Card) as "4";
+                // SetVerifyMode selects them for the controller's code "4" (VerifyModeCode) and the ADMS code "196802" (doorInOutMode).
+                Assert.True(clsFuncs.UpdateDoorSettingsByID("1170102", clsConst.Client_Door.VerifyMode.ToString(), "FP&Password"));
+                Assert.True(clsFuncs.UpdateDoorSettingsByID("1170103", clsConst.Client_Door.VerifyMode.ToString(), "4"));
+                Assert.Equal("4", clsFuncs.GetDoorSettings("1170102").Rows[0]["VerifyModeCode"].ToString());
+                Assert.Equal("196802", clsFuncs.GetDoorSettings("1170103").Rows[0]["doorInOutMode"].ToString());
+                // The save compares against the stored text, which stays as it stored it.
+                Assert.Equal("FP&Password", clsFuncs.GetDoorSettings("1170102").Rows[0]["VerifyMode"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID IN (@c, @a)", p);
+            }
+        }
+
+        [Fact]
         public void AMapsSavedBackgroundAndPlacedDoorAreReadBackByTheMapScreen()
         {
             string name = "M" + Guid.NewGuid().ToString("N").Substring(0, 8);
