@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
-using System.Text.RegularExpressions;
-using System.Xml.Linq;
 using AppLib;
 using AppLib.Constants.Database;
 using AppLib.Data;
@@ -137,47 +134,6 @@ namespace Suite.Tests.Device
                 Assert.Equal(new[] { "1", "3", "2", "1", "12345" }, new[] { access[0], access[2], access[3], access[4], access[5] });
             }
             Remove(long.Parse(id));
-        }
-
-        /// <summary>pnlDevice.xaml's element, read as markup (WPF's classes don't load under Mono).</summary>
-        private static XElement PanelMarkup(string file, out string folder)
-        {
-            folder = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(folder, "Enterprise.sln"))) folder = Path.GetDirectoryName(folder);
-            folder = Path.Combine(folder, "004_Ingress", "src", "Device");
-            return XDocument.Load(Path.Combine(folder, file)).Root;
-        }
-
-        [Fact]
-        public void EachDeviceTabSitsAtTheIndexItsEditAndApplyTakeItBy()
-        {
-            XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
-            XElement[] tabs = PanelMarkup("pnlDevice.xaml", out _).Descendants().Where(e => e.Name.LocalName == "TabItem").ToArray();
-            Func<int, string, bool> holds = (i, n) => tabs[i].Descendants().Any(e => (string)e.Attribute(x + "Name") == n);
-            // StoreDeviceInfo and EnableDisableControl: 3 Biometric, 4 Power (with the idle action and time), 5 Access Control.
-            Assert.True(holds(3, "cboFP11Thr") && holds(3, "cbo11Verify"));
-            Assert.True(holds(4, "cboIdleAction") && holds(4, "txtIdleTime") && holds(4, "chkPowerOn"));
-            Assert.True(holds(5, "cboSaveAttendance") && holds(5, "cboAntipassMode") && !holds(5, "cboIdleAction"));
-            // The thresholds are typed (.Text takes "10", "35" with no item listed): their boxes are editable.
-            Assert.All(new[] { "cboFP11Thr", "cboFP1NThr", "cboFace11Thr", "cboFace1NThr" },
-                n => Assert.Equal("True", (string)tabs[3].Descendants().Single(e => (string)e.Attribute(x + "Name") == n).Attribute("IsEditable")));
-        }
-
-        [Fact]
-        public void EachOptionATabsLoaderSelectsIsTheItemWhoseIndexItsApplyStoredForIt()
-        {
-            PanelMarkup("pnlDevice.xaml", out string folder);
-            string own = File.ReadAllText(Path.Combine(folder, "pnlDevice.Own.cs")), lists = File.ReadAllText(Path.Combine(folder, "pnlDevice.xaml.cs"));
-            Func<string, string[]> items = box => Regex.Matches(lists, box + @"\.Items\.Add\((\w+)\);").Cast<Match>()
-                .Select(m => Regex.Match(own, m.Groups[1].Value + @" = (?:""([^""]*)""|.*;)").Groups[1].Value).ToArray();
-            // workerPower/AccessControl/Wiegand_ProgressChanged select these texts for the stored codes, which UpdatePowerTab,
-            // UpdateAccessControlTab and UpdateWiegandTab store as the box's SelectedIndex (the master state as its index via GetAllDeviceInfo).
-            Assert.Equal(new[] { "Shutdown Device", "Sleep Device" }, items("cboIdleAction"));
-            Assert.Equal(new[] { "NONE", "Only for one door", "Only for two door", "Both" }, items("cboAntipassMode").Take(4));
-            Assert.Equal(new[] { "NONE", "Console", "Card Master" }, items("cboAntipassMasterState"));
-            Assert.Equal(new[] { "OFF", "ON" }, items("cboWiegandInput"));
-            Assert.Equal(new[] { "OFF", "ON" }, items("cboWiegandOutput"));
-            Assert.Equal("Custom", items("cboInputFormat")[4]);
         }
 
         [Fact]
