@@ -28,10 +28,10 @@ namespace AppLib.Data
             return clsFuncs.UpdateSystemSettings(field.ToString(), value);
         }
 
-        /// <summary>A verify type as the database stores it (a number) shown as the user screens list it (two digits).</summary>
+        /// <summary>A verify type as the database stores it (a number) shown as the user screens list it ("5", pnlUser's values).</summary>
         public static string Convert_DBToUserVerifyType(string value)
         {
-            return int.TryParse(value, out int n) && n >= 0 ? n.ToString("00") : value;
+            return int.TryParse(value, out int n) && n >= 0 ? n.ToString() : value;
         }
 
         /// <summary>A verify type as the user screens list it ("05") in the form the database stores ("5").</summary>

@@ -9,7 +9,8 @@ namespace Ingress.User
     /// <summary>
     /// The department picker the user screens open: a tree of the departments. The chosen one is
     /// written into the caller's department box and into the selected tree node's Tag
-    /// ({id, name}), which the caller reads back after the dialog closes.
+    /// ({id, name}), which the caller reads back after the dialog closes; the user panel ("mgmt")
+    /// takes it into its user instead, as the node it shows is the user's ({user ID, name, ...}).
     /// </summary>
     public partial class UserTreeView : DevExpress.Xpf.Core.DXWindow
     {
@@ -58,8 +59,7 @@ namespace Ingress.User
                 target.Tag = item.Tag;
             if (sMode == "mgmt" && pnlUser.objUser != null)
                 pnlUser.objUser.iDepartment = (int)item.Tag;
-
-            if (MainWindow.YPMBulAOhq?.Tag is object[] tag && tag.Length > 1)
+            else if (MainWindow.YPMBulAOhq?.Tag is object[] tag && tag.Length > 1)
             {
                 tag[0] = item.Tag;
                 tag[1] = sName;

@@ -220,7 +220,7 @@ namespace Ingress.User
                     {
                         TreeViewItem itm = MainWindow.YPMBulAOhq;
                         itm.Header= $"<font size='11'>{txtUsername.Text.Trim()}</font>";
-                        itm.Tag = new object[] { objUser.sUserID, txtUsername.Text.Trim(), 0, clsSQL.const_Object_User };
+                        itm.Tag = new object[] { objUser.sUserID, txtUsername.Text.Trim(), objUser.iDepartment, clsSQL.const_Object_User };
                     }
 
                     // A department change reloads the whole user panel, so the user is shown under

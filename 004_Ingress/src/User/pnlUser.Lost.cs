@@ -159,13 +159,14 @@ namespace Ingress.User
         // The groups of fields that every save writes (each save step writes its field only when
         // it changed, and logs it).
 
-        /// <summary>The account: name, password, department, date of birth, class.</summary>
+        /// <summary>The account: name, password, department, date of birth, photo, class.</summary>
         private void UserSettings()
         {
             saveUsername();
             savePassword();
             Save_User_Department();
             Save_User_DOB();
+            SetPhoto();
             Save_User_Class();
         }
 

@@ -14,7 +14,7 @@ namespace Ingress.User
         bool nsgKLAOTlO = false;
         bool klxKtQrZvi = false;
         bool HiMKESxKL2 = false;
-        bool mG8K88Q2WM = false;
+        bool mG8K88Q2WM = true;
         int ek8KAQTfoC = 0;
         int g8bKM8Q7gP = DateTime.Now.Month;
         int _iCurrentDateSelection = 0;
@@ -66,6 +66,9 @@ namespace Ingress.User
             GenerateComboBox();
             GenerateCombo();
             DisplayUser();
+            PopulatePrivilege(objUserInfo.iPrivilege);
+            PopulateRoster(AppLib.lib.clsCommon.ToInt(objUser.sRoster));
+            PopulatePaycls(AppLib.lib.clsCommon.ToInt(objUser.sPayClass));
             LoadCardLog();
             LoadAccessGroup();
             Load_Schedule();

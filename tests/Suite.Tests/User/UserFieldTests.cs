@@ -254,6 +254,8 @@ namespace Suite.Tests.User
                 Assert.True(clsSQL.User_AddNewUser(new AppLib.model.ObjUser { sUserID = user, sUsername = "Ann" }, ""));
                 Assert.True(AppLib.Data.Function.User_AddNewUserInfo(new AppLib.model.ObjUserInfo { sUserID = user, UserVerifyType = 4 }, "", "", "", "1"));
                 Assert.Equal("4", clsFuncs.GetSingleUserInformation(user).Rows[0]["verifyType"].ToString());
+                // pnlUser.3 shows it as its verify list's value ("4", pnlUser.2's valueVerifyType).
+                Assert.Equal("4", AppLib.Data.Function.Convert_DBToUserVerifyType(clsFuncs.GetSingleUserInformation(user).Rows[0]["verifyType"].ToString()));
                 Assert.Equal("1", clsFuncs.GetSingleUserInformation(user).Rows[0]["PayClass"].ToString());
                 // pnlUser.Save_User_PayClass, then the load again.
                 Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "PayClassID", "", "2", DbType.String));
