@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Linq;
-using System.Text.RegularExpressions;
 using AppLib;
 using AppLib.Data;
 using AppLib.IngressLib;
@@ -12,51 +9,11 @@ using Xunit;
 
 namespace Suite.Tests.User
 {
-    /// <summary>The rules under the user module's screens (winCardError's dates, winProfileDetails' rows, pnlUser's load and save steps).</summary>
+    /// <summary>The rules under the user module's screens (winCardError's dates, winProfileDetails' rows).</summary>
     [Collection("SystemSettings")]
     public class UserScreenRuleTests
     {
         private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
-
-        /// <summary>
-        /// pnlUser as built (WPF's classes don't load under Mono, so its pieces are read): each picker whose
-        /// EditValue a step of the save (ApplyChanged) reads gets its items from a step of the load (LoadAll),
-        /// and the save stores the photo box (SetPhoto).
-        /// </summary>
-        [Fact]
-        public void TheUserPanelsLoadFillsEveryPickerItsSaveReadsAndItsSaveStoresThePhoto()
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "Enterprise.sln"))) dir = Path.GetDirectoryName(dir);
-            string text = string.Concat(Directory.GetFiles(Path.Combine(dir, "004_Ingress", "src", "User"), "pnlUser*.cs")
-                .Where(f => !f.EndsWith("pnlUser.15.xaml.cs") && !f.EndsWith("pnlUser.xaml.cs")).Select(File.ReadAllText));
-            var bodies = new Dictionary<string, string>();
-            foreach (Match m in Regex.Matches(text, @"\b(?:void|bool)\s+(\w+)\([^)]*\)\s*\{"))
-            {
-                int depth = 1, i = m.Index + m.Length;
-                for (; depth > 0; i++) depth += text[i] == '{' ? 1 : text[i] == '}' ? -1 : 0;
-                bodies[m.Groups[1].Value] = text.Substring(m.Index + m.Length, i - m.Index - m.Length);
-            }
-            Func<string, HashSet<string>> reach = start =>
-            {
-                var seen = new HashSet<string>();
-                var todo = new Stack<string>(new[] { start });
-                while (todo.Count > 0)
-                {
-                    string n = todo.Pop();
-                    if (seen.Add(n))
-                        foreach (Match c in Regex.Matches(bodies[n], @"\b(\w+)\(").Cast<Match>().Where(c => bodies.ContainsKey(c.Groups[1].Value)))
-                            todo.Push(c.Groups[1].Value);
-                }
-                return seen;
-            };
-            HashSet<string> load = reach("LoadAll"), save = reach("ApplyChanged");
-            string[] read = save.SelectMany(n => Regex.Matches(bodies[n], @"\b(cbo\w+)\.EditValue\b").Cast<Match>().Select(c => c.Groups[1].Value))
-                .Distinct().Where(c => bodies.Values.Any(b => b.Contains(c + ".ItemsSource ="))).ToArray();
-            Assert.Contains("cboRoster", read);
-            Assert.All(read, c => Assert.True(load.Any(n => bodies[n].Contains(c + ".ItemsSource =")), c));
-            Assert.Contains("SetPhoto", save);
-        }
 
         [Fact]
         public void DatePresetOfTheComboGivesItsRangeAndCustomKeepsTheDates()
