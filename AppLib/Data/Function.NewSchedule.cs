@@ -48,10 +48,10 @@ namespace AppLib.Data
             return ok;
         }
 
-        /// <summary>The settings of an expanded daily schedule; they have no columns, so only the header is checked.</summary>
+        /// <summary>The settings of an expanded daily schedule; they have no columns, so the header is checked and given what a new daily schedule has (clsSQL.Schedule_Daily_Create).</summary>
         public static bool Schedule_DailyExpand_Create(string scheduleID, string v1, string v2, string v3, string v4, string v5, string v6, string v7, string v8, string v9, string v10, string v11, string v12, string v13, string v14, string v15, string v16, string v17, string v18, string v19, string v20, string v21, string v22, string v23, string v24, string v25, string v26, string v27, string v28, string v29, string v30, string v31, string v32, string v33, string v34, string v35, string v36, string v37, string v38, string v39)
         {
-            return Schedule_Exists(scheduleID);
+            return Schedule_Exists(scheduleID) && clsSQL.Schedule_Daily_Create(scheduleID);
         }
 
         /// <summary>The settings of an expanded flexible schedule; they have no columns, so the header is checked and given what a new flexible schedule has (clsSQL.Schedule_Flexi_Create).</summary>

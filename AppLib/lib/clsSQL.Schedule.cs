@@ -215,6 +215,10 @@ namespace AppLib.lib
         {
             DataTable dt = Pivot(clsCommon.SQLDataTable("SELECT ScheduleID, Name, Value FROM schedulesetting WHERE ScheduleID = @scheduleid", P("@scheduleid", scheduleID)), "ScheduleID");
             if (dt.Rows.Count == 0) dt.Rows.Add(scheduleID);
+            // A setting stored before under another of its names (a pay class's MaxOT) gives way to the one saved since under its saved name.
+            for (int i = 0; i < ScheduleSettingAliases.GetLength(0); i++)
+                for (int j = 0; j < 2; j++)
+                    if (dt.Columns.Contains(ScheduleSettingAliases[i, 2]) && dt.Columns.Contains(ScheduleSettingAliases[i, j]) && dt.Columns[ScheduleSettingAliases[i, j]] != dt.Columns[ScheduleSettingAliases[i, 2]]) dt.Columns.Remove(ScheduleSettingAliases[i, j]);
             for (int i = 0; i < ScheduleFlexiNames.GetLength(0); i++)
                 if (!dt.Columns.Contains(ScheduleFlexiNames[i, 0]) && dt.Columns.Contains(ScheduleFlexiNames[i, 1]))
                     dt.Columns.Add(ScheduleFlexiNames[i, 0], typeof(string), string.Format(ScheduleFlexiNames[i, 2], "[" + ScheduleFlexiNames[i, 1] + "]"));

@@ -107,6 +107,25 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void APayClassMadeBeforeShowsTheMaxOTItsApplySavesSince()
+        {
+            Connect();
+            try
+            {
+                // A pay class made before its MaxOT was saved as Max_OT keeps the MaxOT "0.000" it was made with.
+                Assert.True(clsSQL.Schedule_Create("1200001", "Pay2056", "", 3) && clsCommon.SQLUpdateCommand("INSERT INTO schedulesetting (ScheduleID, Name, Value) VALUES (@id, 'MaxOT', '0.000')",
+                    new Dictionary<string, object> { { "@id", "1200001" } }));
+                Assert.True(clsSQL.Schedule_Settings_UpdateSingleRecord("1200001", "MaxOT = '01:30'"));
+                string maxOT = clsSQL.Schedule_GetScheduleSettings("1200001").Rows[0]["MaxOT"].ToString();
+                Assert.Equal("01:30", maxOT.Remove(maxOT.Length - 1, 1));
+            }
+            finally
+            {
+                clsSQL.Schedule_Remove("1200001");
+            }
+        }
+
+        [Fact]
         public void ASchedulePlannedAsASecondShiftIsInUse()
         {
             Connect();

@@ -109,6 +109,29 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void AnExpandedDailySchedulesOvertimeIsLoadedAndComparedWithItsMaxOT()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string sche = "1200002";
+            System.Reflection.MethodInfo create = typeof(AppLib.Data.Function).GetMethod("Schedule_DailyExpand_Create");
+            object[] args = new object[create.GetParameters().Length];
+            args[0] = sche;
+            try
+            {
+                // frmNewSchedule's Add of a daily schedule from its expanded panel; pnlScheduleDaily's load and overtime Apply drop MaxOAfterShift's and MaxOT's last character.
+                Assert.True(clsSQL.Schedule_Create(sche, "Daily2056", "", 1) && (bool)create.Invoke(null, args));
+                DataRow row = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0];
+                string maxShift = row["MaxOAfterShift"].ToString(), maxOT = row["MaxOT"].ToString();
+                Assert.Equal("0.00 0.00", maxShift.Remove(maxShift.Length - 1, 1) + " " + maxOT.Remove(maxOT.Length - 1, 1));
+            }
+            finally
+            {
+                clsSQL.Schedule_Remove(sche);
+            }
+        }
+
+        [Fact]
         public void AFlexibleSchedulesRoundingBreakAndOvertimeAreReloadedUnderTheNamesItsPanelLoadsThem()
         {
             SystemSettings.Database = DatabaseType.MySQL;
