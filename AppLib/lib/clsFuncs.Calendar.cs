@@ -73,16 +73,17 @@ namespace AppLib.lib
         }
 
         /// <summary>
-        /// Where each day's start and end time stand in a time zone string, which holds the
-        /// seven days as "HHmmHHmm" from the given first day: fourteen offsets in the order
-        /// Sunday start, Sunday end, Monday start, ... Saturday end.
+        /// Where each shown day's start and end time stand in a time zone string, which holds the
+        /// seven days as "HHmmHHmm" from Sunday (as the time zone screens save them): fourteen
+        /// offsets in the order the screens show the days from the given first day, first day's
+        /// start, first day's end, ... last day's end.
         /// </summary>
         public static int[] TimeZone_GetTimeZoneDayOfWeek(DayOfWeek firstDayOfWeek)
         {
             int[] arrOffsets = new int[14];
             for (int iDay = 0; iDay < 7; iDay++)
             {
-                int iPlace = (iDay - (int)firstDayOfWeek + 7) % 7;
+                int iPlace = ((int)firstDayOfWeek + iDay) % 7;
                 arrOffsets[iDay * 2] = iPlace * 8;
                 arrOffsets[iDay * 2 + 1] = iPlace * 8 + 4;
             }

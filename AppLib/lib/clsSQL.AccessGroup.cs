@@ -33,10 +33,10 @@ namespace AppLib.lib
             return ReplaceAccessGroupRows("accessgroup_door", "DoorID", accessGroupID, doorIDs.Select(d => (object)d.ToInt()));
         }
 
-        /// <summary>Makes the given users (their IDs) the access group's users.</summary>
+        /// <summary>Makes the given users (their IDs) the access group's users, taking them out of their other group (a user has one, as the user screens keep it).</summary>
         public static bool Access_UpdateAccessGroup_User(string accessGroupID, IEnumerable<string> userIDs)
         {
-            return ReplaceAccessGroupRows("accessgroup_user", "UserID", accessGroupID, userIDs.Select(u => (object)u));
+            return userIDs.All(User_RemoveAccessGroup) && ReplaceAccessGroupRows("accessgroup_user", "UserID", accessGroupID, userIDs.Select(u => (object)u));
         }
 
         private static bool ReplaceAccessGroupRows(string table, string column, string accessGroupID, IEnumerable<object> values)

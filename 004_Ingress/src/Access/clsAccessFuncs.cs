@@ -11,7 +11,7 @@ namespace Ingress.Access
             return clsCommonUI.ValidateNameInput(node, name);
         }
 
-        /// <summary>The header of an access tree node: its image and name, with a check box when asked.</summary>
+        /// <summary>The header of an access tree node: its image and name, with the box that renames it in place.</summary>
         public static StackPanel GetHeader(string name, string image, bool hasCheckBox, bool isChecked)
         {
             return clsCommonUI.ShowGridHierarchy(name, image, hasCheckBox, isChecked);

@@ -46,10 +46,10 @@ namespace Ingress.Access
             return true;
         }
 
-        /// <summary>The header of a tree node: its image and name, with a check box when asked.</summary>
+        /// <summary>The header of an access tree node that a panel renames: its image and name, with the box that renames it in place, as the tree builds them.</summary>
         public static StackPanel ShowGridHierarchy(string name, string image, bool hasCheckBox, bool isChecked)
         {
-            return TreeViewHelpers.ControlInvoker.CreateHeader(image, name, hasCheckBox, true, isChecked);
+            return (StackPanel)TreeViewHelpers.ControlInvoker.populateTreeViewMenu(name, image, isChecked, false);
         }
 
         /// <summary>A grid column header holding a check box that reports its clicks.</summary>

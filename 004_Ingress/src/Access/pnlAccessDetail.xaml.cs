@@ -110,7 +110,10 @@ namespace Ingress.Access
 
             TreeViewItem node = MainWindow.YPMBulAOhq as TreeViewItem;
             if (node != null && ((object[])node.Tag)[0].ToString() == accessGroupID)
+            {
                 ((object[])node.Tag)[1] = name;
+                node.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(name, "Group.ico", false, false);
+            }
             if (isEditing) EnabledController();
             return true;
         }

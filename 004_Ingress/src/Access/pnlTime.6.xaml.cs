@@ -300,7 +300,7 @@ namespace Ingress.Access
                             twi.Header = clsAccessFuncs.GetHeader(txtName.Text.Trim(), "MULTILANGUAL.0124", false, false);
                             // The tag layout is the id, then the trimmed name, then 0, then the
                             // icon key. Code that reads the tag depends on this order.
-                            twi.Tag = new object[] { lstrTSID, txtName.Text.Trim(), 0, "mc1_zone_24hr" };
+                            twi.Tag = new object[] { lstrTSID, txtName.Text.Trim(), 0, "TimeZone_Normal" };
                         }
 
                         if (blnFlag)

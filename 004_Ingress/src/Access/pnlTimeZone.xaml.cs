@@ -203,7 +203,7 @@ namespace Ingress.Access
                             sixThumbSlider1.FirstValue = AppLib.lib.clsFuncs.Convert_ProperMinute(starttime);
                             sixThumbSlider1.SecondValue = AppLib.lib.clsFuncs.Convert_ProperMinute(endtime);
 
-                            if (timezone.Substring(0, 8) == "00:00-00:00")
+                            if (timezone.Substring(0, 8) == "00000000")
                             {
                                 chkTab1_NoAccess.IsChecked = true;
 
@@ -612,7 +612,7 @@ namespace Ingress.Access
                 {
                     TreeViewItem treeViewItemXAML = MainWindow.YPMBulAOhq;
                     treeViewItemXAML.Header = ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), "TimeZoneMenu", false, false);
-                    treeViewItemXAML.Tag = new object[] { lstrTZID, txtName.Text.Trim(), 0, "TimeZone" };
+                    treeViewItemXAML.Tag = new object[] { lstrTZID, txtName.Text.Trim(), 0, "TimeZone_Holiday" };
                 }
 
                 if (isChangeOccur)

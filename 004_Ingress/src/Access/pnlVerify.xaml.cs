@@ -708,7 +708,7 @@ namespace Ingress.Access
                     TreeViewItem item = MainWindow.YPMBulAOhq;
                     item.Header = clsCommonUI.ShowGridHierarchy(txtName.Text.Trim(), "Images/Verify_bm48x48.png", false, false);
                     // Keeps the tag layout [id, name, 0, "verify"] that ShowPanel relies on.
-                    item.Tag = new object[] { lstrVerifyID, txtName.Text.Trim(), 0, "verify" };
+                    item.Tag = new object[] { lstrVerifyID, txtName.Text.Trim(), 0, "Verify_Type_Item" };
                 }
 
                 // jika ada device yang melakukan update data waktu verifikasi maka akan diinformasikan

@@ -161,6 +161,60 @@ namespace Suite.Tests.Access
         }
 
         [Fact]
+        public void AWeekStartingOnMondayReloadsEachDaysWindowIntoTheRowItWasTypedIn()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            var p = new Dictionary<string, object> { ["@id"] = 1210001 };
+            clsCommon.SQLUpdateCommand("INSERT INTO timeset (TimeSetID, Name) VALUES (@id, 'TS1210001')", p);
+            try
+            {
+                Assert.True(clsSQL.Access_CreateTimeZone("1210001"));
+                // pnlTime's rows from Monday: row d is weekday (1 + d) % 7, typed as that weekday's hour ("01:00" Monday .. "00:00" Sunday).
+                string[] rows = Enumerable.Range(0, 7).Select(d => clsFuncs.Convert_ProperTimezone(((1 + d) % 7).ToString("00") + ":00") + "2300").ToArray();
+                // InsertTimeZoneIntoTimeSet's Monday case: the Sat box, then the Sun box .. the Fri box.
+                Assert.True(clsSQL.Access_TimeSet_UpdateTimeZone_1("1210001", rows[6] + string.Concat(rows.Take(6))));
+
+                string stored = clsSQL.Access_GetTimeZone_ByTimeSetID("1210001").Rows[0]["TimeZone"].ToString();
+                int[] offsets = clsFuncs.TimeZone_GetTimeZoneDayOfWeek(DayOfWeek.Monday);
+                Assert.Equal("01:00 02:00 03:00 04:00 05:00 06:00 00:00", string.Join(" ", Enumerable.Range(0, 7).Select(d => clsFuncs.Convert_ProperTimeDisplay(stored.Substring(offsets[d * 2], 4)))));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = 'TS1210001'", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM timeset WHERE TimeSetID = @id", p);
+            }
+        }
+
+        [Fact]
+        public void AUserTickedInAnAccessGroupLeavesTheGroupTheUserPanelShowed()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            int first = clsSQL.Access_CreateAccessGroup("G1210002", clsSQL.Access_GetUserGroup());
+            int second = clsSQL.Access_CreateAccessGroup("G1210003", clsSQL.Access_GetUserGroup());
+            var p = new Dictionary<string, object> { ["@user"] = "1210002" };
+            clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@user, @user)", p);
+            try
+            {
+                // pnlAccessDetail's Apply in the first group, then in the second.
+                Assert.True(clsSQL.Access_UpdateAccessGroup_User(first.ToString(), new[] { "1210002" }));
+                Assert.True(clsSQL.Access_UpdateAccessGroup_User(second.ToString(), new[] { "1210002" }));
+
+                // pnlUser's access group box, and the first group's panel on reopening.
+                Assert.Equal(second.ToString(), clsSQL.UserInfo_GetSingleRecord("1210002", "Access"));
+                Assert.Equal(0, Convert.ToInt32(clsSQL.Access_GetAccessGroup_UserSelection(first.ToString()).Select("UserID = '1210002'")[0]["Selected"]));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE UserID = @user", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @user", p);
+                clsSQL.Access_RemoveAccessGroup(first.ToString());
+                clsSQL.Access_RemoveAccessGroup(second.ToString());
+            }
+        }
+
+        [Fact]
         public void ANewTimeSetHasTheThreeTimeZonesTheTreeAddsAndRemoves()
         {
             SystemSettings.Database = DatabaseType.MySQL;
