@@ -654,14 +654,15 @@ CREATE TABLE IF NOT EXISTS usersetting (
   PRIMARY KEY (UserID, SettingName)
 );
 
--- How the events of each priority are announced (clsFuncs.UpdateSystemEventPriority).
+-- How the events of each priority are announced (clsFuncs.UpdateSystemEventPriority). The alarm page
+-- writes its e-mail and push boxes only over the opposite stored literal ("0" or "1").
 CREATE TABLE IF NOT EXISTS systemeventpriority (
   Priority INT NOT NULL PRIMARY KEY,
   SoundID VARCHAR(50) NOT NULL DEFAULT '',
   `Loop` VARCHAR(10) NOT NULL DEFAULT '',
   ColorID VARCHAR(50) NOT NULL DEFAULT '',
-  PushNotification VARCHAR(10) NOT NULL DEFAULT '',
-  EC2MailReceiver VARCHAR(10) NOT NULL DEFAULT ''
+  PushNotification VARCHAR(10) NOT NULL DEFAULT '0',
+  EC2MailReceiver VARCHAR(10) NOT NULL DEFAULT '0'
 );
 
 -- E-mail recipients of the system's messages (clsFuncs.GetAllSystemEmail and the rest).

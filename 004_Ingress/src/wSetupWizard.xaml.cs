@@ -257,7 +257,7 @@ namespace Ingress
                     cboCountry.SelectedItem = "MALAYSIA";
                     cboCountry.Text = "MALAYSIA";
 
-                    cboTimezone.SelectedItem = "GMT +" + DateTime.Now.ToString("HH:00");
+                    cboTimezone.SelectedItem = "GMT+" + DateTime.Now.ToString("HH:00");
                 }
                 else
                 {
@@ -294,7 +294,7 @@ namespace Ingress
                         }
 
                         if (string.IsNullOrWhiteSpace(dtCompany.Rows[0][clsDatabase.TableCompanySetup.fCompanyTimezone].ToString()))
-                            cboTimezone.SelectedItem = "GMT +" + DateTime.Now.ToString("HH:00");
+                            cboTimezone.SelectedItem = "GMT+" + DateTime.Now.ToString("HH:00");
                         else
                             cboTimezone.SelectedItem = dtCompany.Rows[0][clsDatabase.TableCompanySetup.fCompanyTimezone].ToString().Trim();
                     }

@@ -26,18 +26,18 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT MediaID, MediaName, Media FROM systemmedia ORDER BY MediaName");
         }
 
-        /// <summary>The IDs and names of all sounds.</summary>
+        /// <summary>The names and IDs of all sounds (the name first, as the alarm page's sound list and the sound page's audit read it).</summary>
         public static DataTable GetAllSystemMediaName()
         {
-            return clsCommon.SQLDataTable("SELECT MediaID, MediaName FROM systemmedia ORDER BY MediaName");
+            return clsCommon.SQLDataTable("SELECT MediaName, MediaID FROM systemmedia ORDER BY MediaName");
         }
 
-        /// <summary>The IDs and names of the sounds whose IDs the comma-separated list holds; all when it holds none.</summary>
+        /// <summary>The names and IDs of the sounds that the comma-separated list of kept IDs does not hold (those the sound page's Apply removes); all when it holds none.</summary>
         public static DataTable GetSystemMediaName(string sIDList)
         {
             Dictionary<string, object> dictParams = new Dictionary<string, object>();
             string sIn = InListOfIDs(sIDList, dictParams);
-            return sIn == null ? GetAllSystemMediaName() : clsCommon.SQLDataTable("SELECT MediaID, MediaName FROM systemmedia WHERE MediaID " + sIn + " ORDER BY MediaName", dictParams);
+            return sIn == null ? GetAllSystemMediaName() : clsCommon.SQLDataTable("SELECT MediaName, MediaID FROM systemmedia WHERE MediaID NOT " + sIn + " ORDER BY MediaName", dictParams);
         }
 
         /// <summary>The name of the sound; empty when there is none.</summary>
@@ -58,12 +58,12 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("INSERT INTO systemmedia (MediaName, Media) VALUES (@name, @media)", Params("@name", (sName ?? string.Empty).Trim(), "@media", sMediaBase64 ?? string.Empty));
         }
 
-        /// <summary>Removes the sounds whose IDs the comma-separated list holds.</summary>
+        /// <summary>Removes the sounds that the comma-separated list of kept IDs (the sound page's rows) does not hold; all when it holds none.</summary>
         public static bool RemoveSystemMediaByID(string sIDList)
         {
             Dictionary<string, object> dictParams = new Dictionary<string, object>();
             string sIn = InListOfIDs(sIDList, dictParams);
-            return sIn == null || clsCommon.SQLUpdateCommand("DELETE FROM systemmedia WHERE MediaID " + sIn, dictParams);
+            return clsCommon.SQLUpdateCommand("DELETE FROM systemmedia" + (sIn == null ? string.Empty : " WHERE MediaID NOT " + sIn), dictParams);
         }
 
         /// <summary>Removes all sounds.</summary>

@@ -75,7 +75,7 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("UPDATE device SET ConnectionStatus = '0' WHERE DeviceID = @iddevice", DeviceIDParam(sDeviceID));
         }
 
-        /// <summary>The offsets from GMT of the time zones that the PC knows ("GMT -05:00", "GMT +00:00", "GMT +08:00", ...), lowest first, for choosing the company's.</summary>
+        /// <summary>The offsets from GMT of the time zones that the PC knows ("GMT-05:00", "GMT+00:00", "GMT+08:00", ...), lowest first, for choosing the company's (the form the company page lists and stores, clsTimeZoneHelper).</summary>
         public static List<string> GetAllTimeZoneSelection()
         {
             SortedSet<TimeSpan> setOffsets = new SortedSet<TimeSpan>();
@@ -83,7 +83,7 @@ namespace AppLib.lib
                 setOffsets.Add(zone.BaseUtcOffset);
             List<string> lstZones = new List<string>();
             foreach (TimeSpan tsOffset in setOffsets)
-                lstZones.Add("GMT " + (tsOffset < TimeSpan.Zero ? "-" : "+") + tsOffset.Duration().ToString(@"hh\:mm"));
+                lstZones.Add("GMT" + (tsOffset < TimeSpan.Zero ? "-" : "+") + tsOffset.Duration().ToString(@"hh\:mm"));
             return lstZones;
         }
     }

@@ -65,11 +65,11 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID IN (" + InList(departmentIDs, p, "id") + ")", p);
         }
 
-        /// <summary>True when the parent already has a department of this name.</summary>
-        public static bool Department_CheckDepartmentExisted_SameLevel(string name, string parentID)
+        /// <summary>True when another department at the level of this one (under its parent) has this name (UserManagement's rename passes the renamed department).</summary>
+        public static bool Department_CheckDepartmentExisted_SameLevel(string name, string departmentID)
         {
-            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM department WHERE DepartmentName = @name AND ParentID = @parent",
-                P("@name", name, "@parent", parentID.ToInt())).ToInt() > 0;
+            return clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM department WHERE DepartmentName = @name AND DepartmentID <> @id AND ParentID = (SELECT ParentID FROM department WHERE DepartmentID = @id)",
+                P("@name", name, "@id", departmentID.ToInt())).ToInt() > 0;
         }
 
         /// <summary>True when a department of this name exists.</summary>

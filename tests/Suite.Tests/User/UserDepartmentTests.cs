@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Suite.Tests.User
 {
-    /// <summary>The user module's rules in AppLib: the favourite export type and a department moved in the tree.</summary>
+    /// <summary>The user module's rules in AppLib: the favourite export type and a department renamed or moved in the tree.</summary>
     [Collection("SystemSettings")]
     public class UserDepartmentTests
     {
@@ -99,6 +99,25 @@ namespace Suite.Tests.User
             finally
             {
                 clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID IN (@a, @b, @c)", new Dictionary<string, object> { ["@a"] = top, ["@b"] = mid, ["@c"] = leaf });
+            }
+        }
+
+        [Fact]
+        public void ARenameIsRefusedForTheNameOfASiblingNotOfASubDepartment()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            try
+            {
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentID, DepartmentName, ParentID) VALUES " +
+                    "(1220001, 's37 Top', 0), (1220002, 's37 Sales', 1220001), (1220003, 's37 Support', 1220001), (1220004, 's37 Desk', 1220003)"));
+                // UserManagement.UpdateDepartmentName checks the renamed department (MainWindow.sGroup_Default) before Department_Update
+                Assert.True(clsSQL.Department_CheckDepartmentExisted_SameLevel("s37 Sales", "1220003"));
+                Assert.False(clsSQL.Department_CheckDepartmentExisted_SameLevel("s37 Desk", "1220003"));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID BETWEEN 1220001 AND 1220004");
             }
         }
     }
