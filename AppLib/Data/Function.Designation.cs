@@ -6,8 +6,10 @@ namespace AppLib.Data
 {
     public static partial class Function
     {
+        // The name first and as Column2: the report designation box (MultiSelectComboBoxControl) shows the first column and hands Column2
+        // on as the pick, which Report_GetMonthlyStaffRoster matches against users.Designation (the name pnlUser stores).
         private const string DesignationColumns =
-            "nDesignationID, sDsgDesignation, Root, nDesignationID AS ID, nDesignationID AS Root_Id, sDsgDesignation AS Title";
+            "sDsgDesignation, sDsgDesignation AS Column2, nDesignationID, Root, nDesignationID AS ID, nDesignationID AS Root_Id, sDsgDesignation AS Title";
 
         /// <summary>All designations (a tree: Root is the parent's ID, 0 at the top).</summary>
         public static DataTable GetDesignation()

@@ -99,11 +99,12 @@ namespace AppLib.Data
             return ds;
         }
 
-        /// <summary>The users of the rosters (a list of IDs; empty: all) with their roster's calendar days between two dates.</summary>
+        /// <summary>The users of the rosters (a list of IDs; empty: all) with their roster's calendar days between two dates. The roster's
+        /// ID is read as the users' DutyGroup: read as r.RosterID, the key of the one roster picked, the table kept one row per roster.</summary>
         public static DataTable Report_GetWeeklyStaffRoster(DateTime from, DateTime to, string rosterIDs, string userRoleDepartment)
         {
             Dictionary<string, object> p = P("@from", from.Date, "@to", to.Date);
-            DataTable dt = clsCommon.SQLDataTable("SELECT u.UserID, u.Name, r.RosterID, r.RosterName, c.WorkDate, c.Name AS Field, c.Value FROM users u" +
+            DataTable dt = clsCommon.SQLDataTable("SELECT u.UserID, u.Name, u.DutyGroup AS RosterID, r.RosterName, c.WorkDate, c.Name AS Field, c.Value FROM users u" +
                 " JOIN roster r ON r.RosterID = u.DutyGroup JOIN rostercalendar c ON c.RosterID = r.RosterID WHERE c.WorkDate BETWEEN @from AND @to" +
                 InList("r.RosterID", rosterIDs, p, "r") + RoleDepartments("u.DepartmentID", userRoleDepartment, p) + " ORDER BY r.RosterName, u.UserID, c.WorkDate", p);
             dt.TableName = "dtWeeklyStaffRoster";

@@ -163,13 +163,14 @@ namespace AppLib.Data
             return dt;
         }
 
-        /// <summary>The users of the rosters (a list of IDs; empty: all), of one designation (empty: all), with their roster's days.</summary>
+        /// <summary>The users of the rosters (a list of IDs; empty: all), of the designations picked (the designation box's "(A,B)"; empty: all), with their roster's days.</summary>
         public static DataTable Report_GetMonthlyStaffRoster(DateTime from, DateTime to, string rosterIDs, string designation, bool showScheduleCount, string userRoleDepartment)
         {
             DataTable dt = Report_GetWeeklyStaffRoster(from, to, rosterIDs, userRoleDepartment);
             if (!string.IsNullOrWhiteSpace(designation))
             {
-                HashSet<string> users = new HashSet<string>(clsCommon.SQLDataTable("SELECT UserID FROM users WHERE Designation = @d", P("@d", designation)).Rows.Cast<DataRow>().Select(r => r[0].ToString()));
+                Dictionary<string, object> p = new Dictionary<string, object>();
+                HashSet<string> users = new HashSet<string>(clsCommon.SQLDataTable("SELECT UserID FROM users WHERE 1 = 1" + InList("Designation", designation, p, "d"), p).Rows.Cast<DataRow>().Select(r => r[0].ToString()));
                 foreach (DataRow row in dt.Select().Where(r => !users.Contains(r["UserID"].ToString())))
                     row.Delete();
                 dt.AcceptChanges();
@@ -221,7 +222,8 @@ namespace AppLib.Data
         }
 
         /// <summary>
-        /// The door controllers' events between two times, of the doors' devices, the event types
+        /// The door controllers' events between two times (an end given as a date only, as pnlReport_AccessControl_Event passes
+        /// clsCommon.ToDate's, counts to the end of that day), of the doors' devices, the event types
         /// (controller and terminal lists) and the users chosen, sorted by time, user or event (0, 1, 2).
         /// Each list narrows its own kind ("": all of that kind, "-1": none): the controllers' events
         /// (source 'controller') and the standalone terminals' (the other sources). Limited, as the
@@ -231,7 +233,7 @@ namespace AppLib.Data
         public static DataTable Report_GetEventLog(string startDate, string endDate, string doorIDs, string controllerEvents, string standEvents, string userIDs,
             string userRoleDepartment, string userRoleDoorGroup, string languageCode, int sortBy, string direction, bool activeOnly)
         {
-            Dictionary<string, object> p = P("@from", clsCommon.ToDateTime(startDate), "@to", clsCommon.ToDateTime(endDate));
+            Dictionary<string, object> p = P("@from", clsCommon.ToDateTime(startDate), "@to", DayEnd(endDate));
             string events = " AND ((e.source = 'controller'" + InList("e.eventtype", controllerEvents, p, "ce") + ") OR (e.source <> 'controller'" + InList("e.eventtype", standEvents, p, "se") + "))";
             string doors = string.IsNullOrWhiteSpace(doorIDs) ? string.Empty : " AND e.deviceid IN (SELECT DeviceID FROM door WHERE 1 = 1" + InList("DoorID", doorIDs, p, "door") + ")";
             if (!string.IsNullOrWhiteSpace(userRoleDoorGroup) && userRoleDoorGroup.Trim() != "0")
@@ -251,10 +253,17 @@ namespace AppLib.Data
             return FireRoll(DateTime.Today, DateTime.Now, string.Empty, string.Empty);
         }
 
-        /// <summary>As the fire roll call, between two times, of the departments and emergency doors chosen (lists; empty: all).</summary>
+        /// <summary>As the fire roll call, between two times (an end given as a date only, as pnlReport_FireRollCall passes clsCommon.ToDate's,
+        /// counts to the end of that day), of the departments and emergency doors chosen (lists; empty: all).</summary>
         public static DataTable Report_GetFireRollAdvance(string startDate, string endDate, string departmentIDs, string doorIDs)
         {
-            return FireRoll(clsCommon.ToDateTime(startDate), clsCommon.ToDateTime(endDate), departmentIDs, doorIDs);
+            return FireRoll(clsCommon.ToDateTime(startDate), DayEnd(endDate), departmentIDs, doorIDs);
+        }
+
+        /// <summary>A report's end time; a date only (clsCommon.ToDate's yyyy-MM-dd) is the end of that day.</summary>
+        private static DateTime DayEnd(string endDate)
+        {
+            return clsCommon.ToDateTime(endDate).AddSeconds((endDate ?? string.Empty).Trim().Length <= 10 ? 86399 : 0);
         }
 
         private static DataTable FireRoll(DateTime from, DateTime to, string departmentIDs, string doorIDs)

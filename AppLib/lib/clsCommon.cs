@@ -595,9 +595,10 @@ namespace AppLib.lib
         public const string DimensionIDKey = "DimensionIDKey";
         public const string SortOrderByKey = "SortOrderByKey";
         public const string SortOrderByDirectionKey = "SortOrderByDirectionKey";
-        public const string DoorIDKey = "DoorIDKey";
-        public const string DoorNameKey = "DoorNameKey";
-        public const string CenterNameKey = "CenterNameKey";
+        // The door selection's columns (DoorSelection, wDoor: the door's ID, name and group), which pnlReport_Door reads its picks by.
+        public const string DoorIDKey = "DoorID";
+        public const string DoorNameKey = "DoorName";
+        public const string CenterNameKey = "Index";
         public const string Door_All = "Door_All";
         public const string ExceptionCaption = "ExceptionCaption";
         public const string sPresence_In = "sPresence_In";

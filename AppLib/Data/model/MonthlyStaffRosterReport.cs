@@ -8,7 +8,8 @@ namespace AppLib.Data.model
     /// <summary>
     /// The monthly staff roster report options a system user saved, as pnlReport_MonthlyStaffRoster writes them, separated by ',':
     /// CboDateSelectedIndex, DateStart, DateEnd, the roster IDs ("All" for all; as many fields as rosters), CboOrderBy, CboDirection,
-    /// ChkScheCount, sDesignation. Defaults when none are saved.
+    /// ChkScheCount, the designations (" " for all, else the designation box's "(A,B)", as many fields as designations). Defaults when
+    /// none are saved. sDesignation is in the form the designation box ticks its items by ('A');,'B');).
     /// </summary>
     public class MonthlyStaffRosterReport
     {
@@ -35,13 +36,16 @@ namespace AppLib.Data.model
             CboDateSelectedIndex = clsCommon.ToInt(f[0]);
             DateStart = ReportSettingFields.DateText(f[1], DateStart);
             DateEnd = ReportSettingFields.DateText(f[2], DateEnd);
+            int d = Array.FindIndex(f, 3, s => s.StartsWith("("));
+            if (d < 0) d = f.Length - 1;
             bAllDuty = f[3] == "All";
-            for (int i = 3; !bAllDuty && i < f.Length - 4; i++)
+            for (int i = 3; !bAllDuty && i < d - 3; i++)
                 dtDuty.Rows.Add(f[i], f[i]);
-            CboOrderBy = clsCommon.ToInt(f[f.Length - 4]);
-            CboDirection = clsCommon.ToInt(f[f.Length - 3]);
-            ChkScheCount = f[f.Length - 2] == "1";
-            sDesignation = f[f.Length - 1].Trim();
+            CboOrderBy = clsCommon.ToInt(f[d - 3]);
+            CboDirection = clsCommon.ToInt(f[d - 2]);
+            ChkScheCount = f[d - 1] == "1";
+            string designations = string.Join(",", f, d, f.Length - d).Trim().TrimStart('(').TrimEnd(')');
+            sDesignation = designations.Length == 0 ? string.Empty : "'" + designations.Replace(",", "');,'") + "');";
         }
     }
 }

@@ -35,11 +35,13 @@ namespace AppLib.Data.model
             return saved.Substring(0, m.Index) + "U" + saved.Substring(m.Index + m.Length);
         }
 
-        /// <summary>A saved date (yyyyMMdd, yyyy-MM-dd or any form the culture reads) as the date boxes show it; the default when it is none.</summary>
-        public static string DateText(string saved, string defaultValue)
+        /// <summary>A saved date (in the screen's own format when given, as it wrote it in the culture; else yyyyMMdd, yyyy-MM-dd or any form
+        /// the culture reads) as the date boxes show it; the default when it is none.</summary>
+        public static string DateText(string saved, string defaultValue, string format = null)
         {
             DateTime date;
-            if (DateTime.TryParseExact(saved, new[] { "yyyyMMdd", "yyyy-MM-dd", "dd/MM/yyyy HH:mm:ss" }, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out date)
+            if (format != null && DateTime.TryParseExact(saved, format, System.Globalization.CultureInfo.CurrentCulture, System.Globalization.DateTimeStyles.None, out date)
+                || DateTime.TryParseExact(saved, new[] { "yyyyMMdd", "yyyy-MM-dd", "dd/MM/yyyy HH:mm:ss" }, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out date)
                 || DateTime.TryParse(saved, out date))
                 return date.ToString("dd MMM yyyy hh:mm tt");
             return defaultValue;

@@ -22,7 +22,9 @@ namespace AppLib.Data.model
         public string sLanguageCode { get; set; }
         public string sUserName { get; set; }
 
-        protected VisitorReportOptions(int systemUserID, string reportKey)
+        /// <summary>idCard, email and mobile: where pnlReport_VMS saves them (the reserved visitors save no ID card, e-mail sixth; the current
+        /// status neither, mobile sixth); a place past the last field is one not saved.</summary>
+        protected VisitorReportOptions(int systemUserID, string reportKey, int idCard = 5, int email = 6, int mobile = 7)
         {
             CompanyName = string.Empty;
             DateEnd = DateTime.Today.AddDays(1).AddMinutes(-1).ToString("dd MMM yyyy hh:mm tt");
@@ -41,9 +43,9 @@ namespace AppLib.Data.model
             DateEnd = ReportSettingFields.DateText(f.At(2), DateEnd);
             Name = f.At(3);
             CompanyName = f.At(4);
-            IdCard = f.At(5);
-            Email = f.At(6);
-            MobileNo = f.At(7);
+            IdCard = f.At(idCard);
+            Email = f.At(email);
+            MobileNo = f.At(mobile);
         }
     }
 }

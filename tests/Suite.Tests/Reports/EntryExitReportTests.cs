@@ -128,5 +128,29 @@ namespace Suite.Tests.Reports
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
             }
         }
+
+        [Fact]
+        public void AnEndDateWithoutATimeCountsItsWholeDayInTheDoorEventsAndTheFireRollCall()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            var p = new Dictionary<string, object>();
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES ('1230011', 'S37 d')", p);
+                clsCommon.SQLUpdateCommand("INSERT INTO eventlog (source, eventtime, userid) VALUES ('controller', '2058-12-05 08:20', '1230011')", p);
+                Assert.True(clsSQL.AuditData_Create("S37SN11", "1230011", "1", "2058-12-05 08:20:00", "0", "0", "", "", ""));
+                // pnlReport_AccessControl_Event and pnlReport_FireRollCall pass their dates through clsCommon.ToDate: a one-day range is "2058-12-05" twice
+                string day = clsCommon.ToDate(new DateTime(2058, 12, 5, 17, 0, 0));
+                Assert.Single(Function.Report_GetEventLog(day, day, "", "", "", "'1230011'", "0", "", "EN", 0, "0", true).Rows);
+                Assert.Single(Function.Report_GetFireRollAdvance(day, day, "", "").Select("UserID = '1230011'"));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE userid = '1230011'", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid = '1230011'", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = '1230011'", p);
+            }
+        }
     }
 }

@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
 using AppLib;
 using AppLib.Data;
 using AppLib.Data.model;
@@ -16,11 +20,11 @@ namespace Suite.Tests.Reports
     {
         private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
 
-        internal static int NewSystemUser()
+        internal static int NewSystemUser(int id = 0)
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
-            return new Random().Next(100000, 999999);
+            return id != 0 ? id : new Random().Next(100000, 999999);
         }
 
         internal static void Forget(int user)
@@ -136,7 +140,7 @@ namespace Suite.Tests.Reports
         public void DeviceActivityAndMonthlyStaffRosterOpenWithWhatTheirScreensSaved()
         {
             int user = NewSystemUser();
-            Assert.True(Function.InsertReportSettingSelectedField(user, "1;01 Dec 2026;05 Dec 2026;0;2;1;SN9", "PTADReportNo"));
+            Assert.True(Function.InsertReportSettingSelectedField(user, "1|01/12/2026|05/12/2026|'SN9'|2|1", "PTADReportNo"));
             Assert.True(Function.InsertReportSettingSelectedField(user, "1,2026-12-01,2026-12-05,All,2,1,1, ", clsLanguage.MonthlyStaffRoster));
 
             DeviceActivityReport device = new DeviceActivityReport(user);
@@ -147,6 +151,260 @@ namespace Suite.Tests.Reports
             Assert.Equal(2, roster.CboOrderBy);
             Assert.True(roster.ChkScheCount);
             Forget(user);
+        }
+
+        private static void Rows(string sql)
+        {
+            Assert.True(clsCommon.SQLUpdateCommand(sql, new Dictionary<string, object>()));
+        }
+
+        [Fact]
+        public void TheDeviceActivitysSavedDevicesAndDatesComeBackAndListTheSameClockings()
+        {
+            int user = NewSystemUser(1230901);
+            string serial = "S37.1230001";
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                Rows("INSERT INTO auditdata (serialno, userid, checktime) VALUES ('S37.1230001', '1230001', '2058-12-05 08:00'), ('S37.1230002', '1230001', '2058-12-05 09:00')");
+                // pnlReport_DeviceActivity.SaveSetting: date index|start|end (dd/MM/yyyy)|Regex.Escape(GetSelectedDevice())|order|direction
+                DateTime from = new DateTime(2058, 12, 5), to = new DateTime(2058, 12, 6);
+                Assert.True(Function.InsertReportSettingSelectedField(user, "0|" + from.ToString("dd/MM/yyyy") + "|" + to.ToString("dd/MM/yyyy") + "|"
+                    + Regex.Escape("'" + serial + "'") + "|2|1", "PTADReportNo"));
+
+                DeviceActivityReport o = new DeviceActivityReport(user);
+
+                Assert.False(o.bAllDevice);
+                Assert.Equal(serial, o.DeviceSerialNo);
+                Assert.Equal(from, DateTime.Parse(o.DateStart));
+                Assert.Equal(2, o.CboOrderBy);
+                Assert.Equal(1, o.CboDirection);
+                // the reopened panel's GetSelectedDevice and dates find the clocking the saved ones did
+                Assert.Equal(Function.Report_GetDeviceMovement("'" + serial + "'", "EN", from, to, false).Rows.Count,
+                    Function.Report_GetDeviceMovement("'" + o.DeviceSerialNo + "'", "EN", DateTime.Parse(o.DateStart), DateTime.Parse(o.DateEnd), false).Rows.Count);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                Rows("DELETE FROM auditdata WHERE serialno LIKE 'S37.123000_'");
+                Forget(user);
+            }
+        }
+
+        [Fact]
+        public void TheReservedAndCurrentStatusVisitorsSavedEmailAndMobileComeBackAndFindTheSameVisitors()
+        {
+            int user = NewSystemUser(1230902);
+            try
+            {
+                Rows("INSERT INTO visitor (VisitorID, Name, Email, MobileNo, IsPrebook, PrebookDate, CheckIn) VALUES (1230001, 'S37 visitor', 's37@x', '0123001', 1, '2058-12-05 09:00', '2058-12-05 09:00'),"
+                    + " (1230002, 'S37 visitor', 's37b@x', '0123002', 1, '2058-12-05 09:00', '2058-12-05 09:00')");
+                // pnlReport_VMS: SaveSettingsReservedVisitorProfile (no ID card) and SaveSettingsCurrentStatus (no ID card, no e-mail)
+                Assert.True(Function.InsertReportSettingSelectedField(user, "0##2058-12-05##2058-12-06##S37 visitor####s37@x##0123001", "'ReservedVisitorProfile'"));
+                Assert.True(Function.InsertReportSettingSelectedField(user, "0##2058-12-05##2058-12-06##S37 visitor####0123002", "'CurrentStatus'"));
+
+                ReservedVisitorReport reserved = new ReservedVisitorReport(user);
+                CurrentStatusReport current = new CurrentStatusReport(user);
+
+                Assert.Equal("s37@x", reserved.Email);
+                Assert.Equal("0123001", reserved.MobileNo);
+                Assert.Equal("0123002", current.MobileNo);
+                DateTime from = DateTime.Parse(current.DateStart), to = DateTime.Parse(current.DateEnd);
+                Assert.Equal(new[] { "1230001" }, clsSQL.VMS_Report_PrebookProfile(from, to, reserved.Name, reserved.CompanyName, reserved.Email, reserved.MobileNo).Rows.Cast<DataRow>().Select(r => r["VisitorID"].ToString()));
+                Assert.Equal(new[] { "1230002" }, clsSQL.VMS_Report_CurrentStatus(from, to, current.Name, current.CompanyName, current.MobileNo).Rows.Cast<DataRow>().Select(r => r["VisitorID"].ToString()));
+            }
+            finally
+            {
+                Rows("DELETE FROM visitor WHERE VisitorID IN (1230001, 1230002)");
+                Forget(user);
+            }
+        }
+
+        [Fact]
+        public void TheDoorListingsPickedDoorsAreSavedByTheColumnsItsSaveReadsAndListTheSameDoors()
+        {
+            int user = NewSystemUser(1230903);
+            try
+            {
+                Rows("INSERT INTO door (DoorID, DoorName, DoorNo) VALUES (1230001, 'S37 A', 1), (1230002, 'S37 B', 2), (1230003, 'S37 C', 3)");
+                // DoorSelection.dtDoor as the panel opens with it, then wDoor's OK adds (id, name, group) for each door picked
+                DataTable picked = new DoorListingReport(user).dtDoor.Copy();
+                picked.Rows.Add("1230001", "S37 A", "");
+                picked.Rows.Add("1230003", "S37 C", "");
+                // pnlReport_Door.SaveSettings reads each pick's DoorIDKey, DoorNameKey and CenterNameKey, saves the IDs, then order, direction, group
+                Assert.Equal(new[] { "S37 A", "S37 C" }, picked.Rows.Cast<DataRow>().Select(r => r[clsCommon.DoorNameKey] + r[clsCommon.CenterNameKey].ToString()));
+                string doors = string.Join(clsCommon.RecordSeparator, picked.Rows.Cast<DataRow>().Select(r => r[clsCommon.DoorIDKey].ToString()));
+                Assert.True(Function.InsertReportSettingSelectedField(user, doors + clsCommon.GroupSeparator + "1" + clsCommon.RecordSeparator + "1" + clsCommon.GroupSeparator + "0", clsCommon.ContentName_DoorListing));
+
+                DoorListingReport o = new DoorListingReport(user);
+
+                Assert.False(o.bAllDoor);
+                Assert.Equal(1, o.CboOrderBy);
+                Assert.Equal(1, o.CboDirection);
+                // DoorSelection.GetDoor reads each row's first column
+                string reopened = string.Join(",", o.dtDoor.Rows.Cast<DataRow>().Select(r => r[0].ToString()));
+                Assert.Equal(new[] { "1230003", "1230001" }, Function.Report_GetDoorListing(0, reopened, "0", "1", "1").Rows.Cast<DataRow>().Select(r => r["DoorID"].ToString()));
+            }
+            finally
+            {
+                Rows("DELETE FROM door WHERE DoorID BETWEEN 1230001 AND 1230003");
+                Forget(user);
+            }
+        }
+
+        [Fact]
+        public void TheMonthlyRostersPickedDesignationsListTheirUsersAndComeBackAsSaved()
+        {
+            int user = NewSystemUser(1230904);
+            try
+            {
+                Rows("INSERT INTO designation (nDesignationID, sDsgDesignation) VALUES (1230001, 'S37A'), (1230002, 'S37B'), (1230003, 'S37C')");
+                Rows("INSERT INTO roster (RosterID, RosterName) VALUES ('1230001', 'S37 roster')");
+                Rows("INSERT INTO rostercalendar (RosterID, WorkDate, Name, Value) VALUES ('1230001', '2058-12-03', 'Schedule', 'S')");
+                Rows("INSERT INTO users (UserID, Name, Designation, DutyGroup) VALUES ('1230001', 'S37 a', 'S37A', '1230001'), ('1230002', 'S37 b', 'S37B', '1230001'), ('1230003', 'S37 c', 'S37C', '1230001')");
+                // MultiSelectComboBoxControl.GetDesignation renames the first column Column1 (shown, and what it ticks a saved pick by);
+                // its DropDownClosed hands on Column2 as the pick, ReturnSelectedString "(A,B)"
+                DataTable box = Function.GetDesignation();
+                box.Columns[0].ColumnName = "Column1";
+                DataRow[] rows = box.Select("Column1 IN ('S37A', 'S37B')");
+                string picked = "(" + string.Join(",", rows.Select(r => r["Column2"].ToString())) + ")";
+                Func<string, IEnumerable<string>> users = designation => Function.Report_GetMonthlyStaffRoster(new DateTime(2058, 12, 1), new DateTime(2058, 12, 31), "'1230001'", designation, false, "0")
+                    .Rows.Cast<DataRow>().Select(r => r["UserID"].ToString());
+                Assert.Equal(new[] { "1230001", "1230002" }, users(picked));
+                // pnlReport_MonthlyStaffRoster.SaveSettings
+                Assert.True(Function.InsertReportSettingSelectedField(user, "0,2058-12-01,2058-12-31,All,1,0,1," + picked, clsLanguage.MonthlyStaffRoster));
+
+                MonthlyStaffRosterReport o = new MonthlyStaffRosterReport(user);
+
+                Assert.Equal(1, o.CboOrderBy);
+                Assert.Equal(0, o.CboDirection);
+                Assert.True(o.ChkScheCount);
+                // GetDesignation ticks the rows whose "'" + Column1 + "');" is one of the entries it is given
+                string[] ticked = box.Rows.Cast<DataRow>().Where(r => o.sDesignation.Split(',').Contains("'" + r["Column1"] + "');")).Select(r => r["Column2"].ToString()).ToArray();
+                Assert.Equal(users(picked), users("(" + string.Join(",", ticked) + ")"));
+            }
+            finally
+            {
+                Rows("DELETE FROM users WHERE UserID BETWEEN '1230001' AND '1230003'");
+                Rows("DELETE FROM rostercalendar WHERE RosterID = '1230001'");
+                Rows("DELETE FROM roster WHERE RosterID = '1230001'");
+                Rows("DELETE FROM designation WHERE nDesignationID BETWEEN 1230001 AND 1230003");
+                Forget(user);
+            }
+        }
+
+        // The screens below join their fields with hidden separators (StringResources and kin): these saves take them as ';', as the
+        // models read them; what is checked is the order of the fields, which the screens' code shows.
+        [Fact]
+        public void TheFireRollCallReadsItsOptionsInTheOrderItsScreenWrites()
+        {
+            int user = NewSystemUser(1230905);
+            try
+            {
+                // pnlReport_FireRollCall.SaveSettings: order, direction, group, expanded, 0, departments, doors, date index, start, end
+                Assert.True(Function.InsertReportSettingSelectedField(user, "2;1;1;1;0;12,15;4;0;2058-12-01;2058-12-05;", "Fire_Roll_Call"));
+
+                FireRollCall o = new FireRollCall(user);
+
+                Assert.Equal(2, o.CboOrderBy);
+                Assert.True(o.ChkGroupByDept);
+                Assert.True(o.bExpanded);
+                Assert.False(o.bAllDept);
+                Assert.Equal("15", o.dtDept.Rows[1]["ID"]);
+                Assert.Equal("4", o.dtEmgDoor.Rows[0]["DoorID"]);
+                Assert.Equal(new DateTime(2058, 12, 5), DateTime.Parse(o.DateEnd));
+            }
+            finally
+            {
+                Forget(user);
+            }
+        }
+
+        [Fact]
+        public void TheHealthScreenVisitorReportReadsItsOptionsInTheOrderItsScreenWrites()
+        {
+            int user = NewSystemUser(1230906);
+            try
+            {
+                // pnlReport_HealthScreenVisitor.SaveSettings: date index, start, end, order, direction, group, 1 for Either (0 All), temperature, mask, doors
+                Assert.True(Function.InsertReportSettingSelectedField(user, "0;2058-12-01;2058-12-05;2;1;1;1;0;1;4,6", "Health_Screen_Visitor"));
+
+                HealthScreenVisitor o = new HealthScreenVisitor(user);
+
+                Assert.Equal(2, o.CboOrderBy);
+                Assert.True(o.ChkGroupByDoor);
+                Assert.False(o.RbAll);
+                Assert.False(o.ChkTemperature);
+                Assert.True(o.ChkMask);
+                Assert.False(o.bAllDoor);
+                Assert.Equal("6", o.dtDoor.Rows[1]["DoorID"]);
+            }
+            finally
+            {
+                Forget(user);
+            }
+        }
+
+        [Fact]
+        public void TheUserMovementAndClockingScheduleReportsReadTheirPicksFromTheOneFieldTheirScreensWrite()
+        {
+            int user = NewSystemUser(1230907);
+            try
+            {
+                // pnlReport_UserMovement.SaveSettings: date index, start, end, users, order, direction; rpt_ClockingSchedule's: schedules, order, direction
+                Assert.True(Function.InsertReportSettingSelectedField(user, "0;2058-12-01;2058-12-05;12,15;2;1", "User_Movement_Analysis"));
+                Assert.True(Function.InsertReportSettingSelectedField(user, "5,7;2;1", "Clocking_Schedule"));
+
+                UserMovementAnalysisReport movement = new UserMovementAnalysisReport(user);
+                ClockingScheduleReport schedule = new ClockingScheduleReport(user);
+
+                Assert.False(movement.bAllUser);
+                Assert.Equal("15", movement.dtUser.Rows[1]["Badge_ID"]);
+                Assert.Equal(2, movement.CboOrderBy);
+                Assert.Equal(1, movement.CboDirection);
+                Assert.False(schedule.bAllSchedule);
+                Assert.Equal("7", schedule.dtSchedule.Rows[1]["road_group_layer_code"]);
+                Assert.Equal(2, schedule.CboOrderBy);
+                Assert.Equal(1, schedule.CboDirection);
+            }
+            finally
+            {
+                Forget(user);
+            }
+        }
+
+        [Fact]
+        public void EachAttendanceReportReadsTheFieldsItsOwnSaveWrites()
+        {
+            int user = NewSystemUser(1230908);
+            try
+            {
+                // pnlReport_AttendanceSummary: SaveSettingsCorrectionReport (users, order, direction, department, OT total, original clocking),
+                // SaveSettingsDayByDayReport (users, OT total), SaveSettingsAttendanceSummaryReport (..., department, OT total, days, options, roster)
+                Assert.True(Function.InsertReportSettingSelectedField(user, "0;2058-12-01;2058-12-05;12;2;1;1;0;1", "Correction"));
+                Assert.True(Function.InsertReportSettingSelectedField(user, "0;2058-12-01;2058-12-05;All;1", "Day_By_Day_Analysis"));
+                Assert.True(Function.InsertReportSettingSelectedField(user, "0;2058-12-01;2058-12-05;12;2;1;0;0;1;OPT;1", "Attendance_Summary"));
+
+                CorrectionReport correction = new CorrectionReport(user);
+                DayByDayAnalysisReport day = new DayByDayAnalysisReport(user);
+                AttendanceSummaryReport summary = new AttendanceSummaryReport(user);
+
+                Assert.Equal("12", correction.dtUser.Rows[0]["Badge_ID"]);
+                Assert.Equal(2, correction.CboOrderBy);
+                Assert.True(correction.ChkGroupByDept);
+                Assert.False(correction.ChkWorkOtTotal);
+                Assert.True(correction.ChkOriginalClock);
+                Assert.True(day.bAllUser);
+                Assert.True(day.ChkWorkOtTotal);
+                Assert.True(summary.ChkWorkDoneInDays);
+                Assert.Equal("OPT", summary.AttSummaryOptions);
+                Assert.True(summary.ChkGroupByRoster);
+            }
+            finally
+            {
+                Forget(user);
+            }
         }
     }
 }
