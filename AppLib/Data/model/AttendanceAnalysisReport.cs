@@ -3,6 +3,6 @@ namespace AppLib.Data.model
     /// <summary>The attendance analysis report options a system user saved (AttendanceReportOptions).</summary>
     public class AttendanceAnalysisReport : AttendanceReportOptions
     {
-        public AttendanceAnalysisReport(int systemUserID) : base(systemUserID, "Attendance_Analysis", "order", "direction", "department", "roster") { }
+        public AttendanceAnalysisReport(int systemUserID) : base(systemUserID, "Attendance_Analysis") { }
     }
 }

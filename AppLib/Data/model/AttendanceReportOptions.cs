@@ -7,9 +7,8 @@ namespace AppLib.Data.model
 {
     /// <summary>
     /// The options of an attendance report (summary, analysis, correction, day by day, month by
-    /// month, overtime approval worksheet) that a system user saved under the report's key, in pnlReport_AttendanceSummary's order (its
-    /// separators taken as ';'): CboDateSelectedIndex, DateStart, DateEnd, the users (a marker when all), then the report's own fields,
-    /// which each report names in the order its save writes them. Defaults when none are saved.
+    /// month, overtime approval worksheet) that a system user saved under the report's key, fields separated by ';' in this order:
+    /// CboDateSelectedIndex, DateStart, DateEnd, bAllUser, dtUser, CboOrderBy, CboDirection, AttSummaryOptions, ChkGroupByDept, ChkGroupByRoster, ChkOriginalClock, ChkWorkDoneInDays, ChkWorkOtTotal. Defaults when none are saved.
     /// </summary>
     public class AttendanceReportOptions
     {
@@ -27,7 +26,7 @@ namespace AppLib.Data.model
         public bool bAllUser { get; set; }
         public DataTable dtUser { get; set; }
 
-        protected AttendanceReportOptions(int systemUserID, string reportKey, params string[] fields)
+        protected AttendanceReportOptions(int systemUserID, string reportKey)
         {
             AttSummaryOptions = string.Empty;
             DateEnd = DateTime.Today.AddDays(1).AddMinutes(-1).ToString("dd MMM yyyy hh:mm tt");
@@ -39,17 +38,16 @@ namespace AppLib.Data.model
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
             DateStart = ReportSettingFields.DateText(f.At(1), DateStart);
             DateEnd = ReportSettingFields.DateText(f.At(2), DateEnd);
-            dtUser = ReportSettingFields.Selection(f.At(3));
-            bAllUser = dtUser.Rows.Count == 0;
-            int At(string name) => Array.IndexOf(fields, name) < 0 ? int.MaxValue : 4 + Array.IndexOf(fields, name);
-            CboOrderBy = clsCommon.ToInt(f.At(At("order")));
-            CboDirection = clsCommon.ToInt(f.At(At("direction")));
-            AttSummaryOptions = f.At(At("options"));
-            ChkGroupByDept = f.Flag(At("department"), false);
-            ChkGroupByRoster = f.Flag(At("roster"), false);
-            ChkOriginalClock = f.Flag(At("clocking"), false);
-            ChkWorkDoneInDays = f.Flag(At("days"), false);
-            ChkWorkOtTotal = f.Flag(At("ot"), false);
+            bAllUser = f.Flag(3, true);
+            dtUser = ReportSettingFields.Selection(f.At(4));
+            CboOrderBy = clsCommon.ToInt(f.At(5));
+            CboDirection = clsCommon.ToInt(f.At(6));
+            AttSummaryOptions = f.At(7);
+            ChkGroupByDept = f.Flag(8, false);
+            ChkGroupByRoster = f.Flag(9, false);
+            ChkOriginalClock = f.Flag(10, false);
+            ChkWorkDoneInDays = f.Flag(11, false);
+            ChkWorkOtTotal = f.Flag(12, false);
         }
     }
 }

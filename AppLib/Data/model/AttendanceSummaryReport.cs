@@ -3,6 +3,6 @@ namespace AppLib.Data.model
     /// <summary>The attendance summary report options a system user saved (AttendanceReportOptions).</summary>
     public class AttendanceSummaryReport : AttendanceReportOptions
     {
-        public AttendanceSummaryReport(int systemUserID) : base(systemUserID, "Attendance_Summary", "order", "direction", "department", "ot", "days", "options", "roster") { }
+        public AttendanceSummaryReport(int systemUserID) : base(systemUserID, "Attendance_Summary") { }
     }
 }

@@ -6,8 +6,8 @@ using AppLib.lib;
 namespace AppLib.Data.model
 {
     /// <summary>
-    /// The clocking schedule report options a system user saved, in rpt_ClockingSchedule's order (its separators taken as ';'):
-    /// the schedules (a marker when all), CboOrderBy, CboDirection. Defaults when none are saved.
+    /// The clocking schedule report options a system user saved, fields separated by ';' in this order:
+    /// bAllSchedule, dtSchedule, CboOrderBy, CboDirection. Defaults when none are saved.
     /// </summary>
     public class ClockingScheduleReport
     {
@@ -22,11 +22,11 @@ namespace AppLib.Data.model
             dtSchedule = ReportSettingFields.NewPickedSelection("road_group_layer_code", "schedule");
             ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Clocking_Schedule"));
             if (f.Count == 0) return;
-            foreach (DataRow row in ReportSettingFields.Selection(f.At(0)).Rows)
+            bAllSchedule = f.Flag(0, true);
+            foreach (DataRow row in ReportSettingFields.Selection(f.At(1)).Rows)
                 dtSchedule.Rows.Add(row["ID"], row["ID"]);
-            bAllSchedule = dtSchedule.Rows.Count == 0;
-            CboOrderBy = clsCommon.ToInt(f.At(1));
-            CboDirection = clsCommon.ToInt(f.At(2));
+            CboOrderBy = clsCommon.ToInt(f.At(2));
+            CboDirection = clsCommon.ToInt(f.At(3));
         }
     }
 }

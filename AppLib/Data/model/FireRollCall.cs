@@ -6,9 +6,8 @@ using AppLib.lib;
 namespace AppLib.Data.model
 {
     /// <summary>
-    /// The fire roll call report options a system user saved, in pnlReport_FireRollCall's order (its separators taken as ';'):
-    /// CboOrderBy, CboDirection, ChkGroupByDept, bExpanded, a fixed 0, the departments, the emergency doors (each a marker when all),
-    /// CboDateSelectedIndex, DateStart, DateEnd. Defaults when none are saved.
+    /// The fire roll call report options a system user saved, fields separated by ';' in this order:
+    /// CboDateSelectedIndex, DateStart, DateEnd, bAllDept, bAllEmgDoor, dtDept, dtEmgDoor, CboOrderBy, CboDirection, ChkGroupByDept, bExpanded. Defaults when none are saved.
     /// </summary>
     public class FireRollCall
     {
@@ -34,17 +33,17 @@ namespace AppLib.Data.model
             dtEmgDoor = ReportSettingFields.DoorSelection(string.Empty);
             ReportSettingFields f = new ReportSettingFields(Function.GetReportSettingsSelectedField(systemUserID, "Fire_Roll_Call"));
             if (f.Count == 0) return;
-            CboOrderBy = clsCommon.ToInt(f.At(0));
-            CboDirection = clsCommon.ToInt(f.At(1));
-            ChkGroupByDept = f.Flag(2, false);
-            bExpanded = f.Flag(3, false);
+            CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
+            DateStart = ReportSettingFields.DateText(f.At(1), DateStart);
+            DateEnd = ReportSettingFields.DateText(f.At(2), DateEnd);
+            bAllDept = f.Flag(3, true);
+            bAllEmgDoor = f.Flag(4, true);
             dtDept = ReportSettingFields.Selection(f.At(5));
             dtEmgDoor = ReportSettingFields.DoorSelection(f.At(6));
-            bAllDept = dtDept.Rows.Count == 0;
-            bAllEmgDoor = dtEmgDoor.Rows.Count == 0;
-            CboDateSelectedIndex = clsCommon.ToInt(f.At(7));
-            DateStart = ReportSettingFields.DateText(f.At(8), DateStart);
-            DateEnd = ReportSettingFields.DateText(f.At(9), DateEnd);
+            CboOrderBy = clsCommon.ToInt(f.At(7));
+            CboDirection = clsCommon.ToInt(f.At(8));
+            ChkGroupByDept = f.Flag(9, false);
+            bExpanded = f.Flag(10, false);
         }
     }
 }

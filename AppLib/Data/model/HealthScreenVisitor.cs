@@ -6,9 +6,8 @@ using AppLib.lib;
 namespace AppLib.Data.model
 {
     /// <summary>
-    /// The health screen visitor report options a system user saved, in pnlReport_HealthScreenVisitor's order (its separators taken as ';'):
-    /// CboDateSelectedIndex, DateStart, DateEnd, CboOrderBy, CboDirection, ChkGroupByDoor, All/Either (0 for All), ChkTemperature, ChkMask,
-    /// the doors (a marker when all). Defaults when none are saved.
+    /// The health screen visitor report options a system user saved, fields separated by ';' in this order:
+    /// CboDateSelectedIndex, DateStart, DateEnd, bAllDoor, dtDoor, CboOrderBy, CboDirection, ChkGroupByDoor, ChkMask, ChkTemperature, RbAll. Defaults when none are saved.
     /// </summary>
     public class HealthScreenVisitor
     {
@@ -36,14 +35,14 @@ namespace AppLib.Data.model
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
             DateStart = ReportSettingFields.DateText(f.At(1), DateStart);
             DateEnd = ReportSettingFields.DateText(f.At(2), DateEnd);
-            CboOrderBy = clsCommon.ToInt(f.At(3));
-            CboDirection = clsCommon.ToInt(f.At(4));
-            ChkGroupByDoor = f.Flag(5, false);
-            RbAll = f.At(6) != "1";
-            ChkTemperature = f.Flag(7, false);
+            bAllDoor = f.Flag(3, true);
+            dtDoor = ReportSettingFields.DoorSelection(f.At(4));
+            CboOrderBy = clsCommon.ToInt(f.At(5));
+            CboDirection = clsCommon.ToInt(f.At(6));
+            ChkGroupByDoor = f.Flag(7, false);
             ChkMask = f.Flag(8, false);
-            dtDoor = ReportSettingFields.DoorSelection(f.At(9));
-            bAllDoor = dtDoor.Rows.Count == 0;
+            ChkTemperature = f.Flag(9, false);
+            RbAll = f.Flag(10, true);
         }
     }
 }

@@ -6,8 +6,8 @@ using AppLib.lib;
 namespace AppLib.Data.model
 {
     /// <summary>
-    /// The user movement analysis report options a system user saved, in pnlReport_UserMovement's order (its separators taken as ';'):
-    /// CboDateSelectedIndex, DateStart, DateEnd, the users (a marker when all), CboOrderBy, CboDirection. Defaults when none are saved.
+    /// The user movement analysis report options a system user saved, fields separated by ';' in this order:
+    /// CboDateSelectedIndex, DateStart, DateEnd, bAllUser, dtUser, CboOrderBy, CboDirection. Defaults when none are saved.
     /// </summary>
     public class UserMovementAnalysisReport
     {
@@ -30,10 +30,10 @@ namespace AppLib.Data.model
             CboDateSelectedIndex = clsCommon.ToInt(f.At(0));
             DateStart = ReportSettingFields.DateText(f.At(1), DateStart);
             DateEnd = ReportSettingFields.DateText(f.At(2), DateEnd);
-            dtUser = ReportSettingFields.Selection(f.At(3));
-            bAllUser = dtUser.Rows.Count == 0;
-            CboOrderBy = clsCommon.ToInt(f.At(4));
-            CboDirection = clsCommon.ToInt(f.At(5));
+            bAllUser = f.Flag(3, true);
+            dtUser = ReportSettingFields.Selection(f.At(4));
+            CboOrderBy = clsCommon.ToInt(f.At(5));
+            CboDirection = clsCommon.ToInt(f.At(6));
         }
     }
 }
