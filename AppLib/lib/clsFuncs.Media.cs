@@ -20,10 +20,10 @@ namespace AppLib.lib
             return lstNames.Count == 0 ? null : "IN (" + string.Join(", ", lstNames) + ")";
         }
 
-        /// <summary>All sounds (ID, name, the sound as base64).</summary>
+        /// <summary>All sounds (ID, the sound as base64, name: the order the sound page reads them by).</summary>
         public static DataTable GetAllSystemMedia()
         {
-            return clsCommon.SQLDataTable("SELECT MediaID, MediaName, Media FROM systemmedia ORDER BY MediaName");
+            return clsCommon.SQLDataTable("SELECT MediaID, Media, MediaName FROM systemmedia ORDER BY MediaName");
         }
 
         /// <summary>The names and IDs of all sounds (the name first, as the alarm page's sound list and the sound page's audit read it).</summary>

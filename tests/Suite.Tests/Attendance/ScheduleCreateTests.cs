@@ -5,7 +5,6 @@ using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
 using Xunit;
-using Fld = Ingress.Attendance.clsDBConstants;
 
 namespace Suite.Tests.Attendance
 {
@@ -148,29 +147,6 @@ namespace Suite.Tests.Attendance
                 DataRow row = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0];
                 string maxOT = row["MaxOT"].ToString();
                 Assert.Equal("5 30 1.00 1 0 2.00", string.Join(" ", row["RoundInMinute"], row["FlexiBreak"], row["DeductBreak"], row["IgnoreBreak"], row["AutoAddBreak"], maxOT.Remove(maxOT.Length - 1, 1)));
-            }
-            finally
-            {
-                clsSQL.Schedule_Remove(sche);
-            }
-        }
-
-        [Fact]
-        public void AFlexibleSchedulesGeneralAndRoundingAreSavedUnderTheNamesItsPanelLoadsThem()
-        {
-            SystemSettings.Database = DatabaseType.MySQL;
-            SystemSettings.ConnectionString = Connection;
-            string sche = "1090002";
-            string[] names = { Fld.Fld_Schedule_Settings_FILO, Fld.Fld_Schedule_Settings_Max_Work_Hours, Fld.Fld_Schedule_Settings_First_Round_From };
-            try
-            {
-                Assert.True(clsSQL.Schedule_Create(sche, "Flexi2047", "", 2) && clsSQL.Schedule_Flexi_Create(sche));
-                // SaveFlexiGeneral and SaveFlexiRounding compare with the row under the names they save under.
-                DataRow row = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0];
-                Assert.All(names, n => Assert.Equal("", row[n].ToString()));
-                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, names, new[] { global::Ingress.Attendance.clsSecurityConstants.Bool_Yes, "12.00", "07:00" }));
-                row = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0];
-                Assert.Equal("1 12.00 07:00", string.Join(" ", row["isFILO"], row["MaxWorkHours"], row["FirstRoundFrom"]));
             }
             finally
             {

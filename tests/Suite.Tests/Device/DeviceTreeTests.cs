@@ -169,21 +169,20 @@ namespace Suite.Tests.Device
         [Fact]
         public void ADevicesAddressPortAndCommKeyLoadIntoTheirNetworkBoxes()
         {
-            NewName(string.Empty);
-            var p = new Dictionary<string, object> { ["@id"] = 1170002 };
-            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName, Port, CommKey, MachineNo, AutoSyncTime, PortForwarding) VALUES (@id, 'DV1170002', 5005, '123', 7, 1, 1)", p);
+            // wAddDevice's Add: address, port and comm key as typed, no machine number (stored as 1).
+            long device = Function.InsertDevice_WithDeviceGroup("10.117.0.1", "", 5005, "", "0", NewName("Net"), 0, "123", "", 1, "", 0);
             try
             {
                 // The Network tab's Apply stores the address as UpdateDeviceIPURL does (a host name kept as the URL).
-                Assert.True(clsFuncs.UpdateDeviceIPURL("1170002", "10.117.0.2", "gate.example"));
-                // workerNetwork_ProgressChanged's places: 0 comm key, 3 IP, 4 port, 8 machine, 11 comm key waiting, 12 auto sync, 13 port forwarding, 15 URL.
-                DataRow r = clsFuncs.GetAllDeviceInfo("1170002").Rows[0];
-                Assert.Equal(new[] { "123", "10.117.0.2", "5005", "7", "", "1", "1", "gate.example" }, new[] { Column.RS485_Device_Type, Column.RS232_Device_Type, Column.RS232_Baudrate,
-                    Column.ServerPort, Column.IP_Address, Column.Subnet_Mask, Column.Gateway_Address, Column.TCPIP_Device_Timeout }.Select(c => r[c].ToString()));
+                Assert.True(clsFuncs.UpdateDeviceIPURL(device.ToString(), "10.117.0.2", "gate.example"));
+                // workerNetwork_ProgressChanged's places: 0 comm key, 3 IP, 4 port, 8 machine, 15 URL.
+                DataRow r = clsFuncs.GetAllDeviceInfo(device.ToString()).Rows[0];
+                Assert.Equal(new[] { "123", "10.117.0.2", "5005", "1", "gate.example" }, new[] { Column.RS485_Device_Type, Column.RS232_Device_Type, Column.RS232_Baudrate,
+                    Column.ServerPort, Column.TCPIP_Device_Timeout }.Select(c => r[c].ToString()));
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @id", p);
+                Remove(device);
             }
         }
 

@@ -180,9 +180,8 @@ namespace Suite.Tests.Reports
                 Assert.Equal(from, DateTime.Parse(o.DateStart));
                 Assert.Equal(2, o.CboOrderBy);
                 Assert.Equal(1, o.CboDirection);
-                // the reopened panel's GetSelectedDevice and dates find the clocking the saved ones did
-                Assert.Equal(Function.Report_GetDeviceMovement("'" + serial + "'", "EN", from, to, false).Rows.Count,
-                    Function.Report_GetDeviceMovement("'" + o.DeviceSerialNo + "'", "EN", DateTime.Parse(o.DateStart), DateTime.Parse(o.DateEnd), false).Rows.Count);
+                // the reopened panel's GetSelectedDevice and dates list the saved device's one clocking
+                Assert.Equal(1, Function.Report_GetDeviceMovement("'" + o.DeviceSerialNo + "'", "EN", DateTime.Parse(o.DateStart), DateTime.Parse(o.DateEnd), false).Rows.Count);
             }
             finally
             {

@@ -58,6 +58,23 @@ namespace Suite.Tests.SystemSettingsTests
         }
 
         [Fact]
+        public void TheSoundPageListsEachUploadedSoundByItsNameAndPlaysItsData()
+        {
+            // pnlEvents_Sound's upload stores the file as base64; its load reads row[0] as the ID, row["Media"] as the data and row[2] as the name
+            Assert.True(clsFuncs.InsertSystemMedia("s38 bell.wav", System.Convert.ToBase64String(new byte[] { 1, 2, 3 })) && clsFuncs.InsertSystemMedia("s38 horn.wav", System.Convert.ToBase64String(new byte[] { 4, 5 })));
+            try
+            {
+                DataRow[] rows = clsFuncs.GetAllSystemMedia().Rows.Cast<DataRow>().Where(r => r["MediaName"].ToString().StartsWith("s38 ")).ToArray();
+                Assert.Equal(new[] { "s38 bell.wav", "s38 horn.wav" }, rows.Select(r => r[2].ToString()));
+                Assert.Equal(new byte[] { 4, 5 }, System.Convert.FromBase64String(rows[1]["Media"].ToString().Trim()));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM systemmedia WHERE MediaName LIKE 's38 %'");
+            }
+        }
+
+        [Fact]
         public void ANewPrioritysEmailAndPushBoxesHoldALiteralTheAlarmPageCanFlip()
         {
             // UpdateSystemEventPriority adds the priority's row the first time
