@@ -75,8 +75,7 @@ namespace Ingress.Attendance
                 if (options.isDownloadAttnPhotos)
                 {
                     // The photo capture folder is removed with its contents once all devices are
-                    // processed; this throws if the folder is missing, and the empty catch then
-                    // skips the remaining result handling.
+                    // processed.
                     Directory.Delete(SystemSettings.StartupPath + "Capture_Attendance", true);
                 }
 

@@ -11,8 +11,9 @@ namespace Ingress.Attendance
     /// </summary>
     public partial class winDownloadAtt
     {
-        // The folder under the program's folder that holds the terminals' attendance photos.
-        private const string PHOTO_ATTTENDANCE_PATH = "\\PHOTO_ATTTENDANCE_PATH";
+        // The folder under the program's folder that holds the terminals' attendance photos
+        // (created before the devices are read and deleted after them).
+        private const string PHOTO_ATTTENDANCE_PATH = "Capture_Attendance";
 
         // The messages of a download run: errors, per-device results and what was downloaded.
         private List<string> lstDeviceErrors = new List<string>(), dictDevice = new List<string>(), dicDownloaded = new List<string>();

@@ -134,7 +134,7 @@ namespace Ingress.User
             DataRow dr;
             // Photos are written as files named after the user ID in this folder. CreateDirectory
             // does nothing when the folder already exists.
-            string tempPath = SystemSettings.StartupPath + @"\HTML";
+            string tempPath = SystemSettings.StartupPath + @"\UserUploadPhoto";
             System.IO.Directory.CreateDirectory(tempPath);
 
             for (int i = 0; i < exportToDevice.gridControl1.VisibleRowCount; i++)
@@ -473,7 +473,6 @@ namespace Ingress.User
             string htmlFile = string.Empty;
             try
             {
-                // Same HTML folder used for the photo files.
                 pathToFile = SystemSettings.StartupPath + @"\" + "HTML";
                 if (!System.IO.Directory.Exists(pathToFile))
                 {

@@ -72,9 +72,7 @@ namespace Ingress.User
                 barProgressDevice.Visibility = Visibility.Hidden;
                 CloseProgressBar(true);
 
-                // The temporary photo folder is deleted recursively after every upload; if the
-                // folder is missing, the exception goes to the catch below and the result message
-                // is not shown.
+                // The temporary photo folder is deleted recursively after every upload.
                 System.IO.Directory.Delete(AppLib.IngressLib.SystemSettings.StartupPath + @"\\UserUploadPhoto", true);
 
                 string sUploadResult = String.Empty;
