@@ -139,9 +139,8 @@ namespace Suite.Tests.Device
         [Fact]
         public void WiegandAndBiometricTabsLoadWhatTheirApplyStored()
         {
-            NewName(string.Empty);
-            var p = new Dictionary<string, object> { ["@id"] = 1170001 };
-            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName) VALUES (@id, 'DV1170001')", p);
+            // wAddDevice's Add
+            string id = AddDevice(NewName("Wg"), 0).ToString();
             try
             {
                 // UpdateWiegandTab and UpdateBiometricTab with the third input format, output format 4, input OFF (index 0), output ON.
@@ -149,20 +148,20 @@ namespace Suite.Tests.Device
                     "OutputFormat", "3", "OutputType", "1", "OutputWidth", "60", "OutputInterval", "3",
                     "FPThr1_1", "12", "FPThr1_N", "40", "FaceThr1_1", "70", "FaceThr1_N", "85", "Multi1_1Enable", "1" };
                 for (int i = 0; i < stored.Length; i += 2)
-                    Assert.True(clsFuncs.UpdateDeviceSettingByIDDevice("1170001", stored[i], stored[i + 1]), stored[i]);
+                    Assert.True(clsFuncs.UpdateDeviceSettingByIDDevice(id, stored[i], stored[i + 1]), stored[i]);
                 // LoadDefaultDeviceDetails's arrWiegand and arrBiometric, by place: format codes as GetWiegandOutputFormatDesc takes them.
-                Func<string[]> wiegand = () => { DataRow r = clsFuncs.GetAllDeviceInfo("1170001").Rows[0]; return new[] { Column.Wiegand_Format_Number, Column.Wiegand_Format_Type, Column.Wiegand_Bits,
+                Func<string[]> wiegand = () => { DataRow r = clsFuncs.GetAllDeviceInfo(id).Rows[0]; return new[] { Column.Wiegand_Format_Number, Column.Wiegand_Format_Type, Column.Wiegand_Bits,
                     Column.Wiegand_Option_Control, Column.Wiegand_Option_Facility_Code, Column.Wiegand_Systemcard_IDType, Column.Wiegand_PIN_Type, Column.Wiegand_Option_CompanyCode,
                     Column.Wiegand_Option_ConvertType, Column.Wiegand_Pulse_Width, Column.Enabled_Fingerprint, Column.Fingerprint_Compare_Level, Column.Fingerprint_Sensor,
                     Column.Capture_FP_Level, Column.Auto_Learning_Threshold }.Select(c => r[c].ToString()).ToArray(); };
                 Assert.Equal(new[] { "", "34", "120", "6", "0", "37", "3", "60", "1", "36", "12", "40", "70", "85", "1" }, wiegand());
                 // The custom input format (index 4) is stored as "123" with its text: read back as "0" and the text.
-                Assert.True(clsFuncs.UpdateDeviceSettingByIDDevice("1170001", "InputFormat", "123") && clsFuncs.UpdateDeviceSettingByIDDevice("1170001", "InputFormatSpecific", "P16"));
+                Assert.True(clsFuncs.UpdateDeviceSettingByIDDevice(id, "InputFormat", "123") && clsFuncs.UpdateDeviceSettingByIDDevice(id, "InputFormatSpecific", "P16"));
                 Assert.Equal(new[] { "P16", "0" }, new[] { wiegand()[0], wiegand()[9] });
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @id", p);
+                Remove(long.Parse(id));
             }
         }
 
@@ -228,22 +227,24 @@ namespace Suite.Tests.Device
         [Fact]
         public void DevicePanelSavedWithItsNameUnchangedStoresItsSettings()
         {
-            NewName(string.Empty);
-            var p = new Dictionary<string, object> { ["@a"] = 952001, ["@b"] = 952002 };
-            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName) VALUES (@a, 'DV952a'), (@b, 'DV952b')", p);
+            // wAddDevice's Add of two devices
+            string nameA = NewName("DVa"), nameB = NewName("DVb");
+            long a = AddDevice(nameA, 0), b = AddDevice(nameB, 0);
+            string id = a.ToString();
             try
             {
-                // pnlDevice.StoreDeviceDetails on node 952001: the name check leaves out the device the
+                // pnlDevice.StoreDeviceDetails on the first one's node: the name check leaves out the device the
                 // panel shows (MainWindow.currentParentFilterID, the node's ID), so its own name passes.
-                Assert.False(clsFuncs.IsDeviceNameExist("952001", "DV952a"));
-                Assert.True(clsFuncs.IsDeviceNameExist("952001", "DV952b"));
+                Assert.False(clsFuncs.IsDeviceNameExist(id, nameA));
+                Assert.True(clsFuncs.IsDeviceNameExist(id, nameB));
                 // Then the Network tab stores (UpdateNetworkTab).
-                Assert.True(clsFuncs.UpdateDeviceIPURL("952001", "10.95.2.1", ""));
-                Assert.Equal("10.95.2.1", Function.GetDeviceIpByDeviceId("952001"));
+                Assert.True(clsFuncs.UpdateDeviceIPURL(id, "10.95.2.1", ""));
+                Assert.Equal("10.95.2.1", Function.GetDeviceIpByDeviceId(id));
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID IN (@a, @b)", p);
+                Remove(a);
+                Remove(b);
             }
         }
 

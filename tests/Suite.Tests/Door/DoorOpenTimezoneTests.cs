@@ -29,7 +29,9 @@ namespace Suite.Tests.Door
                 Assert.Equal("night", clsFuncs.GetPermenantDoorOpenTimezoneDetails(id.ToString()).Rows[0]["Description"].ToString());
 
                 Assert.False(clsFuncs.IsDoorOpenTimezoneInUsed(id.ToString()));
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DoorPsgHolidayTZ) VALUES (@name, @id)", new Dictionary<string, object> { ["@name"] = name, ["@id"] = id }));
+                // pnlDoor_Save with the time zone picked as the door's passage holiday time zone
+                long door = clsFuncs.InsertNewDoor(name, 0, "1");
+                Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.DoorPsgHolidayTZ.ToString(), id.ToString()));
                 Assert.True(clsFuncs.IsDoorOpenTimezoneInUsed(id.ToString()));
 
                 Assert.True(clsFuncs.RemoveDoorOpenTimezone((int)id, name));

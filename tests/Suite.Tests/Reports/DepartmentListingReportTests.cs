@@ -19,15 +19,20 @@ namespace Suite.Tests.Reports
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
             string tag = "DLR" + new Random().Next(100000, 999999);
-            var p = new Dictionary<string, object> { ["@co"] = tag + " co", ["@dept"] = tag + " dept", ["@u1"] = tag + "a", ["@u2"] = tag + "b" };
+            var p = new Dictionary<string, object> { ["@u1"] = tag + "a", ["@u2"] = tag + "b" };
+            int co = 0, dept = 0;
             try
             {
-                clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID) VALUES (@co, 0)", p);
-                p["@parent"] = clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = @co", p);
-                clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID) VALUES (@dept, @parent)", p);
-                p["@id"] = clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = @dept", p);
-                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DepartmentID) VALUES (@u1, 'Ann', @id), (@u2, 'Bob', @id)", p);
-                clsCommon.SQLUpdateCommand("UPDATE users SET IsTerminated = '1' WHERE UserID = @u2", p);
+                // UserManagement.CreateDepartment of a company and a department under it; winAddNew's Add and pnlUser's
+                // Save_User_Department of Ann and Bob there, then saveIsSuspended ticked for Bob.
+                co = clsSQL.Department_Create(tag + " co", clsSQL.const_UserGroup_AllUsers, tag + " co");
+                dept = clsSQL.Department_Create(tag + " dept", co.ToString(), tag + " co/" + tag + " dept");
+                foreach (string user in new[] { tag + "a", tag + "b" })
+                {
+                    Assert.True(clsSQL.User_AddNewUser(new AppLib.model.ObjUser { sUserID = user, sUsername = "Ann" }, ""));
+                    Assert.True(clsSQL.User_UpdateSingleRecord(user, "DepartmentID", "'", dept.ToString(), DbType.String));
+                }
+                Assert.True(clsSQL.User_UpdateSuspendedDate(tag + "b", false, new DateTime(2026, 3, 4)));
 
                 // pnlReport_DepartmentListing binds DataMember "Department"
                 DataRow row = Function.Report_GetDepartmentListing("0").Tables["Department"].Select("DepartmentName = '" + tag + " dept'")[0];
@@ -36,8 +41,8 @@ namespace Suite.Tests.Reports
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID IN (@u1, @u2)", p);
-                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentName IN (@co, @dept)", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID IN (@u1, @u2); DELETE FROM userinfo WHERE UserID IN (@u1, @u2)", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID IN (@co, @dept)", new Dictionary<string, object> { ["@co"] = co, ["@dept"] = dept });
             }
         }
     }

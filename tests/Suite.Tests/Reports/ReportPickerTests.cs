@@ -18,7 +18,8 @@ namespace Suite.Tests.Reports
             SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
             var p = new Dictionary<string, object> { ["@a"] = "99901", ["@b"] = "99902" };
             clsCommon.SQLUpdateCommand("INSERT INTO eventtype (Kind, EventID, Value) VALUES ('stand', @a, 'Door held'), ('stand', @b, 'Door forced')", p);
-            clsCommon.SQLUpdateCommand("INSERT INTO systemeventpriorityevent (Priority, EventType, EventID) VALUES (3, 'Access', @a)", p);
+            // pnlEvents_Alarm's Apply of priority 3 with the first standalone event on its grid (EventType "Access")
+            Assert.True(clsFuncs.InsertSystemEventPriorityEventType("3", "99901", "Access"));
             try
             {
                 DataTable dt = clsFuncs.GetAllEventTypeStandAlone_Multilangual();
@@ -69,8 +70,7 @@ namespace Suite.Tests.Reports
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
-            var p = new Dictionary<string, object> { ["@name"] = "ReportPickerTests leave" };
-            clsCommon.SQLUpdateCommand("INSERT INTO leavetype (Name, Description) VALUES (@name, '')", p);
+            string id = clsSQL.LeaveType_Create("ReportPickerTests leave", "").ToString();
             try
             {
                 // wOnLeaveLeaveType.LoadDefault: ImportRow into its ID/Name/Description table, picks by ID
@@ -78,11 +78,11 @@ namespace Suite.Tests.Reports
                 foreach (string column in new[] { "ID", "Name", "Description" }) dt.Columns.Add(column);
                 foreach (DataRow dr in clsFuncs.GetAllLeaveType().Rows) dt.ImportRow(dr);
 
-                Assert.Equal(clsCommon.SQLGetSingleRecord("SELECT LeaveTypeID FROM leavetype WHERE Name = @name", p), dt.Select("Name = 'ReportPickerTests leave'")[0]["ID"]);
+                Assert.Equal(id, dt.Select("Name = 'ReportPickerTests leave'")[0]["ID"]);
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM leavetype WHERE Name = @name", p);
+                clsSQL.LeaveType_Remove(id);
             }
         }
     }

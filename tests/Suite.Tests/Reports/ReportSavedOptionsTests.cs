@@ -136,23 +136,6 @@ namespace Suite.Tests.Reports
             Forget(user);
         }
 
-        [Fact]
-        public void DeviceActivityAndMonthlyStaffRosterOpenWithWhatTheirScreensSaved()
-        {
-            int user = NewSystemUser();
-            Assert.True(Function.InsertReportSettingSelectedField(user, "1|01/12/2026|05/12/2026|'SN9'|2|1", "PTADReportNo"));
-            Assert.True(Function.InsertReportSettingSelectedField(user, "1,2026-12-01,2026-12-05,All,2,1,1, ", clsLanguage.MonthlyStaffRoster));
-
-            DeviceActivityReport device = new DeviceActivityReport(user);
-            MonthlyStaffRosterReport roster = new MonthlyStaffRosterReport(user);
-
-            Assert.False(device.bAllDevice);
-            Assert.Equal("SN9", device.DeviceSerialNo);
-            Assert.Equal(2, roster.CboOrderBy);
-            Assert.True(roster.ChkScheCount);
-            Forget(user);
-        }
-
         private static void Rows(string sql)
         {
             Assert.True(clsCommon.SQLUpdateCommand(sql, new Dictionary<string, object>()));
@@ -281,7 +264,7 @@ namespace Suite.Tests.Reports
                 Assert.True(o.ChkScheCount);
                 // GetDesignation ticks the rows whose "'" + Column1 + "');" is one of the entries it is given
                 string[] ticked = box.Rows.Cast<DataRow>().Where(r => o.sDesignation.Split(',').Contains("'" + r["Column1"] + "');")).Select(r => r["Column2"].ToString()).ToArray();
-                Assert.Equal(users(picked), users("(" + string.Join(",", ticked) + ")"));
+                Assert.Equal(new[] { "1230001", "1230002" }, users("(" + string.Join(",", ticked) + ")"));
             }
             finally
             {

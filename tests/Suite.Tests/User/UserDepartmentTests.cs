@@ -46,24 +46,25 @@ namespace Suite.Tests.User
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
-            string role = clsCommon.SQLGetSingleRecord("SELECT COALESCE(MAX(SystemRoleID), 0) + 1 FROM systemrole");
-            string user = "d" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string role = "", user = "d" + Guid.NewGuid().ToString("N").Substring(0, 8);
             try
             {
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO systemrole (SystemRoleID, RoleName, Departments, DoorGroups) VALUES (@role, @name, '5,9,4', '')", new Dictionary<string, object> { ["@role"] = role, ["@name"] = "R" + role }));
+                // The role editor's add (departments 5, 9 and 4), winAddNew's Add and pnlUser's Save_User_Department (department 9).
+                role = clsFuncs.InsertSystemUserRoles("R" + user, "", "5,9,4", "", 1).ToString();
                 Assert.True(clsFuncs.Remove_UserRoles_Department("9", "7"));
-                Assert.Equal("5,9,4", clsCommon.SQLGetSingleRecord("SELECT Departments FROM systemrole WHERE SystemRoleID = @role", new Dictionary<string, object> { ["@role"] = role }));
+                Assert.Equal("5,9,4", clsFuncs.GetSystemUserRoles(role).Rows[0][2].ToString());
                 Assert.True(clsFuncs.Remove_UserRoles_Department("9", "5"));
-                Assert.Equal("5,4", clsCommon.SQLGetSingleRecord("SELECT Departments FROM systemrole WHERE SystemRoleID = @role", new Dictionary<string, object> { ["@role"] = role }));
+                Assert.Equal("5,4", clsFuncs.GetSystemUserRoles(role).Rows[0][2].ToString());
 
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DepartmentID) VALUES (@user, 'N', 9)", new Dictionary<string, object> { ["@user"] = user }));
+                Assert.True(clsSQL.User_AddNewUser(new AppLib.model.ObjUser { sUserID = user, sUsername = "N" }, ""));
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "DepartmentID", "'", "9", System.Data.DbType.String));
                 Assert.True(Function.User_ResetDepartment("9"));
-                Assert.Equal("0", clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM users WHERE UserID = @user", new Dictionary<string, object> { ["@user"] = user }));
+                Assert.Equal("0", clsSQL.User_GetSingleRecord(user, "iDepartment"));
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @user", new Dictionary<string, object> { ["@user"] = user });
-                clsCommon.SQLUpdateCommand("DELETE FROM systemrole WHERE SystemRoleID = @role", new Dictionary<string, object> { ["@role"] = role });
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @user; DELETE FROM userinfo WHERE UserID = @user", new Dictionary<string, object> { ["@user"] = user });
+                clsFuncs.RemoveSystemUserRole(role);
             }
         }
 

@@ -140,8 +140,9 @@ namespace Suite.Tests.User
             Dictionary<string, object> p = new Dictionary<string, object> { ["@u"] = user };
             try
             {
-                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DepartmentID) VALUES (@u, 'Ann', 7)", p);
-                // pnlUser.ShowPanelByDoubleClick; SaveAccessGroup, then LoadAccessGroup.
+                // winAddNew's Add, pnlUser.Save_User_Department with department 7; pnlUser.ShowPanelByDoubleClick; SaveAccessGroup, then LoadAccessGroup.
+                Assert.True(clsSQL.User_AddNewUser(new AppLib.model.ObjUser { sUserID = user, sUsername = "Ann" }, ""));
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "DepartmentID", "'", "7", DbType.String));
                 Assert.Equal("7", clsSQL.User_GetSingleRecord(user, "iDepartment"));
                 // Save_User_Department with no department chosen.
                 Assert.True(clsSQL.User_UpdateSingleRecord(user, "DepartmentID", "'", "", DbType.String));
