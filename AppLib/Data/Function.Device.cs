@@ -48,13 +48,16 @@ namespace AppLib.Data
                 P("@group", clsCommon.ToInt(groupID)));
         }
 
-        /// <summary>All devices, by name.</summary>
+        /// <summary>
+        /// All devices, by name; InIDList is the name again, which the device box
+        /// (MultiSelectComboBoxControl.GetDevice) matches the schedule's saved device list against.
+        /// </summary>
         public static DataTable Device()
         {
-            return clsCommon.SQLDataTable("SELECT * FROM device ORDER BY DeviceName");
+            return clsCommon.SQLDataTable("SELECT d.*, d.DeviceName AS InIDList FROM device d ORDER BY d.DeviceName");
         }
 
-        /// <summary>The devices whose IDs are listed (comma-separated); all devices when the list is empty.</summary>
+        /// <summary>The devices whose IDs are listed (comma-separated), with InIDList as Device() gives it; all devices when the list is empty.</summary>
         public static DataTable Device(string deviceIDs)
         {
             if (string.IsNullOrWhiteSpace(deviceIDs)) return Device();
@@ -67,7 +70,7 @@ namespace AppLib.Data
                 names.Append("@id").Append(i);
                 parameters["@id" + i] = clsCommon.ToInt(ids[i].Trim());
             }
-            return clsCommon.SQLDataTable("SELECT * FROM device WHERE DeviceID IN (" + names + ") ORDER BY DeviceName", parameters);
+            return clsCommon.SQLDataTable("SELECT d.*, d.DeviceName AS InIDList FROM device d WHERE d.DeviceID IN (" + names + ") ORDER BY d.DeviceName", parameters);
         }
 
         /// <summary>The number of devices.</summary>

@@ -153,5 +153,25 @@ namespace Suite.Tests.Attendance
                 clsSQL.Schedule_Remove(sche);
             }
         }
+
+        [Fact]
+        public void AScheduleReopenedWithSavedDevicesTicksThemInTheDeviceBox()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName, SerialNo) VALUES (1260001, 's38 gate a', 'S38A'), (1260002, 's38 gate b', 'S38B')");
+            try
+            {
+                // The flexible schedule's Apply saves the picked devices by name (GetDeviceNames); on reopening,
+                // MultiSelectComboBoxControl.GetDevice ticks the rows of Function.Device() whose InIDList is in that list
+                // and shows their first column.
+                DataRow[] picked = AppLib.Data.Function.Device().Select("InIDList in ('s38 gate a','s38 gate b')");
+                Assert.Equal(new[] { "1260001", "1260002" }, picked.Select(r => r[0].ToString()).ToArray());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID IN (1260001, 1260002)");
+            }
+        }
     }
 }
