@@ -15,15 +15,19 @@ namespace AppLib.Data
         }
 
         /// <summary>
-        /// The health screening records of one day (Id, UserId, Date, Time, Temperature, Mask,
-        /// Remark, Door, Visitor). <paramref name="isNepaliCalendar"/>: the screen works in the
+        /// The health screening records of one day, in the order winTemperature's Add fills by
+        /// position (Id, LogPersonId, UserId, Date, Time, Temperature, Mask, Photo: 1 when one is
+        /// stored, Remark, Door, Visitor), then Operation: empty on these, "I" on rows added to the
+        /// table (or a copy) later. <paramref name="isNepaliCalendar"/>: the screen works in the
         /// Nepali calendar; the day is given as a Gregorian date either way.
         /// </summary>
         public static DataTable HealthScreening_Get(DateTime date, bool isNepaliCalendar)
         {
-            return clsCommon.SQLDataTable(
-                "SELECT Id, UserId, LogDate AS Date, Time, Temperature, Mask, Remark, Door, Visitor, UserId AS LogPersonId " +
+            DataTable dt = clsCommon.SQLDataTable(
+                "SELECT Id, UserId AS LogPersonId, UserId, LogDate AS Date, Time, Temperature, Mask, COALESCE(Photo, '') <> '' AS Photo, Remark, Door, Visitor " +
                 "FROM healthscreening WHERE LogDate = @date ORDER BY UserId, Time", P("@date", date.Date));
+            dt.Columns.Add("Operation").DefaultValue = "I";
+            return dt;
         }
 
         /// <summary>

@@ -885,6 +885,32 @@ namespace Suite.Tests.Attendance
             }
         }
 
+        [Fact]
+        public void AReadingAddedOnTheHealthScreeningWindowTakesItsUserDateAndTimeAndIsSavedAsNew()
+        {
+            Connect();
+            string user = "1250002";
+            DateTime day = new DateTime(2026, 3, 2);
+            try
+            {
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO healthscreening (Id, UserId, LogDate, Time, Temperature, Mask) VALUES (1250002, @u, '2026-03-02', '08:15', '36.6', 'Yes')", P("@u", user)));
+                DataTable dtAll = AppLib.Data.Function.HealthScreening_Get(day, false);
+                // winTemperature.btnAdd_Click (winTemperature.xaml.cs:453) on the Logs copy of the day's table.
+                DataTable logs = dtAll.Clone();
+                logs.Rows.Add(0, 0, user, day.ToString("yyyy-MM-dd"), "09:30", "", "", false, "", "", "");
+                DataRow added = logs.Rows[0];
+                Assert.Equal(new object[] { user, day, "09:30", "", "I" }, new object[] { added["UserId"], added["Date"], added["Time"], added["Temperature"], added["Operation"] });
+                // ApplyChanged: the stored reading is no insert and is found again by its LogPersonId.
+                DataRow stored = dtAll.Select("UserId = '" + user + "'")[0];
+                Assert.NotEqual("I", stored["Operation"].ToString());
+                Assert.Equal("36.6", dtAll.Select("UserID = '" + stored["LogPersonId"] + "'")[0]["Temperature"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM healthscreening WHERE UserId = @u", P("@u", user));
+            }
+        }
+
         private static object[] Values(DataRow row, params string[] columns)
         {
             return Array.ConvertAll(columns, c => (object)row[c].ToString());
