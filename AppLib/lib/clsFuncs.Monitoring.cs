@@ -55,8 +55,8 @@ namespace AppLib.lib
         }
 
         /// <summary>
-        /// The door groups as a tree: id, parentid (null for a top group), name, description and
-        /// permission ("1": shown under the user's door-group role); doorGroupID, doorGroupname and
+        /// The door groups as a tree: id, description (second, as the door pickers' group description
+        /// reads it), parentid (null for a top group), name and permission ("1": shown under the user's door-group role); doorGroupID, doorGroupname and
         /// IconPath (none) as the door picker (DoorTree) reads them; FKIdDoorGroup (its parent, 0 at
         /// the top) as the door group panel walks them; Door_Group_LEVEL_ID, DOOR_GROUP_PARENTID (null at
         /// the top), DOOR_GROUP_LEVEL, DOOR_GROUP_ID and DOOR_GROUP_NAME as the reports' door picker
@@ -64,7 +64,7 @@ namespace AppLib.lib
         /// </summary>
         public static DataTable GetAllDoorGroup(bool isMaster = false)
         {
-            return clsCommon.SQLDataTable("SELECT DoorGroupID AS id, CASE WHEN ParentID = 0 THEN NULL ELSE ParentID END AS parentid, Name AS name, Name AS description, '1' AS permission, " +
+            return clsCommon.SQLDataTable("SELECT DoorGroupID AS id, Name AS description, CASE WHEN ParentID = 0 THEN NULL ELSE ParentID END AS parentid, Name AS name, '1' AS permission, " +
                 "DoorGroupID AS doorGroupID, Name AS doorGroupname, '' AS IconPath, ParentID AS FKIdDoorGroup, CAST(DoorGroupID AS CHAR) AS Door_Group_LEVEL_ID, " +
                 "CASE WHEN ParentID = 0 THEN NULL ELSE CAST(ParentID AS CHAR) END AS DOOR_GROUP_PARENTID, CAST(DoorGroupID AS CHAR) AS DOOR_GROUP_LEVEL, " +
                 "DoorGroupID AS DOOR_GROUP_ID, Name AS DOOR_GROUP_NAME " +

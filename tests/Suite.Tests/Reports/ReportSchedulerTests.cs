@@ -50,6 +50,24 @@ namespace Suite.Tests.Reports
             clsCommon.SQLUpdateCommand("DELETE FROM reportscheduler WHERE created_by = " + SystemSettings.SystemUserID);
             SystemSettings.SystemUserID = 0;
         }
+        [Fact]
+        public void TheExportSchedulersDeviceFilterGivesThePickedDevicesSerials()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName, SerialNo) VALUES (1270001, 's38 Gate A', 'S38SN01'), (1270002, 's38 Gate B', 'S38SN02')");
+            try
+            {
+                // wExportOptions.AddDeviceFilterSelection: the picked IDs "1270002" as "Device_ID in (1270002)", then each row's dr[2] quoted
+                DataRow dr = Assert.Single(Function.DeviceID().Select("Device_ID in (1270002)"));
+                Assert.Equal("S38SN02", dr[2].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID IN (1270001, 1270002)");
+            }
+        }
+
             [Fact]
         public void ExportScheduleIsStoredWithItsRecipientsAndDeleted()
         {

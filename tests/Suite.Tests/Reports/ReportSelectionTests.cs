@@ -131,6 +131,27 @@ namespace Suite.Tests.Reports
         }
 
         [Fact]
+        public void TheDoorPickerGivesEachPickedDoorItsGroupsName()
+        {
+            ReportSavedOptionsTests.NewSystemUser();
+            clsCommon.SQLUpdateCommand("INSERT INTO doorgroup (DoorGroupID, Name, ParentID) VALUES (1270001, 's38 Lobby', 0), (1270002, 's38 Lobby East', 1270001)");
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorID, DoorName, DoorGroupID) VALUES (1270001, 's38 Front', 1270002)");
+            try
+            {
+                // wDoor.btnOK_Click: GetDoorGroupDesc(the door's DOOR_GROUP, GetAllDoorGroup(false)) matches row[0] and gives row[1]
+                string group = clsFuncs.GetAllDoor(true).Select("id = 1270001")[0]["DOOR_GROUP"].ToString();
+                DataRow dr = clsFuncs.GetAllDoorGroup(false).Select("id = 1270002")[0];
+                Assert.Equal(group, dr[0].ToString());
+                Assert.Equal("s38 Lobby East", dr[1].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = 1270001");
+                clsCommon.SQLUpdateCommand("DELETE FROM doorgroup WHERE DoorGroupID IN (1270001, 1270002)");
+            }
+        }
+
+        [Fact]
         public void TheDoorPickerHangsEachDoorUnderItsGroupAndTheUngroupedUnderTheRoot()
         {
             ReportSavedOptionsTests.NewSystemUser();
