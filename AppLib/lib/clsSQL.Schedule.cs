@@ -144,7 +144,9 @@ namespace AppLib.lib
         // ({0} the saved value): its check boxes saved as Y or N and loaded as "1" when ticked (its automatic and paid break as "0"), and its
         // MaxOT one character past, as its load drops the last one; so too the daily panel's overtime (pnlScheduleDaily's UpdateSchedule_Settings
         // saves, SetControlData loads; its boxes ticked as Yes, True, Include In Time). Joined where the schedule has no setting of the first name.
-        private const string Saved = "{0}", Ticked = "IIF({0} IN ('Y', 'Yes', 'True', 'Include In Time'), '1', '0')", Unticked = "IIF({0} = 'Y', '0', '1')", OnePast = "{0} + '0'";
+        // Its device boxes' names, "_ALL_" (all devices) as the "All" the device box (GetDevice) leaves all ticked.
+        private const string Saved = "{0}", Ticked = "IIF({0} IN ('Y', 'Yes', 'True', 'Include In Time'), '1', '0')", Unticked = "IIF({0} = 'Y', '0', '1')", OnePast = "{0} + '0'",
+            Devices = "IIF({0} = '_ALL_', 'All', {0})";
         private static readonly string[,] ScheduleFlexiNames =
         {
             { "RoundInMinute", "tb_round_tin", Saved }, { "RoundBreakMinute", "tb_round_tbreakout", Saved }, { "RoundResumeMinute", "tb_round_tresume", Saved },
@@ -164,6 +166,8 @@ namespace AppLib.lib
             { "AddOTAfterShiftHH", "AddOT", Saved }, { "AddOTAfterShiftExceed", "AddOTExceed", Saved }, { "AddOTAfterShiftExceedHH", "AddOTExceed", Saved },
             { "AbsentDouble", "RestdayDoubleTime", Ticked }, { "OffDayDouble", "OffdayDoubleTime", Ticked }, { "HolidayDouble", "HolidayDoubleTime", Ticked },
             { "AbsentIgnore", "RestdayDeductBreakTime", Ticked }, { "OffDayIgnore", "OffdayDeductBreakTime", Ticked }, { "HolidayIgnore", "HolidayDeductBreakTime", Ticked },
+            { "DeviceIn", "dev_tin", Devices }, { "DeviceBreak", "dev_tbreakout", Devices }, { "DeviceResume", "dev_tresume", Devices }, { "DeviceOut", "dev_tout", Devices },
+            { "DeviceOT", "dev_tot", Devices }, { "DeviceDone", "dev_tdone", Devices },
         };
 
         // The other settings that the schedule, pay class and sheet screens read from the row, empty when not set (ID the flexible panel's rounding and devices compare with).

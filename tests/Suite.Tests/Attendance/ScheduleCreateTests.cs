@@ -173,5 +173,32 @@ namespace Suite.Tests.Attendance
                 clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID IN (1260001, 1260002)");
             }
         }
+
+        [Fact]
+        public void AFlexibleSchedulesSavedDevicesAreReloadedTickedInItsDeviceBoxes()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string sche = "1305001";
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName, SerialNo) VALUES (1305001, 's38f gate a', 'S38FA'), (1305002, 's38f gate b', 'S38FB')");
+            try
+            {
+                Assert.True(clsSQL.Schedule_Create(sche, "Flexi2060", "", 2) && clsSQL.Schedule_Flexi_Create(sche));
+                // pnlScheduleFlexi's Apply (UpdateRecord): the boxes' IDs "1305001,1305002" as names (GetDeviceNames), "all devices" as _ALL_.
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "dev_tin", "dev_tbreakout", "dev_tresume", "dev_tout", "dev_tot", "dev_tdone" },
+                    new[] { "s38f gate a,s38f gate b", "_ALL_", "s38f gate b", "s38f gate a", "s38f gate a", "s38f gate b" }));
+                // Its load (pnlScheduleFlexi.9) hands DeviceIn.. to GetDevice, which keeps every row ticked for "All", else ticks the rows whose InIDList is listed.
+                DataRow row = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0];
+                Assert.Equal("s38f gate a,s38f gate b|All|s38f gate b|s38f gate a|s38f gate a|s38f gate b",
+                    string.Join("|", row["DeviceIn"], row["DeviceBreak"], row["DeviceResume"], row["DeviceOut"], row["DeviceOT"], row["DeviceDone"]));
+                string filter = "InIDList in ('" + string.Join("','", row["DeviceIn"].ToString().Split(',')) + "')";
+                Assert.Equal(new[] { "1305001", "1305002" }, AppLib.Data.Function.Device().Select(filter).Select(r => r[0].ToString()).ToArray());
+            }
+            finally
+            {
+                clsSQL.Schedule_Remove(sche);
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID IN (1305001, 1305002)");
+            }
+        }
     }
 }
