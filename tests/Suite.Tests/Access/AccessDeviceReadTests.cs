@@ -50,9 +50,10 @@ namespace Suite.Tests.Access
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
-            int n = new Random().Next(100000, 999999);
-            var p = new Dictionary<string, object> { ["@n"] = n, ["@key"] = "K" + n };
-            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName, ActivationKey) VALUES (@n, 'mm', @key)", p);
+            // wAddDevice's Add, then its activation (UpdateDeviceActivationInfo with the key and serial number).
+            long n = AppLib.Data.Function.InsertDevice_WithDeviceGroup("10.0.0.8", "", 4370, "", "0", "mm" + Guid.NewGuid().ToString("N").Substring(0, 6), 0, "0", "", 1, "", 0);
+            var p = new Dictionary<string, object> { ["@n"] = n };
+            Assert.True(clsFuncs.UpdateDeviceActivationInfo((int)n, "K" + n, "SNmm" + n));
             try
             {
                 using (DataTable dt = clsFuncs.GetSMSTerminalList())

@@ -32,7 +32,7 @@ namespace Suite.Tests.Access
             try
             {
                 Assert.True(clsSQL.Access_CreateTimeZone(timeSet.ToString()));
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@id, @id)", P("@id", name)));
+                Assert.True(clsSQL.User_InsertUserInfo(name, name, "", 0, true, "0", ""));
                 Assert.True(clsSQL.Access_CreateAccessGroup_User(group.ToString(), "", name));
 
                 // "AccessGroup" (pnlAccess.cs:110-140)
@@ -74,11 +74,10 @@ namespace Suite.Tests.Access
         {
             UseDatabase();
             string name = "DP" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            clsCommon.SQLUpdateCommand("INSERT INTO doorgroup (Name) VALUES (@n)", P("@n", name));
-            string top = clsCommon.SQLGetSingleRecord("SELECT DoorGroupID FROM doorgroup WHERE Name = @n", P("@n", name));
-            clsCommon.SQLUpdateCommand("INSERT INTO doorgroup (Name, ParentID) VALUES (@n, @p)", new Dictionary<string, object> { ["@n"] = name + "S", ["@p"] = top });
-            string sub = clsCommon.SQLGetSingleRecord("SELECT DoorGroupID FROM doorgroup WHERE Name = @n", P("@n", name + "S"));
-            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DoorGroupID) VALUES (@n, @g)", new Dictionary<string, object> { ["@n"] = name, ["@g"] = sub });
+            // DoorManagement's adds: a door group at the top, one under it, then a door in that one.
+            long top = clsFuncs.InsertNewDoorGroup(name, "0", 0);
+            long sub = clsFuncs.InsertNewDoorGroup(name + "S", top.ToString(), 1);
+            Assert.True(clsFuncs.InsertNewDoor(name, sub, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792082)) > 0);
             try
             {
                 // TreeViewDevice.GenerateTreeView (TreeViewDevice.cs:80-125)

@@ -24,24 +24,29 @@ namespace Suite.Tests.Access
         [Fact]
         public void RemovedDoorLeavesTheVerifyType()
         {
-            int n = new Random().Next(100000, 999999);
-            var p = UseDatabase(n);
-            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorID, DoorName, VerifyID) VALUES (@door, 'vd', @verify)", p);
+            UseDatabase(0);
+            string name = "vd" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            // DoorManagement's new door and AccessManagement's new verify type, then pnlVerify.saveDoor's tick of the door (pnlVerify.xaml.cs:898).
+            long door = clsFuncs.InsertNewDoor(name, 0, "");
+            int verify = clsSQL.Access_CreateVerify(name);
+            Assert.True(clsSQL.Access_Verify_UpdateDoor(verify.ToString(), door.ToString()));
             try
             {
                 // pnlVerify.saveDoor (pnlVerify.xaml.cs:879-925): the door's present verify type, then its removal.
                 using (DataTable this_Verify = clsSQL.Access_VerifyType())
                 {
-                    DataRow[] rowOld = this_Verify.Select("DoorID = '" + n + "'");
-                    Assert.Equal(n, Convert.ToInt32(rowOld[0]["VerifyID"]));
+                    DataRow[] rowOld = this_Verify.Select("DoorID = '" + door + "'");
+                    Assert.Equal(verify, Convert.ToInt32(rowOld[0]["VerifyID"]));
                 }
-                Assert.True(clsSQL.Access_RemoveVerifyType_Door(n.ToString()));
-                using (DataTable dt = clsSQL.Access_GetVerifyType_Door(n.ToString()))
+                Assert.Single(clsSQL.Access_GetVerifyType_Door(verify.ToString()).Rows);
+                Assert.True(clsSQL.Access_RemoveVerifyType_Door(door.ToString()));
+                using (DataTable dt = clsSQL.Access_GetVerifyType_Door(verify.ToString()))
                     Assert.Equal(0, dt.Rows.Count);
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", new Dictionary<string, object> { ["@door"] = door });
+                clsSQL.Access_RemoveVerifyType(verify.ToString());
             }
         }
 
@@ -50,10 +55,13 @@ namespace Suite.Tests.Access
         {
             UseDatabase(0);
             string name = "ST" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            clsCommon.SQLUpdateCommand("INSERT INTO timezone (Name, TimeSpans) VALUES (@n, '08001700')", new Dictionary<string, object> { ["@n"] = name });
-            string id = clsCommon.SQLGetSingleRecord("SELECT TimeZoneID FROM timezone WHERE Name = @n", new Dictionary<string, object> { ["@n"] = name });
+            // AccessManagement's new time set with its time zones, then pnlTZ's Apply of the first zone's times.
+            int timeSet = clsSQL.Access_CreateTimeSet(name);
+            Assert.True(clsSQL.Access_CreateTimeZone(timeSet.ToString()));
+            string id = clsCommon.SQLGetSingleRecord("SELECT Zone1 FROM timeset WHERE TimeSetID = @id", new Dictionary<string, object> { ["@id"] = timeSet });
             try
             {
+                Assert.True(clsSQL.Access_TimeZone_UpdateTimeZone_ByTZIndex(id, "08001700"));
                 // winTransferSingleTimeSet.xaml.cs:347-351 (and :599-603)
                 DataRow row = clsSQL.Access_GetTimeZone_ByTZIndex(id).Rows[0];
                 Assert.Equal("08001700", row["TimeZone"].ToString());
@@ -61,7 +69,8 @@ namespace Suite.Tests.Access
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = @n", new Dictionary<string, object> { ["@n"] = name });
+                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = @n", new Dictionary<string, object> { ["@n"] = "TS" + timeSet });
+                clsSQL.Access_RemoveTimeSet(timeSet.ToString());
             }
         }
 

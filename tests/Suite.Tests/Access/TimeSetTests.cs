@@ -131,7 +131,7 @@ namespace Suite.Tests.Access
             int group = clsSQL.Access_CreateAccessGroup(name, userGroup);
             long door = clsFuncs.InsertNewDoor(name, 0, "1");
             var p = new Dictionary<string, object> { ["@user"] = name, ["@door"] = door, ["@group"] = group };
-            clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@user, @user)", p);
+            Assert.True(clsSQL.User_InsertUserInfo(name, name, "", 0, true, "0", ""));
             try
             {
                 DataRow doorRow = clsSQL.Access_GetAccessGroup_DoorSelection(group.ToString()).Select("DoorID = " + door)[0];
@@ -165,24 +165,24 @@ namespace Suite.Tests.Access
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
-            var p = new Dictionary<string, object> { ["@id"] = 1210001 };
-            clsCommon.SQLUpdateCommand("INSERT INTO timeset (TimeSetID, Name) VALUES (@id, 'TS1210001')", p);
+            // AccessManagement.CreateTimeSet.
+            string id = clsSQL.Access_CreateTimeSet("TS1210001").ToString();
             try
             {
-                Assert.True(clsSQL.Access_CreateTimeZone("1210001"));
+                Assert.True(clsSQL.Access_CreateTimeZone(id));
                 // pnlTime's rows from Monday: row d is weekday (1 + d) % 7, typed as that weekday's hour ("01:00" Monday .. "00:00" Sunday).
                 string[] rows = Enumerable.Range(0, 7).Select(d => clsFuncs.Convert_ProperTimezone(((1 + d) % 7).ToString("00") + ":00") + "2300").ToArray();
                 // InsertTimeZoneIntoTimeSet's Monday case: the Sat box, then the Sun box .. the Fri box.
-                Assert.True(clsSQL.Access_TimeSet_UpdateTimeZone_1("1210001", rows[6] + string.Concat(rows.Take(6))));
+                Assert.True(clsSQL.Access_TimeSet_UpdateTimeZone_1(id, rows[6] + string.Concat(rows.Take(6))));
 
-                string stored = clsSQL.Access_GetTimeZone_ByTimeSetID("1210001").Rows[0]["TimeZone"].ToString();
+                string stored = clsSQL.Access_GetTimeZone_ByTimeSetID(id).Rows[0]["TimeZone"].ToString();
                 int[] offsets = clsFuncs.TimeZone_GetTimeZoneDayOfWeek(DayOfWeek.Monday);
                 Assert.Equal("01:00 02:00 03:00 04:00 05:00 06:00 00:00", string.Join(" ", Enumerable.Range(0, 7).Select(d => clsFuncs.Convert_ProperTimeDisplay(stored.Substring(offsets[d * 2], 4)))));
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = 'TS1210001'", p);
-                clsCommon.SQLUpdateCommand("DELETE FROM timeset WHERE TimeSetID = @id", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = @name", new Dictionary<string, object> { ["@name"] = "TS" + id });
+                clsSQL.Access_RemoveTimeSet(id);
             }
         }
 
@@ -194,7 +194,7 @@ namespace Suite.Tests.Access
             int first = clsSQL.Access_CreateAccessGroup("G1210002", clsSQL.Access_GetUserGroup());
             int second = clsSQL.Access_CreateAccessGroup("G1210003", clsSQL.Access_GetUserGroup());
             var p = new Dictionary<string, object> { ["@user"] = "1210002" };
-            clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@user, @user)", p);
+            Assert.True(clsSQL.User_InsertUserInfo("1210002", "1210002", "", 0, true, "0", ""));
             try
             {
                 // pnlAccessDetail's Apply in the first group, then in the second.
@@ -219,19 +219,18 @@ namespace Suite.Tests.Access
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
-            var p = new Dictionary<string, object> { ["@id"] = 981001 };
-            clsCommon.SQLUpdateCommand("INSERT INTO timeset (TimeSetID, Name) VALUES (@id, 'TS981001')", p);
+            string id = clsSQL.Access_CreateTimeSet("TS981001").ToString();
             try
             {
                 // AccessManagement.CreateTimeSet, then AddNewAccess's door time zone nodes (RemoveAccess takes three away).
-                Assert.True(clsSQL.Access_CreateTimeZone("981001"));
-                using (DataTable dt = clsSQL.Access_GetTimeZone_ByTimeSetID("981001"))
-                    Assert.Equal("TZ1 TZ2 TZ3", string.Join(" ", dt.Rows.Cast<DataRow>().Select(r => r["TMZ_Day"] + (r["intTS_ID"].ToString() == "981001" ? "" : "?"))));
+                Assert.True(clsSQL.Access_CreateTimeZone(id));
+                using (DataTable dt = clsSQL.Access_GetTimeZone_ByTimeSetID(id))
+                    Assert.Equal("TZ1 TZ2 TZ3", string.Join(" ", dt.Rows.Cast<DataRow>().Select(r => r["TMZ_Day"] + (r["intTS_ID"].ToString() == id ? "" : "?"))));
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = 'TS981001'", p);
-                clsCommon.SQLUpdateCommand("DELETE FROM timeset WHERE TimeSetID = @id", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = @name", new Dictionary<string, object> { ["@name"] = "TS" + id });
+                clsSQL.Access_RemoveTimeSet(id);
             }
         }
 
@@ -240,19 +239,19 @@ namespace Suite.Tests.Access
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
-            var p = new Dictionary<string, object> { ["@id"] = 981002 };
-            clsCommon.SQLUpdateCommand("INSERT INTO timeset (TimeSetID, Name) VALUES (@id, 'TS981002')", p);
+            string id = clsSQL.Access_CreateTimeSet("TS981002").ToString();
             try
             {
-                Assert.True(clsSQL.Access_CreateTimeZone("981002"));
+                Assert.True(clsSQL.Access_CreateTimeZone(id));
+                Assert.Equal(3, clsSQL.Access_GetTimeZone_WithoutHolidayTZ().Select("Name = 'TS" + id + "'").Length);
                 // AccessManagement.RemoveAccess, then GenerateTimeZoneItems on the next load.
-                Assert.True(clsSQL.Access_RemoveTimeSet("981002"));
-                Assert.Empty(clsSQL.Access_GetTimeZone_WithoutHolidayTZ().Select("Name = 'TS981002'"));
+                Assert.True(clsSQL.Access_RemoveTimeSet(id));
+                Assert.Empty(clsSQL.Access_GetTimeZone_WithoutHolidayTZ().Select("Name = 'TS" + id + "'"));
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = 'TS981002'", p);
-                clsCommon.SQLUpdateCommand("DELETE FROM timeset WHERE TimeSetID = @id", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = @name", new Dictionary<string, object> { ["@name"] = "TS" + id });
+                clsSQL.Access_RemoveTimeSet(id);
             }
         }
 

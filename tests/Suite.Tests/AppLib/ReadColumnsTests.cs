@@ -88,15 +88,15 @@ namespace Suite.Tests.AppLibTests
             Assert.NotNull(System.ComponentModel.TypeDescriptor.GetProperties(typeof(AppLib.model.Schedule)).Find(AppLib.model.ScheduleStore.COL_SCHEDULE, true));
             // pnlUser's leave type picker returns the leave type's ID (its value member iLeaveTypeCode).
             string name = "sweep" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            clsCommon.SQLUpdateCommand("INSERT INTO leavetype (Name) VALUES (@n)", new Dictionary<string, object> { ["@n"] = name });
+            // pnlLeaveType's Add.
+            long id = clsSQL.LeaveType_Create(name, "");
             try
             {
-                int id = clsCommon.ToInt(clsCommon.SQLDataTable("SELECT LeaveTypeID FROM leavetype WHERE Name = @n", new Dictionary<string, object> { ["@n"] = name }).Rows[0][0]);
                 Assert.Equal(id, clsFuncs.List_GetAllLeaveType().Single(l => l.sLeaveTypeName == name).iLeaveTypeCode);
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM leavetype WHERE Name = @n", new Dictionary<string, object> { ["@n"] = name });
+                clsSQL.LeaveType_Remove(id.ToString());
             }
         }
     }

@@ -18,13 +18,12 @@ namespace Suite.Tests.AppLibTests
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
-            string role = clsCommon.SQLGetSingleRecord("SELECT COALESCE(MAX(SystemRoleID), 0) + 1 FROM systemrole");
             string name = "R" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            // Role.xaml.cs's save of a role with department 5 and no door group, then wSystem_Account's of a user in it.
+            string role = clsFuncs.InsertSystemUserRoles(name, "", "5", "", 2).ToString();
             try
             {
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO systemrole (SystemRoleID, RoleName, Departments, DoorGroups) VALUES (@role, @name, '5', '')", new Dictionary<string, object> { ["@role"] = role, ["@name"] = name }));
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO systemuser (Username, SystemRoleID) VALUES (@name, @role)", new Dictionary<string, object> { ["@name"] = name, ["@role"] = role }));
-                SystemSettings.SystemUserID = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT SystemUserID FROM systemuser WHERE Username = @name", new Dictionary<string, object> { ["@name"] = name }));
+                SystemSettings.SystemUserID = (int)clsFuncs.InsertSystemUser(name, "pw", role, "Y", "");
 
                 Assert.True(clsFuncs.AssignSystemUserRoles());
                 Assert.Equal("5", clsFuncs.Get_UserRoles_FirstDepartment());
@@ -48,16 +47,14 @@ namespace Suite.Tests.AppLibTests
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
-            string role = clsCommon.SQLGetSingleRecord("SELECT COALESCE(MAX(SystemRoleID), 0) + 1 FROM systemrole");
             string name = "R" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            // Role.xaml.cs saves "All" as "-1", then wSystem_Account a user in the role.
+            string role = clsFuncs.InsertSystemUserRoles(name, "", "-1", "-1", 2).ToString();
             Dictionary<string, object> p = new Dictionary<string, object> { ["@role"] = role, ["@name"] = name };
             try
             {
-                // Role.xaml.cs saves "All" as "-1".
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO systemrole (SystemRoleID, RoleName, Departments, DoorGroups) VALUES (@role, @name, '-1', '-1')", p));
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO systemuser (Username, SystemRoleID) VALUES (@name, @role)", p));
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DepartmentID) VALUES (@name, 'N', 5)", p));
-                SystemSettings.SystemUserID = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT SystemUserID FROM systemuser WHERE Username = @name", p));
+                SystemSettings.SystemUserID = (int)clsFuncs.InsertSystemUser(name, "pw", role, "Y", "");
+                Assert.True(clsSQL.User_InsertUserInfo(name, "N", "", 0, true, "5", ""));
 
                 // MainWindow.InitializeModules; then the Users items (MainWindow.8), the tree's add
                 // items (UserManagement) and the department panel's rows (pnlDepartment) take "0" as all.

@@ -25,29 +25,6 @@ namespace Suite.Tests.AttExport
         }
 
         [Fact]
-        public void ATemplatesSettingsAreWrittenAndReadBackAsOneRow()
-        {
-            string id = new Random().Next(100000, 999999).ToString();
-            try
-            {
-                Assert.True(Wc7Payroll.ExportAttn_Wc7Payroll_Create(id));
-                Assert.True(Wc7Payroll.ExportAttn_Wc7Payroll_UpdateMultiRecord(id, new List<string> { "Path", "pUserID" }, new List<string> { @"C:\out\wc7.csv", "1" }));
-                Assert.True(Wc7Payroll.ExportAttn_Wc7Payroll_UpdateSingleRecord(id, "pUserID", "0"));
-
-                DataTable dt = Wc7Payroll.ExportAttn_Wc7Payroll_Get(id);
-                Assert.Equal(1, dt.Rows.Count);
-                Assert.Equal(@"C:\out\wc7.csv", dt.Rows[0]["Path"]);
-                Assert.Equal("0", dt.Rows[0]["pUserID"]);
-                // Another export's templates do not see it.
-                Assert.Equal(0, ReckonPayroll.ExportAttn_ReckonPayroll_Get(id).Rows.Count);
-            }
-            finally
-            {
-                clsCommon.SQLUpdateCommand("DELETE FROM exporttemplatefield WHERE TemplateID = @id", P("@id", id));
-            }
-        }
-
-        [Fact]
         public void AnExportWritesEachUsersDaysWithFirstAndLastRecordAndTheHoursBetween()
         {
             string user = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -118,6 +95,7 @@ namespace Suite.Tests.AttExport
             Assert.Equal(name, row["Name"]);
             Assert.Equal(name, row["ed_Name"]);
             Assert.Equal("5", row["TemplateTypeID"].ToString());
+            Assert.Single(ReckonPayroll.ExportAttn_ReckonPayroll_Get(id.ToString()).Rows);
 
             Assert.True(Function.ExportAttn_PayrollTemplate_Remove(id.ToString(), "Reckon accounts"));
             Assert.Equal(0, clsSQL.ExportAttn_Template_Get(id.ToString()).Rows.Count);

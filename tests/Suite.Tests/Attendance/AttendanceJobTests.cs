@@ -111,14 +111,14 @@ namespace Suite.Tests.Attendance
                 for (int i = 0; i < 5; i++) Assert.True(clsSQL.Planner_Create(user, day.AddDays(i), sche));
                 // The user's roster moves overtime past 2:00 a month (OTOnlyAfterIf not 1) to differential overtime.
                 Assert.True(clsSQL.Roster_Create(user, user, "", 0));
-                Assert.True(clsCommon.SQLUpdateCommand("UPDATE roster SET DiffOTOnlyAfter = '2:00' WHERE RosterID = @u", P("@u", user)));
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DutyGroup) VALUES (@u, @u, @u)", P("@u", user)));
+                Assert.True(clsFuncs.Update_RosterDetails("2:00", "", "DiffOTOnlyAfter", user, "Roster", "DiffOTOnlyAfterChanged"));
+                Assert.True(clsSQL.User_InsertUserInfo(user, user, "", 0, true, "0", user));
                 // The duty batch (winUserDutyBatch) plans the last day as annual leave.
                 DataTable batchUsers = new DataTable();
                 batchUsers.Columns.Add("UserID");
                 new global::Ingress.Attendance.UserDutySetBatch(new global::Ingress.Attendance.UserDutyPlanner { IsLeaveType = true, LeaveType = annual, LeaveHour = "8" }, user, plannedLeave, plannedLeave)
                     .SetData(batchUsers.Rows.Add(user));
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO holiday (Name, StartDate, EndDate) VALUES (@n, @d, @d)", new Dictionary<string, object> { { "@n", user }, { "@d", holiday } }));
+                Assert.True(clsSQL.Holiday_Create(user, holiday, holiday));
                 clsSQL.Attn_Sheet_UpdateSingleRecord(user, leave, "0", "LeaveType", "AL");
                 // The user roster stores its empty leave and day type cells as -1 (the second day stays a workday).
                 clsSQL.Attn_Sheet_UpdateSingleRecord(user, day.AddDays(1), "0", "LeaveType", "-1");
@@ -250,7 +250,7 @@ namespace Suite.Tests.Attendance
             try
             {
                 PlanLeave(user, day, "1140002", "8");
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@u, @u)", P("@u", user)));
+                Assert.True(clsSQL.User_InsertUserInfo(user, user, "", 0, true, "0", ""));
                 clsFuncs.ProcessAutoGeneratev3(user, day, day);
                 Assert.Single(AppLib.Data.Function.Report_GetOnLeaveListing(day, day, user, "0").Tables[0].Rows);
                 // The leave is taken off the day (its planner day back to the schedule alone) and the sheet generated again:
@@ -646,7 +646,7 @@ namespace Suite.Tests.Attendance
                 Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(morning, new[] { "sche_in", "sche_out" }, new[] { "480", "720" }));
                 Assert.True(clsSQL.Schedule_Create(afternoon, "Afternoon", "", 0));
                 Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(afternoon, new[] { "sche_in", "sche_out" }, new[] { "780", "1020" }));
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DutyGroup) VALUES (@u, 'Rose', @r)", new Dictionary<string, object> { { "@u", user }, { "@r", roster } }));
+                Assert.True(clsSQL.User_InsertUserInfo(user, "Rose", "", 0, true, "0", roster));
                 Assert.True(clsSQL.Roster_Calendar_UpdateMultiRecord(roster, day, "s17='" + morning + "', so17='" + afternoon + "'"));
                 foreach (DateTime d in new[] { day, next })
                     foreach (string t in new[] { "08:05", "12:00", "13:20", "17:10" })
@@ -763,7 +763,7 @@ namespace Suite.Tests.Attendance
                 // winDownloadAtt's resume point: the stored record's TransDateTime (and LatestLogTime).
                 DataRow row = clsSQL.AuditData_GetByID(id).Rows[0];
                 Assert.Equal(new DateTime(2031, 10, 2, 7, 45, 0), clsCommon.ToDateTime(row["TransDateTime"].ToString()));
-                Assert.Equal(row["TransDateTime"].ToString(), row["LatestLogTime"].ToString());
+                Assert.Equal(new DateTime(2031, 10, 2, 7, 45, 0), clsCommon.ToDateTime(row["LatestLogTime"].ToString()));
             }
             finally { clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid = @u", P("@u", user)); }
         }
@@ -772,9 +772,9 @@ namespace Suite.Tests.Attendance
         public void TheSheetsPayslipTakesTheDayTypesThatCount()
         {
             Connect();
-            // AttendanceSheet's payslip flags: rows 0 to 3 of the day types, X 1 when the day type counts.
+            // AttendanceSheet's payslip flags: rows 0 to 3 of the day types, X 1 when the day type counts (the schema's four all count).
             DataTable dayTypes = clsSQL.DayType_Get();
-            for (int y = 0; y <= 3; y++) Assert.Equal(dayTypes.Rows[y]["IsCalculate"].ToString(), dayTypes.Rows[y]["X"].ToString());
+            Assert.Equal(new[] { "1", "1", "1", "1" }, Enumerable.Range(0, 4).Select(y => dayTypes.Rows[y]["X"].ToString()));
         }
 
         [Fact]
@@ -784,7 +784,9 @@ namespace Suite.Tests.Attendance
             string user = "Y" + Guid.NewGuid().ToString("N").Substring(0, 8);
             try
             {
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, FirstName, EmployeeID) VALUES (@u, 'Ann Lee', 'Ann', 'E77')", P("@u", user)));
+                // ReadFromFile's import of a new user: the user, then its first name and employee ID.
+                Assert.True(clsSQL.User_InsertUserInfo(user, "Ann Lee", "", 0, true, "0", ""));
+                Assert.True(clsSQL.User_UpdateUserRead(user, true, false, false, true, false, false, "Ann Lee", "Ann", "", "E77", "", "", ""));
                 // winPayrollUS, winPayrollSA and winPayrollHK read the chosen users so.
                 Assert.Equal(new object[] { user, "E77", "Ann Lee", user, "Ann Lee", "Ann", "E77" },
                     Values(clsSQL.User_GetTransferList_New(user).Rows[0], "TransferID", "IDCode", "UserName", "fEnrollNumber", "fName", "sFirstName", "sEmployeeNo"));
@@ -803,7 +805,7 @@ namespace Suite.Tests.Attendance
                 // The user's roster gives 08:00-17:00 every day of December; punches 08:00 and 17:00 on the 5th and the 11th.
                 Assert.True(clsSQL.Schedule_Create(sche, "Day", "", 0));
                 Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "sche_in", "sche_out" }, new[] { "480", "1020" }));
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DutyGroup) VALUES (@u, @u, @u)", P("@u", user)));
+                Assert.True(clsSQL.User_InsertUserInfo(user, user, "", 0, true, "0", user));
                 foreach (DateTime d in clsFuncs.EachDay(start, end)) Assert.True(clsSQL.Roster_Calendar_UpdateMultiRecord(roster, d, "s" + d.Day + "='" + sche + "'"));
                 foreach (string t in new[] { "05 08:00", "05 17:00", "11 08:00", "11 17:00" })
                     Assert.True(clsSQL.AuditData_Create("SN7", user, "1", "2026-12-" + t + ":00", "0", "0", "", "", ""));

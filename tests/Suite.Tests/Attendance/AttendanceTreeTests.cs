@@ -23,8 +23,10 @@ namespace Suite.Tests.Attendance
             Assert.True(clsSQL.Schedule_Create(pc, "PC", "", 3));
             Assert.True(clsSQL.Schedule_Create(id, "Day", "Office", 0));
             Assert.True(clsSQL.Roster_Create(id, "Shift", "", 1));
-            clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, LastName, DutyGroup) VALUES (@user, 'Ann', 'Lee', @id)", p);
-            clsCommon.SQLUpdateCommand("INSERT INTO ts_t_planner (userid, code) VALUES (@user, '01/01/2026')", p);
+            // ReadFromFile's import of the user in the roster (duty group), with the last name; a planned day.
+            Assert.True(clsSQL.User_InsertUserInfo(user, "Ann", "", 0, true, "0", id));
+            Assert.True(clsSQL.User_UpdateUserRead(user, false, true, false, false, false, false, "Ann", "", "Lee", "", "", "", ""));
+            Assert.True(clsSQL.Planner_Create(user, new DateTime(2026, 1, 1), ""));
             try
             {
                 // Window1.xaml.cs:145-155, 186-194, 239-250: each node's ID, name, sID and (empty) expiry.

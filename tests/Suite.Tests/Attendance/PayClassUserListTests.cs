@@ -20,7 +20,7 @@ namespace Suite.Tests.Attendance
             SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
             string user = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
             var p = new Dictionary<string, object> { ["@user"] = user };
-            clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@user, @user)", p);
+            Assert.True(clsSQL.User_InsertUserInfo(user, user, "", 0, true, "0", ""));
             try
             {
                 // pnlPayClass.6's save of its user list, then pnlPayClass.3's read of the class's users.

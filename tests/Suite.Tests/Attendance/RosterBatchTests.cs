@@ -61,7 +61,7 @@ namespace Suite.Tests.Attendance
                 // The day-type captions the start loads (MainWindow.gContent*, SystemSettings.Content*), which the batch's combo lists.
                 SystemSettings.ContentWorkday = "Workday"; SystemSettings.ContentRestday = "Restday"; SystemSettings.ContentOffday = "Offday"; SystemSettings.ContentHoliday = "Holiday";
                 Assert.True(clsSQL.Roster_Create("1050001", "Batch 1050001", "", 1));
-                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DutyGroup) VALUES (@id, 'Ann', @id)", p);
+                Assert.True(clsSQL.User_InsertUserInfo("1050001", "Ann", "", 0, true, "0", "1050001"));
 
                 // SaveData with the day type ticked and Rest day chosen (cboAttendanceDaytype index 2).
                 Assert.True(clsSQL.Roster_Calendar_UpdateMultiRecord("1050001", day, "dt14='Restday'"));

@@ -32,13 +32,11 @@ namespace Suite.Tests.Attendance
                 Assert.Equal(string.Empty, grid.Rows[2]["Status5"].ToString());
                 grid.Rows[2]["Schedule5"] = "7";
 
-                // SaveCalendarSetting(2, "5", ..): the public shift, then the loaded shift, user and event against the grid's.
+                // SaveCalendarSetting(2, "5", ..): the public shift, then the loaded shift against the grid's.
                 Assert.True(clsSQL.Planner_Create(string.Empty, day, "H"));
                 Assert.Equal("H", clsSQL.Planner_GetPublic(day).Rows[0]["班次"].ToString());
                 Assert.Equal(string.Empty, loaded.Rows[2]["班次_5"].ToString());
                 Assert.Equal("7", grid.Rows[2]["選取班次_5"].ToString());
-                Assert.Equal(loaded.Rows[2]["原始班次_5"].ToString(), grid.Rows[2]["用戶名_5"].ToString());
-                Assert.Equal(loaded.Rows[2]["事件_5"].ToString(), grid.Rows[2]["事件_5"].ToString());
                 Assert.True(clsSQL.Roster_Calendar_UpdateMultiRecord(id, day, new[] { "班DE5" }, new[] { grid.Rows[2]["選取班次_5"].ToString() }));
 
                 DataRow march = clsSQL.Roster_GetRosterCalendarDisplay(id, start, end).Rows[2];

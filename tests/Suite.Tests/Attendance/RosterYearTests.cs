@@ -86,11 +86,18 @@ namespace Suite.Tests.Attendance
             UseMariaDb();
             SystemSettings.Calendar = CalendarType.Gregorian;
             string name = "H" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO holiday (Name, StartDate, EndDate) VALUES (@name, @start, @end)",
-                new System.Collections.Generic.Dictionary<string, object> { { "@name", name }, { "@start", new DateTime(2030, 12, 31) }, { "@end", new DateTime(2031, 1, 1) } }));
-            Assert.Contains(Function.Attendance_GetHoliday("2030").Rows.Cast<DataRow>(), r => r["Name"].ToString() == name);
-            Assert.Contains(Function.Attendance_GetHoliday("2031").Rows.Cast<DataRow>(), r => r["Name"].ToString() == name);
-            Assert.DoesNotContain(Function.Attendance_GetHoliday("2029").Rows.Cast<DataRow>(), r => r["Name"].ToString() == name);
+            // The holiday list's save (pnlHolidayList.Lost.cs) of 31 December to 1 January, both typed in the list's year 2030.
+            Assert.True(clsSQL.Holiday_Create(name, clsFuncs.Convert_ToActualDateTime(2030, 12, 31), clsFuncs.Convert_ToActualDateTime(2030, 1, 1)));
+            try
+            {
+                Assert.Contains(Function.Attendance_GetHoliday("2030").Rows.Cast<DataRow>(), r => r["Name"].ToString() == name);
+                Assert.Contains(Function.Attendance_GetHoliday("2031").Rows.Cast<DataRow>(), r => r["Name"].ToString() == name);
+                Assert.DoesNotContain(Function.Attendance_GetHoliday("2029").Rows.Cast<DataRow>(), r => r["Name"].ToString() == name);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM holiday WHERE Name = @name", new System.Collections.Generic.Dictionary<string, object> { { "@name", name } });
+            }
         }
     }
 }

@@ -17,9 +17,10 @@ namespace Suite.Tests.Attendance
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
-            var p = new Dictionary<string, object> { ["@dev"] = new Random().Next(100000, 999999) };
-            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName, IPAddress, Port, SerialNo, Model, ConnectionStatus, Enabled, MachineNo, CommKey, Baudrate) " +
-                "VALUES (@dev, 'tl', '10.0.0.7', 4370, 'SN7', 'iClock', '1', 1, 3, '0', 0)", p);
+            string tl = "tl" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            // wAddDevice's Add (address, port, serial number, machine 3, a terminal), then what the terminal reports: its model and link.
+            var p = new Dictionary<string, object> { ["@dev"] = AppLib.Data.Function.InsertDevice_WithDeviceGroup("10.0.0.7", "", 4370, "SN7", "0", tl, 0, "0", "3", 1, "", 0) };
+            clsCommon.SQLUpdateCommand("UPDATE device SET Model = 'iClock', ConnectionStatus = '1' WHERE DeviceID = @dev", p);
             try
             {
                 using (DataTable dt = clsSQL.Device_GetTransferList())
@@ -28,13 +29,13 @@ namespace Suite.Tests.Attendance
                     DataRow a = dt.Select("id_device = " + p["@dev"])[0];
                     Assert.NotEqual(DeviceType.Wired, a["device_type"].ToString());
                     Assert.Equal("1", a["connection_status"].ToString());
-                    Assert.Equal("10.0.0.7 tl SN7", a["device_ipaddress"] + " " + a["device_name"] + " " + a["device_sn"] + a["device_lastsync_time"]);
+                    Assert.Equal("10.0.0.7 " + tl + " SN7", a["device_ipaddress"] + " " + a["device_name"] + " " + a["device_sn"] + a["device_lastsync_time"]);
 
                     // ImportFromDevice's device list (ImportFromDevice.xaml.cs:187-224).
                     DataRow b = dt.Select("idDevice = " + p["@dev"])[0];
                     Assert.Equal(0, clsCommon.ToInt(b["idDeviceType"].ToString()));
                     Assert.Equal("0|0|1|0", b["idFacePhotoAccEnable"] + "|" + b["isSpecialFun"] + "|" + b["isActive"] + "|" + b["isSerialComm"]);
-                    Assert.Equal("10.0.0.7 tl 4370", b["sIPAddress"] + " " + b["sDeviceName"] + " " + b["sCommPort"] + b["sComportNo"]);
+                    Assert.Equal("10.0.0.7 " + tl + " 4370", b["sIPAddress"] + " " + b["sDeviceName"] + " " + b["sCommPort"] + b["sComportNo"]);
 
                     // winChangeUserID.ProcessData (winChangeUserID.xaml.cs:106-121).
                     DataRow dr = dt.Select("DeviceID = " + p["@dev"])[0];
@@ -43,7 +44,7 @@ namespace Suite.Tests.Attendance
                     Assert.Equal(new[] { 3, 0, 4370, 0, 0, 0, 0 }, new[] { Convert.ToInt32(dr["MachineNo"].ToString()), Convert.ToInt32(dr["CommunicationMode"]),
                         Convert.ToInt32(dr["PortNo"].ToString()), Convert.ToInt32(dr["COMPort"].ToString()), Convert.ToInt32(dr["Baudrate"].ToString()),
                         Convert.ToInt32(dr["PIN"].ToString()), dr["VerifyDefaultID"].ToInt() });
-                    Assert.Equal("tl 10.0.0.7 SN7 iClock 0", dr["DeviceName"] + " " + dr["TCPIPAddress"] + " " + dr["SerialNumber"] + " " + dr["ProductName"] + " " + dr["ControllerType"]);
+                    Assert.Equal(tl + " 10.0.0.7 SN7 iClock 0", dr["DeviceName"] + " " + dr["TCPIPAddress"] + " " + dr["SerialNumber"] + " " + dr["ProductName"] + " " + dr["ControllerType"]);
                 }
             }
             finally

@@ -20,8 +20,8 @@ namespace Suite.Tests.MainWindowStart
         [Fact]
         public void ARemoteOpeningIsReadWithItsDeviceAndDoorAndNotAsAnotherKindOfEvent()
         {
-            Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceName, SerialNo) VALUES ('EventLogTests', 'ELT-1')"));
-            string device = clsCommon.SQLGetSingleRecord("SELECT MAX(DeviceID) FROM device WHERE SerialNo = 'ELT-1'");
+            // wAddDevice's Add of the device; its door comes with the device from the controller, as the sync stores it.
+            string device = AppLib.Data.Function.InsertDevice_WithDeviceGroup("10.0.0.11", "", 4370, "ELT-1", "0", "EventLogTests", 0, "0", "", 1, "", 0).ToString();
             Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DeviceID) VALUES ('ELT door', @device)", new Dictionary<string, object> { ["@device"] = device }));
             Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO eventlog (source, eventtime, deviceid, eventtype) VALUES ('remote', NOW(), @device, '8')", new Dictionary<string, object> { ["@device"] = device }));
             int id = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT MAX(id) FROM eventlog WHERE deviceid = @device", new Dictionary<string, object> { ["@device"] = device }));

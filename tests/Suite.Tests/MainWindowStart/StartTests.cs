@@ -39,8 +39,8 @@ namespace Suite.Tests.MainWindowStart
         public void AnAdministratorMayViewTheUserDeviceAndSystemSettingPagesAndADeviceIsSeen()
         {
             clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username = 'StartTests3'");
-            clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = 35001");
-            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName) VALUES (35001, 'StartTests')");
+            // wAddDevice's Add.
+            long device = AppLib.Data.Function.InsertDevice_WithDeviceGroup("10.35.0.1", "", 4370, "", "0", "StartTests" + System.Guid.NewGuid().ToString("N").Substring(0, 6), 0, "0", "", 1, "", 0);
             Assert.True(clsFuncs.InsertSystemUser("StartTests3", "pw3", "1", "Y", "") > 0);
             int userID = SystemSettings.SystemUserID;
             try
@@ -59,7 +59,7 @@ namespace Suite.Tests.MainWindowStart
             {
                 SystemSettings.SystemUserID = userID;
                 clsCommon.SQLUpdateCommand("DELETE FROM systemuser WHERE Username = 'StartTests3'");
-                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = 35001");
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @id", new System.Collections.Generic.Dictionary<string, object> { ["@id"] = device });
             }
         }
 

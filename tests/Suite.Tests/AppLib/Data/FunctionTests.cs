@@ -68,9 +68,9 @@ namespace Suite.Tests.AppLibTests.Data
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
             string name = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID, Color) VALUES (@name, 0, '#111111')", new Dictionary<string, object> { ["@name"] = name + "P" });
-            int parent = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = @name", new Dictionary<string, object> { ["@name"] = name + "P" }));
-            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID, Color) VALUES (@name, @parent, '#222222')", new Dictionary<string, object> { ["@name"] = name + "C", ["@parent"] = parent });
+            // The department step's save (pnlWDepartment): a top department, then one under it.
+            int parent = clsSQL.Department_Create(name + "P", "0", name + "P");
+            Assert.True(clsSQL.Department_Create(name + "C", parent.ToString(), name + "P") > 0);
 
             var rows = Function.RearrangeDepartmentColor_Get().Select("DepartmentName LIKE '" + name + "*'", "DepartmentName ASC");
 
