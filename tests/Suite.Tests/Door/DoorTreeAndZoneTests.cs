@@ -31,7 +31,8 @@ namespace Suite.Tests.Door
             {
                 Assert.True(clsFuncs.IsDoorAbleToRemove(door.ToString()));
                 Assert.True(clsFuncs.IsDoorAvailableAddDevice(door.ToString()));
-                clsCommon.SQLUpdateCommand("UPDATE door SET DeviceID = 1 WHERE DoorID = @door", p);
+                // DeviceTree.AddDeviceToDoor
+                Assert.True(clsFuncs.AddDeviceToDoor(door.ToString(), "1"));
                 Assert.False(clsFuncs.IsDoorAvailableAddDevice(door.ToString()));
             }
             finally
@@ -64,7 +65,8 @@ namespace Suite.Tests.Door
             long door = clsFuncs.InsertNewDoor(name, 0, "1");
             var p = new Dictionary<string, object> { ["@door"] = door, ["@name"] = name };
             clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceName) VALUES (@name)", p);
-            clsCommon.SQLUpdateCommand("UPDATE door SET DeviceID = (SELECT DeviceID FROM device WHERE DeviceName = @name) WHERE DoorID = @door", p);
+            // DeviceTree.AddDeviceToDoor
+            clsFuncs.AddDeviceToDoor(door.ToString(), clsCommon.SQLGetSingleRecord("SELECT DeviceID FROM device WHERE DeviceName = @name", p));
             try
             {
                 // MainWindow.8 case "33" on the device node under its door ("door"): a plain door, so Remove Device is on;
@@ -196,7 +198,9 @@ namespace Suite.Tests.Door
             long door = clsFuncs.InsertNewDoor(name + "d", sub, "1");
             var p = new Dictionary<string, object> { ["@name"] = name, ["@door"] = door, ["@top"] = top, ["@sub"] = sub };
             clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceName, Model) VALUES (@name, 'F18')", p);
-            clsCommon.SQLUpdateCommand("UPDATE door SET DeviceID = (SELECT DeviceID FROM device WHERE DeviceName = @name), LockOpenDuration = '5' WHERE DoorID = @door", p);
+            // DeviceTree.AddDeviceToDoor
+            clsFuncs.AddDeviceToDoor(door.ToString(), clsCommon.SQLGetSingleRecord("SELECT DeviceID FROM device WHERE DeviceName = @name", p));
+            clsCommon.SQLUpdateCommand("UPDATE door SET LockOpenDuration = '5' WHERE DoorID = @door", p);
             try
             {
                 using (DataTable groups = clsFuncs.GetAllDoorGroup(true))
@@ -460,7 +464,8 @@ namespace Suite.Tests.Door
             clsCommon.SQLUpdateCommand("INSERT INTO timeset (Name) VALUES (@name)", p);
             long door = clsFuncs.InsertNewDoor(name + "d", 0, "1");
             p["@door"] = door;
-            clsCommon.SQLUpdateCommand("UPDATE door SET DeviceID = (SELECT DeviceID FROM device WHERE DeviceName = @name) WHERE DoorID = @door", p);
+            // DeviceTree.AddDeviceToDoor
+            clsFuncs.AddDeviceToDoor(door.ToString(), clsCommon.SQLGetSingleRecord("SELECT DeviceID FROM device WHERE DeviceName = @name", p));
             return new[] { door.ToString(), name + "d" };
         }
 

@@ -51,9 +51,10 @@ namespace Suite.Tests.Reports
             var p = new Dictionary<string, object> { ["@t"] = 989061, ["@z"] = 989062 };
             try
             {
-                // zone 989061 of type 1 (its ID is the picked type's), zone 989062 of type 989061
+                // zone 989061 of type 1 (its ID is the picked type's; zone types have no save), then wAddZone's InsertNewZone of 'Lift' of type 989061
                 clsCommon.SQLUpdateCommand("INSERT INTO zonetype (ZoneTypeID, ZoneTypeName) VALUES (@t, 'Lift type'); " +
-                    "INSERT INTO zone (ZoneID, ZoneName, ZoneTypeID) VALUES (@t, 'Lobby', 1), (@z, 'Lift', @t)", p);
+                    "INSERT INTO zone (ZoneID, ZoneName, ZoneTypeID) VALUES (@t, 'Lobby', 1)", p);
+                p["@z"] = clsFuncs.InsertNewZone("Lift", "989061");
                 // pnlReport_Zone's GetZone(): the keys of wZoneZoneType's dictionary
                 DataTable dt = Function.Report_GetZoneListing(clsCommon.GetQueryString(new Dictionary<string, string> { ["989061"] = "Lift type" }), "0", "EN");
                 DataRow row = Assert.Single(dt.Select());
@@ -134,7 +135,8 @@ namespace Suite.Tests.Reports
             {
                 clsSQL.Roster_Create(roster, roster, "Shift A", 1);
                 clsSQL.Roster_Calendar_UpdateSingleRecord(roster, day, "SHIFT_3", "5");
-                clsCommon.SQLUpdateCommand("INSERT INTO remark (Remark) VALUES (@r)", p);
+                // pnlRemark's save of a new row (remark, work code, description)
+                Assert.NotEqual(0, clsSQL.Remark_Create(p["@r"].ToString(), roster, ""));
                 // pnlReport_DutyCalendar binds DataMember "Work", pnlReport_RemarkListing "Remark_DB".
                 Assert.Contains(Function.Report_GetDutyCalendar(day, day, roster, false, "0").Tables["Work"].Rows.Cast<DataRow>(), r => r["Value"].ToString() == "5");
                 Assert.Contains(Function.Report_GetRemarkListing().Tables["Remark_DB"].Rows.Cast<DataRow>(), r => r["Remark"].Equals(p["@r"]));

@@ -31,12 +31,15 @@ namespace Suite.Tests.Reports
         public void PickedUsersAndDepartmentAreStoredAndReadBack()
         {
             AccessLeftoverTests.UseDatabase();
+            string id = "";
             try
             {
-                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES ('973001', 'Ann'), ('973002', 'Bob'); INSERT INTO department (DepartmentID, DepartmentName) VALUES (973001, 'S21 Sales')");
+                // winAddNew's User_AddNewUser (txtUsername) and UserManagement.CreateDepartment (a top one).
+                Assert.True(clsSQL.User_AddNewUser(new AppLib.model.ObjUser { sUserID = "973001", sUsername = "Ann" }, "") && clsSQL.User_AddNewUser(new AppLib.model.ObjUser { sUserID = "973002", sUsername = "Bob" }, ""));
+                id = clsSQL.Department_Create("S21 Sales", clsSQL.const_UserGroup_AllUsers, "S21 Sales").ToString();
                 // wUserDept hands back each ticked row of its list with the list's row[0] (the ID) under GetMultiLanguageDataColumn().
                 string users = string.Join(",", clsSQL.User_GetUser_light().Rows.Cast<DataRow>().Where(r => r[0].ToString().StartsWith("97300")).Select(r => "|" + r[0] + "|"));
-                string dept = string.Join(",", clsSQL.Department_Get().Rows.Cast<DataRow>().Where(r => r[0].ToString() == "973001").Select(r => "|" + r[0] + "|"));
+                string dept = string.Join(",", clsSQL.Department_Get().Rows.Cast<DataRow>().Where(r => r[0].ToString() == id).Select(r => "|" + r[0] + "|"));
                 DataRow stored = Store(new objReportOptions { ReportName = "3", Opt_user = users, Opt_department = dept });
 
                 Assert.Equal("|973001|,|973002|", stored["Opt_user"]);
@@ -45,11 +48,11 @@ namespace Suite.Tests.Reports
                 Assert.Equal(users, Joined(read));
                 DataTable depts = Function.GetDepartmentNameByDepartmentId(stored["Opt_department"].ToString());
                 Assert.Equal("S21 Sales", depts.Rows.Cast<DataRow>().Single()["DepartmentName"]);
-                Assert.Equal("|973001|", Joined(depts));
+                Assert.Equal("|" + id + "|", Joined(depts));
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID IN ('973001', '973002'); DELETE FROM department WHERE DepartmentID = 973001; DELETE FROM reportscheduler WHERE id = 34300");
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID IN ('973001', '973002'); DELETE FROM department WHERE DepartmentID = @id; DELETE FROM reportscheduler WHERE id = 34300", new System.Collections.Generic.Dictionary<string, object> { ["@id"] = id });
             }
         }
 
@@ -77,26 +80,29 @@ namespace Suite.Tests.Reports
         public void PickedDoorsAreStoredAndReadBack()
         {
             AccessLeftoverTests.UseDatabase();
+            long front = 0, back = 0;
             try
             {
-                clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName) VALUES (973001, 'S21 Panel'); INSERT INTO door (DoorID, DoorName, DeviceID) VALUES (973001, 'S21 Front', 973001), (973002, 'S21 Back', 973001)");
+                // DoorManagement's InsertNewDoor at the root (its door type a hidden string; the setup wizard's "1" here).
+                front = clsFuncs.InsertNewDoor("S21 Front", 0, "1");
+                back = clsFuncs.InsertNewDoor("S21 Back", 0, "1");
                 // wReportOptions' dtDoor, to which wDoor's OK adds (id, name, group) rows.
                 DataTable dtDoor = new DataTable { Columns = { "DoorID", "DoorName", "DoorGroup" } };
-                dtDoor.Rows.Add("973001", "S21 Front", "");
-                dtDoor.Rows.Add("973002", "S21 Back", "");
+                dtDoor.Rows.Add(front.ToString(), "S21 Front", "");
+                dtDoor.Rows.Add(back.ToString(), "S21 Back", "");
                 DataRow stored = Store(new objReportOptions { ReportName = "3", Opt_door = clsCommon.GetQueryString(dtDoor) });
 
-                Assert.Equal("973001,973002", stored["Opt_door"]);
+                Assert.Equal(front + "," + back, stored["Opt_door"]);
                 DataTable read = clsFuncs.GetReportSchedulerDetail_Door(stored["Opt_door"].ToString());
                 Assert.Equal("S21 Back,S21 Front", clsCommon.GetQueryString(read, 1));
                 // Picking again on the loaded schedule: wDoor's OK writes its (id, name, group) rows into that table.
                 read.Clear();
-                read.Rows.Add("973002", "S21 Back", "");
-                Assert.Equal("973002", clsCommon.GetQueryString(read));
+                read.Rows.Add(back.ToString(), "S21 Back", "");
+                Assert.Equal(back.ToString(), clsCommon.GetQueryString(read));
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID IN (973001, 973002); DELETE FROM device WHERE DeviceID = 973001; DELETE FROM reportscheduler WHERE id = 34300");
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID IN (@a, @b); DELETE FROM reportscheduler WHERE id = 34300", new System.Collections.Generic.Dictionary<string, object> { ["@a"] = front, ["@b"] = back });
             }
         }
 
@@ -148,19 +154,22 @@ namespace Suite.Tests.Reports
         public void ExportOptionsDepartmentsAreReadBackUnderTheNamesItReads()
         {
             AccessLeftoverTests.UseDatabase();
+            int sales = 0, stores = 0;
             try
             {
-                clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentID, DepartmentName) VALUES (977001, 'S22 Sales'), (977002, 'S22 Stores')");
+                // UserManagement.CreateDepartment (two top ones).
+                sales = clsSQL.Department_Create("S22 Sales", clsSQL.const_UserGroup_AllUsers, "S22 Sales");
+                stores = clsSQL.Department_Create("S22 Stores", clsSQL.const_UserGroup_AllUsers, "S22 Stores");
                 // wExportOptions.GetDepartment: ",'" + Display_ID + "'" per picked row, less its last character.
                 // (LoadDefault reads Dep_FullName by Field<string>: a string column.)
-                DataTable read = Function.GetDepartmentNameByDepartmentId(",'977001','977002");
+                DataTable read = Function.GetDepartmentNameByDepartmentId(",'" + sales + "','" + stores);
 
                 Assert.Equal(new[] { "S22 Sales", "S22 Stores" }, read.Rows.Cast<DataRow>().Select(m => (string)m["Dep_FullName"]));
-                Assert.Equal("977001,977002", string.Join(",", read.Rows.Cast<DataRow>().Select(r => r["Display_ID"])));
+                Assert.Equal(sales + "," + stores, string.Join(",", read.Rows.Cast<DataRow>().Select(r => r["Display_ID"])));
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID IN (977001, 977002)");
+                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID IN (@a, @b)", new System.Collections.Generic.Dictionary<string, object> { ["@a"] = sales, ["@b"] = stores });
             }
         }
     }

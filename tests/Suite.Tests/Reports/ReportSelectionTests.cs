@@ -74,11 +74,11 @@ namespace Suite.Tests.Reports
         {
             ReportSavedOptionsTests.NewSystemUser();
             var p = new Dictionary<string, object> { ["@name"] = "ReportSelectionTests co", ["@user"] = "RST1" };
-            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID) VALUES (@name, 0)", p);
-            p["@co"] = clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = @name", p);
-            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID) VALUES ('ReportSelectionTests dept', @co)", p);
-            p["@dept"] = clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = 'ReportSelectionTests dept'", p);
-            clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DepartmentID) VALUES (@user, 'Ann', @dept)", p);
+            // UserManagement.CreateDepartment (a top one, then one under it); winAddNew's User_AddNewUser and pnlUser.Save_User_Department.
+            p["@co"] = clsSQL.Department_Create("ReportSelectionTests co", clsSQL.const_UserGroup_AllUsers, "ReportSelectionTests co").ToString();
+            p["@dept"] = clsSQL.Department_Create("ReportSelectionTests dept", p["@co"].ToString(), "ReportSelectionTests co" + SystemSettings.DefaultDepartmentDelimiter + "ReportSelectionTests dept").ToString();
+            clsSQL.User_AddNewUser(new AppLib.model.ObjUser { sUserID = "RST1", sUsername = "Ann" }, "");
+            clsSQL.User_UpdateSingleRecord("RST1", "DepartmentID", "", p["@dept"].ToString(), DbType.String);
             try
             {
                 // wUser.LoadDepartmentTreeView: the TABLERELATION of DEPTCODE to PARENTDEPT; a top row (no PARENTDEPT, IsCompany) is a company
@@ -106,12 +106,10 @@ namespace Suite.Tests.Reports
             ReportSavedOptionsTests.NewSystemUser();
             string role = SystemSettings.UserRoleDepartment;
             var p = new Dictionary<string, object> { ["@co"] = "RSL co", ["@other"] = "RSL other" };
-            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID) VALUES (@co, 0), (@other, 0)", p);
-            string co = clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = @co", p);
-            string other = clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = @other", p);
-            p["@parent"] = co;
-            clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentName, ParentID) VALUES ('RSL dept', @parent)", p);
-            string dept = clsCommon.SQLGetSingleRecord("SELECT DepartmentID FROM department WHERE DepartmentName = 'RSL dept'", p);
+            // UserManagement.CreateDepartment: two top ones, then one under the first.
+            string co = clsSQL.Department_Create("RSL co", clsSQL.const_UserGroup_AllUsers, "RSL co").ToString();
+            string other = clsSQL.Department_Create("RSL other", clsSQL.const_UserGroup_AllUsers, "RSL other").ToString();
+            string dept = clsSQL.Department_Create("RSL dept", co, "RSL co" + SystemSettings.DefaultDepartmentDelimiter + "RSL dept").ToString();
             try
             {
                 // wUser.LoadDepartmentTreeView's branch for a role that lists departments, then AddCompanyDepartments.
@@ -135,11 +133,11 @@ namespace Suite.Tests.Reports
         {
             ReportSavedOptionsTests.NewSystemUser();
             var p = new Dictionary<string, object> { ["@name"] = "ReportSelectionTests group" };
-            clsCommon.SQLUpdateCommand("INSERT INTO doorgroup (Name, ParentID) VALUES (@name, 0)", p);
-            p["@top"] = clsCommon.SQLGetSingleRecord("SELECT DoorGroupID FROM doorgroup WHERE Name = @name", p);
-            clsCommon.SQLUpdateCommand("INSERT INTO doorgroup (Name, ParentID) VALUES ('ReportSelectionTests sub', @top)", p);
-            p["@sub"] = clsCommon.SQLGetSingleRecord("SELECT DoorGroupID FROM doorgroup WHERE Name = 'ReportSelectionTests sub'", p);
-            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DoorGroupID) VALUES ('ReportSelectionTests in', @sub), ('ReportSelectionTests out', 0)", p);
+            // DoorManagement's InsertNewDoorGroup (at the root, then under it) and InsertNewDoor (its door type a hidden string; the setup wizard's "1" here).
+            p["@top"] = clsFuncs.InsertNewDoorGroup("ReportSelectionTests group", "0", 0);
+            p["@sub"] = clsFuncs.InsertNewDoorGroup("ReportSelectionTests sub", p["@top"].ToString(), 1);
+            clsFuncs.InsertNewDoor("ReportSelectionTests in", (long)p["@sub"], "1");
+            clsFuncs.InsertNewDoor("ReportSelectionTests out", 0, "1");
             try
             {
                 // wDoor.LoadDefaultCreateDoorGroupNode: the relation of Door_Group_LEVEL_ID to DOOR_GROUP_PARENTID, doors by DOOR_GROUP

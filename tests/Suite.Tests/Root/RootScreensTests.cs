@@ -66,10 +66,15 @@ namespace Suite.Tests.Root
         public void ADepartmentSliceOfTheUserChartListsThatDepartmentsUsers()
         {
             UseDatabase();
+            var p = new System.Collections.Generic.Dictionary<string, object>();
             try
             {
-                clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentID, DepartmentName) VALUES (994001, 'S25 Sales'), (994002, 'S25 HR')");
-                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DepartmentID, Enabled) VALUES ('994001', 'A', 994001, 1), ('994002', 'B', 994001, 0), ('994003', 'C', 994002, 1)");
+                // UserManagement.CreateDepartment (two top ones); the import's User_InsertUserInfo (Elranor ReadFromUSB: name, its enabled flag, the department). The face comes from a terminal.
+                p["@a"] = clsSQL.Department_Create("S25 Sales", clsSQL.const_UserGroup_AllUsers, "S25 Sales");
+                p["@b"] = clsSQL.Department_Create("S25 HR", clsSQL.const_UserGroup_AllUsers, "S25 HR");
+                clsSQL.User_InsertUserInfo("994001", "A", "", 0, true, p["@a"].ToString(), "");
+                clsSQL.User_InsertUserInfo("994002", "B", "", 0, false, p["@a"].ToString(), "");
+                clsSQL.User_InsertUserInfo("994003", "C", "", 0, true, p["@b"].ToString(), "");
                 clsCommon.SQLUpdateCommand("INSERT INTO userface (UserID, Template) VALUES ('994003', 'x')");
                 // wTotalUserChart's click on the "S25 Sales" slice: new wChartDetails(1, "S25 Sales", title, TotalFaceUsers); its Load_Data's choice.
                 ChartSeriesTitle series = ChartSeriesTitle.TotalFaceUsers;
@@ -80,7 +85,7 @@ namespace Suite.Tests.Root
             {
                 clsCommon.SQLUpdateCommand("DELETE FROM userface WHERE UserID = '994003'");
                 clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID IN ('994001', '994002', '994003')");
-                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID IN (994001, 994002)");
+                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID IN (@a, @b)", p);
             }
         }
     }

@@ -108,17 +108,21 @@ namespace Suite.Tests.User
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
+            int top = 0, sales = 0, support = 0, desk = 0;
             try
             {
-                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentID, DepartmentName, ParentID) VALUES " +
-                    "(1220001, 's37 Top', 0), (1220002, 's37 Sales', 1220001), (1220003, 's37 Support', 1220001), (1220004, 's37 Desk', 1220003)"));
+                // UserManagement.CreateDepartment: a top department, then sub-departments under the selected one with its path.
+                top = clsSQL.Department_Create("s37 Top", clsSQL.const_UserGroup_AllUsers, "s37 Top");
+                sales = clsSQL.Department_Create("s37 Sales", top.ToString(), "s37 Top" + SystemSettings.DefaultDepartmentDelimiter + "s37 Sales");
+                support = clsSQL.Department_Create("s37 Support", top.ToString(), "s37 Top" + SystemSettings.DefaultDepartmentDelimiter + "s37 Support");
+                desk = clsSQL.Department_Create("s37 Desk", support.ToString(), "s37 Top/s37 Support" + SystemSettings.DefaultDepartmentDelimiter + "s37 Desk");
                 // UserManagement.UpdateDepartmentName checks the renamed department (MainWindow.sGroup_Default) before Department_Update
-                Assert.True(clsSQL.Department_CheckDepartmentExisted_SameLevel("s37 Sales", "1220003"));
-                Assert.False(clsSQL.Department_CheckDepartmentExisted_SameLevel("s37 Desk", "1220003"));
+                Assert.True(clsSQL.Department_CheckDepartmentExisted_SameLevel("s37 Sales", support.ToString()));
+                Assert.False(clsSQL.Department_CheckDepartmentExisted_SameLevel("s37 Desk", support.ToString()));
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID BETWEEN 1220001 AND 1220004");
+                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID IN (@a, @b, @c, @d)", new Dictionary<string, object> { ["@a"] = top, ["@b"] = sales, ["@c"] = support, ["@d"] = desk });
             }
         }
     }

@@ -209,7 +209,9 @@ namespace Suite.Tests.User
             Dictionary<string, object> p = new Dictionary<string, object> { ["@u"] = user };
             try
             {
-                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, ExpiryDate) VALUES (@u, 'Ann', '2030-01-02')", p);
+                // winAddNew's User_AddNewUser; pnlUser's expiry date save (pnlUser.12).
+                Assert.True(clsSQL.User_AddNewUser(new AppLib.model.ObjUser { sUserID = user, sUsername = "Ann" }, ""));
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "sExpiryDate", "dtExpiryDate", new DateTime(2030, 1, 2).ToString("yyyy-MM-dd"), DbType.String));
                 // pnlUser.saveUserVerificationType, then winUploadUser's and winMultipleChange's reads.
                 Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "iUserVerifyType", "iUserVerifyTypeNew", "3", DbType.String));
                 Assert.Equal("3", AppLib.Data.Function.User_GetUserInfo_UserList("'" + user + "'").Rows[0]["UserVerifyType"].ToString());
@@ -230,7 +232,8 @@ namespace Suite.Tests.User
             Dictionary<string, object> p = new Dictionary<string, object> { ["@s"] = sche };
             try
             {
-                clsCommon.SQLUpdateCommand("INSERT INTO schedule (ScheduleID, ScheduleName) VALUES (@s, 'Day')", p);
+                // frmNewSchedule's Schedule_Create of a weekly schedule (type 0).
+                Assert.True(clsSQL.Schedule_Create(sche, "Day", "", 0));
                 Assert.True(clsSQL.Schedule_Weekday_UpdateMultiRecord(sche, "1", new[] { "MIN_IN", "MIN_OUT" }, new[] { "08:00", "17:00" }));
                 // pnlUser.PopulateTimeAttendanceComboBox
                 DataRow row = clsSQL.Schedule_Get().Select("ScheduleID = '" + sche + "'")[0];

@@ -124,11 +124,14 @@ namespace Suite.Tests.User
             try
             {
                 clsCommon.SQLUpdateCommand("INSERT INTO roster (RosterID, RosterName) VALUES (@r, 'PanelRoster')", P("@r", roster));
-                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, CardNo, Password, IsSuspended, Privilege, DutyGroup) VALUES (@u, 'Ann', '77', 'pw', 1, 2, @r)", new Dictionary<string, object> { ["@u"] = user, ["@r"] = roster });
+                // AccessManagement's CreateDefaultTimeSet; winAddNew.AddUser's User_AddNewUser, Access_CreateAccessGroup_User and
+                // User_AddNewUserInfo (card, password, privilege, duty group); pnlUser.saveIsSuspended. The template comes from a terminal.
+                group = clsSQL.Access_CreateAccessGroup("PanelGroup", clsSQL.Access_GetUserGroup());
+                Assert.True(clsSQL.User_AddNewUser(new ObjUser { sUserID = user, sUsername = "Ann" }, ""));
+                Assert.True(clsSQL.Access_CreateAccessGroup_User(group.ToString(), "", user));
+                Assert.True(Function.User_AddNewUserInfo(new ObjUserInfo { sUserID = user, sPassword = "pw", sCardNo = "77", isEnabled = true, iPrivilege = 2 }, "", group.ToString(), roster, ""));
+                Assert.True(clsSQL.User_UpdateSuspendedDate(user, false, DateTime.Today));
                 clsCommon.SQLUpdateCommand("INSERT INTO usertemplate (UserID, FingerIndex, Template, Version) VALUES (@u, 1, 'x', 9)", P("@u", user));
-                clsCommon.SQLUpdateCommand("INSERT INTO accessgroup (Name) VALUES ('PanelGroup')");
-                group = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT MAX(AccessGroupID) FROM accessgroup"));
-                clsCommon.SQLUpdateCommand("INSERT INTO accessgroup_user (AccessGroupID, UserID) VALUES (@g, @u)", new Dictionary<string, object> { ["@g"] = group, ["@u"] = user });
 
                 using (DataTable allAccessGroup = clsSQL.Access_All_Get_IDName())
                 using (DataTable allRoster = clsSQL.Roster_All_Get_IDName())
@@ -150,7 +153,7 @@ namespace Suite.Tests.User
             }
             finally
             {
-                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", P("@u", user));
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u; DELETE FROM userinfo WHERE UserID = @u", P("@u", user));
                 clsCommon.SQLUpdateCommand("DELETE FROM usertemplate WHERE UserID = @u", P("@u", user));
                 clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE UserID = @u", P("@u", user));
                 clsCommon.SQLUpdateCommand("DELETE FROM accessgroup WHERE AccessGroupID = @g", P("@g", group));
@@ -243,10 +246,11 @@ namespace Suite.Tests.User
                 Assert.True(clsSQL.User_CheckFPFingerIndexExisted(user, 6, true));
                 Assert.True(clsSQL.User_UpdateFPTemplate(user, 6, "TPL2", 4, 1, ""));
 
-                Assert.Equal("4455", clsCommon.SQLGetSingleRecord("SELECT CardNo FROM users WHERE UserID = @u", P("@u", user)));
+                // pnlUser's load (cardNo) and winExportUser's version-10 templates (FP_Template).
+                Assert.Equal("4455", clsFuncs.GetSingleUserInformation(user).Rows[0]["cardNo"]);
                 DataRow row = clsSQL.User_GetBioMetric_UserList(user).Rows[0];
                 Assert.Equal(1, clsCommon.ToInt(row["FingerCount"]));
-                Assert.Equal("TPL2", clsCommon.SQLGetSingleRecord("SELECT Template FROM usertemplate WHERE UserID = @u AND FingerIndex = 6", P("@u", user)));
+                Assert.Equal("TPL2", clsSQL.User_GetFPTemplate(user, true).Select("FingerIndex = 6")[0]["FP_Template"]);
             }
             finally
             {
@@ -315,7 +319,9 @@ namespace Suite.Tests.User
             Dictionary<string, object> p = new Dictionary<string, object> { ["@u"] = user, ["@t"] = typeNo, ["@title"] = "T" + typeNo };
             try
             {
-                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, IssueDate) VALUES (@u, 'Ann', '2024-05-06')", p);
+                // winAddNew's User_AddNewUser; pnlUser's issue date save (pnlUser.12).
+                Assert.True(clsSQL.User_AddNewUser(new ObjUser { sUserID = user, sUsername = "Ann" }, ""));
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "sIssueDate", "dtIssueDate", new DateTime(2024, 5, 6).ToString("yyyy-MM-dd"), DbType.Date));
                 clsCommon.SQLUpdateCommand("DELETE FROM userdefinedfield WHERE XTypeNo = @t", p);
                 clsCommon.SQLUpdateCommand("INSERT INTO userdefinedfield (XTypeNo, XTitle, XType, Alias) VALUES (@t, @title, '0', 'Shoe Size')", p);
                 Assert.True(clsSQL.User_UpdateSingleRecord(user, "CustomText" + typeNo, "'", "42", DbType.String));
@@ -421,7 +427,8 @@ namespace Suite.Tests.User
             string user = new Random().Next(900000, 999999).ToString();
             try
             {
-                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, FirstName, LastName) VALUES (@u, 'Ann Lee', 'Ann', 'Lee')", P("@u", user));
+                // winAddNew.AddUser: txtUsername, txtName and txtLName.
+                Assert.True(clsSQL.User_AddNewUser(new ObjUser { sUserID = user, sUsername = "Ann Lee", sFirstName = "Ann", sLastName = "Lee" }, ""));
                 using (DataTable fullNames = clsSQL.User_GetFullName())
                 {
                     Assert.Equal("Ann Lee", fullNames.Select(SystemSettings.UserIDNumber_Name + "='" + user + "'")[0]["FULL_NAME"]);

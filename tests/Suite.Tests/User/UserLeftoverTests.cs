@@ -86,7 +86,8 @@ namespace Suite.Tests.User
             string door = clsCommon.SQLGetSingleRecord("SELECT DoorID FROM door WHERE DoorName = @id", P("@id", name));
             try
             {
-                clsCommon.SQLUpdateCommand("UPDATE accessgroup SET TimeSetID = @set WHERE AccessGroupID = @id", new Dictionary<string, object> { ["@set"] = timeSet, ["@id"] = group });
+                // pnlAccessDetail's save (written here; no first-commit screen sets a group's time set): name, cboTimeSet, ticked doors.
+                Assert.True(clsSQL.Access_UpdateAccessGroup(group.ToString(), name, timeSet.ToString()));
                 Assert.True(clsSQL.Access_UpdateAccessGroup_Door(group.ToString(), new[] { door }));
                 // pnlUser.PopulateGridDoor (pnlUser.13.xaml.cs:77-94)
                 System.Data.DataRow row = clsSQL.User_GetAllAccessInfo(group.ToString()).Rows[0];
