@@ -199,7 +199,8 @@ namespace AppLib.lib
                 " LastUpdateUser AS LastUpdateBy, TemplateID AS RowID, TemplateName AS ExportName, LastUpdateTime AS InsertDateTime, LastUpdateUser AS dateDMY," +
                 " LastUpdateUser AS UserName, TemplateType AS LocationName, TemplateName AS Template_Name, LastUpdateTime AS UpdDateTime, LastUpdateUser AS UpdSBU," +
                 " TemplateType AS TargetID_Ext, LastUpdateUser AS CalendarType, TemplateType AS AppModuleID, TemplateID AS ModuleID, TemplateName AS attn_template_name," +
-                " LastUpdateTime AS last_update_date, LastUpdateUser AS last_update_id, TemplateType AS directory, TemplateName AS filename FROM exporttemplate";
+                " LastUpdateTime AS last_update_date, LastUpdateUser AS last_update_id, TemplateType AS directory, TemplateName AS filename, LastUpdateTime AS UpdateDate," +
+                " LastUpdateUser AS UpdateUser, TemplateType AS TargetType FROM exporttemplate";
             if (string.IsNullOrWhiteSpace(templateID))
                 return clsCommon.SQLDataTable(select + " ORDER BY TemplateID");
             return clsCommon.SQLDataTable(select + " WHERE TemplateID = @id", P("@id", clsCommon.ToLong(templateID)));

@@ -288,10 +288,13 @@ namespace AppLib.lib
 
         #region Job costing and further user reads
 
-        /// <summary>The user's punches of a day, for choosing the job of each.</summary>
+        /// <summary>
+        /// The user's punches of a day, for choosing the job of each: the punch's device (DeviceID,
+        /// DeviceName, MachineNo), its time of day as Clocking and its memo as Remark.
+        /// </summary>
         public static DataTable JobList_Get(string userID, DateTime day)
         {
-            return clsCommon.SQLDataTable("SELECT a.*, v.DeviceName AS sDeviceName FROM auditdata a LEFT JOIN device v ON v.SerialNo = a.serialno " +
+            return clsCommon.SQLDataTable("SELECT a.*, v.DeviceID, v.DeviceName, v.MachineNo, DATE_FORMAT(a.checktime, '%H:%i') AS Clocking, a.memo AS Remark FROM auditdata a LEFT JOIN device v ON v.SerialNo = a.serialno " +
                 "WHERE a.userid = @userid AND a.checktime >= @from AND a.checktime < @to ORDER BY a.checktime",
                 P("@userid", userID, "@from", day.Date, "@to", day.Date.AddDays(1)));
         }

@@ -911,6 +911,49 @@ namespace Suite.Tests.Attendance
             }
         }
 
+        [Fact]
+        public void TheJobListShowsEachPunchsDeviceClockingAndRemark()
+        {
+            Connect();
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName, MachineNo, SerialNo) VALUES (1310001, 's38 Front Gate', 7, 'S38AN01')");
+                Assert.True(clsSQL.AuditData_Create("S38AN01", "1310001", "1", "2026-03-02 09:30:00", "0", "2", "", "", "Site visit"));
+                // winJobList.LoadData (winJobList.xaml.cs:99-139) on the user and day that Attendance.JobChange passes.
+                DataRow d = clsSQL.JobList_Get("1310001", new DateTime(2026, 3, 2)).Rows[0];
+                Assert.Equal(new object[] { 1310001, 7, "s38 Front Gate", "09:30", "Site visit" },
+                    new object[] { Convert.ToInt32(d["DeviceID"]), clsCommon.ToInt(d["MachineNo"]), d["DeviceName"].ToString(), d["Clocking"].ToString(), d["Remark"].ToString() });
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid = '1310001'");
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = 1310001");
+            }
+        }
+
+        [Fact]
+        public void TheTemplateDetailsPanelShowsItsTemplatesLastUpdateAndLogTarget()
+        {
+            Connect();
+            string user = SystemSettings.SystemUserName;
+            SystemSettings.SystemUserName = "s38 clerk";
+            // winTemplate.InsertNewDetails makes the template the details panel opens.
+            long id = clsSQL.ExportAttn_Template_Create(clsLocale.EnID, "s38 details " + Guid.NewGuid().ToString("N").Substring(0, 6));
+            try
+            {
+                // pnlTemplateDetails2.LoadInfo (pnlTemplateDetails2.xaml.cs:165-176) in Details mode.
+                DataRow row = clsSQL.ExportAttn_Template_Get(id.ToString(), "Details").Rows[0];
+                string lastUpdate = clsFuncs.Process_DateTime(clsCommon.ToDateTime(row["UpdateDate"].ToString()), row["UpdateUser"].ToString(), true, true);
+                Assert.EndsWith(" - s38 clerk", lastUpdate);
+                Assert.Equal(id + "|EnID|", row["TargetID"].ToString() + "|" + row["TargetType"].ToString() + "|");
+            }
+            finally
+            {
+                SystemSettings.SystemUserName = user;
+                clsCommon.SQLUpdateCommand("DELETE FROM exporttemplate WHERE TemplateID = @id", P("@id", id));
+            }
+        }
+
         private static object[] Values(DataRow row, params string[] columns)
         {
             return Array.ConvertAll(columns, c => (object)row[c].ToString());
