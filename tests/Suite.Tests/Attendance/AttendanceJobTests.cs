@@ -923,8 +923,8 @@ namespace Suite.Tests.Attendance
                 Assert.True(clsSQL.AuditData_Create("S38AN01", "1310001", "1", "2026-03-02 09:30:00", "0", "2", "", "", "Site visit"));
                 // winJobList.LoadData (winJobList.xaml.cs:99-139) on the user and day that Attendance.JobChange passes.
                 DataRow d = clsSQL.JobList_Get("1310001", new DateTime(2026, 3, 2)).Rows[0];
-                Assert.Equal(new object[] { 1310001, 7, "s38 Front Gate", "09:30", "Site visit" },
-                    new object[] { Convert.ToInt32(d["DeviceID"]), clsCommon.ToInt(d["MachineNo"]), d["DeviceName"].ToString(), d["Clocking"].ToString(), d["Remark"].ToString() });
+                Assert.Equal(new object[] { 1310001, 7, "s38 Front Gate", "09:30", "Site visit", 0 },
+                    new object[] { Convert.ToInt32(d["DeviceID"]), clsCommon.ToInt(d["MachineNo"]), d["DeviceName"].ToString(), d["Clocking"].ToString(), d["Remark"].ToString(), Convert.ToInt32(d["IsManual"]) });
             }
             finally
             {
