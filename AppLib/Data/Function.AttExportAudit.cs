@@ -152,10 +152,14 @@ namespace AppLib.Data
             return clsCommon.SQLDataTable("SELECT UserID, EmployeeID, Name, FirstName, LastName FROM users WHERE " + AuditInList("UserID", sUserList, p, "u") + " ORDER BY UserID", p);
         }
 
-        /// <summary>The devices: Device_ID (as the export scheduler filters them), Name, SerialNo (the ID that the records name).</summary>
+        /// <summary>
+        /// The devices: Device_ID (as the export scheduler filters them), Name, SerialNo (the ID that the records name),
+        /// Ticked (the fourth column, which the device box MultiSelectComboBoxControl.GetDeviceID ticks by position) and
+        /// InSNList, the serial again, which that box matches the export's saved device list against.
+        /// </summary>
         public static DataTable DeviceID()
         {
-            return clsCommon.SQLDataTable("SELECT DeviceID AS Device_ID, DeviceName AS Name, SerialNo FROM device ORDER BY DeviceID");
+            return clsCommon.SQLDataTable("SELECT DeviceID AS Device_ID, DeviceName AS Name, SerialNo, 1 AS Ticked, SerialNo AS InSNList FROM device ORDER BY DeviceID");
         }
 
         /// <summary>

@@ -139,5 +139,31 @@ namespace Suite.Tests.AttExport
                 else clsCommon.SQLUpdateCommand("DELETE FROM exportsetting WHERE Code = '1' AND Name = @n", p);
             }
         }
+
+        [Fact]
+        public void TheExportWindowsDeviceBoxReopensWithTheSavedSerialsTicked()
+        {
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName, SerialNo) VALUES (1315001, 's38ms Gate A', 'S38MS01'), (1315002, 's38ms Gate B', 'S38MS02'), (1315003, 's38ms Gate C', 'S38MS03')");
+            try
+            {
+                // winExportAtt saves Device_List as the picked serials (GetDeviceIds(.., false)) and reopens the box with
+                // GetDeviceID(list): Column4 added, columns 0-2 renamed, [3] cleared, "InSNList in (...)" ticked at [3], text dr[0].
+                DataTable dt = Function.DeviceID();
+                DataColumn dc = new DataColumn("Column4") { DataType = typeof(bool), DefaultValue = true };
+                dt.Columns.Add(dc);
+                dt.Columns[0].ColumnName = "Column1";
+                dt.Columns[1].ColumnName = "Column2";
+                dt.Columns[2].ColumnName = "Column3";
+                foreach (DataRow dr in dt.Rows) dr[3] = false;
+                DataRow[] ticked = dt.Select("InSNList in ('S38MS01','S38MS03')");
+                foreach (DataRow dr in ticked) dr[3] = true;
+                Assert.Equal("1315001,1315003", string.Join(",", Array.ConvertAll(ticked, dr => dr[0].ToString())));
+                Assert.Equal(new[] { true, false, true }, Array.ConvertAll(dt.Select("Column1 >= 1315001 AND Column1 <= 1315003", "Column1"), dr => clsCommon.ToBoolean(dr[3])));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID IN (1315001, 1315002, 1315003)");
+            }
+        }
     }
 }
