@@ -227,13 +227,13 @@ namespace Ingress.Attendance
                 // literal in the DataTable filter, e.g. O'Neil becomes 'O''Neil'.
                 expression = expression + "'" + text.Trim().Replace("'", "''") + "',";
             }
-            // Drops the trailing comma. The closing bracket then pairs with the opening "[" added
+            // Drops the trailing comma. The closing parenthesis then pairs with the opening "(" added
             // in the Select call below.
             expression = clsCommon.RemoveLastChar(expression, 1);
-            expression += "]";
+            expression += ")";
             DataTable dataTable = Function.DeviceID();
             StringBuilder stringBuilder = new StringBuilder();
-            DataRow[] array = dataTable.Select("Name in [" + expression);
+            DataRow[] array = dataTable.Select("Name in (" + expression);
             foreach (DataRow dataRow in array)
             {
                 // When a is true, each id from column index 2 is wrapped in quotes, giving
