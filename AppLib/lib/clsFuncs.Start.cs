@@ -41,11 +41,13 @@ namespace AppLib.lib
             return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COALESCE(MAX(id), 0) FROM devicetransactionlog"));
         }
 
-        /// <summary>The users of an access group (each user's row), as the window that removes them from the doors reads them.</summary>
+        /// <summary>The users of an access group (each user's row, and selItem: the tick the window that removes them from the doors sets and reads), as that window reads them.</summary>
         public static DataTable Access_GetUserDisplay(int iAccessGroupID)
         {
-            return clsCommon.SQLDataTable("SELECT u.* FROM accessgroup_user g INNER JOIN users u ON u.UserID = g.UserID WHERE g.AccessGroupID = @id ORDER BY u.UserID",
+            DataTable dt = clsCommon.SQLDataTable("SELECT u.* FROM accessgroup_user g INNER JOIN users u ON u.UserID = g.UserID WHERE g.AccessGroupID = @id ORDER BY u.UserID",
                 Params("@id", iAccessGroupID));
+            dt.Columns.Add("selItem", typeof(bool));
+            return dt;
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using AppLib;
 using AppLib.IngressLib;
 using AppLib.lib;
@@ -30,6 +32,37 @@ namespace Suite.Tests.Access
             Assert.Equal("u1", clsCommon.SQLGetSingleRecord("SELECT GROUP_CONCAT(UserID) FROM accessgroup_user WHERE AccessGroupID = @g2", p));
             clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE AccessGroupID IN (@g1, @g2)", p);
             clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_door WHERE AccessGroupID IN (@g1, @g2)", p);
+        }
+
+        [Fact]
+        public void TheRemoveWindowListsTheGroupsUsersTickedAndPassesThemOnAsSelected()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            const int group = 1320001;
+            try
+            {
+                foreach (string user in new[] { "1320001", "1320002" })
+                {
+                    Assert.True(clsSQL.User_AddNewUser(new AppLib.model.ObjUser { sUserID = user, sUsername = "s38r " + user }, ""));
+                    Assert.True(clsSQL.Access_CreateAccessGroup_User(group.ToString(), "s38r group", user));
+                }
+                // MainWindow's Remove Access (MainWindow.cs:216) passes Access_GetUserDisplay to winRemoveAccessUser; its
+                // PopulateGridControl ticks every user's selItem on a copy and GetSelectedUser joins the ticked UserIDs.
+                using (DataTable userTable = clsFuncs.Access_GetUserDisplay(group))
+                using (DataTable dTab = userTable.Copy())
+                {
+                    for (int i = 0; i < dTab.Rows.Count; i++)
+                        dTab.Rows[i]["selItem"] = true;
+                    Assert.Equal("1320001,1320002", string.Join(",", dTab.Rows.Cast<DataRow>().Where(r => clsCommon.ToBoolean(r["selItem"])).Select(r => r["UserID"].ToString())));
+                }
+            }
+            finally
+            {
+                var p = new Dictionary<string, object> { ["@g"] = group };
+                clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE AccessGroupID = @g", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID IN ('1320001', '1320002')", p);
+            }
         }
     }
 }
