@@ -41,10 +41,11 @@ namespace AppLib.lib
             return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COALESCE(MAX(id), 0) FROM devicetransactionlog"));
         }
 
-        /// <summary>The users of an access group (each user's row, and selItem: the tick the window that removes them from the doors sets and reads), as that window reads them.</summary>
+        /// <summary>The users of an access group (each user's row, the name and department its grid shows, and selItem: the tick the window that removes them from the doors sets and reads), as that window reads them.</summary>
         public static DataTable Access_GetUserDisplay(int iAccessGroupID)
         {
-            DataTable dt = clsCommon.SQLDataTable("SELECT u.* FROM accessgroup_user g INNER JOIN users u ON u.UserID = g.UserID WHERE g.AccessGroupID = @id ORDER BY u.UserID",
+            DataTable dt = clsCommon.SQLDataTable("SELECT u.*, u.Name AS UserName, COALESCE(d.DepartmentName, '') AS Department FROM accessgroup_user g INNER JOIN users u ON u.UserID = g.UserID " +
+                "LEFT JOIN department d ON d.DepartmentID = u.DepartmentID WHERE g.AccessGroupID = @id ORDER BY u.UserID",
                 Params("@id", iAccessGroupID));
             dt.Columns.Add("selItem", typeof(bool));
             return dt;

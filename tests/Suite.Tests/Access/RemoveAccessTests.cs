@@ -55,13 +55,15 @@ namespace Suite.Tests.Access
                     for (int i = 0; i < dTab.Rows.Count; i++)
                         dTab.Rows[i]["selItem"] = true;
                     Assert.Equal("1320001,1320002", string.Join(",", dTab.Rows.Cast<DataRow>().Where(r => clsCommon.ToBoolean(r["selItem"])).Select(r => r["UserID"].ToString())));
+                    // its grid's Full Name column (FieldName UserName)
+                    Assert.Equal("s38r 1320001", dTab.Rows[0]["UserName"].ToString());
                 }
             }
             finally
             {
                 var p = new Dictionary<string, object> { ["@g"] = group };
                 clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE AccessGroupID = @g", p);
-                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID IN ('1320001', '1320002')", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID IN ('1320001', '1320002'); DELETE FROM userinfo WHERE UserID IN ('1320001', '1320002')", p);
             }
         }
     }
