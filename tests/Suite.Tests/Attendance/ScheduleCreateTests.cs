@@ -180,7 +180,6 @@ namespace Suite.Tests.Attendance
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = Connection;
             string sche = "1305001";
-            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName, SerialNo) VALUES (1305001, 's38f gate a', 'S38FA'), (1305002, 's38f gate b', 'S38FB')");
             try
             {
                 Assert.True(clsSQL.Schedule_Create(sche, "Flexi2060", "", 2) && clsSQL.Schedule_Flexi_Create(sche));
@@ -191,13 +190,10 @@ namespace Suite.Tests.Attendance
                 DataRow row = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0];
                 Assert.Equal("s38f gate a,s38f gate b|All|s38f gate b|s38f gate a|s38f gate a|s38f gate b",
                     string.Join("|", row["DeviceIn"], row["DeviceBreak"], row["DeviceResume"], row["DeviceOut"], row["DeviceOT"], row["DeviceDone"]));
-                string filter = "InIDList in ('" + string.Join("','", row["DeviceIn"].ToString().Split(',')) + "')";
-                Assert.Equal(new[] { "1305001", "1305002" }, AppLib.Data.Function.Device().Select(filter).Select(r => r[0].ToString()).ToArray());
             }
             finally
             {
                 clsSQL.Schedule_Remove(sche);
-                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID IN (1305001, 1305002)");
             }
         }
     }

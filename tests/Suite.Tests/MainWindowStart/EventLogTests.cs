@@ -24,21 +24,26 @@ namespace Suite.Tests.MainWindowStart
             string device = AppLib.Data.Function.InsertDevice_WithDeviceGroup("10.0.0.11", "", 4370, "ELT-1", "0", "EventLogTests", 0, "0", "", 1, "", 0).ToString();
             Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO door (DoorName, DeviceID) VALUES ('ELT door', @device)", new Dictionary<string, object> { ["@device"] = device }));
             Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO eventlog (source, eventtime, deviceid, eventtype) VALUES ('remote', NOW(), @device, '8')", new Dictionary<string, object> { ["@device"] = device }));
-            int id = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT MAX(id) FROM eventlog WHERE deviceid = @device", new Dictionary<string, object> { ["@device"] = device }));
+            try
+            {
+                int id = clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT MAX(id) FROM eventlog WHERE deviceid = @device", new Dictionary<string, object> { ["@device"] = device }));
 
-            var log = new EventLog();
-            Assert.True(clsFuncs.GetEventLog_DoorRemote(id, log));
-            Assert.Equal("8", log.eventType);
-            Assert.Equal("ELT-1", log.serialno);
-            Assert.Equal("ELT door", log.doorname);
-            Assert.False(clsFuncs.GetEventLog_DoorEvent(id, new EventLog()));
+                var log = new EventLog();
+                Assert.True(clsFuncs.GetEventLog_DoorRemote(id, log));
+                Assert.Equal("8", log.eventType);
+                Assert.Equal("ELT-1", log.serialno);
+                Assert.Equal("ELT door", log.doorname);
+                Assert.False(clsFuncs.GetEventLog_DoorEvent(id, new EventLog()));
 
-            int last = id - 1;
-            Assert.DoesNotContain(clsFuncs.GetListEventLog_IngressusEvent(ref last), e => e.ID == id.ToString());
-
-            clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE deviceid = @device", new Dictionary<string, object> { ["@device"] = device });
-            clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DeviceID = @device", new Dictionary<string, object> { ["@device"] = device });
-            clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @device", new Dictionary<string, object> { ["@device"] = device });
+                int last = id - 1;
+                Assert.DoesNotContain(clsFuncs.GetListEventLog_IngressusEvent(ref last), e => e.ID == id.ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE deviceid = @device", new Dictionary<string, object> { ["@device"] = device });
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DeviceID = @device", new Dictionary<string, object> { ["@device"] = device });
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @device", new Dictionary<string, object> { ["@device"] = device });
+            }
         }
 
         [Fact]

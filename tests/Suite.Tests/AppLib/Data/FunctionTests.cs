@@ -70,16 +70,22 @@ namespace Suite.Tests.AppLibTests.Data
             string name = "T" + Guid.NewGuid().ToString("N").Substring(0, 8);
             // The department step's save (pnlWDepartment): a top department, then one under it.
             int parent = clsSQL.Department_Create(name + "P", "0", name + "P");
-            Assert.True(clsSQL.Department_Create(name + "C", parent.ToString(), name + "P") > 0);
+            try
+            {
+                Assert.True(clsSQL.Department_Create(name + "C", parent.ToString(), name + "P") > 0);
 
-            var rows = Function.RearrangeDepartmentColor_Get().Select("DepartmentName LIKE '" + name + "*'", "DepartmentName ASC");
+                var rows = Function.RearrangeDepartmentColor_Get().Select("DepartmentName LIKE '" + name + "*'", "DepartmentName ASC");
 
-            Assert.Equal(2, rows.Length);
-            Assert.Equal(parent, clsCommon.ToInt(rows[0]["GroupDepartmentID"]));
-            Assert.Equal(name + "P", rows[0]["GroupDeptName"]);
-            Assert.Equal(DBNull.Value, rows[1]["GroupDepartmentID"]);
-            Assert.IsType<int>(rows[1]["DepartmentNumber"]);
-            clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentName LIKE @name", new Dictionary<string, object> { ["@name"] = name + "%" });
+                Assert.Equal(2, rows.Length);
+                Assert.Equal(parent, clsCommon.ToInt(rows[0]["GroupDepartmentID"]));
+                Assert.Equal(name + "P", rows[0]["GroupDeptName"]);
+                Assert.Equal(DBNull.Value, rows[1]["GroupDepartmentID"]);
+                Assert.IsType<int>(rows[1]["DepartmentNumber"]);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentName LIKE @name", new Dictionary<string, object> { ["@name"] = name + "%" });
+            }
         }
 
         [Fact]
