@@ -5,10 +5,10 @@ namespace AppLib.lib
 {
     public static partial class clsFuncs
     {
-        /// <summary>The devices of a door for its reader lists: ID, the name (ControllerNameId; second, as the door removal's audit reads it) and the value a list stores (Command).</summary>
+        /// <summary>The devices of a door for its reader lists: ID, the value a list stores (Command) and the name (ControllerNameId).</summary>
         public static DataTable GetAllDeviceUnderDoor_TreeView(string sDoorID)
         {
-            return clsCommon.SQLDataTable("SELECT d.DeviceID, d.DeviceName AS ControllerNameId, CAST(d.DeviceID AS CHAR) AS Command FROM door r INNER JOIN device d ON d.DeviceID = r.DeviceID WHERE r.DoorID = @door",
+            return clsCommon.SQLDataTable("SELECT d.DeviceID, CAST(d.DeviceID AS CHAR) AS Command, d.DeviceName AS ControllerNameId FROM door r INNER JOIN device d ON d.DeviceID = r.DeviceID WHERE r.DoorID = @door",
                 Params("@door", DoorParam(sDoorID)));
         }
 

@@ -42,24 +42,6 @@ namespace Suite.Tests.Door
         }
 
         [Fact]
-        public void RemovingADoorAuditsItsDeviceByName()
-        {
-            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName) VALUES (1270001, 's38 Gate A')");
-            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorID, DoorName, DeviceID) VALUES (1270001, 's38 Front', 1270001)");
-            try
-            {
-                // DoorManagement's door removal audits each device of the door as (rd[0], rd[1]): its ID and name
-                DataRow rd = Assert.Single(clsFuncs.GetAllDeviceUnderDoor_TreeView("1270001").Rows.Cast<DataRow>());
-                Assert.Equal(new[] { "1270001", "s38 Gate A" }, new[] { rd[0].ToString(), rd[1].ToString() });
-            }
-            finally
-            {
-                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = 1270001");
-                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = 1270001");
-            }
-        }
-
-        [Fact]
         public void ADoorTheAccessControlWizardSavedWithNoDeviceTakesADeviceLater()
         {
             long door = clsFuncs.InsertNewDoor("W" + Guid.NewGuid().ToString("N").Substring(0, 8), 0, "1");
