@@ -19,7 +19,9 @@ namespace AppLib.Data
 
         /// <summary>
         /// The users of a roster (their duty group) with the employee ID, name, last name,
-        /// department name and group name (the duty group) that the roster screens list.
+        /// department name and group name (the duty group) that the roster screens list; the user
+        /// ID, employee ID and duty group also as ENROLLNUMBER, ENROLLCODE and USERGROUP_ID, the
+        /// names the shift roster's user list (pnlRosterShift.RosterShift_GetUserDisplay) reads.
         /// </summary>
         public static DataTable Roster_GetUser(string sRosterID)
         {
@@ -34,7 +36,8 @@ namespace AppLib.Data
 
         private static DataTable Roster_GetUsers(string sWhere, string sRosterID)
         {
-            return clsCommon.SQLDataTable("SELECT u.UserID, u.EmployeeID, u.Name, u.LastName, COALESCE(d.DepartmentName, '') AS DepartmentName, u.DutyGroup AS GroupName " +
+            return clsCommon.SQLDataTable("SELECT u.UserID, u.EmployeeID, u.Name, u.LastName, COALESCE(d.DepartmentName, '') AS DepartmentName, u.DutyGroup AS GroupName, " +
+                "u.UserID AS ENROLLNUMBER, u.EmployeeID AS ENROLLCODE, u.DutyGroup AS USERGROUP_ID " +
                 "FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID " + sWhere + " ORDER BY u.UserID",
                 new Dictionary<string, object> { { "@id", sRosterID ?? string.Empty } });
         }

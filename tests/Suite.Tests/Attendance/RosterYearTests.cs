@@ -99,5 +99,29 @@ namespace Suite.Tests.Attendance
                 clsCommon.SQLUpdateCommand("DELETE FROM holiday WHERE Name = @name", new System.Collections.Generic.Dictionary<string, object> { { "@name", name } });
             }
         }
+
+        [Fact]
+        public void TheShiftRostersUserListReadsItsUsersIDsNamesDepartmentAndGroup()
+        {
+            UseMariaDb();
+            var p = new System.Collections.Generic.Dictionary<string, object> { ["@id"] = "1330001", ["@dept"] = 1330001 };
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentID, DepartmentName) VALUES (@dept, 'Dept 1330001')", p);
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, LastName, EmployeeID, DepartmentID, DutyGroup) VALUES (@id, 'Ann', 'Lee', 'E1330001', @dept, '1330001')", p);
+
+                // pnlRosterShift.RosterShift_GetUserDisplay(1330001): the roster's users, each read under the DBField names.
+                DataTable dt = Function.Roster_GetUser(1330001.ToString());
+                DataRow user = Assert.Single(dt.Rows.Cast<DataRow>());
+                Assert.Equal(new[] { "1330001", "E1330001", "Ann", "Lee", "Dept 1330001" },
+                    new[] { "ENROLLNUMBER", "ENROLLCODE", "NAME", "LASTNAME", "DEPARTMENTNAME" }.Select(c => user[c].ToString()).ToArray());
+                Assert.Equal(1330001, clsCommon.ToInt(user["USERGROUP_ID"]));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @id", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID = @dept", p);
+            }
+        }
     }
 }
