@@ -152,13 +152,13 @@ namespace AppLib.lib
 
         /// <summary>
         /// ID and full name of every user, under the names the user import and delete screens
-        /// read too: the ID as PIN, User_ID and f_userid; the name as FULL_NAME and DT_Full_Name;
+        /// read too: the ID as PIN, User_ID and f_userid; the name as FULL_NAME, DT_Full_Name and Visible_FullName;
         /// Users_First_Name, Users_Last_Name, IDNumber (IC), and the department as
         /// Ingress_Department / COL4 (name) and Ingress_OfficialDeptNO (its ID).
         /// </summary>
         public static DataTable User_GetFullName()
         {
-            return clsCommon.SQLDataTable("SELECT u.UserID, u.Name AS FullName, u.UserID AS PIN, u.UserID AS User_ID, u.UserID AS f_userid, u.Name AS FULL_NAME, u.Name AS DT_Full_Name, " +
+            return clsCommon.SQLDataTable("SELECT u.UserID, u.Name AS FullName, u.UserID AS PIN, u.UserID AS User_ID, u.UserID AS f_userid, u.Name AS FULL_NAME, u.Name AS DT_Full_Name, u.Name AS Visible_FullName, " +
                 "u.FirstName AS Users_First_Name, u.LastName AS Users_Last_Name, u.IC AS IDNumber, COALESCE(d.DepartmentName, '') AS Ingress_Department, " +
                 "COALESCE(d.DepartmentName, '') AS COL4, u.DepartmentID AS Ingress_OfficialDeptNO FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID ORDER BY u.UserID");
         }

@@ -71,18 +71,19 @@ namespace Ingress.User
             chkReplaceDept.IsEnabled = isReplace;
         }
 
-        /// <summary>The columns of the import grid's table; "User_ID" shows "User ID".</summary>
+        /// <summary>The columns of the import grid's table; "User_ID" shows "User ID", "IdEmployee" (0: not stored yet) shows "Exists".</summary>
         private static void AddImportColumns(DataTable dt)
         {
             if (dt.Columns.Contains("User ID")) return;
             dt.Columns.Add("Select", typeof(bool));
             dt.Columns.Add("No", typeof(int));
             dt.Columns.Add("User ID", typeof(string));
-            dt.Columns.Add("User_ID", typeof(string), "[User ID]");
             dt.Columns.Add("Username", typeof(string));
             dt.Columns.Add("Name", typeof(string));
             dt.Columns.Add("LastName", typeof(string));
             dt.Columns.Add("Exists", typeof(int));
+            dt.Columns.Add("User_ID", typeof(string), "[User ID]");
+            dt.Columns.Add("IdEmployee", typeof(int), "Exists");
         }
 
         /// <summary>Fills the table with the persons that the ADMS server holds.</summary>

@@ -80,12 +80,14 @@ namespace Ingress.User
             return dt;
         }
 
-        /// <summary>test2's users, with the ID, number and count columns that LoadUSBData reads and fills.</summary>
+        /// <summary>test2's users, with the ID, number and count columns that LoadUSBData reads and fills, and the grid's (iRow, sUserID, sName, sPassword, sCardNum).</summary>
         private DataTable ReadBlackWhiteUsers(class_ZKUSB_Management zk, string path, DataTable fingerprints, DataTable cards, DataTable pins, ref bool isZeroData)
         {
             DataTable users = test2(zk, path, fingerprints, cards, pins, ref isZeroData);
             users.Columns.Add("UserID", typeof(string), "code");
             users.Columns.Add("OriginalPassword", typeof(string), "username");
+            foreach (string[] shown in new[] { new[] { "iRow", "userpin" }, new[] { "sUserID", "code" }, new[] { "sName", "password" }, new[] { "sPassword", "userpwd" }, new[] { "sCardNum", "cardnumber" } })
+                users.Columns.Add(shown[0], users.Columns[shown[1]].DataType, shown[1]);
             foreach (string count in new[] { "Fingerprint", "Card", "Pin", "bio", "FVFacePhoto" })
                 users.Columns.Add(count, typeof(int));
             AddLoadImportColumns(users, "userpin", "password", "privilege", "cardnumber");

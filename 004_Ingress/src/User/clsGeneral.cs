@@ -10,8 +10,8 @@ namespace Ingress.User
 
         public static class Def
         {
-            /// <summary>The grid's check column (ReadFromUSB's dtSelected).</summary>
-            public const string cSELECTED = "bSelected";
+            /// <summary>The grid's check column (ReadFromUSB's, which GetSelectedRowInTableView reads as "Select").</summary>
+            public const string cSELECTED = "Select";
 
             // Users read from the USB files.
             public const string cUSERINFO_col_UserID = "UserID";

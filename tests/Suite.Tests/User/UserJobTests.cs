@@ -448,6 +448,28 @@ namespace Suite.Tests.User
         }
 
         [Fact]
+        public void DeleteFromDeviceNamesTheTerminalsUsersItFindsStored()
+        {
+            UseDatabase();
+            const string user = "1335001";
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@u, 'Ann Lee')", P("@u", user));
+                // DeleteFromDevice2.GetUserInfoFromDevice: each terminal user found stored gets FullName and Visible_FullName.
+                using (DataTable dtFullName = clsSQL.User_GetFullName())
+                {
+                    DataRow[] drName = dtFullName.Select("UserID = '" + user + "'");
+                    Assert.Equal("Ann Lee", drName[0]["FullName"].ToString());
+                    Assert.Equal("Ann Lee", drName[0]["Visible_FullName"].ToString());
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", P("@u", user));
+            }
+        }
+
+        [Fact]
         public void DeletedUsersDetailsGoWithThemSoANewUserUnderTheIDStartsWithout()
         {
             UseDatabase();
