@@ -617,5 +617,56 @@ namespace Suite.Tests.Door
                 clsCommon.SQLUpdateCommand("DELETE FROM doorgroup WHERE DoorGroupID = @g", p);
             }
         }
+
+        /// <summary>pnlDoor.LoadGridViewLog's table: its four text columns, each read of the door's events merged in, sorted newest first and numbered.</summary>
+        private static DataTable DoorLog(string door, string from, string to)
+        {
+            DataTable combineDT = new DataTable();
+            foreach (string c in new[] { "No", "LogDateTime", "Event", "EventDoorName" })
+                combineDT.Columns.Add(c);
+            var reads = new List<DataTable>();
+            if (clsFuncs.IsControllerDoor(door))
+                reads.Add(clsFuncs.GetIngressusEventLogByDoor(door, from, to));
+            else
+            {
+                foreach (DataRow device in clsFuncs.GetAllDeviceUnderDoor(door).Rows)
+                {
+                    reads.Add(clsFuncs.GetStandAloneTransactionByDevice(device[0].ToString(), from, to));
+                    reads.Add(clsFuncs.GetStandAloneDoorEventLogByDevice(device[0].ToString(), from, to));
+                    reads.Add(AppLib.Data.Function.GetStandAloneStatusByDevice(device[0].ToString(), from, to));
+                }
+                reads.Add(clsFuncs.GetStandAloneDoorRemoteEventLogByDoor(door, from, to));
+            }
+            foreach (DataTable read in reads)
+                if (read.Rows.Count > 0) combineDT.Merge(read);
+            DataTable dt = new DataView(combineDT) { Sort = "LogDateTime desc" }.ToTable();
+            for (int i = 0; i < dt.Rows.Count; i++)
+                dt.Rows[i]["No"] = (i + 1).ToString();
+            return dt;
+        }
+
+        [Fact]
+        public void AStandaloneDoorsEventLogListsItsTerminalsEventsNewestFirst()
+        {
+            var p = new Dictionary<string, object> { ["@id"] = 1340001, ["@sn"] = "SN1340001" };
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName, SerialNo) VALUES (@id, 'T1340001', @sn)", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorID, DoorName, DeviceID) VALUES (@id, 'D1340001', @id)", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO eventlog (source, eventtime, deviceid, description) VALUES ('door', '2021-06-01 09:15:00', @id, 'Door opened')", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO devicetransactionlog (serialno, userid, logtime, description) VALUES (@sn, 'U1340001', '2021-06-01 10:30:00', 'Granted')", p);
+            try
+            {
+                // The Event tab's Get Log for 2021-06-01 00:00 to 23:59 (one minute added to the end).
+                DataTable dt = DoorLog("1340001", "2021-06-01 00:00:00", "2021-06-02 00:00:00");
+                Assert.Equal(new[] { "1|2021-06-01 10:30:00|Granted|D1340001", "2|2021-06-01 09:15:00|Door opened|D1340001" },
+                    dt.Rows.Cast<DataRow>().Select(r => r["No"] + "|" + r["LogDateTime"] + "|" + r["Event"] + "|" + r["EventDoorName"]));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM devicetransactionlog WHERE serialno = @sn", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE deviceid = @id", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @id", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @id", p);
+            }
+        }
     }
 }
