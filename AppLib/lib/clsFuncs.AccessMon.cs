@@ -311,9 +311,9 @@ namespace AppLib.lib
         }
 
         // The event columns that the device and door log grids merge: Timestamp, TimestampText,
-        // Eventname (device panel) and LogDateTime, Event, EventDoorName (door panel); the times as
+        // Eventname (device panel) and LogDateTime, Event, EventDoorName, UserID (door panel); the times as
         // text, as the panels' tables declare them (a merge of a date column into them fails).
-        private const string LOG_COLUMNS = "CAST(e.eventtime AS CHAR) AS Timestamp, CAST(e.eventtime AS CHAR) AS TimestampText, e.description AS Eventname, CAST(e.eventtime AS CHAR) AS LogDateTime, e.description AS Event, " +
+        private const string LOG_COLUMNS = "CAST(e.eventtime AS CHAR) AS Timestamp, CAST(e.eventtime AS CHAR) AS TimestampText, e.description AS Eventname, CAST(e.eventtime AS CHAR) AS LogDateTime, e.description AS Event, e.userid AS UserID, " +
             "COALESCE(r.DoorName, '') AS EventDoorName FROM eventlog e LEFT JOIN device d ON d.DeviceID = e.deviceid " +
             "LEFT JOIN door r ON r.DoorID = (SELECT MIN(x.DoorID) FROM door x WHERE x.DeviceID = e.deviceid) ";
 
@@ -351,7 +351,7 @@ namespace AppLib.lib
         /// <summary>A standalone terminal's transactions between two times, in the columns of the log grids.</summary>
         public static DataTable GetStandAloneTransactionByDevice(string sDeviceID, string sFrom, string sTo)
         {
-            return clsCommon.SQLDataTable("SELECT CAST(t.logtime AS CHAR) AS Timestamp, CAST(t.logtime AS CHAR) AS TimestampText, t.description AS Eventname, CAST(t.logtime AS CHAR) AS LogDateTime, t.description AS Event, " +
+            return clsCommon.SQLDataTable("SELECT CAST(t.logtime AS CHAR) AS Timestamp, CAST(t.logtime AS CHAR) AS TimestampText, t.description AS Eventname, CAST(t.logtime AS CHAR) AS LogDateTime, t.description AS Event, t.userid AS UserID, " +
                 "COALESCE(r.DoorName, '') AS EventDoorName FROM devicetransactionlog t INNER JOIN device d ON d.SerialNo = t.serialno " +
                 "LEFT JOIN door r ON r.DoorID = (SELECT MIN(x.DoorID) FROM door x WHERE x.DeviceID = d.DeviceID) " +
                 "WHERE d.DeviceID = @device AND t.logtime >= @from AND t.logtime < @to ORDER BY t.logtime",

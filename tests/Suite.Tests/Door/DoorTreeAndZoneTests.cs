@@ -668,5 +668,26 @@ namespace Suite.Tests.Door
                 clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @id", p);
             }
         }
+
+        [Fact]
+        public void AControllerDoorsEventLogGivesEachEventsUserID()
+        {
+            var p = new Dictionary<string, object> { ["@id"] = 1340002 };
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName, SerialNo, ControllerFlag) VALUES (@id, 'C1340002', 'SN1340002', '1')", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorID, DoorName, DeviceID) VALUES (@id, 'D1340002', @id)", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO eventlog (source, eventtime, deviceid, description, userid) VALUES ('controller', '2021-06-02 08:00:00', @id, 'Granted', 'U1340002')", p);
+            try
+            {
+                // The grid's User ID column (FieldName UserID) shows the row's UserID.
+                DataRow row = Assert.Single(DoorLog("1340002", "2021-06-02 00:00:00", "2021-06-03 00:00:00").Rows.Cast<DataRow>());
+                Assert.Equal("U1340002", row["UserID"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM eventlog WHERE deviceid = @id", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @id", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @id", p);
+            }
+        }
     }
 }
