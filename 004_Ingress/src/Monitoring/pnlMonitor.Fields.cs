@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Controls;
+using System.Windows.Media.Imaging;
 
 namespace Ingress.Monitoring
 {
@@ -18,7 +19,7 @@ namespace Ingress.Monitoring
         private DataTable ibx19I4iEa5 = new DataTable();
         private DataTable Vi119MRxVd0 = new DataTable();
         private DataTable SkC19rgm59A = new DataTable();
-        private DataTable XQV19lte5vj = new DataTable();
+        private DataTable XQV19lte5vj = VerifiedUserSlots();
         private DataTable Wql19AkPoL0 = new DataTable();
         private DataTable Ga11KkAFKG7 = new DataTable();
         private DataTable N7C19OLm9DU = new DataTable();
@@ -69,6 +70,19 @@ namespace Ingress.Monitoring
         private readonly object fc31K2fBuFW = new object();
         private readonly object qGk1K7T2MhU = new object();
         internal readonly object wDi1KCUfADp = new object();
+
+        /// <summary>The verified-user table's four slots per row, the columns LoadVerifiedUser fills (UserID1 to UserID4, ...).</summary>
+        private static DataTable VerifiedUserSlots()
+        {
+            DataTable table = new DataTable();
+            for (int slot = 1; slot <= 4; slot++)
+            {
+                foreach (string name in new[] { "UserID", "UserName", "UserDepartment", "UserVerifiedDate", "UserAccessControl", "BlackList" })
+                    table.Columns.Add(name + slot, typeof(string));
+                table.Columns.Add("UserImage" + slot, typeof(BitmapImage));
+            }
+            return table;
+        }
 
         // The door context menus: plain and camera, by door state (PopulateContextMenu).
         private ContextMenu ocm198Bbtwb = new ContextMenu();
