@@ -211,7 +211,7 @@ namespace Ingress.Access
 
         #region "Grid default checked all and uncheck all"
         /// <summary>
-        /// Ticking chkUploadNew clears every row's Select flag and the header check, then locks the
+        /// Ticking chkUploadNew clears every row's selItem flag and the header check, then locks the
         /// grid so the user cannot pick rows by hand. Unticking it only unlocks the grid; the
         /// earlier selection is not restored.
         /// </summary>
@@ -226,7 +226,7 @@ namespace Ingress.Access
                 {
                     for (int i = 0; i < dtUsers.Rows.Count; i++)
                     {
-                        dtUsers.Rows[i]["Select"] = false;
+                        dtUsers.Rows[i]["selItem"] = false;
                     }
                 }
                 SetViewHeaderChecked(false);
