@@ -331,10 +331,10 @@ namespace Ingress.User
                 List<string> lstDevicesSerialNo = new List<string>();
                 if (!String.IsNullOrWhiteSpace(devicesId)) lstDevicesSerialNo = AppLib.Data.Function.GetListDeviceSerialNoByMultipleDeviceID(devicesId);
 
-                // The job stores serial numbers and user IDs separated by "?". For example,
-                // serials A1 and B2 give "A1?B2".
-                string optDevice = String.Join("?", lstDevicesSerialNo);
-                string optUser = String.Join("?", lstUsers);
+                // The job stores serial numbers and user IDs separated by ",". For example,
+                // serials A1 and B2 give "A1,B2".
+                string optDevice = String.Join(",", lstDevicesSerialNo);
+                string optUser = String.Join(",", lstUsers);
 
                 // IsChecked is nullable; comparing with true turns an indeterminate or null state
                 // into false.

@@ -122,7 +122,7 @@ namespace Ingress.User
             int _languageID = 0;
 
             dTable = new DataTable();
-            dTable.Columns.Add("Select", typeof(bool));
+            dTable.Columns.Add("Transfer", typeof(bool));
             dTable.Columns.Add("No", typeof(int));
             dTable.Columns.Add("UserID", typeof(string));
             dTable.Columns.Add("Name", typeof(string));
@@ -150,7 +150,7 @@ namespace Ingress.User
                             DataRow d = dTable.NewRow();
                             // Every user starts unticked so that nothing is removed unless the
                             // operator chooses it.
-                            d["Select"] = false;
+                            d["Transfer"] = false;
                             d["No"] = _dr["No"];
                             d["UserID"] = _dr["UserID"];
                             d["Name"] = _dr["Name"];
@@ -206,10 +206,10 @@ namespace Ingress.User
                     int ci = gridControl1.GetRowHandleByVisibleIndex(i);
 
                     // Group header rows have no cell values, so they are passed over before
-                    // reading "Select".
+                    // reading "Transfer".
                     if (!gridControl1.IsGroupRowHandle(ci))
                     {
-                        bool _isChecked = Convert.ToBoolean(gridControl1.GetCellValue(ci, "Select"));
+                        bool _isChecked = Convert.ToBoolean(gridControl1.GetCellValue(ci, "Transfer"));
 
                         if (_isChecked)
                         {
