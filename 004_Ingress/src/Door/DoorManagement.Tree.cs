@@ -31,7 +31,7 @@ namespace Ingress.Door
             {
                 Header = Ingress.Modules.TreeViewHelper.CreateItemHeader(Glo.RowType.ICO_DOORGROUPROW, nI51mQvWds9),
                 Tag = new object[] { "0", nI51mQvWds9, "-1", Glo.RowType.DOORGROUP, 0 },
-                ContextMenu = cmsDoorGroup,
+                ContextMenu = cmsInitialNode,
                 ItemContainerStyle = style
             };
             using (DataTable cameras = clsFuncs.GetAllCamera_TreeView())
