@@ -25,7 +25,7 @@ namespace AppLib.Data
             return clsCommon.ToInt(clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM department WHERE ParentID <> 0")) > 0;
         }
 
-        /// <summary>The departments (DepartmentID, DepartmentName, the ID also in the column wReportOptions stores from, and as wExportOptions reads them: Display_ID, Dep_FullName) whose IDs are listed, comma-separated, each maybe in pipes ("|3|,|5|") or quotes (",'3','5", as wExportOptions stores them).</summary>
+        /// <summary>The departments (DepartmentID, DepartmentName, the ID also in the column wReportOptions stores from and in DeptSchedulerDetailID, which wUserSchedulerOptions stores from, and as wExportOptions reads them: Display_ID, Dep_FullName) whose IDs are listed, comma-separated, each maybe in pipes ("|3|,|5|") or quotes (",'3','5", as wExportOptions stores them).</summary>
         public static DataTable GetDepartmentNameByDepartmentId(string departmentIDs)
         {
             Dictionary<string, object> parameters = new Dictionary<string, object>();
@@ -37,7 +37,7 @@ namespace AppLib.Data
                 parameters[names[names.Count - 1]] = clsCommon.ToInt(id.Trim().Trim('|', '\''));
             }
             if (names.Count == 0) return new DataTable();
-            return clsCommon.SQLDataTable("SELECT DepartmentID, DepartmentName, DepartmentID AS " + clsFuncs.GetMultiLanguageDataColumn() + ", DepartmentID AS Display_ID, DepartmentName AS Dep_FullName FROM department WHERE DepartmentID IN (" + string.Join(",", names) + ") ORDER BY DepartmentName", parameters);
+            return clsCommon.SQLDataTable("SELECT DepartmentID, DepartmentName, DepartmentID AS " + clsFuncs.GetMultiLanguageDataColumn() + ", DepartmentID AS Display_ID, DepartmentName AS Dep_FullName, DepartmentID AS DeptSchedulerDetailID FROM department WHERE DepartmentID IN (" + string.Join(",", names) + ") ORDER BY DepartmentName", parameters);
         }
 
         /// <summary>

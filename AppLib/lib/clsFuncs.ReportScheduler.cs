@@ -31,10 +31,10 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable(sSelectColumns + " WHERE " + sKeyColumn + " IN (" + string.Join(", ", lstNames) + ") ORDER BY " + sOrderBy, dictParams);
         }
 
-        /// <summary>The users of a report's stored user selection (their rows, the ID also in the column wReportOptions stores from), by ID.</summary>
+        /// <summary>The users of a report's stored user selection (their rows, the ID also in the column wReportOptions stores from and in DeptSchedulerDetailID, which wUserSchedulerOptions stores from), by ID.</summary>
         public static DataTable GetReportSchedulerDetail_User(string sSelection)
         {
-            return GetRowsBySelection("SELECT *, UserID AS " + GetMultiLanguageDataColumn() + " FROM users", "UserID", sSelection, "UserID");
+            return GetRowsBySelection("SELECT *, UserID AS " + GetMultiLanguageDataColumn() + ", UserID AS DeptSchedulerDetailID FROM users", "UserID", sSelection, "UserID");
         }
 
         /// <summary>The doors of a stored door selection (door rows, the door's ID also as LockName, the slot the zone device panel saves its doors from, and its device's name as ParentName); any cell may be empty, as wDoor's OK adds (id, name, group) rows to it.</summary>

@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using AppLib;
 using AppLib.core;
 using AppLib.Data;
+using AppLib.Data.model;
 using AppLib.IngressLib;
 using AppLib.lib;
 using AppLib.model;
@@ -510,6 +512,82 @@ namespace Suite.Tests.User
                 foreach (string table in new[] { "usereducation", "usercertification", "userskill", "userlanguage", "userjob", "userfamily" })
                     clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE userid = @u", P("@u", user));
                 clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID = @d", P("@d", dept));
+            }
+        }
+
+        // wUserSchedulerOptions.GetUser / GetDepartment: "'" + each row's DeptSchedulerDetailID + "'," joined, the last comma cut; any error gives "".
+        private static string SchedulerOption(DataTable rows)
+        {
+            try
+            {
+                string sMode = "";
+                foreach (DataRow d in rows.Rows)
+                    sMode = sMode + "'" + d["DeptSchedulerDetailID"].ToString() + "',";
+                return clsCommon.RemoveLastChar(sMode, 1);
+            }
+            catch { return ""; }
+        }
+
+        // The stored job's run (UserSchedulerFunction.ExecuteUserScheduler): the users it reads from the due row.
+        private static string RunUsers(int iSchedulerID)
+        {
+            DataRow row = Function.GetUserSchedulerCurrentRow(iSchedulerID, "2099-01-01", "", true).Rows[0];
+            bool isUserIDs = string.IsNullOrWhiteSpace(row["OptDepartment"].ToString());
+            using (DataTable dtUsers = Function.GetUserNameByMultipleUserDeptID(isUserIDs ? row["OptUser"].ToString() : row["OptDepartment"].ToString(), isUserIDs, false))
+                return string.Join(",", dtUsers.Rows.Cast<DataRow>().Select(r => r["UserID"].ToString()));
+        }
+
+        [Fact]
+        public void DeleteFromDeviceJobForOneTickedUserStoresAndRunsOnlyThatUser()
+        {
+            UseDatabase();
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, FirstName, LastName) VALUES ('1370001', 'Ann', 'Ann', 'Lee'), ('1370002', 'Bob', 'Bob', 'Tan')");
+                clsCommon.SQLUpdateCommand("INSERT INTO userscheduler (iUserSchedulerID, StartRun) VALUES (1370001, '2000-01-01')");
+                // DeleteFromDevice's Delete with 1370001 ticked: GetSelectUserID's "'1370001'", joined with ",".
+                string optUser = string.Join(",", new List<string> { "'1370001'" });
+                // wUserSchedulerOptions.LoadDefault's prefill from it, then OK's GetUser and GetDepartment (dtDept as built, no rows).
+                DataTable dtUser = clsFuncs.GetReportSchedulerDetail_User(optUser);
+                DataTable dtDept = new DataTable();
+                dtDept.Columns.Add("DepartmentID");
+                dtDept.Columns.Add("DepartmentName");
+                objUserScheduler obj = new objUserScheduler { iAction = 1, iEnabled = 1, StartRun = "2000-01-01", OptUser = SchedulerOption(dtUser), OptDepartment = SchedulerOption(dtDept), OptUserInfo = 1 };
+                Assert.True(Function.UpdateUserScheduler(obj, 1370001));
+
+                Assert.Equal("'1370001'", Function.GetUserSchedulerByUserSchedulerID(1370001).OptUser);
+                Assert.Equal("1370001", RunUsers(1370001));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID IN ('1370001', '1370002'); DELETE FROM userscheduler WHERE iUserSchedulerID = 1370001");
+            }
+        }
+
+        [Fact]
+        public void EditedDepartmentJobStoresAndRunsOnlyThatDepartmentsUsers()
+        {
+            UseDatabase();
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO department (DepartmentID, DepartmentName) VALUES (1370001, 'Sched Dept')");
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, DepartmentID) VALUES ('1370001', 'Ann', 1370001), ('1370002', 'Bob', 0)");
+                clsCommon.SQLUpdateCommand("INSERT INTO userscheduler (iUserSchedulerID, StartRun, OptUser, OptDepartment) VALUES (1370002, '2000-01-01', '', '''1370001''')");
+                // pnlUserScheduler's edit: LoadDefault reads the job and fills dtDept from its departments; OK stores GetUser (dtUser as built, no rows) and GetDepartment.
+                objUserScheduler obj = Function.GetUserSchedulerByUserSchedulerID(1370002);
+                DataTable dtDept = Function.GetDepartmentNameByDepartmentId(obj.OptDepartment);
+                DataTable dtUser = new DataTable();
+                foreach (string c in new[] { "DeptSchedulerDetailID", "UserID", "EmployeeID" }) dtUser.Columns.Add(c);
+                obj.OptUser = SchedulerOption(dtUser);
+                obj.OptDepartment = SchedulerOption(dtDept);
+                Assert.True(Function.UpdateUserScheduler(obj, 1370002));
+
+                Assert.Equal("'1370001'", Function.GetUserSchedulerByUserSchedulerID(1370002).OptDepartment);
+                Assert.Equal("1370001", RunUsers(1370002));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID IN ('1370001', '1370002'); DELETE FROM userscheduler WHERE iUserSchedulerID = 1370002; DELETE FROM department WHERE DepartmentID = 1370001");
             }
         }
     }

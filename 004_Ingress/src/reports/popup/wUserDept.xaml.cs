@@ -11,7 +11,8 @@ namespace Ingress.reports.popup
     /// The picker of either users or departments: it opens with the mode, the earlier choice (the
     /// table) and the all flag it is given, and hands back the mode, the all flag, the chosen rows
     /// (each with its ID also under clsFuncs.GetMultiLanguageDataColumn(), the column that
-    /// wReportOptions stores them by) and their names joined with commas.
+    /// wReportOptions stores them by, and under DeptSchedulerDetailID, the column that
+    /// wUserSchedulerOptions stores them by) and their names joined with commas.
     /// </summary>
     public partial class wUserDept : Window
     {
@@ -47,14 +48,14 @@ namespace Ingress.reports.popup
         private static DataTable NewUserTable()
         {
             DataTable dt = new DataTable();
-            foreach (string c in new[] { "user_id", "user_full_name", "UserId", clsFuncs.GetMultiLanguageDataColumn() }) dt.Columns.Add(c);
+            foreach (string c in new[] { "user_id", "user_full_name", "UserId", clsFuncs.GetMultiLanguageDataColumn(), "DeptSchedulerDetailID" }) dt.Columns.Add(c);
             return dt;
         }
 
         private static DataTable NewDeptTable()
         {
             DataTable dt = new DataTable();
-            foreach (string c in new[] { "dept_id", "dept_name", "Display_ID", "Short_Name", "Dep_FullName", clsFuncs.GetMultiLanguageDataColumn() }) dt.Columns.Add(c);
+            foreach (string c in new[] { "dept_id", "dept_name", "Display_ID", "Short_Name", "Dep_FullName", clsFuncs.GetMultiLanguageDataColumn(), "DeptSchedulerDetailID" }) dt.Columns.Add(c);
             return dt;
         }
 
@@ -96,9 +97,9 @@ namespace Ingress.reports.popup
             foreach (CheckBox box in ticked)
             {
                 if (UserSelection)
-                    UserInfo.Rows.Add(box.Tag, box.Content, box.Tag, box.Tag);
+                    UserInfo.Rows.Add(box.Tag, box.Content, box.Tag, box.Tag, box.Tag);
                 else
-                    DeptInfo.Rows.Add(box.Tag, box.Content, box.Tag, box.Content, box.Content, box.Tag);
+                    DeptInfo.Rows.Add(box.Tag, box.Content, box.Tag, box.Content, box.Content, box.Tag, box.Tag);
             }
             string names = IsSelected ? clsFuncs.PopulateMultilangual("All") : string.Join(",", ticked.Select(b => b.Content.ToString()));
             if (UserSelection) FullName = names; else DeptName = names;
