@@ -20,14 +20,15 @@ namespace AppLib.lib
         /// Every door with its device: door_id, DoorName, DoorNo, DoorGroupID, iddevice, devicename,
         /// device_ipaddr, device_model, device_serial; as the door group panel reads them: FKIdDoor,
         /// FKIdAccessEvent (28, a door's device), modelname, code (the device's name); as the verify
-        /// transfer's tree reads them: DoorID, DeviceID, IPAddress, Model, SerialNo.
+        /// transfer's tree reads them: DoorID, DeviceID, IPAddress, Model, SerialNo; as the ADMS
+        /// device add filters them: Door_No, Device_ID.
         /// </summary>
         public static DataTable GetAllDoorDevice()
         {
             return clsCommon.SQLDataTable("SELECT r.DoorID AS door_id, r.DoorName, r.DoorNo, r.DoorGroupID, d.DeviceID AS iddevice, d.DeviceName AS devicename," +
                                           " r.DoorID, d.DeviceID, d.IPAddress, d.Model, d.SerialNo," +
                                           " d.IPAddress AS device_ipaddr, d.Model AS device_model, d.SerialNo AS device_serial," +
-                                          " r.DoorID AS FKIdDoor, 28 AS FKIdAccessEvent, d.Model AS modelname, d.DeviceName AS code" +
+                                          " r.DoorID AS FKIdDoor, 28 AS FKIdAccessEvent, d.Model AS modelname, d.DeviceName AS code, r.DoorNo AS Door_No, d.DeviceID AS Device_ID" +
                                           " FROM door r INNER JOIN device d ON d.DeviceID = r.DeviceID ORDER BY r.DoorName");
         }
 

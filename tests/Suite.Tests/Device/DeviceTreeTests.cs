@@ -623,5 +623,30 @@ namespace Suite.Tests.Device
                 Remove(device);
             }
         }
+
+        [Fact]
+        public void AdmsDeviceAddFindsTheDevicesFirstDoorByNumber()
+        {
+            NewName("");
+            var p = new Dictionary<string, object> { ["@dev"] = 1380001, ["@d1"] = 1380001, ["@d2"] = 1380002 };
+            clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName, SerialNo) VALUES (@dev, 'adms', 'SN1380001')", p);
+            clsCommon.SQLUpdateCommand("INSERT INTO door (DoorID, DoorName, DoorNo, DeviceID) VALUES (@d2, 'b', 2, @dev), (@d1, 'a', 1, @dev)", p);
+            try
+            {
+                // wAddAWDMS.xaml.cs:251, 279, 300-303: the local door 1 of the device added by serial number.
+                string deviceId = clsFuncs.GetIDDeviceBySerialNo("SN1380001");
+                using (DataTable dt = clsFuncs.GetAllDoorDevice())
+                {
+                    DataRow[] dr = dt.Select("Door_No = 1 And Device_ID = " + deviceId + "");
+                    Assert.Single(dr);
+                    Assert.Equal(1380001L, clsCommon.ToLong(dr[0]["Door_ID"]));
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DeviceID = @dev", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @dev", p);
+            }
+        }
     }
 }
