@@ -112,12 +112,12 @@ namespace AppLib.lib
         /// <summary>
         /// Every leave type, its ID and name also under the names its screens read them by (the name
         /// is its code; LeaveTypeName for the TCMS migration, the sheet and the Unipay template, whose
-        /// LeaveTypeHashed key is the ID; LeaveType_Name for the duty change list).
+        /// LeaveTypeHashed key is the ID; LeaveType_Name for the duty change list; RosterID and LeaveType for the leave import's preview).
         /// </summary>
         public static DataTable LeaveType_Get()
         {
             return clsCommon.SQLDataTable("SELECT LeaveTypeID, Name, Description, LeaveTypeID AS iID, Name AS sName, LeaveTypeID AS Id, LeaveTypeID AS LeaveId, LeaveTypeID AS LeaveType_ID, " +
-                "Name AS LeaveName, Name AS Leave_Name, Description AS Leave_Description, Name AS SymbolCode, Name AS code, Name AS LeaveTypeName, Name AS LeaveType_Name, LeaveTypeID AS LeaveTypeHashed FROM leavetype ORDER BY LeaveTypeID");
+                "Name AS LeaveName, Name AS Leave_Name, Description AS Leave_Description, Name AS SymbolCode, Name AS code, Name AS LeaveTypeName, Name AS LeaveType_Name, LeaveTypeID AS LeaveTypeHashed, LeaveTypeID AS RosterID, Name AS LeaveType FROM leavetype ORDER BY LeaveTypeID");
         }
 
         /// <summary>Adds a leave type; its new ID, 0 when it was not added.</summary>

@@ -152,5 +152,28 @@ namespace Suite.Tests.Attendance
                 clsSQL.Schedule_Remove(sche);
             }
         }
+
+        [Fact]
+        public void TheLeaveImportPreviewFindsAFilesLeaveTypeByItsID()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            long id = clsSQL.LeaveType_Create("S38 Annual", string.Empty);
+            try
+            {
+                // winImportLeave.txtFileName_EditValueChanging (winImportLeave.xaml.cs:243-245): a file row's 5th value is the leave type's ID.
+                string[] values = { "1", "1375001", "Ann", "2026-03-05", id.ToString(), "1", "8" };
+                using (DataTable dTableLvTaken = clsSQL.LeaveType_Get())
+                {
+                    DataRow[] rws = dTableLvTaken.Select("RosterID = " + values[4].ToString() + "");
+                    Assert.Single(rws);
+                    Assert.Equal("S38 Annual", rws[0]["LeaveType"].ToString());
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM leavetype WHERE LeaveTypeID = @id", new Dictionary<string, object> { ["@id"] = id });
+            }
+        }
     }
 }

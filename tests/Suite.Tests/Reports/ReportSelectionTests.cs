@@ -182,5 +182,38 @@ namespace Suite.Tests.Reports
                 clsCommon.SQLUpdateCommand("DELETE FROM doorgroup WHERE Name LIKE 'ReportSelectionTests%'", p);
             }
         }
+
+        [Fact]
+        public void TheRolesDoorGroupPickerHangsEachGroupUnderItsParentAndCountsItsDoors()
+        {
+            ReportSavedOptionsTests.NewSystemUser();
+            // DoorManagement's InsertNewDoorGroup (at the root, then under it) and InsertNewDoor.
+            long top = clsFuncs.InsertNewDoorGroup("S38 exatt top", "0", 0), sub = clsFuncs.InsertNewDoorGroup("S38 exatt sub", top.ToString(), 1);
+            clsFuncs.InsertNewDoor("S38 exatt door", sub, "1");
+            try
+            {
+                // wDoorGroup.GenerateTreeView (wDoorGroup.xaml.cs:44-69) and Load_Childrens (:129-133), all groups ticked (Role's "All").
+                using (DataTable _dtDeprtment = clsSQL.Door_Get())
+                using (DataTable dt1 = clsFuncs.GetAllDoorGroup(false))
+                {
+                    DataSet ds1 = new DataSet();
+                    ds1.Tables.Add(dt1);
+                    ds1.Relations.Add("DoorGroupID", ds1.Tables[0].Columns["DoorGroupIDx"], ds1.Tables[0].Columns["ParentDoorGroupIDxx"]);
+                    DataRow dr1 = ds1.Tables[0].Select("DoorGroupIDx = " + top)[0];
+                    Assert.True(dr1.IsNull("ParentDoorGroupIDxx"));
+                    Assert.Empty(_dtDeprtment.Select("DoorGroupIDx = '" + dr1["DoorGroupIDx"].ToString() + "'"));
+                    DataRow[] children = dr1.GetChildRows("DoorGroupID");
+                    Assert.Single(children);
+                    DataRow dr2 = children[0];
+                    Assert.Equal("S38 exatt sub", dr2["DoorGroupNamex"]);
+                    Assert.Single(_dtDeprtment.Select("DoorGroupIDx = '" + dr2["DoorGroupIDx"].ToString() + "'"));
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorName = 'S38 exatt door'");
+                clsCommon.SQLUpdateCommand("DELETE FROM doorgroup WHERE Name LIKE 'S38 exatt %'");
+            }
+        }
     }
 }

@@ -240,10 +240,11 @@ namespace Ingress.reports.popup
             dtSelected.Rows.Clear();
             // UserSelection reads the chosen users' IDs as Badge_ID (GetUser) and their shown text as Combine; the report panels
             // read the ID, name, department, roster and the picking mode under their own names (CackID, Status, UserKeyID,
-            // WiegandNumber and Expr are read and never used, so stay empty); the zone panels read Name, FirstName and Department.
+            // WiegandNumber and Expr are read and never used, so stay empty); the zone panels read Name, FirstName and Department;
+            // the data audit list sorts and reads the IDs as user_id, the USB download finds them as user_code.
             foreach (string column in new[] { "Badge_ID", "UserID", "Combine", "CardID", "CackID", "Status", "UserKeyID", "WiegandNumber",
                 "FullName", "Type", "deptID", "groupID", "EmployeeID", "EmployeeName", "Mode", "UserName", "UserIDnUserName",
-                "UserSystemID", "DepartmentCode", "DepartmentDesp", "DisplayName", "Expr", "Name", "FirstName", "Department" })
+                "UserSystemID", "DepartmentCode", "DepartmentDesp", "DisplayName", "Expr", "Name", "FirstName", "Department", "user_id", "user_code" })
                 if (!dtSelected.Columns.Contains(column)) dtSelected.Columns.Add(column);
             strFinalUserName.Clear();
             strFinalUserID.Clear();
@@ -259,7 +260,7 @@ namespace Ingress.reports.popup
                 n["班組"] = row["班組"];
                 n["級別"] = row["級別"];
                 n["是否符合搜尋"] = true;
-                n["Badge_ID"] = n["UserID"] = n["CardID"] = n["EmployeeID"] = n["UserSystemID"] = row["屬性ID"];
+                n["Badge_ID"] = n["UserID"] = n["CardID"] = n["EmployeeID"] = n["UserSystemID"] = n["user_id"] = n["user_code"] = row["屬性ID"];
                 n["Combine"] = n["FullName"] = n["EmployeeName"] = n["UserName"] = n["DisplayName"] = n["Name"] = n["FirstName"] = row["姓名"];
                 n["UserIDnUserName"] = row["屬性ID"] + " " + row["姓名"];
                 n["deptID"] = n["DepartmentCode"] = row["DepartmentID"];
