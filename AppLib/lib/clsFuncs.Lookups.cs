@@ -85,10 +85,11 @@ namespace AppLib.lib
             return dt;
         }
 
-        /// <summary>All door groups (each also under its key in the reports' door picker, Door_Group_LEVEL_ID).</summary>
+        /// <summary>All door groups (each also under its key in the reports' door picker, Door_Group_LEVEL_ID, and as
+        /// the camera picker's 'Access_Door_Group' permission row of that group, role_id).</summary>
         public static DataTable GetTable_DoorGroup()
         {
-            return clsCommon.SQLDataTable("SELECT *, CAST(DoorGroupID AS CHAR) AS Door_Group_LEVEL_ID FROM doorgroup ORDER BY Name");
+            return clsCommon.SQLDataTable("SELECT *, CAST(DoorGroupID AS CHAR) AS Door_Group_LEVEL_ID, 'Access_Door_Group' AS permission, CAST(DoorGroupID AS CHAR) AS role_id FROM doorgroup ORDER BY Name");
         }
 
         /// <summary>The IDs of all users (employees).</summary>

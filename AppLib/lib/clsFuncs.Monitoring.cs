@@ -60,14 +60,15 @@ namespace AppLib.lib
         /// IconPath (none) as the door picker (DoorTree) reads them; FKIdDoorGroup (its parent, 0 at
         /// the top) as the door group panel walks them; Door_Group_LEVEL_ID, DOOR_GROUP_PARENTID (null at
         /// the top), DOOR_GROUP_LEVEL, DOOR_GROUP_ID and DOOR_GROUP_NAME as the reports' door picker
-        /// (wDoor) builds its tree of them.
+        /// (wDoor) builds its tree of them; GroupID, Descriptions and tblPathName as the sync window's
+        /// door-group tree (wSyncDeviceSettings) relates and shows them.
         /// </summary>
         public static DataTable GetAllDoorGroup(bool isMaster = false)
         {
             return clsCommon.SQLDataTable("SELECT DoorGroupID AS id, Name AS description, CASE WHEN ParentID = 0 THEN NULL ELSE ParentID END AS parentid, Name AS name, '1' AS permission, " +
                 "DoorGroupID AS doorGroupID, Name AS doorGroupname, '' AS IconPath, ParentID AS FKIdDoorGroup, CAST(DoorGroupID AS CHAR) AS Door_Group_LEVEL_ID, " +
                 "CASE WHEN ParentID = 0 THEN NULL ELSE CAST(ParentID AS CHAR) END AS DOOR_GROUP_PARENTID, CAST(DoorGroupID AS CHAR) AS DOOR_GROUP_LEVEL, " +
-                "DoorGroupID AS DOOR_GROUP_ID, Name AS DOOR_GROUP_NAME " +
+                "DoorGroupID AS DOOR_GROUP_ID, Name AS DOOR_GROUP_NAME, DoorGroupID AS GroupID, Name AS Descriptions, Name AS tblPathName " +
                 "FROM doorgroup ORDER BY Name");
         }
 

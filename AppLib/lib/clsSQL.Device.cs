@@ -94,10 +94,10 @@ namespace AppLib.lib
                 P("@id", deviceID.ToInt())).ToInt() > 0;
         }
 
-        /// <summary>Every door with its group (sDoorGroupName, iDoorGroupUID, iParentDoorGrpUID; its group also as DoorGroup_ID and its type as AccessType, as the door picker reads them).</summary>
+        /// <summary>Every door with its group (sDoorGroupName, iDoorGroupUID, iParentDoorGrpUID; its group also as DoorGroup_ID and its type as AccessType, as the door picker reads them; its group also as GroupID, as the sync window's door-group tree counts them).</summary>
         public static DataTable Door_Get()
         {
-            return clsCommon.SQLDataTable("SELECT d.*, g.Name AS sDoorGroupName, g.DoorGroupID AS iDoorGroupUID, g.ParentID AS iParentDoorGrpUID, d.DoorGroupID AS DoorGroup_ID, d.DoorType AS AccessType " +
+            return clsCommon.SQLDataTable("SELECT d.*, g.Name AS sDoorGroupName, g.DoorGroupID AS iDoorGroupUID, g.ParentID AS iParentDoorGrpUID, d.DoorGroupID AS DoorGroup_ID, d.DoorType AS AccessType, d.DoorGroupID AS GroupID " +
                 "FROM door d LEFT JOIN doorgroup g ON g.DoorGroupID = d.DoorGroupID ORDER BY d.DoorName");
         }
 

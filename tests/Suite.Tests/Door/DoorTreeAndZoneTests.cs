@@ -671,5 +671,48 @@ namespace Suite.Tests.Door
                 clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID = @id", p);
             }
         }
+
+        [Fact]
+        public void TheSyncWindowsDoorGroupTreeShowsEachGroupWithItsDoorCount()
+        {
+            string tag = "s38x" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            long top = clsFuncs.InsertNewDoorGroup(tag + " top", "0", 1);
+            long sub = clsFuncs.InsertNewDoorGroup(tag + " sub", top.ToString(), 2);
+            long d1 = clsFuncs.InsertNewDoor(tag + " d1", top, "1");
+            long d2 = clsFuncs.InsertNewDoor(tag + " d2", sub, "1");
+            long d3 = clsFuncs.InsertNewDoor(tag + " d3", sub, "1");
+            try
+            {
+                // wSyncDeviceSettings.LoadTreeView / LoadDefaultCreateDoorGroupNode (wSyncDeviceSettings.xaml.cs:266, 306-349)
+                // and RecursivelyPopulate (wSyncDeviceSettings.Status.cs:141-152): each group's caption and its count of doors.
+                var shown = new List<string>();
+                using (DataTable dTableDoor = clsSQL.Door_Get())
+                using (DataTable dTable = clsFuncs.GetAllDoorGroup(isMaster: false))
+                using (DataSet dSetTreeView = new DataSet())
+                {
+                    dSetTreeView.Tables.Add(dTable);
+                    dSetTreeView.Relations.Add("Parent/Child", dSetTreeView.Tables[0].Columns["GroupID"], dSetTreeView.Tables[0].Columns["ParentID"]);
+                    foreach (DataRow rw in dSetTreeView.Tables[0].Rows)
+                        if (rw.IsNull("ParentID") && rw["GroupID"].ToString() == top.ToString())
+                        {
+                            int own = dTableDoor.Select("GroupID = " + rw["GroupID"].ToString() + @" ").Length;
+                            int below = 0;
+                            foreach (DataRow child in rw.GetChildRows("Parent/Child"))
+                            {
+                                int childOwn = dTableDoor.Select("GroupID = " + child["GroupID"]).Length;
+                                shown.Add(child["Descriptions"] + " " + childOwn + " " + child["tblPathName"]);
+                                below += childOwn;
+                            }
+                            shown.Insert(0, rw["Descriptions"] + " " + (own + below) + " " + rw["tblPathName"]);
+                        }
+                }
+                Assert.Equal(new[] { tag + " top 3 " + tag + " top", tag + " sub 2 " + tag + " sub" }, shown);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID IN (@d1, @d2, @d3)", new Dictionary<string, object> { ["@d1"] = d1, ["@d2"] = d2, ["@d3"] = d3 });
+                clsCommon.SQLUpdateCommand("DELETE FROM doorgroup WHERE DoorGroupID IN (@top, @sub)", new Dictionary<string, object> { ["@top"] = top, ["@sub"] = sub });
+            }
+        }
     }
 }

@@ -71,5 +71,47 @@ namespace Suite.Tests.Monitoring
             Assert.Equal("Open", clsFuncs.GetDeviceStatusDescriptionByDeviceStatus(1, 3));
             Assert.Equal("Unknown", clsFuncs.GetDeviceStatusDescriptionByDeviceStatus(1, -2));
         }
+
+        [Fact]
+        public void TheCameraPickersDoorTreeListsATopDoorGroupAndItsSubGroupForTheSignedInRole()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string role = SystemSettings.UserRoleDoorGroup;
+            SystemSettings.UserRoleDoorGroup = "0";
+            string tag = "s38x" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            long top = clsFuncs.InsertNewDoorGroup(tag + " top", "0", 1);
+            long sub = clsFuncs.InsertNewDoorGroup(tag + " sub", top.ToString(), 2);
+            try
+            {
+                // wDoorCamera.LoadDefaultCreateDoorGroupNode (Monitoring/wDoorCamera.xaml.cs:99-139) and its
+                // RecursivelyPopulate (:188): a top group, and each group under it, is listed when the door-group table
+                // holds its 'Access_Door_Group' row.
+                var listed = new List<string>();
+                using (DataTable tree = clsFuncs.GetAllDoorGroup(false))
+                using (DataSet ds = new DataSet())
+                {
+                    ds.Tables.Add(tree);
+                    ds.Relations.Add("ParentChild", ds.Tables[0].Columns["id"], ds.Tables[0].Columns["parentid"]);
+                    foreach (DataRow row in ds.Tables[0].Rows)
+                        if (row.IsNull("parentid") && row["id"].ToString() == top.ToString()
+                            && !(row["permission"].ToString() != "0" && SystemSettings.UserRoleDoorGroup == "Access_Door_Group") && row["permission"].ToString() != "2")
+                            using (DataTable doorGroupTable = clsFuncs.GetTable_DoorGroup())
+                                if (doorGroupTable.Select("permission = 'Access_Door_Group' AND role_id IN ('" + row["id"]?.ToString() + "')").Length > 0)
+                                {
+                                    listed.Add(row["name"].ToString());
+                                    foreach (DataRow childRow in row.GetChildRows("ParentChild"))
+                                        if (doorGroupTable.Select("permission = 'Access_Door_Group' AND role_id IN ('" + childRow["id"]?.ToString() + "')").Length > 0)
+                                            listed.Add(childRow["name"].ToString());
+                                }
+                }
+                Assert.Equal(new[] { tag + " top", tag + " sub" }, listed);
+            }
+            finally
+            {
+                SystemSettings.UserRoleDoorGroup = role;
+                clsCommon.SQLUpdateCommand("DELETE FROM doorgroup WHERE DoorGroupID IN (@top, @sub)", new Dictionary<string, object> { ["@top"] = top, ["@sub"] = sub });
+            }
+        }
     }
 }
