@@ -208,10 +208,11 @@ namespace AppLib.lib
                                           " LEFT JOIN systemrole r ON r.SystemRoleID = u.SystemRoleID ORDER BY u.Username");
         }
 
-        /// <summary>All users (employees); only those still employed when isActiveOnly.</summary>
+        /// <summary>All users (employees); only those still employed when isActiveOnly. The name also as UserName,
+        /// on which the setup wizard's cardholder step looks for a name already taken.</summary>
         public static DataTable GetAllUser(bool isActiveOnly)
         {
-            return clsCommon.SQLDataTable("SELECT * FROM users" + (isActiveOnly ? " WHERE IsTerminated <> '1'" : string.Empty) + " ORDER BY UserID");
+            return clsCommon.SQLDataTable("SELECT *, Name AS UserName FROM users" + (isActiveOnly ? " WHERE IsTerminated <> '1'" : string.Empty) + " ORDER BY UserID");
         }
 
         /// <summary>The card number of the user; empty when there is none.</summary>

@@ -413,5 +413,28 @@ namespace Suite.Tests.SystemSettingsTests
                     clsFuncs.UpdateSystemSettings(pair.Key, pair.Value);
             }
         }
+
+        [Fact]
+        public void TheWizardsCardholderStepFindsANameAlreadyTakenByAStoredUser()
+        {
+            var p = P("@u", "1385001");
+            try
+            {
+                // The cardholder step's save (Wizard/pnlWUser.xaml.cs InsertNewUser) of a first cardholder.
+                Assert.True(clsFuncs.User_AddNewUser_Simple("1385001", "s38x Ann Lee", "1"));
+                // A later batch: its check against the stored users (pnlWUser.xaml.cs:344-363), on ID, then on name.
+                using (DataTable dt = clsFuncs.GetAllUser(false))
+                {
+                    Assert.Empty(dt.Select("UserID='" + "1385002".Replace("'", "''") + "'"));
+                    Assert.Single(dt.Select("UserName='" + "s38x Ann Lee".Replace("'", "''") + "'"));
+                    Assert.Empty(dt.Select("UserName='" + "s38x Bo Tan".Replace("'", "''") + "'"));
+                }
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM userinfo WHERE UserID = @u", p);
+            }
+        }
     }
 }
