@@ -86,10 +86,15 @@ namespace AppLib.lib
         }
 
         /// <summary>All door groups (each also under its key in the reports' door picker, Door_Group_LEVEL_ID, and as
-        /// the camera picker's 'Access_Door_Group' permission row of that group, role_id).</summary>
+        /// the camera picker's permission row of that group, role_id: 'Access_Door_Group' when the signed-in role
+        /// may see it, all when its door groups are "0").</summary>
         public static DataTable GetTable_DoorGroup()
         {
-            return clsCommon.SQLDataTable("SELECT *, CAST(DoorGroupID AS CHAR) AS Door_Group_LEVEL_ID, 'Access_Door_Group' AS permission, CAST(DoorGroupID AS CHAR) AS role_id FROM doorgroup ORDER BY Name");
+            Dictionary<string, object> dictParams = new Dictionary<string, object>();
+            string sRole = (IngressLib.SystemSettings.UserRoleDoorGroup ?? string.Empty).Trim();
+            string sIn = sRole == "0" || sRole == string.Empty ? null : InListOfIDs(sRole, dictParams);
+            return clsCommon.SQLDataTable("SELECT *, CAST(DoorGroupID AS CHAR) AS Door_Group_LEVEL_ID, " + (sIn == null ? "'Access_Door_Group'" : "CASE WHEN DoorGroupID " + sIn + " THEN 'Access_Door_Group' ELSE '' END") +
+                " AS permission, CAST(DoorGroupID AS CHAR) AS role_id FROM doorgroup ORDER BY Name", dictParams);
         }
 
         /// <summary>The IDs of all users (employees).</summary>

@@ -106,6 +106,9 @@ namespace Suite.Tests.Monitoring
                                 }
                 }
                 Assert.Equal(new[] { tag + " top", tag + " sub" }, listed);
+                // a role given only the top group (clsFuncs.SignedInRole) sees its permission row, not the sub group's
+                SystemSettings.UserRoleDoorGroup = top.ToString();
+                Assert.Equal(new[] { top.ToString() }, clsFuncs.GetTable_DoorGroup().Select("permission = 'Access_Door_Group' AND role_id IN ('" + top + "','" + sub + "')").Select(r => r["role_id"].ToString()));
             }
             finally
             {
