@@ -144,9 +144,18 @@ namespace AppLib.lib
         {
             return GetCompanyInfoField("TimeZone");
         }
-        /// <summary>Stores one setting of a user (employee), adding it the first time.</summary>
+        /// <summary>The user settings that the TCMS import stores (wTCMSMigrationWizard.UpdateUserInfo) that are the user's own columns, as the user screen reads them: valid from, valid to, birth date (dates as text), photo (Base64).</summary>
+        private static readonly Dictionary<string, string> UserSettingColumns = new Dictionary<string, string>
+        {
+            { "USE_START_DATE", "IssueDate" }, { "USE_END_DATE", "ExpiryDate" }, { "DATE_OF_BIRTH", "DOB" }, { "USER_IMAGE", "Photo" }
+        };
+
+        /// <summary>Stores one setting of a user (employee), adding it the first time; one that is a column of the user, in that column.</summary>
         public static bool UpdateUserSettings(string sUserID, object objSettingName, string sValue)
         {
+            string sColumn;
+            if (UserSettingColumns.TryGetValue(System.Convert.ToString(objSettingName), out sColumn))
+                return UpdateColumnByKey("users", "UserID", (sUserID ?? string.Empty).Trim(), sColumn, sColumn == "Photo" ? (object)sValue : clsCommon.ToDateTime(sValue));
             Dictionary<string, object> dictParams = new Dictionary<string, object>
             {
                 { "@userid", (sUserID ?? string.Empty).Trim() }, { "@name", System.Convert.ToString(objSettingName) }, { "@value", sValue ?? string.Empty }

@@ -7,12 +7,12 @@ namespace AppLib.lib
 {
     public static partial class clsSQL
     {
-        /// <summary>The users' columns under the names that the user screens (pnlUser, winAddNew) and the pay class's user list (pnlPayClass) write them.</summary>
+        /// <summary>The users' columns under the names that the user screens (pnlUser, winAddNew) and the pay class's user list (pnlPayClass) write them, and the monitor (pnlMonitor) reads the valid-to date.</summary>
         private static readonly Dictionary<string, string> UserFieldColumns = new Dictionary<string, string>
         {
             { "E-MailAddr", "Email" }, { "EmpCode", "EmployeeID" }, { "Remarks", "Remark" }, { "sUsername", "Name" },
             { "sNationality", "Nationality" }, { "iMaritalStatus", "MaritalStatus" }, { "iReligion", "Religion" }, { "sRace", "Race" },
-            { "sIssueDate", "IssueDate" }, { "cValidFrom", "IssueDate" }, { "sExpiryDate", "ExpiryDate" }, { "cValidTo", "ExpiryDate" },
+            { "sIssueDate", "IssueDate" }, { "cValidFrom", "IssueDate" }, { "sExpiryDate", "ExpiryDate" }, { "cValidTo", "ExpiryDate" }, { "ValidDate", "ExpiryDate" },
             { "cDOB", "DOB" }, { "emergency_name", "EmergencyName" }, { "emergency_contact", "EmergencyContact" }, { "emergency_relation", "EmergencyRelation" },
             { "sPassword", "Password" }, { "iPrivilege", "Privilege" }, { "iUserVerifyType", "VerifyType" }, { "RosterID", "DutyGroup" },
             { "IDCard", "CardNo" }, { "iDepartment", "DepartmentID" }, { "Dep_Code", "DepartmentID" }, { "Department", "DepartmentID" },

@@ -20,6 +20,32 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void AMigratedUsersValidityBirthDateAndPhotoLoadIntoTheUserScreen()
+        {
+            const string user = "1400002";
+            try
+            {
+                // ProcessUser's Migration_InsertUser_kw, then UpdateUserInfo's settings with the texts it passes.
+                Assert.True(AppLib.Data.Function.Migration_InsertUser_kw(new AppLib.model.ObjUser { sUserID = user, sUsername = "s38u Bo" }));
+                Assert.True(clsFuncs.UpdateUserSettings(user, "USE_START_DATE", new DateTime(2024, 1, 2).ToString("yyyy/MM/dd")));
+                Assert.True(clsFuncs.UpdateUserSettings(user, "USE_END_DATE", new DateTime(2031, 5, 20).ToString("yyyy/MM/dd")));
+                Assert.True(clsFuncs.UpdateUserSettings(user, "DATE_OF_BIRTH", new DateTime(1990, 7, 14).ToString("d")));
+                string photo = Convert.ToBase64String(new byte[2000]);
+                Assert.True(clsFuncs.UpdateUserSettings(user, "USER_IMAGE", photo));
+                // pnlUser's load (GetSingleUserInformation): issueDate, expiryDate, DOB, the photo.
+                DataRow row = clsFuncs.GetSingleUserInformation(user).Rows[0];
+                Assert.Equal(new[] { new DateTime(2024, 1, 2), new DateTime(2031, 5, 20), new DateTime(1990, 7, 14) },
+                    new[] { clsCommon.ToDateTime(row["issueDate"].ToString()), clsCommon.ToDateTime(row["expiryDate"].ToString()), clsCommon.ToDateTime(row["DOB"].ToString()) });
+                Assert.Equal(photo, row["Profile_Pic"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM usersetting WHERE UserID = @user", new Dictionary<string, object> { ["@user"] = user });
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @user", new Dictionary<string, object> { ["@user"] = user });
+            }
+        }
+
+        [Fact]
         public void AMigratedLeaveNameFindsTheLeaveTypeOfThatNameAndRespellsIt()
         {
             string name = "l" + Guid.NewGuid().ToString("N").Substring(0, 8);

@@ -114,6 +114,23 @@ namespace Suite.Tests.Monitoring
         }
 
         [Fact]
+        public void TheMonitorsUserStatusReadsTheValidToDateThatTheUserScreenSaved()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            const string user = "1400001";
+            try
+            {
+                // winAddNew's User_AddNewUser, then pnlUser's Apply of the expiry date (sExpiryDate, yyyy-MM-dd).
+                Assert.True(clsSQL.User_AddNewUser(new AppLib.model.ObjUser { sUserID = user, sUsername = "s38u Ann" }, ""));
+                Assert.True(clsSQL.User_UpdateSingleRecord(user, "sExpiryDate", "dtExpiryDate", "2031-05-20", DbType.String));
+                // pnlMonitor's user row: ValidDate, read as a date, against which the user shows as valid or expired.
+                Assert.Equal(new DateTime(2031, 5, 20), clsCommon.ToDateTime(clsSQL.User_GetSingleRecord(user, "ValidDate")));
+            }
+            finally { clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @user", new Dictionary<string, object> { ["@user"] = user }); }
+        }
+
+        [Fact]
         public void HealthFeedGivesOnlyNewRecordsAndMovesOn()
         {
             SystemSettings.Database = DatabaseType.MySQL;
