@@ -1980,3 +1980,6 @@ CREATE TABLE IF NOT EXISTS HRUnits (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR
 CREATE TABLE IF NOT EXISTS IsicNames (ID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '');
 CREATE TABLE IF NOT EXISTS Nationalities (ID INT NOT NULL PRIMARY KEY, CountryName VARCHAR(200) NOT NULL DEFAULT '');
 CREATE TABLE IF NOT EXISTS PostTypes (CatID INT NOT NULL PRIMARY KEY, Type VARCHAR(200) NOT NULL DEFAULT '');
+-- Attendance (pnlRoster): the auto schedule's alternate rest day, which the roster panel's Apply
+-- saves (AutoSche_Restday) and its load reads back (Roster_GetAllInfo's AutoSchedule_Rest).
+ALTER TABLE roster ADD COLUMN IF NOT EXISTS AutoSche_Restday VARCHAR(50) NULL;

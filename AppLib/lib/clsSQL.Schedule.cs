@@ -356,10 +356,11 @@ namespace AppLib.lib
                 P("@id", rosterID, "@name", name, "@description", description, "@type", rosterType));
         }
 
-        /// <summary>Sets one column of a roster.</summary>
+        /// <summary>Sets one column of a roster; "ROSTER_ID" (pnlRoster) names its ID.</summary>
         public static bool Roster_UpdateSingleRecord(string rosterID, string column, string value)
         {
             string old = null;
+            if (column == "ROSTER_ID") column = "RosterID";
             return UpdateColumn("roster", "RosterID", rosterID, column, value, ref old);
         }
 

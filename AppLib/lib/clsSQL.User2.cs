@@ -266,7 +266,7 @@ namespace AppLib.lib
                 "ShiftsDay AS Days, LPAD(ShiftsDay + 4, 2, '0') AS RosterCode, '' AS Name_1, '' AS Name_2, '' AS Name_3, '' AS Name_4, '' AS Name_5, " +
                 "'' AS bgStart, '' AS bgThis, '' AS bgStartNext, '' AS bgDayBeforeRest, '' AS bgStartBeforeDay, " +
                 "`7thDayOT` AS AutoCalSnDayOT, AutoSche_DayType AS AutoSchedule, AutoSche_Sche_1 AS AutoSchedule_Schedule_1, AutoSche_Sche_2 AS AutoSchedule_Schedule_2, " +
-                "AutoSche_Sche_3 AS AutoSchedule_Schedule_3, NULL AS AutoSchedule_Rest FROM roster WHERE RosterID = @id", P("@id", rosterID));
+                "AutoSche_Sche_3 AS AutoSchedule_Schedule_3, AutoSche_Restday AS AutoSchedule_Rest FROM roster WHERE RosterID = @id", P("@id", rosterID));
         }
 
         /// <summary>Every visitor role.</summary>

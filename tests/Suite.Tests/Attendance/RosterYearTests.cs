@@ -123,5 +123,52 @@ namespace Suite.Tests.Attendance
                 clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID = @dept", p);
             }
         }
+
+        [Fact]
+        public void ARosterGivenANewIDOnTheRosterPageIsReloadedUnderIt()
+        {
+            UseMariaDb();
+            var p = new System.Collections.Generic.Dictionary<string, object> { ["@old"] = "1395001", ["@new"] = "1395002" };
+            try
+            {
+                Assert.True(clsSQL.Roster_Create("1395001", "s38u Roster", "", 0));
+                // pnlRoster.3 Update_ChangeRosterID: the ID typed in txtRosterID, then UpdateNavigatorItemID.
+                Assert.True(clsSQL.Roster_UpdateSingleRecord("1395001", "ROSTER_ID", "1395002"));
+                clsSQL.Roster_UpdateRosterID("1395002", "1395001");
+
+                // pnlRoster.7's load of the roster under its new ID.
+                Assert.Equal("s38u Roster", Assert.Single(clsSQL.Roster_GetAllInfo("1395002").Rows.Cast<DataRow>())["RosterName"].ToString());
+                Assert.Empty(clsSQL.Roster_GetAllInfo("1395001").Rows);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM roster WHERE RosterID IN (@old, @new)", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM rostercalendar WHERE RosterID IN (@old, @new)", p);
+            }
+        }
+
+        [Fact]
+        public void TheAutoSchedulesAlternateRestDayAppliedOnTheRosterPageIsReloadedForTheDialog()
+        {
+            UseMariaDb();
+            var p = new System.Collections.Generic.Dictionary<string, object> { ["@id"] = "1395003" };
+            try
+            {
+                Assert.True(clsSQL.Roster_Create("1395003", "s38u Auto", "", 0));
+                // pnlRoster.3's Apply after the auto-schedule dialog's OK (Saturday, the dialog's ID 6).
+                Assert.True(clsSQL.Roster_UpdateSingleRecord("1395003", "AutoSche_DayType", "1"));
+                Assert.True(clsSQL.Roster_UpdateSingleRecord("1395003", "AutoSche_Sche_1", "S1"));
+                Assert.True(clsSQL.Roster_UpdateSingleRecord("1395003", "AutoSche_Restday", "6"));
+
+                // pnlRoster.7's load, whose sAutoSche_Restday the dialog (AutoSchedule) selects again.
+                DataRow roster = Assert.Single(clsSQL.Roster_GetAllInfo("1395003").Rows.Cast<DataRow>());
+                Assert.Equal("6", roster["AutoSchedule_Rest"].ToString());
+                Assert.Equal("S1", roster["AutoSchedule_Schedule_1"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM roster WHERE RosterID = @id", p);
+            }
+        }
     }
 }

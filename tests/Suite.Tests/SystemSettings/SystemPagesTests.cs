@@ -436,5 +436,30 @@ namespace Suite.Tests.SystemSettingsTests
                 clsCommon.SQLUpdateCommand("DELETE FROM userinfo WHERE UserID = @u", p);
             }
         }
+
+        [Fact]
+        public void TheWizardsDepartmentStepPutsAUserInTheNewDepartmentItsTreeReloads()
+        {
+            var p = P("@u", "1395001");
+            int dept = 0;
+            try
+            {
+                Assert.True(clsFuncs.User_AddNewUser_Simple("1395001", "s38u Ann Lee", "1"));
+                // Wizard/pnlWDepartment StoreDepartmentUser: a new top department, then its user (StoreUserItem).
+                dept = clsCommon.ToInt(clsSQL.Department_Create("s38u Sales", "_TPDESCRIPTION", "s38u Sales"));
+                Assert.True(dept > 0);
+                Assert.True(clsSQL.User_UpdateSingleRecord("1395001", "UserDepartmentID", "StrId_Department", dept.ToString(), DbType.String));
+
+                // The step's tree (GenerateTreeView): the users of each department.
+                DataRow user = Assert.Single(Function.User_GetUserGroup().Select("DepartmentId = " + dept));
+                Assert.Equal("1395001", user["UserID"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM userinfo WHERE UserID = @u", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM department WHERE DepartmentID = @d", P("@d", dept));
+            }
+        }
     }
 }
