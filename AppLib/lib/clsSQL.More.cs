@@ -290,12 +290,13 @@ namespace AppLib.lib
 
         /// <summary>
         /// The user's punches of a day, for choosing the job of each: the punch's device (DeviceID,
-        /// DeviceName, MachineNo), its time of day as Clocking, its memo as Remark, and IsManual 0
-        /// (no screen marks a punch as manual; the list's query string ticks the devices it names).
+        /// 0 when the device has since been removed; DeviceName, MachineNo), its time of day as Clocking,
+        /// its memo as Remark, and IsManual 0 (no screen marks a punch as manual; the list's query
+        /// string ticks the devices it names).
         /// </summary>
         public static DataTable JobList_Get(string userID, DateTime day)
         {
-            return clsCommon.SQLDataTable("SELECT a.*, v.DeviceID, v.DeviceName, v.MachineNo, DATE_FORMAT(a.checktime, '%H:%i') AS Clocking, a.memo AS Remark, 0 AS IsManual FROM auditdata a LEFT JOIN device v ON v.SerialNo = a.serialno " +
+            return clsCommon.SQLDataTable("SELECT a.*, COALESCE(v.DeviceID, 0) AS DeviceID, v.DeviceName, v.MachineNo, DATE_FORMAT(a.checktime, '%H:%i') AS Clocking, a.memo AS Remark, 0 AS IsManual FROM auditdata a LEFT JOIN device v ON v.SerialNo = a.serialno " +
                 "WHERE a.userid = @userid AND a.checktime >= @from AND a.checktime < @to ORDER BY a.checktime",
                 P("@userid", userID, "@from", day.Date, "@to", day.Date.AddDays(1)));
         }

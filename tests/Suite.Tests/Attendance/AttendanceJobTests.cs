@@ -934,6 +934,30 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void TheJobListStillShowsTheDaysPunchesAfterOneOfTheirDevicesWasRemoved()
+        {
+            Connect();
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO device (DeviceID, DeviceName, MachineNo, SerialNo) VALUES (1405001, 's38t Kept Gate', 3, 'S38TA01'), (1405002, 's38t Old Gate', 4, 'S38TA02')");
+                Assert.True(clsSQL.AuditData_Create("S38TA02", "1405001", "1", "2026-03-03 08:00:00", "0", "0", "", "", ""));
+                Assert.True(clsSQL.AuditData_Create("S38TA01", "1405001", "1", "2026-03-03 17:00:00", "1", "0", "", "", ""));
+                // DeviceFunc.RemoveDevice's last step takes the old gate out; its punch stays.
+                Assert.True(clsFuncs.RemoveDeviceAndDeviceStatus(1405002));
+                // winJobList.LoadData (winJobList.xaml.cs:119-126) reads every punch's IsManual and DeviceID with Convert.ToInt32;
+                // one throw leaves the dialog with no rows.
+                var read = clsSQL.JobList_Get("1405001", new DateTime(2026, 3, 3)).Rows.Cast<DataRow>()
+                    .Select(d => Convert.ToInt32(d["IsManual"]) + "/" + Convert.ToInt32(d["DeviceID"]) + "/" + d["DeviceName"]).ToList();
+                Assert.Equal(new[] { "0/0/", "0/1405001/s38t Kept Gate" }, read);
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM auditdata WHERE userid = '1405001'");
+                clsCommon.SQLUpdateCommand("DELETE FROM device WHERE DeviceID IN (1405001, 1405002)");
+            }
+        }
+
+        [Fact]
         public void TheTemplateDetailsPanelShowsItsTemplatesLastUpdateAndLogTarget()
         {
             Connect();
