@@ -376,13 +376,14 @@ namespace AppLib.lib
             return GetColumn("roster", "RosterID", rosterID, column);
         }
 
-        /// <summary>Gives a roster a new ID, with its calendar and its months of schedules.</summary>
+        /// <summary>Gives a roster a new ID, with its calendar, its months of schedules and its users (DutyGroup).</summary>
         public static bool Roster_UpdateRosterID(string newID, string oldID)
         {
             Dictionary<string, object> p = P("@new", newID, "@old", oldID);
             return clsCommon.SQLUpdateCommand("UPDATE roster SET RosterID = @new WHERE RosterID = @old", p)
                 && clsCommon.SQLUpdateCommand("UPDATE rostercalendar SET RosterID = @new WHERE RosterID = @old", p)
-                && clsCommon.SQLUpdateCommand("UPDATE Atnd_RosterCalendar SET RosterCode = @new WHERE RosterCode = @old", p);
+                && clsCommon.SQLUpdateCommand("UPDATE Atnd_RosterCalendar SET RosterCode = @new WHERE RosterCode = @old", p)
+                && clsCommon.SQLUpdateCommand("UPDATE users SET DutyGroup = @new WHERE DutyGroup = @old", p);
         }
 
         /// <summary>Removes a roster with its calendar and its months of schedules.</summary>

@@ -148,6 +148,33 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void TheUsersOfARosterGivenANewIDAreListedUnderItOnTheRosterPage()
+        {
+            UseMariaDb();
+            var p = new System.Collections.Generic.Dictionary<string, object> { ["@old"] = "1415001", ["@new"] = "1415002", ["@u"] = "1415001" };
+            try
+            {
+                Assert.True(clsSQL.Roster_Create("1415001", "s38r3 Roster", "", 0));
+                Assert.True(clsSQL.User_AddNewUser(new AppLib.model.ObjUser { sUserID = "1415001", sUsername = "s38r3 Ann" }, ""));
+                // pnlUser's save of the user's roster (UserInfo_UpdateSingleRecord "RosterID").
+                Assert.True(clsSQL.UserInfo_UpdateSingleRecord("1415001", "RosterID", "", "1415001", DbType.String));
+                // pnlRoster.3 Update_ChangeRosterID, then UpdateNavigatorItemID.
+                Assert.True(clsSQL.Roster_UpdateSingleRecord("1415001", "ROSTER_ID", "1415002"));
+                clsSQL.Roster_UpdateRosterID("1415002", "1415001");
+
+                // pnlRoster's user list of the roster under its new ID.
+                Assert.Equal("1415001", Assert.Single(Function.Roster_GetUser("1415002").Rows.Cast<DataRow>())["UserID"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM roster WHERE RosterID IN (@old, @new)", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM rostercalendar WHERE RosterID IN (@old, @new)", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @u", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM userinfo WHERE UserID = @u", p);
+            }
+        }
+
+        [Fact]
         public void TheAutoSchedulesAlternateRestDayAppliedOnTheRosterPageIsReloadedForTheDialog()
         {
             UseMariaDb();
