@@ -92,13 +92,24 @@ namespace AppLib.lib
             return GetColumn("schedule", "ScheduleID", scheduleID, column);
         }
 
-        /// <summary>Gives a schedule a new ID, with its settings and week days.</summary>
+        /// <summary>
+        /// Gives a schedule a new ID, with its settings and week days, the users of it as a pay class (PayClassID)
+        /// and the rosters' days that hold it (their shifts SHIFT_/班DE, "1|2|3", and winHolidaySche's A1..A31).
+        /// </summary>
         public static bool Schedule_UpdateScheduleID(string newID, string oldID)
         {
-            Dictionary<string, object> p = P("@new", newID, "@old", oldID);
-            return clsCommon.SQLUpdateCommand("UPDATE schedule SET ScheduleID = @new WHERE ScheduleID = @old", p)
+            Dictionary<string, object> p = P("@new", newID, "@old", oldID, "@shift", RosterCalendar_Shift);
+            bool ok = clsCommon.SQLUpdateCommand("UPDATE schedule SET ScheduleID = @new WHERE ScheduleID = @old", p)
                 && clsCommon.SQLUpdateCommand("UPDATE schedulesetting SET ScheduleID = @new WHERE ScheduleID = @old", p)
-                && clsCommon.SQLUpdateCommand("UPDATE scheduleweekday SET ScheduleID = @new WHERE ScheduleID = @old", p);
+                && clsCommon.SQLUpdateCommand("UPDATE scheduleweekday SET ScheduleID = @new WHERE ScheduleID = @old", p)
+                && clsCommon.SQLUpdateCommand("UPDATE userinfo SET PayClassID = @new WHERE PayClassID = @old", p);
+            foreach (DataRow day in clsCommon.SQLDataTable("SELECT RosterID, WorkDate, Name, Value FROM rostercalendar WHERE (LEFT(Name, 6) = @shift OR LEFT(Name, 3) = '班DE') " +
+                "AND CONCAT('|', Value, '|') LIKE CONCAT('%|', @old, '|%')", p).Rows)
+                ok &= clsCommon.SQLUpdateCommand("UPDATE rostercalendar SET Value = @value WHERE RosterID = @id AND WorkDate = @date AND Name = @name", P("@value",
+                    string.Join("|", day["Value"].ToString().Split('|').Select(s => s == oldID ? newID : s)), "@id", day["RosterID"], "@date", day["WorkDate"], "@name", day["Name"]));
+            for (int d = 1; d <= 31; d++)
+                ok &= clsCommon.SQLUpdateCommand("UPDATE Atnd_RosterCalendar SET A" + d + " = @new WHERE A" + d + " = @old", p);
+            return ok;
         }
 
         /// <summary>Removes a schedule with its settings and week days.</summary>

@@ -140,12 +140,13 @@ namespace AppLib.lib
             return User_RemoveAccessGroup(userID) && (accessGroupID.ToInt() == 0 || Access_CreateAccessGroup_User(accessGroupID, groupName, userID));
         }
 
-        /// <summary>Gives a user a new ID, with the records that name it.</summary>
+        /// <summary>Gives a user a new ID, with the records that name it (its attendance, jobs, work code rates, profile and zones' first-card and multi-card groups).</summary>
         public static bool User_UpdateUserID(string newID, string oldID)
         {
             Dictionary<string, object> p = P("@new", newID, "@old", oldID);
             bool ok = true;
-            foreach (string table in new[] { "users", "userinfo", "usertemplate", "userface", "accessgroup_user", "ts_t_planner", "plannerfield", "attendancesheet" })
+            foreach (string table in new[] { "users", "userinfo", "usertemplate", "userface", "accessgroup_user", "ts_t_planner", "plannerfield", "attendancesheet", "attendancejob", "remarkuserrate",
+                "usercertification", "usereducation", "userfamily", "userjob", "userlanguage", "userskill", "zonefirstcarduser", "zonemulticardusergroupuser" })
                 ok &= clsCommon.SQLUpdateCommand("UPDATE " + table + " SET UserID = @new WHERE UserID = @old", p);
             return ok;
         }

@@ -37,5 +37,37 @@ namespace Suite.Tests.Attendance
                 foreach (string id in new[] { a, b, c }) clsSQL.Schedule_Remove(id);
             }
         }
+
+        [Fact]
+        public void TheRostersDaysOfAScheduleGivenANewIDHoldItUnderTheNewID()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            var p = new System.Collections.Generic.Dictionary<string, object> { ["@r"] = "1420003" };
+            Assert.True(clsSQL.Schedule_Create("1420003", "s38i Day", "", 0));
+            Assert.True(clsSQL.Roster_Create("1420003", "s38i Roster", "", 0));
+            try
+            {
+                Assert.True(clsSQL.Roster_Weekly_Create_Simple("1420003", 2026));
+                // pnlRoster.4's save of day 6 (班DE6, 日DE6, 選DE6), and winHolidaySche's schedule of day 5 (its own UPDATE).
+                Assert.True(clsSQL.Roster_Calendar_UpdateMultiRecord("1420003", new DateTime(2026, 3, 6), new[] { "班DE6", "日DE6", "選DE6" }, new[] { "1420003", "(默認)", "(默認)" }));
+                Assert.True(clsCommon.SQLUpdateCommand("Update Atnd_RosterCalendar Set A5 = 1420003 Where RosterCode = '1420003' and AYear = 2026 and AMonth = 3"));
+                // pnlScheduleDaily.Schedule_UpdateScheduleID, then UpdateScheduleIDInRoster.
+                Assert.True(clsSQL.Schedule_UpdateSingleRecord("1420003", "sch_id", "1420004"));
+                clsSQL.Schedule_UpdateScheduleID("1420004", "1420003");
+
+                // pnlRoster's month and winHolidaySche's list (the schedules Generate takes) under the new ID.
+                Assert.Equal("1420004", clsSQL.Roster_Calendar_Get("1420003", 2026, 3).Rows[0]["Schedule6"].ToString());
+                System.Data.DataRow month = clsSQL.Roster_Calendar_GetMonth(2026, 3).Select("RosterCode = '1420003'")[0];
+                Assert.Equal("1420004", month["A5"].ToString());
+                Assert.Equal("1420004", month["A6"].ToString());
+            }
+            finally
+            {
+                clsSQL.Roster_Remove("1420003");
+                clsSQL.Schedule_Remove("1420003");
+                clsSQL.Schedule_Remove("1420004");
+            }
+        }
     }
 }

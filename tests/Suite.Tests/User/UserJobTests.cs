@@ -423,6 +423,33 @@ namespace Suite.Tests.User
     
 
         [Fact]
+        public void ANewUserIDTakesTheUsersAttendanceJobsAndWorkCodeRates()
+        {
+            UseDatabase();
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@o"] = "1420011", ["@n"] = "1420012" };
+            DateTime day = new DateTime(2026, 3, 5);
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@o, 's38i Ann')", p);
+                Assert.NotEqual(string.Empty, clsSQL.Attn_Sheet_Job_Create("1420011", day, "0", "09:00", "", "", "", "", "", "", "", "", "", "8", "1420011", "", "", "", "", "", "", "", "0"));
+                Assert.True(Function.Remark_Rate_Create("1420011", "1420011", "1.5"));
+
+                // pnlUser.Lost btnOK_Click's Store.
+                Assert.True(clsSQL.User_UpdateUserID("1420012", "1420011"));
+
+                // The sheet's jobs of the day and pnlRemark's rates of the user, under the new ID.
+                Assert.Equal("1420012", Assert.Single(clsSQL.Attn_Sheet_Job_Get(false, day, day, "").Rows.Cast<DataRow>(), r => r["user_id"].ToString().StartsWith("14200"))["user_id"].ToString());
+                Assert.Equal("1.5", Assert.Single(Function.Remark_Rate_Get("1420012").Rows.Cast<DataRow>())["Rate"].ToString());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM attendancejobfield WHERE auto_id IN (SELECT auto_id FROM attendancejob WHERE UserID IN (@o, @n))", p);
+                foreach (string table in new[] { "users", "attendancejob", "remarkuserrate" })
+                    clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID IN (@o, @n)", p);
+            }
+        }
+
+        [Fact]
         public void AdmsImportAndDeleteFindTheUserUnderTheNamesTheyFilterOn()
         {
             UseDatabase();
