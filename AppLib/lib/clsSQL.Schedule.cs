@@ -109,6 +109,8 @@ namespace AppLib.lib
                     string.Join("|", day["Value"].ToString().Split('|').Select(s => s == oldID ? newID : s)), "@id", day["RosterID"], "@date", day["WorkDate"], "@name", day["Name"]));
             for (int d = 1; d <= 31; d++)
                 ok &= clsCommon.SQLUpdateCommand("UPDATE Atnd_RosterCalendar SET A" + d + " = @new WHERE A" + d + " = @old", p);
+            for (int i = 1; i <= 3; i++)
+                ok &= clsCommon.SQLUpdateCommand("UPDATE roster SET AutoSche_Sche_" + i + " = @new WHERE AutoSche_Sche_" + i + " = @old", p);
             return ok;
         }
 

@@ -69,5 +69,32 @@ namespace Suite.Tests.Attendance
                 clsSQL.Schedule_Remove("1420004");
             }
         }
+
+        [Fact]
+        public void TheRostersAutoScheduleOfAScheduleGivenANewIDHoldsItUnderTheNewID()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            Assert.True(clsSQL.Schedule_Create("1425001", "s38j Day", "", 0));
+            Assert.True(clsSQL.Roster_Create("1425001", "s38j Roster", "", 0));
+            try
+            {
+                // pnlRosterShift.3's save of the auto-schedule dialog (AutoSche_DayType, AutoSche_Sche_1..3).
+                Assert.True(clsSQL.Roster_UpdateMultiRecord("1425001", new[] { "AutoSche_DayType", "AutoSche_Sche_1", "AutoSche_Sche_2", "AutoSche_Sche_3" }, new[] { "1", "1425001", "1425003", "1425001" }));
+                // pnlScheduleDaily.Schedule_UpdateScheduleID, then UpdateScheduleIDInRoster.
+                Assert.True(clsSQL.Schedule_UpdateSingleRecord("1425001", "sch_id", "1425002"));
+                clsSQL.Schedule_UpdateScheduleID("1425002", "1425001");
+
+                // pnlRoster.7 reads the dialog's schedules back with Roster_GetAllInfo.
+                System.Data.DataRow roster = clsSQL.Roster_GetAllInfo("1425001").Rows[0];
+                Assert.Equal("1425002|1425003|1425002", roster["AutoSchedule_Schedule_1"] + "|" + roster["AutoSchedule_Schedule_2"] + "|" + roster["AutoSchedule_Schedule_3"]);
+            }
+            finally
+            {
+                clsSQL.Roster_Remove("1425001");
+                clsSQL.Schedule_Remove("1425001");
+                clsSQL.Schedule_Remove("1425002");
+            }
+        }
     }
 }
