@@ -118,10 +118,12 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_door WHERE DoorID = @door", Params("@door", DoorParam(sDoorID)));
         }
 
-        /// <summary>Removes a door with its place in the access groups and its slave readers.</summary>
+        /// <summary>Removes a door with its place in the access groups, first-card zones and multicard combinations and its slave readers.</summary>
         public static bool DeleteAllDoorByDoorID_AccessGroupDoor_DoorDevice(string sDoorID)
         {
             return RemoveDoorAccessLevel(sDoorID) &&
+                   clsCommon.SQLUpdateCommand("DELETE FROM zonefirstcarddoor WHERE DoorID = @door", Params("@door", DoorParam(sDoorID))) &&
+                   clsCommon.SQLUpdateCommand("DELETE FROM zonemulticardcombinationdoor WHERE DoorID = @door", Params("@door", DoorParam(sDoorID))) &&
                    clsCommon.SQLUpdateCommand("DELETE FROM doorslavereader WHERE DoorID = @door", Params("@door", DoorParam(sDoorID))) &&
                    clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", Params("@door", DoorParam(sDoorID)));
         }

@@ -714,5 +714,33 @@ namespace Suite.Tests.Door
                 clsCommon.SQLUpdateCommand("DELETE FROM doorgroup WHERE DoorGroupID IN (@top, @sub)", new Dictionary<string, object> { ["@top"] = top, ["@sub"] = sub });
             }
         }
+
+        [Fact]
+        public void ARemovedDoorIsNoLongerListedByItsFirstCardZoneOrMulticardCombination()
+        {
+            var p = new Dictionary<string, object> { ["@id"] = 1430001 };
+            try
+            {
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO door (DoorID, DoorName) VALUES (@id, 's38c Door')", p));
+                Assert.True(clsFuncs.InsertZoneFirstCardUnlockDoor("1430001", "1430001"));
+                Assert.True(clsFuncs.InsertZoneMulticardCombinationGroupDoor("1430001", "1430001"));
+
+                // DoorManagement.ConfirmRemoveDoor: the door row, then its links (Tag[0], the door's ID).
+                Assert.True(clsFuncs.RemoveDoorByID("1430001"));
+                clsFuncs.GetAllDeviceUnderDoor_TreeView("1430001").Dispose();
+                clsFuncs.GetAllSlaveReaderUnderDoor("1430001").Dispose();
+                Assert.True(clsFuncs.DeleteAllDoorByDoorID_AccessGroupDoor_DoorDevice("1430001"));
+
+                // pnlZone_FirstCardUnlock / pnlZone_MulticardAddCombination LoadDefault list the zone's and combination's doors.
+                Assert.Empty(clsFuncs.GetAllZoneFirstCardDoor("1430001").Rows.Cast<DataRow>());
+                Assert.Empty(clsFuncs.GetAllZoneMulticardCombinationDoor("1430001").Rows.Cast<DataRow>());
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM zonefirstcarddoor WHERE ZoneID = @id OR DoorID = @id", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM zonemulticardcombinationdoor WHERE CombinationID = @id OR DoorID = @id", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @id", p);
+            }
+        }
     }
 }
