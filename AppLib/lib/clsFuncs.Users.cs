@@ -126,7 +126,7 @@ namespace AppLib.lib
             return clsCommon.SQLUpdateCommand("INSERT INTO userface (UserID, FaceIndex, Template, Length) VALUES (@userid, @index, @template, @length)", dictParams);
         }
 
-        /// <summary>Removes the user (the first ID; callers pass the name, card or device beside it) with their details, profile, templates, faces and access groups.</summary>
+        /// <summary>Removes the user (the first ID; callers pass the name, card or device beside it) with their details, profile, templates, faces, access groups, work code rates and zones' first-card and multi-card groups.</summary>
         public static bool RemoveSingleUserAllInfo(string sUserIID, string sUserID)
         {
             Dictionary<string, object> dictParams = UserIDParam(sUserIID);
@@ -134,7 +134,7 @@ namespace AppLib.lib
             isRemoved &= clsCommon.SQLUpdateCommand("DELETE FROM userface WHERE UserID = @userid", dictParams);
             isRemoved &= clsCommon.SQLUpdateCommand("DELETE FROM accessgroup_user WHERE UserID = @userid", dictParams);
             isRemoved &= clsCommon.SQLUpdateCommand("DELETE FROM userinfo WHERE UserID = @userid", dictParams);
-            foreach (string sTable in new[] { "usereducation", "usercertification", "userskill", "userlanguage", "userjob", "userfamily" })
+            foreach (string sTable in new[] { "usereducation", "usercertification", "userskill", "userlanguage", "userjob", "userfamily", "remarkuserrate", "zonefirstcarduser", "zonemulticardusergroupuser" })
                 isRemoved &= clsCommon.SQLUpdateCommand("DELETE FROM " + sTable + " WHERE userid = @userid", dictParams);
             return isRemoved & clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @userid", dictParams);
         }

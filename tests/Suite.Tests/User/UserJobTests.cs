@@ -450,6 +450,30 @@ namespace Suite.Tests.User
         }
 
         [Fact]
+        public void TheIDOfARemovedUserGoesWholeToTheUserGivenIt()
+        {
+            UseDatabase();
+            Dictionary<string, object> p = new Dictionary<string, object> { ["@o"] = "1440002", ["@n"] = "1440001" };
+            try
+            {
+                clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@n, 's38r4 Old'), (@o, 's38r4 Ann')", p);
+                Assert.True(Function.Remark_Rate_Create("1440009", "1440001", "1.5"));
+                Assert.True(Function.Remark_Rate_Create("1440009", "1440002", "2"));
+                // DeleteFromDevice.Lost UserInfoRemoveFromPulse removes user 1440001.
+                Assert.True(clsFuncs.RemoveSingleUserAllInfo("1440001", "1440001"));
+
+                // pnlUser.7 btnRestoreAttn_Click gives user 1440002 the freed ID.
+                Assert.True(clsSQL.User_UpdateUserID("1440001", "1440002"));
+                Assert.Equal("2", Assert.Single(Function.Remark_Rate_Get("1440001").Rows.Cast<DataRow>())["Rate"].ToString());
+            }
+            finally
+            {
+                foreach (string table in new[] { "users", "userinfo", "remarkuserrate" })
+                    clsCommon.SQLUpdateCommand("DELETE FROM " + table + " WHERE UserID IN (@o, @n)", p);
+            }
+        }
+
+        [Fact]
         public void AdmsImportAndDeleteFindTheUserUnderTheNamesTheyFilterOn()
         {
             UseDatabase();
