@@ -117,8 +117,12 @@ namespace IngressCheckUpdates
         void wc_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
             sw.Reset();
-            if (e.Cancelled)
+            if (e.Cancelled || e.Error != null)
             {
+                if (e.Error != null && !e.Cancelled)
+                {
+                    ShowCurrentSoftwareStatus(objSoftware.FileName, e.Error.Message);
+                }
                 File.Delete(objSoftware.SavePath);
             }
             else
