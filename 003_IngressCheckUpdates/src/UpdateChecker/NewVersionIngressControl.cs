@@ -172,12 +172,15 @@ namespace UpdateChecker
                 // Trim removes only a lowercase 'v', and only from the ends of the string.
                 String[] currentParts = currentVersion.Trim(new char[] { 'v' }).Split('.');
                 String[] latestParts = latestVersion.Trim(new char[] { 'v' }).Split('.');
-                int currentNumber = VersionToNumber(currentParts);
-                int latestNumber = VersionToNumber(latestParts);
+                for (int i = 0; i < Math.Min(4, Math.Max(currentParts.Length, latestParts.Length)); i++)
+                {
+                    int currentNumber = i < currentParts.Length ? ParseIntOrZero(currentParts[i]) : 0;
+                    int latestNumber = i < latestParts.Length ? ParseIntOrZero(latestParts[i]) : 0;
+                    if (currentNumber != latestNumber)
+                        return currentNumber < latestNumber;
+                }
 
                 // Equal versions count as not older.
-                if (currentNumber < latestNumber)
-                    return true;
 
 
                 return false;
