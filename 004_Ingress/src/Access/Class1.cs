@@ -64,9 +64,8 @@ namespace Ingress.Access
                     return;
                 }
 
-                // A negative index comes with an empty list, and an index equal to the previous
-                // draw call's is not drawn again.
-                if (this.lastindex == b.Index || b.Index < 0)
+                // A negative index comes with an empty list and is not drawn.
+                if (b.Index < 0)
                     return;
                 object o = listBox1.Items[b.Index];
 
