@@ -61,7 +61,8 @@ namespace Ingress.Access
         /// <summary>
         /// This appends a new "Root" item on every call, so callers must clear DoorTreeView.Items
         /// first. btnOK_Click reads Items[0] as that root. Each Tag is { id, name, parent, kind },
-        /// and UpdateChildChecks relies on kind being "Root", "Group" or "Door".
+        /// with door items adding their door type at the end, and UpdateChildChecks relies on kind
+        /// being "Root", "Group" or "Door".
         /// </summary>
         public void GenerateTreeView(bool isShowAll, bool isControllerFlag)
         {
@@ -181,7 +182,7 @@ namespace Ingress.Access
                         {
                             // Ungrouped doors store 0 as their parent, while grouped doors store
                             // their DoorGroup_ID.
-                            DoorTI.Tag = new object[] { drTemp["DoorID"], drTemp["DoorName"], 0, "Door" };
+                            DoorTI.Tag = new object[] { drTemp["DoorID"], drTemp["DoorName"], 0, "Door", drTemp["DoorType"] };
                             DoorTI.ItemContainerStyle = (Style)this.FindResource("ItemContainerStyleDevice");
                             doorfolderTI.Items.Add(DoorTI);
                             HelpUI.UpdateTreeViewHeadTemp(DoorTI);
@@ -297,7 +298,7 @@ namespace Ingress.Access
 
                 if (isadd)
                 {
-                    DoorTI.Tag = new object[] { dr["DoorID"], dr["DoorName"], dr["DoorGroup_ID"], "Door" };
+                    DoorTI.Tag = new object[] { dr["DoorID"], dr["DoorName"], dr["DoorGroup_ID"], "Door", dr["DoorType"] };
                     DoorTI.ItemContainerStyle = (Style)this.FindResource("ItemContainerStyleDevice");
                     selItem.Items.Add(DoorTI);
                     selItem.IsExpanded = true;
@@ -328,7 +329,7 @@ namespace Ingress.Access
 
                     // DeviceID and DoorID both come from Tag[0], the door id.
                     dr["DoorID"] = ((object[])item.Tag)[0].ToString();
-                    dr["DoorType"] = ((object[])item.Tag)[1].ToString();
+                    dr["DoorType"] = ((object[])item.Tag)[4].ToString();
                     dr["CurrentReaderSettings"] = clsFuncs.Verify_GetAllDeviceNameByDoorID(((object[])item.Tag)[0].ToString());
                     dr["IsComplete"] = false;
                     dt2.Rows.Add(dr);
