@@ -82,7 +82,7 @@ namespace Ingress.Access
                         data.Tables.Add(dtDoor_DoorGroup);
                         // DrawChilds finds subgroups through this relation name, so the two must
                         // stay in step.
-                        data.Relations.Add("D_DG", data.Tables[0].Columns["iDoorGroupUID"], data.Tables[0].Columns["iDoorGroupUID"]);
+                        data.Relations.Add("D_DG", data.Tables[0].Columns["iDoorGroupUID"], data.Tables[0].Columns["iParentDoorGrpUID"], false);
 
                         foreach (DataRow dr in data.Tables[0].Rows)
                         {
@@ -151,7 +151,7 @@ namespace Ingress.Access
                                 }
                                 CheckboxSubTreeView.Tag = new object[] { dleaf["iDoorUID"], dleaf["sDoorName"], 0, "Doors", "DoorLeftMarginB1" };
                             }
-                            else if (iCtr == 0)
+                            else
                             {
                                 // The value is compared as text, so the column must hold 0 or 1. A
                                 // boolean column would give "False".
@@ -295,7 +295,7 @@ namespace Ingress.Access
                     }
                     CheckboxSubTreeView.Tag = new object[] { Doorrow["iDoorUID"], Doorrow["sDoorName"], Doorrow["iDoorGroupUID"], "Doors", "DoorLeftMarginB1" };
                 }
-                else if (iSubDevice == 0)
+                else
                 {
                     if (Doorrow["IsInputModule"].ToString() == "0")
                     {
