@@ -53,7 +53,7 @@ namespace Ingress.Access
             }
 
             // sView holds the view name that TreeView_SelectItem compares with element 3 of each
-            // tree item's Tag. The double-click handler overwrites it before selecting.
+            // tree item's Tag. The double-click handler uses it to choose what to select.
             sView = status;
             // Only the detail panel for the chosen view is stored. The others keep their earlier
             // value, or stay null and are created on demand in the double-click handler.
@@ -396,10 +396,9 @@ namespace Ingress.Access
                         }
                     }
 
-                    // The text is trimmed, which already drops the final CRLF, and then
-                    // RemoveLastChar is applied with 2. A door with no lock-open rows starts from
-                    // an empty string here.
-                    s_TimeZoneName = clsCommon.RemoveLastChar(s_TimeZoneName.Trim(), 2);
+                    // RemoveLastChar is applied with 2, which drops the final CRLF. A door with no
+                    // lock-open rows starts from an empty string here.
+                    s_TimeZoneName = clsCommon.RemoveLastChar(s_TimeZoneName, 2);
                     drAccessGroupDoor["DoorOpenDuration"] = s_TimeZoneName;
 
                     // A door whose sensor type is exactly "NONE" shows the language resource in
@@ -533,14 +532,13 @@ namespace Ingress.Access
                 // The current tree node is cleared first. If no tree item matches, it stays null.
                 MainWindow.intTreeCtrID = null;
 
-                sView = (gridControl1.GetFocusedRowCellValue("Day") ?? "").ToString();
                 TreeViewItem tv;
 
                 switch (sView)
                 {
                     case "AccessGroup":
                         tv = MainWindow.tvMain.Items[0] as TreeViewItem;
-                        TreeView_SelectItem((gridControl1.GetFocusedRowCellValue("No_OfDoors")).ToString(), tv);
+                        TreeView_SelectItem((gridControl1.GetFocusedRowCellValue("ID")).ToString(), tv);
                         break;
 
                     case "Time":
