@@ -2925,38 +2925,38 @@ namespace Ingress.Access
         }
 
         /// <summary>
-        /// Clears period 1 on the day tab matching the selected index. Only SelectedIndex values 6
-        /// through 12 are handled, and any other index does nothing.
+        /// Clears period 1 on the day tab matching the selected index. Only SelectedIndex values 1
+        /// through 7 are handled, and any other index does nothing.
         /// </summary>
         private void btnTab1_1_Click(object sender, RoutedEventArgs e)
         {
             switch (dXTabControl1.SelectedIndex)
             { 
-                case 6:
+                case 1:
                     Tab1_StartTime1.Text = "00:00";
                     Tab1_EndTime1.Text = "00:00";
                     break;
-                case 7:
+                case 2:
                     Tab2_StartTime1.Text = "00:00";
                     Tab2_EndTime1.Text = "00:00";
                     break;
-                case 8:
+                case 3:
                     Tab3_StartTime1.Text = "00:00";
                     Tab3_EndTime1.Text = "00:00";
                     break;
-                case 9:  
+                case 4:
                     Tab4_StartTime1.Text = "00:00";
                     Tab4_EndTime1.Text = "00:00";
                     break;
-                case 10:
+                case 5:
                     Tab5_StartTime1.Text = "00:00";
                     Tab5_EndTime1.Text = "00:00";
                     break;
-                case 11: 
+                case 6:
                     Tab6_StartTime1.Text = "00:00";
                     Tab6_EndTime1.Text = "00:00";
                     break;
-                case 12:
+                case 7:
                     Tab7_StartTime1.Text = "00:00";
                     Tab7_EndTime1.Text = "00:00";
                     break;
@@ -3163,7 +3163,7 @@ namespace Ingress.Access
         {
             switch (dXTabControl1.SelectedIndex)
             {
-                case 6:
+                case 1:
                     if (Tab1_StartTime1.Text != "00:00" && Tab1_StartTime1.Text != "")
                     {
                         Access_Period acc = new Access_Period();
@@ -3191,7 +3191,7 @@ namespace Ingress.Access
                         FillComboSchedule(Store.SelectedCombination);
                     }
                     break;
-                case 7:
+                case 2:
                     if (Tab2_StartTime1.Text != "00:00" && Tab2_StartTime1.Text != "")
                     {
                         Access_Period acc = new Access_Period();
@@ -3217,7 +3217,7 @@ namespace Ingress.Access
                         FillComboSchedule(Store.SelectedCombination);
                     }
                     break;
-                case 8:
+                case 3:
                     if (Tab3_StartTime1.Text != "00:00" && Tab3_StartTime1.Text != "")
                     {
                         Access_Period acc = new Access_Period();
@@ -3244,7 +3244,7 @@ namespace Ingress.Access
                         FillComboSchedule(Store.SelectedCombination);
                     }
                     break;
-                case 9:
+                case 4:
                     if (Tab4_StartTime1.Text != "00:00" && Tab4_StartTime1.Text != "")
                     {
                         Access_Period acc = new Access_Period();
@@ -3270,7 +3270,7 @@ namespace Ingress.Access
                         FillComboSchedule(Store.SelectedCombination);
                     }
                     break;
-                case 10:
+                case 5:
                     if (Tab5_StartTime1.Text != "00:00" && Tab5_StartTime1.Text != "")
                     {
                         Access_Period acc = new Access_Period();
@@ -3296,7 +3296,7 @@ namespace Ingress.Access
                         FillComboSchedule(Store.SelectedCombination);
                     }
                     break;
-                case 11:
+                case 6:
                     if (Tab6_StartTime1.Text != "00:00" && Tab6_StartTime1.Text != "")
                     {
                         Access_Period acc = new Access_Period();
@@ -3322,7 +3322,7 @@ namespace Ingress.Access
                         FillComboSchedule(Store.SelectedCombination);
                     }
                     break;
-                case 12:
+                case 7:
                     if (Tab7_StartTime1.Text != "00:00" && Tab7_StartTime1.Text != "")
                     {
                         Access_Period acc = new Access_Period();
@@ -3683,7 +3683,7 @@ namespace Ingress.Access
             tblTab2_NoAccess = new TextBlock();
             chkTab2_NoAccess = NewPeriodCheck(chkTab1_NoAccess_Checked, chkTab1_NoAccess_Unchecked);
             tblTab2_CopyFrom = new TextBlock();
-            btnTab2_1 = NewButton(btnTab2_1_Click);
+            btnTab2_1 = NewButton(btnTab1_1_Click);
             btnTab2_2 = NewButton(btnTab1_2_Click);
             btnTab2_3 = NewButton(btnTab1_3_Click);
             btnTab2_4 = NewButton(btnTab1_4_Click);
@@ -3714,8 +3714,8 @@ namespace Ingress.Access
             tblTab3_NoAccess = new TextBlock();
             chkTab3_NoAccess = NewPeriodCheck(chkTab1_NoAccess_Checked, chkTab1_NoAccess_Unchecked);
             tblTab3_CopyFrom = new TextBlock();
-            btnTab3_1 = NewButton(btnTab2_1_Click);
-            btnTab3_2 = NewButton(btnTab1_1_Click);
+            btnTab3_1 = NewButton(btnTab1_1_Click);
+            btnTab3_2 = NewButton(btnTab1_2_Click);
             btnTab3_3 = NewButton(btnTab1_3_Click);
             btnTab3_4 = NewButton(btnTab1_4_Click);
             btnTab3_5 = NewButton(btnTab1_5_Click);
@@ -3745,9 +3745,9 @@ namespace Ingress.Access
             tblTab4_NoAccess = new TextBlock();
             chkTab4_NoAccess = NewPeriodCheck(chkTab1_NoAccess_Checked, chkTab1_NoAccess_Unchecked);
             tblTab4_CopyFrom = new TextBlock();
-            btnTab4_1 = NewButton(btnTab2_1_Click);
-            btnTab4_2 = NewButton(btnTab1_1_Click);
-            btnTab4_3 = NewButton(btnTab1_2_Click);
+            btnTab4_1 = NewButton(btnTab1_1_Click);
+            btnTab4_2 = NewButton(btnTab1_2_Click);
+            btnTab4_3 = NewButton(btnTab1_3_Click);
             btnTab4_4 = NewButton(btnTab1_4_Click);
             btnTab4_5 = NewButton(btnTab1_5_Click);
             btnTab4_6 = NewButton(btnTab1_6_Click);
@@ -3776,10 +3776,10 @@ namespace Ingress.Access
             tblTab5_NoAccess = new TextBlock();
             chkTab5_NoAccess = NewPeriodCheck(chkTab1_NoAccess_Checked, chkTab1_NoAccess_Unchecked);
             tblTab5_CopyFrom = new TextBlock();
-            btnTab5_1 = NewButton(btnTab2_1_Click);
-            btnTab5_2 = NewButton(btnTab1_1_Click);
-            btnTab5_3 = NewButton(btnTab1_2_Click);
-            btnTab5_4 = NewButton(btnTab1_3_Click);
+            btnTab5_1 = NewButton(btnTab1_1_Click);
+            btnTab5_2 = NewButton(btnTab1_2_Click);
+            btnTab5_3 = NewButton(btnTab1_3_Click);
+            btnTab5_4 = NewButton(btnTab1_4_Click);
             btnTab5_5 = NewButton(btnTab1_5_Click);
             btnTab5_6 = NewButton(btnTab1_6_Click);
             tblMessage_Tab5 = new TextBlock();
@@ -3807,11 +3807,11 @@ namespace Ingress.Access
             tblTab6_NoAccess = new TextBlock();
             chkTab6_NoAccess = NewPeriodCheck(chkTab1_NoAccess_Checked, chkTab1_NoAccess_Unchecked);
             tblTab6_CopyFrom = new TextBlock();
-            btnTab6_1 = NewButton(btnTab2_1_Click);
-            btnTab6_2 = NewButton(btnTab1_1_Click);
-            btnTab6_3 = NewButton(btnTab1_2_Click);
-            btnTab6_4 = NewButton(btnTab1_3_Click);
-            btnTab6_5 = NewButton(btnTab1_4_Click);
+            btnTab6_1 = NewButton(btnTab1_1_Click);
+            btnTab6_2 = NewButton(btnTab1_2_Click);
+            btnTab6_3 = NewButton(btnTab1_3_Click);
+            btnTab6_4 = NewButton(btnTab1_4_Click);
+            btnTab6_5 = NewButton(btnTab1_5_Click);
             btnTab6_6 = NewButton(btnTab1_6_Click);
             tblMessage_Tab6 = new TextBlock();
             BuildDayTab(dXTabItem7, tblTab6_Start1, tblTab6_End1, tblTab6_First, Tab6_StartTime1, Tab6_EndTime1,
@@ -3838,12 +3838,12 @@ namespace Ingress.Access
             tblTab7_NoAccess = new TextBlock();
             chkTab7_NoAccess = NewPeriodCheck(chkTab1_NoAccess_Checked, chkTab1_NoAccess_Unchecked);
             tblTab7_CopyFrom = new TextBlock();
-            btnTab7_1 = NewButton(btnTab2_1_Click);
-            btnTab7_2 = NewButton(btnTab1_1_Click);
-            btnTab7_3 = NewButton(btnTab1_2_Click);
-            btnTab7_4 = NewButton(btnTab1_3_Click);
-            btnTab7_5 = NewButton(btnTab1_4_Click);
-            btnTab7_6 = NewButton(btnTab1_5_Click);
+            btnTab7_1 = NewButton(btnTab1_1_Click);
+            btnTab7_2 = NewButton(btnTab1_2_Click);
+            btnTab7_3 = NewButton(btnTab1_3_Click);
+            btnTab7_4 = NewButton(btnTab1_4_Click);
+            btnTab7_5 = NewButton(btnTab1_5_Click);
+            btnTab7_6 = NewButton(btnTab1_6_Click);
             tblMessage_Tab7 = new TextBlock();
             BuildDayTab(dXTabItem8, tblTab7_Start1, tblTab7_End1, tblTab7_First, Tab7_StartTime1, Tab7_EndTime1,
                 tblTab7_Second, Tab7_chk2, Tab7_StartTime2, Tab7_EndTime2, tblTab7_Third, Tab7_chk3, Tab7_StartTime3, Tab7_EndTime3,
@@ -3885,8 +3885,8 @@ namespace Ingress.Access
         /// <summary>
         /// Lays out one day tab on an 8-row by 4-column grid. Rows 0 to 3 hold the labels and the
         /// three periods, row 4 the slider across all columns, row 5 the no-access check, row 6 the
-        /// copy buttons, and row 7 the message. Each day tab receives its own buttons, but the
-        /// handlers they carry differ from tab to tab.
+        /// copy buttons, and row 7 the message. Each day tab receives its own buttons, and they
+        /// carry the same handlers on every tab.
         /// </summary>
         private void BuildDayTab(DxCore.DXTabItem tab, TextBlock start1Label, TextBlock end1Label,
             TextBlock firstLabel, DxEditors.TextEdit start1, DxEditors.TextEdit end1,
