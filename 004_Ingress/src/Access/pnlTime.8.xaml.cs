@@ -68,9 +68,9 @@ namespace Ingress.Access
                     }
                     else if (chkOvernight.IsChecked == true)
                     {
-                        // The next-day end must be at least both the day's start and the next-day
-                        // start, e.g. from 480 and fromNext 0 require toNext of 480 or more.
-                        if (newToNext < newFrom || newToNext < newFromNext)
+                        // The next-day end must be at least the next-day start, so an overnight
+                        // continuation may end before the day's start time.
+                        if (newToNext < newFromNext)
                         {
                             MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("MsgInvalidTImeIntervalNextDayEnd").
                                 Replace("{IntervalName}", clsFuncs.PopulateMultilangual(intervalName)), SystemSettings.SoftwareName,
@@ -83,7 +83,7 @@ namespace Ingress.Access
                 {
                     if (chkOvernight.IsChecked == true)
                     {
-                        // Same next-day check as above, applied when only the continuation is
+                        // Next-day check against both starts, applied when only the continuation is
                         // switched on.
                         if (newToNext < newFrom || newToNext < newFromNext)
                         {
