@@ -804,6 +804,7 @@ namespace Ingress.Access
                             // value.
                             strStartTime = clsFuncs.Convert_ProperTimezone(clsCommon.ToDateTime(drow[clsVerification.COLSTARTTIME_DISPLAY].ToString()).ToString("HH:mm"));
                             strEndTime = clsFuncs.Convert_ProperTimezone(clsCommon.ToDateTime(drow[clsVerification.COLENDTIME_DISPLAY].ToString()).ToString("HH:mm"));
+                            newValue = clsVerification.DAYOFWEEK + drow[clsVerification.COLTIMENO]?.ToString() + " = '" + strTimeZone + "'";
 
                             // The times are compared as one string, so a change to either the
                             // start or the end is caught.
@@ -2196,7 +2197,7 @@ namespace Ingress.Access
                     // same time range gets the new type.
                     foreach (DataRow dr in ldtTimeZone.Rows)
                     {
-                        if (dr[clsVerification.COLDAYOFWEEK].ToString() == iSelectedIndex.ToString())
+                        if (dr[clsVerification.COLDAYOFWEEK].ToString() == clsFuncs.Verify_ActualDayOfWeek(SystemSettings.FirstDayOfWeek, iSelectedIndex).ToString())
                         {
                             if (clsCommon.ToInt(dr[clsVerification.COLSTARTTIME]) == ifirst &&
                                 clsCommon.ToInt(dr[clsVerification.COLENDTIME]) == isecond)
