@@ -87,16 +87,24 @@ namespace Ingress.Access
                     oBackgroundWorker.RunWorkerCompleted +=
                         new RunWorkerCompletedEventHandler(delegate(object o, RunWorkerCompletedEventArgs args)
                         {
+                            if (args.Error != null)
+                            {
+                                iFailed++;
+                                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "Remove Timezone from Device",
+                                    "Error", args.Error.ToString());
+                            }
+
                             loadMetadata.loadAccessUserLevel(MainWindow.ViewAccessProfileView, userLevels,
                                 groups,
                                 "ViewAccessProfile",
                                 sortValue: MainWindow.SortValueAccessProfileView);
 
-                            // With the upload-new box checked, the cloud server is asked to delete
+                            // With the upload-new box checked and the profile delete completed
+                            // without error, the cloud server is asked to delete
                             // the timezones only when username, password and domain URL are all
                             // set. Otherwise local Ing_AccessProfile rows whose SerialIndex no
                             // longer appears in Ing_UserTimezone are removed instead.
-                            if (_BoolList[0] == true)
+                            if (_BoolList[0] == true && args.Error == null)
                             {
                                 if (_BoolList[2] == true)
                                 {
