@@ -37,6 +37,7 @@ namespace Ingress.Access
             string CardNo = string.Empty;
             string CName = string.Empty;
             DataTable dtUserAuth = new DataTable();
+            CZKEMClass axCZKEM1 = null;
 
             try
             {
@@ -96,7 +97,7 @@ namespace Ingress.Access
 
                     foreach (DataRow dataRow in dtUserInfo.Rows)
                     {
-                        i = false;
+                        i = true;
                         if (i == false)
                             continue;
                         if (_options[0] == true)
@@ -268,7 +269,7 @@ namespace Ingress.Access
                 }
                 else
                 {
-                    CZKEMClass axCZKEM1 = new CZKEMClass();
+                    axCZKEM1 = new CZKEMClass();
                     bool isBackDoorAlwaysOpen = false;
 
                     if (clsSQL.Access_CheckDevice_BackDoorAlwaysOpen(info.DeviceID.ToString()))
@@ -548,7 +549,7 @@ namespace Ingress.Access
 
                             if (IsTFT_Machine == true) //TFT机器的处理
                             {
-                                if (axCZKEM1.SetUserGroup(info.MachineNo, dataRow[clsConst.TableField.UserInfo.FieldAccessTimezone].ToString(), AccessTimeZone1))
+                                if (axCZKEM1.SetUserGroup(info.MachineNo, dataRow[clsConst.TableField.UserInfo.UserID].ToString(), AccessTimeZone1))
                                 {
                                     SuccessCount = SuccessCount + 1;
                                 }
@@ -561,7 +562,7 @@ namespace Ingress.Access
                             {
                                 if ((info.Model.Contains("iFace") || info.Model.Contains("F22Pro") || info.Model.Contains("F21Pro")) && iDeviceName参数 == "4501")
                                 {
-                                    if (axCZKEM1.SetUserGroup(info.MachineNo, dataRow[clsConst.TableField.UserInfo.FieldAccessTimezone].ToString(), AccessTimeZone1))
+                                    if (axCZKEM1.SetUserGroup(info.MachineNo, dataRow[clsConst.TableField.UserInfo.UserID].ToString(), AccessTimeZone1))
                                     {
                                         SuccessCount = SuccessCount + 1;
                                     }
@@ -576,7 +577,7 @@ namespace Ingress.Access
                                     // one, so flag 0 puts the user in group 1 and flag 1 puts the
                                     // user in group 2. Line 569 uses the same offset.
                                     int Holidayflg = aInfo.HolidayFlag + 1;
-                                    CheckValue = axCZKEM1.SetUserGroup(info.MachineNo, dataRow[clsConst.TableField.UserInfo.FieldAccessTimezone].ToString(), Holidayflg);
+                                    CheckValue = axCZKEM1.SetUserGroup(info.MachineNo, dataRow[clsConst.TableField.UserInfo.UserID].ToString(), Holidayflg);
                                     // SetUserInfoEx with the access verify type runs only when the
                                     // per-user timezone was accepted. Lines 517 to 521 then
                                     // overwrite it with the user's own verify type, or 0 when none
@@ -686,6 +687,11 @@ namespace Ingress.Access
             }
             catch (Exception ex)
             {
+                if (IsConnected && axCZKEM1 != null)
+                {
+                    axCZKEM1.EnableDevice(info.MachineNo, true);
+                    axCZKEM1.Disconnect();
+                }
                 ShowCurrentUpdateStatus(info.DeviceName, clsFuncs.PopulateMultilangual("KSync.Update.Error"), true);
                 FailedCount = FailedCount + 1;
                 clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "KSync.UpdateDeviceUser", "", ex.ToString());
