@@ -306,18 +306,20 @@ namespace Ingress.Access
                 {
                     string sKey = dr[ClientCmd_Field.NAME].ToString();
                     List<string> user = new List<string>();
+                    int nLast = -1;
                     for (int x = 0; x < dt1.Rows.Count; x++)
                     {
                         string sKey2 = dt1.Rows[x][ClientCmd_Field.NAME].ToString();
                         if (sKey == sKey2)
                         {
                             user.Add(sKey2);
+                            nLast = x;
                         }
                     }
 
                     if (user.Count > 1)
                     {
-                        dt1.Rows.Remove(dr);
+                        dt1.Rows.RemoveAt(nLast);
                     }
                 }
 
@@ -559,8 +561,8 @@ namespace Ingress.Access
                         if (_cmd_total.Remove(_cmd_total.Length - 1).Length > 0)
                         {
                             // nReturnBatchStatus is shared with the loops that follow. Once this
-                            // loop leaves it at zero or below, the fingerprint and _cmd5 loops
-                            // skip polling unless it is reset. Only the _cmd6 block resets it.
+                            // loop leaves it at zero or below, the _cmd5 loop skips polling
+                            // unless it is reset. The fingerprint and _cmd6 blocks reset it.
                             while (nReturnBatchStatus > 0)
                             {
                                 nReturnBatchStatus = clsSQL.ClientCmd_GetStatus(_cmd_total.Remove(_cmd_total.Length - 1));
@@ -578,6 +580,7 @@ namespace Ingress.Access
                             // Logs the remaining fingerprint command IDs before waiting on them,
                             // so a stalled batch can be traced.
                             clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "_cmd_total2 @UpdateToDevice", "CMD ID [" + _cmd_total2.Remove(_cmd_total2.Length - 1) + "]", _status);
+                            nReturnBatchStatus = 1;
 
                             while (nReturnBatchStatus > 0)
                             {
@@ -838,10 +841,10 @@ namespace Ingress.Access
                     {
                         int nCmdRetCounter = 0;
                         string sCmdRet = clsSQL.ClientCmd_GetCmdCommand(sList);
-                        // Because the pattern is a capture group, Regex.Split also returns the
-                        // separator text as its own elements. The first element, which comes
-                        // before any separator, is skipped by the counter.
-                        string[] sCmdRetList = Regex.Split(sCmdRet, "(Enter # for parameters list:)");
+                        // The pattern has no capture group, so Regex.Split returns only the text
+                        // between separators. The first element, which comes before any
+                        // separator, is skipped by the counter.
+                        string[] sCmdRetList = Regex.Split(sCmdRet, "Enter # for parameters list:");
                         foreach (string sCmdLine in sCmdRetList)
                         {
                             if (nCmdRetCounter != 0)
