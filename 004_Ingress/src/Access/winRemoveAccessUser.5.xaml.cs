@@ -97,6 +97,8 @@ namespace Ingress.Access
                 worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(
                     async delegate (object s, RunWorkerCompletedEventArgs args)
                     {
+                        try
+                        {
                         if (_BoolList[2])
                         {
                             bool retLogin = await AppLib.Data.api.ADMSapi.LoginAsync(MainWindow.gAdmsUsername, MainWindow.gAdmsPassword, MainWindow.gAdmsDomainUrl);
@@ -136,6 +138,14 @@ namespace Ingress.Access
                         else sMsg = AppLib.lib.clsFuncs.PopulateMultilangual(ResourcesString._3344);
 
                         MainWindow.ShowMessageBox(sMsg, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                        }
+                        catch (Exception ex)
+                        {
+                            AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "AccessRemoveAccessUser", ex.Message, ex.ToString());
+                            ShowCurrentUpdateStatus("", ResourcesString._3267 + ex.Message, true);
+                            barProgressDevice.Visibility = Visibility.Hidden;
+                            SetFormControlStatus(true);
+                        }
                     });
 
                 worker.RunWorkerAsync();
