@@ -135,7 +135,7 @@ namespace Ingress.Access
 
                         // A biometric row numbered 999 holds the user's photo, not a template;
                         // only the first match is used.
-                        DataRow[] dRows = dBI.Select($"用户UID = '{sUserId}' AND 指纹编号 = 999");
+                        DataRow[] dRows = dBI.Select($"用户ID = {sUserId} AND 指纹编号 = 999");
                         if (dRows.Length > 0)
                         {
                             sPhotoBase = dRows[0]["指纹"].ToString();
