@@ -198,7 +198,7 @@ namespace Ingress.Access
                 
                 // Drops the trailing ' separator left by the last append. sPostCmd must hold at
                 // least one command here. When it is empty, Remove(-1) throws and the catch at the
-                // end quietly ends the method, so nothing is sent and no audit entry is written.
+                // end logs the error and ends the method, so nothing is sent and no audit entry is written.
                 sPostCmd = sPostCmd.Remove(sPostCmd.Length - 1);
 
                 //execute script
@@ -269,9 +269,9 @@ namespace Ingress.Access
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                ;
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, cls_TransferAccess_AllowUser.SystemLog_UpdateUserData, cls_TransferAccess_AllowUser.SystemLog_classmethod, ex.ToString());
             }
         }
 
@@ -283,7 +283,7 @@ namespace Ingress.Access
                     // The parameters are bound by name, but the procedure receives them in the
                     // order listed in this text. Keep the AddParameter names matching these
                     // placeholders.
-                    string rpcSQL = $"[EXEC {cls_TransferAccess_AllowUser.proc_ClientCmd_TransferAccess} @strAccessList, @strUserCards, @optionFPTemplate10, @optionTimezoneSet, @optionHoliday, @SessionID ]";
+                    string rpcSQL = $"EXEC {cls_TransferAccess_AllowUser.proc_ClientCmd_TransferAccess} @strAccessList, @strUserCards, @optionFPTemplate10, @optionTimezoneSet, @optionHoliday, @SessionID";
                     objClient.ClearCommand();
                     objClient.AddParameter("@strAccessList", sAccessList);
                     objClient.AddParameter("@strUserCards", sUserList);                    
