@@ -56,10 +56,9 @@ namespace Ingress.Access
 					// made with an empty command.
 					sCmdTmz = AppLib.core.Client.Client_SetTimezone(_device.DeviceID, sCmdText);
 
-					// Assignment, not append: the command queued just above is discarded here, so
-					// the batch starts from the set-timezone command. Reordering or changing this
-					// to += changes what the device receives.
-					batchCmdText = sCmdTmz + ";";
+					// Appended after the delete-timezone command queued just above, so old
+					// timezones are cleared before the new ones are set.
+					batchCmdText += sCmdTmz + ";";
 
 				}
 
@@ -105,11 +104,9 @@ namespace Ingress.Access
 					{
 						if (_options[0])
 						{
-							// With option 0 set, a user is dropped from the upload if any row in
-							// the device list has a different user_id. The result therefore
-							// depends on the whole device list, not on whether this user's PIN is
-							// present.
-							DataRow[] rows = _dtUserExist.Select("user_id <> '" + dr["user_pin"].ToString().Replace("'", "''") + "'");
+							// With option 0 set, a user is dropped from the upload if this user's
+							// PIN is already present in the device list.
+							DataRow[] rows = _dtUserExist.Select("user_id = '" + dr["user_pin"].ToString().Replace("'", "''") + "'");
 							if (rows.Length != 0)
 								_found = false;
 						}
@@ -403,16 +400,16 @@ namespace Ingress.Access
 					}
 
 					ShowCurrentUpdateStatus(sProcess, _device.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("<OK>"), false);
-					// The device stays disabled while it is written to and is enabled again only
-					// on the success path.
+					// The device stays disabled while it is written to and is enabled again
+					// before disconnecting.
 					axCZKEM1.EnableDevice(_device.MachineNo, false); //disable the device
 
 					axCZKEM1.ReadAllUserID(_device.MachineNo);//read all the user information to the memory
 
 					string sValue = "";
 					// The option is queried by name; week time zones are written below only when
-					// it returns "10", otherwise an error is reported and the device is left
-					// connected and disabled.
+					// it returns "10", otherwise an error is reported and the device is enabled
+					// and disconnected.
 					axCZKEM1.GetSysOption(_device.MachineNo, "~ZKFPVersion", out sValue);//ignored if the device doesn't support this function
 
 					if (sValue == "10")
@@ -448,6 +445,8 @@ namespace Ingress.Access
 					else
 					{
 						ShowCurrentUpdateStatus(sProcess, _device.DeviceName,  AppLib.lib.clsFuncs.PopulateMultilangual("Failed to set timezone. Controller not support on live operation."), true);
+						axCZKEM1.EnableDevice(_device.MachineNo, true); //enable the device
+						axCZKEM1.Disconnect();
 					}
 				}
 			}
