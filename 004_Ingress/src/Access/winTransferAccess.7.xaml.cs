@@ -195,12 +195,12 @@ namespace Ingress.Access
                                     {
                                         // Face templates put 0 in templateNo and take
                                         // templateNoIndex from the fingerprint row at the same
-                                        // position.
+                                        // position, or 0 when there is no such row.
                                         AdmsTemplateInfo myAdmsFInfo = new AdmsTemplateInfo()
                                         {
                                             template = dRows2[i]["SCT_SOURCE"].ToString(),
                                             templateNo = 0,
-                                            templateNoIndex = clsCommon.ToInt(dRows[i]["FINGER_NO"]),
+                                            templateNoIndex = i < dRows.Length ? clsCommon.ToInt(dRows[i]["FINGER_NO"]) : 0,
                                             version = "10",
                                             duress = false
                                         };
