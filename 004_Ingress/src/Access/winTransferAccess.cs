@@ -30,6 +30,7 @@ namespace Ingress.Access
             string sCardNumber = string.Empty;
 
             DataTable tbAllFingerprint = new DataTable();
+            zkemkeeper.CZKEMClass axCZKEM1 = null;
             
 
             try
@@ -54,7 +55,7 @@ namespace Ingress.Access
                     if (AppLib.lib.clsSQL.Access_CheckDevice_BackDoorAlwaysOpen(_device.DeviceID.ToString()) == true)
                         IsBackDoorDevice = true;
 
-                    zkemkeeper.CZKEMClass axCZKEM1 = new zkemkeeper.CZKEMClass();
+                    axCZKEM1 = new zkemkeeper.CZKEMClass();
 
                     ShowCurrentUpdateStatus("", _device.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Msg_ConnectingDevice"), false);
 
@@ -310,7 +311,7 @@ namespace Ingress.Access
                                 if (b == false)
                                     continue;
 
-                                DataRow[] _item = tbUserFace.Select("AccessID = " + dr["AccessID"].ToString() + " AND TemplateNo = 50");
+                                DataRow[] _item = tbUserFace.Select("AccessID = " + dr["UserCode"].ToString() + " AND TemplateNo = 50");
                                 foreach (DataRow dr1 in _item)
                                 {
                                     if (ppiFormat == "ZAM170_TFT_V3.3.3")
@@ -545,6 +546,17 @@ namespace Ingress.Access
             }
             catch
             {
+                if (CheckConnection == true && axCZKEM1 != null)
+                {
+                    try
+                    {
+                        axCZKEM1.EnableDevice(_device.MachineNo, true);
+                        axCZKEM1.Disconnect();
+                    }
+                    catch
+                    {
+                    }
+                }
                 ShowCurrentUpdateStatus("", _device.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Err_ProcessFailed"), true);
                 failedCount = failedCount + 1;
             }
