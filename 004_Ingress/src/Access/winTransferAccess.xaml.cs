@@ -265,7 +265,7 @@ namespace Ingress.Access
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Upload_Verification_Type_Cancelled"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
-                    else if (iFailed == 0)
+                    else if (iFailed == 0 && e.Error == null)
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Upload_Verification_Type_Successful"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                     }
@@ -559,13 +559,19 @@ namespace Ingress.Access
                                                         // closes.
                                                         DisableControls(true);
 
-                                                        for (int i = 0; i < 11; i++)
+                                                        _task.Add(Task.Factory.StartNew(() =>
                                                         {
-                                                            _task.Add(Task.Factory.StartNew(() => clsFuncs.userLock.WaitOne()));
-                                                            _task.Add(Task.Factory.StartNew(() => clsFuncs.UserData_Guard.Clear()));
-                                                            _task.Add(Task.Factory.StartNew(() => clsFuncs.UserData_Guard.Dispose()));
-                                                            _task.Add(Task.Factory.StartNew(() => clsFuncs.userLock.ReleaseMutex()));
-                                                        }
+                                                            clsFuncs.userLock.WaitOne();
+                                                            try
+                                                            {
+                                                                clsFuncs.UserData_Guard.Clear();
+                                                                clsFuncs.UserData_Guard.Dispose();
+                                                            }
+                                                            finally
+                                                            {
+                                                                clsFuncs.userLock.ReleaseMutex();
+                                                            }
+                                                        }));
 
                                                         this.Close();
                                                     };
