@@ -129,6 +129,7 @@ namespace Ingress.Access
                 if (_device.Count == 0 && !isADMS)
                 {
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("{Access.warning}Please select a device."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                    UpdateForm(true);
                     return;
                 }
 
@@ -263,6 +264,7 @@ namespace Ingress.Access
             catch(Exception ex)
             {
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "StartTransfer()", "System encountered error while transfer holiday!", ex.ToString());
+                UpdateForm(true);
             }
         }
 
