@@ -846,6 +846,9 @@ namespace Ingress.Access
                     case ROLE_TYPE.ACCESS_ADMIN_ADMS:
                         UpdateTimeSegByDeviceLite(_device, false, false);
                         break;
+                    default:
+                        SetActiveStatus(true);
+                        break;
                 }
 
             }
