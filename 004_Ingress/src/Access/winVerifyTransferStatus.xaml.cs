@@ -512,6 +512,8 @@ namespace Ingress.Access
                     {
                         ShowCurrentUpdateStatus(deviceInfo.DeviceName, clsFuncs.PopulateMultilangual("Transfer failed : Device not support timezone"), true);
                         iFailed++;
+                        axCZKEM.EnableDevice(deviceInfo.MachineNo, true);
+                        axCZKEM.Disconnect();
                     }
                 }
                 else
