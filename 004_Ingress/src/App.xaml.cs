@@ -37,8 +37,11 @@ namespace Ingress
         {
             // ExceptionObject need not be an Exception, so ex can be null here.
             Exception ex = e.ExceptionObject as Exception;
-            MainWindow main = System.Windows.Application.Current.MainWindow as MainWindow;
-            main.SetupExceptionHandler_SetLogFileContent(ex);
+            System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
+            {
+                MainWindow main = System.Windows.Application.Current.MainWindow as MainWindow;
+                main.SetupExceptionHandler_SetLogFileContent(ex);
+            }));
           }
         
     }
