@@ -20,15 +20,15 @@ namespace Ingress.Attendance
         /// <summary>
         /// Save runs in two phases on one button. While the simple header panel is showing (Height
         /// 250), it checks the header and opens the detail panel. Otherwise it takes the values
-        /// from that panel. "C" selects the schedule path. Any other mode is treated as a roster.
+        /// from that panel. "C" or "Normal Schedule" selects the schedule path. Any other mode is treated as a roster.
         /// </summary>
         private void BtnSave_Click(object sender, RoutedEventArgs e)
         {
             try
             {
-                // BtnRefresh_Click tests for "Normal Schedule", not "C", so the two buttons can
-                // pick different paths for the same mode value.
-                if (edLHEp3Pb4E == "C")
+                // BtnRefresh_Click tests for "Normal Schedule", which is also accepted here
+                // together with "C".
+                if (edLHEp3Pb4E == "C" || edLHEp3Pb4E == "Normal Schedule")
                 {
                     // Height 250 is the only sign in this handler that the header step is active.
                     // Any other height is handled as the detail step.
