@@ -60,9 +60,9 @@ namespace Ingress.Attendance
                 string[] fieldParts = e.Column.FieldName.ToString().Split('_');
                 int rowHandle = e.RowHandle;
                 // A two-part name such as "in_2" or "break_3" is a punch field whose suffix names
-                // another column holding the comparison value. The "_1" flags and "_processed" are
-                // excluded here.
-                if (fieldParts.Length == 2 && fieldParts[1] != "1" && fieldParts[1] != "processed")
+                // another column holding the comparison value. The "_1" flags, "_processed" and
+                // "attsheet_showdetail" are excluded here.
+                if (fieldParts.Length == 2 && fieldParts[1] != "1" && fieldParts[1] != "processed" && fieldName != "attsheet_showdetail")
                 {
                     // Rows whose iSCol is "-8" never get punch change flags.
                     if (gridControl1.GetCellValue(rowHandle, "iSCol").ToString() == "-8")
@@ -238,11 +238,11 @@ namespace Ingress.Attendance
                         workHours[2] = workHours[2] != "0" ? clsFuncs.ConvertHMToHH(workHours[2]) : workHours[2];
                     }
                     // Under a culture whose decimal separator is a comma, the dots are replaced so
-                    // the grid shows, for example, "7,5" instead of "7.5". workHours[0] is not
-                    // null-checked here, so outside decimal mode a null value throws.
+                    // the grid shows, for example, "7,5" instead of "7.5". A null workHours[0]
+                    // stays null.
                     if (Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator == ",")
                     {
-                        workHours[0] = workHours[0].Replace('.', ',');
+                        workHours[0] = workHours[0]?.Replace('.', ',');
                         overtime15 = overtime15.Replace('.', ',');
                         overtime20 = overtime20.Replace('.', ',');
                         workHours[2] = workHours[2]?.Replace('.', ',');
@@ -335,7 +335,7 @@ namespace Ingress.Attendance
                 // Confirming the detail view reloads the schedule from attsheet_shift_no, updates
                 // the shift title and collapses the detail row. It then recalculates like the
                 // branch above, using mls as the leave hours.
-                if (fieldParts[0] == "attsheet_showdetail")
+                if (fieldName == "attsheet_showdetail")
                 {
                     string inText = gridControl1.GetCellDisplayText(rowHandle, "in");
                     string breakText = gridControl1.GetCellDisplayText(rowHandle, "break");
