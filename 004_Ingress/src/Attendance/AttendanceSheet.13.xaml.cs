@@ -52,8 +52,8 @@ namespace Ingress.Attendance
 				int rowHandle = E9mHakS1AXJ.RowHandle;
 
 				// masuk condition ini bila di sel shift dipilih "Workday" (absent) or "Offday" (absent) or "Holiday" (absent)
-				if ((e.NewValue.ToString() == "Workday (absent)") || (e.NewValue.ToString() == "Offday (absent)") ||
-					(e.NewValue.ToString() == "Holiday (absent)") || (e.NewValue.ToString() == "N/R"))
+				if ((Convert.ToString(e.NewValue) == "Workday (absent)") || (Convert.ToString(e.NewValue) == "Offday (absent)") ||
+					(Convert.ToString(e.NewValue) == "Holiday (absent)") || (Convert.ToString(e.NewValue) == "N/R"))
 				{
 					// Absent-type choices are applied only when the edit is in the "Absent"
 					// column; picking one in any other column is ignored.
@@ -67,7 +67,7 @@ namespace Ingress.Attendance
 				{
 					// A shift edit that matches the text already shown in "Absent" is ignored, so
 					// the row is not recalculated.
-					if (gridControl1.GetCellDisplayText(rowHandle, "Absent") == e.NewValue.ToString())
+					if (gridControl1.GetCellDisplayText(rowHandle, "Absent") == Convert.ToString(e.NewValue))
 					{
 						return;
 					}
@@ -82,12 +82,12 @@ namespace Ingress.Attendance
 				if (sFieldName == "Shift name")
 				{
 					//-- get fields dalam row yang di edit
-					var sAttIn = gridControl1.GetCellDisplayText(rowHandle, "Date");
-					var sAttBreak = gridControl1.GetCellDisplayText(rowHandle, "Att. In");
-					var sAttResume = gridControl1.GetCellDisplayText(rowHandle, "Att. Out");
-					var sAttOut = gridControl1.GetCellDisplayText(rowHandle, "Att. Break");
+					var sAttIn = gridControl1.GetCellDisplayText(rowHandle, "Att. In");
+					var sAttBreak = gridControl1.GetCellDisplayText(rowHandle, "Att. Break");
+					var sAttResume = gridControl1.GetCellDisplayText(rowHandle, "Att. Resume");
+					var sAttOut = gridControl1.GetCellDisplayText(rowHandle, "Att. Out");
 					var sAttOT = gridControl1.GetCellDisplayText(rowHandle, "Att. Over Time");
-					var sAttDone = gridControl1.GetCellDisplayText(rowHandle, "Att. Resume");
+					var sAttDone = gridControl1.GetCellDisplayText(rowHandle, "Att. Done");
 					int iSche = Convert.ToInt32(e.NewValue);
 					var dWorkDate = Convert.ToDateTime(gridControl1.GetCellValue(rowHandle, "Work Date"));
 					var sClockingEN = ((gridControl1.GetCellValue(rowHandle, "EN")).ToString());
@@ -277,8 +277,8 @@ namespace Ingress.Attendance
 				if (sFieldName == "Remark")
 				{
 					// A remark code is replaced by its remark text; an empty code clears the cell.
-					dtSource.Rows[rowHandle]["Remark"] =
-							e.NewValue.ToString() != string.Empty ? AppLib.lib.clsSQL.Remark_GetSingleRecord_ByWorkCode(e.NewValue.ToString(), "Remark") : string.Empty;
+					dtSource.Rows[gridControl1.GetListIndexByRowHandle(rowHandle)]["Remark"] =
+							Convert.ToString(e.NewValue) != string.Empty ? AppLib.lib.clsSQL.Remark_GetSingleRecord_ByWorkCode(Convert.ToString(e.NewValue), "Remark") : string.Empty;
 				}
 
 

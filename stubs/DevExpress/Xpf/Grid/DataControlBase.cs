@@ -156,6 +156,17 @@ namespace DevExpress.Xpf.Grid
             return listIndex >= 0 && listIndex < source.Count ? GetRowHandleByRow(source[listIndex]) : InvalidRowHandle;
         }
 
+        // A filtered grid holds its own DataRowViews, so a row is found in the source by its DataRow.
+        public int GetListIndexByRowHandle(int rowHandle)
+        {
+            object row = GetRow(rowHandle);
+            IList source = SourceRows;
+            for (int i = 0; i < source.Count; i++)
+                if (row is DataRowView view ? (source[i] as DataRowView)?.Row == view.Row : Equals(source[i], row))
+                    return i;
+            return -1;
+        }
+
         // Rows are not grouped here, so a data row stands at level 0 and is its own data row.
         public int GetDataRowHandleByGroupRowHandle(int groupRowHandle)
         {
