@@ -95,10 +95,10 @@ namespace Ingress.Attendance
 
         protected void ProcessRawDataAttendance_AutoGenerate()
         {
-
+            ProcessAuditDataManagement p = null;
             try
             {
-                var p = new ProcessAuditDataManagement();
+                p = new ProcessAuditDataManagement();
 
 
                 p.IsWindowService = true;
@@ -117,13 +117,15 @@ namespace Ingress.Attendance
                     }
                 }
 
-                // Runs whether or not Init succeeded, so the processor is released on both paths.
-                p.DisposeObject();
-
             }
-            catch
+            catch (Exception ex)
             {
-
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "ProcessRawDataAttendance_AutoGenerate()", ex.ToString());
+            }
+            finally
+            {
+                // Runs whether or not Init succeeded, so the processor is released on both paths.
+                if (p != null) p.DisposeObject();
             }
         }
 
@@ -153,8 +155,9 @@ namespace Ingress.Attendance
                     if (!AppLib.core.AttendanceAlgorithm.AuditData_IsValidCheckSum(cUserdate, row["userid"].ToString(), row["checktype"].ToString(), row["workcode"].ToString(), row["serialNo"].ToString()))
                     {
                         // A punch that fails the checksum is still flagged and saved, marked
-                        // invalid, so it is not picked up again. Its other fields stay at their
-                        // defaults.
+                        // invalid, so it is not picked up again. Apart from its id, its other
+                        // fields stay at their defaults.
+                        attn.id = row["id"].ToString();
                         attn.isValid = 0;
                         attn.flag = 1;
                         rawAuditData.Add(attn);
@@ -242,9 +245,9 @@ namespace Ingress.Attendance
 
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "ProcessRawDataAttendance_v2()", ex.ToString());
             }
         }
 
@@ -453,9 +456,9 @@ namespace Ingress.Attendance
 
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "ProcessRawDataAttendance(user)", ex.ToString());
             }
         }
         #endregion
