@@ -493,7 +493,7 @@ namespace Ingress.Attendance
 
                             #endregion
                         }
-                        else if (att.att_in != "" || (att.att_break != "" || att.att_resume != "" || att.att_out != "" || att.att_ot != ""))
+                        else if (att.att_in != "")
                         {
                             #region in_break_resume_out_ot_XXXX
                             fn_cal_in(dr, sche.sche_in, att.total_in, sche.in_grace, "n_late_in_min", sche.late_in_leave, sche.late_in_hour);
@@ -1362,13 +1362,12 @@ namespace Ingress.Attendance
                             else
                                 dr[0]["n_early_ot_min"] = 0d;
 
-                            // Done also writes n_early_ot_min, so it overwrites the OT figure just
-                            // set above. When done is absent, the OT figure is reset to 0 even if
-                            // OT was scored.
+                            // Done, when punched, sets the early-out figure in place of the one
+                            // from out.
                             if (att.att_done != "")
-                                fn_cal_done(dr, sche.sche_done, att.total_done, sche.done_grace, "n_early_ot_min", 0, 0);
-                            else
-                                dr[0]["n_early_ot_min"] = 0d;
+                                fn_cal_done(dr, sche.sche_done, att.total_done, sche.done_grace, "n_early_out_min", 0, 0);
+                            else if (att.att_out == "")
+                                dr[0]["n_early_out_min"] = 0d;
 
                             #endregion
                         }
@@ -1393,9 +1392,9 @@ namespace Ingress.Attendance
                 if (att.ot_x == 1)
                     dr[0]["n_early_ot_min"] = 0d;
 
-                // done_x clears n_early_ot_min, the same column that ot_x clears.
+                // done_x clears n_early_out_min, the same column that out_x clears.
                 if (att.done_x == 1)
-                    dr[0]["n_early_ot_min"] = 0d;
+                    dr[0]["n_early_out_min"] = 0d;
             }
             catch (Exception ex)
             {
