@@ -389,7 +389,7 @@ namespace Ingress.Attendance
                                     tot_done_ot += hour;
                                     if (tot_done_ot + tot_out_ot + break_hour + resume_hour > objRoster.DiffOT_Only_After && objRoster.DiffOT_Only_After > 0)
                                     {
-                                        if (tot_out_ot + break_hour + resume_hour > objRoster.DiffOT_Only_After - objRoster.OT_Only_After)
+                                        if (tot_out_ot + break_hour > objRoster.DiffOT_Only_After - objRoster.OT_Only_After)
                                         {
                                             // Tier one is capped at its remaining capacity, and
                                             // the excess is added to tier two on top of the
