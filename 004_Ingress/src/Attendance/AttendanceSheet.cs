@@ -49,7 +49,7 @@ namespace Ingress.Attendance
                     // setting. For example, with a setting of 500, a count of 500 loads everything
                     // and a count of 501 is capped.
                     isLimit = iTotalRecord > gAttendanceSheet_DisplayCount;
-                    if (isLimit) sLimit = AppLib.lib.clsFuncs.SQLGetRow(gDataAuditList_DisplayCount);
+                    if (isLimit) sLimit = AppLib.lib.clsFuncs.SQLGetRow(gAttendanceSheet_DisplayCount);
                 }
                 // The fetched table is also stored in the field, and every edit below goes through
                 // that field. The field and dDatatable must therefore name the same instance.
