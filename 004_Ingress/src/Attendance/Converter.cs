@@ -313,9 +313,8 @@ namespace Ingress.Attendance
                                     year = um.GetYear(System.DateTime.Now).ToString();
                                     mon = um.GetMonth(System.DateTime.Now).ToString();
                                     day = um.GetDayOfMonth(System.DateTime.Now).ToString();
-                                    // Here the month and day are Um al-Qura values, while the year
-                                    // is compared against the Gregorian year text.
-                                    if (System.DateTime.Now.ToString("yyyy") == values[3].ToString() && mon == values[1].ToString() && day == values[2].ToString())
+                                    // Here the year, month and day are all Um al-Qura values.
+                                    if (year == values[3].ToString() && mon == values[1].ToString() && day == values[2].ToString())
                                     {
                                         return new Thickness(2, 2, 2, 2);
                                     }
@@ -340,7 +339,7 @@ namespace Ingress.Attendance
                                 // The cell values are turned into a DateTime first, so an
                                 // impossible date, such as month 13, throws and falls to the
                                 // catch, giving no outline.
-                                if (System.DateTime.Now.ToString("yyyy") == new DateTime(clsCommon.ToInt(values[3]), clsCommon.ToInt(values[1]), clsCommon.ToInt(values[2])).ToString("yyyy"))
+                                if (System.DateTime.Now.Date == new DateTime(clsCommon.ToInt(values[3]), clsCommon.ToInt(values[1]), clsCommon.ToInt(values[2])))
                                 {
                                     return new Thickness(2, 2, 2, 2);
                                 }
@@ -385,9 +384,17 @@ namespace Ingress.Attendance
                         {
                             // Both dates are compared as short-date text in the current culture,
                             // so the time of day is ignored.
-                            if (System.DateTime.Now.ToString("d") == new DateTime(clsCommon.ToInt(values[2]), clsCommon.ToInt(values[0]), clsCommon.ToInt(values[1])).ToString("d"))
+                            try
                             {
-                                return Brushes.Black;
+                                if (System.DateTime.Now.ToString("d") == new DateTime(clsCommon.ToInt(values[2]), clsCommon.ToInt(values[0]), clsCommon.ToInt(values[1])).ToString("d"))
+                                {
+                                    return Brushes.Black;
+                                }
+                            }
+                            catch
+                            {
+                                // An impossible date means no brush rather than a binding failure.
+                                return null;
                             }
                         }
                     }
