@@ -37,6 +37,7 @@ namespace Ingress.Attendance
             result_att.Columns.Add("Name");
             result_att.Columns.Add("Dept_Name");
             result_att.Columns.Add("Pers_ID");
+            result_att.Columns.Add("Dept_ID");
 
             DataRow dr_result_att;
 
