@@ -67,6 +67,8 @@ namespace Ingress.Attendance {
                     }
                 }
                 
+                oldpath = old_options = old_users = old_general = old_meal = old_transport = old_phone = old_claims = old_commission = string.Empty;
+                old_bonus = old_petro = old_parking = old_incentive = old_laudry = old_cashhandling = old_wagesarrears = old_others = string.Empty;
                 using (System.Data.DataTable payroll = AppLib.Data.GarleroPayroll.ExportAttn_Payroll_Get(lstrTemplateID.ToString())) {
                     if (payroll.Rows.Count > 0) {
                         System.Data.DataRow row = payroll.Rows[0];
