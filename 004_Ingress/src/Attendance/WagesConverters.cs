@@ -74,7 +74,7 @@ namespace Ingress.Attendance
             // values[0] must not be null, because ToString() is called on it unchecked.
             string time = values[0].ToString();
 
-            string staffIncentiveWages = string.Empty;
+            string staffIncentiveWages = DependencyProperty.UnsetValue.ToString();
 
             string normalWages = "0.0000";
 
