@@ -179,7 +179,7 @@ namespace Ingress.Attendance
                 List<string> InsertValue = new List<string>();
 
                 // dtSettings must contain at least one row; with no rows, Rows[0] throws and the
-                // catch below swallows it, so no setting gets saved.
+                // catch below logs and shows it, so no setting gets saved.
                 AddChangedValue(strCheckIn, "CheckIn", "zCheckIn", dtSettings.Rows[0]["CheckIn"].ToString(), InsertField, InsertValue);
                 AddChangedValue(strBreakOut, "BreakOut", "zBreakOut", dtSettings.Rows[0]["BreakOut"].ToString(), InsertField, InsertValue);
                 AddChangedValue(strBreakIn, "BreakIn", "zBreakIn", dtSettings.Rows[0]["BreakIn"].ToString(), InsertField, InsertValue);
@@ -213,9 +213,11 @@ namespace Ingress.Attendance
             catch (Exception ex)
             {
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, MethodBase.GetCurrentMethod().Name, "pnlSchedule.xaml.cs", ex.ToString());
+                System.Windows.MessageBox.Show(ex.Message);
+                return;
             }
 
-            // This runs whether or not an exception occurred, so the screen always moves on to
+            // This runs only when no exception occurred, so the screen moves on to
             // step 2 with the given mode.
             SynGetAllControlValues(mode, 2);
         }
