@@ -260,7 +260,7 @@ namespace Ingress.Attendance
 
 
         /// <summary>
-        /// async void: exceptions escape to the dispatcher, and every exit path must end the grid
+        /// async void: exceptions are caught and logged here, and every exit path must end the grid
         /// data update and restore the cursor itself, as the early return after the activation
         /// check does.
         /// </summary>
@@ -274,6 +274,9 @@ namespace Ingress.Attendance
 
             bool foundBL = false;
             AppLib.model.DeviceInfo deviceinfo = new AppLib.model.DeviceInfo();
+            CZKEMClass device = null;
+            try
+            {
             // A device id of 0 means the server entry, which has no "-1" connection check in the
             // double-click handler; codes are then looked up one at a time through the server API
             // instead of a device.
@@ -324,7 +327,7 @@ namespace Ingress.Attendance
                 // is logged and the grid is just released.
                 if ( deviceinfo.ControllerFlag != "1"  )
                 {
-                    CZKEMClass device = new CZKEMClass();
+                    device = new CZKEMClass();
 
                     ShowCurrentUpdateStatus(deviceinfo.DeviceName, clsFuncs.PopulateMultilangual("{8E3F1B76-D52E-431C-9BDC-8D94FA5FF476}"), false);
                     foundBL = clsFuncs.ConnectDevice(device, deviceinfo);
@@ -367,11 +370,11 @@ namespace Ingress.Attendance
 
                                     //Get WorkCode from device
                                     string sWorkCode = "";
-                                    device.SSR_GetWorkCode(userInfoId, out sWorkCode);
-                                    // Any non-null string counts as found, including an empty one,
-                                    // and it replaces the Remark. On this path WorkCodeId is not
-                                    // set, unlike the server path.
-                                    if (sWorkCode != null)
+                                    bool bWorkCode = device.SSR_GetWorkCode(userInfoId, out sWorkCode);
+                                    // Any non-null string from a successful read counts as found,
+                                    // including an empty one, and it replaces the Remark. On this
+                                    // path WorkCodeId is not set, unlike the server path.
+                                    if (bWorkCode && sWorkCode != null)
                                     {
                                         ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("{FE28F163-7BB8-4D82-9078-F206F7F36CBA}") + "「" + userInfoId.ToString() + "」" + clsFuncs.PopulateMultilangual("{8C112157-A3AA-4E31-AEF6-06956EFDB97F}"), false);
                                         gridControl1.SetCellValue(rowHandle, "Remark", sWorkCode);
@@ -414,6 +417,23 @@ namespace Ingress.Attendance
                     device = null;
                 }
 
+            }
+
+            }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, "[Process_WorkCodeRemark]", "", ex.ToString());
+                if (device != null && foundBL)
+                {
+                    try
+                    {
+                        device.EnableDevice(deviceinfo.MachineNo, true);
+                        device.Disconnect();
+                    }
+                    catch
+                    {
+                    }
+                }
             }
 
             gridControl1.EndDataUpdate();
