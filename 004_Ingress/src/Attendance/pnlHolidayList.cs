@@ -279,6 +279,9 @@ namespace Ingress.Attendance
                             //Save By Key
                             foreach (DataRow dr in _dt.Rows)
                             {
+                                if (!clsCommon.ToBoolean(dr["selected"]))
+                                    continue;
+
                                 _blnDuplicated = false;
                                 _txtRowName = dr["holidayName"].ToString();
                                 _intYearFrom = clsCommon.ToInt(dr["yearFrom"]);
