@@ -292,10 +292,11 @@ namespace Ingress.Attendance
                     dtLeaveType.Rows.Add(dr);
                 }
 
-                // Every imported row is appended after the single limit check. The 30 cap is
-                // therefore not enforced per imported row.
+                // Imported rows are appended until the grid holds 30 types; the rest are not
+                // added.
                 foreach (DataRow dtrow in dtLeaveImportFile.Rows)
                 {
+                    if (dtLeaveType.Rows.Count >= 30) break;
                     dr = dtLeaveType.NewRow();
                     dr["No"] = dtLeaveType.Rows.Count + 1;
                     dr["Id"] = 0;
@@ -505,11 +506,11 @@ namespace Ingress.Attendance
                                 // "A:x,C:z". If every item is dropped, the result stays empty.
                                 if (convertString != "") { convertString = convertString.Remove(convertString.Length - 1, 1); }
 
-                                // The filtered export_format is compared with index_excel and
-                                // written into index_excel only when they differ.
-                                if (convertString != dtrow2["index_excel"].ToString())
+                                // The filtered export_format is written back into export_format
+                                // only when it differs from the stored value.
+                                if (convertString != dtrow2["export_format"].ToString())
                                 {
-                                    clsSQL.ExportAttn_Summary_UpdateSingleRecord_NoParams(dtrow2["id"].ToString(), "index_excel", convertString);
+                                    clsSQL.ExportAttn_Summary_UpdateSingleRecord_NoParams(dtrow2["id"].ToString(), "export_format", convertString);
                                 }
                             }
                         }
