@@ -229,6 +229,7 @@ namespace Ingress.Attendance
                 // Only the children of the first root node are read. Each Tag is an object[] whose
                 // element 0 is the SchedulePublicID and element 1 is the display name.
                 TreeViewItem item0 = (TreeViewItem)winSchedule.ScheTreeView.Items[0];
+                dTableSche.Rows.Clear();
 
                 foreach (TreeViewItem item in item0.Items)
                 {
