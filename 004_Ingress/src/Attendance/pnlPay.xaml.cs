@@ -130,8 +130,8 @@ namespace Ingress.Attendance
                 grcDepartment.Visible = true;
                 grcLastName.Visible = true;
                 grcName.Visible = true;
-                grcEmployeeID.Visible = SystemSettings.SystemUserIDMode == SystemUserIDMode.UserID ? true : false;
-                grcUserID.Visible = SystemSettings.SystemUserIDMode == SystemUserIDMode.UserID ? false : true;
+                grcEmployeeID.Visible = SystemSettings.SystemUserIDMode == SystemUserIDMode.UserID ? false : true;
+                grcUserID.Visible = SystemSettings.SystemUserIDMode == SystemUserIDMode.UserID ? true : false;
                 grcNo1.Visible = true;
                 btnEdit.Visibility = Visibility.Hidden;
                 btnApply.Visibility = Visibility.Visible;
