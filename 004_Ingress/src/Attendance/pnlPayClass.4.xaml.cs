@@ -134,9 +134,9 @@ namespace Ingress.Attendance
                             dr["Post"] = gridControl2.GetCellDisplayText(rowHandle, "Post").ToString();
                             // These columns are typed int but are given display text. DataRow
                             // converts the text when it is assigned.
-                            dr["FromDateNum"] = gridControl2.GetCellDisplayText(rowHandle, "FromDateNum").ToString();
-                            dr["ToDateNum"] = gridControl2.GetCellDisplayText(rowHandle, "ToDateNum").ToString();
-                            dr["DIVISID"] = gridControl2.GetCellDisplayText(rowHandle, "DIVISID").ToString();
+                            dr["FromDateNum"] = string.IsNullOrWhiteSpace(gridControl2.GetCellDisplayText(rowHandle, "FromDateNum")) ? (object)DBNull.Value : gridControl2.GetCellDisplayText(rowHandle, "FromDateNum").ToString();
+                            dr["ToDateNum"] = string.IsNullOrWhiteSpace(gridControl2.GetCellDisplayText(rowHandle, "ToDateNum")) ? (object)DBNull.Value : gridControl2.GetCellDisplayText(rowHandle, "ToDateNum").ToString();
+                            dr["DIVISID"] = string.IsNullOrWhiteSpace(gridControl2.GetCellDisplayText(rowHandle, "DIVISID")) ? (object)DBNull.Value : gridControl2.GetCellDisplayText(rowHandle, "DIVISID").ToString();
                             dt.Rows.Add(dr);
                         }
                         else
