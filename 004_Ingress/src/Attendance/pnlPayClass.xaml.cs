@@ -106,14 +106,15 @@ namespace Ingress.Attendance
                 List<DataRow> dr = new List<DataRow>();
                 foreach (DataRow row in dtDeleteUserInPayClass.Rows)
                 {
-                    // Matches grid rows by user ID, yet the rows handed to Rows.Remove come from
-                    // the grid's table, not from dtDeleteUserInPayClass.
+                    // Matches grid rows by user ID; on a match the row of dtDeleteUserInPayClass
+                    // itself is queued for removal.
                     var question =
                     from j in ((DataTable)gridControl2.ItemsSource).AsEnumerable()
                     where j.Field<string>(CommonConstant.sUserID) == row.Field<string>(CommonConstant.sUserID)
                     select j;
 
-                    dr.AddRange(question);
+                    if (question.Any())
+                        dr.Add(row);
                 }
 
                 foreach (DataRow row in dr)
@@ -149,15 +150,11 @@ namespace Ingress.Attendance
                 if (ListOriginalUserID.SequenceEqual(ListGridUserID))
                     return;
 
-                // Walks visible rows by handle instead of the data table, so group rows inserted
-                // by grid grouping are skipped and filtered-out rows are never visited.
-                for (int i = 0; i < gridControl2.VisibleRowCount; i++)
+                // Walks the rows of the data table rather than visible rows, so group rows are
+                // never met and rows hidden by a grid filter are still visited.
+                foreach (DataRow gridRow in (gridControl2.ItemsSource as DataTable).Rows)
                 {
-                    int rowHandle = gridControl2.GetRowHandleByVisibleIndex(i);
-                    if (gridControl2.IsGroupRowHandle(rowHandle))
-                        continue;
-
-                    sUserID = gridControl2.GetCellDisplayText(rowHandle, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1214586)).ToString();
+                    sUserID = gridRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1214586)].ToString();
                     // Users already in the original membership are not rewritten, which keeps each
                     // save from logging the same assignment again.
                     if (ListOriginalUserID.Contains(sUserID))
@@ -168,9 +165,9 @@ namespace Ingress.Attendance
                     if (clsSQL.UserInfo_UpdateSingleRecord(sUserID, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1214602), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1214628), iMode.ToString(), DbType.String))
                     {
                         sLogDesc = sUserID + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1214646) + sUserID + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1214658);
-                        // The old value is read from the grid cell before the new value is set, so
-                        // the log records what the grid displayed for that user.
-                        sOldValue = gridControl2.GetCellDisplayText(rowHandle, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1214664)).ToString();
+                        // The old value is read from the grid's row before the new value is set, so
+                        // the log records what the grid held for that user.
+                        sOldValue = gridRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1214664)].ToString();
                         sNewValue = iMode.ToString();
                         clsFuncs.WriteClientUserLog(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1214688), sLogDesc, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1214706), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1214730), sOldValue, sNewValue);
                     }
