@@ -424,7 +424,7 @@ namespace Ingress.Attendance
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void btnApply_Click(object sender, RoutedEventArgs e)
+		private async void btnApply_Click(object sender, RoutedEventArgs e)
 		{
 			// Order matters here. Deletions are sent first, then the remaining grid rows are
 			// created or updated, then ShowPanel reloads the result.
@@ -435,10 +435,9 @@ namespace Ingress.Attendance
 			this.Cursor = Cursors.Wait;
 			try
 			{
-				// DeleteRemarkFromDB is async void. It returns to this method at its first await,
-				// so UpdateRemarkToDB and ShowPanel can run before the cloud calls have finished,
-				// and exceptions after that point are not seen here.
-				this.DeleteRemarkFromDB();
+				// The deletions, including the cloud calls, finish before UpdateRemarkToDB and
+				// ShowPanel run.
+				await this.DeleteRemarkFromDBAsync();
 				this.UpdateRemarkToDB();
 				this.ShowPanel();
 			}
@@ -491,9 +490,9 @@ namespace Ingress.Attendance
 					return;
 				}
 				num = this.gridControl1.View.FocusedRowHandle;
-				// Clearing this makes EditSelectedRemark and IsWorkCodeUnique use the checked row
-				// instead of the focused row.
-				this.isDoubleClickEdit = false;
+				// Setting this makes EditSelectedRemark and IsWorkCodeUnique use the focused row
+				// instead of the checked row.
+				this.isDoubleClickEdit = true;
 				text = this.gridControl1.GetCellValue(num, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1492096)).ToString();
 				text2 = this.gridControl1.GetCellValue(num, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1492116)).ToString();
 				this.updateRemarkWindow = new UpdateRemark(text, text2, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1492132));
@@ -1090,6 +1089,12 @@ namespace Ingress.Attendance
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public async void DeleteRemarkFromDB()
+		{
+			await this.DeleteRemarkFromDBAsync();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private async Task DeleteRemarkFromDBAsync()
 		{
 			string remark = string.Empty;
 			string workCode = string.Empty;
