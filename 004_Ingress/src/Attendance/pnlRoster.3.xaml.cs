@@ -64,6 +64,12 @@ namespace Ingress.Attendance
                         return false;
                     }
                 }
+                if (sName_old != txtName.Text.Trim() && !a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                {
+                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("281"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                    this.txtName.Text = sName_old;
+                    return false;
+                }
                 // The new ID is checked against the database before renaming.
                 // Update_ChangeRosterID replaces _iRosterNo, so the later updates in this method
                 // use the new ID.
@@ -315,10 +321,14 @@ namespace Ingress.Attendance
                         {
                             task1 = Task.Factory.StartNew(() =>
                             {
-                                // The holiday and dt-row tasks receive strB directly rather than a
-                                // local builder, so strB is shared with the schedule tasks that
-                                // write to it under objLock.
-                                rreH17X97U9(dRowsHol, strB);
+                                // The holiday and dt-row tasks build into a local builder and
+                                // append it to the shared strB under objLock.
+                                StringBuilder strC = new StringBuilder();
+                                rreH17X97U9(dRowsHol, strC);
+                                lock (objLock)
+                                {
+                                    strB.Append(strC.ToString());
+                                }
                             });
                             tasks.Add(task1);
                         }
@@ -345,7 +355,12 @@ namespace Ingress.Attendance
                     {
                         task2 = Task.Factory.StartNew(() =>
                         {
-                            WSoH1Tr0R5p(dRowObject, strB);
+                            StringBuilder strC = new StringBuilder();
+                            WSoH1Tr0R5p(dRowObject, strC);
+                            lock (objLock)
+                            {
+                                strB.Append(strC.ToString());
+                            }
                         });
                         tasks.Add(task2);
                     }
