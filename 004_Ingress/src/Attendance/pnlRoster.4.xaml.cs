@@ -58,7 +58,7 @@ namespace Ingress.Attendance
                             if (isSelected == 1)
                             {
                                 logContent = employeeID + " - " + employeeID;
-                                DataRow[] matchedRows = dt.Select("身份證=" + employeeID);
+                                DataRow[] matchedRows = dt.Select("身份證=" + ToSqlTextLiteral(employeeID));
                                 if (matchedRows.Length > 0)
                                 {
                                     employeeName = matchedRows[0]["姓名"].ToString();
@@ -153,6 +153,8 @@ namespace Ingress.Attendance
 
                     string[] employeeParts = blockEmployeeID.Split(new char[] { '|' });
 
+                    bool shiftAssigned = userShiftID != exactShiftID;
+
                     // Step 1. Update the employee's shift roster.
                     if (userShiftID != exactShiftID)
                     {
@@ -187,7 +189,7 @@ namespace Ingress.Attendance
                     {
                         // Resets the shift to "(默認)" before the employee change, except while the
                         // shift is "更新" or "移動中" or the block has no real employee.
-                        if (exactShiftID != "更新" && exactShiftID != "移動中" && blockEmployeeID != "(默認)" && blockEmployeeID != string.Empty) sqlCommand = sqlCommand + shiftField + "='(默認)', ";
+                        if (!shiftAssigned && exactShiftID != "更新" && exactShiftID != "移動中" && blockEmployeeID != "(默認)" && blockEmployeeID != string.Empty) sqlCommand = sqlCommand + shiftField + "='(默認)', ";
 
                         blockEmployeeID = blockEmployeeID == string.Empty ? "(默認)" : blockEmployeeID;
                         // Split always returns at least one element, so index 0 exists. Only the
@@ -507,7 +509,7 @@ namespace Ingress.Attendance
 
                                 // A cell that has a matching source row keeps its shift. Only the
                                 // event and the day value are cleared.
-                                DataRow[] matchedRows = sRHHHFudjwd.Select("序號=" + visibleIndex + " and 刷卡時間=" + i.ToString() + "");
+                                DataRow[] matchedRows = sRHHHFudjwd.Select("序號=" + rowHandle + " and 刷卡時間=" + i.ToString() + "");
 
                                 // If the source match then do not delete the calendar item.
                                 if (matchedRows.Length == 0) gridControl1.SetCellValue(rowHandle, shiftID, null);
