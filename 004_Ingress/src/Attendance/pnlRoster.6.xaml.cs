@@ -45,10 +45,10 @@ namespace Ingress.Attendance
                 // is used below only for the last month in Shamsi and Hijri and for month index 1
                 // in the default calendar.
                 clsFuncs.Get_CurrentYearStartEnd(iCurYear, ref dtCurYearStart, ref dtCurYearEnd, ref bIsKabise);
-                // Adds whole Gregorian months to the year start. Each day's weekday is then worked
-                // out from that base date, so the Sunday marks depend on this date landing on the
-                // first day of the selected month.
-                dtCurYearStart = dtCurYearStart.AddMonths(iSelectedHandleMonth);
+                // Adds whole months of the active calendar to the year start. Each day's weekday is
+                // then worked out from that base date, so the Sunday marks depend on this date
+                // landing on the first day of the selected month.
+                dtCurYearStart = clsFuncs.GetSystemCalendar().AddMonths(dtCurYearStart, iSelectedHandleMonth);
 
                 for (int i = 1; i <= 31; i++)
                 {
@@ -66,15 +66,15 @@ namespace Ingress.Attendance
                         {
                             case CalendarType.Persian:
 
-                                // In Shamsi mode, month indexes 0, 2, 4, 6, 8 and 10 have no day
+                                // In Shamsi mode, month indexes 6 to 10 have no day
                                 // 31. Only that column gets a plain header, and the Sunday styling
                                 // for it is skipped.
-                                if ((iSelectedHandleMonth == 0 || iSelectedHandleMonth == 2 || iSelectedHandleMonth == 4 || iSelectedHandleMonth == 6 || iSelectedHandleMonth == 8 || iSelectedHandleMonth == 10) && (i > 30))
+                                if ((iSelectedHandleMonth == 6 || iSelectedHandleMonth == 7 || iSelectedHandleMonth == 8 || iSelectedHandleMonth == 9 || iSelectedHandleMonth == 10) && (i > 30))
                                 {
                                     grc31.HeaderTemplate = FindResource("ftgT31") as DataTemplate;
                                     bFoundCell = false;
                                 }
-                                else if ((iSelectedHandleMonth == 1 || iSelectedHandleMonth == 3 || iSelectedHandleMonth == 5 || iSelectedHandleMonth == 7 || iSelectedHandleMonth == 9) && (i > 29))
+                                else if ((iSelectedHandleMonth == 11 && !bIsKabise) && (i > 29))
                                 {
                                     grc30.HeaderTemplate = FindResource("ftgT30") as DataTemplate;
                                     grc31.HeaderTemplate = FindResource("ftgT31") as DataTemplate;
@@ -89,7 +89,7 @@ namespace Ingress.Attendance
                                         grc31.HeaderTemplate = FindResource("ftgT31") as DataTemplate;
                                         bFoundCell = false;
                                     }
-                                    else if (i > 29)
+                                    else if (!bIsKabise && (i > 29))
                                     {
                                         grc30.HeaderTemplate = FindResource("ftgT30") as DataTemplate;
                                         grc31.HeaderTemplate = FindResource("ftgT31") as DataTemplate;
@@ -115,7 +115,7 @@ namespace Ingress.Attendance
                                         grc31.HeaderTemplate = FindResource("enT31") as DataTemplate;
                                         bFoundCell = false;
                                     }
-                                    else if (i > 29)
+                                    else if (!bIsKabise && (i > 29))
                                     {
                                         grc30.HeaderTemplate = FindResource("enT30") as DataTemplate;
                                         grc31.HeaderTemplate = FindResource("enT31") as DataTemplate;
