@@ -117,8 +117,8 @@ namespace Ingress.Attendance
             try
             {
                 // The updates are batched between BeginDataUpdate and EndDataUpdate. If an
-                // exception is thrown, control jumps to the catch block and EndDataUpdate is never
-                // reached.
+                // exception is thrown, control jumps to the catch block and EndDataUpdate still
+                // runs in the finally block.
                 gridControl_Shift1.BeginDataUpdate();
 
                 // Months are 1-based in the parameters but 0-based as grid row handles and in the
@@ -195,7 +195,7 @@ namespace Ingress.Attendance
                             {
                                 if (tLvType[iLeaveIndex] != "")
                                 {
-                                    DataRow[] drBeingRow = exdH0ETF1X3.Select("MonthIndex = " + iMonth + " and DayIndex= " + iDay + " and @LV_IsAutoSche_sch=1");
+                                    DataRow[] drBeingRow = exdH0ETF1X3.Select("MonthIndex = " + iMonth + " and DayIndex= " + iDay + " and LV_IsAutoSche_sch=1");
                                     if (drBeingRow.Length > 0)
                                     {
                                         drBeingRow[0]["LV_Type"] = tLvType[iLeaveIndex];
@@ -232,13 +232,16 @@ namespace Ingress.Attendance
 
                 }
 
-                gridControl_Shift1.EndDataUpdate();
             }
             catch (Exception ex)
             {
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName,
 
                     "Attendance Roster_getDataValue1()", "Error: ", ex.ToString());
+            }
+            finally
+            {
+                gridControl_Shift1.EndDataUpdate();
             }
         }
 
