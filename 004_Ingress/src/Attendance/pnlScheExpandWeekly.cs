@@ -70,7 +70,7 @@ namespace Ingress.Attendance
 
                         // A day keeps default times only when both in and out are non-zero;
                         // otherwise all four time cells are cleared, which marks the day as off.
-                        if (dr["in"].ToString() != "00:00:00" && dr["out"].ToString() != "00:00:00")
+                        if (dr["in"].ToString() != "00:00:00" && dr["out"].ToString() != "00:00:00" && dr["in"].ToString() != "" && dr["out"].ToString() != "")
                         {
                             // Each default is written in the system time format, for example
                             // "1:00:00 PM" against "13:00:00", so it matches what the grid shows.
@@ -144,7 +144,7 @@ namespace Ingress.Attendance
                             dr["resume_in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "2:00:00 PM" : "14:00:00";
                             dr["out"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "6:00:00 PM" : "18:00:00";
                         }
-                        else if (dr["gross_in"].ToString() != "00:00:00" && dr["gross"].ToString() == "00:00:00")
+                        else if (dr["gross_in"].ToString() != "00:00:00" && (dr["gross"].ToString() == "00:00:00" || dr["gross"].ToString() == "00:00"))
                         {
                             dr["in"] = IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? "9:00:00 AM" : "09:00:00";
                             dr["break_in"] = "";
