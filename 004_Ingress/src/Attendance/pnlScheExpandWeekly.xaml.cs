@@ -127,10 +127,10 @@ namespace Ingress.Attendance
                             objScheSettings.dinner = objsc.Rows[0]["dinner"].ToString();
                             objScheSettings.min_ot = clsCommon.ToInt(objsc.Rows[0]["min_ot"]);
                             // max_ot is stored with one trailing character that is stripped before
-                            // the hour text is turned into minutes. An empty value makes Remove
-                            // get -1 and throw, and that drops the whole load into the catch
-                            // below.
-                            objScheSettings.max_ot = clsFuncs.GetTotalMinuteByHour(objsc.Rows[0]["max_ot"].ToString().Remove((objsc.Rows[0]["max_ot"].ToString().Length - 1)));
+                            // the hour text is turned into minutes. An empty value is passed to
+                            // the converter as it is.
+                            string maxOt = objsc.Rows[0]["max_ot"].ToString();
+                            objScheSettings.max_ot = clsFuncs.GetTotalMinuteByHour(maxOt.Length > 0 ? maxOt.Remove(maxOt.Length - 1) : maxOt);
                             objScheSettings.round_work_min = objsc.Rows[0]["round_work_min"].ToString();
                             objScheSettings.round_overtime_min = objsc.Rows[0]["round_overtime_min"].ToString();
                             objScheSettings.round_short_min = objsc.Rows[0]["round_short_min"].ToString();
