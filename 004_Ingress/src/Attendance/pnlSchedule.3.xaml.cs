@@ -275,10 +275,9 @@ namespace Ingress.Attendance
 
                         string _MaxOT = _result.Rows[0]["OT_Max"].ToString();
                         // Drops the last character of the stored OT_Max text before any
-                        // conversion. An empty or null OT_Max gives Length - 1 = -1, so Remove
-                        // throws; the catch below logs it, and every field after this point keeps
-                        // its previous value.
-                        _MaxOT = _MaxOT.Remove(_MaxOT.Length - 1, 1);
+                        // conversion. An empty or null OT_Max is left as an empty string.
+                        if (_MaxOT.Length > 0)
+                            _MaxOT = _MaxOT.Remove(_MaxOT.Length - 1, 1);
                         if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
                             _MaxOT = clsFuncs.ConvertHMToHH(_MaxOT);
                         // The check runs after the trimming and the optional conversion, so only a
