@@ -53,7 +53,14 @@ namespace Ingress.Attendance
                         return false;
                     }
                     else
+                    {
                         isUpdateTreeView = SingleRecordUpdate();
+                        if (!isUpdateTreeView)
+                        {
+                            txtScheduleID.Text = sID_old;
+                            return false;
+                        }
+                    }
                 }
 
                 if (sName_old != txtName.Text.Trim())
