@@ -29,14 +29,16 @@ namespace Ingress.Attendance
             int EndRow = 0;
             StartRow = this.gridControl1.FindRowByValue("DayId", AppLib.Data.Function.WorkDayStartID(SystemSettings.WorkingDay.ToString()));
             EndRow = this.gridControl1.FindRowByValue("DayId", AppLib.Data.Function.WorkDayEndID(SystemSettings.WorkingDay.ToString()));
+            if (StartRow < 0)
+                return;
             // All six values are read before any row is written, so every target row gets the
             // start day's values.
-            DayName = this.gridControl1.GetCellValue(StartRow, "DayName").ToString();
-            DayValue1 = this.gridControl1.GetCellValue(StartRow, "Value1").ToString();
-            DayValue2 = this.gridControl1.GetCellValue(StartRow, "Value2").ToString();
-            DayValue3 = this.gridControl1.GetCellValue(StartRow, "Value3").ToString();
-            DayValue4 = this.gridControl1.GetCellValue(StartRow, "Value4").ToString();
-            DayValue5 = this.gridControl1.GetCellValue(StartRow, "Value5").ToString();
+            DayName = Convert.ToString(this.gridControl1.GetCellValue(StartRow, "DayName"));
+            DayValue1 = Convert.ToString(this.gridControl1.GetCellValue(StartRow, "Value1"));
+            DayValue2 = Convert.ToString(this.gridControl1.GetCellValue(StartRow, "Value2"));
+            DayValue3 = Convert.ToString(this.gridControl1.GetCellValue(StartRow, "Value3"));
+            DayValue4 = Convert.ToString(this.gridControl1.GetCellValue(StartRow, "Value4"));
+            DayValue5 = Convert.ToString(this.gridControl1.GetCellValue(StartRow, "Value5"));
 
             int i = 0;
             int StartWeek = 0;
