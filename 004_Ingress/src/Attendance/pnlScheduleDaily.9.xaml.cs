@@ -123,9 +123,9 @@ namespace Ingress.Attendance
         }
 
         /// <summary>
-        /// Setting Handled stops the key before the editor receives it. Convert.ToChar uses the
-        /// numeric value of the Key enum member, not the character the key would type.
+        /// Setting Handled stops the key before the editor receives it. Only the digit keys on the
+        /// main row and the number pad are let through.
         /// </summary>
-        private void NumericTextEdit_PreviewKeyDown(object sender, KeyEventArgs e) => e.Handled = !Char.IsNumber(Convert.ToChar(e.Key));
+        private void NumericTextEdit_PreviewKeyDown(object sender, KeyEventArgs e) => e.Handled = !((e.Key >= Key.D0 && e.Key <= Key.D9) || (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9));
     }
 }
