@@ -73,6 +73,7 @@ namespace Ingress.Attendance
                         if (iOjHkD9PreO.Count > 0 || lARHkeTdwKl.Count > 0)
                         {
                             gridControl1.BeginDataUpdate();
+                            int savedIdx = 0;
                             for (int i = 0; i < gridControl1.VisibleRowCount; i++)
                             {
                                 int CIl44Dd7OD = gridControl1.GetRowHandleByVisibleIndex(i);
@@ -80,8 +81,9 @@ namespace Ingress.Attendance
                                 {
                                     // The saved times are written back into this layout's columns
                                     // before its editing rules are applied.
-                                    gridControl1.SetCellValue(CIl44Dd7OD, EX.EX.ANicgUnEEs, iOjHkD9PreO[CIl44Dd7OD]);
-                                    gridControl1.SetCellValue(CIl44Dd7OD, EX.EX.mb1cfA7JIP, lARHkeTdwKl[CIl44Dd7OD]);
+                                    gridControl1.SetCellValue(CIl44Dd7OD, EX.EX.ANicgUnEEs, iOjHkD9PreO[savedIdx]);
+                                    gridControl1.SetCellValue(CIl44Dd7OD, EX.EX.mb1cfA7JIP, lARHkeTdwKl[savedIdx]);
+                                    savedIdx++;
                                 }
                             }
                             gridControl1.EndDataUpdate();
@@ -102,13 +104,15 @@ namespace Ingress.Attendance
                         if (iOjHkD9PreO.Count > 0 || lARHkeTdwKl.Count > 0)
                         {
                             gridControl1.BeginDataUpdate();
+                            int savedIdx = 0;
                             for (int i = 0; i < gridControl1.VisibleRowCount; i++)
                             {
                                 int CIl44Dd7OD = gridControl1.GetRowHandleByVisibleIndex(i);
                                 if (!gridControl1.IsGroupRowHandle(CIl44Dd7OD))
                                 {
-                                    gridControl1.SetCellValue(CIl44Dd7OD, EX.EX.DYCcNUrJHl, iOjHkD9PreO[CIl44Dd7OD]);
-                                    gridControl1.SetCellValue(CIl44Dd7OD, EX.EX.Gc1co9Du4F, lARHkeTdwKl[CIl44Dd7OD]);
+                                    gridControl1.SetCellValue(CIl44Dd7OD, EX.EX.DYCcNUrJHl, iOjHkD9PreO[savedIdx]);
+                                    gridControl1.SetCellValue(CIl44Dd7OD, EX.EX.Gc1co9Du4F, lARHkeTdwKl[savedIdx]);
+                                    savedIdx++;
                                 }
                             }
                             gridControl1.EndDataUpdate();
