@@ -98,6 +98,13 @@ namespace Ingress.Attendance
                         break;
                 }
 
+                if (sName_old != txtName.Text.Trim() && !a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                {
+                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("This schedule name has been existed in database, please change to another name!"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                    txtName.Text = sName_old;
+                    return false;
+                }
+
                 /******************************* Schedule ID ***************************************/
                 if (sID_old != txtScheduleID.Text.Trim())
                 {
@@ -118,8 +125,8 @@ namespace Ingress.Attendance
                 /******************************* Schedule Name ***************************************/
                 if (sName_old != txtName.Text.Trim())
                 {
-                    // A name that is in use elsewhere in the tree cancels the save after any ID
-                    // change above has already been written.
+                    // A name that is in use elsewhere in the tree cancels the save; this is also
+                    // checked before any ID change above is written.
                     if (!a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("This schedule name has been existed in database, please change to another name!"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
