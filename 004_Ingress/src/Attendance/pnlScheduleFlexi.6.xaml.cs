@@ -16,8 +16,8 @@ namespace Ingress.Attendance
     {
         /// <summary>
         /// Saves the weekday punch times, then the rounding, device and break settings for the
-        /// schedule in LN0HkkgR06X; any exception is logged and swallowed, so the wait dialog is
-        /// always closed afterwards.
+        /// schedule in LN0HkkgR06X; any exception is logged, the wait dialog is closed and the
+        /// exception is passed on to the caller.
         /// </summary>
         private void UpdateRecord(SetValueDelegate waitD, DataTable wdt, DataTable dt)
         {
@@ -207,13 +207,15 @@ namespace Ingress.Attendance
             }
             catch (Exception ex)
             {
-                // The error is only logged; the caller gets no failure signal, and weekday rows
-                // already written stay written.
+                // The error is logged and passed on to the caller; weekday rows already written
+                // stay written.
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "Update Flexi Schedule", "Failed to update the flexi schedule.", ex.ToString());
+                MyInvoke(waitD, 1);
+                throw;
             }
             #endregion
 
-            // Runs after both success and failure because the catch does not rethrow.
+            // Runs after success; the catch closes the dialog itself before rethrowing.
             MyInvoke(waitD, 1);
         }
     }
