@@ -169,7 +169,7 @@ namespace AppLib.lib
             { "Rounding", "is_round", Saved }, { "IgnoreBreak", "Ignore_Break", Ticked }, { "AutoAddBreak", "Auto_Add_Break", Unticked }, { "BreakPaid", "Break_Paid", Unticked },
             { "IncludeBreak", "Include_Break", Ticked }, { "ExcludeBreak", "Exclude_Break", Ticked }, { "AutoDeduction", "Auto_Deduction", Ticked },
             { "AutoAddition", "Auto_Addition", Ticked }, { "DeductBreak", "Break_Time", Saved }, { "DeductBreakFromOT", "Ded_break_from_OT", Saved },
-            { "OvertimeExceed", "Compensate_overtime", Saved }, { "DeductBreakFromWork", "Deduct_break_from _OT", Saved }, { "TotalWorkExceed", "Total_Surpass_Limit", Saved },
+            { "OvertimeExceed", "Compensate_overtime", Saved }, { "DeductBreakFromWork", "Deduct_break_from_OT", Saved }, { "TotalWorkExceed", "Total_Surpass_Limit", Saved },
             { "AutoAddTime", "Mandatory_OT", Saved }, { "WorkSurpassed", "Approved_OT", Saved }, { "WorkExceeds", "Approved_Wrk_Exceeds_OT", Saved },
             { "DifferentialOvertime", "Difference_OT_Extts_MIn_OT", Saved }, { "MinOT", "Min_OT", Saved }, { "MaxOT", "Max_OT", OnePast },
             { "DoubleTime", "Double_Time_Half_Day", Ticked }, { "DoubleTime_O", "Off_Day_OT", Ticked }, { "DoubleTime_H", "Holiday_OT", Ticked },

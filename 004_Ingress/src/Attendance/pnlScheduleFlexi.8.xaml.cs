@@ -83,9 +83,9 @@ namespace Ingress.Attendance
                 this.CheckControl(TxtBreakTime, "Break_Time", "Break Time", dtSettings.Rows[0]["Break_Time"].ToString(), FieldWhere, strValue);
                 this.CheckControl(TxtDeductBreak, "Ded_break_from_OT", "Deduct Break From OT", dtSettings.Rows[0]["Ded_break_from_OT"].ToString(), FieldWhere, strValue);
                 this.CheckControl(TxtCompensate, "Compensate_overtime", "Compensate Overtime", dtSettings.Rows[0]["Compensate_overtime"].ToString(), FieldWhere, strValue);
-                // The column name passed here has a space in it and differs from the column read
-                // from dtSettings, so the read and the update go to different names.
-                this.CheckControl(TxtDeductOT, "Deduct_break_from _OT", "Deduct Break From OT", dtSettings.Rows[0]["Deduct_break_from_OT"].ToString(), FieldWhere, strValue);
+                // The column name passed here is the same column read from dtSettings, so the read
+                // and the update go to the same name.
+                this.CheckControl(TxtDeductOT, "Deduct_break_from_OT", "Deduct Break From OT", dtSettings.Rows[0]["Deduct_break_from_OT"].ToString(), FieldWhere, strValue);
                 this.CheckControl(TxtTSurpass, "Total_Surpass_Limit", "Total Surpass Limit", dtSettings.Rows[0]["Total_Surpass_Limit"].ToString(), FieldWhere, strValue);
                 this.CheckControl(TxtMOT, "Mandatory_OT", "Mandatory OT", dtSettings.Rows[0]["Mandatory_OT"].ToString(), FieldWhere, strValue);
                 this.CheckControl(TxtAOT, "Approved_OT", "Approved OT", dtSettings.Rows[0]["Approved_OT"].ToString(), FieldWhere, strValue);

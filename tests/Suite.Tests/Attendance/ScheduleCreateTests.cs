@@ -155,6 +155,27 @@ namespace Suite.Tests.Attendance
         }
 
         [Fact]
+        public void AFlexibleSchedulesDeductBreakFromWorkIsComparedAndReloadedUnderTheNameItsApplySaves()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = Connection;
+            string sche = "1470001";
+            try
+            {
+                Assert.True(clsSQL.Schedule_Create(sche, "Flexi1470001", "", 2) && clsSQL.Schedule_Flexi_Create(sche));
+                // pnlScheduleFlexi's Apply (UpdateSettings) saves the deduct-break-from-work box under Deduct_break_from_OT and compares with that column.
+                Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "Deduct_break_from_OT" }, new[] { "1.50" }));
+                // Its load (pnlScheduleFlexi.9) fills the box from DeductBreakFromWork.
+                DataRow row = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0];
+                Assert.Equal("1.50 1.50", row["Deduct_break_from_OT"] + " " + row["DeductBreakFromWork"]);
+            }
+            finally
+            {
+                clsSQL.Schedule_Remove(sche);
+            }
+        }
+
+        [Fact]
         public void AScheduleReopenedWithSavedDevicesTicksThemInTheDeviceBox()
         {
             SystemSettings.Database = DatabaseType.MySQL;
