@@ -304,8 +304,18 @@ namespace Ingress.Attendance
                                             // after it, normally its '|'. For example, in
                                             // "3,8|9,4|1,2" the entry "9,4" starts at index 4, so
                                             // 4 characters are removed, leaving "3,8|1,2".
-                                            lintCountDelete = lstrLeaveType.IndexOf(element, 0);
+                                            lintCountDelete = ("|" + lstrLeaveType + "|").IndexOf("|" + element + "|", 0, StringComparison.Ordinal);
                                             lintCountLength = element.Length + 1;
+                                            if (lintCountDelete + lintCountLength > lstrLeaveType.Length)
+                                            {
+                                                // The last entry has no '|' after it, so the one before it is taken instead.
+                                                lintCountLength = lstrLeaveType.Length - lintCountDelete;
+                                                if (lintCountDelete > 0)
+                                                {
+                                                    lintCountDelete--;
+                                                    lintCountLength++;
+                                                }
+                                            }
 
                                             lstrLeaveType = lstrLeaveType.Remove(lintCountDelete, lintCountLength);
                                             larrTmpValue = null;
