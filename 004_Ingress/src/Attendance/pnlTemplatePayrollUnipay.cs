@@ -271,14 +271,14 @@ namespace Ingress.Attendance
                                 if (dtRow.Length == 0)
                                 {
                                     // The stale entry is cut out of the stored string together
-                                    // with the one character after it, its '|' separator. For an
+                                    // with the one character after it, its '|' separator, if any. For an
                                     // entry "9,D,E,F" the length is 7, so 8 characters are
                                     // removed. IndexOf finds the first occurrence, so an identical
                                     // earlier entry would be removed instead.
                                     if (sLeaveTypeData.Contains(sleaveType))
                                     {
                                         startIdx = sLeaveTypeData.IndexOf(sleaveType, 0);
-                                        loopIndex = sleaveType.Length + 1;
+                                        loopIndex = Math.Min(sleaveType.Length + 1, sLeaveTypeData.Length - startIdx);
                                         sLeaveTypeData = sLeaveTypeData.Remove(startIdx, loopIndex);
                                         arrSubLeaveType = null;
                                         break;
