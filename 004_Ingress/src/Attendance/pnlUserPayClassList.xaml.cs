@@ -170,9 +170,9 @@ namespace Ingress.Attendance
 
             try
             {
-                UserLatinName = gridControl1.GetFocusedRowCellValue("Name").ToString();
+                UserLatinName = gridControl1.GetFocusedRowCellValue("lName").ToString();
                 User_Department = gridControl1.GetFocusedRowCellValue("Department").ToString();
-                UserName = gridControl1.GetFocusedRowCellValue("UserLatinName").ToString();
+                UserName = gridControl1.GetFocusedRowCellValue("Name").ToString();
                 UserGDR = gridControl1.GetFocusedRowCellValue("GroupDutyRoster").ToString();
                 employeeID = gridControl1.GetFocusedRowCellValue("EmployeeID").ToString();
                 payClassID = gridControl1.GetFocusedRowCellValue("PayClassID").ToString();
