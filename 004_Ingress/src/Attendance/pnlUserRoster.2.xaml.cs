@@ -334,14 +334,16 @@ namespace Ingress.Attendance
                     }
                 }
 
-                gridControl1.EndDataUpdate();
-
                 #endregion
             }
             catch (Exception ex)
             {
                 // Errors are logged and not rethrown, so the caller sees no failure.
                 AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "pnlUserRoster", "Load_Event", ex.ToString());
+            }
+            finally
+            {
+                gridControl1.EndDataUpdate();
             }
         }
 
