@@ -210,7 +210,7 @@ namespace Ingress.Attendance
         /// <summary>
         /// Builds and stores one day's planner row. The shared roster calendar gives the defaults,
         /// the employee's own plan overrides them, and a public holiday adds its leave and wages.
-        /// Any exception is swallowed, so a failed day still counts as done in the progress bar.
+        /// Any exception is written to the error log, and a failed day still counts as done in the progress bar.
         /// </summary>
         private void UpdateRosterValue(int iRow, int iDay, string sVal_LeaveType, string sVal_DayType, string sVal_Sche1, string sVal_Sche2, string sVal_Sche3
                                             , string sVal_Punch1, string sVal_Punch2, string sCol_LeaveType, string sCol_DayType, string sCol_Sche1, string sCol_Sche2, string sCol_Sche3
@@ -377,9 +377,9 @@ namespace Ingress.Attendance
                 AppLib.lib.clsFuncs.WriteClientAttendanceLog(Ingress.Comm.Log_Function.USER_ROSTER, OvcH2ZrO7vJ, AppLib.LogFunction.EDIT, String.Empty,
                                             "START", "END", dTimeNow.ToString("yyyy-MM-dd"));
             }
-            catch
+            catch (Exception ex)
             {
-
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "User Roster", "pnlUserRoster_UpdateRosterValue", ex.ToString());
             }
         }
 
@@ -394,7 +394,7 @@ namespace Ingress.Attendance
             string[] headername = sheader.Split('_');
             if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(column, fUdH2B6Btos, pmDH2TtyIDu))
                 return;
-            string sOldVal = ((object)gridControl1.GetCellValue(fUdH2B6Btos, "LEAVE_UNIT" + headername[1])).ToString();
+            string sOldVal = Convert.ToString((object)gridControl1.GetCellValue(fUdH2B6Btos, "LEAVE_UNIT" + headername[1]));
             // NEG_2 marks a leave unit that must not be overwritten, so such a cell keeps its day
             // type unchanged.
             if (sOldVal == AppLib.DefaultValue.NEG_2) return;
