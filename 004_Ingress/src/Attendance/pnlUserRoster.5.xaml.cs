@@ -37,7 +37,7 @@ namespace Ingress.Attendance
                 AppLib.lib.clsFuncs.Get_CurrentYearStartEnd(YXcH2pHUPRv, ref st, ref end, ref yearIsLeap);
                 // Moves from the year's first day to the first day of the clicked month. For
                 // example, rowHandle 3 gives the start date plus three months.
-                st = st.AddMonths(rowHandle);
+                st = AppLib.lib.clsFuncs.GetSystemCalendar().AddMonths(st, rowHandle);
                 // Walks all 31 possible day columns. Days past the month's length are caught by
                 // the calendar checks below and never reach the weekday switch.
                 for (int i = 1; i <= 31; i++)
