@@ -339,11 +339,14 @@ namespace Ingress.Attendance
                     // RunWorkerCompleted runs on the UI thread, so the grid and controls can be
                     // touched here. It also re-enables the controls that
                     // TemporaryDisableControl(false) locked before the worker started.
-                    worker.RunWorkerCompleted += delegate
+                    worker.RunWorkerCompleted += delegate(object s, RunWorkerCompletedEventArgs e)
                     {
-                        gridControl1.ItemsSource = SystemSettings.lstAttendanceRoster;
+                        if (e.Error != null)
+                            AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "Page Roster -> LoadData", "LoadData", e.Error.ToString());
+                        gridControl1.ItemsSource = e.Error == null ? SystemSettings.lstAttendanceRoster : null;
                         gridControl1.ShowLoadingPanel = false;
                         TemporaryDisableControl(true);
+                        btnEdit.IsEnabled = UserPrivilege.Attendance.EditUserDutyPlanner;
                     };
                     worker.RunWorkerAsync();
                 }
