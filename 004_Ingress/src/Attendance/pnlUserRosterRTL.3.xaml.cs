@@ -443,8 +443,8 @@ namespace Ingress.Attendance
                         {
                             // In this branch EmpNo1 is used directly as the row handle, while the
                             // Sqlite branch passes iRowHandle + 1 to Planner_Update. The value
-                            // handed to Planner_Update therefore differs by one between the two
-                            // branches for the same row.
+                            // handed to Planner_Update is the same in both branches for the same
+                            // row.
                             int iMonth = Convert.ToInt32(row["EmpNo1"]);
                             int iDay = Convert.ToInt32(row["Day"]);
                             string sCol_LeaveType = "Planner_LvType" + iDay.ToString();
@@ -462,7 +462,7 @@ namespace Ingress.Attendance
                             string sVal_Sche2 = gridControl1.GetCellValue(iMonth, sCol_Sche2).ToString();
                             string sVal_Sche3 = gridControl1.GetCellValue(iMonth, sCol_Sche3).ToString();
 
-                            Task task1 = Task.Run(() => Planner_Update(iMonth, iDay,
+                            Task task1 = Task.Run(() => Planner_Update(iMonth + 1, iDay,
                                                                         sVal_LeaveType, sVal_DayType, sVal_Sche1, sVal_Sche2, sVal_Sche3,
                                                                         sCol_LeaveType, sCol_DayType, sCol_Sche1, sCol_Sche2, sCol_Sche3)
                                                                         );
