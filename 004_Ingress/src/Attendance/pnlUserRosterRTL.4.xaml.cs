@@ -81,7 +81,7 @@ namespace Ingress.Attendance
 				if (IngressLib.SystemSettings.ShowPayClass == "1")
 				{
 					string tmpUserPayClassID = clsSQL.UserInfo_GetSingleRecord(_UserID, "PayClassID");
-					tmp_LUnits2 = tmpUserPayClassID != "-1" ? tmpUserPayClassID : tmp_LUnits2;
+					tmp_PC = tmpUserPayClassID != "-1" ? tmpUserPayClassID : tmp_PC;
 				}
 				// When no planner row exists for this user and date, an empty one is created first
 				// so the update calls below have a row to write into. A null table skips the
