@@ -306,7 +306,6 @@ namespace Ingress.Attendance
                         }
                     }
                 }
-                this.gridControl1.EndDataUpdate();
             }
             catch (Exception exp)
             {
@@ -315,6 +314,10 @@ namespace Ingress.Attendance
                     "pnlUserListRTL",
                     "AssignRosterAll",
                     exp.ToString());
+            }
+            finally
+            {
+                this.gridControl1.EndDataUpdate();
             }
         }
 
@@ -371,9 +374,9 @@ namespace Ingress.Attendance
                         exclDates = fKcH7I9jiLW.Select("Month = " + row.ToString() + " AND Day = " + d.ToString() + " AND IsActive = " + clsCommon.MY_FALSE);
                         // Restarts the cycle when the current shift is empty or after 31 entries.
                         // All arrays must hold at least as many elements as the positions reached,
-                        // or an index error is caught and logged. The logged error leaves the data
-                        // update unfinished.
-                        if (shiftIN[_index2] == "" || _index2 == 31) _index2 = 0;
+                        // or an index error is caught and logged. The logged error stops the fill,
+                        // and the data update is still ended.
+                        if (_index2 == 31 || shiftIN[_index2] == "") _index2 = 0;
                         // An empty remark restarts both positions together.
                         if (_remark[index2] == "") { index2 = 0; _index2 = 0; }
                         if (gridControl.GetCellValue(row, cboReq).ToString() != clsCommon.MY_TRUE)
@@ -408,7 +411,6 @@ namespace Ingress.Attendance
                     }
                 }
 
-                gridControl.EndDataUpdate();
             }
             catch (Exception exec)
             {
@@ -416,6 +418,10 @@ namespace Ingress.Attendance
                     "pnlUserListRTL",
                     "AssignRosterAll",
                     exec.ToString());
+            }
+            finally
+            {
+                gridControl.EndDataUpdate();
             }
         }
 
