@@ -49,7 +49,7 @@ namespace Ingress.Attendance
                 // The row handle is used directly as a zero-based month offset from the start of
                 // the year. Row 0 is the first month, and row 11 is the last. Every length rule
                 // below depends on this row-to-month mapping.
-                yearStart = yearStart.AddMonths(selectedRowHandle);
+                yearStart = clsFuncs.GetSystemCalendar().AddMonths(yearStart, selectedRowHandle);
 
                 for (int i = 1; i <= 31; i++)
                 {
