@@ -187,7 +187,7 @@ namespace Ingress.Attendance
                 DevExpress.Xpf.Grid.GridCellMenuInfo info = (tableView1.GridMenu as DevExpress.Xpf.Grid.DataControlPopupMenu).MenuInfo as DevExpress.Xpf.Grid.GridCellMenuInfo;
                 DevExpress.Xpf.Grid.GridColumn col = info.Column as DevExpress.Xpf.Grid.GridColumn;
 
-                UpdateMenuCells(col, "miCopyAllToNextDay");
+                UpdateMenuCells(col, "miCopyAllNext7Days");
             }
             catch (Exception ex)
             {
