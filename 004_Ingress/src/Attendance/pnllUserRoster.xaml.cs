@@ -346,7 +346,7 @@ namespace Ingress.Attendance
 				if (ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][Remark].ToString() == string.Empty)
 					gridControl1.SetCellValue(intEmployeeIDSchedule, Remark, string.Empty);
 				else
-					gridControl1.SetCellValue(intEmployeeIDSchedule, Remark, AppLib.lib.clsCommon.ToInt(ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][Remark].ToString()));
+					gridControl1.SetCellValue(intEmployeeIDSchedule, Remark, ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][Remark].ToString());
 
 				if (ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][Wages].ToString() == string.Empty)
 					gridControl1.SetCellValue(intEmployeeIDSchedule, Wages, null);
