@@ -166,12 +166,12 @@ namespace Ingress.Attendance
                     int i = gridControl1.View.FocusedRowHandle;
                     int j = 0;
                     bool SrcValue = clsCommon.ToBoolean(gridControl1.GetFocusedRowCellValue("colSelect"));
-                    if (sLastPressKey == "Toggle" || sLastPressKey == "ToggleRange")
+                    if (sLastPressKey == "LeftCtrl" || sLastPressKey == "RightCtrl")
                     {
                         gridControl1.SetFocusedRowCellValue("colSelect", !(Boolean)SrcValue);
 
                     }
-                    else if (sLastPressKey == "MouseDown" || sLastPressKey == "Control+MouseDown")
+                    else if (sLastPressKey == "LeftShift" || sLastPressKey == "RightShift")
                     {
                         // Clears every data row first so that, after the loop below, the checks
                         // match exactly the rows selected in the grid.
