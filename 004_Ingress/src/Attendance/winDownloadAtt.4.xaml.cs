@@ -220,9 +220,10 @@ namespace Ingress.Attendance
                     clsFuncs.Convert_ETCOM(tmpLogs, Datas);
                 }
             }
-            catch 
+            catch (Exception ex)
             {
-                
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "winDownloadAtt.SaveDeviceLogs", "", ex.ToString());
+                throw;
             }
         }
 
@@ -450,14 +451,16 @@ namespace Ingress.Attendance
                 }
 
                 // The export is written only after all database writes. Any exception earlier in
-                // the try skips it, and the empty catch hides that from the caller.
+                // the try skips it, and the catch logs the exception and passes it to the caller.
                 if (DownloadOption.isDeleteLogs)
                 {
                     clsFuncs.Convert_ETCOM(tmpLogs, Datas);
                 }
             }
-            catch 
-            { 
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "winDownloadAtt.SaveAccessLogs", "", ex.ToString());
+                throw;
             }
         }
 
@@ -684,8 +687,10 @@ namespace Ingress.Attendance
                     clsFuncs.Convert_ETCOM(tmpLogs, Datas);
                 }
             }
-            catch
-            { 
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "winDownloadAtt.SaveAttendanceLogs", "", ex.ToString());
+                throw;
             }
         }
 
