@@ -111,10 +111,10 @@ namespace Ingress.Attendance
                         {
                             foreach (var newDevice in _device)
                             {
-                                // Device type is matched by the enum name, not the numeric value.
-                                if (newDevice.drDevice[enDevice.DeviceType].ToString() == enDeviceType.SRV_SDK.ToString()
-                                    || newDevice.drDevice[enDevice.DeviceType].ToString() == enDeviceType.ADMS.ToString()
-                                    || newDevice.drDevice[enDevice.DeviceType].ToString() == enDeviceType.CLOUD.ToString())
+                                // Device type is matched by the numeric value, not the enum name.
+                                if (clsCommon.ToInt(newDevice.drDevice[enDevice.DeviceType]) == (int)enDeviceType.SRV_SDK
+                                    || clsCommon.ToInt(newDevice.drDevice[enDevice.DeviceType]) == (int)enDeviceType.ADMS
+                                    || clsCommon.ToInt(newDevice.drDevice[enDevice.DeviceType]) == (int)enDeviceType.CLOUD)
                                 {
                                     // Held back here and read sequentially after all direct SDK
                                     // tasks finish.
@@ -170,7 +170,7 @@ namespace Ingress.Attendance
                         // needs no lock here.
                         foreach (var awdmsDevice in awdmsDevices)
                         {
-                            if (awdmsDevice.drDevice[enDevice.DeviceType].ToString() == enDeviceType.SRV_SDK.ToString())
+                            if (clsCommon.ToInt(awdmsDevice.drDevice[enDevice.DeviceType]) == (int)enDeviceType.SRV_SDK)
                             {
                                 strAudit = await DownloadAttLogWdmsDevices(awdmsDevice, dTableUser, dTableDone, options);
                             }
