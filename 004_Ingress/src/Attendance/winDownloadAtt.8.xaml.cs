@@ -85,10 +85,10 @@ namespace Ingress.Attendance
                     {
                         dTblAdmsUser = Function.ToDataTable(Function.GetAllUser_AwdmsDB());
 
-                        // RecurseTransactionAsync is not awaited, so the count read on the next
-                        // line may run before the records are stored; any exception it raises is
-                        // not caught by this method.
-                        RecurseTransactionAsync(objDevice, dTblAllTrans, dTableUser, dTblAdmsUser, dTableDone, strLog, errLog, options);
+                        // RecurseTransactionAsync is awaited, so the count read below runs after
+                        // the records are stored; any exception it raises is caught by this
+                        // method.
+                        await RecurseTransactionAsync(objDevice, dTblAllTrans, dTableUser, dTblAdmsUser, dTableDone, strLog, errLog, options);
 
                         // The downloaded count is measured as rows added after
                         // prevLastTransactionID for this storage, so that ID must be read before
