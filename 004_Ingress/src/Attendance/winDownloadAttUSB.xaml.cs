@@ -1022,24 +1022,25 @@ namespace Ingress.Attendance
                                 {
                                     string sPhotoPath = string.Empty;
                                     string sSerialNo = string.Empty;
-                                    string sFile = ((object[])topLevelItem.Tag)[1].ToString();
+                                    string sFile = Dispatcher.Invoke(() => ((object[])topLevelItem.Tag)[1].ToString());
+                                    string sDrive = Dispatcher.Invoke(() => cboDriveName.Text.Trim());
                                     string[] sFileName = sFile.Split('_');
 
-                                    if (Directory.Exists(cboDriveName.Text.Trim() + "\\" + sFileName[0]))
+                                    if (Directory.Exists(sDrive + "\\" + sFileName[0]))
                                     {
                                         sSerialNo = dTableLogs.Rows[0]["SerialNo"].ToString();
 
-                                        if (Directory.Exists(cboDriveName.Text.Trim() + "\\" + sFileName[0] + "\\UserPic"))
+                                        if (Directory.Exists(sDrive + "\\" + sFileName[0] + "\\UserPic"))
                                         {
-                                            sPhotoPath = cboDriveName.Text.Trim() + "\\" + sFileName[0] + "\\UserPic";
-                                            string[] fileEntries = Directory.GetFiles(cboDriveName.Text.Trim() + "\\" + sFileName[0] + "\\UserPic");
+                                            sPhotoPath = sDrive + "\\" + sFileName[0] + "\\UserPic";
+                                            string[] fileEntries = Directory.GetFiles(sDrive + "\\" + sFileName[0] + "\\UserPic");
                                             AttnPhoto(sPhotoPath, sSerialNo, sFile, fileEntries, sFileName, sTimeStart, sTimeEnd, sFilter);
                                         }
 
-                                        if (Directory.Exists(cboDriveName.Text.Trim() + "\\" + sFileName[0] + "\\UserPicture"))
+                                        if (Directory.Exists(sDrive + "\\" + sFileName[0] + "\\UserPicture"))
                                         {
-                                            sPhotoPath = cboDriveName.Text.Trim() + "\\" + sFileName[0] + "\\UserPicture";
-                                            string[] fileEntries = Directory.GetFiles(cboDriveName.Text.Trim() + "\\" + sFileName[0] + "\\UserPicture");
+                                            sPhotoPath = sDrive + "\\" + sFileName[0] + "\\UserPicture";
+                                            string[] fileEntries = Directory.GetFiles(sDrive + "\\" + sFileName[0] + "\\UserPicture");
                                             AttnPhoto(sPhotoPath, sSerialNo, sFile, fileEntries, sFileName, sTimeStart, sTimeEnd, sFilter);
                                         }
                                     }
@@ -1106,15 +1107,16 @@ namespace Ingress.Attendance
             {
                 if (fileEntries.Length != 0)
                 {
-                    if (sFilePath == cboDriveName.Text.Trim() + "\\" + sFileName[0] + "\\UserPic")
+                    string sDrive = Dispatcher.Invoke(() => cboDriveName.Text.Trim());
+                    if (sFilePath == sDrive + "\\" + sFileName[0] + "\\UserPic")
                     {
                         Flag = 0;
-                        FullDirectoryPath = cboDriveName.Text.Trim() + "\\" + sFileName[0] + "\\UserPic\\";
+                        FullDirectoryPath = sDrive + "\\" + sFileName[0] + "\\UserPic\\";
                     }
-                    else if (sFilePath == cboDriveName.Text.Trim() + "\\" + sFileName[0] + "\\UserPicture")
+                    else if (sFilePath == sDrive + "\\" + sFileName[0] + "\\UserPicture")
                     {
                         Flag = 1;
-                        FullDirectoryPath = cboDriveName.Text.Trim() + "\\" + sFileName[0] + "\\UserPicture\\";
+                        FullDirectoryPath = sDrive + "\\" + sFileName[0] + "\\UserPicture\\";
                     }
 
                     foreach (string sFilePics in fileEntries)
@@ -1353,7 +1355,7 @@ namespace Ingress.Attendance
                             {
                                 using (DataTable dTableFirstLog = GetDistinctDevices(dTable, ref dTimeStart, ref dTimeEnd))
                                 {
-                                    barProgress.Maximum = dTableFirstLog.Rows.Count;
+                                    UpdateProgressMaximum(updatePbDelegate, dTableFirstLog.Rows.Count);
 
                                     using (DataTable dTableRoster = AppLib.lib.clsSQL.Roster_All_Get())
                                     {
@@ -1419,6 +1421,7 @@ namespace Ingress.Attendance
                             }
                         }
                     };
+                    mainWorker.RunWorkerAsync();
                 }
             }
             catch (Exception ex)
@@ -1528,7 +1531,7 @@ namespace Ingress.Attendance
                 foreach (DataRow dr in dTableUser.Rows)
                 {
                     dRow1 = dTableUserID.NewRow();
-                    dRow1["userid"] = dr["user_id"];
+                    dRow1["userid"] = dr["user_code"];
                     dTableUserID.Rows.Add(dRow1);
                 }
             }
