@@ -393,6 +393,8 @@ namespace Ingress.Attendance
 				if (datEnd < datStart)
 				{
 					MainWindow.ShowMessageBox (clsFuncs.PopulateMultilangual ("inv_start_end_date"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+					DisableEnableControls (true);
+					this.Cursor = System.Windows.Input.Cursors.Arrow;
 					return;
 				}
 			}
@@ -406,7 +408,7 @@ namespace Ingress.Attendance
 			{
 				ControlInvoker.PrepareTransfer ();
 
-				this.ProcessDevices (_device, datStart, datEnd);
+				await this.ProcessDevices (_device, datStart, datEnd);
 
 				DisableEnableControls (true);
 				this.Cursor = System.Windows.Input.Cursors.Arrow;
@@ -442,7 +444,7 @@ namespace Ingress.Attendance
 			catch { }
 		}
 
-		private void ProcessDevices (List<TransferDeviceInfo> _device, DateTime datStart, DateTime datEnd)
+		private async Task ProcessDevices (List<TransferDeviceInfo> _device, DateTime datStart, DateTime datEnd)
 		{
 			try
 			{
@@ -451,7 +453,7 @@ namespace Ingress.Attendance
 				{
 					foreach (TransferDeviceInfo newDevice in _device)
 					{
-						DownloadUpload_Transaction (newDevice, datStart, datEnd);
+						await DownloadUpload_Transaction (newDevice, datStart, datEnd);
 					}
 				}
 			}
@@ -690,7 +692,7 @@ namespace Ingress.Attendance
 
 					sUserId = row[StringResources.StringResources.GetString2 (1285512)].ToString ();
 
-					if (row[StringResources.StringResources.GetString2 (1285522)] == null && string.IsNullOrEmpty (row[StringResources.StringResources.GetString2 (1285548)].ToString ()))
+					if (row[StringResources.StringResources.GetString2 (1285522)] is DBNull && string.IsNullOrEmpty (row[StringResources.StringResources.GetString2 (1285548)].ToString ()))
 						continue;
 
 					sSource = row[StringResources.StringResources.GetString2 (1285570)].ToString ();
@@ -741,7 +743,7 @@ namespace Ingress.Attendance
 					_rowCount = 0;
 				}
 			}
-			catch { }
+			catch { throw; }
 		}
 
 		private void PhotoCreate (DataTable dtPhoto, string sSerialNo)
@@ -917,8 +919,8 @@ namespace Ingress.Attendance
 				}
 				if (arrList.Count > 0)
 				{
-					// StartProcessingTask contains no await, so its body runs on the UI thread
-					// before this call returns.
+					// StartProcessingTask runs on the UI thread and resumes there after each
+					// await.
 					StartProcessingTask (arrList);
 				}
 				else
