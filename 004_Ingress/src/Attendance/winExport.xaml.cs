@@ -46,9 +46,8 @@ namespace Ingress.Attendance
 
             DataContext = MainWindow.objMainWindow;
 
-            // This value is read once, when the window is created. It is later passed as the third
-            // argument of exportToCSVFileSummary, the parameter that the method writes between
-            // fields.
+            // This value is read once, when the window is created. It is not used as the field
+            // separator of exportToCSVFileSummary.
             this._ColHeader = SystemSettings.CSVFormat == 0 ? "CSV" : "Excel";
 
             InitText();
@@ -340,10 +339,17 @@ namespace Ingress.Attendance
                 worker.ProgressChanged += winscope.ReportProgress;
 
                 // RunWorkerCompleted runs on the UI thread, so the grid and the message boxes can
-                // be used directly. args.Error is not read, so a failure inside DoWork still leads
-                // to an export of whatever rows were added.
+                // be used directly. A failure inside DoWork is logged and nothing is exported.
                 worker.RunWorkerCompleted += delegate (object sender, RunWorkerCompletedEventArgs args)
                 {
+                    if (args.Error != null)
+                    {
+                        clsFuncs.WriteErrorLog(SystemSettings.ModuleName, clsFuncs.MIL(206666), clsFuncs.MIL(206690), args.Error.ToString());
+                        this.barProgressUser.Visibility = Visibility.Collapsed;
+                        this.Cursor = Cursors.Arrow;
+                        EnableAllControl(true);
+                        return;
+                    }
                     #region Group Attandance
                     // The sort keys depend on which columns the template produced. If none of the
                     // tested columns exist, the view keeps its unsorted order.
@@ -386,6 +392,8 @@ namespace Ingress.Attendance
                     // writes the grid view to the path directly.
                     PrintableControlLink link = new PrintableControlLink((TableView)this.pnlExportUserDetails.gridControl2.View);
 
+                    try
+                    {
                     // Any MDB value other than the one tested sends the data to Access/ODBC, and
                     // the file extension is then ignored.
                     if (!objExportOptions.MDB.Equals(clsFuncs.MIL(214782)))
@@ -419,7 +427,7 @@ namespace Ingress.Attendance
                         }
                         else if (extension == clsFuncs.MIL(207405))
                         {
-                            this.exportToCSVFileSummary(dtExport, objExportOptions, this._ColHeader);
+                            this.exportToCSVFileSummary(dtExport, objExportOptions, separator);
                         }
                         else if (extension == clsFuncs.MIL(207436))
                         {
@@ -452,8 +460,14 @@ namespace Ingress.Attendance
                             Process.Start(objExportOptions.ExportPath ?? "");
                         }
                     }
-                    // The cursor and the window are re-enabled only at the end of this handler. An
-                    // exception above leaves the window disabled.
+                    }
+                    catch (Exception ex)
+                    {
+                        this.barProgressUser.Visibility = Visibility.Collapsed;
+                        clsFuncs.WriteErrorLog(SystemSettings.ModuleName, clsFuncs.MIL(206666), clsFuncs.MIL(206690), ex.ToString());
+                    }
+                    // The cursor and the window are re-enabled at the end of this handler. An
+                    // exception above is logged before that.
                     this.Cursor = Cursors.Arrow;
                     EnableAllControl(true);
                 };
@@ -666,7 +680,7 @@ namespace Ingress.Attendance
                         else if (extension == clsFuncs.MIL(215018))
                         {
                             Function.ExportAttnSummary_GenerateReportSummaryDataTable(dtOutput, dtLeave);
-                            this.exportToCSVFileSummary(dtOutput, objExportOptions, this._ColHeader);
+                            this.exportToCSVFileSummary(dtOutput, objExportOptions, separator);
                         }
                         else if (extension == clsFuncs.MIL(215025))
                         {
@@ -1182,8 +1196,10 @@ namespace Ingress.Attendance
                         Marshal.ReleaseComObject(workbooks);
                         Marshal.ReleaseComObject(excelApp);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, clsFuncs.MIL(215815), clsFuncs.MIL(215891), ex.ToString());
+                        throw;
                     }
                 }
                 else
@@ -1194,6 +1210,7 @@ namespace Ingress.Attendance
             catch (Exception ex)
             {
                 AppLib.lib.clsFuncs.WriteErrorLog(SystemSettings.ModuleName, clsFuncs.MIL(215815), clsFuncs.MIL(215891), ex.ToString());
+                throw;
             }
         }
 
