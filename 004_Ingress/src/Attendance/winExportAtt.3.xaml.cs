@@ -163,7 +163,7 @@ namespace Ingress.Attendance
                     {
                         gridControl1.SetFocusedRowCellValue("clmCheck", !isChecked);
                     }
-                    else if (iHgHjUm28Ux == "Shift" || iHgHjUm28Ux == "RightShift")
+                    else if (iHgHjUm28Ux == "LeftShift" || iHgHjUm28Ux == "RightShift")
                     {
                         // With Shift held, every non-group row is unchecked first and then exactly
                         // the selected rows are checked. This keeps the checks matching the range
@@ -257,7 +257,7 @@ namespace Ingress.Attendance
             if (SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24)
                 txtEndTime.Text = "23:59:00";
             else
-                txtEndTime.Text = "12:00:00 AM";
+                txtEndTime.Text = "11:59:00 PM";
         }
 
         private void RadioButton_Checked_1(object sender, RoutedEventArgs e)
