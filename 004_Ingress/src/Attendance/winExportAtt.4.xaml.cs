@@ -509,12 +509,12 @@ namespace Ingress.Attendance
             string strDeviceList = string.Empty;
             foreach (DataRow dr in rT7HjGTA7Ai.Rows)
             {
-                strDeviceList = strDeviceList + dr["User_CardNo"].ToString().Replace("'", dr["''"].ToString()) + ",";
+                strDeviceList = strDeviceList + dr["User_CardNo"].ToString().Replace("'", "''") + ",";
             }
 
-            // Two characters are cut from the end although each entry adds a single trailing
-            // comma, so the last character of the final card number is removed as well.
-            strDeviceList = (strDeviceList != "") ? strDeviceList.Remove(strDeviceList.Length - 2, 2) : strDeviceList;
+            // One character is cut from the end, removing the single trailing comma added
+            // by the last entry.
+            strDeviceList = (strDeviceList != "") ? strDeviceList.Remove(strDeviceList.Length - 1, 1) : strDeviceList;
             return strDeviceList;
         }
 
