@@ -207,8 +207,12 @@ d/M";
                         System.Runtime.InteropServices.Marshal.ReleaseComObject(workbook);
                         System.Runtime.InteropServices.Marshal.ReleaseComObject(oExcel);
                     }
-                    catch
+                    catch (Exception saveErr)
                     {
+                        clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "frmMain", "ExportToExcelByLines", saveErr.ToString());
+                        MainWindow.ShowMessageBox(saveErr.Message, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
+                        // Excel is shown so the unsaved sheet is not left in a hidden process.
+                        oExcel.Visible = true;
                     }
                 }
                 else
