@@ -64,8 +64,16 @@ namespace Ingress.Attendance
                 barProgress.Value = args.ProgressPercentage;
             };
 
-            worker.RunWorkerCompleted += delegate
+            worker.RunWorkerCompleted += delegate(object s, RunWorkerCompletedEventArgs args)
              {
+                 if (args.Error != null)
+                 {
+                     barProgress.Visibility = Visibility.Hidden;
+                     MainWindow.ShowMessageBox(args.Error.Message);
+                     clsFuncs.WriteErrorLog(SystemSettings.ModuleName, ErrorLogFunctionName.Attendance_ModuleWindow, "",
+                         args.Error.ToString());
+                     return;
+                 }
                  if (dTableExport.Rows.Count > 0)
                  {
                      string sPath = txtPath.Text.Trim();
@@ -84,9 +92,9 @@ namespace Ingress.Attendance
                      gridControl2.View.CommitEditing();
                      PrintableControlLink printCont = new PrintableControlLink((DevExpress.Xpf.Grid.TableView)gridControl2.View);
                      string strExtension = sCount[sCount.Length - 1];
-                     // Comparison is case-sensitive; any other extension falls to default and
+                     // Comparison ignores case; any other extension falls to default and
                      // writes no file.
-                     switch (strExtension)
+                     switch (strExtension.ToLowerInvariant())
                      {
                          case "txt":
                              RidTextFile(dTableExport, sPath, "", strtype, '\t');
@@ -108,7 +116,8 @@ namespace Ingress.Attendance
                              }
                              break;
                          default:
-                             break;
+                             barProgress.Visibility = Visibility.Hidden;
+                             return;
                      }
 
                      barProgress.Visibility = Visibility.Hidden;
