@@ -26,9 +26,8 @@ namespace Ingress.Attendance
     public partial class winImportHolidayList : DXWindow
     {
         /// <summary>
-        /// While this still holds its initial value, the text import splits on tabs. Any value from
-        /// findDelimiter ("\t", "," or "\r\n") differs from it, so after browsing with the first
-        /// filter the quoted comma branch is used.
+        /// While this holds its initial value or a tab, the text import splits on tabs. Any other
+        /// value ("," or "\r\n") selects the quoted comma branch.
         /// </summary>
         private string delimiter_F5K = "LsAL93";
         /// <summary>
@@ -116,7 +115,8 @@ namespace Ingress.Attendance
         private void txtFileName_EditValueChanging(object sender, EditValueChangingEventArgs e)
         {
             // A blank path clears nothing: the grid keeps whatever it last showed.
-            if (txtFileName.Text.Trim() == string.Empty) return;
+            string strFile = e.NewValue == null ? string.Empty : e.NewValue.ToString();
+            if (strFile.Trim() == string.Empty) return;
             DataTable dt = new DataTable();
             dt.Columns.Add("No");
             dt.Columns.Add("INDEX_NUM");
@@ -134,12 +134,12 @@ namespace Ingress.Attendance
             try
             {
                 DataRow dr;
-                FileInfo objFileInfo = new FileInfo(txtFileName.Text.Trim());
+                FileInfo objFileInfo = new FileInfo(strFile.Trim());
                 // Only the exact lower-case extensions are matched, so ".XLSX" goes down the text
                 // path.
                 if (objFileInfo.Extension == ".xlsx" || objFileInfo.Extension == ".xls")
                 {
-                    conn = clsCommon.Excel_ConnectionString(txtFileName.Text.Trim(), true);
+                    conn = clsCommon.Excel_ConnectionString(strFile.Trim(), true);
 
                     using (OleDbConnection objXLCon = new OleDbConnection(conn))
                     {
@@ -171,6 +171,7 @@ namespace Ingress.Attendance
                                         dr["START_MONTH"] = row_Data[2].ToString();
                                         dr["START_DAY"] = row_Data[3].ToString();
                                         dr["END_MONTH"] = row_Data[4].ToString();
+                                        if (row_Data.Table.Columns.Count > 5) dr["END_DAY"] = row_Data[5].ToString();
                                         dr["INDEX_YEAR"] = iYear.ToString();
 
                                         // A row is kept only when the first five cells are all
@@ -198,11 +199,11 @@ namespace Ingress.Attendance
                     // like the Excel path.
                     int iNo = 0;
                     TextReader tr;
-                    using (tr = new StreamReader(txtFileName.Text))
+                    using (tr = new StreamReader(strFile))
                     {
                         string line;
                         char[] charSeparators = new char[] { ',' };
-                        if (delimiter_F5K.Equals("LsAL93"))
+                        if (delimiter_F5K.Equals("LsAL93") || delimiter_F5K.Equals("\t"))
                         {
                             charSeparators = new char[] { '\t' };
                             while ((line = tr.ReadLine()) != null)
@@ -226,6 +227,7 @@ namespace Ingress.Attendance
                                 dr["START_MONTH"] = csv1[2].ToString();
                                 dr["START_DAY"] = csv1[3].ToString();
                                 dr["END_MONTH"] = csv1[4].ToString();
+                                if (csv1.Length > 5) dr["END_DAY"] = csv1[5];
                                 dr["INDEX_YEAR"] = iYear.ToString();
 
                                 if (csv1[0].ToString() != string.Empty &&
@@ -272,6 +274,7 @@ namespace Ingress.Attendance
                                 dr["START_MONTH"] = csv1[2].ToString();
                                 dr["START_DAY"] = csv1[3].ToString();
                                 dr["END_MONTH"] = csv1[4].ToString();
+                                if (csv1.Length > 5) dr["END_DAY"] = csv1[5].Trim('"');
                                 dr["INDEX_YEAR"] = iYear.ToString();
 
                                 // Same rule as the Excel path: a line is kept only when all of the
@@ -317,11 +320,15 @@ namespace Ingress.Attendance
 
             if (result == true)
             {
-                // The separator is detected only for the "All" filter. The other text filters keep
-                // the current value of delimiter_F5K.
+                // The separator is detected only for the "All" filter. The CSV filter uses commas
+                // and the other filters use tabs.
                 if (ofd.FilterIndex == 1)
                 {
                     delimiter_F5K = findDelimiter(ofd.FileName);
+                }
+                else
+                {
+                    delimiter_F5K = ofd.FilterIndex == 2 ? "," : "LsAL93";
                 }
 
                 // Setting the text fires EditValueChanging, which builds the preview, so the
