@@ -110,8 +110,9 @@ namespace Ingress.Attendance
 
         private void txtFileName_EditValueChanging(object sender, DevExpress.Xpf.Editors.EditValueChangingEventArgs e)
         {
+            string strFileName = e.NewValue == null ? string.Empty : e.NewValue.ToString().Trim();
             // A blank path leaves the previous grid, table and Import state untouched.
-            if (txtFileName.Text.Trim() == string.Empty) return;
+            if (strFileName == string.Empty) return;
             DataTable dtImport = new DataTable();
             dtImport.Columns.Add("No");
             dtImport.Columns.Add("LeaveType");
@@ -120,11 +121,11 @@ namespace Ingress.Attendance
             string strColumnName = string.Empty, strConnection = string.Empty;
             try
             {
-                FileInfo fi = new FileInfo(txtFileName.Text.Trim());
+                FileInfo fi = new FileInfo(strFileName);
                 if (fi.Extension == ".xls" || fi.Extension == ".xlsx")
                 {
                     #region Excel
-                    strConnection = AppLib.lib.clsCommon.Excel_ConnectionString(txtFileName.Text.Trim(), true);
+                    strConnection = AppLib.lib.clsCommon.Excel_ConnectionString(strFileName, true);
                     using (OleDbConnection conn = new OleDbConnection(strConnection))
                     {
                         conn.Open();
@@ -178,13 +179,13 @@ namespace Ingress.Attendance
                 {
                     #region Text
                     int i = 0;
-                    using (TextReader reader = new StreamReader(txtFileName.Text))
+                    using (TextReader reader = new StreamReader(strFileName))
                     {
                         char[] split = { ',' };
                         string ln;
 
-                        // strDelimiter keeps its initial value unless btnBrowse_Click reassigned
-                        // it, which it does only for the first filter. In that case lines are
+                        // strDelimiter keeps its initial value unless btnBrowse_Click detected a
+                        // comma delimiter for a text filter. In that case lines are
                         // split on tabs.
                         if (this.strDelimiter.Equals("‰Ü"))
                         {
@@ -264,10 +265,10 @@ namespace Ingress.Attendance
             bool? result = dlg.ShowDialog();
             if (result == true)
             {
-                // FilterIndex is 1-based, so 1 is the first filter in the list.
-                if (dlg.FilterIndex == 1)
+                // FilterIndex is 1-based, so 3 and 4 are the text filters in the list.
+                if (dlg.FilterIndex > 2)
                 {
-                    strDelimiter = findDelimiter(dlg.FileName);
+                    strDelimiter = findDelimiter(dlg.FileName) == "\t" ? "‰Ü" : ",";
                 }
                 // Setting the text raises EditValueChanging, which performs the load, so the
                 // delimiter must be chosen before this line.
