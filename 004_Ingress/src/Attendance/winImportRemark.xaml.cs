@@ -455,6 +455,7 @@ namespace Ingress.Attendance
 
         private void GridDataRow_MouseClickDown(object sender, MouseButtonEventArgs e)
         {
+            bool blnUpdating = false;
             try
             {
                 // A click counts as a keyboard-assisted tick only while a key is held on the grid;
@@ -462,6 +463,7 @@ namespace Ingress.Attendance
                 if (strlastButton != "")
                 {
                     grdRemark.BeginDataUpdate();
+                    blnUpdating = true;
 
                     int rhFocusedRow = grdRemark.View.FocusedRowHandle;
                     int iMachineCount = 0;
@@ -491,9 +493,10 @@ namespace Ingress.Attendance
                         }
                     }
 
-                    // EndDataUpdate is called here and again in finally, so it also runs when an
-                    // exception skips this line.
+                    // EndDataUpdate is called here, and in finally only when an exception skips
+                    // this line.
                     grdRemark.EndDataUpdate();
+                    blnUpdating = false;
                 }
                 SetViewFlag();
                 SetViewCheck();
@@ -504,7 +507,7 @@ namespace Ingress.Attendance
             }
             finally
             {
-                grdRemark.EndDataUpdate();
+                if (blnUpdating) grdRemark.EndDataUpdate();
                 grdRemark.View.CommitEditing();
             }
         }
