@@ -166,8 +166,7 @@ namespace Ingress.Attendance
                             while ((line = reader.ReadLine()) != null)
                             {
                                 // A plain split with no quote handling. A line with fewer than two
-                                // fields throws, the catch swallows it, and the grid and import
-                                // button keep their previous state.
+                                // fields throws, and the catch clears the grid and disables import.
                                 string[] sValue = line.Split(chrDelimiters);
                                 DataRow NewRow = dtWorkcode.NewRow();
                                 sValue[0] = sValue[0]; ;
@@ -223,8 +222,8 @@ namespace Ingress.Attendance
                             }
                         }
                     }
-                    // The grid and dtGlobal are assigned only after the whole file is read, so a
-                    // failure partway leaves the earlier table in place.
+                    // The grid and dtGlobal are assigned only after the whole file is read. A
+                    // failure partway clears them in the catch below.
                     dtGlobal = dtWorkcode;
                     gridControl1.ItemsSource = dtWorkcode;
                 }
@@ -239,8 +238,12 @@ namespace Ingress.Attendance
                     btnImport.IsEnabled = false;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "winImportWorkcode", "txtFileName_EditValueChanging", ex.Message);
+                dtGlobal = null;
+                gridControl1.ItemsSource = null;
+                btnImport.IsEnabled = false;
             }
         }
         private void Button_Click(object sender, RoutedEventArgs e)
