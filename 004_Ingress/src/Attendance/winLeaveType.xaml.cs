@@ -157,10 +157,12 @@ namespace Ingress.Attendance
         private void rbLeaveIsCheck_Checked(object sender, RoutedEventArgs e)
         {
             // Clears the flag on the item whose id was passed to LoadUI, so that item no longer
-            // reads as selected once any radio in the group is checked.
+            // reads as selected once another radio in the group is checked.
+            FrameworkElement fe = sender as FrameworkElement;
+            LeaveType checkedItem = fe != null ? fe.DataContext as LeaveType : null;
             foreach (LeaveType item in _leaveCollection)
             {
-                if (item.iLeave == LeaveId)
+                if (item.iLeave == LeaveId && !ReferenceEquals(item, checkedItem))
                     item.bLeave = false;
             }
         }
