@@ -223,8 +223,9 @@ namespace Ingress.Attendance
                 clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, Languages.Text_0079, Languages.Text_0081, exc.Message);
             }
             // This runs after both the success path and the catch, so the form is always usable
-            // again after a test.
+            // again after a test. Save stays enabled only after a successful test.
             enableControlProperties(true);
+            btnSave.IsTabStop = btnSave.IsEnabled = isTestConnection;
         }
 
         private void btnSave_Click(object sender, RoutedEventArgs e)
@@ -303,7 +304,7 @@ namespace Ingress.Attendance
                 if (DSN == dsnName)
                 {
                     txtLoginID.Text = originalDataDict[Languages.Text_0139];
-                    txtPassword.Text = originalDataDict[Languages.Text_0141];
+                    txtPassword.Text = PowerBIEncryption.Decode(originalDataDict[Languages.Text_0141]);
                     txtTableName.Text = originalDataDict[Languages.Text_0143];
                 }
             }
@@ -324,7 +325,7 @@ namespace Ingress.Attendance
                 if (DSN == dsnName)
                 {
                     txtLoginID.Text = originalDataDict[Languages.Text_0149];
-                    txtPassword.Text = originalDataDict[Languages.Text_0151];
+                    txtPassword.Text = PowerBIEncryption.Decode(originalDataDict[Languages.Text_0151]);
                     txtTableName.Text = originalDataDict[Languages.Text_0153];
                 }
             }
