@@ -157,7 +157,7 @@ namespace Ingress.Attendance
                 }
 
                 //Template
-                SetTemplate(clsSQL.MYOB_GetTemplate_Check, clsSQL.UNIPAY_GetTemplate_Check, cboTemplateUnipay);
+                SetTemplate(clsSQL.UNIPAY_GetTemplate_Check, clsSQL.UNIPAY_GetTemplate_Check, cboTemplateUnipay);
                 Export_Populate_Settings(clsSQL.UNIPAY_Settings_Check, dtEmpCodesUnipay, txtEmpNoUnipay, AllEmpUnipay, cboTemplateUnipay, datStartUnipay, datEndUnipay);
 
                 SetTemplate(clsSQL.MYOB_GetTemplate_Check, clsSQL.MYOB_GetTemplate_Check, cboTemplateMyob);
@@ -205,11 +205,13 @@ namespace Ingress.Attendance
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        // The stored Template value has the form "<dates>:<employees>". The part
-                        // before the first colon holds the date range and the part after it holds
-                        // the employee list written by Save_EachSettings, or "All".
-                        string[] settings = dt.Rows[0]["Template"].ToString().Split(':');
-                        string[] dates = settings[0].Split(',');
+                        // The stored Template value has the form "<dates>:<employees>". The dates
+                        // carry colons of their own, so the part before the last colon holds the
+                        // date range and the part after it holds the employee list written by
+                        // Save_EachSettings, or "All".
+                        string template = dt.Rows[0]["Template"].ToString();
+                        string[] settings = { template.Substring(0, Math.Max(template.LastIndexOf(':'), 0)), template.Substring(template.LastIndexOf(':') + 1) };
+                        string[] dates = settings[0].Split('|', ',');
                         DateTime now = DateTime.Now;
                         DateTime firstDay = new DateTime(now.Year, now.Month, 1);
                         // The first of next month minus one day lands on the real month end, e.g.
@@ -419,7 +421,7 @@ namespace Ingress.Attendance
             }
             // Runs after both success and caught exceptions, so the wait cursor never stays set.
             Cursor = Cursors.Arrow;
-            Control_Enabled(true);
+            Control_Enabled(UserPrivilege.Attendance.ExportPayroll_Edit);
         }
         #endregion Btn_Export_Click
 
