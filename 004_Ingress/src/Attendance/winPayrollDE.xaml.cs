@@ -129,11 +129,11 @@ namespace Ingress.Attendance
                 {
                     if ((dt != null) && (dt.Rows.Count > 0))
                     {
-                        // DateRange is split on ':'. The text before the first colon is then split
-                        // on ',' and its items 1 and 2 are used as start and end dates. The second
-                        // part is the employee list that is passed to User_GetTransferList_New.
+                        // DateRange is split on ':'. In the layout SaveExportSetting writes, items 2
+                        // and 3 hold the start and end dates, and the last part is the employee list
+                        // that is passed to User_GetTransferList_New.
                         string[] array = dt.Rows[0]["DateRange"].ToString().Split(':');
-                        string[] dates = array[0].Split(',');
+                        string[] dates = (array.Length > 3) ? new string[] { array[0], array[2].TrimEnd(','), array[3] } : array[0].Split(',');
                         System.DateTime now = System.DateTime.Now;
                         System.DateTime firstDayOfMonth = new System.DateTime(now.Year, now.Month, 1);
                         // The last day of the month is found as the first day of the next month
@@ -155,12 +155,12 @@ namespace Ingress.Attendance
                             drFeiertagEnd.DisplayDate(AppLib.lib.clsCommon.ToDateTime(dates[2]));
                         }
 
-                        if (array[1] != "")
+                        if (array[array.Length - 1] != "")
                         {
                             System.Data.DataRow dr;
 
                             string tempUser = string.Empty;
-                            using (System.Data.DataTable user = AppLib.lib.clsSQL.User_GetTransferList_New(array[1]))
+                            using (System.Data.DataTable user = AppLib.lib.clsSQL.User_GetTransferList_New(array[array.Length - 1]))
                             {
                                 if (user != null && user.Rows.Count > 0)
                                 {
@@ -297,7 +297,7 @@ namespace Ingress.Attendance
             // are always restored. The early return for a bad range skips it, but that happens
             // before they are changed.
             this.Cursor = System.Windows.Input.Cursors.Arrow;
-            UserPrivilegeAccessiblity(true);
+            UserPrivilegeAccessiblity(AppLib.IngressLib.UserPrivilege.Attendance.ExportPayroll_Edit);
         }
 
         private void btnClose_Click(object sender, RoutedEventArgs e)
@@ -489,7 +489,12 @@ namespace Ingress.Attendance
 
             else
             {
-                strAbsent = string.Empty;
+                List<string> selectedIds = new List<string>();
+                foreach (System.Data.DataRow drUser in (blnAllSelected ? tblUsers : tblUserInfo).Rows)
+                {
+                    selectedIds.Add(drUser["UserInfoID"].ToString());
+                }
+                strAbsent = string.Join(",", selectedIds);
                 absT = strAbsent.Split(',');
 
                 if (!string.IsNullOrEmpty(strAbsent))
@@ -602,7 +607,9 @@ namespace Ingress.Attendance
 
                 // The ratio is worked hours over scheduled hours for that day, written with one
                 // decimal. For example, 4 worked against 8 scheduled gives 0.5.
-                val_weekDecimal = (AppLib.lib.clsCommon.ToDouble(val_attDate) / AppLib.lib.clsCommon.ToDouble(val_time));
+                System.TimeSpan worked;
+                double workedHours = (val_attDate.Contains(":") && System.TimeSpan.TryParse(val_attDate, out worked)) ? worked.TotalHours : AppLib.lib.clsCommon.ToDouble(val_attDate);
+                val_weekDecimal = (workedHours / diff.TotalHours);
                 val_weekHour = string.Format("{0:0.0}", (val_weekDecimal));
                 // The worked-hours text is written with its ':' changed to '.', for example
                 // "07:30" becomes "07.30". It is not converted to decimal hours.
