@@ -308,7 +308,7 @@ namespace Ingress.Attendance
             }
 
             this.Cursor = System.Windows.Input.Cursors.Arrow;
-            SetControlsEnabled(true);
+            SetControlsEnabled(AppLib.IngressLib.UserPrivilege.Attendance.ExportPayroll_Edit);
         }
         private void btnClose_Click(object sender, RoutedEventArgs e)
         {
@@ -388,6 +388,7 @@ namespace Ingress.Attendance
             }
             catch
             {
+                throw;
             }
             #endregion
         }
@@ -404,7 +405,7 @@ namespace Ingress.Attendance
                 }
 
             }
-            catch { }
+            catch { throw; }
             return sResult;
             #endregion
         }
@@ -418,7 +419,7 @@ namespace Ingress.Attendance
             {
                 foreach (DataRow dr in dtUser.Rows)
                 {
-                    strResult = strResult + "," + dr["fUserID"].ToString() + "";
+                    strResult = strResult + dr["fUserID"].ToString() + ",";
                 }
                 strResult = strResult.Remove(strResult.Length - 1);
             }
