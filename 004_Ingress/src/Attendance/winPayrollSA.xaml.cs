@@ -388,7 +388,7 @@ namespace Ingress.Attendance
             // This runs after the export branches even when an exception was caught. Validation
             // returns skip it, but nothing has been disabled at that point.
             this.Cursor = System.Windows.Input.Cursors.Arrow;
-            frozen_control(true);
+            frozen_control(UserPrivilege.Attendance.ExportPayroll_Edit);
         }
 
         void Btn_Close_Click(object sender, RoutedEventArgs e)
