@@ -143,7 +143,9 @@ namespace Ingress.Attendance
                     if (tblTemp != null && tblTemp.Rows.Count > 0)
                     {
                         String[] sRule = tblTemp.Rows[0][clsCommon.EXPORT_RULE].ToString().Split(':');
-                        String[] sDate = sRule[0].Split(',');
+                        // Saved layout is "Date:<start>:<end>:<users>".
+                        String[] sDate = sRule.Length >= 4 ? new String[] { sRule[0], sRule[1], sRule[2] } : sRule[0].Split(',');
+                        String sUsers = sRule.Length >= 4 ? sRule[3] : sRule[1];
 
                         // Fallback range: first to last day of the current month, for example day
                         // 1 to day 30 in a 30-day month.
@@ -165,11 +167,11 @@ namespace Ingress.Attendance
                             datEnd.DisplayDate(clsCommon.ToDateTime(sDate[2]));
                         }
 
-                        if (sRule[1] != clsCommon.ATTENDANCE_ALL_USER)
+                        if (sUsers != clsCommon.ATTENDANCE_ALL_USER)
                         {
                             String strUserNames = string.Empty;
 
-                            using (DataTable tblEmployee = clsSQL.User_GetTransferList_New(sRule[1]))
+                            using (DataTable tblEmployee = clsSQL.User_GetTransferList_New(sUsers))
                             {
                                 if (tblEmployee != null && tblEmployee.Rows.Count > 0)
                                 {
@@ -218,6 +220,8 @@ namespace Ingress.Attendance
                 // With no saved settings, the first template in the list is selected.
                 cboTemplate.SelectedIndex = 0;
             }
+            dtUser = tblControl;
+            this.blnAll = blnAll;
         }
 
         private void GetUserPrivilleges(bool flg)
@@ -339,7 +343,7 @@ namespace Ingress.Attendance
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "btnExport_Click", "Export Template", ex.ToString());
             }
             this.Cursor = Cursors.Arrow;
-            GetUserPrivilleges(true);
+            GetUserPrivilleges(UserPrivilege.Attendance.ExportPayroll_Edit);
         }
 
         private void btnClose_Click(object sender, RoutedEventArgs e)
