@@ -135,8 +135,8 @@ namespace Ingress.Attendance
                             var firstHalf = str[0].Split(',');
                             if (firstHalf.Length > 0)
                             {
-                                // Save_Config always writes the combo index first, so the saved
-                                // range is restored only when the stored text starts with a comma.
+                                // Save_Config leaves the combo index empty when the range radio is
+                                // checked, so the saved range is restored when the text starts with a comma.
                                 // Otherwise the range controls keep the month defaults from
                                 // VariableValue.
                                 if (firstHalf[0] != string.Empty)
@@ -389,7 +389,7 @@ namespace Ingress.Attendance
             }
 
             Cursor = System.Windows.Input.Cursors.Arrow;
-            PrivilegeChecking(true);
+            PrivilegeChecking(AppLib.IngressLib.UserPrivilege.Attendance.ExportPayroll_Edit);
         }
 
         private void btnClose_Click(object sender, RoutedEventArgs e)
@@ -471,9 +471,9 @@ namespace Ingress.Attendance
             try
             {
                 // Dates use the invariant "yyyy-MM-dd" shape so ToDateTime can read them back in
-                // AutoLoadSetting. The combo index is written even when the range radio is
+                // AutoLoadSetting. The combo index is left empty when the range radio is
                 // checked, and it is -1 when nothing is selected.
-                _SettingValue = cboDate.SelectedIndex + "," + _FromDateControl.DateTime.ToString("yyyy-MM-dd") + "," + _ToDateControl.DateTime.ToString("yyyy-MM-dd");
+                _SettingValue = (rdbDateRange.IsChecked == true ? string.Empty : cboDate.SelectedIndex.ToString()) + "," + _FromDateControl.DateTime.ToString("yyyy-MM-dd") + "," + _ToDateControl.DateTime.ToString("yyyy-MM-dd");
                 string _Description = _SettingValue + ":" + txtCompanyPayroll.Text.Trim() + ":" + txtBatchPayroll.Text.Trim() + ":" + TranferUser_Selection_Payroll() + "";
                 // The index is stored, not the TemplateID, matching how AutoLoadSetting restores
                 // it.
@@ -493,7 +493,7 @@ namespace Ingress.Attendance
                 AppLib.lib.clsSQL.Export_Settings_UpdateMultiRecord(_oSubModule, _SettingName, _Detail);
             }
             catch
-            { }
+            { throw; }
         }
 
         private string TranferUser_Selection_Payroll()
