@@ -206,10 +206,10 @@ namespace Ingress.Attendance
                         }
 
 
-                        // Items are DataRowView because the grid is bound to a DataTable.
-                        foreach (DataRowView row in gridControl1.SelectedItems)
+                        // Selected rows are taken by row handle, and the check is set through the grid.
+                        foreach (int sh in gridControl1.GetSelectedRowHandles())
                         {
-                            row["Select"] = true;
+                            gridControl1.SetCellValue(sh, "Select", true);
                             rowCounter += 1;
                         }
                     }
@@ -475,11 +475,11 @@ namespace Ingress.Attendance
                 int h = this.gridControl1.GetRowHandleByVisibleIndex(r);
 
                 if (gridControl1.IsGroupRowHandle(h))
-                    return strUserIDs;
+                    continue;
 
-                // The Select value is converted from its text form, so an empty cell counts as
+                // The Select value is converted directly, so an empty cell counts as
                 // unticked.
-                if (AppLib.lib.clsCommon.ToBoolean(gridControl1.GetCellValue(h, "Select").ToString()))
+                if (AppLib.lib.clsCommon.ToBoolean(gridControl1.GetCellValue(h, "Select")))
                 {
                     var user_id = gridControl1.GetCellValue(h, "UserID");
                     var user_count = gridControl1.GetCellValue(h, "Logcount");
