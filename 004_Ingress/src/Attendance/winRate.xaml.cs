@@ -135,14 +135,14 @@ namespace Ingress.Attendance
                 {
                     for (int i = 1; i <= 31; i++)
                     {
-                        // Builds one clause per day column, for example "AND (Day1 IN ( 3, 7 ) )
-                        // OR AND (Day2 IN ( 3, 7 ) ) OR ...".
-                        sRosterNo += "AND (Day" + i.ToString() + " IN ( " + sRosterIN + " ) ) OR ";
+                        // Builds one clause per day column, for example "(Day1 IN ( 3, 7 ) )
+                        // OR (Day2 IN ( 3, 7 ) ) OR ...".
+                        sRosterNo += "(Day" + i.ToString() + " IN ( " + sRosterIN + " ) ) OR ";
                     }
 
-                    // Drops the final "OR " (3 characters), leaving a trailing space before the
-                    // text goes to Roster_Calendar_GetRosterID.
-                    sRosterNo = sRosterNo.Remove(sRosterNo.Length - 3);
+                    // Drops the final "OR " (3 characters) and wraps the clauses in a single
+                    // "AND ( ... )" before the text goes to Roster_Calendar_GetRosterID.
+                    sRosterNo = "AND (" + sRosterNo.Remove(sRosterNo.Length - 3) + ")";
                     using (DataTable dtRoster = clsSQL.Roster_Calendar_GetRosterID(sRosterNo))
                     {
                         if (dtRoster != null && dtRoster.Rows.Count > 0)
