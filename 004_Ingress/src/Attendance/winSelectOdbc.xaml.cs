@@ -60,7 +60,7 @@ namespace Ingress.Attendance
             {
                 if (a.path.StartsWith(@"\\\\"))
                 {
-                    string tmp = a.path.Remove(0, 2);
+                    string tmp = a.path.Remove(0, 4);
                     string[] tmpSplit = tmp.Split(new Char[] { '\\' });
                     if (tmpSplit.Length > 0)
                     {
@@ -120,7 +120,7 @@ namespace Ingress.Attendance
             {
                 rowHandle = 0;
                 tableview1.FocusedRowHandle = rowHandle;
-                CheckFilePath(grdDataSource1.GetCellValue(rowHandle, "Server").ToString());
+                CheckFilePath(Convert.ToString(grdDataSource1.GetCellValue(rowHandle, "Username")));
             }
         }
 
