@@ -376,10 +376,10 @@ namespace Ingress.Attendance
                             }
                             else
                             {
-                                DataRow[] drLog = oEditableDataVisitor.Select("Id = '" + dtTableData.Rows[i]["Id"].ToString() + "'");
+                                DataRow[] drLog = oEditableDataVisitor.Select("VisitorId = '" + dtTableData.Rows[i]["Id"].ToString() + "'");
                                 if (drLog.Length > 0)
                                 {
-                                    DataRow[] drLog2 = dtAllPerson.Select("UserID = '" + drLog[0]["UserID"].ToString() + "'");
+                                    DataRow[] drLog2 = dtAllPerson.Select("UserID = '" + dtTableData.Rows[i]["LogPersonId"].ToString() + "'");
                                     if (string.IsNullOrEmpty(dtTableData.Rows[i]["Temperature"].ToString()) && string.IsNullOrEmpty(dtTableData.Rows[i]["Mask"].ToString()) && string.IsNullOrEmpty(dtTableData.Rows[i]["Remark"].ToString()))
                                     {
                                         AppLib.Data.Function.HealthScreening_DeleteRow(dtTableData.Rows[i]["Id"].ToString());
@@ -562,14 +562,14 @@ namespace Ingress.Attendance
         {
             try
             {
-                // The owning user comes from the master row last recorded on mouse-up.
-                string strUserId = gridControl1.GetCellValue(masterRowHandle, "UserId").ToString();
+                // The owning user comes from the edited log row itself.
+                string strUserId = (e.Row as DataRowView)["UserId"].ToString();
                 DataRow[] FindRows = oEditableDataTable.Select("UserID = '" + strUserId + "'");
 
                 if (FindRows.Length == 0)
                 {
                     DR = oEditableDataTable.NewRow();
-                    DR[0] = drvCurrent["UserId"].ToString();
+                    DR[0] = strUserId;
                     oEditableDataTable.Rows.Add(DR);
                 }
 
