@@ -324,7 +324,7 @@ namespace Ingress.Attendance
             if (MainWindow.IsServerConfigurationChange()) return;
             try
             {
-                SaveUI();
+                Refresh();
             }
             catch (Exception ex)
             {
@@ -345,7 +345,7 @@ namespace Ingress.Attendance
                 if (MainWindow.ShowMessageBox(sMessage, SystemSettings.SoftwareName,
                     MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
-                    DeleteTemplateTreeView();
+                    SaveUI();
                 }
             }
             catch (Exception ex)
