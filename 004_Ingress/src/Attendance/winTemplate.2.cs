@@ -196,11 +196,11 @@ namespace Ingress.Attendance
                                 // take keyboard focus.
                                 this.Dispatcher.BeginInvoke(DispatcherPriority.Input, new Action(() => 
                                 {
-                                    while (txt.IsKeyboardFocused == false)
+                                    if (txt.IsKeyboardFocused == false)
                                     {
                                         Keyboard.Focus(txt);
 
-                                        if (txt.IsKeyboardFocused == true) break;
+                                        if (txt.IsKeyboardFocused == true) return;
                                     }
                                 }));
 
@@ -229,7 +229,9 @@ namespace Ingress.Attendance
                                     {
                                         RenameTemplate(txt.Text);
 
-                                        txtb.Text = txt.Text.Trim();
+                                        txtb.Text = ((object[])mySelectedItem.Tag)[1].ToString().Trim();
+
+                                        txt.Text = ((object[])mySelectedItem.Tag)[1].ToString();
                                     }
                                     else
                                     {
@@ -477,12 +479,12 @@ namespace Ingress.Attendance
                     string sActionDescription = CGFHMtF5yet.ToString() + " - " + sNewValue + " is updated.";
 
                     clsFuncs.WriteClientAttendanceLog(sModuleHeader, sActionDescription, "Edit", "", sOldValue, sNewValue);
+
+                    ((object[])mySelectedItem.Tag)[1] = sName;
+
+                    // Refreshed after the Tag is changed so the detail panel reads the new name.
+                    CallTemplateDetailPanel();
                 }
-
-                ((object[])mySelectedItem.Tag)[1] = sName;
-
-                // Refreshed after the Tag is changed so the detail panel reads the new name.
-                CallTemplateDetailPanel();
             }
             catch (Exception ex)
             {
