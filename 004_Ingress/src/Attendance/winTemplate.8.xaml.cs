@@ -119,7 +119,7 @@ namespace Ingress.Attendance
         private void SaveUbsPayrollOptions(string rowCount, string reference, string surname, string firstName, string moa, string accountNo, string netPay, string option8, string option9, string option10, string option11, string option12, string option13)
         {
             // This placeholder array is replaced by the split result only when the selected kind
-            // is EXPORTPAYROLL.
+            // is EXPORTUBS.
             string[] arrRowCount = new string[3];
             // oldopts holds column names and values holds the new values. Both lists are filled
             // together, so index i in one matches index i in the other.
@@ -131,7 +131,7 @@ namespace Ingress.Attendance
                 // Surname, FirstName, MOA, AccntNo, NetPay. For example, "5,R,S,F,M,A,N" with
                 // rowCount "6" and every other argument matching gives oldopts ["RowCount"] and
                 // values ["6"].
-                if (((object[])mySelectedItem.Tag)[3].ToString() == "EXPORTPAYROLL")
+                if (((object[])mySelectedItem.Tag)[3].ToString() == "EXPORTUBS")
                     arrRowCount = z04HMZyQvZR.oldoptions.Split(',');
 
                 // Unlike SaveExportPath, this reads the current selection, mySelectedItem.
