@@ -314,9 +314,9 @@ namespace Ingress.Attendance
 
             using (BackgroundWorker bg1 = new BackgroundWorker())
             {
-                // The body is an async delegate. The device part runs synchronously, and the ADMS
-                // part continues after its first await.
-                bg1.DoWork += async delegate
+                // The body runs synchronously on the worker thread. The ADMS calls are waited on, so
+                // the work completes only after the server part has finished.
+                bg1.DoWork += delegate
                 {
                     // A setting of 0 or 1 runs the devices one after another on the worker thread.
                     // A SemaphoreSlim with a count of 0 would never let a task in, so the
@@ -425,12 +425,12 @@ namespace Ingress.Attendance
                                 };
                             }
 
-                            await AppLib.Data.api.ADMSapi.AddWorkCode(awcData);
+                            AppLib.Data.api.ADMSapi.AddWorkCode(awcData).GetAwaiter().GetResult();
 
                             // The record is read back by code to obtain the id the server holds.
                             // That id is then stored locally as deviceworkcodeid, so later uploads
                             // include it.
-                            AdmsAttWorkCode admsAttWorkCode = await AppLib.Data.api.ADMSapi.GetAttWorkCodeByCode(dtRemarkUpload.Rows[i]["ECode"].ToString());
+                            AdmsAttWorkCode admsAttWorkCode = AppLib.Data.api.ADMSapi.GetAttWorkCodeByCode(dtRemarkUpload.Rows[i]["ECode"].ToString()).GetAwaiter().GetResult();
 
                             if (admsAttWorkCode != null)
                             {
@@ -441,7 +441,7 @@ namespace Ingress.Attendance
                         }
 
                         // Called once after all remarks have been added, not once per remark.
-                        await AppLib.Data.api.ADMSapi.SyncWorkCodeToAwdmsDevice();
+                        AppLib.Data.api.ADMSapi.SyncWorkCodeToAwdmsDevice().GetAwaiter().GetResult();
                     }
                     #endregion
                 };
