@@ -43,10 +43,10 @@ namespace Ingress.Attendance
                     //if root checkbox is unchecked
                     if (checkBox.IsChecked == false)
                     {
-                        // Drops the last two characters of the ID list. The list is built with a
-                        // leading ",'" per ID, so this trims the closing quote and the final
-                        // digit-or-character before it. An empty list stays empty.
-                        strSelectedDeptsGUID = strSelectedDeptsGUID != string.Empty ? strSelectedDeptsGUID.Remove(strSelectedDeptsGUID.Length - 2, 2) : string.Empty;
+                        // Drops the leading ",'" and the closing quote of the ID list. The list is
+                        // built with a leading ",'" per ID, so the outer quotes added below complete
+                        // it. An empty list stays empty.
+                        strSelectedDeptsGUID = strSelectedDeptsGUID != string.Empty ? strSelectedDeptsGUID.Substring(2, strSelectedDeptsGUID.Length - 3) : string.Empty;
                         if (strSelectedDeptsGUID != string.Empty)
                         {
                             // Filters on DeptGUIDs with the ticked user IDs, which then sit inside
@@ -115,10 +115,10 @@ namespace Ingress.Attendance
                     // final piece. An empty parameter is left alone so Remove never gets a
                     // negative start.
                     deptParameter = deptParameter != string.Empty ? deptParameter.Remove(deptParameter.Length - 2, 2) : deptParameter;
-                    strSelectedDeptsGUID = strSelectedDeptsGUID != string.Empty ? strSelectedDeptsGUID.Remove(strSelectedDeptsGUID.Length - 2, 2) : string.Empty;
+                    strSelectedDeptsGUID = strSelectedDeptsGUID != string.Empty ? strSelectedDeptsGUID.Substring(2, strSelectedDeptsGUID.Length - 3) : string.Empty;
 
                     // Each clause ends in a space so the two can be joined by plain concatenation.
-                    deptGUIDs = deptParameter != string.Empty ? "DeptGUID IN ('" + deptParameter + "') " : deptGUIDs;
+                    deptGUIDs = deptParameter.StartsWith("1=1 ") ? "1=1 AND DeptGUID IN ('" + deptParameter.Substring(4) + "') " : deptParameter != string.Empty ? "DeptGUID IN ('" + deptParameter + "') " : deptGUIDs;
                     userGUIDs = strSelectedDeptsGUID != string.Empty ? "DeptGUIDs IN ('" + strSelectedDeptsGUID + "') " : userGUIDs;
 
                     if (deptGUIDs != string.Empty)
