@@ -72,6 +72,7 @@ namespace Ingress.Attendance
             UserDutyPlanner objPlanner = new UserDutyPlanner();
             string sUserList = string.Empty;
             int iCount = 0;
+            bool blLocked = false;
 
             try
             {
@@ -135,6 +136,7 @@ namespace Ingress.Attendance
 
                 // lock control
                 CtrlLock(false);
+                blLocked = true;
                 this.Cursor = Cursors.Wait;
                 objPlanner.IsSche = chkSche.IsChecked == true ? true : false;
                 objPlanner.IsDayType = chkDayType.IsChecked == true ? true : false;
@@ -239,6 +241,11 @@ namespace Ingress.Attendance
 
                         if (SystemSettings.AutoSave == true)
                             new AddingFunction().Update(clsConstant.AutoSaveTreeName.EmplView.ToString(), SystemSettings.SystemUserID, SystemSettings.LogonServerAddress);
+                        if (zz.Error != null)
+                        {
+                            MainWindow.ShowMessageBox(zz.Error.GetBaseException().Message, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
+                            return;
+                        }
                         MainWindow.ShowMessageBox((clsFuncs.PopulateMultilangual(vChdUmS9oLXzyBgeMrWp.FFijmekjtA3yCkwXNaHL.KEtimrP8YEP(677674))), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
 
                     };
@@ -250,6 +257,12 @@ namespace Ingress.Attendance
             }
             catch
             {
+                if (blLocked)
+                {
+                    this.Cursor = Cursors.Arrow;
+                    barProgress.Visibility = System.Windows.Visibility.Hidden;
+                    CtrlLock(true);
+                }
                 return false;
             }
         }
