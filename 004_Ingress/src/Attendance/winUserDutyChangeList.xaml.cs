@@ -111,7 +111,7 @@ namespace Ingress.Attendance
                         string sSche1 = string.IsNullOrWhiteSpace(Sche1ID) ? "----" : Sche1ID + " " + dtSche.AsEnumerable().Where(x => x.Field<int>("Sche_ID") == clsCommon.ToInt(Sche1ID)).Select(x => x.Field<string>("Sche_Name")).FirstOrDefault();
                         string sSche2 = string.IsNullOrWhiteSpace(Sche2ID) ? "----" : Sche2ID + " " + dtSche.AsEnumerable().Where(x => x.Field<int>("Sche_ID") == clsCommon.ToInt(Sche2ID)).Select(x => x.Field<string>("Sche_Name")).FirstOrDefault();
                         string sSche3 = string.IsNullOrWhiteSpace(Sche3ID) ? "----" : Sche3ID + " " + dtSche.AsEnumerable().Where(x => x.Field<int>("Sche_ID") == clsCommon.ToInt(Sche3ID)).Select(x => x.Field<string>("Sche_Name")).FirstOrDefault();
-                        string sDayType = string.IsNullOrWhiteSpace(DayTypeID) ? "----" : DayTypeID;
+                        string sDayType = string.IsNullOrWhiteSpace(DayTypeID) ? "----" : DayTypeID + " " + dtDayType.AsEnumerable().Where(x => x.Field<int>("DayTypeID") == clsCommon.ToInt(DayTypeID)).Select(x => x.Field<string>("Name")).FirstOrDefault();
                         // An ID of "-1" counts as no leave, the same as a blank one. A known ID
                         // with no matching row in dtLeaveType gives null, and the grid's display
                         // handler shows that as "----".
