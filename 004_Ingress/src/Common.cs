@@ -115,10 +115,10 @@ namespace Ingress
                 sTimes = sTime.Split(' ');
                 if(sTimes.Length == 3)
                 {
-                    // Three space-separated tokens are rejoined with "|" before parsing. If the
+                    // Three space-separated tokens: the last two are rejoined with " " before parsing. If the
                     // text does not parse, the catch below returns an empty string instead of
                     // throwing.
-                    dTime = Convert.ToDateTime(sTimes[1] + "|" + sTimes[2]);
+                    dTime = Convert.ToDateTime(sTimes[1] + " " + sTimes[2]);
                     sReturn = dTime.ToString(AppLib.lib.clsFuncs.GetToStringTimeFormat());
                 } else if(sTimes.Length == 2)
                 {
