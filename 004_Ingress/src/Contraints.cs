@@ -332,8 +332,7 @@ namespace Ingress
                 SynAlertNode.Children.Add(CBTreeItem);
             }
             // An empty string skips the icon, while null still reaches new Uri and throws.
-            // Relative paths such as "Images/all.png" make Uri(string) throw because it needs an
-            // absolute URI, so pass a pack or absolute URI.
+            // Relative paths such as "Images/all.png" and pack or absolute URIs are both accepted.
             if (Icon != string.Empty)
             {
                 System.Windows.Controls.Image TreeItemIcon = new System.Windows.Controls.Image();
@@ -342,7 +341,7 @@ namespace Ingress
                 TreeItemIcon.Width = 16;
                 TreeItemIcon.Height = 16;
                 TreeItemIcon.VerticalAlignment = System.Windows.VerticalAlignment.Center;
-                TreeItemIcon.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(Icon));
+                TreeItemIcon.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(Icon, UriKind.RelativeOrAbsolute));
                 SynAlertNode.Children.Add(TreeItemIcon);
             }
             System.Windows.Controls.TextBlock TreeItemCaption = new System.Windows.Controls.TextBlock();
