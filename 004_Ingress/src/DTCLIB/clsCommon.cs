@@ -535,11 +535,11 @@ namespace DTCLIB
         {
             try
             {
-                // The key has the form "slbCode.c", and the brush is built from that same combined
-                // key. An existing entry is replaced, so calling this again for a key refreshes it
+                // The key has the form "slbCode.c", and the brush is built from the colour c.
+                // An existing entry is replaced, so calling this again for a key refreshes it
                 // instead of throwing on a duplicate Add.
                 string key = slbCode + "." + c;
-                System.Windows.Media.SolidColorBrush newBshList = ToBrush(key);
+                System.Windows.Media.SolidColorBrush newBshList = ToBrush(c);
                 System.Windows.Media.SolidColorBrush oldBshList = null;
 
                 if (Ingress.MainWindow.BackgroundColor.TryGetValue(key, out oldBshList))
