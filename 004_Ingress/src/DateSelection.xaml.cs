@@ -210,7 +210,7 @@ namespace Ingress
                 // 2024-09-14. 2024-08-31 gives 2025-02-28 and then 2025-02-27.
                 start_target2 = selectionStart.AddMonths(6);
                 start_target2 = start_target2.AddDays(-1);
-                if (name.Equals("cboDate"))
+                if (name.Equals("datStart") || name.Equals("datEnd"))
                 {
                     // Mirror of the targets above, counted backward from the end date. For
                     // example, an end of 2025-03-14 gives 2024-03-14 and then 2024-03-15 for
@@ -241,7 +241,7 @@ namespace Ingress
                                 this.datEnd.DisplayDate(this.datStart.DateTime);
                             break;
 
-                        case "cboDateTo":
+                        case "datEnd":
                             if (this.datEnd.DateTime > start_target)
                                 this.datStart.DisplayDate(start_target1);
                             else if (this.datEnd.DateTime < this.datStart.DateTime)
@@ -260,7 +260,7 @@ namespace Ingress
                                 this.datEnd.DisplayDate(this.datStart.DateTime);
                             break;
 
-                        case "cboDateTo":
+                        case "datEnd":
                             if (this.datEnd.DateTime > start_target)
                                 this.datStart.DisplayDate(start_target1);
                             else if (this.datEnd.DateTime < this.datStart.DateTime)
@@ -419,7 +419,7 @@ namespace Ingress
                 {
                     switch (name)
                     {
-                        case "cboDayDuration":
+                        case "datStart":
 
                             if (this.datStart.DateTime < start_target3)
                                 this.datEnd.DisplayDate(start_target2);
@@ -427,7 +427,7 @@ namespace Ingress
                                 this.datEnd.DisplayDate(this.datStart.DateTime);
                             break;
 
-                        case "cboMonthDuration":
+                        case "datEnd":
 
                             if (this.datEnd.DateTime > start_target2)
                                 this.datStart.DisplayDate(start_target3);
@@ -441,14 +441,14 @@ namespace Ingress
                 {
                     switch (name)
                     {
-                        case "dtFrom":
+                        case "datStart":
                             if (this.datStart.DateTime < start_target1)
                                 this.datEnd.DisplayDate(start_target);
                             else if (this.datStart.DateTime > this.datEnd.DateTime)
                                 this.datEnd.DisplayDate(this.datStart.DateTime);
                             break;
 
-                        case "dtTo":
+                        case "datEnd":
                             if (this.datEnd.DateTime > start_target)
                                 this.datStart.DisplayDate(start_target1);
                             else if (this.datEnd.DateTime < this.datStart.DateTime)
