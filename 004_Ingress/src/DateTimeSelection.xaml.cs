@@ -164,9 +164,9 @@ namespace Ingress
             date2_6Months = dtStart.AddMonths(6);
             date2_6Months = date2_6Months.AddDays(-1);
 
-            // Only the end-date path fills the backward limits. On the start-date path they keep
-            // the default DateTime value.
-            if (name.Equals("datEnd"))
+            // Both picker paths fill the backward limits. For any other name they keep the
+            // default DateTime value.
+            if (name.Equals("datEnd") || name.Equals("datStart"))
             {
                 // Mirror of the forward limit. An end on the 14th gives an earliest start on the
                 // 15th twelve months before, so both ends together cover at most twelve months.
