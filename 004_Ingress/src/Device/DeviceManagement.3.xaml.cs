@@ -295,7 +295,7 @@ namespace Ingress.Device
                     {
                         //Remove zone device node
                         if (isExist == false)
-                            if (treeView.Items.Count == 2)
+                            if (treeView.Items.Count == 4)
                             {
                                 treeView.Items.RemoveAt(1);
                                 MLy1u3VccIm = false; //change flag to NO DEVICE ZONE EXIST
@@ -306,9 +306,9 @@ namespace Ingress.Device
                     {
                         if (isExist)
                         {
-                            // The zone branch is only added when the tree holds exactly one
-                            // top-level item.
-                            if (treeView.Items.Count == 1)
+                            // The zone branch is only added when the tree holds exactly three
+                            // top-level items.
+                            if (treeView.Items.Count == 3)
                             {
                                 LoadDefaultZoneInitialNode();
                                 MLy1u3VccIm = true; //change flag to DEVICE ZONE EXIST
@@ -337,7 +337,7 @@ namespace Ingress.Device
             ZoneNode.IsExpanded = false;
             ZoneNode.ItemContainerStyle = treeStyle;
             treeView.ItemContainerStyle = treeStyle;
-            treeView.Items.Add(ZoneNode);
+            treeView.Items.Insert(1, ZoneNode);
 
             using (DataTable dtAllZone = clsFuncs.GetAllZone())
             {
