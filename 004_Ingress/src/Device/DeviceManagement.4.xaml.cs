@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using System.Windows;
 using System.Windows.Controls;
@@ -291,6 +292,7 @@ namespace Ingress.Device
                                 if (tempNodeTag3 == AppLib.lib.clsConst.TREE_NODE_DEFAULT_ZONE)
                                 {
                                     tempTVI = treeView.Items[2] as TreeViewItem;
+                                    defaultTVI = tempTVI;
                                 }
                                 else
                                 {
@@ -298,6 +300,7 @@ namespace Ingress.Device
                                     // branch reads index 3 rather than index 2. Changing the order
                                     // of root nodes breaks this mapping.
                                     tempTVI = treeView.Items[3] as TreeViewItem;
+                                    defaultTVI = tempTVI;
                                 }
                             }
                             else if (defaultSelectNodeTag == AppLib.lib.clsConst.TREE_NODE_DEFAULT_ZONE_MULTICARD)
@@ -308,10 +311,16 @@ namespace Ingress.Device
                                 }
                                 else
                                 {
-                                    // Here tempTVI is moved, but defaultTVI stays null. The
-                                    // assignment to MainWindow.trNode.IsSelected below then
-                                    // throws, and the catch block selects the first node.
-                                    tempTVI = treeView.Items[2] as TreeViewItem;
+                                    // Here the multicard root is looked up among the children
+                                    // of index 1, the zone root.
+                                    foreach (TreeViewItem btvi in tempTVI.Items)
+                                    {
+                                        if (((object[])btvi.Tag)[3].ToString() == defaultSelectNodeTag)
+                                        {
+                                            defaultTVI = btvi;
+                                            break;
+                                        }
+                                    }
                                 }
                             }
                             else
@@ -375,14 +384,14 @@ namespace Ingress.Device
                 }
                 else
                 {
-                    // Device nodes are matched by slot 0, which holds the device ID, among the
-                    // direct children of tempTVI. Here tempTVI is still Items[0].
+                    // Device nodes are matched by slot 0, which holds the device ID, among all
+                    // zone device nodes at any depth of the tree.
                     if (defaultSelectNodeTag == AppLib.lib.clsConst.TREE_NODE_TYPE_DEVICEZONEDEVICE)
                     {
                         string itemDevice = ((object[])MainWindow.trNode.Tag)[0].ToString();
-                        foreach (TreeViewItem child in tempTVI.Items)
+                        foreach (TreeViewItem child in GetDescendantNodes(treeView))
                         {
-                            if (((object[])child.Tag)[0].ToString().Equals(itemDevice))
+                            if (((object[])child.Tag)[3].ToString() == AppLib.lib.clsConst.TREE_NODE_TYPE_DEVICEZONEDEVICE && ((object[])child.Tag)[0].ToString().Equals(itemDevice))
                             {
                                 MainWindow.trNode = child;
                                 // The device ID string is converted with ToInt so that later
@@ -572,6 +581,20 @@ namespace Ingress.Device
             }
         }
         #endregion
+
+        private List<TreeViewItem> GetDescendantNodes(ItemsControl parent)
+        {
+            List<TreeViewItem> nodes = new List<TreeViewItem>();
+            foreach (object item in parent.Items)
+            {
+                TreeViewItem node = item as TreeViewItem;
+                if (node == null)
+                    continue;
+                nodes.Add(node);
+                nodes.AddRange(GetDescendantNodes(node));
+            }
+            return nodes;
+        }
 
         #endregion
     }
