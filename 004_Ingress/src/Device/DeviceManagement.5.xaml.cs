@@ -557,10 +557,9 @@ namespace Ingress.Device
                 return;
             if (e.Key == Key.F2)
                 Rename_Node(true, false);
-            // Enter commits a rename and refreshes details. When no rename is open, the
-            // IsRenaming-independent call still runs and hides the TextBox, keeping the label
-            // shown.
-            if (e.Key == Key.Enter)
+            // Enter commits a rename and refreshes details. When no rename is open, Enter
+            // leaves the node as it is.
+            if (e.Key == Key.Enter && IsRenaming)
                 Rename_Node(false, true);
         }
         #endregion
