@@ -132,7 +132,7 @@ namespace Ingress.Device
                             drow["Model"] = dr["DeviceModel"];
                             drow["Firmware"] = dr["Firmware"];
                             drow["iStatus"] = dr["Status"];
-                            drow["Status"] = foundRows.Length != 0 ? clsFuncs.PopulateMultilangual("not_exist") : "";
+                            drow["Status"] = foundRows.Length == 0 ? clsFuncs.PopulateMultilangual("not_exist") : "";
                             // No = 1 marks a terminal already active in the cloud list.
                             // GetTerminal skips these rows, so they are never sent again even
                             // while ticked.
