@@ -235,15 +235,14 @@ namespace Ingress.Device
 					int communicationMode = clsCommon.ToInt(cboCommMode.EditValue);
 					bool isPortForwardWork = chkPortForwarding.IsChecked.GetValueOrDefault() == true & ((bool?)chkPortForwarding.IsChecked).HasValue;
 					bool succeeded = clsCommon.ZkemTurnOffAlarm_H2i(clsFuncs.GetIPAddressByIPAddressURL(txtTcpIpAddress.Text.Trim()), clsCommon.ToInt(txtTcpPort.Text.Trim()), dwMachineNumber, clsCommon.ToInt(txtMachine.Text.Trim()), clsCommon.ToInt(cboBaudrate.SelectedItem.ToString()), clsCommon.ToInt(txtCommkey.Text.Trim()), communicationMode, isPortForwardWork);
-					// Both outcomes show the same message, so the user cannot tell success from
-					// failure here.
+					// Success and failure each show their own message.
 					if (succeeded)
 					{
 						MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("تنظیمات اطلاعات دستگاه با موفقیت ذخیره گردید."), MessageBoxImage.Asterisk);
 					}
 					else
 					{
-						MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("تنظیمات اطلاعات دستگاه با موفقیت ذخیره گردید."), MessageBoxImage.Asterisk);
+						MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("مشکل در ذخیره سازی تنظیمات دستگاه است."), MessageBoxImage.Asterisk);
 					}
 				}
 			}
