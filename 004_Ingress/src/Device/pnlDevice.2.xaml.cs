@@ -169,9 +169,9 @@ namespace Ingress.Device
                             // The assignment inside the condition stores the result on the button
                             // itself: the clear-photo button stays enabled only when
                             // SupportedFunction is non-blank and begins with "1,0". A non-blank
-                            // value shorter than three characters makes Substring throw, which
-                            // lands in the catch below and disables the whole tab.
-                            if (btnClearAllAttPhoto.IsEnabled = (!string.IsNullOrWhiteSpace(d.Rows[0]["SupportedFunction"].ToString()) && d.Rows[0]["SupportedFunction"].ToString().Substring(0, 3) == "1,0"))
+                            // value shorter than three characters simply leaves the button
+                            // disabled.
+                            if (btnClearAllAttPhoto.IsEnabled = (!string.IsNullOrWhiteSpace(d.Rows[0]["SupportedFunction"].ToString()) && d.Rows[0]["SupportedFunction"].ToString().StartsWith("1,0", StringComparison.Ordinal)))
                                 btnClearAllAttPhoto.IsTabStop = true;
                             else
                                 btnClearAllAttPhoto.IsTabStop = false;
