@@ -496,9 +496,9 @@ namespace Ingress.Device
                     }
                 }
                 // The name and group are written after the tab settings, whatever the tab result
-                // was. Their own return values are not part of isUpdateSuccessful.
-                this.UpdateBasicInfo();
-                this.UpdateDeviceGroupInfo();
+                // was. Their own return values also count toward isUpdateSuccessful.
+                isUpdateSuccessful &= this.UpdateBasicInfo();
+                isUpdateSuccessful &= this.UpdateDeviceGroupInfo();
 
                 if (isUpdateSuccessful)
                 {
@@ -552,7 +552,10 @@ namespace Ingress.Device
                     return true;
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog(this.GetType().BaseType.Name, System.Reflection.MethodBase.GetCurrentMethod().ToString(), this.Name, ex.Message);
+            }
             return false;
         }
 
