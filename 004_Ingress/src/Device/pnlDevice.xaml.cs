@@ -130,7 +130,7 @@ namespace Ingress.Device
             try
             {
                 // ToInt runs before the null check on id, so a null id only fails later, at the
-                // ToString calls.
+                // ToString call for the selection.
                 int _id = AppLib.lib.clsCommon.ToInt(id);
                 List<CommunicationMode> FB = new List<CommunicationMode>();
                 FB.Clear();
@@ -159,7 +159,7 @@ namespace Ingress.Device
                 {
                     // For a master, a stored "None" resets _id to 0. _id is not read after this,
                     // and the selection below still looks up the raw id text.
-                    if (id.ToString() == "None")
+                    if (Convert.ToString(id) == "None")
                         _id = 0;
                 }
 
