@@ -123,6 +123,7 @@ namespace Ingress.Device
             dTable.Columns.Add("FaceDate", typeof(string));
             dTable.Columns.Add("OneTDate", typeof(string));
             dTable.Columns.Add("SSRung", typeof(string));
+            dTable.Columns.Add("imgActivationVisible", typeof(string));
 
             try
             {
