@@ -890,7 +890,7 @@ namespace Ingress.Device
                         List<cls_Canvas_Entity> liThemeList = new List<cls_Canvas_Entity>();
                         if (rLcdTheme.IsChecked == true)
                         {
-                            liThemeList = AddNewRequest(liCanvasEntityLCD, IsNew, true, 1);
+                            liThemeList = AddNewRequest(liCanvasEntityLCD, IsNew, true, 1) ?? liCanvasEntityLCD;
                             liCanvasEntityLCD = liThemeList;
                         }
                         else if (r8InchTheme.IsChecked == true)
@@ -1323,6 +1323,26 @@ namespace Ingress.Device
                     {
                         btnRemoveFromDevice.Visibility = isRemove;
                         btnEdit.Visibility = isEdit;
+                        if (rLcdAdvertisement.IsChecked == true)
+                        {
+                            IsLCDScreenChecked = true;
+                            iSetVisible = 1;
+                        }
+                        else if (r8InchAdvertAdvertisement.IsChecked == true)
+                        {
+                            IsLCDScreenChecked = false;
+                            iSetVisible = 2;
+                        }
+                        else if (r320x232.IsChecked == true)
+                        {
+                            IsLCDScreenChecked = false;
+                            iSetVisible = 3;
+                        }
+                        else if (r400x218.IsChecked == true)
+                        {
+                            IsLCDScreenChecked = false;
+                            iSetVisible = 4;
+                        }
                         btnApply.Visibility = Visibility.Hidden;
                         btnCancel.Visibility = Visibility.Hidden;
                         IsInEditMode = true;
