@@ -544,7 +544,7 @@ namespace Ingress.Access
                                                         {
                                                             MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Upload_Access_Control_Cancelled"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Warning);
                                                         }
-                                                        else if (iFailed == 0)
+                                                        else if (iFailed == 0 && e.Error == null)
                                                         {
                                                             MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Upload_Access_Control_Successful"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                                                         }
