@@ -2971,37 +2971,37 @@ namespace Ingress.Access
         {
             switch (dXTabControl1.SelectedIndex)
             {
-                case 6:
+                case 1:
                     Tab1_chk2.IsChecked = false;
                     Tab1_StartTime2.Text = "00:00";
                     Tab1_EndTime2.Text = "00:00";
                     break;
-                case 7:
+                case 2:
                     Tab2_chk2.IsChecked = false;
                     Tab2_StartTime2.Text = "00:00";
                     Tab2_EndTime2.Text = "00:00";
                     break;
-                case 8:
+                case 3:
                     Tab3_chk2.IsChecked = false;
                     Tab3_StartTime2.Text = "00:00";
                     Tab3_EndTime2.Text = "00:00";
                     break;
-                case 9:
+                case 4:
                     Tab4_chk2.IsChecked = false;
                     Tab4_StartTime2.Text = "00:00";
                     Tab4_EndTime2.Text = "00:00";
                     break;
-                case 10:
+                case 5:
                     Tab5_chk2.IsChecked = false;
                     Tab5_StartTime2.Text = "00:00";
                     Tab5_EndTime2.Text = "00:00";
                     break;
-                case 11:
+                case 6:
                     Tab6_chk2.IsChecked = false;
                     Tab6_StartTime2.Text = "00:00";
                     Tab6_EndTime2.Text = "00:00";
                     break;
-                case 12:
+                case 7:
                     Tab7_chk2.IsChecked = false;
                     Tab7_StartTime2.Text = "00:00";
                     Tab7_EndTime2.Text = "00:00";
@@ -3016,37 +3016,37 @@ namespace Ingress.Access
         {
             switch (dXTabControl1.SelectedIndex)
             {
-                case 6:
+                case 1:
                     Tab1_chk3.IsChecked = false;
                     Tab1_StartTime3.Text = "00:00";
                     Tab1_EndTime3.Text = "00:00";
                     break;
-                case 7:
+                case 2:
                     Tab2_chk3.IsChecked = false;
                     Tab2_StartTime3.Text = "00:00";
                     Tab2_EndTime3.Text = "00:00";
                     break;
-                case 8:
+                case 3:
                     Tab3_chk3.IsChecked = false;
                     Tab3_StartTime3.Text = "00:00";
                     Tab3_EndTime3.Text = "00:00";
                     break;
-                case 9:
+                case 4:
                     Tab4_chk3.IsChecked = false;
                     Tab4_StartTime3.Text = "00:00";
                     Tab4_EndTime3.Text = "00:00";
                     break;
-                case 10:
+                case 5:
                     Tab5_chk3.IsChecked = false;
                     Tab5_StartTime3.Text = "00:00";
                     Tab5_EndTime3.Text = "00:00";
                     break;
-                case 11:
+                case 6:
                     Tab6_chk3.IsChecked = false;
                     Tab6_StartTime3.Text = "00:00";
                     Tab6_EndTime3.Text = "00:00";
                     break;
-                case 12:
+                case 7:
                     Tab7_chk3.IsChecked = false;
                     Tab7_StartTime3.Text = "00:00";
                     Tab7_EndTime3.Text = "00:00";
@@ -3064,7 +3064,7 @@ namespace Ingress.Access
             switch (dXTabControl1.SelectedIndex)
             {
                 
-                case 6:
+                case 1:
                     sixThumbSlider1.Visibility = Visibility.Hidden;
                     Tab1_StartTime1.Text = "00:00";
                     Tab1_EndTime1.Text = "00:00";
@@ -3076,7 +3076,7 @@ namespace Ingress.Access
                     Tab1_EndTime3.Text = "00:00";
                     sixThumbSlider1.Visibility = Visibility.Visible;
                     break;
-                case 7:
+                case 2:
                     sixThumbSlider2.Visibility = Visibility.Hidden;
                     Tab2_StartTime1.Text = "00:00";
                     Tab2_EndTime1.Text = "00:00";
@@ -3088,7 +3088,7 @@ namespace Ingress.Access
                     Tab2_EndTime3.Text = "00:00";
                     sixThumbSlider2.Visibility = Visibility.Visible;
                     break;
-                case 8:
+                case 3:
                     sixThumbSlider3.Visibility = Visibility.Hidden;
                     Tab3_StartTime1.Text = "00:00";
                     Tab3_EndTime1.Text = "00:00";
@@ -3100,7 +3100,7 @@ namespace Ingress.Access
                     Tab3_EndTime3.Text = "00:00";
                     sixThumbSlider3.Visibility = Visibility.Visible;
                     break;
-                case 9:
+                case 4:
                     sixThumbSlider4.Visibility = Visibility.Hidden;
                     Tab4_StartTime1.Text = "00:00";
                     Tab4_EndTime1.Text = "00:00";
@@ -3112,7 +3112,7 @@ namespace Ingress.Access
                     Tab4_EndTime3.Text = "00:00";
                     sixThumbSlider4.Visibility = Visibility.Visible;
                     break;
-                case 10:
+                case 5:
                     sixThumbSlider5.Visibility = Visibility.Hidden;
                     Tab5_StartTime1.Text = "00:00";
                     Tab5_EndTime1.Text = "00:00";
@@ -3124,7 +3124,7 @@ namespace Ingress.Access
                     Tab5_EndTime3.Text = "00:00";
                     sixThumbSlider5.Visibility = Visibility.Visible;
                     break;
-                case 11:
+                case 6:
                     sixThumbSlider6.Visibility = Visibility.Hidden;
                     Tab6_StartTime1.Text = "00:00";
                     Tab6_EndTime1.Text = "00:00";
@@ -3136,7 +3136,7 @@ namespace Ingress.Access
                     Tab6_EndTime3.Text = "00:00";
                     sixThumbSlider6.Visibility = Visibility.Visible;
                     break;
-                case 12:
+                case 7:
                     sixThumbSlider7.Visibility = Visibility.Hidden;
                     Tab7_StartTime1.Text = "00:00";
                     Tab7_EndTime1.Text = "00:00";
@@ -3355,32 +3355,32 @@ namespace Ingress.Access
         }
 
         /// <summary>
-        /// Shows Store.DisplayRoleParts for the selected day. The tab index 6 through 12 is passed
-        /// as 1 through 7.
+        /// Shows Store.DisplayRoleParts for the selected day. The tab index 1 through 7 is passed
+        /// as the day.
         /// </summary>
         private void btnTab1_6_Click(object sender, RoutedEventArgs e)
         {
             switch (dXTabControl1.SelectedIndex)
             {
-                case 6:
+                case 1:
                     tblMessage_Tab1.Text = Store.DisplayRoleParts(1);
                     break;
-                case 7:
+                case 2:
                     tblMessage_Tab2.Text = Store.DisplayRoleParts(2);
                     break;
-                case 8:
+                case 3:
                     tblMessage_Tab3.Text = Store.DisplayRoleParts(3);
                     break;
-                case 9:
+                case 4:
                     tblMessage_Tab4.Text = Store.DisplayRoleParts(4);
                     break;
-                case 10:
+                case 5:
                     tblMessage_Tab5.Text = Store.DisplayRoleParts(5);
                     break;
-                case 11:
+                case 6:
                     tblMessage_Tab6.Text = Store.DisplayRoleParts(6);
                     break;
-                case 12:
+                case 7:
                     tblMessage_Tab7.Text = Store.DisplayRoleParts(7);
                     break;
 
