@@ -18,6 +18,7 @@ public class UpdateHelperTests
     [InlineData("v4.2", "4.2.0.1", true)]
     [InlineData("4.2.x", "4.2.0", false)]
     [InlineData("4.1.99", "4.2", true)]
+    [InlineData("4.1.100", "4.2.0", true)]
     public void OnlyNewerPackagesAreListed(string installed, string listed, bool offered)
     {
         Assert.Equal(offered, UpdateHelper.IsVersionOlder(installed, listed));
