@@ -55,6 +55,12 @@ namespace Ingress.Attendance
                 }
                 else
                 {
+                    if (sName_old != txtName.Text.Trim() && !a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                    {
+                        MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("#ROS0003"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                        txtName.Text = sName_old;
+                        return false;
+                    }
                     // Renaming the ID runs first, so the name, description and schedule updates
                     // below use the new iRoster_ID and CchH0kGgHki.
                     if (sID_old != txtRosterID.Text.Trim())
