@@ -192,10 +192,10 @@ namespace Ingress.Attendance
 
                         // MaxOT is read with one more character than the other durations, so the
                         // last character is dropped before conversion and the result is compared
-                        // against "00:00:00" rather than "00:00". An empty MaxOT value would make
-                        // Remove throw, which is caught and logged by the handler below and leaves
-                        // the later fields unloaded.
-                        MaxOT = MaxOT.Remove(MaxOT.Length - 1, 1);
+                        // against "00:00:00" rather than "00:00". An empty MaxOT value is left as
+                        // an empty string.
+                        if (MaxOT.Length > 0)
+                            MaxOT = MaxOT.Remove(MaxOT.Length - 1, 1);
 
 
                         string DiffOT = dt.Rows[0]["DifferentialOvertime"].ToString();
