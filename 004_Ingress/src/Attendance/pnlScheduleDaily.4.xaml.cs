@@ -58,6 +58,11 @@ namespace Ingress.Attendance
                     }
 
                     isUpdated = this.Schedule_UpdateScheduleID();
+                    if (!isUpdated)
+                    {
+                        txtScheduleID.Text = sID_old;
+                        return false;
+                    }
                 }
                 if (sName_old != txtName.Text.Trim())
                 {
