@@ -120,6 +120,11 @@ namespace Ingress.Attendance
                     // The ID is renamed before the name and settings because the steps below use
                     // the new ID stored by UpdateScheduleID.
                     blSuccess = UpdateScheduleID();
+                    if (!blSuccess)
+                    {
+                        txtScheduleID.Text = sID_old;
+                        return false;
+                    }
                 }
 
                 /******************************* Schedule Name ***************************************/
