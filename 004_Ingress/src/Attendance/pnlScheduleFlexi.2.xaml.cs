@@ -258,14 +258,15 @@ namespace Ingress.Attendance
 
       WorkDayStartIDRow = gridControl1.FindRowByValue("cllDayname", Function.WorkDayStartID(IngressLib.SystemSettings.WorkingDay.ToString()));
       WorkDayEndIDRow = gridControl1.FindRowByValue("cllDayname", Function.WorkDayEndID(IngressLib.SystemSettings.WorkingDay.ToString()));
+      if (WorkDayStartIDRow < 0) return;
       
 
-      WorkDayStartTimeIn = (gridControl1.GetCellValue(WorkDayStartIDRow, "cllTimeIn")).ToString();
-      WorkDayStartTimeOut = (gridControl1.GetCellValue(WorkDayStartIDRow, "cllTimeOut")).ToString();
-      WorkDayStartBreakTimeIn = (gridControl1.GetCellValue(WorkDayStartIDRow, "cllBreakTimeIn")).ToString();
-      WorkDayStartBreakTimeOut = (gridControl1.GetCellValue(WorkDayStartIDRow, "cllBreakTimeOut")).ToString();
-      WorkDayStartOT1TimeIn = (gridControl1.GetCellValue(WorkDayStartIDRow, "cllOT1TimeIn")).ToString();
-      WorkDayStartRoundNO = (gridControl1.GetCellValue(WorkDayStartIDRow, "cllRoundNo")).ToString();
+      WorkDayStartTimeIn = Convert.ToString(gridControl1.GetCellValue(WorkDayStartIDRow, "cllTimeIn"));
+      WorkDayStartTimeOut = Convert.ToString(gridControl1.GetCellValue(WorkDayStartIDRow, "cllTimeOut"));
+      WorkDayStartBreakTimeIn = Convert.ToString(gridControl1.GetCellValue(WorkDayStartIDRow, "cllBreakTimeIn"));
+      WorkDayStartBreakTimeOut = Convert.ToString(gridControl1.GetCellValue(WorkDayStartIDRow, "cllBreakTimeOut"));
+      WorkDayStartOT1TimeIn = Convert.ToString(gridControl1.GetCellValue(WorkDayStartIDRow, "cllOT1TimeIn"));
+      WorkDayStartRoundNO = Convert.ToString(gridControl1.GetCellValue(WorkDayStartIDRow, "cllRoundNo"));
 
 
       int dayInt = 0;
