@@ -305,9 +305,9 @@ namespace Ingress.Attendance
 						if (gridData__.Rows.Count != this.dtAttnSheet.Rows.Count)
 						{
 							if (e.NewValue != null)
-								gridData__.Rows[rowHandle][string.Concat(sFieldName, "_check")] = 1;
+								gridData__.Rows[gridControl1.GetListIndexByRowHandle(rowHandle)][string.Concat(sFieldName, "_check")] = 1;
 							else
-								gridData__.Rows[rowHandle][string.Concat(sFieldName, "_check")] = 0;
+								gridData__.Rows[gridControl1.GetListIndexByRowHandle(rowHandle)][string.Concat(sFieldName, "_check")] = 0;
 						}
 						else
 						{
