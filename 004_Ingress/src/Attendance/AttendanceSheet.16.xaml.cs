@@ -94,7 +94,7 @@ namespace Ingress.Attendance
                     if (dTimeStart.ToString("yyyyMMdd") != dTimeEnd.ToString("yyyyMMdd"))
                     {
                         isLimit = iRowCount > MainWindow.gAttendanceSheet_DisplayCount;
-                        if (isLimit) sLimit = clsFuncs.SQLGetRow(MainWindow.gDataAuditList_DisplayCount);
+                        if (isLimit) sLimit = clsFuncs.SQLGetRow(MainWindow.gAttendanceSheet_DisplayCount);
                     }
                     // dTemp and dtAttnSheet refer to the same table, so the edits below change the
                     // sheet the completion handler reads.
