@@ -597,7 +597,7 @@ namespace Ingress.Attendance
                 eachSettingVal.Add(selectedItem);
                 clsSQL.Export_Settings_UpdateMultiRecord(queryName, eachSettingField, eachSettingVal);
             }
-            catch { }
+            catch { throw; }
         }
         #endregion Save_EachSettings
 
