@@ -531,7 +531,7 @@ namespace Ingress.Attendance
                 val.Add(filter); val.Add(template);
                 clsSQL.Export_Settings_UpdateMultiRecord(type, col, val);
             }
-            catch { }
+            catch { throw; }
         }
 
         /// <summary>
