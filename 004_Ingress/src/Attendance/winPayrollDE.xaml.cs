@@ -395,7 +395,7 @@ namespace Ingress.Attendance
                 AppLib.lib.clsSQL.Export_Settings_UpdateMultiRecord(purpose, fieldList, dataList);
             }
 
-            catch { }
+            catch { throw; }
         }
 
         private string GetEmployeeNo()
