@@ -425,7 +425,7 @@ namespace Ingress.Attendance
 
                 clsSQL.Export_Settings_UpdateMultiRecord(sCode, lstFields, lstValues);
             }
-            catch {  }
+            catch { throw; }
         }
 
         private String getPath()
