@@ -82,7 +82,7 @@ namespace Ingress.Attendance
                                 this.grc3_31.HeaderTemplate = this.FindResource("HeaderTemplate47") as DataTemplate;
                                 continue;
                             }
-                            else if ((i) > 29)
+                            else if (!yearIsLeap && (i) > 29)
                             {
                                 this.grc1_30.HeaderTemplate = this.FindResource("HeaderTemplate148") as DataTemplate;
                                 this.grc2_30.HeaderTemplate = this.FindResource("HeaderTemplate32") as DataTemplate;
@@ -114,7 +114,7 @@ namespace Ingress.Attendance
                                 this.grc3_31.HeaderTemplate = this.FindResource("HeaderTemplate47") as DataTemplate;
                                 continue;
                             }
-                            else if ((i) > 29)
+                            else if (!yearIsLeap && (i) > 29)
                             {
                                 this.grc1_30.HeaderTemplate = this.FindResource("HeaderTemplate154") as DataTemplate;
                                 this.grc2_30.HeaderTemplate = this.FindResource("HeaderTemplate76") as DataTemplate;
