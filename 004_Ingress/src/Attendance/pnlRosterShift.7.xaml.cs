@@ -47,7 +47,7 @@ namespace Ingress.Attendance
                 clsFuncs.Get_CurrentYearStartEnd(iYear_Now, ref dt1, ref dt2, ref IsSpecDate);
                 // Rows are months counted from the period start, so row 3 is three months after
                 // dt1. Only dt1 is shifted; IsSpecDate still describes the period as a whole.
-                dt1 = dt1.AddMonths(rowHandle);
+                dt1 = clsFuncs.GetSystemCalendar().AddMonths(dt1, rowHandle);
 
                 // All 31 columns are visited on every mouse move, whether or not the row changed.
                 // Every header is rewritten each time, so there is no stale state to track between
@@ -70,10 +70,9 @@ namespace Ingress.Attendance
                         switch (FarsiLibrary.FX.Utils.CultureHelper.CalendarType)
                         {
                             case FarsiLibrary.FX.Utils.CalendarType.Persian:
-                                // In the Persian branch, rows 0, 2, 4, 6, 8 and 10 lose only
-                                // column 31. Day 30 on these rows still reaches the weekday
-                                // switch.
-                                if ((Convert.ToInt32(rowHandle).Equals(0) || Convert.ToInt32(rowHandle).Equals(2) || Convert.ToInt32(rowHandle).Equals(4) || Convert.ToInt32(rowHandle).Equals(6) || Convert.ToInt32(rowHandle).Equals(8) || Convert.ToInt32(rowHandle).Equals(10)) && i > 30)
+                                // In the Persian branch, rows 6 to 10 lose only column 31.
+                                // Day 30 on these rows still reaches the weekday switch.
+                                if ((Convert.ToInt32(rowHandle).Equals(6) || Convert.ToInt32(rowHandle).Equals(7) || Convert.ToInt32(rowHandle).Equals(8) || Convert.ToInt32(rowHandle).Equals(9) || Convert.ToInt32(rowHandle).Equals(10)) && i > 30)
                                 {
                                     // These three columns share one cut-off look: a data, a day
                                     // and a date-M template in their "Small" form. The same trio
@@ -86,11 +85,11 @@ namespace Ingress.Attendance
                                     // ordinary-day ones.
                                     IsMatchMonth = false;
                                 }
-                                else if ((Convert.ToInt32(rowHandle).Equals(1) || Convert.ToInt32(rowHandle).Equals(3) || Convert.ToInt32(rowHandle).Equals(5) || Convert.ToInt32(rowHandle).Equals(7) || Convert.ToInt32(rowHandle).Equals(9)) && i > 29)
+                                else if ((Convert.ToInt32(rowHandle).Equals(11) && !IsSpecDate) && i > 29)
                                 {
-                                    // Odd rows 1 to 9 lose columns 30 and 31 together. This block
-                                    // runs at i = 30 and again at i = 31, and the repeat assigns
-                                    // the same templates.
+                                    // The last row of a common year loses columns 30 and 31
+                                    // together. This block runs at i = 30 and again at i = 31, and
+                                    // the repeat assigns the same templates.
                                     grc1_30.HeaderTemplate = this.FindResource("DataFarsiIrdDayTemplateSmall") as DataTemplate;
                                     grc2_30.HeaderTemplate = this.FindResource("FarsiIrdDayTemplateSmall") as DataTemplate;
                                     grc3_30.HeaderTemplate = this.FindResource("FarsiIrdDateMTemplateSmall") as DataTemplate;
@@ -112,7 +111,7 @@ namespace Ingress.Attendance
                                         grc3_31.HeaderTemplate = this.FindResource("FarsiIrdDateMTemplateSmall") as DataTemplate;
                                         IsMatchMonth = false;
                                     }
-                                    else if (i > 29)
+                                    else if (!IsSpecDate && i > 29)
                                     {
                                         // Without IsSpecDate, column 30 is cut as well as 31 from
                                         // i = 30 onward. Column 29 is never cut in this branch, so
@@ -155,7 +154,7 @@ namespace Ingress.Attendance
                                         grc3_31.HeaderTemplate = this.FindResource("HijriEnDateMTemplateSmall") as DataTemplate;
                                         IsMatchMonth = false;
                                     }
-                                    else if (i > 29)
+                                    else if (!IsSpecDate && i > 29)
                                     {
                                         // Columns 30 and 31 are both set from i = 30, and again
                                         // when i reaches 31.
