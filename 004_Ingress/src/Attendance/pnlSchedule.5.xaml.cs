@@ -41,6 +41,13 @@ namespace Ingress.Attendance
                     if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Do you want to save the changes?"), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No) return false;
                 }
 
+                if (sName_old != txtName.Text.Trim() && !a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                {
+                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Schedule name already exists."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    txtName.Text = sName_old;
+                    return false;
+                }
+
                 //Check Schedule ID is existed?
                 if (sID_old != txtScheduleID.Text.Trim())
                 {
