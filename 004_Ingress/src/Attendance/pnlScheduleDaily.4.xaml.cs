@@ -46,6 +46,13 @@ namespace Ingress.Attendance
                     if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("Do You want to save?"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No) return false;
                 }
 
+                if (sName_old != txtName.Text.Trim() && !a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                {
+                    MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("The Schedule Name already existed! Please use other Schedule Name"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                    txtName.Text = sName_old;
+                    return false;
+                }
+
                 // The ID change runs first because it reassigns GHXH46JLt5d and SYcH4bORs7i, which
                 // the name and description updates below then use as their key and log label.
                 if (sID_old != txtScheduleID.Text.Trim())
