@@ -277,7 +277,7 @@ namespace Ingress.Attendance
                                     // earlier entry would be removed instead.
                                     if (sLeaveTypeData.Contains(sleaveType))
                                     {
-                                        startIdx = sLeaveTypeData.IndexOf(sleaveType, 0);
+                                        startIdx = ("|" + sLeaveTypeData + "|").IndexOf("|" + sleaveType + "|", 0, StringComparison.Ordinal);
                                         loopIndex = Math.Min(sleaveType.Length + 1, sLeaveTypeData.Length - startIdx);
                                         sLeaveTypeData = sLeaveTypeData.Remove(startIdx, loopIndex);
                                         arrSubLeaveType = null;
