@@ -335,7 +335,7 @@ namespace Ingress.Attendance
                                     {
                                         if (gtb1.Contains(sChild))
                                         {
-                                            lngCol = gtb1.IndexOf(sChild, 0);
+                                            lngCol = ("|" + gtb1 + "|").IndexOf("|" + sChild + "|", 0, StringComparison.Ordinal);
                                             lngLen = sChild.Length;
                                             // The cut starts one character before the entry so the
                                             // '|' before it goes too. With "|3,A|9,B", dropping
