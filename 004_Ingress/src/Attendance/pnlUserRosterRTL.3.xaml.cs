@@ -264,11 +264,14 @@ namespace Ingress.Attendance
                 }
 
                 gridControl1.RefreshData();
-                gridControl1.EndDataUpdate();
             }
             catch (Exception ex)
             {
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, this.GetType().Name, MethodBase.GetCurrentMethod().Name, ex.ToString());
+            }
+            finally
+            {
+                gridControl1.EndDataUpdate();
             }
 
         }
