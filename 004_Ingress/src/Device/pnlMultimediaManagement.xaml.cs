@@ -895,7 +895,7 @@ namespace Ingress.Device
                         }
                         else if (r8InchTheme.IsChecked == true)
                         {
-                            liThemeList = AddNewRequest(liCanvasEntity8Inch, IsNew, true, 2);
+                            liThemeList = AddNewRequest(liCanvasEntity8Inch, IsNew, true, 2) ?? liCanvasEntity8Inch;
                             liCanvasEntity8Inch = liThemeList;
                         }
                         // The list is rebound so the gallery shows the new image at once. Nothing
@@ -907,22 +907,22 @@ namespace Ingress.Device
                         List<cls_Canvas_Entity> liAdvList = new List<cls_Canvas_Entity>();
                         if (rLcdAdvertisement.IsChecked == true)
                         {
-                            liAdvList = AddNewRequest(liCanvasEntityAdvLCD, IsNew, false, 1);
+                            liAdvList = AddNewRequest(liCanvasEntityAdvLCD, IsNew, false, 1) ?? liCanvasEntityAdvLCD;
                             liCanvasEntityAdvLCD = liAdvList;
                         }
                         else if (r8InchAdvertAdvertisement.IsChecked == true)
                         {
-                            liAdvList = AddNewRequest(liCanvasEntityAdv8Inch, IsNew, false, 2);
+                            liAdvList = AddNewRequest(liCanvasEntityAdv8Inch, IsNew, false, 2) ?? liCanvasEntityAdv8Inch;
                             liCanvasEntityAdv8Inch = liAdvList;
                         }
                         else if (r320x232.IsChecked == true)
                         {
-                            liAdvList = AddNewRequest(liCanvasEntityAdv320x, IsNew, false, 3);
+                            liAdvList = AddNewRequest(liCanvasEntityAdv320x, IsNew, false, 3) ?? liCanvasEntityAdv320x;
                             liCanvasEntityAdv320x = liAdvList;
                         }
                         else if (r400x218.IsChecked == true)
                         {
-                            liAdvList = AddNewRequest(liCanvasEntityAdv400x, IsNew, false, 4);
+                            liAdvList = AddNewRequest(liCanvasEntityAdv400x, IsNew, false, 4) ?? liCanvasEntityAdv400x;
                             liCanvasEntityAdv400x = liAdvList;
                         }
                         lbAdvImageGallery.DataContext = liAdvList;
