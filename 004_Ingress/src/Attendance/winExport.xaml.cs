@@ -630,6 +630,14 @@ namespace Ingress.Attendance
 
                 worker.RunWorkerCompleted += delegate (object sender, RunWorkerCompletedEventArgs args)
                 {
+                    if (args.Error != null)
+                    {
+                        clsFuncs.WriteErrorLog(SystemSettings.ModuleName, clsFuncs.MIL(206666), clsFuncs.MIL(206690), args.Error.ToString());
+                        this.barProgressUser.Visibility = Visibility.Collapsed;
+                        this.Cursor = Cursors.Arrow;
+                        EnableAllControl(true);
+                        return;
+                    }
                     if (dtExport.Columns.Contains(clsFuncs.MIL(214896)))
                         dtExport.DefaultView.Sort = clsFuncs.MIL(214907);
                     else if (dtExport.Columns.Contains(clsFuncs.MIL(214956)))
@@ -645,6 +653,8 @@ namespace Ingress.Attendance
 
                     PrintableControlLink link = new PrintableControlLink((TableView)this.pnlExportUserSummary.gridControl2.View);
 
+                    try
+                    {
                     if (!objExportOptions.MDB.Equals(clsFuncs.MIL(214975)))
                     {
                         // The ODBC branch is given dtExport, not the sorted dtOutput.
@@ -710,6 +720,12 @@ namespace Ingress.Attendance
                         {
                             Process.Start(objExportOptions.ExportPath ?? "");
                         }
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                        this.barProgressUser.Visibility = Visibility.Collapsed;
+                        clsFuncs.WriteErrorLog(SystemSettings.ModuleName, clsFuncs.MIL(206666), clsFuncs.MIL(206690), ex.ToString());
                     }
                     this.Cursor = Cursors.Arrow;
                     EnableAllControl(true);
