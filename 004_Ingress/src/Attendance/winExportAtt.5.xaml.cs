@@ -332,8 +332,8 @@ namespace Ingress.Attendance
                 }
                 sSavePath = txtPath.Text.Trim();
                 // The text after the last backslash and then after the last dot is taken as the
-                // extension. It is compared case-sensitively, so "PDF" matches no case and nothing
-                // is written, yet the method still returns true.
+                // extension. It is compared ignoring case; an extension that matches no case
+                // writes nothing and the method returns false.
                 string[] array = sSavePath.Split(new char[1]
                 {
                     '\\'
@@ -360,7 +360,7 @@ namespace Ingress.Attendance
                             gridControl2.View.CommitEditing();
                             PrintableControlLink printableControlLink = new PrintableControlLink((TableView)gridControl2.View);
                             string text3 = array2[array2.Length - 1];
-                            switch (text3)
+                            switch (text3.ToLowerInvariant())
                             {
                                 case "pdf":
                                     WriteDataTablePadded(dataTable2, sSavePath, "", arg, iPageNo, iPageRow);
@@ -401,6 +401,8 @@ namespace Ingress.Attendance
                                         printableControlLink.ExportToXlsx(sSavePath ?? "", obj2);
                                     }
                                     break;
+                                default:
+                                    return false;
                             }
                             return true;
                         }
