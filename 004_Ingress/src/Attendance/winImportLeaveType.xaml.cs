@@ -100,8 +100,8 @@ namespace Ingress.Attendance
             this.Close();
         }
         /// <summary>
-        /// This is null until a file has been loaded without an exception, and it holds the last
-        /// table built.
+        /// This is null until a file has been loaded without an exception, and again after a load
+        /// that throws; otherwise it holds the last table built.
         /// </summary>
         public DataTable DataLeaveType
         {
@@ -197,8 +197,7 @@ namespace Ingress.Attendance
 
                                 words[0] = words[0];
                                 // Each line must have at least two fields. A shorter line throws,
-                                // and the outer catch then discards the whole load, so the grid
-                                // and Import state stay as they were.
+                                // and the outer catch then clears the grid and disables Import.
                                 words[1] = words[1];
 
                                 dr["No"] = i + 1;
@@ -255,7 +254,13 @@ namespace Ingress.Attendance
                     btnImport.IsEnabled = false;
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                AppLib.lib.clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, "winImportLeaveType", "txtFileName_EditValueChanging", ex.Message);
+                dtGlobal = null;
+                gridControl1.ItemsSource = null;
+                btnImport.IsEnabled = false;
+            }
         }
         private void btnBrowse_Click(object sender, RoutedEventArgs e)
         {
