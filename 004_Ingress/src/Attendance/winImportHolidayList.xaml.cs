@@ -36,8 +36,8 @@ namespace Ingress.Attendance
         /// </summary>
         private int iYear = 1900; //2021-10-19 :- To initialize the welcome year from welcome.cs
         /// <summary>
-        /// Holds the last previewed table. It is set only after a file has been fully parsed, so a
-        /// failed parse leaves the previous rows in place.
+        /// Holds the last previewed table. It is set only after a file has been fully parsed; a
+        /// failed parse clears it and the grid.
         /// </summary>
         public DataTable dtGlobal;
 
@@ -293,12 +293,17 @@ namespace Ingress.Attendance
                         }
                     }
                     // This is reached only if every line parsed without throwing. Otherwise the
-                    // grid keeps its earlier rows.
+                    // catch below clears the grid.
                     dtGlobal = dt;
                     gridControl1.ItemsSource = dt;
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "winImportHolidayList", "txtFileName_EditValueChanging", ex.Message);
+                dtGlobal = null;
+                gridControl1.ItemsSource = null;
+            }
         }
 
         /// <summary>
