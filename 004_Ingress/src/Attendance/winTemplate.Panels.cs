@@ -40,7 +40,7 @@ namespace Ingress.Attendance
 
         private const string probModule = "Ingress.Attendance.winTemplate";
 
-        /// <summary>The payroll group node, parent of the payroll export nodes.</summary>
+        /// <summary>The payroll group node, top-level item 1.</summary>
         private TreeViewItem stviPayrollGroup;
 
         private void CreatePayrollTreeView()
@@ -52,14 +52,14 @@ namespace Ingress.Attendance
             stviPayrollGroup.IsExpanded = true;
         }
 
-        /// <summary>Adds the node of one payroll export under the payroll group.</summary>
+        /// <summary>Adds the node of one payroll export at the top level, after the template and payroll
+        /// groups, where CallTreeView's index (the payroll windows' Configure) selects it.</summary>
         private void SetPayrollTemplateSubTreeView(string sPayroll)
         {
             TreeViewItem stviPayroll = clsFuncs.CreateTreeViewItem(clsFuncs.PopulateMultilangual(sPayroll), string.Empty, false, false);
             stviPayroll.Tag = new object[] { 0, sPayroll, "", sPayroll, 0 };
             stviPayroll.ContextMenu = cmnuPayrollGroup;
-            stviPayrollGroup.Items.Add(stviPayroll);
-            ((object[])stviPayrollGroup.Tag)[4] = stviPayrollGroup.Items.Count;
+            TemplateTreeView.Items.Add(stviPayroll);
         }
 
         private void OnContextMenuItemClick(object sender, RoutedEventArgs e)
