@@ -25,8 +25,7 @@ namespace Ingress.Device {
 
         /// <summary>
         /// Returns true only when the device was inserted or updated locally. Any exception is
-        /// swallowed and returns false, so the wait cursor and disabled controls stay as they are
-        /// on that path.
+        /// shown in a message box, the wait cursor and controls are restored, and false is returned.
         /// </summary>
         async Task<bool> AddDevice_Ex() {
             bool isInserted = false;
@@ -62,9 +61,9 @@ namespace Ingress.Device {
                     bool isRegistered = false;
                     // Waiting for the device to show up in ADMS
                     while (accDevice == null && (retryCount++) < 10) {
-                        // Thread.Sleep blocks the UI thread for the full 5 s on every retry, up to
+                        // Waits 5 s without blocking the UI thread on every retry, up to
                         // 10 tries, which is about 50 s before giving up.
-                        System.Threading.Thread.Sleep(5000);  // Wait for 5 sec
+                        await Task.Delay(5000);  // Wait for 5 sec
                         accDevice = await ADMSapi.GetAccDeviceBySN(serialNo);
                     }
                     
@@ -124,18 +123,20 @@ namespace Ingress.Device {
                                     deviceInfo = dv;
                             }
 
-                            // If the device is not in the info list, the method returns false
-                            // without restoring the controls, unlike the No answer above.
+                            // If the device is not in the info list, the method restores the
+                            // controls and returns false, like the No answer above.
                             if (!System.String.IsNullOrEmpty(deviceInfo.id)) {
                                 if (!Function.UpdateAwdmsDeviceIntoIngress(deviceId,
                                                            deviceInfo,
                                                            nodeId)) {
+                                    this.EnableControl(true);
                                     Cursor = Cursors.Arrow;
                                     return false;
                                 }
                                                            
                             }
                             else {
+                                this.EnableControl(true);
                                 Cursor = Cursors.Arrow;
                                 return false;
                             }
@@ -356,7 +357,10 @@ namespace Ingress.Device {
                 Cursor = Cursors.Arrow;
 
             }
-            catch {
+            catch (Exception ex) {
+                this.EnableControl(true);
+                Cursor = Cursors.Arrow;
+                ShowCurrentStatus(ex.Message, true);
                 return false;
             }
             return (isInserted || isUpdated);
