@@ -109,7 +109,7 @@ namespace Ingress.Device
                         id = newDep.id,
                         parentId = sParentId,
                         name = newDep.name,
-                        code = sIDDeviceAwdmsAtt
+                        code = string.IsNullOrEmpty(sIDDeviceAwdmsAtt) ? sIDDeviceAwdms : sIDDeviceAwdmsAtt
                     };
                     await ADMSapi.AttAreaPersonUpdate(updatecomp);
                 }
@@ -133,9 +133,9 @@ namespace Ingress.Device
                     while (true)
                     {
                         // This polls up to 10 times, 5 seconds apart, about 50 seconds in all,
-                        // blocking the calling thread each time. The loop ends early once the
+                        // waiting asynchronously each time. The loop ends early once the
                         // server returns the device with an id.
-                        Thread.Sleep(5000);
+                        await Task.Delay(5000);
                         j++;
                         AttDevice = await ADMSapi.GetAttDeviceBySn(sSerial);
                         if ((AttDevice != null && AttDevice.id != null) || j >= 10)
@@ -336,8 +336,11 @@ namespace Ingress.Device
                 bRet = (IsRegisterAWDMS || IsRegisterAWDMSatt);
                 return bRet;
             }
-            catch
+            catch (Exception ex)
             {
+                EnableControl(true);
+                Cursor = Cursors.Arrow;
+                ShowCurrentStatus(ex.Message, true);
                 return false;
             }
         }
@@ -419,7 +422,10 @@ namespace Ingress.Device
                     dtData = (args.Result as System.Data.DataTable);
                 }
                 catch { }
+                dXPageView.IsEnabled = true;
+                Mouse.OverrideCursor = Cursors.Arrow;
             };
+            loWork.RunWorkerAsync();
         }
     }
 }
