@@ -391,9 +391,9 @@ namespace Ingress.Device
                     return myMsg;
                 }
 
-                // Modes are compared by display text here but by enum value elsewhere; a mode
-                // whose text matches none of these branches gets no address or port check at all.
-                if (cboCommunicationMode.EditValue.ToString() == "TCP/IP")
+                // TCP/IP and USB are compared by enum value, Quick Connect by display text; a mode
+                // that matches none of these branches gets no address or port check at all.
+                if (clsCommon.ToInt(cboCommunicationMode.EditValue) == (int)clsEnumCommunicationMode.TCPIP)
                 {
                     if (IPAddress == "")
                         myMsg = myMsg + lblIPAddress.Text.ToString() + " " + OVq1InwUG7t + Environment.NewLine;
@@ -407,7 +407,7 @@ namespace Ingress.Device
                         myMsg = myMsg + clsFuncs.PopulateMultilangual("IP Address already used") + " " + clsFuncs.PopulateMultilangual("by device") + ": " + dn_for_ip + ".";
                     }
                 }
-                else if (cboCommunicationMode.EditValue.ToString() == "USB")
+                else if (clsCommon.ToInt(cboCommunicationMode.EditValue) == (int)clsEnumCommunicationMode.USB)
                 {
                     if (clsCommon.ToInt(cboDeviceType.EditValue)
                         == (int)clsEnumDeviceType.TA
