@@ -671,9 +671,9 @@ namespace Ingress.Device
             // finishes.
             ShowWaitCursor();
 
-            // Only the server-command route and a successful SDK connection set this true. Every
-            // other path leaves it false, including early returns, offline or login failures, the
-            // ADMSapi route and exceptions, and finally then paints the bar red. It does not
+            // Only the server-command route, a connected device on the ADMSapi route and a
+            // successful SDK connection set this true. Every other path leaves it false, including
+            // early returns, offline or login failures and exceptions, and finally then paints the bar red. It does not
             // reflect whether each individual operation succeeded.
             bool IsStandaloneDeviceDisable = false;
             StringBuilder sbResult = new StringBuilder();
@@ -1031,6 +1031,7 @@ namespace Ingress.Device
 
                                         incrementPercentage += (int)incrementFinalPercentage / operationCount;
                                     }
+                                    IsStandaloneDeviceDisable = true;
                                 }
                                 else
                                 {
@@ -1852,6 +1853,7 @@ namespace Ingress.Device
             {
                 chk.IsEnabled = bEnabled;
             }
+            if (bEnabled) DisableFunctionByUserRole();
 
             // All Device TreeView
             TreeViewItem masterItem = DeviceTreeView.Items[0] as TreeViewItem;
