@@ -32,8 +32,8 @@ namespace Ingress.Device
 
             fncSetLanguageTalk();
 
-            // sToken keeps the token as it was when the window opened. The test at 574 reads this
-            // copy, not MainWindow.gWdmsToken.
+            // sToken keeps the token as it was when the window opened. The test at 574 reads
+            // MainWindow.gWdmsToken, not this copy.
             sToken = MainWindow.gWdmsToken;
             wdmsUrl = MainWindow.gWdmsDomainUrl;
 
@@ -327,11 +327,11 @@ namespace Ingress.Device
                                     {
                                         // parentId is always the first area's id, so it stays
                                         // empty if the server returned no areas. When several
-                                        // areas share the row's AreaName, the last one wins.
+                                        // areas share the row's model name, the last one wins.
                                         foreach(AdmsAreaPerson area in admsAreaPersonList)
                                         {
                                             parentId = admsAreaPersonList[0].id;
-                                            if(area.name == dr["AreaName"].ToString())
+                                            if(area.name == dr["deviceModel"].ToString())
                                             {
                                                 areaData = area;
                                                 bUpdateAttDevice = true;
@@ -346,7 +346,7 @@ namespace Ingress.Device
                                             AdmsAreaPersonUpdate areaP = new AdmsAreaPersonUpdate();
                                             areaP.id = areaData.id;
                                             areaP.code = code.ToString();
-                                            areaP.name = dr["devModel"].ToString();
+                                            areaP.name = dr["deviceModel"].ToString();
                                             areaP.parentId = parentId;
                                             bool updated = await ADMSapi.AttAreaPersonUpdate(areaP);
                                             if (updated)
@@ -359,11 +359,11 @@ namespace Ingress.Device
                                         {
                                             // A new area is created, but this call does not return
                                             // its id. The list is fetched again and the id is
-                                            // looked up by AreaName. If no name matches, areaId
+                                            // looked up by model name. If no name matches, areaId
                                             // stays empty.
                                             AdmsAreaPersonCreate areaP = new AdmsAreaPersonCreate();
                                             areaP.code = code.ToString();
-                                            areaP.name = dr["devModel"].ToString();
+                                            areaP.name = dr["deviceModel"].ToString();
                                             areaP.parentId = parentId;
                                             bool created = await ADMSapi.AttAreaPersonCreate(areaP);
                                             if (created)
@@ -373,7 +373,7 @@ namespace Ingress.Device
                                                 
                                                 for(int i = 0; i < areaList.Count; i++)
                                                 {
-                                                    if(areaList[i].name == dr["AreaName"].ToString())
+                                                    if(areaList[i].name == dr["deviceModel"].ToString())
                                                     {
                                                         areaId = areaList[i].id;
                                                     }
@@ -393,9 +393,9 @@ namespace Ingress.Device
                                             // Function.FilterTimeZone.
                                             AdmsAttDeviceQuickCreate acpq = new AdmsAttDeviceQuickCreate();
                                             acpq.id = dr["devId"].ToString();
-                                            acpq.devSn = dr["devSn"].ToString();
-                                            acpq.devName = dr["devName"].ToString();
-                                            acpq.ipAddress = dr["ipAddress"].ToString();
+                                            acpq.devSn = dr["serialNo"].ToString();
+                                            acpq.devName = dr["deviceName"].ToString();
+                                            acpq.ipAddress = dr["manufacturer"].ToString();
                                             acpq.isRegDevice = true;
                                             acpq.areaId = areaId;
                                             acpq.timeZone = Function.FilterTimeZone(SystemSettings.CompanyTimeZone);
@@ -586,7 +586,7 @@ namespace Ingress.Device
                         }
                     }
 
-                    if (!sToken.Equals(string.Empty))
+                    if (!MainWindow.gWdmsToken.Equals(string.Empty))
                     {
                         dtblWdmsDevice = await AppLib.Data.api.WDMSapi.GetAllDevice();
                         if (dtblWdmsDevice != null && dtblWdmsDevice.Rows.Count > 0)
