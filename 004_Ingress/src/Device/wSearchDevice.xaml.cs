@@ -187,7 +187,7 @@ namespace Ingress.Device
                     if (!grdDevice.IsGroupRowHandle(rowHandle))
                     {
                         if (Convert.ToBoolean(grdDevice.GetCellValue(rowHandle, "chkSelect"))) selectcount++;
-                        if ((grdDevice.GetCellValue(rowHandle, "Is Added")).ToString() == SearchDeviceStatus) selectcount++;
+                        if ((grdDevice.GetCellValue(rowHandle, "Is Added")).ToString() == SearchDeviceDStatus) rowcount--;
                         rowcount++;
                     }
                 }
@@ -580,6 +580,7 @@ namespace Ingress.Device
             {
                 this.Cursor = Cursors.Arrow;
                 clsFuncs.WriteErrorLog(GetType().FullName, "ScanWholeNetworkDevice_Controller()", "Search Device > ScanWholeNetworkDevice_Controller", ex.Message);
+                IsScanningDevice = false;
             }
         }
 
@@ -689,6 +690,8 @@ namespace Ingress.Device
             {
                 this.Cursor = Cursors.Arrow;
                 clsFuncs.WriteErrorLog(GetType().FullName, "ScanWholeNetworkDevice_Controller()", "Search Device > ScanWholeNetworkDevice_AWDMS", ex.Message);
+                IsScanningDevice = false;
+                marqueeProgressBarEdit1.Visibility = Visibility.Hidden;
             }
         }
 
@@ -731,15 +734,16 @@ namespace Ingress.Device
                         {
                             DeviceInfo device = new DeviceInfo();
 
-                            // These field names, such as "IP Address" and "Device Name", are the
-                            // column names of the DataTable built in ReloadScanDeviceGridResult.
-                            // That table is the grid source after the first add.
+                            // Field names such as "IP Address" and "Device Name" are the column
+                            // names of the DataTable built in ReloadScanDeviceGridResult, which is
+                            // the grid source after the first add. Before that, the scan list
+                            // names are used.
                             device.SerialNo = grdDevice.GetCellValue(rowHandle, "SN") as string;
                             device.Gateway = grdDevice.GetCellValue(rowHandle, "Gateway") as string;
                             device.Subnet = grdDevice.GetCellValue(rowHandle, "Subnet") as string;
-                            device.IPAddress = grdDevice.GetCellValue(rowHandle, "IP Address") as string;
+                            device.IPAddress = grdDevice.GetCellValue(rowHandle, grdDevice.ItemsSource is DataTable ? "IP Address" : "IpAddress") as string;
                             device.Port = clsCommon.ToInt(grdDevice.GetCellValue(rowHandle, "Port") as string);
-                            device.DeviceName = grdDevice.GetCellValue(rowHandle, "Device Name") as string;
+                            device.DeviceName = grdDevice.GetCellValue(rowHandle, grdDevice.ItemsSource is DataTable ? "Device Name" : "DeviceName") as string;
                             device.MacAddress = grdDevice.GetCellValue(rowHandle, "MAC") as string;
                             device.Model = grdDevice.GetCellValue(rowHandle, "Type") as string;
                             device.CommunicationMode = clsCommon.ToInt(grdDevice.GetCellValue(rowHandle, "CommMode"));
@@ -950,9 +954,9 @@ namespace Ingress.Device
                             chk = false;
                         }
 
-                        // The values follow the column order above. The status code goes under "Is
-                        // Added" and the translated text goes under "Is Error Free".
-                        object[] o = { chk, scandeviceinfo.DeviceName, scandeviceinfo.IpAddress, "4370", scandeviceinfo.Subnet, scandeviceinfo.Gateway, scandeviceinfo.SN, scandeviceinfo.Type, status, scandeviceinfo.MAC, dstatus };
+                        // The values follow the column order above. The translated text goes under
+                        // "Is Added" and the status code goes under "Is Error Free".
+                        object[] o = { chk, scandeviceinfo.DeviceName, scandeviceinfo.IpAddress, "4370", scandeviceinfo.Subnet, scandeviceinfo.Gateway, scandeviceinfo.SN, scandeviceinfo.Type, dstatus, scandeviceinfo.MAC, status };
                         dt.Rows.Add(o);
                     }
                 }
@@ -970,7 +974,7 @@ namespace Ingress.Device
                             chk = false;
                         }
 
-                        object[] o = { chk, row["Device Name"].ToString(), row["IP Address"].ToString(), "4370", row["Subnet"].ToString(), row["Gateway"].ToString(), row["SN"].ToString(), row["Type"].ToString(), status, row["MAC"].ToString(), dstatus };
+                        object[] o = { chk, row["Device Name"].ToString(), row["IP Address"].ToString(), "4370", row["Subnet"].ToString(), row["Gateway"].ToString(), row["SN"].ToString(), row["Type"].ToString(), dstatus, row["MAC"].ToString(), status };
                         dt.Rows.Add(o);
                     }
                 }
