@@ -879,9 +879,8 @@ namespace Ingress.Device
                 TimeSpan diffMinutes = clsCommon.ToDateTime(drSMS["EndDate"].ToString()).AddDays(1).Subtract(startTime);
                 int msgID = clsCommon.ToInt(drSMS["ID"]);
 
-                // Users are linked to the message only if SetSMS succeeds. Otherwise the method
-                // returns without logging anything, and the caller still reports the upload as
-                // complete.
+                // Users are linked to the message only if SetSMS succeeds. Otherwise an exception
+                // is passed on; the caller logs it and reports the upload as failed.
                 if (sdk.SetSMS(iMachineNo, msgID, 254, (int)diffMinutes.TotalMinutes, startTime.ToString("yyyy-MM-dd HH:mm:ss"), drSMS["Msg"].ToString()))
                 {
                     // TFT machines take the user ID as a string through SSR_SetUserSMS, while
@@ -907,12 +906,17 @@ namespace Ingress.Device
                     }
 
                 }
+                else
+                {
+                    throw new InvalidOperationException("SetSMS returned false for message " + msgID + ".");
+                }
 
 
             }
-            catch (Exception ex)
+            catch
             {
-                strBuilder.AppendLine(clsCommon.GetCurrentDateTime_ReportFormat() + " : " + ex.Message);
+                sdk.Disconnect();
+                throw;
             }
 
         }
