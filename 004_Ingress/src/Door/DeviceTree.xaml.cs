@@ -185,7 +185,7 @@ namespace Ingress.Door
                         // Show "This device needs to enable Slave/Externel Controller on Edit dialog" message and quit
                         MainWindow.ShowMessageBox(Window.GetWindow(this), AppLib.lib.clsFuncs.PopulateMultilangual("7-4003.Err.Require_Ext_Controller"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK, MessageBoxOptions.None, DevExpress.Xpf.Core.FloatingMode.Adorner);
                     }
-                    else if (((object[])lastTreeNodeChecked.Tag)[4].ToString() == "True" && total > 0)
+                    else if (((object[])lastTreeNodeChecked.Tag)[2].ToString() == "True" && total > 0)
                     {
                         MainWindow.ShowMessageBox(Window.GetWindow(this), AppLib.lib.clsFuncs.PopulateMultilangual("7-4003.Err.Already_add_Enrollment_ctrl"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK, MessageBoxOptions.None, DevExpress.Xpf.Core.FloatingMode.Adorner);
                     }
