@@ -314,10 +314,9 @@ namespace Ingress.Door
 
                 // The dragged item is always the current selection, not sender.
                 sSelectedNodeType = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
-                // No drag starts when the selected node is a door group, door or camera.
-                if (sSelectedNodeType == clsConst.Rtree_DoorGroup ||
-                    sSelectedNodeType == clsConst.Rtree_Door ||
-                    sSelectedNodeType == clsConst.Rtree_CCTV)
+                // A drag starts only when the selected node is a door group or door.
+                if (sSelectedNodeType != clsConst.Rtree_DoorGroup &&
+                    sSelectedNodeType != clsConst.Rtree_Door)
                 {
                     return;
                 }
@@ -414,6 +413,7 @@ namespace Ingress.Door
                                         // Captured before the node is detached, since the role
                                         // update and the audit need the old parent's id and name.
                                         TreeViewItem oldParent = droppedItemTobeMove.Parent as TreeViewItem;
+                                        bool bParentSaved = false;
 
                                         if (((object[])droppedItemTobeMove.Tag)[3].ToString() == clsConst.Rtree_DoorGroup)
                                         {
@@ -426,6 +426,7 @@ namespace Ingress.Door
                                             if (clsFuncs.UpdateDoorGroupParentByID(((object[])droppedItemTobeMove.Tag)[0].ToString(), SwitchTo))
                                             {
                                                 ((object[])droppedItemTobeMove.Tag)[2] = ((object[])mainItem.Tag)[0].ToString();
+                                                bParentSaved = true;
 
 
                                                 // Only door-group moves update roles; the door
@@ -443,6 +444,7 @@ namespace Ingress.Door
                                             if (clsFuncs.UpdateDoorDoorGroupByID(((object[])droppedItemTobeMove.Tag)[0].ToString(), ((object[])mainItem.Tag)[0].ToString()))
                                             {
                                                 ((object[])droppedItemTobeMove.Tag)[2] = ((object[])mainItem.Tag)[0].ToString();
+                                                bParentSaved = true;
 
                                                 clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Door.ToString(), clsConst.Licence_Action_Update, ((object[])droppedItemTobeMove.Tag)[0].ToString(), ((object[])droppedItemTobeMove.Tag)[1].ToString(), "Parent Door Group", ((object[])oldParent.Tag)[1].ToString(), ((object[])mainItem.Tag)[1].ToString(), "Parent Door Group update");
 
@@ -450,6 +452,8 @@ namespace Ingress.Door
                                         }
 
 
+                                        if (!bParentSaved)
+                                            return;
                                         // Detached from the old parent first because a
                                         // TreeViewItem can have only one logical parent; adding it
                                         // to mainItem while still attached throws
