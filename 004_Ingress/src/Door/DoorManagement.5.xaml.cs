@@ -137,9 +137,8 @@ namespace Ingress.Door
                                 if (dtDoor.Rows.Count > 0)
                                 {
                                     // Column 0 holds the full access device; "0" means none is
-                                    // set. Any other value is cleared whenever any device is
-                                    // removed, not only when the match is on this device.
-                                    if (dtDoor.Rows[0][0].ToString() != "0")
+                                    // set. It is cleared only when it equals the removed id.
+                                    if (dtDoor.Rows[0][0].ToString() != "0" && clsCommon.ToInt(dtDoor.Rows[0][0].ToString()) == iControlId)
                                     {
                                         if (clsFuncs.RemoveFullAccessDeviceFromDoor(strDoorId))
                                         {
