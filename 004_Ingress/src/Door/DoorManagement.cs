@@ -271,7 +271,7 @@ namespace Ingress.Door
                     }
                     else
                     {
-                        bool isDone = false;
+                        bool isDone = true;
 
                         // Asks once per door that is in an access group. Answering No to any door
                         // returns false and cancels the whole delete.
@@ -291,11 +291,10 @@ namespace Ingress.Door
                             }
                             else
                             {
-                                isDone = false;
+                                isDone = true;
                             }
                         }
-                        // Only the last door's outcome is kept in isDone, because each door
-                        // overwrites it.
+                        // isDone stays true unless a door is declined, which returns false above.
                         return isDone;
                     }
                 }
