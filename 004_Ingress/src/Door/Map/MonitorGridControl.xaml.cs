@@ -213,7 +213,6 @@ namespace Ingress.Door.Map
                 wCamera_Playback NewCameraPlayBackWin = new wCamera_Playback(eventTime, obj);
                 OpenCameraPlayBackWindows.Add(NewCameraPlayBackWin);
                 NewCameraPlayBackWin.Show();
-                System.Windows.Threading.Dispatcher.Run();
             }
             catch (Exception ex)
             {
@@ -306,7 +305,8 @@ namespace Ingress.Door.Map
                         {
                             try
                             {
-                                var results = dtLog.Select(sCheckedFilter);
+                                DataRow[] results;
+                                lock (syncObject) { results = dtLog.Select(sCheckedFilter); }
                                 // With no matches the grid is cleared, because CopyToDataTable
                                 // throws on an empty row set.
                                 if (results.Length != 0)
@@ -334,7 +334,8 @@ namespace Ingress.Door.Map
                             // A row must match the event filter and then the door filter. This
                             // branch has no inner catch, so a bad expression reaches the outer
                             // catch and empties the grid.
-                            var resultsFilterEvent = dtLog.Select(sCheckedFilter);
+                            DataRow[] resultsFilterEvent;
+                            lock (syncObject) { resultsFilterEvent = dtLog.Select(sCheckedFilter); }
                             if (resultsFilterEvent.Length != 0)
                             {
                                 using (DataTable dtFilterEvent = resultsFilterEvent.CopyToDataTable())
@@ -365,7 +366,8 @@ namespace Ingress.Door.Map
                         {
                             try
                             {
-                                var resultsFilterEventTemp = dtLog.Select(sGetSelectedDoor);
+                                DataRow[] resultsFilterEventTemp;
+                                lock (syncObject) { resultsFilterEventTemp = dtLog.Select(sGetSelectedDoor); }
                                 if (resultsFilterEventTemp.Length != 0)
                                 {
                                     dtLogTemp = resultsFilterEventTemp.CopyToDataTable();
@@ -401,7 +403,7 @@ namespace Ingress.Door.Map
                 {
                     // Only rows go; columns and the stored filter state stay.
                     dtLog.Rows.Clear();
-                    grdMonitor.ItemsSource = dtLog;
+                    grdMonitor.ItemsSource = dtLog.Copy().DefaultView;
                 }
             }
             catch
