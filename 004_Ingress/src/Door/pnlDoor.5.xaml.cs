@@ -108,7 +108,7 @@ namespace Ingress.Door
             }
             else if (blnAdmsDoor)
             {
-                if (cboVerifyMode.SelectedIndex > 22)
+                if (cboVerifyModeAdms.SelectedIndex > 22)
                 {
                     switch (cboVerifyModeAdms.SelectedIndex)
                     {
