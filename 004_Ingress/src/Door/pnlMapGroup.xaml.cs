@@ -289,7 +289,7 @@ namespace Ingress.Door
                 // Three columns per row, which matches the wrap at col == 3 in PreLoadMiniMap.
                 int countColumn = 3;                                // three minimap each row
 
-                int countRow = countMiniMap / countColumn;                    // how many row
+                int countRow = (countMiniMap + countColumn - 1) / countColumn;    // how many row
 
                 for (int i = 1; i <= countRow; i++)
                 {
@@ -627,7 +627,7 @@ namespace Ingress.Door
                         cbo.SelectedIndex = selectedIndex;
                         groupboxList[searchIndex].Header = listObj[selectedIndex].sName;
                         LoadVisualMap(searchIndex, listObj[selectedIndex].sID);
-                        ShowHideControlAfterShowImage(searchIndex, false);
+                        ShowHideControlAfterShowImage(searchIndex, selectedIndex == 0);
                     }
                     cbo.PopupClosed += combobox_PopupClosed;
                     cbo.SelectedIndexChanged += visualmap_SelectedIndexChanged;
@@ -1115,8 +1115,8 @@ namespace Ingress.Door
 
             // GetMiniMapIDByVisualMapName returns visualmapList.Count when no combo shows this map
             // and -1 on error, so this range check is what keeps a blink thread off a mini map
-            // that does not exist. Only indexes 0 to 3 ever blink.
-            if (miniMapID >= 0 && miniMapID < 4)
+            // that does not exist. Any existing mini map index can blink.
+            if (miniMapID >= 0 && miniMapID < visualmapList.Count)
             {
                 Grid grdDoor = GetDoorByDoorID(miniMapID, iddoor as string);
 
