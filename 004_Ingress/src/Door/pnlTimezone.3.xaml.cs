@@ -24,7 +24,7 @@ namespace Ingress.Door
             // taken from it. An empty string skips this assignment and leaves TZAccString at
             // whatever value it already had.
             if ((schString.Length > 0) && (schString.Length <= 56))
-                TZAccString = schString.Substring(0, 56);
+                TZAccString = schString + Constant.stringDefaultTZ.Substring(schString.Length);
 
             // Longer schedules are read as three 56-character blocks: access (0-55), visitor
             // (56-111) and try again (112-167). Each block is 7 days of 8 characters, a
