@@ -71,6 +71,8 @@ namespace Ingress.Door
             _dtTimezone = AppLib.lib.clsFuncs.GetPermenantDoorOpenTimezoneDetails(MainWindow.KoEB5fXsgN.ToString());
             if (_dtTimezone.Rows.Count > 0)
             {
+                gbBasicInformation.IsEnabled = true;
+                gbDetails.IsEnabled = true;
                 txtName.Text = _dtTimezone.Rows[0][IngressSupport.ParseIMULanguageResource(769902)].ToString();
                 txtDesc.Text = _dtTimezone.Rows[0][IngressSupport.ParseIMULanguageResource(769914)].ToString();
                 DisplayTimezone(_dtTimezone.Rows[0][IngressSupport.ParseIMULanguageResource(769940)].ToString());
@@ -365,8 +367,8 @@ namespace Ingress.Door
         protected bool UpdateTimezone(string timezone)
         {
             // Writing, the audit entry, the sync log and the alert happen only when the packed
-            // string differs from the stored one. This method returns true even when the settings
-            // update reports failure, so that failure never reaches the caller.
+            // string differs from the stored one. This method returns false when the settings
+            // update reports failure, so that failure reaches the caller.
             if (_dtTimezone.Rows[0][IngressSupport.ParseIMULanguageResource(770850)].ToString() != timezone)
             {
                 String intUnitIndex = MainWindow.KoEB5fXsgN.ToString();
@@ -376,6 +378,10 @@ namespace Ingress.Door
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Unit.ToString(), IngressSupport.ParseIMULanguageResource(770902), intUnitIndex, oldname, IngressSupport.ParseIMULanguageResource(770940), _dtTimezone.Rows[0][IngressSupport.ParseIMULanguageResource(770960)].ToString(), timezone, IngressSupport.ParseIMULanguageResource(770980));
                     AppLib.lib.clsFuncs.WriteUpdateSyncLog(IngressSupport.ParseIMULanguageResource(771000), false, false);
                     MainWindow.ShowAlertControl();
+                }
+                else
+                {
+                    return false;
                 }
             }
             return true;
