@@ -74,7 +74,7 @@ namespace Ingress.Door
             {
                 return;
             }
-            string zoneTypeName = cboType.EditValue.ToString();
+            string zoneTypeName = Convert.ToString(cboType.EditValue);
 
             TreeViewItem tviZoneParent = GetZoneTreeViewParentByZoneType(clsFuncs.GetZoneTypeIDByZoneTypeName(zoneTypeName));
             // With no matching branch the zone could not be shown in the tree, so the dialog
