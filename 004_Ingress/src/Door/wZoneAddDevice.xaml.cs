@@ -84,7 +84,7 @@ namespace Ingress.Door
                     tv.Header = TreeViewHelpers.ControlInvoker.DPO1djIYVIu("chk", row["DeviceName"].ToString(), true, true, new RoutedEventHandler(chk_Click));
                     // Index 0 is the device ID used for matching and saving; index 1 is shown as
                     // the device name once it is added to the zone.
-                    tv.Tag = new object[] { row["DeviceID"].ToString(), row["ProductName"].ToString(), row["HardwareVersion"].ToString(), "-1", StringResources.StringResources.GetString2(851404) };
+                    tv.Tag = new object[] { row["DeviceID"].ToString(), row["DeviceName"].ToString(), row["HardwareVersion"].ToString(), "-1", StringResources.StringResources.GetString2(851404) };
                     tv.ItemContainerStyle = FindResource("ChkTVItemContainerStyleNormal") as Style;
 
                     treeroot.Items.Add(tv);
