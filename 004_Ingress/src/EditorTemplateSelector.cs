@@ -16,7 +16,7 @@ using System.ComponentModel;namespace Ingress.reports.popup
             {
                 // Returning null lets the grid fall back to its default editor, so an empty
                 // template name never reaches FindResource.
-                GridCellData templdata = (GridCellData)item; PropertyDescriptor pd = TypeDescriptor.GetProperties(((GridDataBase)templdata).Data)["test"]; if (pd == null) return null;string strval = TypeDescriptor.GetProperties(((GridDataBase)templdata).Data)["TemplateInfo"].GetValue(((GridDataBase)templdata).Data) as string;return string.IsNullOrEmpty(strval) ? null : (DataTemplate)((FrameworkElement)container).FindResource(strval);
+                GridCellData templdata = (GridCellData)item; PropertyDescriptor pd = TypeDescriptor.GetProperties(((GridDataBase)templdata).Data)["TemplateInfo"]; if (pd == null) return null;string strval = TypeDescriptor.GetProperties(((GridDataBase)templdata).Data)["TemplateInfo"].GetValue(((GridDataBase)templdata).Data) as string;return string.IsNullOrEmpty(strval) ? null : (DataTemplate)((FrameworkElement)container).FindResource(strval);
             }
             catch
             {
