@@ -225,11 +225,10 @@ namespace Ingress.Attendance
                         txtOvertimeExceed.Text = dtSettings.Rows[0]["OvertimeExceed"].ToString() == "0" ? string.Empty : SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal ? AppLib.lib.clsFuncs.ConvertHMToHH(dtSettings.Rows[0]["OvertimeExceedHH"].ToString()) : dtSettings.Rows[0]["OvertimeExceed"].ToString();
                         txtMinOT.Text = dtSettings.Rows[0]["MinOTAfterShift"].ToString() == "0" ? string.Empty : dtSettings.Rows[0]["MinOTAfterShift"].ToString();
                         string tempMaxOAfterShift = dtSettings.Rows[0]["MaxOAfterShift"].ToString();
-                        // The last character of MaxOAfterShift is always dropped before display,
-                        // whatever it is; a value shorter than one character makes Remove throw
-                        // and skips every field after this one. The trim happens before any
+                        // The last character of MaxOAfterShift is dropped before display,
+                        // whatever it is; an empty value is kept as it is. The trim happens before any
                         // hour-format conversion, so ConvertHMToHH sees the shortened text.
-                        tempMaxOAfterShift = tempMaxOAfterShift.Remove(tempMaxOAfterShift.Length - 1, 1);
+                        tempMaxOAfterShift = tempMaxOAfterShift.Length > 0 ? tempMaxOAfterShift.Remove(tempMaxOAfterShift.Length - 1, 1) : tempMaxOAfterShift;
                         if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal) tempMaxOAfterShift = AppLib.lib.clsFuncs.ConvertHMToHH(tempMaxOAfterShift);
                         txtMaxOT.Text = tempMaxOAfterShift == "0" ? string.Empty : tempMaxOAfterShift;
                         txtDiffOT_Start.Text = SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? AppLib.lib.clsFuncs.Convert2400ToAMPM(dtSettings.Rows[0]["DiffOTTime_Start12"].ToString()) : dtSettings.Rows[0]["DiffOTTime_Start"].ToString();
