@@ -132,7 +132,7 @@ namespace Ingress.User
                                     clsCommon.ToInt(datLoop["colFingerNo"]),
                                     datLoop["colTempData"].ToString(),
                                     1,
-                                    "colTempFormat");
+                                    datLoop["colTempFormat"].ToString());
                             }
                             else
                             {
@@ -140,7 +140,7 @@ namespace Ingress.User
                                     clsCommon.ToInt(datLoop["colFingerNo"]),
                                     datLoop["colTempData"].ToString(),
                                     1,
-                                    "colTempFormat");
+                                    datLoop["colTempFormat"].ToString());
                             }
                         }
                     }
@@ -157,7 +157,7 @@ namespace Ingress.User
                                     clsCommon.ToInt(datLoop["colFingerNo"]),
                                     datLoop["colTempData"].ToString(),
                                     1,
-                                    "colTempFormat");
+                                    datLoop["colTempFormat"].ToString());
                             }
                             else
                             {
@@ -165,7 +165,7 @@ namespace Ingress.User
                                     clsCommon.ToInt(datLoop["colFingerNo"]),
                                     datLoop["colTempData"].ToString(),
                                     1,
-                                    "colTempFormat");
+                                    datLoop["colTempFormat"].ToString());
                             }
                         }
                     }
