@@ -277,7 +277,7 @@ namespace Ingress.Functions
                     a = "";
             }
 
-            var intList = a.Split(',').Select(n => Convert.ToInt32(n)).ToList();
+            var intList = a.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(n => Convert.ToInt32(n)).ToList();
             return intList;
         }
 
