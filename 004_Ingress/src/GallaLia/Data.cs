@@ -448,7 +448,7 @@ namespace GallaLia
 
             // A checked device is forced visible, and its department path is expanded and made
             // visible, so selected devices are never hidden under a collapsed group.
-            if (cbItem.IsChecked == true)
+            if (cbItem != null && cbItem.IsChecked == true)
             {
                 tvItem.Visibility = Visibility.Visible;
                 SetParentGroupFoundStatus(tvItem, treeView1, true);
