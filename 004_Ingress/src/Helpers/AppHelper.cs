@@ -537,9 +537,9 @@ namespace Ingress.Helpers
         }
 
         /// <summary>
-        /// For MsSql, this takes the text after the first '=' and trims trailing semicolons, which
-        /// only works when the connection string holds a single key. Any other database type
-        /// returns an empty string.
+        /// For MsSql, this reads the Database or Initial Catalog key, and falls back to the text
+        /// after the first '=' with trailing semicolons trimmed when neither key is present. Any
+        /// other database type returns an empty string.
         /// </summary>
         public static string GetDatabaseName()
         {
@@ -555,6 +555,12 @@ namespace Ingress.Helpers
                     case DatabaseType.MSSQLServer:
                         string[] strMssqlParts = SystemSettings.ConnectionString.Split('=');
                         strName = strMssqlParts[1].TrimEnd(';');
+                        foreach (string part in SystemSettings.ConnectionString.Split(';'))
+                        {
+                            string[] kv = part.Split(new[] { '=' }, 2);
+                            if (kv.Length == 2 && (kv[0].Trim().Equals("Initial Catalog", StringComparison.OrdinalIgnoreCase) || kv[0].Trim().Equals("Database", StringComparison.OrdinalIgnoreCase)))
+                                strName = kv[1].Trim();
+                        }
                         break;
                 }
                 return strName;
