@@ -394,15 +394,20 @@ namespace Ingress.Helpers
         {
             try
             {
-                // A longer string always ranks higher, whatever its characters, so "10" is greater
-                // than "9". Only strings of equal length are compared by content. A null argument
-                // goes to the catch and gives -1.
-                if (standardValue.Length > currentValue.Length)
-                    return 1;
-                else if (standardValue.Length == currentValue.Length)
-                    return System.Collections.Comparer.Default.Compare(standardValue, currentValue);
-                else
-                    return -1;
+                // Each dot-separated part is compared in turn. A longer part always ranks higher,
+                // whatever its characters, so "10" is greater than "9". Only parts of equal length
+                // are compared by content. A null argument goes to the catch and gives -1.
+                string[] standardParts = standardValue.Split('.');
+                string[] currentParts = currentValue.Split('.');
+                for (int i = 0; i < Math.Min(standardParts.Length, currentParts.Length); i++)
+                {
+                    if (standardParts[i].Length != currentParts[i].Length)
+                        return standardParts[i].Length > currentParts[i].Length ? 1 : -1;
+                    int partResult = System.Collections.Comparer.Default.Compare(standardParts[i], currentParts[i]);
+                    if (partResult != 0)
+                        return partResult;
+                }
+                return standardParts.Length.CompareTo(currentParts.Length);
             }
             catch
             {
