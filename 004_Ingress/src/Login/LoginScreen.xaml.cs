@@ -100,8 +100,15 @@ namespace Ingress.Login
                 // user fields are filled in that case, so UserID stays 0.
                 if (IsExit)
                 {
-                    this.DialogResult = true;
-                    this.Close();
+                    if (IsLoaded)
+                    {
+                        this.DialogResult = true;
+                        this.Close();
+                    }
+                    else
+                    {
+                        Loaded += (s, e) => { this.DialogResult = true; this.Close(); };
+                    }
                 }
 
                 lblStatus.Text = Label_NoConnection + " : " + strServerAddress;
