@@ -669,7 +669,7 @@ Please check your network connection then start the application again", SystemSe
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorDebugLog(string.Format("GetHLSConfig failed: " + ex));
+                clsFuncs.WriteErrorDebugLog("GetHLSConfig failed: " + ex);
             }
 
             // INIT GLOBAL SETTING
