@@ -311,14 +311,17 @@ namespace Ingress
 
         public static Mode GetCameraModeByFQID(FQID fqid)
         {
-            // Not locked, unlike add and remove, so it can run while another thread changes the
+            // Locked, like add and remove, so it cannot run while another thread changes the
             // list. FQIDs are compared with ==, and with no match ClientSetup is returned as the
             // fallback mode.
-            foreach (objMilestoneCamera obj in _objMilestoneCameras)
+            lock (_objMilestoneCameras)
             {
-                if (obj.FQID == fqid)
+                foreach (objMilestoneCamera obj in _objMilestoneCameras)
                 {
-                    return obj.Mode;
+                    if (obj.FQID == fqid)
+                    {
+                        return obj.Mode;
+                    }
                 }
             }
             return VideoOS.Platform.Mode.ClientSetup;
