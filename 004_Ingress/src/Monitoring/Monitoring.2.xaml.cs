@@ -131,7 +131,7 @@ namespace Ingress.Monitoring
                                 // Standalone readers are kept apart from controller doors by the
                                 // "Standalone" flag, so a reader and a door that share an ID do
                                 // not share a cached state.
-                                MonitoringDoorInOutState inOutState = listDoorInOutState.Find(x => x.ControllerFlag == "Standalone" && x.DoorID == row["Reader. ID"].ToString());
+                                MonitoringDoorInOutState inOutState = listDoorInOutState.Find(x => x.ControllerFlag == "Standalone" && x.DoorID == row["Reader. ID"].ToString() && x.VerifyMode == row["VerifyMode"].ToString() && x.SerialNo == row["SN"].ToString() && x.Bit5 == row["Time"].ToString());
                                 string doorStatus = string.Empty;
                                 if (inOutState != null)
                                 {
@@ -147,7 +147,7 @@ namespace Ingress.Monitoring
                                        {
                                            ControllerFlag = "Standalone",
                                            DoorID = row["Reader. ID"].ToString(),
-                                           Bit5 = "",
+                                           Bit5 = row["Time"].ToString(),
                                            InOut = doorStatus,
                                            SerialNo = row["SN"].ToString(),
                                            VerifyMode = row["VerifyMode"].ToString()
@@ -316,6 +316,8 @@ namespace Ingress.Monitoring
                     this.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
                         (ThreadStart)delegate
                         {
+                          try
+                          {
                             System.Windows.Media.Brush backgroundRow, foregroundRow;
                             VerifyMode? verifyMode = null;
                             RealTime_GetSingleDoorEventColor(log.Flag, log.Type.ToString(), log.VerifyCode.ToString(), out backgroundRow, out foregroundRow);
@@ -366,6 +368,11 @@ namespace Ingress.Monitoring
                             // Only the first field of the first row array reaches the notice. The
                             // other fields are built but not shown.
                             MainWindow.ShowFlyMessageWithoutOK("شماره " + rowDataList[0][0], "Detail.Door", backgroundRow, foregroundRow);
+                          }
+                          catch (Exception ex)
+                          {
+                              clsFuncs.WriteErrorLog("pnlMonitor.RealTimeRefreshGrid", "Refresh Grid For Event Log", "Monitoring.zip", ex.Message);
+                          }
                         });
                 }
                 catch (Exception ex)
