@@ -425,6 +425,7 @@ namespace Ingress.Monitoring
         {
             try
             {
+                lock (Lock_DoorMonitorThread)
                 if (!IsDoorThreadExist(idDoor))
                 {
                     // The thread is named with the door ID. IsDoorThreadExist and the stop-alarm
