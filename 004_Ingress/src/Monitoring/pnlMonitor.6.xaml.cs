@@ -224,7 +224,7 @@ namespace Ingress.Monitoring
                 else
                 {
                     if (chkHealthException.IsChecked == true)
-                        searchFilter = searchFilter + strException + " OR";
+                        searchFilter = searchFilter + strException + " OR ";
                     if (chkHealthMask.IsChecked == true)
                         searchFilter = searchFilter + strMask + " OR ";
                     if (chkHealthNormal.IsChecked == true)
@@ -234,7 +234,7 @@ namespace Ingress.Monitoring
                         chkHealthMask.IsChecked == false &&
                         chkHealthNormal.IsChecked == false))
                     {
-                        searchFilter = searchFilter.Remove(0, 4);
+                        searchFilter = searchFilter.Remove(0, 1);
                         searchFilter = searchFilter.Remove(searchFilter.Length - 4, 4);
                     }
                     else
@@ -258,9 +258,9 @@ namespace Ingress.Monitoring
             try
             {
                 // YUI19zoePNe is set from the door dialog's AllSelected result.
-                if (YUI19zoePNe)
+                if (YUI19zoePNe || string.IsNullOrWhiteSpace(txtHealthDoor.Text))
                 {
-                    return "ALL";
+                    return string.Empty;
                 }
 
                 string doorno = string.Empty;
@@ -268,8 +268,8 @@ namespace Ingress.Monitoring
                 string doorId = " OR id = ";
 
                 // Builds an OR chain over the chosen ids. For "1, 2, 3", the items are "1", " 2"
-                // and " 3". Every item after the first loses its first character, which is taken
-                // to be one separator space. This gives " OR id = 1 OR id = 2 OR id = 3", and
+                // and " 3". Every item is trimmed of surrounding spaces. This gives
+                // " OR id = 1 OR id = 2 OR id = 3", and
                 // removing the leading " OR" leaves " id = 1 OR id = 2 OR id = 3".
                 string[] doorIds = System.Text.RegularExpressions.Regex.Split(txtHealthDoor.Text.Trim(), ",");
 
@@ -278,9 +278,9 @@ namespace Ingress.Monitoring
                 foreach (string item in doorIds)
                 {
                     if (isInitial > 0)
-                        strIds = item.Remove(0, 1);
+                        strIds = item.Trim();
                     else
-                        strIds = item;
+                        strIds = item.Trim();
 
                     doorno = doorno + doorId + "" + strIds + "";
                     isInitial++;
