@@ -214,7 +214,7 @@ namespace Ingress.Monitoring
                         {
                             using (var table = rows.CopyToDataTable())
                             {
-                                var conditionRows = table.Select(filterCondition);
+                                var conditionRows = filterCondition == "As_Text" ? table.Select() : table.Select(filterCondition);
                                 if (conditionRows.Length > 0)
                                 {
                                     N7C19OLm9DU = conditionRows.CopyToDataTable();
@@ -234,7 +234,7 @@ namespace Ingress.Monitoring
                             grdMonitor.ItemsSource = null;
                         }
                     }
-                    else if (filterText == "As_Image" && filterCondition != "As_Text")
+                    else if (filterText == "" && filterCondition != "As_Text")
                     {
                         var conditionRows = data.Select(filterCondition);
                         if (conditionRows.Length > 0)
