@@ -135,7 +135,13 @@ namespace Ingress.Monitoring
                     }
                 }
             }
-            catch { this.Cursor = Cursors.Arrow; }
+            catch (Exception ex)
+            {
+                loadingscreen.Visibility = Visibility.Collapsed;
+                EnableControl(true);
+                this.Cursor = Cursors.Arrow;
+                MainWindow.ShowMessageBox(Window.GetWindow(this), ex.Message, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions.None, FloatingMode.Window);
+            }
         }
 
         private void timer_Tick1(object s, EventArgs e)
@@ -150,15 +156,14 @@ namespace Ingress.Monitoring
             if (!String.IsNullOrEmpty(cam.snapshoturl))
             {
                 string Url = cam.snapshoturl;
-                // Adds a changing query value so the address differs between requests; only the
-                // current second (0-59) is used, so addresses repeat every minute.
+                // Adds a changing query value so the address differs between requests.
                 if (cam.snapshoturl.Contains('?'))
                 {
-                    Url = cam.snapshoturl + "&q=" + DateTime.Now.Second.ToString();
+                    Url = cam.snapshoturl + "&q=" + DateTime.Now.Ticks.ToString();
                 }
                 else
                 {
-                    Url = cam.snapshoturl + "?q=" + DateTime.Now.Second.ToString();
+                    Url = cam.snapshoturl + "?q=" + DateTime.Now.Ticks.ToString();
                 }
                 BitmapImage BMP = new BitmapImage(new Uri(Url));
                 // Waits on the UI thread for the download to finish. DoEvents keeps the window
@@ -344,10 +349,11 @@ namespace Ingress.Monitoring
 
         private void worker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
+            firstCamera = null;
             try
             {
                 // A failed lookup is swallowed, so firstCamera stays null and the completed
-                // handler shows only the base title.
+                // handler shows only the base title and re-enables the controls.
                 if (_reinitializeConnection)
                 {
                     Milestone.Init();
@@ -395,6 +401,8 @@ namespace Ingress.Monitoring
             else
             {
                 this.Title = multilang;
+                loadingscreen.Visibility = Visibility.Collapsed;
+                EnableControl(true);
             }
             this.Cursor = Cursors.Arrow;
         }
