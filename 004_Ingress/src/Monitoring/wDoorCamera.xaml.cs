@@ -264,9 +264,18 @@ namespace Ingress.Monitoring
 
                 // The constructor stores the incoming camera value in camera.name, and it is
                 // matched here against the row id. A match pre-ticks this camera and makes it the
-                // current selection, so the initial choice is shown checked.
+                // current selection and fills the returned camera from the row, so the initial
+                // choice is shown checked.
                 if (drr["id"].ToString().Equals(this.camera.name))
                 {
+                    this.camera.id = drr["id"].ToString();
+                    this.camera.name = drr["name"].ToString();
+                    this.camera.cameratype = drr["cameratype"].ToString();
+                    this.camera.camid = drr["camid"].ToString();
+                    this.camera.videourl = drr["videourl"].ToString();
+                    this.camera.snapshoturl = drr["snapshoturl"].ToString();
+                    this.camera.cameralogin = drr["cameralogin"].ToString();
+                    this.camera.camerapassword = drr["camerapassword"].ToString();
                     this.selectedItem = node;
                     WPFUIUtility.SetCheckBoxIsChecked(node, true);
                 }
