@@ -43,7 +43,7 @@ namespace Ingress.Monitoring
         /// </summary>
         private void LoadRealTimeDevicesCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            System.Data.DataTable dtDeviceData = e.Result as System.Data.DataTable;
+            System.Data.DataTable dtDeviceData = (e.Error == null && !e.Cancelled) ? e.Result as System.Data.DataTable : null;
             // A null or non-DataTable result falls back to a synchronous query here, on the UI
             // thread. AutoConnectDevice always gets a table to work with.
             if (dtDeviceData == null)
