@@ -550,8 +550,8 @@ namespace Ingress.User
                 for (int t = 1; t <= 9; t++)
                 {
                     SQL = AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.MSSQLServer
-                                           ? "SELECT UserID FROM dbo.USERINFO_" + t.ToString() + " WHERE UserID > "
-                                           : "SELECT UserID FROM USERINFO_" + t.ToString() + " WHERE UserID > ";
+                                           ? "SELECT MAX(UserID) FROM dbo.USERINFO_" + t.ToString()
+                                           : "SELECT MAX(UserID) FROM USERINFO_" + t.ToString();
 
                     int tempMaxUserID = AppLib.lib.clsCommon.ToInt(AppLib.lib.clsCommon.SQLGetSingleRecord(SQL));
 
