@@ -323,11 +323,11 @@ namespace Ingress.User
                                     {
                                         // Access groups are set only when "~ISOnlyRFMachine"
                                         // parses to a number above zero. The user's
-                                        // userAuthorizeTimezoneId column is passed as the user ID
+                                        // emp_no is passed as the user ID
                                         // to SetUserGroup.
                                         if (clsCommon.ToInt(strAccessGroup) > 0)
                                         {
-                                            result = obj_zkem_Remove.SetUserGroup(objDevice.MachineNo, row["userAuthorizeTimezoneId"].ToString(), 1);
+                                            result = obj_zkem_Remove.SetUserGroup(objDevice.MachineNo, strEmployeeID, 1);
                                             ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual("MSG_ACCESS_GROUP_CONFIGURED_EMP_NO").Replace("<1>", strEmployeeID), false, strError);
                                         }
                                     }
@@ -372,7 +372,7 @@ namespace Ingress.User
                                     {
                                         if (clsCommon.ToInt(strAccessGroup) > 0)
                                         {
-                                            result = obj_zkem_Remove.SetUserGroup(objDevice.MachineNo, row["userAuthorizeTimezoneId"].ToString(), 1);
+                                            result = obj_zkem_Remove.SetUserGroup(objDevice.MachineNo, strEmployeeID, 1);
                                             ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual("MSG_ACCESS_GROUP_CONFIGURED_EMP_NO").Replace("<1>", iEnrollNo.ToString()), false, strError);
                                         }
                                     }
