@@ -45,9 +45,9 @@ namespace Ingress.User
                     // Each removal step sleeps 500 ms first, so a person with all four parts
                     // selected adds about 2 s per call.
                     System.Threading.Thread.Sleep(500);
-                    // The short-circuit or means the biometric template removal runs only when the
-                    // face template removal returns false.
-                    if (clsSQL.User_RemoveFaceTemplate(sUserID) || AppLib.Data.Function.User_BioTemplate_RemoveAll(sUserID, FM.User.Constant.BIOMETRICS_TYPE.FACE))
+                    // Both the face template removal and the biometric template removal always
+                    // run; either succeeding counts as success.
+                    if (clsSQL.User_RemoveFaceTemplate(sUserID) | AppLib.Data.Function.User_BioTemplate_RemoveAll(sUserID, FM.User.Constant.BIOMETRICS_TYPE.FACE))
                     {
                         clsFuncs.WriteClientUserLog(Model.DB.Constant.USER_OPERATE_TYPE.DELETE, sUserADKey, "Face", "Delete Success", "", "");
                         ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(AppLib.MessageTable.UpdateDevice_Delete_Success).Replace("#DEVICEID#", sUserID), false, stringBuilder);
