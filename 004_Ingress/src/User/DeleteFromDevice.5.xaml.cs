@@ -64,8 +64,8 @@ namespace Ingress.User
             catch (Exception ex)
             {
                 AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "DeleteFromDevice.xaml.cs", "RemoveFrmDevice", ex.ToString());
-                // Exceptions are caught here only when raised directly in this method.
-                // RemoveSequentialAsync swallows its own.
+                // Exceptions raised in this method or rethrown by RemoveSequentialAsync are
+                // caught here.
                 return false;
             }
             return true;
@@ -94,6 +94,7 @@ namespace Ingress.User
             }
             catch
             {
+                throw;
             }
         }
 
