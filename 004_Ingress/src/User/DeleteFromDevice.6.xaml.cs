@@ -66,6 +66,7 @@ namespace Ingress.User
                               }
                           }));
                       }
+                      return Task.WhenAll(_task);
                   });
             }
             catch
@@ -214,10 +215,10 @@ namespace Ingress.User
                                             {
                                                 // The card is cleared by rewriting the user with the
                                                 // same name and privilege, an empty password and
-                                                // enabled set to false. The number is set again just
+                                                // enabled set to false. The number is set to empty just
                                                 // before the write because SSR_SetUserInfo takes it
                                                 // from the SDK's pending card value.
-                                                axCZKEM1.SetStrCardNumber(userId);
+                                                axCZKEM1.SetStrCardNumber("");
                                                 if (axCZKEM1.SSR_SetUserInfo(objDevice.MachineNo, userId, Name, "", Privilege, false))
                                                 {
                                                     strError.AppendLine("Card حذف روی دستگاه برای " + Name);
@@ -274,7 +275,7 @@ namespace Ingress.User
                                             }
                                             if (IsChecked_card)
                                             {
-                                                axCZKEM1.SetStrCardNumber(userId);
+                                                axCZKEM1.SetStrCardNumber("");
                                                 if (axCZKEM1.SSR_SetUserInfo(objDevice.MachineNo, userId, Name, "", Privilege, false))
                                                 {
                                                     strError.AppendLine("Card حذف روی دستگاه برای " + Name);
@@ -326,7 +327,7 @@ namespace Ingress.User
                                             }
                                             if (IsChecked_card)
                                             {
-                                                axCZKEM1.SetStrCardNumber(userId);
+                                                axCZKEM1.SetStrCardNumber("");
                                                 if (axCZKEM1.SSR_SetUserInfo(objDevice.MachineNo, userId, Name, "", Privilege, false))
                                                 {
                                                     strError.AppendLine("Card حذف روی دستگاه برای " + Name);
