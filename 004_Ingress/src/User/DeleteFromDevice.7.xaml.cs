@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using AppLib.lib;
 using AppLib.Data.api;
 using System.Reflection;
@@ -107,12 +108,12 @@ namespace Ingress.User
                             MainWindow.SendCommandToServer(Client.Client_ProcessIngressusCommand(objDevice.DeviceID.ToString()));
                             int iCounter = 1;
                             // This polls the status of the last command once a second until it
-                            // returns 0 or less. There is no timeout, and no await happens inside
-                            // the loop, so the calling thread waits for the whole time.
+                            // returns 0 or less. There is no timeout, and the pause between polls
+                            // is awaited, so the calling thread is not held during the wait.
                             while (iCounter > 0)
                             {
                                 iCounter = clsSQL.ClientCmd_GetStatus((sIds[sIds.Length - 1]));
-                                Thread.Sleep(1000);
+                                await Task.Delay(1000);
                             }
                             ShowCurrentUpdateStatus(objDevice.DeviceName, (clsFuncs.PopulateMultilangual("Success.Deteleted")), false, strError);
                         }
@@ -139,7 +140,7 @@ namespace Ingress.User
                                 while (iCounter > 0)
                                 {
                                     iCounter = clsSQL.ClientCmd_GetStatus(strFpCmdIds);
-                                    Thread.Sleep(1000);
+                                    await Task.Delay(1000);
                                 }
                                 ShowCurrentUpdateStatus(objDevice.DeviceName, (clsFuncs.PopulateMultilangual("Success.Deteleted") + " " + clsFuncs.PopulateMultilangual("Common.Staff") + " " + clsFuncs.PopulateMultilangual("Common.Fingerprint")), false, strError);
                             }
@@ -164,7 +165,7 @@ namespace Ingress.User
                                 while (iCounter > 0)
                                 {
                                     iCounter = clsSQL.ClientCmd_GetStatus(strFpCmdIds);
-                                    Thread.Sleep(1000);
+                                    await Task.Delay(1000);
                                 }
                                 ShowCurrentUpdateStatus(objDevice.DeviceName, (clsFuncs.PopulateMultilangual("Success.Deteleted") + " " + clsFuncs.PopulateMultilangual("Common.Staff") + " " + clsFuncs.PopulateMultilangual("Common.CardNumber")), false, strError);
                             }
@@ -189,7 +190,7 @@ namespace Ingress.User
                                 while (iCounter > 0)
                                 {
                                     iCounter = clsSQL.ClientCmd_GetStatus(strFpCmdIds);
-                                    Thread.Sleep(1000);
+                                    await Task.Delay(1000);
                                 }
                                 ShowCurrentUpdateStatus(objDevice.DeviceName, (clsFuncs.PopulateMultilangual("Success.Deteleted") + " " + clsFuncs.PopulateMultilangual("Common.Staff") + " " + clsFuncs.PopulateMultilangual("Info.Authorize.TimeZone")), false, strError);
                             }
@@ -333,7 +334,7 @@ namespace Ingress.User
                                             // only the card field.
                                             var obj1 = new WDMS_User_Update_Model();
                                             obj1.area = userResult[0].area;
-                                            obj1.card = strUserID;
+                                            obj1.card = "";
                                             obj1.emp_name = userResult[0].emp_name;
                                             obj1.password = userResult[0].password;
                                             obj1.privilege = userResult[0].privilege;
