@@ -75,9 +75,8 @@ namespace Ingress.User
 
                 if (chkDelete.IsChecked == true)
                 {
-                    // Only the table is passed, so every step flag takes its default of true and
-                    // strError stays null.
-                    await UserInfoRemoveFromDevice(dtUserRemove);
+                    // Each step flag follows its option box, and strError stays null.
+                    await UserInfoRemoveFromDevice(dtUserRemove, chkUserInfo.IsChecked == true, chkFingerprint.IsChecked == true, chkFaceID.IsChecked == true, chkCardID.IsChecked == true, chkAccessGroup.IsChecked == true);
                 }
                 else
                 {
@@ -183,9 +182,9 @@ namespace Ingress.User
 
                     }
 
-                    // This runs on every path that reaches here, so templates are removed even
-                    // when only the card or access steps were chosen.
-                    await RemoveUserFromDeviceAsync(pin, personInfo.id, IsChecked_fingerprint, IsChecked_face, strError);
+                    // Templates are removed here only when the fingerprint or face option was chosen.
+                    if (IsChecked_fingerprint || IsChecked_face)
+                        await RemoveUserFromDeviceAsync(pin, personInfo.id, IsChecked_fingerprint, IsChecked_face, strError);
 
                     if (IsChecked_face)
                     {
