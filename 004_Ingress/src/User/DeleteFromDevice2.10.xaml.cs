@@ -122,6 +122,7 @@ namespace Ingress.User
 			{
 				Exception exceptionMessage = ex;
 				clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "listBoxEdit1_PreviewMouseDown", "Exception: ", exceptionMessage.ToString());
+				EnableControls(blnEnable: true);
 			}
 			((FrameworkElement)this).Cursor = System.Windows.Input.Cursors.Arrow;
 		}
