@@ -461,9 +461,9 @@ namespace Ingress.User {
                                     else result2 = objDeviceInterface.SSR_DeleteEnrollDataExt(objDevice.MachineNo, strUserID, CommandCode.ActionType.DelUserInfo);
                                     ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_userinfo).Replace(DeviceInfo.AppendString_UserID, strUserID), false, sb);
                                 } else {
-                                    // Face data is deleted whenever the PostPone option is not
-                                    // ValueZero, whatever the fingerprint or face checkboxes say.
-                                    if(dvid != CommandCode.ValueZero) {
+                                    // Face data is deleted when the face checkbox is set and the
+                                    // PostPone option is not ValueZero.
+                                    if(IsChecked_face && dvid != CommandCode.ValueZero) {
                                         result2 = objDeviceInterface.SSR_DeleteEnrollDataExt(objDevice.MachineNo, strUserID, CommandCode.ActionType.DelUserFace);
                                         ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_TFT_face).Replace(DeviceInfo.AppendString_UserID, strUserID), false, sb);
                                     }
@@ -495,7 +495,7 @@ namespace Ingress.User {
                                     result2 = objDeviceInterface.DeleteEnrollData(objDevice.MachineNo, intCounter, 1, CommandCode.ActionType.DelUserInfo);
                                     ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_userinfo).Replace(DeviceInfo.AppendString_UserID, intCounter.ToString()), false, sb);
                                 } else {
-                                    if(dvid != CommandCode.ValueZero) {
+                                    if(IsChecked_face && dvid != CommandCode.ValueZero) {
                                         result2 = objDeviceInterface.DeleteEnrollData(objDevice.MachineNo, intCounter, 1, CommandCode.ActionType.DelUserFace);
                                         ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_face).Replace(DeviceInfo.AppendString_UserID, intCounter.ToString()), false, sb);
                                     }
