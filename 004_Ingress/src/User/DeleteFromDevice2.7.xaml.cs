@@ -177,12 +177,13 @@ namespace Ingress.User
                     iPercentCount += 1;
                 }
             }
-            catch { }
+            catch { throw; }
         }
 
         private async Task DeleteData_concurrency(List<DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, SetValueDelegate updatePbDelegate)
         {
             var _task = new List<Task>();
+            Exception firstError = null;
 
             // The whole fan-out and polling run on a pool thread, so the busy wait does not block
             // the UI thread. UpdateProgress and OnDeviceProcessed are therefore called from that
@@ -243,6 +244,8 @@ namespace Ingress.User
                         {
                             if (task.IsCompleted)
                             {
+                                if (task.IsFaulted && firstError == null)
+                                    firstError = task.Exception;
                                 _task.Remove(task);
                                 UpdateProgressValue_DM(updatePbDelegate, iPercentCount);
                                 UpdateWinProgressDM();
@@ -255,6 +258,8 @@ namespace Ingress.User
                             break;
                         }
                     }
+                    if (firstError != null)
+                        throw firstError;
                 }
             });
         }
