@@ -63,7 +63,7 @@ namespace Ingress.User
                 });
                 #endregion
             }
-            catch { }
+            catch { throw; }
         }
     }
 }
