@@ -327,6 +327,7 @@ namespace Ingress.User
                 DefaultColumnName temp = new DefaultColumnName() { Header = semp.Header, ActualHeader = semp.ActualHeader };
 
                 ItemsSource.Add(temp);
+                UpdatingGridHeaderTable(temp.ActualHeader, ItemsSource == _collectionSelected);
             }
         }
 
@@ -529,10 +530,10 @@ namespace Ingress.User
                         filter1 = filter1 != string.Empty ? filter1.Remove(filter1.Length - 2, 2) : string.Empty;
                         if (filter1 != string.Empty)
                         {
-                            // With ticked rows present, only those users are copied here, as
-                            // unticked duplicates next to the ticked copies already added. Without
+                            // With ticked rows present, every other user is copied here unticked,
+                            // next to the ticked copies already added. Without
                             // ticked rows, every user is copied.
-                            DataRow[] dr = dTableGlobal.Select("userid in (" + filter1 + ")", "userid");
+                            DataRow[] dr = dTableGlobal.Select("userid not in (" + filter1 + ")", "userid");
                             foreach (DataRow mdr in dr)
                             {
                                 drData = dTransferMain.NewRow();
@@ -1048,7 +1049,7 @@ namespace Ingress.User
 
                     LoadTransferredItem();
 
-                    _collectionSelected.Remove(myDel);
+                    _collectionSelected.Remove(arraySource.Find(x => x.ActualHeader == myDel.ActualHeader));
 
                     if (_collectionSelected.Count > 0)
                         listBoxEdit2.SelectedIndex = 0;
