@@ -42,6 +42,7 @@ namespace Ingress.User
 
             try
             {
+                item.IsSelected = true;
                 if (listBoxEdit1.EditValue == null)
                 {
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Please select device"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
@@ -122,9 +123,11 @@ namespace Ingress.User
             }
             catch (Exception er)
             {
-                // Errors are only logged, and the controls are not re-enabled here. The cursor
+                // Errors are logged and shown, and the controls are re-enabled here. The cursor
                 // reset below still runs.
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, System.Reflection.MethodInfo.GetCurrentMethod().Name, "151", er.ToString());
+                EnabledController(true);
+                ShowCurrentUpdateStatus(string.Empty, er.Message, true);
             }
             Cursor = Cursors.Arrow;
         }
