@@ -516,6 +516,7 @@ namespace Ingress.User
             if (intCardTotalS <= 0 && intUserTotalS <= 0 && intFPTotalS <= 0 && intFaceTotalS <= 0 && intPhotoTotalS <= 0)
             {
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("ဒေတာအချက်အလက်များ မတင်ရသေးပါ။"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                blnContinue = false;
             }
             else
             {
