@@ -65,8 +65,8 @@ namespace Ingress.User {
                         DataRow[] rows = objDataTable.Select("badgenumber='" + strUID.Replace("'", "''") + "'");
                         if (rows.Length > 0) {// ກໍລະນີພົບຂໍ້ມູນ
                             // When the server userid is blank, the UID itself is used. Otherwise
-                            // the NAME column is taken, not userid.
-                            strUserID = rows[0]["userid"].ToString().Trim() == "" ? strUID : rows[0]["NAME"].ToString().Trim();
+                            // the userid column is taken.
+                            strUserID = rows[0]["userid"].ToString().Trim() == "" ? strUID : rows[0]["userid"].ToString().Trim();
                             strName = rows[0]["NAME"].ToString().Trim();
                             iUpdateTime = clsCommon.ToInt(rows[0]["AuthorizeTimezoneId"].ToString().Trim());
                             bExistWiegand = true;
