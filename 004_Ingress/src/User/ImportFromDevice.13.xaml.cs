@@ -20,9 +20,8 @@ namespace Ingress.User
         {
             string strGroupID = string.Empty;
             string strUserID = string.Empty;
-            // Holds the device user ID used by later template lookups. It is only overwritten when
-            // the user-info lookup returns a row, so otherwise it keeps its earlier value,
-            // including one from a previous user.
+            // Holds the device user ID used by later template lookups. It is reset for each user
+            // and overwritten when the user-info lookup returns a row.
             string strWDMSUserID = Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1987796);
             iProgress = 1;
 
@@ -39,6 +38,7 @@ namespace Ingress.User
                         DispatcherPriority.Background, new object[] { RangeBaseEdit.ValueProperty, (double)iProgress });
 
                     strUserID = dr[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1987802)].ToString(); // user id
+                    strWDMSUserID = Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1987796);
 
                     DataTable dt = await WDMSapi.GetUserInfoAsync(strUserID, 100);
                     try
@@ -245,8 +245,8 @@ namespace Ingress.User
                                 hasUserData = true;
                                 // Drops the first two characters and the last one. For example, a
                                 // 10-character reply keeps 7 characters starting at index 2. A
-                                // reply shorter than 2 characters throws here and ends the import.
-                                strUserInfo = photo.Substring(2, photo.Length - 3);
+                                // reply of 2 characters or fewer gives an empty string.
+                                strUserInfo = photo.Length > 2 ? photo.Substring(2, photo.Length - 3) : string.Empty;
                             }
                         }
                     }
