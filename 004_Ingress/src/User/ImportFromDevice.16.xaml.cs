@@ -214,7 +214,7 @@ namespace Ingress.User
 
         /// <summary>
         /// Imports version 10.0 templates as fingers and version 12.0 templates as palms.
-        /// progressIndex is a field, reset to 1 here. Every exception is swallowed.
+        /// progressIndex is a field, reset to 1 here. Any exception is logged and stops the remaining rows.
         /// </summary>
         public async Task ImportBioTemplatesFromAdms(DataTable dtUser, bool isFinger)
         {
@@ -347,8 +347,10 @@ namespace Ingress.User
                 barProgress.Visibility = Visibility.Hidden;
                 d = null;
             }
-            catch
+            catch (Exception ex)
             {
+                barProgress.Visibility = Visibility.Hidden;
+                clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "importAwdmsBioTemplate", ex.StackTrace, ex.Message);
             }
         }
     }
