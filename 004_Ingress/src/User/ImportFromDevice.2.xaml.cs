@@ -79,6 +79,8 @@ namespace Ingress.User
 
 						ShowCurrentUpdateStatus(string.Empty, clsFuncs.PopulateMultilangual("1672"));
 						if (SystemSettings.IsEnableDeviceWorkingStatus) IClock.EnableDevice(objDevice.MachineNo, false);//for write data to hardware
+						try
+						{
 						// ReadAllUserID loads the user table into the SDK buffer; the
 						// GetAllUserInfo loops below return false once that buffer is exhausted.
 						IClock.ReadAllUserID(objDevice.MachineNo);
@@ -150,10 +152,14 @@ namespace Ingress.User
 								ShowCurrentUpdateStatus(string.Empty, clsFuncs.PopulateMultilangual("1610"));
 							}
 						}
-						// Re-enabled unconditionally, even when the setting did not disable it, so
-						// the terminal is never left locked after a read.
-						IClock.EnableDevice(objDevice.MachineNo, true);//for write data to hardware
-						IClock.Disconnect();
+						}
+						finally
+						{
+							// Re-enabled unconditionally, even when the setting did not disable it, so
+							// the terminal is never left locked after a read.
+							IClock.EnableDevice(objDevice.MachineNo, true);//for write data to hardware
+							IClock.Disconnect();
+						}
 						ShowCurrentUpdateStatus(string.Empty, clsFuncs.PopulateMultilangual("1639"));
 					}
 					else
@@ -385,6 +391,7 @@ namespace Ingress.User
 				timer.Elapsed += Timer_Elapsed;
 				timer.Enabled = true;
 
+				this.dt = ViewModel.fnGenerateUserDataTable(new List<DeviceUser>());
 				if (clsFuncs.IsPingeable(objDevice.DeviceIP))
 				{
 					if (objDevice.DeviceType == DeviceMemberModel.HIK)
