@@ -174,6 +174,7 @@ namespace Ingress.User
         {
             bool modified = false;
             bool bRet = false;
+            bool allSaved = true;
             try
             {
                 //1. get device information.
@@ -192,9 +193,9 @@ namespace Ingress.User
                         // Only the type "1" path saves here. The type "2" controller returns its
                         // own result, so the saving for it happens inside that call.
                         bRet = AppLib.lib.clsSQL.Core_attendance_DownloadFromDevice_Port1_save(dicValue, MainWindow.YlGiEUhDi0.UserNo);
-                        // modified means at least one supported device was contacted, not that the
-                        // save succeeded. The success message follows from it even when bRet is
-                        // false.
+                        allSaved = allSaved && bRet;
+                        // modified means at least one supported device was contacted. The success
+                        // message is shown only when every handled device also succeeded.
                         modified = true;
                     }
                     else if (dep_device.Rows[i]["AccessDeviceTypeNo"].ToString() == "2")
@@ -203,13 +204,14 @@ namespace Ingress.User
                         // bRet is overwritten for each device, so the method returns the result of
                         // the last handled device, not of all of them.
                         bRet = await controller.GetAllUserInfo(isFinger, isFace, isCard, isUserInfo, isPhoto);
+                        allSaved = allSaved && bRet;
                         modified = true;
                     }
                 }
 
 
                 //4. return value
-                if (modified)
+                if (modified && allSaved)
                 {
                     MessageBox.Show("Downloaded data successfully!", AppLib.IngressLib.SystemSettings.SystemName, MessageBoxButton.OK, MessageBoxImage.Information);
                     frmMessages.ShowHistoryMessage(3, "Department No: " + hPqEZ7vZ2k, AppLib.IngressLib.SystemSettings.UserName, AppLib.lib.clsCommon.GetDateTime().ToString(AppLib.IngressLib.SystemSettings.DateTimeFormat), "Go to List of Personnel!", "User\\ImportFromDevice");
@@ -282,10 +284,9 @@ namespace Ingress.User
                     }
                     if (searchID.Length > 0)
                     {
-                        // Drops only the trailing space of the final " OR ", so the filter passed
-                        // on still ends in "OR". For two unmatched IDs A and B it becomes "UserID
-                        // like 'A' OR UserID like 'B' OR".
-                        searchID = searchID.Remove(searchID.Length - 1, 1);
+                        // Drops the final " OR ", so for two unmatched IDs A and B the filter
+                        // becomes "UserID like 'A' OR UserID like 'B'".
+                        searchID = searchID.Remove(searchID.Length - 4, 4);
                         using (DataTable dtTemp = AppLib.Data.cls_dbms.AuditData_GetUserNotExisted(searchID))
                         {
                             if (dtTemp.Rows.Count > 0)
@@ -301,9 +302,10 @@ namespace Ingress.User
                                         dr = dtUser.NewRow();
                                         dr["Select"] = false;
                                         // No is a 1-based counter of the rows listed, not the
-                                        // device user number. UserID and Photo are never filled,
-                                        // so they stay DBNull.
+                                        // device user number. Photo is never filled, so it stays
+                                        // DBNull.
                                         dr["No"] = No;
+                                        dr["UserID"] = orgUsers.Rows[i1]["UserNo"].ToString();
                                         dr["UserFirstName"] = orgUsers.Rows[i1]["UserFirstName"].ToString();
                                         dr["UserLastName"] = orgUsers.Rows[i1]["UserLastName"].ToString();
                                         dtUser.Rows.Add(dr);
