@@ -77,6 +77,7 @@ namespace Ingress.User
                                 // Each reply can hold several records, each starting with this
                                 // marker. The text before the first marker is not a record, which
                                 // is why iCnt > 0 is checked below.
+                                iCnt = 0;
                                 string[] strTemp = Regex.Split(Row["CmdCommand"].ToString(), "<GetUserTempByClient TempsList=\"");
                                 foreach (string str in strTemp)
                                 {
