@@ -297,6 +297,9 @@ namespace Ingress.User
 					}
 					else
 					{
+						dt.Columns.Add("DEPUSER_RECID", typeof(string));
+						dt.Columns.Add("DEPTNAME", typeof(string));
+						dt.Columns.Add("PASSWORD", typeof(string));
 						zkemkeeper.CZKEMClass axCZKEM1 = new zkemkeeper.CZKEMClass();
 						ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Connect_Device_Message"), false);
 						isConnSDK = clsFuncs.ConnectDevice(axCZKEM1, objDevice);
@@ -316,6 +319,8 @@ namespace Ingress.User
 							// Disabling the device is optional, but it is re-enabled
 							// unconditionally once reading ends.
 							if (SystemSettings.IsEnableDeviceWorkingStatus) axCZKEM1.EnableDevice(objDevice.MachineNo, false);
+							try
+							{
 							// Loads all users into device memory. The GetAllUserInfo loops below
 							// then read them one at a time until the call returns false.
 							axCZKEM1.ReadAllUserID(objDevice.MachineNo);//read all the user information to the memory
@@ -413,10 +418,14 @@ namespace Ingress.User
 									ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Not_TFT_Device_Import_Complete"), false);
 								}
 							}
-							// Runs after both loops so the device is left enabled and free before
-							// disconnecting.
-							axCZKEM1.EnableDevice(objDevice.MachineNo, true);
-							axCZKEM1.Disconnect();
+							}
+							finally
+							{
+								// Runs after both loops so the device is left enabled and free before
+								// disconnecting.
+								axCZKEM1.EnableDevice(objDevice.MachineNo, true);
+								axCZKEM1.Disconnect();
+							}
 							ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Import_From_Device_Complete"), false);
 							sSerialNumber = null;
 						}
