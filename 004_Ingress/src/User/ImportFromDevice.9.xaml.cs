@@ -54,7 +54,7 @@ namespace Ingress.User
             string AreaCode = String.Empty;
             string UserName = String.Empty;
 
-            // Any failure leaves dt with whatever rows were added before it and shows no status.
+            // Any failure leaves dt with whatever rows were added before it and shows the error as the status.
             try
             {
                 using (DataTable dtEmployee = clsSQL.User_GetFullName())
@@ -133,8 +133,9 @@ namespace Ingress.User
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                ShowCurrentUpdateStatus("", ex.Message, true);
             }
         }
 
