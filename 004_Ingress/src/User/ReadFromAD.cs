@@ -225,6 +225,11 @@ namespace Ingress.User
                             gridControl1.SetCellValue(rowHandle, "C_DATA", true);
                             gridControl1.View.CommitEditing();
                         }
+                        else
+                        {
+                            gridControl1.SetCellValue(rowHandle, "C_DATA", false);
+                            gridControl1.View.CommitEditing();
+                        }
                     }
                 }
 
@@ -430,6 +435,7 @@ namespace Ingress.User
                 using (DirectorySearcher mySearcher = new DirectorySearcher(entry))
                 {
                     mySearcher.Filter = ("(objectClass=user)");
+                    mySearcher.PageSize = 1000;
 
                     using (SearchResultCollection searchResults = mySearcher.FindAll())
                     {
@@ -509,20 +515,20 @@ namespace Ingress.User
                         this.Dispatcher.Invoke(DispatcherPriority.Background, updatePbDelegate,
                             ProgressBarEdit.ValueProperty, (Double)i);
 
-                        KeepUserInfo = (cboName.Text.Trim() != "") ? "1" : KeepUserInfo;
-                        KeepUserInfo += (cboLName.Text.Trim() != "") ? "1" : KeepUserInfo;
+                        KeepUserInfo = (cboName.Text.Trim() != "") ? "1" : string.Empty;
+                        KeepUserInfo += (cboLName.Text.Trim() != "") ? "1" : string.Empty;
 
                         if (chkReplaceIssue.IsChecked == true)
-                            KeepUserInfo += (datIssueDate.DisplayDateTime.Trim() != "") ? "1" + IssueDate.ToString("yyyy-MM-dd") + "0" : KeepUserInfo;
+                            KeepUserInfo += (datIssueDate.DisplayDateTime.Trim() != "") ? "1" + IssueDate.ToString("yyyy-MM-dd") + "0" : string.Empty;
                         KeepEmployeeInfo = (cboEmployeeID.Text.Trim() != "") ? "1" : KeepEmployeeInfo;
 
-                        // Leading zeros are stripped, so "000123" becomes "123". A card value that
-                        // is empty or all zeros leaves CardNo empty, and that row creates or
-                        // updates no user. The face count call below still runs for every row,
-                        // including skipped ones.
-                        CardNo = dr["CardNo"].ToString().TrimStart(new Char[] { '0' });
+                        // Leading zeros are stripped, so "000123" becomes "123". With the card
+                        // field mapped, a card value that is empty or all zeros leaves CardNo empty,
+                        // and that row creates or updates no user. The face count call below still
+                        // runs for every row, including skipped ones.
+                        CardNo = dr.Table.Columns.Contains("CardNo") ? dr["CardNo"].ToString().TrimStart(new Char[] { '0' }) : string.Empty;
 
-                        if (CardNo != string.Empty)
+                        if (CardNo != string.Empty || !dr.Table.Columns.Contains("CardNo"))
                         {
                             string userName = dr["Username"].ToString();
 
