@@ -237,8 +237,8 @@ namespace Ingress.User
                         break;
                 }
 
-                // Defaults to "Sheet1$" when no sheet is chosen. A sheet picked from the list has
-                // its "$" trimmed, and OLE DB still accepts that name for a worksheet.
+                // Defaults to "Sheet1$" when no sheet is chosen. A sheet picked from the list keeps
+                // its "$", so OLE DB reads it as a worksheet.
                 String ExSheet = "Sheet1$";
 
                 if (cboSheetName.Text.Trim() != "")
@@ -314,6 +314,7 @@ namespace Ingress.User
 
                     for (int i = 0; i < dataRows.Length; i++)
                     {
+                        dataRows[i] = dataRows[i].Replace("\"", "'").Trim();
                         lstColumnList.Add(new ColumnName() { Header = dataRows[i] });
                         cellList.Add(dataRows[i]);
                     }
@@ -567,9 +568,8 @@ namespace Ingress.User
                         {
                             for (int j = 0; j < dataRow.Length; j++)
                             {
-                                // Double quotes in header names become single quotes. This is
-                                // where the mapping combo headers and the extracted column names
-                                // can diverge for quoted headers.
+                                // Double quotes in header names become single quotes, the same
+                                // as the mapping combo headers built in ReadCsvFile.
                                 dataRow[j] = dataRow[j].Replace("\"", "'");
                                 dt.Columns.Add(dataRow[j].Trim());
                             }
@@ -752,7 +752,7 @@ namespace Ingress.User
                     foreach (DataRow dr in dtSheets.Rows)
                     {
                         string strTable = dr["TABLE_NAME"].ToString();
-                        lstTableList.Add(new TableName() { Name = strTable.TrimEnd(new char[] { '$' }) });
+                        lstTableList.Add(new TableName() { Name = strTable });
                     }
                     excelOleConnection.Close();
 
@@ -1171,14 +1171,11 @@ namespace Ingress.User
                         foreach (DataRow dr in data)
                         {
                             DateTime dtIssue = datIssueDate.DateTime;
-                            // The category text is rebuilt on every row, but it is never reset.
-                            // Because each += appends the previous value again, the string grows
-                            // across rows. For example, with both name columns mapped it reads
-                            // "CardHolder, CardHolder, CardHolder, ".
-                            strCategory = cboName.Text.Trim() != "" ? "CardHolder, " : strCategory;
-                            strCategory += cboLName.Text.Trim() != "" ? "CardHolder, " : strCategory;
+                            // The category text is rebuilt from scratch on every row.
+                            strCategory = cboName.Text.Trim() != "" ? "CardHolder, " : string.Empty;
+                            strCategory += cboLName.Text.Trim() != "" ? "CardHolder, " : string.Empty;
                             if (chkReplaceIssue.IsChecked == true)
-                                strCategory += datIssueDate.DisplayDateTime.Trim() != "" ? "CardNumber " + dtIssue.ToString("dd/MM/yyyy HH:mm") + ", " : strCategory;
+                                strCategory += datIssueDate.DisplayDateTime.Trim() != "" ? "CardNumber " + dtIssue.ToString("dd/MM/yyyy HH:mm") + ", " : string.Empty;
                             strEmployeeID = cboEmployeeID.Text.Trim() != "" ? "EmployeeID, " : strEmployeeID;
                             // Leading zeros are stripped, so "000123" becomes "123", which matches
                             // the ID form FilterUsertoUpdate stores. An all-zero ID becomes empty
