@@ -78,8 +78,6 @@ namespace Ingress.User {
                                 // the text "true" or "false", not as a bool.
                                 newRow[Strings.StrConv("ImageHavePhoto", VbStrConv.None, 0)] = System.IO.File.Exists(string.Concat(ImagePath, ((char)(92)).ToString(), UserPIN.ToString(), ".jpg")) ? "true" : "false";
                                 newRow[Strings.StrConv("IDPhotoHavePhoto", VbStrConv.None, 0)] = System.IO.File.Exists(string.Concat(IDPhotoPath, ((char)(92)).ToString(), UserPIN.ToString(), ".jpg")) ? "true" : "false";
-                                newRow[Strings.StrConv("FingerPrintNumber", VbStrConv.None, 0)] = "";
-                                newRow[Strings.StrConv("IsActive", VbStrConv.None, 0)] = "";
                                 // This sits inside the UserIDFormat 0 branch, so only the else
                                 // path runs here. A row is added only when its ID is all digits
                                 // and not "0". Any other row is dropped and IsNotFormat is raised.
