@@ -290,10 +290,9 @@ namespace Ingress.User
                         {
                             for (int iCurRow = 0; iCurRow < tblUDiskTemplate.Rows.Count; iCurRow++)
                             {
-                                // The user ID is spliced into the filter without quotes, so it is
-                                // compared as a number; an ID holding letters makes Select throw,
-                                // and the catch below then returns only the rows gathered so far.
-                                DataRow[] dr = tblUDiskTemplateTmp.Select(string.Format("{0} = {1}", clsGeneral.Def.cTEMPLATES_col_UserID, tblUDiskTemplate.Rows[iCurRow][clsGeneral.Def.cTEMPLATES_col_UserID]));
+                                // The user ID is spliced into the filter as a quoted text literal,
+                                // with embedded quotes doubled, so IDs holding letters still match.
+                                DataRow[] dr = tblUDiskTemplateTmp.Select(string.Format("{0} = '{1}'", clsGeneral.Def.cTEMPLATES_col_UserID, tblUDiskTemplate.Rows[iCurRow][clsGeneral.Def.cTEMPLATES_col_UserID].ToString().Replace("'", "''")));
                                 if (dr.Length > 0)
                                 {
                                     lstTemplateOTPRY.Add(new ObjBioTemplate()
