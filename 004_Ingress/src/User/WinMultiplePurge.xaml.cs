@@ -213,8 +213,10 @@ namespace Ingress.User
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Ingress.PurgeMultiple.ErrorCheck"), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, "WinMultiplePurge - GetSelectedUser", "GUI", ex.ToString());
+            }
         }
     }
 }
