@@ -144,13 +144,13 @@ namespace Ingress.User {
                         // This runs only when at least one row was gathered.
                         nRemove = nRemove.Remove(nRemove.Length - 2, 2);
                         // The user log entry is written only when the delete call reports success.
-                        if (clsSQL.User_RemoveFPTemplate(_UserID, IsFPAdmin, nRemove))
+                        if (clsSQL.User_RemoveFPTemplate(_UserID, IsFPAdmin, nRemove)) {
                             clsFuncs.WriteClientUserLog("2", _UserID, sBefore, "0", "", "");
+                            // The success message is shown only when the delete call reports success.
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("MSG_REMOVE_TEMPLATE_SUCCESS"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
+                        }
                     }
                 }
-                // This message is shown after any pass that did not throw, including one where no
-                // rows were gathered.
-                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("MSG_REMOVE_TEMPLATE_SUCCESS"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
             }
             catch (Exception ex) {
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "WinRemoveTemplate.xaml.cs - removeUserFP()", "Error when try to remove Finger Print Template.", ex.ToString());
