@@ -359,8 +359,8 @@ namespace Ingress.User
             {
                 foreach (TreeViewItem child in item.Items)
                 {
-                    // Only department nodes are compared. Recursion goes into the other nodes,
-                    // never into department nodes.
+                    // Only department nodes are compared. Recursion goes into every node that
+                    // is not a match.
                     if (((object[])child.Tag)[3].ToString().Equals(AppLib.lib.clsSQL.const_Object_Department))
                     {
                         if (((object[])child.Tag)[0].ToString().Equals(sGroupID))
@@ -372,6 +372,7 @@ namespace Ingress.User
                             child.BringIntoView();
                             return;
                         }
+                        ChangeDepartment(sGroupID, child);
                     }
                     else
                     {
