@@ -46,7 +46,7 @@ namespace Ingress.User
                 strUserID = txtUserID.Text.TrimStart(new char[] { '0' }).Trim();
                 strDesignation = (cboDesignation.EditValue ?? string.Empty).ToString().Trim();
 
-                if (txtUserID.Text.Trim() == string.Empty)
+                if (strUserID == string.Empty)
                 {
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("oam18m4LSUtZQQBh4Hc4h/4dkLl2aZDSqJfdclx9/dq51FLfgqrJWnvL3uR9oVePv0llOUFQK7Q="), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     return false;
@@ -138,9 +138,8 @@ namespace Ingress.User
                     UpdateUserField(strDesignation, objUser.sDesignation, SystemSettings.TB_USERSTAMP_1, "Designation", "User");
                     UpdateUserField(txtEmployeeID.Text.Trim(), objUser.sEmployeeNo, SystemSettings.TB_USERSTAMP_1, "EmpCode", "User");
                     UpdateUserField(txtID.Text.Trim(), objUser.sIC, SystemSettings.TB_USERSTAMP_1, "IC", "User");
-                    // EditValue is not guarded against null here. An empty pay type combo throws
-                    // before the remaining fields are saved.
-                    UpdateUserField(cboPayType.EditValue.ToString(), objUser.sPayType, SystemSettings.TB_USERSTAMP_1, "PayType", "User");
+                    // A null EditValue from an empty pay type combo is treated as an empty string.
+                    UpdateUserField((cboPayType.EditValue ?? string.Empty).ToString(), objUser.sPayType, SystemSettings.TB_USERSTAMP_1, "PayType", "User");
                     UpdateUserField(txtPhone.Text.Trim(), objUser.sPhoneNo, SystemSettings.TB_USERSTAMP_1, "Phone", "User");
                     UpdateUserField(txtRemark.Text.Trim(),  kwHKSIgNPY, SystemSettings.TB_USERSTAMP_1, "Remarks", "User");
 
