@@ -34,12 +34,12 @@ namespace Ingress.User
                             isSave = true;
                         }
 
-                        if (clsSQL.Attn_Sheet_Remove(objUser.sUserID, dateNew, true))
+                        if (isSave && clsSQL.Attn_Sheet_Remove(objUser.sUserID, dateNew, true))
                         {
                             clsFuncs.WriteClientUserLog("Attn Sheet", sTargetID, "Remove attn sheet out of range", "", "", dateNew.ToString("dddd, dd MMMM yyyy"));
                         }
 
-                        if (clsSQL.Planner_Remove_OutOfRange(objUser.sUserID, dateNew, true, false))
+                        if (isSave && clsSQL.Planner_Remove_OutOfRange(objUser.sUserID, dateNew, true, false))
                         {
                             clsFuncs.WriteClientUserLog("Planner", sTargetID, "Remove planner out of range", "", "", dateNew.ToString("dddd, dd MMMM yyyy"));
                         }
