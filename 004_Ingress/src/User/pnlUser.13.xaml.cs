@@ -194,7 +194,7 @@ namespace Ingress.User
                     // The table is empty at this point, so the new card always gets index 1 and is
                     // placed above every existing row.
                     dataRow["index"] = dataTable.Rows.Count + 1;
-                    dataRow["activeFlag"] = false;
+                    dataRow["checkBoxColumn"] = false;
                     dataRow["userCardId"] = 0;
                     dataRow["userDateTime"] = AppLib.lib.clsFuncs.Process_DateTime(now, now.ToString(AppLib.lib.clsFuncs.Card_ConvertDateTime()), true, true);
                     // This fixed format with milliseconds is what the update path and the save
@@ -203,10 +203,10 @@ namespace Ingress.User
                     dataRow["userCardNo"] = this.cardWin.txtCardNo.Text.Trim();
                     dataRow["userRemark"] = this.cardWin.txtRemark.Text.Trim();
                     DataRow newRow = dataRow;
-                    string columnName = "checkBoxColumn";
+                    string columnName = "activeFlag";
                     bool? flag = this.cardWin.chkStatus.IsChecked;
                     bool flag2 = true;
-                    // The check-box column starts ticked only when the status box is checked; an
+                    // The active flag is set only when the status box is checked; an
                     // unchecked or indeterminate (null) box leaves it clear.
                     newRow[columnName] = (flag.GetValueOrDefault() == flag2 & flag.HasValue);
                     dataTable.Rows.Add(dataRow);
@@ -270,6 +270,7 @@ namespace Ingress.User
                     DateTime now = DateTime.Now;
                     DateTime rowDate = DateTime.Now;
                     bool shiftFlag = false;
+                    bool updating = false;
                     try
                     {
                         s = this.cardWin.txtCardNo.Text;
@@ -289,6 +290,7 @@ namespace Ingress.User
                         rowDate = Convert.ToDateTime(this.gridControl1.GetCellValue(rowIndex, "globalDateTime"));
                         
                         this.gridControl1.BeginDataUpdate();
+                        updating = true;
                         this.gridControl1.SetCellValue(rowIndex, "userCardNo", s);
                         this.gridControl1.SetCellValue(rowIndex, "userRemark", s2);
                         // Date cells are rewritten only when the stored and entered dates differ
@@ -309,10 +311,15 @@ namespace Ingress.User
                         this.gridControl1.ItemsSource = dataTable;
                         this.gridControl1.RefreshData();
                         this.gridControl1.EndDataUpdate();
+                        updating = false;
                         this.cardWin.Close();
                     }
-                    catch
+                    catch (Exception value)
                     {
+                        if (updating)
+                            this.gridControl1.EndDataUpdate();
+                        AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, GetType().FullName, "btnCardUpdate_Click", value.ToString());
+                        MainWindow.ShowMessageBox(value.Message, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     }
                 }   
             }
