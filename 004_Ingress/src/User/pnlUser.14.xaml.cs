@@ -299,10 +299,10 @@ namespace Ingress.User
                                     }
                                     else
                                     {
-                                        if (leaveType == 0)
+                                        if (leaveType == 0 && !lstKey.Contains("sLeaveType"))
                                         {
                                             lstKey.Add("sLeaveType");
-                                            lstValue.Add(s2);
+                                            lstValue.Add(leaveType);
                                         }
                                     }
 
@@ -356,7 +356,10 @@ namespace Ingress.User
                     done = false;
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "UpdateTimeAndAttendance", "", ex.ToString());
+            }
         }
 
         public void ReloadFPGrid()
