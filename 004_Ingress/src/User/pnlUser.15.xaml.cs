@@ -296,9 +296,9 @@ namespace Ingress.User
             btnRegisterFP10.Click += btnRegisterFP10_Click;
             btnRemoveFP10.Click += btnRemoveFP10_Click;
 
-            gridControl1.MouseDown += gridSche_MouseDown;
-            gridControl1.KeyDown += gridSche_KeyDown;
-            gridControl1.KeyUp += gridSche_KeyUp;
+            gridSche.MouseDown += gridSche_MouseDown;
+            gridSche.KeyDown += gridSche_KeyDown;
+            gridSche.KeyUp += gridSche_KeyUp;
             gridControl1.MouseDoubleClick += gridControl1_MouseDoubleClick;
             gridControl1.CustomColumnDisplayText += gridControl_CustomColumnDisplayText;
 
@@ -866,7 +866,7 @@ namespace Ingress.User
             {
                 string[] Schedule_col_list = { "'None'", "'None'", "'None'", "'None'", "'None'", "'None'", "'None'" };
 
-                int index = 0;
+                int index = 1;
                 foreach (var col_data in pnlUserInfo.cdfDT.DynamicColumns.ToList())
                 {
                     pnlUserInfo.cdfDT.DynamicColumns.Remove(col_data as DevExpress.Xpf.Grid.ColumnBase);
@@ -910,10 +910,12 @@ namespace Ingress.User
                             if (Schedule_col_list[0] == "'None'") { Schedule_col_list[0] = "Select"; }
                             if (!Schedule_col_list.Contains(date_adapt(sche.Name.Date)))
                             {
+                                if (index >= Schedule_col_list.Length) { Array.Resize(ref Schedule_col_list, index + 1); }
                                 Schedule_col_list[index++] = date_adapt(sche.Name.Date);
                             }
                         }
                         LocalDictionary.dicScheduleLog.Clear();
+                        short colIndex = 0;
                         foreach (var c_name in Schedule_col_list)
                         {
                             string[,] vars = new string[2, 1]
@@ -926,8 +928,9 @@ namespace Ingress.User
                                     }
                             };
 
-                            GridHelper.DataColumnItem(pnlUserInfo.cdfDT, c_name, Convert.ToInt16(vars[0, 0]), vars[1, 0], "DataTbSchedule");
-                            LocalDictionary.dicScheduleLog.Add(Convert.ToInt16(vars[0, 0]), vars[1, 0]);
+                            GridHelper.DataColumnItem(pnlUserInfo.cdfDT, c_name, colIndex, vars[1, 0], "DataTbSchedule");
+                            LocalDictionary.dicScheduleLog.Add(colIndex, vars[1, 0]);
+                            colIndex++;
                         }
                         UserRepo.UpdateDT(dataItem);
 
@@ -1430,6 +1433,7 @@ namespace Ingress.User
                                 }
                             }
                         }
+                        keyDown = true;
                         return;
                     }
 
@@ -1743,7 +1747,7 @@ namespace Ingress.User
                             }
 
 
-                            object obj = SQLiteRepo.SelectCmdSQL("SELECT Lower(txtDaytype) FROM ScheduleData WHERE AttendanceDate = '" + txtDate + "' AND UserID = '" + userId + "'", null);
+                            object obj = SQLiteRepo.SelectCmdSQL("SELECT Lower(TypeOfDay) FROM ScheduleData WHERE AttendanceDate = '" + txtDate + "' AND UserID = '" + userId + "'", null);
 
                             if (obj?.Equals(txtDaytype) != true)
                             {
@@ -1759,16 +1763,13 @@ namespace Ingress.User
 
                             obj = SQLiteRepo.SelectCmdSQL("SELECT UserID FROM DepartmentShiftDetails WHERE UserID = '" + userId + "' AND BenginDate = '" + txtDate + "' AND WorkingDate = '" + txtDate + "'", null);
 
-                            if (obj != null)
+                            if (obj == null || obj.ObjToInt() == 0)
                             {
-                                if (obj.ObjToInt() == 0)
-                                {
-                                    SQLiteRepo.InsertCmdSQL("INSERT INTO DepartmentShiftDetails (UserID, BenginDate, WorkingDate, TypeOfDay, CheckInWorkingSchID, CheckOutWorkingSchID, TotalWorkingHours) VALUES ('" + userId + "', '" + txtDate + "', '" + txtDate + "', '" + txtDaytype.Replace("'", "''") + "', '" + txtSche + "', '" + txtSche + "', '0')", null);
-                                }
-                                else
-                                {
-                                    SQLiteRepo.UpdateCmdSQL("UPDATE DepartmentShiftDetails SET CheckInWorkingSchID = '" + txtSche + "', CheckOutWorkingSchID = '" + txtSche + "' WHERE UserID = '" + userId + "' AND BenginDate = '" + txtDate + "' AND WorkingDate = '" + txtDate + "'", null);
-                                }
+                                SQLiteRepo.InsertCmdSQL("INSERT INTO DepartmentShiftDetails (UserID, BenginDate, WorkingDate, TypeOfDay, CheckInWorkingSchID, CheckOutWorkingSchID, TotalWorkingHours) VALUES ('" + userId + "', '" + txtDate + "', '" + txtDate + "', '" + txtDaytype.Replace("'", "''") + "', '" + txtSche + "', '" + txtSche + "', '0')", null);
+                            }
+                            else
+                            {
+                                SQLiteRepo.UpdateCmdSQL("UPDATE DepartmentShiftDetails SET CheckInWorkingSchID = '" + txtSche + "', CheckOutWorkingSchID = '" + txtSche + "' WHERE UserID = '" + userId + "' AND BenginDate = '" + txtDate + "' AND WorkingDate = '" + txtDate + "'", null);
                             }
                         }
                     }
@@ -1850,7 +1851,7 @@ namespace Ingress.User
 
                                         object ExistUserID = SQLiteRepo.SelectCmdSQL("SELECT UserID FROM ScheduleData WHERE AttendanceDate = '" + txtDate + "' AND UserID = '" + userId + "'", null);
 
-                                        if (ExistUserID.ObjToInt() == 0)
+                                        if (ExistUserID != null)
                                         {
                                             SQLiteRepo.UpdateCmdSQL("UPDATE ScheduleData SET AttendanceSchedule = '" + Export_Value.ObjToString().Replace("'", "''") + "' WHERE AttendanceDate = '" + txtDate + "' AND UserID = '" + userId + "'", null);
                                         }
@@ -1923,7 +1924,7 @@ namespace Ingress.User
                         pnlUserInfo.cboAttendanceSchedule1.SelectedValue = "None";
                         pnlUserInfo.cboAttendanceDaytype.SelectedValue = "Working Day";
                     }
-                    else
+                    else if (checkedsch == 0)
                     {
                         pnlUserInfo.txtAttendanceDate.Text = "";
                         pnlUserInfo.cboAttendanceSchedule1.SelectedValue = "None";
