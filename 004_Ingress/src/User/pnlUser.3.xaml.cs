@@ -203,9 +203,10 @@ namespace Ingress.User
 
                                 photoImg.BeginInit();
                                 // The MemoryStream is disposed when the using block ends, so the
-                                // image must be decoded from it before then. BitmapImage's default
-                                // cache option decodes during EndInit, which is what lets the
+                                // image must be decoded from it before then. The OnLoad cache
+                                // option decodes during EndInit, which is what lets the
                                 // image outlive the stream.
+                                photoImg.CacheOption = BitmapCacheOption.OnLoad;
                                 photoImg.StreamSource = ms;
                                 photoImg.EndInit();
 
