@@ -32,12 +32,12 @@ namespace Ingress.User
             if (SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24)
             {
                 txtStartTime.MaskType = MaskType.DateTimeAdvancingCaret;
-                txtStartTime.DisplayFormatString = @"hh\:mm";
-                txtStartTime.Mask = @"hh\:mm";
+                txtStartTime.DisplayFormatString = @"HH\:mm";
+                txtStartTime.Mask = @"HH\:mm";
 
                 txtEndTime.MaskType = MaskType.DateTimeAdvancingCaret;
-                txtEndTime.DisplayFormatString = @"hh\:mm";
-                txtEndTime.Mask = @"hh\:mm";
+                txtEndTime.DisplayFormatString = @"HH\:mm";
+                txtEndTime.Mask = @"HH\:mm";
                 txtStartTime.Text = @"14:10";
                 txtEndTime.Text = @"20:00";
             }
