@@ -233,6 +233,11 @@ namespace Ingress.User
                 // Leading zeros are stripped so the entered ID matches the form the stored IDs are
                 // checked and updated against; an ID made only of zeros becomes an empty string.
                 sUID = txtUserID.Text.Trim().TrimStart(new char[] { '0' });
+                if (string.IsNullOrEmpty(sUID))
+                {
+                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Unable to update user id."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                    return;
+                }
 
                 // Old audit data under the target ID is deleted only if the user answers Yes; on
                 // No it stays and the restored rows are written alongside it.
