@@ -384,6 +384,8 @@ namespace Ingress.User
                         else
                         {
                             this.cboRosterMonth.IsEnabled = true;
+                            this.imgNextMonth.IsEnabled = true;
+                            this.imgPreviousMonth.IsEnabled = true;
                             // On leaving edit state the schedule is reloaded for g8bKM8Q7gP and
                             // the attendance editors are disabled.
                             loadSchedule(g8bKM8Q7gP);
