@@ -975,7 +975,7 @@ namespace Ingress.User
                 int rowHandle = tableView1.GetRowHandleByTreeElement(sender as DependencyObject);
                 if (rowHandle < 0) return;
 
-                if (!grdUserScheduler.GetCellValue(rowHandle, grcStatus.FieldName).ToString().Equals("Overdue"))
+                if (!grdUserScheduler.GetCellValue(rowHandle, grcStatus.FieldName).ToString().Equals(clsFuncs.PopulateMultilangual("Overdue")))
                 {
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Unable to execute user scheduler. Execute time is not meeting."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                     return;
