@@ -17,7 +17,7 @@ namespace Ingress.User
     {
         /// <summary>
         /// Runs on the UI thread as an async void handler; every exception is caught below and
-        /// written to the error log, so a failed upload leaves no message box.
+        /// written to the error log, shown to the user, and the form is unlocked again.
         /// </summary>
         private async void uploadBtn_Click(object sender, RoutedEventArgs e)
         {
@@ -99,6 +99,8 @@ namespace Ingress.User
                 string _exceptionCatch = ex.ToString();
 
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "uploadUser - uploadBtn_Click", "Upload User - catch Error Message", _exceptionCatch);
+                LockUnlockForm(true);
+                MainWindow.ShowMessageBox(ex.Message, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
     }
