@@ -37,8 +37,8 @@ namespace Ingress.User
 
         private void PopulateControllerRule()
         {
-            // Regular-expression mask that limits the year field to a single digit pattern.
-            txtYear.Mask = "d";
+            // Regular-expression mask that limits the year field to digits.
+            txtYear.Mask = @"\d+";
             txtYear.MaskType = DevExpress.Xpf.Editors.MaskType.RegEx;
             txtYear.MaskAutoComplete = DevExpress.Xpf.Editors.AutoCompleteType.Strong;
         }
