@@ -64,7 +64,7 @@ namespace Ingress.User
             // The mask is set before PopulateData writes the salary text, so the initial value is
             // shown through the mask.
             txtMonthlySalary.Mask = "$ #,000.00";
-            txtMonthlySalary.MaskType = DevExpress.Xpf.Editors.MaskType.RegEx;
+            txtMonthlySalary.MaskType = DevExpress.Xpf.Editors.MaskType.Numeric;
             txtMonthlySalary.MaskAutoComplete = DevExpress.Xpf.Editors.AutoCompleteType.Optimistic;
 
             {
