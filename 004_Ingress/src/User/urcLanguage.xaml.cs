@@ -64,7 +64,7 @@ namespace Ingress.User
             // This clears any selection before the stored value is applied in populateValues.
             cboLanguage.EditValue            = null;
 
-            txtSpoken.Mask                  = "000.00";
+            txtSpoken.Mask                  = @"\d{0,3}(\.\d{1,2})?";
             // Because the mask type is RegEx, the mask string is read as a regular expression, not
             // as a numeric format.
             txtSpoken.MaskType              = MaskType.RegEx;
@@ -76,7 +76,7 @@ namespace Ingress.User
 
             // Both score fields use the same settings, so spoken and written input follow the same
             // rules.
-            txtWritten.Mask                 = "000.00";
+            txtWritten.Mask                 = @"\d{0,3}(\.\d{1,2})?";
             txtWritten.MaskType             = MaskType.RegEx;
             txtWritten.AllowNullInput       = true;
             txtWritten.MaskAutoComplete     = AutoCompleteType.Optimistic;
