@@ -37,13 +37,13 @@ namespace Ingress.User
 
         private void PopulateControllerRule()
         {
-            txtProficiency.Mask = "d";
+            txtProficiency.Mask = @"\d+";
             txtProficiency.MaskType = DevExpress.Xpf.Editors.MaskType.RegEx;
             // Null input is allowed because PopulateData writes an empty string for zero values.
             txtProficiency.AllowNullInput = true;
             txtProficiency.MaskAutoComplete = DevExpress.Xpf.Editors.AutoCompleteType.Strong;
 
-            txtYearofExperience.Mask = "d";
+            txtYearofExperience.Mask = @"\d+";
             txtYearofExperience.MaskType = DevExpress.Xpf.Editors.MaskType.RegEx;
             txtYearofExperience.AllowNullInput = true;
             txtYearofExperience.MaskAutoComplete = DevExpress.Xpf.Editors.AutoCompleteType.Strong;
