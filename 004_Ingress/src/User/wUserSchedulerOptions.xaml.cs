@@ -140,9 +140,8 @@ namespace Ingress.User
             txtDevice.ToolTip = null;
             txtUserDept.ToolTip = null;
 
-            // This must follow EnableDisableControl(true), which enables the access boxes
-            // unconditionally. Attendance builds gate access on the upload-user right; other
-            // builds gate it on the transfer-access-group right.
+            // This follows EnableDisableControl(true). Attendance builds gate access on the
+            // upload-user right; other builds gate it on the transfer-access-group right.
             chkAccessUpload.IsEnabled = chkAccessUpload.IsTabStop = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.PCATTENDANCE ? IngressLib.UserPrivilege.User.UploadUser : IngressLib.UserPrivilege.AccessLevel.TransferAccessGroup;
             chkAccessDelete.IsEnabled = chkAccessDelete.IsTabStop = IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.PCATTENDANCE ? IngressLib.UserPrivilege.User.UploadUser : IngressLib.UserPrivilege.AccessLevel.TransferAccessGroup;
             // Checking the headers fires the select-all handler, which ticks every option and
@@ -163,6 +162,8 @@ namespace Ingress.User
             if (iSchedulerID == 0)
             {
                 objScheduler.Action = "";
+                objScheduler.iAction = 0;
+                objScheduler.iEnabled = 0;
                 objScheduler.RunTime = "";
                 objScheduler.StartRun = "";
                 objScheduler.Enabled = "";
@@ -171,6 +172,8 @@ namespace Ingress.User
             else
             {
                 objScheduler.Action = cboAction.SelectedItem.ToString();
+                objScheduler.iAction = cboAction.SelectedIndex;
+                objScheduler.iEnabled = GetCheckEditValue(chkEnabled);
                 objScheduler.RunTime = GetRunTime();
                 objScheduler.StartRun = GetStartRun();
                 objScheduler.Enabled = GetYesNoDesc(GetCheckEditValue(chkEnabled));
@@ -636,14 +639,14 @@ namespace Ingress.User
             chkFaceIDUpload.IsEnabled = bEnabled;
             chkCardIDUpload.IsEnabled = bEnabled;
             chkPhotoUpload.IsEnabled = bEnabled;
-            chkAccessUpload.IsEnabled = bEnabled;
+            chkAccessUpload.IsEnabled = bEnabled && (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.PCATTENDANCE ? IngressLib.UserPrivilege.User.UploadUser : IngressLib.UserPrivilege.AccessLevel.TransferAccessGroup);
 
             CheckBox parentDelete = groupBoxUserDataDelete.Header as CheckBox;
             parentDelete.IsEnabled = bEnabled;
             chkFingerprintDelete.IsEnabled = bEnabled;
             chkFaceIDDelete.IsEnabled = bEnabled;
             chkCardIDDelete.IsEnabled = bEnabled;
-            chkAccessDelete.IsEnabled = bEnabled;
+            chkAccessDelete.IsEnabled = bEnabled && (IngressLib.SystemSettings.SoftwareType == TypeOfSoftware.PCATTENDANCE ? IngressLib.UserPrivilege.User.UploadUser : IngressLib.UserPrivilege.AccessLevel.TransferAccessGroup);
             chkUserInfoDelete.IsEnabled = bEnabled;
 
             btnOK.IsEnabled = bEnabled;
