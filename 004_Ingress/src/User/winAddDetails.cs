@@ -50,13 +50,13 @@ namespace Ingress.User
                         txtEdit5.Visibility = txtEdit7.Visibility = Visibility.Visible;
                         cboEdit1.Visibility = cboEdit2.Visibility = cboEdit5.Visibility = cboEdit7.Visibility = Visibility.Hidden;
                         cboEdit3.Visibility = cboEdit4.Visibility = cboEdit6.Visibility = Visibility.Visible;
-                        tblField1.Text = clsFuncs.PopulateMultilangual("دوره تحصیلی");
-                        tblField2.Text = clsFuncs.PopulateMultilangual("سال تحصیلی");
-                        tblField3.Text = clsFuncs.PopulateMultilangual("شروع تحصیل");
-                        tblField4.Text = clsFuncs.PopulateMultilangual("پایان تحصیل");
+                        tblField1.Text = clsFuncs.PopulateMultilangual("شروع تحصیل");
+                        tblField2.Text = clsFuncs.PopulateMultilangual("پایان تحصیل");
+                        tblField3.Text = clsFuncs.PopulateMultilangual("دوره تحصیلی");
+                        tblField4.Text = clsFuncs.PopulateMultilangual("زمینه تحصیلی");
                         tblField5.Text = clsFuncs.PopulateMultilangual("معدل");
-                        tblField6.Text = clsFuncs.PopulateMultilangual("زمینه تحصیلی");
-                        tblField7.Text = clsFuncs.PopulateMultilangual("موسسه آموزشی");
+                        tblField6.Text = clsFuncs.PopulateMultilangual("موسسه آموزشی");
+                        tblField7.Text = clsFuncs.PopulateMultilangual("محل تحصیل");
                         // Accepts one digit, any one character, then two digits; with optimistic
                         // auto-complete, typing "9" then "75" can finish as "9.75".
                         txtEdit5.Mask = "(?i)(\\d.\\d\\d)";
