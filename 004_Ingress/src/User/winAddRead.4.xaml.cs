@@ -391,6 +391,7 @@ namespace Ingress.User
             }
             catch
             {
+                throw;
             }
         }
     }
