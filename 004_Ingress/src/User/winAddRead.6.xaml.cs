@@ -162,7 +162,7 @@ namespace Ingress.User
                 {
                     foreach (ReadUser usr in _User)
                     {
-                        DataRow[] result = tbResult.Select(MultiLanguage.ConvertText(428634) + usr.objUser.UserID + MultiLanguage.ConvertText(428658));
+                        DataRow[] result = tbResult.Select(MultiLanguage.ConvertText(428634) + (usr.objUser.UserID ?? string.Empty).Replace("'", "''") + MultiLanguage.ConvertText(428658));
                         if (result.Length != 0)
                         {
                             newRow = ResultTable.NewRow();
