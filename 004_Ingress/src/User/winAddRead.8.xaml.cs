@@ -126,7 +126,7 @@ namespace Ingress.User
                     // only one list appears, and if both single-list branches could apply, the
                     // designation message would overwrite the department message.
                     if (!string.IsNullOrEmpty(_strDepartment) && !string.IsNullOrEmpty(_strDesignation))
-                        _strMessage = clsFuncs.PopulateMultilangual("$Warrning_UserImport_Designation") + "\r\n\t\r\n" + clsFuncs.PopulateMultilangual("$Department") + " : " + _strDesignation.TrimEnd(',') + "\r\n" + clsFuncs.PopulateMultilangual("$Designation") + " : " + _strDepartment.TrimEnd(',');
+                        _strMessage = clsFuncs.PopulateMultilangual("$Warrning_UserImport_Designation") + "\r\n\t\r\n" + clsFuncs.PopulateMultilangual("$Department") + " : " + _strDepartment.TrimEnd(',') + "\r\n" + clsFuncs.PopulateMultilangual("$Designation") + " : " + _strDesignation.TrimEnd(',');
                     else
                     {
                         if (!string.IsNullOrEmpty(_strDepartment))
