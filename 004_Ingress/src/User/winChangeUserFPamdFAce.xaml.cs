@@ -24,8 +24,8 @@ namespace Ingress.User
         /// </summary>
         public async Task SetDeviceUser(ObjUserInfo obj, DataTable dtFP10, DataTable dtFace, string sSerialno)
         {
-            bool blnUpdateCnoFace = false;
-            bool blnUpdateCnoFp = false;
+            bool blnUpdateCnoFace = dtFace != null && dtFace.Rows.Count > 0;
+            bool blnUpdateCnoFp = dtFP10 != null && dtFP10.Rows.Count > 0;
             bool blnUpdateCno = false;
 
             int iFpUpdateCnt = 0;
