@@ -237,7 +237,15 @@ namespace Ingress.User
                         this.Close();
                     }
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "ProceedChangeUserID",
+                        "An error occurred while executing the action. Please contact IT administrator.",
+                        ex.ToString());
+                    SetEnableControls(true);
+                    this.Cursor = System.Windows.Input.Cursors.Arrow;
+                    barProgressDevice.Visibility = Visibility.Hidden;
+                }
 
                 dtUserFP = null;
                 dtUserFPOLD = null;
