@@ -113,14 +113,16 @@ namespace Ingress.User
                     }
                 }
                 // This runs whether or not the wipe block ran. If any earlier step throws, this is
-                // skipped and the exception is only logged.
+                // skipped and the exception is logged and reported to the operator.
                 await UpdateAdmsUserIdAsync(UserInfo_Existing, dtUserTemplateFP10);
             }
             catch (Exception ex)
             {
-                // Exceptions are logged and not rethrown, so the caller gets whatever message the
-                // template cleanup produced, or an empty builder if that call itself failed.
+                // Exceptions are logged and not rethrown. An error line joins the per-device
+                // summaries that ShowResult shows, so the operator does not take the change as
+                // completed.
                 AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, this.GetType().Name + " | " + "CleanupADMSTransaction()", "ADMS_2", ex.ToString());
+                lock (message) message.Add(AppLib.lib.clsFuncs.PopulateMultilangual("Error: sending user info / templates to ADMS devices did not complete. Please check the error log."));
             }
             return msg;
         }
