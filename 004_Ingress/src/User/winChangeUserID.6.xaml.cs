@@ -94,6 +94,10 @@ namespace Ingress.User
                                 var sTerminalID = dt.Rows[i]["Fld_TerminalID"].ToString();
                                 var sSerialno = dt.Rows[i]["Fld_SerialNumber"].ToString();
                                 sObjectCategory = dt.Rows[i]["Fld_ObjectCategory"].ToString();
+                                str_local_endtime = string.Empty;
+                                str_local_lastdownload = string.Empty;
+                                dtTrasDate = DateTime.Now;
+                                lstTransaction = new List<ObjETCOM>();
 
                                 if (!string.IsNullOrEmpty(dt.Rows[i]["Fld_LastRecordNo"].ToString()))
                                 {
@@ -190,6 +194,7 @@ namespace Ingress.User
 
                                                 if (iRecord == 0)
                                                 {
+                                                    str_photo = string.Empty;
                                                     if (!string.IsNullOrEmpty(dt3.Rows[j]["photo_url"].ToString()))
                                                     {
                                                         str_photo = AppLib.Data.api.ADMSapi.GetPhoto(dt3.Rows[j]["photo_url"].ToString());
