@@ -510,7 +510,10 @@ namespace Ingress.User
 
                 // The count covers only the records queued for the database, not the ones skipped
                 // as already stored.
-                message.Add(objDevice.DeviceName + clsConst.C_SEMICOLON_SPACE + TotalCount.ToString() + C_SEMICOLON_SPACE + PopulateMultilangual(533, "New Log fetched successfully."));
+                lock (message)
+                {
+                    message.Add(objDevice.DeviceName + clsConst.C_SEMICOLON_SPACE + TotalCount.ToString() + C_SEMICOLON_SPACE + PopulateMultilangual(533, "New Log fetched successfully."));
+                }
                 AppLib.lib.clsFuncs.Convert_ETCOM(sBuilderAudit, liETCOM);
             }
             catch (Exception ex)
