@@ -146,8 +146,8 @@ namespace Ingress.User
                     {
                         case ".csv":
                             // CSV always uses a comma and the "User" sheet name, so CreateCSV
-                            // appends rows with no header line. The setting-based delimiter is
-                            // used only for .txt.
+                            // writes a fresh file with a header line. The setting-based delimiter
+                            // is used only for .txt.
                             CreateCSV(tblExport, sSavePath, ",", "User");
                             break;
                         case ".xls":
@@ -463,9 +463,9 @@ namespace Ingress.User
                 Directory.CreateDirectory(strDirectory);
             }
 
-            // Only "Time Attendance" creates a fresh file with a header row. Every other sheet
-            // name appends data rows to any existing file and writes no header.
-            if (sheetName == "Time Attendance")
+            // Only "Time Attendance" and "User" create a fresh file with a header row. Every other
+            // sheet name appends data rows to any existing file and writes no header.
+            if (sheetName == "Time Attendance" || sheetName == "User")
             {
 
                 using (StreamWriter sw = File.CreateText(strFilePath))
@@ -1070,7 +1070,7 @@ namespace Ingress.User
                             // throws, which ends the export with false.
                             if (CardNo.Length != 0 && CardNo.Length < 11)
                             {
-                                byte[] bArray = udisk.ConvertNumberToByte(Convert.ToInt32(CardNo));
+                                byte[] bArray = udisk.ConvertNumberToByte(Convert.ToInt64(CardNo));
                                 fs.WriteByte(Convert.ToByte(bArray.Length));
                                 fs.Write(bArray, 0, bArray.Length);
                             }
@@ -1763,9 +1763,8 @@ namespace Ingress.User
                 {
                     int iUserID = AppLib.lib.clsCommon.ToInt(rows["USR_ID"]);
                     DataRow[] foundRows;
-                    // LIKE with no wildcard matches the whole value only, so this works as an
-                    // equality test on the number's text.
-                    foundRows = tblAccLvl.Select("USER_ID LIKE '" + iUserID.ToString() + "'");
+                    // The stored user ID text is matched exactly.
+                    foundRows = tblAccLvl.Select("USER_ID = '" + rows["USR_UserID"].ToString().Replace("'", "''") + "'");
                     if (foundRows.Length != 0)
                     {
                         string strCardIndex = "FFFFFFFF";
