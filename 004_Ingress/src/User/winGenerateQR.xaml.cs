@@ -387,7 +387,7 @@ namespace Ingress.User
 
             string subject = "Your Name and Card Number.";
 
-            string msg = "Hi, " + logUserName + ",<br /><br />" +
+            string msg = "Hi, " + currObj.name + ",<br /><br />" +
                          "Your name, ID, and Card number.<br />" +
                          "Date/Time :" + clsCommon.GetCurrentDateTime_ReportFormat() + "<br /><br />" +
                          "Kindly contact your respective security<br/>personnel or our administrator for any additional assistance.<br/>" +
