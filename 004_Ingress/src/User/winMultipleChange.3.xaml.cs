@@ -217,6 +217,8 @@ namespace Ingress.User
 
                         foreach (DataRow item1 in dataRows)
                         {
+                            if (IsKept(dtG, item1["PersonId"]))
+                                continue;
                             var dr = dtG.NewRow();
                             dr["PersonId"] = item1["PersonId"].ToString();
                             dr["Select"] = false;
@@ -277,6 +279,16 @@ namespace Ingress.User
             }
 
             return checkedDepts;
+        }
+
+        private static bool IsKept(DataTable dtG, object personId)
+        {
+            foreach (DataRow row in dtG.Rows)
+            {
+                if (row["PersonId"].ToString() == personId.ToString())
+                    return true;
+            }
+            return false;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
