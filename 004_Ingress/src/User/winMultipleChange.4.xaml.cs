@@ -454,7 +454,11 @@ namespace Ingress.User
                 }
                 barProgress.Visibility = Visibility.Hidden;
             }
-            catch { }
+            catch
+            {
+                barProgress.Visibility = Visibility.Hidden;
+                throw;
+            }
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
