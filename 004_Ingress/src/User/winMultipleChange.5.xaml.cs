@@ -131,21 +131,21 @@ namespace Ingress.User
 
                     strRightText = strRightText + (chkNationality.IsChecked == true ? " 155605100655555055500 " + clsCommon.AddSlashToSpecialChar(strNationality) + " 5500,5002" : string.Empty);
 
-                    strRightText = strRightText + (chkMaritalStatus.IsChecked == true ? " 1560650556505555065500 " + cboMaritalStatus.EditValue.ToString() + " 5500,5002" : string.Empty);
+                    strRightText = strRightText + (chkMaritalStatus.IsChecked == true ? " 1560650556505555065500 " + (cboMaritalStatus.EditValue ?? string.Empty).ToString() + " 5500,5002" : string.Empty);
 
-                    strRightText = strRightText + (chkEducation.IsChecked == true ? " 156055455555055500 " + cboEducation.EditValue.ToString() + " 5500,5002" : string.Empty);
+                    strRightText = strRightText + (chkEducation.IsChecked == true ? " 156055455555055500 " + (cboEducation.EditValue ?? string.Empty).ToString() + " 5500,5002" : string.Empty);
 
                     strRightText = strRightText + (chkFieldofStudy.IsChecked == true ? " 1550565556505555550 " + clsCommon.AddSlashToSpecialChar(strFieldOfStudy) + " 5500,5002" : string.Empty);
 
-                    strRightText = strRightText + (chkReligion.IsChecked == true ? " 1565055505655055500 " + cboReligion.EditValue.ToString() + " 5500,5002" : string.Empty);
+                    strRightText = strRightText + (chkReligion.IsChecked == true ? " 1565055505655055500 " + (cboReligion.EditValue ?? string.Empty).ToString() + " 5500,5002" : string.Empty);
 
                     strRightText = strRightText + (chkRace.IsChecked == true ? " 15655655565055500 " + clsCommon.AddSlashToSpecialChar(strRace) + " 5500,5002" : string.Empty);
 
                     strLogText1 = strLogText1 + (chkAccessGroup.IsChecked == true ? " 15555655605065505050555000 " + NewAccessGroup + " 505022 " + strAccessGroup + " 5555002" : string.Empty);
 
-                    strLogText1 = strLogText1 + (chkGroupRoster.IsChecked == true ? " 155995056505600 " + cboGroupRoster.EditValue.ToString() + " 5500,5002" : string.Empty);
+                    strLogText1 = strLogText1 + (chkGroupRoster.IsChecked == true ? " 155995056505600 " + (cboGroupRoster.EditValue ?? string.Empty).ToString() + " 5500,5002" : string.Empty);
 
-                    strLogText1 = strLogText1 + (chkPrivilege.IsChecked == true ? " 156565055605575505550 " + cboPrivilege.EditValue.ToString() + " 5500,5002" : string.Empty);
+                    strLogText1 = strLogText1 + (chkPrivilege.IsChecked == true ? " 156565055605575505550 " + (cboPrivilege.EditValue ?? string.Empty).ToString() + " 5500,5002" : string.Empty);
 
                     string strVerifyType = AppLib.Data.Function.Convert_UserVerifyTypeStoreDB(cboVerifyType.EditValue.ToString().Trim());
 
@@ -185,7 +185,7 @@ namespace Ingress.User
                                 return;
                             }
 
-                            DataRow[] foundRow = userDT.Select("ID in (" + user);
+                            DataRow[] foundRow = userDT.Select("ID in (" + user + ")");
 
                             if (foundRow.Length != 0)
                             {
@@ -237,7 +237,7 @@ namespace Ingress.User
                                     return;
                                 }
 
-                                DataRow[] foundRow = userDT.Select("ID in (" + user);
+                                DataRow[] foundRow = userDT.Select("ID in (" + user + ")");
 
                                 if (foundRow.Length != 0)
                                 {
@@ -306,6 +306,13 @@ namespace Ingress.User
                             bBatchUpdateUserCompleted = true;
                             clsFuncs.WriteUpdateSyncLog("5601055210667526022056600150", false, false);
                         }
+                        else
+                        {
+                            EnableControls(true);
+                            barProgress.Visibility = Visibility.Hidden;
+                            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("The changes could not be saved."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Warning);
+                            return;
+                        }
                     }
                 }
 
@@ -317,7 +324,12 @@ namespace Ingress.User
                 #endregion change command
             }
             catch (Exception ex)
-            { clsFuncs.WriteErrorLog(SystemSettings.ModuleName, System.Reflection.MethodBase.GetCurrentMethod().Name, System.Reflection.MethodInfo.GetCurrentMethod().Name, ex.ToString()); }
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, System.Reflection.MethodBase.GetCurrentMethod().Name, System.Reflection.MethodInfo.GetCurrentMethod().Name, ex.ToString());
+                EnableControls(true);
+                barProgress.Visibility = Visibility.Hidden;
+                MainWindow.ShowMessageBox(ex.Message, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
         #endregion Batch Update
     }
