@@ -1312,7 +1312,8 @@ namespace Ingress.User
                                             "'" + SqlValue(dataRow[ColNames.fpVersion]) + "', " +
                                             "'2')";
 
-                                AppLib.Data.Function.winOfis_user_template_Create(sTemplate);
+                                if (!AppLib.Data.Function.winOfis_user_template_Create(sTemplate))
+                                    throw new Exception("winOfis_user_template_Create");
                                 // Recounts the stored prints for this employee after each insert.
                                 clsFuncs.CountFPFaceUser(dataRow[ColNames.code].ToString());
 
@@ -1334,7 +1335,8 @@ namespace Ingress.User
                                             "'" + SqlValue(dataRow[ColNames.fpVersion]) + "', " +
                                             "'2')";
 
-                                AppLib.Data.Function.winOfis_user_template_Create_fp10(sTemplate);
+                                if (!AppLib.Data.Function.winOfis_user_template_Create_fp10(sTemplate))
+                                    throw new Exception("winOfis_user_template_Create_fp10");
                                 clsFuncs.CountFPFaceUser(dataRow[ColNames.code].ToString());
                             }
                         }
@@ -1368,13 +1370,14 @@ namespace Ingress.User
                 }
             } catch (Exception ex) {
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "SavingInfo()", "winOFIS.cs", ex.Message);
+                throw;
             }
         }
 
         /// <summary>
         /// Asks whether to save pending prints before the context changes, that is the user or the
-        /// template type. The pending rows are always cleared afterwards, even when the answer is
-        /// no.
+        /// template type. The pending rows are cleared afterwards, even when the answer is no; a
+        /// failed save keeps them.
         /// </summary>
         void FingerPromptSave()
         {
