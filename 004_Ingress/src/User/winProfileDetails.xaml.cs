@@ -938,7 +938,7 @@ namespace Ingress.User
                 // SelectionChanged then loads the new tab.
                 if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Save Record?"), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
-                    SaveRecords();
+                    if (!SaveRecords() && _isEditMode) { e.Cancel = true; return; }
                 }
                 else
                 {
@@ -952,8 +952,8 @@ namespace Ingress.User
                 }
             }
 
-            // Always set, even when the server check returned early or no prompt was shown, so
-            // that SelectionChanged and later saves act on the new tab.
+            // Set whenever the switch goes ahead, even when the server check returned early or no
+            // prompt was shown, so that SelectionChanged and later saves act on the new tab.
             _selectedTab = e.NewSelectedIndex;
         }
 
