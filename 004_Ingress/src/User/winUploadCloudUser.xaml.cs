@@ -536,10 +536,10 @@ namespace Ingress.User
                 ctrl.ShowCurrentUpdateStatus(SystemSettings.SoftwareName, "", false, resultMsg);
 
                 string result = string.Empty;
-                if (IgnoreCount > 0)
-                    result += "\n" + clsFuncs.PopulateMultilangual("Added [{~}] Staff into Cloud system.").Replace("{~}", IgnoreCount.ToString());
-                if (_NoCount > 0)
-                    result += "\n" + clsFuncs.PopulateMultilangual("Skipped [{~}] Staff due to invalid/duplicate information.").Replace("{~}", _NoCount.ToString());
+                if (SuccessCount + _YesCount > 0)
+                    result += "\n" + clsFuncs.PopulateMultilangual("Added [{~}] Staff into Cloud system.").Replace("{~}", (SuccessCount + _YesCount).ToString());
+                if (IgnoreCount + _NoCount > 0)
+                    result += "\n" + clsFuncs.PopulateMultilangual("Skipped [{~}] Staff due to invalid/duplicate information.").Replace("{~}", (IgnoreCount + _NoCount).ToString());
 
                 // result is empty or a set of newline-prefixed lines. Each line appears only when
                 // its count is above zero.
