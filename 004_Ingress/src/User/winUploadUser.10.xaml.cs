@@ -61,6 +61,7 @@ namespace Ingress.User
 
                 foreach (var item in _user)
                 {
+                    tempUsername = string.Empty; tempCard = string.Empty; tempPhoto = string.Empty; tempPwd = string.Empty; tempAccd = string.Empty;
                     string user = string.Empty;
                     string card = string.Empty;
                     string tempIdMasukan = string.Empty;
@@ -163,7 +164,7 @@ namespace Ingress.User
                         }
                         else
                         {
-                            this.tgCard = this.tgCard + 1;
+                            this.tgCard = is_Card ? this.tgCard + 1 : this.tgCard;
                             card += is_Card ? clsFuncs.PopulateMultilangual("s_Card_No") + "; " : String.Empty;
                         }
 
@@ -175,7 +176,7 @@ namespace Ingress.User
                         }
                         else
                         {
-                            this.tgPhotos = this.tgPhotos + 1;
+                            this.tgPhotos = is_Photo ? this.tgPhotos + 1 : this.tgPhotos;
                             card += is_Photo ? clsFuncs.PopulateMultilangual("s_Facial_Photo") + "; " : String.Empty;
                         }
                         // Only people with a server id are queued for the default access level.
@@ -211,7 +212,7 @@ namespace Ingress.User
                     }
                     else
                     {
-                        this.tgFaces = this.tgFaces + 1;
+                        this.tgFaces = is_Face ? this.tgFaces + 1 : this.tgFaces;
                         card += is_Face ? clsFuncs.PopulateMultilangual("s_Face") + "; " : String.Empty;
                     }
 
@@ -307,9 +308,9 @@ namespace Ingress.User
                             break;
                         else
                         {
-                            // Thread.Sleep blocks the thread that runs this continuation for the
-                            // whole wait.
-                            System.Threading.Thread.Sleep(2000);
+                            // The delay is awaited, so the calling thread is not blocked during
+                            // the wait.
+                            await Task.Delay(2000);
                             increment++;
                         }
                     }
@@ -405,24 +406,23 @@ namespace Ingress.User
                             string template = String.Empty;
                             bool result = false;
 
-                            // The template text is parsed as a whole number here. Text that
-                            // doesn't parse throws, and the method returns false.
-                            flag = (Convert.ToInt32(dr[Constant.TempPersonnel.Column.FingerTemplate].ToString()) == 67) ? true : false;
+                            // The finger number decides the flag, as with HasBackup below.
+                            flag = (templateNo_no == 67) ? true : false;
                             template = dr[Constant.TempPersonnel.Column.FingerTemplate].ToString();
 
-                            // This call passes add.templateValue, add.majorVer and add.minorVer
-                            // from the shared add object, not this row's values. Those fields
-                            // change only in the non-finger branch.
+                            // This call passes this row's majorVer and minorVer; a false result
+                            // ends the loop and returns false.
                             result = ADMSapi.SaveTemplateV2(
                                                             add.personIdAdms,
                                                             templateNo_no.ToString(),
                                                             add.templateValue,
-                                                            add.majorVer,
-                                                            add.minorVer,
+                                                            majorVer,
+                                                            minorVer,
                                                             duressFlag,
                                                             flag,
                                                             template,
                                                             backup1);
+                            if (!result) return false;
 
                             #endregion
 
