@@ -163,12 +163,14 @@ namespace Ingress.User
                         }
                         else
                         {
-                            // For a new user without card upload, CardNum is blanked, but no card
-                            // is staged because SetStrCardNumber is only called when AllUserCard
-                            // is set.
+                            // For a new user without card upload, CardNum is blanked and the blank
+                            // number is staged, so no earlier card carries over; only the card
+                            // upload result is counted.
                             CardNum = AllUserCard ? objUserZK.sCardNo : "";
                             if (AllUserCard)
                                 ret = SetCardTrue = axCZKEM1.SetStrCardNumber(CardNum);
+                            else
+                                axCZKEM1.SetStrCardNumber(CardNum);
 
                             if (DeviceSys.isFMMDevice)
                             {
