@@ -153,7 +153,7 @@ namespace Ingress.User
             if (sLog != string.Empty)
             {
                 //拿掉最後一個or
-                sLog = sLog.Remove(sLog.Length - 2, 2);
+                sLog = sLog.Remove(sLog.Length - 3, 3);
                 // Each table is loaded only when its content kind is requested; otherwise the
                 // variable is null. A null resource in a using statement is allowed, and disposal
                 // is then skipped. Code below touches these tables only under the matching flag.
@@ -256,9 +256,9 @@ namespace Ingress.User
                                 fingerprintData_11.Add(item);
                             }
 
-                            // Every bio row for this person is added with bio_type 1, whatever
-                            // type it has in the table.
-                            var bioRows = dt_BioData.Select(@"workcode = '" + row[UserTable.sUserID]?.ToString().Replace("'", "''") + "'");
+                            // Bio rows of type 1 for this person are added as fingerprint
+                            // templates.
+                            var bioRows = dt_BioData.Select(@"bio_type = '1' and workcode = '" + row[UserTable.sUserID]?.ToString().Replace("'", "''") + "'");
                             for (int idx = 0; idx < bioRows.Length; idx++)
                             {
                                 var item = new ObjBioTemplate()
@@ -272,8 +272,7 @@ namespace Ingress.User
                                 listObjBioTemplate.Add(item);
                             }
 
-                            // Rows with bio_type 5 are added a second time with their own type and
-                            // an index, so a person with one type-5 row gets two entries.
+                            // Rows with bio_type 5 are added with their own type and an index.
                             var bioFaceRows = dt_BioData.Select(@"bio_type = '5' and workcode = '" + row[UserTable.sUserID]?.ToString().Replace("'", "''") + "'");
                             for (var x = 0; x < bioFaceRows.Length; x++)
                             {
