@@ -194,8 +194,10 @@ namespace Ingress.User
                 // device.
                 exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1012220), false, sbText);
             }
-            catch
+            catch (Exception ex)
             {
+                deviceErr++;
+                exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, ex.Message, true, sbText);
             }
         }
     }
