@@ -228,8 +228,8 @@ namespace Ingress.User
                 string uploadFpSuccessList = string.Empty;
                 string uploadFpFailedList = string.Empty;
                 string sTemplateEmpId = objUserInfo.sUserID;
-                // Default employee reference used when the server lookup returns no rows.
-                string sEmployeeId = "8888";
+                // Server user id for the person; stays empty when the server lookup returns no rows.
+                string sEmployeeId = string.Empty;
 
                 int countFpSuccess = 0;
                 int countFpFailed = 0;
@@ -246,6 +246,12 @@ namespace Ingress.User
                 finally
                 {
                     dtYDDataFp?.Dispose();
+                }
+
+                if (string.IsNullOrEmpty(sEmployeeId))
+                {
+                    sFailedSummary += clsFuncs.PopulateMultilangual("Fp") + "\n";
+                    return new Tuple<bool, int, int>(false, 0, 0);
                 }
 
                 // Firmware is lower-cased first, so any mix of case in "FP" takes this path.
