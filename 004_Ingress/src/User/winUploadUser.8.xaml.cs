@@ -24,9 +24,8 @@ namespace Ingress.User
         {
             try
             {
-                // Kept from the previous staff member when the server lookup returns no row, so
-                // later uploads for an unknown staff member go to the last resolved id, or to this
-                // initial value for the first one.
+                // Set from the server lookup for each staff member; a staff member the lookup does
+                // not find is counted as failed and skipped.
                 var _memberId = @"BV≤O„ˬ‰Öÿ‘";
                 var bRet = false;
                 var iSuccess = 0;
@@ -36,12 +35,19 @@ namespace Ingress.User
                 {
                     // (1) Resolve user id
                     var _userId = user.sUserID;
+                    var _bFound = false;
                     using (var _tmpUserInfo = await WDMSapi.GetUserInfoAsync(_userId, 100))
                     {
                         if (_tmpUserInfo != null && _tmpUserInfo.Rows.Count > 0)
                         {
                             _memberId = _tmpUserInfo.Rows[0]["id"].ToString();
+                            _bFound = true;
                         }
+                    }
+                    if (_bFound == false)
+                    {
+                        iFailed++;
+                        continue;
                     }
                     
                     // (2) Add user template
@@ -61,8 +67,13 @@ namespace Ingress.User
 
                         if (_bTaFaceTemp == false)
                         {
-                            // Only the first face record is sent; an empty objFace list throws
-                            // here and the whole batch returns (false, 0, 0).
+                            // Only the first face record is sent; a staff member with no face
+                            // record is counted as failed and skipped.
+                            if (!user.objFace.Any())
+                            {
+                                iFailed++;
+                                continue;
+                            }
                             var _objFace = user.objFace[0];
                             // The stored face data is split into separate template pieces, each
                             // posted on its own below.
@@ -180,9 +191,8 @@ namespace Ingress.User
         {
             try
             {
-                // Like the template upload, the id carries over from the previous staff member
-                // when the lookup finds nothing; it is resolved here but not placed in the photo
-                // models below.
+                // The id carries over from the previous staff member when the lookup finds
+                // nothing; it is resolved here but not placed in the photo models below.
                 var _memberId = @"5-"; var iSuccess = 0; var iFailed = 0;
 
                 // Photo upload is not done for this device model; the false result lets the caller
