@@ -302,10 +302,10 @@ namespace Ingress.User
                 if (nCount > 500)
                 {
                     nCount = 1;
-                    // Each appended authorize entry is assumed to end with one trailing character,
-                    // so dropping the last character before wrapping the batch keeps the command
-                    // from ending in an empty item.
-                    rCmd = rCmd.Remove(rCmd.Length - 1, 1);//Remove Last comma
+                    // Entries are joined with leading separators, so only a trailing comma, if one
+                    // is present, is dropped before wrapping the batch to keep the command from
+                    // ending in an empty item.
+                    if (rCmd.EndsWith(",")) rCmd = rCmd.Remove(rCmd.Length - 1, 1);//Remove Last comma
                     rCmdTemp = rCmdTemp + AppLib.core.Client.Client_SetUserAuthorize(_nDeviceID, rCmd) + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(588130);
                     rCmd = string.Empty;
                 }
