@@ -418,6 +418,7 @@ namespace Ingress.User
             client.Timeout = new TimeSpan(0, 0, 10);
             //on authentication failure, we are redirected to login page - should return 401 or other code 
             var webResp = await client.GetAsync(IngressLib.WdmsDetail.AppWDMSApiURL + IngressLib.WdmsDetail.Check_WDMSTokenValidity).ConfigureAwait(false);
+            webResp.EnsureSuccessStatusCode();
             var respString = webResp.Content.ReadAsStringAsync().Result;
         }
 
@@ -429,9 +430,11 @@ namespace Ingress.User
         {
             try
             {
-                // The task status is read at once, without awaiting. Any status other than
-                // RanToCompletion at that moment, including one still running, returns false.
-                string sContent = Wdms_Login().Status.ToString();
+                // The login task is awaited first. Any status other than RanToCompletion returns
+                // false, and errors from the task go to the handlers below.
+                Task loginTask = Wdms_Login();
+                await loginTask;
+                string sContent = loginTask.Status.ToString();
 
                 switch (sContent)
                 {
