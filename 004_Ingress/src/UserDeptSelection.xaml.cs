@@ -199,7 +199,7 @@ namespace Ingress
                 }
                 // The loop prepends ", " to every entry, so the text always begins with a
                 // separator. Two IDs give ", 'a', 'b'" before trimming.
-                return (AppLib.lib.clsCommon.RemoveLastChar(sResult, 1));
+                return (sResult.Length > 2 ? sResult.Substring(2) : string.Empty);
             }
             catch (Exception ex)
             {
@@ -223,7 +223,7 @@ namespace Ingress
                     // report query.
                     sResult += ", '" + drow["dept_id"].ToString().Replace("'", "''") + "'";
                 }
-                return (AppLib.lib.clsCommon.RemoveLastChar(sResult, 1));
+                return (sResult.Length > 2 ? sResult.Substring(2) : string.Empty);
             }
             catch (Exception ex)
             {
