@@ -121,12 +121,12 @@ namespace Ingress.Wizard {
             }
         }
         /// <summary>
-        /// Only adds under a user-type node or a node whose Tag[2] is null, such as the root. For
-        /// any other node, Tag[2] holds an owner or rights value and the call returns.
+        /// Adds under any node except a user-type node. A user node's Tag[2] holds its owner's id,
+        /// so the call returns for it.
         /// </summary>
         private void AddDepartment_Click(object sender, RoutedEventArgs e) {
             //privileage
-            if (((object[])_SelectedItem.Tag)[3].ToString() != PublicVariable._USER)
+            if (((object[])_SelectedItem.Tag)[3].ToString() == PublicVariable._USER)
                 if (((object[])_SelectedItem.Tag)[2] != null)
                     return;
             try {
@@ -368,8 +368,6 @@ namespace Ingress.Wizard {
                         _ManageDepartment = clsFuncs.CreateTreeViewItemWithDepartmentImage(AppLib.lib.clsFuncs.PopulateMultilangual(PublicVariable._ManagementServerRoot), PublicVariable._DEPARTMENT, false, false, false);
                     }
 
-                    // The root's Tag[2] is null. AddDepartment_Click relies on that null to allow
-                    // adding under the root.
                     _ManageDepartment.Tag = new object[] { 0, AppLib.lib.clsFuncs.PopulateMultilangual(PublicVariable._ManagementServerRoot), null, PublicVariable._TP, _dtUser.Rows.Count };
                     _ManageDepartment.ContextMenu = _DepartmentMenu;
 
@@ -739,10 +737,11 @@ namespace Ingress.Wizard {
         }
         /// <summary>
         /// Adds one to each ancestor's count, walking upward, and stops at the node whose name is
-        /// the root marker. The root's own count does not change.
+        /// the root marker or when no parent is a TreeViewItem.
         /// </summary>
         private void IncrementUserNode(TreeViewItem child) {
             TreeViewItem _Parent = child.Parent as TreeViewItem;
+            if (_Parent == null) return;
             if (((object[])_Parent.Tag)[1].ToString() == AppLib.lib.clsFuncs.PopulateMultilangual(PublicVariable._TP)) return;
             int _TempCount = AppLib.lib.clsCommon.ToInt(((object[])_Parent.Tag)[4]);
             clsFuncs.UpdateDeparmentCount(_Parent, _TempCount + 1, "ADD");
@@ -939,8 +938,8 @@ namespace Ingress.Wizard {
         public bool StoreDepartmentUser() {
             if (_dtOrig == null || _dtDup == null) return true;
             // An empty original list means there was nothing unassigned at load, so nothing is
-            // saved, even when departments were added.
-            if (_dtOrig.Rows.Count == 0) return true;
+            // saved unless departments were added.
+            if (_dtOrig.Rows.Count == 0 && _IsModifyDepartment.Count == 0) return true;
             if (_IsModifyDepartment.Count > 0 || _dtOrig.Rows.Count != _dtDup.Rows.Count) {
                 this.Cursor = Cursors.Wait;
                 TreeViewItem _Parent = DepartmentTreeView.Items[0] as TreeViewItem;
@@ -990,7 +989,7 @@ namespace Ingress.Wizard {
         /// </summary>
         protected void RecursivelyStoreDepartmentUser(TreeViewItem parent, string sParentID) {
             foreach (TreeViewItem child in parent.Items) {
-                if (((object[])child.Tag)[3].ToString() == PublicVariable._DEPARTMENT) {
+                if (((object[])child.Tag)[3].ToString() == PublicVariable._DEPARTMENT || ((object[])child.Tag)[3].ToString() == PublicVariable._G) {
                     string _DepartmentID = ((object[])child.Tag)[0].ToString();
                     if (AppLib.lib.clsCommon.ToInt(_DepartmentID) < 0) { //is new item
                         _DepartmentID = StoreDepartmentItem(sParentID, child);
