@@ -215,10 +215,10 @@ namespace Ingress.Wizard
         private void wSetupWizardSchedule_LoadCbo()
         {
             List<ItemsSource> List = new List<ItemsSource>();
-            // Display members are translation keys; values 1 and 2 are the break counts used in
-            // the switch on EditValue.
-            List.Add(new ItemsSource { DisplayMember = "2437", ValueMember = 1 });
-            List.Add(new ItemsSource { DisplayMember = "3673", ValueMember = 2 });
+            // Display members are translated from their keys; values 1 and 2 are the break counts
+            // used in the switch on EditValue.
+            List.Add(new ItemsSource { DisplayMember = PopulateMultilangual("2437"), ValueMember = 1 });
+            List.Add(new ItemsSource { DisplayMember = PopulateMultilangual("3673"), ValueMember = 2 });
             cboBreakAllowed.ItemsSource = List;
             cboBreakAllowed.DisplayMember = "DisplayMember";
             cboBreakAllowed.ValueMember = "ValueMember";
