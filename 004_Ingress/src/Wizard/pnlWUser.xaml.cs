@@ -70,8 +70,8 @@ namespace Ingress.Wizard
             grdUser.Columns[1].Header = AppLib.lib.clsFuncs.PopulateMultilangual("COMMON_USER_NAME");
 
             txtJoinCaption = AppLib.lib.clsFuncs.PopulateMultilangual("BTN_JOIN_GROUP");
-            txtReadCaption = AppLib.lib.clsFuncs.PopulateMultilangual("BTN_JOIN_TWO_ITEM_SEQ2");
-            txtLoopCaption = AppLib.lib.clsFuncs.PopulateMultilangual("BTN_READ_FROM_TEXT");
+            txtLoopCaption = AppLib.lib.clsFuncs.PopulateMultilangual("BTN_JOIN_TWO_ITEM_SEQ2");
+            txtReadCaption = AppLib.lib.clsFuncs.PopulateMultilangual("BTN_READ_FROM_TEXT");
             this.btnAdd.Content = txtJoinCaption;
 
             // The child controls exist only after their tabs have been visited. Passing true
