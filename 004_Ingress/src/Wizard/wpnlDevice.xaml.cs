@@ -330,7 +330,7 @@ namespace Ingress.Wizard
                     string[] objParam = new string[5] 
                     {
                         splitFromIPAdd[0], splitFromIPAdd[1], splitFromIPAdd[2], splitFromIPAdd[3],
-                        this.txtIPTo.Text.Trim()
+                        this.txtIPTo.Text.Trim().Split('.').Last()
                     };
                     bgwok1.RunWorkerAsync(objParam);
                     bgWork.Add(bgwok1);
