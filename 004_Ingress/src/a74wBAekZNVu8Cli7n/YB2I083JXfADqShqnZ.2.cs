@@ -161,7 +161,7 @@ namespace a74wBAekZNVu8Cli7n
             // MaxLength 14 is fixed whichever mask is chosen below; the format-1 mask also allows
             // up to 14 characters.
             EditCellUserID.MaxLength = 14;
-            EditCellUserID.MaskType = MaskType.RegEx;
+            EditCellUserID.MaskType = MaskType.Numeric;
             // UserIDFormat 1 selects the longer mask; every other value falls back to the
             // seven-position mask.
             EditCellUserID.Mask = ((IngressLib.SystemSettings.UserIDFormat == 1) ? "#00000000000000" : "0000000");
