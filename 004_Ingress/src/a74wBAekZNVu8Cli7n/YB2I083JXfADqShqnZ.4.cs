@@ -207,7 +207,7 @@ namespace a74wBAekZNVu8Cli7n
                             // node. Otherwise it needs a matching row in dataTable.
                             if (dataRow["IsDir"].ToString() != "0" && IngressLib.SystemSettings.UserRoleDepartment == "0")
                             {
-                                DataRow[] dataRowArray1 = lecturerPlaces.Select("DepPlaceId=" + dataRow["PId"].ToString() + " and PId = 0");
+                                DataRow[] dataRowArray1 = lecturerPlaces.Select("DepPlaceId=" + dataRow["Id"].ToString() + " and PId = 0");
                                 num1 = dataRowArray1.Length;
                                 TreeViewItem trv_node1 = MakeTheFirstNode(dataRow["Title"].ToString(), "Lib/Resources/place.png", true, false);
                                 trv_node1.Tag = new object[]
@@ -228,7 +228,7 @@ namespace a74wBAekZNVu8Cli7n
                             }
                             else if (dataRow["IsDir"].ToString() != "0")
                             {
-                                DataRow[] dataRowArray2 = dataTable.Select("Id = " + dataRow["PId"]?.ToString() + " and PId <> -1");
+                                DataRow[] dataRowArray2 = dataTable.Select("Id = " + dataRow["Id"]?.ToString() + " and PId <> -1");
                                 if (dataRowArray2.Length != 0)
                                 {
                                     // Removing the matched row means a later top-level row
@@ -236,7 +236,7 @@ namespace a74wBAekZNVu8Cli7n
                                     // counts how many matches were consumed.
                                     dataTable.Rows.Remove(dataRowArray2[0]);
                                     ++num2;
-                                    DataRow[] dataRowArray3 = lecturerPlaces.Select("DepPlaceId=" + dataRow["PId"].ToString() + " and PId = 0");
+                                    DataRow[] dataRowArray3 = lecturerPlaces.Select("DepPlaceId=" + dataRow["Id"].ToString() + " and PId = 0");
                                     num1 = dataRowArray3.Length;
                                     TreeViewItem trv_node1 = MakeTheFirstNode(dataRow["Title"].ToString(), "Lib/Resources/my-place.png", true, false);
                                     trv_node1.Tag = new object[]
