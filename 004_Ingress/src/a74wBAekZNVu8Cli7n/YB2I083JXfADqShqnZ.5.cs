@@ -116,7 +116,7 @@ namespace a74wBAekZNVu8Cli7n
             var sp = new StackPanel();
             sp.Orientation = Orientation.Horizontal;
             var image = new Image();
-            image.Source = new BitmapImage(new Uri(imageurl));
+            image.Source = new BitmapImage(new Uri(imageurl, UriKind.RelativeOrAbsolute));
             // The icon is fixed at 16x16 so every entry lines up regardless of the image file's
             // own size.
             image.Width = 16;
