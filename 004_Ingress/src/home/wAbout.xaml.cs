@@ -146,7 +146,7 @@ namespace Ingress.home
             {
                 DirectoryInfo d = Directory.GetParent(AppDomain.CurrentDomain.BaseDirectory ?? "");
 
-                Process.Start(d.Parent.FullName + "\\VideoOS\\InitUpdate\\AutomaticUpdateApp.exe " + clsConst.Application_Name + " " + clsConst.Application_Name + ".exe");
+                Process.Start(d.Parent.FullName + "\\VideoOS\\InitUpdate\\AutomaticUpdateApp.exe", clsConst.Application_Name + " " + clsConst.Application_Name + ".exe");
                 this.Close();
             }
             catch 
