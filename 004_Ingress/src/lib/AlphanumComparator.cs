@@ -79,17 +79,14 @@ namespace Ingress.lib
 				int result = 0;
 				if (char.IsDigit(leftChunk[0]) && char.IsDigit(rightChunk[0]))
 				{
-					// Leading zeros are lost, so "a007" and "a7" compare as equal. A run too long
-					// for a long makes Convert.ToInt64 throw OverflowException.
-					leftNumber = Convert.ToInt64(leftChunk.ToString());
-					rightNumber = Convert.ToInt64(rightChunk.ToString());
-					if (leftNumber < rightNumber)
+					// Leading zeros are lost, so "a007" and "a7" compare as equal. Runs of any
+					// length compare by value: more significant digits first, then digit by digit.
+					string leftDigits = leftChunk.ToString().TrimStart('0');
+					string rightDigits = rightChunk.ToString().TrimStart('0');
+					result = Math.Sign(leftDigits.Length.CompareTo(rightDigits.Length));
+					if (result == 0)
 					{
-						result = -1;
-					}
-					if (leftNumber > rightNumber)
-					{
-						result = 1;
+						result = Math.Sign(string.CompareOrdinal(leftDigits, rightDigits));
 					}
 				}
 				else
