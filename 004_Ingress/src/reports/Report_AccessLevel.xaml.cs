@@ -279,13 +279,13 @@ namespace Ingress.reports
                 System.Data.DataTable rpt = (System.Data.DataTable)e.Result;
                 // The door layout binds the "Door" member and the user layout binds "UDT"; each
                 // must match the table the fetch returns for that type.
-                if (cboType.SelectedIndex == 0)
+                if (selectedType == 0)
                 {
                     AppLib.Data.reports.rAccessLevelListing_Door rpts0 = new AppLib.Data.reports.rAccessLevelListing_Door(new AppLib.model.Report
                     {
                         iOrderBy = selectedOrderBy,
                         iDirection = selectedDirection,
-                        iGroupType = cboType.SelectedIndex,
+                        iGroupType = selectedType,
                         sLanguageCode = SystemSettings.LanguageCode,
                         sUserName = SystemSettings.SystemUserName,
                         HasData = this.hasData
@@ -305,7 +305,7 @@ namespace Ingress.reports
                     {
                         iOrderBy = selectedOrderBy,
                         iDirection = selectedDirection,
-                        iGroupType = cboType.SelectedIndex,
+                        iGroupType = selectedType,
                         sLanguageCode = SystemSettings.LanguageCode,
                         sUserName = SystemSettings.SystemUserName
                     });
