@@ -351,8 +351,7 @@ namespace Ingress.reports
                             dt.Columns.Add("type_of_visitor_format");
 
                             // The default image is loaded once per run and shared by every row
-                            // without a photo. It can be null, in which case those rows get no
-                            // image.
+                            // without a photo.
                             defaultProfileImage = GetDefaultProfileImage();
 
                             foreach (DataRow dr in dt.Rows)
@@ -593,12 +592,11 @@ namespace Ingress.reports
         protected byte[] GetDefaultProfileImage()
         {
             BitmapImage biSummaryTab;
-            // A relative URI without UriKind is passed to Uri's single-argument constructor, which
-            // expects an absolute URI.
-            biSummaryTab = new BitmapImage(new Uri("/Resources/unknown-user.png"));
+            // The resource path is passed as a relative URI and resolved against the application.
+            biSummaryTab = new BitmapImage(new Uri("/Resources/unknown-user.png", UriKind.Relative));
 
-            // Bytes are read only when the bitmap's StreamSource is a FileStream. In every other
-            // case the method returns null.
+            // Bytes are read from the file when the bitmap's StreamSource is a FileStream. In every
+            // other case the bitmap is encoded as PNG.
             using (FileStream fileStream = biSummaryTab.StreamSource as FileStream)
             {
                 //This is if you get the file from a file stream
@@ -612,7 +610,13 @@ namespace Ingress.reports
                         return data;
                     }
             }
-            return null;
+            PngBitmapEncoder encoder = new PngBitmapEncoder();
+            encoder.Frames.Add(BitmapFrame.Create(biSummaryTab));
+            using (MemoryStream ms = new MemoryStream())
+            {
+                encoder.Save(ms);
+                return ms.ToArray();
+            }
         }
         private void btnAddToScheduler_Click(object sender, RoutedEventArgs e)
         {
