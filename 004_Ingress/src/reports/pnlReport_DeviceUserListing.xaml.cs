@@ -95,8 +95,8 @@ namespace Ingress.reports
                 lookup.Add("Device.DeviceSerialNo", clsFuncs.PopulateMultilangual(clsLanguage.LT_DEVICE_EMM_SERIAL_NO));
                 lookup.Add("DevUser.DateEnrolled", clsLanguage.LB_REPORT_HEADER_DATE_ENROLLED);
                 lookup.Add("DevUser.DeviceUserName", clsLanguage.LB_REPORT_HEADER_NAME);
-                lookup.Add("DevUser.FPCount", clsFuncs.PopulateMultilangual(clsLanguage.LB_REPORT_HEADER_FACES_COUNT));
-                lookup.Add("DevUser.FaceCount", clsFuncs.PopulateMultilangual(clsLanguage.LB_REPORT_HEADER_FINGERPRINT_COUNT));
+                lookup.Add("DevUser.FPCount", clsFuncs.PopulateMultilangual(clsLanguage.LB_REPORT_HEADER_FINGERPRINT_COUNT));
+                lookup.Add("DevUser.FaceCount", clsFuncs.PopulateMultilangual(clsLanguage.LB_REPORT_HEADER_FACES_COUNT));
                 lookup.Add("DevUser.CardCount", clsLanguage.LB_REPORT_HEADER_CARD_COUNT);
                 lookup.Add("DevUser.FPVeinCount", clsLanguage.LB_REPORT_HEADER_FPVEIN_COUNT);
                 SortOrderSel.PopulateComboBox(lookup);
