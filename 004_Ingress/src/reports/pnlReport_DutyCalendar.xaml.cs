@@ -80,7 +80,7 @@ namespace Ingress.reports
                 Dictionary<string, string> data = new Dictionary<string, string>();
                 data.Add("EmpNo", AppLib.lib.clsFuncs.PopulateMultilangual("employeeid"));
                 data.Add("Work_DateTime", AppLib.lib.clsFuncs.PopulateMultilangual("datetimeasc"));
-                data.Add("WorkHour DESC", "datetimedesc");
+                data.Add("Work_DateTime DESC", "datetimedesc");
                 data.Add("DepartmentAlias", "department");
                 data.Add("DepartmentAlias DESC", AppLib.lib.clsFuncs.PopulateMultilangual("department"));
                 data.Add("SectionAlias", AppLib.lib.clsFuncs.PopulateMultilangual("section"));
