@@ -109,7 +109,14 @@ namespace Ingress.reports
 
                 // This runs after the lists are filled, so the stored indices select entries that
                 // exist.
-                LoadPreviouslyEntered();
+                try
+                {
+                    LoadPreviouslyEntered();
+                }
+                catch (Exception ex)
+                {
+                    clsFuncs.WriteErrorLog("Ingress.reports.pnlReport_Log_Error", "LoadUI", "", ex.ToString());
+                }
 
                 // change group header text and content
                 MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(clsLanguage.Report_ErrorLog);
