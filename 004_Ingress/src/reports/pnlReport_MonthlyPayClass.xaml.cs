@@ -547,7 +547,7 @@ namespace Ingress.reports
                 string user_userroster = dt.Rows[i]["spay_class_code"].ToString();
                 listSelectedUserRoster += user_userroster + ", ";
             }
-            return clsCommon.RemoveLastChar(listSelectedUserRoster, 1);
+            return clsCommon.RemoveLastChar(listSelectedUserRoster, 2);
         }//eom
         #endregion
 
