@@ -342,7 +342,11 @@ namespace Ingress.reports
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                this.Cursor = System.Windows.Input.Cursors.Arrow;
+                clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
+            }
         }
         
 
