@@ -322,8 +322,12 @@ namespace Ingress.reports
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Info_Added_Successfully"), MessageBoxImage.Information);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                this.Cursor = System.Windows.Input.Cursors.Arrow;
+                MainWindow.ShowMessageBox(clsLanguage.Msg_NoRecordFound,
+                    SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
+                clsFuncs.WriteErrorLog("pnlReport_Attendance_WeeklyEmployeeActivity", "btnAddToScheduler_Click", string.Empty, ex.ToString());
                 return;
             }
         }
