@@ -45,7 +45,7 @@ namespace Ingress.reports.popup
 
         /// <summary>
         /// selected ticks the root and every child at start-up. dt holds the earlier choices, one
-        /// row per item, matched by Type and Key1. type must be "Schedule", "Roster" or "PayClass".
+        /// row per item, matched by the key in its first column. type must be "Schedule", "Roster" or "PayClass".
         /// Any other value leaves both the tree and the title empty.
         /// </summary>
         public wAttendance(System.Data.DataTable dt, string userName, bool selected, bool MustSelectOne, string type)
@@ -125,9 +125,8 @@ namespace Ingress.reports.popup
                             {
                                 int IntScheduleID = Convert.ToInt32(row["ScheduleID"]);
                                 // A schedule starts ticked if the caller's table already holds a
-                                // 'schedule' row with this ID, or if everything was selected
-                                // before.
-                                System.Data.DataRow[] dr = _dtInfo.Select("Type='schedule' and Key1=" + IntScheduleID.ToString() + "");
+                                // row with this ID, or if everything was selected before.
+                                System.Data.DataRow[] dr = _dtInfo.Rows.Cast<System.Data.DataRow>().Where(r => r[0].ToString() == IntScheduleID.ToString()).ToArray();
 
                                 TreeViewItem parentLevel2_Template = new TreeViewItem();
                                 // Every child that starts ticked goes into SelectedList. OK builds
@@ -174,9 +173,9 @@ namespace Ingress.reports.popup
 
                             foreach (System.Data.DataRow row in dtRoster.Rows)
                             {
-                                // Roster keys are text, so Key1 is quoted here. Schedule and pay
-                                // class keys are numeric and are compared without quotes.
-                                System.Data.DataRow[] dr = _dtInfo.Select("Key1='" + row["Type"].ToString() + "' and Type='roster'");
+                                // Keys are compared as text with the first column of the
+                                // caller's table, which OK fills with them.
+                                System.Data.DataRow[] dr = _dtInfo.Rows.Cast<System.Data.DataRow>().Where(r => r[0].ToString() == row["Type"].ToString()).ToArray();
 
                                 TreeViewItem parentLevel2_Template = new TreeViewItem();
                                 if (dr.Length > 0 || _bolAllSelected)
@@ -211,7 +210,7 @@ namespace Ingress.reports.popup
                             foreach (System.Data.DataRow row in dt.Rows)
                             {
                                 int PayClassID = Convert.ToInt32(row["PayClassID"]);
-                                System.Data.DataRow[] dr = _dtInfo.Select("Type='PayClass' and Key1=" + PayClassID.ToString() + "");
+                                System.Data.DataRow[] dr = _dtInfo.Rows.Cast<System.Data.DataRow>().Where(r => r[0].ToString() == PayClassID.ToString()).ToArray();
 
                                 TreeViewItem parentLevel2_Template = new TreeViewItem();
                                 if (dr.Length > 0 || _bolAllSelected)
@@ -319,9 +318,8 @@ namespace Ingress.reports.popup
             try
             {
                 // _dtInfo is the same table object the caller passed in. Clearing it and adding
-                // rows here changes the caller's table directly. The rows are cleared before the
-                // empty check below runs.
-                _dtInfo.Clear();
+                // rows here changes the caller's table directly. The rows are cleared only after
+                // the empty check below passes.
                 _strName = string.Empty;
                 // With nothing selected, the dialog shows the type-specific warning and stays
                 // open. DialogResult is not set.
@@ -331,6 +329,7 @@ namespace Ingress.reports.popup
                                     _strSelectOneAtLeast, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Exclamation, MessageBoxResult.OK);
                     return;
                 }
+                _dtInfo.Clear();
                 // Items[0] is always the single root built by GenerateTreeView.
                 TreeViewItem stackParentNode = (TreeViewItem)treeView.Items[0];
                 // If the root is ticked, the result is the all-selected flag and the localized
