@@ -157,7 +157,7 @@ namespace Ingress.reports.popup
                 // overloads pass to GetChildRows. A DataTable can belong to only one DataSet, so
                 // Tables.Add throws if dtDept is already in one, e.g. when the tree is generated a
                 // second time.
-                dsDepartment.Relations.Add("DeptMaster", dsDepartment.Tables[0].Columns["PartFK"], dsDepartment.Tables[0].Columns["DepartmentPK"]);
+                dsDepartment.Relations.Add("DeptMaster", dsDepartment.Tables[0].Columns["DepartmentPK"], dsDepartment.Tables[0].Columns["PartFK"]);
 
                 foreach (DataRow dbRow in dsDepartment.Tables[0].Rows)
                 {
@@ -279,7 +279,7 @@ namespace Ingress.reports.popup
                     {
                         foreach (DataRow dr in departmentTable.Rows)
                         {
-                            deptValue = Convert.ToInt32(((object[])item.Tag)[0]);
+                            deptValue = Convert.ToInt32(((object[])item.Tag)[1]);
                             selectedDeptValue = Convert.ToInt32(dr["DepartmentPK"]);
                             if (deptValue == selectedDeptValue)
                             {
