@@ -84,8 +84,9 @@ namespace Ingress.reports.popup
                 TreeViewItem root = new TreeViewItem();
                 root.Header = ControlInvoker.GenerateCheckBoxHeader("0", clsFuncs.PopulateMultilangual("Semua Pintu"),
                     true, true, chk_Click);
-                // Tag layout is { id, name, parent id or transaction code, kind }. The root's kind
-                // is "", so it is never put in lstItemAdded.
+                // Tag layout is { id, name, parent id or transaction code, kind }, and door tags
+                // add their group id as a fifth slot. The root's kind is "", so it is never put
+                // in lstItemAdded.
                 root.Tag = new object[] { "0", "0", null, "" };
 
                 // FindResource throws when the key is missing, which ends the build in the catch
@@ -179,14 +180,6 @@ namespace Ingress.reports.popup
                 foreach (DataRow _row in _table.Rows)
                 {
                     TreeViewItem subNode = new TreeViewItem();
-                    bool IsDoorAdded = false;
-                    foreach (DataRow dtRow in dtAdded.Rows)
-                    {
-                        if (_row["iddoor"].ToString() == dtRow["iddoor"].ToString())
-                        {
-                            IsDoorAdded = true;
-                        }
-                    }
 
                     switch (_row["transaction_code"].ToString())
                     {
@@ -201,7 +194,7 @@ namespace Ingress.reports.popup
                             break;
                     }
 
-                    subNode.Tag = new object[] { _row["iddoor"].ToString(), _row["door_name"].ToString(), _row["transaction_code"].ToString(), "Door" };
+                    subNode.Tag = new object[] { _row["iddoor"].ToString(), _row["door_name"].ToString(), _row["transaction_code"].ToString(), "Door", parentGroup };
                     subNode.IsExpanded = true;
 
                     subNode.ItemContainerStyle = FindResource("ChildContainerStyle") as Style;
@@ -214,10 +207,9 @@ namespace Ingress.reports.popup
                         ControlInvoker.GenerateCheckBoxHeader(subNode, true);
                     }
 
-                    // A door is shown only when its id is in dtAdded. It still counts toward
-                    // Countselected, and while selected is true it is still put in lstItemAdded.
-                    if (IsDoorAdded)
-                        parentNode.Items.Add(subNode);
+                    // Every door is shown. One whose id is in dtAdded, or any door while selected
+                    // is true, counts toward Countselected and is put in lstItemAdded.
+                    parentNode.Items.Add(subNode);
                 }
 
                 // && binds before ||, so the group is ticked when every door of the group is
@@ -246,13 +238,12 @@ namespace Ingress.reports.popup
                             break;
                         default:
                             // Only the default case passes chkEnable, so DEV100 and DEV105 doors
-                            // always pass true. Unlike the other overload, this one adds every
-                            // door of the group, whether or not it is in dtAdded.
+                            // always pass true.
                             subNode.Header = ControlInvoker.GenerateCheckBoxHeader("Door", _row["door_name"].ToString(), chkEnable, true, chk_Click);
                             break;
                     }
 
-                    subNode.Tag = new object[] { _row["iddoor"].ToString(), _row["door_name"].ToString(), _row["transaction_code"].ToString(), "Door" };
+                    subNode.Tag = new object[] { _row["iddoor"].ToString(), _row["door_name"].ToString(), _row["transaction_code"].ToString(), "Door", parentGroup };
                     subNode.IsExpanded = true;
 
                     subNode.ItemContainerStyle = FindResource("ChildContainerStyle") as Style;
@@ -493,7 +484,7 @@ namespace Ingress.reports.popup
                         {
                             string iddoor = ((object[])itemTV.Tag)[0].ToString();
                             string name = ((object[])itemTV.Tag)[1].ToString();
-                            string group = GetDoorGroupDesc(((object[])itemTV.Tag)[2].ToString(), dtGroup);
+                            string group = GetDoorGroupDesc(((object[])itemTV.Tag)[4].ToString(), dtGroup);
 
                             // For doors A and B this builds "A, B, " before RemoveLastChar is
                             // applied.
