@@ -143,16 +143,15 @@ namespace Ingress.reports.popup
         {
             bool bStatus = false;
             string sPath = txtPath.Text.Trim();
-            // This checks the untrimmed text, so a path made only of spaces passes the check and
-            // continues with an empty sPath.
-            if (txtPath.Text.Equals(""))
+            // This checks the trimmed text, so a path made only of spaces is treated as empty.
+            if (sPath.Equals(""))
             {
                 ShowMessageBox(clsFuncs.PopulateMultilangual("rjob_header_workplace_invalid"), MessageBoxImage.Information);
             }
             else
             {
                 // This runs outside the try, so if the path cannot be created, the exception
-                // escapes the handler instead of being swallowed below.
+                // escapes the handler instead of being caught below.
                 if (!Directory.Exists(sPath))
                 {
                     Directory.CreateDirectory(sPath);
@@ -175,8 +174,8 @@ namespace Ingress.reports.popup
                     prgMigrate.DisplayFormatString = "{0:N0}%";
 
                     // An empty UserList means no users were selected, so the list is filled from
-                    // every row of the user table. Each SurName is wrapped in pipes, and then
-                    // RemoveLastChar trims one character from the end.
+                    // every row of the user table. Each SurName is wrapped in pipes and followed
+                    // by a comma, and then RemoveLastChar trims the trailing comma.
                     if (UserList == "")
                     {
                         using (DataTable dtU = clsSQL.User_GetUser())
@@ -185,7 +184,7 @@ namespace Ingress.reports.popup
                             {
                                 foreach (DataRow dr in dtU.Rows)
                                 {
-                                    UserList += "|" + dr["SurName"].ToString() + "|";
+                                    UserList += "|" + dr["SurName"].ToString() + "|,";
                                 }
                                 UserList = clsCommon.RemoveLastChar(UserList, 1);
                             }
@@ -224,10 +223,9 @@ namespace Ingress.reports.popup
                             case "rETC":
                                 if (UserList.Length > 0)
                                 {
-                                    // Removing "||" only affects the pipe pairs added when the
-                                    // user table fills UserList. The list is still split on
-                                    // commas, so a list built from that table gives a single entry
-                                    // holding every surname.
+                                    // Removing "||" only affects empty pipe pairs. The list is
+                                    // split on commas, so a list built from the user table gives
+                                    // one entry per surname.
                                     string[] users = UserList.Replace("||", "").Split(',');
                                     // Integer division: with 3 users c is 333, so the bar ends at
                                     // 999 before the final call sets 1000. With more than 1000
@@ -392,7 +390,10 @@ namespace Ingress.reports.popup
                         }
                     }
                 }
-                catch { }
+                catch (Exception)
+                {
+                    ShowMessageBox(clsFuncs.PopulateMultilangual("rmessages_not_exported"), MessageBoxImage.Information);
+                }
 
                 Cursor = Cursors.Arrow;
             }
