@@ -76,9 +76,9 @@ namespace Ingress.reports.popup {
 
                 CreateTreeItem(itemModule, 1, AppLib.lib.clsFuncs.PopulateMultilangual("Employee"), bEmployee);
                 CreateTreeItem(itemModule, 2, AppLib.lib.clsFuncs.PopulateMultilangual("Attendance"), bAttendance);
-                CreateTreeItem(itemModule, 3, AppLib.lib.clsFuncs.PopulateMultilangual("Leave"), bPayroll);
-                CreateTreeItem(itemModule, 4, AppLib.lib.clsFuncs.PopulateMultilangual("Overtime"), bLeave);
-                CreateTreeItem(itemModule, 5, AppLib.lib.clsFuncs.PopulateMultilangual("Individual Access"), bOT);
+                CreateTreeItem(itemModule, 4, AppLib.lib.clsFuncs.PopulateMultilangual("Leave"), bLeave);
+                CreateTreeItem(itemModule, 5, AppLib.lib.clsFuncs.PopulateMultilangual("Overtime"), bOT);
+                CreateTreeItem(itemModule, 6, AppLib.lib.clsFuncs.PopulateMultilangual("Individual Access"), bIndividualAccess);
                 CreateTreeItem(itemModule, 7, AppLib.lib.clsFuncs.PopulateMultilangual("Card Stock Management"), bCardStockMgmt);
                 itemModule.IsExpanded = true;
                 this.treeViewModule.Items.Add(itemModule);
