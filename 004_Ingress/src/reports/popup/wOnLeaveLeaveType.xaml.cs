@@ -349,6 +349,8 @@ namespace Ingress.reports.popup
         {
             try
             {
+                foreach (DataRow dr in dt.Rows)
+                    dr["Selected"] = false;
                 foreach (var item in _listLeaveType)
                 {
                     foreach (DataRow dr in dt.Rows)
