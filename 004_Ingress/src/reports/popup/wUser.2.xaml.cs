@@ -379,7 +379,7 @@ namespace Ingress.reports.popup
                         cHM1hqD08jE = false;
                         strName = "";
                     }
-                    strName = string.IsNullOrWhiteSpace(strName) ? strName : strName.Remove(strName.Length - 2, 2);
+                    strName = string.IsNullOrWhiteSpace(strName) ? strName : strName.Remove(strName.Length - 1, 1);
                     g5a1h99fYk7 = strName;
                 }
                 else
