@@ -99,12 +99,12 @@ namespace Ingress.reports.popup
             string _filter = string.Empty;
             string _operatorAnd = string.Empty;
             DataTable _cloneDt = popupFilter.Copy();
-            // The localised "and" word in the typed filter is turned into a leading AND. The
+            // The localised "and" word in the typed filter is turned into AND. The
             // filter text is then spliced directly into the DataTable.Select expression, so it
-            // must be valid DataColumn expression syntax after the word is removed.
+            // must be valid DataColumn expression syntax after the word is replaced.
             if (filter.Contains(clsFuncs.PopulateMultilangual("_and")))
                 _operatorAnd = " AND";
-            _filter = string.IsNullOrWhiteSpace(filter) ? _filter : (_operatorAnd + " " + filter.Replace(clsFuncs.PopulateMultilangual("_and"), "") + " ");
+            _filter = string.IsNullOrWhiteSpace(filter) ? _filter : (" " + filter.Replace(clsFuncs.PopulateMultilangual("_and"), _operatorAnd + " ") + " ");
 
             // A blank or whitespace filter returns a plain copy of popupFilter, and the source
             // table is not searched.
@@ -174,7 +174,7 @@ namespace Ingress.reports.popup
                         departmentCode = departmentCode != string.Empty ? departmentCode.Remove(departmentCode.Length - 2, 2) : string.Empty;
                         if (departmentCode != string.Empty)
                         {
-                            var foundRows = LQf1hLsQBCs.Select(@"DepartmentCode IN(" + departmentCode + ")");
+                            var foundRows = LQf1hLsQBCs.Select(@"DepartmentCode IN(" + departmentCode + ")").Except(dt.AsEnumerable(), new DataRowsComparer_UserID()).ToList();
                             foreach (DataRow row in foundRows)
                             {
                                 dr = dt.NewRow();
