@@ -372,6 +372,8 @@ namespace Ingress.reports.popup
                     // Batching the cell updates stops the grid refreshing once per row.
                     // EndDataUpdate must follow, otherwise the grid stays frozen.
                     grdZone.BeginDataUpdate();
+                    try
+                    {
                     int focused = grdZone.View.FocusedRowHandle;
                     int count = 0;
                     var oldIsCheck = clsCommon.ToBoolean(grdZone.GetFocusedRowCellValue("RowHeaderDisplay"));
@@ -409,7 +411,11 @@ namespace Ingress.reports.popup
                         }
                     }
 
-                    grdZone.EndDataUpdate();
+                    }
+                    finally
+                    {
+                        grdZone.EndDataUpdate();
+                    }
                     grdZone.View.CommitEditing();
                     grdZone.Focus();
 
