@@ -230,7 +230,7 @@ namespace Ingress.User
                                     // totalCount counts only records written to the database, not
                                     // export rows, so it can be lower than the number of records
                                     // exported.
-                                    message.Add(device.DeviceName + " -> " + totalCount.ToString() + " " + clsFuncs.PopulateMultilangual("new log(s)."));
+                                    lock (message) message.Add(device.DeviceName + " -> " + totalCount.ToString() + " " + clsFuncs.PopulateMultilangual("new log(s)."));
 
                                     #region ETCOM
                                     // Export lines come after the "Time:" header written for this
