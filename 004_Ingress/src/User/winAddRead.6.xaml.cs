@@ -191,7 +191,7 @@ namespace Ingress.User
             string _Msg = string.Empty;
             try
             {
-                DataRow[] row = Result_Table.Select(MultiLanguage.ConvertText(428908) + _User.objUser.UserID + MultiLanguage.ConvertText(428932));
+                DataRow[] row = Result_Table.Select(MultiLanguage.ConvertText(428908) + (_User.objUser.UserID ?? string.Empty).Replace("'", "''") + MultiLanguage.ConvertText(428932));
 
                 if(SystemSettings.IsEmpIdChecking && _User.objUserInfo.EmployeeID != string.Empty)
                 {
