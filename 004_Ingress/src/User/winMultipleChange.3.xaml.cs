@@ -153,6 +153,8 @@ namespace Ingress.User
                             var dataRows = dTableGlobal.Select("Department_Id in(" + k + ") ");
                             foreach (DataRow item1 in dataRows)
                             {
+                                if (IsKept(dtG, item1["PersonId"]))
+                                    continue;
                                 DataRow dr = dtG.NewRow();
                                 dr["PersonId"] = item1["PersonId"].ToString();
                                 dr["Select"] = false;
