@@ -63,6 +63,7 @@ namespace Ingress.User
 			string sDeviceID = string.Empty;
 			try
 			{
+				((DevExpress.Xpf.Editors.ListBoxEditItem)frameworkElement).IsSelected = true;
 				if (((DevExpress.Xpf.Editors.BaseEdit)listBoxEdit1).EditValue == null)
 				{
 					MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Please select the device first."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
