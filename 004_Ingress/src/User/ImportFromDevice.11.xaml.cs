@@ -492,9 +492,8 @@ namespace Ingress.User
                                 }
                                 li++;
                             }
-                            // The terminal is re-enabled and disconnected only on the success
-                            // path. If an exception is thrown, the catch re-enables it but does
-                            // not disconnect.
+                            // The terminal is re-enabled and disconnected here on the success
+                            // path. If an exception is thrown, the catch does both.
                             axCZKEM1.EnableDevice(device.MachineNo, true);
                             axCZKEM1.Disconnect();
                         }
@@ -504,8 +503,10 @@ namespace Ingress.User
             catch (Exception ex)
             {
                 // device.MachineNo may still hold its default value here if the error came before
-                // GetDeviceInfo. EnableDevice is also called even when no connection was made.
+                // GetDeviceInfo. EnableDevice and Disconnect are also called even when no
+                // connection was made.
                 axCZKEM1.EnableDevice(device.MachineNo, true);
+                axCZKEM1.Disconnect();
                 // The error is only logged. The method then carries on to the summary and purge
                 // prompt, using whatever totals were reached.
                 clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "UploadFromDevice", "Error on UploadOrgFromDevice.", ex.ToString());
