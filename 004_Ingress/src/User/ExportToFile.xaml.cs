@@ -1031,7 +1031,7 @@ namespace Ingress.User
 
                 LoadTransferredItem();
 
-                _collectionSelected.Remove(myDel);
+                _collectionSelected.Remove(arraySource.Find(x => x.ActualHeader == myDel.ActualHeader));
             }
         }
 
