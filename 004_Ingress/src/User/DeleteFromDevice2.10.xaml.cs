@@ -165,6 +165,7 @@ namespace Ingress.User
 			{
 				Exception exceptionMessage = ex;
 				clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "btnDelete_Click", "Exception: ", exceptionMessage.ToString());
+				EnableControls(blnEnable: true);
 			}
 		}
 
