@@ -64,8 +64,8 @@ namespace Ingress.User
             catch (Exception ex)
             {
                 AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "DeleteFromDevice.xaml.cs", "RemoveFrmDevice", ex.ToString());
-                // Exceptions raised in this method or rethrown by RemoveSequentialAsync are
-                // caught here.
+                // Exceptions raised in this method or rethrown by RemoveSequentialAsync or
+                // RemoveConcurrentAsync are caught here.
                 return false;
             }
             return true;
@@ -101,6 +101,7 @@ namespace Ingress.User
         async Task RemoveConcurrentAsync(List<AppLib.model.DeviceInfo> _device, DataTable dtUserRemove, bool isADMS, bool IsChecked_userinfo, bool IsChecked_fingerprint, bool IsChecked_face, bool IsChecked_card, bool isChecked_access, int iPercentCount, SetPropertyCallback updatePbDelegate, System.Text.StringBuilder str)
         {
             List<Task> _task = new List<Task>();
+            Exception firstError = null;
             // The whole wait runs on a pool thread, so the awaiting caller is not blocked by the
             // polling loop.
             await Task.Run(() =>
@@ -154,6 +155,8 @@ namespace Ingress.User
                             // still moves the progress bar on once.
                             if (item.IsCompleted)
                             {
+                                if (item.IsFaulted && firstError == null)
+                                    firstError = item.Exception;
                                 // Only one finished task is removed per pass, then the scan
                                 // restarts. Removing inside foreach and carrying on would throw
                                 // InvalidOperationException.
@@ -168,6 +171,8 @@ namespace Ingress.User
                         if (_task.Count == 0)
                             break;
                     }
+                    if (firstError != null)
+                        throw firstError;
                 }
             });
         }
