@@ -217,11 +217,13 @@ namespace Ingress.Device {
                                     if (!Function.UpdateAwdmsDeviceIntoIngress(deviceId,
                                                                deviceInfo,
                                                                nodeId)) {
+                                        this.EnableControl(true);
                                         Cursor = Cursors.Arrow;
                                         return false;
                                     }
                                 }
                                 else {
+                                    this.EnableControl(true);
                                     Cursor = Cursors.Arrow;
                                     return false;
                                 }
