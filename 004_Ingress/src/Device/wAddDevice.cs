@@ -182,7 +182,7 @@ namespace Ingress.Device
                                     break;
                                 else
                                 {
-                                    Thread.Sleep(5000);
+                                    await Task.Delay(5000);
                                     j++;
                                 }
                                 if (j >= 10)
@@ -224,7 +224,7 @@ namespace Ingress.Device
                                     break;
                                 else
                                 {
-                                    Thread.Sleep(5000);
+                                    await Task.Delay(5000);
                                     j++;
                                 }
                                 if (j >= 10)
