@@ -194,6 +194,7 @@ namespace Ingress.Device
 
                                 if (Function.UpdateAwdmsAttDeviceIntoIngress(sIDDeviceAwdms, DevInfo, sAwdmsIDCompany) == false)
                                 {
+                                    EnableControl(true);
                                     Cursor = Cursors.Arrow;
                                     return false;
                                 }
@@ -205,6 +206,7 @@ namespace Ingress.Device
                             }
                             else
                             {
+                                EnableControl(true);
                                 Cursor = Cursors.Arrow;
                                 return false;
                             }
@@ -236,6 +238,7 @@ namespace Ingress.Device
                                 sIDDeviceAwdms = sIDDeviceAwdmsAtt;
                                 if (Function.UpdateAwdmsAttDeviceIntoIngress(sIDDeviceAwdmsAtt, DevInfo, sAwdmsIDCompany) == false)
                                 {
+                                    EnableControl(true);
                                     Cursor = Cursors.Arrow;
                                     return false;
                                 }
@@ -247,6 +250,7 @@ namespace Ingress.Device
                             }
                             else
                             {
+                                EnableControl(true);
                                 Cursor = Cursors.Arrow;
                                 return false;
                             }
