@@ -436,9 +436,8 @@ namespace Ingress.Device
 
                         strBuilder.AppendLine(clsCommon.GetCurrentDateTime_ReportFormat() + " >> " + clsFuncs.PopulateMultilangual("Process complete."));
                         UpdateProgressBar(prgBar, 100);
-                        // Set once the terminal is connected and its serial is validated.
-                        // UploadSMSToTerminal only logs exceptions, so a failed message does not
-                        // mark the terminal as failed.
+                        // Set once every message was uploaded. A failed message throws out of
+                        // UploadSMSToTerminal, so the terminal is marked as failed.
                         processSuccessfully = true;
                         axCZKEM.Disconnect();
                     }
@@ -490,15 +489,17 @@ namespace Ingress.Device
                     TimeSpan ts = dt2.Subtract(dt1);
                     // The schedule Id is sent as the message id and the Name column as the message
                     // text. The start time goes as text in the current culture's DateTime format.
-                    sdk.SetSMS(iMachineNo, clsCommon.ToInt(dr[clsSMSSchedule.Field_Id]), 253, (int)ts.TotalMinutes, "" + dt1.ToString() + "", dr[clsSMSSchedule.Field_Name].ToString());
+                    if (!sdk.SetSMS(iMachineNo, clsCommon.ToInt(dr[clsSMSSchedule.Field_Id]), 253, (int)ts.TotalMinutes, "" + dt1.ToString() + "", dr[clsSMSSchedule.Field_Name].ToString()))
+                        throw new InvalidOperationException("SetSMS returned false for message " + dr[clsSMSSchedule.Field_Id] + ".");
 
                     progressValue = progressValue + step;
                     UpdateProgressBar(prgBar, progressValue);
                 }
             }
-            catch (Exception ex)
+            catch
             {
-                strBuilder.AppendLine(clsCommon.GetCurrentDateTime_ReportFormat() + " >> " + ex.Message);
+                sdk.Disconnect();
+                throw;
             }
         }
 
