@@ -217,7 +217,7 @@ namespace Ingress.Door
                             MainWindow.trvDoor_CurrentMaterial.Items.Add(newDevice);
                             MainWindow.trvDoor_CurrentMaterial.IsExpanded = true;
                             // Check if the door has 2 readers attached, if so then we must remove the Add Panel option
-                            if (total == 1 || ((object[])lastTreeNodeChecked.Tag)[4].ToString() == "True")
+                            if (total == 1 || ((object[])lastTreeNodeChecked.Tag)[2].ToString() == "True")
                             {
                                 MainWindow.trvDoor_CurrentMaterial.ContextMenu = DoorManagement.cmsFullDoor;
                             }
