@@ -264,7 +264,8 @@ namespace Ingress.Door.Map
                     sCheckedFilterA = sCheckedFilter;
                     sGetSelectedDoorA = sGetSelectedDoor;
 
-                    DataTable dt = dtLog.Copy();
+                    DataTable dt;
+                    lock (syncObject) { dt = dtLog.Copy(); }
                     if (dt != null || dt.Rows.Count > 0)
                     {
                         #region No filter
