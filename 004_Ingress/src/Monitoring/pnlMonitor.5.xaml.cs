@@ -113,7 +113,6 @@ namespace Ingress.Monitoring
                 // The window is added to the MainWindow list before it is shown.
                 MainWindow.gTempListOfFloatingWindow_CP.Add(win);
                 win.Show();
-                System.Windows.Threading.Dispatcher.Run();
             }
             catch (Exception ex)
             {
@@ -129,7 +128,6 @@ namespace Ingress.Monitoring
                 // The window is added to the MainWindow list before it is shown.
                 MainWindow.gTempListOfFloatingWindow.Add(win);
                 win.Show();
-                System.Windows.Threading.Dispatcher.Run();
             }
             catch (Exception ex)
             {
