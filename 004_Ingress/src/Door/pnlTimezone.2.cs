@@ -120,6 +120,8 @@ namespace Ingress.Door
                     change = true;
 
                 }
+                else
+                    return false;
             }
 
             // Any difference in the flags marks a change even if the save below fails, because its
@@ -138,8 +140,7 @@ namespace Ingress.Door
                 MainWindow.ShowAlertControl();
             }
 
-            // This always returns true, so callers cannot tell a failed timezone save from
-            // success.
+            // A failed timezone save has returned false above.
             return true;
         }
         #endregion
