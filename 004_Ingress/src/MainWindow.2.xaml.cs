@@ -704,7 +704,7 @@ Please check your network connection then start the application again", SystemSe
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorDebugLog(string.Format("GetGlobalSettingsAll failed: " + ex));
+                clsFuncs.WriteErrorDebugLog("GetGlobalSettingsAll failed: " + ex);
             }
             
 
