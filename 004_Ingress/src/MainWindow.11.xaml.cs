@@ -355,6 +355,7 @@ namespace Ingress
         {
             try
             {
+                lock (gTempThreadListOfFloatingWindow)
                 if (!IsDoorThreadExist(idDoor))
                 {
                     var entryPoint = new ParameterizedThreadStart(OpenMonitorDoorThread);
@@ -366,8 +367,6 @@ namespace Ingress
                     // The door id is used as the thread name. IsDoorThreadExist matches on this
                     // name, so there is at most one such thread per door.
                     t.Name = idDoor;
-                    // This add does not take the gTempThreadListOfFloatingWindow lock, while IsDoorThreadExist reads
-                    // the list under that lock.
                     gTempThreadListOfFloatingWindow.Add(t);
                     t.Start(idDoor);
                 }
@@ -382,6 +381,7 @@ namespace Ingress
         {
             try
             {
+                lock (gTempThreadListOfFloatingWindow)
                 if (!IsDoorThreadExist(idDoor))
                 {
                     ParameterizedThreadStart entryPoint;
