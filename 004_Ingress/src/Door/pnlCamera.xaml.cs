@@ -520,14 +520,14 @@ namespace Ingress.Door
 
                 // The cache-busting parameter is joined with '&' when the URL already has a query,
                 // otherwise with '?'. For example, "snap.jpg?x=1" becomes
-                // "snap.jpg?x=1&NoCache=42". The value is the current second, from 0 to 59.
+                // "snap.jpg?x=1&NoCache=" and the current time in ticks.
                 if (l_Camera.snapshoturl.Contains('?')) // IP address camera, include question mark -> parameter
                 {
-                    url = l_Camera.snapshoturl + "&NoCache=" + System.DateTime.Now.Second.ToString(); // Add random second sting in order to refresh image
+                    url = l_Camera.snapshoturl + "&NoCache=" + System.DateTime.Now.Ticks.ToString(); // Add random tick sting in order to refresh image
                 }
                 else
                 {
-                    url = l_Camera.snapshoturl + "?NoCache=" + System.DateTime.Now.Second.ToString(); // Add random second sting in order to refresh image
+                    url = l_Camera.snapshoturl + "?NoCache=" + System.DateTime.Now.Ticks.ToString(); // Add random tick sting in order to refresh image
                 }
 
                 BitmapImage bi = new BitmapImage(new Uri(url));
