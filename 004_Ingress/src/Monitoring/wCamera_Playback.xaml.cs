@@ -227,6 +227,7 @@ namespace Ingress.Monitoring
         /// </summary>
         private void LoadCameraWorker_DoWork(object sender, DoWorkEventArgs e)
         {
+            _cameraItem = null;
             try
             {
                 if (_firstLoad)
@@ -236,9 +237,9 @@ namespace Ingress.Monitoring
                     VideoOS.Platform.EnvironmentManager.Instance.RegisterReceiver(new VideoOS.Platform.MessageReceiver(OnPlaybackTimeMessage), new VideoOS.Platform.Messaging.MessageIdFilter("VideoOS.Platform.VideoFrame"));
                     _firstLoad = false;
                 }
-                // Both fields stay as they were if the lookup throws, because the exception is
-                // swallowed. The completed handler decides what to do based only on whether
-                // _cameraItem is null.
+                // The exception is swallowed, so if the lookup throws _cameraItem stays null
+                // and the playback controller stays as it was. The completed handler decides what
+                // to do based only on whether _cameraItem is null.
                 _cameraItem = Milestone.GetCameraFromServer(_camera.name);
                 _playbackController = VideoOS.Platform.ClientControl.Instance.GeneratePlaybackController();
             }
