@@ -293,10 +293,12 @@ namespace Ingress.User
                             else
                             {
                                 // When cards are not uploaded, CardNum keeps its value from the
-                                // previous user, but it is not staged on the device.
+                                // previous user, but a blank number is staged on the device.
                                 CardNum = AllUserCard ? objUserZK.sCardNo : CardNum;
                                 if (AllUserCard)
                                     ret = SetCardTrue = axCZKEM1.SetStrCardNumber(CardNum);
+                                else
+                                    axCZKEM1.SetStrCardNumber("");
 
                                 objUserZK.sUsername = objUserZK.sUsername.Length > 19 ? objUserZK.sUsername.Substring(0, 19) : objUserZK.sUsername;
                                 Success = axCZKEM1.SetUserInfo(Device.MachineNo, clsCommon.ToInt(objUserZK.sUserID), objUserZK.sUsername, objUserZK.sPassword, objUserZK.iPrivilege, objUserZK.isEnabled);
