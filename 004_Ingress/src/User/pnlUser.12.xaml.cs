@@ -73,7 +73,7 @@ namespace Ingress.User
                         isSave = true;
                     }
 
-                    if (dateNew != Convert.ToDateTime("0001-01-01"))
+                    if (isSave && dateNew != Convert.ToDateTime("0001-01-01"))
                     {
                         if (clsSQL.Attn_Sheet_Remove(objUser.sUserID, dateNew, false))
                         {
