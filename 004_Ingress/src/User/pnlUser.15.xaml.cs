@@ -1508,10 +1508,7 @@ namespace Ingress.User
 
                                                 if (obj != null)
                                                 {
-                                                    if (obj.ObjToInt() == 0)
-                                                    {
-                                                        SQLiteRepo.UpdateCmdSQL("UPDATE ScheduleData SET AttendanceSchedule = '" + Export_Value.ObjToString().Replace("'", "''") + "' WHERE AttendanceDate = '" + txtDate + "' AND UserID = " + dataUser + "", null);
-                                                    }
+                                                    SQLiteRepo.UpdateCmdSQL("UPDATE ScheduleData SET AttendanceSchedule = '" + Export_Value.ObjToString().Replace("'", "''") + "' WHERE AttendanceDate = '" + txtDate + "' AND UserID = " + dataUser + "", null);
                                                 }
                                                 else
                                                 {
