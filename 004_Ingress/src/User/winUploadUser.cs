@@ -99,6 +99,8 @@ namespace Ingress.User
                 // 写入错误日志
                 AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName,
                     "winUploadUser.xaml.cs", "uploadUserInfoToDevice()", ex.ToString());
+                CloseProgressBar(true);
+                MainWindow.ShowMessageBox(ex.Message, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
