@@ -50,7 +50,7 @@ namespace Ingress.User
             // With MaskType RegEx the mask string is read as a regular expression, not as a digit
             // template; the text written by setInitialValue from Grade.ToString() has to satisfy
             // it or the editor may not show it as given.
-            txtGrade.Mask = "000.000.000";
+            txtGrade.Mask = @"\d{0,3}(\.\d{1,3})?";
             txtGrade.MaskType = DevExpress.Xpf.Editors.MaskType.RegEx;
             // Optimistic auto-complete lets the mask fill in the remaining required parts while
             // typing.
