@@ -519,12 +519,14 @@ namespace Ingress.reports.popup
             Cursor = System.Windows.Input.Cursors.Arrow;
         }
         /// <summary>
-        /// Only sets ticks for listed events; it never clears ticks on rows not in the list.
+        /// Clears every tick, then sets ticks for listed events only.
         /// </summary>
         protected void CheckSelectedItem(DataTable dt, Dictionary<string, string> list)
         {
             try
             {
+                foreach (DataRow row in dt.Rows)
+                    row["Select"] = false;
                 foreach (KeyValuePair<string, string> pair in list)
                 {
 
