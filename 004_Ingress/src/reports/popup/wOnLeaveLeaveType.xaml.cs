@@ -389,6 +389,8 @@ namespace Ingress.reports.popup
                 if (key != string.Empty)
                 {
                     grdLeave.BeginDataUpdate();
+                    try
+                    {
                     int handle = grdLeave.View.FocusedRowHandle;
                     int TotalUpdate = 0;
                     bool status = clsCommon.ToBoolean(grdLeave.GetFocusedRowCellValue("Selected"));
@@ -424,7 +426,11 @@ namespace Ingress.reports.popup
                             TotalUpdate++;
                         }
                     }
-                    grdLeave.EndDataUpdate();
+                    }
+                    finally
+                    {
+                        grdLeave.EndDataUpdate();
+                    }
                     grdLeave.View.CommitEditing();
                     grdLeave.Focus();
                     ChangeHeaderState();
