@@ -599,6 +599,8 @@ namespace Ingress.reports.popup
                 if (key != string.Empty)
                 {
                     grdEvent.BeginDataUpdate();
+                    try
+                    {
                     Dictionary<string, string> currentList = GetCurrentList();
                     int select = 0;
                     bool Selected = AppLib.lib.clsCommon.ToBoolean(grdEvent.GetFocusedRowCellValue("Select"));
@@ -643,9 +645,13 @@ namespace Ingress.reports.popup
                             select++;
                         }
                     }
+                    }
                     // BeginDataUpdate and EndDataUpdate must stay paired so the grid repaints once
                     // after all cell changes.
-                    grdEvent.EndDataUpdate();
+                    finally
+                    {
+                        grdEvent.EndDataUpdate();
+                    }
                     grdEvent.View.CommitEditing();
                     grdEvent.Focus();
                     if (rbIngressus.IsChecked == true) ChangeHeaderState(dtIngres1); else ChangeHeaderState(dtStand1);
@@ -661,12 +667,18 @@ namespace Ingress.reports.popup
                         {
                             Dictionary<string, string> currentList = GetCurrentList();
                             grdEvent.BeginDataUpdate();
+                            try
+                            {
                             bool Selected = AppLib.lib.clsCommon.ToBoolean(grdEvent.GetFocusedRowCellValue("Select"));
                             string EventID = grdEvent.GetFocusedRowCellValue("EventID").ToString();
                             string Name = grdEvent.GetFocusedRowCellValue("Name").ToString();
                             grdEvent.SetFocusedRowCellValue("Select", !Selected);
                             if (!Selected) ListAddItem(EventID, Name, currentList); else ListRemoveItem(EventID, currentList);
-                            grdEvent.EndDataUpdate();
+                            }
+                            finally
+                            {
+                                grdEvent.EndDataUpdate();
+                            }
                             grdEvent.View.CommitEditing();
                             grdEvent.Focus();
                             if (rbIngressus.IsChecked == true) ChangeHeaderState(dtIngres1); else ChangeHeaderState(dtStand1);
