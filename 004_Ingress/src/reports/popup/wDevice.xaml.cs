@@ -553,6 +553,8 @@ namespace Ingress.reports.popup
                     // BeginDataUpdate batches the many cell changes. It must be paired with
                     // EndDataUpdate below.
                     grdDevice.BeginDataUpdate();
+                    try
+                    {
 
                     // This is the value before the toggle. It decides whether the entry is added
                     // or removed below.
@@ -600,7 +602,11 @@ namespace Ingress.reports.popup
                         }
                     }
 
-                    grdDevice.EndDataUpdate();
+                    }
+                    finally
+                    {
+                        grdDevice.EndDataUpdate();
+                    }
 
                     grdDevice.View.CommitEditing();
                     grdDevice.Focus();
