@@ -671,8 +671,7 @@ namespace Ingress.reports
                 wIO.LoadAddFromReport(datReportSettings);
                 wIO.LoadUI("");
 
-                // The wait cursor is reset before the modal dialog opens. On an exception the
-                // catch leaves it as Wait.
+                // The wait cursor is reset before the modal dialog opens.
                 this.Cursor = Cursors.Arrow;
                 if (wIO.ShowDialog() == true)
                 {
@@ -684,8 +683,10 @@ namespace Ingress.reports
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                this.Cursor = Cursors.Arrow;
+                clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
             }
         }    }
 }
