@@ -1403,8 +1403,7 @@ namespace Ingress.reports
         /// <summary>
         /// This fills the scheduler template row from the current control values, not from the last
         /// Generate click, then opens the report options dialog with it. Any exception is
-        /// swallowed, and the cursor then stays at Wait because the reset to Arrow follows the code
-        /// that threw.
+        /// logged, and the cursor is set back to Arrow.
         /// </summary>
         private void btnAddToScheduler_Click(object sender, RoutedEventArgs e)
         {
@@ -1632,7 +1631,11 @@ namespace Ingress.reports
                     }
                 }
             }
-            catch{}
+            catch (Exception ex)
+            {
+                this.Cursor = Cursors.Arrow;
+                AppLib.lib.clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
+            }
            
             
         }
