@@ -367,8 +367,11 @@ namespace Ingress.reports
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(clsLanguage.LB_ADD_REPORT_DEFINE_SUCCESS), MessageBoxImage.Information);
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                this.Cursor = Cursors.Arrow;
+                clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
+            }
         }
 
         /// <summary>
