@@ -443,7 +443,11 @@ namespace Ingress.reports
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                this.Cursor = Cursors.Arrow;
+                clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
+            }
         }
 
         /// <summary>
