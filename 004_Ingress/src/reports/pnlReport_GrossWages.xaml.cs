@@ -588,7 +588,11 @@ namespace Ingress.reports
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                this.Cursor = Cursors.Arrow;
+                AppLib.lib.clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
+            }
         }
 
 
