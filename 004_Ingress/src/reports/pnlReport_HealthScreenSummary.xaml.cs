@@ -465,6 +465,7 @@ namespace Ingress.reports
             }
             catch (Exception ex)
             {
+                this.Cursor = System.Windows.Input.Cursors.Arrow;
                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("AddReportSchedulerSavedUnsuccessfully"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
                 clsFuncs.WriteErrorLog("reports.pnlReport_HealthScreenSummary", "btnAddToScheduler_Click", DateTime.Now.ToString("yyyy-MM-dd hh:mm tt"), ex.Message);
             }                 
