@@ -542,6 +542,7 @@ namespace Ingress.reports
             }
             catch (Exception ex)
             {
+                Cursor = System.Windows.Input.Cursors.Arrow;
                 MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("03728281F5F7473E2AC09C4268FD403B")), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
                 AppLib.lib.clsFuncs.WriteErrorLog(Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("627E566AEC8C67529DBFE46C0511CD8B"), Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("C42B20A675F9FD57F231766D7563C9A576F33BCEE84834E6EC284BAB25A99CDCCAADEEEE914A2CC24B4FC6596D98B68175D34C184ADDCBA485EFC5C6DAC2F76E"), Sc1QerBghkSkU4UPfY8.IPV1Qd9R5o2JLSxMaai("67FB86367F2BF042E61625D71CFE99E7"), ex.Message);
             }
