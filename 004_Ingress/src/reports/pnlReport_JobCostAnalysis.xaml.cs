@@ -517,7 +517,11 @@ namespace Ingress.reports
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(922050)), System.Windows.MessageBoxImage.Information);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Cursor = System.Windows.Input.Cursors.Arrow;
+                clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
+            }
         }
         
         private void btnExportSeparateUser_Click(object sender, RoutedEventArgs e)
