@@ -506,7 +506,7 @@ namespace Ingress.reports
                 DataTable dt = Function.GetAddReportScheduler();
 
                 // Only the first row is filled. If the table has no rows, indexing throws and the
-                // empty catch ends the click.
+                // catch ends the click.
                 dt.Rows[0]["ReportOption"] = "pnlReport_Log_Error";
                 dt.Rows[0]["cboOrderByIndex"] = this.SortOrderSel.cboOrderBy.SelectedIndex.ToString();
                 dt.Rows[0]["cboDirectionIndex"] = this.SortOrderSel.cboDirection.SelectedIndex.ToString();
@@ -532,8 +532,11 @@ namespace Ingress.reports
                     }
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                this.Cursor = Cursors.Arrow;
+                clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
+            }
         }
         #endregion
         
