@@ -517,7 +517,11 @@ namespace Ingress.reports
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Cursor = System.Windows.Input.Cursors.Arrow;
+                clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
+            }
         }//eom
 
         //event to change end date's calendar;
