@@ -414,9 +414,10 @@ namespace Ingress.reports
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                this.Cursor = System.Windows.Input.Cursors.Arrow;
+                clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
             }
         }
 
