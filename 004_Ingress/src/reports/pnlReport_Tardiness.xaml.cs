@@ -589,9 +589,10 @@ using DevExpress.Xpf.Editors;
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                this.Cursor = Cursors.Arrow;
+                clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
             }
             
         }
