@@ -382,8 +382,7 @@ namespace Ingress.reports
                 wReport.LoadAddFromReport(dt);
                 wReport.LoadUI("");
 
-                // The cursor goes back to normal before the modal dialog opens. An exception
-                // thrown earlier leaves it on Wait.
+                // The cursor goes back to normal before the modal dialog opens.
                 this.Cursor = Cursors.Arrow;
 
                 bool? dr = wReport.ShowDialog();
@@ -396,7 +395,11 @@ namespace Ingress.reports
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                this.Cursor = Cursors.Arrow;
+                clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
+            }
         }
 
         /// <summary>
