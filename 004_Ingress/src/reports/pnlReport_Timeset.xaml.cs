@@ -331,7 +331,11 @@ namespace Ingress.reports
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Cursor = System.Windows.Input.Cursors.Arrow;
+                clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
+            }
         }
 
 
