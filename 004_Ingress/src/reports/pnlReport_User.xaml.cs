@@ -403,8 +403,10 @@ namespace Ingress.reports
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                this.Cursor = Cursors.Arrow;
+                clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
             }
         }
 
