@@ -392,8 +392,10 @@ namespace Ingress.reports
 					MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(971814)), MessageBoxImage.Asterisk);
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				base.Cursor = Cursors.Arrow;
+				clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
 			}
 		}
 
