@@ -278,9 +278,10 @@ namespace Ingress.reports
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                this.Cursor = Cursors.Arrow;
+                AppLib.lib.clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
             }
         }
 
