@@ -471,7 +471,11 @@ namespace Ingress.reports
 
                 #endregion
             }
-            catch { }
+            catch (Exception ex)
+            {
+                this.Cursor = Cursors.Arrow;
+                clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
+            }
         }
 
 
