@@ -277,7 +277,9 @@ namespace Ingress.reports {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(890534)), MessageBoxImage.Asterisk);
                     }
                 }
-            } catch {
+            } catch (Exception ex) {
+                this.Cursor = Cursors.Arrow;
+                clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
             }
         }
 
