@@ -382,9 +382,10 @@ namespace Ingress.reports
                         MainWindow.ShowMessageBox(PopulateMultilangual(StringResources.StringResources.GetString2(946976)), MessageBoxImage.Asterisk);
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                // do nothing
+                this.Cursor = Cursors.Arrow;
+                clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
             }
 
         }
