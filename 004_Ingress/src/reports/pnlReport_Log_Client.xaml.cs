@@ -448,7 +448,11 @@ namespace Ingress.reports
                     }
                 }
             }
-            catch { this.Cursor = Cursors.Arrow; }
+            catch (Exception ex)
+            {
+                this.Cursor = Cursors.Arrow;
+                AppLib.lib.clsFuncs.WriteErrorLog(this.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name, ex.Message, ex.ToString());
+            }
         }
 
         private void SetGeneratingState(bool isGenerating)
