@@ -2054,7 +2054,7 @@ namespace Ingress.Door
 
         /// <summary>
         /// Creates the popup, registers it in the shared list so alarm resets reach it, then shows
-        /// it and starts a dispatcher loop on the current thread.
+        /// it.
         /// </summary>
         protected void NewWindowThread(object idDoor)
         {
@@ -2066,7 +2066,6 @@ namespace Ingress.Door
                     MainWindow.gTempListOfVisualMapForm.Add(windowDoorNew);
                 }
                 windowDoorNew.Show();
-                System.Windows.Threading.Dispatcher.Run();
             }
             catch (Exception ex)
             {
@@ -2432,8 +2431,6 @@ namespace Ingress.Door
                 Ingress.Monitoring.wCamera_live windowDoorNew = new Ingress.Monitoring.wCamera_live(obj);
                 MainWindow.gTempListOfFloatingWindow.Add(windowDoorNew);
                 windowDoorNew.Show();
-
-                System.Windows.Threading.Dispatcher.Run();
             }
             catch (Exception ex)
             {
