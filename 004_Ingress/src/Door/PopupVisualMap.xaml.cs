@@ -1602,7 +1602,6 @@ namespace Ingress.Door
                 MainWindow.gTempListOfFloatingWindow.Add(w);
 
                 w.Show();
-                System.Windows.Threading.Dispatcher.Run();
             }
             catch (Exception ex)
             {
