@@ -73,7 +73,6 @@ namespace Ingress.Monitoring
                 Ingress.Monitoring.wCamera_live dlg = new Ingress.Monitoring.wCamera_live(obj);
                 MainWindow.gTempListOfFloatingWindow.Add(dlg);
                 dlg.Show();
-                System.Windows.Threading.Dispatcher.Run();
             }
             catch
             {
