@@ -85,6 +85,7 @@ namespace Ingress.reports.scheduler
         bool bReloadData = false;
 
         string sReportName = string.Empty;
+        long nInsertedId = 0;
         string sExportPath;
         string sReportTemplate = string.Empty;
         bool bTemplateLoaded = false;
@@ -173,6 +174,7 @@ namespace Ingress.reports.scheduler
             // ReloadExportNameDropDownList counts as a change and reaches ShowReportFilterOption.
             cboReportName.SelectedIndex = -1;
             sReportName = reportName;
+            nInsertedId = 0;
 
             bReloadData = false;
             // Order matters. Defaults and lists are loaded first, and LoadDefault runs last so
@@ -1284,12 +1286,19 @@ namespace Ingress.reports.scheduler
                 }
 
                 // Only a successful StoreReport sets ReloadData, which the caller reads after the
-                // window closes. The window closes on every path that does not return early,
-                // including when an exception is swallowed.
+                // window closes. If saving raised an error, it is shown and the window stays open.
                 bReloadData = StoreReport();
+                if (!bReloadData && sErrorMsg != string.Empty)
+                {
+                    MainWindow.ShowMessageBox(sErrorMsg, MessageBoxImage.Error);
+                    return;
+                }
             }
-            catch
+            catch (Exception ex)
             {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "wExportOptions.btnOK_Click()", clsConst.ErrorLog_MessageCategory_Error, ex.Message);
+                MainWindow.ShowMessageBox(ex.Message, MessageBoxImage.Error);
+                return;
             }
 
             this.Close();
@@ -1891,6 +1900,7 @@ namespace Ingress.reports.scheduler
         /// </summary>
         protected bool StoreReport()
         {
+            sErrorMsg = string.Empty;
             try
             {
                 long nNewId = 0;
@@ -1958,17 +1968,19 @@ namespace Ingress.reports.scheduler
                 exportObj.FalseLog = chkFalseLog.IsChecked == true ? clsConst.YesNo_Y : clsConst.YesNo_N;
                 exportObj.Opt_device = AddDeviceFilterSelection();
 
-                if (sReportName == string.Empty)
+                // A new schedule whose insert succeeded before a later step failed is updated under
+                // that insert's id when OK is pressed again, not inserted a second time.
+                if (sReportName == string.Empty && nInsertedId == 0)
                 {
-                    nNewId = AppLib.Data.Function.InsertSchedulerExport(exportObj);
+                    nNewId = nInsertedId = AppLib.Data.Function.InsertSchedulerExport(exportObj);
 
                     bRes = nNewId != 0;
                 }
                 else
                 {
-                    bRes = AppLib.Data.Function.UpdateSchedulerExport(exportObj, sReportName);
+                    bRes = AppLib.Data.Function.UpdateSchedulerExport(exportObj, sReportName == string.Empty ? nInsertedId.ToString() : sReportName);
 
-                    nNewId = clsCommon.ToLong(sReportName);
+                    nNewId = sReportName == string.Empty ? nInsertedId : clsCommon.ToLong(sReportName);
                 }
 
                 StoreRecipient(nNewId.ToString());
@@ -1980,8 +1992,10 @@ namespace Ingress.reports.scheduler
                     return true;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                sErrorMsg = ex.Message;
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "wExportOptions.StoreReport()", clsConst.ErrorLog_MessageCategory_Error, ex.Message);
             }
 
             return false;
