@@ -104,7 +104,8 @@ namespace Ingress.reports.scheduler
         private void txtFileName_EditValueChanging(object sender, EditValueChangingEventArgs e)
         {
             // Nothing is loaded while the box is blank or holds only spaces.
-            if (txtFileName.Text.Trim() == string.Empty)
+            string newFileName = e.NewValue == null ? string.Empty : e.NewValue.ToString().Trim();
+            if (newFileName == string.Empty)
                 return;
             // Column names here must match the FieldName values of the grid columns in the window
             // markup, or those columns show nothing.
@@ -127,14 +128,14 @@ namespace Ingress.reports.scheduler
 
             try
             { 
-                FileInfo f = new FileInfo(txtFileName.Text.Trim());
+                FileInfo f = new FileInfo(newFileName);
                 // Only the two spellings .xls and .XLS are accepted; any other file leaves the
                 // grid untouched.
                 if (f.Extension == ".XLS" || f.Extension == ".xls")
                 {
                     // The second argument is passed as true to the shared Excel connection string
                     // builder.
-                    connStr = clsCommon.Excel_ConnectionString(txtFileName.Text.Trim(), true);
+                    connStr = clsCommon.Excel_ConnectionString(newFileName, true);
 
                     using (OleDbConnection cnn = new OleDbConnection(connStr))
                     {
