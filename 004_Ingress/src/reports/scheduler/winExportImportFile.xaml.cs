@@ -54,9 +54,10 @@ namespace Ingress.reports.scheduler
 
         private void txtFileName_EditValueChanging(object sender, DevExpress.Xpf.Editors.EditValueChangingEventArgs e)
         {
-            // Runs on EditValueChanging, so Text may still hold the previous value rather than the
-            // one being entered; a blank name leaves the grid as it was.
-            if (txtFileName.Text.Trim() == string.Empty) return;
+            // Runs on EditValueChanging, so the new value is read from the event arguments rather
+            // than Text; a blank name leaves the grid as it was.
+            string sFileName = e.NewValue == null ? string.Empty : e.NewValue.ToString().Trim();
+            if (sFileName == string.Empty) return;
 
             // Display table; every column is a string, so dates and times are shown as formatted
             // text, not typed values.
@@ -76,12 +77,12 @@ namespace Ingress.reports.scheduler
             try
             {
                 DataRow dr;
-                FileInfo existingFile = new FileInfo(txtFileName.Text.Trim());
+                FileInfo existingFile = new FileInfo(sFileName);
                 // The extension comparison is case-sensitive, so a name ending ".XLSX" is skipped
                 // and the grid stays unchanged.
                 if (existingFile.Extension == ".xlsx" || existingFile.Extension == ".xls")
                 {
-                    connectionString = AppLib.lib.clsCommon.Excel_ConnectionString(txtFileName.Text.Trim(), true);
+                    connectionString = AppLib.lib.clsCommon.Excel_ConnectionString(sFileName, true);
                     using (OleDbConnection oledbConn = new OleDbConnection(connectionString))
                     {
                         oledbConn.Open();
@@ -120,9 +121,9 @@ namespace Ingress.reports.scheduler
                                         dr["Data"] = row["Data"].ToString();
                                         dr["Description"] = row["Description"].ToString();
                                         dr["Email"] = row["Email"].ToString();
-                                        // Enable is parsed as a date-time and shown as a time
-                                        // without seconds; an empty cell stays empty.
-                                        dr["Enable"] = row["Enable"].ToString() != String.Empty ? AppLib.lib.clsCommon.ToTimeFormat_NoSeconds(AppLib.lib.clsCommon.ToDateTime(row["Enable"].ToString())) : string.Empty;
+                                        // Enable is shown as the flag text from the sheet; an
+                                        // empty cell stays empty.
+                                        dr["Enable"] = row["Enable"].ToString();
                                         dt.Rows.Add(dr);
                                         Count++;
                                     }
