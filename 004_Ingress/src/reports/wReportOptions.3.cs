@@ -156,7 +156,7 @@ namespace Ingress.reports
 
         /// <summary>
         /// Saves the schedule and, only when the save returns a non-zero ID, its addresses and
-        /// audit log. Returns false when the save returns zero.
+        /// audit log. Returns false when the save returns zero or the addresses cannot be stored.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected bool StoreReport()
@@ -185,7 +185,14 @@ namespace Ingress.reports
             {
                 // Recipients are stored before the audit log; both use the ID returned by the
                 // save, not reportSchedulerID, so a new schedule gets its rows under its new ID.
-                StoreRecipient(schedulerID.ToString());
+                try
+                {
+                    StoreRecipient(schedulerID.ToString());
+                }
+                catch
+                {
+                    return false;
+                }
                 WriteAuditLog(schedulerID.ToString());
                 return true;
             }
@@ -245,7 +252,7 @@ namespace Ingress.reports
                     }
                 }
             }
-            catch { }
+            catch { throw; }
         }
 
         /// <summary>
