@@ -16,9 +16,9 @@ namespace Ingress.reports
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected void LoadDefault()
         {
-            // Every step below sits inside this try, and the catch is empty. If any lookup or
-            // conversion throws, the controls already filled keep their new values, the rest keep
-            // their reset or earlier values, and InitObjectClass at the end is not reached.
+            // Every step below sits inside this try, and the catch shows the error message. If any
+            // lookup or conversion throws, the controls already filled keep their new values, the
+            // rest keep their reset or earlier values, and InitObjectClass at the end is not reached.
             try
             {
                 // Everything the saved-schedule branch appends to or may leave untouched is reset
@@ -617,7 +617,7 @@ namespace Ingress.reports
                         }
                     }
                 }
-                else if (schedulerId == "" && dtReportTemplate != null)
+                else if (schedulerId == "" && dtReportTemplate != null && dtReportTemplate.Rows.Count > 0)
                 {
                     // Same fallback as the saved-schedule branch. An empty template table, or a
                     // missing or blank report value, gives report 1.
@@ -1044,11 +1044,17 @@ namespace Ingress.reports
 
                     #endregion Additional Options
                 }
+                else if (schedulerId == "" && dtReportTemplate != null)
+                {
+                    // An empty template table has no row to copy, so only report 1 is preselected.
+                    this.cboReportName.EditValue = 1;
+                }
                 //init class
                 InitObjectClass();
             }
-            catch
+            catch (Exception ex)
             {
+                DXMessageBox.Show(ex.Message);
             }
         }
     }
