@@ -377,10 +377,10 @@ namespace Ingress.reports
                     tardinessOption += GetCheckBoxValue(chk) + ",";
                 }
 
-                // Appends the radio value (1 means All), then the operator's edit value and the
-                // total, each separated by a comma. Unlike GetTardiness, no trailing character is
-                // trimmed here.
-                tardinessOption += (GetTardinessRadioButtonValue().ToString() + "," + cboOperator.EditValue.ToString() + "," + txtTotal.Text.ToString());
+                // Appends the radio value (1 means All), then a comma, then the operator's edit
+                // value and the total separated by a space. Unlike GetTardiness, no trailing
+                // character is trimmed here.
+                tardinessOption += (GetTardinessRadioButtonValue().ToString() + "," + cboOperator.EditValue.ToString() + " " + txtTotal.Text.ToString());
 
                 return tardinessOption;
             }
