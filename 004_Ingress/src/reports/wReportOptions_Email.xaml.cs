@@ -152,7 +152,7 @@ namespace Ingress.reports
                 }
             }
 
-            DataTable sysEmail = e.Result as DataTable;
+            DataTable sysEmail = e.Error == null ? e.Result as DataTable : null;
             if (sysEmail != null)
             {
                 foreach (DataRow dr in sysEmail.Rows)
