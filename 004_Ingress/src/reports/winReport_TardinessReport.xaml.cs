@@ -119,7 +119,10 @@ namespace Ingress.reports
                 DialogResult = true;
                 Close();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MainWindow.ShowMessageBox(ex.Message, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
+            }
 
             // This line runs on both success and failure, because exceptions are caught above.
             Cursor = Cursors.Arrow;
