@@ -75,8 +75,8 @@ namespace Ingress.systemsetting
         }
 
         /// <summary>
-        /// Saves an empty string for all six keys. The result is true only if some field is still
-        /// non-empty after the save.
+        /// Saves an empty string for all six keys. The result is true only if every field is empty
+        /// after the save.
         /// </summary>
         private bool Reset()
         {
@@ -86,7 +86,7 @@ namespace Ingress.systemsetting
             clsFuncs.SavePriLangFromStr(string.Empty, "msgContentOutname", ref MainWindow.gContentOutName, "ScheduleDetailsMultilingual");
             clsFuncs.SavePriLangFromStr(string.Empty, "msgContentOTname", ref MainWindow.gContentOTName, "ScheduleDetailsMultilingual");
             clsFuncs.SavePriLangFromStr(string.Empty, "msgContentDonename", ref MainWindow.gContentDoneName, "ScheduleDetailsMultilingual");
-            if (MainWindow.gContentInName != string.Empty || MainWindow.gContentBreakName != string.Empty || MainWindow.gContentResumeName != string.Empty || MainWindow.gContentOutName != string.Empty || MainWindow.gContentOTName != string.Empty || MainWindow.gContentDoneName != string.Empty)
+            if (MainWindow.gContentInName == string.Empty && MainWindow.gContentBreakName == string.Empty && MainWindow.gContentResumeName == string.Empty && MainWindow.gContentOutName == string.Empty && MainWindow.gContentOTName == string.Empty && MainWindow.gContentDoneName == string.Empty)
                 return true;
             else
                 return false;
@@ -98,7 +98,7 @@ namespace Ingress.systemsetting
             // no undo.
             if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Are you sure you want to reset?"), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
-                // The window closes only when Reset reports a non-empty name; otherwise it stays
+                // The window closes only when Reset reports every name empty; otherwise it stays
                 // open with the old text in the boxes.
                 if (Reset())
                 {
