@@ -157,8 +157,8 @@ namespace Ingress.systemsetting
                  // clsCommon.ToInt.
                  string sNode0 = ((object[])cNode.Tag)[0] == null ? string.Empty : ((object[])cNode.Tag)[0].ToString();
                  System.Windows.Controls.CheckBox mainCB = clsFuncs.GetChildCheckBox(cNode);
-                 if (mainCB.IsChecked == false)
-                     this.ListRestoreFile.Where(x => x.Year.Equals(clsCommon.ToInt(sNode0))).Select(x => { x.IsSelected = false; return x; }).ToList();
+                 bool bSelected = mainCB.IsChecked != false;
+                 this.ListRestoreFile.Where(x => x.Year.Equals(clsCommon.ToInt(sNode0))).Select(x => { x.IsSelected = bSelected; return x; }).ToList();
              }
 
              // Requires at least one selected year; otherwise the user is warned and the dialog
