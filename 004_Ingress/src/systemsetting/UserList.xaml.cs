@@ -142,7 +142,7 @@ namespace Ingress.systemsetting
                         if (chkBool)
                         {
                             count = count + 1;
-                            gridControl1.SetCellValue(rowHandle, "Code", true);
+                            gridControl1.SetCellValue(rowHandle, "Select", true);
                             gridControl1.View.CommitEditing();
                         }
                     }
@@ -213,12 +213,12 @@ namespace Ingress.systemsetting
 
                     if (chkBool)
                     {
-                        userID = userID + ",'" + gridControl1.GetCellValue(rowHandle, "Code").ToString() + "'";
+                        userID = userID + ",'" + gridControl1.GetCellValue(rowHandle, AppLib.lib.clsLanguage.no).ToString() + "'";
                     }
                 }
             }
             if (userID != string.Empty)
-                return userID.Remove((userID.Length - 2), 2);
+                return userID.Remove(0, 1);
             else
                 return userID;
         }
