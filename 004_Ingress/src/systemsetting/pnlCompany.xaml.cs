@@ -459,7 +459,7 @@ namespace Ingress.systemsetting
 
             // With no time zone selected, the time zone is skipped in the same way as the country,
             // and the cached company time zone is left unchanged.
-            if (cboTimezone.SelectedItem != null)
+            if (cboTimezone.SelectedItem != null && dtCompany.Columns.Contains("Timezone"))
             {
                 if (dtCompany.Rows[0]["Timezone"].ToString().Trim() != cboTimezone.SelectedItem.ToString().Trim())
                 {
