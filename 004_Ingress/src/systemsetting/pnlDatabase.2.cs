@@ -247,12 +247,12 @@ namespace Ingress.systemsetting
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    // Here both lists are built from the same column, and every row that is not a
-                    // log row counts as a common file, so its value is the row's own category text
-                    // rather than a table name.
+                    // Log rows give their table name, as in the automatic backup. Every row that is
+                    // not a log row counts as a common file, so its value is the row's own category
+                    // text rather than a table name.
                     if (dt.Rows[i][Definition.Buckup].ToString() == "Log_Data")
                     {
-                        selectedtableNamesCsv += dt.Rows[i][Definition.Buckup]?.ToString() + ",";
+                        selectedtableNamesCsv += dt.Rows[i][Definition.LowecBackup]?.ToString() + ",";
                     }
                     else
                     {
@@ -431,13 +431,17 @@ namespace Ingress.systemsetting
                                 catch (Exception ex)
                                 {
                                     clsFuncs.WriteErrorLog(Definition.Bckcls_Click_Events, Definition.Bckcls_btnChckRs_Clk, Definition.Bckcls_cpy_DbFle, ex.ToString());
+                                    throw;
                                 }
                             };
                         // The cursor and button are restored only in the completion handler, which
                         // runs once the zip work ends, or in the catch blocks.
                         bwd.RunWorkerCompleted += (object sender, RunWorkerCompletedEventArgs e) =>
                             {
-                                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(Definition.mDbShwNew_Snssclt), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information, MessageBoxResult.OK, MessageBoxOptions.None);
+                                if (e.Error != null)
+                                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(Definition.mDbShwNew_Dbs), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information, MessageBoxResult.OK, MessageBoxOptions.None);
+                                else
+                                    MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(Definition.mDbShwNew_Snssclt), IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information, MessageBoxResult.OK, MessageBoxOptions.None);
                                 this.Cursor = Cursors.Arrow;
                                 btnBackup.IsEnabled = true;
                             };
