@@ -48,7 +48,7 @@ namespace Ingress.systemsetting {
                                                 PRIMARY KEY(ID)
                                                 ) COMMENT = 'tbl百百百';
 ";
-                        SQLCMD += @"CREATE TABLE dbo_LimitSetting(ID int NOT NULL, InformSubjId int DEFAULT NULL, Color varchar(45) DEFAULT NULL, SmallBoundary int DEFAULT NULL, BigBoundary int DEFAULT NULL, IsByPass tinyint DEFAULT NULL, COMMENT varchar(45) DEFAULT NULL, LastEditOp varchar(45) DEFAULT NULL, LastEditTime datetime DEFAULT NULL, IsUseGoBackLimit INTEGER, GoBackLimitTime datetime, IsUseStopWorkingLimit INTEGER, StopWorkingLimitTime datetime, IsByPassLR INTEGER, PRIMARY KEY(ID)) ;
+                        SQLCMD += @"CREATE TABLE dbo_LimitSetting(ID int NOT NULL, InformSubjId int DEFAULT NULL, Color varchar(45) DEFAULT NULL, SmallBoundary int DEFAULT NULL, BigBoundary int DEFAULT NULL, IsByPass tinyint DEFAULT NULL, COMMENT varchar(45) DEFAULT NULL, LastEditOp varchar(45) DEFAULT NULL, LastEditTime datetime DEFAULT NULL, IsUseGoBackLimit INTEGER, GoBackLimitTime datetime, IsUseStopWorkingLimit INTEGER, StopWorkingLimitTime datetime, IsByPassLR INTEGER, ExpiredTime datetime, CanInOffWork tinyint, PRIMARY KEY(ID)) ;
 ";
                         // These ALTERs come after the CREATE TABLE statements so that
                         // dbo_LimitSetting exists when its columns are changed. CHANGE repeats the
@@ -77,14 +77,14 @@ namespace Ingress.systemsetting {
                         SQLCMD += "--DROP TABLE IF EXISTS dbo_ADJ_LogData; ";
                         // The SQL Server branch creates the tables before the indexes, which is
                         // the reverse of the MySQL order. Here Comment and LastEditOp are
-                        // single-character CHAR columns, while MySQL uses varchar(45).
+                        // varchar(45) columns, as in MySQL.
                         SQLCMD += @"CREATE TABLE dbo_CrossedPrivilege (
                                                 ID INT NOT NULL,
                                                 CrossedFrom INT NULL,
                                                 CrossedTo INT NULL,
                                                 DeviceGroup INT NULL,
-                                                Comment CHAR NULL,
-                                                LastEditOp CHAR NULL,
+                                                Comment varchar(45) NULL,
+                                                LastEditOp varchar(45) NULL,
                                                 LastEditTime datetime NULL,
                                                 PRIMARY KEY (ID)
                                                 );";
@@ -96,13 +96,13 @@ namespace Ingress.systemsetting {
                                                 Comment CHAR(45) NULL,
                                                 LastEditOp CHAR(45) NULL,
                                                 LastEditTime datetime,
-                                                InformDepId INT(11) DEFAULT NULL,
+                                                InformDepId INT DEFAULT NULL,
                                                 PRIMARY KEY (ID)
                                                 ) ;";
 
                         // bit replaces the MySQL INTEGER/tinyint flag columns for the limit
                         // switches.
-                        SQLCMD += @"CREATE TABLE dbo_LimitSetting(ID int NOT NULL, InformSubjId int, Color char, SmallBoundary int, BigBoundary int, IsByPass tinyint, Comment char, LastEditOp char, LastEditTime datetime, IsUseGoBackLimit bit, GoBackLimitTime datetime, IsUseStopWorkingLimit bit, StopWorkingLimitTime datetime, IsByPassLR bit, PRIMARY KEY (ID)) ;";
+                        SQLCMD += @"CREATE TABLE dbo_LimitSetting(ID int NOT NULL, InformSubjId int, Color varchar(45), SmallBoundary int, BigBoundary int, IsByPass tinyint, Comment varchar(45), LastEditOp varchar(45), LastEditTime datetime, IsUseGoBackLimit bit, GoBackLimitTime datetime, IsUseStopWorkingLimit bit, StopWorkingLimitTime datetime, IsByPassLR bit, PRIMARY KEY (ID)) ;";
 
                         SQLCMD += "create index cIX on dbo_Raw(CardNo); ";
                         SQLCMD += "create index tcIX on dbo_Raw(DeviceId, CardNo, Date);";
