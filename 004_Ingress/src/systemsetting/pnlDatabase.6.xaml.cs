@@ -98,8 +98,14 @@ namespace Ingress.systemsetting
                             // The completed handler runs on the UI thread, so the cursor and
                             // button are restored here rather than inside DoWork. Every result
                             // string set in DoWork differs from this literal, so the message, the
-                            // update call and the shutdown follow each finished restore.
-                            if (e1.Result.ToString() != Environment.NewLine + "请注意，系统将重置。")
+                            // update call and the shutdown follow each restore that finishes
+                            // without an error.
+                            if (e1.Error != null)
+                            {
+                                clsFuncs.WriteErrorLog("pnlGenerationMDB", "RestoreDatabase_MDB", "46", e1.Error.ToString());
+                                MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("系统无法还原备份文件!\n现有的数据库无法与备份文件中的数据库相兼容，请将备份文件的权限解除并再次重试!"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions.None);
+                            }
+                            else if (e1.Result.ToString() != Environment.NewLine + "请注意，系统将重置。")
                             {
                                 MainWindow.ShowMessageBox(e1.Result.ToString(), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                                 MainWindow.callChildWindowAccessFunction("update");
