@@ -66,7 +66,7 @@ namespace Ingress.systemsetting
             // Enable control by user privilege
             btnEdit.IsEnabled = IngressLib.UserPrivilege.SystemSettings.Email;
             // The Edit buttons follow the user's Email privilege. EnableController later sets them
-            // without checking that privilege.
+            // while also checking that privilege.
             btnREdit.IsEnabled = IngressLib.UserPrivilege.SystemSettings.Email;
         }
 
@@ -111,9 +111,9 @@ namespace Ingress.systemsetting
         /// <param name="isEnabled">true is enable else disable</param>
         protected void EnableController(bool isEnabled)
         {
-            btnEdit.IsEnabled = isEnabled;
+            btnEdit.IsEnabled = isEnabled && IngressLib.UserPrivilege.SystemSettings.Email;
             btnTest.IsEnabled = isEnabled;
-            btnREdit.IsEnabled = isEnabled;
+            btnREdit.IsEnabled = isEnabled && IngressLib.UserPrivilege.SystemSettings.Email;
         }
 
         /// <summary>
@@ -428,7 +428,7 @@ namespace Ingress.systemsetting
                         MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("store_email_info_fail_update_unsucc"),
                                            IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk,
                                            MessageBoxResult.OK, MessageBoxOptions.None);
-                        return true;
+                        return false;
                     }
                 }
             }
@@ -438,7 +438,7 @@ namespace Ingress.systemsetting
                 MainWindow.ShowMessageBox(lib.clsFuncs.PopulateMultilangual("store_email_info_fail_update_fail"),
                                         IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk,
                                         MessageBoxResult.OK, MessageBoxOptions.None);
-                return true;
+                return false;
             }
         }
 
