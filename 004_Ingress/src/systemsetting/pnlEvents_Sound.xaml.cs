@@ -89,7 +89,7 @@ namespace Ingress.systemsetting
                 dtbl.Columns.Add(clsConst.ColNameFlag, typeof(bool));
 
                 // BeginDataUpdate is paired with the EndDataUpdate inside the using block. An
-                // exception before that point leaves the update open.
+                // exception before that point is closed by the EndDataUpdate in the catch below.
                 grdSound.BeginDataUpdate();
 
                 using (DataTable dt = clsFuncs.GetAllSystemMedia())
@@ -98,7 +98,7 @@ namespace Ingress.systemsetting
                     {
                         // The "Media" column holds Base64 text. It is trimmed before decoding
                         // because FromBase64String rejects some surrounding characters. A bad
-                        // value throws, and the empty catch below then leaves the grid unfilled.
+                        // value throws, and the catch below logs it and leaves the grid unfilled.
                         byte[] bytes = System.Convert.FromBase64String(row["Media"].ToString().Trim());
                         MemoryStream strm = new MemoryStream();
                         strm.Write(bytes, 0, bytes.Length);
@@ -131,9 +131,10 @@ namespace Ingress.systemsetting
                     SetViewHeaderChecked(false);
                 }
             }            
-            catch
+            catch (Exception ex)
             {
-
+                grdSound.EndDataUpdate();
+                clsFuncs.WriteErrorLog(clsConst.Module_Version, "LoadDefault", clsConst.Level_Setup, ex.ToString());
             }
         }
 
@@ -245,16 +246,21 @@ namespace Ingress.systemsetting
                     }
 
                     //then store to database
+                    bool uploaded = true;
                     foreach (EventSoundInfo r in m_WavFiles)
                     {
                         // Only sounds added since the last load have negative IDs. Stored sounds
                         // already on the server are not uploaded again.
                         if (r.SoundID < 0)
                         {
-                            UploadSoundToServer(r.MediaName, r.Media);
+                            if (!UploadSoundToServer(r.MediaName, r.Media))
+                                uploaded = false;
                         }
                     }
                     this.Cursor = Cursors.Arrow;
+                    if (!uploaded)
+                        MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(clsConst.Message_ApplyChangesFail), SystemSettings.SoftwareName,
+                                    MessageBoxButton.OK, MessageBoxImage.Asterisk, MessageBoxResult.OK, MessageBoxOptions.None);
                 }
                 else
                 {
