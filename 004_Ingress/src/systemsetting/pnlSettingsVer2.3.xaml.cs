@@ -441,6 +441,7 @@ namespace Ingress.systemsetting
 					}
 
 					txtSpecifySecond.Text = fdSpecifyTimeSecond;
+					txtAutoSyncTime.Text = fdAutoSyncTime;
 
 					row = dtTemp.Select("fdSettingName='GenerateAfterComplete'");
 					fdGenerate = row[0][1].ToString();
@@ -531,6 +532,7 @@ namespace Ingress.systemsetting
 								BitmapImage image = new BitmapImage();
 
 								image.BeginInit();
+								image.CacheOption = BitmapCacheOption.OnLoad;
 								image.StreamSource = mem;
 								image.EndInit();
 
