@@ -248,16 +248,21 @@ namespace Ingress.systemsetting
             }
             try
             {
-                if (AppLib.IngressLib.SystemSettings.IsEditState)
+                if (AppLib.IngressLib.SystemSettings.IsEditState && this.tabUC.SelectedIndex != this.iSelTabIndex)
                 {
-                    // LoadUI runs whichever answer is given, so choosing No discards the edits.
-                    // The result of StoreSettingInfo is not checked here.
+                    // LoadUI runs after a No answer or a successful save, so choosing No discards
+                    // the edits. A failed save goes back to the tab being edited (iSelTabIndex,
+                    // the tab StoreSettingInfo stores), which keeps its edits on screen for Apply.
                     if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("MSG_DO_YOU_WANT_SAVE_THE_SYSTEM_SETTING"),
-                        AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                        AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes
+                        || this.StoreSettingInfo())
                     {
-                        this.StoreSettingInfo();
+                        this.LoadUI();
                     }
-                    this.LoadUI();
+                    else
+                    {
+                        this.tabUC.SelectedIndex = this.iSelTabIndex;
+                    }
                 }
 
                 // SelectionChanged can fire while the XAML is still loading, before later named
