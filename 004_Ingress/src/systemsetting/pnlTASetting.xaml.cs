@@ -332,16 +332,16 @@ namespace Ingress.systemsetting
 
         protected void DisableAllControl(bool isEditable)
         {
-            btnTAEdit.IsTabStop = btnTAEdit.IsEnabled = isEditable;
+            btnTAEdit.IsTabStop = btnTAEdit.IsEnabled = isEditable && UserPrivilege.SystemSettings.WelbeRixCloudConfiguration;
             // Test stays off and out of the tab order while either login field is blank, whatever
             // isEditable is.
             btnTATest.IsEnabled = btnTATest.IsTabStop =
                                   (!String.IsNullOrEmpty(txtUserName.Text.Trim()) &&
                                   !String.IsNullOrEmpty(txtPassword.Text.Trim())) ? isEditable : false;
-            btnLastReset.IsTabStop = btnLastReset.IsEnabled = isEditable;
-            btnUpload.IsTabStop = btnUpload.IsEnabled = isEditable;
+            btnLastReset.IsTabStop = btnLastReset.IsEnabled = isEditable && UserPrivilege.SystemSettings.WelbeRixCloudConfiguration;
+            btnUpload.IsTabStop = btnUpload.IsEnabled = isEditable && UserPrivilege.SystemSettings.WelbeRixCloudConfiguration;
 
-            btnVMSEdit.IsTabStop = btnVMSEdit.IsEnabled = isEditable;
+            btnVMSEdit.IsTabStop = btnVMSEdit.IsEnabled = isEditable && UserPrivilege.SystemSettings.WelbeRixCloudConfiguration;
             btnVMSTest.IsEnabled = btnVMSTest.IsTabStop = (!String.IsNullOrEmpty(txtToken.Text.Trim())) ? isEditable : false;
         }
 
