@@ -79,13 +79,13 @@ namespace Ingress.systemsetting
                         // the cloud-sync company and password are set. Export shows only when both
                         // company and password are set, whatever the token. Any exception is
                         // logged by the catch below, and the menus keep their earlier visibility.
-                        if (dtSource_welberix.Rows[0]["token"].ToString() != string.Empty ||
-                            (dtSource_UserCloudSync.Rows[0]["user_company"].ToString() != string.Empty &&
-                            dtSource_UserCloudSync.Rows[0]["user_password"].ToString() != string.Empty))
+                        bool hasCloudSync = dtSource_UserCloudSync != null && dtSource_UserCloudSync.Rows.Count > 0 &&
+                            dtSource_UserCloudSync.Rows[0]["user_company"].ToString() != string.Empty &&
+                            dtSource_UserCloudSync.Rows[0]["user_password"].ToString() != string.Empty;
+                        if (this.txtToken.Text != string.Empty || hasCloudSync)
                         {
                             MainWindow.barUserUploadUserCloud.IsVisible = true;
-                            if (dtSource_UserCloudSync.Rows[0]["user_company"].ToString() != string.Empty &&
-                                dtSource_UserCloudSync.Rows[0]["user_password"].ToString() != string.Empty)
+                            if (hasCloudSync)
                             {
 
                                 MainWindow.rpgDevice_Export.IsVisible = true;
