@@ -608,6 +608,7 @@ namespace Ingress.systemsetting
                             DataRow[] dr = dTableOriginal.Select("ID = " + iID.ToString() + "");
 
                             sOriName = (dr.Length > 0) ? dr[0]["Name"].ToString() : string.Empty;
+                            sTranlogSource = iID.ToString() + " [" + sName + "]";
 
                             if (sOriName != sName)
                             {
@@ -863,7 +864,12 @@ namespace Ingress.systemsetting
             
             try
             {
-                rowHandle = gridControl1.View.FocusedRowHandle;
+                for (int i = 0; i < gridControl1.VisibleRowCount; i++)
+                {
+                    rowHandle = gridControl1.GetRowHandleByVisibleIndex(i);
+                    if (!gridControl1.IsGroupRowHandle(rowHandle) && Convert.ToBoolean(gridControl1.GetCellValue(rowHandle, "Delete")))
+                        break;
+                }
                 bFlagAll = false;
 
                 sID = gridControl1.GetCellValue(rowHandle, "ID").ToString();
