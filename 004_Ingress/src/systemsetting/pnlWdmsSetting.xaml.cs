@@ -466,7 +466,7 @@ namespace Ingress.systemsetting
             if (txtServer.Text == string.Empty && txtPort.Text == string.Empty && txtUserName.Text == string.Empty && txtPassword.Text == string.Empty && txtPassword2.Text == string.Empty)
             {
             }
-            else if (txtServer.Text == string.Empty || txtPort.Text == string.Empty || txtUserName.Text == string.Empty || txtPassword.Text == string.Empty || txtPassword2.Text == string.Empty)
+            else if (txtServer.Text == string.Empty || txtPort.Text == string.Empty || txtUserName.Text == string.Empty || txtPassword.Text == string.Empty || txtPassword2.Text == string.Empty || clsCommon.IsContainSpecialChar(txtPassword.Text.Trim()) || clsCommon.IsContainSpecialChar(txtPassword2.Text.Trim()))
             {
                 int iCount = 0;
 
@@ -516,7 +516,7 @@ namespace Ingress.systemsetting
             if (txtAServer.Text.Trim() == string.Empty && txtAPort.Text.Trim() == string.Empty && txtAUserName.Text.Trim() == string.Empty && txtAPassword.Text.Trim() == string.Empty && txtAPassword2.Text.Trim() == string.Empty)
             {
             }
-            else if (txtAServer.Text.Trim() == string.Empty || txtAPort.Text.Trim() == string.Empty || txtAUserName.Text.Trim() == string.Empty || txtAPassword.Text.Trim() == string.Empty || txtAPassword2.Text.Trim() == string.Empty)
+            else if (txtAServer.Text.Trim() == string.Empty || txtAPort.Text.Trim() == string.Empty || txtAUserName.Text.Trim() == string.Empty || txtAPassword.Text.Trim() == string.Empty || txtAPassword2.Text.Trim() == string.Empty || clsCommon.IsContainSpecialChar(txtAPassword.Text.Trim()) || clsCommon.IsContainSpecialChar(txtAPassword2.Text.Trim()))
             {
                 int iCount = 0;
 
