@@ -176,7 +176,7 @@ namespace Ingress.systemsetting
                             listEmails.Add(new objActivityEmail { Email = Row["Email"].ToString(), Name = DisplayAndName, Display = Display });
                         }
                     }
-                    DataTable dt = args.Result as DataTable;
+                    DataTable dt = args.Error == null ? args.Result as DataTable : null;
                     if (dt != null) {
                         foreach (DataRow Row in dt.Rows) {
                             // The display reads column "Email" while the stored address comes from
