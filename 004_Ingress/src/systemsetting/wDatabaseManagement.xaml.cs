@@ -136,6 +136,7 @@ namespace Ingress.systemsetting
 
                     // The field is replaced here so that btnStop_Click cancels this dump worker.
                     worker = new BackgroundWorker();
+                    worker.WorkerSupportsCancellation = true;
                     worker.DoWork += dumpWorker_DoWork;
                     worker.RunWorkerCompleted += worker_RunWorkerCompleted;
                     worker.RunWorkerAsync();
@@ -260,7 +261,7 @@ namespace Ingress.systemsetting
                 {
                     // Monitoring is switched off during the restore. Its previous state is kept in
                     // wasMonitoring and put back in worker_RunWorkerCompleted once the restore
-                    // path finishes without a file error.
+                    // path finishes.
                     isFileNoExistError = false;
                     wasMonitoring = SystemSettings.IsMonitoring;
                     SystemSettings.IsMonitoring = false;
@@ -410,10 +411,11 @@ namespace Ingress.systemsetting
             catch (Exception ex)
             {
                 WriteErrorLog(ToString(), MethodInfo.GetCurrentMethod().Name, "worker_DoWork catch", ex.ToString());
+                throw;
             }
         }
 
-        private async void dumpWorker_DoWork(object sender, DoWorkEventArgs e)
+        private void dumpWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
@@ -431,6 +433,7 @@ namespace Ingress.systemsetting
                 }
                 else if (dbOperation == DatabaseManagement.DatabaseRestore)
                 {
+                    wasMonitoring = SystemSettings.IsMonitoring;
                     if (Path.GetExtension(folder) == ".ingresszip")
                     {
                         //zipped file is supported.
@@ -566,7 +569,7 @@ namespace Ingress.systemsetting
                         // "_MM-dd-yyyy_HHmmss".
                         restoreFile = @"_Company" + DateTime.Now.ToString(@"_MM-dd-yyyy_HHmmss");
 
-                        await dbCmd.UploadDatabasePowerBI(worker, folder, restoreFile, dtData.Rows[0]);
+                        dbCmd.UploadDatabasePowerBI(worker, folder, restoreFile, dtData.Rows[0]).GetAwaiter().GetResult();
                     }
                     finally
                     {
@@ -623,6 +626,13 @@ namespace Ingress.systemsetting
 
                 ShowProgressState(false);
                 timeElapsed.StopTimer();
+                if (e.Error != null)
+                {
+                    errorLog = e.Error.Message;
+                    if (dbOperation == DatabaseManagement.DatabaseRestore) SystemSettings.IsMonitoring = wasMonitoring;
+                    MainWindow.ShowMessageBox(GetWindow(this), e.Error.Message, SoftwareName, MessageBoxButton.OK);
+                    return;
+                }
                 //this will be running after backup or restore db done.
                 switch (dbOperation)
                 {
@@ -696,6 +706,7 @@ namespace Ingress.systemsetting
                         // even when no file was restored.
                         if (isFileNoExistError)
                         {
+                            SystemSettings.IsMonitoring = wasMonitoring;
                             MainWindow.ShowMessageBox(GetWindow(this),
                                 clsFuncs.PopulateMultilangual("str_errmsg_fileNoExist"),
                                 SoftwareName,
