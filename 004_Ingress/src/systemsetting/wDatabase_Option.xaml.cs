@@ -39,14 +39,11 @@ namespace Ingress.systemsetting
 
         public void GenerateTreeView()
         {
-            DataRow[] drRuleRows = _dtSelectedTableList.Select("(1 = 1) AND (tablename like '@tblRule@_%')");
-            DataRow[] drDeviceRows = _dtSelectedTableList.Select("(1 = 1) AND (tablename like '@tblDevice@_%')");
-
-            // An empty match for a group means nothing was saved for it, and that group's root and
-            // every child start checked. This pairs with the OK handler, which stores no list when
-            // every table is checked.
-            _isCheckedDgRule = drRuleRows.Length == 0;
-            _isCheckedDgTable = drDeviceRows.Length == 0;
+            // An empty saved list means nothing was stored, and every root and every child start
+            // checked. This pairs with the OK handler, which stores no list when every table is
+            // checked.
+            _isCheckedDgRule = _dtSelectedTableList.Rows.Count == 0;
+            _isCheckedDgTable = _dtSelectedTableList.Rows.Count == 0;
 
             // The root is labelled with the first word of the software name.
             string[] _softwareName = SystemSettings.SoftwareName.Split(' ');
@@ -63,8 +60,8 @@ namespace Ingress.systemsetting
             {
                 // The table's description is matched against the saved tablename column.
                 DataRow[] drSelectedRows = _dtSelectedTableList.Select("(1 = 1) AND (tablename = '" + _dtTableList.Rows[i]["description"].ToString() + "')");
-                // A child is checked when its group had nothing saved or when its own name is in
-                // the saved list.
+                // A child is checked when nothing was saved or when its own name is in the saved
+                // list.
                 TreeViewItem _tiStoreChild = ControlInvoker.AddCheckboxToTreeView(_dtTableList.Rows[i]["description"].ToString(), "table", true, _isCheckedDgRule || drSelectedRows.Length != 0);
                 _tiStoreChild.Tag = new object[] { (i + 1).ToString(), _dtTableList.Rows[i]["description"], null, "tvDetail", 0 };
                 _tiStore.ItemContainerStyle = FindResource("StoreContainerStyle") as Style;
@@ -117,9 +114,8 @@ namespace Ingress.systemsetting
 
             try
             {
-                // The stored list is cleared first. When every table in both groups is checked,
-                // nothing is re-created, and the next load reads the empty list as "all".
-                AppLib.Data.Function.DeleteBackupTables();
+                // The stored list is cleared once the selection is valid. When every table in both
+                // groups is checked, nothing is re-created, and the next load reads the empty list as "all".
 
                 // Item 0 is always the core-data root added by GenerateTreeView.
                 TreeViewItem _tiParent = TableTreeView.Items[0] as TreeViewItem;
@@ -167,7 +163,12 @@ namespace Ingress.systemsetting
                         return;
                     }
 
+                    AppLib.Data.Function.DeleteBackupTables();
                     AppLib.Data.Function.CreateBackupTables(_delimitedTbl);
+                }
+                else
+                {
+                    AppLib.Data.Function.DeleteBackupTables();
                 }
 
                 Close();
@@ -281,6 +282,12 @@ namespace Ingress.systemsetting
         /// </summary>
         private void bgProcess_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "Load backup tables", "Writing Error log", e.Error.ToString());
+                return;
+            }
+
             GenerateTreeView();
         }
         #endregion
