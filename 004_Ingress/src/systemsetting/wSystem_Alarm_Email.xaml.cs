@@ -84,7 +84,7 @@ namespace Ingress.systemsetting
                     }
                 }
             }
-            catch { }
+            catch { btnOK.IsEnabled = false; }
         }
 
         protected bool CheckExistInEmailAlarm(DataTable dtEmailAlarm, string recipientID)
@@ -218,7 +218,7 @@ namespace Ingress.systemsetting
 
                 // Existing rows for this priority are deleted before the selected ones are
                 // inserted, so if the removal fails nothing is inserted and no audit is written,
-                // yet the dialog still closes with DialogResult true.
+                // and the dialog closes with DialogResult false.
                 if (clsFuncs.RemoveSystemEventAlarmEmail(Priority))
                 {
                     int MaximumInserted = 1;
@@ -254,6 +254,11 @@ namespace Ingress.systemsetting
                         }
                     }
                     WriteAuditTrail(dtOldRecipient);
+                }
+                else
+                {
+                    this.DialogResult = false;
+                    return;
                 }
                 
                 this.DialogResult = true;
