@@ -141,9 +141,9 @@ namespace Ingress
                 this.Width = size.Width > countLine ? countLine + 130 : size.Width + 130;
                 // Worked example with countLine 800: a 1000-wide message gives numofLine 2, so the
                 // text box is 800 wide and two line heights tall, and the window is 930 wide and
-                // one line height plus 110 plus 20 per '\n' tall. A 500-wide message gives
+                // two line heights plus 110 plus 20 per '\n' tall. A 500-wide message gives
                 // numofLine 1, a 630-wide window and a height of line height plus 110.
-                this.Height = numofLine == 0 ? size.Height + 110 + (countBreakLine * 20) : (size.Height * (numofLine - 1)) + 110 + (countBreakLine * 20);
+                this.Height = numofLine == 0 ? size.Height + 110 + (countBreakLine * 20) : (size.Height * numofLine) + 110 + (countBreakLine * 20);
             }
             catch { }
         }
