@@ -123,15 +123,15 @@ namespace Ingress
                         if (i == 0)
                         {
                             // Each new row starts with no entry or exit device ("-1"), "No
-                            // Sensor", an opening time of 8 and a buffer time of 10.
-                            doorTable.Rows.Add(new string[] { sDoorName, "-1", "-1", "No Sensor", "8", "10" });
+                            // Sensor" ("1"), an opening time of 8 and a buffer time of 10.
+                            doorTable.Rows.Add(new string[] { sDoorName, "-1", "-1", "1", "8", "10" });
                         }
                         else
                         {
                             // Rows after the first get the localized base name plus their index,
                             // e.g. "Door", "Door_1", "Door_2" for a count of 3, so the default
                             // names never repeat.
-                            doorTable.Rows.Add(new string[] { sDoorName + "_" + i.ToString(), "-1", "-1", "No Sensor", "8", "10" });
+                            doorTable.Rows.Add(new string[] { sDoorName + "_" + i.ToString(), "-1", "-1", "1", "8", "10" });
                         }
                     }
 
@@ -181,19 +181,20 @@ namespace Ingress
 
             if (colName == "Exit devices" || colName == "Entry devices")
             {
-                string sExit = doorTable.Rows[e.RowHandle]["Exit devices"].ToString();
-                string sEntry = doorTable.Rows[e.RowHandle]["Entry devices"].ToString();
+                DataRow row = ((DataRowView)grdDoor.GetRow(e.RowHandle)).Row;
+                string sExit = row["Exit devices"].ToString();
+                string sEntry = row["Entry devices"].ToString();
                 // A single door may not use the same real device for entry and exit. The cell that
                 // was just edited is reset to "-1" and the other cell is kept.
                 if (sExit == sEntry && sExit != "-1")
                 {
-                    doorTable.Rows[e.RowHandle][colName] = "-1";
+                    row[colName] = "-1";
                     grdDoor.ItemsSource = doorTable;
                     grdDoor.RefreshData();
                 }
                 else
                 {
-                    string sSelectedID = doorTable.Rows[e.RowHandle][colName].ToString();
+                    string sSelectedID = row[colName].ToString();
                     if (sSelectedID != "-1")
                     {
                         // This finds rows whose entry and exit are both the selected device. If
@@ -201,7 +202,7 @@ namespace Ingress
                         DataRow[] foundRows = doorTable.Select("[Entry devices]='" + sSelectedID + "' AND [Exit devices]='" + sSelectedID + "'");
                         if (foundRows.Length >= 1)
                         {
-                            doorTable.Rows[e.RowHandle][colName] = "-1";
+                            row[colName] = "-1";
                             grdDoor.ItemsSource = doorTable;
                             grdDoor.RefreshData();
                         }
@@ -287,7 +288,6 @@ namespace Ingress
                 }
 
                 //save new door to the database
-                string sDeviceName = string.Empty;
                 foreach (DataRow r in doorTable.Rows)
                 {
                     // The door is inserted at the top level, with parent 0. A returned ID of 0 is
@@ -295,9 +295,8 @@ namespace Ingress
                     long lNewDoorID = AppLib.lib.clsFuncs.InsertNewDoor(r["Door name"].ToString(), 0, "1");//insert new door with parent = 0
                     if (lNewDoorID != 0)
                     {
-                        // sDeviceName is declared outside the loop. Once it is set for a row,
-                        // later rows that do not reset it pass the same value.
-                        if (r["Door sensor type"].ToString() != "No Sensor" && r["Door sensor type"].ToString() == "Sensor name")
+                        string sDeviceName = string.Empty;
+                        if (r["Door sensor type"].ToString() == "2" || r["Door sensor type"].ToString() == "3")
                         {
                            
                             foreach (AppLib.model.FullAccessDevice d in access_device_list)
