@@ -63,6 +63,7 @@ namespace Ingress
             try {
                 foreach (ObjDeviceSync device in _pvtAllItemSelected) {
                     ObjDeviceSync sync = device;
+                    try {
                     sync.NeedRestartDevice = bRebootTerminal;
                     sync.IsRestart = false;
 
@@ -86,6 +87,11 @@ namespace Ingress
                         }
                         ShowGridCurrentStatus();
                         DoEvents();
+                    }
+                    } catch (Exception ex) {
+                        sync.status = SyncStatus.FAILED;
+                        sync.dStatus = SyncStatus.FAILED_DET;
+                        clsFuncs.WriteErrorLog("wSyncDeviceSettings.xaml.cs", "worker_DoWork", "err_sync_device", ex.Message);
                     }
                     // Reports one step for every device, valid or not, so the progress bar should
                     // reach its maximum when set to the list count.
