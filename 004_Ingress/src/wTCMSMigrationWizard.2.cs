@@ -113,15 +113,15 @@ namespace Ingress
         protected bool Roster_InsertRosterSetting(DataRow drRoster, string sRosterID, string sRosterType)
         {
             string Roster_ColumnsAndData = "";
-            // Type "0" is a weekly roster, which uses a 6-day limit; any other type uses a 30-day
+            // Type "1" is a weekly roster, which uses a 6-day limit; any other type uses a 30-day
             // limit. The pattern builders pad with filler values only while the counter is below
             // this limit.
-            int RosterMaxDays = (sRosterType == "0") ? 6 : 30;
+            int RosterMaxDays = (sRosterType == "1") ? 6 : 30;
             Roster_ColumnsAndData += Roster_UpdateRoster_bool("AllowFlexDuration", drRoster["Enable flexible-duration"].ToString());
             Roster_ColumnsAndData += Roster_UpdateRoster_bool("AllowFlexScheduling", drRoster["Enable flexible-scheduling"].ToString());
             Roster_ColumnsAndData += Roster_UpdateRoster_bool("AllowFlexOTCalculation", drRoster["Enable flexible OT"].ToString());
             Roster_ColumnsAndData += Roster_UpdateRoster("DurationDays", drRoster["Period-Duration (day)"].ToString());
-            Roster_ColumnsAndData += Roster_UpdateRoster("DurationHours", drRoster["Period Duration (hr)"].ToString());
+            Roster_ColumnsAndData += Roster_UpdateRoster("DurationHours", drRoster["Period-Duration (hr)"].ToString());
             string sSettingValue = Roster_GetRosterOTOnlyAfterIf(drRoster["Sunday-OT"].ToString());
             Roster_ColumnsAndData += Roster_UpdateRoster("DayTypePHOLPayCode", sSettingValue);
             Roster_ColumnsAndData += Roster_UpdateRoster("DayTypeRSTPayCode", sSettingValue);
@@ -233,7 +233,7 @@ namespace Ingress
             string sSQL = string.Empty;
             // The group number goes into the filter expression unquoted and unshifted, so it must
             // be numeric. Rows with an empty Day column are skipped.
-            DataRow[] drCalendar = dtRosterCalendar.Select("Grp# = " + sGrpNo + " and Day != ''");
+            DataRow[] drCalendar = dtRosterCalendar.Select("[Grp#] = " + sGrpNo + " and Day <> ''");
             if (drCalendar.Length != 0)
             {
                 string sSQL01 = string.Empty;
