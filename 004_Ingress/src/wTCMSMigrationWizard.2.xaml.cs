@@ -265,7 +265,7 @@ namespace Ingress
                     if (strParentDeptID == wTCMSSetting.DefaultDepartmentName)
                         continue;
 
-                    strDeptID = (dt.Rows[i]["DEPTID"] ?? string.Empty).ToString().Trim();
+                    strDeptID = (dt.Rows[i][colName] ?? string.Empty).ToString().Trim();
                     strDeptNewName = (dt.Rows[i][colName] ?? string.Empty).ToString().Trim();
 
                     if (string.IsNullOrWhiteSpace(strDeptID))
