@@ -194,10 +194,9 @@ namespace Ingress
                 string sSQLInsert = "INSERT INTO " + cls_AuditData.TableName + " (" + cls_AuditData.AssoDeviceID + ", " + cls_AuditData.InOutMode + ", "
                                                                                     + cls_AuditData.LogTime + ", " + cls_AuditData.Remark + ", " + cls_AuditData.WorkCode + ", "
                                                                                     + cls_AuditData.NormalState + ", " + cls_AuditData.CheckSum + ", " + cls_AuditData.SerializedData + ", " + cls_AuditData.Flag
-                            + ") VALUES (";
+                            + ") VALUES ";
 
-                string sPrefixSQLUpdateData = "UPDATE " + cls_AuditData.TableName + " SET "
-                                            + cls_AuditData.SerializedData + " = '";
+                string sPrefixSQLUpdateData;
 
                 System.Text.StringBuilder oSQLInsertString = new System.Text.StringBuilder();
                 System.Text.StringBuilder oSQLUpdateString = new System.Text.StringBuilder();
@@ -277,19 +276,18 @@ namespace Ingress
 
                                     if (!string.IsNullOrEmpty(_asso_deviceid))
                                     {
-                                        string sRemark = rdr[2].ToString().Trim();
+                                        string sRemark = rdr[3].ToString().Trim();
                                         string sLogType = (inOutMode == clsConstant.LogType_IN) ? clsConstant.AttendanceLogType_IN : clsConstant.AttendanceLogType_OUT;
-                                        string sWorkCode = (rdr[3].ToString().Trim() == "") ? "0" : rdr[3].ToString().Trim();
-                                        DateTime dLogTime = Convert.ToDateTime(rdr[4].ToString().Trim());
+                                        string sWorkCode = (rdr[4].ToString().Trim() == "") ? "0" : rdr[4].ToString().Trim();
+                                        DateTime dLogTime = Convert.ToDateTime(rdr[2].ToString().Trim());
                                         sRemark = (sRemark == "") ? "-1" : sRemark;
                                         sWorkCode = (sWorkCode == "") ? "0" : sWorkCode;
                                         string sCheckSum = AppLib.core.AttendanceAlgorithm.AuditData_GetCheckSum(dLogTime, inOutMode, _asso_deviceid, "CHECKSUM_KEY_PLACEHOLDER");
                                         string sLogTime = dLogTime.ToString(AppLib.core.AttendanceAlgorithm.c_ServerDateFormat);
+                                        string sSerializedData = _asso_deviceid + "#" + inOutMode + "#" + sLogTime + "#" + clsCommon.ToInt(sWorkCode).ToString() + "#" + clsCommon.ToInt(sRemark).ToString() + "#" + sLogType + "#None#1";
 
                                         oSQLInsertString.Append("(" + _asso_deviceid + "," + inOutMode + ",'" + sLogTime + "','"
-                                                                     + sWorkCode.Replace("'", "''") + "','" + sRemark.Replace("'", "''") + "','" + sLogType + "','" + sCheckSum + "','None'), ");
-
-                                        oSQLUpdateString.Append("('" + _asso_deviceid + "#" + inOutMode + "#" + sLogTime + "#" + clsCommon.ToInt(sWorkCode).ToString() + "#" + clsCommon.ToInt(sRemark).ToString() + "#" + sLogType + "#None#1'), ");
+                                                                     + sRemark.Replace("'", "''") + "','" + sWorkCode.Replace("'", "''") + "','" + sLogType + "','" + sCheckSum + "','" + sSerializedData + "','None'), ");
 
                                     }
                                 }
@@ -297,8 +295,7 @@ namespace Ingress
                                 i++;
                                 if (i == 2500)
                                 {
-                                    clsCommon.SQLUpdateCommand(sSQLInsert + clsCommon.RemoveLastChar(oSQLInsertString.ToString(), 1) + ")");
-                                    clsCommon.SQLUpdateCommand(sPrefixSQLUpdateData + clsCommon.RemoveLastChar(oSQLUpdateString.ToString(), 1) + ")");
+                                    clsCommon.SQLUpdateCommand(sSQLInsert + clsCommon.RemoveLastChar(oSQLInsertString.ToString().TrimEnd(), 1));
                                     i = 0;
                                     oSQLUpdateString.Clear();
                                     oSQLInsertString.Clear();
@@ -309,8 +306,7 @@ namespace Ingress
                             }
                             if (i != 0)
                             {
-                                clsCommon.SQLUpdateCommand(sSQLInsert + clsCommon.RemoveLastChar(oSQLInsertString.ToString(), 1) + ")");
-                                clsCommon.SQLUpdateCommand(sPrefixSQLUpdateData + clsCommon.RemoveLastChar(oSQLUpdateString.ToString(), 1) + ")");
+                                clsCommon.SQLUpdateCommand(sSQLInsert + clsCommon.RemoveLastChar(oSQLInsertString.ToString().TrimEnd(), 1));
                             }
                         }
                         else
@@ -350,17 +346,17 @@ namespace Ingress
 
                                     if (!string.IsNullOrEmpty(_asso_deviceid))
                                     {
-                                        string sRemark = rdr[2].ToString().Trim();
+                                        string sRemark = rdr[3].ToString().Trim();
                                         string sLogType = (inOutMode == clsConstant.LogType_IN) ? clsConstant.AttendanceLogType_IN : clsConstant.AttendanceLogType_OUT;
-                                        string sWorkCode = (rdr[3].ToString().Trim() == "") ? "0" : rdr[3].ToString().Trim();
-                                        DateTime dLogTime = Convert.ToDateTime(rdr[4].ToString().Trim());
+                                        string sWorkCode = (rdr[4].ToString().Trim() == "") ? "0" : rdr[4].ToString().Trim();
+                                        DateTime dLogTime = Convert.ToDateTime(rdr[2].ToString().Trim());
                                         sRemark = (sRemark == "") ? "-1" : sRemark;
                                         sWorkCode = (sWorkCode == "") ? "0" : sWorkCode;
                                         string sCheckSum = AppLib.core.AttendanceAlgorithm.AuditData_GetCheckSum(dLogTime, inOutMode, _asso_deviceid, "CHECKSUM_KEY_PLACEHOLDER");
                                         string sLogTime = dLogTime.ToString(AppLib.core.DatabaseManagement.c_JetDateTimeFormat);
 
                                         oSQLInsertString.Append(sSQLInsert + "('" + _asso_deviceid + "'," + inOutMode + ",#" + sLogTime + "#,'"
-                                                                        + sWorkCode.Replace("'", "''") + "','" + sRemark.Replace("'", "''") + "','" + sLogType + "','" + sCheckSum + "','None'), ");
+                                                                        + sRemark.Replace("'", "''") + "','" + sWorkCode.Replace("'", "''") + "','" + sLogType + "','" + sCheckSum + "','None'), ");
 
                                         oSQLUpdateString.Append(sPrefixSQLUpdateData + "('" + _asso_deviceid + "#" + inOutMode + "#" + sLogTime + "#" + clsCommon.ToInt(sWorkCode).ToString()
                                                                 + "#" + clsCommon.ToInt(sRemark).ToString() + "#" + sLogType + "#None#1'), ");
