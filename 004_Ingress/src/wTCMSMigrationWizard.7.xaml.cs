@@ -81,18 +81,18 @@ namespace Ingress
                     ,NULL AS TaxCode
                     ,NULL AS SOCSO_Tax_No 
                     ,NULL AS EPF_No_One
-                    ,CASE WHEN EmployeeReligion = 'Islam' THEN 2
-				          WHEN EmployeeReligion = 'Hindu' THEN 4
-				          WHEN EmployeeReligion = 'Buddhism' THEN  5
-				          WHEN EmployeeReligion = 'Child Confucianism' THEN  4
-				          WHEN EmployeeReligion = 'Christian' THEN  5
-				          WHEN EmployeeReligion IN ('Taoism','Taosim') THEN 6
+                    ,CASE WHEN EmployeeReligion = 'Islam' THEN 4
+				          WHEN EmployeeReligion = 'Hindu' THEN 3
+				          WHEN EmployeeReligion = 'Buddhism' THEN  0
+				          WHEN EmployeeReligion = 'Child Confucianism' THEN  2
+				          WHEN EmployeeReligion = 'Christian' THEN  1
+				          WHEN EmployeeReligion IN ('Taoism','Taosim') THEN 5
 				          ELSE 0
                      END AS Religion
                     ,Case When maritalstatus = 'M' THEN 1 ELSE 0 END AS MaritalStatus
                     ,CASE WHEN EmployeeRace = 'Malay' THEN 0
-				          WHEN EmployeeRace = 'Indian' THEN 1
-				          WHEN EmployeeRace = 'Chinese' THEN 2
+				          WHEN EmployeeRace = 'Indian' THEN 2
+				          WHEN EmployeeRace = 'Chinese' THEN 1
 				          ELSE 3
                      END AS Race
                     ,'' AS Department_Code, '' AS Section_Code, NULL AS EmploymentDate
@@ -397,25 +397,21 @@ namespace Ingress
                                         // The job payload is built and sent only when the general
                                         // import returned DMS0000, so a person whose general
                                         // record fails never gets a job record.
+                                        DataRow[] drJob = ((DataTable)grdDetail.ItemsSource).DataSet.Tables["dtPersonnelJob"].Select("UserID = '" + QuoteValue(UserID) + "'");
                                         List<string> LST_JOB = new List<string>();
                                         LST_JOB.Add(grdDetail.GetCellDisplayText(i, "UserID"));
-                                        LST_JOB.Add(grdDetail.GetCellDisplayText(i, "Position"));
-                                        LST_JOB.Add(grdDetail.GetCellDisplayText(i, "Career_Level"));
-                                        LST_JOB.Add(grdDetail.GetCellDisplayText(i, "Staff_Type"));
-                                        LST_JOB.Add(grdDetail.GetCellDisplayText(i, "Superior"));
-                                        LST_JOB.Add(grdDetail.GetCellDisplayText(i, "Company"));
-                                        LST_JOB.Add(grdDetail.GetCellDisplayText(i, "Hired_Date"));
+                                        foreach (string sJobColumn in new string[] { "Position", "Career_Level", "Staff_Type", "Superior", "Company", "Hired_Date" })
+                                            LST_JOB.Add(drJob.Length > 0 ? drJob[0][sJobColumn].ToString() : "");
 
                                         VALUES = LST_JOB;
 
                                         BuildJSON = Logic.CS.xJSON("Job", VALUES.ToArray());
 
                                         Result = DMSFunction.Migration.ImportMetastorm(Crypto.DecryptV2(SystemLastAccessUser, DMSFunction.Security.xKey, DMSFunction.Security.xVektor), BuildJSON, lstResident);
-                                        // When the job import fails the whole handler returns at
-                                        // once. The remaining users are skipped and the loading
-                                        // state and closing message below are not reached.
+                                        // When the job import fails the row is marked as selected
+                                        // in the grid, and the remaining users are still imported.
                                         if (Result.ErrorCode != "DMS0000")
-                                            return;
+                                            grdDetail.SelectedItems.Add(grdDetail.GetRow(i));
                                         #endregion
 
                                     }
