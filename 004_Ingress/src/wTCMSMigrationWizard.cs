@@ -108,7 +108,7 @@ namespace Ingress
                 }
                 str = string.Empty;
                 str += Schedule_UpdateSettings(drSchedule[0]["Overtimeaftertime"].ToString(), "AfterTime");
-                str += Schedule_UpdateSettings(drSchedule[0]["BreakHours"].ToString(), "BreakTime AS Break");
+                str += Schedule_UpdateSettings(drSchedule[0]["BreakHours"].ToString(), "BreakTime");
                 str += Schedule_UpdateSettings(drSchedule[0]["BreakUnderHours"].ToString(), "BreakTimeUnder");
                 str += Schedule_UpdateSettings(drSchedule[0]["BreakOvertime"].ToString(), "BreakTimeOver");
                 str += Schedule_UpdateSettings(drSchedule[0]["LateToleranceTime"].ToString(), "ExistenceTime");
@@ -127,8 +127,8 @@ namespace Ingress
                 str += Schedule_UpdateSettings(Half, "Half");
                 str += Schedule_UpdateSettings(drSchedule[0]["IsTollerance"].ToString(), "FlagUseTollerance");
                 str += Schedule_UpdateSettings(drSchedule[0]["IsOverTime"].ToString(), "FlagUseOverTime");
-                str += Schedule_UpdateSettings(drSchedule[0]["ISMN"].ToString().Substring(0, 1), "FlagMonthlyReplaceDaily");
-                str += Schedule_UpdateSettings(drSchedule[0]["IsInUpDown"].ToString().Substring(0, 1), "FlagConsiderInOutSchedule");
+                str += Schedule_UpdateSettings(drSchedule[0]["ISMN"].ToString().Substring(0, Math.Min(1, drSchedule[0]["ISMN"].ToString().Length)), "FlagMonthlyReplaceDaily");
+                str += Schedule_UpdateSettings(drSchedule[0]["IsInUpDown"].ToString().Substring(0, Math.Min(1, drSchedule[0]["IsInUpDown"].ToString().Length)), "FlagConsiderInOutSchedule");
                 if (sScheType == "1")
                 {
                     str += Schedule_UpdateSettings(drSchedule[0]["OverTimeCriterion"].ToString().Substring(0, 1), "FlagOvertimeBasedHourlyCalculate");
