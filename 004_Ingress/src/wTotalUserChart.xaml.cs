@@ -380,6 +380,9 @@ namespace Ingress {
                                             this.chartDetails = new Ingress.wChartDetails(this.shownChart, this.selectedArgument, this.titleFp10, AppLib.Data.ChartSeriesTitle.TotalUserWithDesignation);
                                             break;
                                         case 8:
+                                            this.chartDetails = new Ingress.wChartDetails(this.shownChart, this.selectedArgument, this.titlePalm, AppLib.Data.ChartSeriesTitle.TotalUserWithDesignation);
+                                            break;
+                                        case 9:
                                             this.chartDetails = new Ingress.wChartDetails(this.shownChart, this.selectedArgument, this.titleFace, AppLib.Data.ChartSeriesTitle.TotalUserWithDesignation);
                                             break;
                                     }
@@ -417,6 +420,9 @@ namespace Ingress {
                                                                 break;
                                                             case 3:
                                                                 this.chartDetails = new Ingress.wChartDetails(this.shownChart, this.selectedArgument, this.titleGroupRoster, AppLib.Data.ChartSeriesTitle.TotalFaceUsers);
+                                                                break;
+                                                            case 9:
+                                                                this.chartDetails = new Ingress.wChartDetails(this.shownChart, this.selectedArgument, "", AppLib.Data.ChartSeriesTitle.TotalFaceUsers);
                                                                 break;
                                                         }
                                                     }
