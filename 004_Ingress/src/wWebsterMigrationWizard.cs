@@ -394,10 +394,10 @@ namespace Ingress {
         private void TerminalHeaderCheck_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e) {
             try {
                 DevExpress.Xpf.Editors.CheckEdit checkEdit1 = (sender as DevExpress.Xpf.Editors.CheckEdit);
-                // Same toggle as the employee header. Clearing all rows sets
-                // skipTerminalSelectionCheck, which makes IsDeviceSelected accept every row.
+                // Same toggle as the employee header. Clearing all rows resets
+                // skipTerminalSelectionCheck, so IsDeviceSelected filters by the checked rows.
                 if (checkEdit1.IsChecked == true) {
-                    this.skipTerminalSelectionCheck = true;
+                    this.skipTerminalSelectionCheck = false;
                     this.hasTerminalSelection = false;
                     this.SetAllRowsChecked(false, this.grdControlTerminalList);
                     this.grdControlTerminalList.UnselectAll();
@@ -485,10 +485,9 @@ namespace Ingress {
                                 // to every sync call, rather than re-queried per row.
                                 using (System.Data.DataTable dtIngressDevice = AppLib.lib.clsFuncs.GetAllDeviceInfo_TreeView()) {
                                     foreach (System.Data.DataRow dr in dt.Rows) {
-                                        // When the header checkbox was last used to clear the
-                                        // list, skipTerminalSelectionCheck makes IsDeviceSelected
-                                        // return true for every row. The per-row check then does
-                                        // not filter at all.
+                                        // IsDeviceSelected keeps only the checked rows unless
+                                        // skipTerminalSelectionCheck is set, in which case the
+                                        // per-row check does not filter at all.
                                         if (this.IsDeviceSelected(dr[EncodedStrings.StringTable.Get(49868)].ToString().Trim())) {
                                             if (AppLib.Data.Function.SyncWebsterDeviceIntoIngress(dr, ref sTerminalId, dtIngressDevice, blnRaplaceTerminal)) {
                                                 this.migrateSuccess = true;
