@@ -286,11 +286,11 @@ namespace Ingress
             {
                 CheckEdit isChk = sender as CheckEdit;
                 // When the header reads checked, every row is cleared and the select-all flag is
-                // set. Otherwise every row is ticked and the import gate opens. The commit and
+                // cleared. Otherwise every row is ticked and the import gate opens. The commit and
                 // focus at the end push the edits into the DataTable.
                 if (isChk.IsChecked == true)
                 {
-                    clickSelectAllUser = true;
+                    clickSelectAllUser = false;
                     clickSelectAllUser_Clicked = false;
 
                     //set all to false
@@ -325,7 +325,7 @@ namespace Ingress
                 CheckEdit isChk = sender as CheckEdit;
                 if (isChk.IsChecked == true)
                 {
-                    clickSelectAllTerminal = true;
+                    clickSelectAllTerminal = false;
                     clickSelectAllTerminal_Clicked = false;
 
                     //set all to false
