@@ -355,9 +355,9 @@ namespace Ingress
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                MainWindow.ShowMessageBox(ex.Message, MessageBoxImage.Error);
             }
             // Any exception from a data read, CSV write or zip call ends the remaining tables
             // early. Entries already added to the archive stay there, and the progress bar keeps
