@@ -133,9 +133,9 @@ namespace AppBootstrap
                     {
                         byte[] readBuffer = new byte[1024]; StringBuilder datasentBytes = new StringBuilder();
                         int bytesRead = 0;
-                        // The loop stops as soon as no bytes are waiting, so a reply that arrives
-                        // in pieces can be cut short; each read waits at most 30 seconds (30000
-                        // ms).
+                        // The loop keeps reading while bytes are waiting or the reply is not yet
+                        // complete, and stops when the server closes the connection; each read
+                        // waits at most 30 seconds (30000 ms).
                         do
                         {
                             // The timeout is set before each read; if it expires, Read throws and
@@ -144,7 +144,7 @@ namespace AppBootstrap
                             bytesRead = clsNS.Read(readBuffer, 0, readBuffer.Length);
                             datasentBytes.AppendFormat("{0}", Encoding.ASCII.GetString(readBuffer, 0, bytesRead));
                         }
-                        while (clsNS.DataAvailable == true);
+                        while (bytesRead > 0 && (clsNS.DataAvailable == true || !IsCompleteConfigReply(datasentBytes.ToString())));
                         // A bare reply of 13 is taken as the server's refusal code rather than an
                         // encrypted payload; the connection string is set to "13" so callers can
                         // tell this case apart from an empty one.
@@ -191,6 +191,13 @@ namespace AppBootstrap
                 if (clsClient != null) { clsClient.Close(); clsClient = null; }
                 if (clsNS != null) { clsNS.Close(); clsNS.Dispose(); clsNS = null; }
             }
+        }
+
+        private static bool IsCompleteConfigReply(string xReply)
+        {
+            if (clsCommon.ToInt(xReply) == 13) return true;
+            try { return DatabaseManagement.Decrypt(xReply).Split(new string[] { "<>" }, StringSplitOptions.None).Length >= 2; }
+            catch { return false; }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
