@@ -23,18 +23,18 @@ namespace Ingress
 
         protected string Schedule_UpdateDayType(string sDayType)
         {
-            return "DayType = '" + SqlEscape(sDayType) + "'";
+            return "DayType = '" + SqlEscape(sDayType) + "', ";
         }
 
         protected string Schedule_UpdateSche(string sSche, string sColumn)
         {
-            return sColumn + " = '" + SqlEscape(sSche.Trim()) + "'";
+            return sColumn + " = '" + SqlEscape(sSche.Trim()) + "', ";
         }
 
         protected string Schedule_UpdateSettings(string sValue, string sColumn)
         {
             // The value goes into the SQL unquoted, so it must already be a valid SQL literal.
-            return sColumn + " = " + sValue.Trim();
+            return sColumn + " = " + sValue.Trim() + ", ";
         }
 
         protected string Schedule_UpdateSettings_HourFormat(string sValue, string sColumn)
@@ -47,7 +47,7 @@ namespace Ingress
             // separator, "1.30" becomes "1:30".
             if (sColumn == "DuplicateTime" && AppLib.IngressLib.SystemSettings.CulturePC.NumberFormat.NumberDecimalSeparator == ".")
                 sValue = sValue.Replace(".", ":");
-            return sColumn + " = '" + SqlEscape(sValue.Trim()) + "'";
+            return sColumn + " = '" + SqlEscape(sValue.Trim()) + "', ";
         }
 
         protected string Schedule_GetDayTypeCode(string dayType)
