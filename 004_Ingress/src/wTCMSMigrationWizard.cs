@@ -205,19 +205,19 @@ namespace Ingress
                 clsCommon.SQLUpdateCommand("UPDATE tb_ScheduleSetting SET " + str + " WHERE ScheduleID = '" + sScheIDSql + "'");
                 // update tolerance and shift coefficients
                 str = string.Empty;
-                str += Schedule_UpdateSettings(drSchedule[0]["IsUnderTolerance"].ToString().Substring(0, 1), "FlagUseUnderTolerance");
-                str += Schedule_UpdateSettings(drSchedule[0]["IsNotMissingTolerance"].ToString().Substring(0, 1), "FlagUseNotMissingTolerance");
-                str += Schedule_UpdateSettings(drSchedule[0]["IsShiftCoe"].ToString().Substring(0, 1), "FlagUseShiftCoe");
+                str += Schedule_UpdateSettings(drSchedule[0]["IsUnderTolerance"].ToString().Substring(0, Math.Min(1, drSchedule[0]["IsUnderTolerance"].ToString().Length)), "FlagUseUnderTolerance");
+                str += Schedule_UpdateSettings(drSchedule[0]["IsNotMissingTolerance"].ToString().Substring(0, Math.Min(1, drSchedule[0]["IsNotMissingTolerance"].ToString().Length)), "FlagUseNotMissingTolerance");
+                str += Schedule_UpdateSettings(drSchedule[0]["IsShiftCoe"].ToString().Substring(0, Math.Min(1, drSchedule[0]["IsShiftCoe"].ToString().Length)), "FlagUseShiftCoe");
                 str += Schedule_UpdateSettings_HourFormat(drSchedule[0]["KasrAzKarAfterTolerance"].ToString(), "UnderToleranceStart");
                 str += Schedule_UpdateSettings_HourFormat(drSchedule[0]["MoheletAfterTolerance"].ToString(), "NotMissingToleranceStart");
                 if (sScheType == "2")
                 {
-                    str += Schedule_UpdateSettings(drSchedule[0]["IsShiftCoeEarly"].ToString().Substring(0, 1), "FlagShiftCoeEarly");
-                    str += Schedule_UpdateSettings(drSchedule[0]["IsShiftCoeOffDay"].ToString().Substring(0, 1), "FlagShiftCoeOffDay");
-                    str += Schedule_UpdateSettings(drSchedule[0]["IsShiftCoeOneDay"].ToString().Substring(0, 1), "FlagShiftCoeOneDay");
-                    str += Schedule_UpdateSettings(drSchedule[0]["IsShiftCoeAbsence"].ToString().Substring(0, 1), "FlagShiftCoeAbsence");
-                    str += Schedule_UpdateSettings(drSchedule[0]["IsOverTimeEfterKargar"].ToString().Substring(0, 1), "FlagOvertimeShiftEnd");
-                    str += Schedule_UpdateSettings(drSchedule[0]["IsOverTimeHadeaghal"].ToString().Substring(0, 1), "FlagOvertimeUsePercent");
+                    str += Schedule_UpdateSettings(drSchedule[0]["IsShiftCoeEarly"].ToString().Substring(0, Math.Min(1, drSchedule[0]["IsShiftCoeEarly"].ToString().Length)), "FlagShiftCoeEarly");
+                    str += Schedule_UpdateSettings(drSchedule[0]["IsShiftCoeOffDay"].ToString().Substring(0, Math.Min(1, drSchedule[0]["IsShiftCoeOffDay"].ToString().Length)), "FlagShiftCoeOffDay");
+                    str += Schedule_UpdateSettings(drSchedule[0]["IsShiftCoeOneDay"].ToString().Substring(0, Math.Min(1, drSchedule[0]["IsShiftCoeOneDay"].ToString().Length)), "FlagShiftCoeOneDay");
+                    str += Schedule_UpdateSettings(drSchedule[0]["IsShiftCoeAbsence"].ToString().Substring(0, Math.Min(1, drSchedule[0]["IsShiftCoeAbsence"].ToString().Length)), "FlagShiftCoeAbsence");
+                    str += Schedule_UpdateSettings(drSchedule[0]["IsOverTimeEfterKargar"].ToString().Substring(0, Math.Min(1, drSchedule[0]["IsOverTimeEfterKargar"].ToString().Length)), "FlagOvertimeShiftEnd");
+                    str += Schedule_UpdateSettings(drSchedule[0]["IsOverTimeHadeaghal"].ToString().Substring(0, Math.Min(1, drSchedule[0]["IsOverTimeHadeaghal"].ToString().Length)), "FlagOvertimeUsePercent");
                     str += Schedule_UpdateSettings_HourFormat(drSchedule[0]["OverTimeEfterKargar"].ToString(), "OvertimeShiftEndUsePercent");
                     str += Schedule_UpdateSettings_HourFormat(drSchedule[0]["OverTimeHadeaghalTime"].ToString(), "OvertimeUsePercentStart");
                     str += Schedule_UpdateSettings_HourFormat(drSchedule[0]["ShiftCoeEarly"].ToString(), "ShiftCoeEarly");
