@@ -297,7 +297,7 @@ namespace Ingress.Utilities
                             // This method blocks until at least one byte is read.
                             myCompleteMessage.AppendFormat("{0}", System.Text.Encoding.ASCII.GetString(sqlbytes, 0, sqlnumberOfBytesRead));
                         }
-                        while (sqlStream.DataAvailable);
+                        while (sqlnumberOfBytesRead > 0 && (sqlStream.DataAvailable || (AppLib.lib.clsCommon.ToInt(myCompleteMessage.ToString()) != 13 && AppLib.core.DatabaseManagement.Decrypt(myCompleteMessage.ToString()) == string.Empty)));
 
                         // A reply of 13 means the server has no database configuration. The
                         // connection string is then set to the text "13" and the type to NULL, so
