@@ -422,16 +422,18 @@ namespace Ingress.systemsetting
 
         #region Attendance
         /// <summary>
-        /// Returns an empty string when both fields hold text. Otherwise it joins one message per
-        /// problem. For example, blank email and blank password give errNo 2, and the joined text
-        /// is replaced by a single combined message.
+        /// Returns an empty string when both fields hold text and the password has no special
+        /// character. Otherwise it joins one message per problem. For example, blank email and
+        /// blank password give errNo 2, and the joined text is replaced by a single combined
+        /// message.
         /// </summary>
         protected string TAErrorFree()
         {
             String a = String.Empty;
 
             if (String.IsNullOrWhiteSpace(txtUserName.Text) ||
-                String.IsNullOrWhiteSpace(txtPassword.Text))
+                String.IsNullOrWhiteSpace(txtPassword.Text) ||
+                clsCommon.IsContainSpecialChar(txtPassword.Text.Trim()))
             {
                 int errNo = 0;
 
