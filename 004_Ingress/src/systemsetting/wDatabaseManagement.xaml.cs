@@ -580,6 +580,7 @@ namespace Ingress.systemsetting
             catch (Exception ex)
             {
                 WriteErrorLog(ToString(), nameof(dumpWorker_DoWork), "dumpWorker_DoWork catch", ex.ToString());
+                throw;
             }
         }
 
