@@ -352,5 +352,47 @@ namespace Suite.Tests.Terminal
                 Sql("DELETE FROM devicetransactionlog WHERE userid = @id", "@id", EmployeeID);
             }
         }
+
+        [Fact]
+        public void APairedTerminalReadsTheDatabaseConfigurationThatArrivesInTwoPieces()
+        {
+            byte[] reply = Encoding.ASCII.GetBytes(DatabaseManagement.Encrypt(Connection + "<>MySQL"));
+            var server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            Task.Run(() =>
+            {
+                using (TcpClient client = server.AcceptTcpClient())
+                {
+                    // The reply in two writes with a pause between them; the connection stays open, as the server's does.
+                    client.GetStream().Read(new byte[1024], 0, 1024);
+                    client.GetStream().Write(reply, 0, reply.Length / 2);
+                    Thread.Sleep(500);
+                    client.GetStream().Write(reply, reply.Length / 2, reply.Length - reply.Length / 2);
+                    try { client.GetStream().Read(new byte[1024], 0, 1024); } catch (IOException) { }
+                }
+            });
+            string config = AppDomain.CurrentDomain.BaseDirectory + "Server.config", address = Path.GetTempFileName(), startupPath = SystemSettings.StartupPath;
+            File.WriteAllText(address, "ip=127.0.0.1\r\nport=" + ((IPEndPoint)server.LocalEndpoint).Port);
+            File.WriteAllText(config, "<configuration><appSettings><add key=\"ServerSettings\" value=\"" + address +
+                "\"/><add key=\"ByPass\" value=\"false\"/></appSettings></configuration>");
+            SystemSettings.StartupPath = AppDomain.CurrentDomain.BaseDirectory;
+            SystemSettings.ConnectionString = string.Empty;
+            SystemSettings.Database = DatabaseType.None;
+            try
+            {
+                typeof(Form1).Assembly.GetType("AppBootstrap.StartupHelper").GetMethod("LoadDatabaseConfig", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { false });
+                Assert.Equal(Connection, SystemSettings.ConnectionString);
+                Assert.Equal(DatabaseType.MySQL, SystemSettings.Database);
+            }
+            finally
+            {
+                server.Stop();
+                File.Delete(config);
+                File.Delete(address);
+                SystemSettings.StartupPath = startupPath;
+                SystemSettings.ConnectionString = Connection;
+                SystemSettings.Database = DatabaseType.MySQL;
+            }
+        }
     }
 }
