@@ -37,11 +37,11 @@ namespace AppLib.Data
             return clsCommon.SQLUpdateCommand("DELETE FROM backuptable");
         }
 
-        /// <summary>Stores the tables chosen for backup (a comma-separated list).</summary>
+        /// <summary>Stores the tables chosen for backup (a list separated by commas, or each name followed by "$0#" as wDatabase_Option writes it).</summary>
         public static bool CreateBackupTables(string delimitedTables)
         {
             bool ok = true;
-            foreach (string table in delimitedTables.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(t => t.Trim()))
+            foreach (string table in delimitedTables.Split(new[] { ",", "$0#" }, StringSplitOptions.RemoveEmptyEntries).Select(t => t.Trim()))
                 ok &= clsCommon.SQLUpdateCommand("INSERT INTO backuptable (tablename, tablegroup) VALUES (@name, @group)",
                     P("@name", table, "@group", LogTables.Contains(table.ToLowerInvariant()) ? "Log_Data" : "Common_Files"));
             return ok;

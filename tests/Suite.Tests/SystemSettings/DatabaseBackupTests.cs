@@ -88,5 +88,19 @@ namespace Suite.Tests.SystemSettingsTests
             cmd.RestoreDatabase(null, Path.Combine(folder, "dump.sql"), true);
             AssertRowsAreBack();
         }
+
+        [Fact]
+        public void TheBackupChoiceStoresEachTableOfTheOptionWindowsList()
+        {
+            try
+            {
+                Assert.True(AppLib.Data.Function.CreateBackupTables(table + "_a$0#" + table + "_b$0#"));
+                Assert.Equal("2", clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM backuptable WHERE tablename IN ('" + table + "_a', '" + table + "_b')"));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM backuptable WHERE tablename LIKE '" + table + "%'");
+            }
+        }
     }
 }
