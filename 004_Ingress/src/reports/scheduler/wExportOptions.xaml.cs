@@ -2046,6 +2046,7 @@ namespace Ingress.reports.scheduler
             }
             catch
             {
+                throw;
             }
         }
 
