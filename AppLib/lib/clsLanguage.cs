@@ -18,7 +18,11 @@ namespace AppLib.lib
         public const string LNG_KURDISH = "ku-IQ";
 
         private static readonly object objTextLock = new object();
-        private static readonly Dictionary<string, string> dictTexts = new Dictionary<string, string>();
+        // The user list names its table columns with these members, as its grid's fields (UserList.xaml).
+        private static readonly Dictionary<string, string> dictTexts = new Dictionary<string, string>
+        {
+            ["check"] = "Select", ["no"] = "No", ["userid"] = "UserID", ["full_name"] = "Full_name", ["department"] = "Department"
+        };
 
         /// <summary>The text that the program set for the member, else the text of its name in the chosen language.</summary>
         private static string GetText([CallerMemberName] string sName = null)
