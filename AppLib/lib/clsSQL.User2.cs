@@ -12,7 +12,8 @@ namespace AppLib.lib
         /// The users of a comma-separated list of IDs (all users when the list is empty), numbered (No)
         /// and with their department's name (Department), as the upload list shows them; their ID,
         /// employee ID and names also under the names the payroll exports read (US, SA, HK, DE) and the
-        /// attendance sheet's saved user selection (f_USN, f_UserName, f_Department).
+        /// attendance sheet's saved user selection (f_USN, f_UserName, f_Department) and the duplicated
+        /// password list (Code, Accese_Code, Surname, Gp_Description).
         /// </summary>
         public static DataTable User_GetTransferList_New(string userIDs)
         {
@@ -21,7 +22,7 @@ namespace AppLib.lib
             return clsCommon.SQLDataTable("SELECT u.*, ROW_NUMBER() OVER (ORDER BY u.UserID) AS No, d.DepartmentName AS Department, " +
                 "u.UserID AS TransferID, u.EmployeeID AS IDCode, u.Name AS UserName, u.UserID AS fUserID, u.UserID AS fEnrollNumber, u.Name AS fName, " +
                 "u.FirstName AS sFirstName, u.EmployeeID AS sEmployeeNo, u.EmployeeID AS EmployeeCode, u.UserID AS UserInfoID, u.UserID AS f_USN, u.Name AS f_UserName, " +
-                "d.DepartmentName AS f_Department FROM users u " +
+                "d.DepartmentName AS f_Department, u.UserID AS Code, u.UserID AS Accese_Code, u.LastName AS Surname, d.DepartmentName AS Gp_Description FROM users u " +
                 "LEFT JOIN department d ON d.DepartmentID = u.DepartmentID" + where + " ORDER BY u.UserID", p);
         }
 
