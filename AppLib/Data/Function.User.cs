@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using AppLib.lib;
 
@@ -25,11 +26,11 @@ namespace AppLib.Data
                 P("@pwd", password, "@userid", userID)).ToInt() > 0;
         }
 
-        /// <summary>The users whose (non-empty) password another user has too.</summary>
+        /// <summary>The users whose (non-empty) password another user has too; the ID also as Code, as the user list reads it.</summary>
         public static DataTable CheckUserPassword()
         {
             return clsCommon.SQLDataTable(
-                "SELECT u.UserID, u.Name FROM users u WHERE u.Password <> '' AND u.Password IN " +
+                "SELECT u.UserID, u.Name, u.UserID AS Code FROM users u WHERE u.Password <> '' AND u.Password IN " +
                 "(SELECT p.Password FROM users p WHERE p.Password <> '' GROUP BY p.Password HAVING COUNT(*) > 1) ORDER BY u.UserID");
         }
 
@@ -116,10 +117,11 @@ namespace AppLib.Data
             }
         }
 
-        /// <summary>Clears the device password of a user.</summary>
+        /// <summary>Clears the device password of the users of a comma-separated list of IDs (quoted or not, as the user list joins them).</summary>
         public static bool ResetUserPassword(string userID)
         {
-            return clsCommon.SQLUpdateCommand("UPDATE users SET Password = '' WHERE UserID = @id", P("@id", userID));
+            Dictionary<string, object> p = P();
+            return clsCommon.SQLUpdateCommand("UPDATE users SET Password = '' WHERE UserID IN (" + clsSQL.InList(userID, p, "u") + ")", p);
         }
     }
 }

@@ -415,6 +415,34 @@ namespace Suite.Tests.SystemSettingsTests
         }
 
         [Fact]
+        public void TheDuplicatedPasswordListResetsThePasswordsOfTheUsersItShows()
+        {
+            var p = new Dictionary<string, object> { ["@a"] = "1645001", ["@b"] = "1645002" };
+            try
+            {
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, Password) VALUES (@a, 'Ann', 'pw1645'), (@b, 'Bob', 'pw1645')", p));
+                // pnlSettingsVer2.9's save lists the users (Function.CheckUserPassword); wUserList.ShowUserList joins their
+                // Code, reads the list's rows and keeps each Code in the No cell, which CheckExportLog quotes for the reset.
+                string codes = string.Join(",", Function.CheckUserPassword().Select("Code IN ('1645001', '1645002')").Select(r => r["Code"].ToString()));
+                string ticked = string.Empty;
+                using (DataTable dt = clsSQL.User_GetTransferList_New(codes))
+                {
+                    DataRow dr = dt.Rows[0];
+                    Assert.Equal("1645001 Ann", dr["Accese_Code"] + " " + dr["Name"] + dr["Surname"] + dr["Gp_Description"]);
+                    foreach (DataRow row in dt.Rows)
+                        ticked += ",'" + row["Code"] + "'";
+                }
+                Assert.Equal("'1645001','1645002'", ticked.Remove(0, 1));
+                Assert.True(Function.ResetUserPassword(ticked.Remove(0, 1)));
+                Assert.Equal("0", clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM users WHERE UserID IN (@a, @b) AND Password <> ''", p));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID IN (@a, @b)", p);
+            }
+        }
+
+        [Fact]
         public void TheWizardsCardholderStepFindsANameAlreadyTakenByAStoredUser()
         {
             var p = P("@u", "1385001");
