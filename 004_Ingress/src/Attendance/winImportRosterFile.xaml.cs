@@ -428,7 +428,8 @@ namespace Ingress.Attendance
         /// </summary>
         private void txtFileName_EditValueChanging(object sender, EditValueChangingEventArgs e)
         {
-            if (txtFileName.Text.Trim() == string.Empty) return;
+            string strFileName = e.NewValue == null ? string.Empty : e.NewValue.ToString();
+            if (strFileName.Trim() == string.Empty) return;
 
             string sName = string.Empty;
             string sEmail = string.Empty;
@@ -442,10 +443,10 @@ namespace Ingress.Attendance
                 using (Function.Schedule_GetScheduleID())
                 using (clsSQL.LeaveType_Get())
                 {
-                    FileInfo fileInfo = new FileInfo(txtFileName.Text.Trim());
+                    FileInfo fileInfo = new FileInfo(strFileName.Trim());
                     if (fileInfo.Extension == ".xls" || fileInfo.Extension == ".xlsx")
                     {
-                        strConnectionString = clsCommon.Excel_ConnectionString(txtFileName.Text.Trim(), true);
+                        strConnectionString = clsCommon.Excel_ConnectionString(strFileName.Trim(), true);
                         using (OleDbConnection objConn = new OleDbConnection(strConnectionString))
                         {
                             objConn.Open();
@@ -473,7 +474,7 @@ namespace Ingress.Attendance
                     }
                     else
                     {
-                        using (TextReader sr = new StreamReader(txtFileName.Text))
+                        using (TextReader sr = new StreamReader(strFileName))
                         {
                             string strLine;
                             // True only for the first line. That line is still imported as data;
