@@ -85,7 +85,8 @@ namespace Ingress.Attendance
         private void txtFileName_EditValueChanging(object sender, DevExpress.Xpf.Editors.EditValueChangingEventArgs e)
         {
             // An empty path does nothing, so the previous grid contents and import state remain.
-            if (txtFileName.Text.Trim() == string.Empty)
+            string strFileName = e.NewValue == null ? string.Empty : e.NewValue.ToString();
+            if (strFileName.Trim() == string.Empty)
                 return;
             DataTable dtWorkcode = new DataTable();
             dtWorkcode.Columns.Add("No");
@@ -97,11 +98,11 @@ namespace Ingress.Attendance
             string connStr = string.Empty;
             try
             {
-                System.IO.FileInfo fi = new FileInfo(txtFileName.Text.Trim());
+                System.IO.FileInfo fi = new FileInfo(strFileName.Trim());
                 // The extension test is case-sensitive, so ".XLSX" takes the text-file path below.
                 if (fi.Extension == ".xls" || fi.Extension == ".xlsx")
                 {
-                    connStr = clsCommon.Excel_ConnectionString(txtFileName.Text.Trim(), true);
+                    connStr = clsCommon.Excel_ConnectionString(strFileName.Trim(), true);
                     using (System.Data.OleDb.OleDbConnection Conn = new System.Data.OleDb.OleDbConnection(connStr))
                     {
                         Conn.Open();
@@ -156,7 +157,7 @@ namespace Ingress.Attendance
                     int ctRecord = 0;
                     // Every line is read, including any header line. A header is kept like data if
                     // both of its fields are non-empty.
-                    using (TextReader reader = new StreamReader(txtFileName.Text))
+                    using (TextReader reader = new StreamReader(strFileName))
                     {
                         char[] chrDelimiters = new char[1] { ',' };
                         if (strDelimiter.Equals("\t"))
