@@ -92,7 +92,8 @@ namespace Ingress.Attendance
 
         private void txtFileName_EditValueChanging(object sender, EditValueChangingEventArgs e)
         {
-            if(txtFileName.Text.Trim() == string.Empty)
+            string strFileName = e.NewValue == null ? string.Empty : e.NewValue.ToString();
+            if(strFileName.Trim() == string.Empty)
                 return;
             
             string sExcel_UserSQL = string.Empty;
@@ -113,10 +114,10 @@ namespace Ingress.Attendance
             {
                 using (DataTable dTableLvTaken = clsSQL.LeaveType_Get())
                 {
-                    FileInfo Fi = new FileInfo(txtFileName.Text.Trim());
+                    FileInfo Fi = new FileInfo(strFileName.Trim());
                     if (Fi.Extension == ".xlsx" || Fi.Extension == ".xls") //excel file
                     {
-                        sConnection = AppLib.lib.clsCommon.Excel_ConnectionString(txtFileName.Text.Trim(), true);
+                        sConnection = AppLib.lib.clsCommon.Excel_ConnectionString(strFileName.Trim(), true);
                         using (OleDbConnection objConn = new OleDbConnection(sConnection))
                         {
                             objConn.Open();
@@ -209,7 +210,7 @@ namespace Ingress.Attendance
                     else
                     {
                         int i = 0;
-                        using (TextReader re = new StreamReader(txtFileName.Text))
+                        using (TextReader re = new StreamReader(strFileName))
                         {
                             string text;
                             while ((text = re.ReadLine()) != null)
