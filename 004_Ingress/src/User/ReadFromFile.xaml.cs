@@ -718,6 +718,7 @@ namespace Ingress.User
         /// </summary>
         private void txtFileName_EditValueChanging(object sender, EditValueChangingEventArgs e)
         {
+            string strFileName = e.NewValue == null ? string.Empty : e.NewValue.ToString();
             try
             {
                 cboSheetName.Visibility = Visibility.Hidden;
@@ -726,10 +727,10 @@ namespace Ingress.User
                 rbnSemicolon.Visibility = Visibility.Hidden;
                 lstTableList = new List<TableName>();
 
-                string connectionPath = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + txtFileName.Text + ";Extended Properties=\"Excel 8.0;HDR=YES;\"";
+                string connectionPath = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + strFileName + ";Extended Properties=\"Excel 8.0;HDR=YES;\"";
                 OleDbConnection excelOleConnection = new OleDbConnection(connectionPath);
 
-                FileInfo fileInfo = new FileInfo(txtFileName.Text);
+                FileInfo fileInfo = new FileInfo(strFileName);
                 if (fileInfo.Extension == ".xls" || fileInfo.Extension == ".xlsx")
                 {
                     cboSheetName.Visibility = Visibility.Visible;
@@ -739,10 +740,10 @@ namespace Ingress.User
                     switch (fileInfo.Extension)
                     {
                         case ".xls":
-                            excelOleConnection = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;" + "Data Source=" + txtFileName.Text + ";Extended Properties=\"Excel 8.0;hdr=yes;IMEX=1;\"");
+                            excelOleConnection = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;" + "Data Source=" + strFileName + ";Extended Properties=\"Excel 8.0;hdr=yes;IMEX=1;\"");
                             break;
                         case ".xlsx":
-                            excelOleConnection = new OleDbConnection("Provider=Microsoft.ACE.OLEDB.12.0;" + "Data Source=" + txtFileName.Text + ";Extended Properties=\"Excel 12.0;hdr=yes;IMEX=1;\"");
+                            excelOleConnection = new OleDbConnection("Provider=Microsoft.ACE.OLEDB.12.0;" + "Data Source=" + strFileName + ";Extended Properties=\"Excel 12.0;hdr=yes;IMEX=1;\"");
                             break;
                     }
 
