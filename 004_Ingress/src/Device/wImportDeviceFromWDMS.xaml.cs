@@ -677,7 +677,7 @@ namespace Ingress.Device
                 // matching the ticks.
                 if (ckFlag.IsChecked == true)
                 {
-                    bSelectAll = true;
+                    bSelectAll = false;
                     bGridFlag = false;
                     SetSelectAll(false, grdDevice);
                     grdDevice.UnselectAll();
