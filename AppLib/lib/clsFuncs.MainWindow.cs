@@ -99,7 +99,7 @@ namespace AppLib.lib
 
         /// <summary>
         /// Stores the door of the access control wizard: its entry device (serving the door; the
-        /// wizard's "-1", no device, as 0), exit device, door sensor, lock open time and alarm delay; an exit device is added as
+        /// wizard's "-1", no device, as 0), exit device (none when "-1"), door sensor, lock open time and alarm delay; an exit device is added as
         /// the door's slave reader under the name given.
         /// </summary>
         public static bool UpdateDoorSimpleAccessControlSettings(string sDoorID, string sEntryDeviceID, string sExitDeviceID, string sSensorType, string sOpenTime, string sAlarmDelay, string sReaderName)
@@ -108,7 +108,7 @@ namespace AppLib.lib
             bool bDone = clsCommon.SQLUpdateCommand("UPDATE door SET DeviceID = @device, IIDEntryDevice = @entry, DoorSensor = @sensor, LockOpenDuration = @open, AlarmDelay = @alarm WHERE DoorID = @door",
                 Params("@device", iEntryID, "@entry", iEntryID.ToString(), "@sensor", sSensorType ?? string.Empty,
                        "@open", sOpenTime ?? string.Empty, "@alarm", sAlarmDelay ?? string.Empty, "@door", iDoorID));
-            if (bDone && !string.IsNullOrWhiteSpace(sExitDeviceID) && !string.IsNullOrWhiteSpace(sReaderName))
+            if (bDone && clsCommon.ToInt(sExitDeviceID) > 0 && !string.IsNullOrWhiteSpace(sReaderName))
                 bDone = clsCommon.SQLUpdateCommand("INSERT INTO doorslavereader (DoorID, ReaderName) VALUES (@door, @name)", Params("@door", iDoorID, "@name", sReaderName));
             return bDone;
         }

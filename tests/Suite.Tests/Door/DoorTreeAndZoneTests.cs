@@ -59,6 +59,24 @@ namespace Suite.Tests.Door
         }
 
         [Fact]
+        public void ADoorTheAccessControlWizardSavedWithASensorAndNoExitDeviceGetsNoSlaveReader()
+        {
+            var p = new Dictionary<string, object> { ["@door"] = 1650001 };
+            try
+            {
+                Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO door (DoorID, DoorName, DoorType) VALUES (@door, 'W1650001', '1')", p));
+                // wSetupWizard.Access_Control's Done on a row with a normally open sensor and no exit device ("-1"): its reader name is the blank "-1" item's plus " (Auto)".
+                Assert.True(clsFuncs.UpdateDoorSimpleAccessControlSettings("1650001", "-1", "-1", "2", "8", "10", " (Auto)"));
+                Assert.False(clsFuncs.IsSlaveReaderExistUnderDoor("1650001"));
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM doorslavereader WHERE DoorID = @door", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM door WHERE DoorID = @door", p);
+            }
+        }
+
+        [Fact]
         public void TheRibbonsRemoveDeviceOnADoorsDeviceTakesItOffTheDoor()
         {
             string name = "V" + Guid.NewGuid().ToString("N").Substring(0, 8);
