@@ -753,6 +753,7 @@ namespace Ingress.User
         /// </summary>
         private void txtFileName_EditValueChanging(object sender, EditValueChangingEventArgs e)
         {
+            string strFileName = e.NewValue == null ? string.Empty : e.NewValue.ToString();
             string strconnString = string.Empty;
             cboSheetName.Visibility = tblSheet.Visibility = Visibility.Hidden;
             rbnSemicolon.Visibility = rbnColon.Visibility = Visibility.Hidden;
@@ -765,7 +766,7 @@ namespace Ingress.User
             try
             {
                 _TableCollection = new List<TableName>();
-                System.IO.FileInfo fileInfo = new System.IO.FileInfo(this.txtFileName.Text.Trim());
+                System.IO.FileInfo fileInfo = new System.IO.FileInfo(strFileName.Trim());
                 if (fileInfo.Extension == "Ǟݒܹ" || fileInfo.Extension == "ǞݒܹϪͭ")
                 {
                     cboSheetName.Visibility = tblSheet.Visibility = Visibility.Visible;
@@ -777,7 +778,7 @@ namespace Ingress.User
                     this.rdf1.Height = this.rdf2.Height = this.rdf3.Height = this.rdf4.Height = this.rdf5.Height = this.rdf6.Height = this.rdf7.Height = this.rdf8.Height = this.rdf9.Height = this.rdf10.Height =
                     this.rdf11.Height = this.rdf12.Height = this.rdf14.Height = new GridLength(30);
 
-                    strconnString = AppLib.lib.clsCommon.Excel_ConnectionString(this.txtFileName.Text.Trim(), true);
+                    strconnString = AppLib.lib.clsCommon.Excel_ConnectionString(strFileName.Trim(), true);
                     using (OleDbConnection conn = new OleDbConnection(strconnString))
                     {
                         // Opening the connection here means a locked or unreadable workbook goes
