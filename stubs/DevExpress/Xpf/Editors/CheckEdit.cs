@@ -80,7 +80,7 @@ namespace DevExpress.Xpf.Editors
             if (IsReadOnly || !IsEnabled)
                 return;
             if (IsChecked == true)
-                IsChecked = IsThreeState ? (bool?)null : false;
+                IsChecked = IsThreeState ? null : false;
             else
                 IsChecked = IsChecked.HasValue;
             RaiseEvent(new RoutedEventArgs(ClickEvent, this));
@@ -94,7 +94,7 @@ namespace DevExpress.Xpf.Editors
 
         private static bool? ToChecked(object value)
         {
-            return value == null ? (bool?)null : value is bool b ? b : (bool?)(value.ToString() == bool.TrueString);
+            return value == null ? null : value is bool b ? b : value.ToString() == bool.TrueString;
         }
 
         private static void OnIsCheckedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
