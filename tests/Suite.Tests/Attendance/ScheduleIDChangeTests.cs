@@ -43,7 +43,6 @@ namespace Suite.Tests.Attendance
         {
             SystemSettings.Database = DatabaseType.MySQL;
             SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
-            var p = new System.Collections.Generic.Dictionary<string, object> { ["@r"] = "1420003" };
             Assert.True(clsSQL.Schedule_Create("1420003", "s38i Day", "", 0));
             Assert.True(clsSQL.Roster_Create("1420003", "s38i Roster", "", 0));
             try

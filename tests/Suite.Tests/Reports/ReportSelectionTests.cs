@@ -105,7 +105,6 @@ namespace Suite.Tests.Reports
         {
             ReportSavedOptionsTests.NewSystemUser();
             string role = SystemSettings.UserRoleDepartment;
-            var p = new Dictionary<string, object> { ["@co"] = "RSL co", ["@other"] = "RSL other" };
             // UserManagement.CreateDepartment: two top ones, then one under the first.
             string co = clsSQL.Department_Create("RSL co", clsSQL.const_UserGroup_AllUsers, "RSL co").ToString();
             string other = clsSQL.Department_Create("RSL other", clsSQL.const_UserGroup_AllUsers, "RSL other").ToString();
