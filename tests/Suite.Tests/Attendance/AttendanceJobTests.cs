@@ -209,7 +209,7 @@ namespace Suite.Tests.Attendance
             DateTime day = new DateTime(2051, 3, 9);
             try
             {
-                // 4 hours' leave of the 8-hour day, worked 08:00-12:00: 4:00 worked, no overtime (it was 0:00 worked, 4:00 OT).
+                // 4 hours' leave of the 8-hour day, worked 08:00-12:00: 4:00 worked, no overtime.
                 PlanLeave(user, day, "1140001", "4");
                 foreach (string t in new[] { "08:00", "12:00" })
                     Assert.True(clsSQL.AuditData_Create("SN7", user, "1", day.ToString("yyyy-MM-dd ") + t + ":00", "0", "0", "", "", ""));
@@ -228,7 +228,7 @@ namespace Suite.Tests.Attendance
             DateTime day = new DateTime(2053, 3, 4);
             try
             {
-                // The roster import (winImportRosterFile) gives the planned day the rest day type O and 4 hours' leave: worked 08:00-12:00 is all OT (it was 4:00 worked, 0:00 OT).
+                // The roster import (winImportRosterFile) gives the planned day the rest day type O and 4 hours' leave: worked 08:00-12:00 is all OT.
                 Assert.True(clsSQL.Schedule_Create(user, "Office", "", 0));
                 Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(user, new[] { "sche_in", "sche_out", "sche_break", "sche_resume" }, new[] { "480", "1020", "720", "780" }));
                 Assert.True(clsSQL.Planner_Create(user, day, user));
