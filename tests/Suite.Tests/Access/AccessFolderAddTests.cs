@@ -11,7 +11,7 @@ namespace Suite.Tests.Access
         [Fact]
         public void EachFoldersAddMakesTheRowItsFolderLists()
         {
-            AccessLeftoverTests.UseDatabase();
+            AccessListTests.UseDatabase();
             string name = "AF954002";
             // The cases' CreateDefaultTimeSet, CreateTimeSet and CreateVerifyType.
             int group = clsSQL.Access_CreateAccessGroup(name, clsSQL.Access_GetUserGroup());
@@ -28,7 +28,7 @@ namespace Suite.Tests.Access
             {
                 clsSQL.Access_RemoveAccessGroup(group.ToString());
                 clsSQL.Access_RemoveVerifyType(verify.ToString());
-                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = @n", AccessLeftoverTests.P("@n", "TS" + timeSet));
+                clsCommon.SQLUpdateCommand("DELETE FROM timezone WHERE Name = @n", AccessListTests.P("@n", "TS" + timeSet));
                 clsSQL.Access_RemoveTimeSet(timeSet.ToString());
             }
         }

@@ -13,7 +13,7 @@ namespace Suite.Tests.Monitoring
         [Fact]
         public void SavedMapIsListedUnderItsIdUntilRemoveMap()
         {
-            AccessLeftoverTests.UseDatabase();
+            AccessListTests.UseDatabase();
             int id = clsFuncs.InsertNewVisualMap("Map 954001");
             try
             {
@@ -33,7 +33,7 @@ namespace Suite.Tests.Monitoring
         [Fact]
         public void ADoorSavedOnAMapComesBackFirstInItsRowForTheMapsAlarmChecks()
         {
-            AccessLeftoverTests.UseDatabase();
+            AccessListTests.UseDatabase();
             int id = clsFuncs.InsertNewVisualMap("Map 992001");
             try
             {

@@ -17,9 +17,9 @@ namespace Suite.Tests.Reports
         [Fact]
         public void TheBoxOffersAnAdministratorEveryReportAndARoleThoseItMayView()
         {
-            AccessLeftoverTests.UseDatabase();
+            AccessListTests.UseDatabase();
             string role = SystemSettings.UserRolesID;
-            Dictionary<string, object> p = AccessLeftoverTests.P("@r", 954004);
+            Dictionary<string, object> p = AccessListTests.P("@r", 954004);
             try
             {
                 clsCommon.SQLUpdateCommand("INSERT INTO systemrole (SystemRoleID, RoleName) VALUES (@r, 'R954004')", p);

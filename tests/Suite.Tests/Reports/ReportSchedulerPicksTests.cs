@@ -30,7 +30,7 @@ namespace Suite.Tests.Reports
         [Fact]
         public void PickedUsersAndDepartmentAreStoredAndReadBack()
         {
-            AccessLeftoverTests.UseDatabase();
+            AccessListTests.UseDatabase();
             string id = "";
             try
             {
@@ -59,7 +59,7 @@ namespace Suite.Tests.Reports
         [Fact]
         public void PickedEventsAreStoredAndReadBack()
         {
-            AccessLeftoverTests.UseDatabase();
+            AccessListTests.UseDatabase();
             try
             {
                 // wEventType's ListStandAlone (EventID, Name) with two events ticked and no controller event: neither all flag is set.
@@ -79,7 +79,7 @@ namespace Suite.Tests.Reports
         [Fact]
         public void PickedDoorsAreStoredAndReadBack()
         {
-            AccessLeftoverTests.UseDatabase();
+            AccessListTests.UseDatabase();
             long front = 0, back = 0;
             try
             {
@@ -109,7 +109,7 @@ namespace Suite.Tests.Reports
         [Fact]
         public void PickedZoneTypesAreReadBackUnderTheirIDs()
         {
-            AccessLeftoverTests.UseDatabase();
+            AccessListTests.UseDatabase();
             try
             {
                 // wZoneZoneType's DictionaryZone (ID, Name) with two types ticked; GetZone stores its keys.
@@ -131,7 +131,7 @@ namespace Suite.Tests.Reports
         [Fact]
         public void ListCountsAllUsersAndAllDepartmentsAsAll()
         {
-            AccessLeftoverTests.UseDatabase();
+            AccessListTests.UseDatabase();
             try
             {
                 // GetUser / GetDepartment with every user, then every department, chosen.
@@ -153,7 +153,7 @@ namespace Suite.Tests.Reports
         [Fact]
         public void ExportOptionsDepartmentsAreReadBackUnderTheNamesItReads()
         {
-            AccessLeftoverTests.UseDatabase();
+            AccessListTests.UseDatabase();
             int sales = 0, stores = 0;
             try
             {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using AppLib.lib;
 using Xunit;
-using static Suite.Tests.Access.AccessLeftoverTests;
+using static Suite.Tests.Access.AccessListTests;
 
 namespace Suite.Tests.User
 {

@@ -12,7 +12,7 @@ namespace Suite.Tests.Access
 {
     /// <summary>The access page's list (pnlAccess.ShowPanel) for each folder and the verify type's door picker, read as the screens read AppLib.</summary>
     [Collection("SystemSettings")]
-    public class AccessLeftoverTests
+    public class AccessListTests
     {
         internal static Dictionary<string, object> P(string name, object value) => new Dictionary<string, object> { [name] = value };
 
