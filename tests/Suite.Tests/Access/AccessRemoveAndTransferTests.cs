@@ -10,7 +10,7 @@ namespace Suite.Tests.Access
 {
     /// <summary>The verify type's door removal, the single time set transfer and the door trees of the remove and verify transfer windows, as those screens read AppLib.</summary>
     [Collection("SystemSettings")]
-    public class AccessSweepTests
+    public class AccessRemoveAndTransferTests
     {
         private const string Connection = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
 
