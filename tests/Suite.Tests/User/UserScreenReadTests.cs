@@ -9,7 +9,7 @@ namespace Suite.Tests.User
 {
     /// <summary>The user screens' reads of a user's details, access, fingerprints and log, as the screens call AppLib.</summary>
     [Collection("SystemSettings")]
-    public class UserLeftoverTests
+    public class UserScreenReadTests
     {
         [Fact]
         public void ChangeOfIDOnAControllerReadsTheUsersDoorGroupAndHolidayFlagAsNumbers()
