@@ -275,7 +275,7 @@ namespace AppLib.lib
         public const string ResourceKey_VisualMapImage = "ResourceKey_VisualMapImage";
         public const string ResourceURL_AddDevice = "ResourceURL_AddDevice";
         // The kinds of the door tree's nodes (Tag[3]), as DoorManagement's handlers compare them; devices and cameras,
-        // which only these constants name, as MainWindow.8's door ribbon cases ("33", "34").
+        // which only these constants name, as MainWindow.TreeNodeBar's door ribbon cases ("33", "34").
         public const string Rtree_CCTV = "34";
         public const string Rtree_Door = "door";
         public const string Rtree_DoorGroup = "6";

@@ -5,7 +5,7 @@ using System.Windows;
 
 namespace Ingress.Device
 {
-    // Members the main window's device ribbon (MainWindow.13) calls.
+    // Members the main window's device ribbon (MainWindow.ItemClicks) calls.
     public partial class DeviceManagement
     {
         // Set while RemoveDevice runs.

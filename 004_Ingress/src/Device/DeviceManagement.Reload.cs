@@ -6,7 +6,7 @@ using Ingress.Modules;
 
 namespace Ingress.Device
 {
-    // The members the main window's device reload (MainWindow.13, bbiDevice_Load_ItemClick) calls.
+    // The members the main window's device reload (MainWindow.ItemClicks, bbiDevice_Load_ItemClick) calls.
     public partial class DeviceManagement
     {
         // The search window opened from the device tree (dropped on reload).

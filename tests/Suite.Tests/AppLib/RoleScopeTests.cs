@@ -56,7 +56,7 @@ namespace Suite.Tests.AppLibTests
                 SystemSettings.SystemUserID = (int)clsFuncs.InsertSystemUser(name, "pw", role, "Y", "");
                 Assert.True(clsSQL.User_InsertUserInfo(name, "N", "", 0, true, "5", ""));
 
-                // MainWindow.InitializeModules; then the Users items (MainWindow.8), the tree's add
+                // MainWindow.InitializeModules; then the Users items (MainWindow.TreeNodeBar), the tree's add
                 // items (UserManagement) and the department panel's rows (pnlDepartment) take "0" as all.
                 Assert.True(clsFuncs.AssignSystemUserRoles());
                 Assert.Equal("0", SystemSettings.UserRoleDepartment);

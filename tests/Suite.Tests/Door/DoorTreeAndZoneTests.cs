@@ -87,7 +87,7 @@ namespace Suite.Tests.Door
             clsFuncs.AddDeviceToDoor(door.ToString(), clsCommon.SQLGetSingleRecord("SELECT DeviceID FROM device WHERE DeviceName = @name", p));
             try
             {
-                // MainWindow.8 case "33" on the device node under its door ("door"): a plain door, so Remove Device is on;
+                // MainWindow.TreeNodeBar case "33" on the device node under its door ("door"): a plain door, so Remove Device is on;
                 // RemoveDeviceFromDoor then takes the device off the door the tree reads
                 string device = Assert.Single(clsFuncs.GetAllDeviceUnderDoor_TreeView(door.ToString()).Rows.Cast<DataRow>())["DeviceID"].ToString();
                 Assert.False(clsFuncs.IsControllerDoor(door.ToString()) || clsFuncs.IsKeylockDoor(door.ToString()));
