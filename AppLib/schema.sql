@@ -1961,7 +1961,7 @@ CREATE TABLE IF NOT EXISTS TMP_SYS_TIMED_TABLE_LIST (
   WORK_SCHEDULE_ID VARCHAR(50) NOT NULL DEFAULT '',
   DISPLAY_TYPE VARCHAR(50) NOT NULL DEFAULT ''
 );
--- The HR lookups whose names a renamed tree item is checked against (YB2I083JXfADqShqnZ.IsTreeItemNameValid).
+-- The HR lookups whose names a renamed tree item is checked against (UiBuilder.IsTreeItemNameValid).
 CREATE TABLE IF NOT EXISTS ClassificationMain (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');
 CREATE TABLE IF NOT EXISTS ClassificationMainHolding (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');
 CREATE TABLE IF NOT EXISTS ClassificationPlace (CatID INT NOT NULL PRIMARY KEY, Name VARCHAR(200) NOT NULL DEFAULT '', Almnuname VARCHAR(200) NOT NULL DEFAULT '');

@@ -11,7 +11,7 @@ namespace Ingress.Attendance
         public static Grid ToUnitDateTimeStr(string serialNo, string deviceType, string lastSync, string imagePath)
         {
             string state = imagePath == AccessIcons.ImageUris.DeviceEnableIcon ? clsFuncs.PopulateMultilangual("Online") : clsFuncs.PopulateMultilangual("Offline");
-            return a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.CreateTitledTip(serialNo, deviceType + "\n" + lastSync + "\n" + state);
+            return Ingress.Helpers.UiBuilder.CreateTitledTip(serialNo, deviceType + "\n" + lastSync + "\n" + state);
         }
 
         /// <summary>The entry (device ID 0) through which the remarks are read from the server.</summary>
@@ -23,7 +23,7 @@ namespace Ingress.Attendance
                 DeviceName = clsFuncs.PopulateMultilangual("Server"),
                 ImagePath = AccessIcons.ImageUris.DeviceEnableIcon,
                 ImagePath2 = AccessIcons.ImageUris.DeviceEnableIcon,
-                ToolTipText = a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.CreateTitledTip(clsFuncs.PopulateMultilangual("Server"), string.Empty),
+                ToolTipText = Ingress.Helpers.UiBuilder.CreateTitledTip(clsFuncs.PopulateMultilangual("Server"), string.Empty),
                 isBold = FontWeights.Bold
             };
         }

@@ -9,7 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using a74wBAekZNVu8Cli7n;
+using Ingress.Helpers;
 using AppLib;
 using AppLib.core;
 using AppLib.IngressLib;
@@ -64,7 +64,7 @@ namespace Ingress.Attendance
                         return false;
                     }
                 }
-                if (sName_old != txtName.Text.Trim() && !a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                if (sName_old != txtName.Text.Trim() && !Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
                 {
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("281"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                     this.txtName.Text = sName_old;
@@ -88,7 +88,7 @@ namespace Ingress.Attendance
                 }
                 if (sName_old != txtName.Text.Trim())
                 {
-                    if (!a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                    if (!Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("281"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                         this.txtName.Text = sName_old;
@@ -159,7 +159,7 @@ namespace Ingress.Attendance
                     TreeViewItem parentItem = MainWindow.YPMBulAOhq;
                     parentItem.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), "Roster", false, false);
                     parentItem.Tag = new object[] { _iRosterNo, txtName.Text.Trim(), 0, "Roster" };
-                    a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.f4Y1scVxVZI(parentItem, txtRosterID.Text.Trim(), "R");
+                    Ingress.Helpers.UiBuilder.f4Y1scVxVZI(parentItem, txtRosterID.Text.Trim(), "R");
                 }
             }
             catch (Exception ex)

@@ -55,7 +55,7 @@ namespace Ingress.Attendance
                 }
                 else
                 {
-                    if (sName_old != txtName.Text.Trim() && !a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                    if (sName_old != txtName.Text.Trim() && !Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("#ROS0003"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         txtName.Text = sName_old;
@@ -79,7 +79,7 @@ namespace Ingress.Attendance
 
                     if (sName_old != txtName.Text.Trim())
                     {
-                        if (!a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                        if (!Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
                         {
                             MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("#ROS0003"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                             txtName.Text = sName_old;
@@ -174,7 +174,7 @@ namespace Ingress.Attendance
                     var selectedTreeView = MainWindow.YPMBulAOhq;
                     selectedTreeView.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), string.Empty, false, false);
                     selectedTreeView.Tag = new object[] { iRoster_ID, txtName.Text.Trim(), 1, "PermissionChild" };
-                    a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.f4Y1scVxVZI(selectedTreeView, txtRosterID.Text.Trim(), "#PER0009");
+                    Ingress.Helpers.UiBuilder.f4Y1scVxVZI(selectedTreeView, txtRosterID.Text.Trim(), "#PER0009");
                 }
             }
             catch (Exception ex)

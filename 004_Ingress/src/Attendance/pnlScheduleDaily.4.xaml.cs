@@ -46,7 +46,7 @@ namespace Ingress.Attendance
                     if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("Do You want to save?"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No) return false;
                 }
 
-                if (sName_old != txtName.Text.Trim() && !a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                if (sName_old != txtName.Text.Trim() && !Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
                 {
                     MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("The Schedule Name already existed! Please use other Schedule Name"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                     txtName.Text = sName_old;
@@ -75,7 +75,7 @@ namespace Ingress.Attendance
                 {
                     // The new name is rejected when this check returns false, so the helper's
                     // result is read as "name is free" despite its name.
-                    if (!a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq,txtName.Text.Trim()))
+                    if (!Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.YPMBulAOhq,txtName.Text.Trim()))
                     {
                         MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("The Schedule Name already existed! Please use other Schedule Name"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                         txtName.Text = sName_old;

@@ -98,7 +98,7 @@ namespace Ingress.Attendance
                         break;
                 }
 
-                if (sName_old != txtName.Text.Trim() && !a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                if (sName_old != txtName.Text.Trim() && !Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
                 {
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("This schedule name has been existed in database, please change to another name!"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                     txtName.Text = sName_old;
@@ -132,7 +132,7 @@ namespace Ingress.Attendance
                 {
                     // A name that is in use elsewhere in the tree cancels the save; this is also
                     // checked before any ID change above is written.
-                    if (!a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                    if (!Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("This schedule name has been existed in database, please change to another name!"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                         txtName.Text = sName_old;

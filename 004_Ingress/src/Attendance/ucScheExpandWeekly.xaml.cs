@@ -6,7 +6,7 @@ using AppLib.lib;
 using AppLib.model;
 using System.Windows.Markup;
 using Jqjn5mRAshI2bvUF4lw;
-using a74wBAekZNVu8Cli7n;
+using Ingress.Helpers;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;

@@ -246,12 +246,12 @@ namespace TreeViewHelpers
 
         public static ComboBoxEditItem CreateComboBoxItem(string text, SolidColorBrush color, bool isEnabled)
         {
-            return a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.vfl1lSoosWd(text, color, isEnabled);
+            return Ingress.Helpers.UiBuilder.vfl1lSoosWd(text, color, isEnabled);
         }
 
         public static SolidColorBrush GetColor(string code)
         {
-            return a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.fne1lAxgtc4(code);
+            return Ingress.Helpers.UiBuilder.fne1lAxgtc4(code);
         }
 
         /// <summary>The tool tip of a terminal node: its type, address and connection.</summary>
@@ -923,7 +923,7 @@ namespace TreeViewHelpers
         /// <summary>The photo taken with a clocking of the user, if any.</summary>
         public static BitmapImage GetImage(string userId)
         {
-            return string.IsNullOrEmpty(userId) ? null : a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.LoadUserBioPhoto(userId);
+            return string.IsNullOrEmpty(userId) ? null : Ingress.Helpers.UiBuilder.LoadUserBioPhoto(userId);
         }
 
         /// <summary>A day type's name, from its code.</summary>

@@ -100,7 +100,7 @@ namespace Ingress.Modules
         /// <summary>The department tree (root, then departments by their parent), with their user counts.</summary>
         public static void PopulateTreeView(TreeView tree, DataTable departments, DataTable users)
         {
-            a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.PopulateDepartmentTree(tree, departments, users);
+            Ingress.Helpers.UiBuilder.PopulateDepartmentTree(tree, departments, users);
         }
 
         /// <summary>True when the node's id and row type are in the list of levels (id, or "type:id").</summary>

@@ -11,7 +11,7 @@ namespace Ingress.User
     {
         public static void SetUserIDInput(TextEdit txtUserID)
         {
-            a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.SetUserIdMask(txtUserID);
+            Ingress.Helpers.UiBuilder.SetUserIdMask(txtUserID);
         }
 
         public static void SetUsernameInput(TextEdit txtUsername)
@@ -21,7 +21,7 @@ namespace Ingress.User
 
         public static Binding CreateIsEnabledBinding(bool isEnabled)
         {
-            return a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.xU31lOGQOuH(isEnabled);
+            return Ingress.Helpers.UiBuilder.xU31lOGQOuH(isEnabled);
         }
 
         public static void SetProperty(this TextEdit txtUserID)

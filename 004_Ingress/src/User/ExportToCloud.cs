@@ -460,7 +460,7 @@ namespace Ingress.User
                 {
                     // The tree is populated with dTable, so it reflects whatever rows dTable holds
                     // at this moment.
-                    a74wBAekZNVu8Cli7n.YB2I083JXfADqShqnZ.PopulateDepartmentTree(DepartmentTreeView, dtDepartment, dTable);
+                    Ingress.Helpers.UiBuilder.PopulateDepartmentTree(DepartmentTreeView, dtDepartment, dTable);
                     DepartmentTreeView.ItemContainerStyle = this.FindResource("DepartmentTreeViewItemStyle") as Style;
 
                     // Items[0] is taken as the company root; an empty tree throws here and the

@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Windows.Data;
 using DevExpress.Xpf.Editors;
 
-namespace a74wBAekZNVu8Cli7n
+namespace Ingress.Helpers
 {
     /// <summary>An editor's clear button shows in its box once it holds a value.</summary>
     internal class CboNullButtonPlacementConverter : IValueConverter

@@ -6,13 +6,13 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using TreeViewHelpers;
 
-namespace a74wBAekZNVu8Cli7n
+namespace Ingress.Helpers
 {
     /// <summary>
     /// The tip grids and tree nodes the class's pieces build and whose own piece is not in the
     /// first commit: written from their callers, on the tree view helpers.
     /// </summary>
-    internal partial class YB2I083JXfADqShqnZ
+    internal partial class UiBuilder
     {
         /// <summary>A text of a tip grid in its row and column, in blue (the contact lines).</summary>
         private static TextBlock fWU1O5TIaI6(string text, int row, int column)

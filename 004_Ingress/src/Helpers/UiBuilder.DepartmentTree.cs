@@ -6,9 +6,9 @@ using System.Windows.Controls;
 using AppLib;
 using AppLib.lib;
 
-namespace a74wBAekZNVu8Cli7n
+namespace Ingress.Helpers
 {
-    internal partial class YB2I083JXfADqShqnZ
+    internal partial class UiBuilder
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void AddAvailableItemNode(TreeViewItem parent, DataRow row) 

@@ -2,10 +2,10 @@ using System;
 using DevExpress.Xpf.Editors;
 using AppLib.lib;
 
-namespace a74wBAekZNVu8Cli7n
+namespace Ingress.Helpers
 {
   // The time boxes (HH:mm) of the attendance schedule panels.
-  internal partial class YB2I083JXfADqShqnZ
+  internal partial class UiBuilder
   {
     /// <summary>The roster's tree entry shows its ID in its tooltip, after the given label.</summary>
     public static void f4Y1scVxVZI(System.Windows.Controls.TreeViewItem item, string id, string label)

@@ -17,9 +17,9 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using System.ServiceModel;
 
-namespace a74wBAekZNVu8Cli7n
+namespace Ingress.Helpers
 {
-    internal partial class YB2I083JXfADqShqnZ
+    internal partial class UiBuilder
     {
         public static readonly string vf31yRuAsKM = $@"/{AppLib.IngressLib.SystemSettings.ModuleName};component/";
         public static System.Data.DataTable gpw1yQEckLg;

@@ -11,9 +11,9 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 
-namespace a74wBAekZNVu8Cli7n
+namespace Ingress.Helpers
 {
-    internal partial class YB2I083JXfADqShqnZ
+    internal partial class UiBuilder
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool IsTreeItemNameValid(TreeViewItem hti, string ParentName)

@@ -7,9 +7,9 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using DevExpress.Xpf.Editors;
 
-namespace a74wBAekZNVu8Cli7n
+namespace Ingress.Helpers
 {
-    internal partial class YB2I083JXfADqShqnZ
+    internal partial class UiBuilder
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static TextBlock CreateCenteredTextBlock(string text, double fontsize, bool IsBold)

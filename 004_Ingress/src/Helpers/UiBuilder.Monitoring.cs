@@ -1,12 +1,12 @@
 using System.Windows;
 using System.Windows.Controls;
 
-namespace a74wBAekZNVu8Cli7n
+namespace Ingress.Helpers
 {
     /// <summary>
     /// The header builders that the monitoring panel (pnlMonitor) calls.
     /// </summary>
-    internal partial class YB2I083JXfADqShqnZ
+    internal partial class UiBuilder
     {
         /// <summary>A grid column's header template: the caption as text.</summary>
         public static DataTemplate J2w1O6ZvFCS(string caption)

@@ -7,9 +7,9 @@ using AppLib;
 using AppLib.lib;
 using AppLib.Data;
 using AppLib.IngressLib;
-namespace a74wBAekZNVu8Cli7n
+namespace Ingress.Helpers
 {
-  internal partial class YB2I083JXfADqShqnZ
+  internal partial class UiBuilder
   {
     /// <summary>
     /// This fills a single root with terminals grouped by device group, then adds ungrouped

@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Windows.Data;
 using DevExpress.Xpf.Editors;
 
-namespace a74wBAekZNVu8Cli7n
+namespace Ingress.Helpers
 {
     /// <summary>A disabled editor shows no clear button, whatever it holds.</summary>
     internal class CboRemoveNullButtonPlacementConverter : IValueConverter
