@@ -18,8 +18,8 @@ namespace Ingress
 
         // The module's tree (set by AttendanceManagement) and its selected node.
         internal static TreeView tvwDepartment => _treeViewObj;
-        internal static TreeViewItem ssTable => YPMBulAOhq;
-        internal static TreeViewItem spnlRoster => YPMBulAOhq;
-        internal static TreeViewItem CurrentMenuButton => YPMBulAOhq;
+        internal static TreeViewItem ssTable => selectedNode;
+        internal static TreeViewItem spnlRoster => selectedNode;
+        internal static TreeViewItem CurrentMenuButton => selectedNode;
     }
 }

@@ -42,25 +42,25 @@ namespace Ingress
         internal static TreeViewItem tviParent, tvDeviceInZone, pnlVisualMapDoor_TreeNode;
         internal static int iZoneID, nTVID, pnlMap_SelectedID, selectedVisualMapID;
         internal static string selDeviceGroupIDString;
-        // The device tree's selected node and its ID are the module's (YPMBulAOhq, KoEB5fXsgN).
-        internal static TreeViewItem objOldSelectedTreeNode { get => YPMBulAOhq; set => YPMBulAOhq = value; }
-        internal static TreeViewItem selDeviceGroup { get => YPMBulAOhq; set => YPMBulAOhq = value; }
-        internal static int selDeviceGroupID { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
-        internal static int StructureRootID { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
-        internal static int SelectedDeviceId { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
-        internal static int SelectedMachineID { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
-        internal static TreeViewItem tvTree { get => YPMBulAOhq; set => YPMBulAOhq = value; }
-        internal static int idDevice { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
-        internal static TreeViewItem trNode { get => YPMBulAOhq; set => YPMBulAOhq = value; }
-        internal static int trNodeID { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
-        internal static string currentParentFilterID => KoEB5fXsgN.ToString();
+        // The device tree's selected node and its ID are the module's (selectedNode, selectedNodeID).
+        internal static TreeViewItem objOldSelectedTreeNode { get => selectedNode; set => selectedNode = value; }
+        internal static TreeViewItem selDeviceGroup { get => selectedNode; set => selectedNode = value; }
+        internal static int selDeviceGroupID { get => selectedNodeID; set => selectedNodeID = value; }
+        internal static int StructureRootID { get => selectedNodeID; set => selectedNodeID = value; }
+        internal static int SelectedDeviceId { get => selectedNodeID; set => selectedNodeID = value; }
+        internal static int SelectedMachineID { get => selectedNodeID; set => selectedNodeID = value; }
+        internal static TreeViewItem tvTree { get => selectedNode; set => selectedNode = value; }
+        internal static int idDevice { get => selectedNodeID; set => selectedNodeID = value; }
+        internal static TreeViewItem trNode { get => selectedNode; set => selectedNode = value; }
+        internal static int trNodeID { get => selectedNodeID; set => selectedNodeID = value; }
+        internal static string currentParentFilterID => selectedNodeID.ToString();
 
         // The door tree's selected node and its ID, as the door's device and camera pickers
         // (DeviceTree, wCamera) and the door group panel name them.
-        internal static TreeViewItem trvDoor_CurrentMaterial { get => YPMBulAOhq; set => YPMBulAOhq = value; }
-        internal static object trvDoor_CurrentTreeTag { get => KoEB5fXsgN; set => KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(value); }
-        internal static int SelectedDoorId { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
-        internal static int nowSelectedDoorGroupID { get => KoEB5fXsgN; set => KoEB5fXsgN = value; }
+        internal static TreeViewItem trvDoor_CurrentMaterial { get => selectedNode; set => selectedNode = value; }
+        internal static object trvDoor_CurrentTreeTag { get => selectedNodeID; set => selectedNodeID = AppLib.lib.clsCommon.ToInt(value); }
+        internal static int SelectedDoorId { get => selectedNodeID; set => selectedNodeID = value; }
+        internal static int nowSelectedDoorGroupID { get => selectedNodeID; set => selectedNodeID = value; }
 
         // Whether a tree node's box can be used (the map's door picker disables a door placed on another map).
         internal static bool GetCheckBoxStatus(TreeViewItem item) => Classes.TreeViewControlHelper.IsCheckBoxEnabled(item);

@@ -283,21 +283,21 @@ namespace Ingress
                     {
                         // A node id of 0 means no map node is selected, so the mini map handles
                         // the alarm.
-                        if (KoEB5fXsgN == 0)
+                        if (selectedNodeID == 0)
                         {
-                            CreateMainUIMapThread(idDoor, KoEB5fXsgN);
+                            CreateMainUIMapThread(idDoor, selectedNodeID);
                         }
                         else
                         {
                             // The main map handles the door only when it already shows this visual
                             // map and is not being edited. isSameMap then keeps a second popup of
                             // the same map from opening.
-                            if (KoEB5fXsgN.ToString() == idVisualMap)
+                            if (selectedNodeID.ToString() == idVisualMap)
                             {
                                 if (!SystemSettings.IsEditState) 
                                 {
                                     isSameMap = true;
-                                    CreateMainUIMapThread(idDoor, KoEB5fXsgN);
+                                    CreateMainUIMapThread(idDoor, selectedNodeID);
                                 }
                             }
                         }
@@ -616,7 +616,7 @@ namespace Ingress
             {
                 if (_pageType == "Monitoring")
                 {
-                    if (KoEB5fXsgN == 0)
+                    if (selectedNodeID == 0)
                     {
                         ThreadStart entryPointMini = delegate ()
                         {

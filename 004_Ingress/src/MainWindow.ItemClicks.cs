@@ -751,7 +751,7 @@ namespace Ingress
             {
                 // A device already enabled is not enabled again; the panel just shows its state
                 // and the user is told.
-                if (clsFuncs.GetDeviceEnabledFlagByIdDevice(KoEB5fXsgN.ToString()) == 1)
+                if (clsFuncs.GetDeviceEnabledFlagByIdDevice(selectedNodeID.ToString()) == 1)
                 {
                     objDeviceManagement.pnlDv.ShowDeviceEnabledState(true);
                     ShowMessageBox(clsFuncs.PopulateMultilangual("Selected device is currently Enabled"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Exclamation);

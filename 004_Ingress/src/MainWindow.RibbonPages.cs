@@ -362,8 +362,8 @@ namespace Ingress
 
                         // The reset fields are cleared before LoadUI so the newly loaded module
                         // does not start from the previous page's values.
-                        YPMBulAOhq = null;
-                        KoEB5fXsgN = 0;
+                        selectedNode = null;
+                        selectedNodeID = 0;
                         lbZBt1Bl7R = currentPageName;
 
                         switch (currentPageName)

@@ -575,11 +575,11 @@ namespace Ingress
                                 };
                                 pnlMonitoring.RealTimeRefreshGrid(log, -1);
                                 // The main map window is updated only in module "IN-MM-F01" with
-                                // the "MON" view. KoEB5fXsgN 0 chooses mapGp, any other value
+                                // the "MON" view. selectedNodeID 0 chooses mapGp, any other value
                                 // chooses map.
                                 if (SystemSettings.ModuleName == "IN-MM-F01" && Dx5BI6DSLe == "MON")
                                 {
-                                    if (KoEB5fXsgN == 0)
+                                    if (selectedNodeID == 0)
                                     {
                                         if (objMonitorManagement.mapGp != null) objMonitorManagement.mapGp.RealTimeRefreshGrid(log, -1);
                                     }
@@ -648,7 +648,7 @@ namespace Ingress
         {
             if (SystemSettings.ModuleName == "IN-MM-F01" && Dx5BI6DSLe == "MON")
             {
-                if (KoEB5fXsgN == 0)
+                if (selectedNodeID == 0)
                 {
                     if (objMonitorManagement.mapGp != null)
                     {
@@ -677,7 +677,7 @@ namespace Ingress
         {
             if (SystemSettings.ModuleName == "IN-MM-F01" && Dx5BI6DSLe == "MON")
             {
-                if (KoEB5fXsgN == 0)
+                if (selectedNodeID == 0)
                 {
                     if (objMonitorManagement.mapGp != null)
                     {
@@ -750,14 +750,14 @@ namespace Ingress
                 }
                 if (SystemSettings.ModuleName == "IN-MM-F01" && Dx5BI6DSLe == "MON")
                 {
-                    if (KoEB5fXsgN == 0)
+                    if (selectedNodeID == 0)
                     {
                         if (objMonitorManagement.mapGp != null)
                         {
                             objMonitorManagement.mapGp.StopAlarm(idVisualMap.ToString(), log.iddoor);
                         }
                     }
-                    else if (KoEB5fXsgN == idVisualMap)
+                    else if (selectedNodeID == idVisualMap)
                     {
                         if (objMonitorManagement.map != null)
                         {

@@ -582,12 +582,12 @@ namespace Ingress
                         break;
                     case clsConst.Module_Attendance:
                         ModuleCaptionPanel.Caption = strPageTime;
-                        // The first element of YPMBulAOhq.Tag holds either the all-items marker or
+                        // The first element of selectedNode.Tag holds either the all-items marker or
                         // a numeric ID. Any other value makes Convert.ToInt32 throw, and the error
                         // is logged.
-                        if (((object[])YPMBulAOhq.Tag)[0].ToString() != clsConst.TreeView_All)
+                        if (((object[])selectedNode.Tag)[0].ToString() != clsConst.TreeView_All)
                         {
-                            objAttendanceManagement.StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])YPMBulAOhq.Tag)[0].ToString()));
+                            objAttendanceManagement.StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])selectedNode.Tag)[0].ToString()));
                         }
                         else
                         {

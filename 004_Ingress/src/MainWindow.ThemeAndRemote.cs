@@ -436,7 +436,7 @@ namespace Ingress
       {
         if (Dx5BI6DSLe == AppLib.GlobalConstants.REALTIME_ENVIMONITORING)
         {
-          if (KoEB5fXsgN == 0)
+          if (selectedNodeID == 0)
           {
             objMonitorManagement.mapGp.RealTimeRefreshGrid(data, 0);
           }

@@ -85,7 +85,7 @@ namespace Ingress
                 if (bSelectedDeviceDoorIndex == 0)
                 {
                     //Add Zone
-                    if (((object[])YPMBulAOhq.Tag)[4].ToString() == "Unknown")
+                    if (((object[])selectedNode.Tag)[4].ToString() == "Unknown")
                     {
                         objDeviceManagement.ZoneAddZoneByZoneType();
                     }
@@ -310,7 +310,7 @@ namespace Ingress
 
                 // The window is built from the currently selected tree node. winAddNewUser is kept in a
                 // field because the cancel handler reads its added-user count.
-                winAddNewUser = new winAddNew(YPMBulAOhq);
+                winAddNewUser = new winAddNew(selectedNode);
                 // Handlers must be attached before ShowDialog, because ShowDialog blocks until the
                 // window closes.
                 winAddNewUser.btnAdd.Click += new RoutedEventHandler(winNew_btnAdd_Click);
@@ -376,9 +376,9 @@ namespace Ingress
             if (UserTotalCount != clsSQL.User_GetTotalCount() || Function.User_GetLastUpdate_ByTime(DateTime.Now.AddMinutes(-5)) == true)
             {
                 // The panel is rebuilt rather than refreshed, and it reopens on the department
-                // of the selected node (KoEB5fXsgN).
+                // of the selected node (selectedNodeID).
                 Ingress.User.UserManagement User = new Ingress.User.UserManagement();
-                User.StoreDepartmentDetailsCallPanel(KoEB5fXsgN.ToString());
+                User.StoreDepartmentDetailsCallPanel(selectedNodeID.ToString());
                 this.Tool.Content = User;
             }
         }
@@ -388,7 +388,7 @@ namespace Ingress
             if (UserTotalCount != clsSQL.User_GetTotalCount())
             {
                 Ingress.User.UserManagement User = new Ingress.User.UserManagement();
-                User.StoreDepartmentDetailsCallPanel(KoEB5fXsgN.ToString());
+                User.StoreDepartmentDetailsCallPanel(selectedNodeID.ToString());
                 this.Tool.Content = User;
             }
         }
@@ -400,7 +400,7 @@ namespace Ingress
             if (winAddNewUser.iTotalAddedUser != 0)
             {
                 Ingress.User.UserManagement User = new Ingress.User.UserManagement();
-                User.StoreDepartmentDetailsCallPanel(KoEB5fXsgN.ToString());
+                User.StoreDepartmentDetailsCallPanel(selectedNodeID.ToString());
                 this.Tool.Content = User;
             }
         }
@@ -423,13 +423,13 @@ namespace Ingress
                 // Element 3 of the Tag holds the node type. Department and User nodes open the
                 // same delete window. Any other node type opens nothing, but the status bar is
                 // still updated.
-                if (((object[])YPMBulAOhq.Tag)[3].ToString() == "Department")
+                if (((object[])selectedNode.Tag)[3].ToString() == "Department")
                 {
                     DeleteFromDevice deleteFromDevice = new DeleteFromDevice();
                     deleteFromDevice.Closed += new EventHandler(winDelete_Closed);
                     deleteFromDevice.ShowDialog();
                 }
-                else if (((object[])YPMBulAOhq.Tag)[3].ToString() == "User")
+                else if (((object[])selectedNode.Tag)[3].ToString() == "User")
                 {
                     DeleteFromDevice deleteFromDevice = new DeleteFromDevice();
                     deleteFromDevice.Closed += new EventHandler(winDelete_Closed);
@@ -478,7 +478,7 @@ namespace Ingress
             {
                 Ingress.User.UserManagement User = new Ingress.User.UserManagement();
                 // "Single" is passed here, while the multiple-change path passes "Multiple".
-                User.StoreUserDetailsCallPanel(KoEB5fXsgN.ToString(), "Single");
+                User.StoreUserDetailsCallPanel(selectedNodeID.ToString(), "Single");
                 this.Tool.Content = User;
             }
         }
@@ -493,7 +493,7 @@ namespace Ingress
 
 
             Ingress.User.UserManagement User = new Ingress.User.UserManagement();
-            User.StoreUserDetailsCallPanel(KoEB5fXsgN.ToString(), "Multiple");
+            User.StoreUserDetailsCallPanel(selectedNodeID.ToString(), "Multiple");
             this.Tool.Content = User;
         }
 
@@ -572,7 +572,7 @@ namespace Ingress
             {
                 string sURL = "/ofis/hr/employee/employee/employeeManagement";
 
-                string nodeType = ((object[])YPMBulAOhq.Tag)[3].ToString();
+                string nodeType = ((object[])selectedNode.Tag)[3].ToString();
                 // The static flag is set before the window is constructed, so the new window sees
                 // the value for this node. Unknown device nodes are shown without user details.
                 Ingress.User.winOFIS.showUser = nodeType != "UnknownDevice"; // Unknown Device
@@ -624,7 +624,7 @@ namespace Ingress
 
                 // The static flag has to be set before the verify window is constructed, as with
                 // the employee window above.
-                Ingress.User.winOFISVerify.showUser = ((object[])YPMBulAOhq.Tag)[3].ToString() != "UnknownDevice"; // Unknown Device
+                Ingress.User.winOFISVerify.showUser = ((object[])selectedNode.Tag)[3].ToString() != "UnknownDevice"; // Unknown Device
 
                 Ingress.User.winOFISVerify callOFIS = new Ingress.User.winOFISVerify(sURL);
 

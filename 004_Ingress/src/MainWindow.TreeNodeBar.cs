@@ -49,11 +49,11 @@ namespace Ingress
                 // node; a command a case never sets stays off from this reset.
                 DisableAllBarItem();
                 // Captured once so the Tag lookups in the "17" case all read the same item.
-                var treeViewItem = YPMBulAOhq;
+                var treeViewItem = selectedNode;
                 // The node kind is read from element 3 of the selected item's Tag, which must be
                 // an object[] of at least four entries; a null Tag, a shorter array or a null
                 // entry throws and lands in the catch, leaving every command disabled.
-                switch (((object[])YPMBulAOhq.Tag)[3].ToString())
+                switch (((object[])selectedNode.Tag)[3].ToString())
                 {
                     case "11":
                     case clsMapping.NodeType_SubGroup:
@@ -124,7 +124,7 @@ namespace Ingress
                             // A keylock device never gets settings upload, settings download or TA
                             // upload, whatever the privileges; this overrides the values set just
                             // above.
-                            if (clsFuncs.IsKeylock(KoEB5fXsgN))
+                            if (clsFuncs.IsKeylock(selectedNodeID))
                             {
                                 barDeviceUploadSetting.IsEnabled = false;
                                 barDeviceDownloadSetting.IsEnabled = false;
@@ -144,7 +144,7 @@ namespace Ingress
                             {
                                 // The flag is looked up by the selected node id as a string, so
                                 // each selection costs one lookup.
-                                if (clsFuncs.GetDeviceEnabledFlagByIdDevice(KoEB5fXsgN.ToString()) == 1)
+                                if (clsFuncs.GetDeviceEnabledFlagByIdDevice(selectedNodeID.ToString()) == 1)
                                 {
                                     barDeviceEnable.IsEnabled = false;
                                     barDeviceDisable.IsEnabled = true;
@@ -374,7 +374,7 @@ namespace Ingress
                             // read from the parent node's element 4. A parent that is not a
                             // TreeViewItem gives null here and the Tag access throws into the
                             // catch.
-                            var p4id15 = YPMBulAOhq.Parent as TreeViewItem;
+                            var p4id15 = selectedNode.Parent as TreeViewItem;
                             if (((object[])p4id15.Tag)[4].ToString() == "ZoneDevice_Delete_Fire")
                             {
                                 // Only fire, antipassback and interlocking zones allow removing
@@ -417,7 +417,7 @@ namespace Ingress
                             barDoorAddDoorGroup.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.AddDoorGroup;
                             // Node id 0 is the root door group; it can never be removed, even with
                             // the privilege.
-                            barDoorRemoveDoorGroup.IsEnabled = (KoEB5fXsgN != 0) && AppLib.IngressLib.UserPrivilege.Door.RemoveDoorGroup;
+                            barDoorRemoveDoorGroup.IsEnabled = (selectedNodeID != 0) && AppLib.IngressLib.UserPrivilege.Door.RemoveDoorGroup;
                             _bbiDoorAddDoor.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.AddDoor;
                             _bbiDoorRemoveDoor.IsEnabled = false;
                             _bbiDoorAddDevice.IsEnabled = false;
@@ -443,8 +443,8 @@ namespace Ingress
                             barDoorDoorOpenedCloseHolidayTimeCycleRemove.IsEnabled = false;
                             // Removing a door or adding a device needs both the privilege and a
                             // per-door check by clsFuncs on the selected node id.
-                            _bbiDoorRemoveDoor.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.RemoveDoor && clsFuncs.IsDoorAbleToRemove(KoEB5fXsgN.ToString());
-                            _bbiDoorAddDevice.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.AddDevice && clsFuncs.IsDoorAvailableAddDevice(KoEB5fXsgN.ToString());
+                            _bbiDoorRemoveDoor.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.RemoveDoor && clsFuncs.IsDoorAbleToRemove(selectedNodeID.ToString());
+                            _bbiDoorAddDevice.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.AddDevice && clsFuncs.IsDoorAvailableAddDevice(selectedNodeID.ToString());
                             barDoorAddIPCamera.IsEnabled = AppLib.IngressLib.UserPrivilege.Door.AddIPCamera;
                             barDoorRemoveIPCamera.IsEnabled = false;
                             _bbiDoorRemoveDevice.IsEnabled = false;
@@ -468,7 +468,7 @@ namespace Ingress
                             // As with zone devices, the decision uses the parent node: only a
                             // parent of kind "35" (a door) allows Remove Device, and its element 0 is the
                             // id passed to the door checks.
-                            var p33id14 = YPMBulAOhq.Parent as TreeViewItem;
+                            var p33id14 = selectedNode.Parent as TreeViewItem;
                             if (((object[])p33id14.Tag)[3].ToString() is "35" or Glo.RowType.DOOR)
                             {
                                 // Devices on controller doors or keylock doors are never removable
@@ -861,7 +861,7 @@ namespace Ingress
                                 // Selected node id 0 is the list root, where only Add is offered;
                                 // any other id is one entry, where only Remove is offered. The
                                 // same rule is used in "81", "83", "84", "103", "104" and "106".
-                                if (KoEB5fXsgN == 0)
+                                if (selectedNodeID == 0)
                                 {
                                     barAccessLevelAddAccessGroup.IsEnabled = AppLib.IngressLib.UserPrivilege.AccessLevel.AddAccessGroup;
                                     barAccessLevelRemoveAccessGroup.IsEnabled = false;
@@ -896,7 +896,7 @@ namespace Ingress
                                 barTransferVerifyType.IsEnabled = false;
                                 barDataSynchronize.IsEnabled = AppLib.IngressLib.UserPrivilege.DataSynchronize;
                                 barAPIExport.IsEnabled = false;
-                                if (KoEB5fXsgN == 0)
+                                if (selectedNodeID == 0)
                                 {
                                     barAccessLevelAddTimset.IsEnabled = AppLib.IngressLib.UserPrivilege.AccessLevel.AddTimeset;
                                     // Holiday timesets are added from node "81" and removed from
@@ -964,7 +964,7 @@ namespace Ingress
                                 barTransferVerifyType.IsEnabled = false;
                                 barDataSynchronize.IsEnabled = AppLib.IngressLib.UserPrivilege.DataSynchronize;
                                 barAPIExport.IsEnabled = false;
-                                if (KoEB5fXsgN == 0)
+                                if (selectedNodeID == 0)
                                 {
                                     barAccessLevelAddHoliday.IsEnabled = AppLib.IngressLib.UserPrivilege.AccessLevel.AddHoliday;
                                     barAccessLevelRemoveHoliday.IsEnabled = false;
@@ -1000,7 +1000,7 @@ namespace Ingress
                                 barTransferVerifyType.IsEnabled = AppLib.IngressLib.UserPrivilege.AccessLevel.TransferVerifyType;
                                 barDataSynchronize.IsEnabled = AppLib.IngressLib.UserPrivilege.DataSynchronize;
                                 barAPIExport.IsEnabled = false;
-                                if (KoEB5fXsgN == 0)
+                                if (selectedNodeID == 0)
                                 {
                                     barAccessLevelAddVerifyType.IsEnabled = AppLib.IngressLib.UserPrivilege.AccessLevel.AddVerifyType;
                                     barAccessLevelRemoveVerifyType.IsEnabled = false;
@@ -1047,7 +1047,7 @@ namespace Ingress
                     case "103":
                         {
                             DisableAllBarItemByModules("103");
-                            if (KoEB5fXsgN == 0)
+                            if (selectedNodeID == 0)
                             {
                                 // The public holiday commands check the clocking-schedule
                                 // privileges, not a holiday privilege.
@@ -1068,7 +1068,7 @@ namespace Ingress
                             // Batch roster update is offered at the root and on single rosters
                             // alike.
                             barAttendanceRosterUpdate.IsEnabled = AppLib.IngressLib.UserPrivilege.Attendance.BatchUpdateRoster;
-                            if (KoEB5fXsgN == 0)
+                            if (selectedNodeID == 0)
                             {
                                 barAttendanceRosterAdd.IsEnabled = AppLib.IngressLib.UserPrivilege.Attendance.AddRoster;
                                 barAttendanceRosterRemove.IsEnabled = false;
@@ -1092,7 +1092,7 @@ namespace Ingress
                     case "106":
                         {
                             DisableAllBarItemByModules("106");
-                            if (KoEB5fXsgN == 0)
+                            if (selectedNodeID == 0)
                             {
                                 barAttendancePayClassAdd.IsEnabled = AppLib.IngressLib.UserPrivilege.Attendance.AddPayClass;
                                 barAttendancePayClassRemove.IsEnabled = false;

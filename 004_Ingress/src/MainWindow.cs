@@ -33,10 +33,10 @@ namespace Ingress
 				// against a half-edited name.
 				objAccessManagement.CancelEditName();
 				// The prompt text is localized first, then one placeholder is replaced with a
-				// prefix plus element [1] of YPMBulAOhq.Tag. The cast assumes Tag holds an object
+				// prefix plus element [1] of selectedNode.Tag. The cast assumes Tag holds an object
 				// array of at least two entries; any other shape throws and lands in the catch
 				// below.
-				if (ShowMessageBox(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(271968)).Replace(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(272016), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(272024) + ((object[])YPMBulAOhq.Tag)[1].ToString()) + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(272030), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+				if (ShowMessageBox(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(271968)).Replace(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(272016), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(272024) + ((object[])selectedNode.Tag)[1].ToString()) + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(272030), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
 				{
 					objAccessManagement.RemoveAccess();
 				}
@@ -195,14 +195,14 @@ namespace Ingress
 		}
 
 		/// <summary>
-		/// Element [0] of YPMBulAOhq.Tag selects the mode. When it matches the tested value, the
+		/// Element [0] of selectedNode.Tag selects the mode. When it matches the tested value, the
 		/// general transfer-access window opens. Otherwise a per-item removal window opens for
-		/// element [1] and KoEB5fXsgN.
+		/// element [1] and selectedNodeID.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ShowRemoveAccessUser()
 		{
-			if (((object[])YPMBulAOhq.Tag)[0].ToString() == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(273552))
+			if (((object[])selectedNode.Tag)[0].ToString() == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(273552))
 			{
 				SetMaintenanceAccess(false);
 				winTransferAccess winTransferAccess = new winTransferAccess();
@@ -211,9 +211,9 @@ namespace Ingress
 			}
 			// Both tables are disposed when the dialog closes. The dialog is modal, so it is
 			// finished with them before disposal.
-			using (DataTable doorTable = clsSQL.Access_GetDoorDisplay(KoEB5fXsgN.ToString()))
+			using (DataTable doorTable = clsSQL.Access_GetDoorDisplay(selectedNodeID.ToString()))
 			{
-				using (DataTable userTable = clsFuncs.Access_GetUserDisplay(KoEB5fXsgN))
+				using (DataTable userTable = clsFuncs.Access_GetUserDisplay(selectedNodeID))
 				{
 					// The door table is checked before the user table. With both empty, only the
 					// door message appears. Either empty table stops the dialog from opening.
@@ -229,7 +229,7 @@ namespace Ingress
 					}
 					// The third argument is passed as 0 here; its meaning is defined by
 					// winRemoveAccessUser.
-					winRemoveAccessUser winRemoveAccessUser = new winRemoveAccessUser(((object[])YPMBulAOhq.Tag)[1].ToString(), KoEB5fXsgN, 0, doorTable, userTable);
+					winRemoveAccessUser winRemoveAccessUser = new winRemoveAccessUser(((object[])selectedNode.Tag)[1].ToString(), selectedNodeID, 0, doorTable, userTable);
 					winRemoveAccessUser.ShowDialog();
 				}
 			}
@@ -237,18 +237,18 @@ namespace Ingress
 
 		/// <summary>
 		/// Element [0] of the Tag chooses between the transfer window for all time sets and the
-		/// single-item window for element [1] and KoEB5fXsgN.
+		/// single-item window for element [1] and selectedNodeID.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ShowTransferTimeSet()
 		{
-			if (((object[])YPMBulAOhq.Tag)[0].ToString() == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(273640))
+			if (((object[])selectedNode.Tag)[0].ToString() == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(273640))
 			{
 				winTransferTimeSet winTransferTimeSet = new winTransferTimeSet();
 				winTransferTimeSet.ShowDialog();
 				return;
 			}
-			winTransferSingleTimeSet winTransferSingleTimeSet = new winTransferSingleTimeSet(((object[])YPMBulAOhq.Tag)[1].ToString(), KoEB5fXsgN);
+			winTransferSingleTimeSet winTransferSingleTimeSet = new winTransferSingleTimeSet(((object[])selectedNode.Tag)[1].ToString(), selectedNodeID);
 			winTransferSingleTimeSet.ShowDialog();
 		}
 
@@ -259,13 +259,13 @@ namespace Ingress
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ShowTransferHoliday()
 		{
-			if (((object[])YPMBulAOhq.Tag)[0].ToString() == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(273646))
+			if (((object[])selectedNode.Tag)[0].ToString() == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(273646))
 			{
 				winTransferHoliday winTransferHoliday = new winTransferHoliday();
 				winTransferHoliday.ShowDialog();
 				return;
 			}
-			winTransferSingleTimeSet winTransferSingleTimeSet = new winTransferSingleTimeSet(((object[])YPMBulAOhq.Tag)[1].ToString(), KoEB5fXsgN);
+			winTransferSingleTimeSet winTransferSingleTimeSet = new winTransferSingleTimeSet(((object[])selectedNode.Tag)[1].ToString(), selectedNodeID);
 			winTransferSingleTimeSet.ShowDialog();
 		}
 
@@ -276,14 +276,14 @@ namespace Ingress
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ShowVerifyTransferStatus()
 		{
-			if (((object[])YPMBulAOhq.Tag)[0].ToString() == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(273652))
+			if (((object[])selectedNode.Tag)[0].ToString() == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(273652))
 			{
 				SetMaintenanceAccess(true);
 				winTransferAccess winTransferAccess = new winTransferAccess();
 				winTransferAccess.ShowDialog();
 				return;
 			}
-			winVerifyTransferStatus winVerifyTransferStatus = new winVerifyTransferStatus(((object[])YPMBulAOhq.Tag)[1].ToString(), KoEB5fXsgN, new DataTable());
+			winVerifyTransferStatus winVerifyTransferStatus = new winVerifyTransferStatus(((object[])selectedNode.Tag)[1].ToString(), selectedNodeID, new DataTable());
 			winVerifyTransferStatus.ShowDialog();
 		}
 
@@ -503,7 +503,7 @@ namespace Ingress
 				objAttendanceManagement.CancelEditName();
 				// Same confirm-then-act pattern as removing access, using element [1] of the Tag
 				// in the prompt. Nothing is removed unless the user answers Yes.
-				if (ShowMessageBox(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(275358)).Replace(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(275406), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(275414) + ((object[])YPMBulAOhq.Tag)[1].ToString()) + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(275420), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+				if (ShowMessageBox(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(275358)).Replace(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(275406), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(275414) + ((object[])selectedNode.Tag)[1].ToString()) + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(275420), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
 				{
 					objAttendanceManagement.RemoveAttendance();
 				}

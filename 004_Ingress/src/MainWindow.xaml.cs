@@ -562,8 +562,8 @@ namespace Ingress
         private string u8VBExEE3T;                      // name of the open screen or report
         private System.Timers.Timer Vgj4NPWqPE;
         private System.Timers.Timer f2P4puIrF1;
-        internal static TreeViewItem YPMBulAOhq;        // the selected node of the module's tree
-        internal static int KoEB5fXsgN;                 // the ID of the selected node
+        internal static TreeViewItem selectedNode;      // the selected node of the module's tree
+        internal static int selectedNodeID;             // the ID of the selected node
         private AlertControl GVRBB9AFnZ;                // the alert of new events and activities
         private AlertInfo SOOB4J6SWn;
         private string AMdBXcSYS1;

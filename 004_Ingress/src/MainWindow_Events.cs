@@ -206,7 +206,7 @@ namespace Ingress
                     case clsVariable.sObjDesignation_Zone:
                         {
                             //Check duplicate zone.
-                            string sZoneKind = ((Array)MainWindow.YPMBulAOhq.Tag).GetValue(4).ToString();
+                            string sZoneKind = ((Array)MainWindow.selectedNode.Tag).GetValue(4).ToString();
                             if (sZoneKind == AlarmSKD.clsVariable.sBtnScheduledZone)
                             {
                                 iDuplicatedID = clsFuncs.GetZoneIDByZoneName(sName, "Ingress:LNGString:SKD_ScheduledZone");

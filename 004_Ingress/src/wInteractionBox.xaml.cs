@@ -83,7 +83,7 @@ namespace Ingress
                         // through. If the delete fails before DeleteUserInSingleDepartment resets
                         // the flag, the window stays unclosable.
                         CloseFlag = true;
-                        DeleteNodeByTreeViewItem(MainWindow.YPMBulAOhq);
+                        DeleteNodeByTreeViewItem(MainWindow.selectedNode);
                     }
                     else
                     {

@@ -70,7 +70,7 @@ namespace Ingress
                 }
                 else
                     ShowOnlineActivationControl(true);
-                String deviceid = MainWindow.KoEB5fXsgN.ToString();
+                String deviceid = MainWindow.selectedNodeID.ToString();
                 // Column 0 of the first row holds the stored product key and column 1 is passed to
                 // the trial check. No row, or an empty key, both show "not activated".
                 using (DataTable dt = clsFuncs.GetDeviceActivationInfo(deviceid))
@@ -233,7 +233,7 @@ namespace Ingress
         {
             if (isTrial)
             {
-                string date_range=clsFuncs.GetDeviceTrialDateRange(MainWindow.KoEB5fXsgN.ToString());
+                string date_range=clsFuncs.GetDeviceTrialDateRange(MainWindow.selectedNodeID.ToString());
                 if (valid == 0)
                 {
                     txtStatus.Text = this.m_trial_msg;
@@ -343,7 +343,7 @@ namespace Ingress
 
                     string activationkey = txtKey1.Text.Trim() + "-" + txtKey2.Text.Trim() + "-" + txtKey3.Text.Trim();
 
-                    string deviceid = MainWindow.KoEB5fXsgN.ToString();
+                    string deviceid = MainWindow.selectedNodeID.ToString();
 
                     string orgLicencedata = clsFuncs.GetDeviceActivationInfo_Decrypt(deviceid, false);
                     bool is_trial = false;
@@ -358,7 +358,7 @@ namespace Ingress
                     {
                         // Saving the key is the step that completes offline activation. If it
                         // fails, the dialog stays open with controls restored.
-                        if (clsFuncs.UpdateDeviceActivationInfo(MainWindow.KoEB5fXsgN, activationkey,
+                        if (clsFuncs.UpdateDeviceActivationInfo(MainWindow.selectedNodeID, activationkey,
                             txtSerialNo.Text.Trim()))
                         {
                             // m_wait has to be cleared before DialogResult and Close below,
@@ -421,7 +421,7 @@ namespace Ingress
                 ShowCurrentStatus(clsFuncs.PopulateMultilangual("Sending activation command..."));
                 // Trial serials register with fixed placeholder values instead of data read from
                 // the terminal.
-                if (clsFuncs.ActivateDevice(MainWindow.KoEB5fXsgN,
+                if (clsFuncs.ActivateDevice(MainWindow.selectedNodeID,
                     txtSerialNo.Text.Trim(),
                     "0", "TRIAL", "TRIAL", "TRIAL",
                     ref error_no))
@@ -451,11 +451,11 @@ namespace Ingress
             }
             else
             {
-                if (clsFuncs.IsKeylock(MainWindow.KoEB5fXsgN))
+                if (clsFuncs.IsKeylock(MainWindow.selectedNodeID))
                 {
                     int error_no = 0;
                     ShowCurrentStatus(clsFuncs.PopulateMultilangual("Sending activation command..."));
-                    if (clsFuncs.ActivateDevice(MainWindow.KoEB5fXsgN,
+                    if (clsFuncs.ActivateDevice(MainWindow.selectedNodeID,
                         m_DeviceInfo.SerialNo,
                         clsGlobal.COL_ACTIVATION_KEY, m_DeviceInfo.Model, clsGlobal.COL_LICENSE_KEY, m_DeviceInfo.Firmware,
                         ref error_no))
@@ -491,7 +491,7 @@ namespace Ingress
                     ShowCurrentStatus(clsFuncs.PopulateMultilangual("Sending activation command..."));
                     // These communication modes register using the model constants in place of
                     // values read from the device.
-                    if (clsFuncs.ActivateDevice(MainWindow.KoEB5fXsgN,
+                    if (clsFuncs.ActivateDevice(MainWindow.selectedNodeID,
                         m_DeviceInfo.SerialNo,
                         clsGlobal.COL_ACTIVATION_KEY, clsGlobal.MODEL_Secugen_Fingerprint_FDU04, clsGlobal.COL_LICENSE_KEY, clsGlobal.MODEL_Secugen_Fingerprint_HF_FDU04,
                         ref error_no))
@@ -532,7 +532,7 @@ namespace Ingress
                         {
                             int error_no = 0;
                             ShowCurrentStatus(clsFuncs.PopulateMultilangual("Sending activation command..."));
-                            if (clsFuncs.ActivateDevice(MainWindow.KoEB5fXsgN,
+                            if (clsFuncs.ActivateDevice(MainWindow.selectedNodeID,
                                 dtDeviceInfo.Rows[0][clsGlobal.COL_SERIALNO].ToString(),
                                 dtDeviceInfo.Rows[0][clsGlobal.COL_ACTIVATION_KEY].ToString(),
                                 dtDeviceInfo.Rows[0][clsGlobal.COL_MODEL].ToString(),
@@ -548,7 +548,7 @@ namespace Ingress
                                 // controller flag matches neither branch.
                                 if (m_Controller_Flag == clsGlobal.ControllerFlag_Intercom)
                                 {
-                                    if (clsFuncs.StoreIngressusInfoToDB(MainWindow.KoEB5fXsgN,
+                                    if (clsFuncs.StoreIngressusInfoToDB(MainWindow.selectedNodeID,
                                         m_DeviceInfo.DeviceName,
                                         m_DeviceInfo.CommunicationMode,
                                         false,
@@ -559,7 +559,7 @@ namespace Ingress
                                 }
                                 else if (m_Controller_Flag == clsGlobal.ControllerFlag_AccessController)
                                 {
-                                    if (clsFuncs.StoreDeviceInfoToDB(MainWindow.KoEB5fXsgN, m_DeviceInfo.CommunicationMode, dtDeviceInfo))
+                                    if (clsFuncs.StoreDeviceInfoToDB(MainWindow.selectedNodeID, m_DeviceInfo.CommunicationMode, dtDeviceInfo))
                                     {
                                         m_reload_window = true;
                                     }
@@ -624,7 +624,7 @@ namespace Ingress
                     if (communicationmode == 0)
                     {
                         // check port forwarding
-                        if (!clsFuncs.IsPortForwardingDevice(MainWindow.KoEB5fXsgN.ToString()))
+                        if (!clsFuncs.IsPortForwardingDevice(MainWindow.selectedNodeID.ToString()))
                         {
                             // Check connection
                             ShowCurrentStatus(clsFuncs.PopulateMultilangual("Checking connection..."));

@@ -113,7 +113,7 @@ namespace Ingress
                 // an entry with the unable-to-ping activity.
                 if (this._pvtDeviceOnly)
                 {
-                    AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.tblClientActivityLog.ToString(), AppLib.lib.clsConst.Activity_Click, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", AppLib.lib.clsConst.Status_Successful2);
+                    AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.tblClientActivityLog.ToString(), AppLib.lib.clsConst.Activity_Click, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", AppLib.lib.clsConst.Status_Successful2);
                 }
                 else
                 {

@@ -126,10 +126,10 @@ namespace Ingress
             chkShowTreeView.IsEnabled = false;
 
             ShowTreeView(false);
-            // The grid lookup is keyed on the device ID from MainWindow.KoEB5fXsgN. If no row
+            // The grid lookup is keyed on the device ID from MainWindow.selectedNodeID. If no row
             // comes back, nothing is added to the selection, yet the constructor still enables
             // Start Sync.
-            using (DataTable dTableDevice = clsFuncs.GetSynchronizeDeviceGridView(MainWindow.KoEB5fXsgN.ToString()))
+            using (DataTable dTableDevice = clsFuncs.GetSynchronizeDeviceGridView(MainWindow.selectedNodeID.ToString()))
             {
                 if (dTableDevice.Rows.Count > 0)
                 {
@@ -140,7 +140,7 @@ namespace Ingress
                         _pvtAllItemSelected.Add(
                             new ObjDeviceSync
                             {
-                                DeviceID = MainWindow.KoEB5fXsgN.ToString(),
+                                DeviceID = MainWindow.selectedNodeID.ToString(),
                                 DeviceName = dTableDevice.Rows[0]["DeviceName"].ToString(),
                                 SN = dTableDevice.Rows[0]["SN"].ToString(),
                                 Door = "",
@@ -159,7 +159,7 @@ namespace Ingress
                         _pvtAllItemSelected.Add(
                             new ObjDeviceSync
                             {
-                                DeviceID = MainWindow.KoEB5fXsgN.ToString(),
+                                DeviceID = MainWindow.selectedNodeID.ToString(),
                                 DeviceName = dTableDevice.Rows[0]["DeviceName"].ToString(),
                                 SN = dTableDevice.Rows[0]["SN"].ToString(),
                                 Door = "",

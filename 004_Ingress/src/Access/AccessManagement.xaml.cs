@@ -463,7 +463,7 @@ namespace Ingress.Access
 
                 // The panel is chosen from the folder kind in Tag[3]. Any kind not listed,
                 // including the access group folder "Groupa", falls to the group view.
-                switch (((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+                switch (((Object[])MainWindow.selectedNode.Tag)[3].ToString())
                 {
                     case "TimeZone":
                         MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual(10353);
@@ -745,13 +745,13 @@ namespace Ingress.Access
         {
             try
             {
-                if (MainWindow.YPMBulAOhq != null)
+                if (MainWindow.selectedNode != null)
                 {
-                    if (MainWindow.YPMBulAOhq != null)
+                    if (MainWindow.selectedNode != null)
                     {
-                        if (((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "0") //Not Reader Selection
+                        if (((Object[])MainWindow.selectedNode.Tag)[0].ToString() == "0") //Not Reader Selection
                             return;
-                        switch (((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+                        switch (((Object[])MainWindow.selectedNode.Tag)[3].ToString())
                         {
                             case "Group":
                                 if (!UserPrivilege.AccessLevel.EditAccessGroup) return;
@@ -771,9 +771,9 @@ namespace Ingress.Access
                         }
                         // Only headers built as a StackPanel hold the "txtInlineEdit" TextBox and
                         // "tblockInlineEdit" TextBlock that this method swaps between.
-                        if (MainWindow.YPMBulAOhq.Header is StackPanel)
+                        if (MainWindow.selectedNode.Header is StackPanel)
                         {
-                            StackPanel sp = MainWindow.YPMBulAOhq.Header as StackPanel;
+                            StackPanel sp = MainWindow.selectedNode.Header as StackPanel;
                             TextBox txt = LogicalTreeHelper.FindLogicalNode(sp, "txtInlineEdit") as TextBox;
                             TextBlock tblock = LogicalTreeHelper.FindLogicalNode(sp, "tblockInlineEdit") as TextBlock;
                             if (_val)
@@ -804,7 +804,7 @@ namespace Ingress.Access
                                 // focus away, which raises LostFocus again. With the lock already
                                 // false, LostFocusCancelSelectBlock does nothing the second time.
                                 m_SelectGroupBlock = false;
-                                string OldName = ((Object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+                                string OldName = ((Object[])MainWindow.selectedNode.Tag)[1].ToString();
                                 // A blank or whitespace-only name is refused quietly by restoring
                                 // the stored name. No message is shown.
                                 if (txt.Text.Trim().Length > 0 ? true : false)
@@ -812,7 +812,7 @@ namespace Ingress.Access
                                     // The validator checks the new name against the node's
                                     // siblings. A duplicate is refused with a message, and the old
                                     // name is put back.
-                                    if (clsTreeViewHelper.GetTreeViewNameValidator(MainWindow.YPMBulAOhq, txt.Text.Trim()))
+                                    if (clsTreeViewHelper.GetTreeViewNameValidator(MainWindow.selectedNode, txt.Text.Trim()))
                                     {
                                         RenameAccess(txt.Text);
                                         // The label shows the trimmed name, but RenameAccess gets
@@ -837,7 +837,7 @@ namespace Ingress.Access
                                 tblock.Visibility = Visibility.Visible;
                                 // Focus goes back to the node so keyboard handling (F2, Enter,
                                 // Escape) keeps working on the tree.
-                                MainWindow.YPMBulAOhq.Focus();
+                                MainWindow.selectedNode.Focus();
                                 MainWindow.ShowTreeNodeBarItem();
                             }
                         }
@@ -860,25 +860,25 @@ namespace Ingress.Access
             string OldName = string.Empty;
             try
             {
-                if (MainWindow.YPMBulAOhq != null)
+                if (MainWindow.selectedNode != null)
                 {
-                    if (MainWindow.YPMBulAOhq != null)
+                    if (MainWindow.selectedNode != null)
                     {
-                        if (((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "0") // 0 = Not Reader Selection
+                        if (((Object[])MainWindow.selectedNode.Tag)[0].ToString() == "0") // 0 = Not Reader Selection
                             return;
 
-                        if (MainWindow.YPMBulAOhq.Header is StackPanel)
+                        if (MainWindow.selectedNode.Header is StackPanel)
                         {
-                            StackPanel sp = MainWindow.YPMBulAOhq.Header as StackPanel;
+                            StackPanel sp = MainWindow.selectedNode.Header as StackPanel;
                             TextBox txt = LogicalTreeHelper.FindLogicalNode(sp, "txtInlineEdit") as TextBox;
                             TextBlock tblock = LogicalTreeHelper.FindLogicalNode(sp, "tblockInlineEdit") as TextBlock;
                             m_SelectGroupBlock = false;
                             txt.Visibility = Visibility.Collapsed;
                             tblock.Visibility = Visibility.Visible;
-                            OldName = ((Object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+                            OldName = ((Object[])MainWindow.selectedNode.Tag)[1].ToString();
                             txt.Text = OldName;
                             tblock.Text = OldName;
-                            MainWindow.YPMBulAOhq.Focus();
+                            MainWindow.selectedNode.Focus();
                             MainWindow.ShowTreeNodeBarItem();
                         }
 
@@ -916,49 +916,49 @@ namespace Ingress.Access
 
             try
             {
-                sOldValue = ((Object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+                sOldValue = ((Object[])MainWindow.selectedNode.Tag)[1].ToString();
                 sNewValue = sName;
-                sAction = string.Format("Update;No.:{0};Name:{1}", MainWindow.KoEB5fXsgN, sName);
+                sAction = string.Format("Update;No.:{0};Name:{1}", MainWindow.selectedNodeID, sName);
 
                 // Saving the same name does no database write and logs nothing.
                 if (sOldValue == sNewValue) return;
 
-                switch (((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+                switch (((Object[])MainWindow.selectedNode.Tag)[3].ToString())
                 {
                     case "Group":
-                        if (clsFuncs.Update_AccessInformation(sNewValue, sOldValue, "AccessGroup", "intGRP_ID", "strGRP_Description", MainWindow.KoEB5fXsgN, "AccessControl Group", sAction, "AccessControl Group"))
+                        if (clsFuncs.Update_AccessInformation(sNewValue, sOldValue, "AccessGroup", "intGRP_ID", "strGRP_Description", MainWindow.selectedNodeID, "AccessControl Group", sAction, "AccessControl Group"))
                         {
-                            ((Object[])MainWindow.YPMBulAOhq.Tag)[1] = sName;
+                            ((Object[])MainWindow.selectedNode.Tag)[1] = sName;
 
                             // The detail panel is reopened so it shows the new name.
                             CallAccessDetailPanel();
                         }
                         break;
                     case "TimeZone_Normal":
-                        if (clsFuncs.Update_AccessInformation(sNewValue, sOldValue, "TimeSet", "intTS_ID", "strTS_Description", MainWindow.KoEB5fXsgN, "TimeSet", sAction, "TimeSet"))
+                        if (clsFuncs.Update_AccessInformation(sNewValue, sOldValue, "TimeSet", "intTS_ID", "strTS_Description", MainWindow.selectedNodeID, "TimeSet", sAction, "TimeSet"))
                         {
-                            ((Object[])MainWindow.YPMBulAOhq.Tag)[1] = sName;
+                            ((Object[])MainWindow.selectedNode.Tag)[1] = sName;
                             CallTimeDetailPanel();
                         }
                         break;
                     case "TimeZone_Holiday":
-                        if (clsFuncs.Update_AccessInformation(sNewValue, sOldValue, "HolidayTimeZone", "intZone_ID", "strZone_Description", MainWindow.KoEB5fXsgN, "Holiday TimeSet", sAction, "Holiday TimeSet"))
+                        if (clsFuncs.Update_AccessInformation(sNewValue, sOldValue, "HolidayTimeZone", "intZone_ID", "strZone_Description", MainWindow.selectedNodeID, "Holiday TimeSet", sAction, "Holiday TimeSet"))
                         {
-                            ((Object[])MainWindow.YPMBulAOhq.Tag)[1] = sName;
+                            ((Object[])MainWindow.selectedNode.Tag)[1] = sName;
                             CallHolidayDetailPanel();
                         }
                         break;
                     case "TimeZone_Normal_Holiday":
-                        if (clsFuncs.Update_AccessInformation(sNewValue, sOldValue, "Holiday", "intZone_ID", "strZone_Description", MainWindow.KoEB5fXsgN, "Holiday TimeSet", sAction, "Holiday TimeSet"))
+                        if (clsFuncs.Update_AccessInformation(sNewValue, sOldValue, "Holiday", "intZone_ID", "strZone_Description", MainWindow.selectedNodeID, "Holiday TimeSet", sAction, "Holiday TimeSet"))
                         {
-                            ((Object[])MainWindow.YPMBulAOhq.Tag)[1] = sName;
+                            ((Object[])MainWindow.selectedNode.Tag)[1] = sName;
                             CallTimeZoneDetailPanel();
                         }
                         break;
                     case "Verify_Type_Item":
-                        if (clsFuncs.Update_AccessInformation(sNewValue, sOldValue, "Verify", "intType_ID", "strType_Name", MainWindow.KoEB5fXsgN, "Verify", sAction, "Verify"))
+                        if (clsFuncs.Update_AccessInformation(sNewValue, sOldValue, "Verify", "intType_ID", "strType_Name", MainWindow.selectedNodeID, "Verify", sAction, "Verify"))
                         {
-                            ((Object[])MainWindow.YPMBulAOhq.Tag)[1] = sName;
+                            ((Object[])MainWindow.selectedNode.Tag)[1] = sName;
                             CallVerifyDetailPanel();
                         }
                         break;
@@ -978,7 +978,7 @@ namespace Ingress.Access
         /// </summary>
         public void StoreAccessDetailsCallPanel(int iGroup)
         {
-            TreeViewItem treeViewItem = MainWindow.YPMBulAOhq;
+            TreeViewItem treeViewItem = MainWindow.selectedNode;
             CallTreeView(false);
 
             switch (((Object[])treeViewItem.Tag)[3].ToString())
@@ -1054,7 +1054,7 @@ namespace Ingress.Access
                 // The name in quotes replaces the "[Filter_Name]" placeholder in the localized
                 // confirmation text.
                 string message = clsFuncs.PopulateMultilangual(9625).Replace("[Filter_Name]"
-                   , "\"" + ((Object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() + "\"");
+                   , "\"" + ((Object[])MainWindow.selectedNode.Tag)[1].ToString() + "\"");
                 if (MainWindow.ShowMessageBox(message, SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     RemoveAccess();
@@ -1116,7 +1116,7 @@ namespace Ingress.Access
 
             try
             {
-                if (MainWindow.YPMBulAOhq != null && MainWindow.YPMBulAOhq.Parent != null)
+                if (MainWindow.selectedNode != null && MainWindow.selectedNode.Parent != null)
                 {
                     WPFInlineEditTreeItem(true);
                 }
@@ -1155,13 +1155,13 @@ namespace Ingress.Access
 
             TreeViewItem _treeViewItem;
 
-            switch (((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+            switch (((Object[])MainWindow.selectedNode.Tag)[3].ToString())
             {
                 case "0":
                     // NewNameFolder builds a default name from the localized base text and the
                     // current node's children, so the validator accepts the new sibling without a
                     // clash.
-                    sName = clsTreeViewHelper.NewNameFolder(clsFuncs.PopulateMultilangual(9809), MainWindow.YPMBulAOhq);
+                    sName = clsTreeViewHelper.NewNameFolder(clsFuncs.PopulateMultilangual(9809), MainWindow.selectedNode);
                     iNum = CreateDefaultTimeSet(sName);
                     if (iNum != 0)
                     {
@@ -1169,24 +1169,24 @@ namespace Ingress.Access
                         _treeViewItem.Tag = new object[] { iNum, sName, "", "Group" };
                         _treeViewItem.ContextMenu = conGrp;
 
-                        MainWindow.YPMBulAOhq.Items.Add(_treeViewItem);
-                        MainWindow.YPMBulAOhq.ItemContainerStyle = (System.Windows.Style)this.FindResource("TreeViewItemStyle");
-                        MainWindow.YPMBulAOhq.IsExpanded = true;
+                        MainWindow.selectedNode.Items.Add(_treeViewItem);
+                        MainWindow.selectedNode.ItemContainerStyle = (System.Windows.Style)this.FindResource("TreeViewItemStyle");
+                        MainWindow.selectedNode.IsExpanded = true;
                         // The badge and Tag[4] both go up by one, so they stay in step with the
                         // children. For example, 4 becomes 5 on both.
-                        clsTreeViewHelper.UpdateParentGroup(MainWindow.YPMBulAOhq, clsCommon.ToInt(((Object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "Group_Sub");
-                        ((Object[])MainWindow.YPMBulAOhq.Tag)[4] = clsCommon.ToInt(((Object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
+                        clsTreeViewHelper.UpdateParentGroup(MainWindow.selectedNode, clsCommon.ToInt(((Object[])MainWindow.selectedNode.Tag)[4]) + 1, "Group_Sub");
+                        ((Object[])MainWindow.selectedNode.Tag)[4] = clsCommon.ToInt(((Object[])MainWindow.selectedNode.Tag)[4]) + 1;
 
                         // From here on, m_CurrTreeNode is the new child. The Tag[3] check after
                         // the switch reads the new node's kind.
-                        MainWindow.YPMBulAOhq = _treeViewItem;
+                        MainWindow.selectedNode = _treeViewItem;
                         MainWindow.m_iSelectedIndex = iNum.ToString();
-                        MainWindow.KoEB5fXsgN = Convert.ToInt32(iNum);
+                        MainWindow.selectedNodeID = Convert.ToInt32(iNum);
                         // Parent is set only once the node is in the tree. The rename box can be
                         // found and focused only then.
                         if (_treeViewItem != null && _treeViewItem.Parent != null)
                         {
-                            MainWindow.YPMBulAOhq.IsSelected = true;
+                            MainWindow.selectedNode.IsSelected = true;
                             WPFInlineEditTreeItem(true);
                             MainWindow.ShowTreeNodeBarItem();
                             CallAccessDetailPanel();
@@ -1194,7 +1194,7 @@ namespace Ingress.Access
                     }
                     break;
                 case "TimeZone":
-                    sName = clsTreeViewHelper.NewNameFolder(clsFuncs.PopulateMultilangual(9843), MainWindow.YPMBulAOhq);
+                    sName = clsTreeViewHelper.NewNameFolder(clsFuncs.PopulateMultilangual(9843), MainWindow.selectedNode);
                     iNum = CreateTimeSet(sName);
                     // Time set id = 0
                     if (iNum != 0)
@@ -1205,18 +1205,18 @@ namespace Ingress.Access
 
                         // The new time set goes before the first non-TerminalZone children. With 0
                         // such children it becomes the first item.
-                        MainWindow.YPMBulAOhq.Items.Insert(DispGroupCount(MainWindow.YPMBulAOhq), _treeViewItem);
-                        MainWindow.YPMBulAOhq.IsExpanded = true;
-                        clsTreeViewHelper.UpdateParentGroup(MainWindow.YPMBulAOhq, clsCommon.ToInt(((Object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "TimeZone_Sub");
-                        ((Object[])MainWindow.YPMBulAOhq.Tag)[4] = clsCommon.ToInt(((Object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
+                        MainWindow.selectedNode.Items.Insert(DispGroupCount(MainWindow.selectedNode), _treeViewItem);
+                        MainWindow.selectedNode.IsExpanded = true;
+                        clsTreeViewHelper.UpdateParentGroup(MainWindow.selectedNode, clsCommon.ToInt(((Object[])MainWindow.selectedNode.Tag)[4]) + 1, "TimeZone_Sub");
+                        ((Object[])MainWindow.selectedNode.Tag)[4] = clsCommon.ToInt(((Object[])MainWindow.selectedNode.Tag)[4]) + 1;
 
-                        MainWindow.YPMBulAOhq = _treeViewItem;
+                        MainWindow.selectedNode = _treeViewItem;
                         MainWindow.m_iSelectedIndex = iNum.ToString();
-                        MainWindow.KoEB5fXsgN = Convert.ToInt32(iNum);
+                        MainWindow.selectedNodeID = Convert.ToInt32(iNum);
 
                         if (_treeViewItem != null && _treeViewItem.Parent != null)
                         {
-                            MainWindow.YPMBulAOhq.IsSelected = true;
+                            MainWindow.selectedNode.IsSelected = true;
                             WPFInlineEditTreeItem(true);
                             MainWindow.ShowTreeNodeBarItem();
                             CallTimeDetailPanel();
@@ -1228,7 +1228,7 @@ namespace Ingress.Access
                 case "TimeZone_Holiday":
                     break;
                 case "Verify_Type":
-                    sName = clsTreeViewHelper.NewNameFolder(clsFuncs.PopulateMultilangual(9622), MainWindow.YPMBulAOhq);
+                    sName = clsTreeViewHelper.NewNameFolder(clsFuncs.PopulateMultilangual(9622), MainWindow.selectedNode);
                     iNum = CreateVerifyType(sName);
                     if (iNum != 0)
                     {
@@ -1236,18 +1236,18 @@ namespace Ingress.Access
                         _treeViewItem.Tag = new object[] { iNum, sName, "", "Verify_Type_Item" };
                         _treeViewItem.ContextMenu = conVerifyItem;
                         // Verity Type
-                        MainWindow.YPMBulAOhq.Items.Add(_treeViewItem);
-                        MainWindow.YPMBulAOhq.IsExpanded = true;
-                        clsTreeViewHelper.UpdateParentGroup(MainWindow.YPMBulAOhq, clsCommon.ToInt(((Object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "Verify_Type_Sub");
-                        ((Object[])MainWindow.YPMBulAOhq.Tag)[4] = clsCommon.ToInt(((Object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
+                        MainWindow.selectedNode.Items.Add(_treeViewItem);
+                        MainWindow.selectedNode.IsExpanded = true;
+                        clsTreeViewHelper.UpdateParentGroup(MainWindow.selectedNode, clsCommon.ToInt(((Object[])MainWindow.selectedNode.Tag)[4]) + 1, "Verify_Type_Sub");
+                        ((Object[])MainWindow.selectedNode.Tag)[4] = clsCommon.ToInt(((Object[])MainWindow.selectedNode.Tag)[4]) + 1;
 
-                        MainWindow.YPMBulAOhq = _treeViewItem;
+                        MainWindow.selectedNode = _treeViewItem;
                         MainWindow.m_iSelectedIndex = iNum.ToString();
-                        MainWindow.KoEB5fXsgN = Convert.ToInt32(iNum);
+                        MainWindow.selectedNodeID = Convert.ToInt32(iNum);
 
                         if (_treeViewItem != null && _treeViewItem.Parent != null)
                         {
-                            MainWindow.YPMBulAOhq.IsSelected = true;
+                            MainWindow.selectedNode.IsSelected = true;
                             WPFInlineEditTreeItem(true);
                             MainWindow.ShowTreeNodeBarItem();
                             CallVerifyDetailPanel();
@@ -1259,7 +1259,7 @@ namespace Ingress.Access
 
             // For a new time set, the door time zone rows created with it are mirrored into the
             // door time zone folder so they appear without a refresh.
-            if (SystemSettings.IsEnableTimezone && ((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "TimeZone_Normal")
+            if (SystemSettings.IsEnableTimezone && ((Object[])MainWindow.selectedNode.Tag)[3].ToString() == "TimeZone_Normal")
             {
                 if (iNum != 0)
                 {
@@ -1296,7 +1296,7 @@ namespace Ingress.Access
             string sName = string.Empty;
             long iNum = 0;
 
-            sName = clsTreeViewHelper.NewNameFolder(clsFuncs.PopulateMultilangual(10254), MainWindow.YPMBulAOhq);
+            sName = clsTreeViewHelper.NewNameFolder(clsFuncs.PopulateMultilangual(10254), MainWindow.selectedNode);
             iNum = CreateHolidayTimeSet(sName);
 
             if (iNum != 0)
@@ -1305,18 +1305,18 @@ namespace Ingress.Access
                 _treeViewItem.Tag = new object[] { iNum, sName, "", "TimeZone_Holiday" };
                 _treeViewItem.ContextMenu = conHolidayTimeZone;
 
-                MainWindow.YPMBulAOhq.Items.Add(_treeViewItem);
-                MainWindow.YPMBulAOhq.IsExpanded = true;
-                clsTreeViewHelper.UpdateParentGroup(MainWindow.YPMBulAOhq, clsCommon.ToInt(((Object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "TimeZone_Sub");
-                ((Object[])MainWindow.YPMBulAOhq.Tag)[4] = clsCommon.ToInt(((Object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
+                MainWindow.selectedNode.Items.Add(_treeViewItem);
+                MainWindow.selectedNode.IsExpanded = true;
+                clsTreeViewHelper.UpdateParentGroup(MainWindow.selectedNode, clsCommon.ToInt(((Object[])MainWindow.selectedNode.Tag)[4]) + 1, "TimeZone_Sub");
+                ((Object[])MainWindow.selectedNode.Tag)[4] = clsCommon.ToInt(((Object[])MainWindow.selectedNode.Tag)[4]) + 1;
 
-                MainWindow.YPMBulAOhq = _treeViewItem;
+                MainWindow.selectedNode = _treeViewItem;
                 MainWindow.m_iSelectedIndex = iNum.ToString();
-                MainWindow.KoEB5fXsgN = Convert.ToInt32(iNum);
+                MainWindow.selectedNodeID = Convert.ToInt32(iNum);
 
                 if (_treeViewItem != null && _treeViewItem.Parent != null)
                 {
-                    MainWindow.YPMBulAOhq.IsSelected = true;
+                    MainWindow.selectedNode.IsSelected = true;
                     WPFInlineEditTreeItem(true);
                     CallTimeZoneDetailPanel();
                 }
@@ -1329,20 +1329,20 @@ namespace Ingress.Access
         public void RemoveAccess()
         {
             string sTmpTimeset = string.Empty;
-            switch (((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+            switch (((Object[])MainWindow.selectedNode.Tag)[3].ToString())
             {
                 case "Group":
                     // The door and user counts are read before the group is deleted. After removal
                     // they could no longer be read, and they decide which sync logs to write.
-                    int iDispGroupCount = clsSQL.Access_GetAccessGroup_DoorCount(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                    int iDispGroupCount = clsSQL.Access_GetAccessGroup_DoorCount(((Object[])MainWindow.selectedNode.Tag)[0].ToString());
 
-                    int iUserCount = clsSQL.Access_GetAccessGroup_UserCount(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                    int iUserCount = clsSQL.Access_GetAccessGroup_UserCount(((Object[])MainWindow.selectedNode.Tag)[0].ToString());
 
-                    if (clsSQL.Access_RemoveAccessGroup(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
+                    if (clsSQL.Access_RemoveAccessGroup(((Object[])MainWindow.selectedNode.Tag)[0].ToString()))
                     {
-                        string _name = ((Object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+                        string _name = ((Object[])MainWindow.selectedNode.Tag)[1].ToString();
                         //Log Modify
-                        string _value = ((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() + "," + _name + " Deleted";
+                        string _value = ((Object[])MainWindow.selectedNode.Tag)[0].ToString() + "," + _name + " Deleted";
                         clsFuncs.WriteClientAccessLog("Delete", _value, "AccessControl Group", "AccessControl Group", _name, "");
 
                         // A sync entry is written only for the data that actually changed: door
@@ -1359,68 +1359,68 @@ namespace Ingress.Access
                     }
                     break;
                 case "TimeZone_Normal":
-                    if (clsSQL.Access_CheckTimeSetUsed_AccessGroup(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
+                    if (clsSQL.Access_CheckTimeSetUsed_AccessGroup(((Object[])MainWindow.selectedNode.Tag)[0].ToString()))
                     {
                         //this Timeset Active now, can't delete
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(9867), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
 
-                    if (clsSQL.Access_CheckTimeSetUsed_Zone(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
+                    if (clsSQL.Access_CheckTimeSetUsed_Zone(((Object[])MainWindow.selectedNode.Tag)[0].ToString()))
                     {
                         //this Timeset Active now, can't delete
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(9876), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
 
-                    if (clsSQL.Access_RemoveTimeSet(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
+                    if (clsSQL.Access_RemoveTimeSet(((Object[])MainWindow.selectedNode.Tag)[0].ToString()))
                     {
                         // The id is kept so that the door time zone nodes created with this time
                         // set can be found after the switch.
-                        sTmpTimeset = ((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
-                        string _name = ((Object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+                        sTmpTimeset = ((Object[])MainWindow.selectedNode.Tag)[0].ToString();
+                        string _name = ((Object[])MainWindow.selectedNode.Tag)[1].ToString();
                         //Log Modify
-                        string _value = ((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() + "," + _name + " Deleted";
+                        string _value = ((Object[])MainWindow.selectedNode.Tag)[0].ToString() + "," + _name + " Deleted";
                         clsFuncs.WriteClientAccessLog("Delete", _value, "TimeSet", "TimeSet", _name, "");
                     }
                     break;
                 case "TimeZone_Normal_Holiday":
                     break;
                 case "TimeZone_Holiday":
-                    if (clsSQL.Access_CheckHolidayTimeZoneUsed(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
+                    if (clsSQL.Access_CheckHolidayTimeZoneUsed(((Object[])MainWindow.selectedNode.Tag)[0].ToString()))
                     {
                         //this Timeset Active now, can't delete
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(9870), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
-                    if (clsSQL.Access_RemoveHolidayTimeZone(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
+                    if (clsSQL.Access_RemoveHolidayTimeZone(((Object[])MainWindow.selectedNode.Tag)[0].ToString()))
                     {
-                        string _name = ((Object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+                        string _name = ((Object[])MainWindow.selectedNode.Tag)[1].ToString();
                         //Log Modify
-                        string _value = ((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() + "," + _name + " Deleted";
+                        string _value = ((Object[])MainWindow.selectedNode.Tag)[0].ToString() + "," + _name + " Deleted";
                         clsFuncs.WriteClientAccessLog("Delete", _value, "Holiday TimeSet", "Holiday TimeSet", _name, "");
                     }
                     break;
                 case "Verify_Type_Item":
-                    int iModeTimeZone = clsSQL.Access_GetVerifyCount(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
-                    if (clsSQL.Access_RemoveVerifyType(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
+                    int iModeTimeZone = clsSQL.Access_GetVerifyCount(((Object[])MainWindow.selectedNode.Tag)[0].ToString());
+                    if (clsSQL.Access_RemoveVerifyType(((Object[])MainWindow.selectedNode.Tag)[0].ToString()))
                     {
-                        string _name = ((Object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+                        string _name = ((Object[])MainWindow.selectedNode.Tag)[1].ToString();
                         //Log Modify
-                        string _value = ((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() + "," + _name + " Deleted";
+                        string _value = ((Object[])MainWindow.selectedNode.Tag)[0].ToString() + "," + _name + " Deleted";
                         // Doors using the removed verify type are updated only after the type row
                         // has been deleted.
-                        clsSQL.Access_UpdateVerifyMode_Door(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                        clsSQL.Access_UpdateVerifyMode_Door(((Object[])MainWindow.selectedNode.Tag)[0].ToString());
                         clsFuncs.WriteClientAccessLog("Delete", _value, "Verify", "Verify", _name, "");
                     }
                     break;
             }
 
             //Delete TreeViewItem
-            TreeViewItem parentItem = MainWindow.YPMBulAOhq.Parent as TreeViewItem;
+            TreeViewItem parentItem = MainWindow.selectedNode.Parent as TreeViewItem;
             // The node is removed from the tree and its parent is selected, which raises
             // TreeViewItem_Selected for the parent.
-            parentItem.Items.Remove(MainWindow.YPMBulAOhq);
+            parentItem.Items.Remove(MainWindow.selectedNode);
             parentItem.IsSelected = true;
 
             // The badge and Tag[4] of the parent go down by one. For example, 5 becomes 4.
@@ -1429,7 +1429,7 @@ namespace Ingress.Access
 
 
             // m_CurrTreeNode still refers to the removed node, so its Tag remains readable here.
-            if (SystemSettings.IsEnableTimezone && ((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "TimeZone_Normal")
+            if (SystemSettings.IsEnableTimezone && ((Object[])MainWindow.selectedNode.Tag)[3].ToString() == "TimeZone_Normal")
             {
                 TreeViewItem currTreeNode = (TreeViewItem)AccessTreeView.Items[2];
                 // FromID matches on Tag[4], the time set id, of each door time zone node. It is
@@ -1449,9 +1449,9 @@ namespace Ingress.Access
         /// </summary>
         public void RefreshTreeView()
         {
-            if (((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() != "0")  // 0 = Not Group Selection
+            if (((Object[])MainWindow.selectedNode.Tag)[0].ToString() != "0")  // 0 = Not Group Selection
             {
-                StoreAccessDetailsCallPanel(Convert.ToInt32(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()));
+                StoreAccessDetailsCallPanel(Convert.ToInt32(((Object[])MainWindow.selectedNode.Tag)[0].ToString()));
             }
             else
             {
@@ -1537,14 +1537,14 @@ namespace Ingress.Access
                 // selected, not the sender.
                 TreeViewItem item = new TreeViewItem();
                 item = e.OriginalSource as TreeViewItem;
-                if (item != MainWindow.YPMBulAOhq)
+                if (item != MainWindow.selectedNode)
                 {
                     if (SystemSettings.IsEditState)
                     {
                         // Check Current State
                         if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(9667), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                         {
-                            switch (((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+                            switch (((Object[])MainWindow.selectedNode.Tag)[3].ToString())
                             {
                                 case "Group":
                                     blnApply = true; blnReturn = PanelAccessDetail.ApplyChanged();
@@ -1573,7 +1573,7 @@ namespace Ingress.Access
                         }
                         else
                         {
-                            switch (((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+                            switch (((Object[])MainWindow.selectedNode.Tag)[3].ToString())
                             {
                                 case "Group":
                                     // Choosing not to apply returns the panel's controls to their
@@ -1607,25 +1607,25 @@ namespace Ingress.Access
                             // If the apply failed, the tree is rebuilt and the previous record is
                             // selected again, so the panel stays on the record whose changes
                             // failed.
-                            StoreAccessDetailsCallPanel(Convert.ToInt32(((Object[])MainWindow.YPMBulAOhq.Tag)[0]));
+                            StoreAccessDetailsCallPanel(Convert.ToInt32(((Object[])MainWindow.selectedNode.Tag)[0]));
                             return;
                         }
                     }
                 }
 
-                MainWindow.YPMBulAOhq = item;
+                MainWindow.selectedNode = item;
                 MainWindow.m_iSelectedIndex = ((Object[])item.Tag)[0].ToString();
-                MainWindow.KoEB5fXsgN = Convert.ToInt32(((Object[])item.Tag)[0]);
+                MainWindow.selectedNodeID = Convert.ToInt32(((Object[])item.Tag)[0]);
                 // The door selection is cleared because this screen has no door nodes.
                 MainWindow.m_iSelectedDoor = "";
 
-                if (MainWindow.YPMBulAOhq != null)
+                if (MainWindow.selectedNode != null)
                 {
                     // Records (non-zero id) open their detail panel. Folders open the summary
                     // panel, except the holiday folder, which has its own panel.
-                    if (((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() != "0")
+                    if (((Object[])MainWindow.selectedNode.Tag)[0].ToString() != "0")
                     {
-                        switch (((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+                        switch (((Object[])MainWindow.selectedNode.Tag)[3].ToString())
                         {
                             case "Group":
                                 CallAccessDetailPanel();
@@ -1649,7 +1649,7 @@ namespace Ingress.Access
                     }
                     else //parent holiday
                     {
-                        if (((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "Holiday_Folder")
+                        if (((Object[])MainWindow.selectedNode.Tag)[3].ToString() == "Holiday_Folder")
                         {
                             CallHolidayDetailPanel();
                         }
@@ -1718,20 +1718,20 @@ namespace Ingress.Access
                 {
                     // An open rename is committed before the selection moves, so it is not applied
                     // to the wrong node later.
-                    if (MainWindow.KoEB5fXsgN != 0 && m_SelectGroupBlock)
+                    if (MainWindow.selectedNodeID != 0 && m_SelectGroupBlock)
                         WPFInlineEditTreeItem(false);
 
                     TreeViewItem item = new TreeViewItem();
                     item = treeViewItem;
 
-                    if (item != MainWindow.YPMBulAOhq)
+                    if (item != MainWindow.selectedNode)
                     {
                         if (SystemSettings.IsEditState)
                         {
                             // Check Current State
                             if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(9667), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                             {
-                                switch (((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+                                switch (((Object[])MainWindow.selectedNode.Tag)[3].ToString())
                                 {
                                     case "Group":
                                         blnApply = true; blnReturn = PanelAccessDetail.ApplyChanged();
@@ -1756,7 +1756,7 @@ namespace Ingress.Access
                             }
                             else
                             {
-                                switch (((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+                                switch (((Object[])MainWindow.selectedNode.Tag)[3].ToString())
                                 {
                                     case "Group":
                                         PanelAccessDetail.EnabledController();
@@ -1785,17 +1785,17 @@ namespace Ingress.Access
                             if (!blnReturn)
                             {
                                 this.Cursor = Cursors.Arrow;
-                                StoreAccessDetailsCallPanel(Convert.ToInt32(((Object[])MainWindow.YPMBulAOhq.Tag)[0]));
+                                StoreAccessDetailsCallPanel(Convert.ToInt32(((Object[])MainWindow.selectedNode.Tag)[0]));
                                 return;
                             }
                         }
                     }
 
-                    MainWindow.YPMBulAOhq = treeViewItem;
+                    MainWindow.selectedNode = treeViewItem;
                     MainWindow.m_iSelectedIndex = ((Object[])treeViewItem.Tag)[0].ToString();
                     // clsCommon.ToInt is used here, while the Selected handler uses
                     // Convert.ToInt32 for the same value.
-                    MainWindow.KoEB5fXsgN = clsCommon.ToInt(((Object[])treeViewItem.Tag)[0].ToString());
+                    MainWindow.selectedNodeID = clsCommon.ToInt(((Object[])treeViewItem.Tag)[0].ToString());
 
                     treeViewItem.Focus();
                     // Setting IsSelected also raises TreeViewItem_Selected. That handler then

@@ -489,7 +489,7 @@ namespace Ingress.Access
                         if (((object[])item.Tag)[0].ToString().Equals(sAccessID))
                         {
                             MainWindow.intTreeCtrID = item;
-                            MainWindow.KoEB5fXsgN = clsCommon.ToInt(sAccessID);
+                            MainWindow.selectedNodeID = clsCommon.ToInt(sAccessID);
                             item.IsSelected = true;
                             item.Focus();
                             item.BringIntoView();

@@ -42,7 +42,7 @@ namespace Ingress.Access
                     language = SystemSettings.LanguageCode;
                 }
 
-                accessGroupID = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
+                accessGroupID = ((object[])MainWindow.selectedNode.Tag)[0].ToString();
                 txtName.Text = clsSQL.Access_AccessGroup_GetSingleRecord(accessGroupID, "Name");
                 cboTimeSet.DisplayMember = "Name";
                 cboTimeSet.ValueMember = "TimeSetID";
@@ -108,7 +108,7 @@ namespace Ingress.Access
                 || !clsSQL.Access_UpdateAccessGroup_User(accessGroupID, SelectedIDs(grdUser, "UserID")))
                 return false;
 
-            TreeViewItem node = MainWindow.YPMBulAOhq as TreeViewItem;
+            TreeViewItem node = MainWindow.selectedNode as TreeViewItem;
             if (node != null && ((object[])node.Tag)[0].ToString() == accessGroupID)
             {
                 ((object[])node.Tag)[1] = name;

@@ -134,7 +134,7 @@ namespace Ingress.Access
                 status = "navigation";
 
                 // The tree item's Tag is an object array whose element 0 is the timezone ID.
-                lstrTZID = Convert.ToInt32(((object[])MainWindow.YPMBulAOhq.Tag)[0]);
+                lstrTZID = Convert.ToInt32(((object[])MainWindow.selectedNode.Tag)[0]);
 
                 Panel_ShowPanel();
             }
@@ -407,7 +407,7 @@ namespace Ingress.Access
                 {
                     // The message is shown when IsNameExist returns false, so here false means the
                     // name is already taken.
-                    if (!GeneralFunction.IsNameExist(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                    if (!GeneralFunction.IsNameExist(MainWindow.selectedNode, txtName.Text.Trim()))
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Item_with_same_name_already_exist"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
 
@@ -461,10 +461,10 @@ namespace Ingress.Access
                     if (isNameChanged)
                     {
                         //Change the tree view name
-                        MainWindow.YPMBulAOhq.Header = GeneralFunction.GetHeaderContent(txtTimeZoneID.Text.Trim() + " - " + txtName.Text.Trim(), MyResources.TimesetIcon_Image_Path, false, false);
+                        MainWindow.selectedNode.Header = GeneralFunction.GetHeaderContent(txtTimeZoneID.Text.Trim() + " - " + txtName.Text.Trim(), MyResources.TimesetIcon_Image_Path, false, false);
                         // The Tag keeps the same layout ShowPanel reads, with the ID at index 0,
                         // so that later navigation still resolves to this timezone.
-                        MainWindow.YPMBulAOhq.Tag = new object[] { lstrTZID, txtName.Text.Trim(), 0, "Timezone" };
+                        MainWindow.selectedNode.Tag = new object[] { lstrTZID, txtName.Text.Trim(), 0, "Timezone" };
                     }
 
                     #endregion Change Tree Item Name

@@ -253,7 +253,7 @@ namespace Ingress.Access
                         // When GetUsedZoneSchedule returns false for the new name, the rename is
                         // refused and nothing further is saved, including the description and the
                         // time ranges.
-                        if (clsAccessFuncs.GetUsedZoneSchedule(MainWindow.YPMBulAOhq, txtName.Text.Trim()) == false)
+                        if (clsAccessFuncs.GetUsedZoneSchedule(MainWindow.selectedNode, txtName.Text.Trim()) == false)
                         {
                             MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("MULTILANGUAL.0070"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                             return false;
@@ -294,9 +294,9 @@ namespace Ingress.Access
                         }
                         if (blnFlagOfName)
                         {
-                            // The entry updated is always MainWindow.YPMBulAOhq itself, not a child
+                            // The entry updated is always MainWindow.selectedNode itself, not a child
                             // node.
-                            TreeViewItem twi = MainWindow.YPMBulAOhq;
+                            TreeViewItem twi = MainWindow.selectedNode;
                             twi.Header = clsAccessFuncs.GetHeader(txtName.Text.Trim(), "MULTILANGUAL.0124", false, false);
                             // The tag layout is the id, then the trimmed name, then 0, then the
                             // icon key. Code that reads the tag depends on this order.

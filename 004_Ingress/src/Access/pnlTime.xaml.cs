@@ -150,7 +150,7 @@ namespace Ingress.Access
                 // The selected tree node's Tag must be an object[] whose first element converts to
                 // an int id. Any other shape throws, gets logged below, and the panel is not
                 // loaded.
-                lstrTSID = Convert.ToInt32(((object[])MainWindow.YPMBulAOhq.Tag)[0]);
+                lstrTSID = Convert.ToInt32(((object[])MainWindow.selectedNode.Tag)[0]);
 
                 LoadPanel();
             }

@@ -76,7 +76,7 @@ namespace Ingress.Access
                 status = "new";
                 // Element 0 of the selected tree item's Tag is the time set ID. ApplyChanged
                 // rebuilds the Tag with the ID in the same position, so keep that layout in step.
-                lstrTZID = Convert.ToInt32((MainWindow.YPMBulAOhq.Tag as object[])[0]);
+                lstrTZID = Convert.ToInt32((MainWindow.selectedNode.Tag as object[])[0]);
 
                 BindWidget();
             }
@@ -573,7 +573,7 @@ namespace Ingress.Access
                     if (sName_old != txtName.Text.Trim())
                     {
                         // A false result here is treated as a duplicate name among the tree items.
-                        if (!ControlInvoker.IsDuplicate_IsTreeView(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                        if (!ControlInvoker.IsDuplicate_IsTreeView(MainWindow.selectedNode, txtName.Text.Trim()))
                         {
                             MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("Duplicate name not allowed"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                             return false; //must return false, to indicate that even it pass the checking still got error
@@ -610,7 +610,7 @@ namespace Ingress.Access
 
                 if (isChangeName)
                 {
-                    TreeViewItem treeViewItemXAML = MainWindow.YPMBulAOhq;
+                    TreeViewItem treeViewItemXAML = MainWindow.selectedNode;
                     treeViewItemXAML.Header = ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), "TimeZoneMenu", false, false);
                     treeViewItemXAML.Tag = new object[] { lstrTZID, txtName.Text.Trim(), 0, "TimeZone_Holiday" };
                 }

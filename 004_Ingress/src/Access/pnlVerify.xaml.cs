@@ -274,7 +274,7 @@ namespace Ingress.Access
                 status = "leftnav";
                 // Element 0 of the tree node tag is the profile id, the same layout ApplyChanged
                 // writes back to the tag.
-                lstrVerifyID = clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0]);
+                lstrVerifyID = clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0]);
                 showPanelFSV();
             }
             catch (Exception ex)
@@ -659,7 +659,7 @@ namespace Ingress.Access
                 // same name does not clash with itself.
                 if (sName_old != txtName.Text.Trim())
                 {
-                    if (!clsCommonUI.ValidateNameInput(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                    if (!clsCommonUI.ValidateNameInput(MainWindow.selectedNode, txtName.Text.Trim()))
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Tingkat Akses sudah ada"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                         return false;
@@ -705,7 +705,7 @@ namespace Ingress.Access
                 // Change Grid Tree when change the name
                 if (isSaved)
                 {
-                    TreeViewItem item = MainWindow.YPMBulAOhq;
+                    TreeViewItem item = MainWindow.selectedNode;
                     item.Header = clsCommonUI.ShowGridHierarchy(txtName.Text.Trim(), "Images/Verify_bm48x48.png", false, false);
                     // Keeps the tag layout [id, name, 0, "verify"] that ShowPanel relies on.
                     item.Tag = new object[] { lstrVerifyID, txtName.Text.Trim(), 0, "Verify_Type_Item" };

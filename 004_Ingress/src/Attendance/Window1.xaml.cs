@@ -442,7 +442,7 @@ namespace Ingress.Attendance
                 bReloadAttendance = false;
             }
             MainWindow.layoutPanel_Inner.Content = attContainer;
-            switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+            switch (((object[])MainWindow.selectedNode.Tag)[3].ToString())
             {
                 case "PayClassTopNode":
                     (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("PayClass");
@@ -473,7 +473,7 @@ namespace Ingress.Attendance
         protected void CallDetailPanel()
         {
             this.Cursor = Cursors.Wait;
-            switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+            switch (((object[])MainWindow.selectedNode.Tag)[3].ToString())
             {
                 case "PayClassTopNode":
                     (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("PayClass Details");
@@ -483,7 +483,7 @@ namespace Ingress.Attendance
                     break;
                 case "ScheduleTopNode":
                     (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Schedule Details");
-                    switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
+                    switch (((object[])MainWindow.selectedNode.Tag)[2].ToString())
                     {
                         case "Tradition":
                             if (attContainer_Schedule == null) attContainer_Schedule = new pnlSchedule();
@@ -509,7 +509,7 @@ namespace Ingress.Attendance
                     break;
                 case "RosterTopNode":
                     (MainWindow.layoutPanel_Inner as ContentItem).Caption = AppLib.lib.clsFuncs.PopulateMultilangual("Roster Details");
-                    switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
+                    switch (((object[])MainWindow.selectedNode.Tag)[2].ToString())
                     {
                         case "Roster":
                             if (attContainer_Roster == null) attContainer_Roster = new pnlRoster();
@@ -728,13 +728,13 @@ namespace Ingress.Attendance
         {
             try
             {
-                if (MainWindow.YPMBulAOhq != null)
+                if (MainWindow.selectedNode != null)
                 {
                     // Group nodes carry id 0 and are never renamed.
-                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "0") return;
+                    if (((object[])MainWindow.selectedNode.Tag)[0].ToString() == "0") return;
                     // Edit rights are checked per kind. Kinds not listed here open the editor
                     // without a check.
-                    switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+                    switch (((object[])MainWindow.selectedNode.Tag)[3].ToString())
                     {
                         case "PayClass":
                             if (!AppLib.IngressLib.UserPrivilege.Attendance.EditPayClass) return;
@@ -749,9 +749,9 @@ namespace Ingress.Attendance
                     // The header must be a StackPanel holding a TextBox named txtName and a
                     // TextBlock named tbName. The two are swapped by Visibility to show the editor
                     // or the plain name.
-                    if (MainWindow.YPMBulAOhq.Header is System.Windows.Controls.StackPanel)
+                    if (MainWindow.selectedNode.Header is System.Windows.Controls.StackPanel)
                     {
-                        System.Windows.Controls.StackPanel sp_Panel = MainWindow.YPMBulAOhq.Header as System.Windows.Controls.StackPanel;
+                        System.Windows.Controls.StackPanel sp_Panel = MainWindow.selectedNode.Header as System.Windows.Controls.StackPanel;
                         TextBox txtEdit = (TextBox)LogicalTreeHelper.FindLogicalNode(sp_Panel, "txtName");
                         TextBlock tbName = (TextBlock)LogicalTreeHelper.FindLogicalNode(sp_Panel, "tbName");
                         if (bSave)
@@ -780,34 +780,34 @@ namespace Ingress.Attendance
                             bEdit = false;
                             // Tag[1] holds the last saved name. A blank or rejected name falls
                             // back to it.
-                            string sOldName = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+                            string sOldName = ((object[])MainWindow.selectedNode.Tag)[1].ToString();
                             if (txtEdit.Text.Trim().Length > 0)
                             {
                                 // CheckNameDuplication returns true when the trimmed name may be
                                 // used for this node.
-                                if (TreeViewHelpers.ControlInvoker.CheckNameDuplication(MainWindow.YPMBulAOhq, txtEdit.Text.Trim()))
+                                if (TreeViewHelpers.ControlInvoker.CheckNameDuplication(MainWindow.selectedNode, txtEdit.Text.Trim()))
                                 {
                                     RenameAttendance(txtEdit.Text);
                                     tbName.Text = txtEdit.Text.Trim();
-                                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), txtEdit.Text.Trim(), false);
+                                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.selectedNode, ((object[])MainWindow.selectedNode.Tag)[0].ToString(), txtEdit.Text.Trim(), false);
                                 }
                                 else
                                 {
                                     MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("資料重複，修改命名失敗"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                                     tbName.Text = sOldName;
                                     txtEdit.Text = sOldName;
-                                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), sOldName, false);
+                                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.selectedNode, ((object[])MainWindow.selectedNode.Tag)[0].ToString(), sOldName, false);
                                 }
                             }
                             else
                             {
                                 tbName.Text = sOldName;
                                 txtEdit.Text = sOldName;
-                                TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), sOldName, false);
+                                TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.selectedNode, ((object[])MainWindow.selectedNode.Tag)[0].ToString(), sOldName, false);
                             }
                             txtEdit.Visibility = Visibility.Collapsed;
                             tbName.Visibility = Visibility.Visible;
-                            MainWindow.YPMBulAOhq.Focus();
+                            MainWindow.selectedNode.Focus();
                             MainWindow.ShowTreeNodeBarItem();
                         }
                     }
@@ -837,22 +837,22 @@ namespace Ingress.Attendance
             string sName = string.Empty;
             try
             {
-                if (MainWindow.YPMBulAOhq != null)
+                if (MainWindow.selectedNode != null)
                 {
-                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "0") return;
-                    if (MainWindow.YPMBulAOhq.Header is System.Windows.Controls.StackPanel)
+                    if (((object[])MainWindow.selectedNode.Tag)[0].ToString() == "0") return;
+                    if (MainWindow.selectedNode.Header is System.Windows.Controls.StackPanel)
                     {
-                        System.Windows.Controls.StackPanel sp_Panel = MainWindow.YPMBulAOhq.Header as System.Windows.Controls.StackPanel;
+                        System.Windows.Controls.StackPanel sp_Panel = MainWindow.selectedNode.Header as System.Windows.Controls.StackPanel;
                         TextBox txtEdit = (TextBox)LogicalTreeHelper.FindLogicalNode(sp_Panel, "txtName");
                         TextBlock tbName = (TextBlock)LogicalTreeHelper.FindLogicalNode(sp_Panel, "tbName");
                         bEdit = false;
                         txtEdit.Visibility = Visibility.Collapsed;
                         tbName.Visibility = Visibility.Visible;
-                        sName = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+                        sName = ((object[])MainWindow.selectedNode.Tag)[1].ToString();
                         txtEdit.Text = sName;
                         tbName.Text = sName;
-                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), sName, false);
-                        MainWindow.YPMBulAOhq.Focus();
+                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.selectedNode, ((object[])MainWindow.selectedNode.Tag)[0].ToString(), sName, false);
+                        MainWindow.selectedNode.Focus();
                         MainWindow.ShowTreeNodeBarItem();
                     }
                 }
@@ -876,24 +876,24 @@ namespace Ingress.Attendance
             MainWindow.ShowTreeNodeBarItem();
             try
             {
-                sOldName = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+                sOldName = ((object[])MainWindow.selectedNode.Tag)[1].ToString();
                 sNewName = sName;
-                sLog = MainWindow.KoEB5fXsgN.ToString() + " ( " + sName + " )";
+                sLog = MainWindow.selectedNodeID.ToString() + " ( " + sName + " )";
                 // An unchanged name returns before any database write, Tag update or panel reload.
                 if (sOldName == sNewName) return;
-                switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+                switch (((object[])MainWindow.selectedNode.Tag)[3].ToString())
                 {
                     case "PayClass":
-                        AppLib.lib.clsFuncs.Update_ScheduleInformation(sNewName, sOldName, "PayClass", MainWindow.KoEB5fXsgN, sLog, "Rename");
+                        AppLib.lib.clsFuncs.Update_ScheduleInformation(sNewName, sOldName, "PayClass", MainWindow.selectedNodeID, sLog, "Rename");
                         break;
                     case "Schedule":
-                        AppLib.lib.clsFuncs.Update_ScheduleInformation(sNewName, sOldName, "Schedule", MainWindow.KoEB5fXsgN, sLog, "Rename");
+                        AppLib.lib.clsFuncs.Update_ScheduleInformation(sNewName, sOldName, "Schedule", MainWindow.selectedNodeID, sLog, "Rename");
                         break;
                     case "Roster":
-                        AppLib.lib.clsFuncs.Update_RosterInformation(sNewName, sOldName, "Roster", MainWindow.KoEB5fXsgN, sLog, "Rename");
+                        AppLib.lib.clsFuncs.Update_RosterInformation(sNewName, sOldName, "Roster", MainWindow.selectedNodeID, sLog, "Rename");
                         break;
                 }
-                ((object[])MainWindow.YPMBulAOhq.Tag)[1] = sName;
+                ((object[])MainWindow.selectedNode.Tag)[1] = sName;
                 // The detail panel is reloaded so it shows the renamed entry.
                 CallDetailPanel();
             }
@@ -910,7 +910,7 @@ namespace Ingress.Attendance
                 // The previous node is captured before CallTreeView clears and rebuilds the tree.
                 // After the rebuild it is detached, but its Tag still holds the kind and id used
                 // to find and highlight its replacement.
-                TreeViewItem oTV_Previous = MainWindow.YPMBulAOhq;
+                TreeViewItem oTV_Previous = MainWindow.selectedNode;
                 CallTreeView(false);
                 if (oTV_Previous != null)
                 {
@@ -1008,7 +1008,7 @@ namespace Ingress.Attendance
             {
                 // The confirmation text names the entry by Tag[1], placed in quotes in place of
                 // the (*) marker.
-                string sMsg = AppLib.lib.clsFuncs.PopulateMultilangual("是否確定要刪除 ? (*)").Replace("(*)", "\" " + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() + " \"");
+                string sMsg = AppLib.lib.clsFuncs.PopulateMultilangual("是否確定要刪除 ? (*)").Replace("(*)", "\" " + ((object[])MainWindow.selectedNode.Tag)[1].ToString() + " \"");
                 if (MessageBoxResult.Yes == MainWindow.ShowMessageBox(sMsg, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question))
                 {
                     RemoveAttendance();
@@ -1026,7 +1026,7 @@ namespace Ingress.Attendance
             try
             {
                 // Only nodes attached under a parent can be renamed.
-                if (MainWindow.YPMBulAOhq != null && MainWindow.YPMBulAOhq.Parent != null)
+                if (MainWindow.selectedNode != null && MainWindow.selectedNode.Parent != null)
                 {
                     CancelItemNameInEditBox(true);
                 }
@@ -1044,8 +1044,8 @@ namespace Ingress.Attendance
             {
                 // Refresh rebuilds the whole tree. StoreAttendanceDetailsCallPanel then finds and
                 // highlights the node again by the id in Tag[0].
-                if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() != "Parent")
-                    StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()));
+                if (((object[])MainWindow.selectedNode.Tag)[0].ToString() != "Parent")
+                    StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])MainWindow.selectedNode.Tag)[0].ToString()));
                 else
                     CallTreeView(false);
             }
@@ -1070,7 +1070,7 @@ namespace Ingress.Attendance
             // The group is chosen from Tag[3] of the node in GroupTreeViewItem. The right-click
             // handler sets that node to the clicked one on button press, before the context menu
             // acts.
-            switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+            switch (((object[])MainWindow.selectedNode.Tag)[3].ToString())
             {
                 case "PayClass":
                     winNewSchedule oPayclass = new winNewSchedule("PayClass", 0);
@@ -1087,26 +1087,26 @@ namespace Ingress.Attendance
                         TreeViewItem oTV_PayClass = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(sName, "pack://application:,,,/Panoptes;component/Images/note_PayClass.png", false, false);
                         oTV_PayClass.Tag = new object[] { lID, sName, string.Empty, "PayClass" };
                         oTV_PayClass.ContextMenu = cmMenu_PayClass as System.Windows.Controls.ContextMenu;
-                        MainWindow.YPMBulAOhq.Items.Add(oTV_PayClass);
-                        MainWindow.YPMBulAOhq.IsExpanded = true;
+                        MainWindow.selectedNode.Items.Add(oTV_PayClass);
+                        MainWindow.selectedNode.IsExpanded = true;
 
                         // add in display UI information and expiry period
 
-                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "PayClass");
+                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.selectedNode, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[4]) + 1, "PayClass");
                         // The group header above was drawn with the count plus one before Tag[4]
                         // is incremented below, so the header and the stored count end up equal.
                         TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_PayClass, lID.ToString(), "PayClass");
 
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
+                        ((object[])MainWindow.selectedNode.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[4]) + 1;
 
                         // GroupTreeViewItem moves to the new node before IsSelected is set.
                         // Setting IsSelected raises the Selected handler, which then sees no
                         // change of node and skips the unsaved-changes prompt.
-                        MainWindow.YPMBulAOhq = oTV_PayClass;
-                        MainWindow.KoEB5fXsgN = Convert.ToInt32(lID);
+                        MainWindow.selectedNode = oTV_PayClass;
+                        MainWindow.selectedNodeID = Convert.ToInt32(lID);
                         if (oTV_PayClass != null && oTV_PayClass.Parent != null)
                         {
-                            MainWindow.YPMBulAOhq.IsSelected = true;
+                            MainWindow.selectedNode.IsSelected = true;
                             MainWindow.ShowTreeNodeBarItem();
                             CallDetailPanel();
                         }
@@ -1148,15 +1148,15 @@ namespace Ingress.Attendance
                         TreeViewItem oTV_Schedule = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(sName, "pack://application:,,,/Panoptes;component/Images/note_Schedule.png", false, false);
                         oTV_Schedule.Tag = new object[] { lID, sName, iType, "Schedule" };
                         oTV_Schedule.ContextMenu = cmMenu_Schedule as System.Windows.Controls.ContextMenu;
-                        MainWindow.YPMBulAOhq.Items.Add(oTV_Schedule);
-                        MainWindow.YPMBulAOhq.IsExpanded = true;
+                        MainWindow.selectedNode.Items.Add(oTV_Schedule);
+                        MainWindow.selectedNode.IsExpanded = true;
 
                         // add in display UI information and expiry period
 
-                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "Schedule");
+                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.selectedNode, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[4]) + 1, "Schedule");
                         TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_Schedule, lID.ToString(), "Schedule");
 
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
+                        ((object[])MainWindow.selectedNode.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[4]) + 1;
 
                         // Each extra shift node raises the group's count by one, so a Shift3
                         // schedule adds three to Tag[4] in total.
@@ -1165,14 +1165,14 @@ namespace Ingress.Attendance
                             TreeViewItem oTV_ScheduleShift2 = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(sNameShift2, "pack://application:,,,/Panoptes;component/Images/note_Schedule.png", false, false);
                             oTV_ScheduleShift2.Tag = new object[] { lIDShift2, sNameShift2, iType, "Schedule" };
                             oTV_ScheduleShift2.ContextMenu = cmMenu_Schedule as System.Windows.Controls.ContextMenu;
-                            MainWindow.YPMBulAOhq.Items.Add(oTV_ScheduleShift2);
-                            MainWindow.YPMBulAOhq.IsExpanded = true;
+                            MainWindow.selectedNode.Items.Add(oTV_ScheduleShift2);
+                            MainWindow.selectedNode.IsExpanded = true;
                             // add in display UI information and expiry period
 
-                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "Schedule");
+                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.selectedNode, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[4]) + 1, "Schedule");
                             TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_ScheduleShift2, lIDShift2.ToString(), "Schedule");
 
-                            ((object[])MainWindow.YPMBulAOhq.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
+                            ((object[])MainWindow.selectedNode.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[4]) + 1;
                         }
 
                         if (lIDShift3 != 0)
@@ -1180,24 +1180,24 @@ namespace Ingress.Attendance
                             TreeViewItem oTV_ScheduleShift3 = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(sNameShift3, "pack://application:,,,/Panoptes;component/Images/note_Schedule.png", false, false);
                             oTV_ScheduleShift3.Tag = new object[] { lIDShift3, sNameShift3, iType, "Schedule" };
                             oTV_ScheduleShift3.ContextMenu = cmMenu_Schedule as System.Windows.Controls.ContextMenu;
-                            MainWindow.YPMBulAOhq.Items.Add(oTV_ScheduleShift3);
-                            MainWindow.YPMBulAOhq.IsExpanded = true;
+                            MainWindow.selectedNode.Items.Add(oTV_ScheduleShift3);
+                            MainWindow.selectedNode.IsExpanded = true;
                             // add in display UI information and expiry period
 
-                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "Schedule");
+                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.selectedNode, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[4]) + 1, "Schedule");
                             TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_ScheduleShift3, lIDShift3.ToString(), "Schedule");
 
-                            ((object[])MainWindow.YPMBulAOhq.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
+                            ((object[])MainWindow.selectedNode.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[4]) + 1;
                         }
 
                         // As with the pay class, the new first schedule node becomes
                         // GroupTreeViewItem before it is selected, so selecting it does not
                         // prompt. The extra shift nodes stay unselected.
-                        MainWindow.YPMBulAOhq = oTV_Schedule;
-                        MainWindow.KoEB5fXsgN = Convert.ToInt32(lID);
+                        MainWindow.selectedNode = oTV_Schedule;
+                        MainWindow.selectedNodeID = Convert.ToInt32(lID);
                         if (oTV_Schedule != null && oTV_Schedule.Parent != null)
                         {
-                            MainWindow.YPMBulAOhq.IsSelected = true;
+                            MainWindow.selectedNode.IsSelected = true;
                             MainWindow.ShowTreeNodeBarItem();
                             CallDetailPanel();
                         }
@@ -1217,23 +1217,23 @@ namespace Ingress.Attendance
                         TreeViewItem oTV_Roster = TreeViewHelpers.ControlInvoker.CreateCustomTreeViewItem(sName, "pack://application:,,,/Panoptes;component/Images/note_PayClass.png", false, false);
                         oTV_Roster.Tag = new object[] { lID, sName, iType, "Roster" };
                         oTV_Roster.ContextMenu = cmMenu_Roster as System.Windows.Controls.ContextMenu;
-                        MainWindow.YPMBulAOhq.Items.Add(oTV_Roster);
-                        MainWindow.YPMBulAOhq.IsExpanded = true;
+                        MainWindow.selectedNode.Items.Add(oTV_Roster);
+                        MainWindow.selectedNode.IsExpanded = true;
 
                         // add in display UI information and expiry period
 
-                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1, "Roster");
+                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.selectedNode, AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[4]) + 1, "Roster");
                         TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV_Roster, lID.ToString(), "Roster");
 
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[4]) + 1;
+                        ((object[])MainWindow.selectedNode.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[4]) + 1;
                         // The roster node becomes GroupTreeViewItem before IsSelected is set, for
                         // the same reason as the other branches. No CallDetailPanel call is made
                         // here, unlike the pay-class and schedule branches.
-                        MainWindow.YPMBulAOhq = oTV_Roster;
-                        MainWindow.KoEB5fXsgN = Convert.ToInt32(lID);
+                        MainWindow.selectedNode = oTV_Roster;
+                        MainWindow.selectedNodeID = Convert.ToInt32(lID);
                         if (oTV_Roster != null && oTV_Roster.Parent != null)
                         {
-                            MainWindow.YPMBulAOhq.IsSelected = true;
+                            MainWindow.selectedNode.IsSelected = true;
                             MainWindow.ShowTreeNodeBarItem();
                         }
                     }
@@ -1243,68 +1243,68 @@ namespace Ingress.Attendance
 
         public void RemoveAttendance()
         {
-            switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+            switch (((object[])MainWindow.selectedNode.Tag)[3].ToString())
             {
                 case "PayClass":
                     // A pay class is kept while either check reports it in use. Both checks take
                     // the pay-class id from Tag[0].
-                    if (AppLib.lib.clsSQL.Schedule_CheckInUsed(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) || AppLib.lib.clsSQL.PayClass_CheckInUsed(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
+                    if (AppLib.lib.clsSQL.Schedule_CheckInUsed(((object[])MainWindow.selectedNode.Tag)[0].ToString()) || AppLib.lib.clsSQL.PayClass_CheckInUsed(((object[])MainWindow.selectedNode.Tag)[0].ToString()))
                     {
                         MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("已有仲源使用此PayClass設定，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
                     else
                     {
-                        if (AppLib.lib.clsSQL.PayClass_Remove(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
+                        if (AppLib.lib.clsSQL.PayClass_Remove(((object[])MainWindow.selectedNode.Tag)[0].ToString()))
                         {
                             // The log note is the id, the success text and the name in brackets.
                             // For example, id 5 named "Day" gives "5刪除成功 ( Day )".
-                            string sLog = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() + "刪除成功 ( " + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() + " )";
-                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("DeleteAttendance", sLog, "3Client", "Remove", ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "");
+                            string sLog = ((object[])MainWindow.selectedNode.Tag)[0].ToString() + "刪除成功 ( " + ((object[])MainWindow.selectedNode.Tag)[1].ToString() + " )";
+                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("DeleteAttendance", sLog, "3Client", "Remove", ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "");
                         }
                     }
                     break;
                 case "Schedule":
                     // Schedule id 33000 is refused with the default-entry message before any
                     // in-use check is made.
-                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "33000")
+                    if (((object[])MainWindow.selectedNode.Tag)[0].ToString() == "33000")
                     {
                         MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("此項目爲預設值，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
-                    else if (AppLib.lib.clsSQL.Schedule_CheckInUsed(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
+                    else if (AppLib.lib.clsSQL.Schedule_CheckInUsed(((object[])MainWindow.selectedNode.Tag)[0].ToString()))
                     {
                         MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("已有仲源使用此Schedule設定，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
                     else
                     {
-                        if (AppLib.lib.clsSQL.Schedule_Remove(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
+                        if (AppLib.lib.clsSQL.Schedule_Remove(((object[])MainWindow.selectedNode.Tag)[0].ToString()))
                         {
-                            string sNote = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() + "刪除成功 ( " + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() + " )";
-                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("DeleteAttendance", sNote, "3Client", "Remove", ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "");
+                            string sNote = ((object[])MainWindow.selectedNode.Tag)[0].ToString() + "刪除成功 ( " + ((object[])MainWindow.selectedNode.Tag)[1].ToString() + " )";
+                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("DeleteAttendance", sNote, "3Client", "Remove", ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "");
                         }
                     }
                     break;
                 case "Roster":
                     // Roster id 30000 is refused with the default-entry message before any in-use
                     // check is made.
-                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "30000")
+                    if (((object[])MainWindow.selectedNode.Tag)[0].ToString() == "30000")
                     {
                         MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("此項目爲預設值，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
-                    else if (AppLib.lib.clsSQL.Roster_CheckInUsed(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
+                    else if (AppLib.lib.clsSQL.Roster_CheckInUsed(((object[])MainWindow.selectedNode.Tag)[0].ToString()))
                     {
                         MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("已有仲源使用此Roster設定，不能刪除"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         return;
                     }
                     else
                     {
-                        if (AppLib.lib.clsSQL.Roster_Remove(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()))
+                        if (AppLib.lib.clsSQL.Roster_Remove(((object[])MainWindow.selectedNode.Tag)[0].ToString()))
                         {
-                            string sNote = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() + "刪除成功 ( " + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() + " )";
-                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("DeleteAttendance", sNote, "3Client", "Remove", ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "");
+                            string sNote = ((object[])MainWindow.selectedNode.Tag)[0].ToString() + "刪除成功 ( " + ((object[])MainWindow.selectedNode.Tag)[1].ToString() + " )";
+                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("DeleteAttendance", sNote, "3Client", "Remove", ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "");
                         }
                     }
                     break;
@@ -1313,8 +1313,8 @@ namespace Ingress.Attendance
             // The node is removed from its parent after the switch, whether or not the database
             // removal returned true. The parent is then selected, and its Tag[4] count and header
             // drop by one to stay matched.
-            TreeViewItem oTV = (TreeViewItem)MainWindow.YPMBulAOhq.Parent;
-            oTV.Items.Remove(MainWindow.YPMBulAOhq);
+            TreeViewItem oTV = (TreeViewItem)MainWindow.selectedNode.Parent;
+            oTV.Items.Remove(MainWindow.selectedNode);
             oTV.IsSelected = true;
             TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(oTV, AppLib.lib.clsCommon.ToInt(((object[])oTV.Tag)[4]) - 1, ((object[])oTV.Tag)[3].ToString());
             ((object[])oTV.Tag)[4] = AppLib.lib.clsCommon.ToInt(((object[])oTV.Tag)[4]) - 1;
@@ -1420,7 +1420,7 @@ namespace Ingress.Attendance
             if (!AppLib.IngressLib.SystemSettings.IsEditState) return;
 
             // The switch works on the node being left, which is still held in GroupTreeViewItem.
-            string sNodeType = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
+            string sNodeType = ((object[])MainWindow.selectedNode.Tag)[3].ToString();
             if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("資料已修改，是否儲存變更？"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
                 switch (sNodeType)
@@ -1436,7 +1436,7 @@ namespace Ingress.Attendance
                         // bDetailPanel with bSaved false as a save that did not go through, and
                         // rebuild the tree around this node instead of leaving it.
                         bDetailPanel = true;
-                        switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
+                        switch (((object[])MainWindow.selectedNode.Tag)[2].ToString())
                         {
                             case "Tradition":
                                 bSaved = attContainer_Schedule.ApplyChanged();
@@ -1456,7 +1456,7 @@ namespace Ingress.Attendance
                         break;
                     case "Roster":
                         bDetailPanel = true;
-                        switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
+                        switch (((object[])MainWindow.selectedNode.Tag)[2].ToString())
                         {
                             case "Roster":
                                 bSaved = attContainer_Roster.ApplyChanged();
@@ -1500,7 +1500,7 @@ namespace Ingress.Attendance
                     case "UsePayClass":
                         break;
                     case "Schedule":
-                        switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
+                        switch (((object[])MainWindow.selectedNode.Tag)[2].ToString())
                         {
                             case "Tradition":
                                 attContainer_Schedule.EnabledController();
@@ -1517,7 +1517,7 @@ namespace Ingress.Attendance
                         }
                         break;
                     case "Roster":
-                        switch (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString())
+                        switch (((object[])MainWindow.selectedNode.Tag)[2].ToString())
                         {
                             case "Roster":
                                 attContainer_Roster.EnabledController();
@@ -1562,7 +1562,7 @@ namespace Ingress.Attendance
                     // schedule or roster detail panel that did not save makes the tree rebuild
                     // around the node still held in GroupTreeViewItem. The new selection is then
                     // dropped, so the user stays on the unsaved entry.
-                    if (oTV_Selected != MainWindow.YPMBulAOhq)
+                    if (oTV_Selected != MainWindow.selectedNode)
                     {
                         bool bDetailPanel;
                         bool bSaved;
@@ -1570,17 +1570,17 @@ namespace Ingress.Attendance
                         if (bDetailPanel && !bSaved)
                         {
                             this.Cursor = Cursors.Arrow;
-                            StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])MainWindow.YPMBulAOhq.Tag)[0]));
+                            StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])MainWindow.selectedNode.Tag)[0]));
                             return;
                         }
                     }
                     // GroupTreeViewItem and lCurrentGroupID are set before any panel is called.
                     // Every panel call and menu handler reads the current node from MainWindow,
                     // not from the event.
-                    MainWindow.YPMBulAOhq = oTV_Selected;
+                    MainWindow.selectedNode = oTV_Selected;
                     // Convert.ToInt32 accepts the int ids of pay-class and schedule nodes, the
                     // long ids of added nodes, and the string ids stored on roster nodes.
-                    MainWindow.KoEB5fXsgN = Convert.ToInt32(((object[])oTV_Selected.Tag)[0]);
+                    MainWindow.selectedNodeID = Convert.ToInt32(((object[])oTV_Selected.Tag)[0]);
                     MainWindow.sCurrentSubItem = "";
                     if (oTV_Selected != null)
                     {
@@ -1655,8 +1655,8 @@ namespace Ingress.Attendance
                 if (oTV_Clicked != null)
                 {
                     // An open rename on a real entry is committed before the selection moves.
-                    if (MainWindow.KoEB5fXsgN != 0 && bEdit) CancelItemNameInEditBox(false);
-                    if (oTV_Clicked != MainWindow.YPMBulAOhq)
+                    if (MainWindow.selectedNodeID != 0 && bEdit) CancelItemNameInEditBox(false);
+                    if (oTV_Clicked != MainWindow.selectedNode)
                     {
                         bool bDetailPanel;
                         bool bSaved;
@@ -1664,14 +1664,14 @@ namespace Ingress.Attendance
                         if (bDetailPanel && !bSaved)
                         {
                             this.Cursor = Cursors.Arrow;
-                            StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])MainWindow.YPMBulAOhq.Tag)[0]));
+                            StoreAttendanceDetailsCallPanel(Convert.ToInt32(((object[])MainWindow.selectedNode.Tag)[0]));
                             return;
                         }
                     }
                     // GroupTreeViewItem is set before IsSelected so that the Selected handler
                     // finds no change of node and does not prompt a second time.
-                    MainWindow.YPMBulAOhq = oTV_Clicked;
-                    MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])oTV_Clicked.Tag)[0].ToString());
+                    MainWindow.selectedNode = oTV_Clicked;
+                    MainWindow.selectedNodeID = AppLib.lib.clsCommon.ToInt(((object[])oTV_Clicked.Tag)[0].ToString());
                     oTV_Clicked.Focus();
                     oTV_Clicked.IsSelected = true;
                     // The press is marked handled so it is not routed further.

@@ -312,8 +312,8 @@ namespace Ingress.Attendance
                         {
                             // The main window's selection state is set before the item itself is
                             // selected and focused.
-                            MainWindow.YPMBulAOhq = item1;
-                            MainWindow.KoEB5fXsgN = clsCommon.ToInt(strID);
+                            MainWindow.selectedNode = item1;
+                            MainWindow.selectedNodeID = clsCommon.ToInt(strID);
                             item1.IsSelected = true;
                             item1.Focus();
                             item1.BringIntoView();
@@ -404,7 +404,7 @@ namespace Ingress.Attendance
             {
                 // Cleared first so that no earlier selection stays behind when no tree item
                 // matches.
-                MainWindow.YPMBulAOhq = null;
+                MainWindow.selectedNode = null;
                 switch (strStatus)
                 {
 

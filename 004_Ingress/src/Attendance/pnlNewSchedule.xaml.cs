@@ -85,7 +85,7 @@ namespace Ingress.Attendance
 
                         // Work offers no type choices, so the combo's list stays empty.
                         lstWorkType.Clear();
-                        content = clsFuncs.PopulateMultilangual("Working Schedule") + " " + MainWindow.YPMBulAOhq.ToString();
+                        content = clsFuncs.PopulateMultilangual("Working Schedule") + " " + MainWindow.selectedNode.ToString();
                         sID = GetNextScheduleID().ToString();
 
                         break;
@@ -105,7 +105,7 @@ namespace Ingress.Attendance
                             );
                         }
 
-                        content = clsFuncs.PopulateMultilangual("Break Schedule") + " " + MainWindow.YPMBulAOhq.ToString();
+                        content = clsFuncs.PopulateMultilangual("Break Schedule") + " " + MainWindow.selectedNode.ToString();
                         // A nonzero id passed in is kept as is. Only 0 asks for the next free
                         // schedule ID.
                         sID = (id == 0) ? GetNextScheduleID().ToString() : id.ToString();
@@ -127,7 +127,7 @@ namespace Ingress.Attendance
                             );
                         }
 
-                        content = clsFuncs.PopulateMultilangual("Overtime Schedule") + " " + MainWindow.YPMBulAOhq.ToString();
+                        content = clsFuncs.PopulateMultilangual("Overtime Schedule") + " " + MainWindow.selectedNode.ToString();
                         sID = GetNextRosterID().ToString();
 
                         break;

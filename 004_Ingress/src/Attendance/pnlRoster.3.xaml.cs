@@ -64,7 +64,7 @@ namespace Ingress.Attendance
                         return false;
                     }
                 }
-                if (sName_old != txtName.Text.Trim() && !Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                if (sName_old != txtName.Text.Trim() && !Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.selectedNode, txtName.Text.Trim()))
                 {
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("281"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                     this.txtName.Text = sName_old;
@@ -88,7 +88,7 @@ namespace Ingress.Attendance
                 }
                 if (sName_old != txtName.Text.Trim())
                 {
-                    if (!Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                    if (!Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.selectedNode, txtName.Text.Trim()))
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("281"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                         this.txtName.Text = sName_old;
@@ -156,7 +156,7 @@ namespace Ingress.Attendance
                 // tree matches the renamed roster.
                 if (isRenamed)
                 {
-                    TreeViewItem parentItem = MainWindow.YPMBulAOhq;
+                    TreeViewItem parentItem = MainWindow.selectedNode;
                     parentItem.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), "Roster", false, false);
                     parentItem.Tag = new object[] { _iRosterNo, txtName.Text.Trim(), 0, "Roster" };
                     Ingress.Helpers.UiBuilder.f4Y1scVxVZI(parentItem, txtRosterID.Text.Trim(), "R");
@@ -208,8 +208,8 @@ namespace Ingress.Attendance
 
                 // Convert.ToInt32 throws on non-numeric text, and the catch below swallows it
                 // after logging, which leaves the tree tag with the old ID.
-                MainWindow.KoEB5fXsgN = Convert.ToInt32(txtRosterID.Text.Trim());
-                ((object[])MainWindow.YPMBulAOhq.Tag)[0] = MainWindow.KoEB5fXsgN;
+                MainWindow.selectedNodeID = Convert.ToInt32(txtRosterID.Text.Trim());
+                ((object[])MainWindow.selectedNode.Tag)[0] = MainWindow.selectedNodeID;
             }
             catch (Exception ex)
             {

@@ -55,7 +55,7 @@ namespace Ingress.Attendance
                 }
                 else
                 {
-                    if (sName_old != txtName.Text.Trim() && !Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                    if (sName_old != txtName.Text.Trim() && !Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.selectedNode, txtName.Text.Trim()))
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("#ROS0003"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         txtName.Text = sName_old;
@@ -79,7 +79,7 @@ namespace Ingress.Attendance
 
                     if (sName_old != txtName.Text.Trim())
                     {
-                        if (!Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                        if (!Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.selectedNode, txtName.Text.Trim()))
                         {
                             MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("#ROS0003"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                             txtName.Text = sName_old;
@@ -171,7 +171,7 @@ namespace Ingress.Attendance
                 // "PermissionChild".
                 if (rosterIDFound)
                 {
-                    var selectedTreeView = MainWindow.YPMBulAOhq;
+                    var selectedTreeView = MainWindow.selectedNode;
                     selectedTreeView.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), string.Empty, false, false);
                     selectedTreeView.Tag = new object[] { iRoster_ID, txtName.Text.Trim(), 1, "PermissionChild" };
                     Ingress.Helpers.UiBuilder.f4Y1scVxVZI(selectedTreeView, txtRosterID.Text.Trim(), "#PER0009");
@@ -256,9 +256,9 @@ namespace Ingress.Attendance
 
                 // Convert.ToInt32 throws on text that is not an integer. The exception is caught
                 // and logged, and the tree tag then keeps the old ID.
-                MainWindow.KoEB5fXsgN = Convert.ToInt32(txtRosterID.Text.Trim());
+                MainWindow.selectedNodeID = Convert.ToInt32(txtRosterID.Text.Trim());
 
-                ((object[])MainWindow.YPMBulAOhq.Tag)[0] = MainWindow.KoEB5fXsgN;
+                ((object[])MainWindow.selectedNode.Tag)[0] = MainWindow.selectedNodeID;
             }
             catch (Exception ex)
             {

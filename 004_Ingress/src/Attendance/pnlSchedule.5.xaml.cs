@@ -41,7 +41,7 @@ namespace Ingress.Attendance
                     if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Do you want to save the changes?"), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No) return false;
                 }
 
-                if (sName_old != txtName.Text.Trim() && !Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                if (sName_old != txtName.Text.Trim() && !Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.selectedNode, txtName.Text.Trim()))
                 {
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Schedule name already exists."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     txtName.Text = sName_old;
@@ -73,7 +73,7 @@ namespace Ingress.Attendance
                 if (sName_old != txtName.Text.Trim())
                 {
                     // Name uniqueness is checked against the schedule tree, not the database.
-                    if (!Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                    if (!Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.selectedNode, txtName.Text.Trim()))
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Schedule name already exists."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                         txtName.Text = sName_old;
@@ -96,7 +96,7 @@ namespace Ingress.Attendance
                         // The in-memory setting changes only after the stored setting is written,
                         // so the two don't drift apart.
                         SystemSettings.IsAutoFill = autofill == "True";
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.CLIENT_LOG.ToString(), PC.Common.ACS_SYSTEMLOG_EVENTS.Auto_Update.ToString(), MainWindow.iScheduleGroup_WPFUserControl_TreeView.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", autofill, "");
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.CLIENT_LOG.ToString(), PC.Common.ACS_SYSTEMLOG_EVENTS.Auto_Update.ToString(), MainWindow.iScheduleGroup_WPFUserControl_TreeView.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", autofill, "");
                     }
                 }
 
@@ -143,7 +143,7 @@ namespace Ingress.Attendance
                 //Update TreeView
                 if (isUpdateTreeView)
                 {
-                    TreeViewItem item = MainWindow.YPMBulAOhq;
+                    TreeViewItem item = MainWindow.selectedNode;
                     item.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), PC.Common.TreeViewItemType.Schedule.ToString(), false, false);
                     // Tag layout is {ID, name, 0, "Schedule"}; the audit write above reads the
                     // name from index 1, and UpdateLabel writes the ID into index 0.
@@ -192,7 +192,7 @@ namespace Ingress.Attendance
             // A non-numeric ID throws here after the database rename; SingleRecordUpdate catches
             // it and returns false.
             MainWindow.iScheduleGroup_WPFUserControl_TreeView = Convert.ToInt32(txtScheduleID.Text.Trim());
-            ((object[])MainWindow.YPMBulAOhq.Tag)[0] = MainWindow.iScheduleGroup_WPFUserControl_TreeView;
+            ((object[])MainWindow.selectedNode.Tag)[0] = MainWindow.iScheduleGroup_WPFUserControl_TreeView;
         }
         #endregion
     }

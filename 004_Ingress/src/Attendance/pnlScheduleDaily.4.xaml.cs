@@ -46,7 +46,7 @@ namespace Ingress.Attendance
                     if (MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("Do You want to save?"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No) return false;
                 }
 
-                if (sName_old != txtName.Text.Trim() && !Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                if (sName_old != txtName.Text.Trim() && !Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.selectedNode, txtName.Text.Trim()))
                 {
                     MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("The Schedule Name already existed! Please use other Schedule Name"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                     txtName.Text = sName_old;
@@ -75,7 +75,7 @@ namespace Ingress.Attendance
                 {
                     // The new name is rejected when this check returns false, so the helper's
                     // result is read as "name is free" despite its name.
-                    if (!Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.YPMBulAOhq,txtName.Text.Trim()))
+                    if (!Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.selectedNode,txtName.Text.Trim()))
                     {
                         MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("The Schedule Name already existed! Please use other Schedule Name"), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                         txtName.Text = sName_old;
@@ -133,7 +133,7 @@ namespace Ingress.Attendance
 
                 if (isUpdated)
                 {
-                    TreeViewItem tvItem = MainWindow.YPMBulAOhq;
+                    TreeViewItem tvItem = MainWindow.selectedNode;
                     tvItem.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu((txtName.Text.Trim()), "Schedule.png", false, false);
                     // The tag layout is id, name, 1, "Schedule"; other code reads the id from slot
                     // 0.
@@ -190,7 +190,7 @@ namespace Ingress.Attendance
             // that converts to 0.
             MainWindow.PersonID = Convert.ToInt32(txtScheduleID.Text.Trim());
 
-            ((object[])MainWindow.YPMBulAOhq.Tag)[0] = MainWindow.PersonID;
+            ((object[])MainWindow.selectedNode.Tag)[0] = MainWindow.PersonID;
         }
 
     }

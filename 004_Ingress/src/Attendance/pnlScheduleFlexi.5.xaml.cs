@@ -98,7 +98,7 @@ namespace Ingress.Attendance
                         break;
                 }
 
-                if (sName_old != txtName.Text.Trim() && !Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                if (sName_old != txtName.Text.Trim() && !Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.selectedNode, txtName.Text.Trim()))
                 {
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("This schedule name has been existed in database, please change to another name!"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                     txtName.Text = sName_old;
@@ -132,7 +132,7 @@ namespace Ingress.Attendance
                 {
                     // A name that is in use elsewhere in the tree cancels the save; this is also
                     // checked before any ID change above is written.
-                    if (!Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                    if (!Ingress.Helpers.UiBuilder.IsTreeItemNameValid(MainWindow.selectedNode, txtName.Text.Trim()))
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("This schedule name has been existed in database, please change to another name!"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                         txtName.Text = sName_old;
@@ -158,7 +158,7 @@ namespace Ingress.Attendance
                         // The cached setting is only changed and logged after the database update
                         // succeeds, so the two stay in step.
                         SystemSettings.IsAutoFill = strAf == "True" ? true : false;
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Schedule.ToString(), "ECL0108", MainWindow.KoEB5fXsgN.ToString(), MainWindow.YPMBulAOhq.Tag.CastTo<object[]>()[1].ToString(), string.Empty, string.Empty, strAf, "Update AutoFill IN-OUT pair Missing Configuration");
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Schedule.ToString(), "ECL0108", MainWindow.selectedNodeID.ToString(), MainWindow.selectedNode.Tag.CastTo<object[]>()[1].ToString(), string.Empty, string.Empty, strAf, "Update AutoFill IN-OUT pair Missing Configuration");
                     }
                 }
 
@@ -278,9 +278,9 @@ namespace Ingress.Attendance
                 // attempted worked.
                 if (blSuccess)
                 {
-                    MainWindow.YPMBulAOhq.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), "Schedule (ID: " + txtScheduleID.Text.Trim() + ")", false, false);
-                    MainWindow.YPMBulAOhq.Tag = new object[] { LN0HkkgR06X, txtName.Text.Trim(), (int)treeMenu.TreeMenuStatus.Edit, "Schedule" };
-                    treeMenu.UpdateNodeID(MainWindow.YPMBulAOhq, txtScheduleID.Text.Trim(), "Schedule");
+                    MainWindow.selectedNode.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), "Schedule (ID: " + txtScheduleID.Text.Trim() + ")", false, false);
+                    MainWindow.selectedNode.Tag = new object[] { LN0HkkgR06X, txtName.Text.Trim(), (int)treeMenu.TreeMenuStatus.Edit, "Schedule" };
+                    treeMenu.UpdateNodeID(MainWindow.selectedNode, txtScheduleID.Text.Trim(), "Schedule");
                 }
 
                 return true;
@@ -330,9 +330,9 @@ namespace Ingress.Attendance
             clsSQL.Schedule_UpdateScheduleID(txtScheduleID.Text.Trim(), sID_old);
             // Convert.ToInt32 throws on text that is not a number; ApplyChanged has already
             // rejected text that does not convert to a nonzero number.
-            MainWindow.KoEB5fXsgN = Convert.ToInt32(txtScheduleID.Text.Trim());
+            MainWindow.selectedNodeID = Convert.ToInt32(txtScheduleID.Text.Trim());
             // Slot 0 of the tree node tag holds the schedule ID and must match the new key.
-            MainWindow.YPMBulAOhq.Tag.CastTo<object[]>()[0] = MainWindow.KoEB5fXsgN;
+            MainWindow.selectedNode.Tag.CastTo<object[]>()[0] = MainWindow.selectedNodeID;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -91,7 +91,7 @@ namespace Ingress.Attendance
             {
                 if (item == null || !(item.Tag is object[] tag) || tag.Length == 0) return;
                 tag[0] = clsCommon.ToInt(id);
-                if (item == MainWindow.YPMBulAOhq) MainWindow.KoEB5fXsgN = clsCommon.ToInt(id);
+                if (item == MainWindow.selectedNode) MainWindow.selectedNodeID = clsCommon.ToInt(id);
             }
         }
     }

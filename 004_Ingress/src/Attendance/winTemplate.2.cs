@@ -277,7 +277,7 @@ namespace Ingress.Attendance
 
         /// <summary>
         /// Abandons an in-place rename, restoring the label and edit box to the name stored in
-        /// Tag[1] with nothing saved. Unlike EditTemplate, it works on MainWindow.YPMBulAOhq but
+        /// Tag[1] with nothing saved. Unlike EditTemplate, it works on MainWindow.selectedNode but
         /// then focuses mySelectedItem.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -288,17 +288,17 @@ namespace Ingress.Attendance
 
             try
             {
-                if (MainWindow.YPMBulAOhq != null && MainWindow.YPMBulAOhq != null)
+                if (MainWindow.selectedNode != null && MainWindow.selectedNode != null)
                 {
-                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "TR")
+                    if (((object[])MainWindow.selectedNode.Tag)[0].ToString() == "TR")
                     {
                         return;
                     }
                     else
                     {
-                        if (MainWindow.YPMBulAOhq.Header is StackPanel)
+                        if (MainWindow.selectedNode.Header is StackPanel)
                         {
-                            StackPanel e = MainWindow.YPMBulAOhq.Header as StackPanel;
+                            StackPanel e = MainWindow.selectedNode.Header as StackPanel;
 
                             TextBox txt = LogicalTreeHelper.FindLogicalNode(e, "TemplateEdit") as TextBox;
 
@@ -312,7 +312,7 @@ namespace Ingress.Attendance
 
                             txtb.Visibility = Visibility.Visible;
 
-                            sTemplateName = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+                            sTemplateName = ((object[])MainWindow.selectedNode.Tag)[1].ToString();
 
                             txt.Text = sTemplateName;
 

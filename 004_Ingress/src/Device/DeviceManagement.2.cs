@@ -24,7 +24,7 @@ namespace Ingress.Device
         {
             // The edit-state and device-id guard applies only when Tag[3] matches this resource
             // string. Other node kinds skip it.
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == StringResources.StringResources.GetString2(2028540))
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == StringResources.StringResources.GetString2(2028540))
             {
                 if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState() || MainWindow.SelectedDeviceId == 0 || MainWindow.SelectedDeviceId == -1)
                 {
@@ -34,7 +34,7 @@ namespace Ingress.Device
 
             try
             {
-                if (MainWindow.ShowMessageBox(clsCommon.ShowStringMessage_AddItemName(AppLib.lib.clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(2028556)), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                if (MainWindow.ShowMessageBox(clsCommon.ShowStringMessage_AddItemName(AppLib.lib.clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(2028556)), ((object[])MainWindow.selectedNode.Tag)[1].ToString()), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     // An alarming device blocks deletion before anything has been changed.
                     if (clsFuncs.IsDeviceOnAlarm(MainWindow.SelectedDeviceId))
@@ -71,10 +71,10 @@ namespace Ingress.Device
                     LoadDeviceZoneNode(false);
                     clsFuncs.UpdateScheSettings_RemoveDevice(SerialNo);
 
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.device.ToString(), StringResources.StringResources.GetString2(2028770), MainWindow.SelectedDeviceId.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AppLib.lib.clsFuncs.PopulateMultilangual(LanguageCode.serial_no) + " " + SerialNo, StringResources.StringResources.GetString2(2028786));
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.device.ToString(), StringResources.StringResources.GetString2(2028770), MainWindow.SelectedDeviceId.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), AppLib.lib.clsFuncs.PopulateMultilangual(LanguageCode.serial_no) + " " + SerialNo, StringResources.StringResources.GetString2(2028786));
 
                     // remove from ADMS server
-                    if (((object[])MainWindow.YPMBulAOhq.Tag)[5].ToString() == ((int)clsConst.SystemType.ACCESS).ToString()) // Access
+                    if (((object[])MainWindow.selectedNode.Tag)[5].ToString() == ((int)clsConst.SystemType.ACCESS).ToString()) // Access
                     {
                         // Tag[5] holds the system type as text, so it is compared against the
                         // enum's integer value. Types other than access and attendance skip this
@@ -82,7 +82,7 @@ namespace Ingress.Device
                         await ADMSapi.DeleteAccDevice(SerialNo);
                     }
 
-                    else if (((object[])MainWindow.YPMBulAOhq.Tag)[5].ToString() == ((int)clsConst.SystemType.ATTENDANCE).ToString()) // Attendance
+                    else if (((object[])MainWindow.selectedNode.Tag)[5].ToString() == ((int)clsConst.SystemType.ATTENDANCE).ToString()) // Attendance
                     {
                         await ADMSapi.DeleteAttDevice(SerialNo);
                     }
@@ -110,12 +110,12 @@ namespace Ingress.Device
 
                     // remove from treeview
 
-                    TreeViewItem SelectedItemParentNode = (TreeViewItem)MainWindow.YPMBulAOhq.Parent;
+                    TreeViewItem SelectedItemParentNode = (TreeViewItem)MainWindow.selectedNode.Parent;
                     // Selection moves to the parent and the id is reset to 0. The guard at the top
                     // treats 0 as no device selected.
-                    SelectedItemParentNode.Items.Remove(MainWindow.YPMBulAOhq);
+                    SelectedItemParentNode.Items.Remove(MainWindow.selectedNode);
                     MainWindow.SelectedDeviceId = 0;
-                    MainWindow.YPMBulAOhq = SelectedItemParentNode;
+                    MainWindow.selectedNode = SelectedItemParentNode;
                     ShowTreeItem();
 
                     // Under this parent kind, the parent shows its remaining children and the

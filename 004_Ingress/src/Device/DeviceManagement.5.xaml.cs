@@ -29,17 +29,17 @@ namespace Ingress.Device
 
                 // The node Tag is an object[] read by TreeView_Tag positions. The system node,
                 // matched by its Idx, can never be renamed.
-                if (MainWindow.YPMBulAOhq != null && MainWindow.YPMBulAOhq.Header != null &&
-                    MainWindow.YPMBulAOhq.Header is StackPanel && ((object[])MainWindow.YPMBulAOhq.Tag)[(int)clsConst.TreeView_Tag.Idx].ToString() != clsConst.System_Node.ToString())
+                if (MainWindow.selectedNode != null && MainWindow.selectedNode.Header != null &&
+                    MainWindow.selectedNode.Header is StackPanel && ((object[])MainWindow.selectedNode.Tag)[(int)clsConst.TreeView_Tag.Idx].ToString() != clsConst.System_Node.ToString())
                 {
                     TextBox tb = null;
                     string flag = string.Empty;
-                    string ty = ((object[])MainWindow.YPMBulAOhq.Tag)[(int)clsConst.TreeView_Tag.TreeType].ToString();
+                    string ty = ((object[])MainWindow.selectedNode.Tag)[(int)clsConst.TreeView_Tag.TreeType].ToString();
                     // For "dg" and "g" nodes, flag takes the tree type itself. For other nodes it
                     // takes TreeVal1, which holds the zone subtype code ("ab", "fa", "fu", "il")
                     // that the privilege check below switches on.
-                    if (ty == "dg" || ty == "g") flag = ((object[])MainWindow.YPMBulAOhq.Tag)[(int)clsConst.TreeView_Tag.TreeType].ToString();
-                    else flag = ((object[])MainWindow.YPMBulAOhq.Tag)[(int)clsConst.TreeView_Tag.TreeVal1].ToString();
+                    if (ty == "dg" || ty == "g") flag = ((object[])MainWindow.selectedNode.Tag)[(int)clsConst.TreeView_Tag.TreeType].ToString();
+                    else flag = ((object[])MainWindow.selectedNode.Tag)[(int)clsConst.TreeView_Tag.TreeVal1].ToString();
 
                     // Only these five tree types can be renamed. Any other type leaves the node
                     // untouched, with no message.
@@ -89,7 +89,7 @@ namespace Ingress.Device
                             return;
                     }
 
-                    StackPanel sp = MainWindow.YPMBulAOhq.Header as StackPanel;
+                    StackPanel sp = MainWindow.selectedNode.Header as StackPanel;
                     tb = (TextBox)LogicalTreeHelper.FindLogicalNode(sp, clsConst.ControlName.TreeNodeTextBox);
                     TextBlock tbk = (TextBlock)LogicalTreeHelper.FindLogicalNode(sp, clsConst.ControlName.TreeNodeTextBlock);
 
@@ -138,7 +138,7 @@ namespace Ingress.Device
                         {
                             // Names already used by a sibling, as decided by IsDuplicateNodeName,
                             // are rejected the same way.
-                            if (TreeViewHelpers.ControlInvoker.IsDuplicate_IsTreeView(MainWindow.YPMBulAOhq, tb.Text.Trim()))
+                            if (TreeViewHelpers.ControlInvoker.IsDuplicate_IsTreeView(MainWindow.selectedNode, tb.Text.Trim()))
                             {
                                 // Saving happens first. RenameTreeNode may skip the save and
                                 // returns no result, so the label below is set from the typed text
@@ -156,7 +156,7 @@ namespace Ingress.Device
                                 flag == clsConst.Node.TreeType.u ||
                                 flag == clsConst.Node.TreeType.d
                                 ) tbk.Text = tb.Text.Trim();
-                                else TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, "", tb.Text.Trim(), false);
+                                else TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.selectedNode, "", tb.Text.Trim(), false);
                                 if (_tb_Mouse) DisplayTreeNodeDetails();
                             }
                             else
@@ -164,7 +164,7 @@ namespace Ingress.Device
                                 MainWindow.ShowMessageBox(clsLanguage.TreeNode_DuplicateName, MessageBoxImage.Exclamation);
                                 tb.Text = OldName;
                                 tbk.Text = OldName;
-                                TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, "", OldName, false);
+                                TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.selectedNode, "", OldName, false);
                             }
                         }
                         else //If New Name is empty
@@ -172,12 +172,12 @@ namespace Ingress.Device
                             MainWindow.ShowMessageBox(clsLanguage.TreeNode_BlankName, MessageBoxImage.Exclamation);
                             tb.Text = OldName;
                             tbk.Text = OldName;
-                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, "", OldName, false);
+                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.selectedNode, "", OldName, false);
                         }
 
                         tb.BorderThickness = new Thickness(0);
                         tb.Margin = new Thickness(5, 0, 5, 0);
-                        MainWindow.YPMBulAOhq.Focus();
+                        MainWindow.selectedNode.Focus();
                     }
                 }
             }
@@ -196,7 +196,7 @@ namespace Ingress.Device
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected string GetRenameNodeOriginalName()
         {
-            return ((object[])MainWindow.YPMBulAOhq.Tag)[(int)clsConst.TreeView_Tag.TreeVal2].ToString();
+            return ((object[])MainWindow.selectedNode.Tag)[(int)clsConst.TreeView_Tag.TreeVal2].ToString();
         }
 
 
@@ -211,10 +211,10 @@ namespace Ingress.Device
             {
                 if (!name.Equals(oldDeviceName))
                 {
-                    string DeviceNodeID = ((object[])MainWindow.YPMBulAOhq.Tag)[(int)clsConst.TreeView_Tag.Idx].ToString();
+                    string DeviceNodeID = ((object[])MainWindow.selectedNode.Tag)[(int)clsConst.TreeView_Tag.Idx].ToString();
                     if (clsFuncs.UpdateDeviceNameByIDDevice(name, DeviceNodeID))
                     {
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[(int)clsConst.TreeView_Tag.TreeVal2] = name;
+                        ((object[])MainWindow.selectedNode.Tag)[(int)clsConst.TreeView_Tag.TreeVal2] = name;
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.ClientLog.ToString(), clsLanguage.ClientLogConst.RenameDevice, MainWindow.StructureRootID.ToString(), oldDeviceName, "", oldDeviceName, name, clsLanguage.ClientLogConst.adid);
                     }
                 }
@@ -241,7 +241,7 @@ namespace Ingress.Device
                 return;
             }
 
-            string treeType = ((object[])MainWindow.YPMBulAOhq.Tag)[(int)clsConst.TreeView_Tag.TreeType].ToString();
+            string treeType = ((object[])MainWindow.selectedNode.Tag)[(int)clsConst.TreeView_Tag.TreeType].ToString();
 
             // Tree types not listed here are not saved. Rename_Node has already filtered them out.
             switch (treeType)
@@ -279,7 +279,7 @@ namespace Ingress.Device
                     int id = MainWindow.StructureRootID;
                     if (clsFuncs.UpdateZoneName(id.ToString(), name))
                     {
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[(int)clsConst.TreeView_Tag.TreeVal2] = name;
+                        ((object[])MainWindow.selectedNode.Tag)[(int)clsConst.TreeView_Tag.TreeVal2] = name;
 
                         // The audit text depends on the zone's type as read back from storage. An
                         // unmatched type leaves it empty, but the audit entry is still written.
@@ -322,7 +322,7 @@ namespace Ingress.Device
                     int id = MainWindow.StructureRootID;
                     if (clsFuncs.UpdateZoneCombinationName(id.ToString(), name))
                     {
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[(int)clsConst.TreeView_Tag.TreeVal2] = name;
+                        ((object[])MainWindow.selectedNode.Tag)[(int)clsConst.TreeView_Tag.TreeVal2] = name;
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.ClientLog.ToString(), clsLanguage.ClientLogConst.RenameMct, MainWindow.StructureRootID.ToString(), oldName, "", oldName, name, clsLanguage.ClientLogConst.adid);
                     }
                 }
@@ -345,7 +345,7 @@ namespace Ingress.Device
                     int id = MainWindow.StructureRootID;
                     if (clsFuncs.UpdateZoneUserGroupName(id.ToString(), name))
                     {
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[(int)clsConst.TreeView_Tag.TreeVal2] = name;
+                        ((object[])MainWindow.selectedNode.Tag)[(int)clsConst.TreeView_Tag.TreeVal2] = name;
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.ClientLog.ToString(), clsLanguage.ClientLogConst.RenameMus, MainWindow.StructureRootID.ToString(), oldName, "", oldName, name, clsLanguage.ClientLogConst.adid);
                     }
                 }
@@ -490,7 +490,7 @@ namespace Ingress.Device
             if (treeViewItem != null)
             {
                 // A pending rename is committed before the selection changes, because Rename_Node
-                // acts on MainWindow.YPMBulAOhq. Once that field is reassigned, the
+                // acts on MainWindow.selectedNode. Once that field is reassigned, the
                 // rename would hit the newly clicked node instead. The commit is skipped while
                 // StructureRootID is 0.
                 if (MainWindow.StructureRootID != 0)
@@ -500,7 +500,7 @@ namespace Ingress.Device
                 // Stores the outgoing node's details before the selection moves.
                 StoreTreeViewItem();
 
-                MainWindow.YPMBulAOhq = treeViewItem;
+                MainWindow.selectedNode = treeViewItem;
                 // StructureRootID always follows the selected node's Idx. The rename and save
                 // paths depend on the two matching.
                 MainWindow.StructureRootID = clsCommon.ToInt(((object[])treeViewItem.Tag)[(int)clsConst.TreeView_Tag.Idx].ToString());
@@ -526,16 +526,16 @@ namespace Ingress.Device
                 if (treeViewItem == null) return;
                 // Clicking the node that is already selected does nothing, so an open rename on it
                 // stays open.
-                if (treeViewItem != MainWindow.YPMBulAOhq)
+                if (treeViewItem != MainWindow.selectedNode)
                 {
                     if (IsRenaming)
                         Rename_Node(false, false);
 
                     StoreTreeViewItem();
-                    MainWindow.YPMBulAOhq = treeViewItem;
+                    MainWindow.selectedNode = treeViewItem;
                     MainWindow.StructureRootID = clsCommon.ToInt(((object[])treeViewItem.Tag)[(int)clsConst.TreeView_Tag.Idx].ToString());
-                    MainWindow.YPMBulAOhq.IsSelected = true;
-                    MainWindow.YPMBulAOhq.Focus();
+                    MainWindow.selectedNode.IsSelected = true;
+                    MainWindow.selectedNode.Focus();
                     ShowTreeItem();
                 }
             }

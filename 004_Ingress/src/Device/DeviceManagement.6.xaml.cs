@@ -55,7 +55,7 @@ namespace Ingress.Device
                 // name, index 3 the node type, and index 4 a type-specific extra value. A node
                 // whose Tag is not an object array, or is shorter than this, throws here and is
                 // logged by the catch below.
-                string nodeType = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
+                string nodeType = ((object[])MainWindow.selectedNode.Tag)[3].ToString();
                 switch (nodeType)
                 {
                     case clsMapping.NodeType_SubGroup:
@@ -79,7 +79,7 @@ namespace Ingress.Device
                         // A door-zone node whose index 4 holds the first-card zone type is the
                         // first-card-unlock node. Every other door-zone node opens the plain zone
                         // panel.
-                        if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == ConstantVariable.FIRSTDOORGRANTGROUP)
+                        if (((object[])MainWindow.selectedNode.Tag)[4].ToString() == ConstantVariable.FIRSTDOORGRANTGROUP)
                         {
                             MainWindow.layoutPanel_Inner.Caption = currentDeviceNodeTag;
                             pnlFirstCardUnlock.LoadUI();
@@ -179,7 +179,7 @@ namespace Ingress.Device
             // Devices can be added only while a subgroup, group or device node is selected. Any other
             // node type returns without opening the dialog.
             bool CanAdd = false;
-            switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+            switch (((object[])MainWindow.selectedNode.Tag)[3].ToString())
             {
                 case clsMapping.NodeType_SubGroup:
                 case clsMapping.NodeType_All:
@@ -350,7 +350,7 @@ namespace Ingress.Device
         {
             // With no node selected, there is nothing to show and the bar items are left as they
             // are.
-            if (MainWindow.YPMBulAOhq != null)
+            if (MainWindow.selectedNode != null)
             {
                 MainWindow.ShowTreeNodeBarItem();
                 DisplayTreeNodeDetails();
@@ -369,7 +369,7 @@ namespace Ingress.Device
                 if (MainWindow.ShowMessageBox(clsLanguage.Msg_ConfirmSaveDataModified, SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     this.Cursor = System.Windows.Input.Cursors.Wait;
-                    switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+                    switch (((object[])MainWindow.selectedNode.Tag)[3].ToString())
                     {
                         case clsMapping.NodeType_Device:
                             if (pnlDv != null)
@@ -378,7 +378,7 @@ namespace Ingress.Device
                         case clsMapping.NodeType_DoorZone:
                             // Index 4 equal to the first-card zone type marks the first-card-unlock
                             // door-zone node, which is the only door-zone node that stores here.
-                            if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == ConstantVariable.FIRSTDOORGRANTGROUP)//FirstCard
+                            if (((object[])MainWindow.selectedNode.Tag)[4].ToString() == ConstantVariable.FIRSTDOORGRANTGROUP)//FirstCard
                             {
                                 if (pnlFirstCardUnlock != null)
                                     pnlFirstCardUnlock.StoreFirstCardUnlock();
@@ -416,7 +416,7 @@ namespace Ingress.Device
             {
                 // Without an edit state, only the multimedia panel has changes to discard, so its
                 // pending changes are cancelled.
-                switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+                switch (((object[])MainWindow.selectedNode.Tag)[3].ToString())
                 {
                     case clsMapping.NodeType_MultimediaMgt:
                         if (pnlMultimediaManagementControl != null)
@@ -547,14 +547,14 @@ namespace Ingress.Device
         {
             try
             {
-                if (MainWindow.YPMBulAOhq != null && MainWindow.YPMBulAOhq != null)
+                if (MainWindow.selectedNode != null && MainWindow.selectedNode != null)
                 {
                     // The root node can never be renamed.
-                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == clsMapping.NodeCode_Root)
+                    if (((object[])MainWindow.selectedNode.Tag)[0].ToString() == clsMapping.NodeCode_Root)
                         return;
 
                     //no privilege
-                    switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+                    switch (((object[])MainWindow.selectedNode.Tag)[3].ToString())
                     {
                         case clsMapping.NodeType_SubGroup:
                             if (!UserPrivilege.Device.EditDeviceSetting)
@@ -570,9 +570,9 @@ namespace Ingress.Device
 
                     // Renaming works only on headers built as a StackPanel that hold both the text
                     // box and the text block.
-                    if (MainWindow.YPMBulAOhq.Header is StackPanel)
+                    if (MainWindow.selectedNode.Header is StackPanel)
                     {
-                        StackPanel stackPanel = MainWindow.YPMBulAOhq.Header as StackPanel;
+                        StackPanel stackPanel = MainWindow.selectedNode.Header as StackPanel;
                         TextBox texBox = (TextBox)LogicalTreeHelper.FindLogicalNode(stackPanel, "txtCurrentTreeNodeName");
                         TextBlock txtCurrentTreeNodeName = (TextBlock)LogicalTreeHelper.FindLogicalNode(stackPanel, "txtCurrentTreeNodeEDIT");
 
@@ -581,7 +581,7 @@ namespace Ingress.Device
                             IsEditingDeviceName = true;
                             // Group names may be up to 200 characters and other node names up to
                             // 26, matching the length check applied on commit.
-                            texBox.MaxLength = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsMapping.NodeType_SubGroup ? 200 : 26;
+                            texBox.MaxLength = ((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsMapping.NodeType_SubGroup ? 200 : 26;
                             texBox.Visibility = Visibility.Visible;
                             txtCurrentTreeNodeName.Visibility = Visibility.Collapsed;
                             texBox.SelectAll();
@@ -604,18 +604,18 @@ namespace Ingress.Device
                             IsEditingDeviceName = false;
                             // Index 1 holds the stored name, which is what the fields revert to
                             // when an edit is rejected or left blank.
-                            string oriName = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+                            string oriName = ((object[])MainWindow.selectedNode.Tag)[1].ToString();
 
                             // A blank or whitespace-only name is not accepted, and both fields
                             // fall back to the stored name.
                             if (texBox.Text.Trim().Length > 0)
                             {
-                                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsMapping.NodeType_SubGroup)
+                                if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsMapping.NodeType_SubGroup)
                                 {
                                     // A false result from RenameNode means the name is already
                                     // used, so the repeat message is shown and the old name is
                                     // restored.
-                                    if (clsxXmlTreeview.RenameNode(MainWindow.YPMBulAOhq, texBox.Text.Trim()))
+                                    if (clsxXmlTreeview.RenameNode(MainWindow.selectedNode, texBox.Text.Trim()))
                                     {
                                         this.RenameDeviceGroupNode(texBox.Text, GetRenameNodeOriginalName());
                                         txtCurrentTreeNodeName.Text = texBox.Text.Trim();
@@ -651,7 +651,7 @@ namespace Ingress.Device
                             // focus back and its bar items are refreshed.
                             texBox.Visibility = Visibility.Collapsed;
                             txtCurrentTreeNodeName.Visibility = Visibility.Visible;
-                            MainWindow.YPMBulAOhq.Focus();
+                            MainWindow.selectedNode.Focus();
                             MainWindow.ShowTreeNodeBarItem();
                         }
                     }

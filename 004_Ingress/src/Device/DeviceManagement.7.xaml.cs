@@ -28,7 +28,7 @@ namespace Ingress.Device
         {
             // Only plain zone nodes pass this check, so the multicard node-type branches further
             // down are never reached from this method.
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != ConstantVariable.NODETYPEZONE) return;
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() != ConstantVariable.NODETYPEZONE) return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
             {
@@ -36,35 +36,35 @@ namespace Ingress.Device
             }
             // Ids 0 and -1 mark a node with no database record behind it, so there is nothing to
             // delete.
-            if (MainWindow.KoEB5fXsgN == 0 || MainWindow.KoEB5fXsgN == -1)
+            if (MainWindow.selectedNodeID == 0 || MainWindow.selectedNodeID == -1)
             {
                 return;
             }
             // Menu items are disabled before the confirmation; declining, failing or succeeding
             // all leave them disabled here.
             EnableDisableMenuItem(false, true);
-            if (MainWindow.ShowMessageBox(clsCommon.ShowStringMessage_AddItemName(clsFuncs.PopulateMultilangual(strWantToDeleteTheZone), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+            if (MainWindow.ShowMessageBox(clsCommon.ShowStringMessage_AddItemName(clsFuncs.PopulateMultilangual(strWantToDeleteTheZone), ((object[])MainWindow.selectedNode.Tag)[1].ToString()), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
 
                 // The zone's first-card doors, first-card users and devices are read before the
                 // delete, because once RemoveZone succeeds they can no longer be fetched for the
                 // audit trail or the decision to queue a sync.
-                using (DataTable dtFirstCardDoor = clsFuncs.GetAllZoneFirstCardDoor(MainWindow.KoEB5fXsgN.ToString()))
+                using (DataTable dtFirstCardDoor = clsFuncs.GetAllZoneFirstCardDoor(MainWindow.selectedNodeID.ToString()))
                 {
-                    using (DataTable dtFirstCardUser = clsFuncs.GetAllZoneFirstCardUser(MainWindow.KoEB5fXsgN.ToString()))
+                    using (DataTable dtFirstCardUser = clsFuncs.GetAllZoneFirstCardUser(MainWindow.selectedNodeID.ToString()))
                     {
-                        using (DataTable dtZoneDevice = clsFuncs.GetAllZoneDevice(MainWindow.KoEB5fXsgN.ToString()))
+                        using (DataTable dtZoneDevice = clsFuncs.GetAllZoneDevice(MainWindow.selectedNodeID.ToString()))
                         {
-                            if (clsFuncs.RemoveZone(MainWindow.KoEB5fXsgN.ToString()))
+                            if (clsFuncs.RemoveZone(MainWindow.selectedNodeID.ToString()))
                             {
-                                string nodeType = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
-                                string zoneType = ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString();
+                                string nodeType = ((object[])MainWindow.selectedNode.Tag)[3].ToString();
+                                string zoneType = ((object[])MainWindow.selectedNode.Tag)[4].ToString();
                                 // The Tag layout is {id, name, image, node type, zone type}; index
                                 // 4 is read here, so a zone node must carry five entries, unlike
                                 // the four-entry multicard nodes built in this class.
                                 if (nodeType == ConstantVariable.NODETYPEZONE)
                                 {
-                                    WriteAuditTrail(zoneType, MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", ML("区域已移除"));
+                                    WriteAuditTrail(zoneType, MainWindow.selectedNodeID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", ML("区域已移除"));
                                     // First-card zones audit their door and user lists; every
                                     // other zone type audits its device list instead.
                                     if (zoneType == ConstantVariable.FIRSTDOORGRANTGROUP) // 首卡開門
@@ -85,16 +85,16 @@ namespace Ingress.Device
                                 }
                                 else if (nodeType.Equals(ConstantVariable.MULTICARDDOORCOMBINATIONZONE))
                                 {
-                                    WriteAuditTrail("MultiCardDoorCombinationZone", MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "多卡开门组合区域已移除");
-                                    if (clsFuncs.IsDoorExistInZoneMulticardCombinationGroup(MainWindow.KoEB5fXsgN.ToString()))
+                                    WriteAuditTrail("MultiCardDoorCombinationZone", MainWindow.selectedNodeID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", "多卡开门组合区域已移除");
+                                    if (clsFuncs.IsDoorExistInZoneMulticardCombinationGroup(MainWindow.selectedNodeID.ToString()))
                                     {
                                         WriteSyncLog(nodeType, "");
                                     }
                                 }
                                 else if (nodeType.Equals(ConstantVariable.MULTICARDZONEUSERGROUP))
                                 {
-                                    WriteAuditTrail("MultiCardZoneUserGroup", MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "多卡开门用户组区域已移除");
-                                    if (clsFuncs.IsUserExistInZoneMulticardUserGroup(MainWindow.KoEB5fXsgN.ToString()))
+                                    WriteAuditTrail("MultiCardZoneUserGroup", MainWindow.selectedNodeID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", "多卡开门用户组区域已移除");
+                                    if (clsFuncs.IsUserExistInZoneMulticardUserGroup(MainWindow.selectedNodeID.ToString()))
                                     {
                                         WriteSyncLog(nodeType, "");
                                     }
@@ -181,13 +181,13 @@ namespace Ingress.Device
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ZoneDeleteDevice()
         {
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != ConstantVariable.DEVICE) return;
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() != ConstantVariable.DEVICE) return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
             {
                 return;
             }
-            if (MainWindow.KoEB5fXsgN == 0 || MainWindow.KoEB5fXsgN == -1)
+            if (MainWindow.selectedNodeID == 0 || MainWindow.selectedNodeID == -1)
             {
                 return;
             }
@@ -197,23 +197,23 @@ namespace Ingress.Device
             // tree.
             try
             {
-                if (MainWindow.ShowMessageBox(clsCommon.ShowStringMessage_AddItemName(clsFuncs.PopulateMultilangual(strWantToDeleteTheDevice), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                if (MainWindow.ShowMessageBox(clsCommon.ShowStringMessage_AddItemName(clsFuncs.PopulateMultilangual(strWantToDeleteTheDevice), ((object[])MainWindow.selectedNode.Tag)[1].ToString()), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
-                    TreeViewItem selNodeParent = (TreeViewItem)MainWindow.YPMBulAOhq.Parent;
+                    TreeViewItem selNodeParent = (TreeViewItem)MainWindow.selectedNode.Parent;
                     string currZoneID = ((object[])selNodeParent.Tag)[0].ToString();
                     string currZoneName = ((object[])selNodeParent.Tag)[1].ToString();
-                    if (clsFuncs.RemoveDeviceFromZone(currZoneID, MainWindow.KoEB5fXsgN.ToString()))
+                    if (clsFuncs.RemoveDeviceFromZone(currZoneID, MainWindow.selectedNodeID.ToString()))
                     {
                         // The zone type is read from the database after the removal rather than
                         // from the parent node's Tag.
                         string zoneType = clsFuncs.GetZoneTypeByZoneID(currZoneID);
-                        WriteAuditTrail_WithChild(zoneType, currZoneID, currZoneName, ConstantVariable.DEVICEREMOVED, MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", ConstantVariable.DEVICE);
+                        WriteAuditTrail_WithChild(zoneType, currZoneID, currZoneName, ConstantVariable.DEVICEREMOVED, MainWindow.selectedNodeID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", ConstantVariable.DEVICE);
                         WriteSyncLog(ConstantVariable.DEVICE, zoneType);
                         // Fire-alarm zones also need the server told that the device left, in
                         // addition to the queued sync.
                         if (zoneType == ConstantVariable.ZONENAME_FIREALARM)
                         {
-                            SendCommandToServer_RemoveFireAlarmDevice(MainWindow.KoEB5fXsgN.ToString());
+                            SendCommandToServer_RemoveFireAlarmDevice(MainWindow.selectedNodeID.ToString());
                         }
                         RemoveSelectedNode();
                         MainWindow.ShowAlertControl();
@@ -242,12 +242,12 @@ namespace Ingress.Device
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void RemoveSelectedNode()
         {
-            TreeViewItem parentTreeViewItemNode = (TreeViewItem)MainWindow.YPMBulAOhq.Parent;
-            parentTreeViewItemNode.Items.Remove(MainWindow.YPMBulAOhq);
-            MainWindow.YPMBulAOhq = parentTreeViewItemNode;
+            TreeViewItem parentTreeViewItemNode = (TreeViewItem)MainWindow.selectedNode.Parent;
+            parentTreeViewItemNode.Items.Remove(MainWindow.selectedNode);
+            MainWindow.selectedNode = parentTreeViewItemNode;
             // The parent's Tag index 0 must hold a numeric id; the root of a zone type is expected
             // to carry one too.
-            MainWindow.KoEB5fXsgN = clsCommon.ToInt(((object[])parentTreeViewItemNode.Tag)[0].ToString());
+            MainWindow.selectedNodeID = clsCommon.ToInt(((object[])parentTreeViewItemNode.Tag)[0].ToString());
             parentTreeViewItemNode.IsSelected = true;
         }
 
@@ -292,11 +292,11 @@ namespace Ingress.Device
 
                     selTreeViewItem.Items.Add(tviM1Card);
                     selTreeViewItem.IsExpanded = true;
-                    MainWindow.YPMBulAOhq = tviM1Card;
+                    MainWindow.selectedNode = tviM1Card;
                     // The id is narrowed to int through a string, so ids above int range do not
                     // carry over into CurrentNodeID.
-                    MainWindow.KoEB5fXsgN = clsCommon.ToInt(newGroupID.ToString());
-                    MainWindow.YPMBulAOhq.IsSelected = true;
+                    MainWindow.selectedNodeID = clsCommon.ToInt(newGroupID.ToString());
+                    MainWindow.selectedNode.IsSelected = true;
                     WriteAuditTrail("MultiCardZoneUserGroup", newGroupID.ToString(), groupName, "", "", "", "新增多卡开门用户组");
 
                     EnableDisableMenuItem(true, false);
@@ -329,7 +329,7 @@ namespace Ingress.Device
                 // This first pass bumps the counter while scanning the children in order, so a
                 // name taken by an earlier child can still be missed here; the loop below rechecks
                 // against every collected name.
-                foreach (TreeViewItem nodes in MainWindow.YPMBulAOhq.Items)
+                foreach (TreeViewItem nodes in MainWindow.selectedNode.Items)
                 {
                     // Names from the tree are trimmed before comparing; names from the database
                     // are compared as stored.
@@ -396,9 +396,9 @@ namespace Ingress.Device
 
                     selTreeViewItem.Items.Add(tviM1Card);
                     selTreeViewItem.IsExpanded = true;
-                    MainWindow.YPMBulAOhq = tviM1Card;
-                    MainWindow.KoEB5fXsgN = clsCommon.ToInt(newGroupID.ToString());
-                    MainWindow.YPMBulAOhq.IsSelected = true;
+                    MainWindow.selectedNode = tviM1Card;
+                    MainWindow.selectedNodeID = clsCommon.ToInt(newGroupID.ToString());
+                    MainWindow.selectedNode.IsSelected = true;
                     WriteAuditTrail("MultiCardDoorCombinationZone", newGroupID.ToString(), groupName, "", "", "", ConstantVariable.ADDMUTLICARDDOORCOMBINATIONZONE);
 
                     EnableDisableMenuItem(true, false);
@@ -426,7 +426,7 @@ namespace Ingress.Device
                 string strTempMulticardGroupName = Rky1u9eihpK;
                 ArrayList arrGroupNameList = new ArrayList();
 
-                foreach (TreeViewItem nodes in MainWindow.YPMBulAOhq.Items)
+                foreach (TreeViewItem nodes in MainWindow.selectedNode.Items)
                 {
                     string strTag1 = ((object[])nodes.Tag)[1].ToString().Trim();
                     arrGroupNameList.Add(strTag1);
@@ -468,21 +468,21 @@ namespace Ingress.Device
         public void RemoveMulticardUserGroup()
         {
             // Only multicard user-group nodes may be removed by this method.
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != ConstantVariable.MULTICARDZONEUSERGROUP) return;
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() != ConstantVariable.MULTICARDZONEUSERGROUP) return;
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
             {
                 return;
             }
-            if (MainWindow.KoEB5fXsgN == 0 || MainWindow.KoEB5fXsgN == -1)
+            if (MainWindow.selectedNodeID == 0 || MainWindow.selectedNodeID == -1)
             {
                 return;
             }
             EnableDisableMenuItem(false, true);
-            if (MainWindow.ShowMessageBox(clsCommon.ShowStringMessage_AddItemName(clsFuncs.PopulateMultilangual(strWantToDeleteTheZone), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+            if (MainWindow.ShowMessageBox(clsCommon.ShowStringMessage_AddItemName(clsFuncs.PopulateMultilangual(strWantToDeleteTheZone), ((object[])MainWindow.selectedNode.Tag)[1].ToString()), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
                 // A user group still in use is not removed; the user is told why and nothing is
                 // changed.
-                if (clsFuncs.IsZoneMulticardUserGroupInUsed(MainWindow.KoEB5fXsgN.ToString()))
+                if (clsFuncs.IsZoneMulticardUserGroupInUsed(MainWindow.selectedNodeID.ToString()))
                 {
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(strIsZoneMulticardUserGroupInUsed), MessageBoxImage.Exclamation);
                 }
@@ -490,17 +490,17 @@ namespace Ingress.Device
                 {
                     // The group's users are read before the delete so each removed membership can
                     // be written to the audit trail afterwards.
-                    using (DataTable dt = clsFuncs.GetAllZoneMulticardUserGroupUser(MainWindow.KoEB5fXsgN.ToString()))
+                    using (DataTable dt = clsFuncs.GetAllZoneMulticardUserGroupUser(MainWindow.selectedNodeID.ToString()))
                     {
 
-                        if (clsFuncs.RemoveMulticardUserGroup(MainWindow.KoEB5fXsgN.ToString()))
+                        if (clsFuncs.RemoveMulticardUserGroup(MainWindow.selectedNodeID.ToString()))
                         {
-                            WriteAuditTrail("MultiCardZoneUserGroup", MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "移除多卡開門用戶組");
+                            WriteAuditTrail("MultiCardZoneUserGroup", MainWindow.selectedNodeID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", "移除多卡開門用戶組");
                             // One audit row is written per former member, using column 0 as the
                             // user id and column 1 as the user name.
                             foreach (DataRow dr in dt.Rows)
                             {
-                                clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.MultiCardUserGroupDevice.ToString(), "MultiCardUserGroupUser", MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User", dr[0].ToString(), dr[1].ToString(), "", "", "", "多卡開門用戶組用戶已移除");
+                                clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.MultiCardUserGroupDevice.ToString(), "MultiCardUserGroupUser", MainWindow.selectedNodeID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "User", dr[0].ToString(), dr[1].ToString(), "", "", "", "多卡開門用戶組用戶已移除");
                             }
                             RemoveSelectedNode();
                             MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(strRemoveSuccess), MessageBoxImage.Asterisk);

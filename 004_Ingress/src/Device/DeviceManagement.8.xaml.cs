@@ -132,8 +132,8 @@ namespace Ingress.Device {
         /// </summary>
         protected void WriteAuditTrail_FirstCard(DataTable dtOldDoor, DataTable dtOldUser)
         {
-            string id = MainWindow.KoEB5fXsgN.ToString();
-            string name = ((object[])MainWindow.YPMBulAOhq.Tag)[(int)AppLib.lib.clsConst.TV_Field.Name].ToString();
+            string id = MainWindow.selectedNodeID.ToString();
+            string name = ((object[])MainWindow.selectedNode.Tag)[(int)AppLib.lib.clsConst.TV_Field.Name].ToString();
 
             foreach (DataRow dr in dtOldDoor.Rows)
             {
@@ -165,9 +165,9 @@ namespace Ingress.Device {
                     clsFuncs.RemoveZoneFireAndBurglarAlarm(dr[clsConst.FA_BA_Device_Field.Device_ID].ToString());
                 }
 
-                WriteAuditTrail_WithChild(((object[])MainWindow.YPMBulAOhq.Tag)[(int)AppLib.lib.clsConst.TV_Field.ZoneType].ToString(),
-                        MainWindow.KoEB5fXsgN.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[(int)AppLib.lib.clsConst.TV_Field.Name].ToString(),
+                WriteAuditTrail_WithChild(((object[])MainWindow.selectedNode.Tag)[(int)AppLib.lib.clsConst.TV_Field.ZoneType].ToString(),
+                        MainWindow.selectedNodeID.ToString(),
+                        ((object[])MainWindow.selectedNode.Tag)[(int)AppLib.lib.clsConst.TV_Field.Name].ToString(),
                         clsMessage.CommonZoneLabel.Device,
                         dr[0].ToString(),
                         dr[1].ToString(),
@@ -219,29 +219,29 @@ namespace Ingress.Device {
         public void RemoveMulticardCombinationGroup()
         {
             // This applies only when the selected node is an SPR group.
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[(int)clsConst.TV_Field.Type].ToString() != "SPR") return;
+            if (((object[])MainWindow.selectedNode.Tag)[(int)clsConst.TV_Field.Type].ToString() != "SPR") return;
 
             // Deletion is blocked while the server configuration is changing or an edit is in
             // progress.
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState()) { return; }
 
             // An ID of 0 or -1 means there is no stored group to delete.
-            if (MainWindow.KoEB5fXsgN == 0 || MainWindow.KoEB5fXsgN == -1) return;
+            if (MainWindow.selectedNodeID == 0 || MainWindow.selectedNodeID == -1) return;
 
             // The current item is saved before the user is asked to confirm.
             SaveOldItem(false, true);
 
-            string oldName = ((object[])MainWindow.YPMBulAOhq.Tag)[(int)AppLib.lib.clsConst.TV_Field.Name].ToString();
+            string oldName = ((object[])MainWindow.selectedNode.Tag)[(int)AppLib.lib.clsConst.TV_Field.Name].ToString();
 
             if (MainWindow.ShowMessageBox(clsCommon.ShowStringMessage_AddItemName(clsFuncs.PopulateMultilangual(clsMessage.Operation.Delete), oldName), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
                 // The door list is read before the group is removed, so each former door can still
                 // be named in the audit trail.
-                using (DataTable dtOldDoor = clsFuncs.GetAllZoneMulticardCombinationDoor(MainWindow.KoEB5fXsgN.ToString()))
+                using (DataTable dtOldDoor = clsFuncs.GetAllZoneMulticardCombinationDoor(MainWindow.selectedNodeID.ToString()))
                 {
-                    if (clsFuncs.RemoveMulticardCombinationGroup(MainWindow.KoEB5fXsgN.ToString()) == true)
+                    if (clsFuncs.RemoveMulticardCombinationGroup(MainWindow.selectedNodeID.ToString()) == true)
                     {
-                        WriteAuditTrail(clsConst.ZONE_TYPE.MulticardCombination, MainWindow.KoEB5fXsgN.ToString(), oldName,
+                        WriteAuditTrail(clsConst.ZONE_TYPE.MulticardCombination, MainWindow.selectedNodeID.ToString(), oldName,
                             "", "", "", clsMessage.AuditTrailRemark.DeleteRecordData);
 
                         if (dtOldDoor.Rows.Count > 0)
@@ -249,7 +249,7 @@ namespace Ingress.Device {
                             foreach (DataRow dr in dtOldDoor.Rows)
                             {
                                 clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.Zone.ToString(), 
-                                    "Multicard Combination (Modified)", MainWindow.KoEB5fXsgN.ToString(), oldName,
+                                    "Multicard Combination (Modified)", MainWindow.selectedNodeID.ToString(), oldName,
                                     clsMessage.CommonZoneLabel.Door, dr[0].ToString(), dr[1].ToString(), "", "", "", clsMessage.AuditTrailRemark.DeleteRecordData);
                             }
 

@@ -41,7 +41,7 @@ namespace Ingress.Device
         /// <summary>Turns the items of the selected node's menu on or off (and the tree's own menu too when asked).</summary>
         private void EnableDisableMenuItem(bool isEnabled, bool isTreeMenuToo)
         {
-            SetMenuItems(MainWindow.YPMBulAOhq?.ContextMenu, isEnabled);
+            SetMenuItems(MainWindow.selectedNode?.ContextMenu, isEnabled);
             if (isTreeMenuToo)
                 SetMenuItems(treeView.ContextMenu, isEnabled);
         }
@@ -90,14 +90,14 @@ namespace Ingress.Device
         /// <summary>Keeps the selected node (before an edit or a removal) and marks whether a node is being edited.</summary>
         private void SaveOldItem(bool isEditing, bool isSelected)
         {
-            oldItem = isSelected ? MainWindow.YPMBulAOhq : null;
+            oldItem = isSelected ? MainWindow.selectedNode : null;
             blnTreeNodeObjectEditState = isEditing;
         }
 
         /// <summary>Asks whether to remove the selected device.</summary>
         private System.Threading.Tasks.Task<bool> ShowDeleteDeviceMsg()
         {
-            string name = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+            string name = ((object[])MainWindow.selectedNode.Tag)[1].ToString();
             bool yes = MainWindow.ShowMessageBox(clsCommon.ShowStringMessage_AddItemName(clsFuncs.PopulateMultilangual(strWantToDeleteTheDevice), name),
                 AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes;
             return System.Threading.Tasks.Task.FromResult(yes);
@@ -106,9 +106,9 @@ namespace Ingress.Device
         /// <summary>Removes the selected device (as DeviceFunc removes devices) and its node; true when it was removed.</summary>
         private bool DeleteDeviceNode()
         {
-            bool removed = DeviceFunc.RemoveDevice(MainWindow.KoEB5fXsgN);
-            if (removed && MainWindow.YPMBulAOhq?.Parent is ItemsControl parent)
-                parent.Items.Remove(MainWindow.YPMBulAOhq);
+            bool removed = DeviceFunc.RemoveDevice(MainWindow.selectedNodeID);
+            if (removed && MainWindow.selectedNode?.Parent is ItemsControl parent)
+                parent.Items.Remove(MainWindow.selectedNode);
             return removed;
         }
 

@@ -392,7 +392,7 @@ namespace Ingress.Device
         {
             // Index 3 of the tree item's Tag is the item type. Any non-Device value returns
             // before the edit-state checks or any prompt.
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() !=
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() !=
                     clsGeneralFx.TreeViewItemType.Device.ToString())
             {
                 //work around by pass this operation

@@ -32,7 +32,7 @@ namespace Ingress.Device
                         // submitted, not that the device carried it out.
                         if (TerminalAction(DeviceManageOptions.SynchronizeDateTime))
                         {
-                            AppLib.lib.clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.MasterData.ToString(), "SYNC DEVICE DATE TIME", GetParentItemID().ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Synchronize device date time");
+                            AppLib.lib.clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.MasterData.ToString(), "SYNC DEVICE DATE TIME", GetParentItemID().ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", "Synchronize device date time");
 
                             MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("Successfully submitted the request to server."), MessageBoxImage.Asterisk);
                         }
@@ -67,7 +67,7 @@ namespace Ingress.Device
                             // handed to the server, not that the reboot has finished.
                             if ((TerminalAction(DeviceManageOptions.RebootTerminal)))
                             {
-                                AppLib.lib.clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.MasterData.ToString(), "REBOOT DEVICE -==-||SERVER DEVICE ID := " + GetParentItemID().ToString() + "||IP_ADDRESS :=" + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), GetParentItemID().ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Reboot device");
+                                AppLib.lib.clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.MasterData.ToString(), "REBOOT DEVICE -==-||SERVER DEVICE ID := " + GetParentItemID().ToString() + "||IP_ADDRESS :=" + ((object[])MainWindow.selectedNode.Tag)[1].ToString(), GetParentItemID().ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", "Reboot device");
 
                                 MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("Successfully submitted the request to server."), MessageBoxImage.Asterisk);
                             }
@@ -99,7 +99,7 @@ namespace Ingress.Device
             // cursor and returns before any audit entry is written or any wait starts.
             if (strcmd != "")
             {
-                AppLib.lib.clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.MasterData.ToString(), "REBOOT DEVICE -==-||SERVER DEVICE ID := " + iddevice.ToString() + "||IP_ADDRESS :=" + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), iddevice.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Reboot device");
+                AppLib.lib.clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.MasterData.ToString(), "REBOOT DEVICE -==-||SERVER DEVICE ID := " + iddevice.ToString() + "||IP_ADDRESS :=" + ((object[])MainWindow.selectedNode.Tag)[1].ToString(), iddevice.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", "Reboot device");
                 MainWindow.SendCommandToServer(strcmd);
             }
             else
@@ -214,7 +214,7 @@ namespace Ingress.Device
                                             AppLib.lib.clsFuncs.InsertDeviceOPLog(txtSerialNo.Text.Trim(), row[0].ToString(), row[1].ToString(), row[2].ToString(), row[3].ToString(), row[4].ToString(), row[5].ToString(), row[6].ToString());
                                         }
 
-                                        AppLib.lib.clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.MasterData.ToString(), "SERVER:DOWNLOAD OFFLINE OPERATION LOG FROM DEVICE -==-||SERVER DEVICE ID := " + GetParentItemID().ToString() + "||IP_ADDRESS :=" + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), GetParentItemID().ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Download offline operation log from device");
+                                        AppLib.lib.clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.MasterData.ToString(), "SERVER:DOWNLOAD OFFLINE OPERATION LOG FROM DEVICE -==-||SERVER DEVICE ID := " + GetParentItemID().ToString() + "||IP_ADDRESS :=" + ((object[])MainWindow.selectedNode.Tag)[1].ToString(), GetParentItemID().ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", "Download offline operation log from device");
                                         LoadGridViewOpLog(true);
                                         ShowArrowCursor();
                                     }
@@ -261,7 +261,7 @@ namespace Ingress.Device
                     {
                         // The selected index is sent as a string. It is -1 when no auxiliary
                         // output is selected.
-                        MainWindow.SendCommandToServer(AppLib.core.Client.Client_ResetAuxiliary(MainWindow.KoEB5fXsgN, cboAuxNo.SelectedIndex.ToString()));
+                        MainWindow.SendCommandToServer(AppLib.core.Client.Client_ResetAuxiliary(MainWindow.selectedNodeID, cboAuxNo.SelectedIndex.ToString()));
                     }
                     else
                     {
@@ -286,7 +286,7 @@ namespace Ingress.Device
                     {
                         // The selected index is sent as a string. It is -1 when no lock is
                         // selected.
-                        MainWindow.SendCommandToServer(AppLib.core.Client.Client_ResetNormalOpenTimezone(MainWindow.KoEB5fXsgN, cboLockNo.SelectedIndex.ToString()));
+                        MainWindow.SendCommandToServer(AppLib.core.Client.Client_ResetNormalOpenTimezone(MainWindow.selectedNodeID, cboLockNo.SelectedIndex.ToString()));
                     }
                     else
                     {

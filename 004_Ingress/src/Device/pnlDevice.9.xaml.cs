@@ -68,15 +68,15 @@ namespace Ingress.Device
                     }
                     else {
                         // Standalone
-                        using (DataTable dtSA = clsFuncs.GetStandAloneTransactionByDevice(MainWindow.KoEB5fXsgN.ToString(), DateFrom, DateTo)) {
+                        using (DataTable dtSA = clsFuncs.GetStandAloneTransactionByDevice(MainWindow.selectedNodeID.ToString(), DateFrom, DateTo)) {
                             if (dtSA.Rows.Count > 0) dt.Merge(dtSA);
                         }
 
-                        using (DataTable dtEvent = clsFuncs.GetStandAloneDoorEventLogByDevice(MainWindow.KoEB5fXsgN.ToString(), DateFrom, DateTo)) {
+                        using (DataTable dtEvent = clsFuncs.GetStandAloneDoorEventLogByDevice(MainWindow.selectedNodeID.ToString(), DateFrom, DateTo)) {
                             if (dtEvent.Rows.Count > 0) dt.Merge(dtEvent);
                         }
 
-                        using (DataTable dtStatus = Function.GetStandAloneStatusByDevice(MainWindow.KoEB5fXsgN.ToString(), DateFrom, DateTo)) {
+                        using (DataTable dtStatus = Function.GetStandAloneStatusByDevice(MainWindow.selectedNodeID.ToString(), DateFrom, DateTo)) {
                             if (dtStatus.Rows.Count > 0) dt.Merge(dtStatus);
                         }
 
@@ -353,7 +353,7 @@ namespace Ingress.Device
                     ShowDeviceEnabledState(true);
                     // The audit entry uses element 1 of the selected tree item's Tag as the device
                     // label.
-                    clsFuncs.WriteAuditTrail("Enabled", "Device", DeviceID, ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Device is enabled");
+                    clsFuncs.WriteAuditTrail("Enabled", "Device", DeviceID, ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", "Device is enabled");
                 }
                 else {
                     // Disabling needs no activation or IP checks.
@@ -367,7 +367,7 @@ namespace Ingress.Device
                     }
                     
                     ShowDeviceEnabledState(false);
-                    clsFuncs.WriteAuditTrail("Disabled", "Device", DeviceID, ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Device is disabled");
+                    clsFuncs.WriteAuditTrail("Disabled", "Device", DeviceID, ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", "Device is disabled");
                 }
             }
             catch {
@@ -411,24 +411,24 @@ namespace Ingress.Device
             try {
                 // Element 3 of the Tag is the menu type. The device root has no device and returns
                 // 0.
-                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == MainWindow.DeviceRootMenu) return 0;
+                if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == MainWindow.DeviceRootMenu) return 0;
                 // For a device or gateway menu node the ID comes from element 0 of the first
                 // child's Tag. A node with no children falls through to SelectedDeviceID.
-                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Global.DeviceMenuType.DeviceMenu | ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Global.DeviceMenuType.GatewayMenu) {
-                    foreach (TreeViewItem item in MainWindow.YPMBulAOhq.Items) {
+                if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == Global.DeviceMenuType.DeviceMenu | ((object[])MainWindow.selectedNode.Tag)[3].ToString() == Global.DeviceMenuType.GatewayMenu) {
+                    foreach (TreeViewItem item in MainWindow.selectedNode.Items) {
                         return clsCommon.ToInt(((object[])item.Tag)[0].ToString());
                     }
                 }
                 else {
                     // Device no
-                    return MainWindow.KoEB5fXsgN;
+                    return MainWindow.selectedNodeID;
                 }
 
-                return MainWindow.KoEB5fXsgN;
+                return MainWindow.selectedNodeID;
             }
             catch {
                 // Device no
-                return MainWindow.KoEB5fXsgN;
+                return MainWindow.selectedNodeID;
             }
         }
 
@@ -438,20 +438,20 @@ namespace Ingress.Device
             try {
                 // Mirrors GetParentItemID: a device or gateway menu node resolves to its first
                 // child, and any other node resolves to itself.
-                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Global.DeviceMenuType.DeviceMenu | ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Global.DeviceMenuType.GatewayMenu) {
-                    foreach (System.Windows.Controls.TreeViewItem item in MainWindow.YPMBulAOhq.Items) {
+                if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == Global.DeviceMenuType.DeviceMenu | ((object[])MainWindow.selectedNode.Tag)[3].ToString() == Global.DeviceMenuType.GatewayMenu) {
+                    foreach (System.Windows.Controls.TreeViewItem item in MainWindow.selectedNode.Items) {
                         return item;
                     }
                 }
                 else {
                     // Device no
-                    return MainWindow.YPMBulAOhq;
+                    return MainWindow.selectedNode;
                 }
 
-                return MainWindow.YPMBulAOhq;
+                return MainWindow.selectedNode;
             }
             catch {
-                return MainWindow.YPMBulAOhq;
+                return MainWindow.selectedNode;
             }
         }
 
@@ -461,7 +461,7 @@ namespace Ingress.Device
             try {
                 // Element 4 of the Tag is the item type. When it cannot be read, the type is taken
                 // as SubDevice.
-                return ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString();
+                return ((object[])MainWindow.selectedNode.Tag)[4].ToString();
             }
             catch {
                 return Global.MenuType.SubDevice;
@@ -473,7 +473,7 @@ namespace Ingress.Device
         public void ExportDeviceInfo() {
             // Export runs only when a device node is selected. It is also blocked during a pending
             // configuration change or while editing.
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != Global.MenuType.Device) return;
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() != Global.MenuType.Device) return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState()) return;
 

@@ -62,7 +62,7 @@ namespace Ingress.Device
                         // The audit entry is written after either path returns, whatever the
                         // outcome of the refresh, and is skipped only when an exception escapes to
                         // the catch below.
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Update device info", GetParentItemID().ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Device Update");
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Update device info", GetParentItemID().ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", "Device Update");
                     }
                     else
                     {
@@ -208,7 +208,7 @@ namespace Ingress.Device
         {
             // Slot 3 of the global tag holds the role; anyone except "Administrator" is turned
             // away silently, without a message.
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != "Administrator") return;
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() != "Administrator") return;
 
             // Leaves while pending server configuration changes or an open edit exist, so the
             // upload cannot run against settings that are not yet saved.
@@ -269,9 +269,9 @@ namespace Ingress.Device
             string machine_no = string.Empty;
 
             // Slots 0 and 1 of the global tag hold the selected device id and machine number.
-            device_id = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
+            device_id = ((object[])MainWindow.selectedNode.Tag)[0].ToString();
 
-            machine_no = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+            machine_no = ((object[])MainWindow.selectedNode.Tag)[1].ToString();
 
             string ip_address = string.Empty;
 
@@ -374,7 +374,7 @@ namespace Ingress.Device
                 {
                     // Slot 1 of the global tag is written to the audit trail with the item id, so
                     // each entry records who ran the action.
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Clear device transaction log", GetParentItemID().ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Device Control");
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Clear device transaction log", GetParentItemID().ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", "Device Control");
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Clear transaction log was executed successfully."), MessageBoxImage.Information);
                 }
                 else
@@ -399,7 +399,7 @@ namespace Ingress.Device
             {
                 if (TerminalAction(DeviceManageOptions.ClearAttPhoto))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Clear attendance photo", GetParentItemID().ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Device Control");
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Clear attendance photo", GetParentItemID().ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", "Device Control");
 
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Clear attendance photo was executed successfully."), MessageBoxImage.Information);
                 }
@@ -424,7 +424,7 @@ namespace Ingress.Device
             {
                 if (TerminalAction(DeviceManageOptions.ClearAllData))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Clear device data", GetParentItemID().ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Device Control");
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Clear device data", GetParentItemID().ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", "Device Control");
 
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Clear data was executed successfully."), MessageBoxImage.Information);
                 }
@@ -452,7 +452,7 @@ namespace Ingress.Device
                 // stays behind the same confirmation as the other actions.
                 if (TerminalAction(DeviceManageOptions.ClearAdministrator))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Clear device administrator", GetParentItemID().ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Device Control");
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Clear device administrator", GetParentItemID().ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", "Device Control");
 
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Clear device administrator was executed successfully."), MessageBoxImage.Information);
                 }
@@ -480,7 +480,7 @@ namespace Ingress.Device
                 // locally, so later actions on it will fail until then.
                 if (TerminalAction(DeviceManageOptions.PowerOff))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Device power off", GetParentItemID().ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Device Control");
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Device power off", GetParentItemID().ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", "Device Control");
 
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Power off device was executed successfully."), MessageBoxImage.Information);
                 }

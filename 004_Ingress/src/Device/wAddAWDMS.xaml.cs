@@ -191,7 +191,7 @@ namespace Ingress.Device
                     bool syncCheckin = false;
                     // The time zone is taken from the first element of the object[] in
                     // TimeZoneSource.Tag and normalised to an integer string.
-                    string timeZone = clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0]).ToString();
+                    string timeZone = clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0]).ToString();
 
                     ShowCurrentStatus(m_1010, false);
                     if (device.CommunicationMode == (int)clsConst.CommunicationMode.ADMS)

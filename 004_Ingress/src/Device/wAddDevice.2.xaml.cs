@@ -42,17 +42,17 @@ namespace Ingress.Device
             {
                 // The first element of the device tree's Tag is the selected group id; 0 means no
                 // group, so the unit is inserted ungrouped, otherwise into that group.
-                if (clsCommon.ToInt(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) == 0)
+                if (clsCommon.ToInt(((Object[])MainWindow.selectedNode.Tag)[0].ToString()) == 0)
                     iIDDevice = clsFuncs.InsertDevice(ip, url, port, serialNo, baudrate, deviceName, commMode, this.txtCommkey.Text.Trim(), "", 1, "");
                 else
-                    iIDDevice = AppLib.Data.Function.InsertDevice_WithDeviceGroup(ip, url, port, serialNo, baudrate, deviceName, commMode, this.txtCommkey.Text.Trim(), "", 1, "", clsCommon.ToInt(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()));
+                    iIDDevice = AppLib.Data.Function.InsertDevice_WithDeviceGroup(ip, url, port, serialNo, baudrate, deviceName, commMode, this.txtCommkey.Text.Trim(), "", 1, "", clsCommon.ToInt(((Object[])MainWindow.selectedNode.Tag)[0].ToString()));
             }
             else
             {
-                if (clsCommon.ToInt(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) == 0)
+                if (clsCommon.ToInt(((Object[])MainWindow.selectedNode.Tag)[0].ToString()) == 0)
                     iIDDevice = iIDDevice = clsFuncs.InsertDevice(ip, url, port, serialNo, baudrate, deviceName, commMode, this.txtCommkey.Text.Trim(), "", 0, "");
                 else
-                    iIDDevice = AppLib.Data.Function.InsertDevice_WithDeviceGroup(ip, url, port, serialNo, baudrate, deviceName, commMode, this.txtCommkey.Text.Trim(), "", 0, "", clsCommon.ToInt(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()));
+                    iIDDevice = AppLib.Data.Function.InsertDevice_WithDeviceGroup(ip, url, port, serialNo, baudrate, deviceName, commMode, this.txtCommkey.Text.Trim(), "", 0, "", clsCommon.ToInt(((Object[])MainWindow.selectedNode.Tag)[0].ToString()));
             }
 
             if (iIDDevice != 0) //Insert to database successfully
@@ -363,11 +363,11 @@ namespace Ingress.Device
 
                         // The group id again comes from the tree Tag; 0 adds the unit without a
                         // group.
-                        if (clsCommon.ToInt(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) == 0)
+                        if (clsCommon.ToInt(((Object[])MainWindow.selectedNode.Tag)[0].ToString()) == 0)
                             strResource = Client.Client_AddDevice(ip, url, port, serialNo, baudrate.ToString(), clsCommon.AddSlashToSpecialChar(deviceName), intCommMode, commkey, intFunctionResult, ref intLogin);
                         else
                             strResource = AppLib.Data.Function.Client_AddDevice_WithDeviceGroup(ip, url, port, serialNo, baudrate.ToString(), clsCommon.AddSlashToSpecialChar(deviceName), intCommMode, commkey,
-                                                                                            intFunctionResult, clsCommon.ToInt(((Object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()), ref intLogin);
+                                                                                            intFunctionResult, clsCommon.ToInt(((Object[])MainWindow.selectedNode.Tag)[0].ToString()), ref intLogin);
 
 
 

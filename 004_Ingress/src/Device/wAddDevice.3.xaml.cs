@@ -90,13 +90,13 @@ namespace Ingress.Device
                 // The first element of the main window's tag array selects the registration path.
                 // A value of 0 registers the device without a group. Any other value is passed as
                 // the group id to the grouped add call.
-                if (clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) == 0)
+                if (clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()) == 0)
                 {
                     comm_serialNo = Client.Client_AddDevice(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1168588), strMachineNumber, iBaudrate, strCommKey, iPort.ToString(), clsCommon.AddSlashToSpecialChar(strDeviceName), iCommMode, strSerialPort, (int)clsDeviceBase.ConnectionDevice.CONNECTION_KEYLOCK, ref indevice_id);
                 }
                 else
                 {
-                    comm_serialNo = AppLib.Data.Function.Client_AddDevice_WithDeviceGroup(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1168606), strMachineNumber, iBaudrate, strCommKey, iPort.ToString(), clsCommon.AddSlashToSpecialChar(strDeviceName), iCommMode, strSerialPort, (int)clsDeviceBase.ConnectionDevice.CONNECTION_KEYLOCK, clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()), ref indevice_id);
+                    comm_serialNo = AppLib.Data.Function.Client_AddDevice_WithDeviceGroup(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1168606), strMachineNumber, iBaudrate, strCommKey, iPort.ToString(), clsCommon.AddSlashToSpecialChar(strDeviceName), iCommMode, strSerialPort, (int)clsDeviceBase.ConnectionDevice.CONNECTION_KEYLOCK, clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()), ref indevice_id);
                 }
 
 
@@ -246,7 +246,7 @@ namespace Ingress.Device
 
             int indevice_id = 0;
             String comm_serialNo = string.Empty;
-            if (clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) == 0)
+            if (clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()) == 0)
             {
                 // Apart from the device name, the add call here uses fixed arguments and
                 // connection type 0. The BRASARIX flow passes 3 instead, which is the only
@@ -255,7 +255,7 @@ namespace Ingress.Device
             }
             else
             {
-                comm_serialNo = AppLib.Data.Function.Client_AddDevice_WithDeviceGroup(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1168862), "", 4370, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1168880), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1168892), clsCommon.AddSlashToSpecialChar(strDeviceName), iCommMode, "", 0, clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()), ref indevice_id);
+                comm_serialNo = AppLib.Data.Function.Client_AddDevice_WithDeviceGroup(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1168862), "", 4370, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1168880), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1168892), clsCommon.AddSlashToSpecialChar(strDeviceName), iCommMode, "", 0, clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()), ref indevice_id);
             }
 
             if (comm_serialNo != Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1168908))
@@ -361,13 +361,13 @@ namespace Ingress.Device
 
             int indevice_id = 0;
             String comm_serialNo = string.Empty;
-            if (clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) == 0)
+            if (clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()) == 0)
             {
                 comm_serialNo = Client.Client_AddDevice(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169032), "", 4370, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169050), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169062), clsCommon.AddSlashToSpecialChar(strDeviceName), iCommMode, "", 3, ref indevice_id);
             }
             else
             {
-                comm_serialNo = AppLib.Data.Function.Client_AddDevice_WithDeviceGroup(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169078), "", 4370, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169096), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169108), clsCommon.AddSlashToSpecialChar(strDeviceName), iCommMode, "", 3, clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()), ref indevice_id);
+                comm_serialNo = AppLib.Data.Function.Client_AddDevice_WithDeviceGroup(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169078), "", 4370, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169096), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169108), clsCommon.AddSlashToSpecialChar(strDeviceName), iCommMode, "", 3, clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()), ref indevice_id);
             }
 
             if (comm_serialNo != Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169124))
@@ -491,13 +491,13 @@ namespace Ingress.Device
 
                 int indevice_id = 0;
                 String comm_serialNo = String.Empty;
-                if (clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) == 0)
+                if (clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()) == 0)
                 {
                     comm_serialNo = Client.Client_AddDevice(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169376), strMachineNumber, iBaudrate, strCommKey, iPort.ToString(), clsCommon.AddSlashToSpecialChar(strDeviceName), iCommMode, strSerialPort, (int)clsDeviceBase.ConnectionDevice.CONNECTION_AW, ref indevice_id);
                 }
                 else
                 {
-                    comm_serialNo = AppLib.Data.Function.Client_AddDevice_WithDeviceGroup(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169394), strMachineNumber, iBaudrate, strCommKey, iPort.ToString(), clsCommon.AddSlashToSpecialChar(strDeviceName), iCommMode, strSerialPort, (int)clsDeviceBase.ConnectionDevice.CONNECTION_AW, clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()), ref indevice_id);
+                    comm_serialNo = AppLib.Data.Function.Client_AddDevice_WithDeviceGroup(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169394), strMachineNumber, iBaudrate, strCommKey, iPort.ToString(), clsCommon.AddSlashToSpecialChar(strDeviceName), iCommMode, strSerialPort, (int)clsDeviceBase.ConnectionDevice.CONNECTION_AW, clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()), ref indevice_id);
                 }
 
                 if (comm_serialNo != Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169412))
@@ -645,13 +645,13 @@ namespace Ingress.Device
 
                 int indevice_id = 0;
                 String comm_serialNo = String.Empty;
-                if (clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) == 0)
+                if (clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()) == 0)
                 {
                     comm_serialNo = Client.Client_AddDevice(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169710), strMachineNumber, iBaudrate, strCommKey, iPort.ToString(), clsCommon.AddSlashToSpecialChar(strDeviceName), iCommMode, strSerialPort, (int)clsDeviceBase.ConnectionDevice.CONNECTION_AW, ref indevice_id);
                 }
                 else
                 {
-                    comm_serialNo = AppLib.Data.Function.Client_AddDevice_WithDeviceGroup(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169728), strMachineNumber, iBaudrate, strCommKey, iPort.ToString(), clsCommon.AddSlashToSpecialChar(strDeviceName), iCommMode, strSerialPort, (int)clsDeviceBase.ConnectionDevice.CONNECTION_AW, clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()), ref indevice_id);
+                    comm_serialNo = AppLib.Data.Function.Client_AddDevice_WithDeviceGroup(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169728), strMachineNumber, iBaudrate, strCommKey, iPort.ToString(), clsCommon.AddSlashToSpecialChar(strDeviceName), iCommMode, strSerialPort, (int)clsDeviceBase.ConnectionDevice.CONNECTION_AW, clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()), ref indevice_id);
                 }
 
                 if (comm_serialNo != Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1169746))

@@ -50,17 +50,17 @@ namespace Ingress.Device
                 {
                     // The first element of the tree view Tag is the selected device group; 0 means
                     // no group, so the insert without a group is used.
-                    if(clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) == 0)
+                    if(clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()) == 0)
                         result = clsFuncs.InsertDevice(ipaddress, url, port, serialport, Baudrate, devicename, communicationMode, commkey, "", 1, "");
                     else
-                        result = Function.InsertDevice_WithDeviceGroup(ipaddress, url, port, serialport, Baudrate, devicename, communicationMode, commkey, "", 1, "", clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()));
+                        result = Function.InsertDevice_WithDeviceGroup(ipaddress, url, port, serialport, Baudrate, devicename, communicationMode, commkey, "", 1, "", clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()));
                 }
                 else
                 {
-                    if (clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) == 0)
+                    if (clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()) == 0)
                         result = clsFuncs.InsertDevice(ipaddress, url, port, serialport, Baudrate, devicename, communicationMode, commkey, "", 0, "");
                     else
-                        result = Function.InsertDevice_WithDeviceGroup(ipaddress, url, port, serialport, Baudrate, devicename, communicationMode, commkey, "", 0, "", clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()));
+                        result = Function.InsertDevice_WithDeviceGroup(ipaddress, url, port, serialport, Baudrate, devicename, communicationMode, commkey, "", 0, "", clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()));
                 }
                 // A result of 0 means the insert failed; any other value is the new device id used
                 // by the calls below.

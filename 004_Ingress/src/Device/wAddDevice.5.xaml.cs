@@ -44,7 +44,7 @@ namespace Ingress.Device {
                 // The node id is the first element of the selected tree node's Tag array. That
                 // array must hold at least one element, or the cast or index throws and the method
                 // returns false.
-                nodeId = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0]).ToString();
+                nodeId = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0]).ToString();
 
                 AdmsAccDeviceQuickCreate quickCreate = new AdmsAccDeviceQuickCreate { companyId = ADMSapi.CompanyId,
                                                                                 devName = txtDeviceName.Text.Trim(),

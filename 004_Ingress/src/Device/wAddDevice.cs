@@ -34,7 +34,7 @@ namespace Ingress.Device
                 string sSerial = txtSerial.Text.Trim();
                 // The company id comes from the first element of the Tag array on the main
                 // window's control, so Tag must hold an object[].
-                string sAwdmsIDCompany = clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0]).ToString();
+                string sAwdmsIDCompany = clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0]).ToString();
                 string sIDDeviceAwdms = clsFuncs.GetIDDeviceBySerialNo(sSerial);
                 string sIDDeviceAwdmsAtt = "";
                 long iTemp; int i;

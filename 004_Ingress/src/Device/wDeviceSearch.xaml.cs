@@ -253,7 +253,7 @@ namespace Ingress.Device
                     {
                         if (((object[])node.Tag)[0].ToString().Equals(sMachineID))
                         {
-                            MainWindow.YPMBulAOhq = node;
+                            MainWindow.selectedNode = node;
                             MainWindow.SelectedMachineID = AppLib.lib.clsCommon.ToInt(sMachineID);
                             node.IsSelected = true;
                             node.Focus();

@@ -63,11 +63,11 @@ namespace Ingress.Device
             try
             {
                 this.Cursor = Cursors.Wait;
-                if (clsFuncs.IsDeviceEnabledAndConnected(MainWindow.KoEB5fXsgN.ToString()))
+                if (clsFuncs.IsDeviceEnabledAndConnected(MainWindow.selectedNodeID.ToString()))
                 {
                     // A device that has an activation key but fails validation is refused before
                     // any refresh or export happens.
-                    if (clsFuncs.GetDeviceActivationKey(MainWindow.KoEB5fXsgN.ToString()) != string.Empty && clsFuncs.IsValidDevice(MainWindow.KoEB5fXsgN) == false)
+                    if (clsFuncs.GetDeviceActivationKey(MainWindow.selectedNodeID.ToString()) != string.Empty && clsFuncs.IsValidDevice(MainWindow.selectedNodeID) == false)
                     {
                         this.Cursor = Cursors.Arrow;
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("@Msg_DeviceNotOwned"), MessageBoxImage.Exclamation);
@@ -88,7 +88,7 @@ namespace Ingress.Device
 
                 // The report is built from the stored record whether or not the refresh above ran
                 // or succeeded, so a disconnected device still exports its last saved values.
-                using (DataTable dt = clsFuncs.GetDeviceExportInfo(MainWindow.KoEB5fXsgN))
+                using (DataTable dt = clsFuncs.GetDeviceExportInfo(MainWindow.selectedNodeID))
                 {
                     if (dt.Rows.Count > 0)
                     {
@@ -175,7 +175,7 @@ namespace Ingress.Device
         {
             try
             {
-                using (DataTable dt = clsFuncs.GetConnectDeviceBasicInfo(MainWindow.KoEB5fXsgN.ToString()))
+                using (DataTable dt = clsFuncs.GetConnectDeviceBasicInfo(MainWindow.selectedNodeID.ToString()))
                 {
                     if (dt.Rows.Count > 0)
                     {
@@ -203,7 +203,7 @@ namespace Ingress.Device
                         }
                         // The audit entry is written after either branch, because both branches
                         // swallow their own exceptions.
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Reports.ToString(), "ExportDeviceInfo", MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "",
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Reports.ToString(), "ExportDeviceInfo", MainWindow.selectedNodeID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "",
                         "UpdateDeviceInfo-ExportToFile");
                     }
                 }
@@ -296,7 +296,7 @@ namespace Ingress.Device
                 if (clsFuncs.IsDeviceEnabledAndConnected(idDevice.ToString()))
                 {
                     //Only controller need to use
-                    string query = Client.Client_UpdateControllerInfo(MainWindow.KoEB5fXsgN, "");
+                    string query = Client.Client_UpdateControllerInfo(MainWindow.selectedNodeID, "");
                     MainWindow.SendCommandToServer_BlockClientUI(query);
                 }
                 else

@@ -276,7 +276,7 @@ namespace Ingress.Device
                     bReplace = (bool)chkReplace.IsChecked; // true = replace , false = insert
                     // The schedule is the first element of the schedule control's Tag, converted
                     // to an int and then back to text.
-                    string sSchedule = clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0]).ToString();
+                    string sSchedule = clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0]).ToString();
 
                     // Doors and areas are fetched once before the loop, and every row reuses them.
                     if ((bool)rdbAdms.IsChecked)

@@ -20,26 +20,26 @@ namespace Ingress.Door
         {
             try
             {
-                if (MainWindow.YPMBulAOhq != null)
+                if (MainWindow.selectedNode != null)
                 {
-                    if (MainWindow.YPMBulAOhq.Header is StackPanel)
+                    if (MainWindow.selectedNode.Header is StackPanel)
                     {
-                        if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() != "0")
+                        if (((object[])MainWindow.selectedNode.Tag)[0].ToString() != "0")
                         {
                             // Returns before the textbox is locked, so isInEditMode and the
                             // textbox keep their edit state; the server check below does the same.
-                            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.Rtree_CCTV &&
-                                ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() != clsConst.Rtree_Door)    // for Camera only
+                            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsConst.Rtree_CCTV &&
+                                ((object[])MainWindow.selectedNode.Tag)[4].ToString() != clsConst.Rtree_Door)    // for Camera only
                             {
                                 return;
                             }
 
-                            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.Rtree_Server)   // not allow for Server type
+                            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsConst.Rtree_Server)   // not allow for Server type
                             {
                                 return;
                             }
 
-                            StackPanel nodePanel = (StackPanel)MainWindow.YPMBulAOhq.Header;
+                            StackPanel nodePanel = (StackPanel)MainWindow.selectedNode.Header;
 
                             TextBox LblChangedNodeName = (TextBox)LogicalTreeHelper.FindLogicalNode(nodePanel, "textBlockEdit");
                             // With hit testing off, clicks on the header reach the tree item
@@ -53,23 +53,23 @@ namespace Ingress.Door
 
                             // A camera that reaches here only gets its read-only look back; its
                             // name is not saved.
-                            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.Rtree_CCTV &&
-                                ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() != "0")
+                            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsConst.Rtree_CCTV &&
+                                ((object[])MainWindow.selectedNode.Tag)[4].ToString() != "0")
                             {
                                 LblChangedNodeName.BorderThickness = new Thickness(0, 0, 0, 0);
                                 LblChangedNodeName.Margin = new Thickness(5, 0, 5, 0);
 
-                                MainWindow.YPMBulAOhq.Focus();
+                                MainWindow.selectedNode.Focus();
 
                                 return;
                             }
 
                             // Slave units likewise return without saving the name.
-                            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.Rtree_SlaveUnit)
+                            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsConst.Rtree_SlaveUnit)
                             {
                                 LblChangedNodeName.BorderThickness = new Thickness(0, 0, 0, 0);
                                 LblChangedNodeName.Margin = new Thickness(5, 0, 5, 0);
-                                MainWindow.YPMBulAOhq.Focus();
+                                MainWindow.selectedNode.Focus();
                                 return;
                             }
 
@@ -83,13 +83,13 @@ namespace Ingress.Door
                             {
                                 // The duplicate check gets the name after AddSlashToSpecialChar,
                                 // while the rename methods get the plain trimmed text.
-                                if (!(TreeNodeExist(MainWindow.YPMBulAOhq, clsCommon.AddSlashToSpecialChar(LblChangedNodeName.Text.Trim()))))
+                                if (!(TreeNodeExist(MainWindow.selectedNode, clsCommon.AddSlashToSpecialChar(LblChangedNodeName.Text.Trim()))))
                                 {
                                     string sNodeName = LblChangedNodeName.Text.Trim();
 
                                     // Types without a case save nothing but still get the
                                     // read-only reset below.
-                                    switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+                                    switch (((object[])MainWindow.selectedNode.Tag)[3].ToString())
                                     {
                                         case clsConst.Rtree_DoorGroup:
                                             RenameDoorGroupNode(sNodeName, strOriginalText);
@@ -110,8 +110,8 @@ namespace Ingress.Door
                                 }
                                 else
                                 {
-                                    if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.Rtree_CCTV &&
-                                        ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == clsConst.Rtree_SlaveUnit)
+                                    if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsConst.Rtree_CCTV &&
+                                        ((object[])MainWindow.selectedNode.Tag)[4].ToString() == clsConst.Rtree_SlaveUnit)
                                     {
                                         RenameSlaveNode(LblChangedNodeName.Text.Trim(), strOriginalText);
                                     }
@@ -131,7 +131,7 @@ namespace Ingress.Door
                             // Runs after a rename, a duplicate or an empty name alike.
                             LblChangedNodeName.BorderThickness = new Thickness(0, 0, 0, 0);
                             LblChangedNodeName.Margin = new Thickness(5, 0, 5, 0);
-                            MainWindow.YPMBulAOhq.Focus();
+                            MainWindow.selectedNode.Focus();
 
                         }                   
                     }
@@ -150,7 +150,7 @@ namespace Ingress.Door
         {
             // CurrentTreeViewItem must be set; this check runs outside the try, so a null item
             // throws to the caller. Only doors accept a camera.
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != clsConst.Rtree_Door)
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() != clsConst.Rtree_Door)
                 return;
 
             if (MainWindow.IsServerConfigurationChange() ||
@@ -158,7 +158,7 @@ namespace Ingress.Door
                 return;
 
             // Ids 0 and -1 are refused.
-            if (MainWindow.KoEB5fXsgN == 0 || MainWindow.KoEB5fXsgN == -1)
+            if (MainWindow.selectedNodeID == 0 || MainWindow.selectedNodeID == -1)
                 return;
 
 
@@ -185,7 +185,7 @@ namespace Ingress.Door
         public void RemoveCCTVFromDoor()
         {
             // Same precondition as above; only camera nodes can be removed.
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != clsConst.Rtree_CCTV)
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() != clsConst.Rtree_CCTV)
                 return;
 
             if (MainWindow.IsServerConfigurationChange() ||
@@ -199,24 +199,24 @@ namespace Ingress.Door
             {
                 // The selected camera's parent; its Tag gives the door id and name for the audit
                 // entry.
-                TreeViewItem CamNode = (TreeViewItem)MainWindow.YPMBulAOhq.Parent;
+                TreeViewItem CamNode = (TreeViewItem)MainWindow.selectedNode.Parent;
                 string sDoorID = ((object[])CamNode.Tag)[0].ToString();
                 string sDoorName = ((object[])CamNode.Tag)[1].ToString();
                 string sNodeType = ((object[])CamNode.Tag)[4].ToString();
 
-                var result = MainWindow.ShowMessageBox(AppLib.lib.clsCommon.ReplaceStringMessage_AddConfirmNodeName(AppLib.lib.clsFuncs.PopulateMultilangual(DoorLib.sMsg_ConfirmRemoveCameraFromDoor), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question);
+                var result = MainWindow.ShowMessageBox(AppLib.lib.clsCommon.ReplaceStringMessage_AddConfirmNodeName(AppLib.lib.clsFuncs.PopulateMultilangual(DoorLib.sMsg_ConfirmRemoveCameraFromDoor), ((object[])MainWindow.selectedNode.Tag)[1].ToString()), AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question);
                 if (result == MessageBoxResult.Yes)
                 {
 
                     this.Cursor = Cursors.Wait;
                     // Removal is keyed by iCurrent_SelectedNode_ID, which must still hold the
                     // camera's id.
-                    if (AppLib.lib.clsFuncs.RemoveDoorCamera(MainWindow.KoEB5fXsgN))
+                    if (AppLib.lib.clsFuncs.RemoveDoorCamera(MainWindow.selectedNodeID))
                     {
                         // The audit reads the camera's id and name from CurrentTreeViewItem, so it
                         // must run before RemoveSelectedNode, which repoints CurrentTreeViewItem
                         // at the door.
-                        AppLib.lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Door.ToString(), AppLib.lib.clsConst.Licence_Action_Delete, sDoorID, sDoorName, "Camera", ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Remove Camera from Door");
+                        AppLib.lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Door.ToString(), AppLib.lib.clsConst.Licence_Action_Delete, sDoorID, sDoorName, "Camera", ((object[])MainWindow.selectedNode.Tag)[0].ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", "Remove Camera from Door");
 
                         RemoveSelectedNode();
 
@@ -248,10 +248,10 @@ namespace Ingress.Door
         {
             // The current item must have a TreeViewItem parent. After removal the parent becomes
             // current and the selected id becomes its Tag[0].
-            TreeViewItem parent = (TreeViewItem)MainWindow.YPMBulAOhq.Parent;
-            parent.Items.Remove(MainWindow.YPMBulAOhq);
-            MainWindow.YPMBulAOhq = parent;
-            MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])parent.Tag)[0].ToString());
+            TreeViewItem parent = (TreeViewItem)MainWindow.selectedNode.Parent;
+            parent.Items.Remove(MainWindow.selectedNode);
+            MainWindow.selectedNode = parent;
+            MainWindow.selectedNodeID = AppLib.lib.clsCommon.ToInt(((object[])parent.Tag)[0].ToString());
             parent.IsSelected = true;
 
             // Runs only after CurrentTreeViewItem and iCurrent_SelectedNode_ID point at the
@@ -313,7 +313,7 @@ namespace Ingress.Door
                 string sSelectedNodeType;
 
                 // The dragged item is always the current selection, not sender.
-                sSelectedNodeType = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
+                sSelectedNodeType = ((object[])MainWindow.selectedNode.Tag)[3].ToString();
                 // A drag starts only when the selected node is a door group or door.
                 if (sSelectedNodeType != clsConst.Rtree_DoorGroup &&
                     sSelectedNodeType != clsConst.Rtree_Door)
@@ -332,13 +332,13 @@ namespace Ingress.Door
                     if ((Math.Abs(currentPosition.X - dragStartPoint.X) > 10.0) ||
                         (Math.Abs(currentPosition.Y - dragStartPoint.Y) > 10.0))
                     {
-                        if (MainWindow.YPMBulAOhq != null && clsCommon.IsHeaderItem(sender, e.GetPosition(sender as IInputElement)))
+                        if (MainWindow.selectedNode != null && clsCommon.IsHeaderItem(sender, e.GetPosition(sender as IInputElement)))
                         {
                             // canDragNode is true only between OnItemMouseDown and OnItemMouseUp.
                             if (canDragNode == true)
                             {
                                 // DoDragDrop blocks until the drop finishes or is cancelled.
-                                DragDrop.DoDragDrop((DependencyObject)treeView, MainWindow.YPMBulAOhq, DragDropEffects.Move);
+                                DragDrop.DoDragDrop((DependencyObject)treeView, MainWindow.selectedNode, DragDropEffects.Move);
                             }
 
                         }
@@ -622,7 +622,7 @@ namespace Ingress.Door
                 if (item == null) return;
 
                 // Clicking the item that is already current does nothing here.
-                if (item != MainWindow.YPMBulAOhq)
+                if (item != MainWindow.selectedNode)
                 {
                     // Ends the rename on the old item before the selection moves.
                     if (isInEditMode)
@@ -649,11 +649,11 @@ namespace Ingress.Door
                     }
 
                     AppLib.IngressLib.SystemSettings.IsEditState = false;
-                    MainWindow.YPMBulAOhq = item;
-                    MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])item.Tag)[0].ToString());
+                    MainWindow.selectedNode = item;
+                    MainWindow.selectedNodeID = AppLib.lib.clsCommon.ToInt(((object[])item.Tag)[0].ToString());
 
-                    MainWindow.YPMBulAOhq.IsSelected = true;
-                    MainWindow.YPMBulAOhq.Focus();
+                    MainWindow.selectedNode.IsSelected = true;
+                    MainWindow.selectedNode.Focus();
 
                     ShowTreeNodeItem();
                 }
@@ -682,7 +682,7 @@ namespace Ingress.Door
             if (item != null)
             {
                 // Edit mode is ended only when the selected id is not 0.
-                if (MainWindow.KoEB5fXsgN != 0)
+                if (MainWindow.selectedNodeID != 0)
                     if (isInEditMode)
                         SetCurrentItemInEditMode(false, false);
 
@@ -707,10 +707,10 @@ namespace Ingress.Door
                 }
 
                 AppLib.IngressLib.SystemSettings.IsEditState = false;
-                MainWindow.YPMBulAOhq = item;
-                MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])item.Tag)[0].ToString());
+                MainWindow.selectedNode = item;
+                MainWindow.selectedNodeID = AppLib.lib.clsCommon.ToInt(((object[])item.Tag)[0].ToString());
                 item.Focus();
-                MainWindow.YPMBulAOhq.IsSelected = true;
+                MainWindow.selectedNode.IsSelected = true;
 
                 ShowTreeNodeItem();
 

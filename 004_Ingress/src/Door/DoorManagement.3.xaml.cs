@@ -142,30 +142,30 @@ namespace Ingress.Door
                 // Only nodes whose header is a StackPanel can be edited, because the edit controls
                 // are looked up inside it. Ids of "-1" mark group and placeholder nodes, which are
                 // never renamed.
-                if (MainWindow.YPMBulAOhq != null && MainWindow.YPMBulAOhq != null && MainWindow.YPMBulAOhq.Header is StackPanel)
-                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() != "-1")
+                if (MainWindow.selectedNode != null && MainWindow.selectedNode != null && MainWindow.selectedNode.Header is StackPanel)
+                    if (((object[])MainWindow.selectedNode.Tag)[0].ToString() != "-1")
                     {
                         // Device-typed nodes are editable only when index 4 says "Device"; root
                         // nodes never are.
-                        if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.TreeNodeType_Device)
-                            if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() != "Device")
+                        if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsConst.TreeNodeType_Device)
+                            if (((object[])MainWindow.selectedNode.Tag)[4].ToString() != "Device")
                                 return;
 
-                        if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.TreeNodeType_Root)
+                        if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsConst.TreeNodeType_Root)
                             return;
 
-                        if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.TreeNodeType_Door)
+                        if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsConst.TreeNodeType_Door)
                         {
                             // Doors need EditDoorSetting and door groups need EditDoorGroup; other
                             // node types have no privilege check here.
                             if (!UserPrivilege.Door.EditDoorSetting) return;
                         }
-                        else if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.TreeNodeType_DoorGroup)
+                        else if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsConst.TreeNodeType_DoorGroup)
                         {
                             if (!UserPrivilege.Door.EditDoorGroup) return;
                         }
 
-                        StackPanel stack = (StackPanel)MainWindow.YPMBulAOhq.Header;
+                        StackPanel stack = (StackPanel)MainWindow.selectedNode.Header;
                         // The header must contain children named "textBlockEdit" and
                         // "txtBlockName1"; if either is missing, the cast or the later access
                         // throws and lands in the catch below.
@@ -220,10 +220,10 @@ namespace Ingress.Door
                             {
                                 // Names are trimmed before the duplicate check and the save, so "A
                                 // " and "A" count as the same name.
-                                if (TreeViewHelpers.ControlInvoker.IsDuplicate_IsTreeView(MainWindow.YPMBulAOhq, txt.Text.Trim()))
+                                if (TreeViewHelpers.ControlInvoker.IsDuplicate_IsTreeView(MainWindow.selectedNode, txt.Text.Trim()))
                                 {
                                     string newName = txt.Text.Trim();
-                                    string deviceTypeTemp = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
+                                    string deviceTypeTemp = ((object[])MainWindow.selectedNode.Tag)[3].ToString();
                                     switch (deviceTypeTemp)
                                     {
                                         case clsConst.TreeNodeType_DoorGroup:
@@ -245,10 +245,10 @@ namespace Ingress.Door
 
                                     // Holiday nodes also update the tree node name through the
                                     // shared helper; all other types only update the visible text.
-                                    if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.TreeNodeType_Holidays)
+                                    if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsConst.TreeNodeType_Holidays)
                                     {
                                         txtblockName.Text = txt.Text.Trim();
-                                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString(), txt.Text.Trim(), false);
+                                        TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.selectedNode, ((object[])MainWindow.selectedNode.Tag)[4].ToString(), txt.Text.Trim(), false);
                                     }
 
                                     else
@@ -261,11 +261,11 @@ namespace Ingress.Door
                                 }
                                 else
                                 {
-                                    if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.TreeNodeType_Device)
+                                    if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsConst.TreeNodeType_Device)
                                     {
                                         // A duplicate name is allowed for readers and saved
                                         // anyway; any other device type is reverted.
-                                        if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "Reader")
+                                        if (((object[])MainWindow.selectedNode.Tag)[4].ToString() == "Reader")
                                         {
                                             RenameSlaveNode(txt.Text.Trim(), originalName);
                                             txtblockName.Text = txt.Text.Trim();
@@ -283,10 +283,10 @@ namespace Ingress.Door
                                     {
                                         MainWindow.ShowMessageBox(clsLanguage.TreeNode_DuplicateName, MessageBoxImage.Warning);
                                         txt.Text = originalName;
-                                        if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.TreeNodeType_Holidays)
+                                        if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsConst.TreeNodeType_Holidays)
                                         {
                                             txtblockName.Text = originalName;
-                                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString(), originalName, false);
+                                            TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.selectedNode, ((object[])MainWindow.selectedNode.Tag)[4].ToString(), originalName, false);
                                         }
                                         else
                                             txtblockName.Text = originalName;
@@ -299,10 +299,10 @@ namespace Ingress.Door
                                 // name is put back in both the box and the label.
                                 MainWindow.ShowMessageBox(clsLanguage.TreeNode_BlankName, MessageBoxImage.Warning);
                                 txt.Text = originalName;
-                                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.TreeNodeType_Holidays)
+                                if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsConst.TreeNodeType_Holidays)
                                 {
                                     txtblockName.Text = originalName;
-                                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString(), originalName, false);
+                                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.selectedNode, ((object[])MainWindow.selectedNode.Tag)[4].ToString(), originalName, false);
                                 }
                                 else
                                     txtblockName.Text = originalName;
@@ -311,10 +311,10 @@ namespace Ingress.Door
                             {
                                 MainWindow.ShowMessageBox(clsLanguage.TreeNode_InvalidName, MessageBoxImage.Warning);
                                 txt.Text = originalName;
-                                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsConst.TreeNodeType_Holidays)
+                                if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsConst.TreeNodeType_Holidays)
                                 {
                                     txtblockName.Text = originalName;
-                                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString(), originalName, false);
+                                    TreeViewHelpers.ControlInvoker.SetHeader_InfoByCondition(MainWindow.selectedNode, ((object[])MainWindow.selectedNode.Tag)[4].ToString(), originalName, false);
                                 }
                                 else
                                     txtblockName.Text = originalName;
@@ -324,7 +324,7 @@ namespace Ingress.Door
                             // every exit path of a commit.
                             txt.BorderThickness = new Thickness(0);
                             txt.Margin = new Thickness(5, 0, 5, 0);
-                            MainWindow.YPMBulAOhq.Focus();
+                            MainWindow.selectedNode.Focus();
                         }
                     }
             }
@@ -348,12 +348,12 @@ namespace Ingress.Door
                 // An unchanged name causes no database write and no audit entry.
                 if (newnode != oldName)
                 {
-                    string id = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
+                    string id = ((object[])MainWindow.selectedNode.Tag)[0].ToString();
                     // The tag name is updated, and the audit entry written, only when the database
                     // update reports success, so the tag follows the stored value.
                     if (clsFuncs.UpdateDoorGroupNameByID(id, newnode))
                     {
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1] = newnode;
+                        ((object[])MainWindow.selectedNode.Tag)[1] = newnode;
 
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.DoorGroup.ToString(), "rename Door group", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), newnode, "oldnode: ", oldName, newnode, "newnode: ");
                     }
@@ -372,12 +372,12 @@ namespace Ingress.Door
             {
                 if (newnode != oldName)
                 {
-                    string id = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
+                    string id = ((object[])MainWindow.selectedNode.Tag)[0].ToString();
                     // Same rule as for groups: the tag and the audit change only after a
                     // successful database update.
                     if (clsFuncs.UpdateDoorNameByID(id, newnode))
                     {
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1] = newnode;
+                        ((object[])MainWindow.selectedNode.Tag)[1] = newnode;
 
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.DoorGroup.ToString(), "rename Door", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), newnode, "oldnode: ", oldName, newnode, "newnode: ");
                     }
@@ -396,14 +396,14 @@ namespace Ingress.Door
             {
                 if (newnode != oldName)
                 {
-                    string tag = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
+                    string tag = ((object[])MainWindow.selectedNode.Tag)[0].ToString();
                     // Reader renames do not update the tag's name slot; only the database and the
                     // audit change.
                     if (clsFuncs.UpdateSlaveReaderNameByID(tag, newnode))
                     {
                         // The audit entry uses the parent device's id and name, so it is written
                         // only when the reader sits directly under a TreeViewItem.
-                        TreeViewItem deviceNode = MainWindow.YPMBulAOhq.Parent as TreeViewItem;
+                        TreeViewItem deviceNode = MainWindow.selectedNode.Parent as TreeViewItem;
                         if (deviceNode != null)
                         {
                             clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.DoorGroup.ToString(), "rename reader", ((object[])deviceNode.Tag)[0].ToString(), ((object[])deviceNode.Tag)[1].ToString(), "Reader_ID: ", tag, newnode, "oldnode: ", oldName, newnode, "newnode: ");
@@ -423,12 +423,12 @@ namespace Ingress.Door
             {
                 if (newnode != oldName)
                 {
-                    string id = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
+                    string id = ((object[])MainWindow.selectedNode.Tag)[0].ToString();
                     // Used for both normal and holiday time zones; the id is taken from index 0 of
                     // the tag.
                     if (clsFuncs.UpdatePermenantDoorOpenTimezoneName(id, newnode))
                     {
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1] = newnode;
+                        ((object[])MainWindow.selectedNode.Tag)[1] = newnode;
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.DoorGroup.ToString(), "rename Door Open Timezone", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), newnode, "oldnode: ", oldName, newnode, "newnode: ");
                     }
                 }
@@ -445,8 +445,8 @@ namespace Ingress.Door
             {
                 // The lookup uses the node id and its node type at index 3; any exception yields
                 // "", which then becomes the value restored on rejection.
-                return clsFuncs.GetTreeNodeOriginalName(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()
-                    , ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString());
+                return clsFuncs.GetTreeNodeOriginalName(((object[])MainWindow.selectedNode.Tag)[0].ToString()
+                    , ((object[])MainWindow.selectedNode.Tag)[3].ToString());
             }
             catch { return "";}
         }

@@ -30,10 +30,10 @@ namespace Ingress.Door
                 // Tag[3] holds the row type. Tag[4] holds a device kind string for doors and door
                 // groups and a count for door groups in the tree walk, so its meaning depends on
                 // the row type.
-                switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+                switch (((object[])MainWindow.selectedNode.Tag)[3].ToString())
                 {
                     case Glo.RowType.DOORGROUP:
-                        if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "Keylock")
+                        if (((object[])MainWindow.selectedNode.Tag)[4].ToString() == "Keylock")
                         {
                             if (pDevice != null)
                                 return pDevice.StoreDeviceDetails();
@@ -45,7 +45,7 @@ namespace Ingress.Door
                         }
                         break;
                     case Glo.RowType.DOOR:
-                        if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "ReaderIntegratedKeylock") { }
+                        if (((object[])MainWindow.selectedNode.Tag)[4].ToString() == "ReaderIntegratedKeylock") { }
                         else
                         {
                             if (pDevice != null)
@@ -216,7 +216,7 @@ namespace Ingress.Door
 
         protected void ShowTreeNodeItem()
         {
-            if (MainWindow.YPMBulAOhq != null)
+            if (MainWindow.selectedNode != null)
             {
                 MainWindow.ShowTreeNodeBarItem();
                 DisplayTreeNodeDetails();
@@ -227,7 +227,7 @@ namespace Ingress.Door
         {
             try
             {
-                switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+                switch (((object[])MainWindow.selectedNode.Tag)[3].ToString())
                 {
                     case Glo.RowType.DOORGROUP:
                         // The door-group panel is recreated whenever the flag is set. The flag is
@@ -249,7 +249,7 @@ namespace Ingress.Door
                         {
                             this.pnlDoor = new pnlDoor();
                         }
-                        if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "ReaderIntegratedKeylock")
+                        if (((object[])MainWindow.selectedNode.Tag)[4].ToString() == "ReaderIntegratedKeylock")
                         {
                             ShowKeylockDoorDetails();
                         }
@@ -265,7 +265,7 @@ namespace Ingress.Door
                         {
                             pDevice = new Ingress.Device.pnlDevice();
                         }
-                        if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "NetworkedKeylock")
+                        if (((object[])MainWindow.selectedNode.Tag)[4].ToString() == "NetworkedKeylock")
                         {
                             ShowSlaveReaderDoorDetails();
                         }
@@ -340,14 +340,14 @@ namespace Ingress.Door
             //Show keylock on the treenode
             try
             {
-                TreeViewItem doorItem = MainWindow.YPMBulAOhq;
+                TreeViewItem doorItem = MainWindow.selectedNode;
 
                 foreach (TreeViewItem oItem in doorItem.Items)
                 {
                     // The global current node is changed on each pass. If no keylock child is
                     // found, it is left pointing at the last child that was visited.
-                    MainWindow.YPMBulAOhq = oItem;
-                    MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])oItem.Tag)[0].ToString());
+                    MainWindow.selectedNode = oItem;
+                    MainWindow.selectedNodeID = AppLib.lib.clsCommon.ToInt(((object[])oItem.Tag)[0].ToString());
 
                     if (((object[])oItem.Tag)[3].ToString() == Glo.RowType.KEYLOCK)
                     {
@@ -358,14 +358,14 @@ namespace Ingress.Door
                         pDevice.LoadUI();
                         ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = pDevice;
 
-                        MainWindow.YPMBulAOhq = doorItem;
-                        MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])doorItem.Tag)[0].ToString());
+                        MainWindow.selectedNode = doorItem;
+                        MainWindow.selectedNodeID = AppLib.lib.clsCommon.ToInt(((object[])doorItem.Tag)[0].ToString());
                         break;
                     }
                     else if (((object[])oItem.Tag)[3].ToString() != Glo.RowType.DOORDEVICE)
                     {
-                        MainWindow.YPMBulAOhq.IsSelected = true;
-                        MainWindow.YPMBulAOhq.BringIntoView();
+                        MainWindow.selectedNode.IsSelected = true;
+                        MainWindow.selectedNode.BringIntoView();
                     }
                 }
             }
@@ -380,12 +380,12 @@ namespace Ingress.Door
         {
             try
             {
-                TreeViewItem doorDeviceItem = MainWindow.YPMBulAOhq;
+                TreeViewItem doorDeviceItem = MainWindow.selectedNode;
 
-                TreeViewItem doorParentItem = MainWindow.YPMBulAOhq.Parent as TreeViewItem;
+                TreeViewItem doorParentItem = MainWindow.selectedNode.Parent as TreeViewItem;
 
-                MainWindow.YPMBulAOhq = doorParentItem;
-                MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])doorParentItem.Tag)[0].ToString());
+                MainWindow.selectedNode = doorParentItem;
+                MainWindow.selectedNodeID = AppLib.lib.clsCommon.ToInt(((object[])doorParentItem.Tag)[0].ToString());
 
                 if (((object[])doorParentItem.Tag)[3].ToString() == Glo.RowType.DOOR)
                 {
@@ -396,13 +396,13 @@ namespace Ingress.Door
                     this.pnlDoor.LoadUI();
                     ((DevExpress.Xpf.Docking.ContentItem)MainWindow.dciRightPanel).Content = this.pnlDoor;
 
-                    MainWindow.YPMBulAOhq = doorDeviceItem;
-                    MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(((object[])doorDeviceItem.Tag)[0].ToString());
+                    MainWindow.selectedNode = doorDeviceItem;
+                    MainWindow.selectedNodeID = AppLib.lib.clsCommon.ToInt(((object[])doorDeviceItem.Tag)[0].ToString());
                 }
                 else
                 {
-                    MainWindow.YPMBulAOhq.IsSelected = true;
-                    MainWindow.YPMBulAOhq.BringIntoView();
+                    MainWindow.selectedNode.IsSelected = true;
+                    MainWindow.selectedNode.BringIntoView();
                 }
 
             }
@@ -419,48 +419,48 @@ namespace Ingress.Door
         {
             try
             {
-                if (MainWindow.YPMBulAOhq == null)
+                if (MainWindow.selectedNode == null)
                 {//select the default row if there is no previous row
                     TreeViewItem item0 = treeView.Items[0] as TreeViewItem;
-                    MainWindow.YPMBulAOhq = item0;
-                    MainWindow.KoEB5fXsgN = 0;
-                    MainWindow.YPMBulAOhq.IsSelected = true;
-                    MainWindow.YPMBulAOhq.Focus();
+                    MainWindow.selectedNode = item0;
+                    MainWindow.selectedNodeID = 0;
+                    MainWindow.selectedNode.IsSelected = true;
+                    MainWindow.selectedNode.Focus();
                 }
                 else
                 {//return the previous expand row
-                    if (MainWindow.KoEB5fXsgN == 0 || MainWindow.KoEB5fXsgN == -1)
+                    if (MainWindow.selectedNodeID == 0 || MainWindow.selectedNodeID == -1)
                     {
-                        if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Glo.RowType.MANAGEMENTSERVER)
+                        if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == Glo.RowType.MANAGEMENTSERVER)
                         {
                             TreeViewItem item0 = treeView.Items[0] as TreeViewItem;
-                            MainWindow.YPMBulAOhq = item0;
-                            MainWindow.KoEB5fXsgN = 0;
-                            MainWindow.YPMBulAOhq.IsSelected = true;
-                            MainWindow.YPMBulAOhq.Focus();
+                            MainWindow.selectedNode = item0;
+                            MainWindow.selectedNodeID = 0;
+                            MainWindow.selectedNode.IsSelected = true;
+                            MainWindow.selectedNode.Focus();
                         }
                         else
                         {
                             TreeViewItem itemDoorGrp = treeView.Items[1] as TreeViewItem;
-                            MainWindow.YPMBulAOhq = itemDoorGrp;
-                            MainWindow.KoEB5fXsgN = 0;
-                            MainWindow.YPMBulAOhq.IsSelected = true;
-                            MainWindow.YPMBulAOhq.Focus();
+                            MainWindow.selectedNode = itemDoorGrp;
+                            MainWindow.selectedNodeID = 0;
+                            MainWindow.selectedNode.IsSelected = true;
+                            MainWindow.selectedNode.Focus();
                         }
                     }
                     else
                     {
-                        if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Glo.RowType.TIMEZONEGROUP ||
-                            ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Glo.RowType.TIMEZONEHOLIDAY ||
-                             ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == Glo.RowType.DOORCYCLE)
+                        if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == Glo.RowType.TIMEZONEGROUP ||
+                            ((object[])MainWindow.selectedNode.Tag)[3].ToString() == Glo.RowType.TIMEZONEHOLIDAY ||
+                             ((object[])MainWindow.selectedNode.Tag)[3].ToString() == Glo.RowType.DOORCYCLE)
                         {//timezone group, timezone holiday and door cycle rows are searched under the door timezone node
                             TreeViewItem itemDoorTimezone = treeView.Items[1] as TreeViewItem;
-                            SearchSelectedRowTreeNode_DoorTimezone(itemDoorTimezone, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString());
+                            SearchSelectedRowTreeNode_DoorTimezone(itemDoorTimezone, ((object[])MainWindow.selectedNode.Tag)[0].ToString(), ((object[])MainWindow.selectedNode.Tag)[3].ToString());
                         }
                         else
                         {
                             TreeViewItem itemElements = treeView.Items[0] as TreeViewItem;
-                            SearchSelectedRowTreeNode(itemElements, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString());
+                            SearchSelectedRowTreeNode(itemElements, ((object[])MainWindow.selectedNode.Tag)[0].ToString(), ((object[])MainWindow.selectedNode.Tag)[3].ToString());
                         }
                     }
                 }
@@ -469,10 +469,10 @@ namespace Ingress.Door
             {
                 //If exception occur means will reset to default row
                 TreeViewItem item0 = treeView.Items[0] as TreeViewItem;
-                MainWindow.YPMBulAOhq = item0;
-                MainWindow.KoEB5fXsgN = 0;
-                MainWindow.YPMBulAOhq.IsSelected = true;
-                MainWindow.YPMBulAOhq.Focus();
+                MainWindow.selectedNode = item0;
+                MainWindow.selectedNodeID = 0;
+                MainWindow.selectedNode.IsSelected = true;
+                MainWindow.selectedNode.Focus();
 
                 AppLib.lib.clsFuncs.WriteErrorLog(this.GetType().FullName, System.Reflection.MethodInfo.GetCurrentMethod().Name, AppLib.Log.StackTrace(), ex.Message);
             }
@@ -495,8 +495,8 @@ namespace Ingress.Door
                 {
                     if (((object[])item.Tag)[0].ToString().Equals(itemTag0))
                     {
-                        MainWindow.YPMBulAOhq = item;
-                        MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(itemTag0);
+                        MainWindow.selectedNode = item;
+                        MainWindow.selectedNodeID = AppLib.lib.clsCommon.ToInt(itemTag0);
                         item.IsSelected = true;
                         item.Focus();
                         item.BringIntoView();
@@ -520,8 +520,8 @@ namespace Ingress.Door
                 {
                     if (((object[])item.Tag)[0].ToString().Equals(itemTag0))
                     {
-                        MainWindow.YPMBulAOhq = item;
-                        MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(itemTag0);
+                        MainWindow.selectedNode = item;
+                        MainWindow.selectedNodeID = AppLib.lib.clsCommon.ToInt(itemTag0);
                         item.IsSelected = true;
                         item.Focus();
                         item.BringIntoView();
@@ -542,7 +542,7 @@ namespace Ingress.Door
         /// </summary>
         public void BindAddNewDoorGroup()
         {
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != "6") return;
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() != "6") return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState()) return;
 
@@ -552,13 +552,13 @@ namespace Ingress.Door
                 string sNewDoorGroupName = GetAddNewDoorGroupName();
 
                 // Insert new door group to database
-                long nNewId = AppLib.lib.clsFuncs.InsertNewDoorGroup(sNewDoorGroupName, MainWindow.KoEB5fXsgN.ToString(), Ingress.Modules.TreeViewHelper.GetNodeLevel(MainWindow.YPMBulAOhq));
+                long nNewId = AppLib.lib.clsFuncs.InsertNewDoorGroup(sNewDoorGroupName, MainWindow.selectedNodeID.ToString(), Ingress.Modules.TreeViewHelper.GetNodeLevel(MainWindow.selectedNode));
 
                 // The role update is skipped for the root (row id 0) and when the insert returned
                 // id 0.
-                if (MainWindow.KoEB5fXsgN != 0 && nNewId != 0)
+                if (MainWindow.selectedNodeID != 0 && nNewId != 0)
                 {
-                    AppLib.lib.clsFuncs.Update_UserRoles_DoorGroup(nNewId.ToString(), MainWindow.KoEB5fXsgN.ToString());
+                    AppLib.lib.clsFuncs.Update_UserRoles_DoorGroup(nNewId.ToString(), MainWindow.selectedNodeID.ToString());
                 }
 
                 // Add new sub-door group to tree view
@@ -566,18 +566,18 @@ namespace Ingress.Door
                 oItem.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader(Glo.RowType.ICO_DOORGROUPROW, sNewDoorGroupName);
                 // The Tag layout is id, name, parent id, row type, child count. A new group starts
                 // with a count of 0.
-                oItem.Tag = new object[] { nNewId.ToString(), sNewDoorGroupName, MainWindow.KoEB5fXsgN.ToString(), Glo.RowType.DOORGROUP, 0 };
+                oItem.Tag = new object[] { nNewId.ToString(), sNewDoorGroupName, MainWindow.selectedNodeID.ToString(), Glo.RowType.DOORGROUP, 0 };
                 oItem.ContextMenu = cmsDoorGroup;
                 oItem.ItemContainerStyle = this.FindResource("MyStyle") as System.Windows.Style;
 
-                MainWindow.YPMBulAOhq.Items.Insert(GetLastIndexOfDoorGroupNode(MainWindow.YPMBulAOhq), oItem);
+                MainWindow.selectedNode.Items.Insert(GetLastIndexOfDoorGroupNode(MainWindow.selectedNode), oItem);
 
-                MainWindow.YPMBulAOhq.IsExpanded = true;
+                MainWindow.selectedNode.IsExpanded = true;
                 // The current node and row id are moved to the new group before ShowTreeNodeItem,
                 // so the detail panel opens for the new group and not for its parent.
-                MainWindow.YPMBulAOhq = oItem;
-                MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(nNewId.ToString());
-                MainWindow.YPMBulAOhq.IsSelected = true;
+                MainWindow.selectedNode = oItem;
+                MainWindow.selectedNodeID = AppLib.lib.clsCommon.ToInt(nNewId.ToString());
+                MainWindow.selectedNode.IsSelected = true;
                 ShowTreeNodeItem();
 
                 AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.DOORGROUP.ToString(), "TreeView", nNewId.ToString(), sNewDoorGroupName, "", "", "", "New Door Group Added");
@@ -606,7 +606,7 @@ namespace Ingress.Door
                 string sDefault = nI51mQvWds9;
                 ArrayList aGroupName = new ArrayList();
 
-                foreach (TreeViewItem oItem in MainWindow.YPMBulAOhq.Items)
+                foreach (TreeViewItem oItem in MainWindow.selectedNode.Items)
                 {
                     string sTemp = ((object[])oItem.Tag)[1].ToString().Trim();
                     aGroupName.Add(sTemp);
@@ -620,7 +620,7 @@ namespace Ingress.Door
                         nId++;
                     }
                 }
-                using (DataTable doorGroup = AppLib.lib.clsFuncs.GetAllDoorGroupInDoorGroup(MainWindow.KoEB5fXsgN.ToString()))
+                using (DataTable doorGroup = AppLib.lib.clsFuncs.GetAllDoorGroupInDoorGroup(MainWindow.selectedNodeID.ToString()))
                 {
                     for (int j = 0; j <= doorGroup.Rows.Count - 1; j++) aGroupName.Add(doorGroup.Rows[j]["Name"].ToString());
 

@@ -20,7 +20,7 @@ namespace Ingress.Door
         {
             // Acts only when the selected tree node is a door; the node Tag is an object array
             // whose index 3 holds the node kind.
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != "door")
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() != "door")
                 return;
 
             // Tree actions are blocked while a server configuration change is pending or an item
@@ -30,7 +30,7 @@ namespace Ingress.Door
 
             // 0 and -1 both mean no control is selected, so there is no door to attach a reader
             // to.
-            if (MainWindow.KoEB5fXsgN == 0 || MainWindow.KoEB5fXsgN == -1) //default control none selected
+            if (MainWindow.selectedNodeID == 0 || MainWindow.selectedNodeID == -1) //default control none selected
                 return;
 
             EndTreeViewItemEdit();
@@ -57,7 +57,7 @@ namespace Ingress.Door
         /// </summary>
         public void RemoveDeviceFromDoor()
         {
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != Glo.RowType.DOORDEVICE)
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() != Glo.RowType.DOORDEVICE)
                 return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
@@ -69,11 +69,11 @@ namespace Ingress.Door
             {
                 // The selected node is the device, so its parent tree item is the door; the door
                 // id and name come from that parent's Tag.
-                System.Windows.Controls.TreeViewItem tvsItem = (System.Windows.Controls.TreeViewItem)MainWindow.YPMBulAOhq.Parent;
+                System.Windows.Controls.TreeViewItem tvsItem = (System.Windows.Controls.TreeViewItem)MainWindow.selectedNode.Parent;
                 string strDoorId = ((object[])tvsItem.Tag)[0].ToString();
                 string strDoorName = ((object[])tvsItem.Tag)[1].ToString();
 
-                if (MainWindow.ShowMessageBox(clsCommon.ShowStringMessage_AddItemName(clsFuncs.PopulateMultilangual("Confirm to delete device"), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                if (MainWindow.ShowMessageBox(clsCommon.ShowStringMessage_AddItemName(clsFuncs.PopulateMultilangual("Confirm to delete device"), ((object[])MainWindow.selectedNode.Tag)[1].ToString()), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     int iControlId = 0;
                     bool blnIsDelete = false;
@@ -83,18 +83,18 @@ namespace Ingress.Door
                     // the last master device on the door.
                     int iCount = clsFuncs.CountTotalMasterDeviceUnderDoor(strDoorId);
 
-                    if (((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "Reader")
+                    if (((object[])MainWindow.selectedNode.Tag)[4].ToString() == "Reader")
                     {
                         // Slave readers are matched against the entry device column as negated
                         // ids, so id 5 becomes -5. This keeps them from colliding with master
                         // control ids.
-                        iControlId = clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) * -1;
-                        blnIsDelete = clsFuncs.RemoveSlaveReader(strDoorId, ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString());
+                        iControlId = clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()) * -1;
+                        blnIsDelete = clsFuncs.RemoveSlaveReader(strDoorId, ((object[])MainWindow.selectedNode.Tag)[1].ToString());
                         strAction = "Delete slave reader";
                     }
                     else
                     {
-                        iControlId = MainWindow.KoEB5fXsgN;
+                        iControlId = MainWindow.selectedNodeID;
                         // A device with an active alarm cannot be removed until the alarm is
                         // dismissed.
                         if (clsFuncs.IsDeviceOnAlarm(iControlId))
@@ -118,7 +118,7 @@ namespace Ingress.Door
                                     return;
                             }
                         }
-                        blnIsDelete = clsFuncs.RemoveDeviceFromDoor(strDoorId, MainWindow.KoEB5fXsgN.ToString());
+                        blnIsDelete = clsFuncs.RemoveDeviceFromDoor(strDoorId, MainWindow.selectedNodeID.ToString());
                         // The count is lowered only on a successful delete, so a failed delete
                         // never clears the door's access level.
                         if (blnIsDelete)
@@ -128,7 +128,7 @@ namespace Ingress.Door
 
                     if (blnIsDelete)
                     {
-                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.ReaderManagement.ToString(), "", strDoorId, strDoorName, strAction, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "");
+                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.ReaderManagement.ToString(), "", strDoorId, strDoorName, strAction, ((object[])MainWindow.selectedNode.Tag)[0].ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", "");
 
                         using (DataTable dtDoor = clsFuncs.GetDoorFullAccessAndEntryDevice(strDoorId))
                         {
@@ -142,7 +142,7 @@ namespace Ingress.Door
                                     {
                                         if (clsFuncs.RemoveFullAccessDeviceFromDoor(strDoorId))
                                         {
-                                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.ReaderManagement.ToString(), "", strDoorId, strDoorName, "Remove full access device", ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), string.Empty, "");
+                                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.ReaderManagement.ToString(), "", strDoorId, strDoorName, "Remove full access device", ((object[])MainWindow.selectedNode.Tag)[1].ToString(), string.Empty, "");
                                         }
                                     }
 
@@ -153,7 +153,7 @@ namespace Ingress.Door
                                     {
                                         if (clsFuncs.RemoveEntryDeviceFromDoor(strDoorId))
                                         {
-                                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.ReaderManagement.ToString(), "", strDoorId, strDoorName, "Remove entry device", ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), string.Empty, "");
+                                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.ReaderManagement.ToString(), "", strDoorId, strDoorName, "Remove entry device", ((object[])MainWindow.selectedNode.Tag)[1].ToString(), string.Empty, "");
                                         }
                                     }
                                 }
@@ -197,7 +197,7 @@ namespace Ingress.Door
         /// </summary>
         public void AddDoorTimeZone()
         {
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != "door")
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() != "door")
                 return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
@@ -219,13 +219,13 @@ namespace Ingress.Door
 
                 clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.ReaderManagement.ToString(), "", iDoorOpenId.ToString(), tName, "", "", "", "");
 
-                MainWindow.YPMBulAOhq.Items.Add(item);
-                MainWindow.YPMBulAOhq.IsExpanded = true;
+                MainWindow.selectedNode.Items.Add(item);
+                MainWindow.selectedNode.IsExpanded = true;
                 // The selection and tvDOB are moved to the new child so that the edit mode and
                 // reload that follow act on it, not on the door.
-                MainWindow.KoEB5fXsgN = clsCommon.ToInt(iDoorOpenId.ToString());
-                MainWindow.YPMBulAOhq = item;
-                MainWindow.YPMBulAOhq.IsSelected = true;
+                MainWindow.selectedNodeID = clsCommon.ToInt(iDoorOpenId.ToString());
+                MainWindow.selectedNode = item;
+                MainWindow.selectedNode.IsSelected = true;
 
                 ShowTreeNodeItem();
                 SetCurrentItemInEditMode(true, false);
@@ -257,7 +257,7 @@ namespace Ingress.Door
                 strTzCaptionOriginal = s0s1mVZOveo;
 
                 //take broad range use count of tree node of reader
-                foreach (System.Windows.Controls.TreeViewItem tvi in MainWindow.YPMBulAOhq.Items)
+                foreach (System.Windows.Controls.TreeViewItem tvi in MainWindow.selectedNode.Items)
                 {
                     string strDeviceName = ((object[])tvi.Tag)[1].ToString().Trim();
                     itemCollection.Add(strDeviceName);
@@ -305,7 +305,7 @@ namespace Ingress.Door
 
         public void RemoveDoorTimezone()
         {
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != "doorTimezone")
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() != "doorTimezone")
                 return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
@@ -315,17 +315,17 @@ namespace Ingress.Door
 
             try
             {
-                if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Are you sure you want to delete door timezone") + "\n\n" + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() + "?", SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Are you sure you want to delete door timezone") + "\n\n" + ((object[])MainWindow.selectedNode.Tag)[1].ToString() + "?", SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     // A timezone that an area or group still refers to cannot be deleted. This
                     // check runs only after the user has confirmed.
-                    if (clsFuncs.IsDoorOpenTimezoneInUsed(MainWindow.KoEB5fXsgN.ToString()))
+                    if (clsFuncs.IsDoorOpenTimezoneInUsed(MainWindow.selectedNodeID.ToString()))
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Timezone is used by area or group"), MessageBoxImage.Warning);
                         return;
                     }
 
-                    if (clsFuncs.RemoveDoorOpenTimezone(MainWindow.KoEB5fXsgN, ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()))
+                    if (clsFuncs.RemoveDoorOpenTimezone(MainWindow.selectedNodeID, ((object[])MainWindow.selectedNode.Tag)[1].ToString()))
                     {
                         RemoveSelectedNode();
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Door timezone deleted successfully"), MessageBoxImage.Asterisk);
@@ -364,7 +364,7 @@ namespace Ingress.Door
         /// </summary>
         public void AddDoorTimeZone_Holiday()
         {
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != "doorHolidayTimezone")
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() != "doorHolidayTimezone")
                 return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
@@ -384,13 +384,13 @@ namespace Ingress.Door
 
                 clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.ReaderManagement.ToString(), "", iDoorOpenId.ToString(), tName, "", "", "", "");
 
-                MainWindow.YPMBulAOhq.Items.Add(item);
-                MainWindow.YPMBulAOhq.IsExpanded = true;
-                MainWindow.KoEB5fXsgN = clsCommon.ToInt(iDoorOpenId.ToString());
+                MainWindow.selectedNode.Items.Add(item);
+                MainWindow.selectedNode.IsExpanded = true;
+                MainWindow.selectedNodeID = clsCommon.ToInt(iDoorOpenId.ToString());
                 // As with normal timezones, tvDOB moves to the new node so that the edit mode
                 // applies to it.
-                MainWindow.YPMBulAOhq = item;
-                MainWindow.YPMBulAOhq.IsSelected = true;
+                MainWindow.selectedNode = item;
+                MainWindow.selectedNode.IsSelected = true;
 
                 ShowTreeNodeItem();
                 SetCurrentItemInEditMode(true, false);
@@ -421,7 +421,7 @@ namespace Ingress.Door
                 strTzCaptionOriginal = Cik1mUSDkYG;
 
                 //take broad range use count of tree node of reader
-                foreach (System.Windows.Controls.TreeViewItem tvi in MainWindow.YPMBulAOhq.Items)
+                foreach (System.Windows.Controls.TreeViewItem tvi in MainWindow.selectedNode.Items)
                 {
                     string strDeviceName = ((object[])tvi.Tag)[1].ToString().Trim();
                     itemCollection.Add(strDeviceName);
@@ -468,7 +468,7 @@ namespace Ingress.Door
         /// </summary>
         public void RemoveDoorTimezone_Holiday()
         {
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != "doorHolidayTimezone")
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() != "doorHolidayTimezone")
                 return;
 
             if (MainWindow.IsServerConfigurationChange() || MainWindow.IsInEditState())
@@ -478,16 +478,16 @@ namespace Ingress.Door
 
             try
             {
-                if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Are you sure you want to delete door holiday timezone") + "\n\n" + ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() + "?", SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Are you sure you want to delete door holiday timezone") + "\n\n" + ((object[])MainWindow.selectedNode.Tag)[1].ToString() + "?", SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
                     // Uses the same in-use check as normal timezones, keyed by the selected id.
-                    if (clsFuncs.IsDoorOpenTimezoneInUsed(MainWindow.KoEB5fXsgN.ToString()))
+                    if (clsFuncs.IsDoorOpenTimezoneInUsed(MainWindow.selectedNodeID.ToString()))
                     {
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Holiday timezone is used by area or group"), MessageBoxImage.Warning);
                         return;
                     }
 
-                    if (clsFuncs.RemoveDoorOpenTimezone(MainWindow.KoEB5fXsgN, ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()))
+                    if (clsFuncs.RemoveDoorOpenTimezone(MainWindow.selectedNodeID, ((object[])MainWindow.selectedNode.Tag)[1].ToString()))
                     {
                         RemoveSelectedNode();
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Door holiday timezone deleted successfully"), MessageBoxImage.Asterisk);

@@ -16,7 +16,7 @@ namespace Ingress.Door
         {
             // Only proceeds when the fourth element of the selected node's Tag matches this fixed
             // value; any other node kind leaves the method without a prompt.
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(790846))
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() != Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(790846))
             {
                 return;
             }
@@ -28,7 +28,7 @@ namespace Ingress.Door
             }
             // 0 and -1 are rejected as the selected id. Every later step passes this id to the
             // database, so it must be a real door group.
-            if (Ingress.MainWindow.KoEB5fXsgN == 0 || Ingress.MainWindow.KoEB5fXsgN == -1)
+            if (Ingress.MainWindow.selectedNodeID == 0 || Ingress.MainWindow.selectedNodeID == -1)
             {
                 return;
             }
@@ -39,16 +39,16 @@ namespace Ingress.Door
             try
             {
                 string msg = AppLib.lib.clsCommon.ReplaceStringMessage_AddConfirmNodeName(AppLib.lib.clsFuncs.PopulateMultilangual
-                    (Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(790870)), ((object[])Ingress.MainWindow.YPMBulAOhq.Tag)[1].ToString());
+                    (Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(790870)), ((object[])Ingress.MainWindow.selectedNode.Tag)[1].ToString());
                 if (Ingress.MainWindow.ShowMessageBox(msg, AppLib.IngressLib.SystemSettings.SoftwareName, System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question, System.Windows.MessageBoxResult.No) ==
                     System.Windows.MessageBoxResult.Yes)
                 {
                     this.Cursor = System.Windows.Input.Cursors.Wait;
 
                     // The id is copied once here, but both checks and the recursive removal read
-                    // MainWindow.KoEB5fXsgN directly, so the selection must not change until the
+                    // MainWindow.selectedNodeID directly, so the selection must not change until the
                     // removal has finished.
-                    int iddoorgroup = Ingress.MainWindow.KoEB5fXsgN;
+                    int iddoorgroup = Ingress.MainWindow.selectedNodeID;
 
                     //check door on alarm
                     if (this.RecursivelyCheckDoorIsOnAlarm(iddoorgroup.ToString()))
@@ -75,7 +75,7 @@ namespace Ingress.Door
                             // still in the tree. RemoveSelectedNode below runs after all Tag
                             // reads.
                             AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.DOORGROUP.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(790978),
-                                 iddoorgroup.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791000));
+                                 iddoorgroup.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791000));
 
                             // Child doors and sub-groups are handled after the parent row is gone.
                             // A failure here goes to the catch, leaving the parent deleted with
@@ -143,11 +143,11 @@ namespace Ingress.Door
                     // UpdateDoorDoorGroupByID.
                     if (dt.Rows[x][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791318)].ToString() == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791338))
                     {
-                        // Audit rows name the top group being removed (MainWindow.KoEB5fXsgN), not
+                        // Audit rows name the top group being removed (MainWindow.selectedNodeID), not
                         // parentid, so audits from deep levels still point at the group the user
                         // chose.
                         AppLib.lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.DOORGROUP.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791344),
-                                Ingress.MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791366),
+                                Ingress.MainWindow.selectedNodeID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791366),
                                 dt.Rows[x][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791380)].ToString(), dt.Rows[x][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791396)].ToString(), "", "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791408));
 
                         // Devices and slave readers are audited before the delete call below,
@@ -189,7 +189,7 @@ namespace Ingress.Door
                     AppLib.lib.clsFuncs.Remove_UserRoles_DoorGroup(dt.Rows[x][0].ToString());
 
                     AppLib.lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.DOORGROUP.ToString(),
-                        Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791582), Ingress.MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791582), Ingress.MainWindow.selectedNodeID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791604), dt.Rows[x][0].ToString(), dt.Rows[x][1].ToString(), "", "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791626));
                     // The recursion ends because a group's row list only holds its direct
                     // sub-groups. A cycle in the stored hierarchy would never end.
@@ -216,8 +216,8 @@ namespace Ingress.Door
 
                 // Descendant groups' doors are gathered first and the group's own doors are added
                 // after, so every door in the subtree is checked.
-                this.RecursivelyGetDoorByGroup(Ingress.MainWindow.KoEB5fXsgN);
-                this.AddDoorToDataTableAllDoor(Ingress.MainWindow.KoEB5fXsgN.ToString());
+                this.RecursivelyGetDoorByGroup(Ingress.MainWindow.selectedNodeID);
+                this.AddDoorToDataTableAllDoor(Ingress.MainWindow.selectedNodeID.ToString());
 
                 if (this.dataTable.Rows.Count > 0)
                 {
@@ -253,13 +253,13 @@ namespace Ingress.Door
                 this.dataTable.Columns.Add(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791712));
                 this.dataTable.Columns.Add(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791728));
 
-                this.RecursivelyGetDoorByGroup(Ingress.MainWindow.KoEB5fXsgN);
-                this.AddDoorToDataTableAllDoor(Ingress.MainWindow.KoEB5fXsgN.ToString());
+                this.RecursivelyGetDoorByGroup(Ingress.MainWindow.selectedNodeID);
+                this.AddDoorToDataTableAllDoor(Ingress.MainWindow.selectedNodeID.ToString());
 
                 if (this.dataTable.Rows.Count > 0)
                 {
                     string msg = AppLib.lib.clsCommon.ReplaceStringMessage_AddConfirmNodeName(AppLib.lib.clsFuncs.PopulateMultilangual
-                    (Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791740)), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString())
+                    (Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791740)), ((object[])MainWindow.selectedNode.Tag)[1].ToString())
                         + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791834) + AppLib.lib.clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(791842));
                     // Accepting this dialog returns true at once and skips the per-door
                     // access-group check entirely.
@@ -361,7 +361,7 @@ namespace Ingress.Door
         {
             // Doors can only be added when the selected node's fourth Tag element matches this
             // value.
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792058))
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() != Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792058))
             {
                 return;
             }
@@ -378,31 +378,31 @@ namespace Ingress.Door
 
                 // The new door is inserted under the selected node's id before any tree work. If a
                 // later step throws, the database row stays without a tree node.
-                long newdoorcode = AppLib.lib.clsFuncs.InsertNewDoor(newDoorName, Ingress.MainWindow.KoEB5fXsgN, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792082));
+                long newdoorcode = AppLib.lib.clsFuncs.InsertNewDoor(newDoorName, Ingress.MainWindow.selectedNodeID, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792082));
 
                 System.Windows.Controls.TreeViewItem newitem = new System.Windows.Controls.TreeViewItem();
                 // Tag layout used throughout: [0] id, [1] name, [2] parent id, [3] the value
                 // compared in the guards, [4] another fixed value. Other methods read [0], [1] and
                 // [3] by position.
-                newitem.Tag = new object[] { newdoorcode.ToString(), newDoorName, Ingress.MainWindow.KoEB5fXsgN.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792088), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792100) };
+                newitem.Tag = new object[] { newdoorcode.ToString(), newDoorName, Ingress.MainWindow.selectedNodeID.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792088), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792100) };
                 newitem.ContextMenu = cmsDoor;
                 newitem.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792106), newDoorName);
                 newitem.ItemContainerStyle = this.FindResource(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792196)) as System.Windows.Style;
 
-                // Written while YPMBulAOhq is still the parent, so the audit records the parent's
+                // Written while selectedNode is still the parent, so the audit records the parent's
                 // id and name with the new door as its child.
                 AppLib.lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.DOORGROUP.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792214),
-                    ((object[])Ingress.MainWindow.YPMBulAOhq.Tag)[0].ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                    ((object[])Ingress.MainWindow.selectedNode.Tag)[0].ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                     Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792236), newdoorcode.ToString(), newDoorName, "", "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792250));
 
-                MainWindow.YPMBulAOhq.Items.Add(newitem);
-                MainWindow.YPMBulAOhq.IsExpanded = true;
+                MainWindow.selectedNode.Items.Add(newitem);
+                MainWindow.selectedNode.IsExpanded = true;
 
                 // The selection switches to the new node only after it has been added to the
-                // parent. Before this, YPMBulAOhq still refers to the parent.
-                Ingress.MainWindow.YPMBulAOhq = newitem;
-                Ingress.MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(newdoorcode.ToString());
-                Ingress.MainWindow.YPMBulAOhq.IsSelected = true;
+                // parent. Before this, selectedNode still refers to the parent.
+                Ingress.MainWindow.selectedNode = newitem;
+                Ingress.MainWindow.selectedNodeID = AppLib.lib.clsCommon.ToInt(newdoorcode.ToString());
+                Ingress.MainWindow.selectedNode.IsSelected = true;
 
                 ShowTreeNodeItem();
                 SetCurrentItemInEditMode(true, false);
@@ -410,7 +410,7 @@ namespace Ingress.Door
                 // The root item's count is refreshed from a fresh total door count, so it stays
                 // right whatever the tree shows.
                 TreeViewHelpers.ControlInvoker.jOl1satlLu7((System.Windows.Controls.TreeViewItem)treeView.Items[0], AppLib.lib.clsFuncs.GetAllDoor(true).Rows.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792260));
-                BuildQuickAccessButtonForAllChildrenNode(newitem, Ingress.MainWindow.YPMBulAOhq, true, true);
+                BuildQuickAccessButtonForAllChildrenNode(newitem, Ingress.MainWindow.selectedNode, true, true);
             }
             catch (System.Exception ex)
             {
@@ -425,7 +425,7 @@ namespace Ingress.Door
         protected string GetAddNewDoorName()
         {
             // Builds a name unique among the selected node's children and the doors under
-            // KoEB5fXsgN. Each clash replaces the candidate with base + prefix + x + suffix, and x
+            // selectedNodeID. Each clash replaces the candidate with base + prefix + x + suffix, and x
             // keeps growing. Example: with the base and the base's "1" form both taken, the tree
             // pass gives the "1" form, the list pass finds that taken and gives the "2" form, and
             // a clean pass ends the loop.
@@ -438,7 +438,7 @@ namespace Ingress.Door
 
                 ArrayList listdoorname = new ArrayList();
 
-                foreach (System.Windows.Controls.TreeViewItem ptv in MainWindow.YPMBulAOhq.Items)
+                foreach (System.Windows.Controls.TreeViewItem ptv in MainWindow.selectedNode.Items)
                 {
                     string nodetext = ((object[])ptv.Tag)[1].ToString().Trim();
                     listdoorname.Add(nodetext);
@@ -451,7 +451,7 @@ namespace Ingress.Door
                     }
                 }
 
-                using (System.Data.DataTable dt = AppLib.lib.clsFuncs.GetAllDoorByDoorGroup(MainWindow.KoEB5fXsgN.ToString(), true))
+                using (System.Data.DataTable dt = AppLib.lib.clsFuncs.GetAllDoorByDoorGroup(MainWindow.selectedNodeID.ToString(), true))
                 {
                     for (int i = 0; i <= dt.Rows.Count - 1; i++)
                         listdoorname.Add(dt.Rows[i][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792480)].ToString());
@@ -491,7 +491,7 @@ namespace Ingress.Door
         {
             // Single-door removal only runs when the selected node's fourth Tag element matches
             // this value.
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() != Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792652))
+            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() != Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792652))
             {
                 return;
             }
@@ -505,10 +505,10 @@ namespace Ingress.Door
             try
             {
                 if (Ingress.MainWindow.ShowMessageBox(AppLib.lib.clsCommon.ShowStringMessage_AddItemName(AppLib.lib.clsFuncs.PopulateMultilangual
-                    (Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792664)), ((object[])Ingress.MainWindow.YPMBulAOhq.Tag)[1].ToString()), AppLib.IngressLib.SystemSettings.SoftwareName, System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question) ==  System.Windows.MessageBoxResult.Yes)
+                    (Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792664)), ((object[])Ingress.MainWindow.selectedNode.Tag)[1].ToString()), AppLib.IngressLib.SystemSettings.SoftwareName, System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Question) ==  System.Windows.MessageBoxResult.Yes)
                 {
                     //check open or not
-                    if (AppLib.lib.clsFuncs.GetDoorStatusByDoorID(Ingress.MainWindow.KoEB5fXsgN.ToString()) == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792710))
+                    if (AppLib.lib.clsFuncs.GetDoorStatusByDoorID(Ingress.MainWindow.selectedNodeID.ToString()) == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792710))
                     {
                         Ingress.MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual
                                 (Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792734)), System.Windows.MessageBoxImage.Exclamation);
@@ -517,7 +517,7 @@ namespace Ingress.Door
                     }
 
                     //check door in access group
-                    if (AppLib.lib.clsFuncs.IsDoorUsedInAccessGroup(Ingress.MainWindow.KoEB5fXsgN.ToString()))
+                    if (AppLib.lib.clsFuncs.IsDoorUsedInAccessGroup(Ingress.MainWindow.selectedNodeID.ToString()))
                     {
                         // Declining (the default is No) keeps the door. Accepting removes it along
                         // with its access-group links.
@@ -557,35 +557,35 @@ namespace Ingress.Door
 
             // The door row is removed first. Devices and slave readers are then read and audited,
             // and the link rows are deleted last, so the audit loops still find them.
-            if (AppLib.lib.clsFuncs.RemoveDoorByID(Ingress.MainWindow.KoEB5fXsgN.ToString()))
+            if (AppLib.lib.clsFuncs.RemoveDoorByID(Ingress.MainWindow.selectedNodeID.ToString()))
             {
                 // Tag values are read before RemoveSelectedNode, while the selected node is still
                 // this door.
                 AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.DOORGROUP.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792982),
-                    ((object[])Ingress.MainWindow.YPMBulAOhq.Tag)[0].ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792996));
+                    ((object[])Ingress.MainWindow.selectedNode.Tag)[0].ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792996));
 
-                using (DataTable dt = AppLib.lib.clsFuncs.GetAllDeviceUnderDoor_TreeView(Ingress.MainWindow.KoEB5fXsgN.ToString()))
+                using (DataTable dt = AppLib.lib.clsFuncs.GetAllDeviceUnderDoor_TreeView(Ingress.MainWindow.selectedNodeID.ToString()))
                 {
                     foreach (DataRow rd in dt.Rows)
                     {
                         AppLib.lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.DOORGROUP.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(793014),
-                            ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(793028),
+                            ((object[])MainWindow.selectedNode.Tag)[0].ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(793028),
                             rd[0].ToString(), rd[1].ToString(), "", "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(793044));
                     }
                 }
 
-                using (DataTable dt = AppLib.lib.clsFuncs.GetAllSlaveReaderUnderDoor(Ingress.MainWindow.KoEB5fXsgN.ToString()))
+                using (DataTable dt = AppLib.lib.clsFuncs.GetAllSlaveReaderUnderDoor(Ingress.MainWindow.selectedNodeID.ToString()))
                 {
                     foreach (DataRow rd in dt.Rows)
                     {
                         AppLib.lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.DOORGROUP.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(793062),
-                            ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                            ((object[])MainWindow.selectedNode.Tag)[0].ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                             Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(793076), rd[0].ToString(), rd[1].ToString(), "", "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(793102));
                     }
                 }
 
                 // Runs only after both audit loops, for the same reason as in the group removal.
-                AppLib.lib.clsFuncs.DeleteAllDoorByDoorID_AccessGroupDoor_DoorDevice(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                AppLib.lib.clsFuncs.DeleteAllDoorByDoorID_AccessGroupDoor_DoorDevice(((object[])MainWindow.selectedNode.Tag)[0].ToString());
 
                 //remove selected node
                 RemoveSelectedNode();

@@ -847,7 +847,7 @@ namespace Ingress.Door
                 // abort the main window's alarm threads for doors under this map.
                 if (SystemSettings.ModuleName == MainWindow.ESSEMSModuleName)
                 {
-                    string role = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
+                    string role = ((object[])MainWindow.selectedNode.Tag)[3].ToString();
                     if (role == MainWindow.ESSRoleName || role == MainWindow.ESSPLUSUserRole)
                     {
                         if (MainWindow.selectedVisualMapID == clsCommon.ToInt(idVisualMap))

@@ -9,10 +9,10 @@ namespace Ingress
         public const string Door = "Door";
         public const string DoorGroupAll = "DoorGroupAll";
 
-        /// <summary>The device of the device tree's selected node (MainWindow.KoEB5fXsgN), as the tree lists it.</summary>
+        /// <summary>The device of the device tree's selected node (MainWindow.selectedNodeID), as the tree lists it.</summary>
         public static DataTable GetAllCurrentTreeViewDevice()
         {
-            return GetAllCurrentTreeViewDevice(MainWindow.KoEB5fXsgN);
+            return GetAllCurrentTreeViewDevice(MainWindow.selectedNodeID);
         }
 
         /// <summary>The row of GetAllDeviceInfo_TreeView of the given device (none when no device has that ID).</summary>

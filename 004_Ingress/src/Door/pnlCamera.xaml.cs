@@ -208,7 +208,7 @@ namespace Ingress.Door
                 currentImageName_Live = string.Empty;
                 isCallingGetSnapShot = false;
 
-                DataTable dt2 = AppLib.lib.clsFuncs.GetAllCameraInfo(MainWindow.KoEB5fXsgN.ToString());
+                DataTable dt2 = AppLib.lib.clsFuncs.GetAllCameraInfo(MainWindow.selectedNodeID.ToString());
 
                 if (dt2.Rows.Count > 0)
                 {
@@ -297,7 +297,7 @@ namespace Ingress.Door
 
         protected void LoadCameraDescription()
         {
-            txtDescription.Text = AppLib.lib.clsFuncs.GetCameraDescription(MainWindow.KoEB5fXsgN.ToString());
+            txtDescription.Text = AppLib.lib.clsFuncs.GetCameraDescription(MainWindow.selectedNodeID.ToString());
         }
 
         //Method to control the editing of controls
@@ -358,11 +358,11 @@ namespace Ingress.Door
             // An unchanged (trimmed) description returns true without touching the database.
             if (!l_Description_Orig.Equals(txtDescription.Text.Trim()))
             {
-                if (AppLib.lib.clsFuncs.UpdateCameraDescription(MainWindow.KoEB5fXsgN.ToString(), txtDescription.Text))
+                if (AppLib.lib.clsFuncs.UpdateCameraDescription(MainWindow.selectedNodeID.ToString(), txtDescription.Text))
                 {
                     // The audit trail is written only after the update succeeds, recording the old
                     // and new description.
-                    AppLib.lib.clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Door.ToString(), "frmMain", MainWindow.KoEB5fXsgN.ToString(), "1", "Description", l_Description_Orig, txtDescription.Text.Trim(), clsConst.AuditTrail_ModifyRecord);
+                    AppLib.lib.clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Door.ToString(), "frmMain", MainWindow.selectedNodeID.ToString(), "1", "Description", l_Description_Orig, txtDescription.Text.Trim(), clsConst.AuditTrail_ModifyRecord);
                 }
                 else
                 {

@@ -59,18 +59,18 @@ namespace Ingress.Door
             {
                 // Tag[1] caches the name and is updated so other readers of the Tag see the new
                 // name. Exceptions are swallowed, so a bad Tag leaves the header unchanged.
-                object[] objInfo = MainWindow.YPMBulAOhq.Tag as object[];
+                object[] objInfo = MainWindow.selectedNode.Tag as object[];
                 if (objInfo != null)
                 {
                     objInfo[1] = txtName.Text.Trim();
                 }
                 if (blnControllerDoor)
                 {
-                    MainWindow.YPMBulAOhq.Header = string.Format("Lock {0}", txtName.Text.Trim());
+                    MainWindow.selectedNode.Header = string.Format("Lock {0}", txtName.Text.Trim());
                 }
                 else
                 {
-                    MainWindow.YPMBulAOhq.Header = string.Format("Door {0}", txtName.Text.Trim());
+                    MainWindow.selectedNode.Header = string.Format("Door {0}", txtName.Text.Trim());
                 }
             }
             catch { }
@@ -174,15 +174,15 @@ namespace Ingress.Door
                 // Tag[3] marks the node kind. A "door" node is its own parent; any other node uses
                 // its TreeViewItem parent. If the Tag is missing or the cast fails, the selected
                 // item itself is returned.
-                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "door")
-                    return MainWindow.YPMBulAOhq;
+                if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == "door")
+                    return MainWindow.selectedNode;
 
-                TreeViewItem item = MainWindow.YPMBulAOhq.Parent as TreeViewItem;
+                TreeViewItem item = MainWindow.selectedNode.Parent as TreeViewItem;
                 return item;
             }
             catch
             {
-                return MainWindow.YPMBulAOhq;
+                return MainWindow.selectedNode;
             }
         }
 
@@ -191,22 +191,22 @@ namespace Ingress.Door
         {
             try
             {
-                // A "door" or "N" node, or any failure, maps to MainWindow.KoEB5fXsgN. Otherwise the
+                // A "door" or "N" node, or any failure, maps to MainWindow.selectedNodeID. Otherwise the
                 // parent's Tag[0] is read as an integer ID.
-                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "door" ||
-                    ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "N")
+                if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == "door" ||
+                    ((object[])MainWindow.selectedNode.Tag)[3].ToString() == "N")
                 {
-                    return MainWindow.KoEB5fXsgN;
+                    return MainWindow.selectedNodeID;
                 }
                 else
                 {
-                    TreeViewItem item = MainWindow.YPMBulAOhq.Parent as TreeViewItem;
+                    TreeViewItem item = MainWindow.selectedNode.Parent as TreeViewItem;
                     return clsCommon.ToInt((((object[])item.Tag)[0].ToString()));
                 }
             }
             catch
             {
-                return MainWindow.KoEB5fXsgN;
+                return MainWindow.selectedNodeID;
             }
         }
 
@@ -492,7 +492,7 @@ namespace Ingress.Door
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.DisplayName.ToString(),
                             "Reset Access Level",
                             GetParentItemID().ToString(),
-                            ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                            ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                             "C", "", "",
                             "All access level for this door has been removed");
 

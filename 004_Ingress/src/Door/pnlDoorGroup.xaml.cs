@@ -287,12 +287,12 @@ namespace Ingress.Door
                 {
                     if (((object[])item.Tag)[0].ToString().Equals(iddoor))
                     {
-                        MainWindow.YPMBulAOhq = item;
+                        MainWindow.selectedNode = item;
 
                         MainWindow.nowSelectedDoorGroupID = clsCommon.ToInt(iddoor);
-                        MainWindow.YPMBulAOhq.IsSelected = true;
-                        MainWindow.YPMBulAOhq.Focus();
-                        MainWindow.YPMBulAOhq.BringIntoView();
+                        MainWindow.selectedNode.IsSelected = true;
+                        MainWindow.selectedNode.Focus();
+                        MainWindow.selectedNode.BringIntoView();
 
                         MainWindow.ShowTreeNodeBarItem();
                         // pnlDoor comes from LoadUI, so a double-click before LoadUI has run has

@@ -956,7 +956,7 @@ namespace Ingress.Door
             {
                 if (txtName.Text.Trim() != "")
                 {
-                    if (clsGeneralFunction.CheckTreeNodeExistAlready(MainWindow.YPMBulAOhq, txtName.Text.Trim()) == false)
+                    if (clsGeneralFunction.CheckTreeNodeExistAlready(MainWindow.selectedNode, txtName.Text.Trim()) == false)
                     {
                         ShowWaitCursor();
                         return StoreMapsDetails(loadMap);
@@ -1051,7 +1051,7 @@ namespace Ingress.Door
             {
                 if (clsFuncs.UpdateVisualMapNameByID(MainWindow.selectedVisualMapID.ToString(), txtName.Text.Trim()))
                 {
-                    ((object[])MainWindow.YPMBulAOhq.Tag)[1] = txtName.Text.Trim();
+                    ((object[])MainWindow.selectedNode.Tag)[1] = txtName.Text.Trim();
 
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.VisualsMap.ToString(), "VisualMap_name", MainWindow.selectedVisualMapID.ToString(), visualMapNameOld, "", visualMapNameOld, txtName.Text.Trim(), clsConst.ResourceKey_Updated);
                 }
@@ -1187,7 +1187,7 @@ namespace Ingress.Door
             try
             {
                 string visualMapName = txtName.Text.Trim();
-                TreeViewItem tvi = MainWindow.YPMBulAOhq;
+                TreeViewItem tvi = MainWindow.selectedNode;
                 tvi.Header = clsGeneralFunction.FormatHeaderName("VisualMap", visualMapName);
                 tvi.Tag = (object[])new object[] { MainWindow.selectedVisualMapID.ToString(), visualMapName, "VisualMap", "VisualMap" };
             }
@@ -1260,7 +1260,7 @@ namespace Ingress.Door
                             byte[] imageData = br.ReadBytes((int)fs.Length);
                             if (clsFuncs.UploadVisualImageToDB(MainWindow.selectedVisualMapID, imageData, System.IO.Path.GetExtension(strSourcefileName)))
                             {
-                                clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.VisualsMap.ToString(), clsConst.ResourceKey_VisualMapImage, MainWindow.selectedVisualMapID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsConst.ResourceKey_Updated, "", "", clsConst.ResourceKey_Updated);
+                                clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.VisualsMap.ToString(), clsConst.ResourceKey_VisualMapImage, MainWindow.selectedVisualMapID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsConst.ResourceKey_Updated, "", "", clsConst.ResourceKey_Updated);
                             }
                             fs.Close();
                             br.Close();

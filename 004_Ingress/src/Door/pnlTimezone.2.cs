@@ -20,7 +20,7 @@ namespace Ingress.Door
         }
         protected bool UpdateTimezoneInfo()
         {
-            string itemId = MainWindow.KoEB5fXsgN.ToString();
+            string itemId = MainWindow.selectedNodeID.ToString();
 
             // Both old values are read from the first row of the loaded settings, so that table
             // must hold at least one row before this runs.
@@ -32,7 +32,7 @@ namespace Ingress.Door
             {
                 if (clsFuncs.UpdatePermenantDoorOpenTimezoneSettings(itemId, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779120), txtName.Text))
                 {
-                    ((object[])MainWindow.YPMBulAOhq.Tag)[1] = txtName.Text.Trim();
+                    ((object[])MainWindow.selectedNode.Tag)[1] = txtName.Text.Trim();
                     clsFuncs.WriteAuditTrail(Convert.ToString(clsConst.ClientLog_TableName.tbl_PermanentDoorOpenTimezoneSettings), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779132), itemId, oldName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779170), oldName, txtName.Text.Trim(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779182));
                     ReloadSelectedItem();
                 }
@@ -68,11 +68,11 @@ namespace Ingress.Door
         {
             try
             {
-                TreeViewItem tr = MainWindow.YPMBulAOhq;
+                TreeViewItem tr = MainWindow.selectedNode;
                 tr.Header = GENERAL_FUNCS.TreeView.CreateHeaderForControlLogo(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779312), txtName.Text.Trim());
                 tr.Tag = new object[]
                 {
-                    MainWindow.KoEB5fXsgN.ToString(),
+                    MainWindow.selectedNodeID.ToString(),
                 txtName.Text.Trim(),
                 Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779410),
                 Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779416)
@@ -89,7 +89,7 @@ namespace Ingress.Door
         {
             bool change = false;
 
-            string itemId = MainWindow.KoEB5fXsgN.ToString();
+            string itemId = MainWindow.selectedNodeID.ToString();
 
             string itemName = dtTimezoneDetails.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779446)].ToString();
 
@@ -115,7 +115,7 @@ namespace Ingress.Door
                     clsFuncs.WriteAuditTrail(Convert.ToString(clsConst.ClientLog_TableName.tbl_PermanentDoorOpenTimezoneSettings), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779650), itemId, itemName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779688), Try1FYyfPot, timezone3, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779716));
                 }
 
-                if (clsFuncs.UpdatePermenantDoorOpenTimezoneSettings(MainWindow.KoEB5fXsgN.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779736), newTimezones))
+                if (clsFuncs.UpdatePermenantDoorOpenTimezoneSettings(MainWindow.selectedNodeID.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779736), newTimezones))
                 {
                     change = true;
 
@@ -129,7 +129,7 @@ namespace Ingress.Door
             if (dtTimezoneDetails.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779756)].ToString() != flag2 + flag3)
             {
                 change = true;
-                clsFuncs.UpdatePermenantDoorOpenTimezoneSettings(MainWindow.KoEB5fXsgN.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779768), flag2 + flag3);
+                clsFuncs.UpdatePermenantDoorOpenTimezoneSettings(MainWindow.selectedNodeID.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(779768), flag2 + flag3);
             }
 
             // The controllers are flagged for sync and the alert shown only when something was

@@ -227,7 +227,7 @@ namespace Ingress.Door
 
             // The lookup uses the currently selected timezone ID as a string. The name,
             // description and dates below all come from the result's first row.
-            dtTimezoneDetails = clsFuncs.GetPermenantDoorOpenTimezoneDetails(MainWindow.KoEB5fXsgN.ToString());
+            dtTimezoneDetails = clsFuncs.GetPermenantDoorOpenTimezoneDetails(MainWindow.selectedNodeID.ToString());
             // Only the first row is read, so any extra rows are ignored. An empty result falls to
             // the else branch, which leaves the name and description boxes unchanged.
             if (dtTimezoneDetails.Rows.Count > 0)

@@ -10,7 +10,7 @@ namespace Ingress.Door
             txtDateTimeEnd = sDateTimeEnd;
             txtSelectedStartDate = sDateTimeStart;
             txtSelectedEndDate = sDateTimeEnd;
-            txtSelected_TimezoneID = MainWindow.KoEB5fXsgN.ToString();
+            txtSelected_TimezoneID = MainWindow.selectedNodeID.ToString();
         }
     }
 }

@@ -121,7 +121,7 @@ namespace Ingress.Door
 
                 // The main window's Tag must be an object[] whose first element converts to an
                 // int. Otherwise the exception is logged and the panel is not loaded.
-                lstrTSID = Convert.ToInt32(((object[])MainWindow.YPMBulAOhq.Tag)[0]);
+                lstrTSID = Convert.ToInt32(((object[])MainWindow.selectedNode.Tag)[0]);
 
                 ShowPanel_1();
             }

@@ -68,7 +68,7 @@ namespace Ingress.Door
         {
             // A count of zero rows disables both group boxes, but the edit button below is still
             // set from the user privilege.
-            _dtTimezone = AppLib.lib.clsFuncs.GetPermenantDoorOpenTimezoneDetails(MainWindow.KoEB5fXsgN.ToString());
+            _dtTimezone = AppLib.lib.clsFuncs.GetPermenantDoorOpenTimezoneDetails(MainWindow.selectedNodeID.ToString());
             if (_dtTimezone.Rows.Count > 0)
             {
                 gbBasicInformation.IsEnabled = true;
@@ -216,7 +216,7 @@ namespace Ingress.Door
                     txtName.Focus();
                     return false;
                 }
-                else if (ControlHelper.IsDuplicateName(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                else if (ControlHelper.IsDuplicateName(MainWindow.selectedNode, txtName.Text.Trim()))
                 {
                     MainWindow.ShowMessageBox(AppLib.lib.clsLanguage.TreeNode_DuplicateName, MessageBoxImage.Exclamation);
                     txtName.Focus();
@@ -326,7 +326,7 @@ namespace Ingress.Door
 
         protected bool UpdateTimezoneInfo()
         {
-            string intUnitIndex = MainWindow.KoEB5fXsgN.ToString();
+            string intUnitIndex = MainWindow.selectedNodeID.ToString();
             // This reads row 0 with no count check. It relies on LoadDefault having found a row,
             // because without one the edit button is the only way in and the group boxes are
             // disabled.
@@ -337,7 +337,7 @@ namespace Ingress.Door
             {
                 if (AppLib.lib.clsFuncs.UpdatePermenantDoorOpenTimezoneName(intUnitIndex, txtName.Text))
                 {
-                    ((object[])MainWindow.YPMBulAOhq.Tag)[1] = txtName.Text.Trim(); // Store Tag's Item 2 simultaneously
+                    ((object[])MainWindow.selectedNode.Tag)[1] = txtName.Text.Trim(); // Store Tag's Item 2 simultaneously
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Unit.ToString(), IngressSupport.ParseIMULanguageResource(770670), intUnitIndex, oldName, IngressSupport.ParseIMULanguageResource(770708), oldName, txtName.Text.Trim(), IngressSupport.ParseIMULanguageResource(770720));
                     ReloadSelectedItem();
                 }
@@ -371,7 +371,7 @@ namespace Ingress.Door
             // update reports failure, so that failure reaches the caller.
             if (_dtTimezone.Rows[0][IngressSupport.ParseIMULanguageResource(770850)].ToString() != timezone)
             {
-                String intUnitIndex = MainWindow.KoEB5fXsgN.ToString();
+                String intUnitIndex = MainWindow.selectedNodeID.ToString();
                 String oldname = _dtTimezone.Rows[0][IngressSupport.ParseIMULanguageResource(770870)].ToString();
                 if (AppLib.lib.clsFuncs.UpdatePermenantDoorOpenTimezoneSettings(intUnitIndex, IngressSupport.ParseIMULanguageResource(770882), timezone))
                 {
@@ -409,9 +409,9 @@ namespace Ingress.Door
         {
             try
             {
-                TreeViewItem trvMenu = MainWindow.YPMBulAOhq;
+                TreeViewItem trvMenu = MainWindow.selectedNode;
                 trvMenu.Header = ControlHelper.CreateTreeViewHeader(IngressSupport.ParseIMULanguageResource(771064), txtName.Text.Trim());
-                trvMenu.Tag = new object[] { MainWindow.KoEB5fXsgN.ToString(), txtName.Text.Trim(), IngressSupport.ParseIMULanguageResource(771178), IngressSupport.ParseIMULanguageResource(771184) };
+                trvMenu.Tag = new object[] { MainWindow.selectedNodeID.ToString(), txtName.Text.Trim(), IngressSupport.ParseIMULanguageResource(771178), IngressSupport.ParseIMULanguageResource(771184) };
             }
             catch
             { }

@@ -122,7 +122,7 @@ namespace Ingress.Door
                 }
                 // The trimmed name is compared against the selected tree node's siblings, so names
                 // differing only in surrounding spaces count as duplicates.
-                if (ControlHelper.IsDuplicateName(MainWindow.YPMBulAOhq, txtName.Text.Trim()))
+                if (ControlHelper.IsDuplicateName(MainWindow.selectedNode, txtName.Text.Trim()))
                 {
                     MainWindow.ShowMessageBox(clsLanguage.TreeNode_DuplicateName, MessageBoxImage.Exclamation);
                     txtName.Focus();

@@ -154,11 +154,11 @@ namespace Ingress.Door
                 LoadDropdownList();
             }
 
-            System.Windows.Controls.TreeViewItem item = (System.Windows.Controls.TreeViewItem)MainWindow.YPMBulAOhq.Parent;
+            System.Windows.Controls.TreeViewItem item = (System.Windows.Controls.TreeViewItem)MainWindow.selectedNode.Parent;
             // Slot 4 of the parent tree item's tag holds the zone type name that drives every
             // switch in this panel.
             zoneType = ((object[])item.Tag)[4].ToString();
-            doorCount = AppLib.lib.clsFuncs.GetDoorCountByIdDevice(MainWindow.KoEB5fXsgN.ToString());
+            doorCount = AppLib.lib.clsFuncs.GetDoorCountByIdDevice(MainWindow.selectedNodeID.ToString());
             // LoadDefault needs zoneType and doorCount already set, so it has to come after the
             // two lines above.
             LoadDefault();
@@ -202,7 +202,7 @@ namespace Ingress.Door
         {
             try
             {
-                txtName.Text = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+                txtName.Text = ((object[])MainWindow.selectedNode.Tag)[1].ToString();
                 txtType.Text = GetZoneTypeModeDescription();
                 LoadDefaultZoneTypeDetails();
             }
@@ -225,11 +225,11 @@ namespace Ingress.Door
             // showed before.
             if (doorCount > 0)
             {
-                System.Windows.Controls.TreeViewItem item = (System.Windows.Controls.TreeViewItem)MainWindow.YPMBulAOhq.Parent;
+                System.Windows.Controls.TreeViewItem item = (System.Windows.Controls.TreeViewItem)MainWindow.selectedNode.Parent;
                 // Slot 0 of the parent tag is the controller ID.
                 string parentControllerId = ((object[])item.Tag)[0].ToString();
 
-                using (DataTable dt = AppLib.lib.clsFuncs.GetDeviceInfoFromZone(parentControllerId, MainWindow.KoEB5fXsgN.ToString()))
+                using (DataTable dt = AppLib.lib.clsFuncs.GetDeviceInfoFromZone(parentControllerId, MainWindow.selectedNodeID.ToString()))
                 {
                     if (dt.Rows.Count > 0)
                     {
@@ -819,16 +819,16 @@ namespace Ingress.Door
         {
             try
             {
-                System.Windows.Controls.TreeViewItem item = (System.Windows.Controls.TreeViewItem)MainWindow.YPMBulAOhq.Parent;
+                System.Windows.Controls.TreeViewItem item = (System.Windows.Controls.TreeViewItem)MainWindow.selectedNode.Parent;
 
                 string parentControllerId = ((object[])item.Tag)[AppLib.Constants.INTEGER.INT_0].ToString();
                 string parentControllerName = ((object[])item.Tag)[AppLib.Constants.INTEGER.INT_1].ToString();
-                string iZoneId = MainWindow.KoEB5fXsgN.ToString();
+                string iZoneId = MainWindow.selectedNodeID.ToString();
                 // Slot 1 of a tree tag is the display name, used in audit entries.
-                string zoneName = ((object[])MainWindow.YPMBulAOhq.Tag)[AppLib.Constants.INTEGER.INT_1].ToString();
+                string zoneName = ((object[])MainWindow.selectedNode.Tag)[AppLib.Constants.INTEGER.INT_1].ToString();
 
                 bool ret = true;
-                using (DataTable dt = AppLib.lib.clsFuncs.GetAllZoneDeviceInfo(parentControllerId, MainWindow.KoEB5fXsgN.ToString()))
+                using (DataTable dt = AppLib.lib.clsFuncs.GetAllZoneDeviceInfo(parentControllerId, MainWindow.selectedNodeID.ToString()))
                 {
                     if (dt.Rows.Count > 0)
                     {
@@ -842,7 +842,7 @@ namespace Ingress.Door
                                 // Unchanged modes are neither written nor audited.
                                 if (oldAntipassback != newAntipassback)
                                 {
-                                    if (AppLib.lib.clsFuncs.UpdateZoneAntipassback(parentControllerId, MainWindow.KoEB5fXsgN.ToString(), newAntipassback))
+                                    if (AppLib.lib.clsFuncs.UpdateZoneAntipassback(parentControllerId, MainWindow.selectedNodeID.ToString(), newAntipassback))
                                     {
                                         AppLib.lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Peripheral.ToString(), AppLib.lib.clsConst.ClientLog_Action.Edit.ToString(), parentControllerId, parentControllerName, AppLib.lib.clsConst.ClientLog_SubAction.ZoneSetup.ToString(), iZoneId, zoneName, AppLib.lib.clsConst.ClientLog_ChildType_Change.Antipassback.ToString(), AppLib.lib.clsFuncs.GetAntipassbackInterlockingDescriptionByRowID(oldAntipassback), AppLib.lib.clsFuncs.GetAntipassbackInterlockingDescriptionByRowID(newAntipassback), AppLib.Constants.MESSAGES.UPDATE);
                                     }
@@ -857,7 +857,7 @@ namespace Ingress.Door
                                 string newInterlocking = GetSelectedModeID().ToString();
                                 if (oldInterlocking != newInterlocking)
                                 {
-                                    if (AppLib.lib.clsFuncs.UpdateZoneInterlocking(parentControllerId, MainWindow.KoEB5fXsgN.ToString(), newInterlocking))
+                                    if (AppLib.lib.clsFuncs.UpdateZoneInterlocking(parentControllerId, MainWindow.selectedNodeID.ToString(), newInterlocking))
                                     {
                                         AppLib.lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Peripheral.ToString(), AppLib.lib.clsConst.ClientLog_Action.Edit.ToString(), parentControllerId, parentControllerName, AppLib.lib.clsConst.ClientLog_SubAction.ZoneSetup.ToString(), iZoneId, zoneName, AppLib.lib.clsConst.ClientLog_ChildType_Change.Interlocking.ToString(), AppLib.lib.clsFuncs.GetAntipassbackInterlockingDescriptionByRowID(oldInterlocking), AppLib.lib.clsFuncs.GetAntipassbackInterlockingDescriptionByRowID(newInterlocking), AppLib.Constants.MESSAGES.UPDATE);
                                     }

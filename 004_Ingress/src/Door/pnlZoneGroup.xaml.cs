@@ -70,7 +70,7 @@ namespace Ingress.Door
                 // or user-group node gets just its own group table.
                 if (IsMulticardSubGroup())
                 {
-                    string zoneType = ((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
+                    string zoneType = ((Object[])MainWindow.selectedNode.Tag)[3].ToString();
                     if (zoneType.Equals("MulticardAddCombination")) //multicard combination group
                     {
                         grdZone.ItemsSource = clsFuncs.GetGridViewZoneMulticardCombinationGroup();
@@ -106,7 +106,7 @@ namespace Ingress.Door
                     // slot 3. "0" lists every zone plus both multicard group tables,
                     // "AllUserZonAddtnl" lists only the two group tables, and any other value is
                     // passed to GetGridViewZone as a filter.
-                    string zoneType = ((Object[])MainWindow.YPMBulAOhq.Tag)[4].ToString();
+                    string zoneType = ((Object[])MainWindow.selectedNode.Tag)[4].ToString();
                     DataTable dt = new DataTable();
 
                     switch (zoneType)
@@ -147,7 +147,7 @@ namespace Ingress.Door
         /// </summary>
         protected Boolean IsMulticardSubGroup()
         {
-            string zoneType = ((Object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
+            string zoneType = ((Object[])MainWindow.selectedNode.Tag)[3].ToString();
             if (zoneType.Equals("MulticardAddCombination") || zoneType.Equals("MulticardAddUserGroup"))
             {
                 return true;
@@ -195,13 +195,13 @@ namespace Ingress.Door
                             // Under the "AllUserZonAddtnl" node, zones sit two levels below tree
                             // item 1, so the whole branch is searched instead of only the selected
                             // node's children.
-                            if (((Object[])MainWindow.YPMBulAOhq.Tag)[4].ToString() == "AllUserZonAddtnl")
+                            if (((Object[])MainWindow.selectedNode.Tag)[4].ToString() == "AllUserZonAddtnl")
                             {
                                 SearchWholeTreeNode((TreeViewItem)MainWindow.tvMain.Items[1], r_id);
                             }
                             else
                             {
-                                SearchSelectedRowTreeNode(MainWindow.YPMBulAOhq, r_id);
+                                SearchSelectedRowTreeNode(MainWindow.selectedNode, r_id);
                             }
                         }
 
@@ -286,8 +286,8 @@ namespace Ingress.Door
                     {
                         if (((Object[])tn2.Tag)[0].ToString().Equals(idZone))
                         {
-                            MainWindow.YPMBulAOhq = tn2;
-                            MainWindow.KoEB5fXsgN = clsCommon.ToInt(idZone);
+                            MainWindow.selectedNode = tn2;
+                            MainWindow.selectedNodeID = clsCommon.ToInt(idZone);
                             tn.IsExpanded = true;
                             tn1.IsExpanded = true;
                             tn2.IsSelected = true;
@@ -337,8 +337,8 @@ namespace Ingress.Door
                     {
                         if (((Object[])tn1.Tag)[0].ToString().Equals(idGroup))
                         {
-                            MainWindow.YPMBulAOhq = tn1;
-                            MainWindow.KoEB5fXsgN = clsCommon.ToInt(idGroup);
+                            MainWindow.selectedNode = tn1;
+                            MainWindow.selectedNodeID = clsCommon.ToInt(idGroup);
                             tn1.IsSelected = true;
                             tnAll.IsExpanded = true;
                             tnUZAll.IsExpanded = true;
@@ -357,12 +357,12 @@ namespace Ingress.Door
         /// </summary>
         protected void SearchSelectedRowTreeNode_MulticardByMySelctedItem(string idGroup, string type)
         {
-            foreach (TreeViewItem tn in MainWindow.YPMBulAOhq.Items)
+            foreach (TreeViewItem tn in MainWindow.selectedNode.Items)
             {
                 if (((Object[])tn.Tag)[0].ToString().Equals(idGroup))
                 {
-                    MainWindow.YPMBulAOhq = tn;
-                    MainWindow.KoEB5fXsgN = clsCommon.ToInt(idGroup);
+                    MainWindow.selectedNode = tn;
+                    MainWindow.selectedNodeID = clsCommon.ToInt(idGroup);
                     tn.IsSelected = true;
                     tn.BringIntoView();
                     return;
@@ -384,8 +384,8 @@ namespace Ingress.Door
                 {
                     if (((Object[])tn1.Tag)[0].ToString().Equals(idZone))
                     {
-                        MainWindow.YPMBulAOhq = tn1;
-                        MainWindow.KoEB5fXsgN = clsCommon.ToInt(idZone);
+                        MainWindow.selectedNode = tn1;
+                        MainWindow.selectedNodeID = clsCommon.ToInt(idZone);
                         tn1.IsSelected = true;
                         tn1.BringIntoView();
                         return;

@@ -115,9 +115,9 @@ namespace Ingress.Door
 
                         // The new node becomes the main window's selected item and current zone ID
                         // before IsSelected is set.
-                        MainWindow.YPMBulAOhq = newZone;
+                        MainWindow.selectedNode = newZone;
                         MainWindow.iZoneID = clsCommon.ToInt(res_add.ToString());
-                        MainWindow.YPMBulAOhq.IsSelected = true;
+                        MainWindow.selectedNode.IsSelected = true;
 
                         WriteAuditTrail(zoneTypeName, res_add.ToString(), txtName.Text.Trim(), "", "", "", "New Zone added");
                         this.DialogResult = true;

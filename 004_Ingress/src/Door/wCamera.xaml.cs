@@ -310,8 +310,8 @@ namespace Ingress.Door
                         // The door id and name come from slots 0 and 1 of the door node's tag, so
                         // this must run before SelectedDoorNode is replaced below.
                         clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tabAcsDoor.ToString(),
-                            Constants.TIG_STRING__780748.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(),
-                            ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                            Constants.TIG_STRING__780748.ToString(), ((object[])MainWindow.selectedNode.Tag)[0].ToString(),
+                            ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                             Constants.TIG_STRING__780762.ToString(),
                             insertid.ToString(), ((object[])lastSelectedTreeViewItem.Tag)[1].ToString(), "", "", "", Constants.TIG_STRING__780780.ToString());
 
@@ -324,11 +324,11 @@ namespace Ingress.Door
                         node.ContextMenu = DoorManagement.cmsCCTV;
                         node.Header = IO.CreateGridNode(Constants.TIG_STRING__780822.ToString(), ((object[])lastSelectedTreeViewItem.Tag)[1].ToString(), false, false);
                         node.ItemContainerStyle = base.FindResource(Constants.TIG_STRING__780916.ToString()) as Style;
-                        MainWindow.YPMBulAOhq.Items.Add(node);
-                        MainWindow.YPMBulAOhq.IsExpanded = true;
+                        MainWindow.selectedNode.Items.Add(node);
+                        MainWindow.selectedNode.IsExpanded = true;
                         // After the add, the new camera node becomes the current selection, and
                         // SelectedDoorId now holds the camera's insert id rather than a door id.
-                        MainWindow.YPMBulAOhq = node;
+                        MainWindow.selectedNode = node;
                         MainWindow.SelectedDoorId = clsCommon.ToInt(insertid.ToString());
 
                         node.IsSelected = true;

@@ -27,7 +27,7 @@ namespace Ingress.Door
                 InitializeComponent();
                 // The zone type is read before the tree loads because LoadDefaultDeviceUnderZone
                 // and StoreDeviceIntoZone both branch on it; if this throws, it stays empty.
-                _zoneTypeID = AppLib.lib.clsFuncs.GetZoneTypeIDByZoneID(MainWindow.KoEB5fXsgN.ToString());
+                _zoneTypeID = AppLib.lib.clsFuncs.GetZoneTypeIDByZoneID(MainWindow.selectedNodeID.ToString());
 
                 PopulateMultilangual();
                 // The tree must be built before LoadDefaultDeviceUnderZone runs, because that
@@ -96,7 +96,7 @@ namespace Ingress.Door
         {
             try
             {
-                using (DataTable dt = AppLib.lib.clsFuncs.GetAllDeviceUnderZone(MainWindow.KoEB5fXsgN.ToString()))
+                using (DataTable dt = AppLib.lib.clsFuncs.GetAllDeviceUnderZone(MainWindow.selectedNodeID.ToString()))
                 {
                     for (int i = 0; i <= dt.Rows.Count - 1; i++)
                     {
@@ -117,7 +117,7 @@ namespace Ingress.Door
                 // types mark them as well as devices already present.
                 if (_zoneTypeID != "1")
                 {
-                    using (DataTable dt = AppLib.lib.clsFuncs.GetDeviceNotInZoneByZoneType(_zoneTypeID, MainWindow.KoEB5fXsgN.ToString()))
+                    using (DataTable dt = AppLib.lib.clsFuncs.GetDeviceNotInZoneByZoneType(_zoneTypeID, MainWindow.selectedNodeID.ToString()))
                     {
                         foreach (DataRow row in dt.Rows)
                         {
@@ -181,9 +181,9 @@ namespace Ingress.Door
 
                 // Whether a device is allowed is checked again at save time, so a ticked device
                 // can still be skipped without a message.
-                if (!AppLib.lib.clsFuncs.IsDeviceAllowAddIntoZone(MainWindow.KoEB5fXsgN.ToString(), _zoneTypeID, DeviceID.ToString())) { continue; }
+                if (!AppLib.lib.clsFuncs.IsDeviceAllowAddIntoZone(MainWindow.selectedNodeID.ToString(), _zoneTypeID, DeviceID.ToString())) { continue; }
 
-                if (AppLib.lib.clsFuncs.AddDeviceToZone(MainWindow.KoEB5fXsgN.ToString(), DeviceID.ToString()))
+                if (AppLib.lib.clsFuncs.AddDeviceToZone(MainWindow.selectedNodeID.ToString(), DeviceID.ToString()))
                 {
                     TreeViewItem childItem = new TreeViewItem();
                     childItem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("Big16", DeviceName, false, false);
@@ -218,7 +218,7 @@ namespace Ingress.Door
                     MainWindow.tvDeviceInZone.Items.Add(childItem);
                     // The zone name comes from index 1 of tvDeviceInZone.Tag, and the zone type is
                     // fetched again for each added device.
-                    WriteAuditTrail(AppLib.lib.clsFuncs.GetZoneTypeByZoneID(MainWindow.KoEB5fXsgN.ToString()), MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Device", DeviceID.ToString(), DeviceName, "", "", "", ((AppLib.lib.clsConst.ClientLog_Action)2).ToString());
+                    WriteAuditTrail(AppLib.lib.clsFuncs.GetZoneTypeByZoneID(MainWindow.selectedNodeID.ToString()), MainWindow.selectedNodeID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "Device", DeviceID.ToString(), DeviceName, "", "", "", ((AppLib.lib.clsConst.ClientLog_Action)2).ToString());
                 }
             }
             // Expanded once after the loop, even when nothing was added.

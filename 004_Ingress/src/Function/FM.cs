@@ -523,11 +523,11 @@ namespace Ingress.Functions
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemClockingTypes.ToString(),
                         "Saved",
                         AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         AppLib.Data.Function.TxClockingTypeTagChanged(tagChanged),//tag kena transform dulu
                         curContent,
                         newContent,
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()
+                        ((object[])MainWindow.selectedNode.Tag)[0].ToString()
                     );
 
 
@@ -553,11 +553,11 @@ namespace Ingress.Functions
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemClockingTypes.ToString(),
                         "Saved",
                         AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         AppLib.Data.Function.TxClockingTypeTagChanged(tagChanged),//tag kena transform dulu
                         curContent,
                         newContent,
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()
+                        ((object[])MainWindow.selectedNode.Tag)[0].ToString()
                     );
 
 

@@ -590,7 +590,7 @@ namespace Ingress.Helpers
         /// this throws.
         /// </summary>
         public static string GetMainWindowTag(int placeIndex) {
-            return ((object[])Ingress.MainWindow.YPMBulAOhq.Tag)[placeIndex].ToString();
+            return ((object[])Ingress.MainWindow.selectedNode.Tag)[placeIndex].ToString();
         }
 
         /// <summary>

@@ -60,8 +60,8 @@ namespace Ingress.Monitoring
         {
             TreeViewItem item = e.OriginalSource as TreeViewItem;
             if (item == null) return;
-            MainWindow.YPMBulAOhq = item;
-            MainWindow.YPMBulAOhq = item;
+            MainWindow.selectedNode = item;
+            MainWindow.selectedNode = item;
 
             object[] tag = (object[])item.Tag;
             switch (tag[3].ToString())
@@ -100,7 +100,7 @@ namespace Ingress.Monitoring
         /// <summary>Removes the selected visual map, its doors and its node, after the user agrees.</summary>
         public void RemoveVisualMap()
         {
-            TreeViewItem node = MainWindow.YPMBulAOhq as TreeViewItem;
+            TreeViewItem node = MainWindow.selectedNode as TreeViewItem;
             if (node == null || ((object[])node.Tag)[3].ToString() != "VisualMap") return;
             if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("&&Remove the visual map?;"), AppLib.IngressLib.SystemSettings.SoftwareName,
                 MessageBoxButton.YesNo, MessageBoxImage.Question) != MessageBoxResult.Yes)

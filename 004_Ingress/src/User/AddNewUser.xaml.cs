@@ -47,12 +47,12 @@ namespace Ingress.User
                 // Slot 0 of the shared Tag holds the current department ID as text. When it is
                 // "0", the starting path depends on the role setting. With "All" the path for "0"
                 // is used. Otherwise the path of the first department in the user's roles is used.
-                if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "0")
+                if (((object[])MainWindow.selectedNode.Tag)[0].ToString() == "0")
                     this.txtDepartment.Text =  (AppLib.IngressLib.SystemSettings.UserRoleDepartment == "All" 
-                                                      ? AppLib.lib.clsFuncs.ReturnPathofDepartment(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) 
+                                                      ? AppLib.lib.clsFuncs.ReturnPathofDepartment(((object[])MainWindow.selectedNode.Tag)[0].ToString()) 
                                                       : AppLib.lib.clsFuncs.ReturnPathofDepartment(AppLib.lib.clsFuncs.Get_UserRoles_FirstDepartment()));
                 else
-                    this.txtDepartment.Text = AppLib.lib.clsFuncs.ReturnPathofDepartment(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                    this.txtDepartment.Text = AppLib.lib.clsFuncs.ReturnPathofDepartment(((object[])MainWindow.selectedNode.Tag)[0].ToString());
 
                 // This must run before BindDepartmentNoChild, which binds the combo to
                 // List_Department. If it ran later, the combo would be bound to the empty list
@@ -76,7 +76,7 @@ namespace Ingress.User
 
                     // Preselects the department currently held in the Tag slot. ToInt is applied
                     // to the text form of that value.
-                    this.BindDepartmentNoChild(AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()));
+                    this.BindDepartmentNoChild(AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()));
                 }
 
                 // Verify types are added first. In the hostel edition the "255" entry is left out,
@@ -612,10 +612,10 @@ namespace Ingress.User
 
             try
             {
-                if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "0")
-                    deptid = (AppLib.IngressLib.SystemSettings.UserRoleDepartment == "All" ? ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() : AppLib.lib.clsFuncs.Get_UserRoles_FirstDepartment());
+                if (((object[])MainWindow.selectedNode.Tag)[0].ToString() == "0")
+                    deptid = (AppLib.IngressLib.SystemSettings.UserRoleDepartment == "All" ? ((object[])MainWindow.selectedNode.Tag)[0].ToString() : AppLib.lib.clsFuncs.Get_UserRoles_FirstDepartment());
                 else
-                    deptid = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
+                    deptid = ((object[])MainWindow.selectedNode.Tag)[0].ToString();
 
                 UserTreeView tv = new UserTreeView();
                 tv.GetTreeView("AddNewUser", this.txtDepartment, "Department", deptid, string.Empty);
@@ -691,7 +691,7 @@ namespace Ingress.User
         {
             this.txtDepartment.Text = this.cboDeptNoChild.GetDisplayValue(this.cboDeptNoChild.SelectedIndex).ToString();
 
-            ((object[])MainWindow.YPMBulAOhq.Tag)[0] = AppLib.lib.clsCommon.ToInt(this.cboDeptNoChild.EditValue);
+            ((object[])MainWindow.selectedNode.Tag)[0] = AppLib.lib.clsCommon.ToInt(this.cboDeptNoChild.EditValue);
         }
     }
 }

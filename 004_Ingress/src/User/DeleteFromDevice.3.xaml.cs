@@ -240,12 +240,12 @@ namespace Ingress.User
             // The tree handler Tag is read as an object array: slot 3 holds the panel name, slot 0
             // the department for the user panel and slot 2 for the other panels. A null department
             // becomes "0".
-            string PanelName = ((object[])MainWindow.YPMBulAOhq.Tag)[3] == null ? String.Empty : ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString();
+            string PanelName = ((object[])MainWindow.selectedNode.Tag)[3] == null ? String.Empty : ((object[])MainWindow.selectedNode.Tag)[3].ToString();
 
             if (PanelName == IngressLib.SystemSettings.imUserInfo)
-                sUserVirtualDepartmentID = ((object[])MainWindow.YPMBulAOhq.Tag)[0] == null ? "0" : ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
+                sUserVirtualDepartmentID = ((object[])MainWindow.selectedNode.Tag)[0] == null ? "0" : ((object[])MainWindow.selectedNode.Tag)[0].ToString();
             else
-                sUserVirtualDepartmentID = ((object[])MainWindow.YPMBulAOhq.Tag)[2] == null ? "0" : ((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString();
+                sUserVirtualDepartmentID = ((object[])MainWindow.selectedNode.Tag)[2] == null ? "0" : ((object[])MainWindow.selectedNode.Tag)[2].ToString();
 
             // A full delete removes people, so the department panel is reloaded and this window's
             // grid is filled again. A partial delete leaves the people in place, so only the panel

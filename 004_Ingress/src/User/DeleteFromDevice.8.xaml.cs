@@ -85,7 +85,7 @@ namespace Ingress.User
                     UserManagement obj = new UserManagement();
                     // The first element of the department box Tag selects the department whose
                     // details are reloaded.
-                    obj.StoreDepartmentDetailsCallPanel(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                    obj.StoreDepartmentDetailsCallPanel(((object[])MainWindow.selectedNode.Tag)[0].ToString());
 
                     PopulateGridView();
 

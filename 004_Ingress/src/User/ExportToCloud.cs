@@ -205,7 +205,7 @@ namespace Ingress.User
                 bool isVMS;
                 // Tag[3] "Y" selects the access-control branch; any other value selects the
                 // attendance branch.
-                isVMS = (MainWindow.YPMBulAOhq.Tag as object[])[3].ToString() == "Y" ? true : false;
+                isVMS = (MainWindow.selectedNode.Tag as object[])[3].ToString() == "Y" ? true : false;
 
                 using (DataTable userdt = AppLib.Data.Function.GetIngressUser_Cloud())
                 {
@@ -266,7 +266,7 @@ namespace Ingress.User
                 }
                 // 0 shows every loaded employee; any other value restricts the grid to that
                 // department.
-                var currentDepartmentId = clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                var currentDepartmentId = clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString());
                 if (currentDepartmentId == 0)
                 {
                     using (var dTable_Copy = dTable.Copy())
@@ -284,7 +284,7 @@ namespace Ingress.User
                     {
                         // IN with a single id matches the same rows as the equality filter in the
                         // other branch.
-                        DataRow[] foundRows = dTable.Select("DepartmentID IN (" + clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()).ToString() + ")");
+                        DataRow[] foundRows = dTable.Select("DepartmentID IN (" + clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()).ToString() + ")");
                         // CopyToDataTable throws when the array is empty. A department with no
                         // loaded employees therefore leaves the previous ItemsSource in place and
                         // logs the error.
@@ -292,7 +292,7 @@ namespace Ingress.User
                     }
                     else
                     {
-                        DataRow[] foundRows = dTable.Select("DepartmentID = " + clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()).ToString());
+                        DataRow[] foundRows = dTable.Select("DepartmentID = " + clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()).ToString());
                         gridControl1.ItemsSource = dGridSourcebk = foundRows.CopyToDataTable();
                     }
                 }
@@ -436,7 +436,7 @@ namespace Ingress.User
                     }
                 }
 
-                intcurrentDepartmentId = clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                intcurrentDepartmentId = clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString());
                 // Only the all-departments case resets the header here.
                 if (intcurrentDepartmentId == 0)
                 {
@@ -471,14 +471,14 @@ namespace Ingress.User
                     TreeViewSetStyle(child);
 
                     // Open First Layer Company
-                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "-1")
+                    if (((object[])MainWindow.selectedNode.Tag)[0].ToString() == "-1")
                     {
                         TreeViewHelpers.ControlInvoker.ExpandItem(child);
                         TreeViewHelpers.ControlInvoker.SetItemChecked(child, true);
                     }
                     else
                     {
-                        TreeViewHelpers.ControlInvoker.ExpandToDepartment(AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0]), DepartmentTreeView); // Open Current Department
+                        TreeViewHelpers.ControlInvoker.ExpandToDepartment(AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0]), DepartmentTreeView); // Open Current Department
                         if (TreeViewHelpers.ControlInvoker.HasExpandedChild(child))
                         {
                             TreeViewHelpers.ControlInvoker.ExpandItem(child);

@@ -142,10 +142,10 @@ namespace Ingress.User
 
             try
             {
-                // MainWindow.YPMBulAOhq.Tag holds an object array. Element 0 is taken as the user
+                // MainWindow.selectedNode.Tag holds an object array. Element 0 is taken as the user
                 // ID, and element 3 equal to "1" as the admin flag.
-                bAdmin = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "1" ? true : false;
-                userId = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
+                bAdmin = ((object[])MainWindow.selectedNode.Tag)[3].ToString() == "1" ? true : false;
+                userId = ((object[])MainWindow.selectedNode.Tag)[0].ToString();
 
                 DataRow row;
                 using (DataTable dtTemp = clsSQL.User_GetUploadList(userId, bAdmin))

@@ -112,14 +112,14 @@ namespace Ingress.User
 
                 // Element 0 of the main window's Tag holds the group to preselect. The string "0"
                 // means every department, so the root and all children start checked.
-                if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "0")
+                if (((object[])MainWindow.selectedNode.Tag)[0].ToString() == "0")
                 {
                     Ingress.Modules.TreeViewHelper.ToggleCheckBox(root, true);
                     Ingress.Modules.TreeViewHelper.SetChildrenChecked(root, true);
                 }
                 else
                 {
-                    Ingress.Modules.TreeViewHelper.CheckNodeById(clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0]), DepartmentTreeView);
+                    Ingress.Modules.TreeViewHelper.CheckNodeById(clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0]), DepartmentTreeView);
                     // When the preselected group's first child ends up checked, the root check box
                     // is checked too.
                     if (root.Items.Count > 0 && Ingress.Modules.TreeViewHelper.IsChecked(root.Items[0] as TreeViewItem))
@@ -408,7 +408,7 @@ namespace Ingress.User
             {
                 // Element 3 of the Tag selects visitor mode. Only "1" (visitor group only)
                 // switches on the child-department filter below.
-                IsGroupVisitor = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "1";     // 0= Null , 1=VisitorGroupOnly,2=WithoutVisitorGroup   
+                IsGroupVisitor = ((object[])MainWindow.selectedNode.Tag)[3].ToString() == "1";     // 0= Null , 1=VisitorGroupOnly,2=WithoutVisitorGroup   
                 // UserGroupID is still 0 at this point, so the transfer list is always requested
                 // without a group restriction. The group is applied afterwards in memory.
                 using (DataTable dTransferMain = AppLib.Data.Function.User_GetTransferList(UserGroupID, IsGroupVisitor))
@@ -432,7 +432,7 @@ namespace Ingress.User
 
                 }
 
-                UserGroupID = clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                UserGroupID = clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString());
                 if (UserGroupID == 0)
                 {
                     // The grid gets a copy, so ticking rows there never changes the "selected"
@@ -447,7 +447,7 @@ namespace Ingress.User
                 {
                     if (!IsGroupVisitor)
                     {
-                        DataRow[] drfilter = dTableGlobal.Select("UserGroupID=" + clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) + "");
+                        DataRow[] drfilter = dTableGlobal.Select("UserGroupID=" + clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()) + "");
                         gridControl1.ItemsSource = drfilter.CopyToDataTable<DataRow>();
                     }
                     else
@@ -456,8 +456,8 @@ namespace Ingress.User
                         // Each clause ends in " OR ". Four characters are cut below to drop the
                         // last one. Example: "UserGroupID IN (5) OR UserGroupID IN (7) OR "
                         // becomes "UserGroupID IN (5) OR UserGroupID IN (7)".
-                        s += "UserGroupID IN (" + clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) + ") OR ";
-                        DataRow[] drfilter = dTableSQL.Select("Parent_DeptID=" + clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) + "");
+                        s += "UserGroupID IN (" + clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()) + ") OR ";
+                        DataRow[] drfilter = dTableSQL.Select("Parent_DeptID=" + clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()) + "");
                         if (drfilter.Length > 0) //  jika punyai child , ambil child id sekali
                         {
                             functionAppendChildGroupFilter(dTableSQL, drfilter, ref s); 

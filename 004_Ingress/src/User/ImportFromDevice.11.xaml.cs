@@ -74,10 +74,10 @@ namespace Ingress.User
                 // The transfer panel's Tag is used as an object[] where [0] is a counter and [1]
                 // is the department text. Both are replaced only when the department has changed,
                 // so repeated imports for the same department keep the stored counter.
-                if (((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() != txtDepartment.Text.Trim())
+                if (((object[])MainWindow.selectedNode.Tag)[1].ToString() != txtDepartment.Text.Trim())
                 {
-                    ((object[])MainWindow.YPMBulAOhq.Tag)[0] = iCounter;
-                    ((object[])MainWindow.YPMBulAOhq.Tag)[1] = txtDepartment.Text.Trim();
+                    ((object[])MainWindow.selectedNode.Tag)[0] = iCounter;
+                    ((object[])MainWindow.selectedNode.Tag)[1] = txtDepartment.Text.Trim();
                 }
 
                 // On controller flag "0", the user, fingerprint and card helpers take no

@@ -77,10 +77,10 @@ namespace Ingress.User
                     // The shared department selection in the main window is updated only when the
                     // text differs. That keeps the chosen department for the next screen that
                     // reads it.
-                    if (((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() != txtDepartment.Text.Trim())
+                    if (((object[])MainWindow.selectedNode.Tag)[1].ToString() != txtDepartment.Text.Trim())
                     {
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[0] = this.hPqEZ7vZ2k;
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1] = txtDepartment.Text.Trim();
+                        ((object[])MainWindow.selectedNode.Tag)[0] = this.hPqEZ7vZ2k;
+                        ((object[])MainWindow.selectedNode.Tag)[1] = txtDepartment.Text.Trim();
                     }
 
 

@@ -138,17 +138,17 @@ namespace Ingress.User
                 // A stored department of "-1" means none is chosen yet. The role string "1,1,"
                 // keeps -1 as the tree root, and any other role starts from its first allowed
                 // department.
-                if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "-1")
-                    tag = AppLib.IngressLib.SystemSettings.UserRoleDepartment == "1,1," ? ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() : AppLib.lib.clsFuncs.Get_UserRoles_FirstDepartment();
+                if (((object[])MainWindow.selectedNode.Tag)[0].ToString() == "-1")
+                    tag = AppLib.IngressLib.SystemSettings.UserRoleDepartment == "1,1," ? ((object[])MainWindow.selectedNode.Tag)[0].ToString() : AppLib.lib.clsFuncs.Get_UserRoles_FirstDepartment();
                 else
-                    tag = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
+                    tag = ((object[])MainWindow.selectedNode.Tag)[0].ToString();
 
                 UserTreeView window = new UserTreeView();
                 window.GetTreeView("ImportFromDevice", txtDepartment, "DepartmentNo", tag, "");
                 window.ShowDialog();
                 // The dialog is modal. It is expected to write the chosen department back into the
                 // Tag slot, which is re-read here after it closes.
-                hPqEZ7vZ2k = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                hPqEZ7vZ2k = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString());
             }
             catch (Exception ex)
             {
@@ -162,7 +162,7 @@ namespace Ingress.User
         private void cboDeptNoChild_EditValueChanged(object sender, RoutedEventArgs e)
         {
             txtDepartment.Text = cboDeptNoChild.GetDisplayValue(cboDeptNoChild.SelectedIndex).ToString();
-            ((object[])MainWindow.YPMBulAOhq.Tag)[0] = (AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue));
+            ((object[])MainWindow.selectedNode.Tag)[0] = (AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue));
             hPqEZ7vZ2k = AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
         }
 

@@ -35,9 +35,9 @@ namespace Ingress.User
                     ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual(StringResources.StringResources.GetString2(503016)).Replace(StringResources.StringResources.GetString2(503054), userId), true);
                 }
             }
-            // The department passed here is always the first element of MainWindow.YPMBulAOhq.Tag,
+            // The department passed here is always the first element of MainWindow.selectedNode.Tag,
             // whatever the module setting is.
-            if (clsSQL.User_InsertUserInfo(userId, userName, password, privilege, enabled, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), cboDutyGroup.EditValue.ToString()))
+            if (clsSQL.User_InsertUserInfo(userId, userName, password, privilege, enabled, ((object[])MainWindow.selectedNode.Tag)[0].ToString(), cboDutyGroup.EditValue.ToString()))
             {
                 WriteUserInsertLog(userId, userName, StringResources.StringResources.GetString2(503062));
                 // The card is only handled after the user row exists. An empty card number, or one
@@ -119,9 +119,9 @@ namespace Ingress.User
             string moduleName = string.Empty;
             try
             {
-                // The department is taken from MainWindow.YPMBulAOhq.Tag only when the module is
+                // The department is taken from MainWindow.selectedNode.Tag only when the module is
                 // "Ingress"; otherwise the literal "WDMS" is used.
-                moduleName = (AppLib.IngressLib.SystemSettings.ModuleName == "Ingress") ? ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() : "WDMS";
+                moduleName = (AppLib.IngressLib.SystemSettings.ModuleName == "Ingress") ? ((object[])MainWindow.selectedNode.Tag)[0].ToString() : "WDMS";
                 userName = isNameReady ? userName : AppLib.Data.Function.FromDeviceUsername(userName);
                 userName = userName == string.Empty ? userId : userName;
                 // The log key is built after the name fallback, so an empty device name is logged
@@ -174,7 +174,7 @@ namespace Ingress.User
             string moduleName = string.Empty;
             try
             {
-                moduleName = (AppLib.IngressLib.SystemSettings.ModuleName == "Ingress") ? ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() : "WDMS";
+                moduleName = (AppLib.IngressLib.SystemSettings.ModuleName == "Ingress") ? ((object[])MainWindow.selectedNode.Tag)[0].ToString() : "WDMS";
                 userName = isNameReady ? userName : AppLib.Data.Function.FromDeviceUsername(userName);
                 userName = userName == string.Empty ? userId : userName;
                 logKey = userId + StringResources.StringResources.GetString2(503870) + userName + StringResources.StringResources.GetString2(503882);
@@ -341,7 +341,7 @@ namespace Ingress.User
         {
             userName = isNameReady ? userName : AppLib.Data.Function.FromDeviceUsername(userName);
             userName = userName == "" ? userId : userName;
-            if (clsSQL.User_InsertUserInfo(userId, userName, password, privilege, enabled, ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), cboDutyGroup.EditValue.ToString()))
+            if (clsSQL.User_InsertUserInfo(userId, userName, password, privilege, enabled, ((object[])MainWindow.selectedNode.Tag)[0].ToString(), cboDutyGroup.EditValue.ToString()))
             {
                 WriteUserInsertLog(userId, userName, StringResources.StringResources.GetString2(505048));
                 if (!string.IsNullOrEmpty(photo))

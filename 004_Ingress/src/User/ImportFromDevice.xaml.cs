@@ -103,7 +103,7 @@ namespace Ingress.User
                 chkReplaceDept.Margin = new Thickness(280, 0, 0, 0);
 
                 // Assign EditValue for Department
-                SetDefaultDepartmentNoChild(clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()));
+                SetDefaultDepartmentNoChild(clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()));
             }
 
             PopulateListBox();
@@ -245,7 +245,7 @@ namespace Ingress.User
 
                 // This is filled only for the eMobile module when Tag[0] is not "0". It then shows
                 // the name in Tag[1], and is left empty otherwise.
-                txtDepartment.Text = SystemSettings.ModuleName == "eMobile" ? ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() != "0" ? ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() : "" : "";
+                txtDepartment.Text = SystemSettings.ModuleName == "eMobile" ? ((object[])MainWindow.selectedNode.Tag)[0].ToString() != "0" ? ((object[])MainWindow.selectedNode.Tag)[1].ToString() : "" : "";
 
                 datIssueDate.DisplayDate(DateTime.Now);
             }

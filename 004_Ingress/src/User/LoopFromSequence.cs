@@ -62,7 +62,7 @@ namespace Ingress.User
             bSucceed = false;
             long iStart = Convert.ToInt64(txtStartUser.Text.Trim());
             long iEnd = Convert.ToInt64(txtEndUser.Text.Trim());
-            object[] tag = MainWindow.YPMBulAOhq?.Tag as object[];
+            object[] tag = MainWindow.selectedNode?.Tag as object[];
             string sDepartment = tag != null && tag.Length > 0 && tag[0].ToString() != "0" ? tag[0].ToString() : clsFuncs.Get_UserRoles_FirstDepartment();
             for (long i = iStart; i <= iEnd; i++)
             {

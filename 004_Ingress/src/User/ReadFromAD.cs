@@ -578,10 +578,10 @@ namespace Ingress.User
                                     // department of their roles. Every other module uses 0.
                                     if (SystemSettings.ModuleName == "Manager_x86")
                                     {
-                                        if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "0")
-                                            iDept = (SystemSettings.UserRoleDepartment == "ADMIN") ? clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0]) : clsCommon.ToInt(clsFuncs.Get_UserRoles_FirstDepartment());
+                                        if (((object[])MainWindow.selectedNode.Tag)[0].ToString() == "0")
+                                            iDept = (SystemSettings.UserRoleDepartment == "ADMIN") ? clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0]) : clsCommon.ToInt(clsFuncs.Get_UserRoles_FirstDepartment());
                                         else
-                                            iDept = clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0]);
+                                            iDept = clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0]);
                                     }
 
                                     res = AddNewUser(userName, dr["UserID"].ToString(), iDept, IssueDate, dr, KeepUserInfo, KeepEmployeeInfo);
@@ -873,9 +873,9 @@ namespace Ingress.User
             {
                 if (SystemSettings.ModuleName == "Manager_x86")
                 { 
-                     if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() != "0")
+                     if (((object[])MainWindow.selectedNode.Tag)[0].ToString() != "0")
                      {
-                        deptID = clsSQL.Department_Create(drADUser["Dept"].ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString().Trim(), ControlInvoker.Get_DeptName(MainWindow.UserTreeView) + "->" + drADUser["Dept"]?.ToString());
+                        deptID = clsSQL.Department_Create(drADUser["Dept"].ToString(), ((object[])MainWindow.selectedNode.Tag)[0].ToString().Trim(), ControlInvoker.Get_DeptName(MainWindow.UserTreeView) + "->" + drADUser["Dept"]?.ToString());
                      }
                      else
                      {

@@ -1230,10 +1230,10 @@ namespace Ingress.User
                                         // role-restricted.
                                         if (IngressLib.SystemSettings.ModuleName == "zkteco")
                                         {
-                                            if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "0")
-                                                intTeam = IngressLib.SystemSettings.UserRoleDepartment == "0" ? clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0]) : clsCommon.ToInt(clsFuncs.Get_UserRoles_FirstDepartment());
+                                            if (((object[])MainWindow.selectedNode.Tag)[0].ToString() == "0")
+                                                intTeam = IngressLib.SystemSettings.UserRoleDepartment == "0" ? clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0]) : clsCommon.ToInt(clsFuncs.Get_UserRoles_FirstDepartment());
                                             else
-                                                intTeam = clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0]);
+                                                intTeam = clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0]);
                                         }
                                         blnProcess = FilterUsertoUpdate(strAccessory, dr[cboUserID.Text.Trim()].ToString(), intTeam, dtIssue, dr, strCategory, strEmployeeID);
                                         #endregion
@@ -1499,10 +1499,10 @@ namespace Ingress.User
             {
                 if (IngressLib.SystemSettings.ModuleName == "zkteco")
                 {
-                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() != "0")
+                    if (((object[])MainWindow.selectedNode.Tag)[0].ToString() != "0")
                     {
-                        intDeptNo = clsSQL.Department_Create(drRecord[cboDepartment.Text.Trim()].ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString().Trim(),
-                            ((DataRowView)((object[])MainWindow.YPMBulAOhq.Tag)[1]).Row.Field<String>("Name")?.ToString().Trim() + "%" + drRecord[cboDepartment.Text.Trim()]?.ToString());
+                        intDeptNo = clsSQL.Department_Create(drRecord[cboDepartment.Text.Trim()].ToString(), ((object[])MainWindow.selectedNode.Tag)[0].ToString().Trim(),
+                            ((DataRowView)((object[])MainWindow.selectedNode.Tag)[1]).Row.Field<String>("Name")?.ToString().Trim() + "%" + drRecord[cboDepartment.Text.Trim()]?.ToString());
                     }
                     else
                     {

@@ -184,9 +184,9 @@ namespace Ingress.User
             {
                 // For one particular department code the department passed to the tree depends on
                 // the user's role: either that code itself or the user's first role department.
-                if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387342))
-                    department = SystemSettings.UserRoleDepartment == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387348) ? ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() : AppLib.lib.clsFuncs.Get_UserRoles_FirstDepartment();
-                else department = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
+                if (((object[])MainWindow.selectedNode.Tag)[0].ToString() == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387342))
+                    department = SystemSettings.UserRoleDepartment == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387348) ? ((object[])MainWindow.selectedNode.Tag)[0].ToString() : AppLib.lib.clsFuncs.Get_UserRoles_FirstDepartment();
+                else department = ((object[])MainWindow.selectedNode.Tag)[0].ToString();
 
                 UserTreeView userTreeView = new UserTreeView();
                 userTreeView.GetTreeView(Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387354), txtDepartment, Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387370),
@@ -195,7 +195,7 @@ namespace Ingress.User
 
                 // The department id is read back from the shared current-department item after the
                 // dialog closes, so it holds whatever the dialog left there.
-                eHlnxSrJNX = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                eHlnxSrJNX = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString());
             }
             catch (Exception ex)
             {
@@ -209,7 +209,7 @@ namespace Ingress.User
         {
             if (!_IsRenderComplete) return;
             txtDepartment.Text = cboDeptNoChild.GetDisplayValue(cboDeptNoChild.SelectedIndex).ToString();
-            ((object[])MainWindow.YPMBulAOhq.Tag)[0] = AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
+            ((object[])MainWindow.selectedNode.Tag)[0] = AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
             eHlnxSrJNX = AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
         }
 

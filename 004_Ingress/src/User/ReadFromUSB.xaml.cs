@@ -64,7 +64,7 @@ namespace Ingress.User
                 chkReplaceDept.Margin = new Thickness(280, 0, 0, 0);
                 // The selected tree item's Tag must be an object[] whose first element converts to
                 // the department id. A null selection or any other Tag shape throws here.
-                PopulateDepartmentGrid(AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()));
+                PopulateDepartmentGrid(AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()));
             }
 
             FillCombos_OnFormLoad();

@@ -276,12 +276,12 @@ namespace Ingress.User
                         // IsSelect is true only between PreviewMouseDown and PreviewMouseUp. A
                         // stale button state reported after a dialog therefore cannot start a
                         // drag.
-                        if (MainWindow.YPMBulAOhq != null && clsCommon.IsHeaderItem(sender, e.GetPosition(sender as IInputElement)) && IsSelect)
+                        if (MainWindow.selectedNode != null && clsCommon.IsHeaderItem(sender, e.GetPosition(sender as IInputElement)) && IsSelect)
                         {
                             // The "All Users" root can never be dragged.
-                            if ((((object[])MainWindow.YPMBulAOhq.Tag)[0]).ToString() ==
+                            if ((((object[])MainWindow.selectedNode.Tag)[0]).ToString() ==
                                 clsSQL.const_UserGroup_AllUsers) return;
-                            DragDrop.DoDragDrop(this.UserTreeView, MainWindow.YPMBulAOhq, DragDropEffects.Move);
+                            DragDrop.DoDragDrop(this.UserTreeView, MainWindow.selectedNode, DragDropEffects.Move);
                         }
                     }
                 }
@@ -353,7 +353,7 @@ namespace Ingress.User
 
                 TreeViewItem item = new TreeViewItem();
                 item = e.OriginalSource as TreeViewItem;
-                if ((item != MainWindow.YPMBulAOhq))
+                if ((item != MainWindow.selectedNode))
                 {
                     if (SystemSettings.IsEditState)
                     {
@@ -364,7 +364,7 @@ namespace Ingress.User
                             // The scheduler node is the only Role-kind node, so its edits are
                             // saved through the scheduler panel. Every other kind saves through
                             // the user panel.
-                            if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsSQL.const_Object_Role)
+                            if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsSQL.const_Object_Role)
                             {
                                 bSavedResult = myPanelUserScheduler.SaveOptionTab();
                                 SystemSettings.IsEditState = false;
@@ -387,32 +387,32 @@ namespace Ingress.User
 
                             // A failed save rebuilds and reselects the previous item, using its
                             // parent group (slot 2) and its own id (slot 0).
-                            this.StoreUserDetailsCallPanel(((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString(),
-                                    ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                            this.StoreUserDetailsCallPanel(((object[])MainWindow.selectedNode.Tag)[2].ToString(),
+                                    ((object[])MainWindow.selectedNode.Tag)[0].ToString());
                             return;
                         }
                     }
                 }
 
-                MainWindow.YPMBulAOhq = item;
+                MainWindow.selectedNode = item;
                 MainWindow.sGroup_Default = ((object[])item.Tag)[0].ToString();
                 MainWindow.sDepartmentHierarchy = "";
 
-                if (MainWindow.YPMBulAOhq != null)
+                if (MainWindow.selectedNode != null)
                 {
                     // Only the root has a null slot 2, so this branch handles every node except
                     // "All Users".
-                    if (((object[])MainWindow.YPMBulAOhq.Tag)[2] != null)
+                    if (((object[])MainWindow.selectedNode.Tag)[2] != null)
                     {
-                        MainWindow.sGroup_Default = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
+                        MainWindow.sGroup_Default = ((object[])MainWindow.selectedNode.Tag)[0].ToString();
                         MainWindow.sDepartmentHierarchy =
-                            lclFuncs.sGetUserGroupHierarchy(MainWindow.YPMBulAOhq);
+                            lclFuncs.sGetUserGroupHierarchy(MainWindow.selectedNode);
                         
-                        if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() ==
+                        if (((object[])MainWindow.selectedNode.Tag)[3].ToString() ==
                             clsSQL.const_Object_Department) LoadDepartment();
-                        else if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() ==
+                        else if (((object[])MainWindow.selectedNode.Tag)[3].ToString() ==
                                  clsSQL.const_Object_User) LoadUserGroup();
-                        else if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() ==
+                        else if (((object[])MainWindow.selectedNode.Tag)[3].ToString() ==
                                  clsSQL.const_Object_Role) LoadUserSchedular();
                     }
                     else
@@ -527,7 +527,7 @@ namespace Ingress.User
                     TreeViewItem clickedItem = new TreeViewItem();
                     clickedItem = item;
 
-                    if (!(clickedItem == MainWindow.YPMBulAOhq))
+                    if (!(clickedItem == MainWindow.selectedNode))
                     {
                         if (SystemSettings.IsEditState)
                         {
@@ -541,7 +541,7 @@ namespace Ingress.User
                             else
                             {
                                 newUser.EnabledController();
-                                MainWindow.YPMBulAOhq.IsSelected = true;
+                                MainWindow.selectedNode.IsSelected = true;
                             }
                         }
 
@@ -550,15 +550,15 @@ namespace Ingress.User
                             if (!bSavedResult)
                             {
                                 this.Cursor = Cursors.Arrow;
-                                this.StoreUserDetailsCallPanel(((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString(),
-                                        ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                                this.StoreUserDetailsCallPanel(((object[])MainWindow.selectedNode.Tag)[2].ToString(),
+                                        ((object[])MainWindow.selectedNode.Tag)[0].ToString());
                                 return;
                             }
                         }
                     }
 
 
-                    MainWindow.YPMBulAOhq = item;
+                    MainWindow.selectedNode = item;
                     MainWindow.sGroup_Default = ((object[])item.Tag)[0].ToString();
                     item.Focus();
                     item.IsSelected = true;
@@ -1233,7 +1233,7 @@ namespace Ingress.User
                 {
                     if (((object[])childItem.Tag)[3].ToString().Equals(clsSQL.const_Object_Role))
                     {
-                        MainWindow.YPMBulAOhq = childItem;
+                        MainWindow.selectedNode = childItem;
                         MainWindow.iTreeDepth_Selected = 0;
                         childItem.IsSelected = true;
                         childItem.Focus();
@@ -1259,11 +1259,11 @@ namespace Ingress.User
         {
             try
             {
-                if (MainWindow.YPMBulAOhq != null)
+                if (MainWindow.selectedNode != null)
                 {
-                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == clsSQL.const_UserGroup_AllUsers) return;
+                    if (((object[])MainWindow.selectedNode.Tag)[0].ToString() == clsSQL.const_UserGroup_AllUsers) return;
 
-                    switch (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString())
+                    switch (((object[])MainWindow.selectedNode.Tag)[3].ToString())
                     {
                         case clsSQL.const_Object_Department:
                             if (!UserPrivilege.User.EditDepartment) return;
@@ -1273,16 +1273,16 @@ namespace Ingress.User
                             break;
                     }
 
-                    if (MainWindow.YPMBulAOhq.Header is StackPanel)
+                    if (MainWindow.selectedNode.Header is StackPanel)
                     {
-                        StackPanel stackPanel = MainWindow.YPMBulAOhq.Header as StackPanel;
+                        StackPanel stackPanel = MainWindow.selectedNode.Header as StackPanel;
                         TextBox txt = (TextBox)LogicalTreeHelper.FindLogicalNode(stackPanel, "txtName");
                         TextBlock txtblk = (TextBlock)LogicalTreeHelper.FindLogicalNode(stackPanel, "txtblkName");
 
                         if (isEdit)
                         {
                             IsEdit = true;
-                            txt.MaxLength = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() ==
+                            txt.MaxLength = ((object[])MainWindow.selectedNode.Tag)[3].ToString() ==
                                             clsSQL.const_Object_Department
                                 ? 200
                                 : 26;
@@ -1308,18 +1308,18 @@ namespace Ingress.User
                         else
                         {
                             IsEdit = false;
-                            string sOld = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+                            string sOld = ((object[])MainWindow.selectedNode.Tag)[1].ToString();
                             if (txt.Text.Trim().Length > 0)
                             {
-                                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() ==
+                                if (((object[])MainWindow.selectedNode.Tag)[3].ToString() ==
                                     clsSQL.const_Object_Department)
                                 {
-                                    if (lclFuncs.IsDepartmentNameWithinSize(MainWindow.YPMBulAOhq, txt.Text.Trim()))
+                                    if (lclFuncs.IsDepartmentNameWithinSize(MainWindow.selectedNode, txt.Text.Trim()))
                                     {
-                                        UpdateDepartmentName(txt.Text, MainWindow.YPMBulAOhq);
+                                        UpdateDepartmentName(txt.Text, MainWindow.selectedNode);
                                         txtblk.Text = txt.Text.Trim();
-                                        lclFuncs.UpdateTreeItemAndChildrenUserRole(MainWindow.YPMBulAOhq,
-                                            ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString(),
+                                        lclFuncs.UpdateTreeItemAndChildrenUserRole(MainWindow.selectedNode,
+                                            ((object[])MainWindow.selectedNode.Tag)[4].ToString(),
                                             txt.Text.Trim(), false);
                                     }
                                     else
@@ -1329,8 +1329,8 @@ namespace Ingress.User
                                             MessageBoxImage.Asterisk);
                                         txtblk.Text = sOld;
                                         txt.Text = sOld;
-                                        lclFuncs.UpdateTreeItemAndChildrenUserRole(MainWindow.YPMBulAOhq,
-                                            ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString(),
+                                        lclFuncs.UpdateTreeItemAndChildrenUserRole(MainWindow.selectedNode,
+                                            ((object[])MainWindow.selectedNode.Tag)[4].ToString(),
                                             sOld, false);
                                     }
                                 }
@@ -1344,11 +1344,11 @@ namespace Ingress.User
                                             MessageBoxImage.Asterisk);
                                         txtblk.Text = sOld;
                                         txt.Text = sOld;
-                                        lclFuncs.UpdateTreeItemAndChildrenUserRole(MainWindow.YPMBulAOhq,
-                                            ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString(),
+                                        lclFuncs.UpdateTreeItemAndChildrenUserRole(MainWindow.selectedNode,
+                                            ((object[])MainWindow.selectedNode.Tag)[4].ToString(),
                                             sOld, false);
                                     }
-                                    UpdateUserName(txt.Text, MainWindow.YPMBulAOhq);
+                                    UpdateUserName(txt.Text, MainWindow.selectedNode);
                                     txtblk.Text = txt.Text.Trim();
                                 }
                             }
@@ -1356,14 +1356,14 @@ namespace Ingress.User
                             {
                                 txtblk.Text = sOld;
                                 txt.Text = sOld;
-                                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsSQL.const_Object_Department)
-                                    lclFuncs.UpdateTreeItemAndChildrenUserRole(MainWindow.YPMBulAOhq, ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString(),
+                                if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsSQL.const_Object_Department)
+                                    lclFuncs.UpdateTreeItemAndChildrenUserRole(MainWindow.selectedNode, ((object[])MainWindow.selectedNode.Tag)[4].ToString(),
                                         sOld, false);
                             }
 
                             txt.Visibility = System.Windows.Visibility.Collapsed;
                             txtblk.Visibility = Visibility.Visible;
-                            MainWindow.YPMBulAOhq.Focus();
+                            MainWindow.selectedNode.Focus();
                             MainWindow.ShowTreeNodeBarItem();
 
                         }
@@ -1383,28 +1383,28 @@ namespace Ingress.User
 
             try
             {
-                if (MainWindow.YPMBulAOhq != null)
+                if (MainWindow.selectedNode != null)
                 {
-                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == clsSQL.const_UserGroup_AllUsers) return;
+                    if (((object[])MainWindow.selectedNode.Tag)[0].ToString() == clsSQL.const_UserGroup_AllUsers) return;
 
-                    if (MainWindow.YPMBulAOhq.Header is StackPanel)
+                    if (MainWindow.selectedNode.Header is StackPanel)
                     {
-                        StackPanel sPanel = MainWindow.YPMBulAOhq.Header as StackPanel;
+                        StackPanel sPanel = MainWindow.selectedNode.Header as StackPanel;
                         TextBox txt = (TextBox)LogicalTreeHelper.FindLogicalNode(sPanel, "txtName");
                         TextBlock txtblk = (TextBlock)LogicalTreeHelper.FindLogicalNode(sPanel, "txtblkName");
 
-                        sOldVal = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+                        sOldVal = ((object[])MainWindow.selectedNode.Tag)[1].ToString();
 
                         IsEdit = false;
                         txt.Visibility = System.Windows.Visibility.Collapsed;
                         txtblk.Visibility = Visibility.Visible;
                         txt.Text = sOldVal;
                         txtblk.Text = sOldVal;
-                        lclFuncs.UpdateTreeItemAndChildrenUserRole(MainWindow.YPMBulAOhq,
-                            ((object[])MainWindow.YPMBulAOhq.Tag)[4].ToString(),
+                        lclFuncs.UpdateTreeItemAndChildrenUserRole(MainWindow.selectedNode,
+                            ((object[])MainWindow.selectedNode.Tag)[4].ToString(),
                             sOldVal, false);
 
-                        MainWindow.YPMBulAOhq.Focus();
+                        MainWindow.selectedNode.Focus();
                         MainWindow.ShowTreeNodeBarItem();
                     }
                 }
@@ -1435,7 +1435,7 @@ namespace Ingress.User
 
                 if (MainWindow.sGroup_Default != "0")
                 {
-                    if (((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString() == clsSQL.const_UserGroup_AllUsers)
+                    if (((object[])MainWindow.selectedNode.Tag)[2].ToString() == clsSQL.const_UserGroup_AllUsers)
                     {
                         if (!clsSQL.Department_CheckDepartmentExisted_SameLevel(sNewValue, MainWindow.sGroup_Default))
                         {
@@ -1459,7 +1459,7 @@ namespace Ingress.User
                     {
                         if (!clsSQL.Department_CheckDepartmentExisted_SameLevel(sNewValue, MainWindow.sGroup_Default))
                         {
-                            MainWindow.sDepartmentHierarchy = lclFuncs.sGetUserGroupHierarchy((TreeViewItem)MainWindow.YPMBulAOhq.Parent) +
+                            MainWindow.sDepartmentHierarchy = lclFuncs.sGetUserGroupHierarchy((TreeViewItem)MainWindow.selectedNode.Parent) +
                                                    SystemSettings.DefaultDepartmentDelimiter + sNewValue;
 
                             if (clsSQL.Department_Update(((object[])item.Tag)[0].ToString(), sNewValue, ((object[])item.Tag)[1].ToString(),
@@ -1955,7 +1955,7 @@ namespace Ingress.User
         public void AddNewDepartment()
         {
             EditName(false);
-            string sName = lclFuncs.GetNewDepartmentName(clsFuncs.PopulateMultilangual("NewDepartment"), MainWindow.YPMBulAOhq);
+            string sName = lclFuncs.GetNewDepartmentName(clsFuncs.PopulateMultilangual("NewDepartment"), MainWindow.selectedNode);
             long iLevel = CreateDepartment(sName);
             TreeViewItem item = lclFuncs.CreateTreeViewItem(sName, sDepartmentImage, false, false);
             item.Tag = new object[] {
@@ -1969,10 +1969,10 @@ namespace Ingress.User
             item.ItemContainerStyle = this.FindResource("DataTreeViewItemLVL3Style") as Style;
             // The position is computed with the user-only counter, so a department whose siblings
             // are all departments is always inserted at index 0.
-            MainWindow.YPMBulAOhq.Items.Insert(nNewUserPos(MainWindow.YPMBulAOhq,
+            MainWindow.selectedNode.Items.Insert(nNewUserPos(MainWindow.selectedNode,
                 ((object[])item.Tag)[1].ToString()), item);
-            MainWindow.YPMBulAOhq.IsExpanded = true;
-            MainWindow.YPMBulAOhq = item;
+            MainWindow.selectedNode.IsExpanded = true;
+            MainWindow.selectedNode = item;
             MainWindow.sGroup_Default = iLevel.ToString();
 
             if (item != null && item.Parent != null)
@@ -2041,17 +2041,17 @@ namespace Ingress.User
         public void RemoveDepartment()
         {
             EditName(false);
-            if (MainWindow.YPMBulAOhq.Items.Count == 0)
+            if (MainWindow.selectedNode.Items.Count == 0)
             {
                 if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("DeleteDepartmentConfirmation")
                             .Replace(clsSQL.const_MSG_DepartmentName,
-                                clsCommon.WrapWithQuotes(((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString())),
+                                clsCommon.WrapWithQuotes(((object[])MainWindow.selectedNode.Tag)[1].ToString())),
                         SystemSettings.SoftwareName, MessageBoxButton.OKCancel, MessageBoxImage.Question) != MessageBoxResult.OK) return;
 
                 if (clsSQL.Department_Remove(MainWindow.sGroup_Default))
                 {
                     clsFuncs.Remove_UserRoles_Department(MainWindow.sGroup_Default);
-                    string sName = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+                    string sName = ((object[])MainWindow.selectedNode.Tag)[1].ToString();
                     string sMsg = MainWindow.sGroup_Default
                                   + clsSQL.const_MSG_SPACE
                                   + sName
@@ -2060,10 +2060,10 @@ namespace Ingress.User
                         clsSQL.const_Log_SoftwareMessage, clsSQL.const_Log_Audit, sName, "");
                 }
 
-                TreeViewItem parentItem = (TreeViewItem)MainWindow.YPMBulAOhq.Parent;
-                parentItem.Items.Remove(MainWindow.YPMBulAOhq);
-                MainWindow.YPMBulAOhq = parentItem;
-                MainWindow.sGroup_Default = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
+                TreeViewItem parentItem = (TreeViewItem)MainWindow.selectedNode.Parent;
+                parentItem.Items.Remove(MainWindow.selectedNode);
+                MainWindow.selectedNode = parentItem;
+                MainWindow.sGroup_Default = ((object[])MainWindow.selectedNode.Tag)[0].ToString();
             }
             else
             {
@@ -2074,19 +2074,19 @@ namespace Ingress.User
                 bool? dialogResult = interactionBox.ShowDialog();
                 if (dialogResult == false) return;
 
-                MainWindow.sGroup_Default = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
+                MainWindow.sGroup_Default = ((object[])MainWindow.selectedNode.Tag)[0].ToString();
             }
         }
 
         public void AddNewUser()
         {
             EditName(false);
-            myAddNewUser = new winAddNew(MainWindow.YPMBulAOhq);
+            myAddNewUser = new winAddNew(MainWindow.selectedNode);
             myAddNewUser.btnAdd.Click += new RoutedEventHandler(winAddNewBtnAdd_Click);
             myAddNewUser.btnCancel.Click += new RoutedEventHandler(winAddNewBtnCancel_Click);
             myAddNewUser.LoadUI();
             myAddNewUser.ShowDialog();
-            MainWindow.YPMBulAOhq.IsSelected = true;
+            MainWindow.selectedNode.IsSelected = true;
         }
 
         /// <summary>
@@ -2096,13 +2096,13 @@ namespace Ingress.User
         public void RefreshTreeView()
         {
             this.UserTreeView.Items.Clear();
-            if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() != clsSQL.const_UserGroup_AllUsers)
+            if (((object[])MainWindow.selectedNode.Tag)[0].ToString() != clsSQL.const_UserGroup_AllUsers)
             {
-                if (((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsSQL.const_Object_Department)
-                    this.StoreUserDetailsCallPanel(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), string.Empty);
+                if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsSQL.const_Object_Department)
+                    this.StoreUserDetailsCallPanel(((object[])MainWindow.selectedNode.Tag)[0].ToString(), string.Empty);
                 else
-                    this.StoreUserDetailsCallPanel(((object[])MainWindow.YPMBulAOhq.Tag)[2].ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                    this.StoreUserDetailsCallPanel(((object[])MainWindow.selectedNode.Tag)[2].ToString(),
+                        ((object[])MainWindow.selectedNode.Tag)[0].ToString());
             }
             else this.CallTreeView();
         }
@@ -2138,17 +2138,17 @@ namespace Ingress.User
         private void deleteFromDevice_Closed(object sender, EventArgs e)
         {
             this.UserTreeView.Items.Clear();
-            if ((((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == clsSQL.const_Object_Department))
+            if ((((object[])MainWindow.selectedNode.Tag)[3].ToString() == clsSQL.const_Object_Department))
             {
                 {
-                    if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() != clsSQL.const_UserGroup_AllUsers)
-                        this.StoreUserDetailsCallPanel(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(), string.Empty);
+                    if (((object[])MainWindow.selectedNode.Tag)[0].ToString() != clsSQL.const_UserGroup_AllUsers)
+                        this.StoreUserDetailsCallPanel(((object[])MainWindow.selectedNode.Tag)[0].ToString(), string.Empty);
                     else this.CallTreeView();
                 }
             }
             else
             {
-                string sGroup = clsSQL.User_GetSingleRecord(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString(),
+                string sGroup = clsSQL.User_GetSingleRecord(((object[])MainWindow.selectedNode.Tag)[0].ToString(),
                     clsSQL.const_UserTable_UserGroup);
                 this.StoreUserDetailsCallPanel(sGroup, string.Empty);
             }

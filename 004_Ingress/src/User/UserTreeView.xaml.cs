@@ -59,7 +59,7 @@ namespace Ingress.User
                 target.Tag = item.Tag;
             if (sMode == "mgmt" && pnlUser.objUser != null)
                 pnlUser.objUser.iDepartment = (int)item.Tag;
-            else if (MainWindow.YPMBulAOhq?.Tag is object[] tag && tag.Length > 1)
+            else if (MainWindow.selectedNode?.Tag is object[] tag && tag.Length > 1)
             {
                 tag[0] = item.Tag;
                 tag[1] = sName;

@@ -277,8 +277,8 @@ namespace Ingress.User
             {
                 // Tree node Tag is an object[]: index 0 holds the id, and index 3 holds "g" for a
                 // department node.
-                bIsManagerLogin = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "g" ? true : false;
-                selectGroupID = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                bIsManagerLogin = ((object[])MainWindow.selectedNode.Tag)[3].ToString() == "g" ? true : false;
+                selectGroupID = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString());
 
                 // Id 0 means nothing narrower is selected, so every loaded row is shown.
                 if (selectGroupID == 0)
@@ -365,8 +365,8 @@ namespace Ingress.User
                     {
                         if (((object[])child.Tag)[0].ToString().Equals(sGroupID))
                         {
-                            MainWindow.YPMBulAOhq = child;
-                            MainWindow.KoEB5fXsgN = AppLib.lib.clsCommon.ToInt(sGroupID);
+                            MainWindow.selectedNode = child;
+                            MainWindow.selectedNodeID = AppLib.lib.clsCommon.ToInt(sGroupID);
                             child.IsSelected = true;
                             child.Focus();
                             child.BringIntoView();

@@ -217,7 +217,7 @@ namespace Ingress.User
                     // both rebuilt so the node shows and carries the new name.
                     if (objUser.sUsername != txtUsername.Text.Trim())
                     {
-                        TreeViewItem itm = MainWindow.YPMBulAOhq;
+                        TreeViewItem itm = MainWindow.selectedNode;
                         itm.Header= $"<font size='11'>{txtUsername.Text.Trim()}</font>";
                         itm.Tag = new object[] { objUser.sUserID, txtUsername.Text.Trim(), objUser.iDepartment, clsSQL.const_Object_User };
                     }

@@ -293,7 +293,7 @@ namespace Ingress.User
                         // ID only after every row has been moved, so they stay on the old ID if an
                         // exception stops the loop.
                         objUser.sUserID = objUserInfo.sUserID = sUID;
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[0] = sUID;
+                        ((object[])MainWindow.selectedNode.Tag)[0] = sUID;
                         MainWindow.selectedNodeKey = sUID;
                         // Apply and Cancel are hidden because the ID change has already been
                         // written, and there is no pending edit left to apply or cancel.

@@ -81,7 +81,7 @@ namespace Ingress.User
                     }
                 }
                 objUser.sUserID = objUserInfo.sUserID = sUserID;
-                ((object[])MainWindow.YPMBulAOhq.Tag)[0] = sUserID;
+                ((object[])MainWindow.selectedNode.Tag)[0] = sUserID;
             }
             Window win = Window.GetWindow((DependencyObject)sender);
             if (win.IsVisible) win.Closed += (s, a) => { if (win.DialogResult == true) Store(); };

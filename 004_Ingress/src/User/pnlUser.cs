@@ -72,9 +72,9 @@ namespace Ingress.User
                 // Tag is read as an object array holding user ID, username and department, in that
                 // order; a Tag that is not an object[] or has fewer than three items throws into
                 // the catch below and the panel stays unloaded.
-                objUser.sUserID = objUserInfo.sUserID = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
-                objUser.sUsername = objUserInfo.sUsername = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
-                objUser.iDepartment = clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[2]);
+                objUser.sUserID = objUserInfo.sUserID = ((object[])MainWindow.selectedNode.Tag)[0].ToString();
+                objUser.sUsername = objUserInfo.sUsername = ((object[])MainWindow.selectedNode.Tag)[1].ToString();
+                objUser.iDepartment = clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[2]);
                 sTargetID = objUser.sUserID + " [" + objUser.sUsername + "]";
                 // LoadAll comes before VisibilityDependOnSoftwareType because the QR button check
                 // reads objUserInfo.sCardNo, which must be loaded by then.
@@ -104,7 +104,7 @@ namespace Ingress.User
                 // Only the user ID comes from the caller; the username still comes from the button
                 // panel Tag, and the department is fetched from the database by ID.
                 objUser.sUserID = objUserInfo.sUserID = sUserID;
-                objUser.sUsername = objUserInfo.sUsername = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+                objUser.sUsername = objUserInfo.sUsername = ((object[])MainWindow.selectedNode.Tag)[1].ToString();
                 objUser.iDepartment = clsCommon.ToInt(clsSQL.User_GetSingleRecord(objUser.sUserID, "iDepartment"));
                 sTargetID = objUser.sUserID + " [" + objUser.sUsername + "]";
                 // SetDepartmentControls is not called on this path, so the department controls

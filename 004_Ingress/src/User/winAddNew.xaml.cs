@@ -308,7 +308,7 @@ namespace Ingress.User
                 // The department comes from the main window's currently selected tree node, not
                 // the node passed to the constructor. Changing the selection while this dialog is
                 // open changes the target department.
-                sUser.sDepartment = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
+                sUser.sDepartment = ((object[])MainWindow.selectedNode.Tag)[0].ToString();
                 sUser.sPayRate = (addnewuser.txtPayRate.Text.Trim() == string.Empty ? "0" : addnewuser.txtPayRate.Text.Trim());
                 sUser.sPayType = addnewuser.cboPayType.EditValue.ToString().Trim();
                 sUser.sNationality = addnewuser.cboNationality.EditValue == null ? string.Empty : addnewuser.cboNationality.EditValue.ToString().Trim();
@@ -354,7 +354,7 @@ namespace Ingress.User
                 sUser.sUserID = sUser.sUserID.TrimStart('0');
                 sUserInfo.sUserID = sUserInfo.sUserID.TrimStart('0');
 
-                sDepartment = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
+                sDepartment = ((object[])MainWindow.selectedNode.Tag)[0].ToString();
                 // "nil" is the stored marker for having no access group. The "(None)" choice in
                 // the combo maps to it.
                 sAccess = "nil";

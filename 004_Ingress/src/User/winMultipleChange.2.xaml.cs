@@ -181,7 +181,7 @@ namespace Ingress.User
 
                 // Tag holds an object[] whose first element is the cost-centre id; "-1" is treated
                 // as the whole tree, so every node is expanded and checked.
-                if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == "-1")
+                if (((object[])MainWindow.selectedNode.Tag)[0].ToString() == "-1")
                 {
                     TreeViewHelper.ExpandAll(node); // expand all
                     TreeViewHelper.SetNodeChecked(node, true);
@@ -192,7 +192,7 @@ namespace Ingress.User
                     // For a single cost centre only the matching node is checked, and the tree is
                     // expanded only when that id was found, so an unknown id leaves the tree
                     // collapsed and unchecked.
-                    TreeViewHelper.CheckNodeById(clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0]), DepartmentTreeView);
+                    TreeViewHelper.CheckNodeById(clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0]), DepartmentTreeView);
                     if (TreeViewHelper.HasCheckedNode(node))
                         TreeViewHelper.ExpandAll(node);
 

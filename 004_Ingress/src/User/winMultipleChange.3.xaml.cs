@@ -21,7 +21,7 @@ namespace Ingress.User
             {
                 // All-department access depends on the fourth element of the user's Tag array
                 // matching this exact string.
-                isAccessAllDep = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "YOUR_SERIAL_KEY";
+                isAccessAllDep = ((object[])MainWindow.selectedNode.Tag)[3].ToString() == "YOUR_SERIAL_KEY";
 
                 using (DataTable atk = AppLib.Data.Function.User_GetTransferList(CurentId, isAccessAllDep))
                 {
@@ -50,7 +50,7 @@ namespace Ingress.User
 
                 // The first element of the user's Tag is read as the department code. A value of 0
                 // shows every loaded row.
-                CurentId = clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                CurentId = clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString());
 
                 if (CurentId == 0)
                 {
@@ -67,16 +67,16 @@ namespace Ingress.User
                     {
                         // Without all-department access, only the user's own department is shown,
                         // with no sub-departments.
-                        var dataRows = dTableGlobal.Select("Department_Code = " + clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) + " ");
+                        var dataRows = dTableGlobal.Select("Department_Code = " + clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()) + " ");
 
                         gridControl1.ItemsSource = dataRows.CopyToDataTable();
                     }
                     else
                     {
                         var q = string.Empty;
-                        q += "Department_Code = " + clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) + " or ";
+                        q += "Department_Code = " + clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()) + " or ";
 
-                        var dataRows = t.Select("department_id = " + clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString()) + "");
+                        var dataRows = t.Select("department_id = " + clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString()) + "");
                         if ((dataRows.Length > 0))
                         {
                             // Adds the user's department subtree below the starting rows, so the

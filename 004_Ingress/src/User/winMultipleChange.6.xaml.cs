@@ -468,7 +468,7 @@ namespace Ingress.User
                 {
                     // Tag is expected to be an object array whose first element is the department
                     // name; a null or empty Tag throws and lands in the catch below.
-                    Object[] selectedNodeTag = (MainWindow.YPMBulAOhq.Tag as Object[]);
+                    Object[] selectedNodeTag = (MainWindow.selectedNode.Tag as Object[]);
                     depname = selectedNodeTag[0].ToString();
                 }
                 else

@@ -280,8 +280,8 @@ namespace Ingress.User
 
                 // The company combo's Tag is an object array: item 0 is the company ID and item 3
                 // is the string "True" or "False" for the active filter.
-                act = ((object[])MainWindow.YPMBulAOhq.Tag)[3].ToString() == "True" ? true : false;
-                nCompany_ID = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                act = ((object[])MainWindow.selectedNode.Tag)[3].ToString() == "True" ? true : false;
+                nCompany_ID = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString());
 
                 using (DataTable dt = AppLib.Data.Function.User_OFIS(nCompany_ID, act))
                 {

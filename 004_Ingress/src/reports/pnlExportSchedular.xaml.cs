@@ -523,7 +523,7 @@ namespace Ingress.reports
                 {
                     if (clsFuncs.UpdateSystemCompanyInfo("ExportSchedularPath", sExportSchedularPath))
                     {
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemParameters.ToString(), "Edit System Paramenter", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),"ExportSchedularPath", dtCompany.Rows[0]["ExportSchedularPath"].ToString().Trim(), sExportSchedularPath, "System Parameters");
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemParameters.ToString(), "Edit System Paramenter", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(),((object[])MainWindow.selectedNode.Tag)[1].ToString(),"ExportSchedularPath", dtCompany.Rows[0]["ExportSchedularPath"].ToString().Trim(), sExportSchedularPath, "System Parameters");
                         desOuput = true;
                     }
                     else

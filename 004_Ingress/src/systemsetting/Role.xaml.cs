@@ -602,7 +602,7 @@ namespace Ingress.systemsetting
                 {
                     sRoleID = intID.ToString();
                     clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                        $@"[Roles - Insert New Roles ID - {sRoleID}]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        $@"[Roles - Insert New Roles ID - {sRoleID}]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         sModuleName, sRoleID, txtName.Text.Trim(), "", "", "",
                         $@"New Roles ID : {sRoleID}, Name : {txtName.Text.Trim()}, Description : '-'");
 
@@ -611,13 +611,13 @@ namespace Ingress.systemsetting
                     if (txtRemark.Text.Trim() != "")
                     {
                         clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                                $@"[Roles - Update Roles Description]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                                $@"[Roles - Update Roles Description]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                                 sModuleName, sRoleID, txtName.Text.Trim(), "-", "", txtRemark.Text.Trim(),
                                 $@"Roles ID : {sRoleID}, Name : {txtName.Text.Trim()}, Description From : '-' To : {txtRemark.Text.Trim()}");
                     }
 
                     clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                            $@"[Roles - Update Roles Type]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                            $@"[Roles - Update Roles Type]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                             sModuleName, sRoleID, txtName.Text.Trim(), "-", "", GetRolesType(intRolesType.ToString()),
                             $@"Roles ID : {sRoleID}, Name : {txtName.Text.Trim()}, Type From : '-' To : {GetRolesType(intRolesType.ToString())}");
 
@@ -653,7 +653,7 @@ namespace Ingress.systemsetting
                                 if (clsFuncs.InsertSystemUserRolesModulesDetails(intID, ModuleID, 1))
                                 {
                                     clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                                        $@"[Roles - Update User Roles Details ]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                                        $@"[Roles - Update User Roles Details ]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                                         sModuleName, sRoleID, txtName.Text.Trim(), MasterName, "", sModuleName,
                                         $@"Move to New Roles : {sRoleID}, Roles Name : {txtName.Text.Trim()}, Module : {MasterName}");
                                 }
@@ -678,7 +678,7 @@ namespace Ingress.systemsetting
                                     if (clsFuncs.InsertSystemUserRolesModulesDetails(intID, SubModuleID, selectedstatus))
                                     {
                                         clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                                            $@"[Roles - Update User Roles Details ]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                                            $@"[Roles - Update User Roles Details ]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                                             sModuleName, sRoleID, txtName.Text.Trim(), MasterName, "", sModuleName,
                                             $@"Move to New Roles : {sRoleID}, Roles Name : {txtName.Text.Trim()}, Module : {MasterName}");
                                     }
@@ -704,7 +704,7 @@ namespace Ingress.systemsetting
                     if (clsFuncs.UpdateSystemUserRolesDetails(sRoleID, "Name", txtName.Text))
                     {
                         clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                            $@"[Roles - Update Roles Name]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                            $@"[Roles - Update Roles Name]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                             sModuleName, sRoleID, sOldName, "Name", sOldName, txtName.Text.Trim(),
                             $@"Roles ID : {sRoleID}, Name From : {sOldName} To : {txtName.Text.Trim()}");
                     }
@@ -716,7 +716,7 @@ namespace Ingress.systemsetting
                     if (clsFuncs.UpdateSystemUserRolesDetails(sRoleID, "Remark", txtRemark.Text))
                     {
                         clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                                $@"[Roles - Update Roles Description]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                                $@"[Roles - Update Roles Description]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                                 sModuleName, sRoleID, sOldName, "Description", sOldRemark, txtRemark.Text.Trim(),
                                 $@"Roles ID : {sRoleID}, Description From : {sOldRemark} To : {txtRemark.Text.Trim()}");
                     }
@@ -735,7 +735,7 @@ namespace Ingress.systemsetting
                         if (clsFuncs.UpdateSystemUserRolesDetails(sRoleID, "Department", sNewDepartmentIDs))
                         {
                             clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                                $@"[Roles - Update Roles {AppLib.lib.clsLanguage.Department}]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                                $@"[Roles - Update Roles {AppLib.lib.clsLanguage.Department}]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                                 sModuleName, sRoleID, sOldName, AppLib.lib.clsLanguage.Department, sOldDepartment, txtDepartment.Text.Trim(),
                                 $@"Roles ID : {sRoleID}, {AppLib.lib.clsLanguage.Department} From : {sOldDepartment} To : {txtDepartment.Text.Trim()}");
                         }
@@ -748,7 +748,7 @@ namespace Ingress.systemsetting
                         if (clsFuncs.UpdateSystemUserRolesDetails(sRoleID, "DoorGroup", sNewDoorGroupIDs))
                         {
                             clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                                $@"[Roles - Update Roles Door Group]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                                $@"[Roles - Update Roles Door Group]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                                 sModuleName, sRoleID, sOldName, "Door Group", sOldDoorGroup, txtDoor.Text.Trim(),
                                 $@"Roles ID : {sRoleID}, Door Group From : {sOldDoorGroup} To : {txtDoor.Text.Trim()}");
                         }
@@ -761,7 +761,7 @@ namespace Ingress.systemsetting
                     if (intRolesType.ToString() != sRolesType)
                     {
                         clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                            $@"[Roles - Update Roles Type]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                            $@"[Roles - Update Roles Type]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                             sModuleName, sRoleID, txtName.Text.Trim(), "", GetRolesType(sRolesType), GetRolesType(intRolesType.ToString()),
                             $@"Roles ID : {sRoleID}, Name : {txtName.Text.Trim()}, Type From : {GetRolesType(sRolesType)} To : {GetRolesType(intRolesType.ToString())}");
                     }
@@ -789,7 +789,7 @@ namespace Ingress.systemsetting
                                 if (selectedstatus == 1 && clsFuncs.InsertSystemUserRolesModulesDetails(sRoleID, ModuleID, selectedstatus))
                                 {
                                     clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                                        $@"[Roles - Update Roles Modules Action]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                                        $@"[Roles - Update Roles Modules Action]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                                         sModuleName, sRoleID, txtName.Text.Trim(), MasterName, "", sModuleName,
                                         $@"Roles ID : {sRoleID}, Roles Name : {txtName.Text.Trim()}, Module Name : {MasterName}");
                                 }
@@ -809,7 +809,7 @@ namespace Ingress.systemsetting
                                     if (selectedstatus == 1 && clsFuncs.InsertSystemUserRolesModulesDetails(sRoleID, SubModuleID, selectedstatus))
                                     {
                                         clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tbl_System_Users_Roles.ToString(),
-                                            $@"[Roles - Update Roles Modules Action]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                                            $@"[Roles - Update Roles Modules Action]", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                                             sModuleName, sRoleID, txtName.Text.Trim(), MasterName, "", sModuleName,
                                             $@"Roles ID : {sRoleID}, Roles Name : {txtName.Text.Trim()}, Module Name : {MasterName}");
                                     }

@@ -266,10 +266,10 @@ namespace Ingress.systemsetting
             TreeViewItem item = clsFuncs.VisualUpwardSearch(e.OriginalSource as DependencyObject);
             if (item != null)
             {
-                MainWindow.YPMBulAOhq = item;
+                MainWindow.selectedNode = item;
                 // Nodes built here always carry an object-array Tag. Any node without one would
                 // make this line throw.
-                MainWindow.KoEB5fXsgN = clsCommon.ToInt((item.Tag as object[])[0].ToString());
+                MainWindow.selectedNodeID = clsCommon.ToInt((item.Tag as object[])[0].ToString());
                 item.Focus();
                 item.IsSelected = true;
                 // Marking the event handled stops the TreeView's default right-click handling for
@@ -301,7 +301,7 @@ namespace Ingress.systemsetting
 
                 // The save prompt only appears when the user actually moves to a different
                 // setting.
-                if (intNewID != MainWindow.KoEB5fXsgN)
+                if (intNewID != MainWindow.selectedNodeID)
                 {
                     // IsEditState is shared app-wide, and the open panel sets it when its data is
                     // modified.
@@ -318,11 +318,11 @@ namespace Ingress.systemsetting
                             // When the user declines to save, these two panels have their controls
                             // turned back on. Without this they could stay locked in edit mode the
                             // next time they are shown from the cache.
-                            if (MainWindow.KoEB5fXsgN == SettingController.DefaultSystemSetting.CustomFieldsManagement)
+                            if (MainWindow.selectedNodeID == SettingController.DefaultSystemSetting.CustomFieldsManagement)
                             {
                                 uciCustomField.EnabledController();
                             }
-                            if (MainWindow.KoEB5fXsgN == SettingController.DefaultSystemSetting.Activity)
+                            if (MainWindow.selectedNodeID == SettingController.DefaultSystemSetting.Activity)
                             {
                                 uciActivity.EnabledController();
                             }
@@ -334,14 +334,14 @@ namespace Ingress.systemsetting
                     SystemSettings.IsEditState = false; 
                 }
 
-                MainWindow.YPMBulAOhq = tItem;
+                MainWindow.selectedNode = tItem;
                 // The ID must be updated before DisplayTreeNodeDetails, because that method
                 // switches on this shared value.
-                MainWindow.KoEB5fXsgN = intNewID;
-                MainWindow.YPMBulAOhq.IsSelected = true;
-                MainWindow.YPMBulAOhq.Focus();
+                MainWindow.selectedNodeID = intNewID;
+                MainWindow.selectedNode.IsSelected = true;
+                MainWindow.selectedNode.Focus();
 
-                if (MainWindow.YPMBulAOhq != null)
+                if (MainWindow.selectedNode != null)
                 {
                     MainWindow.ShowTreeNodeBarItem_SystemSettings();
                     DisplayTreeNodeDetails();
@@ -364,7 +364,7 @@ namespace Ingress.systemsetting
         {
             try
             {
-                switch (MainWindow.KoEB5fXsgN)
+                switch (MainWindow.selectedNodeID)
                 {
                     case SettingController.DefaultSystemSetting.DatabaseSetting:
                         if (uciDatabase != null) uciDatabase.StoreDBInfo();
@@ -424,7 +424,7 @@ namespace Ingress.systemsetting
         {
             try
             {
-                switch (MainWindow.KoEB5fXsgN)
+                switch (MainWindow.selectedNodeID)
                 {
                     case SettingController.DefaultSystemSetting.DatabaseSetting:
                         if (uciDatabase == null || isOpenPanel_Database) uciDatabase = new pnlDatabase();
@@ -536,7 +536,7 @@ namespace Ingress.systemsetting
         {
             try
             {
-                switch (MainWindow.KoEB5fXsgN)
+                switch (MainWindow.selectedNodeID)
                 {
                     case SettingController.DefaultSystemSetting.DatabaseSetting:
                         MainWindow.layoutPanel_Inner.Caption = strDatabase;

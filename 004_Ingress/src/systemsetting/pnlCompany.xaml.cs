@@ -221,7 +221,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemCompanyInfo("Company", this.txtCompanyName.Text) == true)
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.System.ToString(), "System",
-                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "Company Name", dtCompany.Rows[0]["Company"].ToString().Trim(), this.txtCompanyName.Text.Trim(), "Company name modified from {0} to {1}.");
 
                     // The cached company name is updated only after a successful write, so the
@@ -246,7 +246,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemCompanyInfo("Add1", this.txtAdd1.Text))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.System.ToString(), "System",
-                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "Address 1", dtCompany.Rows[0]["Add1"].ToString().Trim(), this.txtAdd1.Text.Trim(),
                         "Address 1 modified from {0} to {1}.");
                 }
@@ -261,7 +261,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemCompanyInfo("Add2", this.txtAdd2.Text))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.System.ToString(), "System",
-                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "Address 2", dtCompany.Rows[0]["Add2"].ToString().Trim(), this.txtAdd2.Text.Trim(),
                         "Address 2 modified from {0} to {1}.");
                 }
@@ -276,7 +276,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemCompanyInfo("City", this.txtCity.Text))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.System.ToString(), "System",
-                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "City", dtCompany.Rows[0]["City"].ToString().Trim(), this.txtCity.Text.Trim(), "City modified from {0} to {1}.");
                 }
                 else
@@ -290,7 +290,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemCompanyInfo("Zip", this.txtZip.Text))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.System.ToString(), "System",
-                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "Zip", dtCompany.Rows[0]["Zip"].ToString().Trim(), this.txtZip.Text.Trim(), "Zip modified from {0} to {1}.");
                 }
                 else
@@ -304,7 +304,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemCompanyInfo("State", this.txtState.Text))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.System.ToString(), "System",
-                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "State", dtCompany.Rows[0]["State"].ToString().Trim(), this.txtState.Text.Trim(), "State modified from {0} to {1}.");
                 }
                 else
@@ -333,7 +333,7 @@ namespace Ingress.systemsetting
                         Function.UpdateDefaultPayroll();
 
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.System.ToString(), "System",
-                            AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                            AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                             "Country", dtCompany.Rows[0]["Country"].ToString().Trim(), this.cboCountry.SelectedItem.ToString(), "Country modified from {0} to {1}.");
                     }
                     else
@@ -348,7 +348,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemCompanyInfo("Contact", this.txtContact.Text))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.System.ToString(), "System",
-                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Contact",
+                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "Contact",
                         dtCompany.Rows[0]["Contact"].ToString().Trim(), this.txtContact.Text.Trim(), "Contact modified from {0} to {1}.");
                 }
                 else
@@ -362,7 +362,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemCompanyInfo("Email", this.txtEmail.Text))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.System.ToString(), "System",
-                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "Email", dtCompany.Rows[0]["Email"].ToString().Trim(), this.txtEmail.Text.Trim(), "Email modified from {0} to {1}.");
                 }
                 else
@@ -376,7 +376,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemCompanyInfo("D_name", this.txtDName.Text))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.System.ToString(), "System",
-                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "Dealer Name", dtCompany.Rows[0]["D_name"].ToString().Trim(), this.txtDName.Text.Trim(), "Dealer name modified from {0} to {1}.");
                 }
                 else
@@ -390,7 +390,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemCompanyInfo("D_add", this.txtDAdd.Text))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.System.ToString(), "System",
-                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "Dealer Address", dtCompany.Rows[0]["D_add"].ToString().Trim(), this.txtDAdd.Text.Trim(), "Dealer address modified from {0} to {1}.");
                 }
                 else
@@ -404,7 +404,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemCompanyInfo("D_city", this.txtDCity.Text))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.System.ToString(), "System",
-                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "Dealer City", dtCompany.Rows[0]["D_city"].ToString().Trim(), this.txtDCity.Text.Trim(), "Dealer city modified from {0} to {1}.");
                 }
                 else
@@ -418,7 +418,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemCompanyInfo("D_state", this.txtDState.Text))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.System.ToString(), "System",
-                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "Dealer State", dtCompany.Rows[0]["D_state"].ToString().Trim(), this.txtDState.Text.Trim(), "Dealer state modified from {0} to {1}.");
                 }
                 else
@@ -434,7 +434,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemCompanyInfo("Phone", this.txtPhone.Text.Trim()))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.System.ToString(), "System",
-                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "Phone", dtCompany.Rows[0]["Phone"].ToString().Trim(), this.txtPhone.Text.Trim(), "Phone modified from {0} to {1}.");
                 }
                 else
@@ -448,7 +448,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemCompanyInfo("Fax", this.txtFax.Text.Trim()))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.System.ToString(), "System",
-                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "Fax", dtCompany.Rows[0]["Fax"].ToString().Trim(), this.txtFax.Text.Trim(), "Fax modified from {0} to {1}.");
                 }
                 else
@@ -467,7 +467,7 @@ namespace Ingress.systemsetting
                     {
                         SystemSettings.CompanyTimeZone = cboTimezone.SelectedItem.ToString().Trim();
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.System.ToString(), "System",
-                            AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                            AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                             "Timezone", dtCompany.Rows[0]["Timezone"].ToString().Trim(), cboTimezone.SelectedItem.ToString(), "Timezone modified from {0} to {1}.");
                     }
                     else

@@ -540,7 +540,7 @@ namespace Ingress.systemsetting
                             {
                                 if (clsFuncs.UpdateFieldCustomization(ID.ToString(), "ItemName", tempItemName))
                                 {
-                                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.CustomFieldsManagement.ToString(), clsFuncs.PopulateMultilangual("816"), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("852"), ID.ToString(), tempItemName, clsFuncs.PopulateMultilangual("854"), dt_tempItemName, tempItemName, clsFuncs.PopulateMultilangual("855"));
+                                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.CustomFieldsManagement.ToString(), clsFuncs.PopulateMultilangual("816"), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("852"), ID.ToString(), tempItemName, clsFuncs.PopulateMultilangual("854"), dt_tempItemName, tempItemName, clsFuncs.PopulateMultilangual("855"));
                                 }
                             }
 
@@ -548,7 +548,7 @@ namespace Ingress.systemsetting
                             {
                                 if (clsFuncs.UpdateFieldCustomization(ID.ToString(), "ItemData", tempItemData))
                                 {
-                                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.CustomFieldsManagement.ToString(), clsFuncs.PopulateMultilangual("816"), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("857"), ID.ToString(), tempItemName, clsFuncs.PopulateMultilangual("858"), dt_tempItemData, tempItemData, clsFuncs.PopulateMultilangual("859"));
+                                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.CustomFieldsManagement.ToString(), clsFuncs.PopulateMultilangual("816"), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("857"), ID.ToString(), tempItemName, clsFuncs.PopulateMultilangual("858"), dt_tempItemData, tempItemData, clsFuncs.PopulateMultilangual("859"));
                                 }
                             }
 
@@ -557,7 +557,7 @@ namespace Ingress.systemsetting
                             {
                                 if (clsFuncs.UpdateFieldCustomization(ID.ToString(), "ItemType", tempItemType.ToString()))
                                 {
-                                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.CustomFieldsManagement.ToString(), clsFuncs.PopulateMultilangual("816"), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("861"), ID.ToString(), tempItemName, clsFuncs.PopulateMultilangual("862"), clsFuncs.ItemType_ConvertString(clsCommon.ToInt(dt_tempItemType)), clsFuncs.ItemType_ConvertString(tempItemType), clsFuncs.PopulateMultilangual("863"));
+                                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.CustomFieldsManagement.ToString(), clsFuncs.PopulateMultilangual("816"), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("861"), ID.ToString(), tempItemName, clsFuncs.PopulateMultilangual("862"), clsFuncs.ItemType_ConvertString(clsCommon.ToInt(dt_tempItemType)), clsFuncs.ItemType_ConvertString(tempItemType), clsFuncs.PopulateMultilangual("863"));
                                 }
                             }
                         }

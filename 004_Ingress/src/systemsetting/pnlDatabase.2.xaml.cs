@@ -243,7 +243,7 @@ namespace Ingress.systemsetting
 							// Element 1 of the logged-in user's Tag array is cast and read here,
 							// so a Tag that is not an object array of at least two items throws
 							// into the catch below.
-							clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.TNTask.ToString(), "Edit TNTask", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "", "Edit TNTask data");
+							clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.TNTask.ToString(), "Edit TNTask", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "", "Edit TNTask data");
 							this.Cursor = System.Windows.Input.Cursors.Arrow;
 							MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Database config has been updated and applied."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
 							return true;

@@ -119,7 +119,7 @@ namespace Ingress.systemsetting {
                         // at least two entries.
                         AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.dbo_UpdateLog.ToString(),
                             "遠端資料庫索引調整更新。", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                          ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "", "", "",
+                          ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "", "", "",
                           "系統管理");
                     }
                 }

@@ -233,7 +233,7 @@ namespace Ingress.systemsetting
                     // The current user's item Tag must be an object[] with at least two entries,
                     // otherwise the cast or the index throws. That exception is then swallowed
                     // after the clean-up has already run, so the audit entry is lost.
-                    AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.ingresssystemsettings.ToString(), "Clean up deprecated records", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Database Maintenance", module, "", "0000");
+                    AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.ingresssystemsettings.ToString(), "Clean up deprecated records", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "Database Maintenance", module, "", "0000");
                 }
             }
             catch

@@ -97,21 +97,21 @@ namespace Ingress.systemsetting
 
         /// <summary>
         /// Chooses the settings tree node whose Tag[0] matches the id and stores it in
-        /// MainWindow.YPMBulAOhq. Later code such as the e-mail audit reads Tag[1] from that node,
+        /// MainWindow.selectedNode. Later code such as the e-mail audit reads Tag[1] from that node,
         /// so the Tag layout must stay object[] with the key first.
         /// </summary>
         protected void ShowPanelDetails(int systemsettingid)
         {
             try
             {
-                foreach (TreeViewItem ti in MainWindow.YPMBulAOhq.Items)
+                foreach (TreeViewItem ti in MainWindow.selectedNode.Items)
                 {
                     string itemKey = ((object[])ti.Tag)[0].ToString();
                     if (itemKey.Equals(systemsettingid.ToString()))
                     {
                         // tvSettings is replaced by the child item here; after that, Items is read
                         // from the new node on the next call.
-                        MainWindow.YPMBulAOhq = ti;
+                        MainWindow.selectedNode = ti;
                         ti.IsSelected = true;
                         break;
                     }

@@ -441,7 +441,7 @@ namespace Ingress.systemsetting
                                     }
 
                                     if (!exist)
-                                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9033", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()
+                                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9033", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString()
                                     , "Event Priority", ((ComboBoxEdit)cboPriority).SelectedItem.ToString(), "Event", GetEventDesc(dtStand, dtIngress, dr1[0].ToString(), dr1[1].ToString())
                                     , "", "Event Priority Deleted");
 
@@ -453,7 +453,7 @@ namespace Ingress.systemsetting
                                 // Priority Added".
                                 foreach (DataRow dr1 in dtAllEventIngress.Rows)
                                 {
-                                    clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9032", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()
+                                    clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9032", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString()
                                     , "Event Priority", ((ComboBoxEdit)cboPriority).SelectedItem.ToString(), "Event", GetEventDesc(dtStand, dtIngress, dr1[0].ToString(), dr1[1].ToString())
                                     , "", "Event Priority Added");
 
@@ -484,7 +484,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemEventPriority(priority, "SoundID", selectdSoundID))
                     {
-                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()
+                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString()
                         , "Event Priority", ((ComboBoxEdit)cboPriority).SelectedItem.ToString(), "Program Sound", clsFuncs.GetSystemMediaNameByID(dtPriorityDetails.Rows[0]["SoundID"].ToString())
                         , ((ComboBoxEdit)cboProgramSound).SelectedItem.ToString(), "Event Priority Modified");
                     }
@@ -501,7 +501,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemEventPriority(priority, "Loop", selectPlayCount.ToString()))
                     {
-                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()
+                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString()
                         , "Event Priority", ((ComboBoxEdit)cboPriority).SelectedItem.ToString(), "Play Count", dtPriorityDetails.Rows[0]["Loop"].ToString()
                         , selectPlayCount.ToString(), "Event Priority Modified");
                     }
@@ -520,7 +520,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemEventPriority(priority, "SoundID", "0"))
                     {
-                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()
+                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString()
                         , "Event Priority", ((ComboBoxEdit)cboPriority).SelectedItem.ToString(), "Program Sound", clsFuncs.GetSystemMediaNameByID(dtPriorityDetails.Rows[0]["SoundID"].ToString())
                         , "", "Event Priority Modified");
                     }
@@ -530,7 +530,7 @@ namespace Ingress.systemsetting
                     }
                     if (clsFuncs.UpdateSystemEventPriority(priority, "Loop", "0"))
                     {
-                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()
+                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString()
                         , "Event Priority", ((ComboBoxEdit)cboPriority).SelectedItem.ToString(), "Play Count", dtPriorityDetails.Rows[0]["Loop"].ToString()
                         , "0", "Event Priority Modified");
                     }
@@ -550,7 +550,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemEventPriority(priority, "EC2MailReceiver", "1"))
                     {
-                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()
+                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString()
                         , "Event Priority", ((ComboBoxEdit)cboPriority).SelectedItem.ToString(), "Email", "", "", "Event Priority Modified");
                     }
                     else
@@ -565,7 +565,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemEventPriority(priority, "EC2MailReceiver", "0"))
                     {
-                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()
+                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString()
                         , "Event Priority", ((ComboBoxEdit)cboPriority).SelectedItem.ToString(), "Email", "", "", "Event Priority Modified");
                     }
                     else
@@ -582,7 +582,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemEventPriority(priority, "PushNotification", "1"))
                     {
-                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()
+                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString()
                         , "Event Priority", ((ComboBoxEdit)cboPriority).SelectedItem.ToString(), "Push Notification", "", "", "Event Priority Modified");
                     }
                     else
@@ -597,7 +597,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemEventPriority(priority, "PushNotification", "0"))
                     {
-                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()
+                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString()
                         , "Event Priority", ((ComboBoxEdit)cboPriority).SelectedItem.ToString(), "Push Notification", "", "", "Event Priority Modified");
                     }
                     else
@@ -617,7 +617,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemEventPriority(priority, "ColorID", ((ComboBoxEdit)cboColor).SelectedIndex.ToString()))
                     {
-                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()
+                        clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString()
                         , "Event Priority", ((ComboBoxEdit)cboPriority).SelectedItem.ToString(), "Program Color", GetColorDescription(dtPriorityDetails.Rows[0]["ColorID"].ToString()), GetColorDescription(((ComboBoxEdit)cboColor).SelectedIndex.ToString()), "Event Priority Modified");
                     }
                     else
@@ -630,7 +630,7 @@ namespace Ingress.systemsetting
             {
                 if (clsFuncs.UpdateSystemEventPriority(priority, "ColorID", "0"))
                 {
-                    clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString()
+                    clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SystemSetting.ToString(), "9031", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString()
                     , "Event Priority", ((ComboBoxEdit)cboPriority).SelectedItem.ToString(), "Program Color", GetColorDescription(dtPriorityDetails.Rows[0]["ColorID"].ToString()), "", "Event Priority Modified");
                 }
                 else

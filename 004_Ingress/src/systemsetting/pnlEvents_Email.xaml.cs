@@ -477,7 +477,7 @@ namespace Ingress.systemsetting
                 if (lib.clsFuncs.UpdateSystemSettings("SMTPServer", txtServer.Text))
                 {
                     lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Settings.ToString(),
-                        "", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        "", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "System Parameters - SMTPServer", sServer, txtServer.Text.Trim(), "");
                 }
                 else
@@ -491,7 +491,7 @@ namespace Ingress.systemsetting
                 if (lib.clsFuncs.UpdateSystemSettings("SMTPPort", txtPort.Text))
                 {
                     lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Settings.ToString(),
-                        "", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        "", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "System Parameters - SMTPPort", sPort, txtPort.Text.Trim(), "");
                 }
                 else
@@ -505,7 +505,7 @@ namespace Ingress.systemsetting
                 if (lib.clsFuncs.UpdateSystemSettings("SMTPUsername", txtUserName.Text))
                 {
                     lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Settings.ToString(),
-                        "", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        "", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "System Parameters - SMTPUsername", sUsername, txtUserName.Text.Trim(), "");
                 }
                 else
@@ -520,7 +520,7 @@ namespace Ingress.systemsetting
                 {
                     // Passwords are masked in the audit trail
                     lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Settings.ToString(),
-                        "", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        "", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "System Parameters - SMTPPassword", "******", "******", "");
                 }
                 else
@@ -540,7 +540,7 @@ namespace Ingress.systemsetting
                     if (lib.clsFuncs.UpdateSystemSettings("SMTPSSLRequired", "1"))
                     {
                         lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Settings.ToString(),
-                            "", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                            "", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                             "System Parameters - SMTPSSLRequired", "1", "True", "");
                     }
                     else
@@ -558,7 +558,7 @@ namespace Ingress.systemsetting
                     if (lib.clsFuncs.UpdateSystemSettings("SMTPSSLRequired", "0"))
                     {
                         lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Settings.ToString(),
-                            "", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                            "", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                             "System Parameters - SMTPSSLRequired", "0", "False", "");
                     }
                     else
@@ -1026,7 +1026,7 @@ namespace Ingress.systemsetting
                             if (!isNew)
                             {
                                 lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Settings.ToString(),
-                                "", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                                "", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                                 "System Event - Recipient email setting", dr[0].ToString(),
                                  dr[1].ToString() + " (" + dr[2].ToString() + ")", "", "", "", "");
                             }
@@ -1039,7 +1039,7 @@ namespace Ingress.systemsetting
                         // These are recipients present only after the update, such as newly
                         // inserted rows, and each is logged once.
                         lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Settings.ToString(),
-                                "", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                                "", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                                 "System Event - Recipient email setting", dr[0].ToString(),
                                  dr[1].ToString() + " (" + dr[2].ToString() + ")", "", "", "", "");
                     }
@@ -1048,7 +1048,7 @@ namespace Ingress.systemsetting
                     foreach (DataRow dr in dt.Rows)
                     {
                         lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Settings.ToString(),
-                                "", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                                "", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                                 "System Event - Recipient email setting", dr[0].ToString(),
                                  dr[1].ToString(), dr[2].ToString(), dr[3].ToString(), dr[4].ToString(), "");
                     }

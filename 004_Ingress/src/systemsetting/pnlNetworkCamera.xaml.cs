@@ -78,7 +78,7 @@ namespace Ingress.systemsetting
             try
             {
                 // Only top-level items are searched, and the first match wins.
-                foreach (TreeViewItem tvi in MainWindow.YPMBulAOhq.Items)
+                foreach (TreeViewItem tvi in MainWindow.selectedNode.Items)
                 {
                     // Tag must be an object[] whose first element converts to the id as a string.
                     // Any item that doesn't fit ends the whole search through the empty catch.
@@ -86,7 +86,7 @@ namespace Ingress.systemsetting
 
                     if (tag_systemsettingid.Equals(systemsettingid.ToString()))
                     {
-                        MainWindow.YPMBulAOhq = tvi;
+                        MainWindow.selectedNode = tvi;
                         tvi.IsSelected = true;
                         break;
                     }

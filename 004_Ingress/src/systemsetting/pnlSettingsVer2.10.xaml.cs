@@ -54,7 +54,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateDeleteDataDownloadedFromEquipmentAfterCopyToDatabase, clsConst.GeneralStatus_Y.ToString()))
                     {
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "DeleteDataDownloadedFromEquipmentAfterCopyToDatabase", clsConst.GeneralStatus_N.ToString(), clsConst.GeneralStatus_Y.ToString(), string.Empty);
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "DeleteDataDownloadedFromEquipmentAfterCopyToDatabase", clsConst.GeneralStatus_N.ToString(), clsConst.GeneralStatus_Y.ToString(), string.Empty);
 
                         bStatus = true;
                     }
@@ -67,7 +67,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateDeleteDataDownloadedFromEquipmentAfterCopyToDatabase, clsConst.GeneralStatus_N.ToString()))
                     {
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "DeleteDataDownloadedFromEquipmentAfterCopyToDatabase", clsConst.GeneralStatus_Y.ToString(), clsConst.GeneralStatus_N.ToString(), string.Empty);
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "DeleteDataDownloadedFromEquipmentAfterCopyToDatabase", clsConst.GeneralStatus_Y.ToString(), clsConst.GeneralStatus_N.ToString(), string.Empty);
 
                         bStatus = true;
                     }
@@ -81,7 +81,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateDownloadCardHolderPhotosFromEquipment, clsConst.GeneralStatus_Y.ToString()))
                     {
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "DownloadCardHolderPhotosFromEquipment", clsConst.GeneralStatus_N.ToString(), clsConst.GeneralStatus_Y.ToString(), string.Empty);
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "DownloadCardHolderPhotosFromEquipment", clsConst.GeneralStatus_N.ToString(), clsConst.GeneralStatus_Y.ToString(), string.Empty);
 
                         bStatus = true;
                     }
@@ -94,7 +94,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateDownloadCardHolderPhotosFromEquipment, clsConst.GeneralStatus_N.ToString()))
                     {
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "DownloadCardHolderPhotosFromEquipment", clsConst.GeneralStatus_Y.ToString(), clsConst.GeneralStatus_N.ToString(), string.Empty);
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "DownloadCardHolderPhotosFromEquipment", clsConst.GeneralStatus_Y.ToString(), clsConst.GeneralStatus_N.ToString(), string.Empty);
 
                         bStatus = true;
                     }
@@ -113,7 +113,7 @@ namespace Ingress.systemsetting
                 nAutoDownloadDataFromEquipmentEvery = nAutoDownloadDataFromEquipmentEvery * 60;
                 if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateAutoDownloadDataFromEquipmentEvery, nAutoDownloadDataFromEquipmentEvery.ToString()))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "AutoDownloadDataFromEquipmentEvery", gR0Ipvjlts.ToString(), nAutoDownloadDataFromEquipmentEvery.ToString(), "Minutes");
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "AutoDownloadDataFromEquipmentEvery", gR0Ipvjlts.ToString(), nAutoDownloadDataFromEquipmentEvery.ToString(), "Minutes");
 
                     bStatus = true;
                 }
@@ -131,7 +131,7 @@ namespace Ingress.systemsetting
             {
                 if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateSpecifyStartDateForDataTransaction, sSpecifyFirst))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "SpecifySpecifyStartDateForDataTransaction", q1Q5AjuMNT, sSpecifyFirst, string.Empty);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "SpecifySpecifyStartDateForDataTransaction", q1Q5AjuMNT, sSpecifyFirst, string.Empty);
 
                     bStatus = true;
                 }
@@ -142,7 +142,7 @@ namespace Ingress.systemsetting
             {
                 if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateSpecifyEndDateForDataTransaction, sSpecifySecond))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "SpecifySpecifyEndDateForDataTransaction", QdB5M8aeSn, sSpecifySecond, string.Empty);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "SpecifySpecifyEndDateForDataTransaction", QdB5M8aeSn, sSpecifySecond, string.Empty);
 
                     bStatus = true;
                 }
@@ -159,7 +159,7 @@ namespace Ingress.systemsetting
             {
                 if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateSpecifyStartEndDateForDataTransaction, nSpecifieStatus.ToString()))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "SpecifyStartEndDateForDataTransaction", ggkIk5MwED.ToString(), nSpecifieStatus.ToString(), "Status: 0 - All records; 1 - Specify range of date; 2 - Today onwards; 3 - Past week onwards; 4 - Past month onwards; 5 - Past year onwards; 6 - Yesterday");
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "SpecifyStartEndDateForDataTransaction", ggkIk5MwED.ToString(), nSpecifieStatus.ToString(), "Status: 0 - All records; 1 - Specify range of date; 2 - Today onwards; 3 - Past week onwards; 4 - Past month onwards; 5 - Past year onwards; 6 - Yesterday");
 
                     bStatus = true;
                 }
@@ -172,7 +172,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateGenerateCardholderIDAfterRegistration, clsConst.GeneralStatus_Y.ToString()))
                     {
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "GenerateCardholderIDAfterRegistration", clsConst.GeneralStatus_N.ToString(), clsConst.GeneralStatus_Y.ToString(), string.Empty);
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "GenerateCardholderIDAfterRegistration", clsConst.GeneralStatus_N.ToString(), clsConst.GeneralStatus_Y.ToString(), string.Empty);
 
                         bStatus = true;
                     }
@@ -185,7 +185,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateGenerateCardholderIDAfterRegistration, clsConst.GeneralStatus_N.ToString()))
                     {
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "GenerateCardholderIDAfterRegistration", clsConst.GeneralStatus_Y.ToString(), clsConst.GeneralStatus_N.ToString(), string.Empty);
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "GenerateCardholderIDAfterRegistration", clsConst.GeneralStatus_Y.ToString(), clsConst.GeneralStatus_N.ToString(), string.Empty);
 
                         bStatus = true;
                     }
@@ -199,7 +199,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateDeleteCardHolderPhotosAfterDownload, clsConst.GeneralStatus_Y.ToString()))
                     {
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "DeleteCardHolderPhotosAfterDownload", clsConst.GeneralStatus_N.ToString(), clsConst.GeneralStatus_Y.ToString(), string.Empty);
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "DeleteCardHolderPhotosAfterDownload", clsConst.GeneralStatus_N.ToString(), clsConst.GeneralStatus_Y.ToString(), string.Empty);
 
                         bStatus = true;
                     }
@@ -212,7 +212,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateDeleteCardHolderPhotosAfterDownload, clsConst.GeneralStatus_N.ToString()))
                     {
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "DeleteCardHolderPhotosAfterDownload", clsConst.GeneralStatus_Y.ToString(), clsConst.GeneralStatus_N.ToString(), string.Empty);
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "DeleteCardHolderPhotosAfterDownload", clsConst.GeneralStatus_Y.ToString(), clsConst.GeneralStatus_N.ToString(), string.Empty);
 
                         bStatus = true;
                     }
@@ -226,7 +226,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateCreateCardholderAfterRegistration, clsConst.GeneralStatus_Y.ToString()))
                     {
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "CreateCardholderAfterRegistration", clsConst.GeneralStatus_N.ToString(), clsConst.GeneralStatus_Y.ToString(), string.Empty);
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "CreateCardholderAfterRegistration", clsConst.GeneralStatus_N.ToString(), clsConst.GeneralStatus_Y.ToString(), string.Empty);
 
                         bStatus = true;
                     }
@@ -239,7 +239,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateCreateCardholderAfterRegistration, clsConst.GeneralStatus_N.ToString()))
                     {
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "CreateCardholderAfterRegistration", clsConst.GeneralStatus_Y.ToString(), clsConst.GeneralStatus_N.ToString(), string.Empty);
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "CreateCardholderAfterRegistration", clsConst.GeneralStatus_Y.ToString(), clsConst.GeneralStatus_N.ToString(), string.Empty);
 
                         bStatus = true;
                     }
@@ -255,7 +255,7 @@ namespace Ingress.systemsetting
                 nAutoGenerateAuditDataFromLogsEvery = nAutoGenerateAuditDataFromLogsEvery * 60;
                 if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateAutoGenerateAuditDataFromLogsEvery, nAutoGenerateAuditDataFromLogsEvery.ToString()))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "AutoGenerateAuditDataFromLogsEvery", JnjIGguKtF.ToString(), nAutoGenerateAuditDataFromLogsEvery.ToString(), "Minutes");
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "AutoGenerateAuditDataFromLogsEvery", JnjIGguKtF.ToString(), nAutoGenerateAuditDataFromLogsEvery.ToString(), "Minutes");
 
                     bStatus = true;
                 }
@@ -270,7 +270,7 @@ namespace Ingress.systemsetting
                 // is left unchanged, this alone does not reset the download timer.
                 if (clsFuncs.UpdateSystemSettings(ParamSetting.AutoUpServer, NewAutoUpServer))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "AutoUpServer", GetYesNoDesc(xt45uMj7Xa), GetYesNoDesc(NewAutoUpServer), string.Empty);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "AutoUpServer", GetYesNoDesc(xt45uMj7Xa), GetYesNoDesc(NewAutoUpServer), string.Empty);
                     MainWindow.SendCommandToServer(Client.Client_AutoStartupServer());
                 }
                 else return false;
@@ -284,7 +284,7 @@ namespace Ingress.systemsetting
             {
                 if (clsFuncs.UpdateSystemCompanyInfo("TimeZone", sTimingPath))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "TimeZone", dtCompanyInfo.Rows[0]["TimeZone"].ToString().Trim(), sTimingPath, string.Empty);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "TimeZone", dtCompanyInfo.Rows[0]["TimeZone"].ToString().Trim(), sTimingPath, string.Empty);
 
                     bResetServices = true;
                 }

@@ -38,7 +38,7 @@ namespace Ingress.systemsetting
                 {
                     if (AppLib.lib.clsFuncs.UpdateSystemSettings(AppLib.lib.clsConst.strStartUser, txtStartUser.Text.Trim()))
                     {
-                        AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update start user to ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AppLib.lib.clsConst.strStartMessageUser, oriStartUser, txtStartUser.Text.Trim(), "sucessfully.");
+                        AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update start user to ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), AppLib.lib.clsConst.strStartMessageUser, oriStartUser, txtStartUser.Text.Trim(), "sucessfully.");
                         updated = true;
                     }
                     else
@@ -51,7 +51,7 @@ namespace Ingress.systemsetting
                 {
                     if (AppLib.lib.clsFuncs.UpdateSystemSettings(AppLib.lib.clsConst.strEndUser, txtEndUser.Text.Trim()))
                     {
-                        AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update end user to ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AppLib.lib.clsConst.strEndMessageUser, oriEndUser, txtEndUser.Text.Trim(), "sucessfully.");
+                        AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update end user to ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), AppLib.lib.clsConst.strEndMessageUser, oriEndUser, txtEndUser.Text.Trim(), "sucessfully.");
                         updated = true;
                     }
                     else
@@ -68,7 +68,7 @@ namespace Ingress.systemsetting
                 {
                     if (AppLib.lib.clsFuncs.UpdateSystemSettings(AppLib.lib.clsConst.strVisitor_Photo, intChecked.ToString()))
                     {
-                        AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update visitor photo to ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AppLib.lib.clsConst.strVisitor_Photo, oriVisitorPhoto.ToString(), intChecked.ToString(), "sucessfully.");
+                        AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update visitor photo to ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), AppLib.lib.clsConst.strVisitor_Photo, oriVisitorPhoto.ToString(), intChecked.ToString(), "sucessfully.");
                         updated = true;
                     }
                     else
@@ -88,7 +88,7 @@ namespace Ingress.systemsetting
                 {
                     if (AppLib.lib.clsFuncs.UpdateSystemSettings(AppLib.lib.clsConst.strVMS_Language, VMS_Language))
                     {
-                        AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update VMS language to ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AppLib.lib.clsConst.strVMS_Language, oriVMSLanguage, VMS_Language, "sucessfully.");
+                        AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update VMS language to ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), AppLib.lib.clsConst.strVMS_Language, oriVMSLanguage, VMS_Language, "sucessfully.");
                         updated = true;
                     }
                     else
@@ -187,7 +187,7 @@ namespace Ingress.systemsetting
             {
                 if (AppLib.lib.clsFuncs.UpdateSystemDayType(whereName, colName, newValue.ToString()))
                 {
-                    AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), audit, ori, newValue.ToString(), "sucessfully.");
+                    AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), audit, ori, newValue.ToString(), "sucessfully.");
                 }
                 else
                 {
@@ -214,7 +214,7 @@ namespace Ingress.systemsetting
             {
                 if (AppLib.lib.clsFuncs.UpdateSystemDayType(whereName, colName, newValue.ToString()))
                 {
-                    AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), audit, GetYesNoDesc(ori.ToString()), GetYesNoDesc(newValue.ToString()), "sucessfully.");
+                    AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), audit, GetYesNoDesc(ori.ToString()), GetYesNoDesc(newValue.ToString()), "sucessfully.");
                 }
                 else
                 {
@@ -241,7 +241,7 @@ namespace Ingress.systemsetting
             {
                 if (AppLib.lib.clsFuncs.UpdateSystemDayType(whereName, AppLib.lib.clsConst.strColor_ID, newValue.ToString()))
                 {
-                    AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "colour", GetDayTypeColorDescription(index), GetDayTypeColorDescription(newValue), "sucessfully.");
+                    AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "colour", GetDayTypeColorDescription(index), GetDayTypeColorDescription(newValue), "sucessfully.");
                     // Replaces the caller's brush after a successful write, so the next save
                     // compares against the new colour and does not write it again.
                     color = Ingress.Common.clsHelper.GetColor(newValue.ToString());
@@ -272,7 +272,7 @@ namespace Ingress.systemsetting
             {
                 if (AppLib.lib.clsFuncs.UpdateSystemDayType(whereName, "false_log_color", newValue.ToString()))
                 {
-                    AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "colour", GetFalseLogColorDescription(index), GetFalseLogColorDescription(newValue), "sucessfully.");
+                    AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "colour", GetFalseLogColorDescription(index), GetFalseLogColorDescription(newValue), "sucessfully.");
                     // The false-log palette is built through GetColor2, so its IDs are not
                     // interchangeable with the day-type IDs.
                     color = Ingress.Common.clsHelper.GetColor2(newValue.ToString());
@@ -299,7 +299,7 @@ namespace Ingress.systemsetting
             {
                 if (AppLib.lib.clsFuncs.UpdateSystemSettings(AppLib.lib.clsConst.strWorkingDay, newValue.ToString()))
                 {
-                    AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update day type schema", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AppLib.lib.clsConst.strWorkingDay, oriDayRange.ToString(), newValue.ToString(), "sucessfully.");
+                    AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update day type schema", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), AppLib.lib.clsConst.strWorkingDay, oriDayRange.ToString(), newValue.ToString(), "sucessfully.");
                     // The same index is stored as both the working-day and resting-day selection.
                     // The two selections must keep matching numbering.
                     AppLib.IngressLib.SystemSettings.WorkingDay = (AppLib.WorkdaySelection)newValue;
@@ -338,7 +338,7 @@ namespace Ingress.systemsetting
                 {
                     if (AppLib.lib.clsFuncs.UpdateSystemDayType(whereName, AppLib.lib.clsConst.strDescription, ""))
                     {
-                        AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update name to ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AppLib.lib.clsLanguage.Name, ori, newValue, "sucessfully.");
+                        AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update name to ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), AppLib.lib.clsLanguage.Name, ori, newValue, "sucessfully.");
                         ori = strLang;
                     }
                     else
@@ -350,7 +350,7 @@ namespace Ingress.systemsetting
                 {
                     if (AppLib.lib.clsFuncs.UpdateSystemDayType(whereName, AppLib.lib.clsConst.strDescription, newValue))
                     {
-                        AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update name to ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), AppLib.lib.clsLanguage.Name, ori, newValue, "sucessfully.");
+                        AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update name to ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), AppLib.lib.clsLanguage.Name, ori, newValue, "sucessfully.");
                         // An empty name is stored as empty, and the displayed value falls back to
                         // the translated default.
                         ori = newValue == string.Empty ? strLang : newValue;
@@ -570,7 +570,7 @@ namespace Ingress.systemsetting
                         {
                             // The old and new values are left empty in the audit, so the image
                             // data is not copied into the log.
-                            AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "watermark image", "", "", "sucessfully.");
+                            AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Systemsetting.ToString(), "Update ", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "watermark image", "", "", "sucessfully.");
                             return true;
                         }
                         else

@@ -64,7 +64,7 @@ namespace Ingress.systemsetting
                 // split above expects.
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.DateFormat, (sDateFormat + " 24")))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                             clsFuncs.PopulateMultilangual("DateFormat"), oldDateFormat.ToUpper(), sDateFormat.ToUpper(), "Update Completed !");
                     // This flag makes the block after the first-day-of-week step push the new
                     // formats into memory and refresh the grids.
@@ -90,7 +90,7 @@ namespace Ingress.systemsetting
                     if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.TimeFormat, sTimeFormatEN))
                     {
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                                ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("TimeFormat"),
+                                ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("TimeFormat"),
                                 "24 Hours", "12 Hours", "Update Completed !");
                         SIl5CSEjhq = true;
                     }
@@ -109,7 +109,7 @@ namespace Ingress.systemsetting
                     if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.TimeFormat, sTimeFormatEN))
                     {
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                                ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("TimeFormat"),
+                                ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("TimeFormat"),
                                 "12 Hours", "24 Hours", "Update Completed !");
                         SIl5CSEjhq = true;
                     }
@@ -126,7 +126,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.HourFormat, (cboHourFormat.SelectedItem).ToString()))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                           ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("HourFormat"),
+                           ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("HourFormat"),
                            clsFuncs.GetEnumValue_HourFormat(iAw5762uox), (cboHourFormat.SelectedItem).ToString(), "Update Completed !");
                     SIl5CSEjhq = true;
                 }
@@ -163,7 +163,7 @@ namespace Ingress.systemsetting
                         clsConst.ClientLog_TableName.AT_SystemSetting.ToString(),
                         System.Environment.MachineName,
                         AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         clsFuncs.PopulateMultilangual("CalendarType"),
                         NswI73vZEB.ToString(),
                         iIndexCalendarType.ToString(),
@@ -188,7 +188,7 @@ namespace Ingress.systemsetting
                     bResetAutoDownloadOrGenerate = true;
 
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("FirstDayOfWeek"),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("FirstDayOfWeek"),
                         clsFuncs.GetWeekdayNameByIndex(RXbIiNPEQa, SystemSettings.LanguageCode),
                         clsFuncs.GetWeekdayNameByIndex(cboFirstDayWork.SelectedIndex, SystemSettings.LanguageCode),
                         "Update Completed !");
@@ -232,7 +232,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.HourMiniMapCount, cboMiniMapCount.SelectedItem.ToString()))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("MiniMapCount"),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("MiniMapCount"),
                         YSpIVWpXNr.ToString(), (cboMiniMapCount.SelectedItem).ToString(), "Update Completed !");
                 }
                 else
@@ -250,7 +250,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.ClientBufferTime, dBufferTime.ToString()))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("ClientLogOffTime"),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("ClientLogOffTime"),
                         BoIIULq2HP.ToString(), (txtClientLogOff.Text).Trim(), "Update Completed !");
 
                     // Restarts the idle countdown with the new value at once, rather than leaving
@@ -271,7 +271,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.IsEnableCheckUpdate, enableCheckUpdateChk))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("IsEnableCheckUpdate"),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("IsEnableCheckUpdate"),
                         GetYesNoDesc(UqE5qQ0XOK), GetYesNoDesc(enableCheckUpdateChk), "Update Completed !");
                 }
                 else
@@ -289,7 +289,7 @@ namespace Ingress.systemsetting
                     SystemSettings.IsWriteDebugLog = chkEnableTroubleshootLog.IsChecked == true;
 
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("EnableTroubleshootLog"),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("EnableTroubleshootLog"),
                         GetYesNoDesc(Lug5IcD4Fu), GetYesNoDesc(enableTroubleshootLogChk),
                         " Update Completed ! \r\n Current changes will not affect to Debug log. \r\n Please restart Ingress Software.");
                 }
@@ -309,7 +309,7 @@ namespace Ingress.systemsetting
                         if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.IsEnableAuthentication, enableAuthenticationChk))
                         {
                             clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                                ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("EnableAuthentication"),
+                                ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("EnableAuthentication"),
                                 GetYesNoDesc(lDW5lMgopd), GetYesNoDesc(enableAuthenticationChk), "Update Completed !");
                         }
                         else
@@ -331,7 +331,7 @@ namespace Ingress.systemsetting
                     SystemSettings.IsDisplayCountTreeView = (countTreeViewChk == "Yes" && (bool)chkTotalCount.IsChecked == true);
 
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("DisplayCountTreeView"),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("DisplayCountTreeView"),
                         GetYesNoDesc(l0Q55l8bgH), GetYesNoDesc(countTreeViewChk), "Update Completed !");
                 }
                 else
@@ -346,7 +346,7 @@ namespace Ingress.systemsetting
                 {
                     SystemSettings.CurrencySymbol = (txtCurrency.Text).Trim();
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("CurrencySymbol"),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("CurrencySymbol"),
                         t4j5P5hmt6, (txtCurrency.Text).Trim(), "Update Completed !");
                 }
                 else
@@ -364,7 +364,7 @@ namespace Ingress.systemsetting
                     SystemSettings.IsShowWorkCode = isShowWorkCodeChk == "Yes";
 
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("IsShowWorkCode"),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("IsShowWorkCode"),
                         GetYesNoDesc(nE65LBvPWq), GetYesNoDesc(isShowWorkCodeChk),
                         "Update Completed ! Please logout and login to apply this change.");
                 }
@@ -381,7 +381,7 @@ namespace Ingress.systemsetting
                     // been saved.
                     f8K5nD72jq = true;
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("CsvFormat"),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("CsvFormat"),
                         VR2IBQ3IOB.ToString(), (cboCsvFormat.SelectedIndex).ToString(),
                         "Update Completed !");
                 }
@@ -399,7 +399,7 @@ namespace Ingress.systemsetting
                     MainWindow.sPasswordExpiryDay = string.IsNullOrWhiteSpace(sPasswordExpiryDay) ? clsConst.sPasswordExpiryDaysDefaultValue : sPasswordExpiryDay;
 
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                       ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("PasswordExpiryDays"), de1I4FZJan.ToString(),
+                       ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("PasswordExpiryDays"), de1I4FZJan.ToString(),
                        sPasswordExpiryDay, "Update Completed !");
                 }
                 else
@@ -422,7 +422,7 @@ namespace Ingress.systemsetting
                         return false;
                     else
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                            ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("TemperatureThreshold"),
+                            ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("TemperatureThreshold"),
                             o3eI1vguuQ, sTemperatureThreshold, "Update Completed !");
                 }
             }

@@ -82,7 +82,7 @@ protected bool Store_Attendance(ref bool bResetAutoDownloadOrGenerate)
                     if (AppLib.lib.clsFuncs.UpdateSystemSettings(SystemSetting.str_ContentAbsent, ""))
                     {
                         AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Setting.ToString(),
-                            "Store_Attendance", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                            "Store_Attendance", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                             "Absent", o_ContentAbsent, tempContentAbsent,
                             "Store Absent (" + SystemSetting.str_ContentAbsent + ")");
                         AppLib.IngressLib.SystemSettings.ContentAbsent = tempContentAbsent;
@@ -94,7 +94,7 @@ protected bool Store_Attendance(ref bool bResetAutoDownloadOrGenerate)
                     if (AppLib.lib.clsFuncs.UpdateSystemSettings(SystemSetting.str_ContentAbsent, tempContentAbsent))
                     {
                         AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Setting.ToString(),
-                            "Store_Attendance", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                            "Store_Attendance", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                             "Absent", o_ContentAbsent, tempContentAbsent,
                             "Store Absent (" + SystemSetting.str_ContentAbsent + ")");
                         AppLib.IngressLib.SystemSettings.ContentAbsent = tempContentAbsent;
@@ -114,7 +114,7 @@ protected bool Store_Attendance(ref bool bResetAutoDownloadOrGenerate)
                     // the restart flag. Changing the default payroll does not.
                     bResetAutoDownloadOrGenerate = true;
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Setting.ToString(),
-                        "Store_Attendance", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        "Store_Attendance", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "Payroll Cycle", AppLib.lib.clsFuncs.GetPayrollCycleNameByIndex(o_PayrollCycle), AppLib.lib.clsFuncs.GetPayrollCycleNameByIndex(payrollCycle),
                         "Store Payroll Cycle (" + SystemSetting.str_PayrollCycle + ")");
                 }
@@ -133,7 +133,7 @@ protected bool Store_Attendance(ref bool bResetAutoDownloadOrGenerate)
                     bResetAutoDownloadOrGenerate = true;
                     AppLib.IngressLib.SystemSettings.PayrollDate = payrollStartDate;
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Setting.ToString(),
-                        "Store_Attendance", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        "Store_Attendance", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "Payroll Start Date", o_PayrollStartDate, payrollStartDate, "Store Payroll Date (" + SystemSetting.str_PayrollDate + ")");
                 }
                 else return false;
@@ -152,7 +152,7 @@ protected bool Store_Attendance(ref bool bResetAutoDownloadOrGenerate)
                     // restart.
                     MainWindow.ShowPayClassControl();
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Setting.ToString(),
-                        "Store_Attendance", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        "Store_Attendance", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "Payclass Settings (" + SystemSetting.str_ShowPayClass + ")", GetYesNoDesc(o_ShowPayClassControl),
                         GetYesNoDesc(ShowPayClassSetting), "Store Payclass Settings (" + SystemSetting.str_ShowPayClass + ")");
                 }
@@ -171,7 +171,7 @@ protected bool Store_Attendance(ref bool bResetAutoDownloadOrGenerate)
 
                     bResetAutoDownloadOrGenerate = true;
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Setting.ToString(),
-                        "Store_Attendance", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        "Store_Attendance", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "Accept Edited Data (" + SystemSetting.str_EditedData + ")", GetYesNoDesc(o_AcceptEditedData),
                         GetYesNoDesc(AcceptEditedData), "Store Edited Data (" + SystemSetting.str_EditedData + ")");
                 }
@@ -209,7 +209,7 @@ protected bool Store_Attendance(ref bool bResetAutoDownloadOrGenerate)
                 {
                     AppLib.IngressLib.SystemSettings.DefaultPayroll = AppLib.lib.clsCommon.ToInt(defaultPayroll);
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Setting.ToString(),
-                        "Store_Attendance", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                        "Store_Attendance", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         "Default Payroll (" + SystemSetting.str_DefaultPayroll + ")", o_DefaultPayroll, defaultPayroll,
                         "Store Default Payroll (" + SystemSetting.str_DefaultPayroll + ")");
                 }

@@ -28,7 +28,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings(clsGlobal.TIMEOUTKEYNAME, txtConnectionTimeOut.Text))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                            clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.ConnectionTimeOut,
+                            clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.ConnectionTimeOut,
                             HmIINvU7oO.ToString(), txtConnectionTimeOut.Text.Trim(), clsLanguage.SetGeneralSetting);
 
                     // The in-memory timeout is updated only after the store succeeds, so a failed
@@ -59,7 +59,7 @@ namespace Ingress.systemsetting
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.ALLOWSYNCTERMINALKEYNAME, "1"))
                     {
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.SyncUserTerminal,
+                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.SyncUserTerminal,
                                 clsLanguage.YesNo_No, clsLanguage.YesNo_Yes, clsLanguage.SetGeneralSetting);
                     }
                     else
@@ -75,7 +75,7 @@ namespace Ingress.systemsetting
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.ALLOWSYNCTERMINALKEYNAME, "0"))
                     {
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.SyncUserTerminal,
+                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.SyncUserTerminal,
                                 clsLanguage.YesNo_Yes, clsLanguage.YesNo_No, clsLanguage.SetGeneralSetting);
                     }
                     else
@@ -93,7 +93,7 @@ namespace Ingress.systemsetting
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.WIEGANDPROPERTYKEYNAME, "1"))
                     {
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.WG26WG34Settings,
+                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.WG26WG34Settings,
                                 clsLanguage.YesNo_No, clsLanguage.YesNo_Yes, clsLanguage.SetGeneralSetting);
                     }
                     else
@@ -109,7 +109,7 @@ namespace Ingress.systemsetting
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.WIEGANDPROPERTYKEYNAME, "0"))
                     {
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.WG26WG34Settings,
+                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.WG26WG34Settings,
                                 clsLanguage.YesNo_Yes, clsLanguage.YesNo_No, clsLanguage.SetGeneralSetting);
                     }
                     else
@@ -130,7 +130,7 @@ namespace Ingress.systemsetting
                         // step with what was saved.
                         IngressLib.SystemSettings.IsEnableDeviceWorkingStatus = true;
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                               clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.EnableDeviceWorkingStatus,
+                               clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.EnableDeviceWorkingStatus,
                                clsLanguage.YesNo_No, clsLanguage.YesNo_Yes, clsLanguage.SetGeneralSetting);
                     }
                     else
@@ -147,7 +147,7 @@ namespace Ingress.systemsetting
                     {
                         IngressLib.SystemSettings.IsEnableDeviceWorkingStatus = false;
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.EnableDeviceWorkingStatus,
+                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.EnableDeviceWorkingStatus,
                                 clsLanguage.YesNo_Yes, clsLanguage.YesNo_No, clsLanguage.SetGeneralSetting);
                     }
                     else
@@ -166,7 +166,7 @@ namespace Ingress.systemsetting
                     {
                         IngressLib.SystemSettings.IsEnableTimezone = true;
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                               clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.EnableTimezoneSettings,
+                               clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.EnableTimezoneSettings,
                                clsLanguage.YesNo_No, clsLanguage.YesNo_Yes, clsLanguage.SetGeneralSetting);
                     }
                     else
@@ -183,7 +183,7 @@ namespace Ingress.systemsetting
                     {
                         IngressLib.SystemSettings.IsEnableTimezone = false;
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.EnableTimezoneSettings,
+                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.EnableTimezoneSettings,
                                 clsLanguage.YesNo_Yes, clsLanguage.YesNo_No, clsLanguage.SetGeneralSetting);
                     }
                     else
@@ -201,7 +201,7 @@ namespace Ingress.systemsetting
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.REMOVETERMINALSOFFLINEKEYNAME, "1"))
                     {
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                               clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.RemoveTerminalsOffline,
+                               clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.RemoveTerminalsOffline,
                                clsLanguage.YesNo_No, clsLanguage.YesNo_Yes, clsLanguage.SetGeneralSetting);
                     }
                     else
@@ -217,7 +217,7 @@ namespace Ingress.systemsetting
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.REMOVETERMINALSOFFLINEKEYNAME, "0"))
                     {
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.RemoveTerminalsOffline,
+                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.RemoveTerminalsOffline,
                                 clsLanguage.YesNo_Yes, clsLanguage.YesNo_No, clsLanguage.SetGeneralSetting);
                     }
                     else
@@ -239,7 +239,7 @@ namespace Ingress.systemsetting
                         IngressLib.SystemSettings.DisableRealTimeEvents = true;
 
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.DisableRealtimeEvents,
+                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.DisableRealtimeEvents,
                                 clsLanguage.YesNo_No, clsLanguage.YesNo_Yes, clsLanguage.SetGeneralSetting);
                     }
                     else
@@ -261,7 +261,7 @@ namespace Ingress.systemsetting
                         IngressLib.SystemSettings.DisableRealTimeEvents = false;
 
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.DisableRealtimeEvents,
+                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.DisableRealtimeEvents,
                                 clsLanguage.YesNo_Yes, clsLanguage.YesNo_No, clsLanguage.SetGeneralSetting);
                     }
                     else
@@ -283,7 +283,7 @@ namespace Ingress.systemsetting
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.DISABLEOFFLINEEVENTS, "1"))
                     {
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                               clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.DisableOfflineEvents,
+                               clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.DisableOfflineEvents,
                                clsLanguage.YesNo_No, clsLanguage.YesNo_Yes, clsLanguage.SetGeneralSetting);
                     }
                     else
@@ -299,7 +299,7 @@ namespace Ingress.systemsetting
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.DISABLEOFFLINEEVENTS, "0"))
                     {
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.DisableOfflineEvents,
+                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.DisableOfflineEvents,
                                 clsLanguage.YesNo_Yes, clsLanguage.YesNo_No, clsLanguage.SetGeneralSetting);
                     }
                     else
@@ -317,7 +317,7 @@ namespace Ingress.systemsetting
             {
                 if (clsFuncs.UpdateSystemSettings(clsGlobal.AUTOSYNCTIME, tmpAutoSyncTime))
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                             clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.AutoSyncTime,
+                             clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.AutoSyncTime,
                              dU9IHWam1S, tmpAutoSyncTime, clsLanguage.SetGeneralSetting);
                 else
                     return false;
@@ -334,7 +334,7 @@ namespace Ingress.systemsetting
 
                 if (clsFuncs.UpdateSystemSettings(clsGlobal.TEMPERATURE_THRESHOLD, tmpTemperatureThreshold))
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                             clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.TemperatureThreshold,
+                             clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.TemperatureThreshold,
                              o3eI1vguuQ, tmpTemperatureThreshold, clsLanguage.SetGeneralSetting);
                 else
                     return false;
@@ -351,7 +351,7 @@ namespace Ingress.systemsetting
                     if(clsFuncs.UpdateSystemSettings(MainWindow.sADMSDisableRealTimeEvents, "1"))
                     {
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                               clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.ADMSDisableRealTimeEvents,
+                               clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.ADMSDisableRealTimeEvents,
                                clsLanguage.YesNo_No, clsLanguage.YesNo_Yes, clsLanguage.SetGeneralSetting);
                     }
                     else
@@ -369,7 +369,7 @@ namespace Ingress.systemsetting
                     if(clsFuncs.UpdateSystemSettings(MainWindow.sADMSDisableRealTimeEvents, "0"))
                     {
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.ADMSDisableRealTimeEvents,
+                                clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.ADMSDisableRealTimeEvents,
                                 clsLanguage.YesNo_Yes, clsLanguage.YesNo_No, clsLanguage.SetGeneralSetting);
                     }
                     else

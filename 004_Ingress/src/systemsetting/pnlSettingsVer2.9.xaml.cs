@@ -32,7 +32,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings("UserIDFormat", cboUserIDFormat.SelectedIndex.ToString()))
                 {
                     IngressLib.SystemSettings.UserIDFormat = clsCommon.ToInt(cboUserIDFormat.SelectedIndex);
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User ID Format", this.UserIDFormatTmp.ToString(), cboUserIDFormat.SelectedIndex.ToString(), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "User ID Format", this.UserIDFormatTmp.ToString(), cboUserIDFormat.SelectedIndex.ToString(), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -61,7 +61,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings("ShowSuspendUser", showSuspend))
                 {
                     IngressLib.SystemSettings.ShowTerminatedUser = showSuspend;
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - Show Suspend User", GetYesNoDesc(this.fdShowSuspend), GetYesNoDesc(showSuspend), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "User - Show Suspend User", GetYesNoDesc(this.fdShowSuspend), GetYesNoDesc(showSuspend), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -87,7 +87,7 @@ namespace Ingress.systemsetting
                     // The mode is derived from the "Y"/"N" string by
                     // clsFuncs.GetEnum_SystemUserIDMode rather than stored as a bool.
                     IngressLib.SystemSettings.SystemUserIDMode = clsFuncs.GetEnum_SystemUserIDMode(employeeIDSel);
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - Employee ID Selection Mode", GetYesNoDesc(this.fdEmpSel), GetYesNoDesc(employeeIDSel), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "User - Employee ID Selection Mode", GetYesNoDesc(this.fdEmpSel), GetYesNoDesc(employeeIDSel), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -111,7 +111,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings("EnableUserIDEditable", userIDEditable))
                 {
                     IngressLib.SystemSettings.IsUserIDEditable = userIDEditable == "Y";
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - User ID Editable", GetYesNoDesc(this.enableUserEditable), GetYesNoDesc(userIDEditable), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "User - User ID Editable", GetYesNoDesc(this.enableUserEditable), GetYesNoDesc(userIDEditable), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -135,7 +135,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings("ShowLastNameFirst", lastNameFirst))
                 {
                     IngressLib.SystemSettings.IsLastNameFirst = lastNameFirst == "Y";
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - Show Last Name First", GetYesNoDesc(this.showLastNameFirst), GetYesNoDesc(lastNameFirst), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "User - Show Last Name First", GetYesNoDesc(this.showLastNameFirst), GetYesNoDesc(lastNameFirst), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -174,7 +174,7 @@ namespace Ingress.systemsetting
                         dataTable.Dispose();
                     }
                     IngressLib.SystemSettings.IsPasswordChecking = checkPassword == "Y";
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - New User Duplicated Password", GetYesNoDesc(this.fdDuplicatedPassword), GetYesNoDesc(checkPassword), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "User - New User Duplicated Password", GetYesNoDesc(this.fdDuplicatedPassword), GetYesNoDesc(checkPassword), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -188,7 +188,7 @@ namespace Ingress.systemsetting
                     // The selected index is cast straight to UserSelection, so the combo box items
                     // must stay in the same order as the enum values.
                     IngressLib.SystemSettings.UserFilterBy = (AppLib.UserSelection)cboFilterUser.SelectedIndex;
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - Filter By", this.intFilterUser.ToString(), cboFilterUser.SelectedIndex.ToString(), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "User - Filter By", this.intFilterUser.ToString(), cboFilterUser.SelectedIndex.ToString(), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -212,7 +212,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings("Payrate3Dp", payrate3dp))
                 {
                     IngressLib.SystemSettings.IsPayRate3DecimalPlaces = payrate3dp == "Y";
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Option Settings - PayRate 3 Decimal Places", GetYesNoDesc(this.fdPayrate3dp), GetYesNoDesc(payrate3dp), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "Option Settings - PayRate 3 Decimal Places", GetYesNoDesc(this.fdPayrate3dp), GetYesNoDesc(payrate3dp), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -236,7 +236,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings("IsDuplicatedEmpID", checkEmpID))
                 {
                     IngressLib.SystemSettings.IsEmpIdChecking = checkEmpID == "Y";
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - New User Duplicated Employee ID", GetYesNoDesc(this.IsDuplicated), GetYesNoDesc(checkEmpID), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "User - New User Duplicated Employee ID", GetYesNoDesc(this.IsDuplicated), GetYesNoDesc(checkEmpID), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -260,7 +260,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings("EmployeePhotoConvert", convertPhoto))
                 {
                     IngressLib.SystemSettings.IsConvertPhotoToFace = convertPhoto == "Y";
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "User - Is Convert Employee Photo to Face", GetYesNoDesc(this.isConvertPhoto), GetYesNoDesc(convertPhoto), clsLanguage.Modified_Successfully);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "User - Is Convert Employee Photo to Face", GetYesNoDesc(this.isConvertPhoto), GetYesNoDesc(convertPhoto), clsLanguage.Modified_Successfully);
                 }
                 else
                 {
@@ -313,7 +313,7 @@ namespace Ingress.systemsetting
                     {
                         // The old value is logged through its description, and the new value as
                         // the selected item's text.
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Report Option - Display Watermark", GetWatermarkDisplayModeDesc(this.dtCompanyInfo.Rows[0]["DisplayWatermark"].ToString().Trim()), this.cboDisplay.SelectedItem.ToString(), clsLanguage.Modified_Successfully);
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "Report Option - Display Watermark", GetWatermarkDisplayModeDesc(this.dtCompanyInfo.Rows[0]["DisplayWatermark"].ToString().Trim()), this.cboDisplay.SelectedItem.ToString(), clsLanguage.Modified_Successfully);
                     }
                     else
                     {
@@ -331,7 +331,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemCompanyInfo("WatermarkToggle", num.ToString()))
                     {
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Report Option - Show Watermark", GetYesNoDesc(this.dtCompanyInfo.Rows[0]["WatermarkToggle"].ToString().Trim()), GetYesNoDesc(num.ToString()), clsLanguage.Modified_Successfully);
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "Report Option - Show Watermark", GetYesNoDesc(this.dtCompanyInfo.Rows[0]["WatermarkToggle"].ToString().Trim()), GetYesNoDesc(num.ToString()), clsLanguage.Modified_Successfully);
                     }
                     else
                     {
@@ -351,7 +351,7 @@ namespace Ingress.systemsetting
                     {
                         if (clsFuncs.UpdateSystemCompanyInfo("ImageFileSQLBase64", base64String))
                         {
-                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Report Option - Edit Watermark in report", GetYesNoDesc(this.dtCompanyInfo.Rows[0]["WatermarkToggle"].ToString().Trim()), clsLanguage.YesNo_Yes, clsLanguage.clicked_button);
+                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "Report Option - Edit Watermark in report", GetYesNoDesc(this.dtCompanyInfo.Rows[0]["WatermarkToggle"].ToString().Trim()), clsLanguage.YesNo_Yes, clsLanguage.clicked_button);
                         }
                         else
                         {
@@ -365,7 +365,7 @@ namespace Ingress.systemsetting
                     // when nothing was stored before.
                     if (clsFuncs.UpdateSystemCompanyInfo("ImageFileSQLBase64", ""))
                     {
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Report Option - Edit Watermark in report", clsLanguage.YesNo_Yes, clsLanguage.YesNo_No, clsLanguage.clicked_button);
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.APPLIB_SETTINGS.ToString(), "Option Settings - System", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "Report Option - Edit Watermark in report", clsLanguage.YesNo_Yes, clsLanguage.YesNo_No, clsLanguage.clicked_button);
                     }
                     else
                     {

@@ -174,9 +174,9 @@ namespace Ingress.systemsetting
         {
             try
             {
-                // Iterates the items of MainWindow.YPMBulAOhq, so the search depends on what that
+                // Iterates the items of MainWindow.selectedNode, so the search depends on what that
                 // field holds when a tile is clicked; it is reassigned to the selected item below.
-                foreach (TreeViewItem item in MainWindow.YPMBulAOhq.Items)
+                foreach (TreeViewItem item in MainWindow.selectedNode.Items)
                 {
                     // Every item's Tag is expected to be an object[] with a non-null first
                     // element. Any other tag throws, and the catch below ends the whole search
@@ -188,7 +188,7 @@ namespace Ingress.systemsetting
                         {
                             if (((object[])item2.Tag)[0].ToString().Equals(systemsettingid.ToString()))
                             {
-                                MainWindow.YPMBulAOhq = item2;
+                                MainWindow.selectedNode = item2;
                                 item2.IsSelected = true;
                                 // Only leaves the inner loop; the outer loop carries on through
                                 // the remaining top-level items.
@@ -202,7 +202,7 @@ namespace Ingress.systemsetting
                         {
                             if (((object[])item2.Tag)[0].ToString().Equals(systemsettingid.ToString()))
                             {
-                                MainWindow.YPMBulAOhq = item2;
+                                MainWindow.selectedNode = item2;
                                 item2.IsSelected = true;
                                 break;
                             }
@@ -214,7 +214,7 @@ namespace Ingress.systemsetting
                         {
                             if (((object[])item2.Tag)[0].ToString().Equals(systemsettingid.ToString()))
                             {
-                                MainWindow.YPMBulAOhq = item2;
+                                MainWindow.selectedNode = item2;
                                 item2.IsSelected = true;
                                 break;
                             }
@@ -226,7 +226,7 @@ namespace Ingress.systemsetting
                         {
                             if (((object[])item2.Tag)[0].ToString().Equals(systemsettingid.ToString()))
                             {
-                                MainWindow.YPMBulAOhq = item2;
+                                MainWindow.selectedNode = item2;
                                 item2.IsSelected = true;
                                 break;
                             }
@@ -234,7 +234,7 @@ namespace Ingress.systemsetting
                     }
                     else if (itemTag.Equals(systemsettingid.ToString()))
                     {
-                        MainWindow.YPMBulAOhq = item;
+                        MainWindow.selectedNode = item;
                         item.IsSelected = true;
                         break;
                     }

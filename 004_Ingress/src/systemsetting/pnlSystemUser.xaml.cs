@@ -248,7 +248,7 @@ namespace Ingress.systemsetting
                 {
                     // The module name is taken from the second element of the object array stored
                     // in the system button's Tag.
-                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.ACCOUNT.ToString(), AppLib.IngressLib.SystemSettings.SystemUserID, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsConst.ClientLog_Action.Delete.ToString(), accountID, accountName);
+                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.ACCOUNT.ToString(), AppLib.IngressLib.SystemSettings.SystemUserID, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsConst.ClientLog_Action.Delete.ToString(), accountID, accountName);
                     this.Cursor = Cursors.Arrow;
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual(clsLanguage.General_DeleteSuccessfully), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information, MessageBoxResult.OK, MessageBoxOptions.None);
                 }

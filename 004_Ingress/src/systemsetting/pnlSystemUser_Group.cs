@@ -86,14 +86,14 @@ namespace Ingress.systemsetting
             {
                 // The loop walks the children of the current parent item, which is replaced below,
                 // so it must stop at the first match.
-                foreach (TreeViewItem aTreeViewItem in MainWindow.YPMBulAOhq.Items)
+                foreach (TreeViewItem aTreeViewItem in MainWindow.selectedNode.Items)
                 {
                     string name = ((object[])aTreeViewItem.Tag)[0].ToString();
                     if (name.Equals(systemsettingid.ToString()))
                     {
                         // The parent is reassigned before IsSelected, so any handler that reads
                         // TreeViewParentItem during selection sees the new item.
-                        MainWindow.YPMBulAOhq = aTreeViewItem;
+                        MainWindow.selectedNode = aTreeViewItem;
                         aTreeViewItem.IsSelected = true;
                         break;
                     }

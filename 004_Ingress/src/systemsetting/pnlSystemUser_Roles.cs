@@ -154,7 +154,7 @@ namespace Ingress.systemsetting
                 {
                     // The audit entry is written only after a successful removal. It records the
                     // login id and the second element of the current tree item's Tag.
-                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tblSYSUSRroleMapping.ToString(), "DELETE", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "RoleID", roleID, roleName, "", "", "", "Role");
+                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.tblSYSUSRroleMapping.ToString(), "DELETE", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "RoleID", roleID, roleName, "", "", "", "Role");
                     this.Cursor = Cursors.Arrow;
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Delete Role Successfully"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk, MessageBoxResult.OK, MessageBoxOptions.None);
                 }

@@ -105,7 +105,7 @@ namespace Ingress.systemsetting
                 // Only direct children of tvwSystemParent are searched; the first item whose Tag's
                 // first element, as text, equals the id is taken. A null or non-array Tag throws
                 // and ends the search silently.
-                foreach (TreeViewItem item in MainWindow.YPMBulAOhq.Items)
+                foreach (TreeViewItem item in MainWindow.selectedNode.Items)
                 {
                     var tagItem = (object[])item.Tag;
                     string systemsettingID = tagItem[0].ToString();
@@ -114,7 +114,7 @@ namespace Ingress.systemsetting
                         // tvwSystemParent is repointed to the matched item before selecting it, so
                         // a later call searches that item's children rather than the previous
                         // level.
-                        MainWindow.YPMBulAOhq = item;
+                        MainWindow.selectedNode = item;
                         item.IsSelected = true;
                         break;
                     }

@@ -778,7 +778,7 @@ namespace Ingress.systemsetting
                     if (clsFuncs.UpdateSystemSettings("webimportTime", WebsterimportTime))
                     {
                         // Audit Trail 
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.PowerBI.ToString(), "Edit PowerBI Auto import time", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "WebImport Time", oldLastupload, WebsterimportTime, "Ingress");
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.PowerBI.ToString(), "Edit PowerBI Auto import time", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "WebImport Time", oldLastupload, WebsterimportTime, "Ingress");
                     }
                     else
                     {
@@ -791,7 +791,7 @@ namespace Ingress.systemsetting
                     if (Function.UpdateApiKey(txtApiKey.Text.Trim()))
                     {
                         // Audit Trail 
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.PowerBI.ToString(), "Edit Webster API key", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "API Key", oldApiKey, txtApiKey.Text.Trim(), "Ingress");
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.PowerBI.ToString(), "Edit Webster API key", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "API Key", oldApiKey, txtApiKey.Text.Trim(), "Ingress");
                     }
                     else
                     {

@@ -585,8 +585,8 @@ namespace Ingress.systemsetting
                 // method returns false.
                 if (iNewUserID != 0)
                 {
-                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764100), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764138), iNewUserID.ToString(), sNewUsername, "", "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764176)); //user_id // username // Creates new user account.
-                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764186), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764224), iNewUserID.ToString(), sNewUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764262), "", cboRole.DisplayText.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764276));  //user_id // username // role // Updated role.
+                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764100), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764138), iNewUserID.ToString(), sNewUsername, "", "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764176)); //user_id // username // Creates new user account.
+                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764186), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764224), iNewUserID.ToString(), sNewUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764262), "", cboRole.DisplayText.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764276));  //user_id // username // role // Updated role.
                     
                     int iNewDefaultPageID = clsCommon.ToInt(cboDefaultHomePage.EditValue);
                     // 0 means the blank home page entry, so no home page update is made for it.
@@ -594,28 +594,28 @@ namespace Ingress.systemsetting
                     {
                         if (clsFuncs.UpdateSystemUser(iNewUserID.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764286), iNewDefaultPageID)) // default_home_page
                         {
-                            clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764314), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764352), iNewUserID.ToString(), sNewUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764390), "", cboDefaultHomePage.DisplayText.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764424));
+                            clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764314), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764352), iNewUserID.ToString(), sNewUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764390), "", cboDefaultHomePage.DisplayText.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764424));
                         }
                     }
 
                     if (txtRemark.Text.Trim() != "")
                     {
-                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764434), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764468), iNewUserID.ToString(), sNewUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764506), "", txtRemark.Text.Trim(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764524));
+                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764434), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764468), iNewUserID.ToString(), sNewUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764506), "", txtRemark.Text.Trim(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764524));
                     }
 
                     if (clsFuncs.UpdateSystemUser(iNewUserID.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764534), sShowWhatsNew))
                     {
-                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764556), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764594), iNewUserID.ToString(), sNewUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764632), "", sShowWhatsNew, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764668));
+                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764556), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764594), iNewUserID.ToString(), sNewUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764632), "", sShowWhatsNew, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764668));
                     }
 
-                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764678), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764716), iNewUserID.ToString(), sNewUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764754), "", GetAccountActiveDesc(sActive), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764786));
+                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764678), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764716), iNewUserID.ToString(), sNewUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764754), "", GetAccountActiveDesc(sActive), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764786));
 
                     //Save fingerprint template
                     if (lblDone1.Visibility == Visibility.Visible)
                     {
                         if (clsFuncs.UpdateSystemUserTemplate(iNewUserID.ToString(), 1, sTemp1, sFid1))
                         {
-                            clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764796), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764834), iNewUserID.ToString(), sNewUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764872), "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764892));
+                            clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764796), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764834), iNewUserID.ToString(), sNewUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764872), "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764892));
                             sTemp1 = string.Empty;
                             sFid1 = string.Empty;
                         }
@@ -624,7 +624,7 @@ namespace Ingress.systemsetting
                     {
                         if (clsFuncs.UpdateSystemUserTemplate(iNewUserID.ToString(), 2, sTemp2, sFid2))
                         {
-                            clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764902), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764940), iNewUserID.ToString(), sNewUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764978), "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764998));
+                            clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764902), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764940), iNewUserID.ToString(), sNewUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764978), "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(764998));
                             sTemp2 = string.Empty;
                             sFid2 = string.Empty;
                         }
@@ -643,7 +643,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemUserName(userid, sNewUsername))
                     {
-                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765008), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765046), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765084), sUsername, sNewUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765106)); // user_id // username // old username // new username
+                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765008), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765046), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765084), sUsername, sNewUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765106)); // user_id // username // old username // new username
                     }
                     else
                     {
@@ -655,7 +655,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemUserRoles(userid, sNewRoleID))
                     {
-                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765126), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765164), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765202), sRoleName, cboRole.DisplayText.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765216)); // user_id // username // old role // new rolename
+                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765126), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765164), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765202), sRoleName, cboRole.DisplayText.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765216)); // user_id // username // old role // new rolename
                     }
                     else
                     {
@@ -671,7 +671,7 @@ namespace Ingress.systemsetting
                     {
                         if (clsFuncs.UpdateSystemUser(userid, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765236), clsCommon.ToInt(cboDefaultHomePage.EditValue)))
                         {
-                            clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765264), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765302), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765340), GetDefaultHomePageModuleName(sDefaultHomePage), cboDefaultHomePage.DisplayText.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765374)); // user_id // username // old hompage // new homepage
+                            clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765264), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765302), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765340), GetDefaultHomePageModuleName(sDefaultHomePage), cboDefaultHomePage.DisplayText.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765374)); // user_id // username // old hompage // new homepage
                         }
                         else
                         {
@@ -690,7 +690,7 @@ namespace Ingress.systemsetting
                             clsFuncs.DisableSystemUserReportSchedulerTask(userid);
                         }
 
-                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765400), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765438), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765476), GetAccountActiveDesc(sActiveFlag), GetAccountActiveDesc(sActive), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765508)); // user_id // username // old active // new active
+                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765400), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765438), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765476), GetAccountActiveDesc(sActiveFlag), GetAccountActiveDesc(sActive), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765508)); // user_id // username // old active // new active
                     }
                     else
                     {
@@ -702,7 +702,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemUserRemark(userid, sNewRemark))
                     {
-                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765528), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765562), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765600), sRemark,  txtRemark.Text.Trim(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765618)); // user_id // username // old remark // new remark
+                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765528), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765562), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765600), sRemark,  txtRemark.Text.Trim(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765618)); // user_id // username // old remark // new remark
                     }
                     else
                     {
@@ -714,7 +714,7 @@ namespace Ingress.systemsetting
                 {
                     if (clsFuncs.UpdateSystemUser(userid, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765638), sShowWhatsNew))
                     {
-                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765660), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765698), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765736), intIsNewRelease.ToString(), sShowWhatsNew, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765772)); 
+                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765660), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765698), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765736), intIsNewRelease.ToString(), sShowWhatsNew, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765772)); 
                     }
                     else
                     {
@@ -729,7 +729,7 @@ namespace Ingress.systemsetting
                     {
                         if (clsFuncs.RemoveSystemUserTemplate(userid, 1))
                         {
-                            clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765792), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765826), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765864), "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765884)); // user_id // username
+                            clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765792), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765826), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765864), "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765884)); // user_id // username
                             // Kept true after a committed removal. The close path does not restore
                             // it because OK clears the backup before Close.
                             bRemoveTemplate1 = true;
@@ -747,7 +747,7 @@ namespace Ingress.systemsetting
                             {
                                 if (clsFuncs.UpdateSystemUserTemplate(userid, 1, sTemp1, sFid1))
                                 {
-                                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765902), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765936), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765974), "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765994)); // user_id // username
+                                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765902), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765936), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765974), "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(765994)); // user_id // username
                                     sTemp1 = string.Empty;
                                     sFid1 = string.Empty;
                                     bUpdateFP1 = false;
@@ -769,7 +769,7 @@ namespace Ingress.systemsetting
                         {
                             if (clsFuncs.UpdateSystemUserTemplate(userid, 1, sTemp1, sFid1))
                             {
-                                clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766014), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766048), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766086), "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766106)); // user_id // username
+                                clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766014), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766048), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766086), "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766106)); // user_id // username
                                 sTemp1 = string.Empty;
                                 sFid1 = string.Empty;
                                 bUpdateFP1 = false;
@@ -789,7 +789,7 @@ namespace Ingress.systemsetting
                     {
                         if (clsFuncs.RemoveSystemUserTemplate(userid, 2))
                         {
-                            clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766116), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766150), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766188), "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766208)); // user_id // username
+                            clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766116), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766150), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766188), "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766208)); // user_id // username
                             bRemoveTemplate2 = true;
                         }
                         else
@@ -805,7 +805,7 @@ namespace Ingress.systemsetting
                             {
                                 if (clsFuncs.UpdateSystemUserTemplate(userid, 2, sTemp2, sFid2))
                                 {
-                                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766226), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766260), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766298), "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766318)); // user_id // username
+                                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766226), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766260), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766298), "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766318)); // user_id // username
                                     sTemp2 = string.Empty;
                                     sFid2 = string.Empty;
                                     bUpdateFP2 = false;
@@ -827,7 +827,7 @@ namespace Ingress.systemsetting
                         {
                             if (clsFuncs.UpdateSystemUserTemplate(userid, 2, sTemp2, sFid2))
                             {
-                                clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766338), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766372), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766410), "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766430)); // user_id // username
+                                clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766338), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766372), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766410), "", "", Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(766430)); // user_id // username
                                 sTemp2 = string.Empty;
                                 sFid2 = string.Empty;
                                 bUpdateFP2 = false;
@@ -1025,7 +1025,7 @@ namespace Ingress.systemsetting
 
                     if (clsFuncs.RemoveSystemUserMobileNotification(userid))
                     {
-                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(767104), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(767142), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(767180), sOldNotificationToken, sNewNotificationToken, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(767216)); // user_id // username // old notification_token // new notification_token
+                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.system_user.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(767104), AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(767142), userid, sUsername, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(767180), sOldNotificationToken, sNewNotificationToken, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(767216)); // user_id // username // old notification_token // new notification_token
                     }
                 }
 

@@ -294,10 +294,10 @@ namespace Ingress.systemsetting
                     }
                 }
 
-                // The second field of MainWindow.YPMBulAOhq.Tag is passed as the audit module; Tag
+                // The second field of MainWindow.selectedNode.Tag is passed as the audit module; Tag
                 // is expected to be an object[] with at least two items.
                 if(!found)
-                    clsFuncs.WriteAuditTrail_WithChildNoHyphen(AppLib.lib.clsConst.ClientLog_TableName.StatisticReport.ToString(), "Setting", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Update System Event Email", "Remove Email " + Priority, "Recipient", dr[1].ToString() + " - " + dr[2].ToString(), "", "System");
+                    clsFuncs.WriteAuditTrail_WithChildNoHyphen(AppLib.lib.clsConst.ClientLog_TableName.StatisticReport.ToString(), "Setting", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "Update System Event Email", "Remove Email " + Priority, "Recipient", dr[1].ToString() + " - " + dr[2].ToString(), "", "System");
             }
 
             foreach (DataRow dr in dtNewRecipient.Rows)
@@ -316,7 +316,7 @@ namespace Ingress.systemsetting
                 }
 
                 if (!found)
-                    clsFuncs.WriteAuditTrail_WithChildNoHyphen(AppLib.lib.clsConst.ClientLog_TableName.StatisticReport.ToString(), "Setting", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Update System Event Email", "Add Email " + Priority, "Recipient", dr[1].ToString() + " - " + dr[2].ToString(), "", "System");
+                    clsFuncs.WriteAuditTrail_WithChildNoHyphen(AppLib.lib.clsConst.ClientLog_TableName.StatisticReport.ToString(), "Setting", AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "Update System Event Email", "Add Email " + Priority, "Recipient", dr[1].ToString() + " - " + dr[2].ToString(), "", "System");
             }
         }
 

@@ -148,11 +148,11 @@ namespace Ingress.systemsetting
                 // the message with "False".
                 clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.System_NotifPriorityEmail.ToString(),
                     "Event Priority Notification, Added", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                    (MainWindow.YPMBulAOhq.Tag as object[])[1].ToString(), "Email Notification Info", "  " + pEventPriority,
+                    (MainWindow.selectedNode.Tag as object[])[1].ToString(), "Email Notification Info", "  " + pEventPriority,
                     "", "", txtTitle.Text.Trim(), "True");
                 clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.System_NotifPriorityEmail.ToString(),
                    "Event Priority Notification, Added", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                   (MainWindow.YPMBulAOhq.Tag as object[])[1].ToString(), "Email Notification Info", "  " + pEventPriority,
+                   (MainWindow.selectedNode.Tag as object[])[1].ToString(), "Email Notification Info", "  " + pEventPriority,
                    "", "", txtMsg.Text.Trim(), "False");
 
             }
@@ -162,12 +162,12 @@ namespace Ingress.systemsetting
                 // old value is the stored encoded form while the new value is the plain text.
                 clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.System_NotifPriorityEmail.ToString(),
                    "Failed Access Alarm, Updated", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                   (MainWindow.YPMBulAOhq.Tag as object[])[1].ToString(), "Email Notification Info", "  " + pEventPriority,
+                   (MainWindow.selectedNode.Tag as object[])[1].ToString(), "Email Notification Info", "  " + pEventPriority,
                    "", dtEventPriorityEmailDetails.Rows[0]["EMAIL_TITLE"].ToString(),
                    txtTitle.Text.Trim(), "True");
                 clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.System_NotifPriorityEmail.ToString(),
                    "Failed Access Alarm, Updated", AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                   (MainWindow.YPMBulAOhq.Tag as object[])[1].ToString(), "Email Notification Info", "  " + pEventPriority,
+                   (MainWindow.selectedNode.Tag as object[])[1].ToString(), "Email Notification Info", "  " + pEventPriority,
                    "", dtEventPriorityEmailDetails.Rows[0]["EMAIL_MSG"].ToString(), txtMsg.Text.Trim(), "False");
 
             }

@@ -272,7 +272,7 @@ namespace Ingress.systemsetting
                                     // recipients when the dialog opened.
                                     DataRow[] dv = dtDefault.Select("UserID = '" + recipientCode + "'");
                                     if (dv.Length == 0)
-                                        lib.clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SendAlarmPush_Tag.ToString(), Properties.Resources.SendAlarmPush_Tag, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Properties.Resources.ADD_Tag, Properties.Resources.UserPriorityID + strPriority, Properties.Resources.UserID_Tag, Remark, "", Properties.Resources.NewValue_Tag);
+                                        lib.clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SendAlarmPush_Tag.ToString(), Properties.Resources.SendAlarmPush_Tag, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Properties.Resources.ADD_Tag, Properties.Resources.UserPriorityID + strPriority, Properties.Resources.UserID_Tag, Remark, "", Properties.Resources.NewValue_Tag);
                                 }
                             }
                         }
@@ -293,7 +293,7 @@ namespace Ingress.systemsetting
 
                                     DataRow[] dr = dtDefault.Select("UserID = '" + dv["UserID"].ToString() + "'");
                                     if (dr.Length == 0)
-                                        lib.clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SendAlarmPush_Tag.ToString(), Properties.Resources.SendAlarmPush_Tag, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Properties.Resources.ADD_Tag, Properties.Resources.UserPriorityID + strPriority, Properties.Resources.UserID_Tag, dv["Remark"].ToString(), "", Properties.Resources.NewValue_Tag);
+                                        lib.clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SendAlarmPush_Tag.ToString(), Properties.Resources.SendAlarmPush_Tag, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Properties.Resources.ADD_Tag, Properties.Resources.UserPriorityID + strPriority, Properties.Resources.UserID_Tag, dv["Remark"].ToString(), "", Properties.Resources.NewValue_Tag);
                                 }
                             }
                         }
@@ -307,7 +307,7 @@ namespace Ingress.systemsetting
                         DataRow[] dv = dt.Select("UserID = '" + dr["UserID"].ToString() + "'");
                         if (dv.Length == 0)
                         {
-                            lib.clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SendAlarmPush_Tag.ToString(), Properties.Resources.SendAlarmPush_Tag, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), Properties.Resources.DELETE_Tag, Properties.Resources.UserPriorityID + strPriority, Properties.Resources.UserID_Tag, dr[1].ToString(), "", Properties.Resources.OldValue_Tag);
+                            lib.clsFuncs.WriteAuditTrail_WithChildNoHyphen(clsConst.ClientLog_TableName.SendAlarmPush_Tag.ToString(), Properties.Resources.SendAlarmPush_Tag, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), Properties.Resources.DELETE_Tag, Properties.Resources.UserPriorityID + strPriority, Properties.Resources.UserID_Tag, dr[1].ToString(), "", Properties.Resources.OldValue_Tag);
                         }
                     }
                     DialogResult = true;

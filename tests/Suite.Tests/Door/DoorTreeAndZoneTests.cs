@@ -606,7 +606,7 @@ namespace Suite.Tests.Door
             clsCommon.SQLUpdateCommand("INSERT INTO door (DoorID, DoorName, DoorGroupID) VALUES (@d, 'D953550', @g)", p);
             try
             {
-                // The door node's Tag[0] (a click's KoEB5fXsgN) is what pnlDoor.GetParentItemID gives for Tag[3] "door".
+                // The door node's Tag[0] (a click's selectedNodeID) is what pnlDoor.GetParentItemID gives for Tag[3] "door".
                 string id = Assert.Single(clsFuncs.GetAllDoorByDoorGroup("953010").Rows.Cast<DataRow>())["DoorID"].ToString();
                 Assert.Equal("D953550", Assert.Single(clsFuncs.GetDoorDetails(id).Rows.Cast<DataRow>())["DoorName"].ToString());
                 Assert.Single(clsFuncs.GetDoorSettings(id).Rows.Cast<DataRow>());

@@ -106,7 +106,7 @@ namespace Ingress.Door.zone
 
                 #region "timezone"
 
-                string timezone = clsFuncs.GetZoneFirstCardUnclockTimesetName(MainWindow.KoEB5fXsgN.ToString());
+                string timezone = clsFuncs.GetZoneFirstCardUnclockTimesetName(MainWindow.selectedNodeID.ToString());
                 LoadDropdownlistTimezone(timezone);
 
                 #endregion
@@ -123,7 +123,7 @@ namespace Ingress.Door.zone
                 dt.Columns.Add(SourceFiles.grgroupname, typeof(string));
                 dt.Columns.Add(SourceFiles.grcolSelect, typeof(bool));
                 // Load Grid
-                DataTable dtUser = clsFuncs.GetAllZoneFirstCardUser(MainWindow.KoEB5fXsgN.ToString());
+                DataTable dtUser = clsFuncs.GetAllZoneFirstCardUser(MainWindow.selectedNodeID.ToString());
                 try
                 {
 
@@ -171,7 +171,7 @@ namespace Ingress.Door.zone
 
                 dtDoor.Columns.Add(SourceFiles.grcolSelect, typeof(bool));
                 // Load Grid
-                DataTable dtZoneFirstCardDoor = clsFuncs.GetAllZoneFirstCardDoor(MainWindow.KoEB5fXsgN.ToString());
+                DataTable dtZoneFirstCardDoor = clsFuncs.GetAllZoneFirstCardDoor(MainWindow.selectedNodeID.ToString());
                 try
                 {
                     if (dtZoneFirstCardDoor.Rows.Count > 0)
@@ -741,9 +741,9 @@ namespace Ingress.Door.zone
 
                 // Both snapshots are read before any delete or insert below. WriteAuditTrail needs
                 // the state from before the save to compare against the rows written afterwards.
-                using (DataTable dtOldZoneDoor = clsFuncs.GetAllZoneFirstCardDoor(MainWindow.KoEB5fXsgN.ToString()))
+                using (DataTable dtOldZoneDoor = clsFuncs.GetAllZoneFirstCardDoor(MainWindow.selectedNodeID.ToString()))
                 {
-                    using (DataTable dtOldZoneUser = clsFuncs.GetAllZoneFirstCardUser(MainWindow.KoEB5fXsgN.ToString()))
+                    using (DataTable dtOldZoneUser = clsFuncs.GetAllZoneFirstCardUser(MainWindow.selectedNodeID.ToString()))
                     {
                         #region normal operation
 
@@ -754,8 +754,8 @@ namespace Ingress.Door.zone
                         // the new timeset ID.
                         if (oldTimeset != cboTimeset.SelectedItem.ToString())
                         {
-                            clsFuncs.RemoveZoneFirstCardUnlock(MainWindow.KoEB5fXsgN.ToString());
-                            clsFuncs.InsertZoneFirstCardUnlockTimeset(MainWindow.KoEB5fXsgN.ToString(), clsFuncs.GetTimesetIDByTimesetName(cboTimeset.SelectedItem.ToString()));
+                            clsFuncs.RemoveZoneFirstCardUnlock(MainWindow.selectedNodeID.ToString());
+                            clsFuncs.InsertZoneFirstCardUnlockTimeset(MainWindow.selectedNodeID.ToString(), clsFuncs.GetTimesetIDByTimesetName(cboTimeset.SelectedItem.ToString()));
                             hasChanged = true;
                         }
                         #endregion
@@ -764,7 +764,7 @@ namespace Ingress.Door.zone
                         // Doors are replaced wholesale: every door row of the zone is removed,
                         // then each non-group grid row is inserted again. The inserts run only
                         // when the remove call returns true.
-                        if (clsFuncs.RemoveAllZoneFirstCardUnclockDoor(MainWindow.KoEB5fXsgN.ToString()))
+                        if (clsFuncs.RemoveAllZoneFirstCardUnclockDoor(MainWindow.selectedNodeID.ToString()))
                         {
                             for (int nIndex = 0; nIndex <= grdDoor.VisibleRowCount - 1; ++nIndex)
                             {
@@ -777,7 +777,7 @@ namespace Ingress.Door.zone
                                     string doorID = grdDoor.GetCellValue(RowHandle, SourceFiles.grcolItemID) as string;
                                     if (doorID != null && doorID != "")
                                     {
-                                        clsFuncs.InsertZoneFirstCardUnlockDoor(MainWindow.KoEB5fXsgN.ToString(), doorID);
+                                        clsFuncs.InsertZoneFirstCardUnlockDoor(MainWindow.selectedNodeID.ToString(), doorID);
                                         hasChanged = true;
                                     }
                                     else
@@ -785,7 +785,7 @@ namespace Ingress.Door.zone
                                         doorID = grdDoor.GetCellDisplayText(RowHandle, SourceFiles.grcolItemID);
                                         if (doorID != null && doorID != "")
                                         {
-                                            clsFuncs.InsertZoneFirstCardUnlockDoor(MainWindow.KoEB5fXsgN.ToString(), doorID);
+                                            clsFuncs.InsertZoneFirstCardUnlockDoor(MainWindow.selectedNodeID.ToString(), doorID);
                                             hasChanged = true;
                                         }
                                     }
@@ -797,7 +797,7 @@ namespace Ingress.Door.zone
                         #region "Remove User"
                         // Users are replaced the same way as doors: a bulk remove, then one insert
                         // per grid row, and only when the remove call reports success.
-                        if (clsFuncs.RemoveAllZoneFirstCardUnclockUser(MainWindow.KoEB5fXsgN.ToString()))
+                        if (clsFuncs.RemoveAllZoneFirstCardUnclockUser(MainWindow.selectedNodeID.ToString()))
                         {
                             for (int nIndex = 0; nIndex <= grdUser.VisibleRowCount - 1; ++nIndex)
                             {
@@ -809,7 +809,7 @@ namespace Ingress.Door.zone
                                     string personelID = grdUser.GetCellValue(RowHandle, SourceFiles.UserID) as string;
                                     if (personelID != null && personelID != "")
                                     {
-                                        clsFuncs.InsertZoneFirstCardUnlockUser(MainWindow.KoEB5fXsgN.ToString(), personelID);
+                                        clsFuncs.InsertZoneFirstCardUnlockUser(MainWindow.selectedNodeID.ToString(), personelID);
                                         hasChanged = true;
                                     }
                                     else
@@ -817,7 +817,7 @@ namespace Ingress.Door.zone
                                         personelID = grdUser.GetCellDisplayText(RowHandle, SourceFiles.UserID);
                                         if (personelID != null && personelID != "")
                                         {
-                                            clsFuncs.InsertZoneFirstCardUnlockUser(MainWindow.KoEB5fXsgN.ToString(), personelID);
+                                            clsFuncs.InsertZoneFirstCardUnlockUser(MainWindow.selectedNodeID.ToString(), personelID);
                                             hasChanged = true;
                                         }
                                     }
@@ -879,9 +879,9 @@ namespace Ingress.Door.zone
         /// </summary>
         protected void WriteAuditTrail(System.Data.DataTable dtOldDoor, System.Data.DataTable dtOldUser)
         {
-            string structureID = MainWindow.KoEB5fXsgN.ToString();
+            string structureID = MainWindow.selectedNodeID.ToString();
             // The operator name is element 1 of the object array stored in MainWindow.ingress.Tag.
-            string opPerson = ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString();
+            string opPerson = ((object[])MainWindow.selectedNode.Tag)[1].ToString();
 
             #region "Timeset"
             if (oldTimeset != cboTimeset.SelectedItem.ToString())
@@ -909,14 +909,14 @@ namespace Ingress.Door.zone
                 }
 
                 if (!found)
-                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.StructZoneFirstCardUnlock.ToString(), SourceFiles.StructZoneFirstCardUnlock_Delete_256, MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), SourceFiles.Modules.WriteAuditTrail257, item[0].ToString(), item[1].ToString(), "", "", "", SourceFiles.deleteDoor);
+                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.StructZoneFirstCardUnlock.ToString(), SourceFiles.StructZoneFirstCardUnlock_Delete_256, MainWindow.selectedNodeID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), SourceFiles.Modules.WriteAuditTrail257, item[0].ToString(), item[1].ToString(), "", "", "", SourceFiles.deleteDoor);
             }
 
             // After the matching loop, only doors that were not in the old snapshot remain in this
             // table.
             foreach (DataRow newItem in dtDoorNew.Rows)
             {
-                clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.StructZoneFirstCardUnlock.ToString(), SourceFiles.StructZoneFirstCardUnlock_Insert_256, MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), SourceFiles.structFirstCardDoorID, newItem[0].ToString(), newItem[1].ToString(), "", "", "", SourceFiles.WriteAuditTrail258);
+                clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.StructZoneFirstCardUnlock.ToString(), SourceFiles.StructZoneFirstCardUnlock_Insert_256, MainWindow.selectedNodeID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), SourceFiles.structFirstCardDoorID, newItem[0].ToString(), newItem[1].ToString(), "", "", "", SourceFiles.WriteAuditTrail258);
             }
             #endregion
             #region "Person"
@@ -936,13 +936,13 @@ namespace Ingress.Door.zone
                 }
 
                 if (!found)
-                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.StructZoneFirstCardUnlock.ToString(), SourceFiles.structFirstCardUnlockUserID, MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), SourceFiles.WriteAuditTrail259, item[0].ToString(), item[1].ToString(), "", "", "", SourceFiles.deleteUser2);
+                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.StructZoneFirstCardUnlock.ToString(), SourceFiles.structFirstCardUnlockUserID, MainWindow.selectedNodeID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), SourceFiles.WriteAuditTrail259, item[0].ToString(), item[1].ToString(), "", "", "", SourceFiles.deleteUser2);
             }
 
             // Only users added by this save remain here and get an insert entry.
             foreach (DataRow newItem in dtPersonelNew.Rows)
             {
-                clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.StructZoneFirstCardUnlock.ToString(), SourceFiles.structFirstCardUnlockUserID, MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), SourceFiles.WriteAuditTrail260, newItem[0].ToString(), newItem[1].ToString(), "", "", "", SourceFiles.createUser2);
+                clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.StructZoneFirstCardUnlock.ToString(), SourceFiles.structFirstCardUnlockUserID, MainWindow.selectedNodeID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), SourceFiles.WriteAuditTrail260, newItem[0].ToString(), newItem[1].ToString(), "", "", "", SourceFiles.createUser2);
             }
             #endregion
         }

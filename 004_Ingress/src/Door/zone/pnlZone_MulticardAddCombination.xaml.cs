@@ -89,7 +89,7 @@ namespace Ingress.Door.zone
                     for (int i = 0; i <= dtUserGroup.Rows.Count - 1; i++)
                     {
                         dtUserGroup.Rows[i]["strUserCount"] = AppLib.lib.clsFuncs.GetZoneMulticardUserGroupUserCount(dtUserGroup.Rows[i]["intUserGroupID"].ToString());
-                        dtUserGroup.Rows[i]["strUserGroupTotal"] = AppLib.lib.clsFuncs.GetZoneMulticardCombinationAndUserGroupTotalUser(MainWindow.KoEB5fXsgN.ToString(), dtUserGroup.Rows[i]["intUserGroupID"].ToString());
+                        dtUserGroup.Rows[i]["strUserGroupTotal"] = AppLib.lib.clsFuncs.GetZoneMulticardCombinationAndUserGroupTotalUser(MainWindow.selectedNodeID.ToString(), dtUserGroup.Rows[i]["intUserGroupID"].ToString());
                     }
                     grdUserGroup.ItemsSource = dtUserGroup;
                     grdUserGroup.RefreshData();
@@ -114,7 +114,7 @@ namespace Ingress.Door.zone
                 dtDoor.Columns.Add("strDoorName", typeof(string));
                 dtDoor.Columns.Add("blnSelect", typeof(bool));
 
-                using (DataTable dtCombinationDoor = AppLib.lib.clsFuncs.GetAllZoneMulticardCombinationDoor(MainWindow.KoEB5fXsgN.ToString()))
+                using (DataTable dtCombinationDoor = AppLib.lib.clsFuncs.GetAllZoneMulticardCombinationDoor(MainWindow.selectedNodeID.ToString()))
                 {
                     if (dtCombinationDoor.Rows.Count > 0)
                     {
@@ -262,19 +262,19 @@ namespace Ingress.Door.zone
                 }
 
                 //*Full Update*
-                using (System.Data.DataTable dtOldCombinationSt = AppLib.lib.clsFuncs.GetAllZoneMulticardCombinationInfo(MainWindow.KoEB5fXsgN.ToString()))
-                using (System.Data.DataTable dtOldDoor = AppLib.lib.clsFuncs.GetAllZoneMulticardCombinationDoor(MainWindow.KoEB5fXsgN.ToString()))
+                using (System.Data.DataTable dtOldCombinationSt = AppLib.lib.clsFuncs.GetAllZoneMulticardCombinationInfo(MainWindow.selectedNodeID.ToString()))
+                using (System.Data.DataTable dtOldDoor = AppLib.lib.clsFuncs.GetAllZoneMulticardCombinationDoor(MainWindow.selectedNodeID.ToString()))
                 {
 
-                    if (AppLib.lib.clsFuncs.RemoveZoneMulticardCombinationGroupUser(MainWindow.KoEB5fXsgN.ToString()))
+                    if (AppLib.lib.clsFuncs.RemoveZoneMulticardCombinationGroupUser(MainWindow.selectedNodeID.ToString()))
                     {
                         foreach (DataRow dr in dt_UserST.Rows)
                         {
-                            AppLib.lib.clsFuncs.InsertZoneMulticardCombinationGroupUser(MainWindow.KoEB5fXsgN.ToString(), dr["StrUserGroupName"].ToString(), AppLib.lib.clsCommon.ToInt(dr["strInput"].ToString()));
+                            AppLib.lib.clsFuncs.InsertZoneMulticardCombinationGroupUser(MainWindow.selectedNodeID.ToString(), dr["StrUserGroupName"].ToString(), AppLib.lib.clsCommon.ToInt(dr["strInput"].ToString()));
                         }
                     }
 
-                    if (AppLib.lib.clsFuncs.RemoveZoneMulticardCombinationGroupDoor(MainWindow.KoEB5fXsgN.ToString()))
+                    if (AppLib.lib.clsFuncs.RemoveZoneMulticardCombinationGroupDoor(MainWindow.selectedNodeID.ToString()))
                     {
                         for (int i = 0; i <= grdDoor.VisibleRowCount - 1; i++)
                         {
@@ -287,7 +287,7 @@ namespace Ingress.Door.zone
                                     intDoorID = grdDoor.GetCellDisplayText(listIndex, "intDoorID");
                                     if (string.IsNullOrEmpty(intDoorID)) continue;
                                 }
-                                AppLib.lib.clsFuncs.InsertZoneMulticardCombinationGroupDoor(MainWindow.KoEB5fXsgN.ToString(), intDoorID);
+                                AppLib.lib.clsFuncs.InsertZoneMulticardCombinationGroupDoor(MainWindow.selectedNodeID.ToString(), intDoorID);
                             }
                         }
                     }
@@ -466,7 +466,7 @@ namespace Ingress.Door.zone
             changeCombinationST.Columns.Add("strOldValue");
             changeCombinationST.Columns.Add("strNewValue");
 
-            using (DataTable dtInfo = AppLib.lib.clsFuncs.GetAllZoneMulticardCombinationInfo(MainWindow.KoEB5fXsgN.ToString()))
+            using (DataTable dtInfo = AppLib.lib.clsFuncs.GetAllZoneMulticardCombinationInfo(MainWindow.selectedNodeID.ToString()))
             {
                 //*Infromation Combination Group*//
                 foreach (DataRow dr1 in dtOldCombinationGP.Rows)
@@ -494,8 +494,8 @@ namespace Ingress.Door.zone
                     if (isPresent == false)
                         AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Device.ToString(),
                             AppLib.lib.clsConst.ClientLog_Action.Delete.ToString(),
-                            MainWindow.KoEB5fXsgN.ToString(),
-                            ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                            MainWindow.selectedNodeID.ToString(),
+                            ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                             "Combination User Group",
                             dr1[2].ToString() + " (" + dr1[1].ToString() + ")",
                             dr1[2].ToString(),
@@ -507,8 +507,8 @@ namespace Ingress.Door.zone
                 {
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Device.ToString(),
                             AppLib.lib.clsConst.ClientLog_Action.Create.ToString(),
-                            MainWindow.KoEB5fXsgN.ToString(),
-                            ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                            MainWindow.selectedNodeID.ToString(),
+                            ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                             "Combination User Group",
                             dr[2].ToString(),
                             dr[2].ToString() + " (" + dr[1].ToString() + ")",
@@ -520,15 +520,15 @@ namespace Ingress.Door.zone
                 {
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.Device.ToString(),
                             AppLib.lib.clsConst.ClientLog_Action.Update.ToString(),
-                            MainWindow.KoEB5fXsgN.ToString(),
-                            ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                            MainWindow.selectedNodeID.ToString(),
+                            ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                             "Combination User Group",
                             dr[0].ToString(), dr[1].ToString(),
                             "Update");
                 }
             }
 
-            using (DataTable dtDoor = AppLib.lib.clsFuncs.GetAllZoneMulticardCombinationDoor(MainWindow.KoEB5fXsgN.ToString()))
+            using (DataTable dtDoor = AppLib.lib.clsFuncs.GetAllZoneMulticardCombinationDoor(MainWindow.selectedNodeID.ToString()))
             {
                 //*Combination Group Door*//
                 foreach (DataRow dr1 in dtOldDoor.Rows)
@@ -549,8 +549,8 @@ namespace Ingress.Door.zone
                     if (isPresent == false)
                         AppLib.lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Device.ToString(),
                             AppLib.lib.clsConst.ClientLog_Action.Delete.ToString(),
-                            MainWindow.KoEB5fXsgN.ToString(),
-                            ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                            MainWindow.selectedNodeID.ToString(),
+                            ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                             "Combination Group Access Door",
                             dr1[0].ToString(),
                             dr1[1].ToString(),
@@ -563,8 +563,8 @@ namespace Ingress.Door.zone
                 {
                     AppLib.lib.clsFuncs.WriteAuditTrail_WithChild(AppLib.lib.clsConst.ClientLog_TableName.Device.ToString(),
                             AppLib.lib.clsConst.ClientLog_Action.Create.ToString(),
-                            MainWindow.KoEB5fXsgN.ToString(),
-                            ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(),
+                            MainWindow.selectedNodeID.ToString(),
+                            ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                             "Combination Group Access Door",
                             dr[0].ToString(),
                             dr[1].ToString(),

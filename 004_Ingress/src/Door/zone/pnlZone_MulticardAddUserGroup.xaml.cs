@@ -174,7 +174,7 @@ namespace Ingress.Door.zone
 
                 dt.Columns.Add("Select", typeof(System.Boolean));
 
-                var dtTemp = clsFuncs.GetZoneMulticardUserGroupByID(MainWindow.KoEB5fXsgN.ToString());
+                var dtTemp = clsFuncs.GetZoneMulticardUserGroupByID(MainWindow.selectedNodeID.ToString());
 
                 try
                 {
@@ -607,10 +607,10 @@ namespace Ingress.Door.zone
                 // The stored membership is read before the removal so WriteAuditTrail can compare
                 // the old group with the new one. This read must stay ahead of
                 // RemoveZoneMulticardUserGroup, or the snapshot would already be empty.
-                using (DataTable dt3 = clsFuncs.GetAllZoneMulticardUserGroupUser(MainWindow.KoEB5fXsgN.ToString()))
+                using (DataTable dt3 = clsFuncs.GetAllZoneMulticardUserGroupUser(MainWindow.selectedNodeID.ToString()))
                 {
 
-                    if (clsFuncs.RemoveZoneMulticardUserGroup(MainWindow.KoEB5fXsgN.ToString()))
+                    if (clsFuncs.RemoveZoneMulticardUserGroup(MainWindow.selectedNodeID.ToString()))
                     {
                         for (int i = 0; i <= this.grdUser.VisibleRowCount - 1; ++i)
                         {
@@ -624,7 +624,7 @@ namespace Ingress.Door.zone
                                 if (!string.IsNullOrEmpty(st))
                                 {
 
-                                    clsFuncs.InsertZoneMulticardUserGroup(MainWindow.KoEB5fXsgN.ToString(), st);
+                                    clsFuncs.InsertZoneMulticardUserGroup(MainWindow.selectedNodeID.ToString(), st);
 
                                 }
                                 else
@@ -637,7 +637,7 @@ namespace Ingress.Door.zone
 
                                     if (!string.IsNullOrEmpty(st))
 
-                                        clsFuncs.InsertZoneMulticardUserGroup(MainWindow.KoEB5fXsgN.ToString(), st);
+                                        clsFuncs.InsertZoneMulticardUserGroup(MainWindow.selectedNodeID.ToString(), st);
 
                                 }
 
@@ -683,7 +683,7 @@ namespace Ingress.Door.zone
         protected void WriteAuditTrail(DataTable dtOldUser)
         {
 
-            using (DataTable dtNewUser = clsFuncs.GetZoneMulticardUserGroupByID(MainWindow.KoEB5fXsgN.ToString()))
+            using (DataTable dtNewUser = clsFuncs.GetZoneMulticardUserGroupByID(MainWindow.selectedNodeID.ToString()))
             {
 
                 foreach (DataRow row in dtOldUser.Rows)
@@ -706,14 +706,14 @@ namespace Ingress.Door.zone
 
                     if (!status)
 
-                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.Door.ToString(), "WriteAuditTrail", MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Removed Zone A/C Fail Safe User Group wth UserID ", row[0].ToString(), row[1].ToString(), "", "", "", System.Environment.MachineName);
+                        clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.Door.ToString(), "WriteAuditTrail", MainWindow.selectedNodeID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "Removed Zone A/C Fail Safe User Group wth UserID ", row[0].ToString(), row[1].ToString(), "", "", "", System.Environment.MachineName);
 
                 }
 
                 foreach (DataRow row in dtNewUser.Rows)
                 {
 
-                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.Door.ToString(), "WriteAuditTrail", MainWindow.KoEB5fXsgN.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "Added Zone A/C Fail Safe User Group wth UserID ", row[0].ToString(), row[1].ToString(), "", "", "", System.Environment.MachineName);
+                    clsFuncs.WriteAuditTrail_WithChild(clsConst.ClientLog_TableName.Door.ToString(), "WriteAuditTrail", MainWindow.selectedNodeID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "Added Zone A/C Fail Safe User Group wth UserID ", row[0].ToString(), row[1].ToString(), "", "", "", System.Environment.MachineName);
 
                 }
 

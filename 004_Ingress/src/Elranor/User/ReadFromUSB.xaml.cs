@@ -42,18 +42,18 @@ namespace Ingress.User
                 // The department tag holds {id, name}. When the typed name no longer matches the
                 // cached name, the cached id is replaced with this control's current selection so
                 // the import uses what the user sees.
-                if (((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString() != this.txtDepartment.Text.Trim())
+                if (((object[])MainWindow.selectedNode.Tag)[1].ToString() != this.txtDepartment.Text.Trim())
                 {
-                    ((object[])MainWindow.YPMBulAOhq.Tag)[0] = this.eHlnxSrJNX;
-                    ((object[])MainWindow.YPMBulAOhq.Tag)[1] = this.txtDepartment.Text.Trim();
+                    ((object[])MainWindow.selectedNode.Tag)[0] = this.eHlnxSrJNX;
+                    ((object[])MainWindow.selectedNode.Tag)[1] = this.txtDepartment.Text.Trim();
                 }
                 // An id equal to clsConstant.sZero means no department was chosen. It stays as is
                 // only when SystemSettings.UserRoleDepartment is "0"; otherwise the first
                 // department allowed by the user's roles is used.
-                if (((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() == clsConstant.sZero)
-                    sDepartment = SystemSettings.UserRoleDepartment == "0" ? ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString() : clsFuncs.Get_UserRoles_FirstDepartment();
+                if (((object[])MainWindow.selectedNode.Tag)[0].ToString() == clsConstant.sZero)
+                    sDepartment = SystemSettings.UserRoleDepartment == "0" ? ((object[])MainWindow.selectedNode.Tag)[0].ToString() : clsFuncs.Get_UserRoles_FirstDepartment();
                 else
-                    sDepartment = ((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString();
+                    sDepartment = ((object[])MainWindow.selectedNode.Tag)[0].ToString();
                 foreach (DataRow dr in tblAdd.Rows)
                 {
                     uBar = new SetPropertyValueDelegate(this.barProgress.SetValue);
