@@ -60,30 +60,30 @@ namespace Ingress
             {
                 // Builds the activity alert once; the show method does nothing while this is null,
                 // for example when setup threw.
-                GVRBB9AFnZ = new AlertControl();
+                eventActivityAlert = new AlertControl();
                 // Limits the control to a single alert window at a time.
-                GVRBB9AFnZ.FormMaxCount = 1;
-                GVRBB9AFnZ.FormShowingEffect = AlertFormShowingEffect.FadeIn;
+                eventActivityAlert.FormMaxCount = 1;
+                eventActivityAlert.FormShowingEffect = AlertFormShowingEffect.FadeIn;
 
                 // Right-to-left languages get the alert in the bottom-right corner, others in the
                 // bottom-left.
-                GVRBB9AFnZ.FormLocation = clsFuncs.IsRightToLeftLanguage() ? AlertFormLocation.BottomRight : AlertFormLocation.BottomLeft;
-                GVRBB9AFnZ.AutoFormDelay = Ingress.Properties.Settings.Default.SyncAlertDisplayTimeGap * 1000;
-                GVRBB9AFnZ.AppearanceCaption.Font = new Font("Segoe UI", 11.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-                GVRBB9AFnZ.AppearanceCaption.Options.UseFont = true;
-                GVRBB9AFnZ.AppearanceCaption.Options.UseTextOptions = true;
-                GVRBB9AFnZ.AppearanceCaption.TextOptions.WordWrap = DevExpress.Utils.WordWrap.NoWrap;
-                GVRBB9AFnZ.AppearanceHotTrackedText.Font = new Font("Segoe UI", 12F, System.Drawing.FontStyle.Underline, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-                GVRBB9AFnZ.AppearanceHotTrackedText.Options.UseFont = true;
-                GVRBB9AFnZ.AppearanceText.Font = new Font("Segoe UI", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-                GVRBB9AFnZ.AppearanceText.Options.UseFont = true;
+                eventActivityAlert.FormLocation = clsFuncs.IsRightToLeftLanguage() ? AlertFormLocation.BottomRight : AlertFormLocation.BottomLeft;
+                eventActivityAlert.AutoFormDelay = Ingress.Properties.Settings.Default.SyncAlertDisplayTimeGap * 1000;
+                eventActivityAlert.AppearanceCaption.Font = new Font("Segoe UI", 11.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+                eventActivityAlert.AppearanceCaption.Options.UseFont = true;
+                eventActivityAlert.AppearanceCaption.Options.UseTextOptions = true;
+                eventActivityAlert.AppearanceCaption.TextOptions.WordWrap = DevExpress.Utils.WordWrap.NoWrap;
+                eventActivityAlert.AppearanceHotTrackedText.Font = new Font("Segoe UI", 12F, System.Drawing.FontStyle.Underline, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+                eventActivityAlert.AppearanceHotTrackedText.Options.UseFont = true;
+                eventActivityAlert.AppearanceText.Font = new Font("Segoe UI", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+                eventActivityAlert.AppearanceText.Options.UseFont = true;
 
-                GVRBB9AFnZ.AlertClick += new AlertClickEventHandler(activity_notify_AlertClick);
-                GVRBB9AFnZ.FormLoad += new AlertFormLoadEventHandler(Ahdcns_FormLoad);
+                eventActivityAlert.AlertClick += new AlertClickEventHandler(activity_notify_AlertClick);
+                eventActivityAlert.FormLoad += new AlertFormLoadEventHandler(Ahdcns_FormLoad);
 
                 // The same AlertInfo is reused for every pop-up, so each alert shows the same
                 // caption, text and image.
-                SOOB4J6SWn = new AlertInfo(clsConst.Application_Name, AMdBXcSYS1);
+                eventActivityAlertInfo = new AlertInfo(clsConst.Application_Name, eventActivityAlertText);
             }
             catch (Exception ex)
             {
@@ -96,9 +96,9 @@ namespace Ingress
             {
                 // Shows the alert only when none is on screen, so a burst of events gives one
                 // pop-up, not a stack of them.
-                if (GVRBB9AFnZ != null)
-                    if (GVRBB9AFnZ.AlertFormList.Count < 1)
-                        GVRBB9AFnZ.Show((Form)null, SOOB4J6SWn);
+                if (eventActivityAlert != null)
+                    if (eventActivityAlert.AlertFormList.Count < 1)
+                        eventActivityAlert.Show((Form)null, eventActivityAlertInfo);
             }
             catch (Exception ex)
             {
@@ -136,7 +136,7 @@ namespace Ingress
 
                     // The ping check only runs when this flag is set; a host that blocks ping then
                     // fails here even if its port is reachable.
-                    if (WrlB8MkoTE)
+                    if (isNetworkAvailable)
                         if (!clsFuncs.IsDeviceConnected_ping(IP_Server)) //check if the ip address is responding
                         {
                             clsFuncs.WriteErrorDebugFile("[Ping Fail] Server IP Address Not Responded!!");

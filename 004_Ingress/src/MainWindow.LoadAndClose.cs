@@ -616,10 +616,10 @@ namespace Ingress
                 StoreViewedMiniMap();
                 ShowLoadingScreen(this, false);
 
-                if (GVRBB9AFnZ != null)
+                if (eventActivityAlert != null)
                 {
                     // Only the first open alert form in each list is closed.
-                    if (GVRBB9AFnZ.AlertFormList.Count > 0) GVRBB9AFnZ.AlertFormList[0].Close();
+                    if (eventActivityAlert.AlertFormList.Count > 0) eventActivityAlert.AlertFormList[0].Close();
                 }
                 if (ahdcns != null)
                 {

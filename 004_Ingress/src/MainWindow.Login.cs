@@ -127,12 +127,12 @@ namespace Ingress
         }
 
         /// <summary>
-        /// Writes the login caption and session time to bbiLoginInfo. When IHIBoxGVxj is set, only
+        /// Writes the login caption and session time to bbiLoginInfo. When isLoggedOff is set, only
         /// a short caption is shown, with no elapsed time.
         /// </summary>
         private void DisplayUserInfo(bool IsV3, bool IsWithoutLogin)
         {
-            if (IHIBoxGVxj)
+            if (isLoggedOff)
             {
                 bbiLoginInfo.Content = AppLib.Data.Function.StringDisplay(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1961410) + OTRBvVB3CF + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1961418), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1961428));
                 return;

@@ -15,9 +15,9 @@ namespace Ingress
         {
             try
             {
-                // When vTPBexYehn is true the call does nothing, so neither the overlay nor the
+                // When isStartingUp is true the call does nothing, so neither the overlay nor the
                 // cursor changes.
-                if (vTPBexYehn)
+                if (isStartingUp)
                 {
                     return;
                 }

@@ -70,169 +70,169 @@ namespace Ingress
         /// </summary>
         private void OnActiveLogReportClick(object a, ItemClickEventArgs b)
         {
-            // Every report handler below follows this order: set u8VBExEE3T to the report's name,
+            // Every report handler below follows this order: set currentScreenName to the report's name,
             // then call LoadUI_Report. The field must be set first, because each handler passes no
             // argument to LoadUI_Report, and LoadUI_Report runs right after the field is set.
-            u8VBExEE3T = "ActiveLog";
+            currentScreenName = "ActiveLog";
             LoadUI_Report();
         }
         private void OnActNotFinishedReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "ActNotFinished";
+            currentScreenName = "ActNotFinished";
             LoadUI_Report();
         }
         private void OnAccessStatisticalReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "AccessStatistical";
+            currentScreenName = "AccessStatistical";
             LoadUI_Report();
         }
         private void OnActivityReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "ActivityReport";
+            currentScreenName = "ActivityReport";
             LoadUI_Report();
         }
         private void OnAttendanceStatusesReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "AttendanceStatuses";
+            currentScreenName = "AttendanceStatuses";
             LoadUI_Report();
         }
         private void OnTimesReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "Times";
+            currentScreenName = "Times";
             LoadUI_Report();
         }
         private void OnItemsRequestReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "ItemsRequest";
+            currentScreenName = "ItemsRequest";
             LoadUI_Report();
         }
         private void OnMonthRequestReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "MonthRequest";
+            currentScreenName = "MonthRequest";
             LoadUI_Report();
         }
         private void OnRemRequestReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "RemRequest";
+            currentScreenName = "RemRequest";
             LoadUI_Report();
         }
         private void OnWorkBreakReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "WorkBreak";
+            currentScreenName = "WorkBreak";
             LoadUI_Report();
         }
         private void OnAllPresentReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "AllPresent";
+            currentScreenName = "AllPresent";
             LoadUI_Report();
         }
         private void OnFinalReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "Final";
+            currentScreenName = "Final";
             LoadUI_Report();
         }
         private void OnActualStatementReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "ActualStatement";
+            currentScreenName = "ActualStatement";
             LoadUI_Report();
         }
         private void OnAttendanceDeputyReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "AttendanceDeputy";
+            currentScreenName = "AttendanceDeputy";
             LoadUI_Report();
         }
         private void OnFingerprintReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "Fingerprint";
+            currentScreenName = "Fingerprint";
             LoadUI_Report();
         }
         private void OnIntegratedStatementReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "IntegratedStatement";
+            currentScreenName = "IntegratedStatement";
             LoadUI_Report();
         }
         private void OnListUsersReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "ListUsers";
+            currentScreenName = "ListUsers";
             LoadUI_Report();
         }
         private void OnLateReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "Late";
+            currentScreenName = "Late";
             LoadUI_Report();
         }
         private void OnMonthsListsReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "MonthsLists";
+            currentScreenName = "MonthsLists";
             LoadUI_Report();
         }
         private void OnLeaveObligationReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "LeaveObligation";
+            currentScreenName = "LeaveObligation";
             LoadUI_Report();
         }
         private void OnMonthlyTotalReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "MonthlyTotal";
+            currentScreenName = "MonthlyTotal";
             LoadUI_Report();
         }
         private void OnPrtOverTimeReportClick(object a, ItemClickEventArgs b)
         {
             // The lowercase prefix in this name is written as it stands, and it is a separate
             // value from "OverTime" assigned by OnOverTimeReportClick.
-            u8VBExEE3T = "prtOverTime";
+            currentScreenName = "prtOverTime";
             LoadUI_Report();
         }
         private void OnLeaveStatisticsReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "LeaveStatistics";
+            currentScreenName = "LeaveStatistics";
             LoadUI_Report();
         }
         private void OnWeekOfferingsReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "WeekOfferings";
+            currentScreenName = "WeekOfferings";
             LoadUI_Report();
         }
         private void OnSummaryWeeklyReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "SummaryWeekly";
+            currentScreenName = "SummaryWeekly";
             LoadUI_Report();
         }
         private void OnEmployeeAttendanceReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "EmployeeAttendance";
+            currentScreenName = "EmployeeAttendance";
             LoadUI_Report();
         }
         private void OnOverWorkingReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "OverWorking";
+            currentScreenName = "OverWorking";
             LoadUI_Report();
         }
         private void OnLateSheetReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "LateSheet";
+            currentScreenName = "LateSheet";
             LoadUI_Report();
         }
         private void OnMobilityReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "MobilityReport";
+            currentScreenName = "MobilityReport";
             LoadUI_Report();
         }
         private void OnWeeklyReportsClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "WeeklyReports";
+            currentScreenName = "WeeklyReports";
             LoadUI_Report();
         }
         private void OnMonthlySummaryReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "MonthlySummary";
+            currentScreenName = "MonthlySummary";
             LoadUI_Report();
         }
         private void OnOverTimeReportClick(object a, ItemClickEventArgs b)
         {
             // "OverTime" differs from "prtOverTime" above. The two buttons select different report
             // names even though both mention overtime.
-            u8VBExEE3T = "OverTime";
+            currentScreenName = "OverTime";
             LoadUI_Report();
         }
         /// <summary>
@@ -269,101 +269,101 @@ namespace Ingress
         }
         private void OnWageHourlyFactoryReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "WageHourlyFactory";
+            currentScreenName = "WageHourlyFactory";
             LoadUI_Report();
         }
         private void OnMonthSwitchReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "MonthSwitch";
+            currentScreenName = "MonthSwitch";
             LoadUI_Report();
         }
         private void OnOverTantiemanReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "OverTantieman";
+            currentScreenName = "OverTantieman";
             LoadUI_Report();
         }
         private void OnSummaryReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "SummaryReport";
+            currentScreenName = "SummaryReport";
             LoadUI_Report();
         }
         private void OnEmployeeExListReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "EmployeeExList";
+            currentScreenName = "EmployeeExList";
             LoadUI_Report();
         }
         private void OnListOngoingReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "ListOngoing";
+            currentScreenName = "ListOngoing";
             LoadUI_Report();
         }
         private void OnNotLateReportClick(object a, ItemClickEventArgs b)
         {
             // The lowercase "l" here differs from the handler name's casing. The value is assigned
             // exactly as written.
-            u8VBExEE3T = "Notlate";
+            currentScreenName = "Notlate";
             LoadUI_Report();
         }
         private void OnCashNachozirReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "CashNachozir";
+            currentScreenName = "CashNachozir";
             LoadUI_Report();
         }
         private void OnAbsenceOfficialReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "AbsenceOfficial";
+            currentScreenName = "AbsenceOfficial";
             LoadUI_Report();
         }
         private void OnExecutiveTimeReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "ExecutiveTime";
+            currentScreenName = "ExecutiveTime";
             LoadUI_Report();
         }
         private void OnSalCashNaReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "SalCashNa";
+            currentScreenName = "SalCashNa";
             LoadUI_Report();
         }
         private void OnFulltimeOvertimeSummaryReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "FulltimeOvertimeSummary";
+            currentScreenName = "FulltimeOvertimeSummary";
             LoadUI_Report();
         }
         private void OnLastRegisterAccessReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "LastRegisterAccess";
+            currentScreenName = "LastRegisterAccess";
             LoadUI_Report();
         }
         private void OnCountOfAttendanceReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "CountOfAttendance";
+            currentScreenName = "CountOfAttendance";
             LoadUI_Report();
         }
         private void OnModerateWorkReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "ModerateWork";
+            currentScreenName = "ModerateWork";
             LoadUI_Report();
         }
         private void OnClassificationLogReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "ClassificationLog";
+            currentScreenName = "ClassificationLog";
             LoadUI_Report();
         }
         private void OnPeriodicalReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "PeriodicalReport";
+            currentScreenName = "PeriodicalReport";
             LoadUI_Report();
         }
         private void OnWagesReviewReportClick(object a, ItemClickEventArgs b)
         {
             // This name contains an underscore, unlike the handler name. It is kept exactly as
             // written.
-            u8VBExEE3T = "Wages_review";
+            currentScreenName = "Wages_review";
             LoadUI_Report();
         }
         private void OnHistoryStatusReportClick(object a, ItemClickEventArgs b)
         {
-            u8VBExEE3T = "HistoryStatus";
+            currentScreenName = "HistoryStatus";
             LoadUI_Report();
         }
     }

@@ -77,22 +77,22 @@ namespace Ingress
                 //------------------------
 
                 //------------------------
-                if (u8VBExEE3T == "Report_Schedular" && (!AppLib.IngressLib.UserPrivilege.Report.ReportSchedular && !AppLib.IngressLib.UserPrivilege.Report.RunScheduledReportJob))
+                if (currentScreenName == "Report_Schedular" && (!AppLib.IngressLib.UserPrivilege.Report.ReportSchedular && !AppLib.IngressLib.UserPrivilege.Report.RunScheduledReportJob))
                 {
                     // Users who can neither manage schedules nor run scheduled jobs are sent to
                     // the device activity report. This name matches the "Device_Activity_Report"
                     // case, not the "Device.Activity_Report" case.
-                    u8VBExEE3T = "Device_Activity_Report";
+                    currentScreenName = "Device_Activity_Report";
                 }
 
                 // This runs after the privilege redirect, so the stored report type is the name
                 // actually shown, not the one first picked.
-                gCurrentSelectedReportType = u8VBExEE3T; //sets the report type string
+                gCurrentSelectedReportType = currentScreenName; //sets the report type string
 
                 // Only one case runs for the selected name. A name with no matching case changes
                 // nothing in the switch, so Tool and Tool1 keep the panel they already showed. The
                 // parameter reset above still applies.
-                switch (u8VBExEE3T)
+                switch (currentScreenName)
                 {
                     case "Device.Activity_Report":
                         {

@@ -16,7 +16,7 @@ namespace Ingress
         /// <summary>A report item of the ribbon opens its report: its Tag is the report's name in LoadUI_Report.</summary>
         private void bbiReport_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
-            u8VBExEE3T = (string)e.Item.Tag;
+            currentScreenName = (string)e.Item.Tag;
             LoadUI_Report();
         }
 

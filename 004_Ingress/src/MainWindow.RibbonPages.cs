@@ -37,9 +37,9 @@ namespace Ingress
                 if (SystemSettings.IsAllowCloseWindow)
                     return;
 
-                // qxBBTVtUUm marks a reconnect in progress and is cleared after the try block, so
+                // isReconnectingServer marks a reconnect in progress and is cleared after the try block, so
                 // it is reset even when an exception is swallowed.
-                qxBBTVtUUm = true;
+                isReconnectingServer = true;
                 isCloseReconnectServerWindow = false;
 
                 tcpReadingThread = null;
@@ -69,7 +69,7 @@ namespace Ingress
                         // On success the edit state and both change flags are cleared before
                         // listening again, so the config change message below is not shown after a
                         // good reconnect.
-                        mcRBDJSI7P = false;      //the server connection, tell to the form to start listen again
+                        isLogoutRecorded = false;      //the server connection, tell to the form to start listen again
                         SystemSettings.IsEditState = false;
                         SystemSettings.IsServerConfigChange = false;                //its used in displaying server config change message
                         SystemSettings.IsServerDBChange = false;                    //its used in displaying server config change message
@@ -118,7 +118,7 @@ namespace Ingress
                 }
             }
             catch { }
-            qxBBTVtUUm = false;
+            isReconnectingServer = false;
         }
 
         /// <summary>
@@ -285,16 +285,16 @@ namespace Ingress
                     RibbonPage rCurrentPage = Ribbon.SelectedPage;
                     string currentPageName = rCurrentPage.Name;
 
-                    // lbZBt1Bl7R holds the name of the page last loaded; clicking the tab already
+                    // selectedPageName holds the name of the page last loaded; clicking the tab already
                     // shown does nothing.
-                    if (lbZBt1Bl7R == currentPageName) return;
+                    if (selectedPageName == currentPageName) return;
 
                     // The ribbon has already moved to the clicked tab, so it is put back on the
                     // previous page before the warning, leaving the UI on the page that still has
                     // unsaved edits.
                     if (SystemSettings.IsEditState)
                     {
-                        RibbonPage pTemp = GetSelectedPage(lbZBt1Bl7R);
+                        RibbonPage pTemp = GetSelectedPage(selectedPageName);
                         if (pTemp != null)
                             Ribbon.SelectedPage = pTemp;
 
@@ -308,7 +308,7 @@ namespace Ingress
                     // message.
                     if (SystemSettings.IsGenerateReport)
                     {
-                        RibbonPage pTemp = GetSelectedPage(lbZBt1Bl7R);
+                        RibbonPage pTemp = GetSelectedPage(selectedPageName);
                         if (pTemp != null)
                             Ribbon.SelectedPage = pTemp;
                         return;
@@ -355,16 +355,16 @@ namespace Ingress
                     // The old caption is unbolded before the new one is bolded, and the stored
                     // page name changes only after both, so SetRibbonPageCaption_Bold still sees
                     // the old name.
-                    if (currentPageName != lbZBt1Bl7R)
+                    if (currentPageName != selectedPageName)
                     {
-                        SetRibbonPageCaption_Bold(lbZBt1Bl7R, false);
+                        SetRibbonPageCaption_Bold(selectedPageName, false);
                         SetRibbonPageCaption_Bold(currentPageName, true);
 
                         // The reset fields are cleared before LoadUI so the newly loaded module
                         // does not start from the previous page's values.
                         selectedNode = null;
                         selectedNodeID = 0;
-                        lbZBt1Bl7R = currentPageName;
+                        selectedPageName = currentPageName;
 
                         switch (currentPageName)
                         {
@@ -427,14 +427,14 @@ namespace Ingress
         }
 
         /// <summary>
-        /// Logs the user off, then sets IHIBoxGVxj; it does not close the window itself.
+        /// Logs the user off, then sets isLoggedOff; it does not close the window itself.
         /// </summary>
         private void wLogOffAndClose(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
         {
             try
             {
                 UserLogOff((int)UserLogOffCondition.Logoff);
-                IHIBoxGVxj = true;
+                isLoggedOff = true;
             }
             catch{}
         }

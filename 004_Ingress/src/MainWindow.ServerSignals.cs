@@ -577,7 +577,7 @@ namespace Ingress
                                 // The main map window is updated only in module "IN-MM-F01" with
                                 // the "MON" view. selectedNodeID 0 chooses mapGp, any other value
                                 // chooses map.
-                                if (SystemSettings.ModuleName == "IN-MM-F01" && Dx5BI6DSLe == "MON")
+                                if (SystemSettings.ModuleName == "IN-MM-F01" && currentMonitorView == "MON")
                                 {
                                     if (selectedNodeID == 0)
                                     {
@@ -646,7 +646,7 @@ namespace Ingress
         /// </summary>
         protected void ShowMapRealtimeEvent(EventLog log, int type, bool mustShowPopupEvent, int idVisualMap = 0)
         {
-            if (SystemSettings.ModuleName == "IN-MM-F01" && Dx5BI6DSLe == "MON")
+            if (SystemSettings.ModuleName == "IN-MM-F01" && currentMonitorView == "MON")
             {
                 if (selectedNodeID == 0)
                 {
@@ -675,7 +675,7 @@ namespace Ingress
 
         protected void ShowMapRealtimeEvent(List<EventLog> listLog, int type, bool mustShowPopupEvent, int idVisualMap = 0)
         {
-            if (SystemSettings.ModuleName == "IN-MM-F01" && Dx5BI6DSLe == "MON")
+            if (SystemSettings.ModuleName == "IN-MM-F01" && currentMonitorView == "MON")
             {
                 if (selectedNodeID == 0)
                 {
@@ -748,7 +748,7 @@ namespace Ingress
                         }
                     }
                 }
-                if (SystemSettings.ModuleName == "IN-MM-F01" && Dx5BI6DSLe == "MON")
+                if (SystemSettings.ModuleName == "IN-MM-F01" && currentMonitorView == "MON")
                 {
                     if (selectedNodeID == 0)
                     {
@@ -788,45 +788,45 @@ namespace Ingress
                     int interval = DTCLIB.clsCommon.UpdateTimerInterval();
                     if (interval > 0)
                     {
-                        if (Vgj4NPWqPE == null) Vgj4NPWqPE = new System.Timers.Timer();
+                        if (ingressusTimer == null) ingressusTimer = new System.Timers.Timer();
 
-                        if (f2P4puIrF1 == null) f2P4puIrF1 = new System.Timers.Timer();
+                        if (standAloneTimer == null) standAloneTimer = new System.Timers.Timer();
 
                         // refresh ingressus notification
                         ingressusTimerReady = clsFuncs.IsIngressusEnabled();
-                        Vgj4NPWqPE.Enabled = false;
-                        Vgj4NPWqPE.AutoReset = true;
+                        ingressusTimer.Enabled = false;
+                        ingressusTimer.AutoReset = true;
                         // Removing each handler before adding it keeps repeated calls from
                         // attaching it twice. Each tick would otherwise run the handler once for
                         // every call.
-                        Vgj4NPWqPE.Elapsed -= new System.Timers.ElapsedEventHandler(ingressusTimer_Elapsed);
-                        Vgj4NPWqPE.Elapsed += new System.Timers.ElapsedEventHandler(ingressusTimer_Elapsed);
+                        ingressusTimer.Elapsed -= new System.Timers.ElapsedEventHandler(ingressusTimer_Elapsed);
+                        ingressusTimer.Elapsed += new System.Timers.ElapsedEventHandler(ingressusTimer_Elapsed);
                         // Both timers use the same interval and fire on pool threads, not the UI
                         // thread.
-                        Vgj4NPWqPE.Interval = interval;
-                        Vgj4NPWqPE.Enabled = true;
+                        ingressusTimer.Interval = interval;
+                        ingressusTimer.Enabled = true;
 
                         // refresh notification
-                        f2P4puIrF1.Enabled = false;
-                        f2P4puIrF1.AutoReset = true;
-                        f2P4puIrF1.Elapsed -= new System.Timers.ElapsedEventHandler(StandAloneTimer_Elapsed);
-                        f2P4puIrF1.Elapsed += new System.Timers.ElapsedEventHandler(StandAloneTimer_Elapsed);
-                        f2P4puIrF1.Interval = interval;
-                        f2P4puIrF1.Enabled = true;
+                        standAloneTimer.Enabled = false;
+                        standAloneTimer.AutoReset = true;
+                        standAloneTimer.Elapsed -= new System.Timers.ElapsedEventHandler(StandAloneTimer_Elapsed);
+                        standAloneTimer.Elapsed += new System.Timers.ElapsedEventHandler(StandAloneTimer_Elapsed);
+                        standAloneTimer.Interval = interval;
+                        standAloneTimer.Enabled = true;
                     }
                 }
                 else
                 {
-                    if (Vgj4NPWqPE != null)
+                    if (ingressusTimer != null)
                     {
-                        Vgj4NPWqPE.Enabled = false;
-                        Vgj4NPWqPE.Elapsed -= new System.Timers.ElapsedEventHandler(ingressusTimer_Elapsed);
+                        ingressusTimer.Enabled = false;
+                        ingressusTimer.Elapsed -= new System.Timers.ElapsedEventHandler(ingressusTimer_Elapsed);
                     }
 
-                    if (f2P4puIrF1 != null)
+                    if (standAloneTimer != null)
                     {
-                        f2P4puIrF1.Enabled = false;
-                        f2P4puIrF1.Elapsed -= new System.Timers.ElapsedEventHandler(StandAloneTimer_Elapsed);
+                        standAloneTimer.Enabled = false;
+                        standAloneTimer.Elapsed -= new System.Timers.ElapsedEventHandler(StandAloneTimer_Elapsed);
                     }
                 }
             }

@@ -111,8 +111,8 @@ namespace Ingress
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void SystemEvents_PlaySound(int EventType_ControllerFlag, string eventTypeID)
         {
-            // While vTPBexYehn is set, no event sound is looked up or played.
-            if (vTPBexYehn)
+            // While isStartingUp is set, no event sound is looked up or played.
+            if (isStartingUp)
             {
                 return;
             }
@@ -315,21 +315,21 @@ namespace Ingress
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected void UserLogOff(int autoLogout)
         {
-            // mcRBDJSI7P guards against logging the logout and storing the mini map twice when
+            // isLogoutRecorded guards against logging the logout and storing the mini map twice when
             // log-off is triggered more than once. RestartMainWindow_FromAutoLogOff clears it
             // again.
-            if (mcRBDJSI7P == false)
+            if (isLogoutRecorded == false)
             {
                 UserLogout(autoLogout);
                 StoreViewedMiniMap();
-                mcRBDJSI7P = true;
+                isLogoutRecorded = true;
             }
             // The user identity is cleared on every call, even when the logout was already
             // recorded.
             SystemUserID = 0;
             SystemUserName = "";
             UserRolesID = "";
-            IHIBoxGVxj = true;
+            isLoggedOff = true;
         }
 
 
@@ -346,7 +346,7 @@ namespace Ingress
                     UserRolesID = gLogin.UserRoles;
                     SystemUserDefaultHomePage = gLogin.DefaultHomePage;
                     RestartMainWindow_FromAutoLogOff();
-                    IHIBoxGVxj = false;
+                    isLoggedOff = false;
                     // The return value is inverted: false means the login succeeded and the window
                     // was restarted, true means it was cancelled or failed.
                     return false;
@@ -379,7 +379,7 @@ namespace Ingress
                     #region Variables
                     // Per-session state is reset only after the server is reachable, so a failed
                     // reconnect shuts down without partly reset flags.
-                    mcRBDJSI7P = false;
+                    isLogoutRecorded = false;
                     IsEditState = false;
                     IsServerConfigChange = false;
                     IsServerDBChange = false;
@@ -401,13 +401,13 @@ namespace Ingress
                     // The caption of the previously selected page is un-bolded before ModuleName
                     // is resolved. ModuleName was just cleared, so the lookup below usually finds
                     // no page.
-                    SetRibbonPageCaption_Bold(lbZBt1Bl7R, false);
+                    SetRibbonPageCaption_Bold(selectedPageName, false);
                     #region Select Ribbon Page
                     DevExpress.Xpf.Ribbon.RibbonPage p = GetSelectedPageByModuleName(ModuleName);
                     if (p != null)
                     {
-                        lbZBt1Bl7R = p.Name;
-                        SetRibbonPageCaption_Bold(lbZBt1Bl7R, true);
+                        selectedPageName = p.Name;
+                        SetRibbonPageCaption_Bold(selectedPageName, true);
                         RibbonControl1.SelectedPage = p;
                     }
                     #endregion
@@ -478,7 +478,7 @@ namespace Ingress
             // The alert infos are rebuilt because they capture their caption text when they are
             // constructed.
             ahcf = new AlertInfo(clsConst.Application_Name, nlmsg);
-            SOOB4J6SWn = new AlertInfo(clsConst.Application_Name, AMdBXcSYS1);
+            eventActivityAlertInfo = new AlertInfo(clsConst.Application_Name, eventActivityAlertText);
             #endregion
             this.Cursor = System.Windows.Input.Cursors.Arrow;
         }
@@ -499,9 +499,9 @@ namespace Ingress
                     {
                         ahdcns.FormLocation = AlertFormLocation.TopLeft;
                     }
-                    if (GVRBB9AFnZ != null)
+                    if (eventActivityAlert != null)
                     {
-                        GVRBB9AFnZ.FormLocation = AlertFormLocation.TopLeft;
+                        eventActivityAlert.FormLocation = AlertFormLocation.TopLeft;
                     }
                 }
                 else
@@ -511,9 +511,9 @@ namespace Ingress
                     {
                         ahdcns.FormLocation = AlertFormLocation.TopRight;
                     }
-                    if (GVRBB9AFnZ != null)
+                    if (eventActivityAlert != null)
                     {
-                        GVRBB9AFnZ.FormLocation = AlertFormLocation.TopRight;
+                        eventActivityAlert.FormLocation = AlertFormLocation.TopRight;
                     }
                 }
             }

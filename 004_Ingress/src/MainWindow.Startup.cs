@@ -59,13 +59,13 @@ namespace Ingress
             EYaB3exIB0 = false;
             Is_InActivityCounter = false;
 
-            lbZBt1Bl7R = string.Empty;
-            u8VBExEE3T = string.Empty;
+            selectedPageName = string.Empty;
+            currentScreenName = string.Empty;
 
             frBBdfycDY = string.Empty;
 
-            Vgj4NPWqPE = null;
-            f2P4puIrF1 = null;
+            ingressusTimer = null;
+            standAloneTimer = null;
             winmonitor = null;
 
             SplashScreen.StartupSplash sp = null;
@@ -97,7 +97,7 @@ namespace Ingress
                 Globals.SetCurrentTimeZone();
 
                 //*SET APPLICATION STARTING TIME IN CONFIG FILE
-                WrlB8MkoTE = Globals.AppCustomTexts();
+                isNetworkAvailable = Globals.AppCustomTexts();
                 Globals.AppSetStartupTime();
 
                 // Custom Core Settings
@@ -126,7 +126,7 @@ namespace Ingress
                                 // Let the dispatcher process the splash close before the modal
                                 // message box blocks the thread.
                                 DoEvents();
-                                System.Windows.MessageBox.Show(this, clsFuncs.PopulateMultilangual_Original("Database server is currently unavailable.", jwqBy3fsWp),
+                                System.Windows.MessageBox.Show(this, clsFuncs.PopulateMultilangual_Original("Database server is currently unavailable.", strDatabaseUnavailable),
                                                                      SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Exclamation, MessageBoxResult.OK);
                                 Application.Current.Shutdown();
                             }
@@ -275,7 +275,7 @@ Please check your network connection then start the application again", SystemSe
                     //AppError_NoPrivateMDBError
                     if (SystemSettings.ConnectionString == 13.ToString())
                     {
-                        System.Windows.MessageBox.Show(jwqBy3fsWp, SystemSettings.SoftwareName,
+                        System.Windows.MessageBox.Show(strDatabaseUnavailable, SystemSettings.SoftwareName,
                             MessageBoxButton.OK, MessageBoxImage.Exclamation,
                             MessageBoxResult.OK);
 
@@ -322,7 +322,7 @@ Please check your network connection then start the application again", SystemSe
                             //AppError_NoPrivateMDBError
                             if (SystemSettings.ConnectionString == 13.ToString())
                             {
-                                System.Windows.MessageBox.Show(jwqBy3fsWp, SystemSettings.SoftwareName,
+                                System.Windows.MessageBox.Show(strDatabaseUnavailable, SystemSettings.SoftwareName,
                                     MessageBoxButton.OK, MessageBoxImage.Exclamation,
                                     MessageBoxResult.OK);
 
@@ -507,7 +507,7 @@ Please check your network connection then start the application again", SystemSe
             {
                 this.DataContext = objMainWindow;
 
-                vTPBexYehn = true;
+                isStartingUp = true;
 
                 //*MAKE SURE CONNECTION YET ESTABLISH
                 if (ConnectServer(sp))
@@ -559,8 +559,8 @@ Please check your network connection then start the application again", SystemSe
                     RibbonPage selPage = GetSelectedPageByModuleName(SystemSettings.ModuleName);
                     if (selPage != null)
                     {
-                        lbZBt1Bl7R = selPage.Name;
-                        SetRibbonPageCaption_Bold(lbZBt1Bl7R, true);
+                        selectedPageName = selPage.Name;
+                        SetRibbonPageCaption_Bold(selectedPageName, true);
                         selPage.IsSelected = true;
                     }
 
@@ -608,7 +608,7 @@ Please check your network connection then start the application again", SystemSe
 
             // This runs on every path, including after the catch below, so the flag set at the
             // start never stays true once startup ends.
-            vTPBexYehn = false;
+            isStartingUp = false;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -617,8 +617,8 @@ Please check your network connection then start the application again", SystemSe
             try
             {
                 //*INITIALIZE CLASS MEMBER
-                mcRBDJSI7P = false;
-                u8VBExEE3T = "HomePage";
+                isLogoutRecorded = false;
+                currentScreenName = "HomePage";
 
                 SystemSettings.ModuleName = "";
 

@@ -434,7 +434,7 @@ namespace Ingress
 
       if (SystemSettings.ModuleName == AppLib.GlobalConstants.ModuleIntegriti)
       {
-        if (Dx5BI6DSLe == AppLib.GlobalConstants.REALTIME_ENVIMONITORING)
+        if (currentMonitorView == AppLib.GlobalConstants.REALTIME_ENVIMONITORING)
         {
           if (selectedNodeID == 0)
           {

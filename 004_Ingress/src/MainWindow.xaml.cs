@@ -551,23 +551,23 @@ namespace Ingress
 
         #region Start-up
         // Used by the pieces under these names and declared nowhere else.
-        private static bool vTPBexYehn;                 // the start-up (StartMainWindow) is running
-        private static string jwqBy3fsWp = "Database server is currently unavailable.";
-        private bool WrlB8MkoTE;                        // ping the server before connecting (ConnectServer)
-        private bool mcRBDJSI7P;                        // the logout has been recorded
+        private static bool isStartingUp;               // the start-up (StartMainWindow) is running
+        private static string strDatabaseUnavailable = "Database server is currently unavailable.";
+        private bool isNetworkAvailable;                // ping the server before connecting (ConnectServer)
+        private bool isLogoutRecorded;                  // the logout has been recorded
         private bool B3nBhUv3gf;
         private bool EYaB3exIB0;
         private string frBBdfycDY;
-        private string lbZBt1Bl7R;                      // name of the selected ribbon page
-        private string u8VBExEE3T;                      // name of the open screen or report
-        private System.Timers.Timer Vgj4NPWqPE;
-        private System.Timers.Timer f2P4puIrF1;
+        private string selectedPageName;                // name of the selected ribbon page
+        private string currentScreenName;               // name of the open screen or report
+        private System.Timers.Timer ingressusTimer;
+        private System.Timers.Timer standAloneTimer;
         internal static TreeViewItem selectedNode;      // the selected node of the module's tree
         internal static int selectedNodeID;             // the ID of the selected node
-        private AlertControl GVRBB9AFnZ;                // the alert of new events and activities
-        private AlertInfo SOOB4J6SWn;
-        private string AMdBXcSYS1;
-        private bool IHIBoxGVxj;                        // logged off: the status bar shows the short caption
+        private AlertControl eventActivityAlert;        // the alert of new events and activities
+        private AlertInfo eventActivityAlertInfo;
+        private string eventActivityAlertText;
+        private bool isLoggedOff;                       // logged off: the status bar shows the short caption
         private string OTRBvVB3CF;
         internal static AlertControl ahdcns;            // the alert of a data synchronisation (InitSyncControl)
         private static AlertInfo ahcf;
@@ -591,7 +591,7 @@ namespace Ingress
         private int iClientIdleSec;                     // seconds without activity
         private int icLogoffTime;                       // idle seconds before the user is logged off; 0 never
         private static bool isInBackupRestoreProcess;
-        private bool qxBBTVtUUm;                        // a reconnection to the server is running (ReconnectIngressServer)
+        private bool isReconnectingServer;              // a reconnection to the server is running (ReconnectIngressServer)
         private bool ingressusTimerReady;               // the server is ready: the notification timer may poll
         internal static int lastIngressusEventLogID;    // the newest event of the server already shown
         internal static int lastStandAloneTransactionLogID;
@@ -637,6 +637,6 @@ namespace Ingress
         private static bool _standalonewait;            // a stand-alone refresh is running
         private static int UserTotalCount;              // users when the user module last loaded
         private static string frmName = "MainWindow";   // the module name of this window's error log lines
-        private static string Dx5BI6DSLe;
+        private static string currentMonitorView;
     }
 }

@@ -25,7 +25,7 @@ namespace Ingress.Access
 
             try
             {
-                DataTable dTableDoor = clsSQL.Access_GetAccess_SelectByDoor(MainWindow.Dx5BI6DSLe, sDoorList, dTableTS);
+                DataTable dTableDoor = clsSQL.Access_GetAccess_SelectByDoor(MainWindow.currentMonitorView, sDoorList, dTableTS);
                 // With no door rows for the selected doors nothing is sent at all, not even users,
                 // and the method reports no error.
                 if (dTableDoor.Rows.Count == 0) return iErr;
