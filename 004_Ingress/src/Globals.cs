@@ -53,7 +53,7 @@ namespace Ingress
         /// Whether the server's address is pinged before the program connects to it
         /// (MainWindow.ConnectServer): only where this PC has a network to ping over.
         /// </summary>
-        public static bool AppCustomTexts()
+        public static bool IsNetworkAvailable()
         {
             return System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable();
         }

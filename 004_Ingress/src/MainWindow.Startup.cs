@@ -97,7 +97,7 @@ namespace Ingress
                 Globals.SetCurrentTimeZone();
 
                 //*SET APPLICATION STARTING TIME IN CONFIG FILE
-                isNetworkAvailable = Globals.AppCustomTexts();
+                isNetworkAvailable = Globals.IsNetworkAvailable();
                 Globals.AppSetStartupTime();
 
                 // Custom Core Settings
