@@ -8,7 +8,7 @@ namespace Ingress
         public static MainWindow Instance => Application.Current?.MainWindow as MainWindow;
 
         /// <summary>The signed-in system user, as the user import records it.</summary>
-        internal static readonly SignedInUser YlGiEUhDi0 = new SignedInUser();
+        internal static readonly SignedInUser signedInUser = new SignedInUser();
     }
 
     /// <summary>The signed-in system user: its number is the system user ID of the settings.</summary>

@@ -192,7 +192,7 @@ namespace Ingress.User
                         Dictionary<string, List<byte[]>> dicValue = await controller.GetAllUserInfo(isFinger, isFace, isCard, isUserInfo, isPhoto);
                         // Only the type "1" path saves here. The type "2" controller returns its
                         // own result, so the saving for it happens inside that call.
-                        bRet = AppLib.lib.clsSQL.Core_attendance_DownloadFromDevice_Port1_save(dicValue, MainWindow.YlGiEUhDi0.UserNo);
+                        bRet = AppLib.lib.clsSQL.Core_attendance_DownloadFromDevice_Port1_save(dicValue, MainWindow.signedInUser.UserNo);
                         allSaved = allSaved && bRet;
                         // modified means at least one supported device was contacted. The success
                         // message is shown only when every handled device also succeeded.
@@ -225,7 +225,7 @@ namespace Ingress.User
                             //format datatable for consistent data saving
                             DataTable formatted = FormatDownloadedUsers(dtList);
                             //if necessary, create employee and access control profile for the Employee
-                            AppLib.lib.clsSQL.Core_attendance_DownloadFromDevice_SaveEmployeeInfo(hPqEZ7vZ2k, MainWindow.YlGiEUhDi0.UserNo, formatted);
+                            AppLib.lib.clsSQL.Core_attendance_DownloadFromDevice_SaveEmployeeInfo(hPqEZ7vZ2k, MainWindow.signedInUser.UserNo, formatted);
                             if (formatted != null)
                             {
                                 formatted.Dispose();
