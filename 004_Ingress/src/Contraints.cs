@@ -24,7 +24,7 @@ namespace Ingress
                         foreach (System.Data.DataRow DR in dtAllDevice.Rows)
                         {
                             System.Windows.Controls.TreeViewItem tvDeviceGroup = new System.Windows.Controls.TreeViewItem();
-                            tvDeviceGroup.Header = DVm1dx7SbGo("Images/all.png", DR["Name"].ToString(), true, true);
+                            tvDeviceGroup.Header = BasicSetCheckBoxControl("Images/all.png", DR["Name"].ToString(), true, true);
                             // Device group tags keep SysID at index 0 and ParentID at index 1;
                             // index 3 is "0", so GetNodePath never takes the special first-level
                             // branch for these nodes.
@@ -159,7 +159,7 @@ namespace Ingress
                         foreach (System.Data.DataRow DR in dtAllDevice.Rows)
                         {
                             System.Windows.Controls.TreeViewItem tvDeviceGroup = new System.Windows.Controls.TreeViewItem();
-                            tvDeviceGroup.Header = DVm1dx7SbGo("Images/all.png", DR["Name"].ToString(), true, true);
+                            tvDeviceGroup.Header = BasicSetCheckBoxControl("Images/all.png", DR["Name"].ToString(), true, true);
                             tvDeviceGroup.Tag = new object[] { DR["SysID"], DR["ParentID"], "", "0"};
                             System.Data.DataRow[] childRows = DT.Select("ParentID=" + DR["SysID"].ToString() + " AND ParentID<>SysID");
                             if (childRows.Length != 0)

@@ -38,7 +38,7 @@ namespace Ingress
 
             public static StackPanel CreateTreeViewItemHeader(string image, string text, bool hasCheckBox, bool isEnabled)
             {
-                return ControlInvoker.DVm1dx7SbGo(image, text, hasCheckBox, isEnabled);
+                return ControlInvoker.BasicSetCheckBoxControl(image, text, hasCheckBox, isEnabled);
             }
 
             public static void TreeViewItemAddParentItems(TreeViewItem item, int count, string caption)

@@ -122,7 +122,7 @@ namespace Ingress
 
             public static StackPanel FormatHierarchyTreeViewItem(string image, string text, bool hasCheckBox, bool isEnabled, RoutedEventHandler click)
             {
-                return TreeViewHelpers.ControlInvoker.DPO1djIYVIu(image, text, hasCheckBox, isEnabled, click);
+                return TreeViewHelpers.ControlInvoker.BasicSetCheckBoxControl(image, text, hasCheckBox, isEnabled, click);
             }
 
             public static void UpdateTextBlockRootNodeTreeView(TreeViewItem item, int count, string caption)

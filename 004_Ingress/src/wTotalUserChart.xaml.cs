@@ -73,7 +73,7 @@ namespace Ingress {
             this.yearlyTable = new System.Data.DataTable();
             this.specificYearTable = new System.Data.DataTable();
             this.InitializeComponent();
-            TreeViewHelpers.ControlInvoker.W4Q1sLOOVMr(this);
+            TreeViewHelpers.ControlInvoker.ApplyWindowTheme(this);
             // Data and titles must be loaded before the first draw, because ShowChart reads the
             // cached counts and the localized titles that LoadData fills in.
             this.LoadData();

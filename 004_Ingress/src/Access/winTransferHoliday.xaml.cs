@@ -33,7 +33,7 @@ namespace Ingress.Access
         public winTransferHoliday()
         {
             InitializeComponent();
-            TreeViewHelpers.ControlInvoker.W4Q1sLOOVMr(this);
+            TreeViewHelpers.ControlInvoker.ApplyWindowTheme(this);
 
             SetMultilangualControl();
             LoadDeviceTreeView();

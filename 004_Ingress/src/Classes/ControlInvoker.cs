@@ -78,16 +78,6 @@ namespace TreeViewHelpers
             return BuildHeader(image, text, hasCheckBox, isEnabled, false, click);
         }
 
-        public static StackPanel DPO1djIYVIu(string image, string text, bool hasCheckBox, bool isEnabled, RoutedEventHandler click)
-        {
-            return BuildHeader(image, text, hasCheckBox, isEnabled, false, click);
-        }
-
-        public static StackPanel DVm1dx7SbGo(string image, string text, bool hasCheckBox, bool isEnabled)
-        {
-            return BuildHeader(image, text, hasCheckBox, isEnabled, false, null);
-        }
-
         public static StackPanel CreateCheckBox(string image, string text, bool isEnabled, bool hasCheckBox, RoutedEventHandler click)
         {
             return BuildHeader(image, text, hasCheckBox, isEnabled, false, click);
@@ -410,8 +400,6 @@ namespace TreeViewHelpers
 
         public static TreeViewItem GetParentObject(DependencyObject source) { return FindParentControl<TreeViewItem>(source); }
 
-        public static TreeViewItem sql1OUJTpr1(DependencyObject source) { return FindParentControl<TreeViewItem>(source); }
-
         #endregion
 
         #region Ticking nodes
@@ -475,8 +463,6 @@ namespace TreeViewHelpers
 
         public static bool GetChecked(TreeViewItem item) { return IsBoxTicked(item); }
 
-        public static bool tR11dE6jk7n(TreeViewItem item) { return IsBoxTicked(item); }
-
         /// <summary>True when the node's box can be used.</summary>
         public static bool gNL1dKXHpZd(TreeViewItem item)
         {
@@ -505,8 +491,6 @@ namespace TreeViewHelpers
         public static void SetCheckBox_WithDefaultValue(TreeViewItem item, bool value) { SetBox(item, value); }
 
         public static void SetCheckBoxState(TreeViewItem item, bool value) { SetBox(item, value); }
-
-        public static void Yff1dtdCLNJ(TreeViewItem item, bool value) { SetBox(item, value); }
 
         public static void SetTriStateChecked(TreeViewItem item, bool? value) { SetBox(item, value); }
 
@@ -764,8 +748,6 @@ namespace TreeViewHelpers
 
         public static void ResoruceDic(DependencyObject window) { Theme(window); }
 
-        public static void W4Q1sLOOVMr(DependencyObject window) { Theme(window); }
-
         public static void RtlModify(DependencyObject control) { Ingress.Helpers.AppHelper.ApplyFlowDirection(control); }
 
         public static void SetFormMultiLanguages(DependencyObject window) { Ingress.Helpers.AppHelper.ApplyFlowDirection(window); }
@@ -913,12 +895,8 @@ namespace TreeViewHelpers
             return devices;
         }
 
-        public static List<AppLib.model.DeviceInfo> XF51Pvafx1r(TreeView tree, ref bool isAll) { return GetListOfDevicesFromDataGridTreeView(tree, ref isAll); }
-
         /// <summary>Nothing needs preparing before terminals are called one by one.</summary>
         public static void PrepareTransfer() { }
-
-        public static void Vv11OoemyLu() { }
 
         /// <summary>The photo taken with a clocking of the user, if any.</summary>
         public static BitmapImage GetImage(string userId)

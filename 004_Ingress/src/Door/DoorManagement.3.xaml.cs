@@ -72,7 +72,7 @@ namespace Ingress.Door
                 node.Tag = new object[] { row["Cam_ID"].ToString(), row["Cam_Name"].ToString(), "-1", Glo.RowType.CAMERA, row["Server_indx"].ToString() };
                 node.ItemContainerStyle = treeStyle;
                 // The header shows Cam_Note, while the tag keeps Cam_Name.
-                node.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("cctv_concept_black", row["Cam_Note"].ToString(), false, false);
+                node.Header = TreeViewHelpers.ControlInvoker.BasicSetCheckBoxControl("cctv_concept_black", row["Cam_Note"].ToString(), false, false);
                 node.ContextMenu = cmsCCTV;
                 parentNode.Items.Add(node);
             }

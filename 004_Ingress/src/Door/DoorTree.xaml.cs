@@ -66,7 +66,7 @@ namespace Ingress.Door
                 Cursor = System.Windows.Input.Cursors.Wait;
 
                 TreeViewItem titem = new TreeViewItem();
-                titem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo(clsTreeView.DoorGroupAll, clsFuncs.PopulateMultilangual("DOOR_GROUP_ALL"), false, true);
+                titem.Header = TreeViewHelpers.ControlInvoker.BasicSetCheckBoxControl(clsTreeView.DoorGroupAll, clsFuncs.PopulateMultilangual("DOOR_GROUP_ALL"), false, true);
                 titem.Tag = new object[] { "0", "0", null, clsTreeView.DoorGroupAll };
                 titem.IsExpanded = true;
                 titem.ItemContainerStyle = this.FindResource("TreeViewItemStyle") as Style;
@@ -93,7 +93,7 @@ namespace Ingress.Door
                                 if (dr.IsNull("ParentID"))
                                 {
                                     TreeViewItem chitem = new TreeViewItem();
-                                    chitem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("DoorGroup", dr["doorGroupname"].ToString(), false, true);
+                                    chitem.Header = TreeViewHelpers.ControlInvoker.BasicSetCheckBoxControl("DoorGroup", dr["doorGroupname"].ToString(), false, true);
                                     chitem.Tag = new object[] { dr["doorGroupID"].ToString(), dr["doorGroupname"].ToString(), dr["IconPath"].ToString(), "DoorGroup" };
                                     chitem.IsExpanded = true;
                                     chitem.ItemContainerStyle = this.FindResource("TreeViewParentItemStyle") as Style;
@@ -124,7 +124,7 @@ namespace Ingress.Door
             foreach (DataRow dr in drow.GetChildRows("ParentChild"))
             {
                 TreeViewItem chitem = new TreeViewItem();
-                chitem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("DoorGroup", dr["doorGroupname"].ToString(), false, true);
+                chitem.Header = TreeViewHelpers.ControlInvoker.BasicSetCheckBoxControl("DoorGroup", dr["doorGroupname"].ToString(), false, true);
                 chitem.Tag = new object[] { dr["doorGroupID"].ToString(), dr["doorGroupname"].ToString(), dr["IconPath"].ToString(), "DoorGroup" };
                 chitem.IsExpanded = true;
                 chitem.ItemContainerStyle = this.FindResource("TreeViewParentItemStyle") as Style;
@@ -155,13 +155,13 @@ namespace Ingress.Door
                     case clsDoorType.Type1:
                         // A door that is already placed gets a checkbox in the disabled state, so
                         // it is shown but cannot be picked.
-                        chitem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("Door1", dr["doorName"].ToString(), true, !bAdded);
+                        chitem.Header = TreeViewHelpers.ControlInvoker.BasicSetCheckBoxControl("Door1", dr["doorName"].ToString(), true, !bAdded);
                         break;
                     case clsDoorType.Type2:
-                        chitem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("Door2", dr["doorName"].ToString(), true, !bAdded);
+                        chitem.Header = TreeViewHelpers.ControlInvoker.BasicSetCheckBoxControl("Door2", dr["doorName"].ToString(), true, !bAdded);
                         break;
                     default:
-                        chitem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("Door3", dr["doorName"].ToString(), true, !bAdded);
+                        chitem.Header = TreeViewHelpers.ControlInvoker.BasicSetCheckBoxControl("Door3", dr["doorName"].ToString(), true, !bAdded);
                         break;
                 }
                 chitem.ItemContainerStyle = this.FindResource("TreeViewItemStyle") as Style;

@@ -35,7 +35,7 @@ namespace Ingress.Door
                 GenerateTreeView();
                 LoadDefaultDeviceUnderZone();
 
-                TreeViewHelpers.ControlInvoker.W4Q1sLOOVMr(this);
+                TreeViewHelpers.ControlInvoker.ApplyWindowTheme(this);
             }
             catch (Exception ex) { }
         }
@@ -55,7 +55,7 @@ namespace Ingress.Door
             {
                 treeView.Items.Clear();
                 TreeViewItem tvItem = new TreeViewItem();
-                tvItem.Header = TreeViewHelpers.ControlInvoker.DPO1djIYVIu("DeviceName", AppLib.lib.clsFuncs.PopulateMultilangual("Device Information"), false, false, null);
+                tvItem.Header = TreeViewHelpers.ControlInvoker.BasicSetCheckBoxControl("DeviceName", AppLib.lib.clsFuncs.PopulateMultilangual("Device Information"), false, false, null);
                 // The root's ID "-1" makes ListAddItem ignore it, so the header row never enters
                 // the selection list.
                 tvItem.Tag = new object[] { "-1", "-", null, "-1" };
@@ -81,7 +81,7 @@ namespace Ingress.Door
                 foreach (DataRow row in dt.Rows)
                 {
                     TreeViewItem tv = new TreeViewItem();
-                    tv.Header = TreeViewHelpers.ControlInvoker.DPO1djIYVIu("chk", row["DeviceName"].ToString(), true, true, new RoutedEventHandler(chk_Click));
+                    tv.Header = TreeViewHelpers.ControlInvoker.BasicSetCheckBoxControl("chk", row["DeviceName"].ToString(), true, true, new RoutedEventHandler(chk_Click));
                     // Index 0 is the device ID used for matching and saving; index 1 is shown as
                     // the device name once it is added to the zone.
                     tv.Tag = new object[] { row["DeviceID"].ToString(), row["DeviceName"].ToString(), row["HardwareVersion"].ToString(), "-1", StringResources.StringResources.GetString2(851404) };
@@ -107,7 +107,7 @@ namespace Ingress.Door
                             // is marked, unlike the loop below.
                             if (((object[])item.Tag)[0].ToString() == dt.Rows[i][0].ToString())
                             {
-                                TreeViewHelpers.ControlInvoker.Yff1dtdCLNJ(item, true);
+                                TreeViewHelpers.ControlInvoker.SetCheckBoxStatus(item, true);
                             }
                         }
                     }
@@ -126,7 +126,7 @@ namespace Ingress.Door
                             {
                                 if (((object[])item.Tag)[0].ToString() == row["DeviceID"].ToString())
                                 {
-                                    TreeViewHelpers.ControlInvoker.Yff1dtdCLNJ(item, true);
+                                    TreeViewHelpers.ControlInvoker.SetCheckBoxStatus(item, true);
                                     break;
                                 }
                             }
@@ -186,7 +186,7 @@ namespace Ingress.Door
                 if (AppLib.lib.clsFuncs.AddDeviceToZone(MainWindow.selectedNodeID.ToString(), DeviceID.ToString()))
                 {
                     TreeViewItem childItem = new TreeViewItem();
-                    childItem.Header = TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("Big16", DeviceName, false, false);
+                    childItem.Header = TreeViewHelpers.ControlInvoker.BasicSetCheckBoxControl("Big16", DeviceName, false, false);
                     // Zone types other than "1", "5" and "3" get no context menu on the new node.
                     if (_zoneTypeID == "1") //Anti-Passback
                     {
@@ -234,7 +234,7 @@ namespace Ingress.Door
                 TreeViewItem item = e.OriginalSource as TreeViewItem;
                 if (TreeViewHelpers.ControlInvoker.gNL1dKXHpZd(item))
                 {
-                    if (TreeViewHelpers.ControlInvoker.tR11dE6jk7n(item))
+                    if (TreeViewHelpers.ControlInvoker.IsCheckBoxChecked(item))
                     {
                         ListAddItem(item);
                     }
@@ -271,7 +271,7 @@ namespace Ingress.Door
         private void treeView_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
             this.Cursor = Cursors.Wait;
-            TreeViewItem item = TreeViewHelpers.ControlInvoker.sql1OUJTpr1(e.OriginalSource as DependencyObject);
+            TreeViewItem item = TreeViewHelpers.ControlInvoker.GetParentTreeViewItem(e.OriginalSource as DependencyObject);
             if (item != null)
             {
                 item.Focus();
@@ -288,7 +288,7 @@ namespace Ingress.Door
             try
             {
                 this.Cursor = Cursors.Wait;
-                TreeViewItem item = TreeViewHelpers.ControlInvoker.sql1OUJTpr1(sender as DependencyObject);
+                TreeViewItem item = TreeViewHelpers.ControlInvoker.GetParentTreeViewItem(sender as DependencyObject);
                 if (item != null)
                 {
                     item.Focus();

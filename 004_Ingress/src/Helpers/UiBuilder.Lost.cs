@@ -59,7 +59,7 @@ namespace Ingress.Helpers
         /// <summary>A tree node's header: its icon and text; a marked node's text is bold.</summary>
         private static StackPanel MakeTreeViewItemContent(string image, string text, bool isEnabled, bool isMarked)
         {
-            StackPanel header = ControlInvoker.DVm1dx7SbGo(image, text, false, isEnabled);
+            StackPanel header = ControlInvoker.BasicSetCheckBoxControl(image, text, false, isEnabled);
             if (isMarked)
                 header.Children.OfType<TextBlock>().ToList().ForEach(t => t.FontWeight = FontWeights.Bold);
             return header;

@@ -345,7 +345,7 @@ namespace Ingress.Helpers
                         {
                             var tvGrp = new TreeViewItem();
                             tvGrp.Header =
-                                TreeViewHelpers.ControlInvoker.DVm1dx7SbGo("Images/DeviceGroup.png", drGrp["DeviceGroup"].ToString(), true, true);
+                                TreeViewHelpers.ControlInvoker.BasicSetCheckBoxControl("Images/DeviceGroup.png", drGrp["DeviceGroup"].ToString(), true, true);
                             tvGrp.Tag = new object[]
                             {
                                 drGrp["idDeviceGroup"],

@@ -27,7 +27,7 @@ namespace Ingress.User
                 bool _is_All = false;
                 // The helper returns the checked devices and sets _is_All through ref. The flag is
                 // passed on as isADMS and adds one removal step after the devices.
-                _device = TreeViewHelpers.ControlInvoker.XF51Pvafx1r(DeviceTreeView, ref _is_All);
+                _device = TreeViewHelpers.ControlInvoker.GetListOfDevicesFromDataGridTreeView(DeviceTreeView, ref _is_All);
                 bool IsChecked_userinfo = Convert.ToBoolean(chkUserInfo.IsChecked);
                 bool IsChecked_card = Convert.ToBoolean(chkCardID.IsChecked);
                 bool IsChecked_face = Convert.ToBoolean(chkFaceID.IsChecked);
@@ -41,7 +41,7 @@ namespace Ingress.User
 
                 // The bar stays hidden when no device was chosen.
                 barProgressDevice.Visibility = _device.Count > 0 ? Visibility.Visible : Visibility.Hidden;
-                TreeViewHelpers.ControlInvoker.Vv11OoemyLu();
+                TreeViewHelpers.ControlInvoker.PrepareTransfer();
 
                 // Values of 1 or less, including zero and negatives, take the sequential path. A
                 // SemaphoreSlim with count 0 would never grant a slot, and a negative count

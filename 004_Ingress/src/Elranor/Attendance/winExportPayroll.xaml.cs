@@ -412,7 +412,7 @@ namespace Elranor.Attendance
 			reckonSetting2 = string.Empty;
 			InitializeComponent();
 			// This runs after InitializeComponent, so the named controls exist when it is called.
-			TreeViewHelpers.ControlInvoker.W4Q1sLOOVMr(this);
+			TreeViewHelpers.ControlInvoker.ApplyWindowTheme(this);
 			base.DataContext = MainWindow.objMainWindow;
 			// Language is applied before the tabs are set up, which gives the headers their text
 			// before any tab becomes visible.
