@@ -39,14 +39,14 @@ namespace Ingress
                                 rootNode.Items.Add(tvDeviceGroup);
                                  for (int i = 0; i < childRows.Length; i++)
                                 {
-                                     Ipp1PbjJTSF(tvDeviceGroup, childRows[i]); 
+                                     AddDeviceNode(tvDeviceGroup, childRows[i]); 
                                 } 
                                 tvDeviceGroup.IsExpanded = true;
                             }
                             // Runs for every device group, including ones never added to the tree
                             // because they had no matching rows, so those groups still get a count
                             // of zero applied.
-                            jOl1satlLu7(tvDeviceGroup,tvDeviceGroup.Items.Count, "الگوها"); 
+                            SetNodeCount(tvDeviceGroup,tvDeviceGroup.Items.Count, "الگوها"); 
                         }
                     }
                     // Rows with ParentID 0 hang directly under the root, after the device groups,
@@ -54,12 +54,12 @@ namespace Ingress
                     System.Data.DataRow[] topRows = DT.Select("ParentID=0");
                     foreach (System.Data.DataRow dr in topRows)
                     { 
-                        Ipp1PbjJTSF(rootNode, dr); 
+                        AddDeviceNode(rootNode, dr); 
                     }
                     // The root shows the total row count of DT, not the number of visible
                     // children, so rows filed under a group that isn't in dtAllDevice still count
                     // here.
-                    jOl1satlLu7(rootNode, DT.Rows.Count, "الگوها");
+                    SetNodeCount(rootNode, DT.Rows.Count, "الگوها");
                 }
                 rootNode.IsExpanded = true;
             }
@@ -96,7 +96,7 @@ namespace Ingress
                 // A node's count is its direct children plus everything counted below them. For
                 // example, 2 direct children whose subtrees hold 3 and 0 gives 2 + 3 = 5.
                 nodeCount = childCount + subCount;
-                jOl1satlLu7(tvDeviceGroup, nodeCount, "الگوها");
+                SetNodeCount(tvDeviceGroup, nodeCount, "الگوها");
                 // Adds up per-child subtotals, so the caller's subCount covers the whole subtree
                 // but leaves out the direct children themselves, which the caller counts on its
                 // own.
@@ -134,7 +134,7 @@ namespace Ingress
                     ParentItem.Items.Add(tvDeviceGroup);
                      subCount = AddBranchNodes(Tabke, Branch, dr, tvDeviceGroup);
                     nodeCount = childCount + subCount;
-                    jOl1satlLu7(tvDeviceGroup, nodeCount, "الگوها");
+                    SetNodeCount(tvDeviceGroup, nodeCount, "الگوها");
                     total += nodeCount;
                 }                
             }
@@ -151,7 +151,7 @@ namespace Ingress
                 Tree.Items.Add(rootNode); 
                 // The root count is set up front from the full device list, so it still shows when
                 // DT is null or empty.
-                jOl1satlLu7(rootNode, AppLib.lib.clsFuncs.GetAllDeviceInfo_TreeView().Rows.Count, "الگوها"); 
+                SetNodeCount(rootNode, AppLib.lib.clsFuncs.GetAllDeviceInfo_TreeView().Rows.Count, "الگوها"); 
                 if (DT != null && DT.Rows.Count > 0)
                 {
                     using (System.Data.DataTable dtAllDevice = AppLib.Data.Function.GetAllDeviceGroup())
@@ -167,23 +167,23 @@ namespace Ingress
                                 rootNode.Items.Add(tvDeviceGroup);
                                 for (int i = 0; i < childRows.Length; i++)
                                 {
-                                    Ipp1PbjJTSF(tvDeviceGroup, childRows[i]);
+                                    AddDeviceNode(tvDeviceGroup, childRows[i]);
                                 }
                                 tvDeviceGroup.IsExpanded = true;
                             }
-                            jOl1satlLu7(tvDeviceGroup, tvDeviceGroup.Items.Count, "الگوها");
+                            SetNodeCount(tvDeviceGroup, tvDeviceGroup.Items.Count, "الگوها");
                         }
                     }
                     System.Data.DataRow[] topRows = DT.Select("ParentID=0");
                     foreach (System.Data.DataRow dr in topRows)
                     {
-                        Ipp1PbjJTSF(rootNode, dr);
+                        AddDeviceNode(rootNode, dr);
                     }
                     // When the user's door group is not "0", the count set earlier is overwritten
                     // with DT's row count; otherwise the full device-list count stays.
                     if (AppLib.IngressLib.SystemSettings.UserRoleDoorGroup != "0")
                     {
-                        jOl1satlLu7(rootNode, DT.Rows.Count, "الگوها"); 
+                        SetNodeCount(rootNode, DT.Rows.Count, "الگوها"); 
                     } 
                 }
                 rootNode.IsExpanded = true; 
@@ -530,7 +530,7 @@ namespace Ingress
             // switching to edit mode keeps the emphasis.
             if (IsChecked) TreeItemCaption.FontWeight = System.Windows.FontWeights.Bold; 
             if (!hasRows) TreeItemCaption.ToolTip = AppLib.lib.clsFuncs.PopulateMultilangual("Choose Reader(s)");
-            else TreeItemCaption.ToolTip = pG71O9QpSYs(Rows);
+            else TreeItemCaption.ToolTip = GetReaderNames(Rows);
             TreeItemCaption.Text = Caption;
             SynAlertNode.Children.Add(TreeItemCaption);
             System.Windows.Controls.TextBox TBTreeItemCaption = new System.Windows.Controls.TextBox();

@@ -43,7 +43,7 @@ namespace Ingress
 
             public static void TreeViewItemAddParentItems(TreeViewItem item, int count, string caption)
             {
-                ControlInvoker.jOl1satlLu7(item, count, caption);
+                ControlInvoker.SetNodeCount(item, count, caption);
             }
         }
     }

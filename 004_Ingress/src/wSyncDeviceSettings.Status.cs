@@ -127,7 +127,7 @@ namespace Ingress
 
             public static void UpdateTextBlockRootNodeTreeView(TreeViewItem item, int count, string caption)
             {
-                TreeViewHelpers.ControlInvoker.jOl1satlLu7(item, count, caption);
+                TreeViewHelpers.ControlInvoker.SetNodeCount(item, count, caption);
             }
         }
 

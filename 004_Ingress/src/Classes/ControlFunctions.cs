@@ -51,7 +51,7 @@ namespace Ingress
         /// <summary>Only terminal nodes (those with a box that can be used) can be ticked.</summary>
         public static bool IsValidToClickNode(TreeViewItem node)
         {
-            return TreeViewHelpers.ControlInvoker.gNL1dKXHpZd(node);
+            return TreeViewHelpers.ControlInvoker.IsCheckBoxEnabled(node);
         }
 
         public static bool IsTreeNodeCheck(TreeViewItem node)

@@ -16,7 +16,7 @@ namespace TreeViewHelpers
         }
 
         /// <summary>The node's caption shows its count: "caption (count)" keeps the caption the node was built with.</summary>
-        public static void jOl1satlLu7(TreeViewItem item, int count, string caption)
+        public static void SetNodeCount(TreeViewItem item, int count, string caption)
         {
             if (item == null) return;
             TextBlock text = Find<TextBlock>(item.Header as System.Windows.DependencyObject);
@@ -27,7 +27,7 @@ namespace TreeViewHelpers
         }
 
         /// <summary>A terminal row's node under parent (Tag: id, name, the row, "Device"), with a check box.</summary>
-        public static void Ipp1PbjJTSF(TreeViewItem parent, DataRow row)
+        public static void AddDeviceNode(TreeViewItem parent, DataRow row)
         {
             string name = Field(row, "DeviceName", "Name", "name");
             object id = Field(row, "DeviceID", "idDevice", "SysID", "id");
@@ -35,18 +35,18 @@ namespace TreeViewHelpers
         }
 
         /// <summary>The tip of a reader group: the names of its readers, one a line.</summary>
-        public static string pG71O9QpSYs(DataRow[] rows)
+        public static string GetReaderNames(DataRow[] rows)
         {
             return string.Join(Environment.NewLine, rows.Select(r => Field(r, "ReaderName", "Name", "DeviceName", "name")));
         }
         /// <summary>A group node (server, ADMS) with its caption translated, its icon and a check box.</summary>
-        public static TreeViewItem I0y1P7KkHSa(string caption, string image, bool hasCheckBox, bool isChecked)
+        public static TreeViewItem CreateGroupNode(string caption, string image, bool hasCheckBox, bool isChecked)
         {
             return new TreeViewItem { Header = BuildHeader(image, clsFuncs.PopulateMultilangual(caption), hasCheckBox, true, isChecked, null) };
         }
 
         /// <summary>A terminal reached through the cloud (ADMS): its node under parent, tagged "ADMS".</summary>
-        public static void nff1PRpJ6bp(TreeViewItem parent, DataRow row)
+        public static void AddAdmsDeviceNode(TreeViewItem parent, DataRow row)
         {
             string name = Field(row, "DeviceName", "Name", "name");
             object id = Field(row, "DeviceID", "idDevice", "SysID", "id");
@@ -54,7 +54,7 @@ namespace TreeViewHelpers
         }
 
         /// <summary>A text of a tip grid, in its row and column.</summary>
-        public static TextBlock qMF1OMYdH2Q(string text, int row, int column)
+        public static TextBlock CreateTipText(string text, int row, int column)
         {
             TextBlock block = new TextBlock { Text = text, Margin = new System.Windows.Thickness(2) };
             System.Windows.Controls.Grid.SetRow(block, row);

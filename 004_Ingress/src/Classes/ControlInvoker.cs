@@ -464,7 +464,7 @@ namespace TreeViewHelpers
         public static bool GetChecked(TreeViewItem item) { return IsBoxTicked(item); }
 
         /// <summary>True when the node's box can be used.</summary>
-        public static bool gNL1dKXHpZd(TreeViewItem item)
+        public static bool IsCheckBoxEnabled(TreeViewItem item)
         {
             CheckBox box = GetCheckBox_OrNull(item);
             return box != null && box.IsEnabled;

@@ -409,7 +409,7 @@ namespace Ingress.Door
 
                 // The root item's count is refreshed from a fresh total door count, so it stays
                 // right whatever the tree shows.
-                TreeViewHelpers.ControlInvoker.jOl1satlLu7((System.Windows.Controls.TreeViewItem)treeView.Items[0], AppLib.lib.clsFuncs.GetAllDoor(true).Rows.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792260));
+                TreeViewHelpers.ControlInvoker.SetNodeCount((System.Windows.Controls.TreeViewItem)treeView.Items[0], AppLib.lib.clsFuncs.GetAllDoor(true).Rows.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(792260));
                 BuildQuickAccessButtonForAllChildrenNode(newitem, Ingress.MainWindow.selectedNode, true, true);
             }
             catch (System.Exception ex)
@@ -592,7 +592,7 @@ namespace Ingress.Door
 
                 // The root count is refreshed after the node is removed, from a fresh total door
                 // count.
-                TreeViewHelpers.ControlInvoker.jOl1satlLu7((System.Windows.Controls.TreeViewItem)treeView.Items[0], AppLib.lib.clsFuncs.GetAllDoor(true).Rows.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(793120));
+                TreeViewHelpers.ControlInvoker.SetNodeCount((System.Windows.Controls.TreeViewItem)treeView.Items[0], AppLib.lib.clsFuncs.GetAllDoor(true).Rows.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(793120));
                 this.Cursor = System.Windows.Input.Cursors.Arrow;
                 Ingress.MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(793130)), System.Windows.MessageBoxImage.Asterisk);
             }

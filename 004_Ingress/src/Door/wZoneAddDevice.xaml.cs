@@ -232,7 +232,7 @@ namespace Ingress.Door
             {
 
                 TreeViewItem item = e.OriginalSource as TreeViewItem;
-                if (TreeViewHelpers.ControlInvoker.gNL1dKXHpZd(item))
+                if (TreeViewHelpers.ControlInvoker.IsCheckBoxEnabled(item))
                 {
                     if (TreeViewHelpers.ControlInvoker.IsCheckBoxChecked(item))
                     {

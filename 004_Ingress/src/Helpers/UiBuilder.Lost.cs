@@ -17,7 +17,7 @@ namespace Ingress.Helpers
         /// <summary>A text of a tip grid in its row and column, in blue (the contact lines).</summary>
         private static TextBlock fWU1O5TIaI6(string text, int row, int column)
         {
-            TextBlock block = ControlInvoker.qMF1OMYdH2Q(text, row, column);
+            TextBlock block = ControlInvoker.CreateTipText(text, row, column);
             block.Foreground = Brushes.Blue;
             return block;
         }
@@ -47,7 +47,7 @@ namespace Ingress.Helpers
         /// <summary>A terminal row's node under the group (as the device trees make it).</summary>
         private static void STw1PQsomHk(TreeViewItem parent, DataRow row)
         {
-            ControlInvoker.Ipp1PbjJTSF(parent, row);
+            ControlInvoker.AddDeviceNode(parent, row);
         }
 
         /// <summary>The tip of a terminal reached through the cloud server: its lines, then its state.</summary>
@@ -80,7 +80,7 @@ namespace Ingress.Helpers
         /// <summary>A department node shows the count of the lecturers' places under it.</summary>
         private static void SetCountDepLecturerPlaceItem(TreeViewItem item, int count, string kind)
         {
-            ControlInvoker.jOl1satlLu7(item, count, kind);
+            ControlInvoker.SetNodeCount(item, count, kind);
         }
 
         /// <summary>The lecturers' places of the department as nodes under its node; their number.</summary>

@@ -271,16 +271,16 @@ namespace Ingress.Helpers
             {
                 grid.RowDefinitions.Add(rowDefinition4);
             }
-            TextBlock textBlock = qMF1OMYdH2Q(clsFuncs.PopulateMultilangual("نام"), 0, 0);
-            TextBlock textBlock2 = qMF1OMYdH2Q("  " + FullName, 0, 1);
-            TextBlock textBlock3 = qMF1OMYdH2Q(clsFuncs.PopulateMultilangual("نام پدر"), 1, 0);
-            TextBlock textBlock4 = qMF1OMYdH2Q("  " + FatherName, 1, 1);
-            TextBlock textBlock5 = qMF1OMYdH2Q(clsFuncs.PopulateMultilangual("شماره شناسنامه"), 2, 0);
-            TextBlock textBlock6 = qMF1OMYdH2Q("  " + IDNumber, 2, 1);
-            TextBlock textBlock7 = qMF1OMYdH2Q(clsFuncs.PopulateMultilangual("جنسیت"), 3, 0);
+            TextBlock textBlock = CreateTipText(clsFuncs.PopulateMultilangual("نام"), 0, 0);
+            TextBlock textBlock2 = CreateTipText("  " + FullName, 0, 1);
+            TextBlock textBlock3 = CreateTipText(clsFuncs.PopulateMultilangual("نام پدر"), 1, 0);
+            TextBlock textBlock4 = CreateTipText("  " + FatherName, 1, 1);
+            TextBlock textBlock5 = CreateTipText(clsFuncs.PopulateMultilangual("شماره شناسنامه"), 2, 0);
+            TextBlock textBlock6 = CreateTipText("  " + IDNumber, 2, 1);
+            TextBlock textBlock7 = CreateTipText(clsFuncs.PopulateMultilangual("جنسیت"), 3, 0);
             // Any gender value other than the exact male string is shown with the female title,
             // including empty or unexpected values.
-            TextBlock textBlock8 = qMF1OMYdH2Q((Gender == "مرد") ? ("  " + clsFuncs.PopulateMultilangual("آقا")) : ("  " + clsFuncs.PopulateMultilangual("خانم")), 3, 1);
+            TextBlock textBlock8 = CreateTipText((Gender == "مرد") ? ("  " + clsFuncs.PopulateMultilangual("آقا")) : ("  " + clsFuncs.PopulateMultilangual("خانم")), 3, 1);
             grid.Children.Add(textBlock);
             grid.Children.Add(textBlock3);
             grid.Children.Add(textBlock5);
@@ -305,14 +305,14 @@ namespace Ingress.Helpers
             // A second id of empty or "0" counts as absent, so the layout gets one id row instead
             // of two; the phone flag and length are passed on to size the phone row.
             grid = ((!(Id2 == string.Empty) && !(Id2 == "0")) ? tsw1OSToXyO(2, phoneno != string.Empty, phoneno.Length) : tsw1OSToXyO(1, phoneno != string.Empty, phoneno.Length));
-            TextBlock textBlock = qMF1OMYdH2Q(clsFuncs.PopulateMultilangual("شناسه ملی"), 0, 0);
-            TextBlock textBlock2 = qMF1OMYdH2Q("    " + Id1, 0, 1);
+            TextBlock textBlock = CreateTipText(clsFuncs.PopulateMultilangual("شناسه ملی"), 0, 0);
+            TextBlock textBlock2 = CreateTipText("    " + Id1, 0, 1);
             grid.Children.Add(textBlock);
             grid.Children.Add(textBlock2);
             if (!(Id2 == string.Empty) && !(Id2 == "0"))
             {
-                TextBlock textBlock3 = qMF1OMYdH2Q(clsFuncs.PopulateMultilangual("شماره اقتصادی"), 1, 0);
-                TextBlock textBlock4 = qMF1OMYdH2Q("    " + Id2, 1, 1);
+                TextBlock textBlock3 = CreateTipText(clsFuncs.PopulateMultilangual("شماره اقتصادی"), 1, 0);
+                TextBlock textBlock4 = CreateTipText("    " + Id2, 1, 1);
                 grid.Children.Add(textBlock3);
                 grid.Children.Add(textBlock4);
                 // The phone goes in row 2 after both id rows; in the branch below it moves up to
@@ -349,7 +349,7 @@ namespace Ingress.Helpers
             int num = 0;
             foreach (DataRow dataRow in FreehandsDT.Rows)
             {
-                TextBlock textBlock = qMF1OMYdH2Q(dataRow["FreehandName"].ToString(), num, 0);
+                TextBlock textBlock = CreateTipText(dataRow["FreehandName"].ToString(), num, 0);
                 grid.Children.Add(textBlock);
                 num++;
             }
@@ -376,12 +376,12 @@ namespace Ingress.Helpers
             {
                 // Names are placed in column 2, beside the id rows rather than above them, yet
                 // they still take rows 0 onward, so the id rows begin after the last name.
-                TextBlock textBlock = qMF1OMYdH2Q(dataRow["FreehandName"].ToString(), num, 2);
+                TextBlock textBlock = CreateTipText(dataRow["FreehandName"].ToString(), num, 2);
                 grid.Children.Add(textBlock);
                 num++;
             }
-            TextBlock textBlock2 = qMF1OMYdH2Q(clsFuncs.PopulateMultilangual("شناسه ملی"), num, 0);
-            TextBlock textBlock3 = qMF1OMYdH2Q("    " + Id1, num, 1);
+            TextBlock textBlock2 = CreateTipText(clsFuncs.PopulateMultilangual("شناسه ملی"), num, 0);
+            TextBlock textBlock3 = CreateTipText("    " + Id1, num, 1);
             // num is advanced after every row placed, so the phone always lands on the first free
             // row whether or not the second id was shown.
             num++;
@@ -389,8 +389,8 @@ namespace Ingress.Helpers
             grid.Children.Add(textBlock3);
             if (!(Id2 == string.Empty) && !(Id2 == "0"))
             {
-                TextBlock textBlock4 = qMF1OMYdH2Q(clsFuncs.PopulateMultilangual("شماره اقتصادی"), num, 0);
-                TextBlock textBlock5 = qMF1OMYdH2Q("    " + Id2, num, 1);
+                TextBlock textBlock4 = CreateTipText(clsFuncs.PopulateMultilangual("شماره اقتصادی"), num, 0);
+                TextBlock textBlock5 = CreateTipText("    " + Id2, num, 1);
                 num++;
                 grid.Children.Add(textBlock4);
                 grid.Children.Add(textBlock5);

@@ -20,7 +20,7 @@ namespace Ingress.Helpers
     {
       try
       {
-        TreeViewItem rootItem = I0y1P7KkHSa(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1187282)), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1187298), true, false);
+        TreeViewItem rootItem = CreateGroupNode(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1187282)), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1187298), true, false);
         rootItem.Tag = new object[]
                     {
                         0,
@@ -52,13 +52,13 @@ namespace Ingress.Helpers
                   rootItem.Items.Add(groupItem);
                   for (int i = 0; i < groupDevices.Length; i++)
                   {
-                    Ipp1PbjJTSF(groupItem, groupDevices[i]);
+                    AddDeviceNode(groupItem, groupDevices[i]);
                   }
                   groupItem.IsExpanded = true;
                 }
                 // This runs for every group, including groups that were not attached. For those it
                 // only sets a count of zero on a detached item.
-                jOl1satlLu7(groupItem, groupItem.Items.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1187692));
+                SetNodeCount(groupItem, groupItem.Items.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1187692));
               }
             }
 
@@ -67,12 +67,12 @@ namespace Ingress.Helpers
             DataRow[] otherDevices = transferList.Select(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1187702));
             foreach (DataRow deviceRow in otherDevices)
             {
-              Ipp1PbjJTSF(rootItem, deviceRow);
+              AddDeviceNode(rootItem, deviceRow);
             }
           }
           // The root gets its count only here, after all rows have been placed. The count is the
           // total number of rows in the list.
-          jOl1satlLu7(rootItem, transferList.Rows.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1187740));
+          SetNodeCount(rootItem, transferList.Rows.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1187740));
         }
         rootItem.IsExpanded = true;
       }
@@ -93,7 +93,7 @@ namespace Ingress.Helpers
     {
       try
       {
-        TreeViewItem rootItem = I0y1P7KkHSa(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1187876)), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1187892), true, false);
+        TreeViewItem rootItem = CreateGroupNode(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1187876)), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1187892), true, false);
         rootItem.Tag = new object[]
                     {
                         0,
@@ -102,7 +102,7 @@ namespace Ingress.Helpers
         treeView.Items.Add(rootItem);
         // The root shows a count of zero right away, so it still has a count if the query returns
         // no rows.
-        jOl1satlLu7(rootItem, 0, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188020));
+        SetNodeCount(rootItem, 0, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188020));
         using (DataTable transferList = clsSQL.Device_GetTransferList())
         {
           if ((transferList != null) && (transferList.Rows.Count > 0))
@@ -123,31 +123,31 @@ namespace Ingress.Helpers
                   rootItem.Items.Add(groupItem);
                   for (int i = 0; i < groupDevices.Length; i++)
                   {
-                    Ipp1PbjJTSF(groupItem, groupDevices[i]);
+                    AddDeviceNode(groupItem, groupDevices[i]);
                   }
                   groupItem.IsExpanded = true;
                 }
-                jOl1satlLu7(groupItem, groupItem.Items.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188296));
+                SetNodeCount(groupItem, groupItem.Items.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188296));
               }
             }
 
             DataRow[] otherDevices = transferList.Select(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188306));
             foreach (DataRow deviceRow in otherDevices)
             {
-              Ipp1PbjJTSF(rootItem, deviceRow);
+              AddDeviceNode(rootItem, deviceRow);
             }
           }
 
           // The root count is taken from a filtered selection, not from the total row count. Rows
           // outside that filter are listed but not counted.
           DataRow[] countedDevices = transferList.Select(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188344));
-          jOl1satlLu7(rootItem, countedDevices.Length, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188394));
+          SetNodeCount(rootItem, countedDevices.Length, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188394));
 
           // All three server settings must be non-empty for the branch to be built. It is added as
           // a second top-level node after the root, even when the filter below matches no rows.
           if ((Ingress.MainWindow.gAdmsDomainUrl != string.Empty) && (Ingress.MainWindow.gAdmsUsername != string.Empty) && (Ingress.MainWindow.gAdmsPassword != string.Empty))
           {
-            TreeViewItem admsItem = I0y1P7KkHSa(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188404), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188418), true, false);
+            TreeViewItem admsItem = CreateGroupNode(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188404), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188418), true, false);
             admsItem.Tag = new object[]
                   {
                       0,Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188516),null,Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188530)
@@ -156,12 +156,12 @@ namespace Ingress.Helpers
 
             DataRow[] admsDevices = transferList.Select(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188544));
             // The header count comes from the selected rows. Each of those rows is then added by
-            // nff1PRpJ6bp, not by the helper used for grouped terminals.
-            jOl1satlLu7(admsItem, admsDevices.Length, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188596));
+            // AddAdmsDeviceNode, not by the helper used for grouped terminals.
+            SetNodeCount(admsItem, admsDevices.Length, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188596));
 
             foreach (DataRow admsRow in admsDevices)
             {
-              nff1PRpJ6bp(admsItem, admsRow);
+              AddAdmsDeviceNode(admsItem, admsRow);
             }
 
             admsItem.IsExpanded = true;
@@ -189,7 +189,7 @@ namespace Ingress.Helpers
       bool hasAdmsDevices = false;
       try
       {
-        TreeViewItem rootItem = I0y1P7KkHSa(AppLib.lib.clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188732)), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188748), true, false);
+        TreeViewItem rootItem = CreateGroupNode(AppLib.lib.clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188732)), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188748), true, false);
         rootItem.Tag = new object[]
                     {
                         0,
@@ -198,7 +198,7 @@ namespace Ingress.Helpers
         treeView.Items.Add(rootItem);
         // The root shows a count of zero right away, so it still has a count if the query returns
         // no rows.
-        jOl1satlLu7(rootItem, 0, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188876));
+        SetNodeCount(rootItem, 0, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1188876));
         using (DataTable transferList = clsSQL.Device_GetTransferList())
         {
           if ((transferList != null) && (transferList.Rows.Count > 0))
@@ -249,7 +249,7 @@ namespace Ingress.Helpers
                   groupItem.IsExpanded = true;
                 }
 
-                jOl1satlLu7(groupItem, groupItem.Items.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1189244));
+                SetNodeCount(groupItem, groupItem.Items.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1189244));
               }
             }
 
@@ -307,7 +307,7 @@ namespace Ingress.Helpers
 
           // This count covers every row in the list, including skipped rows and cloud-server rows.
           // It can therefore be larger than the number of terminals shown under this root.
-          jOl1satlLu7(rootItem, transferList.Rows.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1189930));
+          SetNodeCount(rootItem, transferList.Rows.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1189930));
         }
 
         rootItem.IsExpanded = true;
@@ -330,7 +330,7 @@ namespace Ingress.Helpers
       bool hasAdmsDevices = false;
       try
       {
-        TreeViewItem rootItem = I0y1P7KkHSa(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1190066)), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1190082), true, false);
+        TreeViewItem rootItem = CreateGroupNode(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1190066)), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1190082), true, false);
         rootItem.Tag = new object[]
                     {
                         0,
@@ -339,7 +339,7 @@ namespace Ingress.Helpers
         treeView.Items.Add(rootItem);
         // The root shows a count of zero right away, so it still has a count if the query returns
         // no rows.
-        jOl1satlLu7(rootItem, 0, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1190210));
+        SetNodeCount(rootItem, 0, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1190210));
         using (DataTable transferList = clsSQL.Device_GetTransferList())
         {
           if ((transferList != null) && (transferList.Rows.Count > 0))
@@ -387,7 +387,7 @@ namespace Ingress.Helpers
                   groupItem.IsExpanded = true;
                 }
 
-                jOl1satlLu7(groupItem, groupItem.Items.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1190578));
+                SetNodeCount(groupItem, groupItem.Items.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1190578));
               }
             }
 
@@ -443,7 +443,7 @@ namespace Ingress.Helpers
           }
 
           // This count covers every row in the list, including skipped rows and cloud-server rows.
-          jOl1satlLu7(rootItem, transferList.Rows.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1191264));
+          SetNodeCount(rootItem, transferList.Rows.Count, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1191264));
         }
 
         rootItem.IsExpanded = true;

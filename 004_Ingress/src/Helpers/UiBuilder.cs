@@ -269,12 +269,12 @@ namespace Ingress.Helpers
             // so the tooltip shows only the two version rows.
             if (AppLib.IngressLib.SystemSettings.SoftwareType != TypeOfSoftware.IngressLive) mygrid.RowDefinitions.Add(RowDefinition3);
 
-            var tkDevi1 = TreeViewHelpers.ControlInvoker.qMF1OMYdH2Q(AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.toolTip_DI.DeviceVersion1"), 0, 0);
-            var tvDevi1 = TreeViewHelpers.ControlInvoker.qMF1OMYdH2Q("- " + a, 0, 1);
-            var tkDevi2 = TreeViewHelpers.ControlInvoker.qMF1OMYdH2Q(AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.toolTip_DI.DeviceVersion2"), 1, 0);
-            var tvDev2 = TreeViewHelpers.ControlInvoker.qMF1OMYdH2Q("- " + b, 1, 1);
-            var tkDevi3 = TreeViewHelpers.ControlInvoker.qMF1OMYdH2Q(AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.toolTip_DI.DeviceUsage"), 3, 0);
-            var tvDev3 = TreeViewHelpers.ControlInvoker.qMF1OMYdH2Q(d == "0" ? "- " + AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.ToolTip_UserInfo.FaceSn") : "- " + AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.ToolTip_UserInfo.Templates"), 3, 1);
+            var tkDevi1 = TreeViewHelpers.ControlInvoker.CreateTipText(AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.toolTip_DI.DeviceVersion1"), 0, 0);
+            var tvDevi1 = TreeViewHelpers.ControlInvoker.CreateTipText("- " + a, 0, 1);
+            var tkDevi2 = TreeViewHelpers.ControlInvoker.CreateTipText(AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.toolTip_DI.DeviceVersion2"), 1, 0);
+            var tvDev2 = TreeViewHelpers.ControlInvoker.CreateTipText("- " + b, 1, 1);
+            var tkDevi3 = TreeViewHelpers.ControlInvoker.CreateTipText(AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.toolTip_DI.DeviceUsage"), 3, 0);
+            var tvDev3 = TreeViewHelpers.ControlInvoker.CreateTipText(d == "0" ? "- " + AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.ToolTip_UserInfo.FaceSn") : "- " + AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.ToolTip_UserInfo.Templates"), 3, 1);
 
             mygrid.Children.Add(tkDevi1);
             mygrid.Children.Add(tkDevi2);
@@ -324,7 +324,7 @@ namespace Ingress.Helpers
             try
             {
                 TreeViewItem tvSer;
-                tvSer = TreeViewHelpers.ControlInvoker.I0y1P7KkHSa(AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.devgrp_dvname"), "Server", true, false);
+                tvSer = TreeViewHelpers.ControlInvoker.CreateGroupNode(AppLib.lib.clsFuncs.PopulateMultilangual("STRING.FW_LABEL.devgrp_dvname"), "Server", true, false);
                 // The tag layout is id, name, then two extra fields. Group nodes below use the
                 // same four-slot layout.
                 tvSer.Tag = new object[]
@@ -364,12 +364,12 @@ namespace Ingress.Helpers
                                 tvSer.Items.Add(tvGrp);
                                 for (int i = 0, loopTo = rSSSGrp.Length - 1; i <= loopTo; i++)
                                 {
-                                    TreeViewHelpers.ControlInvoker.Ipp1PbjJTSF(tvGrp, rSSSGrp[i]);
+                                    TreeViewHelpers.ControlInvoker.AddDeviceNode(tvGrp, rSSSGrp[i]);
                                 }
                                 tvGrp.IsExpanded = true;
                             }
 
-                            TreeViewHelpers.ControlInvoker.jOl1satlLu7(tvGrp, tvGrp.Items.Count, "0");        // GROUP SERVER
+                            TreeViewHelpers.ControlInvoker.SetNodeCount(tvGrp, tvGrp.Items.Count, "0");        // GROUP SERVER
                         }
                     }
 
@@ -378,16 +378,16 @@ namespace Ingress.Helpers
                     System.Data.DataRow[] rss1 = b.Select("idDeviceGroup=0");
                     foreach (System.Data.DataRow r1 in rss1)
                     {
-                        TreeViewHelpers.ControlInvoker.Ipp1PbjJTSF(tvSer, r1);
+                        TreeViewHelpers.ControlInvoker.AddDeviceNode(tvSer, r1);
                     }
 
                     System.Data.DataRow[] rsss1 = b.Select("idDeviceGroup=0");
-                    TreeViewHelpers.ControlInvoker.jOl1satlLu7(tvSer, rsss1.Length, "Server");           // SERVER
+                    TreeViewHelpers.ControlInvoker.SetNodeCount(tvSer, rsss1.Length, "Server");           // SERVER
 
                     // ADMS
                     if (Ingress.MainWindow.gAdmsDomainUrl != string.Empty && Ingress.MainWindow.gAdmsUsername != string.Empty && Ingress.MainWindow.gAdmsPassword != string.Empty)
                     {
-                        var tvADMS = TreeViewHelpers.ControlInvoker.I0y1P7KkHSa("STRING.FW_LABEL.Dev_ADMS_Group", "ADMS", true, false);
+                        var tvADMS = TreeViewHelpers.ControlInvoker.CreateGroupNode("STRING.FW_LABEL.Dev_ADMS_Group", "ADMS", true, false);
                         tvADMS.Tag = new object[]
                         {
                             0,
@@ -400,11 +400,11 @@ namespace Ingress.Helpers
                         // ADMS devices are chosen by their ConnectWay column, not by group, so a
                         // device may also appear under Server.
                         System.Data.DataRow[] rsss2 = b.Select("ConnectWay='ADMS'");
-                        TreeViewHelpers.ControlInvoker.jOl1satlLu7(tvADMS, rsss2.Length, "ADMS");           // ADMS
+                        TreeViewHelpers.ControlInvoker.SetNodeCount(tvADMS, rsss2.Length, "ADMS");           // ADMS
 
                         foreach (DataRow r2 in rsss2)
                         {
-                            TreeViewHelpers.ControlInvoker.nff1PRpJ6bp(tvADMS, r2);
+                            TreeViewHelpers.ControlInvoker.AddAdmsDeviceNode(tvADMS, r2);
                         }
                         tvADMS.IsExpanded = true;
                     }
