@@ -159,7 +159,7 @@ namespace Ingress.Attendance
                     TreeViewItem parentItem = MainWindow.selectedNode;
                     parentItem.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), "Roster", false, false);
                     parentItem.Tag = new object[] { _iRosterNo, txtName.Text.Trim(), 0, "Roster" };
-                    Ingress.Helpers.UiBuilder.f4Y1scVxVZI(parentItem, txtRosterID.Text.Trim(), "R");
+                    Ingress.Helpers.UiBuilder.SetRosterIdTip(parentItem, txtRosterID.Text.Trim(), "R");
                 }
             }
             catch (Exception ex)

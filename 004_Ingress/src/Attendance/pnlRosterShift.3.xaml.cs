@@ -174,7 +174,7 @@ namespace Ingress.Attendance
                     var selectedTreeView = MainWindow.selectedNode;
                     selectedTreeView.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), string.Empty, false, false);
                     selectedTreeView.Tag = new object[] { iRoster_ID, txtName.Text.Trim(), 1, "PermissionChild" };
-                    Ingress.Helpers.UiBuilder.f4Y1scVxVZI(selectedTreeView, txtRosterID.Text.Trim(), "#PER0009");
+                    Ingress.Helpers.UiBuilder.SetRosterIdTip(selectedTreeView, txtRosterID.Text.Trim(), "#PER0009");
                 }
             }
             catch (Exception ex)

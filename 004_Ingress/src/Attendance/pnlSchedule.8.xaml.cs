@@ -365,13 +365,13 @@ namespace Ingress.Attendance
             TextEdit txtEdit = sender as TextEdit;
             // Focus handling is passed to the shared helper. The LostFocus handler below passes a
             // format argument as well.
-            Ingress.Helpers.UiBuilder.pf81OkISI9c(txtEdit);
+            Ingress.Helpers.UiBuilder.SelectAllTime(txtEdit);
         }
 
         private void TimeEditHHMM_LostFocus(object sender, RoutedEventArgs e)
         {
             TextEdit txtEdit = sender as TextEdit;
-            Ingress.Helpers.UiBuilder.KbR1O4ovsq0(txtEdit, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1522154));
+            Ingress.Helpers.UiBuilder.ReformatTime(txtEdit, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1522154));
         }
 
         private void chkDeductBreak_Checked(object sender, RoutedEventArgs e)

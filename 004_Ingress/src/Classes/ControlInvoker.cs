@@ -236,12 +236,12 @@ namespace TreeViewHelpers
 
         public static ComboBoxEditItem CreateComboBoxItem(string text, SolidColorBrush color, bool isEnabled)
         {
-            return Ingress.Helpers.UiBuilder.vfl1lSoosWd(text, color, isEnabled);
+            return Ingress.Helpers.UiBuilder.CreateColorComboItem(text, color, isEnabled);
         }
 
         public static SolidColorBrush GetColor(string code)
         {
-            return Ingress.Helpers.UiBuilder.fne1lAxgtc4(code);
+            return Ingress.Helpers.UiBuilder.GetColorByCode(code);
         }
 
         /// <summary>The tool tip of a terminal node: its type, address and connection.</summary>

@@ -7,7 +7,7 @@ namespace Ingress
     {
         public static TextBlock ComposeHeader(string caption, double maxWidth, string description)
         {
-            return Ingress.Helpers.UiBuilder.LmO1dIxYtkS(caption, maxWidth, description);
+            return Ingress.Helpers.UiBuilder.CreateTabHeaderText(caption, maxWidth, description);
         }
     }
 }

@@ -18,19 +18,19 @@ namespace Ingress.Device
             // control stops the method. Every caption and message after that point keeps its
             // previous value, and the rest of the panel can show a mix of old and new language.
             try {
-                // Tab headers are built from two translated strings joined through LmO1dIxYtkS
+                // Tab headers are built from two translated strings joined through CreateTabHeaderText
                 // with the value 100, not from a single lookup like the group box headers below.
                 // All nine tabs use the same pattern, so a new tab should follow it to look the
                 // same.
-                tabInformation.Header = Ingress.Helpers.UiBuilder.LmO1dIxYtkS(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133548)), 100, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133574)));
-                tabNetwork.Header = Ingress.Helpers.UiBuilder.LmO1dIxYtkS(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133616)), 100, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133634)));
-                tabWiegand.Header = Ingress.Helpers.UiBuilder.LmO1dIxYtkS(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133668)), 100, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133686)));
-                tabAccessControl.Header = Ingress.Helpers.UiBuilder.LmO1dIxYtkS(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133720)), 100, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133752)));
-                tabBiometric.Header = Ingress.Helpers.UiBuilder.LmO1dIxYtkS(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133798)), 100, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133822)));
-                tabPower.Header = Ingress.Helpers.UiBuilder.LmO1dIxYtkS(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133860)), 100, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133876)));
-                tabOthers.Header = Ingress.Helpers.UiBuilder.LmO1dIxYtkS(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133906)), 100, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133924)));
-                tabOpLog.Header = Ingress.Helpers.UiBuilder.LmO1dIxYtkS(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133954)), 100, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133970)));
-                tabEvent.Header = Ingress.Helpers.UiBuilder.LmO1dIxYtkS(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1134000)), 100, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1134014)));
+                tabInformation.Header = Ingress.Helpers.UiBuilder.CreateTabHeaderText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133548)), 100, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133574)));
+                tabNetwork.Header = Ingress.Helpers.UiBuilder.CreateTabHeaderText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133616)), 100, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133634)));
+                tabWiegand.Header = Ingress.Helpers.UiBuilder.CreateTabHeaderText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133668)), 100, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133686)));
+                tabAccessControl.Header = Ingress.Helpers.UiBuilder.CreateTabHeaderText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133720)), 100, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133752)));
+                tabBiometric.Header = Ingress.Helpers.UiBuilder.CreateTabHeaderText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133798)), 100, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133822)));
+                tabPower.Header = Ingress.Helpers.UiBuilder.CreateTabHeaderText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133860)), 100, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133876)));
+                tabOthers.Header = Ingress.Helpers.UiBuilder.CreateTabHeaderText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133906)), 100, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133924)));
+                tabOpLog.Header = Ingress.Helpers.UiBuilder.CreateTabHeaderText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133954)), 100, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1133970)));
+                tabEvent.Header = Ingress.Helpers.UiBuilder.CreateTabHeaderText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1134000)), 100, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1134014)));
                 // Group box headers use a single translated lookup each, with no combining step.
                 gbBasicInformation.Header = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1134046));
                 gbDevice.Header = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1134082));

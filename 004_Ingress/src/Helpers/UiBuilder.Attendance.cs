@@ -8,19 +8,19 @@ namespace Ingress.Helpers
   internal partial class UiBuilder
   {
     /// <summary>The roster's tree entry shows its ID in its tooltip, after the given label.</summary>
-    public static void f4Y1scVxVZI(System.Windows.Controls.TreeViewItem item, string id, string label)
+    public static void SetRosterIdTip(System.Windows.Controls.TreeViewItem item, string id, string label)
     {
       if (item != null) item.ToolTip = label + ": " + id;
     }
 
     /// <summary>On focus the whole time is selected, so typing replaces it.</summary>
-    public static void pf81OkISI9c(TextEdit txtEdit)
+    public static void SelectAllTime(TextEdit txtEdit)
     {
       clsFuncs.TextEditSelectAll(txtEdit);
     }
 
     /// <summary>On leaving, a time the box holds is written again in the given format; an empty or unreadable box stays as it is.</summary>
-    public static void KbR1O4ovsq0(TextEdit txtEdit, string format)
+    public static void ReformatTime(TextEdit txtEdit, string format)
     {
       if (txtEdit == null || txtEdit.Text.Trim() == string.Empty) return;
       DateTime time;

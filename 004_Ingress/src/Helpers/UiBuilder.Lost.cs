@@ -15,7 +15,7 @@ namespace Ingress.Helpers
     internal partial class UiBuilder
     {
         /// <summary>A text of a tip grid in its row and column, in blue (the contact lines).</summary>
-        private static TextBlock fWU1O5TIaI6(string text, int row, int column)
+        private static TextBlock CreateContactTipText(string text, int row, int column)
         {
             TextBlock block = ControlInvoker.CreateTipText(text, row, column);
             block.Foreground = Brushes.Blue;
@@ -23,13 +23,13 @@ namespace Ingress.Helpers
         }
 
         /// <summary>A tip grid of the rows given, one more for the phone when there is one, in two columns.</summary>
-        private static Grid tsw1OSToXyO(int rows, bool hasPhone, int phoneLength)
+        private static Grid NewContactTipGrid(int rows, bool hasPhone, int phoneLength)
         {
             return NewTipGrid(hasPhone ? rows + 1 : rows, 2);
         }
 
         /// <summary>A tip grid of the rows given and one more for the national ID, in three columns.</summary>
-        private static Grid eI01OAQ62OK(int rows, int nationalIdLength)
+        private static Grid NewNationalIdTipGrid(int rows, int nationalIdLength)
         {
             return NewTipGrid(rows + 1, 3);
         }
@@ -45,13 +45,13 @@ namespace Ingress.Helpers
         }
 
         /// <summary>A terminal row's node under the group (as the device trees make it).</summary>
-        private static void STw1PQsomHk(TreeViewItem parent, DataRow row)
+        private static void AddTerminalNode(TreeViewItem parent, DataRow row)
         {
             ControlInvoker.AddDeviceNode(parent, row);
         }
 
         /// <summary>The tip of a terminal reached through the cloud server: its lines, then its state.</summary>
-        private static string wna1OWMxjt2(string line1, string line2, string line3, string state)
+        private static string GetCloudTerminalTip(string line1, string line2, string line3, string state)
         {
             return string.Join(Environment.NewLine, line1, line2, line3, state);
         }

@@ -9,7 +9,7 @@ namespace Ingress.Helpers
     internal partial class UiBuilder
     {
         /// <summary>A grid column's header template: the caption as text.</summary>
-        public static DataTemplate J2w1O6ZvFCS(string caption)
+        public static DataTemplate CreateColumnHeaderTemplate(string caption)
         {
             FrameworkElementFactory text = new FrameworkElementFactory(typeof(TextBlock));
             text.SetValue(TextBlock.TextProperty, caption);
@@ -18,7 +18,7 @@ namespace Ingress.Helpers
         }
 
         /// <summary>A tab's header: its caption, at most maxWidth wide, and its description as tool tip.</summary>
-        public static TextBlock LmO1dIxYtkS(string caption, double maxWidth, string description)
+        public static TextBlock CreateTabHeaderText(string caption, double maxWidth, string description)
         {
             return new TextBlock { Text = caption, MaxWidth = maxWidth, TextTrimming = TextTrimming.CharacterEllipsis, ToolTip = description };
         }

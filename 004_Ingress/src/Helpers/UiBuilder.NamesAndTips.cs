@@ -304,7 +304,7 @@ namespace Ingress.Helpers
             Grid grid = new Grid();
             // A second id of empty or "0" counts as absent, so the layout gets one id row instead
             // of two; the phone flag and length are passed on to size the phone row.
-            grid = ((!(Id2 == string.Empty) && !(Id2 == "0")) ? tsw1OSToXyO(2, phoneno != string.Empty, phoneno.Length) : tsw1OSToXyO(1, phoneno != string.Empty, phoneno.Length));
+            grid = ((!(Id2 == string.Empty) && !(Id2 == "0")) ? NewContactTipGrid(2, phoneno != string.Empty, phoneno.Length) : NewContactTipGrid(1, phoneno != string.Empty, phoneno.Length));
             TextBlock textBlock = CreateTipText(clsFuncs.PopulateMultilangual("شناسه ملی"), 0, 0);
             TextBlock textBlock2 = CreateTipText("    " + Id1, 0, 1);
             grid.Children.Add(textBlock);
@@ -319,9 +319,9 @@ namespace Ingress.Helpers
                 // row 1 because the second id row is missing.
                 if (phoneno != string.Empty)
                 {
-                    TextBlock textBlock5 = fWU1O5TIaI6(clsFuncs.PopulateMultilangual("تلفن"), 2, 0);
+                    TextBlock textBlock5 = CreateContactTipText(clsFuncs.PopulateMultilangual("تلفن"), 2, 0);
                     textBlock5.Margin = new Thickness(0.0, 3.0, 0.0, 0.0);
-                    TextBlock textBlock6 = fWU1O5TIaI6("    " + phoneno, 2, 1);
+                    TextBlock textBlock6 = CreateContactTipText("    " + phoneno, 2, 1);
                     textBlock6.Margin = new Thickness(0.0, 3.0, 0.0, 0.0);
                     grid.Children.Add(textBlock5);
                     grid.Children.Add(textBlock6);
@@ -329,9 +329,9 @@ namespace Ingress.Helpers
             }
             else if (phoneno != string.Empty)
             {
-                TextBlock textBlock7 = fWU1O5TIaI6(clsFuncs.PopulateMultilangual("تلفن"), 1, 0);
+                TextBlock textBlock7 = CreateContactTipText(clsFuncs.PopulateMultilangual("تلفن"), 1, 0);
                 textBlock7.Margin = new Thickness(0.0, 3.0, 0.0, 0.0);
-                TextBlock textBlock8 = fWU1O5TIaI6("    " + phoneno, 1, 1);
+                TextBlock textBlock8 = CreateContactTipText("    " + phoneno, 1, 1);
                 textBlock8.Margin = new Thickness(0.0, 3.0, 0.0, 0.0);
                 grid.Children.Add(textBlock7);
                 grid.Children.Add(textBlock8);
@@ -345,7 +345,7 @@ namespace Ingress.Helpers
             Grid grid = new Grid();
             // Rows are sized from the number of names plus the national id row, so a table with 3
             // names puts the id in row 3.
-            grid = eI01OAQ62OK(FreehandsDT.Rows.Count, BonNationalId.Length);
+            grid = NewNationalIdTipGrid(FreehandsDT.Rows.Count, BonNationalId.Length);
             int num = 0;
             foreach (DataRow dataRow in FreehandsDT.Rows)
             {
@@ -353,9 +353,9 @@ namespace Ingress.Helpers
                 grid.Children.Add(textBlock);
                 num++;
             }
-            TextBlock textBlock2 = fWU1O5TIaI6(clsFuncs.PopulateMultilangual("شناسه ملی"), num, 0);
+            TextBlock textBlock2 = CreateContactTipText(clsFuncs.PopulateMultilangual("شناسه ملی"), num, 0);
             textBlock2.Margin = new Thickness(0.0, 3.0, 0.0, 0.0);
-            TextBlock textBlock3 = fWU1O5TIaI6("      " + BonNationalId, num, 1);
+            TextBlock textBlock3 = CreateContactTipText("      " + BonNationalId, num, 1);
             // The large left margin pushes the id value further to the right than the label cell
             // alone would.
             textBlock3.Margin = new Thickness(110.0, 3.0, 0.0, 0.0);
@@ -370,7 +370,7 @@ namespace Ingress.Helpers
             Grid grid = new Grid();
             // Row count is the id rows (1 or 2) plus one per name; for example, 2 names and a
             // valid second id give 4, before any phone row the helper adds.
-            grid = ((!(Id2 == string.Empty) && !(Id2 == "0")) ? tsw1OSToXyO(2 + FreehandDT.Rows.Count, phoneno != string.Empty, phoneno.Length) : tsw1OSToXyO(1 + FreehandDT.Rows.Count, phoneno != string.Empty, phoneno.Length));
+            grid = ((!(Id2 == string.Empty) && !(Id2 == "0")) ? NewContactTipGrid(2 + FreehandDT.Rows.Count, phoneno != string.Empty, phoneno.Length) : NewContactTipGrid(1 + FreehandDT.Rows.Count, phoneno != string.Empty, phoneno.Length));
             int num = 0;
             foreach (DataRow dataRow in FreehandDT.Rows)
             {
@@ -397,9 +397,9 @@ namespace Ingress.Helpers
             }
             if (phoneno != string.Empty)
             {
-                TextBlock textBlock6 = fWU1O5TIaI6(clsFuncs.PopulateMultilangual("تلفن"), num, 0);
+                TextBlock textBlock6 = CreateContactTipText(clsFuncs.PopulateMultilangual("تلفن"), num, 0);
                 textBlock6.Margin = new Thickness(0.0, 3.0, 0.0, 0.0);
-                TextBlock textBlock7 = fWU1O5TIaI6("    " + phoneno, num, 1);
+                TextBlock textBlock7 = CreateContactTipText("    " + phoneno, num, 1);
                 textBlock7.Margin = new Thickness(0.0, 3.0, 0.0, 0.0);
                 grid.Children.Add(textBlock6);
                 grid.Children.Add(textBlock7);

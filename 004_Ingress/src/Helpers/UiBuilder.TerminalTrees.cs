@@ -16,7 +16,7 @@ namespace Ingress.Helpers
     /// terminals under the root. The passed style is applied to each group's children.
     /// </summary>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    public static void VQr1PY25T77(TreeView treeView, Style groupItemStyle)
+    public static void FillTransferTree(TreeView treeView, Style groupItemStyle)
     {
       try
       {
@@ -89,7 +89,7 @@ namespace Ingress.Helpers
     /// separate top-level branch for cloud-server terminals.
     /// </summary>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    public static void EPd1PcSA8pL(TreeView treeView)
+    public static void FillTransferTreeWithCloud(TreeView treeView)
     {
       try
       {
@@ -182,7 +182,7 @@ namespace Ingress.Helpers
     /// entirely.
     /// </summary>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-    public static void Lr11PJeB2tr(TreeView treeView)
+    public static void FillTransferTreeSplitCloud(TreeView treeView)
     {
       // This is declared outside the try and starts false on each call. It is set by either the
       // grouped loop or the ungrouped loop.
@@ -243,7 +243,7 @@ namespace Ingress.Helpers
                     }
                     else
                     {
-                      STw1PQsomHk(groupItem, groupDevices[i]);
+                      AddTerminalNode(groupItem, groupDevices[i]);
                     }
                   }
                   groupItem.IsExpanded = true;
@@ -267,7 +267,7 @@ namespace Ingress.Helpers
               }
               else
               {
-                STw1PQsomHk(rootItem, deviceRow);
+                AddTerminalNode(rootItem, deviceRow);
               }
 
             }
@@ -296,7 +296,7 @@ namespace Ingress.Helpers
                 TreeViewItem deviceItem = new TreeViewItem()
                 {
                   Header = BasicSetCheckBoxControl(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1189670), admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1189768)].ToString(), true, false),
-                  ToolTip = wna1OWMxjt2(admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1189792)].ToString(), admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1189814)].ToString(), admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1189828)].ToString(), state),
+                  ToolTip = GetCloudTerminalTip(admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1189792)].ToString(), admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1189814)].ToString(), admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1189828)].ToString(), state),
                   Tag = new[] { admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1189848)], admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1189868)], admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1189892)], Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1189914) }
                 };
                 admsItem.Items.Add(deviceItem);
@@ -319,7 +319,7 @@ namespace Ingress.Helpers
     }
 
     /// <summary>
-    /// This follows the same steps as Lr11PJeB2tr: skipped rows are dropped, cloud-server rows are
+    /// This follows the same steps as FillTransferTreeSplitCloud: skipped rows are dropped, cloud-server rows are
     /// moved to their own branch with status tooltips, and the rest are grouped.
     /// </summary>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -381,7 +381,7 @@ namespace Ingress.Helpers
                     }
                     else
                     {
-                      STw1PQsomHk(groupItem, groupDevices[i]);
+                      AddTerminalNode(groupItem, groupDevices[i]);
                     }
                   }
                   groupItem.IsExpanded = true;
@@ -405,7 +405,7 @@ namespace Ingress.Helpers
               }
               else
               {
-                STw1PQsomHk(rootItem, deviceRow);
+                AddTerminalNode(rootItem, deviceRow);
               }
 
             }
@@ -433,7 +433,7 @@ namespace Ingress.Helpers
                 TreeViewItem deviceItem = new TreeViewItem()
                 {
                   Header = BasicSetCheckBoxControl(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1191004), admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1191102)].ToString(), true, false),
-                  ToolTip = wna1OWMxjt2(admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1191126)].ToString(), admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1191148)].ToString(), admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1191162)].ToString(), state),
+                  ToolTip = GetCloudTerminalTip(admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1191126)].ToString(), admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1191148)].ToString(), admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1191162)].ToString(), state),
                   Tag = new[] { admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1191182)], admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1191202)], admsRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1191226)], Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1191248) }
                 };
                 admsItem.Items.Add(deviceItem);

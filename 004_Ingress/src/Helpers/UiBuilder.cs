@@ -21,7 +21,7 @@ namespace Ingress.Helpers
 {
     internal partial class UiBuilder
     {
-        public static readonly string vf31yRuAsKM = $@"/{AppLib.IngressLib.SystemSettings.ModuleName};component/";
+        public static readonly string ComponentPath = $@"/{AppLib.IngressLib.SystemSettings.ModuleName};component/";
         public static System.Data.DataTable gpw1yQEckLg;
         public static System.Data.DataTable JdJ1yVxYL2i;
         internal static readonly string jWQ1yUy6Eym;
@@ -34,59 +34,59 @@ namespace Ingress.Helpers
         /// static Brushes instances match. A new SolidColorBrush of the same colour, or a null
         /// brush, falls through to the gray icon.
         /// </summary>
-        public static BitmapImage x401lKfifYb(SolidColorBrush a)
+        public static BitmapImage GetBrushIcon(SolidColorBrush a)
         {
             if (a == null)
             {
-                return new BitmapImage(new Uri($@"{vf31yRuAsKM}Images/PokerGray.png", UriKind.Relative));
+                return new BitmapImage(new Uri($@"{ComponentPath}Images/PokerGray.png", UriKind.Relative));
             }
             else if (a == Brushes.DarkGray)
             {
                 // DarkGray is shown with the light-gray icon, not the plain gray one used for null
                 // and unknown brushes.
-                return new BitmapImage(new Uri($@"{vf31yRuAsKM}Images/PokerLightGray.png", UriKind.Relative));
+                return new BitmapImage(new Uri($@"{ComponentPath}Images/PokerLightGray.png", UriKind.Relative));
             }
             else if (a == Brushes.Violet)
             {
-                return new BitmapImage(new Uri($@"{vf31yRuAsKM}Images/PokerViolet.png", UriKind.Relative));
+                return new BitmapImage(new Uri($@"{ComponentPath}Images/PokerViolet.png", UriKind.Relative));
             }
             else if (a == Brushes.Aqua)
             {
-                return new BitmapImage(new Uri($@"{vf31yRuAsKM}Images/PokerAqua.png", UriKind.Relative));
+                return new BitmapImage(new Uri($@"{ComponentPath}Images/PokerAqua.png", UriKind.Relative));
             }
             else if (a == Brushes.Blue)
             {
-                return new BitmapImage(new Uri($@"{vf31yRuAsKM}Images/PokerBlue.png", UriKind.Relative));
+                return new BitmapImage(new Uri($@"{ComponentPath}Images/PokerBlue.png", UriKind.Relative));
             }
             else if (a == Brushes.LightGreen)
             {
-                return new BitmapImage(new Uri($@"{vf31yRuAsKM}Images/PokerLightGreen.png", UriKind.Relative));
+                return new BitmapImage(new Uri($@"{ComponentPath}Images/PokerLightGreen.png", UriKind.Relative));
             }
             else if (a == Brushes.Green)
             {
-                return new BitmapImage(new Uri($@"{vf31yRuAsKM}Images/PokerGreen.png", UriKind.Relative));
+                return new BitmapImage(new Uri($@"{ComponentPath}Images/PokerGreen.png", UriKind.Relative));
             }
             else if (a == Brushes.Yellow)
             {
-                return new BitmapImage(new Uri($@"{vf31yRuAsKM}Images/PokerYellow.png", UriKind.Relative));
+                return new BitmapImage(new Uri($@"{ComponentPath}Images/PokerYellow.png", UriKind.Relative));
             }
             else if (a == Brushes.Orange)
             {
-                return new BitmapImage(new Uri($@"{vf31yRuAsKM}Images/PokerOrange.png", UriKind.Relative));
+                return new BitmapImage(new Uri($@"{ComponentPath}Images/PokerOrange.png", UriKind.Relative));
             }
             else if (a == Brushes.Red)
             {
-                return new BitmapImage(new Uri($@"{vf31yRuAsKM}Images/PokerRed.png", UriKind.Relative));
+                return new BitmapImage(new Uri($@"{ComponentPath}Images/PokerRed.png", UriKind.Relative));
             }
             // Any brush not listed above gets the same gray icon as null.
-            return new BitmapImage(new Uri($@"{vf31yRuAsKM}Images/PokerGray.png", UriKind.Relative));
+            return new BitmapImage(new Uri($@"{ComponentPath}Images/PokerGray.png", UriKind.Relative));
         }
 
         /// <summary>
         /// Picks the icon for a report or export action by its multilingual key. The summary key
         /// and any unknown key share the Check icon.
         /// </summary>
-        public static BitmapImage wva1lr1Yfj7(string a)
+        public static BitmapImage GetReportIcon(string a)
         {
             switch (a)
             {
@@ -113,7 +113,7 @@ namespace Ingress.Helpers
         /// </summary>
         /// <param name="a">Text value</param>
         /// <param name="b">SolidColorBrush Color</param>
-        public static ComboBoxEditItem vfl1lSoosWd(string a, SolidColorBrush b, bool c = true)
+        public static ComboBoxEditItem CreateColorComboItem(string a, SolidColorBrush b, bool c = true)
         {
             // The item shows a 20x15 swatch with a black border, followed by the translated label,
             // side by side.
@@ -137,7 +137,7 @@ namespace Ingress.Helpers
         /// give null, which callers treat as "no colour". Any error during conversion also gives
         /// null instead of throwing.
         /// </summary>
-        public static SolidColorBrush fne1lAxgtc4(string a)
+        public static SolidColorBrush GetColorByCode(string a)
         {
             if (string.IsNullOrWhiteSpace(a)) return null;
 
@@ -205,7 +205,7 @@ namespace Ingress.Helpers
         /// Builds the usage summary as "fpUsed/fpAvailable;faceUsed/faceAvailable", for example
         /// "5/110;2/50". Any failure, or a missing or empty result, gives an empty string.
         /// </summary>
-        public static string EcT1lq2nlcZ()
+        public static string GetTemplateUsage()
         {
             string fpUsedTemplate = string.Empty;
             string fpAvailableTemplate = string.Empty;
@@ -245,7 +245,7 @@ namespace Ingress.Helpers
         /// Builds the device tooltip as a 220-wide, two-column label/value grid with 25-high rows.
         /// When d is "0" the usage value reads FaceSn; any other value reads Templates.
         /// </summary>
-        public static System.Windows.Controls.Grid HJ61luku4D1(string a, string b, string c, string d)
+        public static System.Windows.Controls.Grid CreateDeviceInfoTip(string a, string b, string c, string d)
         {
             var mygrid = new System.Windows.Controls.Grid();
             mygrid.Width = 220;
@@ -295,7 +295,7 @@ namespace Ingress.Helpers
         /// Returns the fixed palette of ARGB hex strings. Callers get a new list on each call, so
         /// changing it does not affect later calls.
         /// </summary>
-        public static List<string> C881l5PQ8K9()
+        public static List<string> GetColorPalette()
         {
             var result = new List<string>
             {
@@ -319,7 +319,7 @@ namespace Ingress.Helpers
         /// devices. When ADMS credentials are set, an ADMS root is added as well. Any exception is
         /// logged and the tree is left partly filled.
         /// </summary>
-        public static void JcS1lIIvyS5(TreeView a, System.Data.DataTable b)
+        public static void FillDeviceTree(TreeView a, System.Data.DataTable b)
         {
             try
             {
@@ -461,7 +461,7 @@ namespace Ingress.Helpers
                     DeviceName = "Ingress Live",
                     ImagePath = "/Images/" + "ingress_live.png",
                     ImagePath2 = "/Images/" + "ingress_live.png",
-                    ToolTipText = HJ61luku4D1(licenceKey, expiredAt, version, "1"),
+                    ToolTipText = CreateDeviceInfoTip(licenceKey, expiredAt, version, "1"),
                     isBold = System.Windows.FontWeights.Bold
                 };
             }
@@ -481,7 +481,7 @@ namespace Ingress.Helpers
         /// Binds to the editor's own Value. When a is false the converter removes the null button;
         /// when it is true the null button is placed.
         /// </summary>
-        public static System.Windows.Data.Binding xU31lOGQOuH(bool a)
+        public static System.Windows.Data.Binding CreateNullButtonBinding(bool a)
         {
             var result = new System.Windows.Data.Binding("Value");
             result.RelativeSource = System.Windows.Data.RelativeSource.Self;

@@ -115,24 +115,24 @@ namespace Ingress.Monitoring
 
                 // The health grid takes HeaderTemplate instead of Header. Setting Header as well
                 // could conflict with the template built here.
-                grdHealthMonitor.Columns[0].HeaderTemplate = Ingress.Helpers.UiBuilder.J2w1O6ZvFCS(timeHeader);
-                grdHealthMonitor.Columns[1].HeaderTemplate = Ingress.Helpers.UiBuilder.J2w1O6ZvFCS(doorGroupHeader);
-                grdHealthMonitor.Columns[2].HeaderTemplate = Ingress.Helpers.UiBuilder.J2w1O6ZvFCS(doorNameHeader);
-                grdHealthMonitor.Columns[3].HeaderTemplate = Ingress.Helpers.UiBuilder.J2w1O6ZvFCS(entryKeyHeader);
-                grdHealthMonitor.Columns[4].HeaderTemplate = Ingress.Helpers.UiBuilder.J2w1O6ZvFCS(personnelNameHeader);
+                grdHealthMonitor.Columns[0].HeaderTemplate = Ingress.Helpers.UiBuilder.CreateColumnHeaderTemplate(timeHeader);
+                grdHealthMonitor.Columns[1].HeaderTemplate = Ingress.Helpers.UiBuilder.CreateColumnHeaderTemplate(doorGroupHeader);
+                grdHealthMonitor.Columns[2].HeaderTemplate = Ingress.Helpers.UiBuilder.CreateColumnHeaderTemplate(doorNameHeader);
+                grdHealthMonitor.Columns[3].HeaderTemplate = Ingress.Helpers.UiBuilder.CreateColumnHeaderTemplate(entryKeyHeader);
+                grdHealthMonitor.Columns[4].HeaderTemplate = Ingress.Helpers.UiBuilder.CreateColumnHeaderTemplate(personnelNameHeader);
                 // These two headers exist only in the health grid, so they are looked up inline
                 // and not shared.
-                grdHealthMonitor.Columns[5].HeaderTemplate = Ingress.Helpers.UiBuilder.J2w1O6ZvFCS(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1060818)));
-                grdHealthMonitor.Columns[6].HeaderTemplate = Ingress.Helpers.UiBuilder.J2w1O6ZvFCS(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1060852)));
+                grdHealthMonitor.Columns[5].HeaderTemplate = Ingress.Helpers.UiBuilder.CreateColumnHeaderTemplate(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1060818)));
+                grdHealthMonitor.Columns[6].HeaderTemplate = Ingress.Helpers.UiBuilder.CreateColumnHeaderTemplate(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1060852)));
                 #endregion
 
                 // Every tab header is built from two translated strings with the same 150
                 // argument. Keep the argument consistent so the tabs stay alike.
-                tabDoorZone.Header = Ingress.Helpers.UiBuilder.LmO1dIxYtkS(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1060864)), 150, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1060906)));
-                TabMonitoring.Header = Ingress.Helpers.UiBuilder.LmO1dIxYtkS(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1060950)), 150, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1060992)));
-                tabLog.Header = Ingress.Helpers.UiBuilder.LmO1dIxYtkS(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061036)), 150, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061056)));
-                tabVerifiedUser.Header = Ingress.Helpers.UiBuilder.LmO1dIxYtkS(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061078)), 150, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061110)));
-                tabHealthScreeningMonitoring.Header = Ingress.Helpers.UiBuilder.LmO1dIxYtkS(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061146)), 150, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061200)));
+                tabDoorZone.Header = Ingress.Helpers.UiBuilder.CreateTabHeaderText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1060864)), 150, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1060906)));
+                TabMonitoring.Header = Ingress.Helpers.UiBuilder.CreateTabHeaderText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1060950)), 150, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1060992)));
+                tabLog.Header = Ingress.Helpers.UiBuilder.CreateTabHeaderText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061036)), 150, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061056)));
+                tabVerifiedUser.Header = Ingress.Helpers.UiBuilder.CreateTabHeaderText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061078)), 150, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061110)));
+                tabHealthScreeningMonitoring.Header = Ingress.Helpers.UiBuilder.CreateTabHeaderText(clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061146)), 150, clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061200)));
                 btnOpenDoor.Content = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061258));
                 btnCloseDoor.Content = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061278));
                 btnReleaseAlarm.Content = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061300));

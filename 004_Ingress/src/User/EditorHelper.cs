@@ -21,7 +21,7 @@ namespace Ingress.User
 
         public static Binding CreateIsEnabledBinding(bool isEnabled)
         {
-            return Ingress.Helpers.UiBuilder.xU31lOGQOuH(isEnabled);
+            return Ingress.Helpers.UiBuilder.CreateNullButtonBinding(isEnabled);
         }
 
         public static void SetProperty(this TextEdit txtUserID)

@@ -481,7 +481,7 @@ namespace Ingress.User
         {
             Binding binding;
             // The binding takes the enabled flag passed in at this moment.
-            binding = Ingress.Helpers.UiBuilder.xU31lOGQOuH(cboEdit.IsEnabled);
+            binding = Ingress.Helpers.UiBuilder.CreateNullButtonBinding(cboEdit.IsEnabled);
 
             cboEdit.SetBinding(ButtonEdit.NullValueButtonPlacementProperty, binding);
         }

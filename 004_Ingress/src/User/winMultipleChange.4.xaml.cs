@@ -109,7 +109,7 @@ namespace Ingress.User
         {
             // The placement is fixed from the enabled state at call time, so any later change to
             // IsEnabled needs another call.
-            Binding nullValueButtonPlacementPropertyBinding = Ingress.Helpers.UiBuilder.xU31lOGQOuH(comboBox.IsEnabled);
+            Binding nullValueButtonPlacementPropertyBinding = Ingress.Helpers.UiBuilder.CreateNullButtonBinding(comboBox.IsEnabled);
             comboBox.SetBinding(ButtonEdit.NullValueButtonPlacementProperty, nullValueButtonPlacementPropertyBinding);
         }
 

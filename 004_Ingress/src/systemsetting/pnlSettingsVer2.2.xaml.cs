@@ -98,15 +98,15 @@ namespace Ingress.systemsetting
       // entries in Items may refuse an ItemsSource assignment.
       cboColor_FalseLog.Items.Clear();
       List<ComboBoxEditItem> comboBoxEditItemList = new List<ComboBoxEditItem>();
-      comboBoxEditItemList.Add(UiBuilder.vfl1lSoosWd(z4YfmDYFPOC((596704)), UiBuilder.fne1lAxgtc4(z4YfmDYFPOC((596722))), true));
-      comboBoxEditItemList.Add(UiBuilder.vfl1lSoosWd(z4YfmDYFPOC((596728)), UiBuilder.fne1lAxgtc4(z4YfmDYFPOC((596750))), true));
-      comboBoxEditItemList.Add(UiBuilder.vfl1lSoosWd(z4YfmDYFPOC((596756)), UiBuilder.fne1lAxgtc4(z4YfmDYFPOC((596772))), true));
-      comboBoxEditItemList.Add(UiBuilder.vfl1lSoosWd(z4YfmDYFPOC((596778)), UiBuilder.fne1lAxgtc4(z4YfmDYFPOC((596790))), true));
-      comboBoxEditItemList.Add(UiBuilder.vfl1lSoosWd(z4YfmDYFPOC((596796)), UiBuilder.fne1lAxgtc4(z4YfmDYFPOC((596818))), true));
-      comboBoxEditItemList.Add(UiBuilder.vfl1lSoosWd(z4YfmDYFPOC((596824)), UiBuilder.fne1lAxgtc4(z4YfmDYFPOC((596848))), true));
-      comboBoxEditItemList.Add(UiBuilder.vfl1lSoosWd(z4YfmDYFPOC((596854)), UiBuilder.fne1lAxgtc4(z4YfmDYFPOC((596880))), true));
-      comboBoxEditItemList.Add(UiBuilder.vfl1lSoosWd(z4YfmDYFPOC((596886)), UiBuilder.fne1lAxgtc4(z4YfmDYFPOC((596912))), true));
-      comboBoxEditItemList.Add(UiBuilder.vfl1lSoosWd(z4YfmDYFPOC((596918)), UiBuilder.fne1lAxgtc4(z4YfmDYFPOC((596942))), true));
+      comboBoxEditItemList.Add(UiBuilder.CreateColorComboItem(z4YfmDYFPOC((596704)), UiBuilder.GetColorByCode(z4YfmDYFPOC((596722))), true));
+      comboBoxEditItemList.Add(UiBuilder.CreateColorComboItem(z4YfmDYFPOC((596728)), UiBuilder.GetColorByCode(z4YfmDYFPOC((596750))), true));
+      comboBoxEditItemList.Add(UiBuilder.CreateColorComboItem(z4YfmDYFPOC((596756)), UiBuilder.GetColorByCode(z4YfmDYFPOC((596772))), true));
+      comboBoxEditItemList.Add(UiBuilder.CreateColorComboItem(z4YfmDYFPOC((596778)), UiBuilder.GetColorByCode(z4YfmDYFPOC((596790))), true));
+      comboBoxEditItemList.Add(UiBuilder.CreateColorComboItem(z4YfmDYFPOC((596796)), UiBuilder.GetColorByCode(z4YfmDYFPOC((596818))), true));
+      comboBoxEditItemList.Add(UiBuilder.CreateColorComboItem(z4YfmDYFPOC((596824)), UiBuilder.GetColorByCode(z4YfmDYFPOC((596848))), true));
+      comboBoxEditItemList.Add(UiBuilder.CreateColorComboItem(z4YfmDYFPOC((596854)), UiBuilder.GetColorByCode(z4YfmDYFPOC((596880))), true));
+      comboBoxEditItemList.Add(UiBuilder.CreateColorComboItem(z4YfmDYFPOC((596886)), UiBuilder.GetColorByCode(z4YfmDYFPOC((596912))), true));
+      comboBoxEditItemList.Add(UiBuilder.CreateColorComboItem(z4YfmDYFPOC((596918)), UiBuilder.GetColorByCode(z4YfmDYFPOC((596942))), true));
       this.cboColor_FalseLog.ItemsSource = (object) comboBoxEditItemList;
     }
 
