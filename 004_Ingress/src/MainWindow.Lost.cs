@@ -19,7 +19,7 @@ namespace Ingress
         internal const string TREE_TITLE = "TREE_TITLE";
 
         // The attendance payroll report item, shown for Malaysia only (ShowPayrollControl).
-        private static BarButtonItem W4OphSpyqL;
+        private static BarButtonItem payrollReportItem;
 
         // The columns of the doors in alarm (clsFuncs.GetAllAlarmVisualMapAndDoor).
         private const string ColDoorId = "DoorID";
@@ -33,7 +33,7 @@ namespace Ingress
         private int bSelectedDeviceDoorIndex;
 
         // Reconnect attempts since the server connection was last made.
-        private int CLaBKZe2Tt;
+        private int reconnectAttempts;
 
         // The warning shown when a door has no device.
         private static string som14TabFormCtrl => clsFuncs.PopulateMultilangual("som14TabFormCtrl");

@@ -176,7 +176,7 @@ namespace Ingress
                 this.barTAconfiguration = bbiTAconfiguration;
                 this.barVMSconfiguration = bbiVMSconfiguration;
                 barReports_MonthlyPayClasss = bbiReport_MonthlyPayClass;
-                W4OphSpyqL = barAttendanceReportPayroll;
+                payrollReportItem = barAttendanceReportPayroll;
                 #endregion
             }
             catch

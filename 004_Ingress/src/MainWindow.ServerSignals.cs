@@ -57,14 +57,14 @@ namespace Ingress
 
             if (country == "MALAYSIA" || country == "INDONESIA" || country == "PHILIPPINES" || country == "SINGAPORE" || country == "HONGKONG" || country == "THAILAND" || country == "TAIWAN")
             {
-                // Inside this country list, W4OphSpyqL is shown only for Malaysia, while
+                // Inside this country list, payrollReportItem is shown only for Malaysia, while
                 // Q5XGafeSNZ is shown for every listed country.
-                W4OphSpyqL.IsVisible = (country == "MALAYSIA") ? true : false;
+                payrollReportItem.IsVisible = (country == "MALAYSIA") ? true : false;
                 _bbiAttendanceExportPayroll.IsVisible = true;
             }
             else
             {
-                W4OphSpyqL.IsVisible = false;
+                payrollReportItem.IsVisible = false;
                 _bbiAttendanceExportPayroll.IsVisible = false;
             }
         }

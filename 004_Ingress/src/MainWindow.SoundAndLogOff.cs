@@ -383,7 +383,7 @@ namespace Ingress
                     IsEditState = false;
                     IsServerConfigChange = false;
                     IsServerDBChange = false;
-                    CLaBKZe2Tt = 0;
+                    reconnectAttempts = 0;
                     ModuleName = "";
                     #endregion
 
