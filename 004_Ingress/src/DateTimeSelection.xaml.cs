@@ -508,8 +508,7 @@ namespace Ingress
                     if (!String.IsNullOrEmpty(s1))
                     {
                         String[] sHM = s1.Split(':');
-                        DateTime d = new DateTime(dt.Year, dt.Month, dt.Day, AppLib.lib.clsCommon.ToInt(sHM[0]), AppLib.lib.clsCommon.ToInt(sHM[1]), 0);
-                        return d;
+                        return new DateTime(dt.Year, dt.Month, dt.Day, AppLib.lib.clsCommon.ToInt(sHM[0]), AppLib.lib.clsCommon.ToInt(sHM[1]), 0);
                     }
                     else
                         return dt;
@@ -536,8 +535,7 @@ namespace Ingress
                     if (!String.IsNullOrEmpty(s1))
                     {
                         String[] sHM = s1.Split(':');
-                        DateTime d = new DateTime(dt.Year, dt.Month, dt.Day, AppLib.lib.clsCommon.ToInt(sHM[0]), AppLib.lib.clsCommon.ToInt(sHM[1]), 59);
-                        return d;
+                        return new DateTime(dt.Year, dt.Month, dt.Day, AppLib.lib.clsCommon.ToInt(sHM[0]), AppLib.lib.clsCommon.ToInt(sHM[1]), 59);
                     }
                     else
                         return dt;

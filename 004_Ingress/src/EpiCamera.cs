@@ -212,8 +212,7 @@ namespace Ingress
                     response = wc.DownloadString(URL);
                 }
                 catch (Exception) { }
-                T model = !string.IsNullOrEmpty(response) ? JsonConvert.DeserializeObject<T>(response) : new T();
-                return model;
+                return !string.IsNullOrEmpty(response) ? JsonConvert.DeserializeObject<T>(response) : new T();
             }
 
         }

@@ -301,7 +301,7 @@ namespace Ingress
                     var type = dataType.Split('_');
                     // Secured exports always use the drive combo's text, not txtUSBPath, and treat
                     // the selected entry as a folder holding ZlemSecuVal.dat.
-                    folderPath = ((string)cboDriveName.Text).Trim() + dataType;
+                    folderPath = cboDriveName.Text.Trim() + dataType;
                     scData = folderPath + "\\ZlemSecuVal.dat";
                     // Without the key file, or when it cannot be parsed, nothing is read and no
                     // message is shown; the grid is just rebound empty.

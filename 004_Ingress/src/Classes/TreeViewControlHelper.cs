@@ -328,8 +328,7 @@ namespace Ingress.Classes
                 StackPanel stackPanel = treeViewItem.Header as StackPanel;
                 // FindLogicalNode searches by element Name, so this depends on the headers built
                 // above naming their box "CheckBox". The first match in the subtree is returned.
-                CheckBox checkBox = (CheckBox)LogicalTreeHelper.FindLogicalNode(stackPanel, "CheckBox");
-                return checkBox;
+                return (CheckBox)LogicalTreeHelper.FindLogicalNode(stackPanel, "CheckBox");
             }
             catch { return null; }
         }

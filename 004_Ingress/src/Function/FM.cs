@@ -277,8 +277,7 @@ namespace Ingress.Functions
                     a = "";
             }
 
-            var intList = a.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(n => Convert.ToInt32(n)).ToList();
-            return intList;
+            return a.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(n => Convert.ToInt32(n)).ToList();
         }
 
         public static SolidColorBrush ConvertStringToColorBrush(string s)

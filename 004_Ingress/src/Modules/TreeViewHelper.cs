@@ -463,8 +463,7 @@ namespace Ingress.Modules
                 {
                     if (t is CheckBox)
                     {
-                        CheckBox ckb = t as CheckBox;
-                        return ckb;
+                        return t as CheckBox;
                     }
                 }
                 return null;
@@ -485,8 +484,7 @@ namespace Ingress.Modules
                 {
                     if (t is TextBlock)
                     {
-                        TextBlock tb = t as TextBlock;
-                        return tb;
+                        return t as TextBlock;
                     }
                 }
                 return null;
