@@ -558,8 +558,7 @@ namespace Ingress.Classes
                 // Both logo lookups search for the same name; the cast failing for the wrong
                 // element type is caught and yields null, so only one of the two can succeed for a
                 // given grid.
-                System.Windows.Shapes.Rectangle companyLogo = (System.Windows.Shapes.Rectangle)LogicalTreeHelper.FindLogicalNode(grid, "CompanySmallLogo");
-                return companyLogo;
+                return (System.Windows.Shapes.Rectangle)LogicalTreeHelper.FindLogicalNode(grid, "CompanySmallLogo");
             }
             catch { return null; }
         }
@@ -568,8 +567,7 @@ namespace Ingress.Classes
         {
             try
             {
-                System.Windows.Controls.Image companyLogo = (System.Windows.Controls.Image)LogicalTreeHelper.FindLogicalNode(grid, "CompanySmallLogo");
-                return companyLogo;
+                return (System.Windows.Controls.Image)LogicalTreeHelper.FindLogicalNode(grid, "CompanySmallLogo");
             }
             catch { return null; }
         }

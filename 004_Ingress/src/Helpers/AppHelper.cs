@@ -444,8 +444,7 @@ namespace Ingress.Helpers
         {
             try
             {
-                System.Windows.Media.Imaging.BitmapImage imgLogo = new System.Windows.Media.Imaging.BitmapImage(new Uri(StringTable.Get(1202292)));
-                return imgLogo;
+                return new System.Windows.Media.Imaging.BitmapImage(new Uri(StringTable.Get(1202292)));
             }
             catch
             {
