@@ -955,7 +955,7 @@ CREATE TABLE IF NOT EXISTS attendancejobfield (
   PRIMARY KEY (auto_id, Name)
 );
 
--- Tables that AppLib.Data's own SQL uses (merged into schema.sql by the lead).
+-- Tables that AppLib.Data's own SQL uses.
 -- Plain MySQL/MariaDB DDL; every statement can run again on a loaded database.
 
 -- The options each system user last chose on a report screen (one text per report).
@@ -1374,13 +1374,13 @@ ALTER TABLE companyinfo ADD COLUMN IF NOT EXISTS fdShowWatermark TEXT AS (IF(Wat
   ADD COLUMN IF NOT EXISTS fdWatermarkText TEXT AS (DisplayWatermark) VIRTUAL,
   ADD COLUMN IF NOT EXISTS fdTimingPath TEXT AS (TimeZone) VIRTUAL, ADD COLUMN IF NOT EXISTS fdLogo TEXT AS (ImageFileSQLBase64) VIRTUAL;
 
--- Attendance export (att-export): the leave types that the payroll export templates store with
+-- Attendance export: the leave types that the payroll export templates store with
 -- their own statement (winTemplate).
 CREATE TABLE IF NOT EXISTS iAS_ExportAttn_PayrollTemplate (
   tbTemplateID INT NOT NULL PRIMARY KEY,
   tbLeaveType_Str TEXT NULL
 );
--- Access, Monitoring, Device, Door (helper acc-mon-dev): a verify type's description; a terminal's
+-- Access, Monitoring, Device, Door: a verify type's description; a terminal's
 -- kind (face terminal, ID link) as the door's device tree reads them.
 ALTER TABLE verify ADD COLUMN IF NOT EXISTS Description VARCHAR(500) NOT NULL DEFAULT '';
 ALTER TABLE device ADD COLUMN IF NOT EXISTS IsFace TINYINT(1) NOT NULL DEFAULT 0;
@@ -1392,7 +1392,7 @@ CREATE TABLE IF NOT EXISTS eventlastviewsource (
   Source VARCHAR(20) NOT NULL PRIMARY KEY,
   LastID INT NOT NULL DEFAULT 0
 );
--- root (Function.ClockingTypes.cs): the clocking types' names (Mode DefaultContent or CustomContent)
+-- Function.ClockingTypes.cs: the clocking types' names (Mode DefaultContent or CustomContent)
 -- and the colours of the user scheduler's states.
 CREATE TABLE IF NOT EXISTS systemclockingtype (
   ClockingTypeID INT NOT NULL PRIMARY KEY,
@@ -1407,7 +1407,7 @@ CREATE TABLE IF NOT EXISTS userschedulerstatus (
   Color VARCHAR(20) NOT NULL DEFAULT 'Transparent'
 );
 INSERT IGNORE INTO userschedulerstatus (StatusID, Status) VALUES (0, 'OnHold'), (1, 'Pending'), (2, 'Overdue'), (3, 'Failed'), (4, 'Complete');
--- root (clsFuncs.IsTFTMachine): whether the terminal is a colour-screen model.
+-- clsFuncs.IsTFTMachine: whether the terminal is a colour-screen model.
 ALTER TABLE device ADD COLUMN IF NOT EXISTS TFTMachine TINYINT NOT NULL DEFAULT 0;
 -- The number of days a time set's second and third time zones apply to (pnlTime).
 ALTER TABLE timeset ADD COLUMN IF NOT EXISTS Zone2Days INT NOT NULL DEFAULT 0;
@@ -1434,7 +1434,7 @@ CREATE TABLE IF NOT EXISTS antipassbackmode (
   Description VARCHAR(100) NOT NULL DEFAULT '',
   PRIMARY KEY (ModeID, ZoneTypeID, DoorCount)
 );
--- root (clsFuncs.GetSyncDetailGrid and the rest): the users whose group changed and who wait to be
+-- clsFuncs.GetSyncDetailGrid and the rest: the users whose group changed and who wait to be
 -- synchronised to the terminals, by kind of change (Source 1 to 6); Flag '1' once acknowledged.
 CREATE TABLE IF NOT EXISTS logusergroupsync (
   ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
@@ -1576,7 +1576,7 @@ CREATE TABLE IF NOT EXISTS userscheduler (
   CommandExecute VARCHAR(30) NOT NULL DEFAULT ''
 );
 
--- reports/systemsetting (r2-reports): the tables chosen for backup (Function.GetSelectedBackupTables) and the
+-- reports/systemsetting: the tables chosen for backup (Function.GetSelectedBackupTables) and the
 -- modules of the system roles (clsFuncs.GetAllModules, GetSystemUserRoleModuleDetails).
 CREATE TABLE IF NOT EXISTS backuptable (
   tablename VARCHAR(100) NOT NULL PRIMARY KEY,
@@ -1822,14 +1822,14 @@ INSERT IGNORE INTO systemmodule (ModuleID, ModuleName, ModuleRelatedID, Privileg
   (1225, 'SystemSettings.WDMSConfiguration', 598, 'SystemSettings.WDMSConfiguration'),
   (1226, 'SystemSettings.WelbeRixCloudConfiguration', 598, 'SystemSettings.WelbeRixCloudConfiguration');
 
--- systemsetting (r2-reports): the payroll systems an export can be made for, by country (Function.GetAllExportPayrollType).
+-- systemsetting: the payroll systems an export can be made for, by country (Function.GetAllExportPayrollType).
 CREATE TABLE IF NOT EXISTS exportpayrolltype (
   PayrollID INT NOT NULL PRIMARY KEY,
   PayrollName VARCHAR(100) NOT NULL DEFAULT '',
   CountryName VARCHAR(100) NOT NULL DEFAULT ''
 );
 
--- systemsetting (r2-reports): the countries with their ADMS names and continents (Function.ADMS_CountryName,
+-- systemsetting: the countries with their ADMS names and continents (Function.ADMS_CountryName,
 -- Return_Continents) and the system users' temporary records (clsFuncs.RemoveSystemUserTempData).
 CREATE TABLE IF NOT EXISTS country (
   CountryName VARCHAR(100) NOT NULL PRIMARY KEY,
@@ -1844,7 +1844,7 @@ CREATE TABLE IF NOT EXISTS systemusertemp (
   PRIMARY KEY (SystemUserID, Name)
 );
 
--- reports (r2-reports): the reports the program makes, their type (group) and whether they are made for
+-- reports: the reports the program makes, their type (group) and whether they are made for
 -- chosen users or departments (Function.GetAllReportObject, GetSchedulerReportTypeName, Report_HasUserDeptSelection).
 CREATE TABLE IF NOT EXISTS reportlist (
   ReportID INT NOT NULL PRIMARY KEY,
@@ -1856,13 +1856,13 @@ CREATE TABLE IF NOT EXISTS reportlist (
 -- The reports of wReportOptions' cases, named as each case names it; HasUserDept where the case shows txtUserDept.
 INSERT IGNORE INTO reportlist (ReportID, ReportName, HasUserDept) VALUES (1, 'rptUserLog', 0), (2, 'rptEventLog', 0), (3, 'rptDevice', 0), (4, 'rptCardholder', 1), (5, 'rptHrCheckClocking', 1), (6, 'rptDoor', 0), (7, 'rptDeviceStatus', 0), (8, 'rptAccessPrivilege', 0), (9, 'rptHoliday', 0), (10, 'rptLeaveType', 0), (11, 'rptCommandLog', 1), (12, 'rptCardholderLog', 1), (13, 'rptDailyAttendance', 1), (14, 'rptDaily_Attendance2', 1), (15, 'rptDaily_Att_NewPage', 1), (16, 'rptDaily_Att_GroupByShift', 1), (17, 'rptWorkingHour', 1), (18, 'rptAMANWorkingHour', 1), (19, 'rptWorkHourGroupByMonth', 1), (20, 'rptMDYWorkingHour', 1), (21, 'rptLeaveApplication', 1), (22, 'rptOTClaim', 1), (23, 'rptDaily_Att_GroupByRosterByDay', 1), (24, 'rptDaily_Att_GroupByRoster', 1), (25, 'rptAbsenceDays', 1), (26, 'rptAbsenceDaysByDay', 1), (27, 'rptRosterCount', 0), (28, 'rptDutyCount', 0), (29, 'rptScheduleCount', 0), (30, 'rptDutyRosterCount', 0), (31, 'rptModule', 0), (32, 'rptSGModule', 0), (33, 'rptSGModulePermit', 0), (34, 'rptSchedule', 0), (35, 'rptUserPermit', 0), (36, 'rptVisitor', 0), (37, 'rptRosterPerson', 0), (38, 'rptVisitorRecord', 0), (39, 'rptVisitorRecordExpired / rptVisitorPendingArrangement', 0), (40, 'rptVisitorReport', 0), (41, 'rptDailyAttendance_Access', 1), (42, 'rptPayroll', 1), (44, 'rptDoorStatus', 1), (47, 'rptHealthDeclaration', 1), (48, 'rptSnapshotHealthDeclaration', 1), (49, 'rptAccessByDate / rptAccess_ExportList_Generic / rptAccess_ExportList_Generic_2L', 0);
 
--- reports (r2-reports): the kinds of export the export scheduler makes (Function.ExportScheduler_GetAllExportType).
+-- reports: the kinds of export the export scheduler makes (Function.ExportScheduler_GetAllExportType).
 CREATE TABLE IF NOT EXISTS exporttype (
   ExportTypeID INT NOT NULL PRIMARY KEY,
   ExportTypeName VARCHAR(200) NOT NULL DEFAULT ''
 );
 
--- reports (r2-reports): the visitors and their visits (clsSQL.VMS_Report_*).
+-- reports: the visitors and their visits (clsSQL.VMS_Report_*).
 CREATE TABLE IF NOT EXISTS visitor (
   VisitorID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
   Name VARCHAR(200) NOT NULL DEFAULT '',
@@ -1879,7 +1879,7 @@ CREATE TABLE IF NOT EXISTS visitor (
 );
 
 
--- User (round 2): the Active Directory attributes that the import from a directory maps
+-- User: the Active Directory attributes that the import from a directory maps
 -- (clsSQL.User_GetActiveDirectoryProperties): caption, attribute name, read for each account.
 CREATE TABLE IF NOT EXISTS adproperty (
   ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
@@ -1887,7 +1887,7 @@ CREATE TABLE IF NOT EXISTS adproperty (
   Value VARCHAR(100) NOT NULL DEFAULT '',
   IsRead TINYINT NOT NULL DEFAULT 1
 );
--- root (wTCMSMigrationWizard, clsFuncs.UpdateRemarkRate): the pay rates of the remarks get a row number.
+-- wTCMSMigrationWizard, clsFuncs.UpdateRemarkRate: the pay rates of the remarks get a row number.
 ALTER TABLE remarkrate ADD COLUMN IF NOT EXISTS AutoNumberGenerated INT NOT NULL AUTO_INCREMENT UNIQUE;
 -- Attendance (wTCMSMigrationWizard.Roster_InsertRosterSetting): the roster settings that the TCMS
 -- migration's own statement sets before it lays out the roster's calendars.
@@ -1899,7 +1899,7 @@ ALTER TABLE roster ADD COLUMN IF NOT EXISTS AllowFlexDuration TINYINT NOT NULL D
   ADD COLUMN IF NOT EXISTS DayTypeHolidaySche TEXT NULL, ADD COLUMN IF NOT EXISTS DayTypeRestDaySche TEXT NULL;
 
 
--- User upload/import (r2-user2): the users' bio templates read from and sent to the terminals
+-- User upload/import: the users' bio templates read from and sent to the terminals
 -- (bio_type 8 palm, 9 visible-light face, ...), keyed by the user's ID (workcode).
 CREATE TABLE IF NOT EXISTS userbiotemplate (
   id INT NOT NULL AUTO_INCREMENT PRIMARY KEY,
@@ -1918,12 +1918,12 @@ CREATE TABLE IF NOT EXISTS userbiotemplate (
   KEY ix_userbiotemplate_workcode (workcode)
 );
 
--- wSyncDeviceSettings (r3-c): whether a zone's fire/burglar alarm was sent to its controllers.
+-- wSyncDeviceSettings: whether a zone's fire/burglar alarm was sent to its controllers.
 ALTER TABLE zonefirealarm ADD COLUMN IF NOT EXISTS SyncFlag VARCHAR(1) NOT NULL DEFAULT '0';
 ALTER TABLE zoneburglaralarm ADD COLUMN IF NOT EXISTS SyncFlag VARCHAR(1) NOT NULL DEFAULT '0';
 
 
--- Tables that the programs' own SQL names (sy-31).
+-- Tables that the programs' own SQL names.
 -- The terminal's registration (BRASARIX Form1.IsBRASARIXActivated, clsApp); the activation check decides.
 CREATE TABLE IF NOT EXISTS registrationinfo (
   SerialNo VARCHAR(100) NOT NULL PRIMARY KEY,
