@@ -7,7 +7,7 @@ namespace AppLib.Data
     {
         // The rows of an employee's profile (winProfileDetails): a row marked for deletion is
         // deleted, a new row (auto_no 0) is added, any other row is updated. False when the
-        // database refuses. Tables in schema.clsSQL2.sql.
+        // database refuses. Tables in schema.sql.
 
         public static bool UpdateEducation(ObjEducation o)
         {

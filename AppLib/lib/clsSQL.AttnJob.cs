@@ -8,7 +8,7 @@ namespace AppLib.lib
     public static partial class clsSQL
     {
         // The jobs of an attendance sheet day: a row each (auto_id, user, day, shift) with its
-        // fields kept by name (attendancejob, attendancejobfield in schema.clsSQL2.sql). The
+        // fields kept by name (attendancejob, attendancejobfield in schema.sql). The
         // fields that Attn_Sheet_Job_Create writes carry the names of its parameters.
 
         /// <summary>The names under which Attn_Sheet_Job_Create keeps a job's fields, in the order of its parameters.</summary>

@@ -6,7 +6,7 @@ namespace AppLib.lib
     {
         // The details of an employee's profile (education, certifications, skills, languages,
         // job experience, family), a row each with its own number (auto_no); tables in
-        // schema.clsSQL2.sql.
+        // schema.sql.
 
         /// <summary>The user's education, earliest first.</summary>
         public static DataTable User_GetEducationDisplay(string userID)

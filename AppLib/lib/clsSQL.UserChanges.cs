@@ -8,7 +8,7 @@ namespace AppLib.lib
     {
         /// <summary>
         /// Adds a user from the new-user screen: ID, name, employee number, names, department
-        /// and the personal details (schema.clsSQL2.sql), with the remark. True when added.
+        /// and the personal details (schema.sql), with the remark. True when added.
         /// </summary>
         public static bool User_AddNewUser(ObjUser user, string remark)
         {
