@@ -77,20 +77,20 @@ namespace UpdateChecker
                 // unchanged.
                 AppSettings.Settings.InstallFolder = "INGRESS4";
 
-                AppSettings.Settings.PrimaryUrl = ReplaceMarkerB(AppSettings.Settings.PrimaryUrl);
-                AppSettings.Settings.SecondaryUrl = ReplaceMarkerB(AppSettings.Settings.SecondaryUrl);
-                AppSettings.Settings.TertiaryUrl = ReplaceMarkerB(AppSettings.Settings.TertiaryUrl);
-                AppSettings.Settings.FallbackUrl = ReplaceMarkerB(AppSettings.Settings.FallbackUrl);
+                AppSettings.Settings.PrimaryUrl = ExpandAnalyticsShellMarker(AppSettings.Settings.PrimaryUrl);
+                AppSettings.Settings.SecondaryUrl = ExpandAnalyticsShellMarker(AppSettings.Settings.SecondaryUrl);
+                AppSettings.Settings.TertiaryUrl = ExpandAnalyticsShellMarker(AppSettings.Settings.TertiaryUrl);
+                AppSettings.Settings.FallbackUrl = ExpandAnalyticsShellMarker(AppSettings.Settings.FallbackUrl);
 
                 // The server and account names are upper-cased after the marker is removed; the
                 // other names keep their case.
-                AppSettings.Settings.ServerName = ReplaceMarkerA(AppSettings.Settings.ServerName).ToUpper();
-                AppSettings.Settings.AccountName = ReplaceMarkerA(AppSettings.Settings.AccountName).ToUpper();
-                AppSettings.Settings.AppDisplayName = ReplaceMarkerA(AppSettings.Settings.AppDisplayName);
-                AppSettings.Settings.ManifestFileName = ReplaceMarkerA(AppSettings.Settings.ManifestFileName);
-                AppSettings.Settings.ConfigFileName = ReplaceMarkerA(AppSettings.Settings.ConfigFileName);
-                AppSettings.Settings.LauncherFileName = ReplaceMarkerA(AppSettings.Settings.LauncherFileName);
-                AppSettings.Settings.SetupFileName = ReplaceMarkerA(AppSettings.Settings.SetupFileName);
+                AppSettings.Settings.ServerName = RemoveProdMarker(AppSettings.Settings.ServerName).ToUpper();
+                AppSettings.Settings.AccountName = RemoveProdMarker(AppSettings.Settings.AccountName).ToUpper();
+                AppSettings.Settings.AppDisplayName = RemoveProdMarker(AppSettings.Settings.AppDisplayName);
+                AppSettings.Settings.ManifestFileName = RemoveProdMarker(AppSettings.Settings.ManifestFileName);
+                AppSettings.Settings.ConfigFileName = RemoveProdMarker(AppSettings.Settings.ConfigFileName);
+                AppSettings.Settings.LauncherFileName = RemoveProdMarker(AppSettings.Settings.LauncherFileName);
+                AppSettings.Settings.SetupFileName = RemoveProdMarker(AppSettings.Settings.SetupFileName);
             }
             catch
             {
@@ -99,18 +99,18 @@ namespace UpdateChecker
 
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        protected static string ReplaceMarkerA(string value)
-        {//ReplaceMarkerA
+        protected static string RemoveProdMarker(string value)
+        {//RemoveProdMarker
             // Removes every occurrence, case-sensitively, wherever it appears in the value.
             return value.Replace("PROD", "");
-        }//end ReplaceMarkerA 
+        }//end RemoveProdMarker 
 
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        protected static string ReplaceMarkerB(string value)
-        {//ReplaceMarkerB
+        protected static string ExpandAnalyticsShellMarker(string value)
+        {//ExpandAnalyticsShellMarker
             return value.Replace("AnalyticsShell", "\\Analytics Shell");
-        }//end ReplaceMarkerB 
+        }//end ExpandAnalyticsShellMarker 
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static string GetVersionInfo()
