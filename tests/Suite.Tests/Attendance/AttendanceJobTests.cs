@@ -599,7 +599,7 @@ namespace Suite.Tests.Attendance
                 AttendanceAlgorithm.InsertAttendanceTotalsSum(new AppLib.model.ObjRoster { OT_Only_After = 420 }, totals, (bool[])null);
                 Assert.Equal(new object[] { "7:45", "0:45" }, Values(totals.Rows[0], "Total", "OTOnlyAfter"));
 
-                // The user panel's regenerate over the week (pnlUser.7: the schedules, the week's planner, the shifts' seed new int[3]) gives the day the same two rows.
+                // The user panel's regenerate over the week (pnlUser.Buttons: the schedules, the week's planner, the shifts' seed new int[3]) gives the day the same two rows.
                 using (DataTable planner = clsSQL.Planner_Get(monday, sunday))
                 {
                     clsFuncs.RegenerateAttendanceSheet(clsSQL.Sche_All_Get(), null, users, clsSQL.Attn_Get_Sche(monday, sunday), planner, clsSQL.AttnSheet_GetAuditData(user, monday, sunday),
@@ -657,7 +657,7 @@ namespace Suite.Tests.Attendance
                 clsFuncs.ProcessAutoGeneratev3(user, next, next);
                 Assert.Equal(split, clsSQL.Attn_Get(user, next, next).Rows.Cast<DataRow>().Select(r => Values(r, "ShiftNo", "ScheduleID", "In1", "Out1", "In2")).ToArray());
 
-                // The user panel's regenerate over the week (pnlUser.7's values): the 17th and the 18th the same two rows.
+                // The user panel's regenerate over the week (pnlUser.Buttons' values): the 17th and the 18th the same two rows.
                 DataTable users = new DataTable();
                 users.Columns.Add("UserID");
                 using (DataTable planner = clsSQL.Planner_Get(monday, sunday))
@@ -862,7 +862,7 @@ namespace Suite.Tests.Attendance
                     Assert.True(clsSQL.AuditData_Create("SN7", user, "1", punch.ToString("yyyy-MM-dd HH:mm:ss"), "0", "0", "", "", ""));
                 clsSQL.Attn_Sheet_UpdateMultiRecord(user, tue, "0", new[] { "In2", "Out2" }, new[] { "23:00", "23:30" });
 
-                // pnlUser.7's calls over Monday and Tuesday: its user row, iYear { -1, -1, -1 }, iMonthIndex new int[3].
+                // pnlUser.Buttons' calls over Monday and Tuesday: its user row, iYear { -1, -1, -1 }, iMonthIndex new int[3].
                 DataTable users = new DataTable();
                 foreach (string c in new[] { "UserID", "rosterName", "payClass", "issueDate", "expiryDate" }) users.Columns.Add(c);
                 DataRow row = users.Rows.Add(user, "", "", "", "");

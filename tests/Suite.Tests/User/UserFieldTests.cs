@@ -165,7 +165,7 @@ namespace Suite.Tests.User
             try
             {
                 Assert.True(clsSQL.User_UpdateAccessGroup("972001", "5", "Day"));
-                // pnlUser.SaveAccessGroup (pnlUser.10.xaml.cs:421-430) with "(None)": its value and the name it falls back to.
+                // pnlUser.SaveAccessGroup (pnlUser.Apply.cs:421-430) with "(None)": its value and the name it falls back to.
                 string none = AppLib.Data.Function.List_GetAllAccess()[0].accessLic.ToString();
                 Assert.True(clsSQL.User_RemoveAccessGroup("972001") && clsSQL.User_UpdateAccessGroup("972001", none, "Access Day Group"));
                 Assert.Equal("0", clsCommon.SQLGetSingleRecord("SELECT COUNT(*) FROM accessgroup_user WHERE UserID = @u", p));
@@ -209,7 +209,7 @@ namespace Suite.Tests.User
             Dictionary<string, object> p = new Dictionary<string, object> { ["@u"] = user };
             try
             {
-                // winAddNew's User_AddNewUser; pnlUser's expiry date save (pnlUser.12).
+                // winAddNew's User_AddNewUser; pnlUser's expiry date save (pnlUser.SaveFields).
                 Assert.True(clsSQL.User_AddNewUser(new AppLib.model.ObjUser { sUserID = user, sUsername = "Ann" }, ""));
                 Assert.True(clsSQL.User_UpdateSingleRecord(user, "sExpiryDate", "dtExpiryDate", new DateTime(2030, 1, 2).ToString("yyyy-MM-dd"), DbType.String));
                 // pnlUser.saveUserVerificationType, then winUploadUser's and winMultipleChange's reads.
@@ -258,7 +258,7 @@ namespace Suite.Tests.User
                 Assert.True(clsSQL.User_AddNewUser(new AppLib.model.ObjUser { sUserID = user, sUsername = "Ann" }, ""));
                 Assert.True(AppLib.Data.Function.User_AddNewUserInfo(new AppLib.model.ObjUserInfo { sUserID = user, UserVerifyType = 4 }, "", "", "", "1"));
                 Assert.Equal("4", clsFuncs.GetSingleUserInformation(user).Rows[0]["verifyType"].ToString());
-                // pnlUser.3 shows it as its verify list's value ("4", pnlUser.2's valueVerifyType).
+                // pnlUser.UserDetails shows it as its verify list's value ("4", pnlUser.ComboLists's valueVerifyType).
                 Assert.Equal("4", AppLib.Data.Function.Convert_DBToUserVerifyType(clsFuncs.GetSingleUserInformation(user).Rows[0]["verifyType"].ToString()));
                 Assert.Equal("1", clsFuncs.GetSingleUserInformation(user).Rows[0]["PayClass"].ToString());
                 // pnlUser.Save_User_PayClass, then the load again.
@@ -337,7 +337,7 @@ namespace Suite.Tests.User
             try
             {
                 clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, CardNo) VALUES (@u, 'Ann', '986001')", p);
-                // pnlUser.saveIsSuspended ticked: the card tab (pnlUser.4) gives the card no access, the active listing drops the user.
+                // pnlUser.saveIsSuspended ticked: the card tab (pnlUser.Credentials) gives the card no access, the active listing drops the user.
                 Assert.True(clsSQL.User_UpdateSuspendedDate(user, false, new DateTime(2026, 3, 4)));
                 Assert.NotEqual("No Terminate Date", clsSQL.User_GetCardDisplay(user).Rows[0]["Terminated"].ToString());
                 Assert.Empty(AppLib.Data.Function.Report_GetUserListing(user, "0", "", true).Rows);

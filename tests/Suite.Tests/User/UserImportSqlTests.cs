@@ -68,7 +68,7 @@ namespace Suite.Tests.User
         {
             try
             {
-                // UserColumns' VerifyType (index 25) to User_Insert, then a replace of that field alone; pnlUser.3:155 reads it back.
+                // UserColumns' VerifyType (index 25) to User_Insert, then a replace of that field alone; pnlUser.UserDetails:155 reads it back.
                 Assert.True(clsSQL.User_Insert(new Dictionary<string, object> { { "UserID", "978001" }, { "Name", "Ann" }, { "VerifyType", "3" } }));
                 Assert.Equal("3", clsFuncs.GetSingleUserInformation("978001").Rows[0]["verifyType"].ToString());
                 Assert.True(clsSQL.User_Update("978001", new Dictionary<string, object> { { "VerifyType", "4" } }));

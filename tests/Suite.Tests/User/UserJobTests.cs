@@ -321,7 +321,7 @@ namespace Suite.Tests.User
             Dictionary<string, object> p = new Dictionary<string, object> { ["@u"] = user, ["@t"] = typeNo, ["@title"] = "T" + typeNo };
             try
             {
-                // winAddNew's User_AddNewUser; pnlUser's issue date save (pnlUser.12).
+                // winAddNew's User_AddNewUser; pnlUser's issue date save (pnlUser.SaveFields).
                 Assert.True(clsSQL.User_AddNewUser(new ObjUser { sUserID = user, sUsername = "Ann" }, ""));
                 Assert.True(clsSQL.User_UpdateSingleRecord(user, "sIssueDate", "dtIssueDate", new DateTime(2024, 5, 6).ToString("yyyy-MM-dd"), DbType.Date));
                 clsCommon.SQLUpdateCommand("DELETE FROM userdefinedfield WHERE XTypeNo = @t", p);
@@ -462,7 +462,7 @@ namespace Suite.Tests.User
                 // DeleteFromDevice.Lost UserInfoRemoveFromPulse removes user 1440001.
                 Assert.True(clsFuncs.RemoveSingleUserAllInfo("1440001", "1440001"));
 
-                // pnlUser.7 btnRestoreAttn_Click gives user 1440002 the freed ID.
+                // pnlUser.Buttons btnRestoreAttn_Click gives user 1440002 the freed ID.
                 Assert.True(clsSQL.User_UpdateUserID("1440001", "1440002"));
                 Assert.Equal("2", Assert.Single(Function.Remark_Rate_Get("1440001").Rows.Cast<DataRow>())["Rate"].ToString());
             }

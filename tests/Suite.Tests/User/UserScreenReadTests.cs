@@ -89,7 +89,7 @@ namespace Suite.Tests.User
                 // pnlAccessDetail's save (written here; no first-commit screen sets a group's time set): name, cboTimeSet, ticked doors.
                 Assert.True(clsSQL.Access_UpdateAccessGroup(group.ToString(), name, timeSet.ToString()));
                 Assert.True(clsSQL.Access_UpdateAccessGroup_Door(group.ToString(), new[] { door }));
-                // pnlUser.PopulateGridDoor (pnlUser.13.xaml.cs:77-94)
+                // pnlUser.PopulateGridDoor (pnlUser.SaveAndCards.cs:77-94)
                 System.Data.DataRow row = clsSQL.User_GetAllAccessInfo(group.ToString()).Rows[0];
                 Assert.Equal(door, row["door_id"].ToString());
                 Assert.Equal(7, clsCommon.ToInt(row["dev_id"]));
@@ -118,7 +118,7 @@ namespace Suite.Tests.User
             clsCommon.SQLUpdateCommand("INSERT INTO devicetransactionlog (serialno, userid, logtime, description) VALUES (@id, @id, '2026-03-04 08:05:00', 'in')", P("@id", user));
             try
             {
-                // pnlUser.btnRegenerateSheet_Click (pnlUser.7.xaml.cs:201-215)
+                // pnlUser.btnRegenerateSheet_Click (pnlUser.Buttons.cs:201-215)
                 using (System.Data.DataTable dt = clsSQL.User_GetEventLog(user, new DateTime(2026, 3, 4), new DateTime(2026, 3, 5)))
                 {
                     System.Data.DataRow row = dt.Rows[0];
@@ -147,7 +147,7 @@ namespace Suite.Tests.User
             clsCommon.SQLUpdateCommand("INSERT INTO usertemplate (UserID, FingerIndex, Template, Version) VALUES (@id, 3, 'T', 9)", P("@id", user));
             try
             {
-                // pnlUser.LoadFP (pnlUser.4.xaml.cs:52-78)
+                // pnlUser.LoadFP (pnlUser.Credentials.cs:52-78)
                 System.Data.DataTable dtFinger = clsSQL.User_GetFPTemplateDisplay(user, false);
                 string shown = clsFuncs.Process_DateTime(clsCommon.ToDateTime(dtFinger.Rows[0]["DateCreate"].ToString()), dtFinger.Rows[0]["FP_VerTime"].ToString(), false, false);
                 Assert.Equal(clsFuncs.Process_DateTime(DateTime.Now, "", false, false), shown);
@@ -166,7 +166,7 @@ namespace Suite.Tests.User
             DateTime mon = new DateTime(2031, 9, 8), tue = mon.AddDays(1);
             try
             {
-                // pnlUser.btnRegenerate_Click (pnlUser.7.xaml.cs:316-423) for a user whose roster plans nothing: iYear { -1, -1, -1 }, iMonthIndex new int[3].
+                // pnlUser.btnRegenerate_Click (pnlUser.Buttons.cs:316-423) for a user whose roster plans nothing: iYear { -1, -1, -1 }, iMonthIndex new int[3].
                 System.Data.DataTable users = new System.Data.DataTable();
                 foreach (string c in new[] { "UserID", "rosterName", "payClass", "issueDate", "expiryDate" }) users.Columns.Add(c);
                 System.Data.DataRow row = users.Rows.Add(user, "", "", "", "");
