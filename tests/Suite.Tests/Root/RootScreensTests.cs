@@ -69,7 +69,7 @@ namespace Suite.Tests.Root
             var p = new System.Collections.Generic.Dictionary<string, object>();
             try
             {
-                // UserManagement.CreateDepartment (two top ones); the import's User_InsertUserInfo (Elranor ReadFromUSB: name, its enabled flag, the department). The face comes from a terminal.
+                // UserManagement.CreateDepartment (two top ones); the import's User_InsertUserInfo (ReadFromUSB.Import: name, its enabled flag, the department). The face comes from a terminal.
                 p["@a"] = clsSQL.Department_Create("S25 Sales", clsSQL.const_UserGroup_AllUsers, "S25 Sales");
                 p["@b"] = clsSQL.Department_Create("S25 HR", clsSQL.const_UserGroup_AllUsers, "S25 HR");
                 clsSQL.User_InsertUserInfo("994001", "A", "", 0, true, p["@a"].ToString(), "");
