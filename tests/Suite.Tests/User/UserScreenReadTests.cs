@@ -20,7 +20,7 @@ namespace Suite.Tests.User
             {
                 Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name) VALUES (@id, @id)", P("@id", user)));
 
-                // winChangeUserID.3:54 and .2:425, for a user whose details were never set.
+                // winChangeUserID.ChangeSteps:54 and .DeviceTransactions:425, for a user whose details were never set.
                 Assert.Equal(0, Convert.ToInt32(clsSQL.UserInfo_GetSingleRecord(user, "WGParent")));
                 Assert.Equal("0", clsSQL.UserInfo_GetSingleRecord(user, "HolidayFlag"));
             }
