@@ -44,7 +44,7 @@ namespace Suite.Tests.User
                 Assert.Null(clsCommon.LastException);
                 Assert.True(clsSQL.Access_CreateAccessGroup_User(group.ToString(), sMonitorIDs, user));
                 Assert.Equal(group.ToString(), clsSQL.UserInfo_GetSingleRecord(user, "Access"));
-                // winMultipleChange.5.xaml.cs:101, the group's name for the change log.
+                // winMultipleChange.Update.cs:101, the group's name for the change log.
                 Assert.Equal(user, clsSQL.Access_AccessGroup_GetSingleRecord(group.ToString(), "AccessGroup"));
             }
             finally
