@@ -502,21 +502,21 @@ namespace Ingress.User
             {
                 gridControl1.BeginDataUpdate();
 
-                // x5bhIGDaBo holds the last key pressed down in the grid and is cleared on key up.
+                // pressedKey holds the last key pressed down in the grid and is cleared on key up.
                 // Without a modifier held, a click changes no check marks but still refreshes
                 // Flag.
-                if (x5bhIGDaBo != "")
+                if (pressedKey != "")
                 {
                     int MainRowHandle = gridControl1.View.FocusedRowHandle;
                     int RowCount = 0;
                     bool bCheckedFlag = clsCommon.ToBoolean(gridControl1.GetFocusedRowCellValue("Transfer"));
 
-                    if (x5bhIGDaBo == Key.LeftShift.ToString() || x5bhIGDaBo == Key.RightShift.ToString())
+                    if (pressedKey == Key.LeftShift.ToString() || pressedKey == Key.RightShift.ToString())
                     {
                         // A click with Shift held flips only the focused row.
                         gridControl1.SetFocusedRowCellValue("Transfer", !bCheckedFlag);
                     }
-                    else if (x5bhIGDaBo == Key.LeftCtrl.ToString() || x5bhIGDaBo == Key.RightCtrl.ToString())
+                    else if (pressedKey == Key.LeftCtrl.ToString() || pressedKey == Key.RightCtrl.ToString())
                     {
                         // A click with Ctrl held clears every visible row, then checks exactly the
                         // currently selected rows.
@@ -554,12 +554,12 @@ namespace Ingress.User
 
         private void gridControl1_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            x5bhIGDaBo = e.Key.ToString();
+            pressedKey = e.Key.ToString();
         }
 
         private void gridControl1_PreviewKeyUp(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            x5bhIGDaBo = "";
+            pressedKey = "";
         }
 
         #endregion

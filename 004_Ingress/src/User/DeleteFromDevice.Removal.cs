@@ -50,12 +50,12 @@ namespace Ingress.User
                 {
                     await RemoveSequentialAsync(_device, dTableUser, _is_All, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, IsChecked_access, 1, updatePbDelegate, sb);
                     // Runs only after every device has been handled, in both branches.
-                    DoDelete(w8AhPm61Ci, dTableUser);
+                    DoDelete(deletedCount, dTableUser);
                 }
                 else
                 {
                     await RemoveConcurrentAsync(_device, dTableUser, _is_All, IsChecked_userinfo, IsChecked_fingerprint, IsChecked_face, IsChecked_card, IsChecked_access, 1, updatePbDelegate, sb);
-                    DoDelete(w8AhPm61Ci, dTableUser);
+                    DoDelete(deletedCount, dTableUser);
                 }
 
                 updatePbDelegate = null;

@@ -10,10 +10,10 @@ namespace Ingress.User
         // Set while chkSelectData is cleared from code, so its handler leaves the options alone.
         private bool suppressSelectDataEvents;
         // Key held over the grid.
-        private string x5bhIGDaBo = "";
+        private string pressedKey = "";
         private int deleteFailCount;
         private int failedCount;
         // Count handed to DoDelete when a run ends.
-        private int w8AhPm61Ci;
+        private int deletedCount;
     }
 }
