@@ -135,24 +135,24 @@ namespace Ingress.User
             {
                 // A null filter value is treated as an empty string, so clearing the box restores
                 // the unfiltered ordering below.
-                f1s3uhhxpd = (e.NewValue ?? string.Empty).ToString();
+                filterText = (e.NewValue ?? string.Empty).ToString();
 
                 // Matches must be flagged on the current grid rows before they are read back from
                 // ItemsSource and re-sorted.
                 this.Select_texts();
                 // Starts from an empty clone of the unfiltered table so the result keeps its
                 // column schema even if no rows are copied into it.
-                DataTable gridTable = gc83SrOIvX.Clone();
+                DataTable gridTable = dtBefore.Clone();
                 // When the grid has no DataTable bound, an empty clone is used, which then returns
                 // early on the row count check.
-                DataTable dtData = (gridControl1.ItemsSource as DataTable) ?? gc83SrOIvX.Clone();
+                DataTable dtData = (gridControl1.ItemsSource as DataTable) ?? dtBefore.Clone();
 
                 if (dtData == null) return;          // No record
                 if (!(dtData.Rows.Count > 0)) return;    // No record
 
                 // With no search text, checked rows come first, then ascending rIndex and rID.
                 // With search text, rIndex is descending and rMatched is an extra key before rID.
-                if (string.IsNullOrWhiteSpace(f1s3uhhxpd))
+                if (string.IsNullOrWhiteSpace(filterText))
                     gridTable = dtData.AsEnumerable().OrderByDescending(r => r.Field<bool>("rChecked"))
                                           .ThenBy(r => r.Field<int>("rIndex"))
                                           .ThenBy(r => r.Field<string>("rID"))
@@ -307,21 +307,21 @@ namespace Ingress.User
                     // keeps the grid from staying locked if a write throws.
                     gridControl1.BeginDataUpdate();
 
-                    // GVR3MYEhxJ holds the key that is currently held down, set on PreviewKeyDown
+                    // pressedKey holds the key that is currently held down, set on PreviewKeyDown
                     // and cleared on PreviewKeyUp. A plain double-click with no key held changes
                     // no checkbox.
-                    if (GVR3MYEhxJ != "")
+                    if (pressedKey != "")
                     {
                         int nRow = gridControl1.View.FocusedRowHandle;
                         int nRows = 0;
 
                         bool bVal = clsCommon.ToBoolean(gridControl1.GetFocusedRowCellValue(rTICK));
 
-                        if (GVR3MYEhxJ == Key.Enter.ToString() || GVR3MYEhxJ == Key.Space.ToString())
+                        if (pressedKey == Key.Enter.ToString() || pressedKey == Key.Space.ToString())
                         {
                             gridControl1.SetFocusedRowCellValue(rTICK, !bVal);
                         }                        
-                        else if (GVR3MYEhxJ == Key.LeftShift.ToString() || GVR3MYEhxJ == Key.RightShift.ToString())
+                        else if (pressedKey == Key.LeftShift.ToString() || pressedKey == Key.RightShift.ToString())
                         {
                             #region SHIFT + CLICK to select multiple records at one time...
 
@@ -367,12 +367,12 @@ namespace Ingress.User
 
         private void gridControl1_PreviewKeyUp(object sender, KeyEventArgs e)
         {
-            GVR3MYEhxJ = "";
+            pressedKey = "";
         }
 
         private void gridControl1_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            GVR3MYEhxJ = e.Key.ToString();
+            pressedKey = e.Key.ToString();
         }
         #endregion
 
@@ -495,7 +495,7 @@ namespace Ingress.User
             {
                 // The search is case-insensitive: the search text and each cell are upper-cased
                 // before Contains is called.
-                string searchValue = f1s3uhhxpd.ToUpper();
+                string searchValue = filterText.ToUpper();
 
                 for (int i = 0; i < gridControl1.VisibleRowCount; i++)
                 {

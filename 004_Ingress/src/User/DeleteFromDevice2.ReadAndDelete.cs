@@ -60,7 +60,7 @@ namespace Ingress.User
                 if (!clsFuncs.IsValidDevice(deviceInfo.DeviceID))
                 {
                     ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Invalid device ID."), true, sb);
-                    return gc83SrOIvX;
+                    return dtBefore;
                 }
 
                 //Check access control and online device
@@ -121,7 +121,7 @@ namespace Ingress.User
                                         {
                                             string[] sbNumber = d.Split(',');
 
-                                            DataRow dr = iXi3AMB43a.NewRow();
+                                            DataRow dr = dtAfter.NewRow();
                                             dr["Select"] = false;
                                             dr["EnrollNumber"] = sbNumber[0];
                                             dr["MachineNo"] = sbNumber[1];
@@ -168,10 +168,10 @@ namespace Ingress.User
                                             // a non-numeric ID is left out of the table and
                                             // isError is set, so the caller can report that some
                                             // users were skipped.
-                                            if (SystemSettings.UserIDFormat == 1) iXi3AMB43a.Rows.Add(dr);
+                                            if (SystemSettings.UserIDFormat == 1) dtAfter.Rows.Add(dr);
                                             else
                                             {
-                                                if (clsCommon.String_IsDigitsOnly(sbNumber[2])) iXi3AMB43a.Rows.Add(dr);
+                                                if (clsCommon.String_IsDigitsOnly(sbNumber[2])) dtAfter.Rows.Add(dr);
                                                 else isError = true;
 
                                             }
@@ -190,10 +190,10 @@ namespace Ingress.User
 
                         }
                     }
-                    // The server path always returns the iXi3AMB43a layout and never falls through
+                    // The server path always returns the dtAfter layout and never falls through
                     // to the direct connection below. If no command ID came back, the table is
                     // returned empty.
-                    return iXi3AMB43a;
+                    return dtAfter;
                 }
 
                 bConnect = clsFuncs.ConnectDevice(axCZKEM1, deviceInfo);
@@ -210,7 +210,7 @@ namespace Ingress.User
                         // connected on an expired activation.
                         axCZKEM1.RefreshData(deviceInfo.MachineNo);
                         axCZKEM1.Disconnect();
-                        return gc83SrOIvX;
+                        return dtBefore;
                     }
 
                     ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Connection successful"), false, sb);
@@ -228,7 +228,7 @@ namespace Ingress.User
                         {
                             while (axCZKEM1.SSR_GetAllUserInfo(deviceInfo.MachineNo, out sEnrollNumber, out sName, out sPassword, out dwPrivilege, out bEnabled))
                             {
-                                DataRow dr = gc83SrOIvX.NewRow();
+                                DataRow dr = dtBefore.NewRow();
                                 dr["Select"] = isChk;
                                 // On this path flag is reused as a running counter starting at 1,
                                 // so EnrollNumber is the row's position in the read order, not a
@@ -249,12 +249,12 @@ namespace Ingress.User
                                     dr["Visible_FullName"] = "";
                                 }
 
-                                if (SystemSettings.UserIDFormat == 1) gc83SrOIvX.Rows.Add(dr);
+                                if (SystemSettings.UserIDFormat == 1) dtBefore.Rows.Add(dr);
                                 else
                                 {
                                     // Same user ID format rule as the server path: non-numeric IDs
                                     // are dropped and reported through isError.
-                                    if (clsCommon.String_IsDigitsOnly(sEnrollNumber)) gc83SrOIvX.Rows.Add(dr);
+                                    if (clsCommon.String_IsDigitsOnly(sEnrollNumber)) dtBefore.Rows.Add(dr);
                                     else isError = true;
 
                                 }
@@ -268,7 +268,7 @@ namespace Ingress.User
                         {
                             while (axCZKEM1.GetAllUserID(deviceInfo.MachineNo, ref dwEnrollNumber, ref dwEnrollNumberNo, ref dwBackupNo, ref dwPrivilege, ref dwEnabled))
                             {
-                                DataRow dr = gc83SrOIvX.NewRow();
+                                DataRow dr = dtBefore.NewRow();
                                 dr["Select"] = isChk;
                                 dr["EnrollNumber"] = flag;
                                 dr["DeviceUserID"] = dwEnrollNumber.ToString();
@@ -290,7 +290,7 @@ namespace Ingress.User
 
                                 // Numeric IDs from this call always pass the digits-only rule, so
                                 // no format check is made.
-                                gc83SrOIvX.Rows.Add(dr);
+                                dtBefore.Rows.Add(dr);
                                 flag++; //Flag as user continue                
                             }
 
@@ -311,7 +311,7 @@ namespace Ingress.User
                     ShowCurrentUpdateStatus("", clsFuncs.PopulateMultilangual("Unable to make a successful connection with device."), true, sb);
                 }
 
-                return gc83SrOIvX;
+                return dtBefore;
 
             }
             catch (Exception ex)
@@ -321,7 +321,7 @@ namespace Ingress.User
                 // Re-enables the device after a failure partway through a read, so it is not left
                 // disabled. The partly filled table is still returned.
                 axCZKEM1.EnableDevice(deviceInfo.MachineNo, true);
-                return gc83SrOIvX;
+                return dtBefore;
             }
         }
 
@@ -331,18 +331,18 @@ namespace Ingress.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void GetUserInfoBefore()
         {
-            gc83SrOIvX = new DataTable();
-            gc83SrOIvX.Columns.Add("Select", typeof(bool));
-            gc83SrOIvX.Columns.Add("EnrollNumber", typeof(int));
-            gc83SrOIvX.Columns.Add("DeviceUserID", typeof(string));
-            gc83SrOIvX.Columns.Add("FullName", typeof(string));
-            gc83SrOIvX.Columns.Add("Visible_FullName", typeof(string));
-            gc83SrOIvX.Columns.Add("DeviceUserName", typeof(string));
-            gc83SrOIvX.Columns.Add("DevicePassword", typeof(string));
+            dtBefore = new DataTable();
+            dtBefore.Columns.Add("Select", typeof(bool));
+            dtBefore.Columns.Add("EnrollNumber", typeof(int));
+            dtBefore.Columns.Add("DeviceUserID", typeof(string));
+            dtBefore.Columns.Add("FullName", typeof(string));
+            dtBefore.Columns.Add("Visible_FullName", typeof(string));
+            dtBefore.Columns.Add("DeviceUserName", typeof(string));
+            dtBefore.Columns.Add("DevicePassword", typeof(string));
             // Expression column with the constant 0. It is read-only, and it marks every row as
             // coming from the device.
-            gc83SrOIvX.Columns.Add("Source", typeof(int), "select 0");
-            gc83SrOIvX.Columns.Add("IsUserInfo", typeof(int)); 
+            dtBefore.Columns.Add("Source", typeof(int), "select 0");
+            dtBefore.Columns.Add("IsUserInfo", typeof(int)); 
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -367,22 +367,22 @@ namespace Ingress.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void GetUserInfoTable()
         {
-            iXi3AMB43a = new DataTable();
-            iXi3AMB43a.Columns.Add("Select", typeof(bool));
-            iXi3AMB43a.Columns.Add("EnrollNumber", typeof(int));
-            iXi3AMB43a.Columns.Add("MachineNo", typeof(string));
-            iXi3AMB43a.Columns.Add("DeviceUserID", typeof(string));
-            iXi3AMB43a.Columns.Add("DeviceUserName", typeof(string));
-            iXi3AMB43a.Columns.Add("DevicePassword", typeof(string));
-            iXi3AMB43a.Columns.Add("FingerCount", typeof(int));
-            iXi3AMB43a.Columns.Add("FaceCount", typeof(int));
-            iXi3AMB43a.Columns.Add("CardNumber", typeof(string));
-            iXi3AMB43a.Columns.Add("DevicePrivilege", typeof(int));
-            iXi3AMB43a.Columns.Add("FullName", typeof(string));
-            iXi3AMB43a.Columns.Add("Visible_FullName", typeof(string));
+            dtAfter = new DataTable();
+            dtAfter.Columns.Add("Select", typeof(bool));
+            dtAfter.Columns.Add("EnrollNumber", typeof(int));
+            dtAfter.Columns.Add("MachineNo", typeof(string));
+            dtAfter.Columns.Add("DeviceUserID", typeof(string));
+            dtAfter.Columns.Add("DeviceUserName", typeof(string));
+            dtAfter.Columns.Add("DevicePassword", typeof(string));
+            dtAfter.Columns.Add("FingerCount", typeof(int));
+            dtAfter.Columns.Add("FaceCount", typeof(int));
+            dtAfter.Columns.Add("CardNumber", typeof(string));
+            dtAfter.Columns.Add("DevicePrivilege", typeof(int));
+            dtAfter.Columns.Add("FullName", typeof(string));
+            dtAfter.Columns.Add("Visible_FullName", typeof(string));
             // Same constant source column as in the other table.
-            iXi3AMB43a.Columns.Add("Source", typeof(int), "select 0");
-            iXi3AMB43a.Columns.Add("IsUserInfo", typeof(int)); 
+            dtAfter.Columns.Add("Source", typeof(int), "select 0");
+            dtAfter.Columns.Add("IsUserInfo", typeof(int)); 
         }
 
         #endregion

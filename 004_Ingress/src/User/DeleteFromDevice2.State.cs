@@ -7,7 +7,7 @@ namespace Ingress.User
     /// </summary>
     public partial class DeleteFromDevice2
     {
-        // Columns of the device-user tables (gc83SrOIvX, iXi3AMB43a) that the loaders fill.
+        // Columns of the device-user tables (dtBefore, dtAfter) that the loaders fill.
         private const string rTICK = "Select";
 
         // A role limited to door groups only (the department role is not "RD", the door group role is "RDG").
@@ -21,15 +21,15 @@ namespace Ingress.User
         private const string strErrLogRemoveBio = "strErrLogRemoveBio";
 
         // Users read from the device: all of them, those found in the database, those to delete.
-        private DataTable gc83SrOIvX = new DataTable();
-        private DataTable iXi3AMB43a = new DataTable();
+        private DataTable dtBefore = new DataTable();
+        private DataTable dtAfter = new DataTable();
         private DataTable dtDeviceUser = new DataTable();
         private DataTable dtUserDel = new DataTable();
         private DataTable dtControllerUser = new DataTable();
 
         // Key held over the grid, and the text of the user filter.
-        private string GVR3MYEhxJ = "";
-        private string f1s3uhhxpd = "";
+        private string pressedKey = "";
+        private string filterText = "";
 
         // Set while "All" is changed from code, so its handlers leave the single options alone.
         private bool checkAll;
