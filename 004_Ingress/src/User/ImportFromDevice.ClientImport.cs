@@ -50,17 +50,17 @@ namespace Ingress.User
                     timerCmdStatus.Elapsed += new System.Timers.ElapsedEventHandler(Timer_Elapsed);
                     timerCmdStatus.Start();
 
-                    UOeEYH1IKx = false;
+                    timerElapsed = false;
                     // Polls the command status until it leaves 1; only 0 is treated as success
-                    // below. UOeEYH1IKx is cleared just before the loop so a value left over from
+                    // below. timerElapsed is cleared just before the loop so a value left over from
                     // an earlier run cannot end this wait early.
                     while (iCmdStatus == 1)
                     {
                         iCmdStatus = AppLib.lib.clsSQL.ClientCmd_GetStatus(strCmd);
                         // This is the only way out of the loop other than a status change. If the
-                        // status stays 1 and UOeEYH1IKx never becomes true, the loop spins without
+                        // status stays 1 and timerElapsed never becomes true, the loop spins without
                         // pausing.
-                        if (UOeEYH1IKx) break;
+                        if (timerElapsed) break;
                     }
                     // The timer is stopped and disposed on both exits, so its Elapsed handler does
                     // not keep firing after the wait.
@@ -470,16 +470,16 @@ namespace Ingress.User
 
                                     // The Ver 9 and Ver 7 templates are saved as separate rows
                                     // with the same face index. Each one separately increments
-                                    // fBLEbABVTQ on success or i80Epybpsv on failure.
+                                    // faceSuccessCount on success or faceFailCount on failure.
                                     if (AppLib.lib.clsSQL.User_InsertFaceTemplate(strUserID, strTemplateVer9, iFaceIndex, iTempLengthV9))
                                     {
                                         AppLib.lib.clsFuncs.WriteClientUserLog("I", strUserID, "Upload Face Template (Ver 9)", "Successful", "", "");
-                                        fBLEbABVTQ++;
+                                        faceSuccessCount++;
                                         ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual("[User.ViewFingerPrintInfo]: successfuly uploaded [USER ID: (*userid)] facial template (Ver 9) into database.").Replace("(*userid)", strUserID), false);
                                     }
                                     else
                                     {
-                                        i80Epybpsv++;
+                                        faceFailCount++;
                                         ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual("[User.ViewFingerPrintinfo]: unable to upload [USER ID: (*userid)] facial template (Ver 9) into database.").Replace("(*userid)", strUserID), true);
                                     }
                                 }
@@ -488,12 +488,12 @@ namespace Ingress.User
                                     if (AppLib.lib.clsSQL.User_InsertFaceTemplate(strUserID, strTemplateVer7, iFaceIndex, iTempLengthV7))
                                     {
                                         AppLib.lib.clsFuncs.WriteClientUserLog("I", strUserID, "Upload Face Template (Ver 7)", "Successful", "", "");
-                                        fBLEbABVTQ++;
+                                        faceSuccessCount++;
                                         ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual("[User.ViewFingerPrintInfo]: successfuly uploaded [USER ID: (*userid)] facial template (Ver 7) into database.").Replace("(*userid)", strUserID), false);
                                     }
                                     else
                                     {
-                                        i80Epybpsv++;
+                                        faceFailCount++;
                                         ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual("[User.ViewFingerPrintInfo]: unable to upload [USER ID: (*userid)] facial template (Ver 7) into database.").Replace("(*userid)", strUserID), true);
                                     }
                                 }

@@ -38,7 +38,7 @@ namespace Ingress.User
             if (item == null) return;
 
             string sDeviceID = string.Empty;
-            GcsExsPnVo = false;
+            isDeviceRead = false;
 
             try
             {
@@ -97,7 +97,7 @@ namespace Ingress.User
                     });
                 }
 
-                XP6Ewu5vVy = new List<string>();
+                newUserIDs = new List<string>();
                 DataTable exsistUser = clsFuncs.GetAllUserID();
 
                 List<string> lstID = exsistUser.AsEnumerable().Select(x => x.Field<string>("UserID")).
@@ -112,14 +112,14 @@ namespace Ingress.User
                     else
                     {
                         row["Exists"] = 0;
-                        XP6Ewu5vVy.Add(id);
+                        newUserIDs.Add(id);
                     }
                 }
                 gridControl1.ItemsSource = dt;
-                if (GcsExsPnVo) MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Getting all device information completed"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                if (isDeviceRead) MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Getting all device information completed"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 EnabledController(true);
                 SetViewHeaderChecked(false);
-                UC8tcbuSNR(false);
+                EnableImportLink(false);
             }
             catch (Exception er)
             {

@@ -148,7 +148,7 @@ namespace Ingress.User
                 window.ShowDialog();
                 // The dialog is modal. It is expected to write the chosen department back into the
                 // Tag slot, which is re-read here after it closes.
-                hPqEZ7vZ2k = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString());
+                departmentNo = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
             }
             catch (Exception ex)
             {
@@ -162,8 +162,8 @@ namespace Ingress.User
         private void cboDeptNoChild_EditValueChanged(object sender, RoutedEventArgs e)
         {
             txtDepartment.Text = cboDeptNoChild.GetDisplayValue(cboDeptNoChild.SelectedIndex).ToString();
-            ((object[])MainWindow.selectedNode.Tag)[0] = (AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue));
-            hPqEZ7vZ2k = AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
+            ((object[])MainWindow.YPMBulAOhq.Tag)[0] = (AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue));
+            departmentNo = AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
         }
 
         /// <summary>
@@ -178,7 +178,7 @@ namespace Ingress.User
             try
             {
                 //1. get device information.
-                DataTable dep_device = AppLib.lib.clsSQL.Core_attendance_GetAccessDevice_byDepartmentDeviceSearch(hPqEZ7vZ2k, 1, 0, 0, 0);
+                DataTable dep_device = AppLib.lib.clsSQL.Core_attendance_GetAccessDevice_byDepartmentDeviceSearch(departmentNo, 1, 0, 0, 0);
 
                 //2. download data
                 //3. save 
@@ -214,10 +214,10 @@ namespace Ingress.User
                 if (modified && allSaved)
                 {
                     MessageBox.Show("Downloaded data successfully!", AppLib.IngressLib.SystemSettings.SystemName, MessageBoxButton.OK, MessageBoxImage.Information);
-                    frmMessages.ShowHistoryMessage(3, "Department No: " + hPqEZ7vZ2k, AppLib.IngressLib.SystemSettings.UserName, AppLib.lib.clsCommon.GetDateTime().ToString(AppLib.IngressLib.SystemSettings.DateTimeFormat), "Go to List of Personnel!", "User\\ImportFromDevice");
+                    frmMessages.ShowHistoryMessage(3, "Department No: " + departmentNo, AppLib.IngressLib.SystemSettings.UserName, AppLib.lib.clsCommon.GetDateTime().ToString(AppLib.IngressLib.SystemSettings.DateTimeFormat), "Go to List of Personnel!", "User\\ImportFromDevice");
                     //load all downloaded users info in datatable.
                     
-                    DataTable dtList = AppLib.lib.clsSQL.Core_attendance_DownloadFromDevice_GetEmployee_byDepartmentNo(hPqEZ7vZ2k);
+                    DataTable dtList = AppLib.lib.clsSQL.Core_attendance_DownloadFromDevice_GetEmployee_byDepartmentNo(departmentNo);
                     if (dtList != null)
                     {
                         if (dtList.Rows.Count > 0)
@@ -225,7 +225,7 @@ namespace Ingress.User
                             //format datatable for consistent data saving
                             DataTable formatted = FormatDownloadedUsers(dtList);
                             //if necessary, create employee and access control profile for the Employee
-                            AppLib.lib.clsSQL.Core_attendance_DownloadFromDevice_SaveEmployeeInfo(hPqEZ7vZ2k, MainWindow.signedInUser.UserNo, formatted);
+                            AppLib.lib.clsSQL.Core_attendance_DownloadFromDevice_SaveEmployeeInfo(departmentNo, MainWindow.YlGiEUhDi0.UserNo, formatted);
                             if (formatted != null)
                             {
                                 formatted.Dispose();
@@ -237,7 +237,7 @@ namespace Ingress.User
                 else
                 {
                     MessageBox.Show("Downloaded data failed.", AppLib.IngressLib.SystemSettings.SystemName, MessageBoxButton.OK, MessageBoxImage.Information);
-                    frmMessages.ShowHistoryMessage(3, "Department No: " + hPqEZ7vZ2k, AppLib.IngressLib.SystemSettings.UserName, AppLib.lib.clsCommon.GetDateTime().ToString(AppLib.IngressLib.SystemSettings.DateTimeFormat), "Go to MainMenu Page!", "User\\ImportFromDevice");
+                    frmMessages.ShowHistoryMessage(3, "Department No: " + departmentNo, AppLib.IngressLib.SystemSettings.UserName, AppLib.lib.clsCommon.GetDateTime().ToString(AppLib.IngressLib.SystemSettings.DateTimeFormat), "Go to MainMenu Page!", "User\\ImportFromDevice");
                 }
             }
             catch (Exception ex)

@@ -115,14 +115,14 @@ namespace Ingress.User
 						objtimer_temp.Start();
 						// Cleared before polling so a value left from an earlier run cannot end
 						// the wait at once.
-						UOeEYH1IKx = false;
+						timerElapsed = false;
 						int QueryStatusClient_cmdCommand = 1;
 						// Polls while the command status is 1. It stops when the status changes or
-						// UOeEYH1IKx becomes true.
+						// timerElapsed becomes true.
 						while (QueryStatusClient_cmdCommand == 1)
 						{
 							QueryStatusClient_cmdCommand = clsSQL.ClientCmd_GetStatus(cmdCmdCommand);
-							if (UOeEYH1IKx)
+							if (timerElapsed)
 							{
 								break;
 							}

@@ -50,7 +50,7 @@ namespace Ingress.User
         }
 
         /// <summary>The import stays unavailable until users are ticked again after a load.</summary>
-        private void UC8tcbuSNR(bool isEnabled)
+        private void EnableImportLink(bool isEnabled)
         {
             SetImportLinkEnabled(isEnabled);
         }
@@ -99,7 +99,7 @@ namespace Ingress.User
             int no = 1;
             foreach (AdmsPerson person in persons)
                 dt.Rows.Add(false, no++, person.pin, person.name, person.FirstName ?? person.name, person.lastName, 0);
-            GcsExsPnVo = true;
+            isDeviceRead = true;
         }
 
         /// <summary>Fills the table with the users read from the terminal.</summary>
@@ -109,7 +109,7 @@ namespace Ingress.User
             bool isUserIDMoreThan5digits = false;
             foreach (DeviceUser user in LoadAXDeviceUsers(sDeviceID, ref isUserIDMoreThan5digits))
                 dt.Rows.Add(false, user.No, user.UserID, user.Username, user.Name, user.LastName, 0);
-            GcsExsPnVo = dt.Rows.Count > 0;
+            isDeviceRead = dt.Rows.Count > 0;
             return Task.CompletedTask;
         }
 

@@ -9,22 +9,22 @@ namespace Ingress.User
     public partial class ImportFromDevice
     {
         // Status log: paragraphs written so far, the key held over the grid, the chosen department.
-        private int S7BE78lr1K;
-        private string ptXEcLX4hs = "";
-        private int hPqEZ7vZ2k;
+        private int stepCount;
+        private string pressedKey = "";
+        private int departmentNo;
         // User IDs checked in the grid, and the IDs the import link is allowed for.
-        private List<string> zTJEogeQ2k = new List<string>();
-        private List<string> XP6Ewu5vVy = new List<string>();
+        private List<string> checkedUserIDs = new List<string>();
+        private List<string> newUserIDs = new List<string>();
         // Set when the load timer elapses; set when every device has been read.
-        private bool UOeEYH1IKx;
-        private bool GcsExsPnVo;
+        private bool timerElapsed;
+        private bool isDeviceRead;
         private bool hasInvalidUserId;
 
         private DataTable dtStatus;
         private DataTable dtUnregisteredUsers = new DataTable();
         private DataTable ZKEMsignattureColorCodes = new DataTable();
         private DataTable dtApiUsers = new DataTable();
-        private DataTable W2sEjh1rqg = new DataTable();
+        private DataTable dtLoadedUsers = new DataTable();
 
         // Progress and result counters of the import runs.
         private int progressIndex;
@@ -33,6 +33,6 @@ namespace Ingress.User
         private int updatedPersonCount, notUpdatedPersonCount, updatedFingerCount, updatedCardCount, updatedFaceCount, updatedPhotoCount;
         private int updatedFingerTemplateCount, updatedFaceTemplateCount, specifiedTemplateCount, additionalFingerCount;
         private int fingerprintSuccessCount, fingerprintFailCount, facePhotoSuccessCount, facePhotoFailCount;
-        private int fBLEbABVTQ, i80Epybpsv, GqlEJsYWao, eFlEUl2Egn;
+        private int faceSuccessCount, faceFailCount, fpSuccessCount, fpFailCount;
     }
 }

@@ -186,7 +186,7 @@ namespace Ingress.User
         }
 
         /// <summary>
-        /// Imports users from a previously loaded table W2sEjh1rqg rather than from a terminal;
+        /// Imports users from a previously loaded table dtLoadedUsers rather than from a terminal;
         /// dTblFP only supplies the IDs and card numbers to look up.
         /// </summary>
         private void ImportUserByBiometric(DataTable dTblFP)
@@ -194,7 +194,7 @@ namespace Ingress.User
             string sDwEnrollNumber1 = string.Empty, UserCardNo = string.Empty, sName = string.Empty, Privilege = string.Empty;
 
             int iPrivilege = 0;
-            S7BE78lr1K = 1;
+            stepCount = 1;
             bool iEnabled = false;
 
             DataTable dtUserIfno = new DataTable();
@@ -214,7 +214,7 @@ namespace Ingress.User
 
                 foreach (DataRow row in dTblFP.Rows)
                 {
-                    Dispatcher.Invoke(new Action<DependencyProperty, object>(barProgress.SetValue), DispatcherPriority.Background, new object[] { RangeBaseEdit.ValueProperty, (double)S7BE78lr1K });
+                    Dispatcher.Invoke(new Action<DependencyProperty, object>(barProgress.SetValue), DispatcherPriority.Background, new object[] { RangeBaseEdit.ValueProperty, (double)stepCount });
 
                     sDwEnrollNumber1 = row[clsConstant.lclUserID].ToString().TrimStart(new char[] { '0' });
                     UserCardNo = row[clsConstant.lclSSR_UserCardNo].ToString();
@@ -225,7 +225,7 @@ namespace Ingress.User
 
                     var dtIssueDate = datIssueDate.DateTime;
 
-                    dtUserIfno = W2sEjh1rqg;
+                    dtUserIfno = dtLoadedUsers;
 
                     if (dtUserIfno != null && dtUserIfno.Rows.Count > 0)
                     {
@@ -253,7 +253,7 @@ namespace Ingress.User
                     }
 
                     clsFuncs.CountFPFaceUser(sDwEnrollNumber1);
-                    S7BE78lr1K++;
+                    stepCount++;
                 }
 
                 barProgress.Visibility = Visibility.Hidden;
@@ -276,7 +276,7 @@ namespace Ingress.User
             bool Enabled = false;
 
             int idwTMachineNumber = 0;
-            S7BE78lr1K = 1;
+            stepCount = 1;
 
             try
             {
@@ -292,7 +292,7 @@ namespace Ingress.User
 
                 foreach (DataRow row in dTable.Rows)
                 {
-                    Dispatcher.Invoke(new Action<DependencyProperty, object>(barProgress.SetValue), DispatcherPriority.Background, new object[] { RangeBaseEdit.ValueProperty, (double)S7BE78lr1K });
+                    Dispatcher.Invoke(new Action<DependencyProperty, object>(barProgress.SetValue), DispatcherPriority.Background, new object[] { RangeBaseEdit.ValueProperty, (double)stepCount });
 
                     strEmpPin = row[clsConstant.lclUserID].ToString();
 
@@ -334,7 +334,7 @@ namespace Ingress.User
                         }
                     }
 
-                    S7BE78lr1K++;
+                    stepCount++;
                 }
 
                 barProgress.Visibility = Visibility.Hidden;
@@ -387,8 +387,8 @@ namespace Ingress.User
         #region General
 
         /// <summary>
-        /// Stores one fingerprint template and bumps the success counter GqlEJsYWao or the failure
-        /// counter eFlEUl2Egn, showing a status line either way.
+        /// Stores one fingerprint template and bumps the success counter fpSuccessCount or the failure
+        /// counter fpFailCount, showing a status line either way.
         /// </summary>
         private void InsertFPTemplate(string strUserID, int strFingerIndex, string strFPHex, int strFPSize, int strFlag, string psValue)
         {
@@ -396,12 +396,12 @@ namespace Ingress.User
             {
                 if (psValue == "update") clsFuncs.WriteClientUserLog("A new FP data [", strUserID, "] is inserted from Terminal at ", "", "", "");
                 else clsFuncs.WriteClientUserLog("A new FP data [", strUserID, "] is inserted from Terminal at ", "", "", "");
-                GqlEJsYWao++;
+                fpSuccessCount++;
                 ShowCurrentUpdateStatus("", (clsFuncs.PopulateMultilangual("P_Msg_FPUserF").Replace("{0}", strUserID)), false);
             }
             else
             {
-                eFlEUl2Egn++;
+                fpFailCount++;
                 ShowCurrentUpdateStatus("", (clsFuncs.PopulateMultilangual("P_Msg_FPUser_ErrorF").Replace("{0}", strUserID)), true);
             }
         }
@@ -412,19 +412,19 @@ namespace Ingress.User
             {
                 if (psValue == "update") clsFuncs.WriteClientUserLog("A new FP data [", strUserID, "] is updated from Terminal at ", "", "", "");
                 else clsFuncs.WriteClientUserLog("A new FP data [", strUserID, "] is updated from Terminal at ", "", "", "");
-                GqlEJsYWao++;
+                fpSuccessCount++;
                 ShowCurrentUpdateStatus("", (clsFuncs.PopulateMultilangual("P_Msg_FPUserF").Replace("{0}", strUserID)), false);
             }
             else
             {
-                eFlEUl2Egn++;
+                fpFailCount++;
                 ShowCurrentUpdateStatus("", (clsFuncs.PopulateMultilangual("P_Msg_FPUser_ErrorF").Replace("{0}", strUserID)), true);
             }
         }
 
         /// <summary>
         /// nType 1 counts as fingerprint; every other type is tallied and reported as face data,
-        /// through fBLEbABVTQ for success and i80Epybpsv for failure.
+        /// through faceSuccessCount for success and faceFailCount for failure.
         /// </summary>
         private void InsertBioTemplate(string strUserID, string BioType, int pnIndex, int nType, int pnFlag, string BioData)
         {
@@ -433,12 +433,12 @@ namespace Ingress.User
                 AppLib.lib.clsFuncs.WriteClientUserLog("A new Biometric data [", strUserID, "] is inserted from Terminal at ", "", "", "");
                 if (nType == 1)
                 {
-                    GqlEJsYWao++;
+                    fpSuccessCount++;
                     ShowCurrentUpdateStatus("", (clsFuncs.PopulateMultilangual("P_Msg_FPUserF").Replace("{0}", strUserID)), false);
                 }
                 else
                 {
-                    fBLEbABVTQ++;
+                    faceSuccessCount++;
                     ShowCurrentUpdateStatus("", (clsFuncs.PopulateMultilangual("P_Msg_FaceDataF").Replace("{0}", strUserID)), false);
                 }
             }
@@ -446,12 +446,12 @@ namespace Ingress.User
             {
                 if (nType == 1)
                 {
-                    eFlEUl2Egn++;
+                    fpFailCount++;
                     ShowCurrentUpdateStatus("", (clsFuncs.PopulateMultilangual("P_Msg_FPUser_ErrorF").Replace("{0}", strUserID)), true);
                 }
                 else
                 {
-                    i80Epybpsv++;
+                    faceFailCount++;
                     ShowCurrentUpdateStatus("", (clsFuncs.PopulateMultilangual("P_Msg_FaceData_ErrorF").Replace("{0}", strUserID)), true);
                 }
             }

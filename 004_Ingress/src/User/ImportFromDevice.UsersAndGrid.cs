@@ -186,7 +186,7 @@ namespace Ingress.User
 		protected void SetViewFlag()
 		{
 			int i = 0;
-			this.zTJEogeQ2k = new List<string>();
+			this.checkedUserIDs = new List<string>();
 			try
 			{
 				for (int j = 0; j <= gridControl1.VisibleRowCount - 1; j++)
@@ -200,7 +200,7 @@ namespace Ingress.User
 							i++;
 							gridControl1.SetCellValue(rowHandle, "Flag", true);
 							gridControl1.View.CommitEditing();
-							this.zTJEogeQ2k.Add(this.gridControl1.GetCellValue(rowHandle, "User_ID").ToString());
+							this.checkedUserIDs.Add(this.gridControl1.GetCellValue(rowHandle, "User_ID").ToString());
 						}
 					}
 				}
@@ -213,7 +213,7 @@ namespace Ingress.User
 				var isSame = false;
 				// The import link is enabled only when the checked User_IDs match that list
 				// exactly, ignoring order and case; an empty list always leaves it disabled.
-				if (this.XP6Ewu5vVy.Any()) isSame = (this.XP6Ewu5vVy.OrderBy(t => t).SequenceEqual(this.zTJEogeQ2k.OrderBy(t => t), StringComparer.OrdinalIgnoreCase));
+				if (this.newUserIDs.Any()) isSame = (this.newUserIDs.OrderBy(t => t).SequenceEqual(this.checkedUserIDs.OrderBy(t => t), StringComparer.OrdinalIgnoreCase));
 				this.SetImportLinkEnabled(isSame);
 			}
 			catch (Exception ex)
@@ -254,7 +254,7 @@ namespace Ingress.User
 					gridControl1.SelectAll();
 					// After select-all, import is allowed only if the stored list has one entry
 					// per visible row.
-					if (this.XP6Ewu5vVy.Count == this.gridControl1.VisibleRowCount) this.SetImportLinkEnabled(true);
+					if (this.newUserIDs.Count == this.gridControl1.VisibleRowCount) this.SetImportLinkEnabled(true);
 					else this.SetImportLinkEnabled(false);
 				}
 				gridControl1.View.CommitEditing();
@@ -320,9 +320,9 @@ namespace Ingress.User
 					}
 					// The first paragraph is appended; later ones go before FirstBlock so the
 					// newest message is always on top.
-					if (this.S7BE78lr1K == 0)
+					if (this.stepCount == 0)
 					{
-						this.mcFlowDoc.Blocks.Add(this.para); S7BE78lr1K++;
+						this.mcFlowDoc.Blocks.Add(this.para); stepCount++;
 					}
 					else this.mcFlowDoc.Blocks.InsertBefore(this.mcFlowDoc.Blocks.FirstBlock, this.para);
 					ForceRefreshUI();
@@ -354,11 +354,11 @@ namespace Ingress.User
 					return;
 				}
 
-				this.zTJEogeQ2k = new List<string>();
-				this.XP6Ewu5vVy = new List<string>();
+				this.checkedUserIDs = new List<string>();
+				this.newUserIDs = new List<string>();
 				this.mcFlowDoc = new FlowDocument();
 				this.mcFlowDoc.PagePadding = new Thickness();
-				this.S7BE78lr1K = 0;
+				this.stepCount = 0;
 
 				var objDevice = clsFuncs.GetDeviceInfo(clsCommon.ToInt(((TextBlock)sender).Tag));
 				if (!clsFuncs.IsValidDevice(objDevice.DeviceID))
@@ -383,7 +383,7 @@ namespace Ingress.User
 				gridControl.IsEnabled = false;
 				this.SetImportLinkEnabled(false);
 
-				this.UOeEYH1IKx = false;
+				this.timerElapsed = false;
 				var timer = new System.Timers.Timer();
 				// Fires at a third of the user timeout; with a timeout of 30 seconds the interval
 				// is 10000 ms. The handler only sets a flag.
@@ -477,18 +477,18 @@ namespace Ingress.User
 			try
 			{
 				gridControl1.BeginDataUpdate();
-				if (this.ptXEcLX4hs != "")
+				if (this.pressedKey != "")
 				{
 					int focusedRowHandle = gridControl1.View.FocusedRowHandle;
 					int theFlagCount = 0;
 					bool currentFlag = clsCommon.ToBoolean(gridControl1.GetFocusedRowCellValue("Select"));
 					// The key held during the click is stored by KeyDown and cleared by KeyUp;
 					// Enter toggles the focused row.
-					if (this.ptXEcLX4hs == "Return" || this.ptXEcLX4hs == "NumPadEnter")
+					if (this.pressedKey == "Return" || this.pressedKey == "NumPadEnter")
 					{
 						gridControl1.SetFocusedRowCellValue("Select", !currentFlag);
 					}
-					else if (this.ptXEcLX4hs == "A" || this.ptXEcLX4hs == "NumPadMultiply")
+					else if (this.pressedKey == "A" || this.pressedKey == "NumPadMultiply")
 					{
 						//clear all
 						for (int j = 0; j <= gridControl1.VisibleRowCount - 1; j++)
@@ -522,12 +522,12 @@ namespace Ingress.User
 
 		private void gridControl1_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
 		{
-			this.ptXEcLX4hs = e.Key.ToString();
+			this.pressedKey = e.Key.ToString();
 		}
 
 		private void gridControl1_KeyUp(object sender, System.Windows.Input.KeyEventArgs e)
 		{
-			this.ptXEcLX4hs = "";
+			this.pressedKey = "";
 		}
 
 		private void SelectedItemChanged(object sender, RoutedEventArgs e)
@@ -537,7 +537,7 @@ namespace Ingress.User
 
 		private void Timer_Elapsed(object sender, ElapsedEventArgs e)
 		{
-			this.UOeEYH1IKx = true;
+			this.timerElapsed = true;
 		}
 
 		private void chkUserInfo_Checked(object sender, RoutedEventArgs e)
