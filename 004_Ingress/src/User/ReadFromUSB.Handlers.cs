@@ -46,14 +46,14 @@ namespace Ingress.User
             {
                 // The selected node comes from the event's original source; its Tag is read as an
                 // object array whose first element names the node type.
-                Rc1nUlvQtM = b.OriginalSource as TreeViewItem;
-                if (Rc1nUlvQtM != null)
+                selectedTreeItem = b.OriginalSource as TreeViewItem;
+                if (selectedTreeItem != null)
                 {
                     // The group box header decides which set of node-type codes applies and
                     // whether ProcessDataController is called with true or false.
                     if (groupBox1.Header.ToString() == AppLib.lib.clsFuncs.PopulateMultilangual(Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387060)))
                     {
-                        string itemType = ((object[])Rc1nUlvQtM.Tag)[0].ToString();
+                        string itemType = ((object[])selectedTreeItem.Tag)[0].ToString();
                         if (itemType == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387082))
                             gridControl1.ItemsSource = null;
                         else if (itemType == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387088))
@@ -63,7 +63,7 @@ namespace Ingress.User
                     }
                     else
                     {
-                        string itemType = ((object[])Rc1nUlvQtM.Tag)[0].ToString();
+                        string itemType = ((object[])selectedTreeItem.Tag)[0].ToString();
                         if (itemType == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387100))
                             gridControl1.ItemsSource = null;
                         else if (itemType == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387106))
@@ -195,7 +195,7 @@ namespace Ingress.User
 
                 // The department id is read back from the shared current-department item after the
                 // dialog closes, so it holds whatever the dialog left there.
-                eHlnxSrJNX = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString());
+                departmentNo = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
             }
             catch (Exception ex)
             {
@@ -209,8 +209,8 @@ namespace Ingress.User
         {
             if (!_IsRenderComplete) return;
             txtDepartment.Text = cboDeptNoChild.GetDisplayValue(cboDeptNoChild.SelectedIndex).ToString();
-            ((object[])MainWindow.selectedNode.Tag)[0] = AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
-            eHlnxSrJNX = AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
+            ((object[])MainWindow.YPMBulAOhq.Tag)[0] = AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
+            departmentNo = AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
         }
 
         #endregion
@@ -223,13 +223,13 @@ namespace Ingress.User
 
             try
             {
-                Rc1nUlvQtM = USBTreeView.SelectedItem as TreeViewItem;
+                selectedTreeItem = USBTreeView.SelectedItem as TreeViewItem;
 
-                if (Rc1nUlvQtM != null)
+                if (selectedTreeItem != null)
                 {
                     if (groupBox1.Header.ToString() == AppLib.lib.clsFuncs.PopulateMultilangual(Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387522)))
                     {
-                        string itemType = ((object[])Rc1nUlvQtM.Tag)[0].ToString();
+                        string itemType = ((object[])selectedTreeItem.Tag)[0].ToString();
                         // This handler reacts only to the node type that leads to processing;
                         // other node types are ignored here, unlike in the item-selected handler.
                         if (itemType == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387556))
@@ -237,7 +237,7 @@ namespace Ingress.User
                     }
                     else
                     {
-                        string itemType = ((object[])Rc1nUlvQtM.Tag)[0].ToString();
+                        string itemType = ((object[])selectedTreeItem.Tag)[0].ToString();
                         if (itemType == Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387574))
                             LoadUSBData(false);
                     }
@@ -256,8 +256,8 @@ namespace Ingress.User
             // Both counters are reset before the save so the summary shows only this run;
             // ImportUser is expected to fill them, e.g. 12 inserted and 3 failed give two
             // messages joined into one.
-            aAdnNmHhOr = 0;
-            i3knpHYne6 = 0;
+            addedCount = 0;
+            updatedCount = 0;
 
             bool isSuccess = false;
 
@@ -274,17 +274,17 @@ namespace Ingress.User
 
                 isSuccess = ImportUser();
 
-                if (aAdnNmHhOr > 0)
+                if (addedCount > 0)
                     attendanceInserted =
                         AppLib.lib.clsFuncs.PopulateMultilangual(Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387730))
                         .Replace(Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387764),
-                            aAdnNmHhOr.ToString());
+                            addedCount.ToString());
 
-                if (i3knpHYne6 > 0)
+                if (updatedCount > 0)
                     attendanceFailed =
                         AppLib.lib.clsFuncs.PopulateMultilangual(Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387772))
                         .Replace(Words.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(387810),
-                            i3knpHYne6.ToString());
+                            updatedCount.ToString());
 
                 // The summary is shown only when the save reports success; on failure nothing is
                 // shown here, and if both counters are zero the message text is empty.

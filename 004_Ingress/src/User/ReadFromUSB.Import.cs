@@ -44,8 +44,8 @@ namespace Ingress.User
                 // the import uses what the user sees.
                 if (((object[])MainWindow.selectedNode.Tag)[1].ToString() != this.txtDepartment.Text.Trim())
                 {
-                    ((object[])MainWindow.selectedNode.Tag)[0] = this.eHlnxSrJNX;
-                    ((object[])MainWindow.selectedNode.Tag)[1] = this.txtDepartment.Text.Trim();
+                    ((object[])MainWindow.YPMBulAOhq.Tag)[0] = this.departmentNo;
+                    ((object[])MainWindow.YPMBulAOhq.Tag)[1] = this.txtDepartment.Text.Trim();
                 }
                 // An id equal to clsConstant.sZero means no department was chosen. It stays as is
                 // only when SystemSettings.UserRoleDepartment is "0"; otherwise the first
@@ -119,7 +119,7 @@ namespace Ingress.User
                     {
                         // The ID is placed straight into the DataTable filter, so an ID that
                         // contains a quote breaks the expression.
-                        DataRow[] FindTemplate = this.T0KnBPpuwr.Select("colUserId='" + sUserID + @"'");
+                        DataRow[] FindTemplate = this.dtFingerprints.Select("colUserId='" + sUserID + @"'");
                         foreach (DataRow datLoop in FindTemplate)
                         {
                             // The third argument is false for fingerprint and true for face. It
@@ -147,7 +147,7 @@ namespace Ingress.User
                     // Face.
                     if (clsCommon.ToInt(dr["NoOf_Face"]) > 0)
                     {
-                        DataRow[] FindTemplate = this.xg5n4gPYu8.Select("colUserId='" + sUserID + @"'");
+                        DataRow[] FindTemplate = this.dtCards.Select("colUserId='" + sUserID + @"'");
                         foreach (DataRow datLoop in FindTemplate)
                         {
                             if (Function.CheckFP_Existed(datLoop["colTempData"].ToString(),
@@ -187,7 +187,7 @@ namespace Ingress.User
                     }
                     if (clsCommon.ToInt(dr["NoOf_FaceSearch"]) > 0)
                     {
-                        DataRow[] FindTemplate = this.Kw5nkMRLfw.Select("colUserId='" + sUserID + @"'");
+                        DataRow[] FindTemplate = this.dtPins.Select("colUserId='" + sUserID + @"'");
                         string sTemplate08 = string.Empty;
                         string sTemplate09 = string.Empty;
                         // At most two face-search templates are kept. The first fills sTemplate08
@@ -290,7 +290,7 @@ namespace Ingress.User
             if (clsSQL.User_InsertUserInfo(sUserId, sFirstName, sPhone, iModule, bFlag, sDepartment, this.cboGroupDutyRoster.EditValue.ToString()))
             {
                 // Counts users added in this run.
-                ++aAdnNmHhOr;
+                ++addedCount;
                 WriteUserHistoryLog(sUserId, sFirstName, clsVariable.sNewStatus);
                 clsSQL.User_UpdateUserRead(sUserId, true, true, true, false, false, false, sFirstName, sLastName, sPersonalId, "", datIssueDate.ToString(clsConstant.sDFormatWOTime), "", "");
                 // Empty and "0" mean no card. A card already held by another user, or reported

@@ -42,7 +42,7 @@ namespace Ingress.User
         private void ReadSelectedTable(bool isUserTable)
         {
             if (isUserTable) LoadUSBData(true);
-            else gridControl1.ItemsSource = T0KnBPpuwr;
+            else gridControl1.ItemsSource = dtFingerprints;
         }
 
         /// <summary>The visitors' tree: the drive's root with its Visitor.txt files.</summary>
@@ -90,7 +90,7 @@ namespace Ingress.User
                     sFirstName, sFirstName, sLastName, sPersonalId, datIssueDate.ToString(clsConstant.sDFormatWOTime),
                     cboGroupDutyRoster.EditValue == null ? string.Empty : cboGroupDutyRoster.EditValue.ToString(), sDepartment))
                 return;
-            ++i3knpHYne6;
+            ++updatedCount;
             WriteUserHistoryLog(sUserId, sFirstName, "sEditStatus");
             if (sCardNo != "" && sCardNo != "0")
             {

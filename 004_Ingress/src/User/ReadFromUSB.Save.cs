@@ -188,7 +188,7 @@ namespace Ingress.User
             }
 
             // The counter goes up once per call, whether or not any field actually changed.
-            i3knpHYne6 += 1;
+            updatedCount += 1;
         }
 
         /// <summary>
@@ -201,12 +201,12 @@ namespace Ingress.User
             this.Cursor = Cursors.Wait;
             try
             {
-                Rc1nUlvQtM = USBTreeView.SelectedItem as TreeViewItem;
-                if (Rc1nUlvQtM != null)
+                selectedTreeItem = USBTreeView.SelectedItem as TreeViewItem;
+                if (selectedTreeItem != null)
                 {
                     if (groupBox1.Header.ToString() == AppLib.lib.clsFuncs.PopulateMultilangual("1. Select a table to view records (ExIm)"))
                     {
-                        switch (((object[])Rc1nUlvQtM.Tag)[0].ToString())
+                        switch (((object[])selectedTreeItem.Tag)[0].ToString())
                         {
                             case "User":
                                 break;
@@ -221,7 +221,7 @@ namespace Ingress.User
                     }
                     else
                     {
-                        switch (((object[])Rc1nUlvQtM.Tag)[0].ToString())
+                        switch (((object[])selectedTreeItem.Tag)[0].ToString())
                         {
                             case "FPTemplateMaster":
                                 ReadSelectedTable(false);

@@ -9,15 +9,15 @@ namespace Ingress.User
     public partial class ReadFromUSB
     {
         // The USB tree item chosen last, and the key held over the grid.
-        private TreeViewItem Rc1nUlvQtM;
-        private string ElSnRdlxHA = "";
+        private TreeViewItem selectedTreeItem;
+        private string pressedKey = "";
         // Data read from the USB files: cards, fingerprint templates and PINs.
-        private DataTable xg5n4gPYu8 = new DataTable();
-        private DataTable T0KnBPpuwr = new DataTable();
-        private DataTable Kw5nkMRLfw = new DataTable();
-        // Users saved and users that failed in the last import; the chosen department.
-        private int aAdnNmHhOr;
-        private int i3knpHYne6;
-        private int eHlnxSrJNX;
+        private DataTable dtCards = new DataTable();
+        private DataTable dtFingerprints = new DataTable();
+        private DataTable dtPins = new DataTable();
+        // Users added and users updated in the last import; the chosen department.
+        private int addedCount;
+        private int updatedCount;
+        private int departmentNo;
     }
 }

@@ -560,17 +560,17 @@ namespace Ingress.User
                 // The key last pressed, held from the PreviewKeyDown handler until key-up, changes
                 // what a click does. Return or Space toggles the focused row, and A or LeftCtrl
                 // makes the check column match the grid selection.
-                if (ElSnRdlxHA != "")
+                if (pressedKey != "")
                 {
                     int r = gridControl1.View.FocusedRowHandle;
                     int count = 0;
                     bool check = clsCommon.ToBoolean(gridControl1.GetFocusedRowCellValue(clsGeneral.Def.cSELECTED));
 
-                    if (ElSnRdlxHA == "Return" || ElSnRdlxHA == "Space")
+                    if (pressedKey == "Return" || pressedKey == "Space")
                     {
                         gridControl1.SetFocusedRowCellValue(clsGeneral.Def.cSELECTED, !check);
                     }
-                    else if (ElSnRdlxHA == "A" || ElSnRdlxHA == "LeftCtrl")
+                    else if (pressedKey == "A" || pressedKey == "LeftCtrl")
                     {
                         for (int i = 0; i < gridControl1.VisibleRowCount; i++)
                         {
@@ -610,13 +610,13 @@ namespace Ingress.User
         private void gridControl1_PreviewKeyUp(object sender, KeyEventArgs e)
         {
             // Clearing the key on release means a plain click carries no key modifier.
-            ElSnRdlxHA = "";
+            pressedKey = "";
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void gridControl1_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ElSnRdlxHA = e.Key.ToString();
+            pressedKey = e.Key.ToString();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
