@@ -141,7 +141,7 @@ namespace Ingress.User
                     // A null EditValue from an empty pay type combo is treated as an empty string.
                     UpdateUserField((cboPayType.EditValue ?? string.Empty).ToString(), objUser.sPayType, SystemSettings.TB_USERSTAMP_1, "PayType", "User");
                     UpdateUserField(txtPhone.Text.Trim(), objUser.sPhoneNo, SystemSettings.TB_USERSTAMP_1, "Phone", "User");
-                    UpdateUserField(txtRemark.Text.Trim(),  kwHKSIgNPY, SystemSettings.TB_USERSTAMP_1, "Remarks", "User");
+                    UpdateUserField(txtRemark.Text.Trim(),  sOldRemark, SystemSettings.TB_USERSTAMP_1, "Remarks", "User");
 
                     // A blank pay rate is saved as zero, with three decimals or two depending on
                     // the setting, e.g. "0.000" or "0.00".
@@ -200,16 +200,16 @@ namespace Ingress.User
 
                     // Each successful save flips the edit state. Leaving edit mode clears the
                     // flag, and otherwise the panel enters edit mode.
-                    if (MGQK3FcuBW == true)
+                    if (isEditState == true)
                     {
                         DisabledController(false);
-                        MGQK3FcuBW = false;
+                        isEditState = false;
                         SystemSettings.IsEditState = false;
                     }
                     else
                     {
                         DisabledController(true);
-                        MGQK3FcuBW = true;
+                        isEditState = true;
                         SystemSettings.IsEditState = true;
                     }
 
@@ -357,7 +357,7 @@ namespace Ingress.User
 
                 // Removals are applied after the inserts and updates, so the card number read back
                 // below reflects the final log.
-                foreach (DataRow dr in hWiKIuFhib.Rows)
+                foreach (DataRow dr in dtRemovedCards.Rows)
                 {
                     UsCardLog.RemoveRecord(dr["CardID"].ToString());
                 }

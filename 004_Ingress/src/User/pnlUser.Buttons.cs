@@ -28,7 +28,7 @@ namespace Ingress.User
                 {
                     // A value of "0" shows the general panel again; otherwise the panel reloads
                     // the user record just saved.
-                    if(tGMKraxmwG == "0")
+                    if(sOpenMode == "0")
                     {
                         ShowPanel();
                     }
@@ -51,7 +51,7 @@ namespace Ingress.User
 
             // With unsaved edits pending, the user chooses between saving and discarding before
             // the tab changes.
-            if (MGQK3FcuBW)
+            if (isEditState)
             {
                 if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Do you want to apply changes?"), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                 {
@@ -61,21 +61,21 @@ namespace Ingress.User
                 {
                     // This always flips the edit state; it is already true when reached, so the
                     // fields become read-only and edit mode is cleared.
-                    if (MGQK3FcuBW)
+                    if (isEditState)
                     {
                         DisabledController(false);
-                        MGQK3FcuBW = false;
+                        isEditState = false;
                         SystemSettings.IsEditState = false;
                     }
                     else
                     {
                         DisabledController(true);
-                        MGQK3FcuBW = true;
+                        isEditState = true;
                         SystemSettings.IsEditState = true;
                     }
                     UserManagement.SelectedIndex = e.NewSelectedIndex;
 
-                    if (tGMKraxmwG == "0")
+                    if (sOpenMode == "0")
                     {
                         ShowPanel();
                     }
@@ -95,7 +95,7 @@ namespace Ingress.User
         {
             // The first selection-changed event is ignored for SelectedIndex; later ones copy the
             // new index.
-            if (klxKtQrZvi)
+            if (isTabInitialized)
             {
                 UserManagement.SelectedIndex = e.NewSelectedIndex;
             }
@@ -109,20 +109,20 @@ namespace Ingress.User
                 scrollViewer.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
             }
 
-            klxKtQrZvi = true;
+            isTabInitialized = true;
         }
 
         private void UMS_SelectionChangeTab(object sender, TabControlSelectionChangedEventArgs e)
         {
             // The first change is skipped; after that, tab 0 means fingerprint enrolment and any
             // other tab means face enrolment.
-            if (HiMKESxKL2)
+            if (isEnrolTabInitialized)
             {
                 UserManagement.mySelectedIndex = e.NewSelectedIndex;
                 if (UserManagement.mySelectedIndex == 0) sFpTab = "Finger";
                 else sFpTab = "Face";
             }
-            HiMKESxKL2 = true;
+            isEnrolTabInitialized = true;
         }
 
         private void btnAddDeptNo_Click(object sender, RoutedEventArgs e)
@@ -333,14 +333,14 @@ namespace Ingress.User
             {
                 // The range comes either from a preset picked in cboDate or from explicit start
                 // and end dates; only the explicit dates are checked for order.
-                if (sX8KqCR0TA.rdbDateSelection.IsChecked == true)
+                if (regenerateWin.rdbDateSelection.IsChecked == true)
                 {
-                    AppLib.Data.Function.DateTime_Select(sX8KqCR0TA.cboDate.EditValue.ToString(), ref dtStart, ref dtEnd);
+                    AppLib.Data.Function.DateTime_Select(regenerateWin.cboDate.EditValue.ToString(), ref dtStart, ref dtEnd);
                 }
                 else
                 {
-                    dtStart = sX8KqCR0TA.datStart.DateTime;
-                    dtEnd = sX8KqCR0TA.datEnd.DateTime;
+                    dtStart = regenerateWin.datStart.DateTime;
+                    dtEnd = regenerateWin.datEnd.DateTime;
 
                     if (dtEnd < dtStart)
                     {
@@ -351,9 +351,9 @@ namespace Ingress.User
 
                 // The date dialog is closed before its Keep checkbox is read, so chkKeep is read
                 // from the closed dialog.
-                sX8KqCR0TA.Close();
+                regenerateWin.Close();
 
-                if (sX8KqCR0TA.chkKeep.IsChecked == true)
+                if (regenerateWin.chkKeep.IsChecked == true)
                 {
                     keepOriginalRemarks = true;
                 }
@@ -445,7 +445,7 @@ namespace Ingress.User
         {
             // The suspension time is recorded when the box is ticked, and the expiry date is set
             // to today.
-            XwKKOEiDWk = DateTime.Now;
+            dtSuspendDate = DateTime.Now;
 
             chkSuspended.Content = clsFuncs.Process_DateTime(DateTime.Now, string.Empty, true, false);
             datExpiry.DisplayDate_Today();
@@ -528,11 +528,11 @@ namespace Ingress.User
                 // The capture window is built before the connection flag is checked, and it opens
                 // only when a device is connected; sFp tells the shared window which template type
                 // to capture.
-                CtpK5WKdTL = new winOFIS(dkHKCWm3dI);
+                ofisWin = new winOFIS(sFormName);
 
                 if (!winOFIS.bIsNotConnected)
                 {
-                    CtpK5WKdTL.ShowDialog();
+                    ofisWin.ShowDialog();
                     LoadFP();
                 }
             }
@@ -575,11 +575,11 @@ namespace Ingress.User
             try
             {
                 sFp = "FACE";
-                CtpK5WKdTL = new winOFIS(dkHKCWm3dI);
+                ofisWin = new winOFIS(sFormName);
 
                 if (!winOFIS.bIsNotConnected)
                 {
-                    CtpK5WKdTL.ShowDialog();
+                    ofisWin.ShowDialog();
                     LoadFP();
                 }
 

@@ -44,7 +44,7 @@ namespace Ingress.User
                     string sYOD = tblYear.Text;
                     // The stored date is always year/month/day. Only the text shown in
                     // txtAttendanceDate follows the configured date format.
-                    ELdKsTBUWw.sDate = sYOD + "/" + sMOY + "/" + sDOM;
+                    objEditedDay.sDate = sYOD + "/" + sMOY + "/" + sDOM;
 
                     switch (SystemSettings.DateFormat.ToUpper())
                     {
@@ -63,36 +63,36 @@ namespace Ingress.User
                     sShift = sShift.Remove(sShift.Length - 1, 1);
                     string[] acShift = sShift.Split(',');
 
-                    // ek8KAQTfoC sets how many shifts are read. acShift must have at least that
+                    // iShiftCount sets how many shifts are read. acShift must have at least that
                     // many entries, otherwise the catch below ends the method with only some
                     // fields set. Unused shift slots are stored as 0, but their combos keep their
                     // previous value.
-                    if (ek8KAQTfoC == 3)
+                    if (iShiftCount == 3)
                     {
                         cboAttendanceSchedule1.EditValue = clsCommon.ToInt(acShift[0]);
                         cboAttendanceSchedule2.EditValue = clsCommon.ToInt(acShift[1]);
                         cboAttendanceSchedule3.EditValue = clsCommon.ToInt(acShift[2]);
 
-                        ELdKsTBUWw.iSche1 = clsCommon.ToInt(acShift[0]);
-                        ELdKsTBUWw.iSche2 = clsCommon.ToInt(acShift[1]);
-                        ELdKsTBUWw.iSche3 = clsCommon.ToInt(acShift[2]);
+                        objEditedDay.iSche1 = clsCommon.ToInt(acShift[0]);
+                        objEditedDay.iSche2 = clsCommon.ToInt(acShift[1]);
+                        objEditedDay.iSche3 = clsCommon.ToInt(acShift[2]);
                     }
-                    else if (ek8KAQTfoC == 2)
+                    else if (iShiftCount == 2)
                     {
                         cboAttendanceSchedule1.EditValue = clsCommon.ToInt(acShift[0]);
                         cboAttendanceSchedule2.EditValue = clsCommon.ToInt(acShift[1]);
 
-                        ELdKsTBUWw.iSche1 = clsCommon.ToInt(acShift[0]);
-                        ELdKsTBUWw.iSche2 = clsCommon.ToInt(acShift[1]);
-                        ELdKsTBUWw.iSche3 = 0;
+                        objEditedDay.iSche1 = clsCommon.ToInt(acShift[0]);
+                        objEditedDay.iSche2 = clsCommon.ToInt(acShift[1]);
+                        objEditedDay.iSche3 = 0;
                     }
                     else
                     {
                         cboAttendanceSchedule1.EditValue = clsCommon.ToInt(acShift[0]);
 
-                        ELdKsTBUWw.iSche1 = clsCommon.ToInt(acShift[0]);
-                        ELdKsTBUWw.iSche2 = 0;
-                        ELdKsTBUWw.iSche3 = 0;
+                        objEditedDay.iSche1 = clsCommon.ToInt(acShift[0]);
+                        objEditedDay.iSche2 = 0;
+                        objEditedDay.iSche3 = 0;
                     }
 
                     // Only the cell text for this day is read here. The leave cell checked next
@@ -157,11 +157,11 @@ namespace Ingress.User
                     else
                         txtLeaveHour.Text = (sLeaveHour == "0" || sLeaveHour == "0.0") ? "" : sLeaveHour;
 
-                    ELdKsTBUWw.sDayType = sDayType;
+                    objEditedDay.sDayType = sDayType;
 
                     // EditValue was set in every branch above, so it is not null here.
-                    ELdKsTBUWw.sLeaveType = cboAttendanceLeaveType.EditValue.ToString();
-                    ELdKsTBUWw.sLeaveHour = sLeaveHour;
+                    objEditedDay.sLeaveType = cboAttendanceLeaveType.EditValue.ToString();
+                    objEditedDay.sLeaveHour = sLeaveHour;
 
                     bIsEditable = true;
 
@@ -173,17 +173,17 @@ namespace Ingress.User
                     ResetAttendanceSetting();
                 }
 
-                // Each editor is enabled only when MGQK3FcuBW is true and a day was loaded. These
+                // Each editor is enabled only when isEditState is true and a day was loaded. These
                 // lines are skipped if anything above throws, which leaves the earlier enabled
                 // state in place.
-                cboAttendanceDaytype.IsEnabled = MGQK3FcuBW ? bIsEditable : false;
-                cboAttendanceLeaveType.IsEnabled = MGQK3FcuBW ? bIsEditable : false;
-                cboAttendanceSchedule1.IsEnabled = MGQK3FcuBW ? bIsEditable : false;
-                cboAttendanceSchedule2.IsEnabled = MGQK3FcuBW ? bIsEditable : false;
-                cboAttendanceSchedule3.IsEnabled = MGQK3FcuBW ? bIsEditable : false;
-                btnAttendanceSet.IsEnabled = MGQK3FcuBW ? bIsEditable : false;
-                txtAttendanceDate.IsEnabled = MGQK3FcuBW ? bIsEditable : false;
-                txtLeaveHour.IsEnabled = MGQK3FcuBW ? bIsEditable : false;
+                cboAttendanceDaytype.IsEnabled = isEditState ? bIsEditable : false;
+                cboAttendanceLeaveType.IsEnabled = isEditState ? bIsEditable : false;
+                cboAttendanceSchedule1.IsEnabled = isEditState ? bIsEditable : false;
+                cboAttendanceSchedule2.IsEnabled = isEditState ? bIsEditable : false;
+                cboAttendanceSchedule3.IsEnabled = isEditState ? bIsEditable : false;
+                btnAttendanceSet.IsEnabled = isEditState ? bIsEditable : false;
+                txtAttendanceDate.IsEnabled = isEditState ? bIsEditable : false;
+                txtLeaveHour.IsEnabled = isEditState ? bIsEditable : false;
             }
             catch
             {
@@ -252,19 +252,19 @@ namespace Ingress.User
         //Save, Edit Section
         public void EnabledController()
         {
-            // Each call flips between view and edit state and keeps MGQK3FcuBW and
+            // Each call flips between view and edit state and keeps isEditState and
             // SystemSettings.IsEditState in step.
-            if (MGQK3FcuBW == true)
+            if (isEditState == true)
             {
                 DisabledController(false);
-                MGQK3FcuBW = false;
+                isEditState = false;
 
                 SystemSettings.IsEditState = false;
             }
             else
             {
                 DisabledController(true);
-                MGQK3FcuBW = true;
+                isEditState = true;
 
                 SystemSettings.IsEditState = true;
             }
@@ -386,9 +386,9 @@ namespace Ingress.User
                             this.cboRosterMonth.IsEnabled = true;
                             this.imgNextMonth.IsEnabled = true;
                             this.imgPreviousMonth.IsEnabled = true;
-                            // On leaving edit state the schedule is reloaded for g8bKM8Q7gP and
+                            // On leaving edit state the schedule is reloaded for iCurrentMonth and
                             // the attendance editors are disabled.
-                            loadSchedule(g8bKM8Q7gP);
+                            loadSchedule(iCurrentMonth);
                             this.cboAttendanceDaytype.IsEnabled = bCondition;
                             this.cboAttendanceLeaveType.IsEnabled = bCondition;
                             this.cboAttendanceSchedule1.IsEnabled = bCondition;

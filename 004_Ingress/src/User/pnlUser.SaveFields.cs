@@ -110,20 +110,20 @@ namespace Ingress.User
                     {
                         DateTime dateOld = Convert.ToDateTime(objUser.sSuspendedDate);
 
-                        if (XwKKOEiDWk.ToString("yyyy-MM-dd") != dateOld.ToString("yyyy-MM-dd"))
+                        if (dtSuspendDate.ToString("yyyy-MM-dd") != dateOld.ToString("yyyy-MM-dd"))
                         {
-                            if (clsSQL.User_UpdateSuspendedDate(objUser.sUserID, false, XwKKOEiDWk))
+                            if (clsSQL.User_UpdateSuspendedDate(objUser.sUserID, false, dtSuspendDate))
                             {
-                                clsFuncs.WriteClientUserLog("User", sTargetID, "Suspend Date", objUser.sUserID, dateOld.ToString("dddd, dd MMMM yyyy"), XwKKOEiDWk.ToString("dddd, dd MMMM yyyy"));
+                                clsFuncs.WriteClientUserLog("User", sTargetID, "Suspend Date", objUser.sUserID, dateOld.ToString("dddd, dd MMMM yyyy"), dtSuspendDate.ToString("dddd, dd MMMM yyyy"));
                                 isSave = true;
                             }
                         }
                     }
                     else
                     {
-                        if (clsSQL.User_UpdateSuspendedDate(objUser.sUserID, false, XwKKOEiDWk))
+                        if (clsSQL.User_UpdateSuspendedDate(objUser.sUserID, false, dtSuspendDate))
                         {
-                            clsFuncs.WriteClientUserLog("User", sTargetID, "Suspend Date", objUser.sUserID, "", clsCommon.AddSlashToSpecialChar(XwKKOEiDWk.ToString("dddd, dd MMMM yyyy")));
+                            clsFuncs.WriteClientUserLog("User", sTargetID, "Suspend Date", objUser.sUserID, "", clsCommon.AddSlashToSpecialChar(dtSuspendDate.ToString("dddd, dd MMMM yyyy")));
                             isSave = true;
                         }
                     }
@@ -133,7 +133,7 @@ namespace Ingress.User
                     if (objUser.sSuspendedDate != "")
                     {
                         DateTime date = Convert.ToDateTime(objUser.sSuspendedDate);
-                        if (clsSQL.User_UpdateSuspendedDate(objUser.sUserID, true, XwKKOEiDWk))
+                        if (clsSQL.User_UpdateSuspendedDate(objUser.sUserID, true, dtSuspendDate))
                         {
                             clsFuncs.WriteClientUserLog("User", sTargetID, "Suspend Date", objUser.sUserID, clsCommon.AddSlashToSpecialChar(date.ToString("dddd, dd MMMM yyyy")), "");
                             isSave = true;

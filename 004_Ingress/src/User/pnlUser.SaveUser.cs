@@ -374,12 +374,12 @@ namespace Ingress.User
                         // write retries on the next save.
                         objUser.sRoster = s3;
 
-                        sX8KqCR0TA = new winRegenerateSheet();
+                        regenerateWin = new winRegenerateSheet();
                         // Detaching before attaching keeps the handler from being added twice.
                         // This runs each time a roster change prompts regeneration.
-                        sX8KqCR0TA.btnOK.Click -= btnRegenerate_Click;
-                        sX8KqCR0TA.btnOK.Click += btnRegenerate_Click;
-                        sX8KqCR0TA.ShowDialog();
+                        regenerateWin.btnOK.Click -= btnRegenerate_Click;
+                        regenerateWin.btnOK.Click += btnRegenerate_Click;
+                        regenerateWin.ShowDialog();
                     }
                 }
             }

@@ -96,20 +96,20 @@ namespace Ingress.User
                 grcSeven.HeaderTemplate = AppLib.Data.Function.DayHeader(arrLocale[6]);
 
                 // The month is always taken in the current year of the culture calendar, so a
-                // non-Gregorian year such as a Persian one stays consistent with g8bKM8Q7gP.
-                dtStartDate = new DateTime(CultureHelper.CurrentCalendar.GetYear(DateTime.Now), g8bKM8Q7gP, 1, CultureHelper.CurrentCalendar);
+                // non-Gregorian year such as a Persian one stays consistent with iCurrentMonth.
+                dtStartDate = new DateTime(CultureHelper.CurrentCalendar.GetYear(DateTime.Now), iCurrentMonth, 1, CultureHelper.CurrentCalendar);
                 iYear = CultureHelper.CurrentCalendar.GetYear(dtStartDate);
-                iDaysInMonth = CultureHelper.CurrentCalendar.GetDaysInMonth(iYear, g8bKM8Q7gP);
+                iDaysInMonth = CultureHelper.CurrentCalendar.GetDaysInMonth(iYear, iCurrentMonth);
                 // The end date is exclusive: the first day of the next month. For a 30-day month
                 // starting on day 1, it lands on day 1 of the following month.
                 dtEndDate = dtStartDate.AddDays(iDaysInMonth);
 
                 // This count decides how many schedule pickers are shown further down: 1 shows
                 // only the first, 2 adds the second, 3 shows all three.
-                ek8KAQTfoC = clsCommon.ToInt(clsSQL.Roster_GetSingleRecord(objUser.sRoster, TDxGxZgWAacW3gf61YjH.zEaJ8vdVgq5RdUVoZmJ("夣奧弱套絣帾弸墼墸墥墩增")));
+                iShiftCount = clsCommon.ToInt(clsSQL.Roster_GetSingleRecord(objUser.sRoster, TDxGxZgWAacW3gf61YjH.zEaJ8vdVgq5RdUVoZmJ("夣奧弱套絣帾弸墼墸墥墩增")));
 
                 // The combo box is zero-based while the month number starts at 1.
-                cboRosterMonth.SelectedIndex = g8bKM8Q7gP - 1;
+                cboRosterMonth.SelectedIndex = iCurrentMonth - 1;
                 tblYear.Text = iYear.ToString();
 
                 using (System.Data.DataTable dtRoster = clsFuncs.Roster_GetRosterCalendar_SingleMonth(objUser.sRoster, dtStartDate, dtEndDate))
@@ -326,8 +326,8 @@ namespace Ingress.User
                 // schedule count read from the roster.
                 cboAttendanceSchedule1.Visibility = Visibility.Visible;
 
-                cboAttendanceSchedule2.Visibility = ek8KAQTfoC == 2 || ek8KAQTfoC == 3 ? Visibility.Visible : Visibility.Collapsed;
-                cboAttendanceSchedule3.Visibility = ek8KAQTfoC == 3 ? Visibility.Visible : Visibility.Collapsed;
+                cboAttendanceSchedule2.Visibility = iShiftCount == 2 || iShiftCount == 3 ? Visibility.Visible : Visibility.Collapsed;
+                cboAttendanceSchedule3.Visibility = iShiftCount == 3 ? Visibility.Visible : Visibility.Collapsed;
 
                 // Clears the edit fields so no earlier day's selection stays attached to the newly
                 // loaded month.
@@ -348,13 +348,13 @@ namespace Ingress.User
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void ResetAttendanceSetting()
         {
-            ELdKsTBUWw.iSche1 = 0;
-            ELdKsTBUWw.iSche2 = 0;
-            ELdKsTBUWw.iSche3 = 0;
-            ELdKsTBUWw.sDate = "";
-            ELdKsTBUWw.sDayType = "";
-            ELdKsTBUWw.sLeaveType = "";
-            ELdKsTBUWw.sLeaveHour = "";
+            objEditedDay.iSche1 = 0;
+            objEditedDay.iSche2 = 0;
+            objEditedDay.iSche3 = 0;
+            objEditedDay.sDate = "";
+            objEditedDay.sDayType = "";
+            objEditedDay.sLeaveType = "";
+            objEditedDay.sLeaveHour = "";
 
             cboAttendanceDaytype.SelectedIndex = -1;
             cboAttendanceLeaveType.SelectedIndex = 0;

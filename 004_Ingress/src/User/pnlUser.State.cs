@@ -10,26 +10,26 @@ namespace Ingress.User
     // Fields of pnlUser that its pieces use and whose declarations were in a piece that is lost.
     public partial class pnlUser : UserControl
     {
-        bool MGQK3FcuBW = false;
-        bool nsgKLAOTlO = false;
-        bool klxKtQrZvi = false;
-        bool HiMKESxKL2 = false;
-        bool mG8K88Q2WM = true;
-        int ek8KAQTfoC = 0;
-        int g8bKM8Q7gP = DateTime.Now.Month;
+        bool isEditState = false;
+        bool isDoubleClickEdit = false;
+        bool isTabInitialized = false;
+        bool isEnrolTabInitialized = false;
+        bool isDepartmentText = true;
+        int iShiftCount = 0;
+        int iCurrentMonth = DateTime.Now.Month;
         int _iCurrentDateSelection = 0;
-        string JZjKK2pYZT = "";
-        string tGMKraxmwG = "0";
+        string pressedKey = "";
+        string sOpenMode = "0";
         string sExpandGeneralState = "";
-        string kwHKSIgNPY = "";
-        string dkHKCWm3dI = "pnlUser";
-        DateTime XwKKOEiDWk = DateTime.Now;
-        RosterCalendar ELdKsTBUWw = new RosterCalendar();
-        List<RosterCalendar> QEWKPSHr1r = new List<RosterCalendar>();
-        DataTable hWiKIuFhib = new DataTable { Columns = { { "UID", typeof(int) } } };
-        DataRow a6SKls4Hem;
-        winRegenerateSheet sX8KqCR0TA;
-        winOFIS CtpK5WKdTL;
+        string sOldRemark = "";
+        string sFormName = "pnlUser";
+        DateTime dtSuspendDate = DateTime.Now;
+        RosterCalendar objEditedDay = new RosterCalendar();
+        List<RosterCalendar> lstEditedDays = new List<RosterCalendar>();
+        DataTable dtRemovedCards = new DataTable { Columns = { { "UID", typeof(int) } } };
+        DataRow drRemovedCard;
+        winRegenerateSheet regenerateWin;
+        winOFIS ofisWin;
         List<VerifyType> ltVerifyType = new List<VerifyType>();
         List<Combo> _ltVerifyType;
         List<PayType> _ltPayType;
@@ -104,7 +104,7 @@ namespace Ingress.User
         /// <summary>Shows the roster of the month (1 to 12) in the schedule grid.</summary>
         private void loadSchedule(int iMonth)
         {
-            g8bKM8Q7gP = iMonth;
+            iCurrentMonth = iMonth;
             Load_Schedule();
         }
 

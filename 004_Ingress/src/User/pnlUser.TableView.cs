@@ -78,9 +78,9 @@ namespace Ingress.User
             bool isdisable = false;
             try
             {
-                // The context-menu edit sets nsgKLAOTlO to false and the double-click edit sets it
+                // The context-menu edit sets isDoubleClickEdit to false and the double-click edit sets it
                 // to true, so the update path can tell which one opened the card window.
-                nsgKLAOTlO = false;
+                isDoubleClickEdit = false;
                 securitycode = gridControl1.GetCellValue(rowHandle, "userCardNo").ToString();
                 cardnumber = gridControl1.GetCellValue(rowHandle, "userRemark").ToString();
                 expirydate = Convert.ToDateTime(gridControl1.GetCellValue(rowHandle, "globalDateTime"));
@@ -146,7 +146,7 @@ namespace Ingress.User
 
             try
             {
-                nsgKLAOTlO = true;
+                isDoubleClickEdit = true;
                 securitycode = gridControl1.GetCellValue(selectedRow, "userCardNo").ToString();
                 cardnumber = gridControl1.GetCellValue(selectedRow, "userRemark").ToString();
                 expirydate = Convert.ToDateTime(gridControl1.GetCellValue(selectedRow, "globalDateTime").ToString());
@@ -163,24 +163,24 @@ namespace Ingress.User
         }
         private void tableView_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            if (MGQK3FcuBW == false) return;
+            if (isEditState == false) return;
             try
             {
                 ((DataControlBase)gridControl1).BeginDataUpdate();
-                // JZjKK2pYZT holds the last key pressed and is cleared on key up, so a plain click
+                // pressedKey holds the last key pressed and is cleared on key up, so a plain click
                 // with no key down skips both branches and only refreshes the header state.
-                if (JZjKK2pYZT != "")
+                if (pressedKey != "")
                 {
                     // Focused Row updates selected row
                     int rowHandle = gridControl1.View.FocusedRowHandle;
                     int x = 0;
                     bool checkstatus = clsCommon.ToBoolean(gridControl1.GetFocusedRowCellValue("Action"));
                     // Enter or Return toggles the check box of the focused row only.
-                    if (JZjKK2pYZT == Key.Enter.ToString() || JZjKK2pYZT == Key.Return.ToString())
+                    if (pressedKey == Key.Enter.ToString() || pressedKey == Key.Return.ToString())
                     {
                         gridControl1.SetFocusedRowCellValue("Action", !checkstatus);
                     }
-                    else if (JZjKK2pYZT == Key.Down.ToString() || JZjKK2pYZT == Key.Up.ToString())
+                    else if (pressedKey == Key.Down.ToString() || pressedKey == Key.Up.ToString())
                     {
                         // Set all cells to false
                         for (int i = 0; i < gridControl1.VisibleRowCount; i++)
@@ -211,15 +211,15 @@ namespace Ingress.User
         }
         private void tableView_KeyUp(object sender, KeyEventArgs e)
         {
-            JZjKK2pYZT = "";
+            pressedKey = "";
         }
         private void tableView_KeyDown(object sender, KeyEventArgs e)
         {
-            JZjKK2pYZT = e.Key.ToString();
+            pressedKey = e.Key.ToString();
         }
         private void tableView_LoadingRow(object sender, RoutedEventArgs e)
         {
-            if (MGQK3FcuBW)
+            if (isEditState)
             {
                 SetViewFlag();
                 HeaderCheckedViewItemAction();
@@ -348,7 +348,7 @@ namespace Ingress.User
             this.Cursor = Cursors.Wait;
             // The next-month list only reloads when the calendar fill reports success, while the
             // previous-month and month-picker paths reload it every time.
-            if (FillMasterRosterCalendar((g8bKM8Q7gP + 1)))
+            if (FillMasterRosterCalendar((iCurrentMonth + 1)))
             {
                 PopulateTimeAttendanceComboBox();
             }
@@ -357,7 +357,7 @@ namespace Ingress.User
         private void imgPrevMonth_MouseDown(object sender, MouseButtonEventArgs e)
         {
             this.Cursor = Cursors.Wait;
-            FillMasterRosterCalendar((g8bKM8Q7gP - 1));
+            FillMasterRosterCalendar((iCurrentMonth - 1));
             PopulateTimeAttendanceComboBox();
             this.Cursor = Cursors.Arrow;
         }
@@ -389,9 +389,9 @@ namespace Ingress.User
                 DevExpress.Xpf.Grid.GridColumn gc = new DevExpress.Xpf.Grid.GridColumn();
 
                 // Check if sDate already exist in list
-                foreach (RosterCalendar x in QEWKPSHr1r)
+                foreach (RosterCalendar x in lstEditedDays)
                 {
-                    if (x.sDate == ELdKsTBUWw.sDate)
+                    if (x.sDate == objEditedDay.sDate)
                     {
                         rosterCalendarExist = x;
                         break;
@@ -400,20 +400,20 @@ namespace Ingress.User
                 // if not exist  the record ..insert to list
                 if (rosterCalendarExist == null)
                 {
-                    QEWKPSHr1r.Add(new RosterCalendar
+                    lstEditedDays.Add(new RosterCalendar
                     {
-                        sDate = ELdKsTBUWw.sDate,
-                        sDayType = ELdKsTBUWw.sDayType,
-                        sLeaveType = ELdKsTBUWw.sLeaveType,
-                        sLeaveHour = ELdKsTBUWw.sLeaveHour,
-                        iSche1 = ELdKsTBUWw.iSche1,
-                        iSche2 = ELdKsTBUWw.iSche2,
-                        iSche3 = ELdKsTBUWw.iSche3
+                        sDate = objEditedDay.sDate,
+                        sDayType = objEditedDay.sDayType,
+                        sLeaveType = objEditedDay.sLeaveType,
+                        sLeaveHour = objEditedDay.sLeaveHour,
+                        iSche1 = objEditedDay.iSche1,
+                        iSche2 = objEditedDay.iSche2,
+                        iSche3 = objEditedDay.iSche3
                     });
                 }
 
                 // Get the day number on the selected cell
-                sDate = ELdKsTBUWw.sDate.Split('-');
+                sDate = objEditedDay.sDate.Split('-');
                 gc = new DevExpress.Xpf.Grid.GridColumn();
                 gc = gridSche.CurrentColumn as DevExpress.Xpf.Grid.GridColumn;
                 // The day column's field name carries the day number after "iDate", so "iDate17"
@@ -429,11 +429,11 @@ namespace Ingress.User
                 string sDDlbl = clsFuncs.PopulateMultilangual("Schedule");
                 string sDetails = string.Empty;
 
-                // The number of shift combos joined into the detail text follows ek8KAQTfoC: 3
+                // The number of shift combos joined into the detail text follows iShiftCount: 3
                 // joins all three, 2 joins the first two, any other value only the first.
-                if (ek8KAQTfoC == 3)
+                if (iShiftCount == 3)
                     sDetails = iDayNumber.ToString() + " - " + sDDlbl + ":" + cboAttendanceSchedule1.EditValue?.ToString() + "," + cboAttendanceSchedule2.EditValue?.ToString() + "," + cboAttendanceSchedule3.EditValue?.ToString() + " ";
-                else if (ek8KAQTfoC == 2)
+                else if (iShiftCount == 2)
                     sDetails = iDayNumber.ToString() + " - " + sDDlbl + ":" + cboAttendanceSchedule1.EditValue?.ToString() + "," + cboAttendanceSchedule2.EditValue?.ToString() + " ";
                 else
                     sDetails = iDayNumber.ToString() + " - " + sDDlbl + ":" + cboAttendanceSchedule1.EditValue?.ToString() + " ";

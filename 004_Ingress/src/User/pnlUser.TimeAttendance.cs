@@ -59,10 +59,10 @@ namespace Ingress.User
                     else
                     {
                         // Checked rows are not carried into the new grid. Only their UID is
-                        // appended to hWiKIuFhib.
-                        this.a6SKls4Hem = this.hWiKIuFhib.NewRow();
-                        this.a6SKls4Hem["UID"] = Convert.ToInt32(gridControl1.GetCellDisplayText(row, "UID"));
-                        this.hWiKIuFhib.Rows.Add(this.a6SKls4Hem);
+                        // appended to dtRemovedCards.
+                        this.drRemovedCard = this.dtRemovedCards.NewRow();
+                        this.drRemovedCard["UID"] = Convert.ToInt32(gridControl1.GetCellDisplayText(row, "UID"));
+                        this.dtRemovedCards.Rows.Add(this.drRemovedCard);
                     }
                 }
             }
@@ -145,7 +145,7 @@ namespace Ingress.User
             try
             {
                 bool done = false;
-                foreach (RosterCalendar item in QEWKPSHr1r)
+                foreach (RosterCalendar item in lstEditedDays)
                 {
                     for (int i = 0; i < gridSche.VisibleRowCount; i++)
                     {
@@ -193,11 +193,11 @@ namespace Ingress.User
                                     s1 = s1.Remove(s1.Length - 1, 1);
                                     string[] sData = s1.Split(',');
 
-                                    // ek8KAQTfoC selects how many schedule slots are compared: 3
+                                    // iShiftCount selects how many schedule slots are compared: 3
                                     // compares sData[0..2], 2 compares sData[0..1], and any other
                                     // value compares only sData[0]. sData must hold at least that
                                     // many entries.
-                                    if (ek8KAQTfoC == 3)
+                                    if (iShiftCount == 3)
                                     {
                                         if (clsCommon.ToInt(sData[0]) != item.iSche1)
                                         {
@@ -221,7 +221,7 @@ namespace Ingress.User
                                             clsFuncs.WriteClientAttendanceLog("تغییر جدول سوم", sTargetID, dt.ToString("yyyy/MM/dd"), objUser.sUsername, item.iSche3.ToString(), clsCommon.ToInt(sData[2]).ToString());
                                         }
                                     }
-                                    else if (ek8KAQTfoC == 2)
+                                    else if (iShiftCount == 2)
                                     {
                                         if (clsCommon.ToInt(sData[0]) != item.iSche1)
                                         {

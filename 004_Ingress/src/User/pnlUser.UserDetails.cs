@@ -91,7 +91,7 @@ namespace Ingress.User
                     objUser.sDepartment = dtblUser.Rows[0]["department"].ToString();
                     // One mode shows the department as free text. The other selects it from the
                     // department list by ID.
-                    if (mG8K88Q2WM)
+                    if (isDepartmentText)
                     {
                         txtDepartment.Text = objUser.sDepartment;
                     }
@@ -129,7 +129,7 @@ namespace Ingress.User
                     // Remark
                     txtRemark.Text = dtblUser.Rows[0]["Remark"].ToString();
                     // Keeps the remark exactly as loaded, so it can be compared with later edits.
-                    kwHKSIgNPY = txtRemark.Text;
+                    sOldRemark = txtRemark.Text;
 
                     // Suspended
                     if (dtblUser.Rows[0]["suspendedDate"].ToString() != "")
