@@ -130,11 +130,11 @@ namespace Ingress.User
         /// <summary>Shows how many users were added or replaced and why the others were not.</summary>
         private void GenerateReport()
         {
-            string sMessage = clsFuncs.PopulateMultilangual("$Imported_Succesfully").Replace("#0$", (OFEoQ773qr + DCioRF4MV8).ToString()) + " " +
-                clsFuncs.PopulateMultilangual("$Imported_Sucesfully_Success_Message").Replace("#0$", OFEoQ773qr.ToString());
+            string sMessage = clsFuncs.PopulateMultilangual("$Imported_Succesfully").Replace("#0$", (intSuccess + intError).ToString()) + " " +
+                clsFuncs.PopulateMultilangual("$Imported_Sucesfully_Success_Message").Replace("#0$", intSuccess.ToString());
             foreach (DataRow row in dtError.Rows)
                 sMessage += "\r\n" + row[0] + " (" + row[3] + "): " + row[2];
-            MainWindow.ShowMessageBox(sMessage, SystemSettings.SoftwareName, MessageBoxButton.OK, DCioRF4MV8 == 0 ? MessageBoxImage.Information : MessageBoxImage.Warning);
+            MainWindow.ShowMessageBox(sMessage, SystemSettings.SoftwareName, MessageBoxButton.OK, intError == 0 ? MessageBoxImage.Information : MessageBoxImage.Warning);
         }
 
         /// <summary>

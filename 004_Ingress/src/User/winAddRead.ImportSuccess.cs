@@ -73,15 +73,15 @@ namespace Ingress.User
                     UserManagement objUserManagement = new UserManagement();
                     objUserManagement.StoreUserDetailsCallPanel(MainWindow._elementCallPanel, MainWindow.wBffA7wfJxC91tKENh);                  
                 }
-                // The purge prompt appears only when the YxloUs0sFY table has rows. Declining the
+                // The purge prompt appears only when the dtExisting table has rows. Declining the
                 // prompt or cancelling the purge window deletes nothing.
-                if (YxloUs0sFY.Rows.Count > 0)
+                if (dtExisting.Rows.Count > 0)
                 {
                     wMessageBox msg1 = new wMessageBox(clsFuncs.PopulateMultilangual("$AddSuspend"), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Asterisk, MessageBoxResult.None);
                     msg1.ShowDialog();
                     if (msg1.Result == MessageBoxResult.Yes)
                     {
-                        WinMultiplePurge objWin = new WinMultiplePurge(YxloUs0sFY);
+                        WinMultiplePurge objWin = new WinMultiplePurge(dtExisting);
                         bool? bResult = objWin.ShowDialog();
                         if (bResult == true)
                         {
@@ -96,7 +96,7 @@ namespace Ingress.User
                     }
 
                 }
-                if (wGmoVBIdDH == true)
+                if (hasImportWarning == true)
                 {
                     string _strMessage = string.Empty, _strDepartment = string.Empty, _strDesignation = string.Empty;
                     // Entries are separated by ';'. A trailing ';' produces an empty last element,
@@ -134,7 +134,7 @@ namespace Ingress.User
                         if (!string.IsNullOrEmpty(_strDesignation))
                             _strMessage = clsFuncs.PopulateMultilangual("ExportWarningInDesignationMessage") + "\r\n\t\r\n" + clsFuncs.PopulateMultilangual("$Designation") + " : " + _strDesignation.TrimEnd(',');
                     }
-                    // This can be reached with an empty _strMessage when wGmoVBIdDH is true but
+                    // This can be reached with an empty _strMessage when hasImportWarning is true but
                     // both lists contain only separators.
                     MainWindow.ShowMessageBox(_strMessage, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 }
@@ -150,11 +150,11 @@ namespace Ingress.User
                 }
                 else
                 {
-                    // When the result is not successful, the window stays open. GyVobugRT9 is
+                    // When the result is not successful, the window stays open. intStep is
                     // decremented, and wBwLajAqtX(true) is called before the message is shown.
                     wBwLajAqtX(true);
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("$Import"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                    GyVobugRT9 = GyVobugRT9 - 1;
+                    intStep = intStep - 1;
 
                 }
                       

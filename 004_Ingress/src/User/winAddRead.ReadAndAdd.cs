@@ -237,7 +237,7 @@ namespace Ingress.User
             {
                 // Step 0 is column mapping; User ID and Username must be chosen before the grid
                 // step can be reached.
-                if (GyVobugRT9 == 0)
+                if (intStep == 0)
                 {
                     if (mainPageRead.cboUserID.Text.Trim() == string.Empty)
                     {
@@ -253,9 +253,9 @@ namespace Ingress.User
 
                 // The step counter stops at 2, so pressing the button again on the grid step
                 // starts the import.
-                if (GyVobugRT9 < 2) GyVobugRT9++;
+                if (intStep < 2) intStep++;
                 Cursor = Cursors.Wait;
-                switch (GyVobugRT9)
+                switch (intStep)
                 {
                     case 1:
                         btnBack.Visibility = Visibility.Visible;
@@ -275,12 +275,12 @@ namespace Ingress.User
                             MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("INFA0108"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                             // With no valid rows the step goes back to 1, so the next press
                             // validates again instead of moving past the grid.
-                            --GyVobugRT9;
+                            --intStep;
                             return;
                         }
                         // Cleared before the background run starts so the window sees the import
                         // as in progress.
-                        wGmoVBIdDH = false;
+                        hasImportWarning = false;
                         ExecuteRead(_readTempList);
                         break;
                 }
@@ -303,7 +303,7 @@ namespace Ingress.User
             {
                 // Going back always returns from the grid to the mapping step; the grid panel is
                 // dropped and rebuilt when stepping forward again.
-                GyVobugRT9--;
+                intStep--;
                 btnBack.Visibility = Visibility.Hidden;
                 this.stackPanel1.Children.Remove(populateUserGrid);
                 this.stackPanel1.Children.Add(mainPageRead);
@@ -323,7 +323,7 @@ namespace Ingress.User
             string userID = string.Empty;
             DataTable tempTable;
             // Both counters are reset here because the report after this run depends on them.
-            DCioRF4MV8 = OFEoQ773qr = 0;
+            intError = intSuccess = 0;
             List<ReadUser> _readtemp = new List<ReadUser>();
             try
             {
@@ -331,7 +331,7 @@ namespace Ingress.User
                 TogglePanelEnabled(false);
                 // Existing records are fetched once, before the loop, so duplicate checks compare
                 // against the database as it was when the run started.
-                YxloUs0sFY = GetExisting(_read);
+                dtExisting = GetExisting(_read);
                 barProgress.Visibility = Visibility.Visible;
                 barProgress.Maximum = _read.Count;
                 // The box is "Replace"; unchecked means matches are reported as errors and
@@ -361,7 +361,7 @@ namespace Ingress.User
                                 // A match against the preloaded existing records sends the row to
                                 // the update path; the out table lists every conflict found for
                                 // it.
-                                if (DBVal.ValidateDuplicateRecord(YxloUs0sFY, _data, out tempTable))
+                                if (DBVal.ValidateDuplicateRecord(dtExisting, _data, out tempTable))
                                 {
                                     if (isReplace)
                                     {
@@ -374,7 +374,7 @@ namespace Ingress.User
                                             drow[3] = _data.LineCount;
                                             drow[4] = _data.FullName;
                                             dtError.Rows.Add(drow);
-                                            DCioRF4MV8++;
+                                            intError++;
                                             continue;
                                         }
                                         else
@@ -392,7 +392,7 @@ namespace Ingress.User
                                                 drow[3] = _data.LineCount;
                                                 drow[4] = _data.FullName;
                                                 dtError.Rows.Add(drow);
-                                                DCioRF4MV8++;
+                                                intError++;
                                                 continue;
                                             }
                                             else if (_validated == 2)
@@ -431,7 +431,7 @@ namespace Ingress.User
                                             drow[3] = dRow[15];
                                             drow[4] = dRow[9];
                                             dtError.Rows.Add(drow);
-                                            DCioRF4MV8++;
+                                            intError++;
                                         }
                                         continue;
                                     }
@@ -447,7 +447,7 @@ namespace Ingress.User
                                         drow[3] = _data.LineCount;
                                         drow[4] = _data.FullName;
                                         dtError.Rows.Add(drow);
-                                        DCioRF4MV8++;
+                                        intError++;
                                         continue;
                                     }
                                     else
@@ -462,7 +462,7 @@ namespace Ingress.User
                                             drow[3] = _data.LineCount;
                                             drow[4] = _data.FullName;
                                             dtError.Rows.Add(drow);
-                                            DCioRF4MV8++;
+                                            intError++;
                                             continue;
                                         }
                                         else if (_validated == 2)
@@ -480,7 +480,7 @@ namespace Ingress.User
                                     drow[2] = _data.LineCount;
                                     drow[3] = _data.FullName;
                                     dtSucc.Rows.Add(drow);
-                                    OFEoQ773qr++;
+                                    intSuccess++;
                                 }
                             }
                             catch (Exception ex)
