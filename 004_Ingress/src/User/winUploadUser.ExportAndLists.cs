@@ -186,7 +186,7 @@ namespace Ingress.User
                         _enroll.iPrivilege = clsCommon.ToInt(row[UserTable.iPrivilege]);
                         _enroll.isEnabled = Convert.ToBoolean(row[UserTable.isEnabled]);
                         _enroll.sCardNo = row[UserTable.sCardNo].ToString();
-                        _enroll.sPhoto = yLLu0sk9k5 == true ? "1" : "";
+                        _enroll.sPhoto = hasPhoto == true ? "1" : "";
                         _enroll.name = row[UserTable.name].ToString();
                         _enroll.lastName = row[UserTable.lastName].ToString();
                         _enroll.sIdAdms = row[UserTable.sIdADMS].ToString();

@@ -15,9 +15,9 @@ namespace Ingress.User
         private int tsAccess, tsgCard, tsgPhotos, tsFingers, tsFaces, tuUsers;
         private int iFailedCount;
 
-        // Outcome of the last user-info, face and photo steps of one device.
-        private bool GAmuH8mdEV, vlCufZeJul, iyGuFwL5ci;
-        private bool yLLu0sk9k5;
+        // Outcome of the last card, fingerprint and face steps of one device.
+        private bool bCardResult, bFpResult, bFaceResult;
+        private bool hasPhoto;
         private bool populateFp, populateCard;
         private bool isWDMSConnected;
 

@@ -99,7 +99,7 @@ namespace Ingress.User
                 if (is_UserInfo)
                 {
                     // Only the user-info outcome comes from retVal; the card and fingerprint
-                    // outcomes below read the class fields GAmuH8mdEV and vlCufZeJul.
+                    // outcomes below read the class fields bCardResult and bFpResult.
                     if (retVal)
                     {
                         // With no errors only the success count is shown, e.g. 5 ok gives one
@@ -115,7 +115,7 @@ namespace Ingress.User
 
                 if (is_Card)
                 {
-                    if (GAmuH8mdEV)
+                    if (bCardResult)
                     {
                         // The card message uses a "X/Y" token and receives only the success count
                         // in its place.
@@ -130,7 +130,7 @@ namespace Ingress.User
 
                 if (is_FP)
                 {
-                    if (vlCufZeJul)
+                    if (bFpResult)
                     {
                         dataTrail = fpErr == 0 ? AppLib.lib.clsFuncs.PopulateMultilangual(1011170).Replace("X", fpSuccess.ToString()) : AppLib.lib.clsFuncs.PopulateMultilangual(1011110).Replace("X", fpSuccess.ToString()) + ", " + AppLib.lib.clsFuncs.PopulateMultilangual(1011130).Replace("X", fpErr.ToString());
                         exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, dataTrail, false, sbText);
@@ -146,12 +146,12 @@ namespace Ingress.User
                 {
                     exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1001090), false, sbText);
 
-                    // The face result is stored in the field iyGuFwL5ci rather than a local, so it
+                    // The face result is stored in the field bFaceResult rather than a local, so it
                     // remains set after this method returns.
-                    var face_temp = await PushUserDataToWDMS(_user, objDevice); iyGuFwL5ci = face_temp.Item1; faceSuccess = face_temp.Item2; faceErr = face_temp.Item3;
+                    var face_temp = await PushUserDataToWDMS(_user, objDevice); bFaceResult = face_temp.Item1; faceSuccess = face_temp.Item2; faceErr = face_temp.Item3;
 
                     exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(1001150), false, sbText);
-                    if (iyGuFwL5ci)
+                    if (bFaceResult)
                     {
                         dataTrail = faceErr == 0 ? AppLib.lib.clsFuncs.PopulateMultilangual(2002600).Replace("X", faceSuccess.ToString()) : string.Concat(AppLib.lib.clsFuncs.PopulateMultilangual(2002482).Replace("X", faceSuccess.ToString()), ", ", AppLib.lib.clsFuncs.PopulateMultilangual(2002490).Replace("X", faceErr.ToString()));
                         exportToDevice.ShowCurrentUpdateStatus(objDevice.DeviceName, dataTrail, false, sbText);
