@@ -78,7 +78,7 @@ namespace Ingress.User
 
                     // The flag is reset after the timer starts, so a timeout left over from an
                     // earlier call does not end this loop at once.
-                    xPWAdISqqH = false;
+                    isTimeout = false;
 
                     status = 1;
                     // Busy-polls the command status with no delay until it leaves 1 or the timer
@@ -86,7 +86,7 @@ namespace Ingress.User
                     while (status == 1)
                     {
                         status = clsSQL.ClientCmd_GetStatus(transaction);
-                        if (xPWAdISqqH)
+                        if (isTimeout)
                         {
                             break;
                         }
@@ -255,7 +255,7 @@ namespace Ingress.User
         /// </summary>
         private void Timer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            xPWAdISqqH = true;
+            isTimeout = true;
         }
 
         #endregion
