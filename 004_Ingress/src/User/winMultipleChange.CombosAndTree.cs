@@ -28,8 +28,8 @@ namespace Ingress.User
             #region CheckBox1
 
 
-            DoDeEmbk5L = AppLib.Data.Function.List_GetDepartment();
-            cboDeptNoChild.ItemsSource = DoDeEmbk5L;
+            lstDepartment = AppLib.Data.Function.List_GetDepartment();
+            cboDeptNoChild.ItemsSource = lstDepartment;
             cboDeptNoChild.DisplayMember = "DEPT_Name";
             cboDeptNoChild.ValueMember = "DEPT_NO";
             // 0 is used as the default department value; whether it matches a real DEPT_NO depends

@@ -136,9 +136,9 @@ namespace Ingress.User
         {
             try
             {
-                // s1JeTYyWE6 holds the name of the key held down at click time, set on KeyDown and
+                // pressedKey holds the name of the key held down at click time, set on KeyDown and
                 // cleared on KeyUp, so a plain click with no key held changes no check marks.
-                if (s1JeTYyWE6 != "")
+                if (pressedKey != "")
                 {
                     // BeginDataUpdate batches the cell writes below so the grid refreshes once;
                     // every path inside this block reaches EndDataUpdate unless a call throws.
@@ -151,11 +151,11 @@ namespace Ingress.User
                     bool checkIsChecked = clsCommon.ToBoolean(gridControl1.GetFocusedRowCellValue("IsChecked"));
 
                     // Add and Space toggle only the focused row.
-                    if (s1JeTYyWE6 == "Add" || s1JeTYyWE6 == "Space")
+                    if (pressedKey == "Add" || pressedKey == "Space")
                     {
                         gridControl1.SetFocusedRowCellValue("IsChecked", !checkIsChecked);
                     }
-                    else if (s1JeTYyWE6 == "Control" || s1JeTYyWE6 == "Shift")
+                    else if (pressedKey == "Control" || pressedKey == "Shift")
                     {
                         for (int i = 0; i < gridControl1.VisibleRowCount; i++)
                         {
@@ -186,12 +186,12 @@ namespace Ingress.User
 
         private void winMultipleChange_KeyUp(object sender, KeyEventArgs e)
         {
-            s1JeTYyWE6 = "";
+            pressedKey = "";
         }
 
         private void winMultipleChange_KeyDown(object sender, KeyEventArgs e)
         {
-            s1JeTYyWE6 = e.Key.ToString();
+            pressedKey = e.Key.ToString();
         }
 
         #endregion

@@ -8,10 +8,10 @@ namespace Ingress.User
     // Fields of winMultipleChange that its pieces use and whose declarations were in a piece that is lost.
     public partial class winMultipleChange : DXWindow
     {
-        string s1JeTYyWE6 = "";
+        string pressedKey = "";
         bool Q3WeLsqY9P = false;
         bool bBatchUpdateUserCompleted = false;
-        List<Department> DoDeEmbk5L = new List<Department>();
+        List<Department> lstDepartment = new List<Department>();
 
         /// <summary>Puts an empty first entry in a text pick list, so that "no value" can be chosen.</summary>
         private void SetFirstRowEmptyValue(ComboBoxEdit comboBox)
