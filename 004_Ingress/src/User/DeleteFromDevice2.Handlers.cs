@@ -30,47 +30,46 @@ namespace Ingress.User
 		        // are all ticked. chkAccessGroup joins that test only while it is enabled.
 		        CheckBox checkBox = (CheckBox) a;
 		        text = checkBox.Name;
-		        String text2 = text;
-		        if (text2 == "chkFingerprint") {
+		        if (text == "chkFingerprint") {
 		            if (chkAccessGroup.IsEnabled) {
 		                // IsChecked is a bool?, so comparing with true treats null (indeterminate)
 		                // the same as unchecked.
-		                if (((bool?) chkCardID.IsChecked == (bool?) true) && ((bool?) chkFaceID.IsChecked == (bool?) true) && ((bool?) chkFingerprint.IsChecked == (bool?) true) && ((bool?) chkAccessGroup.IsChecked == (bool?) true))
+		                if ((chkCardID.IsChecked == true) && (chkFaceID.IsChecked == true) && (chkFingerprint.IsChecked == true) && (chkAccessGroup.IsChecked == true))
 		                    chkSelectData.IsChecked = true;
 		            } else {
-		                if (((bool?) chkCardID.IsChecked == (bool?) true) && ((bool?) chkFaceID.IsChecked == (bool?) true) && ((bool?) chkFingerprint.IsChecked == (bool?) true))
+		                if ((chkCardID.IsChecked == true) && (chkFaceID.IsChecked == true) && (chkFingerprint.IsChecked == true))
 		                    chkSelectData.IsChecked = true;
 		            }
-		        } else if (text2 == "chkFaceID") {
+		        } else if (text == "chkFaceID") {
 		            if (chkAccessGroup.IsEnabled) {
-		                if (((bool?) chkCardID.IsChecked == (bool?) true) && ((bool?) chkFaceID.IsChecked == (bool?) true) && ((bool?) chkUserInfo.IsChecked == (bool?) true) && ((bool?) chkAccessGroup.IsChecked == (bool?) true))
+		                if ((chkCardID.IsChecked == true) && (chkFaceID.IsChecked == true) && (chkUserInfo.IsChecked == true) && (chkAccessGroup.IsChecked == true))
 		                    chkSelectData.IsChecked = true;
 		            }
 		            else {
-		                if (((bool?) chkCardID.IsChecked == (bool?) true) && ((bool?) chkFaceID.IsChecked == (bool?) true) && ((bool?) chkUserInfo.IsChecked == (bool?) true))
+		                if ((chkCardID.IsChecked == true) && (chkFaceID.IsChecked == true) && (chkUserInfo.IsChecked == true))
 		                    chkSelectData.IsChecked = true;
 		            }
-		        } else if (text2 == "chkCardID") {
+		        } else if (text == "chkCardID") {
 		            if (chkAccessGroup.IsEnabled) {
-		                if (((bool?) chkFingerprint.IsChecked == (bool?) true) && ((bool?) chkFaceID.IsChecked == (bool?) true) && ((bool?) chkUserInfo.IsChecked == (bool?) true) && ((bool?) chkAccessGroup.IsChecked == (bool?) true))
+		                if ((chkFingerprint.IsChecked == true) && (chkFaceID.IsChecked == true) && (chkUserInfo.IsChecked == true) && (chkAccessGroup.IsChecked == true))
 		                    chkSelectData.IsChecked = true;
 		            }
 		            else {
-		                if (((bool?) chkFingerprint.IsChecked == (bool?) true) && ((bool?) chkFaceID.IsChecked == (bool?) true) && ((bool?) chkUserInfo.IsChecked == (bool?) true))
+		                if ((chkFingerprint.IsChecked == true) && (chkFaceID.IsChecked == true) && (chkUserInfo.IsChecked == true))
 		                    chkSelectData.IsChecked = true;
 		            }
-		        } else if (text2 == "chkAccessGroup") {
+		        } else if (text == "chkAccessGroup") {
 		            if (chkAccessGroup.IsEnabled) {
-		                if (((bool?) chkFingerprint.IsChecked == (bool?) true) && ((bool?) chkCardID.IsChecked == (bool?) true) && ((bool?) chkUserInfo.IsChecked == (bool?) true) && ((bool?) chkAccessGroup.IsChecked == (bool?) true))
+		                if ((chkFingerprint.IsChecked == true) && (chkCardID.IsChecked == true) && (chkUserInfo.IsChecked == true) && (chkAccessGroup.IsChecked == true))
 		                    chkSelectData.IsChecked = true;
 		            }
 		            else {
-		                if (((bool?) chkFingerprint.IsChecked == (bool?) true) && ((bool?) chkCardID.IsChecked == (bool?) true) && ((bool?) chkUserInfo.IsChecked == (bool?) true))
+		                if ((chkFingerprint.IsChecked == true) && (chkCardID.IsChecked == true) && (chkUserInfo.IsChecked == true))
 		                    chkSelectData.IsChecked = true;
 		            }
-		        } else if (text2 == "chkUserInfo") {
+		        } else if (text == "chkUserInfo") {
 		            if (chkAccessGroup.IsEnabled) {
-		                if (((bool?) chkFingerprint.IsChecked == (bool?) true) && ((bool?) chkCardID.IsChecked == (bool?) true) && ((bool?) chkFaceID.IsChecked == (bool?) true) && ((bool?) chkUserInfo.IsChecked == (bool?) true))
+		                if ((chkFingerprint.IsChecked == true) && (chkCardID.IsChecked == true) && (chkFaceID.IsChecked == true) && (chkUserInfo.IsChecked == true))
 		                    chkSelectData.IsChecked = true;
 		            }
 		        }
@@ -124,13 +123,13 @@ namespace Ingress.User
 		        // Only null is rejected here. The same holds for the user list below.
 		        if (listDeviceSerialID == null) {
 		            this.Cursor = Cursors.Arrow;
-		            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual((string) "Please select target device first."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+		            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Please select target device first."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 		            return;
 		        }
 		        List<string> listUserCode = GetSelectedUsers();
 		        if (listUserCode == null) {
 		            this.Cursor = Cursors.Arrow;
-		            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual((string) "Please select user first."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+		            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Please select user first."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 		            return;
 		        }
 		        string sIds = string.Join(",", listDeviceSerialID);
@@ -151,13 +150,13 @@ namespace Ingress.User
 		        int OptUserInfo =  chkUserInfo.IsChecked == true ? 1 : 0;
 		        if (OptFp == 0 && OptFace == 0 && OptCardNo == 0 && OptAccess == 0 && OptUserInfo == 0) {
 		            this.Cursor = Cursors.Arrow;
-		            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual((string) "Select data type to add in scheduler."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
+		            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Select data type to add in scheduler."), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
 		            return;
 		        }
 
 		        objUserScheduler inputObject = new objUserScheduler() {
 		            ID = 0,
-		            iAction = (Int32) 1,
+		            iAction = (int)enActionType.Delete,
 		            iEnabled = 1,
 		            StartRun = string.Empty,
 		            RunTime = string.Empty,
@@ -182,8 +181,8 @@ namespace Ingress.User
 		        this.Cursor = Cursors.Arrow;
 		        // The message appears only when the dialog returns true and also reports
 		        // ReloadData. Cancelling shows nothing.
-		        if (wUserSchedulerOptions.ShowDialog() == (bool?) true && wUserSchedulerOptions.ReloadData) {
-		            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual((string) "New scheduler created."), MessageBoxImage.Asterisk);
+		        if (wUserSchedulerOptions.ShowDialog() == true && wUserSchedulerOptions.ReloadData) {
+		            MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("New scheduler created."), MessageBoxImage.Asterisk);
 		        }
 		    } catch {
 		    }
