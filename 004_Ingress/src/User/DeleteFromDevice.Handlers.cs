@@ -357,7 +357,7 @@ namespace Ingress.User
                 objUserScheduler objUserScheduler = new objUserScheduler
                 {
                     ID = 0,
-                    iAction = 1,
+                    iAction = (int)enActionType.Delete,
                     iEnabled = 1,
                     StartRun = String.Empty,
                     RunTime = String.Empty,
