@@ -45,9 +45,7 @@ namespace Ingress.User
           // database is the source.
           if (user_GetFullName.Rows.Count == 0)
           {
-            List<AdmsPerson> admsPersonList = await ADMSapi.GetAllPerson();
-            personList = admsPersonList;
-            admsPersonList = (List<AdmsPerson>) null;
+            personList = await ADMSapi.GetAllPerson();
           }
           else
             personList = AppLib.Data.Function.GetAllUser_AwdmsDB();
@@ -72,25 +70,25 @@ namespace Ingress.User
                 continue;
             }
             DataRow row = this.dt.NewRow();
-            row["chk"] = (object) false;
-            row["No"] = (object) num;
-            row["PIN"] = (object) clsFuncs.UserID_AutoCorrection(user_id);
-            row["FullName"] = (object) admsPerson.name;
+            row["chk"] = false;
+            row["No"] = num;
+            row["PIN"] = clsFuncs.UserID_AutoCorrection(user_id);
+            row["FullName"] = admsPerson.name;
             DataRow[] dataRowArray = user_GetFullName.Select("PIN = '" + user_id + "'");
             if (dataRowArray.Length != 0)
             {
               str1 = dataRowArray[0]["IDNumber"].ToString();
               string str2 = dataRowArray[0]["FullName"].ToString();
-              row["Birthday"] = (object) str1;
-              row["NIC"] = (object) str2;
+              row["Birthday"] = str1;
+              row["NIC"] = str2;
             }
             else
             {
-              row["Birthday"] = (object) string.Empty;
-              row["NIC"] = (object) string.Empty;
+              row["Birthday"] = string.Empty;
+              row["NIC"] = string.Empty;
             }
-            row["FullName"] = (object) clsFuncs.UserID_AutoCorrection(user_id);
-            row["CardNo"] = (object) admsPerson.id;
+            row["FullName"] = clsFuncs.UserID_AutoCorrection(user_id);
+            row["CardNo"] = admsPerson.id;
             // Format 1 accepts any ID. Otherwise non-numeric IDs are dropped and flagged through
             // hasInvalidUserId.
             if (SystemSettings.UserIDFormat == 1)
