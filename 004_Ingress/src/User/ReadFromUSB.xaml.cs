@@ -200,7 +200,7 @@ namespace Ingress.User
                             cboDriveName.Text.Trim().Remove(cboDriveName.Text.ToString().Length - 1) + @")", "/Images/icon-usb.png", false, false);
                 // The first Tag element is the node level: 0 is the drive root, 1 is a data folder
                 // and 2 is a file. The second element is the path relative to the drive.
-                mnu.Tag = new object[] { (int)0, "" };
+                mnu.Tag = new object[] { 0, "" };
 
                 USBTreeView.ItemContainerStyle = FindResource("TreeViewItemStyle_yellow") as Style;
                 USBTreeView.Items.Add(mnu);
@@ -228,7 +228,7 @@ namespace Ingress.User
                     foreach (var _item in _forContentDir)
                     {
                         TreeViewItem sub = clsCommon.CreateMenuItem(_item, "/Images/folder.png", false, false);
-                        sub.Tag = new object[] { (int)1, _item };
+                        sub.Tag = new object[] { 1, _item };
                         mnu.Items.Add(sub);
                     }
                 }
@@ -248,7 +248,7 @@ namespace Ingress.User
                     foreach (var _item in _fileTxt)
                     {
                         TreeViewItem sub = clsCommon.CreateMenuItem(_item, "/Images/staffcopy.png", false, false);
-                        sub.Tag = new object[] { (int)2, _item };
+                        sub.Tag = new object[] { 2, _item };
                         mnu.Items.Add(sub);
                     }
                 }
@@ -269,7 +269,7 @@ namespace Ingress.User
                         TreeViewItem sub = clsCommon.CreateMenuItem(_item, "/Images/visitorcopy.png", false, false);
                         // Visitor.txt gets the same level 2 as Test.txt, so the two are told apart
                         // only by the name in the second Tag element.
-                        sub.Tag = new object[] { (int)2, _item };
+                        sub.Tag = new object[] { 2, _item };
                         mnu.Items.Add(sub);
                     }
                 }
