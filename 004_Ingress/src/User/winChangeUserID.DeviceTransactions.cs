@@ -329,7 +329,7 @@ namespace Ingress.User
             userIDint = clsCommon.ToInt(clsSQL.UserInfo_GetSingleRecord(obj.sUserID, "UserID"));
 
             // The name is cleaned before either device branch truncates or sends it.
-            obj.sUsername = AppLib.Data.Function.ToDeviceUsername(obj.sUsername); //#4576 remove unknown character
+            obj.sUsername = AppLib.Data.Function.ToDeviceUsername(obj.sUsername); // remove unknown character
             #region TFT
             if (ee.IsTFTMachine(vnMachineNumber))
             {
