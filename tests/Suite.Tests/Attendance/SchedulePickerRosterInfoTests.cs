@@ -30,7 +30,7 @@ namespace Suite.Tests.Attendance
                 // pnlUserRoster.LoadInitialData (pnlUserRoster.xaml.cs:31-41): "06" enables two shifts.
                 Assert.Equal("06", row["RosterCode"].ToString());
                 Assert.Equal("", row["Name_1"] + row["Name_5"].ToString());
-                // pnlUserRosterRTL.PopulateXML_Translation (pnlUserRosterRTL.2.xaml.cs:32-43): Days "2" does the same.
+                // pnlUserRosterRTL.PopulateXML_Translation (pnlUserRosterRTL.ShowPanel.cs:32-43): Days "2" does the same.
                 Assert.Equal("2", row["Days"].ToString());
                 Assert.Equal("", row["bgStart"] + row["bgStartBeforeDay"].ToString());
             }
@@ -49,7 +49,7 @@ namespace Suite.Tests.Attendance
             try
             {
                 DataRow dr = clsSQL.Planner_Get(user, new DateTime(2031, 1, 1), new DateTime(2031, 12, 31)).Rows[0];
-                // ResetDefaultCalendar: pnlUserRosterRTL.4.xaml.cs:408-412 and pnllUserRoster.xaml.cs:255-259 (row month-1, column day).
+                // ResetDefaultCalendar: pnlUserRosterRTL.CellEdits.cs:408-412 and pnllUserRoster.xaml.cs:255-259 (row month-1, column day).
                 Assert.Equal(day, Convert.ToDateTime(dr["PlannerDate"]));
                 Assert.Equal(day, Convert.ToDateTime(dr["CurrentDate"]));
             }

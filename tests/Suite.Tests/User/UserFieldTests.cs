@@ -264,7 +264,7 @@ namespace Suite.Tests.User
                 // pnlUser.Save_User_PayClass, then the load again.
                 Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "PayClassID", "", "2", DbType.String));
                 Assert.Equal("2", clsFuncs.GetSingleUserInformation(user).Rows[0]["PayClass"].ToString());
-                // The roster panels read it (pnlUserRoster.Planner, pnlUserRosterRTL.3) and pnlUserRoster.GridUpdate changes it under their names.
+                // The roster panels read it (pnlUserRoster.Planner, pnlUserRosterRTL.Planner) and pnlUserRoster.GridUpdate changes it under their names.
                 Assert.Equal("2", clsSQL.UserInfo_GetSingleRecord(user, "PayClass"));
                 Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "WAGES_CLASS", "", "3", DbType.String));
                 Assert.Equal("3", clsFuncs.GetSingleUserInformation(user).Rows[0]["PayClass"].ToString());
