@@ -57,7 +57,7 @@ namespace Suite.Tests.Attendance
             var time = new DateTime(2026, 3, 6, 8, 1, 0);
             try
             {
-                // DownloadAttendanceLogs (winDownloadAtt.3.xaml.cs:74, 127, 195-197, 324-341).
+                // DownloadAttendanceLogs (winDownloadAtt.TerminalLogs.cs:74, 127, 195-197, 324-341).
                 long seq = clsCommon.ToLong(clsSQL.AuditData_GetLatestID());
                 string sum = AttendanceAlgorithm.AuditData_GetCheckSum(time, "77", sn, "T");
                 var sbAD = new StringBuilder(clsSQL.AuditData_CreateQuery(sn, "77", "1", time.ToString("yyyy-MM-dd HH:mm:ss"), "0", "0", "1", sum, "T"));
